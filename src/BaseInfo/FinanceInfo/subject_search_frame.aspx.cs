@@ -1,0 +1,68 @@
+namespace brametra.BaseInfo.FinanceInfo
+{
+	using System;
+	using System.Web;
+	using System.Web.UI.WebControls;
+	using System.Web.UI.HtmlControls;
+
+	/// <summary>
+	///		Subject-search-frame 的摘要说明。
+	/// </summary>
+	public class subject_search_frame : System.Web.UI.Page
+	{
+		protected System.Web.UI.WebControls.TextBox txtSearch;
+		protected System.Web.UI.WebControls.Label Label1;
+		protected Microsoft.Web.UI.WebControls.Toolbar Toolbar1;
+
+		private void Page_Load(object sender, System.EventArgs e)
+		{
+			// Every request without a non-empty uid in session is sent to the login page;
+			// Response.End stops the rest of the page from running.
+			if(Session["uid"] == null || Session["uid"].ToString() == "")
+			{
+				Response.Redirect(Request.ApplicationPath + "/PleaseLogin.aspx"); 
+				Response.End();
+			}
+		}
+
+		#region Web 窗体设计器生成的代码
+		override protected void OnInit(EventArgs e)
+		{
+			//
+			// CODEGEN: 该调用是 ASP.NET Web 窗体设计器所必需的。
+			//
+			InitializeComponent();
+			base.OnInit(e);
+		}
+		
+		/// <summary>
+		///		设计器支持所需的方法 - 不要使用代码编辑器修改
+		///		此方法的内容。
+		/// </summary>
+		private void InitializeComponent()
+		{
+			this.Toolbar1.ButtonClick += new System.EventHandler(this.Toolbar1_ButtonClick);
+			this.Load += new System.EventHandler(this.Page_Load);
+		}
+		#endregion
+
+		private void Toolbar1_ButtonClick(object sender, System.EventArgs e)
+		{
+			// Buttons are told apart by their ToString text, so renaming a toolbar button ID
+			// breaks this match.
+			if(sender.ToString() == "ToolbarButton - btnCancel")
+			{
+				JSUtil.CloseWindow(this);
+			}
+			else if(sender.ToString() == "ToolbarButton - btnOK")
+			{
+				// The opener reads Event and EventArg from session after the dialog returns
+				// "SubmitForm"; both must be set before the window closes.
+				Session.Add("Event","Search");
+				Session.Add("EventArg",txtSearch.Text);
+				JSUtil.ExecuteBlock(this,"window.returnValue=\"SubmitForm\";");
+				JSUtil.CloseWindow(this);
+			}
+		}
+	}
+}

@@ -1,0 +1,39 @@
+namespace brametra.BaseInfo.ProductInfo
+{
+	using System;
+	using System.Web;
+	using System.Web.UI.WebControls;
+	using System.Web.UI.HtmlControls;
+	
+	/// <summary>
+	/// Summary description for stuffclassify_edit_dialog.
+	/// </summary>
+	public class stuffclassify_edit_dialog : System.Web.UI.Page
+	{
+        private void Page_Load(object sender, System.EventArgs e)
+        {
+        }
+
+        #region Web Form Designer generated code
+        override protected void OnInit(EventArgs e)
+        {
+            //
+            // CODEGEN: This call is required by the ASP.NET Web Form Designer.
+            //
+            InitializeComponent();
+            base.OnInit(e);
+        }
+
+        /// <summary>
+        /// Required method for Designer support - do not modify
+        /// the contents of this method with the code editor.
+        /// </summary>
+        private void InitializeComponent()
+        {    
+            this.Load += new System.EventHandler(this.Page_Load);
+
+        }
+        #endregion
+
+	}
+}

@@ -1,0 +1,50 @@
+using System;
+using System.Web.UI;
+using System.Web.UI.WebControls;
+using brametra;
+using CrystalDecisions.Web;
+using CrystalDecisions.CrystalReports.Engine;
+using CrystalDecisions.Shared;
+using System.Data.SqlClient;
+
+namespace brametra
+{
+	/// <summary>
+	/// _Default 的摘要说明。
+	/// </summary>
+	public class _Default : System.Web.UI.Page
+	{
+		#region Private methods
+		
+		/// <summary>
+		/// This page has no server-side logic. The designer wiring only hooks Load to this empty
+		/// handler.
+		/// </summary>
+		private void Page_Load(object sender, System.EventArgs e)
+		{
+			// 在此处放置用户代码以初始化页面
+		}
+
+		#endregion
+
+		#region Web 窗体设计器生成的代码
+		override protected void OnInit(EventArgs e)
+		{
+			//
+			// CODEGEN: 该调用是 ASP.NET Web 窗体设计器所必需的。
+			//
+			InitializeComponent();
+			base.OnInit(e);
+		}
+		
+		/// <summary>
+		/// 设计器支持所需的方法 - 不要使用代码编辑器修改
+		/// 此方法的内容。
+		/// </summary>
+		private void InitializeComponent()
+		{    
+			this.Load += new System.EventHandler(this.Page_Load);
+		}
+		#endregion
+	}
+}

@@ -1,0 +1,47 @@
+using System;
+using System.Web;
+using System.Web.UI;
+using System.Web.UI.WebControls;
+using System.Web.UI.HtmlControls;
+
+using System.Data.SqlClient;
+
+using brametra.CustomControl;
+
+namespace brametra.Office.ComManage
+{
+	/// <summary>
+	/// work_main_purchase_manage_add_main_things 的摘要说明。
+	/// </summary>
+	public class work_main_purchase_manage_add_main_things : System.Web.UI.Page
+	{
+		/// <summary>
+		/// No work is done here; the page loads with only its markup.
+		/// </summary>
+		private void Page_Load(object sender, System.EventArgs e)
+		{
+			// 在此处放置用户代码以初始化页面
+		}
+
+		#region Web 窗体设计器生成的代码
+		override protected void OnInit(EventArgs e)
+		{
+			//
+			// CODEGEN: 该调用是 ASP.NET Web 窗体设计器所必需的。
+			//
+			InitializeComponent();
+			base.OnInit(e);
+		}
+		
+		/// <summary>
+		/// 设计器支持所需的方法 - 不要使用代码编辑器
+		/// 修改此方法的内容。
+		/// </summary>
+		private void InitializeComponent()
+		{    
+			this.Load += new System.EventHandler(this.Page_Load);
+
+		}
+		#endregion
+	}
+}

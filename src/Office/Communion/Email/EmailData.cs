@@ -1,0 +1,71 @@
+namespace brametra.Office.Communion.Email
+{
+	#region
+	using System;
+	using System.Data;
+	#endregion
+	
+	/// <summary>
+	/// EmailData 的摘要说明。
+	/// </summary>
+	public class EmailData
+	{
+		public EmailData()
+		{
+		}
+
+
+	// 提取邮件所有信息
+	/// <summary>
+	/// 依据iEmailID提取邮件所有信息
+	/// </summary>
+	/// <param name="iEmailID">int</param>
+	/// <returns>DataTable</returns>
+	public static DataTable GetEmailInfo(int iEmailID)
+	{
+		DBZenberia DB=new DBZenberia();
+		String strSQLCommand= String.Format("SELECT * FROM 协同办公_内部邮件 WHERE 邮件编号={0}",iEmailID);
+		
+		DB.ExecuteSelectCommand(strSQLCommand,"EmailInfo");
+		return DB.theDataSet.Tables["EmailInfo"];
+	}
+	/// <summary>
+	/// 依据userid提取个人的所有相关邮件
+	/// </summary>
+	/// <param name="userID">string sender or receiver</param>
+	/// <returns>DataTable</returns>
+	public static DataTable GetAllEmailInfo(string userID)
+	{
+		DBZenberia DB=new DBZenberia();
+		string sUserID = userID==null ? null : userID.Replace("'","''");
+		String strSQLCommand= String.Format("SELECT * FROM 协同办公_内部邮件 WHERE (发信人='{0}' OR 收信人='{1}')",sUserID,sUserID);
+		
+		DB.ExecuteSelectCommand(strSQLCommand,"EmailInfo");
+		return DB.theDataSet.Tables["EmailInfo"];
+	}
+	/// <summary>
+	/// 依据邮件ID提取邮件状态
+	/// </summary>
+	/// <param name="iEmailID">int</param>
+	/// <returns>int</returns>
+	public static int GetEmailState(int iEmailID)
+	{
+		DBZenberia DB=new DBZenberia();
+		String strSQLCommand=String.Format("SELECT 阅读标记 FROM 协同办公_内部邮件 WHERE 邮件编号={0}",iEmailID);
+		
+		DB.ExecuteSelectCommand(strSQLCommand,"EmailState");
+		return int.Parse(DB.theDataSet.Tables["EmailState"].Rows[0][0].ToString());
+	}
+	/// <summary>
+	/// 依据邮件ID更新邮件状态
+	/// </summary>
+	/// <param name="iEmailID">int</param>
+	public static void UpdateEmailState(int iEmailID)
+	{
+		DBZenberia DB=new DBZenberia();
+		String ModifyCommand=String.Format("UPDATE 协同办公_内部邮件 SET 阅读标记=1 WHERE 邮件编号={0}",iEmailID);
+		DB.ExecuteModifyCommand(ModifyCommand);
+	}
+	
+	}
+}

@@ -1,0 +1,49 @@
+namespace brametra.Office.Communion.Email
+{
+	using System;
+	using System.Web;
+	using System.Web.UI.WebControls;
+	using System.Web.UI.HtmlControls;
+	using System.Web.UI;
+
+	/// <summary>
+	/// InfoCue 的摘要说明。
+	/// </summary>
+	public class InfoCue : System.Web.UI.Page
+	{
+		#region Web 窗体设计器生成的代码
+		override protected void OnInit(EventArgs e)
+		{
+			//
+			// CODEGEN: 该调用是 ASP.NET Web 窗体设计器所必需的。
+			//
+			InitializeComponent();
+			base.OnInit(e);
+		}
+		
+		/// <summary>
+		/// 设计器支持所需的方法 - 不要使用代码编辑器修改
+		/// 此方法的内容。
+		/// </summary>
+		private void InitializeComponent()
+		{    
+			this.Load += new System.EventHandler(this.Page_Load);
+		}
+		#endregion
+
+		protected System.Web.UI.WebControls.Label Info;
+		private void Page_Load(object sender, System.EventArgs e)
+		{
+			if (Request["action"] != null )
+			{
+				switch (Request["action"])
+				{
+					case "SendEmailSuccess":
+					
+						Info.Text = "邮件已经发送给: " +Server.HtmlEncode(Request["Receiver"]);
+					break;
+				}
+			}
+		}
+	}
+}

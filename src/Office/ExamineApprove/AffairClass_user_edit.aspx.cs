@@ -1,0 +1,104 @@
+using System;
+using System.Data;
+using System.Web;
+using System.Web.SessionState;
+using System.Web.UI;
+using System.Web.UI.WebControls;
+using System.Web.UI.HtmlControls;
+
+
+namespace brametra.Office.ExamineApprove
+{
+	/// <summary>
+	/// AffairClass_user_edit 的摘要说明。
+	/// </summary>
+	public class AffairClass_user_edit : System.Web.UI.Page
+	{
+		protected Microsoft.Web.UI.WebControls.Toolbar Toolbar1;
+		protected System.Web.UI.WebControls.TextBox txtClassName;
+		protected System.Web.UI.WebControls.Label LbeClassName;
+		protected System.Web.UI.WebControls.Label lbeClassDescription;
+		protected System.Web.UI.WebControls.TextBox txtClassDescription;
+
+		
+		/// <summary>
+		/// Same load rules as the system edit page: AffairNO must be numeric and must exist.
+		/// </summary>
+		private void Page_Load(object sender, System.EventArgs e)
+		{
+			// 在此处放置用户代码以初始化页面
+            if (!IsPostBack)
+            {
+                ViewState["AffairNO"] = Request["AffairNO"];
+
+                DataTable DT = GetAffairInfo(Int32.Parse(Request["AffairNO"]));
+                txtClassName.Text = DT.Rows[0]["类别名称"].ToString();
+                txtClassDescription.Text = (DT.Rows[0]["说明"]==System.DBNull.Value) ? "" : DT.Rows[0]["说明"].ToString() ;
+
+            }
+		}
+
+        //获取[事务类别]分类的数据
+        protected DBZenberia f_database = new DBZenberia();
+
+        private DataTable GetAffairInfo(int iNO)
+        {
+            string sSql = String.Format("SELECT * FROM 协同办公_事务类别 WHERE 类别编号={0}", iNO);
+            f_database.ExecuteSelectCommand(sSql, "result");
+            return f_database.theDataSet.Tables["result"];
+        }
+
+        //更新数据
+        private void UpdateData()
+        {
+            // Unlike the system edit page, this one matches by category number from view state, so
+            // the name itself can be renamed here.
+            string sSql = String.Format("UPDATE 协同办公_事务类别 SET 说明='{0}', 类别名称='{1}' WHERE 类别编号={2}", txtClassDescription.Text.Replace("'", "''"), txtClassName.Text.Replace("'", "''"), int.Parse(ViewState["AffairNO"].ToString()));
+            f_database.ExecuteModifyCommand(sSql);
+
+        }
+		#region Web Form 设计器生成的代码
+		override protected void OnInit(EventArgs e)
+		{
+			//
+			// CODEGEN: 该调用是 ASP.NET Web 窗体设计器所必需的。
+			//
+			InitializeComponent();
+			base.OnInit(e);
+		}
+		
+		/// <summary>
+		/// 设计器支持所需的方法 - 不要使用代码编辑器修改
+		/// 此方法的内容。
+		/// </summary>
+		private void InitializeComponent()
+		{   
+			this.Toolbar1.ButtonClick += new System.EventHandler(this.Toolbar1_ButtonClick);
+			this.Load += new System.EventHandler(this.Page_Load);
+
+		}
+		#endregion
+
+        private void Toolbar1_ButtonClick(object sender, System.EventArgs e)
+        {
+            Microsoft.Web.UI.WebControls.ToolbarButton bt2 = (Microsoft.Web.UI.WebControls.ToolbarButton)sender;
+            switch (bt2.Text)
+            {
+                case "保存"://保存
+                    // An empty name is refused before the update.
+                    if (txtClassName.Text == "")
+                    {
+                        JSUtil.Alert(this, "[类别名称]不能为空，请填写！");
+                        return;
+                    }
+                    UpdateData();
+                    MCUtil.SetReturnValue(this, "AffairClass_main.aspx?action=ShowAll");
+                    break;
+
+                case "退出"://退出，关闭目前窗口
+                    JSUtil.CloseParent(this);
+                    break;
+            }
+        }
+	}
+}

@@ -1,0 +1,42 @@
+namespace brametra.Office.ExamineApprove
+{
+	using System;
+	using System.Web;
+	using System.Web.UI.WebControls;
+	using System.Web.UI.HtmlControls;
+
+	/// <summary>
+	///		Query_print_top 的摘要说明。
+	/// </summary>
+	public class Query_print_top : System.Web.UI.Page
+	{
+		protected Microsoft.Web.UI.WebControls.Toolbar f_toolbar;
+		private void Page_Load(object sender, System.EventArgs e)
+		{
+			if(!IsPostBack)
+			{
+				f_toolbar.Attributes.Add("onbuttonclick","toolbar_onbuttonclick()");
+			}
+		}
+
+		#region Web 窗体设计器生成的代码
+		protected override void OnInit(EventArgs e)
+		{
+			//
+			// CODEGEN: 该调用是 ASP.NET Web 窗体设计器所必需的。
+			//
+			InitializeComponent();
+			base.OnInit(e);
+		}
+		
+		/// <summary>
+		///		设计器支持所需的方法 - 不要使用代码编辑器修改
+		///		此方法的内容。
+		/// </summary>
+		private void InitializeComponent()
+		{    
+			this.Load += new System.EventHandler(this.Page_Load);
+		}
+		#endregion
+	}
+}

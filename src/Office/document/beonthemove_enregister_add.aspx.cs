@@ -1,0 +1,229 @@
+using Microsoft.Web.UI.WebControls;
+using System;
+using System.Data;
+using System.Web;
+using System.Web.SessionState;
+using System.Web.UI;
+using System.Web.UI.WebControls;
+using System.Web.UI.HtmlControls;
+using System.Web.Security;
+using System.Data.SqlClient;
+using brametra.CustomControl;
+using DataFormWork; 
+using MessageWork; 
+using brametra.Hebi4Mail.DBUtility;
+namespace brametra.Office.document
+{
+	/// <summary>
+	/// beonthemove_new_add 的摘要说明。
+	/// </summary>
+	public class beonthemove_enregister_add : System.Web.UI.Page
+	{
+		protected System.Web.UI.WebControls.Label Label1;
+		protected System.Web.UI.WebControls.TextBox txtTimeLimit;
+		protected System.Web.UI.WebControls.Label Label2;
+		protected System.Web.UI.WebControls.Label Label3;
+		protected System.Web.UI.WebControls.Label Label4;
+		protected System.Web.UI.WebControls.Label Label5;
+		protected System.Web.UI.WebControls.Label Label6;
+		protected System.Web.UI.WebControls.Label Label7;
+		protected System.Web.UI.WebControls.Label Label8;
+		protected System.Web.UI.WebControls.Label Label9;
+		protected System.Web.UI.WebControls.Label Label10;
+		protected System.Web.UI.WebControls.Label Label11;
+		protected System.Web.UI.WebControls.DropDownList ddlPosition;
+		protected System.Web.UI.WebControls.DropDownList ddlSort;
+		protected System.Web.UI.WebControls.DropDownList ddlSecretLevel;
+		protected System.Web.UI.WebControls.DropDownList ddlExigenceDegree;
+		protected System.Web.UI.WebControls.TextBox txtTitle;
+		protected System.Web.UI.WebControls.TextBox txtSummary;
+		protected System.Web.UI.WebControls.TextBox txtTopic;
+		protected System.Web.UI.WebControls.TextBox txtDispatchUnit;
+		
+		protected System.Web.UI.WebControls.TextBox txtAcceptDocumentUnit;
+		protected System.Web.UI.WebControls.TextBox txtDocumentNumber;
+		protected System.Web.UI.WebControls.TextBox txtAnnotations;
+		protected Microsoft.Web.UI.WebControls.Toolbar Toolbar1;
+
+		#region
+		//创建公文类别的DropDownList
+		private void InitddlSort()
+		{  
+			string strSql="select * from 协同办公_公文类别 order by 类别名称";
+			DBZenberia db=new DBZenberia();
+			db.ExecuteSelectCommand(strSql,"协同办公_公文类别");
+
+			ListItem tmpItem;
+			DataTable DT=db.theDataSet.Tables["协同办公_公文类别"];
+			for(int i=0;i<DT.Rows.Count;i++)
+			{  
+				tmpItem = new ListItem(DT.Rows[i]["类别名称"].ToString(),DT.Rows[i]["类别序号"].ToString());			
+				ddlSort.Items.Add(tmpItem);				
+			}					
+		}
+		//创建密级的DropDownList
+		private void InitddlSecretLevel()
+		{
+			string strSql="select * from 协同办公_密级权限 order by 密级级别";
+			DBZenberia db=new DBZenberia();
+			db.ExecuteSelectCommand(strSql,"协同办公_密级权限");
+			ListItem tmpItem;
+			DataTable DT=db.theDataSet.Tables["协同办公_密级权限"];
+			for(int i=0;i<DT.Rows.Count;i++)
+			{  
+			tmpItem = new ListItem(DT.Rows[i]["密级名称"].ToString(),DT.Rows[i]["密级序号"].ToString());			
+			ddlSecretLevel.Items.Add(tmpItem);				
+			}
+					
+
+		}
+
+		private void TextBoxes_Init(string strID)
+		{  
+		   string strSql="select * from 协同办公_公文时限 where 公文序号='"+strID.Replace("'","''")+"'";
+			DBZenberia db=new DBZenberia();
+			db.ExecuteSelectCommand(strSql,"协同办公_公文时限");
+			DataTable DT=db.theDataSet.Tables["协同办公_公文时限"];
+			for(int i=0;i<ddlPosition.Items.Count;i++)
+			{
+				if(ddlPosition.Items[i].Value.Trim()==DT.Rows[0]["内外公文标志"].ToString().Trim())
+				{
+					ddlPosition.Items[i].Selected=true;
+				}
+			}
+			for(int i=0;i<ddlSort.Items.Count;i++)
+			{
+				if(ddlSort.Items[i].Value.Trim()==DT.Rows[0]["公文类别"].ToString().Trim())
+				{
+					ddlSort.Items[i].Selected=true;
+				}
+			}
+			for(int i=0;i<ddlSecretLevel.Items.Count;i++)
+			{
+				if(ddlSecretLevel.Items[i].Value.Trim()==DT.Rows[0]["密级"].ToString().Trim())
+				{
+					ddlSecretLevel.Items[i].Selected=true;
+				}
+			}
+			for(int i=0;i<ddlExigenceDegree.Items.Count;i++)
+			{
+				if(ddlExigenceDegree.Items[i].Value.Trim()==DT.Rows[0]["紧急程度"].ToString().Trim())
+				{
+					ddlExigenceDegree.Items[i].Selected=true;
+				}
+			}
+			 this.txtDocumentNumber.Text=DT.Rows[0]["公文字号"].ToString();
+			 this.txtTitle.Text=DT.Rows[0]["公文标题"].ToString();
+			 this.txtSummary.Text=DT.Rows[0]["公文摘要"].ToString();
+			 this.txtTopic.Text=DT.Rows[0]["主题词"].ToString();
+			 this.txtDispatchUnit.Text=DT.Rows[0]["发文单位名称"].ToString();
+			 this.txtAcceptDocumentUnit.Text=DT.Rows[0]["收文单位名称"].ToString();
+			 this.txtAnnotations.Text=DT.Rows[0]["附注"].ToString();
+             this.txtTimeLimit.Text=DT.Rows[0]["公文办理时限"].ToString();
+
+		}
+
+		#endregion
+
+        
+		private void Page_Load(object sender, System.EventArgs e)
+		{
+				if(Session["uid"]==null || Session["uid"].ToString()=="")
+				{
+					Response.Redirect(Request.ApplicationPath +"/PleaseLogin.aspx");
+					Response.End(); 
+					return;
+				}
+		 
+				if(!IsPostBack)
+				{
+				  InitddlSort();
+				  InitddlSecretLevel();
+              
+				  this.txtTimeLimit.Attributes.Add("OnDblClick","return TextBoxes_OnDblClick('办理时限')");
+				 }
+		 
+				if(Session["Date"]!=null)
+				{
+					switch(this.ViewState["KindCommon"].ToString())
+					{
+						case "办理时限":
+						this.txtTimeLimit.Text = Session["Date"].ToString();
+						this.ViewState["KindCommon"]=null;
+						Session["Date"]=null;
+						break;
+					}
+				}
+				else if(Request["HiddenCommon"]!=null && Request["HiddenCommon"]!="")
+				{
+					switch(Request["HiddenCommon"]) 
+					{
+						case "办理时限":
+						{
+							JSUtil.OpenDialog(this,"../../BaseInfo/CorporationInfo/calendardate_dialog.aspx",300,250,"beonthemove_workout_add");
+							this.ViewState["KindCommon"]="办理时限";
+							break;
+						}
+					
+					}
+				}
+				JSUtil.ExecuteBlock(this,"parent.frames[\"main\"].beonthemove_enregister_add.HiddenCommon.value=\"\"");
+
+				if(Session["Event"]!=null)
+				{  
+					this.ViewState["SelectionNumber"]=Session["Event"].ToString();
+					Session["Event"]=null;
+					this.TextBoxes_Init(this.ViewState["SelectionNumber"].ToString());
+				}
+		}
+
+        #region Web 窗体设计器生成的代码
+		override protected void OnInit(EventArgs e)
+		{
+			//
+			// CODEGEN: 该调用是 ASP.NET Web 窗体设计器所必需的。
+			//
+			InitializeComponent();
+			base.OnInit(e);
+		}
+		
+		/// <summary>
+		/// 设计器支持所需的方法 - 不要使用代码编辑器修改
+		/// 此方法的内容。
+		/// </summary>
+		private void InitializeComponent()
+		{    
+			this.Toolbar1.ButtonClick += new System.EventHandler(this.Toolbar1_ButtonClick);
+			this.Load += new System.EventHandler(this.Page_Load);
+			this.PreRender += new System.EventHandler(this.beonthemove_enregister_add_PreRender);
+
+		}
+		#endregion
+	   #region 新添加的事件处理程序
+		private void Toolbar1_ButtonClick(object sender, System.EventArgs e)
+		{
+			if(sender.ToString()=="ToolbarButton - btnCancel")
+			{
+				JSUtil.CloseWindow(this);
+				return;
+			}
+			else if(sender.ToString()=="ToolbarButton - btnAdd")
+			{
+
+			}
+			else if(sender.ToString()=="ToolbarButton - btnCustomizeFlow")
+			{
+
+			}
+			else if(sender.ToString()=="ToolbarButton - btnBeOnTheMove")
+			{
+
+			}
+		}
+		private void beonthemove_enregister_add_PreRender(object sender, System.EventArgs e)
+		{
+			this.RegisterHiddenField("HiddenCommon", Request["HiddenCommon"]);
+		}
+		#endregion
+	}
+}

@@ -1,0 +1,48 @@
+using System;
+using System.ComponentModel;
+using System.Web;
+using System.Web.SessionState;
+using System.Web.UI;
+using System.Web.UI.WebControls;
+using System.Web.UI.HtmlControls;
+
+namespace brametra.Office.document
+{
+	/// <summary>
+	/// Summary description for beonthemove_main_TurnJump.
+	/// </summary>
+	
+	public class beonthemove_main_TurnJump : System.Web.UI.Page
+	{
+		private void Page_Load(object sender, System.EventArgs e)
+		{
+		}
+
+		#region Web Form Designer generated code
+		override protected void OnInit(EventArgs e)
+		{
+			//
+			// CODEGEN: This call is required by the ASP.NET Web Form Designer.
+			//
+			InitializeComponent();
+			base.OnInit(e);
+		}
+		
+		/// <summary>
+		/// Required method for Designer support - do not modify
+		/// the contents of this method with the code editor.
+		/// </summary>
+		private void InitializeComponent()
+		{    
+            this.Load += new System.EventHandler(this.Page_Load);
+			this.Init += new System.EventHandler(this.beonthemove_main_TurnJump_Init);
+
+		}
+		#endregion
+
+		private void beonthemove_main_TurnJump_Init(object sender, System.EventArgs e)
+		{
+		}
+
+	}
+}

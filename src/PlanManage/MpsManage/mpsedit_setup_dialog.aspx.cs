@@ -1,0 +1,34 @@
+using System;
+using System.Web;
+using System.Web.SessionState;
+using System.Web.UI;
+using System.Web.UI.WebControls;
+using System.Web.UI.HtmlControls;
+
+namespace brametra.PlanManage.MpsManage {
+        /// <summary>
+        /// mpsedit_setup_dialog 摘要。
+        /// </summary>
+	public class mpsedit_setup_dialog : System.Web.UI.Page {
+
+        #region Web 窗体设计器生成的代码
+        protected override void OnInit(EventArgs e) {
+            InitializeComponent();
+            base.OnInit(e);
+        }
+
+        /// <summary>
+        /// 设计器支持所需的方法 - 不要使用代码编辑器修改
+        /// 此方法的内容。
+        /// </summary>
+        private void InitializeComponent() {
+            this.Load += new System.EventHandler(this.Page_Load);
+
+        }
+        #endregion
+         private void Page_Load(object sender, System.EventArgs e) {
+
+
+        }
+    }
+}

@@ -1,0 +1,68 @@
+using System;
+using System.Web;
+using System.Web.SessionState;
+using System.Web.UI;
+using System.Web.UI.WebControls;
+using System.Web.UI.HtmlControls;
+using Microsoft.Web.UI.WebControls;
+
+namespace brametra.PlanManage.MpsManage
+{
+	public class mpsmanage_matersearch_frame : System.Web.UI.Page
+	{
+
+		#region Web Form 设计器生成的控件
+		protected System.Web.UI.WebControls.Label Label1;
+		protected System.Web.UI.WebControls.TextBox txtSearch;
+        protected Microsoft.Web.UI.WebControls.Toolbar Toolbar1;
+		#endregion
+		private void Page_Load(object sender, System.EventArgs e)
+		{
+			if(Session["uid"] == null || Session["uid"].ToString() == "")
+			{
+				// Response.End stops the request so nothing after the redirect runs for a user
+				// without a login.
+				Response.Redirect(Request.ApplicationPath + "/PleaseLogin.aspx");
+				Response.End();
+			}
+		}
+
+		#region Web 窗体设计器生成的代码
+		override protected void OnInit(EventArgs e)
+		{
+			//
+			// CODEGEN: 该调用是 ASP.NET Web 窗体设计器所必需的。
+			//
+			InitializeComponent();
+			base.OnInit(e);
+		}
+		
+		/// <summary>
+		/// 设计器支持所需的方法 - 不要使用代码编辑器修改
+		/// 此方法的内容。
+		/// </summary>
+		private void InitializeComponent()
+		{
+			this.Toolbar1.ButtonClick += new System.EventHandler(this.Toolbar1_ButtonClick);
+			this.Load += new System.EventHandler(this.Page_Load);
+		}
+		#endregion
+
+		private void Toolbar1_ButtonClick(object sender, System.EventArgs e)
+		{
+			if(sender.ToString() == "ToolbarButton - btnCancel")
+			{
+				JSUtil.CloseWindow(this);
+			}
+			else if(sender.ToString() == "ToolbarButton - btnOK")
+			{
+				// These two session values are read by the top and right frames to run the search
+				// after this dialog closes.
+				Session.Add("Event","Search");
+				Session.Add("EventArg",txtSearch.Text);
+				JSUtil.ExecuteBlock(this,"window.returnValue=\"SubmitForm\";");
+				JSUtil.CloseWindow(this);
+			}
+		}
+	}
+}

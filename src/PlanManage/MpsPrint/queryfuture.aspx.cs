@@ -1,0 +1,45 @@
+using System;
+using System.Web;
+using System.Web.SessionState;
+using System.Web.UI;
+using System.Web.UI.WebControls;
+using System.Web.UI.HtmlControls;
+
+namespace brametra.PlanManage.MpsPrint
+{
+	/// <summary>
+	/// queryfuture 的摘要说明。
+	/// </summary>
+	public class queryfuture : System.Web.UI.Page
+	{
+	
+		/// <summary>
+		/// This page only forwards to the MrpManage page under the same application root.
+		/// </summary>
+		private void Page_Load(object sender, System.EventArgs e)
+		{
+			// Redirect ends the response here, so nothing after this runs.
+			Response.Redirect(Request.ApplicationPath+"/PlanManage/MrpManage/queryfuture.aspx");
+		}
+
+		#region Web 窗体设计器生成的代码
+		protected override void OnInit(EventArgs e)
+		{
+			//
+			// CODEGEN: 该调用是 ASP.NET Web 窗体设计器所必需的。
+			//
+			InitializeComponent();
+			base.OnInit(e);
+		}
+		
+		/// <summary>
+		/// 设计器支持所需的方法 - 不要使用代码编辑器修改
+		/// 此方法的内容。
+		/// </summary>
+		private void InitializeComponent()
+		{    
+			this.Load += new System.EventHandler(this.Page_Load);
+		}
+		#endregion
+	}
+}

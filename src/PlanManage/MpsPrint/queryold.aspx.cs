@@ -1,0 +1,37 @@
+using System;
+
+namespace brametra.PlanManage.MpsPrint
+{
+	/// <summary>
+	/// queryold 的摘要说明。
+	/// </summary>
+	public class queryold : System.Web.UI.Page
+	{
+	
+		/// <summary>
+		/// Empty page; it has no handlers beyond the designer's Load hook.
+		/// </summary>
+		private void Page_Load(object sender, System.EventArgs e)
+		{
+		}
+
+		protected override void OnInit(EventArgs e)
+		{
+			//
+			// CODEGEN: 该调用是 ASP.NET Web 窗体设计器所必需的。
+			//
+			InitializeComponent();
+			base.OnInit(e);
+		}
+		
+		/// <summary>
+		/// 设计器支持所需的方法 - 不要使用代码编辑器修改
+		/// 此方法的内容。
+		/// </summary>
+		private void InitializeComponent()
+		{    
+			this.Load += new System.EventHandler(this.Page_Load);
+
+		}
+	}
+}

@@ -1,0 +1,54 @@
+#region Using directives
+
+using System;
+using System.ComponentModel;
+using System.Web;
+using System.Web.SessionState;
+using System.Web.UI;
+using System.Web.UI.WebControls;
+using System.Web.UI.HtmlControls;
+
+#endregion
+
+namespace brametra.PlanManage.MrpManage {
+	/// <summary>
+	/// 需求日期选择框架
+	/// </summary>
+	public class forecastquery_date_frame : System.Web.UI.Page {
+		protected System.Web.UI.WebControls.Calendar Calendar1;
+
+		#region Web Form Designer generated code
+		override protected void OnInit(EventArgs e) {
+			//
+			// CODEGEN: This call is required by the ASP.NET Web Form Designer.
+			//
+			InitializeComponent();
+			base.OnInit(e);
+		}
+
+		/// <summary>
+		/// Required method for Designer support - do not modify
+		/// the contents of this method with the code editor.
+		/// </summary>
+		private void InitializeComponent() {
+			this.Calendar1.SelectionChanged += new System.EventHandler(this.Calendar1_SelectionChanged);
+			this.Load += new System.EventHandler(this.Page_Load);
+
+		}
+		#endregion
+
+		#region HexiEvent
+		private void Page_Load(object sender, System.EventArgs e) {
+
+		}
+
+		#endregion
+		#region EventHandler
+		private void Calendar1_SelectionChanged(object sender, System.EventArgs e) {
+			Session.Add("forecastquery_top_ChooseDate", Calendar1.SelectedDate.ToShortDateString());
+			JSUtil.ExecuteBlock(this, "window.returnValue=\"SubmitForm\"");
+			JSUtil.CloseWindow(this);
+		}
+		#endregion
+	}
+}

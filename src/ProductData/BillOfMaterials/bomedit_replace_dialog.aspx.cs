@@ -1,0 +1,47 @@
+using System;
+using System.ComponentModel;
+using System.Web;
+using System.Web.SessionState;
+using System.Web.UI;
+using System.Web.UI.WebControls;
+using System.Web.UI.HtmlControls;
+
+namespace brametra.ProductData.BillOfMaterials
+{
+	/// <summary>
+	/// Summary description for bomedit_replace_dialog.
+	/// </summary>
+	public class bomedit_replace_dialog : System.Web.UI.Page
+	{
+#region Web Form Designer generated code
+		/// <summary>
+		/// The designer-wired Load handler is attached before base initialisation runs.
+		/// </summary>
+		override protected void OnInit(EventArgs e)
+		{
+			//
+			// CODEGEN: This call is required by the ASP.NET Web Form Designer.
+			//
+			InitializeComponent();
+			base.OnInit(e);
+		}
+		
+		/// <summary>
+		/// Required method for Designer support - do not modify
+		/// the contents of this method with the code editor.
+		/// </summary>
+		private void InitializeComponent()
+		{    
+			this.Load += new System.EventHandler(this.Page_Load);
+		}
+		#endregion
+
+		/// <summary>
+		/// This dialog loads no data and checks no session.
+		/// </summary>
+		private void Page_Load(object sender, System.EventArgs e)
+		{
+
+		}
+	}
+}

@@ -1,0 +1,323 @@
+using System;
+using System.Collections;
+using System.Data;
+using System.Web;
+using System.Web.UI;
+using System.Web.UI.WebControls;
+using System.Web.UI.HtmlControls;
+using System.Data.SqlClient;
+using System.Configuration;
+
+namespace brametra.ProductData.BillOfMaterials
+{
+	/// <summary>
+	/// compare_main_below 的摘要说明。
+	/// </summary>
+	public class compare_main_below : System.Web.UI.Page
+	{
+		private SqlConnection sqlConnection1 = new SqlConnection(ConfigurationSettings.AppSettings["BrametraSqlConnectionString"]);
+		private SqlConnection sqlConnection2 = new SqlConnection(ConfigurationSettings.AppSettings["BrametraSqlConnectionString"]);
+		protected brametra.CustomControl.DataGridPro DataGridPro1;
+		private DataView dv;
+		ArrayList arrList_MaterielB=new ArrayList();
+		ArrayList arrList_MaterielA=new ArrayList();
+		int iCountA=0;
+		int iCountB=0;
+		private void ShowDataGrid()
+		{
+			DataGridPro1.Align =  brametra.CustomControl.DataGridPro.GridAlign.Full;
+			DataGridPro1.bAutoGenerateColumns=true;
+			DataGridPro1.bAllowSelection=false;
+			DataGridPro1.DataSource=dv;
+			DataGridPro1.DataBind();
+		}
+		/// <summary>
+		/// Collects every descendant of the product B into arrList_MaterielB breadth-first: the
+		/// list is the queue and iCountB is its read position. A part in several branches is added
+		/// once per occurrence, and a cycle in the structure never ends.
+		/// </summary>
+		private void Reduce_MaterielB(string strMateriel)
+		{
+			SqlCommand cmd=new SqlCommand();
+			cmd.CommandText="SELECT  子项编号 FROM	产品结构_结构文件  WHERE  父项编号=@ParentNo";
+			cmd.Parameters.Add(new SqlParameter("@ParentNo",strMateriel));
+			cmd.Connection=sqlConnection2;
+			sqlConnection2.Open();
+			SqlDataReader dr=cmd.ExecuteReader();
+			while(dr.Read())
+			{
+				arrList_MaterielB.Add(dr[0].ToString().Trim()) ;
+			}
+			dr.Close();
+			sqlConnection2.Close();
+			if(arrList_MaterielB.Count!=0 && iCountB<arrList_MaterielB.Count)
+			{
+				// Only one recursive call per level, so depth grows with the total number of
+				// parts, not the tree depth.
+				Reduce_MaterielB(arrList_MaterielB[iCountB++].ToString().Trim());
+			}
+
+		}
+		/// <summary>
+		/// Same walk for product A, on its own connection and counter so the two walks do not share
+		/// state.
+		/// </summary>
+		private void Reduce_MaterielA(string strMateriel)
+		{
+			SqlCommand cmd=new SqlCommand();
+			cmd.CommandText="SELECT  子项编号 FROM	产品结构_结构文件  WHERE  父项编号=@ParentNo";
+			cmd.Parameters.Add(new SqlParameter("@ParentNo",strMateriel));
+			cmd.Connection=sqlConnection1;
+			sqlConnection1.Open();
+			SqlDataReader dr=cmd.ExecuteReader();
+			while(dr.Read())
+			{
+				arrList_MaterielA.Add(dr[0].ToString().Trim()) ;
+			}
+			dr.Close();
+			sqlConnection1.Close();
+			if(arrList_MaterielA.Count!=0 && iCountA<arrList_MaterielA.Count)
+			{
+				Reduce_MaterielA(arrList_MaterielA[iCountA++].ToString().Trim());
+			}
+		}
+		/// <summary>
+		/// Lists the parts in B's tree absent from A's tree, reading master data for each with the
+		/// columns in ShowFields_compare.
+		/// </summary>
+		private void Get_Commissioner()
+		{
+			DataTable dt_list=new DataTable();
+			DataGridPro1.theDataGrid.Columns.Clear();
+			dt_list.Clear();
+			if(Session["ShowFields_compare"]==null)
+			{
+				JSUtil.Alert(this,"显示字段为空！");
+				return;
+			}
+			DataRow dr;
+			string[] strArr=(string[])(Session["ShowFields_compare"]);
+			for(int i=0;i<strArr.Length;i++)
+			{
+				dt_list.Columns.Add (new DataColumn(strArr[i].ToString().Trim(),typeof(string)));
+			}
+			for(int i=0;i<arrList_MaterielB.Count;i++)
+			{
+					// Duplicates in B's list give duplicate rows; parts with no master record are
+					// left out.
+					if(!arrList_MaterielA.Contains(arrList_MaterielB[i].ToString().Trim()))
+					{
+						SqlCommand cmd=new SqlCommand();
+						// Column names come from the session array and are joined into the SQL
+						// text, so they must be valid column names of the master table.
+						cmd.CommandText="select "+strArr[0];
+						for(int j=1;j<=strArr.GetUpperBound(0);j++)
+						{
+							cmd.CommandText+=","+strArr[j];
+						}
+						cmd.CommandText+="  from  物料档案_基本档案  where 物料编号=@MaterielNo";
+						cmd.Parameters.Add(new SqlParameter("@MaterielNo",arrList_MaterielB[i].ToString().Trim()));
+						cmd.Connection=sqlConnection1;
+						sqlConnection1.Open();
+						SqlDataReader dr_list=cmd.ExecuteReader() ;
+						if(dr_list.Read())
+						{
+						dr = dt_list.NewRow();
+						for(int j = 0; j<strArr.Length; j++)
+						{
+							// Reader columns are read by position, so the select list and the
+							// table columns share the same order.
+							dr[j] = dr_list[j].ToString().Trim();
+						}
+						dt_list.Rows.Add (dr);
+						}
+						dr_list.Close();
+						sqlConnection1.Close();
+					}
+				
+			}
+			// Kept in ViewState for Filter on postback and in Session for the filter dialog's
+			// member list.
+			this.ViewState.Add("dt_belowdt",dt_list);
+			Session.Add("dt_main_below",dt_list);
+			dv=new DataView(dt_list);
+			ShowDataGrid();
+		}
+		private void Show_Commissioner(string strMaterielA,string strMaterielB)
+		{
+			// Counters are reset before each walk; the lists start empty because a new page object
+			// is made per request.
+			iCountA=0;
+			Reduce_MaterielA(strMaterielA);
+			iCountB=0;
+			Reduce_MaterielB(strMaterielB);
+			Get_Commissioner();
+		}
+
+		private void Page_Load(object sender, System.EventArgs e)
+		{
+			DataGridPro1.bAllowSelection = false;
+			if(	!IsPostBack)
+			{
+				Session["dt_main_below"]=null;
+				UIUtil.ResetDataGridColumnWidth(DataGridPro1, 360);
+			}
+
+			//添加作用判断
+			if(Session["Event_Compare"]!=null)
+				{
+				// Both product numbers are needed once Event_Compare is set; a missing one throws
+				// here.
+				Show_Commissioner(Session["CompareStuffA"].ToString().Trim(),Session["CompareStuffB"].ToString().Trim());
+				}
+
+			// Events are consumed once and cleared so a later refresh does not reapply them.
+			if (Session["Event"] != null)
+			{
+			    switch( Session["Event"].ToString().Trim())
+				{
+					case "Filter":
+						Filter();
+						Session["Event"] = null;
+
+						break;
+
+					case "Setup":
+						Session["Event"] = null;
+						break;
+
+					case "Search":
+						ShowSearchResult();
+						Session["Event"]=null;
+						break;
+
+					default:
+						break;
+				}
+			}
+		}
+
+		#region Web 窗体设计器生成的代码
+		override protected void OnInit(EventArgs e)
+		{
+			//
+			// CODEGEN: 该调用是 ASP.NET Web 窗体设计器所必需的。
+			//
+			InitializeComponent();
+			base.OnInit(e);
+		}
+		/// <summary>
+		/// 设计器支持所需的方法 - 不要使用代码编辑器修改
+		/// 此方法的内容。
+		/// </summary>
+		private void InitializeComponent()
+		{   
+			this.Load += new System.EventHandler(this.Page_Load);
+			this.Init += new System.EventHandler(this.compare_main_below_Init);
+
+		}
+		#endregion
+
+		private void Setup()
+		{
+		}
+
+		private void Filter()
+		{
+			// Filters the table saved by the last comparison; without one there is nothing to
+			// filter.
+			if(this.ViewState["dt_belowdt"]==null) return;
+			DataRow dr;
+			DataTable dt_list = new DataTable();
+			if(Session["ShowFields_compare"]==null)
+			{
+				JSUtil.Alert(this,"显示字段为空！");
+				return;
+			}
+			string[] strArr=(string[])(Session["ShowFields_compare"]);
+			for(int i=0;i<strArr.Length;i++)
+			{
+				dt_list.Columns.Add (new DataColumn(strArr[i].ToString().Trim(),typeof(string)));
+			}
+			// EventArg is the clause checked by the filter dialog against the master table schema.
+			DataRow[] rs=((DataTable)this.ViewState["dt_belowdt"]).Select(Session["EventArg"].ToString().Trim());
+			for(int i=0;i<rs.Length;i++)
+			{
+				dr = dt_list.NewRow();
+				for(int j = 0; j<strArr.Length; j++)
+				{
+					// Values are copied by position, relying on the saved table having the same
+					// column order as ShowFields_compare.
+					dr[j] = rs[i][j];
+				}
+				dt_list.Rows.Add (dr);
+			}
+			DataGridPro1.Align =  brametra.CustomControl.DataGridPro.GridAlign.Full;
+			DataGridPro1.bAutoGenerateColumns=true;
+			DataGridPro1.bAllowSelection=false;
+			DataGridPro1.DataSource=dt_list;
+			DataGridPro1.DataBind();
+		}
+		private void ShowSearchResult()
+		{
+			// Search only hides grid rows whose joined cell text lacks EventArg; data is not
+			// reloaded.
+			for(int i=0;i<this.DataGridPro1.theDataGrid.Items.Count;i++)
+			{
+				string tempValue=null;
+				for(int j=0;j<DataGridPro1.theDataGrid.Items[i].Cells.Count;j++)
+				{
+					tempValue+= DataGridPro1.theDataGrid.Items[i].Cells[j].Text.ToString().Trim();
+				}
+				if(tempValue!=null && tempValue.IndexOf(Session["EventArg"].ToString().Trim())>=0)
+				{
+					DataGridPro1.theDataGrid.Items[i].Visible=true;
+				}
+				else
+				{
+					DataGridPro1.theDataGrid.Items[i].Visible=false;
+				}
+			}
+		}
+		/// <summary>
+		/// 为了实现页面间值传递设置的初始值
+		/// </summary>
+		private void compare_main_below_Init(object sender, System.EventArgs e)
+		{
+			// Field lists are only set up before a comparison starts, so choices made for a
+			// running comparison stay in place.
+			if(Session["Event_Compare"]==null)
+			{
+				Session.Remove("DataGridSelection");
+				Session.Remove("AllFields");
+				Session.Remove("ShowFields");
+				Session.Remove("KeyField");
+				Session.Remove("OrderField");
+				Session.Remove("NoOrderFields");
+				Session.Remove("DefineID");
+				// The first entry is the key field and the first selected column.
+				string[] strArrAll=new string[16];
+				strArrAll[0]="物料编号";
+				strArrAll[1]="物料名称";
+				strArrAll[2]="物料规格";
+				strArrAll[3]="物料序号";
+				strArrAll[4]="物料分类";
+				strArrAll[5]="商品代码";
+				strArrAll[6]="库存";
+				strArrAll[7]="控制";
+				strArrAll[8]="购制";
+				strArrAll[9]="低位代码";
+				strArrAll[10]="帐本号";
+				strArrAll[11]="帐页号";
+				strArrAll[12]="计划员";
+				strArrAll[13]="采购员";
+				strArrAll[14]="保管员";
+				strArrAll[15]="基本备注";
+				Session.Add("AllFields_compare",strArrAll);
+				Session.Add("ShowFields_compare",strArrAll);
+				Session.Add("KeyField_compare",strArrAll[0]);
+				Session.Add("NoOrderFields_compare","");
+			}
+		}
+	}
+}

@@ -1,0 +1,47 @@
+using System;
+using System.Web;
+using System.Web.UI.WebControls;
+using System.Web.UI.HtmlControls;
+using System.Data.SqlClient;
+
+namespace brametra.ProductData.BillOfMaterials
+{
+	/// <summary>
+	/// reverse 的摘要说明。
+	/// </summary>
+	public class reverse : System.Web.UI.Page
+	{
+
+	
+		#region  Web 窗体设计器生成的代码
+		/// <summary>
+		/// Only wires Page_Load, which is empty; the page does nothing on the server beyond the
+		/// base page lifecycle.
+		/// </summary>
+		override protected void OnInit(EventArgs e)
+		{
+			//
+			// // CODEGEN: 该调用是 ASP.NET Web 窗体设计器所必需的。
+			//
+			InitializeComponent();
+			base.OnInit(e);
+		}
+		
+		/// <summary>
+		/// // 设计器支持所需的方法 - 不要使用代码编辑器修改
+		/// </summary>
+		private void InitializeComponent()
+		{    
+			this.Load += new System.EventHandler(this.Page_Load);
+
+		}
+		#endregion
+
+		private void Page_Load(object sender, System.EventArgs e)
+		{
+		
+		}
+
+		
+	}
+}

@@ -1,0 +1,78 @@
+namespace brametra.ProductData.StandardCost{using System;using System.Data;using System.Drawing;
+using System.Web;using System.Web.UI.WebControls;using System.Web.UI.HtmlControls;using System.Collections;using System.Configuration;using System.Web.UI;using System.Web.UI.WebControls;using System.Web.UI.HtmlControls;
+using Microsoft.Web.UI.WebControls;using System.Data.SqlClient;using System.IO;public class reducecost_topnew : System.Web.UI.Page {
+protected System.Web.UI.WebControls.Label Label1;protected System.Web.UI.WebControls.Label Label2;protected System.Web.UI.WebControls.TextBox txtEnd;protected System.Web.UI.WebControls.TextBox txtStart;
+protected RadioButtonList RadioButtonList1;protected Microsoft.Web.UI.WebControls.Toolbar Toolbar1;protected RadioButtonList RadioButtonList2;protected CheckBoxList CheckBoxList1;protected System.Web.UI.WebControls.CheckBoxList CheckBoxList2;
+protected System.Web.UI.WebControls.Label Label3;protected System.Web.UI.WebControls.CheckBox chkSign;protected System.Web.UI.WebControls.CheckBox chkMuilty;protected System.Web.UI.WebControls.CheckBox chkNow;
+protected System.Web.UI.WebControls.CheckBox chkPlan;SqlConnection sqlConnection1=new SqlConnection(System.Configuration.ConfigurationSettings.AppSettings["BrametraSqlConnectionString"
+]);protected brametra.CustomControl.DialogDblMaxMin DialogDblMaxMin1;void Page_Load(object sender,EventArgs e){if(Request.QueryString["Event"]!=null){Session.Add("Event",Request.QueryString["Event"]);JSUtil.ExecuteBlock(this,
+"differencecost_top.action=\"differencecost_top.aspx\"");} if(!IsPostBack){UIUtil.AdjustToolbar(Toolbar1,Session["uid"].ToString(),"377");if(Session["nMenuNO"]!=null){string strResult
+=DBUtil.GetMenuDialogSize(Session["nMenuNO"].ToString());if(strResult!=null){string[] strArray=strResult.Split(new char[]{','}); if(strArray.GetUpperBound(0)== 2 && strArray[2].ToLower
+()=="max"){this.DialogDblMaxMin1.IsDialogMax = true;this.DialogDblMaxMin1.DialogLeft = -1;this.DialogDblMaxMin1.DialogTop = -1;try{this.DialogDblMaxMin1.DialogWidth = Int32.Parse(strArray[
+0]);}catch{}try{DialogDblMaxMin1.DialogHeight = Int32.Parse(strArray[1]);}catch{}}}}} if(null!=Session["Event"]){switch(Session["Event"].ToString()){case "Search":ToolbarButton btnSearch =
+ReturnItem("btnSearch",Toolbar1); ((Microsoft.Web.UI.WebControls.ToolbarLabel)btnSearch).Text="全部";((Microsoft.Web.UI.WebControls.ToolbarLabel)btnSearch).ImageUrl="../../images/all.png";if(chkSign.Checked){Session.Add("SetDesign","单级");
+} if(chkMuilty.Checked){Session.Add("SetDesign","多级");}if(chkNow.Checked){Session.Add("NowCost","当前成本");}if(chkPlan.Checked){Session.Add("PlanCost","计划成本");}JSUtil.SubmitForm(this,
+"parent.frames[\"frame_main\"].reducecost_mainnew");break;case "Filter":ToolbarButton btnFilter=ReturnItem("btnFilter",Toolbar1);((Microsoft.Web.UI.WebControls.ToolbarLabel)btnFilter).Text=
+"全部";((Microsoft.Web.UI.WebControls.ToolbarLabel)btnFilter).ImageUrl="../../images/all.png";if(chkSign.Checked){Session.Add("SetDesign","单级");}if(chkMuilty.Checked){Session.Add("SetDesign","多级"
+);}if(chkNow.Checked){Session.Add("NowCost","当前成本");}if(chkPlan.Checked){Session.Add("PlanCost","计划成本");}JSUtil.SubmitForm(this,"parent.frames[\"frame_main\"].reducecost_mainnew");
+break;}}}protected override  void OnInit(EventArgs e){ InitializeComponent(); base.OnInit(e); } private void InitializeComponent(){this.Toolbar1.ButtonClick+=new System.EventHandler(this.
+Toolbar1_ButtonClick);this.Load+=new System.EventHandler(this.Page_Load);this.Init+=new System.EventHandler(this.reducecost_topnew_Init);}bool IsThereBOM(){SqlCommand cmdParts=new SqlCommand(
+);cmdParts.Connection=sqlConnection1;cmdParts.CommandText="select 物料编号,产品系列"+" from 物料档案_设计档案 "+"  where 矩阵父项 = 1 "+ " AND  物料编号 IN (SELECT  父项编号 FROM 产品结构_结构文件)" +" AND 物料编号 >= @StartID"+" AND   物料编号 <= @EndID";
+cmdParts.Parameters.AddWithValue("@StartID",txtStart.Text.Trim());cmdParts.Parameters.AddWithValue("@EndID",txtEnd.Text.Trim());sqlConnection1.Open();SqlDataReader dr=cmdParts.ExecuteReader();if(dr.Read()){dr.Close();sqlConnection1.Close();return true;}dr.Close();sqlConnection1.Close();return
+ false;}private void Toolbar1_ButtonClick(object sender,EventArgs e){ if(sender.ToString()=="ToolbarButton - btnExit"){JSUtil.CloseWindow(this);return;}if(sender.ToString()==
+"ToolbarButton - btnHelp"){string strPath=Server.MapPath("\\brametra")+"\\help\\ProductData\\StandardCost\\reducecost.htm";if(File.Exists(strPath)){JSUtil.OpenIEWindowRight(this,"../../help/ProductData/StandardCost/reducecost.htm",400);
+}else{if(DBUtil.IsHelpExists("ProductData/StandardCost/reducecost.aspx")){JSUtil.OpenIEWindowRight(this,Request.ApplicationPath+"/CommonPage/help.aspx?FileName=ProductData/StandardCost/reducecost.aspx",250);
+}else{JSUtil.Alert(this,"帮助不存在！");} } return;} if(txtStart.Text==null||txtStart.Text.Trim()==""){JSUtil.Alert(this,"没有编号！兄弟");return;}if(txtEnd.Text==null||txtEnd.Text.Trim()==""){
+JSUtil.Alert(this,"没有编号！兄弟");return;}if(chkSign.Checked&&chkMuilty.Checked){JSUtil.Alert(this,"哎！你不可复选级次");return;}if(!chkSign.Checked&&!chkMuilty.Checked){JSUtil.Alert(this,
+"哎！你不可不选级次");return;}if(!chkNow.Checked&&!chkPlan.Checked){JSUtil.Alert(this,"哎！你怎还没有选择成本设置呢！");return;} if(chkSign.Checked){Session.Add("SetDesign","单级");}if(chkMuilty.Checked)
+{Session.Add("SetDesign","多级");}if(chkNow.Checked){Session.Add("NowCost","当前成本");}if(chkPlan.Checked){Session.Add("PlanCost","计划成本");}Session.Add("StartMaterID",txtStart.Text);Session.Add("EndMaterID",
+txtEnd.Text);switch(sender.ToString()){case "ToolbarButton - btnFind":if(IsThereBOM()){JSUtil.OpenDialog(this,"reducecost_series.aspx",560,380,"parent.frames[\"frame_main\"]."+"reducecost_mainnew");
+}else{Session.Add("Event","ShowAll"); JSUtil.SubmitForm(this,"parent.frames[\"frame_main\"].reducecost_mainnew");}break;case "ToolbarButton - btnSearch":ToolbarButton btnSearch=ReturnItem(
+"btnSearch",Toolbar1);if(((Microsoft.Web.UI.WebControls.ToolbarLabel)btnSearch).Text=="搜索"){JSUtil.OpenDialog(this,"reducecost_search_dialog.aspx",260,180,"reducecost_topnew");}else{
+((Microsoft.Web.UI.WebControls.ToolbarLabel)btnSearch).Text="搜索"; ((Microsoft.Web.UI.WebControls.ToolbarLabel)btnSearch).ImageUrl="../../images/search.png";Session.Add("Event","ShowAll");
+JSUtil.SubmitForm(this,"parent.frames[\"frame_main\"].reducecost_mainnew");}break;case "ToolbarButton - btnFilter":ToolbarButton btnFilter =ReturnItem("btnFilter",Toolbar1);
+if(((Microsoft.Web.UI.WebControls.ToolbarLabel)btnFilter).Text=="筛选"){JSUtil.OpenDialog(this,"reducecost_filter_dialog.aspx",380,310,"reducecost_topnew");}else{((Microsoft.Web.UI.WebControls.ToolbarLabel)
+btnFilter).Text="筛选"; ((Microsoft.Web.UI.WebControls.ToolbarLabel)btnFilter).ImageUrl="../../images/filter.png";Session.Add("Event","ShowAll");JSUtil.SubmitForm(this,"parent.frames[\"frame_main\"]."+
+"reducecost_mainnew");}break;case "ToolbarButton - btnSetup":JSUtil.OpenDialog(this,"reducecost_setup_dialog.aspx",380,310,"parent.frames[\"frame_main\"].reducecost_mainnew");
+break;case "ToolbarButton - btnOutput":Session.Add("Event","Output");JSUtil.SubmitForm(this,"parent.frames[\"frame_main\"].reducecost_mainnew");break;case "ToolbarButton - btnPrint":
+Session.Add("Event","Print");JSUtil.SubmitForm(this,"parent.frames[\"frame_main\"].reducecost_mainnew");break;}} protected ToolbarButton ReturnItem(string st,Toolbar bar){ for(int 
+i=0;i<bar.Items.Count;i++){ if(bar.Items[i].ID==st){ return (ToolbarButton)Toolbar1.Items[i];}} return (ToolbarButton)Toolbar1.Items[0];} private void 
+reducecost_topnew_Init(object sender,EventArgs e){if(!IsPostBack){Session.Remove("Event");Session.Remove("StartMaterID");Session.Remove("EndMaterID");Session.Remove("SetDesign");}Session.
+Remove("NowCost");Session.Remove("PlanCost");}}public class rollcost_dialog : System.Web.UI.Page {void Page_Load(object sender,EventArgs e){} override protected void OnInit(EventArgs e){InitializeComponent();
+base.OnInit(e);}private void InitializeComponent(){this.Load+=new System.EventHandler(this.Page_Load);}}public class rollcost : System.Web.UI.Page {protected System.Web.UI.WebControls.Label Label1;
+protected System.Web.UI.WebControls.Label Label2;protected System.Web.UI.WebControls.Label Label3;protected System.Web.UI.WebControls.TextBox txtStart;protected System.Web.UI.WebControls.TextBox
+ txtEnd;protected System.Web.UI.WebControls.DropDownList ddlType;protected System.Web.UI.WebControls.CheckBox chkID;protected System.Web.UI.WebControls.Label lblDisp;SqlConnection sqlConnection1
+=new SqlConnection(System.Configuration.ConfigurationSettings.AppSettings["BrametraSqlConnectionString"]);protected Microsoft.Web.UI.WebControls.Toolbar Toolbar1;void Page_Load(object sender,
+System.EventArgs e){if(Session["Disp"]!=null){Session.Remove("Disp");Roll();}lblDisp.Text="";}override protected void OnInit(EventArgs e){InitializeComponent();base.OnInit(e);}private void 
+InitializeComponent(){this.Toolbar1.ButtonClick+=new System.EventHandler(this.Toolbar1_ButtonClick);this.chkID.CheckedChanged+=new System.EventHandler(this.chkID_CheckedChanged);this.Load+=new 
+System.EventHandler(this.Page_Load);}private void Toolbar1_ButtonClick(object sender,EventArgs e){if(sender.ToString()=="ToolbarButton - btnExit"){JSUtil.CloseWindow(this);return;}if(sender.ToString()==
+"ToolbarButton - btnHelp"){string  strPath=Server.MapPath(Request.ApplicationPath)+"\\help\\ProductData\\StandardCost\\rollcost.htm"; if(File.Exists(strPath)){JSUtil.OpenIEWindowRight(this,Request.ApplicationPath+
+"/help/ProductData/StandardCost/rollcost.htm",250);}else{if(DBUtil.IsHelpExists("ProductData/StandardCost/rollcost.aspx")){JSUtil.OpenIEWindowRight(this,Request.ApplicationPath+"/CommonPage/Help.aspx?FileName=ProductData/StandardCost/rollcost.aspx",
+250);}else{ZenberiaDataBase db =new ZenberiaDataBase();JSUtil.Alert(this,db.Info(1400));}}return;} if(txtStart.Text==null||txtStart.Text.Trim()==""||txtEnd.Text==null||txtEnd.Text.Trim() ==""){JSUtil.Alert(
+this,"俺没有编号，同志！");return;}if(sender.ToString()=="ToolbarButton - btnRoll"){lblDisp.Text="正在滚动计划成本······";Session.Add("Disp","正在滚动计划成本······");JSUtil.SubmitForm(this);}}
+protected void Roll(){SqlCommand cmd =new SqlCommand(); cmd.Connection =sqlConnection1; sqlConnection1.Open(); cmd.CommandText="update 计划成本_成本主表"+ " set [计划成本_成本主表].计划材料增值=[计划成本_成本主表].当前材料增值"+","+"[计划成本_成本主表].计划人工增值=[计划成本_成本主表].当前人工增值"+","+"[计划成本_成本主表].计划制造增值=[计划成本_成本主表].当前制造增值"+","+"[计划成本_成本主表].计划材料累计=[计划成本_成本主表].当前材料累计"+","+"[计划成本_成本主表].计划人工累计=[计划成本_成本主表].当前人工累计"+","+"[计划成本_成本主表].计划制造累计=[计划成本_成本主表].当前制造累计"+","+"[计划成本_成本主表].滚动成本时间 = '"+DateTime.Now.ToString()+"'";cmd.CommandText+=" from 计划成本_成本主表,物料档案_基本档案 ";cmd.CommandText=cmd.CommandText+" where [计划成本_成本主表].物料编号 = [物料档案_基本档案].物料编号 and "+ddlType.SelectedItem.Value.ToString();
+if(Condition()!=null){cmd.CommandText =cmd.CommandText+" and "+Condition();} cmd.Parameters.AddWithValue("@StartID",txtStart.Text);cmd.Parameters.AddWithValue("@EndID",txtEnd.Text); try { cmd.ExecuteNonQuery(); DBUtil.WriteLog(Session["uid"].ToString(),Request.UserHostAddress,84,null,"滚动计划成本成功！");
+} catch{ sqlConnection1.Close();JSUtil.Alert(this,"滚动计划成本出错！");return;} sqlConnection1.Close();JSUtil.Alert(this,"兄弟！恭喜你，滚动计划成本成功");} protected string Condition(){ string 
+strStart =null; string strEnd =null; string strRet=null; if(chkID.Checked){ if(txtStart.Text !=null && txtStart.Text !="" ){strStart =" [物料档案_基本档案].物料编号 >= @StartID ";}
+if(txtEnd.Text !=null && txtEnd.Text !="" ){strEnd  ="  [物料档案_基本档案].物料编号 <= @EndID ";}if(strStart !=null &&strEnd !=null ){ strRet =strStart +" and " +strEnd ; return  strRet ;
+}if(strStart !=null &&strEnd ==null ){return strStart ;} if(strStart ==null &&strEnd !=null ){return strEnd ;}if(strStart ==null &&strEnd ==null ){return null ;}} return null ;}private void 
+chkID_CheckedChanged(object sender, System.EventArgs e){ txtStart.Enabled =true; txtEnd.Enabled =true;} }public class standardcost : System.Web.UI.Page {	protected ZenberiaDataBase db
+ =new ZenberiaDataBase();protected int nHorizonImageSpace=30;protected int nVerticalImageSpace=30;protected int nRowImageNum=4;void Page_Load(object sender,EventArgs e){ if(Session["uid"]==null||
+Session["uid"].ToString()==""){ Response.Redirect(Request.ApplicationPath +"/PleaseLogin.aspx");Response.End(); return;} int nMenuNum;int[] nMenuNOArray;string[] strArray1,strArray2;string[] 
+strMenuNameArray=db.GetSubMenuForCurUser(78,Session["uid"].ToString(),out nMenuNum, out nMenuNOArray, out strArray1, out strArray2);for(int i=0;i<nMenuNum;i++) {if(strArray2[i]!="images.gif"){
+brametra.CustomControl.MenuImageButton menuImageButton =(brametra.CustomControl.MenuImageButton)LoadControl("/brametra/CustomControl/MenuImageButton.ascx");menuImageButton.ID="MenuImageButton"+
+string.Format("{0}",i);menuImageButton.ImageUrl="../"+strArray2[i];menuImageButton.NavigateUrl =Path.GetFileName((string)strArray1[i]).Replace(".","_dialog.")+"?MenuName="+Server.UrlEncode(strMenuNameArray[
+i]);menuImageButton.Text=strMenuNameArray[i];menuImageButton.x =(i%nRowImageNum)*(80)+(i%nRowImageNum+1)*nHorizonImageSpace;menuImageButton.y=(int)i/nRowImageNum*(100)+((int)i/
+nRowImageNum+1)*nVerticalImageSpace;menuImageButton.RelatedTableName=strMenuNameArray[i];this.FindControl("standardcost").Controls.Add(menuImageButton);}}} override protected void OnInit(
+EventArgs e){InitializeComponent();base.OnInit(e);}private void InitializeComponent(){this.Load+=new System.EventHandler(this.Page_Load);}}public class sumcost1 : System.Web.UI.Page {void Page_Load(
+object sender,EventArgs e){}override protected void OnInit(EventArgs e){InitializeComponent();base.OnInit(e);}private void InitializeComponent(){this.Load+=new System.EventHandler(this.Page_Load);
+}}public class sumcost_main : System.Web.UI.Page {protected System.Web.UI.WebControls.Label Label1;protected System.Web.UI.WebControls.Label Label2;protected System.Web.UI.WebControls.Label 
+Label3;protected System.Web.UI.WebControls.TextBox txtStart;protected System.Web.UI.WebControls.TextBox txtEnd;protected System.Web.UI.WebControls.Label lblDisplay;protected System.Web.UI.WebControls.Label 
+lblID;protected Microsoft.Web.UI.WebControls.Toolbar Toolbar1;void Page_Load(object sender,EventArgs e){}override protected void OnInit(EventArgs e){ InitializeComponent(); base.OnInit(e);}
+private void InitializeComponent(){ this.Toolbar1.ButtonClick+=new System.EventHandler(this.Toolbar1_ButtonClick);this.Load+=new System.EventHandler(this.Page_Load);}private void Toolbar1_ButtonClick(object sender,
+EventArgs e){ if(sender.ToString()=="ToolbarButton - btnExit"){JSUtil.CloseWindow(this);return;}if(sender.ToString()=="ToolbarButton - btnHelp"){string 
+strPath=Server.MapPath(Request.ApplicationPath)+"\\help\\ProductData\\StandardCost\\sumcost.htm";if(File.Exists(strPath)){JSUtil.OpenIEWindowRight(this,Request.ApplicationPath+
+"/help/ProductData/StandardCost/sumcost.htm",250);}else{if(DBUtil.IsHelpExists("ProductData/StandardCost/sumcost.aspx")){JSUtil.OpenIEWindowRight(this,Request.ApplicationPath+"/CommonPage/help.aspx?FileName=ProductData/StandardCost/sumcost.aspx",
+250);}else{ZenberiaDataBase db =new ZenberiaDataBase();JSUtil.Alert(this,db.Info(1400));}}return;} if(txtStart.Text==null || txtStart.Text.Trim()==""){JSUtil.Alert(this,"我没有物料编号");return;}
+if(txtEnd.Text==null || txtEnd.Text.Trim()==""){JSUtil.Alert(this,"我没有物料编号"); return;}if(sender.ToString()=="ToolbarButton - btnSum"){lblDisplay.Text="正在建立累计成本······"; JSUtil.ExecuteStartup(
+this,"init();calculateSumCost('"+HttpUtility.JavaScriptStringEncode(txtStart.Text.Trim())+"','"+HttpUtility.JavaScriptStringEncode(txtEnd.Text.Trim())+"')"); }}}}

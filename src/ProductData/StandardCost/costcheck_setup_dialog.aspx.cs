@@ -1,0 +1,53 @@
+using System;
+using System.Data.SqlClient;
+using System.Web;
+using System.Web.UI;
+using System.Web.UI.WebControls;
+using System.Web.UI.HtmlControls;
+using System.Resources;
+
+using CrystalDecisions.CrystalReports.Engine;
+using CrystalDecisions.Shared;
+
+using Microsoft.Web.UI.WebControls;
+
+namespace brametra.ProductData.StandardCost
+{
+ /// <summary>
+ /// costcheck_setup_dialog 的摘要说明。
+ /// </summary>
+ public class costcheck_setup_dialog : System.Web.UI.Page
+ {
+
+  /// <summary>
+  /// This dialog page has no handlers of its own; Page_Load is wired in InitializeComponent and
+  /// does nothing.
+  /// </summary>
+  private void Page_Load(object sender, System.EventArgs e)
+  {
+   // 在此处放置用户代码以初始化页面
+  }
+
+  #region Web 窗体设计器生成的代码
+  override protected void OnInit(EventArgs e)
+  {
+   //
+   // CODEGEN: 该调用是 ASP.NET Web 窗体设计器所必需的。
+   //
+   InitializeComponent();
+   // InitializeComponent runs before base.OnInit so the Load handler is attached before Load
+   // fires.
+   base.OnInit(e);
+  }
+		
+  /// <summary>
+  /// 设计器支持所需的方法 - 不要使用代码编辑器修改
+  /// 此方法的内容。
+  /// </summary>
+  private void InitializeComponent()
+  {
+   this.Load += new System.EventHandler(this.Page_Load);
+  }
+  #endregion
+ }
+}

@@ -1,0 +1,59 @@
+using System;
+using System.Data.SqlClient;
+using System.Web;
+using System.Web.UI;
+using System.Web.UI.WebControls;
+using System.Web.UI.HtmlControls;
+
+namespace brametra.ProductData.StandardCost
+{
+	public class reducecost_search_frame : System.Web.UI.Page
+	{
+		protected System.Web.UI.WebControls.Label label;
+		protected System.Web.UI.WebControls.TextBox txtSearch;
+		protected Microsoft.Web.UI.WebControls.Toolbar Toolbar1;
+
+		private void Page_Load(object sender, System.EventArgs e)
+		{
+			if(Session["uid"] == null || Session["uid"].ToString() == "")
+			{
+				Response.Redirect(Request.ApplicationPath + "/PleaseLogin.aspx");
+				Response.End();
+			}
+		}
+		protected override void OnInit(EventArgs e)
+		{
+			//
+			// CODEGEN: This call is required by the ASP.NET Web Form Designer.
+			//
+			InitializeComponent();
+			base.OnInit(e);
+		}
+		
+		/// <summary>
+		/// Required method for Designer support - do not modify
+		/// the contents of this method with the code editor.
+		/// </summary>
+		private void InitializeComponent()
+		{    
+			this.Toolbar1.ButtonClick += new System.EventHandler(this.Toolbar1_ButtonClick);
+			this.Load += new System.EventHandler(this.Page_Load);
+		}
+
+		private void Toolbar1_ButtonClick(object sender, System.EventArgs e)
+		{
+			if(sender.ToString() == "ToolbarButton - btnCancel")
+			{		
+				JSUtil.CloseWindow(this);			
+				return;
+			}
+			if(sender.ToString() == "ToolbarButton - btnOK")
+			{
+				this.Session.Add("Event","Search");
+				this.Session.Add("EventArg",txtSearch.Text);
+				JSUtil.ExecuteBlock(this, "window.returnValue=\"SubmitForm\";");
+				JSUtil.CloseWindow(this);
+			}						
+		}
+	}
+}

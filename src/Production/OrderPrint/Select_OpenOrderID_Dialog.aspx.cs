@@ -1,0 +1,48 @@
+using System;
+using System.ComponentModel;
+using System.Data.SqlClient;
+using System.Web;
+using System.Web.SessionState;
+using System.Web.UI;
+using System.Web.UI.WebControls;
+using System.Web.UI.HtmlControls;
+using brametra.CustomControl;
+using DataTransformService;
+
+namespace brametra.Production.OrderPrint
+{
+	/// <summary>
+	/// Summary description for Select_OpenOrderID_Dialog.
+	/// </summary>
+	public class Select_OpenOrderID_Dialog : System.Web.UI.Page
+	{
+		
+		/// <summary>
+		/// Holds the frames; all the work is done in the top and main pages.
+		/// </summary>
+		private void Page_Load(object sender, System.EventArgs e)
+		{
+			// Put user code to initialize the page here	
+		}
+
+        #region Web Form Designer generated code
+        override protected void OnInit(EventArgs e)
+		{
+			//
+			// CODEGEN: This call is required by the ASP.NET Web Form Designer.
+			//
+			InitializeComponent();
+			base.OnInit(e);
+		}
+		
+		/// <summary>
+		/// Required method for Designer support - do not modify
+		/// the contents of this method with the code editor.
+		/// </summary>
+		private void InitializeComponent()
+		{    
+			this.Load += new System.EventHandler(this.Page_Load);
+		}
+		#endregion
+	}
+}

@@ -1,0 +1,27 @@
+namespace brametra.Production.OrderPrint
+{
+    using System;
+    using System.Web.UI;
+    using System.Web.UI.HtmlControls;
+
+    /// <summary>
+    /// Dialog shell page with no server-side logic of its own.
+    /// </summary>
+    public class Select_ProOrder_Dialog : Page
+    {
+        private void Page_Load(object sender, EventArgs e)
+        {
+        }
+
+        protected override void OnInit(EventArgs e)
+        {
+            this.InitializeComponent();
+            base.OnInit(e);
+        }
+
+        private void InitializeComponent()
+        {
+            this.Load += new EventHandler(this.Page_Load);
+        }
+    }
+}

@@ -1,0 +1,49 @@
+using System;
+using System.Web;
+using System.Web.Security;
+using System.Web.UI;
+using System.Web.UI.HtmlControls;
+using System.Web.UI.WebControls;
+using System.Web.UI.WebControls.WebParts;
+
+
+
+namespace brametra.Production.OrderPrint
+{
+	/// <summary>
+	/// Page shown once printing is done; it has no logic of its own.
+	/// </summary>
+	public class printcomplete : System.Web.UI.Page
+	{
+		// 页面加载
+		private void Page_Load(object sender, System.EventArgs e)
+		{
+			// 在此处放置用户代码以初始化页面
+			
+		}
+		#region Web 窗体设计器生成的代码
+		/// <summary>
+		/// Must call InitializeComponent before base.OnInit, or Page_Load is never hooked to Load.
+		/// </summary>
+		protected override void OnInit(EventArgs e)
+		{
+			//
+			// CODEGEN: 该调用是 ASP.NET Web 窗体设计器所必需的。
+			//
+			InitializeComponent();
+			
+			base.OnInit(e);
+		}
+		
+		/// <summary>
+		/// 设计器支持所需的方法 - 不要使用代码编辑器修改
+		/// 此方法的内容。
+		/// </summary>
+		private void InitializeComponent()
+		{    
+			this.Load += new System.EventHandler(this.Page_Load);
+		}
+		#endregion
+	}
+	
+}

@@ -1,0 +1,173 @@
+using System;
+using System.Web;
+using System.Web.SessionState;
+using System.Web.UI;
+using System.Web.UI.WebControls;
+using System.Web.UI.HtmlControls;
+using Microsoft.Web.UI.WebControls;
+using System.Data.SqlClient;
+using System.Configuration;
+
+namespace brametra.Production.OrderPrint
+{
+	/// <summary>
+	/// public_filter_frame 的摘要说明。
+	/// </summary>
+	public class public_filter_frame : System.Web.UI.Page
+	{
+		protected System.Web.UI.WebControls.TextBox txtFilterClause;
+		protected System.Web.UI.WebControls.TextBox TextBox2;
+		protected System.Web.UI.WebControls.DropDownList ddlLogic;
+		protected System.Web.UI.WebControls.DropDownList ddlField;
+		protected System.Web.UI.WebControls.DropDownList ddlOperator;
+		protected System.Web.UI.WebControls.DropDownList ddlFieldMembers;
+		protected System.Web.UI.WebControls.TextBox txtFilterValue;
+		protected Microsoft.Web.UI.WebControls.Toolbar Toolbar1;
+		protected SqlConnection sqlConnection1=new SqlConnection(ConfigurationSettings.AppSettings["BrametraSqlConnectionString"]);
+		 
+		private void Page_Load(object sender, System.EventArgs e)
+		{
+			if(Session["uid"]==null || Session["uid"].ToString()=="")
+			{
+				Response.Redirect(Request.ApplicationPath + "/PleaseLogin.aspx");
+				Response.End();
+			}
+		}
+
+		#region Web 窗体设计器生成的代码
+		override protected void OnInit(EventArgs e)
+		{
+			//
+			// CODEGEN: 该调用是 ASP.NET Web 窗体设计器所必需的。
+			//
+			InitializeComponent();
+			base.OnInit(e);
+		}
+		
+		/// <summary>
+		/// 设计器支持所需的方法 - 不要使用代码编辑器修改
+		/// 此方法的内容。
+		/// </summary>
+		private void InitializeComponent()
+		{    
+			this.Toolbar1.ButtonClick += new System.EventHandler(this.Toolbar1_ButtonClick);
+			
+			
+			
+
+			this.ID = "public_filter_frame";
+			this.Load += new System.EventHandler(this.Page_Load);
+
+		}
+		#endregion
+
+	
+		private void Toolbar1_ButtonClick(object sender, System.EventArgs e)
+		{
+			if(sender.ToString()== "ToolbarButton - btnCancel")
+			{
+				JSUtil.CloseWindow(this) ;
+			}
+			else if(sender.ToString()== "ToolbarButton - btnAdd")
+			{
+				string strValue;
+
+				if(txtFilterValue.Visible)
+				{
+					strValue=txtFilterValue.Text.Trim();
+				}
+				else
+				{
+					strValue=ddlFieldMembers.SelectedItem.Value;
+				}
+				if (strValue=="")
+				{
+					JSUtil.Alert(this,"筛选值为空！");
+					return;
+				}
+				strValue=strValue.Replace("'","''");
+				if(ddlOperator.SelectedItem.Text =="包含")
+					strValue="%"+strValue+"%";
+
+				if (!Toolbar1.Items[0].Enabled) Toolbar1.Items[0].Enabled=true;
+
+				txtFilterClause.Text += ddlLogic.SelectedItem.Value + ddlField.SelectedItem.Text
+					+ ddlOperator.SelectedItem.Value;
+				txtFilterClause.Text += "'" + strValue + "' \n";     
+			
+				if(ddlLogic.SelectedIndex==0) 
+				{  
+					ddlLogic.SelectedIndex=1;
+				}   
+			}
+			else if(sender.ToString()== "ToolbarButton - btnChoose")
+			{
+				ToolbarButton btn=(ToolbarButton)Toolbar1.Items[2];
+				if(btn.Text=="选择")
+				{
+					btn.Text="编辑";
+					btn.ImageUrl="../../images/edit.png";
+					txtFilterValue.Visible=false;
+					ddlFieldMembers.Visible=true;
+					ddlField_SelectedIndexChanged(null,null);
+				}
+				else
+				{
+					btn.Text="选择";
+					btn.ImageUrl="../../images/choose.png";
+					txtFilterValue.Visible=true;
+					ddlFieldMembers.Visible=false;
+				}
+			}
+			else if(sender.ToString()== "ToolbarButton - btnClear")
+			{
+				txtFilterClause.Text = "";
+				Toolbar1.Items[0].Enabled=false;
+				ddlLogic.SelectedIndex=0;
+			}
+			else if(sender.ToString()== "ToolbarButton - btnOK")
+			{
+				SqlCommand myCommand=new SqlCommand();
+				myCommand.Connection=sqlConnection1;
+				myCommand.CommandText="select * from 物料档案_基本档案   where "+txtFilterClause.Text;
+				sqlConnection1.Open();
+				SqlDataReader dr;
+				try
+				{
+					dr = myCommand.ExecuteReader();
+				}
+				catch (Exception ex)
+				{
+					JSUtil.Alert(this,"筛选字符串格式错误！" + ex.Message);
+					sqlConnection1.Close();
+					return;
+				}
+				dr.Close();
+				sqlConnection1.Close();
+
+				Session.Add("Event","Filter");			
+				Session.Add("EventArg",txtFilterClause.Text);			
+				JSUtil.ExecuteBlock(this,"window.returnValue=\"SubmitForm\";");
+				JSUtil.CloseWindow(this) ;
+			}
+		}
+
+		private void ddlField_SelectedIndexChanged(object sender, System.EventArgs e)
+		{
+			if(!ddlFieldMembers.Visible) return;
+
+			SqlCommand myCommand=new SqlCommand();
+			myCommand.Connection=sqlConnection1;
+			myCommand.CommandText="select distinct " + ddlField.SelectedItem.Text + " from 物料档案_基本档案 order by " + ddlField.SelectedItem.Text;
+			sqlConnection1.Open();
+			SqlDataReader dr;
+			dr = myCommand.ExecuteReader();   
+			ddlFieldMembers.Items.Clear();
+			while(dr.Read())
+				ddlFieldMembers.Items.Add(dr[0].ToString());
+			dr.Close();
+			sqlConnection1.Close();
+
+		}
+	}
+}

@@ -1,0 +1,173 @@
+using System;
+using System.Data.SqlClient;
+using System.Web;
+using System.Web.SessionState;
+using System.Web.UI;
+using System.Web.UI.WebControls;
+using System.Web.UI.HtmlControls;
+using brametra.CustomControl;
+
+namespace brametra.Production.OrderPrint
+{
+	/// <summary>
+	/// querycomplete_left_sale 的摘要说明。
+	/// </summary>
+	public class querycomplete_left_sale : System.Web.UI.Page
+	{
+	
+		/// <summary>
+		/// Grid with a single bound column, 销售订单号.
+		/// </summary>
+		protected brametra.CustomControl.DataGridPro DataGridPro1;
+
+		protected SqlConnection sqlConnection1 = new SqlConnection(System.Configuration.ConfigurationSettings.AppSettings["BrametraSqlConnectionString"]);
+
+		private void ShowDataGrid(SqlDataReader dreader)
+		{
+			this.DataGridPro1.DataSource = dreader;
+			this.DataGridPro1.DataBind();
+
+		}
+		/// <summary>
+		/// Lists the distinct 销售订单号 values of approved orders of type C or M. "已关闭" selects status
+		/// '9' and "未关闭" selects every other status.
+		/// </summary>
+		private void ShowAllOrder()
+		{
+			SqlCommand dcom = new SqlCommand();
+
+			if(Request["OorC"] != null)
+			{
+				if(Request.QueryString["OorC"] == "未关闭")
+				{
+					// When FW1 is empty, only the upper bound FW2 filters the list.
+					if(Request.QueryString["FW1"] != "")
+						dcom.CommandText = "select distinct  销售订单号 from 生产控制_已审订单 where (状态<>'9') and (类型='C' or 类型='M') and (销售订单号>=@FW1 and 销售订单号<=@FW2) order by 销售订单号 ASC";
+					else
+						dcom.CommandText = "select distinct  销售订单号 from 生产控制_已审订单 where (状态<>'9') and (类型='C' or 类型='M') and 销售订单号<=@FW2 order by 销售订单号 ASC";
+				}
+				if(Request.QueryString["OorC"] == "已关闭")
+				{
+					if(Request.QueryString["FW1"] != "")
+						dcom.CommandText = "select distinct  销售订单号 from 生产控制_已审订单 where (状态='9') and (类型='C' or 类型='M') and (销售订单号>=@FW1 and 销售订单号<=@FW2) order by 销售订单号 ASC";
+					else
+						dcom.CommandText = "select distinct  销售订单号 from 生产控制_已审订单 where (状态='9') and (类型='C' or 类型='M')  and 销售订单号<=@FW2 order by 销售订单号 ASC";
+				}
+			}
+			// Concatenating with "" gives an empty string for a missing query value, so both
+			// parameters are always set.
+			dcom.Parameters.Add("@FW1", "" + Request.QueryString["FW1"]);
+			dcom.Parameters.Add("@FW2", "" + Request.QueryString["FW2"]);
+			
+			dcom.Connection = sqlConnection1;
+			sqlConnection1.Open();
+			// The reader stays open through DataBind and is closed before the connection.
+			SqlDataReader dreader = dcom.ExecuteReader();
+			ShowDataGrid(dreader);
+			dreader.Close();
+			sqlConnection1.Close();
+		}
+		/// <summary>
+		/// Stores the first selected row's trimmed cell texts in the session and submits the main
+		/// frame's querycomplete_main_sale form, which reads them.
+		/// </summary>
+		private void DataGridPro1_OnSelectionChanged(ref System.Web.UI.WebControls.DataGrid theDataGrid, bool[] arr_bSelection, int iMouseClickedRowIndex)
+		{
+			// No selection removes the key, so no earlier choice is carried forward.
+			if(this.DataGridPro1.SelectedItemCount == 0)
+			{
+				Session.Remove("DataGridSelection");
+				return;
+			}
+			string[] arSelected;
+			int iFirstSelection = this.DataGridPro1.GetFirstSelectedItemIndex();
+			arSelected = new string[this.DataGridPro1.theDataGrid.Columns.Count];
+			if(iFirstSelection >= 0)
+			{
+				for(int iCols=0; iCols<this.DataGridPro1.theDataGrid.Columns.Count; iCols++)
+					arSelected[iCols] = ((TableRow)this.DataGridPro1.theDataGrid.Items[iFirstSelection]).Cells[iCols].Text.Trim();
+
+				Session.Add("DataGridSelection", arSelected);
+				JSUtil.SubmitForm(this,"parent.frames[\"frame_main\"].querycomplete_main_sale");
+			}
+		}
+		private void Page_Load(object sender, System.EventArgs e)
+		{
+			// 在此处放置用户代码以初始化页面
+			if(Session["uid"] == null || Session["uid"].ToString() == "")
+			{
+				// Response.End ends the request for a user who is not logged in.
+				Response.Redirect(Request.ApplicationPath + "/PleaseLogin.aspx");
+				Response.End();
+			}
+			
+			// Single selection, because only the first selected row is passed on.
+			this.DataGridPro1.bAllowMultiSelection = false;
+			this.DataGridPro1.functionSelectedIndexChangedEventHandler += 
+				new brametra.CustomControl.DataGridPro.delegateSelectedIndexChangedEventHandler(this.DataGridPro1_OnSelectionChanged);
+			
+			// Query on first load only; postbacks use the grid's restored state.
+			if (!IsPostBack)
+			{
+				ShowAllOrder();
+			}
+		}
+
+		#region Web 窗体设计器生成的代码
+		override protected void OnInit(EventArgs e)
+		{
+			// CODEGEN: 该调用是 ASP.NET Web 窗体设计器所必需的。
+			InitializeComponent();
+			base.OnInit(e);
+		}
+		
+		/// <summary>
+		/// 设计器支持所需的方法 - 不要使用代码编辑器修改
+		/// 此方法的内容。
+		/// </summary>
+		private void InitializeComponent()
+		{    
+			this.ID = "querycomplete_left_sale";
+			this.Load += new System.EventHandler(this.Page_Load);
+			this.Init += new System.EventHandler(this.querycomplete_left_sale_Init);
+
+		}
+		#endregion
+
+		/// <summary>
+		/// Columns are added on every request, including postbacks, before state restore.
+		/// </summary>
+		private void querycomplete_left_sale_Init(object sender, EventArgs e)
+		{
+			string[] strA_set;
+			strA_set = new string[]{"销售订单号"};
+
+			if(!this.IsPostBack)
+			{
+				// A first visit clears the grid session keys used across these pages.
+				Session.Remove("DataGridSelection");
+				Session.Remove("AllFields");
+				Session.Remove("ShowFields");
+				Session.Remove("KeyField");
+				Session.Remove("OrderField");
+				Session.Remove("NoOrderFields");
+				this.DataGridPro1.Align = DataGridPro.GridAlign.Full;
+			}
+			
+			
+			
+		
+			for(int iIndex=0; iIndex<1;iIndex++)
+			{
+				BoundColumn column = new BoundColumn();
+			
+				column.HeaderText = strA_set[iIndex];
+				column.DataField = strA_set[iIndex];
+			
+				this.DataGridPro1.theDataGrid.Columns.Add(column);
+			}
+
+
+		}
+	}
+}

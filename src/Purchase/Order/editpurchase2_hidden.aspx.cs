@@ -1,0 +1,40 @@
+namespace brametra.Purchase.Order
+{
+	using System;
+	using System.Web;
+	using System.Web.UI.WebControls;
+	using System.Web.UI.HtmlControls;
+
+	/// <summary>
+	/// Summary description for editpurchase2_hidden.
+	/// </summary>
+	public class editpurchase2_hidden : System.Web.UI.Page
+	{	
+		private void Page_Load(object sender, System.EventArgs e)
+		{	
+			// This frame is submitted to cancel a pending toolbar action by clearing session
+			// "Event".
+			Session["Event"] = null;
+		}
+
+		#region Web Form Designer generated code
+		override protected void OnInit(EventArgs e)
+		{
+			//
+			// CODEGEN: This call is required by the ASP.NET Web Form Designer.
+			//
+			InitializeComponent();
+			base.OnInit(e);
+		}
+		
+		/// <summary>
+		/// Required method for Designer support - do not modify
+		/// the contents of this method with the code editor.
+		/// </summary>
+		private void InitializeComponent()
+		{    
+			this.Load += new System.EventHandler(this.Page_Load);
+		}
+		#endregion
+	}
+}

@@ -1,0 +1,78 @@
+namespace brametra.Purchase.Petition
+{
+	using System;
+	using System.Web;
+	using System.Web.UI;
+	using System.Web.UI.WebControls;
+	using System.Web.UI.HtmlControls;
+	using System.Data.SqlClient;
+	using System.Security.Cryptography;
+	using Microsoft.Web.UI.WebControls;
+	using CrystalDecisions.CrystalReports;
+	using CrystalDecisions.CrystalReports.Engine;
+	using CrystalDecisions.Shared;
+	using CrystalDecisions.ReportSource;
+	using CrystalDecisions.Web;
+
+	/// <summary>
+	/// Summary description for mysearch_frame.
+	/// </summary>
+	public class mysearch_frame : System.Web.UI.Page
+	{
+		protected System.Web.UI.WebControls.TextBox txtSearch;
+		protected System.Web.UI.WebControls.Label Label1;
+		protected Microsoft.Web.UI.WebControls.Toolbar Toolbar1;
+		
+
+		private void Page_Load(object sender, System.EventArgs e)
+		{
+			if (Session["uid"]==null || Session["uid"].ToString()=="")
+			{
+				Response.Redirect(Request.ApplicationPath+"/PleaseLogin.aspx");
+				Response.End();
+			}
+		}
+
+		
+		#region Web 窗体设计器生成的代码
+		override protected void OnInit(EventArgs e)
+		{
+			//
+			// CODEGEN: 该调用是 ASP.NET Web 窗体设计器所必需的。
+			//
+			InitializeComponent();
+			base.OnInit(e);
+		}
+		
+		/// <summary>
+		/// 设计器支持所需的方法 - 不要使用代码编辑器修改
+		/// 此方法的内容。
+		/// </summary>
+		private void InitializeComponent()
+		{    
+			this.Toolbar1.ButtonClick += new System.EventHandler(this.Toolbar1_ButtonClick);
+			this.Load += new System.EventHandler(this.Page_Load);
+
+		}
+		#endregion
+
+		private void Toolbar1_ButtonClick(object sender, System.EventArgs e)
+		{
+			
+			if (sender.ToString()=="ToolbarButton - btnCancel")
+			{
+				JSUtil.CloseParent(this);
+			
+			}
+			else if (sender.ToString()=="ToolbarButton - btnOK")
+			{
+				Session.Add("xEvent","Search");
+				Session.Add("xEventArg",txtSearch.Text.Replace("'","''"));
+				JSUtil.ExecuteBlock(this , "window.returnValue=\"SubmitForm\";");
+				JSUtil.CloseParent(this);
+
+			}
+			
+		}
+	}
+}

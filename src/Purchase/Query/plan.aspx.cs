@@ -1,0 +1,35 @@
+using System;
+using System.Web;
+using System.Web.SessionState;
+using System.Web.UI;
+using System.Web.UI.WebControls;
+using System.Web.UI.HtmlControls;
+namespace brametra.Purchase.Query
+{
+	/// <summary>
+	/// Host page with no server-side logic.
+	/// </summary>
+	public class plan : System.Web.UI.Page
+	{
+		#region init
+		override protected void OnInit(EventArgs e)
+		{
+			InitializeComponent();
+			base.OnInit(e);
+		}
+
+		private void InitializeComponent()
+		{
+			this.Load += new System.EventHandler(this.Page_Load);
+		}
+		#endregion
+
+		#region EventHandler
+
+		private void Page_Load(object sender, System.EventArgs e)
+		{
+		}
+
+		#endregion
+	}
+}

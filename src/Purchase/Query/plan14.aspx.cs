@@ -1,0 +1,42 @@
+using System;
+using System.ComponentModel;
+using System.Web;
+using System.Web.UI;
+using System.Web.UI.WebControls;
+using Microsoft.Web.UI.WebControls;
+namespace brametra.Purchase.Query
+{
+	/// <summary>
+	/// Outer page with no server-side logic; the left page reaches the main page through the
+	/// parent's frame_main frame.
+	/// </summary>
+	public class plan14 : System.Web.UI.Page
+	{
+
+		private void Page_Load(object sender, System.EventArgs e)
+		{
+		
+				
+		}
+
+		#region Web Form Designer generated code
+		override protected void OnInit(EventArgs e)
+		{
+			//
+			// CODEGEN: This call is required by the ASP.NET Web Form Designer.
+			//
+			InitializeComponent();
+			base.OnInit(e);
+		}
+		
+		/// <summary>
+		/// Required method for Designer support - do not modify
+		/// the contents of this method with the code editor.
+		/// </summary>
+		private void InitializeComponent()
+		{    
+			this.Load += new System.EventHandler(this.Page_Load);
+		}
+		#endregion
+	}
+}

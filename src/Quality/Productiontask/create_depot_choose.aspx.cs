@@ -1,0 +1,43 @@
+namespace brametra.Quality.Productiontask
+{
+	using System;
+	using System.Web.UI;
+	using System.Web.UI.WebControls;
+	using Microsoft.Web.UI.WebControls;
+	using System.Data.SqlClient;
+	/// <summary>
+	/// Summary description for create_depot_choose.
+	/// </summary>
+	public class create_depot_choose : System.Web.UI.Page
+	{
+
+		/// <summary>
+		/// Empty page; only wires up Load.
+		/// </summary>
+		private void Page_Load(object sender, System.EventArgs e)
+		{
+			// Put user code to initialize the page here
+		}
+
+		#region Web 窗体设计器生成的代码
+		protected override void OnInit(EventArgs e)
+		{
+			//
+			// CODEGEN: 该调用是 ASP.NET Web 窗体设计器所必需的。
+			//
+			InitializeComponent();
+			base.OnInit(e);
+		}
+		
+		/// <summary>
+		/// 设计器支持所需的方法 - 不要使用代码编辑器修改
+		/// 此方法的内容。
+		/// </summary>
+		private void InitializeComponent()
+		{    
+			this.Load += new System.EventHandler(this.Page_Load);
+
+		}
+		#endregion
+	}
+}

@@ -1,0 +1,49 @@
+using System;
+using System.Web;
+using System.Web.SessionState;
+using System.Web.UI;
+using System.Web.UI.WebControls;
+using System.Web.UI.HtmlControls;
+
+namespace brametra.Quality.Report
+{
+	/// <summary>
+	/// printranking 的摘要说明。
+	/// </summary>
+	public class printranking : System.Web.UI.Page
+	{
+  
+//***********************************************************************************自动方法
+       
+		private void Page_Load(object sender, System.EventArgs e)
+		{
+			
+		}
+
+		#region Web 窗体设计器生成的代码
+		/// <summary>
+		/// This page has no controls or handlers beyond Load. InitializeComponent runs before
+		/// base.OnInit so that Page_Load is attached before Load fires.
+		/// </summary>
+		protected override void OnInit(EventArgs e)
+		{
+			//
+			// CODEGEN: 该调用是 ASP.NET Web 窗体设计器所必需的。
+			//
+			InitializeComponent();
+			base.OnInit(e);
+		}
+		
+		/// <summary>
+		/// 设计器支持所需的方法 - 不要使用代码编辑器修改
+		/// 此方法的内容。
+		/// </summary>
+		private void InitializeComponent()
+		{    
+			this.Load += new System.EventHandler(this.Page_Load);
+
+		}
+		#endregion
+
+	}
+}

@@ -1,0 +1,44 @@
+using System;
+using System.ComponentModel;
+using System.Web;
+using System.Web.UI;
+using System.Web.UI.WebControls;
+using System.Web.UI.HtmlControls;
+using System.Data.SqlClient;
+using Microsoft.Web.UI.WebControls;
+
+namespace brametra.Quality.Standard
+{
+	public class manufacturer : System.Web.UI.Page
+	{
+	
+		#region 非 web 设计器生成的代码
+
+	
+
+		private void Page_Load(object sender, System.EventArgs e)
+		{
+	
+		}
+
+
+		protected override void OnInit(EventArgs e)
+		{
+			// CODEGEN: This call is required by the ASP.NET Web Form Designer.
+			InitializeComponent();
+			base.OnInit(e);
+		}
+		
+		/// <summary>
+		/// Required method for Designer support - do not modify
+		/// the contents of this method with the code editor.
+		/// </summary>
+		private void InitializeComponent()
+		{    
+			this.Load += new System.EventHandler(this.Page_Load);
+
+		}
+		#endregion
+
+			}
+}

@@ -1,0 +1,40 @@
+namespace brametra.Quality.Standard
+{
+	using System;
+	using System.Web;
+	using System.Web.UI;
+	using System.Web.UI.WebControls;
+	
+	/// <summary>
+	///		外协厂窗口－左右位框架的封装页
+	/// </summary>
+	public class manufacturer_QueryWindow_sub_choose : System.Web.UI.Page
+	{
+		#region 窗体初始化
+		private void Page_Load(object sender, System.EventArgs e)
+		{
+		}
+		#endregion
+
+		#region Web 窗体设计器生成的代码
+		override protected void OnInit(EventArgs e)
+		{
+			//
+			// CODEGEN: 该调用是 ASP.NET Web 窗体设计器所必需的。
+			//
+			InitializeComponent();
+			base.OnInit(e);
+		}
+		
+		/// <summary>
+		///		设计器支持所需的方法 - 不要使用代码编辑器修改
+		///		此方法的内容。
+		/// </summary>
+		private void InitializeComponent()
+		{    
+			this.Load += new System.EventHandler(this.Page_Load);
+		}
+
+		#endregion
+	}
+}

@@ -1,0 +1,51 @@
+using System;
+using System.Web;
+using System.Web.SessionState;
+using System.Web.UI;
+using System.Web.UI.WebControls;
+using System.Web.UI.HtmlControls;
+using System.Data.SqlClient;
+using System.Security.Cryptography;
+using Microsoft.Web.UI.WebControls;	//for Toolbar
+
+namespace brametra.SalesOrder.Invoice
+{
+	/// <summary>
+	/// domNumber 的摘要说明。
+	/// </summary>
+	public class domNumber : System.Web.UI.Page
+	{
+	
+
+		/// <summary>
+		/// Placeholder page with no load logic and no login check.
+		/// </summary>
+		private void Page_Load(object sender, System.EventArgs e)
+		{
+
+		}
+
+		#region Web 窗体设计器生成的代码
+		/// <summary>
+		/// Runs designer wiring before base init so the Load handler is attached in time.
+		/// </summary>
+		override protected void OnInit(EventArgs e)
+		{
+			//
+			// CODEGEN: 该调用是 ASP.NET Web 窗体设计器所必需的。
+			//
+			InitializeComponent();
+			base.OnInit(e);
+		}
+		
+		/// <summary>
+		/// 设计器支持所需的方法 - 不要使用代码编辑器修改
+		/// 此方法的内容。
+		/// </summary>
+		private void InitializeComponent()
+		{    
+			this.Load += new System.EventHandler(this.Page_Load);
+		}
+		#endregion
+	}
+}

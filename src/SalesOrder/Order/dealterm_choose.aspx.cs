@@ -1,0 +1,38 @@
+namespace brametra.SalesOrder.Order
+{
+	using System;
+	using System.Web;
+	using System.Web.UI.WebControls;
+	using System.Web.UI.HtmlControls;
+  using brametra.CustomControl;
+	/// <summary>
+	/// dealterm_choose 的摘要说明。
+	/// </summary>
+	public class dealterm_choose : System.Web.UI.Page
+	{
+    /// <summary>
+    /// The page only hosts frames; it has no server-side work.
+    /// </summary>
+    private void Page_Load(object sender, System.EventArgs e)
+    {
+    }
+
+    override protected void OnInit(EventArgs e)
+    {
+      //
+      // CODEGEN: 该调用是 ASP.NET Web 窗体设计器所必需的。
+      //
+      InitializeComponent();
+      base.OnInit(e);
+    }
+		
+		/// <summary>
+		/// 设计器支持所需的方法 - 不要使用代码编辑器修改
+		/// 此方法的内容。
+		/// </summary>
+    private void InitializeComponent()
+    {    
+      this.Load += new System.EventHandler(this.Page_Load);
+    }
+	}
+}

@@ -1,0 +1,56 @@
+using System;
+using System.Data.SqlClient;
+using System.Web;
+using System.Web.SessionState;
+using System.Web.UI;
+using System.Web.UI.WebControls;
+using System.Web.UI.HtmlControls;
+using System.Web.SessionState;
+
+using Microsoft.Web.UI.WebControls;
+using System.Web.UI.WebControls;
+using brametra.CustomControl;
+using DataTransformService;
+
+namespace brametra.SalesOrder.Order
+{
+	/// <summary>
+	/// prefix1_choose 的摘要说明。
+	/// </summary>
+	public class prefix1_choose : System.Web.UI.Page
+	{
+
+
+
+	
+	
+		/// <summary>
+		/// Frame host page for the order-prefix picker; it only wires Page_Load.
+		/// </summary>
+		private void Page_Load(object sender, System.EventArgs e)
+		{
+		}
+		#region Web 窗体设计器生成的代码
+		/// <summary>
+		/// InitializeComponent must run before base.OnInit so the Load handler is attached in time.
+		/// </summary>
+		override protected void OnInit(EventArgs e)
+		{
+			// CODEGEN: 该调用是 ASP.NET Web 窗体设计器所必需的。
+			InitializeComponent();
+			base.OnInit(e);
+		}
+		
+		/// <summary>
+		/// 设计器支持所需的方法 - 不要使用代码编辑器修改
+		/// 此方法的内容。
+		/// </summary>
+		private void InitializeComponent()
+		{    
+			this.Load += new System.EventHandler(this.Page_Load);
+
+		}
+		#endregion
+
+	}
+}

@@ -1,0 +1,47 @@
+using System;
+using System.Web;
+using System.Web.SessionState;
+using System.Web.UI;
+using System.Web.UI.WebControls;
+using System.Web.UI.HtmlControls;
+
+namespace brametra.SalesOrder.Price
+{
+	/// <summary>
+	/// auditing_top 的摘要说明。
+	/// </summary>
+	public class auditing : System.Web.UI.Page
+	{
+		#region Web 窗体设计器生成的代码
+		/// <summary>
+		/// InitializeComponent must run before base.OnInit so that Page_Load is wired before Init
+		/// completes.
+		/// </summary>
+		override protected void OnInit(EventArgs e)
+		{
+			//
+			// CODEGEN: 该调用是 ASP.NET Web 窗体设计器所必需的。
+			//
+			InitializeComponent();
+			base.OnInit(e);
+		}
+		
+		/// <summary>
+		/// 设计器支持所需的方法 - 不要使用代码编辑器修改
+		/// 此方法的内容。
+		/// </summary>
+		private void InitializeComponent()
+		{    
+			this.Load += new System.EventHandler(this.Page_Load);
+		}
+
+		/// <summary>
+		/// Has no logic of its own; the page only hosts the frames.
+		/// </summary>
+		private void Page_Load(object sender, System.EventArgs e)
+		{
+			// 在此处放置用户代码以初始化页面
+		}
+		#endregion
+	}
+}

@@ -1,0 +1,47 @@
+using System;
+using System.Web;
+using System.Web.SessionState;
+using System.Web.UI;
+using System.Web.UI.WebControls;
+using System.Web.UI.HtmlControls;
+
+namespace brametra.SalesOrder.Price
+{
+	/// <summary>
+	/// auditing_quoteidshow 的摘要说明。
+	/// </summary>
+	public class auditing_quoteidshow : System.Web.UI.Page
+	{
+		
+		#region Web 窗体设计器生成的代码
+		/// <summary>
+		/// Wires Page_Load before base.OnInit.
+		/// </summary>
+		override protected void OnInit(EventArgs e)
+		{
+			//
+			// CODEGEN: 该调用是 ASP.NET Web 窗体设计器所必需的。
+			//
+			InitializeComponent();
+			base.OnInit(e);
+		}
+		
+		/// <summary>
+		/// 设计器支持所需的方法 - 不要使用代码编辑器修改
+		/// 此方法的内容。
+		/// </summary>
+		private void InitializeComponent()
+		{    
+			this.Load += new System.EventHandler(this.Page_Load);
+		}
+		#endregion
+
+		/// <summary>
+		/// This page has no server-side logic.
+		/// </summary>
+		private void Page_Load(object sender, System.EventArgs e)
+		{
+			// 在此处放置用户代码以初始化页面
+		}
+	}
+}

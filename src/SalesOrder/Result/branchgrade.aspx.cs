@@ -1,0 +1,49 @@
+namespace brametra.SalesOrder.Result
+{
+	using System;
+	using System.Web;
+	using System.Web.UI.WebControls;
+	using System.Web.UI.HtmlControls;
+	using System.Data.SqlClient;
+	using System.Web.Security;
+	using System.Configuration.Assemblies; 
+	using System.Data.SqlTypes;
+
+	using brametra.Utility;
+	using brametra.DataObject;
+
+	/// <summary>
+	/// branchgrade 的摘要说明。
+	/// </summary>
+	public class branchgrade : System.Web.UI.Page
+	{
+	
+
+		/// <summary>
+		/// The page has no server-side logic of its own; only the Load handler is hooked up.
+		/// </summary>
+		private void Page_Load(object sender, System.EventArgs e)
+		{
+			// 在此处放置用户代码以初始化页面
+		}
+		protected override void OnInit(EventArgs e)
+		{
+			//
+			// CODEGEN: 该调用是 ASP.NET Web 窗体设计器所必需的。
+			//
+			InitializeComponent();
+			base.OnInit(e);
+		}
+		
+		/// <summary>
+		/// 设计器支持所需的方法 - 不要使用代码编辑器修改
+		/// 此方法的内容。
+		/// </summary>
+		private void InitializeComponent()
+		{    
+			this.Load += new System.EventHandler(this.Page_Load);
+
+		}
+
+	}
+}

@@ -1,0 +1,38 @@
+namespace brametra.SalesOrder.Statistics
+{
+	using System;
+	using System.Web;
+	using System.Web.UI.WebControls;
+	using System.Web.UI.HtmlControls;
+
+	/// <summary>
+	/// placearea 的摘要说明。
+	/// </summary>
+	public class placearea : System.Web.UI.Page
+	{
+		/// <summary>
+		/// Placeholder page: it has no controls and loading it does nothing.
+		/// </summary>
+		private void Page_Load(object sender, System.EventArgs e)
+		{
+		}
+		protected override void OnInit(EventArgs e)
+		{
+			//
+			// CODEGEN: 该调用是 ASP.NET Web 窗体设计器所必需的。
+			//
+			InitializeComponent();
+			base.OnInit(e);
+		}
+		
+		/// <summary>
+		///		设计器支持所需的方法 - 不要使用代码编辑器修改
+		///		此方法的内容。
+		/// </summary>
+		private void InitializeComponent()
+		{    
+			this.Load += new System.EventHandler(this.Page_Load);
+		}
+	
+	}
+}

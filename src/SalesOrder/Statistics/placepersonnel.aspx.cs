@@ -1,0 +1,46 @@
+namespace brametra.SalesOrder.Statistics
+{
+	#region Import
+	using System;
+	using System.Web;
+	using System.Web.UI.WebControls;
+	using System.Web.UI.HtmlControls;
+	using System.Data.SqlClient;
+    using brametra.utils;
+	#endregion
+
+	/// <summary>
+	/// Page with no server-side logic of its own. Its only wiring is the Load handler, which does
+	/// nothing.
+	/// </summary>
+	public class placepersonnel : System.Web.UI.Page
+	{
+		private void Page_Load(object sender, System.EventArgs e)
+		{
+		}
+
+		#region Web 窗体设计器生成的代码
+		/// <summary>
+		/// InitializeComponent runs before base.OnInit so that Page_Load is attached before the
+		/// Load event fires.
+		/// </summary>
+		override protected void OnInit(EventArgs e)
+		{
+			//
+			// CODEGEN: 该调用是 ASP.NET Web 窗体设计器所必需的。
+			//
+			InitializeComponent();
+			base.OnInit(e);
+		}
+		
+		/// <summary>
+		/// 设计器支持所需的方法 - 不要使用代码编辑器修改
+		/// 此方法的内容。
+		/// </summary>
+		private void InitializeComponent()
+		{    
+			this.Load += new System.EventHandler(this.Page_Load);
+		}
+		#endregion
+	}
+}

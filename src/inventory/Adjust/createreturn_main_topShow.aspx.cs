@@ -1,0 +1,140 @@
+namespace brametra.inventory.Adjust
+{
+	using System;
+	using System.Data;
+	using System.Web;
+	using System.Web.UI.WebControls;
+	using System.Web.UI.HtmlControls;
+
+	/// <summary>
+	///		createreturn_main_topShow 的摘要说明。
+	/// </summary>
+	public class createreturn_main_topShow :System.Web.UI.Page
+	{
+		protected System.Web.UI.WebControls.TextBox txtEmployee;
+		protected System.Web.UI.WebControls.Label LabelEmployee;
+		protected System.Web.UI.WebControls.TextBox txtOutDepot;
+		protected System.Web.UI.WebControls.Label Label8;
+		protected System.Web.UI.WebControls.Label Label7;
+		protected System.Web.UI.WebControls.TextBox txtGroup;
+		protected System.Web.UI.WebControls.Label LabelGroup;
+		protected System.Web.UI.WebControls.RadioButtonList RadioButtonList1;
+		protected System.Web.UI.WebControls.TextBox txtInDepot;
+		protected System.Web.UI.WebControls.Label Label4;
+		protected System.Web.UI.WebControls.Label Label6;
+		protected System.Web.UI.WebControls.TextBox txtState;
+		protected System.Web.UI.WebControls.TextBox txtDate;
+		protected System.Web.UI.WebControls.Label Label3;
+		protected System.Web.UI.WebControls.TextBox txtNumber;
+		protected System.Web.UI.WebControls.Label Label2;
+		protected System.Web.UI.WebControls.TextBox txtPrefix;
+		protected System.Web.UI.WebControls.Label Label1;
+	
+		#region 页 Load（载入）事件处理程序
+
+		/// <summary>
+		/// This is the read-only view. Session is checked the same way as on the edit page, and the
+		/// header is loaded only on the first request.
+		/// </summary>
+		private void Page_Load(object sender, System.EventArgs e)
+		{	
+			//检查用户是否具备进入本页的权限(有没有通过登录)
+			if(Session["uid"]==null || Session["uid"].ToString()=="")
+			{
+				Response.Redirect(Request.ApplicationPath+ "/PleaseLogin.aspx");
+				Response.End();
+			}
+
+			if(!this.Page.IsPostBack)
+			{
+				if (Request.QueryString["strNumber"]!=null && Request.QueryString["strNumber"]!="" )
+				{
+					Control_Init(Request.QueryString["strNumber"]);
+				}
+			}
+		}
+		#endregion 
+		#region Control_Init(为控件设初值)
+		/// <summary>
+		/// This is the same header query as on the edit page. Any change to the columns or join
+		/// rules should be made on both pages.
+		/// </summary>
+		private void Control_Init(string strID)
+		{ 
+			//定义SQl语句
+			string s="Select top  1  仓储库存_业务主表.有无订单,仓储库存_业务主表.单据编号,仓储库存_业务主表.单据日期,仓储库存_业务主表.业务单位 ,仓储库存_业务主表.状态,";
+			s+="仓储库存_业务主表.调出仓库,调出仓库名=coalesce((select a.仓库名称  from  仓储库存_仓库编号 a  where  a.仓库编号=仓储库存_业务主表.调出仓库 ),''),仓储库存_业务主表.调入仓库,";
+			s+="调入仓库名=coalesce((select a.仓库名称  from  仓储库存_仓库编号 a  where  a.仓库编号=仓储库存_业务主表.调入仓库 ),''),仓储库存_业务主表.业务单位,";
+			s+="业务单位名=(case   仓储库存_业务主表.有无订单 when  'C' then(select   基础信息_客户档案.客户名称 from  基础信息_客户档案  where  基础信息_客户档案.客户编号=仓储库存_业务主表.业务单位)  when 'V' then  (select  基础信息_供应商档案.供应商名称  from  基础信息_供应商档案  where 基础信息_供应商档案.供应商编号= 仓储库存_业务主表.业务单位)  else  (select  top 1  基础信息_部门编号.部门名称 from  基础信息_部门编号 where 基础信息_部门编号.部门编号=仓储库存_业务主表.业务单位)  end  ),仓储库存_业务子表.采购员,采购员名=(select  基础信息_员工编号.员工姓名  from  基础信息_员工编号 where  基础信息_员工编号.员工编号=仓储库存_业务子表.采购员) ";
+			s+=" from  仓储库存_业务主表, 仓储库存_业务子表 where  仓储库存_业务主表.业务编号=仓储库存_业务子表.业务编号 and "; 
+			s+="  仓储库存_业务主表.单据编号=仓储库存_业务子表.单据编号   and   仓储库存_业务主表.业务编号='TFO' and  仓储库存_业务主表.单据编号='"+strID.Replace("'","''")+"'"; 
+
+			DBZenberia  DB=new DBZenberia();
+			//执行
+			if(DB.ExecuteSelectCommand(s,"仓储库存_业务主表")<1)
+			{
+				return;
+			}
+
+			DataTable dt=DB.theDataSet.Tables["仓储库存_业务主表"]; 
+			//给控件赋值
+			this.txtNumber.Text		= dt.Rows[0]["单据编号"].ToString();
+			// Only the part before the first space of the stored date is shown.
+			this.txtDate.Text		= dt.Rows[0]["单据日期"].ToString().Split(' ')[0];
+
+			// The customer layout is the default. 'V' switches to the supplier layout, and 'D'
+			// switches to the department layout with the borrower shown.
+			this.LabelEmployee.Visible=false;
+			this.LabelGroup.Text="客户编号：";
+			this.txtEmployee.Visible=false;
+
+			if(dt.Rows[0]["有无订单"].ToString()=="V" )
+			{
+				this.RadioButtonList1.Items[1].Selected=true;
+				this.LabelGroup.Text="厂商编号：";
+			}
+			if(dt.Rows[0]["有无订单"].ToString()=="D" )
+			{
+				this.RadioButtonList1.Items[2].Selected=true;
+				this.LabelEmployee.Visible=true;
+				this.LabelGroup.Text="部门编号：";
+				this.txtEmployee.Visible=true;
+			}
+			this.txtGroup.Text		= dt.Rows[0]["业务单位"].ToString()+"."+dt.Rows[0]["业务单位名"].ToString(); 
+			this.txtOutDepot.Text		= dt.Rows[0]["调出仓库"].ToString()+"."+dt.Rows[0]["调出仓库名"].ToString();
+			this.txtInDepot.Text		= dt.Rows[0]["调入仓库"].ToString()+"."+dt.Rows[0]["调入仓库名"].ToString();
+
+			if (dt.Rows[0]["状态"].ToString()=="OP" ) 
+			{
+				txtState.Text="OP.未改库存";
+			}
+			if (dt.Rows[0]["状态"].ToString()=="CL" ) 
+			{
+				txtState.Text="CL.已改库存";
+			}
+
+			// The borrower box is filled even when it is hidden, and shows a lone "." when there
+			// is no borrower.
+			this.txtEmployee.Text		= dt.Rows[0]["采购员"].ToString()+"."+dt.Rows[0]["采购员名"].ToString(); 
+
+		}
+		#endregion
+		#region Code generated by the Web Form Designer
+		override protected void OnInit(EventArgs e)
+		{
+			InitializeComponent();
+			base.OnInit(e);
+		}
+		
+		/// <summary>
+		/// 设计器支持所需的方法 - 不要使用代码编辑器修改
+		/// 此方法的内容。
+		/// </summary>
+		private void InitializeComponent()
+		{   
+
+			this.Load += new System.EventHandler(this.Page_Load);
+		}
+		#endregion
+	}
+}

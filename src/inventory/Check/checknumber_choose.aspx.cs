@@ -1,0 +1,38 @@
+namespace brametra.inventory.Check
+{
+    using System;
+    using System.ComponentModel;
+    using System.Web;
+    using System.Web.SessionState;
+    using System.Web.UI;
+    using System.Web.UI.WebControls;
+    using System.Web.UI.HtmlControls;
+
+    /// <summary>
+    ///盘点单：盘点数量。
+    /// </summary>
+    public class checknumber_choose : System.Web.UI.Page
+    {
+        private void Page_Load(object sender, System.EventArgs e)
+        {
+        }
+
+        override protected void OnInit(EventArgs e)
+        {
+            //
+            // CODEGEN: This call is required by the ASP.NET Web Form Designer.
+            //
+            InitializeComponent();
+            base.OnInit(e);
+        }
+
+        /// <summary>
+        /// Required method for Designer support - do not modify
+        /// the contents of this method with the code editor.
+        /// </summary>
+        private void InitializeComponent()
+        {
+            this.Load += new System.EventHandler(this.Page_Load);
+        }
+    }
+}

@@ -1,0 +1,44 @@
+using System;
+using System.Web.UI.WebControls;
+using System.Web;
+using System.Web.UI;
+using Microsoft.Web.UI.WebControls;
+
+namespace brametra.inventory.Production
+{
+	/// <summary>
+	/// createhaveuntread_filter_dialog 的摘要说明。
+	/// </summary>
+
+    //在OnInit方法中，先调用InitializeComponent方法，再OnInit初始化，目地使主框架图的控件能够运行
+	public class createhaveuntread_filter_dialog : System.Web.UI.Page
+	{
+	
+	
+		private void Page_Load(object sender, System.EventArgs e)
+		{
+			// 在此处放置用户代码以初始化页面
+		}
+
+		#region Web 窗体设计器生成的代码
+		override protected void OnInit(EventArgs e)
+		{
+			//
+			// CODEGEN: 该调用是 ASP.NET Web 窗体设计器所必需的。
+			//
+			InitializeComponent();
+			base.OnInit(e);
+		}
+		
+		/// <summary>
+		/// 设计器支持所需的方法 - 不要使用代码编辑器
+		/// 修改此方法的内容。
+		/// </summary>
+		private void InitializeComponent()
+		{    
+			this.Load += new System.EventHandler(this.Page_Load);
+		}
+
+		#endregion
+	}
+}

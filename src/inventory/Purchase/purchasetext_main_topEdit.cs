@@ -1,0 +1,216 @@
+using System;
+
+namespace brametra.inventory.Purchase
+{
+	/// <summary>
+	/// purchasetext_main_topEdit 的摘要说明。
+	/// </summary>
+	public class purchasetext_main_topEdit : System.Web.UI.Page
+	{
+		protected System.Web.UI.WebControls.TextBox txtBillDate;
+		protected System.Web.UI.WebControls.Label Label7;
+		protected System.Web.UI.WebControls.TextBox txtBillNumber;
+		protected System.Web.UI.WebControls.Label Label5;
+		protected System.Web.UI.WebControls.TextBox txtState;
+		protected System.Web.UI.WebControls.Label Label6;
+		protected System.Web.UI.WebControls.TextBox txtManufacturer;
+		protected System.Web.UI.WebControls.Label Label4;
+		protected System.Web.UI.WebControls.TextBox txtDate;
+		protected System.Web.UI.WebControls.Label Label3;
+		protected System.Web.UI.WebControls.TextBox txtNumber;
+		protected System.Web.UI.WebControls.Label Label2;
+		protected System.Web.UI.WebControls.TextBox txtPrefix;
+		protected System.Web.UI.WebControls.Label Label1;
+
+		//页面加载
+		private void Page_Load(object sender, System.EventArgs e)
+		{
+			//如果登录已超时，则转到登录界面 
+			if(Session["uid"]==null||Session["uid"].ToString()=="")
+			{
+				Response.Redirect(Request.ApplicationPath+"/PleaseLogin.aspx");
+				Response.End();
+			}
+
+			if(this.Page.IsPostBack==false)
+			{
+				// 在此处放置用户代码以初始化页面
+				txtDate.Attributes.Add("ondblclick","return  TextBoxCommon_onDblClick('初期日期');");
+				txtBillDate.Attributes.Add("ondblclick","return  TextBoxCommon_onDblClick('发票日期');");
+
+				if(Request.QueryString["strNumber"]!=null && Request.QueryString["strNumber"]!="")
+				{
+					ControlInit(Request.QueryString["strNumber"]);
+				}
+				
+			}
+
+			//公共方面的操作返回
+			if(Session["Date"]!=null)
+			{
+				// ViewState["KindCommon"] must have been set when the date dialog opened, or
+				// ToString throws here.
+				switch(this.ViewState["KindCommon"].ToString())
+				{
+					case "初期日期":
+						txtDate.Text=Session["Date"].ToString();
+						this.ViewState["KindCommon"]=null;
+						Session["Date"]=null;
+						break;
+					case "发票日期":
+						txtBillDate.Text=Session["Date"].ToString();
+						this.ViewState["KindCommon"]=null;
+						Session["Date"]=null;
+						break;
+				}
+			}
+				//公共方面操作的触发
+			else if(Request["HiddenCommon"]!=null)
+			{
+				switch(Request["HiddenCommon"])
+				{
+					case "初期日期":
+						JSUtil.OpenDialog(this,"../../BaseInfo/CorporationInfo/calendardate_dialog.aspx",300,250,"purchasetext_main_topEdit");
+						this.ViewState["KindCommon"]="初期日期";
+						break;
+					case "发票日期":
+						JSUtil.OpenDialog(this,"../../BaseInfo/CorporationInfo/calendardate_dialog.aspx",300,250,"purchasetext_main_topEdit");
+						this.ViewState["KindCommon"]="发票日期";
+						break;
+				}
+				
+			}
+			//清空选择记录
+			JSUtil.ExecuteBlock(this,"document.all.HiddenCommon.value=\"\";");
+
+			//事件触发
+			if(Session["Event"]!=null)
+			{
+				switch(Session["Event"].ToString())
+				{
+					case "EditSave":
+						if(EditSave()==0)
+						{
+							JSUtil.SubmitForm(this,"parent.frames[\"frame_main_down\"].purchasetext_main_downEdit");
+						}
+						else
+						{
+							Session["Event"]="EditSaveMiss";
+							JSUtil.SubmitForm(this,"parent.frames[\"frame_top\"].purchasetext_top");
+						}
+						break;
+				}
+			}
+		}
+
+		private void ControlInit(string strID)
+		{
+			string strSql="Select top 1  仓储库存_业务主表.单据编号,仓储库存_业务主表.单据日期,仓储库存_业务主表.业务单位,供应商名称,仓储库存_业务主表.状态,"+
+				"  仓储库存_业务子表.发票号码, 仓储库存_业务子表.发票日期 from  仓储库存_业务主表 left OUTER JOIN  基础信息_供应商档案 "+ 
+				" on  仓储库存_业务主表.业务单位=基础信息_供应商档案.供应商编号   left OUTER JOIN   仓储库存_业务子表 " +
+				" on (仓储库存_业务子表.业务编号=仓储库存_业务主表.业务编号 and   仓储库存_业务子表.单据编号=仓储库存_业务主表.单据编号 )" + 
+				" where 仓储库存_业务主表.业务编号='6301' and  仓储库存_业务主表.单据编号='"+strID.Replace("'","''")+"'";
+
+			DBZenberia dbOne=new DBZenberia();
+			if(dbOne.ExecuteSelectCommand(strSql,"仓储库存_业务主表")<1)
+			{
+				return;
+			}
+			System.Data.DataTable DT=dbOne.theDataSet.Tables["仓储库存_业务主表"];
+			this.txtNumber.Text=DT.Rows[0]["单据编号"].ToString();
+			// Keeps only the date part of the stored value, dropping any time after the first
+			// space.
+			this.txtDate.Text=DT.Rows[0]["单据日期"].ToString().Split(' ')[0];
+			// Rebuilt as "code.name" so EditSave can recover the code before the dot.
+			this.txtManufacturer.Text=DT.Rows[0]["业务单位"].ToString()+"."+DT.Rows[0]["供应商名称"].ToString();
+			// Only OP and CL are mapped; any other status leaves the state box unchanged.
+			if(DT.Rows[0]["状态"].ToString()=="OP")
+			{
+				this.txtState.Text="OP.未改库存";
+			}
+			if(DT.Rows[0]["状态"].ToString()=="CL")
+			{
+				this.txtState.Text="CL.已改库存";
+			}
+			this.txtBillNumber.Text=DT.Rows[0]["发票号码"].ToString();
+			this.txtBillDate.Text=DT.Rows[0]["发票日期"].ToString().Split(' ')[0];
+		}
+
+
+		/// <summary>
+		/// Same checks and Session handoff as the add page, without number checks, since the
+		/// existing number is kept.
+		/// </summary>
+		private int EditSave()
+		{
+			//判断
+			
+			if(txtDate.Text=="")
+			{
+				JSUtil.Alert(this,"收料日期不能为空，请填写！");
+				return(-1);
+			}
+			try
+			{
+				Convert.ToDateTime(txtDate.Text);
+			}
+			catch
+			{
+				JSUtil.Alert(this,"你输入的收料日期类型出错，请重新输入！");
+				return(-1);
+			}
+			if(txtBillDate.Text!="")
+			{
+				try
+				{
+					Convert.ToDateTime(txtBillDate.Text);
+				}
+				catch
+				{
+					txtBillDate.Text="";
+					JSUtil.Alert(this,"你输入的发票日期类型出错！");
+				}
+			}
+			string []strMatter=new string[6];
+			// The prefix box is never filled on this page, so the prefix passed on is whatever the
+			// box holds.
+			strMatter[0]=txtPrefix.Text;//前缀
+			strMatter[1]=txtNumber.Text;//编号
+			strMatter[2]=txtDate.Text;//收料日期
+			strMatter[3]=txtManufacturer.Text.IndexOf(".")==-1?txtManufacturer.Text:txtManufacturer.Text.Substring(0,txtManufacturer.Text.IndexOf("."));//供应商
+			strMatter[4]=txtBillNumber.Text.Length>12?txtBillNumber.Text.Substring(0,12):txtBillNumber.Text;//发票号码
+			strMatter[5]=txtBillDate.Text;//发票日期
+		
+			//保存各个值
+			Session["strMatter"]=strMatter;
+
+			return(0);
+		}
+
+		#region Web 窗体设计器生成的代码
+		override protected void OnInit(EventArgs e)
+		{
+			//
+			// CODEGEN: 该调用是 ASP.NET Web 窗体设计器所必需的。
+			//
+			InitializeComponent();
+			base.OnInit(e);
+		}
+		
+		/// <summary>
+		/// 设计器支持所需的方法 - 不要使用代码编辑器修改
+		/// 此方法的内容。
+		/// </summary>
+		private void InitializeComponent()
+		{    
+			this.Load += new System.EventHandler(this.Page_Load);
+			this.PreRender+=new System.EventHandler(this.purchasetext_main_topEdit_PreRender);
+		}
+		#endregion
+
+		private void purchasetext_main_topEdit_PreRender(object sender, System.EventArgs e)
+		{
+			RegisterHiddenField("HiddenCommon",Request["HiddenCommon"]);
+		}
+	}
+}

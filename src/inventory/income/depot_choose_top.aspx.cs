@@ -1,0 +1,116 @@
+namespace brametra.inventory.income 
+{
+	using System;
+	using System.Web;
+	using System.Web.UI.WebControls;
+	using System.Web.UI.HtmlControls;
+	using System.Web.UI;
+	using System.Data.SqlClient;
+	using Microsoft.Web.UI.WebControls;
+	using brametra.CustomControl;
+
+	public class depot_choose_top : System.Web.UI.Page
+	{
+		protected Microsoft.Web.UI.WebControls.Toolbar Toolbar1;
+		protected brametra.CustomControl.DialogDblMaxMin DialogDblMaxMin1;
+
+		private void Page_Load(object sender, System.EventArgs e)
+		{
+			if(Session["uid"]==null||Session["uid"].ToString()=="")
+			{
+				Response.Redirect(Request.ApplicationPath+"/PleaseLogin.aspx");
+				Response.End();
+			}
+
+			if(Session["Event"]==null)
+				return;
+			switch(Session["Event"].ToString())
+			{
+				case "Search":
+				{
+					ToolbarButton tmp = (ToolbarButton)Toolbar1.Items[0];
+					tmp.Text = "全部";
+					tmp.ImageUrl = "../../images/all.png";
+					JSUtil.SubmitForm(this,"parent.frames[\"frame_main\"].depot_choose_main");
+				}
+					break;
+				case "Filter":
+				{
+					ToolbarButton tmp = (ToolbarButton)Toolbar1.Items[1];
+					tmp.Text = "全部";
+					tmp.ImageUrl = "../../images/all.png";
+					JSUtil.SubmitForm(this,"parent.frames[\"frame_main\"].depot_choose_main");
+				}
+					break;				
+				default:
+					break;	
+			}
+		}
+
+		#region Web 窗体设计器生成的代码
+		override protected void OnInit(EventArgs e)
+		{
+			//
+			// CODEGEN: 该调用是 ASP.NET Web 窗体设计器所必需的。
+			//
+			InitializeComponent();
+			base.OnInit(e);
+		}
+		
+		/// <summary>
+		///		设计器支持所需的方法 - 不要使用代码编辑器修改
+		///		此方法的内容。
+		/// </summary>
+		private void InitializeComponent()
+		{    
+			this.Toolbar1.ButtonClick += new EventHandler(this.Toolbar1_ButtonClick);
+			this.ID = "depot_choose_top";
+			this.Load += new System.EventHandler(this.Page_Load);
+
+		}
+		#endregion
+
+		private void Toolbar1_ButtonClick(object sender, EventArgs e) 
+		{
+			if(sender.ToString()== "ToolbarButton - btn_Exit") 
+			{
+				JSUtil.CloseWindow(this);
+				return;
+			}
+			ToolbarButton tmp;
+			tmp = (ToolbarButton)Toolbar1.Items[0];
+			if(sender.ToString()== "ToolbarButton - btn_Search") 
+			{
+				if(tmp.Text == "搜索")
+				{
+					JSUtil.OpenDialog(this,"search_dialog.aspx",320,140,"parent.frames[\"frame_top\"].depot_choose_top");					
+				}
+				else
+				{
+					tmp.Text = "搜索";
+					tmp.ImageUrl = "../../images/search.png";	
+					Session.Add("Event","ShowAll");
+					JSUtil.SubmitForm(this,"parent.frames[\"frame_main\"].depot_choose_main");
+				}
+			}
+			else
+			{
+				tmp = (ToolbarButton)Toolbar1.Items[1];
+				if(sender.ToString()== "ToolbarButton - btn_Filter") 
+				{
+					if(tmp.Text == "筛选")
+					{
+						JSUtil.OpenDialog(this,"depot_choose_filter_dialog.aspx",385,320,"parent.frames[\"frame_top\"].depot_choose_top");	
+					}
+					else
+					{
+						tmp.Text = "筛选";
+						tmp.ImageUrl = "../../images/filter.png";	
+						Session.Add("Event","ShowAll");
+						JSUtil.SubmitForm(this,"parent.frames[\"frame_main\"].depot_choose_main");
+					}
+				}
+			}
+		}
+	}
+}

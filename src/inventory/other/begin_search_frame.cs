@@ -1,0 +1,69 @@
+namespace brametra.inventory.other
+{
+	using System;
+	using System.Web;
+	using System.Web.UI.WebControls;
+	using System.Web.UI.HtmlControls;
+	using Microsoft.Web.UI.WebControls;
+
+	public class begin_search_frame : System.Web.UI.Page
+	{
+		protected Microsoft.Web.UI.WebControls.Toolbar Toolbar1;
+		protected System.Web.UI.WebControls.TextBox txtSearch;
+		protected System.Web.UI.WebControls.Label Label1;
+
+		private void Page_Load(object sender, System.EventArgs e)
+		{
+			// Put user code to initialize the page here
+			if(Session["uid"]==null||Session["uid"].ToString()=="") 		
+			{ 
+				Response.Redirect(Request.ApplicationPath+"/PleaseLogin.aspx");
+				Response.End();
+			}
+		}
+
+		#region Web 窗体设计器生成的代码
+		override protected void OnInit(EventArgs e)
+		{
+			//
+			// 对于 ASP.NET Web 窗体设计器是必需的
+			//
+			InitializeComponent();
+			base.OnInit(e);
+		}
+		
+		/// <summary>
+		/// 设计器支持所需的方法这一 - 不要使用
+		/// 代码编辑器修改此方法的内容。
+		/// </summary>
+		private void InitializeComponent()
+		{    
+			this.Toolbar1.ButtonClick += new System.EventHandler(this.Toolbar1_ButtonClick);
+			this.Load += new System.EventHandler(this.Page_Load);
+		}
+		#endregion
+
+		private void Toolbar1_ButtonClick(object sender, System.EventArgs e)
+		{
+			if(sender.ToString()=="ToolbarButton - btnCancel")
+			{
+				JSUtil.CloseWindow(this);	
+				return;
+			}
+			if(sender.ToString()=="ToolbarButton - btnOK")
+			{
+				
+				if(txtSearch.Text=="")
+				{
+					JSUtil.Alert(this,"搜索内容不能为空!");
+					return;
+				}
+				Session.Add("Event","Search");
+				Session.Add("EventArg",txtSearch.Text);
+				JSUtil.ExecuteBlock(this,"window.returnValue=\"SubmitForm\";");
+				JSUtil.CloseWindow(this);
+			}
+		}
+
+	}
+}
