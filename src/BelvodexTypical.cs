@@ -7,6 +7,10 @@ namespace brametra
 {
 	public class BelvodexTypical
 	{
+		/// <summary>
+		/// 文本框、按钮对照表（Quality/Report/printbill01 首次使用时建立）
+		/// </summary>
+		public static System.Collections.Hashtable ct;
 		
 		public BelvodexTypical()
 		{

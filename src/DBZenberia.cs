@@ -5,7 +5,7 @@ using System.Data;
 
 namespace brametra
 {
-	public class DBZenberia : DBShell
+	public class DBZenberia : DatabaseCenter
 	{
         public DBZenberia()
             : base(ConfigurationSettings.AppSettings["BrametraSqlConnectionString"])

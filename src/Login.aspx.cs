@@ -6,11 +6,13 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
 using System.Net.Sockets;
-using brametra.define;
 namespace brametra
 {
 	public class Login : System.Web.UI.Page
 	{
+		protected System.Web.UI.WebControls.TextBox txtUserID;
+		protected System.Web.UI.WebControls.TextBox txtPassword;
+		protected System.Web.UI.WebControls.Button btnLogin;
 	
 		private void Page_Load(object sender, System.EventArgs e)
 		{
@@ -40,6 +42,24 @@ namespace brametra
 		}
 
 		#endregion
+		#region 登录：核对帐号口令，记下当前用户
+		private void btnLogin_Click(object sender, System.EventArgs e)
+		{
+			if(txtUserID.Text.Trim()=="" || txtPassword.Text=="")
+			{
+				JSUtil.Alert(this,"请输入帐号和口令！");
+				return;
+			}
+			if(!new ZenberiaDataBase().AccountVerifyLogin(txtUserID.Text.Trim(),txtPassword.Text))
+			{
+				JSUtil.Alert(this,"帐号或口令不正确，请重新输入！");
+				return;
+			}
+			Session["uid"]=txtUserID.Text.Trim();
+			System.Web.Security.FormsAuthentication.SetAuthCookie(txtUserID.Text.Trim(),false);
+			Response.Redirect("Default.aspx");
+		}
+		#endregion
 		#region Web Form Designer generated code
 		override protected void OnInit(EventArgs e)
 		{
@@ -56,6 +76,7 @@ namespace brametra
 		/// </summary>
 		private void InitializeComponent()
 		{    
+			this.btnLogin.Click += new System.EventHandler(this.btnLogin_Click);
 			this.Load += new System.EventHandler(this.Page_Load);
 
 		}

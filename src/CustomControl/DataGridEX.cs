@@ -821,7 +821,7 @@ szClientScript = szClientScript + "	if(document.all." + this.ID + "_theDataGrid 
 			szClientScript = szClientScript + "}\n";
 		}
 		// to colorize the header of datagrid and something else
-		private void theDataGrid_ItemDataBound(object sender, System.Web.UI.WebControls.DataGridItemEventArgs e)
+		protected virtual void theDataGrid_ItemDataBound(object sender, System.Web.UI.WebControls.DataGridItemEventArgs e)
 		{
 			switch (e.Item.ItemType)
 			{

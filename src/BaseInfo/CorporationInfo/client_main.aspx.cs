@@ -6,7 +6,6 @@ namespace brametra.BaseInfo.CorporationInfo
 	using System.Web;
 	using System.Web.UI.WebControls;
 	using System.Web.UI.HtmlControls;
-	using brametra.Utility;
 
 	/// <summary>
 	/// Summary description for client_main.
@@ -22,7 +21,7 @@ namespace brametra.BaseInfo.CorporationInfo
 		protected System.Web.UI.HtmlControls.HtmlInputHidden Hidden1;
 		#region Assist Members
 		protected System.Data.DataView theDataView;//数据视图：用于实现如客户编号、供应商编号、产品编号等的数据锁定，以及检测数据是否带有锁定标志
-		protected BrameTra.BasicSet.ZenberiaDataBase db = new BrameTra.BasicSet.ZenberiaDataBase();//提供对本菜单数据锁定支持的数据库封装
+		protected brametra.ZenberiaDataBase db = new brametra.ZenberiaDataBase();//提供对本菜单数据锁定支持的数据库封装
 		#endregion
 
 		#region 页面初始化加载的情形

@@ -8,6 +8,8 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
 using Microsoft.Web.UI.WebControls;
+using TreeNode = Microsoft.Web.UI.WebControls.TreeNode;
+using TreeNodeCollection = Microsoft.Web.UI.WebControls.TreeNodeCollection;
 
 
 namespace brametra.BaseInfo.CorporationInfo

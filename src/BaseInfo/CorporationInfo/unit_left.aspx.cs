@@ -8,6 +8,8 @@ namespace brametra.BaseInfo.CorporationInfo
 	using Microsoft.Web.UI.WebControls ;
 	using System.Data.SqlClient ;
 	using System.Configuration ;
+	using TreeNode = Microsoft.Web.UI.WebControls.TreeNode;
+	using TreeNodeCollection = Microsoft.Web.UI.WebControls.TreeNodeCollection;
 
 	/// <summary>
 	///		unit_left 的摘要说明。

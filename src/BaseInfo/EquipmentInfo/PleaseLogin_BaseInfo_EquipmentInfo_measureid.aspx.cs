@@ -8,7 +8,6 @@ using CrystalDecisions.Shared;
 using CrystalDecisions.CrystalReports.Engine;
 using CrystalDecisions.ReportSource;
 using CrystalDecisions.Web;
-using brametra.Utility;
 
 namespace brametra.BaseInfo.EquipmentInfo//基础资料->设备管理拓展
 {

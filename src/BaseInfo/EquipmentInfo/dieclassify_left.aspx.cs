@@ -6,7 +6,6 @@ using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
 
 using Microsoft.Web.UI.WebControls;
-using brametra.Utility;
 
 
 //////////////////////////////////////////////////////////////////////

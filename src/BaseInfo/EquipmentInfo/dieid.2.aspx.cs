@@ -7,8 +7,8 @@ using System.Web.UI.HtmlControls;
 using System.Data.SqlTypes;
 using System.Data.SqlClient;
 using System.Configuration;
-using brametra.FlexGridExcelSoft;
 using Microsoft.Web.UI.WebControls;
+using TreeNode = Microsoft.Web.UI.WebControls.TreeNode;
 
 namespace brametra.BaseInfo.EquipmentInfo
 {

@@ -7,7 +7,6 @@ using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
 using System.Data.SqlTypes;
 using System.Data.SqlClient;
-using brametra.FlexGridExcelSoft;
 using Microsoft.Web.UI.WebControls;
 using brametra.CustomControl;
 

@@ -12,7 +12,6 @@ using CrystalDecisions.CrystalReports.Engine;
 using CrystalDecisions.ReportSource;
 using CrystalDecisions.Web;
 using System.Security.Cryptography;
-using brametra.Utility;
 using brametra.CustomControl;
 
 namespace brametra.BaseInfo.EquipmentInfo //基础资料->设备管理扩展

@@ -10,7 +10,6 @@ using CrystalDecisions.ReportSource;
 using CrystalDecisions.Web;
 using System.IO;
 using System.Security.Cryptography;
-using brametra.Utility;
 using brametra.CustomControl;
 
 namespace brametra.BaseInfo.EquipmentInfo//设备管理扩展

@@ -8,9 +8,9 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
 using Microsoft.Web.UI.WebControls;
-using ZenberiaWebControl;
 using System.Configuration;
-using DBOperation;
+using TreeNode = Microsoft.Web.UI.WebControls.TreeNode;
+using TreeView = Microsoft.Web.UI.WebControls.TreeView;
 
 namespace brametra.BaseInfo.FinanceInfo
 {

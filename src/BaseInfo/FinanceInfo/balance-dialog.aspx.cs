@@ -7,8 +7,6 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
 using Microsoft.Web.UI.WebControls;
-using ZenberiaWebControl;
-using DBOperation;
 
 namespace brametra.BaseInfo.FinanceInfo
 {

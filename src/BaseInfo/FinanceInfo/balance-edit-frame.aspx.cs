@@ -8,9 +8,7 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
 using Microsoft.Web.UI.WebControls;
-using ZenberiaWebControl;
 using System.Configuration;
-using DBOperation;
 
 
 namespace brametra.BaseInfo.FinanceInfo

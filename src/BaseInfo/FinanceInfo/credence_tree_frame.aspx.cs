@@ -9,6 +9,8 @@ using System.Web.UI.HtmlControls;
 using Microsoft.Web.UI.WebControls;
 using CrystalDecisions.CrystalReports.Engine;
 using CrystalDecisions.Shared;
+using TreeNode = Microsoft.Web.UI.WebControls.TreeNode;
+using TreeView = Microsoft.Web.UI.WebControls.TreeView;
 
 namespace brametra.BaseInfo.FinanceInfo
 {

@@ -97,7 +97,7 @@ namespace brametra.BaseInfo.FinanceInfo
 			if(dreader.Read())		//编号已存在
 			{
 				//提示，编号已存在，必须更改
-				brametra.BaseInfo.DataAccessLayer.ZenberiaDataBase zenberiaData = new brametra.BaseInfo.DataAccessLayer.ZenberiaDataBase();
+				brametra.ZenberiaDataBase zenberiaData = new brametra.ZenberiaDataBase();
 				JSUtil.Alert(this, zenberiaData.Info(1528));
 				dreader.Close();
 				sqlConnection1.Close();
@@ -117,7 +117,7 @@ namespace brametra.BaseInfo.FinanceInfo
 			}
 			catch(Exception ex)
 			{
-				brametra.BaseInfo.DataAccessLayer.ZenberiaDataBase zenberiaData = new brametra.BaseInfo.DataAccessLayer.ZenberiaDataBase();
+				brametra.ZenberiaDataBase zenberiaData = new brametra.ZenberiaDataBase();
 				JSUtil.Alert(this, zenberiaData.Info(1510) + ex.Message);
 				sqlConnection1.Close();
 				return -1;
@@ -140,7 +140,7 @@ namespace brametra.BaseInfo.FinanceInfo
 
 		private void Toolbar1_ButtonClick(object sender, System.EventArgs e)
 		{
-			brametra.BaseInfo.DataAccessLayer.ZenberiaDataBase zenberiaData = new brametra.BaseInfo.DataAccessLayer.ZenberiaDataBase();
+			brametra.ZenberiaDataBase zenberiaData = new brametra.ZenberiaDataBase();
 
 			//退出
 			if(sender.ToString() == "ToolbarButton - btnExit")

@@ -116,7 +116,7 @@ namespace brametra.BaseInfo.FinanceInfo
 			}
 			catch(Exception ex)
 			{
-				brametra.BaseInfo.DataAccessLayer.ZenberiaDataBase zenberiaData = new brametra.BaseInfo.DataAccessLayer.ZenberiaDataBase();
+				brametra.ZenberiaDataBase zenberiaData = new brametra.ZenberiaDataBase();
 				JSUtil.Alert(this, zenberiaData.Info(1510) + ex.Message);
 				sqlConnection1.Close();
 				return -1;
@@ -140,7 +140,7 @@ namespace brametra.BaseInfo.FinanceInfo
 
 		private void Toolbar1_ButtonClick(object sender, System.EventArgs e)
 		{
-			brametra.BaseInfo.DataAccessLayer.ZenberiaDataBase zenberiaData = new brametra.BaseInfo.DataAccessLayer.ZenberiaDataBase();
+			brametra.ZenberiaDataBase zenberiaData = new brametra.ZenberiaDataBase();
 
 			//退出
 			if(sender.ToString() == "ToolbarButton - btnExit")

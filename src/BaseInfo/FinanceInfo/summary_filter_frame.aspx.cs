@@ -77,7 +77,7 @@ namespace brametra.BaseInfo.FinanceInfo
 				}
 				if(str == "")
 				{
-					brametra.BaseInfo.DataAccessLayer.ZenberiaDataBase zenberiaData = new brametra.BaseInfo.DataAccessLayer.ZenberiaDataBase();
+					brametra.ZenberiaDataBase zenberiaData = new brametra.ZenberiaDataBase();
 					JSUtil.Alert(this,zenberiaData.Info(1511));
 					return;
 				}
@@ -156,7 +156,7 @@ namespace brametra.BaseInfo.FinanceInfo
 				}
 				catch(Exception ex)
 				{
-					brametra.BaseInfo.DataAccessLayer.ZenberiaDataBase zenberiaData = new brametra.BaseInfo.DataAccessLayer.ZenberiaDataBase();
+					brametra.ZenberiaDataBase zenberiaData = new brametra.ZenberiaDataBase();
 					JSUtil.Alert(this,zenberiaData.Info(1515) + ex.Message);
 					sqlConnection1.Close();
 					return;

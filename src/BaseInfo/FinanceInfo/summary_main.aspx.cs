@@ -98,7 +98,7 @@ namespace brametra.BaseInfo.FinanceInfo
 			//判断是否可以ShowAll?
 			if(Session["ShowFields"] == null)
 			{
-				brametra.BaseInfo.DataAccessLayer.ZenberiaDataBase zenberiaData = new brametra.BaseInfo.DataAccessLayer.ZenberiaDataBase();
+				brametra.ZenberiaDataBase zenberiaData = new brametra.ZenberiaDataBase();
 				JSUtil.Alert(this,zenberiaData.Info(1514));
 				return;
 			}
@@ -130,7 +130,7 @@ namespace brametra.BaseInfo.FinanceInfo
 			//判断是否可以ShowAll?
 			if(Session["ShowFields"] == null)
 			{
-				brametra.BaseInfo.DataAccessLayer.ZenberiaDataBase zenberiaData = new brametra.BaseInfo.DataAccessLayer.ZenberiaDataBase();
+				brametra.ZenberiaDataBase zenberiaData = new brametra.ZenberiaDataBase();
 				JSUtil.Alert(this,zenberiaData.Info(1514));
 				return;
 			}
@@ -168,7 +168,7 @@ namespace brametra.BaseInfo.FinanceInfo
 
 			if(Session["ShowFields"] == null)
 			{
-				brametra.BaseInfo.DataAccessLayer.ZenberiaDataBase zenberiaData = new brametra.BaseInfo.DataAccessLayer.ZenberiaDataBase();
+				brametra.ZenberiaDataBase zenberiaData = new brametra.ZenberiaDataBase();
 				JSUtil.Alert(this,zenberiaData.Info(1514));
 				return;
 			}
@@ -194,7 +194,7 @@ namespace brametra.BaseInfo.FinanceInfo
 			}
 			catch
 			{
-				brametra.BaseInfo.DataAccessLayer.ZenberiaDataBase zenberiaData = new brametra.BaseInfo.DataAccessLayer.ZenberiaDataBase();
+				brametra.ZenberiaDataBase zenberiaData = new brametra.ZenberiaDataBase();
 				JSUtil.Alert(this,zenberiaData.Info(1515));
 				return;
 			}

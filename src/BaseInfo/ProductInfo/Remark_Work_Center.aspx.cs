@@ -7,7 +7,6 @@ namespace brametra.BaseInfo.ProductInfo
 	using System.Web.UI.WebControls;
 	using System.Web.UI.HtmlControls;
 	using System.Data.SqlClient;
-	using brametra.BaseInfo.Dept;
 	/// <summary>
 	/// Summary description for Remark_Work_Center.
 	/// </summary>

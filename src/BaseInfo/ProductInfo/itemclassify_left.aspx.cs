@@ -8,6 +8,7 @@ namespace brametra.BaseInfo.ProductInfo
 	using System.Web.UI.WebControls ;
 	using System.Web.UI.HtmlControls ;
 	using Microsoft.Web.UI.WebControls ;
+	using TreeNode = Microsoft.Web.UI.WebControls.TreeNode;
 
 	/// <summary>
 	///		itemclassify_left 的摘要说明。

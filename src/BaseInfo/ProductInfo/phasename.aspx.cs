@@ -5,9 +5,6 @@ namespace brametra.BaseInfo.ProductInfo
 	using System.Web.UI.WebControls;
 	using System.Web.UI.HtmlControls;
 	using Microsoft.Web.UI.WebControls;
-	using brametra.utils;
-	using brametra.Right;
-	using brametra.ado;
 
 	/// <summary>
 	///		phasename 的摘要说明。

@@ -6,9 +6,6 @@ namespace brametra.BaseInfo.ProductInfo
 	using System.Web.UI.HtmlControls;
 	using System.Data.SqlClient;
 	using Microsoft.Web.UI.WebControls;
-	using brametra.ado;
-	using brametra.utils;
-	using brametra.Right;
 	using brametra.BaseInfo;
 
 	/// <summary>

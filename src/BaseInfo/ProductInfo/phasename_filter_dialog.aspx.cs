@@ -5,9 +5,6 @@ namespace brametra.BaseInfo.ProductInfo
 	using System.Web.UI.WebControls;
 	using System.Web.UI.HtmlControls;
 	using System.Data.SqlClient;
-	using brametra.ado;
-	using brametra.utils;
-	using brametra.Right;
 	using brametra.BaseInfo;
 
 	/// <summary>

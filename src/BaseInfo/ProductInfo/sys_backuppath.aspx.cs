@@ -2,7 +2,6 @@ using System;
 using System.Web;
 using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
-using brametra.Security;
 using Microsoft.Web.UI.WebControls;
 
 namespace brametra.BaseInfo.ProductInfo

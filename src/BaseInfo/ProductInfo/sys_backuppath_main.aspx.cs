@@ -3,7 +3,6 @@ using System.Data;
 using System.Web;
 using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
-using brametra.Security;
 using Microsoft.Web.UI.WebControls;
 
 namespace brametra.BaseInfo.Productinfo

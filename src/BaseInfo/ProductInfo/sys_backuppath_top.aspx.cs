@@ -2,7 +2,6 @@ using System;
 using System.Web;
 using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
-using brametra.Security;
 using Microsoft.Web.UI.WebControls;
 
 namespace brametra.BaseInfo.ProductInfo
@@ -30,7 +29,7 @@ namespace brametra.BaseInfo.ProductInfo
 				try 
 				{
 					SQLCommand.ExecuteNonQuery();
-					brametra.Security.DBUtil.WriteLog (Session["uid"].ToString(), Request.UserHostAddress, 364, null, "删除工艺分类成功！");
+					brametra.DBUtil.WriteLog (Session["uid"].ToString(), Request.UserHostAddress, 364, null, "删除工艺分类成功！");
 				} 
 				catch (Exception e) 
 				{

@@ -5,8 +5,6 @@ using System.Web.SessionState;
 using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
-using brametra.Helper;
-using brametra.Security;
 using brametra.CustomControl;
 using Microsoft.Web.UI.WebControls;
 

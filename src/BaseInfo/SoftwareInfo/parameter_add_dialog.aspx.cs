@@ -7,7 +7,6 @@ using System.Web.UI.HtmlControls;
 using Microsoft.Web.UI.WebControls;
 using System.Data.SqlClient;
 using brametra;
-using brametra.utils;
 
 namespace brametra.BaseInfo.SoftwareInfo
 {

@@ -7,7 +7,6 @@ using System.Web.UI.HtmlControls;
 using System.Data.SqlClient;
 using Microsoft.Web.UI.WebControls;
 using brametra;
-using brametra.utils;
 
 namespace brametra.BaseInfo.SoftwareInfo
 {

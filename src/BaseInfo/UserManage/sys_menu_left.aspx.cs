@@ -8,6 +8,9 @@ namespace brametra.BaseInfo.UserManage
 	using System.Data.SqlClient;
 	using System.Configuration;
 	using Microsoft.Web.UI.WebControls;
+	using TreeNode = Microsoft.Web.UI.WebControls.TreeNode;
+	using TreeView = Microsoft.Web.UI.WebControls.TreeView;
+	using TreeNodeCollection = Microsoft.Web.UI.WebControls.TreeNodeCollection;
 
 	/// <summary>
 	/// sys_menu_left 的摘要说明。

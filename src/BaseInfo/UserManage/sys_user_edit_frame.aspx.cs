@@ -165,7 +165,7 @@ namespace brametra.BaseInfo.UserManage
 			vldPassword.Validate();
 			if(! vldPassword.IsValid)
 			{
-				JSUtil.Alert(this, new ZenberiaDataBase().Info(1009));
+				JSUtil.Alert(this, new ZenberiaDataBase().Info(1006));
 				return;
 			}
 

@@ -329,7 +329,7 @@ namespace brametra.BaseInfo.UserManage
 				Session.Add("KeyField",ShowFields[0]);
 				Session.Add("NoOrderFields","{*备注*}");
 				
-				this.DataGridPro1.Align = CustomControl.DataGridPro.GridAlign.Full;
+				this.DataGridPro1.Align = brametra.CustomControl.DataGridPro.GridAlign.Full;
 			}
 
 			//创建列

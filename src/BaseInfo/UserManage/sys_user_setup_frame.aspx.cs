@@ -161,7 +161,7 @@ namespace brametra.BaseInfo.UserManage
 			// 按钮退出
 			if((sender.ToString()) == "ToolbarButton - btnExit")
 			{
-				brametra.CommonUtility.JSUtil.CloseWindow(this);
+				brametra.JSUtil.CloseWindow(this);
 			}
 
 			// 按钮确定
@@ -184,8 +184,8 @@ namespace brametra.BaseInfo.UserManage
 					Session.Add("OrderField", ddlOrder.SelectedItem.Value);
 				}
 				Session.Add("Event", "ShowAll");
-				brametra.CommonUtility.JSUtil.ExecuteBlock(this, "window.returnValue=\"SubmitForm\"");
-				brametra.CommonUtility.JSUtil.CloseWindow(this);
+				brametra.JSUtil.ExecuteBlock(this, "window.returnValue=\"SubmitForm\"");
+				brametra.JSUtil.CloseWindow(this);
 			}
 		}
 

@@ -168,7 +168,7 @@ namespace brametra.BaseInfo.UserManage
 			// 按钮退出
 			if((sender.ToString()) == "ToolbarButton - btnExit")
 			{
-				brametra.CommonUtility.JSUtil.CloseWindow(this);
+				brametra.JSUtil.CloseWindow(this);
 			}
 
 			// 按钮搜索

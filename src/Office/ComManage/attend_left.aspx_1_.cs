@@ -8,6 +8,7 @@ namespace brametra.Office.ComManage
     using System.Web.UI;
     using System.Web.UI.HtmlControls;
     using System.Web.UI.WebControls;
+    using TreeView = Microsoft.Web.UI.WebControls.TreeView;
 
     public class attend_left : Page
     {

@@ -4,8 +4,6 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
 using System.Data.SqlClient;
-using brametra.QuidNco.Security;
-using brametra.QuidNco.User.Utility;
 
 
 

@@ -8,9 +8,7 @@ namespace brametra.Office.Communion
 	using System.Web.UI.WebControls;
 	using System.Web.UI.HtmlControls;
 	using System.Data.SqlClient;
-	using brametra.Security;
 	using zenberiaCustomControl = brametra.CustomControl;
-	using brametra.Web;
 
 	/// <summary>
 	///	innerShortMessage_SelectPerson_main 的摘要说明。

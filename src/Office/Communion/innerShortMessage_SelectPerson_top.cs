@@ -7,7 +7,6 @@ namespace brametra.Office.Communion
 	using System.Web.UI.WebControls;
 	using System.Web.UI.HtmlControls;
 	using Microsoft.Web.UI.WebControls;
-	using brametra.Web;
 
 	/// <summary>
 	/// innerShortMessage_SelectPerson_top 的摘要说明。

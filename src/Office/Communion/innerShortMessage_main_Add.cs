@@ -7,8 +7,6 @@ namespace brametra.Office.Communion
 	using System.Web.UI.WebControls;
 	using System.Web.UI.HtmlControls;
 	using System.Data.SqlClient;
-	using brametra.Security;
-	using brametra.Web;
 
 	/// <summary>
 	/// innerShortMessage_main_Add 的摘要说明。

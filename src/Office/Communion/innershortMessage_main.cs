@@ -7,9 +7,7 @@ namespace brametra.Office.Communion
 	using System.Web.UI.WebControls;
 	using System.Web.UI.HtmlControls;
 	using System.Data.SqlClient;
-	using brametra.Web;
 	using System;
-	using brametra.Security;
 
 	/// <summary>
 	///	innerShortMessage_main 的摘要说明。

@@ -9,8 +9,6 @@ namespace brametra.Office.Communion
 	using System.IO;
 	using Microsoft.Web.UI.WebControls;
 
-	using brametra.Web;
-	using brametra.Security;
 	/// <summary>
 	/// innershortMessage_top 的摘要说明。
 	/// </summary>
@@ -99,7 +97,7 @@ namespace brametra.Office.Communion
 				else if(DBUtil.IsHelpExists("Office\\Communion\\innerShortMessage.aspx"))
 					JSUtil.OpenIEWindowRight(this,Request.ApplicationPath+"/CommonPage/Help.aspx?FileName=Office\\Communion\\innerShortMessage.aspx",250);
 				else
-					JSUtil.Alert(this,new brametra.Security.ZenberiaDataBase().Info(1400));
+					JSUtil.Alert(this,new brametra.ZenberiaDataBase().Info(1400));
 				return;
 			}
 			if(sender.ToString()== "ToolbarButton - btnExit1")

@@ -5,7 +5,6 @@ using System.Web.UI.WebControls;
 
 using brametra;
 using brametra.CustomControl;
-using brametra.LinkPublicInfo;
 
 namespace brametra.Office.InnerResource
 {

@@ -332,9 +332,9 @@ namespace brametra.Office.assistant
 			if (Session["流程序号"]==null)
 			{
 				strSQL =" select  * from 协同办公_事务类别 where 类别名称='办公用品采购'";
-				DBZenberia OOA =new DBZenberia();
-				OOA.ExecuteSelectCommand(strSQL,"协同办公_事务类别");
-				DTable =OOA.theDataSet.Tables["协同办公_事务类别"];
+				DBZenberia OOAt =new DBZenberia();
+				OOAt.ExecuteSelectCommand(strSQL,"协同办公_事务类别");
+				DTable =OOAt.theDataSet.Tables["协同办公_事务类别"];
 				if (DTable.Rows.Count<1)
 				{
 					JSUtil.Alert(this,"没有办公用品采购类别");

@@ -11,7 +11,6 @@ using System.Xml.Xsl;
 using System.Web.Caching;
 using CrystalDecisions;
 
-using brametra.Services;
 
 
 namespace brametra.Office.assistant

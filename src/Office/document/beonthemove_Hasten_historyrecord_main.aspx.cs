@@ -7,10 +7,6 @@ using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
 using System.Web.Security;
 using brametra.CustomControl;
-using brametra.BaseInfoSetting;
-using DataFormWork; 
-using MessageWork; 
-using brametra.Hebi4Mail.DBUtility;
 
 namespace brametra.Office.document
 {

@@ -4,7 +4,6 @@ using System.Web;
 using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Data.SqlClient ;
-using hxDataAccess;
 using System.Configuration;
 
 namespace brametra.Office.document

@@ -7,10 +7,7 @@ using System.Web.UI.HtmlControls;
 
 using System.Data.SqlClient;
 using brametra.CustomControl;
-using DataFormWork; 
-using MessageWork;
 using Microsoft.Web.UI.WebControls;
-using brametra.Hebi4Mail.DBUtility;
 namespace brametra.Office.document
 {
 	/// <summary>

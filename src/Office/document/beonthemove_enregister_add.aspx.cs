@@ -9,9 +9,6 @@ using System.Web.UI.HtmlControls;
 using System.Web.Security;
 using System.Data.SqlClient;
 using brametra.CustomControl;
-using DataFormWork; 
-using MessageWork; 
-using brametra.Hebi4Mail.DBUtility;
 namespace brametra.Office.document
 {
 	/// <summary>

@@ -5,7 +5,6 @@ namespace brametra.Office.document
 	using System.Web.UI;
 	using System.Web.UI.WebControls;
 	using Microsoft.Web.UI.WebControls;
-	using brametra.Utility;
 	/// <summary>
 	/// beonthemove_top 的摘要说明。
 	/// </summary>

@@ -8,7 +8,6 @@ namespace brametra.Office.publicInfo
 	using System.Web.UI.WebControls;
 	using System.Web.UI.HtmlControls;
 	using System.Data.SqlClient;
-	using yjs.OA;
 	using brametra.CustomControl;
 	using Microsoft.Web.UI.WebControls;
 	/// <summary>

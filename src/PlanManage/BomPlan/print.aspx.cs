@@ -1,8 +1,6 @@
 using System;
 using CrystalDecisions.Shared;
 using Microsoft.Web.UI.WebControls;
-using Hesion.Brick.Core;
-using Hesion.Brick.Core.WinForm;
 using System.Data.SqlClient;
 using System.Timers;
 using System.Web.Security;
@@ -182,7 +180,7 @@ namespace brametra.PlanManage.BomPlan
                 // The loaded report is handed to the common print page through session.
                 // Response.Redirect then ends this request.
                 Session["reportSource"] = ReportDocument;
-                Response.Redirect(Hesion.Brick.Core.UIUtil.GetCommonPagePath(Request) + "/Print/Default.htm");
+                Response.Redirect(brametra.UIUtil.GetCommonPagePath(Request) + "/Print/Default.htm");
             }
         }
 

@@ -1,8 +1,6 @@
 using System;
 using CrystalDecisions.Shared;
 using Microsoft.Web.UI.WebControls;
-using Hesion.Brick.Core;
-using Hesion.Brick.Core.WinForm;
 using System.Data.SqlClient;
 using brametra.CustomControl;
 using System.Timers;

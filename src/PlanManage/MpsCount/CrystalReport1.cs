@@ -1,6 +1,3 @@
-using raldarel.CommonWebFace.UI;
-using raldarel.CommonWebFace.DB;
-using raldarel.CommonWebFace.Misc;
 using CrystalDecisions.CrystalReports.Engine;
 using System.ComponentModel;
 using System.Web;

@@ -1,12 +1,8 @@
-using brametra.Utility;
 namespace brametra.PlanManage.MpsCount
 {
 	using System;
 	using System.Web.UI;
 	using System.Web.UI.WebControls;
-	using raldarel.CommonWebFace.UI;
-	using raldarel.CommonWebFace.DB;
-	using raldarel.CommonWebFace.Misc;
 	using System.Web.UI.HtmlControls;
 	using Microsoft.Web.UI.WebControls;
 
@@ -256,7 +252,7 @@ namespace brametra.PlanManage.MpsCount
 						if(DBUtil.IsHelpExists("PlanManage/MpsCount/printdemand.aspx"))
 							JSUtil.OpenIEWindowRight(this,Request.ApplicationPath + "/CommonPage/Help.aspx?FileName=PlanManage/MpsCount/printdemand.aspx",250);
 						else
-							JSUtil.Alert(this, new raldarel.CommonWebFace.DB.ZenberiaDataBase().Info(1400));
+							JSUtil.Alert(this, new brametra.ZenberiaDataBase().Info(1400));
 					}
 					break;	
 			}

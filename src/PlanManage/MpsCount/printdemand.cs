@@ -4,9 +4,6 @@ namespace brametra.PlanManage.MpsCount
 	using System.Web.UI;
 	using System.Web.UI.WebControls;
 	using CrystalDecisions.CrystalReports;
-	using raldarel.CommonWebFace.UI;
-	using raldarel.CommonWebFace.DB;
-	using raldarel.CommonWebFace.Misc;
 	using System.Web.UI.HtmlControls;
 	using Microsoft.Web.UI.WebControls;
 

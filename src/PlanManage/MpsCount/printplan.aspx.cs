@@ -1,10 +1,6 @@
-using brametra.Utility;
 namespace  brametra.PlanManage.MpsCount
 {
 	using System;
-	using raldarel.CommonWebFace.UI;
-	using raldarel.CommonWebFace.DB;
-	using raldarel.CommonWebFace.Misc;
 	using System.Web.UI;
 	using System.Web.UI.WebControls;
 	using System.Web.UI.HtmlControls;
@@ -217,7 +213,7 @@ namespace  brametra.PlanManage.MpsCount
 						if(DBUtil.IsHelpExists("PlanManage/MpsCount/printplan.aspx"))
 							JSUtil.OpenIEWindowRight(this,Request.ApplicationPath + "/CommonPage/Help.aspx?FileName=PlanManage/MpsCount/printplan.aspx",250);
 						else
-							JSUtil.Alert(this, new raldarel.CommonWebFace.DB.ZenberiaDataBase().Info(1400));
+							JSUtil.Alert(this, new brametra.ZenberiaDataBase().Info(1400));
 					}
 					break;	
 			}

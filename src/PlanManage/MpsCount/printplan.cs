@@ -5,9 +5,6 @@ namespace  brametra.PlanManage.MpsCount
 	using System.Web.UI.WebControls;
 	using System.Web.UI.HtmlControls;
 	using CrystalDecisions.CrystalReports;
-	using raldarel.CommonWebFace.UI;
-	using raldarel.CommonWebFace.DB;
-	using raldarel.CommonWebFace.Misc;
 
 	/// <summary>
 	/// printplan 的摘要说明。

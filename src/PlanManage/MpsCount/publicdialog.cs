@@ -1,4 +1,3 @@
-using brametra.Utility;
 using System;
 using System.Web;
 using System.Web.SessionState;

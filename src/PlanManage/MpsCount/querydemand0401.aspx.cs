@@ -1,5 +1,4 @@
 using System;
-using brametra.Utility;
 
 namespace brametra.PlanManage.MpsCount
 {

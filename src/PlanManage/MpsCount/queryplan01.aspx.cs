@@ -1,6 +1,4 @@
 using System;
-using brametra.utility;
-using brametra.Utility;
 
 namespace brametra.PlanManage.MpsCount
 {

@@ -7,7 +7,6 @@ using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
 using System.Data.SqlClient;
 using System.Configuration;
-using brametra.Utility;
 
 namespace brametra.PlanManage.MpsCount
 {

@@ -51,13 +51,13 @@ namespace brametra.PlanManage.MpsCount
 						case "销售订单":
 							// In sales-order mode, the result is read from
 							// "MpsCountpublicframe-return".
-							brametra.CustomControl.JSUtil.OpenDialog(this,"publicframe.aspx",500,330,"queryplan0401");
+							brametra.JSUtil.OpenDialog(this,"publicframe.aspx",500,330,"queryplan0401");
 							break;
 						case "料品":
 							// The item picker takes its query from session. The inner join limits
 							// the list to items that have plan rows.
 							Session.Add("materpublicselect","SELECT DISTINCT 物料档案_基本档案.物料编号, 物料档案_基本档案.物料名称,物料档案_基本档案.物料规格,CASE 物料档案_基本档案.购制 WHEN 'P' THEN '采购' WHEN 'C' THEN '成品' WHEN 'M' THEN '自制' WHEN 'W' THEN '委外' END AS 供应形态 FROM 物料档案_基本档案 INNER JOIN 计划管理_供需主表 ON 物料档案_基本档案.物料编号 = 计划管理_供需主表.物料编号 "); 
-							brametra.CustomControl.JSUtil.OpenDialog(this,"../MpsParameter/materpublic.aspx",680,480,"queryplan0401");
+							brametra.JSUtil.OpenDialog(this,"../MpsParameter/materpublic.aspx",680,480,"queryplan0401");
 							break;
 					}
 					break;
@@ -88,11 +88,11 @@ namespace brametra.PlanManage.MpsCount
 					switch (this.RadioButtonList1.SelectedItem.Text.ToString())
 					{
 						case "销售订单":
-							brametra.CustomControl.JSUtil.OpenDialog(this,"publicframe.aspx",500,330,"queryplan0401");
+							brametra.JSUtil.OpenDialog(this,"publicframe.aspx",500,330,"queryplan0401");
 							break;
 						case "料品":
 							Session.Add("materpublicselect","SELECT DISTINCT 物料档案_基本档案.物料编号, 物料档案_基本档案.物料名称,物料档案_基本档案.物料规格,CASE 物料档案_基本档案.购制 WHEN 'P' THEN '采购' WHEN 'C' THEN '成品' WHEN 'M' THEN '自制' WHEN 'W' THEN '委外' END AS 供应形态 FROM 物料档案_基本档案 INNER JOIN 计划管理_供需主表 ON 物料档案_基本档案.物料编号 = 计划管理_供需主表.物料编号 "); 
-							brametra.CustomControl.JSUtil.OpenDialog(this,"../MpsParameter/materpublic.aspx",680,480,"queryplan0401");
+							brametra.JSUtil.OpenDialog(this,"../MpsParameter/materpublic.aspx",680,480,"queryplan0401");
 							break;
 					}
 					break;
@@ -170,13 +170,13 @@ namespace brametra.PlanManage.MpsCount
 					Session.Add("choosevalue-queryplan0401",str);
 					// The return value tells the opener to submit. It must be set before the
 					// window closes.
-					brametra.CustomControl.JSUtil.ExecuteBlock(this,"window.returnValue=\"SubmitForm\";");
-					brametra.CustomControl.JSUtil.CloseWindow(this);
+					brametra.JSUtil.ExecuteBlock(this,"window.returnValue=\"SubmitForm\";");
+					brametra.JSUtil.CloseWindow(this);
 					break;
 				}
 				case "ToolbarButton - btnCancel":
 				{
-					brametra.CustomControl.JSUtil.CloseWindow(this);
+					brametra.JSUtil.CloseWindow(this);
 					break;
 				}
 				default:

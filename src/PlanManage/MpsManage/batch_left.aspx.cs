@@ -100,7 +100,7 @@ namespace brametra.PlanManage.MpsManage
 					catch(Exception ee)
 					{
 						// Only the message is shown. It carries the text of the check that failed.
-						brametra.CustomControl.JSUtil.Alert(this,ee.Message.ToString());
+						brametra.JSUtil.Alert(this,ee.Message.ToString());
 					}
 				}
 			}

@@ -9,7 +9,6 @@ namespace brametra.PlanManage.MpsManage
 
 	using System.Data.SqlClient;
 
-	using lantera.unitygo;
 
 	public class mpsbill_down : System.Web.UI.Page
 	{

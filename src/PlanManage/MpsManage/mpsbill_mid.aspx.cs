@@ -3,7 +3,6 @@ using System.Configuration;
 using System.Data;
 using System.Data.SqlClient;
 using System.Web;
-using brametra.CommonForm;
 using System.Web.SessionState;
 using System.Web.UI;
 using System.Web.UI.WebControls;

@@ -1,7 +1,6 @@
 using System;
 using System.Data.SqlClient;
 using System.Web;
-using brametra.CommonForm;
 using System.Web.SessionState;
 using System.Web.UI;
 using System.Web.UI.WebControls;

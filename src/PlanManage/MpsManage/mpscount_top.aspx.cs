@@ -8,7 +8,6 @@ namespace brametra.PlanManage.MpsManage
 	using System.Web.UI;
 	using System.Web.UI.WebControls;
 	using System.Web.UI.HtmlControls;
-	using brametra.Utils;
 	using Microsoft.Web.UI.WebControls;
 	#endregion 
 

@@ -6,7 +6,6 @@ namespace brametra.PlanManage.MpsManage
 	using System.Web.UI;
 	using System.Web.UI.WebControls;
 	using System.Web.UI.HtmlControls;
-	using brametra.Utils;
 
 	/// <summary>
 	/// mpsedit_filter_dialog 的摘要说明。

@@ -8,7 +8,6 @@ namespace brametra.PlanManage.MpsManage
 	using System.Web.UI.HtmlControls;
 	using System.Data.SqlClient;
 	using Microsoft.Web.UI.WebControls;
-	using brametra.Utils;
 	using System.Text;
 	using System.Configuration ;
 

@@ -8,7 +8,6 @@ namespace brametra.PlanManage.MpsManage
 	using System.Web.UI.WebControls;
 	using System.Web.UI.HtmlControls;
 	using System.Configuration ;
-	using brametra.Utils;
 
 	#endregion
 

@@ -11,6 +11,8 @@ using Microsoft.Web.UI.WebControls;
 using DataTransformService ; 
 using System.Xml.Xsl ;
 using System.Xml.XPath ;
+using TreeNode = Microsoft.Web.UI.WebControls.TreeNode;
+using TreeView = Microsoft.Web.UI.WebControls.TreeView;
 
 
 namespace brametra.PlanManage.MpsManage

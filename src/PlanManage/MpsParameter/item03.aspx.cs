@@ -11,7 +11,6 @@ namespace brametra.PlanManage.MpsParameter
 	using System.Data.SqlClient;
 	using brametra.CustomControl;
 	using brametra.CommonUtility;
-	using brametra.CommonUtility.AccessRight;
 	using brametra.CommonUtility.BelvodexClass;
 
 	/// <summary>

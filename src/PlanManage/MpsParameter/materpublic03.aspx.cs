@@ -5,7 +5,6 @@ using System.Data.SqlClient;
 using System.Web.UI.WebControls;
 using System.Configuration;
 using System.Web;
-using brametra.Utility;
 using brametra.CustomControl;
 //注册客户端事件的命名空间
 using System.Web.UI;

@@ -7,7 +7,6 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
 using System.Data.SqlClient;
-using brametra.Utility;
 using Microsoft.Web.UI.WebControls;
 using System.Configuration;
 namespace brametra.PlanManage.MpsParameter

@@ -8,7 +8,6 @@ using System.Web.SessionState;
 using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
-using brametra.Utility;
 using brametra.CustomControl;
 namespace brametra.PlanManage.MpsParameter
 {

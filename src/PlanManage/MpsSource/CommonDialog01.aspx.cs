@@ -8,7 +8,6 @@ namespace brametra.PlanManage.MpsSource {
 	using System.Web.UI.HtmlControls;
 	using System.Configuration;
 	using brametra.CustomControl;
-	using brametra.utility;
 	using Microsoft.Web.UI.WebControls;
 
 	

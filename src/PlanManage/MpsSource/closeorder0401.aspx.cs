@@ -7,7 +7,6 @@ namespace brametra.PlanManage.MpsSource
 	using System.Web.UI.WebControls;
 	using System.Web.UI.HtmlControls;
 	using System.Data.SqlClient;
-	using brametra.utility;
 	using Microsoft.Web.UI.WebControls;
 
 	/// <summary>

@@ -4,7 +4,6 @@ namespace brametra.PlanManage.MpsSource
 	using System.Web;
 	using System.Web.UI.WebControls;
 	using System.Data.SqlClient;
-	using brametra.utility;
 
 	/// <summary>
 	/// 需求MPS-生产计划-生产计划-反向BOM指定的件数.aspx 的摘要说明。

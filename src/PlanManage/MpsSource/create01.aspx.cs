@@ -4,7 +4,6 @@ namespace brametra.PlanManage.MpsSource
 	using System.Web;
 	using System.Web.UI.WebControls;
 	using System.Data.SqlClient;
-	using brametra.utility;
 	using Microsoft.Web.UI.WebControls;
 
 	/// <summary>

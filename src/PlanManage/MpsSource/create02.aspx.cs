@@ -4,7 +4,6 @@ namespace brametra.PlanManage.MpsSource
 	using System.Data;
 	using System.Web;
 	using System.Data.SqlClient;
-	using brametra.utility;
 	using brametra.CustomControl;
 	using System.Web.UI.WebControls;
 

@@ -1,5 +1,4 @@
 using System;
-using brametra.WebPage;
 using Microsoft.Web.UI.WebControls;
 
 namespace brametra.PlanManage.MpsSource

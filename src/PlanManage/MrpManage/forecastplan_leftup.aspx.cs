@@ -7,10 +7,6 @@ using System.Web.SessionState;
 using System.Web.UI;
 using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
-using pub612clsSysPara;
-using pub62clsChange;
-using pub61clsCodeRule;
-using pub61clsListLock;
 
 namespace brametra.PlanManage.MrpManage
 {

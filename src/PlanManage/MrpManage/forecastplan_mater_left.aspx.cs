@@ -8,7 +8,6 @@ using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
 using System.Configuration;
 using System.Data.SqlClient;
-using pub62clsChange;
 using TreeNode = Microsoft.Web.UI.WebControls.TreeNode;
 
 namespace brametra.PlanManage.MrpManage

@@ -8,7 +8,6 @@ namespace brametra.PlanManage.MrpManage
 	using System.Configuration;
 	using System.Text;
 	using brametra.CustomControl;
-	using brametra.function.GeneralFunction;
 	
 	/// <summary>
 	/// forecastplan_mater_right 的摘要说明。

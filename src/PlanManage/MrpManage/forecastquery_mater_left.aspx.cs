@@ -12,6 +12,8 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
 using Microsoft.Web.UI.WebControls;
+using TreeNode = Microsoft.Web.UI.WebControls.TreeNode;
+using TreeView = Microsoft.Web.UI.WebControls.TreeView;
 #endregion
 
 namespace brametra.PlanManage.MrpManage {

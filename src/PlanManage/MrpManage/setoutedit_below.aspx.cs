@@ -9,7 +9,6 @@ using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
 using System.Data.SqlClient;
 using DataTransformService;
-using ClassLibrary01;
 
 namespace brametra.PlanManage.MrpManage
 {

@@ -11,7 +11,6 @@ using System.Data.SqlClient;
 using Microsoft.Web.UI.WebControls;
 using System.IO;   
 using DataTransformService;
-using ClassLibrary01;
 
 namespace brametra.PlanManage.MrpManage
 {

@@ -13,7 +13,6 @@ namespace brametra.PlanManage.MrpSource
 	using System.IO;
 	using CrystalDecisions.Web;
 	using CrystalDecisions.CrystalReports.Engine;
-	using brametra.Utility;
 	using brametra.CustomControl;
 
 	#endregion

@@ -13,7 +13,6 @@ namespace brametra.PlanManage.MrpSource
 	using System.Web.UI.HtmlControls;
 	using Microsoft.Web.UI.WebControls;
 	using brametra.CustomControl;
-	using brametra.Utility;
 
 	#endregion
 

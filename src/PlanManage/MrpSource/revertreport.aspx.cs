@@ -10,7 +10,6 @@ namespace brametra.PlanManage.MrpSource
 	using System.Web.UI.WebControls;
 	using System.Web.UI.HtmlControls;
 	using Microsoft.Web.UI.WebControls;
-	using brametra.Utility;
 	using brametra.CustomControl;
 
 	#endregion

@@ -13,7 +13,6 @@ namespace brametra.PlanManage.MrpSource
 	using Microsoft.Web.UI.WebControls;
 	using System.IO;
 	using System.Data.SqlClient;
-	using brametra.Utility;
 	using brametra.CustomControl;
 
 	#endregion

@@ -507,56 +507,56 @@ namespace brametra.ProductData.BillOfMaterials
 
 			if(Request.Form["text0"]==null)
 			{
-				JSUtil.Alert(this,new brametra.ProductData.BillOfMaterials.ZenberiaDataBase().Info(1807));
+				JSUtil.Alert(this,new brametra.ZenberiaDataBase().Info(1807));
 				Session.Add("SaveError","add");
 				JSUtil.SubmitForm(this,"parent.frames[\"frame_top\"].bomedit_top");
 				return;
 			}
 			if(Request.Form["text0"].ToString().Trim()=="")
 			{
-				JSUtil.Alert(this,new brametra.ProductData.BillOfMaterials.ZenberiaDataBase().Info(1807));
+				JSUtil.Alert(this,new brametra.ZenberiaDataBase().Info(1807));
 				Session.Add("SaveError","add");
 				JSUtil.SubmitForm(this,"parent.frames[\"frame_top\"].bomedit_top");
 				return;
 			}
 			if(InspectBom(Request.Form["text0"].ToString().Trim())==-1)
 			{
-				JSUtil.Alert(this,new brametra.ProductData.BillOfMaterials.ZenberiaDataBase().Info(1801));
+				JSUtil.Alert(this,new brametra.ZenberiaDataBase().Info(1801));
 				Session.Add("SaveError","add");
 				JSUtil.SubmitForm(this,"parent.frames[\"frame_top\"].bomedit_top");
 				return;
 			}
 			if(refrainChild(Request.Form["text0"].ToString().Trim())==-1)
 			{
-				JSUtil.Alert(this,new brametra.ProductData.BillOfMaterials.ZenberiaDataBase().Info(1808));
+				JSUtil.Alert(this,new brametra.ZenberiaDataBase().Info(1808));
 				Session.Add("SaveError","add");
 				JSUtil.SubmitForm(this,"parent.frames[\"frame_top\"].bomedit_top");
 				return;
 			}
 			if(AddInspect(Request.Form["text0"].ToString().Trim())==-1)
 			{
-				JSUtil.Alert(this,new brametra.ProductData.BillOfMaterials.ZenberiaDataBase().Info(1802));
+				JSUtil.Alert(this,new brametra.ZenberiaDataBase().Info(1802));
 				Session.Add("SaveError","add");
 				JSUtil.SubmitForm(this,"parent.frames[\"frame_top\"].bomedit_top");
 				return;
 			}
 			if(Request.Form["text5"]==null)
 			{
-				JSUtil.Alert(this,new brametra.ProductData.BillOfMaterials.ZenberiaDataBase().Info(1804));
+				JSUtil.Alert(this,new brametra.ZenberiaDataBase().Info(1804));
 				Session.Add("SaveError","add");
 				JSUtil.SubmitForm(this,"parent.frames[\"frame_top\"].bomedit_top");
 				return;
 			}
 			if(Request.Form["text5"].ToString().Trim()=="")
 			{
-				JSUtil.Alert(this,new brametra.ProductData.BillOfMaterials.ZenberiaDataBase().Info(1804));
+				JSUtil.Alert(this,new brametra.ZenberiaDataBase().Info(1804));
 				Session.Add("SaveError","add");
 				JSUtil.SubmitForm(this,"parent.frames[\"frame_top\"].bomedit_top");
 				return;
 			}
 			if(inspect(Request.Form["text5"].ToString().Trim())==-1)
 			{
-				JSUtil.Alert(this,new brametra.ProductData.BillOfMaterials.ZenberiaDataBase().Info(1805));
+				JSUtil.Alert(this,new brametra.ZenberiaDataBase().Info(1805));
 				Session.Add("SaveError","add");
 				JSUtil.SubmitForm(this,"parent.frames[\"frame_top\"].bomedit_top");
 				return;
@@ -565,7 +565,7 @@ namespace brametra.ProductData.BillOfMaterials
 			// is beyond Int32 range.
 			if(int.Parse(Request.Form["text5"].ToString().Trim())>10000)
 			{
-				JSUtil.Alert(this,new brametra.ProductData.BillOfMaterials.ZenberiaDataBase().Info(1806));
+				JSUtil.Alert(this,new brametra.ZenberiaDataBase().Info(1806));
 				Session.Add("SaveError","add");
 				JSUtil.SubmitForm(this,"parent.frames[\"frame_top\"].bomedit_top");
 				return;
@@ -623,7 +623,7 @@ namespace brametra.ProductData.BillOfMaterials
 					{
 						if(inspect(Request.Form[string.Format("text{0}",i.ToString())].ToString().Trim())==-1)
 						{
-							JSUtil.Alert(this,new brametra.ProductData.BillOfMaterials.ZenberiaDataBase().Info(1803));
+							JSUtil.Alert(this,new brametra.ZenberiaDataBase().Info(1803));
 							Session.Add("SaveError","add");
 							JSUtil.SubmitForm(this,"parent.frames[\"frame_top\"].bomedit_top");
 							return;
@@ -748,7 +748,7 @@ namespace brametra.ProductData.BillOfMaterials
 						if(inspect(Request.Form[string.Format("text{0}",i.ToString())].ToString().Trim())!=-1)
 							dataview[n-1][i]= int.Parse(Request.Form[string.Format("text{0}",i.ToString())].ToString().Trim());
 						else
-							JSUtil.Alert(this,new brametra.ProductData.BillOfMaterials.ZenberiaDataBase().Info(1805));
+							JSUtil.Alert(this,new brametra.ZenberiaDataBase().Info(1805));
 					}
 					else if(Fields[i]=="生效日期")
 					{
@@ -766,7 +766,7 @@ namespace brametra.ProductData.BillOfMaterials
 						if(inspect(Request.Form[string.Format("text{0}",i.ToString())].ToString().Trim())!=-1)
 							dataview[n-1][i]=int.Parse(Request.Form[string.Format("text{0}",i.ToString())].ToString().Trim());
 						else
-							JSUtil.Alert(this,new brametra.ProductData.BillOfMaterials.ZenberiaDataBase().Info(1803));
+							JSUtil.Alert(this,new brametra.ZenberiaDataBase().Info(1803));
 					}
 					else
 						dataview[n-1][i]= Request.Form[string.Format("text{0}",i.ToString())].ToString().Trim();
@@ -851,7 +851,7 @@ namespace brametra.ProductData.BillOfMaterials
 					}
 					else if(InspectBom(strItemID)==-1)
 					{
-						JSUtil.Alert(this,new brametra.ProductData.BillOfMaterials.ZenberiaDataBase().Info(1801));
+						JSUtil.Alert(this,new brametra.ZenberiaDataBase().Info(1801));
 					}
 					else
 					{
@@ -1001,28 +1001,28 @@ namespace brametra.ProductData.BillOfMaterials
 
 			if(Request.Form["text5"]==null)
 			{
-				JSUtil.Alert(this,new brametra.ProductData.BillOfMaterials.ZenberiaDataBase().Info(1804));
+				JSUtil.Alert(this,new brametra.ZenberiaDataBase().Info(1804));
 				Session.Add("SaveError","edit");
 				JSUtil.SubmitForm(this,"parent.frames[\"frame_top\"].bomedit_top");
 				return;
 			}
 			if(Request.Form["text5"].ToString().Trim()=="")
 			{
-				JSUtil.Alert(this,new brametra.ProductData.BillOfMaterials.ZenberiaDataBase().Info(1804));
+				JSUtil.Alert(this,new brametra.ZenberiaDataBase().Info(1804));
 				Session.Add("SaveError","edit");
 				JSUtil.SubmitForm(this,"parent.frames[\"frame_top\"].bomedit_top");
 				return;
 			}
 			if(inspect(Request.Form["text5"].ToString().Trim())==-1)
 			{
-				JSUtil.Alert(this,new brametra.ProductData.BillOfMaterials.ZenberiaDataBase().Info(1805));
+				JSUtil.Alert(this,new brametra.ZenberiaDataBase().Info(1805));
 				Session.Add("SaveError","edit");
 				JSUtil.SubmitForm(this,"parent.frames[\"frame_top\"].bomedit_top");
 				return;
 			}
 			if(int.Parse(Request.Form["text5"].ToString().Trim())>10000)
 			{
-				JSUtil.Alert(this,new brametra.ProductData.BillOfMaterials.ZenberiaDataBase().Info(1806));
+				JSUtil.Alert(this,new brametra.ZenberiaDataBase().Info(1806));
 				Session.Add("SaveError","edit");
 				JSUtil.SubmitForm(this,"parent.frames[\"frame_top\"].bomedit_top");
 				return;
@@ -1073,7 +1073,7 @@ namespace brametra.ProductData.BillOfMaterials
 					{
 						if(inspect(Request.Form[string.Format("text{0}",i.ToString())].ToString().Trim())==-1)
 						{
-							JSUtil.Alert(this,new brametra.ProductData.BillOfMaterials.ZenberiaDataBase().Info(1803));
+							JSUtil.Alert(this,new brametra.ZenberiaDataBase().Info(1803));
 							Session.Add("SaveError","edit");
 							JSUtil.SubmitForm(this,"parent.frames[\"frame_top\"].bomedit_top");
 							return;

@@ -6,7 +6,6 @@ using System.Data.SqlClient;
 using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
-using brametra.utils;
 
 
 namespace brametra.ProductData.BillOfMaterials

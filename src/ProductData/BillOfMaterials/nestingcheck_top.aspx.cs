@@ -4,8 +4,6 @@ namespace brametra.ProductData.BillOfMaterials
 	using System.Web;
 	using System.Web.UI.WebControls;
 	using System.Web.UI.HtmlControls;
-	using brametra.Common;
-	using com.zenlebex.DaCommon;
 	using Microsoft.Web.UI.WebControls;
 	using System.Data.SqlClient;
 

@@ -7,7 +7,6 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
 using System.Data.SqlClient;
-using brametra.utility;
 using Microsoft.Web.UI.WebControls;
 using System.Configuration;
 using System.IO;

@@ -6,7 +6,6 @@ using System.Data.SqlClient;
 using System.Configuration; 
 using System.Web.UI.WebControls;
 using Microsoft.Web.UI.WebControls;
-using brametra.salary.ImportExcelData;
 
 namespace brametra.ProductData.FeaturesOption
 {

@@ -5,10 +5,6 @@ using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
 using System.Collections;
 using System.Data.SqlClient;
-using brametra.Config;
-using brametra.Users;
-using brametra.UI;
-using brametra.Util;
 
 namespace brametra.ProductData.FeaturesOption
 {

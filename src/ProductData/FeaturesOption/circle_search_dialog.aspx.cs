@@ -2,10 +2,6 @@ using System;
 using System.Web;
 using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
-using brametra.Config;
-using brametra.Users;
-using brametra.UI;
-using brametra.Util;
 
 namespace brametra.ProductData.FeaturesOption
 {

@@ -8,6 +8,7 @@ namespace brametra.ProductData.FeaturesOption
 	using System.Web.UI.HtmlControls;
 	using System.Data.SqlClient;
 	using Microsoft.Web.UI.WebControls;
+	using TreeNode = Microsoft.Web.UI.WebControls.TreeNode;
 
 	public class define_left : Page
 	{
@@ -143,7 +144,7 @@ namespace brametra.ProductData.FeaturesOption
 			while(myReader00.Read())
 			{
 				theNode=new TreeNode();
-				theNode.Expandable=ExpandableValue.Expandable;
+				theNode.Expandable=ExpandableValue.CheckOnce;
 				theNode.ID=myReader00[0].ToString();
 				theNode.Text=myReader00[0].ToString()+"&nbsp &nbsp &nbsp"+myReader00[1].ToString();
 				theNode.NavigateUrl=string.Format("define_main_color.aspx?PdefineID={0}&PdefineName={1}&Collective={2}&Pdefult={3}&ReMark={4}",Server.UrlEncode(myReader00[0].ToString()),Server.UrlEncode(myReader00[1].ToString()),Server.UrlEncode(myReader00[2].ToString()),Server.UrlEncode(myReader00[3].ToString()),Server.UrlEncode(myReader00[4].ToString()));
@@ -213,7 +214,7 @@ namespace brametra.ProductData.FeaturesOption
 				// marker.
 				if((int)this.ViewState["nodelevel"]!=5 && (int)this.ViewState["nodelevel"]!=6)
 				{
-					theNode.Expandable=ExpandableValue.Expandable;
+					theNode.Expandable=ExpandableValue.CheckOnce;
 				}
 
 				theNode.NavigateUrl=string.Format("define_main_color.aspx?PdefineID={0}&PdefineName={1}&Collective={2}&Pdefult={3}&ReMark={4}",Server.UrlEncode(myReader01[0].ToString()),Server.UrlEncode(myReader01[1].ToString()),Server.UrlEncode(myReader01[2].ToString()),Server.UrlEncode(myReader01[3].ToString()),Server.UrlEncode(myReader01[4].ToString()));

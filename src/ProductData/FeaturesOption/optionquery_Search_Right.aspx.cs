@@ -5,8 +5,6 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
 using brametra.CustomControl;
-using brametra.Message;
-using brametra.Utility;
 using System.Data.SqlClient;
 
 namespace brametra.ProductData.FeaturesOption

@@ -6,11 +6,9 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
 using brametra.CustomControl;
-using brametra.Utility;
 using System.Configuration;
 using System.Data.SqlClient;
 using Microsoft.Web.UI.WebControls;
-using brametra.Message;
 
 namespace brametra.ProductData.FeaturesOption
 {

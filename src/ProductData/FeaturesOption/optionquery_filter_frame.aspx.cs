@@ -11,7 +11,6 @@ using Microsoft.Web.UI.WebControls;
 
 #region 系统内部通用函数
 using brametra;
-using brametra.Utility;
 #endregion
 
 namespace brametra.ProductData.FeaturesOption

@@ -6,8 +6,8 @@ using System.Web.SessionState;
 using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
-using JSUtil =brametra.utils.JSUtil;
-using UIUtil =brametra.utils.UIUtil;
+using JSUtil =brametra.JSUtil;
+using UIUtil =brametra.UIUtil;
 
 namespace brametra.ProductData.FeaturesOption
 {

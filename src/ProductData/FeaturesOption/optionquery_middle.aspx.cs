@@ -5,9 +5,7 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
 using brametra.CustomControl;
-using brametra.Utility;
 using System.Data.SqlClient;
-using brametra.Message;
 
 namespace brametra.ProductData.FeaturesOption
 {

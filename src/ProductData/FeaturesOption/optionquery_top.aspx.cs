@@ -8,8 +8,6 @@ using System.Web.UI.HtmlControls;
 using System.Data.SqlClient;
 using Microsoft.Web.UI.WebControls;
 using brametra.CustomControl;
-using brametra.Message;
-using brametra.Utility;
 using System.IO;
 
 namespace brametra.ProductData.FeaturesOption

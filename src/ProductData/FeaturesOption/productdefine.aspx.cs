@@ -6,8 +6,6 @@ using System.Web.UI;
 using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
 using brametra.CustomControl;
-using brametra.Message;
-using brametra.Utility;
 
 
 namespace brametra.ProductData.FeaturesOption

@@ -8,9 +8,6 @@ using System.Configuration;
 using System.Data.SqlClient;
 using System.Web.Security;
 using Microsoft.Web.UI.WebControls;
-using JavaScript;
-using Brametra.WorkShop;
-using Brametra.GeneralProcessing;
 
 namespace brametra.ProductData.FeaturesOption
 {
@@ -575,7 +572,7 @@ namespace brametra.ProductData.FeaturesOption
 			while(sqlDataReader1.Read())
 			{
 				tnode=new Microsoft.Web.UI.WebControls.TreeNode();
-				tnode.Expandable=Microsoft.Web.UI.WebControls.ExpandableValue.Expandable;
+				tnode.Expandable=Microsoft.Web.UI.WebControls.ExpandableValue.CheckOnce;
 				tnode.ID=sqlDataReader1[0].ToString();
 				tnode.Text=Server.HtmlEncode(sqlDataReader1[0].ToString()) +"&nbsp &nbsp &nbsp"+Server.HtmlEncode(sqlDataReader1[1].ToString());
 				tnode.NavigateUrl=string.Format("productdefine_main.aspx?PdefineID={0}&PdefineName={1}&Collective={2}&Pdefult={3}&ReMark={4}",Server.UrlEncode(sqlDataReader1[0].ToString()),Server.UrlEncode(sqlDataReader1[1].ToString()),Server.UrlEncode(sqlDataReader1[2].ToString()),Server.UrlEncode(sqlDataReader1[3].ToString()),Server.UrlEncode(sqlDataReader1[4].ToString()));
@@ -636,7 +633,7 @@ namespace brametra.ProductData.FeaturesOption
 				// expand mark.
 				if((int)this.ViewState["nodelevel"]!=5&&(int)this.ViewState["nodelevel"]!=6)
 				{
-					tnode.Expandable=Microsoft.Web.UI.WebControls.ExpandableValue.Expandable;
+					tnode.Expandable=Microsoft.Web.UI.WebControls.ExpandableValue.CheckOnce;
 				}
 				tnode.NavigateUrl=string.Format("productdefine_main.aspx?PdefineID={0}&PdefineName={1}&Collective={2}&Pdefult={3}&ReMark={4}",Server.UrlEncode(sqlDataReader1[0].ToString()),Server.UrlEncode(sqlDataReader1[1].ToString()),Server.UrlEncode(sqlDataReader1[2].ToString()),Server.UrlEncode(sqlDataReader1[3].ToString()),Server.UrlEncode(sqlDataReader1[4].ToString()));
 				//设置目标网页

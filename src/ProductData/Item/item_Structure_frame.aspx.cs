@@ -7,7 +7,6 @@ namespace brametra.ProductData.Item
 	using System.Web.UI.WebControls;
 	using System.Web.UI.HtmlControls;
 
-	using brametra.DataManager;
 	using System.Data.SqlClient;
 	/// <summary>
 	///		item_Structure_frame 的摘要说明。

@@ -8,7 +8,6 @@ using System.Web.UI.HtmlControls;
 using System.Data.SqlClient;
 using System.Data.SqlTypes;
 using System.IO;
-using zenberiaDBAccess.DataBase;
 
 namespace brametra.ProductData.Item
 {

@@ -6,7 +6,6 @@ using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
 using System.Data.SqlClient;
 using System.Data.SqlTypes;
-using zenberiaDBAccess.DataBase;
 namespace brametra.ProductData.Item
 {
 	/// <summary>

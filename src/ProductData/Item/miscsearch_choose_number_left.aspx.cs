@@ -7,7 +7,6 @@ using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
 using System.Data.SqlClient;
 using System.Data.SqlTypes;
-using zenberiaDBAccess.DataBase;
 using Microsoft.Web.UI.WebControls;
 using TreeView = Microsoft.Web.UI.WebControls.TreeView;
 using TreeNode = Microsoft.Web.UI.WebControls.TreeNode;

@@ -9,7 +9,6 @@ namespace brametra.ProductData.StandardCost
 	using System.Web.UI.HtmlControls;
 	using Microsoft.Web.UI.WebControls;
     using System.Collections;
-    using brametra.CrystalReport;
 	using brametra.CustomControl;
 	using CrystalDecisions.CrystalReports.Engine;
 	using System.Configuration;

@@ -5,9 +5,7 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
 
-using brametra.Constant;
 using brametra.CustomControl;
-using brametra.Tools;
 
 namespace brametra.ProductData.StandardCost
 {

@@ -509,7 +509,7 @@ namespace brametra.ProductData.StandardCost
 				" From  计划成本_成本主表, 计划成本_成本子表";
 			// The parameter is added to the same select command that Start() filled with @startID
 			// and @endID. The extra unused parameters do no harm to this statement.
-			theSqlSelectCommand.Parameters.Add("@changeTime", DateTime.Now.ToString());
+			theSqlSelectCommand.Parameters.Add("@changeTime", System.DateTime.Now.ToString());
 			try 
 			{	
 				theSqlSelectCommand.ExecuteNonQuery();

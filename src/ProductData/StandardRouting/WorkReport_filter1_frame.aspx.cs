@@ -8,8 +8,6 @@ using System.Data.SqlClient;
 using System.Configuration;
 
 using brametra;
-using brametra.webform;
-using brametra.data;
 using Microsoft.Web.UI.WebControls;
 
 

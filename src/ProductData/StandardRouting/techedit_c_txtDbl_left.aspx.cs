@@ -13,6 +13,7 @@ namespace brametra.ProductData.StandardRouting
 	using System.Data.SqlClient;
 	using Microsoft.Web.UI.WebControls;
 	using System.Configuration;
+	using TreeNode = Microsoft.Web.UI.WebControls.TreeNode;
 
 	public class techedit_c_txtDbl_left : System.Web.UI.Page
 	{

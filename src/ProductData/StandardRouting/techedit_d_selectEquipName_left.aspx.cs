@@ -7,6 +7,7 @@ using System.Web.UI.HtmlControls;
 
 using System.Data.SqlClient;
 using Microsoft.Web.UI.WebControls;
+using TreeNode = Microsoft.Web.UI.WebControls.TreeNode;
 
 namespace brametra.ProductData.StandardRouting
 {

@@ -15,7 +15,7 @@ namespace brametra.ProductData.StandardRouting
 	/// </summary>
 	public class techedit_g_selectDieID_left : System.Web.UI.Page
 	{
-		protected brametra.ProductData.StandardRouting.ZenberiaDataBase hexiedb = new ZenberiaDataBase();
+		protected brametra.ZenberiaDataBase hexiedb = new ZenberiaDataBase();
 		private SqlConnection sqlConnection1 = new SqlConnection(System.Configuration.ConfigurationSettings.AppSettings["BrametraSqlConnectionString"]);
 		protected Microsoft.Web.UI.WebControls.TreeView TreeView1;
 		protected int[][] arrEncodeRule;

@@ -11,6 +11,8 @@ using System.Web.UI.HtmlControls;
 using Microsoft.Web.UI.WebControls;
 using System.Configuration;
 using System.Web.Mail;
+using TreeNode = Microsoft.Web.UI.WebControls.TreeNode;
+using TreeView = Microsoft.Web.UI.WebControls.TreeView;
 
 namespace brametra.ProductData.StandardRouting
 {

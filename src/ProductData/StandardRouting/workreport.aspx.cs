@@ -8,8 +8,6 @@ using System.Data.SqlClient;
 using CrystalDecisions.CrystalReports.Engine;
 using CrystalDecisions.Shared;
 using brametra;
-using brametra.webform;
-using brametra.data;
 
 namespace brametra.ProductData.StandardRouting
 {

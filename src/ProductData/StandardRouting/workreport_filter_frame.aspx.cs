@@ -8,8 +8,6 @@ using System.Configuration;
 using System.Data.SqlClient;
 
 using brametra;
-using brametra.webform;
-using brametra.data;
 using Microsoft.Web.UI.WebControls;
 
 

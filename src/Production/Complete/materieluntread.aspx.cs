@@ -10,7 +10,6 @@ namespace brametra.Production.Complete
 	using System.Data.SqlClient ;
 	using System.Data.SqlTypes;
 	using Microsoft.Web.UI.WebControls;
-	using brametra.Report ;
 	using System.IO ;
 
 	/// <summary>

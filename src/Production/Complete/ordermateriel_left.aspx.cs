@@ -11,7 +11,6 @@ namespace brametra.Production.Complete
 	using brametra.CustomControl;
 	using System.Security.Cryptography;
 	using Microsoft.Web.UI.WebControls;
-	using brametra.Report ;
  
 
 	/// <summary>

@@ -5,7 +5,6 @@ namespace brametra.Production.Complete
 	using System.Web.UI.WebControls;
 	using System.Web.UI.HtmlControls;
 	using Microsoft.Web.UI.WebControls ;
-	using brametra.Utility ;
 
 	public class rolemateriel_chooseOrderer_top : System.Web.UI.Page
 	{

@@ -4,7 +4,6 @@ namespace brametra.Production.Complete
 	using System.Web;
 	using System.Web.UI.WebControls;
 	using System.Web.UI.HtmlControls;
-	using brametra.Utility ;
 	using System.Data.SqlClient ;
 
 	public class rolemateriel_chooseSeason_frame : System.Web.UI.Page

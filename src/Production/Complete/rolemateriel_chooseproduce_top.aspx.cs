@@ -5,7 +5,6 @@ namespace brametra.Production.Complete
 	using System.Web.UI.WebControls;
 	using System.Web.UI.HtmlControls;
 	using Microsoft.Web.UI.WebControls ;
-	using brametra.Utility ;
 	using System.Data.SqlClient ;
 
 	public class rolemateriel_chooseproduce_top : System.Web.UI.Page

@@ -3,7 +3,6 @@ using System.Web;
 using System.Web.UI;
 using System.Web.UI.WebControls;
 
-using brametra.Application;
 using brametra.CustomControl;
 using System.Data.SqlClient;
 

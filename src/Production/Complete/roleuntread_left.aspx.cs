@@ -7,9 +7,7 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
 using System.Xml.XPath;
-using brametra.Application;
 using brametra.CustomControl;
-using brametra.AbstractControl;
 
 
 

@@ -8,9 +8,6 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
 using brametra.CustomControl;
-using JSPlat;
-using JSPlat.JSJS_SystemManage;
-using JSPlat.JSJS_Data;
 
 namespace brametra.Production.Complete
 {

@@ -11,7 +11,6 @@ namespace brametra.Production.MaterielPrint
     using System.Web.UI.HtmlControls;
 
     using Microsoft.Web.UI.WebControls;
-    using brametra.sysservertool;
     using CrystalDecisions.CrystalReports.Engine;
     using CrystalDecisions.Shared;
 
@@ -428,7 +427,7 @@ namespace brametra.Production.MaterielPrint
 				// The loaded report is handed through Session to the shared print page, which
 				// renders it.
 				Session["reportSource"]=rpt;
-                Response.Redirect(brametra.Tool.UIUtil. GetCommonPagePath (Request)+"/Print/Default.htm");	
+                Response.Redirect(brametra.UIUtil. GetCommonPagePath (Request)+"/Print/Default.htm");	
 				return;
 			}						
 		
@@ -439,12 +438,12 @@ namespace brametra.Production.MaterielPrint
                 // message 1400.
                 if (System.IO.File.Exists(Server.MapPath(Request.ApplicationPath) + "\\help\\Production\\OrderPrint\\printstock.htm"))
 				{
-                    brametra.Tool.JSUtil. OpenIEWindowRight(this, Request.ApplicationPath + "/help/Production/OrderPrint/printstock.htm", 250);			
+                    brametra.JSUtil. OpenIEWindowRight(this, Request.ApplicationPath + "/help/Production/OrderPrint/printstock.htm", 250);			
 					return;
 				}
-                if (brametra.Tool.DBUtil. IsHelpExists("Production/OrderPrint/printstock.aspx"))
+                if (brametra.DBUtil. IsHelpExists("Production/OrderPrint/printstock.aspx"))
 				{
-                    brametra.Tool.JSUtil. OpenIEWindowRight(this, Request.ApplicationPath + "/CommonPage/Help.aspx?FileName=Production/OrderPrint/printstock.aspx", 250);			
+                    brametra.JSUtil. OpenIEWindowRight(this, Request.ApplicationPath + "/CommonPage/Help.aspx?FileName=Production/OrderPrint/printstock.aspx", 250);			
 					return;
 				}
 				ZenberiaDataBase t=new ZenberiaDataBase();

@@ -8,7 +8,6 @@ namespace brametra.Production.MaterielPrint
     using System.Web.UI.WebControls;
     using System.Web.UI.HtmlControls;
     using CrystalDecisions.CrystalReports.Engine;
-    using brametra.DataTransformService;
     
     public class printwant : System.Web.UI.Page 
 	{
@@ -192,7 +191,7 @@ namespace brametra.Production.MaterielPrint
             //	保存参数
             Session["reportSource"] = rpt;
 
-            Response.Redirect(brametra.Tool.UIUtil. GetCommonPagePath (Request)+"/Print/Default.htm");			
+            Response.Redirect(brametra.UIUtil. GetCommonPagePath (Request)+"/Print/Default.htm");			
         }
         bool HaveProductSeqData()
         {
@@ -271,7 +270,7 @@ namespace brametra.Production.MaterielPrint
             //	保存参数
             Session["reportSource"] = rpt;
 
-            Response.Redirect(brametra.Tool.UIUtil. GetCommonPagePath (Request)+"/Print/Default.htm");			
+            Response.Redirect(brametra.UIUtil. GetCommonPagePath (Request)+"/Print/Default.htm");			
         }
         /// <summary>
         /// This fills the report's 打印者 and 打印范围 parameters. The first is the post name of the
@@ -448,12 +447,12 @@ namespace brametra.Production.MaterielPrint
             {
                 if (System.IO.File.Exists(Server.MapPath(Request.ApplicationPath) + "\\help\\Production\\MaterielPrint\\printwant.htm"))
                 {
-                    brametra.Tool.JSUtil. OpenIEWindowRight(this, Request.ApplicationPath + "/help/Production/MaterielPrint/printwant.htm", 250);
+                    brametra.JSUtil. OpenIEWindowRight(this, Request.ApplicationPath + "/help/Production/MaterielPrint/printwant.htm", 250);
                     return;
                 }
-                if (brametra.Tool.DBUtil. IsHelpExists("Production/MaterielPrint/printwant.aspx"))
+                if (brametra.DBUtil. IsHelpExists("Production/MaterielPrint/printwant.aspx"))
                 {
-                    brametra.Tool.JSUtil. OpenIEWindowRight(this, Request.ApplicationPath + "/CommonPage/Help.aspx?FileName=Production/MaterielPrint/printwant.aspx", 250);
+                    brametra.JSUtil. OpenIEWindowRight(this, Request.ApplicationPath + "/CommonPage/Help.aspx?FileName=Production/MaterielPrint/printwant.aspx", 250);
                     return;
                 }
                 ZenberiaDataBase t = new ZenberiaDataBase();

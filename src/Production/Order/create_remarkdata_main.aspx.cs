@@ -7,8 +7,6 @@ using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
 using System.Configuration;
 using System.Data.SqlClient;
-using brametra.Dbny.Bll.basedatum;
-using brametra.Dbny.Bll.office.re;
 using brametra.CustomControl;
 
 namespace brametra.Production.Order

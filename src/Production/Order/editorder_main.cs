@@ -13,7 +13,6 @@ namespace brametra.Production.Order
 	
 	using Microsoft.Web.UI.WebControls;
 	using brametra.CustomControl;
-	using brametra.Module.Database;
 
 	using System.Configuration;
 	public class editorder_main : System.Web.UI.Page

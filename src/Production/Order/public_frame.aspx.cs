@@ -7,6 +7,7 @@ using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
 
 using Microsoft.Web.UI.WebControls;
+using TreeNode = Microsoft.Web.UI.WebControls.TreeNode;
 
 namespace brametra.Production.Order
 {

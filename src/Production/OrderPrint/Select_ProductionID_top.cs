@@ -1,6 +1,5 @@
 namespace brametra.Production.OrderPrint
 {
-    using brametra.Automation;
     using brametra.CustomControl;
     using Microsoft.Web.UI.WebControls;
     using System;

@@ -370,13 +370,13 @@ namespace brametra.Production.OrderPrint
 				{
 					JSUtil.OpenIEWindowRight(this, Request.ApplicationPath + "/help/Production/OrderPrint/printorder.htm", 250);
 				}
-				else if(dbutil.DBUtil.IsHelpExists("Production/OrderPrint/printorder.aspx"))
+				else if(brametra.DBUtil.IsHelpExists("Production/OrderPrint/printorder.aspx"))
 				{
 					JSUtil.OpenIEWindowRight(this, Request.ApplicationPath + "/CommonPage/Help.aspx?FileName=Production/OrderPrint/printorder.aspx", 250);
 				}
 				else
 				{
-					brametra.dbutil.ZenberiaDataBase myDBA = new brametra.dbutil.ZenberiaDataBase();
+					brametra.ZenberiaDataBase myDBA = new brametra.ZenberiaDataBase();
 					JSUtil.Alert(this, myDBA.Info(1400));
 				}
 			}

@@ -8,8 +8,6 @@ namespace brametra.Production.OrderPrint
 	using System.Data.SqlClient;
 	using CrystalDecisions.CrystalReports.Engine;
 	using CrystalDecisions.Shared;
-	using lxh;
-	using ZQBasic;
 
 	/// <summary>
 	/// Lists production orders of one department, open or closed per the OorC request value, with a

@@ -8,8 +8,6 @@ namespace brametra.Production.OrderPrint
 	using System.Data.SqlClient;
 	using CrystalDecisions.CrystalReports.Engine;
 	using CrystalDecisions.Shared;
-	using lxh;
-	using ZQBasic;
 
 	/// <summary>
 	/// Lists production orders belonging to one sales order, open or closed, with unfinished

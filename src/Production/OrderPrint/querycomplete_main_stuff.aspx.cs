@@ -8,8 +8,6 @@ namespace brametra.Production.OrderPrint
 	using System.Data.SqlClient;
 	using CrystalDecisions.CrystalReports.Engine;
 	using CrystalDecisions.Shared;
-	using lxh;
-	using ZQBasic;
 
 	/// <summary>
 	/// Lists production orders for one material number, open or closed, with unfinished quantity.

@@ -1,6 +1,5 @@
 namespace brametra.Production.Print
 {
-    using brametra.Automation;
     using brametra.CustomControl;
     using Microsoft.Web.UI.WebControls;
     using System;

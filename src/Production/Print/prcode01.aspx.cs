@@ -8,7 +8,6 @@ using System.Web.UI.HtmlControls;
 
 using System.Data.SqlClient;
 using System.Configuration;
-using brametra.utility;
 using CrystalDecisions.Shared;
 using CrystalDecisions.CrystalReports.Engine;
 

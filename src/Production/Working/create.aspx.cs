@@ -334,9 +334,9 @@ namespace brametra.Production.Working
 			}
 			else if(sender.ToString()=="ToolbarButton - btnOk")
 			{
-				// The end order is required while the start order may be empty; NumValid accepts
+				// The end order and its line are required while the start order may be empty; NumValid accepts
 				// an empty value.
-				if(TextBox2.Text == "")
+				if(TextBox2.Text == "" || TextBox6.Text == "")
 				{
 					JSUtil.Alert(this, "结束生产订单单号或行号不能为空！");
 					return;

@@ -6,7 +6,6 @@ using System.Web.SessionState;
 using System.Web.UI;
 using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
-using brametra.Utility;
 using brametra.CustomControl;
 namespace brametra.Production.Working
 {

@@ -8,7 +8,6 @@ using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
 using DataTransformService;
 using System.Data.SqlClient;
-using brametra.Utility;
 using brametra.CustomControl;
 
 namespace brametra.Production.Working
@@ -96,7 +95,7 @@ namespace brametra.Production.Working
 						}
 						end_edit();
 						Session.Add("Event","Recover");
-						JSUtil.SubmitForm(this, "parent.frames['frame_main_B'].edtrole_main_B");
+						JSUtil.SubmitForm(this, "parent.frames['frame_main_B'].editrole_main_B");
 						break;
 					case "Recover":
 						Session.Remove("Event");

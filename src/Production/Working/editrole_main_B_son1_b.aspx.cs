@@ -11,11 +11,6 @@ namespace brametra.Production.Working
 	using System.Data.SqlClient ;
 	using Microsoft.Web.UI.WebControls ;
 	using System.Configuration;
-	using brametra.DataTransform;
-	using brametra.FileTransform;
-	using brametra.OracleTransform;
-	using brametra.MySqlTransform;
-	using brametra.SqlTransform;
 
 	/// <summary>
 	///	editrole_main_B_son1_b 的摘要说明。

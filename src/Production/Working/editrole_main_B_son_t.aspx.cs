@@ -7,11 +7,6 @@ namespace brametra.Production.Working
 	using Microsoft.Web.UI.WebControls ;
 	using System.Data.SqlClient ;
 	using Microsoft.Web.UI.WebControls ;
-	using brametra.DataTransform;
-	using brametra.FileTransform;
-	using brametra.OracleTransform;
-	using brametra.MySqlTransform;
-	using brametra.SqlTransform;
 
 	/// <summary>
 	///	editrole_main_B_son_t 的摘要说明。

@@ -81,7 +81,7 @@ namespace brametra.Production.Working
 				{
 					case "Yes":
 					{		
-						if((txtProduction2.Text.Trim() !="")&&Session["Code"]!=null)							
+						if((txtProduction2.Text.Trim() !="")&&TextBox4.Text.Trim()!=""&&Session["Code"]!=null)							
 {							
 							if(TextBox3.Text=="")
 							{ 		

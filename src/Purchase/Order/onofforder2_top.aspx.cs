@@ -6,10 +6,6 @@ using System.Web.UI;
 using System.Web.UI.WebControls; 
 using System.Web.UI.HtmlControls; 
 using System.IO;
-using RM.Common.DotNetCode;
-using RM.Common.DotNetUI; 
-using RM.Common.DotNetData;
-using RM.Busines;
 using Microsoft.Web.UI.WebControls;
 using brametra.CustomControl;
 

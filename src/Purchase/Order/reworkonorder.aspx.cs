@@ -6,9 +6,6 @@ using System.Web.UI;
 using System.Web.UI.WebControls; 
 using System.Web.UI.HtmlControls; 
 
-using RM.Common.DotNetCode; 
-using RM.Common.DotNetUI; 
-using RM.Common.DotNetData; 
 using brametra.CustomControl;
 
 namespace brametra.Purchase.Order 

@@ -8,9 +8,6 @@ using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls; 
 using System.Configuration;
 
-using RM.Common.DotNetCode; 
-using RM.Common.DotNetUI; 
-using RM.Common.DotNetData; 
 using brametra.CustomControl;
 
 namespace brametra.Purchase.Order 

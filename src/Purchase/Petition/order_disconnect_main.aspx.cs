@@ -154,7 +154,7 @@ namespace brametra.Purchase.Petition
             }
             catch
             {
-                brametra.CustomControl.JSUtil.Alert(this, "please log-on;");
+                brametra.JSUtil.Alert(this, "please log-on;");
                 this.ShowNone();
             }
             this.TextBox1.Text = this.AllCount().ToString();
@@ -191,7 +191,7 @@ namespace brametra.Purchase.Petition
                         {
                             this.DataGridPro1.theDataGrid.Items[i].Cells[0].Text = string.Format("<INPUT onfocus=\"event.srcElement.select();\" style=\"FONT-SIZE: 9pt;WIDTH: 100%; POSITION: static; HEIGHT: 100%;COLOR: blue; BORDER-RIGHT: white 1px solid; BORDER-TOP: white 1px solid; BORDER-LEFT: white 1px solid; BORDER-BOTTOM: white 1px solid;\" type=\"text\" value=\"{0}\" name=\"yyy{1}0\" ondblclick=\"selectManufacturer();\"  onblur=\"OnBlur();\" title=\"双击选择\">", "", i.ToString());
                             this.DataGridPro1.theDataGrid.Items[i].Cells[1].Text = "";
-                            brametra.CustomControl.JSUtil.Alert(this, "您所输入的供应商不存在或输入有误！");
+                            brametra.JSUtil.Alert(this, "您所输入的供应商不存在或输入有误！");
                             return;
                         }
                         this.DataGridPro1.theDataGrid.Items[i].Cells[0].Text = string.Format("<INPUT onfocus=\"event.srcElement.select();\" style=\"FONT-SIZE: 9pt;WIDTH: 100%; POSITION: static; HEIGHT: 100%;COLOR: blue; BORDER-RIGHT: white 1px solid; BORDER-TOP: white 1px solid; BORDER-LEFT: white 1px solid; BORDER-BOTTOM: white 1px solid;\" type=\"text\" value=\"{0}\" name=\"yyy{1}0\" ondblclick=\"selectManufacturer();\"  onblur=\"OnBlur();\" title=\"双击选择\">", System.Web.HttpUtility.HtmlAttributeEncode(Request.Form[string.Format("yyy{0}0", i.ToString())].ToString()), i.ToString());
@@ -237,7 +237,7 @@ namespace brametra.Purchase.Petition
             int SelectedRowIndex = -1;
             if (this.ViewState["myselectedrowindex"] == null)
             {
-                brametra.CustomControl.JSUtil.Alert(this, "请选择一条记录！");
+                brametra.JSUtil.Alert(this, "请选择一条记录！");
                 return;
             }
             if ((int)this.ViewState["myselectedrowindex"] != -1)
@@ -251,7 +251,7 @@ namespace brametra.Purchase.Petition
             else
             {
                 this.ShowAllManufacturerInAddState();
-                brametra.CustomControl.JSUtil.Alert(this, "请选中一行记录，再进行删除！");
+                brametra.JSUtil.Alert(this, "请选中一行记录，再进行删除！");
                 return;
             }
             for (int i = 0; i < this.DataGridPro1.theDataGrid.Items.Count; i++)
@@ -326,7 +326,7 @@ namespace brametra.Purchase.Petition
                 }
                 else
                 {
-                    brametra.CustomControl.JSUtil.Alert(this, "您所输入的请购数量有误！");
+                    brametra.JSUtil.Alert(this, "您所输入的请购数量有误！");
                     flag = false;
                     break;
                 }
@@ -433,7 +433,7 @@ namespace brametra.Purchase.Petition
             catch (System.Exception e)
             {
 
-                brametra.CustomControl.JSUtil.Alert(this, "更新数据库出错，请重新再试！" + e.Message);
+                brametra.JSUtil.Alert(this, "更新数据库出错，请重新再试！" + e.Message);
                 this.sqlConnection1.Close();
                 return false;
             }
@@ -460,7 +460,7 @@ namespace brametra.Purchase.Petition
                     catch (System.Exception e)
                     {
 
-                        brametra.CustomControl.JSUtil.Alert(this, "更新数据库出错，请重新再试！" + e.Message);
+                        brametra.JSUtil.Alert(this, "更新数据库出错，请重新再试！" + e.Message);
                         this.sqlConnection1.Close();
                         return false;
                     }
@@ -495,7 +495,7 @@ namespace brametra.Purchase.Petition
                 }
                 else
                 {
-                    brametra.CustomControl.JSUtil.CloseParent(this);
+                    brametra.JSUtil.CloseParent(this);
                 }
                 if ((this.Session["DataGridSelectionleft"] != null) && (this.Session["rownum"] != null))
                 {
@@ -540,12 +540,12 @@ namespace brametra.Purchase.Petition
                         this.Session["Event"] = null;
                         if (this.SaveManufacturer_check().Equals(false))
                         {
-                            brametra.CustomControl.JSUtil.Alert(this, "请购数量不符！");
+                            brametra.JSUtil.Alert(this, "请购数量不符！");
                             return;
                         }
                         if ((this.ViewState["DataGridSelectionleft"] != null) && ((this.ViewState["rownum"] != null) && (this.SaveManufacturer(this.ViewState["DataGridSelectionleft"].ToString().Trim(), this.ViewState["rownum"].ToString().Trim()).Equals(true))))
                         {
-                            brametra.CustomControl.JSUtil.CloseParent(this);
+                            brametra.JSUtil.CloseParent(this);
                         }
                         break;
                     case "SaveManufacturer":

@@ -1,6 +1,4 @@
 using System;
-using hxhelper;
-using hxmodel;
 using System.IO;
 using System.Web;
 using System.Web.UI;

@@ -1,5 +1,4 @@
 using System;
-using brametra.db;
 using brametra.CustomControl;
 using System.Data.SqlClient;
 using System.Web.UI.WebControls;

@@ -8,7 +8,6 @@ using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
 using brametra.CustomControl;
 using DataTransformService;
-using brametra.Utils;
 
 namespace brametra.Quality.Productiontask
 {

@@ -6,7 +6,6 @@ namespace brametra.Quality.Purchasetask
 	using System.Web;
 	using System.Web.UI.WebControls;
 	using System.Web.UI.HtmlControls;
-	using brametra.common;
 	using System.Data.SqlClient;
 	using brametra.CustomControl;
 	using System.Xml.XPath;

@@ -4,7 +4,6 @@ namespace brametra.Quality.Purchasetask
 	using System.Web;
 	using System.Web.UI.WebControls;
 	using System.Web.UI.HtmlControls;
-	using brametra.common;
 	using System.IO;
 
 	/// <summary>

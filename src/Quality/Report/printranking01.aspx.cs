@@ -491,9 +491,9 @@ namespace brametra.Quality.Report
 					//程序说明
 					if(System.IO.File.Exists(Server.MapPath(Request.ApplicationPath)+"\\help\\Quality\\Report\\printranking.htm"))
 						JSUtil.OpenIEWindowRight(this,Request.ApplicationPath+"/help/Quality/Report/printranking.htm",250); 
-					else if(brametra.DataBase.DBUtil.IsHelpExists("Production/Print/printranking.aspx"))
+					else if(brametra.DBUtil.IsHelpExists("Production/Print/printranking.aspx"))
 						JSUtil.OpenIEWindowRight(this,Request.ApplicationPath+"/CommonPage/Help.aspx?FileName=Quality/Report/printranking.aspx",250); 
-					else JSUtil.Alert(this,new brametra.DataBase.ZenberiaDataBase().Info(1400));
+					else JSUtil.Alert(this,new brametra.ZenberiaDataBase().Info(1400));
 					break;
 				case	"ToolbarButton - btnExit":
 					//关闭窗口	

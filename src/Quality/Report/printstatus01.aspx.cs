@@ -217,9 +217,9 @@ namespace brametra.Quality.Report
 					//程序说明
 					if(System.IO.File.Exists(Server.MapPath(Request.ApplicationPath)+"\\help\\Quality\\Report\\printstatus.htm"))
 						JSUtil.OpenIEWindowRight(this,Request.ApplicationPath+"/help/Quality/Report/printstatus.htm",250); 
-					else if(brametra.DataBase.DBUtil.IsHelpExists("Production/Print/printstatus.aspx"))
+					else if(brametra.DBUtil.IsHelpExists("Production/Print/printstatus.aspx"))
 						JSUtil.OpenIEWindowRight(this,Request.ApplicationPath+"/CommonPage/Help.aspx?FileName=Quality/Report/printstatus.aspx",250); 
-					else JSUtil.Alert(this,new brametra.DataBase.ZenberiaDataBase().Info(1400));
+					else JSUtil.Alert(this,new brametra.ZenberiaDataBase().Info(1400));
 					break;
 				case	"ToolbarButton - btnExit":
 					//关闭窗口	

@@ -24,7 +24,6 @@ namespace brametra.Quality.Standard {
 	using System.Xml.Serialization;
 
 	using brametra;
-	using brametra.Registry;
 	using CrystalDecisions.CrystalReports.Engine;
 	using CrystalDecisions.ReportSource;
 	using Microsoft.Web.UI.WebControls;

@@ -7,7 +7,6 @@ using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
 using System.Configuration;
 using Microsoft.Web.UI.WebControls;
-using brametra.utils;
 using brametra.CustomControl;
 using System.Data.SqlClient;
 

@@ -23,7 +23,6 @@ namespace brametra.SalesOrder.Carry {
 	using System.Xml.Serialization;
 
 	using brametra;
-	using brametra.Registry;
 	using Microsoft.Web.UI.WebControls;
 	
 	///<summary>

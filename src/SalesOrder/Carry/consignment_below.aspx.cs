@@ -25,7 +25,6 @@ namespace brametra.SalesOrder.Carry {
 	using System.Xml.Serialization;
 
 	using brametra;
-	using brametra.Registry;
 	using Microsoft.Web.UI.WebControls;
 
 	

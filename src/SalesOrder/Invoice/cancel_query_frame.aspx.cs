@@ -3,7 +3,6 @@ namespace brametra.SalesOrder.Invoice
 	using System;
 	using System.Web;
 	using System.Web.UI.WebControls;
-	using QCenter;
 	
 	/// <summary>
 	///		退货查询控制范围

@@ -6,7 +6,6 @@ namespace brametra.SalesOrder.Invoice
 	using System.Web.UI.HtmlControls;
 	using Microsoft.Web.UI.WebControls;
 	using System.IO;
-	using QCenter;
 
 	/// <summary>
 	///		退货控制栏

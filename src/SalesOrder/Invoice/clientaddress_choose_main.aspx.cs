@@ -6,7 +6,6 @@ namespace brametra.SalesOrder.Invoice
 	using System.Web.UI.WebControls;
 	using System.Web.UI.HtmlControls;
 	using brametra.CustomControl;
-	using QCenter;
 
 	/// <summary>
 	/// clientaddress_choose_main 的摘要说明。

@@ -5,7 +5,6 @@ namespace brametra.SalesOrder.Invoice
 	using System.Web.UI.WebControls;
 	using System.Web.UI.HtmlControls;
 	using Microsoft.Web.UI.WebControls;
-	using QCenter;
 
 	/// <summary>
 	/// clientaddress_choose_top 的摘要说明。

@@ -7,10 +7,9 @@ namespace brametra.SalesOrder.Invoice
 	using System.Web.UI.WebControls;
 	using System.Web.UI.HtmlControls;
 
-		public class shipment_below : System.Web.UI.Page
+		public partial class shipment_below : System.Web.UI.Page
 		{   
 			protected brametra.CustomControl.DataGridPro DataGridPro1;
-			protected System.Data.SqlClient.SqlConnection sqlConnection1;
 
 
 			private string GetNameByDepotID(string strDepotID)

@@ -5,7 +5,6 @@ namespace brametra.SalesOrder.Invoice
 	using System.Web;
 	using System.Web.UI.WebControls;
 	using System.Web.UI.HtmlControls;
-	using brametra.utility;
 	using System.Data.SqlClient;
 
 	/// <summary>

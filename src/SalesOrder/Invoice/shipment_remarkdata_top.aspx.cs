@@ -5,7 +5,6 @@ using System.Web;
 using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
 using System.Data.SqlClient;
-using WebUI;
 using Microsoft.Web.UI.WebControls;
 
 namespace brametra.SalesOrder.Invoice

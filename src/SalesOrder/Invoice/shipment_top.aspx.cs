@@ -3,7 +3,6 @@ using System.ComponentModel;
 using System.Web;
 using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
-using WebUI;
 using Microsoft.Web.UI.WebControls;
 using System.IO;
 using System.Data.SqlClient;

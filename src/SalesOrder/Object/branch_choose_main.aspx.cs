@@ -5,8 +5,6 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
 using System.Data.SqlClient;
-using brametra.Utility;
-using brametra.Database;
 
 namespace brametra.SalesOrder.Object
 {

@@ -5,8 +5,6 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
 using Microsoft.Web.UI.WebControls;
-using brametra.Utility;
-using brametra.Database;
 
 
 namespace brametra.SalesOrder.Object

@@ -8,12 +8,10 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
 using System.Security;
-using Company.Data;
 using CrystalDecisions.CrystalReports.Engine;
 using CrystalDecisions.Shared;
 using CrystalDecisions.Web;
 using CrystalDecisions.ReportSource;
-using brametra.utils;
 using brametra.CustomControl;
 
 namespace brametra.SalesOrder.Object

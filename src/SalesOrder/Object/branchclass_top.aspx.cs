@@ -9,12 +9,10 @@ using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
 using System.Security;
 using Microsoft.Web.UI.WebControls;
-using Company.Data;
 using CrystalDecisions.CrystalReports.Engine;
 using CrystalDecisions.Shared;
 using CrystalDecisions.Web;
 using CrystalDecisions.ReportSource;
-using brametra.utils;
 
 namespace brametra.SalesOrder.Object
 {

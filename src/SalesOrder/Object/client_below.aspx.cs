@@ -8,9 +8,6 @@ using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
 using System.Data.SqlClient;
 
-using brametra.utils;
-using brametra.Component;
-using brametra.database;
 
 
 namespace brametra.SalesOrder.Object {

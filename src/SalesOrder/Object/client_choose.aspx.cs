@@ -4,8 +4,6 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
 
-using brametra.database; 
-using brametra.utils;
 
 namespace brametra.SalesOrder.Object {
 	/// <summary>

@@ -8,7 +8,6 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
 using brametra.CustomControl;
-using brametra.Utility;
 
 namespace brametra.SalesOrder.Object
 {

@@ -6,6 +6,7 @@ using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
 using Microsoft.Web.UI.WebControls;
 using System.Data.SqlClient;
+using TreeNode = Microsoft.Web.UI.WebControls.TreeNode;
 
 
 namespace brametra.SalesOrder.Order

@@ -15,7 +15,7 @@ namespace brametra.SalesOrder.Order
 	public class auditing_saleordershow_main : System.Web.UI.Page
 	{
 		protected SqlConnection sqlConnection1 = new SqlConnection(System.Configuration.ConfigurationSettings.AppSettings["BrametraSqlConnectionString"]);
-		protected DBShell dbShell = new DBShell(System.Configuration.ConfigurationSettings.AppSettings["BrametraSqlConnectionString"]);
+		protected DatabaseCenter dbShell = new DatabaseCenter(System.Configuration.ConfigurationSettings.AppSettings["BrametraSqlConnectionString"]);
 		protected string strFields=null;
 		protected string strValues=null;
 	

@@ -83,7 +83,7 @@ namespace brametra.SalesOrder.Order
 		/// goes through dbShell instead.
 		/// </summary>
 		protected System.Data.SqlClient.SqlConnection sqlConnection1=new System.Data.SqlClient.SqlConnection(System.Configuration.ConfigurationSettings.AppSettings["BrametraSqlConnectionString"]);
-		protected DBShell dbShell=new DBShell(System.Configuration.ConfigurationSettings.AppSettings["BrametraSqlConnectionString"]);
+		protected DatabaseCenter dbShell=new DatabaseCenter(System.Configuration.ConfigurationSettings.AppSettings["BrametraSqlConnectionString"]);
 
 		//转义SQL字符串中的单引号
 		private static string EscapeSql(string strValue)

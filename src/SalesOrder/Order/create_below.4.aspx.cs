@@ -5,21 +5,7 @@ using Microsoft.Web.UI.WebControls;
 using System.Data.SqlClient;
 using System.Web.SessionState;
 
-using InfoSoftGlobal;
-using Oamvc.Dac.FlashReport.Auth.InOut;
-using Oamvc.Entity.FlashReport.Auth.InOut;
-using Oamvc.Dac.FlashReport.Auth.Set;
-using Oamvc.Entity.FlashReport.Auth.Set;
-using Oamvc.Dac.FlashReport.Auth.Sys;
-using Oamvc.Entity.FlashReport.Auth.Sys;
 
-using Oamvc.Dac.FlashReport.Auth.Bom;
-using Oamvc.Entity.FlashReport.Auth.Bom;
-using Oamvc.Dac.FlashReport.Auth.Customer;
-using Oamvc.Entity.FlashReport.Auth.Customer;
-using Oamvc.Dac.FlashReport.Auth.Order;
-using Oamvc.Entity.FlashReport.Auth.Order;
-using Oamvc.Dac.FlashReport.Auth.Public;
 namespace brametra.SalesOrder.Order
 {
 	/// <summary>

@@ -7,8 +7,6 @@ using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls ;
 using System.Data.OleDb ;
 using DataTransformService ;
-using brametra.Public ;
-using brametra.Component ;
 
 namespace brametra.SalesOrder.Order
 {

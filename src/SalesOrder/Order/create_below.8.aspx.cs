@@ -7,9 +7,7 @@ using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
 using System.Data.SqlClient;
 using Microsoft.Web.UI;
-using brametra.jsMenu;
 
-using TreeControl3Beta;
 
 
 

@@ -7,8 +7,6 @@ using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
 using System.Data.SqlClient;
 using Microsoft.Web.UI;
-using brametra.jsMenu;
-using TreeControl3Beta;
 
 
 

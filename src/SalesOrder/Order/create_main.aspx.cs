@@ -76,8 +76,8 @@ namespace brametra.SalesOrder.Order
         #region Variables Declared
         //Connect to SQLServer\Brametra
         protected System.Data.SqlClient.SqlConnection sqlConnection1 = new System.Data.SqlClient.SqlConnection(System.Configuration.ConfigurationSettings.AppSettings["BrametraSqlConnectionString"]);
-        //定义一个全局变量dbShell,类型为DBShell，用于对数据库进行一系列操作.
-        protected DBShell dbShell = new DBShell(System.Configuration.ConfigurationSettings.AppSettings["BrametraSqlConnectionString"]);
+        //定义一个全局变量dbShell,类型为DatabaseCenter，用于对数据库进行一系列操作.
+        protected DatabaseCenter dbShell = new DatabaseCenter(System.Configuration.ConfigurationSettings.AppSettings["BrametraSqlConnectionString"]);
         protected System.Web.UI.WebControls.Label Label25;
         protected System.Web.UI.WebControls.Label Label26;
         protected System.Web.UI.WebControls.Label Label27;

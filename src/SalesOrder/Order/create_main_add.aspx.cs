@@ -56,7 +56,7 @@ namespace brametra.SalesOrder.Order
 
 
 		protected System.Data.SqlClient.SqlConnection sqlConnection1 = new System.Data.SqlClient.SqlConnection(System.Configuration.ConfigurationSettings.AppSettings["BrametraSqlConnectionString"]);
-		protected brametra.DBShell dbShell = new brametra.DBShell(System.Configuration.ConfigurationSettings.AppSettings["BrametraSqlConnectionString"]);
+		protected brametra.DatabaseCenter dbShell = new brametra.DatabaseCenter(System.Configuration.ConfigurationSettings.AppSettings["BrametraSqlConnectionString"]);
 
 		protected System.Web.UI.WebControls.TextBox txtDepot;
 		protected System.Web.UI.WebControls.TextBox txtCess;

@@ -15,11 +15,6 @@ using CrystalDecisions.Shared;
 using CrystalDecisions.CrystalReports.Engine;
 using CrystalDecisions.Web;
 //////////////////////////////////////////////////////////////////
-using H3.Data;
-using H3.Data.Control;
-using H3.Data.Model;
-using H3.Utility;
-using H3.BusinessFacade;
 #endregion
 
 namespace brametra.SalesOrder.Order

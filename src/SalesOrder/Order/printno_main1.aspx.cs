@@ -6,9 +6,7 @@ namespace brametra.SalesOrder.Order
 	using System.Web.UI.HtmlControls;
 	using System.Data.SqlClient;
 	using System.Configuration;
-	using brametra.utils;
 	using Microsoft.Web.UI.WebControls ;
-	using brametra.design;
 
 	/// <summary>
 	/// Page that builds a Crystal Reports selection formula from a date range and an order-number
@@ -341,7 +339,7 @@ namespace brametra.SalesOrder.Order
 					}
 					else
 					{
-						brametra.utils.ZenberiaDataBase h=new ZenberiaDataBase();
+						brametra.ZenberiaDataBase h=new ZenberiaDataBase();
 						JSUtil.Alert(this,h.Info(1400));
 					}
 				}

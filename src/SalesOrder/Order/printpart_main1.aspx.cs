@@ -6,9 +6,7 @@ namespace brametra.SalesOrder.Order
 	using System.Web.UI.HtmlControls;
 	using System.Data.SqlClient;
 	using System.Configuration;
-	using brametra.utils;
 	using Microsoft.Web.UI.WebControls ;
-	using brametra.design;
 
 	/// <summary>
 	/// Same range form as printno_main1, with checkboxes for line-item statuses. Unchecked statuses
@@ -392,7 +390,7 @@ namespace brametra.SalesOrder.Order
 					}
 					else
 					{
-						brametra.utils.ZenberiaDataBase h=new ZenberiaDataBase();
+						brametra.ZenberiaDataBase h=new ZenberiaDataBase();
 						JSUtil.Alert(this,h.Info(1400));
 					}
 				}

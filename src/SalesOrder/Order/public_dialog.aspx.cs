@@ -5,9 +5,7 @@ namespace brametra.SalesOrder.Order
 	using System.Web.UI.WebControls;
 	using System.Web.UI.HtmlControls;
 	using System.Data.SqlClient;
-	using brametra.utils;
 	using Microsoft.Web.UI.WebControls ;
-	using brametra.design;
 
 	/// <summary>
 	/// Dialog page with no server-side logic; only the designer wiring is present.

@@ -6,10 +6,10 @@ using System.Web.SessionState;
 using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
-using brametra.Utility;
 using brametra.CustomControl;
 using System.Data.Sql;
 using Microsoft.Web.UI.WebControls;
+using TreeNode = Microsoft.Web.UI.WebControls.TreeNode;
 
 namespace brametra.SalesOrder.Order
 {

@@ -7,7 +7,6 @@ using System.Web.SessionState;
 using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
-using brametra.Utility;
 using brametra.CustomControl;
 using System.Data.Sql;
 using Microsoft.Web.UI.WebControls;
@@ -195,7 +194,7 @@ namespace brametra.SalesOrder.Order
 				ckBox.CheckedChanged +=new EventHandler(Check_Clicked);
 			}
 		}
-		private void Check_Clicked(Object sender,EventArgs e)
+		private void Check_Clicked(object sender,EventArgs e)
 		{
 			CheckBox ckBox=(CheckBox)sender;
 			DataGridItem theSelectedRow=(DataGridItem)(ckBox.Parent.Parent );

@@ -79,7 +79,7 @@ namespace brametra.SalesOrder.Order
 		protected System.Web.UI.WebControls.TextBox txtDealTerm;
 		protected System.Web.UI.WebControls.Label Label12;
 		protected SqlConnection sqlConnection1 = new SqlConnection(ConfigurationSettings.AppSettings["BrametraSqlConnectionString"]);
-		protected DBShell dbShell = new DBShell(ConfigurationSettings.AppSettings["BrametraSqlConnectionString"]);
+		protected DatabaseCenter dbShell = new DatabaseCenter(ConfigurationSettings.AppSettings["BrametraSqlConnectionString"]);
 		protected String strFields = null;
 		protected String strValues = null;
 		#endregion

@@ -18,7 +18,7 @@ namespace brametra.SalesOrder.Order
 	public class revert_main : System.Web.UI.Page
 	{
 		protected SqlConnection sqlConnection1 = new SqlConnection(ConfigurationSettings.AppSettings["BrametraSqlConnectionString"]);
-		protected DBShell dbShell = new DBShell(ConfigurationSettings.AppSettings["BrametraSqlConnectionString"]);
+		protected DatabaseCenter dbShell = new DatabaseCenter(ConfigurationSettings.AppSettings["BrametraSqlConnectionString"]);
 
 	    protected System.Web.UI.WebControls.Label Label1;
 		protected System.Web.UI.WebControls.Label Label2;

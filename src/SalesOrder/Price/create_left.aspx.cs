@@ -9,7 +9,6 @@ using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
 using brametra;
 using brametra.CustomControl;
-using brametra.Component;
 
 namespace brametra.SalesOrder.Price
 {

@@ -10,7 +10,6 @@ using System.Web.UI.HtmlControls;
 using System.Data.SqlClient;
 using System.Configuration;
 
-using brametra.utils;
 
 namespace brametra.SalesOrder.Price
 {
@@ -44,7 +43,7 @@ namespace brametra.SalesOrder.Price
 		protected SqlConnection sqlConnection1=new SqlConnection(System.Configuration.ConfigurationSettings.AppSettings["BrametraSqlConnectionString"]);
 		protected string strValues=null; 
 		protected string strFields=null;
-		protected DBShell dbShell=new DBShell(System.Configuration.ConfigurationSettings.AppSettings["BrametraSqlConnectionString"]);
+		protected DatabaseCenter dbShell=new DatabaseCenter(System.Configuration.ConfigurationSettings.AppSettings["BrametraSqlConnectionString"]);
 		protected System.Web.UI.WebControls.Label Label15;
 		protected System.Web.UI.WebControls.TextBox txtUrgeDate;
 

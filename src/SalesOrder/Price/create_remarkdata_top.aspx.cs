@@ -5,11 +5,8 @@ using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
 using Microsoft.Web.UI.WebControls;
 using brametra.CustomControl;
-using brametra.WebModule;
-using brametra.BLL;
 using System.Configuration;
 using System.Data.SqlClient;
-using brametra.UI;
 
 namespace brametra.SalesOrder.Price
 {

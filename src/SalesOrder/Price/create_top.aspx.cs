@@ -5,10 +5,7 @@ using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
 using Microsoft.Web.UI.WebControls;
 using brametra.CustomControl;
-using brametra.WebModule;
-using brametra.BLL;
 using System.Data.SqlClient;
-using brametra.UI;
 
 namespace brametra.SalesOrder.Price
 {

@@ -3,8 +3,6 @@ using System.Web;
 using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
-using brametra.WebModule;
-using brametra.BLL;
 
 namespace brametra.SalesOrder.Price
 {

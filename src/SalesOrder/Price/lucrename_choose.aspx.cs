@@ -5,7 +5,6 @@ namespace brametra.SalesOrder.Price {
 	using System.Web.UI.HtmlControls;
 	using System.Web.UI;
 	using brametra.CustomControl;
-	using brametra.Utility ;
 
 	/// <summary>
 	/// Summary description for lucrename_choose.

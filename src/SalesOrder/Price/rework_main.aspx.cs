@@ -47,7 +47,7 @@ namespace brametra.SalesOrder.Price
 		#region property
 		protected string						strValues = null;//saved values
 		protected string						strFields = null;//the fields prepared to update
-		protected DBShell						dbShell = new DBShell(ConfigurationSettings.AppSettings["BrametraSqlConnectionString"]);
+		protected DatabaseCenter						dbShell = new DatabaseCenter(ConfigurationSettings.AppSettings["BrametraSqlConnectionString"]);
 
 		#endregion
 

@@ -8,7 +8,6 @@ using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
 using brametra.CustomControl;
 using Microsoft.Web.UI.WebControls;
-using brametra.DataTransformService;
 
 
 namespace brametra.SalesOrder.Price

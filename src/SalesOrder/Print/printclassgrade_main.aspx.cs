@@ -11,7 +11,6 @@ using CrystalDecisions.CrystalReports;
 using CrystalDecisions.CrystalReports.Engine;
 using CrystalDecisions.Shared;
 using System.IO;
-using ZenberiaToolKit;
 using Microsoft.Web.UI.WebControls;
 
 namespace brametra.SalesOrder.Print

@@ -4,8 +4,6 @@ using System.Web.SessionState;
 using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
-using brametra.Zenberia;
-using brametra.Util;
 using Microsoft.Web.UI.WebControls;
 
 namespace brametra.SalesOrder.Result

@@ -6,9 +6,6 @@ using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
 using System.Configuration;
 using System.Data.SqlClient;
-using brametra.DataProvider;
-using brametra.IV;
-using brametra.Util;
 
 namespace brametra.SalesOrder.Result
 {

@@ -11,7 +11,6 @@ namespace brametra.SalesOrder.Result
 	using System.Configuration.Assemblies; 
 	using System.Data.SqlTypes;
 
-	using brametra.Utility;
 
 	/// <summary>
 	/// 部门每月的商品折扣表左侧页

@@ -5,7 +5,6 @@ namespace brametra.SalesOrder.Result
 	using System.Web;
 	using System.Web.UI.WebControls;
 	using System.Web.UI.HtmlControls;
-	using brametra.Utility;
 
 	/// <summary>
 	///部门每月的商品折扣表主页

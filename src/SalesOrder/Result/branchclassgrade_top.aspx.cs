@@ -7,8 +7,6 @@ namespace brametra.SalesOrder.Result
 
 	using Microsoft.Web.UI.WebControls;
 
-	using brametra.Utility;
-	using brametra.DataObject;
 
 	/// <summary>
 	/// 部门每月的商品折扣表上侧页

@@ -9,8 +9,6 @@ namespace brametra.SalesOrder.Result
 	using System.Configuration.Assemblies; 
 	using System.Data.SqlTypes;
 
-	using brametra.Utility;
-	using brametra.DataObject;
 
 	/// <summary>
 	/// branchgrade 的摘要说明。

@@ -67,7 +67,7 @@ namespace brametra.SalesOrder.Result
 		#endregion
 
 
-		private void Toolbar1_ButtonClick(Object sender, EventArgs e)
+		private void Toolbar1_ButtonClick(object sender, EventArgs e)
 		{
 			// Matching is done on the button's ToString text, so these case labels have to match
 			// that text exactly.

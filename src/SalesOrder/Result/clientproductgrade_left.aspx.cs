@@ -10,7 +10,6 @@ using Microsoft.Web.UI.WebControls;
 using System.Data.SqlClient;
 
 
-using brametra.WebGUI;
 using brametra.CustomControl;
 
 namespace brametra.SalesOrder.Result

@@ -11,7 +11,6 @@ using Microsoft.Web.UI.WebControls;
 using System.Data.SqlClient;
 
 
-using brametra.WebGUI;
 
 namespace brametra.SalesOrder.Result
 {

@@ -9,7 +9,6 @@ using Microsoft.Web.UI.WebControls;
 using System.Data.SqlClient;
 using System.IO;
 
-using brametra.WebGUI;
 
 namespace brametra.SalesOrder.Result
 {

@@ -10,7 +10,6 @@ using CrystalDecisions.Web;
 using CrystalDecisions.Shared;
 using CrystalDecisions.CrystalReports.Engine;
 using System.IO;
-using ZenberiaWebControls;
 using System.Data.SqlClient;
 
 namespace brametra.SalesOrder.Statistics

@@ -6,7 +6,6 @@ namespace brametra.SalesOrder.Statistics
 	using System.Web.UI.WebControls;
 	using System.Web.UI.HtmlControls;
 	using System.Data.SqlClient;
-    using brametra.utils;
 	#endregion
 
 	/// <summary>

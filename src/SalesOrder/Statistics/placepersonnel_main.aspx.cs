@@ -7,7 +7,6 @@ namespace brametra.SalesOrder.Statistics
 	using System.Web.UI.WebControls;
 	using System.Web.UI.HtmlControls;
 	using System.Data.SqlClient;
-    using brametra.utils;
 	using System.Configuration;
     using CrystalDecisions.CrystalReports.Engine;
     using CrystalDecisions.Web;

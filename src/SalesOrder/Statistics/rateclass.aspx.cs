@@ -3,7 +3,6 @@ using System.Web;
 using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
-using brametra.Utility;
 using System.Data.SqlClient;
 
 namespace brametra.SalesOrder.Statistics

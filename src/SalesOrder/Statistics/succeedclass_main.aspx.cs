@@ -489,7 +489,7 @@ namespace brametra.SalesOrder.Statistics
 					break;
 			}			
 		}
-		private void Toolbar1_ButtonClick(Object sender, System.EventArgs e)
+		private void Toolbar1_ButtonClick(object sender, System.EventArgs e)
 		{
 			// Buttons are told apart by their ToString text, so renaming a toolbar button ID
 			// breaks this match.

@@ -15,7 +15,6 @@ using System.Data.SqlClient;
 
 
 using brametra;
-using brametra.Cpt;
 using brametra.CustomControl;
 
 namespace brametra.inventory.Adjust

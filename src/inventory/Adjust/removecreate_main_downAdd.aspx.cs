@@ -9,9 +9,7 @@ using System.Web.UI.HtmlControls;
 using Microsoft.Web.UI.WebControls;
 
 using brametra;
-using brametra.utils;
 using brametra.CustomControl;
-using brametra.CustomControl.Utils;
 
 namespace brametra.inventory.Adjust
 {

@@ -14,7 +14,7 @@ namespace brametra.inventory.Check
         /// Numbering for this page uses the "CHK" group, matching Session["Group"] set before the
         /// prefix dialog opens.
         /// </summary>
-        protected brametra.inventory.Adjust.autoNumber autoNo = new brametra.inventory.Adjust.autoNumber("CHK");
+        protected brametra.inventory.autoNumber autoNo = new brametra.inventory.autoNumber("CHK");
         protected CheckBox CheckBox1;
         protected CheckBox CheckBox2;
         protected Label Label3;

@@ -13,7 +13,7 @@ namespace brametra.inventory.Check
         /// <summary>
         /// Numbering here also uses the "CHK" group, as in the category freeze page.
         /// </summary>
-        protected brametra.inventory.Adjust.autoNumber autoNo = new brametra.inventory.Adjust.autoNumber("CHK");
+        protected brametra.inventory.autoNumber autoNo = new brametra.inventory.autoNumber("CHK");
         protected CheckBox CheckBox1;
         protected CheckBox CheckBox2;
         protected Label Label1;

@@ -8,7 +8,6 @@ using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
 using Microsoft.Web.UI.WebControls;
 using System.Configuration;
-using brametra.Utility;
 
 namespace brametra.inventory.Complete
 {

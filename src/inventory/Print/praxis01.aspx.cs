@@ -11,7 +11,6 @@ namespace brametra.Inventory.Print
 	using Microsoft.Web.UI.WebControls; 
 
 	using DataTransformService;
-	using DataWatchService;
 
 	using CrystalDecisions.CrystalReports.Engine;
 	using CrystalDecisions.Web;

@@ -10,7 +10,6 @@ namespace brametra.inventory.Print
 	using Microsoft.Web.UI.WebControls; 
 
 	using DataTransformService;
-	using DataWatchService;
 
 	/// <summary>
 	/// Page with no controls or behaviour; it only wires up the Load event.

@@ -7,7 +7,6 @@ using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
 using CrystalDecisions.CrystalReports.Engine;
 using CrystalDecisions.Shared;
-using brametra.Common;
 
 namespace brametra.inventory.Print
 {

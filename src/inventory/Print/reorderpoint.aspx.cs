@@ -4,8 +4,6 @@ using System.Web.SessionState;
 using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
-using brametra.Common;
-using brametra.Common.Query;
 
 namespace brametra.Inventory.Print
 {

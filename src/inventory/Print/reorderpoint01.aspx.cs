@@ -7,7 +7,6 @@ using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
 using CrystalDecisions.CrystalReports.Engine;
 using CrystalDecisions.Shared;
-using brametra.moveset;
 using brametra.CommonUtility.BelvodexClass;
 
 namespace brametra.Inventory.Print
@@ -299,7 +298,7 @@ namespace brametra.Inventory.Print
 						}
 						else
 						{
-							JSUtil.Alert(this,new brametra.moveset.ZenberiaDataBase().Info(1400));
+							JSUtil.Alert(this,new brametra.ZenberiaDataBase().Info(1400));
 						}
 					}
 					break;

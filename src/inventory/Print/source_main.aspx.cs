@@ -307,7 +307,7 @@ namespace brametra.inventory.Print
 					}
 					else
 					{
-						JSUtil.Alert(this, new brametra.moveset.ZenberiaDataBase().Info(1400));
+						JSUtil.Alert(this, new brametra.ZenberiaDataBase().Info(1400));
 					}
 				}
 				return;

@@ -4,7 +4,6 @@ using System.Web.UI.WebControls;
 using System.Data;
 using System.Data.SqlClient;
 using System.Configuration;
-using brametra.CustomDataCenter;
 using brametra.CustomControl;
 namespace brametra.inventory.Production
 {

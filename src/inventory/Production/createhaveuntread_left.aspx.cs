@@ -10,7 +10,6 @@ using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
 using brametra.CustomControl;
 using System.ComponentModel;
-using brametra.Brametra;
 
 public  class createhaveuntread_left : System.Web.UI.Page 
 {   

@@ -5,7 +5,6 @@ namespace brametra.inventory.Production {
     using System.Web.UI.HtmlControls;
     using System.Data.SqlClient;
     using System.Xml.Serialization;
-    using brametra.DataTransformService;
     public class produce_choose_filter_dialog : System.Web.UI.Page {
         private void Page_Load(object sender, System.EventArgs e) {
             // 在此处放置用户代码以初始化页面

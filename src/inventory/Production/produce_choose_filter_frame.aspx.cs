@@ -7,7 +7,6 @@ namespace brametra.inventory.Production
     using System.Web.UI.HtmlControls;
     using System.Data.SqlClient;
     using System.Xml.Serialization;
-    using brametra.DataTransformService;
     using Microsoft.Web.UI.WebControls;
     public class produce_choose_filter_frame : System.Web.UI.Page {
     protected Microsoft.Web.UI.WebControls.Toolbar Toolbar1;

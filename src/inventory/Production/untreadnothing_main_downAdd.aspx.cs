@@ -1,5 +1,3 @@
-using Cetus.DataDictionary;
-using Cetus.UserPermission;
 using System;
 using System.Data;
 using System.Drawing;
@@ -9,8 +7,6 @@ using System.Web.UI;
 using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
 using System.Configuration;
-using Cetus.CetusControl.TreeViewEx;
-using Cetus.WorkflowDesigner.Supports;
 using brametra.CustomControl;
 using System.Data.SqlClient;
 

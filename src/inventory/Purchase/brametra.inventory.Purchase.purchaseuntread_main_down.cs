@@ -5,7 +5,6 @@ namespace brametra.inventory.Purchase
 	using System.Web;
 	using System.Web.UI.WebControls;
 	using System.Web.UI.HtmlControls;
-	using brametra.Common;
 	using brametra.CustomControl;
 
 	public class purchaseuntread_main_downShow : System.Web.UI.Page

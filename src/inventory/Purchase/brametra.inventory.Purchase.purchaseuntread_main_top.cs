@@ -10,7 +10,6 @@ namespace brametra.inventory.Purchase
 	using System.Web.Security;
 	using System.Security.Principal;
 	using System.Security;
-	using brametra.Common;
 
 	public class purchaseuntread_main_topAdd : System.Web.UI.Page
 	{

@@ -9,7 +9,6 @@ namespace brametra.inventory.Purchase
 	using System.Web.Security;
 	using System.Security.Principal;
 	using System.Security;
-	using brametra.Common;
 
 	public class purchaseuntread_main_topEdit : System.Web.UI.Page
 	{

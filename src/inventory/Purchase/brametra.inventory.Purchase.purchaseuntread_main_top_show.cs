@@ -9,7 +9,6 @@ namespace brametra.inventory.Purchase
 	using System.Web.Security;
 	using System.Security.Principal;
 	using System.Security;
-	using brametra.Common;
 
 	/// <summary>
 	/// Read-only view: loads the header once and handles no dialogs or save events.

@@ -8,6 +8,7 @@ using System.Web.SessionState;
 using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
+using Microsoft.Web.UI.WebControls;
 
 namespace brametra.inventory.Purchase
 {

@@ -5,7 +5,6 @@ using System.Web.UI.HtmlControls;
 
 using System.Net.Sockets;
 using Microsoft.Web.UI.WebControls;
-using brametra.display;
 using System.Data.SqlClient;
 
 namespace brametra.inventory.Purchase

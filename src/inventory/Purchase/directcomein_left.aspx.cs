@@ -6,7 +6,6 @@ using System.Web.UI.HtmlControls;
 
 using System.Net.Sockets;
 using System.Data.SqlClient;
-using brametra.display;
 using Microsoft.Web.UI.WebControls;
 using brametra.CustomControl;
 

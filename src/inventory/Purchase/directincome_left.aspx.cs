@@ -8,7 +8,6 @@ namespace brametra.inventory.Purchase
 	using System.Web.UI.WebControls;
 	using System.Web.UI.HtmlControls;
 
-	using jintinventory;
 
 	public class directincome_left : System.Web.UI.Page
 	{

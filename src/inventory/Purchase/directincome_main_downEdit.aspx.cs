@@ -7,7 +7,6 @@ namespace brametra.inventory.Purchase
 	using System.Web;
 	using System.Web.UI.WebControls;
 	using System.Web.UI.HtmlControls;
-	using brametra.Utamadev;	
 	using System.Configuration;
 
 	/// <summary>

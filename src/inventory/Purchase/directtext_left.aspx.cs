@@ -5,7 +5,6 @@ namespace brametra.inventory.Purchase
 	using System.Web;
 	using System.Web.UI.WebControls;
 	using System.Web.UI.HtmlControls;
-	using brametra.utils;
 
 	/// <summary>
 	///	以表格模式浏览已经过账的单据

@@ -8,8 +8,6 @@ using System.Web.SessionState;
 using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
-using brametra.yl;
-using brametra.abstractt;
 
 using System.Data.SqlClient;
 namespace brametra.inventory.Purchase

@@ -6,10 +6,7 @@ using System.Web.SessionState;
 using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
-using brametra.yl;
 using System.Data.SqlClient;
-using brametra.enums;
-using brametra.yl;
 
 namespace brametra.inventory.Purchase
 {

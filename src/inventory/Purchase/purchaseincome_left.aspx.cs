@@ -5,7 +5,6 @@ namespace brametra.inventory.Purchase
 	using System.Web;
 	using System.Web.UI.WebControls;
 	using System.Web.UI.HtmlControls;
-	using brametra.Utils;
     using brametra.CustomControl;
 	public class purchaseincome_left : System.Web.UI.Page
 	{

@@ -194,7 +194,7 @@ namespace brametra.inventory.Purchase
 		}
 		private void DataGridPro_NumberToValue(string strLocation)
 		{
-			brametra.db.DBZenberia db = new brametra.db.DBZenberia();
+			brametra.DBZenberia db = new brametra.DBZenberia();
 			DTable = (System.Data.DataTable)ViewState["DTable"];
 			string strSQL;
 			for(int i = 0;i<DTable.Rows.Count;i++)
@@ -469,7 +469,7 @@ namespace brametra.inventory.Purchase
 			}
 			// Five blank rows are then added for entry.
 			strList += "  from  仓储库存_业务子表,物料档案_数量档案,仓储库存_表变数量,采购进货_订单子表";
-			brametra.db.DBZenberia db = new brametra.db.DBZenberia();
+			brametra.DBZenberia db = new brametra.DBZenberia();
 
 			db.ExecuteSelectCommand(strList,"仓储库存_业务子表");
 			DTable = db.theDataSet.Tables["仓储库存_业务子表"];			

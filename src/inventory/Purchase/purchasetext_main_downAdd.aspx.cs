@@ -6,7 +6,6 @@ namespace brametra.inventory.Purchase
 	using System.Web;
 	using System.Web.UI.WebControls;
 	using System.Web.UI.HtmlControls;
-	using brametra.utils;
 	using System.Data.SqlClient;
 
 	/// <summary>

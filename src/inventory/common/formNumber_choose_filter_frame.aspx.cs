@@ -8,8 +8,6 @@ namespace brametra.inventory.common
 	using System.Configuration;
 	using System.Data.SqlClient ;
 	using Microsoft.Web.UI.WebControls;
-	using task;
-	using eBor.WebControls;
 
 	/// <summary>
 	///		goodsNumber_choose_filter_frame 的摘要说明。

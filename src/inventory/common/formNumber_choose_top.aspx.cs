@@ -6,7 +6,6 @@ namespace brametra.inventory.common
 	using System.Web.UI.HtmlControls;
 	using Microsoft.Web.UI.WebControls;
 	using System.Data.SqlClient ;
-	using eBor.WebControls;
 	/// <summary>
 	///		formNumber_choose_top 的摘要说明。
 	/// </summary>

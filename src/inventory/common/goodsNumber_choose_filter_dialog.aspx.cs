@@ -6,8 +6,6 @@ namespace brametra.inventory.common
 	using System.Web.UI.HtmlControls;
 	using System.Data.SqlClient ;
 	using Microsoft.Web.UI.WebControls;
-	using task;
-	using eBor.WebControls;
 
 	/// <summary>
 	///		goodsNumber_choose_filter_dialog 的摘要说明。

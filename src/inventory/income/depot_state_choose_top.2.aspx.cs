@@ -6,7 +6,6 @@ using System.Data.SqlClient;
 using Microsoft.Web.UI.WebControls;
 
 using System.Net.Sockets;
-using brametra.display;
 
 
 namespace brametra.inventory.income

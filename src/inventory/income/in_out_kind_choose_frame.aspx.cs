@@ -7,6 +7,7 @@ namespace brametra.inventory.income
 	using System.Web.UI.HtmlControls;
 	using System.Data.SqlClient;
 	using Microsoft.Web.UI.WebControls;
+	using TreeNode = Microsoft.Web.UI.WebControls.TreeNode;
 
 	public class in_out_kind_choose_frame : System.Web.UI.Page
 	{

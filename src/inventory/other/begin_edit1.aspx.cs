@@ -1,4 +1,3 @@
-using GlobalValue;
 using System;
 using System.Data;
 using System.Data.SqlClient;

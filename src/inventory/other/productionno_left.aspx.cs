@@ -6,7 +6,6 @@ namespace brametra.inventory.other
 	using System.Web.UI;
 	using System.Web.UI.WebControls;
 	using System.Web.UI.HtmlControls;
-	using brametra.CustomControl.WebControls; 
 	
 	public class productionno_left : System.Web.UI.Page
 	{

@@ -4,8 +4,6 @@ using System.Web;
 using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
-using AuditInterface;
-using RuleInterface;
 using System.Data.SqlTypes;
 using System.Data.SqlClient;
 using Microsoft.Web.UI.WebControls;

@@ -15,7 +15,7 @@ namespace brametra.inventory.recoil
         /// Numbering is tied to the same business code 7101 that the line and header queries filter
         /// on.
         /// </summary>
-        protected brametra.inventory.Adjust.autoNumber autoNo = new brametra.inventory.Adjust.autoNumber("7101");
+        protected brametra.inventory.autoNumber autoNo = new brametra.inventory.autoNumber("7101");
         protected System.Web.UI.WebControls.TextBox txtState;
         protected System.Web.UI.WebControls.Label Label6;
         protected System.Web.UI.WebControls.TextBox txtManufacturer;

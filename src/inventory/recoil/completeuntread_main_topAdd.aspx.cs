@@ -6,13 +6,7 @@ using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
 
-using SystemFrame;
-using brametra.@base.corporationinfo;   
-using brametra.@base.departmentinfo;
 using brametra.inventory.Adjust;
-using brametra.buy.recoil;
-using PopupPageValue;
-using brametra.finance.AccountImport;
 
 
 namespace brametra.inventory.recoil

@@ -8,7 +8,6 @@ using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
 
 using brametra.inventory.Adjust;
-using PopupPageValue;
 
 namespace brametra.inventory.recoil
 {

@@ -7,11 +7,6 @@ using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
 
-using SystemFrame;
-using brametra.@base.corporationinfo;   
-using brametra.@base.departmentinfo;
-using brametra.inventory.OverFill;
-using brametra.buy.recoil;
 
 namespace brametra.inventory.recoil
 {

@@ -5,10 +5,7 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
 using System.Data.SqlClient;
-using brametra.basic;
 using System.IO;
-using brametra.zenberiaDB;
-using brametra.Utility;
 using Microsoft.Web.UI.WebControls;
 using System.Xml.XPath;
 
@@ -209,7 +206,7 @@ namespace brametra.inventory.recoil
 			{
 				// The numbering check uses business code 8102 with prefix GMR, while saved records
 				// use 7102. Adding is blocked when PrefixCheck returns true.
-				brametra.inventory.Adjust.autoNumber anN = new brametra.inventory.Adjust.autoNumber("8102");
+				brametra.inventory.autoNumber anN = new brametra.inventory.autoNumber("8102");
 				anN.Prefix="GMR";
 				if (anN.PrefixCheck())
 				{

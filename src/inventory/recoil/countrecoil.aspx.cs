@@ -5,9 +5,6 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
 using System.Data.SqlClient;
-using brametra.basic;
-using brametra.zenberiaDB;
-using brametra.Utility;
 using Microsoft.Web.UI.WebControls;
 using System.Xml.XPath;
 

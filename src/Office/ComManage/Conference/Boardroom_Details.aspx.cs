@@ -5,7 +5,6 @@ namespace brametra.Office.ComManage.Conference
 	using System.Web;
 	using System.Web.UI.WebControls;
 	using System.Web.UI.HtmlControls;
-	using brametra.UtilityClassLib;
 
 	/// <summary>
 	/// Summary description for Boardroom_Details.

@@ -6,7 +6,6 @@ namespace brametra.Office.ComManage.Conference
 	using System.Web.UI.WebControls;
 	using System.Web.UI.HtmlControls;
 	using Microsoft.Web.UI.WebControls;
-	using brametra.UtilityClassLib;
 
 	/// <summary>
 	/// Summary description for Boardroom_Edit.

@@ -6,7 +6,6 @@ namespace brametra.Office.ComManage.Conference
 	using System.Web.UI.WebControls;
 	using System.Web.UI.HtmlControls;
 	using brametra.CustomControl;
-	using brametra.UtilityClassLib;
 
 	/// <summary>
 	/// Summary description for Boardroom_main.

@@ -5,11 +5,7 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
 using System.Data.SqlClient;
-using brametra.DataAccess;
 using brametra.CustomControl;
-using brametra.Page;
-using brametra.Security;
-using brametra.ComManage;
 
 namespace brametra.Office.ComManage.carInfoManage
 {

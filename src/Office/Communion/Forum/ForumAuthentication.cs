@@ -18,7 +18,7 @@ namespace brametra.Office.Communion.Forum
 			// 获得此用户的权限等级
 			int authorityLevel = GetUserAuthority(userID,forumNO);
 			
-			if(authority == ForumAuthority.Read)
+			if(authority == ForumAuthority.View)
 			{
 				if(authorityLevel > 0)
 				{

@@ -1,0 +1,1 @@
+<%@ WebService Language="c#" Codebehind="tianWebService.asmx.cs" Class="brametra.CommonUtility.tianUtility.tianWebService" %>

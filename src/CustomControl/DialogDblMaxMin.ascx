@@ -1,0 +1,2 @@
+<%@ Control Language="c#" AutoEventWireup="false" Codebehind="DialogDblMaxMin.cs" Inherits="brametra.CustomControl.DialogDblMaxMin" TargetSchema="http://schemas.microsoft.com/intellisense/ie5"%>
+<INPUT id="HiddenIsDialogMax" type="hidden" runat="server"><INPUT id="HiddenDialogLeft" type="hidden" runat="server"><INPUT id="HiddenDialogTop" type="hidden" runat="server"><INPUT id="HiddenDialogWidth" type="hidden" runat="server"><INPUT id="HiddenDialogHeight" type="hidden" runat="server">

@@ -1,0 +1,2 @@
+<%@ Control Language="c#" AutoEventWireup="false" Codebehind="MenuImageButton.cs" Inherits="brametra.CustomControl.MenuImageButton" TargetSchema="http://schemas.microsoft.com/intellisense/ie5"%>
+<DIV id="theDiv" runat="server"><IMG id="theImage" src="../images/blank.gif" runat="server"><IMG id="theMask" src="../images/blank.gif" runat="server"><DIV id="theShadow" runat="server"></DIV></DIV><asp:Label id="theLabel" runat="server"></asp:Label>

@@ -1,0 +1,1 @@
+<%@ WebService Language="c#" Codebehind="RenewOption.asmx.cs" Class="EvtaRia.RenewOption" %>

@@ -1,0 +1,1 @@
+<%@ WebService Language="c#" Codebehind="sumcost.asmx.cs" Class="EvtaRia.SumCost" %>

@@ -1,0 +1,1 @@
+<%@ WebService Language="c#" Codebehind="ChatWebService.asmx.cs" Class="brametra.Office.Communion.Messenger.ChatWebService" %>

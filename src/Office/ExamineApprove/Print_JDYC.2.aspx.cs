@@ -1,0 +1,119 @@
+namespace brametra.Office.ExamineApprove
+{
+	using System;
+	using System.Data;
+	using System.Web;
+
+	public partial class Print_JDYC : System.Web.UI.Page
+	{
+		/// <summary>
+		/// 生成打印表格（写入 backDiv），与 Print_JDZS、Print_ZLWX 的同名函数相同：首次打开只显示表头和一个空行，
+		/// 打印回发时按条件读出记录，每条记录一行。
+		/// </summary>
+		private void GenerateTabletoClientside()
+		{
+			sMyTable="<table width=\"100%\" border=\"0\">\n";
+			sMyTable +="  <tr>\n";
+			sMyTable +="     <td colspan=\"2\" align=\"center\">\n";
+			sMyTable +="        <font size=\"4\"><b>接待用餐登记表</b></font>\n";
+			sMyTable +="     </td>\n";
+			sMyTable +="  </tr>\n";
+			if(IsPostBack)
+			{
+				sMyTable +="  <tr style=\"font-size:9pt\">\n";
+				sMyTable +="     <td align=\"left\" colspan=\"2\" >\n";
+				sMyTable +="         年度："+HttpUtility.HtmlEncode(f_year) +"\n";
+				sMyTable +="     </td>\n";
+				sMyTable +="  </tr>\n";
+			}
+			sMyTable +="  <tr>\n";
+			sMyTable +="     <td colspan=\"2\">\n";
+			sMyTable +="         <table class=\"TableHeader\" cellspacing=\"0\" cellpadding=\"0\" width=\"100%\">\n";
+			sMyTable +="             <tr>\n";
+			sMyTable +="                  <td align=\"center\" width=\"140\" nowrap class=\"TableLine1\">\n";
+			sMyTable +="                        日期\n";
+			sMyTable +="                  </td>\n";
+			sMyTable +="                  <td align=\"center\" width=\"120\" nowrap class=\"TableLine1\">\n";
+			sMyTable +="                        来客单位\n";
+			sMyTable +="                  </td>\n";
+			sMyTable +="                  <td align=\"center\" width=\"120\" nowrap class=\"TableLine1\">\n";
+			sMyTable +="                        事由\n";
+			sMyTable +="                  </td>\n";
+			sMyTable +="                  <td align=\"center\" width=\"50\" nowrap class=\"TableLine1\">\n";
+			sMyTable +="                        总人数\n";
+			sMyTable +="                  </td>\n";
+			sMyTable +="                  <td align=\"center\" width=\"120\" nowrap class=\"TableLine1\">\n";
+			sMyTable +="                        就餐时间\n";
+			sMyTable +="                  </td>\n";
+			sMyTable +="                  <td align=\"center\" width=\"60\" nowrap class=\"TableLine1\">\n";
+			sMyTable +="                        餐费\n";
+			sMyTable +="                  </td>\n";
+			sMyTable +="                  <td align=\"center\" width=\"60\" nowrap class=\"TableLine1\">\n";
+			sMyTable +="                        烟酒费\n";
+			sMyTable +="                  </td>\n";
+			sMyTable +="                  <td align=\"center\" width=\"60\" nowrap class=\"TableLine1\">\n";
+			sMyTable +="                        其他费用\n";
+			sMyTable +="                  </td>\n";
+			sMyTable +="                  <td align=\"center\" width=\"60\" nowrap class=\"TableLine1\">\n";
+			sMyTable +="                        总计\n";
+			sMyTable +="                  </td>\n";
+			sMyTable +="                  <td align=\"center\" width=\"80\" nowrap class=\"TableLine4\">\n";
+			sMyTable +="                        部门\n";
+			sMyTable +="                  </td>\n";
+			sMyTable +="             </tr>\n";
+			if(IsPostBack)
+			{
+				DataTable dataTable1=GetDatabaseInfo();
+				string[] sInfo=new string[11];
+				for(int i=0;i<dataTable1.Rows.Count;i++)
+				{
+					for(int j=0;j<dataTable1.Columns.Count;j++)
+					{
+						sInfo[j]=(dataTable1.Rows[i][j]==System.DBNull.Value)?"":dataTable1.Rows[i][j].ToString();
+					}
+					AutoGenarateRowbyDatabase(sInfo);
+				}
+			}
+			else
+			{
+				sMyTable +="             <tr>\n";
+				sMyTable +="                  <td align=\"center\"  nowrap class=\"TableLine2\">\n";
+				sMyTable +="                        &nbsp;\n";
+				sMyTable +="                  </td>\n";
+				sMyTable +="                  <td align=\"center\"  nowrap class=\"TableLine2\">\n";
+				sMyTable +="                        &nbsp;\n";
+				sMyTable +="                  </td>\n";
+				sMyTable +="                  <td align=\"center\"  nowrap class=\"TableLine2\">\n";
+				sMyTable +="                        &nbsp;\n";
+				sMyTable +="                  </td>\n";
+				sMyTable +="                  <td align=\"center\"  nowrap class=\"TableLine2\">\n";
+				sMyTable +="                        &nbsp;\n";
+				sMyTable +="                  </td>\n";
+				sMyTable +="                  <td align=\"center\"  nowrap class=\"TableLine2\">\n";
+				sMyTable +="                        &nbsp;\n";
+				sMyTable +="                  </td>\n";
+				sMyTable +="                  <td align=\"center\"  nowrap class=\"TableLine2\">\n";
+				sMyTable +="                        &nbsp;\n";
+				sMyTable +="                  </td>\n";
+				sMyTable +="                  <td align=\"center\"  nowrap class=\"TableLine2\">\n";
+				sMyTable +="                        &nbsp;\n";
+				sMyTable +="                  </td>\n";
+				sMyTable +="                  <td align=\"center\"  nowrap class=\"TableLine2\">\n";
+				sMyTable +="                        &nbsp;\n";
+				sMyTable +="                  </td>\n";
+				sMyTable +="                  <td align=\"center\"  nowrap class=\"TableLine2\">\n";
+				sMyTable +="                        &nbsp;\n";
+				sMyTable +="                  </td>\n";
+				sMyTable +="                  <td align=\"center\"  nowrap class=\"TableLine3\">\n";
+				sMyTable +="                        &nbsp;\n";
+				sMyTable +="                  </td>\n";
+				sMyTable +="             </tr>\n";
+			}
+			sMyTable +="         </table>\n";
+			sMyTable +="     </td>\n";
+			sMyTable +="  </tr>\n";
+			sMyTable +="</table>\n";
+			backDiv.InnerHtml=sMyTable;
+		}
+	}
+}

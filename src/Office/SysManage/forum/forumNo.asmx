@@ -1,0 +1,1 @@
+<%@ WebService Language="c#" Codebehind="forumNo.asmx.cs" Class="brametra.office.SysManage.forum.forumNo" %>

@@ -1,0 +1,1 @@
+<%@ WebService Language="c#" Codebehind="FileTreeWebService.cs" Class="brametra.Office.assistant.File.FileTreeWebService" %>

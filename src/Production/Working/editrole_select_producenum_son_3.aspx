@@ -1,0 +1,18 @@
+<%@ Page language="c#" Codebehind="editrole_select_producenum_son_3.aspx.cs" AutoEventWireup="false" Inherits="brametra.Production.Working.editrole_select_producenum_son_3_main" %>
+<%@ Register TagPrefix="uc1" TagName="DataGridPro" Src="~/CustomControl/DataGridPro.ascx" %>
+<!DOCTYPE HTML PUBLIC "-//W3C//DTD HTML 4.0 Transitional//EN" >
+<HTML>
+	<HEAD>
+		<title>选择资源</title>
+		<meta http-equiv="Content-Type" content="text/html; charset=utf-8">
+		<meta content="Microsoft Visual Studio .NET 7.1" name="GENERATOR">
+		<meta content="C#" name="CODE_LANGUAGE">
+		<meta content="JavaScript" name="vs_defaultClientScript">
+		<meta content="http://schemas.microsoft.com/intellisense/ie5" name="vs_targetSchema">
+	</HEAD>
+	<body MS_POSITIONING="GridLayout" bottomMargin="0" leftMargin="0" topMargin="0" rightMargin="0">
+		<form id="editrole_select_producenum_son_3_main" method="post" runat="server">
+			<uc1:DataGridPro id="DataGridPro1" runat="server"></uc1:DataGridPro>
+		</form>
+	</body>
+</HTML>

@@ -1,0 +1,1 @@
+<%@ WebService Language="c#" Codebehind="ZenberiaDataBase.asmx.cs" Class="brametra.ZenberiaDataBase" %>

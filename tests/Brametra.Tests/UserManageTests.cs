@@ -1,0 +1,575 @@
+using System.Data;
+using Xunit;
+
+namespace Brametra.Tests;
+
+/// <summary>
+/// BaseInfo/UserManage (用户管理): the jobs of the module driven through its pages as the browser's
+/// script would drive them: a toolbar click in frame_top opens a dialog (JSUtil.OpenDialog), the dialog's
+/// frame saves and sets returnValue, then the opener's named form is submitted (JSUtil.SubmitForm).
+/// </summary>
+[Collection("brametra")]
+public class UserManageTests
+{
+	const string Dir = "BaseInfo/UserManage/";
+	readonly BrametraFixture fx;
+	public UserManageTests(BrametraFixture fx) { this.fx = fx; }
+
+	static string Unique(string prefix) => prefix + Guid.NewGuid().ToString("N").Substring(0, 8);
+
+	// ---------------------------------------------------------------- helpers (the browser's part)
+
+	/// <summary>An entry page (frameset) with its toolbar frame and content frame loaded.</summary>
+	class Job
+	{
+		public Page Entry, Top, Main;
+	}
+
+	Job Open(Browser b, string entry)
+	{
+		var j = new Job { Entry = b.Get(Dir + entry) };
+		Assert.Equal(200, j.Entry.Status);
+		j.Main = j.Entry.Frame("frame_main");
+		j.Top = j.Entry.Frame("frame_top");
+		Assert.Equal(200, j.Main.Status);
+		Assert.Equal(200, j.Top.Status);
+		return j;
+	}
+
+	/// <summary>A toolbar click that opens a dialog: the dialog page named in the script, and its frame.</summary>
+	static Page OpenDialog(Page opener, string buttonId, string dialog)
+	{
+		var r = opener.Form().Toolbar("Toolbar1", buttonId);
+		Assert.True(r.HasScript(dialog), buttonId + " did not open " + dialog + ":\n" + string.Join("\n", r.Scripts));
+		var d = r.Get(dialog);
+		Assert.Equal(200, d.Status);
+		var f = d.Frame("frame_dialog");
+		Assert.Equal(200, f.Status);
+		return f;
+	}
+
+	/// <summary>The dialog's save: it must close with returnValue "SubmitForm" and no alert.</summary>
+	static Page SaveDialog(Page frame, string buttonId = "btnSave", Action<Form> fill = null)
+	{
+		var f = frame.Form();
+		fill?.Invoke(f);
+		var r = f.Toolbar("Toolbar1", buttonId);
+		Assert.True(r.Alerts.Count == 0, "alert: " + string.Join(" | ", r.Alerts));
+		Assert.True(r.HasScript("SubmitForm"), "dialog did not return SubmitForm:\n" + string.Join("\n", r.Scripts));
+		return r;
+	}
+
+	/// <summary>A click on a grid row (DataGridPro posts the clicked row's index), then the top frame
+	/// that the grid submits.</summary>
+	static void SelectRow(Job j, string header, string key)
+	{
+		int index = RowIndex(j.Main, header, key);
+		Assert.True(index >= 0, "no row " + key + " under " + header + " in\n" + j.Main.Text);
+		var f = j.Main.Form();
+		f["DataGridPro1_iMouseClickedRowIndex"] = index.ToString();
+		f["DataGridPro1_bCtrl"] = "false";
+		f["DataGridPro1_bShift"] = "false";
+		j.Main = f.Submit();
+		Assert.Equal(200, j.Main.Status);
+		j.Top = j.Top.Form().Submit();
+	}
+
+	/// <summary>Index among the grid's data rows of the row whose column <paramref name="header"/> is <paramref name="key"/>.</summary>
+	static int RowIndex(Page grid, string header, string key)
+	{
+		foreach (var table in grid.Document.QuerySelectorAll("table").OfType<AngleSharp.Html.Dom.IHtmlTableElement>())
+		{
+			var rows = table.Rows.Select(r => r.Cells.Select(c => c.TextContent.Trim()).ToArray()).ToList();
+			int h = rows.FindIndex(r => r.Contains(header));
+			if (h < 0)
+				continue;
+			int col = Array.IndexOf(rows[h], header);
+			for (int i = h + 1; i < rows.Count; i++)
+				if (col < rows[i].Length && rows[i][col] == key)
+					return i - h - 1;
+		}
+		return -1;
+	}
+
+	/// <summary>The top frame's delete: JSUtil.Confirm answered yes posts the top form to ?Event=Delete;
+	/// the top page then deletes and submits the grid.</summary>
+	static void ConfirmDelete(Job j, string topPage)
+	{
+		var r = j.Top.Form().Toolbar("Toolbar1", "btnDelete");
+		Assert.True(r.HasScript(topPage + ".aspx?Event=Delete"), string.Join("\n", r.Scripts));
+		j.Top = r.Browser.Post(new Uri(r.Url, topPage + ".aspx?Event=Delete"), r.Form().Fields);
+		Assert.Equal(200, j.Top.Status);
+		j.Main = j.Main.Form().Submit();
+	}
+
+	Job AddUser(Browser b, string account, string password, string position)
+	{
+		var j = Open(b, "sys_user.aspx");
+		var frame = OpenDialog(j.Top, "btnAdd", "sys_user_add_dialog.aspx");
+		SaveDialog(frame, "btnSave", f =>
+		{
+			f["txtUserName"] = account;
+			f["txtPassword"] = password;
+			f.Select("ddlPosition", position);
+		});
+		j.Main = j.Main.Form().Submit();
+		return j;
+	}
+
+	void AddPosition(Browser b, string id, string name)
+	{
+		var j = Open(b, "sys_jobid.aspx");
+		var frame = OpenDialog(j.Top, "btnAdd", "sys_jobid_add_dialog.aspx");
+		SaveDialog(frame, "btnSave", f =>
+		{
+			f["txtPositionID"] = id;
+			f["txtPositionName"] = name;
+		});
+	}
+
+	/// <summary>岗位菜单权限设置: choose the menu in the left tree, tick the position, press 设置.</summary>
+	void GrantMenu(Browser b, string position, int menu, bool on = true)
+	{
+		var entry = b.Get(Dir + "sys_jobmenu.aspx");
+		var top = entry.Frame("frame_top");
+		var left = entry.Frame("frame_left");
+		var link = left.Links.First(l => l.Href.Contains("sys_jobmenu_main.aspx?MenuID=" + menu));
+		var main = left.Get(System.Net.WebUtility.HtmlDecode(link.Href));
+		Assert.Equal(200, main.Status);
+		top = top.Form().Submit();                       // the grid submits the top frame: 设置 becomes usable
+		var r = top.Form().Toolbar("Toolbar1", "btnSetup");
+		Assert.True(r.HasScript("sys_jobmenu_main"), string.Join("\n", r.Scripts));
+		var f = main.Form();
+		f.Check(CheckBoxOf(main, position), on);
+		var saved = f.Submit();
+		Assert.Equal(200, saved.Status);
+		Assert.True(saved.Alerts.Count == 0, string.Join(" | ", saved.Alerts));
+	}
+
+	/// <summary>The name of the 显示 check box on the grid row of this position.</summary>
+	static string CheckBoxOf(Page grid, string position)
+	{
+		foreach (var tr in grid.Document.QuerySelectorAll("tr"))
+		{
+			var cells = tr.QuerySelectorAll("td").ToList();
+			if (cells.Count >= 2 && cells[0].TextContent.Trim().StartsWith(position + ","))
+			{
+				var box = tr.QuerySelector("input[type=checkbox]");
+				if (box != null)
+					return box.GetAttribute("name");
+			}
+		}
+		throw new InvalidOperationException("no row for position " + position + " in\n" + grid.Text);
+	}
+
+	// ---------------------------------------------------------------- one test per job
+
+	[Fact]
+	public void User_add_saves_the_account_and_the_grid_shows_it()
+	{
+		var account = Unique("u");
+		var j = AddUser(fx.Login(), account, "pw" + account, "01");
+
+		var row = fx.Query("SELECT 用户口令, 岗位编号, 开关 FROM 基础信息_用户口令 WHERE 用户帐号 = @a", ("@a", account));
+		Assert.Equal(1, row.Rows.Count);
+		Assert.Equal("pw" + account, row.Rows[0][0].ToString().Trim());
+		Assert.Equal("01", row.Rows[0][1].ToString().Trim());
+		Assert.True((bool)row.Rows[0][2]);
+		Assert.True(RowIndex(j.Main, "用户帐号", account) >= 0, j.Main.Text);
+	}
+
+	[Fact]
+	public void User_edit_changes_password_and_switch()
+	{
+		var b = fx.Login();
+		var account = Unique("e");
+		var j = AddUser(b, account, "old" + account, "01");
+
+		SelectRow(j, "用户帐号", account);
+		var frame = OpenDialog(j.Top, "btnEdit", "sys_user_edit_dialog.aspx");
+		Assert.Equal(account, frame.Form()["txtUserName"]);
+		SaveDialog(frame, "btnSave", f =>
+		{
+			f["txtPassword"] = "new" + account;
+			f["rbSwitch"] = "False";
+			f["txtDescription"] = "改过";
+		});
+		j.Main = j.Main.Form().Submit();
+
+		var row = fx.Query("SELECT 用户口令, 开关, 备注 FROM 基础信息_用户口令 WHERE 用户帐号 = @a", ("@a", account));
+		Assert.Equal("new" + account, row.Rows[0][0].ToString().Trim());
+		Assert.False((bool)row.Rows[0][1]);
+		Assert.Equal("改过", row.Rows[0][2].ToString());
+		Assert.Contains("改过", j.Main.Text);
+	}
+
+	[Fact]
+	public void User_filter_shows_only_the_matching_accounts()
+	{
+		var b = fx.Login();
+		var a1 = Unique("f");
+		var a2 = Unique("f");
+		AddUser(b, a1, "x1", "01");
+		var j = AddUser(b, a2, "x2", "01");
+
+		var frame = OpenDialog(j.Top, "btnFilter", "sys_user_filter_dialog.aspx");
+		var f = frame.Form();
+		f.Select("ddlField", "用户帐号");
+		f.Select("ddlOperator", "=");
+		f["txtFilterValue"] = a1;
+		var added = f.Toolbar("Toolbar1", "btnAdd");
+		Assert.Contains(a1, added.Form()["txtFilterClause"]);
+		var ok = added.Form().Toolbar("Toolbar1", "btnOK");
+		Assert.True(ok.HasScript("SubmitForm"), string.Join("\n", ok.Scripts));
+		j.Top = j.Top.Form().Submit();                   // the dialog returned: the opener (top) is submitted
+		Assert.True(j.Top.HasScript("sys_user_main"));
+		j.Main = j.Main.Form().Submit();
+
+		Assert.True(RowIndex(j.Main, "用户帐号", a1) >= 0, j.Main.Text);
+		Assert.True(RowIndex(j.Main, "用户帐号", a2) < 0);
+		Assert.True(RowIndex(j.Main, "用户帐号", "admin") < 0);
+	}
+
+	[Fact]
+	public void User_delete_removes_the_selected_account()
+	{
+		var b = fx.Login();
+		var account = Unique("d");
+		var j = AddUser(b, account, "x", "01");
+
+		SelectRow(j, "用户帐号", account);
+		ConfirmDelete(j, "sys_user_top");
+
+		Assert.Equal(0, fx.Scalar<int>("SELECT COUNT(*) FROM 基础信息_用户口令 WHERE 用户帐号 = @a", ("@a", account)));
+		Assert.True(RowIndex(j.Main, "用户帐号", account) < 0);
+		Assert.True(RowIndex(j.Main, "用户帐号", "admin") >= 0);
+	}
+
+	[Fact]
+	public void Position_add_edit_and_delete()
+	{
+		var b = fx.Login();
+		var id = Unique("P").Substring(0, 7);
+		AddPosition(b, id, "质检员");
+		Assert.Equal("质检员", fx.Scalar<string>("SELECT 岗位名称 FROM 基础信息_岗位编号 WHERE 岗位编号 = @p", ("@p", id)));
+
+		var j = Open(b, "sys_jobid.aspx");
+		SelectRow(j, "岗位编号", id);
+		var frame = OpenDialog(j.Top, "btnEdit", "sys_jobid_edit_dialog.aspx");
+		SaveDialog(frame, "btnSave", f => f["txtPositionName"] = "质检主管");
+		j.Main = j.Main.Form().Submit();
+		Assert.Equal("质检主管", fx.Scalar<string>("SELECT 岗位名称 FROM 基础信息_岗位编号 WHERE 岗位编号 = @p", ("@p", id)));
+		Assert.Contains("质检主管", j.Main.Text);
+
+		SelectRow(j, "岗位编号", id);
+		ConfirmDelete(j, "sys_jobid_top");
+		Assert.Equal(0, fx.Scalar<int>("SELECT COUNT(*) FROM 基础信息_岗位编号 WHERE 岗位编号 = @p", ("@p", id)));
+	}
+
+	[Fact]
+	public void Position_menu_grant_gives_the_menu_and_its_parents()
+	{
+		var b = fx.Login();
+		var id = Unique("M").Substring(0, 7);
+		AddPosition(b, id, "仓管员");
+
+		GrantMenu(b, id, 4);
+
+		var menus = fx.Query("SELECT 菜单编号 FROM 基础信息_岗位菜单 WHERE 岗位编号 = @p", ("@p", id)).Rows
+			.Cast<DataRow>().Select(r => Convert.ToInt32(r[0])).ToList();
+		Assert.Contains(4, menus);
+		Assert.Contains(2, menus);       // 用户管理
+		Assert.Contains(1001, menus);    // 基础信息
+
+		GrantMenu(b, id, 4, false);
+		Assert.Equal(0, fx.Scalar<int>("SELECT COUNT(*) FROM 基础信息_岗位菜单 WHERE 岗位编号 = @p AND 菜单编号 = 4", ("@p", id)));
+	}
+
+	[Fact]
+	public void Menu_add_edit_and_delete_in_the_tree()
+	{
+		var b = fx.Login();
+		var name = Unique("菜单");
+		var entry = b.Get(Dir + "sys_menu.aspx");
+		var top = entry.Frame("frame_top");
+		var left = entry.Frame("frame_left");
+		Assert.Contains("用户管理", left.Text);
+
+		// choose 用户管理 in the tree, then add a menu under it
+		var main = left.Get("sys_menu_main.aspx?MenuID=2");
+		Assert.Equal("用户管理", main.Form()["txtMenu"]);
+		top = top.Form().Submit();
+		var frame = OpenDialog(top, "btnAdd", "sys_menu_add_dialog.aspx");
+		SaveDialog(frame, "btnSave", f =>
+		{
+			f.Select("ddlParent", "2");
+			f["txtMenu"] = name;
+			f["txtFile"] = "BaseInfo/UserManage/x.aspx";
+			f["txtWindowSize"] = "600，400";
+		});
+		left = left.Form().Submit();                     // the dialog's opener: frame_left
+		Assert.Contains(name, left.Text);
+		var row = fx.Query("SELECT 菜单编号, 组别, 窗口大小 FROM 基础信息_软件菜单 WHERE 菜单名称 = @n", ("@n", name));
+		Assert.Equal(1, row.Rows.Count);
+		int id = Convert.ToInt32(row.Rows[0][0]);
+		Assert.Equal(2, Convert.ToInt32(row.Rows[0][1]));
+		Assert.Equal("600,400", row.Rows[0][2].ToString());
+
+		// edit: 修改 turns the main frame into the edit form, 保存 on the top saves it
+		main = left.Get("sys_menu_main.aspx?MenuID=" + id);
+		top = top.Form().Submit();
+		var r = top.Form().Toolbar("Toolbar1", "btnEdit");
+		Assert.True(r.HasScript("sys_menu_edit_frame.aspx"));
+		var edit = r.Get("sys_menu_edit_frame.aspx");
+		Assert.Equal(name, edit.Form()["txtMenu"]);
+		r = r.Form().Toolbar("Toolbar2", "btnEditSave");
+		var ef = edit.Form();
+		ef["txtMenu"] = name + "改";
+		edit = ef.Submit();
+		Assert.True(edit.Alerts.Count == 0, string.Join(" | ", edit.Alerts));
+		left = left.Form().Submit();
+		Assert.Contains(name + "改", left.Text);
+		Assert.Equal(name + "改", fx.Scalar<string>("SELECT 菜单名称 FROM 基础信息_软件菜单 WHERE 菜单编号 = @i", ("@i", id)));
+
+		// delete
+		main = left.Get("sys_menu_main.aspx?MenuID=" + id);
+		top = top.Form().Submit();
+		r = top.Form().Toolbar("Toolbar1", "btnDelete");
+		Assert.True(r.HasScript("sys_menu_left.aspx?Event=DeleteMenu"), string.Join("\n", r.Scripts));
+		left = b.Post(new Uri(left.Url, "sys_menu_left.aspx?Event=DeleteMenu"), left.Form().Fields);
+		Assert.Equal(200, left.Status);
+		Assert.DoesNotContain(name, left.Text);
+		Assert.Equal(0, fx.Scalar<int>("SELECT COUNT(*) FROM 基础信息_软件菜单 WHERE 菜单编号 = @i", ("@i", id)));
+	}
+
+	[Fact]
+	public void Message_add_edit_and_delete()
+	{
+		var b = fx.Login();
+		int no = 900000 + Random.Shared.Next(90000);
+		var j = Open(b, "sys_msg.aspx");
+		var frame = OpenDialog(j.Top, "btnAdd", "sys_msg_add_dialog.aspx");
+		SaveDialog(frame, "btnSave", f =>
+		{
+			f["txtInfoID"] = no.ToString();
+			f["txtInfo"] = "测试提示";
+		});
+		j.Main = j.Main.Form().Submit();
+		Assert.Equal("测试提示", fx.Scalar<string>("SELECT 提示内容 FROM 基础信息_信息提示 WHERE 提示编号 = @n", ("@n", no)));
+		Assert.Contains("测试提示", j.Main.Text);
+
+		SelectRow(j, "提示编号", no.ToString());
+		frame = OpenDialog(j.Top, "btnEdit", "sys_msg_edit_dialog.aspx");
+		SaveDialog(frame, "btnSave", f => f["txtInfo"] = "改过的提示");
+		j.Main = j.Main.Form().Submit();
+		Assert.Equal("改过的提示", fx.Scalar<string>("SELECT 提示内容 FROM 基础信息_信息提示 WHERE 提示编号 = @n", ("@n", no)));
+
+		SelectRow(j, "提示编号", no.ToString());
+		ConfirmDelete(j, "sys_msg_top");
+		Assert.Equal(0, fx.Scalar<int>("SELECT COUNT(*) FROM 基础信息_信息提示 WHERE 提示编号 = @n", ("@n", no)));
+	}
+
+	[Fact]
+	public void Help_add_edit_and_delete()
+	{
+		var b = fx.Login();
+		var file = "Test/" + Unique("h") + ".aspx";
+		var j = Open(b, "sys_help.aspx");
+		var frame = OpenDialog(j.Top, "btnAdd", "sys_help_add_dialog.aspx");
+		SaveDialog(frame, "btnSave", f =>
+		{
+			f["txtFileName"] = file;
+			f["txtHelpTitle"] = "测试帮助";
+			f["txtHelpContent"] = "第一行\r\n第二行";
+		});
+		j.Main = j.Main.Form().Submit();
+		Assert.Equal("第一行<br>第二行", fx.Scalar<string>("SELECT 帮助内容 FROM 系统数据_帮助文件 WHERE 文件名称 = @f", ("@f", file)));
+
+		SelectRow(j, "文件名称", file);
+		frame = OpenDialog(j.Top, "btnEdit", "sys_help_edit_dialog.aspx");
+		Assert.Equal("第一行\r\n第二行", frame.Form()["txtHelpContent"].Replace("\r\n", "\n").Replace("\n", "\r\n"));
+		SaveDialog(frame, "btnSave", f => f["txtHelpTitle"] = "改过的帮助");
+		j.Main = j.Main.Form().Submit();
+		Assert.Equal("改过的帮助", fx.Scalar<string>("SELECT 帮助标题 FROM 系统数据_帮助文件 WHERE 文件名称 = @f", ("@f", file)));
+
+		SelectRow(j, "文件名称", file);
+		ConfirmDelete(j, "sys_help_top");
+		Assert.Equal(0, fx.Scalar<int>("SELECT COUNT(*) FROM 系统数据_帮助文件 WHERE 文件名称 = @f", ("@f", file)));
+	}
+
+	[Fact]
+	public void Log_shows_the_actions_and_deletes_a_row()
+	{
+		var b = fx.Login();
+		var account = Unique("l");
+		AddUser(b, account, "x", "01");                  // logged as 增加用户成功！ (menu 4)
+
+		var j = Open(b, "sys_log.aspx");
+		Assert.Contains("增加用户成功！", j.Main.Text);
+		var no = fx.Scalar<object>("SELECT TOP 1 顺序编号 FROM 基础信息_用户日志 WHERE 事件描述 = N'增加用户成功！' ORDER BY 日志时间 DESC").ToString();
+
+		SelectRow(j, "顺序编号", no);
+		ConfirmDelete(j, "sys_log_top");
+		Assert.Equal(0, fx.Scalar<int>("SELECT COUNT(*) FROM 基础信息_用户日志 WHERE 顺序编号 = @n", ("@n", no)));
+		Assert.True(RowIndex(j.Main, "顺序编号", no) < 0);
+	}
+
+	[Fact]
+	public void Own_password_change_takes_effect()
+	{
+		var admin = fx.Login();
+		var account = Unique("p");
+		AddUser(admin, account, "old1", "01");
+
+		var b = fx.Login(account, "old1");
+		var entry = b.Get(Dir + "sys_idedit.aspx");
+		var frame = entry.Frame("frame_dialog");
+		var f = frame.Form();
+		f["txtOldPass"] = "old1";
+		f["txtNewPass"] = "new1";
+		f["txtPassAgain"] = "new1";
+		var r = f.Toolbar("Toolbar1", "btnSave");
+
+		Assert.Single(r.Alerts);
+		Assert.Equal("new1", fx.Scalar<string>("SELECT 用户口令 FROM 基础信息_用户口令 WHERE 用户帐号 = @a", ("@a", account)).Trim());
+		fx.Login(account, "new1");
+		Assert.EndsWith("/Login.aspx", fx.NewBrowser().Login(account, "old1").Url.AbsolutePath);
+		Assert.Equal(1, fx.Scalar<int>("SELECT COUNT(*) FROM 基础信息_用户日志 WHERE 用户帐号 = @a AND 菜单编号 = 3", ("@a", account)));
+	}
+
+	// ---------------------------------------------------------------- rules, branches, error paths
+
+	[Fact]
+	public void A_new_account_can_log_in_and_a_switched_off_one_cannot()
+	{
+		var account = Unique("n");
+		AddUser(fx.Login(), account, "pw1", "01");
+
+		var page = fx.NewBrowser().Login(account, "pw1");
+		Assert.EndsWith("/Default.aspx", page.Url.AbsolutePath);
+
+		fx.Execute("UPDATE 基础信息_用户口令 SET 开关 = 0 WHERE 用户帐号 = @a", ("@a", account));
+		Assert.EndsWith("/Login.aspx", fx.NewBrowser().Login(account, "pw1").Url.AbsolutePath);
+	}
+
+	[Fact]
+	public void A_position_without_the_menu_does_not_get_the_page()
+	{
+		var admin = fx.Login();
+		var position = Unique("Q").Substring(0, 7);
+		var account = Unique("q");
+		AddPosition(admin, position, "无权限岗位");
+		AddUser(admin, account, "pw", position);
+
+		var b = fx.Login(account, "pw");
+		var left = b.Get("Default.aspx").Frame("contents");
+		Assert.DoesNotContain("用户管理", left.Text);
+		var page = b.Get(Dir + "sys_user.aspx");
+		Assert.EndsWith("/Login.aspx", page.Url.AbsolutePath);
+
+		// once the position has the menu, the user gets the page
+		GrantMenu(admin, position, 4);
+		var b2 = fx.Login(account, "pw");
+		Assert.Contains("用户管理", b2.Get("Default.aspx").Frame("contents").Text);
+		Assert.EndsWith("/sys_user.aspx", b2.Get(Dir + "sys_user.aspx").Url.AbsolutePath);
+	}
+
+	[Fact]
+	public void A_duplicate_account_is_refused()
+	{
+		var j = Open(fx.Login(), "sys_user.aspx");
+		var frame = OpenDialog(j.Top, "btnAdd", "sys_user_add_dialog.aspx");
+		var f = frame.Form();
+		f["txtUserName"] = fx.AdminAccount;
+		f["txtPassword"] = "other";
+		var r = f.Toolbar("Toolbar1", "btnSave");
+
+		Assert.Single(r.Alerts);
+		Assert.False(r.HasScript("SubmitForm"));
+		Assert.Equal(1, fx.Scalar<int>("SELECT COUNT(*) FROM 基础信息_用户口令 WHERE 用户帐号 = @a", ("@a", fx.AdminAccount)));
+		Assert.Equal(fx.AdminPassword, fx.Scalar<string>("SELECT 用户口令 FROM 基础信息_用户口令 WHERE 用户帐号 = @a", ("@a", fx.AdminAccount)).Trim());
+	}
+
+	[Fact]
+	public void An_empty_account_or_password_is_refused()
+	{
+		var j = Open(fx.Login(), "sys_user.aspx");
+		var frame = OpenDialog(j.Top, "btnAdd", "sys_user_add_dialog.aspx");
+		int before = fx.Scalar<int>("SELECT COUNT(*) FROM 基础信息_用户口令");
+
+		var f = frame.Form();
+		f["txtUserName"] = "";
+		f["txtPassword"] = "x";
+		var r = f.Toolbar("Toolbar1", "btnSave");
+		Assert.Single(r.Alerts);
+
+		f = r.Form();
+		f["txtUserName"] = Unique("z");
+		f["txtPassword"] = "";
+		r = f.Toolbar("Toolbar1", "btnSave");
+		Assert.Contains("密码不能为空！", r.Alerts);
+
+		Assert.Equal(before, fx.Scalar<int>("SELECT COUNT(*) FROM 基础信息_用户口令"));
+	}
+
+	[Fact]
+	public void A_duplicate_position_is_refused()
+	{
+		var j = Open(fx.Login(), "sys_jobid.aspx");
+		var frame = OpenDialog(j.Top, "btnAdd", "sys_jobid_add_dialog.aspx");
+		var f = frame.Form();
+		f["txtPositionID"] = "01";
+		f["txtPositionName"] = "重复";
+		var r = f.Toolbar("Toolbar1", "btnSave");
+
+		Assert.Single(r.Alerts);
+		Assert.Equal("系统管理员", fx.Scalar<string>("SELECT 岗位名称 FROM 基础信息_岗位编号 WHERE 岗位编号 = '01'").Trim());
+	}
+
+	[Fact]
+	public void A_wrong_old_password_or_a_mismatched_repeat_changes_nothing()
+	{
+		var admin = fx.Login();
+		var account = Unique("w");
+		AddUser(admin, account, "keep", "01");
+		var b = fx.Login(account, "keep");
+		var frame = b.Get(Dir + "sys_idedit.aspx").Frame("frame_dialog");
+
+		var f = frame.Form();
+		f["txtOldPass"] = "wrong";
+		f["txtNewPass"] = "n1";
+		f["txtPassAgain"] = "n1";
+		var r = f.Toolbar("Toolbar1", "btnSave");
+		Assert.Single(r.Alerts);
+
+		f = r.Form();
+		f["txtOldPass"] = "keep";
+		f["txtNewPass"] = "n1";
+		f["txtPassAgain"] = "n2";
+		r = f.Toolbar("Toolbar1", "btnSave");
+		Assert.Single(r.Alerts);
+
+		Assert.Equal("keep", fx.Scalar<string>("SELECT 用户口令 FROM 基础信息_用户口令 WHERE 用户帐号 = @a", ("@a", account)).Trim());
+	}
+
+	[Fact]
+	public void Every_page_of_the_folder_is_served()
+	{
+		var b = fx.Login();
+		// the dialogs read the grid's selection from the session: select one user first
+		var j = Open(b, "sys_user.aspx");
+		SelectRow(j, "用户帐号", "admin");
+		var root = Path.Combine(fx.RepoRoot, "src", "BaseInfo", "UserManage");
+		var failed = new List<string>();
+		foreach (var file in Directory.GetFiles(root, "*.aspx", SearchOption.AllDirectories).OrderBy(f => f))
+		{
+			var rel = Path.GetRelativePath(root, file).Replace('\\', '/');
+			if (rel.StartsWith("parameter_edit"))
+				continue;                                // needs the 参数规则 grid's selection (BaseInfo/SoftwareInfo)
+			var p = b.Get(Dir + rel);
+			if (p.Status != 200 || p.Text.Contains("Server Error") || p.Url.AbsolutePath.EndsWith("/Login.aspx"))
+				failed.Add(rel + " -> " + p.Status + " " + p.Url.AbsolutePath);
+		}
+		Assert.True(failed.Count == 0, string.Join("\n", failed));
+	}
+}

@@ -1,0 +1,358 @@
+using System.Data;
+using Microsoft.Data.SqlClient;
+using Xunit;
+
+namespace Brametra.Tests;
+
+/// <summary>
+/// Production/Working (车间任务): releasing reviewed production orders to the shop floor, updating the
+/// tasks after an order changed, and maintaining the tasks' operations, dates and relations.
+/// Each test makes its own reviewed orders (with an item that has a routing and a bill of materials).
+/// </summary>
+[Collection("brametra")]
+public class WorkingTests
+{
+	readonly BrametraFixture fx;
+	public WorkingTests(BrametraFixture fx) { this.fx = fx; }
+
+	const string Dir = "Production/Working/";
+	const string Item = "WKP-100";
+	static readonly DateTime Start = new DateTime(2031, 3, 10);
+
+	// ---- sample business data -------------------------------------------------------------------
+
+	/// <summary>An item made in two operations (下料 at WC1, 装配 at WC2) from two components.</summary>
+	void SeedItem()
+	{
+		if (fx.Scalar<int>("SELECT COUNT(*) FROM 工艺路线_工艺文件 WHERE 物料编号 = @i", ("@i", Item)) > 0)
+			return;
+		foreach (var (no, name) in new[] { (Item, "齿轮箱"), ("WKC-1", "箱体"), ("WKC-2", "齿轮") })
+		{
+			fx.Execute("INSERT INTO 物料档案_基本档案 (物料编号, 物料名称, 物料规格, 库存, 购制, 缺省仓库) VALUES (@n, @m, '', 'S', 'M', 'WK1')", ("@n", no), ("@m", name));
+			fx.Execute("INSERT INTO 物料档案_控制档案 (物料编号, 反冲件, 使用状态) VALUES (@n, 'N', '1')", ("@n", no));
+			fx.Execute("INSERT INTO 物料档案_数量档案 (物料编号, 物料单位) VALUES (@n, '件')", ("@n", no));
+		}
+		fx.Execute("INSERT INTO 仓储库存_仓库编号 (仓库编号, 仓库名称) VALUES ('WK1', '车间仓')");
+		fx.Execute("INSERT INTO 工艺路线_工序隶属 (工序编号, 工序名称, 工作中心) VALUES ('WK10', '下料', 'WC1')");
+		fx.Execute("INSERT INTO 工艺路线_工序隶属 (工序编号, 工序名称, 工作中心) VALUES ('WK20', '装配', 'WC2')");
+		fx.Execute("INSERT INTO 工艺路线_资源编号 (资源编号, 资源名称) VALUES ('WC1', '下料组')");
+		fx.Execute("INSERT INTO 工艺路线_工艺文件 (物料编号, 工序号, 工序名称, 工作中心编号, 单件工时, 准备工时) VALUES (@i, 10, '下料', 'WC1', 1.5, 0.5)", ("@i", Item));
+		fx.Execute("INSERT INTO 工艺路线_工艺文件 (物料编号, 工序号, 工序名称, 工作中心编号, 单件工时, 准备工时) VALUES (@i, 20, '装配', 'WC2', 2, 1)", ("@i", Item));
+		fx.Execute("INSERT INTO 产品结构_结构文件 (父项编号, 子项编号, 构成数量, 使用数量, 相关工序) VALUES (@i, 'WKC-1', 1, 1, 10)", ("@i", Item));
+		fx.Execute("INSERT INTO 产品结构_结构文件 (父项编号, 子项编号, 构成数量, 使用数量, 相关工序) VALUES (@i, 'WKC-2', 3, 3, 20)", ("@i", Item));
+	}
+
+	/// <summary>A reviewed manufacturing order line of the item (类型 M, 状态 6 as the order pages set it).</summary>
+	void SeedOrder(string no, int line, decimal qty, DateTime start)
+	{
+		SeedItem();
+		fx.Execute(@"INSERT INTO 生产控制_已审订单 (生产订单号, 行号, 类型, 状态, 物料编号, 生产数量, 库存单位, 生产部门, 预开工日, 预完工日,
+				销售订单号, 销售订单行号, 领料仓库, 预入仓库, 完工数量)
+			VALUES (@n, @l, 'M', '6', @i, @q, '件', '01', @s, @e, 'WKS', 1, 'WK1', 'WK1', 0)",
+			("@n", no), ("@l", line), ("@i", Item), ("@q", qty), ("@s", start), ("@e", start.AddDays(10)));
+	}
+
+	/// <summary>Releases through the procedure the release page runs (setup for the other jobs).</summary>
+	void Release(string from, string to)
+	{
+		using var c = new SqlConnection(fx.ConnectionString);
+		c.Open();
+		using var cmd = new SqlCommand("pr_sfc60200", c) { CommandType = CommandType.StoredProcedure };
+		cmd.Parameters.AddWithValue("@v_code", "1");
+		cmd.Parameters.AddWithValue("@v_startdocno", from);
+		cmd.Parameters.AddWithValue("@v_startdocseq", 0);
+		cmd.Parameters.AddWithValue("@v_enddocno", to);
+		cmd.Parameters.AddWithValue("@v_enddocseq", 99);
+		cmd.Parameters.AddWithValue("@v_startdate", new DateTime(1900, 1, 1));
+		cmd.Parameters.AddWithValue("@v_enddate", new DateTime(2099, 12, 31));
+		cmd.Parameters.AddWithValue("@v_modifydate", DateTime.Now);
+		cmd.Parameters.AddWithValue("@v_modifyuser", "admin");
+		cmd.ExecuteNonQuery();
+	}
+
+	int Tasks(string no) => fx.Scalar<int>("SELECT COUNT(*) FROM 生产控制_任务工序 WHERE 生产订单号 = @n", ("@n", no));
+
+	// ---- page helpers ---------------------------------------------------------------------------
+
+	/// <summary>Posts the form's current fields to another URL of its page (as the pages' scripts do
+	/// when they set form.action before submit()).</summary>
+	static Page PostTo(Form f, string url) => f.Page.Browser.Post(new Uri(f.Page.Url, url), f.Fields);
+
+	Page ReleasePage(Browser b, string from, string fromLine, string to, string toLine, string startDay, string endDay)
+	{
+		var page = b.Get(Dir + "create.aspx");
+		Assert.Equal(200, page.Status);
+		var f = page.Form("create");
+		f["TextBox1"] = from;
+		f["TextBox5"] = fromLine;
+		f["TextBox2"] = to;
+		f["TextBox6"] = toLine;
+		f["TextBox3"] = startDay;
+		f["TextBox4"] = endDay;
+		return f.Toolbar("Toolbar1", "btnOk");
+	}
+
+	// ---- one test per job -----------------------------------------------------------------------
+
+	[Fact]
+	public void Release_puts_a_range_of_reviewed_orders_on_the_shop_floor()
+	{
+		SeedOrder("WKA01", 1, 10, Start);
+		SeedOrder("WKA02", 1, 4, Start.AddDays(2));
+		var b = fx.Login();
+
+		var r = ReleasePage(b, "WKA01", "1", "WKA02", "1", "2031-3-1", "2031-3-31");
+
+		Assert.Contains("成功完成！", r.Alerts);
+		Assert.Equal(2, Tasks("WKA01"));
+		Assert.Equal(2, Tasks("WKA02"));
+		var ops = fx.Query("SELECT 工序号, 工序名称, 生产数量, 完成数量, 是否完工 FROM 生产控制_任务工序 WHERE 生产订单号 = 'WKA01' ORDER BY 工序号");
+		Assert.Equal("WK10", ops.Rows[0]["工序名称"].ToString().Trim());
+		Assert.Equal("WK20", ops.Rows[1]["工序名称"].ToString().Trim());
+		Assert.Equal(10m, Convert.ToDecimal(ops.Rows[0]["生产数量"]));
+		Assert.Equal("N", ops.Rows[1]["是否完工"].ToString().Trim());
+	}
+
+	[Fact]
+	public void Update_brings_the_tasks_in_line_with_a_changed_order()
+	{
+		SeedOrder("WKB01", 1, 10, Start);
+		Release("WKB01", "WKB01");
+		fx.Execute("UPDATE 生产控制_已审订单 SET 生产数量 = 20 WHERE 生产订单号 = 'WKB01'");
+		var b = fx.Login();
+		var frames = b.Get(Dir + "update.aspx");
+		var main = frames.Frame("frame_main").Form("update_main");
+		main["txtProduction1"] = "WKB01";
+		main["TextBox3"] = "1";
+		main["txtProduction2"] = "WKB01";
+		main["TextBox4"] = "1";
+
+		var top = frames.Frame("frame_top").Form("update_top").Toolbar("Toolbar1", "btnOk");
+		Assert.True(top.HasScript("update_main"), top.Html);
+		var r = main.Submit();
+
+		Assert.Contains("成功完成！", r.Alerts);
+		Assert.Equal(20m, fx.Scalar<decimal>("SELECT MAX(生产数量) FROM 生产控制_任务工序 WHERE 生产订单号 = 'WKB01'"));
+		Assert.Equal(60m, fx.Scalar<decimal>("SELECT SUM(数量1) FROM 生产控制_任务用料 WHERE 生产订单号 = 'WKB01' AND 子项编号 = 'WKC-2'"));
+	}
+
+	[Fact]
+	public void Shop_task_maintenance_changes_an_operation()
+	{
+		SeedOrder("WKC01", 1, 10, Start);
+		Release("WKC01", "WKC01");
+		var b = fx.Login();
+		var frames = b.Get(Dir + "editrole.aspx");
+		Assert.Equal(new[] { "frame_top", "frame_left", "frame_main_T", "frame_main_B" }, frames.Frames.Select(x => x.Name));
+
+		// the range dialog lists the released order lines in the left frame
+		var left = b.Get(Dir + "editrole_left.aspx?TJ=WKC01,1,WKC01,1,");
+		Assert.Contains("WKC01", left.Text);
+
+		// a line chosen on the left shows its operations
+		var top = b.Get(Dir + "editrole_top.aspx?strNumber=WKC01,1,").Form("editrole_top");
+		var mainT = b.Get(Dir + "editrole_main_T.aspx?strNumber=WKC01,1,");
+		Assert.Equal(Item, mainT.Form()["TextBox3"]);
+		var mainB = b.Get(Dir + "editrole_main_B.aspx?strNumber=WKC01,1,");
+		Assert.Contains("下料", mainB.Text);
+		Assert.Contains("装配", mainB.Text);
+
+		// 修改: the bottom frame turns the numbers into inputs; 保存 writes them
+		var edit = top.Toolbar("Toolbar1", "btnEdit1");
+		Assert.True(edit.HasScript("editrole_main_B"), edit.Html);
+		var editing = PostTo(mainB.Form("editrole_main_B"), "editrole_main_B.aspx?strNumber=null").Form("editrole_main_B");
+		Assert.True(editing.Has("Name0Row9"), editing.Page.Html);
+		editing["Name0Row9"] = "3";
+		edit.Form("editrole_top").Toolbar("Toolbar2", "btnSave2");
+		PostTo(editing, "editrole_main_B.aspx?strNumber=null");
+
+		Assert.Equal(3m, fx.Scalar<decimal>("SELECT 准备批数 FROM 生产控制_任务工序 WHERE 生产订单号 = 'WKC01' AND 工序号 = 10"));
+	}
+
+	[Fact]
+	public void Operation_dates_page_marks_an_operation_finished()
+	{
+		SeedOrder("WKD01", 1, 10, Start);
+		Release("WKD01", "WKD01");
+		var b = fx.Login();
+		var frames = b.Get(Dir + "editdate.aspx");
+		Assert.Equal(new[] { "frame_top", "frame_middle", "frame_bottom" }, frames.Frames.Select(x => x.Name));
+		var middle = frames.Frame("frame_middle").Form("editdate_m");
+		middle["TextBox1"] = "WKD01";
+		middle["TextBox3"] = "1";
+		middle["TextBox2"] = "WKD01";
+		middle["TextBox4"] = "1";
+
+		var q = PostTo(middle, "editdate_m.aspx?bl=true");
+		Assert.True(q.HasScript("editdate_b.aspx?strNum="), q.Html);
+		var bottom = b.Get(Dir + "editdate_b.aspx?strNum=WKD01%2c1%2cWKD01%2c1");
+		Assert.Contains("WK10", bottom.Text);
+		Assert.Contains("WK20", bottom.Text);
+
+		var top = frames.Frame("frame_top").Form("editdate_t");
+		top.Toolbar("Toolbar1", "btnEdit");
+		var editing = PostTo(bottom.Form("editdate_b"), "editdate_b.aspx?strNum=null").Form("editdate_b");
+		Assert.True(editing.Has("Name0Row10"), editing.Page.Html);
+		editing["Name0Row10"] = "8";
+		editing["Name0Row12"] = "on";
+		top.Toolbar("Toolbar1", "btnSave");
+		PostTo(editing, "editdate_b.aspx?strNum=null");
+
+		var row = fx.Query("SELECT 是否完工, 预开工日负荷 FROM 生产控制_任务工序 WHERE 生产订单号 = 'WKD01' AND 工序号 = 10").Rows[0];
+		Assert.Equal("Y", row["是否完工"].ToString().Trim());
+		Assert.Equal(8m, Convert.ToDecimal(row["预开工日负荷"]));
+		Assert.Equal("N", fx.Scalar<string>("SELECT 是否完工 FROM 生产控制_任务工序 WHERE 生产订单号 = 'WKD01' AND 工序号 = 20").Trim());
+	}
+
+	[Fact]
+	public void Relation_page_changes_how_an_operation_follows_its_predecessor()
+	{
+		SeedOrder("WKE01", 1, 10, Start);
+		Release("WKE01", "WKE01");
+		var b = fx.Login();
+		var frames = b.Get(Dir + "editworking.aspx");
+		Assert.Equal(new[] { "editworking_t", "editworking_m", "editworking_b" }, frames.Frames.Select(x => x.Name));
+		var middle = frames.Frame("editworking_m").Form("editworking_m");
+		middle["TextBox1"] = "WKE01";
+		middle["TextBox2"] = "1";
+
+		var q = PostTo(middle, "editworking_m.aspx?bl=true");
+		Assert.True(q.HasScript("editworking_b.aspx?strNum="), q.Html);
+		var bottom = b.Get(Dir + "editworking_b.aspx?strNum=WKE01,1");
+		Assert.Contains("FS", bottom.Text);
+
+		var top = frames.Frame("editworking_t").Form("editworking_t");
+		top.Toolbar("Toolbar1", "btnEdit");
+		var editing = PostTo(bottom.Form("editworking_b"), "editworking_b.aspx?strNum=null").Form("editworking_b");
+		Assert.True(editing.Has("Name0Row4"), editing.Page.Html);
+		editing["Name0Row4"] = "SS";
+		editing["Name0Row5"] = "2";
+		top.Toolbar("Toolbar1", "btnSave");
+		PostTo(editing, "editworking_b.aspx?strNum=null");
+
+		var rel = fx.Query("SELECT 工序关联, 延迟时间, 前工序号 FROM 生产控制_任务关系 WHERE 生产订单号 = 'WKE01' AND 工序号 = 20").Rows[0];
+		Assert.Equal("SS", rel["工序关联"].ToString().Trim());
+		Assert.Equal(2m, Convert.ToDecimal(rel["延迟时间"]));
+		Assert.Equal(10, Convert.ToInt32(rel["前工序号"]));
+	}
+
+	// ---- rules, branches and error paths --------------------------------------------------------
+
+	[Fact]
+	public void Release_refuses_a_start_day_after_the_end_day()
+	{
+		SeedOrder("WKF01", 1, 10, Start);
+
+		var r = ReleasePage(fx.Login(), "WKF01", "1", "WKF01", "1", "2031-4-1", "2031-3-1");
+
+		Assert.Contains("您输入的时间有错，请确认！", r.Alerts);
+		Assert.Equal(0, Tasks("WKF01"));
+	}
+
+	[Fact]
+	public void Release_refuses_an_order_number_that_does_not_exist()
+	{
+		SeedOrder("WKG01", 1, 10, Start);
+
+		var r = ReleasePage(fx.Login(), "WKG01", "1", "WKG99", "1", "", "2031-12-31");
+
+		Assert.Contains("输入的生产定单号无效！", r.Alerts);
+		Assert.Equal("", r.Form("create")["TextBox2"]);
+		Assert.Equal(0, Tasks("WKG01"));
+	}
+
+	[Fact]
+	public void Releasing_twice_adds_no_second_set_of_tasks()
+	{
+		SeedOrder("WKH01", 1, 10, Start);
+		var b = fx.Login();
+		Assert.Contains("成功完成！", ReleasePage(b, "WKH01", "1", "WKH01", "1", "", "2031-12-31").Alerts);
+
+		var again = ReleasePage(b, "WKH01", "1", "WKH01", "1", "", "2031-12-31");
+
+		Assert.Contains("无相关数据处理！", again.Alerts);
+		Assert.Equal(2, Tasks("WKH01"));
+		Assert.Equal(1, fx.Scalar<int>("SELECT COUNT(*) FROM 生产控制_限额领料 WHERE 生产订单号 = 'WKH01' AND 子项编号 = 'WKC-1'"));
+	}
+
+	[Fact]
+	public void Release_outside_the_start_days_leaves_the_order_alone()
+	{
+		SeedOrder("WKI01", 1, 10, Start);
+
+		var r = ReleasePage(fx.Login(), "WKI01", "1", "WKI01", "1", "2031-4-1", "2031-4-30");
+
+		Assert.Contains("无相关数据处理！", r.Alerts);
+		Assert.Equal(0, Tasks("WKI01"));
+	}
+
+	[Fact]
+	public void Release_takes_material_from_the_bill_under_its_operation()
+	{
+		SeedOrder("WKJ01", 1, 10, Start);
+
+		Release("WKJ01", "WKJ01");
+
+		var mats = fx.Query("SELECT 子项编号, 工序号, 工序名称, 数量1, 数量2, 仓库编号 FROM 生产控制_任务用料 WHERE 生产订单号 = 'WKJ01' ORDER BY 子项编号");
+		Assert.Equal(2, mats.Rows.Count);
+		Assert.Equal(10, Convert.ToInt32(mats.Rows[0]["工序号"]));
+		Assert.Equal(10m, Convert.ToDecimal(mats.Rows[0]["数量1"]));
+		Assert.Equal("WK20", mats.Rows[1]["工序名称"].ToString().Trim());
+		Assert.Equal(30m, Convert.ToDecimal(mats.Rows[1]["数量1"]));
+		Assert.Equal("WK1", mats.Rows[1]["仓库编号"].ToString().Trim());
+		Assert.Equal(30m, fx.Scalar<decimal>("SELECT 应领数量 FROM 生产控制_限额领料 WHERE 生产订单号 = 'WKJ01' AND 子项编号 = 'WKC-2'"));
+		Assert.Equal(1, fx.Scalar<int>("SELECT COUNT(*) FROM 计划管理_供需展开 WHERE 审核单号 = 'WKJ01' AND 物料编号 = 'WKC-2' AND 令单形态 = '5'"));
+		// the second operation follows the first
+		Assert.Equal(10, fx.Scalar<int>("SELECT 前工序号 FROM 生产控制_任务关系 WHERE 生产订单号 = 'WKJ01' AND 工序号 = 20"));
+		Assert.Equal("WC1", fx.Scalar<string>("SELECT 资源编号 FROM 生产控制_任务资源 WHERE 生产订单号 = 'WKJ01' AND 工序号 = 10").Trim());
+	}
+
+	[Fact]
+	public void Release_again_rebuilds_the_tasks_of_an_order_not_yet_started()
+	{
+		SeedOrder("WKK01", 1, 10, Start);
+		Release("WKK01", "WKK01");
+		fx.Execute("UPDATE 生产控制_任务工序 SET 准备批数 = 7 WHERE 生产订单号 = 'WKK01'");
+		var page = fx.Login().Get(Dir + "create.aspx");
+		var f = page.Form("create");
+		f["RadioButtonList1"] = "2";
+		f["TextBox1"] = "WKK01"; f["TextBox5"] = "1"; f["TextBox2"] = "WKK01"; f["TextBox6"] = "1";
+		f["TextBox4"] = "2031-12-31";
+
+		var r = f.Toolbar("Toolbar1", "btnOk");
+
+		Assert.Contains("成功完成！", r.Alerts);
+		Assert.Equal(2, Tasks("WKK01"));
+		Assert.Equal(0, fx.Scalar<int>("SELECT COUNT(*) FROM 生产控制_任务工序 WHERE 生产订单号 = 'WKK01' AND 准备批数 = 7"));
+		Assert.Equal(1, fx.Scalar<int>("SELECT COUNT(*) FROM 生产控制_限额领料 WHERE 生产订单号 = 'WKK01' AND 子项编号 = 'WKC-1'"));
+	}
+
+	[Fact]
+	public void Update_of_an_order_never_released_changes_nothing()
+	{
+		SeedOrder("WKL01", 1, 10, Start);
+		var b = fx.Login();
+		var frames = b.Get(Dir + "update.aspx");
+		var main = frames.Frame("frame_main").Form("update_main");
+		main["txtProduction1"] = "WKL01"; main["TextBox3"] = "1";
+		main["txtProduction2"] = "WKL01"; main["TextBox4"] = "1";
+		frames.Frame("frame_top").Form("update_top").Toolbar("Toolbar1", "btnOk");
+
+		var r = main.Submit();
+
+		Assert.Contains("无相关数据处理！", r.Alerts);
+		Assert.Equal(0, Tasks("WKL01"));
+	}
+
+	[Fact]
+	public void Order_picker_lists_reviewed_orders_and_returns_the_one_chosen()
+	{
+		SeedOrder("WKM01", 1, 10, Start);
+		var dialog = fx.Login().Get(Dir + "create_select_producenum_dialog.aspx");
+		Assert.Equal(new[] { "frame_top", "main" }, dialog.Frames.Select(x => x.Name));
+
+		var list = dialog.Frame("main");
+
+		Assert.Contains("WKM01", list.Text);
+	}
+}
