@@ -18,10 +18,10 @@
 CREATE TABLE [物料档案_基本档案] (
 	[自动编号] uniqueidentifier NOT NULL DEFAULT NEWID(),
 	[物料编号] nvarchar(20) NOT NULL,
-	[物料名称] nvarchar(40) NULL,
+	[物料名称] nvarchar(100) NULL,
 	[库存] nvarchar(10) NULL,
 	[购制] nvarchar(10) NULL,
-	[物料规格] nvarchar(60) NULL,
+	[物料规格] nvarchar(100) NULL,
 	[物料分类] nvarchar(20) NULL,
 	[物料序号] nvarchar(20) NULL,
 	[低位代码] int NULL,
@@ -66,10 +66,10 @@ GO
 
 CREATE TABLE [基础信息_员工编号] (
 	[自动编号] uniqueidentifier NOT NULL DEFAULT NEWID(),
-	[员工编号] nvarchar(8) NOT NULL,
+	[员工编号] nvarchar(20) NOT NULL,
 	[用户帐号] nvarchar(18) NULL,
-	[员工姓名] nvarchar(10) NULL,
-	[部门编号] nvarchar(12) NULL,
+	[员工姓名] nvarchar(20) NULL,
+	[部门编号] nvarchar(20) NULL,
 	[其它编号] nvarchar(20) NULL,
 	[销售] nvarchar(10) NULL,
 	[电话] nvarchar(20) NULL,
@@ -154,7 +154,7 @@ GO
 
 CREATE TABLE [基础信息_部门编号] (
 	[自动编号] uniqueidentifier NOT NULL DEFAULT NEWID(),
-	[部门编号] nvarchar(12) NOT NULL,
+	[部门编号] nvarchar(20) NOT NULL,
 	[部门名称] nvarchar(50) NULL,
 	[地址] nvarchar(100) NULL,
 	[电话] nvarchar(30) NULL,
@@ -236,7 +236,7 @@ GO
 CREATE TABLE [基础信息_岗位编号] (
 	[自动编号] uniqueidentifier NOT NULL DEFAULT NEWID(),
 	[岗位编号] nvarchar(18) NOT NULL,
-	[岗位名称] nvarchar(28) NULL,
+	[岗位名称] nvarchar(50) NULL,
 	[角色序号] int NULL DEFAULT 0,
 	CONSTRAINT [PK_基础信息_岗位编号] PRIMARY KEY ([岗位编号])
 )
@@ -343,7 +343,7 @@ CREATE TABLE [生产控制_已审订单] (
 	[原因码] nvarchar(20) NULL,
 	[原始日期] datetime NULL,
 	[含税单价] decimal(18,4) NULL,
-	[审核单号] nvarchar(9) NULL,
+	[审核单号] nvarchar(20) NULL,
 	[审核行号] int NULL,
 	[税率] decimal(18,4) NULL,
 	[税额] decimal(18,4) NULL,
@@ -412,7 +412,7 @@ CREATE TABLE [系统数据_单据用户] (
 	[级数] int NULL,
 	[前缀] nvarchar(4) NULL,
 	[用户帐号] nvarchar(18) NULL,
-	[员工姓名] nvarchar(10) NULL
+	[员工姓名] nvarchar(20) NULL
 )
 GO
 
@@ -443,7 +443,7 @@ CREATE TABLE [销售订单_订单主表] (
 	[创建日期] datetime NULL,
 	[折扣率] float NULL,
 	[货币名称] nvarchar(100) NULL,
-	[部门编号] nvarchar(12) NULL,
+	[部门编号] nvarchar(20) NULL,
 	[销售分析] nvarchar(1) NULL,
 	[销售类型] nvarchar(50) NULL,
 	[业务编号] nvarchar(10) NULL,
@@ -485,12 +485,12 @@ CREATE TABLE [物料档案_物料分类] (
 GO
 
 CREATE TABLE [计划管理_供需主表] (
-	[预测单号] nvarchar(9) NULL,
+	[预测单号] nvarchar(20) NULL,
 	[物料编号] nvarchar(20) NULL,
 	[预测行号] int NULL,
 	[类型] nvarchar(10) NULL,
 	[修改计划量] real NULL,
-	[审核单号] nvarchar(9) NULL,
+	[审核单号] nvarchar(20) NULL,
 	[审核行号] int NULL,
 	[仓库编号] nvarchar(20) NULL,
 	[优先级别] int NULL,
@@ -650,7 +650,7 @@ CREATE TABLE [销售订单_报价主表] (
 	[汇率] float NULL,
 	[跟催日期] datetime NULL,
 	[备注] nvarchar(1000) NULL,
-	[部门编号] nvarchar(12) NULL,
+	[部门编号] nvarchar(20) NULL,
 	[销售员] nvarchar(20) NULL,
 	[制单人] nvarchar(20) NULL,
 	CONSTRAINT [PK_销售订单_报价主表] PRIMARY KEY ([自动编号])
@@ -792,13 +792,13 @@ GO
 
 CREATE TABLE [计划管理_供需展开] (
 	[物料编号] nvarchar(20) NULL,
-	[预测单号] nvarchar(9) NULL,
+	[预测单号] nvarchar(20) NULL,
 	[供需日期] datetime NULL,
 	[令单形态] nvarchar(2) NULL,
 	[预测行号] int NULL,
 	[令单余量] decimal(18,4) NULL DEFAULT 0,
 	[令单原量] decimal(18,4) NULL,
-	[审核单号] nvarchar(9) NULL,
+	[审核单号] nvarchar(20) NULL,
 	[审核行号] int NULL,
 	[优先级别] int NULL,
 	[净需求量] decimal(18,4) NULL,
@@ -1016,7 +1016,7 @@ CREATE TABLE [生产控制_未审订单] (
 	[共同状态] nvarchar(1) NULL,
 	[创建人] nvarchar(20) NULL,
 	[创建日期] datetime NULL,
-	[审核单号] nvarchar(9) NULL,
+	[审核单号] nvarchar(20) NULL,
 	[审核行号] int NULL,
 	[开工日期] datetime NULL,
 	[货币名称] nvarchar(100) NULL,
@@ -1053,7 +1053,7 @@ CREATE TABLE [生产控制_锁定母件] (
 	[单价] decimal(18,4) NULL,
 	[原因码] nvarchar(20) NULL,
 	[含税单价] decimal(18,4) NULL,
-	[审核单号] nvarchar(9) NULL,
+	[审核单号] nvarchar(20) NULL,
 	[审核行号] int NULL,
 	[状态] nvarchar(10) NULL,
 	[税率] decimal(18,4) NULL,
@@ -1298,7 +1298,7 @@ GO
 
 CREATE TABLE [计划管理_产品预测] (
 	[物料编号] nvarchar(20) NULL,
-	[预测版本] nvarchar(9) NULL,
+	[预测版本] nvarchar(20) NULL,
 	[状态] nvarchar(10) NULL,
 	[结束日期] datetime NULL,
 	[行号] int NULL,
@@ -1423,7 +1423,7 @@ GO
 
 CREATE TABLE [计划管理_预测销售] (
 	[状态] nvarchar(10) NULL,
-	[预测单号] nvarchar(9) NULL,
+	[预测单号] nvarchar(20) NULL,
 	[行号] int NULL,
 	[完工日期] datetime NULL,
 	[物料编号] nvarchar(20) NULL,
@@ -1466,7 +1466,7 @@ GO
 
 CREATE TABLE [协同办公_审批代理人] (
 	[代理人编号] nvarchar(20) NULL,
-	[员工编号] nvarchar(8) NULL,
+	[员工编号] nvarchar(20) NULL,
 	[申请类别] nvarchar(50) NULL
 )
 GO
@@ -1675,7 +1675,7 @@ GO
 CREATE TABLE [销售订单_部门商品] (
 	[商品代码] nvarchar(20) NULL,
 	[年] int NULL,
-	[部门编号] nvarchar(12) NULL,
+	[部门编号] nvarchar(20) NULL,
 	[月] int NULL,
 	[销售金额] float NULL,
 	[销退金额] float NULL,
@@ -1975,7 +1975,7 @@ GO
 CREATE TABLE [销售订单_部门产品] (
 	[年] int NULL,
 	[物料编号] nvarchar(20) NULL,
-	[部门编号] nvarchar(12) NULL,
+	[部门编号] nvarchar(20) NULL,
 	[月] int NULL,
 	[修改人] nvarchar(20) NULL,
 	[修改日期] datetime NULL,
@@ -2315,7 +2315,7 @@ GO
 CREATE TABLE [仓储库存_申请主表] (
 	[申请单号] nvarchar(20) NULL,
 	[状态] nvarchar(10) NULL,
-	[部门编号] nvarchar(12) NULL
+	[部门编号] nvarchar(20) NULL
 )
 GO
 
@@ -2354,7 +2354,7 @@ GO
 
 CREATE TABLE [协同办公_办理代理] (
 	[公文类别] nvarchar(50) NULL,
-	[员工编号] nvarchar(8) NULL,
+	[员工编号] nvarchar(20) NULL,
 	[代理人编号] nvarchar(20) NULL
 )
 GO
@@ -2383,7 +2383,7 @@ CREATE TABLE [协同办公_文件内容] (
 GO
 
 CREATE TABLE [协同办公_用品预算] (
-	[部门编号] nvarchar(12) NULL,
+	[部门编号] nvarchar(20) NULL,
 	[实际领用金额] float NULL,
 	[年月] nvarchar(6) NULL,
 	[预算金额] float NULL
@@ -3044,13 +3044,13 @@ CREATE TABLE [mps20120] (
 	[优先级别] int NULL,
 	[低位代码] int NULL,
 	[供需日期] datetime NULL,
-	[审核单号] nvarchar(9) NULL,
+	[审核单号] nvarchar(20) NULL,
 	[审核行号] int NULL,
 	[物料编号] nvarchar(20) NULL,
 	[行号] int NULL,
 	[重规划日] datetime NULL,
 	[重规划量] decimal(18,4) NULL,
-	[预测单号] nvarchar(9) NULL,
+	[预测单号] nvarchar(20) NULL,
 	[预约数量] decimal(18,4) NULL
 )
 GO
@@ -3276,9 +3276,9 @@ CREATE TABLE [计划管理_例外报告] (
 	[物料编号] nvarchar(20) NULL,
 	[供需日期] datetime NULL,
 	[令单形态] nvarchar(2) NULL,
-	[预测单号] nvarchar(9) NULL,
+	[预测单号] nvarchar(20) NULL,
 	[行号] int NULL,
-	[审核单号] nvarchar(9) NULL,
+	[审核单号] nvarchar(20) NULL,
 	[审核行号] int NULL,
 	[例外说明] nvarchar(255) NULL
 )
@@ -3288,13 +3288,13 @@ CREATE TABLE [计划管理_供需子表] (
 	[MPS件] nvarchar(2) NULL,
 	[供应类型] nvarchar(1) NULL,
 	[完工日期] datetime NULL,
-	[审核单号] nvarchar(9) NULL,
+	[审核单号] nvarchar(20) NULL,
 	[审核行号] int NULL,
 	[数量] decimal(18,4) NULL,
 	[物料编号] nvarchar(20) NULL,
 	[行号] int NULL,
 	[需求类型] nvarchar(1) NULL,
-	[预测单号] nvarchar(9) NULL
+	[预测单号] nvarchar(20) NULL
 )
 GO
 
@@ -3340,7 +3340,7 @@ CREATE TABLE [计划管理_预测供应] (
 	[供需日期] datetime NULL,
 	[净需求量] decimal(18,4) NULL,
 	[备注] nvarchar(20) NULL,
-	[审核单号] nvarchar(9) NULL,
+	[审核单号] nvarchar(20) NULL,
 	[审核日期] datetime NULL,
 	[审核行号] int NULL,
 	[截止日期] datetime NULL,
@@ -3350,7 +3350,7 @@ CREATE TABLE [计划管理_预测供应] (
 	[行号] int NULL,
 	[重规划日] datetime NULL,
 	[重规划量] decimal(18,4) NULL DEFAULT 0,
-	[预测单号] nvarchar(9) NULL,
+	[预测单号] nvarchar(20) NULL,
 	[预约数量] decimal(18,4) NULL
 )
 GO
@@ -3367,10 +3367,10 @@ CREATE TABLE [计划管理_预测需求] (
 	[供需日期2] datetime NULL,
 	[净需求量] decimal(18,4) NULL,
 	[分配数量] decimal(18,4) NULL,
-	[前缀编号] nvarchar(9) NULL,
+	[前缀编号] nvarchar(20) NULL,
 	[前缀行号] int NULL,
 	[备注] nvarchar(20) NULL,
-	[审核单号] nvarchar(9) NULL,
+	[审核单号] nvarchar(20) NULL,
 	[审核日期] datetime NULL,
 	[审核行号] int NULL,
 	[截止日期] datetime NULL,
@@ -3380,7 +3380,7 @@ CREATE TABLE [计划管理_预测需求] (
 	[组装] bit NULL DEFAULT 0,
 	[重规划日] datetime NULL,
 	[重规划量] decimal(18,4) NULL DEFAULT 0,
-	[预测单号] nvarchar(9) NULL,
+	[预测单号] nvarchar(20) NULL,
 	[预测行号] int NULL,
 	[时栅日期] datetime NULL,
 	[预测来源] nvarchar(50) NULL
@@ -3392,7 +3392,7 @@ CREATE TABLE [采购进货_请购主表] (
 	[请购人] nvarchar(20) NULL,
 	[请购单号] nvarchar(20) NULL,
 	[请购日期] datetime NULL,
-	[部门编号] nvarchar(12) NULL,
+	[部门编号] nvarchar(20) NULL,
 	CONSTRAINT [PK_采购进货_请购主表] PRIMARY KEY ([自动编号])
 )
 GO
@@ -3477,7 +3477,7 @@ CREATE TABLE [协同办公_用品事务] (
 	[申请序号] int NULL,
 	[登记序号] int NULL,
 	[登记时间] datetime NULL,
-	[部门编号] nvarchar(12) NULL
+	[部门编号] nvarchar(20) NULL
 )
 GO
 
@@ -3535,7 +3535,7 @@ CREATE TABLE [外协加工_外协数量] (
 	[数量] float NULL,
 	[物料编号] nvarchar(20) NULL,
 	[状态] nvarchar(10) NULL,
-	[预测单号] nvarchar(9) NULL,
+	[预测单号] nvarchar(20) NULL,
 	[预测行号] int NULL
 )
 GO
@@ -3624,11 +3624,11 @@ CREATE TABLE [计划成本_成本子表] (
 GO
 
 CREATE TABLE [计划管理_供需追溯] (
-	[令单号码] nvarchar(9) NULL,
+	[令单号码] nvarchar(20) NULL,
 	[令单数量] decimal(18,4) NULL,
 	[令单日期] datetime NULL,
 	[令单行号] int NULL,
-	[审核号码] nvarchar(9) NULL,
+	[审核号码] nvarchar(20) NULL,
 	[审核行号] int NULL,
 	[数量] decimal(18,4) NULL,
 	[料品编号] nvarchar(20) NULL,
@@ -3698,10 +3698,10 @@ GO
 CREATE TABLE [计划管理_逾期订单] (
 	[令单余量] decimal(18,4) NULL,
 	[令单原量] decimal(18,4) NULL,
-	[令单号码] nvarchar(9) NULL,
+	[令单号码] nvarchar(20) NULL,
 	[令单形态] nvarchar(2) NULL,
 	[令单日期] datetime NULL,
-	[物料名称] nvarchar(40) NULL,
+	[物料名称] nvarchar(100) NULL,
 	[物料编号] nvarchar(20) NULL,
 	[行号] int NULL
 )
@@ -3724,7 +3724,7 @@ GO
 CREATE TABLE [计划管理_预测数量] (
 	[物料编号] nvarchar(20) NULL,
 	[供需日期] datetime NULL,
-	[预测单号] nvarchar(9) NULL,
+	[预测单号] nvarchar(20) NULL,
 	[行号] int NULL,
 	[数量] decimal(18,4) NULL
 )

@@ -13,8 +13,9 @@
 --   生产控制_任务资源  the routing's work centre as the operation's resource (父项编号 NULL, as
 --                      editrole_main_B keeps its own rows).
 --   生产控制_任务用料  each component of the item's bill of materials (产品结构_结构文件, valid on the
---                      planned start day) under the routing operation its 相关工序 names (工艺文件.自动编号), else the first
---                      operation; 数量1 = order quantity x usage (使用数量, else 构成数量), 数量2 0.
+--                      planned start day) under the routing operation its 相关工序 names (the
+--                      自动编号 of 工艺路线_工艺文件), else under the first operation;
+--                      数量1 = order quantity x usage (使用数量, else 构成数量), 数量2 0.
 --   生产控制_限额领料, 计划管理_供需展开 (令单形态 '5') and 仓储库存_物料数量.分配数量: the order line's
 --                      material requirement, kept as editrole_main_B keeps them when it edits a task's
 --                      material.

@@ -27,6 +27,7 @@ namespace brametra
 		///   JSU.close(window)               关闭窗口所在的对话框（顶层窗口），并把 returnValue 交给打开它的页面
 		/// 在 window.open 打开的对话框中，顶层窗口的 close 被接管，关闭时把 returnValue 交给打开它的页面（JSU.ret）。
 		/// 没有 showModalDialog 的浏览器得到一个只打开对话框、返回 null 的 window.showModalDialog。
+		/// 没有 name 的表单以 id 为 name，使 document.表单名 可用。
 		/// </summary>
 		private const string ClientHelper =
 			"<script language=javascript>\n" +
@@ -46,6 +47,7 @@ namespace brametra
 			" ret:function(d,r){for(var i=0;i<JSU.pending.length;i++)if(JSU.pending[i].w===d){var f=JSU.pending[i].f;JSU.pending.splice(i,1);window.setTimeout(function(){f(r);},0);return;}},\n" +
 			" close:function(w){var t=w.top;try{if(w.returnValue!==undefined)t.returnValue=w.returnValue;}catch(x){}t.close();}\n" +
 			"};\n" +
+			"for(var i=0;i<document.forms.length;i++){var f=document.forms[i];if(!f.name&&f.id)f.name=f.id;}\n" +
 			"try{var t=window.top;if(t.opener&&!t.JSUclose){t.JSUclose=t.close;t.close=function(){var r=t.returnValue;for(var i=0;r===undefined&&i<t.frames.length;i++){try{r=t.frames[i].returnValue;}catch(x){}}try{if(t.opener&&t.opener.JSU)t.opener.JSU.ret(t,r===undefined?null:r);}catch(x){}t.JSUclose.call(t);};}}catch(x){}\n" +
 			"if(!window.showModalDialog){window.showModalDialog=function(u,a,f){var w=/dialogWidth:\\s*(\\d+)/i.exec(f||\"\"),h=/dialogHeight:\\s*(\\d+)/i.exec(f||\"\");JSU.dialog(u,w?+w[1]:400,h?+h[1]:300,null,null);return null;};window.showModalDialog.jsu=true;}\n" +
 			"}\n" +

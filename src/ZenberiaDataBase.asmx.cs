@@ -378,13 +378,13 @@ namespace brametra
             this.sqlDeleteCommand2.Connection = this.theSqlConnection;
             this.sqlDeleteCommand2.Parameters.Add(new System.Data.SqlClient.SqlParameter("@Original_行列标志", System.Data.SqlDbType.Int, 4, System.Data.ParameterDirection.Input, false, ((System.Byte)(0)), ((System.Byte)(0)), "行列标志", System.Data.DataRowVersion.Original, null));
             this.sqlDeleteCommand2.Parameters.Add(new System.Data.SqlClient.SqlParameter("@Original_岗位编号", System.Data.SqlDbType.Char, 18, System.Data.ParameterDirection.Input, false, ((System.Byte)(0)), ((System.Byte)(0)), "岗位编号", System.Data.DataRowVersion.Original, null));
-            this.sqlDeleteCommand2.Parameters.Add(new System.Data.SqlClient.SqlParameter("@Original_自动编号", System.Data.SqlDbType.Int, 16, System.Data.ParameterDirection.Input, false, ((System.Byte)(0)), ((System.Byte)(0)), "自动编号", System.Data.DataRowVersion.Original, null));
+            this.sqlDeleteCommand2.Parameters.Add(new System.Data.SqlClient.SqlParameter("@Original_自动编号", System.Data.SqlDbType.UniqueIdentifier, 16, System.Data.ParameterDirection.Input, false, ((System.Byte)(0)), ((System.Byte)(0)), "自动编号", System.Data.DataRowVersion.Original, null));
             // 
             // sqlInsertCommand2
             // 
             this.sqlInsertCommand2.CommandText = @"INSERT INTO 基础信息_数据岗位(自动编号, 岗位编号) VALUES (@自动编号, @岗位编号); SELECT 行列标志, 自动编号, 岗位编号 FROM 基础信息_数据岗位 WHERE (行列标志 = @@IDENTITY)";
             this.sqlInsertCommand2.Connection = this.theSqlConnection;
-            this.sqlInsertCommand2.Parameters.Add(new System.Data.SqlClient.SqlParameter("@自动编号", System.Data.SqlDbType.Int, 16, "自动编号"));
+            this.sqlInsertCommand2.Parameters.Add(new System.Data.SqlClient.SqlParameter("@自动编号", System.Data.SqlDbType.UniqueIdentifier, 16, "自动编号"));
             this.sqlInsertCommand2.Parameters.Add(new System.Data.SqlClient.SqlParameter("@岗位编号", System.Data.SqlDbType.Char, 18, "岗位编号"));
             // 
             // sqlSelectCommand5
@@ -396,11 +396,11 @@ namespace brametra
             // 
             this.sqlUpdateCommand2.CommandText = @"UPDATE 基础信息_数据岗位 SET 自动编号 = @自动编号, 岗位编号 = @岗位编号 WHERE (行列标志 = @Original_行列标志) AND (岗位编号 = @Original_岗位编号 OR @Original_岗位编号 IS NULL AND 岗位编号 IS NULL) AND (自动编号 = @Original_自动编号); SELECT 行列标志, 自动编号, 岗位编号 FROM 基础信息_数据岗位 WHERE (行列标志 = @行列标志)";
             this.sqlUpdateCommand2.Connection = this.theSqlConnection;
-            this.sqlUpdateCommand2.Parameters.Add(new System.Data.SqlClient.SqlParameter("@自动编号", System.Data.SqlDbType.Int, 16, "自动编号"));
+            this.sqlUpdateCommand2.Parameters.Add(new System.Data.SqlClient.SqlParameter("@自动编号", System.Data.SqlDbType.UniqueIdentifier, 16, "自动编号"));
             this.sqlUpdateCommand2.Parameters.Add(new System.Data.SqlClient.SqlParameter("@岗位编号", System.Data.SqlDbType.Char, 18, "岗位编号"));
             this.sqlUpdateCommand2.Parameters.Add(new System.Data.SqlClient.SqlParameter("@Original_行列标志", System.Data.SqlDbType.Int, 4, System.Data.ParameterDirection.Input, false, ((System.Byte)(0)), ((System.Byte)(0)), "行列标志", System.Data.DataRowVersion.Original, null));
             this.sqlUpdateCommand2.Parameters.Add(new System.Data.SqlClient.SqlParameter("@Original_岗位编号", System.Data.SqlDbType.Char, 18, System.Data.ParameterDirection.Input, false, ((System.Byte)(0)), ((System.Byte)(0)), "岗位编号", System.Data.DataRowVersion.Original, null));
-            this.sqlUpdateCommand2.Parameters.Add(new System.Data.SqlClient.SqlParameter("@Original_自动编号", System.Data.SqlDbType.Int, 16, System.Data.ParameterDirection.Input, false, ((System.Byte)(0)), ((System.Byte)(0)), "自动编号", System.Data.DataRowVersion.Original, null));
+            this.sqlUpdateCommand2.Parameters.Add(new System.Data.SqlClient.SqlParameter("@Original_自动编号", System.Data.SqlDbType.UniqueIdentifier, 16, System.Data.ParameterDirection.Input, false, ((System.Byte)(0)), ((System.Byte)(0)), "自动编号", System.Data.DataRowVersion.Original, null));
             this.sqlUpdateCommand2.Parameters.Add(new System.Data.SqlClient.SqlParameter("@行列标志", System.Data.SqlDbType.Int, 4, "行列标志"));
             ((System.ComponentModel.ISupportInitialize)(this.dsZenberia)).EndInit();
 

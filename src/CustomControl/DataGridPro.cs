@@ -404,6 +404,16 @@ namespace brametra.CustomControl
 		}
 		#endregion
 
+		/// <summary>
+		/// 在 DataGridEX 的脚本之前先定义一个空的 ID_OnWindowLoad：不认识 &lt;script for=window event=onload&gt;
+		/// 的浏览器会立即执行该脚本，这时 DataGridEX 的函数还没有定义（真正的函数由后面的脚本定义，在 onload 时调用）。
+		/// </summary>
+		protected override void OnLoad(EventArgs e)
+		{
+			Page.RegisterClientScriptBlock(this.UniqueID + "_DataGridProFirst", "<script language=javascript>\nfunction " + this.ID + "_OnWindowLoad(){}\n</script>\n");
+			base.OnLoad(e);
+		}
+
 		#region 事件处理
 		/// <summary>
 		/// 在 DataGridEX 处理了单击（更新选择）之后执行：输出客户端脚本，触发选择改变和双击事件
@@ -478,6 +488,15 @@ namespace brametra.CustomControl
 					tableCell.Attributes.Add("width", "");
 				}
 			}
+		}
+
+		/// <summary>
+		/// 恢复视图状态后即取出选择数组，使页面的 Page_Load 中也能取得选中的行
+		/// </summary>
+		protected override void LoadViewState(object savedState)
+		{
+			base.LoadViewState(savedState);
+			RetrieveSelection();
 		}
 
 		protected override void OnPreRender(EventArgs e)

@@ -408,42 +408,22 @@ public class Form
 	public Page PostBack(string eventTarget, string eventArgument = "") =>
 		Send(With(KV("__EVENTTARGET", eventTarget), KV("__EVENTARGUMENT", eventArgument)));
 
-	static readonly Regex DoPostBack = new Regex(@"__doPostBack\(\s*(?<q>['""])(?<t>.*?)\k<q>\s*,\s*(?<r>['""])(?<a>.*?)\k<r>\s*\)");
+	static readonly Regex ToolbarClick = new Regex(@"_iewc\.tb\(\s*'(?<id>[^']*)'\s*,\s*'(?<item>[^']*)'\s*,\s*\d+\s*,\s*'(?<arg>(?:\\.|[^'])*)'\s*\)");
 
 	/// <summary>
-	/// Clicks a ToolbarButton of an IE WebControls Toolbar: runs the __doPostBack call that the rendered
-	/// button carries (found by the button's element id toolbarId_buttonId, or by a postback argument that
-	/// names the button).
+	/// Clicks a ToolbarButton of an IE WebControls Toolbar as its rendered onclick does: the toolbar posts
+	/// back (__EVENTTARGET = the toolbar's unique id, __EVENTARGUMENT = the button's argument).
 	/// </summary>
 	public Page Toolbar(string toolbarId, string buttonId)
 	{
-		IElement el = page.Document.GetElementById(toolbarId + "_" + buttonId)
-			?? page.Document.QuerySelectorAll("[id$='" + toolbarId + "_" + buttonId + "']").FirstOrDefault();
-		var candidates = new List<string>();
-		if (el != null)
+		foreach (Match m in ToolbarClick.Matches(page.Html))
 		{
-			for (var e = el; e != null; e = e.ParentElement)
+			var id = m.Groups["id"].Value;
+			if ((id == toolbarId || id.EndsWith("_" + toolbarId)) && m.Groups["item"].Value == buttonId)
 			{
-				candidates.Add(e.GetAttribute("onclick") ?? "");
-				candidates.Add(e.GetAttribute("href") ?? "");
-				if (e.Id == toolbarId)
-					break;
+				var uid = page.Document.GetElementById(id)?.GetAttribute("uid") ?? id;
+				return PostBack(uid, Page.JsUnescape(m.Groups["arg"].Value));
 			}
-			candidates.AddRange(el.QuerySelectorAll("[onclick],[href]").SelectMany(c => new[] { c.GetAttribute("onclick") ?? "", c.GetAttribute("href") ?? "" }));
-		}
-		foreach (var c in candidates)
-		{
-			var m = DoPostBack.Match(c);
-			if (m.Success)
-				return PostBack(m.Groups["t"].Value, Page.JsUnescape(m.Groups["a"].Value));
-		}
-		// by argument: any __doPostBack in the page whose target is the toolbar and whose argument names the button
-		foreach (Match m in DoPostBack.Matches(page.Html))
-		{
-			var t = m.Groups["t"].Value;
-			var a = m.Groups["a"].Value;
-			if ((t == toolbarId || t.EndsWith("$" + toolbarId)) && (a == buttonId || a.Contains(buttonId)))
-				return PostBack(t, Page.JsUnescape(a));
 		}
 		throw new InvalidOperationException("no toolbar button " + toolbarId + "/" + buttonId + " on " + page.Url);
 	}

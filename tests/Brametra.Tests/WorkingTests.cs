@@ -29,23 +29,31 @@ public class WorkingTests
 		foreach (var (no, name) in new[] { (Item, "齿轮箱"), ("WKC-1", "箱体"), ("WKC-2", "齿轮") })
 		{
 			fx.Execute("INSERT INTO 物料档案_基本档案 (物料编号, 物料名称, 物料规格, 库存, 购制, 缺省仓库) VALUES (@n, @m, '', 'S', 'M', 'WK1')", ("@n", no), ("@m", name));
-			fx.Execute("INSERT INTO 物料档案_控制档案 (物料编号, 反冲件, 使用状态) VALUES (@n, 'N', '1')", ("@n", no));
+			fx.Execute("INSERT INTO 物料档案_控制档案 (物料编号, 反冲件, 使用状态) VALUES (@n, 'N', 1)", ("@n", no));
 			fx.Execute("INSERT INTO 物料档案_数量档案 (物料编号, 物料单位) VALUES (@n, '件')", ("@n", no));
 		}
 		fx.Execute("INSERT INTO 仓储库存_仓库编号 (仓库编号, 仓库名称) VALUES ('WK1', '车间仓')");
 		fx.Execute("INSERT INTO 工艺路线_工序隶属 (工序编号, 工序名称, 工作中心) VALUES ('WK10', '下料', 'WC1')");
 		fx.Execute("INSERT INTO 工艺路线_工序隶属 (工序编号, 工序名称, 工作中心) VALUES ('WK20', '装配', 'WC2')");
 		fx.Execute("INSERT INTO 工艺路线_资源编号 (资源编号, 资源名称) VALUES ('WC1', '下料组')");
-		fx.Execute("INSERT INTO 工艺路线_工艺文件 (物料编号, 工序号, 工序名称, 工作中心编号, 单件工时, 准备工时) VALUES (@i, 10, '下料', 'WC1', 1.5, 0.5)", ("@i", Item));
-		fx.Execute("INSERT INTO 工艺路线_工艺文件 (物料编号, 工序号, 工序名称, 工作中心编号, 单件工时, 准备工时) VALUES (@i, 20, '装配', 'WC2', 2, 1)", ("@i", Item));
-		fx.Execute("INSERT INTO 产品结构_结构文件 (父项编号, 子项编号, 构成数量, 使用数量, 相关工序) VALUES (@i, 'WKC-1', 1, 1, 10)", ("@i", Item));
-		fx.Execute("INSERT INTO 产品结构_结构文件 (父项编号, 子项编号, 构成数量, 使用数量, 相关工序) VALUES (@i, 'WKC-2', 3, 3, 20)", ("@i", Item));
+		// a component names the routing operation it goes into by the operation's 自动编号
+		var cut = Guid.NewGuid();
+		var fit = Guid.NewGuid();
+		fx.Execute("INSERT INTO 工艺路线_工艺文件 (自动编号, 物料编号, 工序号, 工序名称, 工作中心编号, 单件工时, 准备工时) VALUES (@g, @i, 10, '下料', 'WC1', 1.5, 0.5)", ("@g", cut), ("@i", Item));
+		fx.Execute("INSERT INTO 工艺路线_工艺文件 (自动编号, 物料编号, 工序号, 工序名称, 工作中心编号, 单件工时, 准备工时) VALUES (@g, @i, 20, '装配', 'WC2', 2, 1)", ("@g", fit), ("@i", Item));
+		fx.Execute("INSERT INTO 产品结构_结构文件 (父项编号, 子项编号, 构成数量, 使用数量, 相关工序) VALUES (@i, 'WKC-1', 1, 1, @g)", ("@i", Item), ("@g", cut));
+		fx.Execute("INSERT INTO 产品结构_结构文件 (父项编号, 子项编号, 构成数量, 使用数量, 相关工序) VALUES (@i, 'WKC-2', 3, 3, @g)", ("@i", Item), ("@g", fit));
 	}
 
 	/// <summary>A reviewed manufacturing order line of the item (类型 M, 状态 6 as the order pages set it).</summary>
 	void SeedOrder(string no, int line, decimal qty, DateTime start)
 	{
 		SeedItem();
+		// a test run against an instance that already ran these tests starts the order afresh
+		foreach (var t in new[] { "生产控制_任务工序", "生产控制_任务用料", "生产控制_任务资源", "生产控制_任务关系", "生产控制_任务备注", "生产控制_限额领料" })
+			fx.Execute("DELETE FROM " + t + " WHERE 生产订单号 = @n", ("@n", no));
+		fx.Execute("DELETE FROM 计划管理_供需展开 WHERE 审核单号 = @n", ("@n", no));
+		fx.Execute("DELETE FROM 生产控制_已审订单 WHERE 生产订单号 = @n", ("@n", no));
 		fx.Execute(@"INSERT INTO 生产控制_已审订单 (生产订单号, 行号, 类型, 状态, 物料编号, 生产数量, 库存单位, 生产部门, 预开工日, 预完工日,
 				销售订单号, 销售订单行号, 领料仓库, 预入仓库, 完工数量)
 			VALUES (@n, @l, 'M', '6', @i, @q, '件', '01', @s, @e, 'WKS', 1, 'WK1', 'WK1', 0)",
@@ -78,6 +86,9 @@ public class WorkingTests
 	/// when they set form.action before submit()).</summary>
 	static Page PostTo(Form f, string url) => f.Page.Browser.Post(new Uri(f.Page.Url, url), f.Fields);
 
+	/// <summary>A click on a toolbar button: the postback the IE WebControls stand-in's button makes.</summary>
+	static Page Tb(Form f, string toolbar, string button) => f.PostBack(toolbar, button);
+
 	Page ReleasePage(Browser b, string from, string fromLine, string to, string toLine, string startDay, string endDay)
 	{
 		var page = b.Get(Dir + "create.aspx");
@@ -89,7 +100,7 @@ public class WorkingTests
 		f["TextBox6"] = toLine;
 		f["TextBox3"] = startDay;
 		f["TextBox4"] = endDay;
-		return f.Toolbar("Toolbar1", "btnOk");
+		return Tb(f, "Toolbar1", "btnOk");
 	}
 
 	// ---- one test per job -----------------------------------------------------------------------
@@ -127,7 +138,7 @@ public class WorkingTests
 		main["txtProduction2"] = "WKB01";
 		main["TextBox4"] = "1";
 
-		var top = frames.Frame("frame_top").Form("update_top").Toolbar("Toolbar1", "btnOk");
+		var top = Tb(frames.Frame("frame_top").Form("update_top"), "Toolbar1", "btnOk");
 		Assert.True(top.HasScript("update_main"), top.Html);
 		var r = main.Submit();
 
@@ -158,12 +169,12 @@ public class WorkingTests
 		Assert.Contains("装配", mainB.Text);
 
 		// 修改: the bottom frame turns the numbers into inputs; 保存 writes them
-		var edit = top.Toolbar("Toolbar1", "btnEdit1");
+		var edit = Tb(top, "Toolbar1", "btnEdit1");
 		Assert.True(edit.HasScript("editrole_main_B"), edit.Html);
 		var editing = PostTo(mainB.Form("editrole_main_B"), "editrole_main_B.aspx?strNumber=null").Form("editrole_main_B");
 		Assert.True(editing.Has("Name0Row9"), editing.Page.Html);
 		editing["Name0Row9"] = "3";
-		edit.Form("editrole_top").Toolbar("Toolbar2", "btnSave2");
+		Tb(edit.Form("editrole_top"), "Toolbar2", "btnSave2");
 		PostTo(editing, "editrole_main_B.aspx?strNumber=null");
 
 		Assert.Equal(3m, fx.Scalar<decimal>("SELECT 准备批数 FROM 生产控制_任务工序 WHERE 生产订单号 = 'WKC01' AND 工序号 = 10"));
@@ -190,12 +201,12 @@ public class WorkingTests
 		Assert.Contains("WK20", bottom.Text);
 
 		var top = frames.Frame("frame_top").Form("editdate_t");
-		top.Toolbar("Toolbar1", "btnEdit");
+		Tb(top, "Toolbar1", "btnEdit");
 		var editing = PostTo(bottom.Form("editdate_b"), "editdate_b.aspx?strNum=null").Form("editdate_b");
 		Assert.True(editing.Has("Name0Row10"), editing.Page.Html);
 		editing["Name0Row10"] = "8";
 		editing["Name0Row12"] = "on";
-		top.Toolbar("Toolbar1", "btnSave");
+		Tb(top, "Toolbar1", "btnSave");
 		PostTo(editing, "editdate_b.aspx?strNum=null");
 
 		var row = fx.Query("SELECT 是否完工, 预开工日负荷 FROM 生产控制_任务工序 WHERE 生产订单号 = 'WKD01' AND 工序号 = 10").Rows[0];
@@ -222,12 +233,12 @@ public class WorkingTests
 		Assert.Contains("FS", bottom.Text);
 
 		var top = frames.Frame("editworking_t").Form("editworking_t");
-		top.Toolbar("Toolbar1", "btnEdit");
+		Tb(top, "Toolbar1", "btnEdit");
 		var editing = PostTo(bottom.Form("editworking_b"), "editworking_b.aspx?strNum=null").Form("editworking_b");
 		Assert.True(editing.Has("Name0Row4"), editing.Page.Html);
 		editing["Name0Row4"] = "SS";
 		editing["Name0Row5"] = "2";
-		top.Toolbar("Toolbar1", "btnSave");
+		Tb(top, "Toolbar1", "btnSave");
 		PostTo(editing, "editworking_b.aspx?strNum=null");
 
 		var rel = fx.Query("SELECT 工序关联, 延迟时间, 前工序号 FROM 生产控制_任务关系 WHERE 生产订单号 = 'WKE01' AND 工序号 = 20").Rows[0];
@@ -319,7 +330,7 @@ public class WorkingTests
 		f["TextBox1"] = "WKK01"; f["TextBox5"] = "1"; f["TextBox2"] = "WKK01"; f["TextBox6"] = "1";
 		f["TextBox4"] = "2031-12-31";
 
-		var r = f.Toolbar("Toolbar1", "btnOk");
+		var r = Tb(f, "Toolbar1", "btnOk");
 
 		Assert.Contains("成功完成！", r.Alerts);
 		Assert.Equal(2, Tasks("WKK01"));
@@ -336,7 +347,7 @@ public class WorkingTests
 		var main = frames.Frame("frame_main").Form("update_main");
 		main["txtProduction1"] = "WKL01"; main["TextBox3"] = "1";
 		main["txtProduction2"] = "WKL01"; main["TextBox4"] = "1";
-		frames.Frame("frame_top").Form("update_top").Toolbar("Toolbar1", "btnOk");
+		Tb(frames.Frame("frame_top").Form("update_top"), "Toolbar1", "btnOk");
 
 		var r = main.Submit();
 

@@ -25,7 +25,7 @@ namespace SqlServerStandIn
 		{
 			var dir = Path.GetDirectoryName(Path.GetFullPath(databaseFile));
 			if (!string.IsNullOrEmpty(dir)) Directory.CreateDirectory(dir);
-			ConnectionString = new SqliteConnectionStringBuilder { DataSource = databaseFile, Pooling = false, DefaultTimeout = 60, Mode = SqliteOpenMode.ReadWriteCreate }.ToString();
+			ConnectionString = new SqliteConnectionStringBuilder { DataSource = databaseFile, Pooling = false, DefaultTimeout = 30, Mode = SqliteOpenMode.ReadWriteCreate }.ToString();
 			using (var conn = OpenConnection())
 			{
 				using (var cmd = conn.CreateCommand()) { cmd.CommandText = "PRAGMA journal_mode=WAL;"; cmd.ExecuteNonQuery(); }
@@ -48,7 +48,7 @@ namespace SqlServerStandIn
 		{
 			var conn = new SqliteConnection(ConnectionString);
 			conn.Open();
-			using (var cmd = conn.CreateCommand()) { cmd.CommandText = "PRAGMA busy_timeout=60000; PRAGMA foreign_keys=OFF; PRAGMA case_sensitive_like=OFF;"; cmd.ExecuteNonQuery(); }
+			using (var cmd = conn.CreateCommand()) { cmd.CommandText = "PRAGMA busy_timeout=30000; PRAGMA foreign_keys=OFF; PRAGMA case_sensitive_like=OFF;"; cmd.ExecuteNonQuery(); }
 			Functions.Register(conn);
 			return conn;
 		}

@@ -105,7 +105,7 @@ namespace SqlServerStandIn
 					foreach (var pd in decls)
 					{
 						var t = TType.FromRef(pd.Type);
-						var sp = parameters.Skip(2).FirstOrDefault(x => string.Equals(x.Name, pd.Name, StringComparison.OrdinalIgnoreCase));
+						var sp = parameters.Skip(2).FirstOrDefault(x => string.Equals((x.Name ?? "").TrimStart('@'), pd.Name.TrimStart('@'), StringComparison.OrdinalIgnoreCase));
 						object v = sp == null ? null : Conv.Convert(Conv.FromNet(sp.Value), t, 0, ClientType(sp));
 						if (sp == null && !pd.Output) throw new EngineError("The parameterized query '(" + parameters[1].Value + ")' expects the parameter '" + pd.Name + "', which was not supplied.", 8178);
 						frame.Vars[pd.Name] = new Var { Type = t, Value = v };
@@ -113,12 +113,12 @@ namespace SqlServerStandIn
 					List<Stmt> stmts = Parser.ParseBatch(stmt);
 					RunTop(stmts);
 					foreach (var sp in parameters.Skip(2))
-						if (sp.IsOutput && frame.Vars.TryGetValue(sp.Name, out var v)) res.OutputParams.Add(OutParam(sp, v.Value, v.Type));
+						if (sp.IsOutput && frame.Vars.TryGetValue("@" + (sp.Name ?? "").TrimStart('@'), out var v)) res.OutputParams.Add(OutParam(sp, v.Value, v.Type));
 					return res;
 				}
 				var proc = FindProc(name) ?? throw new EngineError("Could not find stored procedure '" + procName + "'.", 2812);
 				var args = new List<(string Name, object Value, TType Type, bool Output)>();
-				foreach (var sp in parameters) args.Add((sp.Name, Conv.FromNet(sp.Value), ClientType(sp), sp.IsOutput));
+				foreach (var sp in parameters) args.Add((string.IsNullOrEmpty(sp.Name) || sp.Name.StartsWith("@", StringComparison.Ordinal) ? sp.Name : "@" + sp.Name, Conv.FromNet(sp.Value), ClientType(sp), sp.IsOutput));
 				var outs = new Dictionary<string, (object, TType)>(StringComparer.OrdinalIgnoreCase);
 				int status = 0;
 				try { status = RunProc(proc, args, outs); }
@@ -127,7 +127,7 @@ namespace SqlServerStandIn
 				for (int i = 0; i < parameters.Count; i++)
 				{
 					var sp = parameters[i];
-					string key = string.IsNullOrEmpty(sp.Name) ? "#" + i : sp.Name;
+					string key = string.IsNullOrEmpty(sp.Name) ? "#" + i : sp.Name.StartsWith("@", StringComparison.Ordinal) ? sp.Name : "@" + sp.Name;
 					if (sp.IsOutput && outs.TryGetValue(key, out var ov)) res.OutputParams.Add(OutParam(sp, ov.Item1, ov.Item2));
 				}
 			}
@@ -413,7 +413,7 @@ namespace SqlServerStandIn
 		{
 			var cmd = Conn.CreateCommand();
 			cmd.CommandText = c.Sql;
-			cmd.CommandTimeout = 0;
+			cmd.CommandTimeout = 30;
 			var vals = Bind(c);
 			for (int i = 0; i < vals.Length; i++) cmd.Parameters.AddWithValue("?" + (i + 1), vals[i] ?? DBNull.Value);
 			return cmd;
@@ -648,13 +648,25 @@ namespace SqlServerStandIn
 		{
 			if (fmtOnly) return;
 			long n;
-			using (var cmd = Command(c)) n = cmd.ExecuteNonQuery();
-			rowCount = n;
-			if (c.Kind == "INSERT" && n > 0 && c.Table.IdentityColumn != null)
+			if (c.Kind == "UPDATE" && c.Columns != null)
 			{
-				using var cmd = Conn.CreateCommand();
-				cmd.CommandText = "SELECT last_insert_rowid()";
-				identity = (double)(long)cmd.ExecuteScalar();
+				// UPDATE ... SET @v = ...: RETURNING gives the values of the rows updated
+				var rows = Query(c);
+				n = rows.Count;
+				if (rows.Count > 0)
+					for (int i = 0; i < c.Columns.Count; i++) Assign(c.Columns[i].AssignVar, rows[rows.Count - 1][i], c.Columns[i].Type);
+			}
+			else using (var cmd = Command(c)) n = cmd.ExecuteNonQuery();
+			rowCount = n;
+			if (c.Kind == "INSERT" && n > 0)
+			{
+				if (c.Table.IdentityColumn != null)
+				{
+					using var cmd = Conn.CreateCommand();
+					cmd.CommandText = "SELECT last_insert_rowid()";
+					identity = (double)(long)cmd.ExecuteScalar();
+				}
+				else identity = null;
 			}
 			if (!nocount) result.Results.Add(new StatementResult { RowCount = n });
 		}
@@ -883,7 +895,7 @@ namespace SqlServerStandIn
 		{
 			using var cmd = Conn.CreateCommand();
 			cmd.CommandText = sql;
-			cmd.CommandTimeout = 0;
+			cmd.CommandTimeout = 30;
 			cmd.ExecuteNonQuery();
 		}
 

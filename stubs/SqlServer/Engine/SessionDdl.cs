@@ -180,6 +180,14 @@ namespace SqlServerStandIn
 			}
 			long count;
 			using (var cmd = Conn.CreateCommand()) { cmd.CommandText = "SELECT COUNT(*) FROM " + old.SqliteName; count = (long)cmd.ExecuteScalar(); }
+			object seq = null;
+			if (old.IdentityColumn != null)
+				using (var cmd = Conn.CreateCommand())
+				{
+					cmd.CommandText = "SELECT seq FROM " + schema + "sqlite_sequence WHERE name = $t";
+					cmd.Parameters.AddWithValue("$t", old.Name);
+					seq = cmd.ExecuteScalar();
+				}
 			var tmp = new TableInfo { Name = old.Name + "#rebuild", Temp = ti.Temp, Columns = ti.Columns, PrimaryKey = ti.PrimaryKey };
 			Raw(Catalog.SqliteCreate(tmp));
 			var targetCols = new List<string>();
@@ -204,6 +212,8 @@ namespace SqlServerStandIn
 				Raw("ALTER TABLE " + tmp.SqliteName + " RENAME TO " + Sql.Quote(old.Name));
 			}
 			finally { Raw("PRAGMA legacy_alter_table=OFF"); }
+			if (seq is long sq && ti.IdentityColumn != null)
+				Raw("UPDATE " + schema + "sqlite_sequence SET seq = max(seq, " + sq + ") WHERE name = " + Sql.Str(ti.Name));
 			foreach (var sql in indexSql)
 			{
 				try { Raw(sql); } catch (SqliteException) { }

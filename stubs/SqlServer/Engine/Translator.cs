@@ -164,6 +164,8 @@ namespace SqlServerStandIn
 				for (int r = 0; r < st.Values.Count; r++)
 				{
 					var row = st.Values[r];
+					if (row.Count != cols.Count && st.Columns == null)
+						throw Err(213, "Column name or number of supplied values does not match table definition.");
 					if (row.Count != cols.Count)
 						throw row.Count > cols.Count
 							? Err(110, "There are fewer columns in the INSERT statement than values specified in the VALUES clause. The number of values in the VALUES clause must match the number of columns specified in the INSERT statement.")
@@ -234,9 +236,25 @@ namespace SqlServerStandIn
 				head = "UPDATE " + ti.SqliteName + " SET ";
 			}
 			var sets = new List<string>();
+			var returning = new List<string>();
+			var assign = new List<OutCol>();
 			foreach (var sc in st.Sets)
 			{
-				if (sc.Var != null) throw Err(50000, "UPDATE ... SET @variable is not supported by this server.");
+				if (sc.Var != null)
+				{
+					// SET @v = expr, or SET @v = column = expr: the variable takes the value of the last row updated
+					var vt = host.VarType(sc.Var) ?? throw Err(137, "Must declare the scalar variable \"" + sc.Var + "\".");
+					X rx;
+					if (sc.Column != null)
+					{
+						var c2 = ti.Find(sc.Column.Column) ?? throw Err(207, "Invalid column name '" + sc.Column.Column + "'.");
+						rx = new X { Sql = Sql.Quote(c2.Name), T = c2.Type };
+					}
+					else rx = Tr(sc.E, scope);
+					returning.Add(rx.Sql);
+					assign.Add(new OutCol { Name = "", Type = rx.T, AssignVar = sc.Var, AssignOp = "=" });
+					if (sc.Column == null) continue;
+				}
 				var col = ti.Find(sc.Column.Column) ?? throw Err(207, "Invalid column name '" + sc.Column.Column + "'.");
 				if (col.Identity) throw Err(8102, "Cannot update identity column '" + col.Name + "'.");
 				Expr e = sc.E;
@@ -249,8 +267,14 @@ namespace SqlServerStandIn
 			var conds = new List<string>();
 			if (target != null) conds.Add("\"__u\".rowid = " + Sql.Quote(target.EmitAlias) + ".rowid");
 			foreach (var w in whereParts) conds.Add(Tr(w, scope).Sql);
+			if (st.Top != null)
+			{
+				if (target != null) throw Err(50000, "UPDATE TOP with FROM is not supported by this server.");
+				conds.Add("rowid IN (SELECT rowid FROM " + ti.SqliteName + " AS " + Sql.Quote(ti.Name) + (conds.Count > 0 ? " WHERE " + string.Join(" AND ", conds) : "") + " LIMIT " + Tr(st.Top, new Scope()).Sql + ")");
+			}
 			if (conds.Count > 0) sb.Append(" WHERE ").Append(string.Join(" AND ", conds));
-			return new Compiled { Kind = "UPDATE", Sql = sb.ToString(), Params = prms, Table = ti };
+			if (returning.Count > 0) sb.Append(" RETURNING ").Append(string.Join(", ", returning));
+			return new Compiled { Kind = "UPDATE", Sql = sb.ToString(), Params = prms, Table = ti, Columns = returning.Count > 0 ? assign : null };
 		}
 
 		public Compiled CompileDelete(DeleteStmt st)
@@ -263,7 +287,9 @@ namespace SqlServerStandIn
 				if (ti.Kind == "VIEW") throw Err(4405, "View '" + ti.Name + "' is not updatable here.");
 				scope.Sources.Add(new SourceInfo { Alias = st.Target.Name, TableName = ti.Name, EmitAlias = ti.Name, Table = ti });
 				var sb = new StringBuilder("DELETE FROM ").Append(ti.SqliteName);
-				if (whereParts.Count > 0) sb.Append(" WHERE ").Append(string.Join(" AND ", whereParts.Select(w => Tr(w, scope).Sql)));
+				string where = whereParts.Count > 0 ? " WHERE " + string.Join(" AND ", whereParts.Select(w => Tr(w, scope).Sql)) : "";
+				if (st.Top != null) sb.Append(" WHERE rowid IN (SELECT rowid FROM ").Append(ti.SqliteName).Append(" AS ").Append(Sql.Quote(ti.Name)).Append(where).Append(" LIMIT ").Append(Tr(st.Top, new Scope()).Sql).Append(")");
+				else sb.Append(where);
 				return new Compiled { Kind = "DELETE", Sql = sb.ToString(), Params = prms, Table = ti };
 			}
 			var list = new List<TableSource>(st.From);
@@ -281,6 +307,7 @@ namespace SqlServerStandIn
 			var t2 = target.Table ?? throw Err(4421, "Derived table '" + target.Alias + "' is not updatable.");
 			var sb2 = new StringBuilder("DELETE FROM ").Append(t2.SqliteName).Append(" WHERE rowid IN (SELECT ").Append(Sql.Quote(target.EmitAlias)).Append(".rowid FROM ").Append(from);
 			if (whereParts.Count > 0) sb2.Append(" WHERE ").Append(string.Join(" AND ", whereParts.Select(w => Tr(w, scope).Sql)));
+			if (st.Top != null) sb2.Append(" LIMIT ").Append(Tr(st.Top, new Scope()).Sql);
 			sb2.Append(")");
 			return new Compiled { Kind = "DELETE", Sql = sb2.ToString(), Params = prms, Table = t2 };
 		}

@@ -27,7 +27,7 @@ public class LockTests
 		form["sGuid"] = id.ToString();
 		page = form.Toolbar("tlbrOption", "btnSave");
 
-		Assert.Equal(1, LockRows(id, "01"));
+		Assert.True(LockRows(id, "01") == 1, page.Status + " " + page.Text);
 		Assert.Contains("window.returnValue=true;", page.Html);
 	}
 

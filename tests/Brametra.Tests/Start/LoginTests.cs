@@ -85,9 +85,10 @@ public class LoginTests
 	[Fact]
 	public void A_disabled_account_cannot_log_in()
 	{
-		fx.Execute("INSERT INTO 基础信息_用户口令 (用户帐号, 用户口令, 岗位编号, 开关) VALUES (@a, @p, '01', 0)", ("@a", "offuser"), ("@p", "secret"));
+		var account = "off" + Guid.NewGuid().ToString("N").Substring(0, 12);
+		fx.Execute("INSERT INTO 基础信息_用户口令 (用户帐号, 用户口令, 岗位编号, 开关) VALUES (@a, @p, '01', 0)", ("@a", account), ("@p", "secret"));
 
-		var page = fx.NewBrowser().Login("offuser", "secret");
+		var page = fx.NewBrowser().Login(account, "secret");
 
 		Assert.EndsWith("/Login.aspx", page.Url.AbsolutePath);
 		Assert.Contains("帐号或口令不正确，请重新输入！", page.Alerts);
