@@ -55,9 +55,12 @@ public class UserManageTests
 		fill?.Invoke(f);
 		var r = f.Toolbar("Toolbar1", buttonId);
 		Assert.True(r.Alerts.Count == 0, "alert: " + string.Join(" | ", r.Alerts));
-		Assert.True(r.HasScript("SubmitForm"), "dialog did not return SubmitForm:\n" + string.Join("\n", r.Scripts));
+		Assert.True(Returned(r), "dialog did not return SubmitForm:\n" + string.Join("\n", r.Scripts));
 		return r;
 	}
+
+	/// <summary>The dialog closed with returnValue "SubmitForm" (JSUtil.ExecuteBlock + CloseWindow).</summary>
+	static bool Returned(Page r) => r.HasScript("window.returnValue=\"SubmitForm\"");
 
 	/// <summary>A click on a grid row (DataGridPro posts the clicked row's index), then the top frame
 	/// that the grid submits.</summary>
@@ -220,14 +223,14 @@ public class UserManageTests
 		var added = f.Toolbar("Toolbar1", "btnAdd");
 		Assert.Contains(a1, added.Form()["txtFilterClause"]);
 		var ok = added.Form().Toolbar("Toolbar1", "btnOK");
-		Assert.True(ok.HasScript("SubmitForm"), string.Join("\n", ok.Scripts));
+		Assert.True(Returned(ok), string.Join("\n", ok.Scripts));
 		j.Top = j.Top.Form().Submit();                   // the dialog returned: the opener (top) is submitted
-		Assert.True(j.Top.HasScript("sys_user_main"));
+		Assert.True(j.Top.HasScript("sys_user_main"), j.Top.Html);
 		j.Main = j.Main.Form().Submit();
 
 		Assert.True(RowIndex(j.Main, "用户帐号", a1) >= 0, j.Main.Text);
-		Assert.True(RowIndex(j.Main, "用户帐号", a2) < 0);
-		Assert.True(RowIndex(j.Main, "用户帐号", "admin") < 0);
+		Assert.True(RowIndex(j.Main, "用户帐号", a2) < 0, j.Main.Text);
+		Assert.True(RowIndex(j.Main, "用户帐号", "admin") < 0, j.Main.Text);
 	}
 
 	[Fact]
@@ -485,7 +488,7 @@ public class UserManageTests
 		var r = f.Toolbar("Toolbar1", "btnSave");
 
 		Assert.Single(r.Alerts);
-		Assert.False(r.HasScript("SubmitForm"));
+		Assert.False(Returned(r));
 		Assert.Equal(1, fx.Scalar<int>("SELECT COUNT(*) FROM 基础信息_用户口令 WHERE 用户帐号 = @a", ("@a", fx.AdminAccount)));
 		Assert.Equal(fx.AdminPassword, fx.Scalar<string>("SELECT 用户口令 FROM 基础信息_用户口令 WHERE 用户帐号 = @a", ("@a", fx.AdminAccount)).Trim());
 	}
@@ -566,6 +569,8 @@ public class UserManageTests
 			var rel = Path.GetRelativePath(root, file).Replace('\\', '/');
 			if (rel.StartsWith("parameter_edit"))
 				continue;                                // needs the 参数规则 grid's selection (BaseInfo/SoftwareInfo)
+			if (rel.Contains("edit"))
+				SelectRow(j, "用户帐号", "admin");         // an edit dialog opens only with a row selected
 			var p = b.Get(Dir + rel);
 			if (p.Status != 200 || p.Text.Contains("Server Error") || p.Url.AbsolutePath.EndsWith("/Login.aspx"))
 				failed.Add(rel + " -> " + p.Status + " " + p.Url.AbsolutePath);

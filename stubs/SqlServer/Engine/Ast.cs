@@ -113,6 +113,6 @@ namespace SqlServerStandIn
 	public sealed class PrintStmt : Stmt { public Expr E; }
 	public sealed class ExecArg { public string Name; public Expr E; public bool Output; }
 	public sealed class ExecStmt : Stmt { public string Proc; public string ProcVar; public string ReturnVar; public List<ExecArg> Args = new List<ExecArg>(); public List<Expr> Dynamic; }
-	public sealed class TranStmt : Stmt { public string Kind; } // BEGIN COMMIT ROLLBACK SAVE
+	public sealed class TranStmt : Stmt { public string Kind; public string Name; } // BEGIN COMMIT ROLLBACK SAVE
 	public sealed class NoopStmt : Stmt { public string What; }
 }

@@ -182,7 +182,7 @@ namespace SqlServerStandIn
 			string rest = anyStart ? pat.Substring(1) : pat;
 			for (int i = 0; i <= str.Length; i++)
 			{
-				if (LikeMatch(str, i, rest + (rest.EndsWith("%", StringComparison.Ordinal) ? "" : ""), 0, '\0', true)) return (long)(i + 1);
+				if (LikeMatch(str, i, rest, 0, '\0')) return (long)(i + 1);
 				if (!anyStart) break;
 			}
 			return 0L;
@@ -257,18 +257,18 @@ namespace SqlServerStandIn
 			if (v == null || p == null) return null;
 			string s = Text(v), pat = Text(p);
 			char esc = e == null ? '\0' : Text(e).Length > 0 ? Text(e)[0] : '\0';
-			if (LikeMatch(s, 0, pat, 0, esc, false)) return 1L;
+			if (LikeMatch(s, 0, pat, 0, esc)) return 1L;
 			// char(n) values carry trailing blanks that LIKE does not see
 			if (s.Length > 0 && s[s.Length - 1] == ' ')
 			{
 				string t = s.TrimEnd(' ');
-				if (LikeMatch(t, 0, pat, 0, esc, false)) return 1L;
+				if (LikeMatch(t, 0, pat, 0, esc)) return 1L;
 			}
 			return 0L;
 		}
 
-		/// <summary>T-SQL LIKE: % _ [abc] [a-z] [^abc], case-insensitive. prefixOnly: the pattern may match a prefix of s (PATINDEX).</summary>
-		public static bool LikeMatch(string s, int si, string p, int pi, char esc, bool prefixOnly)
+		/// <summary>T-SQL LIKE: % _ [abc] [a-z] [^abc], case-insensitive; s from si must match p from pi.</summary>
+		public static bool LikeMatch(string s, int si, string p, int pi, char esc)
 		{
 			while (pi < p.Length)
 			{
@@ -283,7 +283,7 @@ namespace SqlServerStandIn
 					while (pi < p.Length && p[pi] == '%') pi++;
 					if (pi == p.Length) return true;
 					for (int k = si; k <= s.Length; k++)
-						if (LikeMatch(s, k, p, pi, esc, prefixOnly)) return true;
+						if (LikeMatch(s, k, p, pi, esc)) return true;
 					return false;
 				}
 				if (si >= s.Length) return false;
@@ -316,7 +316,7 @@ namespace SqlServerStandIn
 				if (!CharEq(s[si], pc)) return false;
 				si++; pi++;
 			}
-			return prefixOnly || si == s.Length;
+			return si == s.Length;
 		}
 
 		// ---------------- dates ----------------

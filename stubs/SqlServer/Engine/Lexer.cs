@@ -151,6 +151,8 @@ namespace SqlServerStandIn
 			{
 				lineNo++;
 				string t = raw.Trim();
+				int dash = t.IndexOf("--", StringComparison.Ordinal);
+				if (dash >= 0 && !inComment) t = t.Substring(0, dash).Trim();
 				if (!inComment && (string.Equals(t, "GO", StringComparison.OrdinalIgnoreCase) || t.StartsWith("GO ", StringComparison.OrdinalIgnoreCase) && t.Substring(3).Trim().Length > 0 && char.IsDigit(t.Substring(3).Trim()[0])))
 				{
 					if (sb.ToString().Trim().Length > 0) res.Add((sb.ToString(), startLine));

@@ -128,7 +128,7 @@ namespace SqlServerStandIn
 		Stmt ParseStatementInner()
 		{
 			var tk = Cur;
-			if (tk.IsOp("(") || tk.Is("SELECT") || tk.Is("WITH") && false) return new SelectStmt { Q = ParseQuery() };
+			if (tk.IsOp("(") || tk.Is("SELECT")) return new SelectStmt { Q = ParseQuery() };
 			if (tk.Kind != Tk.Ident) throw Syntax();
 			switch (tk.Text.ToUpperInvariant())
 			{
@@ -176,15 +176,16 @@ namespace SqlServerStandIn
 				{
 					p++;
 					string kind = tk.Text.ToUpperInvariant();
+					string name = null;
 					if (Accept("TRAN") || Accept("TRANSACTION") || Accept("WORK"))
 					{
-						if (Cur.Kind == Tk.Var || Cur.Kind == Tk.QuotedIdent || Cur.Kind == Tk.Ident && !IsReserved(Cur)) p++;
+						if (Cur.Kind == Tk.Var || Cur.Kind == Tk.QuotedIdent || Cur.Kind == Tk.Ident && !IsReserved(Cur)) name = t[p++].Text;
 					}
-					return new TranStmt { Kind = kind };
+					return new TranStmt { Kind = kind, Name = name };
 				}
 				case "SAVE":
-					p++; if (!Accept("TRAN")) Expect("TRANSACTION"); p++;
-					return new TranStmt { Kind = "SAVE" };
+					p++; if (!Accept("TRAN")) Expect("TRANSACTION");
+					return new TranStmt { Kind = "SAVE", Name = t[p++].Text };
 				case "OPEN":
 				case "CLOSE":
 				case "DEALLOCATE":
@@ -532,7 +533,7 @@ namespace SqlServerStandIn
 				if (Accept("DEFAULT"))
 				{
 					int s = Cur.Pos;
-					cd.Default = ParsePrimaryForDefault();
+					cd.Default = ParseAdditive(); // a constant expression; stops before the next column keyword
 					cd.DefaultText = src.Substring(s, t[p - 1].End - s);
 					continue;
 				}
@@ -545,12 +546,6 @@ namespace SqlServerStandIn
 				break;
 			}
 			return cd;
-		}
-
-		Expr ParsePrimaryForDefault()
-		{
-			// DEFAULT takes a constant expression; parse a full expression but stop before column keywords
-			return ParseAdditive();
 		}
 
 		string ParseSignedNumber()

@@ -40,6 +40,7 @@ namespace SqlServerStandIn
 		int lastError, fetchStatus = -1;
 		EngineError caught;
 		readonly Dictionary<string, TableInfo> temps = new Dictionary<string, TableInfo>(StringComparer.OrdinalIgnoreCase);
+		readonly HashSet<string> savepoints = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
 		readonly HashSet<string> identityInsert = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
 		readonly Dictionary<string, Cursor> cursors = new Dictionary<string, Cursor>(StringComparer.OrdinalIgnoreCase);
 		Frame frame = new Frame();
@@ -334,7 +335,20 @@ namespace SqlServerStandIn
 					{
 						case "BEGIN": Begin(); break;
 						case "COMMIT": Commit(); break;
-						case "ROLLBACK": Rollback(); break;
+						case "ROLLBACK":
+							if (s.Name != null && savepoints.Contains(s.Name))
+							{
+								// ROLLBACK TRAN savepoint: back to the SAVE TRAN, the transaction stays open
+								Raw("ROLLBACK TO " + Sql.Quote(s.Name));
+								break;
+							}
+							Rollback();
+							break;
+						case "SAVE":
+							if (tranCount == 0) throw new EngineError("The SAVE TRANSACTION request has no corresponding BEGIN TRANSACTION.", 628);
+							Raw("SAVEPOINT " + Sql.Quote(s.Name));
+							savepoints.Add(s.Name);
+							break;
 					}
 					return Flow.Normal;
 				case TryCatchStmt s:
@@ -901,7 +915,7 @@ namespace SqlServerStandIn
 
 		void Begin()
 		{
-			if (tranCount == 0) { Raw("BEGIN IMMEDIATE"); ddlInTran = false; }
+			if (tranCount == 0) { Raw("BEGIN IMMEDIATE"); ddlInTran = false; savepoints.Clear(); }
 			tranCount++;
 		}
 

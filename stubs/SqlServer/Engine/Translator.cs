@@ -93,7 +93,7 @@ namespace SqlServerStandIn
 		public Compiled CompileSelect(Query q, bool topLevel)
 		{
 			var cols = new List<OutCol>();
-			string sql = TrQuery(q, null, false, topLevel && host.BrowseMode, cols, null);
+			string sql = TrQuery(q, null, false, topLevel && host.BrowseMode, cols);
 			return new Compiled { Kind = "SELECT", Sql = sql, Params = prms, Columns = cols };
 		}
 
@@ -115,7 +115,7 @@ namespace SqlServerStandIn
 		{
 			var cols = new List<OutCol>();
 			var q = st.Q;
-			string sql = TrQuery(q, null, true, false, cols, null);
+			string sql = TrQuery(q, null, true, false, cols);
 			var ti = newTable;
 			foreach (var oc in cols)
 			{
@@ -187,7 +187,7 @@ namespace SqlServerStandIn
 				var outCols = new List<OutCol>();
 				string sub;
 				if (execColumns != null) { outCols = execColumns; sub = null; }
-				else sub = TrQuery(st.Source, null, true, false, outCols, null);
+				else sub = TrQuery(st.Source, null, true, false, outCols);
 				if (outCols.Count != cols.Count)
 					throw Err(120, "The select list for the INSERT statement contains " + (outCols.Count < cols.Count ? "fewer" : "more") + " items than the insert list. The number of SELECT values must match the number of INSERT columns.");
 				var parts = new List<string>();
@@ -326,7 +326,7 @@ namespace SqlServerStandIn
 		public (string Sql, List<OutCol> Cols) CompileView(Query q)
 		{
 			var cols = new List<OutCol>();
-			string sql = TrQuery(q, null, false, false, cols, null, true);
+			string sql = TrQuery(q, null, false, false, cols, true);
 			return (sql, cols);
 		}
 
@@ -335,7 +335,7 @@ namespace SqlServerStandIn
 
 		// ================= queries =================
 
-		string TrQuery(Query q, Scope outer, bool forceAliases, bool browse, List<OutCol> cols, List<string> aliasOverride, bool named = false)
+		string TrQuery(Query q, Scope outer, bool forceAliases, bool browse, List<OutCol> cols, bool named = false)
 		{
 			if (q.Parts.Count == 1 && q.Parts[0].Nested == null)
 				return TrCore(q.Parts[0], outer, forceAliases, browse, cols, q.OrderBy, named);
@@ -346,7 +346,7 @@ namespace SqlServerStandIn
 				var partCols = new List<OutCol>();
 				string partSql;
 				var part = q.Parts[i];
-				if (part.Nested != null) partSql = "SELECT * FROM (" + TrQuery(part.Nested, outer, forceAliases && i == 0, false, partCols, null, named) + ")";
+				if (part.Nested != null) partSql = "SELECT * FROM (" + TrQuery(part.Nested, outer, forceAliases && i == 0, false, partCols, named) + ")";
 				else partSql = TrCore(part, outer, forceAliases && i == 0, false, partCols, null, named || i == 0);
 				if (part.Top != null && part.Nested == null) partSql = "SELECT * FROM (" + partSql + ")";
 				sb.Append(partSql);
@@ -641,7 +641,7 @@ namespace SqlServerStandIn
 				case DerivedTable dt:
 					{
 						var cols = new List<OutCol>();
-						string sub = TrQuery(dt.Sub, scope.Parent, false, false, cols, null, true);
+						string sub = TrQuery(dt.Sub, scope.Parent, false, false, cols, true);
 						foreach (var oc in cols)
 							if (string.IsNullOrEmpty(oc.Name)) throw Err(8155, "No column name was specified for column of '" + dt.Alias + "'.");
 						var s = new SourceInfo { Alias = dt.Alias, HasExplicitAlias = true, DerivedCols = cols, Item = item };
@@ -764,7 +764,7 @@ namespace SqlServerStandIn
 						if (ie.Sub != null)
 						{
 							var cols = new List<OutCol>();
-							string sub = TrQuery(ie.Sub, s, false, false, cols, null);
+							string sub = TrQuery(ie.Sub, s, false, false, cols);
 							if (cols.Count != 1) throw Err(116, "Only one expression can be specified in the select list when the subquery is not introduced with EXISTS.");
 							string lhs = x.Sql;
 							var st = cols[0].Type;
@@ -788,7 +788,7 @@ namespace SqlServerStandIn
 				case ExistsExpr ee:
 					{
 						var cols = new List<OutCol>();
-						string sub = TrQuery(ee.Sub, s, false, false, cols, null);
+						string sub = TrQuery(ee.Sub, s, false, false, cols);
 						return new X { Sql = "(EXISTS (" + sub + "))", T = TType.Bit };
 					}
 				case IsNullExpr ne:
@@ -808,7 +808,7 @@ namespace SqlServerStandIn
 				case SubqueryExpr sq:
 					{
 						var cols = new List<OutCol>();
-						string sub = TrQuery(sq.Sub, s, false, false, cols, null);
+						string sub = TrQuery(sq.Sub, s, false, false, cols);
 						if (cols.Count != 1) throw Err(116, "Only one expression can be specified in the select list when the subquery is not introduced with EXISTS.");
 						return new X { Sql = "(" + sub + ")", T = cols[0].Type };
 					}
@@ -1418,7 +1418,7 @@ namespace SqlServerStandIn
 				var x = Tr(f.Args[0], s);
 				var sq = (SubqueryExpr)f.Args[1];
 				var cols = new List<OutCol>();
-				string sub = TrQuery(sq.Sub, s, true, false, cols, null);
+				string sub = TrQuery(sq.Sub, s, true, false, cols);
 				string rest = n.Substring(7);
 				bool all = rest.StartsWith("ALL", StringComparison.Ordinal);
 				string op = rest.Substring(all ? 3 : rest.StartsWith("SOME", StringComparison.Ordinal) ? 4 : 3);
