@@ -7,6 +7,11 @@
 #   ./start.sh --stop    stop everything
 # Processes run in the background; their pid files and logs are in var/.
 set -e
+# Descriptors the caller left open (e.g. the lock file of `flock LOCK ./start.sh`) are not handed on to
+# the servers, which outlive this script.
+for fd in $(ls /proc/$$/fd 2>/dev/null); do
+	case "$fd" in 0|1|2|255) ;; *) eval "exec $fd>&-" 2>/dev/null || true ;; esac
+done
 ROOT="$(cd "$(dirname "${BASH_SOURCE[0]}")" && pwd)"
 cd "$ROOT"
 VAR="$ROOT/var"

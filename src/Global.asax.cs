@@ -77,6 +77,14 @@ namespace brametra
 
 		}
 
+		protected void Application_PreRequestHandlerExecute(Object sender, EventArgs e)
+		{
+			//每个页面都输出 JSUtil 的客户端公共脚本：Mono 不输出表单的 name（document.表单名），Chromium 没有 showModalDialog
+			System.Web.UI.Page page=Context.Handler as System.Web.UI.Page;
+			if(page!=null)
+				page.PreRender+=new EventHandler(JSUtil.RegisterClientHelper);
+		}
+
 		protected void Application_AuthenticateRequest(object sender, EventArgs e)
 		{
       

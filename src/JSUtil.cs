@@ -22,11 +22,13 @@ namespace brametra
 		/// 每个页面注册一次的客户端函数（JSU）：
 		///   JSU.onload(f)                   在 window 的 onload 之后执行 f
 		///   JSU.submit(表单, action)         提交表单（表单为脚本表达式；表单还没有载入时每秒重试，最多 30 次）
-		///   JSU.dialog(url,宽,高,表单,action) 打开模式对话框，返回值非空时提交表单
+		///   JSU.dialog(url,宽,高,表单,action) 打开模式对话框，返回值非空时提交表单（表单为函数时以返回值调用它）
 		///   JSU.open(url,宽,高,左,上)         打开新窗口
 		///   JSU.close(window)               关闭窗口所在的对话框（顶层窗口），并把 returnValue 交给打开它的页面
-		/// 在 window.open 打开的对话框中，顶层窗口的 close 被接管，关闭时把 returnValue 交给打开它的页面（JSU.ret）。
-		/// 没有 showModalDialog 的浏览器得到一个只打开对话框、返回 null 的 window.showModalDialog。
+		/// 在 window.open 打开的对话框中，顶层窗口的 close 被接管（每个载入的页面重新接管，框架回发后仍有效），
+		/// 关闭时把 returnValue 交给打开它的页面（JSU.shut / JSU.ret）。
+		/// 没有 showModalDialog 的浏览器得到一个打开对话框、返回 null 的 window.showModalDialog（dialogArguments 交给对话框）；
+		/// 对话框返回非空值时，调用它的脚本块再执行一次，这次 showModalDialog 同步返回该值（JSU.again）。
 		/// 没有 name 的表单以 id 为 name，使 document.表单名 可用。
 		/// </summary>
 		private const string ClientHelper =
@@ -39,17 +41,20 @@ namespace brametra
 			" open:function(u,w,h,l,t){return window.open(u,\"_blank\",\"width=\"+w+\",height=\"+h+\",left=\"+Math.max(0,Math.round(l))+\",top=\"+Math.max(0,Math.round(t))+\",directories=no,location=no,menubar=no,status=no,toolbar=no,scrollbars=yes,resizable=yes\");},\n" +
 			" modal:function(){return window.showModalDialog&&!window.showModalDialog.jsu;},\n" +
 			" dialog:function(u,w,h,e,a){\n" +
-			"  var done=function(r){if(e==null||r==null||r===\"\"||r===false)return;JSU.submit(e,a!=null?a:((r==\"SubmitForm\"||r===true)?null:String(r)));};\n" +
+			"  var done=typeof e==\"function\"?e:function(r){if(e==null||r==null||r===\"\"||r===false)return;JSU.submit(e,a!=null?a:((r==\"SubmitForm\"||r===true)?null:String(r)));};\n" +
 			"  if(JSU.modal()){done(window.showModalDialog(u,window,\"dialogWidth:\"+w+\"px;dialogHeight:\"+h+\"px;help:no;unadorned:yes;resizable:yes;status:no\"));return;}\n" +
 			"  var d=JSU.open(u,w,h,(screen.availWidth-w)/2,(screen.availHeight-h)/2);\n" +
 			"  if(d){JSU.pending.push({w:d,f:done});try{d.focus();}catch(x){}}\n" +
 			" },\n" +
 			" ret:function(d,r){for(var i=0;i<JSU.pending.length;i++)if(JSU.pending[i].w===d){var f=JSU.pending[i].f;JSU.pending.splice(i,1);window.setTimeout(function(){f(r);},0);return;}},\n" +
-			" close:function(w){var t=w.top;try{if(w.returnValue!==undefined)t.returnValue=w.returnValue;}catch(x){}t.close();}\n" +
+			" close:function(w){var t=w.top;try{if(w.returnValue!==undefined)t.returnValue=w.returnValue;}catch(x){}if(t.JSUclose)JSU.shut(t);else t.close();},\n" +
+			" shut:function(t){var r=t.returnValue;for(var i=0;r===undefined&&i<t.frames.length;i++){try{r=t.frames[i].returnValue;}catch(x){}}try{if(t.opener&&t.opener.JSU)t.opener.JSU.ret(t,r===undefined?null:r);}catch(x){}t.JSUclose.call(t);}\n" +
 			"};\n" +
 			"for(var i=0;i<document.forms.length;i++){var f=document.forms[i];if(!f.name&&f.id)f.name=f.id;}\n" +
-			"try{var t=window.top;if(t.opener&&!t.JSUclose){t.JSUclose=t.close;t.close=function(){var r=t.returnValue;for(var i=0;r===undefined&&i<t.frames.length;i++){try{r=t.frames[i].returnValue;}catch(x){}}try{if(t.opener&&t.opener.JSU)t.opener.JSU.ret(t,r===undefined?null:r);}catch(x){}t.JSUclose.call(t);};}}catch(x){}\n" +
-			"if(!window.showModalDialog){window.showModalDialog=function(u,a,f){var w=/dialogWidth:\\s*(\\d+)/i.exec(f||\"\"),h=/dialogHeight:\\s*(\\d+)/i.exec(f||\"\");JSU.dialog(u,w?+w[1]:400,h?+h[1]:300,null,null);return null;};window.showModalDialog.jsu=true;}\n" +
+			"try{var t=window.top;if(t.opener){if(!t.JSUclose)t.JSUclose=t.close;t.close=function(){JSU.shut(t);};}}catch(x){}\n" +
+			"if(!window.showModalDialog){window.showModalDialog=function(u,a,f){var s=document.currentScript,p=JSU.again,w=/dialogWidth:\\s*(\\d+)/i.exec(f||\"\"),h=/dialogHeight:\\s*(\\d+)/i.exec(f||\"\");if(p&&p.u===u){JSU.again=null;return p.r;}\n" +
+			" JSU.dialog(u,w?+w[1]:400,h?+h[1]:300,function(r){if(s&&r!=null&&r!==\"\"){JSU.again={u:u,r:r};try{(0,eval)(s.text);}finally{JSU.again=null;}}},null);\n" +
+			" var q=JSU.pending[JSU.pending.length-1];if(q&&a!=null)try{q.w.dialogArguments=a;}catch(x){}return null;};window.showModalDialog.jsu=true;}\n" +
 			"}\n" +
 			"</script>\n";
 
@@ -88,14 +93,24 @@ namespace brametra
 		}
 
 		/// <summary>
-		/// 以不重复的键注册脚本，按注册的先后在表单结尾处输出
+		/// 注册客户端公共脚本（在表单开头输出，每个页面一次）。Global 在每个页面的 PreRender 时调用，
+		/// 使不用 JSUtil 的页面也有 document.表单名 和 window.showModalDialog
 		/// </summary>
-		private static void Register(Page page, string script)
+		public static void RegisterClientHelper(object sender, EventArgs e)
 		{
+			Page page = (Page)sender;
 			if (!page.IsClientScriptBlockRegistered("JSUtil"))
 			{
 				page.RegisterClientScriptBlock("JSUtil", ClientHelper);
 			}
+		}
+
+		/// <summary>
+		/// 以不重复的键注册脚本，按注册的先后在表单结尾处输出
+		/// </summary>
+		private static void Register(Page page, string script)
+		{
+			RegisterClientHelper(page, EventArgs.Empty);
 			string sKey = "JSUtil" + System.DateTime.Now.ToString();
 			int x = 0;
 			for (; x < 10000; x++)

@@ -18,7 +18,7 @@
 		</script>
 		<script language="javascript" src="CustomControl/Thumb.js"></script>
 	</HEAD>
-	<body bgColor="window" MS_POSITIONING="GridLayout">
+	<body style="BACKGROUND-COLOR: window" MS_POSITIONING="GridLayout">
 		<IE:HOMEPAGE id="oHomePage" style="BEHAVIOR: url(#default#homepage)"></IE:HOMEPAGE>
 		<script language="javascript">
 		// 设为首页只有 IE 的 homepage 行为能做；别的浏览器里当作已经是首页

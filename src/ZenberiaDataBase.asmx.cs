@@ -305,7 +305,7 @@ namespace brametra
             this.sql_sel_cmmCheckDataLock.Connection = this.theSqlConnection;
             this.sql_sel_cmmCheckDataLock.Parameters.Add(new System.Data.SqlClient.SqlParameter("@RETURN_VALUE", System.Data.SqlDbType.Int, 4, System.Data.ParameterDirection.ReturnValue, false, ((System.Byte)(10)), ((System.Byte)(0)), "", System.Data.DataRowVersion.Current, null));
             this.sql_sel_cmmCheckDataLock.Parameters.Add(new System.Data.SqlClient.SqlParameter("@sUserID", System.Data.SqlDbType.Char, 18));
-            this.sql_sel_cmmCheckDataLock.Parameters.Add(new System.Data.SqlClient.SqlParameter("@uiDataID", System.Data.SqlDbType.Int, 16));
+            this.sql_sel_cmmCheckDataLock.Parameters.Add(new System.Data.SqlClient.SqlParameter("@uiDataID", System.Data.SqlDbType.UniqueIdentifier, 16));
             // 
             // dsZenberia
             // 

@@ -570,7 +570,10 @@ public class UserManageTests
 			if (rel.StartsWith("parameter_edit"))
 				continue;                                // needs the 参数规则 grid's selection (BaseInfo/SoftwareInfo)
 			if (rel.Contains("edit"))
-				SelectRow(j, "用户帐号", "admin");         // an edit dialog opens only with a row selected
+			{
+				j = Open(b, "sys_user.aspx");            // an edit dialog opens only with a row selected
+				SelectRow(j, "用户帐号", "admin");
+			}
 			var p = b.Get(Dir + rel);
 			if (p.Status != 200 || p.Text.Contains("Server Error") || p.Url.AbsolutePath.EndsWith("/Login.aspx"))
 				failed.Add(rel + " -> " + p.Status + " " + p.Url.AbsolutePath);

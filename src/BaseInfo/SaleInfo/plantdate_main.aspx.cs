@@ -252,7 +252,7 @@ namespace brametra.BaseInfo.SaleInfo
 			Session.Add("datetime",Item.Cells[1].Text);
 
 			//调用子窗体
-            JSUtil.OpenDialog(this,"plantdate_click_dialog.aspx",260,160,"plantdate_main");
+            JSUtil.OpenDialog(this,"../ManufactureInfo/plantdate_click_dialog.aspx",260,160,"plantdate_main");
 
 
 

@@ -412,8 +412,9 @@ namespace SqlServerStandIn
 		{
 			if (d == null) return null;
 			var dt = Conv.ToDateTime(d);
-			if (part == "month") return dt.ToString("MMMM", Inv);
-			if (part == "weekday") return dt.DayOfWeek.ToString();
+			// names as a 简体中文 server gives them: months '01'..'12', weekdays 星期日..星期六
+			if (part == "month") return dt.Month.ToString("00", Inv);
+			if (part == "weekday") return "星期" + "日一二三四五六"[(int)dt.DayOfWeek];
 			var v = DatePart(part, d);
 			return v == null ? null : Convert.ToString(v, Inv);
 		}
