@@ -10,7 +10,7 @@ FROM 基础信息_软件菜单 g WHERE g.菜单编号 = 1004
 GO
 
 INSERT INTO 基础信息_软件菜单 (组别, 菜单名称, 顺序, 开关, 层次, 文件名称, 图片名称, 图标名称, 窗口大小, 各列宽度, 按钮说明, 菜单说明)
-SELECT g.菜单编号, N'打印工序日程', 1, 1, g.层次 + 1, N'Production/Print/roledate.aspx', N'images/menu/blank.gif', N'images/menu/blank.gif', N'520,300', N'', N'打印,帮助,退出', N'按生产订单范围打印某日以后开工的未完工工序'
+SELECT g.菜单编号, N'打印工序日程', 1, 1, g.层次 + 1, N'Production/Print/roledate.aspx', N'images/menu/blank.gif', N'images/menu/blank.gif', N'800,600', N'', N'打印,帮助,退出', N'按生产订单范围打印某日以后开工的未完工工序'
 FROM 基础信息_软件菜单 g WHERE g.组别 = 1004 AND g.菜单名称 = N'生产报表'
 GO
 

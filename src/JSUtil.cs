@@ -25,8 +25,9 @@ namespace brametra
 		///   JSU.dialog(url,宽,高,表单,action) 打开模式对话框，返回值非空时提交表单（表单为函数时以返回值调用它）
 		///   JSU.open(url,宽,高,左,上)         打开新窗口
 		///   JSU.close(window)               关闭窗口所在的对话框（顶层窗口），并把 returnValue 交给打开它的页面
+		/// 像 IE 的模式对话框那样，本页面打开的对话框关闭（JSU.ret，或发现窗口已关闭）之前，JSU.submit / JSU.close 排队等待（JSU.wait / JSU.next）。
 		/// 在 window.open 打开的对话框中，顶层窗口的 close 被接管（每个载入的页面重新接管，框架回发后仍有效），
-		/// 关闭时把 returnValue 交给打开它的页面（JSU.shut / JSU.ret）。
+		/// 关闭时把 returnValue 交给打开它的页面（JSU.shut / JSU.ret）；对话框中框架页面的 window.close() 关闭对话框（同 IE）。
 		/// 没有 showModalDialog 的浏览器得到一个打开对话框、返回 null 的 window.showModalDialog（dialogArguments 交给对话框）；
 		/// 对话框返回非空值时，调用它的脚本块再执行一次，这次 showModalDialog 同步返回该值（JSU.again）。
 		/// 没有 name 的表单以 id 为 name，使 document.表单名 可用。
@@ -34,24 +35,26 @@ namespace brametra
 		private const string ClientHelper =
 			"<script language=javascript>\n" +
 			"if(!window.JSU){window.JSU={\n" +
-			" pending:[],\n" +
+			" pending:[],later:[],\n" +
+			" wait:function(f){if(JSU.pending.length){JSU.later.push(f);return true;}return false;},\n" +
+			" next:function(){while(JSU.later.length&&!JSU.pending.length)JSU.later.shift()();},\n" +
 			" onload:function(f){if(document.readyState==\"complete\"){f();return;}if(window.addEventListener)window.addEventListener(\"load\",f,false);else window.attachEvent(\"onload\",f);},\n" +
 			" form:function(e){try{return eval(e);}catch(x){return null;}},\n" +
-			" submit:function(e,a,n){var f=JSU.form(e);if(f!=null&&f.submit){if(a!=null)f.action=a;f.submit();}else if((n||0)<30)window.setTimeout(function(){JSU.submit(e,a,(n||0)+1);},1000);},\n" +
+			" submit:function(e,a,n){if(JSU.wait(function(){JSU.submit(e,a,n);}))return;var f=JSU.form(e);if(f!=null&&f.submit){if(a!=null)f.action=a;f.submit();}else if((n||0)<30)window.setTimeout(function(){JSU.submit(e,a,(n||0)+1);},1000);},\n" +
 			" open:function(u,w,h,l,t){return window.open(u,\"_blank\",\"width=\"+w+\",height=\"+h+\",left=\"+Math.max(0,Math.round(l))+\",top=\"+Math.max(0,Math.round(t))+\",directories=no,location=no,menubar=no,status=no,toolbar=no,scrollbars=yes,resizable=yes\");},\n" +
 			" modal:function(){return window.showModalDialog&&!window.showModalDialog.jsu;},\n" +
 			" dialog:function(u,w,h,e,a){\n" +
 			"  var done=typeof e==\"function\"?e:function(r){if(e==null||r==null||r===\"\"||r===false)return;JSU.submit(e,a!=null?a:((r==\"SubmitForm\"||r===true)?null:String(r)));};\n" +
 			"  if(JSU.modal()){done(window.showModalDialog(u,window,\"dialogWidth:\"+w+\"px;dialogHeight:\"+h+\"px;help:no;unadorned:yes;resizable:yes;status:no\"));return;}\n" +
 			"  var d=JSU.open(u,w,h,(screen.availWidth-w)/2,(screen.availHeight-h)/2);\n" +
-			"  if(d){JSU.pending.push({w:d,f:done});try{d.focus();}catch(x){}}\n" +
+			"  if(d){JSU.pending.push({w:d,f:done});var iv=window.setInterval(function(){if(d.closed){window.clearInterval(iv);JSU.ret(d,null);}},500);try{d.focus();}catch(x){}}\n" +
 			" },\n" +
-			" ret:function(d,r){for(var i=0;i<JSU.pending.length;i++)if(JSU.pending[i].w===d){var f=JSU.pending[i].f;JSU.pending.splice(i,1);window.setTimeout(function(){f(r);},0);return;}},\n" +
-			" close:function(w){var t=w.top;try{if(w.returnValue!==undefined)t.returnValue=w.returnValue;}catch(x){}if(t.JSUclose)JSU.shut(t);else t.close();},\n" +
+			" ret:function(d,r){for(var i=0;i<JSU.pending.length;i++)if(JSU.pending[i].w===d){var f=JSU.pending[i].f;JSU.pending.splice(i,1);window.setTimeout(function(){try{f(r);}finally{JSU.next();}},0);return;}},\n" +
+			" close:function(w){if(JSU.wait(function(){JSU.close(w);}))return;var t=w.top;try{if(w.returnValue!==undefined)t.returnValue=w.returnValue;}catch(x){}if(t.JSUclose)JSU.shut(t);else t.close();},\n" +
 			" shut:function(t){var r=t.returnValue;for(var i=0;r===undefined&&i<t.frames.length;i++){try{r=t.frames[i].returnValue;}catch(x){}}try{if(t.opener&&t.opener.JSU)t.opener.JSU.ret(t,r===undefined?null:r);}catch(x){}t.JSUclose.call(t);}\n" +
 			"};\n" +
 			"for(var i=0;i<document.forms.length;i++){var f=document.forms[i];if(!f.name&&f.id)f.name=f.id;}\n" +
-			"try{var t=window.top;if(t.opener){if(!t.JSUclose)t.JSUclose=t.close;t.close=function(){JSU.shut(t);};}}catch(x){}\n" +
+			"try{var t=window.top;if(t.opener){if(!t.JSUclose)t.JSUclose=t.close;t.close=function(){JSU.shut(t);};if(window!==t)window.close=function(){JSU.close(window);};}}catch(x){}\n" +
 			"if(!window.showModalDialog){window.showModalDialog=function(u,a,f){var s=document.currentScript,p=JSU.again,w=/dialogWidth:\\s*(\\d+)/i.exec(f||\"\"),h=/dialogHeight:\\s*(\\d+)/i.exec(f||\"\");if(p&&p.u===u){JSU.again=null;return p.r;}\n" +
 			" JSU.dialog(u,w?+w[1]:400,h?+h[1]:300,function(r){if(s&&r!=null&&r!==\"\"){JSU.again={u:u,r:r};try{(0,eval)(s.text);}finally{JSU.again=null;}}},null);\n" +
 			" var q=JSU.pending[JSU.pending.length-1];if(q&&a!=null)try{q.w.dialogArguments=a;}catch(x){}return null;};window.showModalDialog.jsu=true;}\n" +

@@ -72,8 +72,14 @@ namespace Microsoft.Web.UI.WebControls
 		{
 			get
 			{
-				if (selectedIndex < 0 && items.Count > 0)
-					return 0;
+				if (selectedIndex < 0)
+				{
+					// none chosen yet: the entry marked Selected in markup, else the first
+					for (int k = 0; k < items.Count; k++)
+						if (items[k].Selected)
+							return k;
+					return items.Count > 0 ? 0 : -1;
+				}
 				return selectedIndex < items.Count ? selectedIndex : items.Count - 1;
 			}
 			set { selectedIndex = value; }

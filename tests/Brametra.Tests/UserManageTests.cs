@@ -25,10 +25,31 @@ public class UserManageTests
 		public Page Entry, Top, Main;
 	}
 
-	Job Open(Browser b, string entry)
+	/// <summary>The 用户管理 page of the menu (Left.aspx: 基础信息 / 用户管理 opens MainFrame.aspx in "main").</summary>
+	static Page Menu(Browser b)
 	{
-		var j = new Job { Entry = b.Get(Dir + entry) };
-		Assert.Equal(200, j.Entry.Status);
+		var left = b.Get("Default.aspx").Frame("contents");
+		var link = left.Links.First(l => l.Text == "用户管理");
+		var main = left.Get(System.Net.WebUtility.HtmlDecode(link.Href));
+		Assert.Equal(200, main.Status);
+		return main;
+	}
+
+	/// <summary>An entry page opened from its menu icon: the icon's navigateUrl (MenuImageButton opens it in a window).</summary>
+	static Page OpenEntry(Browser b, string entry)
+	{
+		var menu = Menu(b);
+		var url = System.Text.RegularExpressions.Regex.Match(menu.Html, "navigateUrl=\"(" + Dir + entry.Replace(".", "\\.") + "\\?MenuName=[^\"]*)\"");
+		Assert.True(url.Success, entry + " is not on the menu:\n" + menu.Text);
+		var page = menu.Get(System.Net.WebUtility.HtmlDecode(url.Groups[1].Value));
+		Assert.Equal(200, page.Status);
+		return page;
+	}
+
+	/// <summary>An entry page from the menu with its toolbar frame and content frame loaded.</summary>
+	static Job Open(Browser b, string entry)
+	{
+		var j = new Job { Entry = OpenEntry(b, entry) };
 		j.Main = j.Entry.Frame("frame_main");
 		j.Top = j.Entry.Frame("frame_top");
 		Assert.Equal(200, j.Main.Status);
@@ -105,7 +126,7 @@ public class UserManageTests
 		j.Main = j.Main.Form().Submit();
 	}
 
-	Job AddUser(Browser b, string account, string password, string position)
+	static Job AddUser(Browser b, string account, string password, string position)
 	{
 		var j = Open(b, "sys_user.aspx");
 		var frame = OpenDialog(j.Top, "btnAdd", "sys_user_add_dialog.aspx");
@@ -119,7 +140,7 @@ public class UserManageTests
 		return j;
 	}
 
-	void AddPosition(Browser b, string id, string name)
+	static void AddPosition(Browser b, string id, string name)
 	{
 		var j = Open(b, "sys_jobid.aspx");
 		var frame = OpenDialog(j.Top, "btnAdd", "sys_jobid_add_dialog.aspx");
@@ -131,9 +152,9 @@ public class UserManageTests
 	}
 
 	/// <summary>岗位菜单权限设置: choose the menu in the left tree, tick the position, press 设置.</summary>
-	void GrantMenu(Browser b, string position, int menu, bool on = true)
+	static void GrantMenu(Browser b, string position, int menu, bool on = true)
 	{
-		var entry = b.Get(Dir + "sys_jobmenu.aspx");
+		var entry = OpenEntry(b, "sys_jobmenu.aspx");
 		var top = entry.Frame("frame_top");
 		var left = entry.Frame("frame_left");
 		var link = left.Links.First(l => l.Href.Contains("sys_jobmenu_main.aspx?MenuID=" + menu));
@@ -234,6 +255,50 @@ public class UserManageTests
 	}
 
 	[Fact]
+	public void User_search_finds_accounts_by_a_part_of_their_text()
+	{
+		var b = fx.Login();
+		var mark = Unique("s");
+		AddUser(b, mark + "a", "x", "01");
+		var j = AddUser(b, mark + "b", "x", "01");
+
+		var frame = OpenDialog(j.Top, "btnSearch", "sys_user_search_dialog.aspx");
+		var f = frame.Form();
+		f["txtSearch"] = mark;
+		var ok = f.Toolbar("Toolbar1", "btnOK");
+		Assert.True(Returned(ok), string.Join("\n", ok.Scripts));
+		j.Top = j.Top.Form().Submit();
+		Assert.Contains("全部", j.Top.Text);             // the 搜索 button now shows all again
+		j.Main = j.Main.Form().Submit();
+
+		Assert.True(RowIndex(j.Main, "用户帐号", mark + "a") >= 0, j.Main.Text);
+		Assert.True(RowIndex(j.Main, "用户帐号", mark + "b") >= 0, j.Main.Text);
+		Assert.True(RowIndex(j.Main, "用户帐号", "admin") < 0, j.Main.Text);
+	}
+
+	[Fact]
+	public void Column_setup_hides_a_column_and_orders_the_grid()
+	{
+		var j = Open(fx.Login(), "sys_user.aspx");
+		Assert.Contains("备注", j.Main.Text);
+
+		var frame = OpenDialog(j.Top, "btnSetup", "sys_user_setup_dialog.aspx");
+		var f = frame.Form();
+		f.SelectMany("lstShow", "备注");
+		var removed = f.Click("btnRemove");
+		Assert.DoesNotContain(removed.Form().Options("lstShow"), o => o.Text == "备注");
+		f = removed.Form();
+		f.Select("ddlOrder", "用户口令");
+		var ok = f.Toolbar("Toolbar1", "btnSave");
+		Assert.True(Returned(ok), string.Join("\n", ok.Scripts));
+		j.Main = j.Main.Form().Submit();
+
+		var header = j.Main.Document.QuerySelectorAll("tr").Select(r => r.TextContent).First(t => t.Contains("用户帐号"));
+		Assert.DoesNotContain("备注", header);
+		Assert.Contains("用户口令", header);
+	}
+
+	[Fact]
 	public void User_delete_removes_the_selected_account()
 	{
 		var b = fx.Login();
@@ -293,7 +358,7 @@ public class UserManageTests
 	{
 		var b = fx.Login();
 		var name = Unique("菜单");
-		var entry = b.Get(Dir + "sys_menu.aspx");
+		var entry = OpenEntry(b, "sys_menu.aspx");
 		var top = entry.Frame("frame_top");
 		var left = entry.Frame("frame_left");
 		Assert.Contains("用户管理", left.Text);
@@ -425,7 +490,7 @@ public class UserManageTests
 		AddUser(admin, account, "old1", "01");
 
 		var b = fx.Login(account, "old1");
-		var entry = b.Get(Dir + "sys_idedit.aspx");
+		var entry = OpenEntry(b, "sys_idedit.aspx");
 		var frame = entry.Frame("frame_dialog");
 		var f = frame.Form();
 		f["txtOldPass"] = "old1";
@@ -536,7 +601,7 @@ public class UserManageTests
 		var account = Unique("w");
 		AddUser(admin, account, "keep", "01");
 		var b = fx.Login(account, "keep");
-		var frame = b.Get(Dir + "sys_idedit.aspx").Frame("frame_dialog");
+		var frame = OpenEntry(b, "sys_idedit.aspx").Frame("frame_dialog");
 
 		var f = frame.Form();
 		f["txtOldPass"] = "wrong";
@@ -559,9 +624,7 @@ public class UserManageTests
 	public void Every_page_of_the_folder_is_served()
 	{
 		var b = fx.Login();
-		// the dialogs read the grid's selection from the session: select one user first
-		var j = Open(b, "sys_user.aspx");
-		SelectRow(j, "用户帐号", "admin");
+		Job j;
 		var root = Path.Combine(fx.RepoRoot, "src", "BaseInfo", "UserManage");
 		var failed = new List<string>();
 		foreach (var file in Directory.GetFiles(root, "*.aspx", SearchOption.AllDirectories).OrderBy(f => f))
@@ -569,7 +632,12 @@ public class UserManageTests
 			var rel = Path.GetRelativePath(root, file).Replace('\\', '/');
 			if (rel.StartsWith("parameter_edit"))
 				continue;                                // needs the 参数规则 grid's selection (BaseInfo/SoftwareInfo)
-			if (rel.Contains("edit"))
+			if (rel.StartsWith("sys_msg") || rel.StartsWith("sys_Message"))
+			{
+				j = Open(b, "sys_msg.aspx");             // the dialogs read the selection of their own grid
+				SelectRow(j, "提示编号", "1001");
+			}
+			else if (rel.Contains("edit"))
 			{
 				j = Open(b, "sys_user.aspx");            // an edit dialog opens only with a row selected
 				SelectRow(j, "用户帐号", "admin");

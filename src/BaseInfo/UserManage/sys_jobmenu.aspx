@@ -8,7 +8,7 @@
 		<meta name="vs_defaultClientScript" content="JavaScript">
 		<meta name="vs_targetSchema" content="http://schemas.microsoft.com/intellisense/ie5">
 	</HEAD>
-	<frameset id="frame_outside" rows="30,*" frameSpacing="0" frameBorder="0" border="0">
+	<frameset id="frame_outside" rows="50,*" frameSpacing="0" frameBorder="0" border="0">
 		<frame id="frame_top" name="frame_top" src="sys_jobmenu_top.aspx" frameBorder="0" noResize scrolling="no">
 		<frameset id="frame_inside" cols="240,*" frameSpacing="2" frameBorder="1" border="2">
 			<frame id="frame_left" name="frame_left" src="sys_jobmenu_left.aspx" frameBorder="0" scrolling="auto">

@@ -21,10 +21,12 @@
 			document.getElementById("Hidden1").value = name;
 			return true;
 		}
-		// 修改后回传检查并带出名称
+		// 物料编号、仓库编号修改后回传检查并带出名称；其他格子的值在确定时随表单提交
 		function Blur(name, obj)
 		{
 			document.getElementById("Hidden1").value = name;
+			if (!/Row(0|2)$/.test(name))
+				return;
 			SubmitTo("bl=true&txt=" + encodeURIComponent(obj.value));
 		}
 		// 双击：打开选择对话框

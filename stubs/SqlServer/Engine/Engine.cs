@@ -16,6 +16,8 @@ namespace SqlServerStandIn
 		internal string ConnectionString;
 		internal readonly Catalog Catalog = new Catalog();
 		internal readonly object DdlLock = new object();
+		/// <summary>The session that holds an open transaction (SQLite's one write lock), or null.</summary>
+		internal volatile Session TranHolder;
 		int nextSpid = 51;
 
 		/// <summary>Errors met while loading the scripts (file, line, message); also written to stderr.</summary>

@@ -30,7 +30,18 @@ namespace SqlServerStandIn
 		sealed class BatchAbort : Exception { public EngineError Error; public BatchAbort(EngineError e) : base(e.Message) { Error = e; } }
 
 		readonly Engine eng;
-		internal readonly SqliteConnection Conn;
+		readonly SqliteConnection own;
+		// SQLite has one writer for the whole file, SQL Server locks rows: while another session holds an open
+		// transaction (and so the write lock) and waits for its client, a batch of a session outside any
+		// transaction would wait for it - and the program often writes on a second connection inside its
+		// transaction (DBUtil.WriteLog in sys_menu_add_frame.AddMenu ...), which would never end. Such a batch
+		// runs on the holder's connection instead (lent): its changes join the holder's transaction. Only while
+		// the holder is busy (its last batch ended less than 5 s ago): a transaction left open by a client that
+		// went away is not joined (it is rolled back when that connection closes).
+		SqliteConnection lent;
+		long lastActive;
+		readonly object gate = new object();   // one batch at a time on this session's connection
+		internal SqliteConnection Conn => lent ?? own;
 		readonly bool loader;
 		readonly int spid;
 		int tranCount, nestLevel, tryDepth;
@@ -52,24 +63,53 @@ namespace SqlServerStandIn
 			this.eng = eng;
 			this.loader = loader;
 			spid = eng.NextSpid();
-			Conn = eng.OpenConnection();
+			own = eng.OpenConnection();
 		}
 
 		public void Dispose()
 		{
-			try { if (tranCount > 0) Raw("ROLLBACK"); } catch { }
-			Conn.Dispose();
+			lock (gate)
+			{
+				try { if (tranCount > 0) Raw("ROLLBACK"); } catch { }
+				if (eng.TranHolder == this) eng.TranHolder = null;
+				own.Dispose();
+			}
+		}
+
+		/// <summary>Runs f with this session's gate held; on the holder's connection when another session holds
+		/// an open transaction and this one has neither a transaction nor #temp tables (see lent).</summary>
+		T Gated<T>(Func<T> f)
+		{
+			lock (gate)
+			{
+				try
+				{
+					var h = eng.TranHolder;
+					if (h == null || h == this || tranCount > 0 || temps.Count > 0 || loader || !System.Threading.Monitor.TryEnter(h.gate, 30000)) return f();
+					try
+					{
+						if (h.tranCount == 0 || eng.TranHolder != h || Environment.TickCount64 - h.lastActive > 5000) return f();
+						lent = h.own;
+						try { return f(); }
+						finally { lent = null; }
+					}
+					finally { System.Threading.Monitor.Exit(h.gate); }
+				}
+				finally { lastActive = Environment.TickCount64; }
+			}
 		}
 
 		// ================= IEngineSession =================
 
 		public bool InTransaction => tranCount > 0;
 
-		public void BeginTransaction() { Begin(); }
-		public void CommitTransaction() { Commit(); }
-		public void RollbackTransaction() { Rollback(); }
+		public void BeginTransaction() { lock (gate) { Begin(); lastActive = Environment.TickCount64; } }
+		public void CommitTransaction() { lock (gate) Commit(); }
+		public void RollbackTransaction() { lock (gate) Rollback(); }
 
-		public BatchResult ExecuteBatch(string sql)
+		public BatchResult ExecuteBatch(string sql) => Gated(() => RunBatch(sql));
+
+		BatchResult RunBatch(string sql)
 		{
 			var res = new BatchResult();
 			var saved = result;
@@ -86,7 +126,9 @@ namespace SqlServerStandIn
 			return res;
 		}
 
-		public BatchResult ExecuteRpc(string procName, List<SqlParam> parameters)
+		public BatchResult ExecuteRpc(string procName, List<SqlParam> parameters) => Gated(() => RunRpc(procName, parameters));
+
+		BatchResult RunRpc(string procName, List<SqlParam> parameters)
 		{
 			var res = new BatchResult();
 			result = res;
@@ -915,7 +957,13 @@ namespace SqlServerStandIn
 
 		void Begin()
 		{
-			if (tranCount == 0) { Raw("BEGIN IMMEDIATE"); ddlInTran = false; savepoints.Clear(); }
+			if (tranCount == 0)
+			{
+				// a batch on a lent connection cannot open a transaction of its own there
+				if (lent != null) throw new EngineError("Lock request time out period exceeded.", 1222);
+				Raw("BEGIN IMMEDIATE"); ddlInTran = false; savepoints.Clear();
+				eng.TranHolder = this;
+			}
 			tranCount++;
 		}
 
@@ -923,13 +971,14 @@ namespace SqlServerStandIn
 		{
 			if (tranCount == 0) throw new EngineError("The COMMIT TRANSACTION request has no corresponding BEGIN TRANSACTION.", 3902);
 			tranCount--;
-			if (tranCount == 0) Raw("COMMIT");
+			if (tranCount == 0) { Raw("COMMIT"); eng.TranHolder = null; }
 		}
 
 		void Rollback()
 		{
 			if (tranCount == 0) throw new EngineError("The ROLLBACK TRANSACTION request has no corresponding BEGIN TRANSACTION.", 3903);
 			tranCount = 0;
+			eng.TranHolder = null;
 			try { Raw("ROLLBACK"); } catch (SqliteException) { }
 			if (ddlInTran)
 			{
