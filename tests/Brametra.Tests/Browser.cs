@@ -56,7 +56,11 @@ public class Browser
 		{
 			using var req = new HttpRequestMessage(method, url);
 			if (body != null)
-				req.Content = new StringContent(body, Encoding.ASCII, "application/x-www-form-urlencoded");
+			{
+				req.Content = new StringContent(body, Encoding.ASCII);
+				// a browser sends no charset; with one, Mono decodes the percent-escaped UTF-8 as that charset
+				req.Content.Headers.ContentType = new System.Net.Http.Headers.MediaTypeHeaderValue("application/x-www-form-urlencoded");
+			}
 			using var resp = http.Send(req);
 			int status = (int)resp.StatusCode;
 			if (FollowRedirects && status is 301 or 302 or 303 or 307 && resp.Headers.Location != null && hop < 20)

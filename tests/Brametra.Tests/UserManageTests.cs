@@ -353,15 +353,15 @@ public class UserManageTests
 		Assert.Equal(0, fx.Scalar<int>("SELECT COUNT(*) FROM 基础信息_岗位菜单 WHERE 岗位编号 = @p AND 菜单编号 = 4", ("@p", id)));
 	}
 
+	/// <summary>软件菜单维护 增加: the dialog saves the menu under the chosen parent and the tree shows it.</summary>
 	[Fact]
-	public void Menu_add_edit_and_delete_in_the_tree()
+	public void Menu_add_puts_the_menu_under_its_parent()
 	{
 		var b = fx.Login();
 		var name = Unique("菜单");
 		var entry = OpenEntry(b, "sys_menu.aspx");
 		var top = entry.Frame("frame_top");
 		var left = entry.Frame("frame_left");
-		Assert.Contains("用户管理", left.Text);
 
 		// choose 用户管理 in the tree, then add a menu under it
 		var main = left.Get("sys_menu_main.aspx?MenuID=2");
@@ -379,28 +379,58 @@ public class UserManageTests
 		Assert.Contains(name, left.Text);
 		var row = fx.Query("SELECT 菜单编号, 组别, 窗口大小 FROM 基础信息_软件菜单 WHERE 菜单名称 = @n", ("@n", name));
 		Assert.Equal(1, row.Rows.Count);
-		int id = Convert.ToInt32(row.Rows[0][0]);
 		Assert.Equal(2, Convert.ToInt32(row.Rows[0][1]));
 		Assert.Equal("600,400", row.Rows[0][2].ToString());
+		// logged as menu 6 with the new row's 自动编号
+		Assert.Equal(1, fx.Scalar<int>(@"SELECT COUNT(*) FROM 基础信息_用户日志 l INNER JOIN 基础信息_软件菜单 m ON l.数据编号 = m.自动编号
+			WHERE m.菜单名称 = @n AND l.菜单编号 = 6", ("@n", name)));
+		fx.Execute("DELETE FROM 基础信息_软件菜单 WHERE 菜单名称 = @n", ("@n", name));
+	}
 
-		// edit: 修改 turns the main frame into the edit form, 保存 on the top saves it
-		main = left.Get("sys_menu_main.aspx?MenuID=" + id);
+	[Fact]
+	public void Menu_edit_and_delete_in_the_tree()
+	{
+		var b = fx.Login();
+		var name = Unique("菜单");
+		int order = fx.Scalar<int>("SELECT COUNT(*) FROM 基础信息_软件菜单 WHERE 组别 = 2") + 1;
+		fx.Execute(@"INSERT INTO 基础信息_软件菜单 (组别, 菜单名称, 顺序, 开关, 层次, 文件名称, 图片名称, 图标名称, 窗口大小)
+			VALUES (2, @n, @o, 1, 2, N'BaseInfo/UserManage/x.aspx', N'', N'', N'')", ("@n", name), ("@o", order));
+		int id = fx.Scalar<int>("SELECT 菜单编号 FROM 基础信息_软件菜单 WHERE 菜单名称 = @n", ("@n", name));
+
+		var entry = OpenEntry(b, "sys_menu.aspx");
+		var top = entry.Frame("frame_top");
+		var left = entry.Frame("frame_left");
+		Assert.Contains(name, left.Text);
+
+		// a click in the tree shows the menu; 修改 turns the main frame into the edit form, 保存 on the top saves it
+		var main = left.Get(System.Net.WebUtility.HtmlDecode(left.Links.First(l => l.Text == name).Href));
+		Assert.Equal(name, main.Form()["txtMenu"]);
 		top = top.Form().Submit();
 		var r = top.Form().Toolbar("Toolbar1", "btnEdit");
-		Assert.True(r.HasScript("sys_menu_edit_frame.aspx"));
+		Assert.True(r.HasScript("sys_menu_edit_frame.aspx"), string.Join("\n", r.Scripts));
 		var edit = r.Get("sys_menu_edit_frame.aspx");
 		Assert.Equal(name, edit.Form()["txtMenu"]);
 		r = r.Form().Toolbar("Toolbar2", "btnEditSave");
 		var ef = edit.Form();
 		ef["txtMenu"] = name + "改";
+		ef["txtWindowSize"] = "640，480";
 		edit = ef.Submit();
 		Assert.True(edit.Alerts.Count == 0, string.Join(" | ", edit.Alerts));
-		left = left.Form().Submit();
+		left = left.Form().Submit();                     // the edit frame submits frame_left
 		Assert.Contains(name + "改", left.Text);
-		Assert.Equal(name + "改", fx.Scalar<string>("SELECT 菜单名称 FROM 基础信息_软件菜单 WHERE 菜单编号 = @i", ("@i", id)));
+		var row = fx.Query("SELECT 菜单名称, 窗口大小 FROM 基础信息_软件菜单 WHERE 菜单编号 = @i", ("@i", id));
+		Assert.Equal(name + "改", row.Rows[0][0].ToString());
+		Assert.Equal("640,480", row.Rows[0][1].ToString());
 
-		// delete
-		main = left.Get("sys_menu_main.aspx?MenuID=" + id);
+		// a menu with children cannot be deleted
+		left.Get("sys_menu_main.aspx?MenuID=2");
+		top = top.Form().Submit();
+		r = top.Form().Toolbar("Toolbar1", "btnDelete");
+		Assert.Single(r.Alerts);
+		Assert.False(r.HasScript("Event=DeleteMenu"));
+
+		// a leaf is deleted after the confirmation
+		left.Get("sys_menu_main.aspx?MenuID=" + id);
 		top = top.Form().Submit();
 		r = top.Form().Toolbar("Toolbar1", "btnDelete");
 		Assert.True(r.HasScript("sys_menu_left.aspx?Event=DeleteMenu"), string.Join("\n", r.Scripts));
@@ -630,7 +660,7 @@ public class UserManageTests
 		foreach (var file in Directory.GetFiles(root, "*.aspx", SearchOption.AllDirectories).OrderBy(f => f))
 		{
 			var rel = Path.GetRelativePath(root, file).Replace('\\', '/');
-			if (rel.StartsWith("parameter_edit"))
+			if (rel == "parameter_edit_frame.aspx")
 				continue;                                // needs the 参数规则 grid's selection (BaseInfo/SoftwareInfo)
 			if (rel.StartsWith("sys_msg") || rel.StartsWith("sys_Message"))
 			{

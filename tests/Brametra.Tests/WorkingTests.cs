@@ -86,8 +86,6 @@ public class WorkingTests
 	/// when they set form.action before submit()).</summary>
 	static Page PostTo(Form f, string url) => f.Page.Browser.Post(new Uri(f.Page.Url, url), f.Fields);
 
-	/// <summary>A click on a toolbar button: the postback the IE WebControls stand-in's button makes.</summary>
-	static Page Tb(Form f, string toolbar, string button) => f.PostBack(toolbar, button);
 
 	Page ReleasePage(Browser b, string from, string fromLine, string to, string toLine, string startDay, string endDay)
 	{
@@ -100,7 +98,7 @@ public class WorkingTests
 		f["TextBox6"] = toLine;
 		f["TextBox3"] = startDay;
 		f["TextBox4"] = endDay;
-		return Tb(f, "Toolbar1", "btnOk");
+		return f.Toolbar("Toolbar1", "btnOk");
 	}
 
 	// ---- one test per job -----------------------------------------------------------------------
@@ -138,7 +136,7 @@ public class WorkingTests
 		main["txtProduction2"] = "WKB01";
 		main["TextBox4"] = "1";
 
-		var top = Tb(frames.Frame("frame_top").Form("update_top"), "Toolbar1", "btnOk");
+		var top = frames.Frame("frame_top").Form("update_top").Toolbar("Toolbar1", "btnOk");
 		Assert.True(top.HasScript("update_main"), top.Html);
 		var r = main.Submit();
 
@@ -169,12 +167,12 @@ public class WorkingTests
 		Assert.Contains("装配", mainB.Text);
 
 		// 修改: the bottom frame turns the numbers into inputs; 保存 writes them
-		var edit = Tb(top, "Toolbar1", "btnEdit1");
+		var edit = top.Toolbar("Toolbar1", "btnEdit1");
 		Assert.True(edit.HasScript("editrole_main_B"), edit.Html);
 		var editing = PostTo(mainB.Form("editrole_main_B"), "editrole_main_B.aspx?strNumber=null").Form("editrole_main_B");
 		Assert.True(editing.Has("Name0Row9"), editing.Page.Html);
 		editing["Name0Row9"] = "3";
-		Tb(edit.Form("editrole_top"), "Toolbar2", "btnSave2");
+		edit.Form("editrole_top").Toolbar("Toolbar2", "btnSave2");
 		PostTo(editing, "editrole_main_B.aspx?strNumber=null");
 
 		Assert.Equal(3m, fx.Scalar<decimal>("SELECT 准备批数 FROM 生产控制_任务工序 WHERE 生产订单号 = 'WKC01' AND 工序号 = 10"));
@@ -201,12 +199,12 @@ public class WorkingTests
 		Assert.Contains("WK20", bottom.Text);
 
 		var top = frames.Frame("frame_top").Form("editdate_t");
-		Tb(top, "Toolbar1", "btnEdit");
+		top.Toolbar("Toolbar1", "btnEdit");
 		var editing = PostTo(bottom.Form("editdate_b"), "editdate_b.aspx?strNum=null").Form("editdate_b");
 		Assert.True(editing.Has("Name0Row10"), editing.Page.Html);
 		editing["Name0Row10"] = "8";
 		editing["Name0Row12"] = "on";
-		Tb(top, "Toolbar1", "btnSave");
+		top.Toolbar("Toolbar1", "btnSave");
 		PostTo(editing, "editdate_b.aspx?strNum=null");
 
 		var row = fx.Query("SELECT 是否完工, 预开工日负荷 FROM 生产控制_任务工序 WHERE 生产订单号 = 'WKD01' AND 工序号 = 10").Rows[0];
@@ -233,13 +231,18 @@ public class WorkingTests
 		Assert.Contains("FS", bottom.Text);
 
 		var top = frames.Frame("editworking_t").Form("editworking_t");
-		Tb(top, "Toolbar1", "btnEdit");
+		top.Toolbar("Toolbar1", "btnEdit");
 		var editing = PostTo(bottom.Form("editworking_b"), "editworking_b.aspx?strNum=null").Form("editworking_b");
 		Assert.True(editing.Has("Name0Row4"), editing.Page.Html);
 		editing["Name0Row4"] = "SS";
 		editing["Name0Row5"] = "2";
-		Tb(top, "Toolbar1", "btnSave");
-		PostTo(editing, "editworking_b.aspx?strNum=null");
+		// the delay cell's onchange posts the new delay first (Chang -> ?cg=true)
+		editing["Hidden1"] = "Name0Row5";
+		editing = PostTo(editing, "editworking_b.aspx?cg=true&txtdb=2").Form("editworking_b");
+		Assert.Equal("2", editing["Name0Row5"]);
+		editing["Name0Row4"] = "SS";
+		top.Toolbar("Toolbar1", "btnSave");
+		PostTo(editing, "editworking_b.aspx?cg=false");
 
 		var rel = fx.Query("SELECT 工序关联, 延迟时间, 前工序号 FROM 生产控制_任务关系 WHERE 生产订单号 = 'WKE01' AND 工序号 = 20").Rows[0];
 		Assert.Equal("SS", rel["工序关联"].ToString().Trim());
@@ -330,7 +333,7 @@ public class WorkingTests
 		f["TextBox1"] = "WKK01"; f["TextBox5"] = "1"; f["TextBox2"] = "WKK01"; f["TextBox6"] = "1";
 		f["TextBox4"] = "2031-12-31";
 
-		var r = Tb(f, "Toolbar1", "btnOk");
+		var r = f.Toolbar("Toolbar1", "btnOk");
 
 		Assert.Contains("成功完成！", r.Alerts);
 		Assert.Equal(2, Tasks("WKK01"));
@@ -347,7 +350,7 @@ public class WorkingTests
 		var main = frames.Frame("frame_main").Form("update_main");
 		main["txtProduction1"] = "WKL01"; main["TextBox3"] = "1";
 		main["txtProduction2"] = "WKL01"; main["TextBox4"] = "1";
-		Tb(frames.Frame("frame_top").Form("update_top"), "Toolbar1", "btnOk");
+		frames.Frame("frame_top").Form("update_top").Toolbar("Toolbar1", "btnOk");
 
 		var r = main.Submit();
 
@@ -366,4 +369,53 @@ public class WorkingTests
 
 		Assert.Contains("WKM01", list.Text);
 	}
+
+	[Fact]
+	public void Release_asks_for_the_end_line()
+	{
+		SeedOrder("WKN01", 1, 10, Start);
+
+		var r = ReleasePage(fx.Login(), "WKN01", "1", "WKN01", "", "", "2031-12-31");
+
+		Assert.Equal(200, r.Status);
+		Assert.Contains("结束生产订单单号或行号不能为空！", r.Alerts);
+		Assert.Equal(0, Tasks("WKN01"));
+	}
+
+	[Fact]
+	public void Operation_dates_refuse_a_finish_day_before_the_start_day_and_cancel_restores()
+	{
+		SeedOrder("WKO01", 1, 10, Start);
+		Release("WKO01", "WKO01");
+		var b = fx.Login();
+		var top = b.Get(Dir + "editdate_t.aspx").Form("editdate_t");
+		var bottom = b.Get(Dir + "editdate_b.aspx?strNum=WKO01%2c1%2cWKO01%2c1");
+		top.Toolbar("Toolbar1", "btnEdit");
+		var editing = PostTo(bottom.Form("editdate_b"), "editdate_b.aspx?strNum=null").Form("editdate_b");
+
+		// double-click on the finish day of the first operation opens the date dialog
+		editing["Hidden1"] = "Name0Row9";
+		var opened = PostTo(editing, "editdate_b.aspx?db=true");
+		Assert.True(opened.HasScript("create_selectdata_dialog.aspx"), opened.Html);
+		var dialog = opened.Get("create_selectdata_dialog.aspx");
+		var calendar = dialog.Frame("frame_main").Form("selectdata");
+		calendar.Click("Button1");                       // no day chosen: today, long before the start in 2031
+		var picked = PostTo(opened.Form("editdate_b"), "editdate_b.aspx?db=false").Form("editdate_b");
+		Assert.StartsWith(DateTime.Today.Year.ToString(), picked["Name0Row9"]);
+
+		top.Toolbar("Toolbar1", "btnSave");
+		var refused = PostTo(picked, "editdate_b.aspx?db=false");
+		Assert.Contains("输入的日期有错！", refused.Alerts);
+		Assert.Equal(Start.AddDays(10), fx.Scalar<DateTime>("SELECT 预计完工日 FROM 生产控制_任务工序 WHERE 生产订单号 = 'WKO01' AND 工序号 = 10"));
+
+		// 放弃 shows the stored range again, and 修改 works on it
+		top.Toolbar("Toolbar1", "btnQuit");
+		var again = PostTo(refused.Form("editdate_b"), "editdate_b.aspx?db=false");
+		Assert.Contains("WK10", again.Text);
+		top.Toolbar("Toolbar1", "btnEdit");
+		var edit2 = PostTo(again.Form("editdate_b"), "editdate_b.aspx?db=false");
+		Assert.Equal(200, edit2.Status);
+		Assert.True(edit2.Form("editdate_b").Has("Name0Row10"), edit2.Html);
+	}
+
 }

@@ -153,7 +153,7 @@ namespace brametra.Production.Working
 						Session.Remove("Event");
 						this.ViewState.Remove("DTables");
 						this.ViewState.Remove("old_DTable");
-						this.ViewState.Remove("Number_of_produce");
+						this.ViewState.Remove("Editing");
 
 						DataGrid_Init() ;
 						break;
@@ -358,6 +358,8 @@ namespace brametra.Production.Working
 						}
 					}
 					sqlconnection1.Close();
+					// The grid is shown read-only again after saving, so edit mode ends here.
+					this.ViewState.Remove("Editing");
 				}
 		
 		}

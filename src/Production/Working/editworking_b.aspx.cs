@@ -750,6 +750,9 @@ namespace brametra.Production.Working
 				if (this.ViewState["Editing"].ToString() == "edit")
 				{
 					DTable = (DataTable)this.ViewState["DTables"];
+					// The link type, delay and main flag as loaded: a delay change (cg) has already
+					// been written into DTables, so the stored row is matched by this copy.
+					DataTable oldTable = (DataTable)this.ViewState["DTabel_old"];
 					string[,] strArray = (string[,])this.ViewState["array"];
 					
 					this.ViewState.Remove("array");
@@ -812,9 +815,9 @@ namespace brametra.Production.Working
 						da.Parameters.AddWithValue("@OldStepName", DTable.Rows[i][1].ToString());
 						da.Parameters.AddWithValue("@OldPrevNo", oldPrevNo);
 						da.Parameters.AddWithValue("@OldPrevName", oldPrevName);
-						da.Parameters.AddWithValue("@OldRelation", DTable.Rows[i][4].ToString().Trim());
-						da.Parameters.AddWithValue("@OldDelay", DTable.Rows[i][5]);
-						da.Parameters.AddWithValue("@OldMain", DTable.Rows[i][6].ToString());
+						da.Parameters.AddWithValue("@OldRelation", oldTable.Rows[i][4].ToString().Trim());
+						da.Parameters.AddWithValue("@OldDelay", oldTable.Rows[i][5]);
+						da.Parameters.AddWithValue("@OldMain", oldTable.Rows[i][6].ToString());
 						try
 						{
 							da.ExecuteNonQuery();

@@ -36,8 +36,9 @@ namespace SqlServerStandIn
 		// transaction would wait for it - and the program often writes on a second connection inside its
 		// transaction (DBUtil.WriteLog in sys_menu_add_frame.AddMenu ...), which would never end. Such a batch
 		// runs on the holder's connection instead (lent): its changes join the holder's transaction. Only while
-		// the holder is busy (its last batch ended less than 5 s ago): a transaction left open by a client that
-		// went away is not joined (it is rolled back when that connection closes).
+		// the holder waits for its client (no batch of its own running) and was busy a moment ago (last batch ended
+		// less than 5 s ago): a transaction left open by a client that went away is not joined (it is rolled back
+		// when that connection closes); while the holder runs a batch, others run on their own connections.
 		SqliteConnection lent;
 		long lastActive;
 		readonly object gate = new object();   // one batch at a time on this session's connection
@@ -85,15 +86,18 @@ namespace SqlServerStandIn
 				try
 				{
 					var h = eng.TranHolder;
-					if (h == null || h == this || tranCount > 0 || temps.Count > 0 || loader || !System.Threading.Monitor.TryEnter(h.gate, 30000)) return f();
+					if (h == null || h == this || tranCount > 0 || temps.Count > 0 || loader || !System.Threading.Monitor.TryEnter(h.gate)) return f();
+					if (h.tranCount == 0 || eng.TranHolder != h || Environment.TickCount64 - h.lastActive > 5000)
+					{
+						System.Threading.Monitor.Exit(h.gate);
+						return f();
+					}
 					try
 					{
-						if (h.tranCount == 0 || eng.TranHolder != h || Environment.TickCount64 - h.lastActive > 5000) return f();
 						lent = h.own;
-						try { return f(); }
-						finally { lent = null; }
+						return f();
 					}
-					finally { System.Threading.Monitor.Exit(h.gate); }
+					finally { lent = null; System.Threading.Monitor.Exit(h.gate); }
 				}
 				finally { lastActive = Environment.TickCount64; }
 			}
