@@ -118,7 +118,7 @@ namespace brametra
 				if(Request.IsAuthenticated && Session["uid"]==null)
 				{
 					FormsAuthentication.SignOut();
-					Response.Redirect(Request.ApplicationPath + "/Login.aspx", true);//重定向
+					Response.Redirect(Request.ApplicationPath + "/Login.aspx", false);CompleteRequest();//重定向（Mono 的空 catch 吞掉了 Redirect(…,true) 的 ThreadAbortException）
 				}
 
 				if(Session["uid"]!=null)
@@ -138,7 +138,7 @@ namespace brametra
 						if(db.ExecuteSelectCommand(strSql,"permission")==0)
 						{
 							FormsAuthentication.SignOut();
-							Response.Redirect(Request.ApplicationPath + "/Login.aspx", true);//重定向
+							Response.Redirect(Request.ApplicationPath + "/Login.aspx", false);CompleteRequest();//重定向（Mono 的空 catch 吞掉了 Redirect(…,true) 的 ThreadAbortException）
 						
 						}
 					}

@@ -33,7 +33,7 @@
 			</iewc:Toolbar>
 			<TABLE id="Table1" cellSpacing="4" cellPadding="0" border="0" style="MARGIN: 10px">
 				<TR>
-					<TD><asp:Label id="Label6" runat="server">下达方式：</asp:Label></TD>
+					<TD noWrap><asp:Label id="Label6" runat="server">下达方式：</asp:Label></TD>
 					<TD colSpan="3">
 						<asp:RadioButtonList id="RadioButtonList1" runat="server" RepeatDirection="Horizontal">
 							<asp:ListItem Value="1" Selected="True">下达未下达的订单</asp:ListItem>
@@ -41,21 +41,21 @@
 						</asp:RadioButtonList></TD>
 				</TR>
 				<TR>
-					<TD><asp:Label id="Label2" runat="server">起始生产订单号：</asp:Label></TD>
+					<TD noWrap><asp:Label id="Label2" runat="server">起始生产订单号：</asp:Label></TD>
 					<TD><asp:TextBox id="TextBox1" runat="server" Width="110px" title="请双击选择生产订单"></asp:TextBox></TD>
-					<TD><asp:Label id="Label7" runat="server">起始行号：</asp:Label></TD>
+					<TD noWrap><asp:Label id="Label7" runat="server">起始行号：</asp:Label></TD>
 					<TD><asp:TextBox id="TextBox5" runat="server" Width="50px"></asp:TextBox></TD>
 				</TR>
 				<TR>
-					<TD><asp:Label id="Label3" runat="server" CssClass="MustFillItem">结束生产订单号：</asp:Label></TD>
+					<TD noWrap><asp:Label id="Label3" runat="server" CssClass="MustFillItem">结束生产订单号：</asp:Label></TD>
 					<TD><asp:TextBox id="TextBox2" runat="server" Width="110px" title="请双击选择生产订单"></asp:TextBox></TD>
-					<TD><asp:Label id="Label8" runat="server" CssClass="MustFillItem">结束行号：</asp:Label></TD>
+					<TD noWrap><asp:Label id="Label8" runat="server" CssClass="MustFillItem">结束行号：</asp:Label></TD>
 					<TD><asp:TextBox id="TextBox6" runat="server" Width="50px"></asp:TextBox></TD>
 				</TR>
 				<TR>
-					<TD><asp:Label id="Label4" runat="server">开工日期从：</asp:Label></TD>
+					<TD noWrap><asp:Label id="Label4" runat="server">开工日期从：</asp:Label></TD>
 					<TD><asp:TextBox id="TextBox3" runat="server" Width="110px" title="请双击选择日期"></asp:TextBox></TD>
-					<TD><asp:Label id="Label5" runat="server" CssClass="MustFillItem">至：</asp:Label></TD>
+					<TD noWrap><asp:Label id="Label5" runat="server" CssClass="MustFillItem">至：</asp:Label></TD>
 					<TD><asp:TextBox id="TextBox4" runat="server" Width="110px" title="请双击选择日期"></asp:TextBox></TD>
 				</TR>
 			</TABLE>

@@ -19,7 +19,7 @@
 			</iewc:Toolbar>
 			<TABLE cellSpacing="4" cellPadding="0" border="0" style="MARGIN: 10px">
 				<TR>
-					<TD><asp:Label id="Label1" runat="server">查找内容：</asp:Label></TD>
+					<TD noWrap><asp:Label id="Label1" runat="server">查找内容：</asp:Label></TD>
 					<TD><asp:TextBox id="txtSearch" runat="server" Width="120px"></asp:TextBox></TD>
 				</TR>
 			</TABLE>

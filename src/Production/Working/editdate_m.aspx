@@ -27,15 +27,15 @@
 		<form id="editdate_m" method="post" runat="server">
 			<TABLE id="Table1" cellSpacing="4" cellPadding="0" border="0" style="MARGIN-LEFT: 10px">
 				<TR>
-					<TD><asp:Label id="Label1" runat="server">起始生产订单号：</asp:Label></TD>
+					<TD noWrap><asp:Label id="Label1" runat="server">起始生产订单号：</asp:Label></TD>
 					<TD><asp:TextBox id="TextBox1" runat="server" Width="110px" title="请双击选择生产订单" ondblclick="OnDbClick('TextBox1')"></asp:TextBox></TD>
-					<TD><asp:Label id="Label3" runat="server">起始行号：</asp:Label></TD>
+					<TD noWrap><asp:Label id="Label3" runat="server">起始行号：</asp:Label></TD>
 					<TD><asp:TextBox id="TextBox3" runat="server" Width="50px"></asp:TextBox></TD>
 				</TR>
 				<TR>
-					<TD><asp:Label id="Label2" runat="server" CssClass="MustFillItem">结束生产订单号：</asp:Label></TD>
+					<TD noWrap><asp:Label id="Label2" runat="server" CssClass="MustFillItem">结束生产订单号：</asp:Label></TD>
 					<TD><asp:TextBox id="TextBox2" runat="server" Width="110px" title="请双击选择生产订单" ondblclick="OnDbClick('TextBox2')"></asp:TextBox></TD>
-					<TD><asp:Label id="Label4" runat="server" CssClass="MustFillItem">结束行号：</asp:Label></TD>
+					<TD noWrap><asp:Label id="Label4" runat="server" CssClass="MustFillItem">结束行号：</asp:Label></TD>
 					<TD><asp:TextBox id="TextBox4" runat="server" Width="50px" onchange="OnBlur()"></asp:TextBox></TD>
 				</TR>
 			</TABLE>

@@ -36,15 +36,15 @@
 					<TD colSpan="4"><asp:Label id="Label5" runat="server">请输入要维护的生产订单范围（双击可选择）：</asp:Label></TD>
 				</TR>
 				<TR>
-					<TD><asp:Label id="Label1" runat="server">起始生产订单号：</asp:Label></TD>
+					<TD noWrap><asp:Label id="Label1" runat="server">起始生产订单号：</asp:Label></TD>
 					<TD><asp:TextBox id="bgProduceID" runat="server" Width="100px" ondblclick="OnDbClick('bgProduceID')" onchange="OnBlur('bgProduceID')"></asp:TextBox></TD>
-					<TD><asp:Label id="Label2" runat="server">起始行号：</asp:Label></TD>
+					<TD noWrap><asp:Label id="Label2" runat="server">起始行号：</asp:Label></TD>
 					<TD><asp:TextBox id="TextBox3" runat="server" Width="50px"></asp:TextBox></TD>
 				</TR>
 				<TR>
-					<TD><asp:Label id="Label3" runat="server" CssClass="MustFillItem">结束生产订单号：</asp:Label></TD>
+					<TD noWrap><asp:Label id="Label3" runat="server" CssClass="MustFillItem">结束生产订单号：</asp:Label></TD>
 					<TD><asp:TextBox id="endProduceID" runat="server" Width="100px" ondblclick="OnDbClick('endProduceID')" onchange="OnBlur('endProduceID')"></asp:TextBox></TD>
-					<TD><asp:Label id="Label4" runat="server" CssClass="MustFillItem">结束行号：</asp:Label></TD>
+					<TD noWrap><asp:Label id="Label4" runat="server" CssClass="MustFillItem">结束行号：</asp:Label></TD>
 					<TD><asp:TextBox id="TextBox4" runat="server" Width="50px"></asp:TextBox></TD>
 				</TR>
 			</TABLE>

@@ -29,15 +29,15 @@
 		<form id="editrole_main_T" method="post" runat="server">
 			<TABLE id="Table1" cellSpacing="4" cellPadding="0" border="0" style="MARGIN-LEFT: 10px">
 				<TR>
-					<TD><asp:Label id="Label1" runat="server" CssClass="MustFillItem">生产订单号：</asp:Label></TD>
+					<TD noWrap><asp:Label id="Label1" runat="server" CssClass="MustFillItem">生产订单号：</asp:Label></TD>
 					<TD><asp:TextBox id="TextBox1" runat="server" Width="110px" title="请双击选择生产订单" ondblclick="OnDbClick('TextBox1')" onchange="OnBlur('TextBox1')"></asp:TextBox></TD>
-					<TD><asp:Label id="Label2" runat="server" CssClass="MustFillItem">行号：</asp:Label></TD>
+					<TD noWrap><asp:Label id="Label2" runat="server" CssClass="MustFillItem">行号：</asp:Label></TD>
 					<TD><asp:TextBox id="TextBox2" runat="server" Width="50px"></asp:TextBox></TD>
 				</TR>
 				<TR>
-					<TD><asp:Label id="Label3" runat="server">物料编号：</asp:Label></TD>
+					<TD noWrap><asp:Label id="Label3" runat="server">物料编号：</asp:Label></TD>
 					<TD><asp:TextBox id="TextBox3" runat="server" Width="110px"></asp:TextBox></TD>
-					<TD><asp:Label id="Label4" runat="server">生产数量：</asp:Label></TD>
+					<TD noWrap><asp:Label id="Label4" runat="server">生产数量：</asp:Label></TD>
 					<TD><asp:TextBox id="TextBox4" runat="server" Width="80px"></asp:TextBox></TD>
 				</TR>
 			</TABLE>

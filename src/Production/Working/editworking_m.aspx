@@ -27,9 +27,9 @@
 		<form id="editworking_m" method="post" runat="server">
 			<TABLE id="Table1" cellSpacing="4" cellPadding="0" border="0" style="MARGIN-LEFT: 10px">
 				<TR>
-					<TD><asp:Label id="Label1" runat="server" CssClass="MustFillItem">生产订单号：</asp:Label></TD>
+					<TD noWrap><asp:Label id="Label1" runat="server" CssClass="MustFillItem">生产订单号：</asp:Label></TD>
 					<TD><asp:TextBox id="TextBox1" runat="server" Width="110px" title="请双击选择生产订单" ondblclick="OnDbClick('TextBox1')"></asp:TextBox></TD>
-					<TD><asp:Label id="Label2" runat="server" CssClass="MustFillItem">行号：</asp:Label></TD>
+					<TD noWrap><asp:Label id="Label2" runat="server" CssClass="MustFillItem">行号：</asp:Label></TD>
 					<TD><asp:TextBox id="TextBox2" runat="server" Width="50px" onchange="OnBlur()"></asp:TextBox></TD>
 				</TR>
 			</TABLE>

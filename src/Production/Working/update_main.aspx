@@ -27,22 +27,22 @@
 		<form id="update_main" method="post" runat="server">
 			<TABLE id="Table1" cellSpacing="4" cellPadding="0" border="0" style="MARGIN: 10px">
 				<TR>
-					<TD><asp:Label id="Label1" runat="server">更新方式：</asp:Label></TD>
+					<TD noWrap><asp:Label id="Label1" runat="server">更新方式：</asp:Label></TD>
 					<TD colSpan="3">
 						<asp:RadioButtonList id="RadioButtonList1" runat="server" RepeatDirection="Horizontal">
 							<asp:ListItem Value="1" Selected="True">按已审订单更新任务数量、日期和用料</asp:ListItem>
 						</asp:RadioButtonList></TD>
 				</TR>
 				<TR>
-					<TD><asp:Label id="Label2" runat="server">起始生产订单号：</asp:Label></TD>
+					<TD noWrap><asp:Label id="Label2" runat="server">起始生产订单号：</asp:Label></TD>
 					<TD><asp:TextBox id="txtProduction1" runat="server" Width="110px" title="请双击选择生产订单" ondblclick="OnDbClick('txtProduction1')" onchange="OnBlur('txtProduction1')"></asp:TextBox></TD>
-					<TD><asp:Label id="Label3" runat="server">起始行号：</asp:Label></TD>
+					<TD noWrap><asp:Label id="Label3" runat="server">起始行号：</asp:Label></TD>
 					<TD><asp:TextBox id="TextBox3" runat="server" Width="50px"></asp:TextBox></TD>
 				</TR>
 				<TR>
-					<TD><asp:Label id="Label4" runat="server" CssClass="MustFillItem">结束生产订单号：</asp:Label></TD>
+					<TD noWrap><asp:Label id="Label4" runat="server" CssClass="MustFillItem">结束生产订单号：</asp:Label></TD>
 					<TD><asp:TextBox id="txtProduction2" runat="server" Width="110px" title="请双击选择生产订单" ondblclick="OnDbClick('txtProduction2')" onchange="OnBlur('txtProduction2')"></asp:TextBox></TD>
-					<TD><asp:Label id="Label5" runat="server" CssClass="MustFillItem">结束行号：</asp:Label></TD>
+					<TD noWrap><asp:Label id="Label5" runat="server" CssClass="MustFillItem">结束行号：</asp:Label></TD>
 					<TD><asp:TextBox id="TextBox4" runat="server" Width="50px"></asp:TextBox></TD>
 				</TR>
 			</TABLE>

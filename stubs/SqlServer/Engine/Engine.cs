@@ -27,7 +27,9 @@ namespace SqlServerStandIn
 		{
 			var dir = Path.GetDirectoryName(Path.GetFullPath(databaseFile));
 			if (!string.IsNullOrEmpty(dir)) Directory.CreateDirectory(dir);
-			ConnectionString = new SqliteConnectionStringBuilder { DataSource = databaseFile, Pooling = false, DefaultTimeout = 30, Mode = SqliteOpenMode.ReadWriteCreate }.ToString();
+			// a wait for the write lock ends (error 1222) after 25 s, before SqlClient's default command timeout of
+			// 30 s: a statement never runs on after its client has given up on it
+			ConnectionString = new SqliteConnectionStringBuilder { DataSource = databaseFile, Pooling = false, DefaultTimeout = 25, Mode = SqliteOpenMode.ReadWriteCreate }.ToString();
 			using (var conn = OpenConnection())
 			{
 				using (var cmd = conn.CreateCommand()) { cmd.CommandText = "PRAGMA journal_mode=WAL;"; cmd.ExecuteNonQuery(); }
@@ -50,7 +52,7 @@ namespace SqlServerStandIn
 		{
 			var conn = new SqliteConnection(ConnectionString);
 			conn.Open();
-			using (var cmd = conn.CreateCommand()) { cmd.CommandText = "PRAGMA busy_timeout=30000; PRAGMA foreign_keys=OFF; PRAGMA case_sensitive_like=OFF;"; cmd.ExecuteNonQuery(); }
+			using (var cmd = conn.CreateCommand()) { cmd.CommandText = "PRAGMA busy_timeout=25000; PRAGMA foreign_keys=OFF; PRAGMA case_sensitive_like=OFF;"; cmd.ExecuteNonQuery(); }
 			Functions.Register(conn);
 			return conn;
 		}

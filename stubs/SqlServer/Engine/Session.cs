@@ -473,7 +473,7 @@ namespace SqlServerStandIn
 		{
 			var cmd = Conn.CreateCommand();
 			cmd.CommandText = c.Sql;
-			cmd.CommandTimeout = 30;
+			cmd.CommandTimeout = 25;
 			var vals = Bind(c);
 			for (int i = 0; i < vals.Length; i++) cmd.Parameters.AddWithValue("?" + (i + 1), vals[i] ?? DBNull.Value);
 			return cmd;
@@ -955,7 +955,7 @@ namespace SqlServerStandIn
 		{
 			using var cmd = Conn.CreateCommand();
 			cmd.CommandText = sql;
-			cmd.CommandTimeout = 30;
+			cmd.CommandTimeout = 25;
 			cmd.ExecuteNonQuery();
 		}
 
