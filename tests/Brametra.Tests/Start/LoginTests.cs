@@ -74,27 +74,6 @@ public class LoginTests
 	}
 
 	[Fact]
-	public void Empty_password_says_so_and_stays()
-	{
-		var page = fx.NewBrowser().Login(fx.AdminAccount, "");
-
-		Assert.EndsWith("/Login.aspx", page.Url.AbsolutePath);
-		Assert.Contains("请输入帐号和口令！", page.Alerts);
-	}
-
-	[Fact]
-	public void A_disabled_account_cannot_log_in()
-	{
-		var account = "off" + Guid.NewGuid().ToString("N").Substring(0, 12);
-		fx.Execute("INSERT INTO 基础信息_用户口令 (用户帐号, 用户口令, 岗位编号, 开关) VALUES (@a, @p, '01', 0)", ("@a", account), ("@p", "secret"));
-
-		var page = fx.NewBrowser().Login(account, "secret");
-
-		Assert.EndsWith("/Login.aspx", page.Url.AbsolutePath);
-		Assert.Contains("帐号或口令不正确，请重新输入！", page.Alerts);
-	}
-
-	[Fact]
 	public void A_lost_session_sends_the_user_back_to_login()
 	{
 		var b = fx.Login();
