@@ -95,7 +95,7 @@ if [ $RESET = 1 ] || [ ! -f "$VAR/brametra.db" ]; then
 	LOAD=(--load "$ROOT/db")
 fi
 : > "$VAR/sqlserver.log"
-nohup dotnet "$SQLSERVER_DLL" --port $SQL_PORT --db "$VAR/brametra.db" "${LOAD[@]}" >> "$VAR/sqlserver.log" 2>&1 < /dev/null &
+nohup setsid dotnet "$SQLSERVER_DLL" --port $SQL_PORT --db "$VAR/brametra.db" "${LOAD[@]}" >> "$VAR/sqlserver.log" 2>&1 < /dev/null &
 echo $! > "$VAR/sqlserver.pid"
 for i in $(seq 600); do
 	grep -qi listening "$VAR/sqlserver.log" && break
@@ -111,7 +111,7 @@ done
 wait_port_free $FCGI_PORT
 mkdir -p "$VAR/aspnet-temp"
 : > "$VAR/fastcgi.log"
-MONO_IOMAP=all TMPDIR="$VAR/aspnet-temp" nohup fastcgi-mono-server4 "/applications=/brametra:$ROOT/src" \
+MONO_IOMAP=all TMPDIR="$VAR/aspnet-temp" nohup setsid fastcgi-mono-server4 "/applications=/brametra:$ROOT/src" \
 	"/socket=tcp:127.0.0.1:$FCGI_PORT" /printlog=true >> "$VAR/fastcgi.log" 2>&1 < /dev/null &
 echo $! > "$VAR/fastcgi.pid"
 
