@@ -61,38 +61,9 @@ namespace brametra
 			"}\n" +
 			"</script>\n";
 
-		/// <summary>
-		/// 转换为 JavaScript 字符串常量的内容（单引号、双引号都可用）；null 为空字符串
-		/// </summary>
-		private static string JsString(string s)
-		{
-			if (s == null)
-			{
-				return String.Empty;
-			}
-			StringBuilder sb = new StringBuilder(s.Length);
-			foreach (char c in s)
-			{
-				switch (c)
-				{
-					case '\\': sb.Append("\\\\"); break;
-					case '"': sb.Append("\\\""); break;
-					case '\'': sb.Append("\\'"); break;
-					case '\n': sb.Append("\\n"); break;
-					case '\r': sb.Append("\\r"); break;
-					case '<': sb.Append("\\x3c"); break;
-					case '>': sb.Append("\\x3e"); break;
-					case '\u2028': sb.Append("\\u2028"); break;
-					case '\u2029': sb.Append("\\u2029"); break;
-					default: sb.Append(c); break;
-				}
-			}
-			return sb.ToString();
-		}
-
 		private static string Quote(string s)
 		{
-			return "\"" + JsString(s) + "\"";
+			return "\"" + MCUtil.JsString(s) + "\"";
 		}
 
 		/// <summary>

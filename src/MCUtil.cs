@@ -19,7 +19,7 @@ namespace brametra
 		/// Escapes text for a JavaScript string literal in either quote style, and for placement
 		/// inside an HTML script block. Null yields an empty string.
 		/// </summary>
-		private static string JsString(string s)
+		internal static string JsString(string s)
 		{
 			if (s==null)
 			{
