@@ -1,5 +1,6 @@
 using System.Data;
 using Xunit;
+using static Brametra.Tests.Jobs;
 
 namespace Brametra.Tests;
 
@@ -17,114 +18,15 @@ public class UserManageTests
 
 	static string Unique(string prefix) => prefix + Guid.NewGuid().ToString("N").Substring(0, 8);
 
-	// ---------------------------------------------------------------- helpers (the browser's part)
+	// ---------------------------------------------------------------- helpers (the browser's part: Jobs.cs)
 
-	/// <summary>An entry page (frameset) with its toolbar frame and content frame loaded.</summary>
-	class Job
-	{
-		public Page Entry, Top, Main;
-	}
+	const string Group = "用户管理";
 
-	/// <summary>The 用户管理 page of the menu (Left.aspx: 基础信息 / 用户管理 opens MainFrame.aspx in "main").</summary>
-	static Page Menu(Browser b)
-	{
-		var left = b.Get("Default.aspx").Frame("contents");
-		var link = left.Links.First(l => l.Text == "用户管理");
-		var main = left.Get(System.Net.WebUtility.HtmlDecode(link.Href));
-		Assert.Equal(200, main.Status);
-		return main;
-	}
+	static Page Menu(Browser b) => Jobs.Menu(b, Group);
 
-	/// <summary>An entry page opened from its menu icon: the icon's navigateUrl (MenuImageButton opens it in a window).</summary>
-	static Page OpenEntry(Browser b, string entry)
-	{
-		var menu = Menu(b);
-		var url = System.Text.RegularExpressions.Regex.Match(menu.Html, "navigateUrl=\"(" + Dir + entry.Replace(".", "\\.") + "\\?MenuName=[^\"]*)\"");
-		Assert.True(url.Success, entry + " is not on the menu:\n" + menu.Text);
-		var page = menu.Get(System.Net.WebUtility.HtmlDecode(url.Groups[1].Value));
-		Assert.Equal(200, page.Status);
-		return page;
-	}
+	static Page OpenEntry(Browser b, string entry) => Jobs.OpenEntry(b, Group, Dir + entry);
 
-	/// <summary>An entry page from the menu with its toolbar frame and content frame loaded.</summary>
-	static Job Open(Browser b, string entry)
-	{
-		var j = new Job { Entry = OpenEntry(b, entry) };
-		j.Main = j.Entry.Frame("frame_main");
-		j.Top = j.Entry.Frame("frame_top");
-		Assert.Equal(200, j.Main.Status);
-		Assert.Equal(200, j.Top.Status);
-		return j;
-	}
-
-	/// <summary>A toolbar click that opens a dialog: the dialog page named in the script, and its frame.</summary>
-	static Page OpenDialog(Page opener, string buttonId, string dialog)
-	{
-		var r = opener.Form().Toolbar("Toolbar1", buttonId);
-		Assert.True(r.HasScript(dialog), buttonId + " did not open " + dialog + ":\n" + string.Join("\n", r.Scripts));
-		var d = r.Get(dialog);
-		Assert.Equal(200, d.Status);
-		var f = d.Frame("frame_dialog");
-		Assert.Equal(200, f.Status);
-		return f;
-	}
-
-	/// <summary>The dialog's save: it must close with returnValue "SubmitForm" and no alert.</summary>
-	static Page SaveDialog(Page frame, string buttonId = "btnSave", Action<Form> fill = null)
-	{
-		var f = frame.Form();
-		fill?.Invoke(f);
-		var r = f.Toolbar("Toolbar1", buttonId);
-		Assert.True(r.Alerts.Count == 0, "alert: " + string.Join(" | ", r.Alerts));
-		Assert.True(Returned(r), "dialog did not return SubmitForm:\n" + string.Join("\n", r.Scripts));
-		return r;
-	}
-
-	/// <summary>The dialog closed with returnValue "SubmitForm" (JSUtil.ExecuteBlock + CloseWindow).</summary>
-	static bool Returned(Page r) => r.HasScript("window.returnValue=\"SubmitForm\"");
-
-	/// <summary>A click on a grid row (DataGridPro posts the clicked row's index), then the top frame
-	/// that the grid submits.</summary>
-	static void SelectRow(Job j, string header, string key)
-	{
-		int index = RowIndex(j.Main, header, key);
-		Assert.True(index >= 0, "no row " + key + " under " + header + " in\n" + j.Main.Text);
-		var f = j.Main.Form();
-		f["DataGridPro1_iMouseClickedRowIndex"] = index.ToString();
-		f["DataGridPro1_bCtrl"] = "false";
-		f["DataGridPro1_bShift"] = "false";
-		j.Main = f.Submit();
-		Assert.Equal(200, j.Main.Status);
-		j.Top = j.Top.Form().Submit();
-	}
-
-	/// <summary>Index among the grid's data rows of the row whose column <paramref name="header"/> is <paramref name="key"/>.</summary>
-	static int RowIndex(Page grid, string header, string key)
-	{
-		foreach (var table in grid.Document.QuerySelectorAll("table").OfType<AngleSharp.Html.Dom.IHtmlTableElement>())
-		{
-			var rows = table.Rows.Select(r => r.Cells.Select(c => c.TextContent.Trim()).ToArray()).ToList();
-			int h = rows.FindIndex(r => r.Contains(header));
-			if (h < 0)
-				continue;
-			int col = Array.IndexOf(rows[h], header);
-			for (int i = h + 1; i < rows.Count; i++)
-				if (col < rows[i].Length && rows[i][col] == key)
-					return i - h - 1;
-		}
-		return -1;
-	}
-
-	/// <summary>The top frame's delete: JSUtil.Confirm answered yes posts the top form to ?Event=Delete;
-	/// the top page then deletes and submits the grid.</summary>
-	static void ConfirmDelete(Job j, string topPage)
-	{
-		var r = j.Top.Form().Toolbar("Toolbar1", "btnDelete");
-		Assert.True(r.HasScript(topPage + ".aspx?Event=Delete"), string.Join("\n", r.Scripts));
-		j.Top = r.Browser.Post(new Uri(r.Url, topPage + ".aspx?Event=Delete"), r.Form().Fields);
-		Assert.Equal(200, j.Top.Status);
-		j.Main = j.Main.Form().Submit();
-	}
+	static Job Open(Browser b, string entry) => Jobs.Open(b, Group, Dir + entry);
 
 	static Job AddUser(Browser b, string account, string password, string position)
 	{
