@@ -110,7 +110,7 @@ tab:function(id,i){var el=_iewc.el(id),h=_iewc.el(id+'_sel'),cells=el.getElement
 
 		public string ID
 		{
-			get { return id; }
+			get { return id == null ? "" : id; }
 			set { id = value; }
 		}
 
