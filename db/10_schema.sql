@@ -2401,9 +2401,14 @@ CREATE TABLE [协同办公_用车申请] (
 GO
 
 CREATE TABLE [基础信息_会计科目] (
+	[自动编号] uniqueidentifier NOT NULL DEFAULT NEWID(),
+	[级次] int NULL,
 	[科目名称] nvarchar(100) NULL,
 	[科目编码] nvarchar(20) NULL,
-	[科目类型] nvarchar(50) NULL
+	[科目类型] nvarchar(50) NULL,
+	[银行帐科目对帐方向] nvarchar(20) NULL,
+	[外币名称] nvarchar(100) NULL,
+	CONSTRAINT [PK_基础信息_会计科目] PRIMARY KEY ([自动编号])
 )
 GO
 
