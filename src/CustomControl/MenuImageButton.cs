@@ -280,6 +280,9 @@ namespace brametra.CustomControl
 					this.theLabel.Style.Add("font-weight","bold");
 				this.theShadow.Attributes.Add("style",string.Format("visibility:hidden;Z-INDEX:202;FILTER:progid:DXImageTransform.Microsoft.Alpha(opacity=50);LEFT:{0}px;TOP:{1}px;POSITION:absolute;BACKGROUND-COLOR:highlight",0,0));
 				this.theMask.Attributes.Add("style",string.Format("visibility:hidden;Z-INDEX:203;filter:progid:DXImageTransform.Microsoft.MaskFilter(color=Window);LEFT: {0}px; POSITION: absolute; TOP: {1}px",0,0));
+				// An invoked button (the entry the page was opened for) opens its page at once.
+				if (_bInvoked)
+					OutputClientScript_ShowDialog();
 			}
 			else
 			{
