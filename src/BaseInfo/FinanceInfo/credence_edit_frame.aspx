@@ -8,6 +8,14 @@
 		<meta name="CODE_LANGUAGE" content="C#">
 		<meta name="vs_defaultClientScript" content="JavaScript">
 		<meta name="vs_targetSchema" content="http://schemas.microsoft.com/intellisense/ie5">
+		<script language="javascript">
+			// 双击受限科目：记下并提交本页，由服务器打开选择框
+			function TextBox_OnDblClick()
+			{
+				document.all.editlick.value="true";
+				document.forms[0].submit();
+			}
+		</script>
 	</HEAD>
 	<body leftMargin="0" topMargin="0" MS_POSITIONING="FlowLayout">
 		<form id="credence_edit_frame" method="post" runat="server">
