@@ -1644,11 +1644,11 @@ GO
 
 CREATE TABLE [基础信息_货币汇率] (
 	[自动编号] uniqueidentifier NOT NULL DEFAULT NEWID(),
-	[会计期间] nvarchar(50) NULL,
+	[会计期间] tinyint NULL,
 	[汇率值] float NULL,
 	[货币名称] nvarchar(100) NULL,
 	[日期] datetime NULL,
-	[汇率类型] nvarchar(50) NULL,
+	[汇率类型] tinyint NULL,
 	CONSTRAINT [PK_基础信息_货币汇率] PRIMARY KEY ([自动编号])
 )
 GO
