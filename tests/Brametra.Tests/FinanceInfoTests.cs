@@ -22,6 +22,8 @@ public class FinanceInfoTests
 	static Job Open(Browser b, string entry)
 	{
 		var icons = OpenEntry(b, Group, Dir + entry + ".aspx");
+		if (icons.Frames.Count > 0)     // subject.aspx is the frameset itself
+			return new Job { Entry = icons, Main = icons.Frame("frame_main"), Top = icons.Frame("frame_top") };
 		var url = System.Text.RegularExpressions.Regex.Match(icons.Html, "window.open\\('(" + entry + "_dialog\\.aspx\\?MenuName=[^']*)'");
 		Assert.True(url.Success, entry + "_dialog.aspx is not opened by " + entry + ".aspx");
 		var j = new Job { Entry = icons.Get(System.Net.WebUtility.HtmlDecode(url.Groups[1].Value)) };
@@ -87,10 +89,222 @@ public class FinanceInfoTests
 		Edit(j, "付款条件编号", a, "payment_edit_dialog.aspx", f => f["txtDay"] = "45");
 		Assert.Equal("45", Value("基础信息_付款条件", "信用天数", "付款条件编号", a));
 
-		Assert.Equal(fx.Scalar<string>("SELECT 提示内容 FROM 基础信息_信息提示 WHERE 提示编号 = 1527"),
+		Assert.Equal(Info(1527),
 			Refused(j, "payment_add_dialog.aspx", f => { f["txtID"] = c; f["txtDay"] = "5"; }));
 		Delete(j, "付款条件编号", c, "payment_top");
 		Assert.Equal(0, Count("基础信息_付款条件", "付款条件编号", c));
 		Assert.Equal(1, Count("基础信息_付款条件", "付款条件编号", a));
 	}
+
+	[Fact]
+	public void Bank_accounts_are_added_edited_and_deleted()
+	{
+		var b = fx.Login();
+		var j = Open(b, "bank");
+		string a = Unique("BK"), c = Unique("BK");
+		Add(j, "bank_add_dialog.aspx", f => { f["txtBankID"] = a; f["txtBankName"] = "工商银行城东支行"; f["txtBankNO"] = "6222001"; f.Check("radSwitch", true, "1"); });
+		Add(j, "bank_add_dialog.aspx", f => { f["txtBankID"] = c; f["txtBankName"] = "建设银行高新支行"; f["txtBankNO"] = "6217002"; f.Check("radSwitch", true, "0"); });
+		Assert.True(RowIndex(j.Main, "银行编号", c) >= 0, j.Main.Text);
+
+		Edit(j, "银行编号", a, "bank_edit_dialog.aspx", f => f["txtBankNO"] = "6222009");
+		Assert.Equal("6222009", Value("基础信息_开户银行", "银行帐号", "银行编号", a));
+
+		Assert.Equal(Info(1511), Refused(j, "bank_add_dialog.aspx", f => { f["txtBankID"] = Unique("BK"); f["txtBankName"] = ""; }));
+		Delete(j, "银行编号", c, "bank_top");
+		Assert.Equal(0, Count("基础信息_开户银行", "银行编号", c));
+	}
+
+	[Fact]
+	public void Currencies_are_added_and_a_bad_rate_precision_is_refused()
+	{
+		var b = fx.Login();
+		var j = Open(b, "moneyclass");
+		string a = Unique("美元"), c = Unique("日元");
+		Add(j, "moneyclass_add_dialog.aspx", f => { f["txtMoneyName"] = a; f["txtMoneySign"] = "$"; f["txtMoneyBit"] = "4"; f["txtMoneyError"] = "0.01"; f.Select("drpMoneyMethod", "True"); f.Check("radUserOrNot", true, "1"); });
+		Add(j, "moneyclass_add_dialog.aspx", f => { f["txtMoneyName"] = c; f["txtMoneySign"] = "¥"; f["txtMoneyBit"] = "2"; f["txtMoneyError"] = "0.5"; f.Select("drpMoneyMethod", "False"); f.Check("radUserOrNot", true, "0"); });
+		Assert.True(RowIndex(j.Main, "货币名称", c) >= 0, j.Main.Text);
+		Assert.Equal("4", Value("基础信息_货币种类", "汇率位数", "货币名称", a));
+
+		Edit(j, "货币名称", a, "moneyclass_edit_dialog.aspx", f => f["txtMoneyBit"] = "6");
+		Assert.Equal("6", Value("基础信息_货币种类", "汇率位数", "货币名称", a));
+
+		Assert.Equal(Info(1513), Refused(j, "moneyclass_add_dialog.aspx", f => { f["txtMoneyName"] = Unique("X"); f["txtMoneySign"] = "X"; f["txtMoneyBit"] = "12"; f["txtMoneyError"] = "0.1"; }));
+		Delete(j, "货币名称", c, "moneyclass_top");
+		Assert.Equal(0, Count("基础信息_货币种类", "货币名称", c));
+	}
+
+	[Fact]
+	public void Exchange_rates_are_added_with_the_date_picker_and_edited()
+	{
+		var b = fx.Login();
+		var j = Open(b, "exchangerate");
+		string a = Unique("美元"), c = Unique("欧元");
+		// 日期: a double-click posts the dialog back, which opens the date picker; the picked day comes back in the field
+		var frame = OpenDialog(j.Top, "btnAdd", "exchangerate_add_dialog.aspx");
+		var f = frame.Form();
+		f["ondblclick"] = "true";
+		var r = f.Submit();
+		Assert.True(r.HasScript("FinanceInfo_date_dialog.aspx"), string.Join("\n", r.Scripts));
+		var cal = r.Get("FinanceInfo_date_dialog.aspx").Frame("frame_dialog");
+		var picked = cal.Form().PostBack("Calendar1", DayOf(new DateTime(2031, 3, 15)));
+		Assert.True(Returned(picked));
+		var back = r.Form();
+		back["ondblclick"] = "null";
+		r = back.Submit();
+		Assert.Equal("2031/3/15", r.Form()["txtDate"]);
+		SaveDialog(r, "btnSave", g => { g["txtName"] = a; g["txtSquen"] = "3"; g["txtType"] = "1"; g["txtValue"] = "6.85"; });
+		Add(j, "exchangerate_add_dialog.aspx", g => { g["txtName"] = c; g["txtSquen"] = "3"; g["txtType"] = "1"; g["txtDate"] = "2031-3-1"; g["txtValue"] = "7.9"; });
+		j.Main = j.Main.Form().Submit();
+		Assert.True(RowIndex(j.Main, "货币名称", c) >= 0, j.Main.Text);
+		Assert.Equal(new DateTime(2031, 3, 15), fx.Scalar<DateTime>("SELECT 日期 FROM 基础信息_货币汇率 WHERE 货币名称 = @k", ("@k", a)));
+
+		Edit(j, "货币名称", a, "exchangerate_edit_dialog.aspx", g => g["txtValue"] = "6.9");
+		Assert.Equal(6.9, fx.Scalar<double>("SELECT 汇率值 FROM 基础信息_货币汇率 WHERE 货币名称 = @k", ("@k", a)));
+
+		Delete(j, "货币名称", c, "exchangerate_top");
+		Assert.Equal(0, Count("基础信息_货币汇率", "货币名称", c));
+	}
+
+	[Fact]
+	public void Summaries_are_added_with_a_related_subject()
+	{
+		string code = Unique("");
+		fx.Execute("INSERT INTO 基础信息_会计科目 (科目编码, 科目名称, 科目类型, 级次) VALUES (@c, @n, N'资产', 1)", ("@c", code), ("@n", "现金" + code));
+		var b = fx.Login();
+		var j = Open(b, "summary");
+		string a = Unique("ZY"), c = Unique("ZY");
+		Add(j, "summary_add_dialog.aspx", f => { f["txtID"] = a; f["txtContent"] = "提取备用金"; f.Select("drpSubject", "现金" + code); });
+		Add(j, "summary_add_dialog.aspx", f => { f["txtID"] = c; f["txtContent"] = "支付货款"; });
+		Assert.Equal("现金" + code, Value("基础信息_常用摘要", "相关科目", "摘要编号", a));
+		Assert.True(RowIndex(j.Main, "摘要编号", c) >= 0, j.Main.Text);
+
+		Edit(j, "摘要编号", c, "summary_edit_dialog.aspx", f => f["txtContent"] = "支付材料款");
+		Assert.Equal("支付材料款", Value("基础信息_常用摘要", "摘要正文", "摘要编号", c));
+
+		Delete(j, "摘要编号", c, "summary_top");
+		Assert.Equal(0, Count("基础信息_常用摘要", "摘要编号", c));
+	}
+
+
+	[Fact]
+	public void Voucher_types_are_added_with_subjects_picked_in_the_tree()
+	{
+		string code = SubjectCode();
+		fx.Execute("INSERT INTO 基础信息_会计科目 (科目编码, 科目名称, 科目类型, 级次) VALUES (@c, N'银行存款', N'资产', 1)", ("@c", code));
+		var b = fx.Login();
+		var j = Open(b, "credence");
+		string a = Unique("收"), c = Unique("付");
+		// 受限科目: a double-click opens the subject tree; the ticked subjects come back in the field
+		var f = OpenDialog(j.Top, "btnAdd", "credence_add_dialog.aspx").Form();
+		f["treeclick"] = "true";
+		var r = f.Submit();
+		Assert.True(r.HasScript("credence_tree_dialog.aspx"), string.Join("\n", r.Scripts));
+		var tree = r.Get("credence_tree_dialog.aspx").Frame("frame_dialog");
+		int at = tree.Html.IndexOf("nodedata=\"" + code + "\"");
+		Assert.True(at > 0, tree.Text);
+		var box = System.Text.RegularExpressions.Regex.Match(tree.Html.Substring(at), "name=\"TreeView_chk\" value=\"([^\"]+)\"");
+		var tf = tree.Form();
+		tf.Check("TreeView_chk", true, box.Groups[1].Value);
+		Assert.True(Returned(tf.Toolbar("Toolbar1", "btnSave")));
+		var back = r.Form();
+		back["treeclick"] = "null";
+		r = back.Submit();
+		Assert.Equal(code, r.Form()["txtControlSubject"]);
+		SaveDialog(r, "btnSave", g => { g["txtWord"] = a; g["txtID"] = "1"; g["txtName"] = "收款凭证"; g.Select("ddlLimit", "1"); });
+		j.Main = j.Main.Form().Submit();
+		Add(j, "credence_add_dialog.aspx", g => { g["txtWord"] = c; g["txtID"] = "2"; g["txtName"] = "付款凭证"; g.Select("ddlLimit", "2"); });
+		Assert.Equal(code, Value("基础信息_凭证类别子表", "受限科目", "凭证类别字", a));
+		Assert.True(RowIndex(j.Main, "凭证类别字", c) >= 0, j.Main.Text);
+
+		Edit(j, "凭证类别字", c, "credence_edit_dialog.aspx", g => g["txtName"] = "付款凭证（银行）");
+		Assert.Equal("付款凭证（银行）", Value("基础信息_凭证类别主表", "凭证类别名称", "凭证类别字", c));
+
+		Assert.Equal(Info(1523), Refused(j, "credence_add_dialog.aspx", g => { g["txtWord"] = a; g["txtID"] = "3"; g["txtName"] = "重复"; }));
+		Delete(j, "凭证类别字", c, "credence_top");
+		Assert.Equal(0, Count("基础信息_凭证类别主表", "凭证类别字", c));
+	}
+
+	[Fact]
+	public void Settlement_methods_are_added_level_by_level_in_the_tree()
+	{
+		string top = new Random().Next(10, 99).ToString(), child = top + "01";
+		fx.Execute("DELETE FROM 基础信息_结算方式 WHERE 结算编号 LIKE @t", ("@t", top + "%"));
+		var b = fx.Login();
+		var j = Open(b, "balance");
+		var dialog = OpenDialog(j.Top, "btnAdd", "balance_add_dialog.aspx");
+		SaveDialog(dialog, "btnSave", f => { f["txtID"] = top; f["txtName"] = "支票"; f.Check("radManageID", true, "1"); });
+		// the second level is added under its parent chosen in the tree (link balance_add_right.aspx?txtID=parent)
+		var left = dialog.Get("balance_add_left.aspx");
+		var link = left.Links.First(l => l.Text.StartsWith(top + " "));
+		var right = left.Get(System.Net.WebUtility.HtmlDecode(link.Href));
+		Assert.Equal(top, right.Form()["txtID"]);
+		var bad = right.Form();
+		bad["txtID"] = top + "1";
+		bad["txtName"] = "位数不对";
+		bad.Check("radManageID", true, "0");
+		Assert.Contains(Info(1512), bad.Toolbar("Toolbar1", "btnSave").Alerts);
+		SaveDialog(right, "btnSave", f => { f["txtID"] = child; f["txtName"] = "现金支票"; f.Check("radManageID", true, "0"); });
+		Assert.Equal(1, fx.Scalar<int>("SELECT 结算级次 FROM 基础信息_结算方式 WHERE 结算编号 = @k", ("@k", child)));
+		Assert.True(fx.Scalar<bool>("SELECT 末级标志 FROM 基础信息_结算方式 WHERE 结算编号 = @k", ("@k", top)));
+		j.Main = j.Main.Form().Submit();
+		Assert.True(RowIndex(j.Main, "结算编号", child) >= 0, j.Main.Text);
+
+		Edit(j, "结算编号", top, "balance_edit_dialog.aspx", f => f["txtName"] = "转账支票");
+		Assert.Equal("转账支票", Value("基础信息_结算方式", "结算名称", "结算编号", top));
+		Delete(j, "结算编号", child, "balance_top");
+		Assert.Equal(0, Count("基础信息_结算方式", "结算编号", child));
+	}
+
+	[Fact]
+	public void Chart_of_accounts_shows_each_subject_type_on_its_tab_and_deletes()
+	{
+		string asset = SubjectCode(), debt = SubjectCode();
+		fx.Execute("INSERT INTO 基础信息_会计科目 (科目编码, 科目名称, 科目类型, 级次) VALUES (@c, N'库存现金', N'资产', 1)", ("@c", asset));
+		fx.Execute("INSERT INTO 基础信息_会计科目 (科目编码, 科目名称, 科目类型, 级次) VALUES (@c, N'短期借款', N'负债', 1)", ("@c", debt));
+		var b = fx.Login();
+		var j = Open(b, "subject");
+		Assert.True(RowIndex(j.Main, "科目编码", asset) >= 0, j.Main.Text);
+		Assert.True(RowIndex(j.Main, "科目编码", debt) < 0);
+		var tab = j.Main.Form();
+		tab["TabStrip1"] = "1";
+		j.Main = tab.PostBack("TabStrip1");
+		Assert.True(RowIndex(j.Main, "科目编码", debt) >= 0, j.Main.Text);
+
+		var g = j.Main.Form();                   // the 负债 tab's grid is DataGridPro2
+		g["DataGridPro2_iMouseClickedRowIndex"] = RowIndex(j.Main, "科目编码", debt).ToString();
+		g["DataGridPro2_bCtrl"] = "false";
+		g["DataGridPro2_bShift"] = "false";
+		j.Main = g.Submit();
+		j.Top = j.Top.Form().Submit();
+		ConfirmDelete(j, "subject_top");
+		Assert.Equal(0, Count("基础信息_会计科目", "科目编码", debt));
+		Assert.Equal(1, Count("基础信息_会计科目", "科目编码", asset));
+	}
+
+	[Fact]
+	public void Adding_a_subject_takes_its_start_date_from_the_picker()
+	{
+		string code = SubjectCode();
+		fx.Execute("INSERT INTO 基础信息_会计科目 (科目编码, 科目名称, 科目类型, 级次) VALUES (@c, N'应收账款', N'资产', 1)", ("@c", code));
+		var b = fx.Login();
+		var j = Open(b, "subject");
+		SelectRow(j, "科目编码", code);
+		var r = OpenDialog(j.Top, "btnAdd", "subject_add_dialog.aspx");
+		Assert.Contains("TxtStatrTime_OnDblClick()", r.ById("f29"));
+		var f = r.Form();
+		f["ChooseTime"] = "StartTime";
+		r = f.Submit();
+		Assert.True(r.HasScript("subject_startdate_dialog.aspx"), string.Join("\n", r.Scripts));
+		var cal = r.Get("subject_startdate_dialog.aspx").Frame("frame_dialog");
+		Assert.True(Returned(cal.Form().PostBack("Calendar1", DayOf(new DateTime(2031, 1, 1)))));
+		var back = r.Form();
+		back["ChooseTime"] = "null";
+		Assert.Equal("2031/1/1", back.Submit().Form()["f29"]);
+	}
+
+	static string SubjectCode() => new Random().Next(5000, 9999).ToString();
+
+	static string DayOf(DateTime d) => ((d - new DateTime(2000, 1, 1)).Days).ToString();
+
+	string Info(int n) => fx.Scalar<string>("SELECT 提示内容 FROM 基础信息_信息提示 WHERE 提示编号 = @n", ("@n", n));
 }

@@ -307,7 +307,7 @@ namespace brametra.BaseInfo.FinanceInfo
 				//循环测试
 				for (int i = 1; i < theEncodeRule.Length + 1; i++)
 				{
-					if (arrEncodeRule[i][0] == theLen)
+					if (arrEncodeRule[i][1] == theLen)
 					{
 						if (txtbox.Text.Length != arrEncodeRule[i + 1][1] )
 						{

@@ -10,6 +10,6 @@
 	</HEAD>
 	<frameset cols="200,*" frameSpacing="0" frameBorder="1" border="1">
 		<frame id="frame_left" name="frame_left" src="balance_add_left.aspx" frameBorder="0" scrolling="auto">
-		<frame id="frame_dialog" name="frame_dialog" src="balance_add_right.aspx" frameBorder="0" scrolling="auto">
+		<frame id="frame_dialog" name="frame_dialog" src="balance_add_right.aspx?txtID=" frameBorder="0" scrolling="auto">
 	</frameset>
 </HTML>
