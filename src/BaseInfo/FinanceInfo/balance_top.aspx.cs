@@ -276,7 +276,7 @@ namespace brametra.BaseInfo.FinanceInfo
 			{
 				// A static help file is tried first, then help stored in the database, and only
 				// when both are absent is the "no help" message shown.
-				if (System.IO.File.Exists(Server.MapPath("\\brametra") + "\\help\\BaseInfo\\FinanceInfo\\balance.htm"))
+				if (System.IO.File.Exists(Server.MapPath(Request.ApplicationPath) + "\\help\\BaseInfo\\FinanceInfo\\balance.htm"))
 				{
 					JSUtil.OpenIEWindowRight(this, "../../help/BaseInfo/FinanceInfo/balance.htm", 250);
 				}

@@ -235,7 +235,7 @@ namespace brametra.BaseInfo.FinanceInfo
 			}
 			else if ( sender.ToString() == "ToolbarButton - btnHelp" )
 			{
-				if ( System.IO.File.Exists(Server.MapPath("\\brametra") + "\\help\\BaseInfo\\FinanceInfo\\bank.htm")) 
+				if ( System.IO.File.Exists(Server.MapPath(Request.ApplicationPath) + "\\help\\BaseInfo\\FinanceInfo\\bank.htm")) 
 				{
 					JSUtil.OpenIEWindowRight(this,"../../help/BaseInfo/FinanceInfo/bank.htm",250);
 				}

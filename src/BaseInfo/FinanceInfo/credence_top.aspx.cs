@@ -337,7 +337,7 @@ namespace brametra.BaseInfo.FinanceInfo
 			// is absent.
 			if( sender.ToString() == "ToolbarButton - btnHelp" ) //帮助
 			{
-				if( System.IO.File.Exists( Server.MapPath("\\brametra") + @"\help\BaseInfo\FinanceInfo\credence.htm" ) )
+				if( System.IO.File.Exists( Server.MapPath(Request.ApplicationPath) + @"\help\BaseInfo\FinanceInfo\credence.htm" ) )
 				{
 					JSUtil.OpenIEWindowRight(this, @"../../help/BaseInfo/FinanceInfo/credence.htm", 400);
 				}

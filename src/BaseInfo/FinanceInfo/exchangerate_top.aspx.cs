@@ -276,7 +276,7 @@ namespace brametra.BaseInfo.FinanceInfo
 			{
 				// Looks for a static help page first, then for help stored in the database, and
 				// otherwise shows a not-found message.
-				if(File.Exists(Server.MapPath("\\brametra")+"\\help\\BaseInfo\\FinanceInfo\\exchangerate.htm"))
+				if(File.Exists(Server.MapPath(Request.ApplicationPath)+"\\help\\BaseInfo\\FinanceInfo\\exchangerate.htm"))
 				{
 					JSUtil.OpenIEWindowRight(this,"../../help/BaseInfo/FinanceInfo/exchangerate.htm", 250);
 				}

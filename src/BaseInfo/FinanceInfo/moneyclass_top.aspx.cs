@@ -279,7 +279,7 @@ namespace brametra.BaseInfo.FinanceInfo
 			{
 				// A static help page under the site root is used first, then help from the
 				// database, then a "no help" alert.
-				if(File.Exists(this.Server.MapPath("\\brametra")+"\\help\\BaseInfo\\FinanceInfo\\moneyclass.htm"))
+				if(File.Exists(this.Server.MapPath(Request.ApplicationPath)+"\\help\\BaseInfo\\FinanceInfo\\moneyclass.htm"))
 				{
 					JSUtil.OpenIEWindowRight( this,"../../help/BaseInfo/FinanceInfo/moneyclass.htm",250);
 				}

@@ -308,7 +308,7 @@ namespace brametra.BaseInfo.FinanceInfo
 			{
 				// A static help page is used first; after it, help stored in the database;
 				// otherwise a not-found message.
-				if (File.Exists (Server.MapPath ("\\brametra")+"\\help\\BaseInfo\\FinanceInfo\\payment.htm"))
+				if (File.Exists (Server.MapPath(Request.ApplicationPath)+"\\help\\BaseInfo\\FinanceInfo\\payment.htm"))
 				{
 					JSUtil.OpenIEWindowRight (this,"../../help/BaseInfo/FinanceInfo/payment.htm",250);
 				}

@@ -275,7 +275,7 @@ namespace brametra.BaseInfo.FinanceInfo
 			}
 			else if(sender.ToString() == "ToolbarButton - btnHelp")
 			{
-				if (System.IO.File.Exists(Server.MapPath("\\brametra") +"\\help\\BaseInfo\\FinanceInfo\\subject.htm"))
+				if (System.IO.File.Exists(Server.MapPath(Request.ApplicationPath) +"\\help\\BaseInfo\\FinanceInfo\\subject.htm"))
 				{
 					JSUtil.OpenIEWindowRight(this,"../../help/BaseInfo/FinanceInfo/subject.htm",400);
 				}

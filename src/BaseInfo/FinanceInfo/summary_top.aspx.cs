@@ -238,7 +238,7 @@ namespace brametra.BaseInfo.FinanceInfo
 			else if(sender.ToString() == "ToolbarButton - btnHelp")
 			{
 				//如果帮助存在
-				if(System.IO.File.Exists(Server.MapPath("\\brametra")+"\\help\\BaseInfo\\FinanceInfo\\summary.htm"))
+				if(System.IO.File.Exists(Server.MapPath(Request.ApplicationPath)+"\\help\\BaseInfo\\FinanceInfo\\summary.htm"))
 				{
 					JSUtil.OpenIEWindowRight(this,"../../help/BaseInfo/FinanceInfo/summary.htm",400);
 				}
