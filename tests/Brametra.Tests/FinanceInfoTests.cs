@@ -302,6 +302,16 @@ public class FinanceInfoTests
 		Assert.Equal("2031/1/1", back.Submit().Form()["f29"]);
 	}
 
+
+	[Fact]
+	public void Help_without_a_help_page_says_so_instead_of_failing()
+	{
+		var j = Open(fx.Login(), "payment");
+		var r = j.Top.Form().Toolbar("Toolbar1", "btnHelp");
+		Assert.Equal(200, r.Status);
+		Assert.Contains(Info(1400), r.Alerts);
+	}
+
 	static string SubjectCode() => new Random().Next(5000, 9999).ToString();
 
 	static string DayOf(DateTime d) => ((d - new DateTime(2000, 1, 1)).Days).ToString();
