@@ -168,7 +168,7 @@ public class FinanceInfoTests
 	[Fact]
 	public void Summaries_are_added_with_a_related_subject()
 	{
-		string code = Unique("");
+		string code = SubjectCode();
 		fx.Execute("INSERT INTO 基础信息_会计科目 (科目编码, 科目名称, 科目类型, 级次) VALUES (@c, @n, N'资产', 1)", ("@c", code), ("@n", "现金" + code));
 		var b = fx.Login();
 		var j = Open(b, "summary");
@@ -312,7 +312,9 @@ public class FinanceInfoTests
 		Assert.Contains(Info(1400), r.Alerts);
 	}
 
-	static string SubjectCode() => new Random().Next(5000, 9999).ToString();
+	/// <summary>A first-level subject code (4 digits: rule 124 "4222"), a new one each call.</summary>
+	static int lastCode = 5000 + Environment.TickCount % 4000;
+	static string SubjectCode() => Interlocked.Increment(ref lastCode).ToString();
 
 	static string DayOf(DateTime d) => ((d - new DateTime(2000, 1, 1)).Days).ToString();
 
