@@ -13,12 +13,12 @@ namespace brametra.CommonUtility.xuUtility
 	{
 		protected System.Web.UI.WebControls.Calendar Calendar1;
 
-		private void Page_Load(object sender, System.EventArgs e)
+		private void Calendar1_SelectionChanged(object sender, System.EventArgs e)
 		{
 			// Stores the selected date as a culture-dependent short date string in Session for the
-			// opening form to read. With no selection this is DateTime.MinValue.
+			// opening form to read.
 			Session["Date"]=Calendar1.SelectedDate.ToShortDateString();
-			// Tells the modal opener to submit its form, then closes this popup on every load.
+			// Tells the modal opener to submit its form, then closes this popup.
 			JSUtil.ExecuteBlock(this,"window.returnValue=\"SubmitForm\"");
 			JSUtil.CloseWindow(this);
 		}
@@ -38,7 +38,7 @@ namespace brametra.CommonUtility.xuUtility
 		/// </summary>
 		private void InitializeComponent()
 		{    
-			this.Load += new System.EventHandler(this.Page_Load);
+			this.Calendar1.SelectionChanged += new System.EventHandler(this.Calendar1_SelectionChanged);
 
 		}
 		#endregion
