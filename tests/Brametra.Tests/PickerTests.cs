@@ -35,4 +35,147 @@ public class PickerTests
 			Assert.True(Jobs.Returned(picked), string.Join("\n", picked.Scripts));
 		}
 	}
+
+	static string Key(string prefix) => prefix + Guid.NewGuid().ToString("N").Substring(0, 8).ToUpperInvariant();
+
+	/// <summary>A chooser frameset (frame_top toolbar, frame_main DataGridPro) opened as the dialog is.</summary>
+	static Job OpenChooser(Browser b, string url)
+	{
+		var j = new Job { Entry = b.Get(url) };
+		Assert.Equal(200, j.Entry.Status);
+		j.Top = j.Entry.Frame("frame_top");
+		j.Main = j.Entry.Frame("frame_main");
+		Assert.Equal(200, j.Top.Status);
+		Assert.Equal(200, j.Main.Status);
+		return j;
+	}
+
+	/// <summary>Clicks the row, then 确定: the chooser closes with the row's key as returnValue.</summary>
+	static void Choose(Job j, string header, string key)
+	{
+		Jobs.SelectRow(j, header, key);
+		var r = j.Top.Form().Toolbar("f_toolbar1", "btnConfirm");
+		Assert.True(r.HasScript("window.returnValue='" + key + "'"), string.Join("\n", r.Scripts));
+	}
+
+	/// <summary>退出 closes the chooser and hands nothing back.</summary>
+	static void Cancel(Job j)
+	{
+		var r = j.Top.Form().Toolbar("f_toolbar1", "btnExit");
+		Assert.True(r.HasScript("JSU.close(window);"), string.Join("\n", r.Scripts));
+		Assert.DoesNotContain(r.Scripts, s => s.Contains("window.returnValue='"));
+	}
+
+	[Fact]
+	public void The_account_code_chooser_lists_the_asked_catalog_and_returns_the_chosen_code()
+	{
+		string c1 = Key("C"), c2 = Key("C"), p1 = Key("P");
+		foreach (var (code, catalog) in new[] { (c1, "C"), (c2, "C"), (p1, "P") })
+			fx.Execute("INSERT INTO 基础信息_总账分类 (总帐分类, 类别, 说明) VALUES (@c, @k, N'测试科目')", ("@c", code), ("@k", catalog));
+
+		var j = OpenChooser(fx.Login(), "CommonUtility/comInterface/AccountCode_choose.aspx?sCatalog=C");
+		Assert.Contains(c1, j.Main.Text);
+		Assert.DoesNotContain(p1, j.Main.Text);
+		Choose(j, "总帐分类", c1);
+		Choose(j, "总帐分类", c2);
+		Cancel(j);
+	}
+
+	[Fact]
+	public void The_bank_chooser_searches_and_returns_the_chosen_bank()
+	{
+		string k1 = Key("B"), k2 = Key("B");
+		fx.Execute("INSERT INTO 票据现金_银行编号 (银行编号, 银行名称, 分行名称) VALUES (@a, N'测试银行', @n), (@b, N'测试银行', N'其他支行')",
+			("@a", k1), ("@n", "支行" + k1), ("@b", k2));
+
+		var b = fx.Login();
+		var j = OpenChooser(b, "CommonUtility/comInterface/BankNO_choose.aspx");
+		Assert.Contains(k2, j.Main.Text);
+		// 搜索: the shared search dialog sets the keyword, the top frame submits the grid
+		var opened = j.Top.Form().Toolbar("f_toolbar1", "btnSearch");
+		Assert.True(opened.HasScript("../../BaseInfo/UserManage/sys_user_search_dialog.aspx"), string.Join("\n", opened.Scripts));
+		var search = opened.Get("../../BaseInfo/UserManage/sys_user_search_dialog.aspx").Frame("frame_dialog");
+		var sf = search.Form();
+		sf["txtSearch"] = "支行" + k1;
+		Assert.True(Jobs.Returned(sf.Toolbar("Toolbar1", "btnOK")));
+		j.Top = opened.Form().Submit();
+		j.Main = j.Main.Form().Submit();
+		Assert.Contains(k1, j.Main.Text);
+		Assert.DoesNotContain(k2, j.Main.Text);
+		Choose(j, "银行编号", k1);
+
+		j = OpenChooser(b, "CommonUtility/comInterface/BankNO_choose.aspx");
+		Choose(j, "银行编号", k2);
+		Cancel(j);
+	}
+
+	[Fact]
+	public void The_calendar_chooser_returns_the_clicked_day_itself()
+	{
+		var cal = fx.Login().Get("CommonUtility/comInterface/Calendar_choose.aspx").Frame("frame_main");
+		Assert.Equal(200, cal.Status);
+		Assert.DoesNotContain(cal.Scripts, s => s.Contains("window.returnValue="));
+		Assert.True(PickDay(cal, new DateTime(2026, 3, 7)).HasScript("window.returnValue='2026/3/7'"));
+		Assert.True(PickDay(cal, new DateTime(2026, 11, 30)).HasScript("window.returnValue='2026/11/30'"));
+	}
+
+	[Fact]
+	public void The_dialog_frame_hosts_load_the_named_pages_with_their_parameter()
+	{
+		var b = fx.Login();
+		const string Dir = "CommonUtility/comInterface/";
+		const string Top = "../../BaseInfo/UserManage/sys_jobid_top.aspx", Main = "../../BaseInfo/UserManage/sys_jobid_main.aspx";
+		var hosts = new[]
+		{
+			(Dir + "comFrame.aspx?sTitle=T&sSrc=" + Uri.EscapeDataString(Main + "?x=1"), "main", Main + "?x=1"),
+			(Dir + "MyFrame.aspx?sTitle=T&sSrc=" + Main + "&QueryPara=No=A 1", "frame_main", Main + "?No=A+1"),
+			(Dir + "FormFrame.aspx?sTitle=T&sSrc=" + Main + "&QueryPara=No=A 1", "frame_main", Main + "?No=A+1"),
+			(Dir + "FormFrame.aspx?sTitle=T&sSrc=" + Main, "main", Main),
+			(Dir + "DoubleFormFrame.aspx?sTitle=T&sSrc=" + Top + "," + Main + "&sQueryPara=No=A 1", "frame_main", Main + "?No=A+1"),
+		};
+		foreach (var (url, frame, src) in hosts)
+		{
+			var host = b.Get(url);
+			Assert.Contains((frame, src), host.Frames);
+			Assert.Equal(200, host.Frame(frame).Status);
+		}
+		Assert.Contains(("frame_top", Top + "?No=A+1"), b.Get(hosts[4].Item1).Frames);
+	}
+
+	[Fact]
+	public void The_generic_search_and_filter_dialogs_return_a_where_clause_over_the_named_table()
+	{
+		var b = fx.Login();
+		var search = b.Get("CommonUtility/FlsUtility/Common_Search.aspx?szTableName=" + Uri.EscapeDataString("票据现金_银行编号"));
+		Assert.Contains("票据现金_银行编号", search.TextById("Label_TableName"));
+		var sf = search.Form();
+		sf["TextBox_Key"] = "O'K";
+		var found = sf.Click("Button_OK");
+		Assert.True(found.HasScript("window.returnValue = \"([票据现金_银行编号].分行名称 Like '%O''K%' Or [票据现金_银行编号].银行名称 Like '%O''K%' Or [票据现金_银行编号].银行编号 Like '%O''K%')\""),
+			string.Join("\n", found.Scripts));
+
+		var filter = b.Get("CommonUtility/FlsUtility/Common_Filter.aspx?szTableName=" + Uri.EscapeDataString("基础信息_总账分类"));
+		var f = filter.Form();
+		f.Select("DropDownList_FieldName", "类别");
+		f.Select("DropDownList_Condition", "=");
+		f["TextBox_Content"] = "C";
+		var one = f.Click("Button_Insert");
+		f = one.Form();
+		f.Select("DropDownList_Connector", "Or");
+		f.Select("DropDownList_FieldName", "总帐分类");
+		f.Select("DropDownList_Condition", "Like");
+		f["TextBox_Content"] = "1";
+		var two = f.Click("Button_Insert");
+		const string Where = "[基础信息_总账分类].类别 = 'C' Or [基础信息_总账分类].总帐分类 Like '%1%'";
+		Assert.Equal(Where, two.Form()["TextBox_Answer"]);
+		// a NULL compared other than by 等于 is refused with message 2026
+		f = two.Form();
+		f.Select("DropDownList_Condition", "<>");
+		f["TextBox_Content"] = "NULL";
+		var refused = f.Click("Button_Insert");
+		Assert.Contains(fx.Scalar<string>("SELECT 提示内容 FROM 基础信息_信息提示 WHERE 提示编号 = 2026"), refused.Html);
+		Assert.Equal(Where, refused.Form()["TextBox_Answer"]);
+		Assert.True(refused.Form().Click("Button_OK").HasScript("window.returnValue = \"" + Where + "\""));
+		Assert.True(refused.Form().Click("Button_Cancel").HasScript("window.returnValue = \"\""));
+	}
 }
