@@ -267,7 +267,7 @@ namespace brametra.BaseInfo.SoftwareInfo
 
 				if (tbFilter.Text=="筛选")
 				{
-					JSUtil.OpenDialog(this, "parameter_filter_dialog.aspx", 350, 250, "parameter_top");
+					JSUtil.OpenDialog(this, "../UserManage/parameter_filter_dialog.aspx", 350, 250, "parameter_top");
 				}
 
 				else
@@ -290,7 +290,7 @@ namespace brametra.BaseInfo.SoftwareInfo
 
 			else if (sender.ToString()=="ToolbarButton - btnEdit")
 			{
-				JSUtil.OpenDialog(this, "parameter_edit_dialog.aspx", 250, 300, "parent.frames[\"frame_main\"].parameter_main");
+				JSUtil.OpenDialog(this, "../UserManage/parameter_edit_dialog.aspx", 250, 300, "parent.frames[\"frame_main\"].parameter_main");
 			}
 
 			else if (sender.ToString()=="ToolbarButton - btnDelete")
