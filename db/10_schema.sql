@@ -2517,7 +2517,7 @@ GO
 
 CREATE TABLE [系统数据_管理知识] (
 	[自动编号] uniqueidentifier NOT NULL DEFAULT NEWID(),
-	[知识编号] nvarchar(20) NULL,
+	[知识编号] int IDENTITY(1,1) NOT NULL,
 	[知识内容] nvarchar(4000) NULL,
 	[知识标题] nvarchar(100) NULL,
 	CONSTRAINT [PK_系统数据_管理知识] PRIMARY KEY ([自动编号])
