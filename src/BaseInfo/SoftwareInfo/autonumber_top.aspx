@@ -12,7 +12,7 @@
 	<body leftMargin="0" topMargin="0" scroll="no" MS_POSITIONING="FlowLayout">
 		<form id="autonumber_top" method="post" runat="server">
 			<iewc:Toolbar id="Toolbar1" runat="server" Width="100%">
-				<iewc:ToolbarButton id="btnSearch" Text="搜索" ImageUrl="~/images/search.png"></iewc:ToolbarButton>
+				<iewc:ToolbarButton id="btnSearch" Text="搜索" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
 				<iewc:ToolbarSeparator></iewc:ToolbarSeparator>
 				<iewc:ToolbarButton id="btnAdd" Text="增加" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
 				<iewc:ToolbarButton id="btnEdit" Text="修改" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>

@@ -1,0 +1,348 @@
+using Xunit;
+using static Brametra.Tests.Jobs;
+
+namespace Brametra.Tests;
+
+/// <summary>
+/// BaseInfo/SoftwareInfo (软件信息): system parameters, document numbering, fiscal periods, report files and
+/// the management knowledge base, each driven from the menu through its frames as the pages' script would.
+/// </summary>
+[Collection("brametra")]
+public class SoftwareInfoTests
+{
+	const string Dir = "BaseInfo/SoftwareInfo/";
+	const string Group = "软件信息";
+	readonly BrametraFixture fx;
+	public SoftwareInfoTests(BrametraFixture fx) { this.fx = fx; }
+
+	static string Unique(string prefix) => prefix + Guid.NewGuid().ToString("N").Substring(0, 6);
+
+	static Job Open(Browser b, string entry) => Jobs.Open(b, Group, Dir + entry);
+
+	/// <summary>A page's form posted to its own page with a query (the markup's onblur/ondblclick script).</summary>
+	static Page PostTo(Page page, string query, Action<Form> fill = null)
+	{
+		var f = page.Form();
+		fill?.Invoke(f);
+		var r = page.Browser.Post(new Uri(page.Url, page.Url.AbsolutePath.Substring(page.Url.AbsolutePath.LastIndexOf('/') + 1) + "?" + query), f.Fields);
+		Assert.Equal(200, r.Status);
+		return r;
+	}
+
+	// ---------------------------------------------------------------- 参数规则维护
+
+	[Fact]
+	public void Parameter_add_takes_the_next_number_edit_and_delete()
+	{
+		var b = fx.Login();
+		var name = Unique("参数");
+		int next = fx.Scalar<int>("SELECT MAX(参数编号) FROM 系统数据_参数规则") + 1;
+		var j = Open(b, "parameter.aspx");
+		SaveDialog(OpenDialog(j.Top, "btnAdd", "parameter_add_dialog.aspx"), "btnSave", f =>
+		{
+			f["txtParaName"] = name;
+			f["txtParaStyle"] = "字符";
+			f["txtParaSetup"] = "A";
+			f["txtParaDefault"] = "B";
+			f["RadioButtonList1"] = "否";
+		});
+		j.Main = j.Main.Form().Submit();
+		var row = fx.Query("SELECT 名称, 设置值, 是否可见, 是否有效 FROM 系统数据_参数规则 WHERE 参数编号 = @n", ("@n", next));
+		Assert.Equal(name, row.Rows[0][0]);
+		Assert.False((bool)row.Rows[0][2]);
+		Assert.True((bool)row.Rows[0][3]);
+
+		SelectRow(j, "参数编号", next.ToString());
+		var frame = OpenDialog(j.Top, "btnEdit", "../UserManage/parameter_edit_dialog.aspx");
+		Assert.Equal("A", frame.Form()["txtParaSetup"]);
+		SaveDialog(frame, "btnSave", f => f["txtParaSetup"] = "C");
+		j.Main = j.Main.Form().Submit();
+		Assert.Equal("C", fx.Scalar<string>("SELECT 设置值 FROM 系统数据_参数规则 WHERE 参数编号 = @n", ("@n", next)));
+
+		SelectRow(j, "参数编号", next.ToString());
+		ConfirmDelete(j, "parameter_top");
+		Assert.Equal(0, fx.Scalar<int>("SELECT COUNT(*) FROM 系统数据_参数规则 WHERE 参数编号 = @n", ("@n", next)));
+	}
+
+	[Fact]
+	public void Parameter_change_takes_effect_where_the_program_reads_it()
+	{
+		var b = fx.Login();
+		var old = fx.Scalar<string>("SELECT 设置值 FROM 系统数据_参数规则 WHERE 参数编号 = 142");
+		var text = Unique("菜单");
+		try
+		{
+			var j = Open(b, "parameter.aspx");
+			SelectRow(j, "参数编号", "142");                 // 菜单树名称, read by Left.aspx
+			SaveDialog(OpenDialog(j.Top, "btnEdit", "../UserManage/parameter_edit_dialog.aspx"), "btnSave", f => f["txtParaSetup"] = text);
+			Assert.Contains(text, b.Get("Left.aspx").Text);
+
+			// an empty name is refused and changes nothing
+			SelectRow(j, "参数编号", "142");
+			var r = OpenDialog(j.Top, "btnEdit", "../UserManage/parameter_edit_dialog.aspx").Form();
+			r["txtParaName"] = "";
+			r["txtParaSetup"] = "X";
+			Assert.Contains("名称不能为空！！", r.Toolbar("Toolbar1", "btnSave").Alerts);
+			Assert.Equal(text, fx.Scalar<string>("SELECT 设置值 FROM 系统数据_参数规则 WHERE 参数编号 = 142"));
+		}
+		finally
+		{
+			fx.Execute("UPDATE 系统数据_参数规则 SET 设置值 = @v WHERE 参数编号 = 142", ("@v", old));
+		}
+	}
+
+	// ---------------------------------------------------------------- 管理知识维护
+
+	[Fact]
+	public void Lore_add_two_edit_and_delete()
+	{
+		var b = fx.Login();
+		var t1 = Unique("知识");
+		var t2 = Unique("知识");
+		var j = Open(b, "lore.aspx");
+		var frame = OpenDialog(j.Top, "btnAdd", "lore_add_dialog.aspx");
+		var f = frame.Form();
+		f["txtTitle"] = t1;
+		f["txtContent"] = "内容一";
+		frame = f.Toolbar("Toolbar1", "btnNext");               // 下一条: saved, the dialog stays open
+		Assert.Empty(frame.Alerts);
+		SaveDialog(frame, "btnSave", g => g["txtTitle"] = t2);
+		j.Main = j.Main.Form().Submit();
+		var id1 = fx.Scalar<int>("SELECT 知识编号 FROM 系统数据_管理知识 WHERE 知识标题 = @t", ("@t", t1));
+		var id2 = fx.Scalar<int>("SELECT 知识编号 FROM 系统数据_管理知识 WHERE 知识标题 = @t", ("@t", t2));
+		Assert.NotEqual(id1, id2);
+		Assert.True(RowIndex(j.Main, "知识标题", t2) >= 0, j.Main.Text);
+
+		SelectRow(j, "知识编号", id1.ToString());
+		frame = OpenDialog(j.Top, "btnEdit", "lore_edit_dialog.aspx");
+		Assert.Equal(t1, frame.Form()["txtTitle"]);
+		SaveDialog(frame, "btnSave", g => g["txtContent"] = "改过的内容");
+		j.Main = j.Main.Form().Submit();
+		Assert.Equal("改过的内容", fx.Scalar<string>("SELECT 知识内容 FROM 系统数据_管理知识 WHERE 知识编号 = @n", ("@n", id1)));
+
+		SelectRow(j, "知识编号", id1.ToString());
+		ConfirmDelete(j, "lore_top");
+		Assert.Equal(0, fx.Scalar<int>("SELECT COUNT(*) FROM 系统数据_管理知识 WHERE 知识编号 = @n", ("@n", id1)));
+		Assert.Equal(1, fx.Scalar<int>("SELECT COUNT(*) FROM 系统数据_管理知识 WHERE 知识编号 = @n", ("@n", id2)));
+	}
+
+	// ---------------------------------------------------------------- 报表文件维护
+
+	[Fact]
+	public void Report_add_duplicate_refused_edit_and_delete()
+	{
+		var b = fx.Login();
+		var file = Unique("R") + ".rpt";
+		var j = Open(b, "report.aspx");
+		SaveDialog(OpenDialog(j.Top, "btnAdd", "report_add_dialog.aspx"), "btnSave", f =>
+		{
+			f["txtReportFile"] = file;
+			f["txtReportName"] = "测试报表";
+			f["txtTransferReport"] = "Print/test.aspx";
+		});
+		j.Main = j.Main.Form().Submit();
+		Assert.Equal("测试报表", fx.Scalar<string>("SELECT 报表名称 FROM 系统数据_报表文件 WHERE 报表文件 = @f", ("@f", file)));
+
+		var f2 = OpenDialog(j.Top, "btnAdd", "report_add_dialog.aspx").Form();
+		f2["txtReportFile"] = file;
+		f2["txtReportName"] = "重复";
+		f2["txtTransferReport"] = "x.aspx";
+		Assert.Contains("报表文件已经存在，请重新输入！", f2.Toolbar("Toolbar1", "btnSave").Alerts);
+		f2["txtReportFile"] = Unique("R");
+		f2["txtTransferReport"] = "";
+		Assert.Contains("调用文件不能为空！", f2.Toolbar("Toolbar1", "btnSave").Alerts);
+		Assert.Equal(1, fx.Scalar<int>("SELECT COUNT(*) FROM 系统数据_报表文件 WHERE 报表文件 = @f OR 报表名称 = N'重复'", ("@f", file)));
+
+		SelectRow(j, "报表文件", file);
+		var frame = OpenDialog(j.Top, "btnEdit", "report_edit_dialog.aspx");
+		Assert.Equal(file, frame.Form()["txtReportFile"]);
+		SaveDialog(frame, "btnSave", f => f["txtReportName"] = "改过的报表");
+		j.Main = j.Main.Form().Submit();
+		Assert.Equal("改过的报表", fx.Scalar<string>("SELECT 报表名称 FROM 系统数据_报表文件 WHERE 报表文件 = @f", ("@f", file)));
+
+		SelectRow(j, "报表文件", file);
+		ConfirmDelete(j, "report_top");
+		Assert.Equal(0, fx.Scalar<int>("SELECT COUNT(*) FROM 系统数据_报表文件 WHERE 报表文件 = @f", ("@f", file)));
+	}
+
+	// ---------------------------------------------------------------- 单据编号/单据用户设置
+
+	/// <summary>A document kind (级数 1 row; no page makes these) chosen in the left tree: the grid
+	/// of its prefixes, and the top frame the grid submits.</summary>
+	Job OpenKind(Browser b, string kind)
+	{
+		fx.Execute("INSERT INTO 系统数据_单据编号 (组别, 级数, 说明) VALUES (@g, 1, @d)", ("@g", kind), ("@d", "测试单据" + kind));
+		var j = Open(b, "autonumber.aspx");
+		var left = j.Entry.Frame("frame_left");
+		var link = left.Links.First(l => l.Href.Contains("autonumber_main.aspx?ID=" + kind));
+		j.Main = left.Get(System.Net.WebUtility.HtmlDecode(link.Href));
+		Assert.True(j.Main.HasScript("autonumber_top"), string.Join("\n", j.Main.Scripts));
+		j.Top = j.Top.Form().Submit();
+		return j;
+	}
+
+	/// <summary>增加 in the top frame: the grid gets an input row.</summary>
+	static void AddRow(Job j)
+	{
+		var r = j.Top.Form().Toolbar("Toolbar1", "btnAdd");
+		Assert.True(r.HasScript("autonumber_main"), string.Join("\n", r.Scripts));
+		j.Top = r;
+		j.Main = j.Main.Form().Submit();
+		Assert.Contains("name=\"txt1\"", j.Main.Html);
+	}
+
+	/// <summary>保存 in the top frame's second toolbar: the grid saves the input row.</summary>
+	static void SaveRow(Job j, Action<Form> fill)
+	{
+		var f = j.Main.Form();
+		fill(f);
+		j.Top = j.Top.Form().Toolbar("Toolbar2", "btnSave");
+		j.Main = f.Submit();
+		Assert.Equal(200, j.Main.Status);
+		if (j.Main.HasScript("autonumber_top"))                         // refused: the grid keeps the 保存 toolbar
+			j.Top = j.Top.Form().Submit();
+	}
+
+	[Fact]
+	public void Autonumber_add_prefixes_with_their_users_and_delete()
+	{
+		var b = fx.Login();
+		var kind = Unique("K");
+		fx.Execute("INSERT INTO 基础信息_员工编号 (员工编号, 用户帐号, 员工姓名) VALUES (@e, @u, N'编号员')", ("@e", kind), ("@u", kind));
+		var j = OpenKind(b, kind);
+
+		// first prefix, with two users set in 单据用户 (设定 on the input row)
+		AddRow(j);
+		var f = j.Main.Form();
+		f["txt1"] = "AA";
+		f["txt2"] = "5";
+		f["txt3"] = "9999";
+		f["txt4"] = "第一种";
+		var button = j.Main.Document.QuerySelectorAll("input[type=submit]").Select(e => e.GetAttribute("name")).Last(n => n.EndsWith("btn"));
+		var clicked = f.Click(button);
+		Assert.True(clicked.HasScript("proof_users_dialog.aspx"), string.Join("\n", clicked.Scripts));
+		var dialog = clicked.Get("proof_users_dialog.aspx");
+		var top = dialog.Frame("frame_top");
+		var main = dialog.Frame("frame_main");
+		foreach (var user in new[] { "admin", kind })
+		{
+			top = top.Form().Toolbar("Toolbar1", "btnAdd");
+			main = PostTo(main, "OnblurID=false");                    // the action the page's script leaves
+			main = PostTo(main, "OnblurID=true", g => g["userID"] = user);   // blur: the account's name is looked up
+			Assert.Empty(main.Alerts);
+		}
+		top = top.Form().Toolbar("Toolbar1", "btnSave");
+		main = PostTo(main, "OnblurID=false");
+		Assert.True(Returned(main), string.Join(" | ", main.Alerts) + main.Text);
+		j.Main = clicked.Form().Submit();                               // the dialog's opener form
+		SaveRow(j, g => { });
+		Assert.Empty(j.Main.Alerts);
+		var row = fx.Query("SELECT 当前编号, 结束编号, 说明, 缺省, 禁用 FROM 系统数据_单据编号 WHERE 组别 = @g AND 级数 = 2 AND 前缀 = N'AA'", ("@g", kind));
+		Assert.Equal(1, row.Rows.Count);
+		Assert.Equal(5, row.Rows[0][0]);
+		Assert.Equal(9999, row.Rows[0][1]);
+		Assert.Equal("第一种", row.Rows[0][2]);
+		var users = fx.Query("SELECT 用户帐号, 员工姓名 FROM 系统数据_单据用户 WHERE 组别 = @g AND 前缀 = N'AA' ORDER BY 用户帐号", ("@g", kind));
+		Assert.Equal(new[] { "admin", kind }, users.Rows.Cast<System.Data.DataRow>().Select(r => r[0].ToString()).OrderBy(s => s).ToArray());
+		Assert.Contains("编号员", users.Rows.Cast<System.Data.DataRow>().Select(r => r[1].ToString()));
+
+		// second prefix; a repeated prefix is refused
+		AddRow(j);
+		SaveRow(j, g => { g["txt1"] = "AA"; g["txt2"] = "1"; g["txt3"] = "99"; g["txt4"] = ""; });
+		Assert.Contains("前缀不能重复！", j.Main.Alerts);
+		SaveRow(j, g => { g["txt1"] = "BB"; g["txt2"] = "1"; g["txt3"] = "99"; g["txt4"] = ""; });
+		Assert.Empty(j.Main.Alerts);
+		Assert.Equal(2, fx.Scalar<int>("SELECT COUNT(*) FROM 系统数据_单据编号 WHERE 组别 = @g AND 级数 = 2", ("@g", kind)));
+
+		SelectRow(j, "前缀", "AA");
+		ConfirmDelete(j, "autonumber_top");
+		Assert.Equal(0, fx.Scalar<int>("SELECT COUNT(*) FROM 系统数据_单据编号 WHERE 组别 = @g AND 前缀 = N'AA'", ("@g", kind)));
+		Assert.Equal(0, fx.Scalar<int>("SELECT COUNT(*) FROM 系统数据_单据用户 WHERE 组别 = @g AND 前缀 = N'AA'", ("@g", kind)));
+		Assert.Equal(1, fx.Scalar<int>("SELECT COUNT(*) FROM 系统数据_单据编号 WHERE 组别 = @g AND 前缀 = N'BB'", ("@g", kind)));
+	}
+
+	[Fact]
+	public void Autonumber_edit_changes_the_range_and_refuses_an_end_below_the_current_number()
+	{
+		var b = fx.Login();
+		var kind = Unique("K");
+		var j = OpenKind(b, kind);
+		AddRow(j);
+		SaveRow(j, g => { g["txt1"] = "CC"; g["txt2"] = "1"; g["txt3"] = "500"; g["txt4"] = ""; });
+
+		SelectRow(j, "前缀", "CC");
+		j.Top = j.Top.Form().Toolbar("Toolbar1", "btnEdit");
+		j.Main = j.Main.Form().Submit();
+		Assert.Contains("name=\"t2\"", j.Main.Html);
+		SaveRow(j, g => { g["t2"] = "50"; g["t3"] = "20"; g["t4"] = ""; });
+		Assert.Contains("当前编号必须大于结束编号！", j.Main.Alerts);
+		SaveRow(j, g => { g["t2"] = "50"; g["t3"] = "800"; g["t4"] = "改过"; });
+		Assert.Empty(j.Main.Alerts);
+		var row = fx.Query("SELECT 当前编号, 结束编号, 说明 FROM 系统数据_单据编号 WHERE 组别 = @g AND 前缀 = N'CC'", ("@g", kind));
+		Assert.Equal(50, row.Rows[0][0]);
+		Assert.Equal(800, row.Rows[0][1]);
+		Assert.Equal("改过", row.Rows[0][2]);
+	}
+
+	// ---------------------------------------------------------------- 系统期间设置
+
+	[Fact]
+	public void Period_add_a_year_refuse_it_twice_and_delete()
+	{
+		var b = fx.Login();
+		int year = 2100 + Random.Shared.Next(800);
+		var j = Open(b, "period.aspx");
+		void Add(Action<Form> fill)
+		{
+			j.Top = j.Top.Form().Toolbar("Toolbar1", "btnAdd");
+			j.Main = j.Main.Form().Submit();
+			Assert.Contains("name=\"start12\"", j.Main.Html);
+			var f = j.Main.Form();
+			f.Select("DropDownList1", "仓储库存系统");
+			f["txt_Year"] = year.ToString();
+			for (int m = 1; m <= 12; m++)
+			{
+				f["start" + (m - 1)] = $"{year}-{m}-1";
+				f["end" + (m - 1)] = new DateTime(year, m, DateTime.DaysInMonth(year, m)).ToString("yyyy-M-d");
+			}
+			fill(f);
+			j.Top = j.Top.Form().Toolbar("Toolbar1", "btnSave");
+			j.Main = f.Submit();
+			if (j.Main.HasScript("period_top"))                         // saved: the grid refreshes the toolbar
+				j.Top = j.Top.Form().Submit();
+		}
+		int Count() => fx.Scalar<int>("SELECT COUNT(*) FROM 系统数据_系统期间 WHERE 系统编号 = 'INV' AND 年度 = @y", ("@y", year));
+
+		Add(f => f["end1"] = $"{year}-3-5");                       // February overlaps March
+		Assert.Contains(j.Main.Alerts, a => a.StartsWith("出现系统设定期间重复"));
+		Assert.Equal(0, Count());
+		j.Top = j.Top.Form().Toolbar("Toolbar1", "btnQuit");
+		j.Main = j.Main.Form().Submit();
+
+		Add(f => { });
+		Assert.Empty(j.Main.Alerts);
+		Assert.Equal(12, Count());
+		Assert.Equal(new DateTime(year, 2, 1), fx.Scalar<DateTime>("SELECT 开始日期 FROM 系统数据_系统期间 WHERE 系统编号 = 'INV' AND 年度 = @y AND 月份 = 2", ("@y", year)));
+
+		Add(f => { });
+		Assert.Contains("此年度的期间已经存在。若需要请修改或删除后重建。", j.Main.Alerts);
+		Assert.Equal(12, Count());
+		j.Top = j.Top.Form().Toolbar("Toolbar1", "btnQuit");
+		j.Main = j.Main.Form().Submit();
+
+		// choose the year in the left grid, then 删除
+		var left = j.Entry.Frame("frame_left");
+		int index = RowIndex(left, "年度", year.ToString());
+		Assert.True(index >= 0, left.Text);
+		var lf = left.Form();
+		lf["DataGridPro1_iMouseClickedRowIndex"] = index.ToString();
+		lf["DataGridPro1_bCtrl"] = "false";
+		lf["DataGridPro1_bShift"] = "false";
+		left = lf.Submit();
+		j.Main = j.Main.Form().Submit();
+		Assert.Contains("value=\"" + year + "\"", j.Main.ById("txt_Year"));
+		j.Top = j.Top.Form().Submit();
+		ConfirmDelete(j, "period_top");
+		Assert.Equal(0, Count());
+	}
+}
