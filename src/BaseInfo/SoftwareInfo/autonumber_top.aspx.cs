@@ -259,7 +259,7 @@ namespace brametra.BaseInfo.SoftwareInfo
 
 			if (sender.ToString() == "ToolbarButton - btnHelp")
 			{
-				if ( System.IO.File.Exists(Server.MapPath("\\brametra") + "\\help\\BaseInfo\\SoftwareInfo\\autonumber.htm") )
+				if ( System.IO.File.Exists(Server.MapPath(Request.ApplicationPath) + "\\help\\BaseInfo\\SoftwareInfo\\autonumber.htm") )
 					JSUtil.OpenIEWindowRight(this, Request.ApplicationPath + "/help/BaseInfo/SoftwareInfo/autonumber.htm", 250 );
 				else if ( DBUtil.IsHelpExists("BaseInfo/SoftwareInfo/autonumber.aspx") )
 					JSUtil.OpenIEWindowRight(this, Request.ApplicationPath + "/CommonPage/help.aspx?FileName=BaseInfo/SoftwareInfo/autonumber.aspx", 250 );

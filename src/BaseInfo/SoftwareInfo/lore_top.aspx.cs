@@ -278,7 +278,7 @@ namespace brametra.BaseInfo.SoftwareInfo
             }
             if(sender.ToString()=="ToolbarButton - btnHelp")
             {
-                if(System.IO.File.Exists(Server.MapPath("\\brametra")+"\\help\\BaseInfo\\SoftwareInfo\\lore.htm"))
+                if(System.IO.File.Exists(Server.MapPath(Request.ApplicationPath)+"\\help\\BaseInfo\\SoftwareInfo\\lore.htm"))
                 {
                     JSUtil.OpenIEWindowRight(this,Request.ApplicationPath+"/help/BaseInfo/SoftwareInfo/lore.htm",250);
                 }

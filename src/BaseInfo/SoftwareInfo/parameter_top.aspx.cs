@@ -337,7 +337,7 @@ namespace brametra.BaseInfo.SoftwareInfo
 			{
 				// A static help page under the site is preferred; the database help entry is tried
 				// only when that file is absent.
-				if(System.IO.File.Exists(Server.MapPath("\\brametra")+ "\\help\\BaseInfo\\SoftwareInfo\\parameter.htm"))
+				if(System.IO.File.Exists(Server.MapPath(Request.ApplicationPath)+ "\\help\\BaseInfo\\SoftwareInfo\\parameter.htm"))
 				{
 					JSUtil.OpenIEWindowRight(this, Request.ApplicationPath + "/help/BaseInfo/SoftwareInfo/parameter.htm", 250);
 					return;

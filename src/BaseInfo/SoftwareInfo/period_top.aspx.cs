@@ -187,7 +187,7 @@ namespace brametra.BaseInfo.SoftwareInfo
             if (sender.ToString() == "ToolbarButton - btnHelp")
             {
                 ViewState.Add("theToolbarButtonClick", false);
-                if (System.IO.File.Exists(Server.MapPath(@"\brametra") + @"\help\BaseInfo\SoftwareInfo\period.htm"))
+                if (System.IO.File.Exists(Server.MapPath(Request.ApplicationPath) + @"\help\BaseInfo\SoftwareInfo\period.htm"))
                 {
                     JSUtil.OpenIEWindowRight(this, Request.ApplicationPath + "/help/BaseInfo/SoftwareInfo/period.htm", 250);
                 }

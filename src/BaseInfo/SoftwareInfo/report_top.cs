@@ -262,7 +262,7 @@ namespace brametra.BaseInfo.SoftwareInfo
 			}
 			else if(sender.ToString()=="ToolbarButton - btnHelp")
 			{
-				if(System.IO.File.Exists(Server.MapPath ("\\brametra") + "\\help\\BaseInfo\\SoftwareInfo\\report.htm" ))
+				if(System.IO.File.Exists(Server.MapPath(Request.ApplicationPath) + "\\help\\BaseInfo\\SoftwareInfo\\report.htm" ))
 				{
 					JSUtil.OpenIEWindowRight(this,Request.ApplicationPath+"/help/BaseInfo/SoftwareInfo/report.htm" ,250);
 				}
