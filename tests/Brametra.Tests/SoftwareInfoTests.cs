@@ -160,6 +160,8 @@ public class SoftwareInfoTests
 		j.Main = j.Main.Form().Submit();
 		Assert.Equal("改过的报表", fx.Scalar<string>("SELECT 报表名称 FROM 系统数据_报表文件 WHERE 报表文件 = @f", ("@f", file)));
 
+		Assert.Contains("本页面暂时没有帮助信息。", j.Top.Form().Toolbar("Toolbar1", "btnHelp").Alerts);
+
 		SelectRow(j, "报表文件", file);
 		ConfirmDelete(j, "report_top");
 		Assert.Equal(0, fx.Scalar<int>("SELECT COUNT(*) FROM 系统数据_报表文件 WHERE 报表文件 = @f", ("@f", file)));
@@ -330,18 +332,36 @@ public class SoftwareInfoTests
 		j.Top = j.Top.Form().Toolbar("Toolbar1", "btnQuit");
 		j.Main = j.Main.Form().Submit();
 
-		// choose the year in the left grid, then 删除
-		var left = j.Entry.Frame("frame_left");
-		int index = RowIndex(left, "年度", year.ToString());
-		Assert.True(index >= 0, left.Text);
-		var lf = left.Form();
-		lf["DataGridPro1_iMouseClickedRowIndex"] = index.ToString();
-		lf["DataGridPro1_bCtrl"] = "false";
-		lf["DataGridPro1_bShift"] = "false";
-		left = lf.Submit();
+		// choose the year in the left grid (it submits the grid and the toolbar)
+		void Choose()
+		{
+			var left = j.Entry.Frame("frame_left");
+			int index = RowIndex(left, "年度", year.ToString());
+			Assert.True(index >= 0, left.Text);
+			var lf = left.Form();
+			lf["DataGridPro1_iMouseClickedRowIndex"] = index.ToString();
+			lf["DataGridPro1_bCtrl"] = "false";
+			lf["DataGridPro1_bShift"] = "false";
+			lf.Submit();
+			j.Main = j.Main.Form().Submit();
+			Assert.Contains("value=\"" + year + "\"", j.Main.ById("txt_Year"));
+			j.Top = j.Top.Form().Submit();
+		}
+		Choose();
+
+		// 修改: the year's dates come back in the inputs; December is shortened and the year rewritten
+		j.Top = j.Top.Form().Toolbar("Toolbar1", "btnEdit");
 		j.Main = j.Main.Form().Submit();
-		Assert.Contains("value=\"" + year + "\"", j.Main.ById("txt_Year"));
-		j.Top = j.Top.Form().Submit();
+		var e = j.Main.Form();
+		Assert.Equal(new DateTime(year, 12, 1), DateTime.Parse(e["start11"]));
+		e["end11"] = $"{year}-12-25";
+		j.Top = j.Top.Form().Toolbar("Toolbar1", "btnSave");
+		j.Main = e.Submit();
+		Assert.Empty(j.Main.Alerts);
+		j.Top = j.Top.Form().Submit();                                // saved: the grid refreshes the toolbar
+		Assert.Equal(12, Count());
+		Assert.Equal(new DateTime(year, 12, 25), fx.Scalar<DateTime>("SELECT 结束日期 FROM 系统数据_系统期间 WHERE 系统编号 = 'INV' AND 年度 = @y AND 月份 = 12", ("@y", year)));
+		Choose();
 		ConfirmDelete(j, "period_top");
 		Assert.Equal(0, Count());
 	}
