@@ -59,7 +59,8 @@ public class SoftwareInfoTests
 		j.Main = j.Main.Form().Submit();
 		Assert.Equal("C", fx.Scalar<string>("SELECT 设置值 FROM 系统数据_参数规则 WHERE 参数编号 = @n", ("@n", next)));
 
-		SelectRow(j, "参数编号", next.ToString());
+		SelectRow(j, "参数编号", next.ToString());                    // one row chosen: 增加 copies it
+		Assert.Equal(name + "(复制1)", OpenDialog(j.Top, "btnAdd", "parameter_add_dialog.aspx").Form()["txtParaName"]);
 		ConfirmDelete(j, "parameter_top");
 		Assert.Equal(0, fx.Scalar<int>("SELECT COUNT(*) FROM 系统数据_参数规则 WHERE 参数编号 = @n", ("@n", next)));
 	}
