@@ -11,12 +11,12 @@
 	</HEAD>
 	<body leftMargin="0" topMargin="0" MS_POSITIONING="FlowLayout">
 		<form id="SelectStockData_frame" method="post" runat="server">
-			<asp:Calendar id="Calendar1" runat="server"></asp:Calendar>
 			<iewc:Toolbar id="Toolbar1" runat="server" Width="100%">
 				<iewc:ToolbarButton id="btnSave" Text="确定" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
 				<iewc:ToolbarSeparator></iewc:ToolbarSeparator>
 				<iewc:ToolbarButton id="btnExit" Text="退出" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
 			</iewc:Toolbar>
+			<asp:Calendar id="Calendar1" runat="server" Width="100%" Font-Size="9pt"></asp:Calendar>
 		</form>
 	</body>
 </HTML>
