@@ -82,4 +82,102 @@ public class ManufactureInfoTests
 		Assert.Equal(0, fx.Scalar<int>("SELECT COUNT(*) FROM 生产控制_生产类型 WHERE 类型编号 = @t", ("@t", a)));
 		Assert.True(RowIndex(j.Main, "类型编号", c) >= 0, j.Main.Text);
 	}
+
+	[Fact]
+	public void Purchase_type_add_edit_delete()
+	{
+		var dispatch = DispatchType();
+		var j = Open(fx.Login(), "ordertype.aspx");
+		var a = Unique("P");
+		var c = Unique("P");
+		Add(j, "ordertype", f => { f["txtOrderType"] = a; f["txtTypeName"] = "普通采购"; f.Select("ddlDispatchType", dispatch + " , 收" + dispatch); });
+		Add(j, "ordertype", f => { f["txtOrderType"] = c; f["txtTypeName"] = "委外采购"; f.Select("ddlDispatchType", dispatch + " , 收" + dispatch); });
+		Assert.Equal(dispatch, fx.Scalar<string>("SELECT 收发类型 FROM 采购进货_采购类型 WHERE 采购类型 = @t", ("@t", a)));
+		Assert.True(RowIndex(j.Main, "采购类型", c) >= 0, j.Main.Text);
+
+		Edit(j, "ordertype", "采购类型", c, f => { f["txtTypeName"] = "委外"; f.Check("cbxDefault"); });
+		Assert.Equal("委外", fx.Scalar<string>("SELECT 类型名称 FROM 采购进货_采购类型 WHERE 采购类型 = @t", ("@t", c)));
+		Assert.True(fx.Scalar<bool>("SELECT 默认值 FROM 采购进货_采购类型 WHERE 采购类型 = @t", ("@t", c)));
+
+		SelectRow(j, "采购类型", c);
+		ConfirmDelete(j, "ordertype_top");
+		Assert.Equal(0, fx.Scalar<int>("SELECT COUNT(*) FROM 采购进货_采购类型 WHERE 采购类型 = @t", ("@t", c)));
+		Assert.True(RowIndex(j.Main, "采购类型", a) >= 0, j.Main.Text);
+	}
+
+	/// <summary>A department (部门编号维护 is CorporationInfo's job) and an employee in it.</summary>
+	(string Dept, string Name, string Employee) Department()
+	{
+		var d = Unique("D");
+		var e = Unique("E");
+		fx.Execute("INSERT INTO 基础信息_部门编号 (部门编号, 部门名称, 末级标志, 编码级次) VALUES (@d, @n, 1, 1)", ("@d", d), ("@n", "部" + d));
+		fx.Execute("INSERT INTO 基础信息_员工编号 (员工编号, 员工姓名, 部门编号) VALUES (@e, @n, @d)", ("@e", e), ("@n", "员" + e), ("@d", d));
+		return (d, "部" + d, e);
+	}
+
+	[Fact]
+	public void Warehouse_add_with_a_chosen_principal_edit_delete()
+	{
+		var dept = Department();
+		var b = fx.Login();
+		var j = Open(b, "stockid.aspx");
+		var a = Unique("W");
+		var c = Unique("W");
+
+		var frame = OpenDialog(j.Top, "btnAdd", "stockid_add_dialog.aspx");
+		// 负责人: double-click opens the employee chooser; ticking one and 确定 hands it back
+		Assert.Contains("employeechoose_dialog.aspx", frame.Html);
+		var chooser = frame.Get("employeechoose_dialog.aspx");
+		var top = chooser.Frame("frame_top");
+		var main = chooser.Frame("frame_main");
+		Assert.True(top.Form().Toolbar("Toolbar1", "btnOK").HasScript("employeechoose_main"));
+		var pick = main.Form();
+		int row = RowIndex(main, "员工编号", dept.Employee);
+		Assert.True(row >= 0, main.Text);
+		pick.Check(main.Document.QuerySelectorAll("input[type=checkbox]").ElementAt(row).GetAttribute("name"));
+		var chosen = pick.Submit();
+		Assert.True(chosen.HasScript("window.returnValue='SubmitForm'"), chosen.Html);
+		frame = frame.Form().Submit();
+		Assert.Equal("员" + dept.Employee, frame.Form()["txtPrincipal"]);     // the chooser hands back the name
+
+		Save(frame, f => { f["txtStockID"] = a; f["txtStockName"] = "原料库"; f.Select("ddlAffiliatedDepartment", dept.Dept + " , " + dept.Name); f.Select("ddlPriceMode", "移动平均"); f["txtPeriodMonth"] = "12"; });
+		j.Main = j.Main.Form().Submit();
+		Add(j, "stockid", f => { f["txtStockID"] = c; f["txtStockName"] = "成品库"; });
+		var r = fx.Query("SELECT 仓库名称, 负责人, 计价方式, 期末月份 FROM 仓储库存_仓库编号 WHERE 仓库编号 = @s AND 所属部门 = @d", ("@s", a), ("@d", dept.Dept)).Rows[0];
+		Assert.Equal(new object[] { "原料库", "员" + dept.Employee, "移动平均", 12 }, r.ItemArray);
+		Assert.True(RowIndex(j.Main, "仓库编号", c) >= 0, j.Main.Text);
+
+		Edit(j, "stockid", "仓库编号", c, f => f["txtStockAddr"] = "二号楼");
+		Assert.Equal("二号楼", fx.Scalar<string>("SELECT 仓库地址 FROM 仓储库存_仓库编号 WHERE 仓库编号 = @s", ("@s", c)));
+
+		SelectRow(j, "仓库编号", a);
+		ConfirmDelete(j, "stockid_top");
+		Assert.Equal(0, fx.Scalar<int>("SELECT COUNT(*) FROM 仓储库存_仓库编号 WHERE 仓库编号 = @s", ("@s", a)));
+	}
+
+	[Fact]
+	public void Work_centre_add_edit_delete()
+	{
+		var dept = Department();
+		var j = Open(fx.Login(), "workcenter.aspx");
+		var a = Unique("C");
+		var c = Unique("C");
+		Action<Form> fill(string id, string name) => f =>
+		{
+			f["txtWorkCenterID"] = id; f["txtWorkCenterName"] = name; f.Select("ddlAffiliatedDepartment", dept.Dept + " , " + dept.Name);
+			f["txtManpowerFeeRatio"] = "1.5"; f["txtMakeFeeRatio"] = "2"; f["txtMaxManhour"] = "16"; f["txtRatingManhour"] = "8"; f["txtMaxMachinehour"] = "20"; f["txtRatingMachinehour"] = "10";
+		};
+		Add(j, "workcenter", fill(a, "机加工"));
+		Add(j, "workcenter", fill(c, "装配"));
+		var r = fx.Query("SELECT 所属部门, 人工费用费率, 日额定工时 FROM 基础信息_工作中心 WHERE 工作中心编号 = @w", ("@w", a)).Rows[0];
+		Assert.Equal(new object[] { dept.Dept, 1.5, 8.0 }, r.ItemArray);
+		Assert.True(RowIndex(j.Main, "工作中心编号", c) >= 0, j.Main.Text);
+
+		Edit(j, "workcenter", "工作中心编号", c, f => { f["txtWorkCenterName"] = "总装"; f.Check("cbxWhetherKey"); });
+		Assert.True(fx.Scalar<bool>("SELECT 是否关键 FROM 基础信息_工作中心 WHERE 工作中心编号 = @w AND 工作中心名称 = N'总装'", ("@w", c)));
+
+		SelectRow(j, "工作中心编号", a);
+		ConfirmDelete(j, "workcenter_top");
+		Assert.Equal(0, fx.Scalar<int>("SELECT COUNT(*) FROM 基础信息_工作中心 WHERE 工作中心编号 = @w", ("@w", a)));
+	}
 }

@@ -8,6 +8,13 @@
 		<meta name="CODE_LANGUAGE" content="C#">
 		<meta name="vs_defaultClientScript" content="JavaScript">
 		<meta name="vs_targetSchema" content="http://schemas.microsoft.com/intellisense/ie5">
+		<script language="javascript">
+			function dblClick()
+			{
+				// 双击负责人：在员工中选择；对话框返回 SubmitForm 时重新提交本页，由页面取回所选的员工编号
+				JSU.dialog("employeechoose_dialog.aspx",500,400,"document.stockid_edit_frame",null);
+			}
+		</script>
 	</HEAD>
 	<body leftMargin="0" topMargin="0" MS_POSITIONING="FlowLayout">
 		<form id="stockid_edit_frame" method="post" runat="server">

@@ -69,6 +69,7 @@ namespace brametra.BaseInfo.ManufactureInfo
         private void InitializeComponent()
         {
             this.Toolbar1.ButtonClick += new EventHandler(this.Toolbar1_ButtonClick);
+            this.ddlField.SelectedIndexChanged += new EventHandler(this.ddlField_SelectedIndexChanged);
             this.ddlFieldMembers.SelectedIndexChanged += new EventHandler(this.ddlFieldMembers_SelectedIndexChanged);
             ID = "workcenter_filter_frame";
             Load += new EventHandler(this.Page_Load);
