@@ -153,12 +153,17 @@ namespace Microsoft.Web.UI.WebControls
 			return id != null && id != "" ? id : "#" + i;
 		}
 
+		/// <summary>The buttons that were enabled on the page the user clicked (from view state): as in the
+		/// browser, a click counts when the button could be clicked there, even if Page_Load disables it
+		/// again before the click is raised.</summary>
+		private ArrayList shown;
+
 		void IPostBackEventHandler.RaisePostBackEvent(string eventArgument)
 		{
 			for (int i = 0; i < items.Count; i++)
 				if (ItemArg(i) == eventArgument)
 				{
-					if (items[i] is ToolbarButton && items[i].Enabled && ButtonClick != null)
+					if (items[i] is ToolbarButton && (shown != null ? shown.Contains(items[i]) : items[i].Enabled) && ButtonClick != null)
 						ButtonClick(items[i], EventArgs.Empty);
 					return;
 				}
@@ -283,6 +288,7 @@ namespace Microsoft.Web.UI.WebControls
 			Pair p = (Pair)savedState;
 			base.LoadViewState(p.First);
 			ArrayList list = (ArrayList)p.Second;
+			shown = new ArrayList();
 			for (int i = 0; i < list.Count; i++)
 			{
 				object[] s = (object[])list[i];
@@ -294,6 +300,8 @@ namespace Microsoft.Web.UI.WebControls
 					items.AddAt(i, item);
 				}
 				item.Enabled = (bool)s[4];
+				if (item.Enabled)
+					shown.Add(item);
 				if (item is ToolbarLabel)
 				{
 					((ToolbarLabel)item).Text = (string)s[2];
