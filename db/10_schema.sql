@@ -480,7 +480,8 @@ CREATE TABLE [物料档案_物料分类] (
 	[缺省值] nvarchar(50) NULL,
 	[末级标志] bit NULL DEFAULT 0,
 	[编号级次] int NULL,
-	CONSTRAINT [PK_物料档案_物料分类] PRIMARY KEY ([自动编号])
+	CONSTRAINT [PK_物料档案_物料分类] PRIMARY KEY ([自动编号]),
+	CONSTRAINT [UQ_物料档案_物料分类_分类编号] UNIQUE ([分类编号])
 )
 GO
 
@@ -899,7 +900,8 @@ CREATE TABLE [仓储库存_收发类型] (
 	[收发标志] bit NULL DEFAULT 0,
 	[末级标志] bit NULL DEFAULT 0,
 	[编码级次] int NULL,
-	CONSTRAINT [PK_仓储库存_收发类型] PRIMARY KEY ([自动编号])
+	CONSTRAINT [PK_仓储库存_收发类型] PRIMARY KEY ([自动编号]),
+	CONSTRAINT [UQ_仓储库存_收发类型_类型编号] UNIQUE ([类型编号])
 )
 GO
 
@@ -2801,7 +2803,8 @@ CREATE TABLE [工艺路线_工序分类] (
 	[分类编号] nvarchar(20) NULL,
 	[分类级次] int NULL,
 	[末级标志] bit NULL DEFAULT 0,
-	CONSTRAINT [PK_工艺路线_工序分类] PRIMARY KEY ([自动编号])
+	CONSTRAINT [PK_工艺路线_工序分类] PRIMARY KEY ([自动编号]),
+	CONSTRAINT [UQ_工艺路线_工序分类_分类编号] UNIQUE ([分类编号])
 )
 GO
 

@@ -180,4 +180,120 @@ public class ManufactureInfoTests
 		ConfirmDelete(j, "workcenter_top");
 		Assert.Equal(0, fx.Scalar<int>("SELECT COUNT(*) FROM 基础信息_工作中心 WHERE 工作中心编号 = @w", ("@w", a)));
 	}
+
+	// ---------------------------------------------------------------- 收发类型维护 (tree; codes by the rule of parameter 122, "22")
+
+	class Tree
+	{
+		public Page Top, Left, Main;
+	}
+
+	/// <summary>A node of the left tree clicked: its link opens srtype_main in frame_main, which enables
+	/// the toolbar (the main page submits the top frame).</summary>
+	static void Click(Tree t, string id)
+	{
+		var link = t.Left.Links.First(l => l.Href.Contains("srtypeID=" + id + "&"));
+		t.Main = t.Left.Get(System.Net.WebUtility.HtmlDecode(link.Href));
+		Assert.True(t.Main.HasScript("srtype_top"), t.Main.Html);
+		t.Top = t.Top.Form().Submit();
+	}
+
+	/// <summary>增加 or 修改 on the top toolbar, the fields filled in frame_main, then 保存: the main frame
+	/// checks them and submits frame_left, which writes the row and the tree. Returns the left frame's answer.</summary>
+	static Page SaveNode(Tree t, string button, string id, string name, bool receive)
+	{
+		t.Top = t.Top.Form().Toolbar("Toolbar1", button);
+		Assert.True(t.Top.HasScript("srtype_main"), t.Top.Text);
+		t.Main = t.Main.Form().Submit();
+		var f = t.Main.Form();
+		if (id != null)
+			f["txtTypeID"] = id;
+		f["txtTypeName"] = name;
+		f.Check("cbxSrFlag", receive);
+		return Save(t, f);
+	}
+
+	/// <summary>保存 on the editing toolbar, then the main frame's form (as filled) submitted.</summary>
+	static Page Save(Tree t, Form f)
+	{
+		t.Top = t.Top.Form().Toolbar("Toolbar2", "btnEditSave");
+		Assert.True(t.Top.HasScript("srtype_main"), t.Top.Text);
+		t.Main = f.Submit();
+		if (t.Main.Alerts.Count > 0)
+			return t.Main;
+		Assert.True(t.Main.HasScript("srtype_left"), t.Main.Html);
+		t.Left = t.Left.Form().Submit();
+		t.Top = t.Top.Form().Submit();
+		if (t.Top.HasScript("srtype_main"))       // after a refused code the top frame reopens the form
+			t.Main = t.Main.Form().Submit();
+		return t.Left;
+	}
+
+	/// <summary>取消 on the editing toolbar.</summary>
+	static void Cancel(Tree t)
+	{
+		t.Top = t.Top.Form().Toolbar("Toolbar2", "btnEditExit");
+		t.Main = t.Main.Form().Submit();
+	}
+
+	[Fact]
+	public void Dispatch_type_tree_add_child_edit_delete()
+	{
+		fx.Execute("DELETE FROM 仓储库存_收发类型 WHERE 类型编号 LIKE 'R%'");
+		var entry = Jobs.OpenEntry(fx.Login(), Group, Dir + "srtype.aspx");
+		var t = new Tree { Top = entry.Frame("frame_top"), Left = entry.Frame("frame_left"), Main = entry.Frame("frame_main") };
+		t.Top = t.Top.Form().Submit();            // the main frame opened on the root enables 增加
+
+		Assert.Empty(SaveNode(t, "btnAdd", "R1", "入库", true).Alerts);
+		Click(t, "R1");
+		Assert.Empty(SaveNode(t, "btnAdd", "R101", "采购入库", true).Alerts);
+		Click(t, "R1");
+		Assert.Empty(SaveNode(t, "btnAdd", "R2", "出库", false).Alerts);
+		var rows = fx.Query("SELECT 类型编号, 收发标志, 末级标志, 编码级次 FROM 仓储库存_收发类型 WHERE 类型编号 LIKE 'R%' ORDER BY 类型编号").Rows
+			.Cast<System.Data.DataRow>().Select(r => string.Join(" ", r.ItemArray.Select(v => v.ToString()))).ToList();
+		Assert.Equal(new[] { "R1 True False 1", "R101 True True 2", "R2 False True 1" }, rows);
+		Assert.Contains("R101 采购入库", t.Left.Text);
+
+		// mistakes the pages check: a code that fits no level of the rule (then corrected in the form the
+		// page gives back), a code twice, a code under no parent
+		Click(t, "R2");
+		Assert.Contains(SaveNode(t, "btnAdd", "R23", "三位", false).Scripts, x => x.Contains("编码规则"));
+		var f = t.Main.Form();                    // the form is back in add mode with the typed values
+		Assert.Equal("R23", f["txtTypeID"]);
+		f["txtTypeID"] = "R3";
+		Assert.Empty(Save(t, f).Alerts);
+		Assert.Equal("三位", fx.Scalar<string>("SELECT 类型名称 FROM 仓储库存_收发类型 WHERE 类型编号 = 'R3'"));
+		Click(t, "R3");
+		Assert.Contains(SaveNode(t, "btnAdd", "R1", "重复", false).Alerts, a => a.Contains("已经存在"));
+		Cancel(t);
+		Click(t, "R3");
+		Assert.Contains(SaveNode(t, "btnAdd", "R901", "无父", false).Alerts, a => a.Contains("R9"));
+		Cancel(t);
+		Assert.Equal(4, fx.Scalar<int>("SELECT COUNT(*) FROM 仓储库存_收发类型 WHERE 类型编号 LIKE 'R%'"));
+
+		Click(t, "R101");
+		SaveNode(t, "btnEdit", null, "退货入库", false);
+		Assert.Equal("退货入库 False", string.Join(" ", fx.Query("SELECT 类型名称, 收发标志 FROM 仓储库存_收发类型 WHERE 类型编号 = 'R101'").Rows[0].ItemArray));
+
+		// 删除: a node with children stays; a leaf goes, and its parent becomes a leaf
+		Assert.Contains(Delete(t, "R1").Alerts, a => a.Contains("子结点"));
+		Delete(t, "R101");
+		Assert.Equal(0, fx.Scalar<int>("SELECT COUNT(*) FROM 仓储库存_收发类型 WHERE 类型编号 = 'R101'"));
+		Assert.True(fx.Scalar<bool>("SELECT 末级标志 FROM 仓储库存_收发类型 WHERE 类型编号 = 'R1'"));
+		Assert.DoesNotContain("R101", t.Left.Text);
+	}
+
+	/// <summary>删除 of a tree node: the confirm posts the top frame to ?Event=Delete, which submits the
+	/// main frame (it names the node), which submits the left frame (it deletes).</summary>
+	static Page Delete(Tree t, string id)
+	{
+		Click(t, id);
+		var r = t.Top.Form().Toolbar("Toolbar1", "btnDelete");
+		Assert.True(r.HasScript("srtype_top.aspx?Event=Delete"), string.Join("\n", r.Scripts));
+		t.Top = r.Browser.Post(new Uri(r.Url, "srtype_top.aspx?Event=Delete"), r.Form().Fields);
+		Assert.True(t.Top.HasScript("srtype_main"));
+		t.Main = t.Main.Form().Submit();
+		t.Left = t.Left.Form().Submit();
+		return t.Left;
+	}
 }
