@@ -90,4 +90,146 @@ public class ProductInfoTests
 		ConfirmDelete(j, "techclassify_top");
 		Assert.Equal(0, fx.Scalar<int>("SELECT COUNT(*) FROM 工艺路线_工艺分类 WHERE 分类编号 = @k", ("@k", c)));
 	}
+
+	// ---------------------------------------------------------------- the category trees (codes by rule "222")
+
+	class Tree
+	{
+		public string Family;
+		public Page Top, Left, Main;
+	}
+
+	Tree OpenTree(string family)
+	{
+		var entry = Jobs.OpenEntry(fx.Login(), Group, Dir + family + ".aspx");
+		return new Tree { Family = family, Top = entry.Frame("frame_top"), Left = entry.Frame("frame_left"), Main = entry.Frame("frame_main") };
+	}
+
+	/// <summary>A node of the left tree clicked ("" the root): frame_main shows it and enables the toolbar.</summary>
+	static void Click(Tree t, string id)
+	{
+		var link = t.Left.Links.First(l => l.Href.Contains("ClassID=" + Uri.EscapeDataString(id) + "&"));
+		t.Main = t.Left.Get(System.Net.WebUtility.HtmlDecode(link.Href));
+		Assert.True(t.Main.HasScript(t.Family + "_top"), t.Main.Html);
+		t.Top = t.Top.Form().Submit();
+	}
+
+	/// <summary>增加 under the clicked node: the main frame's 添加同级分类 / 添加下级分类 choice opens the fields,
+	/// which are filled and saved.</summary>
+	static Page AddNode(Tree t, string at, string choice, string id, string name)
+	{
+		Click(t, at);
+		t.Top = t.Top.Form().Toolbar("Toolbar1", "btnAdd");
+		t.Main = t.Main.Form().Submit();
+		var f = t.Main.Form();
+		f.Select("DropDownList1", choice);
+		t.Main = f.Submit();
+		f = t.Main.Form();
+		f["txtClassifyID"] = id;
+		f["txtClassifyName"] = name;
+		return Save(t, f);
+	}
+
+	/// <summary>保存 on the editing toolbar; the main frame checks the fields and submits frame_left, which
+	/// writes. Returns the page that answered (alerts on a refusal).</summary>
+	static Page Save(Tree t, Form f)
+	{
+		t.Top = t.Top.Form().Toolbar("Toolbar2", "btnEditSave");
+		Assert.True(t.Top.HasScript(t.Family + "_main"), t.Top.Text);
+		t.Main = f.Submit();
+		if (!t.Main.HasScript(t.Family + "_left"))
+			return Reopen(t, t.Main);
+		t.Left = t.Left.Form().Submit();
+		return Reopen(t, t.Left);
+	}
+
+	/// <summary>After a refusal the page submits the top frame, which goes back to add or edit mode and
+	/// submits the main frame again (the form comes back with the values typed).</summary>
+	static Page Reopen(Tree t, Page refused)
+	{
+		if (refused.HasScript(t.Family + "_top"))
+		{
+			t.Top = t.Top.Form().Submit();
+			if (t.Top.HasScript(t.Family + "_main"))
+				t.Main = t.Main.Form().Submit();
+		}
+		return refused;
+	}
+
+	static Page DeleteNode(Tree t, string id)
+	{
+		Click(t, id);
+		var r = t.Top.Form().Toolbar("Toolbar1", "btnDelete");
+		Assert.True(r.HasScript(t.Family + "_top.aspx?Event=Delete"), string.Join("\n", r.Scripts));
+		t.Top = r.Browser.Post(new Uri(r.Url, t.Family + "_top.aspx?Event=Delete"), r.Form().Fields);
+		t.Main = t.Main.Form().Submit();
+		if (!t.Main.HasScript(t.Family + "_left"))
+			return t.Main;
+		t.Left = t.Left.Form().Submit();
+		return t.Left;
+	}
+
+	[Fact]
+	public void Item_category_tree_add_edit_delete()
+	{
+		fx.Execute("DELETE FROM 物料档案_物料分类 WHERE 分类编号 LIKE 'K%'");
+		var t = OpenTree("itemclassify");
+		Assert.Empty(AddNode(t, "", "添加下级分类", "K1", "原材料").Alerts);
+		Assert.Empty(AddNode(t, "K1", "添加下级分类", "K101", "钢材").Alerts);
+		Assert.Empty(AddNode(t, "K101", "添加同级分类", "K102", "铜材").Alerts);
+		var rows = fx.Query("SELECT 分类编号, 编号级次, 末级标志 FROM 物料档案_物料分类 WHERE 分类编号 LIKE 'K%' ORDER BY 分类编号").Rows
+			.Cast<System.Data.DataRow>().Select(r => string.Join(" ", r.ItemArray)).ToList();
+		Assert.Equal(new[] { "K1 1 False", "K101 2 True", "K102 2 True" }, rows);
+		Assert.Contains("K102 铜材", t.Left.Text);
+
+		// refused: a code the rule has no level for, a code twice
+		Assert.Contains(AddNode(t, "K1", "添加下级分类", "K1012", "五位").Scripts, x => x.Contains("编码规则"));
+		t.Top = t.Top.Form().Toolbar("Toolbar2", "btnEditExit");
+		Assert.Contains(AddNode(t, "K1", "添加下级分类", "K101", "重复").Alerts, a => a.Contains("已经存在"));
+		t.Top = t.Top.Form().Toolbar("Toolbar2", "btnEditExit");
+		Assert.Equal(3, fx.Scalar<int>("SELECT COUNT(*) FROM 物料档案_物料分类 WHERE 分类编号 LIKE 'K%'"));
+
+		Click(t, "K102");
+		t.Top = t.Top.Form().Toolbar("Toolbar1", "btnEdit");
+		t.Main = t.Main.Form().Submit();
+		var f = t.Main.Form();
+		f["txtClassifyName"] = "有色金属";
+		Save(t, f);
+		Assert.Equal("有色金属", fx.Scalar<string>("SELECT 分类名称 FROM 物料档案_物料分类 WHERE 分类编号 = 'K102'"));
+
+		// a category that an item uses, or that has children, stays; a free leaf goes
+		fx.Execute("INSERT INTO 物料档案_基本档案 (物料编号, 物料名称, 物料分类) VALUES (@i, N'圆钢', 'K101')", ("@i", Unique("I")));
+		Assert.Contains(DeleteNode(t, "K101").Alerts, a => a.Contains("正被使用"));
+		Assert.Contains(DeleteNode(t, "K1").Alerts, a => a.Contains("子目录"));
+		DeleteNode(t, "K102");
+		Assert.Equal(new[] { "K1", "K101" }, fx.Query("SELECT 分类编号 FROM 物料档案_物料分类 WHERE 分类编号 LIKE 'K%' ORDER BY 分类编号").Rows
+			.Cast<System.Data.DataRow>().Select(r => r[0].ToString()).ToArray());
+	}
+
+	[Fact]
+	public void Operation_category_tree_add_edit_delete()
+	{
+		fx.Execute("DELETE FROM 工艺路线_工序分类 WHERE 分类编号 LIKE 'J%'");
+		var t = OpenTree("phaseclassify");
+		Assert.Empty(AddNode(t, "", "添加下级分类", "J1", "机加").Alerts);
+		Assert.Empty(AddNode(t, "J1", "添加下级分类", "J101", "车削").Alerts);
+		Assert.Empty(AddNode(t, "J1", "添加同级分类", "J2", "装配").Alerts);
+		Assert.Equal("J101 2 True", string.Join(" ", fx.Query("SELECT 分类编号, 分类级次, 末级标志 FROM 工艺路线_工序分类 WHERE 分类编号 = 'J101'").Rows[0].ItemArray));
+
+		// refused: a child code no longer than its parent's
+		Assert.Contains(AddNode(t, "J1", "添加下级分类", "J3", "短").Alerts, a => a.Contains("编码规则"));
+		t.Top = t.Top.Form().Toolbar("Toolbar2", "btnEditExit");
+		Assert.Equal(0, fx.Scalar<int>("SELECT COUNT(*) FROM 工艺路线_工序分类 WHERE 分类编号 = 'J3'"));
+
+		Click(t, "J2");
+		t.Top = t.Top.Form().Toolbar("Toolbar1", "btnEdit");
+		t.Main = t.Main.Form().Submit();
+		var f = t.Main.Form();
+		f["txtClassifyName"] = "总装";
+		Save(t, f);
+		Assert.Equal("总装", fx.Scalar<string>("SELECT 分类名称 FROM 工艺路线_工序分类 WHERE 分类编号 = 'J2'"));
+
+		DeleteNode(t, "J2");
+		Assert.Equal(0, fx.Scalar<int>("SELECT COUNT(*) FROM 工艺路线_工序分类 WHERE 分类编号 = 'J2'"));
+	}
 }
