@@ -232,4 +232,62 @@ public class ProductInfoTests
 		DeleteNode(t, "J2");
 		Assert.Equal(0, fx.Scalar<int>("SELECT COUNT(*) FROM 工艺路线_工序分类 WHERE 分类编号 = 'J2'"));
 	}
+
+	/// <summary>工序名称维护: operations of the 工序分类 chosen in the tree; double-clicking 工作中心 opens the
+	/// work centre chooser, whose ticked codes come back into the field.</summary>
+	[Fact]
+	public void Operation_add_with_work_centres_edit_delete()
+	{
+		fx.Execute("DELETE FROM 工艺路线_工序分类 WHERE 分类编号 LIKE 'N%'");
+		var tree = OpenTree("phaseclassify");
+		Assert.Empty(AddNode(tree, "", "添加下级分类", "N1", "冲压").Alerts);
+		var wc = new[] { Unique("W"), Unique("W") };
+		foreach (var w in wc)
+			fx.Execute("INSERT INTO 基础信息_工作中心 (工作中心编号, 工作中心名称) VALUES (@w, N'冲床')", ("@w", w));
+
+		var entry = Jobs.OpenEntry(fx.Login(), Group, Dir + "phasename.aspx");
+		var j = new Job { Entry = entry, Top = entry.Frame("frame_top"), Main = entry.Frame("frame_main") };
+		var left = entry.Frame("frame_left");
+		j.Main = left.Get(System.Net.WebUtility.HtmlDecode(left.Links.First(l => l.Href.Contains("PhaseID=N1&")).Href));
+		j.Top = j.Top.Form().Submit();
+
+		var name = Unique("落料");
+		var frame = OpenDialog(j.Top, "btnAdd", "phasename_add_dialog.aspx");
+		Assert.Equal("N1，冲压", frame.Document.GetElementById("txtClassify").GetAttribute("value"));   // shown, not editable
+		var f = frame.Form();
+		f["workcenter"] = "true";                   // ReMark_DBClick()
+		var asked = f.Submit();
+		Assert.True(asked.HasScript("Remark_Work_Center_dialog.aspx"), string.Join("\n", asked.Scripts));
+		var chooser = asked.Get("Remark_Work_Center_dialog.aspx");
+		var main = chooser.Frame("frame_main");
+		var pick = main.Form();
+		var boxes = main.Document.QuerySelectorAll("input[type=checkbox]").ToList();
+		foreach (var w in wc)
+			pick.Check(boxes[RowIndex(main, "工作中心编号", w)].GetAttribute("name"));
+		Assert.True(chooser.Frame("frame_top").Form().Toolbar("Toolbar1", "btn_Save").HasScript("Remark_Work_Center"));
+		Assert.True(Returned(pick.Submit()));
+		frame = asked.Form().Submit();              // the dialog returned: the add frame is submitted
+		Assert.Equal(wc[0] + "," + wc[1], frame.Form()["txtRemark"]);
+		SaveDialog(frame, "btnSave", x => x["txtName"] = name);
+		j.Main = j.Main.Form().Submit();
+		Assert.Equal("N1 " + wc[0] + "," + wc[1], string.Join(" ", fx.Query("SELECT 工序分类, 备注 FROM 工艺路线_工序名称 WHERE 工序名称 = @n", ("@n", name)).Rows[0].ItemArray));
+		Assert.True(RowIndex(j.Main, "工序名称", name) >= 0, j.Main.Text);
+
+		// the same name again is refused
+		var again = OpenDialog(j.Top, "btnAdd", "phasename_add_dialog.aspx").Form();
+		again["txtName"] = name;
+		Assert.Contains("已经存在", string.Join(" ", again.Toolbar("Toolbar1", "btnSave").Alerts));
+
+		SelectRow(j, "工序名称", name);
+		SaveDialog(OpenDialog(j.Top, "btnEdit", "phasename_edit_dialog.aspx"), "btnSave", x => x["txtRemark"] = wc[1]);
+		j.Main = j.Main.Form().Submit();
+		Assert.Equal(wc[1], fx.Scalar<string>("SELECT 备注 FROM 工艺路线_工序名称 WHERE 工序名称 = @n", ("@n", name)));
+
+		SelectRow(j, "工序名称", name);
+		var r = j.Top.Form().Toolbar("Toolbar1", "btnDelete");
+		Assert.True(r.HasScript("phasename_top.aspx?Event=Delete"), string.Join("\n", r.Scripts));
+		j.Top = r.Browser.Post(new Uri(r.Url, "phasename_top.aspx?Event=Delete"), r.Form().Fields);
+		j.Main = j.Main.Form().Submit();
+		Assert.Equal(0, fx.Scalar<int>("SELECT COUNT(*) FROM 工艺路线_工序名称 WHERE 工序名称 = @n", ("@n", name)));
+	}
 }
