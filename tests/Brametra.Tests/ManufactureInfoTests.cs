@@ -83,6 +83,37 @@ public class ManufactureInfoTests
 		Assert.True(RowIndex(j.Main, "类型编号", c) >= 0, j.Main.Text);
 	}
 
+	/// <summary>筛选 with 选择: the field's values are offered (refreshed when the field changes), the clause
+	/// built from one of them filters the grid.</summary>
+	[Fact]
+	public void Production_type_filter_by_a_chosen_value()
+	{
+		var dispatch = DispatchType();
+		var j = Open(fx.Login(), "mantype.aspx");
+		var a = Unique("F");
+		var c = Unique("F");
+		Add(j, "mantype", f => { f["txtTypeID"] = a; f["txtTypeName"] = "名" + a; f.Select("ddlDispatchType", dispatch + " , 收" + dispatch); });
+		Add(j, "mantype", f => { f["txtTypeID"] = c; f["txtTypeName"] = "名" + c; f.Select("ddlDispatchType", dispatch + " , 收" + dispatch); });
+
+		var frame = OpenDialog(j.Top, "btnFilter", "mantype_filter_dialog.aspx");
+		var chosen = frame.Form().Toolbar("Toolbar1", "btnChoose");
+		Assert.Contains(chosen.Form().Options("ddlFieldMembers"), o => o.Text == a);     // 类型编号 values
+		var f = chosen.Form();
+		f.Select("ddlField", "类型名称");
+		var changed = f.Submit();
+		Assert.Contains(changed.Form().Options("ddlFieldMembers"), o => o.Text == "名" + a);
+		f = changed.Form();
+		f.Select("ddlFieldMembers", "名" + a);
+		var added = f.Toolbar("Toolbar1", "btnAdd");
+		Assert.Contains("名" + a, added.Form()["txtFilterClause"]);
+		Assert.True(Returned(added.Form().Toolbar("Toolbar1", "btnOK")));
+		j.Top = j.Top.Form().Submit();
+		Assert.Contains("全部", j.Top.Text);
+		j.Main = j.Main.Form().Submit();
+		Assert.True(RowIndex(j.Main, "类型编号", a) >= 0, j.Main.Text);
+		Assert.True(RowIndex(j.Main, "类型编号", c) < 0, j.Main.Text);
+	}
+
 	[Fact]
 	public void Purchase_type_add_edit_delete()
 	{
