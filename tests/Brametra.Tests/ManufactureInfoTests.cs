@@ -50,12 +50,20 @@ public class ManufactureInfoTests
 		return frame;
 	}
 
-	/// <summary>A 收发类型 row for the types that name one (made by 收发类型维护 in its own test).</summary>
+	/// <summary>A 收发类型 for the types that name one, made by 收发类型维护: a child of S9 (codes by the rule "22").</summary>
 	string DispatchType()
 	{
-		var id = Unique("9");
-		fx.Execute("INSERT INTO 仓储库存_收发类型 (类型编号, 类型名称, 收发标志, 末级标志, 编码级次) VALUES (@i, @n, 1, 1, 1)", ("@i", id), ("@n", "收" + id));
-		return id;
+		var rnd = new Random();
+		string code;
+		do
+			code = "S9" + (char)('A' + rnd.Next(26)) + (char)('A' + rnd.Next(26));
+		while (fx.Scalar<int>("SELECT COUNT(*) FROM 仓储库存_收发类型 WHERE 类型编号 = @c", ("@c", code)) > 0);
+		var t = OpenTree();
+		if (fx.Scalar<int>("SELECT COUNT(*) FROM 仓储库存_收发类型 WHERE 类型编号 = 'S9'") == 0)
+			Assert.Empty(SaveNode(t, "btnAdd", "S9", "其他收发", true).Alerts);
+		Click(t, "S9");
+		Assert.Empty(SaveNode(t, "btnAdd", code, "收" + code, true).Alerts);
+		return code;
 	}
 
 	// ---------------------------------------------------------------- one test per job
@@ -219,6 +227,14 @@ public class ManufactureInfoTests
 		public Page Top, Left, Main;
 	}
 
+	Tree OpenTree()
+	{
+		var entry = Jobs.OpenEntry(fx.Login(), Group, Dir + "srtype.aspx");
+		var t = new Tree { Top = entry.Frame("frame_top"), Left = entry.Frame("frame_left"), Main = entry.Frame("frame_main") };
+		t.Top = t.Top.Form().Submit();            // the main frame opened on the root enables 增加
+		return t;
+	}
+
 	/// <summary>A node of the left tree clicked: its link opens srtype_main in frame_main, which enables
 	/// the toolbar (the main page submits the top frame).</summary>
 	static void Click(Tree t, string id)
@@ -271,9 +287,7 @@ public class ManufactureInfoTests
 	public void Dispatch_type_tree_add_child_edit_delete()
 	{
 		fx.Execute("DELETE FROM 仓储库存_收发类型 WHERE 类型编号 LIKE 'R%'");
-		var entry = Jobs.OpenEntry(fx.Login(), Group, Dir + "srtype.aspx");
-		var t = new Tree { Top = entry.Frame("frame_top"), Left = entry.Frame("frame_left"), Main = entry.Frame("frame_main") };
-		t.Top = t.Top.Form().Submit();            // the main frame opened on the root enables 增加
+		var t = OpenTree();
 
 		Assert.Empty(SaveNode(t, "btnAdd", "R1", "入库", true).Alerts);
 		Click(t, "R1");
