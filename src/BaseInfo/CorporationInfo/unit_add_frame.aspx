@@ -1,0 +1,45 @@
+<%@ Page language="c#" Codebehind="unit_add_frame.aspx.cs" AutoEventWireup="false" Inherits="brametra.BaseInfo.CorporationInfo.unit_add_frame" %>
+<!DOCTYPE HTML PUBLIC "-//W3C//DTD HTML 4.0 Transitional//EN" >
+<HTML>
+	<HEAD>
+		<title>增加部门</title>
+		<meta name="GENERATOR" content="Microsoft Visual Studio .NET 7.1">
+		<meta name="CODE_LANGUAGE" content="C#">
+		<meta name="vs_defaultClientScript" content="JavaScript">
+		<meta name="vs_targetSchema" content="http://schemas.microsoft.com/intellisense/ie5">
+	</HEAD>
+	<body leftMargin="0" topMargin="0" MS_POSITIONING="FlowLayout">
+		<form id="unit_add_frame" method="post" runat="server">
+			<TABLE id="Table1" cellSpacing="4" cellPadding="0" width="100%" border="0">
+				<TR>
+					<TD noWrap align="right" width="90"><asp:Label id="Label7" runat="server">上级部门</asp:Label></TD>
+					<TD><asp:DropDownList id="DropDownList1" runat="server" Width="200px" AutoPostBack="True"></asp:DropDownList></TD>
+				</TR>
+				<TR>
+					<TD noWrap align="right" width="90"><asp:Label id="Label6" runat="server">部门编号</asp:Label></TD>
+					<TD><asp:TextBox id="TxtNumber" runat="server" Width="200px"></asp:TextBox><asp:Label id="Label8" runat="server" ForeColor="Red">*</asp:Label> <asp:Label id="LabelNumber" runat="server"></asp:Label></TD>
+				</TR>
+				<TR>
+					<TD noWrap align="right" width="90"><asp:Label id="label1" runat="server">部门名称</asp:Label></TD>
+					<TD><asp:TextBox id="txtName" runat="server" Width="200px"></asp:TextBox><asp:Label id="Label9" runat="server" ForeColor="Red">*</asp:Label></TD>
+				</TR>
+				<TR>
+					<TD noWrap align="right" width="90"><asp:Label id="Label2" runat="server">负责人</asp:Label></TD>
+					<TD><asp:TextBox id="txtPerson" runat="server" Width="200px"></asp:TextBox></TD>
+				</TR>
+				<TR>
+					<TD noWrap align="right" width="90"><asp:Label id="Label3" runat="server">电话</asp:Label></TD>
+					<TD><asp:TextBox id="txtphone" runat="server" Width="200px"></asp:TextBox><asp:RegularExpressionValidator id="revphone" runat="server" ControlToValidate="txtphone" ValidationExpression="[0-9\-\(\)\s]+" Display="None" EnableClientScript="False"></asp:RegularExpressionValidator></TD>
+				</TR>
+				<TR>
+					<TD noWrap align="right" width="90"><asp:Label id="Label4" runat="server">地址</asp:Label></TD>
+					<TD><asp:TextBox id="txtAddress" runat="server" Width="300px"></asp:TextBox></TD>
+				</TR>
+				<TR>
+					<TD noWrap align="right" width="90"><asp:Label id="Label5" runat="server">备注</asp:Label></TD>
+					<TD><asp:TextBox id="txtRemark" runat="server" Width="300px" TextMode="MultiLine" Rows="3"></asp:TextBox></TD>
+				</TR>
+			</TABLE>
+		</form>
+	</body>
+</HTML>

@@ -1,0 +1,103 @@
+using Xunit;
+using static Brametra.Tests.Jobs;
+
+namespace Brametra.Tests;
+
+/// <summary>
+/// BaseInfo/CorporationInfo (企业信息) and BaseInfo/SaleInfo (销售信息): each job from its menu, through
+/// its pages as the browser's script drives them.
+/// </summary>
+[Collection("brametra")]
+public class CorporationInfoTests
+{
+	const string Corp = "BaseInfo/CorporationInfo/";
+	const string Sale = "BaseInfo/SaleInfo/";
+	readonly BrametraFixture fx;
+	public CorporationInfoTests(BrametraFixture fx) { this.fx = fx; }
+
+	static Job OpenCorp(Browser b, string entry) => Open(b, "企业信息", Corp + entry);
+
+	/// <summary>A tree page (部门/客户分类/供应商分类): choose a node in the left tree (main shows it, the top
+	/// frame is submitted), then a top toolbar button that turns frame_main into the add or edit form.</summary>
+	static Page TreeForm(Job j, Page left, string page, string node, string button, string formPage)
+	{
+		if (node != null)
+		{
+			j.Main = left.Get(page + "_main.aspx?MenuID=" + node);
+			Assert.Equal(200, j.Main.Status);
+		}
+		j.Top = j.Top.Form().Submit();
+		var r = j.Top.Form().Toolbar("Toolbar1", button);
+		Assert.True(r.HasScript(formPage), string.Join("\n", r.Scripts));
+		j.Top = r;
+		var f = r.Get(formPage + "?MenuID=" + node);
+		Assert.Equal(200, f.Status);
+		return f;
+	}
+
+	/// <summary>The top frame's 保存 (Toolbar3 for add, Toolbar2 for edit) submits the form in frame_main;
+	/// a good save submits frame_left, which shows the node.</summary>
+	static Page TreeSave(Job j, Page form, string toolbar, string button, Action<Form> fill)
+	{
+		j.Top = j.Top.Form().Toolbar(toolbar, button);
+		var f = form.Form();
+		fill(f);
+		return f.Submit();
+	}
+
+	/// <summary>部门编号维护: a department and one under it, edited; the one with a child is not deleted, the
+	/// leaf is; a number that does not fit the 编码级次 is refused.</summary>
+	[Fact]
+	public void Department_tree_add_edit_and_delete()
+	{
+		var b = fx.Login();
+		var j = OpenCorp(b, "unit.aspx");
+		var left = j.Entry.Frame("frame_left");
+		Assert.Contains("01 总经理室", left.Text);
+
+		var add = TreeForm(j, left, "unit", "", "btnAdd", "unit_add_frame.aspx");
+		var r = TreeSave(j, add, "Toolbar3", "btnAddSave", f => { f["TxtNumber"] = "71"; f["txtName"] = "测试一部"; f["txtphone"] = "010-1234"; });
+		Assert.True(r.Alerts.Count == 0, string.Join(" | ", r.Alerts));
+		Assert.True(r.HasScript("unit_left"), string.Join("\n", r.Scripts));
+		left = left.Form().Submit();
+		Assert.Contains("71 测试一部", left.Text);
+
+		add = TreeForm(j, left, "unit", "71", "btnAdd", "unit_add_frame.aspx");
+		Assert.Equal("71", add.Form()["TxtNumber"]);
+		r = TreeSave(j, add, "Toolbar3", "btnAddSave", f => { f["TxtNumber"] = "7101"; f["txtName"] = "测试小组"; });
+		Assert.True(r.Alerts.Count == 0, string.Join(" | ", r.Alerts));
+		left = left.Form().Submit();
+		Assert.Contains("7101 测试小组", left.Text);
+		Assert.Equal(2, fx.Scalar<int>("SELECT 编码级次 FROM 基础信息_部门编号 WHERE 部门编号 = N'7101'"));
+
+		// 3 digits fit no level of 222: refused, nothing written
+		add = TreeForm(j, left, "unit", "71", "btnAdd", "unit_add_frame.aspx");
+		r = TreeSave(j, add, "Toolbar3", "btnAddSave", f => { f["TxtNumber"] = "719"; f["txtName"] = "错"; });
+		Assert.Contains("你输入的编号不符合编码规则?", r.Alerts);
+		Assert.Equal(0, fx.Scalar<int>("SELECT COUNT(*) FROM 基础信息_部门编号 WHERE 部门编号 = N'719'"));
+
+		var edit = TreeForm(j, left, "unit", "7101", "btnEdit", "unit_edit_frame.aspx");
+		Assert.Equal("测试小组", edit.Form()["TextBox1"]);
+		r = TreeSave(j, edit, "Toolbar2", "btnEditSave", f => { f["TextBox1"] = "测试二组"; f["TextBox2"] = "张三"; });
+		Assert.True(r.Alerts.Count == 0, string.Join(" | ", r.Alerts));
+		left = left.Form().Submit();
+		Assert.Contains("7101 测试二组", left.Text);
+		Assert.Equal("张三", fx.Scalar<string>("SELECT 负责人 FROM 基础信息_部门编号 WHERE 部门编号 = N'7101'"));
+
+		// 71 has a child: 1039, no confirmation
+		j.Main = left.Get("unit_main.aspx?MenuID=71");
+		j.Top = j.Top.Form().Submit();
+		r = j.Top.Form().Toolbar("Toolbar1", "btnDelete");
+		Assert.Contains("该部门下还有下级部门，不能删除！", r.Alerts);
+		Assert.False(r.HasScript("Event=DeleteMenu"));
+
+		j.Main = left.Get("unit_main.aspx?MenuID=7101");
+		j.Top = j.Top.Form().Submit();
+		r = j.Top.Form().Toolbar("Toolbar1", "btnDelete");
+		Assert.True(r.HasScript("unit_left.aspx?Event=DeleteMenu"), string.Join("\n", r.Scripts));
+		left = b.Post(new Uri(left.Url, "unit_left.aspx?Event=DeleteMenu"), left.Form().Fields);
+		Assert.Equal(200, left.Status);
+		Assert.DoesNotContain("7101", left.Text);
+		Assert.Equal(0, fx.Scalar<int>("SELECT COUNT(*) FROM 基础信息_部门编号 WHERE 部门编号 = N'7101'"));
+	}
+}
