@@ -48,9 +48,9 @@ public static class Jobs
 	}
 
 	/// <summary>A toolbar click that opens a dialog: the dialog page named in the script, and its frame.</summary>
-	public static Page OpenDialog(Page opener, string buttonId, string dialog)
+	public static Page OpenDialog(Page opener, string buttonId, string dialog, string toolbarId = "Toolbar1")
 	{
-		var r = opener.Form().Toolbar("Toolbar1", buttonId);
+		var r = opener.Form().Toolbar(toolbarId, buttonId);
 		Assert.True(r.HasScript(dialog), buttonId + " did not open " + dialog + ":\n" + string.Join("\n", r.Scripts));
 		var d = r.Get(dialog);
 		Assert.Equal(200, d.Status);
@@ -107,9 +107,9 @@ public static class Jobs
 
 	/// <summary>The top frame's delete: JSUtil.Confirm answered yes posts the top form to ?Event=Delete;
 	/// the top page then deletes and submits the grid.</summary>
-	public static void ConfirmDelete(Job j, string topPage)
+	public static void ConfirmDelete(Job j, string topPage, string toolbarId = "Toolbar1")
 	{
-		var r = j.Top.Form().Toolbar("Toolbar1", "btnDelete");
+		var r = j.Top.Form().Toolbar(toolbarId, "btnDelete");
 		Assert.True(r.HasScript(topPage + ".aspx?Event=Delete"), string.Join("\n", r.Scripts));
 		j.Top = r.Browser.Post(new Uri(r.Url, topPage + ".aspx?Event=Delete"), r.Form().Fields);
 		Assert.Equal(200, j.Top.Status);
