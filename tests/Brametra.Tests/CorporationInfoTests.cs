@@ -100,4 +100,87 @@ public class CorporationInfoTests
 		Assert.DoesNotContain("7101", left.Text);
 		Assert.Equal(0, fx.Scalar<int>("SELECT COUNT(*) FROM 基础信息_部门编号 WHERE 部门编号 = N'7101'"));
 	}
+
+	static string Unique(string prefix) => prefix + Guid.NewGuid().ToString("N").Substring(0, 5);
+
+	static Job AddEmployee(Browser b, string no, string name)
+	{
+		var j = OpenCorp(b, "workid.aspx");
+		var frame = OpenDialog(j.Top, "btnAdd", "workid_add_dialog.aspx", "toolbar2");
+		SaveDialog(frame, "btnSave", f => { f["txt_number"] = no; f["txtname"] = name; f.Select("ddlbranch", "01"); f["Txtphone"] = "12345"; });
+		j.Main = j.Main.Form().Submit();
+		return j;
+	}
+
+	/// <summary>员工编号信息管理: two employees added (one as a copy of the other), a duplicate number refused,
+	/// one edited, one deleted.</summary>
+	[Fact]
+	public void Employee_add_copy_edit_and_delete()
+	{
+		var b = fx.Login();
+		string e1 = Unique("E"), e2 = Unique("E");
+		var j = AddEmployee(b, e1, "李四");
+		Assert.True(RowIndex(j.Main, "员工编号", e1) >= 0, j.Main.Text);
+		Assert.Equal("01", fx.Scalar<string>("SELECT 部门编号 FROM 基础信息_员工编号 WHERE 员工编号 = @e", ("@e", e1)));
+
+		// the same number again: 1042, the dialog stays open
+		var frame = OpenDialog(j.Top, "btnAdd", "workid_add_dialog.aspx", "toolbar2");
+		var f = frame.Form();
+		f["txt_number"] = e1; f["txtname"] = "重复";
+		var r = f.Toolbar("Toolbar1", "btnSave");
+		Assert.Contains("该员工编号已经存在，请输入其他编号！", r.Alerts);
+		Assert.False(Returned(r));
+
+		// with a row chosen 增加 becomes 复制: the copy starts from the chosen employee
+		SelectRow(j, "员工编号", e1);
+		Assert.Contains("复制", j.Top.Text);
+		frame = OpenDialog(j.Top, "btnAdd", "workid_copy_add_dialog.aspx", "toolbar2");
+		Assert.Equal("李四", frame.Form()["txtname"]);
+		SaveDialog(frame, "btnSave", f2 => { f2["txt_number"] = e2; f2["txtname"] = "王五"; });
+		j.Main = j.Main.Form().Submit();
+		Assert.Equal("12345", fx.Scalar<string>("SELECT 电话 FROM 基础信息_员工编号 WHERE 员工编号 = @e", ("@e", e2)));
+
+		SelectRow(j, "员工编号", e2);
+		frame = OpenDialog(j.Top, "btnEdit", "workid_edit_dialog.aspx", "toolbar2");
+		Assert.Contains(e2, frame.ById("txt_number"));
+		SaveDialog(frame, "btnSave", f2 => { f2["txtname"] = "王五改"; f2["Txtphone"] = "555"; });
+		j.Main = j.Main.Form().Submit();
+		Assert.True(RowIndex(j.Main, "员工姓名", "王五改") >= 0, j.Main.Text);
+
+		SelectRow(j, "员工编号", e2);
+		ConfirmDelete(j, "workid_top", "toolbar2");
+		Assert.Equal(0, fx.Scalar<int>("SELECT COUNT(*) FROM 基础信息_员工编号 WHERE 员工编号 = @e", ("@e", e2)));
+		Assert.True(RowIndex(j.Main, "员工编号", e1) >= 0, j.Main.Text);
+	}
+
+	/// <summary>员工编号 筛选 (the dialog of BaseInfo/UserManage) and 搜索 narrow the grid.</summary>
+	[Fact]
+	public void Employee_filter_and_search()
+	{
+		var b = fx.Login();
+		string e1 = Unique("F"), e2 = Unique("F");
+		AddEmployee(b, e1, "赵甲");
+		var j = AddEmployee(b, e2, "钱乙");
+
+		var frame = OpenDialog(j.Top, "btnFilter", "../UserManage/workid_user_filter_dialog.aspx", "toolbar2");
+		var f = frame.Form();
+		f.Select("ddlField", "员工编号");
+		f["txtFilterValue"] = e1;
+		var ok = f.Toolbar("Toolbar1", "btnAdd").Form().Toolbar("Toolbar1", "btnOK");
+		Assert.True(Returned(ok), string.Join("\n", ok.Scripts));
+		j.Top = j.Top.Form().Submit();
+		j.Main = j.Main.Form().Submit();
+		Assert.True(RowIndex(j.Main, "员工编号", e1) >= 0, j.Main.Text);
+		Assert.True(RowIndex(j.Main, "员工编号", e2) < 0, j.Main.Text);
+
+		frame = OpenDialog(j.Top, "btnSearch", "workid_user_search_dialog.aspx", "toolbar2");
+		f = frame.Form();
+		f["txtSearch"] = "钱乙";
+		ok = f.Toolbar("Toolbar1", "btnOK");
+		Assert.True(Returned(ok), string.Join("\n", ok.Scripts));
+		j.Top = j.Top.Form().Submit();
+		j.Main = j.Main.Form().Submit();
+		Assert.True(RowIndex(j.Main, "员工编号", e2) >= 0, j.Main.Text);
+		Assert.True(RowIndex(j.Main, "员工编号", e1) < 0, j.Main.Text);
+	}
 }

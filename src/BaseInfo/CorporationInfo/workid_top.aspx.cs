@@ -198,7 +198,7 @@ namespace brametra.BaseInfo.CorporationInfo
 				{
 					if(((Microsoft.Web.UI.WebControls.ToolbarLabel)toolbar2.Items[0]).Text=="筛选")
 					{
-						JSUtil.OpenDialog(this,"workid_user_filter_dialog.aspx",385,320,"workid_top");
+						JSUtil.OpenDialog(this,"../UserManage/workid_user_filter_dialog.aspx",385,320,"workid_top");
 					}
 					else
 					{
@@ -213,7 +213,7 @@ namespace brametra.BaseInfo.CorporationInfo
 				{
 					if(((Microsoft.Web.UI.WebControls.ToolbarLabel)toolbar2.Items[1]).Text=="筛选")
 					{
-						JSUtil.OpenDialog(this,"workid_user_filter_dialog.aspx",385,320,"workid_top");
+						JSUtil.OpenDialog(this,"../UserManage/workid_user_filter_dialog.aspx",385,320,"workid_top");
 					}
 					else
 					{
