@@ -183,4 +183,48 @@ public class CorporationInfoTests
 		Assert.True(RowIndex(j.Main, "员工编号", e2) >= 0, j.Main.Text);
 		Assert.True(RowIndex(j.Main, "员工编号", e1) < 0, j.Main.Text);
 	}
+
+	/// <summary>客户分类维护 and 供应商分类维护: a class and one under it, edited; the class with a child is
+	/// not deleted, the leaf is.</summary>
+	[Theory]
+	[InlineData("clientclass", "基础信息_客户分类", "该客户分类下还有下级分类，不能删除！")]
+	[InlineData("providerclass", "基础信息_供应商分类", "该供应商分类下还有下级分类，不能删除！")]
+	public void Class_tree_add_edit_and_delete(string pg, string table, string hasChildren)
+	{
+		var b = fx.Login();
+		var j = OpenCorp(b, pg + ".aspx");
+		var left = j.Entry.Frame("frame_left");
+
+		var add = TreeForm(j, left, pg, "", "btnAdd", pg + "_add_frame.aspx");
+		var r = TreeSave(j, add, "Toolbar3", "btnAddSave", f => { f["txtNumber"] = "81"; f["TxtName"] = "一类"; });
+		Assert.True(r.Alerts.Count == 0, string.Join(" | ", r.Alerts));
+		left = left.Form().Submit();
+		Assert.Contains("81 一类", left.Text);
+
+		add = TreeForm(j, left, pg, "81", "btnAdd", pg + "_add_frame.aspx");
+		r = TreeSave(j, add, "Toolbar3", "btnAddSave", f => { f["txtNumber"] = "8101"; f["TxtName"] = "二类"; });
+		Assert.True(r.Alerts.Count == 0, string.Join(" | ", r.Alerts));
+		left = left.Form().Submit();
+		Assert.Contains("8101 二类", left.Text);
+
+		var edit = TreeForm(j, left, pg, "8101", "btnEdit", pg + "_edit_frame.aspx");
+		r = TreeSave(j, edit, "Toolbar2", "btnEditSave", f => f["TxtName"] = "二类改");
+		Assert.True(r.Alerts.Count == 0, string.Join(" | ", r.Alerts));
+		left = left.Form().Submit();
+		Assert.Contains("8101 二类改", left.Text);
+		Assert.Equal("二类改", fx.Scalar<string>("SELECT 分类名称 FROM " + table + " WHERE 分类编号 = N'8101'"));
+
+		j.Main = left.Get(pg + "_main.aspx?MenuID=81");
+		j.Top = j.Top.Form().Submit();
+		r = j.Top.Form().Toolbar("Toolbar1", "btnDelete");
+		Assert.Contains(hasChildren, r.Alerts);
+
+		j.Main = left.Get(pg + "_main.aspx?MenuID=8101");
+		j.Top = j.Top.Form().Submit();
+		r = j.Top.Form().Toolbar("Toolbar1", "btnDelete");
+		Assert.True(r.HasScript(pg + "_left.aspx?Event=DeleteMenu"), string.Join("\n", r.Scripts));
+		left = b.Post(new Uri(left.Url, pg + "_left.aspx?Event=DeleteMenu"), left.Form().Fields);
+		Assert.DoesNotContain("8101", left.Text);
+		Assert.Equal(0, fx.Scalar<int>("SELECT COUNT(*) FROM " + table + " WHERE 分类编号 = N'8101'"));
+	}
 }

@@ -1,0 +1,25 @@
+<%@ Page language="c#" Codebehind="providerclass_main.aspx.cs" AutoEventWireup="false" Inherits="brametra.BaseInfo.CorporationInfo.providerclass_main" %>
+<!DOCTYPE HTML PUBLIC "-//W3C//DTD HTML 4.0 Transitional//EN" >
+<HTML>
+	<HEAD>
+		<title>供应商分类</title>
+		<meta name="GENERATOR" content="Microsoft Visual Studio .NET 7.1">
+		<meta name="CODE_LANGUAGE" content="C#">
+		<meta name="vs_defaultClientScript" content="JavaScript">
+		<meta name="vs_targetSchema" content="http://schemas.microsoft.com/intellisense/ie5">
+	</HEAD>
+	<body leftMargin="0" topMargin="0" MS_POSITIONING="FlowLayout">
+		<form id="providerclass_main" method="post" runat="server">
+			<TABLE id="Table1" cellSpacing="4" cellPadding="0" width="100%" border="0">
+				<TR>
+					<TD noWrap align="right" width="90"><asp:Label id="Label1" runat="server">分类编号</asp:Label></TD>
+					<TD><asp:TextBox id="txtNumber" runat="server" Width="200px" ReadOnly="True"></asp:TextBox></TD>
+				</TR>
+				<TR>
+					<TD noWrap align="right" width="90"><asp:Label id="Label2" runat="server">分类名称</asp:Label></TD>
+					<TD><asp:TextBox id="TxtName" runat="server" Width="200px" ReadOnly="True"></asp:TextBox></TD>
+				</TR>
+			</TABLE>
+		</form>
+	</body>
+</HTML>
