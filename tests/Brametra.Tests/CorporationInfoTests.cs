@@ -227,4 +227,78 @@ public class CorporationInfoTests
 		Assert.DoesNotContain("8101", left.Text);
 		Assert.Equal(0, fx.Scalar<int>("SELECT COUNT(*) FROM " + table + " WHERE 分类编号 = N'8101'"));
 	}
+
+	/// <summary>销售费用/销售类型/发运方式维护: two items added, the same number again refused, one edited, one
+	/// deleted; the frames close without a return value, so the grid shows the change on its next post.</summary>
+	[Theory]
+	[InlineData("salefee", "txtFeeItemID", "txtFeeItemName", "销售订单_销售费用", "费用项目编号", "费用项目名称", "该费用项目编号已经存在，请输入其他编号！")]
+	[InlineData("saletype", "txtTypeID", "txtTypeName", "销售订单_销售类型", "类型编号", "类型名称", "该销售类型编号已经存在，请输入其他编号！")]
+	[InlineData("shipmethod", "txtMovementID", "txtMovementName", "基础信息_发运方式", "发运编号", "发运名称", "该发运方式编号已经存在，请输入其他编号！")]
+	public void Sale_list_add_edit_and_delete(string pg, string idBox, string nameBox, string table, string idCol, string nameCol, string duplicate)
+	{
+		var b = fx.Login();
+		if (pg == "saletype")                            // 销售类型 picks a 收发类型 (inventory's job, not served yet)
+			fx.Execute("INSERT INTO 仓储库存_收发类型 (类型编号, 类型名称, 收发标志, 末级标志, 编码级次) SELECT N'91', N'销售出库', 0, 1, 1 WHERE NOT EXISTS (SELECT * FROM 仓储库存_收发类型 WHERE 类型编号 = N'91')");
+		var j = Open(b, "销售信息", Sale + pg + ".aspx");
+		string k1 = Unique("K"), k2 = Unique("K");
+		foreach (var k in new[] { k1, k2 })
+		{
+			var frame = OpenDialog(j.Top, "btnAdd", pg + "_add_dialog.aspx");
+			var r = frame.Form();
+			r[idBox] = k; r[nameBox] = "名" + k;
+			var saved = r.Toolbar("Toolbar1", "btnSave");
+			Assert.True(saved.Alerts.Count == 0, string.Join(" | ", saved.Alerts));
+			Assert.True(saved.HasScript("close"), string.Join("\n", saved.Scripts));
+		}
+		var again = OpenDialog(j.Top, "btnAdd", pg + "_add_dialog.aspx").Form();
+		again[idBox] = k1; again[nameBox] = "重复";
+		Assert.Contains(duplicate, again.Toolbar("Toolbar1", "btnSave").Alerts);
+		Assert.Equal(1, fx.Scalar<int>("SELECT COUNT(*) FROM " + table + " WHERE " + idCol + " = @k", ("@k", k1)));
+
+		j.Main = j.Main.Form().Submit();
+		Assert.True(RowIndex(j.Main, idCol, k2) >= 0, j.Main.Text);
+		SelectRow(j, idCol, k2);
+		var edit = OpenDialog(j.Top, "btnEdit", pg + "_edit_dialog.aspx");
+		Assert.Equal(k2, edit.Form()[idBox]);
+		var e = edit.Form();
+		e[nameBox] = "改" + k2;
+		var done = e.Toolbar("Toolbar1", "btnSave");
+		Assert.True(done.Alerts.Count == 0, string.Join(" | ", done.Alerts));
+		Assert.Equal("改" + k2, fx.Scalar<string>("SELECT " + nameCol + " FROM " + table + " WHERE " + idCol + " = @k", ("@k", k2)));
+
+		j.Main = j.Main.Form().Submit();
+		SelectRow(j, idCol, k2);
+		ConfirmDelete(j, pg + "_top");
+		Assert.Equal(0, fx.Scalar<int>("SELECT COUNT(*) FROM " + table + " WHERE " + idCol + " = @k", ("@k", k2)));
+		Assert.True(RowIndex(j.Main, idCol, k1) >= 0, j.Main.Text);
+	}
+
+	/// <summary>The generic 搜索 and 显示字段设置 dialogs of SaleInfo (opened by many modules) on 销售费用.</summary>
+	[Fact]
+	public void Generic_search_and_column_setup_dialogs()
+	{
+		var b = fx.Login();
+		string k1 = Unique("S"), k2 = Unique("S");
+		fx.Execute("INSERT INTO 销售订单_销售费用 (费用项目编号, 费用项目名称, 备注) VALUES (@a, N'运费', N'甲'), (@b, N'保险', N'乙')", ("@a", k1), ("@b", k2));
+		var j = Open(b, "销售信息", Sale + "salefee.aspx");
+
+		var f = OpenDialog(j.Top, "btnSearch", "salefee_search_dialog.aspx").Form();
+		Assert.Contains("搜索内容不能为空!", f.Toolbar("Toolbar1", "btnOK").Alerts);
+		f["txtSearch"] = "保险";
+		var ok = f.Toolbar("Toolbar1", "btnOK");
+		Assert.True(Returned(ok), string.Join("\n", ok.Scripts));
+		j.Top = j.Top.Form().Submit();
+		j.Main = j.Main.Form().Submit();
+		Assert.True(RowIndex(j.Main, "费用项目编号", k2) >= 0, j.Main.Text);
+		Assert.True(RowIndex(j.Main, "费用项目编号", k1) < 0, j.Main.Text);
+
+		f = OpenDialog(j.Top, "btnSetup", "salefee_setup_dialog.aspx").Form();
+		f.SelectMany("lstShow", "备注");
+		f = f.Click("btnRemove").Form();
+		ok = f.Toolbar("Toolbar1", "btnSave");
+		Assert.True(Returned(ok), string.Join("\n", ok.Scripts));
+		j.Main = j.Main.Form().Submit();
+		var header = j.Main.Document.QuerySelectorAll("tr").Select(r => r.TextContent).First(t => t.Contains("费用项目编号"));
+		Assert.DoesNotContain("备注", header);
+	}
 }
