@@ -2759,22 +2759,22 @@ GO
 
 CREATE TABLE [基础信息_企业信息] (
 	[自动编号] uniqueidentifier NOT NULL DEFAULT NEWID(),
-	[企业名称] nvarchar(100) NULL,
-	[企业地址] nvarchar(100) NULL,
-	[企业简称] nvarchar(50) NULL,
 	[企业编号] nvarchar(20) NULL,
+	[企业名称] nvarchar(100) NULL,
+	[企业简称] nvarchar(50) NULL,
+	[英文名称] nvarchar(100) NULL,
+	[企业地址] nvarchar(100) NULL,
+	[邮政编码] nvarchar(20) NULL,
+	[电话] nvarchar(30) NULL,
 	[传真] nvarchar(30) NULL,
+	[电子邮件] nvarchar(100) NULL,
+	[网址] nvarchar(100) NULL,
+	[税号] nvarchar(20) NULL,
+	[法人] nvarchar(20) NULL,
 	[启用年度] int NULL,
 	[启用月度] int NULL,
-	[备注] nvarchar(1000) NULL,
 	[本位币名称] nvarchar(100) NULL,
-	[法人] nvarchar(20) NULL,
-	[电子邮件] nvarchar(100) NULL,
-	[电话] nvarchar(30) NULL,
-	[税号] nvarchar(20) NULL,
-	[网址] nvarchar(100) NULL,
-	[英文名称] nvarchar(100) NULL,
-	[邮政编码] nvarchar(20) NULL,
+	[备注] nvarchar(1000) NULL,
 	CONSTRAINT [PK_基础信息_企业信息] PRIMARY KEY ([自动编号])
 )
 GO
