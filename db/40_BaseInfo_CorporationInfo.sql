@@ -50,3 +50,10 @@ SELECT N'01', m.菜单编号 FROM 基础信息_软件菜单 m
 WHERE m.菜单编号 IN (2000, 12, 13, 14, 15, 16, 17, 18, 2002)
 AND NOT EXISTS (SELECT * FROM 基础信息_岗位菜单 p WHERE p.岗位编号 = N'01' AND p.菜单编号 = m.菜单编号)
 GO
+
+-- 企业信息维护 only updates the one row of 基础信息_企业信息 (info_edit_frame: UPDATE without WHERE);
+-- the program starts with that row, to be filled in through the job.
+INSERT INTO 基础信息_企业信息 (企业编号, 企业名称, 企业简称, 启用年度, 启用月度, 本位币名称)
+SELECT N'001', N'本企业', N'本企业', 2026, 1, N'人民币'
+WHERE NOT EXISTS (SELECT * FROM 基础信息_企业信息)
+GO

@@ -301,4 +301,58 @@ public class CorporationInfoTests
 		var header = j.Main.Document.QuerySelectorAll("tr").Select(r => r.TextContent).First(t => t.Contains("费用项目编号"));
 		Assert.DoesNotContain("备注", header);
 	}
+
+	/// <summary>企业信息维护: the one company row edited through the dialog; a bad postcode is refused.</summary>
+	[Fact]
+	public void Company_information_edit()
+	{
+		var j = OpenCorp(fx.Login(), "info.aspx");
+		Assert.Equal("001", j.Main.Form()["txtCorporationNumber"]);
+		string name = Unique("企业");
+
+		var frame = OpenDialog(j.Top, "btnEdit", "info_edit_dialog.aspx", "toolbar1");
+		Assert.Equal("001", frame.Form()["txtCorporationNumber"]);
+		var f = frame.Form();
+		f["txtCoding"] = "12";
+		Assert.Contains("邮政编码的格式不正确，请重新输入！", f.Toolbar("Toolbar1", "btnSave").Alerts);
+
+		SaveDialog(frame, "btnSave", f2 => { f2["txtCorporationName"] = name; f2["txtCoding"] = "100080"; f2["txtmail"] = "a@b.cn"; f2["txtYear"] = "2027"; });
+		j.Main = j.Main.Form().Submit();
+		Assert.Equal(name, j.Main.Form()["txtCorporationName"]);
+		Assert.Equal("100080", j.Main.Form()["txtCoding"]);
+		Assert.Equal(1, fx.Scalar<int>("SELECT COUNT(*) FROM 基础信息_企业信息"));
+	}
+
+	/// <summary>入库业务控制: choose a business, 修改 shows it with a radio and a check box, 保存 writes them.</summary>
+	[Fact]
+	public void Inventory_business_control_edit()
+	{
+		var j = OpenCorp(fx.Login(), "inventory.aspx");
+		// without a chosen row 修改 does nothing
+		Assert.False(j.Top.Form().Toolbar("Toolbar1", "btnEdit").HasScript("inventory_edit.aspx"));
+		SelectRow(j, "业务说明", "报废");
+		var r = j.Top.Form().Toolbar("Toolbar1", "btnEdit");
+		Assert.True(r.HasScript("inventory_edit.aspx"), string.Join("\n", r.Scripts));
+		j.Top = r;
+		var edit = r.Get("inventory_edit.aspx");
+		Assert.Contains("控制否", edit.Text);
+		try
+		{
+			j.Top = j.Top.Form().Toolbar("ToolbarEdit", "btnEditSave");
+			var f = edit.Form();
+			f["rName"] = "on";                           // 批次更新
+			f.Check("Checkbox1", false);
+			var saved = f.Submit();
+			Assert.True(saved.HasScript("inventory_main.aspx"), string.Join("\n", saved.Scripts));
+			var row = fx.Query("SELECT 批次更新, 现有量控制 FROM 系统数据_业务控制 WHERE 业务编号 = N'OBS'");
+			Assert.Equal("N", row.Rows[0][0].ToString().Trim());
+			Assert.Equal("N", row.Rows[0][1].ToString().Trim());
+			var main = saved.Get("inventory_main.aspx");
+			Assert.Contains("非控制", main.Text);
+		}
+		finally
+		{
+			fx.Execute("UPDATE 系统数据_业务控制 SET 批次更新 = 'Y', 现有量控制 = 'Y' WHERE 业务编号 = N'OBS'");
+		}
+	}
 }
