@@ -355,4 +355,61 @@ public class CorporationInfoTests
 			fx.Execute("UPDATE 系统数据_业务控制 SET 批次更新 = 'Y', 现有量控制 = 'Y' WHERE 业务编号 = N'OBS'");
 		}
 	}
+
+	/// <summary>The lists a customer or supplier is edited with (other modules' data, not served here yet).</summary>
+	void ReferenceRows()
+	{
+		fx.Execute(@"INSERT INTO 基础信息_地区分类 (分类编号, 地区名称) SELECT N'R1', N'华北' WHERE NOT EXISTS (SELECT * FROM 基础信息_地区分类 WHERE 分类编号 = N'R1');
+			INSERT INTO 基础信息_行业分类 (分类编号, 分类名称) SELECT N'H1', N'机械' WHERE NOT EXISTS (SELECT * FROM 基础信息_行业分类 WHERE 分类编号 = N'H1');
+			INSERT INTO 基础信息_付款条件 (付款条件编号, 付款条件名称) SELECT N'P1', N'月结' WHERE NOT EXISTS (SELECT * FROM 基础信息_付款条件 WHERE 付款条件编号 = N'P1');
+			INSERT INTO 仓储库存_仓库编号 (仓库编号, 仓库名称) SELECT N'W1', N'成品库' WHERE NOT EXISTS (SELECT * FROM 仓储库存_仓库编号 WHERE 仓库编号 = N'W1');
+			INSERT INTO 基础信息_发运方式 (发运编号, 发运名称) SELECT N'T1', N'汽运' WHERE NOT EXISTS (SELECT * FROM 基础信息_发运方式 WHERE 发运编号 = N'T1');
+			INSERT INTO 基础信息_客户分类 (分类编号, 分类名称, 分类级次, 末级标志) SELECT N'77', N'直销', 1, 1 WHERE NOT EXISTS (SELECT * FROM 基础信息_客户分类 WHERE 分类编号 = N'77')");
+	}
+
+	/// <summary>客户档案维护: the class tree narrows the grid; a customer edited (a bad postcode refused),
+	/// searched, deleted.</summary>
+	[Fact]
+	public void Customer_edit_search_and_delete()
+	{
+		ReferenceRows();
+		string c1 = Unique("C"), c2 = Unique("C");
+		fx.Execute(@"INSERT INTO 基础信息_客户档案 (客户编号, 客户名称, 客户简称, 分类编号) VALUES (@a, N'甲公司', N'甲', N'77');
+			INSERT INTO 基础信息_客户档案 (客户编号, 客户名称, 客户简称, 分类编号) VALUES (@b, N'乙公司', N'乙', N'88')", ("@a", c1), ("@b", c2));
+		var b = fx.Login();
+		var j = OpenCorp(b, "client.aspx");
+		var left = j.Entry.Frame("frame_left");
+		Assert.Contains("77 直销", left.Text);
+		Assert.True(RowIndex(j.Main, "客户编号", c2) >= 0, j.Main.Text);
+		j.Main = left.Get("client_main.aspx?MenuID=77");
+		Assert.True(RowIndex(j.Main, "客户编号", c1) >= 0, j.Main.Text);
+		Assert.True(RowIndex(j.Main, "客户编号", c2) < 0, j.Main.Text);
+
+		SelectRow(j, "客户编号", c1);
+		var frame = OpenDialog(j.Top, "btnEdit", "client_edit_dialog.aspx");
+		Assert.Equal("甲公司", frame.Form()["txtNume1"]);
+		var f = frame.Form();
+		f["txtPostalcode2"] = "1";
+		Assert.Contains("邮政编码的格式不正确，请重新输入！", f.Toolbar("Toolbar1", "btnSave").Alerts);
+		SaveDialog(frame, "btnSave", f2 => { f2["txtNume1"] = "甲公司改"; f2["txtPostalcode2"] = "100080"; f2.Select("ddlCarry2", "T1"); f2["txtAgio3"] = "0.9"; });
+		var row = fx.Query("SELECT 客户名称, 邮政编码, 发运方式, 折扣率 FROM 基础信息_客户档案 WHERE 客户编号 = @a", ("@a", c1));
+		Assert.Equal("甲公司改", row.Rows[0][0]);
+		Assert.Equal("100080", row.Rows[0][1]);
+		Assert.Equal("T1", row.Rows[0][2]);
+		Assert.Equal(0.9, Convert.ToDouble(row.Rows[0][3]));
+
+		j.Main = left.Get("client_main.aspx?MenuID=");
+		f = OpenDialog(j.Top, "btnSearch", "client_search_dialog.aspx").Form();
+		f["txtSearch"] = "乙公司";
+		var ok = f.Toolbar("Toolbar1", "btnOK");
+		Assert.True(Returned(ok), string.Join("\n", ok.Scripts));
+		j.Top = j.Top.Form().Submit();
+		j.Main = j.Main.Form().Submit();
+		Assert.True(RowIndex(j.Main, "客户编号", c2) >= 0, j.Main.Text);
+		Assert.True(RowIndex(j.Main, "客户编号", c1) < 0, j.Main.Text);
+
+		SelectRow(j, "客户编号", c2);
+		ConfirmDelete(j, "client_top");
+		Assert.Equal(0, fx.Scalar<int>("SELECT COUNT(*) FROM 基础信息_客户档案 WHERE 客户编号 = @b", ("@b", c2)));
+	}
 }
