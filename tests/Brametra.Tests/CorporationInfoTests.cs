@@ -364,29 +364,40 @@ public class CorporationInfoTests
 			INSERT INTO 基础信息_付款条件 (付款条件编号, 付款条件名称) SELECT N'P1', N'月结' WHERE NOT EXISTS (SELECT * FROM 基础信息_付款条件 WHERE 付款条件编号 = N'P1');
 			INSERT INTO 仓储库存_仓库编号 (仓库编号, 仓库名称) SELECT N'W1', N'成品库' WHERE NOT EXISTS (SELECT * FROM 仓储库存_仓库编号 WHERE 仓库编号 = N'W1');
 			INSERT INTO 基础信息_发运方式 (发运编号, 发运名称) SELECT N'T1', N'汽运' WHERE NOT EXISTS (SELECT * FROM 基础信息_发运方式 WHERE 发运编号 = N'T1');
-			INSERT INTO 基础信息_客户分类 (分类编号, 分类名称, 分类级次, 末级标志) SELECT N'77', N'直销', 1, 1 WHERE NOT EXISTS (SELECT * FROM 基础信息_客户分类 WHERE 分类编号 = N'77')");
+			INSERT INTO 基础信息_客户分类 (分类编号, 分类名称, 分类级次, 末级标志) SELECT N'77', N'直销', 1, 1 WHERE NOT EXISTS (SELECT * FROM 基础信息_客户分类 WHERE 分类编号 = N'77');
+			INSERT INTO 基础信息_客户分类 (分类编号, 分类名称, 分类级次, 末级标志) SELECT N'78', N'经销', 1, 1 WHERE NOT EXISTS (SELECT * FROM 基础信息_客户分类 WHERE 分类编号 = N'78')");
 	}
 
-	/// <summary>客户档案维护: the class tree narrows the grid; a customer edited (a bad postcode refused),
-	/// searched, deleted.</summary>
+	/// <summary>客户档案维护: two customers added (the second in the class chosen in the tree), a number
+	/// already there refused; the tree narrows the grid; one edited (a bad postcode refused), searched,
+	/// deleted.</summary>
 	[Fact]
-	public void Customer_edit_search_and_delete()
+	public void Customer_add_edit_search_and_delete()
 	{
 		ReferenceRows();
 		string c1 = Unique("C"), c2 = Unique("C");
-		fx.Execute(@"INSERT INTO 基础信息_客户档案 (客户编号, 客户名称, 客户简称, 分类编号) VALUES (@a, N'甲公司', N'甲', N'77');
-			INSERT INTO 基础信息_客户档案 (客户编号, 客户名称, 客户简称, 分类编号) VALUES (@b, N'乙公司', N'乙', N'88')", ("@a", c1), ("@b", c2));
 		var b = fx.Login();
 		var j = OpenCorp(b, "client.aspx");
 		var left = j.Entry.Frame("frame_left");
 		Assert.Contains("77 直销", left.Text);
-		Assert.True(RowIndex(j.Main, "客户编号", c2) >= 0, j.Main.Text);
 		j.Main = left.Get("client_main.aspx?MenuID=77");
+		j.Top = j.Top.Form().Submit();
+		var frame = OpenDialog(j.Top, "btnAdd", "client_add_dialog.aspx");
+		Assert.Equal("77", frame.Form()["ddlKind1"]);
+		SaveDialog(frame, "btnSave", f => { f["txtNumber1"] = c1; f["txtNume1"] = "甲公司"; f["txtShort1"] = "甲"; f["txtPhone2"] = "010-5"; });
+		frame = OpenDialog(j.Top, "btnAdd", "client_add_dialog.aspx");
+		var a = frame.Form();
+		a["txtNumber1"] = c1; a["txtNume1"] = "重复"; a["txtShort1"] = "重";
+		Assert.Contains("该客户编号已经存在，请输入其他编号！", a.Toolbar("Toolbar1", "btnSave").Alerts);
+		SaveDialog(frame, "btnSave", f => { f["txtNumber1"] = c2; f["txtNume1"] = "乙公司"; f["txtShort1"] = "乙"; f.Select("ddlKind1", "78"); });
+		Assert.Equal("77", fx.Scalar<string>("SELECT 分类编号 FROM 基础信息_客户档案 WHERE 客户编号 = @a", ("@a", c1)));
+		Assert.Equal("010-5", fx.Scalar<string>("SELECT 电话 FROM 基础信息_客户档案 WHERE 客户编号 = @a", ("@a", c1)));
+		j.Main = j.Main.Form().Submit();
 		Assert.True(RowIndex(j.Main, "客户编号", c1) >= 0, j.Main.Text);
 		Assert.True(RowIndex(j.Main, "客户编号", c2) < 0, j.Main.Text);
 
 		SelectRow(j, "客户编号", c1);
-		var frame = OpenDialog(j.Top, "btnEdit", "client_edit_dialog.aspx");
+		frame = OpenDialog(j.Top, "btnEdit", "client_edit_dialog.aspx");
 		Assert.Equal("甲公司", frame.Form()["txtNume1"]);
 		var f = frame.Form();
 		f["txtPostalcode2"] = "1";
