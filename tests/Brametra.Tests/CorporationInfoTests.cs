@@ -365,7 +365,8 @@ public class CorporationInfoTests
 			INSERT INTO 仓储库存_仓库编号 (仓库编号, 仓库名称) SELECT N'W1', N'成品库' WHERE NOT EXISTS (SELECT * FROM 仓储库存_仓库编号 WHERE 仓库编号 = N'W1');
 			INSERT INTO 基础信息_发运方式 (发运编号, 发运名称) SELECT N'T1', N'汽运' WHERE NOT EXISTS (SELECT * FROM 基础信息_发运方式 WHERE 发运编号 = N'T1');
 			INSERT INTO 基础信息_客户分类 (分类编号, 分类名称, 分类级次, 末级标志) SELECT N'77', N'直销', 1, 1 WHERE NOT EXISTS (SELECT * FROM 基础信息_客户分类 WHERE 分类编号 = N'77');
-			INSERT INTO 基础信息_客户分类 (分类编号, 分类名称, 分类级次, 末级标志) SELECT N'78', N'经销', 1, 1 WHERE NOT EXISTS (SELECT * FROM 基础信息_客户分类 WHERE 分类编号 = N'78')");
+			INSERT INTO 基础信息_客户分类 (分类编号, 分类名称, 分类级次, 末级标志) SELECT N'78', N'经销', 1, 1 WHERE NOT EXISTS (SELECT * FROM 基础信息_客户分类 WHERE 分类编号 = N'78');
+			INSERT INTO 基础信息_供应商分类 (分类编号, 分类名称) SELECT N'66', N'原料' WHERE NOT EXISTS (SELECT * FROM 基础信息_供应商分类 WHERE 分类编号 = N'66')");
 	}
 
 	/// <summary>客户档案维护: two customers added (the second in the class chosen in the tree), a number
@@ -422,5 +423,63 @@ public class CorporationInfoTests
 		SelectRow(j, "客户编号", c2);
 		ConfirmDelete(j, "client_top");
 		Assert.Equal(0, fx.Scalar<int>("SELECT COUNT(*) FROM 基础信息_客户档案 WHERE 客户编号 = @b", ("@b", c2)));
+	}
+
+	/// <summary>供应商档案维护: two suppliers added (the first in the class chosen in the tree), a number
+	/// already there refused, one edited (a bad e-mail refused), filtered, deleted.</summary>
+	[Fact]
+	public void Supplier_add_edit_filter_and_delete()
+	{
+		ReferenceRows();
+		string p1 = Unique("V"), p2 = Unique("V");
+		var b = fx.Login();
+		var j = OpenCorp(b, "provider.aspx");
+		var left = j.Entry.Frame("frame_left");
+		Assert.Contains("66 原料", left.Text);
+		j.Main = left.Get("provider_main.aspx?MenuID=66");
+		j.Top = j.Top.Form().Submit();
+		var frame = OpenDialog(j.Top, "btnAdd", "provider_add_dialog.aspx");
+		Assert.Equal("66", frame.Form()["ddlKind1"]);
+		SaveDialog(frame, "btnSave", f => { f["txtNumber1"] = p1; f["txtName1"] = "丙厂"; f["txtShort1"] = "丙"; f.Select("ddlMoneyIF3", "P1"); f["txtCreditFroehead3"] = "5000"; });
+		var a = OpenDialog(j.Top, "btnAdd", "provider_add_dialog.aspx").Form();
+		a["txtNumber1"] = p1; a["txtName1"] = "重复"; a["txtShort1"] = "重";
+		Assert.Contains("该供应商编号已经存在，请输入其他编号！", a.Toolbar("Toolbar1", "btnSave").Alerts);
+		frame = OpenDialog(j.Top, "btnAdd", "provider_add_dialog.aspx");
+		SaveDialog(frame, "btnSave", f => { f["txtNumber1"] = p2; f["txtName1"] = "丁厂"; f["txtShort1"] = "丁"; f.Select("ddlKind1", ""); });
+		var row = fx.Query("SELECT 分类编号, 付款条件, 信用额度 FROM 基础信息_供应商档案 WHERE 供应商编号 = @p", ("@p", p1));
+		Assert.Equal("66", row.Rows[0][0]);
+		Assert.Equal("P1", row.Rows[0][1]);
+		Assert.Equal(5000m, Convert.ToDecimal(row.Rows[0][2]));
+		j.Main = j.Main.Form().Submit();
+		Assert.True(RowIndex(j.Main, "供应商编号", p1) >= 0, j.Main.Text);
+		Assert.True(RowIndex(j.Main, "供应商编号", p2) < 0, j.Main.Text);
+
+		SelectRow(j, "供应商编号", p1);
+		frame = OpenDialog(j.Top, "btnEdit", "provider_edit_dialog.aspx");
+		Assert.Equal("丙厂", frame.Form()["txtName1"]);
+		var e = frame.Form();
+		e["txtEmail2"] = "not-mail";
+		Assert.Contains("电子邮件地址的格式不正确，请重新输入！", e.Toolbar("Toolbar1", "btnSave").Alerts);
+		SaveDialog(frame, "btnSave", f => { f["txtName1"] = "丙厂改"; f["txtEmail2"] = "c@d.cn"; f["txtDevelop4"] = "2026-05-01"; });
+		row = fx.Query("SELECT 供应商名称, 电子信箱, 发展日期, 付款条件 FROM 基础信息_供应商档案 WHERE 供应商编号 = @p", ("@p", p1));
+		Assert.Equal("丙厂改", row.Rows[0][0]);
+		Assert.Equal("c@d.cn", row.Rows[0][1]);
+		Assert.Equal(new DateTime(2026, 5, 1), Convert.ToDateTime(row.Rows[0][2]));
+		Assert.Equal("P1", row.Rows[0][3]);
+
+		j.Main = left.Get("provider_main.aspx?MenuID=");
+		var f3 = OpenDialog(j.Top, "btnFilter", "provider_filter_dialog.aspx").Form();
+		f3.Select("ddlField", "供应商名称");
+		f3["txtFilterValue"] = "丁厂";
+		var ok = f3.Toolbar("Toolbar1", "btnAdd").Form().Toolbar("Toolbar1", "btnOK");
+		Assert.True(Returned(ok), string.Join("\n", ok.Scripts));
+		j.Top = j.Top.Form().Submit();
+		j.Main = j.Main.Form().Submit();
+		Assert.True(RowIndex(j.Main, "供应商编号", p2) >= 0, j.Main.Text);
+		Assert.True(RowIndex(j.Main, "供应商编号", p1) < 0, j.Main.Text);
+
+		SelectRow(j, "供应商编号", p2);
+		ConfirmDelete(j, "provider_top");
+		Assert.Equal(0, fx.Scalar<int>("SELECT COUNT(*) FROM 基础信息_供应商档案 WHERE 供应商编号 = @p", ("@p", p2)));
 	}
 }
