@@ -482,4 +482,21 @@ public class CorporationInfoTests
 		ConfirmDelete(j, "provider_top");
 		Assert.Equal(0, fx.Scalar<int>("SELECT COUNT(*) FROM 基础信息_供应商档案 WHERE 供应商编号 = @p", ("@p", p2)));
 	}
+
+	/// <summary>帮助 on a top frame: the help text kept for the page opens in CommonPage/Help.aspx; without one
+	/// the page says so (it maps the application path, not a fixed folder).</summary>
+	[Fact]
+	public void Help_opens_the_help_text_or_says_there_is_none()
+	{
+		var b = fx.Login();
+		var j = OpenCorp(b, "workid.aspx");
+		var r = j.Top.Form().Toolbar("toolbar2", "btnHelp");
+		Assert.Equal(200, r.Status);
+		Assert.Contains("帮助不存在！", r.Alerts);
+
+		fx.Execute("DELETE FROM 系统数据_帮助文件 WHERE 文件名称 = N'BaseInfo/SaleInfo/shipmethod.aspx'; INSERT INTO 系统数据_帮助文件 (文件名称, 帮助标题, 帮助内容) VALUES (N'BaseInfo/SaleInfo/shipmethod.aspx', N'发运方式', N'维护发运方式')");
+		j = Open(b, "销售信息", Sale + "shipmethod.aspx");
+		r = j.Top.Form().Toolbar("Toolbar1", "btnHelp");
+		Assert.True(r.HasScript("CommonPage/Help.aspx?FileName=BaseInfo/SaleInfo/shipmethod.aspx"), string.Join("\n", r.Scripts));
+	}
 }

@@ -290,7 +290,7 @@ namespace brametra.BaseInfo.CorporationInfo
       if(sender.ToString()=="ToolbarButton - btnHelp")
       {
         //首先判断本地是否存在帮助,否则从数据库中去查找帮助
-        string strService=Server.MapPath("\\brametra")+"\\help\\BaseInfo\\CorporationInfo\\client.htm";
+        string strService=Server.MapPath(Request.ApplicationPath)+"\\help\\BaseInfo\\CorporationInfo\\client.htm";
         if(File.Exists(strService))
         {
          

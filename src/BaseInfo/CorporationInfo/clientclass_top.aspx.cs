@@ -145,7 +145,7 @@ namespace brametra.BaseInfo.CorporationInfo
 			if(sender.ToString()=="ToolbarButton - btnHelp")//帮助
 			{
 				#region 读取帮助文件
-				if( System.IO.File.Exists(Server.MapPath("\\brametra")+"\\help\\BaseInfo\\CorporationInfo\\clientclass.htm")==true )
+				if( System.IO.File.Exists(Server.MapPath(Request.ApplicationPath)+"\\help\\BaseInfo\\CorporationInfo\\clientclass.htm")==true )
 				{
 					JSUtil.OpenIEWindowRight(this,"../../help/BaseInfo/CorporationInfo/clientclass.htm",250);
 					return;

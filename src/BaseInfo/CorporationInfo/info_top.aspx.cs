@@ -117,7 +117,7 @@ namespace brametra.BaseInfo.CorporationInfo
 			{
                 // A static help file under the application is preferred; the database-held help
                 // page is the fallback, and an alert is shown when neither exists.
-                if (System.IO.File.Exists( Server.MapPath("\\brametra") + @"\help\BaseInfo\CorporationInfo\info.htm" ))
+                if (System.IO.File.Exists( Server.MapPath(Request.ApplicationPath) + @"\help\BaseInfo\CorporationInfo\info.htm" ))
 				{
 					JSUtil.OpenIEWindowRight(this,"../../help/BaseInfo/CorporationInfo/info.htm",250);
 					return;

@@ -89,7 +89,7 @@ namespace brametra.BaseInfo.CorporationInfo
 			{
 				// The static help file is tried first, then help kept in the database, then an
 				// alert.
-				if (System.IO.File.Exists(Server.MapPath("\\brametra")+"\\help\\BaseInfo\\CorporationInfo\\inventory.htm"))					
+				if (System.IO.File.Exists(Server.MapPath(Request.ApplicationPath)+"\\help\\BaseInfo\\CorporationInfo\\inventory.htm"))					
 				{
 					JSUtil.OpenIEWindowRight(Page, "../../help/BaseInfo/CorporationInfo/inventory.htm", 250);
 				}

@@ -221,7 +221,7 @@ namespace brametra.BaseInfo.CorporationInfo
 			}
 			if(sender.ToString()=="ToolbarButton - btnHelp")
 			{
-				if(System.IO.File.Exists(Server.MapPath("\\brametra")+"\\help\\BaseInfo\\CorporationInfo\\provider.htm"))
+				if(System.IO.File.Exists(Server.MapPath(Request.ApplicationPath)+"\\help\\BaseInfo\\CorporationInfo\\provider.htm"))
 				{
 					JSUtil.OpenIEWindowRight(this,"../../help/BaseInfo/CorporationInfo/provider.htm",250);
 					return;

@@ -140,7 +140,7 @@ namespace brametra.BaseInfo.CorporationInfo
 			
 			if(sender.ToString()=="ToolbarButton - btnHelp")
 			{
-				if (File.Exists(Server.MapPath("\\brametra") + "\\help\\BaseInfo\\CorporationInfo\\providerclass.htm"))
+				if (File.Exists(Server.MapPath(Request.ApplicationPath) + "\\help\\BaseInfo\\CorporationInfo\\providerclass.htm"))
 				{
 					JSUtil.OpenIEWindowRight(this, "../../help/BaseInfo/CorporationInfo/providerclass.htm", 250);
 					return ;

@@ -151,7 +151,7 @@ namespace brametra.BaseInfo.CorporationInfo
 			}
 			else if(sender.ToString()== "ToolbarButton - btnHelp")
 			{
-				if(File.Exists(Server.MapPath("\\brametra")+"\\help\\BaseInfo\\CorporationInfo\\unit.htm") == true)
+				if(File.Exists(Server.MapPath(Request.ApplicationPath)+"\\help\\BaseInfo\\CorporationInfo\\unit.htm") == true)
 				{
 					JSUtil.OpenIEWindowRight(this,"../../help/BaseInfo/CorporationInfo/unit.htm",250);
 				}

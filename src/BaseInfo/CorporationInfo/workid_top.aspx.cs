@@ -286,7 +286,7 @@ namespace brametra.BaseInfo.CorporationInfo
 			}
 			else if(sender.ToString()=="ToolbarButton - btnHelp")	//帮助
 			{
-				if(System.IO.File.Exists(Server.MapPath("\\brametra")+"\\help\\BaseInfo\\CorporationInfo\\workid.htm"))
+				if(System.IO.File.Exists(Server.MapPath(Request.ApplicationPath)+"\\help\\BaseInfo\\CorporationInfo\\workid.htm"))
 				{
 					JSUtil.OpenIEWindowRight(this,"../../help/BaseInfo/CorporationInfo/workid.htm",250);
 				}

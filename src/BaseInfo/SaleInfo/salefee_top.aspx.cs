@@ -305,13 +305,13 @@ namespace brametra.BaseInfo.SaleInfo
 			
 			if ( sender.ToString()=="ToolbarButton - btnHelp" )
 			{							
-				if (System.IO.File.Exists(Server.MapPath("\\brametra") + @"\help\BaseInfo\SaleInfo\salefee.htm"))
+				if (System.IO.File.Exists(Server.MapPath(Request.ApplicationPath) + @"\help\BaseInfo\SaleInfo\salefee.htm"))
 				{
 					JSUtil.OpenIEWindowRight(this, @"../../help/BaseInfo/SaleInfo/salefee.htm", 250);
 				}
 				else if (DBUtil.IsHelpExists("BaseInfo/SaleInfo/salefee.aspx"))
 				{
-					JSUtil.OpenIEWindowRight(this, "../../CommonPage/help.aspx?FileName=BaseInfo/SaleInfo/salefee.aspx", 250);
+					JSUtil.OpenIEWindowRight(this, "../../CommonPage/Help.aspx?FileName=BaseInfo/SaleInfo/salefee.aspx", 250);
 				}
 				else
 				{

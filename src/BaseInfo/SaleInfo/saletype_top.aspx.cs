@@ -273,12 +273,12 @@ namespace brametra.BaseInfo.SaleInfo
 
 			if(sender.ToString()=="ToolbarButton - btnHelp")
 			{
-				if(System.IO.File.Exists(Server.MapPath("\\brametra")+"\\help\\BaseInfo\\SaleInfo\\saletype.htm"))
+				if(System.IO.File.Exists(Server.MapPath(Request.ApplicationPath)+"\\help\\BaseInfo\\SaleInfo\\saletype.htm"))
 				{
 					JSUtil.OpenIEWindowRight(this,"../../help/BaseInfo/SaleInfo/saletype.htm",250);
 				}
 				else if(DBUtil.IsHelpExists("BaseInfo/SaleInfo/saletype.aspx"))
-					JSUtil.OpenIEWindowRight(this,"../../CommonPage/help.aspx?FileName=BaseInfo/SaleInfo/saletype.aspx",250);
+					JSUtil.OpenIEWindowRight(this,"../../CommonPage/Help.aspx?FileName=BaseInfo/SaleInfo/saletype.aspx",250);
 				else
 					JSUtil.Alert(this,new ZenberiaDataBase().Info(1400));
 			}

@@ -292,7 +292,7 @@ namespace brametra.BaseInfo.SaleInfo
 
 			if (sender.ToString()=="ToolbarButton - btnHelp")
 			{
-				string pathHelp=Server.MapPath("\\brametra")+"\\help\\BaseInfo\\SaleInfo\\shipmethod.htm";
+				string pathHelp=Server.MapPath(Request.ApplicationPath)+"\\help\\BaseInfo\\SaleInfo\\shipmethod.htm";
 				if (System.IO.File.Exists(pathHelp))
 				{
 					JSUtil.OpenIEWindowRight(this,"../../help/BaseInfo/SaleInfo/shipmethod.htm",250);
@@ -301,7 +301,7 @@ namespace brametra.BaseInfo.SaleInfo
 
 				if (DBUtil.IsHelpExists("BaseInfo/SaleInfo/shipmethod.aspx"))
 				{
-					JSUtil.OpenIEWindowRight(this,"../../CommonPage/help.aspx?FileName=BaseInfo/SaleInfo/shipmethod.aspx",250);
+					JSUtil.OpenIEWindowRight(this,"../../CommonPage/Help.aspx?FileName=BaseInfo/SaleInfo/shipmethod.aspx",250);
 					return;
 				}
 
