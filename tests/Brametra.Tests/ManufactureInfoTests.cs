@@ -147,11 +147,12 @@ public class ManufactureInfoTests
 	/// <summary>A department (部门编号维护 is CorporationInfo's job) and an employee in it.</summary>
 	(string Dept, string Name, string Employee) Department()
 	{
-		var d = Unique("D");
+		// a code by the 部门编码级次 rule (222), or 部门编号维护's tree can't be drawn; not the first one, whose
+		// text the add frame blanks
 		var e = Unique("E");
-		fx.Execute("INSERT INTO 基础信息_部门编号 (部门编号, 部门名称, 末级标志, 编码级次) VALUES (@d, @n, 1, 1)", ("@d", d), ("@n", "部" + d));
-		fx.Execute("INSERT INTO 基础信息_员工编号 (员工编号, 员工姓名, 部门编号) VALUES (@e, @n, @d)", ("@e", e), ("@n", "员" + e), ("@d", d));
-		return (d, "部" + d, e);
+		fx.Execute("INSERT INTO 基础信息_部门编号 (部门编号, 部门名称, 末级标志, 编码级次) SELECT N'98', N'生产部', 1, 1 WHERE NOT EXISTS (SELECT * FROM 基础信息_部门编号 WHERE 部门编号 = N'98')");
+		fx.Execute("INSERT INTO 基础信息_员工编号 (员工编号, 员工姓名, 部门编号) VALUES (@e, @n, N'98')", ("@e", e), ("@n", "员" + e));
+		return ("98", "生产部", e);
 	}
 
 	[Fact]
