@@ -131,6 +131,9 @@ namespace Microsoft.Web.UI.WebControls
 	{
 		private ToolbarItemCollection items = new ToolbarItemCollection();
 		private ArrayList changedLists = new ArrayList();
+		// the buttons enabled as the page was shown: a click is the browser's, so a button the code disables
+		// in Page_Load of that postback (before the events) still raises its click
+		private ArrayList shownEnabled;
 
 		public event EventHandler ButtonClick;
 		public event EventHandler CheckChange;
@@ -158,7 +161,7 @@ namespace Microsoft.Web.UI.WebControls
 			for (int i = 0; i < items.Count; i++)
 				if (ItemArg(i) == eventArgument)
 				{
-					if (items[i] is ToolbarButton && items[i].Enabled && ButtonClick != null)
+					if (items[i] is ToolbarButton && (shownEnabled != null ? shownEnabled.Contains(items[i]) : items[i].Enabled) && ButtonClick != null)
 						ButtonClick(items[i], EventArgs.Empty);
 					return;
 				}
@@ -283,6 +286,7 @@ namespace Microsoft.Web.UI.WebControls
 			Pair p = (Pair)savedState;
 			base.LoadViewState(p.First);
 			ArrayList list = (ArrayList)p.Second;
+			shownEnabled = new ArrayList();
 			for (int i = 0; i < list.Count; i++)
 			{
 				object[] s = (object[])list[i];
@@ -294,6 +298,8 @@ namespace Microsoft.Web.UI.WebControls
 					items.AddAt(i, item);
 				}
 				item.Enabled = (bool)s[4];
+				if (item.Enabled)
+					shownEnabled.Add(item);
 				if (item is ToolbarLabel)
 				{
 					((ToolbarLabel)item).Text = (string)s[2];
