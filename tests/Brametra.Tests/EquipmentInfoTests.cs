@@ -1,0 +1,222 @@
+using Xunit;
+using static Brametra.Tests.Jobs;
+
+namespace Brametra.Tests;
+
+/// <summary>
+/// BaseInfo/EquipmentInfo (设备信息): the classification trees of equipment, dies, gauges and tools
+/// (frame_top toolbar, frame_left tree, frame_main form: the frames submit each other through Session
+/// events) and the lists of dies, tools and equipment under a chosen category (toolbar, tree, grid and
+/// dialogs). Codes follow the code rule "222" of parameters 228-232: two characters a level.
+/// </summary>
+[Collection("brametra")]
+public class EquipmentInfoTests
+{
+	const string Dir = "BaseInfo/EquipmentInfo/";
+	const string Group = "设备信息";
+	readonly BrametraFixture fx;
+	public EquipmentInfoTests(BrametraFixture fx) { this.fx = fx; }
+
+	/// <summary>A fresh two-character top-level code (upper-case letters and digits).</summary>
+	static string Code() => Guid.NewGuid().ToString("N").Substring(0, 2).ToUpperInvariant();
+
+	Browser Admin()
+	{
+		var b = fx.NewBrowser();
+		b.Login(fx.AdminAccount, fx.AdminPassword);
+		return b;
+	}
+
+	// ---------------------------------------------------------------- classification trees
+
+	/// <summary>The entry page with its three frames.</summary>
+	class Tree
+	{
+		public string Name, IdParam;
+		public Page Top, Left, Main;
+	}
+
+	Tree OpenTree(Browser b, string name, string idParam)
+	{
+		var j = Jobs.Open(b, Group, Dir + name + ".aspx");
+		var t = new Tree { Name = name, IdParam = idParam, Top = j.Top, Main = j.Main, Left = j.Entry.Frame("frame_left") };
+		Assert.Equal(200, t.Left.Status);
+		return t;
+	}
+
+	/// <summary>A click on a tree node (root: empty code): the main frame opens the node and submits the top frame.</summary>
+	static void Click(Tree t, string code, string name = "")
+	{
+		var link = t.Left.Links.FirstOrDefault(l => System.Net.WebUtility.HtmlDecode(l.Href).Contains("?" + t.IdParam + "=" + code + "&"));
+		Assert.True(link.Href != null, "no node " + code + " in the tree:\n" + t.Left.Html);
+		t.Main = t.Left.Get(System.Net.WebUtility.HtmlDecode(link.Href));
+		Assert.Equal(200, t.Main.Status);
+		Assert.True(t.Main.HasScript(t.Name + "_top"), string.Join("\n", t.Main.Scripts));
+		t.Top = t.Top.Form().Submit();
+	}
+
+	/// <summary>A top toolbar click that submits the main frame (Session["Event"]), then that submit.</summary>
+	static void TopToMain(Tree t, string toolbar, string button, Action<Form> fill = null)
+	{
+		var r = t.Top.Form().Toolbar(toolbar, button);
+		Assert.True(r.HasScript(t.Name + "_main"), button + ":\n" + string.Join("\n", r.Scripts));
+		t.Top = r;
+		var f = t.Main.Form();
+		fill?.Invoke(f);
+		t.Main = f.Submit();
+		Assert.Equal(200, t.Main.Status);
+	}
+
+	/// <summary>The main frame handed the change to the tree: the left frame saves it and submits the top.</summary>
+	static void MainToLeft(Tree t)
+	{
+		Assert.True(t.Main.Alerts.Count == 0, "alert: " + string.Join(" | ", t.Main.Alerts));
+		Assert.True(t.Main.HasScript(t.Name + "_left"), string.Join("\n", t.Main.Scripts));
+		t.Left = t.Left.Form().Submit();
+		Assert.Equal(200, t.Left.Status);
+		t.Top = t.Top.Form().Submit();
+	}
+
+	/// <summary>增加 under the clicked node: 添加下级分类 fills the parent's code, the user completes it, 保存.</summary>
+	static void AddChild(Tree t, string parent, string code, string name)
+	{
+		Click(t, parent);
+		TopToMain(t, "Toolbar1", "btnAdd");
+		var f = t.Main.Form();
+		f.Select("DropDownList1", "添加下级分类");
+		t.Main = f.PostBack("DropDownList1");
+		Assert.Equal(parent, t.Main.Form()["TextBox1"]);
+		TopToMain(t, "Toolbar2", "btnEditSave", m => { m["TextBox1"] = code; m["TextBox2"] = name; });
+		MainToLeft(t);
+	}
+
+	[Theory]
+	[InlineData("dieclassify", "DieID", "工艺路线_模具分类")]
+	[InlineData("equipclassify", "EquipID", "工艺路线_设备分类")]
+	[InlineData("measureclassify", "MeasureID", "工艺路线_量具分类")]
+	[InlineData("toolclassify", "ToolID", "工艺路线_工具分类")]
+	public void Classification_tree_add_edit_delete(string page, string idParam, string table)
+	{
+		string top = Code(), child = top + "01";
+		fx.Execute("DELETE FROM " + table + " WHERE 分类编号 LIKE @c", ("@c", top + "%"));
+		var t = OpenTree(Admin(), page, idParam);
+
+		AddChild(t, "", top, "一级" + top);
+		AddChild(t, top, child, "二级" + top);
+		Assert.Contains(t.Left.Links, l => l.Text.Contains(child + " 二级" + top));
+		Assert.Equal(1, fx.Scalar<int>("SELECT COUNT(*) FROM " + table + " WHERE 分类编号 = @c AND 分类级次 = 1 AND 末级标志 = 0", ("@c", top)));
+		Assert.Equal(1, fx.Scalar<int>("SELECT COUNT(*) FROM " + table + " WHERE 分类编号 = @c AND 分类级次 = 2 AND 末级标志 = 1", ("@c", child)));
+
+		// 修改 the child's name
+		Click(t, child);
+		TopToMain(t, "Toolbar1", "btnEdit");
+		TopToMain(t, "Toolbar2", "btnEditSave", m => m["TextBox2"] = "改名" + top);
+		MainToLeft(t);
+		Assert.Equal("改名" + top, fx.Scalar<string>("SELECT 分类名称 FROM " + table + " WHERE 分类编号 = @c", ("@c", child)));
+
+		// 删除: a node with children stays; the leaf goes and its parent becomes a leaf again
+		Delete(t, top);
+		Assert.Contains(t.Left.Alerts, a => a.Contains("不能删除"));
+		Assert.Equal(2, fx.Scalar<int>("SELECT COUNT(*) FROM " + table + " WHERE 分类编号 LIKE @c", ("@c", top + "%")));
+		Delete(t, child);
+		Assert.Equal(0, fx.Scalar<int>("SELECT COUNT(*) FROM " + table + " WHERE 分类编号 = @c", ("@c", child)));
+		Assert.Equal(1, fx.Scalar<int>("SELECT COUNT(*) FROM " + table + " WHERE 分类编号 = @c AND 末级标志 = 1", ("@c", top)));
+	}
+
+	/// <summary>删除 confirmed: top (?Event=Delete) submits main, main submits the tree, which deletes.</summary>
+	static void Delete(Tree t, string code)
+	{
+		Click(t, code);
+		var r = t.Top.Form().Toolbar("Toolbar1", "btnDelete");
+		Assert.True(r.HasScript(t.Name + "_top.aspx?Event=Delete"), string.Join("\n", r.Scripts));
+		t.Top = r.Browser.Post(new Uri(r.Url, t.Name + "_top.aspx?Event=Delete"), r.Form().Fields);
+		Assert.True(t.Top.HasScript(t.Name + "_main"), string.Join("\n", t.Top.Scripts));
+		t.Main = t.Main.Form().Submit();
+		Assert.True(t.Main.HasScript(t.Name + "_left"), string.Join("\n", t.Main.Scripts));
+		t.Left = t.Left.Form().Submit();
+		Assert.Equal(200, t.Left.Status);
+		t.Top = t.Top.Form().Submit();
+	}
+
+	[Fact]
+	public void Classification_code_must_follow_the_rule_and_have_its_parent()
+	{
+		string top = Code();
+		fx.Execute("DELETE FROM 工艺路线_模具分类 WHERE 分类编号 LIKE @c", ("@c", top + "%"));
+		var t = OpenTree(Admin(), "dieclassify", "DieID");
+		Click(t, "");
+		TopToMain(t, "Toolbar1", "btnAdd");
+		var f = t.Main.Form();
+		f.Select("DropDownList1", "添加下级分类");
+		t.Main = f.PostBack("DropDownList1");
+		foreach (var (code, message) in new[] { (top + "1", "编码规则"), (top + "0102", "父结点"), (top + "-", "0-9,a-z,A-Z") })
+		{
+			TopToMain(t, "Toolbar2", "btnEditSave", m => { m["TextBox1"] = code; m["TextBox2"] = "错" + code; });
+			Assert.True(t.Main.Alerts.Any(a => a.Contains(message)) || t.Main.Html.Contains(message), code + ": " + string.Join(" | ", t.Main.Alerts));
+		}
+		Assert.Equal(0, fx.Scalar<int>("SELECT COUNT(*) FROM 工艺路线_模具分类 WHERE 分类编号 LIKE @c", ("@c", top + "%")));
+	}
+
+	// ---------------------------------------------------------------- lists under a category
+
+	/// <summary>The list's entry page; a click on the category in the tree lists it and enables 增加.</summary>
+	Job OpenList(Browser b, string name, string idParam, string category)
+	{
+		var j = Jobs.Open(b, Group, Dir + name + ".aspx");
+		var left = j.Entry.Frame("frame_left");
+		var link = left.Links.FirstOrDefault(l => System.Net.WebUtility.HtmlDecode(l.Href).Contains("?" + idParam + "=" + category + "&"));
+		Assert.True(link.Href != null, "no category " + category + " in the tree:\n" + left.Html);
+		j.Main = left.Get(System.Net.WebUtility.HtmlDecode(link.Href));
+		Assert.True(j.Main.HasScript(name + "_top"), string.Join("\n", j.Main.Scripts));
+		j.Top = j.Top.Form().Submit();
+		return j;
+	}
+
+	[Theory]
+	[InlineData("dieid", "DieID", "工艺路线_模具分类", "工艺路线_模具编号", "模具", "模具分类")]
+	[InlineData("toolid", "ToolID", "工艺路线_工具分类", "工艺路线_工具编号", "工具", "工具分类")]
+	[InlineData("equipments", "EquipID", "工艺路线_设备分类", "工艺路线_生产设备", "生产设备", "设备分类")]
+	public void List_add_edit_delete(string page, string idParam, string classTable, string table, string what, string catColumn)
+	{
+		string cat = Code(), a = "L" + Guid.NewGuid().ToString("N").Substring(0, 8).ToUpperInvariant(), b2 = a + "B";
+		string key = what + "编号", name = what + "名称", spec = what + "规格";
+		fx.Execute("DELETE FROM " + classTable + " WHERE 分类编号 = @c", ("@c", cat));
+		fx.Execute("INSERT INTO " + classTable + " (分类编号, 分类名称, 分类级次, 末级标志) VALUES (@c, @n, 1, 1)", ("@c", cat), ("@n", "类" + cat));
+		var j = OpenList(Admin(), page, idParam, cat);
+
+		foreach (var no in new[] { a, b2 })
+		{
+			var add = OpenDialog(j.Top, "btnAdd", page + "_add_dialog.aspx");
+			Assert.Contains("类" + cat, add.ById("TextBox4"));
+			SaveDialog(add, "btnSave", f => { f["TextBox1"] = no; f["TextBox2"] = "名" + no; f["TextBox3"] = "规格1"; });
+			j.Main = j.Main.Form().Submit();
+		}
+		Assert.True(RowIndex(j.Main, key, b2) >= 0, j.Main.Text);
+		Assert.Equal(cat, fx.Scalar<string>("SELECT " + catColumn + " FROM " + table + " WHERE " + key + " = @k", ("@k", a)).Trim());
+
+		// the same code again is refused
+		var again = OpenDialog(j.Top, "btnAdd", page + "_add_dialog.aspx").Form();
+		again["TextBox1"] = a;
+		again["TextBox2"] = "重复";
+		var refused = again.Toolbar("Toolbar1", "btnSave");
+		Assert.Contains(refused.Alerts, m => m.Contains("已经存在"));
+		Assert.False(Returned(refused));
+		Assert.Equal(1, fx.Scalar<int>("SELECT COUNT(*) FROM " + table + " WHERE " + key + " = @k", ("@k", a)));
+
+		// 修改 the first one
+		SelectRow(j, key, a);
+		var edit = OpenDialog(j.Top, "btnEdit", page + "_edit_dialog.aspx");
+		Assert.Contains(a, edit.ById("TextBox1"));
+		SaveDialog(edit, "btnSave", f => f["TextBox3"] = "规格2");
+		Assert.Equal("规格2", fx.Scalar<string>("SELECT " + spec + " FROM " + table + " WHERE " + key + " = @k", ("@k", a)));
+		Assert.Equal("名" + a, fx.Scalar<string>("SELECT " + name + " FROM " + table + " WHERE " + key + " = @k", ("@k", a)));
+
+		// 删除 it
+		j.Main = j.Main.Form().Submit();
+		SelectRow(j, key, a);
+		ConfirmDelete(j, page + "_top");
+		j.Main = j.Main.Form().Submit();
+		Assert.Equal(0, fx.Scalar<int>("SELECT COUNT(*) FROM " + table + " WHERE " + key + " = @k", ("@k", a)));
+		Assert.True(RowIndex(j.Main, key, a) < 0 && RowIndex(j.Main, key, b2) >= 0, j.Main.Text);
+	}
+}
