@@ -176,6 +176,7 @@ public class EquipmentInfoTests
 	[InlineData("dieid", "DieID", "工艺路线_模具分类", "工艺路线_模具编号", "模具", "模具分类")]
 	[InlineData("toolid", "ToolID", "工艺路线_工具分类", "工艺路线_工具编号", "工具", "工具分类")]
 	[InlineData("equipments", "EquipID", "工艺路线_设备分类", "工艺路线_生产设备", "生产设备", "设备分类")]
+	[InlineData("measureid", "MeasureID", "工艺路线_量具分类", "工艺路线_量具编号", "量具", "量具分类")]
 	public void List_add_edit_delete(string page, string idParam, string classTable, string table, string what, string catColumn)
 	{
 		string cat = Code(), a = "L" + Guid.NewGuid().ToString("N").Substring(0, 8).ToUpperInvariant(), b2 = a + "B";

@@ -10,6 +10,9 @@
 	</HEAD>
 	<frameset id="frame_outside" rows="30,*" frameSpacing="0" frameBorder="0" border="0">
 		<frame id="frame_top" name="frame_top" src="measureid_top.aspx" frameBorder="0" noResize scrolling="no">
-		<frame id="frame_main" name="frame_main" src="measureid_main.aspx" frameBorder="0" scrolling="auto">
+		<frameset id="frame_inside" cols="220,*" frameSpacing="2" frameBorder="1" border="2">
+			<frame id="frame_left" name="frame_left" src="measureid_left.aspx" frameBorder="0" scrolling="auto">
+			<frame id="frame_main" name="frame_main" src="measureid_main.aspx" frameBorder="0" scrolling="auto">
+		</frameset>
 	</frameset>
 </HTML>
