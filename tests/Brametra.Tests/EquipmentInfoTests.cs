@@ -220,4 +220,70 @@ public class EquipmentInfoTests
 		Assert.Equal(0, fx.Scalar<int>("SELECT COUNT(*) FROM " + table + " WHERE " + key + " = @k", ("@k", a)));
 		Assert.True(RowIndex(j.Main, key, a) < 0 && RowIndex(j.Main, key, b2) >= 0, j.Main.Text);
 	}
+
+	/// <summary>A top toolbar click that opens a dialog on the top itself (搜索, 筛选): the dialog's frame
+	/// is filled and confirmed, the top is submitted and hands the event to the grid.</summary>
+	static void TopDialog(Job j, string button, string dialog, Func<Form, Page> confirm)
+	{
+		var frame = OpenDialog(j.Top, button, dialog);
+		var r = confirm(frame.Form());
+		Assert.True(Returned(r), string.Join("\n", r.Scripts) + string.Join(" | ", r.Alerts));
+		j.Top = j.Top.Form().Submit();
+		Assert.True(j.Top.HasScript("_main"), string.Join("\n", j.Top.Scripts));
+		j.Main = j.Main.Form().Submit();
+		Assert.Equal(200, j.Main.Status);
+	}
+
+	[Theory]
+	[InlineData("dieid", "DieID", "工艺路线_模具分类", "工艺路线_模具编号", "模具", "模具分类")]
+	[InlineData("toolid", "ToolID", "工艺路线_工具分类", "工艺路线_工具编号", "工具", "工具分类")]
+	[InlineData("equipments", "EquipID", "工艺路线_设备分类", "工艺路线_生产设备", "生产设备", "设备分类")]
+	[InlineData("measureid", "MeasureID", "工艺路线_量具分类", "工艺路线_量具编号", "量具", "量具分类")]
+	public void List_search_filter_print_output(string page, string idParam, string classTable, string table, string what, string catColumn)
+	{
+		string cat = Code(), tag = Guid.NewGuid().ToString("N").Substring(0, 6).ToUpperInvariant();
+		string key = what + "编号", name = what + "名称";
+		fx.Execute("DELETE FROM " + classTable + " WHERE 分类编号 = @c", ("@c", cat));
+		fx.Execute("INSERT INTO " + classTable + " (分类编号, 分类名称, 分类级次, 末级标志) VALUES (@c, @n, 1, 1)", ("@c", cat), ("@n", "类" + cat));
+		foreach (var (no, n) in new[] { ("S" + tag + "1", "甲" + tag), ("S" + tag + "2", "乙" + tag), ("S" + tag + "3", "丙") })
+			fx.Execute("INSERT INTO " + table + " (" + key + ", " + name + ", " + catColumn + ", 备注) VALUES (@k, @n, @c, @r)",
+				("@k", no), ("@n", n), ("@c", cat), ("@r", "备注说明 " + no + " 较长的一段文字"));
+		var j = OpenList(Admin(), page, idParam, cat);
+		Assert.True(RowIndex(j.Main, key, "S" + tag + "3") >= 0, j.Main.Text);
+
+		// the long 备注 links to mzlink.aspx, which shows it whole
+		var link = j.Main.Links.First(l => l.Href.Contains("mzlink.aspx") && l.Text.StartsWith("备注说明"));
+		Assert.Contains("备注说明 S" + tag + "1 较长的一段文字", j.Main.Get(System.Net.WebUtility.HtmlDecode(link.Href)).TextById("Label1"));
+
+		// 搜索: an empty text is refused; the tag finds the two rows named with it
+		var empty = OpenDialog(j.Top, "btnSearch", page + "_search_dialog.aspx").Form().Toolbar("Toolbar1", "btnOK");
+		Assert.Contains(empty.Alerts, a => a.Contains("不能为空"));
+		TopDialog(j, "btnSearch", page + "_search_dialog.aspx", f => { f["txtSearch"] = tag; return f.Toolbar("Toolbar1", "btnOK"); });
+		Assert.True(RowIndex(j.Main, key, "S" + tag + "2") >= 0 && RowIndex(j.Main, key, "S" + tag + "3") >= 0, j.Main.Text);
+		Assert.Equal(3, j.Main.Document.QuerySelectorAll("a[href*='mzlink.aspx']").Count(a => a.TextContent.StartsWith("备注说明")));
+		j.Top = j.Top.Form().Toolbar("Toolbar1", "btnSearch");          // 全部: back to the category
+		j.Main = j.Main.Form().Submit();
+
+		// 筛选: 名称 = 乙<tag> (添加 writes the clause, 确定 applies it)
+		TopDialog(j, "btnFilter", page + "_filter_dialog.aspx", f =>
+		{
+			f.Select("ddlField", name);
+			f["txtFilterValue"] = "乙" + tag;
+			var added = f.Toolbar("Toolbar1", "btnAdd").Form();
+			Assert.Contains(name + "='乙" + tag + "'", added["txtFilterClause"]);
+			return added.Toolbar("Toolbar1", "btnOK");
+		});
+		Assert.True(RowIndex(j.Main, key, "S" + tag + "2") >= 0 && RowIndex(j.Main, key, "S" + tag + "1") < 0, j.Main.Text);
+
+		// 打印: the grid page calls its Print() with the table's name; 输出 opens the output dialog
+		var r = j.Top.Form().Toolbar("Toolbar1", "btnPrint");
+		j.Main = j.Main.Form().Submit();
+		Assert.True(j.Main.HasScript("Print(\"" + table + "\")") && j.Main.Html.Contains("function Print("), string.Join("\n", j.Main.Scripts));
+		r = j.Top.Form().Toolbar("Toolbar1", "btnOutput");
+		j.Main = j.Main.Form().Submit();
+		Assert.Contains("sSrc=Output.aspx", j.Main.Html);
+		var output = j.Main.Get("../../CommonPage/Output.aspx").Form();
+		output.Select("ddlFileExt", "csv");
+		Assert.Contains(".csv", output.Click("btnGenerateFile").Html);
+	}
 }
