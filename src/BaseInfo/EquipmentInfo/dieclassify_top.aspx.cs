@@ -56,7 +56,7 @@ namespace brametra.BaseInfo.EquipmentInfo
 			}
 			if (!IsPostBack)
 			{
-				UIUtil.AdjustToolbar(Toolbar1,Session["uid"].ToString(),"370");
+				UIUtil.AdjustToolbar(Toolbar1,Session["uid"].ToString(),"372");
 				UIUtil.EnableToolbarButton(Toolbar1,"增加",false);
 				UIUtil.EnableToolbarButton(Toolbar1,"修改",false);
 				UIUtil.EnableToolbarButton(Toolbar1,"删除",false);

@@ -202,7 +202,7 @@ namespace brametra.BaseInfo.EquipmentInfo
 				try
 				{
 					myCommand.ExecuteNonQuery() ;
-					DBUtil.WriteLog(Session["uid"].ToString() ,Request.UserHostAddress ,373 ,null ,"生产设备编号删除成功！");
+					DBUtil.WriteLog(Session["uid"].ToString() ,Request.UserHostAddress ,381 ,null ,"生产设备编号删除成功！");
 				}
 				catch(Exception ex)
 				{
