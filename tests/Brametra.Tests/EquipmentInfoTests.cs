@@ -286,4 +286,44 @@ public class EquipmentInfoTests
 		output.Select("ddlFileExt", "csv");
 		Assert.Contains(".csv", output.Click("btnGenerateFile").Html);
 	}
+
+	[Fact]
+	public void A_die_used_by_an_operation_and_a_category_holding_dies_are_not_deleted()
+	{
+		string cat = Code(), die = "U" + Guid.NewGuid().ToString("N").Substring(0, 8).ToUpperInvariant();
+		fx.Execute("DELETE FROM 工艺路线_模具分类 WHERE 分类编号 = @c", ("@c", cat));
+		fx.Execute("INSERT INTO 工艺路线_模具分类 (分类编号, 分类名称, 分类级次, 末级标志) VALUES (@c, @n, 1, 1)", ("@c", cat), ("@n", "类" + cat));
+		fx.Execute("INSERT INTO 工艺路线_模具编号 (模具编号, 模具名称, 模具分类) VALUES (@d, N'压铸模', @c)", ("@d", die), ("@c", cat));
+		fx.Execute("INSERT INTO 工艺路线_工序模具 (模具编号, 相关工序, 顺序编号) VALUES (@d, @g, 1)", ("@d", die), ("@g", Guid.NewGuid()));
+		var b = Admin();
+		var j = OpenList(b, "dieid", "DieID", cat);
+		SelectRow(j, "模具编号", die);
+		ConfirmDelete(j, "dieid_top");
+		Assert.Contains(j.Main.Alerts, a => a.Contains(die + "模具编号在其他地方已被使用"));
+		Assert.Equal(1, fx.Scalar<int>("SELECT COUNT(*) FROM 工艺路线_模具编号 WHERE 模具编号 = @d", ("@d", die)));
+
+		var t = OpenTree(b, "dieclassify", "DieID");
+		Delete(t, cat);
+		Assert.Contains(t.Left.Alerts, a => a.Contains("已被使用"));
+		Assert.Equal(1, fx.Scalar<int>("SELECT COUNT(*) FROM 工艺路线_模具分类 WHERE 分类编号 = @c", ("@c", cat)));
+	}
+
+	[Fact]
+	public void Equipment_rates_take_whole_numbers_only()
+	{
+		string cat = Code(), no = "R" + Guid.NewGuid().ToString("N").Substring(0, 8).ToUpperInvariant();
+		fx.Execute("DELETE FROM 工艺路线_设备分类 WHERE 分类编号 = @c", ("@c", cat));
+		fx.Execute("INSERT INTO 工艺路线_设备分类 (分类编号, 分类名称, 分类级次, 末级标志) VALUES (@c, @n, 1, 1)", ("@c", cat), ("@n", "类" + cat));
+		var j = OpenList(Admin(), "equipments", "EquipID", cat);
+		var f = OpenDialog(j.Top, "btnAdd", "equipments_add_dialog.aspx").Form();
+		f["TextBox1"] = no;
+		f["TextBox2"] = "车床";
+		f["TextBox5"] = "1.5";
+		var refused = f.Toolbar("Toolbar1", "btnSave");
+		Assert.Contains(refused.Alerts, a => a.Contains("制造费用费率"));
+		Assert.Equal(0, fx.Scalar<int>("SELECT COUNT(*) FROM 工艺路线_生产设备 WHERE 生产设备编号 = @n", ("@n", no)));
+		SaveDialog(refused, "btnSave", g => { g["TextBox5"] = "15"; g["TextBox6"] = "8"; });
+		Assert.Equal(15m, fx.Scalar<decimal>("SELECT 制造费用费率 FROM 工艺路线_生产设备 WHERE 生产设备编号 = @n", ("@n", no)));
+		Assert.Equal(8m, fx.Scalar<decimal>("SELECT 人工费用费率 FROM 工艺路线_生产设备 WHERE 生产设备编号 = @n", ("@n", no)));
+	}
 }
