@@ -149,10 +149,10 @@ public class EquipmentInfoTests
 		var f = t.Main.Form();
 		f.Select("DropDownList1", "添加下级分类");
 		t.Main = f.PostBack("DropDownList1");
-		foreach (var (code, message) in new[] { (top + "1", "编码规则"), (top + "0102", "父结点"), (top + "-", "0-9,a-z,A-Z") })
+		foreach (var (code, message) in new[] { (top + "1", "必须按照编码规则"), (top + "0102", "父结点"), (top + "-", "0-9,a-z,A-Z") })
 		{
 			TopToMain(t, "Toolbar2", "btnEditSave", m => { m["TextBox1"] = code; m["TextBox2"] = "错" + code; });
-			Assert.True(t.Main.Alerts.Any(a => a.Contains(message)) || t.Main.Html.Contains(message), code + ": " + string.Join(" | ", t.Main.Alerts));
+			Assert.True(t.Main.Alerts.Any(a => a.Contains(message)), code + ": " + string.Join(" | ", t.Main.Alerts));
 		}
 		Assert.Equal(0, fx.Scalar<int>("SELECT COUNT(*) FROM 工艺路线_模具分类 WHERE 分类编号 LIKE @c", ("@c", top + "%")));
 	}
