@@ -1512,7 +1512,8 @@ CREATE TABLE [工艺路线_工具分类] (
 	[分类编号] nvarchar(20) NULL,
 	[末级标志] bit NULL DEFAULT 0,
 	[分类级次] int NULL,
-	CONSTRAINT [PK_工艺路线_工具分类] PRIMARY KEY ([自动编号])
+	CONSTRAINT [PK_工艺路线_工具分类] PRIMARY KEY ([自动编号]),
+	CONSTRAINT [UQ_工艺路线_工具分类_分类编号] UNIQUE ([分类编号])
 )
 GO
 
@@ -2195,7 +2196,8 @@ CREATE TABLE [工艺路线_模具分类] (
 	[分类编号] nvarchar(20) NULL,
 	[末级标志] bit NULL DEFAULT 0,
 	[分类级次] int NULL,
-	CONSTRAINT [PK_工艺路线_模具分类] PRIMARY KEY ([自动编号])
+	CONSTRAINT [PK_工艺路线_模具分类] PRIMARY KEY ([自动编号]),
+	CONSTRAINT [UQ_工艺路线_模具分类_分类编号] UNIQUE ([分类编号])
 )
 GO
 
@@ -2205,7 +2207,8 @@ CREATE TABLE [工艺路线_设备分类] (
 	[分类编号] nvarchar(20) NULL,
 	[末级标志] bit NULL DEFAULT 0,
 	[分类级次] int NULL,
-	CONSTRAINT [PK_工艺路线_设备分类] PRIMARY KEY ([自动编号])
+	CONSTRAINT [PK_工艺路线_设备分类] PRIMARY KEY ([自动编号]),
+	CONSTRAINT [UQ_工艺路线_设备分类_分类编号] UNIQUE ([分类编号])
 )
 GO
 
@@ -3249,7 +3252,8 @@ CREATE TABLE [工艺路线_量具分类] (
 	[分类编号] nvarchar(20) NULL,
 	[末级标志] bit NULL DEFAULT 0,
 	[分类级次] int NULL,
-	CONSTRAINT [PK_工艺路线_量具分类] PRIMARY KEY ([自动编号])
+	CONSTRAINT [PK_工艺路线_量具分类] PRIMARY KEY ([自动编号]),
+	CONSTRAINT [UQ_工艺路线_量具分类_分类编号] UNIQUE ([分类编号])
 )
 GO
 
