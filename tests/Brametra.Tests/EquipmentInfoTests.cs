@@ -139,37 +139,45 @@ public class EquipmentInfoTests
 	}
 
 	[Fact]
-	public void Classification_code_must_follow_the_rule_and_have_its_parent()
+	public void Classification_code_must_follow_the_rule_have_its_parent_and_be_new()
 	{
 		string top = Code();
 		fx.Execute("DELETE FROM 工艺路线_模具分类 WHERE 分类编号 LIKE @c", ("@c", top + "%"));
+		fx.Execute("INSERT INTO 工艺路线_模具分类 (分类编号, 分类名称, 分类级次, 末级标志) VALUES (@c, N'已有', 1, 1)", ("@c", top));
 		var t = OpenTree(Admin(), "dieclassify", "DieID");
 		Click(t, "");
 		TopToMain(t, "Toolbar1", "btnAdd");
 		var f = t.Main.Form();
 		f.Select("DropDownList1", "添加下级分类");
 		t.Main = f.PostBack("DropDownList1");
-		foreach (var (code, message) in new[] { (top + "1", "必须按照编码规则"), (top + "0102", "父结点"), (top + "-", "0-9,a-z,A-Z") })
+		foreach (var (code, message) in new[] { (top + "1", "必须按照编码规则"), (top + "0102", "父结点"), (top + "-", "0-9,a-z,A-Z"), (top, "已经存在") })
 		{
 			TopToMain(t, "Toolbar2", "btnEditSave", m => { m["TextBox1"] = code; m["TextBox2"] = "错" + code; });
 			Assert.True(t.Main.Alerts.Any(a => a.Contains(message)), code + ": " + string.Join(" | ", t.Main.Alerts));
 		}
-		Assert.Equal(0, fx.Scalar<int>("SELECT COUNT(*) FROM 工艺路线_模具分类 WHERE 分类编号 LIKE @c", ("@c", top + "%")));
+		Assert.Equal(1, fx.Scalar<int>("SELECT COUNT(*) FROM 工艺路线_模具分类 WHERE 分类编号 LIKE @c", ("@c", top + "%")));
 	}
 
 	// ---------------------------------------------------------------- lists under a category
 
-	/// <summary>The list's entry page; a click on the category in the tree lists it and enables 增加.</summary>
+	/// <summary>The list's entry page, with a category clicked.</summary>
 	Job OpenList(Browser b, string name, string idParam, string category)
 	{
 		var j = Jobs.Open(b, Group, Dir + name + ".aspx");
+		ClickCategory(j, name, idParam, category);
+		return j;
+	}
+
+	/// <summary>A click on the category in the tree lists it and enables 增加 for one click (the top's
+	/// next postback disables it again).</summary>
+	static void ClickCategory(Job j, string name, string idParam, string category)
+	{
 		var left = j.Entry.Frame("frame_left");
 		var link = left.Links.FirstOrDefault(l => System.Net.WebUtility.HtmlDecode(l.Href).Contains("?" + idParam + "=" + category + "&"));
 		Assert.True(link.Href != null, "no category " + category + " in the tree:\n" + left.Html);
 		j.Main = left.Get(System.Net.WebUtility.HtmlDecode(link.Href));
 		Assert.True(j.Main.HasScript(name + "_top"), string.Join("\n", j.Main.Scripts));
 		j.Top = j.Top.Form().Submit();
-		return j;
 	}
 
 	[Theory]
@@ -187,6 +195,7 @@ public class EquipmentInfoTests
 
 		foreach (var no in new[] { a, b2 })
 		{
+			ClickCategory(j, page, idParam, cat);
 			var add = OpenDialog(j.Top, "btnAdd", page + "_add_dialog.aspx");
 			Assert.Contains("类" + cat, add.ById("TextBox4"));
 			SaveDialog(add, "btnSave", f => { f["TextBox1"] = no; f["TextBox2"] = "名" + no; f["TextBox3"] = "规格1"; });
@@ -196,6 +205,7 @@ public class EquipmentInfoTests
 		Assert.Equal(cat, fx.Scalar<string>("SELECT " + catColumn + " FROM " + table + " WHERE " + key + " = @k", ("@k", a)).Trim());
 
 		// the same code again is refused
+		ClickCategory(j, page, idParam, cat);
 		var again = OpenDialog(j.Top, "btnAdd", page + "_add_dialog.aspx").Form();
 		again["TextBox1"] = a;
 		again["TextBox2"] = "重复";
