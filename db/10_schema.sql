@@ -305,6 +305,40 @@ CREATE TABLE [基础信息_供应商档案] (
 	[分类编号] nvarchar(20) NULL,
 	[状态] nvarchar(10) NULL,
 	[仓库编号] nvarchar(20) NULL,
+	[地区编号] nvarchar(20) NULL,
+	[行业编号] nvarchar(20) NULL,
+	[地址] nvarchar(100) NULL,
+	[邮政编码] nvarchar(20) NULL,
+	[税号] nvarchar(20) NULL,
+	[税率] float NULL,
+	[开户银行] nvarchar(50) NULL,
+	[银行帐号] nvarchar(20) NULL,
+	[法人] nvarchar(20) NULL,
+	[电话] nvarchar(30) NULL,
+	[传真] nvarchar(30) NULL,
+	[电子信箱] nvarchar(100) NULL,
+	[联系人] nvarchar(20) NULL,
+	[呼机] nvarchar(30) NULL,
+	[手机] nvarchar(30) NULL,
+	[业务员] nvarchar(20) NULL,
+	[折扣率] float NULL,
+	[信用等级] nvarchar(50) NULL,
+	[信用额度] money NULL,
+	[信用期限] nvarchar(50) NULL,
+	[到货地址] nvarchar(100) NULL,
+	[到货方式] nvarchar(50) NULL,
+	[总公司编码] nvarchar(20) NULL,
+	[到货仓库] nvarchar(50) NULL,
+	[分管部门] nvarchar(50) NULL,
+	[应付余额] money NULL,
+	[最后交易日期] smalldatetime NULL,
+	[最后交易金额] money NULL,
+	[最后付款日期] smalldatetime NULL,
+	[最后付款金额] money NULL,
+	[发展日期] smalldatetime NULL,
+	[停用日期] smalldatetime NULL,
+	[使用频度] nvarchar(50) NULL,
+	[单价含税] bit NULL,
 	CONSTRAINT [PK_基础信息_供应商档案] PRIMARY KEY ([自动编号])
 )
 GO
@@ -480,7 +514,8 @@ CREATE TABLE [物料档案_物料分类] (
 	[缺省值] nvarchar(50) NULL,
 	[末级标志] bit NULL DEFAULT 0,
 	[编号级次] int NULL,
-	CONSTRAINT [PK_物料档案_物料分类] PRIMARY KEY ([自动编号])
+	CONSTRAINT [PK_物料档案_物料分类] PRIMARY KEY ([自动编号]),
+	CONSTRAINT [UQ_物料档案_物料分类_分类编号] UNIQUE ([分类编号])
 )
 GO
 
@@ -899,7 +934,8 @@ CREATE TABLE [仓储库存_收发类型] (
 	[收发标志] bit NULL DEFAULT 0,
 	[末级标志] bit NULL DEFAULT 0,
 	[编码级次] int NULL,
-	CONSTRAINT [PK_仓储库存_收发类型] PRIMARY KEY ([自动编号])
+	CONSTRAINT [PK_仓储库存_收发类型] PRIMARY KEY ([自动编号]),
+	CONSTRAINT [UQ_仓储库存_收发类型_类型编号] UNIQUE ([类型编号])
 )
 GO
 
@@ -1645,11 +1681,11 @@ GO
 
 CREATE TABLE [基础信息_货币汇率] (
 	[自动编号] uniqueidentifier NOT NULL DEFAULT NEWID(),
-	[会计期间] nvarchar(50) NULL,
+	[会计期间] tinyint NULL,
 	[汇率值] float NULL,
 	[货币名称] nvarchar(100) NULL,
 	[日期] datetime NULL,
-	[汇率类型] nvarchar(50) NULL,
+	[汇率类型] tinyint NULL,
 	CONSTRAINT [PK_基础信息_货币汇率] PRIMARY KEY ([自动编号])
 )
 GO
@@ -2405,9 +2441,14 @@ CREATE TABLE [协同办公_用车申请] (
 GO
 
 CREATE TABLE [基础信息_会计科目] (
+	[自动编号] uniqueidentifier NOT NULL DEFAULT NEWID(),
+	[级次] int NULL,
 	[科目名称] nvarchar(100) NULL,
 	[科目编码] nvarchar(20) NULL,
-	[科目类型] nvarchar(50) NULL
+	[科目类型] nvarchar(50) NULL,
+	[银行帐科目对帐方向] nvarchar(20) NULL,
+	[外币名称] nvarchar(100) NULL,
+	CONSTRAINT [PK_基础信息_会计科目] PRIMARY KEY ([自动编号])
 )
 GO
 
@@ -2521,7 +2562,7 @@ GO
 
 CREATE TABLE [系统数据_管理知识] (
 	[自动编号] uniqueidentifier NOT NULL DEFAULT NEWID(),
-	[知识编号] nvarchar(20) NULL,
+	[知识编号] int IDENTITY(1,1) NOT NULL,
 	[知识内容] nvarchar(4000) NULL,
 	[知识标题] nvarchar(100) NULL,
 	CONSTRAINT [PK_系统数据_管理知识] PRIMARY KEY ([自动编号])
@@ -2763,22 +2804,22 @@ GO
 
 CREATE TABLE [基础信息_企业信息] (
 	[自动编号] uniqueidentifier NOT NULL DEFAULT NEWID(),
-	[企业名称] nvarchar(100) NULL,
-	[企业地址] nvarchar(100) NULL,
-	[企业简称] nvarchar(50) NULL,
 	[企业编号] nvarchar(20) NULL,
+	[企业名称] nvarchar(100) NULL,
+	[企业简称] nvarchar(50) NULL,
+	[英文名称] nvarchar(100) NULL,
+	[企业地址] nvarchar(100) NULL,
+	[邮政编码] nvarchar(20) NULL,
+	[电话] nvarchar(30) NULL,
 	[传真] nvarchar(30) NULL,
+	[电子邮件] nvarchar(100) NULL,
+	[网址] nvarchar(100) NULL,
+	[税号] nvarchar(20) NULL,
+	[法人] nvarchar(20) NULL,
 	[启用年度] int NULL,
 	[启用月度] int NULL,
-	[备注] nvarchar(1000) NULL,
 	[本位币名称] nvarchar(100) NULL,
-	[法人] nvarchar(20) NULL,
-	[电子邮件] nvarchar(100) NULL,
-	[电话] nvarchar(30) NULL,
-	[税号] nvarchar(20) NULL,
-	[网址] nvarchar(100) NULL,
-	[英文名称] nvarchar(100) NULL,
-	[邮政编码] nvarchar(20) NULL,
+	[备注] nvarchar(1000) NULL,
 	CONSTRAINT [PK_基础信息_企业信息] PRIMARY KEY ([自动编号])
 )
 GO
@@ -2805,7 +2846,8 @@ CREATE TABLE [工艺路线_工序分类] (
 	[分类编号] nvarchar(20) NULL,
 	[分类级次] int NULL,
 	[末级标志] bit NULL DEFAULT 0,
-	CONSTRAINT [PK_工艺路线_工序分类] PRIMARY KEY ([自动编号])
+	CONSTRAINT [PK_工艺路线_工序分类] PRIMARY KEY ([自动编号]),
+	CONSTRAINT [UQ_工艺路线_工序分类_分类编号] UNIQUE ([分类编号])
 )
 GO
 
