@@ -12,7 +12,7 @@ SET IDENTITY_INSERT 基础信息_软件菜单 ON
 GO
 
 INSERT INTO 基础信息_软件菜单 (菜单编号, 组别, 菜单名称, 顺序, 开关, 层次, 文件名称, 图片名称, 图标名称, 窗口大小, 各列宽度, 按钮说明, 菜单说明)
-SELECT 52, 1001, N'设备信息', 5, 1, g.层次 + 1, N'', N'images/menu/blank.gif', N'images/menu/blank.gif', N'', N'', N'', N'生产设备、模具、量具和工具的分类与编号'
+SELECT 52, 1001, N'设备信息', 6, 1, g.层次 + 1, N'', N'images/menu/blank.gif', N'images/menu/blank.gif', N'', N'', N'', N'生产设备、模具、量具和工具的分类与编号'
 FROM 基础信息_软件菜单 g WHERE g.菜单编号 = 1001
 GO
 
