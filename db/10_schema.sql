@@ -1548,7 +1548,8 @@ CREATE TABLE [工艺路线_工具分类] (
 	[分类编号] nvarchar(20) NULL,
 	[末级标志] bit NULL DEFAULT 0,
 	[分类级次] int NULL,
-	CONSTRAINT [PK_工艺路线_工具分类] PRIMARY KEY ([自动编号])
+	CONSTRAINT [PK_工艺路线_工具分类] PRIMARY KEY ([自动编号]),
+	CONSTRAINT [UQ_工艺路线_工具分类_分类编号] UNIQUE ([分类编号])
 )
 GO
 
@@ -2231,7 +2232,8 @@ CREATE TABLE [工艺路线_模具分类] (
 	[分类编号] nvarchar(20) NULL,
 	[末级标志] bit NULL DEFAULT 0,
 	[分类级次] int NULL,
-	CONSTRAINT [PK_工艺路线_模具分类] PRIMARY KEY ([自动编号])
+	CONSTRAINT [PK_工艺路线_模具分类] PRIMARY KEY ([自动编号]),
+	CONSTRAINT [UQ_工艺路线_模具分类_分类编号] UNIQUE ([分类编号])
 )
 GO
 
@@ -2241,7 +2243,8 @@ CREATE TABLE [工艺路线_设备分类] (
 	[分类编号] nvarchar(20) NULL,
 	[末级标志] bit NULL DEFAULT 0,
 	[分类级次] int NULL,
-	CONSTRAINT [PK_工艺路线_设备分类] PRIMARY KEY ([自动编号])
+	CONSTRAINT [PK_工艺路线_设备分类] PRIMARY KEY ([自动编号]),
+	CONSTRAINT [UQ_工艺路线_设备分类_分类编号] UNIQUE ([分类编号])
 )
 GO
 
@@ -2249,7 +2252,8 @@ CREATE TABLE [工艺路线_量具编号] (
 	[量具编号] nvarchar(20) NULL,
 	[量具名称] nvarchar(100) NULL,
 	[量具规格] nvarchar(100) NULL,
-	[量具分类] nvarchar(50) NULL
+	[量具分类] nvarchar(50) NULL,
+	[备注] nvarchar(1000) NULL
 )
 GO
 
@@ -3290,7 +3294,8 @@ CREATE TABLE [工艺路线_量具分类] (
 	[分类编号] nvarchar(20) NULL,
 	[末级标志] bit NULL DEFAULT 0,
 	[分类级次] int NULL,
-	CONSTRAINT [PK_工艺路线_量具分类] PRIMARY KEY ([自动编号])
+	CONSTRAINT [PK_工艺路线_量具分类] PRIMARY KEY ([自动编号]),
+	CONSTRAINT [UQ_工艺路线_量具分类_分类编号] UNIQUE ([分类编号])
 )
 GO
 
