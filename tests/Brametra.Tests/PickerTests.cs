@@ -3,10 +3,11 @@ using Xunit;
 namespace Brametra.Tests;
 
 /// <summary>
-/// The shared pickers (issue 12), opened as their callers' code opens them: the date picker
-/// BaseInfo/CorporationInfo/calendardate_dialog.aspx (frame CommonUtility/xuUtility/calendardate_frame.aspx)
+/// The shared pickers and dialog hosts of CommonUtility, opened as their callers' code opens them: the date
+/// picker BaseInfo/CorporationInfo/calendardate_dialog.aspx (frame CommonUtility/xuUtility/calendardate_frame.aspx)
 /// hands the chosen day back through Session["Date"] and returnValue "SubmitForm", on which the opener
-/// submits its form and reads the day into its field.
+/// submits its form and reads the day into its field. The comInterface choosers return the chosen key as
+/// returnValue; no page of the first commit opens them (nor Calendar_choose, Common_Filter, Common_Search).
 /// </summary>
 [Collection("brametra")]
 public class PickerTests
@@ -18,22 +19,43 @@ public class PickerTests
 	static Page PickDay(Page calendar, DateTime day) =>
 		calendar.Form().PostBack("Calendar1", (day - new DateTime(2000, 1, 1)).Days.ToString());
 
+	/// <summary>The date picker from a served caller, 客户档案维护's edit dialog (BaseInfo/CorporationInfo/client_edit_frame):
+	/// a double-click on a date box posts the box's tag (TxtDate), the page opens the picker, the day clicked
+	/// comes back into that box when the dialog's "SubmitForm" submits the page (its script clears TxtDate).</summary>
 	[Fact]
-	public void The_date_picker_returns_the_clicked_day_and_opening_it_returns_nothing()
+	public void The_date_picker_fills_the_double_clicked_box_of_the_customer_edit_page()
 	{
+		string c = Key("D");
+		fx.Execute("INSERT INTO 基础信息_客户档案 (客户编号, 客户名称, 客户简称, 分类编号) VALUES (@c, N'日期测试', N'日', N'79')", ("@c", c));
 		var b = fx.Login();
-		var dialog = b.Get("BaseInfo/CorporationInfo/calendardate_dialog.aspx");
-		Assert.Equal(200, dialog.Status);
-		var cal = dialog.Frame("frame_dialog");
-		Assert.Equal(200, cal.Status);
-		// opened (and then closed by the user: 取消) it hands nothing back, so the caller's field keeps its value
-		Assert.False(Jobs.Returned(cal), string.Join("\n", cal.Scripts));
+		var j = Jobs.Open(b, "企业信息", "BaseInfo/CorporationInfo/client.aspx");
+		j.Main = j.Entry.Frame("frame_left").Get("client_main.aspx?MenuID=79");
+		j.Top = j.Top.Form().Submit();
+		Jobs.SelectRow(j, "客户编号", c);
+		var edit = Jobs.OpenDialog(j.Top, "btnEdit", "client_edit_dialog.aspx");
 
-		foreach (var day in new[] { new DateTime(2026, 3, 7), new DateTime(2026, 11, 30) })
+		Page Pick(Page form, string tag, DateTime? day)
 		{
-			var picked = PickDay(cal, day);
-			Assert.True(Jobs.Returned(picked), string.Join("\n", picked.Scripts));
+			var f = form.Form();
+			f["TxtDate"] = tag;
+			var opened = f.Submit();
+			Assert.True(opened.HasScript("JSU.dialog(\"calendardate_dialog.aspx\""), string.Join("\n", opened.Scripts));
+			var cal = opened.Get("calendardate_dialog.aspx").Frame("frame_dialog");
+			if (day != null)
+				Assert.True(Jobs.Returned(PickDay(cal, day.Value)));
+			f = opened.Form();
+			f["TxtDate"] = "";
+			return f.Submit();
 		}
+		var back = Pick(edit, "stopDate", new DateTime(2026, 3, 7));
+		Assert.Equal("2026/3/7", back.Form()["txtStopDate4"]);
+		back = Pick(back, "DevelopDate", new DateTime(2026, 11, 30));
+		Assert.Equal("2026/11/30", back.Form()["txtDevelop4"]);
+		Assert.Equal("2026/3/7", back.Form()["txtStopDate4"]);
+		// the dialog closed without a day (取消): the page's next post leaves the box as it was
+		var before = back.Form()["txtFinallyData4"];
+		back = Pick(back, "fFinallyDate", null);
+		Assert.Equal(before, back.Form()["txtFinallyData4"]);
 	}
 
 	static string Key(string prefix) => prefix + Guid.NewGuid().ToString("N").Substring(0, 8).ToUpperInvariant();
