@@ -1,0 +1,17 @@
+<%@ Page language="c#" Codebehind="compare.aspx.cs" AutoEventWireup="false" Inherits="brametra.ProductData.BillOfMaterials.compare" %>
+<!DOCTYPE HTML PUBLIC "-//W3C//DTD HTML 4.0 Frameset//EN" >
+<HTML>
+	<HEAD>
+		<title>产品结构比较</title>
+		<meta http-equiv="Content-Type" content="text/html; charset=utf-8">
+		<meta content="Microsoft Visual Studio .NET 7.1" name="GENERATOR">
+		<meta content="C#" name="CODE_LANGUAGE">
+		<meta content="JavaScript" name="vs_defaultClientScript">
+		<meta content="http://schemas.microsoft.com/intellisense/ie5" name="vs_targetSchema">
+	</HEAD>
+	<frameset rows="32,*,0" frameSpacing="0" frameBorder="0" border="0">
+		<frame id="frame_top" name="frame_top" src="compare_top.aspx" frameBorder="0" scrolling="auto">
+		<frame id="frame_main" name="frame_main" src="compare_main_top.aspx" frameBorder="0" scrolling="auto">
+		<frame id="frame_print_output" name="frame_print_output" src="compare_print_output.aspx" frameBorder="0" scrolling="auto">
+	</frameset>
+</HTML>

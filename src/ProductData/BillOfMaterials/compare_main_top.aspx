@@ -1,0 +1,22 @@
+<%@ Page language="c#" Codebehind="compare_main_top.aspx.cs" AutoEventWireup="false" Inherits="brametra.ProductData.BillOfMaterials.compare_main_top" %>
+<%@ Register TagPrefix="uc1" TagName="DataGridPro" Src="~/CustomControl/DataGridPro.ascx" %>
+<!DOCTYPE HTML PUBLIC "-//W3C//DTD HTML 4.0 Transitional//EN" >
+<HTML>
+	<HEAD>
+		<title>compare_main_top</title>
+		<meta name="GENERATOR" content="Microsoft Visual Studio .NET 7.1">
+		<meta name="CODE_LANGUAGE" content="C#">
+		<meta name="vs_defaultClientScript" content="JavaScript">
+		<meta name="vs_targetSchema" content="http://schemas.microsoft.com/intellisense/ie5">
+	</HEAD>
+	<body leftMargin="0" topMargin="0" MS_POSITIONING="FlowLayout">
+		<form id="compare_main_top" method="post" runat="server">
+			<asp:TextBox id="TextBox1" runat="server"></asp:TextBox>
+			<asp:TextBox id="TextBox2" runat="server"></asp:TextBox>
+			<asp:Label id="Label1" runat="server"></asp:Label>
+			<asp:Label id="Label2" runat="server"></asp:Label>
+			<uc1:DataGridPro id="DataGridPro1" runat="server"></uc1:DataGridPro>
+			<asp:Button id="Button1" runat="server" Text="Button1"></asp:Button>
+		</form>
+	</body>
+</HTML>

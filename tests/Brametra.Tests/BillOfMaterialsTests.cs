@@ -1,0 +1,70 @@
+using Xunit;
+
+namespace Brametra.Tests;
+
+/// <summary>
+/// ProductData/BillOfMaterials (产品数据 / 产品结构): maintaining, querying, exploding, comparing and
+/// checking bills of material. The items (物料档案, issue 17's pages) are written through SqlClient;
+/// each test uses item numbers of its own.
+/// </summary>
+[Collection("brametra")]
+public class BillOfMaterialsTests
+{
+	readonly BrametraFixture fx;
+	public BillOfMaterialsTests(BrametraFixture fx) { this.fx = fx; }
+
+	const string Group = "产品结构";
+	const string Dir = "ProductData/BillOfMaterials/";
+
+	// ---- sample business data -------------------------------------------------------------------
+
+	/// <summary>An item (made 'M' or bought 'P').</summary>
+	void Item(string no, string name, string make = "M")
+	{
+		fx.Execute("DELETE FROM 物料档案_基本档案 WHERE 物料编号 = @n", ("@n", no));
+		fx.Execute("DELETE FROM 产品结构_结构文件 WHERE 父项编号 = @n OR 子项编号 = @n", ("@n", no));
+		fx.Execute("INSERT INTO 物料档案_基本档案 (物料编号, 物料名称, 物料规格, 库存, 购制, 物料分类) VALUES (@n, @m, '', 'S', @k, '01')", ("@n", no), ("@m", name), ("@k", make));
+	}
+
+	void Link(string parent, string child, decimal qty) =>
+		fx.Execute("INSERT INTO 产品结构_结构文件 (父项编号, 子项编号, 构成数量, 使用数量, 生效日期, 失效日期) VALUES (@p, @c, @q, @q, '2000-01-01', '2099-12-31')", ("@p", parent), ("@c", child), ("@q", qty));
+
+	/// <summary>P is made of S (x2) and C2 (x3); S of C1 (x4) and C2 (x1).</summary>
+	void Tree(string p)
+	{
+		Item(p, "产品" + p);
+		Item(p + "S", "部件" + p);
+		Item(p + "C1", "零件一", "P");
+		Item(p + "C2", "零件二", "P");
+		Link(p, p + "S", 2);
+		Link(p, p + "C2", 3);
+		Link(p + "S", p + "C1", 4);
+		Link(p + "S", p + "C2", 1);
+	}
+
+	int? LowCode(string no) => fx.Scalar<int?>("SELECT 低位代码 FROM 物料档案_基本档案 WHERE 物料编号 = @n", ("@n", no));
+
+	static Job Open(Browser b, string entry) => Jobs.Open(b, Group, Dir + entry);
+
+	// ---- one test per job -----------------------------------------------------------------------
+
+	[Fact]
+	public void Lowcode_reset_numbers_each_item_by_its_deepest_level()
+	{
+		Tree("BLA");
+		var b = fx.Login();
+		var j = Open(b, "Lowcode.aspx");
+
+		var r = j.Top.Form().Toolbar("Toolbar1", "btnRefashion");
+		Assert.Contains("正在重置中", r.Text);
+		r = r.Form().Submit();
+		Assert.Contains("重置成功!", r.Alerts);
+		var main = j.Main.Form().Submit();
+
+		Assert.Equal(0, LowCode("BLA"));
+		Assert.Equal(1, LowCode("BLAS"));
+		Assert.Equal(2, LowCode("BLAC1"));
+		Assert.Equal(2, LowCode("BLAC2"));
+		Assert.True(Jobs.RowIndex(main, "物料编号", "BLAC1") >= 0, main.Text);
+	}
+}
