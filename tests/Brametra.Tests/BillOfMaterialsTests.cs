@@ -67,4 +67,70 @@ public class BillOfMaterialsTests
 		Assert.Equal(2, LowCode("BLAC2"));
 		Assert.True(Jobs.RowIndex(main, "物料编号", "BLAC1") >= 0, main.Text);
 	}
+
+	/// <summary>A check page (top frame with the item range, list frame below): the check's list.</summary>
+	Page Check(Browser b, string entry, string list, string from, string to)
+	{
+		var entryPage = Jobs.OpenEntry(b, Group, Dir + entry);
+		var f = entryPage.Frame("frame_top").Form();
+		f["TextBox1"] = from;
+		f["TextBox2"] = to;
+		var r = f.Toolbar("Toolbar1", "btnInspect");
+		Assert.True(r.HasScript("location=\"" + list + "\""), string.Join("\n", r.Scripts) + string.Join("\n", r.Alerts));
+		return r.Get(list);
+	}
+
+	static List<string> Keys(Page grid)
+	{
+		var keys = new List<string>();
+		foreach (var row in grid.Document.QuerySelectorAll("tr"))
+		{
+			var cells = row.QuerySelectorAll("td").Select(c => c.TextContent.Trim()).ToList();
+			if (cells.Count > 1)
+				keys.AddRange(cells);
+		}
+		return keys;
+	}
+
+	[Fact]
+	public void Fullcheck_lists_made_components_without_a_structure()
+	{
+		Tree("BFA");
+		Item("BFAX", "外壳");
+		Link("BFA", "BFAX", 1);
+		var list = Check(fx.Login(), "fullcheck.aspx", "fullcheck_below.aspx", "BFA", "BFAX");
+		var keys = Keys(list);
+		Assert.Contains("BFAX", keys);
+		Assert.DoesNotContain("BFAS", keys);
+		Assert.DoesNotContain("BFAC1", keys);
+	}
+
+	[Fact]
+	public void Nestingcheck_lists_the_items_of_a_loop()
+	{
+		Tree("BNA");
+		Link("BNAC1", "BNA", 1);
+		var b = fx.Login();
+		var keys = Keys(Check(b, "nestingcheck.aspx", "nestingcheck_below.aspx", "BNA", "BNAS"));
+		Assert.Contains("BNA", keys);
+		Assert.Contains("BNAS", keys);
+		Assert.Contains("BNAC1", keys);
+		Assert.DoesNotContain("BNAC2", keys);
+
+		// a start item that does not exist is refused
+		var f = Jobs.OpenEntry(b, Group, Dir + "nestingcheck.aspx").Frame("frame_top").Form();
+		f["TextBox1"] = "BNA-NONE";
+		Assert.Contains("您输入的开始物料编号不存在！", f.Toolbar("Toolbar1", "btnInspect").Alerts);
+	}
+
+	[Fact]
+	public void Techcheck_lists_parents_without_a_routing()
+	{
+		Tree("BTA");
+		fx.Execute("DELETE FROM 工艺路线_工艺文件 WHERE 物料编号 = 'BTA'");
+		fx.Execute("INSERT INTO 工艺路线_工艺文件 (自动编号, 物料编号, 工序号, 工序名称, 工作中心编号) VALUES (@g, 'BTA', 10, '装配', 'WC1')", ("@g", Guid.NewGuid()));
+		var keys = Keys(Check(fx.Login(), "techcheck.aspx", "techcheck_main.aspx", "BTA", "BTAS"));
+		Assert.Contains("BTAS", keys);
+		Assert.DoesNotContain("BTA", keys);
+	}
 }
