@@ -42,6 +42,13 @@ public class BillOfMaterialsTests
 		Link(p + "S", p + "C2", 1);
 	}
 
+	/// <summary>The low-level codes 低位码重置 gives the tree.</summary>
+	void Codes(string p)
+	{
+		foreach (var (no, code) in new[] { (p, 0), (p + "S", 1), (p + "C1", 2), (p + "C2", 2) })
+			fx.Execute("UPDATE 物料档案_基本档案 SET 低位代码 = @c WHERE 物料编号 = @n", ("@c", code), ("@n", no));
+	}
+
 	int? LowCode(string no) => fx.Scalar<int?>("SELECT 低位代码 FROM 物料档案_基本档案 WHERE 物料编号 = @n", ("@n", no));
 
 	static Job Open(Browser b, string entry) => Jobs.Open(b, Group, Dir + entry);
@@ -132,5 +139,49 @@ public class BillOfMaterialsTests
 		var keys = Keys(Check(fx.Login(), "techcheck.aspx", "techcheck_main.aspx", "BTA", "BTAS"));
 		Assert.Contains("BTAS", keys);
 		Assert.DoesNotContain("BTA", keys);
+	}
+
+	/// <summary>A query page's top form with the item range, its run button and the second post the
+	/// page sends itself; then the list page it puts in frame_main.</summary>
+	Page Run(Browser b, string entry, string button, string list, string from, string to, Action<Form> fill = null)
+	{
+		var f = Jobs.OpenEntry(b, Group, Dir + entry).Frame("frame_top").Form();
+		f["TextBox1"] = from;
+		f["TextBox2"] = to;
+		fill?.Invoke(f);
+		var r = f.Toolbar("Toolbar1", button);
+		Assert.True(r.Alerts.Count == 0, string.Join(" | ", r.Alerts));
+		r = r.Form().Submit();
+		Assert.True(r.HasScript("location=\"" + list + "\""), string.Join("\n", r.Scripts) + string.Join("\n", r.Alerts));
+		return r.Get(list);
+	}
+
+	[Fact]
+	public void Reverse_lists_every_parent_an_item_goes_into()
+	{
+		Tree("BRA");
+		Codes("BRA");
+		var b = fx.Login();
+		var list = Run(b, "reverse.aspx", "btnReverse", "reverse_main.aspx", "BRAC1", "BRAC1");
+		var rows = list.Table("DataGridPro1_theDataGrid");
+		Assert.Contains(rows, r => r.Contains("BRAS") && r.Contains("BRAC1"));
+		Assert.Contains(rows, r => r.Contains("BRA") && r.Contains("BRAS"));
+		Assert.DoesNotContain(rows, r => r.Contains("BRAC2"));
+
+		// the top item has no parent
+		var f = Jobs.OpenEntry(b, Group, Dir + "reverse.aspx").Frame("frame_top").Form();
+		f["TextBox1"] = f["TextBox2"] = "BRA";
+		Assert.Contains("您输入的物料是最顶层的物料,其没有父项！", f.Toolbar("Toolbar1", "btnReverse").Alerts);
+	}
+
+	[Fact]
+	public void Reduce_explodes_a_product_down_to_its_parts()
+	{
+		Tree("BDA");
+		Codes("BDA");
+		var rows = Run(fx.Login(), "reduce.aspx", "btnAnalyze", "reduce_main.aspx", "BDA", "BDA").Table("DataGridPro1_theDataGrid");
+		Assert.Contains(rows, r => r.Contains("BDAS") && r.Contains("BDA"));
+		Assert.Contains(rows, r => r.Contains("BDAC1") && r.Contains("BDAS"));
+		Assert.Contains(rows, r => r.Contains("BDAC2") && r.Contains("BDA"));
 	}
 }

@@ -614,9 +614,9 @@ namespace brametra.ProductData.BillOfMaterials
 				{
 					strInfo = drs[i][0].ToString().Trim();
 
-					if(this.strProductItem != null)
 					{
-						string strQuery = GetProductItem(strInfo,strBomID);
+						// With no configuration chosen every parent is kept, as reduce_top does.
+						string strQuery = this.strProductItem == null ? "" : GetProductItem(strInfo,strBomID);
 
 						if(strQuery.Trim() == "" || CompareItem(strQuery))
 						{
