@@ -147,7 +147,8 @@ public class BillOfMaterialsTests
 	{
 		var f = Jobs.OpenEntry(b, Group, Dir + entry).Frame("frame_top").Form();
 		f["TextBox1"] = from;
-		f["TextBox2"] = to;
+		if (to != null)
+			f["TextBox2"] = to;
 		fill?.Invoke(f);
 		var r = f.Toolbar("Toolbar1", button);
 		Assert.True(r.Alerts.Count == 0, string.Join(" | ", r.Alerts));
@@ -183,5 +184,25 @@ public class BillOfMaterialsTests
 		Assert.Contains(rows, r => r.Contains("BDAS") && r.Contains("BDA"));
 		Assert.Contains(rows, r => r.Contains("BDAC1") && r.Contains("BDAS"));
 		Assert.Contains(rows, r => r.Contains("BDAC2") && r.Contains("BDA"));
+	}
+
+	[Fact]
+	public void Bomquery_shows_the_levels_below_a_product_and_above_a_part()
+	{
+		Tree("BQA");
+		Codes("BQA");
+		var b = fx.Login();
+		var rows = Run(b, "bomquery.aspx", "btnQuery", "bomquery_main.aspx", "BQA", null).Table("DataGridPro1_theDataGrid");
+		Assert.Contains(rows, r => r.Contains("BQAS"));
+		Assert.Contains(rows, r => r.Contains("BQAC1"));
+
+		rows = Run(b, "bomquery.aspx", "btnQuery", "bomquery_main.aspx", "BQAC1", null, f => f.Check("way", true, "RadioButton2")).Table("DataGridPro1_theDataGrid");
+		Assert.Contains(rows, r => r.Contains("BQAS"));
+		Assert.DoesNotContain(rows, r => r.Contains("BQAC2"));
+
+		// a bought part has no children
+		var top = Jobs.OpenEntry(b, Group, Dir + "bomquery.aspx").Frame("frame_top").Form();
+		top["TextBox1"] = "BQAC2";
+		Assert.Contains("您所要查询的物料为最底层物料，其没有子项！", top.Toolbar("Toolbar1", "btnQuery").Alerts);
 	}
 }
