@@ -205,4 +205,25 @@ public class BillOfMaterialsTests
 		top["TextBox1"] = "BQAC2";
 		Assert.Contains("您所要查询的物料为最底层物料，其没有子项！", top.Toolbar("Toolbar1", "btnQuery").Alerts);
 	}
+
+	[Fact]
+	public void Query_CharacterOption_lists_the_configurable_products_of_an_option()
+	{
+		fx.Execute("DELETE FROM 特征选项_选项编号 WHERE 选项编号 = 'Z8'");
+		fx.Execute("INSERT INTO 特征选项_选项编号 (选项编号, 选项名称, 末级标志, 编号级次) VALUES ('Z8', '颜色', 1, 1)");
+		foreach (var (no, control) in new[] { ("BOCA", "C"), ("BOCB", "C"), ("BOCN", "N") })
+		{
+			Item(no, "可配置产品" + no);
+			fx.Execute("UPDATE 物料档案_基本档案 SET 物料分类 = 'Z8', 控制 = @c WHERE 物料编号 = @n", ("@c", control), ("@n", no));
+		}
+		var entry = Jobs.OpenEntry(fx.Login(), Group, Dir + "query_CharacterOption.aspx");
+		var left = entry.Frame("frame_left");
+		var link = left.Links.First(l => l.Text.StartsWith("Z8"));
+		var main = left.Get(System.Net.WebUtility.HtmlDecode(link.Href));
+
+		var rows = main.Table("DataGridPro1_theDataGrid");
+		Assert.Contains(rows, r => r.Contains("BOCA"));
+		Assert.Contains(rows, r => r.Contains("BOCB"));
+		Assert.DoesNotContain(rows, r => r.Contains("BOCN"));
+	}
 }

@@ -116,7 +116,7 @@ namespace brametra.ProductData.BillOfMaterials
 
 				treeNode1.ID = dataReader1[0].ToString(); 
 				treeNode1.Text = dataReader1[0].ToString() + " " + dataReader1[1].ToString();
-				treeNode1.NavigateUrl = string.Format ("query_CharacterOption_main.aspx?publicID={0}",Server.UrlEncode(dataReader1[0].ToString()));
+				treeNode1.NavigateUrl = string.Format ("query_CharacterOption_main.aspx?query_CharacterOptionID={0}",Server.UrlEncode(dataReader1[0].ToString()));
 			
 				//2.4将所生成的结点插入到TreeView1中适当的位置
 				InsertIntoTreeView(TreeView1.Nodes[0], treeNode1);
