@@ -226,4 +226,35 @@ public class BillOfMaterialsTests
 		Assert.Contains(rows, r => r.Contains("BOCB"));
 		Assert.DoesNotContain(rows, r => r.Contains("BOCN"));
 	}
+
+	[Fact]
+	public void Compare_shows_the_parts_two_products_share_and_those_of_one_alone()
+	{
+		Item("BCA", "产品甲");
+		Item("BCB", "产品乙");
+		foreach (var c in new[] { "BCX", "BCY", "BCZ", "BCW" })
+			Item(c, "零件" + c, "P");
+		Link("BCA", "BCX", 1); Link("BCA", "BCY", 1); Link("BCA", "BCZ", 2);
+		Link("BCB", "BCY", 1); Link("BCB", "BCZ", 1); Link("BCB", "BCW", 1);
+		var j = Open(fx.Login(), "compare.aspx");
+		var f = j.Top.Form();
+		f["TextBox1"] = "BCA";
+		f["TextBox2"] = "BCB";
+		var r = f.Toolbar("Toolbar1", "btnCompare");
+		Assert.True(r.HasScript("compare_main_top"), string.Join("\n", r.Scripts));
+
+		var rows = j.Main.Form().Submit().Table("DataGridPro1_theDataGrid");
+		Assert.Contains(rows, x => x.Contains("BCY"));
+		Assert.Contains(rows, x => x.Contains("BCZ"));
+		Assert.DoesNotContain(rows, x => x.Contains("BCX") || x.Contains("BCW"));
+
+		// 物料A alone: the top frame puts the list of A's own parts in frame_main
+		f = r.Form();
+		f.Check("RadioButtonList1", true, "1");
+		r = f.Submit();
+		Assert.True(r.HasScript("compare_main_middle.aspx"), string.Join("\n", r.Scripts));
+		rows = r.Get("compare_main_middle.aspx").Table("DataGridPro1_theDataGrid");
+		Assert.Contains(rows, x => x.Contains("BCX"));
+		Assert.DoesNotContain(rows, x => x.Contains("BCY") || x.Contains("BCW"));
+	}
 }

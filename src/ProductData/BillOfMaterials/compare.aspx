@@ -9,7 +9,7 @@
 		<meta content="JavaScript" name="vs_defaultClientScript">
 		<meta content="http://schemas.microsoft.com/intellisense/ie5" name="vs_targetSchema">
 	</HEAD>
-	<frameset rows="32,*,0" frameSpacing="0" frameBorder="0" border="0">
+	<frameset rows="90,*,0" frameSpacing="0" frameBorder="0" border="0">
 		<frame id="frame_top" name="frame_top" src="compare_top.aspx" frameBorder="0" scrolling="auto">
 		<frame id="frame_main" name="frame_main" src="compare_main_top.aspx" frameBorder="0" scrolling="auto">
 		<frame id="frame_print_output" name="frame_print_output" src="compare_print_output.aspx" frameBorder="0" scrolling="auto">

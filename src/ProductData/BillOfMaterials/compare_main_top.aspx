@@ -11,12 +11,12 @@
 	</HEAD>
 	<body leftMargin="0" topMargin="0" MS_POSITIONING="FlowLayout">
 		<form id="compare_main_top" method="post" runat="server">
-			<asp:TextBox id="TextBox1" runat="server"></asp:TextBox>
-			<asp:TextBox id="TextBox2" runat="server"></asp:TextBox>
-			<asp:Label id="Label1" runat="server"></asp:Label>
-			<asp:Label id="Label2" runat="server"></asp:Label>
+			<asp:TextBox id="TextBox1" runat="server" Visible="False"></asp:TextBox>
+			<asp:TextBox id="TextBox2" runat="server" Visible="False"></asp:TextBox>
+			<asp:Label id="Label1" runat="server" Visible="False"></asp:Label>
+			<asp:Label id="Label2" runat="server" Visible="False"></asp:Label>
 			<uc1:DataGridPro id="DataGridPro1" runat="server"></uc1:DataGridPro>
-			<asp:Button id="Button1" runat="server" Text="Button1"></asp:Button>
+			<asp:Button id="Button1" runat="server" Text="Button1" Visible="False"></asp:Button>
 		</form>
 	</body>
 </HTML>
