@@ -257,4 +257,34 @@ public class BillOfMaterialsTests
 		Assert.Contains(rows, x => x.Contains("BCX"));
 		Assert.DoesNotContain(rows, x => x.Contains("BCY") || x.Contains("BCW"));
 	}
+
+	[Fact]
+	public void Public_picks_a_parent_item_by_category_into_the_next_query()
+	{
+		fx.Execute("DELETE FROM 物料档案_物料分类 WHERE 分类编号 = 'Z7'");
+		fx.Execute("INSERT INTO 物料档案_物料分类 (分类编号, 分类名称, 末级标志, 编号级次) VALUES ('Z7', '整机', 1, 1)");
+		foreach (var (no, make) in new[] { ("BPA", "M"), ("BPB", "M"), ("BPP", "P") })
+		{
+			Item(no, "整机" + no, make);
+			fx.Execute("UPDATE 物料档案_基本档案 SET 物料分类 = 'Z7', 控制 = 'C' WHERE 物料编号 = @n", ("@n", no));
+		}
+		var b = fx.Login();
+		var entry = Jobs.OpenEntry(b, Group, Dir + "public.aspx");
+		var left = entry.Frame("frame_left");
+		var link = left.Links.First(l => l.Text.StartsWith("Z7"));
+		var main = left.Get(System.Net.WebUtility.HtmlDecode(link.Href));
+		Assert.Contains("main.aspx", main.Url.ToString());
+		Assert.True(Jobs.RowIndex(main, "物料编号", "BPA") >= 0, main.Text);
+		Assert.True(Jobs.RowIndex(main, "物料编号", "BPB") >= 0, main.Text);
+		Assert.True(Jobs.RowIndex(main, "物料编号", "BPP") < 0, "a bought item is no parent");
+
+		// ticking a row closes the picker with SubmitForm; the query page it serves takes the item
+		var f = main.Form();
+		var box = main.Document.QuerySelectorAll("input[type=checkbox]").First(e => e.Closest("tr").TextContent.Contains("BPB")).GetAttribute("name");
+		f.Check(box);
+		var r = f.PostBack(box).Form().Submit();
+		Assert.True(r.HasScript("window.returnValue='SubmitForm'"), string.Join("\n", r.Scripts));
+		var top = b.Get(Dir + "Fullcheck_top.aspx");
+		Assert.Equal("BPB", top.Form()["TextBox1"]);
+	}
 }

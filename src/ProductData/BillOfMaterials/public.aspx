@@ -12,7 +12,7 @@
 	<frameset rows="32,*" frameSpacing="0" frameBorder="0" border="0">
 		<frame id="frame_top" name="frame_top" src="public_top.aspx" frameBorder="0" scrolling="auto">
 		<frameset cols="200,*" frameSpacing="0" frameBorder="0" border="0">
-			<frame id="frame_left" name="frame_left" src="public1_frame.aspx" frameBorder="0" scrolling="auto">
+			<frame id="frame_left" name="frame_left" src="public1_frame.aspx?main=main.aspx" frameBorder="0" scrolling="auto">
 			<frame id="frame_main" name="frame_main" src="main.aspx" frameBorder="0" scrolling="auto">
 		</frameset>
 	</frameset>

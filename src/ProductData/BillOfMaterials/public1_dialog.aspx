@@ -2,14 +2,18 @@
 <!DOCTYPE HTML PUBLIC "-//W3C//DTD HTML 4.0 Frameset//EN" >
 <HTML>
 	<HEAD>
-		<title>物料分类</title>
+		<title>物料公共查询</title>
 		<meta http-equiv="Content-Type" content="text/html; charset=utf-8">
 		<meta content="Microsoft Visual Studio .NET 7.1" name="GENERATOR">
 		<meta content="C#" name="CODE_LANGUAGE">
 		<meta content="JavaScript" name="vs_defaultClientScript">
 		<meta content="http://schemas.microsoft.com/intellisense/ie5" name="vs_targetSchema">
 	</HEAD>
-	<frameset rows="*" frameSpacing="0" frameBorder="0" border="0">
-		<frame id="frame_dialog" name="frame_dialog" src="public1_frame.aspx" frameBorder="0" scrolling="auto">
+	<frameset rows="32,*" frameSpacing="0" frameBorder="0" border="0">
+		<frame id="frame_top" name="frame_top" src="public1_top.aspx" frameBorder="0" scrolling="auto">
+		<frameset cols="200,*" frameSpacing="0" frameBorder="0" border="0">
+			<frame id="frame_left" name="frame_left" src="public1_frame.aspx" frameBorder="0" scrolling="auto">
+			<frame id="frame_main" name="frame_main" src="public1_main.aspx" frameBorder="0" scrolling="auto">
+		</frameset>
 	</frameset>
 </HTML>

@@ -121,7 +121,8 @@ namespace brametra.ProductData.BillOfMaterials
 				theNode = new TreeNode();
 				theNode.ID = dreader[0].ToString();
 				theNode.Text = dreader[0].ToString()+" "+dreader[1].ToString();
-				theNode.NavigateUrl = string.Format("public1_main.aspx?publicID={0}",Server.UrlEncode(dreader[0].ToString()));
+				// 物料公共查询 (public.aspx) shows the tree with main.aspx, the dialog public1_dialog with public1_main.
+				theNode.NavigateUrl = string.Format("{0}?publicID={1}",Request.QueryString["main"] == "main.aspx" ? "main.aspx" : "public1_main.aspx",Server.UrlEncode(dreader[0].ToString()));
 				InsertIntoTreeView(TreeView1.Nodes[0],theNode);
 			}
 			TreeView1.Target = "frame_main";
