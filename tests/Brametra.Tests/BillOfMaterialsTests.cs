@@ -287,4 +287,49 @@ public class BillOfMaterialsTests
 		var top = b.Get(Dir + "Fullcheck_top.aspx");
 		Assert.Equal("BPB", top.Form()["TextBox1"]);
 	}
+
+	[Fact]
+	public void Prefabricate_adds_a_preconfigured_item_of_a_matrix_product()
+	{
+		Item("BMX", "矩阵产品");
+		fx.Execute("DELETE FROM 物料档案_设计档案 WHERE 物料编号 IN ('BMX', 'BMX-01')");
+		fx.Execute("DELETE FROM 产品结构_预配置表 WHERE 预配置号 = 'BMX-01'");
+		fx.Execute("DELETE FROM 物料档案_基本档案 WHERE 物料编号 = 'BMX-01'");
+		foreach (var t in new[] { "物料档案_成本档案", "物料档案_数量档案", "物料档案_控制档案", "计划成本_成本主表" })
+			fx.Execute("DELETE FROM " + t + " WHERE 物料编号 = 'BMX-01'");
+		fx.Execute("INSERT INTO 物料档案_设计档案 (物料编号, 矩阵父项, 产品系列) VALUES ('BMX', 1, 'Z8')");
+		if (fx.Scalar<int>("SELECT COUNT(*) FROM 物料档案_物料分类 WHERE 分类编号 = '99'") == 0)
+			fx.Execute("INSERT INTO 物料档案_物料分类 (分类编号, 分类名称, 末级标志, 编号级次) VALUES ('99', '预配置物料', 1, 1)");
+		var b = fx.Login();
+
+		Page Add()
+		{
+			var entry = Jobs.OpenEntry(b, Group, Dir + "prefabricate.aspx");
+			var a = entry.Frame("frame_a").Form().Toolbar("Toolbar1", "btnAdd");
+			Assert.True(a.HasScript("prefabricate_b"), string.Join("\n", a.Scripts));
+			var f = entry.Frame("frame_b").Form().Submit().Form();
+			f["txtPrefabricateNum"] = "BMX-01";
+			f["txtPrefabricateName"] = "矩阵产品红色";
+			f["txtMatrixMateriel"] = "BMX";
+			// leaving the matrix item looks it up (name, specification, planned cost)
+			var page = b.Post(new Uri(f.Page.Url, "prefabricate_b.aspx?txtMatrixMaterielOnBlur=1"), f.Fields);
+			var save = a.Form().Toolbar("Toolbar2", "btn2Save");
+			Assert.True(save.HasScript("prefabricate_b"), string.Join("\n", save.Scripts));
+			// the configuration is chosen for the matrix item found
+			var g = page.Form();
+			Assert.Equal("矩阵产品", g["txtMaterielName"] ?? page.Document.GetElementById("txtMaterielName")?.GetAttribute("value"));
+			g["txtProductConfigure"] = "Z8";
+			return b.Post(new Uri(page.Url, "prefabricate_b.aspx"), g.Fields);
+		}
+
+		var r = Add();
+		Assert.True(r.Alerts.Count == 0, string.Join(" | ", r.Alerts));
+		Assert.Equal("BMX", fx.Scalar<string>("SELECT 物料编号 FROM 产品结构_预配置表 WHERE 预配置号 = 'BMX-01'"));
+		Assert.Equal("Z8", fx.Scalar<string>("SELECT 产品配置 FROM 产品结构_预配置表 WHERE 预配置号 = 'BMX-01'"));
+		Assert.Equal("99", fx.Scalar<string>("SELECT 物料分类 FROM 物料档案_基本档案 WHERE 物料编号 = 'BMX-01'"));
+
+		// the same number again is refused
+		Assert.Contains("预配置号已存在，请重新输入！", Add().Alerts);
+		Assert.Equal(1, fx.Scalar<int>("SELECT COUNT(*) FROM 产品结构_预配置表 WHERE 预配置号 = 'BMX-01'"));
+	}
 }

@@ -9,7 +9,7 @@
 		<meta content="JavaScript" name="vs_defaultClientScript">
 		<meta content="http://schemas.microsoft.com/intellisense/ie5" name="vs_targetSchema">
 	</HEAD>
-	<frameset rows="*,*" frameSpacing="0" frameBorder="0" border="0">
+	<frameset rows="32,*" frameSpacing="0" frameBorder="0" border="0">
 		<frame id="frame_a" name="frame_a" src="prefabricate_a.aspx" frameBorder="0" scrolling="auto">
 		<frame id="frame_b" name="frame_b" src="prefabricate_b.aspx" frameBorder="0" scrolling="auto">
 	</frameset>
