@@ -332,4 +332,43 @@ public class BillOfMaterialsTests
 		Assert.Contains("预配置号已存在，请重新输入！", Add().Alerts);
 		Assert.Equal(1, fx.Scalar<int>("SELECT COUNT(*) FROM 产品结构_预配置表 WHERE 预配置号 = 'BMX-01'"));
 	}
+
+	[Fact]
+	public void Bomedit_copies_a_structure_to_another_item()
+	{
+		Tree("BEA");
+		Item("BEN", "新产品");
+		var b = fx.Login();
+
+		Page Copy(string to)
+		{
+			var entry = Jobs.OpenEntry(b, Group, Dir + "bomedit.aspx");
+			var main1 = entry.Frame("frame_main1").Form();
+			main1["TextBox1"] = "BEA";
+			var shown = main1.Submit();
+			Assert.True(Jobs.RowIndex(shown, "物料编号", "BEA") >= 0, shown.Text);
+			var top = entry.Frame("frame_top").Form().Toolbar("Toolbar1", "btnCopy");
+			Assert.True(top.HasScript("bomedit_main1"), string.Join("\n", top.Scripts));
+			var opened = shown.Form().Submit();
+			Assert.True(opened.HasScript("bomedit_copy_dialog.aspx"), string.Join("\n", opened.Scripts));
+			var frame = opened.Get("bomedit_copy_dialog.aspx").Frame("main");
+			Assert.Equal("BEA", frame.Form()["TextBox2"]);
+			var f = frame.Form();
+			f["TextBox1"] = to;
+			var r = f.Toolbar("Toolbar1", "btnSave");
+			Assert.True(r.HasScript("bomedit_copy_frame"), string.Join("\n", r.Scripts) + string.Join("\n", r.Alerts));
+			return r.Form().Submit();
+		}
+
+		Assert.True(Jobs.Returned(Copy("BEN")));
+		var rows = fx.Query("SELECT 子项编号, 构成数量 FROM 产品结构_结构文件 WHERE 父项编号 = 'BEN' ORDER BY 子项编号");
+		Assert.Equal(2, rows.Rows.Count);
+		Assert.Equal("BEAC2", rows.Rows[0]["子项编号"].ToString().Trim());
+		Assert.Equal(3m, Convert.ToDecimal(rows.Rows[0]["构成数量"]));
+		Assert.Equal("BEAS", rows.Rows[1]["子项编号"].ToString().Trim());
+
+		// a part of the structure itself can't take it: it would contain itself
+		Assert.Contains("记录复制会引起循环调用，请重新检查！", Copy("BEAC1").Alerts);
+		Assert.Equal(0, fx.Scalar<int>("SELECT COUNT(*) FROM 产品结构_结构文件 WHERE 父项编号 = 'BEAC1'"));
+	}
 }

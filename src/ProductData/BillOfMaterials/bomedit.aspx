@@ -1,15 +1,22 @@
 <%@ Page language="c#" Codebehind="bomedit.aspx.cs" AutoEventWireup="false" Inherits="brametra.ProductData.BillOfMaterials.bomedit" %>
-<!DOCTYPE HTML PUBLIC "-//W3C//DTD HTML 4.0 Transitional//EN" >
+<!DOCTYPE HTML PUBLIC "-//W3C//DTD HTML 4.0 Frameset//EN" >
 <HTML>
 	<HEAD>
-		<title>bomedit</title>
-		<meta name="GENERATOR" content="Microsoft Visual Studio .NET 7.1">
-		<meta name="CODE_LANGUAGE" content="C#">
-		<meta name="vs_defaultClientScript" content="JavaScript">
-		<meta name="vs_targetSchema" content="http://schemas.microsoft.com/intellisense/ie5">
+		<title>产品结构维护</title>
+		<meta http-equiv="Content-Type" content="text/html; charset=utf-8">
+		<meta content="Microsoft Visual Studio .NET 7.1" name="GENERATOR">
+		<meta content="C#" name="CODE_LANGUAGE">
+		<meta content="JavaScript" name="vs_defaultClientScript">
+		<meta content="http://schemas.microsoft.com/intellisense/ie5" name="vs_targetSchema">
 	</HEAD>
-	<body leftMargin="0" topMargin="0" MS_POSITIONING="FlowLayout">
-		<form id="bomedit" method="post" runat="server">
-		</form>
-	</body>
+	<frameset rows="32,*" frameSpacing="0" frameBorder="0" border="0">
+		<frame id="frame_top" name="frame_top" src="bomedit_top.aspx" frameBorder="0" scrolling="auto">
+		<frameset cols="0,*" id="leftposition" frameSpacing="0" frameBorder="0" border="0">
+			<frame id="frame_left" name="frame_left" src="about:blank" frameBorder="0" scrolling="auto">
+			<frameset rows="40%,*" frameSpacing="0" frameBorder="0" border="0">
+				<frame id="frame_main1" name="frame_main1" src="bomedit_main1.aspx" frameBorder="0" scrolling="auto">
+				<frame id="frame_main2" name="frame_main2" src="bomedit_below.aspx" frameBorder="0" scrolling="auto">
+			</frameset>
+		</frameset>
+	</frameset>
 </HTML>

@@ -9,7 +9,8 @@
 		<meta content="JavaScript" name="vs_defaultClientScript">
 		<meta content="http://schemas.microsoft.com/intellisense/ie5" name="vs_targetSchema">
 	</HEAD>
-	<frameset rows="*" frameSpacing="0" frameBorder="0" border="0">
-		<frame id="frame_dialog" name="frame_dialog" src="bomedit_copy_frame.aspx" frameBorder="0" scrolling="auto">
+	<frameset rows="*,24" frameSpacing="0" frameBorder="0" border="0">
+		<frame id="main" name="main" src="bomedit_copy_frame.aspx" frameBorder="0" scrolling="auto">
+		<frame id="friend" name="friend" src="bomedit_friend.aspx" frameBorder="0" scrolling="auto">
 	</frameset>
 </HTML>

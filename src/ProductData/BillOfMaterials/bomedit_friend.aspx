@@ -10,6 +10,6 @@
 	</HEAD>
 	<body leftMargin="0" topMargin="0" MS_POSITIONING="FlowLayout">
 		<form id="bomedit_friend" method="post" runat="server">
-		</form>
+					<input id="schedule" name="schedule" readOnly style="DISPLAY: none; BORDER: 0px; COLOR: red; WIDTH: 100%" value=""></form>
 	</body>
 </HTML>
