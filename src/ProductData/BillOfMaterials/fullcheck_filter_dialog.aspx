@@ -1,30 +1,15 @@
 <%@ Page language="c#" Codebehind="fullcheck_filter_dialog.aspx.cs" AutoEventWireup="false" Inherits="brametra.ProductData.BillOfMaterials.fullcheck_filter_dialog" %>
-<%@ Register TagPrefix="iewc" Namespace="Microsoft.Web.UI.WebControls" Assembly="Microsoft.Web.UI.WebControls" %>
-<!DOCTYPE HTML PUBLIC "-//W3C//DTD HTML 4.0 Transitional//EN" >
+<!DOCTYPE HTML PUBLIC "-//W3C//DTD HTML 4.0 Frameset//EN" >
 <HTML>
 	<HEAD>
-		<title>fullcheck_filter_dialog</title>
-		<meta name="GENERATOR" content="Microsoft Visual Studio .NET 7.1">
-		<meta name="CODE_LANGUAGE" content="C#">
-		<meta name="vs_defaultClientScript" content="JavaScript">
-		<meta name="vs_targetSchema" content="http://schemas.microsoft.com/intellisense/ie5">
+		<title>筛选</title>
+		<meta http-equiv="Content-Type" content="text/html; charset=utf-8">
+		<meta content="Microsoft Visual Studio .NET 7.1" name="GENERATOR">
+		<meta content="C#" name="CODE_LANGUAGE">
+		<meta content="JavaScript" name="vs_defaultClientScript">
+		<meta content="http://schemas.microsoft.com/intellisense/ie5" name="vs_targetSchema">
 	</HEAD>
-	<body leftMargin="0" topMargin="0" MS_POSITIONING="FlowLayout">
-		<form id="fullcheck_filter_dialog" method="post" runat="server">
-			<asp:TextBox id="TextBox2" runat="server"></asp:TextBox>
-			<asp:DropDownList id="ddlLogic" runat="server"></asp:DropDownList>
-			<asp:DropDownList id="ddlField" runat="server"></asp:DropDownList>
-			<asp:DropDownList id="ddlOperator" runat="server"></asp:DropDownList>
-			<asp:DropDownList id="ddlFieldMembers" runat="server"></asp:DropDownList>
-			<asp:TextBox id="txtFilterValue" runat="server"></asp:TextBox>
-			<iewc:Toolbar id="Toolbar1" runat="server" Width="100%">
-				<iewc:ToolbarButton id="btnCancel" Text="取消" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
-				<iewc:ToolbarButton id="btnAdd" Text="增加" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
-				<iewc:ToolbarButton id="btnChoose" Text="选择" ImageUrl="~/images/choose.png"></iewc:ToolbarButton>
-				<iewc:ToolbarButton id="btnClear" Text="Clear" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
-				<iewc:ToolbarButton id="btnOK" Text="确定" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
-			</iewc:Toolbar>
-			<asp:TextBox id="txtFilterClause" runat="server"></asp:TextBox>
-		</form>
-	</body>
+	<frameset rows="*" frameSpacing="0" frameBorder="0" border="0">
+		<frame id="frame_dialog" name="frame_dialog" src="fullcheck_filter_frame.aspx" frameBorder="0" scrolling="auto">
+	</frameset>
 </HTML>

@@ -1,0 +1,45 @@
+<%@ Page language="c#" Codebehind="salefee_setup_frame.aspx.cs" AutoEventWireup="false" Inherits="brametra.BaseInfo.SaleInfo.salefee_setup_frame" %>
+<%@ Register TagPrefix="iewc" Namespace="Microsoft.Web.UI.WebControls" Assembly="Microsoft.Web.UI.WebControls" %>
+<!DOCTYPE HTML PUBLIC "-//W3C//DTD HTML 4.0 Transitional//EN" >
+<HTML>
+	<HEAD>
+		<title>设置</title>
+		<meta name="GENERATOR" content="Microsoft Visual Studio .NET 7.1">
+		<meta name="CODE_LANGUAGE" content="C#">
+		<meta name="vs_defaultClientScript" content="JavaScript">
+		<meta name="vs_targetSchema" content="http://schemas.microsoft.com/intellisense/ie5">
+	</HEAD>
+	<body leftMargin="0" topMargin="0" MS_POSITIONING="FlowLayout">
+		<form id="salefee_setup_frame" method="post" runat="server">
+			<iewc:Toolbar id="Toolbar1" runat="server" Width="100%">
+				<iewc:ToolbarButton id="btnSave" Text="保存" ImageUrl="~/images/blank.gif"/>
+				<iewc:ToolbarSeparator/>
+				<iewc:ToolbarButton id="btnExit" Text="退出" ImageUrl="~/images/blank.gif"/>
+			</iewc:Toolbar>
+			<TABLE cellSpacing="4" cellPadding="0" border="0" style="FONT-SIZE: 12px">
+				<TR>
+					<TD><asp:Label id="Label1" runat="server">可选字段</asp:Label></TD>
+					<TD></TD>
+					<TD><asp:Label id="Label2" runat="server">显示字段</asp:Label></TD>
+					<TD></TD>
+				</TR>
+				<TR>
+					<TD><asp:ListBox id="lstAll" runat="server" Width="110px" Rows="10" SelectionMode="Multiple"></asp:ListBox></TD>
+					<TD vAlign="middle">
+						<asp:Button id="btnAdd" runat="server" Text="&gt;" Width="36px"></asp:Button><BR>
+						<asp:Button id="btnAddAll" runat="server" Text="&gt;&gt;" Width="36px"></asp:Button><BR>
+						<asp:Button id="btnRemove" runat="server" Text="&lt;" Width="36px"></asp:Button><BR>
+						<asp:Button id="btnRemoveAll" runat="server" Text="&lt;&lt;" Width="36px"></asp:Button></TD>
+					<TD><asp:ListBox id="lstShow" runat="server" Width="110px" Rows="10" SelectionMode="Multiple"></asp:ListBox></TD>
+					<TD vAlign="middle">
+						<asp:Button id="btnUp" runat="server" Text="上移" Width="40px"></asp:Button><BR>
+						<asp:Button id="btnDown" runat="server" Text="下移" Width="40px"></asp:Button></TD>
+				</TR>
+				<TR>
+					<TD colSpan="4"><asp:Label id="Label3" runat="server">排序字段</asp:Label>
+						<asp:DropDownList id="ddlOrder" runat="server" Width="120px"></asp:DropDownList></TD>
+				</TR>
+			</TABLE>
+		</form>
+	</body>
+</HTML>
