@@ -3,7 +3,8 @@ using System;
 // DBUtil.WriteLog 的菜单编号（写入 基础信息_用户日志.菜单编号）。
 // 数值与同一模块其它页面写日志时所用的菜单编号一致：
 //   销售订单_产品分析 268，销售订单_人员分析 270，销售订单_地区产品 301，
-//   销售订单_商品代码 308，销售订单_部门产品 309，产品预配置 70。
+//   销售订单_商品代码 308，销售订单_部门产品 309；产品预配置 2600（预配置物料维护的菜单编号，
+//   db/40_ProductData_BillOfMaterials.sql；70 是不完整结构检查）。
 namespace brametra
 {
 	/// <summary>
@@ -11,7 +12,7 @@ namespace brametra
 	/// </summary>
 	public enum LogWindowName
 	{
-		产品预配置 = 70
+		产品预配置 = 2600
 	}
 
 	/// <summary>
