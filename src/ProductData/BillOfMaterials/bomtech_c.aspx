@@ -2,7 +2,7 @@
 <!DOCTYPE HTML PUBLIC "-//W3C//DTD HTML 4.0 Transitional//EN" >
 <HTML>
 	<HEAD>
-		<title>bomtech_c</title>
+		<title>产品结构工艺</title>
 		<meta name="GENERATOR" content="Microsoft Visual Studio .NET 7.1">
 		<meta name="CODE_LANGUAGE" content="C#">
 		<meta name="vs_defaultClientScript" content="JavaScript">
@@ -10,8 +10,8 @@
 	</HEAD>
 	<body leftMargin="0" topMargin="0" MS_POSITIONING="FlowLayout">
 		<form id="bomtech_c" method="post" runat="server">
-			<asp:TextBox id="TextBox1" runat="server"></asp:TextBox>
-			<asp:Label id="Label1" runat="server"></asp:Label>
+			<asp:Label id="Label1" runat="server">物料编号</asp:Label>
+			<asp:TextBox id="TextBox1" runat="server" ReadOnly="True" Width="160px"></asp:TextBox>
 		</form>
 	</body>
 </HTML>

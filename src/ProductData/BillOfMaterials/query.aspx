@@ -9,8 +9,9 @@
 		<meta content="JavaScript" name="vs_defaultClientScript">
 		<meta content="http://schemas.microsoft.com/intellisense/ie5" name="vs_targetSchema">
 	</HEAD>
-	<frameset rows="32,*" frameSpacing="0" frameBorder="0" border="0">
+	<frameset rows="32,60,*" frameSpacing="0" frameBorder="0" border="0">
 		<frame id="frame_top" name="frame_top" src="query_top.aspx" frameBorder="0" scrolling="auto">
 		<frame id="frame_main" name="frame_main" src="query_main.aspx" frameBorder="0" scrolling="auto">
+		<frame id="frame_below" name="frame_below" src="query_below.aspx" frameBorder="0" scrolling="auto">
 	</frameset>
 </HTML>

@@ -1,0 +1,28 @@
+<%@ Page language="c#" Codebehind="bomproductconfigure_main.aspx.cs" AutoEventWireup="false" Inherits="brametra.ProductData.BillOfMaterials.bomproductconfigure_top" %>
+<%@ Register TagPrefix="iewc" Namespace="Microsoft.Web.UI.WebControls" Assembly="Microsoft.Web.UI.WebControls" %>
+<!DOCTYPE HTML PUBLIC "-//W3C//DTD HTML 4.0 Transitional//EN" >
+<HTML>
+	<HEAD>
+		<title>产品配置</title>
+		<meta http-equiv="Content-Type" content="text/html; charset=utf-8">
+		<meta content="Microsoft Visual Studio .NET 7.1" name="GENERATOR">
+		<meta content="C#" name="CODE_LANGUAGE">
+		<meta content="JavaScript" name="vs_defaultClientScript">
+		<meta content="http://schemas.microsoft.com/intellisense/ie5" name="vs_targetSchema">
+	</HEAD>
+	<body MS_POSITIONING="GridLayout" bottomMargin="0" leftMargin="0" topMargin="0" rightMargin="0">
+		<form id="bomproductconfigure_top" method="post" runat="server">
+			<iewc:Toolbar id="Toolbar1" runat="server" Width="100%">
+				<iewc:ToolbarButton id="btnSelected" Text="选择" ImageUrl="~/images/blank.gif" Enabled="False"/>
+				<iewc:ToolbarSeparator/>
+				<iewc:ToolbarButton id="btnDeletePart" Text="删除" ImageUrl="~/images/blank.gif" Enabled="False"/>
+				<iewc:ToolbarSeparator/>
+				<iewc:ToolbarButton id="btnDelete" Text="清除" ImageUrl="~/images/blank.gif"/>
+				<iewc:ToolbarSeparator/>
+				<iewc:ToolbarButton id="btnSave" Text="确定" ImageUrl="~/images/blank.gif"/>
+				<iewc:ToolbarSeparator/>
+				<iewc:ToolbarButton id="btnExit" Text="退出" ImageUrl="~/images/blank.gif"/>
+			</iewc:Toolbar>
+		</form>
+	</body>
+</HTML>
