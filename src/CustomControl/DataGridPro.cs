@@ -318,8 +318,12 @@ namespace brametra.CustomControl
 			DataTable dt = ToDataTable(theDataGrid.DataSource, theDataGrid.DataMember);
 			if (dt != null)
 			{
-				theDataGrid.DataSource = dt;
-				theDataGrid.DataMember = "";
+				// 页面绑定后会把 DataSource 当作 DataView 读回（增加行），DataView 保留原样
+				if (!(theDataGrid.DataSource is DataView))
+				{
+					theDataGrid.DataSource = dt;
+					theDataGrid.DataMember = "";
+				}
 				ViewState["SourceTable"] = dt;
 				if (theDataGrid.AllowPaging)
 				{
