@@ -24,6 +24,8 @@ public class BillOfMaterialsTests
 		fx.Execute("DELETE FROM 物料档案_基本档案 WHERE 物料编号 = @n", ("@n", no));
 		fx.Execute("DELETE FROM 产品结构_结构文件 WHERE 父项编号 = @n OR 子项编号 = @n", ("@n", no));
 		fx.Execute("INSERT INTO 物料档案_基本档案 (物料编号, 物料名称, 物料规格, 库存, 购制, 物料分类) VALUES (@n, @m, '', 'S', @k, '01')", ("@n", no), ("@m", name), ("@k", make));
+		fx.Execute("DELETE FROM 物料档案_数量档案 WHERE 物料编号 = @n", ("@n", no));
+		fx.Execute("INSERT INTO 物料档案_数量档案 (物料编号, 物料单位) VALUES (@n, '件')", ("@n", no));
 	}
 
 	void Link(string parent, string child, decimal qty) =>
@@ -370,5 +372,49 @@ public class BillOfMaterialsTests
 		// a part of the structure itself can't take it: it would contain itself
 		Assert.Contains("记录复制会引起循环调用，请重新检查！", Copy("BEAC1").Alerts);
 		Assert.Equal(0, fx.Scalar<int>("SELECT COUNT(*) FROM 产品结构_结构文件 WHERE 父项编号 = 'BEAC1'"));
+	}
+
+	[Fact]
+	public void Bomedit_adds_a_child_to_a_parent()
+	{
+		Tree("BGA");
+		Item("BGAN", "新零件", "P");
+		var b = fx.Login();
+
+		Page Add(string child, string qty)
+		{
+			var entry = Jobs.OpenEntry(b, Group, Dir + "bomedit.aspx");
+			var main1 = entry.Frame("frame_main1").Form();
+			main1["TextBox1"] = "BGA";
+			var shown = main1.Submit();
+			var top = entry.Frame("frame_top").Form().Toolbar("Toolbar1", "btnAdd");
+			Assert.True(top.HasScript("bomedit_main1"), string.Join("\n", top.Scripts));
+			var handed = shown.Form().Submit();
+			Assert.True(handed.HasScript("bomedit_main2"), string.Join("\n", handed.Scripts));
+			// the children of BGA and an empty row to fill in
+			var main2 = entry.Frame("frame_main2").Form().Submit();
+			Assert.True(Jobs.RowIndex(main2, "子项物料编号", "BGAS") >= 0, main2.Text);
+			var f = main2.Form();
+			f["text0"] = child;
+			f["text5"] = qty;
+			f["text7"] = "A-活动";
+			f["text10"] = "2001-01-01";
+			f["text11"] = "2029-01-01";
+			var save = top.Form().Toolbar("Toolbar2", "btnSaveExit");
+			Assert.True(save.HasScript("bomedit_main2"), string.Join("\n", save.Scripts));
+			return f.Submit();
+		}
+
+		var r = Add("BGAN", "2");
+		Assert.True(r.Alerts.Count == 0, string.Join(" | ", r.Alerts));
+		Assert.Equal(2m, fx.Scalar<decimal>("SELECT 构成数量 FROM 产品结构_结构文件 WHERE 父项编号 = 'BGA' AND 子项编号 = 'BGAN'"));
+		Assert.True(Jobs.RowIndex(r, "子项物料编号", "BGAN") >= 0, r.Text);
+
+		// a child the parent already has, and a child that contains the parent, are refused
+		Assert.Contains("该子项已经存在，不能重复增加！", Add("BGAS", "1").Alerts);
+		Item("BGAM", "总成");
+		Link("BGAM", "BGA", 1);
+		Assert.Contains("增加该子项会使产品结构循环嵌套，请重新输入！", Add("BGAM", "1").Alerts);
+		Assert.Equal(0, fx.Scalar<int>("SELECT COUNT(*) FROM 产品结构_结构文件 WHERE 父项编号 = 'BGA' AND 子项编号 = 'BGAM'"));
 	}
 }

@@ -495,7 +495,7 @@ namespace brametra.ProductData.BillOfMaterials
 		private void SaveChildItem()
 		{
 			//产品_结构文件
-			if(Session["ShowFields"]==null)
+			if(Session["ShowFields_Below"]==null)
 			{
 				JSUtil.Alert(this,"显示字段为空！");
 				return ;
@@ -989,7 +989,7 @@ namespace brametra.ProductData.BillOfMaterials
 		private void SaveEditItem()
 		{
 			//产品_结构文件
-			if(Session["ShowFields"]==null)
+			if(Session["ShowFields_Below"]==null)
 			{
 				JSUtil.Alert(this,"显示字段为空！");
 				return ;
@@ -1261,6 +1261,27 @@ namespace brametra.ProductData.BillOfMaterials
                 Response.Redirect(Request.ApplicationPath + "/PleaseLogin.aspx");
                 Response.End();
             }
+			// In 产品结构维护 this page is frame_main2 (bomedit_main2): bomedit_main1 hands the
+			// parent over as SelectChild, bomedit_top asks to save with SaveExit / SaveContinue and
+			// ends adding or editing with Exit.
+			if(Session["SelectChild"]!=null)
+			{
+				Session["bomid"]=Session["SelectChild"].ToString();
+				Session.Remove("SelectChild");
+			}
+			if(Session["SaveExit"]!=null || Session["SaveContinue"]!=null)
+			{
+				Session["Save"]=(Session["Event"]!=null && Session["Event"].ToString()=="Edit") ? "IsEdit" : "IsAdd";
+				if(Session["SaveExit"]!=null)
+					Session["Event"]=null;
+				Session.Remove("SaveExit");
+				Session.Remove("SaveContinue");
+			}
+			if(Session["Exit"]!=null)
+			{
+				Session["Event"]=null;
+				Session.Remove("Exit");
+			}
 			// A pending save runs before anything else so the grid is rebuilt from the stored rows
 			// once the insert or update has gone through.
 			if(Session["Save"]!=null)
