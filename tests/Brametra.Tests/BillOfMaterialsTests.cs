@@ -417,4 +417,44 @@ public class BillOfMaterialsTests
 		Assert.Contains("增加该子项会使产品结构循环嵌套，请重新输入！", Add("BGAM", "1").Alerts);
 		Assert.Equal(0, fx.Scalar<int>("SELECT COUNT(*) FROM 产品结构_结构文件 WHERE 父项编号 = 'BGA' AND 子项编号 = 'BGAM'"));
 	}
+
+	[Fact]
+	public void Bomedit_deletes_the_chosen_child_then_clears_the_rest()
+	{
+		Tree("BHA");
+		var b = fx.Login();
+		var entry = Jobs.OpenEntry(b, Group, Dir + "bomedit.aspx");
+		var main1 = entry.Frame("frame_main1").Form();
+		main1["TextBox1"] = "BHA";
+		var shown = main1.Submit();
+		var main2 = entry.Frame("frame_main2").Form().Submit();
+		int row = Jobs.RowIndex(main2, "子项物料编号", "BHAS");
+		Assert.True(row >= 0, main2.Text);
+		var g = main2.Form();
+		g["DataGridPro1_iMouseClickedRowIndex"] = row.ToString();
+		g["DataGridPro1_bCtrl"] = "false";
+		g["DataGridPro1_bShift"] = "false";
+		main2 = g.Submit();
+
+		Page Delete(string button, Page list)
+		{
+			var top = entry.Frame("frame_top");
+			var r = top.Form().Toolbar("Toolbar1", button);
+			var url = "bomedit_top.aspx?Event=" + button.Substring(3);
+			Assert.True(r.HasScript(url), string.Join("\n", r.Scripts));
+			b.Post(new Uri(r.Url, url), r.Form().Fields);
+			var handed = shown.Form().Submit();
+			Assert.True(handed.HasScript("bomedit_main2"), string.Join("\n", handed.Scripts) + string.Join("\n", handed.Alerts));
+			return list.Form().Submit();
+		}
+
+		main2 = Delete("btnDeletePart", main2);
+		Assert.Equal(0, fx.Scalar<int>("SELECT COUNT(*) FROM 产品结构_结构文件 WHERE 父项编号 = 'BHA' AND 子项编号 = 'BHAS'"));
+		Assert.Equal(1, fx.Scalar<int>("SELECT COUNT(*) FROM 产品结构_结构文件 WHERE 父项编号 = 'BHA'"));
+		Assert.True(Jobs.RowIndex(main2, "子项物料编号", "BHAS") < 0, main2.Text);
+
+		Delete("btnDelete", main2);
+		Assert.Equal(0, fx.Scalar<int>("SELECT COUNT(*) FROM 产品结构_结构文件 WHERE 父项编号 = 'BHA'"));
+		Assert.Equal(2, fx.Scalar<int>("SELECT COUNT(*) FROM 产品结构_结构文件 WHERE 父项编号 = 'BHAS'"));
+	}
 }

@@ -803,6 +803,50 @@ namespace brametra.ProductData.BillOfMaterials
 		/// Adds a blank row to the end of the grid and renders it as input controls named text{i}.
 		/// Defaults are 2001-01-01 for the valid-from date and 2029-01-01 for the valid-to date.
 		/// </summary>
+		/// <summary>
+		/// 清除（Delete：父项的全部子项）或删除子项（DeletePart：列表中选中的子项）。父项是
+		/// bomedit_main1 交来的 ParentIdofMateriel；bomedit_top 已经让用户确认过。
+		/// </summary>
+		private void DeleteChildItem(string strEvent)
+		{
+			if(Session["ParentIdofMateriel"]!=null)
+				Session["bomid"]=Session["ParentIdofMateriel"].ToString();
+			if(Session["bomid"]==null)
+				return;
+			SqlCommand cmd=new SqlCommand();
+			cmd.Connection=this.sqlConnection1;
+			cmd.Parameters.AddWithValue("@bomid",Session["bomid"].ToString());
+			cmd.CommandText="delete from 产品结构_结构文件 where 父项编号=@bomid";
+			string strChildren="";
+			if(strEvent=="DeletePart")
+			{
+				string[] strIDs=(string[])Session["DataGridSelection_Below"];
+				if(strIDs==null || strIDs.Length==0)
+				{
+					JSUtil.Alert(this,"请选择子项后再进行删除！");
+					return;
+				}
+				string strIn="";
+				for(int i=0;i<strIDs.Length;i++)
+				{
+					strIn+=(i==0?"":",")+"@child"+i.ToString();
+					strChildren+=(i==0?"":",")+Server.HtmlDecode(strIDs[i]).Trim();
+					cmd.Parameters.AddWithValue("@child"+i.ToString(),Server.HtmlDecode(strIDs[i]).Trim());
+				}
+				cmd.CommandText+=" and 子项编号 in ("+strIn+")";
+			}
+			this.sqlConnection1.Open();
+			cmd.ExecuteNonQuery();
+			this.sqlConnection1.Close();
+			DBUtil.WriteLog(Session["uid"].ToString(),Request.UserHostAddress,69,null,string.Format("删除子项成功！（{0}：{1}）",Session["bomid"].ToString(),strEvent=="Delete"?"全部":strChildren));
+			Session.Remove("DataGridSelection_Below");
+			if(ShowAll()==-1)
+			{
+				DataGridPro1.DataSource=null;
+				DataGridPro1.DataBind();
+			}
+		}
+
 		private void AddChildItem()
 		{
 			if(Session["bomid"]!=null)
@@ -1345,6 +1389,13 @@ namespace brametra.ProductData.BillOfMaterials
 					{
 						Session["Event"]=null;
 						Print(DataGridPro1.theDataGrid);
+						break;
+					}
+					case "Delete":
+					case "DeletePart":
+					{
+						DeleteChildItem(Session["Event"].ToString());
+						Session["Event"]=null;
 						break;
 					}
 					case "Output":
