@@ -29,7 +29,7 @@ public class BillOfMaterialsTests
 	}
 
 	void Link(string parent, string child, decimal qty) =>
-		fx.Execute("INSERT INTO 产品结构_结构文件 (父项编号, 子项编号, 构成数量, 使用数量, 生效日期, 失效日期) VALUES (@p, @c, @q, @q, '2000-01-01', '2099-12-31')", ("@p", parent), ("@c", child), ("@q", qty));
+		fx.Execute("INSERT INTO 产品结构_结构文件 (父项编号, 子项编号, 构成数量, 使用数量, 生效日期, 失效日期) VALUES (@p, @c, @q, @q, '2001-01-01', '2029-01-01')", ("@p", parent), ("@c", child), ("@q", qty));
 
 	/// <summary>P is made of S (x2) and C2 (x3); S of C1 (x4) and C2 (x1).</summary>
 	void Tree(string p)
@@ -456,5 +456,33 @@ public class BillOfMaterialsTests
 		Delete("btnDelete", main2);
 		Assert.Equal(0, fx.Scalar<int>("SELECT COUNT(*) FROM 产品结构_结构文件 WHERE 父项编号 = 'BHA'"));
 		Assert.Equal(2, fx.Scalar<int>("SELECT COUNT(*) FROM 产品结构_结构文件 WHERE 父项编号 = 'BHAS'"));
+	}
+
+	[Fact]
+	public void Bomedit_changes_the_quantity_of_a_chosen_child()
+	{
+		Tree("BJA");
+		var b = fx.Login();
+		var entry = Jobs.OpenEntry(b, Group, Dir + "bomedit.aspx");
+		var main1 = entry.Frame("frame_main1").Form();
+		main1["TextBox1"] = "BJA";
+		var shown = main1.Submit();
+		var main2 = entry.Frame("frame_main2").Form().Submit();
+		var g = main2.Form();
+		g["DataGridPro1_iMouseClickedRowIndex"] = Jobs.RowIndex(main2, "子项物料编号", "BJAS").ToString();
+		g["DataGridPro1_bCtrl"] = "false";
+		g["DataGridPro1_bShift"] = "false";
+		main2 = g.Submit();
+
+		var top = entry.Frame("frame_top").Form().Toolbar("Toolbar1", "btnEdit");
+		Assert.True(shown.Form().Submit().HasScript("bomedit_main2"));
+		var f = main2.Form().Submit().Form();
+		Assert.Equal(2m, decimal.Parse(f["text5"]));
+		f["text5"] = "5";
+		Assert.True(top.Form().Toolbar("Toolbar2", "btnSaveExit").HasScript("bomedit_main2"));
+		var r = f.Submit();
+		Assert.True(r.Alerts.Count == 0, string.Join(" | ", r.Alerts));
+		Assert.Equal(5m, fx.Scalar<decimal>("SELECT 构成数量 FROM 产品结构_结构文件 WHERE 父项编号 = 'BJA' AND 子项编号 = 'BJAS'"));
+		Assert.Equal(3m, fx.Scalar<decimal>("SELECT 构成数量 FROM 产品结构_结构文件 WHERE 父项编号 = 'BJA' AND 子项编号 = 'BJAC2'"));
 	}
 }

@@ -982,6 +982,9 @@ namespace brametra.ProductData.BillOfMaterials
 		private string get_IdName(string strAutoID)
 		{
 			string strAutoName=null;
+			// a child with no operation (相关工序 empty) has no name; '' is no uniqueidentifier
+			if(strAutoID==null || strAutoID.Trim()=="")
+				return strAutoName;
 			SqlCommand cmd=new SqlCommand();
 			cmd.Connection=sqlConnection1;
 			sqlConnection1.Close();
@@ -1382,6 +1385,11 @@ namespace brametra.ProductData.BillOfMaterials
 					}
 					case "Edit":
 					{
+						// 产品结构维护 edits the child chosen in this list, under the parent bomedit_main1 hands over
+						if(Session["ParentIdofMateriel"]!=null)
+							Session["bomid"]=Session["ParentIdofMateriel"].ToString();
+						if(Session["DataGridSelection_Below"]!=null)
+							Session["EventArg"]=Server.HtmlDecode(((string[])Session["DataGridSelection_Below"])[0]).Trim();
 						EditChildItem(Session["EventArg"].ToString());
 						break;
 					}
