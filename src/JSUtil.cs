@@ -30,7 +30,7 @@ namespace brametra
 		/// 关闭时把 returnValue 交给打开它的页面（JSU.shut / JSU.ret）；对话框中框架页面的 window.close() 关闭对话框（同 IE）。
 		/// 没有 showModalDialog 的浏览器得到一个打开对话框、返回 null 的 window.showModalDialog（dialogArguments 交给对话框）；
 		/// 对话框返回非空值时，调用它的脚本块再执行一次，这次 showModalDialog 同步返回该值（JSU.again）。
-		/// 没有 name 的表单以 id 为 name，使 document.表单名 可用。
+		/// 没有 name 的表单以 id 为 name，使 document.表单名 可用；表单有 IE 的 form.document（所在的文档）。
 		/// </summary>
 		private const string ClientHelper =
 			"<script language=javascript>\n" +
@@ -54,6 +54,7 @@ namespace brametra
 			" shut:function(t){var r=t.returnValue;for(var i=0;r===undefined&&i<t.frames.length;i++){try{r=t.frames[i].returnValue;}catch(x){}}try{if(t.opener&&t.opener.JSU)t.opener.JSU.ret(t,r===undefined?null:r);}catch(x){}t.JSUclose.call(t);}\n" +
 			"};\n" +
 			"for(var i=0;i<document.forms.length;i++){var f=document.forms[i];if(!f.name&&f.id)f.name=f.id;}\n" +
+			"if(window.HTMLFormElement&&!(\"document\" in HTMLFormElement.prototype))Object.defineProperty(HTMLFormElement.prototype,\"document\",{get:function(){return this.ownerDocument;}});\n" +
 			"try{var t=window.top;if(t.opener){if(!t.JSUclose)t.JSUclose=t.close;t.close=function(){JSU.shut(t);};if(window!==t)window.close=function(){JSU.close(window);};}}catch(x){}\n" +
 			"if(!window.showModalDialog){window.showModalDialog=function(u,a,f){var s=document.currentScript,p=JSU.again,w=/dialogWidth:\\s*(\\d+)/i.exec(f||\"\"),h=/dialogHeight:\\s*(\\d+)/i.exec(f||\"\");if(p&&p.u===u){JSU.again=null;return p.r;}\n" +
 			" JSU.dialog(u,w?+w[1]:400,h?+h[1]:300,function(r){if(s&&r!=null&&r!==\"\"){JSU.again={u:u,r:r};try{(0,eval)(s.text);}finally{JSU.again=null;}}},null);\n" +
