@@ -12,13 +12,15 @@
 	<body leftMargin="0" topMargin="0" MS_POSITIONING="FlowLayout">
 		<form id="salefee_search_frame" method="post" runat="server">
 			<iewc:Toolbar id="Toolbar1" runat="server" Width="100%">
-				<iewc:ToolbarButton id="btnOK" Text="确定" ImageUrl="~/images/blank.gif"/>
-				<iewc:ToolbarSeparator/>
-				<iewc:ToolbarButton id="btnCancel" Text="取消" ImageUrl="~/images/blank.gif"/>
+				<iewc:ToolbarButton id="btnOK" Text="确定" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
+				<iewc:ToolbarSeparator></iewc:ToolbarSeparator>
+				<iewc:ToolbarButton id="btnCancel" Text="取消" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
 			</iewc:Toolbar>
-			<TABLE cellSpacing="6" cellPadding="0" border="0" style="FONT-SIZE: 12px">
-				<TR><TD><asp:Label id="Label1" runat="server">搜索内容</asp:Label></TD></TR>
-				<TR><TD><asp:TextBox id="txtSearch" runat="server" Width="200px"></asp:TextBox></TD></TR>
+			<TABLE id="Table1" cellSpacing="4" cellPadding="0" width="100%" border="0">
+				<TR>
+					<TD noWrap align="right" width="90"><asp:Label id="Label1" runat="server">搜索内容</asp:Label></TD>
+					<TD><asp:TextBox id="txtSearch" runat="server" Width="140px"></asp:TextBox></TD>
+				</TR>
 			</TABLE>
 		</form>
 	</body>
