@@ -75,6 +75,11 @@ public class BillOfMaterialsTests
 		Assert.Equal(2, LowCode("BLAC1"));
 		Assert.Equal(2, LowCode("BLAC2"));
 		Assert.True(Jobs.RowIndex(main, "物料编号", "BLAC1") >= 0, main.Text);
+
+		// 帮助 with no help text written for the page
+		var help = j.Top.Form().Toolbar("Toolbar1", "btnHelp");
+		Assert.Equal(200, help.Status);
+		Assert.Contains(fx.Scalar<string>("SELECT 提示内容 FROM 基础信息_信息提示 WHERE 提示编号 = 1400"), help.Alerts);
 	}
 
 	/// <summary>A check page (top frame with the item range, list frame below): the check's list.</summary>

@@ -379,13 +379,13 @@ namespace brametra.ProductData.BillOfMaterials
 			{
 				// A static help page is preferred; the database help entry is used only when the
 				// file is absent.
-				if ( System.IO.File.Exists(Server.MapPath("\\brametra") + "\\help\\ProductData\\BillOfMaterials\\fullcheck.htm") )
+				if ( System.IO.File.Exists(Server.MapPath(Request.ApplicationPath) + "\\help\\ProductData\\BillOfMaterials\\fullcheck.htm") )
 				{
 					JSUtil.OpenIEWindowRight(this, "../../help/ProductData/BillOfMaterials/fullcheck.htm", 250);
 				}
 				else if (DBUtil.IsHelpExists("ProductData/BillOfMaterials/fullcheck.aspx"))
 				{
-					JSUtil.OpenIEWindowRight(this, "../../CommonPage/help.aspx?FileName=ProductData/BillOfMaterials/fullcheck.aspx", 250);
+					JSUtil.OpenIEWindowRight(this, "../../CommonPage/Help.aspx?FileName=ProductData/BillOfMaterials/fullcheck.aspx", 250);
 				}
 				else
 				{

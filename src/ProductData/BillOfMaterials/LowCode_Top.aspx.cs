@@ -477,13 +477,13 @@ namespace brametra.ProductData.BillOfMaterials
 
 			if (sender.ToString() == "ToolbarButton - btnHelp")
 			{
-				if ( System.IO.File.Exists(Server.MapPath("\\brametra") + "\\help\\ProductData\\BillOfMaterials\\lowcode.htm") )
+				if ( System.IO.File.Exists(Server.MapPath(Request.ApplicationPath) + "\\help\\ProductData\\BillOfMaterials\\lowcode.htm") )
 				{
 					JSUtil.OpenIEWindowRight(this, "../../help/ProductData/BillOfMaterials/lowcode.htm", 250);
 				}
 				else if (DBUtil.IsHelpExists("ProductData/BillOfMaterials/lowcode.aspx"))
 				{
-					JSUtil.OpenIEWindowRight(this, "../../CommonPage/help.aspx?FileName=ProductData/BillOfMaterials/lowcode.aspx", 250);
+					JSUtil.OpenIEWindowRight(this, "../../CommonPage/Help.aspx?FileName=ProductData/BillOfMaterials/lowcode.aspx", 250);
 				}
 				else
 				{

@@ -438,14 +438,14 @@ namespace brametra.ProductData.BillOfMaterials
             }
             if ((sender.ToString() == "ToolbarButton - btnHelp"))
             {
-                if (File.Exists((base.Server.MapPath("\\brametra") + "\\help\\ProductData\\BillOfMaterials\\bomquery.htm")))
+                if (File.Exists((base.Server.MapPath(Request.ApplicationPath) + "\\help\\ProductData\\BillOfMaterials\\bomquery.htm")))
                 {
                     JSUtil.OpenIEWindowRight(this, "../../help/ProductData/BillOfMaterials/bomquery.htm", 250);
                 }
                 else
                     if (DBUtil.IsHelpExists("ProductData/BillOfMaterials/bomquery.aspx"))
                     {
-                        JSUtil.OpenIEWindowRight(this, "../../CommonPage/help.aspx?FileName=ProductData/BillOfMaterials/bomquery.aspx", 250);
+                        JSUtil.OpenIEWindowRight(this, "../../CommonPage/Help.aspx?FileName=ProductData/BillOfMaterials/bomquery.aspx", 250);
                     }
                     else
                     {

@@ -373,13 +373,13 @@ namespace brametra.ProductData.BillOfMaterials
 			}
 			else if (sender.ToString()=="ToolbarButton - btnHelp")
 			{
-				if (System.IO.File.Exists(Server.MapPath("\\brametra") + "\\help\\ProductData\\BillOfMaterials\\bomedit.htm"))
+				if (System.IO.File.Exists(Server.MapPath(Request.ApplicationPath) + "\\help\\ProductData\\BillOfMaterials\\bomedit.htm"))
 				{
 					JSUtil.OpenIEWindowRight(this,"../../help/ProductData/BillOfMaterials/bomedit.htm",250);
 				}
 				else if (DBUtil.IsHelpExists("ProductData/BillOfMaterials/bomedit.aspx"))
 				{
-					JSUtil.OpenIEWindowRight(this,"/brametra/help.aspx?FileName=ProductData/BillOfMaterials/bomedit.aspx",250);
+					JSUtil.OpenIEWindowRight(this,"../../CommonPage/Help.aspx?FileName=ProductData/BillOfMaterials/bomedit.aspx",250);
 				}
 				else
 				{

@@ -353,12 +353,12 @@ namespace brametra.ProductData.BillOfMaterials
 			}
 			else if (sender.ToString()== "ToolbarButton - btnHelp" )
 			{
-				System.IO.FileInfo a=new System.IO.FileInfo(Server.MapPath("\\brametra")+ "\\help\\ProductData\\BillOfMaterials\\compare.htm");
+				System.IO.FileInfo a=new System.IO.FileInfo(Server.MapPath(Request.ApplicationPath)+ "\\help\\ProductData\\BillOfMaterials\\compare.htm");
 				if (!a.Exists)
 				{
 					if (DBUtil.IsHelpExists("ProductData/BillOfMaterials/compare.aspx"))
 					{
-						JSUtil.OpenIEWindowRight(this,Request.ApplicationPath+ "/CommonPage/help.aspx?FileName=ProductData/BillOfMaterials/compare.aspx",250);
+						JSUtil.OpenIEWindowRight(this,Request.ApplicationPath+ "/CommonPage/Help.aspx?FileName=ProductData/BillOfMaterials/compare.aspx",250);
 						return;
 					}
 					else

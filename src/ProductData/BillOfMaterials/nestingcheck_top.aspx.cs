@@ -372,7 +372,7 @@ namespace brametra.ProductData.BillOfMaterials
 			if(sender.ToString() == "ToolbarButton - btnHelp") 
 			{
 				// 首先判断帮助文件是否存在,如果不存在,返回错误信息
-				if(System.IO.File.Exists(Server.MapPath(@"\brametra")+@"\help\ProductData\BillOfMaterials\nestingcheck.htm")) 
+				if(System.IO.File.Exists(Server.MapPath(Request.ApplicationPath)+@"\help\ProductData\BillOfMaterials\nestingcheck.htm")) 
 				{
 					JSUtil.OpenIEWindowRight(this, 
 						@"../../help/ProductData/BillOfMaterials/nestingcheck.htm", 
@@ -384,7 +384,7 @@ namespace brametra.ProductData.BillOfMaterials
 					if(DBUtil.IsHelpExists("ProductData/BillOfMaterials/nestingcheck.aspx")) 
 					{
 						JSUtil.OpenIEWindowRight(this, 
-							@"../../CommonPage/help.aspx?FileName=ProductData/BillOfMaterials/nestingcheck.aspx", 
+							@"../../CommonPage/Help.aspx?FileName=ProductData/BillOfMaterials/nestingcheck.aspx", 
 							250);
 						return;
 					} 

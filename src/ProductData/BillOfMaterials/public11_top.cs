@@ -147,13 +147,13 @@ namespace brametra.ProductData.BillOfMaterials
 			}
 			else if(sender.ToString()=="ToolbarButton - btnHelp")
 			{
-				if (System.IO.File.Exists(Server.MapPath("\\brametra")+"\\help\\ProductData\\BillOfMaterials\\public.htm"))
+				if (System.IO.File.Exists(Server.MapPath(Request.ApplicationPath)+"\\help\\ProductData\\BillOfMaterials\\public.htm"))
 				{
 					JSUtil.OpenIEWindowRight(this,"../../help/ProductData/BillOfMaterials/public.htm",250);
 				}
 				else if (DBUtil.IsHelpExists("ProductData/BillOfMaterials/public.aspx"))
 				{
-					JSUtil.OpenIEWindowRight(this,"../../CommonPage/help.aspx?FileName=ProductData/BillOfMaterials/public.aspx",250);
+					JSUtil.OpenIEWindowRight(this,"../../CommonPage/Help.aspx?FileName=ProductData/BillOfMaterials/public.aspx",250);
 				}
 				else
 				{

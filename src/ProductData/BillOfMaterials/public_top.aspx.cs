@@ -179,7 +179,7 @@ namespace brametra.ProductData.BillOfMaterials
 			if(sender.ToString() == "ToolbarButton - btnHelp")
 			{
 				//if the help file exists
-				if(System.IO.File.Exists(Server.MapPath("\\brametra") + "\\help\\ProductData\\BillOfMaterials\\public.htm"))
+				if(System.IO.File.Exists(Server.MapPath(Request.ApplicationPath) + "\\help\\ProductData\\BillOfMaterials\\public.htm"))
 				{
 					JSUtil.OpenIEWindowRight(this,"../../help/ProductData/BillOfMaterials/public.htm",250);
 					return;
@@ -187,7 +187,7 @@ namespace brametra.ProductData.BillOfMaterials
 
 				string szPath ="ProductData/BillOfMaterials/public.aspx";
 				if(DBUtil.IsHelpExists(szPath))
-					JSUtil.OpenIEWindowRight(this,"../../help.aspx?FileName=" + szPath,250);
+					JSUtil.OpenIEWindowRight(this,"../../CommonPage/Help.aspx?FileName=" + szPath,250);
 				else
 					JSUtil.Alert(this,new ZenberiaDataBase().Info(1400));
 				return;

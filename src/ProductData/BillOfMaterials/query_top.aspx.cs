@@ -189,10 +189,10 @@ namespace brametra.ProductData.BillOfMaterials
 			}
 			else if (sender.ToString()=="ToolbarButton - btnHelp")
 			{
-				if ( System.IO.File.Exists(Server.MapPath("\\brametra")+"\\help\\ProductData\\BillOfMaterials\\query.htm"))
+				if ( System.IO.File.Exists(Server.MapPath(Request.ApplicationPath)+"\\help\\ProductData\\BillOfMaterials\\query.htm"))
 					JSUtil.OpenIEWindowRight(this,"../../help/ProductData/BillOfMaterials/query.htm",250);
 				else if ( DBUtil.IsHelpExists("ProductData/BillOfMaterials/query.aspx"))
-					JSUtil.OpenIEWindowRight(this,"../../help.aspx?FileName=ProductData/BillOfMaterials/query.aspx",250);
+					JSUtil.OpenIEWindowRight(this,"../../CommonPage/Help.aspx?FileName=ProductData/BillOfMaterials/query.aspx",250);
 				else
 					JSUtil.Alert(this,new ZenberiaDataBase().Info(1400));
 			}

@@ -1229,14 +1229,14 @@ namespace brametra.ProductData.BillOfMaterials
 			else if(sender.ToString() == "ToolbarButton - btnHelp")
 			{
 				//系统路径:\brametra\help
-				if(File.Exists(Server.MapPath("\\brametra") + "\\help\\ProductData\\BillOfMaterials\\reduce.htm"))
+				if(File.Exists(Server.MapPath(Request.ApplicationPath) + "\\help\\ProductData\\BillOfMaterials\\reduce.htm"))
 				{
 					JSUtil.OpenIEWindowRight(this, "../../help/ProductData/BillOfMaterials/reduce.htm", 250);
 				}
 				else if(DBUtil.IsHelpExists("ProductData/BillOfMaterials/reduce.aspx"))
 				{
 					//数据库中存储
-					JSUtil.OpenIEWindowRight(this, "../../CommonPage/help.aspx?FileName=ProductData/BillOfMaterials/reduce.aspx", 250);
+					JSUtil.OpenIEWindowRight(this, "../../CommonPage/Help.aspx?FileName=ProductData/BillOfMaterials/reduce.aspx", 250);
 				}
 				else
 				{

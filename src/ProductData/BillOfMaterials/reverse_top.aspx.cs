@@ -1224,13 +1224,13 @@ namespace brametra.ProductData.BillOfMaterials
 			}
 			else if(sender.ToString() == "ToolbarButton - btnHelp")				//帮助
 			{
-			    if(System.IO.File.Exists(this.Server.MapPath("\\brametra") + "\\help\\ProductData\\BillOfMaterials\\reverse.htm"))
+			    if(System.IO.File.Exists(this.Server.MapPath(Request.ApplicationPath) + "\\help\\ProductData\\BillOfMaterials\\reverse.htm"))
 				{
 					JSUtil.OpenIEWindowRight(this, "../../help/ProductData/BillOfMaterials/reverse.htm",250);
 				}
 				else if(DBUtil.IsHelpExists("ProductData/BillOfMaterials/reverse.aspx"))
 				{
-					JSUtil.OpenIEWindowRight(this, "../../CommonPage/help.aspx?FileName=ProductData/BillOfMaterials/reverse.aspx",250);
+					JSUtil.OpenIEWindowRight(this, "../../CommonPage/Help.aspx?FileName=ProductData/BillOfMaterials/reverse.aspx",250);
 				}
 				else
 				{

@@ -299,12 +299,12 @@ namespace brametra.ProductData.BillOfMaterials
 			//帮助
 			else if(sender.ToString()=="ToolbarButton - btnHelp")
 			{
-				if(System.IO.File.Exists(Server.MapPath("\\brametra")+"\\help\\ProductData\\BillOfMaterials\\techcheck.htm"))
+				if(System.IO.File.Exists(Server.MapPath(Request.ApplicationPath)+"\\help\\ProductData\\BillOfMaterials\\techcheck.htm"))
 				{
 				   JSUtil.OpenIEWindowRight(this,"../../help/ProductData/BillOfMaterials/techcheck.htm",250);
 				}
 				else if(DBUtil.IsHelpExists("ProductData/BillOfMaterials/techcheck.aspx"))
-				   JSUtil.OpenIEWindowRight(this,"../../CommonPage/help.aspx?FileName=ProductData/BillOfMaterials/techcheck.aspx",250);
+				   JSUtil.OpenIEWindowRight(this,"../../CommonPage/Help.aspx?FileName=ProductData/BillOfMaterials/techcheck.aspx",250);
 				else
 				   JSUtil.Alert(this,new ZenberiaDataBase().Info(1400));	
 			}
