@@ -433,6 +433,23 @@ public class BillOfMaterialsTests
 		main1["TextBox1"] = "BHA";
 		var shown = main1.Submit();
 		var main2 = entry.Frame("frame_main2").Form().Submit();
+
+		// 搜索 keeps the children with the text in a cell
+		var search = entry.Frame("frame_top").Form().Toolbar("Toolbar1", "btnSearch");
+		Assert.True(search.HasScript("search_dialog.aspx"), string.Join("\n", search.Scripts));
+		var sf = search.Get("search_dialog.aspx").Frame("frame_dialog").Form();
+		sf["txtSearch"] = "零件二";
+		Assert.True(Jobs.Returned(sf.Toolbar("Toolbar1", "btnOK")));
+		var all = search.Form().Submit();
+		Assert.True(all.HasScript("bomedit_main2"));
+		var found = main2.Form().Submit();
+		var visible = found.Table("DataGridPro1_theDataGrid");
+		Assert.Contains(visible, x => x.Contains("BHAC2"));
+		Assert.DoesNotContain(visible, x => x.Contains("BHAS"));
+		// 全部 shows them all again
+		Assert.True(all.Form().Toolbar("Toolbar1", "btnSearch").HasScript("bomedit_main2"));
+		main2 = found.Form().Submit();
+
 		int row = Jobs.RowIndex(main2, "子项物料编号", "BHAS");
 		Assert.True(row >= 0, main2.Text);
 		var g = main2.Form();

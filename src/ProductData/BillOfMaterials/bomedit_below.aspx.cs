@@ -804,6 +804,36 @@ namespace brametra.ProductData.BillOfMaterials
 		/// Defaults are 2001-01-01 for the valid-from date and 2029-01-01 for the valid-to date.
 		/// </summary>
 		/// <summary>
+		/// 搜索（Search：只留下有一格含 EventArg 的子项）、筛选（Filter：EventArg 是 DataView 的筛选
+		/// 条件）或全部（ShowAll）显示当前父项的子项，与本模块其它列表页面的做法相同。
+		/// </summary>
+		private void ShowFound(string strEvent)
+		{
+			if(Session["bomid"]==null || ShowAll()==-1)
+				return;
+			if(strEvent=="Filter" && Session["EventArg"]!=null)
+			{
+				DataView dataview=(DataView)this.DataGridPro1.DataSource;
+				dataview.RowFilter=Session["EventArg"].ToString();
+				this.DataGridPro1.DataSource=dataview;
+				this.DataGridPro1.DataBind();
+				BindMsgData();
+			}
+			else if(strEvent=="Search" && Session["EventArg"]!=null)
+			{
+				string strSearch=Session["EventArg"].ToString().Replace("''","'");
+				for(int i=0;i<DataGridPro1.theDataGrid.Items.Count;i++)
+				{
+					bool bFound=false;
+					for(int j=0;j<DataGridPro1.theDataGrid.Items[i].Cells.Count;j++)
+						if(DataGridPro1.theDataGrid.Items[i].Cells[j].Text.IndexOf(strSearch)!=-1)
+							bFound=true;
+					DataGridPro1.theDataGrid.Items[i].Visible=bFound;
+				}
+			}
+		}
+
+		/// <summary>
 		/// 清除（Delete：父项的全部子项）或删除子项（DeletePart：列表中选中的子项）。父项是
 		/// bomedit_main1 交来的 ParentIdofMateriel；bomedit_top 已经让用户确认过。
 		/// </summary>
@@ -1397,6 +1427,14 @@ namespace brametra.ProductData.BillOfMaterials
 					{
 						Session["Event"]=null;
 						Print(DataGridPro1.theDataGrid);
+						break;
+					}
+					case "ShowAll":
+					case "Search":
+					case "Filter":
+					{
+						ShowFound(Session["Event"].ToString());
+						Session["Event"]=null;
 						break;
 					}
 					case "Delete":
