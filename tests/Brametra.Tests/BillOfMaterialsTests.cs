@@ -1,0 +1,510 @@
+using Xunit;
+
+namespace Brametra.Tests;
+
+/// <summary>
+/// ProductData/BillOfMaterials (产品数据 / 产品结构): maintaining, querying, exploding, comparing and
+/// checking bills of material. The items (物料档案, issue 17's pages) are written through SqlClient;
+/// each test uses item numbers of its own.
+/// </summary>
+[Collection("brametra")]
+public class BillOfMaterialsTests
+{
+	readonly BrametraFixture fx;
+	public BillOfMaterialsTests(BrametraFixture fx) { this.fx = fx; }
+
+	const string Group = "产品结构";
+	const string Dir = "ProductData/BillOfMaterials/";
+
+	// ---- sample business data -------------------------------------------------------------------
+
+	/// <summary>An item (made 'M' or bought 'P').</summary>
+	void Item(string no, string name, string make = "M")
+	{
+		fx.Execute("DELETE FROM 物料档案_基本档案 WHERE 物料编号 = @n", ("@n", no));
+		fx.Execute("DELETE FROM 产品结构_结构文件 WHERE 父项编号 = @n OR 子项编号 = @n", ("@n", no));
+		fx.Execute("INSERT INTO 物料档案_基本档案 (物料编号, 物料名称, 物料规格, 库存, 购制, 物料分类) VALUES (@n, @m, '', 'S', @k, '01')", ("@n", no), ("@m", name), ("@k", make));
+		fx.Execute("DELETE FROM 物料档案_数量档案 WHERE 物料编号 = @n", ("@n", no));
+		fx.Execute("INSERT INTO 物料档案_数量档案 (物料编号, 物料单位) VALUES (@n, '件')", ("@n", no));
+	}
+
+	void Link(string parent, string child, decimal qty) =>
+		fx.Execute("INSERT INTO 产品结构_结构文件 (父项编号, 子项编号, 构成数量, 使用数量, 生效日期, 失效日期) VALUES (@p, @c, @q, @q, '2001-01-01', '2029-01-01')", ("@p", parent), ("@c", child), ("@q", qty));
+
+	/// <summary>P is made of S (x2) and C2 (x3); S of C1 (x4) and C2 (x1).</summary>
+	void Tree(string p)
+	{
+		Item(p, "产品" + p);
+		Item(p + "S", "部件" + p);
+		Item(p + "C1", "零件一", "P");
+		Item(p + "C2", "零件二", "P");
+		Link(p, p + "S", 2);
+		Link(p, p + "C2", 3);
+		Link(p + "S", p + "C1", 4);
+		Link(p + "S", p + "C2", 1);
+	}
+
+	/// <summary>The low-level codes 低位码重置 gives the tree.</summary>
+	void Codes(string p)
+	{
+		foreach (var (no, code) in new[] { (p, 0), (p + "S", 1), (p + "C1", 2), (p + "C2", 2) })
+			fx.Execute("UPDATE 物料档案_基本档案 SET 低位代码 = @c WHERE 物料编号 = @n", ("@c", code), ("@n", no));
+	}
+
+	int? LowCode(string no) => fx.Scalar<int?>("SELECT 低位代码 FROM 物料档案_基本档案 WHERE 物料编号 = @n", ("@n", no));
+
+	static Job Open(Browser b, string entry) => Jobs.Open(b, Group, Dir + entry);
+
+	// ---- one test per job -----------------------------------------------------------------------
+
+	[Fact]
+	public void Lowcode_reset_numbers_each_item_by_its_deepest_level()
+	{
+		Tree("BLA");
+		var b = fx.Login();
+		var j = Open(b, "Lowcode.aspx");
+
+		var r = j.Top.Form().Toolbar("Toolbar1", "btnRefashion");
+		Assert.Contains("正在重置中", r.Text);
+		r = r.Form().Submit();
+		Assert.Contains("重置成功!", r.Alerts);
+		var main = j.Main.Form().Submit();
+
+		Assert.Equal(0, LowCode("BLA"));
+		Assert.Equal(1, LowCode("BLAS"));
+		Assert.Equal(2, LowCode("BLAC1"));
+		Assert.Equal(2, LowCode("BLAC2"));
+		Assert.True(Jobs.RowIndex(main, "物料编号", "BLAC1") >= 0, main.Text);
+
+		// 帮助 with no help text written for the page
+		var help = j.Top.Form().Toolbar("Toolbar1", "btnHelp");
+		Assert.Equal(200, help.Status);
+		Assert.Contains(fx.Scalar<string>("SELECT 提示内容 FROM 基础信息_信息提示 WHERE 提示编号 = 1400"), help.Alerts);
+	}
+
+	/// <summary>A check page (top frame with the item range, list frame below): the check's list.</summary>
+	Page Check(Browser b, string entry, string list, string from, string to)
+	{
+		var entryPage = Jobs.OpenEntry(b, Group, Dir + entry);
+		var f = entryPage.Frame("frame_top").Form();
+		f["TextBox1"] = from;
+		f["TextBox2"] = to;
+		var r = f.Toolbar("Toolbar1", "btnInspect");
+		Assert.True(r.HasScript("location=\"" + list + "\""), string.Join("\n", r.Scripts) + string.Join("\n", r.Alerts));
+		return r.Get(list);
+	}
+
+	static List<string> Keys(Page grid)
+	{
+		var keys = new List<string>();
+		foreach (var row in grid.Document.QuerySelectorAll("tr"))
+		{
+			var cells = row.QuerySelectorAll("td").Select(c => c.TextContent.Trim()).ToList();
+			if (cells.Count > 1)
+				keys.AddRange(cells);
+		}
+		return keys;
+	}
+
+	[Fact]
+	public void Fullcheck_lists_made_components_without_a_structure()
+	{
+		Tree("BFA");
+		Item("BFAX", "外壳");
+		Link("BFA", "BFAX", 1);
+		var list = Check(fx.Login(), "fullcheck.aspx", "fullcheck_below.aspx", "BFA", "BFAX");
+		var keys = Keys(list);
+		Assert.Contains("BFAX", keys);
+		Assert.DoesNotContain("BFAS", keys);
+		Assert.DoesNotContain("BFAC1", keys);
+	}
+
+	[Fact]
+	public void Nestingcheck_lists_the_items_of_a_loop()
+	{
+		Tree("BNA");
+		Link("BNAC1", "BNA", 1);
+		var b = fx.Login();
+		var keys = Keys(Check(b, "nestingcheck.aspx", "nestingcheck_below.aspx", "BNA", "BNAS"));
+		Assert.Contains("BNA", keys);
+		Assert.Contains("BNAS", keys);
+		Assert.Contains("BNAC1", keys);
+		Assert.DoesNotContain("BNAC2", keys);
+
+		// a start item that does not exist is refused
+		var f = Jobs.OpenEntry(b, Group, Dir + "nestingcheck.aspx").Frame("frame_top").Form();
+		f["TextBox1"] = "BNA-NONE";
+		Assert.Contains("您输入的开始物料编号不存在！", f.Toolbar("Toolbar1", "btnInspect").Alerts);
+	}
+
+	[Fact]
+	public void Techcheck_lists_parents_without_a_routing()
+	{
+		Tree("BTA");
+		fx.Execute("DELETE FROM 工艺路线_工艺文件 WHERE 物料编号 = 'BTA'");
+		fx.Execute("INSERT INTO 工艺路线_工艺文件 (自动编号, 物料编号, 工序号, 工序名称, 工作中心编号) VALUES (@g, 'BTA', 10, '装配', 'WC1')", ("@g", Guid.NewGuid()));
+		var keys = Keys(Check(fx.Login(), "techcheck.aspx", "techcheck_main.aspx", "BTA", "BTAS"));
+		Assert.Contains("BTAS", keys);
+		Assert.DoesNotContain("BTA", keys);
+	}
+
+	/// <summary>A query page's top form with the item range, its run button and the second post the
+	/// page sends itself; then the list page it puts in frame_main.</summary>
+	Page Run(Browser b, string entry, string button, string list, string from, string to, Action<Form> fill = null)
+	{
+		var f = Jobs.OpenEntry(b, Group, Dir + entry).Frame("frame_top").Form();
+		f["TextBox1"] = from;
+		if (to != null)
+			f["TextBox2"] = to;
+		fill?.Invoke(f);
+		var r = f.Toolbar("Toolbar1", button);
+		Assert.True(r.Alerts.Count == 0, string.Join(" | ", r.Alerts));
+		r = r.Form().Submit();
+		Assert.True(r.HasScript("location=\"" + list + "\""), string.Join("\n", r.Scripts) + string.Join("\n", r.Alerts));
+		return r.Get(list);
+	}
+
+	[Fact]
+	public void Reverse_lists_every_parent_an_item_goes_into()
+	{
+		Tree("BRA");
+		Codes("BRA");
+		var b = fx.Login();
+		var list = Run(b, "reverse.aspx", "btnReverse", "reverse_main.aspx", "BRAC1", "BRAC1");
+		var rows = list.Table("DataGridPro1_theDataGrid");
+		Assert.Contains(rows, r => r.Contains("BRAS") && r.Contains("BRAC1"));
+		Assert.Contains(rows, r => r.Contains("BRA") && r.Contains("BRAS"));
+		Assert.DoesNotContain(rows, r => r.Contains("BRAC2"));
+
+		// the top item has no parent
+		var f = Jobs.OpenEntry(b, Group, Dir + "reverse.aspx").Frame("frame_top").Form();
+		f["TextBox1"] = f["TextBox2"] = "BRA";
+		Assert.Contains("您输入的物料是最顶层的物料,其没有父项！", f.Toolbar("Toolbar1", "btnReverse").Alerts);
+	}
+
+	[Fact]
+	public void Reduce_explodes_a_product_down_to_its_parts()
+	{
+		Tree("BDA");
+		Codes("BDA");
+		var rows = Run(fx.Login(), "reduce.aspx", "btnAnalyze", "reduce_main.aspx", "BDA", "BDA").Table("DataGridPro1_theDataGrid");
+		Assert.Contains(rows, r => r.Contains("BDAS") && r.Contains("BDA"));
+		Assert.Contains(rows, r => r.Contains("BDAC1") && r.Contains("BDAS"));
+		Assert.Contains(rows, r => r.Contains("BDAC2") && r.Contains("BDA"));
+	}
+
+	[Fact]
+	public void Bomquery_shows_the_levels_below_a_product_and_above_a_part()
+	{
+		Tree("BQA");
+		Codes("BQA");
+		var b = fx.Login();
+		var rows = Run(b, "bomquery.aspx", "btnQuery", "bomquery_main.aspx", "BQA", null).Table("DataGridPro1_theDataGrid");
+		Assert.Contains(rows, r => r.Contains("BQAS"));
+		Assert.Contains(rows, r => r.Contains("BQAC1"));
+
+		rows = Run(b, "bomquery.aspx", "btnQuery", "bomquery_main.aspx", "BQAC1", null, f => f.Check("way", true, "RadioButton2")).Table("DataGridPro1_theDataGrid");
+		Assert.Contains(rows, r => r.Contains("BQAS"));
+		Assert.DoesNotContain(rows, r => r.Contains("BQAC2"));
+
+		// a bought part has no children
+		var top = Jobs.OpenEntry(b, Group, Dir + "bomquery.aspx").Frame("frame_top").Form();
+		top["TextBox1"] = "BQAC2";
+		Assert.Contains("您所要查询的物料为最底层物料，其没有子项！", top.Toolbar("Toolbar1", "btnQuery").Alerts);
+	}
+
+	[Fact]
+	public void Query_CharacterOption_lists_the_configurable_products_of_an_option()
+	{
+		fx.Execute("DELETE FROM 特征选项_选项编号 WHERE 选项编号 = 'Z8'");
+		fx.Execute("INSERT INTO 特征选项_选项编号 (选项编号, 选项名称, 末级标志, 编号级次) VALUES ('Z8', '颜色', 1, 1)");
+		foreach (var (no, control) in new[] { ("BOCA", "C"), ("BOCB", "C"), ("BOCN", "N") })
+		{
+			Item(no, "可配置产品" + no);
+			fx.Execute("UPDATE 物料档案_基本档案 SET 物料分类 = 'Z8', 控制 = @c WHERE 物料编号 = @n", ("@c", control), ("@n", no));
+		}
+		var entry = Jobs.OpenEntry(fx.Login(), Group, Dir + "query_CharacterOption.aspx");
+		var left = entry.Frame("frame_left");
+		var link = left.Links.First(l => l.Text.StartsWith("Z8"));
+		var main = left.Get(System.Net.WebUtility.HtmlDecode(link.Href));
+
+		var rows = main.Table("DataGridPro1_theDataGrid");
+		Assert.Contains(rows, r => r.Contains("BOCA"));
+		Assert.Contains(rows, r => r.Contains("BOCB"));
+		Assert.DoesNotContain(rows, r => r.Contains("BOCN"));
+	}
+
+	[Fact]
+	public void Compare_shows_the_parts_two_products_share_and_those_of_one_alone()
+	{
+		Item("BCA", "产品甲");
+		Item("BCB", "产品乙");
+		foreach (var c in new[] { "BCX", "BCY", "BCZ", "BCW" })
+			Item(c, "零件" + c, "P");
+		Link("BCA", "BCX", 1); Link("BCA", "BCY", 1); Link("BCA", "BCZ", 2);
+		Link("BCB", "BCY", 1); Link("BCB", "BCZ", 1); Link("BCB", "BCW", 1);
+		var j = Open(fx.Login(), "compare.aspx");
+		var f = j.Top.Form();
+		f["TextBox1"] = "BCA";
+		f["TextBox2"] = "BCB";
+		var r = f.Toolbar("Toolbar1", "btnCompare");
+		Assert.True(r.HasScript("compare_main_top"), string.Join("\n", r.Scripts));
+
+		var rows = j.Main.Form().Submit().Table("DataGridPro1_theDataGrid");
+		Assert.Contains(rows, x => x.Contains("BCY"));
+		Assert.Contains(rows, x => x.Contains("BCZ"));
+		Assert.DoesNotContain(rows, x => x.Contains("BCX") || x.Contains("BCW"));
+
+		// 物料A alone: the top frame puts the list of A's own parts in frame_main
+		f = r.Form();
+		f.Check("RadioButtonList1", true, "1");
+		r = f.Submit();
+		Assert.True(r.HasScript("compare_main_middle.aspx"), string.Join("\n", r.Scripts));
+		rows = r.Get("compare_main_middle.aspx").Table("DataGridPro1_theDataGrid");
+		Assert.Contains(rows, x => x.Contains("BCX"));
+		Assert.DoesNotContain(rows, x => x.Contains("BCY") || x.Contains("BCW"));
+	}
+
+	[Fact]
+	public void Public_picks_a_parent_item_by_category_into_the_next_query()
+	{
+		fx.Execute("DELETE FROM 物料档案_物料分类 WHERE 分类编号 = 'Z7'");
+		fx.Execute("INSERT INTO 物料档案_物料分类 (分类编号, 分类名称, 末级标志, 编号级次) VALUES ('Z7', '整机', 1, 1)");
+		foreach (var (no, make) in new[] { ("BPA", "M"), ("BPB", "M"), ("BPP", "P") })
+		{
+			Item(no, "整机" + no, make);
+			fx.Execute("UPDATE 物料档案_基本档案 SET 物料分类 = 'Z7', 控制 = 'C' WHERE 物料编号 = @n", ("@n", no));
+		}
+		var b = fx.Login();
+		var entry = Jobs.OpenEntry(b, Group, Dir + "public.aspx");
+		var left = entry.Frame("frame_left");
+		var link = left.Links.First(l => l.Text.StartsWith("Z7"));
+		var main = left.Get(System.Net.WebUtility.HtmlDecode(link.Href));
+		Assert.Contains("main.aspx", main.Url.ToString());
+		Assert.True(Jobs.RowIndex(main, "物料编号", "BPA") >= 0, main.Text);
+		Assert.True(Jobs.RowIndex(main, "物料编号", "BPB") >= 0, main.Text);
+		Assert.True(Jobs.RowIndex(main, "物料编号", "BPP") < 0, "a bought item is no parent");
+
+		// ticking a row closes the picker with SubmitForm; the query page it serves takes the item
+		var f = main.Form();
+		var box = main.Document.QuerySelectorAll("input[type=checkbox]").First(e => e.Closest("tr").TextContent.Contains("BPB")).GetAttribute("name");
+		f.Check(box);
+		var r = f.PostBack(box).Form().Submit();
+		Assert.True(r.HasScript("window.returnValue='SubmitForm'"), string.Join("\n", r.Scripts));
+		var top = b.Get(Dir + "Fullcheck_top.aspx");
+		Assert.Equal("BPB", top.Form()["TextBox1"]);
+	}
+
+	[Fact]
+	public void Prefabricate_adds_a_preconfigured_item_of_a_matrix_product()
+	{
+		Item("BMX", "矩阵产品");
+		fx.Execute("DELETE FROM 物料档案_设计档案 WHERE 物料编号 IN ('BMX', 'BMX-01')");
+		fx.Execute("DELETE FROM 产品结构_预配置表 WHERE 预配置号 = 'BMX-01'");
+		fx.Execute("DELETE FROM 物料档案_基本档案 WHERE 物料编号 = 'BMX-01'");
+		foreach (var t in new[] { "物料档案_成本档案", "物料档案_数量档案", "物料档案_控制档案", "计划成本_成本主表" })
+			fx.Execute("DELETE FROM " + t + " WHERE 物料编号 = 'BMX-01'");
+		fx.Execute("INSERT INTO 物料档案_设计档案 (物料编号, 矩阵父项, 产品系列) VALUES ('BMX', 1, 'Z8')");
+		if (fx.Scalar<int>("SELECT COUNT(*) FROM 物料档案_物料分类 WHERE 分类编号 = '99'") == 0)
+			fx.Execute("INSERT INTO 物料档案_物料分类 (分类编号, 分类名称, 末级标志, 编号级次) VALUES ('99', '预配置物料', 1, 1)");
+		var b = fx.Login();
+
+		Page Add()
+		{
+			var entry = Jobs.OpenEntry(b, Group, Dir + "prefabricate.aspx");
+			var a = entry.Frame("frame_a").Form().Toolbar("Toolbar1", "btnAdd");
+			Assert.True(a.HasScript("prefabricate_b"), string.Join("\n", a.Scripts));
+			var f = entry.Frame("frame_b").Form().Submit().Form();
+			f["txtPrefabricateNum"] = "BMX-01";
+			f["txtPrefabricateName"] = "矩阵产品红色";
+			f["txtMatrixMateriel"] = "BMX";
+			// leaving the matrix item looks it up (name, specification, planned cost)
+			var page = b.Post(new Uri(f.Page.Url, "prefabricate_b.aspx?txtMatrixMaterielOnBlur=1"), f.Fields);
+			var save = a.Form().Toolbar("Toolbar2", "btn2Save");
+			Assert.True(save.HasScript("prefabricate_b"), string.Join("\n", save.Scripts));
+			// the configuration is chosen for the matrix item found
+			var g = page.Form();
+			Assert.Equal("矩阵产品", g["txtMaterielName"] ?? page.Document.GetElementById("txtMaterielName")?.GetAttribute("value"));
+			g["txtProductConfigure"] = "Z8";
+			return b.Post(new Uri(page.Url, "prefabricate_b.aspx"), g.Fields);
+		}
+
+		var r = Add();
+		Assert.True(r.Alerts.Count == 0, string.Join(" | ", r.Alerts));
+		Assert.Equal("BMX", fx.Scalar<string>("SELECT 物料编号 FROM 产品结构_预配置表 WHERE 预配置号 = 'BMX-01'"));
+		Assert.Equal("Z8", fx.Scalar<string>("SELECT 产品配置 FROM 产品结构_预配置表 WHERE 预配置号 = 'BMX-01'"));
+		Assert.Equal("99", fx.Scalar<string>("SELECT 物料分类 FROM 物料档案_基本档案 WHERE 物料编号 = 'BMX-01'"));
+
+		// the same number again is refused
+		Assert.Contains("预配置号已存在，请重新输入！", Add().Alerts);
+		Assert.Equal(1, fx.Scalar<int>("SELECT COUNT(*) FROM 产品结构_预配置表 WHERE 预配置号 = 'BMX-01'"));
+	}
+
+	[Fact]
+	public void Bomedit_copies_a_structure_to_another_item()
+	{
+		Tree("BEA");
+		Item("BEN", "新产品");
+		var b = fx.Login();
+
+		Page Copy(string to)
+		{
+			var entry = Jobs.OpenEntry(b, Group, Dir + "bomedit.aspx");
+			var main1 = entry.Frame("frame_main1").Form();
+			main1["TextBox1"] = "BEA";
+			var shown = main1.Submit();
+			Assert.True(Jobs.RowIndex(shown, "物料编号", "BEA") >= 0, shown.Text);
+			var top = entry.Frame("frame_top").Form().Toolbar("Toolbar1", "btnCopy");
+			Assert.True(top.HasScript("bomedit_main1"), string.Join("\n", top.Scripts));
+			var opened = shown.Form().Submit();
+			Assert.True(opened.HasScript("bomedit_copy_dialog.aspx"), string.Join("\n", opened.Scripts));
+			var frame = opened.Get("bomedit_copy_dialog.aspx").Frame("main");
+			Assert.Equal("BEA", frame.Form()["TextBox2"]);
+			var f = frame.Form();
+			f["TextBox1"] = to;
+			var r = f.Toolbar("Toolbar1", "btnSave");
+			Assert.True(r.HasScript("bomedit_copy_frame"), string.Join("\n", r.Scripts) + string.Join("\n", r.Alerts));
+			return r.Form().Submit();
+		}
+
+		Assert.True(Jobs.Returned(Copy("BEN")));
+		var rows = fx.Query("SELECT 子项编号, 构成数量 FROM 产品结构_结构文件 WHERE 父项编号 = 'BEN' ORDER BY 子项编号");
+		Assert.Equal(2, rows.Rows.Count);
+		Assert.Equal("BEAC2", rows.Rows[0]["子项编号"].ToString().Trim());
+		Assert.Equal(3m, Convert.ToDecimal(rows.Rows[0]["构成数量"]));
+		Assert.Equal("BEAS", rows.Rows[1]["子项编号"].ToString().Trim());
+
+		// a part of the structure itself can't take it: it would contain itself
+		Assert.Contains("记录复制会引起循环调用，请重新检查！", Copy("BEAC1").Alerts);
+		Assert.Equal(0, fx.Scalar<int>("SELECT COUNT(*) FROM 产品结构_结构文件 WHERE 父项编号 = 'BEAC1'"));
+	}
+
+	[Fact]
+	public void Bomedit_adds_a_child_to_a_parent()
+	{
+		Tree("BGA");
+		Item("BGAN", "新零件", "P");
+		var b = fx.Login();
+
+		Page Add(string child, string qty)
+		{
+			var entry = Jobs.OpenEntry(b, Group, Dir + "bomedit.aspx");
+			var main1 = entry.Frame("frame_main1").Form();
+			main1["TextBox1"] = "BGA";
+			var shown = main1.Submit();
+			var top = entry.Frame("frame_top").Form().Toolbar("Toolbar1", "btnAdd");
+			Assert.True(top.HasScript("bomedit_main1"), string.Join("\n", top.Scripts));
+			var handed = shown.Form().Submit();
+			Assert.True(handed.HasScript("bomedit_main2"), string.Join("\n", handed.Scripts));
+			// the children of BGA and an empty row to fill in
+			var main2 = entry.Frame("frame_main2").Form().Submit();
+			Assert.True(Jobs.RowIndex(main2, "子项物料编号", "BGAS") >= 0, main2.Text);
+			var f = main2.Form();
+			f["text0"] = child;
+			f["text5"] = qty;
+			f["text7"] = "A-活动";
+			f["text10"] = "2001-01-01";
+			f["text11"] = "2029-01-01";
+			var save = top.Form().Toolbar("Toolbar2", "btnSaveExit");
+			Assert.True(save.HasScript("bomedit_main2"), string.Join("\n", save.Scripts));
+			return f.Submit();
+		}
+
+		var r = Add("BGAN", "2");
+		Assert.True(r.Alerts.Count == 0, string.Join(" | ", r.Alerts));
+		Assert.Equal(2m, fx.Scalar<decimal>("SELECT 构成数量 FROM 产品结构_结构文件 WHERE 父项编号 = 'BGA' AND 子项编号 = 'BGAN'"));
+		Assert.True(Jobs.RowIndex(r, "子项物料编号", "BGAN") >= 0, r.Text);
+
+		// a child the parent already has, and a child that contains the parent, are refused
+		Assert.Contains("该子项已经存在，不能重复增加！", Add("BGAS", "1").Alerts);
+		Item("BGAM", "总成");
+		Link("BGAM", "BGA", 1);
+		Assert.Contains("增加该子项会使产品结构循环嵌套，请重新输入！", Add("BGAM", "1").Alerts);
+		Assert.Equal(0, fx.Scalar<int>("SELECT COUNT(*) FROM 产品结构_结构文件 WHERE 父项编号 = 'BGA' AND 子项编号 = 'BGAM'"));
+	}
+
+	[Fact]
+	public void Bomedit_deletes_the_chosen_child_then_clears_the_rest()
+	{
+		Tree("BHA");
+		var b = fx.Login();
+		var entry = Jobs.OpenEntry(b, Group, Dir + "bomedit.aspx");
+		var main1 = entry.Frame("frame_main1").Form();
+		main1["TextBox1"] = "BHA";
+		var shown = main1.Submit();
+		var main2 = entry.Frame("frame_main2").Form().Submit();
+
+		// 搜索 keeps the children with the text in a cell
+		var search = entry.Frame("frame_top").Form().Toolbar("Toolbar1", "btnSearch");
+		Assert.True(search.HasScript("search_dialog.aspx"), string.Join("\n", search.Scripts));
+		var sf = search.Get("search_dialog.aspx").Frame("frame_dialog").Form();
+		sf["txtSearch"] = "零件二";
+		Assert.True(Jobs.Returned(sf.Toolbar("Toolbar1", "btnOK")));
+		var all = search.Form().Submit();
+		Assert.True(all.HasScript("bomedit_main2"));
+		var found = main2.Form().Submit();
+		var visible = found.Table("DataGridPro1_theDataGrid");
+		Assert.Contains(visible, x => x.Contains("BHAC2"));
+		Assert.DoesNotContain(visible, x => x.Contains("BHAS"));
+		// 全部 shows them all again
+		Assert.True(all.Form().Toolbar("Toolbar1", "btnSearch").HasScript("bomedit_main2"));
+		main2 = found.Form().Submit();
+
+		int row = Jobs.RowIndex(main2, "子项物料编号", "BHAS");
+		Assert.True(row >= 0, main2.Text);
+		var g = main2.Form();
+		g["DataGridPro1_iMouseClickedRowIndex"] = row.ToString();
+		g["DataGridPro1_bCtrl"] = "false";
+		g["DataGridPro1_bShift"] = "false";
+		main2 = g.Submit();
+
+		Page Delete(string button, Page list)
+		{
+			var top = entry.Frame("frame_top");
+			var r = top.Form().Toolbar("Toolbar1", button);
+			var url = "bomedit_top.aspx?Event=" + button.Substring(3);
+			Assert.True(r.HasScript(url), string.Join("\n", r.Scripts));
+			b.Post(new Uri(r.Url, url), r.Form().Fields);
+			var handed = shown.Form().Submit();
+			Assert.True(handed.HasScript("bomedit_main2"), string.Join("\n", handed.Scripts) + string.Join("\n", handed.Alerts));
+			return list.Form().Submit();
+		}
+
+		main2 = Delete("btnDeletePart", main2);
+		Assert.Equal(0, fx.Scalar<int>("SELECT COUNT(*) FROM 产品结构_结构文件 WHERE 父项编号 = 'BHA' AND 子项编号 = 'BHAS'"));
+		Assert.Equal(1, fx.Scalar<int>("SELECT COUNT(*) FROM 产品结构_结构文件 WHERE 父项编号 = 'BHA'"));
+		Assert.True(Jobs.RowIndex(main2, "子项物料编号", "BHAS") < 0, main2.Text);
+
+		Delete("btnDelete", main2);
+		Assert.Equal(0, fx.Scalar<int>("SELECT COUNT(*) FROM 产品结构_结构文件 WHERE 父项编号 = 'BHA'"));
+		Assert.Equal(2, fx.Scalar<int>("SELECT COUNT(*) FROM 产品结构_结构文件 WHERE 父项编号 = 'BHAS'"));
+	}
+
+	[Fact]
+	public void Bomedit_changes_the_quantity_of_a_chosen_child()
+	{
+		Tree("BJA");
+		var b = fx.Login();
+		var entry = Jobs.OpenEntry(b, Group, Dir + "bomedit.aspx");
+		var main1 = entry.Frame("frame_main1").Form();
+		main1["TextBox1"] = "BJA";
+		var shown = main1.Submit();
+		var main2 = entry.Frame("frame_main2").Form().Submit();
+		var g = main2.Form();
+		g["DataGridPro1_iMouseClickedRowIndex"] = Jobs.RowIndex(main2, "子项物料编号", "BJAS").ToString();
+		g["DataGridPro1_bCtrl"] = "false";
+		g["DataGridPro1_bShift"] = "false";
+		main2 = g.Submit();
+
+		var top = entry.Frame("frame_top").Form().Toolbar("Toolbar1", "btnEdit");
+		Assert.True(shown.Form().Submit().HasScript("bomedit_main2"));
+		var f = main2.Form().Submit().Form();
+		Assert.Equal(2m, decimal.Parse(f["text5"]));
+		f["text5"] = "5";
+		Assert.True(top.Form().Toolbar("Toolbar2", "btnSaveExit").HasScript("bomedit_main2"));
+		var r = f.Submit();
+		Assert.True(r.Alerts.Count == 0, string.Join(" | ", r.Alerts));
+		Assert.Equal(5m, fx.Scalar<decimal>("SELECT 构成数量 FROM 产品结构_结构文件 WHERE 父项编号 = 'BJA' AND 子项编号 = 'BJAS'"));
+		Assert.Equal(3m, fx.Scalar<decimal>("SELECT 构成数量 FROM 产品结构_结构文件 WHERE 父项编号 = 'BJA' AND 子项编号 = 'BJAC2'"));
+	}
+}
