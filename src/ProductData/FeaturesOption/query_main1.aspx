@@ -1,0 +1,20 @@
+<%@ Page language="c#" Codebehind="query_main.2.aspx.cs" AutoEventWireup="false" Inherits="brametra.ProductData.FeaturesOption.query_main1" %>
+<%@ Register TagPrefix="uc1" TagName="DataGridPro" Src="~/CustomControl/DataGridPro.ascx" %>
+<!DOCTYPE HTML PUBLIC "-//W3C//DTD HTML 4.0 Transitional//EN" >
+<HTML>
+	<HEAD>
+		<title>query_main1</title>
+		<meta name="GENERATOR" content="Microsoft Visual Studio .NET 7.1">
+		<meta name="CODE_LANGUAGE" content="C#">
+		<meta name="vs_defaultClientScript" content="JavaScript">
+		<meta name="vs_targetSchema" content="http://schemas.microsoft.com/intellisense/ie5">
+	</HEAD>
+	<body leftMargin="0" topMargin="0" MS_POSITIONING="FlowLayout">
+		<form id="query_main1" method="post" runat="server">
+			<uc1:DataGridPro id="DataGridPro1" runat="server"></uc1:DataGridPro>
+			<asp:CheckBox id="cbOR" runat="server"></asp:CheckBox>
+			<asp:CheckBox id="cbNot" runat="server"></asp:CheckBox>
+			<asp:CheckBox id="cbAnd" runat="server"></asp:CheckBox>
+		</form>
+	</body>
+</HTML>

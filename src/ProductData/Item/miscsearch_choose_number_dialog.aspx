@@ -1,0 +1,15 @@
+<%@ Page language="c#" Codebehind="miscsearch_choose_number_dialog.aspx.cs" AutoEventWireup="false" Inherits="brametra.ProductData.Item.miscsearch_choose_number_dialog" %>
+<!DOCTYPE HTML PUBLIC "-//W3C//DTD HTML 4.0 Frameset//EN" >
+<HTML>
+	<HEAD>
+		<title>选择编号</title>
+		<meta name="GENERATOR" content="Microsoft Visual Studio .NET 7.1">
+		<meta name="CODE_LANGUAGE" content="C#">
+		<meta name="vs_defaultClientScript" content="JavaScript">
+		<meta name="vs_targetSchema" content="http://schemas.microsoft.com/intellisense/ie5">
+	</HEAD>
+	<frameset id="frame_outside" cols="200,*" frameSpacing="2" frameBorder="1" border="2">
+		<frame id="frame_left" name="frame_left" src="miscsearch_choose_number_left.aspx" frameBorder="0" scrolling="auto">
+		<frame id="frame_main" name="frame_main" src="miscsearch_choose_number_main.aspx" frameBorder="0" scrolling="auto">
+	</frameset>
+</HTML>
