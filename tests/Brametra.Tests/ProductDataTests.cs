@@ -139,4 +139,79 @@ public class ProductDataTests
 		Assert.True(r.HasScript("itembase_top"), "the top goes back to adding");
 		Assert.Equal(1, fx.Scalar<int>("SELECT COUNT(*) FROM 物料档案_基本档案 WHERE 物料分类 = @c", ("@c", cat)));
 	}
+
+	// ---------------------------------------------------------------- 特征选项
+
+	const string OptDir = "ProductData/FeaturesOption/";
+
+	class OptionJob
+	{
+		public Page Top, Left, Main;
+	}
+
+	/// <summary>产品特征定义: click a node of the left tree (the root when code is ""), 增加, pick
+	/// 添加下级分类 or 添加同级分类, fill the fields, 保存: the main frame hands the row to the left frame.</summary>
+	static Page DefineOption(Browser b, string parent, string kind, string code, string name, int relation = 0, string remark = "")
+	{
+		var entry = Jobs.OpenEntry(b, "特征选项", OptDir + "productdefine.aspx");
+		var j = new OptionJob { Top = entry.Frame("frame_top"), Left = entry.Frame("frame_left") };
+		// open the branches above the node (ExpandAdd posts the expanded node's index in Expand)
+		for (int len = 2; len < parent.Length; len += 2)
+		{
+			var node = j.Left.Document.QuerySelector("div[nodeid='" + parent.Substring(0, len) + "']");
+			var f0 = j.Left.Form();
+			f0["Expand"] = node.GetAttribute("index");
+			j.Left = f0.Submit();
+		}
+		var link = j.Left.Links.FirstOrDefault(l => System.Net.WebUtility.HtmlDecode(l.Href).Contains("PdefineID=" + parent + "&"));
+		Assert.True(link.Href != null, "no node " + parent + " in\n" + j.Left.Html);
+		j.Main = j.Left.Get(System.Net.WebUtility.HtmlDecode(link.Href));
+		Assert.Equal(200, j.Main.Status);
+		j.Top = j.Top.Form().Submit();
+		j.Top = j.Top.Form().Toolbar("Toolbar1", "btnAdd");
+		Assert.True(j.Top.HasScript("productdefine_main"), string.Join("\n", j.Top.Scripts));
+		j.Main = j.Main.Form().Submit();
+		var f = j.Main.Form();
+		f.Select("DropDownList1", kind);
+		j.Main = f.Submit();
+		f = j.Main.Form();
+		f["TextBox4"] = code;
+		f["TextBox1"] = name;
+		f["TextBox3"] = remark;
+		if (f.Has("rbtnlst_OR_NOT_AND"))
+			f["rbtnlst_OR_NOT_AND"] = relation.ToString();
+		j.Top = j.Top.Form().Toolbar("Toolbar2", "btn_Save");
+		var r = f.Submit();
+		if (r.HasScript("productdefine_left"))
+			return j.Left.Form().Submit();
+		return r;
+	}
+
+	string OptionName(string code) => fx.Scalar<string>("SELECT 选项名称 FROM 特征选项_选项编号 WHERE 选项编号 = @c", ("@c", code));
+
+	[Fact]
+	public void Product_features_and_options_are_defined_in_the_tree()
+	{
+		string p = "Q" + Unique("").Substring(0, 1);
+		fx.Execute("DELETE FROM 特征选项_选项编号 WHERE 选项编号 LIKE @p + '%'", ("@p", p));
+		var b = fx.Login();
+		var r = DefineOption(b, "", "添加下级分类", p, "电动机");
+		Assert.Empty(r.Alerts);
+		Assert.Equal("电动机", OptionName(p));
+		r = DefineOption(b, p, "添加下级分类", p + "01", "功率");
+		Assert.Empty(r.Alerts);
+		r = DefineOption(b, p + "01", "添加下级分类", p + "0101", "3千瓦", 2);
+		Assert.Empty(r.Alerts);
+		r = DefineOption(b, p + "0101", "添加同级分类", p + "0102", "5千瓦", 1);
+		Assert.Empty(r.Alerts);
+		Assert.Equal("5千瓦", OptionName(p + "0102"));
+		Assert.True(fx.Scalar<bool>("SELECT 默认关系 FROM 特征选项_选项编号 WHERE 选项编号 = @c", ("@c", p + "0101")));
+		Assert.True(fx.Scalar<bool>("SELECT 末级标志 FROM 特征选项_选项编号 WHERE 选项编号 = @c", ("@c", p + "0102")));
+		Assert.False(fx.Scalar<bool>("SELECT 末级标志 FROM 特征选项_选项编号 WHERE 选项编号 = @c", ("@c", p + "01")));
+
+		// a code that does not follow the coding rule is refused
+		r = DefineOption(b, p + "01", "添加同级分类", p + "2", "电压");
+		Assert.NotEmpty(r.Alerts);
+		Assert.Null(OptionName(p + "2"));
+	}
 }
