@@ -591,7 +591,7 @@ CREATE TABLE [特征选项_选项编号] (
 	[自动编号] uniqueidentifier NOT NULL DEFAULT NEWID(),
 	[选项编号] nvarchar(20) NULL,
 	[选项名称] nvarchar(100) NULL,
-	[默认关系] bit NULL DEFAULT 0,
+	[默认关系] bit NULL,
 	[备注] nvarchar(1000) NULL,
 	[选项集合] nvarchar(50) NULL,
 	[末级标志] bit NULL DEFAULT 0,
