@@ -1085,7 +1085,7 @@ CREATE TABLE [特征选项_选项关系] (
 	[自动编号] uniqueidentifier NOT NULL DEFAULT NEWID(),
 	[相关选项] nvarchar(50) NULL,
 	[选中选项] nvarchar(50) NULL,
-	[选项关系] bit NULL DEFAULT 0,
+	[选项关系] bit NULL,
 	CONSTRAINT [PK_特征选项_选项关系] PRIMARY KEY ([自动编号])
 )
 GO
