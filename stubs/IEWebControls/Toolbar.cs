@@ -158,7 +158,9 @@ namespace Microsoft.Web.UI.WebControls
 			for (int i = 0; i < items.Count; i++)
 				if (ItemArg(i) == eventArgument)
 				{
-					if (items[i] is ToolbarButton && items[i].Enabled && ButtonClick != null)
+					// only a button rendered enabled can be clicked; the page may disable it again in
+					// its Load before the click is raised (define_top disables 保存 on every load)
+					if (items[i] is ToolbarButton && ButtonClick != null)
 						ButtonClick(items[i], EventArgs.Empty);
 					return;
 				}
