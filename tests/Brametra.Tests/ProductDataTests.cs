@@ -155,14 +155,7 @@ public class ProductDataTests
 	{
 		var entry = Jobs.OpenEntry(b, "特征选项", OptDir + "productdefine.aspx");
 		var j = new OptionJob { Top = entry.Frame("frame_top"), Left = entry.Frame("frame_left") };
-		// open the branches above the node (ExpandAdd posts the expanded node's index in Expand)
-		for (int len = 2; len < parent.Length; len += 2)
-		{
-			var node = j.Left.Document.QuerySelector("div[nodeid='" + parent.Substring(0, len) + "']");
-			var f0 = j.Left.Form();
-			f0["Expand"] = node.GetAttribute("index");
-			j.Left = f0.Submit();
-		}
+		j.Left = ExpandTo(j.Left, parent);
 		var link = j.Left.Links.FirstOrDefault(l => System.Net.WebUtility.HtmlDecode(l.Href).Contains("PdefineID=" + parent + "&"));
 		Assert.True(link.Href != null, "no node " + parent + " in\n" + j.Left.Html);
 		j.Main = j.Left.Get(System.Net.WebUtility.HtmlDecode(link.Href));
@@ -213,5 +206,79 @@ public class ProductDataTests
 		r = DefineOption(b, p + "01", "添加同级分类", p + "2", "电压");
 		Assert.NotEmpty(r.Alerts);
 		Assert.Null(OptionName(p + "2"));
+	}
+
+	/// <summary>A product with one feature and the given options, through 产品特征定义.</summary>
+	string Product(Browser b, params (string Name, int Relation)[] options)
+	{
+		string p = "R" + Unique("").Substring(0, 1);
+		fx.Execute("DELETE FROM 特征选项_选项关系 WHERE 选中选项 LIKE @p + '%'", ("@p", p));
+		fx.Execute("DELETE FROM 特征选项_选项编号 WHERE 选项编号 LIKE @p + '%'", ("@p", p));
+		Assert.Empty(DefineOption(b, "", "添加下级分类", p, "产品" + p).Alerts);
+		Assert.Empty(DefineOption(b, p, "添加下级分类", p + "01", "颜色").Alerts);
+		for (int i = 0; i < options.Length; i++)
+			Assert.Empty(DefineOption(b, p + "01", "添加下级分类", p + "010" + (i + 1), options[i].Name, options[i].Relation).Alerts);
+		return p;
+	}
+
+	/// <summary>A left tree (product / feature / option) with the branches above the node opened.</summary>
+	static Page ExpandTo(Page left, string code)
+	{
+		for (int len = 2; len < code.Length; len += 2)
+		{
+			var node = left.Document.QuerySelector("div[nodeid='" + code.Substring(0, len) + "']");
+			var f = left.Form();
+			f["Expand"] = node.GetAttribute("index");
+			left = f.Submit();
+		}
+		return left;
+	}
+
+	static Page Node(Page left, string code, string page)
+	{
+		var link = left.Links.FirstOrDefault(l => System.Net.WebUtility.HtmlDecode(l.Href).Contains(page + "?PdefineID=" + code + "&"));
+		Assert.True(link.Href != null, "no node " + code + " in\n" + left.Text);
+		var r = left.Get(System.Net.WebUtility.HtmlDecode(link.Href));
+		Assert.Equal(200, r.Status);
+		return r;
+	}
+
+	[Fact]
+	public void Option_relations_are_completed_and_changed()
+	{
+		var b = fx.Login();
+		string p = Product(b, ("红", 2), ("蓝", 0), ("白", 0));     // 红 必选, the others 可选
+		var entry = Jobs.OpenEntry(b, "特征选项", OptDir + "define.aspx");
+		var top = entry.Frame("frame_top");
+		var left = entry.Frame("frame_left");
+
+		// 补充关系: every two options of the product get a relation
+		top = b.Post(new Uri(top.Url, "define_top.aspx?Event=Renew"), top.Form().Fields);
+		Assert.Contains("补充选项关系的完整性成功!", top.Alerts);
+		Assert.True(top.HasScript("define_top.action=\"define_top.aspx\""));
+		top = top.Get("define_top.aspx");
+		Assert.Equal(6, fx.Scalar<int>("SELECT COUNT(*) FROM 特征选项_选项关系 WHERE 选中选项 LIKE @p + '%'", ("@p", p)));
+		Assert.Equal(2, fx.Scalar<int>("SELECT COUNT(*) FROM 特征选项_选项关系 WHERE 选中选项 = @a AND 选项关系 = 1", ("@a", p + "0101")));
+		Assert.Equal(2, fx.Scalar<int>("SELECT COUNT(*) FROM 特征选项_选项关系 WHERE 选中选项 = @a AND 选项关系 IS NULL", ("@a", p + "0102")));
+
+		// pick 红, show all its relations, 修改, set 红-蓝 to 不选, 保存
+		left = ExpandTo(left, p + "0101");
+		var main = Node(left, p + "0101", "define_main_color.aspx");
+		var f = main.Form();
+		f["RadioButtonList1"] = "1";                     // 全部显示
+		main = f.Submit();
+		Assert.True(Jobs.RowIndex(main, "相关选项", p + "0102，蓝") >= 0, main.Text);
+		top = top.Form().Toolbar("Toolbar1", "btnInit");
+		Assert.True(top.HasScript("define_main_color"), string.Join("\n", top.Scripts));
+		main = main.Form().Submit();
+		f = main.Form();
+		int row = Jobs.RowIndex(main, "相关选项", p + "0102，蓝");
+		var radio = f.Fields.Select(x => x.Key).Where(k => k.EndsWith("ckSet")).Distinct().ElementAt(row);
+		f[radio] = "RBL3";
+		top = top.Form().Toolbar("Toolbar1", "btnSave");
+		main = f.Submit();
+		Assert.Empty(main.Alerts);
+		Assert.False(fx.Scalar<bool>("SELECT 选项关系 FROM 特征选项_选项关系 WHERE 选中选项 = @a AND 相关选项 = @b", ("@a", p + "0101"), ("@b", p + "0102")));
+		Assert.True(fx.Scalar<bool>("SELECT 选项关系 FROM 特征选项_选项关系 WHERE 选中选项 = @a AND 相关选项 = @b", ("@a", p + "0101"), ("@b", p + "0103")));
 	}
 }

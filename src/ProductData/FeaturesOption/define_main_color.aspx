@@ -3,16 +3,27 @@
 <!DOCTYPE HTML PUBLIC "-//W3C//DTD HTML 4.0 Transitional//EN" >
 <HTML>
 	<HEAD>
-		<title>define_main_color</title>
+		<title>选项关系</title>
 		<meta name="GENERATOR" content="Microsoft Visual Studio .NET 7.1">
 		<meta name="CODE_LANGUAGE" content="C#">
 		<meta name="vs_defaultClientScript" content="JavaScript">
 		<meta name="vs_targetSchema" content="http://schemas.microsoft.com/intellisense/ie5">
+		<script language="javascript">
+			function Print(sTableName)
+			{
+				// 打印数据表格：以表名(title1)为标题，由浏览器打印本页
+				document.title=(typeof(title1)!="undefined")?title1:sTableName;
+				window.print();
+			}
+		</script>
 	</HEAD>
 	<body leftMargin="0" topMargin="0" MS_POSITIONING="FlowLayout">
 		<form id="define_main_color" method="post" runat="server">
+			<asp:RadioButtonList id="RadioButtonList1" runat="server" AutoPostBack="True" RepeatDirection="Horizontal" Font-Size="9pt">
+				<asp:ListItem Value="0" Selected="True">精简显示</asp:ListItem>
+				<asp:ListItem Value="1">全部显示</asp:ListItem>
+			</asp:RadioButtonList>
 			<uc1:DataGridPro id="DataGridPro1" runat="server"></uc1:DataGridPro>
-			<asp:RadioButtonList id="RadioButtonList1" runat="server" AutoPostBack="True"></asp:RadioButtonList>
 		</form>
 	</body>
 </HTML>

@@ -133,6 +133,17 @@ namespace brametra.ProductData.FeaturesOption
 						JSUtil.SubmitForm(this,"parent.frames[\"frame_main\"].define_main_color");
 						break;
 					}
+						//补充关系（客户端 Init() 确认后以 ?Event=Renew 提交）
+					case "Renew":
+					{
+						Session.Remove("Event");
+						if(ReNew()==1)
+						{
+							JSUtil.Alert(this,"补充选项关系的完整性成功!");
+							JSUtil.SubmitForm(this,"parent.frames[\"frame_main\"].define_main_color");
+						}
+						break;
+					}
 					default:
 						break;
 				}
