@@ -49,11 +49,10 @@ public class ProductDataTests
 	}
 
 	/// <summary>增加, fill the right frame, then 保存 (or 下一条): the top submits the add form.</summary>
-	static Page AddItem(ItemJob j, string no, string name, string button = "btnAddSave", string unit = "件")
+	static Page AddItem(ItemJob j, string no, string name, string button = "btnAddSave", string unit = "件", Action<Form> fill = null)
 	{
-		var r = j.Top.Form().Toolbar("Toolbar1", "btnAdd");
-		Assert.True(r.HasScript("item_right_add.aspx"), string.Join("\n", r.Scripts));
-		j.Top = r;
+		j.Top = j.Top.Form().Toolbar("Toolbar1", "btnAdd");
+		Assert.True(j.Top.HasScript("item_right_add.aspx"), string.Join("\n", j.Top.Scripts));
 		var add = j.Top.Get("item_right_add.aspx");
 		var f = add.Form("item_right_add");
 		f["txtNo"] = no;
@@ -62,9 +61,15 @@ public class ProductDataTests
 		f.Select("ddlBuy", "M");
 		f["txtUnit"] = unit;
 		f["txtPlanCost"] = "12.5";
+		fill?.Invoke(f);
 		j.Top = j.Top.Form().Toolbar("Toolbar3", button);
 		Assert.True(j.Top.HasScript("item_right_add"), string.Join("\n", j.Top.Scripts));
-		return f.Submit();
+		var r = f.Submit();
+		if (r.HasScript("itembase_middle"))             // the grid shows the new item
+			j.Middle = j.Middle.Form().Submit();
+		if (r.HasScript("itembase_top"))                // a mistake: the top goes back to adding
+			j.Top = j.Top.Form().Submit();
+		return r;
 	}
 
 	[Fact]
@@ -108,6 +113,8 @@ public class ProductDataTests
 		j.Top = j.Top.Form().Toolbar("Toolbar2", "btnEditSave");
 		r = e.Submit();
 		Assert.Empty(r.Alerts);
+		Assert.True(r.HasScript("itembase_middle"));
+		j.Middle = j.Middle.Form().Submit();
 		Assert.Equal("大齿轮", fx.Scalar<string>("SELECT 物料名称 FROM 物料档案_基本档案 WHERE 物料编号 = @n", ("@n", a)));
 		Assert.Equal(5m, fx.Scalar<decimal>("SELECT 安全库存 FROM 物料档案_数量档案 WHERE 物料编号 = @n", ("@n", a)));
 
@@ -134,10 +141,26 @@ public class ProductDataTests
 		Assert.Contains("物料编号" + a + "已经存在！", r.Alerts);
 		Assert.Equal("垫圈", fx.Scalar<string>("SELECT 物料名称 FROM 物料档案_基本档案 WHERE 物料编号 = @n", ("@n", a)));
 
-		r = AddItem(j, Unique("IE"), "");
-		Assert.Contains("物料名称不能为空！", r.Alerts);
-		Assert.True(r.HasScript("itembase_top"), "the top goes back to adding");
-		Assert.Equal(1, fx.Scalar<int>("SELECT COUNT(*) FROM 物料档案_基本档案 WHERE 物料分类 = @c", ("@c", cat)));
+		// still adding: another number, no name, a bad cost, then right
+		string e = Unique("IE");
+		foreach (var (name, cost, alert) in new[] { ("", "1", "物料名称不能为空！"), ("挡圈", "x1", "请输入正确的数字！"), ("挡圈", "1", null) })
+		{
+			var f = r.Form("item_right_add");
+			f["txtNo"] = e;
+			f["txtName"] = name;
+			f["txtPlanCost"] = cost;
+			j.Top = j.Top.Form().Toolbar("Toolbar3", "btnAddSave");
+			r = f.Submit();
+			if (alert != null)
+			{
+				Assert.Contains(alert, r.Alerts);
+				Assert.True(r.HasScript("itembase_top"), "the top goes back to adding");
+				j.Top = j.Top.Form().Submit();
+				Assert.Equal(0, fx.Scalar<int>("SELECT COUNT(*) FROM 物料档案_基本档案 WHERE 物料编号 = @n", ("@n", e)));
+			}
+		}
+		Assert.Empty(r.Alerts);
+		Assert.Equal("挡圈", fx.Scalar<string>("SELECT 物料名称 FROM 物料档案_基本档案 WHERE 物料编号 = @n", ("@n", e)));
 	}
 
 	// ---------------------------------------------------------------- 特征选项
@@ -280,5 +303,31 @@ public class ProductDataTests
 		Assert.Empty(main.Alerts);
 		Assert.False(fx.Scalar<bool>("SELECT 选项关系 FROM 特征选项_选项关系 WHERE 选中选项 = @a AND 相关选项 = @b", ("@a", p + "0101"), ("@b", p + "0102")));
 		Assert.True(fx.Scalar<bool>("SELECT 选项关系 FROM 特征选项_选项关系 WHERE 选中选项 = @a AND 相关选项 = @b", ("@a", p + "0101"), ("@b", p + "0103")));
+	}
+
+	[Fact]
+	public void Material_check_lists_purchased_items_without_a_first_supplier()
+	{
+		string cat = Category();
+		string p1 = Unique("VP"), p2 = Unique("VQ"), s = Unique("VS");
+		var b = fx.Login();
+		var j = OpenItems(b, cat);
+		Assert.Empty(AddItem(j, p1, "螺钉", fill: f => f.Select("ddlBuy", "P")).Alerts);
+		Assert.Empty(AddItem(j, p2, "螺母", fill: f => f.Select("ddlBuy", "P")).Alerts);
+		Assert.Empty(AddItem(j, s, "垫片", fill: f => { f.Select("ddlBuy", "P"); f["txtSupplier"] = "GYS01"; }).Alerts);
+
+		var entry = Jobs.OpenEntry(b, "物料档案", ItemDir + "validation.aspx");
+		var top = entry.Frame("frame_top");
+		var main = entry.Frame("frame_main");
+		var tf = top.Form();
+		tf["rule"] = "RadioButton1";
+		var r = tf.Toolbar("toolbar1", "btnConfirm");
+		Assert.True(r.HasScript("frame_main"), string.Join("\n", r.Scripts));
+		main = main.Form().Submit();
+		Assert.True(Jobs.RowIndex(main, "物料编号", p1) >= 0, main.Text);
+		Assert.True(Jobs.RowIndex(main, "物料编号", p2) >= 0);
+		Assert.True(Jobs.RowIndex(main, "物料编号", s) < 0);
+		int n = fx.Scalar<int>("SELECT COUNT(*) FROM 物料档案_基本档案 b JOIN 物料档案_控制档案 c ON c.物料编号 = b.物料编号 WHERE b.购制 = 'P' AND (c.第一供应商 IS NULL OR c.第一供应商 = '')");
+		Assert.Contains("有" + n + "条第一供应商为空记录", main.Text);
 	}
 }
