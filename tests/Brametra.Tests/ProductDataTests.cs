@@ -330,4 +330,48 @@ public class ProductDataTests
 		int n = fx.Scalar<int>("SELECT COUNT(*) FROM 物料档案_基本档案 b JOIN 物料档案_控制档案 c ON c.物料编号 = b.物料编号 WHERE b.购制 = 'P' AND (c.第一供应商 IS NULL OR c.第一供应商 = '')");
 		Assert.Contains("有" + n + "条第一供应商为空记录", main.Text);
 	}
+
+	/// <summary>Three products through 产品特征定义: x1 complete, x2 without features, x3 with a feature
+	/// without options.</summary>
+	string Products(Browser b)
+	{
+		string x = ((char)('G' + new Random().Next(12))).ToString();
+		fx.Execute("DELETE FROM 特征选项_选项关系 WHERE 选中选项 LIKE @p + '%' OR 相关选项 LIKE @p + '%'", ("@p", x));
+		fx.Execute("DELETE FROM 特征选项_选项编号 WHERE 选项编号 LIKE @p + '%'", ("@p", x));
+		foreach (var (parent, code, name) in new[] { ("", x + "1", "水泵"), (x + "1", x + "101", "口径"), (x + "101", x + "10101", "50毫米"),
+			("", x + "2", "阀门"), ("", x + "3", "电缆"), (x + "3", x + "301", "长度") })
+			Assert.Empty(DefineOption(b, parent, "添加下级分类", code, name).Alerts);
+		return x;
+	}
+
+	/// <summary>A check page (check/circle/query) with a range typed into its top frame and the check
+	/// button pressed: the result frame it submits.</summary>
+	static Page RunRange(Browser b, string entry, string button, string from, string to, string mainFrame = "frame_main", string topFrame = "frame_top")
+	{
+		var page = Jobs.OpenEntry(b, "特征选项", OptDir + entry);
+		var top = page.Frame(topFrame).Form();
+		var main = page.Frame(mainFrame);
+		top["TextBox1"] = from;
+		top["TextBox2"] = to;
+		var r = top.Toolbar("Toolbar1", button);
+		Assert.True(r.HasScript(mainFrame), string.Join("\n", r.Scripts));
+		return main.Form().Submit();
+	}
+
+	[Fact]
+	public void Validity_check_lists_products_without_features_and_features_without_options()
+	{
+		var b = fx.Login();
+		string x = Products(b);
+		var main = RunRange(b, "check.aspx", "btnCheck", x + "1", x + "3");
+		Assert.True(Jobs.RowIndex(main, "选项编号", x + "2") >= 0, main.Text);
+		Assert.Contains("此产品下无特征和相关选项！", main.Text);
+		Assert.True(Jobs.RowIndex(main, "选项编号", x + "301") >= 0);
+		Assert.Contains("此产品特征下无选项！", main.Text);
+		Assert.True(Jobs.RowIndex(main, "选项编号", x + "101") < 0);
+
+		// a range the wrong way round is refused
+		main = RunRange(b, "check.aspx", "btnCheck", x + "3", x + "1");
+		Assert.Contains("查询范围出错，请双击文本框选择。", main.Alerts);
+	}
 }

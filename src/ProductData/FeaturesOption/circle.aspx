@@ -8,7 +8,7 @@
 		<meta name="vs_defaultClientScript" content="JavaScript">
 		<meta name="vs_targetSchema" content="http://schemas.microsoft.com/intellisense/ie5">
 	</HEAD>
-	<frameset id="frame_outside" rows="30,*" frameSpacing="0" frameBorder="0" border="0">
+	<frameset id="frame_outside" rows="56,*" frameSpacing="0" frameBorder="0" border="0">
 		<frame id="frame_top" name="frame_top" src="circle_top.aspx" frameBorder="0" scrolling="no">
 		<frame id="frame_main" name="frame_main" src="circle_main.aspx" frameBorder="0" scrolling="auto">
 	</frameset>

@@ -8,7 +8,7 @@
 		<meta name="vs_defaultClientScript" content="JavaScript">
 		<meta name="vs_targetSchema" content="http://schemas.microsoft.com/intellisense/ie5">
 	</HEAD>
-	<frameset id="frame_outside" rows="30,*" frameSpacing="0" frameBorder="0" border="0">
+	<frameset id="frame_outside" rows="56,*" frameSpacing="0" frameBorder="0" border="0">
 		<frame id="query_frame" name="query_frame" src="query_top1.aspx" frameBorder="0" scrolling="no">
 		<frame id="frame_main" name="frame_main" src="query_main1.aspx" frameBorder="0" scrolling="auto">
 	</frameset>

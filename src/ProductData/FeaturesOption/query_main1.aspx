@@ -3,18 +3,28 @@
 <!DOCTYPE HTML PUBLIC "-//W3C//DTD HTML 4.0 Transitional//EN" >
 <HTML>
 	<HEAD>
-		<title>query_main1</title>
+		<title>选项关系</title>
 		<meta name="GENERATOR" content="Microsoft Visual Studio .NET 7.1">
 		<meta name="CODE_LANGUAGE" content="C#">
 		<meta name="vs_defaultClientScript" content="JavaScript">
 		<meta name="vs_targetSchema" content="http://schemas.microsoft.com/intellisense/ie5">
+		<script language="javascript">
+			function Print(sTableName)
+			{
+				// 打印数据表格：以表名(title1)为标题，由浏览器打印本页
+				document.title=(typeof(title1)!="undefined")?title1:sTableName;
+				window.print();
+			}
+		</script>
 	</HEAD>
 	<body leftMargin="0" topMargin="0" MS_POSITIONING="FlowLayout">
 		<form id="query_main1" method="post" runat="server">
+			<div style="FONT-SIZE: 9pt">显示关系：
+				<asp:CheckBox id="cbOR" runat="server" Text="可选" Checked="True"></asp:CheckBox>
+				<asp:CheckBox id="cbNot" runat="server" Text="不选" Checked="True"></asp:CheckBox>
+				<asp:CheckBox id="cbAnd" runat="server" Text="必选" Checked="True"></asp:CheckBox>
+			</div>
 			<uc1:DataGridPro id="DataGridPro1" runat="server"></uc1:DataGridPro>
-			<asp:CheckBox id="cbOR" runat="server"></asp:CheckBox>
-			<asp:CheckBox id="cbNot" runat="server"></asp:CheckBox>
-			<asp:CheckBox id="cbAnd" runat="server"></asp:CheckBox>
 		</form>
 	</body>
 </HTML>
