@@ -374,4 +374,60 @@ public class ProductDataTests
 		main = RunRange(b, "check.aspx", "btnCheck", x + "3", x + "1");
 		Assert.Contains("查询范围出错，请双击文本框选择。", main.Alerts);
 	}
+
+	/// <summary>选项关系定义's 补充关系 (setup for the relation queries and checks).</summary>
+	static void CompleteRelations(Browser b)
+	{
+		var top = Jobs.OpenEntry(b, "特征选项", OptDir + "define.aspx").Frame("frame_top");
+		top = b.Post(new Uri(top.Url, "define_top.aspx?Event=Renew"), top.Form().Fields);
+		Assert.Contains("补充选项关系的完整性成功!", top.Alerts);
+	}
+
+	[Fact]
+	public void Relation_query_lists_the_relations_of_a_range_by_kind()
+	{
+		var b = fx.Login();
+		string p = Product(b, ("红", 2), ("蓝", 0));     // 红 必选: 红-蓝 1, 蓝-红 NULL
+		CompleteRelations(b);
+
+		var main = RunRange(b, "query.aspx", "btnQuery", p, p, "frame_main", "query_frame");
+		Assert.True(Jobs.RowIndex(main, "选中选项", p + "0101，红") >= 0, main.Text);
+		Assert.True(Jobs.RowIndex(main, "选中选项", p + "0102，蓝") >= 0);
+
+		// only 必选 and 不选
+		var page = Jobs.OpenEntry(b, "特征选项", OptDir + "query.aspx");
+		var top = page.Frame("query_frame").Form();
+		main = page.Frame("frame_main");
+		top["TextBox1"] = p;
+		top["TextBox2"] = p;
+		top.Toolbar("Toolbar1", "btnQuery");
+		var f = main.Form();
+		f.Check("cbOR", false);
+		main = f.Submit();
+		Assert.True(Jobs.RowIndex(main, "选中选项", p + "0101，红") >= 0, main.Text);
+		Assert.True(Jobs.RowIndex(main, "选中选项", p + "0102，蓝") < 0);
+	}
+
+	[Fact]
+	public void Option_query_lists_the_options_of_a_product()
+	{
+		var b = fx.Login();
+		string p = Product(b, ("大", 0), ("小", 0));
+		var page = Jobs.OpenEntry(b, "特征选项", OptDir + "optionquery.aspx");
+		var top = page.Frame("frame_top").Form();
+		var middle = page.Frame("frame_middle");
+		var main = page.Frame("frame_main");
+		var r = top.Toolbar("Toolbar1", "btnQuery");
+		Assert.True(r.HasScript("optionquery_middle"), string.Join("\n", r.Scripts));
+		var m = middle.Form();
+		m["TextBox1"] = p;
+		m["TextBox2"] = p;
+		m["TextBox3"] = "";                              // no option range
+		m["TextBox4"] = "";
+		r = m.Submit();
+		Assert.True(r.HasScript("optionquery_main"), string.Join("\n", r.Scripts));
+		main = main.Form().Submit();
+		Assert.Contains(p + "0101", main.Text);
+		Assert.Contains(p + "0102", main.Text);
+	}
 }

@@ -92,7 +92,7 @@ namespace brametra.ProductData.FeaturesOption
 				}
 				if((ddlField.SelectedItem.Text  ==  "选项编号") || 
 					(ddlField.SelectedItem.Text  ==  "选项名称") || 
-					(ddlField.SelectedItem.Text  ==  "默认值"))
+					(ddlField.SelectedItem.Text  ==  "默认关系"))
 				{//这三个字段设置
 					one = one.Replace("'", "''");//将字符串中字符'替换为'' 
 

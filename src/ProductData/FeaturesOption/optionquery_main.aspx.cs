@@ -46,7 +46,7 @@ namespace brametra.ProductData.FeaturesOption
 			{
 				for(int j=0; j<DataGridPro1.theDataGrid.Columns.Count;j++)
 				{
-					if(this.DataGridPro1.theDataGrid.Columns[j].HeaderText == "默认值")
+					if(this.DataGridPro1.theDataGrid.Columns[j].HeaderText == "默认关系")
 					{
 						if(this.DataGridPro1.theDataGrid.Items[i].Cells[j].Text == "False")
 						{
@@ -207,7 +207,7 @@ namespace brametra.ProductData.FeaturesOption
 			{
 				for(int j=0; j<this.DataGridPro1.theDataGrid.Columns.Count;j++)
 				{
-					if(this.DataGridPro1.theDataGrid.Columns[j].HeaderText == "默认值")
+					if(this.DataGridPro1.theDataGrid.Columns[j].HeaderText == "默认关系")
 					{
 						if(this.DataGridPro1.theDataGrid.Items[i].Cells[j].Text == "False")
 						{
@@ -766,7 +766,7 @@ namespace brametra.ProductData.FeaturesOption
 				Session.Remove("KeyField");
 				Session.Remove("OrderField");
 				Session.Remove("NoOrderFields");
-				string[] ShowFields = {"选项编号","选项名称", "默认值","选项集合","备注"};
+				string[] ShowFields = {"选项编号","选项名称", "默认关系","选项集合","备注"};
 				Session.Add("AllFields",ShowFields);
 				Session.Add("ShowFields",ShowFields);
 				Session.Add("KeyField",ShowFields[0]);
