@@ -266,6 +266,30 @@ public class ProductDataTests
 		return r;
 	}
 
+	/// <summary>选项关系定义: pick the option in the tree, 全部显示, 修改, set the relations (RBL1 必选,
+	/// RBL2 可选, RBL3 不选) of the rows named by their 相关选项, 保存.</summary>
+	static Page SetRelations(Browser b, Page top, Page left, string option, params (string Related, string Value)[] relations)
+	{
+		left = ExpandTo(left, option);
+		var main = Node(left, option, "define_main_color.aspx");
+		var f = main.Form();
+		f["RadioButtonList1"] = "1";                     // 全部显示
+		main = f.Submit();
+		top = top.Form().Toolbar("Toolbar1", "btnInit");
+		Assert.True(top.HasScript("define_main_color"), string.Join("\n", top.Scripts));
+		main = main.Form().Submit();
+		f = main.Form();
+		var radios = f.Fields.Select(x => x.Key).Where(k => k.EndsWith("ckSet")).Distinct().ToList();
+		foreach (var (related, value) in relations)
+		{
+			int row = Jobs.RowIndex(main, "相关选项", related);
+			Assert.True(row >= 0, "no relation to " + related + " in\n" + main.Text);
+			f[radios[row]] = value;
+		}
+		top.Form().Toolbar("Toolbar1", "btnSave");
+		return f.Submit();
+	}
+
 	[Fact]
 	public void Option_relations_are_completed_and_changed()
 	{
@@ -279,27 +303,13 @@ public class ProductDataTests
 		top = b.Post(new Uri(top.Url, "define_top.aspx?Event=Renew"), top.Form().Fields);
 		Assert.Contains("补充选项关系的完整性成功!", top.Alerts);
 		Assert.True(top.HasScript("define_top.action=\"define_top.aspx\""));
-		top = top.Get("define_top.aspx");
+		top = top.Get("define_top.aspx");      // the page's script resets its form's action
 		Assert.Equal(6, fx.Scalar<int>("SELECT COUNT(*) FROM 特征选项_选项关系 WHERE 选中选项 LIKE @p + '%'", ("@p", p)));
 		Assert.Equal(2, fx.Scalar<int>("SELECT COUNT(*) FROM 特征选项_选项关系 WHERE 选中选项 = @a AND 选项关系 = 1", ("@a", p + "0101")));
 		Assert.Equal(2, fx.Scalar<int>("SELECT COUNT(*) FROM 特征选项_选项关系 WHERE 选中选项 = @a AND 选项关系 IS NULL", ("@a", p + "0102")));
 
 		// pick 红, show all its relations, 修改, set 红-蓝 to 不选, 保存
-		left = ExpandTo(left, p + "0101");
-		var main = Node(left, p + "0101", "define_main_color.aspx");
-		var f = main.Form();
-		f["RadioButtonList1"] = "1";                     // 全部显示
-		main = f.Submit();
-		Assert.True(Jobs.RowIndex(main, "相关选项", p + "0102，蓝") >= 0, main.Text);
-		top = top.Form().Toolbar("Toolbar1", "btnInit");
-		Assert.True(top.HasScript("define_main_color"), string.Join("\n", top.Scripts));
-		main = main.Form().Submit();
-		f = main.Form();
-		int row = Jobs.RowIndex(main, "相关选项", p + "0102，蓝");
-		var radio = f.Fields.Select(x => x.Key).Where(k => k.EndsWith("ckSet")).Distinct().ElementAt(row);
-		f[radio] = "RBL3";
-		top = top.Form().Toolbar("Toolbar1", "btnSave");
-		main = f.Submit();
+		var main = SetRelations(b, top, left, p + "0101", (p + "0102，蓝", "RBL3"));
 		Assert.Empty(main.Alerts);
 		Assert.False(fx.Scalar<bool>("SELECT 选项关系 FROM 特征选项_选项关系 WHERE 选中选项 = @a AND 相关选项 = @b", ("@a", p + "0101"), ("@b", p + "0102")));
 		Assert.True(fx.Scalar<bool>("SELECT 选项关系 FROM 特征选项_选项关系 WHERE 选中选项 = @a AND 相关选项 = @b", ("@a", p + "0101"), ("@b", p + "0103")));
@@ -429,5 +439,28 @@ public class ProductDataTests
 		main = main.Form().Submit();
 		Assert.Contains(p + "0101", main.Text);
 		Assert.Contains(p + "0102", main.Text);
+	}
+
+	[Fact]
+	public void Circle_check_finds_an_option_both_required_and_excluded()
+	{
+		var b = fx.Login();
+		string p = Product(b, ("红", 0), ("蓝", 0), ("白", 0));
+		CompleteRelations(b);
+		// 红 requires 蓝, 蓝 requires 白, but 红 excludes 白
+		var entry = Jobs.OpenEntry(b, "特征选项", OptDir + "define.aspx");
+		var top = entry.Frame("frame_top");
+		var left = entry.Frame("frame_left");
+		Assert.Empty(SetRelations(b, top, left, p + "0101", (p + "0102，蓝", "RBL1"), (p + "0103，白", "RBL3")).Alerts);
+		Assert.Empty(SetRelations(b, top, left, p + "0102", (p + "0103，白", "RBL1")).Alerts);
+
+		var main = RunRange(b, "circle.aspx", "btnCheck", p, p);
+		Assert.Contains("出现循环互斥", main.Text);
+		Assert.True(Jobs.RowIndex(main, "相关选项", p + "0103，白") >= 0, main.Text);
+
+		// without the exclusion there is no circle
+		Assert.Empty(SetRelations(b, top, left, p + "0101", (p + "0103，白", "RBL2")).Alerts);
+		main = RunRange(b, "circle.aspx", "btnCheck", p, p);
+		Assert.Contains("在您检查的范围内没有“循环互斥”关系发生。", main.Alerts);
 	}
 }
