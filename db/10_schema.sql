@@ -2213,7 +2213,8 @@ CREATE TABLE [工艺路线_量具编号] (
 	[量具编号] nvarchar(20) NULL,
 	[量具名称] nvarchar(100) NULL,
 	[量具规格] nvarchar(100) NULL,
-	[量具分类] nvarchar(50) NULL
+	[量具分类] nvarchar(50) NULL,
+	[备注] nvarchar(1000) NULL
 )
 GO
 
