@@ -154,7 +154,7 @@ namespace brametra.inventory.Adjust
 						break;
 					case "借用员":
 						this.ViewState["KindCommon"]=Request["HiddenCommon"];
-						JSUtil.OpenDialog(this, "../../ProductData/item/miscsearch_work_choose_dialog.aspx", 600, 400, "createborrow_main_topAdd");		
+						JSUtil.OpenDialog(this, "../../ProductData/Item/miscsearch_work_choose_dialog.aspx", 600, 400, "createborrow_main_topAdd");		
 						break;
 						
 

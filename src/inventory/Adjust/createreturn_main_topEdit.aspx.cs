@@ -152,7 +152,7 @@ namespace brametra.inventory.Adjust
 						break; 
 					case "借用员":
 						this.ViewState["KindCommon"]=Request["HiddenCommon"];
-						JSUtil.OpenDialog(this,"../../ProductData/item/miscsearch_work_choose_dialog.aspx",600,400,"createreturn_main_topEdit");
+						JSUtil.OpenDialog(this,"../../ProductData/Item/miscsearch_work_choose_dialog.aspx",600,400,"createreturn_main_topEdit");
 						break; 
 				}
 			}	

@@ -140,7 +140,7 @@ namespace brametra.inventory.Check
                         }
                         if (this.RadioButtonList1.Items[2].Selected)
                         {
-                            JSUtil.OpenDialog(this, "../../productData/item/SHang_code_choose_dialog.aspx", 250, 500, "frostclass_main");
+                            JSUtil.OpenDialog(this, "../../ProductData/Item/SHang_code_choose_dialog.aspx", 250, 500, "frostclass_main");
                         }
                         // Remembered so that the postback after the dialog closes knows which box
                         // to fill.

@@ -156,7 +156,7 @@ namespace brametra.inventory.print
 						{JSUtil.OpenDialog (this,"../Check/goodclass_choose.aspx",280,460,"month_main");}
 
 						if (DropDownList1.Items[2].Selected==true )
-						{JSUtil.OpenDialog (this,"../../productData/item/SHang_code_choose_dialog.aspx",250,500,"month_main");}
+						{JSUtil.OpenDialog (this,"../../ProductData/Item/SHang_code_choose_dialog.aspx",250,500,"month_main");}
 
 						// Remembers which box asked so the returned value lands in the right one
 						// on the next postback.
