@@ -444,7 +444,8 @@ namespace Microsoft.Web.UI.WebControls
 					.Append("\" style=\"white-space:nowrap\">");
 				if (ShowPlus)
 				{
-					if (n.Nodes.Count > 0 || n.Expandable == ExpandableValue.Always)
+					// CheckOnce: a plus until the node has been expanded once (the page fills its children then)
+					if (n.Nodes.Count > 0 || n.Expandable == ExpandableValue.Always || (n.Expandable == ExpandableValue.CheckOnce && !n.Expanded))
 						sb.Append("<span class=\"iewc-tp\" onclick=\"_iewc.toggle(").Append(js).Append(")\" style=\"display:inline-block;width:12px;cursor:pointer;font-family:monospace\">")
 							.Append(open ? "-" : "+").Append("</span>");
 					else
