@@ -16,6 +16,11 @@
 				var c=ExpandAdd.caller;
 				if(c!=null && c.arguments.length>0 && c.arguments[0]!=null && c.arguments[0].treeNodeIndex!=null)
 					ev=c.arguments[0];
+				// 下级结点已经在树上（如根结点）时只在本页展开
+				var n=document.getElementById("TreeView1_n"+String(ev.treeNodeIndex).replace(/\./g,"_"));
+				var kids=n==null?null:n.lastChild;
+				if(kids!=null && kids.childNodes.length>0)
+					return;
 				var f=document.forms["define_left"];
 				f.Expand.value=ev.treeNodeIndex;
 				f.submit();
