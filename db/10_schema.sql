@@ -480,7 +480,8 @@ CREATE TABLE [物料档案_物料分类] (
 	[缺省值] nvarchar(50) NULL,
 	[末级标志] bit NULL DEFAULT 0,
 	[编号级次] int NULL,
-	CONSTRAINT [PK_物料档案_物料分类] PRIMARY KEY ([自动编号])
+	CONSTRAINT [PK_物料档案_物料分类] PRIMARY KEY ([自动编号]),
+	CONSTRAINT [UQ_物料档案_物料分类_分类编号] UNIQUE ([分类编号])
 )
 GO
 
@@ -899,7 +900,8 @@ CREATE TABLE [仓储库存_收发类型] (
 	[收发标志] bit NULL DEFAULT 0,
 	[末级标志] bit NULL DEFAULT 0,
 	[编码级次] int NULL,
-	CONSTRAINT [PK_仓储库存_收发类型] PRIMARY KEY ([自动编号])
+	CONSTRAINT [PK_仓储库存_收发类型] PRIMARY KEY ([自动编号]),
+	CONSTRAINT [UQ_仓储库存_收发类型_类型编号] UNIQUE ([类型编号])
 )
 GO
 
@@ -1644,11 +1646,11 @@ GO
 
 CREATE TABLE [基础信息_货币汇率] (
 	[自动编号] uniqueidentifier NOT NULL DEFAULT NEWID(),
-	[会计期间] nvarchar(50) NULL,
+	[会计期间] tinyint NULL,
 	[汇率值] float NULL,
 	[货币名称] nvarchar(100) NULL,
 	[日期] datetime NULL,
-	[汇率类型] nvarchar(50) NULL,
+	[汇率类型] tinyint NULL,
 	CONSTRAINT [PK_基础信息_货币汇率] PRIMARY KEY ([自动编号])
 )
 GO
@@ -2402,9 +2404,14 @@ CREATE TABLE [协同办公_用车申请] (
 GO
 
 CREATE TABLE [基础信息_会计科目] (
+	[自动编号] uniqueidentifier NOT NULL DEFAULT NEWID(),
+	[级次] int NULL,
 	[科目名称] nvarchar(100) NULL,
 	[科目编码] nvarchar(20) NULL,
-	[科目类型] nvarchar(50) NULL
+	[科目类型] nvarchar(50) NULL,
+	[银行帐科目对帐方向] nvarchar(20) NULL,
+	[外币名称] nvarchar(100) NULL,
+	CONSTRAINT [PK_基础信息_会计科目] PRIMARY KEY ([自动编号])
 )
 GO
 
@@ -2518,7 +2525,7 @@ GO
 
 CREATE TABLE [系统数据_管理知识] (
 	[自动编号] uniqueidentifier NOT NULL DEFAULT NEWID(),
-	[知识编号] nvarchar(20) NULL,
+	[知识编号] int IDENTITY(1,1) NOT NULL,
 	[知识内容] nvarchar(4000) NULL,
 	[知识标题] nvarchar(100) NULL,
 	CONSTRAINT [PK_系统数据_管理知识] PRIMARY KEY ([自动编号])
@@ -2802,7 +2809,8 @@ CREATE TABLE [工艺路线_工序分类] (
 	[分类编号] nvarchar(20) NULL,
 	[分类级次] int NULL,
 	[末级标志] bit NULL DEFAULT 0,
-	CONSTRAINT [PK_工艺路线_工序分类] PRIMARY KEY ([自动编号])
+	CONSTRAINT [PK_工艺路线_工序分类] PRIMARY KEY ([自动编号]),
+	CONSTRAINT [UQ_工艺路线_工序分类_分类编号] UNIQUE ([分类编号])
 )
 GO
 
