@@ -109,6 +109,14 @@ public class ProductDataTests
 		j.Right = j.Right.Form().Submit();
 		var e = j.Right.Form();
 		e["txtName"] = "大齿轮";
+		e["txtSafe"] = "五";                             // a mistake: nothing saved, still editing
+		j.Top = j.Top.Form().Toolbar("Toolbar2", "btnEditSave");
+		r = e.Submit();
+		Assert.Contains("请输入正确的数字！", r.Alerts);
+		Assert.True(r.HasScript("itembase_top"));
+		j.Top = j.Top.Form().Submit();
+		Assert.Equal("齿轮", fx.Scalar<string>("SELECT 物料名称 FROM 物料档案_基本档案 WHERE 物料编号 = @n", ("@n", a)));
+		e = r.Form();
 		e["txtSafe"] = "5";
 		j.Top = j.Top.Form().Toolbar("Toolbar2", "btnEditSave");
 		r = e.Submit();
