@@ -10,6 +10,6 @@
 	</HEAD>
 	<frameset id="frame_outside" cols="200,*" frameSpacing="2" frameBorder="1" border="2">
 		<frame id="frame_left" name="frame_left" src="optionquery_Search_left.aspx" frameBorder="0" scrolling="auto">
-		<frame id="frame_main" name="frame_main" src="optionquery_Search_Right.aspx" frameBorder="0" scrolling="auto">
+		<frame id="frame_right" name="frame_right" src="optionquery_Search_Right.aspx" frameBorder="0" scrolling="auto">
 	</frameset>
 </HTML>
