@@ -8,8 +8,7 @@
 		<meta name="vs_defaultClientScript" content="JavaScript">
 		<meta name="vs_targetSchema" content="http://schemas.microsoft.com/intellisense/ie5">
 	</HEAD>
-	<frameset id="frame_outside" rows="30,*" frameSpacing="0" frameBorder="0" border="0">
-		<frame id="frame_top" name="frame_top" src="miscsearch_filter_frame.aspx" frameBorder="0" scrolling="no">
+	<frameset rows="*" frameSpacing="0" frameBorder="0" border="0">
 		<frame id="frame_main" name="frame_main" src="miscsearch_main.aspx" frameBorder="0" scrolling="auto">
 	</frameset>
 </HTML>
