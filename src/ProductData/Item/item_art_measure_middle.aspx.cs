@@ -51,7 +51,7 @@ namespace brametra.ProductData.Item
 			}
 			c.CommandText=c.CommandText+"   from 工艺路线_量具编号 where 量具编号 in "+
 				" (select 量具编号 from 工艺路线_工序量具 "+" where 相关工序=@id)";
-			c.Parameters.Add(new SqlParameter("@id",ID==null ? "" : ID));
+			c.Parameters.Add(new SqlParameter("@id",ID==null || ID=="" ? (object)DBNull.Value : ID));
 			SqlDataReader dr;
 			dr=c.ExecuteReader(); 
 			ShowDataGrid(dr);

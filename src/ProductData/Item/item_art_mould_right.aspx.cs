@@ -48,7 +48,7 @@ namespace brametra.ProductData.Item
 			}
 			c.CommandText=c.CommandText+"   from 工艺路线_模具编号 where 模具编号 in "+
 				" (select 模具编号 from 工艺路线_工序模具 "+" where 相关工序=@id)";
-			c.Parameters.Add(new SqlParameter("@id",ID==null ? "" : ID));
+			c.Parameters.Add(new SqlParameter("@id",ID==null || ID=="" ? (object)DBNull.Value : ID));
 			SqlDataReader dr;
 			dr=c.ExecuteReader(); 
 			ShowDataGrid(dr);

@@ -48,7 +48,7 @@ namespace brametra.ProductData.Item
             for (int i=1; i<=strs.GetUpperBound(0); i++)
                 Comm1.CommandText += "," + strs[i];
             Comm1.CommandText += "   from 工艺路线_工具编号 where 工具编号 in (select 工具编号 from 工艺路线_工序工具  where 相关工序=@ID)";
-            Comm1.Parameters.Add(new SqlParameter("@ID", ID));
+            Comm1.Parameters.Add(new SqlParameter("@ID", ID == null || ID == "" ? (object)DBNull.Value : ID));
 			SqlDataReader dataReader1 = Comm1.ExecuteReader();
 			this.ShowDataGrid(dataReader1);
 			dataReader1.Close();
