@@ -1,0 +1,34 @@
+<%@ Page language="c#" Codebehind="lockplan_choose.aspx.cs" AutoEventWireup="false" Inherits="brametra.Production.Order.lockplan_choose" %>
+<%@ Register TagPrefix="iewc" Namespace="Microsoft.Web.UI.WebControls" Assembly="Microsoft.Web.UI.WebControls" %>
+<!DOCTYPE HTML PUBLIC "-//W3C//DTD HTML 4.0 Transitional//EN" >
+<HTML>
+	<HEAD>
+		<title>生产订单</title>
+		<meta name="GENERATOR" content="Microsoft Visual Studio .NET 7.1">
+		<meta name="CODE_LANGUAGE" content="C#">
+		<meta name="vs_defaultClientScript" content="JavaScript">
+		<meta name="vs_targetSchema" content="http://schemas.microsoft.com/intellisense/ie5">
+	</HEAD>
+	<body leftMargin="0" topMargin="0" MS_POSITIONING="FlowLayout">
+		<form id="lockplan_choose" method="post" runat="server">
+			<asp:Label id="Label1" runat="server"></asp:Label>
+			<asp:Label id="Label2" runat="server"></asp:Label>
+			<asp:Label id="Label3" runat="server"></asp:Label>
+			<asp:Label id="Label4" runat="server"></asp:Label>
+			<asp:Label id="Label5" runat="server"></asp:Label>
+			<asp:Label id="Label6" runat="server"></asp:Label>
+			<asp:Label id="Label8" runat="server"></asp:Label>
+			<asp:TextBox id="txtStuff2" runat="server"></asp:TextBox>
+			<asp:TextBox id="txtseq2" runat="server"></asp:TextBox>
+			<asp:TextBox id="txtseq1" runat="server"></asp:TextBox>
+			<asp:TextBox id="txtSale2" runat="server"></asp:TextBox>
+			<asp:TextBox id="txtSale1" runat="server"></asp:TextBox>
+			<asp:RadioButtonList id="RadioButtonList1" runat="server" AutoPostBack="True"></asp:RadioButtonList>
+			<asp:TextBox id="txtStuff1" runat="server"></asp:TextBox>
+			<iewc:Toolbar id="Toolbar1" runat="server" Width="100%">
+				<iewc:ToolbarButton id="btnExit" Text="退出" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
+				<iewc:ToolbarButton id="btnYes" Text="Yes" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
+			</iewc:Toolbar>
+		</form>
+	</body>
+</HTML>
