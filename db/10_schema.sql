@@ -710,7 +710,9 @@ GO
 
 CREATE TABLE [基础信息_税率编号] (
 	[税率] float NULL,
-	[税率编号] nvarchar(20) NULL
+	[税率编号] nvarchar(20) NULL,
+	[说明] nvarchar(50) NULL,
+	[修改次数] int NULL
 )
 GO
 
