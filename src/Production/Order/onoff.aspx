@@ -9,7 +9,7 @@
 		<meta content="JavaScript" name="vs_defaultClientScript">
 		<meta content="http://schemas.microsoft.com/intellisense/ie5" name="vs_targetSchema">
 	</HEAD>
-	<frameset rows="40,*" frameSpacing="0" frameBorder="0">
+	<frameset rows="70,*" frameSpacing="0" frameBorder="0">
 		<frame id="frame_top" name="frame_top" src="onoff_top.aspx" frameSpacing="0" frameBorder="0" scrolling="auto">
 		<frame id="frame_main" name="frame_main" src="onoff_main.aspx" frameSpacing="0" frameBorder="0" scrolling="auto">
 	</frameset>

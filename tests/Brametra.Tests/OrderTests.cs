@@ -1,0 +1,94 @@
+using System.Text.RegularExpressions;
+using Xunit;
+
+namespace Brametra.Tests;
+
+/// <summary>
+/// Production/Order (生产订单): closing and reopening reviewed orders, locking orders, the number prefixes,
+/// reviewing and editing orders. Items and orders are written through SqlClient (the item pages belong to
+/// ProductData), each test with its own order numbers.
+/// </summary>
+[Collection("brametra")]
+public class OrderTests
+{
+	readonly BrametraFixture fx;
+	public OrderTests(BrametraFixture fx) { this.fx = fx; }
+
+	const string Group = "生产订单";
+	const string Item = "ORD-100";
+
+	void SeedItem()
+	{
+		if (fx.Scalar<int>("SELECT COUNT(*) FROM 物料档案_基本档案 WHERE 物料编号 = @i", ("@i", Item)) > 0)
+			return;
+		fx.Execute("INSERT INTO 物料档案_基本档案 (物料编号, 物料名称, 物料规格, 库存, 购制, 缺省仓库) VALUES (@n, '变速箱', '', 'S', 'M', 'OR1')", ("@n", Item));
+		fx.Execute("INSERT INTO 物料档案_控制档案 (物料编号, 反冲件, 使用状态) VALUES (@n, 'N', 1)", ("@n", Item));
+		fx.Execute("INSERT INTO 物料档案_数量档案 (物料编号, 物料单位) VALUES (@n, '件')", ("@n", Item));
+	}
+
+	/// <summary>A reviewed order line, open (关闭日期 1900-1-1, as the close page expects).</summary>
+	void SeedReviewed(string no, int line, string state = "6")
+	{
+		SeedItem();
+		fx.Execute("DELETE FROM 生产控制_已审订单 WHERE 生产订单号 = @n", ("@n", no));
+		fx.Execute(@"INSERT INTO 生产控制_已审订单 (生产订单号, 行号, 类型, 状态, 物料编号, 生产数量, 库存单位, 生产部门, 预开工日, 预完工日, 完工数量, 关闭日期)
+			VALUES (@n, @l, 'M', @s, @i, 10, '件', '01', '2031-4-1', '2031-4-10', 0, '1900-1-1')", ("@n", no), ("@l", line), ("@s", state), ("@i", Item));
+	}
+
+	string State(string no) => fx.Scalar<string>("SELECT 状态 FROM 生产控制_已审订单 WHERE 生产订单号 = @n", ("@n", no)).Trim();
+
+	/// <summary>The template check box of the grid row whose first cell is <paramref name="key"/>.</summary>
+	static string RowCheckBox(Page grid, string key) => RowInput(grid, key, "checkbox");
+
+	static string RowInput(Page grid, string key, string type)
+	{
+		foreach (var tr in grid.Document.QuerySelectorAll("tr"))
+		{
+			var cells = tr.QuerySelectorAll("td").ToList();
+			if (cells.Count > 0 && cells[0].TextContent.Trim() == key)
+				return tr.QuerySelector("input[type=" + type + "]")?.GetAttribute("name");
+		}
+		return null;
+	}
+
+	[Fact]
+	public void Close_and_reopen_reviewed_orders()
+	{
+		SeedReviewed("ORA01", 1);
+		SeedReviewed("ORA02", 1);
+		var b = fx.Login();
+		var j = Jobs.Open(b, Group, "Production/Order/onoff.aspx");
+		Assert.Contains("ORA01", j.Main.Text);
+
+		var top = j.Top.Form().Toolbar("Toolbar1", "btnEdit");
+		Assert.True(top.HasScript("onoff_main"), top.Html);
+		var main = j.Main.Form().Submit();
+		var f = main.Form();
+		f.Check(RowCheckBox(main, "ORA01"));
+		f.Check(RowCheckBox(main, "ORA02"));
+		f[RowInput(main, "ORA01", "text")] = "2031-4-20";
+		f[RowInput(main, "ORA02", "text")] = "2031-4-21";
+		top.Form().Toolbar("Toolbar1", "btnSave");
+		var saved = f.Submit();
+
+		Assert.Equal("9", State("ORA01"));
+		Assert.Equal("9", State("ORA02"));
+		Assert.Equal(new DateTime(2031, 4, 20), fx.Scalar<DateTime>("SELECT 关闭日期 FROM 生产控制_已审订单 WHERE 生产订单号 = 'ORA01'"));
+		Assert.DoesNotContain("ORA01", saved.Text);
+
+		// 还原生产订单 lists the closed lines; reopening one puts it back to 5
+		var radio = saved.Browser.Get(j.Top.Url).Form();
+		radio["RadioButtonList1"] = "还原生产订单";
+		top = radio.PostBack("RadioButtonList1_1");
+		main = saved.Form().Submit();
+		Assert.Contains("ORA01", main.Text);
+		top = top.Form().Toolbar("Toolbar1", "btnEdit");
+		main = main.Form().Submit();
+		f = main.Form();
+		f.Check(RowCheckBox(main, "ORA02"));
+		top.Form().Toolbar("Toolbar1", "btnSave");
+		f.Submit();
+		Assert.Equal("5", State("ORA02"));
+		Assert.Equal("9", State("ORA01"));
+	}
+}
