@@ -91,4 +91,47 @@ public class OrderTests
 		Assert.Equal("5", State("ORA02"));
 		Assert.Equal("9", State("ORA01"));
 	}
+
+	[Fact]
+	public void Prefix_list_shows_and_searches_the_users_prefixes()
+	{
+		fx.Execute("DELETE FROM 系统数据_单据编号 WHERE 前缀 = 'PUX'");
+		fx.Execute("DELETE FROM 系统数据_单据用户 WHERE 前缀 = 'PUX'");
+		fx.Execute("INSERT INTO 系统数据_单据编号 (组别, 级数, 前缀, 当前编号, 结束编号, 说明, 缺省, 禁用) VALUES ('PUR', 2, 'PUX', 7, 500, '外协订单前缀', 'N', 'N')");
+		fx.Execute("INSERT INTO 系统数据_单据用户 (组别, 级数, 前缀, 用户帐号, 员工姓名) VALUES ('PUR', 2, 'PUX', 'admin', '系统管理员')");
+		var b = fx.Login();
+		var j = Jobs.Open(b, Group, "Production/Order/purchase_pre.aspx");
+		Assert.Contains("采购订单默认前缀", j.Main.Text);
+		Assert.Contains("外协订单前缀", j.Main.Text);
+
+		var r = j.Top.Form().Toolbar("Toolbar1", "btnSearch");
+		Assert.True(r.HasScript("search_dialog.aspx"), r.Html);
+		var search = b.Get("Production/Order/search_dialog.aspx").Frame("main").Form();
+		search["txtSearch"] = "外协";
+		Assert.True(Jobs.Returned(search.Toolbar("Toolbar1", "btnOK")));
+		r.Form().Submit();
+		var found = j.Main.Form().Submit();
+		Assert.Contains("外协订单前缀", found.Text);
+		Assert.DoesNotContain("采购订单默认前缀", found.Text);
+	}
+
+	[Fact]
+	public void Lock_range_needs_an_end_order_and_ordered_dates()
+	{
+		var b = fx.Login();
+		var j = Jobs.Open(b, Group, "Production/Order/lockorder.aspx");
+		var f = j.Main.Form();
+		f["txtDate1"] = "2031-5-10";
+		f["txtDate2"] = "2031-5-1";
+		var r = b.Post(new Uri(j.Main.Url, "lockorder_main.aspx?bl=true&txtbl=txtDate2"), f.Fields);
+		Assert.Contains("结束 开工日期应大于起始 开工日期！", r.Alerts);
+		Assert.Equal("", r.Form()["txtDate2"]);
+
+		f = r.Form();
+		f["txtDate2"] = "2031-5-20";
+		j.Top.Form().Toolbar("Toolbar1", "btnYes");
+		// the page's script has set the form's action back to ?bl=false
+		r = b.Post(new Uri(j.Main.Url, "lockorder_main.aspx?bl=false"), f.Fields);
+		Assert.Contains("请您正确输入处理条件！", r.Alerts);
+	}
 }
