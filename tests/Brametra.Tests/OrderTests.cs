@@ -134,4 +134,59 @@ public class OrderTests
 		r = b.Post(new Uri(j.Main.Url, "lockorder_main.aspx?bl=false"), f.Fields);
 		Assert.Contains("请您正确输入处理条件！", r.Alerts);
 	}
+
+	/// <summary>The top frame's 修改, the rows ticked, then 保存 (auditing, auditinglock: same toolbar).</summary>
+	static Page TickAndSave(Job j, string mainForm, params string[] keys)
+	{
+		var top = j.Top.Form().Toolbar("Toolbar1", "btnEdit");
+		Assert.True(top.HasScript(mainForm), top.Html);
+		var main = j.Main.Form().Submit();
+		var f = main.Form();
+		foreach (var k in keys)
+			f.Check(RowCheckBox(main, k));
+		top.Form().Toolbar("Toolbar1", "btnSave");
+		return f.Submit();
+	}
+
+	[Fact]
+	public void Approve_production_orders()
+	{
+		SeedItem();
+		foreach (var no in new[] { "ORB01", "ORB02", "ORB03" })
+		{
+			fx.Execute("DELETE FROM 生产控制_未审订单 WHERE 生产订单号 = @n", ("@n", no));
+			fx.Execute(@"INSERT INTO 生产控制_未审订单 (生产订单号, 行号, 类型, 物料编号, 生产数量, 开工日期, 完工日期, 领料仓库, 共同状态)
+				VALUES (@n, 1, '0', @i, 5, '2031-4-1', '2031-4-9', 'OR1', 'N')", ("@n", no), ("@i", Item));
+		}
+		var b = fx.Login();
+		var j = Jobs.Open(b, Group, "Production/Order/auditing.aspx");
+		Assert.Contains("ORB03", j.Main.Text);
+		TickAndSave(j, "auditing_main", "ORB01", "ORB02");
+		Assert.Equal("Y", fx.Scalar<string>("SELECT 共同状态 FROM 生产控制_未审订单 WHERE 生产订单号 = 'ORB01'").Trim());
+		Assert.Equal("Y", fx.Scalar<string>("SELECT 共同状态 FROM 生产控制_未审订单 WHERE 生产订单号 = 'ORB02'").Trim());
+		Assert.Equal("N", fx.Scalar<string>("SELECT 共同状态 FROM 生产控制_未审订单 WHERE 生产订单号 = 'ORB03'").Trim());
+	}
+
+	[Fact]
+	public void Approve_locked_orders_moves_them_to_the_reviewed_orders()
+	{
+		SeedItem();
+		foreach (var no in new[] { "ORC01", "ORC02" })
+		{
+			fx.Execute("DELETE FROM 生产控制_锁定母件 WHERE 生产订单号 = @n", ("@n", no));
+			fx.Execute("DELETE FROM 生产控制_已审订单 WHERE 生产订单号 = @n", ("@n", no));
+			fx.Execute(@"INSERT INTO 生产控制_锁定母件 (生产订单号, 行号, 类型, 物料编号, 生产数量, 库存单位, 预开工日, 预完工日, 状态, 共同状态)
+				VALUES (@n, 1, 'M', @i, 8, '件', '2031-4-1', '2031-4-9', '6', 'N')", ("@n", no), ("@i", Item));
+			fx.Execute("INSERT INTO 生产控制_锁定子件 (生产订单号, 生产订单行号, 物料编号) VALUES (@n, 1, 'ORD-C')", ("@n", no));
+		}
+		var b = fx.Login();
+		var j = Jobs.Open(b, Group, "Production/Order/auditinglock.aspx");
+		var r = TickAndSave(j, "auditinglock_main", "ORC01");
+		Assert.Empty(r.Alerts);
+		Assert.Equal(8m, fx.Scalar<decimal>("SELECT 生产数量 FROM 生产控制_已审订单 WHERE 生产订单号 = 'ORC01'"));
+		Assert.Equal(0, fx.Scalar<int>("SELECT COUNT(*) FROM 生产控制_锁定母件 WHERE 生产订单号 = 'ORC01'"));
+		Assert.Equal(0, fx.Scalar<int>("SELECT COUNT(*) FROM 生产控制_锁定子件 WHERE 生产订单号 = 'ORC01'"));
+		Assert.Equal(1, fx.Scalar<int>("SELECT COUNT(*) FROM 生产控制_锁定母件 WHERE 生产订单号 = 'ORC02'"));
+		Assert.DoesNotContain("ORC01", r.Text);
+	}
 }
