@@ -23,7 +23,7 @@ public class OrderTests
 			return;
 		fx.Execute("INSERT INTO 物料档案_基本档案 (物料编号, 物料名称, 物料规格, 库存, 购制, 缺省仓库) VALUES (@n, '变速箱', '', 'S', 'M', 'OR1')", ("@n", Item));
 		fx.Execute("INSERT INTO 物料档案_控制档案 (物料编号, 反冲件, 使用状态) VALUES (@n, 'N', 1)", ("@n", Item));
-		fx.Execute("INSERT INTO 物料档案_数量档案 (物料编号, 物料单位) VALUES (@n, '件')", ("@n", Item));
+		fx.Execute("INSERT INTO 物料档案_数量档案 (物料编号, 物料单位, 库存单位) VALUES (@n, '件', '件')", ("@n", Item));
 	}
 
 	/// <summary>A reviewed order line, open (关闭日期 1900-1-1, as the close page expects).</summary>
@@ -188,5 +188,50 @@ public class OrderTests
 		Assert.Equal(0, fx.Scalar<int>("SELECT COUNT(*) FROM 生产控制_锁定子件 WHERE 生产订单号 = 'ORC01'"));
 		Assert.Equal(1, fx.Scalar<int>("SELECT COUNT(*) FROM 生产控制_锁定母件 WHERE 生产订单号 = 'ORC02'"));
 		Assert.DoesNotContain("ORC01", r.Text);
+	}
+
+	/// <summary>A plan line (计划管理_供需主表, 类型 0) of a sales order, as MPS leaves it for the order pages.</summary>
+	void SeedPlan(string sale, int line, decimal qty)
+	{
+		SeedItem();
+		fx.Execute("DELETE FROM 计划管理_供需主表 WHERE 预测单号 = @s AND 预测行号 = @l", ("@s", sale), ("@l", line));
+		fx.Execute(@"INSERT INTO 计划管理_供需主表 (预测单号, 预测行号, 物料编号, 类型, 修改计划量, 审核单号, 审核行号, 仓库编号, 低位代码, 预开工日, 预完工日)
+			VALUES (@s, @l, @i, '0', @q, @s, @l, 'OR1', 0, '2031-6-1', '2031-6-9')", ("@s", sale), ("@l", line), ("@i", Item), ("@q", qty));
+	}
+
+	[Fact]
+	public void Plan_lines_become_unapproved_orders()
+	{
+		SeedPlan("ORS01", 1, 10);
+		SeedPlan("ORS01", 2, 6);
+		var b = fx.Login();
+		var j = Jobs.Open(b, Group, "Production/Order/editorder.aspx");
+		// without an end sales order the query is refused
+		j.Top.Form().Toolbar("Toolbar1", "btnQuery");
+		Assert.Contains("请输入查询条件！", j.Main.Form().Submit().Alerts);
+		var f = j.Main.Form();
+		f["txtPrev"] = "MOM";
+		f["txtSale1"] = "ORS01";
+		f["txtSale2"] = "ORS01";
+		f["txtDate2"] = "2031-12-31";
+		var top = j.Top.Form().Toolbar("Toolbar1", "btnQuery");
+		var main = f.Submit();
+		Assert.Contains("ORS01", main.Text);
+		top = top.Form().Toolbar("Toolbar1", "btnEdit");
+		main = main.Form().Submit();
+		f = main.Form();
+		var no = main.Document.QuerySelectorAll("tr[itemindex='0'] td").First().TextContent.Trim();
+		foreach (var box in main.Document.QuerySelectorAll("input[type=checkbox]"))
+			f.Check(box.GetAttribute("name"));
+		f["count1"] = "4";
+		top.Form().Toolbar("Toolbar1", "btnSave");
+		var saved = f.Submit();
+		Assert.Empty(saved.Alerts);
+		var rows = fx.Query("SELECT 行号, 生产数量, 类型, 状态 FROM 生产控制_未审订单 WHERE 生产订单号 = @n ORDER BY 行号", ("@n", no));
+		Assert.Equal(2, rows.Rows.Count);
+		Assert.Equal(4m, Convert.ToDecimal(rows.Rows[1]["生产数量"]));
+		Assert.Equal("M", rows.Rows[0]["类型"].ToString().Trim());
+		// the plan keeps what was not ordered
+		Assert.Equal(2.0, fx.Scalar<double>("SELECT 修改计划量 FROM 计划管理_供需主表 WHERE 预测单号 = 'ORS01' AND 预测行号 = 2"));
 	}
 }
