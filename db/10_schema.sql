@@ -336,7 +336,7 @@ CREATE TABLE [生产控制_已审订单] (
 	[预入仓库] nvarchar(50) NULL,
 	[完工数量] decimal(18,4) NULL DEFAULT 0,
 	[预开工日] datetime NULL,
-	[关闭日期] datetime NULL,
+	[关闭日期] datetime NULL DEFAULT '1900-01-01',
 	[交易条件] nvarchar(50) NULL,
 	[价税合计] decimal(18,4) NULL,
 	[单价] decimal(18,4) NULL,
