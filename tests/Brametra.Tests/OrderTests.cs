@@ -234,4 +234,53 @@ public class OrderTests
 		// the plan keeps what was not ordered
 		Assert.Equal(2.0, fx.Scalar<double>("SELECT 修改计划量 FROM 计划管理_供需主表 WHERE 预测单号 = 'ORS01' AND 预测行号 = 2"));
 	}
+
+	/// <summary>An unapproved order line with its department, reason and warehouse.</summary>
+	void SeedUnapproved(string no, int line, string type, string state)
+	{
+		SeedItem();
+		if (fx.Scalar<int>("SELECT COUNT(*) FROM 仓储库存_仓库编号 WHERE 仓库编号 = 'OR1'") == 0)
+		{
+			fx.Execute("INSERT INTO 仓储库存_仓库编号 (仓库编号, 仓库名称) VALUES ('OR1', '成品仓')");
+			fx.Execute("INSERT INTO 基础信息_部门编号 (部门编号, 部门名称) VALUES ('ORD1', '装配车间')");
+			fx.Execute("INSERT INTO 基础信息_原因码表 (原因码, 说明) VALUES ('ORR1', '返修')");
+		}
+		fx.Execute("DELETE FROM 生产控制_未审订单 WHERE 生产订单号 = @n", ("@n", no));
+		fx.Execute(@"INSERT INTO 生产控制_未审订单 (生产订单号, 行号, 类型, 状态, 共同状态, 物料编号, 生产数量, 开工日期, 完工日期, 生产部门, 原因码, 预入仓库, 领料仓库)
+			VALUES (@n, @l, @t, @s, 'N', @i, 5, '2031-4-1', '2031-4-9', 'ORD1', 'ORR1', 'OR1', 'OR1')", ("@n", no), ("@l", line), ("@t", type), ("@s", state), ("@i", Item));
+	}
+
+	/// <summary>A click on the left frame's grid row, then the main frame the grid submits.</summary>
+	static Page PickLeft(Job j, string key)
+	{
+		var left = j.Entry.Frame("frame_left");
+		int index = Jobs.RowIndex(left, "生产订单号", key);
+		Assert.True(index >= 0, left.Text);
+		var f = left.Form();
+		f["DataGridPro1_iMouseClickedRowIndex"] = index.ToString();
+		f["DataGridPro1_bCtrl"] = "false";
+		f["DataGridPro1_bShift"] = "false";
+		Assert.Equal(200, f.Submit().Status);
+		return j.Main = j.Main.Form().Submit();
+	}
+
+	[Fact]
+	public void Rework_plan_orders_are_edited()
+	{
+		SeedUnapproved("ORD01", 1, "M", "6");
+		SeedUnapproved("ORD02", 1, "M", "6");
+		var b = fx.Login();
+		var j = Jobs.Open(b, Group, "Production/Order/reworkplan.aspx");
+		var main = PickLeft(j, "ORD01");
+		Assert.Equal("ORD01", main.Form()["txtno"]);
+		Assert.Equal("ORR1.返修", main.Form()["txtreason"]);
+
+		j.Top.Form().Toolbar("Toolbar1", "btnEdit");
+		var f = main.Form().Submit().Form();
+		f["txtqty"] = "12";
+		j.Top.Form().Toolbar("Toolbar1", "btnSave");
+		var saved = f.Submit();
+		Assert.Empty(saved.Alerts);
+		Assert.Equal(12m, fx.Scalar<decimal>("SELECT 生产数量 FROM 生产控制_未审订单 WHERE 生产订单号 = 'ORD01'"));
+	}
 }
