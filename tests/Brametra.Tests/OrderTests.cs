@@ -283,4 +283,57 @@ public class OrderTests
 		Assert.Empty(saved.Alerts);
 		Assert.Equal(12m, fx.Scalar<decimal>("SELECT 生产数量 FROM 生产控制_未审订单 WHERE 生产订单号 = 'ORD01'"));
 	}
+
+	[Fact]
+	public void Create_production_orders()
+	{
+		SeedItem();
+		var b = fx.Login();
+		var j = Jobs.Open(b, Group, "Production/Order/create.aspx");
+
+		string AddOrder(string qty, string start, string end)
+		{
+			var top = j.Top.Form().Toolbar("Toolbar1", "btnAdd");
+			Assert.True(top.HasScript("create_main"), top.Html);
+			var f = j.Main.Form().Submit().Form();
+			f["txtpart"] = Item;
+			f["txtqty"] = qty;
+			f["txtreldate"] = start;
+			f["txtduedate"] = end;
+			f["txtvendor"] = "ORD1";
+			j.Top = top.Form().Toolbar("Toolbar1", "btnSave");
+			j.Main = f.Submit();
+			return f["txtno"];
+		}
+
+		// a finish day before the start day is refused and nothing is written
+		var bad = AddOrder("3", "2031-7-9", "2031-7-1");
+		Assert.Contains("生产数量应大于零，开工日期不能晚于完工日期！", j.Main.Alerts);
+		Assert.Equal(0, fx.Scalar<int>("SELECT COUNT(*) FROM 生产控制_未审订单 WHERE 生产订单号 = @n", ("@n", bad)));
+		j.Top.Form().Toolbar("Toolbar1", "btnBack");
+		j.Main = j.Main.Form().Submit();
+
+		var first = AddOrder("3", "2031-7-1", "2031-7-9");
+		var second = AddOrder("5", "2031-7-2", "2031-7-12");
+		Assert.NotEqual(first, second);
+		var rows = fx.Query("SELECT 生产数量, 状态, 共同状态, 类型, 库存单位 FROM 生产控制_未审订单 WHERE 生产订单号 = @n", ("@n", second));
+		Assert.Equal(5m, Convert.ToDecimal(rows.Rows[0]["生产数量"]));
+		Assert.Equal("1", rows.Rows[0]["状态"].ToString().Trim());
+		Assert.Equal("M", rows.Rows[0]["类型"].ToString().Trim());
+		var left = b.Get("Production/Order/create_left.aspx");
+		Assert.Contains(first, left.Text);
+		Assert.Contains(second, left.Text);
+		Assert.Equal("N", rows.Rows[0]["共同状态"].ToString().Trim());
+
+		// 删除: the line picked on the left, confirmed in the top frame
+		j.Entry = b.Get(j.Entry.Url);
+		PickLeft(j, first);
+		j.Top = j.Top.Form().Submit();
+		var r = j.Top.Form().Toolbar("Toolbar1", "btnDelete");
+		Assert.True(r.HasScript("create_top.aspx?Event=Delete"), r.Html);
+		b.Post(new Uri(r.Url, "create_top.aspx?Event=Delete"), r.Form().Fields);
+		j.Main.Form().Submit();
+		Assert.Equal(0, fx.Scalar<int>("SELECT COUNT(*) FROM 生产控制_未审订单 WHERE 生产订单号 = @n", ("@n", first)));
+		Assert.Equal(1, fx.Scalar<int>("SELECT COUNT(*) FROM 生产控制_未审订单 WHERE 生产订单号 = @n", ("@n", second)));
+	}
 }
