@@ -336,4 +336,26 @@ public class OrderTests
 		Assert.Equal(0, fx.Scalar<int>("SELECT COUNT(*) FROM 生产控制_未审订单 WHERE 生产订单号 = @n", ("@n", first)));
 		Assert.Equal(1, fx.Scalar<int>("SELECT COUNT(*) FROM 生产控制_未审订单 WHERE 生产订单号 = @n", ("@n", second)));
 	}
+
+	[Fact]
+	public void Rework_an_approved_order()
+	{
+		SeedReviewed("ORE01", 1);
+		SeedReviewed("ORE02", 1);
+		var b = fx.Login();
+		var j = Jobs.Open(b, Group, "Production/Order/rework.aspx");
+		var main = PickLeft(j, "ORE01");
+		Assert.Equal("10.0000", main.Form()["txtqty"].Replace(",", ""));
+		j.Top = j.Top.Form().Submit();
+		j.Top = j.Top.Form().Toolbar("Toolbar1", "btnEdit");
+		var f = j.Main.Form().Submit().Form();
+		f["txtqty"] = "14";
+		f["txtreason"] = "ORR1.返修";
+		j.Top.Form().Toolbar("Toolbar1", "btnSave");
+		Assert.Empty(f.Submit().Alerts);
+		var row = fx.Query("SELECT 生产数量, 原因码 FROM 生产控制_已审订单 WHERE 生产订单号 = 'ORE01'").Rows[0];
+		Assert.Equal(14m, Convert.ToDecimal(row["生产数量"]));
+		Assert.Equal("ORR1", row["原因码"].ToString().Trim());
+		Assert.Equal(10m, fx.Scalar<decimal>("SELECT 生产数量 FROM 生产控制_已审订单 WHERE 生产订单号 = 'ORE02'"));
+	}
 }

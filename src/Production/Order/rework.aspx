@@ -13,7 +13,7 @@
 		<frame id="frame_top" name="frame_top" src="rework_top.aspx" frameSpacing="0" frameBorder="0" scrolling="auto">
 		<frameset cols="220,*" frameSpacing="0" frameBorder="0">
 			<frame id="frame_left" name="frame_left" src="rework_left.aspx" frameSpacing="0" frameBorder="0" scrolling="auto">
-			<frame id="frame_main" name="frame_main" src="about:blank" frameSpacing="0" frameBorder="0" scrolling="auto">
+			<frame id="frame_main" name="frame_main" src="rework_main.aspx" frameSpacing="0" frameBorder="0" scrolling="auto">
 		</frameset>
 	</frameset>
 </HTML>
