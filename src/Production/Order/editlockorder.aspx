@@ -11,6 +11,9 @@
 	</HEAD>
 	<frameset rows="40,*" frameSpacing="0" frameBorder="0">
 		<frame id="frame_top" name="frame_top" src="editlockorder_top.aspx" frameSpacing="0" frameBorder="0" scrolling="auto">
-		<frame id="frame_main" name="frame_main" src="editlockorder_mother.aspx" frameSpacing="0" frameBorder="0" scrolling="auto">
+		<frameset cols="220,*" frameSpacing="0" frameBorder="0">
+			<frame id="frame_left" name="frame_left" src="about:blank" frameSpacing="0" frameBorder="0" scrolling="auto">
+			<frame id="frame_main" name="frame_main" src="editlockorder_mother.aspx" frameSpacing="0" frameBorder="0" scrolling="auto">
+		</frameset>
 	</frameset>
 </HTML>
