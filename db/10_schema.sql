@@ -305,6 +305,40 @@ CREATE TABLE [基础信息_供应商档案] (
 	[分类编号] nvarchar(20) NULL,
 	[状态] nvarchar(10) NULL,
 	[仓库编号] nvarchar(20) NULL,
+	[地区编号] nvarchar(20) NULL,
+	[行业编号] nvarchar(20) NULL,
+	[地址] nvarchar(100) NULL,
+	[邮政编码] nvarchar(20) NULL,
+	[税号] nvarchar(20) NULL,
+	[税率] float NULL,
+	[开户银行] nvarchar(50) NULL,
+	[银行帐号] nvarchar(20) NULL,
+	[法人] nvarchar(20) NULL,
+	[电话] nvarchar(30) NULL,
+	[传真] nvarchar(30) NULL,
+	[电子信箱] nvarchar(100) NULL,
+	[联系人] nvarchar(20) NULL,
+	[呼机] nvarchar(30) NULL,
+	[手机] nvarchar(30) NULL,
+	[业务员] nvarchar(20) NULL,
+	[折扣率] float NULL,
+	[信用等级] nvarchar(50) NULL,
+	[信用额度] money NULL,
+	[信用期限] nvarchar(50) NULL,
+	[到货地址] nvarchar(100) NULL,
+	[到货方式] nvarchar(50) NULL,
+	[总公司编码] nvarchar(20) NULL,
+	[到货仓库] nvarchar(50) NULL,
+	[分管部门] nvarchar(50) NULL,
+	[应付余额] money NULL,
+	[最后交易日期] smalldatetime NULL,
+	[最后交易金额] money NULL,
+	[最后付款日期] smalldatetime NULL,
+	[最后付款金额] money NULL,
+	[发展日期] smalldatetime NULL,
+	[停用日期] smalldatetime NULL,
+	[使用频度] nvarchar(50) NULL,
+	[单价含税] bit NULL,
 	CONSTRAINT [PK_基础信息_供应商档案] PRIMARY KEY ([自动编号])
 )
 GO
@@ -1516,7 +1550,8 @@ CREATE TABLE [工艺路线_工具分类] (
 	[分类编号] nvarchar(20) NULL,
 	[末级标志] bit NULL DEFAULT 0,
 	[分类级次] int NULL,
-	CONSTRAINT [PK_工艺路线_工具分类] PRIMARY KEY ([自动编号])
+	CONSTRAINT [PK_工艺路线_工具分类] PRIMARY KEY ([自动编号]),
+	CONSTRAINT [UQ_工艺路线_工具分类_分类编号] UNIQUE ([分类编号])
 )
 GO
 
@@ -2199,7 +2234,8 @@ CREATE TABLE [工艺路线_模具分类] (
 	[分类编号] nvarchar(20) NULL,
 	[末级标志] bit NULL DEFAULT 0,
 	[分类级次] int NULL,
-	CONSTRAINT [PK_工艺路线_模具分类] PRIMARY KEY ([自动编号])
+	CONSTRAINT [PK_工艺路线_模具分类] PRIMARY KEY ([自动编号]),
+	CONSTRAINT [UQ_工艺路线_模具分类_分类编号] UNIQUE ([分类编号])
 )
 GO
 
@@ -2209,7 +2245,8 @@ CREATE TABLE [工艺路线_设备分类] (
 	[分类编号] nvarchar(20) NULL,
 	[末级标志] bit NULL DEFAULT 0,
 	[分类级次] int NULL,
-	CONSTRAINT [PK_工艺路线_设备分类] PRIMARY KEY ([自动编号])
+	CONSTRAINT [PK_工艺路线_设备分类] PRIMARY KEY ([自动编号]),
+	CONSTRAINT [UQ_工艺路线_设备分类_分类编号] UNIQUE ([分类编号])
 )
 GO
 
@@ -2217,7 +2254,8 @@ CREATE TABLE [工艺路线_量具编号] (
 	[量具编号] nvarchar(20) NULL,
 	[量具名称] nvarchar(100) NULL,
 	[量具规格] nvarchar(100) NULL,
-	[量具分类] nvarchar(50) NULL
+	[量具分类] nvarchar(50) NULL,
+	[备注] nvarchar(1000) NULL
 )
 GO
 
@@ -2768,22 +2806,22 @@ GO
 
 CREATE TABLE [基础信息_企业信息] (
 	[自动编号] uniqueidentifier NOT NULL DEFAULT NEWID(),
-	[企业名称] nvarchar(100) NULL,
-	[企业地址] nvarchar(100) NULL,
-	[企业简称] nvarchar(50) NULL,
 	[企业编号] nvarchar(20) NULL,
+	[企业名称] nvarchar(100) NULL,
+	[企业简称] nvarchar(50) NULL,
+	[英文名称] nvarchar(100) NULL,
+	[企业地址] nvarchar(100) NULL,
+	[邮政编码] nvarchar(20) NULL,
+	[电话] nvarchar(30) NULL,
 	[传真] nvarchar(30) NULL,
+	[电子邮件] nvarchar(100) NULL,
+	[网址] nvarchar(100) NULL,
+	[税号] nvarchar(20) NULL,
+	[法人] nvarchar(20) NULL,
 	[启用年度] int NULL,
 	[启用月度] int NULL,
-	[备注] nvarchar(1000) NULL,
 	[本位币名称] nvarchar(100) NULL,
-	[法人] nvarchar(20) NULL,
-	[电子邮件] nvarchar(100) NULL,
-	[电话] nvarchar(30) NULL,
-	[税号] nvarchar(20) NULL,
-	[网址] nvarchar(100) NULL,
-	[英文名称] nvarchar(100) NULL,
-	[邮政编码] nvarchar(20) NULL,
+	[备注] nvarchar(1000) NULL,
 	CONSTRAINT [PK_基础信息_企业信息] PRIMARY KEY ([自动编号])
 )
 GO
@@ -3258,7 +3296,8 @@ CREATE TABLE [工艺路线_量具分类] (
 	[分类编号] nvarchar(20) NULL,
 	[末级标志] bit NULL DEFAULT 0,
 	[分类级次] int NULL,
-	CONSTRAINT [PK_工艺路线_量具分类] PRIMARY KEY ([自动编号])
+	CONSTRAINT [PK_工艺路线_量具分类] PRIMARY KEY ([自动编号]),
+	CONSTRAINT [UQ_工艺路线_量具分类_分类编号] UNIQUE ([分类编号])
 )
 GO
 
