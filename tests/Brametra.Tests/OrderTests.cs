@@ -242,12 +242,13 @@ public class OrderTests
 		if (fx.Scalar<int>("SELECT COUNT(*) FROM 仓储库存_仓库编号 WHERE 仓库编号 = 'OR1'") == 0)
 		{
 			fx.Execute("INSERT INTO 仓储库存_仓库编号 (仓库编号, 仓库名称) VALUES ('OR1', '成品仓')");
-			fx.Execute("INSERT INTO 基础信息_部门编号 (部门编号, 部门名称) VALUES ('ORD1', '装配车间')");
 			fx.Execute("INSERT INTO 基础信息_原因码表 (原因码, 说明) VALUES ('ORR1', '返修')");
 		}
+		// a department in the shape the department tree reads (as ManufactureInfoTests makes it)
+		fx.Execute("INSERT INTO 基础信息_部门编号 (部门编号, 部门名称, 末级标志, 编码级次) SELECT N'98', N'生产部', 1, 1 WHERE NOT EXISTS (SELECT * FROM 基础信息_部门编号 WHERE 部门编号 = N'98')");
 		fx.Execute("DELETE FROM 生产控制_未审订单 WHERE 生产订单号 = @n", ("@n", no));
 		fx.Execute(@"INSERT INTO 生产控制_未审订单 (生产订单号, 行号, 类型, 状态, 共同状态, 物料编号, 生产数量, 开工日期, 完工日期, 生产部门, 原因码, 预入仓库, 领料仓库)
-			VALUES (@n, @l, @t, @s, 'N', @i, 5, '2031-4-1', '2031-4-9', 'ORD1', 'ORR1', 'OR1', 'OR1')", ("@n", no), ("@l", line), ("@t", type), ("@s", state), ("@i", Item));
+			VALUES (@n, @l, @t, @s, 'N', @i, 5, '2031-4-1', '2031-4-9', '98', 'ORR1', 'OR1', 'OR1')", ("@n", no), ("@l", line), ("@t", type), ("@s", state), ("@i", Item));
 	}
 
 	/// <summary>A click on the left frame's grid row, then the main frame the grid submits.</summary>
@@ -300,7 +301,7 @@ public class OrderTests
 			f["txtqty"] = qty;
 			f["txtreldate"] = start;
 			f["txtduedate"] = end;
-			f["txtvendor"] = "ORD1";
+			f["txtvendor"] = "98";
 			j.Top = top.Form().Toolbar("Toolbar1", "btnSave");
 			j.Main = f.Submit();
 			return f["txtno"];
