@@ -236,7 +236,7 @@ namespace brametra.ProductData
 
 			if (sender.ToString() == "ToolbarButton - btnHelp")
 			{
-				if (System.IO.File.Exists(Server.MapPath(@"\brametra") + "\\help\\ProductData\\StandardCost\\costquery.htm"))
+				if (System.IO.File.Exists(Server.MapPath(Request.ApplicationPath) + "\\help\\ProductData\\StandardCost\\costquery.htm"))
 				{
 					JSUtil.OpenIEWindowRight(this, "../../help/ProductData/StandardCost/costquery.htm", 400);
 				}

@@ -199,7 +199,7 @@ namespace brametra.ProductData.StandardCost {
       // 帮助
       if (sender.ToString() == "ToolbarButton - btnHelp")
       {
-        if (System.IO.File.Exists(Server.MapPath("\\brametra") + "\\help\\ProductData\\StandardCost\\costedit.htm"))
+        if (System.IO.File.Exists(Server.MapPath(Request.ApplicationPath) + "\\help\\ProductData\\StandardCost\\costedit.htm"))
           JSUtil.OpenIEWindowRight(this, "../../help/ProductData/StandardCost/costedit.htm", 400);
         else if (DBUtil.IsHelpExists("ProductData/StandardCost/costedit.aspx"))
           JSUtil.OpenIEWindowRight(this, Request.ApplicationPath + "/CommonPage/help.aspx?FileName=ProductData/StandardCost/costedit.aspx", 250);

@@ -247,7 +247,7 @@ namespace brametra.ProductData.StandardCost
 			}
 			if(sender.ToString()=="ToolbarButton - btnHelp")
 			{
-				if ( File.Exists( Server.MapPath( "\\brametra" ) + @"\help\ProductData\StandardCost\costlog.htm" ) )
+				if ( File.Exists( Server.MapPath( Request.ApplicationPath ) + @"\help\ProductData\StandardCost\costlog.htm" ) )
 				{
 					JSUtil.OpenIEWindowRight( this, @"../../help/ProductData/StandardCost/costlog.htm", 400 );
 					return;

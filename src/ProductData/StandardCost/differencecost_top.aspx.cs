@@ -228,7 +228,7 @@ namespace brametra.ProductData.StandardCost {
 
 			if(sender.ToString()=="ToolbarButton - btnHelp")
 			{
-				if(System.IO.File.Exists(Server.MapPath(@"\brametra")+@"\help\ProductData\StandardCost\differencecost.htm"))
+				if(System.IO.File.Exists(Server.MapPath(Request.ApplicationPath)+@"\help\ProductData\StandardCost\differencecost.htm"))
 					JSUtil.OpenIEWindowRight(this,"../../help/ProductData/StandardCost/differencecost.htm",400);
 				else if(DBUtil.IsHelpExists("ProductData/StandardCost/differencecost.aspx"))
 					JSUtil.OpenIEWindowRight(this,Request.ApplicationPath+"/CommonPage/help.aspx?FileName=ProductData/StandardCost/differencecost.aspx",250);
