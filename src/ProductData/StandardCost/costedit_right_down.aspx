@@ -2,7 +2,7 @@
 <!DOCTYPE HTML PUBLIC "-//W3C//DTD HTML 4.0 Transitional//EN" >
 <HTML>
 	<HEAD>
-		<title>costedit_right_down</title>
+		<title>当前成本</title>
 		<meta name="GENERATOR" content="Microsoft Visual Studio .NET 7.1">
 		<meta name="CODE_LANGUAGE" content="C#">
 		<meta name="vs_defaultClientScript" content="JavaScript">
@@ -10,34 +10,22 @@
 	</HEAD>
 	<body leftMargin="0" topMargin="0" MS_POSITIONING="FlowLayout">
 		<form id="costedit_right_down" method="post" runat="server">
-			<asp:TextBox id="t10" runat="server"></asp:TextBox>
-			<asp:TextBox id="t20" runat="server"></asp:TextBox>
-			<asp:TextBox id="t30" runat="server"></asp:TextBox>
-			<asp:TextBox id="t40" runat="server"></asp:TextBox>
-			<asp:TextBox id="t50" runat="server"></asp:TextBox>
-			<asp:TextBox id="t60" runat="server"></asp:TextBox>
-			<asp:TextBox id="t21" runat="server"></asp:TextBox>
-			<asp:TextBox id="t11" runat="server"></asp:TextBox>
-			<asp:TextBox id="t41" runat="server"></asp:TextBox>
-			<asp:TextBox id="t51" runat="server"></asp:TextBox>
-			<asp:TextBox id="t61" runat="server"></asp:TextBox>
-			<asp:TextBox id="t71" runat="server"></asp:TextBox>
-			<asp:TextBox id="t81" runat="server"></asp:TextBox>
-			<asp:TextBox id="t91" runat="server"></asp:TextBox>
-			<asp:TextBox id="t101" runat="server"></asp:TextBox>
-			<asp:TextBox id="t111" runat="server"></asp:TextBox>
-			<asp:TextBox id="t121" runat="server"></asp:TextBox>
-			<asp:TextBox id="t70" runat="server"></asp:TextBox>
-			<asp:TextBox id="t80" runat="server"></asp:TextBox>
-			<asp:TextBox id="t90" runat="server"></asp:TextBox>
-			<asp:TextBox id="t100" runat="server"></asp:TextBox>
-			<asp:TextBox id="t110" runat="server"></asp:TextBox>
-			<asp:TextBox id="t120" runat="server"></asp:TextBox>
-			<asp:TextBox id="t31" runat="server"></asp:TextBox>
-			<asp:TextBox id="t131" runat="server"></asp:TextBox>
-			<asp:TextBox id="t130" runat="server"></asp:TextBox>
-			<asp:TextBox id="t140" runat="server"></asp:TextBox>
-			<asp:TextBox id="t141" runat="server"></asp:TextBox>
+			<table style="FONT-SIZE: 12px" cellSpacing="2" cellPadding="0" border="0">
+				<tr><td><asp:TextBox id="t10" runat="server" ReadOnly="True" BorderStyle="None" Width="100px"></asp:TextBox></td><td><asp:TextBox id="t11" runat="server" ReadOnly="True" Width="150px"></asp:TextBox></td></tr>
+				<tr><td><asp:TextBox id="t20" runat="server" ReadOnly="True" BorderStyle="None" Width="100px"></asp:TextBox></td><td><asp:TextBox id="t21" runat="server" Width="150px"></asp:TextBox></td></tr>
+				<tr><td><asp:TextBox id="t30" runat="server" ReadOnly="True" BorderStyle="None" Width="100px"></asp:TextBox></td><td><asp:TextBox id="t31" runat="server" Width="150px"></asp:TextBox></td></tr>
+				<tr><td><asp:TextBox id="t40" runat="server" ReadOnly="True" BorderStyle="None" Width="100px"></asp:TextBox></td><td><asp:TextBox id="t41" runat="server" Width="150px"></asp:TextBox></td></tr>
+				<tr><td><asp:TextBox id="t50" runat="server" ReadOnly="True" BorderStyle="None" Width="100px"></asp:TextBox></td><td><asp:TextBox id="t51" runat="server" ReadOnly="True" Width="150px"></asp:TextBox></td></tr>
+				<tr><td><asp:TextBox id="t60" runat="server" ReadOnly="True" BorderStyle="None" Width="100px"></asp:TextBox></td><td><asp:TextBox id="t61" runat="server" ReadOnly="True" Width="150px"></asp:TextBox></td></tr>
+				<tr><td><asp:TextBox id="t70" runat="server" ReadOnly="True" BorderStyle="None" Width="100px"></asp:TextBox></td><td><asp:TextBox id="t71" runat="server" ReadOnly="True" Width="150px"></asp:TextBox></td></tr>
+				<tr><td><asp:TextBox id="t80" runat="server" ReadOnly="True" BorderStyle="None" Width="100px"></asp:TextBox></td><td><asp:TextBox id="t81" runat="server" ReadOnly="True" Width="150px"></asp:TextBox></td></tr>
+				<tr><td><asp:TextBox id="t90" runat="server" ReadOnly="True" BorderStyle="None" Width="100px"></asp:TextBox></td><td><asp:TextBox id="t91" runat="server" ReadOnly="True" Width="150px"></asp:TextBox></td></tr>
+				<tr><td><asp:TextBox id="t100" runat="server" ReadOnly="True" BorderStyle="None" Width="100px"></asp:TextBox></td><td><asp:TextBox id="t101" runat="server" ReadOnly="True" Width="150px"></asp:TextBox></td></tr>
+				<tr><td><asp:TextBox id="t110" runat="server" ReadOnly="True" BorderStyle="None" Width="100px"></asp:TextBox></td><td><asp:TextBox id="t111" runat="server" ReadOnly="True" Width="150px"></asp:TextBox></td></tr>
+				<tr><td><asp:TextBox id="t120" runat="server" ReadOnly="True" BorderStyle="None" Width="100px"></asp:TextBox></td><td><asp:TextBox id="t121" runat="server" ReadOnly="True" Width="150px"></asp:TextBox></td></tr>
+				<tr><td><asp:TextBox id="t130" runat="server" ReadOnly="True" BorderStyle="None" Width="100px"></asp:TextBox></td><td><asp:TextBox id="t131" runat="server" ReadOnly="True" Width="150px"></asp:TextBox></td></tr>
+				<tr><td><asp:TextBox id="t140" runat="server" ReadOnly="True" BorderStyle="None" Width="100px"></asp:TextBox></td><td><asp:TextBox id="t141" runat="server" ReadOnly="True" Width="150px"></asp:TextBox></td></tr>
+			</table>
 		</form>
 	</body>
 </HTML>

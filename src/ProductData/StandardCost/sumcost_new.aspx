@@ -3,7 +3,7 @@
 <!DOCTYPE HTML PUBLIC "-//W3C//DTD HTML 4.0 Transitional//EN" >
 <HTML>
 	<HEAD>
-		<title>sumcost_new</title>
+		<title>成本累计</title>
 		<meta name="GENERATOR" content="Microsoft Visual Studio .NET 7.1">
 		<meta name="CODE_LANGUAGE" content="C#">
 		<meta name="vs_defaultClientScript" content="JavaScript">
@@ -11,18 +11,18 @@
 	</HEAD>
 	<body leftMargin="0" topMargin="0" MS_POSITIONING="FlowLayout">
 		<form id="sumcost_new" method="post" runat="server">
-			<asp:Label id="Label1" runat="server"></asp:Label>
-			<asp:Label id="Label2" runat="server"></asp:Label>
-			<asp:Label id="Label3" runat="server"></asp:Label>
-			<asp:TextBox id="txtStart" runat="server"></asp:TextBox>
-			<asp:TextBox id="txtEnd" runat="server"></asp:TextBox>
-			<asp:Label id="lblDisplay" runat="server"></asp:Label>
-			<asp:Label id="lblID" runat="server"></asp:Label>
 			<iewc:Toolbar id="Toolbar1" runat="server" Width="100%">
-				<iewc:ToolbarButton id="btnExit" Text="退出" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
+				<iewc:ToolbarButton id="btnSum" Text="累计" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
+				<iewc:ToolbarSeparator></iewc:ToolbarSeparator>
 				<iewc:ToolbarButton id="btnHelp" Text="帮助" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
-				<iewc:ToolbarButton id="btnSum" Text="Sum" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
+				<iewc:ToolbarButton id="btnExit" Text="退出" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
 			</iewc:Toolbar>
+			<table style="FONT-SIZE: 12px" cellSpacing="4" cellPadding="0" border="0">
+				<tr><td colspan="2"><asp:Label id="lblID" runat="server">按产品结构逐层累计物料的当前成本</asp:Label></td></tr>
+				<tr><td><asp:Label id="Label1" runat="server">物料编号从</asp:Label></td><td><asp:TextBox id="txtStart" runat="server" Width="150px"></asp:TextBox></td></tr>
+				<tr><td><asp:Label id="Label2" runat="server">到</asp:Label></td><td><asp:TextBox id="txtEnd" runat="server" Width="150px"></asp:TextBox></td></tr>
+				<tr><td colspan="2"><asp:Label id="Label3" runat="server"></asp:Label><asp:Label id="lblDisplay" runat="server" ForeColor="Red"></asp:Label></td></tr>
+			</table>
 		</form>
 	</body>
 </HTML>
