@@ -67,4 +67,77 @@ public class StandardCostTests
 		Assert.Equal(1.25m, Cost("SCE-2", "当前制造增值"));
 		Assert.Equal(5m, Cost("SCE-1", "当前材料增值"));
 	}
+
+	[Fact]
+	public void Routing_cost_computes_labour_and_overhead_of_the_operations()
+	{
+		Item("SCT-1", "M", lot: 10);
+		fx.Execute("DELETE FROM 基础信息_工作中心 WHERE 工作中心编号 = 'SCWC'");
+		fx.Execute("INSERT INTO 基础信息_工作中心 (工作中心编号, 工作中心名称, 人工费用费率, 制造费用费率) VALUES ('SCWC', '成本测试', 5, 4)");
+		foreach (var (op, kind, setup, run, men, mach) in new[] { (10, "P", 20m, 0m, 1, 0m), (20, "M", 0m, 2m, 2, 3m) })
+		{
+			fx.Execute("INSERT INTO 工艺路线_工艺文件 (物料编号, 工序号, 工序名称, 工作中心编号, 工序分类, 准备工时, 单件工时, 配备人数, 单件机时) VALUES ('SCT-1', @o, 'x', 'SCWC', @k, @s, @r, @m, @c)",
+				("@o", op), ("@k", kind), ("@s", setup), ("@r", run), ("@m", men), ("@c", mach));
+			fx.Execute("INSERT INTO 计划成本_成本子表 (物料编号, 工序号, 工序分类, 购制, 当前人工增值, 当前制造增值) VALUES ('SCT-1', @o, @k, 'M', 0, 0)", ("@o", op), ("@k", kind));
+		}
+		var page = Frame(fx.Login(), "techcost.aspx");
+
+		// 自制件 in a range: its M/S operations get (单件工时 x 人数 x 人工费率) and (单件机时 x 制造费率)
+		var f = page.Form();
+		f.Check("chkID");
+		f["txtStartID"] = "SCT-1";
+		f["txtEndID"] = "SCT-1";
+		var r = f.Toolbar("Toolbar1", "btnRepeat").Form().Submit();
+
+		Assert.Contains("兄弟！恭喜你重置成功", r.Alerts);
+		var ops = fx.Query("SELECT 工序号, 当前人工增值, 当前制造增值 FROM 计划成本_成本子表 WHERE 物料编号 = 'SCT-1' ORDER BY 工序号");
+		Assert.Equal(0m, Convert.ToDecimal(ops.Rows[0]["当前人工增值"]));
+		Assert.Equal(20m, Convert.ToDecimal(ops.Rows[1]["当前人工增值"]));
+		Assert.Equal(12m, Convert.ToDecimal(ops.Rows[1]["当前制造增值"]));
+	}
+
+	[Fact]
+	public void Inventory_cost_reset_takes_the_latest_cost_of_made_items()
+	{
+		Item("SCI-1", "M", 1);
+		Item("SCI-2", "M", 1);
+		Item("SCI-3", "P", 1);
+		foreach (var (no, cost) in new[] { ("SCI-1", 8.5m), ("SCI-2", 3m), ("SCI-3", 9m) })
+			fx.Execute("INSERT INTO 物料档案_成本档案 (物料编号, 最新成本) VALUES (@n, @c)", ("@n", no), ("@c", cost));
+		var page = Jobs.OpenEntry(fx.Login(), Group, Dir + "inventorycost.aspx");
+
+		var f = page.Form();
+		f["txtStartID"] = "SCI-1";
+		f["txtEndID"] = "SCI-3";
+		var r = f.Toolbar("Toolbar1", "btnRepeat").Form().Submit();
+
+		Assert.Contains("兄弟！恭喜你重置成功", r.Alerts);
+		Assert.Equal(8.5m, Cost("SCI-1", "当前材料增值"));
+		Assert.Equal(3m, Cost("SCI-2", "当前材料增值"));
+		Assert.Equal(1m, Cost("SCI-3", "当前材料增值"));
+	}
+
+	[Fact]
+	public void Sum_cost_rolls_the_components_up_into_the_parent()
+	{
+		Item("SCS-P", "M", 2, 1, 0.5m);
+		Item("SCS-C1", "P", 4);
+		Item("SCS-C2", "P", 1, 0.5m);
+		fx.Execute("UPDATE 物料档案_基本档案 SET 低位代码 = 1 WHERE 物料编号 IN ('SCS-C1', 'SCS-C2')");
+		fx.Execute("INSERT INTO 产品结构_结构文件 (父项编号, 子项编号, 构成数量, 使用数量) VALUES ('SCS-P', 'SCS-C1', 2, 2)");
+		fx.Execute("INSERT INTO 产品结构_结构文件 (父项编号, 子项编号, 构成数量, 使用数量) VALUES ('SCS-P', 'SCS-C2', 1, 1)");
+		var page = Frame(fx.Login(), "sumcost.aspx");
+
+		// no range: the code's check stops it
+		Assert.Contains("我没有物料编号", page.Form().Toolbar("Toolbar1", "btnSum").Alerts);
+
+		var f = page.Form();
+		f["txtStart"] = "SCS-C1";
+		f["txtEnd"] = "SCS-P";
+		var r = f.Toolbar("Toolbar1", "btnSum").Form().Submit();
+
+		Assert.Contains("累计完毕！", r.Alerts);
+		Assert.Equal(2m + 2 * 4 + 1, Cost("SCS-P", "当前材料累计"));
+		Assert.Equal(1m + 0.5m, Cost("SCS-P", "当前人工累计"));
+	}
 }
