@@ -140,4 +140,81 @@ public class StandardCostTests
 		Assert.Equal(2m + 2 * 4 + 1, Cost("SCS-P", "当前材料累计"));
 		Assert.Equal(1m + 0.5m, Cost("SCS-P", "当前人工累计"));
 	}
+
+	/// <summary>The cell under <paramref name="header"/> in the grid row whose 物料编号 is <paramref name="item"/>.</summary>
+	static string Cell(Page grid, string header, string item)
+	{
+		foreach (var table in grid.Document.QuerySelectorAll("table").OfType<AngleSharp.Html.Dom.IHtmlTableElement>())
+		{
+			var rows = table.Rows.Select(r => r.Cells.Select(c => c.TextContent.Trim()).ToArray()).ToList();
+			int h = rows.FindIndex(r => r.Contains(header) && r.Contains("物料编号"));
+			if (h < 0)
+				continue;
+			var row = rows.Skip(h + 1).FirstOrDefault(r => r.Contains(item));
+			if (row != null)
+				return row[Array.IndexOf(rows[h], header)];
+		}
+		return null;
+	}
+
+	/// <summary>A query job's range (物料编号 or 日期 from/to in the top frame) through its 查询 button: the
+	/// content frame as the top's script submits it.</summary>
+	static Page Find(Browser b, string entry, string main, string from, string to)
+	{
+		var page = Jobs.OpenEntry(b, Group, Dir + entry);
+		var content = page.Frame("frame_main");
+		var f = page.Frame("frame_top").Form();
+		f["txtStart"] = from;
+		f["txtEnd"] = to;
+		Assert.True(f.Toolbar("Toolbar1", "btnFind").HasScript(main));
+		var r = content.Form().Submit();
+		Assert.Equal(200, r.Status);
+		return r;
+	}
+
+	[Fact]
+	public void Cost_query_lists_the_items_of_a_range()
+	{
+		Item("SCQ-1", "P", 2);
+		Item("SCQ-2", "M", 3);
+		Item("SCQ-3", "P", 4);
+
+		var r = Find(fx.Login(), "costquery.aspx", "costquery_main", "SCQ-1", "SCQ-2");
+
+		Assert.True(Jobs.RowIndex(r, "物料编号", "SCQ-1") >= 0, r.Text);
+		Assert.True(Jobs.RowIndex(r, "物料编号", "SCQ-2") >= 0, r.Text);
+		Assert.Equal(-1, Jobs.RowIndex(r, "物料编号", "SCQ-3"));
+	}
+
+	[Fact]
+	public void Cost_difference_shows_plan_less_current_as_a_share_of_plan()
+	{
+		Item("SCD-1", "P", 2);
+		Item("SCD-2", "P", 5);
+		fx.Execute("UPDATE 计划成本_成本主表 SET 计划材料增值 = 3.5 WHERE 物料编号 IN ('SCD-1', 'SCD-2')");
+
+		var r = Find(fx.Login(), "differencecost.aspx", "differencecost_main", "SCD-1", "SCD-2");
+
+		// (3.5 - 2) / 3.5 and (3.5 - 5) / 3.5
+		Assert.StartsWith("0.42857", Cell(r, "材料增值差异", "SCD-1"));
+		Assert.StartsWith("-0.42857", Cell(r, "材料增值差异", "SCD-2"));
+	}
+
+	[Fact]
+	public void Cost_check_lists_the_items_without_cost()
+	{
+		Item("SCK-1", "P");
+		Item("SCK-2", "M");
+		Item("SCK-3", "P", 6);
+		fx.Execute("UPDATE 计划成本_成本主表 SET 计划材料累计 = 6 WHERE 物料编号 = 'SCK-3'");
+		var page = Jobs.OpenEntry(fx.Login(), Group, Dir + "costcheck.aspx");
+		var main = page.Frame("frame_main");
+
+		Assert.True(page.Frame("frame_top").Form().Toolbar("Toolbar1", "btnCheck").HasScript("costcheck_main"));
+		var r = main.Form().Submit();
+
+		Assert.True(Jobs.RowIndex(r, "物料编号", "SCK-1") >= 0, r.Text);
+		Assert.True(Jobs.RowIndex(r, "物料编号", "SCK-2") >= 0, r.Text);
+		Assert.Equal(-1, Jobs.RowIndex(r, "物料编号", "SCK-3"));
+	}
 }

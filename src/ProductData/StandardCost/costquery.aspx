@@ -9,7 +9,7 @@
 		<meta name="vs_targetSchema" content="http://schemas.microsoft.com/intellisense/ie5">
 	</HEAD>
 	<frameset id="frame_outside" rows="60,*" frameSpacing="0" frameBorder="0" border="0">
-		<frame id="frame_top" name="frame_top" src="../costquery_top.aspx" frameBorder="0" noResize scrolling="no">
+		<frame id="frame_top" name="frame_top" src="costquery_top.aspx" frameBorder="0" noResize scrolling="no">
 		<frame id="frame_main" name="frame_main" src="costquery_main.aspx" frameBorder="0" scrolling="auto">
 	</frameset>
 </HTML>
