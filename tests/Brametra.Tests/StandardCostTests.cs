@@ -34,38 +34,61 @@ public class StandardCostTests
 	/// <summary>The entry page of a job from the menu group, with a frame of it.</summary>
 	static Page Frame(Browser b, string entry, string frame = "frame_main") => Jobs.OpenEntry(b, Group, Dir + entry).Frame(frame);
 
+	/// <summary>当前成本维护: the item's row clicked in the list, its current values typed below, 保存.</summary>
+	Page SaveCost(Browser b, string no, string mat, string lab, string ovh)
+	{
+		var entry = Jobs.OpenEntry(b, Group, Dir + "costedit.aspx");
+		var up = entry.Frame("frame_right_up");
+		var down = entry.Frame("frame_right_down");
+		var top = entry.Frame("frame_top");
+		var f = up.Form();
+		f["DataGridPro1_iMouseClickedRowIndex"] = Jobs.RowIndex(up, "物料编号", no).ToString();
+		f["DataGridPro1_bCtrl"] = "false";
+		f["DataGridPro1_bShift"] = "false";
+		Assert.True(f.Submit().HasScript("costedit_right_down"));
+		var d = down.Form().Submit().Form();
+		Assert.Equal(no, d["t11"]);
+		d["t21"] = mat;
+		d["t31"] = lab;
+		d["t41"] = ovh;
+		Assert.True(top.Form().Toolbar("Toolbar1", "btnSave").HasScript("costedit_right_down"));
+		return d.Submit();
+	}
+
 	[Fact]
 	public void Maintain_current_cost_of_a_purchased_item()
 	{
 		Item("SCE-1", "P", 5);
 		Item("SCE-2", "P", 7);
+		Item("SCE-3", "M", 7);
 		var b = fx.Login();
-		var entry = Jobs.OpenEntry(b, Group, Dir + "costedit.aspx");
-		var up = entry.Frame("frame_right_up");
-		var down = entry.Frame("frame_right_down");
-		var top = entry.Frame("frame_top");
-		Assert.True(Jobs.RowIndex(up, "物料编号", "SCE-1") >= 0, up.Text);
+		var list = Jobs.OpenEntry(b, Group, Dir + "costedit.aspx").Frame("frame_right_up");
+		Assert.True(Jobs.RowIndex(list, "物料编号", "SCE-1") >= 0, list.Text);
+		Assert.Equal(-1, Jobs.RowIndex(list, "物料编号", "SCE-3"));
 
-		// a click on the row shows its costs below
-		var f = up.Form();
-		f["DataGridPro1_iMouseClickedRowIndex"] = Jobs.RowIndex(up, "物料编号", "SCE-2").ToString();
-		f["DataGridPro1_bCtrl"] = "false";
-		f["DataGridPro1_bShift"] = "false";
-		Assert.True(f.Submit().HasScript("costedit_right_down"));
-		down = down.Form().Submit();
-		var d = down.Form();
-		Assert.Equal("SCE-2", d["t11"]);
-
-		d["t21"] = "12.5";
-		d["t31"] = "3";
-		d["t41"] = "1.25";
-		Assert.True(top.Form().Toolbar("Toolbar1", "btnSave").HasScript("costedit_right_down"));
-		var r = d.Submit();
+		var r = SaveCost(b, "SCE-2", "12.5", "3", "1.25");
 
 		Assert.Contains("当前成本维护成功！", r.Alerts);
 		Assert.Equal(12.5m, Cost("SCE-2", "当前材料增值"));
 		Assert.Equal(1.25m, Cost("SCE-2", "当前制造增值"));
 		Assert.Equal(5m, Cost("SCE-1", "当前材料增值"));
+	}
+
+	[Fact]
+	public void Cost_log_shows_the_changes_of_a_day()
+	{
+		Item("SCL-1", "P", 1);
+		Item("SCL-2", "P", 1);
+		var b = fx.Login();
+		SaveCost(b, "SCL-1", "2", "0", "0");
+		SaveCost(b, "SCL-2", "3", "0", "0");
+		var today = DateTime.Today.ToString("yyyy-MM-dd");
+
+		var r = Find(b, "costlog.aspx", "costlog_main", today, today);
+
+		Assert.Equal("修改当前成本信息成功！", Cell(r, "事件描述", "SCL-1"));
+		Assert.Equal("admin", Cell(r, "用户帐号", "SCL-2"));
+		Assert.Equal(-1, Jobs.RowIndex(Find(b, "costlog.aspx", "costlog_main", "2000-01-01", "2000-01-02"), "物料编号", "SCL-1"));
 	}
 
 	[Fact]
