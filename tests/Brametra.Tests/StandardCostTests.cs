@@ -164,13 +164,13 @@ public class StandardCostTests
 		Assert.Equal(1m + 0.5m, Cost("SCS-P", "当前人工累计"));
 	}
 
-	/// <summary>The cell under <paramref name="header"/> in the grid row whose 物料编号 is <paramref name="item"/>.</summary>
-	static string Cell(Page grid, string header, string item)
+	/// <summary>The cell under <paramref name="header"/> in the grid row whose <paramref name="key"/> is <paramref name="item"/>.</summary>
+	static string Cell(Page grid, string header, string item, string key = "物料编号")
 	{
 		foreach (var table in grid.Document.QuerySelectorAll("table").OfType<AngleSharp.Html.Dom.IHtmlTableElement>())
 		{
 			var rows = table.Rows.Select(r => r.Cells.Select(c => c.TextContent.Trim()).ToArray()).ToList();
-			int h = rows.FindIndex(r => r.Contains(header) && r.Contains("物料编号"));
+			int h = rows.FindIndex(r => r.Contains(header) && r.Contains(key));
 			if (h < 0)
 				continue;
 			var row = rows.Skip(h + 1).FirstOrDefault(r => r.Contains(item));
@@ -239,5 +239,34 @@ public class StandardCostTests
 		Assert.True(Jobs.RowIndex(r, "物料编号", "SCK-1") >= 0, r.Text);
 		Assert.True(Jobs.RowIndex(r, "物料编号", "SCK-2") >= 0, r.Text);
 		Assert.Equal(-1, Jobs.RowIndex(r, "物料编号", "SCK-3"));
+	}
+
+	[Fact]
+	public void Roll_up_breaks_a_parent_down_into_its_components()
+	{
+		Item("SCR-P", "M", 2);
+		Item("SCR-C1", "P", 4);
+		Item("SCR-C2", "P", 1);
+		fx.Execute("INSERT INTO 产品结构_结构文件 (父项编号, 子项编号, 构成数量, 使用数量) VALUES ('SCR-P', 'SCR-C1', 2, 2)");
+		fx.Execute("INSERT INTO 产品结构_结构文件 (父项编号, 子项编号, 构成数量, 使用数量) VALUES ('SCR-P', 'SCR-C2', 1, 1)");
+		var page = Jobs.OpenEntry(fx.Login(), Group, Dir + "reducecost.aspx");
+		var main = page.Frame("frame_main");
+		var top = page.Frame("frame_top").Form();
+		top["txtStart"] = "SCR-P";
+		top["txtEnd"] = "SCR-P";
+
+		// both levels ticked: the code's check stops it
+		top.Check("chkSign");
+		Assert.Contains("哎！你不可复选级次", top.Toolbar("Toolbar1", "btnFind").Alerts);
+
+		top.Check("chkSign", false);
+		Assert.True(top.Toolbar("Toolbar1", "btnFind").HasScript("reducecost_mainnew"));
+		var r = main.Form().Submit();
+
+		// each component at level 1 with its share (构成数量 x 当前材料增值) of the parent
+		Assert.Equal("1", Cell(r, "层次", "SCR-C1", "子项编号"));
+		Assert.Equal(8m, decimal.Parse(Cell(r, "当前材料增值", "SCR-C1", "子项编号")));
+		Assert.Equal(1m, decimal.Parse(Cell(r, "当前材料增值", "SCR-C2", "子项编号")));
+		Assert.Contains("合计：SCR-P", r.Text);
 	}
 }
