@@ -3,7 +3,7 @@
 <!DOCTYPE HTML PUBLIC "-//W3C//DTD HTML 4.0 Transitional//EN" >
 <HTML>
 	<HEAD>
-		<title>reducecost_search_frame</title>
+		<title>搜索</title>
 		<meta name="GENERATOR" content="Microsoft Visual Studio .NET 7.1">
 		<meta name="CODE_LANGUAGE" content="C#">
 		<meta name="vs_defaultClientScript" content="JavaScript">
@@ -11,12 +11,17 @@
 	</HEAD>
 	<body leftMargin="0" topMargin="0" MS_POSITIONING="FlowLayout">
 		<form id="reducecost_search_frame" method="post" runat="server">
-			<asp:Label id="label" runat="server"></asp:Label>
-			<asp:TextBox id="txtSearch" runat="server"></asp:TextBox>
 			<iewc:Toolbar id="Toolbar1" runat="server" Width="100%">
-				<iewc:ToolbarButton id="btnCancel" Text="取消" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
 				<iewc:ToolbarButton id="btnOK" Text="确定" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
+				<iewc:ToolbarSeparator></iewc:ToolbarSeparator>
+				<iewc:ToolbarButton id="btnCancel" Text="取消" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
 			</iewc:Toolbar>
+			<TABLE id="Table1" cellSpacing="4" cellPadding="0" width="100%" border="0">
+				<TR>
+					<TD noWrap align="right" width="80"><asp:Label id="label" runat="server">搜索内容</asp:Label></TD>
+					<TD><asp:TextBox id="txtSearch" runat="server" Width="140px"></asp:TextBox></TD>
+				</TR>
+			</TABLE>
 		</form>
 	</body>
 </HTML>
