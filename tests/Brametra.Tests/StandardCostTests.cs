@@ -95,6 +95,7 @@ public class StandardCostTests
 	public void Routing_cost_computes_labour_and_overhead_of_the_operations()
 	{
 		Item("SCT-1", "M", lot: 10);
+		Item("SCT-2", "M", 1, 7, 2);
 		fx.Execute("DELETE FROM 基础信息_工作中心 WHERE 工作中心编号 = 'SCWC'");
 		fx.Execute("INSERT INTO 基础信息_工作中心 (工作中心编号, 工作中心名称, 人工费用费率, 制造费用费率) VALUES ('SCWC', '成本测试', 5, 4)");
 		foreach (var (op, kind, setup, run, men, mach) in new[] { (10, "P", 20m, 0m, 1, 0m), (20, "M", 0m, 2m, 2, 3m) })
@@ -117,6 +118,11 @@ public class StandardCostTests
 		Assert.Equal(0m, Convert.ToDecimal(ops.Rows[0]["当前人工增值"]));
 		Assert.Equal(20m, Convert.ToDecimal(ops.Rows[1]["当前人工增值"]));
 		Assert.Equal(12m, Convert.ToDecimal(ops.Rows[1]["当前制造增值"]));
+		// the item's value added is the sum over its own operations; an item without operations keeps its own
+		Assert.Equal(20m, Cost("SCT-1", "当前人工增值"));
+		Assert.Equal(12m, Cost("SCT-1", "当前制造增值"));
+		Assert.Equal(7m, Cost("SCT-2", "当前人工增值"));
+		Assert.Equal(7m, Cost("SCT-2", "上次人工增值"));
 	}
 
 	[Fact]

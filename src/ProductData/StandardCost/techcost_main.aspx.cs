@@ -501,12 +501,12 @@ namespace brametra.ProductData.StandardCost
 
 			theSqlSelectCommand.CommandText = "update 计划成本_成本主表 " +
 				" SET 计划成本_成本主表.当前人工增值 = (SELECT SUM(计划成本_成本子表.当前人工增值) "+ 
-				" FROM 计划成本_成本子表,计划成本_成本主表 "+
+				" FROM 计划成本_成本子表 "+
 				" WHERE 计划成本_成本子表.物料编号 = 计划成本_成本主表.物料编号 ), "+
 				" 计划成本_成本主表.当前制造增值 = (SELECT SUM(计划成本_成本子表.当前制造增值) "+ 
-				" FROM 计划成本_成本子表,计划成本_成本主表 "+
+				" FROM 计划成本_成本子表 "+
 				" WHERE 计划成本_成本子表.物料编号 = 计划成本_成本主表.物料编号 ),    更改增值时间 =  @changeTime " +
-				" From  计划成本_成本主表, 计划成本_成本子表";
+				" From  计划成本_成本主表, 计划成本_成本子表 WHERE 计划成本_成本子表.物料编号 = 计划成本_成本主表.物料编号";
 			// The parameter is added to the same select command that Start() filled with @startID
 			// and @endID. The extra unused parameters do no harm to this statement.
 			theSqlSelectCommand.Parameters.Add("@changeTime", System.DateTime.Now.ToString());
