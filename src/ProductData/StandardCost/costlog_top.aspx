@@ -10,7 +10,7 @@
 		<meta name="vs_defaultClientScript" content="JavaScript">
 		<meta name="vs_targetSchema" content="http://schemas.microsoft.com/intellisense/ie5">
 		<script language="javascript">
-		// 双击起止日期：选择日期（页面见 DateTime 后打开 DateTime_dialog）
+		// 双击起止日期：选择日期（页面登记的 DateTime 为 StartTime/EndTime 时打开 DateTime_dialog）
 		function StartTime() { document.forms[0].DateTime.value = "StartTime"; document.forms[0].submit(); }
 		function EndTime() { document.forms[0].DateTime.value = "EndTime"; document.forms[0].submit(); }
 		</script>
@@ -38,7 +38,6 @@
 					<td><asp:TextBox id="txtEnd" runat="server" Width="120px"></asp:TextBox></td>
 				</tr>
 			</table>
-			<input type="hidden" id="DateTime" name="DateTime" value="null">
 			<uc1:DialogDblMaxMin id="DialogDblMaxMin1" runat="server"></uc1:DialogDblMaxMin>
 		</form>
 	</body>

@@ -10,7 +10,7 @@
 		<meta name="vs_defaultClientScript" content="JavaScript">
 		<meta name="vs_targetSchema" content="http://schemas.microsoft.com/intellisense/ie5">
 		<script language="javascript">
-		// 双击起止物料编号：选择物料（页面见 treeclick 后打开 costquery_MaterID_dialog）
+		// 双击起止物料编号：选择物料（页面登记的 treeclick 为 start/end 时打开 costquery_MaterID_dialog）
 		function txtIDStart_OnDblClick() { document.forms[0].treeclick.value = "start"; document.forms[0].submit(); }
 		function txtIDEnd_OnDblClick() { document.forms[0].treeclick.value = "end"; document.forms[0].submit(); }
 		</script>
@@ -38,7 +38,6 @@
 					<td><asp:TextBox id="txtEnd" runat="server" Width="120px"></asp:TextBox></td>
 				</tr>
 			</table>
-			<input type="hidden" id="treeclick" name="treeclick" value="null">
 			<uc1:DialogDblMaxMin id="DialogDblMaxMin1" runat="server"></uc1:DialogDblMaxMin>
 		</form>
 	</body>
