@@ -19,8 +19,12 @@
 			</iewc:Toolbar>
 			<table style="FONT-SIZE: 12px" cellSpacing="4" cellPadding="0" border="0">
 				<tr>
-					<td><asp:Label id="Label3" runat="server">成本类型：</asp:Label></td>
-					<td><asp:DropDownList id="ddlType" runat="server"><asp:ListItem Value="1">当前成本滚动为计划成本</asp:ListItem></asp:DropDownList></td>
+					<td><asp:Label id="Label3" runat="server">物料类型：</asp:Label></td>
+					<td><asp:DropDownList id="ddlType" runat="server">
+						<asp:ListItem Value="1 = 1">全部物料</asp:ListItem>
+						<asp:ListItem Value="[物料档案_基本档案].购制 = 'M'">自制件</asp:ListItem>
+						<asp:ListItem Value="[物料档案_基本档案].购制 = 'P'">采购件</asp:ListItem>
+					</asp:DropDownList></td>
 				</tr>
 				<tr>
 					<td colspan="2"><asp:CheckBox id="chkID" runat="server" Text="按物料编号范围" AutoPostBack="True"></asp:CheckBox></td>
