@@ -275,4 +275,26 @@ public class StandardCostTests
 		Assert.Equal(1m, decimal.Parse(Cell(r, "当前材料增值", "SCR-C2", "子项编号")));
 		Assert.Contains("合计：SCR-P", r.Text);
 	}
+
+	[Fact]
+	public void Roll_plan_cost_takes_the_current_cost_of_the_chosen_items()
+	{
+		Item("SCO-1", "M", 6, 2, 1);
+		Item("SCO-2", "P", 9);
+		var page = Jobs.OpenEntry(fx.Login(), Group, Dir + "rollcost.aspx");
+
+		Assert.Contains("俺没有编号，同志！", page.Form().Toolbar("Toolbar1", "btnRoll").Alerts);
+
+		var f = page.Form();
+		f.Select("ddlType", "自制件");
+		f.Check("chkID");
+		f["txtStart"] = "SCO-1";
+		f["txtEnd"] = "SCO-2";
+		var r = f.Toolbar("Toolbar1", "btnRoll").Form().Submit();
+
+		Assert.Contains("兄弟！恭喜你，滚动计划成本成功", r.Alerts);
+		Assert.Equal(6m, Cost("SCO-1", "计划材料累计"));
+		Assert.Equal(2m, Cost("SCO-1", "计划人工增值"));
+		Assert.Equal(0m, Cost("SCO-2", "计划材料累计"));
+	}
 }
