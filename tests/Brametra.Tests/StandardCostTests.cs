@@ -297,4 +297,26 @@ public class StandardCostTests
 		Assert.Equal(2m, Cost("SCO-1", "计划人工增值"));
 		Assert.Equal(0m, Cost("SCO-2", "计划材料累计"));
 	}
+
+	[Fact]
+	public void Roll_up_of_a_matrix_parent_asks_for_its_options_first()
+	{
+		Item("SCM-P", "M", 1);
+		Item("SCM-C", "P", 2);
+		fx.Execute("DELETE FROM 物料档案_设计档案 WHERE 物料编号 = 'SCM-P'");
+		fx.Execute("INSERT INTO 物料档案_设计档案 (物料编号, 矩阵父项, 产品系列) VALUES ('SCM-P', 1, 'SCM')");
+		fx.Execute("INSERT INTO 产品结构_结构文件 (父项编号, 子项编号, 构成数量, 使用数量) VALUES ('SCM-P', 'SCM-C', 1, 1)");
+		var page = Jobs.OpenEntry(fx.Login(), Group, Dir + "reducecost.aspx");
+		var top = page.Frame("frame_top").Form();
+		top["txtStart"] = "SCM-P";
+		top["txtEnd"] = "SCM-P";
+
+		var r = top.Toolbar("Toolbar1", "btnFind");
+
+		Assert.True(r.HasScript("reducecost_series.aspx"), string.Join("\n", r.Scripts));
+		var dialog = r.Get("reducecost_series.aspx");
+		Assert.Equal(200, dialog.Frame("frame_left").Status);
+		var list = dialog.Frame("frame_right");
+		Assert.True(Jobs.RowIndex(list, "物料编号", "SCM-P") >= 0, list.Text);
+	}
 }
