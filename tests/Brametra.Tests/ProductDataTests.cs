@@ -1,0 +1,474 @@
+using Xunit;
+
+namespace Brametra.Tests;
+
+/// <summary>
+/// ProductData/Item and ProductData/FeaturesOption (产品数据 / 物料档案, 特征选项): the jobs driven
+/// through their pages from the menu as the browser's script would. Item categories (BaseInfo's) are
+/// written through SqlClient.
+/// </summary>
+[Collection("brametra")]
+public class ProductDataTests
+{
+	const string ItemDir = "ProductData/Item/";
+	readonly BrametraFixture fx;
+	public ProductDataTests(BrametraFixture fx) { this.fx = fx; }
+
+	static string Unique(string prefix) => prefix + Guid.NewGuid().ToString("N").Substring(0, 6).ToUpper();
+
+	/// <summary>A category of 物料档案_物料分类 (two digits: the first level of coding rule 116).</summary>
+	string Category()
+	{
+		for (int i = 10; ; i++)
+		{
+			string c = i.ToString();
+			if (fx.Scalar<int>("SELECT COUNT(*) FROM 物料档案_物料分类 WHERE 分类编号 = @c", ("@c", c)) == 0
+				&& fx.Scalar<int>("SELECT COUNT(*) FROM 物料档案_基本档案 WHERE 物料分类 = @c", ("@c", c)) == 0)
+			{
+				fx.Execute("INSERT INTO 物料档案_物料分类 (分类编号, 分类名称, 末级标志, 编号级次) VALUES (@c, N'测试分类', 1, 1)", ("@c", c));
+				return c;
+			}
+		}
+	}
+
+	class ItemJob
+	{
+		public Page Top, Left, Middle, Right;
+	}
+
+	/// <summary>物料档案维护 from the menu, with a category picked in the left tree.</summary>
+	static ItemJob OpenItems(Browser b, string category)
+	{
+		var entry = Jobs.OpenEntry(b, "物料档案", ItemDir + "itembase.aspx");
+		var j = new ItemJob { Top = entry.Frame("frame_top"), Left = entry.Frame("frame_left"), Right = entry.Frame("frame_right") };
+		var link = j.Left.Links.First(l => l.Href.Contains("itembase_middle.aspx?MenuID=" + category));
+		j.Middle = j.Left.Get(System.Net.WebUtility.HtmlDecode(link.Href));
+		Assert.Equal(200, j.Middle.Status);
+		j.Top = j.Top.Form().Submit();
+		return j;
+	}
+
+	/// <summary>增加, fill the right frame, then 保存 (or 下一条): the top submits the add form.</summary>
+	static Page AddItem(ItemJob j, string no, string name, string button = "btnAddSave", string unit = "件", Action<Form> fill = null)
+	{
+		j.Top = j.Top.Form().Toolbar("Toolbar1", "btnAdd");
+		Assert.True(j.Top.HasScript("item_right_add.aspx"), string.Join("\n", j.Top.Scripts));
+		var add = j.Top.Get("item_right_add.aspx");
+		var f = add.Form("item_right_add");
+		f["txtNo"] = no;
+		f["txtName"] = name;
+		f["txtSpec"] = "M8";
+		f.Select("ddlBuy", "M");
+		f["txtUnit"] = unit;
+		f["txtPlanCost"] = "12.5";
+		fill?.Invoke(f);
+		j.Top = j.Top.Form().Toolbar("Toolbar3", button);
+		Assert.True(j.Top.HasScript("item_right_add"), string.Join("\n", j.Top.Scripts));
+		var r = f.Submit();
+		if (r.HasScript("itembase_middle"))             // the grid shows the new item
+			j.Middle = j.Middle.Form().Submit();
+		if (r.HasScript("itembase_top"))                // a mistake: the top goes back to adding
+			j.Top = j.Top.Form().Submit();
+		return r;
+	}
+
+	[Fact]
+	public void Item_master_adds_edits_and_deletes_items_of_a_category()
+	{
+		string cat = Category();
+		string a = Unique("IA"), c = Unique("IC");
+		var b = fx.Login();
+		var j = OpenItems(b, cat);
+
+		// two items, the second with 下一条, then 退出
+		var r = AddItem(j, a, "齿轮");
+		Assert.Empty(r.Alerts);
+		r = AddItem(j, c, "轴", "btnAddNext");
+		Assert.Empty(r.Alerts);
+		Assert.Equal("", r.Form()["txtNo"]);
+		j.Top = j.Top.Form().Toolbar("Toolbar3", "btnAddExit");
+		Assert.Equal("齿轮", fx.Scalar<string>("SELECT 物料名称 FROM 物料档案_基本档案 WHERE 物料编号 = @n", ("@n", a)));
+		Assert.Equal(cat, fx.Scalar<string>("SELECT 物料分类 FROM 物料档案_基本档案 WHERE 物料编号 = @n", ("@n", c)).Trim());
+		foreach (var t in new[] { "物料档案_数量档案", "物料档案_控制档案", "物料档案_成本档案", "物料档案_设计档案" })
+			Assert.Equal(1, fx.Scalar<int>("SELECT COUNT(*) FROM " + t + " WHERE 物料编号 = @n", ("@n", a)));
+		Assert.Equal(12.5m, fx.Scalar<decimal>("SELECT 计划成本 FROM 物料档案_成本档案 WHERE 物料编号 = @n", ("@n", c)));
+
+		// the grid of the category shows both; pick the first and edit it
+		j.Middle = j.Middle.Form().Submit();
+		Assert.True(Jobs.RowIndex(j.Middle, "物料编号", c) >= 0, j.Middle.Text);
+		var f = j.Middle.Form();
+		f["DataGridPro1_iMouseClickedRowIndex"] = Jobs.RowIndex(j.Middle, "物料编号", a).ToString();
+		f["DataGridPro1_bCtrl"] = "false";
+		f["DataGridPro1_bShift"] = "false";
+		j.Middle = f.Submit();
+		j.Top = j.Top.Form().Submit();
+		j.Right = j.Top.Get("item_right_edit.aspx");
+		Assert.Contains("value=\"" + a + "\"", j.Right.ById("txtNo"));
+		j.Top = j.Top.Form().Toolbar("Toolbar1", "btnEdit");
+		Assert.True(j.Top.HasScript("item_right_edit"), string.Join("\n", j.Top.Scripts));
+		j.Right = j.Right.Form().Submit();
+		var e = j.Right.Form();
+		e["txtName"] = "大齿轮";
+		e["txtSafe"] = "五";                             // a mistake: nothing saved, still editing
+		j.Top = j.Top.Form().Toolbar("Toolbar2", "btnEditSave");
+		r = e.Submit();
+		Assert.Contains("请输入正确的数字！", r.Alerts);
+		Assert.True(r.HasScript("itembase_top"));
+		j.Top = j.Top.Form().Submit();
+		Assert.Equal("齿轮", fx.Scalar<string>("SELECT 物料名称 FROM 物料档案_基本档案 WHERE 物料编号 = @n", ("@n", a)));
+		e = r.Form();
+		e["txtSafe"] = "5";
+		j.Top = j.Top.Form().Toolbar("Toolbar2", "btnEditSave");
+		r = e.Submit();
+		Assert.Empty(r.Alerts);
+		Assert.True(r.HasScript("itembase_middle"));
+		j.Middle = j.Middle.Form().Submit();
+		Assert.Equal("大齿轮", fx.Scalar<string>("SELECT 物料名称 FROM 物料档案_基本档案 WHERE 物料编号 = @n", ("@n", a)));
+		Assert.Equal(5m, fx.Scalar<decimal>("SELECT 安全库存 FROM 物料档案_数量档案 WHERE 物料编号 = @n", ("@n", a)));
+
+		// delete the picked item (confirm yes)
+		r = j.Top.Form().Toolbar("Toolbar1", "btnDelete");
+		Assert.True(r.HasScript("itembase_top.aspx?Event=Delete"), string.Join("\n", r.Scripts));
+		j.Top = b.Post(new Uri(r.Url, "itembase_top.aspx?Event=Delete"), r.Form().Fields);
+		Assert.Equal(200, j.Top.Status);
+		Assert.Equal(0, fx.Scalar<int>("SELECT COUNT(*) FROM 物料档案_基本档案 WHERE 物料编号 = @n", ("@n", a)));
+		Assert.Equal(0, fx.Scalar<int>("SELECT COUNT(*) FROM 物料档案_控制档案 WHERE 物料编号 = @n", ("@n", a)));
+		Assert.Equal(1, fx.Scalar<int>("SELECT COUNT(*) FROM 物料档案_基本档案 WHERE 物料编号 = @n", ("@n", c)));
+	}
+
+	[Fact]
+	public void Item_master_refuses_a_duplicate_number_an_empty_name_and_a_bad_number()
+	{
+		string cat = Category();
+		string a = Unique("ID");
+		var b = fx.Login();
+		var j = OpenItems(b, cat);
+		Assert.Empty(AddItem(j, a, "垫圈").Alerts);
+
+		var r = AddItem(j, a, "另一个");
+		Assert.Contains("物料编号" + a + "已经存在！", r.Alerts);
+		Assert.Equal("垫圈", fx.Scalar<string>("SELECT 物料名称 FROM 物料档案_基本档案 WHERE 物料编号 = @n", ("@n", a)));
+
+		// still adding: another number, no name, a bad cost, then right
+		string e = Unique("IE");
+		foreach (var (name, cost, alert) in new[] { ("", "1", "物料名称不能为空！"), ("挡圈", "x1", "请输入正确的数字！"), ("挡圈", "1", null) })
+		{
+			var f = r.Form("item_right_add");
+			f["txtNo"] = e;
+			f["txtName"] = name;
+			f["txtPlanCost"] = cost;
+			j.Top = j.Top.Form().Toolbar("Toolbar3", "btnAddSave");
+			r = f.Submit();
+			if (alert != null)
+			{
+				Assert.Contains(alert, r.Alerts);
+				Assert.True(r.HasScript("itembase_top"), "the top goes back to adding");
+				j.Top = j.Top.Form().Submit();
+				Assert.Equal(0, fx.Scalar<int>("SELECT COUNT(*) FROM 物料档案_基本档案 WHERE 物料编号 = @n", ("@n", e)));
+			}
+		}
+		Assert.Empty(r.Alerts);
+		Assert.Equal("挡圈", fx.Scalar<string>("SELECT 物料名称 FROM 物料档案_基本档案 WHERE 物料编号 = @n", ("@n", e)));
+	}
+
+	// ---------------------------------------------------------------- 特征选项
+
+	const string OptDir = "ProductData/FeaturesOption/";
+
+	class OptionJob
+	{
+		public Page Top, Left, Main;
+	}
+
+	/// <summary>产品特征定义: click a node of the left tree (the root when code is ""), 增加, pick
+	/// 添加下级分类 or 添加同级分类, fill the fields, 保存: the main frame hands the row to the left frame.</summary>
+	static Page DefineOption(Browser b, string parent, string kind, string code, string name, int relation = 0, string remark = "")
+	{
+		var entry = Jobs.OpenEntry(b, "特征选项", OptDir + "productdefine.aspx");
+		var j = new OptionJob { Top = entry.Frame("frame_top"), Left = entry.Frame("frame_left") };
+		j.Left = ExpandTo(j.Left, parent);
+		var link = j.Left.Links.FirstOrDefault(l => System.Net.WebUtility.HtmlDecode(l.Href).Contains("PdefineID=" + parent + "&"));
+		Assert.True(link.Href != null, "no node " + parent + " in\n" + j.Left.Html);
+		j.Main = j.Left.Get(System.Net.WebUtility.HtmlDecode(link.Href));
+		Assert.Equal(200, j.Main.Status);
+		j.Top = j.Top.Form().Submit();
+		j.Top = j.Top.Form().Toolbar("Toolbar1", "btnAdd");
+		Assert.True(j.Top.HasScript("productdefine_main"), string.Join("\n", j.Top.Scripts));
+		j.Main = j.Main.Form().Submit();
+		var f = j.Main.Form();
+		f.Select("DropDownList1", kind);
+		j.Main = f.Submit();
+		f = j.Main.Form();
+		f["TextBox4"] = code;
+		f["TextBox1"] = name;
+		f["TextBox3"] = remark;
+		if (f.Has("rbtnlst_OR_NOT_AND"))
+			f["rbtnlst_OR_NOT_AND"] = relation.ToString();
+		j.Top = j.Top.Form().Toolbar("Toolbar2", "btn_Save");
+		var r = f.Submit();
+		if (r.HasScript("productdefine_left"))
+			return j.Left.Form().Submit();
+		return r;
+	}
+
+	string OptionName(string code) => fx.Scalar<string>("SELECT 选项名称 FROM 特征选项_选项编号 WHERE 选项编号 = @c", ("@c", code));
+
+	[Fact]
+	public void Product_features_and_options_are_defined_in_the_tree()
+	{
+		string p = "Q" + Unique("").Substring(0, 1);
+		fx.Execute("DELETE FROM 特征选项_选项编号 WHERE 选项编号 LIKE @p + '%'", ("@p", p));
+		var b = fx.Login();
+		var r = DefineOption(b, "", "添加下级分类", p, "电动机");
+		Assert.Empty(r.Alerts);
+		Assert.Equal("电动机", OptionName(p));
+		r = DefineOption(b, p, "添加下级分类", p + "01", "功率");
+		Assert.Empty(r.Alerts);
+		r = DefineOption(b, p + "01", "添加下级分类", p + "0101", "3千瓦", 2);
+		Assert.Empty(r.Alerts);
+		r = DefineOption(b, p + "0101", "添加同级分类", p + "0102", "5千瓦", 1);
+		Assert.Empty(r.Alerts);
+		Assert.Equal("5千瓦", OptionName(p + "0102"));
+		Assert.True(fx.Scalar<bool>("SELECT 默认关系 FROM 特征选项_选项编号 WHERE 选项编号 = @c", ("@c", p + "0101")));
+		Assert.True(fx.Scalar<bool>("SELECT 末级标志 FROM 特征选项_选项编号 WHERE 选项编号 = @c", ("@c", p + "0102")));
+		Assert.False(fx.Scalar<bool>("SELECT 末级标志 FROM 特征选项_选项编号 WHERE 选项编号 = @c", ("@c", p + "01")));
+
+		// a code that does not follow the coding rule is refused
+		r = DefineOption(b, p + "01", "添加同级分类", p + "2", "电压");
+		Assert.NotEmpty(r.Alerts);
+		Assert.Null(OptionName(p + "2"));
+	}
+
+	/// <summary>A product with one feature and the given options, through 产品特征定义.</summary>
+	string Product(Browser b, params (string Name, int Relation)[] options)
+	{
+		string p = "R" + Unique("").Substring(0, 1);
+		fx.Execute("DELETE FROM 特征选项_选项关系 WHERE 选中选项 LIKE @p + '%'", ("@p", p));
+		fx.Execute("DELETE FROM 特征选项_选项编号 WHERE 选项编号 LIKE @p + '%'", ("@p", p));
+		Assert.Empty(DefineOption(b, "", "添加下级分类", p, "产品" + p).Alerts);
+		Assert.Empty(DefineOption(b, p, "添加下级分类", p + "01", "颜色").Alerts);
+		for (int i = 0; i < options.Length; i++)
+			Assert.Empty(DefineOption(b, p + "01", "添加下级分类", p + "010" + (i + 1), options[i].Name, options[i].Relation).Alerts);
+		return p;
+	}
+
+	/// <summary>A left tree (product / feature / option) with the branches above the node opened.</summary>
+	static Page ExpandTo(Page left, string code)
+	{
+		for (int len = 2; len < code.Length; len += 2)
+		{
+			var node = left.Document.QuerySelector("div[nodeid='" + code.Substring(0, len) + "']");
+			var f = left.Form();
+			f["Expand"] = node.GetAttribute("index");
+			left = f.Submit();
+		}
+		return left;
+	}
+
+	static Page Node(Page left, string code, string page)
+	{
+		var link = left.Links.FirstOrDefault(l => System.Net.WebUtility.HtmlDecode(l.Href).Contains(page + "?PdefineID=" + code + "&"));
+		Assert.True(link.Href != null, "no node " + code + " in\n" + left.Text);
+		var r = left.Get(System.Net.WebUtility.HtmlDecode(link.Href));
+		Assert.Equal(200, r.Status);
+		return r;
+	}
+
+	/// <summary>选项关系定义: pick the option in the tree, 全部显示, 修改, set the relations (RBL1 必选,
+	/// RBL2 可选, RBL3 不选) of the rows named by their 相关选项, 保存.</summary>
+	static Page SetRelations(Browser b, Page top, Page left, string option, params (string Related, string Value)[] relations)
+	{
+		left = ExpandTo(left, option);
+		var main = Node(left, option, "define_main_color.aspx");
+		var f = main.Form();
+		f["RadioButtonList1"] = "1";                     // 全部显示
+		main = f.Submit();
+		top = top.Form().Toolbar("Toolbar1", "btnInit");
+		Assert.True(top.HasScript("define_main_color"), string.Join("\n", top.Scripts));
+		main = main.Form().Submit();
+		f = main.Form();
+		var radios = f.Fields.Select(x => x.Key).Where(k => k.EndsWith("ckSet")).Distinct().ToList();
+		foreach (var (related, value) in relations)
+		{
+			int row = Jobs.RowIndex(main, "相关选项", related);
+			Assert.True(row >= 0, "no relation to " + related + " in\n" + main.Text);
+			f[radios[row]] = value;
+		}
+		top.Form().Toolbar("Toolbar1", "btnSave");
+		return f.Submit();
+	}
+
+	[Fact]
+	public void Option_relations_are_completed_and_changed()
+	{
+		var b = fx.Login();
+		string p = Product(b, ("红", 2), ("蓝", 0), ("白", 0));     // 红 必选, the others 可选
+		var entry = Jobs.OpenEntry(b, "特征选项", OptDir + "define.aspx");
+		var top = entry.Frame("frame_top");
+		var left = entry.Frame("frame_left");
+
+		// 补充关系: every two options of the product get a relation
+		top = b.Post(new Uri(top.Url, "define_top.aspx?Event=Renew"), top.Form().Fields);
+		Assert.Contains("补充选项关系的完整性成功!", top.Alerts);
+		Assert.True(top.HasScript("define_top.action=\"define_top.aspx\""));
+		top = top.Get("define_top.aspx");      // the page's script resets its form's action
+		Assert.Equal(6, fx.Scalar<int>("SELECT COUNT(*) FROM 特征选项_选项关系 WHERE 选中选项 LIKE @p + '%'", ("@p", p)));
+		Assert.Equal(2, fx.Scalar<int>("SELECT COUNT(*) FROM 特征选项_选项关系 WHERE 选中选项 = @a AND 选项关系 = 1", ("@a", p + "0101")));
+		Assert.Equal(2, fx.Scalar<int>("SELECT COUNT(*) FROM 特征选项_选项关系 WHERE 选中选项 = @a AND 选项关系 IS NULL", ("@a", p + "0102")));
+
+		// pick 红, show all its relations, 修改, set 红-蓝 to 不选, 保存
+		var main = SetRelations(b, top, left, p + "0101", (p + "0102，蓝", "RBL3"));
+		Assert.Empty(main.Alerts);
+		Assert.False(fx.Scalar<bool>("SELECT 选项关系 FROM 特征选项_选项关系 WHERE 选中选项 = @a AND 相关选项 = @b", ("@a", p + "0101"), ("@b", p + "0102")));
+		Assert.True(fx.Scalar<bool>("SELECT 选项关系 FROM 特征选项_选项关系 WHERE 选中选项 = @a AND 相关选项 = @b", ("@a", p + "0101"), ("@b", p + "0103")));
+	}
+
+	[Fact]
+	public void Material_check_lists_purchased_items_without_a_first_supplier()
+	{
+		string cat = Category();
+		string p1 = Unique("VP"), p2 = Unique("VQ"), s = Unique("VS");
+		var b = fx.Login();
+		var j = OpenItems(b, cat);
+		Assert.Empty(AddItem(j, p1, "螺钉", fill: f => f.Select("ddlBuy", "P")).Alerts);
+		Assert.Empty(AddItem(j, p2, "螺母", fill: f => f.Select("ddlBuy", "P")).Alerts);
+		Assert.Empty(AddItem(j, s, "垫片", fill: f => { f.Select("ddlBuy", "P"); f["txtSupplier"] = "GYS01"; }).Alerts);
+
+		var entry = Jobs.OpenEntry(b, "物料档案", ItemDir + "validation.aspx");
+		var top = entry.Frame("frame_top");
+		var main = entry.Frame("frame_main");
+		var tf = top.Form();
+		tf["rule"] = "RadioButton1";
+		var r = tf.Toolbar("toolbar1", "btnConfirm");
+		Assert.True(r.HasScript("frame_main"), string.Join("\n", r.Scripts));
+		main = main.Form().Submit();
+		Assert.True(Jobs.RowIndex(main, "物料编号", p1) >= 0, main.Text);
+		Assert.True(Jobs.RowIndex(main, "物料编号", p2) >= 0);
+		Assert.True(Jobs.RowIndex(main, "物料编号", s) < 0);
+		int n = fx.Scalar<int>("SELECT COUNT(*) FROM 物料档案_基本档案 b JOIN 物料档案_控制档案 c ON c.物料编号 = b.物料编号 WHERE b.购制 = 'P' AND (c.第一供应商 IS NULL OR c.第一供应商 = '')");
+		Assert.Contains("有" + n + "条第一供应商为空记录", main.Text);
+	}
+
+	/// <summary>Three products through 产品特征定义: x1 complete, x2 without features, x3 with a feature
+	/// without options.</summary>
+	string Products(Browser b)
+	{
+		string x = ((char)('G' + new Random().Next(12))).ToString();
+		fx.Execute("DELETE FROM 特征选项_选项关系 WHERE 选中选项 LIKE @p + '%' OR 相关选项 LIKE @p + '%'", ("@p", x));
+		fx.Execute("DELETE FROM 特征选项_选项编号 WHERE 选项编号 LIKE @p + '%'", ("@p", x));
+		foreach (var (parent, code, name) in new[] { ("", x + "1", "水泵"), (x + "1", x + "101", "口径"), (x + "101", x + "10101", "50毫米"),
+			("", x + "2", "阀门"), ("", x + "3", "电缆"), (x + "3", x + "301", "长度") })
+			Assert.Empty(DefineOption(b, parent, "添加下级分类", code, name).Alerts);
+		return x;
+	}
+
+	/// <summary>A check page (check/circle/query) with a range typed into its top frame and the check
+	/// button pressed: the result frame it submits.</summary>
+	static Page RunRange(Browser b, string entry, string button, string from, string to, string mainFrame = "frame_main", string topFrame = "frame_top")
+	{
+		var page = Jobs.OpenEntry(b, "特征选项", OptDir + entry);
+		var top = page.Frame(topFrame).Form();
+		var main = page.Frame(mainFrame);
+		top["TextBox1"] = from;
+		top["TextBox2"] = to;
+		var r = top.Toolbar("Toolbar1", button);
+		Assert.True(r.HasScript(mainFrame), string.Join("\n", r.Scripts));
+		return main.Form().Submit();
+	}
+
+	[Fact]
+	public void Validity_check_lists_products_without_features_and_features_without_options()
+	{
+		var b = fx.Login();
+		string x = Products(b);
+		var main = RunRange(b, "check.aspx", "btnCheck", x + "1", x + "3");
+		Assert.True(Jobs.RowIndex(main, "选项编号", x + "2") >= 0, main.Text);
+		Assert.Contains("此产品下无特征和相关选项！", main.Text);
+		Assert.True(Jobs.RowIndex(main, "选项编号", x + "301") >= 0);
+		Assert.Contains("此产品特征下无选项！", main.Text);
+		Assert.True(Jobs.RowIndex(main, "选项编号", x + "101") < 0);
+
+		// a range the wrong way round is refused
+		main = RunRange(b, "check.aspx", "btnCheck", x + "3", x + "1");
+		Assert.Contains("查询范围出错，请双击文本框选择。", main.Alerts);
+	}
+
+	/// <summary>选项关系定义's 补充关系 (setup for the relation queries and checks).</summary>
+	static void CompleteRelations(Browser b)
+	{
+		var top = Jobs.OpenEntry(b, "特征选项", OptDir + "define.aspx").Frame("frame_top");
+		top = b.Post(new Uri(top.Url, "define_top.aspx?Event=Renew"), top.Form().Fields);
+		Assert.Contains("补充选项关系的完整性成功!", top.Alerts);
+	}
+
+	[Fact]
+	public void Relation_query_lists_the_relations_of_a_range_by_kind()
+	{
+		var b = fx.Login();
+		string p = Product(b, ("红", 2), ("蓝", 0));     // 红 必选: 红-蓝 1, 蓝-红 NULL
+		CompleteRelations(b);
+
+		var main = RunRange(b, "query.aspx", "btnQuery", p, p, "frame_main", "query_frame");
+		Assert.True(Jobs.RowIndex(main, "选中选项", p + "0101，红") >= 0, main.Text);
+		Assert.True(Jobs.RowIndex(main, "选中选项", p + "0102，蓝") >= 0);
+
+		// only 必选 and 不选
+		var page = Jobs.OpenEntry(b, "特征选项", OptDir + "query.aspx");
+		var top = page.Frame("query_frame").Form();
+		main = page.Frame("frame_main");
+		top["TextBox1"] = p;
+		top["TextBox2"] = p;
+		top.Toolbar("Toolbar1", "btnQuery");
+		var f = main.Form();
+		f.Check("cbOR", false);
+		main = f.Submit();
+		Assert.True(Jobs.RowIndex(main, "选中选项", p + "0101，红") >= 0, main.Text);
+		Assert.True(Jobs.RowIndex(main, "选中选项", p + "0102，蓝") < 0);
+	}
+
+	[Fact]
+	public void Option_query_lists_the_options_of_a_product()
+	{
+		var b = fx.Login();
+		string p = Product(b, ("大", 0), ("小", 0));
+		var page = Jobs.OpenEntry(b, "特征选项", OptDir + "optionquery.aspx");
+		var top = page.Frame("frame_top").Form();
+		var middle = page.Frame("frame_middle");
+		var main = page.Frame("frame_main");
+		var r = top.Toolbar("Toolbar1", "btnQuery");
+		Assert.True(r.HasScript("optionquery_middle"), string.Join("\n", r.Scripts));
+		var m = middle.Form();
+		m["TextBox1"] = p;
+		m["TextBox2"] = p;
+		m["TextBox3"] = "";                              // no option range
+		m["TextBox4"] = "";
+		r = m.Submit();
+		Assert.True(r.HasScript("optionquery_main"), string.Join("\n", r.Scripts));
+		main = main.Form().Submit();
+		Assert.Contains(p + "0101", main.Text);
+		Assert.Contains(p + "0102", main.Text);
+	}
+
+	[Fact]
+	public void Circle_check_finds_an_option_both_required_and_excluded()
+	{
+		var b = fx.Login();
+		string p = Product(b, ("红", 0), ("蓝", 0), ("白", 0));
+		CompleteRelations(b);
+		// 红 requires 蓝, 蓝 requires 白, but 红 excludes 白
+		var entry = Jobs.OpenEntry(b, "特征选项", OptDir + "define.aspx");
+		var top = entry.Frame("frame_top");
+		var left = entry.Frame("frame_left");
+		Assert.Empty(SetRelations(b, top, left, p + "0101", (p + "0102，蓝", "RBL1"), (p + "0103，白", "RBL3")).Alerts);
+		Assert.Empty(SetRelations(b, top, left, p + "0102", (p + "0103，白", "RBL1")).Alerts);
+
+		var main = RunRange(b, "circle.aspx", "btnCheck", p, p);
+		Assert.Contains("出现循环互斥", main.Text);
+		Assert.True(Jobs.RowIndex(main, "相关选项", p + "0103，白") >= 0, main.Text);
+
+		// without the exclusion there is no circle
+		Assert.Empty(SetRelations(b, top, left, p + "0101", (p + "0103，白", "RBL2")).Alerts);
+		main = RunRange(b, "circle.aspx", "btnCheck", p, p);
+		Assert.Contains("在您检查的范围内没有“循环互斥”关系发生。", main.Alerts);
+	}
+}
