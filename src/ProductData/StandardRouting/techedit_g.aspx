@@ -1,0 +1,26 @@
+<%@ Page language="c#" Codebehind="techedit_g.aspx.cs" AutoEventWireup="false" Inherits="brametra.ProductData.StandardRouting.techedit_g" %>
+<%@ Register TagPrefix="uc1" TagName="DataGridPro" Src="~/CustomControl/DataGridPro.ascx" %>
+<!DOCTYPE HTML PUBLIC "-//W3C//DTD HTML 4.0 Transitional//EN" >
+<HTML>
+	<HEAD>
+		<title>techedit_g</title>
+		<meta name="GENERATOR" content="Microsoft Visual Studio .NET 7.1">
+		<meta name="CODE_LANGUAGE" content="C#">
+		<meta name="vs_defaultClientScript" content="JavaScript">
+		<meta name="vs_targetSchema" content="http://schemas.microsoft.com/intellisense/ie5">
+		<script language="javascript">
+			function SelectDieID()
+			{
+				// 打开选择对话框，返回后提交本页，由页面读取选中的值
+				var o=window.event?window.event.srcElement:null;
+				var id=(o&&o.id)?o.id:"";
+				JSU.dialog("techedit_g_selectDieID_dialog.aspx",640,420,"document.techedit_g","techedit_g.aspx?clickedid="+id);
+			}
+		</script>
+	</HEAD>
+	<body leftMargin="0" topMargin="0" MS_POSITIONING="FlowLayout">
+		<form id="techedit_g" method="post" runat="server">
+			<uc1:DataGridPro id="DataGridPro1" runat="server"></uc1:DataGridPro>
+		</form>
+	</body>
+</HTML>
