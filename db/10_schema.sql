@@ -730,7 +730,7 @@ CREATE TABLE [工艺路线_工艺文件] (
 	[分类编号] nvarchar(20) NULL,
 	[工序内容] nvarchar(4000) NULL,
 	[相关信息] nvarchar(1000) NULL,
-	[记数点] int NULL,
+	[记数点] nvarchar(10) NULL,
 	[质量控制点] nvarchar(50) NULL,
 	[选择选项] nvarchar(50) NULL,
 	[工序分类] nvarchar(20) NULL,
