@@ -318,7 +318,9 @@ namespace brametra.CustomControl
 			DataTable dt = ToDataTable(theDataGrid.DataSource, theDataGrid.DataMember);
 			if (dt != null)
 			{
-				theDataGrid.DataSource = dt;
+				// 绑定的 DataView 留作数据源：调用者绑定后还把 DataSource 当 DataView 读（techedit_d 增加行）
+				if (!(theDataGrid.DataSource is DataView))
+					theDataGrid.DataSource = dt;
 				theDataGrid.DataMember = "";
 				ViewState["SourceTable"] = dt;
 				if (theDataGrid.AllowPaging)
