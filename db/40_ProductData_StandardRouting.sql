@@ -9,6 +9,9 @@ SELECT 120, N'部门编码级次', N'部门编号每一级的位数，每位数�
 WHERE NOT EXISTS (SELECT * FROM 系统数据_参数规则 WHERE 参数编号 = 120)
 GO
 
+SET IDENTITY_INSERT 基础信息_软件菜单 ON
+GO
+
 INSERT INTO 基础信息_软件菜单 (菜单编号, 组别, 菜单名称, 顺序, 开关, 层次, 文件名称, 图片名称, 图标名称, 窗口大小, 各列宽度, 按钮说明, 菜单说明)
 SELECT 2700, 1002, N'工艺路线', 3, 1, g.层次 + 1, N'', N'images/menu/blank.gif', N'images/menu/blank.gif', N'', N'', N'', N'物料工艺路线的维护、查询和检查，工作中心和物料的工作报表'
 FROM 基础信息_软件菜单 g WHERE g.菜单编号 = 1002
@@ -26,6 +29,9 @@ FROM 基础信息_软件菜单 g WHERE g.菜单编号 = 2700
 UNION ALL
 SELECT 2704, 2700, N'工作报表', 4, 1, g.层次 + 1, N'ProductData/StandardRouting/workreport.aspx', N'images/menu/blank.gif', N'images/menu/blank.gif', N'800,600', N'', N'查询,搜索,筛选,设置,输出,打印,帮助,退出', N'按工作中心或物料范围列出工艺'
 FROM 基础信息_软件菜单 g WHERE g.菜单编号 = 2700
+GO
+
+SET IDENTITY_INSERT 基础信息_软件菜单 OFF
 GO
 
 -- 第一个岗位（系统管理员 '01'）可以使用以上菜单

@@ -1,0 +1,103 @@
+using Xunit;
+
+namespace Brametra.Tests;
+
+/// <summary>
+/// ProductData/StandardRouting (工艺路线): maintaining an item's routing, querying and checking routings.
+/// Items and operation names are written through SqlClient (their pages belong to other modules).
+/// </summary>
+[Collection("brametra")]
+public class StandardRoutingTests
+{
+	readonly BrametraFixture fx;
+	public StandardRoutingTests(BrametraFixture fx) { this.fx = fx; }
+
+	const string Group = "工艺路线";
+	const string Dir = "ProductData/StandardRouting/";
+
+	/// <summary>A made item (购制 M) without routing, and the operation names the routing grid offers.</summary>
+	void SeedItem(string no, string make = "M")
+	{
+		fx.Execute("DELETE FROM 工艺路线_工艺文件 WHERE 物料编号 = @n", ("@n", no));
+		fx.Execute("DELETE FROM 物料档案_基本档案 WHERE 物料编号 = @n", ("@n", no));
+		fx.Execute("INSERT INTO 物料档案_基本档案 (物料编号, 物料名称, 物料规格, 购制) VALUES (@n, N'工艺测试件', '', @m)", ("@n", no), ("@m", make));
+		if (fx.Scalar<int>("SELECT COUNT(*) FROM 工艺路线_工序名称 WHERE 工序名称 = N'车削'") == 0)
+		{
+			fx.Execute("INSERT INTO 工艺路线_工序名称 (工序名称, 工序分类) VALUES (N'车削', 'M')");
+			fx.Execute("INSERT INTO 工艺路线_工序名称 (工序名称, 工序分类) VALUES (N'铣削', 'M')");
+		}
+	}
+
+	int Operations(string item) => fx.Scalar<int>("SELECT COUNT(*) FROM 工艺路线_工艺文件 WHERE 物料编号 = @n", ("@n", item));
+
+	static Page PostTo(Form f, string url) => f.Page.Browser.Post(new Uri(f.Page.Url, url), f.Fields);
+
+	/// <summary>工艺路线维护 from the menu with an item chosen in frame_c (typed, then Enter).</summary>
+	(Page Entry, Page A, Page C, Page D) OpenRouting(Browser b, string item)
+	{
+		var entry = Jobs.OpenEntry(b, Group, Dir + "techedit.aspx");
+		var a = entry.Frame("frame_a");
+		var c = entry.Frame("frame_c");
+		var d = entry.Frame("frame_d");
+		Assert.Equal(200, a.Status);
+		var f = c.Form();
+		f["txtMaterielNumber"] = item;
+		c = PostTo(f, "techedit_c.aspx?entered=1");
+		Assert.Equal(200, c.Status);
+		return (entry, a, c, d);
+	}
+
+	/// <summary>增加 on frame_a: frame_c then makes frame_d show the input row; 保存退出 saves it.</summary>
+	Page AddOperation(Page a, Page c, Page d, string opNo, string people)
+	{
+		var r = a.Form().Toolbar("Toolbar1", "btnAdd");
+		Assert.True(r.HasScript("techedit_c"), string.Join("\n", r.Scripts));
+		c = c.Form().Submit();
+		Assert.True(c.HasScript("techedit_d"), c.Html);
+		d = d.Form().Submit();
+		Assert.True(d.Html.Contains("name=\"yyy0\""), d.Text + string.Join("\n", d.Scripts));
+		a = a.Form().Submit();
+		var f = d.Form();
+		f["yyy0"] = opNo;
+		f.Select("yyy2", "车削");
+		f["yyy5"] = "RTC";
+		f["yyy7"] = people;
+		f["yyy8"] = "0.5";
+		f["yyy9"] = "1.5";
+		var s = a.Form().Toolbar("Toolbar2", "btnSaveExit");
+		Assert.True(s.HasScript("techedit_d"), string.Join("\n", s.Scripts));
+		return f.Submit();
+	}
+
+	[Fact]
+	public void Routing_maintenance_adds_operations_to_an_item()
+	{
+		SeedItem("RT-100");
+		var b = fx.Login();
+		var (_, a, c, d) = OpenRouting(b, "RT-100");
+		Assert.True(c.HasScript("是否增加工艺"), c.Html);
+
+		var saved = AddOperation(a, c, d, "10", "2");
+		Assert.True(saved.Alerts.Count == 0, string.Join(" | ", saved.Alerts));
+		AddOperation(a, c, d, "20", "1");
+		Assert.Equal(2, Operations("RT-100"));
+		var row = fx.Query("SELECT 工序号, 工作中心编号, 配备人数, 单件工时 FROM 工艺路线_工艺文件 WHERE 物料编号 = 'RT-100' ORDER BY 工序号").Rows[0];
+		Assert.Equal("RTC", row["工作中心编号"].ToString().Trim());
+		Assert.Equal(1.5m, Convert.ToDecimal(row["单件工时"]));
+	}
+
+	[Fact]
+	public void Routing_maintenance_rejects_a_bought_item_and_a_bad_operation_number()
+	{
+		SeedItem("RT-200", "P");
+		SeedItem("RT-201");
+		var b = fx.Login();
+		var (_, _, c, _) = OpenRouting(b, "RT-200");
+		Assert.True(c.HasScript("不是自制件"), c.Html);
+
+		var (_, a, c2, d) = OpenRouting(b, "RT-201");
+		var r = AddOperation(a, c2, d, "1x", "2");
+		Assert.Contains("输入的工序号类型(不在0-9范围)有误，请重新输入！", r.Alerts);
+		Assert.Equal(0, Operations("RT-201"));
+	}
+}
