@@ -100,4 +100,51 @@ public class StandardRoutingTests
 		Assert.Contains("输入的工序号类型(不在0-9范围)有误，请重新输入！", r.Alerts);
 		Assert.Equal(0, Operations("RT-201"));
 	}
+
+	void SeedRouting(string item, string type)
+	{
+		SeedItem(item);
+		fx.Execute("INSERT INTO 工艺路线_工艺文件 (物料编号, 工序号, 工序类型, 工序名称, 工作中心编号, 单件工时) VALUES (@n, 10, @t, N'车削', 'RTC', 1)", ("@n", item), ("@t", type));
+	}
+
+	[Fact]
+	public void Routing_query_lists_the_routings_of_a_range_of_items()
+	{
+		SeedRouting("RTQ-1", "M");
+		SeedRouting("RTQ-2", "S");
+		SeedRouting("RTQ-9", "M");
+		var b = fx.Login();
+		var j = Jobs.Open(b, Group, Dir + "techquery.aspx");
+		var middle = j.Entry.Frame("frame_middle");
+		var r = j.Top.Form().Toolbar("Toolbar1", "btnQuery");
+		Assert.True(r.HasScript("techquery_middle"), string.Join("\n", r.Scripts));
+		var f = middle.Form();
+		f["txtFrom"] = "RTQ-1";
+		f["txtTo"] = "RTQ-2";
+		var m = f.Submit();
+		Assert.True(m.HasScript("techquery_main"), m.Text + string.Join("\n", m.Scripts));
+		var main = j.Main.Form().Submit();
+		Assert.Contains("RTQ-1", main.Text);
+		Assert.Contains("RTQ-2", main.Text);
+		Assert.DoesNotContain("RTQ-9", main.Text);
+	}
+
+	[Fact]
+	public void Routing_check_lists_made_items_lacking_an_operation_type()
+	{
+		SeedItem("RTC-1");
+		SeedRouting("RTC-2", "M");
+		fx.Execute("INSERT INTO 工艺路线_工艺文件 (物料编号, 工序号, 工序类型, 工序名称) VALUES ('RTC-2', 20, 'S', N'铣削')");
+		fx.Execute("INSERT INTO 工艺路线_工艺文件 (物料编号, 工序号, 工序类型, 工序名称) VALUES ('RTC-2', 30, 'P', N'铣削')");
+		var b = fx.Login();
+		var j = Jobs.Open(b, Group, Dir + "techcheck.aspx");
+		var middle = j.Entry.Frame("frame_middle");
+		var r = j.Top.Form().Toolbar("Toolbar1", "btnCheck");
+		Assert.True(r.HasScript("techcheck_middle"), string.Join("\n", r.Scripts));
+		var m = middle.Form().Submit();
+		Assert.True(m.HasScript("techcheck_main"), m.Text);
+		var main = j.Main.Form().Submit();
+		Assert.Contains("RTC-1", main.Text);
+		Assert.DoesNotContain("RTC-2", main.Text);
+	}
 }

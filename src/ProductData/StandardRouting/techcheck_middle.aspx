@@ -10,8 +10,13 @@
 	</HEAD>
 	<body leftMargin="0" topMargin="0" MS_POSITIONING="FlowLayout">
 		<form id="techcheck_middle" method="post" runat="server">
-			<asp:Label id="Label1" runat="server"></asp:Label>
-			<asp:DropDownList id="DropDownList1" runat="server"></asp:DropDownList>
+			<asp:Label id="Label1" runat="server">检查缺少的工序类型：</asp:Label>
+			<asp:DropDownList id="DropDownList1" runat="server">
+				<asp:ListItem Value="全部" Selected="True">全部</asp:ListItem>
+				<asp:ListItem Value="M-制造">M-制造</asp:ListItem>
+				<asp:ListItem Value="S-准备">S-准备</asp:ListItem>
+				<asp:ListItem Value="P-计划">P-计划</asp:ListItem>
+			</asp:DropDownList>
 		</form>
 	</body>
 </HTML>

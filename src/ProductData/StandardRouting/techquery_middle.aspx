@@ -33,13 +33,13 @@
 	</HEAD>
 	<body leftMargin="0" topMargin="0" MS_POSITIONING="FlowLayout">
 		<form id="techquery_middle" method="post" runat="server">
-			<asp:Label id="Label1" runat="server"></asp:Label>
-			<asp:TextBox id="txtFrom" runat="server"></asp:TextBox>
-			<asp:Label id="Label2" runat="server"></asp:Label>
-			<asp:TextBox id="txtTo" runat="server"></asp:TextBox>
-			<asp:TextBox id="GXFL" runat="server"></asp:TextBox>
-			<asp:TextBox id="txtGXFL" runat="server"></asp:TextBox>
-			<asp:Label id="Label3" runat="server"></asp:Label>
+			<asp:Label id="Label1" runat="server">物料编号从</asp:Label>
+			<asp:TextBox id="txtFrom" runat="server" ToolTip="双击选择物料"></asp:TextBox>
+			<asp:Label id="Label2" runat="server">到</asp:Label>
+			<asp:TextBox id="txtTo" runat="server" ToolTip="双击选择物料"></asp:TextBox>
+			<asp:Label id="Label3" runat="server">工序分类</asp:Label>
+			<asp:TextBox id="txtGXFL" runat="server" ReadOnly="True" ToolTip="双击选择工序分类"></asp:TextBox>
+			<asp:TextBox id="GXFL" runat="server" Visible="False"></asp:TextBox>
 		</form>
 	</body>
 </HTML>
