@@ -108,6 +108,21 @@ public class StandardRoutingTests
 	}
 
 	[Fact]
+	public void Routing_maintenance_clears_a_routing_after_confirmation()
+	{
+		SeedRouting("RT-300", "M");
+		var b = fx.Login();
+		var (_, a, c, _) = OpenRouting(b, "RT-300");
+		var r = a.Form().Toolbar("Toolbar1", "btnDelete");
+		Assert.True(r.HasScript("techedit_c"), string.Join("\n", r.Scripts));
+		c = c.Form().Submit();
+		Assert.True(c.HasScript("techedit_c.aspx?Del111=OK"), string.Join("\n", c.Scripts));
+		Assert.Equal(1, Operations("RT-300"));
+		PostTo(c.Form(), "techedit_c.aspx?Del111=OK");
+		Assert.Equal(0, Operations("RT-300"));
+	}
+
+	[Fact]
 	public void Routing_query_lists_the_routings_of_a_range_of_items()
 	{
 		SeedRouting("RTQ-1", "M");
