@@ -123,6 +123,42 @@ public class StandardRoutingTests
 	}
 
 	[Fact]
+	public void Work_report_lists_the_operations_of_a_range_of_work_centres()
+	{
+		foreach (var (wc, name) in new[] { ("RTW1", "车床组"), ("RTW2", "铣床组"), ("RTW9", "装配组") })
+			if (fx.Scalar<int>("SELECT COUNT(*) FROM 基础信息_工作中心 WHERE 工作中心编号 = @w", ("@w", wc)) == 0)
+				fx.Execute("INSERT INTO 基础信息_工作中心 (工作中心编号, 工作中心名称, 所属部门) VALUES (@w, @n, '01')", ("@w", wc), ("@n", name));
+		SeedItem("RTW-1");
+		SeedItem("RTW-2");
+		var op = Guid.NewGuid();
+		fx.Execute("INSERT INTO 工艺路线_工艺文件 (自动编号, 物料编号, 工序号, 工序类型, 工序名称, 工作中心编号) VALUES (@g, 'RTW-1', 10, 'M', N'车削', 'RTW1')", ("@g", op));
+		fx.Execute("INSERT INTO 工艺路线_工序工具 (工具编号, 相关工序, 顺序编号) VALUES ('T-07', @g, 1)", ("@g", op));
+		fx.Execute("INSERT INTO 工艺路线_工艺文件 (物料编号, 工序号, 工序类型, 工序名称, 工作中心编号) VALUES ('RTW-2', 10, 'M', N'铣削', 'RTW2')");
+		fx.Execute("INSERT INTO 工艺路线_工艺文件 (物料编号, 工序号, 工序类型, 工序名称, 工作中心编号) VALUES ('RTW-2', 20, 'M', N'装配', 'RTW9')");
+		var b = fx.Login();
+		var j = Jobs.Open(b, Group, Dir + "workreport.aspx");
+		var f = j.Entry.Frame("frame_middle").Form();
+
+		// no range chosen yet
+		Assert.Contains("请您先选择查询范围！", j.Top.Form().Toolbar("Toolbar1", "btnPrint").Alerts);
+
+		f.Check("RadioButton1");
+		f = f.PostBack("RadioButton1").Form();
+		f["txtWFrom"] = "RTW1";
+		f["txtWTo"] = "RTW2";
+		j.Top.Form().Toolbar("Toolbar1", "btnQuery");
+		var m = f.Submit();
+		Assert.True(m.HasScript("workreport_main"), m.Text + string.Join("\n", m.Scripts));
+		var main = j.Main.Form().Submit();
+		Assert.Equal(0, RowIndexOf(main, "RTW-1"));
+		Assert.Contains("T-07", main.Text);
+		Assert.Contains("RTW-2", main.Text);
+		Assert.DoesNotContain("装配", main.Text);
+	}
+
+	static int RowIndexOf(Page grid, string item) => Jobs.RowIndex(grid, "物料编号", item);
+
+	[Fact]
 	public void Routing_query_lists_the_routings_of_a_range_of_items()
 	{
 		SeedRouting("RTQ-1", "M");

@@ -40,16 +40,22 @@
 	</HEAD>
 	<body leftMargin="0" topMargin="0" MS_POSITIONING="FlowLayout">
 		<form id="workreport_middle" method="post" runat="server">
-			<asp:RadioButton id="RadioButton2" runat="server" AutoPostBack="True"></asp:RadioButton>
-			<asp:Label id="Label4" runat="server"></asp:Label>
-			<asp:Label id="Label3" runat="server"></asp:Label>
-			<asp:TextBox id="txtMTo" runat="server"></asp:TextBox>
-			<asp:TextBox id="txtWTo" runat="server"></asp:TextBox>
-			<asp:TextBox id="txtMFrom" runat="server"></asp:TextBox>
-			<asp:TextBox id="txtWFrom" runat="server"></asp:TextBox>
-			<asp:Label id="Label1" runat="server"></asp:Label>
-			<asp:Label id="Label2" runat="server"></asp:Label>
-			<asp:RadioButton id="RadioButton1" runat="server" AutoPostBack="True"></asp:RadioButton>
+			<table cellSpacing="0" cellPadding="2" border="0" style="FONT-SIZE: 9pt">
+				<tr>
+					<td><asp:RadioButton id="RadioButton1" runat="server" AutoPostBack="True" Text="按工作中心"></asp:RadioButton></td>
+					<td><asp:Label id="Label1" runat="server">工作中心编号从</asp:Label></td>
+					<td><asp:TextBox id="txtWFrom" runat="server" ToolTip="双击选择工作中心"></asp:TextBox></td>
+					<td><asp:Label id="Label2" runat="server">到</asp:Label></td>
+					<td><asp:TextBox id="txtWTo" runat="server" ToolTip="双击选择工作中心"></asp:TextBox></td>
+				</tr>
+				<tr>
+					<td><asp:RadioButton id="RadioButton2" runat="server" AutoPostBack="True" Text="按物料"></asp:RadioButton></td>
+					<td><asp:Label id="Label3" runat="server">物料编号从</asp:Label></td>
+					<td><asp:TextBox id="txtMFrom" runat="server" ToolTip="双击选择物料"></asp:TextBox></td>
+					<td><asp:Label id="Label4" runat="server">到</asp:Label></td>
+					<td><asp:TextBox id="txtMTo" runat="server" ToolTip="双击选择物料"></asp:TextBox></td>
+				</tr>
+			</table>
 		</form>
 	</body>
 </HTML>
