@@ -406,6 +406,9 @@ namespace Microsoft.Web.UI.WebControls
 		protected override void AddAttributesToRender(HtmlTextWriter writer)
 		{
 			base.AddAttributesToRender(writer);
+			// a tree made in code without an ID still needs its element id: its script finds it by ClientID
+			if (ID == null)
+				writer.AddAttribute(HtmlTextWriterAttribute.Id, ClientID);
 			writer.AddAttribute("uid", UniqueID);
 			if (AutoPostBack || SelectedIndexChange != null)
 				writer.AddAttribute("selpost", "1");
