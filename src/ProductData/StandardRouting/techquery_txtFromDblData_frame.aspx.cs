@@ -340,7 +340,7 @@ namespace brametra.ProductData.StandardRouting
 		}
 
 		/// <summary>
-		/// The first checked row wins: its code goes to Session["OKOKFROM"], the dialog returns
+		/// The first checked row wins: its code goes to Session["OKOK"], the dialog returns
 		/// "SubmitForm", and the window closes.
 		/// </summary>
 		private void Check_Clicked(Object sender, EventArgs e) 
@@ -353,7 +353,7 @@ namespace brametra.ProductData.StandardRouting
 				if(Checkbox.Checked)
 				{
 					TreeView tv=(TreeView)((TableRow)DataGrid1.Items[idx]).Cells[1].Controls[0];
-					Session.Add("OKOKFROM",tv.Nodes[0].Text.ToString());
+					Session.Add("OKOK",tv.Nodes[0].Text.ToString());
 								
 					JSUtil.ExecuteBlock(this, "window.returnValue=\"SubmitForm\"");
 					JSUtil.CloseWindow(this);

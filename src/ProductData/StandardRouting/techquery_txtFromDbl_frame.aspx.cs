@@ -114,7 +114,7 @@ namespace brametra.ProductData.StandardRouting
 			TreeNode rootNode = new TreeNode();
 			rootNode.ID = null;//CategoryID
 			// The root passes empty parameters to the data page.
-			rootNode.NavigateUrl="techqurey_txtFromDblData_frame.aspx?MaterielID=&MaterielName=";
+			rootNode.NavigateUrl="techquery_txtFromDblData_frame.aspx?MaterielID=&MaterielName=";
 			rootNode.Text = "物料分类树";//CategoryName
 			rootNode.Expanded= true;
 			TreeView1.Nodes.Add(rootNode);
@@ -125,7 +125,7 @@ namespace brametra.ProductData.StandardRouting
 				leafNode1.Text = oReader[0].ToString()+" "+oReader[1].ToString();//CategoryName.
 				// Both values are URL-encoded, because category names may hold characters such as
 				// & or spaces.
-				leafNode1.NavigateUrl=string.Format("techqurey_txtFromDblData_frame.aspx?MaterielID={0}&MaterielName={1}",Server.UrlEncode(oReader[0].ToString()),Server.UrlEncode(oReader[1].ToString()));
+				leafNode1.NavigateUrl=string.Format("techquery_txtFromDblData_frame.aspx?MaterielID={0}&MaterielName={1}",Server.UrlEncode(oReader[0].ToString()),Server.UrlEncode(oReader[1].ToString()));
 				this.InsertIntoTreeView(TreeView1.Nodes[0],leafNode1);
 			}
 			// Links open in the frame named frame_main.

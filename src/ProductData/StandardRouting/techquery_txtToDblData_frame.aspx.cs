@@ -348,7 +348,7 @@ namespace brametra.ProductData.StandardRouting
 		}
 
 		/// <summary>
-		/// The first checked row wins: its code is stored in Session["OKOKTO"], the dialog returns
+		/// The first checked row wins: its code is stored in Session["OKOK"], the dialog returns
 		/// "SubmitForm", and the window closes.
 		/// </summary>
 		private void Check_Clicked(Object sender, EventArgs e) 
@@ -361,7 +361,7 @@ namespace brametra.ProductData.StandardRouting
 				if(Checkbox.Checked)
 				{
 					TreeView tv=(TreeView)((TableRow)DataGrid1.Items[idx]).Cells[1].Controls[0];
-					Session.Add("OKOKTO",tv.Nodes[0].Text.ToString());
+					Session.Add("OKOK",tv.Nodes[0].Text.ToString());
 								
 					JSUtil.ExecuteBlock(this, "window.returnValue=\"SubmitForm\"");
 					JSUtil.CloseWindow(this);
