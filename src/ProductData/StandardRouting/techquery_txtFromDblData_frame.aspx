@@ -11,7 +11,7 @@
 	<body leftMargin="0" topMargin="0" MS_POSITIONING="FlowLayout">
 		<form id="techquery_txtFromDblData_frame" method="post" runat="server">
 			<asp:Label id="Label1" runat="server"></asp:Label>
-			<asp:DataGrid id="DataGrid1" runat="server" AutoGenerateColumns="True"></asp:DataGrid>
+			<asp:DataGrid id="DataGrid1" runat="server" AutoGenerateColumns="True" EnableViewState="False" Font-Size="9pt"></asp:DataGrid>
 		</form>
 	</body>
 </HTML>
