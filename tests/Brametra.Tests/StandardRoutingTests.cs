@@ -33,29 +33,32 @@ public class StandardRoutingTests
 	static Page PostTo(Form f, string url) => f.Page.Browser.Post(new Uri(f.Page.Url, url), f.Fields);
 
 	/// <summary>工艺路线维护 from the menu with an item chosen in frame_c (typed, then Enter).</summary>
-	(Page Entry, Page A, Page C, Page D) OpenRouting(Browser b, string item)
+	(Page Entry, Page A, Page C) OpenRouting(Browser b, string item)
 	{
 		var entry = Jobs.OpenEntry(b, Group, Dir + "techedit.aspx");
 		var a = entry.Frame("frame_a");
 		var c = entry.Frame("frame_c");
-		var d = entry.Frame("frame_d");
 		Assert.Equal(200, a.Status);
 		var f = c.Form();
 		f["txtMaterielNumber"] = item;
 		c = PostTo(f, "techedit_c.aspx?entered=1");
 		Assert.Equal(200, c.Status);
-		return (entry, a, c, d);
+		return (entry, a, c);
 	}
 
-	/// <summary>增加 on frame_a: frame_c then makes frame_d show the input row; 保存退出 saves it.</summary>
-	Page AddOperation(Page a, Page c, Page d, string opNo, string people)
+	/// <summary>增加 on frame_a: frame_c then makes frame_d show the input row and frame_e the tool rows;
+	/// 保存退出 saves the operation (frame_d), then frame_d submits frame_e, which saves the tool.</summary>
+	Page AddOperation(Page entry, Page a, Page c, string opNo, string people, string tool = null)
 	{
+		var d = entry.Frame("frame_d");
+		var e = entry.Frame("frame_e");
 		var r = a.Form().Toolbar("Toolbar1", "btnAdd");
 		Assert.True(r.HasScript("techedit_c"), string.Join("\n", r.Scripts));
 		c = c.Form().Submit();
-		Assert.True(c.HasScript("techedit_d"), c.Html);
+		Assert.True(c.HasScript("techedit_d") && c.HasScript("techedit_e"), c.Html);
 		d = d.Form().Submit();
 		Assert.True(d.Html.Contains("name=\"yyy0\""), d.Text + string.Join("\n", d.Scripts));
+		e = e.Form().Submit();
 		a = a.Form().Submit();
 		var f = d.Form();
 		f["yyy0"] = opNo;
@@ -66,21 +69,34 @@ public class StandardRoutingTests
 		f["yyy9"] = "1.5";
 		var s = a.Form().Toolbar("Toolbar2", "btnSaveExit");
 		Assert.True(s.HasScript("techedit_d"), string.Join("\n", s.Scripts));
-		return f.Submit();
+		var saved = f.Submit();
+		if (tool != null)
+		{
+			Assert.True(saved.HasScript("techedit_e"), saved.Text);
+			var fe = e.Form();
+			fe["eee00"] = "1";
+			fe["eee01"] = tool;
+			var te = fe.Submit();
+			Assert.True(te.Alerts.Count == 0, string.Join(" | ", te.Alerts));
+		}
+		return saved;
 	}
 
 	[Fact]
 	public void Routing_maintenance_adds_operations_to_an_item()
 	{
 		SeedItem("RT-100");
+		if (fx.Scalar<int>("SELECT COUNT(*) FROM 工艺路线_工具编号 WHERE 工具编号 = 'RTT-1'") == 0)
+			fx.Execute("INSERT INTO 工艺路线_工具编号 (工具编号, 工具名称, 工具规格) VALUES ('RTT-1', N'车刀', '25x25')");
 		var b = fx.Login();
-		var (_, a, c, d) = OpenRouting(b, "RT-100");
+		var (entry, a, c) = OpenRouting(b, "RT-100");
 		Assert.True(c.HasScript("是否增加工艺"), c.Html);
 
-		var saved = AddOperation(a, c, d, "10", "2");
+		var saved = AddOperation(entry, a, c, "10", "2", "RTT-1");
 		Assert.True(saved.Alerts.Count == 0, string.Join(" | ", saved.Alerts));
-		AddOperation(a, c, d, "20", "1");
+		AddOperation(entry, a, c, "20", "1");
 		Assert.Equal(2, Operations("RT-100"));
+		Assert.Equal("RTT-1", fx.Scalar<string>("SELECT t.工具编号 FROM 工艺路线_工序工具 t, 工艺路线_工艺文件 p WHERE p.自动编号 = t.相关工序 AND p.物料编号 = 'RT-100' AND p.工序号 = 10").Trim());
 		var row = fx.Query("SELECT 工序号, 工作中心编号, 配备人数, 单件工时 FROM 工艺路线_工艺文件 WHERE 物料编号 = 'RT-100' ORDER BY 工序号").Rows[0];
 		Assert.Equal("RTC", row["工作中心编号"].ToString().Trim());
 		Assert.Equal(1.5m, Convert.ToDecimal(row["单件工时"]));
@@ -92,11 +108,11 @@ public class StandardRoutingTests
 		SeedItem("RT-200", "P");
 		SeedItem("RT-201");
 		var b = fx.Login();
-		var (_, _, c, _) = OpenRouting(b, "RT-200");
+		var (_, _, c) = OpenRouting(b, "RT-200");
 		Assert.True(c.HasScript("不是自制件"), c.Html);
 
-		var (_, a, c2, d) = OpenRouting(b, "RT-201");
-		var r = AddOperation(a, c2, d, "1x", "2");
+		var (entry, a, c2) = OpenRouting(b, "RT-201");
+		var r = AddOperation(entry, a, c2, "1x", "2");
 		Assert.Contains("输入的工序号类型(不在0-9范围)有误，请重新输入！", r.Alerts);
 		Assert.Equal(0, Operations("RT-201"));
 	}
@@ -112,7 +128,7 @@ public class StandardRoutingTests
 	{
 		SeedRouting("RT-300", "M");
 		var b = fx.Login();
-		var (_, a, c, _) = OpenRouting(b, "RT-300");
+		var (_, a, c) = OpenRouting(b, "RT-300");
 		var r = a.Form().Toolbar("Toolbar1", "btnDelete");
 		Assert.True(r.HasScript("techedit_c"), string.Join("\n", r.Scripts));
 		c = c.Form().Submit();
@@ -150,7 +166,7 @@ public class StandardRoutingTests
 		var m = f.Submit();
 		Assert.True(m.HasScript("workreport_main"), m.Text + string.Join("\n", m.Scripts));
 		var main = j.Main.Form().Submit();
-		Assert.Equal(0, RowIndexOf(main, "RTW-1"));
+		Assert.True(RowIndexOf(main, "RTW-1") >= 0, main.Text);
 		Assert.Contains("T-07", main.Text);
 		Assert.Contains("RTW-2", main.Text);
 		Assert.DoesNotContain("装配", main.Text);

@@ -1,4 +1,4 @@
-<%@ Page language="c#" AutoEventWireup="false" %>
+<%@ Page language="c#" Codebehind="techedit_e.aspx.cs" AutoEventWireup="false" Inherits="brametra.ProductData.StandardRouting.techedit_e_selectToolID_filter_dialog" %>
 <!DOCTYPE HTML PUBLIC "-//W3C//DTD HTML 4.0 Frameset//EN" >
 <HTML>
 	<HEAD>
