@@ -198,7 +198,7 @@ namespace brametra.BaseInfo.CorporationInfo
 				{
 					if(((Microsoft.Web.UI.WebControls.ToolbarLabel)toolbar2.Items[0]).Text=="筛选")
 					{
-						JSUtil.OpenDialog(this,"workid_user_filter_dialog.aspx",385,320,"workid_top");
+						JSUtil.OpenDialog(this,"../UserManage/workid_user_filter_dialog.aspx",385,320,"workid_top");
 					}
 					else
 					{
@@ -213,7 +213,7 @@ namespace brametra.BaseInfo.CorporationInfo
 				{
 					if(((Microsoft.Web.UI.WebControls.ToolbarLabel)toolbar2.Items[1]).Text=="筛选")
 					{
-						JSUtil.OpenDialog(this,"workid_user_filter_dialog.aspx",385,320,"workid_top");
+						JSUtil.OpenDialog(this,"../UserManage/workid_user_filter_dialog.aspx",385,320,"workid_top");
 					}
 					else
 					{
@@ -286,7 +286,7 @@ namespace brametra.BaseInfo.CorporationInfo
 			}
 			else if(sender.ToString()=="ToolbarButton - btnHelp")	//帮助
 			{
-				if(System.IO.File.Exists(Server.MapPath("\\brametra")+"\\help\\BaseInfo\\CorporationInfo\\workid.htm"))
+				if(System.IO.File.Exists(Server.MapPath(Request.ApplicationPath)+"\\help\\BaseInfo\\CorporationInfo\\workid.htm"))
 				{
 					JSUtil.OpenIEWindowRight(this,"../../help/BaseInfo/CorporationInfo/workid.htm",250);
 				}
