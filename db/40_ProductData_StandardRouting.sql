@@ -1,13 +1,7 @@
 -- ProductData/StandardRouting (产品数据 / 工艺路线): the menu rows of its entry pages (numbers 2700-2799,
--- the code names none), the first position's right to them, and the parameter row its pickers read.
+-- the code names none) and the first position's right to them.
 -- The dialogs 矩阵物料选择 (matrix_dialog.aspx) and 工序分类选择 (txtGXFL_dialog.aspx) open from
 -- 工艺路线维护 (techedit_d) and 工艺查询 (techquery_middle).
-
--- 部门编号的编码级次: techedit_d_selectWPName_left builds the department tree by it
-INSERT INTO 系统数据_参数规则 (参数编号, 名称, 描述, 类型, 设置值, 缺省值, 是否可见, 是否有效)
-SELECT 120, N'部门编码级次', N'部门编号每一级的位数，每位数字为一级', N'编码规则', N'222', N'222', 1, 1
-WHERE NOT EXISTS (SELECT * FROM 系统数据_参数规则 WHERE 参数编号 = 120)
-GO
 
 SET IDENTITY_INSERT 基础信息_软件菜单 ON
 GO
