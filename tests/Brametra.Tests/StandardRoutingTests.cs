@@ -32,26 +32,29 @@ public class StandardRoutingTests
 
 	static Page PostTo(Form f, string url) => f.Page.Browser.Post(new Uri(f.Page.Url, url), f.Fields);
 
-	/// <summary>工艺路线维护 from the menu with an item chosen in frame_c (typed, then Enter).</summary>
-	(Page Entry, Page A, Page C) OpenRouting(Browser b, string item)
+	/// <summary>工艺路线维护 from the menu, its frames loaded, an item chosen in frame_c (typed, then
+	/// Enter); frame_c then submits frame_d, which lists the item's operations.</summary>
+	class Routing { public Page A, C, D, E; }
+
+	Routing OpenRouting(Browser b, string item)
 	{
 		var entry = Jobs.OpenEntry(b, Group, Dir + "techedit.aspx");
-		var a = entry.Frame("frame_a");
-		var c = entry.Frame("frame_c");
-		Assert.Equal(200, a.Status);
-		var f = c.Form();
+		var r = new Routing { A = entry.Frame("frame_a"), C = entry.Frame("frame_c"), D = entry.Frame("frame_d"), E = entry.Frame("frame_e") };
+		Assert.Equal(200, r.A.Status);
+		var f = r.C.Form();
 		f["txtMaterielNumber"] = item;
-		c = PostTo(f, "techedit_c.aspx?entered=1");
-		Assert.Equal(200, c.Status);
-		return (entry, a, c);
+		r.C = PostTo(f, "techedit_c.aspx?entered=1");
+		Assert.Equal(200, r.C.Status);
+		if (r.C.HasScript("techedit_d"))
+			r.D = r.D.Form().Submit();
+		return r;
 	}
 
 	/// <summary>增加 on frame_a: frame_c then makes frame_d show the input row and frame_e the tool rows;
 	/// 保存退出 saves the operation (frame_d), then frame_d submits frame_e, which saves the tool.</summary>
-	Page AddOperation(Page entry, Page a, Page c, string opNo, string people, string tool = null)
+	Page AddOperation(Routing t, string opNo, string people, string tool = null)
 	{
-		var d = entry.Frame("frame_d");
-		var e = entry.Frame("frame_e");
+		Page a = t.A, c = t.C, d = t.D, e = t.E;
 		var r = a.Form().Toolbar("Toolbar1", "btnAdd");
 		Assert.True(r.HasScript("techedit_c"), string.Join("\n", r.Scripts));
 		c = c.Form().Submit();
@@ -89,12 +92,12 @@ public class StandardRoutingTests
 		if (fx.Scalar<int>("SELECT COUNT(*) FROM 工艺路线_工具编号 WHERE 工具编号 = 'RTT-1'") == 0)
 			fx.Execute("INSERT INTO 工艺路线_工具编号 (工具编号, 工具名称, 工具规格) VALUES ('RTT-1', N'车刀', '25x25')");
 		var b = fx.Login();
-		var (entry, a, c) = OpenRouting(b, "RT-100");
-		Assert.True(c.HasScript("是否增加工艺"), c.Html);
+		var t = OpenRouting(b, "RT-100");
+		Assert.True(t.C.HasScript("是否增加工艺"), t.C.Html);
 
-		var saved = AddOperation(entry, a, c, "10", "2", "RTT-1");
+		var saved = AddOperation(t, "10", "2", "RTT-1");
 		Assert.True(saved.Alerts.Count == 0, string.Join(" | ", saved.Alerts));
-		AddOperation(entry, a, c, "20", "1");
+		AddOperation(t, "20", "1");
 		Assert.Equal(2, Operations("RT-100"));
 		Assert.Equal("RTT-1", fx.Scalar<string>("SELECT t.工具编号 FROM 工艺路线_工序工具 t, 工艺路线_工艺文件 p WHERE p.自动编号 = t.相关工序 AND p.物料编号 = 'RT-100' AND p.工序号 = 10").Trim());
 		var row = fx.Query("SELECT 工序号, 工作中心编号, 配备人数, 单件工时 FROM 工艺路线_工艺文件 WHERE 物料编号 = 'RT-100' ORDER BY 工序号").Rows[0];
@@ -108,11 +111,9 @@ public class StandardRoutingTests
 		SeedItem("RT-200", "P");
 		SeedItem("RT-201");
 		var b = fx.Login();
-		var (_, _, c) = OpenRouting(b, "RT-200");
-		Assert.True(c.HasScript("不是自制件"), c.Html);
+		Assert.True(OpenRouting(b, "RT-200").C.HasScript("不是自制件"));
 
-		var (entry, a, c2) = OpenRouting(b, "RT-201");
-		var r = AddOperation(entry, a, c2, "1x", "2");
+		var r = AddOperation(OpenRouting(b, "RT-201"), "1x", "2");
 		Assert.Contains("输入的工序号类型(不在0-9范围)有误，请重新输入！", r.Alerts);
 		Assert.Equal(0, Operations("RT-201"));
 	}
@@ -128,10 +129,10 @@ public class StandardRoutingTests
 	{
 		SeedRouting("RT-300", "M");
 		var b = fx.Login();
-		var (_, a, c) = OpenRouting(b, "RT-300");
-		var r = a.Form().Toolbar("Toolbar1", "btnDelete");
+		var t = OpenRouting(b, "RT-300");
+		var r = t.A.Form().Toolbar("Toolbar1", "btnDelete");
 		Assert.True(r.HasScript("techedit_c"), string.Join("\n", r.Scripts));
-		c = c.Form().Submit();
+		var c = t.C.Form().Submit();
 		Assert.True(c.HasScript("techedit_c.aspx?Del111=OK"), string.Join("\n", c.Scripts));
 		Assert.Equal(1, Operations("RT-300"));
 		PostTo(c.Form(), "techedit_c.aspx?Del111=OK");
@@ -173,6 +174,39 @@ public class StandardRoutingTests
 	}
 
 	static int RowIndexOf(Page grid, string item) => Jobs.RowIndex(grid, "物料编号", item);
+
+	[Fact]
+	public void Routing_maintenance_edits_a_chosen_operation()
+	{
+		SeedRouting("RT-400", "M");
+		var b = fx.Login();
+		var t = OpenRouting(b, "RT-400");
+		Page a = t.A, c = t.C, d = t.D;
+		int row = Jobs.RowIndex(d, "工序号", "10");
+		Assert.True(row >= 0, d.Text);
+		var f = d.Form();
+		f["DataGridPro1_iMouseClickedRowIndex"] = row.ToString();
+		f["DataGridPro1_bCtrl"] = "false";
+		f["DataGridPro1_bShift"] = "false";
+		d = f.Submit();
+		Assert.True(d.HasScript("techedit_c"), d.Text);
+		c = c.Form().Submit();
+		a = a.Form().Submit();
+
+		var r = a.Form().Toolbar("Toolbar1", "btnEdit");
+		Assert.True(r.HasScript("techedit_c"), string.Join("\n", r.Scripts));
+		c = c.Form().Submit();
+		Assert.True(c.HasScript("techedit_d"), c.Text + string.Join("\n", c.Scripts));
+		d = d.Form().Submit();
+		Assert.True(d.Html.Contains("name=\"xxx7\""), d.Text + string.Join("\n", d.Scripts));
+		a = a.Form().Submit();
+		f = d.Form();
+		f["xxx7"] = "5";
+		Assert.True(a.Form().Toolbar("Toolbar2", "btnSaveExit").HasScript("techedit_d"));
+		var saved = f.Submit();
+		Assert.True(saved.Alerts.Count == 0, string.Join(" | ", saved.Alerts));
+		Assert.Equal(5, fx.Scalar<int>("SELECT 配备人数 FROM 工艺路线_工艺文件 WHERE 物料编号 = 'RT-400' AND 工序号 = 10"));
+	}
 
 	[Fact]
 	public void Routing_query_lists_the_routings_of_a_range_of_items()
