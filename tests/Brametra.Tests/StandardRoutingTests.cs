@@ -50,38 +50,44 @@ public class StandardRoutingTests
 		return r;
 	}
 
-	/// <summary>增加 on frame_a: frame_c then makes frame_d show the input row and frame_e the tool rows;
-	/// 保存退出 saves the operation (frame_d), then frame_d submits frame_e, which saves the tool.</summary>
+	/// <summary>增加 on frame_a: frame_c then makes frame_d show the input row and frame_e the tool rows.</summary>
+	static void StartAdd(Routing t)
+	{
+		var r = t.A.Form().Toolbar("Toolbar1", "btnAdd");
+		Assert.True(r.HasScript("techedit_c"), string.Join("\n", r.Scripts));
+		t.C = t.C.Form().Submit();
+		Assert.True(t.C.HasScript("techedit_d") && t.C.HasScript("techedit_e"), t.C.Html);
+		t.D = t.D.Form().Submit();
+		Assert.True(t.D.Html.Contains("name=\"yyy0\""), t.D.Text + string.Join("\n", t.D.Scripts));
+		t.E = t.E.Form().Submit();
+		t.A = t.A.Form().Submit();
+	}
+
+	/// <summary>The input row filled and 保存退出: frame_d saves the operation, then submits frame_e,
+	/// which saves the tool.</summary>
 	Page AddOperation(Routing t, string opNo, string people, string tool = null)
 	{
-		Page a = t.A, c = t.C, d = t.D, e = t.E;
-		var r = a.Form().Toolbar("Toolbar1", "btnAdd");
-		Assert.True(r.HasScript("techedit_c"), string.Join("\n", r.Scripts));
-		c = c.Form().Submit();
-		Assert.True(c.HasScript("techedit_d") && c.HasScript("techedit_e"), c.Html);
-		d = d.Form().Submit();
-		Assert.True(d.Html.Contains("name=\"yyy0\""), d.Text + string.Join("\n", d.Scripts));
-		e = e.Form().Submit();
-		a = a.Form().Submit();
-		var f = d.Form();
+		StartAdd(t);
+		var f = t.D.Form();
 		f["yyy0"] = opNo;
 		f.Select("yyy2", "车削");
 		f["yyy5"] = "RTC";
 		f["yyy7"] = people;
 		f["yyy8"] = "0.5";
 		f["yyy9"] = "1.5";
-		var s = a.Form().Toolbar("Toolbar2", "btnSaveExit");
+		var s = t.A.Form().Toolbar("Toolbar2", "btnSaveExit");
 		Assert.True(s.HasScript("techedit_d"), string.Join("\n", s.Scripts));
 		var saved = f.Submit();
 		if (tool != null)
 		{
 			Assert.True(saved.HasScript("techedit_e"), saved.Text);
-			var fe = e.Form();
+			var fe = t.E.Form();
 			fe["eee00"] = "1";
 			fe["eee01"] = tool;
 			var te = fe.Submit();
 			Assert.True(te.Alerts.Count == 0, string.Join(" | ", te.Alerts));
 		}
+		t.A = t.A.Form().Submit();
 		return saved;
 	}
 
@@ -206,6 +212,42 @@ public class StandardRoutingTests
 		var saved = f.Submit();
 		Assert.True(saved.Alerts.Count == 0, string.Join(" | ", saved.Alerts));
 		Assert.Equal(5, fx.Scalar<int>("SELECT 配备人数 FROM 工艺路线_工艺文件 WHERE 物料编号 = 'RT-400' AND 工序号 = 10"));
+	}
+
+	[Fact]
+	public void Matrix_dialog_puts_the_chosen_options_into_a_new_operation()
+	{
+		SeedItem("RTM-1");
+		fx.Execute("DELETE FROM 物料档案_设计档案 WHERE 物料编号 = 'RTM-1'");
+		fx.Execute("INSERT INTO 物料档案_设计档案 (物料编号, 矩阵父项, 产品系列) VALUES ('RTM-1', 1, '91')");
+		foreach (var (no, name) in new[] { ("91", "箱体系列"), ("910001", "颜色"), ("910001000001", "红色"), ("910001000002", "蓝色") })
+			if (fx.Scalar<int>("SELECT COUNT(*) FROM 特征选项_选项编号 WHERE 选项编号 = @n", ("@n", no)) == 0)
+				fx.Execute("INSERT INTO 特征选项_选项编号 (选项编号, 选项名称) VALUES (@n, @m)", ("@n", no), ("@m", name));
+		var b = fx.Login();
+		var t = OpenRouting(b, "RTM-1");
+		StartAdd(t);
+		Assert.Contains("matrix()", t.D.Html);
+
+		// the 选择选项 cell's matrix() opens matrix_dialog: the options of the item's series, 保存
+		var m = t.D.Get("matrix_dialog.aspx").Frame("frame_dialog");
+		var top = m.Frame("frame_top");
+		var main = m.Frame("frame_main");
+		var leaf = System.Text.RegularExpressions.Regex.Match(main.Html, "text=\"910001000001 红色\".*?name=\"TreeView1_chk\" value=\"([0-9.]+)\"", System.Text.RegularExpressions.RegexOptions.Singleline);
+		Assert.True(leaf.Success, main.Text);
+		Assert.True(top.Form().Toolbar("Toolbar1", "btnSave").HasScript("matrix_main"));
+		var f = main.Form();
+		f.Check("TreeView1_chk", true, leaf.Groups[1].Value);
+		Assert.True(Jobs.Returned(f.Submit()));
+
+		// the dialog returned: frame_d shows the options in 产品配制 and saves them with the operation
+		t.D = t.D.Form().Submit();
+		f = t.D.Form();
+		Assert.Equal("红色", f["yyy14"]);
+		f["yyy0"] = "10";
+		f.Select("yyy2", "车削");
+		t.A.Form().Toolbar("Toolbar2", "btnSaveExit");
+		Assert.True(f.Submit().Alerts.Count == 0);
+		Assert.Equal("红色", fx.Scalar<string>("SELECT 产品配制 FROM 工艺路线_工艺文件 WHERE 物料编号 = 'RTM-1'").Trim());
 	}
 
 	[Fact]
