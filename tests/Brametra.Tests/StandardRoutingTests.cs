@@ -273,6 +273,25 @@ public class StandardRoutingTests
 	}
 
 	[Fact]
+	public void Operation_category_dialog_sets_the_categories_of_the_query()
+	{
+		var b = fx.Login();
+		var j = Jobs.Open(b, Group, Dir + "techquery.aspx");
+		var middle = j.Entry.Frame("frame_middle");
+		var d = middle.Get("txtGXFL_dialog.aspx").Frame("frame_dialog");
+		var f = d.Form();
+		foreach (var box in new[] { "CheckBoxS", "CheckBoxP", "CheckBoxM" })
+			f.Check(box, false);
+		Assert.Contains("您还没有选择工序分类!", f.Toolbar("Toolbar1", "btnOK").Alerts);
+
+		f = d.Form();
+		f.Check("CheckBoxP", false);
+		Assert.True(Jobs.Returned(f.Toolbar("Toolbar1", "btnOK")));
+		var m = middle.Form().Submit();
+		Assert.Equal("S-准备,M-制造", m.Form()["txtGXFL"]);
+	}
+
+	[Fact]
 	public void Routing_check_lists_made_items_lacking_an_operation_type()
 	{
 		SeedItem("RTC-1");
