@@ -3,7 +3,7 @@
 <!DOCTYPE HTML PUBLIC "-//W3C//DTD HTML 4.0 Transitional//EN" >
 <HTML>
 	<HEAD>
-		<title>techedit_search_frame</title>
+		<title>搜索</title>
 		<meta name="GENERATOR" content="Microsoft Visual Studio .NET 7.1">
 		<meta name="CODE_LANGUAGE" content="C#">
 		<meta name="vs_defaultClientScript" content="JavaScript">
@@ -11,12 +11,15 @@
 	</HEAD>
 	<body leftMargin="0" topMargin="0" MS_POSITIONING="FlowLayout">
 		<form id="techedit_search_frame" method="post" runat="server">
-			<asp:TextBox id="txtSearch" runat="server"></asp:TextBox>
-			<asp:Label id="Label1" runat="server"></asp:Label>
 			<iewc:Toolbar id="Toolbar1" runat="server" Width="100%">
-				<iewc:ToolbarButton id="btnCancel" Text="取消" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
 				<iewc:ToolbarButton id="btnOK" Text="确定" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
+				<iewc:ToolbarSeparator></iewc:ToolbarSeparator>
+				<iewc:ToolbarButton id="btnCancel" Text="取消" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
 			</iewc:Toolbar>
+			<div style="PADDING: 6px; FONT-SIZE: 9pt">
+				<asp:Label id="Label1" runat="server">搜索内容</asp:Label>
+				<asp:TextBox id="txtSearch" runat="server" Width="140px"></asp:TextBox>
+			</div>
 		</form>
 	</body>
 </HTML>

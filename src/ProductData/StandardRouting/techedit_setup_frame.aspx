@@ -3,7 +3,7 @@
 <!DOCTYPE HTML PUBLIC "-//W3C//DTD HTML 4.0 Transitional//EN" >
 <HTML>
 	<HEAD>
-		<title>techedit_setup_frame</title>
+		<title>设置</title>
 		<meta name="GENERATOR" content="Microsoft Visual Studio .NET 7.1">
 		<meta name="CODE_LANGUAGE" content="C#">
 		<meta name="vs_defaultClientScript" content="JavaScript">
@@ -11,22 +11,28 @@
 	</HEAD>
 	<body leftMargin="0" topMargin="0" MS_POSITIONING="FlowLayout">
 		<form id="techedit_setup_frame" method="post" runat="server">
-			<asp:Button id="btnDown" runat="server" Text="btnDown"></asp:Button>
-			<asp:Button id="btnUp" runat="server" Text="btnUp"></asp:Button>
-			<asp:Button id="btnAdd" runat="server" Text="增加"></asp:Button>
-			<asp:ListBox id="lstShow" runat="server"></asp:ListBox>
-			<asp:ListBox id="lstAll" runat="server"></asp:ListBox>
-			<asp:Label id="Label2" runat="server"></asp:Label>
-			<asp:Label id="Label1" runat="server"></asp:Label>
-			<asp:Button id="btnAddAll" runat="server" Text="btnAddAll"></asp:Button>
-			<asp:Button id="btnRemoveAll" runat="server" Text="btnRemoveAll"></asp:Button>
-			<asp:Button id="btnRemove" runat="server" Text="btnRemove"></asp:Button>
-			<asp:Label id="Label3" runat="server"></asp:Label>
-			<asp:DropDownList id="DropDownList1" runat="server"></asp:DropDownList>
 			<iewc:Toolbar id="Toolbar1" runat="server" Width="100%">
+				<iewc:ToolbarButton id="btnSave" Text="确定" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
+				<iewc:ToolbarSeparator></iewc:ToolbarSeparator>
 				<iewc:ToolbarButton id="btnExit" Text="退出" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
-				<iewc:ToolbarButton id="btnSave" Text="保存" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
 			</iewc:Toolbar>
+			<TABLE id="Table1" cellSpacing="4" cellPadding="0" border="0">
+				<TR>
+					<TD><asp:Label id="Label1" runat="server">可选字段</asp:Label></TD>
+					<TD></TD>
+					<TD><asp:Label id="Label2" runat="server">显示字段</asp:Label></TD>
+					<TD></TD>
+				</TR>
+				<TR>
+					<TD><asp:ListBox id="lstAll" runat="server" SelectionMode="Multiple" Rows="9" Width="120px"></asp:ListBox></TD>
+					<TD align="center"><asp:Button id="btnAdd" runat="server" Text="&gt;" Width="36px"></asp:Button><BR><asp:Button id="btnAddAll" runat="server" Text="&gt;&gt;" Width="36px"></asp:Button><BR><asp:Button id="btnRemove" runat="server" Text="&lt;" Width="36px"></asp:Button><BR><asp:Button id="btnRemoveAll" runat="server" Text="&lt;&lt;" Width="36px"></asp:Button></TD>
+					<TD><asp:ListBox id="lstShow" runat="server" SelectionMode="Multiple" Rows="9" Width="120px"></asp:ListBox></TD>
+					<TD align="center"><asp:Button id="btnUp" runat="server" Text="上移"></asp:Button><BR><asp:Button id="btnDown" runat="server" Text="下移"></asp:Button></TD>
+				</TR>
+				<TR>
+					<TD colSpan="4"><asp:Label id="Label3" runat="server">排序字段</asp:Label><asp:DropDownList id="DropDownList1" runat="server" Width="120px"></asp:DropDownList></TD>
+				</TR>
+			</TABLE>
 		</form>
 	</body>
 </HTML>
