@@ -12,7 +12,7 @@
 		<frame id="frame_top" name="frame_top" src="techedit_c_txtDbl_top.aspx" frameBorder="0" scrolling="no">
 		<frameset cols="160,*" frameSpacing="0" frameBorder="0" border="0">
 			<frame id="frame_left" name="frame_left" src="techedit_c_txtDbl_left.aspx" frameBorder="0" scrolling="auto">
-			<frame id="frame_main" name="frame_main" src="techedit_c_txtDbl_main.aspx" frameBorder="0" scrolling="auto">
+			<frame id="frame_main" name="frame_main" src="techedit_c_txtDbl_main.aspx?xID=&amp;xName=" frameBorder="0" scrolling="auto">
 		</frameset>
 	</frameset>
 </HTML>
