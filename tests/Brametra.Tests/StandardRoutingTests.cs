@@ -251,6 +251,33 @@ public class StandardRoutingTests
 	}
 
 	[Fact]
+	public void Routing_copy_gives_another_made_item_the_same_operations()
+	{
+		SeedRouting("RT-700", "M");
+		fx.Execute("INSERT INTO 工艺路线_工艺文件 (物料编号, 工序号, 工序类型, 工序名称) VALUES ('RT-700', 20, 'M', N'铣削')");
+		SeedItem("RT-701");
+		SeedItem("RT-702", "P");
+		var b = fx.Login();
+		var t = OpenRouting(b, "RT-700");
+		t.A.Form().Toolbar("Toolbar1", "btnCopy");
+		var c = t.C.Form().Submit();
+		Assert.True(c.HasScript("techedit_copy_dialog.aspx"), string.Join("\n", c.Scripts));
+		var copy = c.Get("techedit_copy_dialog.aspx").Frame("main");
+		Assert.Equal("RT-700", copy.Form()["TextBox2"]);
+
+		var f = copy.Form();
+		f["TextBox1"] = "RT-702";
+		Assert.Contains("您所添入的物料编号的物料不是自制件！", f.Toolbar("Toolbar1", "btnSave").Alerts);
+
+		f = copy.Form();
+		f["TextBox1"] = "RT-701";
+		var r = f.Toolbar("Toolbar1", "btnSave");
+		Assert.True(r.HasScript("techedit_copy_frame"), string.Join("\n", r.Scripts));
+		r.Form().Submit();
+		Assert.Equal(2, Operations("RT-701"));
+	}
+
+	[Fact]
 	public void Routing_query_lists_the_routings_of_a_range_of_items()
 	{
 		SeedRouting("RTQ-1", "M");

@@ -2,7 +2,7 @@
 <!DOCTYPE HTML PUBLIC "-//W3C//DTD HTML 4.0 Transitional//EN" >
 <HTML>
 	<HEAD>
-		<title>techedit_c</title>
+		<title>工艺路线维护</title>
 		<meta name="GENERATOR" content="Microsoft Visual Studio .NET 7.1">
 		<meta name="CODE_LANGUAGE" content="C#">
 		<meta name="vs_defaultClientScript" content="JavaScript">
@@ -29,9 +29,13 @@
 	</HEAD>
 	<body leftMargin="0" topMargin="0" MS_POSITIONING="FlowLayout">
 		<form id="techedit_c" method="post" runat="server">
-			<asp:Label id="Label1" runat="server"></asp:Label>
-			<asp:Panel id="Panel1" runat="server"></asp:Panel>
-			<asp:TextBox id="txtMaterielNumber" runat="server"></asp:TextBox>
+			<table cellSpacing="2" cellPadding="0" border="0" style="FONT-SIZE: 9pt">
+				<tr>
+					<td vAlign="top"><asp:Label id="Label1" runat="server">物料编号</asp:Label></td>
+					<td vAlign="top"><asp:TextBox id="txtMaterielNumber" runat="server" ToolTip="输入物料编号后回车，或双击选择物料"></asp:TextBox></td>
+					<td vAlign="top"><asp:Panel id="Panel1" runat="server"></asp:Panel></td>
+				</tr>
+			</table>
 		</form>
 	</body>
 </HTML>

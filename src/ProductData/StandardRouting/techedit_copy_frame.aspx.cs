@@ -607,7 +607,7 @@ namespace brametra.ProductData.StandardRouting
 			}
 			if (sender.ToString() == "ToolbarButton - btnHelp") 
 			{
-                string path=Server.MapPath("\\brametra")+"\\help\\ProductData\\StandardRouting\\techedit.htm";
+                string path=Server.MapPath(Request.ApplicationPath)+"\\help\\ProductData\\StandardRouting\\techedit.htm";
 				if (System.IO.File.Exists(path))
 				{
 					JSUtil.OpenIEWindowRight(this,"../../help/ProductData/StandardRouting/techedit.htm",250);
