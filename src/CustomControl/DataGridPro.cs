@@ -318,10 +318,12 @@ namespace brametra.CustomControl
 			DataTable dt = ToDataTable(theDataGrid.DataSource, theDataGrid.DataMember);
 			if (dt != null)
 			{
-				// 绑定的 DataView 留作数据源：调用者绑定后还把 DataSource 当 DataView 读（techedit_d 增加行）
+				// 页面绑定后会把 DataSource 当作 DataView 读回（增加行），DataView 保留原样
 				if (!(theDataGrid.DataSource is DataView))
+				{
 					theDataGrid.DataSource = dt;
-				theDataGrid.DataMember = "";
+					theDataGrid.DataMember = "";
+				}
 				ViewState["SourceTable"] = dt;
 				if (theDataGrid.AllowPaging)
 				{

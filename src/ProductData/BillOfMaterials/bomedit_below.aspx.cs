@@ -495,7 +495,7 @@ namespace brametra.ProductData.BillOfMaterials
 		private void SaveChildItem()
 		{
 			//产品_结构文件
-			if(Session["ShowFields"]==null)
+			if(Session["ShowFields_Below"]==null)
 			{
 				JSUtil.Alert(this,"显示字段为空！");
 				return ;
@@ -803,6 +803,80 @@ namespace brametra.ProductData.BillOfMaterials
 		/// Adds a blank row to the end of the grid and renders it as input controls named text{i}.
 		/// Defaults are 2001-01-01 for the valid-from date and 2029-01-01 for the valid-to date.
 		/// </summary>
+		/// <summary>
+		/// 搜索（Search：只留下有一格含 EventArg 的子项）、筛选（Filter：EventArg 是 DataView 的筛选
+		/// 条件）或全部（ShowAll）显示当前父项的子项，与本模块其它列表页面的做法相同。
+		/// </summary>
+		private void ShowFound(string strEvent)
+		{
+			if(Session["bomid"]==null || ShowAll()==-1)
+				return;
+			if(strEvent=="Filter" && Session["EventArg"]!=null)
+			{
+				DataView dataview=(DataView)this.DataGridPro1.DataSource;
+				dataview.RowFilter=Session["EventArg"].ToString();
+				this.DataGridPro1.DataSource=dataview;
+				this.DataGridPro1.DataBind();
+				BindMsgData();
+			}
+			else if(strEvent=="Search" && Session["EventArg"]!=null)
+			{
+				string strSearch=Session["EventArg"].ToString().Replace("''","'");
+				for(int i=0;i<DataGridPro1.theDataGrid.Items.Count;i++)
+				{
+					bool bFound=false;
+					for(int j=0;j<DataGridPro1.theDataGrid.Items[i].Cells.Count;j++)
+						if(DataGridPro1.theDataGrid.Items[i].Cells[j].Text.IndexOf(strSearch)!=-1)
+							bFound=true;
+					DataGridPro1.theDataGrid.Items[i].Visible=bFound;
+				}
+			}
+		}
+
+		/// <summary>
+		/// 清除（Delete：父项的全部子项）或删除子项（DeletePart：列表中选中的子项）。父项是
+		/// bomedit_main1 交来的 ParentIdofMateriel；bomedit_top 已经让用户确认过。
+		/// </summary>
+		private void DeleteChildItem(string strEvent)
+		{
+			if(Session["ParentIdofMateriel"]!=null)
+				Session["bomid"]=Session["ParentIdofMateriel"].ToString();
+			if(Session["bomid"]==null)
+				return;
+			SqlCommand cmd=new SqlCommand();
+			cmd.Connection=this.sqlConnection1;
+			cmd.Parameters.AddWithValue("@bomid",Session["bomid"].ToString());
+			cmd.CommandText="delete from 产品结构_结构文件 where 父项编号=@bomid";
+			string strChildren="";
+			if(strEvent=="DeletePart")
+			{
+				string[] strIDs=(string[])Session["DataGridSelection_Below"];
+				if(strIDs==null || strIDs.Length==0)
+				{
+					JSUtil.Alert(this,"请选择子项后再进行删除！");
+					return;
+				}
+				string strIn="";
+				for(int i=0;i<strIDs.Length;i++)
+				{
+					strIn+=(i==0?"":",")+"@child"+i.ToString();
+					strChildren+=(i==0?"":",")+Server.HtmlDecode(strIDs[i]).Trim();
+					cmd.Parameters.AddWithValue("@child"+i.ToString(),Server.HtmlDecode(strIDs[i]).Trim());
+				}
+				cmd.CommandText+=" and 子项编号 in ("+strIn+")";
+			}
+			this.sqlConnection1.Open();
+			cmd.ExecuteNonQuery();
+			this.sqlConnection1.Close();
+			DBUtil.WriteLog(Session["uid"].ToString(),Request.UserHostAddress,69,null,string.Format("删除子项成功！（{0}：{1}）",Session["bomid"].ToString(),strEvent=="Delete"?"全部":strChildren));
+			Session.Remove("DataGridSelection_Below");
+			if(ShowAll()==-1)
+			{
+				DataGridPro1.DataSource=null;
+				DataGridPro1.DataBind();
+			}
+		}
+
 		private void AddChildItem()
 		{
 			if(Session["bomid"]!=null)
@@ -938,6 +1012,9 @@ namespace brametra.ProductData.BillOfMaterials
 		private string get_IdName(string strAutoID)
 		{
 			string strAutoName=null;
+			// a child with no operation (相关工序 empty) has no name; '' is no uniqueidentifier
+			if(strAutoID==null || strAutoID.Trim()=="")
+				return strAutoName;
 			SqlCommand cmd=new SqlCommand();
 			cmd.Connection=sqlConnection1;
 			sqlConnection1.Close();
@@ -989,7 +1066,7 @@ namespace brametra.ProductData.BillOfMaterials
 		private void SaveEditItem()
 		{
 			//产品_结构文件
-			if(Session["ShowFields"]==null)
+			if(Session["ShowFields_Below"]==null)
 			{
 				JSUtil.Alert(this,"显示字段为空！");
 				return ;
@@ -1261,6 +1338,27 @@ namespace brametra.ProductData.BillOfMaterials
                 Response.Redirect(Request.ApplicationPath + "/PleaseLogin.aspx");
                 Response.End();
             }
+			// In 产品结构维护 this page is frame_main2 (bomedit_main2): bomedit_main1 hands the
+			// parent over as SelectChild, bomedit_top asks to save with SaveExit / SaveContinue and
+			// ends adding or editing with Exit.
+			if(Session["SelectChild"]!=null)
+			{
+				Session["bomid"]=Session["SelectChild"].ToString();
+				Session.Remove("SelectChild");
+			}
+			if(Session["SaveExit"]!=null || Session["SaveContinue"]!=null)
+			{
+				Session["Save"]=(Session["Event"]!=null && Session["Event"].ToString()=="Edit") ? "IsEdit" : "IsAdd";
+				if(Session["SaveExit"]!=null)
+					Session["Event"]=null;
+				Session.Remove("SaveExit");
+				Session.Remove("SaveContinue");
+			}
+			if(Session["Exit"]!=null)
+			{
+				Session["Event"]=null;
+				Session.Remove("Exit");
+			}
 			// A pending save runs before anything else so the grid is rebuilt from the stored rows
 			// once the insert or update has gone through.
 			if(Session["Save"]!=null)
@@ -1317,6 +1415,11 @@ namespace brametra.ProductData.BillOfMaterials
 					}
 					case "Edit":
 					{
+						// 产品结构维护 edits the child chosen in this list, under the parent bomedit_main1 hands over
+						if(Session["ParentIdofMateriel"]!=null)
+							Session["bomid"]=Session["ParentIdofMateriel"].ToString();
+						if(Session["DataGridSelection_Below"]!=null)
+							Session["EventArg"]=Server.HtmlDecode(((string[])Session["DataGridSelection_Below"])[0]).Trim();
 						EditChildItem(Session["EventArg"].ToString());
 						break;
 					}
@@ -1324,6 +1427,21 @@ namespace brametra.ProductData.BillOfMaterials
 					{
 						Session["Event"]=null;
 						Print(DataGridPro1.theDataGrid);
+						break;
+					}
+					case "ShowAll":
+					case "Search":
+					case "Filter":
+					{
+						ShowFound(Session["Event"].ToString());
+						Session["Event"]=null;
+						break;
+					}
+					case "Delete":
+					case "DeletePart":
+					{
+						DeleteChildItem(Session["Event"].ToString());
+						Session["Event"]=null;
 						break;
 					}
 					case "Output":
