@@ -220,9 +220,17 @@ public class StandardRoutingTests
 		SeedItem("RTM-1");
 		fx.Execute("DELETE FROM 物料档案_设计档案 WHERE 物料编号 = 'RTM-1'");
 		fx.Execute("INSERT INTO 物料档案_设计档案 (物料编号, 矩阵父项, 产品系列) VALUES ('RTM-1', 1, '91')");
+		// matrix_main1 codes options 2-6-12; the rows go again at the end, as the option pages of the
+		// feature module code them by parameter 234
 		foreach (var (no, name) in new[] { ("91", "箱体系列"), ("910001", "颜色"), ("910001000001", "红色"), ("910001000002", "蓝色") })
 			if (fx.Scalar<int>("SELECT COUNT(*) FROM 特征选项_选项编号 WHERE 选项编号 = @n", ("@n", no)) == 0)
 				fx.Execute("INSERT INTO 特征选项_选项编号 (选项编号, 选项名称) VALUES (@n, @m)", ("@n", no), ("@m", name));
+		try { ChooseMatrixOption(); }
+		finally { fx.Execute("DELETE FROM 特征选项_选项编号 WHERE 选项编号 LIKE '91%'"); }
+	}
+
+	void ChooseMatrixOption()
+	{
 		var b = fx.Login();
 		var t = OpenRouting(b, "RTM-1");
 		StartAdd(t);
