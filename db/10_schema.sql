@@ -1280,6 +1280,7 @@ GO
 
 CREATE TABLE [协同办公_排班设置] (
 	[排班设置编号] nvarchar(20) NULL,
+	[排班名称] nvarchar(50) NULL,
 	[上下班登记类型1] nvarchar(50) NULL,
 	[上下班登记类型2] nvarchar(50) NULL,
 	[上下班登记类型3] nvarchar(50) NULL,
@@ -2772,7 +2773,7 @@ CREATE TABLE [协同办公_规章制度] (
 GO
 
 CREATE TABLE [协同办公_论坛编号] (
-	[父项编号] nvarchar(20) NULL,
+	[父项编号] int NULL,
 	[编号] int IDENTITY(1,1) NOT NULL,
 	[名称] nvarchar(100) NULL,
 	CONSTRAINT [PK_协同办公_论坛编号] PRIMARY KEY ([编号])
@@ -3264,6 +3265,7 @@ GO
 
 CREATE TABLE [协同办公_邮编区号] (
 	[省份] nvarchar(50) NULL,
+	[地区名称] nvarchar(50) NULL,
 	[区号] nvarchar(20) NULL,
 	[邮政编码] nvarchar(20) NULL
 )
