@@ -553,7 +553,7 @@ namespace brametra.Office.SysManage
 			}	
 			else if(sender.ToString() == "ToolbarButton - btnSecretHelp")
 			{
-				if(System.IO.File.Exists(Server.MapPath(@"\brametra") + @"\help\Office\SysManage\documentparametersetting.htm"))
+				if(System.IO.File.Exists(Server.MapPath(Request.ApplicationPath) + @"\help\Office\SysManage\documentparametersetting.htm"))
 				{
 					JSUtil.OpenIEWindowRight(this,"../../help/Office/SysManage/documentparametersetting.htm",250);
 				}

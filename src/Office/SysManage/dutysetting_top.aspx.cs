@@ -179,7 +179,7 @@ namespace brametra.Office.SysManage
 			if(sender.ToString() == "ToolbarButton - btnHelp")
 			{
 				// A static help file is used first; otherwise help is looked up in the database.
-				string strPath = Server.MapPath("\\brametra");
+				string strPath = Server.MapPath(Request.ApplicationPath);
 				if(File.Exists(strPath+ "\\help\\" +  "Office\\SysManage\\dutysetting.htm"))
 					JSUtil.OpenIEWindowRight(this,"../../help/Office/SysManage/dutysetting.htm",250);
 				else

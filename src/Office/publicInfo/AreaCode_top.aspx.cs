@@ -104,7 +104,7 @@ namespace brametra.Office.publicInfo {
 					JSUtil.SubmitForm(this, "parent.frames[\"frame_main\"].AreaCode_main", "AreaCode_main.aspx?Event=ShowAll");
 				}
 			}else if(sender.ToString() == "ToolbarButton - btnHelp"){
-				if (System.IO.File.Exists(Server.MapPath("\\brametra") + "\\help\\Office\\publicInfo\\AreaCode.htm")) {
+				if (System.IO.File.Exists(Server.MapPath(Request.ApplicationPath) + "\\help\\Office\\publicInfo\\AreaCode.htm")) {
 					JSUtil.OpenIEWindowRight(this, "../../help/Office/publicInfo/AreaCode.htm", 250);
 				} else {
 					if (DBUtil.IsHelpExists("Office/publicInfo/AreaCode.aspx")) {

@@ -144,7 +144,7 @@ namespace brametra.Office.publicInfo
 			if(sender.ToString() == "ToolbarButton - btnHelp")
 			{
 				//现有目录/brametra/help/目录名/文件名 这种结构来寻找
-				if (System.IO.File.Exists( this.Server.MapPath("\\brametra") + "\\help\\Office\\publicInfo\\PhoneCode.htm"))
+				if (System.IO.File.Exists( this.Server.MapPath(Request.ApplicationPath) + "\\help\\Office\\publicInfo\\PhoneCode.htm"))
 				{
 					JSUtil.OpenIEWindowRight(this,"../../help/Office/publicInfo/PhoneCode.htm",250);
 				}

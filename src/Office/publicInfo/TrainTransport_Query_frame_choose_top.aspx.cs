@@ -173,7 +173,7 @@ public class TrainTransport_Query_frame_choose_top : System.Web.UI.Page
 		{
 			// A static help page is tried first, then a help entry in the database, and an alert
 			// is shown only when neither exists.
-			if(System.IO.File.Exists(Server.MapPath("\\brametra") + "\\help\\Office\\publicInfo\\TrainTransport_Query_frame_choose.htm"))
+			if(System.IO.File.Exists(Server.MapPath(Request.ApplicationPath) + "\\help\\Office\\publicInfo\\TrainTransport_Query_frame_choose.htm"))
 			{
 				JSUtil.OpenIEWindowRight(this,"../../help/Office/publicInfo/TrainTransport_Query_frame_choose.htm",250);
 			}

@@ -64,7 +64,7 @@ public class TrainTransport_top : System.Web.UI.Page
 
 		if (sender.ToString()=="ToolbarButton - btnHelp") //帮助
 		{
-			if(System.IO.File.Exists(Server.MapPath("\\brametra") + "\\help\\Office\\publicInfo\\TrainTransport.htm"))
+			if(System.IO.File.Exists(Server.MapPath(Request.ApplicationPath) + "\\help\\Office\\publicInfo\\TrainTransport.htm"))
 			{
 				JSUtil.OpenIEWindowRight(this,"../../help/Office/publicInfo/TrainTransport.htm",250);
 			}

@@ -184,7 +184,7 @@ namespace brametra.Office.publicInfo
 			}
 			if (sender.ToString() == "ToolbarButton - btnHelp")
 			{
-				if (System.IO.File.Exists(Server.MapPath("\\brametra") + "\\help\\Office\\publicInfo\\buslinequery.htm"))
+				if (System.IO.File.Exists(Server.MapPath(Request.ApplicationPath) + "\\help\\Office\\publicInfo\\buslinequery.htm"))
 				{
 					JSUtil.OpenIEWindowRight(this, "../../help/Office/publicInfo/buslinequery.htm", 250);
 				}

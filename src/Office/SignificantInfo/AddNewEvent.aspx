@@ -1,0 +1,38 @@
+<%@ Page language="c#" Codebehind="AddNewEvent.aspx.cs" AutoEventWireup="false" Inherits="brametra.Office.SignificantInfo.AddNewEvent" %>
+<%@ Register TagPrefix="iewc" Namespace="Microsoft.Web.UI.WebControls" Assembly="Microsoft.Web.UI.WebControls" %>
+<!DOCTYPE HTML PUBLIC "-//W3C//DTD HTML 4.0 Transitional//EN" >
+<HTML>
+	<HEAD>
+		<title>AddNewEvent</title>
+		<meta name="GENERATOR" content="Microsoft Visual Studio .NET 7.1">
+		<meta name="CODE_LANGUAGE" content="C#">
+		<meta name="vs_defaultClientScript" content="JavaScript">
+		<meta name="vs_targetSchema" content="http://schemas.microsoft.com/intellisense/ie5">
+	</HEAD>
+	<body leftMargin="0" topMargin="0" MS_POSITIONING="FlowLayout">
+		<form id="AddNewEvent" method="post" runat="server">
+			<iewc:Toolbar id="Toolbar1" runat="server" Width="100%">
+				<iewc:ToolbarButton id="btnExit" Text="退出" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
+				<iewc:ToolbarButton id="btnSave" Text="保存" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
+				<iewc:ToolbarButton id="btnNext" Text="Next" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
+			</iewc:Toolbar>
+			<asp:Label id="Label4" runat="server"></asp:Label>
+			<asp:Label id="Label2" runat="server"></asp:Label>
+			<asp:Label id="Label3" runat="server"></asp:Label>
+			<asp:Label id="Label9" runat="server"></asp:Label>
+			<asp:TextBox id="txtRemark" runat="server"></asp:TextBox>
+			<asp:Label id="LbeInfo1" runat="server"></asp:Label>
+			<asp:Label id="LbeInfo2" runat="server"></asp:Label>
+			<asp:Label id="LbeInfo3" runat="server"></asp:Label>
+			<span id="fieldset1" runat="server"></span>
+			<span id="fieldset2" runat="server"></span>
+			<asp:TextBox id="txtSubject" runat="server"></asp:TextBox>
+			<asp:TextBox id="txtTime" runat="server"></asp:TextBox>
+			<asp:TextBox id="txtWriter" runat="server"></asp:TextBox>
+			<asp:Label id="Label1" runat="server"></asp:Label>
+			<asp:DropDownList id="ddlGrade" runat="server"></asp:DropDownList>
+			<asp:TextBox id="txtContent" runat="server"></asp:TextBox>
+			<span id="fieldset3" runat="server"></span>
+		</form>
+	</body>
+</HTML>

@@ -1,0 +1,21 @@
+<%@ Page language="c#" Codebehind="ExamineFlowSet_main_add.aspx.cs" AutoEventWireup="false" Inherits="brametra.Office.SysManage.ExamineFlowSet_main_add" %>
+<!DOCTYPE HTML PUBLIC "-//W3C//DTD HTML 4.0 Transitional//EN" >
+<HTML>
+	<HEAD>
+		<title>ExamineFlowSet_main_add</title>
+		<meta name="GENERATOR" content="Microsoft Visual Studio .NET 7.1">
+		<meta name="CODE_LANGUAGE" content="C#">
+		<meta name="vs_defaultClientScript" content="JavaScript">
+		<meta name="vs_targetSchema" content="http://schemas.microsoft.com/intellisense/ie5">
+	</HEAD>
+	<body leftMargin="0" topMargin="0" MS_POSITIONING="FlowLayout">
+		<form id="ExamineFlowSet_main_add" method="post" runat="server">
+			<asp:Label id="Label1" runat="server"></asp:Label>
+			<asp:Label id="Label2" runat="server"></asp:Label>
+			<asp:Label id="Label3" runat="server"></asp:Label>
+			<asp:DropDownList id="DropDownList1" runat="server"></asp:DropDownList>
+			<asp:TextBox id="flowName" runat="server"></asp:TextBox>
+			<textarea id="TEXTAREA1" runat="server"></textarea>
+		</form>
+	</body>
+</HTML>

@@ -1,0 +1,31 @@
+<%@ Page language="c#" Codebehind="documentparametersetting_secretlevelpurview_add.aspx.cs" AutoEventWireup="false" Inherits="brametra.Office.SysManage.documentparametersetting_secretlevelpurview_add" %>
+<%@ Register TagPrefix="iewc" Namespace="Microsoft.Web.UI.WebControls" Assembly="Microsoft.Web.UI.WebControls" %>
+<!DOCTYPE HTML PUBLIC "-//W3C//DTD HTML 4.0 Transitional//EN" >
+<HTML>
+	<HEAD>
+		<title>documentparametersetting_secretlevelpurview_add</title>
+		<meta name="GENERATOR" content="Microsoft Visual Studio .NET 7.1">
+		<meta name="CODE_LANGUAGE" content="C#">
+		<meta name="vs_defaultClientScript" content="JavaScript">
+		<meta name="vs_targetSchema" content="http://schemas.microsoft.com/intellisense/ie5">
+	</HEAD>
+	<body leftMargin="0" topMargin="0" MS_POSITIONING="FlowLayout">
+		<form id="documentparametersetting_secretlevelpurview_add" method="post" runat="server">
+			<iewc:Toolbar id="Toolbar1" runat="server" Width="100%">
+				<iewc:ToolbarButton id="btnCancel" Text="取消" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
+				<iewc:ToolbarButton id="btnOK" Text="确定" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
+			</iewc:Toolbar>
+			<asp:Label id="Label1" runat="server"></asp:Label>
+			<asp:Label id="Label2" runat="server"></asp:Label>
+			<asp:Label id="Label3" runat="server"></asp:Label>
+			<asp:Label id="Label4" runat="server"></asp:Label>
+			<asp:Label id="Label5" runat="server"></asp:Label>
+			<asp:DropDownList id="DropDownList1" runat="server"></asp:DropDownList>
+			<asp:TextBox id="txtSecertName" runat="server"></asp:TextBox>
+			<asp:TextBox id="txtSecretDescription" runat="server"></asp:TextBox>
+			<asp:TextBox id="txtContentPurview" runat="server"></asp:TextBox>
+			<asp:TextBox id="txtTitlePurview" runat="server"></asp:TextBox>
+			<asp:Label id="Label6" runat="server"></asp:Label>
+		</form>
+	</body>
+</HTML>
