@@ -75,6 +75,7 @@ namespace brametra.Office.publicInfo
 		{    
 			this.Toolbar1.ButtonClick += new System.EventHandler(this.Toolbar1_ButtonClick);
 			this.Load += new System.EventHandler(this.Page_Load);
+			this.btnToolbar.SelectedIndexChanged += new System.EventHandler(this.btnToolbar_SelectedIndexChanged);
 
 		}
 		#endregion

@@ -76,12 +76,13 @@ namespace brametra.office.publicInfo
 					return;
 				}
 
-				//先定义一个目录
-				Directory.CreateDirectory("c:\\brametra\\office\\publicInfo");
+				//先定义一个目录（服务器的临时目录下，Mono 上没有 c:\ 盘）
+				string strDir = Path.Combine(Path.GetTempPath(), Path.Combine("brametra", Path.Combine("office", "publicInfo")));
+				Directory.CreateDirectory(strDir);
 
-				File1.PostedFile.SaveAs("c:\\brametra\\office\\publicInfo\\aaa.xml");
+				File1.PostedFile.SaveAs(Path.Combine(strDir, "aaa.xml"));
 				DataSet ds = new DataSet();
-				ds.ReadXml("c:\\brametra\\office\\publicInfo\\aaa.xml");
+				ds.ReadXml(Path.Combine(strDir, "aaa.xml"));
 				
 				DataTable dt= ds.Tables[0];
 

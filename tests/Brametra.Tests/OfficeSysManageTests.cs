@@ -1,0 +1,147 @@
+using System.Net.Http;
+using System.Text;
+using Xunit;
+using static Brametra.Tests.Jobs;
+
+namespace Brametra.Tests;
+
+/// <summary>
+/// Office/SysManage, Office/publicInfo, Office/SignificantInfo (协同办公 / 办公系统设置、公共信息、重要信息):
+/// the jobs driven from the menu through their frames, toolbar clicks and dialogs as the browser's script would.
+/// </summary>
+[Collection("brametra")]
+public class OfficeSysManageTests
+{
+	readonly BrametraFixture fx;
+	public OfficeSysManageTests(BrametraFixture fx) { this.fx = fx; }
+
+	static string Key(string prefix) => prefix + Guid.NewGuid().ToString("N").Substring(0, 8);
+
+	/// <summary>邮编区号查询 / 电话区号查询: 中国 lists the provinces, the shared search dialog narrows the grid
+	/// to one code, 国际 in the toolbar's list shows the continents.</summary>
+	[Theory]
+	[InlineData("AreaCode", "邮编区号查询", "邮政编码")]
+	[InlineData("PhoneCode", "电话区号查询", "区号")]
+	public void Code_lookup_lists_searches_and_switches_to_international(string page, string menu, string codeColumn)
+	{
+		string k1 = Key("市"), k2 = Key("市"), k3 = Key("城"), c1 = Key("");
+		fx.Execute("INSERT INTO 协同办公_邮编区号 (省份, 地区名称, 邮政编码, 区号) VALUES (N'江苏', @a, @c, @c), (N'江苏', @b, N'x1', N'x1'), (N'亚洲', @d, N'x2', N'x2')",
+			("@a", k1), ("@b", k2), ("@d", k3), ("@c", c1));
+		var j = new Job { Entry = OpenEntry(fx.Login(), "公共信息", "Office/publicInfo/" + page + ".aspx") };
+		j.Top = j.Entry.Frame("frame_top");                           // the top frame sets 中国 for the grid
+		j.Main = j.Entry.Frame("frame_main");
+		Assert.Contains(k1, j.Main.Text);
+		Assert.Contains(k2, j.Main.Text);
+		Assert.DoesNotContain(k3, j.Main.Text);
+
+		var opened = j.Top.Form().Toolbar("Toolbar1", "btnSearch");
+		Assert.True(opened.HasScript("CommonUtility/xuUtility/search.htm"), string.Join("\n", opened.Scripts));
+		var sf = opened.Get("../../CommonUtility/xuUtility/search.htm").Frame("frame_dialog").Form();
+		sf["txtSearch"] = c1;
+		Assert.True(Returned(sf.Toolbar("Toolbar1", "btnOK")));
+		j.Top = opened.Form().Submit();
+		Assert.True(j.Top.HasScript(page + "_main.aspx?Event=Search"), string.Join("\n", j.Top.Scripts));
+		j.Main = j.Main.Browser.Post(new Uri(j.Main.Url, page + "_main.aspx?Event=Search"), j.Main.Form().Fields);
+		Assert.Contains(k1, j.Main.Text);
+		Assert.DoesNotContain(k2, j.Main.Text);
+		Assert.Contains(codeColumn, j.Main.Text);
+
+		var f = j.Top.Form();
+		f["Toolbar1$3"] = "国际";
+		Assert.True(f.Submit().HasScript(page + "_main.aspx"));
+		j.Main = j.Main.Get(page + "_main.aspx");
+		Assert.Contains(k3, j.Main.Text);
+		Assert.DoesNotContain(k1, j.Main.Text);
+	}
+
+	/// <summary>公交线路更新 posts an XML file of routes (追加, then 替换原有线路); 公交线路查询 lists the city's
+	/// routes and finds a route by two of its stations; a query without a station is refused.</summary>
+	[Fact]
+	public void Bus_routes_are_imported_and_queried()
+	{
+		string city = Key("市"), l1 = Key("L"), l2 = Key("L");
+		var b = fx.Login();
+		var upd = OpenEntry(b, "公共信息", "Office/publicInfo/buslineUpdate.aspx");
+		var r = Upload(upd, Routes(city, (l1, "甲站,乙站,丙站"), (l2, "丁站,戊站")), 0);
+		Assert.True(r.Alerts.Count == 0, string.Join(" | ", r.Alerts));
+		Assert.True(2 == fx.Scalar<int>("SELECT COUNT(*) FROM 协同办公_公交线路 WHERE 城市 = @c", ("@c", city)), r.Html);
+
+		var j = Open(b, "公共信息", "Office/publicInfo/buslinequery.aspx");
+		var top = j.Top.Form();
+		top["Toolbar1$4"] = city;
+		top["txtStartStation"] = "甲站";
+		top["txtEndStation"] = "丙站";
+		var q = top.Toolbar("Toolbar1", "btnQuery");
+		Assert.True(q.Alerts.Count == 0, string.Join(" | ", q.Alerts));
+		j.Main = j.Main.Form().Submit();
+		Assert.Contains(l1, j.Main.Text);
+		Assert.DoesNotContain(l2, j.Main.Text);
+		Assert.Contains(l2, j.Main.Get("buslinequery_main.aspx?SelectedCityName=" + Uri.EscapeDataString(city)).Text);
+
+		top = q.Form();
+		top["txtStartStation"] = "";
+		Assert.Contains("起始站不能为空，请输入！", top.Toolbar("Toolbar1", "btnQuery").Alerts);
+
+		r = Upload(OpenEntry(b, "公共信息", "Office/publicInfo/buslineUpdate.aspx"), Routes(city, (l2, "丁站,己站")), 1);
+		Assert.Equal(1, fx.Scalar<int>("SELECT COUNT(*) FROM 协同办公_公交线路 WHERE 城市 = @c", ("@c", city)));
+		Assert.Contains("没有选择文件！", Upload(upd, null, 0).Alerts);
+	}
+
+	static string Routes(string city, params (string Line, string Stations)[] lines)
+	{
+		var sb = new StringBuilder("<?xml version=\"1.0\" encoding=\"utf-8\"?><公交线路>");
+		foreach (var l in lines)
+			sb.Append("<线路><公交线路编号>").Append(l.Line).Append("</公交线路编号><线路途经站点>").Append(l.Stations)
+				.Append("</线路途经站点><首班车时间>6:00</首班车时间><末班车时间>22:00</末班车时间><车型>空调车</车型><城市>")
+				.Append(city).Append("</城市></线路>");
+		return sb.Append("</公交线路>").ToString();
+	}
+
+	/// <summary>The page's 确定 with the file chosen: the toolbar's postback as multipart/form-data, as the
+	/// browser posts a form with an input type=file.</summary>
+	static Page Upload(Page page, string xml, int mode)
+	{
+		var f = page.Form();
+		f["RadioButtonList1"] = mode == 0 ? "append" : "replace";
+		var m = System.Text.RegularExpressions.Regex.Match(page.Html, @"_iewc\.tb\(\s*'(?<id>[^']*)'\s*,\s*'btnOK'\s*,\s*\d+\s*,\s*'(?<arg>[^']*)'");
+		Assert.True(m.Success);
+		using var content = new MultipartFormDataContent();
+		foreach (var kv in f.Fields.Where(kv => kv.Key != "__EVENTTARGET" && kv.Key != "__EVENTARGUMENT" && kv.Key != "File1"))
+			content.Add(new StringContent(kv.Value ?? ""), kv.Key);
+		content.Add(new StringContent(page.Document.GetElementById(m.Groups["id"].Value)?.GetAttribute("uid") ?? m.Groups["id"].Value), "__EVENTTARGET");
+		content.Add(new StringContent(m.Groups["arg"].Value), "__EVENTARGUMENT");
+		var file = new ByteArrayContent(xml == null ? Array.Empty<byte>() : Encoding.UTF8.GetBytes(xml));
+		file.Headers.ContentType = new System.Net.Http.Headers.MediaTypeHeaderValue(xml == null ? "application/octet-stream" : "text/xml");
+		content.Add(file, "File1", xml == null ? "\"\"" : "routes.xml");
+		using var http = new HttpClient(new HttpClientHandler { CookieContainer = page.Browser.Cookies });
+		var resp = http.PostAsync(page.Url, content).Result;
+		return new Page(page.Browser, page.Url, (int)resp.StatusCode, resp.Content.ReadAsStringAsync().Result, null);
+	}
+
+	/// <summary>排班设置: the grid lists the shifts with their times and kinds; the chosen one is deleted and
+	/// the later numbers close up.</summary>
+	[Fact]
+	public void Duty_settings_are_listed_and_one_deleted()
+	{
+		fx.Execute("DELETE FROM 协同办公_排班设置");
+		string n1 = Key("班"), n2 = Key("班");
+		fx.Execute("INSERT INTO 协同办公_排班设置 (排班设置编号, 排班名称, 上下班规定时间1, 上下班登记类型1, 上下班规定时间2, 上下班登记类型2) VALUES (N'1', @a, N'08:00', N'1', N'17:00', N'2'), (N'2', @b, N'09:00', N'1', N'18:00', N'2')",
+			("@a", n1), ("@b", n2));
+		var j = Open(fx.Login(), "办公系统设置", "Office/SysManage/dutysetting.aspx");
+		Assert.Contains(n1, j.Main.Text);
+		Assert.Contains("08:00 上班", j.Main.Text);
+		Assert.Contains("18:00 下班", j.Main.Text);
+		SelectRow(j, "排班类型说明", n1);
+		ConfirmDelete(j, "dutysetting_top");
+		Assert.DoesNotContain(n1, j.Main.Text);
+		Assert.Equal("1", fx.Scalar<string>("SELECT 排班设置编号 FROM 协同办公_排班设置 WHERE 排班名称 = @b", ("@b", n2)));
+	}
+
+	/// <summary>规章制度 (静态页) opens from the menu.</summary>
+	[Fact]
+	public void Static_bylaw_page_opens_from_the_menu()
+	{
+		var p = OpenEntry(fx.Login(), "重要信息", "Office/SignificantInfo/Bylaw1.aspx");
+		Assert.Contains("规章制度", p.Text);
+	}
+}
