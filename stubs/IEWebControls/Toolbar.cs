@@ -82,7 +82,13 @@ namespace Microsoft.Web.UI.WebControls
 				}
 				return selectedIndex < items.Count ? selectedIndex : items.Count - 1;
 			}
-			set { selectedIndex = value; }
+			set
+			{
+				selectedIndex = value;
+				// as a DropDownList does: the chosen item is the one marked Selected (callers read Items[i].Selected)
+				for (int k = 0; k < items.Count; k++)
+					items[k].Selected = k == value;
+			}
 		}
 
 		public ListItem SelectedItem
