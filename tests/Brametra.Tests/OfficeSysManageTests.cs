@@ -131,7 +131,13 @@ public class OfficeSysManageTests
 		Assert.Contains(n1, j.Main.Text);
 		Assert.Contains("08:00 上班", j.Main.Text);
 		Assert.Contains("18:00 下班", j.Main.Text);
-		SelectRow(j, "排班类型说明", n1);
+		var f = j.Main.Form();                                        // a click on the row: the grid posts the row index
+		f["DataGridPro1_iMouseClickedRowIndex"] = RowIndex(j.Main, "排班类型说明", n1).ToString();
+		f["DataGridPro1_bCtrl"] = "false";
+		f["DataGridPro1_bShift"] = "false";
+		j.Main = f.Submit();
+		Assert.True(j.Main.HasScript("dutysetting_top.aspx?SelectionNumber=1"), string.Join("\n", j.Main.Scripts));
+		j.Top = j.Top.Browser.Post(new Uri(j.Top.Url, "dutysetting_top.aspx?SelectionNumber=1"), j.Top.Form().Fields);
 		ConfirmDelete(j, "dutysetting_top");
 		Assert.DoesNotContain(n1, j.Main.Text);
 		Assert.Equal("1", fx.Scalar<string>("SELECT 排班设置编号 FROM 协同办公_排班设置 WHERE 排班名称 = @b", ("@b", n2)));
