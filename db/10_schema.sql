@@ -2767,7 +2767,7 @@ CREATE TABLE [协同办公_规章制度] (
 	[执行时间] datetime NULL,
 	[执行部门] nvarchar(50) NULL,
 	[编制人] nvarchar(20) NULL,
-	[规章编号] nvarchar(20) NULL,
+	[规章编号] int IDENTITY(1,1) NOT NULL,
 	[内容] nvarchar(4000) NULL
 )
 GO
@@ -2795,7 +2795,7 @@ CREATE TABLE [协同办公_重大事件] (
 	[主题] nvarchar(100) NULL,
 	[发生时间] datetime NULL,
 	[密级程度] nvarchar(50) NULL,
-	[事件编号] nvarchar(20) NULL,
+	[事件编号] int IDENTITY(1,1) NOT NULL,
 	[记录人] nvarchar(20) NULL,
 	[内容] nvarchar(4000) NULL,
 	[备注] nvarchar(1000) NULL,
