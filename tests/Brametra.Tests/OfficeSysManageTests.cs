@@ -143,6 +143,64 @@ public class OfficeSysManageTests
 		Assert.Equal("1", fx.Scalar<string>("SELECT 排班设置编号 FROM 协同办公_排班设置 WHERE 排班名称 = @b", ("@b", n2)));
 	}
 
+	/// <summary>规章制度: two rules written through 新建 (an empty subject refused), one changed through 修改,
+	/// and deleted.</summary>
+	[Fact]
+	public void Bylaws_are_added_edited_and_deleted()
+	{
+		string s1 = Key("规章"), s2 = Key("规章");
+		var b = fx.Login();
+		var entry = OpenEntry(b, "重要信息", "Office/SignificantInfo/Bylaw.aspx");
+		var j = new Job { Entry = entry, Top = entry.Frame("frame_top"), Main = entry.Frame("frame_main") };
+		var opened = j.Top.Form().Toolbar("f_toolbar", "btnNew");
+		Assert.True(opened.HasScript("NewFrame.aspx?sTitle="), string.Join("\n", opened.Scripts));
+		var add = opened.Get("NewFrame.aspx?sTitle=x&sSrc=Bylaw_add.aspx").Frame("main");
+		var f = add.Form();
+		f["txtTime"] = "2026-3-1";
+		f["txtDepartmentID"] = "01";                                   // the code becomes the name
+		f["txtContent"] = "第一条";
+		Assert.Contains("主题不能为空，请填写！", f.Toolbar("Toolbar1", "btnSave").Alerts);
+		foreach (var subject in new[] { s1, s2 })
+		{
+			f["txtSubject"] = subject;
+			var saved = f.Toolbar("Toolbar1", "btnSave");
+			Assert.True(saved.Alerts.Count == 0, string.Join(" | ", saved.Alerts));
+			f = saved.Form().Toolbar("Toolbar1", "btnNext").Form();   // 继续: the empty form again
+			f["txtTime"] = "2026-3-1";
+			f["txtDepartmentID"] = "01";                                   // the code becomes the name
+			f["txtContent"] = "第一条";
+		}
+		Assert.Equal("总经理室", fx.Scalar<string>("SELECT 执行部门 FROM 协同办公_规章制度 WHERE 主题 = @s", ("@s", s1)));
+		Assert.Equal("admin", fx.Scalar<string>("SELECT 编制人 FROM 协同办公_规章制度 WHERE 主题 = @s", ("@s", s2)));
+
+		Assert.True(f.Toolbar("Toolbar1", "btnExit").HasScript("window.returnValue='Bylaw_main.aspx?action=ShowAll'"));
+		j.Main = b.Post(new Uri(j.Main.Url, "Bylaw_main.aspx?action=ShowAll"), j.Main.Form().Fields);
+		var g = j.Main.Form();                                          // a click on the row of s1
+		g["DataGridPro1_iMouseClickedRowIndex"] = RowIndex(j.Main, "主题", s1).ToString();
+		g["DataGridPro1_bCtrl"] = "false";
+		g["DataGridPro1_bShift"] = "false";
+		j.Main = g.Submit();
+		Assert.True(j.Main.HasScript("Bylaw_top.aspx?action=EnableEdit,EnableDelete"), string.Join("\n", j.Main.Scripts));
+		j.Top = b.Post(new Uri(j.Top.Url, "Bylaw_top.aspx?action=EnableEdit,EnableDelete"), j.Top.Form().Fields);
+		Assert.True(j.Top.Form().Toolbar("f_toolbar", "btnEdit").HasScript("Bylaw_main.aspx?action=Edit"));
+		var edit = b.Post(new Uri(j.Main.Url, "Bylaw_main.aspx?action=Edit"), j.Main.Form().Fields);
+		var m = System.Text.RegularExpressions.Regex.Match(edit.Html, @"showModalDialog\(""(\.\./assistant/File/Edit\.aspx\?[^""]*)""");
+		Assert.True(m.Success, string.Join("\n", edit.Scripts));
+		var ef = edit.Get(Page.JsUnescape(m.Groups[1].Value)).Frame("frame_main").Form();
+		Assert.Equal(s1, ef["txtSubject"]);
+		ef["txtSubject"] = s1 + "改";
+		Assert.True(ef.Toolbar("Toolbar1", "btnSave").HasScript("window.returnValue='Bylaw_main.aspx?action=ShowAll'"));
+		Assert.Equal(1, fx.Scalar<int>("SELECT COUNT(*) FROM 协同办公_规章制度 WHERE 主题 = @s", ("@s", s1 + "改")));
+
+		j.Main = b.Post(new Uri(j.Main.Url, "Bylaw_main.aspx?action=ShowAll"), edit.Form().Fields);
+		Assert.True(j.Top.Form().Toolbar("f_toolbar", "btnDelete").HasScript("frame_main"));
+		j.Main = j.Main.Form().Submit();
+		Assert.True(j.Main.HasScript("Bylaw_main.aspx?action=Delete"), string.Join("\n", j.Main.Scripts));
+		j.Main = b.Post(new Uri(j.Main.Url, "Bylaw_main.aspx?action=Delete"), j.Main.Form().Fields);
+		Assert.Equal(0, fx.Scalar<int>("SELECT COUNT(*) FROM 协同办公_规章制度 WHERE 主题 = @s", ("@s", s1 + "改")));
+		Assert.Equal(1, fx.Scalar<int>("SELECT COUNT(*) FROM 协同办公_规章制度 WHERE 主题 = @s", ("@s", s2)));
+	}
+
 	/// <summary>规章制度 (静态页) opens from the menu.</summary>
 	[Fact]
 	public void Static_bylaw_page_opens_from_the_menu()

@@ -97,7 +97,7 @@ namespace brametra.Office.SignificantInfo
 			switch (btnClicked.Text)
 			{
 				case "新建":
-					MCUtil.OpenModalDialog(this,"NewFrame.aspx?sTitle=" + Server.UrlEncode("新建") + "&sSrc=Bylaw_Add.aspx" ,510,420,"parent.frames['frame_main'].document.forms[0]");
+					MCUtil.OpenModalDialog(this,"NewFrame.aspx?sTitle=" + Server.UrlEncode("新建") + "&sSrc=Bylaw_add.aspx" ,510,420,"parent.frames['frame_main'].document.forms[0]");
                     break ;
 				case "修改":
 					JSUtil.SubmitForm(this,"parent.frames['frame_main'].document.forms[0]","Bylaw_main.aspx?action=Edit") ;					
