@@ -201,6 +201,60 @@ public class OfficeSysManageTests
 		Assert.Equal(1, fx.Scalar<int>("SELECT COUNT(*) FROM 协同办公_规章制度 WHERE 主题 = @s", ("@s", s2)));
 	}
 
+	/// <summary>重大事件: two events written through 新建 (a bad date refused) with their secrecy grades, one
+	/// changed through 修改, the list showing the grade, and deleted.</summary>
+	[Fact]
+	public void Events_are_added_edited_and_deleted()
+	{
+		string s1 = Key("事件"), s2 = Key("事件");
+		var b = fx.Login();
+		var entry = OpenEntry(b, "重要信息", "Office/SignificantInfo/Event.aspx");
+		var j = new Job { Entry = entry, Top = entry.Frame("frame_top"), Main = entry.Frame("frame_main") };
+		Assert.True(j.Top.Form().Toolbar("f_toolbar", "btnNew").HasScript("NewFrame.aspx?sTitle="));
+		var f = j.Top.Get("NewFrame.aspx?sTitle=x&sSrc=AddNewEvent.aspx").Frame("main").Form();
+		f["txtSubject"] = s1;
+		f["txtTime"] = "2026-13-45";
+		f["txtContent"] = "经过";
+		Assert.Contains("时间格式不正确，请重新填写！", f.Toolbar("Toolbar1", "btnSave").Alerts);
+		foreach (var (subject, grade) in new[] { (s1, "2"), (s2, "3") })
+		{
+			f["txtSubject"] = subject;
+			f["txtTime"] = "2026-3-1";
+			f["txtContent"] = "经过";
+			f.Select("ddlGrade", grade);
+			var saved = f.Toolbar("Toolbar1", "btnSave");
+			Assert.True(saved.Alerts.Count == 0, string.Join(" | ", saved.Alerts));
+			f = saved.Form().Toolbar("Toolbar1", "btnNext").Form();
+		}
+		Assert.Equal("2", fx.Scalar<string>("SELECT 密级程度 FROM 协同办公_重大事件 WHERE 主题 = @s", ("@s", s1)));
+
+		j.Main = b.Post(new Uri(j.Main.Url, "Event_main.aspx?action=ShowAll"), j.Main.Form().Fields);
+		Assert.Contains("★绝密★", j.Main.Text);
+		var g = j.Main.Form();
+		g["DataGridPro1_iMouseClickedRowIndex"] = RowIndex(j.Main, "主题", s1).ToString();
+		g["DataGridPro1_bCtrl"] = "false";
+		g["DataGridPro1_bShift"] = "false";
+		j.Main = g.Submit();
+		Assert.True(j.Main.HasScript("Event_top.aspx?action=EnableEdit,EnableDelete"), string.Join("\n", j.Main.Scripts));
+		j.Top = b.Post(new Uri(j.Top.Url, "Event_top.aspx?action=EnableEdit,EnableDelete"), j.Top.Form().Fields);
+		Assert.True(j.Top.Form().Toolbar("f_toolbar", "btnEdit").HasScript("Event_main.aspx?action=Edit"));
+		var edit = b.Post(new Uri(j.Main.Url, "Event_main.aspx?action=Edit"), j.Main.Form().Fields);
+		var m = System.Text.RegularExpressions.Regex.Match(edit.Html, @"showModalDialog\(""(\.\./assistant/File/Edit\.aspx\?[^""]*)""");
+		Assert.True(m.Success, string.Join("\n", edit.Scripts));
+		var ef = edit.Get(Page.JsUnescape(m.Groups[1].Value)).Frame("frame_main").Form();
+		Assert.Equal(s1, ef["txtSubject"]);
+		ef["txtSubject"] = s1 + "改";
+		Assert.True(ef.Toolbar("Toolbar1", "btnSave").HasScript("window.returnValue='Event_main.aspx?action=ShowAll'"));
+		Assert.Equal(1, fx.Scalar<int>("SELECT COUNT(*) FROM 协同办公_重大事件 WHERE 主题 = @s", ("@s", s1 + "改")));
+
+		Assert.True(j.Top.Form().Toolbar("f_toolbar", "btnDelete").HasScript("frame_main"));
+		j.Main = j.Main.Form().Submit();
+		Assert.True(j.Main.HasScript("Event_main.aspx?action=Delete"), string.Join("\n", j.Main.Scripts));
+		j.Main = b.Post(new Uri(j.Main.Url, "Event_main.aspx?action=Delete"), j.Main.Form().Fields);
+		Assert.Equal(0, fx.Scalar<int>("SELECT COUNT(*) FROM 协同办公_重大事件 WHERE 主题 = @s", ("@s", s1 + "改")));
+		Assert.Equal(1, fx.Scalar<int>("SELECT COUNT(*) FROM 协同办公_重大事件 WHERE 主题 = @s", ("@s", s2)));
+	}
+
 	/// <summary>规章制度 (静态页) opens from the menu.</summary>
 	[Fact]
 	public void Static_bylaw_page_opens_from_the_menu()

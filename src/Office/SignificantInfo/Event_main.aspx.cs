@@ -56,7 +56,7 @@ namespace brametra.Office.SignificantInfo
 			{
 				case "Edit"://修改事件信息
 					string iEventNO = ((TableRow)DataGridPro1.theDataGrid.Items[DataGridPro1.GetFirstSelectedItemIndex()]).Cells[0].Text;
-					MCUtil.OpenModalDialog(this,"../assistant/File/Edit.aspx?sTitle="+Server.UrlEncode("修改事件")+"&sSrc=../../SignificantInfo/EditEvent.aspx&QueryPara=EventNO=" + iEventNO.ToString(),510,440, "parent.frames[\"frame_main\"].Event_main") ;
+					MCUtil.OpenModalDialog(this,"../assistant/File/Edit.aspx?sTitle="+Server.UrlEncode("修改事件")+"&sSrc=../../SignificantInfo/Event_edit.aspx&QueryPara=EventNO=" + iEventNO.ToString(),510,440, "parent.frames[\"frame_main\"].Event_main") ;
 					break;
 				case "Delete":
 					DeleteData();
