@@ -255,6 +255,51 @@ public class OfficeSysManageTests
 		Assert.Equal(1, fx.Scalar<int>("SELECT COUNT(*) FROM 协同办公_重大事件 WHERE 主题 = @s", ("@s", s2)));
 	}
 
+	/// <summary>娱乐休闲设置: two games added through 增加 (an empty file name refused, a name already there
+	/// refused), one changed through 修改/保存 in the main frame, one deleted from the tree.</summary>
+	[Fact]
+	public void Leisure_menu_entries_are_added_edited_and_deleted()
+	{
+		string n1 = Key("游戏"), n2 = Key("游戏"), f1 = Key("g") + ".htm", f2 = Key("g") + ".htm";
+		var b = fx.Login();
+		var entry = OpenEntry(b, "办公系统设置", "Office/SysManage/GameSetup.aspx");
+		var top = entry.Frame("frame_top");
+		Assert.Equal(200, entry.Frame("frame_left").Status);
+		foreach (var (name, file) in new[] { (n1, f1), (n2, f2) })
+		{
+			var opened = top.Form().Toolbar("f_toolbar1", "btnAdd");
+			Assert.True(opened.HasScript("Frame.aspx?sSrc=AddPage.aspx"), string.Join("\n", opened.Scripts));
+			var f = opened.Get("Frame.aspx?sSrc=AddPage.aspx&sTitle=x").Frame("main").Form();
+			f["txtMenuName"] = name;
+			f["txtImageUrl"] = "tree__.png";
+			Assert.Contains("[文件名称]不能为空！", f.Toolbar("Toolbar1", "btnSave").Alerts);
+			f["txtFileName"] = file;
+			var saved = f.Toolbar("Toolbar1", "btnSave");
+			Assert.True(saved.HasScript("window.returnValue='TreeMenu.aspx?action=AddMenu&FileName=" + file + "'"), string.Join("\n", saved.Scripts));
+			Assert.Contains("[菜单名称]或[文件名称]已经存在！", f.Toolbar("Toolbar1", "btnSave").Alerts);
+		}
+		var tree = top.Get("TreeMenu.aspx");
+		Assert.Contains(n1, tree.Html);
+		Assert.Contains("Main.aspx?sFileName=" + f2, tree.Html);
+
+		var main = tree.Get("Main.aspx?sFileName=" + f1);              // the node clicked: its page, and OnClick_tvMenu
+		top = top.Get("ToolBox.aspx?action=EnableDelete,EnableEdit");
+		Assert.Contains("value=\"" + n1 + "\"", main.Html);                    // shown, not yet editable
+		Assert.True(top.Form().Toolbar("f_toolbar1", "btnEdit").HasScript("Main.aspx?action=Edit"));
+		main = b.Post(new Uri(main.Url, "Main.aspx?action=Edit"), main.Form().Fields);
+		var mf = main.Form();
+		mf["txtBriefContent"] = "简介" + n1;
+		b.Post(new Uri(main.Url, "Main.aspx?action=Save"), mf.Fields);
+		Assert.Equal("简介" + n1, fx.Scalar<string>("SELECT 内容简介 FROM 协同办公_娱乐休闲 WHERE 文件名称 = @f", ("@f", f1)));
+
+		var tf = tree.Form();                                           // the node of n2 clicked, then 删除 answered yes
+		tf["f_tvMenu"] = System.Text.RegularExpressions.Regex.Match(tree.Html, "index=\"([0-9.]+)\"[^>]*text=\"" + n2 + "\"").Groups[1].Value;
+		Assert.True(top.Form().Toolbar("f_toolbar1", "btnDelete").HasScript("TreeMenu.aspx?action=Delete"));
+		b.Post(new Uri(tree.Url, "TreeMenu.aspx?action=Delete"), tf.Fields);
+		Assert.Equal(0, fx.Scalar<int>("SELECT COUNT(*) FROM 协同办公_娱乐休闲 WHERE 文件名称 = @f", ("@f", f2)));
+		Assert.Equal(1, fx.Scalar<int>("SELECT COUNT(*) FROM 协同办公_娱乐休闲 WHERE 文件名称 = @f", ("@f", f1)));
+	}
+
 	/// <summary>规章制度 (静态页) opens from the menu.</summary>
 	[Fact]
 	public void Static_bylaw_page_opens_from_the_menu()
