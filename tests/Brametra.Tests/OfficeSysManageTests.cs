@@ -300,6 +300,37 @@ public class OfficeSysManageTests
 		Assert.Equal(1, fx.Scalar<int>("SELECT COUNT(*) FROM 协同办公_娱乐休闲 WHERE 文件名称 = @f", ("@f", f1)));
 	}
 
+	/// <summary>论坛设置: two boards under a new one added as the tree's context menu does it (forumNo.asmx),
+	/// shown in the tree; a right given to a user on the parent board is written for both boards under it.</summary>
+	[Fact]
+	public void Forum_boards_are_added_and_rights_set()
+	{
+		string top = Key("版"), c1 = Key("版"), c2 = Key("版");
+		var b = fx.Login();
+		var entry = OpenEntry(b, "办公系统设置", "Office/SysManage/setforum.aspx");
+		var left = entry.Frame("left");
+		string Add(string name, string parent) =>
+			System.Text.RegularExpressions.Regex.Match(b.Post(new Uri(left.Url, "forumNo.asmx/AddNode"),
+				new Dictionary<string, string> { ["strNewName"] = Uri.EscapeDataString(name), ["strParentNo"] = parent }).Html, ">([0-9]+)<").Groups[1].Value;
+		string p = Add(top, "null");
+		string n1 = Add(c1, p), n2 = Add(c2, p);
+		Assert.Equal(p, fx.Scalar<int>("SELECT 父项编号 FROM 协同办公_论坛编号 WHERE 名称 = @n", ("@n", c2)).ToString());
+		left = left.Get("left.aspx");
+		Assert.Contains("main.aspx?nForumNO=" + n1, left.Html);
+		Assert.Contains(top, left.Html);
+
+		var main = left.Get("main.aspx?nForumNO=" + p);
+		int row = RowIndex(main, "用户帐号", "admin");
+		Assert.True(row >= 0, main.Text);
+		var setup = entry.Frame("toolbar").Form().Toolbar("Toolbar1", "btnSetup");  // 设置: the toolbar submits the grid
+		Assert.True(setup.HasScript(".main\",null)"), string.Join("\n", setup.Scripts));
+		var f = main.Form();
+		f["hidOnclick" + row] = "3";                                    // input_click: the button 3 of admin's row
+		Assert.Equal(200, f.Submit().Status);
+		foreach (var n in new[] { n1, n2 })
+			Assert.Equal(3, fx.Scalar<int>("SELECT 权限 FROM 协同办公_用户权限 WHERE 用户帐号 = N'admin' AND 版面编号 = @n", ("@n", n)));
+	}
+
 	/// <summary>规章制度 (静态页) opens from the menu.</summary>
 	[Fact]
 	public void Static_bylaw_page_opens_from_the_menu()

@@ -102,7 +102,7 @@ namespace brametra.office.SysManage.forum
 				//查找当前节点下的子节点，若有子节点，则设置当前节点的链接和数据
 				if (GetChildForum((int)drForum[i]["编号"], tNode) > 0)
 				{
-					tNode.NavigateUrl = "Main.aspx?nForumNO=" + drForum[i]["编号"].ToString();
+					tNode.NavigateUrl = "main.aspx?nForumNO=" + drForum[i]["编号"].ToString();
 					tNode.NodeData = drForum[i]["编号"].ToString();
 				}
 			}
@@ -122,7 +122,7 @@ namespace brametra.office.SysManage.forum
 		{
             Microsoft.Web.UI.WebControls.TreeNode tn = new Microsoft.Web.UI.WebControls.TreeNode();
 			tn.Text = strNodeText;
-			tn.NavigateUrl = "Main.aspx?nForumNO=" + nForumNO.ToString();
+			tn.NavigateUrl = "main.aspx?nForumNO=" + nForumNO.ToString();
 			tn.NodeData = nForumNO.ToString();
 			if (tnParent == null)
 				TreeView1.Nodes[0].Nodes.Add(tn);
