@@ -1,17 +1,12 @@
-<%@ Page language="c#" Codebehind="ExamineFlowSet.aspx.cs" AutoEventWireup="false" Inherits="brametra.Office.SysManage.ExamineFlowSet" %>
-<%@ Register TagPrefix="uc1" TagName="DataGridPro" Src="~/CustomControl/DataGridPro.ascx" %>
-<!DOCTYPE HTML PUBLIC "-//W3C//DTD HTML 4.0 Transitional//EN" >
+<%@ Page language="c#" AutoEventWireup="false" %>
+<!DOCTYPE HTML PUBLIC "-//W3C//DTD HTML 4.0 Frameset//EN" >
 <HTML>
 	<HEAD>
-		<title>ExamineFlowSet</title>
+		<title>审批流程设置</title>
 		<meta name="GENERATOR" content="Microsoft Visual Studio .NET 7.1">
-		<meta name="CODE_LANGUAGE" content="C#">
-		<meta name="vs_defaultClientScript" content="JavaScript">
-		<meta name="vs_targetSchema" content="http://schemas.microsoft.com/intellisense/ie5">
 	</HEAD>
-	<body leftMargin="0" topMargin="0" MS_POSITIONING="FlowLayout">
-		<form id="ExamineFlowSet" method="post" runat="server">
-			<uc1:DataGridPro id="DataGridPro1" runat="server"></uc1:DataGridPro>
-		</form>
-	</body>
+	<frameset id="frame_outside" rows="30,*" frameSpacing="0" frameBorder="0" border="0">
+		<frame id="frame_top" name="frame_top" src="ExamineFlowSet_top.aspx" frameBorder="0" noResize scrolling="no">
+		<frame id="frame_main" name="frame_main" src="ExamineFlowSet_main.aspx" frameBorder="0" scrolling="auto">
+	</frameset>
 </HTML>
