@@ -11,7 +11,10 @@
 	</HEAD>
 	<body leftMargin="0" topMargin="0" MS_POSITIONING="FlowLayout">
 		<form id="TrainTransport_Query_frame" method="post" runat="server">
-			<asp:RadioButtonList id="RadioButtonList1" runat="server" AutoPostBack="True"></asp:RadioButtonList>
+			<asp:RadioButtonList id="RadioButtonList1" runat="server" AutoPostBack="True" RepeatDirection="Horizontal">
+				<asp:ListItem Value="Station" Selected="True">按站点查询</asp:ListItem>
+				<asp:ListItem Value="TrainID">按车次查询</asp:ListItem>
+			</asp:RadioButtonList>
 			<asp:Label id="Label1" runat="server"></asp:Label>
 			<asp:TextBox id="TxtStartStation" runat="server"></asp:TextBox>
 			<asp:TextBox id="TxtEndStation" runat="server"></asp:TextBox>
