@@ -370,7 +370,7 @@ CREATE TABLE [生产控制_已审订单] (
 	[预入仓库] nvarchar(50) NULL,
 	[完工数量] decimal(18,4) NULL DEFAULT 0,
 	[预开工日] datetime NULL,
-	[关闭日期] datetime NULL,
+	[关闭日期] datetime NULL DEFAULT '1900-01-01',
 	[交易条件] nvarchar(50) NULL,
 	[价税合计] decimal(18,4) NULL,
 	[单价] decimal(18,4) NULL,
@@ -626,7 +626,7 @@ CREATE TABLE [特征选项_选项编号] (
 	[自动编号] uniqueidentifier NOT NULL DEFAULT NEWID(),
 	[选项编号] nvarchar(20) NULL,
 	[选项名称] nvarchar(100) NULL,
-	[默认关系] bit NULL DEFAULT 0,
+	[默认关系] bit NULL,
 	[备注] nvarchar(1000) NULL,
 	[选项集合] nvarchar(50) NULL,
 	[末级标志] bit NULL DEFAULT 0,
@@ -744,7 +744,9 @@ GO
 
 CREATE TABLE [基础信息_税率编号] (
 	[税率] float NULL,
-	[税率编号] nvarchar(20) NULL
+	[税率编号] nvarchar(20) NULL,
+	[说明] nvarchar(50) NULL,
+	[修改次数] int NULL
 )
 GO
 
@@ -1121,7 +1123,7 @@ CREATE TABLE [特征选项_选项关系] (
 	[自动编号] uniqueidentifier NOT NULL DEFAULT NEWID(),
 	[相关选项] nvarchar(50) NULL,
 	[选中选项] nvarchar(50) NULL,
-	[选项关系] bit NULL DEFAULT 0,
+	[选项关系] bit NULL,
 	CONSTRAINT [PK_特征选项_选项关系] PRIMARY KEY ([自动编号])
 )
 GO
