@@ -1282,6 +1282,7 @@ GO
 
 CREATE TABLE [协同办公_排班设置] (
 	[排班设置编号] nvarchar(20) NULL,
+	[排班名称] nvarchar(50) NULL,
 	[上下班登记类型1] nvarchar(50) NULL,
 	[上下班登记类型2] nvarchar(50) NULL,
 	[上下班登记类型3] nvarchar(50) NULL,
@@ -2768,13 +2769,13 @@ CREATE TABLE [协同办公_规章制度] (
 	[执行时间] datetime NULL,
 	[执行部门] nvarchar(50) NULL,
 	[编制人] nvarchar(20) NULL,
-	[规章编号] nvarchar(20) NULL,
+	[规章编号] int IDENTITY(1,1) NOT NULL,
 	[内容] nvarchar(4000) NULL
 )
 GO
 
 CREATE TABLE [协同办公_论坛编号] (
-	[父项编号] nvarchar(20) NULL,
+	[父项编号] int NULL,
 	[编号] int IDENTITY(1,1) NOT NULL,
 	[名称] nvarchar(100) NULL,
 	CONSTRAINT [PK_协同办公_论坛编号] PRIMARY KEY ([编号])
@@ -2796,7 +2797,7 @@ CREATE TABLE [协同办公_重大事件] (
 	[主题] nvarchar(100) NULL,
 	[发生时间] datetime NULL,
 	[密级程度] nvarchar(50) NULL,
-	[事件编号] nvarchar(20) NULL,
+	[事件编号] int IDENTITY(1,1) NOT NULL,
 	[记录人] nvarchar(20) NULL,
 	[内容] nvarchar(4000) NULL,
 	[备注] nvarchar(1000) NULL,
@@ -3266,6 +3267,7 @@ GO
 
 CREATE TABLE [协同办公_邮编区号] (
 	[省份] nvarchar(50) NULL,
+	[地区名称] nvarchar(50) NULL,
 	[区号] nvarchar(20) NULL,
 	[邮政编码] nvarchar(20) NULL
 )

@@ -1,0 +1,341 @@
+using System.Net.Http;
+using System.Text;
+using Xunit;
+using static Brametra.Tests.Jobs;
+
+namespace Brametra.Tests;
+
+/// <summary>
+/// Office/SysManage, Office/publicInfo, Office/SignificantInfo (协同办公 / 办公系统设置、公共信息、重要信息):
+/// the jobs driven from the menu through their frames, toolbar clicks and dialogs as the browser's script would.
+/// </summary>
+[Collection("brametra")]
+public class OfficeSysManageTests
+{
+	readonly BrametraFixture fx;
+	public OfficeSysManageTests(BrametraFixture fx) { this.fx = fx; }
+
+	static string Key(string prefix) => prefix + Guid.NewGuid().ToString("N").Substring(0, 8);
+
+	/// <summary>邮编区号查询 / 电话区号查询: 中国 lists the provinces, the shared search dialog narrows the grid
+	/// to one code, 国际 in the toolbar's list shows the continents.</summary>
+	[Theory]
+	[InlineData("AreaCode", "邮编区号查询", "邮政编码")]
+	[InlineData("PhoneCode", "电话区号查询", "区号")]
+	public void Code_lookup_lists_searches_and_switches_to_international(string page, string menu, string codeColumn)
+	{
+		string k1 = Key("市"), k2 = Key("市"), k3 = Key("城"), c1 = Key("");
+		fx.Execute("INSERT INTO 协同办公_邮编区号 (省份, 地区名称, 邮政编码, 区号) VALUES (N'江苏', @a, @c, @c), (N'江苏', @b, N'x1', N'x1'), (N'亚洲', @d, N'x2', N'x2')",
+			("@a", k1), ("@b", k2), ("@d", k3), ("@c", c1));
+		var j = new Job { Entry = OpenEntry(fx.Login(), "公共信息", "Office/publicInfo/" + page + ".aspx") };
+		j.Top = j.Entry.Frame("frame_top");                           // the top frame sets 中国 for the grid
+		j.Main = j.Entry.Frame("frame_main");
+		Assert.Contains(k1, j.Main.Text);
+		Assert.Contains(k2, j.Main.Text);
+		Assert.DoesNotContain(k3, j.Main.Text);
+
+		var opened = j.Top.Form().Toolbar("Toolbar1", "btnSearch");
+		Assert.True(opened.HasScript("CommonUtility/xuUtility/search.htm"), string.Join("\n", opened.Scripts));
+		var sf = opened.Get("../../CommonUtility/xuUtility/search.htm").Frame("frame_dialog").Form();
+		sf["txtSearch"] = c1;
+		Assert.True(Returned(sf.Toolbar("Toolbar1", "btnOK")));
+		j.Top = opened.Form().Submit();
+		Assert.True(j.Top.HasScript(page + "_main.aspx?Event=Search"), string.Join("\n", j.Top.Scripts));
+		j.Main = j.Main.Browser.Post(new Uri(j.Main.Url, page + "_main.aspx?Event=Search"), j.Main.Form().Fields);
+		Assert.Contains(k1, j.Main.Text);
+		Assert.DoesNotContain(k2, j.Main.Text);
+		Assert.Contains(codeColumn, j.Main.Text);
+
+		var f = j.Top.Form();
+		f["Toolbar1$3"] = "国际";
+		Assert.True(f.Submit().HasScript(page + "_main.aspx"));
+		j.Main = j.Main.Get(page + "_main.aspx");
+		Assert.Contains(k3, j.Main.Text);
+		Assert.DoesNotContain(k1, j.Main.Text);
+	}
+
+	/// <summary>公交线路更新 posts an XML file of routes (追加, then 替换原有线路); 公交线路查询 lists the city's
+	/// routes and finds a route by two of its stations; a query without a station is refused.</summary>
+	[Fact]
+	public void Bus_routes_are_imported_and_queried()
+	{
+		string city = Key("市"), l1 = Key("L"), l2 = Key("L");
+		var b = fx.Login();
+		var upd = OpenEntry(b, "公共信息", "Office/publicInfo/buslineUpdate.aspx");
+		var r = Upload(upd, Routes(city, (l1, "甲站,乙站,丙站"), (l2, "丁站,戊站")), 0);
+		Assert.True(r.Alerts.Count == 0, string.Join(" | ", r.Alerts));
+		Assert.True(2 == fx.Scalar<int>("SELECT COUNT(*) FROM 协同办公_公交线路 WHERE 城市 = @c", ("@c", city)), r.Html);
+
+		var j = Open(b, "公共信息", "Office/publicInfo/buslinequery.aspx");
+		var top = j.Top.Form();
+		top["Toolbar1$4"] = city;
+		top["txtStartStation"] = "甲站";
+		top["txtEndStation"] = "丙站";
+		var q = top.Toolbar("Toolbar1", "btnQuery");
+		Assert.True(q.Alerts.Count == 0, string.Join(" | ", q.Alerts));
+		j.Main = j.Main.Form().Submit();
+		Assert.Contains(l1, j.Main.Text);
+		Assert.DoesNotContain(l2, j.Main.Text);
+		Assert.Contains(l2, j.Main.Get("buslinequery_main.aspx?SelectedCityName=" + Uri.EscapeDataString(city)).Text);
+
+		top = q.Form();
+		top["txtStartStation"] = "";
+		Assert.Contains("起始站不能为空，请输入！", top.Toolbar("Toolbar1", "btnQuery").Alerts);
+
+		r = Upload(OpenEntry(b, "公共信息", "Office/publicInfo/buslineUpdate.aspx"), Routes(city, (l2, "丁站,己站")), 1);
+		Assert.Equal(1, fx.Scalar<int>("SELECT COUNT(*) FROM 协同办公_公交线路 WHERE 城市 = @c", ("@c", city)));
+		Assert.Contains("没有选择文件！", Upload(upd, null, 0).Alerts);
+	}
+
+	static string Routes(string city, params (string Line, string Stations)[] lines)
+	{
+		var sb = new StringBuilder("<?xml version=\"1.0\" encoding=\"utf-8\"?><公交线路>");
+		foreach (var l in lines)
+			sb.Append("<线路><公交线路编号>").Append(l.Line).Append("</公交线路编号><线路途经站点>").Append(l.Stations)
+				.Append("</线路途经站点><首班车时间>6:00</首班车时间><末班车时间>22:00</末班车时间><车型>空调车</车型><城市>")
+				.Append(city).Append("</城市></线路>");
+		return sb.Append("</公交线路>").ToString();
+	}
+
+	/// <summary>The page's 确定 with the file chosen: the toolbar's postback as multipart/form-data, as the
+	/// browser posts a form with an input type=file.</summary>
+	static Page Upload(Page page, string xml, int mode)
+	{
+		var f = page.Form();
+		f["RadioButtonList1"] = mode == 0 ? "append" : "replace";
+		var m = System.Text.RegularExpressions.Regex.Match(page.Html, @"_iewc\.tb\(\s*'(?<id>[^']*)'\s*,\s*'btnOK'\s*,\s*\d+\s*,\s*'(?<arg>[^']*)'");
+		Assert.True(m.Success);
+		using var content = new MultipartFormDataContent();
+		foreach (var kv in f.Fields.Where(kv => kv.Key != "__EVENTTARGET" && kv.Key != "__EVENTARGUMENT" && kv.Key != "File1"))
+			content.Add(new StringContent(kv.Value ?? ""), kv.Key);
+		content.Add(new StringContent(page.Document.GetElementById(m.Groups["id"].Value)?.GetAttribute("uid") ?? m.Groups["id"].Value), "__EVENTTARGET");
+		content.Add(new StringContent(m.Groups["arg"].Value), "__EVENTARGUMENT");
+		var file = new ByteArrayContent(xml == null ? Array.Empty<byte>() : Encoding.UTF8.GetBytes(xml));
+		file.Headers.ContentType = new System.Net.Http.Headers.MediaTypeHeaderValue(xml == null ? "application/octet-stream" : "text/xml");
+		content.Add(file, "File1", xml == null ? "\"\"" : "routes.xml");
+		using var http = new HttpClient(new HttpClientHandler { CookieContainer = page.Browser.Cookies });
+		var resp = http.PostAsync(page.Url, content).Result;
+		return new Page(page.Browser, page.Url, (int)resp.StatusCode, resp.Content.ReadAsStringAsync().Result, null);
+	}
+
+	/// <summary>排班设置: the grid lists the shifts with their times and kinds; the chosen one is deleted and
+	/// the later numbers close up.</summary>
+	[Fact]
+	public void Duty_settings_are_listed_and_one_deleted()
+	{
+		fx.Execute("DELETE FROM 协同办公_排班设置");
+		string n1 = Key("班"), n2 = Key("班");
+		fx.Execute("INSERT INTO 协同办公_排班设置 (排班设置编号, 排班名称, 上下班规定时间1, 上下班登记类型1, 上下班规定时间2, 上下班登记类型2) VALUES (N'1', @a, N'08:00', N'1', N'17:00', N'2'), (N'2', @b, N'09:00', N'1', N'18:00', N'2')",
+			("@a", n1), ("@b", n2));
+		var j = Open(fx.Login(), "办公系统设置", "Office/SysManage/dutysetting.aspx");
+		Assert.Contains(n1, j.Main.Text);
+		Assert.Contains("08:00 上班", j.Main.Text);
+		Assert.Contains("18:00 下班", j.Main.Text);
+		var f = j.Main.Form();                                        // a click on the row: the grid posts the row index
+		f["DataGridPro1_iMouseClickedRowIndex"] = RowIndex(j.Main, "排班类型说明", n1).ToString();
+		f["DataGridPro1_bCtrl"] = "false";
+		f["DataGridPro1_bShift"] = "false";
+		j.Main = f.Submit();
+		Assert.True(j.Main.HasScript("dutysetting_top.aspx?SelectionNumber=1"), string.Join("\n", j.Main.Scripts));
+		j.Top = j.Top.Browser.Post(new Uri(j.Top.Url, "dutysetting_top.aspx?SelectionNumber=1"), j.Top.Form().Fields);
+		ConfirmDelete(j, "dutysetting_top");
+		Assert.DoesNotContain(n1, j.Main.Text);
+		Assert.Equal("1", fx.Scalar<string>("SELECT 排班设置编号 FROM 协同办公_排班设置 WHERE 排班名称 = @b", ("@b", n2)));
+	}
+
+	/// <summary>规章制度: two rules written through 新建 (an empty subject refused), one changed through 修改,
+	/// and deleted.</summary>
+	[Fact]
+	public void Bylaws_are_added_edited_and_deleted()
+	{
+		string s1 = Key("规章"), s2 = Key("规章");
+		var b = fx.Login();
+		var entry = OpenEntry(b, "重要信息", "Office/SignificantInfo/Bylaw.aspx");
+		var j = new Job { Entry = entry, Top = entry.Frame("frame_top"), Main = entry.Frame("frame_main") };
+		var opened = j.Top.Form().Toolbar("f_toolbar", "btnNew");
+		Assert.True(opened.HasScript("NewFrame.aspx?sTitle="), string.Join("\n", opened.Scripts));
+		var add = opened.Get("NewFrame.aspx?sTitle=x&sSrc=Bylaw_add.aspx").Frame("main");
+		var f = add.Form();
+		f["txtTime"] = "2026-3-1";
+		f["txtDepartmentID"] = "01";                                   // the code becomes the name
+		f["txtContent"] = "第一条";
+		Assert.Contains("主题不能为空，请填写！", f.Toolbar("Toolbar1", "btnSave").Alerts);
+		foreach (var subject in new[] { s1, s2 })
+		{
+			f["txtSubject"] = subject;
+			var saved = f.Toolbar("Toolbar1", "btnSave");
+			Assert.True(saved.Alerts.Count == 0, string.Join(" | ", saved.Alerts));
+			f = saved.Form().Toolbar("Toolbar1", "btnNext").Form();   // 继续: the empty form again
+			f["txtTime"] = "2026-3-1";
+			f["txtDepartmentID"] = "01";                                   // the code becomes the name
+			f["txtContent"] = "第一条";
+		}
+		Assert.Equal("总经理室", fx.Scalar<string>("SELECT 执行部门 FROM 协同办公_规章制度 WHERE 主题 = @s", ("@s", s1)));
+		Assert.Equal("admin", fx.Scalar<string>("SELECT 编制人 FROM 协同办公_规章制度 WHERE 主题 = @s", ("@s", s2)));
+
+		Assert.True(f.Toolbar("Toolbar1", "btnExit").HasScript("window.returnValue='Bylaw_main.aspx?action=ShowAll'"));
+		j.Main = b.Post(new Uri(j.Main.Url, "Bylaw_main.aspx?action=ShowAll"), j.Main.Form().Fields);
+		var g = j.Main.Form();                                          // a click on the row of s1
+		g["DataGridPro1_iMouseClickedRowIndex"] = RowIndex(j.Main, "主题", s1).ToString();
+		g["DataGridPro1_bCtrl"] = "false";
+		g["DataGridPro1_bShift"] = "false";
+		j.Main = g.Submit();
+		Assert.True(j.Main.HasScript("Bylaw_top.aspx?action=EnableEdit,EnableDelete"), string.Join("\n", j.Main.Scripts));
+		j.Top = b.Post(new Uri(j.Top.Url, "Bylaw_top.aspx?action=EnableEdit,EnableDelete"), j.Top.Form().Fields);
+		Assert.True(j.Top.Form().Toolbar("f_toolbar", "btnEdit").HasScript("Bylaw_main.aspx?action=Edit"));
+		var edit = b.Post(new Uri(j.Main.Url, "Bylaw_main.aspx?action=Edit"), j.Main.Form().Fields);
+		var m = System.Text.RegularExpressions.Regex.Match(edit.Html, @"showModalDialog\(""(\.\./assistant/File/Edit\.aspx\?[^""]*)""");
+		Assert.True(m.Success, string.Join("\n", edit.Scripts));
+		var ef = edit.Get(Page.JsUnescape(m.Groups[1].Value)).Frame("frame_main").Form();
+		Assert.Equal(s1, ef["txtSubject"]);
+		ef["txtSubject"] = s1 + "改";
+		Assert.True(ef.Toolbar("Toolbar1", "btnSave").HasScript("window.returnValue='Bylaw_main.aspx?action=ShowAll'"));
+		Assert.Equal(1, fx.Scalar<int>("SELECT COUNT(*) FROM 协同办公_规章制度 WHERE 主题 = @s", ("@s", s1 + "改")));
+
+		j.Main = b.Post(new Uri(j.Main.Url, "Bylaw_main.aspx?action=ShowAll"), edit.Form().Fields);
+		Assert.True(j.Top.Form().Toolbar("f_toolbar", "btnDelete").HasScript("frame_main"));
+		j.Main = j.Main.Form().Submit();
+		Assert.True(j.Main.HasScript("Bylaw_main.aspx?action=Delete"), string.Join("\n", j.Main.Scripts));
+		j.Main = b.Post(new Uri(j.Main.Url, "Bylaw_main.aspx?action=Delete"), j.Main.Form().Fields);
+		Assert.Equal(0, fx.Scalar<int>("SELECT COUNT(*) FROM 协同办公_规章制度 WHERE 主题 = @s", ("@s", s1 + "改")));
+		Assert.Equal(1, fx.Scalar<int>("SELECT COUNT(*) FROM 协同办公_规章制度 WHERE 主题 = @s", ("@s", s2)));
+	}
+
+	/// <summary>重大事件: two events written through 新建 (a bad date refused) with their secrecy grades, one
+	/// changed through 修改, the list showing the grade, and deleted.</summary>
+	[Fact]
+	public void Events_are_added_edited_and_deleted()
+	{
+		string s1 = Key("事件"), s2 = Key("事件");
+		var b = fx.Login();
+		var entry = OpenEntry(b, "重要信息", "Office/SignificantInfo/Event.aspx");
+		var j = new Job { Entry = entry, Top = entry.Frame("frame_top"), Main = entry.Frame("frame_main") };
+		Assert.True(j.Top.Form().Toolbar("f_toolbar", "btnNew").HasScript("NewFrame.aspx?sTitle="));
+		var f = j.Top.Get("NewFrame.aspx?sTitle=x&sSrc=AddNewEvent.aspx").Frame("main").Form();
+		f["txtSubject"] = s1;
+		f["txtTime"] = "2026-13-45";
+		f["txtContent"] = "经过";
+		Assert.Contains("时间格式不正确，请重新填写！", f.Toolbar("Toolbar1", "btnSave").Alerts);
+		foreach (var (subject, grade) in new[] { (s1, "2"), (s2, "3") })
+		{
+			f["txtSubject"] = subject;
+			f["txtTime"] = "2026-3-1";
+			f["txtContent"] = "经过";
+			f.Select("ddlGrade", grade);
+			var saved = f.Toolbar("Toolbar1", "btnSave");
+			Assert.True(saved.Alerts.Count == 0, string.Join(" | ", saved.Alerts));
+			f = saved.Form().Toolbar("Toolbar1", "btnNext").Form();
+		}
+		Assert.Equal("2", fx.Scalar<string>("SELECT 密级程度 FROM 协同办公_重大事件 WHERE 主题 = @s", ("@s", s1)));
+
+		j.Main = b.Post(new Uri(j.Main.Url, "Event_main.aspx?action=ShowAll"), j.Main.Form().Fields);
+		Assert.Contains("★绝密★", j.Main.Text);
+		var g = j.Main.Form();
+		g["DataGridPro1_iMouseClickedRowIndex"] = RowIndex(j.Main, "主题", s1).ToString();
+		g["DataGridPro1_bCtrl"] = "false";
+		g["DataGridPro1_bShift"] = "false";
+		j.Main = g.Submit();
+		Assert.True(j.Main.HasScript("Event_top.aspx?action=EnableEdit,EnableDelete"), string.Join("\n", j.Main.Scripts));
+		j.Top = b.Post(new Uri(j.Top.Url, "Event_top.aspx?action=EnableEdit,EnableDelete"), j.Top.Form().Fields);
+		Assert.True(j.Top.Form().Toolbar("f_toolbar", "btnEdit").HasScript("Event_main.aspx?action=Edit"));
+		var edit = b.Post(new Uri(j.Main.Url, "Event_main.aspx?action=Edit"), j.Main.Form().Fields);
+		var m = System.Text.RegularExpressions.Regex.Match(edit.Html, @"showModalDialog\(""(\.\./assistant/File/Edit\.aspx\?[^""]*)""");
+		Assert.True(m.Success, string.Join("\n", edit.Scripts));
+		var ef = edit.Get(Page.JsUnescape(m.Groups[1].Value)).Frame("frame_main").Form();
+		Assert.Equal(s1, ef["txtSubject"]);
+		ef["txtSubject"] = s1 + "改";
+		Assert.True(ef.Toolbar("Toolbar1", "btnSave").HasScript("window.returnValue='Event_main.aspx?action=ShowAll'"));
+		Assert.Equal(1, fx.Scalar<int>("SELECT COUNT(*) FROM 协同办公_重大事件 WHERE 主题 = @s", ("@s", s1 + "改")));
+
+		Assert.True(j.Top.Form().Toolbar("f_toolbar", "btnDelete").HasScript("frame_main"));
+		j.Main = j.Main.Form().Submit();
+		Assert.True(j.Main.HasScript("Event_main.aspx?action=Delete"), string.Join("\n", j.Main.Scripts));
+		j.Main = b.Post(new Uri(j.Main.Url, "Event_main.aspx?action=Delete"), j.Main.Form().Fields);
+		Assert.Equal(0, fx.Scalar<int>("SELECT COUNT(*) FROM 协同办公_重大事件 WHERE 主题 = @s", ("@s", s1 + "改")));
+		Assert.Equal(1, fx.Scalar<int>("SELECT COUNT(*) FROM 协同办公_重大事件 WHERE 主题 = @s", ("@s", s2)));
+	}
+
+	/// <summary>娱乐休闲设置: two games added through 增加 (an empty file name refused, a name already there
+	/// refused), one changed through 修改/保存 in the main frame, one deleted from the tree.</summary>
+	[Fact]
+	public void Leisure_menu_entries_are_added_edited_and_deleted()
+	{
+		string n1 = Key("游戏"), n2 = Key("游戏"), f1 = Key("g") + ".htm", f2 = Key("g") + ".htm";
+		var b = fx.Login();
+		var entry = OpenEntry(b, "办公系统设置", "Office/SysManage/GameSetup.aspx");
+		var top = entry.Frame("frame_top");
+		Assert.Equal(200, entry.Frame("frame_left").Status);
+		foreach (var (name, file) in new[] { (n1, f1), (n2, f2) })
+		{
+			var opened = top.Form().Toolbar("f_toolbar1", "btnAdd");
+			Assert.True(opened.HasScript("Frame.aspx?sSrc=AddPage.aspx"), string.Join("\n", opened.Scripts));
+			var f = opened.Get("Frame.aspx?sSrc=AddPage.aspx&sTitle=x").Frame("main").Form();
+			f["txtMenuName"] = name;
+			f["txtImageUrl"] = "tree__.png";
+			Assert.Contains("[文件名称]不能为空！", f.Toolbar("Toolbar1", "btnSave").Alerts);
+			f["txtFileName"] = file;
+			var saved = f.Toolbar("Toolbar1", "btnSave");
+			Assert.True(saved.HasScript("window.returnValue='TreeMenu.aspx?action=AddMenu&FileName=" + file + "'"), string.Join("\n", saved.Scripts));
+			Assert.Contains("[菜单名称]或[文件名称]已经存在！", f.Toolbar("Toolbar1", "btnSave").Alerts);
+		}
+		var tree = top.Get("TreeMenu.aspx");
+		Assert.Contains(n1, tree.Html);
+		Assert.Contains("Main.aspx?sFileName=" + f2, tree.Html);
+
+		var main = tree.Get("Main.aspx?sFileName=" + f1);              // the node clicked: its page, and OnClick_tvMenu
+		top = top.Get("ToolBox.aspx?action=EnableDelete,EnableEdit");
+		Assert.Contains("value=\"" + n1 + "\"", main.Html);                    // shown, not yet editable
+		Assert.True(top.Form().Toolbar("f_toolbar1", "btnEdit").HasScript("Main.aspx?action=Edit"));
+		main = b.Post(new Uri(main.Url, "Main.aspx?action=Edit"), main.Form().Fields);
+		var mf = main.Form();
+		mf["txtBriefContent"] = "简介" + n1;
+		b.Post(new Uri(main.Url, "Main.aspx?action=Save"), mf.Fields);
+		Assert.Equal("简介" + n1, fx.Scalar<string>("SELECT 内容简介 FROM 协同办公_娱乐休闲 WHERE 文件名称 = @f", ("@f", f1)));
+
+		var tf = tree.Form();                                           // the node of n2 clicked, then 删除 answered yes
+		tf["f_tvMenu"] = System.Text.RegularExpressions.Regex.Match(tree.Html, "index=\"([0-9.]+)\"[^>]*text=\"" + n2 + "\"").Groups[1].Value;
+		Assert.True(top.Form().Toolbar("f_toolbar1", "btnDelete").HasScript("TreeMenu.aspx?action=Delete"));
+		b.Post(new Uri(tree.Url, "TreeMenu.aspx?action=Delete"), tf.Fields);
+		Assert.Equal(0, fx.Scalar<int>("SELECT COUNT(*) FROM 协同办公_娱乐休闲 WHERE 文件名称 = @f", ("@f", f2)));
+		Assert.Equal(1, fx.Scalar<int>("SELECT COUNT(*) FROM 协同办公_娱乐休闲 WHERE 文件名称 = @f", ("@f", f1)));
+	}
+
+	/// <summary>论坛设置: two boards under a new one added as the tree's context menu does it (forumNo.asmx),
+	/// shown in the tree; a right given to a user on the parent board is written for both boards under it.</summary>
+	[Fact]
+	public void Forum_boards_are_added_and_rights_set()
+	{
+		string top = Key("版"), c1 = Key("版"), c2 = Key("版");
+		var b = fx.Login();
+		var entry = OpenEntry(b, "办公系统设置", "Office/SysManage/setforum.aspx");
+		var left = entry.Frame("left");
+		string Add(string name, string parent) =>
+			System.Text.RegularExpressions.Regex.Match(b.Post(new Uri(left.Url, "forumNo.asmx/AddNode"),
+				new Dictionary<string, string> { ["strNewName"] = Uri.EscapeDataString(name), ["strParentNo"] = parent }).Html, ">([0-9]+)<").Groups[1].Value;
+		string p = Add(top, "null");
+		string n1 = Add(c1, p), n2 = Add(c2, p);
+		Assert.Equal(p, fx.Scalar<int>("SELECT 父项编号 FROM 协同办公_论坛编号 WHERE 名称 = @n", ("@n", c2)).ToString());
+		left = left.Get("left.aspx");
+		Assert.Contains("main.aspx?nForumNO=" + n1, left.Html);
+		Assert.Contains(top, left.Html);
+
+		var main = left.Get("main.aspx?nForumNO=" + p);
+		int row = RowIndex(main, "用户帐号", "admin");
+		Assert.True(row >= 0, main.Text);
+		var setup = entry.Frame("toolbar").Form().Toolbar("Toolbar1", "btnSetup");  // 设置: the toolbar submits the grid
+		Assert.True(setup.HasScript(".main\",null)"), string.Join("\n", setup.Scripts));
+		var f = main.Form();
+		f["hidOnclick" + row] = "3";                                    // input_click: the button 3 of admin's row
+		Assert.Equal(200, f.Submit().Status);
+		foreach (var n in new[] { n1, n2 })
+			Assert.Equal(3, fx.Scalar<int>("SELECT 权限 FROM 协同办公_用户权限 WHERE 用户帐号 = N'admin' AND 版面编号 = @n", ("@n", n)));
+	}
+
+	/// <summary>规章制度 (静态页) opens from the menu.</summary>
+	[Fact]
+	public void Static_bylaw_page_opens_from_the_menu()
+	{
+		var p = OpenEntry(fx.Login(), "重要信息", "Office/SignificantInfo/Bylaw1.aspx");
+		Assert.Contains("规章制度", p.Text);
+	}
+}
