@@ -1,0 +1,36 @@
+<%@ Page language="c#" Codebehind="branch_main.aspx.cs" AutoEventWireup="false" Inherits="brametra.SalesOrder.Object.branch_main" %>
+<!DOCTYPE HTML PUBLIC "-//W3C//DTD HTML 4.0 Transitional//EN" >
+<HTML>
+	<HEAD>
+		<title>branch_main</title>
+		<meta name="GENERATOR" content="Microsoft Visual Studio .NET 7.1">
+		<meta name="CODE_LANGUAGE" content="C#">
+		<meta name="vs_defaultClientScript" content="JavaScript">
+		<meta name="vs_targetSchema" content="http://schemas.microsoft.com/intellisense/ie5">
+		<script language="javascript">
+		// 双击选择：选择窗口把所选放进会话后返回 "SubmitForm"，本页回传取回
+		function Choose(url)
+		{
+			var r = window.showModalDialog(url, window, "dialogWidth:600px;dialogHeight:450px;status:no;help:no");
+			if (r == "SubmitForm")
+				document.forms["branch_main"].submit();
+		}
+		function dblClickDepartmentID() { Choose("branch_choose.aspx"); }
+		function dblClickProductID() { }
+		</script>
+	</HEAD>
+	<body leftMargin="0" topMargin="0" MS_POSITIONING="FlowLayout">
+		<form id="branch_main" method="post" runat="server">
+			<asp:Label id="Label1" runat="server"></asp:Label>
+			<asp:Label id="Label2" runat="server"></asp:Label>
+			<asp:Label id="Label3" runat="server"></asp:Label>
+			<asp:TextBox id="txtYear" runat="server" AutoPostBack="True"></asp:TextBox>
+			<asp:TextBox id="txtProductID" runat="server" AutoPostBack="True"></asp:TextBox>
+			<asp:TextBox id="txtProductName" runat="server"></asp:TextBox>
+			<asp:TextBox id="txtDepartmentID" runat="server" AutoPostBack="True"></asp:TextBox>
+			<asp:Label id="Label4" runat="server"></asp:Label>
+			<asp:Label id="Label5" runat="server"></asp:Label>
+			<asp:TextBox id="txtDepartmentName" runat="server"></asp:TextBox>
+		</form>
+	</body>
+</HTML>

@@ -1,0 +1,39 @@
+<%@ Page language="c#" Codebehind="clientclass_main.aspx.cs" AutoEventWireup="false" Inherits="brametra.SalesOrder.Object.clientclass_main" %>
+<!DOCTYPE HTML PUBLIC "-//W3C//DTD HTML 4.0 Transitional//EN" >
+<HTML>
+	<HEAD>
+		<title>clientclass_main</title>
+		<meta name="GENERATOR" content="Microsoft Visual Studio .NET 7.1">
+		<meta name="CODE_LANGUAGE" content="C#">
+		<meta name="vs_defaultClientScript" content="JavaScript">
+		<meta name="vs_targetSchema" content="http://schemas.microsoft.com/intellisense/ie5">
+		<script language="javascript">
+		// 双击选择：选择窗口把所选放进会话后返回 "SubmitForm"，本页回传取回
+		function Choose(url)
+		{
+			var r = window.showModalDialog(url, window, "dialogWidth:600px;dialogHeight:450px;status:no;help:no");
+			if (r == "SubmitForm")
+				document.forms["clientclass_main"].submit();
+		}
+		function dblClickClientID() { Choose("client_choose.aspx"); }
+		function dblClickCurrency() { Choose("Currency_choose.aspx"); }
+		function dblClickProductClass() { Choose("class_choose.aspx"); }
+		</script>
+	</HEAD>
+	<body leftMargin="0" topMargin="0" MS_POSITIONING="FlowLayout">
+		<form id="clientclass_main" method="post" runat="server">
+			<asp:Label id="Label1" runat="server"></asp:Label>
+			<asp:TextBox id="txtCurrency" runat="server" AutoPostBack="True"></asp:TextBox>
+			<asp:TextBox id="txtClientID" runat="server" AutoPostBack="True"></asp:TextBox>
+			<asp:TextBox id="txtYear" runat="server" AutoPostBack="True"></asp:TextBox>
+			<asp:Label id="Label2" runat="server"></asp:Label>
+			<asp:Label id="Label3" runat="server"></asp:Label>
+			<asp:Label id="Label4" runat="server"></asp:Label>
+			<asp:TextBox id="txtClientName" runat="server"></asp:TextBox>
+			<asp:Label id="Label5" runat="server"></asp:Label>
+			<asp:TextBox id="txtProductClass" runat="server" AutoPostBack="True"></asp:TextBox>
+			<asp:Label id="Label6" runat="server"></asp:Label>
+			<asp:TextBox id="txtClassName" runat="server"></asp:TextBox>
+		</form>
+	</body>
+</HTML>
