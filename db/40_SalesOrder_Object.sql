@@ -142,9 +142,10 @@ BEGIN
 		INSERT INTO 销售订单_产品分析 (年, 月, 物料编号, 预计销售数量, 预计销售金额, 创建日期)
 		SELECT DISTINCT @v_year, s.月, s.物料编号, 0, 0, GETDATE() FROM 销售订单_产品分析 s
 		WHERE s.年 = @v_year - 1 AND NOT EXISTS (SELECT * FROM 销售订单_产品分析 t WHERE t.年 = @v_year AND t.月 = s.月 AND t.物料编号 = s.物料编号)
+		SELECT * INTO #上年1 FROM 销售订单_产品分析 WHERE 年 = @v_year - 1
 		UPDATE 销售订单_产品分析
-		SET 预计销售数量 = (SELECT ISNULL(SUM(s.销售数量), 0) * (100 + @v_rate) / 100 FROM 销售订单_产品分析 s WHERE s.年 = @v_year - 1 AND s.物料编号 = 销售订单_产品分析.物料编号 AND s.月 = 销售订单_产品分析.月),
-			预计销售金额 = (SELECT ISNULL(SUM(s.销售金额), 0) * (100 + @v_rate) / 100 FROM 销售订单_产品分析 s WHERE s.年 = @v_year - 1 AND s.物料编号 = 销售订单_产品分析.物料编号 AND s.月 = 销售订单_产品分析.月)
+		SET 预计销售数量 = (SELECT ISNULL(SUM(s.销售数量), 0) * (100 + @v_rate) / 100 FROM #上年1 s WHERE s.物料编号 = 销售订单_产品分析.物料编号 AND s.月 = 销售订单_产品分析.月),
+			预计销售金额 = (SELECT ISNULL(SUM(s.销售金额), 0) * (100 + @v_rate) / 100 FROM #上年1 s WHERE s.物料编号 = 销售订单_产品分析.物料编号 AND s.月 = 销售订单_产品分析.月)
 		WHERE 年 = @v_year
 	END
 	IF @v_type = '2'
@@ -154,9 +155,10 @@ BEGIN
 		INSERT INTO 销售订单_客户货币 (年, 月, 客户编号, 货币名称, 预计销售数量, 预计销售金额, 创建日期)
 		SELECT DISTINCT @v_year, s.月, s.客户编号, s.货币名称, 0, 0, GETDATE() FROM 销售订单_客户货币 s
 		WHERE s.年 = @v_year - 1 AND NOT EXISTS (SELECT * FROM 销售订单_客户货币 t WHERE t.年 = @v_year AND t.月 = s.月 AND t.客户编号 = s.客户编号 AND t.货币名称 = s.货币名称)
+		SELECT * INTO #上年2 FROM 销售订单_客户货币 WHERE 年 = @v_year - 1
 		UPDATE 销售订单_客户货币
-		SET 预计销售数量 = (SELECT ISNULL(SUM(s.销售数量), 0) * (100 + @v_rate) / 100 FROM 销售订单_客户货币 s WHERE s.年 = @v_year - 1 AND s.客户编号 = 销售订单_客户货币.客户编号 AND s.货币名称 = 销售订单_客户货币.货币名称 AND s.月 = 销售订单_客户货币.月),
-			预计销售金额 = (SELECT ISNULL(SUM(s.销售金额), 0) * (100 + @v_rate) / 100 FROM 销售订单_客户货币 s WHERE s.年 = @v_year - 1 AND s.客户编号 = 销售订单_客户货币.客户编号 AND s.货币名称 = 销售订单_客户货币.货币名称 AND s.月 = 销售订单_客户货币.月)
+		SET 预计销售数量 = (SELECT ISNULL(SUM(s.销售数量), 0) * (100 + @v_rate) / 100 FROM #上年2 s WHERE s.客户编号 = 销售订单_客户货币.客户编号 AND s.货币名称 = 销售订单_客户货币.货币名称 AND s.月 = 销售订单_客户货币.月),
+			预计销售金额 = (SELECT ISNULL(SUM(s.销售金额), 0) * (100 + @v_rate) / 100 FROM #上年2 s WHERE s.客户编号 = 销售订单_客户货币.客户编号 AND s.货币名称 = 销售订单_客户货币.货币名称 AND s.月 = 销售订单_客户货币.月)
 		WHERE 年 = @v_year
 	END
 	IF @v_type = '3'
@@ -166,9 +168,10 @@ BEGIN
 		INSERT INTO 销售订单_人员分析 (年, 月, 销售员, 预计销售数量, 预计销售金额, 创建日期)
 		SELECT DISTINCT @v_year, s.月, s.销售员, 0, 0, GETDATE() FROM 销售订单_人员分析 s
 		WHERE s.年 = @v_year - 1 AND NOT EXISTS (SELECT * FROM 销售订单_人员分析 t WHERE t.年 = @v_year AND t.月 = s.月 AND t.销售员 = s.销售员)
+		SELECT * INTO #上年3 FROM 销售订单_人员分析 WHERE 年 = @v_year - 1
 		UPDATE 销售订单_人员分析
-		SET 预计销售数量 = (SELECT ISNULL(SUM(s.销售数量), 0) * (100 + @v_rate) / 100 FROM 销售订单_人员分析 s WHERE s.年 = @v_year - 1 AND s.销售员 = 销售订单_人员分析.销售员 AND s.月 = 销售订单_人员分析.月),
-			预计销售金额 = (SELECT ISNULL(SUM(s.销售金额), 0) * (100 + @v_rate) / 100 FROM 销售订单_人员分析 s WHERE s.年 = @v_year - 1 AND s.销售员 = 销售订单_人员分析.销售员 AND s.月 = 销售订单_人员分析.月)
+		SET 预计销售数量 = (SELECT ISNULL(SUM(s.销售数量), 0) * (100 + @v_rate) / 100 FROM #上年3 s WHERE s.销售员 = 销售订单_人员分析.销售员 AND s.月 = 销售订单_人员分析.月),
+			预计销售金额 = (SELECT ISNULL(SUM(s.销售金额), 0) * (100 + @v_rate) / 100 FROM #上年3 s WHERE s.销售员 = 销售订单_人员分析.销售员 AND s.月 = 销售订单_人员分析.月)
 		WHERE 年 = @v_year
 	END
 	RETURN 0
