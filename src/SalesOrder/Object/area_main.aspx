@@ -20,11 +20,11 @@
 	</HEAD>
 	<body leftMargin="0" topMargin="0" MS_POSITIONING="FlowLayout">
 		<form id="area_main" method="post" runat="server">
-			<asp:Label id="Label1" runat="server"></asp:Label>
+			<asp:Label id="Label1" runat="server">地区编号：</asp:Label>
 			<asp:TextBox id="txtAreaID" runat="server" AutoPostBack="True"></asp:TextBox>
-			<asp:Label id="Label2" runat="server"></asp:Label>
+			<asp:Label id="Label2" runat="server">年度：</asp:Label>
 			<asp:TextBox id="txtYear" runat="server" AutoPostBack="True"></asp:TextBox>
-			<asp:Label id="Label3" runat="server"></asp:Label>
+			<asp:Label id="Label3" runat="server">地区名称：</asp:Label>
 			<asp:TextBox id="txtAreaName" runat="server"></asp:TextBox>
 		</form>
 	</body>

@@ -23,10 +23,10 @@
 		<form id="areaclass_main" method="post" runat="server">
 			<asp:TextBox id="txtAreaName" runat="server"></asp:TextBox>
 			<asp:TextBox id="txtAreaID" runat="server" AutoPostBack="True"></asp:TextBox>
-			<asp:Label id="Label1" runat="server"></asp:Label>
+			<asp:Label id="Label1" runat="server">年度：</asp:Label>
 			<asp:TextBox id="txtYear" runat="server" AutoPostBack="True"></asp:TextBox>
 			<asp:TextBox id="txtProductClass" runat="server" AutoPostBack="True"></asp:TextBox>
-			<asp:Label id="Label5" runat="server"></asp:Label>
+			<asp:Label id="Label5" runat="server">商品名称：</asp:Label>
 			<asp:TextBox id="txtClassName" runat="server"></asp:TextBox>
 			<asp:Label id="Label4" runat="server"></asp:Label>
 			<asp:Label id="Label3" runat="server"></asp:Label>

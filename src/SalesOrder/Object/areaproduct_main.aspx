@@ -21,14 +21,14 @@
 	</HEAD>
 	<body leftMargin="0" topMargin="0" MS_POSITIONING="FlowLayout">
 		<form id="areaproduct_main" method="post" runat="server">
-			<asp:Label id="Label1" runat="server"></asp:Label>
+			<asp:Label id="Label1" runat="server">产品编号：</asp:Label>
 			<asp:TextBox id="txtProductID" runat="server" AutoPostBack="True"></asp:TextBox>
 			<asp:TextBox id="txtAreaID" runat="server" AutoPostBack="True"></asp:TextBox>
 			<asp:Label id="Label2" runat="server"></asp:Label>
 			<asp:Label id="Label3" runat="server"></asp:Label>
-			<asp:Label id="Label4" runat="server"></asp:Label>
+			<asp:Label id="Label4" runat="server">年度：</asp:Label>
 			<asp:TextBox id="txtYear" runat="server" AutoPostBack="True"></asp:TextBox>
-			<asp:Label id="Label5" runat="server"></asp:Label>
+			<asp:Label id="Label5" runat="server">地区名称：</asp:Label>
 			<asp:TextBox id="txtAreaName" runat="server"></asp:TextBox>
 			<asp:TextBox id="txtProductName" runat="server"></asp:TextBox>
 		</form>

@@ -23,13 +23,13 @@
 		<form id="branch_main" method="post" runat="server">
 			<asp:Label id="Label1" runat="server"></asp:Label>
 			<asp:Label id="Label2" runat="server"></asp:Label>
-			<asp:Label id="Label3" runat="server"></asp:Label>
+			<asp:Label id="Label3" runat="server">年度：</asp:Label>
 			<asp:TextBox id="txtYear" runat="server" AutoPostBack="True"></asp:TextBox>
 			<asp:TextBox id="txtProductID" runat="server" AutoPostBack="True"></asp:TextBox>
 			<asp:TextBox id="txtProductName" runat="server"></asp:TextBox>
 			<asp:TextBox id="txtDepartmentID" runat="server" AutoPostBack="True"></asp:TextBox>
 			<asp:Label id="Label4" runat="server"></asp:Label>
-			<asp:Label id="Label5" runat="server"></asp:Label>
+			<asp:Label id="Label5" runat="server">部门名称：</asp:Label>
 			<asp:TextBox id="txtDepartmentName" runat="server"></asp:TextBox>
 		</form>
 	</body>

@@ -21,7 +21,7 @@
 	<body leftMargin="0" topMargin="0" MS_POSITIONING="FlowLayout">
 		<form id="class_main" method="post" runat="server">
 			<asp:Label id="Label1" runat="server"></asp:Label>
-			<asp:Label id="Label2" runat="server"></asp:Label>
+			<asp:Label id="Label2" runat="server">年度：</asp:Label>
 			<asp:TextBox id="txtYear" runat="server" AutoPostBack="True"></asp:TextBox>
 			<asp:TextBox id="txtClassName" runat="server"></asp:TextBox>
 			<asp:TextBox id="txtProductClass" runat="server" AutoPostBack="True"></asp:TextBox>

@@ -23,7 +23,7 @@
 		<form id="client_main" method="post" runat="server">
 			<asp:Label id="Label1" runat="server"></asp:Label>
 			<asp:Label id="Label2" runat="server"></asp:Label>
-			<asp:Label id="Label3" runat="server"></asp:Label>
+			<asp:Label id="Label3" runat="server">货币：</asp:Label>
 			<asp:TextBox id="txtCurrency" runat="server" AutoPostBack="True"></asp:TextBox>
 			<asp:TextBox id="txtClientID" runat="server" AutoPostBack="True"></asp:TextBox>
 			<asp:TextBox id="txtYear" runat="server" AutoPostBack="True"></asp:TextBox>

@@ -22,17 +22,17 @@
 	</HEAD>
 	<body leftMargin="0" topMargin="0" MS_POSITIONING="FlowLayout">
 		<form id="clientclass_main" method="post" runat="server">
-			<asp:Label id="Label1" runat="server"></asp:Label>
+			<asp:Label id="Label1" runat="server">货币：</asp:Label>
 			<asp:TextBox id="txtCurrency" runat="server" AutoPostBack="True"></asp:TextBox>
 			<asp:TextBox id="txtClientID" runat="server" AutoPostBack="True"></asp:TextBox>
 			<asp:TextBox id="txtYear" runat="server" AutoPostBack="True"></asp:TextBox>
 			<asp:Label id="Label2" runat="server"></asp:Label>
 			<asp:Label id="Label3" runat="server"></asp:Label>
-			<asp:Label id="Label4" runat="server"></asp:Label>
+			<asp:Label id="Label4" runat="server">客户名称：</asp:Label>
 			<asp:TextBox id="txtClientName" runat="server"></asp:TextBox>
-			<asp:Label id="Label5" runat="server"></asp:Label>
+			<asp:Label id="Label5" runat="server">商品代码：</asp:Label>
 			<asp:TextBox id="txtProductClass" runat="server" AutoPostBack="True"></asp:TextBox>
-			<asp:Label id="Label6" runat="server"></asp:Label>
+			<asp:Label id="Label6" runat="server">商品名称：</asp:Label>
 			<asp:TextBox id="txtClassName" runat="server"></asp:TextBox>
 		</form>
 	</body>

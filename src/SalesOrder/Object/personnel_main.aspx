@@ -22,7 +22,7 @@
 		<form id="personnel_main" method="post" runat="server">
 			<asp:Label id="Label1" runat="server"></asp:Label>
 			<asp:Label id="Label2" runat="server"></asp:Label>
-			<asp:Label id="Label3" runat="server"></asp:Label>
+			<asp:Label id="Label3" runat="server">姓名：</asp:Label>
 			<asp:TextBox id="txtSalesName" runat="server"></asp:TextBox>
 			<asp:TextBox id="txtYear" runat="server" AutoPostBack="True"></asp:TextBox>
 			<asp:TextBox id="txtSalesID" runat="server" AutoPostBack="True"></asp:TextBox>

@@ -25,7 +25,7 @@
 			<asp:Label id="Label2" runat="server"></asp:Label>
 			<asp:Label id="Label3" runat="server"></asp:Label>
 			<asp:Label id="Label4" runat="server"></asp:Label>
-			<asp:Label id="Label5" runat="server"></asp:Label>
+			<asp:Label id="Label5" runat="server">年度：</asp:Label>
 			<asp:TextBox id="txtYear" runat="server" AutoPostBack="True"></asp:TextBox>
 			<asp:TextBox id="txtProductClass" runat="server" AutoPostBack="True"></asp:TextBox>
 			<asp:TextBox id="txtSalesName" runat="server"></asp:TextBox>

@@ -23,7 +23,7 @@
 		<form id="personnelproduct_main" method="post" runat="server">
 			<asp:Label id="Label2" runat="server"></asp:Label>
 			<asp:Label id="Label3" runat="server"></asp:Label>
-			<asp:Label id="Label4" runat="server"></asp:Label>
+			<asp:Label id="Label4" runat="server">年度：</asp:Label>
 			<asp:TextBox id="txtYear" runat="server" AutoPostBack="True"></asp:TextBox>
 			<asp:TextBox id="txtProductName" runat="server"></asp:TextBox>
 			<asp:TextBox id="txtProductID" runat="server" AutoPostBack="True"></asp:TextBox>

@@ -23,7 +23,7 @@
 			<asp:TextBox id="txtProductID" runat="server" AutoPostBack="True"></asp:TextBox>
 			<asp:Label id="Label1" runat="server"></asp:Label>
 			<asp:Label id="Label2" runat="server"></asp:Label>
-			<asp:Label id="Label3" runat="server"></asp:Label>
+			<asp:Label id="Label3" runat="server">年度：</asp:Label>
 			<asp:TextBox id="txtYear" runat="server" AutoPostBack="True"></asp:TextBox>
 			<asp:TextBox id="txtProductName" runat="server"></asp:TextBox>
 		</form>
