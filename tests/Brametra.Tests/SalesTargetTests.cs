@@ -73,4 +73,81 @@ public class SalesTargetTests
 		Assert.Equal(22.0, fx.Scalar<double>("SELECT 预计销售数量 FROM 销售订单_客户货币 WHERE 年 = 2044 AND 月 = 5 AND 客户编号 = 'STGC'"));
 		Assert.Contains("无处理数据！", Run(p, "pullulation_main", "2", "2038", "10").Alerts);
 	}
+
+	/// <summary>Posts a frame's form to its page with an Event, as the toolbar's script does.</summary>
+	static Page Event(Page frame, string form, string query, Action<Form> fill = null)
+	{
+		var f = frame.Form(form);
+		fill?.Invoke(f);
+		return frame.Browser.Post(new Uri(frame.Url, form + ".aspx" + query), f.Fields);
+	}
+
+	[Fact]
+	public void Area_targets_are_added_for_the_months_filled_and_a_wrong_area_is_refused()
+	{
+		fx.Execute("DELETE FROM 基础信息_地区分类 WHERE 分类编号 = 'STA'");
+		fx.Execute("INSERT INTO 基础信息_地区分类 (分类编号, 地区名称) VALUES ('STA', '华东')");
+		fx.Execute("DELETE FROM 销售订单_地区分析 WHERE 地区编号 = 'STA'");
+		var entry = Jobs.OpenEntry(fx.Login(), "销售目标", "SalesOrder/Object/area.aspx");
+		var below = Event(entry.Frame("frame_below"), "area_below", "?Event=Add");
+		var main = Event(entry.Frame("frame_main"), "area_main", "?Event=Add");
+
+		Assert.Contains(" 输入有误！", Event(main, "area_main", "?Event=AddSave", f => { f["txtAreaID"] = "NOSUCH"; f["txtYear"] = "2045"; }).Alerts);
+		var saved = Event(main, "area_main", "?Event=AddSave", f => { f["txtAreaID"] = "STA"; f["txtYear"] = "2045"; });
+		Assert.True(saved.HasScript("area_below.aspx?Event=AddSave"), string.Join("\n", saved.Alerts));
+		Event(below, "area_below", "?Event=AddSave", f =>
+		{
+			f["Row0Column1"] = "10"; f["Row0Column2"] = "1000";
+			f["Row2Column1"] = "5"; f["Row2Column2"] = "400";
+		});
+		Assert.Equal(2, fx.Scalar<int>("SELECT COUNT(*) FROM 销售订单_地区分析 WHERE 地区编号 = 'STA' AND 年 = 2045"));
+		Assert.Equal(1000.0, fx.Scalar<double>("SELECT 预计销售金额 FROM 销售订单_地区分析 WHERE 地区编号 = 'STA' AND 年 = 2045 AND 月 = 1"));
+		Assert.Equal(5.0, fx.Scalar<double>("SELECT 预计销售数量 FROM 销售订单_地区分析 WHERE 地区编号 = 'STA' AND 年 = 2045 AND 月 = 3"));
+	}
+
+	void SeedBase()
+	{
+		fx.Execute("DELETE FROM 基础信息_地区分类 WHERE 分类编号 = 'STA'");
+		fx.Execute("INSERT INTO 基础信息_地区分类 (分类编号, 地区名称) VALUES ('STA', '华东')");
+		if (fx.Scalar<int>("SELECT COUNT(*) FROM 物料档案_基本档案 WHERE 物料编号 = 'STI'") > 0)
+			return;
+		fx.Execute("INSERT INTO 基础信息_部门编号 (部门编号, 部门名称, 末级标志, 编码级次) VALUES ('STD', '销售一部', 1, 1)");
+		fx.Execute("INSERT INTO 基础信息_员工编号 (员工编号, 员工姓名, 部门编号, 其它编号, 销售) VALUES ('STS', '王五', 'STD', 'STS', '1')");
+		fx.Execute("INSERT INTO 基础信息_客户档案 (客户编号, 客户简称, 客户名称, 货币名称) VALUES ('STK', '东方', '东方公司', '人民币')");
+		if (fx.Scalar<int>("SELECT COUNT(*) FROM 基础信息_货币种类 WHERE 货币名称 = '人民币'") == 0)
+			fx.Execute("INSERT INTO 基础信息_货币种类 (货币名称, 货币符号, 是否本币, 是否使用) VALUES ('人民币', 'RMB', 'Y', 1)");
+		fx.Execute("INSERT INTO 物料档案_设计分类 (设计分类, 备注) VALUES ('STCL', '齿轮类')");
+		fx.Execute("INSERT INTO 物料档案_基本档案 (物料编号, 物料名称, 物料规格, 库存, 购制) VALUES ('STI', '齿轮', '', 'S', 'M')");
+	}
+
+	/// <summary>Each target job: 增加, fill the keys, 保存 (main checks them, below writes the months filled).</summary>
+	[Theory]
+	[InlineData("Branch.aspx", "branch", "txtDepartmentID=STD;txtProductID=STI", "销售订单_部门产品", 2051)]
+	[InlineData("branchclass.aspx", "branchclass", "txtDepartmentID=STD;txtProductClass=STCL", "销售订单_部门商品", 2052)]
+	[InlineData("areaclass.aspx", "areaclass", "txtAreaID=STA;txtProductClass=STCL", "销售订单_地区商品", 2053)]
+	[InlineData("areapersonnel.aspx", "areapersonnel", "txtAreaID=STA;txtSalesID=STS", "销售订单_地区人员", 2054)]
+	[InlineData("areaproduct.aspx", "areaproduct", "txtAreaID=STA;txtProductID=STI", "销售订单_地区产品", 2055)]
+	[InlineData("class.aspx", "class", "txtProductClass=STCL", "销售订单_商品代码", 2056)]
+	[InlineData("client.aspx", "client", "txtClientID=STK;txtCurrency=人民币", "销售订单_客户货币", 2057)]
+	[InlineData("personnel.aspx", "personnel", "txtSalesID=STS", "销售订单_人员分析", 2058)]
+	[InlineData("personnelclass.aspx", "personnelclass", "txtSalesID=STS;txtProductClass=STCL", "销售订单_人员商品", 2059)]
+	[InlineData("personnelproduct.aspx", "personnelproduct", "txtSalesID=STS;txtProductID=STI", "销售订单_人员产品", 2060)]
+	[InlineData("product.aspx", "product", "txtProductID=STI", "销售订单_产品分析", 2061)]
+	public void Targets_are_added_from_the_menu(string entryPage, string p, string keys, string table, int year)
+	{
+		SeedBase();
+		fx.Execute("DELETE FROM " + table + " WHERE 年 = @y", ("@y", year));
+		var entry = Jobs.OpenEntry(fx.Login(), "销售目标", "SalesOrder/Object/" + entryPage);
+		var below = Event(entry.Frame("frame_below"), p + "_below", "?Event=Add");
+		var main = Event(entry.Frame("frame_main"), p + "_main", "?Event=Add");
+		var saved = Event(main, p + "_main", "?Event=AddSave", f =>
+		{
+			foreach (var kv in keys.Split(';'))
+				f[kv.Split('=')[0]] = kv.Split('=')[1];
+			f["txtYear"] = year.ToString();
+		});
+		Assert.True(saved.HasScript(p + "_below.aspx?Event=AddSave"), string.Join("\n", saved.Alerts) + saved.Text);
+		Event(below, p + "_below", "?Event=AddSave", f => { f["Row1Column1"] = "7"; f["Row1Column2"] = "700"; });
+		Assert.Equal(700.0, fx.Scalar<double>("SELECT SUM(预计销售金额) FROM " + table + " WHERE 年 = @y AND 月 = 2", ("@y", year)));
+	}
 }

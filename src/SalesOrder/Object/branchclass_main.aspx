@@ -13,14 +13,14 @@
 		{
 			var r = window.showModalDialog(url, window, "dialogWidth:600px;dialogHeight:450px;status:no;help:no");
 			if (r == "SubmitForm")
-				document.forms["branchclassclass_main"].submit();
+				document.forms["branchclass_main"].submit();
 		}
 		function dblClickDepartmentID() { Choose("branch_choose.aspx"); }
 		function dblClickProductClass() { Choose("class_choose.aspx"); }
 		</script>
 	</HEAD>
 	<body leftMargin="0" topMargin="0" MS_POSITIONING="FlowLayout">
-		<form id="branchclassclass_main" method="post" runat="server">
+		<form id="branchclass_main" method="post" runat="server">
 			<asp:Label id="Label1" runat="server">年度：</asp:Label>
 			<asp:TextBox id="txtYear" runat="server" AutoPostBack="True"></asp:TextBox>
 			<asp:Label id="Label2" runat="server">商品代码：</asp:Label>
