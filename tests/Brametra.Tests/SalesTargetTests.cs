@@ -89,6 +89,7 @@ public class SalesTargetTests
 		fx.Execute("INSERT INTO 基础信息_地区分类 (分类编号, 地区名称) VALUES ('STA', '华东')");
 		fx.Execute("DELETE FROM 销售订单_地区分析 WHERE 地区编号 = 'STA'");
 		var entry = Jobs.OpenEntry(fx.Login(), "销售目标", "SalesOrder/Object/area.aspx");
+		Assert.Contains("本页面暂时没有帮助信息。", entry.Frame("frame_top").Form("area_top").Toolbar("Toolbar1", "btnHelp").Alerts);
 		var below = Event(entry.Frame("frame_below"), "area_below", "?Event=Add");
 		var main = Event(entry.Frame("frame_main"), "area_main", "?Event=Add");
 

@@ -138,7 +138,7 @@ namespace brametra.SalesOrder.Object
 			//帮助
 			if(sender.ToString() == "ToolbarButton - btnHelp")
 			{
-				if(  System.IO.File.Exists(Server.MapPath("\\brametra") + @"\help\SalesOrder\Object\clientproduct.htm")  )
+				if(  System.IO.File.Exists(Server.MapPath(Request.ApplicationPath) + @"\help\SalesOrder\Object\clientproduct.htm")  )
 				{
 					JSUtil.OpenIEWindowRight(this, "../../help/SalesOrder/Object/clientproduct.htm" ,250);
 				}

@@ -159,7 +159,7 @@ namespace brametra.SalesOrder.Object
 			{
 				// A static help file is preferred; failing that, help stored in the database;
 				// failing that, message 1400 is shown.
-				if(File.Exists(Server.MapPath("\\brametra")+@"\help\SalesOrder\Object\area.htm"))
+				if(File.Exists(Server.MapPath(Request.ApplicationPath)+@"\help\SalesOrder\Object\area.htm"))
 				{
 					JSUtil.OpenIEWindowRight(this,"../../help/SalesOrder/Object/area.htm",250);
 				}

@@ -125,7 +125,7 @@ namespace brametra.SalesOrder.Object
 			{
 				// A static help page under the application's help folder is tried first, then help
 				// stored in the database, and if neither exists a message is shown.
-				if (System.IO.File.Exists(Server.MapPath("\\brametra") +"\\help\\SalesOrder\\Object\\areaclass.htm"))
+				if (System.IO.File.Exists(Server.MapPath(Request.ApplicationPath) +"\\help\\SalesOrder\\Object\\areaclass.htm"))
 				{
 					JSUtil.OpenIEWindowRight(this,"../../help/SalesOrder/Object/areaclass.htm",250);
 				}

@@ -124,7 +124,7 @@ namespace brametra.SalesOrder.Object
 			{
 				// Help is looked for first as a local file, then as a help page registered in the
 				// database. Otherwise the message from Info is shown.
-				if(File.Exists(Server.MapPath("\\brametra")+"\\help\\SalesOrder\\Object\\areapersonnel.htm"))
+				if(File.Exists(Server.MapPath(Request.ApplicationPath)+"\\help\\SalesOrder\\Object\\areapersonnel.htm"))
 					JSUtil.OpenIEWindowRight(this,"../../help/SalesOrder/Object/areapersonnel.htm",250);
 				//判断帮助文件使用self还是本地盘
 				else if(DBUtil.IsHelpExists("SalesOrder/Object/areapersonnel.aspx"))

@@ -125,7 +125,7 @@ namespace brametra.SalesOrder.Object
 			{
 				// A local help file is preferred; after that comes help stored in the database,
 				// and otherwise message 1400 is shown.
-				if(System.IO.File.Exists(Server.MapPath(@"\brametra")+"\\help\\SalesOrder\\Object\\areaproduct.htm")==true)//先判断本地有没有wiki帮助文件
+				if(System.IO.File.Exists(Server.MapPath(Request.ApplicationPath)+"\\help\\SalesOrder\\Object\\areaproduct.htm")==true)//先判断本地有没有wiki帮助文件
 				{
 					JSUtil.OpenIEWindowRight(this,"../../help/SalesOrder/Object/areaproduct.htm",250);
 					return;

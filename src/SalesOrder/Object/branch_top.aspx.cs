@@ -57,7 +57,7 @@ namespace brametra.SalesOrder.Object
 				//帮助
 				case "ToolbarButton - btnHelp":
 					//先查找HTML帮助文件，再查找数据库中的帮助
-					if(System.IO.File.Exists(Server.MapPath("\\brametra")+"\\help\\SalesOrder\\Object\\branch.htm"))
+					if(System.IO.File.Exists(Server.MapPath(Request.ApplicationPath)+"\\help\\SalesOrder\\Object\\branch.htm"))
 					{
 						JSUtil.OpenIEWindowRight(this, "../../help/SalesOrder/Object/branch.htm"
 							,250);

@@ -115,7 +115,7 @@ namespace brametra.SalesOrder.Object
 			{
                   // A static help page is preferred; otherwise help stored in the database is
                   // used, and if neither exists an info message is shown.
-                  if (File.Exists( Server.MapPath("\\brametra") + "\\" + "help\\SalesOrder\\Object\\branchclass.htm"))
+                  if (File.Exists( Server.MapPath(Request.ApplicationPath) + "\\" + "help\\SalesOrder\\Object\\branchclass.htm"))
                   {
                       JSUtil.OpenIEWindowRight(this, "../../help/SalesOrder/Object/branchclass.htm" , 250 );
                   }

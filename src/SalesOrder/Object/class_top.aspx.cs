@@ -113,7 +113,7 @@ namespace brametra.SalesOrder.Object
 			if (sender.ToString() == "ToolbarButton - btnHelp")
 			{
 				//判断本地帮助文件是否存在
-				if (System.IO.File.Exists(Server.MapPath("\\brametra") + "\\help\\SalesOrder\\Object\\class.htm"))
+				if (System.IO.File.Exists(Server.MapPath(Request.ApplicationPath) + "\\help\\SalesOrder\\Object\\class.htm"))
 				{
 					JSUtil.OpenIEWindowRight(this,"../../help/SalesOrder/Object/class.htm",250);
 					return;

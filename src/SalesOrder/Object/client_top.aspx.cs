@@ -117,7 +117,7 @@ namespace brametra.SalesOrder.Object
 			{
 				// A static help file comes first, then help stored in the database, and if neither
 				// exists a message is shown.
-				if ( System.IO.File.Exists(Server.MapPath("\\brametra")+"\\help\\SalesOrder\\Object\\client.htm") )
+				if ( System.IO.File.Exists(Server.MapPath(Request.ApplicationPath)+"\\help\\SalesOrder\\Object\\client.htm") )
 				{
 					JSUtil.OpenIEWindowRight(this,"../../help/SalesOrder/Object/client.htm",250);
 				}

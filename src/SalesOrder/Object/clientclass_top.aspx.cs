@@ -120,7 +120,7 @@ namespace brametra.SalesOrder.Object
 			{
 				// A static help page is used first, then help stored in the database, and
 				// otherwise message 1400 is shown.
-				if(File.Exists(Server.MapPath("\\brametra") + "\\help\\SalesOrder\\Object\\clientclass.htm") )
+				if(File.Exists(Server.MapPath(Request.ApplicationPath) + "\\help\\SalesOrder\\Object\\clientclass.htm") )
 				{
 					JSUtil.OpenIEWindowRight(this,"../../help/SalesOrder/Object/clientclass.htm",250);
 				}

@@ -113,7 +113,7 @@ namespace brametra.SalesOrder.Object
 			{
                 // A static help file is used first, then a help entry in the database, and
                 // otherwise the message numbered 1400.
-                if (System.IO.File.Exists(Server.MapPath(@"\brametra") + @"\help\SalesOrder\Object\personnel.htm"))
+                if (System.IO.File.Exists(Server.MapPath(Request.ApplicationPath) + @"\help\SalesOrder\Object\personnel.htm"))
                 {
                     JSUtil.OpenIEWindowRight(this, "../../help/SalesOrder/Object/personnel.htm", 250);           
                 }

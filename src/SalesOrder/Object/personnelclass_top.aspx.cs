@@ -128,7 +128,7 @@ namespace brametra.SalesOrder.Object
 			{
 				// A static help file is preferred, then a help entry from the database, then
 				// message 1400.
-				if(File.Exists(Server.MapPath("\\brametra") + "\\help\\SalesOrder\\Object\\personnelclass.htm"))
+				if(File.Exists(Server.MapPath(Request.ApplicationPath) + "\\help\\SalesOrder\\Object\\personnelclass.htm"))
 					JSUtil.OpenIEWindowRight(this,"../../help/SalesOrder/Object/personnelclass.htm",250);					
 				else
 					if(DBUtil.IsHelpExists("SalesOrder/Object/personnelclass.aspx"))

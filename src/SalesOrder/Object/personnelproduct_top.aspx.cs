@@ -119,7 +119,7 @@ namespace brametra.SalesOrder.Object
 			{	
 				// A static help page is preferred; the database help entry is the fallback, then a
 				// message.
-				if(System.IO.File.Exists(Server.MapPath("\\brametra")+"\\help\\SalesOrder\\Object\\personnelproduct.htm" )==true)
+				if(System.IO.File.Exists(Server.MapPath(Request.ApplicationPath)+"\\help\\SalesOrder\\Object\\personnelproduct.htm" )==true)
 				{
 					JSUtil.OpenIEWindowRight(this,"../../help/SalesOrder/Object/personnelproduct.htm",250);
 					return ; 

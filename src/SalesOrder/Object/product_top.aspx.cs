@@ -102,7 +102,7 @@ namespace brametra.SalesOrder.Object
 			{
 				// Help prefers a static page on disk, then one stored in the database, then shows
 				// message 1400.
-				if(System.IO.File.Exists(this.Server.MapPath("\\brametra")+"\\help\\SalesOrder\\Object\\product.htm"))
+				if(System.IO.File.Exists(this.Server.MapPath(Request.ApplicationPath)+"\\help\\SalesOrder\\Object\\product.htm"))
 					JSUtil.OpenIEWindowRight(this,"../../help/SalesOrder/Object/product.htm",250);
 				else if(DBUtil.IsHelpExists("SalesOrder/Object/product.aspx"))
 					JSUtil.OpenIEWindowRight(this,"../../CommonPage/help.aspx?FileName=SalesOrder/Object/product.aspx",250);
