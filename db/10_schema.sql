@@ -1989,7 +1989,12 @@ CREATE TABLE [销售订单_客户产品] (
 	[销售数量] float NULL,
 	[销退数量] float NULL,
 	[预计销售数量] float NULL,
-	[预计销售金额] float NULL
+	[预计销售金额] float NULL,
+	[修改人] nvarchar(20) NULL,
+	[修改日期] datetime NULL,
+	[修改次数] int NULL,
+	[创建人] nvarchar(20) NULL,
+	[创建日期] datetime NULL
 )
 GO
 
@@ -2005,7 +2010,12 @@ CREATE TABLE [销售订单_客户商品] (
 	[销售数量] float NULL,
 	[销退数量] float NULL,
 	[预计销售数量] float NULL,
-	[预计销售金额] float NULL
+	[预计销售金额] float NULL,
+	[修改人] nvarchar(20) NULL,
+	[修改日期] datetime NULL,
+	[修改次数] int NULL,
+	[创建人] nvarchar(20) NULL,
+	[创建日期] datetime NULL
 )
 GO
 
