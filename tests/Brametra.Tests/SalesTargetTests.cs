@@ -130,6 +130,8 @@ public class SalesTargetTests
 	[InlineData("areaproduct.aspx", "areaproduct", "txtAreaID=STA;txtProductID=STI", "销售订单_地区产品", 2055)]
 	[InlineData("class.aspx", "class", "txtProductClass=STCL", "销售订单_商品代码", 2056)]
 	[InlineData("client.aspx", "client", "txtClientID=STK;txtCurrency=人民币", "销售订单_客户货币", 2057)]
+	[InlineData("clientclass.aspx", "clientclass", "txtClientID=STK;txtProductClass=STCL;txtCurrency=人民币", "销售订单_客户商品", 2062)]
+	[InlineData("clientproduct.aspx", "clientproduct", "txtClientID=STK;txtProductID=STI;txtCurrency=人民币", "销售订单_客户产品", 2063)]
 	[InlineData("personnel.aspx", "personnel", "txtSalesID=STS", "销售订单_人员分析", 2058)]
 	[InlineData("personnelclass.aspx", "personnelclass", "txtSalesID=STS;txtProductClass=STCL", "销售订单_人员商品", 2059)]
 	[InlineData("personnelproduct.aspx", "personnelproduct", "txtSalesID=STS;txtProductID=STI", "销售订单_人员产品", 2060)]

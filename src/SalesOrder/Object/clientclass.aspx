@@ -15,7 +15,7 @@
 			<frame id="frame_left" name="frame_left" src="clientclass_left.aspx" frameSpacing="0" frameBorder="1" scrolling="auto">
 			<frameset rows="110,*" frameSpacing="0" frameBorder="1">
 				<frame id="frame_main" name="frame_main" src="clientclass_main.aspx" frameSpacing="0" frameBorder="0" scrolling="auto">
-				<frame id="frame_below" name="frame_below" src="about:blank" frameSpacing="0" frameBorder="0" scrolling="auto">
+				<frame id="frame_below" name="frame_below" src="clientclass_below.aspx" frameSpacing="0" frameBorder="0" scrolling="auto">
 			</frameset>
 		</frameset>
 	</frameset>

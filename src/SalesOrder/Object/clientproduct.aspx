@@ -15,7 +15,7 @@
 			<frame id="frame_left" name="frame_left" src="clientproduct_left.aspx" frameSpacing="0" frameBorder="1" scrolling="auto">
 			<frameset rows="110,*" frameSpacing="0" frameBorder="1">
 				<frame id="frame_main" name="frame_main" src="clientproduct_main.aspx" frameSpacing="0" frameBorder="0" scrolling="auto">
-				<frame id="frame_below" name="frame_below" src="about:blank" frameSpacing="0" frameBorder="0" scrolling="auto">
+				<frame id="frame_below" name="frame_below" src="clientproduct_below.aspx" frameSpacing="0" frameBorder="0" scrolling="auto">
 			</frameset>
 		</frameset>
 	</frameset>
