@@ -187,19 +187,19 @@ namespace brametra
 
 		#region 表单
 		/// <summary>
-		/// 提交本页面的表单
+		/// 提交本页面的表单（在 onload 之后，排在此前 ExecuteStartup 登记的脚本之后）
 		/// </summary>
 		public static void SubmitForm(Page page)
 		{
-			Execute(page, "JSU.submit(\"document.forms[0]\",null);");
+			Execute(page, "JSU.onload(function(){JSU.submit(\"document.forms[0]\",null);});");
 		}
 
 		/// <summary>
-		/// 提交表单 FormName（脚本表达式，如 parent.frames['frame_main'].xxx_main）
+		/// 提交表单 FormName（脚本表达式，如 parent.frames['frame_main'].xxx_main）（在 onload 之后，先登记的 ExecuteStartup 脚本先设好 action）
 		/// </summary>
 		public static void SubmitForm(Page page, string FormName)
 		{
-			Execute(page, "JSU.submit(" + Quote(FormName) + ",null);");
+			Execute(page, "JSU.onload(function(){JSU.submit(" + Quote(FormName) + ",null);});");
 		}
 
 		/// <summary>
