@@ -85,35 +85,35 @@ public class SalesTargetTests
 	[Fact]
 	public void Area_targets_are_added_for_the_months_filled_and_a_wrong_area_is_refused()
 	{
-		fx.Execute("DELETE FROM 基础信息_地区分类 WHERE 分类编号 = 'STA'");
-		fx.Execute("INSERT INTO 基础信息_地区分类 (分类编号, 地区名称) VALUES ('STA', '华东')");
-		fx.Execute("DELETE FROM 销售订单_地区分析 WHERE 地区编号 = 'STA'");
+		fx.Execute("DELETE FROM 基础信息_地区分类 WHERE 分类编号 = '95'");
+		fx.Execute("INSERT INTO 基础信息_地区分类 (分类编号, 地区名称) VALUES ('95', '华东')");
+		fx.Execute("DELETE FROM 销售订单_地区分析 WHERE 地区编号 = '95'");
 		var entry = Jobs.OpenEntry(fx.Login(), "销售目标", "SalesOrder/Object/area.aspx");
 		Assert.Contains("本页面暂时没有帮助信息。", entry.Frame("frame_top").Form("area_top").Toolbar("Toolbar1", "btnHelp").Alerts);
 		var below = Event(entry.Frame("frame_below"), "area_below", "?Event=Add");
 		var main = Event(entry.Frame("frame_main"), "area_main", "?Event=Add");
 
 		Assert.Contains(" 输入有误！", Event(main, "area_main", "?Event=AddSave", f => { f["txtAreaID"] = "NOSUCH"; f["txtYear"] = "2045"; }).Alerts);
-		var saved = Event(main, "area_main", "?Event=AddSave", f => { f["txtAreaID"] = "STA"; f["txtYear"] = "2045"; });
+		var saved = Event(main, "area_main", "?Event=AddSave", f => { f["txtAreaID"] = "95"; f["txtYear"] = "2045"; });
 		Assert.True(saved.HasScript("area_below.aspx?Event=AddSave"), string.Join("\n", saved.Alerts));
 		Event(below, "area_below", "?Event=AddSave", f =>
 		{
 			f["Row0Column1"] = "10"; f["Row0Column2"] = "1000";
 			f["Row2Column1"] = "5"; f["Row2Column2"] = "400";
 		});
-		Assert.Equal(2, fx.Scalar<int>("SELECT COUNT(*) FROM 销售订单_地区分析 WHERE 地区编号 = 'STA' AND 年 = 2045"));
-		Assert.Equal(1000.0, fx.Scalar<double>("SELECT 预计销售金额 FROM 销售订单_地区分析 WHERE 地区编号 = 'STA' AND 年 = 2045 AND 月 = 1"));
-		Assert.Equal(5.0, fx.Scalar<double>("SELECT 预计销售数量 FROM 销售订单_地区分析 WHERE 地区编号 = 'STA' AND 年 = 2045 AND 月 = 3"));
+		Assert.Equal(2, fx.Scalar<int>("SELECT COUNT(*) FROM 销售订单_地区分析 WHERE 地区编号 = '95' AND 年 = 2045"));
+		Assert.Equal(1000.0, fx.Scalar<double>("SELECT 预计销售金额 FROM 销售订单_地区分析 WHERE 地区编号 = '95' AND 年 = 2045 AND 月 = 1"));
+		Assert.Equal(5.0, fx.Scalar<double>("SELECT 预计销售数量 FROM 销售订单_地区分析 WHERE 地区编号 = '95' AND 年 = 2045 AND 月 = 3"));
 	}
 
 	void SeedBase()
 	{
-		fx.Execute("DELETE FROM 基础信息_地区分类 WHERE 分类编号 = 'STA'");
-		fx.Execute("INSERT INTO 基础信息_地区分类 (分类编号, 地区名称) VALUES ('STA', '华东')");
+		fx.Execute("DELETE FROM 基础信息_地区分类 WHERE 分类编号 = '95'");
+		fx.Execute("INSERT INTO 基础信息_地区分类 (分类编号, 地区名称) VALUES ('95', '华东')");
 		if (fx.Scalar<int>("SELECT COUNT(*) FROM 物料档案_基本档案 WHERE 物料编号 = 'STI'") > 0)
 			return;
-		fx.Execute("INSERT INTO 基础信息_部门编号 (部门编号, 部门名称, 末级标志, 编码级次) VALUES ('STD', '销售一部', 1, 1)");
-		fx.Execute("INSERT INTO 基础信息_员工编号 (员工编号, 员工姓名, 部门编号, 其它编号, 销售) VALUES ('STS', '王五', 'STD', 'STS', '1')");
+		fx.Execute("INSERT INTO 基础信息_部门编号 (部门编号, 部门名称, 末级标志, 编码级次) VALUES ('96', '销售一部', 1, 1)");
+		fx.Execute("INSERT INTO 基础信息_员工编号 (员工编号, 员工姓名, 部门编号, 其它编号, 销售) VALUES ('STS', '王五', '96', 'STS', '1')");
 		fx.Execute("INSERT INTO 基础信息_客户档案 (客户编号, 客户简称, 客户名称, 货币名称) VALUES ('STK', '东方', '东方公司', '人民币')");
 		if (fx.Scalar<int>("SELECT COUNT(*) FROM 基础信息_货币种类 WHERE 货币名称 = '人民币'") == 0)
 			fx.Execute("INSERT INTO 基础信息_货币种类 (货币名称, 货币符号, 是否本币, 是否使用) VALUES ('人民币', 'RMB', 'Y', 1)");
@@ -123,11 +123,11 @@ public class SalesTargetTests
 
 	/// <summary>Each target job: 增加, fill the keys, 保存 (main checks them, below writes the months filled).</summary>
 	[Theory]
-	[InlineData("Branch.aspx", "branch", "txtDepartmentID=STD;txtProductID=STI", "销售订单_部门产品", 2051)]
-	[InlineData("branchclass.aspx", "branchclass", "txtDepartmentID=STD;txtProductClass=STCL", "销售订单_部门商品", 2052)]
-	[InlineData("areaclass.aspx", "areaclass", "txtAreaID=STA;txtProductClass=STCL", "销售订单_地区商品", 2053)]
-	[InlineData("areapersonnel.aspx", "areapersonnel", "txtAreaID=STA;txtSalesID=STS", "销售订单_地区人员", 2054)]
-	[InlineData("areaproduct.aspx", "areaproduct", "txtAreaID=STA;txtProductID=STI", "销售订单_地区产品", 2055)]
+	[InlineData("Branch.aspx", "branch", "txtDepartmentID=96;txtProductID=STI", "销售订单_部门产品", 2051)]
+	[InlineData("branchclass.aspx", "branchclass", "txtDepartmentID=96;txtProductClass=STCL", "销售订单_部门商品", 2052)]
+	[InlineData("areaclass.aspx", "areaclass", "txtAreaID=95;txtProductClass=STCL", "销售订单_地区商品", 2053)]
+	[InlineData("areapersonnel.aspx", "areapersonnel", "txtAreaID=95;txtSalesID=STS", "销售订单_地区人员", 2054)]
+	[InlineData("areaproduct.aspx", "areaproduct", "txtAreaID=95;txtProductID=STI", "销售订单_地区产品", 2055)]
 	[InlineData("class.aspx", "class", "txtProductClass=STCL", "销售订单_商品代码", 2056)]
 	[InlineData("client.aspx", "client", "txtClientID=STK;txtCurrency=人民币", "销售订单_客户货币", 2057)]
 	[InlineData("clientclass.aspx", "clientclass", "txtClientID=STK;txtProductClass=STCL;txtCurrency=人民币", "销售订单_客户商品", 2062)]
