@@ -283,6 +283,7 @@ CREATE TABLE [基础信息_客户档案] (
 	[行业编号] nvarchar(20) NULL,
 	[邮政编码] nvarchar(20) NULL,
 	[银行帐号] nvarchar(20) NULL,
+	[状态] nvarchar(10) NULL,
 	CONSTRAINT [PK_基础信息_客户档案] PRIMARY KEY ([自动编号])
 )
 GO
