@@ -8,12 +8,14 @@
 		<meta name="vs_defaultClientScript" content="JavaScript">
 		<meta name="vs_targetSchema" content="http://schemas.microsoft.com/intellisense/ie5">
 		<script language="javascript">
-		// 双击选择：选择窗口把所选放进会话后返回 "SubmitForm"，本页回传取回
+		// 双击选择：选择窗口把所选放进会话后返回 "SubmitForm"，本页回传取回（JSU.dialog：IE 用模态对话框，其他浏览器用弹出窗口）
 		function Choose(url)
 		{
-			var r = window.showModalDialog(url, window, "dialogWidth:600px;dialogHeight:450px;status:no;help:no");
-			if (r == "SubmitForm")
-				document.forms["personnelproduct_main"].submit();
+			JSU.dialog(url, 600, 450, function(r)
+			{
+				if (r == "SubmitForm")
+					document.forms["personnelproduct_main"].submit();
+			});
 		}
 		function dblClickProductID() { }
 		function dblClickSalesID() { Choose("personnel_choose.aspx"); }
