@@ -283,6 +283,7 @@ CREATE TABLE [基础信息_客户档案] (
 	[行业编号] nvarchar(20) NULL,
 	[邮政编码] nvarchar(20) NULL,
 	[银行帐号] nvarchar(20) NULL,
+	[状态] nvarchar(10) NULL,
 	CONSTRAINT [PK_基础信息_客户档案] PRIMARY KEY ([自动编号])
 )
 GO
@@ -1992,7 +1993,12 @@ CREATE TABLE [销售订单_客户产品] (
 	[销售数量] float NULL,
 	[销退数量] float NULL,
 	[预计销售数量] float NULL,
-	[预计销售金额] float NULL
+	[预计销售金额] float NULL,
+	[修改人] nvarchar(20) NULL,
+	[修改日期] datetime NULL,
+	[修改次数] int NULL,
+	[创建人] nvarchar(20) NULL,
+	[创建日期] datetime NULL
 )
 GO
 
@@ -2008,7 +2014,12 @@ CREATE TABLE [销售订单_客户商品] (
 	[销售数量] float NULL,
 	[销退数量] float NULL,
 	[预计销售数量] float NULL,
-	[预计销售金额] float NULL
+	[预计销售金额] float NULL,
+	[修改人] nvarchar(20) NULL,
+	[修改日期] datetime NULL,
+	[修改次数] int NULL,
+	[创建人] nvarchar(20) NULL,
+	[创建日期] datetime NULL
 )
 GO
 
