@@ -338,4 +338,27 @@ public class OfficeSysManageTests
 		var p = OpenEntry(fx.Login(), "重要信息", "Office/SignificantInfo/Bylaw1.aspx");
 		Assert.Contains("规章制度", p.Text);
 	}
+
+	/// <summary>列车时刻查询: 查询 opens the query dialog; by two stations it lists the train that runs from the
+	/// first to the second, not one that runs the other way; an empty 终点站 is refused.</summary>
+	[Fact]
+	public void Trains_are_found_by_two_stations()
+	{
+		string t1 = Key("T"), t2 = Key("T"), sa = Key("站"), sb = Key("站");
+		fx.Execute("INSERT INTO 协同办公_车站名称 (车站名称, 车站编号) VALUES (@sa, @sa), (@sb, @sb);" +
+			"INSERT INTO 协同办公_车次编号 (车次, 车次编号, 开车时间, 到达时间, 公里数, 天数, 类别编号) VALUES (@t1, @t1, N'8.30', N'12', 300, 0, N''), (@t2, @t2, N'9', N'13', 300, 0, N'');" +
+			"INSERT INTO 协同办公_车站次序 (车次编号, 车站编号, 车站序号, 天数, 公里数, 发车时间, 到站时间) VALUES (@t1, @sa, 1, 0, 0, N'8.30', N'0'), (@t1, @sb, 2, 0, 300, N'0', N'12')," +
+			" (@t2, @sb, 1, 0, 0, N'9', N'0'), (@t2, @sa, 2, 0, 300, N'0', N'13')", ("@t1", t1), ("@t2", t2), ("@sa", sa), ("@sb", sb));
+		var j = Open(fx.Login(), "公共信息", "Office/publicInfo/TrainTransport.aspx");
+		var q = j.Top.Form().Toolbar("Toolbar1", "btnQuery");
+		Assert.True(q.HasScript("btnQuery()") && j.Top.HasScript("TrainTransport_Query_dialog.aspx"), string.Join("\n", q.Scripts));
+		var d = j.Top.Get("TrainTransport_Query_dialog.aspx").Frame("frame_dialog").Form();
+		d["TxtStartStation"] = sa;
+		Assert.Contains("终点站不允许为空，请填写！", d.Toolbar("Toolbar1", "btnOk").Alerts);
+		d["TxtEndStation"] = sb;
+		Assert.True(Returned(d.Toolbar("Toolbar1", "btnOk")));
+		var m = j.Main.Get("TrainTransport_main.aspx?Event=Query");
+		Assert.Contains(t1, m.Text);
+		Assert.DoesNotContain(t2, m.Text);
+	}
 }

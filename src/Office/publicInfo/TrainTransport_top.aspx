@@ -3,11 +3,19 @@
 <!DOCTYPE HTML PUBLIC "-//W3C//DTD HTML 4.0 Transitional//EN" >
 <HTML>
 	<HEAD>
-		<title>TrainTransport_top</title>
+		<title>列车时刻查询</title>
 		<meta name="GENERATOR" content="Microsoft Visual Studio .NET 7.1">
 		<meta name="CODE_LANGUAGE" content="C#">
 		<meta name="vs_defaultClientScript" content="JavaScript">
 		<meta name="vs_targetSchema" content="http://schemas.microsoft.com/intellisense/ie5">
+		<script language="javascript">
+		function btnQuery()
+		{
+			var r = window.showModalDialog("TrainTransport_Query_dialog.aspx", null, "dialogWidth:420px;dialogHeight:200px;help:no;status:no");
+			if (r == "SubmitForm")
+				parent.frames["frame_main"].location = "TrainTransport_main.aspx?Event=Query";
+		}
+		</script>
 	</HEAD>
 	<body leftMargin="0" topMargin="0" MS_POSITIONING="FlowLayout">
 		<form id="TrainTransport_top" method="post" runat="server">
