@@ -2113,7 +2113,7 @@ CREATE TABLE [协同办公_图书明细] (
 GO
 
 CREATE TABLE [协同办公_工作流卡] (
-	[流程卡号] nvarchar(20) NULL,
+	[流程卡号] int NULL,
 	[流程卡名] nvarchar(50) NULL,
 	[表单打印模块名称] nvarchar(100) NULL
 )
