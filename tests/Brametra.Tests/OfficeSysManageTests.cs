@@ -361,4 +361,33 @@ public class OfficeSysManageTests
 		Assert.Contains(t1, m.Text);
 		Assert.DoesNotContain(t2, m.Text);
 	}
+
+	/// <summary>流程表单设置: 修改 turns the grid into inputs, 增加行 adds a card numbered after the last, 保存
+	/// writes the renamed and the new card.</summary>
+	[Fact]
+	public void Flow_cards_are_edited_added_and_saved()
+	{
+		string n1 = Key("卡"), n2 = Key("卡"), n3 = Key("卡");
+		int id = 1000 + fx.Scalar<int>("SELECT COALESCE(MAX(流程卡号), 0) FROM 协同办公_工作流卡");
+		fx.Execute("INSERT INTO 协同办公_工作流卡 (流程卡号, 流程卡名, 表单打印模块名称) VALUES (@i, @n, N'模块')", ("@i", id), ("@n", n1));
+		var j = Open(fx.Login(), "办公系统设置", "Office/SysManage/flowFormSet.aspx");
+		Assert.Contains(n1, j.Main.Text);
+		j.Top = j.Top.Form().Toolbar("Toolbar1", "btnEdit1");
+		j.Main = j.Main.Form().Submit();
+		int row = RowIndex(j.Main, "流程卡号", id.ToString());
+		var f = j.Main.Form();
+		f["Name" + row + "Row1"] = n2;
+		j.Top = j.Top.Form().Toolbar("Toolbar2", "btnAddrow");
+		j.Main = f.Submit();
+		f = j.Main.Form();
+		int last = f.Fields.Count(x => x.Key.StartsWith("Name") && x.Key.EndsWith("Row1")) - 1;
+		f["Name" + last + "Row1"] = n3;
+		f["Name" + last + "Row2"] = "打印模块";
+		j.Top = j.Top.Form().Toolbar("Toolbar2", "btnSave2");
+		j.Main = f.Submit();
+		Assert.True(j.Main.Alerts.Count == 0, string.Join(" | ", j.Main.Alerts));
+		Assert.Equal(1, fx.Scalar<int>("SELECT COUNT(*) FROM 协同办公_工作流卡 WHERE 流程卡名 = @n", ("@n", n2)));
+		Assert.Equal(0, fx.Scalar<int>("SELECT COUNT(*) FROM 协同办公_工作流卡 WHERE 流程卡名 = @n", ("@n", n1)));
+		Assert.Equal(1, fx.Scalar<int>("SELECT COUNT(*) FROM 协同办公_工作流卡 WHERE 流程卡名 = @n AND 表单打印模块名称 = N'打印模块'", ("@n", n3)));
+	}
 }

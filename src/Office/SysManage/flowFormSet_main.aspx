@@ -3,7 +3,20 @@
 <!DOCTYPE HTML PUBLIC "-//W3C//DTD HTML 4.0 Transitional//EN" >
 <HTML>
 	<HEAD>
-		<title>flowFormSet_main</title>
+		<title>流程表单设置</title>
+		<script language="javascript">
+		function Color_OnClick(td)
+		{
+			document.getElementById("Hidden1").value = td.id;
+			td.style.backgroundColor = "yellow";
+		}
+		function Color_Onblur(td) { td.style.backgroundColor = "lightblue"; }
+		function DataGridPro_OnFocus(name)
+		{
+			document.getElementById("Hidden1").value = name.replace(/Row\d+$/, "Row0");
+			return true;
+		}
+		</script>
 		<meta name="GENERATOR" content="Microsoft Visual Studio .NET 7.1">
 		<meta name="CODE_LANGUAGE" content="C#">
 		<meta name="vs_defaultClientScript" content="JavaScript">
