@@ -390,4 +390,28 @@ public class OfficeSysManageTests
 		Assert.Equal(0, fx.Scalar<int>("SELECT COUNT(*) FROM 协同办公_工作流卡 WHERE 流程卡名 = @n", ("@n", n1)));
 		Assert.Equal(1, fx.Scalar<int>("SELECT COUNT(*) FROM 协同办公_工作流卡 WHERE 流程卡名 = @n AND 表单打印模块名称 = N'打印模块'", ("@n", n3)));
 	}
+
+	/// <summary>审批流程设置: 增加 opens the form in the main frame; 保存 without a 流程名称 is refused, then saves
+	/// the flow under the chosen 事务类别 and the grid lists it.</summary>
+	[Fact]
+	public void Approval_flows_are_added_per_affair_type()
+	{
+		string cat = Key("类"), name = Key("流程"), no = new Random().Next(100000, 999999).ToString();
+		fx.Execute("INSERT INTO 协同办公_事务类别 (类别名称, 类别编号) VALUES (@n, @i)", ("@n", cat), ("@i", no));
+		var j = Open(fx.Login(), "办公系统设置", "Office/SysManage/ExamineFlowSet.aspx");
+		var top = j.Top.Form().Toolbar("Toolbar1", "btnAdd");
+		Assert.True(top.HasScript("ExamineFlowSet_main_add.aspx"), string.Join("\n", top.Scripts));
+		var add = j.Main.Get("ExamineFlowSet_main_add.aspx");
+		var f = add.Form();
+		f["DropDownList1"] = cat;
+		top.Form().Toolbar("Toolbar2", "btnSave1");
+		Assert.Contains("流程名称不能为空！", f.Submit().Alerts);
+		f["flowName"] = name;
+		f["TEXTAREA1"] = "备注";
+		top.Form().Toolbar("Toolbar2", "btnSave1");
+		var r = f.Submit();
+		Assert.True(r.HasScript("ExamineFlowSet_main.aspx"), string.Join("\n", r.Scripts));
+		Assert.Equal(no, fx.Scalar<string>("SELECT 审请类别 FROM 协同办公_审批流程入口 WHERE 流程名称 = @n", ("@n", name)));
+		Assert.Contains(name, j.Main.Get("ExamineFlowSet_main.aspx").Text);
+	}
 }
