@@ -945,10 +945,10 @@ GO
 CREATE TABLE [协同办公_公文类别] (
 	[类别序号] int NULL,
 	[类别名称] nvarchar(100) NULL,
-	[拟制权限] int NULL,
+	[拟制权限] nvarchar(4000) NULL,
 	[类别说明] nvarchar(1000) NULL,
-	[归档权限] int NULL,
-	[销毁权限] int NULL
+	[归档权限] nvarchar(4000) NULL,
+	[销毁权限] nvarchar(4000) NULL
 )
 GO
 
