@@ -414,4 +414,24 @@ public class OfficeSysManageTests
 		Assert.Equal(no, fx.Scalar<string>("SELECT 审请类别 FROM 协同办公_审批流程入口 WHERE 流程名称 = @n", ("@n", name)));
 		Assert.Contains(name, j.Main.Get("ExamineFlowSet_main.aspx").Text);
 	}
+
+	/// <summary>公文参数设置 / 公文类别: 增加 opens the dialog; an account that does not exist is refused, then the
+	/// category is saved with admin's rights and the grid lists it.</summary>
+	[Fact]
+	public void Document_sorts_are_added()
+	{
+		string name = Key("公文");
+		var j = Open(fx.Login(), "办公系统设置", "Office/SysManage/documentparametersetting.aspx");
+		var d = OpenDialog(j.Top, "btnDocumentSortAdd", "documentparametersetting_documentsort_add_dialog.htm", "ToolbarDocumentSort").Form();
+		d["txtSortName"] = name;
+		d["txtSortDescription"] = "说明";
+		d["txtPigeonholePurview"] = Key("nobody");
+		var r = d.Toolbar("Toolbar1", "btnOK");
+		Assert.Contains("用户帐号 " + d["txtPigeonholePurview"] + " 不存在，请确认！", r.Alerts);
+		d["txtPigeonholePurview"] = d["txtDestroyPurview"] = d["txtMakePurview"] = "admin";
+		r = d.Toolbar("Toolbar1", "btnOK");
+		Assert.True(Returned(r), string.Join(" | ", r.Alerts));
+		Assert.Equal(1, fx.Scalar<int>("SELECT COUNT(*) FROM 协同办公_公文类别 WHERE 类别名称 = @n AND 拟制权限 = N'admin'", ("@n", name)));
+		Assert.Contains(name, j.Main.Form().Submit().Text);
+	}
 }

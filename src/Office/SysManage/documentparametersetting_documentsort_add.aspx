@@ -3,7 +3,7 @@
 <!DOCTYPE HTML PUBLIC "-//W3C//DTD HTML 4.0 Transitional//EN" >
 <HTML>
 	<HEAD>
-		<title>documentparametersetting_documentsort_add</title>
+		<title>公文类别</title>
 		<meta name="GENERATOR" content="Microsoft Visual Studio .NET 7.1">
 		<meta name="CODE_LANGUAGE" content="C#">
 		<meta name="vs_defaultClientScript" content="JavaScript">
@@ -15,16 +15,13 @@
 				<iewc:ToolbarButton id="btnCancel" Text="取消" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
 				<iewc:ToolbarButton id="btnOK" Text="确定" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
 			</iewc:Toolbar>
-			<asp:Label id="Label5" runat="server"></asp:Label>
-			<asp:Label id="Label4" runat="server"></asp:Label>
-			<asp:Label id="Label3" runat="server"></asp:Label>
-			<asp:Label id="Label2" runat="server"></asp:Label>
-			<asp:TextBox id="txtSortName" runat="server"></asp:TextBox>
-			<asp:TextBox id="txtSortDescription" runat="server"></asp:TextBox>
-			<asp:TextBox id="txtDestroyPurview" runat="server"></asp:TextBox>
-			<asp:TextBox id="txtMakePurview" runat="server"></asp:TextBox>
-			<asp:TextBox id="txtPigeonholePurview" runat="server"></asp:TextBox>
-			<asp:Label id="Label1" runat="server"></asp:Label>
+			<table cellSpacing="2" cellPadding="2">
+				<tr><td><asp:Label id="Label1" runat="server">类别名称：</asp:Label></td><td><asp:TextBox id="txtSortName" runat="server" Width="400px"></asp:TextBox></td></tr>
+				<tr><td><asp:Label id="Label2" runat="server">类别说明：</asp:Label></td><td><asp:TextBox id="txtSortDescription" runat="server" Width="400px"></asp:TextBox></td></tr>
+				<tr><td><asp:Label id="Label3" runat="server">归档权限：</asp:Label></td><td><asp:TextBox id="txtPigeonholePurview" runat="server" Width="400px"></asp:TextBox></td></tr>
+				<tr><td><asp:Label id="Label4" runat="server">销毁权限：</asp:Label></td><td><asp:TextBox id="txtDestroyPurview" runat="server" Width="400px"></asp:TextBox></td></tr>
+				<tr><td><asp:Label id="Label5" runat="server">拟制权限：</asp:Label></td><td><asp:TextBox id="txtMakePurview" runat="server" Width="400px"></asp:TextBox></td></tr>
+			</table>
 		</form>
 	</body>
 </HTML>
