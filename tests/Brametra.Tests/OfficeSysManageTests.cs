@@ -338,4 +338,100 @@ public class OfficeSysManageTests
 		var p = OpenEntry(fx.Login(), "重要信息", "Office/SignificantInfo/Bylaw1.aspx");
 		Assert.Contains("规章制度", p.Text);
 	}
+
+	/// <summary>列车时刻查询: 查询 opens the query dialog; by two stations it lists the train that runs from the
+	/// first to the second, not one that runs the other way; an empty 终点站 is refused.</summary>
+	[Fact]
+	public void Trains_are_found_by_two_stations()
+	{
+		string t1 = Key("T"), t2 = Key("T"), sa = Key("站"), sb = Key("站");
+		fx.Execute("INSERT INTO 协同办公_车站名称 (车站名称, 车站编号) VALUES (@sa, @sa), (@sb, @sb);" +
+			"INSERT INTO 协同办公_车次编号 (车次, 车次编号, 开车时间, 到达时间, 公里数, 天数, 类别编号) VALUES (@t1, @t1, N'8.30', N'12', 300, 0, N''), (@t2, @t2, N'9', N'13', 300, 0, N'');" +
+			"INSERT INTO 协同办公_车站次序 (车次编号, 车站编号, 车站序号, 天数, 公里数, 发车时间, 到站时间) VALUES (@t1, @sa, 1, 0, 0, N'8.30', N'0'), (@t1, @sb, 2, 0, 300, N'0', N'12')," +
+			" (@t2, @sb, 1, 0, 0, N'9', N'0'), (@t2, @sa, 2, 0, 300, N'0', N'13')", ("@t1", t1), ("@t2", t2), ("@sa", sa), ("@sb", sb));
+		var j = Open(fx.Login(), "公共信息", "Office/publicInfo/TrainTransport.aspx");
+		var q = j.Top.Form().Toolbar("Toolbar1", "btnQuery");
+		Assert.True(q.HasScript("btnQuery()") && j.Top.HasScript("TrainTransport_Query_dialog.aspx"), string.Join("\n", q.Scripts));
+		var d = j.Top.Get("TrainTransport_Query_dialog.aspx").Frame("frame_dialog").Form();
+		d["TxtStartStation"] = sa;
+		Assert.Contains("终点站不允许为空，请填写！", d.Toolbar("Toolbar1", "btnOk").Alerts);
+		d["TxtEndStation"] = sb;
+		Assert.True(Returned(d.Toolbar("Toolbar1", "btnOk")));
+		var m = j.Main.Get("TrainTransport_main.aspx?Event=Query");
+		Assert.Contains(t1, m.Text);
+		Assert.DoesNotContain(t2, m.Text);
+	}
+
+	/// <summary>流程表单设置: 修改 turns the grid into inputs, 增加行 adds a card numbered after the last, 保存
+	/// writes the renamed and the new card.</summary>
+	[Fact]
+	public void Flow_cards_are_edited_added_and_saved()
+	{
+		string n1 = Key("卡"), n2 = Key("卡"), n3 = Key("卡");
+		int id = 1000 + fx.Scalar<int>("SELECT COALESCE(MAX(流程卡号), 0) FROM 协同办公_工作流卡");
+		fx.Execute("INSERT INTO 协同办公_工作流卡 (流程卡号, 流程卡名, 表单打印模块名称) VALUES (@i, @n, N'模块')", ("@i", id), ("@n", n1));
+		var j = Open(fx.Login(), "办公系统设置", "Office/SysManage/flowFormSet.aspx");
+		Assert.Contains(n1, j.Main.Text);
+		j.Top = j.Top.Form().Toolbar("Toolbar1", "btnEdit1");
+		j.Main = j.Main.Form().Submit();
+		int row = RowIndex(j.Main, "流程卡号", id.ToString());
+		var f = j.Main.Form();
+		f["Name" + row + "Row1"] = n2;
+		j.Top = j.Top.Form().Toolbar("Toolbar2", "btnAddrow");
+		j.Main = f.Submit();
+		f = j.Main.Form();
+		int last = f.Fields.Count(x => x.Key.StartsWith("Name") && x.Key.EndsWith("Row1")) - 1;
+		f["Name" + last + "Row1"] = n3;
+		f["Name" + last + "Row2"] = "打印模块";
+		j.Top = j.Top.Form().Toolbar("Toolbar2", "btnSave2");
+		j.Main = f.Submit();
+		Assert.True(j.Main.Alerts.Count == 0, string.Join(" | ", j.Main.Alerts));
+		Assert.Equal(1, fx.Scalar<int>("SELECT COUNT(*) FROM 协同办公_工作流卡 WHERE 流程卡名 = @n", ("@n", n2)));
+		Assert.Equal(0, fx.Scalar<int>("SELECT COUNT(*) FROM 协同办公_工作流卡 WHERE 流程卡名 = @n", ("@n", n1)));
+		Assert.Equal(1, fx.Scalar<int>("SELECT COUNT(*) FROM 协同办公_工作流卡 WHERE 流程卡名 = @n AND 表单打印模块名称 = N'打印模块'", ("@n", n3)));
+	}
+
+	/// <summary>审批流程设置: 增加 opens the form in the main frame; 保存 without a 流程名称 is refused, then saves
+	/// the flow under the chosen 事务类别 and the grid lists it.</summary>
+	[Fact]
+	public void Approval_flows_are_added_per_affair_type()
+	{
+		string cat = Key("类"), name = Key("流程"), no = new Random().Next(100000, 999999).ToString();
+		fx.Execute("INSERT INTO 协同办公_事务类别 (类别名称, 类别编号) VALUES (@n, @i)", ("@n", cat), ("@i", no));
+		var j = Open(fx.Login(), "办公系统设置", "Office/SysManage/ExamineFlowSet.aspx");
+		var top = j.Top.Form().Toolbar("Toolbar1", "btnAdd");
+		Assert.True(top.HasScript("ExamineFlowSet_main_add.aspx"), string.Join("\n", top.Scripts));
+		var add = j.Main.Get("ExamineFlowSet_main_add.aspx");
+		var f = add.Form();
+		f["DropDownList1"] = cat;
+		top.Form().Toolbar("Toolbar2", "btnSave1");
+		Assert.Contains("流程名称不能为空！", f.Submit().Alerts);
+		f["flowName"] = name;
+		f["TEXTAREA1"] = "备注";
+		top.Form().Toolbar("Toolbar2", "btnSave1");
+		var r = f.Submit();
+		Assert.True(r.HasScript("ExamineFlowSet_main.aspx"), string.Join("\n", r.Scripts));
+		Assert.Equal(no, fx.Scalar<string>("SELECT 审请类别 FROM 协同办公_审批流程入口 WHERE 流程名称 = @n", ("@n", name)));
+		Assert.Contains(name, j.Main.Get("ExamineFlowSet_main.aspx").Text);
+	}
+
+	/// <summary>公文参数设置 / 公文类别: 增加 opens the dialog; an account that does not exist is refused, then the
+	/// category is saved with admin's rights and the grid lists it.</summary>
+	[Fact]
+	public void Document_sorts_are_added()
+	{
+		string name = Key("公文");
+		var j = Open(fx.Login(), "办公系统设置", "Office/SysManage/documentparametersetting.aspx");
+		var d = OpenDialog(j.Top, "btnDocumentSortAdd", "documentparametersetting_documentsort_add_dialog.htm", "ToolbarDocumentSort").Form();
+		d["txtSortName"] = name;
+		d["txtSortDescription"] = "说明";
+		d["txtPigeonholePurview"] = Key("nobody");
+		var r = d.Toolbar("Toolbar1", "btnOK");
+		Assert.Contains("用户帐号 " + d["txtPigeonholePurview"] + " 不存在，请确认！", r.Alerts);
+		d["txtPigeonholePurview"] = d["txtDestroyPurview"] = d["txtMakePurview"] = "admin";
+		r = d.Toolbar("Toolbar1", "btnOK");
+		Assert.True(Returned(r), string.Join(" | ", r.Alerts));
+		Assert.Equal(1, fx.Scalar<int>("SELECT COUNT(*) FROM 协同办公_公文类别 WHERE 类别名称 = @n AND 拟制权限 = N'admin'", ("@n", name)));
+		Assert.Contains(name, j.Main.Form().Submit().Text);
+	}
 }
