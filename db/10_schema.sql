@@ -1044,7 +1044,7 @@ CREATE TABLE [生产控制_未审订单] (
 	[行号] int NULL,
 	[类型] nvarchar(10) NULL,
 	[库存单位] nvarchar(50) NULL,
-	[生产数量] decimal(18,4) NULL,
+	[生产数量] real NULL,
 	[状态] nvarchar(10) NULL,
 	[生产部门] nvarchar(50) NULL,
 	[完工日期] datetime NULL,

@@ -286,6 +286,24 @@ public class OrderTests
 	}
 
 	[Fact]
+	public void Deleting_a_rework_plan_order_gives_its_quantity_back_to_the_plan()
+	{
+		SeedUnapproved("ORD03", 1, "M", "6");
+		fx.Execute("UPDATE 生产控制_未审订单 SET 销售订单号 = 'ORS03', 销售订单行号 = 1, 审核单号 = 'ORA03', 审核行号 = 1, 单价 = 2 WHERE 生产订单号 = 'ORD03'");
+		fx.Execute("DELETE FROM 计划管理_供需主表 WHERE 预测单号 = 'ORS03'");
+		fx.Execute("INSERT INTO 计划管理_供需主表 (预测单号, 预测行号, 审核单号, 审核行号, 物料编号, 修改计划量) VALUES ('ORS03', 1, 'ORA03', 1, @i, 20)", ("@i", Item));
+		var b = fx.Login();
+		var j = Jobs.Open(b, Group, "Production/Order/reworkplan.aspx");
+		PickLeft(j, "ORD03");
+		var r = j.Top.Form().Toolbar("Toolbar1", "btnDelete");
+		Assert.True(r.HasScript("reworkplan_top.aspx?Event=Delete"), r.Html);
+		b.Post(new Uri(r.Url, "reworkplan_top.aspx?Event=Delete"), r.Form().Fields);
+		Assert.Equal(200, j.Main.Form().Submit().Status);
+		Assert.Equal(0, fx.Scalar<int>("SELECT COUNT(*) FROM 生产控制_未审订单 WHERE 生产订单号 = 'ORD03'"));
+		Assert.Equal(25.0, fx.Scalar<double>("SELECT 修改计划量 FROM 计划管理_供需主表 WHERE 预测单号 = 'ORS03'"));
+	}
+
+	[Fact]
 	public void Create_production_orders()
 	{
 		SeedItem();
