@@ -1478,7 +1478,12 @@ CREATE TABLE [采购进货_订单主表] (
 	[采购订单号] nvarchar(20) NULL,
 	[采购类型] nvarchar(50) NULL,
 	[状态] nvarchar(10) NULL,
-	[货币名称] nvarchar(100) NULL
+	[货币名称] nvarchar(100) NULL,
+	[输入日期] datetime NULL,
+	[供应商] nvarchar(20) NULL,
+	[采购人员] nvarchar(20) NULL,
+	[税率] nvarchar(20) NULL,
+	[收料仓库] nvarchar(20) NULL
 )
 GO
 
