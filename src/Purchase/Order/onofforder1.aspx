@@ -1,0 +1,22 @@
+<%@ Page language="c#" Codebehind="onofforder1.aspx.cs" AutoEventWireup="false" Inherits="brametra.Purchase.Order.onofforder1" %>
+<!DOCTYPE HTML PUBLIC "-//W3C//DTD HTML 4.0 Frameset//EN" >
+<HTML>
+	<HEAD>
+		<title>采购订单关闭/还原</title>
+		<meta http-equiv="Content-Type" content="text/html; charset=utf-8">
+		<meta content="Microsoft Visual Studio .NET 7.1" name="GENERATOR">
+		<meta content="C#" name="CODE_LANGUAGE">
+		<meta content="JavaScript" name="vs_defaultClientScript">
+		<meta content="http://schemas.microsoft.com/intellisense/ie5" name="vs_targetSchema">
+	</HEAD>
+	<frameset id="frame_outside" rows="*,0" frameSpacing="0" frameBorder="0">
+		<frameset id="frame_middle" cols="260,*" frameSpacing="1" frameBorder="1">
+			<frame id="frame_left" name="frame_left" src="onofforder1_left.aspx" frameSpacing="0" frameBorder="0" scrolling="auto">
+			<frameset id="frame_right" rows="*,*" frameSpacing="1" frameBorder="1">
+				<frame id="frame_main1" name="frame_main1" src="onofforder1_main1.aspx" frameSpacing="0" frameBorder="0" scrolling="auto">
+				<frame id="frame_main2" name="frame_main2" src="about:blank" frameSpacing="0" frameBorder="0" scrolling="auto">
+			</frameset>
+		</frameset>
+		<frame id="frame_hidden" name="frame_hidden" src="onofforder1_hidden.aspx" frameSpacing="0" frameBorder="0" scrolling="auto">
+	</frameset>
+</HTML>
