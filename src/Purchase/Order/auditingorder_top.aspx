@@ -3,7 +3,7 @@
 <!DOCTYPE HTML PUBLIC "-//W3C//DTD HTML 4.0 Transitional//EN" >
 <HTML>
 	<HEAD>
-		<title>auditingorder_top</title>
+		<title>采购订单审核</title>
 		<meta name="GENERATOR" content="Microsoft Visual Studio .NET 7.1">
 		<meta name="CODE_LANGUAGE" content="C#">
 		<meta name="vs_defaultClientScript" content="JavaScript">
@@ -12,12 +12,14 @@
 	<body leftMargin="0" topMargin="0" MS_POSITIONING="FlowLayout">
 		<form id="auditingorder_top" method="post" runat="server">
 			<iewc:Toolbar id="Toolbar1" runat="server" Width="100%">
-				<iewc:ToolbarButton id="btnExit" Text="退出" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
-				<iewc:ToolbarButton id="btnQuery" Text="查询" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
-				<iewc:ToolbarButton id="btnEdit" Text="修改" ImageUrl="~/images/edit.png"></iewc:ToolbarButton>
+				<iewc:ToolbarButton id="btnQuery" Text="查询" ImageUrl="~/images/query.png"></iewc:ToolbarButton>
+				<iewc:ToolbarSeparator></iewc:ToolbarSeparator>
+				<iewc:ToolbarButton id="btnEdit" Text="审核" ImageUrl="~/images/edit.png"></iewc:ToolbarButton>
 				<iewc:ToolbarButton id="btnSave" Text="保存" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
-				<iewc:ToolbarButton id="btnGiveUp" Text="GiveUp" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
+				<iewc:ToolbarButton id="btnGiveUp" Text="放弃" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
+				<iewc:ToolbarSeparator></iewc:ToolbarSeparator>
 				<iewc:ToolbarButton id="btnHelp" Text="帮助" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
+				<iewc:ToolbarButton id="btnExit" Text="退出" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
 			</iewc:Toolbar>
 		</form>
 	</body>

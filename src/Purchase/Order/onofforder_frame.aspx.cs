@@ -1,4 +1,4 @@
-namespace brametra.Purchase.Order
+﻿namespace brametra.Purchase.Order
 {
 	using System;
 	using System.Data.SqlClient;
@@ -50,6 +50,7 @@ namespace brametra.Purchase.Order
 			this.btnOrdernumStateEdit.Click += new System.EventHandler(this.btnOrdernumStateEdit_Click);
 			this.Toolbar1.ButtonClick += new System.EventHandler(this.Toolbar1_ButtonClick);
 			this.btnOrdernumClose.Click += new System.EventHandler(this.btnOrdernumClose_Click);
+			this.Button3.Click += new System.EventHandler(this.Button3_Click);
 			this.Load += new System.EventHandler(this.Page_Load);
 
 		}
