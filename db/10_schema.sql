@@ -3473,7 +3473,12 @@ CREATE TABLE [采购进货_请购子表] (
 	[状态] nvarchar(10) NULL,
 	[行号] int NULL,
 	[请购数量] float NULL,
-	[需求日期] datetime NULL
+	[需求日期] datetime NULL,
+	[采购库存比] float NULL,
+	[采购员] nvarchar(20) NULL,
+	[第一供应商] nvarchar(20) NULL,
+	[第二供应商] nvarchar(20) NULL,
+	[第三供应商] nvarchar(20) NULL
 )
 GO
 
