@@ -13,8 +13,8 @@
 			<asp:Label id="Label8" runat="server"></asp:Label>
 			<asp:Label id="Label1" runat="server"></asp:Label>
 			<asp:Label id="Label3" runat="server"></asp:Label>
-			<asp:Button id="Button1" runat="server" Text="Button1"></asp:Button>
-			<asp:Button id="Button2" runat="server" Text="Button2"></asp:Button>
+			<asp:Button id="Button1" runat="server" Text="确定" Width="70px"></asp:Button>
+			<asp:Button id="Button2" runat="server" Text="取消" Width="70px"></asp:Button>
 			<asp:TextBox id="txtMaterialNum2" runat="server"></asp:TextBox>
 			<asp:TextBox id="txtMaterialNum1" runat="server"></asp:TextBox>
 		</form>

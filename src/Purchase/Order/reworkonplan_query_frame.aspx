@@ -19,8 +19,8 @@
 			<asp:TextBox id="txtOrdernumTo" runat="server"></asp:TextBox>
 			<asp:Label id="Label2" runat="server"></asp:Label>
 			<asp:Label id="Label4" runat="server"></asp:Label>
-			<asp:Button id="Button1" runat="server" Text="Button1"></asp:Button>
-			<asp:Button id="Button2" runat="server" Text="Button2"></asp:Button>
+			<asp:Button id="Button1" runat="server" Text="确定" Width="70px"></asp:Button>
+			<asp:Button id="Button2" runat="server" Text="取消" Width="70px"></asp:Button>
 		</form>
 	</body>
 </HTML>
