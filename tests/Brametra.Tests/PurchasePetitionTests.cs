@@ -32,7 +32,7 @@ public class PurchasePetitionTests
 	}
 
 	[Fact]
-	public void Enter_a_requisition_with_two_lines()
+	public void Enter_list_and_delete_a_requisition_with_two_lines()
 	{
 		SeedItem("PT29-1");
 		SeedItem("PT29-2");
@@ -76,6 +76,16 @@ public class PurchasePetitionTests
 		Assert.Equal(1, fx.Scalar<int>("SELECT COUNT(*) FROM 采购进货_请购主表 WHERE 请购单号 = @n AND 请购人 = '001' AND 部门编号 = '01'", ("@n", no)));
 		Assert.Equal(2, fx.Scalar<int>("SELECT COUNT(*) FROM 采购进货_请购子表 WHERE 请购单号 = @n", ("@n", no)));
 		Assert.Equal(5m, fx.Scalar<decimal>("SELECT 请购数量 FROM 采购进货_请购子表 WHERE 请购单号 = @n AND 物料编号 = 'PT29-1'", ("@n", no)));
+
+		// the list frame (ShowtheAll after the save) shows it; picking it shows it in the header frame;
+		// 删除 (confirmed) removes header and lines
+		var j = new Job { Entry = entry, Top = top, Main = entry.Frame("frame_left").Form().Submit() };
+		Assert.Contains(no, j.Main.Text);
+		Jobs.SelectRow(j, "请购单号", no);
+		Assert.Contains(no, main1.Form().Submit().Html);
+		Jobs.ConfirmDelete(j, "create_top");
+		Assert.DoesNotContain(no, j.Main.Text);
+		Assert.Equal(0, fx.Scalar<int>("SELECT COUNT(*) FROM 采购进货_请购子表 WHERE 请购单号 = @n", ("@n", no)));
 		}
 
 	[Fact]

@@ -11,13 +11,13 @@
 	</HEAD>
 	<frameset id="frame_outside" rows="40,*,0" frameSpacing="0" frameBorder="0">
 		<frame id="frame_top" name="frame_top" src="create_top.aspx" frameSpacing="0" frameBorder="0" scrolling="auto">
-		<frameset id="frame_middle" cols="*" frameSpacing="0" frameBorder="0">
-			<frameset id="frame_right" rows="*,*,*" frameSpacing="1" frameBorder="1">
-				<frame id="frame_left" name="frame_left" src="about:blank" frameSpacing="0" frameBorder="0" scrolling="auto">
+		<frameset id="frame_middle" cols="260,*" frameSpacing="1" frameBorder="1">
+			<frame id="frame_left" name="frame_left" src="create_left.aspx" frameSpacing="0" frameBorder="0" scrolling="auto">
+			<frameset id="frame_right" rows="*,*" frameSpacing="1" frameBorder="1">
 				<frame id="frame_main1" name="frame_main1" src="create_main1.aspx" frameSpacing="0" frameBorder="0" scrolling="auto">
 				<frame id="frame_main2" name="frame_main2" src="create_main2.aspx" frameSpacing="0" frameBorder="0" scrolling="auto">
 			</frameset>
 		</frameset>
-		<frame id="frame_hidden" name="frame_hidden" src="about:blank" frameSpacing="0" frameBorder="0" scrolling="auto">
+		<frame id="frame_hidden" name="frame_hidden" src="create_hidden.aspx" frameSpacing="0" frameBorder="0" scrolling="auto">
 	</frameset>
 </HTML>
