@@ -7,6 +7,14 @@
 		<meta name="CODE_LANGUAGE" content="C#">
 		<meta name="vs_defaultClientScript" content="JavaScript">
 		<meta name="vs_targetSchema" content="http://schemas.microsoft.com/intellisense/ie5">
+		<script language="javascript">
+		// 双击选择：第一版没有把选中值交回本页的选择页，这里只选中框内文字，由用户输入
+		function selectText() { var o = window.event ? window.event.srcElement : null; if (o && o.select) o.select(); }
+		function MyOnKeyDown() { return true; }
+		function MyOnKeyUp() { return true; }
+		function SelectOrderNum() { selectText(); }
+		function myfocus() { }
+		</script>
 	</HEAD>
 	<body leftMargin="0" topMargin="0" MS_POSITIONING="FlowLayout">
 		<form id="lockplan1_query_frame" method="post" runat="server">
