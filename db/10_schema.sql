@@ -1478,7 +1478,12 @@ CREATE TABLE [采购进货_订单主表] (
 	[采购订单号] nvarchar(20) NULL,
 	[采购类型] nvarchar(50) NULL,
 	[状态] nvarchar(10) NULL,
-	[货币名称] nvarchar(100) NULL
+	[货币名称] nvarchar(100) NULL,
+	[输入日期] datetime NULL,
+	[供应商] nvarchar(20) NULL,
+	[采购人员] nvarchar(20) NULL,
+	[税率] nvarchar(20) NULL,
+	[收料仓库] nvarchar(20) NULL
 )
 GO
 
@@ -3468,7 +3473,12 @@ CREATE TABLE [采购进货_请购子表] (
 	[状态] nvarchar(10) NULL,
 	[行号] int NULL,
 	[请购数量] float NULL,
-	[需求日期] datetime NULL
+	[需求日期] datetime NULL,
+	[采购库存比] float NULL,
+	[采购员] nvarchar(20) NULL,
+	[第一供应商] nvarchar(20) NULL,
+	[第二供应商] nvarchar(20) NULL,
+	[第三供应商] nvarchar(20) NULL
 )
 GO
 
