@@ -1,0 +1,33 @@
+<%@ Page language="c#" Codebehind="AffairClass_system_edit.aspx.cs" AutoEventWireup="false" Inherits="brametra.Office.ExamineApprove.AffairClass_system_edit" %>
+<%@ Register TagPrefix="iewc" Namespace="Microsoft.Web.UI.WebControls" Assembly="Microsoft.Web.UI.WebControls" %>
+<!DOCTYPE HTML PUBLIC "-//W3C//DTD HTML 4.0 Transitional//EN" >
+<HTML>
+	<HEAD>
+		<title>修改事务类别</title>
+		<meta name="GENERATOR" content="Microsoft Visual Studio .NET 7.1">
+		<meta name="CODE_LANGUAGE" content="C#">
+		<meta name="vs_defaultClientScript" content="JavaScript">
+		<meta name="vs_targetSchema" content="http://schemas.microsoft.com/intellisense/ie5">
+		<script language="javascript">
+		function txtDengji_ondblclick()
+		{
+			var r = window.showModalDialog("../../BaseInfo/UserManage/sys_user_search_dialog.aspx", window, "dialogWidth:250px;dialogHeight:140px;help:no;status:no");
+			if (r != null && r != "" && r != "SubmitForm")
+				document.forms[0].txtDengjiren.value = r;
+		}
+		</script>
+	</HEAD>
+	<body leftMargin="0" topMargin="0" MS_POSITIONING="FlowLayout">
+		<form id="AffairClass_system_edit" method="post" runat="server">
+			<iewc:Toolbar id="Toolbar1" runat="server" Width="100%">
+				<iewc:ToolbarButton id="btnSave" Text="保存" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
+				<iewc:ToolbarButton id="btnExit" Text="退出" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
+			</iewc:Toolbar>
+			<table cellSpacing="0" cellPadding="4" width="100%" border="0" style="FONT-SIZE: 9pt; MARGIN-TOP: 8px">
+				<tr><td align="right" nowrap><asp:Label id="LbeClassName" runat="server">类别名称</asp:Label></td><td><asp:TextBox id="txtClassName" runat="server" Width="160px" ReadOnly="True"></asp:TextBox></td></tr>
+				<tr><td align="right" nowrap><asp:Label id="lbeClassDescription" runat="server">说明</asp:Label></td><td><asp:TextBox id="txtClassDescription" runat="server" Width="160px"></asp:TextBox></td></tr>
+				<tr><td align="right" nowrap><asp:Label id="Label1" runat="server">登记人</asp:Label></td><td><asp:TextBox id="txtDengjiren" runat="server" Width="160px"></asp:TextBox></td></tr>
+			</table>
+		</form>
+	</body>
+</HTML>

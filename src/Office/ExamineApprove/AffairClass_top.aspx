@@ -1,0 +1,56 @@
+<%@ Page language="c#" Codebehind="AffairClass_top.aspx.cs" AutoEventWireup="false" Inherits="brametra.Office.ExamineApprove.AffairClass_top" %>
+<%@ Register TagPrefix="iewc" Namespace="Microsoft.Web.UI.WebControls" Assembly="Microsoft.Web.UI.WebControls" %>
+<!DOCTYPE HTML PUBLIC "-//W3C//DTD HTML 4.0 Transitional//EN" >
+<HTML>
+	<HEAD>
+		<title>事务类别维护</title>
+		<meta name="GENERATOR" content="Microsoft Visual Studio .NET 7.1">
+		<meta name="CODE_LANGUAGE" content="C#">
+		<meta name="vs_defaultClientScript" content="JavaScript">
+		<meta name="vs_targetSchema" content="http://schemas.microsoft.com/intellisense/ie5">
+		<script language="javascript">
+		function clickedButton()
+		{
+			var e = toolbar_onbuttonclick.caller && toolbar_onbuttonclick.caller.arguments[0];
+			if (!e || !e.srcNode) e = window.event;
+			e.returnValue = false;
+			return e.srcNode.id;
+		}
+		function toolbar_onbuttonclick()
+		{
+			var main = "parent.frames['frame_main'].document.forms[0]";
+			switch (clickedButton())
+			{
+				case "btnAdd":
+					JSU.dialog("Frame.aspx?sTitle=" + escape("增加事务类别") + "&sSrc=AffairClass_add.aspx", 300, 200, main, null);
+					break;
+				case "btnEdit":
+					JSU.submit(main, "AffairClass_main.aspx?action=Edit");
+					break;
+				case "btnDelete":
+					if (confirm("确定删除选中的事务类别吗？"))
+						JSU.submit(main, "AffairClass_main.aspx?action=Delete");
+					break;
+				case "btnHelp":
+					JSU.submit("document.forms[0]", "AffairClass_top.aspx?action=Toolbarbuttonclick");
+					break;
+				case "btnExit":
+					window.top.close();
+					break;
+			}
+		}
+		</script>
+	</HEAD>
+	<body leftMargin="0" topMargin="0" MS_POSITIONING="FlowLayout">
+		<form id="AffairClass_top" method="post" runat="server">
+			<iewc:Toolbar id="f_toolbar" runat="server" Width="100%">
+				<iewc:ToolbarButton id="btnAdd" Text="增加" ImageUrl="~/images/add.png"></iewc:ToolbarButton>
+				<iewc:ToolbarButton id="btnEdit" Text="修改" ImageUrl="~/images/edit.png"></iewc:ToolbarButton>
+				<iewc:ToolbarButton id="btnDelete" Text="删除" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
+				<iewc:ToolbarSeparator></iewc:ToolbarSeparator>
+				<iewc:ToolbarButton id="btnHelp" Text="帮助" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
+				<iewc:ToolbarButton id="btnExit" Text="退出" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
+			</iewc:Toolbar>
+		</form>
+	</body>
+</HTML>
