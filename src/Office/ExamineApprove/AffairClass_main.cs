@@ -193,7 +193,7 @@ namespace brametra.Office.ExamineApprove
 
 		private bool IsUsing(string sClass)
 		{
-			string Sql_Condition=string.Format("SELECT 入口序号 FROM 协同办公_审批流程入口 WHERE 申请类别={0}",int.Parse(sClass));
+			string Sql_Condition=string.Format("SELECT 入口序号 FROM 协同办公_审批流程入口 WHERE 审请类别={0}",int.Parse(sClass));
 			int iReturn=0;
 			iReturn=this.ff_database.ExecuteSelectCommand(Sql_Condition,"IsUsing");
 			if(iReturn>0)

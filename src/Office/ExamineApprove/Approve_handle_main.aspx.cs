@@ -46,27 +46,27 @@ namespace brametra.Office.ExamineApprove
 		private void Page_Load(object sender, System.EventArgs e)
 		{
 			// 在此处放置用户代码以初始化页面
+			DataTable dt=GetExamineApproveInfo(int.Parse(Request["spxh"]));
+			LCBH=int.Parse(dt.Rows[0]["流程编号"].ToString()); 
+			LBBH=int.Parse(dt.Rows[0]["类别编号"].ToString()); 
+			RKXH=int.Parse(dt.Rows[0]["入口序号"].ToString()); 
+
+			DataTable dt2=ZenberiaSystemOA();
+			if(dt2!=null)
+			{
+				SPQX=dt2.Rows[0]["审批权限"]==System.DBNull.Value?"1":dt2.Rows[0]["审批权限"].ToString();
+				BMSPBZ=dt2.Rows[0]["部门审批标志"]==System.DBNull.Value?"1":dt2.Rows[0]["部门审批标志"].ToString();
+				TJLZBZ=dt2.Rows[0]["同级流转标志"]==System.DBNull.Value?"1":dt2.Rows[0]["同级流转标志"].ToString();
+			}
 			if(!IsPostBack)
 			{
 				ViewState["sqxh"]=Request["sqxh"];
 				ViewState["spxh"]=Request["spxh"];
-				DataTable dt=GetExamineApproveInfo(int.Parse(Request["spxh"]));
 				txtClass.Text=dt.Rows[0]["类别名称"].ToString();
 				txtDepartment.Text=dt.Rows[0]["申请部门"].ToString();
 				txtPerson.Text=dt.Rows[0]["申请人"].ToString();
 				txtTime.Text=dt.Rows[0]["申请时间"].ToString();
 				txtReason.Text=dt.Rows[0]["申请事由"].ToString();
-				LCBH=int.Parse(dt.Rows[0]["流程编号"].ToString()); 
-				LBBH=int.Parse(dt.Rows[0]["类别编号"].ToString()); 
-				RKXH=int.Parse(dt.Rows[0]["入口序号"].ToString()); 
-
-				DataTable dt2=ZenberiaSystemOA();
-				if(dt2!=null)
-				{
-					SPQX=dt2.Rows[0]["审批权限"]==System.DBNull.Value?"1":dt2.Rows[0]["审批权限"].ToString();
-					BMSPBZ=dt2.Rows[0]["部门审批标志"]==System.DBNull.Value?"1":dt2.Rows[0]["部门审批标志"].ToString();
-					TJLZBZ=dt2.Rows[0]["同级流转标志"]==System.DBNull.Value?"1":dt2.Rows[0]["同级流转标志"].ToString();
-				}
 
 				String strself=IsLeafNode();
 
@@ -110,7 +110,7 @@ namespace brametra.Office.ExamineApprove
 		
 		private String IsLeafNode()
 		{
-			String strProcessPointNext="SELECT * FROM 协同办公_审批流程 WHERE 事件流程序号={0} AND 入口序号={1}";
+			String strProcessPointNext="SELECT * FROM 协同办公_审批流程 WHERE 事件流程编号={0} AND 入口序号={1}";
 			strProcessPointNext=String.Format(strProcessPointNext,LCBH,RKXH);
 			int result=f_database.ExecuteSelectCommand(strProcessPointNext,"IsLeafNode");
 
@@ -122,7 +122,7 @@ namespace brametra.Office.ExamineApprove
 
 		private String IfDisagree()
 		{
-			String strProcessPointNext="SELECT 流程序号,事件流程序号,审批点名称 FROM 协同办公_审批流程 WHERE 事件不同意流程序号={0} AND 入口序号={1}";
+			String strProcessPointNext="SELECT 流程序号,事件流程编号,审批点名称 FROM 协同办公_审批流程 WHERE 事件不同意流程编号={0} AND 入口序号={1}";
 			strProcessPointNext=String.Format(strProcessPointNext,LCBH,RKXH);
 			int result=f_database.ExecuteSelectCommand(strProcessPointNext,"IfDisagree");
 			if(result==0)
@@ -242,11 +242,11 @@ namespace brametra.Office.ExamineApprove
 
 				//将下一步的审批人写入表协同办公_审批建立
 			
-				str="SELECT 审批职位 FROM 审批流程 WHERE 流程序号="+LCBH+" AND 入口序号="+RKXH;				
+				str="SELECT 审批职位 FROM 协同办公_审批流程 WHERE 流程序号="+LCBH+" AND 入口序号="+RKXH;				
 				f_database.ExecuteSelectCommand(str,"SPZW");
 				String str1="SELECT distinct 基础信息_用户口令.用户帐号 FROM 基础信息_用户口令 INNER JOIN 基础信息_岗位编号 ON 基础信息_用户口令.岗位编号 = 基础信息_岗位编号.岗位编号 INNER JOIN 基础信息_员工编号 INNER JOIN 基础信息_部门编号 ON 基础信息_员工编号.部门编号 = 基础信息_部门编号.部门编号 ON 基础信息_用户口令.用户帐号 = 基础信息_员工编号.用户帐号 ";
 				if(f_database.theDataSet.Tables["SPZW"]!=null&&f_database.theDataSet.Tables["SPZW"].Rows[0][0]!=System.DBNull.Value)
-					str1=str1+"WHERE "+f_database.theDataSet.Tables["SPZW"].Rows[0][0].ToString();
+					str1=str1+"WHERE "+f_database.theDataSet.Tables["SPZW"].Rows[0][0].ToString().Replace("\"","'");
 				f_database.ExecuteSelectCommand(str1,"ZHZH");
 				DataTable dt=f_database.theDataSet.Tables["ZHZH"];
 				String myDLR=null;
@@ -260,7 +260,7 @@ namespace brametra.Office.ExamineApprove
 					if(result2>0)
 						myDLR=f_database.theDataSet.Tables["SPDLR"].Rows[0][0].ToString();
 					
-					String strAffairEXInsert="INSERT INTO 协同办公_审批建立 SET 申请序号={0},流程编号={1},入口序号={2},审批人='{3}',审批标志='0',审批代理人='{4}',事件流程编号={5}";
+					String strAffairEXInsert="INSERT INTO 协同办公_审批建立 (申请序号,流程编号,入口序号,审批人,审批标志,审批代理人,事件流程编号) VALUES ({0},{1},{2},'{3}','0','{4}',{5})";
 					strAffairEXInsert=String.Format(strAffairEXInsert,int.Parse(ViewState["sqxh"].ToString()),LCBH+1,
 						RKXH,dt.Rows[i][0].ToString(),myDLR,LCBH);
 					f_database.ExecuteInsertCommand(strAffairEXInsert);
@@ -278,13 +278,13 @@ namespace brametra.Office.ExamineApprove
 			//将同级审批会签人删除
 			str="DELETE FROM 协同办公_审批建立 WHERE 流程编号="+LCBH+" AND 申请序号="+int.Parse(ViewState["sqxh"].ToString())+" AND 审批序号<>"+int.Parse(ViewState["spxh"].ToString());
 			f_database.ExecuteDeleteCommand(str);
-			str="SELECT 审批职位 FROM 审批流程 WHERE 流程序号="+LCBH+" AND 入口序号="+RKXH;
+			str="SELECT 审批职位 FROM 协同办公_审批流程 WHERE 流程序号="+LCBH+" AND 入口序号="+RKXH;
 			
 		
 			f_database.ExecuteSelectCommand(str,"SPZW");
 			String str1="SELECT distinct 基础信息_用户口令.用户帐号 FROM 基础信息_用户口令 INNER JOIN 基础信息_岗位编号 ON 基础信息_用户口令.岗位编号 = 基础信息_岗位编号.岗位编号 INNER JOIN 基础信息_员工编号 INNER JOIN 基础信息_部门编号 ON 基础信息_员工编号.部门编号 = 基础信息_部门编号.部门编号 ON 基础信息_用户口令.用户帐号 = 基础信息_员工编号.用户帐号 ";
 			if(f_database.theDataSet.Tables["SPZW"]!=null&&f_database.theDataSet.Tables["SPZW"].Rows[0][0]!=System.DBNull.Value)
-				str1=str1+"WHERE "+f_database.theDataSet.Tables["SPZW"].Rows[0][0].ToString();
+				str1=str1+"WHERE "+f_database.theDataSet.Tables["SPZW"].Rows[0][0].ToString().Replace("\"","'");
 			f_database.ExecuteSelectCommand(str1,"ZHZH");
 			DataTable dt=f_database.theDataSet.Tables["ZHZH"];
 			String myDLR=null;
@@ -300,7 +300,7 @@ namespace brametra.Office.ExamineApprove
 				if(result2>0)
 					myDLR=f_database.theDataSet.Tables["SPDLR"].Rows[0][0].ToString();
 					
-				String strAffairEXInsert="INSERT INTO 协同办公_审批建立 SET 申请序号={0},流程编号={1},入口序号={2},审批人='{3}',审批标志='0',审批代理人='{4}',事件流程编号={5}";
+				String strAffairEXInsert="INSERT INTO 协同办公_审批建立 (申请序号,流程编号,入口序号,审批人,审批标志,审批代理人,事件流程编号) VALUES ({0},{1},{2},'{3}','0','{4}',{5})";
 				strAffairEXInsert=String.Format(strAffairEXInsert,int.Parse(ViewState["sqxh"].ToString()),sDisagree[0],
 					RKXH,dt.Rows[i][0].ToString(),myDLR,sDisagree[1]);
 				f_database.ExecuteInsertCommand(strAffairEXInsert);

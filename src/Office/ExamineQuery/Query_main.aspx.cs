@@ -69,7 +69,7 @@ namespace brametra.Office.ExamineQuery
 							DataGridPro1.SetSelectedRow(DataGridPro1.GetFirstSelectedItemIndex(),false);
 						}
 						selectedSQ=selectedSQ.Remove(0,1);
-						MCUtil.OpenDialog(this,"DBFrame.aspx?sTitle="+Server.UrlEncode("打印事务申请审批")
+						MCUtil.OpenDialog(this,"../ExamineApprove/DBFrame.aspx?sTitle="+Server.UrlEncode("打印事务申请审批")
 							+"&sSrc=Query_print_top.aspx,Query_print.aspx"
 							+"&sQueryPara=SQXH="+Server.UrlEncode(selectedSQ),790,600);
 						break;
