@@ -715,7 +715,7 @@ CREATE TABLE [协同办公_事务类别] (
 	[类别编号] int NULL,
 	[说明] nvarchar(1000) NULL,
 	[登记人] nvarchar(20) NULL,
-	[系统标志] bit NULL DEFAULT 0
+	[系统标志] int NULL DEFAULT 0
 )
 GO
 
