@@ -3,6 +3,15 @@
 -- (issue 51), in the group 5900 under 1009 协同办公 (db/30_data.sql). The approval flows the jobs run through
 -- are set up by 审批流程设置 (db/40_Office_SysManage.sql).
 
+-- The system affair categories (系统标志 1; numbers up to 20 are reserved for them, AffairClass_add numbers
+-- the users' own from 21): the application pages of Office/assistant look them up by these names.
+INSERT INTO 协同办公_事务类别 (类别编号, 类别名称, 说明, 登记人, 系统标志) VALUES (1, N'办公用品领用', N'办公用品领用申请', N'admin', 1)
+INSERT INTO 协同办公_事务类别 (类别编号, 类别名称, 说明, 登记人, 系统标志) VALUES (2, N'办公用品采购', N'办公用品采购申请', N'admin', 1)
+INSERT INTO 协同办公_事务类别 (类别编号, 类别名称, 说明, 登记人, 系统标志) VALUES (3, N'会议室', N'会议室使用申请', N'admin', 1)
+INSERT INTO 协同办公_事务类别 (类别编号, 类别名称, 说明, 登记人, 系统标志) VALUES (4, N'车辆维修', N'车辆维修申请', N'admin', 1)
+INSERT INTO 协同办公_事务类别 (类别编号, 类别名称, 说明, 登记人, 系统标志) VALUES (5, N'用车', N'用车申请', N'admin', 1)
+GO
+
 SET IDENTITY_INSERT 基础信息_软件菜单 ON
 GO
 

@@ -36,7 +36,7 @@ public class ExamineApproveTests
 	}
 
 	/// <summary>事务类别维护: two categories added through 增加 (an empty and a repeated name refused), numbered
-	/// after the reserved 1-20; one renamed through 修改; one deleted.</summary>
+	/// after the reserved 1-20; one renamed through 修改, a system one's 说明 changed through its own form; one deleted.</summary>
 	[Fact]
 	public void Affair_categories_are_added_edited_and_deleted()
 	{
@@ -72,6 +72,18 @@ public class ExamineApproveTests
 		ef["txtClassName"] = c1 + "改";
 		Assert.True(ef.Toolbar("Toolbar1", "btnSave").HasScript("AffairClass_main.aspx?action=ShowAll"));
 		Assert.Equal(c1 + "改", fx.Scalar<string>("SELECT 类别名称 FROM 协同办公_事务类别 WHERE 类别编号 = @n", ("@n", n1)));
+
+		j.Main = b.Post(new Uri(j.Main.Url, "AffairClass_main.aspx?action=ShowAll"), edit.Form().Fields);
+		Assert.Contains("系统", j.Main.Text);                          // a system category: only 说明 and 登记人 change
+		string note = Key("说明");
+		SelectRow(j, "名称", "车辆维修");
+		edit = b.Post(new Uri(j.Main.Url, "AffairClass_main.aspx?action=Edit"), j.Main.Form().Fields);
+		m = System.Text.RegularExpressions.Regex.Match(edit.Html, @"showModalDialog\(""([^""]*AffairClass_system_edit\.aspx[^""]*)""");
+		Assert.True(m.Success, string.Join("\n", edit.Scripts));
+		ef = edit.Get(Page.JsUnescape(m.Groups[1].Value)).Frame("frame_main").Form();
+		ef["txtClassDescription"] = note;
+		Assert.True(ef.Toolbar("Toolbar1", "btnSave").HasScript("AffairClass_main.aspx?action=ShowAll"));
+		Assert.Equal(note, fx.Scalar<string>("SELECT 说明 FROM 协同办公_事务类别 WHERE 类别名称 = N'车辆维修'"));
 
 		j.Main = b.Post(new Uri(j.Main.Url, "AffairClass_main.aspx?action=ShowAll"), edit.Form().Fields);
 		SelectRow(j, "名称", c2);
