@@ -185,7 +185,7 @@ namespace brametra.inventory.other
 
             if (sender.ToString() == "ToolbarButton - btnHelp")
 			{
-                if (System.IO.File.Exists(Server.MapPath("\\brametra") + "\\help\\inventory\\other\\begin.htm"))
+                if (System.IO.File.Exists(Server.MapPath(Request.ApplicationPath) + "\\help\\inventory\\other\\begin.htm"))
 				{
 					JSUtil.OpenIEWindowRight(this,"../../help/inventory/other/begin.htm",250);
 					return;

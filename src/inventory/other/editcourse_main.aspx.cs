@@ -101,7 +101,7 @@ namespace brametra.inventory.other
 			}
 			if(sender.ToString() == "ToolbarButton - btnHelp")
 			{
-				if(System.IO.File.Exists(Server.MapPath("\\brametra") + @"\help\inventory\other\editcourse.htm"))
+				if(System.IO.File.Exists(Server.MapPath(Request.ApplicationPath) + @"\help\inventory\other\editcourse.htm"))
 				{
 					JSUtil.OpenIEWindowRight(this,
 						"../../help/inventory/other/editcourse.htm",

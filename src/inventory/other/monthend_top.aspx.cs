@@ -36,7 +36,7 @@ namespace brametra.inventory.other
 			}
 			if(sender.ToString() == "ToolbarButton - btnHelp")
 			{
-				if(System.IO.File.Exists(Server.MapPath("\\brametra") + @"\help\inventory\other\monthend.htm"))
+				if(System.IO.File.Exists(Server.MapPath(Request.ApplicationPath) + @"\help\inventory\other\monthend.htm"))
 				{
 					JSUtil.OpenIEWindowRight(this,
 						"../../help/inventory/other/monthend.htm",

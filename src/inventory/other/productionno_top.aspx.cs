@@ -173,7 +173,7 @@ namespace brametra.inventory.other
 			}
 			if(sender.ToString() == "ToolbarButton - btnHelp")
 			{
-				if(System.IO.File.Exists(Server.MapPath("\\brametra") + "\\help\\inventory\\other\\productionno.htm"))
+				if(System.IO.File.Exists(Server.MapPath(Request.ApplicationPath) + "\\help\\inventory\\other\\productionno.htm"))
 				{
 					JSUtil.OpenIEWindowRight(this, "../../help/inventory/other/productionno.htm", 250);
 				}

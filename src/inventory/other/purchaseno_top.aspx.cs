@@ -142,7 +142,7 @@ namespace brametra.inventory.other
 			}
 			if (sender.ToString() == "ToolbarButton - btnHelp")
 			{
-				if (System.IO.File.Exists(Server.MapPath("\\brametra") +@"\help\inventory\other\purchaseno.htm"))
+				if (System.IO.File.Exists(Server.MapPath(Request.ApplicationPath) +@"\help\inventory\other\purchaseno.htm"))
 				{
 					JSUtil.OpenIEWindowRight(this,@"../../help/inventory/other/purchaseno.htm",250);
 				}

@@ -42,7 +42,7 @@ namespace brametra.other.other
 
 			if(sender.ToString()=="ToolbarButton - btnHelp")
 			{
-				if(File.Exists(Server.MapPath("\\brametra")+"\\help\\inventory\\other\\avergercost.htm"))
+				if(File.Exists(Server.MapPath(Request.ApplicationPath)+"\\help\\inventory\\other\\avergercost.htm"))
 				{
 					JSUtil.OpenIEWindowRight(this,"../../help/inventory/other/avergercost.htm",250);	
 				}

@@ -1,0 +1,122 @@
+using Xunit;
+
+namespace Brametra.Tests;
+
+/// <summary>
+/// inventory/other (仓储库存 / 库存其他): the control period, the monthly average cost, the month-end,
+/// opening balances and lot remarks. The month tests use years no other test uses and put the shared
+/// 系统数据_业务控制 row MCL back afterwards.
+/// </summary>
+[Collection("brametra")]
+public class InventoryOtherTests
+{
+	readonly BrametraFixture fx;
+	public InventoryOtherTests(BrametraFixture fx) { this.fx = fx; }
+
+	const string Group = "库存其他";
+	const string Dir = "inventory/other/";
+
+	(object Year, object Month, object Num) Mcl()
+	{
+		var r = fx.Query("SELECT 上次月结期间年度, 上次月结期间月份, 月份 FROM 系统数据_业务控制 WHERE 业务编号 = 'MCL'").Rows[0];
+		return (r[0], r[1], r[2]);
+	}
+
+	void SetMcl((object Year, object Month, object Num) v) =>
+		fx.Execute("UPDATE 系统数据_业务控制 SET 上次月结期间年度 = @y, 上次月结期间月份 = @m, 月份 = @n WHERE 业务编号 = 'MCL'",
+			("@y", v.Year), ("@m", v.Month), ("@n", v.Num));
+
+	/// <summary>The toolbar's 执行 submits the main frame, which runs the procedure and alerts its outcome.</summary>
+	static Page Execute(Job j, Action<Form> fill)
+	{
+		var main = j.Main.Form();
+		fill(main);
+		var r = j.Top.Form().Toolbar("Toolbar1", "btnExecute");
+		Assert.True(r.HasScript("frame_main"), string.Join("\n", r.Scripts));
+		return main.Submit();
+	}
+
+	[Fact]
+	public void EditCourse_SavesTheLastClosedPeriod_AndRefusesAnEmptyMonth()
+	{
+		var saved = Mcl();
+		try
+		{
+			var main = Jobs.OpenEntry(fx.Login(), Group, Dir + "editcourse.aspx").Frame("frame_main");
+			var edit = main.Form().Toolbar("Toolbar1", "btnEdit");
+			var f = edit.Form();
+			f["txtYear"] = "2043";
+			f["txtMonth"] = "";
+			var r = f.Toolbar("ToolbarEdit", "btnSave");
+			Assert.Contains("月份不能为空！", r.Alerts);
+
+			f = r.Form();
+			f["txtYear"] = "2043";
+			f["txtMonth"] = "11";
+			f["txtNumMonth"] = "2";
+			r = f.Toolbar("ToolbarEdit", "btnSave");
+			Assert.Empty(r.Alerts);
+			Assert.Equal("2043", r.Form()["txtYear"]);
+			Assert.Equal((2043, 11, 2), (fx.Scalar<int>("SELECT 上次月结期间年度 FROM 系统数据_业务控制 WHERE 业务编号 = 'MCL'"),
+				fx.Scalar<int>("SELECT 上次月结期间月份 FROM 系统数据_业务控制 WHERE 业务编号 = 'MCL'"),
+				fx.Scalar<int>("SELECT 月份 FROM 系统数据_业务控制 WHERE 业务编号 = 'MCL'")));
+		}
+		finally { SetMcl(saved); }
+	}
+
+	[Fact]
+	public void AverageCost_WeighsOpeningAndReceipts()
+	{
+		fx.Execute("DELETE FROM 仓储库存_期初物料 WHERE 年 = 2041");
+		fx.Execute("INSERT INTO 仓储库存_期初物料 (物料编号, 年, 月, 期初数量, 期初金额, 数量1, 金额1) VALUES ('ACX-1', 2041, 3, 10, 100, 10, 300)");
+		fx.Execute("INSERT INTO 仓储库存_期初物料 (物料编号, 年, 月, 期初数量, 期初金额) VALUES ('ACX-2', 2041, 3, 5, 50)");
+		var j = Jobs.Open(fx.Login(), Group, Dir + "averagecost.aspx");
+
+		var r = Execute(j, f => { f["txtYear"] = "2041"; f["txtMonth"] = "13"; });
+		Assert.Contains("月份不正确！", r.Alerts);
+		r = Execute(j, f => { f["txtYear"] = "2041"; f["txtMonth"] = "4"; });
+		Assert.Contains("没有数据处理！", r.Alerts);
+
+		r = Execute(j, f => { f["txtYear"] = "2041"; f["txtMonth"] = "3"; });
+		Assert.Contains("操作成功！", r.Alerts);
+		Assert.Equal(20.0, fx.Scalar<double>("SELECT 平均成本 FROM 仓储库存_期初物料 WHERE 物料编号 = 'ACX-1' AND 年 = 2041"));
+		Assert.Equal(10.0, fx.Scalar<double>("SELECT 平均成本 FROM 仓储库存_期初物料 WHERE 物料编号 = 'ACX-2' AND 年 = 2041"));
+	}
+
+	[Fact]
+	public void MonthEnd_CarriesStockIntoNextMonth_AndRefusesAClosedPeriod()
+	{
+		var saved = Mcl();
+		try
+		{
+			SetMcl((2044, 5, 0));
+			fx.Execute("DELETE FROM 仓储库存_物料数量 WHERE 物料编号 LIKE 'MEX-%'");
+			fx.Execute("DELETE FROM 仓储库存_期初物料 WHERE 年 = 2044");
+			fx.Execute("DELETE FROM 仓储库存_期初仓库 WHERE 年 = 2044");
+			fx.Execute("INSERT INTO 仓储库存_物料数量 (物料编号, 仓库编号, 批次编号, 现有数量) VALUES ('MEX-1', 'ME1', '', 4)");
+			fx.Execute("INSERT INTO 仓储库存_物料数量 (物料编号, 仓库编号, 批次编号, 现有数量) VALUES ('MEX-1', 'ME2', '', 6)");
+			fx.Execute("INSERT INTO 仓储库存_物料数量 (物料编号, 仓库编号, 批次编号, 现有数量) VALUES ('MEX-2', 'ME1', '', 3)");
+			fx.Execute("INSERT INTO 仓储库存_期初物料 (物料编号, 年, 月, 期初数量, 期初金额, 平均成本) VALUES ('MEX-1', 2044, 6, 0, 0, 2.5)");
+
+			var j = Jobs.Open(fx.Login(), Group, Dir + "monthend.aspx");
+			Assert.Equal("2044", j.Main.Form()["txtYear"]);
+			Assert.Equal("6", j.Main.Form()["txtMonth"]);
+
+			var r = Execute(j, f => { });
+			Assert.Contains("操作成功！", r.Alerts);
+			Assert.Equal(10.0, fx.Scalar<double>("SELECT 期初数量 FROM 仓储库存_期初物料 WHERE 物料编号 = 'MEX-1' AND 年 = 2044 AND 月 = 7"));
+			Assert.Equal(25.0, fx.Scalar<double>("SELECT 期初金额 FROM 仓储库存_期初物料 WHERE 物料编号 = 'MEX-1' AND 年 = 2044 AND 月 = 7"));
+			Assert.Equal(6.0, fx.Scalar<double>("SELECT 期初数量 FROM 仓储库存_期初仓库 WHERE 物料编号 = 'MEX-1' AND 仓库编号 = 'ME2' AND 年 = 2044 AND 月 = 7"));
+			Assert.Equal(3.0, fx.Scalar<double>("SELECT 期初数量 FROM 仓储库存_期初物料 WHERE 物料编号 = 'MEX-2' AND 年 = 2044 AND 月 = 7"));
+			Assert.Equal(6, fx.Scalar<int>("SELECT 上次月结期间月份 FROM 系统数据_业务控制 WHERE 业务编号 = 'MCL'"));
+
+			r = Execute(j, f => { f["txtYear"] = "2044"; f["txtMonth"] = "6"; });
+			Assert.Contains(r.Alerts, a => a.StartsWith("操作失败！") && a.Contains("已经月结"));
+		}
+		finally
+		{
+			SetMcl(saved);
+			fx.Execute("DELETE FROM 仓储库存_物料数量 WHERE 物料编号 LIKE 'MEX-%'");
+		}
+	}
+}
