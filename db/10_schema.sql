@@ -3482,7 +3482,12 @@ CREATE TABLE [mps10102] (
 GO
 
 CREATE TABLE [仓储库存_现有量表] (
-	[仓库编号] nvarchar(20) NULL
+	[仓库编号] nvarchar(20) NULL,
+	[物料编号] nvarchar(20) NULL,
+	[货位编号] nvarchar(20) NULL,
+	[箱位编号] nvarchar(20) NULL,
+	[批次编号] nvarchar(20) NULL,
+	[现有数量] float NULL
 )
 GO
 
