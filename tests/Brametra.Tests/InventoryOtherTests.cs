@@ -119,4 +119,61 @@ public class InventoryOtherTests
 			fx.Execute("DELETE FROM 仓储库存_物料数量 WHERE 物料编号 LIKE 'MEX-%'");
 		}
 	}
+	/// <summary>A warehouse the administrator (员工 001) keeps, and items without lot control.</summary>
+	void SeedDepot(string depot, params string[] items)
+	{
+		fx.Execute("DELETE FROM 仓储库存_仓库编号 WHERE 仓库编号 = @d", ("@d", depot));
+		fx.Execute("INSERT INTO 仓储库存_仓库编号 (仓库编号, 仓库名称, 负责人, 所属部门) VALUES (@d, '期初仓', '001', '01')", ("@d", depot));
+		foreach (var i in items)
+		{
+			fx.Execute("DELETE FROM 物料档案_控制档案 WHERE 物料编号 = @i", ("@i", i));
+			fx.Execute("INSERT INTO 物料档案_控制档案 (物料编号, 批次管理, 辅助量控制, 使用状态) VALUES (@i, 0, 0, 1)", ("@i", i));
+		}
+	}
+
+	[Fact]
+	public void Begin_EntersOpeningStockOfTwoItems_AndRefusesAnUnknownItem()
+	{
+		SeedDepot("BG1", "BGX-1", "BGX-2");
+		fx.Execute("DELETE FROM 仓储库存_期初设置 WHERE 仓库编号 = 'BG1'");
+		fx.Execute("DELETE FROM 仓储库存_物料数量 WHERE 仓库编号 = 'BG1'");
+		var j = Jobs.Open(fx.Login(), Group, Dir + "begin.aspx");
+
+		var t = j.Top.Form();
+		t["txtDepot"] = "BG9";
+		var r = t.Toolbar("Toolbar1", "btnQuery");
+		Assert.Contains("你输入的仓库编号不存在或者你无使用权限！", r.Alerts);
+
+		foreach (var (item, qty, amount) in new[] { ("BGX-1", "12", "240"), ("BGX-2", "5", "35") })
+		{
+			t = j.Top.Form();
+			t["txtDepot"] = "BG1";
+			t["txtYear"] = "2042";
+			t["txtMonth"] = "1";
+			j.Top = t.Toolbar("Toolbar1", "btnAdd");
+			Assert.True(j.Top.HasScript("begin_add.aspx"), string.Join("\n", j.Top.Scripts));
+			var add = j.Entry.Get("begin_add.aspx").Form();
+			add["name0"] = item;
+			add["name2"] = qty;
+			add["name4"] = amount;
+			var checkd = add.Submit();
+			Assert.Empty(checkd.Alerts);
+			add = checkd.Form();
+			j.Top = j.Top.Form().Toolbar("ToolbarAdd", "btnAddSave");
+			r = add.Submit();
+			Assert.Empty(r.Alerts);
+			Assert.True(r.HasScript("begin_main.aspx"), string.Join("\n", r.Scripts));
+		}
+		Assert.Equal(12.0, fx.Scalar<double>("SELECT 期初数量 FROM 仓储库存_期初设置 WHERE 仓库编号 = 'BG1' AND 物料编号 = 'BGX-1' AND 年 = 2042 AND 月 = 1"));
+		Assert.Equal(35.0, fx.Scalar<double>("SELECT 期初金额 FROM 仓储库存_期初设置 WHERE 仓库编号 = 'BG1' AND 物料编号 = 'BGX-2'"));
+		Assert.Equal(5.0, fx.Scalar<double>("SELECT 现有数量 FROM 仓储库存_物料数量 WHERE 仓库编号 = 'BG1' AND 物料编号 = 'BGX-2'"));
+		var main = j.Entry.Get("begin_main.aspx");
+		Assert.True(Jobs.RowIndex(main, "物料编号", "BGX-2") >= 0, main.Text);
+
+		t = j.Top.Form();
+		j.Top = t.Toolbar("Toolbar1", "btnAdd");
+		var bad = j.Entry.Get("begin_add.aspx").Form();
+		bad["name0"] = "BGX-404";
+		Assert.Contains("此物料编号不存在,请重新输入!", bad.Submit().Alerts);
+	}
 }

@@ -10,7 +10,7 @@
 		<meta name="vs_targetSchema" content="http://schemas.microsoft.com/intellisense/ie5">
 	</HEAD>
 	<body leftMargin="0" topMargin="0" MS_POSITIONING="FlowLayout">
-		<form id="depot_choose_main1" method="post" runat="server">
+		<form id="depot_choose_main" method="post" runat="server">
 			<uc1:DataGridPro id="DataGridPro1" runat="server"></uc1:DataGridPro>
 		</form>
 	</body>
