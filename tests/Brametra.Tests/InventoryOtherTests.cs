@@ -176,4 +176,71 @@ public class InventoryOtherTests
 		bad["name0"] = "BGX-404";
 		Assert.Contains("此物料编号不存在,请重新输入!", bad.Submit().Alerts);
 	}
+	/// <summary>
+	/// 生产批号备注 and 采购批号备注: pick a lot on the left, 修改, add two remark lines, save; an expiry date
+	/// before the receipt date is refused. The lots are made by the receipt jobs of other folders, so they
+	/// are seeded here.
+	/// </summary>
+	[Theory]
+	[InlineData("productionno", "M")]
+	[InlineData("purchaseno", "P")]
+	public void LotRemarks_SavesRemarkLinesAndExpiry_AndRefusesAnExpiryBeforeReceipt(string page, string kind)
+	{
+		string doc = "LR" + kind + "-1";
+		fx.Execute("DELETE FROM 仓储库存_批号备注主表 WHERE 验收单号 = @d", ("@d", doc));
+		fx.Execute("DELETE FROM 仓储库存_批号备注子表 WHERE 验收单号 = @d", ("@d", doc));
+		foreach (var line in new[] { 1, 2 })
+			fx.Execute("INSERT INTO 仓储库存_批号备注主表 (编号类型, 验收单号, 验收单行号, 物料编号, 批次编号, 验收日期) VALUES (@k, @d, @l, 'LRX-1', @b, '2042-03-01')",
+				("@k", kind), ("@d", doc), ("@l", line), ("@b", "B" + line));
+		var j = new Job { Entry = Jobs.OpenEntry(fx.Login(), Group, Dir + page + ".aspx") };
+		j.Top = j.Entry.Frame("frame_top");
+		var left = j.Entry.Frame("frame_left");
+		int row = Jobs.RowIndex(left, "验收单号", doc);
+		Assert.True(row >= 0, left.Text);
+		var f = left.Form();
+		f["DataGridPro1_iMouseClickedRowIndex"] = row.ToString();
+		f["DataGridPro1_bCtrl"] = "false";
+		f["DataGridPro1_bShift"] = "false";
+		left = f.Submit();
+		string key = doc + "①2①LRX-1①B2";
+		Assert.True(left.HasScript(page + "_main_topShow.aspx?strNumber=" + Uri.EscapeDataString(doc)), string.Join("\n", left.Scripts));
+		j.Top = j.Top.Browser.Post(new Uri(j.Top.Url, page + "_top.aspx?SelectionNumber=" + System.Net.WebUtility.UrlEncode(key)), j.Top.Form().Fields);
+
+		j.Top = j.Top.Form().Toolbar("Toolbar1", "btnEdit");
+		Assert.True(j.Top.HasScript(page + "_main_downEdit.aspx"), string.Join("\n", j.Top.Scripts));
+		var top = j.Entry.Get(page + "_main_topEdit.aspx?strNumber=" + System.Net.WebUtility.UrlEncode(key));
+		var down = j.Entry.Get(page + "_main_downEdit.aspx?strNumber=" + System.Net.WebUtility.UrlEncode(key));
+		Assert.Equal("B2", top.Form()["txtGroup"]);
+		foreach (var _ in new[] { 1, 2 })
+		{
+			j.Top.Form().Toolbar("ToolbarEdit", "btnEditAddRow");
+			down = down.Form().Submit();
+		}
+		var d = down.Form();
+		d["Name0Row1"] = "存放"; d["Name0Row2"] = "阴凉干燥处";
+		d["Name1Row1"] = "检验"; d["Name1Row2"] = "每月抽检";
+
+		var t = top.Form();
+		t["txtHaveDate"] = "2042-02-01";
+		j.Top = j.Top.Form().Toolbar("ToolbarEdit", "btnEditSave");
+		var r = t.Submit();
+		Assert.Contains("有效日期不能小于验收日期！", r.Alerts);
+		Assert.Equal(0, fx.Scalar<int>("SELECT COUNT(*) FROM 仓储库存_批号备注子表 WHERE 验收单号 = @d", ("@d", doc)));
+
+		t = r.Form();
+		t["txtHaveDate"] = "2042-09-30";
+		j.Top = j.Top.Browser.Post(new Uri(j.Top.Url, page + "_top.aspx"), j.Top.Form().Fields).Form().Toolbar("ToolbarEdit", "btnEditSave");
+		r = t.Submit();
+		Assert.Empty(r.Alerts);
+		Assert.True(r.HasScript("frame_main_down"), string.Join("\n", r.Scripts));
+		r = d.Submit();
+		Assert.Empty(r.Alerts);
+		var lines = fx.Query("SELECT 行号, 标题, 说明 FROM 仓储库存_批号备注子表 WHERE 验收单号 = @d AND 编号类型 = @k AND 批次编号 = 'B2' ORDER BY 行号", ("@d", doc), ("@k", kind));
+		Assert.Equal(2, lines.Rows.Count);
+		Assert.Equal("阴凉干燥处", lines.Rows[0]["说明"]);
+		Assert.Equal("检验", lines.Rows[1]["标题"]);
+		Assert.Equal(new DateTime(2042, 9, 30), fx.Scalar<DateTime>("SELECT 有效日期 FROM 仓储库存_批号备注主表 WHERE 验收单号 = @d AND 批次编号 = 'B2'", ("@d", doc)));
+		var show = j.Entry.Get(page + "_main_downShow.aspx?strNumber=" + System.Net.WebUtility.UrlEncode(key));
+		Assert.Contains("每月抽检", show.Text);
+	}
 }
