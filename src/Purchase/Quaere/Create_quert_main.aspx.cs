@@ -75,12 +75,12 @@ namespace brametra.Purchase.Quaere {
 						break;
 					case "结束物料编号":
 						Session["strWhere"]= null ;
-						JSUtil.OpenDialog(this, "../../inventory/purchase/goodsNumber_choose.aspx" , 580, 500 ,"create_quert_main");
+						JSUtil.OpenDialog(this, "../../inventory/Purchase/goodsNumber_choose.aspx" , 580, 500 ,"create_quert_main");
 						ViewState["KindCommon"]=Request["HiddenCommon"];
 						break;
 					case "起始物料编号":
 						Session["strWhere"]=null;
-						JSUtil.OpenDialog(this, "../../inventory/purchase/goodsNumber_choose.aspx" , 580, 500, "create_quert_main");
+						JSUtil.OpenDialog(this, "../../inventory/Purchase/goodsNumber_choose.aspx" , 580, 500, "create_quert_main");
 						ViewState["KindCommon"]=Request["HiddenCommon"];
 						break;
 				}

@@ -217,7 +217,7 @@ namespace brametra.SalesOrder.Invoice
 				// The prefix dialog lists prefixes for the group in the "Group" session key, which
 				// is set to this page's category code.
 				Session.Add("Group", "RTN");
-				JSUtil.OpenDialog(this, "../../Inventory/Other/begin_prefix_choose_dialog.aspx", 250, 500, "cancel_main");
+				JSUtil.OpenDialog(this, "../../inventory/other/begin_prefix_choose_dialog.aspx", 250, 500, "cancel_main");
 				// Clears the trigger so a later postback does not open the dialog again.
 				JSUtil.ExecuteBlock(this, "document.all.HiddenCommon.value=\"\";");
 			}

@@ -93,7 +93,7 @@ namespace brametra.inventory.Adjust
 						// Session["strWhere"] is the filter the dialog page reads. This one offers
 						// only stock items whose control record is not in status 4.
 						Session["strWhere"]="  物料档案_基本档案.库存='S' and 物料档案_基本档案.物料编号 in (SELECT 物料编号  FROM 物料档案_控制档案  WHERE (使用状态 <> 4) ) ";
-						JSUtil.OpenDialog(this,"../purchase/goodsNumber_choose.aspx",580,500,"adjustamount_main_downAdd");
+						JSUtil.OpenDialog(this,"../Purchase/goodsNumber_choose.aspx",580,500,"adjustamount_main_downAdd");
 						ViewState["KindCommon"]=Request["HiddenCommon"];
 						break;
 					
@@ -103,7 +103,7 @@ namespace brametra.inventory.Adjust
 						break;
 					
 					case "Row2":
-						JSUtil.OpenDialog(this,"../purchase/depot_choose_dialog.aspx",380,500,"adjustamount_main_downAdd");
+						JSUtil.OpenDialog(this,"../Purchase/depot_choose_dialog.aspx",380,500,"adjustamount_main_downAdd");
 						ViewState["KindCommon"]=Request["HiddenCommon"];
 						break;
 					

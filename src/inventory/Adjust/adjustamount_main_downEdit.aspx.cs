@@ -101,7 +101,7 @@ namespace brametra.inventory.Adjust
 						// record does not have status 4, the status the validation below treats as
 						// voided.
 						Session["strWhere"]="  物料档案_基本档案.库存='S' and 物料档案_基本档案.物料编号 in (SELECT 物料编号  FROM 物料档案_控制档案  WHERE (使用状态 <> 4) ) ";
-						JSUtil.OpenDialog(this,"../purchase/goodsNumber_choose.aspx",580,500,"adjustamount_main_downEdit");
+						JSUtil.OpenDialog(this,"../Purchase/goodsNumber_choose.aspx",580,500,"adjustamount_main_downEdit");
 						ViewState["KindCommon"]=Request["HiddenCommon"];					
 						break;
 						
@@ -111,7 +111,7 @@ namespace brametra.inventory.Adjust
 						break;
 						
 					case "Row2":
-						JSUtil.OpenDialog(this,"../purchase/depot_choose_dialog.aspx",380,500,"adjustamount_main_downEdit");
+						JSUtil.OpenDialog(this,"../Purchase/depot_choose_dialog.aspx",380,500,"adjustamount_main_downEdit");
 						ViewState["KindCommon"]=Request["HiddenCommon"];					
 						break;
 					case "Row3":

@@ -157,7 +157,7 @@ namespace brametra.inventory.Adjust
 				TBTemp = UIUtil.GetToolbarButtonByID(Toolbar1,"btnSearch");
 				if (TBTemp.Text == "搜索")
 				{
-					JSUtil.OpenDialog(this,"../purchase/search_dialog.aspx",280,120,"parent.frames[\"frame_top\"].adjustamount_top");
+					JSUtil.OpenDialog(this,"../Purchase/search_dialog.aspx",280,120,"parent.frames[\"frame_top\"].adjustamount_top");
 				}
 				else
 				{

@@ -96,13 +96,13 @@ namespace brametra.inventory.Adjust
 			            switch(Request["HiddenCommon"].Substring(Request["HiddenCommon"].Length-4,4))
 						{
 						   case "Row1":Session["strWhere"] ="  物料档案_基本档案.库存='S' and 物料档案_基本档案.物料编号 in (SELECT 物料编号  FROM 物料档案_控制档案  WHERE (使用状态 <> 4) ) ";
-									JSUtil.OpenDialog(this,"../purchase/goodsNumber_choose.aspx",580,500,"adjustmoney_main_downAdd");
+									JSUtil.OpenDialog(this,"../Purchase/goodsNumber_choose.aspx",580,500,"adjustmoney_main_downAdd");
 									ViewState["KindCommon"]=Request["HiddenCommon"];
 									break;
 						   case "Row5":JSUtil.OpenDialog( this,"../purchase/cause_choose.aspx",240,500,"adjustmoney_main_downAdd");
 									ViewState["KindCommon"]=Request["HiddenCommon"];
 									break;
-						   case "Row3":JSUtil.OpenDialog(this,"../purchase/depot_choose_dialog.aspx",380,500,"adjustmoney_main_downAdd");
+						   case "Row3":JSUtil.OpenDialog(this,"../Purchase/depot_choose_dialog.aspx",380,500,"adjustmoney_main_downAdd");
 									ViewState["KindCommon"]=Request["HiddenCommon"];
 									break;
 						}

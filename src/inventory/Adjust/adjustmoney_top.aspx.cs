@@ -91,7 +91,7 @@ namespace brametra.inventory.Adjust
 				Microsoft.Web.UI.WebControls.ToolbarButton btnSearch=UIUtil.GetToolbarButtonByID(Toolbar1,"btnSearch");
 				if(btnSearch.Text == "搜索")
 				{
-					JSUtil.OpenDialog(this,@"../purchase/search_dialog.aspx",280,120,"parent.frames[\"frame_top\"].adjustmoney_top");
+					JSUtil.OpenDialog(this,@"../Purchase/search_dialog.aspx",280,120,"parent.frames[\"frame_top\"].adjustmoney_top");
 					return;
 				}
 				else

@@ -139,7 +139,7 @@ namespace brametra.inventory.Adjust
 				// text resets the list to show everything.
 				if(temp.Text=="搜索")
 				{
-					JSUtil.OpenDialog(this,"../purchase/search_dialog.aspx",280,120,"parent.frames[\"frame_top\"].adjustprice_top");
+					JSUtil.OpenDialog(this,"../Purchase/search_dialog.aspx",280,120,"parent.frames[\"frame_top\"].adjustprice_top");
 				}
 				else
 				{

@@ -150,7 +150,7 @@ namespace brametra.inventory.Adjust
 					case "调出仓库":
 					case "调入仓库":
 						this.ViewState["KindCommon"]=Request["HiddenCommon"];
-						JSUtil.OpenDialog(this, "../purchase/depot_choose_dialog.aspx", 380, 500, "createborrow_main_topAdd");		
+						JSUtil.OpenDialog(this, "../Purchase/depot_choose_dialog.aspx", 380, 500, "createborrow_main_topAdd");		
 						break;
 					case "借用员":
 						this.ViewState["KindCommon"]=Request["HiddenCommon"];

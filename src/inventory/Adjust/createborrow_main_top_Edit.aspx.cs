@@ -175,7 +175,7 @@ namespace brametra.inventory.Adjust
 					case "调出仓库":
 					case "调入仓库":
 						this.ViewState["KindCommon"]=Request["HiddenCommon"];
-						JSUtil.OpenDialog(this, "../purchase/depot_choose_dialog.aspx", 380, 500, "createborrow_main_topEdit");
+						JSUtil.OpenDialog(this, "../Purchase/depot_choose_dialog.aspx", 380, 500, "createborrow_main_topEdit");
 						break;
 
 					case "借用员":

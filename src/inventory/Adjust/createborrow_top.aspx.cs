@@ -124,7 +124,7 @@ namespace brametra.inventory.Adjust
 				ToolbarButton ToolbarButton2 = UIUtil.GetToolbarButtonByID(Toolbar1,"btnSearch");
 				if (ToolbarButton2.Text=="搜索")
 				{
-					JSUtil.OpenDialog(this,"../purchase/search_dialog.aspx",280,120,"parent.frames[\"frame_top\"].createborrow_top");
+					JSUtil.OpenDialog(this,"../Purchase/search_dialog.aspx",280,120,"parent.frames[\"frame_top\"].createborrow_top");
 				}
 				else
 				{

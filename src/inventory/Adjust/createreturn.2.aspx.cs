@@ -128,7 +128,7 @@ namespace brametra.inventory.Adjust
 				if( btn.Text =="搜索")
 				{
 					///打开一个对话框，输入要搜索的物料的关键字
-					JSUtil.OpenDialog(this,"../purchase/search_dialog.aspx",280,120,"parent.frames[\"frame_top\"].createreturn_top");
+					JSUtil.OpenDialog(this,"../Purchase/search_dialog.aspx",280,120,"parent.frames[\"frame_top\"].createreturn_top");
 				}
 				else
 				{

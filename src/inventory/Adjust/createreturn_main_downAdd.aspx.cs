@@ -82,7 +82,7 @@ namespace brametra.inventory.Adjust
 					case "Row1":
 						Session["strWhere"]="  物料档案_基本档案.库存='S' and " +
 							"物料档案_基本档案.物料编号 in (SELECT 物料编号  FROM 物料档案_控制档案  WHERE (使用状态 <> 4) ) ";
-						JSUtil.OpenDialog (this,"../purchase/goodsNumber_choose.aspx",580,500,"createreturn_main_downAdd");
+						JSUtil.OpenDialog (this,"../Purchase/goodsNumber_choose.aspx",580,500,"createreturn_main_downAdd");
 						// The field that opened the dialog is kept in ViewState. After the dialog
 						// stores its choice in Session["thingNumber"], the next load writes that
 						// choice into this field.

@@ -142,11 +142,11 @@ namespace brametra.inventory.Adjust
 						break;
 					case "调出仓库":
 						this.ViewState["KindCommon"]=Request["HiddenCommon"];	
-						JSUtil.OpenDialog(this,"../purchase/depot_choose_dialog.aspx",380,500,"createreturn_main_topAdd");
+						JSUtil.OpenDialog(this,"../Purchase/depot_choose_dialog.aspx",380,500,"createreturn_main_topAdd");
 						break;
 					case "调入仓库":
 						this.ViewState["KindCommon"]=Request["HiddenCommon"];	
-						JSUtil.OpenDialog(this,"../purchase/depot_choose_dialog.aspx",380,500,"createreturn_main_topAdd");
+						JSUtil.OpenDialog(this,"../Purchase/depot_choose_dialog.aspx",380,500,"createreturn_main_topAdd");
 						break;	
 					case "借用员":
 						this.ViewState["KindCommon"]=Request["HiddenCommon"];	

@@ -104,13 +104,13 @@ namespace brametra.inventory.Adjust
                     case "起始物料":
                         Session["strWhere"] = "  物料档案_基本档案.库存='S' and 物料档案_基本档案.物料编号 in (SELECT 物料编号  FROM 物料档案_控制档案  WHERE (使用状态 <> 4) ) ";
 
-                        JSUtil.OpenDialog(this, "../purchase/goodsNumber_choose.aspx", 580, 500, "printborrow_main");
+                        JSUtil.OpenDialog(this, "../Purchase/goodsNumber_choose.aspx", 580, 500, "printborrow_main");
                         this.ViewState["KindCommon"] = "起始物料";
                         break;
                     case "结束物料":
                         Session["strWhere"] = "  物料档案_基本档案.库存='S' and 物料档案_基本档案.物料编号 in (SELECT 物料编号  FROM 物料档案_控制档案  WHERE (使用状态 <> 4) ) ";
 
-                        JSUtil.OpenDialog(this, "../purchase/goodsNumber_choose.aspx", 580, 500, "printborrow_main");
+                        JSUtil.OpenDialog(this, "../Purchase/goodsNumber_choose.aspx", 580, 500, "printborrow_main");
                         this.ViewState["KindCommon"] = "结束物料";
                         break;
                     case "起始一组数据":

@@ -127,14 +127,14 @@ namespace brametra.inventory.Adjust
 						// table is not 4. The picker page reads this session value.
 						Session["strWhere"]="  物料档案_基本档案.库存='S' and 物料档案_基本档案.物料编号 in "
 							+"(SELECT 物料编号  FROM 物料档案_控制档案  WHERE (使用状态 <> 4) ) ";					
-						JSUtil.OpenDialog(this,"../purchase/goodsNumber_choose.aspx",580,500,"printnoreturn_main");
+						JSUtil.OpenDialog(this,"../Purchase/goodsNumber_choose.aspx",580,500,"printnoreturn_main");
 						ViewState["KindCommon"]="起始物料";
 						break;
 					//3）物料选择		
 					case "结束物料":
 						Session["strWhere"]="  物料档案_基本档案.库存='S' and 物料档案_基本档案.物料编号 in "
 							+"(SELECT 物料编号  FROM 物料档案_控制档案  WHERE (使用状态 <> 4) ) ";	
-						JSUtil.OpenDialog(this,"../purchase/goodsNumber_choose.aspx",580,500,"printnoreturn_main");
+						JSUtil.OpenDialog(this,"../Purchase/goodsNumber_choose.aspx",580,500,"printnoreturn_main");
 						ViewState["KindCommon"]="结束物料";
 						break;
 					//6）部门、厂商各自选择客户选择

@@ -105,7 +105,7 @@ namespace brametra.inventory.Adjust
 					case "调出仓库":
 					case "调入仓库":
 						this.ViewState["KindCommon"]=Request["HiddenCommon"];
-						JSUtil.OpenDialog(this,"../purchase/depot_choose_dialog.aspx",380,500,"removecreate_main_topAdd");
+						JSUtil.OpenDialog(this,"../Purchase/depot_choose_dialog.aspx",380,500,"removecreate_main_topAdd");
 						break;
 				}
 			}

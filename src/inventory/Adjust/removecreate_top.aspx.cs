@@ -137,7 +137,7 @@ namespace brametra.inventory.Adjust
 				Microsoft.Web.UI.WebControls.ToolbarButton iSearch = UIUtil.GetToolbarButtonByID(Toolbar1,"btnSearch");
 				if(iSearch.Text == "搜索")
 				{
-					JSUtil.OpenDialog(this,"../purchase/search_dialog.aspx",280,120,"parent.frames[\"frame_top\"].removecreate_top");
+					JSUtil.OpenDialog(this,"../Purchase/search_dialog.aspx",280,120,"parent.frames[\"frame_top\"].removecreate_top");
 					return;
 				}
 				else

@@ -76,7 +76,7 @@ namespace brametra.inventory.Check
 				switch(Request["HiddenCommon"])
 				{
 					case "仓库编号":
-						JSUtil.OpenDialog(this,"../purchase/depot_choose_dialog.aspx",380,500,"checkupdate_main");
+						JSUtil.OpenDialog(this,"../Purchase/depot_choose_dialog.aspx",380,500,"checkupdate_main");
 						this.ViewState["KindCommon"] = "仓库编号";
 						break;
 

@@ -97,7 +97,7 @@ namespace brametra.inventory.Check
                         else
                         {
                             this.ViewState["KindCommon"] = this.Request["HiddenCommon"];
-                            JSUtil.OpenDialog(this, "../purchase/depot_choose_dialog.aspx", 380, 500, "froststock_main");
+                            JSUtil.OpenDialog(this, "../Purchase/depot_choose_dialog.aspx", 380, 500, "froststock_main");
                         }
                     }
                 }

@@ -133,7 +133,7 @@ namespace brametra.inventory.Check
                     case "开始仓库编号":
                     case "结束仓库编号":
                         ViewState["KindCommon"] = Request["HiddenCommon"];
-                        JSUtil.OpenDialog(this, "../purchase/depot_choose_dialog.aspx", 380, 500, "printblock_main");
+                        JSUtil.OpenDialog(this, "../Purchase/depot_choose_dialog.aspx", 380, 500, "printblock_main");
 
                         break;
 

@@ -95,7 +95,7 @@ namespace brametra.inventory.Check
 						ViewState["KindCommon"]=Request["HiddenCommon"];
 						if(RadioButtonList1.Items[1].Selected)
 						{
-							JSUtil.OpenDialog(this,"../purchase/depot_choose_dialog.aspx",380,500,"printcheck_main");
+							JSUtil.OpenDialog(this,"../Purchase/depot_choose_dialog.aspx",380,500,"printcheck_main");
 						}
 						if(RadioButtonList1.Items[0].Selected)
 						{
@@ -106,7 +106,7 @@ namespace brametra.inventory.Check
 						ViewState["KindCommon"]=Request["HiddenCommon"];
 						if(RadioButtonList1.Items[1].Selected)
 						{
-							JSUtil.OpenDialog(this,"../purchase/depot_choose_dialog.aspx",380,500,"printcheck_main");
+							JSUtil.OpenDialog(this,"../Purchase/depot_choose_dialog.aspx",380,500,"printcheck_main");
 						}
 						if(RadioButtonList1.Items[0].Selected)
 						{

@@ -114,7 +114,7 @@ namespace brametra.inventory.Check
 						{
 							// Index 1 of the radio list means a warehouse range and index 0 a
 							// count-sheet range; the picker opened follows that choice.
-							JSUtil.OpenDialog(this, "../purchase/depot_choose_dialog.aspx",380,500,"printdifference_main");
+							JSUtil.OpenDialog(this, "../Purchase/depot_choose_dialog.aspx",380,500,"printdifference_main");
 						}
 						if(RadioButtonList1.Items[0].Selected)
 						{

@@ -112,7 +112,7 @@ namespace brametra.inventory.Check
 						// count-sheet range; the picker opened follows that choice.
 						if(RadioButtonList1.Items[1].Selected)
 						{
-							JSUtil.OpenDialog(this, "../purchase/depot_choose_dialog.aspx",380,500,"printdrop_main");
+							JSUtil.OpenDialog(this, "../Purchase/depot_choose_dialog.aspx",380,500,"printdrop_main");
 						}
 						if(RadioButtonList1.Items[0].Selected)
 						{

@@ -114,7 +114,7 @@ namespace brametra.inventory.Complete
 								if (dbonline.theDataSet.Tables["物料档案_设计档案"].Rows.Count >0)
 								{
 									Session["strWhere"]="  物料档案_基本档案.库存='S' and 物料档案_基本档案.物料编号 in (SELECT 物料档案_控制档案.物料编号  FROM 物料档案_控制档案,物料档案_设计档案  WHERE 物料档案_控制档案.物料编号=物料档案_设计档案.物料编号   and  (使用状态 <> 4)  and  物料档案_设计档案.代用组号='"+SqlEscape(dbonline.theDataSet.Tables["物料档案_设计档案"].Rows[0]["代用组号"].ToString())+"' ) ";
-									JSUtil.OpenDialog(this,"../purchase/goodsNumber_choose.aspx", 580, 500,"completehave_main_downAdd");
+									JSUtil.OpenDialog(this,"../Purchase/goodsNumber_choose.aspx", 580, 500,"completehave_main_downAdd");
 									ViewState["KindCommon"]=Request["HiddenCommon"];		//Request["HiddenCommon"]格式:Name0Row4
 								}
 							}
@@ -130,7 +130,7 @@ namespace brametra.inventory.Complete
 					}
 					case "Row6":		//仓库编号
 					{ 
-						JSUtil.OpenDialog(this,"../purchase/depot_choose_dialog.aspx", 380, 500,"completehave_main_downAdd");
+						JSUtil.OpenDialog(this,"../Purchase/depot_choose_dialog.aspx", 380, 500,"completehave_main_downAdd");
 						ViewState["KindCommon"]=Request["HiddenCommon"];
 						break;
 					}

@@ -97,7 +97,7 @@ namespace brametra.inventory.Complete
 									if(dbhexie.theDataSet.Tables["物料档案_设计档案"].Rows.Count>0)
 									{
 										Session["strWhere"]="  物料档案_基本档案.库存='S' and 物料档案_基本档案.物料编号 in (SELECT 物料档案_控制档案.物料编号  FROM 物料档案_控制档案,物料档案_设计档案  WHERE 物料档案_控制档案.物料编号=物料档案_设计档案.物料编号   and  (使用状态 <> 4)  and  物料档案_设计档案.代用组号='"+SqlQuote(dbhexie.theDataSet.Tables["物料档案_设计档案"].Rows[0]["代用组号"].ToString())+"' ) ";
-										JSUtil.OpenDialog(this,"../purchase/goodsNumber_choose.aspx",580,500,"completehave_main_downEdit");
+										JSUtil.OpenDialog(this,"../Purchase/goodsNumber_choose.aspx",580,500,"completehave_main_downEdit");
 										this.ViewState["KindCommon"]=Request["HiddenCommon"];
 									}
 								}
@@ -108,7 +108,7 @@ namespace brametra.inventory.Complete
 							this.ViewState["KindCommon"]=Request["HiddenCommon"];
 							break;
 						case "Row6":
-							JSUtil.OpenDialog(this,"../purchase/depot_choose_dialog.aspx",380,500,"completehave_main_downEdit");
+							JSUtil.OpenDialog(this,"../Purchase/depot_choose_dialog.aspx",380,500,"completehave_main_downEdit");
 							this.ViewState["KindCommon"]=Request["HiddenCommon"];
 							break;
 					}

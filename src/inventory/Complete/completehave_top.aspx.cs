@@ -181,7 +181,7 @@ namespace brametra.inventory.Complete
                 ToolbarButton btnSearch = UIUtil.GetToolbarButtonByID(Toolbar1,"btnSearch");
                 if (btnSearch.Text=="搜索")
                 {
-                    JSUtil.OpenDialog(this,"../purchase/search_dialog.aspx", 280,120,"parent.frames[\"frame_top\"].completehave_top");
+                    JSUtil.OpenDialog(this,"../Purchase/search_dialog.aspx", 280,120,"parent.frames[\"frame_top\"].completehave_top");
                }
                 else
                 {

@@ -80,7 +80,7 @@ namespace brametra.inventory.Complete
                         if (Request["HiddenCommon"].Substring(Request["HiddenCommon"].Length - 4, 4) == "Row1")     //判断物料编号
                         {
                             Session["strWhere"] = "  物料档案_基本档案.库存='S' and 物料档案_基本档案.物料编号 in (SELECT 物料编号  FROM 物料档案_控制档案  WHERE (使用状态 <> 4) ) ";
-                            JSUtil.OpenDialog(this, "../purchase/goodsNumber_choose.aspx", 580, 500, "completenothing_main_downAdd");
+                            JSUtil.OpenDialog(this, "../Purchase/goodsNumber_choose.aspx", 580, 500, "completenothing_main_downAdd");
                             ViewState["KindCommon"] = Request["HiddenCommon"];
                         }
                         if (Request["HiddenCommon"].Substring(Request["HiddenCommon"].Length - 4, 4) == "ow10")     //判断原因码
@@ -90,7 +90,7 @@ namespace brametra.inventory.Complete
                         }
                         if (Request["HiddenCommon"].Substring(Request["HiddenCommon"].Length - 4, 4) == "Row5")     //判断仓库编号
                         {
-                            JSUtil.OpenDialog(this, "../purchase/depot_choose_dialog.aspx", 380, 500, "completenothing_main_downAdd");
+                            JSUtil.OpenDialog(this, "../Purchase/depot_choose_dialog.aspx", 380, 500, "completenothing_main_downAdd");
                             ViewState["KindCommon"] = Request["HiddenCommon"];
                         }
                         if (Request["HiddenCommon"].Substring(Request["HiddenCommon"].Length - 4, 4) == "Row6")     //判断批号

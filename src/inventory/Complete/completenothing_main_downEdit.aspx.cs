@@ -77,7 +77,7 @@ namespace brametra.inventory.Complete
         						// only stocked items whose control record is not in status 4, the
         						// same status that NumberToValue rejects.
         						Session["strWhere"]="  物料档案_基本档案.库存='S' and 物料档案_基本档案.物料编号 in (SELECT 物料编号  FROM 物料档案_控制档案  WHERE (使用状态 <> 4) ) ";
-						JSUtil.OpenDialog(this,"../purchase/goodsNumber_choose.aspx",580,500,"completenothing_main_downEdit");
+						JSUtil.OpenDialog(this,"../Purchase/goodsNumber_choose.aspx",580,500,"completenothing_main_downEdit");
 						this.ViewState["KindCommon"]=Request["HiddenCommon"];
 						break;
 					case "ow10":
@@ -85,7 +85,7 @@ namespace brametra.inventory.Complete
 						this.ViewState["KindCommon"]=Request["HiddenCommon"];
 						break;
 					case "Row5":
-						JSUtil.OpenDialog(this,"../purchase/depot_choose_dialog.aspx",380,500,"completenothing_main_downEdit");
+						JSUtil.OpenDialog(this,"../Purchase/depot_choose_dialog.aspx",380,500,"completenothing_main_downEdit");
 						this.ViewState["KindCommon"]=Request["HiddenCommon"];
 						break;
 					case "Row6":

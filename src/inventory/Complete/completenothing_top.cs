@@ -129,7 +129,7 @@ public class completenothing_top : System.Web.UI.Page
             tbn = UIUtil.GetToolbarButtonByID(Toolbar1, "btnSearch");
             if (tbn.Text == "搜索")
             {
-                JSUtil.OpenDialog(this, "../purchase/search_dialog.aspx", 280, 120, "parent.frames[\"frame_top\"].completenothing_top");
+                JSUtil.OpenDialog(this, "../Purchase/search_dialog.aspx", 280, 120, "parent.frames[\"frame_top\"].completenothing_top");
             }
             else
             {

@@ -85,7 +85,7 @@ namespace brametra.inventory.Complete
                         this.ViewState["KindCommon"] = Request["HiddenCommon"];
                         break;
                     case "Row5":
-                        JSUtil.OpenDialog(this, "../purchase/depot_choose_dialog.aspx", 380,500, "untreadhave_main_downAdd");
+                        JSUtil.OpenDialog(this, "../Purchase/depot_choose_dialog.aspx", 380,500, "untreadhave_main_downAdd");
                         this.ViewState["KindCommon"] = Request["HiddenCommon"];
                         break;
                     case "Row6":

@@ -88,7 +88,7 @@ namespace brametra.inventory.Complete
                         ViewState["KindCommon"] = Request["HiddenCommon"];
                         break;
                     case "Row5":
-                        JSUtil.OpenDialog(this, "../purchase/depot_choose_dialog.aspx", 380, 500, "untreadhave_main_downEdit");
+                        JSUtil.OpenDialog(this, "../Purchase/depot_choose_dialog.aspx", 380, 500, "untreadhave_main_downEdit");
                         ViewState["KindCommon"] = Request["HiddenCommon"];
                         break;
                     case "Row6":

@@ -133,7 +133,7 @@ namespace brametra.inventory.Complete
 				b = UIUtil.GetToolbarButtonByID(Toolbar1,"btnSearch");
 				if(b.Text == "搜索")
 		        {
-					JSUtil.OpenDialog(this,"../purchase/search_dialog.aspx",280,120,"parent.frames[\"frame_top\"].untreadhave_top");
+					JSUtil.OpenDialog(this,"../Purchase/search_dialog.aspx",280,120,"parent.frames[\"frame_top\"].untreadhave_top");
                 }
 				else
 				{

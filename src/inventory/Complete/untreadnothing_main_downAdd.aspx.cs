@@ -86,7 +86,7 @@ namespace brametra.inventory.Complete
                         // The item dialog reads Session["strWhere"] to limit its list to stocked
                         // items that are not in use state 4.
                         Session["strWhere"] = "  物料档案_基本档案.库存='S' and 物料档案_基本档案.物料编号 in (SELECT 物料编号  FROM 物料档案_控制档案  WHERE (使用状态 <> 4) ) ";
-                        JSUtil.OpenDialog(this, "../purchase/goodsNumber_choose.aspx", 580, 500, "untreadnothing_main_downAdd");
+                        JSUtil.OpenDialog(this, "../Purchase/goodsNumber_choose.aspx", 580, 500, "untreadnothing_main_downAdd");
                         this.ViewState["KindCommon"] = Request["HiddenCommon"];
                         break;
                     case "ow10":
@@ -94,7 +94,7 @@ namespace brametra.inventory.Complete
                         this.ViewState["KindCommon"] = Request["HiddenCommon"];
                         break;
                     case "Row5":
-                        JSUtil.OpenDialog(this, "../purchase/depot_choose_dialog.aspx", 380, 500, "untreadnothing_main_downAdd");
+                        JSUtil.OpenDialog(this, "../Purchase/depot_choose_dialog.aspx", 380, 500, "untreadnothing_main_downAdd");
                         this.ViewState["KindCommon"] = Request["HiddenCommon"];
                         break;
                     case "Row6":

@@ -86,7 +86,7 @@ namespace brametra.inventory.Complete
 					case  "Row1":
 						//物料编号
 						Session["strWhere"]= "  物料档案_基本档案.库存='S' and 物料档案_基本档案.物料编号 in (SELECT 物料编号  FROM 物料档案_控制档案  WHERE (使用状态 <> 4) ) ";
-						JSUtil.OpenDialog(this,"../purchase/goodsNumber_choose.aspx",580,500,"untreadnothing_main_downEdit");
+						JSUtil.OpenDialog(this,"../Purchase/goodsNumber_choose.aspx",580,500,"untreadnothing_main_downEdit");
 						this.ViewState["KindCommon"] = Request["HiddenCommon"];
 
 						break;
@@ -98,7 +98,7 @@ namespace brametra.inventory.Complete
 						break;
 					case  "Row5":
 						//仓库
-						JSUtil.OpenDialog(this,"../purchase/depot_choose_dialog.aspx",380,500,"untreadnothing_main_downEdit");
+						JSUtil.OpenDialog(this,"../Purchase/depot_choose_dialog.aspx",380,500,"untreadnothing_main_downEdit");
 						this.ViewState["KindCommon"] = Request["HiddenCommon"];
 
 						break;

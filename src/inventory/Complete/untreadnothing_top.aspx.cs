@@ -209,7 +209,7 @@ namespace brametra.inventory.Complete
 				// means a search is active, and the click restores the full list.
 				if (((ToolbarLabel)btn).Text == "搜索")
 				{
-					JSUtil.OpenDialog(this, "../purchase/search_dialog.aspx", 280, 120, "parent.frames[\"frame_top\"].untreadnothing_top");
+					JSUtil.OpenDialog(this, "../Purchase/search_dialog.aspx", 280, 120, "parent.frames[\"frame_top\"].untreadnothing_top");
 				}
 				else
 				{

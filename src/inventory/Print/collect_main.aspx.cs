@@ -119,7 +119,7 @@ namespace brametra.inventory.print
                     case "结束仓库编号":
                     case"开始仓库编号":
                         ViewState["KindCommon"] = Request["HiddenCommon"];                        
-                        JSUtil.OpenDialog(this,"../purchase/depot_choose_dialog.aspx",380,500,"collect_main");
+                        JSUtil.OpenDialog(this,"../Purchase/depot_choose_dialog.aspx",380,500,"collect_main");
                         return;
                    case "起始日期":                     
                             JSUtil.OpenDialog(this,"../../BaseInfo/CorporationInfo/calendardate_dialog.aspx",300,250,"collect_main");

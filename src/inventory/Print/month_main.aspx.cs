@@ -138,7 +138,7 @@ namespace brametra.inventory.print
 					case "结束仓库编号":
 					case "开始仓库编号" :
 						this.ViewState["KindCommon"]=Request["HiddenCommon"];
-						JSUtil.OpenDialog (this,"../purchase/depot_choose_dialog.aspx",380,500,"month_main");
+						JSUtil.OpenDialog (this,"../Purchase/depot_choose_dialog.aspx",380,500,"month_main");
 
 						break;
 					case "结束物料编号":

@@ -107,12 +107,12 @@ namespace brametra.inventory.Production
 						// The picker filter uses 'S' here, to match the txformat of "S" sent to
 						// pr_AffirmNothing.
 						Session["strWhere"] = "(upper(有无订单)='S'  and  仓储库存_业务主表.状态='OP'  and 仓储库存_业务主表.业务编号='8101'  and 仓储库存_业务主表.反冲类型<>'B')";
-						JSUtil.OpenDialog(this, "../purchase/formNumber_choose.aspx", 380, 520, "affirmnothing_main");
+						JSUtil.OpenDialog(this, "../Purchase/formNumber_choose.aspx", 380, 520, "affirmnothing_main");
 						this.ViewState["KindCommon"] = "起始单号";
 						break;
 					case "结束单号":
 						Session["strWhere"] = "(upper(有无订单)='S'  and  仓储库存_业务主表.状态='OP'  and 仓储库存_业务主表.业务编号='8101'  and 仓储库存_业务主表.反冲类型<>'B')";
-						JSUtil.OpenDialog(this, "../purchase/formNumber_choose.aspx", 380, 520, "affirmnothing_main");
+						JSUtil.OpenDialog(this, "../Purchase/formNumber_choose.aspx", 380, 520, "affirmnothing_main");
 						this.ViewState["KindCommon"] = "结束单号";
 						break;
 					case "起始部门":

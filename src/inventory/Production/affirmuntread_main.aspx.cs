@@ -107,7 +107,7 @@ namespace brametra.inventory.Production
 							Session["strWhere"]="(upper(有无订单)='S'  and  仓储库存_业务主表.状态='OP'  and 仓储库存_业务主表.业务编号='8102'  and 仓储库存_业务主表.反冲类型<>'B')";
 						else
 							Session["strWhere"]="(upper(有无订单)='R'  and  仓储库存_业务主表.状态='OP'  and 仓储库存_业务主表.业务编号='8102' and 仓储库存_业务主表.反冲类型<>'B' )";
-						JSUtil.OpenDialog(this,"../purchase/formNumber_choose.aspx",380,520,"affirmuntread_main");
+						JSUtil.OpenDialog(this,"../Purchase/formNumber_choose.aspx",380,520,"affirmuntread_main");
 						ViewState["KindCommon"]="起始单号";
 						break;
 					case "结束单号":
@@ -115,7 +115,7 @@ namespace brametra.inventory.Production
 							Session["strWhere"]="(upper(有无订单)='S'  and  仓储库存_业务主表.状态='OP'  and 仓储库存_业务主表.业务编号='8102'  and 仓储库存_业务主表.反冲类型<>'B')";
 						else
 							Session["strWhere"]="(upper(有无订单)='R'  and  仓储库存_业务主表.状态='OP'  and 仓储库存_业务主表.业务编号='8102'  and 仓储库存_业务主表.反冲类型<>'B')";
-						JSUtil.OpenDialog(this,"../purchase/formNumber_choose.aspx",380,520,"affirmuntread_main");
+						JSUtil.OpenDialog(this,"../Purchase/formNumber_choose.aspx",380,520,"affirmuntread_main");
 						ViewState["KindCommon"]="结束单号";
 						break;
 					case "起始部门":

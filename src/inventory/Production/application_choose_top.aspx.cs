@@ -96,7 +96,7 @@ namespace brametra.inventory.Production
 			{
 				if (tmpBtn.Text=="搜索")
 				{
-					JSUtil.OpenDialog(this,"../purchase/search_dialog.aspx",280,120,"parent.frames[\"frame_top\"].application_choose_top");
+					JSUtil.OpenDialog(this,"../Purchase/search_dialog.aspx",280,120,"parent.frames[\"frame_top\"].application_choose_top");
 				}
 				else
 				{

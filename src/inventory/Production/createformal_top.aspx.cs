@@ -133,7 +133,7 @@ namespace brametra.inventory.Production
 				// clears the search and shows everything.
 				if (((ToolbarLabel)(UIUtil.GetToolbarButtonByID(Toolbar1,"btnSearch"))).Text=="搜索")
 				{
-					JSUtil.OpenDialog(this,"../purchase/search_dialog.aspx",280,120,"parent.frames[\"frame_top\"].createformal_top");
+					JSUtil.OpenDialog(this,"../Purchase/search_dialog.aspx",280,120,"parent.frames[\"frame_top\"].createformal_top");
 				}
 				else
 				{

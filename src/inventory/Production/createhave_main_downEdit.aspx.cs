@@ -120,7 +120,7 @@ namespace brametra.inventory.Production
 					ViewState["KindCommon"]=Request["HiddenCommon"];
 					break;
 				case "Row5": //  仓库	
-					JSUtil.OpenDialog(this,"../purchase/depot_choose_dialog.aspx",380,500,"createhave_main_downEdit");
+					JSUtil.OpenDialog(this,"../Purchase/depot_choose_dialog.aspx",380,500,"createhave_main_downEdit");
 					ViewState["KindCommon"]=Request["HiddenCommon"];
 					break;
 				case "Row6": //  批号

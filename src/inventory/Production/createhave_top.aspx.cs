@@ -160,7 +160,7 @@ Delete from 仓储库存_业务主表 where 状态='OP' and  业务编号='8101'
 				if(button.Text == "搜索")
 				{
 					//打开搜索条件设置对话框
-					JSUtil.OpenDialog(this, "../purchase/search_dialog.aspx", 280, 120, "parent.frames[\"frame_top\"].createhave_top");
+					JSUtil.OpenDialog(this, "../Purchase/search_dialog.aspx", 280, 120, "parent.frames[\"frame_top\"].createhave_top");
 				}
 				else
 				{

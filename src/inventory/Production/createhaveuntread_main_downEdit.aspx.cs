@@ -109,7 +109,7 @@ namespace brametra.inventory.Production
 						this.ViewState["KindCommon"]=Request["HiddenCommon"];
 						break;
 					case "Row5":
-						JSUtil.OpenDialog(this,"../purchase/depot_choose_dialog.aspx",380,500,"createhaveuntread_main_downEdit");
+						JSUtil.OpenDialog(this,"../Purchase/depot_choose_dialog.aspx",380,500,"createhaveuntread_main_downEdit");
 						this.ViewState["KindCommon"]=Request["HiddenCommon"];
 						break;
 					case "Row6":

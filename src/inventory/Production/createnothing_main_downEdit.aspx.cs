@@ -98,7 +98,7 @@ namespace brametra.inventory.Production
 						// The material chooser lists only stocked items (库存='S') whose control
 						// record is not in use state 4.
 						Session["strWhere"]=" "+" 物料档案_基本档案.库存='S' and 物料档案_基本档案.物料编号 in (SELECT 物料编号  FROM 物料档案_控制档案  WHERE (使用状态 <> 4) ) ";
-						JSUtil.OpenDialog(this,"../purchase/goodsNumber_choose.aspx",580,500,"createnothing_main_downEdit");
+						JSUtil.OpenDialog(this,"../Purchase/goodsNumber_choose.aspx",580,500,"createnothing_main_downEdit");
 						ViewState["KindCommon"]=Request["HiddenCommon"];
 						break;
 					}
@@ -110,7 +110,7 @@ namespace brametra.inventory.Production
 					}
 					case "Row5":
 					{
-						JSUtil.OpenDialog(this,"../purchase/depot_choose_dialog.aspx",380,500,"createnothing_main_downEdit");
+						JSUtil.OpenDialog(this,"../Purchase/depot_choose_dialog.aspx",380,500,"createnothing_main_downEdit");
 						ViewState["KindCommon"]=Request["HiddenCommon"];
 						break;
 					}

@@ -118,7 +118,7 @@ namespace brametra.inventory.Production
 				if (btnMenu.Text == "搜索")
 				{
 					JSUtil.OpenDialog(this , 
-						"../purchase/search_dialog.aspx" ,
+						"../Purchase/search_dialog.aspx" ,
 						280 , 120 , 
 						"parent.frames[\"frame_top\"].produce_choose_top");
 				}

@@ -138,7 +138,7 @@ namespace brametra.inventory.Production
                 theToolbarButton = UIUtil.GetToolbarButtonByID(Toolbar1, "btnSearch");
                 if (theToolbarButton.Text == "搜索")
 				{
-					JSUtil.OpenDialog(this,"../purchase/search_dialog.aspx",280,120,"parent.frames[\"frame_top\"].recoilhave_top");
+					JSUtil.OpenDialog(this,"../Purchase/search_dialog.aspx",280,120,"parent.frames[\"frame_top\"].recoilhave_top");
 				}	
 				else
 				{

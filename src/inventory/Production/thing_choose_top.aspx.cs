@@ -116,7 +116,7 @@ namespace brametra.inventory.Production
 				}
 				else
 				{
-					JSUtil.OpenDialog(this,"../purchase/search_dialog.aspx",280,120,"parent.frames[\"frame_top\"].thing_choose_top");
+					JSUtil.OpenDialog(this,"../Purchase/search_dialog.aspx",280,120,"parent.frames[\"frame_top\"].thing_choose_top");
 					return;
 				}
 			}

@@ -110,7 +110,7 @@ namespace brametra.inventory.Production
 					{
                         case "Row1":////选择是物料编号
                             Session["strWhere"] = "  物料档案_基本档案.库存='S' and 物料档案_基本档案.物料编号 in (SELECT 物料编号  FROM 物料档案_控制档案  WHERE (使用状态 <> 4) ) ";
-							JSUtil.OpenDialog(this,"../purchase/goodsNumber_choose.aspx",580,500,"untreadnothing_main_downEdit");
+							JSUtil.OpenDialog(this,"../Purchase/goodsNumber_choose.aspx",580,500,"untreadnothing_main_downEdit");
 							// The field name is kept in ViewState, so the picker's return postback
 							// knows which cell gets the chosen value.
 							this.ViewState["KindCommon"]=Request["HiddenCommon"];
@@ -120,7 +120,7 @@ namespace brametra.inventory.Production
 							this.ViewState["KindCommon"]=Request["HiddenCommon"];
 							break;
 						case "Row5":////选择是仓库编号
-							JSUtil.OpenDialog(this,"../purchase/depot_choose_dialog.aspx",380,500,"untreadnothing_main_downEdit");
+							JSUtil.OpenDialog(this,"../Purchase/depot_choose_dialog.aspx",380,500,"untreadnothing_main_downEdit");
 							this.ViewState["KindCommon"]=Request["HiddenCommon"];
 							break;
 						case "Row6":////选择批号

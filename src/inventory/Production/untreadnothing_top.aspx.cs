@@ -149,7 +149,7 @@ namespace brametra.inventory.Production
 				ToolbarButton theButton = UIUtil.GetToolbarButtonByID(Toolbar1, "btnSearch");
 				if (((ToolbarLabel)(theButton)).Text =="搜索")
 				{		
-					JSUtil.OpenDialog(this, "../purchase/search_dialog.aspx", 280, 120, "parent.frames[\"frame_top\"].untreadnothing_top");
+					JSUtil.OpenDialog(this, "../Purchase/search_dialog.aspx", 280, 120, "parent.frames[\"frame_top\"].untreadnothing_top");
 				}
 				else
 				{

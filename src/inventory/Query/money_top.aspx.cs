@@ -85,7 +85,7 @@ namespace brametra.inventory.Query
                 if((Request["HiddenCommon"]!=null)&&(Request["HiddenCommon"].ToString()=="仓库编号"))
                 {			
                     ViewState["KindCommon"]=Request["HiddenCommon"];		//输入控件名
-                    JSUtil.OpenDialog(this,"../purchase/depot_choose_dialog.aspx",380,500,"money_top");
+                    JSUtil.OpenDialog(this,"../Purchase/depot_choose_dialog.aspx",380,500,"money_top");
                 }
             }
 

@@ -92,7 +92,7 @@ namespace brametra.inventory.Query
 						// items whose usage state is not 4.
 						Session["strWhere"] = "  物料档案_基本档案.库存='S' and 物料档案_基本档案.物料编号 in (SELECT 物料编号  FROM 物料档案_控制档案  WHERE (使用状态 <> 4) ) ";
 						//调用物料单据选择界面
-						JSUtil.OpenDialog(this,"../purchase/goodsNumber_choose.aspx",580,500,"operation_top");
+						JSUtil.OpenDialog(this,"../Purchase/goodsNumber_choose.aspx",580,500,"operation_top");
 						// The box name is remembered in ViewState so the postback that follows the
 						// dialog knows where the result goes.
 						ViewState["KindCommon"] = Request["HiddenCommon"];
@@ -100,7 +100,7 @@ namespace brametra.inventory.Query
 					case "仓库编号":
 						ViewState["KindCommon"] = Request["HiddenCommon"];
 						//调用仓库档案
-						JSUtil.OpenDialog(this,"../purchase/depot_choose_dialog.aspx",380,500,"operation_top");
+						JSUtil.OpenDialog(this,"../Purchase/depot_choose_dialog.aspx",380,500,"operation_top");
 						break;
 				}
 			}

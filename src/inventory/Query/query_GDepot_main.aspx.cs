@@ -87,7 +87,7 @@ namespace brametra.inventory.Query
 					case "开始仓库编号":
 						ViewState["KindCommon"] = Request["HiddenCommon"];
 						//调用仓库档案
-						JSUtil.OpenDialog(this,"../purchase/depot_choose_dialog.aspx",380,500,"query_GDepot_main");
+						JSUtil.OpenDialog(this,"../Purchase/depot_choose_dialog.aspx",380,500,"query_GDepot_main");
 					break;
 				}
 			}

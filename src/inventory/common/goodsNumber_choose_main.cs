@@ -135,7 +135,7 @@ namespace brametra.inventory.common
 					case "OpenFilter":
 						Session["Event"] = null;
 						Session.Add("strWhere",HiddenWhere.Value + HiddenGroup.Value);
-						JSUtil.OpenDialog(this, "goodsNumber_choose_Filter_dialog.aspx", 385, 320, "parent.frames[\"frame_top\"].goodsNumber_choose_top");
+						JSUtil.OpenDialog(this, "goodsNumber_choose_filter_dialog.aspx", 385, 320, "parent.frames[\"frame_top\"].goodsNumber_choose_top");
 						break;
 				}
 			}

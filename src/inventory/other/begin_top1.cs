@@ -53,7 +53,7 @@ namespace brametra.inventory.other
 				{
 					// 选择仓库
 					case "仓库编号":
-						JSUtil.OpenDialog(this,"../Purchase/Depot_choose_dialog.aspx",440,450,"begin_top");
+						JSUtil.OpenDialog(this,"../Purchase/depot_choose_dialog.aspx",440,450,"begin_top");
 						this.ViewState["KindCommon"]="仓库编号";
 						break;
 				}

@@ -90,7 +90,7 @@ namespace brametra.inventory.other
 					case "结束物料编号":
 					case "开始物料编号":
 						Session["strWhere"] = "  物料档案_基本档案.库存='S' and 物料档案_基本档案.物料编号 in (SELECT 物料编号  FROM 物料档案_控制档案  WHERE (使用状态 <> 4) ) ";
-						JSUtil.OpenDialog(this,"../purchase/goodsNumber_choose.aspx", 580, 500,"monthend_mainB");
+						JSUtil.OpenDialog(this,"../Purchase/goodsNumber_choose.aspx", 580, 500,"monthend_mainB");
 						ViewState["KindCommon"] = Request["HiddenCommon"];
 						break;
 

@@ -66,12 +66,12 @@ namespace brametra.inventory.recoil
 				switch ( Request["HiddenCommon"] )
 				{
 					case "仓库编号":							
-						JSUtil.OpenDialog( this, "../purchase/depot_choose_dialog.aspx", 380, 500, "checkrecoil_top" );
+						JSUtil.OpenDialog( this, "../Purchase/depot_choose_dialog.aspx", 380, 500, "checkrecoil_top" );
 						ViewState["KindCommon"] = Request["HiddenCommon"];
 						break;
 					case "物料编号":
 						Session["strWhere"]="  物料档案_基本档案.库存='S' and 物料档案_基本档案.物料编号 in (SELECT 物料编号  FROM 物料档案_控制档案  WHERE (使用状态 <> 4) ) ";
-						JSUtil.OpenDialog( this, "../purchase/goodsNumber_choose.aspx", 580, 500, "checkrecoil_top" );
+						JSUtil.OpenDialog( this, "../Purchase/goodsNumber_choose.aspx", 580, 500, "checkrecoil_top" );
 						ViewState["KindCommon"] = Request["HiddenCommon"];
 						break;
 				}

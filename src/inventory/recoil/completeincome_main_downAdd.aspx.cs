@@ -122,7 +122,7 @@ namespace brametra.inventory.recoil
 										// group whose status is not 4.
 										Session["strWhere"]="  物料档案_基本档案.库存='S' and 物料档案_基本档案.物料编号 in (SELECT 物料档案_控制档案.物料编号  FROM 物料档案_控制档案,物料档案_设计档案  WHERE 物料档案_控制档案.物料编号=物料档案_设计档案.物料编号   and  (使用状态 <> 4)  and  物料档案_设计档案.代用组号='"+SqlText(theQueryDB.theDataSet.Tables["物料档案_设计档案"].Rows[0]["代用组号"].ToString())+"' ) ";
 										
-										JSUtil.OpenDialog(this,"../purchase/goodsNumber_choose.aspx",580,500,"completeincome_main_downAdd");
+										JSUtil.OpenDialog(this,"../Purchase/goodsNumber_choose.aspx",580,500,"completeincome_main_downAdd");
 										this.ViewState["KindCommon"]=Request["HiddenCommon"];
 									}
 								}
@@ -130,7 +130,7 @@ namespace brametra.inventory.recoil
 							break;
 						case "Row6":
 							//如果为调入仓库
-							JSUtil.OpenDialog(this,"../purchase/depot_choose_dialog.aspx",380,500,"completeincome_main_downAdd");
+							JSUtil.OpenDialog(this,"../Purchase/depot_choose_dialog.aspx",380,500,"completeincome_main_downAdd");
 							this.ViewState["KindCommon"]=Request["HiddenCommon"];
 							break;
 					}

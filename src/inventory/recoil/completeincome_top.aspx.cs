@@ -166,7 +166,7 @@ namespace brametra.inventory.recoil
                 ToolbarButton tb = UIUtil.GetToolbarButtonByID(Toolbar1, "btnSearch");
                 if (tb.Text == "搜索")
                 {
-                    JSUtil.OpenDialog(this, "../purchase/search_dialog.aspx", 280, 120, "parent.frames[\"frame_top\"].completeincome_top");
+                    JSUtil.OpenDialog(this, "../Purchase/search_dialog.aspx", 280, 120, "parent.frames[\"frame_top\"].completeincome_top");
                 }
                 else
                 {

@@ -83,7 +83,7 @@ namespace brametra.inventory.recoil
                         this.ViewState["KindCommon"] = Request["HiddenCommon"];
                         break;
                     case "Row5": //仓储编号
-                        JSUtil.OpenDialog(this, "../purchase/depot_choose_dialog.aspx", 380, 500, "completeuntread_main_downAdd");
+                        JSUtil.OpenDialog(this, "../Purchase/depot_choose_dialog.aspx", 380, 500, "completeuntread_main_downAdd");
                         this.ViewState["KindCommon"] = Request["HiddenCommon"];
                         break;
                 }

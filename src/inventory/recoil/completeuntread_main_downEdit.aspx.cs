@@ -88,7 +88,7 @@ namespace brametra.inventory.recoil {
                         this.ViewState["KindCommon"] = this.Request["HiddenCommon"];
                         break;
                     case "Row5":
-                        JSUtil.OpenDialog(this, "../purchase/depot_choose_dialog.aspx", 380, 500, "completeuntread_main_downEdit");
+                        JSUtil.OpenDialog(this, "../Purchase/depot_choose_dialog.aspx", 380, 500, "completeuntread_main_downEdit");
                         this.ViewState["KindCommon"] = this.Request["HiddenCommon"];
                         break;
 

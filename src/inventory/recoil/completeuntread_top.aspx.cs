@@ -173,7 +173,7 @@ namespace brametra.inventory.recoil
 				// search is active, and a click clears it and reloads the full list.
 				if(ToolbarBtn.Text == "搜索")
 				{
-					JSUtil.OpenDialog(this, "../purchase/search_dialog.aspx", 280, 120, "parent.frames[\"frame_top\"].completeuntread_top");
+					JSUtil.OpenDialog(this, "../Purchase/search_dialog.aspx", 280, 120, "parent.frames[\"frame_top\"].completeuntread_top");
 				}
 				else
 				{

@@ -66,11 +66,11 @@ namespace brametra.inventory.recoil
 				{
 					case "开始仓库编号":
 						this.ViewState["KindCommon"] = Request["HiddenCommon"];
-						JSUtil.OpenDialog(this,"../purchase/depot_choose_dialog.aspx",380,500,"printrecoil_main");
+						JSUtil.OpenDialog(this,"../Purchase/depot_choose_dialog.aspx",380,500,"printrecoil_main");
 						break;
 					case "结束仓库编号":
 						this.ViewState["KindCommon"] = Request["HiddenCommon"];
-						JSUtil.OpenDialog(this,"../purchase/depot_choose_dialog.aspx",380,500,"printrecoil_main");
+						JSUtil.OpenDialog(this,"../Purchase/depot_choose_dialog.aspx",380,500,"printrecoil_main");
 						break;
 				}
 				
