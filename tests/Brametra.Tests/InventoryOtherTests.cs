@@ -243,4 +243,43 @@ public class InventoryOtherTests
 		var show = j.Entry.Get(page + "_main_downShow.aspx?strNumber=" + System.Net.WebUtility.UrlEncode(key));
 		Assert.Contains("每月抽检", show.Text);
 	}
+	/// <summary>
+	/// The warehouse picker as 期初设置 opens it (double-click on 仓库编号, ../Purchase/depot_choose_dialog.aspx):
+	/// 搜索 narrows the list to the warehouses the user keeps that match, an empty search is refused, and
+	/// ticking a warehouse hands it back to the page.
+	/// </summary>
+	[Fact]
+	public void DepotPicker_SearchesAndHandsBackAWarehouse()
+	{
+		SeedDepot("DPX1");
+		SeedDepot("DPX2");
+		var j = Jobs.Open(fx.Login(), Group, Dir + "begin.aspx");
+		var t = j.Top.Form();
+		t["HiddenCommon"] = "仓库编号";
+		var opened = t.Submit();
+		Assert.True(opened.HasScript("../Purchase/depot_choose_dialog.aspx"), string.Join("\n", opened.Scripts));
+		var dialog = opened.Get("../Purchase/depot_choose_dialog.aspx");
+		var top = dialog.Frame("frame_top");
+		var main = dialog.Frame("frame_main");
+		Assert.True(Jobs.RowIndex(main, "仓库编号", "DPX1") >= 0 && Jobs.RowIndex(main, "仓库编号", "DPX2") >= 0, main.Text);
+
+		var r = top.Form().Toolbar("Toolbar1", "btn_Search");
+		Assert.True(r.HasScript("search_dialog.aspx"), string.Join("\n", r.Scripts));
+		var search = r.Get("search_dialog.aspx").Frame("frame_dialog");
+		Assert.Contains("搜索内容不能为空!", search.Form().Toolbar("Toolbar1", "btnOK").Alerts);
+		var sf = search.Form();
+		sf["txtSearch"] = "DPX2";
+		Assert.True(Jobs.Returned(sf.Toolbar("Toolbar1", "btnOK")));
+		top = r.Form().Submit();
+		Assert.True(top.HasScript("depot_choose_main"), string.Join("\n", top.Scripts));
+		main = main.Form().Submit();
+		Assert.True(Jobs.RowIndex(main, "仓库编号", "DPX1") < 0 && Jobs.RowIndex(main, "仓库编号", "DPX2") == 0, main.Text);
+
+		var m = main.Form();
+		var box = main.Document.QuerySelector("input[type=checkbox]").GetAttribute("name");
+		m.Check(box);
+		Assert.True(Jobs.Returned(m.PostBack(box)));
+		var back = opened.Form().Submit();
+		Assert.Equal("DPX2.期初仓", back.Form()["txtDepot"]);
+	}
 }
