@@ -176,17 +176,10 @@ public class InventoryOtherTests
 		bad["name0"] = "BGX-404";
 		Assert.Contains("此物料编号不存在,请重新输入!", bad.Submit().Alerts);
 	}
-	/// <summary>
-	/// 生产批号备注 and 采购批号备注: pick a lot on the left, 修改, add two remark lines, save; an expiry date
-	/// before the receipt date is refused. The lots are made by the receipt jobs of other folders, so they
-	/// are seeded here.
-	/// </summary>
-	[Theory]
-	[InlineData("productionno", "M")]
-	[InlineData("purchaseno", "P")]
-	public void LotRemarks_SavesRemarkLinesAndExpiry_AndRefusesAnExpiryBeforeReceipt(string page, string kind)
+	/// <summary>Two lots of one receipt (seeded: the receipt jobs belong to other folders); the second is
+	/// picked on the left and opened with 修改. Returns the job and the lot form and remark grid in edit mode.</summary>
+	(Job J, Page Top, Page Down) EditLot(string page, string kind, string doc, string key)
 	{
-		string doc = "LR" + kind + "-1";
 		fx.Execute("DELETE FROM 仓储库存_批号备注主表 WHERE 验收单号 = @d", ("@d", doc));
 		fx.Execute("DELETE FROM 仓储库存_批号备注子表 WHERE 验收单号 = @d", ("@d", doc));
 		foreach (var line in new[] { 1, 2 })
@@ -202,7 +195,6 @@ public class InventoryOtherTests
 		f["DataGridPro1_bCtrl"] = "false";
 		f["DataGridPro1_bShift"] = "false";
 		left = f.Submit();
-		string key = doc + "①2①LRX-1①B2";
 		Assert.True(left.HasScript(page + "_main_topShow.aspx?strNumber=" + Uri.EscapeDataString(doc)), string.Join("\n", left.Scripts));
 		j.Top = j.Top.Browser.Post(new Uri(j.Top.Url, page + "_top.aspx?SelectionNumber=" + System.Net.WebUtility.UrlEncode(key)), j.Top.Form().Fields);
 
@@ -211,6 +203,22 @@ public class InventoryOtherTests
 		var top = j.Entry.Get(page + "_main_topEdit.aspx?strNumber=" + System.Net.WebUtility.UrlEncode(key));
 		var down = j.Entry.Get(page + "_main_downEdit.aspx?strNumber=" + System.Net.WebUtility.UrlEncode(key));
 		Assert.Equal("B2", top.Form()["txtGroup"]);
+		return (j, top, down);
+	}
+
+	/// <summary>
+	/// 生产批号备注 and 采购批号备注: pick a lot on the left, 修改, add two remark lines, save; an expiry date
+	/// before the receipt date is refused. The lots are made by the receipt jobs of other folders, so they
+	/// are seeded here.
+	/// </summary>
+	[Theory]
+	[InlineData("productionno", "M")]
+	[InlineData("purchaseno", "P")]
+	public void LotRemarks_SavesRemarkLinesAndExpiry_AndRefusesAnExpiryBeforeReceipt(string page, string kind)
+	{
+		string doc = "LR" + kind + "-1";
+		string key = doc + "①2①LRX-1①B2";
+		var (j, top, down) = EditLot(page, kind, doc, key);
 		foreach (var _ in new[] { 1, 2 })
 		{
 			j.Top.Form().Toolbar("ToolbarEdit", "btnEditAddRow");
@@ -281,5 +289,34 @@ public class InventoryOtherTests
 		Assert.True(Jobs.Returned(m.PostBack(box)));
 		var back = opened.Form().Submit();
 		Assert.Equal("DPX2.期初仓", back.Form()["txtDepot"]);
+	}
+	/// <summary>The remark picker (remark_choose) from a lot's 备注群码: the picked group's lines fill the
+	/// lot's remark grid.</summary>
+	[Fact]
+	public void RemarkPicker_FillsTheLotsRemarkLinesFromAGroup()
+	{
+		fx.Execute("DELETE FROM 基础信息_备注主表 WHERE 组群码 = 'RMX1'");
+		fx.Execute("DELETE FROM 基础信息_备注子表 WHERE 组群码 = 'RMX1'");
+		fx.Execute("INSERT INTO 基础信息_备注主表 (组群码, 说明) VALUES ('RMX1', '冷藏品')");
+		fx.Execute("INSERT INTO 基础信息_备注子表 (组群码, 行号, 标题, 备注) VALUES ('RMX1', 1, '温度', '2-8度')");
+		var (j, top, down) = EditLot("productionno", "M", "RMX-1", "RMX-1①2①LRX-1①B2");
+		var t = top.Form();
+		t["HiddenCommon"] = "备注";
+		var opened = t.Submit();
+		Assert.True(opened.HasScript("remark_choose.aspx"), string.Join("\n", opened.Scripts));
+		var dialog = opened.Get("remark_choose.aspx");
+		var dtop = dialog.Frame("frame_top");
+		var main = dialog.Frame("frame_main");
+		var m = main.Form();
+		m["DataGridPro1_iMouseClickedRowIndex"] = Jobs.RowIndex(main, "组群码", "RMX1").ToString();
+		m["DataGridPro1_bCtrl"] = "false";
+		m["DataGridPro1_bShift"] = "false";
+		main = m.Submit();
+		var pick = dtop.Form().Submit().Form().Toolbar("Toolbar1", "btnConfirm");
+		Assert.True(Jobs.Returned(pick), string.Join("\n", pick.Scripts));
+		var back = opened.Form().Submit();
+		Assert.Equal("RMX1.冷藏品", back.Form()["txtRemark"]);
+		Assert.True(back.HasScript("productionno_main_downEdit.aspx?strOtherNumber=RMX1"), string.Join("\n", back.Scripts));
+		Assert.Contains("2-8度", j.Entry.Get("productionno_main_downEdit.aspx?strOtherNumber=RMX1").Html);
 	}
 }
