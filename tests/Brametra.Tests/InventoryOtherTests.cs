@@ -167,8 +167,25 @@ public class InventoryOtherTests
 		Assert.Equal(12.0, fx.Scalar<double>("SELECT 期初数量 FROM 仓储库存_期初设置 WHERE 仓库编号 = 'BG1' AND 物料编号 = 'BGX-1' AND 年 = 2042 AND 月 = 1"));
 		Assert.Equal(35.0, fx.Scalar<double>("SELECT 期初金额 FROM 仓储库存_期初设置 WHERE 仓库编号 = 'BG1' AND 物料编号 = 'BGX-2'"));
 		Assert.Equal(5.0, fx.Scalar<double>("SELECT 现有数量 FROM 仓储库存_物料数量 WHERE 仓库编号 = 'BG1' AND 物料编号 = 'BGX-2'"));
-		var main = j.Entry.Get("begin_main.aspx");
-		Assert.True(Jobs.RowIndex(main, "物料编号", "BGX-2") >= 0, main.Text);
+		j.Main = j.Entry.Get("begin_main.aspx");
+		Assert.True(Jobs.RowIndex(j.Main, "物料编号", "BGX-2") >= 0, j.Main.Text);
+
+		// 修改: the picked row's opening quantity
+		int row = Jobs.RowIndex(j.Main, "物料编号", "BGX-1");
+		var g = j.Main.Form();
+		g["DataGridPro1_iMouseClickedRowIndex"] = row.ToString();
+		g["DataGridPro1_bCtrl"] = "false";
+		g["DataGridPro1_bShift"] = "false";
+		g.Submit();
+		j.Top = j.Top.Form().Toolbar("Toolbar1", "btnEdit");
+		Assert.True(j.Top.HasScript("begin_edit.aspx"), string.Join("\n", j.Top.Scripts));
+		var edit = j.Entry.Get("begin_edit.aspx").Form();
+		Assert.Equal("BGX-1", edit["name0"]);
+		edit["name2"] = "15";
+		j.Top = j.Top.Form().Toolbar("ToolbarEdit", "btnEditSave");
+		r = edit.Submit();
+		Assert.Empty(r.Alerts);
+		Assert.Equal(15.0, fx.Scalar<double>("SELECT 期初数量 FROM 仓储库存_期初设置 WHERE 仓库编号 = 'BG1' AND 物料编号 = 'BGX-1'"));
 
 		t = j.Top.Form();
 		j.Top = t.Toolbar("Toolbar1", "btnAdd");
