@@ -336,4 +336,43 @@ public class InventoryOtherTests
 		Assert.True(back.HasScript("productionno_main_downEdit.aspx?strOtherNumber=RMX1"), string.Join("\n", back.Scripts));
 		Assert.Contains("2-8度", j.Entry.Get("productionno_main_downEdit.aspx?strOtherNumber=RMX1").Html);
 	}
+	/// <summary>
+	/// The material picker where 34 inventory pages open it (../Purchase/goodsNumber_choose.aspx, opened here the
+	/// way its code expects): 搜索 through ../Purchase/search_dialog.aspx narrows the list, a picked row enables
+	/// 确定, which hands the item number back.
+	/// </summary>
+	[Fact]
+	public void GoodsPicker_SearchesAndHandsBackAnItem()
+	{
+		foreach (var (no, name) in new[] { ("GPX-1", "垫圈"), ("GPX-2", "螺栓") })
+		{
+			fx.Execute("DELETE FROM 物料档案_基本档案 WHERE 物料编号 = @n", ("@n", no));
+			fx.Execute("INSERT INTO 物料档案_基本档案 (物料编号, 物料名称, 物料规格, 购制) VALUES (@n, @m, 'M8', 'P')", ("@n", no), ("@m", name));
+		}
+		var dialog = fx.Login().Get("inventory/Purchase/goodsNumber_choose.aspx");
+		var top = dialog.Frame("frame_top");
+		var main = dialog.Frame("frame_main");
+		Assert.Equal(200, dialog.Frame("frame_left").Status);
+		Assert.True(Jobs.RowIndex(main, "物料编号", "GPX-1") < 0, main.Text);	// lists nothing until a category or a search
+
+		var r = top.Form().Toolbar("Toolbar1", "btnSearch");
+		Assert.True(r.HasScript("../Purchase/search_dialog.aspx"), string.Join("\n", r.Scripts));
+		var sf = r.Get("../Purchase/search_dialog.aspx").Frame("frame_dialog").Form();
+		sf["txtSearch"] = "螺栓";
+		Assert.True(Jobs.Returned(sf.Toolbar("Toolbar1", "btnOK")));
+		top = r.Form().Submit();
+		main = main.Form().Submit();
+		Assert.True(Jobs.RowIndex(main, "物料编号", "GPX-1") < 0, main.Text);
+		int row = Jobs.RowIndex(main, "物料编号", "GPX-2");
+		Assert.Equal(0, row);
+
+		var m = main.Form();
+		m["DataGridPro1_iMouseClickedRowIndex"] = row.ToString();
+		m["DataGridPro1_bCtrl"] = "false";
+		m["DataGridPro1_bShift"] = "false";
+		main = m.Submit();
+		Assert.True(main.HasScript("goodsNumber_choose_top.aspx?SelectionNumber=GPX-2"), string.Join("\n", main.Scripts));
+		top = top.Browser.Post(new Uri(top.Url, "goodsNumber_choose_top.aspx?SelectionNumber=GPX-2"), top.Form().Fields);
+		Assert.True(Jobs.Returned(top.Form().Toolbar("Toolbar1", "btnOK")));
+	}
 }

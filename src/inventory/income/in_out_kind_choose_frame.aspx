@@ -3,7 +3,7 @@
 <!DOCTYPE HTML PUBLIC "-//W3C//DTD HTML 4.0 Transitional//EN" >
 <HTML>
 	<HEAD>
-		<title>in_out_kind_choose_frame</title>
+		<title>收发类型选择</title>
 		<meta name="GENERATOR" content="Microsoft Visual Studio .NET 7.1">
 		<meta name="CODE_LANGUAGE" content="C#">
 		<meta name="vs_defaultClientScript" content="JavaScript">
@@ -11,7 +11,9 @@
 	</HEAD>
 	<body leftMargin="0" topMargin="0" MS_POSITIONING="FlowLayout">
 		<form id="in_out_kind_choose_frame" method="post" runat="server">
-			<iewc:TreeView id="TreeView1" runat="server"></iewc:TreeView>
+			<iewc:TreeView id="TreeView1" runat="server">
+				<iewc:TreeNode Text="收发类型" Expanded="True"></iewc:TreeNode>
+			</iewc:TreeView>
 		</form>
 	</body>
 </HTML>
