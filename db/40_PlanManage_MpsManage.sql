@@ -69,3 +69,33 @@ SELECT N'01', m.菜单编号 FROM 基础信息_软件菜单 m
 WHERE m.菜单编号 BETWEEN 3000 AND 3015
 AND NOT EXISTS (SELECT * FROM 基础信息_岗位菜单 p WHERE p.岗位编号 = N'01' AND p.菜单编号 = m.菜单编号)
 GO
+
+-- 确定MPS计划 (mpsedit_rightnew) lists the items it plans. Both procedures return the columns the grid
+-- shows (物料编号, 物料名称, 物料规格, 物料序号, 物料分类, 商品代码, 上次MPS计算时间) and 购制, which its
+-- filter reads; @UserName is the signed-in account (Session["uid"]) and only an enabled account gets rows.
+-- Base_Control_Employee: every item planned by MPS (物料档案_控制档案.计划方法 'MPS').
+CREATE PROCEDURE Base_Control_Employee
+	@UserName nvarchar(18)
+AS
+BEGIN
+	SELECT b.物料编号, b.物料名称, b.物料规格, b.物料序号, b.物料分类, b.商品代码, c.上次MPS计算时间, b.购制
+	FROM 物料档案_基本档案 b INNER JOIN 物料档案_控制档案 c ON b.物料编号 = c.物料编号
+	WHERE c.计划方法 = 'MPS'
+		AND EXISTS (SELECT * FROM 基础信息_用户口令 u WHERE u.用户帐号 = @UserName AND u.开关 = 1)
+	ORDER BY b.物料编号
+END
+GO
+
+-- UnconventionalMater (异常物料): the MPS items that the last demand run reported in 计划管理_例外报告.
+CREATE PROCEDURE UnconventionalMater
+	@UserName nvarchar(18)
+AS
+BEGIN
+	SELECT b.物料编号, b.物料名称, b.物料规格, b.物料序号, b.物料分类, b.商品代码, c.上次MPS计算时间, b.购制
+	FROM 物料档案_基本档案 b INNER JOIN 物料档案_控制档案 c ON b.物料编号 = c.物料编号
+	WHERE c.计划方法 = 'MPS'
+		AND EXISTS (SELECT * FROM 计划管理_例外报告 r WHERE r.物料编号 = b.物料编号)
+		AND EXISTS (SELECT * FROM 基础信息_用户口令 u WHERE u.用户帐号 = @UserName AND u.开关 = 1)
+	ORDER BY b.物料编号
+END
+GO

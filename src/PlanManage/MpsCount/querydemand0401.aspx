@@ -3,24 +3,41 @@
 <!DOCTYPE HTML PUBLIC "-//W3C//DTD HTML 4.0 Transitional//EN" >
 <HTML>
 	<HEAD>
-		<title>querydemand0401</title>
+		<title>需求查询设置</title>
 		<meta name="GENERATOR" content="Microsoft Visual Studio .NET 7.1">
 		<meta name="CODE_LANGUAGE" content="C#">
 		<meta name="vs_defaultClientScript" content="JavaScript">
 		<meta name="vs_targetSchema" content="http://schemas.microsoft.com/intellisense/ie5">
+		<script language="javascript">
+			// 双击起始或结束框：记下是哪一个，提交本页，由服务器打开选择对话框
+			function startclick()
+			{
+				document.getElementById("Hidden1").value="startclicked";
+				document.forms["querydemand0401"].submit();
+			}
+			function endclick()
+			{
+				document.getElementById("Hidden1").value="endclicked";
+				document.forms["querydemand0401"].submit();
+			}
+		</script>
 	</HEAD>
-	<body leftMargin="0" topMargin="0" MS_POSITIONING="FlowLayout">
+	<body leftMargin="0" topMargin="0" MS_POSITIONING="GridLayout" style="FONT-SIZE: 9pt">
 		<form id="querydemand0401" method="post" runat="server">
-			<asp:Label id="Label1" runat="server"></asp:Label>
-			<asp:RadioButtonList id="rdlChoose" runat="server" AutoPostBack="True"></asp:RadioButtonList>
-			<asp:Label id="lblStart" runat="server"></asp:Label>
-			<asp:Label id="lblEnd" runat="server"></asp:Label>
-			<asp:TextBox id="txtStart" runat="server"></asp:TextBox>
-			<asp:TextBox id="txtEnd" runat="server"></asp:TextBox>
 			<iewc:Toolbar id="Toolbar1" runat="server" Width="100%">
-				<iewc:ToolbarButton id="btnConfirm" Text="Confirm" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
+				<iewc:ToolbarButton id="btnConfirm" Text="确定" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
 				<iewc:ToolbarButton id="btnCancel" Text="取消" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
 			</iewc:Toolbar>
+			<asp:Label id="Label1" runat="server" style="Z-INDEX: 100; LEFT: 24px; POSITION: absolute; TOP: 36px">查询范围:</asp:Label>
+			<asp:RadioButtonList id="rdlChoose" runat="server" AutoPostBack="True" RepeatDirection="Horizontal" style="Z-INDEX: 101; LEFT: 24px; POSITION: absolute; TOP: 56px">
+				<asp:ListItem Value="销售订单号码" Selected="True">销售订单号码</asp:ListItem>
+				<asp:ListItem Value="物料编号">物料编号</asp:ListItem>
+				<asp:ListItem Value="完工日期">完工日期</asp:ListItem>
+			</asp:RadioButtonList>
+			<asp:Label id="lblStart" runat="server" style="Z-INDEX: 104; LEFT: 24px; POSITION: absolute; TOP: 121px">起始  销售订单号码</asp:Label>
+			<asp:TextBox id="txtStart" runat="server" style="Z-INDEX: 106; LEFT: 170px; POSITION: absolute; TOP: 118px"></asp:TextBox>
+			<asp:Label id="lblEnd" runat="server" style="Z-INDEX: 105; LEFT: 24px; POSITION: absolute; TOP: 155px">结束  销售订单号码</asp:Label>
+			<asp:TextBox id="txtEnd" runat="server" style="Z-INDEX: 107; LEFT: 170px; POSITION: absolute; TOP: 152px"></asp:TextBox>
 			<input type="hidden" id="Hidden1" name="Hidden1" runat="server">
 		</form>
 	</body>

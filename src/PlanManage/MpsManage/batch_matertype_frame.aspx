@@ -13,7 +13,9 @@
 		<form id="batch_matertype_frame" method="post" runat="server">
 			<iewc:Toolbar id="Toolbar1" runat="server" Width="100%">
 			</iewc:Toolbar>
-			<iewc:TreeView id="TreeView" runat="server"></iewc:TreeView>
+			<iewc:TreeView id="TreeView" runat="server">
+				<iewc:TreeNode Text="物料分类" Expanded="True"></iewc:TreeNode>
+			</iewc:TreeView>
 		</form>
 	</body>
 </HTML>

@@ -11,7 +11,9 @@
 	</HEAD>
 	<body leftMargin="0" topMargin="0" MS_POSITIONING="FlowLayout">
 		<form id="mpsmanage_mater_left" method="post" runat="server">
-			<iewc:TreeView id="TreeView" runat="server"></iewc:TreeView>
+			<iewc:TreeView id="TreeView" runat="server" Target="mater_right">
+				<iewc:TreeNode Text="物料分类" Expanded="True"></iewc:TreeNode>
+			</iewc:TreeView>
 		</form>
 	</body>
 </HTML>

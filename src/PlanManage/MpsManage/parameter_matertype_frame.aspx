@@ -11,7 +11,9 @@
 	</HEAD>
 	<body leftMargin="0" topMargin="0" MS_POSITIONING="FlowLayout">
 		<form id="parameter_matertype_frame" method="post" runat="server">
-			<iewc:TreeView id="TreeView" runat="server"></iewc:TreeView>
+			<iewc:TreeView id="TreeView" runat="server">
+				<iewc:TreeNode Text="物料分类" Expanded="True"></iewc:TreeNode>
+			</iewc:TreeView>
 			<iewc:Toolbar id="Toolbar1" runat="server" Width="100%">
 			</iewc:Toolbar>
 		</form>
