@@ -12,6 +12,12 @@ public class MpsTests
 	readonly BrametraFixture fx;
 	public MpsTests(BrametraFixture fx) { this.fx = fx; }
 
+	void SeedItem(string no, string method)
+	{
+		fx.Execute("INSERT INTO 物料档案_基本档案 (物料编号, 物料名称, 物料规格, 库存, 购制) VALUES (@n, N'MPS件', '', 'R', 'M')", ("@n", no));
+		fx.Execute("INSERT INTO 物料档案_控制档案 (物料编号, 计划方法, 使用状态) VALUES (@n, @m, 1)", ("@n", no), ("@m", method));
+	}
+
 	[Theory]
 	[InlineData("主生产计划", "PlanManage/MpsManage/parameter.aspx", "frame_top,frame_left,frame_right")]
 	[InlineData("主生产计划", "PlanManage/MpsManage/batch.aspx", "frame_top,frame_left,frame_right")]
@@ -55,5 +61,25 @@ public class MpsTests
 		var shown = preview.Frame("main").Text;
 		Assert.Contains("/brametra/PlanManage/MpsCount/CrystalReport2.rpt", shown);
 		Assert.Contains("({计划管理_供需主表.物料编号}>='A-1' and {计划管理_供需主表.物料编号}<='Z-9') and ( {计划管理_供需主表.类型}='6')", shown);
+	}
+
+	[Fact]
+	public void Edit_plan_lists_the_exception_items_first_then_every_mps_item()
+	{
+		string mps = "MQ" + Guid.NewGuid().ToString("N").Substring(0, 8), odd = "MX" + Guid.NewGuid().ToString("N").Substring(0, 8),
+			mrp = "MR" + Guid.NewGuid().ToString("N").Substring(0, 8);
+		SeedItem(mps, "MPS");
+		SeedItem(odd, "MPS");
+		SeedItem(mrp, "MRP");
+		fx.Execute("INSERT INTO 计划管理_例外报告 (物料编号, 例外说明) VALUES (@n, N'供应晚于需求')", ("@n", odd));
+
+		var right = Jobs.OpenEntry(fx.Login(), "主生产计划", "PlanManage/MpsManage/mpsedit.aspx").Frame("edit_right");
+		Assert.Contains(odd, right.Text);
+		Assert.DoesNotContain(mps, right.Text);
+
+		var all = right.Form().Submit();
+		Assert.Contains(odd, all.Text);
+		Assert.Contains(mps, all.Text);
+		Assert.DoesNotContain(mrp, all.Text);
 	}
 }

@@ -173,7 +173,7 @@ namespace brametra.PlanManage.MpsManage {
             }
 
 
-            DataView dv = new DataView(this.theDataSet.Tables["物料档案_基本档案"],Filterstring,OrderField,DataViewRowState.OriginalRows | DataViewRowState.ModifiedCurrent);
+            DataView dv = new DataView(this.theDataSet.Tables["物料档案_基本档案"],Filterstring,OrderField,DataViewRowState.CurrentRows);
 
             //准备表格的数据源
             DataGridPro1.DataSource = dv;
@@ -209,7 +209,7 @@ namespace brametra.PlanManage.MpsManage {
                 Filterstring = null;
             }
 
-            DataView dv = new DataView(this.theDataSet.Tables["物料档案_基本档案"], Filterstring, OrderField, DataViewRowState.OriginalRows | DataViewRowState.ModifiedCurrent);
+            DataView dv = new DataView(this.theDataSet.Tables["物料档案_基本档案"], Filterstring, OrderField, DataViewRowState.CurrentRows);
 
             //准备表格的数据源
             DataGridPro1.DataSource = dv;
@@ -247,7 +247,7 @@ namespace brametra.PlanManage.MpsManage {
                 string OrderField = Session["OrderField"].ToString();
             }
 
-            DataView dv = new DataView(this.theDataSet.Tables["物料档案_基本档案"], Filterstring, null, DataViewRowState.OriginalRows | DataViewRowState.ModifiedCurrent);
+            DataView dv = new DataView(this.theDataSet.Tables["物料档案_基本档案"], Filterstring, null, DataViewRowState.CurrentRows);
 
             //准备表格的数据源
             DataGridPro1.DataSource = dv;
