@@ -12,10 +12,14 @@ public class MpsTests
 	readonly BrametraFixture fx;
 	public MpsTests(BrametraFixture fx) { this.fx = fx; }
 
+	static string Code(string prefix) => prefix + Guid.NewGuid().ToString("N").Substring(0, 8).ToUpperInvariant();
+
+	/// <summary>An item planned by <paramref name="method"/> whose planner is admin's employee 001.</summary>
 	void SeedItem(string no, string method)
 	{
-		fx.Execute("INSERT INTO 物料档案_基本档案 (物料编号, 物料名称, 物料规格, 库存, 购制) VALUES (@n, N'MPS件', '', 'R', 'M')", ("@n", no));
-		fx.Execute("INSERT INTO 物料档案_控制档案 (物料编号, 计划方法, 使用状态) VALUES (@n, @m, 1)", ("@n", no), ("@m", method));
+		fx.Execute("INSERT INTO 物料档案_基本档案 (物料编号, 物料名称, 物料规格, 库存, 购制, 计划员) VALUES (@n, N'MPS件', '', 'R', 'M', N'001')", ("@n", no));
+		fx.Execute("INSERT INTO 物料档案_控制档案 (物料编号, 计划方法, 使用状态, 消耗算法, 超过时界算法) VALUES (@n, @m, 1, N'取最大值', N'取预测值')", ("@n", no), ("@m", method));
+		fx.Execute("INSERT INTO 物料档案_数量档案 (物料编号, 物料单位, 安全库存) VALUES (@n, N'件', 0)", ("@n", no));
 	}
 
 	[Theory]
@@ -66,8 +70,7 @@ public class MpsTests
 	[Fact]
 	public void Edit_plan_lists_the_exception_items_first_then_every_mps_item()
 	{
-		string mps = "MQ" + Guid.NewGuid().ToString("N").Substring(0, 8), odd = "MX" + Guid.NewGuid().ToString("N").Substring(0, 8),
-			mrp = "MR" + Guid.NewGuid().ToString("N").Substring(0, 8);
+		string mps = Code("MQ"), odd = Code("MX"), mrp = Code("MR");
 		SeedItem(mps, "MPS");
 		SeedItem(odd, "MPS");
 		SeedItem(mrp, "MRP");
@@ -81,5 +84,42 @@ public class MpsTests
 		Assert.Contains(odd, all.Text);
 		Assert.Contains(mps, all.Text);
 		Assert.DoesNotContain(mrp, all.Text);
+	}
+
+	[Fact]
+	public void Item_parameters_are_saved_for_the_picked_item_and_a_planning_fence_inside_the_demand_fence_is_refused()
+	{
+		string a = Code("MP"), z = Code("MP");
+		SeedItem(a, "MPS");
+		SeedItem(z, "MPS");
+		var entry = Jobs.OpenEntry(fx.Login(), "主生产计划", "PlanManage/MpsManage/parameter.aspx");
+		var left = entry.Frame("frame_left");
+		int row = Jobs.RowIndex(left, "物料编号", z);
+		Assert.True(row >= 0, left.Text);
+		var lf = left.Form();
+		lf["DataGridPro1_iMouseClickedRowIndex"] = row.ToString();
+		lf["DataGridPro1_bCtrl"] = "false";
+		lf["DataGridPro1_bShift"] = "false";
+		Assert.True(lf.Submit().HasScript("parameter_right"));
+		var right = entry.Frame("frame_right").Form().Submit();
+		Assert.Equal(z, right.Form()["txtID"]);
+
+		Page Save(Action<Form> fill)
+		{
+			Assert.True(entry.Frame("frame_top").Form().Toolbar("Toolbar1", "btnSave").HasScript("parameter_right"));
+			var f = right.Form();
+			fill(f);
+			return right = f.Submit();
+		}
+		var refused = Save(f => { f["txtMax"] = "100"; f["txtMin"] = "10"; f["txtBase"] = "5"; f["txtPre"] = "3"; f["txtNeed"] = "4"; f["txtPlan"] = "2"; f["txtSafe"] = "7"; });
+		Assert.True(refused.HasScript("输入值为空或无效,重新输入"), string.Join("\n", refused.Scripts));
+		Assert.Equal(0m, fx.Scalar<decimal>("SELECT ISNULL(最大订货量, 0) FROM 物料档案_控制档案 WHERE 物料编号 = @n", ("@n", z)));
+
+		Save(f => { f["txtPlan"] = "8"; f.Select("ddlUse", "反推法"); f.Select("ddlOver", "与消耗算法相同"); f.Check("chkSafe"); });
+		Assert.Equal(100m, fx.Scalar<decimal>("SELECT 最大订货量 FROM 物料档案_控制档案 WHERE 物料编号 = @n", ("@n", z)));
+		Assert.Equal(8, fx.Scalar<int>("SELECT 计划时界 FROM 物料档案_控制档案 WHERE 物料编号 = @n", ("@n", z)));
+		Assert.Equal("反推法", fx.Scalar<string>("SELECT 消耗算法 FROM 物料档案_控制档案 WHERE 物料编号 = @n", ("@n", z)));
+		Assert.Equal(7m, fx.Scalar<decimal>("SELECT 安全库存 FROM 物料档案_数量档案 WHERE 物料编号 = @n", ("@n", z)));
+		Assert.Equal(0m, fx.Scalar<decimal>("SELECT ISNULL(最大订货量, 0) FROM 物料档案_控制档案 WHERE 物料编号 = @n", ("@n", a)));
 	}
 }
