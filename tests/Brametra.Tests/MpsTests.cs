@@ -15,10 +15,10 @@ public class MpsTests
 	static string Code(string prefix) => prefix + Guid.NewGuid().ToString("N").Substring(0, 8).ToUpperInvariant();
 
 	/// <summary>An item planned by <paramref name="method"/> whose planner is admin's employee 001.</summary>
-	void SeedItem(string no, string method)
+	void SeedItem(string no, string method, string type = null, DateTime? lastRun = null)
 	{
-		fx.Execute("INSERT INTO 物料档案_基本档案 (物料编号, 物料名称, 物料规格, 库存, 购制, 计划员) VALUES (@n, N'MPS件', '', 'R', 'M', N'001')", ("@n", no));
-		fx.Execute("INSERT INTO 物料档案_控制档案 (物料编号, 计划方法, 使用状态, 消耗算法, 超过时界算法) VALUES (@n, @m, 1, N'取最大值', N'取预测值')", ("@n", no), ("@m", method));
+		fx.Execute("INSERT INTO 物料档案_基本档案 (物料编号, 物料名称, 物料规格, 库存, 购制, 计划员, 物料分类) VALUES (@n, N'MPS件', '', 'R', 'M', N'001', @t)", ("@n", no), ("@t", (object)type ?? DBNull.Value));
+		fx.Execute("INSERT INTO 物料档案_控制档案 (物料编号, 计划方法, 使用状态, 消耗算法, 超过时界算法, 上次MPS计算时间) VALUES (@n, @m, 1, N'取最大值', N'取预测值', @d)", ("@n", no), ("@m", method), ("@d", (object)lastRun ?? DBNull.Value));
 		fx.Execute("INSERT INTO 物料档案_数量档案 (物料编号, 物料单位, 安全库存) VALUES (@n, N'件', 0)", ("@n", no));
 	}
 
@@ -121,5 +121,43 @@ public class MpsTests
 		Assert.Equal("反推法", fx.Scalar<string>("SELECT 消耗算法 FROM 物料档案_控制档案 WHERE 物料编号 = @n", ("@n", z)));
 		Assert.Equal(7m, fx.Scalar<decimal>("SELECT 安全库存 FROM 物料档案_数量档案 WHERE 物料编号 = @n", ("@n", z)));
 		Assert.Equal(0m, fx.Scalar<decimal>("SELECT ISNULL(最大订货量, 0) FROM 物料档案_控制档案 WHERE 物料编号 = @n", ("@n", a)));
+	}
+
+	[Fact]
+	public void Batch_parameters_reach_the_items_of_the_range_category_and_run_date_and_an_empty_range_is_refused()
+	{
+		string type = Code("T").Substring(0, 6), a = Code("MB"), b = Code("MB"), other = Code("MB");
+		if (string.CompareOrdinal(a, b) > 0)
+			(a, b) = (b, a);
+		var run = new DateTime(2026, 3, 1);
+		SeedItem(a, "MPS", type, run);
+		SeedItem(b, "MPS", type, run);
+		SeedItem(other, "MPS", type, run.AddDays(7));
+		var entry = Jobs.OpenEntry(fx.Login(), "主生产计划", "PlanManage/MpsManage/batch.aspx");
+		var left = entry.Frame("frame_left");
+		Assert.Contains("2026", string.Join(",", left.Form().Options("ddlDate").Select(o => o.Text)));
+
+		Page Save(Action<Form> fill)
+		{
+			Assert.True(entry.Frame("frame_top").Form().Toolbar("Toolbar1", "btnSave").HasScript("batch_left"));
+			var f = left.Form();
+			fill(f);
+			return left = f.Submit();
+		}
+		Assert.True(Save(f => { }).HasScript("物料编号不可为空"));
+		var ok = Save(f => { f["txtStartId"] = a; f["txtEndId"] = b; f["txtType"] = type; f["txtDate"] = "2026-03-01"; });
+		Assert.True(ok.HasScript("batch_right"), string.Join("\n", ok.Scripts));
+
+		var right = entry.Frame("frame_right").Form();
+		foreach (var (k, v) in new[] { ("txtMax", "500"), ("txtMin", "50"), ("txtBase", "10"), ("txtPre", "2"), ("txtNeed", "3"), ("txtPlan", "6"), ("txtSafe", "4") })
+			right[k] = v;
+		right.Select("ddlUse", "反推前查");
+		right.Submit();
+		foreach (var item in new[] { a, b })
+		{
+			Assert.Equal(500m, fx.Scalar<decimal>("SELECT 最大订货量 FROM 物料档案_控制档案 WHERE 物料编号 = @n", ("@n", item)));
+			Assert.Equal("反推前查", fx.Scalar<string>("SELECT 消耗算法 FROM 物料档案_控制档案 WHERE 物料编号 = @n", ("@n", item)));
+		}
+		Assert.Equal(0m, fx.Scalar<decimal>("SELECT ISNULL(最大订货量, 0) FROM 物料档案_控制档案 WHERE 物料编号 = @n", ("@n", other)));
 	}
 }
