@@ -18,8 +18,8 @@ public class MpsTests
 	void SeedItem(string no, string method, string type = null, DateTime? lastRun = null)
 	{
 		fx.Execute("INSERT INTO 物料档案_基本档案 (物料编号, 物料名称, 物料规格, 库存, 购制, 计划员, 物料分类) VALUES (@n, N'MPS件', '', 'R', 'M', N'001', @t)", ("@n", no), ("@t", (object)type ?? DBNull.Value));
-		fx.Execute("INSERT INTO 物料档案_控制档案 (物料编号, 计划方法, 使用状态, 消耗算法, 超过时界算法, 上次MPS计算时间) VALUES (@n, @m, 1, N'取最大值', N'取预测值', @d)", ("@n", no), ("@m", method), ("@d", (object)lastRun ?? DBNull.Value));
-		fx.Execute("INSERT INTO 物料档案_数量档案 (物料编号, 物料单位, 安全库存) VALUES (@n, N'件', 0)", ("@n", no));
+		fx.Execute("INSERT INTO 物料档案_控制档案 (物料编号, 计划方法, 使用状态, 消耗算法, 超过时界算法, 上次MPS计算时间, 需求时界, 计划时界, 最小订货量, 最大订货量, 订货基数, MRP提前期) VALUES (@n, @m, 1, N'取最大值', N'取预测值', @d, 2, 4, 1, 1000, 1, 0)", ("@n", no), ("@m", method), ("@d", (object)lastRun ?? DBNull.Value));
+		fx.Execute("INSERT INTO 物料档案_数量档案 (物料编号, 物料单位, 安全库存, 现有数量) VALUES (@n, N'件', 0, 0)", ("@n", no));
 	}
 
 	[Theory]
@@ -113,14 +113,14 @@ public class MpsTests
 		}
 		var refused = Save(f => { f["txtMax"] = "100"; f["txtMin"] = "10"; f["txtBase"] = "5"; f["txtPre"] = "3"; f["txtNeed"] = "4"; f["txtPlan"] = "2"; f["txtSafe"] = "7"; });
 		Assert.True(refused.HasScript("输入值为空或无效,重新输入"), string.Join("\n", refused.Scripts));
-		Assert.Equal(0m, fx.Scalar<decimal>("SELECT ISNULL(最大订货量, 0) FROM 物料档案_控制档案 WHERE 物料编号 = @n", ("@n", z)));
+		Assert.Equal(1000m, fx.Scalar<decimal>("SELECT 最大订货量 FROM 物料档案_控制档案 WHERE 物料编号 = @n", ("@n", z)));
 
 		Save(f => { f["txtPlan"] = "8"; f.Select("ddlUse", "反推法"); f.Select("ddlOver", "与消耗算法相同"); f.Check("chkSafe"); });
 		Assert.Equal(100m, fx.Scalar<decimal>("SELECT 最大订货量 FROM 物料档案_控制档案 WHERE 物料编号 = @n", ("@n", z)));
 		Assert.Equal(8, fx.Scalar<int>("SELECT 计划时界 FROM 物料档案_控制档案 WHERE 物料编号 = @n", ("@n", z)));
 		Assert.Equal("反推法", fx.Scalar<string>("SELECT 消耗算法 FROM 物料档案_控制档案 WHERE 物料编号 = @n", ("@n", z)));
 		Assert.Equal(7m, fx.Scalar<decimal>("SELECT 安全库存 FROM 物料档案_数量档案 WHERE 物料编号 = @n", ("@n", z)));
-		Assert.Equal(0m, fx.Scalar<decimal>("SELECT ISNULL(最大订货量, 0) FROM 物料档案_控制档案 WHERE 物料编号 = @n", ("@n", a)));
+		Assert.Equal(1000m, fx.Scalar<decimal>("SELECT 最大订货量 FROM 物料档案_控制档案 WHERE 物料编号 = @n", ("@n", a)));
 	}
 
 	[Fact]
@@ -158,6 +158,26 @@ public class MpsTests
 			Assert.Equal(500m, fx.Scalar<decimal>("SELECT 最大订货量 FROM 物料档案_控制档案 WHERE 物料编号 = @n", ("@n", item)));
 			Assert.Equal("反推前查", fx.Scalar<string>("SELECT 消耗算法 FROM 物料档案_控制档案 WHERE 物料编号 = @n", ("@n", item)));
 		}
-		Assert.Equal(0m, fx.Scalar<decimal>("SELECT ISNULL(最大订货量, 0) FROM 物料档案_控制档案 WHERE 物料编号 = @n", ("@n", other)));
+		Assert.Equal(1000m, fx.Scalar<decimal>("SELECT 最大订货量 FROM 物料档案_控制档案 WHERE 物料编号 = @n", ("@n", other)));
+	}
+
+	[Fact]
+	public void Mps_calculation_plans_the_forecast_weeks_of_every_mps_item()
+	{
+		string item = Code("MC");
+		SeedItem(item, "MPS");
+		// no demand fence: from the first week on the larger of forecast and orders (取最大值) is the gross demand
+		fx.Execute("UPDATE 物料档案_控制档案 SET 需求时界 = 0 WHERE 物料编号 = @n", ("@n", item));
+		var monday = DateTime.Today.AddDays(7 - ((int)DateTime.Today.DayOfWeek + 6) % 7);
+		fx.Execute("INSERT INTO 计划管理_MPS预测 (物料编号, 需求数量, 需求日期) VALUES (@n, 40, @d)", ("@n", item), ("@d", monday));
+		var entry = Jobs.OpenEntry(fx.Login(), "主生产计划", "PlanManage/MpsManage/mpscount.aspx");
+		Assert.True(entry.Frame("frame_top").Form().Toolbar("Toolbar1", "btnReCulculate").HasScript("mpscount_display"));
+		var shown = entry.Frame("frame_disp").Form().Submit();
+		Assert.True(shown.HasScript("mpscount_hidden"), shown.Html);
+		var done = entry.Frame("frame_hidden").Form().Submit();
+		Assert.True(done.HasScript("重计算成功"), string.Join("\n", done.Scripts));
+		Assert.Equal("重计算成功！", shown.Form().Submit().TextById("lblDisp"));
+		Assert.Equal(40m, fx.Scalar<decimal>("SELECT SUM(毛需求量) FROM 计划管理_主生产计划 WHERE 物料编号 = @n", ("@n", item)));
+		Assert.Equal(DateTime.Today, fx.Scalar<DateTime>("SELECT 上次MPS计算时间 FROM 物料档案_控制档案 WHERE 物料编号 = @n", ("@n", item)));
 	}
 }
