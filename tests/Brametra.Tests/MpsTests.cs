@@ -180,4 +180,24 @@ public class MpsTests
 		Assert.Equal(40m, fx.Scalar<decimal>("SELECT SUM(毛需求量) FROM 计划管理_主生产计划 WHERE 物料编号 = @n", ("@n", item)));
 		Assert.Equal(DateTime.Today, fx.Scalar<DateTime>("SELECT 上次MPS计算时间 FROM 物料档案_控制档案 WHERE 物料编号 = @n", ("@n", item)));
 	}
+
+	[Fact]
+	public void Approval_marks_the_checked_plan_weeks_confirmed_and_the_others_open()
+	{
+		string item = Code("MA");
+		SeedItem(item, "MPS");
+		var week = new DateTime(2030, 6, 3);
+		foreach (var d in new[] { week, week.AddDays(7) })
+			fx.Execute("INSERT INTO 计划管理_主生产计划 (物料编号, 需求日期, 毛需求量, MPS计划, 状态) VALUES (@n, @d, 10, 10, N'2')", ("@n", item), ("@d", d));
+		var entry = Jobs.OpenEntry(fx.Login(), "主生产计划", "PlanManage/MpsManage/MpsAgree.aspx");
+		var main = entry.Frame("frame_main");
+		var rows = main.Document.QuerySelectorAll("tr").Where(tr => tr.Children.Length > 2 && tr.Children[1].TextContent.Trim() == item).ToList();
+		Assert.Equal(2, rows.Count);
+		var f = main.Form();
+		f.Check(rows[0].QuerySelector("input[type=checkbox]").GetAttribute("name"));
+		Assert.True(entry.Frame("frame_top").Form().Toolbar("Toolbar1", "btnSave").HasScript("mpsagree_main"));
+		Assert.True(f.Submit().HasScript("修改数据库成功"));
+		Assert.Equal("2", fx.Scalar<string>("SELECT 状态 FROM 计划管理_主生产计划 WHERE 物料编号 = @n AND 需求日期 = @d", ("@n", item), ("@d", week)));
+		Assert.Equal("1", fx.Scalar<string>("SELECT 状态 FROM 计划管理_主生产计划 WHERE 物料编号 = @n AND 需求日期 = @d", ("@n", item), ("@d", week.AddDays(7))));
+	}
 }
