@@ -200,4 +200,31 @@ public class MpsTests
 		Assert.Equal("2", fx.Scalar<string>("SELECT 状态 FROM 计划管理_主生产计划 WHERE 物料编号 = @n AND 需求日期 = @d", ("@n", item), ("@d", week)));
 		Assert.Equal("1", fx.Scalar<string>("SELECT 状态 FROM 计划管理_主生产计划 WHERE 物料编号 = @n AND 需求日期 = @d", ("@n", item), ("@d", week.AddDays(7))));
 	}
+
+	[Fact]
+	public void Query_lists_the_plan_weeks_of_the_item_and_date_range_and_refuses_an_empty_range()
+	{
+		string item = Code("MS");
+		SeedItem(item, "MPS");
+		var week = new DateTime(2030, 9, 2);
+		foreach (var d in new[] { week, week.AddDays(7), week.AddDays(35) })
+			fx.Execute("INSERT INTO 计划管理_主生产计划 (物料编号, 需求日期, 毛需求量, MPS计划, 状态) VALUES (@n, @d, 10, 25, N'1')", ("@n", item), ("@d", d));
+		var entry = Jobs.OpenEntry(fx.Login(), "主生产计划", "PlanManage/MpsManage/mpsquery.aspx");
+		var top = entry.Frame("frame_top");
+		var left = entry.Frame("frame_left");
+
+		Page Query(Action<Form> fill)
+		{
+			Assert.True(top.Form().Toolbar("Toolbar1", "btnQuery").HasScript("mpsquery_left"));
+			var f = left.Form();
+			fill(f);
+			return left = f.Submit();
+		}
+		Assert.True(Query(f => { }).HasScript("内容不可为空"));
+		var ok = Query(f => { f["txtStartID"] = item; f["txtEndID"] = item; f["txtDateStart"] = "2030-09-01"; f["txtDateEnd"] = "2030-09-30"; });
+		Assert.True(ok.HasScript("mpsquery_right"), string.Join("\n", ok.Scripts));
+		var right = entry.Frame("frame_right").Form().Submit();
+		var rows = right.Document.QuerySelectorAll("tr").Where(tr => tr.TextContent.Contains(item)).ToList();
+		Assert.Equal(2, rows.Count);
+	}
 }
