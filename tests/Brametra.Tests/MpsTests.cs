@@ -227,4 +227,34 @@ public class MpsTests
 		var rows = right.Document.QuerySelectorAll("tr").Where(tr => tr.TextContent.Contains(item)).ToList();
 		Assert.Equal(2, rows.Count);
 	}
+
+	[Fact]
+	public void Plan_view_narrows_by_item_and_a_picked_item_opens_the_order_confirmation()
+	{
+		string item = Code("MV");
+		SeedItem(item, "MPS");
+		// the view lists the items whose plan runs short (预计可用量 < 0) between the demand and planning fences (2 and 4 weeks)
+		fx.Execute("INSERT INTO 计划管理_主生产计划 (物料编号, 需求日期, 毛需求量, 预计可用量, 状态) VALUES (@n, @d, 10, -5, N'1')", ("@n", item), ("@d", DateTime.Today.AddDays(21)));
+		var entry = Jobs.OpenEntry(fx.Login(), "主生产计划", "PlanManage/MpsManage/mpsplan.aspx");
+		var top = entry.Frame("plan_top");
+		var lf = entry.Frame("plan_left").Form();
+		lf["txtMaterID"] = item;
+		Assert.True(lf.Submit().HasScript("mpsplan_right"));
+		var right = entry.Frame("plan_right").Form().Submit();
+		int row = Jobs.RowIndex(right, "物料编号", item);
+		Assert.True(row >= 0, right.Text);
+		var rf = right.Form();
+		rf["DataGridPro1_iMouseClickedRowIndex"] = row.ToString();
+		rf["DataGridPro1_bCtrl"] = "false";
+		rf["DataGridPro1_bShift"] = "false";
+		Assert.True(rf.Submit().HasScript("mpsplan_top"));
+		var opened = top.Form().Submit().Form().Toolbar("Toolbar1", "btnWorkMenu");
+		Assert.True(opened.HasScript("mpsmenu.aspx"), string.Join("\n", opened.Scripts));
+		var menu = opened.Get("mpsmenu.aspx");
+		foreach (var name in new[] { "mps_top", "mps_left", "mps_middle", "mps_right" })
+		{
+			var f = menu.Frame(name);
+			Assert.True(f.Status == 200 && !f.Html.Contains("Server Error") && !f.HasScript("没有得到物料编号"), name + ": " + f.Text);
+		}
+	}
 }

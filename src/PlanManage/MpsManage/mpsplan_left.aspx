@@ -2,23 +2,39 @@
 <!DOCTYPE HTML PUBLIC "-//W3C//DTD HTML 4.0 Transitional//EN" >
 <HTML>
 	<HEAD>
-		<title>mpsplan_left</title>
+		<title>主生产计划浏览条件</title>
 		<meta name="GENERATOR" content="Microsoft Visual Studio .NET 7.1">
 		<meta name="CODE_LANGUAGE" content="C#">
 		<meta name="vs_defaultClientScript" content="JavaScript">
 		<meta name="vs_targetSchema" content="http://schemas.microsoft.com/intellisense/ie5">
+		<script language="javascript">
+			// 双击物料编号框：提交本页，服务器显示物料编号的下拉选单
+			function dbl_click()
+			{
+				document.getElementsByName("doubelick")[0].value="true";
+				document.forms["mpsplan_left"].submit();
+			}
+		</script>
 	</HEAD>
 	<body leftMargin="0" topMargin="0" MS_POSITIONING="FlowLayout">
 		<form id="mpsplan_left" method="post" runat="server">
-			<asp:Label id="Label1" runat="server"></asp:Label>
-			<asp:DropDownList id="ddlPreTime" runat="server" AutoPostBack="True"></asp:DropDownList>
-			<asp:DropDownList id="ddlIsManu" runat="server" AutoPostBack="True"></asp:DropDownList>
-			<asp:DropDownList id="ddlType" runat="server" AutoPostBack="True"></asp:DropDownList>
-			<asp:TextBox id="txtMaterID" runat="server" AutoPostBack="True"></asp:TextBox>
-			<asp:Label id="Label4" runat="server"></asp:Label>
-			<asp:Label id="Label3" runat="server"></asp:Label>
-			<asp:DropDownList id="ddlMaterID" runat="server" AutoPostBack="True"></asp:DropDownList>
-			<asp:Label id="Label2" runat="server"></asp:Label>
+			<TABLE id="Table1" cellSpacing="4" cellPadding="0" border="0" style="FONT-SIZE: 9pt; MARGIN: 8px">
+				<TR><TD noWrap align="right"><asp:Label id="Label1" runat="server">物料编号</asp:Label></TD>
+					<TD><asp:TextBox id="txtMaterID" runat="server" AutoPostBack="True" Width="130px" ToolTip="双击从列表选择"></asp:TextBox><br>
+						<asp:DropDownList id="ddlMaterID" runat="server" AutoPostBack="True" Visible="False" Width="130px"></asp:DropDownList></TD></TR>
+				<TR><TD noWrap align="right"><asp:Label id="Label2" runat="server">物料分类</asp:Label></TD>
+					<TD><asp:DropDownList id="ddlType" runat="server" AutoPostBack="True" Width="130px"></asp:DropDownList></TD></TR>
+				<TR><TD noWrap align="right"><asp:Label id="Label3" runat="server">购制</asp:Label></TD>
+					<TD><asp:DropDownList id="ddlIsManu" runat="server" AutoPostBack="True" Width="130px">
+							<asp:ListItem Value="" Selected="True">请选择</asp:ListItem>
+							<asp:ListItem Value="M">自制</asp:ListItem>
+							<asp:ListItem Value="W">委外</asp:ListItem>
+							<asp:ListItem Value="P">采购</asp:ListItem>
+							<asp:ListItem Value="C">成品</asp:ListItem>
+						</asp:DropDownList></TD></TR>
+				<TR><TD noWrap align="right"><asp:Label id="Label4" runat="server">上次MPS计算</asp:Label></TD>
+					<TD><asp:DropDownList id="ddlPreTime" runat="server" AutoPostBack="True" Width="130px"></asp:DropDownList></TD></TR>
+			</TABLE>
 		</form>
 	</body>
 </HTML>
