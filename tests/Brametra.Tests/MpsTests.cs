@@ -257,4 +257,28 @@ public class MpsTests
 			Assert.True(f.Status == 200 && !f.Html.Contains("Server Error") && !f.HasScript("没有得到物料编号"), name + ": " + f.Text);
 		}
 	}
+
+	[Fact]
+	public void Demand_query_lists_the_sales_orders_of_the_range_chosen_in_its_dialog()
+	{
+		string item = Code("MD"), a = Code("S"), b = Code("S"), c = Code("S");
+		var nos = new[] { a, b, c }.OrderBy(x => x, StringComparer.Ordinal).ToArray();
+		SeedItem(item, "MPS");
+		fx.Execute("UPDATE 物料档案_控制档案 SET 需求运算 = 'Y' WHERE 物料编号 = @n", ("@n", item));
+		foreach (var no in nos)
+			fx.Execute("INSERT INTO 计划管理_供需展开 (物料编号, 预测单号, 预测行号, 供需日期, 令单形态, 净需求量) VALUES (@n, @o, 1, @d, '1', 5)", ("@n", item), ("@o", no), ("@d", DateTime.Today.AddDays(10)));
+		var entry = Jobs.OpenEntry(fx.Login(), "MPS需求展开", "PlanManage/MpsCount/querydemand.aspx");
+		var opened = entry.Frame("frame01").Form().Toolbar("Toolbar1", "btnQuery");
+		Assert.True(opened.HasScript("querydemand04.aspx"), string.Join("\n", opened.Scripts));
+		var dialog = opened.Get("querydemand04.aspx").Frame("frame_dialog");
+		var f = dialog.Form();
+		f["txtStart"] = nos[0];
+		f["txtEnd"] = nos[1];
+		Assert.True(Jobs.Returned(f.Toolbar("Toolbar1", "btnConfirm")));
+		var list = entry.Frame("frame02").Form().Submit();
+		Assert.True(list.HasScript("querydemand03"));
+		Assert.Contains(nos[0], list.Text);
+		Assert.Contains(nos[1], list.Text);
+		Assert.DoesNotContain(nos[2], list.Text);
+	}
 }

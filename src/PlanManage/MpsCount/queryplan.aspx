@@ -8,7 +8,7 @@
 		<meta name="vs_defaultClientScript" content="JavaScript">
 		<meta name="vs_targetSchema" content="http://schemas.microsoft.com/intellisense/ie5">
 	</HEAD>
-	<frameset id="frame_outside" rows="30,60,*" frameSpacing="0" frameBorder="0" border="0">
+	<frameset id="frame_outside" rows="30,160,*" frameSpacing="0" frameBorder="0" border="0">
 		<frame id="frame01" name="frame01" src="queryplan01.aspx" frameBorder="0" noResize scrolling="no">
 		<frame id="frame02" name="frame02" src="queryplan02.aspx" frameBorder="0" noResize scrolling="no">
 		<frame id="frame03" name="frame03" src="queryplan03.aspx" frameBorder="0" scrolling="auto">
