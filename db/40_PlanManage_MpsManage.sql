@@ -99,3 +99,187 @@ BEGIN
 	ORDER BY b.物料编号
 END
 GO
+
+-- MPS需求展开计算 (MpsCount/countdemand): the page clears the planning tables, calls these procedures in
+-- one transaction to gather the supply (计划管理_预测供应) and demand (计划管理_预测需求) of the items
+-- planned by MPS (物料档案_控制档案.计划方法 'MPS', 需求运算 not 'N'), nets them item by item (class Mps)
+-- and saves the planned supply (令单形态 '4'), the demand and the pegging (计划管理_供需子表); then it calls
+-- the last three to tidy the tables and to turn the planned supply into plan lines (计划管理_供需主表).
+-- 令单形态 of a supply: '1' production order, '2' purchase order, '3' subcontract order, '4' planned by
+-- MPS; of a demand: '1' sales order, '6' forecast. Quantities are what is still open.
+
+-- pr_mps20100_mom10200: open reviewed production orders (已审订单 类型 M or C, not closed) as supply.
+CREATE PROCEDURE pr_mps20100_mom10200
+AS
+BEGIN
+	INSERT INTO 计划管理_预测供应 (物料编号, 供需日期, 优先级别, 预测单号, 行号, 审核单号, 审核行号, 低位代码, MPS件, 令单余量, 令单原量, 毛需求量, 净需求量, 预约数量, 令单形态)
+	SELECT o.物料编号, o.预完工日, 1, o.生产订单号, o.行号, o.生产订单号, o.行号, ISNULL(b.低位代码, 0), 'Y',
+		o.生产数量 - ISNULL(o.完工数量, 0), o.生产数量, 0, 0, 0, '1'
+	FROM 生产控制_已审订单 o
+		INNER JOIN 物料档案_控制档案 c ON o.物料编号 = c.物料编号
+		INNER JOIN 物料档案_基本档案 b ON o.物料编号 = b.物料编号
+	WHERE c.计划方法 = 'MPS' AND o.类型 IN ('M', 'C') AND ISNULL(o.状态, '') NOT IN ('0', '9')
+		AND o.生产数量 - ISNULL(o.完工数量, 0) > 0
+END
+GO
+
+-- pr_mps20100_pur10110: open purchase order lines (not the 'NA' lines MPS planned before) as supply.
+CREATE PROCEDURE pr_mps20100_pur10110
+AS
+BEGIN
+	INSERT INTO 计划管理_预测供应 (物料编号, 供需日期, 优先级别, 预测单号, 行号, 审核单号, 审核行号, 低位代码, MPS件, 令单余量, 令单原量, 毛需求量, 净需求量, 预约数量, 令单形态)
+	SELECT p.物料编号, p.预交日期, 1, p.采购订单号, p.采购订单行号, p.采购订单号, p.采购订单行号, ISNULL(b.低位代码, 0), 'Y',
+		p.数量 - ISNULL(p.到货数量, 0), p.数量, 0, 0, 0, '2'
+	FROM 采购进货_订单子表 p
+		INNER JOIN 物料档案_控制档案 c ON p.物料编号 = c.物料编号
+		INNER JOIN 物料档案_基本档案 b ON p.物料编号 = b.物料编号
+	WHERE c.计划方法 = 'MPS' AND ISNULL(p.状态, '') <> 'NA' AND p.数量 - ISNULL(p.到货数量, 0) > 0
+END
+GO
+
+-- pr_mps20100_sub10100: open subcontract orders (已审订单 类型 W) as supply.
+CREATE PROCEDURE pr_mps20100_sub10100
+AS
+BEGIN
+	INSERT INTO 计划管理_预测供应 (物料编号, 供需日期, 优先级别, 预测单号, 行号, 审核单号, 审核行号, 低位代码, MPS件, 令单余量, 令单原量, 毛需求量, 净需求量, 预约数量, 令单形态)
+	SELECT o.物料编号, o.预完工日, 1, o.生产订单号, o.行号, o.生产订单号, o.行号, ISNULL(b.低位代码, 0), 'Y',
+		o.生产数量 - ISNULL(o.完工数量, 0), o.生产数量, 0, 0, 0, '3'
+	FROM 生产控制_已审订单 o
+		INNER JOIN 物料档案_控制档案 c ON o.物料编号 = c.物料编号
+		INNER JOIN 物料档案_基本档案 b ON o.物料编号 = b.物料编号
+	WHERE c.计划方法 = 'MPS' AND o.类型 = 'W' AND ISNULL(o.状态, '') NOT IN ('0', '9')
+		AND o.生产数量 - ISNULL(o.完工数量, 0) > 0
+END
+GO
+
+-- pr_mps20100_ord20111: orders settled by the planning horizon: supply due after the cut-off date
+-- (@v_enddate) is left out of this run; @v_procdate is the day of the run.
+CREATE PROCEDURE pr_mps20100_ord20111
+	@v_enddate datetime,
+	@v_procdate datetime
+AS
+BEGIN
+	IF @v_enddate IS NOT NULL
+		DELETE FROM 计划管理_预测供应 WHERE 供需日期 > @v_enddate
+END
+GO
+
+-- pr_mps20100_mom10320: the confirmed MPS weeks (计划管理_主生产计划 状态 '2', MPS计划 > 0) from today on
+-- are supply the run keeps.
+CREATE PROCEDURE pr_mps20100_mom10320
+AS
+BEGIN
+	INSERT INTO 计划管理_预测供应 (物料编号, 供需日期, 优先级别, 预测单号, 行号, 审核单号, 审核行号, 低位代码, MPS件, 令单余量, 令单原量, 毛需求量, 净需求量, 预约数量, 令单形态, 备注)
+	SELECT m.物料编号, m.需求日期, 2, '', 0, '', 0, ISNULL(b.低位代码, 0), 'Y', m.MPS计划, m.MPS计划, 0, 0, 0, '1', 'MPS'
+	FROM 计划管理_主生产计划 m
+		INNER JOIN 物料档案_控制档案 c ON m.物料编号 = c.物料编号
+		INNER JOIN 物料档案_基本档案 b ON m.物料编号 = b.物料编号
+	WHERE c.计划方法 = 'MPS' AND m.状态 = '2' AND m.MPS计划 > 0 AND m.需求日期 >= CONVERT(datetime, CONVERT(char(10), GETDATE(), 120))
+END
+GO
+
+-- pr_mps20100_mps20100: the open sales order lines of the MPS items are their demand.
+CREATE PROCEDURE pr_mps20100_mps20100
+AS
+BEGIN
+	INSERT INTO 计划管理_预测需求 (物料编号, 供需日期, 优先级别, 令单形态, 预测单号, 预测行号, 审核单号, 审核行号, 低位代码, MPS件, 令单余量, 令单原量, 毛需求量, 净需求量, 分配数量, 预测来源)
+	SELECT s.物料编号, s.预发日期, 1, '1', s.销售订单号, s.行号, s.销售订单号, s.行号, ISNULL(b.低位代码, 0), 'Y',
+		s.数量 - ISNULL(s.累计发货数量, 0), s.数量, s.数量 - ISNULL(s.累计发货数量, 0), s.数量 - ISNULL(s.累计发货数量, 0), 0, '1'
+	FROM 销售订单_订单子表 s
+		INNER JOIN 物料档案_控制档案 c ON s.物料编号 = c.物料编号
+		INNER JOIN 物料档案_基本档案 b ON s.物料编号 = b.物料编号
+	WHERE c.计划方法 = 'MPS' AND ISNULL(c.需求运算, 'N') <> 'N' AND s.数量 - ISNULL(s.累计发货数量, 0) > 0
+END
+GO
+
+-- pr_mps20100_mps10220: the MPS forecast (计划管理_MPS预测) from @v_startdate to @v_enddate becomes demand
+-- ('6', its 预测编号 as 预测单号), and the expanded demand table 计划管理_供需展开 of the MPS items is
+-- made again from the demand. @v_version is the forecast version of the planning parameters.
+CREATE PROCEDURE pr_mps20100_mps10220
+	@v_version nvarchar(50),
+	@v_startdate datetime,
+	@v_enddate datetime
+AS
+BEGIN
+	INSERT INTO 计划管理_预测需求 (物料编号, 供需日期, 优先级别, 令单形态, 预测单号, 预测行号, 审核单号, 审核行号, 低位代码, MPS件, 令单余量, 令单原量, 毛需求量, 净需求量, 分配数量, 预测来源)
+	SELECT f.物料编号, f.需求日期, 3, '6', ISNULL(f.预测编号, ''), 0, '', 0, ISNULL(b.低位代码, 0), 'Y',
+		f.需求数量, f.需求数量, f.需求数量, f.需求数量, 0, '6'
+	FROM 计划管理_MPS预测 f
+		INNER JOIN 物料档案_控制档案 c ON f.物料编号 = c.物料编号
+		INNER JOIN 物料档案_基本档案 b ON f.物料编号 = b.物料编号
+	WHERE c.计划方法 = 'MPS' AND ISNULL(c.需求运算, 'N') <> 'N' AND f.需求数量 > 0
+		AND f.需求日期 >= @v_startdate AND (@v_enddate IS NULL OR f.需求日期 <= @v_enddate)
+
+	DELETE 计划管理_供需展开 FROM 计划管理_供需展开 p, 物料档案_控制档案 c
+	WHERE p.物料编号 = c.物料编号 AND c.计划方法 = 'MPS'
+
+	INSERT INTO 计划管理_供需展开 (物料编号, 预测单号, 预测行号, 供需日期, 令单形态, 令单余量, 令单原量, 审核单号, 审核行号, 优先级别, 净需求量, 低位代码)
+	SELECT d.物料编号, d.预测单号, d.预测行号, d.供需日期, d.令单形态, d.令单余量, d.令单原量, d.审核单号, d.审核行号, d.优先级别, d.净需求量, d.低位代码
+	FROM 计划管理_预测需求 d
+END
+GO
+
+-- pr_mps20100_inv10100: the items to plan, lowest level first, with what class Mps reads of each:
+-- quantities on hand and safety stock (物料档案_数量档案), order rules and lead time (物料档案_控制档案).
+CREATE PROCEDURE pr_mps20100_inv10100
+AS
+BEGIN
+	SELECT c.物料编号, ISNULL(b.低位代码, 0) AS 低位代码, 'Y' AS MPS件, ISNULL(c.MRP提前期, 0) AS MRP提前期,
+		'N' AS 令单合并, ISNULL(c.固定周期, 0) AS 供应期间, ISNULL(c.供需政策, 'LP') AS 供需政策, 'N' AS 切除尾数,
+		ISNULL(c.变动基数, 0) AS 变动基数, ISNULL(c.变动提前期, 0) AS 变动提前期, ISNULL(q.安全库存, 0) AS 安全库存,
+		ISNULL(c.最大订货量, 0) AS 最大订货量, ISNULL(c.最小订货量, 0) AS 最小订货量, ISNULL(q.现有数量, 0) AS 现有数量,
+		ISNULL(c.订货基数, 0) AS 订货基数
+	FROM 物料档案_控制档案 c
+		INNER JOIN 物料档案_基本档案 b ON c.物料编号 = b.物料编号
+		LEFT OUTER JOIN 物料档案_数量档案 q ON c.物料编号 = q.物料编号
+	WHERE c.计划方法 = 'MPS' AND ISNULL(c.需求运算, 'N') <> 'N'
+	ORDER BY ISNULL(b.低位代码, 0), c.物料编号
+END
+GO
+
+-- pr_mps20100_bom10101: the bills of the MPS items, valid today, for the run (产品结构_结构计算).
+CREATE PROCEDURE pr_mps20100_bom10101
+AS
+BEGIN
+	DELETE FROM 产品结构_结构计算
+	INSERT INTO 产品结构_结构计算 (父项编号, 子项编号, 产品配制, 使用数量, 生效日期, 失效日期, 结构批量)
+	SELECT s.父项编号, s.子项编号, s.产品配制, ISNULL(s.使用数量, s.构成数量), s.生效日期, s.失效日期, ISNULL(c.结构批量, 1)
+	FROM 产品结构_结构文件 s INNER JOIN 物料档案_控制档案 c ON s.父项编号 = c.物料编号
+	WHERE c.计划方法 = 'MPS'
+		AND (s.生效日期 IS NULL OR s.生效日期 <= GETDATE()) AND (s.失效日期 IS NULL OR s.失效日期 >= GETDATE())
+END
+GO
+
+-- pr_mps20100_mps20100_s / _d: after the run, supply and demand rows left with nothing open are removed.
+CREATE PROCEDURE pr_mps20100_mps20100_s
+AS
+BEGIN
+	DELETE FROM 计划管理_预测供应 WHERE ISNULL(令单余量, 0) <= 0
+END
+GO
+
+CREATE PROCEDURE pr_mps20100_mps20100_d
+AS
+BEGIN
+	DELETE FROM 计划管理_预测需求 WHERE ISNULL(令单余量, 0) <= 0 AND 令单形态 <> '9'
+END
+GO
+
+-- pr_mps20100_mrp20150: the supply the run planned ('4') becomes plan lines of 计划管理_供需主表, typed by how
+-- the item is got (购制): made (M, C) '0', subcontracted (W) '6', bought (P) '4'; to start the lead time
+-- (MRP提前期) before it is due; 预测单号/预测行号 name the demand the line covers (计划管理_供需子表).
+CREATE PROCEDURE pr_mps20100_mrp20150
+AS
+BEGIN
+	INSERT INTO 计划管理_供需主表 (预测单号, 预测行号, 物料编号, 类型, 审核单号, 审核行号, 优先级别, 供需日期, 建议计划量, 修改计划量, 预完工日, 预开工日, 低位代码, 计划员, 修改次数, 状态)
+	SELECT ISNULL(r.预测单号, s.预测单号), ISNULL(r.行号, s.行号), s.物料编号,
+		CASE b.购制 WHEN 'W' THEN '6' WHEN 'P' THEN '4' ELSE '0' END,
+		s.审核单号, s.审核行号, s.优先级别, s.供需日期, s.令单余量, s.令单余量, s.供需日期,
+		DATEADD(day, -ISNULL(c.MRP提前期, 0), s.供需日期), s.低位代码, b.计划员, 0, '0'
+	FROM 计划管理_预测供应 s
+		INNER JOIN 物料档案_控制档案 c ON s.物料编号 = c.物料编号
+		INNER JOIN 物料档案_基本档案 b ON s.物料编号 = b.物料编号
+		LEFT OUTER JOIN 计划管理_供需子表 r ON r.审核单号 = s.审核单号 AND r.审核行号 = s.审核行号 AND r.物料编号 = s.物料编号 AND r.供应类型 = '4'
+	WHERE s.令单形态 = '4' AND c.计划方法 = 'MPS' AND ISNULL(s.令单余量, 0) > 0
+END
+GO

@@ -281,4 +281,25 @@ public class MpsTests
 		Assert.Contains(nos[1], list.Text);
 		Assert.DoesNotContain(nos[2], list.Text);
 	}
+
+	[Fact]
+	public void Demand_explosion_turns_an_open_sales_order_of_an_mps_item_into_a_plan_line()
+	{
+		// the planning parameters (MpsParameter's job) and this year's working days
+		fx.Execute("IF NOT EXISTS (SELECT * FROM 计划管理_计划参数 WHERE 关键字 = '1') INSERT INTO 计划管理_计划参数 (关键字, 上次计划, 冻结天数, 截止天数, 截止日期, 预测版本, 编码) VALUES ('1', 0, 0, 365, @d, '1', '')", ("@d", DateTime.Today.AddYears(1)));
+		fx.Execute("IF NOT EXISTS (SELECT * FROM 计划管理_排程参数 WHERE 关键字 = '2') INSERT INTO 计划管理_排程参数 (关键字, 上次计划) VALUES ('2', 0)");
+		for (var d = DateTime.Today; d < DateTime.Today.AddDays(60); d = d.AddDays(1))
+			fx.Execute("IF NOT EXISTS (SELECT * FROM 基础信息_工厂日历 WHERE 公历日期 = @d) INSERT INTO 基础信息_工厂日历 (公历日期, 是否休息) VALUES (@d, 0)", ("@d", d));
+		string item = Code("ME"), order = Code("SO").Substring(0, 9);
+		SeedItem(item, "MPS");
+		fx.Execute("UPDATE 物料档案_控制档案 SET 需求运算 = 'Y' WHERE 物料编号 = @n", ("@n", item));
+		fx.Execute("INSERT INTO 销售订单_订单子表 (销售订单号, 行号, 物料编号, 数量, 累计发货数量, 预发日期) VALUES (@o, 1, @n, 30, 0, @d)", ("@o", order), ("@n", item), ("@d", DateTime.Today.AddDays(20)));
+
+		var page = Jobs.OpenEntry(fx.Login(), "MPS需求展开", "PlanManage/MpsCount/countdemand.aspx");
+		Assert.NotEqual("", page.Form()["txtEnd"]);
+		var done = page.Form().Toolbar("Toolbar1", "btnCalculate");
+		Assert.True(done.HasScript("展开完毕"), string.Join("\n", done.Scripts));
+		Assert.Equal(30m, fx.Scalar<decimal>("SELECT SUM(建议计划量) FROM 计划管理_供需主表 WHERE 物料编号 = @n", ("@n", item)));
+		Assert.Equal("0", fx.Scalar<string>("SELECT MAX(类型) FROM 计划管理_供需主表 WHERE 物料编号 = @n", ("@n", item)));
+	}
 }

@@ -3,7 +3,7 @@
 <!DOCTYPE HTML PUBLIC "-//W3C//DTD HTML 4.0 Transitional//EN" >
 <HTML>
 	<HEAD>
-		<title>countdemand01</title>
+		<title>MPS需求展开计算</title>
 		<meta name="GENERATOR" content="Microsoft Visual Studio .NET 7.1">
 		<meta name="CODE_LANGUAGE" content="C#">
 		<meta name="vs_defaultClientScript" content="JavaScript">
@@ -11,15 +11,22 @@
 	</HEAD>
 	<body leftMargin="0" topMargin="0" MS_POSITIONING="FlowLayout">
 		<form id="countdemand01" method="post" runat="server">
-			<asp:Label id="Label1" runat="server"></asp:Label>
-			<asp:Label id="Label2" runat="server"></asp:Label>
-			<asp:TextBox id="txtStart" runat="server"></asp:TextBox>
-			<asp:TextBox id="txtEnd" runat="server"></asp:TextBox>
 			<iewc:Toolbar id="Toolbar1" runat="server" Width="100%">
-				<iewc:ToolbarButton id="btnCalculate" Text="Calculate" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
-				<iewc:ToolbarButton id="btnExit" Text="退出" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
+				<iewc:ToolbarButton id="btnCalculate" Text="展开计算" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
+				<iewc:ToolbarSeparator></iewc:ToolbarSeparator>
 				<iewc:ToolbarButton id="btnHelp" Text="帮助" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
+				<iewc:ToolbarButton id="btnExit" Text="退出" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
 			</iewc:Toolbar>
+			<TABLE id="Table1" cellSpacing="4" cellPadding="0" border="0" style="FONT-SIZE: 9pt; MARGIN: 10px">
+				<TR>
+					<TD noWrap align="right"><asp:Label id="Label1" runat="server">计划起始日期</asp:Label></TD>
+					<TD><asp:TextBox id="txtStart" runat="server" ReadOnly="True" Width="150px"></asp:TextBox></TD>
+				</TR>
+				<TR>
+					<TD noWrap align="right"><asp:Label id="Label2" runat="server">计划截止日期</asp:Label></TD>
+					<TD><asp:TextBox id="txtEnd" runat="server" ReadOnly="True" Width="150px"></asp:TextBox></TD>
+				</TR>
+			</TABLE>
 		</form>
 	</body>
 </HTML>
