@@ -302,4 +302,38 @@ public class MpsTests
 		Assert.Equal(30m, fx.Scalar<decimal>("SELECT SUM(建议计划量) FROM 计划管理_供需主表 WHERE 物料编号 = @n", ("@n", item)));
 		Assert.Equal("0", fx.Scalar<string>("SELECT MAX(类型) FROM 计划管理_供需主表 WHERE 物料编号 = @n", ("@n", item)));
 	}
+
+	[Fact]
+	public void Plan_query_lists_the_sales_orders_with_plan_lines_in_the_range_chosen_in_its_dialog()
+	{
+		string item = Code("MQ");
+		var nos = new[] { Code("P"), Code("P"), Code("P") }.OrderBy(x => x, StringComparer.Ordinal).ToArray();
+		SeedItem(item, "MPS");
+		foreach (var no in nos)
+			fx.Execute("INSERT INTO 计划管理_供需主表 (预测单号, 预测行号, 物料编号, 类型, 建议计划量, 供需日期) VALUES (@o, 1, @n, '0', 8, @d)", ("@o", no), ("@n", item), ("@d", DateTime.Today.AddDays(10)));
+		var entry = Jobs.OpenEntry(fx.Login(), "MPS需求展开", "PlanManage/MpsCount/queryplan.aspx");
+		var opened = entry.Frame("frame01").Form().Toolbar("Toolbar1", "btnQuery");
+		Assert.True(opened.HasScript("queryplan04.aspx"), string.Join("\n", opened.Scripts));
+		var f = opened.Get("queryplan04.aspx").Frame("frame_dialog").Form();
+		f["TextBox1"] = nos[1];
+		f["TextBox2"] = nos[2];
+		Assert.True(Jobs.Returned(f.Toolbar("Toolbar1", "btnConfirm")));
+		var list = entry.Frame("frame02").Form().Submit();
+		Assert.DoesNotContain(nos[0], list.Text);
+		Assert.Contains(nos[1], list.Text);
+		Assert.Contains(nos[2], list.Text);
+	}
+
+	[Fact]
+	public void Print_demand_hands_the_order_range_to_the_preview()
+	{
+		var f = Jobs.OpenEntry(fx.Login(), "MPS需求展开", "PlanManage/MpsCount/printdemand.aspx").Frame("frame_main").Form();
+		f["txtStart"] = "SO-A";
+		f["txtEnd"] = "SO-K";
+		var preview = f.Toolbar("Toolbar1", "btnConfirm");
+		Assert.EndsWith("/CommonPage/Print/Default.htm", preview.Url.AbsolutePath);
+		var shown = preview.Frame("main").Text;
+		Assert.Contains("/brametra/PlanManage/MpsCount/CrystalReport1.rpt", shown);
+		Assert.Contains(" and ({计划管理_供需展开.预测单号}>='SO-A' and {计划管理_供需展开.预测单号}<='SO-K')", shown);
+	}
 }
