@@ -76,7 +76,8 @@ public class MpsTests
 		SeedItem(mrp, "MRP");
 		fx.Execute("INSERT INTO 计划管理_例外报告 (物料编号, 例外说明) VALUES (@n, N'供应晚于需求')", ("@n", odd));
 
-		var right = Jobs.OpenEntry(fx.Login(), "主生产计划", "PlanManage/MpsManage/mpsedit.aspx").Frame("edit_right");
+		var entry = Jobs.OpenEntry(fx.Login(), "主生产计划", "PlanManage/MpsManage/mpsedit.aspx");
+		var right = entry.Frame("edit_right");
 		Assert.Contains(odd, right.Text);
 		Assert.DoesNotContain(mps, right.Text);
 
@@ -84,6 +85,21 @@ public class MpsTests
 		Assert.Contains(odd, all.Text);
 		Assert.Contains(mps, all.Text);
 		Assert.DoesNotContain(mrp, all.Text);
+
+		// a picked item enables 工作单, which opens the item's MPS bill
+		var rf = all.Form();
+		rf["DataGridPro1_iMouseClickedRowIndex"] = Jobs.RowIndex(all, "物料编号", mps).ToString();
+		rf["DataGridPro1_bCtrl"] = "false";
+		rf["DataGridPro1_bShift"] = "false";
+		Assert.True(rf.Submit().HasScript("mpsedit_top"));
+		var bill = entry.Frame("edit_top").Form().Submit().Form().Toolbar("Toolbar1", "btnBill");
+		Assert.True(bill.HasScript("mpsbill.aspx"), string.Join("\n", bill.Scripts));
+		var frames = bill.Get("mpsbill.aspx");
+		foreach (var name in new[] { "bill_top", "bill_title", "bill_up", "bill_mid", "bill_down" })
+		{
+			var f = frames.Frame(name);
+			Assert.True(f.Status == 200 && !f.Html.Contains("Server Error") && !f.HasScript("没有得到物料编号"), name + ": " + f.Text);
+		}
 	}
 
 	[Fact]

@@ -2,7 +2,7 @@
 <!DOCTYPE HTML PUBLIC "-//W3C//DTD HTML 4.0 Transitional//EN" >
 <HTML>
 	<HEAD>
-		<title>mpsbill_down</title>
+		<title>MPS计划</title>
 		<meta name="GENERATOR" content="Microsoft Visual Studio .NET 7.1">
 		<meta name="CODE_LANGUAGE" content="C#">
 		<meta name="vs_defaultClientScript" content="JavaScript">
@@ -10,8 +10,44 @@
 	</HEAD>
 	<body leftMargin="0" topMargin="0" MS_POSITIONING="FlowLayout">
 		<form id="mpsbill_down" method="post" runat="server">
-			<asp:DataList id="dltData" runat="server"></asp:DataList>
-			<asp:DataList id="dltTitle" runat="server"></asp:DataList>
+			<TABLE cellSpacing="0" cellPadding="0" border="0" style="FONT-SIZE: 9pt">
+				<TR>
+					<TD vAlign="top">
+						<asp:DataList id="dltTitle" runat="server">
+							<ItemTemplate>
+								<TABLE cellSpacing="1" cellPadding="0" border="0" style="FONT-SIZE: 9pt">
+									<TR><TD noWrap height="22"><%# DataBinder.Eval(Container.DataItem, "Title1") %></TD></TR>
+									<TR><TD noWrap height="22"><%# DataBinder.Eval(Container.DataItem, "Title2") %></TD></TR>
+									<TR><TD noWrap height="22"><%# DataBinder.Eval(Container.DataItem, "Title3") %></TD></TR>
+									<TR><TD noWrap height="22"><%# DataBinder.Eval(Container.DataItem, "Title4") %></TD></TR>
+									<TR><TD noWrap height="22"><%# DataBinder.Eval(Container.DataItem, "Title5") %></TD></TR>
+									<TR><TD noWrap height="22"><%# DataBinder.Eval(Container.DataItem, "Title6") %></TD></TR>
+									<TR><TD noWrap height="22"><%# DataBinder.Eval(Container.DataItem, "Title7") %></TD></TR>
+									<TR><TD noWrap height="22"><%# DataBinder.Eval(Container.DataItem, "Title8") %></TD></TR>
+									<TR><TD noWrap height="22"><%# DataBinder.Eval(Container.DataItem, "Title9") %></TD></TR>
+								</TABLE>
+							</ItemTemplate>
+						</asp:DataList>
+					</TD>
+					<TD vAlign="top">
+						<asp:DataList id="dltData" runat="server" RepeatColumns="13" RepeatDirection="Horizontal">
+							<ItemTemplate>
+								<TABLE cellSpacing="1" cellPadding="0" border="0" style="FONT-SIZE: 9pt">
+									<TR><TD noWrap height="22"><asp:CheckBox id="chkOk" runat="server"></asp:CheckBox></TD></TR>
+									<TR><TD noWrap height="22"><asp:TextBox id="txtDate" runat="server" Width="120px" ReadOnly="True" Text='<%# DataBinder.Eval(Container.DataItem, "Date") %>'></asp:TextBox></TD></TR>
+									<TR><TD noWrap height="22"><asp:TextBox id="txtPre" runat="server" Width="70px" Text='<%# DataBinder.Eval(Container.DataItem, "Pre") %>'></asp:TextBox></TD></TR>
+									<TR><TD noWrap height="22"><asp:TextBox id="txtOrder" runat="server" Width="70px" Text='<%# DataBinder.Eval(Container.DataItem, "Order") %>'></asp:TextBox></TD></TR>
+									<TR><TD noWrap height="22"><asp:TextBox id="txtGross" runat="server" Width="70px" Text='<%# DataBinder.Eval(Container.DataItem, "Gross") %>'></asp:TextBox></TD></TR>
+									<TR><TD noWrap height="22"><asp:TextBox id="txtPlan" runat="server" Width="70px" Text='<%# DataBinder.Eval(Container.DataItem, "Plan") %>'></asp:TextBox></TD></TR>
+									<TR><TD noWrap height="22"><asp:TextBox id="txtAvailue" runat="server" Width="70px" Text='<%# DataBinder.Eval(Container.DataItem, "Availue") %>'></asp:TextBox></TD></TR>
+									<TR><TD noWrap height="22"><asp:TextBox id="txtMps" runat="server" Width="70px" Text='<%# DataBinder.Eval(Container.DataItem, "Mps") %>'></asp:TextBox></TD></TR>
+									<TR><TD noWrap height="22"><asp:TextBox id="txtPromise" runat="server" Width="70px" Text='<%# DataBinder.Eval(Container.DataItem, "Promise") %>'></asp:TextBox></TD></TR>
+								</TABLE>
+							</ItemTemplate>
+						</asp:DataList>
+					</TD>
+				</TR>
+			</TABLE>
 		</form>
 	</body>
 </HTML>

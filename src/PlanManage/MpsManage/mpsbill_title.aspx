@@ -10,7 +10,21 @@
 	</HEAD>
 	<body leftMargin="0" topMargin="0" MS_POSITIONING="FlowLayout">
 		<form id="mpsbill_title" method="post" runat="server">
-			<asp:DataList id="dltTitle" runat="server"></asp:DataList>
+			<asp:DataList id="dltTitle" runat="server" RepeatDirection="Horizontal">
+				<ItemTemplate>
+					<TABLE cellSpacing="1" cellPadding="0" border="0" style="FONT-SIZE: 9pt"><TR>
+						<TD noWrap><%# DataBinder.Eval(Container.DataItem, "Title1") %></TD>
+						<TD noWrap><%# DataBinder.Eval(Container.DataItem, "Title2") %></TD>
+						<TD noWrap><%# DataBinder.Eval(Container.DataItem, "Title3") %></TD>
+						<TD noWrap><%# DataBinder.Eval(Container.DataItem, "Title4") %></TD>
+						<TD noWrap><%# DataBinder.Eval(Container.DataItem, "Title5") %></TD>
+						<TD noWrap><%# DataBinder.Eval(Container.DataItem, "Title6") %></TD>
+						<TD noWrap><%# DataBinder.Eval(Container.DataItem, "Title7") %></TD>
+						<TD noWrap><%# DataBinder.Eval(Container.DataItem, "Title8") %></TD>
+						<TD noWrap><%# DataBinder.Eval(Container.DataItem, "Title9") %></TD>
+					</TR></TABLE>
+				</ItemTemplate>
+			</asp:DataList>
 		</form>
 	</body>
 </HTML>

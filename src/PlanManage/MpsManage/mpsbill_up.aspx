@@ -2,7 +2,7 @@
 <!DOCTYPE HTML PUBLIC "-//W3C//DTD HTML 4.0 Transitional//EN" >
 <HTML>
 	<HEAD>
-		<title>mpsbill_up</title>
+		<title>MPS参数</title>
 		<meta name="GENERATOR" content="Microsoft Visual Studio .NET 7.1">
 		<meta name="CODE_LANGUAGE" content="C#">
 		<meta name="vs_defaultClientScript" content="JavaScript">
@@ -10,27 +10,59 @@
 	</HEAD>
 	<body leftMargin="0" topMargin="0" MS_POSITIONING="FlowLayout">
 		<form id="mpsbill_up" method="post" runat="server">
-			<asp:CheckBox id="chkSafe" runat="server"></asp:CheckBox>
-			<asp:CheckBox id="chkSO" runat="server"></asp:CheckBox>
-			<asp:TextBox id="txtMax" runat="server"></asp:TextBox>
-			<asp:TextBox id="txtMin" runat="server"></asp:TextBox>
-			<asp:TextBox id="txtSafe" runat="server"></asp:TextBox>
-			<asp:TextBox id="txtBase" runat="server"></asp:TextBox>
-			<asp:TextBox id="txtPlan" runat="server"></asp:TextBox>
-			<asp:TextBox id="txtNeed" runat="server"></asp:TextBox>
-			<asp:TextBox id="txtPre" runat="server"></asp:TextBox>
-			<asp:DropDownList id="ddlUse" runat="server"></asp:DropDownList>
-			<asp:DropDownList id="ddlOver" runat="server"></asp:DropDownList>
-			<asp:TextBox id="TextBox1" runat="server"></asp:TextBox>
-			<asp:TextBox id="TextBox2" runat="server"></asp:TextBox>
-			<asp:TextBox id="TextBox3" runat="server"></asp:TextBox>
-			<asp:TextBox id="TextBox4" runat="server"></asp:TextBox>
-			<asp:TextBox id="TextBox5" runat="server"></asp:TextBox>
-			<asp:TextBox id="TextBox6" runat="server"></asp:TextBox>
-			<asp:TextBox id="TextBox7" runat="server"></asp:TextBox>
-			<asp:TextBox id="TextBox8" runat="server"></asp:TextBox>
-			<asp:TextBox id="TextBox10" runat="server"></asp:TextBox>
-			<asp:TextBox id="txtID" runat="server"></asp:TextBox>
+			<TABLE id="Table1" cellSpacing="2" cellPadding="0" border="0" style="FONT-SIZE: 9pt; MARGIN: 4px">
+				<TR>
+					<TD noWrap align="right"><asp:TextBox id="TextBox1" runat="server" ReadOnly="True" BorderStyle="None" Width="110px">物料编号</asp:TextBox></TD>
+					<TD noWrap><asp:TextBox id="txtID" runat="server" ReadOnly="True" Width="160px"></asp:TextBox></TD>
+				</TR>
+				<TR>
+					<TD noWrap align="right"><asp:TextBox id="TextBox2" runat="server" ReadOnly="True" BorderStyle="None" Width="110px">最大订货量</asp:TextBox></TD>
+					<TD noWrap><asp:TextBox id="txtMax" runat="server" Width="120px"></asp:TextBox></TD>
+				</TR>
+				<TR>
+					<TD noWrap align="right"><asp:TextBox id="TextBox3" runat="server" ReadOnly="True" BorderStyle="None" Width="110px">最小订货量</asp:TextBox></TD>
+					<TD noWrap><asp:TextBox id="txtMin" runat="server" Width="120px"></asp:TextBox></TD>
+				</TR>
+				<TR>
+					<TD noWrap align="right"><asp:TextBox id="TextBox4" runat="server" ReadOnly="True" BorderStyle="None" Width="110px">订货基数</asp:TextBox></TD>
+					<TD noWrap><asp:TextBox id="txtBase" runat="server" Width="120px"></asp:TextBox></TD>
+				</TR>
+				<TR>
+					<TD noWrap align="right"><asp:TextBox id="TextBox5" runat="server" ReadOnly="True" BorderStyle="None" Width="110px">MRP提前期(天)</asp:TextBox></TD>
+					<TD noWrap><asp:TextBox id="txtPre" runat="server" Width="120px"></asp:TextBox></TD>
+				</TR>
+				<TR>
+					<TD noWrap align="right"><asp:TextBox id="TextBox6" runat="server" ReadOnly="True" BorderStyle="None" Width="110px">需求时界(周)</asp:TextBox></TD>
+					<TD noWrap><asp:TextBox id="txtNeed" runat="server" Width="120px"></asp:TextBox></TD>
+				</TR>
+				<TR>
+					<TD noWrap align="right"><asp:TextBox id="TextBox7" runat="server" ReadOnly="True" BorderStyle="None" Width="110px">计划时界(周)</asp:TextBox></TD>
+					<TD noWrap><asp:TextBox id="txtPlan" runat="server" Width="120px"></asp:TextBox></TD>
+				</TR>
+				<TR>
+					<TD noWrap align="right"><asp:TextBox id="TextBox8" runat="server" ReadOnly="True" BorderStyle="None" Width="110px">安全库存</asp:TextBox></TD>
+					<TD noWrap><asp:TextBox id="txtSafe" runat="server" Width="120px"></asp:TextBox></TD>
+				</TR>
+				<TR>
+					<TD noWrap align="right">消耗算法</TD>
+					<TD noWrap><asp:DropDownList id="ddlUse" runat="server" Width="120px">
+							<asp:ListItem Value="取最大值">取最大值</asp:ListItem>
+							<asp:ListItem Value="反推法">反推法</asp:ListItem>
+							<asp:ListItem Value="反推前查">反推前查</asp:ListItem>
+						</asp:DropDownList></TD>
+				</TR>
+				<TR>
+					<TD noWrap align="right"><asp:TextBox id="TextBox10" runat="server" ReadOnly="True" BorderStyle="None" Width="110px">超过时界算法</asp:TextBox></TD>
+					<TD noWrap><asp:DropDownList id="ddlOver" runat="server" Width="120px">
+							<asp:ListItem Value="取预测值">取预测值</asp:ListItem>
+							<asp:ListItem Value="与消耗算法相同">与消耗算法相同</asp:ListItem>
+						</asp:DropDownList></TD>
+				</TR>
+				<TR>
+					<TD noWrap align="right"></TD>
+					<TD noWrap><asp:CheckBox id="chkSafe" runat="server" Text="考虑安全库存"></asp:CheckBox>&nbsp;<asp:CheckBox id="chkSO" runat="server" Text="车间订单消耗"></asp:CheckBox></TD>
+				</TR>
+			</TABLE>
 		</form>
 	</body>
 </HTML>
