@@ -1,0 +1,44 @@
+<%@ Page language="c#" Codebehind="printmanufacturer.2.aspx.cs" AutoEventWireup="false" Inherits="brametra.Quality.Report.printmanufacturer01" %>
+<%@ Register TagPrefix="iewc" Namespace="Microsoft.Web.UI.WebControls" Assembly="Microsoft.Web.UI.WebControls" %>
+<!DOCTYPE HTML PUBLIC "-//W3C//DTD HTML 4.0 Transitional//EN" >
+<HTML>
+	<HEAD>
+		<title>printmanufacturer01</title>
+		<meta name="GENERATOR" content="Microsoft Visual Studio .NET 7.1">
+		<meta name="CODE_LANGUAGE" content="C#">
+		<meta name="vs_defaultClientScript" content="JavaScript">
+		<meta name="vs_targetSchema" content="http://schemas.microsoft.com/intellisense/ie5">
+	</HEAD>
+	<body leftMargin="0" topMargin="0" MS_POSITIONING="FlowLayout">
+		<form id="printmanufacturer01" method="post" runat="server">
+			<asp:Label id="Label1" runat="server"></asp:Label>
+			<asp:RadioButtonList id="rdlType" runat="server"></asp:RadioButtonList>
+			<asp:Label id="Label4" runat="server"></asp:Label>
+			<asp:Label id="Label5" runat="server"></asp:Label>
+			<asp:TextBox id="txtStartDate" runat="server"></asp:TextBox>
+			<asp:TextBox id="txtEndDate" runat="server"></asp:TextBox>
+			<asp:Label id="Label6" runat="server"></asp:Label>
+			<asp:Label id="Label7" runat="server"></asp:Label>
+			<asp:TextBox id="txtEndPart" runat="server"></asp:TextBox>
+			<asp:TextBox id="txtStartPart" runat="server"></asp:TextBox>
+			<asp:TextBox id="txtEndVendor" runat="server"></asp:TextBox>
+			<asp:Label id="Label8" runat="server"></asp:Label>
+			<asp:TextBox id="txtStartVendor" runat="server"></asp:TextBox>
+			<asp:Label id="Label9" runat="server"></asp:Label>
+			<asp:Label id="Label11" runat="server"></asp:Label>
+			<asp:Label id="Label12" runat="server"></asp:Label>
+			<asp:TextBox id="txtStartIqcno" runat="server"></asp:TextBox>
+			<asp:TextBox id="txtEndIqcno" runat="server"></asp:TextBox>
+			<asp:Label id="Label13" runat="server"></asp:Label>
+			<asp:Label id="Label14" runat="server"></asp:Label>
+			<asp:TextBox id="txtStartSeq" runat="server"></asp:TextBox>
+			<iewc:Toolbar id="Toolbar1" runat="server" Width="100%">
+				<iewc:ToolbarButton id="btnPrint" Text="打印" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
+				<iewc:ToolbarButton id="btnHelp" Text="帮助" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
+				<iewc:ToolbarButton id="btnExit" Text="退出" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
+			</iewc:Toolbar>
+			<input type="hidden" id="Hidden1" name="Hidden1" runat="server">
+			<asp:TextBox id="txtEndSeq" runat="server"></asp:TextBox>
+		</form>
+	</body>
+</HTML>

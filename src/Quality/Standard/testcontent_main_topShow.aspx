@@ -1,0 +1,21 @@
+<%@ Page language="c#" Codebehind="testcontent_main_topshow.aspx.cs" AutoEventWireup="false" Inherits="brametra.Quality.Standard.testcontent_main_topshow" %>
+<!DOCTYPE HTML PUBLIC "-//W3C//DTD HTML 4.0 Transitional//EN" >
+<HTML>
+	<HEAD>
+		<title>testcontent_main_topshow</title>
+		<meta name="GENERATOR" content="Microsoft Visual Studio .NET 7.1">
+		<meta name="CODE_LANGUAGE" content="C#">
+		<meta name="vs_defaultClientScript" content="JavaScript">
+		<meta name="vs_targetSchema" content="http://schemas.microsoft.com/intellisense/ie5">
+	</HEAD>
+	<body leftMargin="0" topMargin="0" MS_POSITIONING="FlowLayout">
+		<form id="testcontent_main_topshow" method="post" runat="server">
+			<asp:Label id="Label1" runat="server"></asp:Label>
+			<asp:Label id="Label2" runat="server"></asp:Label>
+			<asp:Label id="Label3" runat="server"></asp:Label>
+			<asp:TextBox id="txtContentNumber" runat="server"></asp:TextBox>
+			<asp:TextBox id="txtDescription" runat="server"></asp:TextBox>
+			<asp:TextBox id="txtCopiedContentNumber" runat="server"></asp:TextBox>
+		</form>
+	</body>
+</HTML>

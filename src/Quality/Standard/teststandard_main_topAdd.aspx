@@ -1,0 +1,21 @@
+<%@ Page language="c#" Codebehind="teststandard_main_topAdd.aspx.cs" AutoEventWireup="false" Inherits="brametra.Quality.Standard.teststandard_main_topAdd" %>
+<!DOCTYPE HTML PUBLIC "-//W3C//DTD HTML 4.0 Transitional//EN" >
+<HTML>
+	<HEAD>
+		<title>teststandard_main_topAdd</title>
+		<meta name="GENERATOR" content="Microsoft Visual Studio .NET 7.1">
+		<meta name="CODE_LANGUAGE" content="C#">
+		<meta name="vs_defaultClientScript" content="JavaScript">
+		<meta name="vs_targetSchema" content="http://schemas.microsoft.com/intellisense/ie5">
+	</HEAD>
+	<body leftMargin="0" topMargin="0" MS_POSITIONING="FlowLayout">
+		<form id="teststandard_main_topAdd" method="post" runat="server">
+			<asp:Label id="Label1" runat="server"></asp:Label>
+			<asp:Label id="Label2" runat="server"></asp:Label>
+			<asp:Label id="Label3" runat="server"></asp:Label>
+			<asp:TextBox id="txtTestLevelNumber" runat="server" AutoPostBack="True"></asp:TextBox>
+			<asp:TextBox id="txtDescription" runat="server"></asp:TextBox>
+			<asp:TextBox id="txtACQualityLevel" runat="server" AutoPostBack="True"></asp:TextBox>
+		</form>
+	</body>
+</HTML>
