@@ -21,7 +21,7 @@ CREATE TABLE [质量检验_厂商排名] (
 GO
 
 -- pr_printranking01: rank by lot acceptance (合格批数 / 检验批数, a lot counts as accepted when its
--- 判定结果 is 合格 or 允收).
+-- 判定结果 is OK or SA (特采)).
 CREATE PROCEDURE pr_printranking01
 	@startno char(9), @endno char(9), @startseq int, @endseq int,
 	@startiqcdate datetime, @endiqcdate datetime,
@@ -30,9 +30,9 @@ AS
 BEGIN
 	DELETE FROM 质量检验_厂商排名 WHERE 排名方式 = '01'
 	INSERT INTO 质量检验_厂商排名 (排名方式, 厂商类别, 厂商编号, 检验批数, 合格批数, 到货数量, 合格数量, 不合格数量, 退货数量, 排名值)
-	SELECT '01', @vensub, 厂商编号, COUNT(*), SUM(CASE WHEN 判定结果 IN ('合格', '允收') THEN 1 ELSE 0 END),
+	SELECT '01', @vensub, 厂商编号, COUNT(*), SUM(CASE WHEN 判定结果 IN ('OK', 'SA') THEN 1 ELSE 0 END),
 		SUM(ISNULL(到货数量, 0)), SUM(ISNULL(合格数量, 0)), SUM(ISNULL(不合格数量, 0)), SUM(ISNULL(退货数量, 0)),
-		SUM(CASE WHEN 判定结果 IN ('合格', '允收') THEN 1.0 ELSE 0 END) / COUNT(*)
+		SUM(CASE WHEN 判定结果 IN ('OK', 'SA') THEN 1.0 ELSE 0 END) / COUNT(*)
 	FROM 质量检验_检验主表
 	WHERE 厂商类别 = @vensub AND 检验日期 >= @startiqcdate AND 检验日期 <= @endiqcdate
 		AND ((检验单号 > @startno) OR (检验单号 = @startno AND 行号 >= @startseq))
@@ -52,7 +52,7 @@ AS
 BEGIN
 	DELETE FROM 质量检验_厂商排名 WHERE 排名方式 = '02'
 	INSERT INTO 质量检验_厂商排名 (排名方式, 厂商类别, 厂商编号, 检验批数, 合格批数, 到货数量, 合格数量, 不合格数量, 退货数量, 排名值)
-	SELECT '02', @vensub, 厂商编号, COUNT(*), SUM(CASE WHEN 判定结果 IN ('合格', '允收') THEN 1 ELSE 0 END),
+	SELECT '02', @vensub, 厂商编号, COUNT(*), SUM(CASE WHEN 判定结果 IN ('OK', 'SA') THEN 1 ELSE 0 END),
 		SUM(ISNULL(到货数量, 0)), SUM(ISNULL(合格数量, 0)), SUM(ISNULL(不合格数量, 0)), SUM(ISNULL(退货数量, 0)),
 		CASE WHEN SUM(ISNULL(到货数量, 0)) = 0 THEN 0 ELSE SUM(ISNULL(合格数量, 0)) / SUM(ISNULL(到货数量, 0)) END
 	FROM 质量检验_检验主表
@@ -74,7 +74,7 @@ AS
 BEGIN
 	DELETE FROM 质量检验_厂商排名 WHERE 排名方式 = '03'
 	INSERT INTO 质量检验_厂商排名 (排名方式, 厂商类别, 厂商编号, 检验批数, 合格批数, 到货数量, 合格数量, 不合格数量, 退货数量, 排名值)
-	SELECT '03', @vensub, 厂商编号, COUNT(*), SUM(CASE WHEN 判定结果 IN ('合格', '允收') THEN 1 ELSE 0 END),
+	SELECT '03', @vensub, 厂商编号, COUNT(*), SUM(CASE WHEN 判定结果 IN ('OK', 'SA') THEN 1 ELSE 0 END),
 		SUM(ISNULL(到货数量, 0)), SUM(ISNULL(合格数量, 0)), SUM(ISNULL(不合格数量, 0)), SUM(ISNULL(退货数量, 0)),
 		SUM(ISNULL(不合格数量, 0))
 	FROM 质量检验_检验主表
@@ -96,7 +96,7 @@ AS
 BEGIN
 	DELETE FROM 质量检验_厂商排名 WHERE 排名方式 = '04'
 	INSERT INTO 质量检验_厂商排名 (排名方式, 厂商类别, 厂商编号, 检验批数, 合格批数, 到货数量, 合格数量, 不合格数量, 退货数量, 排名值)
-	SELECT '04', @vensub, 厂商编号, COUNT(*), SUM(CASE WHEN 判定结果 IN ('合格', '允收') THEN 1 ELSE 0 END),
+	SELECT '04', @vensub, 厂商编号, COUNT(*), SUM(CASE WHEN 判定结果 IN ('OK', 'SA') THEN 1 ELSE 0 END),
 		SUM(ISNULL(到货数量, 0)), SUM(ISNULL(合格数量, 0)), SUM(ISNULL(不合格数量, 0)), SUM(ISNULL(退货数量, 0)),
 		SUM(ISNULL(退货数量, 0))
 	FROM 质量检验_检验主表

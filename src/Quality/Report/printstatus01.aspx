@@ -3,26 +3,41 @@
 <!DOCTYPE HTML PUBLIC "-//W3C//DTD HTML 4.0 Transitional//EN" >
 <HTML>
 	<HEAD>
-		<title>printstatus01</title>
+		<title>打印检验状况</title>
 		<meta name="GENERATOR" content="Microsoft Visual Studio .NET 7.1">
 		<meta name="CODE_LANGUAGE" content="C#">
 		<meta name="vs_defaultClientScript" content="JavaScript">
 		<meta name="vs_targetSchema" content="http://schemas.microsoft.com/intellisense/ie5">
+		<script language="javascript">
+			// 双击文本框：记下双击的文本框，提交本页，由服务器打开选择对话框
+			function txtDblClick(oText)
+			{
+				document.getElementById("Hidden1").value=oText.id;
+				document.forms["printstatus01"].submit();
+			}
+		</script>
 	</HEAD>
 	<body leftMargin="0" topMargin="0" MS_POSITIONING="FlowLayout">
 		<form id="printstatus01" method="post" runat="server">
-			<asp:Label id="Label1" runat="server"></asp:Label>
-			<asp:Label id="Label2" runat="server"></asp:Label>
-			<asp:TextBox id="txtStartDate" runat="server"></asp:TextBox>
-			<asp:TextBox id="txtEndDate" runat="server"></asp:TextBox>
 			<iewc:Toolbar id="Toolbar1" runat="server" Width="100%">
 				<iewc:ToolbarButton id="btnPrint" Text="打印" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
+				<iewc:ToolbarSeparator></iewc:ToolbarSeparator>
 				<iewc:ToolbarButton id="btnHelp" Text="帮助" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
 				<iewc:ToolbarButton id="btnExit" Text="退出" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
 			</iewc:Toolbar>
-			<asp:Label id="Label3" runat="server"></asp:Label>
-			<asp:CheckBoxList id="CheckBoxList1" runat="server"></asp:CheckBoxList>
-			<input type="hidden" id="Hidden1" name="Hidden1" runat="server">
+			<TABLE id="Table1" cellSpacing="4" cellPadding="0" border="0" style="FONT-SIZE: 9pt; MARGIN: 10px">
+				<TR>
+					<TD noWrap align="right"><asp:Label id="Label1" runat="server">起始收料日期</asp:Label></TD>
+					<TD noWrap><asp:TextBox id="txtStartDate" runat="server" Width="120px" ToolTip="双击选择日期"></asp:TextBox></TD>
+					<TD noWrap align="right"><asp:Label id="Label2" runat="server">截止收料日期</asp:Label></TD>
+					<TD noWrap><asp:TextBox id="txtEndDate" runat="server" Width="120px" ToolTip="双击选择日期"></asp:TextBox></TD>
+				</TR>
+				<TR>
+					<TD noWrap align="right"><asp:Label id="Label3" runat="server">收料类型</asp:Label></TD>
+					<TD noWrap><asp:CheckBoxList id="CheckBoxList1" runat="server" RepeatDirection="Horizontal"><asp:ListItem Value="6101">采购收料</asp:ListItem><asp:ListItem Value="7301">外协收料</asp:ListItem></asp:CheckBoxList></TD>
+				</TR>
+			</TABLE>
+			<INPUT id="Hidden1" type="hidden" name="Hidden1" runat="server">
 		</form>
 	</body>
 </HTML>
