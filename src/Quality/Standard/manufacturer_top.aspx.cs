@@ -185,7 +185,7 @@ namespace brametra.Quality.Standard
 			}
 			else if(sender.ToString() == "ToolbarButton - btnHelp")
 			{
-				if(File.Exists(Server.MapPath("\\brametra") + "\\help\\Quality\\Standard\\manufacturer.htm") == true)
+				if(File.Exists(Server.MapPath(Request.ApplicationPath) + "\\help\\Quality\\Standard\\manufacturer.htm") == true)
 				{
 					JSUtil.OpenIEWindowRight(this,"../../help/Quality/Standard/manufacturer.htm",250);
 				}

@@ -191,7 +191,7 @@ namespace brametra.Quality.Standard
 			}
 			else if(sender.ToString()=="ToolbarButton - btnHelp")
 			{
-				if( System.IO.File.Exists(Server.MapPath("\\brametra") + "\\help\\Quality\\Standard\\materielcontent.htm"))
+				if( System.IO.File.Exists(Server.MapPath(Request.ApplicationPath) + "\\help\\Quality\\Standard\\materielcontent.htm"))
 				{
 					JSUtil.OpenIEWindowRight(this,"../../help/Quality/Standard/materielcontent.htm",250);
 				}

@@ -190,7 +190,7 @@ namespace brametra.Quality.Standard
 			
 			if (sender.ToString()=="ToolbarButton - btnHelp" )
 			{
-				if (System.IO.File.Exists(Server.MapPath("\\brametra")+ "\\help\\Quality\\Standard\\testcontent.htm"))
+				if (System.IO.File.Exists(Server.MapPath(Request.ApplicationPath)+ "\\help\\Quality\\Standard\\testcontent.htm"))
 				{
 					JSUtil.OpenIEWindowRight(this,"../../help/Quality/Standard/testcontent.htm",250);
 				}

@@ -192,7 +192,7 @@ namespace brametra.Quality.Standard {
 				}
 			}
 			if(sender.ToString() == "ToolbarButton - btnHelp") {
-				if(File.Exists(Server.MapPath(@"\brametra") + @"\help\Quality\Standard\teststandard.htm"))
+				if(File.Exists(Server.MapPath(Request.ApplicationPath) + @"\help\Quality\Standard\teststandard.htm"))
 				{JSUtil.OpenIEWindowRight(this,@"../../help/Quality/Standard/teststandard.htm",250);}
 				else if(DBUtil.IsHelpExists("Quality/Standard/teststandard.aspx"))
 				{JSUtil.OpenIEWindowRight(this,Request.ApplicationPath + @"/CommonPage/Help.aspx?FileName=Quality/Standard/teststandard.aspx",250);}
