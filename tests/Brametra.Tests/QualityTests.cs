@@ -134,6 +134,103 @@ public class QualityTests
 
 	// ---------------------------------------------------------------- the standard jobs
 
+	const string Std = "Quality/Standard/";
+
+	/// <summary>检验内容维护 with its four frames: 增加 loads the add pages into frame_main_top/down; 增行 and 保存
+	/// submit them (the top page's events go through Session["Event"]).</summary>
+	sealed class Content
+	{
+		public Page Top, Left, MainTop, MainDown;
+	}
+
+	Content OpenContent(Browser b)
+	{
+		var e = Jobs.OpenEntry(b, "质量标准", Std + "testcontent.aspx");
+		return new Content { Top = e.Frame("frame_top"), Left = e.Frame("frame_left"), MainTop = e.Frame("frame_main_top"), MainDown = e.Frame("frame_main_down") };
+	}
+
+	static Page AddContent(Content c, string number, params string[] items)
+	{
+		var r = c.Top.Form().Toolbar("Toolbar1", "btnAdd");
+		Assert.True(r.HasScript("testcontent_main_topAdd.aspx") && r.HasScript("testcontent_main_downAdd.aspx"), string.Join("\n", r.Scripts));
+		c.Top = r;
+		c.MainTop = r.Get("testcontent_main_topAdd.aspx");
+		c.MainDown = r.Get("testcontent_main_downAdd.aspx");
+		for (int i = 0; i < items.Length; i++)
+		{
+			if (i > 0)
+			{
+				c.Top = c.Top.Form().Toolbar("ToolbarAdd", "btnAddAddRow");
+				Assert.True(c.Top.HasScript("testcontent_main_downAdd"), string.Join("\n", c.Top.Scripts));
+				c.MainDown = c.MainDown.Form().Submit();
+			}
+			var d = c.MainDown.Form();
+			d["Name" + i + "Row1"] = items[i];
+			c.MainDown = d.Submit();
+		}
+		c.Top = c.Top.Form().Toolbar("ToolbarAdd", "btnAddSave");
+		var t = c.MainTop.Form();
+		t["txtContentNumber"] = number;
+		t["txtDescription"] = "来料检验内容";
+		var top = t.Submit();
+		if (!top.HasScript("testcontent_main_downAdd"))
+			return top;                                  // refused: the top frame is submitted with AddSaveMiss
+		return c.MainDown.Form().Submit();
+	}
+
+	[Fact]
+	public void Content_codes_are_added_with_their_items_listed_and_deleted_from_the_menu()
+	{
+		string a = Key("C"), z = Key("C");
+		var c = OpenContent(fx.Login());
+		var saved = AddContent(c, a, "尺寸", "外观");
+		Assert.Empty(saved.Alerts);
+		Assert.True(saved.HasScript("testcontent_main_downShow.aspx?strNumber=" + a), string.Join("\n", saved.Scripts));
+		Assert.Equal("来料检验内容", fx.Scalar<string>("SELECT 说明 FROM 质量检验_检验内容 WHERE 检验内容编号 = @k", ("@k", a)));
+		Assert.Equal(2, fx.Scalar<int>("SELECT COUNT(*) FROM 质量检验_内容主表 WHERE 检验内容编号 = @k", ("@k", a)));
+		Assert.Equal("外观", fx.Scalar<string>("SELECT 说明 FROM 质量检验_内容主表 WHERE 检验内容编号 = @k AND 行号 = 2", ("@k", a)));
+		Assert.Empty(AddContent(OpenContent(fx.Login()), z, "硬度").Alerts);
+
+		// the shown items of the first one
+		var show = saved.Get("testcontent_main_downShow.aspx?strNumber=" + a);
+		Assert.Contains("尺寸", show.Text);
+
+		// delete the first: pick it on the left, 删除, confirm
+		var b = fx.Login();
+		var again = OpenContent(b);
+		var q = again.Top.Form().Toolbar("Toolbar1", "btnQuery");     // 查询 fills the list on the left
+		Assert.True(q.HasScript("testcontent_left"), string.Join("\n", q.Scripts));
+		again.Left = again.Left.Form().Submit();
+		Assert.Contains(z, again.Left.Text);
+		var lf = again.Left.Form();
+		int row = Jobs.RowIndex(again.Left, "检验内容编号", a);
+		Assert.True(row >= 0, again.Left.Text);
+		lf["DataGridPro1_iMouseClickedRowIndex"] = row.ToString();
+		lf["DataGridPro1_bCtrl"] = "false";
+		lf["DataGridPro1_bShift"] = "false";
+		var picked = lf.Submit();
+		Assert.True(picked.HasScript("testcontent_top.aspx?SelectionNumber=" + a), string.Join("\n", picked.Scripts));
+		var top = b.Post(new Uri(again.Top.Url, "testcontent_top.aspx?SelectionNumber=" + a), again.Top.Form().Fields);
+		var job = new Job { Top = top, Main = again.Left };
+		Jobs.ConfirmDelete(job, "testcontent_top");
+		Assert.Equal(0, fx.Scalar<int>("SELECT COUNT(*) FROM 质量检验_检验内容 WHERE 检验内容编号 = @k", ("@k", a)));
+		Assert.Equal(0, fx.Scalar<int>("SELECT COUNT(*) FROM 质量检验_内容主表 WHERE 检验内容编号 = @k", ("@k", a)));
+		Assert.Equal(1, fx.Scalar<int>("SELECT COUNT(*) FROM 质量检验_检验内容 WHERE 检验内容编号 = @k", ("@k", z)));
+	}
+
+	[Fact]
+	public void A_content_code_twice_or_without_items_is_refused()
+	{
+		string a = Key("D");
+		Assert.Empty(AddContent(OpenContent(fx.Login()), a, "尺寸").Alerts);
+		var twice = AddContent(OpenContent(fx.Login()), a, "外观");
+		Assert.Contains("此检验内容编号已存在！", twice.Alerts);
+		var empty = AddContent(OpenContent(fx.Login()), Key("D"), "");
+		Assert.Contains("明细列表不能为空，请输入！", empty.Alerts);
+		Assert.Equal(1, fx.Scalar<int>("SELECT COUNT(*) FROM 质量检验_内容主表 WHERE 检验内容编号 = @k", ("@k", a)));
+	}
+
+
 	[Theory]
 	[InlineData("testcontent.aspx")]
 	[InlineData("teststandard.aspx")]
