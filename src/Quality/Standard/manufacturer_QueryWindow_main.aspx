@@ -3,7 +3,7 @@
 <!DOCTYPE HTML PUBLIC "-//W3C//DTD HTML 4.0 Transitional//EN" >
 <HTML>
 	<HEAD>
-		<title>manufacturer_QueryWindow_main</title>
+		<title>厂商检验</title>
 		<meta name="GENERATOR" content="Microsoft Visual Studio .NET 7.1">
 		<meta name="CODE_LANGUAGE" content="C#">
 		<meta name="vs_defaultClientScript" content="JavaScript">
@@ -27,16 +27,24 @@
 	</HEAD>
 	<body leftMargin="0" topMargin="0" MS_POSITIONING="FlowLayout">
 		<form id="manufacturer_QueryWindow_main" method="post" runat="server">
-			<asp:Label id="Label1" runat="server"></asp:Label>
-			<asp:Label id="Label2" runat="server"></asp:Label>
-			<asp:TextBox id="txtStartManufacturer" runat="server"></asp:TextBox>
-			<asp:TextBox id="txtEndManufacturer" runat="server"></asp:TextBox>
-			<asp:RadioButtonList id="RadioButtonList1" runat="server"></asp:RadioButtonList>
 			<iewc:Toolbar id="Toolbar1" runat="server" Width="100%">
 				<iewc:ToolbarButton id="btnCancel" Text="取消" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
 				<iewc:ToolbarButton id="btnOK" Text="确定" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
 			</iewc:Toolbar>
-			<asp:Label id="Label3" runat="server"></asp:Label>
+			<TABLE id="Table1" cellSpacing="4" cellPadding="0" border="0" style="FONT-SIZE: 9pt; MARGIN: 6px">
+				<TR>
+					<TD noWrap align="right"><asp:Label id="Label3" runat="server">厂商类别</asp:Label></TD>
+					<TD><asp:RadioButtonList id="RadioButtonList1" runat="server" RepeatDirection="Horizontal"><asp:ListItem Value="V" Selected="True">供应商</asp:ListItem><asp:ListItem Value="S">外协厂</asp:ListItem></asp:RadioButtonList></TD>
+				</TR>
+				<TR>
+					<TD noWrap align="right"><asp:Label id="Label1" runat="server">起始厂商编号</asp:Label></TD>
+					<TD><asp:TextBox id="txtStartManufacturer" runat="server"></asp:TextBox></TD>
+				</TR>
+				<TR>
+					<TD noWrap align="right"><asp:Label id="Label2" runat="server">截止厂商编号</asp:Label></TD>
+					<TD><asp:TextBox id="txtEndManufacturer" runat="server"></asp:TextBox></TD>
+				</TR>
+			</TABLE>
 		</form>
 	</body>
 </HTML>

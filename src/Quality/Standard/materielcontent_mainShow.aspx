@@ -2,7 +2,7 @@
 <!DOCTYPE HTML PUBLIC "-//W3C//DTD HTML 4.0 Transitional//EN" >
 <HTML>
 	<HEAD>
-		<title>materielcontent_mainShow</title>
+		<title>物料检验内容</title>
 		<meta name="GENERATOR" content="Microsoft Visual Studio .NET 7.1">
 		<meta name="CODE_LANGUAGE" content="C#">
 		<meta name="vs_defaultClientScript" content="JavaScript">
@@ -10,23 +10,44 @@
 	</HEAD>
 	<body leftMargin="0" topMargin="0" MS_POSITIONING="FlowLayout">
 		<form id="materielcontent_mainShow" method="post" runat="server">
-			<asp:Label id="Label1" runat="server"></asp:Label>
-			<asp:Label id="Label2" runat="server"></asp:Label>
-			<asp:Label id="Label3" runat="server"></asp:Label>
-			<asp:Label id="Label4" runat="server"></asp:Label>
-			<asp:Label id="Label5" runat="server"></asp:Label>
-			<asp:Label id="Label6" runat="server"></asp:Label>
-			<asp:Label id="Label7" runat="server"></asp:Label>
-			<asp:CheckBox id="IsTest" runat="server"></asp:CheckBox>
-			<asp:TextBox id="txtContentNumber" runat="server"></asp:TextBox>
-			<asp:TextBox id="txtDescription1" runat="server"></asp:TextBox>
-			<asp:TextBox id="txtDescription2" runat="server"></asp:TextBox>
-			<asp:TextBox id="txtACQualityLevel" runat="server"></asp:TextBox>
-			<asp:TextBox id="txtStandardNumber" runat="server"></asp:TextBox>
-			<asp:TextBox id="txtmaterielNumber" runat="server"></asp:TextBox>
-			<asp:TextBox id="txtmaterielName" runat="server"></asp:TextBox>
-			<asp:TextBox id="txtmaterielSpec" runat="server"></asp:TextBox>
-			<asp:Label id="Label8" runat="server"></asp:Label>
+			<TABLE id="Table1" cellSpacing="4" cellPadding="0" border="0" style="FONT-SIZE: 9pt; MARGIN: 6px">
+				<TR>
+					<TD noWrap align="right"><asp:Label id="Label1" runat="server">物料编号</asp:Label></TD>
+					<TD><asp:TextBox id="txtmaterielNumber" runat="server"></asp:TextBox></TD>
+				</TR>
+				<TR>
+					<TD noWrap align="right"><asp:Label id="Label2" runat="server">物料名称</asp:Label></TD>
+					<TD><asp:TextBox id="txtmaterielName" runat="server"></asp:TextBox></TD>
+				</TR>
+				<TR>
+					<TD noWrap align="right"><asp:Label id="Label3" runat="server">规格</asp:Label></TD>
+					<TD><asp:TextBox id="txtmaterielSpec" runat="server"></asp:TextBox></TD>
+				</TR>
+				<TR>
+					<TD noWrap align="right"><asp:Label id="Label4" runat="server">检验水平编号</asp:Label></TD>
+					<TD><asp:TextBox id="txtStandardNumber" runat="server"></asp:TextBox></TD>
+				</TR>
+				<TR>
+					<TD noWrap align="right"><asp:Label id="Label5" runat="server">检验水平说明</asp:Label></TD>
+					<TD><asp:TextBox id="txtDescription1" runat="server"></asp:TextBox></TD>
+				</TR>
+				<TR>
+					<TD noWrap align="right"><asp:Label id="Label6" runat="server">检验内容编号</asp:Label></TD>
+					<TD><asp:TextBox id="txtContentNumber" runat="server"></asp:TextBox></TD>
+				</TR>
+				<TR>
+					<TD noWrap align="right"><asp:Label id="Label7" runat="server">检验内容说明</asp:Label></TD>
+					<TD><asp:TextBox id="txtDescription2" runat="server"></asp:TextBox></TD>
+				</TR>
+				<TR>
+					<TD noWrap align="right"><asp:Label id="Label8" runat="server">合格质量水平(AQL)</asp:Label></TD>
+					<TD><asp:TextBox id="txtACQualityLevel" runat="server"></asp:TextBox></TD>
+				</TR>
+				<TR>
+					<TD noWrap align="right"></TD>
+					<TD><asp:CheckBox id="IsTest" runat="server" Text="需要检验"></asp:CheckBox></TD>
+				</TR>
+			</TABLE>
 		</form>
 	</body>
 </HTML>

@@ -283,9 +283,10 @@ namespace brametra.Quality.Standard
 					}
 				}
 				
-				// The header row number is computed as max(行号)+1 inside the same insert.
+				// The header row number is computed as max(行号)+1 inside the same insert; the first
+				// standard of an empty table gets 1.
 				mycommand.CommandText= "insert into 质量检验_抽样主表(检验水平编号,合格质量水平,行号)"
-					+ " (select @level ,@quality, max (行号)+1 from 质量检验_抽样主表)";
+					+ " (select @level ,@quality, isnull(max (行号),0)+1 from 质量检验_抽样主表)";
 				mycommand.Parameters.Clear();
 				mycommand.Parameters.Add(new SqlParameter("@level", selectMaters[0]));
 				mycommand.Parameters.Add(new SqlParameter("@quality", selectMaters[1]));

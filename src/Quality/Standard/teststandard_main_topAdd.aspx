@@ -2,7 +2,7 @@
 <!DOCTYPE HTML PUBLIC "-//W3C//DTD HTML 4.0 Transitional//EN" >
 <HTML>
 	<HEAD>
-		<title>teststandard_main_topAdd</title>
+		<title>抽样标准</title>
 		<meta name="GENERATOR" content="Microsoft Visual Studio .NET 7.1">
 		<meta name="CODE_LANGUAGE" content="C#">
 		<meta name="vs_defaultClientScript" content="JavaScript">
@@ -40,12 +40,20 @@
 	</HEAD>
 	<body leftMargin="0" topMargin="0" MS_POSITIONING="FlowLayout">
 		<form id="teststandard_main_topAdd" method="post" runat="server">
-			<asp:Label id="Label1" runat="server"></asp:Label>
-			<asp:Label id="Label2" runat="server"></asp:Label>
-			<asp:Label id="Label3" runat="server"></asp:Label>
-			<asp:TextBox id="txtTestLevelNumber" runat="server" AutoPostBack="True"></asp:TextBox>
-			<asp:TextBox id="txtDescription" runat="server"></asp:TextBox>
-			<asp:TextBox id="txtACQualityLevel" runat="server" AutoPostBack="True"></asp:TextBox>
+			<TABLE id="Table1" cellSpacing="4" cellPadding="0" border="0" style="FONT-SIZE: 9pt; MARGIN: 6px">
+				<TR>
+					<TD noWrap align="right"><asp:Label id="Label1" runat="server">检验水平编号</asp:Label></TD>
+					<TD><asp:TextBox id="txtTestLevelNumber" runat="server" AutoPostBack="True"></asp:TextBox></TD>
+				</TR>
+				<TR>
+					<TD noWrap align="right"><asp:Label id="Label2" runat="server">说明</asp:Label></TD>
+					<TD><asp:TextBox id="txtDescription" runat="server"></asp:TextBox></TD>
+				</TR>
+				<TR>
+					<TD noWrap align="right"><asp:Label id="Label3" runat="server">合格质量水平(AQL)</asp:Label></TD>
+					<TD><asp:TextBox id="txtACQualityLevel" runat="server" AutoPostBack="True"></asp:TextBox></TD>
+				</TR>
+			</TABLE>
 		</form>
 	</body>
 </HTML>
