@@ -134,85 +134,100 @@ public class QualityTests
 
 	// ---------------------------------------------------------------- the standard jobs
 
-	const string Std = "Quality/Standard/";
+	const string Std_ = "Quality/Standard/";
 
-	/// <summary>检验内容维护 with its four frames: 增加 loads the add pages into frame_main_top/down; 增行 and 保存
-	/// submit them (the top page's events go through Session["Event"]).</summary>
-	sealed class Content
+	/// <summary>检验内容维护 and 抽样标准维护 with their four frames: 增加 loads the add pages into frame_main_top/down;
+	/// 增行 and 保存 submit them (the top page's events go through Session["Event"]).</summary>
+	sealed class Std
 	{
+		public string Name;
 		public Page Top, Left, MainTop, MainDown;
+		public List<string> Typed = new();                // alerts while the rows were typed
 	}
 
-	Content OpenContent(Browser b)
+	Std OpenStd(Browser b, string name)
 	{
-		var e = Jobs.OpenEntry(b, "质量标准", Std + "testcontent.aspx");
-		return new Content { Top = e.Frame("frame_top"), Left = e.Frame("frame_left"), MainTop = e.Frame("frame_main_top"), MainDown = e.Frame("frame_main_down") };
+		var e = Jobs.OpenEntry(b, "质量标准", Std_ + name + ".aspx");
+		return new Std { Name = name, Top = e.Frame("frame_top"), Left = e.Frame("frame_left"), MainTop = e.Frame("frame_main_top"), MainDown = e.Frame("frame_main_down") };
 	}
 
-	static Page AddContent(Content c, string number, params string[] items)
+	/// <summary>增加, the grid rows typed (增行 before each further row), the header fields, 保存: the answer of
+	/// the header page when it refuses, else of the grid page.</summary>
+	static Page Add(Std c, Action<Form> header, params string[][] rows)
 	{
+		string n = c.Name;
 		var r = c.Top.Form().Toolbar("Toolbar1", "btnAdd");
-		Assert.True(r.HasScript("testcontent_main_topAdd.aspx") && r.HasScript("testcontent_main_downAdd.aspx"), string.Join("\n", r.Scripts));
+		Assert.True(r.HasScript(n + "_main_topAdd.aspx") && r.HasScript(n + "_main_downAdd.aspx"), string.Join("\n", r.Scripts));
 		c.Top = r;
-		c.MainTop = r.Get("testcontent_main_topAdd.aspx");
-		c.MainDown = r.Get("testcontent_main_downAdd.aspx");
-		for (int i = 0; i < items.Length; i++)
+		c.MainTop = r.Get(n + "_main_topAdd.aspx");
+		c.MainDown = r.Get(n + "_main_downAdd.aspx");
+		for (int i = 0; i < rows.Length; i++)
 		{
 			if (i > 0)
 			{
 				c.Top = c.Top.Form().Toolbar("ToolbarAdd", "btnAddAddRow");
-				Assert.True(c.Top.HasScript("testcontent_main_downAdd"), string.Join("\n", c.Top.Scripts));
+				Assert.True(c.Top.HasScript(n + "_main_downAdd"), string.Join("\n", c.Top.Scripts));
 				c.MainDown = c.MainDown.Form().Submit();
 			}
 			var d = c.MainDown.Form();
-			d["Name" + i + "Row1"] = items[i];
+			for (int k = 0; k < rows[i].Length; k++)
+				d["Name" + i + "Row" + (k + 1)] = rows[i][k];
 			c.MainDown = d.Submit();
+			c.Typed.AddRange(c.MainDown.Alerts);
 		}
 		c.Top = c.Top.Form().Toolbar("ToolbarAdd", "btnAddSave");
 		var t = c.MainTop.Form();
-		t["txtContentNumber"] = number;
-		t["txtDescription"] = "来料检验内容";
+		header(t);
 		var top = t.Submit();
-		if (!top.HasScript("testcontent_main_downAdd"))
+		if (!top.HasScript(n + "_main_downAdd"))
 			return top;                                  // refused: the top frame is submitted with AddSaveMiss
 		return c.MainDown.Form().Submit();
 	}
+
+	/// <summary>查询, a click on the row of <paramref name="key"/> in the left list, 删除 confirmed.</summary>
+	void Delete(string name, string header, string key, string header2 = null, string key2 = null)
+	{
+		var b = fx.Login();
+		var c = OpenStd(b, name);
+		var q = c.Top.Form().Toolbar("Toolbar1", "btnQuery");     // 查询 fills the list on the left
+		Assert.True(q.HasScript(name + "_left"), string.Join("\n", q.Scripts));
+		c.Left = c.Left.Form().Submit();
+		int row = Jobs.RowIndex(c.Left, header, key);
+		if (header2 != null)                             // the row where both columns match
+		{
+			var rows = c.Left.Document.QuerySelectorAll("tr").Select(tr => tr.QuerySelectorAll("td").Select(td => td.TextContent.Trim()).ToList()).ToList();
+			int h = rows.FindIndex(r => r.Contains(header) && r.Contains(header2));
+			int i1 = rows[h].IndexOf(header), i2 = rows[h].IndexOf(header2);
+			row = rows.Skip(h + 1).ToList().FindIndex(r => r.Count > Math.Max(i1, i2) && r[i1] == key && r[i2] == key2);
+		}
+		Assert.True(row >= 0, c.Left.Text);
+		var lf = c.Left.Form();
+		lf["DataGridPro1_iMouseClickedRowIndex"] = row.ToString();
+		lf["DataGridPro1_bCtrl"] = "false";
+		lf["DataGridPro1_bShift"] = "false";
+		var picked = lf.Submit();
+		var sel = picked.Scripts.Select(x => System.Text.RegularExpressions.Regex.Match(x, name + "_top\\.aspx\\?SelectionNumber=([^\"{]+)\"")).FirstOrDefault(m => m.Success);
+		Assert.True(sel != null, string.Join("\n", picked.Scripts));
+		var top = b.Post(new Uri(c.Top.Url, name + "_top.aspx?SelectionNumber=" + sel.Groups[1].Value), c.Top.Form().Fields);
+		Jobs.ConfirmDelete(new Job { Top = top, Main = c.Left }, name + "_top");
+	}
+
+	static Action<Form> ContentHeader(string number) => t => { t["txtContentNumber"] = number; t["txtDescription"] = "来料检验内容"; };
 
 	[Fact]
 	public void Content_codes_are_added_with_their_items_listed_and_deleted_from_the_menu()
 	{
 		string a = Key("C"), z = Key("C");
-		var c = OpenContent(fx.Login());
-		var saved = AddContent(c, a, "尺寸", "外观");
+		var saved = Add(OpenStd(fx.Login(), "testcontent"), ContentHeader(a), new[] { "尺寸" }, new[] { "外观" });
 		Assert.Empty(saved.Alerts);
 		Assert.True(saved.HasScript("testcontent_main_downShow.aspx?strNumber=" + a), string.Join("\n", saved.Scripts));
 		Assert.Equal("来料检验内容", fx.Scalar<string>("SELECT 说明 FROM 质量检验_检验内容 WHERE 检验内容编号 = @k", ("@k", a)));
 		Assert.Equal(2, fx.Scalar<int>("SELECT COUNT(*) FROM 质量检验_内容主表 WHERE 检验内容编号 = @k", ("@k", a)));
 		Assert.Equal("外观", fx.Scalar<string>("SELECT 说明 FROM 质量检验_内容主表 WHERE 检验内容编号 = @k AND 行号 = 2", ("@k", a)));
-		Assert.Empty(AddContent(OpenContent(fx.Login()), z, "硬度").Alerts);
+		Assert.Contains("尺寸", saved.Get("testcontent_main_downShow.aspx?strNumber=" + a).Text);
+		Assert.Empty(Add(OpenStd(fx.Login(), "testcontent"), ContentHeader(z), new[] { "硬度" }).Alerts);
 
-		// the shown items of the first one
-		var show = saved.Get("testcontent_main_downShow.aspx?strNumber=" + a);
-		Assert.Contains("尺寸", show.Text);
-
-		// delete the first: pick it on the left, 删除, confirm
-		var b = fx.Login();
-		var again = OpenContent(b);
-		var q = again.Top.Form().Toolbar("Toolbar1", "btnQuery");     // 查询 fills the list on the left
-		Assert.True(q.HasScript("testcontent_left"), string.Join("\n", q.Scripts));
-		again.Left = again.Left.Form().Submit();
-		Assert.Contains(z, again.Left.Text);
-		var lf = again.Left.Form();
-		int row = Jobs.RowIndex(again.Left, "检验内容编号", a);
-		Assert.True(row >= 0, again.Left.Text);
-		lf["DataGridPro1_iMouseClickedRowIndex"] = row.ToString();
-		lf["DataGridPro1_bCtrl"] = "false";
-		lf["DataGridPro1_bShift"] = "false";
-		var picked = lf.Submit();
-		Assert.True(picked.HasScript("testcontent_top.aspx?SelectionNumber=" + a), string.Join("\n", picked.Scripts));
-		var top = b.Post(new Uri(again.Top.Url, "testcontent_top.aspx?SelectionNumber=" + a), again.Top.Form().Fields);
-		var job = new Job { Top = top, Main = again.Left };
-		Jobs.ConfirmDelete(job, "testcontent_top");
+		Delete("testcontent", "检验内容编号", a);
 		Assert.Equal(0, fx.Scalar<int>("SELECT COUNT(*) FROM 质量检验_检验内容 WHERE 检验内容编号 = @k", ("@k", a)));
 		Assert.Equal(0, fx.Scalar<int>("SELECT COUNT(*) FROM 质量检验_内容主表 WHERE 检验内容编号 = @k", ("@k", a)));
 		Assert.Equal(1, fx.Scalar<int>("SELECT COUNT(*) FROM 质量检验_检验内容 WHERE 检验内容编号 = @k", ("@k", z)));
@@ -222,14 +237,55 @@ public class QualityTests
 	public void A_content_code_twice_or_without_items_is_refused()
 	{
 		string a = Key("D");
-		Assert.Empty(AddContent(OpenContent(fx.Login()), a, "尺寸").Alerts);
-		var twice = AddContent(OpenContent(fx.Login()), a, "外观");
-		Assert.Contains("此检验内容编号已存在！", twice.Alerts);
-		var empty = AddContent(OpenContent(fx.Login()), Key("D"), "");
-		Assert.Contains("明细列表不能为空，请输入！", empty.Alerts);
+		Assert.Empty(Add(OpenStd(fx.Login(), "testcontent"), ContentHeader(a), new[] { "尺寸" }).Alerts);
+		Assert.Contains("此检验内容编号已存在！", Add(OpenStd(fx.Login(), "testcontent"), ContentHeader(a), new[] { "外观" }).Alerts);
+		Assert.Contains("明细列表不能为空，请输入！", Add(OpenStd(fx.Login(), "testcontent"), ContentHeader(Key("D")), new[] { "" }).Alerts);
 		Assert.Equal(1, fx.Scalar<int>("SELECT COUNT(*) FROM 质量检验_内容主表 WHERE 检验内容编号 = @k", ("@k", a)));
 	}
 
+	/// <summary>A level of its own (质量检验_检验水平 has no page served: src/Standard belongs to no issue yet).</summary>
+	string Level()
+	{
+		string l = Key("L");
+		fx.Execute("INSERT INTO 质量检验_检验水平 (检验水平编号, 说明) VALUES (@l, N'一般检验水平II')", ("@l", l));
+		return l;
+	}
+
+	static Action<Form> StandardHeader(string level, string aql) => t => { t["txtTestLevelNumber"] = level; t["txtACQualityLevel"] = aql; };
+
+	[Fact]
+	public void Sampling_standards_are_added_with_their_lot_ranges_and_deleted_from_the_menu()
+	{
+		string l = Level();
+		var saved = Add(OpenStd(fx.Login(), "teststandard"), StandardHeader(l, "0.65"),
+			new[] { "2", "8", "2", "0", "1" }, new[] { "9", "15", "3", "0", "1" });
+		Assert.Empty(saved.Alerts);
+		Assert.Empty(Add(OpenStd(fx.Login(), "teststandard"), StandardHeader(l, "1.5"), new[] { "2", "8", "2", "0", "1" }).Alerts);
+		int r1 = fx.Scalar<int>("SELECT 行号 FROM 质量检验_抽样主表 WHERE 检验水平编号 = @l AND 合格质量水平 = '0.65'", ("@l", l));
+		int r2 = fx.Scalar<int>("SELECT 行号 FROM 质量检验_抽样主表 WHERE 检验水平编号 = @l AND 合格质量水平 = '1.5'", ("@l", l));
+		Assert.Equal(r1 + 1, r2);
+		Assert.Equal(2, fx.Scalar<int>("SELECT COUNT(*) FROM 质量检验_抽样子表 WHERE 检验水平编号 = @l AND 主表行号 = @r", ("@l", l), ("@r", r1)));
+		Assert.Equal(15.0, fx.Scalar<double>("SELECT 截止数量 FROM 质量检验_抽样子表 WHERE 检验水平编号 = @l AND 主表行号 = @r AND 行号 = 2", ("@l", l), ("@r", r1)));
+
+		Delete("teststandard", "AQL", "0.65", "检验水平编号", l);
+		Assert.Equal(0, fx.Scalar<int>("SELECT COUNT(*) FROM 质量检验_抽样主表 WHERE 检验水平编号 = @l AND 合格质量水平 = '0.65'", ("@l", l)));
+		Assert.Equal(0, fx.Scalar<int>("SELECT COUNT(*) FROM 质量检验_抽样子表 WHERE 主表行号 = @r", ("@r", r1)));
+		Assert.Equal(1, fx.Scalar<int>("SELECT COUNT(*) FROM 质量检验_抽样子表 WHERE 主表行号 = @r", ("@r", r2)));
+	}
+
+	[Fact]
+	public void A_standard_of_an_unknown_level_or_with_crossed_ranges_is_refused()
+	{
+		string l = Level();
+		Assert.Contains("无此检验水平编号！", Add(OpenStd(fx.Login(), "teststandard"), StandardHeader(Key("X"), "0.65"), new[] { "2", "8", "2", "0", "1" }).Alerts);
+		Assert.Contains("输入数据范围出错！", Add(OpenStd(fx.Login(), "teststandard"), StandardHeader(l, "0.65"), new[] { "9", "8", "2", "0", "1" }).Alerts);
+		Assert.Contains("输入数据范围出错！", Add(OpenStd(fx.Login(), "teststandard"), StandardHeader(l, "0.65"), new[] { "2", "8", "2", "0", "1" }, new[] { "5", "15", "3", "0", "1" }).Alerts);
+		var typed = OpenStd(fx.Login(), "teststandard");
+		var bad = Add(typed, StandardHeader(l, "0.65"), new[] { "2", "八", "2", "0", "1" });
+		Assert.Contains("输入数据格式错误，已被清空！", typed.Typed);
+		Assert.Contains("至少应输入一行完整的明细后才可保存！", bad.Alerts);
+		Assert.Equal(0, fx.Scalar<int>("SELECT COUNT(*) FROM 质量检验_抽样主表 WHERE 检验水平编号 = @l", ("@l", l)));
+	}
 
 	[Theory]
 	[InlineData("testcontent.aspx")]
@@ -238,7 +294,7 @@ public class QualityTests
 	[InlineData("manufacturer.aspx")]
 	public void A_standard_entry_opens_from_the_menu_with_every_frame(string entry)
 	{
-		var page = Jobs.OpenEntry(fx.Login(), "质量标准", "Quality/Standard/" + entry);
+		var page = Jobs.OpenEntry(fx.Login(), "质量标准", Std_ + entry);
 		Assert.NotEmpty(page.Frames);
 		foreach (var (name, _) in page.Frames)
 			Assert.Equal(200, page.Frame(name).Status);
