@@ -30,6 +30,15 @@
 		{
 			obj.parentNode.style.fontWeight = "";
 		}
+		// 检验状态格获得焦点：记下当前格子，选中原值（应检或免检）以便改写
+		function DataGridPro_OnFocus_1(name)
+		{
+			HiddenSet("HiddenCommonLocation", name);
+			var o = document.forms[0].elements[name];
+			if (o && o.select)
+				o.select();
+			return true;
+		}
 		</script>
 	</HEAD>
 	<body leftMargin="0" topMargin="0" MS_POSITIONING="FlowLayout">
