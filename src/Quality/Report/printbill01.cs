@@ -184,14 +184,14 @@ namespace brametra.Quality.Report
 					break;		   
 				case 8:	      
 					Hidden1.Value="Vendor";	      
-					JSUtil.OpenDialog(this,"../../Production/Print/vendor.aspx",400,300,"printbill01");    
+					JSUtil.OpenDialog(this,"supply.aspx",400,300,"printbill01");    
 					break;		   
 				case 9:	      
 					Hidden1.Value="";	      
-					if(Session["sljProductionVendor"]!=null)	      
+					if(Session["sljQualitySupply"]!=null)	      
 					{		 
-						txtVendor.Text=Session["sljProductionVendor"].ToString();		 
-						Session["sljProductionVendor"]=null;   
+						txtVendor.Text=Session["sljQualitySupply"].ToString();		 
+						Session["sljQualitySupply"]=null;   
 					}	      
 					break;		  
 			}

@@ -260,29 +260,29 @@ namespace brametra.Quality.Report {
 				case 12:
 					// StartVendor
 					Hidden1.Value = "StartVendor";
-					JSUtil.OpenDialog(this,"../../Production/Print/vendor.aspx",400,300,"printcollect01");
+					JSUtil.OpenDialog(this,"supply.aspx",400,300,"printcollect01");
 					break;
 
 				case 13:
 					// StartVendor
 					Hidden1.Value = null;
-					if(Session["sljProductionVendor"]!=null) {
-						txtStartVendor.Text = Session["sljProductionVendor"].ToString();
-						Session["sljProductionVendor"]=null;
+					if(Session["sljQualitySupply"]!=null) {
+						txtStartVendor.Text = Session["sljQualitySupply"].ToString();
+						Session["sljQualitySupply"]=null;
 					}
 					break;
 
 				case 14:
 					// EndVendor
 					Hidden1.Value = "EndVendor";
-					JSUtil.OpenDialog(this,"../../Production/Print/vendor.aspx",400,300,"printcollect01");
+					JSUtil.OpenDialog(this,"supply.aspx",400,300,"printcollect01");
 					break;
 				case 15:
 					// EndVendor
 					Hidden1.Value = null;
-					if(Session["sljProductionVendor"]!=null) {
-						txtEndVendor.Text = Session["sljProductionVendor"].ToString();
-						Session["sljProductionVendor"]=null;
+					if(Session["sljQualitySupply"]!=null) {
+						txtEndVendor.Text = Session["sljQualitySupply"].ToString();
+						Session["sljQualitySupply"]=null;
 					}
 					break;
 				

@@ -266,30 +266,30 @@ namespace brametra.Quality.Report
 				case 12:
 			
 					Hidden1.Value="StartVendor";
-					JSUtil.OpenDialog(this,"../../Production/Print/vendor.aspx",400,300,"printmanufacturer01");
+					JSUtil.OpenDialog(this,"supply.aspx",400,300,"printmanufacturer01");
 					break;
 				case 13:
 			
 					Hidden1.Value=null;
-					if(Session["sljProductionVendor"]!=null)
+					if(Session["sljQualitySupply"]!=null)
 					{
-						this.txtStartVendor.Text=Session["sljProductionVendor"].ToString();
-						Session["sljProductionVendor"]=null;
+						this.txtStartVendor.Text=Session["sljQualitySupply"].ToString();
+						Session["sljQualitySupply"]=null;
 					}
 					break;
 
 				case 14:
 			
 					Hidden1.Value="EndVendor";
-					JSUtil.OpenDialog(this,"../../Production/Print/vendor.aspx",400,300,"printmanufacturer01");
+					JSUtil.OpenDialog(this,"supply.aspx",400,300,"printmanufacturer01");
 					break;
 				case 15:
 			
 					Hidden1.Value=null;
-					if(Session["sljProductionVendor"]!=null)
+					if(Session["sljQualitySupply"]!=null)
 					{
-						this.txtEndVendor.Text=Session["sljProductionVendor"].ToString();
-						Session["sljProductionVendor"]=null;
+						this.txtEndVendor.Text=Session["sljQualitySupply"].ToString();
+						Session["sljQualitySupply"]=null;
 					}
 					break;
 

@@ -380,33 +380,33 @@ namespace brametra.Quality.Report
 
 				case 16://"txtStartVendor":
 					Hidden1.Value= "StartVendor";
-					JSUtil.OpenDialog(this,"../../Production/Print/vendor.aspx",400,300,"printwaster01");
+					JSUtil.OpenDialog(this,"supply.aspx",400,300,"printwaster01");
 					break;
 
 				case 17://"StartVendor":
 					Hidden1.Value= null;
-					if (Session["sljProductionVendor"]==null)
+					if (Session["sljQualitySupply"]==null)
 					{}
 					else
 					{
-						txtStartVendor.Text=Session["sljProductionVendor"].ToString();
-						Session["sljProductionVendor"]= null;
+						txtStartVendor.Text=Session["sljQualitySupply"].ToString();
+						Session["sljQualitySupply"]= null;
 					}
 					break;
 
 				case 18://"txtEndVendor":
 					Hidden1.Value= "EndVendor";
-					JSUtil.OpenDialog(this,"../../Production/Print/vendor.aspx",400,300,"printwaster01");
+					JSUtil.OpenDialog(this,"supply.aspx",400,300,"printwaster01");
 					break;
 
 				case 19://"EndVendor":
 					Hidden1.Value= null;
-					if (Session["sljProductionVendor"]==null)
+					if (Session["sljQualitySupply"]==null)
 					{}
 					else
 					{
-						txtEndVendor.Text=Session["sljProductionVendor"].ToString();
-						Session["sljProductionVendor"]= null;
+						txtEndVendor.Text=Session["sljQualitySupply"].ToString();
+						Session["sljQualitySupply"]= null;
 					}
 					break;
 
