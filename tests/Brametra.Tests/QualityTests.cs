@@ -287,6 +287,184 @@ public class QualityTests
 		Assert.Equal(0, fx.Scalar<int>("SELECT COUNT(*) FROM 质量检验_抽样主表 WHERE 检验水平编号 = @l", ("@l", l)));
 	}
 
+	/// <summary>A material of its own, in a class of its own, that the quality pickers list (购制 P, 库存 R, MPS).</summary>
+	string Material(string cls = null)
+	{
+		string m = Key("QM");
+		fx.Execute("INSERT INTO 物料档案_基本档案 (物料编号, 物料名称, 物料规格, 库存, 购制, 物料分类) VALUES (@m, N'钢板', N'2mm', 'R', 'P', @c)", ("@m", m), ("@c", cls ?? ""));
+		fx.Execute("INSERT INTO 物料档案_控制档案 (物料编号, 计划方法, 使用状态) VALUES (@m, 'MPS', 1)", ("@m", m));
+		return m;
+	}
+
+	string Supplier()
+	{
+		string v = Key("V").Substring(0, 8);
+		fx.Execute("INSERT INTO 基础信息_供应商档案 (供应商编号, 供应商名称, 供应商简称, 状态) VALUES (@v, N'华东钢铁', N'华东', '1')", ("@v", v));
+		return v;
+	}
+
+	[Fact]
+	public void Material_inspection_items_are_set_from_the_query_and_a_wrong_level_is_refused()
+	{
+		string l = Level(), m = Material(), c = Key("C");
+		fx.Execute("INSERT INTO 质量检验_检验内容 (检验内容编号, 说明) VALUES (@c, N'外观')", ("@c", c));
+		var b = fx.Login();
+		var e = Jobs.OpenEntry(b, "质量标准", Std_ + "materielcontent.aspx");
+		Page top = e.Frame("frame_top"), left = e.Frame("frame_left");
+
+		// 查询: the range dialog hands the condition to the list on the left
+		var opened = top.Form().Toolbar("Toolbar1", "btnQuery");
+		Assert.True(opened.HasScript("materielcontent_QueryWindow.aspx"), string.Join("\n", opened.Scripts));
+		var q = opened.Get("materielcontent_QueryWindow.aspx").Frame("main");
+		var qf = q.Form();
+		qf["txtStartManufacturer"] = m;
+		qf["txtEndManufacturer"] = m;
+		Assert.True(Jobs.Returned(qf.Toolbar("Toolbar1", "btnOK")));
+		left = left.Form().Submit();
+		int row = Jobs.RowIndex(left, "物料编号", m);
+		Assert.Equal(0, row);
+		var lf = left.Form();
+		lf["DataGridPro1_iMouseClickedRowIndex"] = "0";
+		lf["DataGridPro1_bCtrl"] = "false";
+		lf["DataGridPro1_bShift"] = "false";
+		var picked = lf.Submit();
+		Assert.True(picked.HasScript("materielcontent_top.aspx?SelectionNumber=" + m), string.Join("\n", picked.Scripts));
+		top = b.Post(new Uri(top.Url, "materielcontent_top.aspx?SelectionNumber=" + m), top.Form().Fields);
+
+		// 修改, the level, content and AQL typed, 保存
+		var edit = top.Form().Toolbar("Toolbar1", "btnEdit");
+		Assert.True(edit.HasScript("materielcontent_mainEdit.aspx?strNumber=" + m), string.Join("\n", edit.Scripts));
+		var main = edit.Get("materielcontent_mainEdit.aspx?strNumber=" + m);
+		Assert.Equal(m, main.Form()["txtmaterielNumber"]);
+		Page Save(string level)
+		{
+			edit.Form().Toolbar("ToolbarEdit", "btnEditSave");
+			var f = main.Form();
+			f["txtStandardNumber"] = level;
+			f["txtContentNumber"] = c;
+			f["txtACQualityLevel"] = "0.65";
+			f.Check("IsTest");
+			return f.Submit();
+		}
+		Assert.Contains("无此检验水平编号，请重新输入！", Save(Key("X")).Alerts);
+		Assert.Equal(0, fx.Scalar<int>("SELECT COUNT(*) FROM 质量检验_物料检验 WHERE 物料编号 = @m", ("@m", m)));
+		Assert.Empty(Save(l).Alerts);
+		Assert.Equal("Y", fx.Scalar<string>("SELECT 是否检验 FROM 质量检验_物料检验 WHERE 物料编号 = @m AND 检验水平编号 = @l AND 检验内容编号 = @c AND 合格质量水平 = '0.65'", ("@m", m), ("@l", l), ("@c", c)));
+	}
+
+	[Fact]
+	public void Supplier_rules_are_added_through_the_supplier_picker_and_unknown_suppliers_are_refused()
+	{
+		string v = Supplier(), m = Material();
+		var b = fx.Login();
+		var e = Jobs.OpenEntry(b, "质量标准", Std_ + "manufacturer.aspx");
+		var top = e.Frame("frame_top").Form().Toolbar("Toolbar1", "btnAdd");
+		Assert.True(top.HasScript("manufacturer_mainAdd.aspx"), string.Join("\n", top.Scripts));
+		var main = top.Get("manufacturer_mainAdd.aspx");
+
+		// an unknown supplier typed in the cell is refused when the cell is left
+		var f = main.Form();
+		f["Name0Row1"] = "供应商";
+		f["Name0Row2"] = "NOSUCH";
+		f["HiddenCommonLocation"] = "Name0Row2";
+		Assert.Contains("第1行输入的供应商编号不存在，请重新输入！", f.Submit().Alerts);
+
+		// a double-click on the cell opens the supplier picker; the row picked comes back into the cell
+		f = main.Form();
+		f["Name0Row1"] = "供应商";
+		f["HiddenCommon"] = "Name0Row2";
+		var opened = f.Submit();
+		Assert.True(opened.HasScript("manufacturer_QueryWindow_ven_choose.aspx"), string.Join("\n", opened.Scripts));
+		var picker = opened.Get("manufacturer_QueryWindow_ven_choose.aspx");
+		var list = picker.Frame("frame_main");
+		int row = Jobs.RowIndex(list, "供应商编号", v);
+		Assert.True(row >= 0, list.Text);
+		var lf = list.Form();
+		lf["DataGridPro1_iMouseClickedRowIndex"] = row.ToString();
+		lf["DataGridPro1_bCtrl"] = "false";
+		lf["DataGridPro1_bShift"] = "false";
+		var chosen = lf.Submit();
+		var ptop = picker.Frame("frame_top");
+		var sel = chosen.Scripts.Select(x => System.Text.RegularExpressions.Regex.Match(x, "SelectionNumber=([^\"]+)\"")).First(x => x.Success);
+		ptop = b.Post(new Uri(ptop.Url, "manufacturer_QueryWindow_ven_choose_top.aspx?SelectionNumber=" + sel.Groups[1].Value), ptop.Form().Fields);
+		Assert.True(Jobs.Returned(ptop.Form().Toolbar("Toolbar1", "btnOK")));
+		main = opened.Form().Submit();
+		Assert.Equal(v, main.Form()["Name0Row2"]);
+
+		// the material, 应检, 保存
+		f = main.Form();
+		f["Name0Row3"] = m;
+		f["Name0Row5"] = "应检";
+		main = f.Submit();
+		top.Form().Toolbar("ToolbarAdd", "btnAddSave");
+		var saved = main.Form().Submit();
+		Assert.Empty(saved.Alerts);
+		Assert.True(saved.HasScript("manufacturer_mainShow.aspx"), string.Join("\n", saved.Scripts));
+		Assert.Equal("Y", fx.Scalar<string>("SELECT 检验状态 FROM 质量检验_厂商检验 WHERE 厂商类别 = 'V' AND 厂商编号 = @v AND 物料编号 = @m", ("@v", v), ("@m", m)));
+	}
+
+	[Fact]
+	public void The_report_pickers_hand_back_a_material_a_supplier_and_an_inspection()
+	{
+		// a class of the second level (rule 222) under QA
+		string cls = "QA" + Key("").Substring(0, 2), m = Material(cls), v = Supplier(), no = Key("Q");
+		fx.Execute("INSERT INTO 物料档案_物料分类 (分类编号, 分类名称) SELECT 'QA', N'质检物料' WHERE NOT EXISTS (SELECT * FROM 物料档案_物料分类 WHERE 分类编号 = 'QA')");
+		fx.Execute("INSERT INTO 物料档案_物料分类 (分类编号, 分类名称) VALUES (@c, N'钢材')", ("@c", cls));
+		fx.Execute("INSERT INTO 质量检验_检验主表 (检验单号, 行号, 厂商类别, 厂商编号, 物料编号, 检验日期, 状态, 判定结果) VALUES (@n, 3, 'V', @v, @m, '2026-06-01', N'CL', N'OK')", ("@n", no), ("@v", v), ("@m", m));
+		var form = Form("printcollect.aspx");
+		Page Open(string box, string dialog)
+		{
+			var f = form.Form();
+			f["Hidden1"] = box;
+			var opened = f.Submit();
+			Assert.True(opened.HasScript("JSU.dialog(\"" + dialog), string.Join("\n", opened.Scripts));
+			form = opened;
+			return opened.Get(dialog);
+		}
+		static Page Click(Page list, string header, string key)
+		{
+			int row = Jobs.RowIndex(list, header, key);
+			Assert.True(row >= 0, key + " not in\n" + list.Text);
+			var lf = list.Form();
+			lf["DataGridPro1_iMouseClickedRowIndex"] = row.ToString();
+			lf["DataGridPro1_bCtrl"] = "false";
+			lf["DataGridPro1_bShift"] = "false";
+			return lf.Submit();
+		}
+
+		// 物料: the class tree, then a double-click on the material
+		var mp = Open("txtEndPart", "../../PlanManage/MpsParameter/materpublic.aspx");
+		var grid = mp.Frame("frame03");                  // loaded with the dialog, before the tree is clicked
+		var tree = mp.Frame("frame02");
+		var node = tree.Document.QuerySelector("div.iewc-tn[nodeid='" + cls + "']");
+		Assert.True(node != null, tree.Text);
+		var tf = tree.Form();
+		tf["TreeView"] = node.GetAttribute("index");
+		var sel = tf.Submit();                           // the class goes to the grid frame, which is submitted
+		Assert.True(sel.HasScript("materpublic03"), string.Join("\n", sel.Scripts));
+		grid = grid.Form().Submit();
+		Assert.Contains(m, grid.Text);
+		Click(grid, "物料编号", m);
+		Assert.True(Jobs.Returned(mp.Frame("frame01").Form().Toolbar("Toolbar1", "btnOk")));
+		form = form.Form().Submit();
+		Assert.Equal(m, form.Form()["txtEndPart"]);
+
+		// 厂商
+		var sp = Open("txtEndVendor", "supply.aspx").Frame("frame_dialog");
+		Click(sp, "供应商编号", v);
+		Assert.True(Jobs.Returned(sp.Form().Toolbar("Toolbar1", "btnConfirm")));
+		form = form.Form().Submit();
+		Assert.Equal(v, form.Form()["txtEndVendor"]);
+
+		// 检验单: number and line
+		var vs = Open("txtEndIqcno", "vensub.aspx?ven=V").Frame("frame_dialog");
+		Click(vs, "检验单号", no);
+		Assert.True(Jobs.Returned(vs.Form().Toolbar("Toolbar1", "btnConfirm")));
+		form = form.Form().Submit();
+		Assert.Equal(no, form.Form()["txtEndIqcno"]);
+		Assert.Equal("3", form.Form()["txtEndSeq"]);
+	}
+
 	[Theory]
 	[InlineData("testcontent.aspx")]
 	[InlineData("teststandard.aspx")]
