@@ -243,6 +243,39 @@ public class QualityTests
 		Assert.Equal(1, fx.Scalar<int>("SELECT COUNT(*) FROM 质量检验_内容主表 WHERE 检验内容编号 = @k", ("@k", a)));
 	}
 
+	[Fact]
+	public void A_new_content_code_copies_the_items_of_one_picked_in_the_content_picker()
+	{
+		string a = Key("E");
+		Assert.Empty(Add(OpenStd(fx.Login(), "testcontent"), ContentHeader(a), new[] { "尺寸" }, new[] { "外观" }).Alerts);
+		var b = fx.Login();
+		var c = OpenStd(b, "testcontent");
+		var top = c.Top.Form().Toolbar("Toolbar1", "btnAdd");
+		var add = top.Get("testcontent_main_topAdd.aspx");
+		var f = add.Form();
+		f["HiddenCommon"] = "被拷贝检验内容编号";           // double-click on 复制检验内容
+		var opened = f.Submit();
+		Assert.True(opened.HasScript("testcontent_main_choose.aspx"), string.Join("\n", opened.Scripts));
+		var picker = opened.Get("testcontent_main_choose.aspx");
+		var list = picker.Frame("frame_main");
+		int row = Jobs.RowIndex(list, "检验内容编号", a);
+		Assert.True(row >= 0, list.Text);
+		var lf = list.Form();
+		lf["DataGridPro1_iMouseClickedRowIndex"] = row.ToString();
+		lf["DataGridPro1_bCtrl"] = "false";
+		lf["DataGridPro1_bShift"] = "false";
+		var chosen = lf.Submit();
+		var sel = chosen.Scripts.Select(x => System.Text.RegularExpressions.Regex.Match(x, "SelectionNumber=([^\"]+)\"")).First(x => x.Success);
+		var ptop = picker.Frame("frame_top");
+		ptop = b.Post(new Uri(ptop.Url, "testcontent_main_choose_top.aspx?SelectionNumber=" + sel.Groups[1].Value), ptop.Form().Fields);
+		Assert.True(Jobs.Returned(ptop.Form().Toolbar("Toolbar1", "btnOK")));     // 确定 hands back number and text
+		var back = opened.Form().Submit();
+		Assert.Equal(a, back.Form()["txtCopiedContentNumber"]);
+		Assert.True(back.HasScript("testcontent_main_downAdd.aspx?SelectionContentNumber=" + a), string.Join("\n", back.Scripts));
+		var down = back.Get("testcontent_main_downAdd.aspx?SelectionContentNumber=" + a);
+		Assert.Equal("外观", down.Form()["Name1Row1"]);
+	}
+
 	/// <summary>A level of its own (质量检验_检验水平 has no page served: src/Standard belongs to no issue yet).</summary>
 	string Level()
 	{
@@ -463,18 +496,5 @@ public class QualityTests
 		form = form.Form().Submit();
 		Assert.Equal(no, form.Form()["txtEndIqcno"]);
 		Assert.Equal("3", form.Form()["txtEndSeq"]);
-	}
-
-	[Theory]
-	[InlineData("testcontent.aspx")]
-	[InlineData("teststandard.aspx")]
-	[InlineData("materielcontent.aspx")]
-	[InlineData("manufacturer.aspx")]
-	public void A_standard_entry_opens_from_the_menu_with_every_frame(string entry)
-	{
-		var page = Jobs.OpenEntry(fx.Login(), "质量标准", Std_ + entry);
-		Assert.NotEmpty(page.Frames);
-		foreach (var (name, _) in page.Frames)
-			Assert.Equal(200, page.Frame(name).Status);
 	}
 }

@@ -27,7 +27,7 @@ namespace  brametra.Quality.Standard
             
 			if(Request.QueryString["SelectionNumber"]!=null && Request.QueryString["SelectionNumber"].ToString()!="")
 			{
-				ViewState["Selection"]= Request.QueryString["SelectionNumber"];
+				ViewState["Selection"]= Request.QueryString["SelectionNumber"].ToString().Split(';');
 				if(Request.QueryString["SelectionNumber"].ToString()=="{*null*}")
 				{
 					ViewState["Selection"]=null;
