@@ -30,7 +30,8 @@ namespace brametra
 		/// 关闭时把 returnValue 交给打开它的页面（JSU.shut / JSU.ret）；对话框中框架页面的 window.close() 关闭对话框（同 IE）。
 		/// 没有 showModalDialog 的浏览器得到一个打开对话框、返回 null 的 window.showModalDialog（dialogArguments 交给对话框）；
 		/// 对话框返回非空值时，调用它的脚本块再执行一次，这次 showModalDialog 同步返回该值（JSU.again）。
-		/// 没有 name 的表单以 id 为 name，使 document.表单名 可用；表单有 IE 的 form.document（所在的文档）。
+		/// 没有 name 的表单以 id 为 name，使 document.表单名 可用；表单有 IE 的 form.document（所在的文档）；
+		/// 本窗口及上层框架窗口的文档有 IE 的 document.frames（= window.frames）。
 		/// </summary>
 		private const string ClientHelper =
 			"<script language=javascript>\n" +
@@ -54,6 +55,7 @@ namespace brametra
 			" shut:function(t){var r=t.returnValue;for(var i=0;r===undefined&&i<t.frames.length;i++){try{r=t.frames[i].returnValue;}catch(x){}}try{if(t.opener&&t.opener.JSU)t.opener.JSU.ret(t,r===undefined?null:r);}catch(x){}t.JSUclose.call(t);}\n" +
 			"};\n" +
 			"for(var i=0;i<document.forms.length;i++){var f=document.forms[i];if(!f.name&&f.id)f.name=f.id;}\n" +
+			"try{for(var w=window;;w=w.parent){if(!w.document.frames)w.document.frames=w.frames;if(w===w.parent)break;}}catch(x){}\n" +
 			"if(window.HTMLFormElement&&!(\"document\" in HTMLFormElement.prototype))Object.defineProperty(HTMLFormElement.prototype,\"document\",{get:function(){return this.ownerDocument;}});\n" +
 			"try{var t=window.top;if(t.opener){if(!t.JSUclose)t.JSUclose=t.close;t.close=function(){JSU.shut(t);};if(window!==t)window.close=function(){JSU.close(window);};}}catch(x){}\n" +
 			"if(!window.showModalDialog){window.showModalDialog=function(u,a,f){var s=document.currentScript,p=JSU.again,w=/dialogWidth:\\s*(\\d+)/i.exec(f||\"\"),h=/dialogHeight:\\s*(\\d+)/i.exec(f||\"\");if(p&&p.u===u){JSU.again=null;return p.r;}\n" +
