@@ -16,9 +16,9 @@
 			<asp:Label id="Label3" runat="server"></asp:Label>
 			<asp:Label id="Label4" runat="server"></asp:Label>
 			<iewc:Toolbar id="Toolbar1" runat="server" Width="100%">
-				<iewc:ToolbarButton id="btnExit" Text="退出" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
 				<iewc:ToolbarButton id="btnPrint" Text="打印" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
 				<iewc:ToolbarButton id="btnHelp" Text="帮助" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
+				<iewc:ToolbarButton id="btnExit" Text="退出" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
 			</iewc:Toolbar>
 			<asp:TextBox id="txtBeginDate" runat="server"></asp:TextBox>
 			<asp:TextBox id="txtEndDate" runat="server"></asp:TextBox>

@@ -21,7 +21,7 @@
 				<iewc:ToolbarButton id="btnCancel" Text="取消" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
 				<iewc:ToolbarButton id="btnAdd" Text="增加" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
 				<iewc:ToolbarButton id="btnChoose" Text="选择" ImageUrl="~/images/choose.png"></iewc:ToolbarButton>
-				<iewc:ToolbarButton id="btnClear" Text="Clear" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
+				<iewc:ToolbarButton id="btnClear" Text="清除" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
 				<iewc:ToolbarButton id="btnOK" Text="确定" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
 			</iewc:Toolbar>
 			<asp:TextBox id="txtFilterClause" runat="server"></asp:TextBox>
