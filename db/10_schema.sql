@@ -425,7 +425,7 @@ CREATE TABLE [销售订单_订单子表] (
 	[库存数量] float NULL,
 	[退货数量] float NULL,
 	[分类行号] int NULL,
-	[销售分析] nvarchar(1) NULL,
+	[销售分析] nvarchar(1) NULL DEFAULT N'N',
 	CONSTRAINT [PK_销售订单_订单子表] PRIMARY KEY ([自动编号])
 )
 GO
@@ -479,7 +479,7 @@ CREATE TABLE [销售订单_订单主表] (
 	[折扣率] float NULL,
 	[货币名称] nvarchar(100) NULL,
 	[部门编号] nvarchar(20) NULL,
-	[销售分析] nvarchar(1) NULL,
+	[销售分析] nvarchar(1) NULL DEFAULT N'N',
 	[销售类型] nvarchar(50) NULL,
 	[业务编号] nvarchar(10) NULL,
 	[交易条件] nvarchar(50) NULL,
