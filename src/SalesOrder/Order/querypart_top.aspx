@@ -8,9 +8,18 @@
 		<meta name="CODE_LANGUAGE" content="C#">
 		<meta name="vs_defaultClientScript" content="JavaScript">
 		<meta name="vs_targetSchema" content="http://schemas.microsoft.com/intellisense/ie5">
+		<script language="javascript">
+		// 双击：置标志后提交，由服务器打开选择窗口（日期、销售订单、客户）
+		function dblClick() { document.all.Dbl_BeginDate.value = "true"; document.forms["querypart_top"].submit(); }
+		function dblClick1() { document.all.Dbl_EndDate.value = "true"; document.forms["querypart_top"].submit(); }
+		// 输入框：取得焦点时选中原值；按键照常输入
+		function textbox_onfocus(t) { t.select(); }
+		function txt_Onclick(t) { return true; }
+		</script>
 	</HEAD>
 	<body leftMargin="0" topMargin="0" MS_POSITIONING="FlowLayout">
 		<form id="querypart_top" method="post" runat="server">
+			<input type="hidden" name="Dbl_BeginDate" value="false"> <input type="hidden" name="Dbl_EndDate" value="false">
 			<iewc:Toolbar id="Toolbar1" runat="server" Width="100%">
 				<iewc:ToolbarButton id="btnSearch" Text="搜索" ImageUrl="~/images/search.png"></iewc:ToolbarButton>
 				<iewc:ToolbarButton id="btnFilter" Text="筛选" ImageUrl="~/images/filter.png"></iewc:ToolbarButton>
