@@ -9,7 +9,7 @@
 		<meta content="JavaScript" name="vs_defaultClientScript">
 		<meta content="http://schemas.microsoft.com/intellisense/ie5" name="vs_targetSchema">
 	</HEAD>
-	<frameset id="frame_outside" rows="40,*" frameSpacing="0" frameBorder="0">
+	<frameset id="frame_outside" rows="75,*" frameSpacing="0" frameBorder="0">
 		<frame id="frame_top" name="frame_top" src="querystatus_top.aspx" frameSpacing="0" frameBorder="0" scrolling="auto">
 		<frame id="frame_main" name="frame_main" src="querystatus_main.aspx" frameSpacing="0" frameBorder="0" scrolling="auto">
 	</frameset>

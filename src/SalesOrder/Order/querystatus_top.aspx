@@ -27,14 +27,14 @@
 				<iewc:ToolbarButton id="btnHelp" Text="帮助" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
 				<iewc:ToolbarButton id="btnExit" Text="退出" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
 			</iewc:Toolbar>
-			<asp:Label id="Label1" runat="server"></asp:Label>
-			<asp:Label id="Label2" runat="server"></asp:Label>
-			<asp:CheckBox id="cbxNA" runat="server" AutoPostBack="True"></asp:CheckBox>
-			<asp:CheckBox id="cbxOP" runat="server" AutoPostBack="True"></asp:CheckBox>
-			<asp:CheckBox id="cbxSH" runat="server" AutoPostBack="True"></asp:CheckBox>
-			<asp:CheckBox id="cbxCL" runat="server" AutoPostBack="True"></asp:CheckBox>
-			<asp:CheckBox id="cbxPE" runat="server" AutoPostBack="True"></asp:CheckBox>
-			<asp:TextBox id="txtBeginID" runat="server"></asp:TextBox>
+			<asp:Label id="Label1" runat="server">状态：</asp:Label>
+			<asp:CheckBox id="cbxNA" runat="server" AutoPostBack="True" Text="未审核"></asp:CheckBox>
+			<asp:CheckBox id="cbxOP" runat="server" AutoPostBack="True" Text="已审核"></asp:CheckBox>
+			<asp:CheckBox id="cbxSH" runat="server" AutoPostBack="True" Text="出货未完"></asp:CheckBox>
+			<asp:CheckBox id="cbxCL" runat="server" AutoPostBack="True" Text="已关闭"></asp:CheckBox>
+			<asp:CheckBox id="cbxPE" runat="server" AutoPostBack="True" Text="保留"></asp:CheckBox>
+			<asp:Label id="Label2" runat="server">销售订单号：</asp:Label>
+			<asp:TextBox id="txtBeginID" runat="server"></asp:TextBox>至
 			<asp:TextBox id="txtEndID" runat="server"></asp:TextBox>
 		</form>
 	</body>
