@@ -1,0 +1,215 @@
+using Xunit;
+
+namespace Brametra.Tests;
+
+/// <summary>
+/// SalesOrder/Order (销售管理 / 销售订单): approving, closing and reopening lines, carrying orders to the sales
+/// analysis, the status and line queries and the four Crystal prints, each from the menu. Customers, items
+/// and the orders the jobs start from are written through SqlClient (keys SO*), each test with its own orders.
+/// </summary>
+[Collection("brametra")]
+public class SalesOrderTests
+{
+	readonly BrametraFixture fx;
+	public SalesOrderTests(BrametraFixture fx) { this.fx = fx; }
+
+	const string Group = "销售订单";
+	const string Dir = "SalesOrder/Order/";
+
+	void SeedBase()
+	{
+		if (fx.Scalar<int>("SELECT COUNT(*) FROM 基础信息_客户档案 WHERE 客户编号 = 'SOC1'") > 0)
+			return;
+		fx.Execute("INSERT INTO 基础信息_客户档案 (客户编号, 客户名称, 客户简称, 税率, 折扣率) VALUES ('SOC1', '订单客户一', '客户一', 17, 100)");
+		fx.Execute("INSERT INTO 基础信息_客户地址 (地址编号, 客户编号, 地址) VALUES ('A1', 'SOC1', '上海')");
+		fx.Execute("INSERT INTO 仓储库存_仓库编号 (仓库编号, 仓库名称) VALUES ('SOW', '成品仓')");
+		fx.Execute("INSERT INTO 基础信息_税率编号 (税率, 税率编号, 说明) VALUES (17, 'SOT17', '17%')");
+		foreach (var (i, n, p) in new[] { ("SOI-1", "订单物料一", 10), ("SOI-2", "订单物料二", 20) })
+		{
+			fx.Execute("INSERT INTO 物料档案_基本档案 (物料编号, 物料名称, 物料规格, 库存) VALUES (@i, @n, '', 'S')", ("@i", i), ("@n", n));
+			fx.Execute("INSERT INTO 物料档案_数量档案 (物料编号, 销售单位) VALUES (@i, '个')", ("@i", i));
+			fx.Execute("INSERT INTO 物料档案_成本档案 (物料编号, 参考售价, 最低售价) VALUES (@i, @p, 1)", ("@i", i), ("@p", p));
+		}
+	}
+
+	/// <summary>An order of SOC1 dated 2031-3-1 with lines SOI-1 x 5 and SOI-2 x 4, header and lines in <paramref name="state"/>.</summary>
+	void SeedOrder(string no, string state)
+	{
+		SeedBase();
+		fx.Execute("DELETE FROM 销售订单_订单主表 WHERE 销售订单号 = @n", ("@n", no));
+		fx.Execute("DELETE FROM 销售订单_订单子表 WHERE 销售订单号 = @n", ("@n", no));
+		fx.Execute(@"INSERT INTO 销售订单_订单主表 (销售订单号, 状态, 客户编号, 单据日期, 预出日期, 预出仓库, 税率编号, 发票地址, 发票联式)
+			VALUES (@n, @s, 'SOC1', '2031-3-1', '2031-3-20', 'SOW', 'SOT17', 'A1', '2')", ("@n", no), ("@s", state));
+		int line = 1;
+		foreach (var (i, q, p) in new[] { ("SOI-1", 5, 10), ("SOI-2", 4, 20) })
+			fx.Execute(@"INSERT INTO 销售订单_订单子表 (销售订单号, 行号, 客户编号, 物料编号, 数量, 单价, 金额, 状态, 预出仓库, 库存, 销售单位, 预出货日, 预完工日, 税率)
+				VALUES (@n, @l, 'SOC1', @i, @q, @p, @a, @s, 'SOW', 'S', '个', '2031-3-20', '2031-3-15', 17)",
+				("@n", no), ("@l", line++), ("@i", i), ("@q", q), ("@p", p), ("@a", q * p), ("@s", state));
+	}
+
+	string State(string no) => fx.Scalar<string>("SELECT 状态 FROM 销售订单_订单主表 WHERE 销售订单号 = @n", ("@n", no)).Trim();
+	string LineState(string no, int line) => fx.Scalar<string>("SELECT 状态 FROM 销售订单_订单子表 WHERE 销售订单号 = @n AND 行号 = @l", ("@n", no), ("@l", line)).Trim();
+
+	/// <summary>A click on a grid row of <paramref name="grid"/> (DataGridPro posts the row index).</summary>
+	static Page ClickRow(Page grid, string header, string key)
+	{
+		int index = Jobs.RowIndex(grid, header, key);
+		Assert.True(index >= 0, "no row " + key + " under " + header + " in\n" + grid.Text);
+		var f = grid.Form();
+		f["DataGridPro1_iMouseClickedRowIndex"] = index.ToString();
+		f["DataGridPro1_bCtrl"] = "false";
+		f["DataGridPro1_bShift"] = "false";
+		var r = f.Submit();
+		Assert.Equal(200, r.Status);
+		return r;
+	}
+
+	/// <summary>The top frame's confirmed action: JSUtil.Confirm answered yes posts the top form to <paramref name="url"/>.</summary>
+	static Page Confirm(Page top, string buttonId, string url)
+	{
+		var r = top.Form().Toolbar("Toolbar1", buttonId);
+		Assert.True(r.HasScript(url), buttonId + ":\n" + string.Join("\n", r.Scripts));
+		var done = r.Browser.Post(new Uri(r.Url, url), r.Form().Fields);
+		Assert.Equal(200, done.Status);
+		return done;
+	}
+
+	// ---------------------------------------------------------------- the jobs
+
+	[Fact]
+	public void Approve_an_entered_order_from_the_menu()
+	{
+		SeedOrder("SOA01", "NA");
+		SeedOrder("SOA02", "NA");
+		var b = fx.Login();
+		var j = Jobs.Open(b, Group, Dir + "auditing.aspx");
+		Assert.Contains("SOA01", j.Main.Text);
+		Assert.Contains("SOA02", j.Main.Text);
+
+		Jobs.SelectRow(j, "销售订单号", "SOA01");
+		var top = Confirm(j.Top, "btnAuditing", "auditing_top.aspx?Auditing=Yes");
+		Assert.True(top.HasScript("auditing_main"), string.Join("\n", top.Scripts));
+		var main = j.Main.Form().Submit();
+
+		Assert.Equal("OP", State("SOA01"));
+		Assert.Equal("OP", LineState("SOA01", 1));
+		Assert.Equal("OP", LineState("SOA01", 2));
+		Assert.Equal("NA", State("SOA02"));
+		Assert.DoesNotContain("SOA01", main.Text);
+		Assert.Contains("SOA02", main.Text);
+	}
+
+	[Fact]
+	public void Close_a_line_then_reopen_it()
+	{
+		SeedOrder("SOB01", "OP");
+		var b = fx.Login();
+		var entry = Jobs.OpenEntry(b, Group, Dir + "close.aspx");
+		var top = entry.Frame("frame_top");
+		ClickRow(entry.Frame("frame_left"), "销售订单号", "SOB01");
+		top = top.Form().Submit();
+		var below = ClickRow(b.Get(new Uri(entry.Url, "close_below.aspx")), "行号", "2");
+		top = top.Form().Submit();
+		Confirm(top, "btnCloseRow", "close_top.aspx?Event=CloseRow");
+		below.Form().Submit();
+		Assert.Equal("CL", LineState("SOB01", 2));
+		Assert.Equal("OP", LineState("SOB01", 1));
+
+		entry = Jobs.OpenEntry(b, Group, Dir + "revert.aspx");
+		top = entry.Frame("frame_top");
+		ClickRow(entry.Frame("frame_left"), "销售订单号", "SOB01");
+		top = top.Form().Submit();
+		below = b.Get(new Uri(entry.Url, "revert_below.aspx"));
+		Assert.DoesNotContain("SOI-1", below.Text);
+		below = ClickRow(below, "行号", "2");
+		top = top.Form().Submit();
+		Confirm(top, "btnRevertRow", "revert_top.aspx?Event=RevertRow");
+		below.Form().Submit();
+		Assert.Equal("OP", LineState("SOB01", 2));
+	}
+
+	[Fact]
+	public void Carry_approved_orders_to_the_sales_analysis()
+	{
+		SeedOrder("SOD01", "OP");
+		SeedOrder("SOD02", "CL");
+		fx.Execute("DELETE FROM 销售订单_部门产品 WHERE 物料编号 IN ('SOI-1', 'SOI-2')");
+		var b = fx.Login();
+		var j = Jobs.Open(b, Group, Dir + "conversion.aspx");
+		var f = j.Main.Form();
+		f["txtBeginDate"] = "2031/3/1";
+		f["txtEndDate"] = "2031/3/31";
+		f["txtBeginID"] = "SOD01";
+		f["txtEndID"] = "SOD02";
+		j.Top.Form().Toolbar("Toolbar1", "btnConversion");
+		var r = f.Submit();
+		Assert.True(r.Alerts.Any(a => a.Contains("结转销售分析成功")), "alerts: " + string.Join("\n", r.Alerts));
+		Assert.Equal("Y", fx.Scalar<string>("SELECT 销售分析 FROM 销售订单_订单主表 WHERE 销售订单号 = 'SOD02'"));
+		Assert.Equal(10.0, fx.Scalar<double>("SELECT 销售订单数量 FROM 销售订单_部门产品 WHERE 物料编号 = 'SOI-1' AND 年 = 2031 AND 月 = 3"));
+		Assert.Equal(160.0, fx.Scalar<double>("SELECT 销售订单金额 FROM 销售订单_部门产品 WHERE 物料编号 = 'SOI-2' AND 年 = 2031 AND 月 = 3"));
+
+		// carried orders are not carried twice; a reversed date range is refused
+		j.Top.Form().Toolbar("Toolbar1", "btnConversion");
+		Assert.Contains("没有符合条件的销售订单！", string.Join(" ", f.Submit().Alerts));
+		f["txtBeginDate"] = "2031/3/31";
+		f["txtEndDate"] = "2031/3/1";
+		j.Top.Form().Toolbar("Toolbar1", "btnConversion");
+		Assert.Contains("结束销售订单日期不能小于起始销售订单日期！", string.Join(" ", f.Submit().Alerts));
+		Assert.Equal(10.0, fx.Scalar<double>("SELECT 销售订单数量 FROM 销售订单_部门产品 WHERE 物料编号 = 'SOI-1' AND 年 = 2031 AND 月 = 3"));
+	}
+
+	[Fact]
+	public void Query_order_status_and_lines_by_range()
+	{
+		SeedOrder("SOE01", "OP");
+		SeedOrder("SOE02", "NA");
+		var b = fx.Login();
+		var j = Jobs.Open(b, Group, Dir + "querystatus.aspx");
+		var f = j.Top.Form();
+		f["txtBeginID"] = "SOE01";
+		f["txtEndID"] = "SOE02";
+		f.Toolbar("Toolbar1", "btnQuery");
+		var main = j.Main.Form().Submit();
+		Assert.True(Jobs.RowIndex(main, "销售订单号", "SOE01") >= 0, main.Text);
+		Assert.True(Jobs.RowIndex(main, "销售订单号", "SOE02") >= 0, main.Text);
+
+		j = Jobs.Open(b, Group, Dir + "querypart.aspx");
+		f = j.Top.Form();
+		f["txtBeginDate"] = "2031/3/1";
+		f["txtEndDate"] = "2031/3/31";
+		f.Toolbar("Toolbar1", "btnQuery");
+		main = j.Main.Form().Submit();
+		Assert.True(main.Text.Contains("SOE01"), main.Text);
+		Assert.Contains("SOI-2", main.Text);
+	}
+
+	[Theory]
+	[InlineData("printno.aspx", "printno_CR.rpt", "txtBeginID", "SOF01", "txtEndID", "SOF02")]
+	[InlineData("printpart.aspx", "printpart_CR.rpt", "txtBeginID", "SOF01", "txtEndID", "SOF02")]
+	[InlineData("printdelivery.aspx", "subprint.rpt", "txtBeginID", "SOF01", "txtEndID", "SOF02")]
+	[InlineData("printcredit.aspx", "SubCredit.rpt", "txtBeginID", "SOC1", "txtEndID", "SOC1")]
+	public void Print_hands_the_range_to_the_report(string entry, string report, string from, string a, string to, string z)
+	{
+		SeedOrder("SOF01", "NA");
+		SeedOrder("SOF02", "OP");
+		var b = fx.Login();
+		var form = Jobs.OpenEntry(b, Group, Dir + entry).Frame("frame_main");
+		var f = form.Form();
+		f["txtBeginDate"] = "2031/3/1";
+		f["txtEndDate"] = "2031/3/31";
+		f[from] = a;
+		f[to] = z;
+		if (f.Has("txtBeginClientID"))
+		{
+			f["txtBeginClientID"] = "SOC1";
+			f["txtEndClientID"] = "SOC1";
+		}
+		var preview = f.Toolbar("Toolbar1", "btnPrint");
+		Assert.True(preview.Url.AbsolutePath.EndsWith("/CommonPage/Print/Default.htm"), preview.Url + string.Join("\n", preview.Alerts));
+		Assert.EndsWith("/CommonPage/Print/Default.htm", preview.Url.AbsolutePath);
+		var shown = preview.Frame("main").Text;
+		Assert.Contains(report, shown);
+		Assert.Contains("'" + a + "'", shown);
+		Assert.Contains("#2031/3/31#", shown);
+	}
+}
