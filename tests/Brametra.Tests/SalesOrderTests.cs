@@ -77,6 +77,57 @@ public class SalesOrderTests
 	// ---------------------------------------------------------------- the jobs
 
 	[Fact]
+	public void Enter_an_order_with_two_lines()
+	{
+		SeedBase();
+		var b = fx.Login();
+		var entry = Jobs.OpenEntry(b, Group, Dir + "create.aspx");
+		var top = entry.Frame("frame_top").Form().Toolbar("Toolbar1", "btnAdd");
+		Assert.True(top.HasScript("create_addbom.aspx"), string.Join("\n", top.Scripts));
+		var main = b.Get(new Uri(entry.Url, "create_main.aspx"));
+		var addbom = b.Get(new Uri(entry.Url, "create_addbom.aspx"));
+		string no = main.Form()["txtSaleOrderID"];
+		Assert.False(string.IsNullOrEmpty(no), main.Text);
+		fx.Execute("DELETE FROM 销售订单_订单主表 WHERE 销售订单号 = @n", ("@n", no));
+		fx.Execute("DELETE FROM 销售订单_订单子表 WHERE 销售订单号 = @n", ("@n", no));
+
+		// the header: an unknown customer is refused, then the customer's tax rate and discount come with it
+		var f = main.Form();
+		f["txtClientID"] = "SO-NONE";
+		Assert.Contains("您输入的客户编号有误！", string.Join(" ", f.Submit().Alerts));
+		f["txtClientID"] = "SOC1";
+		f["txtDepot"] = "SOW";
+		f["txtPrepDate"] = "2031/3/20";
+		f["txtInvoiceAddress"] = "A1";
+		main = f.Submit();
+		Assert.Equal("17", main.Form()["txtCess"]);
+
+		// 增行 twice: the header is checked, then the line frame takes the item and quantity typed in
+		foreach (var (item, qty) in new[] { ("SOI-1", "5"), ("SOI-2", "4") })
+		{
+			top.Form().Toolbar("Toolbar2", "btnAddRow");
+			main = main.Form().Submit();
+			Assert.True(main.HasScript("create_addbom"), string.Join("\n", main.Alerts));
+			addbom = addbom.Form().Submit();
+			var g = addbom.Form();
+			g["text2"] = item;
+			g["text10"] = qty;
+			addbom = g.Submit();
+		}
+		top.Form().Toolbar("Toolbar2", "btnSaveAdd");
+		main = main.Form().Submit();
+		addbom = addbom.Form().Submit();
+		Assert.True(addbom.HasScript("create_main"), string.Join("\n", addbom.Alerts));
+		main = main.Form().Submit();
+		Assert.True(main.Alerts.Count == 0, string.Join(" ", main.Alerts));
+
+		Assert.Equal("NA", State(no));
+		Assert.Equal("SOC1", fx.Scalar<string>("SELECT 客户编号 FROM 销售订单_订单主表 WHERE 销售订单号 = @n", ("@n", no)).Trim());
+		Assert.Equal(5.0, fx.Scalar<double>("SELECT 数量 FROM 销售订单_订单子表 WHERE 销售订单号 = @n AND 物料编号 = 'SOI-1'", ("@n", no)));
+		Assert.Equal(80.0, fx.Scalar<double>("SELECT 金额 FROM 销售订单_订单子表 WHERE 销售订单号 = @n AND 物料编号 = 'SOI-2'", ("@n", no)));
+	}
+
+	[Fact]
 	public void Approve_an_entered_order_from_the_menu()
 	{
 		SeedOrder("SOA01", "NA");
