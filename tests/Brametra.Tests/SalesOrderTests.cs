@@ -24,7 +24,7 @@ public class SalesOrderTests
 		fx.Execute("INSERT INTO 基础信息_客户地址 (地址编号, 客户编号, 地址) VALUES ('A1', 'SOC1', '上海')");
 		fx.Execute("INSERT INTO 仓储库存_仓库编号 (仓库编号, 仓库名称) VALUES ('SOW', '成品仓')");
 		fx.Execute("INSERT INTO 基础信息_税率编号 (税率, 税率编号, 说明) VALUES (17, 'SOT17', '17%')");
-		foreach (var (i, n, p) in new[] { ("SOI-1", "订单物料一", 10), ("SOI-2", "订单物料二", 20) })
+		foreach (var (i, n, p) in new[] { ("SOI-1", "订单物料一", 10), ("SOI-2", "订单物料二", 20), ("SOI-3", "订单物料三", 30) })
 		{
 			fx.Execute("INSERT INTO 物料档案_基本档案 (物料编号, 物料名称, 物料规格, 库存) VALUES (@i, @n, '', 'S')", ("@i", i), ("@n", n));
 			fx.Execute("INSERT INTO 物料档案_数量档案 (物料编号, 销售单位) VALUES (@i, '个')", ("@i", i));
@@ -38,8 +38,8 @@ public class SalesOrderTests
 		SeedBase();
 		fx.Execute("DELETE FROM 销售订单_订单主表 WHERE 销售订单号 = @n", ("@n", no));
 		fx.Execute("DELETE FROM 销售订单_订单子表 WHERE 销售订单号 = @n", ("@n", no));
-		fx.Execute(@"INSERT INTO 销售订单_订单主表 (销售订单号, 状态, 客户编号, 单据日期, 预出日期, 预出仓库, 税率编号, 发票地址, 发票联式)
-			VALUES (@n, @s, 'SOC1', '2031-3-1', '2031-3-20', 'SOW', 'SOT17', 'A1', '2')", ("@n", no), ("@s", state));
+		fx.Execute(@"INSERT INTO 销售订单_订单主表 (销售订单号, 状态, 客户编号, 单据日期, 预出日期, 预出仓库, 税率编号, 折扣率, 发票地址, 发票联式)
+			VALUES (@n, @s, 'SOC1', '2031-3-1', '2031-3-20', 'SOW', 'SOT17', 100, 'A1', '2')", ("@n", no), ("@s", state));
 		int line = 1;
 		foreach (var (i, q, p) in new[] { ("SOI-1", 5, 10), ("SOI-2", 4, 20) })
 			fx.Execute(@"INSERT INTO 销售订单_订单子表 (销售订单号, 行号, 客户编号, 物料编号, 数量, 单价, 金额, 状态, 预出仓库, 库存, 销售单位, 预出货日, 预完工日, 税率)
@@ -232,6 +232,44 @@ public class SalesOrderTests
 		main = j.Main.Form().Submit();
 		Assert.True(main.Text.Contains("SOE01"), main.Text);
 		Assert.Contains("SOI-2", main.Text);
+	}
+
+	[Fact]
+	public void Change_an_approved_order_header_and_add_a_line()
+	{
+		SeedOrder("SOG01", "OP");
+		var b = fx.Login();
+		var entry = Jobs.OpenEntry(b, Group, Dir + "rework.aspx");
+		var top = entry.Frame("frame_top");
+		ClickRow(entry.Frame("frame_left"), "销售订单号", "SOG01");
+		top = top.Form().Submit();
+		var main = b.Get(new Uri(entry.Url, "rework_main.aspx"));
+		var below = b.Get(new Uri(entry.Url, "rework_below.aspx"));
+		Assert.Equal("SOG01", main.Form()["txtSaleOrderID"]);
+
+		// 保存: a 预出日期 before the order date is refused, a later one is kept
+		var f = main.Form();
+		f["txtPrepDate"] = "2031/2/1";
+		top.Form().Toolbar("Toolbar1", "btnSave");
+		Assert.Contains("预出日期不允许小于输入日期！", string.Join(" ", f.Submit().Alerts));
+		f["txtPrepDate"] = "2031/3/25";
+		f["txtRemark"] = "客户变更";
+		top.Form().Toolbar("Toolbar1", "btnSave");
+		main = f.Submit();
+		Assert.Equal(new DateTime(2031, 3, 25), fx.Scalar<DateTime>("SELECT 预出日期 FROM 销售订单_订单主表 WHERE 销售订单号 = 'SOG01'"));
+
+		// 增加: the header hands the customer and rates to the line frame; the typed line is saved as line 3
+		top = top.Form().Toolbar("Toolbar1", "btnAdd");
+		main = main.Form().Submit();
+		below = below.Form().Submit();
+		var g = below.Form();
+		g["text2"] = "SOI-3";
+		g["text10"] = "6";
+		below = g.Submit();
+		top.Form().Toolbar("Toolbar3", "btnSaveAddRow");
+		below = below.Form().Submit();
+		Assert.Equal(3, fx.Scalar<int>("SELECT COUNT(*) FROM 销售订单_订单子表 WHERE 销售订单号 = 'SOG01'"));
+		Assert.Equal(180.0, fx.Scalar<double>("SELECT 金额 FROM 销售订单_订单子表 WHERE 销售订单号 = 'SOG01' AND 行号 = 3"));
 	}
 
 	[Theory]
