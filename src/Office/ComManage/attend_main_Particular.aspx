@@ -1,0 +1,39 @@
+<%@ Page language="c#" Codebehind="attend_main_Particular.aspx.cs" AutoEventWireup="false" Inherits="brametra.Office.ComManage.attend_main_Particular" %>
+<!DOCTYPE HTML PUBLIC "-//W3C//DTD HTML 4.0 Transitional//EN" >
+<HTML>
+	<HEAD>
+		<title>attend_main_Particular</title>
+		<meta name="GENERATOR" content="Microsoft Visual Studio .NET 7.1">
+		<meta name="CODE_LANGUAGE" content="C#">
+		<meta name="vs_defaultClientScript" content="JavaScript">
+		<meta name="vs_targetSchema" content="http://schemas.microsoft.com/intellisense/ie5">
+	</HEAD>
+	<body leftMargin="0" topMargin="0" MS_POSITIONING="FlowLayout">
+		<form id="attend_main_Particular" method="post" runat="server">
+			<asp:Label id="Label1" runat="server"></asp:Label>
+			<asp:TextBox id="TextBox1" runat="server"></asp:TextBox>
+			<asp:Label id="Label2" runat="server"></asp:Label>
+			<asp:TextBox id="txtTime1" runat="server"></asp:TextBox>
+			<asp:TextBox id="txtTime2" runat="server"></asp:TextBox>
+			<asp:TextBox id="txtTime3" runat="server"></asp:TextBox>
+			<asp:TextBox id="txtTime4" runat="server"></asp:TextBox>
+			<asp:TextBox id="txtTime5" runat="server"></asp:TextBox>
+			<asp:TextBox id="txtTime6" runat="server"></asp:TextBox>
+			<asp:TextBox id="txtType1" runat="server"></asp:TextBox>
+			<asp:TextBox id="txtType2" runat="server"></asp:TextBox>
+			<asp:TextBox id="txtType3" runat="server"></asp:TextBox>
+			<asp:TextBox id="txtType4" runat="server"></asp:TextBox>
+			<asp:TextBox id="txtType5" runat="server"></asp:TextBox>
+			<asp:TextBox id="txtType6" runat="server"></asp:TextBox>
+			<asp:TextBox id="TextBox2" runat="server"></asp:TextBox>
+			<asp:Label id="Label3" runat="server"></asp:Label>
+			<asp:Label id="Label4" runat="server"></asp:Label>
+			<asp:Label id="Label5" runat="server"></asp:Label>
+			<asp:Label id="Label6" runat="server"></asp:Label>
+			<asp:Label id="Label7" runat="server"></asp:Label>
+			<asp:Label id="Label8" runat="server"></asp:Label>
+			<asp:Label id="Label9" runat="server"></asp:Label>
+			<asp:TextBox id="txtTime" runat="server"></asp:TextBox>
+		</form>
+	</body>
+</HTML>
