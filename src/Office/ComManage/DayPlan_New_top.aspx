@@ -3,7 +3,7 @@
 <!DOCTYPE HTML PUBLIC "-//W3C//DTD HTML 4.0 Transitional//EN" >
 <HTML>
 	<HEAD>
-		<title>DayPlan_New_top</title>
+		<title>新建日程</title>
 		<meta name="GENERATOR" content="Microsoft Visual Studio .NET 7.1">
 		<meta name="CODE_LANGUAGE" content="C#">
 		<meta name="vs_defaultClientScript" content="JavaScript">
@@ -12,9 +12,9 @@
 	<body leftMargin="0" topMargin="0" MS_POSITIONING="FlowLayout">
 		<form id="DayPlan_New_top" method="post" runat="server">
 			<iewc:Toolbar id="Toolbar1" runat="server" Width="100%">
-				<iewc:ToolbarButton id="btnGiveUp" Text="GiveUp" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
-				<iewc:ToolbarButton id="btnNext" Text="Next" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
 				<iewc:ToolbarButton id="btnOk" Text="确定" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
+				<iewc:ToolbarButton id="btnNext" Text="继续" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
+				<iewc:ToolbarButton id="btnGiveUp" Text="放弃" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
 			</iewc:Toolbar>
 		</form>
 	</body>

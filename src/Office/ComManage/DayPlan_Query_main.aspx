@@ -3,7 +3,7 @@
 <!DOCTYPE HTML PUBLIC "-//W3C//DTD HTML 4.0 Transitional//EN" >
 <HTML>
 	<HEAD>
-		<title>DayPlan_Query_main</title>
+		<title>日程查询</title>
 		<meta name="GENERATOR" content="Microsoft Visual Studio .NET 7.1">
 		<meta name="CODE_LANGUAGE" content="C#">
 		<meta name="vs_defaultClientScript" content="JavaScript">
@@ -11,13 +11,15 @@
 	</HEAD>
 	<body leftMargin="0" topMargin="0" MS_POSITIONING="FlowLayout">
 		<form id="DayPlan_Query_main" method="post" runat="server">
-			<asp:TextBox id="SelectFirstData" runat="server"></asp:TextBox>
-			<asp:TextBox id="SelectSecondData" runat="server"></asp:TextBox>
-			<asp:TextBox id="SelectThirdData" runat="server"></asp:TextBox>
-			<asp:TextBox id="StartTimeID" runat="server"></asp:TextBox>
-			<asp:TextBox id="EndTimeID" runat="server"></asp:TextBox>
-			<asp:TextBox id="SelectForthData" runat="server"></asp:TextBox>
 			<uc1:DataGridPro id="DataGridPro1" runat="server"></uc1:DataGridPro>
+			<div style="DISPLAY:none">
+				<asp:TextBox id="SelectFirstData" runat="server"></asp:TextBox>
+				<asp:TextBox id="SelectSecondData" runat="server"></asp:TextBox>
+				<asp:TextBox id="SelectThirdData" runat="server"></asp:TextBox>
+				<asp:TextBox id="SelectForthData" runat="server"></asp:TextBox>
+				<asp:TextBox id="StartTimeID" runat="server"></asp:TextBox>
+				<asp:TextBox id="EndTimeID" runat="server"></asp:TextBox>
+			</div>
 		</form>
 	</body>
 </HTML>

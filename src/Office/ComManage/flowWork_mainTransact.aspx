@@ -1,15 +1,15 @@
 <%@ Page language="c#" Codebehind="flowWork_mainTransact.cs" AutoEventWireup="false" Inherits="brametra.office.ComManage.flowWork_mainTransact" %>
-<!DOCTYPE HTML PUBLIC "-//W3C//DTD HTML 4.0 Transitional//EN" >
+<!DOCTYPE HTML PUBLIC "-//W3C//DTD HTML 4.0 Frameset//EN" >
 <HTML>
 	<HEAD>
-		<title>flowWork_mainTransact</title>
+		<title>办理工作</title>
 		<meta name="GENERATOR" content="Microsoft Visual Studio .NET 7.1">
 		<meta name="CODE_LANGUAGE" content="C#">
 		<meta name="vs_defaultClientScript" content="JavaScript">
 		<meta name="vs_targetSchema" content="http://schemas.microsoft.com/intellisense/ie5">
 	</HEAD>
-	<body leftMargin="0" topMargin="0" MS_POSITIONING="FlowLayout">
-		<form id="flowWork_mainTransact" method="post" runat="server">
-		</form>
-	</body>
+	<frameset rows="30,*" frameSpacing="0" frameBorder="0" border="0">
+		<frame id="frame_top" name="frame_top" src="flowWork_mainTransact_top.aspx<%=Request.Url.Query%>" frameBorder="0" scrolling="auto">
+		<frame id="frame_main" name="frame_main" src="flowWork_mainTransact_main.aspx<%=Request.Url.Query%>" frameBorder="0" scrolling="auto">
+	</frameset>
 </HTML>

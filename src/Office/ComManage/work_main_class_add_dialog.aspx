@@ -1,15 +1,14 @@
 <%@ Page language="c#" Codebehind="work_main_class_add_dialog.aspx.cs" AutoEventWireup="false" Inherits="brametra.Office.ComManage.work_main_class_add_dialog" %>
-<!DOCTYPE HTML PUBLIC "-//W3C//DTD HTML 4.0 Transitional//EN" >
+<!DOCTYPE HTML PUBLIC "-//W3C//DTD HTML 4.0 Frameset//EN" >
 <HTML>
 	<HEAD>
-		<title>work_main_class_add_dialog</title>
+		<title>用品类别</title>
 		<meta name="GENERATOR" content="Microsoft Visual Studio .NET 7.1">
 		<meta name="CODE_LANGUAGE" content="C#">
 		<meta name="vs_defaultClientScript" content="JavaScript">
 		<meta name="vs_targetSchema" content="http://schemas.microsoft.com/intellisense/ie5">
 	</HEAD>
-	<body leftMargin="0" topMargin="0" MS_POSITIONING="FlowLayout">
-		<form id="work_main_class_add_dialog" method="post" runat="server">
-		</form>
-	</body>
+	<frameset rows="*" frameSpacing="0" frameBorder="0" border="0">
+		<frame id="frame_dialog" name="frame_dialog" src="work_main_class_add.aspx<%=Request.Url.Query%>" frameBorder="0" scrolling="auto">
+	</frameset>
 </HTML>

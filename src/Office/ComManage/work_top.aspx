@@ -3,7 +3,7 @@
 <!DOCTYPE HTML PUBLIC "-//W3C//DTD HTML 4.0 Transitional//EN" >
 <HTML>
 	<HEAD>
-		<title>work_top</title>
+		<title>办公用品管理</title>
 		<meta name="GENERATOR" content="Microsoft Visual Studio .NET 7.1">
 		<meta name="CODE_LANGUAGE" content="C#">
 		<meta name="vs_defaultClientScript" content="JavaScript">
@@ -13,16 +13,18 @@
 		<form id="work_top" method="post" runat="server">
 			<iewc:Toolbar id="Toolbar1" runat="server" Width="100%">
 				<iewc:ToolbarButton id="btnFilter" Text="筛选" ImageUrl="~/images/filter.png"></iewc:ToolbarButton>
-				<iewc:ToolbarButton id="btnAdd" Text="增加" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
-				<iewc:ToolbarButton id="btnEdit" Text="修改" ImageUrl="~/images/edit.png"></iewc:ToolbarButton>
-				<iewc:ToolbarButton id="btnDelete" Text="删除" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
 				<iewc:ToolbarButton id="btnSearch" Text="搜索" ImageUrl="~/images/search.png"></iewc:ToolbarButton>
+				<iewc:ToolbarButton id="btnAdd" Text="增加" ImageUrl="~/images/add.png"></iewc:ToolbarButton>
+				<iewc:ToolbarButton id="btnEdit" Text="修改" ImageUrl="~/images/edit.png"></iewc:ToolbarButton>
+				<iewc:ToolbarDropDownList id="btnToolbar">
+					<asp:ListItem Value="全部">全部</asp:ListItem>
+				</iewc:ToolbarDropDownList>
+				<iewc:ToolbarButton id="btnDelete" Text="删除" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
 				<iewc:ToolbarButton id="btnHelp" Text="帮助" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
 				<iewc:ToolbarButton id="btnExit" Text="退出" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
 			</iewc:Toolbar>
-			<asp:TextBox id="TextBox1" runat="server"></asp:TextBox>
-			<asp:TextBox id="TextBox2" runat="server"></asp:TextBox>
-			<%-- ToolbarDropDownList btnToolbar: put it inside its Toolbar/MultiPage --%>
+			<asp:TextBox id="TextBox1" runat="server" style="DISPLAY:none"></asp:TextBox>
+			<asp:TextBox id="TextBox2" runat="server" style="DISPLAY:none"></asp:TextBox>
 		</form>
 	</body>
 </HTML>
