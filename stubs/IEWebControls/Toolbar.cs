@@ -22,6 +22,15 @@ namespace Microsoft.Web.UI.WebControls
 			set { enabled = value; }
 		}
 
+		/// <summary>The id given as ItemID="btnExit" in markup: the real toolbar's items were no page controls, so
+		/// two toolbars of one page could name an item alike (Toolbar1 and Toolbar2 both "btnExit"); Mono's page
+		/// parser allows one control per id, so the second toolbar's item takes its id through this.</summary>
+		public string ItemID
+		{
+			get { return ID; }
+			set { ID = value; }
+		}
+
 		/// <summary>"ToolbarButton - btnSave": the code compares sender.ToString() with this.</summary>
 		public override string ToString()
 		{
