@@ -105,7 +105,7 @@ namespace brametra.Office.ComManage
 			}
 			else if(sender.ToString()=="ToolbarButton - btnHelp")
 			{
-				if(System.IO.File.Exists(Server.MapPath("\\brametra")+"\\help\\Office\\ComManage\\DayPlan.htm"))
+				if(System.IO.File.Exists(Server.MapPath(Request.ApplicationPath)+"\\help\\Office\\ComManage\\DayPlan.htm"))
 				{
 					//直接打开帮助文件
 					JSUtil.OpenIEWindowRight(this , "../../help/Office\\ComManage\\DayPlan.htm" , 250 );

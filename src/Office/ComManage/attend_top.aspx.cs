@@ -356,7 +356,7 @@ namespace brametra.Office.ComManage
             //帮助
             if (sender.ToString() == "ToolbarButton - btnHelp")
             {
-                if (File.Exists(Server.MapPath(("\\brametra")) + ("\\help\\Office\\ComManage\\attend.htm")))
+                if (File.Exists(Server.MapPath(Request.ApplicationPath) + ("\\help\\Office\\ComManage\\attend.htm")))
                 {
                     JSUtil.OpenIEWindowRight(this, "../../help/Office/ComManage/attend.htm", 250);
                 }

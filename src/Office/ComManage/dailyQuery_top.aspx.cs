@@ -114,7 +114,7 @@ namespace brametra.Office.ComManage
 			}
 			if (sender.ToString() == "ToolbarButton - btnHelp")
 			{
-                if (System.IO.File.Exists(Server.MapPath("\\brametra") + "\\help\\Office\\ComManage\\dailyQuery.htm"))
+                if (System.IO.File.Exists(Server.MapPath(Request.ApplicationPath) + "\\help\\Office\\ComManage\\dailyQuery.htm"))
                 {
                     JSUtil.OpenIEWindowRight(this, "../../help/Office\\ComManage\\dailyQuery.htm", 250);
                     return;

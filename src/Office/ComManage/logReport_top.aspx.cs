@@ -44,7 +44,7 @@ namespace brametra.Office.ComManage
 		{
 			if(sender.ToString()=="ToolbarButton - btnHelp")
 			{
-				if(System.IO.File.Exists(Server.MapPath("\\brametra")+"\\help\\Office\\ComManage\\logReport_top.htm"))
+				if(System.IO.File.Exists(Server.MapPath(Request.ApplicationPath)+"\\help\\Office\\ComManage\\logReport_top.htm"))
 				{
 					JSUtil.OpenIEWindowRight(this,"../../help/Office/ComManage/logReport_top.htm",250);
 					return;

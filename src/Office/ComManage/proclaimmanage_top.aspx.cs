@@ -278,7 +278,7 @@ namespace brametra.Office.ComManage
 			//===============================查看当前目录下是否有帮助文档，有则显示，否则调用服务
 			if(sender.ToString() == "ToolbarButton - btnHelp")
 			{
-				if(System.IO.File.Exists(Server.MapPath("\\brametra") + "\\help\\Office\\ComManage\\proclaimmanage.htm"))
+				if(System.IO.File.Exists(Server.MapPath(Request.ApplicationPath) + "\\help\\Office\\ComManage\\proclaimmanage.htm"))
 				{
 					JSUtil.OpenIEWindowRight(this,"../../help/Office/ComManage/proclaimmanage.htm",250);
 				}

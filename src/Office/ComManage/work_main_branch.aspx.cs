@@ -171,10 +171,10 @@ namespace brametra.Office.ComManage
 
 			string sqlSelect1 = sql;
 			string sqlWhere1 = " where 年月 like '{0}%'";
-			sql = sqlSelect1 + string.Format(sqlWhere1,DateTime.Today.ToString().Split('-')[0] + "-" + DateTime.Today.ToString().Split('-')[1].Split('-')[0]);
-			if(DateTime.Today.ToString().Split('-')[1].Split('-')[0].Length < 2)
+			sql = sqlSelect1 + string.Format(sqlWhere1,DateTime.Today.ToString("yyyy-M-d").Split('-')[0] + "-" + DateTime.Today.ToString("yyyy-M-d").Split('-')[1].Split('-')[0]);
+			if(DateTime.Today.ToString("yyyy-M-d").Split('-')[1].Split('-')[0].Length < 2)
 			{
-				string ymd = DateTime.Today.ToString().Split('-')[0] + "-0" + DateTime.Today.ToString().Split('-')[1].Split('-')[0];
+				string ymd = DateTime.Today.ToString("yyyy-M-d").Split('-')[0] + "-0" + DateTime.Today.ToString("yyyy-M-d").Split('-')[1].Split('-')[0];
 				sql = sql + string.Format(" or 年月 like '{0}%'",ymd);
 			}
 

@@ -125,11 +125,11 @@ namespace brametra.Office.ComManage
 			strsql.Append(" from 协同办公_用品预算 left outer join 基础信息_部门编号 on (协同办公_用品预算.部门编号=基础信息_部门编号.部门编号)");
 			string strsql1=strsql.ToString();
 			string strTime;
-			strTime=strsql1+string.Format(" where 年月 like '{0}%'", System.DateTime.Today.ToString().Split('-')[0]+"-"+System.DateTime.Today.ToString().Split('-')[1].Split('-')[0]);
-			string strMonth=System.DateTime.Today.ToString().Split('-')[1].Split('-')[0];
+			strTime=strsql1+string.Format(" where 年月 like '{0}%'", System.DateTime.Today.ToString("yyyy-M-d").Split('-')[0]+"-"+System.DateTime.Today.ToString("yyyy-M-d").Split('-')[1].Split('-')[0]);
+			string strMonth=System.DateTime.Today.ToString("yyyy-M-d").Split('-')[1].Split('-')[0];
 			if(strMonth.Split('-')[0].Length<2)
 			{
-				strTime=strTime+string.Format(" or 年月 like '{0}%'", (System.DateTime.Today.ToString().Split('-')[0]+"-0"+System.DateTime.Today.ToString().Split('-')[1].Split('-')[0]));
+				strTime=strTime+string.Format(" or 年月 like '{0}%'", (System.DateTime.Today.ToString("yyyy-M-d").Split('-')[0]+"-0"+System.DateTime.Today.ToString("yyyy-M-d").Split('-')[1].Split('-')[0]));
 			}
 			
 

@@ -726,7 +726,7 @@ namespace brametra.Office.ComManage
 			if(sender.ToString()=="ToolbarButton - btnHelp")
 			{
 				//打开帮助文件
-				if(File.Exists(Server.MapPath(@"\brametra")+@"\help\Office\ComManage\work.htm"))
+				if(File.Exists(Server.MapPath(Request.ApplicationPath)+@"\help\Office\ComManage\work.htm"))
 				{
 					JSUtil.OpenIEWindowRight(this,"../../help/Office/ComManage/work.htm",250);
 				}

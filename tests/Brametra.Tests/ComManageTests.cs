@@ -1,0 +1,65 @@
+using Xunit;
+using static Brametra.Tests.Jobs;
+
+namespace Brametra.Tests;
+
+/// <summary>
+/// Office/ComManage and Office/ComManage/carInfoManage (协同办公 / 日常办公): the jobs driven from the menu
+/// through their frames, toolbar clicks and dialogs as the browser's script would.
+/// </summary>
+[Collection("brametra")]
+public class ComManageTests
+{
+	const string Group = "日常办公";
+	readonly BrametraFixture fx;
+	public ComManageTests(BrametraFixture fx) { this.fx = fx; }
+
+	static string Key(string prefix) => prefix + Guid.NewGuid().ToString("N").Substring(0, 8);
+
+	/// <summary>A department (rule 222, first level) the announcement and office-supply jobs name.</summary>
+	string Department(string code)
+	{
+		fx.Execute("IF NOT EXISTS (SELECT * FROM 基础信息_部门编号 WHERE 部门编号 = @c) INSERT INTO 基础信息_部门编号 (部门编号, 部门名称, 编码级次, 末级标志) VALUES (@c, @n, 1, 1)",
+			("@c", code), ("@n", "部门" + code));
+		return code;
+	}
+
+	/// <summary>公告通知管理: 增加 opens the form, 发布 saves it for two departments and lists it; an unknown
+	/// department is refused and keeps the form; the announcement is deleted after the confirmation.</summary>
+	[Fact]
+	public void Announcement_is_published_listed_and_deleted()
+	{
+		string d1 = Department("86"), d2 = Department("87"), title = Key("公告");
+		var j = Open(fx.Login(), Group, "Office/ComManage/proclaimmanage.aspx");
+		var add = j.Top.Form().Toolbar("Toolbar1", "btnAdd");
+		Assert.True(add.HasScript("proclaimmanage_mainAdd.aspx"), string.Join("\n", add.Scripts));
+		j.Top = add;
+		j.Main = j.Main.Get("proclaimmanage_mainAdd.aspx");
+
+		Page Issue(string range)
+		{
+			var f = j.Main.Form();
+			f["txtIssuanceRange"] = range;
+			f["txtTitle"] = title;
+			f["txtContent"] = "明天上午九点全体大会";
+			Assert.True(j.Top.Form().Toolbar("Toolbar2", "btnIssuance").HasScript("proclaimmanage_mainAdd"));
+			return f.Submit();
+		}
+		var bad = Issue(d1 + ",Z9");
+		Assert.Contains("部门编号 Z9 不存在，请重新输入！", bad.Alerts);
+		Assert.Equal(0, fx.Scalar<int>("SELECT COUNT(*) FROM 协同办公_公告通知 WHERE 主题 = @t", ("@t", title)));
+
+		var ok = Issue(d1 + "," + d2);
+		Assert.True(ok.Alerts.Count == 0, string.Join(" | ", ok.Alerts));
+		Assert.Equal(d1 + "," + d2, fx.Scalar<string>("SELECT 部门范围 FROM 协同办公_公告通知 WHERE 主题 = @t", ("@t", title)));
+		j.Main = j.Main.Get("proclaimmanage_main.aspx");
+		Assert.Contains(title, j.Main.Text);
+
+		string no = fx.Scalar<string>("SELECT CAST(公告编号 AS nvarchar(20)) FROM 协同办公_公告通知 WHERE 主题 = @t", ("@t", title)).Trim();
+		j.Top = j.Top.Get("proclaimmanage_top.aspx");
+		SelectRow(j, "序号", no);
+		ConfirmDelete(j, "proclaimmanage_top");
+		Assert.Equal(0, fx.Scalar<int>("SELECT COUNT(*) FROM 协同办公_公告通知 WHERE 主题 = @t", ("@t", title)));
+		Assert.DoesNotContain(title, j.Main.Text);
+	}
+}
