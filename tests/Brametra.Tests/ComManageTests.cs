@@ -62,4 +62,51 @@ public class ComManageTests
 		Assert.Equal(0, fx.Scalar<int>("SELECT COUNT(*) FROM 协同办公_公告通知 WHERE 主题 = @t", ("@t", title)));
 		Assert.DoesNotContain(title, j.Main.Text);
 	}
+
+	/// <summary>办公用品管理: from the left tree's 用品类别, 增加 opens the category dialog; two categories are
+	/// saved (继续, then 确定) and listed, an empty name is refused; 用品管理's dialog then files an item
+	/// under the second category.</summary>
+	[Fact]
+	public void Office_supply_categories_and_items_are_added()
+	{
+		string c1 = Key("类"), c2 = Key("类"), item = Key("笔");
+		var b = fx.Login();
+		var entry = OpenEntry(b, Group, "Office/ComManage/work.aspx");
+		var tree = entry.Frame("frame_left");
+		Assert.Contains("用品类别", tree.Text);
+		var j = new Job { Entry = entry, Top = entry.Get("work_top.aspx?action=class"), Main = entry.Get("work_main_class.aspx") };
+
+		var opened = j.Top.Form().Toolbar("Toolbar1", "btnAdd");
+		Assert.True(opened.HasScript("work_main_class_add_dialog.aspx"), string.Join("\n", opened.Scripts));
+		var dlg = opened.Get("work_main_class_add_dialog.aspx").Frame("main");
+		var f = dlg.Form();
+		Assert.True(f.Toolbar("Toolbar1", "btnOk").HasScript("work_main_class_add.aspx?Event=btnOk"));
+		var empty = b.Post(new Uri(dlg.Url, "work_main_class_add.aspx?Event=btnOk"), f.Fields);
+		Assert.Contains("请输入类别名称！", empty.Alerts);
+		f["TextBox1"] = c1;
+		dlg = b.Post(new Uri(dlg.Url, "work_main_class_add.aspx?Event=btnContinue"), f.Fields);
+		f = dlg.Form();
+		f["TextBox1"] = c2;
+		Assert.True(Returned(b.Post(new Uri(dlg.Url, "work_main_class_add.aspx?Event=btnOk"), f.Fields)));
+		j.Main = b.Post(new Uri(j.Main.Url, "work_main_class.aspx?Event=ShowAll"), j.Main.Form().Fields);
+		Assert.Contains(c1, j.Main.Text);
+		Assert.Contains(c2, j.Main.Text);
+
+		j.Top = entry.Get("work_top.aspx?action=manage");
+		opened = j.Top.Form().Toolbar("Toolbar1", "btnAdd");
+		Assert.True(opened.HasScript("work_main_manage_add_dialog.aspx"), string.Join("\n", opened.Scripts));
+		dlg = opened.Get("work_main_manage_add_dialog.aspx").Frame("frame_main");
+		f = dlg.Form();
+		f["txtName"] = item;
+		f.Select("DropDownList1", c2);
+		f["txtSpec"] = "0.5mm";
+		f["txtUnit"] = "支";
+		f["txtAllStore"] = "100";
+		f["txtCurrentStore"] = "100";
+		f["txtStore"] = "10";
+		Assert.True(f.Toolbar("Toolbar1", "btnOk").HasScript("work_main_manage_add.aspx?Event=btnOk"));
+		Assert.True(Returned(b.Post(new Uri(dlg.Url, "work_main_manage_add.aspx?Event=btnOk"), f.Fields)));
+		Assert.Equal(c2, fx.Scalar<string>("SELECT c.类别名称 FROM 协同办公_用品库存 s, 协同办公_用品类别 c WHERE s.类别编号 = c.类别编号 AND s.用品名称 = @n", ("@n", item)));
+		Assert.Contains(item, entry.Get("work_main_manage.aspx").Text);
+	}
 }

@@ -93,7 +93,7 @@ namespace brametra.Office.ComManage
 					default:
 						break;
 				}
-				JSUtil.ExecuteBlock(this,"work_main_class.action=work_main_class.aspx");
+				JSUtil.ExecuteBlock(this,"work_main_class.action='work_main_class.aspx'");
 			}
 		}
 		private void DeleteOne()

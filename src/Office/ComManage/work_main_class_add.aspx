@@ -3,7 +3,7 @@
 <!DOCTYPE HTML PUBLIC "-//W3C//DTD HTML 4.0 Transitional//EN" >
 <HTML>
 	<HEAD>
-		<title>work_main_class_add</title>
+		<title>用品类别</title>
 		<meta name="GENERATOR" content="Microsoft Visual Studio .NET 7.1">
 		<meta name="CODE_LANGUAGE" content="C#">
 		<meta name="vs_defaultClientScript" content="JavaScript">
@@ -11,13 +11,17 @@
 	</HEAD>
 	<body leftMargin="0" topMargin="0" MS_POSITIONING="FlowLayout">
 		<form id="work_main_class_add" method="post" runat="server">
-			<asp:Label id="Label1" runat="server"></asp:Label>
-			<asp:TextBox id="TextBox1" runat="server"></asp:TextBox>
 			<iewc:Toolbar id="Toolbar1" runat="server" Width="100%">
-				<iewc:ToolbarButton id="btnCancel" Text="取消" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
-				<iewc:ToolbarButton id="btnNext" Text="Next" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
 				<iewc:ToolbarButton id="btnOk" Text="确定" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
+				<iewc:ToolbarButton id="btnNext" Text="继续" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
+				<iewc:ToolbarButton id="btnCancel" Text="取消" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
 			</iewc:Toolbar>
+			<table cellSpacing="0" cellPadding="8" border="0" style="FONT-SIZE: 9pt">
+				<tr>
+					<td><asp:Label id="Label1" runat="server">类别名称</asp:Label></td>
+					<td><asp:TextBox id="TextBox1" runat="server" MaxLength="50"></asp:TextBox></td>
+				</tr>
+			</table>
 		</form>
 	</body>
 </HTML>
