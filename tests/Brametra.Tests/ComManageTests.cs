@@ -109,4 +109,53 @@ public class ComManageTests
 		Assert.Equal(c2, fx.Scalar<string>("SELECT c.类别名称 FROM 协同办公_用品库存 s, 协同办公_用品类别 c WHERE s.类别编号 = c.类别编号 AND s.用品名称 = @n", ("@n", item)));
 		Assert.Contains(item, entry.Get("work_main_manage.aspx").Text);
 	}
+
+	/// <summary>日程安排: a day picked in the month calendar, 新建 saves two plans for it (继续, then 确定), an
+	/// end before the start is refused; 查询 lists the day's plans and deletes the one chosen.</summary>
+	[Fact]
+	public void Day_plans_are_added_listed_and_deleted()
+	{
+		string p1 = Key("拜访客户"), p2 = Key("部门例会");
+		var b = fx.Login();
+		var entry = OpenEntry(b, Group, "Office/ComManage/DayPlan.aspx");
+		var top = entry.Frame("frame_top");
+		var cal = entry.Frame("frame_main");
+		var day = new DateTime(DateTime.Today.Year, DateTime.Today.Month, 15);
+		cal = cal.Form().PostBack("Calendar1", (day - new DateTime(2000, 1, 1)).Days.ToString());
+		Assert.Equal(200, cal.Status);
+
+		Assert.True(top.Form().Toolbar("Toolbar1", "btnNew").HasScript("btnNew()"));
+		var dlg = cal.Get("DayPlan_New.aspx");
+		var dtop = dlg.Frame("frame_top");
+		var dmain = dlg.Frame("frame_main");
+		Page Save(string button, string text, string from, string to)
+		{
+			var f = dmain.Form();
+			f.Select("DropDownList1", from);
+			f.Select("DropDownList3", to);
+			f.Select("DropDownList2", "00");
+			f.Select("DropDownList4", "30");
+			f["WorkSyntax"] = text;
+			Assert.True(dtop.Form().Toolbar("Toolbar1", button).HasScript("DayPlan_New_main.aspx?strTop=" + button));
+			return dmain = b.Post(new Uri(dmain.Url, "DayPlan_New_main.aspx?strTop=" + button), f.Fields);
+		}
+		Assert.Contains("开始时间不能大于结束时间", Save("btnNext", p1, "11", "10").Alerts);
+		Assert.True(Save("btnNext", p1, "09", "10").Alerts.Count == 0, dmain.Html);
+		Assert.True(Returned(Save("btnOk", p2, "14", "15")));
+		Assert.Equal(day.AddHours(9), fx.Scalar<DateTime>("SELECT 开始日期 FROM 协同办公_日程安排 WHERE 内容 = @c", ("@c", p1)));
+		Assert.Equal(day.AddHours(15).AddMinutes(30), fx.Scalar<DateTime>("SELECT 结束日期 FROM 协同办公_日程安排 WHERE 内容 = @c", ("@c", p2)));
+
+		Assert.True(top.Form().Toolbar("Toolbar1", "btnQuery").HasScript("btnQuery()"));
+		var q = new Job { Entry = cal.Get("DayPlan_Query.aspx") };
+		q.Top = q.Entry.Frame("frame_top");
+		q.Main = q.Entry.Frame("frame_main");
+		Assert.Contains(p1, q.Main.Text);
+		Assert.Contains(p2, q.Main.Text);
+		SelectRow(q, "内容", p1);
+		Assert.True(q.Top.Form().Toolbar("Toolbar1", "btnDelete").HasScript("btnDelete()"));
+		q.Main = b.Post(new Uri(q.Main.Url, "DayPlan_Query_main.aspx?event=Delete"), q.Main.Form().Fields);
+		Assert.DoesNotContain(p1, q.Main.Text);
+		Assert.Contains(p2, q.Main.Text);
+		Assert.Equal(0, fx.Scalar<int>("SELECT COUNT(*) FROM 协同办公_日程安排 WHERE 内容 = @c", ("@c", p1)));
+	}
 }
