@@ -158,4 +158,43 @@ public class ComManageTests
 		Assert.Contains(p2, q.Main.Text);
 		Assert.Equal(0, fx.Scalar<int>("SELECT COUNT(*) FROM 协同办公_日程安排 WHERE 内容 = @c", ("@c", p1)));
 	}
+
+	/// <summary>A plan made through 日程安排 (the calendar's 15th, 新建, 确定).</summary>
+	static void NewPlan(Browser b, string text)
+	{
+		var entry = OpenEntry(b, Group, "Office/ComManage/DayPlan.aspx");
+		entry.Frame("frame_top");
+		var day = new DateTime(DateTime.Today.Year, DateTime.Today.Month, 15);
+		var cal = entry.Frame("frame_main").Form().PostBack("Calendar1", (day - new DateTime(2000, 1, 1)).Days.ToString());
+		var main = cal.Get("DayPlan_New.aspx").Frame("frame_main");
+		var f = main.Form();
+		f["WorkSyntax"] = text;
+		Assert.True(Returned(b.Post(new Uri(main.Url, "DayPlan_New_main.aspx?strTop=btnOk"), f.Fields)));
+	}
+
+	/// <summary>日程安排查询 lists the staff's plans with their names; 搜索 (the shared search dialog) narrows
+	/// the list to one plan.</summary>
+	[Fact]
+	public void Staff_plans_are_listed_and_searched()
+	{
+		string p1 = Key("出差"), p2 = Key("培训");
+		var b = fx.Login();
+		NewPlan(b, p1);
+		NewPlan(b, p2);
+		var j = Open(b, Group, "Office/ComManage/dailyQuery.aspx");
+		Assert.Contains(p1, j.Main.Text);
+		Assert.Contains(p2, j.Main.Text);
+		Assert.Contains(fx.Scalar<string>("SELECT 员工姓名 FROM 基础信息_员工编号 WHERE 用户帐号 = N'admin'").Trim(), j.Main.Text);
+
+		var opened = j.Top.Form().Toolbar("Toolbar1", "btnSearch");
+		Assert.True(opened.HasScript("CommonUtility/xuUtility/search.htm"), string.Join("\n", opened.Scripts));
+		var sf = opened.Get("../../CommonUtility/xuUtility/search.htm").Frame("frame_dialog").Form();
+		sf["txtSearch"] = p1;
+		Assert.True(Returned(sf.Toolbar("Toolbar1", "btnOK")));
+		j.Top = opened.Form().Submit();
+		Assert.True(j.Top.HasScript("dailyQuery_main.aspx?Event=Search"), string.Join("\n", j.Top.Scripts));
+		j.Main = b.Post(new Uri(j.Main.Url, "dailyQuery_main.aspx?Event=Search"), j.Main.Form().Fields);
+		Assert.Contains(p1, j.Main.Text);
+		Assert.DoesNotContain(p2, j.Main.Text);
+	}
 }
