@@ -197,4 +197,18 @@ public class ComManageTests
 		Assert.Contains(p1, j.Main.Text);
 		Assert.DoesNotContain(p2, j.Main.Text);
 	}
+
+	/// <summary>个人日志查询 lists every user's work log with the user's position (no page of the first commit
+	/// writes 协同办公_个人日志, so the two logs are written here).</summary>
+	[Fact]
+	public void Work_logs_are_listed_with_positions()
+	{
+		string l1 = Key("日志"), l2 = Key("日志");
+		fx.Execute("INSERT INTO 协同办公_个人日志 (用户帐号, 输入时间, 日志类型, 日志内容) VALUES (N'admin', GETDATE(), @a, N'整理报表'), (N'admin', GETDATE(), @b, N'拜访客户')",
+			("@a", l1), ("@b", l2));
+		var j = Open(fx.Login(), Group, "Office/ComManage/logReport.aspx");
+		Assert.Contains(l1, j.Main.Text);
+		Assert.Contains(l2, j.Main.Text);
+		Assert.Contains(fx.Scalar<string>("SELECT g.岗位名称 FROM 基础信息_用户口令 u, 基础信息_岗位编号 g WHERE u.岗位编号 = g.岗位编号 AND u.用户帐号 = N'admin'").Trim(), j.Main.Text);
+	}
 }
