@@ -55,3 +55,10 @@ SELECT N'01', m.菜单编号 FROM 基础信息_软件菜单 m
 WHERE m.菜单编号 BETWEEN 5500 AND 5599
 AND NOT EXISTS (SELECT * FROM 基础信息_岗位菜单 p WHERE p.岗位编号 = N'01' AND p.菜单编号 = m.菜单编号)
 GO
+
+-- 考勤管理 (attend_main, attend_main_attend, attend_Particular_Query_below) reads the first shift of
+-- 协同办公_排班设置 for its columns; 排班设置 (Office/SysManage/dutysetting) edits and removes shifts but
+-- adds none, so the program starts with one day shift.
+INSERT INTO 协同办公_排班设置 (排班设置编号, 排班名称, 上下班登记类型1, 上下班规定时间1, 上下班登记类型2, 上下班规定时间2)
+VALUES (N'1', N'正常班', N'1', N'08:00', N'2', N'17:00')
+GO

@@ -211,4 +211,49 @@ public class ComManageTests
 		Assert.Contains(l2, j.Main.Text);
 		Assert.Contains(fx.Scalar<string>("SELECT g.岗位名称 FROM 基础信息_用户口令 u, 基础信息_岗位编号 g WHERE u.岗位编号 = g.岗位编号 AND u.用户帐号 = N'admin'").Trim(), j.Main.Text);
 	}
+
+	/// <summary>考勤管理 / 请假登记: two leave requests of an employee (as 考勤登记 of Office/assistant files them,
+	/// which is not served yet) are listed; one is approved (批准: 现行), the other refused (不批准), which
+	/// leaves the list.</summary>
+	[Fact]
+	public void Leave_request_is_approved()
+	{
+		string user = Key("u"), name = Key("员工"), r1 = Key("事假"), r2 = Key("病假");
+		Department("85");
+		fx.Execute("INSERT INTO 基础信息_员工编号 (员工编号, 用户帐号, 员工姓名, 部门编号) VALUES (@u, @u, @n, N'85')", ("@u", user), ("@n", name));
+		fx.Execute("INSERT INTO 协同办公_考勤登记 (用户帐号, 请示领导帐号, 处理事宜, 开始日期, 结束日期, 状态, 批示标记, 考勤登记类型) VALUES (@u, N'admin', @a, @d, @d, '1', '0', '2'), (@u, N'admin', @b, @d, @d, '1', '0', '2')",
+			("@u", user), ("@a", r1), ("@b", r2), ("@d", DateTime.Today.AddDays(3)));
+		var b = fx.Login();
+		var entry = OpenEntry(b, Group, "Office/ComManage/attend.aspx");
+		Assert.Contains("请假登记", entry.Frame("frame_left").Text);
+		var j = new Job { Entry = entry, Top = entry.Get("attend_top.aspx?action=leave"), Main = entry.Get("attend_main_leave.aspx") };
+		Assert.Contains(r1, j.Main.Text);
+		Assert.Contains(r2, j.Main.Text);
+
+		Page Decide(string reason, string button)
+		{
+			var f = j.Main.Form();
+			f["DataGridPro1_iMouseClickedRowIndex"] = RowIndex(j.Main, "销假原因", reason).ToString();
+			f["DataGridPro1_bCtrl"] = "false";
+			f["DataGridPro1_bShift"] = "false";
+			j.Main = f.Submit();
+			Assert.True(j.Main.HasScript("attend_top.aspx?Event=leave"), string.Join("\n", j.Main.Scripts));
+			j.Top = b.Post(new Uri(j.Top.Url, "attend_top.aspx?Event=leave"), j.Top.Form().Fields);
+			var click = j.Top.Form().Fields.Where(kv => kv.Key != "__EVENTTARGET" && kv.Key != "__EVENTARGUMENT").ToList();
+			click.Add(new("__EVENTTARGET", "Toolbar1"));
+			click.Add(new("__EVENTARGUMENT", button));
+			var r = b.Post(new Uri(j.Top.Url, "attend_top.aspx"), click);     // the page's script set the form's action back to attend_top.aspx
+			Assert.True(r.HasScript("attend_main_leave.aspx?Event=" + button.Substring(3)), string.Join("\n", r.Scripts));
+			return j.Main = b.Post(new Uri(j.Main.Url, "attend_main_leave.aspx?Event=" + button.Substring(3)), j.Main.Form().Fields);
+		}
+		string Mark(string reason) => fx.Scalar<string>("SELECT 批示标记 FROM 协同办公_考勤登记 WHERE 处理事宜 = @r", ("@r", reason)).Trim();
+		Decide(r1, "btnSanction");
+		Assert.Equal("1", Mark(r1));
+		Assert.Equal("0", Mark(r2));
+		Assert.Contains("现行", j.Main.Text);
+		Decide(r2, "btnNoSanction");
+		Assert.Equal("2", Mark(r2));
+		Assert.DoesNotContain(r2, j.Main.Text);
+		Assert.Contains(r1, j.Main.Text);
+	}
 }
