@@ -256,4 +256,16 @@ public class ComManageTests
 		Assert.DoesNotContain(r2, j.Main.Text);
 		Assert.Contains(r1, j.Main.Text);
 	}
+
+	/// <summary>车辆状态管理 lists the vehicle states (the first commit has no page that adds one: carState.htm,
+	/// which top1 opens for it, is not in it, so the two states are written here).</summary>
+	[Fact]
+	public void Vehicle_states_are_listed()
+	{
+		string s1 = Key("S"), s2 = Key("S");
+		fx.Execute("INSERT INTO 协同办公_车辆状态管理 (状态型号, 状态名称, 状态类型) VALUES (@a, N'出车', N'使用'), (@b, N'维修', N'停用')", ("@a", s1), ("@b", s2));
+		var page = OpenEntry(fx.Login(), Group, "Office/ComManage/carInfoManage/carState.aspx");
+		Assert.True(RowIndex(page, "状态型号", s1) >= 0, page.Text);
+		Assert.True(RowIndex(page, "状态型号", s2) >= 0, page.Text);
+	}
 }
