@@ -2140,7 +2140,7 @@ GO
 
 CREATE TABLE [协同办公_流程汇总] (
 	[流程编号] nvarchar(20) NULL,
-	[文件记录编号] nvarchar(20) NULL,
+	[文件记录编号] int IDENTITY(1,1) NOT NULL,
 	[文件记录名称] nvarchar(100) NULL
 )
 GO
