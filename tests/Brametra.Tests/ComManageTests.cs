@@ -268,4 +268,31 @@ public class ComManageTests
 		Assert.True(RowIndex(page, "状态型号", s1) >= 0, page.Text);
 		Assert.True(RowIndex(page, "状态型号", s2) >= 0, page.Text);
 	}
+
+	/// <summary>工作流程办理 / 发起: a card is started on a workflow (its first step waits to be received); a
+	/// card without a name is refused.</summary>
+	[Fact]
+	public void Work_card_is_started()
+	{
+		string flow = Key("报销流程"), card = Key("差旅报销");
+		fx.Execute("INSERT INTO 协同办公_流程名称 (流程编号, 流程名称) SELECT ISNULL(MAX(流程编号), 0) + 1, @f FROM 协同办公_流程名称", ("@f", flow));
+		var b = fx.Login();
+		var j = Open(b, Group, "Office/ComManage/flowWork.aspx");
+		var add = j.Top.Form().Toolbar("Toolbar1", "btnAdd");
+		Assert.True(add.HasScript("flowWork_mainAdd.aspx"), string.Join("\n", add.Scripts));
+		j.Top = add;
+		j.Main = j.Main.Get("flowWork_mainAdd.aspx");
+		Page Save(string name)
+		{
+			var f = j.Main.Form();
+			f["TextBox1"] = name;
+			f.Select("DropDownList1", flow);
+			Assert.True(j.Top.Form().Toolbar("Toolbar2", "btnSave1").HasScript("flowWork_mainAdd"));
+			return f.Submit();
+		}
+		Assert.Contains("请输入完整的信息！", Save("").Alerts);
+		var ok = Save(card);
+		Assert.True(ok.Alerts.Count == 0, string.Join(" | ", ok.Alerts));
+		Assert.Equal("未接收", fx.Scalar<string>("SELECT s.流程状态 FROM 协同办公_流程汇总 h, 协同办公_流程步骤 s WHERE h.文件记录编号 = s.文件记录编号 AND s.步骤编号 = 1 AND h.文件记录名称 = @c", ("@c", card)).Trim());
+	}
 }
