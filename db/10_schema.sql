@@ -1359,7 +1359,9 @@ CREATE TABLE [计划管理_计划参数] (
 	[截止天数] int NULL,
 	[截止日期] datetime NULL,
 	[时栅编号] nvarchar(20) NULL,
-	[编码] nvarchar(20) NULL
+	[编码] nvarchar(20) NULL,
+	[最长提前期] int NULL,
+	[物料编号] nvarchar(20) NULL
 )
 GO
 
