@@ -1,0 +1,32 @@
+<%@ Page language="c#" Codebehind="item03.aspx.cs" AutoEventWireup="false" Inherits="brametra.PlanManage.MpsParameter.item03" %>
+<%@ Register TagPrefix="uc1" TagName="DataGridPro" Src="~/CustomControl/DataGridPro.ascx" %>
+<!DOCTYPE HTML PUBLIC "-//W3C//DTD HTML 4.0 Transitional//EN" >
+<HTML>
+	<HEAD>
+		<title>item03</title>
+		<meta name="GENERATOR" content="Microsoft Visual Studio .NET 7.1">
+		<meta name="CODE_LANGUAGE" content="C#">
+		<meta name="vs_defaultClientScript" content="JavaScript">
+		<meta name="vs_targetSchema" content="http://schemas.microsoft.com/intellisense/ie5">
+	</HEAD>
+	<body leftMargin="0" topMargin="0" MS_POSITIONING="FlowLayout">
+		<form id="item03" method="post" runat="server">
+			<uc1:DataGridPro id="DataGridPro1" runat="server"></uc1:DataGridPro>
+			<asp:Label id="Label1" runat="server"></asp:Label>
+			<asp:Label id="Label3" runat="server"></asp:Label>
+			<asp:TextBox id="txtId" runat="server" AutoPostBack="True"></asp:TextBox>
+			<asp:TextBox id="txtBatch" runat="server"></asp:TextBox>
+			<asp:TextBox id="txtDescription" runat="server"></asp:TextBox>
+			<input type="hidden" id="Hidden1" name="Hidden1" runat="server">
+			<input type="hidden" id="Hidden2" name="Hidden2" runat="server">
+			<asp:Label id="Label2" runat="server"></asp:Label>
+			<script language="javascript">
+			function txtDblClick()
+			{
+				document.forms[0].Hidden1.value = "clicked";
+				document.forms[0].submit();
+			}
+			</script>
+		</form>
+	</body>
+</HTML>
