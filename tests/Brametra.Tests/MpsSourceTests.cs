@@ -1,0 +1,89 @@
+using System.Data;
+using Xunit;
+
+namespace Brametra.Tests;
+
+/// <summary>
+/// PlanManage/MpsParameter and MpsSource (主计划参数, 产品预测): planning parameters, lead-time calculation
+/// and the child forecasts of product forecasts. Each test makes its own items (codes MPT-...).
+/// </summary>
+[Collection("brametra")]
+public class MpsSourceTests
+{
+	readonly BrametraFixture fx;
+	public MpsSourceTests(BrametraFixture fx) { this.fx = fx; }
+
+	void Item(string no, string name, string make, int lead, string method)
+	{
+		if (fx.Scalar<int>("SELECT COUNT(*) FROM 物料档案_基本档案 WHERE 物料编号 = @n", ("@n", no)) > 0)
+			return;
+		fx.Execute("INSERT INTO 物料档案_基本档案 (物料编号, 物料名称, 物料规格, 购制) VALUES (@n, @m, '', @p)", ("@n", no), ("@m", name), ("@p", make));
+		fx.Execute("INSERT INTO 物料档案_控制档案 (物料编号, 使用状态, MRP提前期, 计划方法) VALUES (@n, 1, @l, @c)", ("@n", no), ("@l", lead), ("@c", method));
+	}
+
+	[Fact]
+	public void Parameters_save_a_version_and_time_fence_and_refuse_an_empty_one()
+	{
+		fx.Execute("INSERT INTO 计划管理_时栅主表 (时栅编号, 说明) VALUES ('MPT-TF', '测试时栅')");
+		var b = fx.Login();
+		var page = Jobs.OpenEntry(b, "主计划参数", "PlanManage/MpsParameter/parameter.aspx").Frame("frame01");
+		var f = page.Form("parameter01");
+		f["txtVersion"] = "";
+		Assert.Contains("不可为空", f.Toolbar("Toolbar1", "btnSave").Alerts);
+
+		f = b.Get("PlanManage/MpsParameter/parameter01.aspx").Form("parameter01");
+		f["txtVersion"] = "MPT-V2";
+		f["txtTfcode"] = "MPT-TF";
+		var r = f.Toolbar("Toolbar1", "btnSave");
+		Assert.Contains(r.Alerts, a => a.StartsWith("受影响的行数"));
+		Assert.Equal("MPT-TF", fx.Scalar<string>("SELECT 时栅编号 FROM 计划管理_计划参数 WHERE 关键字 = '1'").Trim());
+		fx.Execute("UPDATE 计划管理_计划参数 SET 预测版本 = 'V1', 时栅编号 = '' WHERE 关键字 = '1'");
+	}
+
+	[Fact]
+	public void Lead_time_calculation_keeps_the_longest_cumulative_lead_time()
+	{
+		Item("MPT-A", "总成", "M", 5, "MPS");
+		Item("MPT-B", "部件", "M", 7, "MRP");
+		Item("MPT-C", "零件", "P", 30, "MRP");
+		fx.Execute("DELETE FROM 产品结构_结构文件 WHERE 父项编号 LIKE 'MPT-%'");
+		fx.Execute("INSERT INTO 产品结构_结构文件 (父项编号, 子项编号, 构成数量) VALUES ('MPT-A', 'MPT-B', 1)");
+		fx.Execute("INSERT INTO 产品结构_结构文件 (父项编号, 子项编号, 构成数量) VALUES ('MPT-B', 'MPT-C', 2)");
+		var b = fx.Login();
+		var frames = Jobs.OpenEntry(b, "产品预测", "PlanManage/MpsSource/date.aspx");
+		frames.Frame("frame01").Form("date01").Toolbar("Toolbar1", "btnCalculate");
+		var wait = frames.Frame("frame02");
+		for (int i = 0; i < 30 && wait.Alerts.Count == 0; i++)
+		{
+			Thread.Sleep(500);
+			wait = wait.Form("date02").Submit();
+		}
+		Assert.Contains("数据处理成功", wait.Alerts);
+		var p = fx.Query("SELECT 最长提前期, 物料编号 FROM 计划管理_计划参数 WHERE 关键字 = '1'").Rows[0];
+		Assert.True(Convert.ToInt32(p["最长提前期"]) >= 42);
+	}
+
+	[Fact]
+	public void Average_makes_child_forecasts_of_a_family_and_drops_closed_lines()
+	{
+		Item("MPT-F", "品种", "C", 0, "MPS");
+		Item("MPT-F1", "品种甲", "M", 0, "MPS");
+		Item("MPT-F2", "品种乙", "M", 0, "MPS");
+		Item("MPT-G", "单品", "M", 0, "MPS");
+		fx.Execute("DELETE FROM 计划管理_品种结构 WHERE 品种编号 = 'MPT-F'");
+		fx.Execute("INSERT INTO 计划管理_品种结构 (品种编号, 子项编号, 行号, 计划比例) VALUES ('MPT-F', 'MPT-F1', 1, 60)");
+		fx.Execute("INSERT INTO 计划管理_品种结构 (品种编号, 子项编号, 行号, 计划比例) VALUES ('MPT-F', 'MPT-F2', 2, 40)");
+		fx.Execute("DELETE FROM 计划管理_产品预测 WHERE 物料编号 LIKE 'MPT-%'");
+		foreach (var (item, line, state) in new[] { ("MPT-F", 1, "OP"), ("MPT-G", 1, "OP"), ("MPT-G", 2, "CL") })
+			fx.Execute("INSERT INTO 计划管理_产品预测 (预测版本, 物料编号, 行号, 起始日期, 结束日期, 预测数量, 状态, 均化类型) VALUES ('V1', @i, @l, '2031-1-1', '2031-1-31', 100, @s, 'N')",
+				("@i", item), ("@l", line), ("@s", state));
+		var b = fx.Login();
+		var f = Jobs.OpenEntry(b, "产品预测", "PlanManage/MpsSource/average.aspx").Frame("frame01").Form("average01");
+		f["txtStart"] = "MPT-F";
+		f["txtEnd"] = "MPT-G";
+		Assert.Contains("执行完毕!", f.Toolbar("Toolbar1", "btnCalculate").Alerts);
+		var rows = fx.Query("SELECT 号码, 物料编号, 行号 FROM 计划管理_子项预测 WHERE 号码 LIKE 'MPT-%' ORDER BY 号码, 物料编号, 行号");
+		Assert.Equal(new[] { "MPT-F/MPT-F1/1", "MPT-F/MPT-F2/1", "MPT-G/MPT-G/1" },
+			rows.Rows.Cast<DataRow>().Select(r => r["号码"].ToString().Trim() + "/" + r["物料编号"].ToString().Trim() + "/" + r["行号"]).ToArray());
+	}
+}
