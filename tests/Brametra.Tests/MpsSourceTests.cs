@@ -86,4 +86,65 @@ public class MpsSourceTests
 		Assert.Equal(new[] { "MPT-F/MPT-F1/1", "MPT-F/MPT-F2/1", "MPT-G/MPT-G/1" },
 			rows.Rows.Cast<DataRow>().Select(r => r["号码"].ToString().Trim() + "/" + r["物料编号"].ToString().Trim() + "/" + r["行号"]).ToArray());
 	}
+
+	[Fact]
+	public void Forecast_entry_adds_lines_of_an_MPS_item_and_close_then_revert_them()
+	{
+		Item("MPT-E", "预测件", "M", 0, "MPS");
+		Item("MPT-N", "非计划件", "P", 0, "MRP");
+		fx.Execute("DELETE FROM 计划管理_产品预测 WHERE 物料编号 = 'MPT-E'");
+		var b = fx.Login();
+		var frames = Jobs.OpenEntry(b, "产品预测", "PlanManage/MpsSource/create.aspx");
+		var top = frames.Frame("frame01").Form("create01");
+		top.Toolbar("Toolbar1", "btnAdd");
+		var main = frames.Frame("frame03").Form("create03").Submit();
+		var f = main.Form("create03");
+		Assert.Equal("V1", f["txtVersion"]);
+		f["txtId"] = "MPT-N";
+		Assert.Contains("物品必须是规划品或MPS件!", f.PostBack("txtId").Alerts);
+		f["txtId"] = "MPT-E";
+		f = f.PostBack("txtId").Form("create03");
+		foreach (var (from, to, qty) in new[] { ("2031-1-1", "2031-1-31", "100"), ("2031-2-1", "2031-2-28", "80") })
+		{
+			b.Get("PlanManage/MpsSource/create01.aspx").Form("create01").Toolbar("Toolbar1", "btnAddRow");
+			f = f.Submit().Form("create03");
+			var boxes = f.Fields.Where(x => x.Key.Contains("theDataGrid") && x.Value == "").Select(x => x.Key).ToList();
+			Assert.True(boxes.Count >= 3, f.Page.Html);
+			f[boxes[0]] = from;
+			f[boxes[1]] = to;
+			f[boxes[2]] = qty;
+		}
+		b.Get("PlanManage/MpsSource/create01.aspx").Form("create01").Toolbar("Toolbar1", "btnSave");
+		f.Submit();
+		Assert.Equal(180m, fx.Scalar<decimal>("SELECT SUM(预测数量) FROM 计划管理_产品预测 WHERE 物料编号 = 'MPT-E' AND 状态 = 'OP'"));
+		Assert.Equal(2, fx.Scalar<int>("SELECT COUNT(*) FROM 计划管理_子项预测 WHERE 号码 = 'MPT-E'"));
+
+		// 关闭产品预测: the range dialog, the item's row, line 1 ticked, 关闭
+		Assert.Equal(1, CloseOrRevert(b, "closeorder", "OP"));
+		Assert.Equal("CL", fx.Scalar<string>("SELECT 状态 FROM 计划管理_产品预测 WHERE 物料编号 = 'MPT-E' AND 行号 = 1").Trim());
+		Assert.Equal(1, fx.Scalar<int>("SELECT COUNT(*) FROM 计划管理_子项预测 WHERE 号码 = 'MPT-E'"));
+		// 还原产品预测 opens it again
+		CloseOrRevert(b, "revertorder", "CL");
+		Assert.Equal(0, fx.Scalar<int>("SELECT COUNT(*) FROM 计划管理_产品预测 WHERE 物料编号 = 'MPT-E' AND 状态 = 'CL'"));
+		Assert.Equal(2, fx.Scalar<int>("SELECT COUNT(*) FROM 计划管理_子项预测 WHERE 号码 = 'MPT-E'"));
+	}
+
+	/// <summary>The close (or revert) job on MPT-E: 查询 range, pick the item, tick its first line, save.</summary>
+	int CloseOrRevert(Browser b, string page, string state)
+	{
+		var frames = Jobs.OpenEntry(b, "产品预测", "PlanManage/MpsSource/" + page + ".aspx");
+		var j = new Job { Entry = frames, Top = frames.Frame("frame01"), Main = frames.Frame("frame02") };
+		var range = b.Get("PlanManage/MpsSource/" + page + "0401.aspx").Form(page + "0401");
+		range["txtStart"] = "MPT-E";
+		range["txtEnd"] = "MPT-E";
+		Assert.True(Jobs.Returned(range.Toolbar("Toolbar1", "btnConfirm")));
+		j.Main = j.Main.Form().Submit();
+		Jobs.SelectRow(j, "物料编号", "MPT-E");
+		var detail = frames.Frame("frame03").Form().Submit().Form();
+		var check = detail.Page.Document.QuerySelectorAll("input[type=checkbox]").Select(e => e.GetAttribute("name")).First(n => n.Contains("theDataGrid"));
+		detail.Check(check);
+		b.Get("PlanManage/MpsSource/" + page + "01.aspx").Form(page + "01").Toolbar("Toolbar1", "btnSave");
+		detail.Submit();
+		return fx.Scalar<int>("SELECT COUNT(*) FROM 计划管理_产品预测 WHERE 物料编号 = 'MPT-E' AND 状态 <> @s", ("@s", state));
+	}
 }
