@@ -3708,7 +3708,7 @@ GO
 
 CREATE TABLE [计划管理_时栅子表] (
 	[时栅编号] nvarchar(20) NULL,
-	[时间] datetime NULL,
+	[时间] int NULL,
 	[行号] int NULL,
 	[预测来源] nvarchar(50) NULL
 )
