@@ -147,4 +147,36 @@ public class MpsSourceTests
 		detail.Submit();
 		return fx.Scalar<int>("SELECT COUNT(*) FROM 计划管理_产品预测 WHERE 物料编号 = 'MPT-E' AND 状态 <> @s", ("@s", state));
 	}
+
+	[Fact]
+	public void Time_fence_is_added_with_its_rows_and_a_row_without_source_is_refused()
+	{
+		fx.Execute("DELETE FROM 计划管理_时栅子表 WHERE 时栅编号 = 'MPT-T1'");
+		fx.Execute("DELETE FROM 计划管理_时栅主表 WHERE 时栅编号 = 'MPT-T1'");
+		var b = fx.Login();
+		var frames = Jobs.OpenEntry(b, "主计划参数", "PlanManage/MpsParameter/time.aspx");
+		frames.Frame("frame01").Form("time01").Toolbar("Toolbar1", "btnAdd");
+		var f = frames.Frame("frame03").Form("time03").Submit().Form("time03");
+		f["txtCode"] = "MPT-T1";
+		f["txtContext"] = "三段时栅";
+		var days = f.Fields.Where(x => x.Key.Contains("theDataGrid") && x.Value == "").Select(x => x.Key).ToList();
+		var sources = f.Page.Document.QuerySelectorAll("select").Select(e => e.GetAttribute("name")).Where(n => n.Contains("theDataGrid")).ToList();
+		Assert.Equal(3, days.Count);
+		for (int i = 0; i < 3; i++)
+		{
+			f[days[i]] = (10 * (i + 1)).ToString();
+			f[sources[i]] = i < 2 ? (i + 1).ToString() : "0";
+		}
+		b.Get("PlanManage/MpsParameter/time01.aspx").Form("time01").Toolbar("Toolbar1", "btnSave");
+		var r = f.Submit();
+		Assert.Contains("3\t行预测来源必须选择", r.Alerts);
+		Assert.Equal(0, fx.Scalar<int>("SELECT COUNT(*) FROM 计划管理_时栅主表 WHERE 时栅编号 = 'MPT-T1'"));
+
+		f = r.Form("time03");
+		f[sources[2]] = "3";
+		b.Get("PlanManage/MpsParameter/time01.aspx").Form("time01").Toolbar("Toolbar1", "btnSave");
+		f.Submit();
+		Assert.Equal(60, fx.Scalar<int>("SELECT SUM(时间) FROM 计划管理_时栅子表 WHERE 时栅编号 = 'MPT-T1'"));
+		Assert.Equal("三段时栅", fx.Scalar<string>("SELECT 说明 FROM 计划管理_时栅主表 WHERE 时栅编号 = 'MPT-T1'"));
+	}
 }
