@@ -179,4 +179,34 @@ public class MpsSourceTests
 		Assert.Equal(60, fx.Scalar<int>("SELECT SUM(时间) FROM 计划管理_时栅子表 WHERE 时栅编号 = 'MPT-T1'"));
 		Assert.Equal("三段时栅", fx.Scalar<string>("SELECT 说明 FROM 计划管理_时栅主表 WHERE 时栅编号 = 'MPT-T1'"));
 	}
+
+	[Fact]
+	public void Item_time_fence_is_set_from_the_item_list_and_an_unknown_fence_is_refused()
+	{
+		Item("MPT-I", "时栅物料", "M", 0, "MPS");
+		fx.Execute("DELETE FROM 计划管理_时栅主表 WHERE 时栅编号 = 'MPT-T2'");
+		fx.Execute("INSERT INTO 计划管理_时栅主表 (时栅编号, 说明) VALUES ('MPT-T2', '物料时栅')");
+		var b = fx.Login();
+		var frames = Jobs.OpenEntry(b, "主计划参数", "PlanManage/MpsParameter/itemtime.aspx");
+		var j = new Job { Entry = frames, Top = frames.Frame("frame01"), Main = frames.Frame("frame02") };
+		var range = b.Get("PlanManage/MpsParameter/itemtime0401.aspx").Form("itemtime0401");
+		range["txtStart"] = "MPT-I";
+		range["txtEnd"] = "MPT-I";
+		Assert.True(Jobs.Returned(range.Toolbar("Toolbar1", "btnConfirm")));
+		j.Main = j.Main.Form().Submit();
+		Jobs.SelectRow(j, "物料编号", "MPT-I");
+		var f = frames.Frame("frame03").Form("itemtime03").Submit().Form("itemtime03");
+		Assert.Equal("时栅物料", f["txtDescription"]);
+		foreach (var (code, said) in new[] { ("MPT-XX", "无此时栅编号\n"), ("MPT-T2", "1\t行受影响") })
+		{
+			b.Get("PlanManage/MpsParameter/itemtime01.aspx").Form("itemtime01").Toolbar("Toolbar1", "btnEdit");
+			f = f.Submit().Form("itemtime03");
+			f["txtTimecode"] = code;
+			b.Get("PlanManage/MpsParameter/itemtime01.aspx").Form("itemtime01").Toolbar("Toolbar1", "btnSave");
+			var r = f.Submit();
+			Assert.Contains(said, r.Alerts);
+			f = r.Form("itemtime03");
+		}
+		Assert.Equal("MPT-T2", fx.Scalar<string>("SELECT 时栅编号 FROM 物料档案_控制档案 WHERE 物料编号 = 'MPT-I'").Trim());
+	}
 }

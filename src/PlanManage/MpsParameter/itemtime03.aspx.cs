@@ -79,6 +79,7 @@ namespace brametra.PlanManage.MpsParameter
 			}
 			else if(Session["EventArgs_itemtime01"]!=null && Session["EventArgs_itemtime01"].Equals("Save"))
 			{
+				Session["EventArgs_itemtime01"]=null;
 				//保存
 				SaveData();
 				txtTimecode.ReadOnly=true;
