@@ -209,4 +209,37 @@ public class MpsSourceTests
 		}
 		Assert.Equal("MPT-T2", fx.Scalar<string>("SELECT 时栅编号 FROM 物料档案_控制档案 WHERE 物料编号 = 'MPT-I'").Trim());
 	}
+
+	[Fact]
+	public void Family_structure_saves_its_children_and_refuses_a_parent_that_is_no_planning_item()
+	{
+		foreach (var (no, plan) in new[] { ("MPT-P", "M"), ("MPT-P1", ""), ("MPT-P2", ""), ("MPT-Q", "") })
+		{
+			Item(no, "品种" + no, "M", 0, "MPS");
+			fx.Execute("UPDATE 物料档案_控制档案 SET 规划料品 = @p, 结构批量 = 1 WHERE 物料编号 = @n", ("@p", plan), ("@n", no));
+		}
+		fx.Execute("DELETE FROM 计划管理_品种结构 WHERE 品种编号 = 'MPT-P'");
+		var b = fx.Login();
+		var frames = Jobs.OpenEntry(b, "主计划参数", "PlanManage/MpsParameter/item.aspx");
+		Page Top(string button) => b.Get("PlanManage/MpsParameter/item01.aspx").Form("item01").Toolbar("Toolbar1", button);
+		Top("btnAdd");
+		var f = frames.Frame("frame03").Form("item03").Submit().Form("item03");
+		f["txtId"] = "MPT-Q";
+		Top("btnAddRow");
+		Assert.Contains("母件必须为产品类型件", f.Submit().Alerts);
+
+		f["txtId"] = "MPT-P";
+		foreach (var (child, percent) in new[] { ("MPT-P1", "60"), ("MPT-P2", "40") })
+		{
+			Top("btnAddRow");
+			f = f.Submit().Form("item03");
+			var boxes = f.Fields.Where(x => x.Key.Contains("theDataGrid")).Select(x => x.Key).ToList();
+			f[boxes[boxes.Count - 3]] = child;
+			f[boxes[boxes.Count - 2]] = "1";
+			f[boxes[boxes.Count - 1]] = percent;
+		}
+		Top("btnSave");
+		Assert.Contains("保存数据成功", f.Submit().Alerts);
+		Assert.Equal(100m, fx.Scalar<decimal>("SELECT SUM(计划比例) FROM 计划管理_品种结构 WHERE 品种编号 = 'MPT-P'"));
+	}
 }
