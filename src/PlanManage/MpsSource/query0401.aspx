@@ -12,7 +12,11 @@
 	<body leftMargin="0" topMargin="0" MS_POSITIONING="FlowLayout">
 		<form id="query0401" method="post" runat="server">
 			<asp:Label id="Label1" runat="server"></asp:Label>
-			<asp:RadioButtonList id="rdlChoose" runat="server" AutoPostBack="True"></asp:RadioButtonList>
+			<asp:RadioButtonList id="rdlChoose" runat="server" AutoPostBack="True" RepeatDirection="Horizontal">
+				<asp:ListItem Value="销售订单号码" Selected="True">销售订单号码</asp:ListItem>
+				<asp:ListItem Value="物料编号">物料编号</asp:ListItem>
+				<asp:ListItem Value="完工日期">完工日期</asp:ListItem>
+			</asp:RadioButtonList>
 			<asp:Label id="lblStart" runat="server"></asp:Label>
 			<asp:Label id="lblEnd" runat="server"></asp:Label>
 			<asp:TextBox id="txtStart" runat="server"></asp:TextBox>
