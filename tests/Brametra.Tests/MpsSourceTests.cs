@@ -19,6 +19,8 @@ public class MpsSourceTests
 			return;
 		fx.Execute("INSERT INTO 物料档案_基本档案 (物料编号, 物料名称, 物料规格, 购制) VALUES (@n, @m, '', @p)", ("@n", no), ("@m", name), ("@p", make));
 		fx.Execute("INSERT INTO 物料档案_控制档案 (物料编号, 使用状态, MRP提前期, 计划方法) VALUES (@n, 1, @l, @c)", ("@n", no), ("@l", lead), ("@c", method));
+		// every item 物料档案 makes has its quantity record (MPS计算 reads each MPS item's on-hand quantity)
+		fx.Execute("INSERT INTO 物料档案_数量档案 (物料编号, 物料单位, 安全库存, 现有数量) VALUES (@n, N'件', 0, 0)", ("@n", no));
 	}
 
 	[Fact]
