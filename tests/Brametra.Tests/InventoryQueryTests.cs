@@ -1,0 +1,52 @@
+using Xunit;
+using static Brametra.Tests.Jobs;
+
+namespace Brametra.Tests;
+
+/// <summary>
+/// inventory/Query and inventory/Print (仓储库存 / 库存查询、库存报表): the queries and prints driven from the
+/// menu through their frames, and the shared 筛选 dialog (common_filter_frame) that pages of many modules open.
+/// </summary>
+[Collection("brametra")]
+public class InventoryQueryTests
+{
+	readonly BrametraFixture fx;
+	public InventoryQueryTests(BrametraFixture fx) { this.fx = fx; }
+
+	static string Key(string prefix) => prefix + Guid.NewGuid().ToString("N").Substring(0, 8);
+
+	/// <summary>筛选 (CommonUtility/xuUtility/filter.htm holding common_filter_frame): a value is required, 选择
+	/// lists the field's values, a bad clause is refused, 确定 narrows the opener's grid to the chosen row.</summary>
+	[Fact]
+	public void Shared_filter_dialog_narrows_the_opener_to_the_chosen_value()
+	{
+		string k1 = Key("筛"), k2 = Key("筛");
+		fx.Execute("INSERT INTO 协同办公_邮编区号 (省份, 地区名称, 邮政编码, 区号) VALUES (N'江苏', @a, N'y1', N'y1'), (N'江苏', @b, N'y2', N'y2')",
+			("@a", k1), ("@b", k2));
+		var j = new Job { Entry = OpenEntry(fx.Login(), "公共信息", "Office/publicInfo/AreaCode.aspx") };
+		j.Top = j.Entry.Frame("frame_top");
+		j.Main = j.Entry.Frame("frame_main");
+		var opened = j.Top.Form().Toolbar("Toolbar1", "btnFilter");
+		Assert.True(opened.HasScript("CommonUtility/xuUtility/filter.htm"), string.Join("\n", opened.Scripts));
+		var f = opened.Get("../../CommonUtility/xuUtility/filter.htm").Frame("frame_dialog").Form();
+		f.Select("ddlField", "地区名称");
+		Assert.Contains("筛选值不能为空！", f.Toolbar("Toolbar1", "btnAdd").Alerts);
+
+		f = f.Toolbar("Toolbar1", "btnChoose").Form();                 // 选择: the field's values in a list
+		Assert.Contains(f.Options("ddlFieldMembers"), o => o.Text == k1);
+		f.Select("ddlFieldMembers", k1);
+		f = f.Toolbar("Toolbar1", "btnAdd").Form();
+		Assert.Contains("地区名称='" + k1 + "'", f["txtFilterClause"]);
+		var clause = f["txtFilterClause"];
+		f["txtFilterClause"] = "地区名称 ==";
+		Assert.Contains("筛选字符串格式错误！", f.Toolbar("Toolbar1", "btnOK").Alerts);
+		f["txtFilterClause"] = clause;
+		Assert.True(Returned(f.Toolbar("Toolbar1", "btnOK")));
+
+		j.Top = opened.Form().Submit();
+		Assert.True(j.Top.HasScript("AreaCode_main.aspx?Event=Filter"), string.Join("\n", j.Top.Scripts));
+		j.Main = j.Main.Browser.Post(new Uri(j.Main.Url, "AreaCode_main.aspx?Event=Filter"), j.Main.Form().Fields);
+		Assert.Contains(k1, j.Main.Text);
+		Assert.DoesNotContain(k2, j.Main.Text);
+	}
+}
