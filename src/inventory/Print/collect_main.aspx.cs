@@ -333,7 +333,7 @@ namespace brametra.inventory.print
             {
                 // The local help file is checked first; the database copy is used only when that
                 // file is missing.
-                if(File.Exists(Server.MapPath("\\brametra")+"\\help\\inventory\\print\\collect.htm"))
+                if(File.Exists(Server.MapPath(Request.ApplicationPath)+"\\help\\inventory\\print\\collect.htm"))
                 {
                     JSUtil.OpenIEWindowRight(this,"../../help/inventory/print/collect.htm",250);					
                     return;

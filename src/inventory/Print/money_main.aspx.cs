@@ -239,7 +239,7 @@ namespace brametra.inventory.print
 			if (sender.ToString() == "ToolbarButton - btnHelp")
 			{
 				// A local help file is preferred; the database help entry is only the fallback.
-				FileInfo fi = new FileInfo(Server.MapPath("\\brametra")+"\\help\\inventory\\print\\money.htm");
+				FileInfo fi = new FileInfo(Server.MapPath(Request.ApplicationPath)+"\\help\\inventory\\print\\money.htm");
 				if (fi.Exists)
 				{
 					JSUtil.OpenIEWindowRight(this,"../../help/inventory/print/money.htm",250);

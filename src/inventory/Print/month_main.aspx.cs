@@ -542,7 +542,7 @@ namespace brametra.inventory.print
 			#region 帮助
 			if (sender.ToString() == "ToolbarButton - btnHelp")
 			{
-				FileInfo fi = new FileInfo(Server.MapPath("\\brametra")+"\\help\\inventory\\print\\month.htm");
+				FileInfo fi = new FileInfo(Server.MapPath(Request.ApplicationPath)+"\\help\\inventory\\print\\month.htm");
 				if (fi.Exists)
 				{
 					JSUtil.OpenIEWindowRight(this,"../../help/inventory/print/month.htm",250);

@@ -272,7 +272,7 @@ namespace brametra.inventory.Query
 			}
 
 			if (sender.ToString() == "ToolbarButton - btnHelp") {
-				if (System.IO.File.Exists(Server.MapPath("\\brametra") + "\\help\\inventory\\Query\\begin.htm")) {
+				if (System.IO.File.Exists(Server.MapPath(Request.ApplicationPath) + "\\help\\inventory\\Query\\begin.htm")) {
 					JSUtil.OpenIEWindowRight(this, "../../help/inventory/Query/begin.htm", 250);
 					return;
 				}

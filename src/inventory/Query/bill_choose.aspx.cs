@@ -544,7 +544,7 @@ namespace brametra.inventory.Query
 			}
 
 			if (sender.ToString() == "ToolbarButton - btnHelp") {
-				if (System.IO.File.Exists(Server.MapPath("\\brametra") + "\\help\\inventory\\Query\\bill.htm")) {
+				if (System.IO.File.Exists(Server.MapPath(Request.ApplicationPath) + "\\help\\inventory\\Query\\bill.htm")) {
 					JSUtil.OpenIEWindowRight(this, "../../help/inventory/Query/bill.htm", 250);
 					return;
 				}

@@ -104,7 +104,7 @@ namespace brametra.inventory.Query
 
 			if (sender.ToString() == "ToolbarButton - btnHelp") 
 			{
-				if (System.IO.File.Exists(Server.MapPath("\\brametra")+"\\help\\inventory\\Query\\circs.htm"))
+				if (System.IO.File.Exists(Server.MapPath(Request.ApplicationPath)+"\\help\\inventory\\Query\\circs.htm"))
 					JSUtil.OpenIEWindowRight(this,"../../help/inventory/Query/circs.htm",250);
 				else if (DBUtil.IsHelpExists("inventory/Query/circs.aspx"))
 					JSUtil.OpenIEWindowRight(this,(Request.ApplicationPath + "/CommonPage/Help.aspx?FileName=inventory/Query/circs.aspx"),250);

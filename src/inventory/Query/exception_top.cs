@@ -99,7 +99,7 @@ namespace brametra.inventory.Query
 
 			if (sender.ToString() == "ToolbarButton - btnHelp") 
 			{
-				if (System.IO.File.Exists(Server.MapPath("\\brametra")+"\\help\\inventory\\Query\\exception.htm"))
+				if (System.IO.File.Exists(Server.MapPath(Request.ApplicationPath)+"\\help\\inventory\\Query\\exception.htm"))
 					JSUtil.OpenIEWindowRight(this,"../../help/inventory/Query/exception.htm",250);
 				else if (DBUtil.IsHelpExists("inventory/Query/exception.aspx"))
 					JSUtil.OpenIEWindowRight(this,(Request.ApplicationPath + "/CommonPage/Help.aspx?FileName=inventory/Query/exception.aspx"),250);

@@ -222,7 +222,7 @@ namespace brametra.inventory.Query
             }	
             if(sender.ToString()=="ToolbarButton - btnHelp")		//帮助
             {
-                if(System.IO.File.Exists(Server.MapPath("\\brametra")+"\\help\\inventory\\Query\\money.htm"))
+                if(System.IO.File.Exists(Server.MapPath(Request.ApplicationPath)+"\\help\\inventory\\Query\\money.htm"))
                 {
                     JSUtil.OpenIEWindowRight(this,"../../help/inventory/Query/money.htm",250);
                 }

@@ -243,7 +243,7 @@ namespace brametra.inventory.Query
 			}	
 			if(sender.ToString()=="ToolbarButton - btnHelp")		//帮助
 			{
-				if(System.IO.File.Exists(Server.MapPath("\\brametra")+"\\help\\inventory\\Query\\number.htm"))
+				if(System.IO.File.Exists(Server.MapPath(Request.ApplicationPath)+"\\help\\inventory\\Query\\number.htm"))
 				{
 					JSUtil.OpenIEWindowRight(this,"../../help/inventory/Query/number.htm",250);
 				}

@@ -196,7 +196,7 @@ namespace brametra.inventory.Query
 
 				// A static help file under the site folder is tried first. Database help is used
 				// only when that file is missing.
-				if(File.Exists(Server.MapPath("\\brametra") + "\\help\\inventory\\Query\\operation.htm"))
+				if(File.Exists(Server.MapPath(Request.ApplicationPath) + "\\help\\inventory\\Query\\operation.htm"))
 					JSUtil.OpenIEWindowRight(this,"../../help/inventory/Query/operation.htm",250);
 				else
 				{

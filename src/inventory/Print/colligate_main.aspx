@@ -1,0 +1,38 @@
+<%@ Page language="c#" Codebehind="colligate_main.aspx.cs" AutoEventWireup="false" Inherits="brametra.inventory.Print.colligate_main" %>
+<%@ Register TagPrefix="iewc" Namespace="Microsoft.Web.UI.WebControls" Assembly="Microsoft.Web.UI.WebControls" %>
+<!DOCTYPE HTML PUBLIC "-//W3C//DTD HTML 4.0 Transitional//EN" >
+<HTML>
+	<HEAD>
+		<title>colligate_main</title>
+		<meta name="GENERATOR" content="Microsoft Visual Studio .NET 7.1">
+		<meta name="CODE_LANGUAGE" content="C#">
+		<meta name="vs_defaultClientScript" content="JavaScript">
+		<meta name="vs_targetSchema" content="http://schemas.microsoft.com/intellisense/ie5">
+	</HEAD>
+	<body leftMargin="0" topMargin="0" MS_POSITIONING="FlowLayout">
+		<form id="colligate_main" method="post" runat="server">
+			<asp:Label id="Label1" runat="server"></asp:Label>
+			<iewc:Toolbar id="Toolbar1" runat="server" Width="100%">
+				<iewc:ToolbarButton id="btnExit" Text="退出" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
+				<iewc:ToolbarButton id="btnOk" Text="确定" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
+				<iewc:ToolbarButton id="btnHelp" Text="帮助" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
+			</iewc:Toolbar>
+			<asp:Label id="Label2" runat="server"></asp:Label>
+			<asp:Label id="Label3" runat="server"></asp:Label>
+			<asp:Label id="Label4" runat="server"></asp:Label>
+			<asp:Label id="Label5" runat="server"></asp:Label>
+			<asp:Label id="Label6" runat="server"></asp:Label>
+			<asp:RadioButtonList id="RadioButtonList1" runat="server"></asp:RadioButtonList>
+			<asp:RadioButtonList id="RadioButtonList2" runat="server"></asp:RadioButtonList>
+			<asp:Label id="Label7" runat="server"></asp:Label>
+			<asp:Label id="Label8" runat="server"></asp:Label>
+			<asp:Label id="Label9" runat="server"></asp:Label>
+			<asp:TextBox id="txtStartProductID" runat="server"></asp:TextBox>
+			<asp:TextBox id="txtEndProductID" runat="server"></asp:TextBox>
+			<asp:TextBox id="txtYear" runat="server"></asp:TextBox>
+			<asp:TextBox id="txtMonth" runat="server"></asp:TextBox>
+			<asp:CheckBox id="CBox2" runat="server" AutoPostBack="True"></asp:CheckBox>
+			<asp:CheckBox id="CBox1" runat="server" AutoPostBack="True"></asp:CheckBox>
+		</form>
+	</body>
+</HTML>

@@ -1,0 +1,44 @@
+<%@ Page language="c#" Codebehind="month_main.aspx.cs" AutoEventWireup="false" Inherits="brametra.inventory.print.month_main" %>
+<%@ Register TagPrefix="iewc" Namespace="Microsoft.Web.UI.WebControls" Assembly="Microsoft.Web.UI.WebControls" %>
+<!DOCTYPE HTML PUBLIC "-//W3C//DTD HTML 4.0 Transitional//EN" >
+<HTML>
+	<HEAD>
+		<title>month_main</title>
+		<meta name="GENERATOR" content="Microsoft Visual Studio .NET 7.1">
+		<meta name="CODE_LANGUAGE" content="C#">
+		<meta name="vs_defaultClientScript" content="JavaScript">
+		<meta name="vs_targetSchema" content="http://schemas.microsoft.com/intellisense/ie5">
+	</HEAD>
+	<body leftMargin="0" topMargin="0" MS_POSITIONING="FlowLayout">
+		<form id="month_main" method="post" runat="server">
+			<asp:Label id="Label1" runat="server"></asp:Label>
+			<asp:TextBox id="txtEndNumber" runat="server"></asp:TextBox>
+			<asp:TextBox id="txtStartNumber" runat="server"></asp:TextBox>
+			<asp:Label id="Label_end" runat="server"></asp:Label>
+			<asp:Label id="Label_start" runat="server"></asp:Label>
+			<asp:TextBox id="txtEndDepot" runat="server"></asp:TextBox>
+			<asp:TextBox id="txtStartDepot" runat="server"></asp:TextBox>
+			<iewc:Toolbar id="Toolbar1" runat="server" Width="100%">
+				<iewc:ToolbarButton id="btnExit" Text="退出" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
+				<iewc:ToolbarButton id="btnOK" Text="确定" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
+				<iewc:ToolbarButton id="btnHelp" Text="帮助" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
+			</iewc:Toolbar>
+			<asp:Label id="Label4" runat="server"></asp:Label>
+			<asp:TextBox id="txtMonth" runat="server"></asp:TextBox>
+			<asp:Label id="Label5" runat="server"></asp:Label>
+			<asp:TextBox id="txtYear" runat="server"></asp:TextBox>
+			<asp:Label id="Label6" runat="server"></asp:Label>
+			<asp:Label id="Label7" runat="server"></asp:Label>
+			<asp:RadioButtonList id="RadioButtonList1" runat="server"></asp:RadioButtonList>
+			<asp:RadioButtonList id="RadioButtonList2" runat="server"></asp:RadioButtonList>
+			<asp:RadioButtonList id="RadioButtonList3" runat="server"></asp:RadioButtonList>
+			<asp:Label id="Label8" runat="server"></asp:Label>
+			<asp:Label id="Label9" runat="server"></asp:Label>
+			<asp:CheckBox id="CheckBox1" runat="server"></asp:CheckBox>
+			<asp:CheckBox id="CheckBox2" runat="server"></asp:CheckBox>
+			<asp:Label id="Label_depotEnd" runat="server"></asp:Label>
+			<asp:Label id="Label_depotStart" runat="server"></asp:Label>
+			<asp:DropDownList id="DropDownList1" runat="server" AutoPostBack="True"></asp:DropDownList>
+		</form>
+	</body>
+</HTML>

@@ -1,0 +1,11 @@
+<%@ Page language="c#" Codebehind="source.aspx.cs" AutoEventWireup="false" Inherits="brametra.inventory.Print.source" %>
+<!DOCTYPE HTML PUBLIC "-//W3C//DTD HTML 4.0 Frameset//EN" >
+<HTML>
+	<HEAD>
+		<title>source</title>
+		<meta http-equiv="Content-Type" content="text/html; charset=utf-8">
+	</HEAD>
+	<frameset rows="*" frameSpacing="0" frameBorder="0" border="0">
+		<frame id="main" name="main" src="source_main.aspx" frameBorder="0" scrolling="auto">
+	</frameset>
+</HTML>

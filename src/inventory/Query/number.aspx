@@ -1,0 +1,12 @@
+<%@ Page language="c#" Codebehind="number.aspx.cs" AutoEventWireup="false" Inherits="brametra.inventory.Query.number" %>
+<!DOCTYPE HTML PUBLIC "-//W3C//DTD HTML 4.0 Frameset//EN" >
+<HTML>
+	<HEAD>
+		<title>number</title>
+		<meta http-equiv="Content-Type" content="text/html; charset=utf-8">
+	</HEAD>
+	<frameset rows="60,*" frameSpacing="0" frameBorder="0" border="0">
+		<frame id="frame_top" name="frame_top" src="number_top.aspx" frameBorder="0" scrolling="no">
+		<frame id="frame_main" name="frame_main" src="number_mainA.aspx" frameBorder="0" scrolling="auto">
+	</frameset>
+</HTML>

@@ -1,0 +1,12 @@
+<%@ Page language="c#" Codebehind="operation.aspx.cs" AutoEventWireup="false" Inherits="brametra.inventory.Query.operation" %>
+<!DOCTYPE HTML PUBLIC "-//W3C//DTD HTML 4.0 Frameset//EN" >
+<HTML>
+	<HEAD>
+		<title>operation</title>
+		<meta http-equiv="Content-Type" content="text/html; charset=utf-8">
+	</HEAD>
+	<frameset rows="60,*" frameSpacing="0" frameBorder="0" border="0">
+		<frame id="frame_top" name="frame_top" src="operation_top.aspx" frameBorder="0" scrolling="no">
+		<frame id="frame_main" name="frame_main" src="operation_main.aspx" frameBorder="0" scrolling="auto">
+	</frameset>
+</HTML>

@@ -1,0 +1,28 @@
+<%@ Page language="c#" Codebehind="query_GDepot_main.aspx.cs" AutoEventWireup="false" Inherits="brametra.inventory.Query.query_GDepot_main" %>
+<%@ Register TagPrefix="iewc" Namespace="Microsoft.Web.UI.WebControls" Assembly="Microsoft.Web.UI.WebControls" %>
+<!DOCTYPE HTML PUBLIC "-//W3C//DTD HTML 4.0 Transitional//EN" >
+<HTML>
+	<HEAD>
+		<title>query_GDepot_main</title>
+		<meta name="GENERATOR" content="Microsoft Visual Studio .NET 7.1">
+		<meta name="CODE_LANGUAGE" content="C#">
+		<meta name="vs_defaultClientScript" content="JavaScript">
+		<meta name="vs_targetSchema" content="http://schemas.microsoft.com/intellisense/ie5">
+	</HEAD>
+	<body leftMargin="0" topMargin="0" MS_POSITIONING="FlowLayout">
+		<form id="query_GDepot_main" method="post" runat="server">
+			<iewc:Toolbar id="Toolbar1" runat="server" Width="100%">
+				<iewc:ToolbarButton id="btnExit" Text="退出" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
+				<iewc:ToolbarButton id="btnOK" Text="确定" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
+			</iewc:Toolbar>
+			<asp:TextBox id="txtEndGoods" runat="server"></asp:TextBox>
+			<asp:TextBox id="txtStartGoods" runat="server"></asp:TextBox>
+			<asp:Label id="Label2" runat="server"></asp:Label>
+			<asp:Label id="Label1" runat="server"></asp:Label>
+			<asp:TextBox id="txtEndDepot" runat="server"></asp:TextBox>
+			<asp:TextBox id="txtStartDepot" runat="server"></asp:TextBox>
+			<asp:Label id="Label3" runat="server"></asp:Label>
+			<asp:Label id="Label4" runat="server"></asp:Label>
+		</form>
+	</body>
+</HTML>
