@@ -49,4 +49,40 @@ public class InventoryQueryTests
 		Assert.Contains(k1, j.Main.Text);
 		Assert.DoesNotContain(k2, j.Main.Text);
 	}
+
+	/// <summary>数量查询 / 金额查询: the month's movements of an item over all warehouses (按账套) and in one warehouse
+	/// (按仓库); a month out of range and 按仓库 without a warehouse are refused.</summary>
+	[Theory]
+	[InlineData("number", "数量")]
+	[InlineData("money", "金额")]
+	public void Period_query_shows_the_months_movements_of_an_item(string page, string what)
+	{
+		string item = Key("Q"), depot = Key("D").Substring(0, 6);
+		fx.Execute("INSERT INTO 仓储库存_期初物料 (物料编号, 年, 月, 期初" + what + ", " + what + "1, " + what + "3, 平均成本) VALUES (@i, 2038, 4, 11, 7, 2, 1.5)", ("@i", item));
+		fx.Execute("INSERT INTO 仓储库存_期初仓库 (物料编号, 仓库编号, 年, 月, 期初" + what + ", " + what + "1, " + what + "3) VALUES (@i, @d, 2038, 4, 5, 4, 1)", ("@i", item), ("@d", depot));
+		fx.Execute("INSERT INTO 仓储库存_仓库编号 (仓库编号, 仓库名称) VALUES (@d, @d)", ("@d", depot));
+		var j = Open(fx.Login(), "库存查询", "inventory/Query/" + page + ".aspx");
+		var f = j.Top.Form();
+		f["txtGoods"] = item; f["txtYear"] = "2038"; f["txtMonth"] = "13";
+		Assert.Contains("月份不正确！", f.Toolbar("Toolbar1", "btnQuery").Alerts);
+
+		f["txtMonth"] = "4";
+		var r = f.Toolbar("Toolbar1", "btnQuery");
+		Assert.True(r.HasScript(page + "_mainA.aspx?Show=Yes"), string.Join("\n", r.Scripts));
+		var main = j.Main.Get(page + "_mainA.aspx?Show=Yes");
+		Assert.True(main.HasScript("txtGroup.value = '11'"), string.Join("\n", main.Scripts));
+		Assert.Equal("7", main.Form()["TextBox1"]);
+		Assert.Equal("2", main.Form()["TextBox3"]);
+
+		f = r.Form();
+		f["Toolbar1$0"] = "按仓库";
+		f = f.Submit().Form();
+		Assert.Contains("仓库编号不能为空！", f.Toolbar("Toolbar1", "btnQuery").Alerts);
+		f["txtDepot"] = depot;
+		r = f.Toolbar("Toolbar1", "btnQuery");
+		Assert.True(r.HasScript(page + "_mainB.aspx?Show=Yes"), string.Join("\n", r.Scripts));
+		main = j.Main.Get(page + "_mainB.aspx?Show=Yes");
+		Assert.True(main.HasScript("txtGroup.value = '5'"), string.Join("\n", main.Scripts));
+		Assert.Equal("4", main.Form()["TextBox1"]);
+	}
 }
