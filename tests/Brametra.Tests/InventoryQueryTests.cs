@@ -85,4 +85,37 @@ public class InventoryQueryTests
 		Assert.True(main.HasScript("txtGroup.value = '5'"), string.Join("\n", main.Scripts));
 		Assert.Equal("4", main.Form()["TextBox1"]);
 	}
+
+	/// <summary>期初查询: a changed item code shows the opening total and the opening of each warehouse, by
+	/// quantity and (期初金额) by value; a bad year is refused.</summary>
+	[Fact]
+	public void Opening_query_lists_the_items_opening_per_warehouse()
+	{
+		string item = Key("B"), d1 = Key("W").Substring(0, 6), d2 = Key("W").Substring(0, 6);
+		fx.Execute("INSERT INTO 仓储库存_期初物料 (物料编号, 年, 月, 期初数量, 期初金额) VALUES (@i, 2037, 2, 9, 90)", ("@i", item));
+		fx.Execute("INSERT INTO 仓储库存_期初仓库 (物料编号, 仓库编号, 年, 月, 期初数量, 期初金额) VALUES (@i, @a, 2037, 2, 4, 40), (@i, @b, 2037, 2, 5, 50)",
+			("@i", item), ("@a", d1), ("@b", d2));
+		var j = Open(fx.Login(), "库存查询", "inventory/Query/begin.aspx");
+		var f = j.Top.Form();
+		f["txtGoods"] = item; f["txtYear"] = "20x"; f["txtMonth"] = "2";
+		Assert.Contains("年份类型出错！", f.Submit().Alerts);
+
+		f["txtYear"] = "2037";
+		var r = f.Submit();                                            // the item code changed: its opening shows
+		Assert.Equal("9", r.Form()["txtGroup"]);
+		Assert.True(r.HasScript("begin_main_number.aspx?Show=Yes"), string.Join("\n", r.Scripts));
+		var main = j.Main.Get("begin_main_number.aspx?Show=Yes");
+		Assert.True(RowIndex(main, "仓库编号", d1) >= 0 && RowIndex(main, "仓库编号", d2) >= 0, main.Text);
+
+		f = r.Form();
+		f["Toolbar1$0"] = "期初金额";
+		f["txtGoods"] = "";
+		f = f.Submit().Form();
+		f["txtGoods"] = item;
+		r = f.Submit();
+		Assert.Equal("90", r.Form()["txtGroup"]);
+		Assert.True(r.HasScript("begin_main_money.aspx?Show=Yes"), string.Join("\n", r.Scripts));
+		main = j.Main.Get("begin_main_money.aspx?Show=Yes");
+		Assert.Contains("50", main.Text);
+	}
 }
