@@ -84,3 +84,119 @@ GO
 INSERT INTO 基础信息_岗位菜单 (岗位编号, 菜单编号)
 SELECT N'01', m.菜单编号 FROM 基础信息_软件菜单 m WHERE m.菜单编号 BETWEEN 5100 AND 5133
 GO
+
+-- The four print procedures check what the report of their page would show (the report designs read the
+-- month tables 仓储库存_期初物料/期初仓库 and the documents 仓储库存_业务主表/子表 themselves) and return
+-- how many rows the chosen range holds; 0 makes the page say 没有数据处理 and open no report.
+-- An empty "to" code stands for no upper limit, as the pages leave the end fields empty.
+
+-- pr_XprintMoneyReport (金额报表): the items with a month row for @v_year/@v_month.
+CREATE PROCEDURE pr_XprintMoneyReport
+	@v_year int,
+	@v_month smallint
+AS
+BEGIN
+	DECLARE @count int
+	SELECT @count = COUNT(*) FROM 仓储库存_期初物料 WHERE 年 = @v_year AND 月 = @v_month
+	RETURN @count
+END
+GO
+
+-- pr_XprintMonthReport (月报表): the month rows of @v_year/@v_month for the item range, per warehouse
+-- (仓储库存_期初仓库, warehouse range) when @v_type is 'D', else per item (仓储库存_期初物料).
+CREATE PROCEDURE pr_XprintMonthReport
+	@v_type char(1),
+	@v_startNumber char(20),
+	@v_endNumber char(20),
+	@v_startDepot char(12),
+	@v_endDepot char(12),
+	@v_kind char(1),
+	@v_year int,
+	@v_month smallint,
+	@v_on char(1),
+	@v_mrpflag char(1),
+	@v_select char(1)
+AS
+BEGIN
+	DECLARE @count int
+	DECLARE @start nvarchar(20)
+	DECLARE @end nvarchar(20)
+	DECLARE @dstart nvarchar(20)
+	DECLARE @dend nvarchar(20)
+
+	SET @start = RTRIM(ISNULL(@v_startNumber, ''))
+	SET @end = RTRIM(ISNULL(@v_endNumber, ''))
+	SET @dstart = RTRIM(ISNULL(@v_startDepot, ''))
+	SET @dend = RTRIM(ISNULL(@v_endDepot, ''))
+
+	IF @v_type = 'D'
+		SELECT @count = COUNT(*) FROM 仓储库存_期初仓库
+		WHERE 年 = @v_year AND 月 = @v_month AND 物料编号 >= @start AND (@end = '' OR 物料编号 <= @end)
+			AND 仓库编号 >= @dstart AND (@dend = '' OR 仓库编号 <= @dend)
+	ELSE
+		SELECT @count = COUNT(*) FROM 仓储库存_期初物料
+		WHERE 年 = @v_year AND 月 = @v_month AND 物料编号 >= @start AND (@end = '' OR 物料编号 <= @end)
+	RETURN @count
+END
+GO
+
+-- pr_XprintCollectReport (收发汇总表): the document lines of the item and warehouse ranges dated from
+-- @v_startdate to @v_enddate.
+CREATE PROCEDURE pr_XprintCollectReport
+	@v_startpart char(20),
+	@v_endpart char(20),
+	@v_startprloc char(8),
+	@v_endprloc char(8),
+	@v_startdate datetime,
+	@v_enddate datetime,
+	@v_yn char(1),
+	@v_price char(1)
+AS
+BEGIN
+	DECLARE @count int
+	DECLARE @start nvarchar(20)
+	DECLARE @end nvarchar(20)
+	DECLARE @dstart nvarchar(20)
+	DECLARE @dend nvarchar(20)
+
+	SET @start = RTRIM(ISNULL(@v_startpart, ''))
+	SET @end = RTRIM(ISNULL(@v_endpart, ''))
+	SET @dstart = RTRIM(ISNULL(@v_startprloc, ''))
+	SET @dend = RTRIM(ISNULL(@v_endprloc, ''))
+
+	SELECT @count = COUNT(*) FROM 仓储库存_业务子表 s, 仓储库存_业务主表 m
+	WHERE s.业务编号 = m.业务编号 AND s.单据编号 = m.单据编号
+		AND m.单据日期 >= @v_startdate AND m.单据日期 <= @v_enddate
+		AND s.物料编号 >= @start AND (@end = '' OR s.物料编号 <= @end)
+		AND ISNULL(s.调入仓库, '') >= @dstart AND (@dend = '' OR s.调入仓库 <= @dend)
+	RETURN @count
+END
+GO
+
+-- pr_WBprintMoneyReport (综合报表): refuses a period or item range without month rows (the page shows
+-- 操作失败 with the message); the report then reads the month rows itself.
+CREATE PROCEDURE pr_WBprintMoneyReport
+	@v_txformat char(2),
+	@v_year int,
+	@v_month smallint,
+	@v_startID char(9),
+	@v_endID char(9)
+AS
+BEGIN
+	DECLARE @count int
+	DECLARE @start nvarchar(20)
+	DECLARE @end nvarchar(20)
+
+	SET @start = RTRIM(ISNULL(@v_startID, ''))
+	SET @end = RTRIM(ISNULL(@v_endID, ''))
+
+	SELECT @count = COUNT(*) FROM 仓储库存_期初物料
+	WHERE 年 = @v_year AND 月 = @v_month AND 物料编号 >= @start AND (@end = '' OR 物料编号 <= @end)
+	IF @count = 0
+	BEGIN
+		RAISERROR('没有该期间的库存数据', 16, 1)
+		RETURN 1
+	END
+	RETURN 0
+END
+GO

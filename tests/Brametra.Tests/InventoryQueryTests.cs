@@ -118,4 +118,27 @@ public class InventoryQueryTests
 		main = j.Main.Get("begin_main_money.aspx?Show=Yes");
 		Assert.Contains("50", main.Text);
 	}
+
+	/// <summary>金额报表: a month with stock rows hands monthReport.rpt with the printer's post, the period and
+	/// the detail flag to the preview; a month without rows and a bad month are refused.</summary>
+	[Fact]
+	public void Value_report_prints_a_month_with_stock()
+	{
+		fx.Execute("INSERT INTO 仓储库存_期初物料 (物料编号, 年, 月, 期初数量, 期初金额) VALUES (@i, 2036, 8, 3, 30), (@j, 2036, 8, 1, 10)",
+			("@i", Key("P")), ("@j", Key("P")));
+		var f = OpenEntry(fx.Login(), "库存报表", "inventory/Print/money.aspx").Frame("main").Form();
+		f["txtYear"] = "2036"; f["txtMonth"] = "0";
+		Assert.Contains("月份不正确！", f.Toolbar("Toolbar1", "btnOK").Alerts);
+		f["txtMonth"] = "9";
+		Assert.Contains("没有数据处理！", f.Toolbar("Toolbar1", "btnOK").Alerts);
+
+		f["txtMonth"] = "8";
+		f["CheckBox1"] = "on";
+		var preview = f.Toolbar("Toolbar1", "btnOK");
+		Assert.EndsWith("/CommonPage/Print/Default.htm", preview.Url.AbsolutePath);
+		var shown = preview.Frame("main").Text;
+		Assert.Contains("/brametra/inventory/print/monthReport.rpt", shown);
+		Assert.Contains("[交易年月： 2036/8]", shown);
+		Assert.Contains("系统管理员", shown);
+	}
 }
