@@ -3,7 +3,7 @@
 <!DOCTYPE HTML PUBLIC "-//W3C//DTD HTML 4.0 Transitional//EN" >
 <HTML>
 	<HEAD>
-		<title>purchase_frame</title>
+		<title>采购入库报表</title>
 		<meta name="GENERATOR" content="Microsoft Visual Studio .NET 7.1">
 		<meta name="CODE_LANGUAGE" content="C#">
 		<meta name="vs_defaultClientScript" content="JavaScript">
@@ -11,22 +11,21 @@
 	</HEAD>
 	<body leftMargin="0" topMargin="0" MS_POSITIONING="FlowLayout">
 		<form id="purchase_frame" method="post" runat="server">
-			<asp:Label id="Label1" runat="server"></asp:Label>
-			<asp:Label id="Label2" runat="server"></asp:Label>
-			<asp:Label id="Label3" runat="server"></asp:Label>
-			<asp:Label id="Label4" runat="server"></asp:Label>
-			<asp:Label id="Label5" runat="server"></asp:Label>
-			<asp:TextBox id="txtStartMaterielNumber" runat="server"></asp:TextBox>
-			<asp:TextBox id="txtEndMaterielNumber" runat="server"></asp:TextBox>
-			<asp:TextBox id="txtYear" runat="server" AutoPostBack="True"></asp:TextBox>
-			<asp:TextBox id="txtMonth1" runat="server" AutoPostBack="True"></asp:TextBox>
-			<asp:TextBox id="txtMonth2" runat="server" AutoPostBack="True"></asp:TextBox>
-			<asp:CheckBox id="txtPageCalculate" runat="server"></asp:CheckBox>
 			<iewc:Toolbar id="Toolbar1" runat="server" Width="100%">
-				<iewc:ToolbarButton id="btnExit" Text="退出" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
-				<iewc:ToolbarButton id="btnOK" Text="确定" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
-				<iewc:ToolbarButton id="btnHelp" Text="帮助" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
+				<iewc:ToolbarButton id="btnOK" Text="确定" ImageUrl="../../images/yes.png"></iewc:ToolbarButton>
+				<iewc:ToolbarSeparator></iewc:ToolbarSeparator>
+				<iewc:ToolbarButton id="btnHelp" Text="帮助" ImageUrl="../../images/blank.gif"></iewc:ToolbarButton>
+				<iewc:ToolbarButton id="btnExit" Text="退出" ImageUrl="../../images/blank.gif"></iewc:ToolbarButton>
 			</iewc:Toolbar>
+			<TABLE id="Table1" cellSpacing="4" cellPadding="0" border="0" style="MARGIN: 8px">
+				<TR><TD colSpan="2"><asp:Label id="Label1" runat="server"></asp:Label> <asp:Label id="Label2" runat="server"></asp:Label> <asp:Label id="Label3" runat="server"></asp:Label> <asp:Label id="Label4" runat="server"></asp:Label> <asp:Label id="Label5" runat="server"></asp:Label></TD></TR>
+				<TR><TD noWrap>起始物料：</TD><TD><asp:TextBox id="txtStartMaterielNumber" runat="server"></asp:TextBox></TD></TR>
+				<TR><TD noWrap>截止物料：</TD><TD><asp:TextBox id="txtEndMaterielNumber" runat="server"></asp:TextBox></TD></TR>
+				<TR><TD noWrap>年份：</TD><TD><asp:TextBox id="txtYear" runat="server" AutoPostBack="True"></asp:TextBox></TD></TR>
+				<TR><TD noWrap>起始月份：</TD><TD><asp:TextBox id="txtMonth1" runat="server" AutoPostBack="True"></asp:TextBox></TD></TR>
+				<TR><TD noWrap>截止月份：</TD><TD><asp:TextBox id="txtMonth2" runat="server" AutoPostBack="True"></asp:TextBox></TD></TR>
+				<TR><TD colSpan="2"><asp:CheckBox id="txtPageCalculate" runat="server"></asp:CheckBox></TD></TR>
+			</TABLE>
 		</form>
 	</body>
 </HTML>

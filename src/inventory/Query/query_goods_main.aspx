@@ -3,22 +3,33 @@
 <!DOCTYPE HTML PUBLIC "-//W3C//DTD HTML 4.0 Transitional//EN" >
 <HTML>
 	<HEAD>
-		<title>query_goods_main</title>
+		<title>物料范围</title>
 		<meta name="GENERATOR" content="Microsoft Visual Studio .NET 7.1">
 		<meta name="CODE_LANGUAGE" content="C#">
 		<meta name="vs_defaultClientScript" content="JavaScript">
 		<meta name="vs_targetSchema" content="http://schemas.microsoft.com/intellisense/ie5">
+		<script language="javascript">
+		// 双击输入框：记下要选的内容，提交后由服务器打开选择对话框
+		function TextBoxCommon_OnDblClick(kind)
+		{
+			var f = document.forms["query_goods_main"];
+			f.elements["HiddenCommon"].value = kind;
+			f.submit();
+			return false;
+		}
+		</script>
 	</HEAD>
 	<body leftMargin="0" topMargin="0" MS_POSITIONING="FlowLayout">
 		<form id="query_goods_main" method="post" runat="server">
-			<asp:Label id="Label1" runat="server"></asp:Label>
-			<asp:Label id="Label2" runat="server"></asp:Label>
-			<asp:TextBox id="txtStartGoods" runat="server"></asp:TextBox>
-			<asp:TextBox id="txtEndGoods" runat="server"></asp:TextBox>
 			<iewc:Toolbar id="Toolbar1" runat="server" Width="100%">
-				<iewc:ToolbarButton id="btnExit" Text="退出" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
-				<iewc:ToolbarButton id="btnOK" Text="确定" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
+				<iewc:ToolbarButton id="btnOK" Text="确定" ImageUrl="../../images/yes.png"></iewc:ToolbarButton>
+				<iewc:ToolbarButton id="btnExit" Text="退出" ImageUrl="../../images/blank.gif"></iewc:ToolbarButton>
 			</iewc:Toolbar>
+			<TABLE id="Table1" cellSpacing="4" cellPadding="0" border="0" style="MARGIN: 8px">
+				<TR><TD colSpan="2"><asp:Label id="Label1" runat="server"></asp:Label> <asp:Label id="Label2" runat="server"></asp:Label></TD></TR>
+				<TR><TD noWrap>起始物料：</TD><TD><asp:TextBox id="txtStartGoods" runat="server"></asp:TextBox></TD></TR>
+				<TR><TD noWrap>截止物料：</TD><TD><asp:TextBox id="txtEndGoods" runat="server"></asp:TextBox></TD></TR>
+			</TABLE>
 		</form>
 	</body>
 </HTML>
