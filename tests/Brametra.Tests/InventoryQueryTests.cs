@@ -141,4 +141,24 @@ public class InventoryQueryTests
 		Assert.Contains("[交易年月： 2036/8]", shown);
 		Assert.Contains("系统管理员", shown);
 	}
+
+	/// <summary>库存报表, 再订货点报表, 负库存统计报表: an empty end of the range is refused; a range hands the
+	/// page's report with its selection formula to the preview.</summary>
+	[Theory]
+	[InlineData("praxis.aspx", "CrystalReport1.rpt", "{仓储库存_平均成本.物料编号} >= 'A' AND {仓储库存_平均成本.物料编号} <= 'Z'")]
+	[InlineData("reorderpoint.aspx", "CrystalReport3.rpt", "{物料档案_基本档案.物料编号} >= 'A' AND {物料档案_基本档案.物料编号} <= 'Z'")]
+	[InlineData("exception.aspx", "CrystalReport4.rpt", "{仓储库存_平均成本.现有量} < 0")]
+	public void Range_report_prints_its_selection(string entry, string report, string formula)
+	{
+		var f = OpenEntry(fx.Login(), "库存报表", "inventory/Print/" + entry).Frame("main").Form();
+		f["txtStartPart"] = "A";
+		Assert.Contains("此栏位必须输入!", f.Toolbar("Toolbar1", "btnPrint").Alerts);
+		foreach (var (start, end, v) in new[] { ("txtStartPart", "txtEndPart", "Z"), ("txtStartProc", "txtEndProc", "ZZ"), ("txtStartLotno", "txtEndLotno", "ZZ") })
+			if (f.Fields.Any(x => x.Key == end)) f[end] = v;
+		var preview = f.Toolbar("Toolbar1", "btnPrint");
+		Assert.EndsWith("/CommonPage/Print/Default.htm", preview.Url.AbsolutePath);
+		var shown = preview.Frame("main").Text;
+		Assert.Contains("/brametra/Inventory/Print/" + report, shown);
+		Assert.Contains(formula, shown);
+	}
 }

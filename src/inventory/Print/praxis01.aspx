@@ -28,7 +28,7 @@
 			</iewc:Toolbar>
 			<TABLE id="Table1" cellSpacing="4" cellPadding="0" border="0" style="MARGIN: 8px">
 				<TR><TD colSpan="2"><asp:Label id="Label2" runat="server"></asp:Label> <asp:Label id="Label3" runat="server"></asp:Label> <asp:Label id="Label4" runat="server"></asp:Label> <asp:Label id="Label5" runat="server"></asp:Label> <asp:Label id="Label6" runat="server">结束 物料编号</asp:Label> <asp:Label id="Label7" runat="server">起始 物料编号</asp:Label> <asp:Label id="Label8" runat="server"></asp:Label> <asp:Label id="Label1" runat="server"></asp:Label></TD></TR>
-				<TR><TD colSpan="2"><asp:RadioButtonList id="RadioButtonList1" runat="server" RepeatDirection="Horizontal"><asp:ListItem Value="物料编号" Selected="True">物料编号</asp:ListItem><asp:ListItem Value="物料分类">物料分类</asp:ListItem><asp:ListItem Value="商品代码">商品代码</asp:ListItem></asp:RadioButtonList></TD></TR>
+				<TR><TD colSpan="2"><asp:RadioButtonList id="RadioButtonList1" runat="server" RepeatDirection="Horizontal" AutoPostBack="True"><asp:ListItem Value="物料编号" Selected="True">物料编号</asp:ListItem><asp:ListItem Value="物料分类">物料分类</asp:ListItem><asp:ListItem Value="商品代码">商品代码</asp:ListItem></asp:RadioButtonList></TD></TR>
 				<TR><TD colSpan="2"><asp:TextBox id="TextBox1" runat="server"></asp:TextBox></TD></TR>
 				<TR><TD colSpan="2"><asp:TextBox id="TextBox2" runat="server"></asp:TextBox></TD></TR>
 				<TR><TD colSpan="2"><asp:TextBox id="TextBox3" runat="server"></asp:TextBox></TD></TR>
