@@ -161,4 +161,33 @@ public class InventoryQueryTests
 		Assert.Contains("/brametra/Inventory/Print/" + report, shown);
 		Assert.Contains(formula, shown);
 	}
+
+	/// <summary>物料流水账明细查询: the adjustment lines of an item in a warehouse within the month, each with
+	/// its balance over the month's opening; lines of another month stay out; an unknown warehouse is refused.</summary>
+	[Fact]
+	public void Movement_history_lists_the_items_lines_of_the_month()
+	{
+		string item = Key("M"), depot = Key("D").Substring(0, 6), d1 = Key("J"), d2 = Key("J"), d3 = Key("J");
+		fx.Execute("INSERT INTO 仓储库存_仓库编号 (仓库编号, 仓库名称) VALUES (@d, @d)", ("@d", depot));
+		fx.Execute("INSERT INTO 物料档案_基本档案 (物料编号, 物料名称) VALUES (@i, N'流水物料')", ("@i", item));
+		fx.Execute("INSERT INTO 仓储库存_期初仓库 (物料编号, 仓库编号, 年, 月, 期初数量) VALUES (@i, @d, 2035, 3, 10)", ("@i", item), ("@d", depot));
+		fx.Execute("INSERT INTO 仓储库存_调整主表 (业务编号, 单据编号, 验收日期, 业务单位) VALUES ('ADJI', @a, '2035-03-05', ''), ('ADJI', @b, '2035-03-20', ''), ('ADJI', @c, '2035-04-02', '')",
+			("@a", d1), ("@b", d2), ("@c", d3));
+		fx.Execute("INSERT INTO 仓储库存_调整子表 (业务编号, 单据编号, 行号, 物料编号, 调入仓库, 数量) VALUES ('ADJI', @a, 1, @i, @d, 2), ('ADJI', @b, 1, @i, @d, -3), ('ADJI', @c, 1, @i, @d, 5)",
+			("@a", d1), ("@b", d2), ("@c", d3), ("@i", item), ("@d", depot));
+		var j = Open(fx.Login(), "库存查询", "inventory/Query/operation.aspx");
+		var f = j.Top.Form();
+		f["txtYear"] = "2035"; f["txtMonth"] = "3"; f["txtGoods"] = item; f["txtDepot"] = "没有";
+		Assert.Contains("仓库编号不存在！", f.Submit().Alerts);
+
+		f["txtDepot"] = depot;
+		var r = f.Submit();
+		Assert.Equal("10", r.Form()["txtFirstNumber"]);
+		Assert.Equal("流水物料", r.Form()["txtName"]);
+		Assert.True(r.HasScript("operation_main.aspx"), string.Join("\n", r.Scripts));
+		var main = j.Main.Get("operation_main.aspx");
+		Assert.True(RowIndex(main, "单据编号", d1) >= 0 && RowIndex(main, "单据编号", d2) >= 0, main.Text);
+		Assert.True(RowIndex(main, "单据编号", d3) < 0, main.Text);
+		Assert.Contains("12", main.Text);
+	}
 }

@@ -146,7 +146,7 @@ namespace brametra.inventory.Query
 			DataGridPro1.szColumnsWidth = "80,80,60" ;
 			DataGridPro1.bAllowMultiSelection = false;
 			BoundColumn tempBC;
-			strShowFileds = new string[9]{"单据编号","行号","单据日期","交易对象","交易对象说明","单据种类","库存单位","交易数量","结存量"};
+			strShowFileds = new string[9]{"单据编号","行号","单据日期","业务单位","交易对象说明","单据种类","库存单位","交易数量","结存量"};
 			for(int i = 0; i <= strShowFileds.GetUpperBound(0);i++)
 			{
 				tempBC = new BoundColumn();
