@@ -190,4 +190,25 @@ public class InventoryQueryTests
 		Assert.True(RowIndex(main, "单据编号", d3) < 0, main.Text);
 		Assert.Contains("12", main.Text);
 	}
+
+	/// <summary>明细账 and 流水账 by item: an empty end item is refused; a range and period hand the ledger report
+	/// with the item range and the period in its selection to the preview.</summary>
+	[Theory]
+	[InlineData("particular.aspx", "CrystalReport7.rpt", "{仓储库存_调整主表.验收日期} >=CDate('2035/3/1') AND {仓储库存_调整主表.验收日期} <= CDate('2035/3/31')")]
+	[InlineData("wastebook.aspx", "CrystalReport5.rpt", "{仓储库存_期初物料.年} = 2035 AND {仓储库存_期初物料.月}= 3")]
+	public void Ledger_prints_an_item_range_for_a_period(string entry, string report, string period)
+	{
+		var f = OpenEntry(fx.Login(), "库存报表", "inventory/Print/" + entry).Frame("frame_main").Form();
+		f["txtStartPart"] = "A";
+		Assert.Contains("此栏位必须输入!", f.Toolbar("Toolbar1", "btnPrint").Alerts);
+		f["txtEndPart"] = "Z";
+		foreach (var (k, v) in new[] { ("txtStartDate", "2035/3/1"), ("txtEndDate", "2035/3/31"), ("txtYear", "2035"), ("txtMonth", "3") })
+			if (f.Fields.Any(x => x.Key == k)) f[k] = v;
+		var preview = f.Toolbar("Toolbar1", "btnPrint");
+		Assert.EndsWith("/CommonPage/Print/Default.htm", preview.Url.AbsolutePath);
+		var shown = preview.Frame("main").Text;
+		Assert.Contains("/brametra/Inventory/Print/" + report, shown);
+		Assert.Contains("{仓储库存_调整子表.物料编号} >= 'A' AND {仓储库存_调整子表.物料编号} <= 'Z'", shown);
+		Assert.Contains(period, shown);
+	}
 }
