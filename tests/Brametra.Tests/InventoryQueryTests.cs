@@ -211,4 +211,28 @@ public class InventoryQueryTests
 		Assert.Contains("{仓储库存_调整子表.物料编号} >= 'A' AND {仓储库存_调整子表.物料编号} <= 'Z'", shown);
 		Assert.Contains(period, shown);
 	}
+
+	/// <summary>收发汇总表: the document lines of an item and warehouse range within two dates are printed
+	/// (pr_XprintCollectReport counts them); an empty end item and a range without lines are refused.</summary>
+	[Fact]
+	public void Receive_issue_summary_prints_the_lines_of_a_range()
+	{
+		string k = Key("CL"), doc = Key("S");
+		fx.Execute("INSERT INTO 仓储库存_业务主表 (业务编号, 单据编号, 单据日期) VALUES ('6101', @s, '2034-05-10')", ("@s", doc));
+		fx.Execute("INSERT INTO 仓储库存_业务子表 (业务编号, 单据编号, 行号, 物料编号, 调入仓库, 数量) VALUES ('6101', @s, 1, @a, 'W1', 3), ('6101', @s, 2, @b, 'W1', 4)",
+			("@s", doc), ("@a", k + "1"), ("@b", k + "2"));
+		var f = OpenEntry(fx.Login(), "库存报表", "inventory/Print/collect.aspx").Frame("main").Form();
+		f["txtStartGoods"] = k; f["txtStartDepot"] = "W"; f["txtEndDepot"] = "W9";
+		f["txtStartDate"] = "2034/5/1"; f["txtEndDate"] = "2034/5/31";
+		Assert.Contains("结束编号不能为空！", f.Toolbar("Toolbar1", "btnOK").Alerts);
+		f["txtEndGoods"] = k + "0";
+		Assert.Contains("没有数据处理！", f.Toolbar("Toolbar1", "btnOK").Alerts);
+
+		f["txtEndGoods"] = k + "9";
+		var preview = f.Toolbar("Toolbar1", "btnOK");
+		Assert.EndsWith("/CommonPage/Print/Default.htm", preview.Url.AbsolutePath);
+		var shown = preview.Frame("main").Text;
+		Assert.Contains("/brametra/inventory/print/collectReport.rpt", shown);
+		Assert.Contains("[物料编号： " + k + " -- " + k + "9]", shown);
+	}
 }
