@@ -235,4 +235,30 @@ public class InventoryQueryTests
 		Assert.Contains("/brametra/inventory/print/collectReport.rpt", shown);
 		Assert.Contains("[物料编号： " + k + " -- " + k + "9]", shown);
 	}
+
+	/// <summary>库存状况查询 按物料: 查询 opens the item range dialog (an empty end refused); its range lists the
+	/// items with their stock on hand in the left frame.</summary>
+	[Fact]
+	public void Stock_status_lists_the_items_of_a_range()
+	{
+		string k = Key("CS");
+		foreach (var (i, q) in new[] { (k + "1", 6), (k + "2", 8) })
+		{
+			fx.Execute("INSERT INTO 物料档案_基本档案 (物料编号, 物料名称, 库存) VALUES (@i, @i, 'S')", ("@i", i));
+			fx.Execute("INSERT INTO 物料档案_控制档案 (物料编号, 使用状态) VALUES (@i, '1')", ("@i", i));
+			fx.Execute("INSERT INTO 物料档案_数量档案 (物料编号, 现有数量) VALUES (@i, @q)", ("@i", i), ("@q", q));
+		}
+		var entry = OpenEntry(fx.Login(), "库存查询", "inventory/Query/circs.aspx");
+		var left = entry.Frame("frame_left");
+		var opened = entry.Frame("frame_top").Form().Toolbar("Toolbar1", "btnQuery");
+		Assert.True(opened.HasScript("query_goods.aspx"), string.Join("\n", opened.Scripts));
+		var f = opened.Get("query_goods.aspx").Frame("frame_dialog").Form();
+		f["txtStartGoods"] = k;
+		Assert.Contains("结束编号不能为空！", f.Toolbar("Toolbar1", "btnOK").Alerts);
+		f["txtEndGoods"] = k + "9";
+		Assert.True(Returned(f.Toolbar("Toolbar1", "btnOK")));
+		left = left.Form().Submit();                                   // the dialog's opener: circs_leftA
+		Assert.True(RowIndex(left, "物料编号", k + "1") >= 0 && RowIndex(left, "物料编号", k + "2") >= 0, left.Text);
+		Assert.Contains("8", left.Text);
+	}
 }
