@@ -1,0 +1,264 @@
+using Xunit;
+using static Brametra.Tests.Jobs;
+
+namespace Brametra.Tests;
+
+/// <summary>
+/// inventory/Query and inventory/Print (仓储库存 / 库存查询、库存报表): the queries and prints driven from the
+/// menu through their frames, and the shared 筛选 dialog (common_filter_frame) that pages of many modules open.
+/// </summary>
+[Collection("brametra")]
+public class InventoryQueryTests
+{
+	readonly BrametraFixture fx;
+	public InventoryQueryTests(BrametraFixture fx) { this.fx = fx; }
+
+	static string Key(string prefix) => prefix + Guid.NewGuid().ToString("N").Substring(0, 8);
+
+	/// <summary>筛选 (CommonUtility/xuUtility/filter.htm holding common_filter_frame): a value is required, 选择
+	/// lists the field's values, a bad clause is refused, 确定 narrows the opener's grid to the chosen row.</summary>
+	[Fact]
+	public void Shared_filter_dialog_narrows_the_opener_to_the_chosen_value()
+	{
+		string k1 = Key("筛"), k2 = Key("筛");
+		fx.Execute("INSERT INTO 协同办公_邮编区号 (省份, 地区名称, 邮政编码, 区号) VALUES (N'江苏', @a, N'y1', N'y1'), (N'江苏', @b, N'y2', N'y2')",
+			("@a", k1), ("@b", k2));
+		var j = new Job { Entry = OpenEntry(fx.Login(), "公共信息", "Office/publicInfo/AreaCode.aspx") };
+		j.Top = j.Entry.Frame("frame_top");
+		j.Main = j.Entry.Frame("frame_main");
+		var opened = j.Top.Form().Toolbar("Toolbar1", "btnFilter");
+		Assert.True(opened.HasScript("CommonUtility/xuUtility/filter.htm"), string.Join("\n", opened.Scripts));
+		var f = opened.Get("../../CommonUtility/xuUtility/filter.htm").Frame("frame_dialog").Form();
+		f.Select("ddlField", "地区名称");
+		Assert.Contains("筛选值不能为空！", f.Toolbar("Toolbar1", "btnAdd").Alerts);
+
+		f = f.Toolbar("Toolbar1", "btnChoose").Form();                 // 选择: the field's values in a list
+		Assert.Contains(f.Options("ddlFieldMembers"), o => o.Text == k1);
+		f.Select("ddlFieldMembers", k1);
+		f = f.Toolbar("Toolbar1", "btnAdd").Form();
+		Assert.Contains("地区名称='" + k1 + "'", f["txtFilterClause"]);
+		var clause = f["txtFilterClause"];
+		f["txtFilterClause"] = "地区名称 ==";
+		Assert.Contains("筛选字符串格式错误！", f.Toolbar("Toolbar1", "btnOK").Alerts);
+		f["txtFilterClause"] = clause;
+		Assert.True(Returned(f.Toolbar("Toolbar1", "btnOK")));
+
+		j.Top = opened.Form().Submit();
+		Assert.True(j.Top.HasScript("AreaCode_main.aspx?Event=Filter"), string.Join("\n", j.Top.Scripts));
+		j.Main = j.Main.Browser.Post(new Uri(j.Main.Url, "AreaCode_main.aspx?Event=Filter"), j.Main.Form().Fields);
+		Assert.Contains(k1, j.Main.Text);
+		Assert.DoesNotContain(k2, j.Main.Text);
+	}
+
+	/// <summary>数量查询 / 金额查询: the month's movements of an item over all warehouses (按账套) and in one warehouse
+	/// (按仓库); a month out of range and 按仓库 without a warehouse are refused.</summary>
+	[Theory]
+	[InlineData("number", "数量")]
+	[InlineData("money", "金额")]
+	public void Period_query_shows_the_months_movements_of_an_item(string page, string what)
+	{
+		string item = Key("Q"), depot = Key("D").Substring(0, 6);
+		fx.Execute("INSERT INTO 仓储库存_期初物料 (物料编号, 年, 月, 期初" + what + ", " + what + "1, " + what + "3, 平均成本) VALUES (@i, 2038, 4, 11, 7, 2, 1.5)", ("@i", item));
+		fx.Execute("INSERT INTO 仓储库存_期初仓库 (物料编号, 仓库编号, 年, 月, 期初" + what + ", " + what + "1, " + what + "3) VALUES (@i, @d, 2038, 4, 5, 4, 1)", ("@i", item), ("@d", depot));
+		fx.Execute("INSERT INTO 仓储库存_仓库编号 (仓库编号, 仓库名称) VALUES (@d, @d)", ("@d", depot));
+		var j = Open(fx.Login(), "库存查询", "inventory/Query/" + page + ".aspx");
+		var f = j.Top.Form();
+		f["txtGoods"] = item; f["txtYear"] = "2038"; f["txtMonth"] = "13";
+		Assert.Contains("月份不正确！", f.Toolbar("Toolbar1", "btnQuery").Alerts);
+
+		f["txtMonth"] = "4";
+		var r = f.Toolbar("Toolbar1", "btnQuery");
+		Assert.True(r.HasScript(page + "_mainA.aspx?Show=Yes"), string.Join("\n", r.Scripts));
+		var main = j.Main.Get(page + "_mainA.aspx?Show=Yes");
+		Assert.True(main.HasScript("txtGroup.value = '11'"), string.Join("\n", main.Scripts));
+		Assert.Equal("7", main.Form()["TextBox1"]);
+		Assert.Equal("2", main.Form()["TextBox3"]);
+
+		f = r.Form();
+		f["Toolbar1$0"] = "按仓库";
+		f = f.Submit().Form();
+		Assert.Contains("仓库编号不能为空！", f.Toolbar("Toolbar1", "btnQuery").Alerts);
+		f["txtDepot"] = depot;
+		r = f.Toolbar("Toolbar1", "btnQuery");
+		Assert.True(r.HasScript(page + "_mainB.aspx?Show=Yes"), string.Join("\n", r.Scripts));
+		main = j.Main.Get(page + "_mainB.aspx?Show=Yes");
+		Assert.True(main.HasScript("txtGroup.value = '5'"), string.Join("\n", main.Scripts));
+		Assert.Equal("4", main.Form()["TextBox1"]);
+	}
+
+	/// <summary>期初查询: a changed item code shows the opening total and the opening of each warehouse, by
+	/// quantity and (期初金额) by value; a bad year is refused.</summary>
+	[Fact]
+	public void Opening_query_lists_the_items_opening_per_warehouse()
+	{
+		string item = Key("B"), d1 = Key("W").Substring(0, 6), d2 = Key("W").Substring(0, 6);
+		fx.Execute("INSERT INTO 仓储库存_期初物料 (物料编号, 年, 月, 期初数量, 期初金额) VALUES (@i, 2037, 2, 9, 90)", ("@i", item));
+		fx.Execute("INSERT INTO 仓储库存_期初仓库 (物料编号, 仓库编号, 年, 月, 期初数量, 期初金额) VALUES (@i, @a, 2037, 2, 4, 40), (@i, @b, 2037, 2, 5, 50)",
+			("@i", item), ("@a", d1), ("@b", d2));
+		var j = Open(fx.Login(), "库存查询", "inventory/Query/begin.aspx");
+		var f = j.Top.Form();
+		f["txtGoods"] = item; f["txtYear"] = "20x"; f["txtMonth"] = "2";
+		Assert.Contains("年份类型出错！", f.Submit().Alerts);
+
+		f["txtYear"] = "2037";
+		var r = f.Submit();                                            // the item code changed: its opening shows
+		Assert.Equal("9", r.Form()["txtGroup"]);
+		Assert.True(r.HasScript("begin_main_number.aspx?Show=Yes"), string.Join("\n", r.Scripts));
+		var main = j.Main.Get("begin_main_number.aspx?Show=Yes");
+		Assert.True(RowIndex(main, "仓库编号", d1) >= 0 && RowIndex(main, "仓库编号", d2) >= 0, main.Text);
+
+		f = r.Form();
+		f["Toolbar1$0"] = "期初金额";
+		f["txtGoods"] = "";
+		f = f.Submit().Form();
+		f["txtGoods"] = item;
+		r = f.Submit();
+		Assert.Equal("90", r.Form()["txtGroup"]);
+		Assert.True(r.HasScript("begin_main_money.aspx?Show=Yes"), string.Join("\n", r.Scripts));
+		main = j.Main.Get("begin_main_money.aspx?Show=Yes");
+		Assert.Contains("50", main.Text);
+	}
+
+	/// <summary>金额报表: a month with stock rows hands monthReport.rpt with the printer's post, the period and
+	/// the detail flag to the preview; a month without rows and a bad month are refused.</summary>
+	[Fact]
+	public void Value_report_prints_a_month_with_stock()
+	{
+		fx.Execute("INSERT INTO 仓储库存_期初物料 (物料编号, 年, 月, 期初数量, 期初金额) VALUES (@i, 2036, 8, 3, 30), (@j, 2036, 8, 1, 10)",
+			("@i", Key("P")), ("@j", Key("P")));
+		var f = OpenEntry(fx.Login(), "库存报表", "inventory/Print/money.aspx").Frame("main").Form();
+		f["txtYear"] = "2036"; f["txtMonth"] = "0";
+		Assert.Contains("月份不正确！", f.Toolbar("Toolbar1", "btnOK").Alerts);
+		f["txtMonth"] = "9";
+		Assert.Contains("没有数据处理！", f.Toolbar("Toolbar1", "btnOK").Alerts);
+
+		f["txtMonth"] = "8";
+		f["CheckBox1"] = "on";
+		var preview = f.Toolbar("Toolbar1", "btnOK");
+		Assert.EndsWith("/CommonPage/Print/Default.htm", preview.Url.AbsolutePath);
+		var shown = preview.Frame("main").Text;
+		Assert.Contains("/brametra/inventory/print/monthReport.rpt", shown);
+		Assert.Contains("[交易年月： 2036/8]", shown);
+		Assert.Contains("系统管理员", shown);
+	}
+
+	/// <summary>库存报表, 再订货点报表, 负库存统计报表: an empty end of the range is refused; a range hands the
+	/// page's report with its selection formula to the preview.</summary>
+	[Theory]
+	[InlineData("praxis.aspx", "CrystalReport1.rpt", "{仓储库存_平均成本.物料编号} >= 'A' AND {仓储库存_平均成本.物料编号} <= 'Z'")]
+	[InlineData("reorderpoint.aspx", "CrystalReport3.rpt", "{物料档案_基本档案.物料编号} >= 'A' AND {物料档案_基本档案.物料编号} <= 'Z'")]
+	[InlineData("exception.aspx", "CrystalReport4.rpt", "{仓储库存_平均成本.现有量} < 0")]
+	public void Range_report_prints_its_selection(string entry, string report, string formula)
+	{
+		var f = OpenEntry(fx.Login(), "库存报表", "inventory/Print/" + entry).Frame("main").Form();
+		f["txtStartPart"] = "A";
+		Assert.Contains("此栏位必须输入!", f.Toolbar("Toolbar1", "btnPrint").Alerts);
+		foreach (var (start, end, v) in new[] { ("txtStartPart", "txtEndPart", "Z"), ("txtStartProc", "txtEndProc", "ZZ"), ("txtStartLotno", "txtEndLotno", "ZZ") })
+			if (f.Fields.Any(x => x.Key == end)) f[end] = v;
+		var preview = f.Toolbar("Toolbar1", "btnPrint");
+		Assert.EndsWith("/CommonPage/Print/Default.htm", preview.Url.AbsolutePath);
+		var shown = preview.Frame("main").Text;
+		Assert.Contains("/brametra/Inventory/Print/" + report, shown);
+		Assert.Contains(formula, shown);
+	}
+
+	/// <summary>物料流水账明细查询: the adjustment lines of an item in a warehouse within the month, each with
+	/// its balance over the month's opening; lines of another month stay out; an unknown warehouse is refused.</summary>
+	[Fact]
+	public void Movement_history_lists_the_items_lines_of_the_month()
+	{
+		string item = Key("M"), depot = Key("D").Substring(0, 6), d1 = Key("J"), d2 = Key("J"), d3 = Key("J");
+		fx.Execute("INSERT INTO 仓储库存_仓库编号 (仓库编号, 仓库名称) VALUES (@d, @d)", ("@d", depot));
+		fx.Execute("INSERT INTO 物料档案_基本档案 (物料编号, 物料名称) VALUES (@i, N'流水物料')", ("@i", item));
+		fx.Execute("INSERT INTO 仓储库存_期初仓库 (物料编号, 仓库编号, 年, 月, 期初数量) VALUES (@i, @d, 2035, 3, 10)", ("@i", item), ("@d", depot));
+		fx.Execute("INSERT INTO 仓储库存_调整主表 (业务编号, 单据编号, 验收日期, 业务单位) VALUES ('ADJI', @a, '2035-03-05', ''), ('ADJI', @b, '2035-03-20', ''), ('ADJI', @c, '2035-04-02', '')",
+			("@a", d1), ("@b", d2), ("@c", d3));
+		fx.Execute("INSERT INTO 仓储库存_调整子表 (业务编号, 单据编号, 行号, 物料编号, 调入仓库, 数量) VALUES ('ADJI', @a, 1, @i, @d, 2), ('ADJI', @b, 1, @i, @d, -3), ('ADJI', @c, 1, @i, @d, 5)",
+			("@a", d1), ("@b", d2), ("@c", d3), ("@i", item), ("@d", depot));
+		var j = Open(fx.Login(), "库存查询", "inventory/Query/operation.aspx");
+		var f = j.Top.Form();
+		f["txtYear"] = "2035"; f["txtMonth"] = "3"; f["txtGoods"] = item; f["txtDepot"] = "没有";
+		Assert.Contains("仓库编号不存在！", f.Submit().Alerts);
+
+		f["txtDepot"] = depot;
+		var r = f.Submit();
+		Assert.Equal("10", r.Form()["txtFirstNumber"]);
+		Assert.Equal("流水物料", r.Form()["txtName"]);
+		Assert.True(r.HasScript("operation_main.aspx"), string.Join("\n", r.Scripts));
+		var main = j.Main.Get("operation_main.aspx");
+		Assert.True(RowIndex(main, "单据编号", d1) >= 0 && RowIndex(main, "单据编号", d2) >= 0, main.Text);
+		Assert.True(RowIndex(main, "单据编号", d3) < 0, main.Text);
+		Assert.Contains("12", main.Text);
+	}
+
+	/// <summary>明细账 and 流水账 by item: an empty end item is refused; a range and period hand the ledger report
+	/// with the item range and the period in its selection to the preview.</summary>
+	[Theory]
+	[InlineData("particular.aspx", "CrystalReport7.rpt", "{仓储库存_调整主表.验收日期} >=CDate('2035/3/1') AND {仓储库存_调整主表.验收日期} <= CDate('2035/3/31')")]
+	[InlineData("wastebook.aspx", "CrystalReport5.rpt", "{仓储库存_期初物料.年} = 2035 AND {仓储库存_期初物料.月}= 3")]
+	public void Ledger_prints_an_item_range_for_a_period(string entry, string report, string period)
+	{
+		var f = OpenEntry(fx.Login(), "库存报表", "inventory/Print/" + entry).Frame("frame_main").Form();
+		f["txtStartPart"] = "A";
+		Assert.Contains("此栏位必须输入!", f.Toolbar("Toolbar1", "btnPrint").Alerts);
+		f["txtEndPart"] = "Z";
+		foreach (var (k, v) in new[] { ("txtStartDate", "2035/3/1"), ("txtEndDate", "2035/3/31"), ("txtYear", "2035"), ("txtMonth", "3") })
+			if (f.Fields.Any(x => x.Key == k)) f[k] = v;
+		var preview = f.Toolbar("Toolbar1", "btnPrint");
+		Assert.EndsWith("/CommonPage/Print/Default.htm", preview.Url.AbsolutePath);
+		var shown = preview.Frame("main").Text;
+		Assert.Contains("/brametra/Inventory/Print/" + report, shown);
+		Assert.Contains("{仓储库存_调整子表.物料编号} >= 'A' AND {仓储库存_调整子表.物料编号} <= 'Z'", shown);
+		Assert.Contains(period, shown);
+	}
+
+	/// <summary>收发汇总表: the document lines of an item and warehouse range within two dates are printed
+	/// (pr_XprintCollectReport counts them); an empty end item and a range without lines are refused.</summary>
+	[Fact]
+	public void Receive_issue_summary_prints_the_lines_of_a_range()
+	{
+		string k = Key("CL"), doc = Key("S");
+		fx.Execute("INSERT INTO 仓储库存_业务主表 (业务编号, 单据编号, 单据日期) VALUES ('6101', @s, '2034-05-10')", ("@s", doc));
+		fx.Execute("INSERT INTO 仓储库存_业务子表 (业务编号, 单据编号, 行号, 物料编号, 调入仓库, 数量) VALUES ('6101', @s, 1, @a, 'W1', 3), ('6101', @s, 2, @b, 'W1', 4)",
+			("@s", doc), ("@a", k + "1"), ("@b", k + "2"));
+		var f = OpenEntry(fx.Login(), "库存报表", "inventory/Print/collect.aspx").Frame("main").Form();
+		f["txtStartGoods"] = k; f["txtStartDepot"] = "W"; f["txtEndDepot"] = "W9";
+		f["txtStartDate"] = "2034/5/1"; f["txtEndDate"] = "2034/5/31";
+		Assert.Contains("结束编号不能为空！", f.Toolbar("Toolbar1", "btnOK").Alerts);
+		f["txtEndGoods"] = k + "0";
+		Assert.Contains("没有数据处理！", f.Toolbar("Toolbar1", "btnOK").Alerts);
+
+		f["txtEndGoods"] = k + "9";
+		var preview = f.Toolbar("Toolbar1", "btnOK");
+		Assert.EndsWith("/CommonPage/Print/Default.htm", preview.Url.AbsolutePath);
+		var shown = preview.Frame("main").Text;
+		Assert.Contains("/brametra/inventory/print/collectReport.rpt", shown);
+		Assert.Contains("[物料编号： " + k + " -- " + k + "9]", shown);
+	}
+
+	/// <summary>库存状况查询 按物料: 查询 opens the item range dialog (an empty end refused); its range lists the
+	/// items with their stock on hand in the left frame.</summary>
+	[Fact]
+	public void Stock_status_lists_the_items_of_a_range()
+	{
+		string k = Key("CS");
+		foreach (var (i, q) in new[] { (k + "1", 6), (k + "2", 8) })
+		{
+			fx.Execute("INSERT INTO 物料档案_基本档案 (物料编号, 物料名称, 库存) VALUES (@i, @i, 'S')", ("@i", i));
+			fx.Execute("INSERT INTO 物料档案_控制档案 (物料编号, 使用状态) VALUES (@i, '1')", ("@i", i));
+			fx.Execute("INSERT INTO 物料档案_数量档案 (物料编号, 现有数量) VALUES (@i, @q)", ("@i", i), ("@q", q));
+		}
+		var entry = OpenEntry(fx.Login(), "库存查询", "inventory/Query/circs.aspx");
+		var left = entry.Frame("frame_left");
+		var opened = entry.Frame("frame_top").Form().Toolbar("Toolbar1", "btnQuery");
+		Assert.True(opened.HasScript("query_goods.aspx"), string.Join("\n", opened.Scripts));
+		var f = opened.Get("query_goods.aspx").Frame("frame_dialog").Form();
+		f["txtStartGoods"] = k;
+		Assert.Contains("结束编号不能为空！", f.Toolbar("Toolbar1", "btnOK").Alerts);
+		f["txtEndGoods"] = k + "9";
+		Assert.True(Returned(f.Toolbar("Toolbar1", "btnOK")));
+		left = left.Form().Submit();                                   // the dialog's opener: circs_leftA
+		Assert.True(RowIndex(left, "物料编号", k + "1") >= 0 && RowIndex(left, "物料编号", k + "2") >= 0, left.Text);
+		Assert.Contains("8", left.Text);
+	}
+}
