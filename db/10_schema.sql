@@ -1379,7 +1379,7 @@ GO
 
 CREATE TABLE [协同办公_图书类别] (
 	[类别名称] nvarchar(100) NULL,
-	[类别编号] nvarchar(20) NULL
+	[类别编号] int NULL
 )
 GO
 
@@ -2105,11 +2105,11 @@ CREATE TABLE [协同办公_图书明细] (
 	[借阅范围] nvarchar(1000) NULL,
 	[出版日期] datetime NULL,
 	[出版社] nvarchar(100) NULL,
-	[图书编号] nvarchar(20) NULL,
+	[图书编号] int NULL,
 	[存放地点] nvarchar(50) NULL,
 	[所属部门] nvarchar(50) NULL,
 	[数量] float NULL,
-	[类别编号] nvarchar(20) NULL,
+	[类别编号] int NULL,
 	[价格] float NULL,
 	[内容简介] nvarchar(1000) NULL,
 	[备注] nvarchar(1000) NULL,

@@ -260,22 +260,22 @@ namespace brametra.Office.InnerResource
 			if (ViewState["PublishDate"]!=null)
 			{
                 int iPublishDate = (int)ViewState["PublishDate"];
-				if (e.Item.Cells[iPublishDate+2].Text.IndexOf("1900-1-1")!=-1)
+				if (e.Item.Cells[iPublishDate+1].Text.IndexOf("1900-1-1")!=-1)
 				{
-					e.Item.Cells[iPublishDate+2].Text="";
+					e.Item.Cells[iPublishDate+1].Text="";
 				}
 			}
             //格式化借阅状态
 			if (ViewState["BorrowState"]!=null)
 			{
 				int iBorrowState=(int)ViewState["BorrowState"];
-				if (e.Item.Cells[iBorrowState+2].Text=="1")
+				if (e.Item.Cells[iBorrowState+1].Text=="1")
 				{
-					e.Item.Cells[iBorrowState+2].Text="已借出";
+					e.Item.Cells[iBorrowState+1].Text="已借出";
 				}
-				else if (e.Item.Cells[iBorrowState+2].Text=="0")
+				else if (e.Item.Cells[iBorrowState+1].Text=="0")
 				{
-					e.Item.Cells[iBorrowState+2].Text="未借出";
+					e.Item.Cells[iBorrowState+1].Text="未借出";
 				}
 			}
 		}
