@@ -1,0 +1,24 @@
+<%@ Page language="c#" Codebehind="Meeting_left.aspx.cs" AutoEventWireup="false" Inherits="brametra.Office.ComManage.Meeting.Meeting_left" %>
+<%@ Register TagPrefix="iewc" Namespace="Microsoft.Web.UI.WebControls" Assembly="Microsoft.Web.UI.WebControls" %>
+<!DOCTYPE HTML PUBLIC "-//W3C//DTD HTML 4.0 Transitional//EN" >
+<HTML>
+	<HEAD>
+		<title>会议管理</title>
+		<meta name="GENERATOR" content="Microsoft Visual Studio .NET 7.1">
+		<meta name="CODE_LANGUAGE" content="C#">
+		<meta name="vs_defaultClientScript" content="JavaScript">
+		<meta name="vs_targetSchema" content="http://schemas.microsoft.com/intellisense/ie5">
+	</HEAD>
+	<body leftMargin="0" topMargin="0" MS_POSITIONING="FlowLayout">
+		<form id="Meeting_left" method="post" runat="server">
+			<iewc:TreeView id="f_tvMenu" runat="server">
+				<iewc:TreeNode Text="会议管理" Expanded="True">
+					<iewc:TreeNode Text="会议信息" NavigateUrl="javascript:parent.frames['main'].location='Meeting_information.aspx';"></iewc:TreeNode>
+					<iewc:TreeNode Text="会议登记" NavigateUrl="javascript:parent.frames['main'].location='Meeting_register.aspx';"></iewc:TreeNode>
+					<iewc:TreeNode Text="会议通知" NavigateUrl="javascript:parent.frames['main'].location='Meeting_notift.aspx';"></iewc:TreeNode>
+					<iewc:TreeNode Text="会议纪要" NavigateUrl="javascript:parent.frames['main'].location='Meeting_summary.aspx';"></iewc:TreeNode>
+				</iewc:TreeNode>
+			</iewc:TreeView>
+		</form>
+	</body>
+</HTML>
