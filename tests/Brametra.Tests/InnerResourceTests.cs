@@ -1,0 +1,132 @@
+using Xunit;
+using static Brametra.Tests.Jobs;
+
+namespace Brametra.Tests;
+
+/// <summary>
+/// Office/InnerResource (协同办公 / 内部资源): 图书类别维护 and 图书明细管理, driven from the menu through their
+/// frames, toolbar clicks and dialogs as the browser's script would.
+/// </summary>
+[Collection("brametra")]
+public class InnerResourceTests
+{
+	readonly BrametraFixture fx;
+	public InnerResourceTests(BrametraFixture fx) { this.fx = fx; }
+
+	static string Key(string prefix) => prefix + Guid.NewGuid().ToString("N").Substring(0, 8);
+
+	/// <summary>增加 in the category dialog: save, then 继续 for the next name; a name that exists is refused.</summary>
+	static void AddClasses(Job j, params string[] names)
+	{
+		var f = OpenDialog(j.Top, "btnAdd", "booksliterature_class_add.aspx");
+		foreach (var n in names)
+		{
+			var form = f.Form();
+			form["txtClassName"] = n;
+			f = form.Toolbar("Toolbar1", "btnSave");
+			Assert.True(f.Alerts.Count == 0, string.Join(" | ", f.Alerts));
+			f = f.Form().Toolbar("Toolbar1", "btnNext");
+		}
+		Assert.True(Returned(f.Form().Toolbar("Toolbar1", "btnExit")));
+		j.Main = j.Main.Form().Submit();
+	}
+
+	/// <summary>A click on a book's row: the grid hands the top frame its buttons through ?action=.</summary>
+	static void Pick(Job j, string book)
+	{
+		SelectRow(j, "书名", book);
+		Assert.True(j.Main.HasScript("booksliterature_top.aspx?action=EnableEdit,EnableDelete"), string.Join("\n", j.Main.Scripts));
+		j.Top = j.Top.Browser.Post(new Uri(j.Top.Url, "booksliterature_top.aspx?action=EnableEdit,EnableDelete"), j.Top.Form().Fields);
+	}
+
+	/// <summary>图书类别维护: two categories added, one renamed through 修改; a duplicate name is refused; a
+	/// category that holds a book is not deleted, an empty one is.</summary>
+	[Fact]
+	public void Book_categories_are_added_renamed_and_deleted()
+	{
+		string c1 = Key("类"), c2 = Key("类"), c3 = Key("类");
+		var j = Open(fx.Login(), "内部资源", "Office/InnerResource/booksliterature_class.aspx");
+		AddClasses(j, c1, c2);
+		Assert.Contains(c1, j.Main.Text);
+		Assert.Contains(c2, j.Main.Text);
+		Assert.Equal(fx.Scalar<int>("SELECT 类别编号 FROM 协同办公_图书类别 WHERE 类别名称 = @n", ("@n", c1)) + 1,
+			fx.Scalar<int>("SELECT 类别编号 FROM 协同办公_图书类别 WHERE 类别名称 = @n", ("@n", c2)));
+
+		var dup = OpenDialog(j.Top, "btnAdd", "booksliterature_class_add.aspx").Form();
+		dup["txtClassName"] = c1;
+		Assert.Contains("[图书类别]已经存在，请重新输入！", dup.Toolbar("Toolbar1", "btnSave").Alerts);
+
+		SelectRow(j, "图书类别", c2);
+		SaveDialog(OpenDialog(j.Top, "btnEdit", "booksliterature_class_edit.aspx"), fill: f => f["txtClassName"] = c3);
+		j.Main = j.Main.Form().Submit();
+		Assert.Contains(c3, j.Main.Text);
+		Assert.DoesNotContain(c2, j.Main.Text);
+
+		fx.Execute("INSERT INTO 协同办公_图书明细 (图书编号, 类别编号, 书名) SELECT 900000 + 类别编号, 类别编号, N'占用' FROM 协同办公_图书类别 WHERE 类别名称 = @n", ("@n", c1));
+		SelectRow(j, "图书类别", c1);
+		ConfirmDelete(j, "booksliterature_class_top");
+		Assert.Contains(j.Top.Alerts, a => a.Contains("下面已经定义了图书"));
+		SelectRow(j, "图书类别", c3);
+		ConfirmDelete(j, "booksliterature_class_top");
+		Assert.Equal(1, fx.Scalar<int>("SELECT COUNT(*) FROM 协同办公_图书类别 WHERE 类别名称 = @n", ("@n", c1)));
+		Assert.Equal(0, fx.Scalar<int>("SELECT COUNT(*) FROM 协同办公_图书类别 WHERE 类别名称 = @n", ("@n", c3)));
+	}
+
+	/// <summary>图书明细管理: two books added in one dialog (the second with a borrower), listed with their
+	/// category and borrow state; a wrong price and an unknown category are refused; 修改 marks a book lent;
+	/// 删除 removes it.</summary>
+	[Fact]
+	public void Books_are_added_edited_lent_and_deleted()
+	{
+		string cls = Key("类"), b1 = Key("书"), b2 = Key("书"), who = Key("人");
+		var b = fx.Login();
+		AddClasses(Open(b, "内部资源", "Office/InnerResource/booksliterature_class.aspx"), cls);
+
+		var j = Open(b, "内部资源", "Office/InnerResource/booksliterature.aspx");
+		var f = OpenDialog(j.Top, "btnAdd", "booksliterature_add.aspx");
+		var form = f.Form();
+		form["txtBookName"] = b1;
+		form["txtClassName"] = Key("无");
+		Assert.Contains("您输入的[图书类别]有误！", form.Toolbar("Toolbar1", "btnSave").Alerts);
+		form["txtClassName"] = cls;
+		form["txtPrice"] = "12..5";
+		Assert.Contains("[定价]输入有误！", form.Toolbar("Toolbar1", "btnSave").Alerts);
+		foreach (var (name, price) in new[] { (b1, "25.5"), (b2, "30") })
+		{
+			form = f.Form();
+			form["txtBookName"] = name;
+			form["txtClassName"] = cls;
+			form["txtAuthor"] = "作者甲";
+			form["txtPublishDate"] = "2020-05-01";
+			form["txtPrice"] = price;
+			form["txtNum"] = "2";
+			f = form.Toolbar("Toolbar1", "btnSave");
+			Assert.True(f.Alerts.Count == 0, string.Join(" | ", f.Alerts));
+			f = f.Form().Toolbar("Toolbar1", "btnNext");
+		}
+		Assert.True(Returned(f.Form().Toolbar("Toolbar1", "btnExit")));
+		j.Main = j.Main.Form().Submit();
+		Assert.Contains(b1, j.Main.Text);
+		Assert.Contains(b2, j.Main.Text);
+		Assert.Contains(cls, j.Main.Text);
+		Assert.Contains("未借出", j.Main.Text);
+
+		Pick(j, b2);
+		j.Top.Form().Toolbar("Toolbar1", "btnEdit");
+		j.Main = j.Main.Form().Submit();
+		Assert.True(j.Main.HasScript("booksliterature_edit.aspx"), string.Join("\n", j.Main.Scripts));
+		var e = j.Main.Get("booksliterature_edit.aspx").Frame("frame_dialog");
+		Assert.Equal(b2, e.Form()["txtBookName"]);
+		SaveDialog(e, fill: g => { g.Select("ddlBorrowState", "已借出"); g["txtBorrowMan"] = who; });
+		Assert.Equal("1", fx.Scalar<string>("SELECT 借阅状态 FROM 协同办公_图书明细 WHERE 书名 = @n AND 借阅人 = @w", ("@n", b2), ("@w", who)));
+
+		j.Main = j.Main.Form().Submit();
+		Pick(j, b1);
+		j.Top.Form().Toolbar("Toolbar1", "btnDelete");
+		j.Main = j.Main.Form().Submit();
+		Assert.True(j.Main.HasScript("booksliterature_main.aspx?action=Delete"), string.Join("\n", j.Main.Scripts));
+		j.Main = j.Main.Browser.Post(new Uri(j.Main.Url, "booksliterature_main.aspx?action=Delete"), j.Main.Form().Fields);
+		Assert.Equal(0, fx.Scalar<int>("SELECT COUNT(*) FROM 协同办公_图书明细 WHERE 书名 = @n", ("@n", b1)));
+		Assert.Equal(1, fx.Scalar<int>("SELECT COUNT(*) FROM 协同办公_图书明细 WHERE 书名 = @n", ("@n", b2)));
+	}
+}
