@@ -4,14 +4,15 @@ using static Brametra.Tests.Jobs;
 namespace Brametra.Tests;
 
 /// <summary>
-/// Office/InnerResource (协同办公 / 内部资源): 图书类别维护 and 图书明细管理, driven from the menu through their
-/// frames, toolbar clicks and dialogs as the browser's script would.
+/// Office/InnerResource (协同办公 / 内部资源: 图书类别维护, 图书明细管理) and the meeting-room pages of
+/// Office/ComManage/Conference (日常办公 / 会议室管理), driven from the menu through their frames, toolbar
+/// clicks and dialogs as the browser's script would.
 /// </summary>
 [Collection("brametra")]
-public class InnerResourceTests
+public class MeetingLibraryTests
 {
 	readonly BrametraFixture fx;
-	public InnerResourceTests(BrametraFixture fx) { this.fx = fx; }
+	public MeetingLibraryTests(BrametraFixture fx) { this.fx = fx; }
 
 	static string Key(string prefix) => prefix + Guid.NewGuid().ToString("N").Substring(0, 8);
 
@@ -31,12 +32,12 @@ public class InnerResourceTests
 		j.Main = j.Main.Form().Submit();
 	}
 
-	/// <summary>A click on a book's row: the grid hands the top frame its buttons through ?action=.</summary>
-	static void Pick(Job j, string book)
+	/// <summary>A click on a grid row: the grid hands the top frame its buttons through ?action=.</summary>
+	static void Pick(Job j, string key, string top = "booksliterature_top.aspx?action=EnableEdit,EnableDelete")
 	{
-		SelectRow(j, "书名", book);
-		Assert.True(j.Main.HasScript("booksliterature_top.aspx?action=EnableEdit,EnableDelete"), string.Join("\n", j.Main.Scripts));
-		j.Top = j.Top.Browser.Post(new Uri(j.Top.Url, "booksliterature_top.aspx?action=EnableEdit,EnableDelete"), j.Top.Form().Fields);
+		SelectRow(j, top.StartsWith("Boardroom") ? "编号" : "书名", key);
+		Assert.True(j.Main.HasScript(top), string.Join("\n", j.Main.Scripts));
+		j.Top = Post(j.Top, top);
 	}
 
 	/// <summary>图书类别维护: two categories added, one renamed through 修改; a duplicate name is refused; a
@@ -129,4 +130,69 @@ public class InnerResourceTests
 		Assert.Equal(0, fx.Scalar<int>("SELECT COUNT(*) FROM 协同办公_图书明细 WHERE 书名 = @n", ("@n", b1)));
 		Assert.Equal(1, fx.Scalar<int>("SELECT COUNT(*) FROM 协同办公_图书明细 WHERE 书名 = @n", ("@n", b2)));
 	}
+
+	/// <summary>会议室管理: two rooms added in one dialog (a capacity that is no number refused), one renamed;
+	/// 查询 without an end time is refused, a period with a booking lists it as 审批中; 删除 removes a room.</summary>
+	[Fact]
+	public void Meeting_rooms_are_added_edited_queried_and_deleted()
+	{
+		string r1 = Key("R"), r2 = Key("R"), who = Key("人");
+		var j = new Job { Entry = OpenEntry(fx.Login(), "日常办公", "Office/ComManage/boardroom.aspx") };
+		j.Top = j.Entry.Frame("frame_top");
+		j.Main = j.Entry.Frame("frame_main");
+		var opened = j.Top.Form().Toolbar("f_toolbar", "btnAdd");
+		Assert.True(opened.HasScript("FrameMe.aspx?sTitle="), string.Join("\n", opened.Scripts));
+		var f = opened.Get("FrameMe.aspx?sTitle=x&sSrc=Boardroom_Add.aspx").Frame("main");
+		foreach (var (no, n) in new[] { (r1, "abc"), (r1, "20"), (r2, "12") })
+		{
+			var form = f.Form();
+			form["txtBoardroomNO"] = no;
+			form["txtBoardroomName"] = "会议室" + no;
+			form["txtBoardroomAddress"] = "三楼";
+			form["txtPersonNum"] = n;
+			f = form.Toolbar("Toolbar1", "btnSave");
+			if (n == "abc")
+			{
+				Assert.Contains("[可容纳人数]只能输入数值，请重新填写！", f.Alerts);
+				continue;
+			}
+			Assert.True(f.Alerts.Count == 0, string.Join(" | ", f.Alerts));
+			f = f.Form().Toolbar("Toolbar1", "btnNext");
+		}
+		Assert.True(f.Form().Toolbar("Toolbar1", "btnExit").HasScript("Boardroom_main.aspx?action=ShowAll"));
+		j.Main = j.Main.Get("Boardroom_main.aspx?action=ShowAll");
+		Assert.Contains("会议室" + r1, j.Main.Text);
+		Assert.Contains("会议室" + r2, j.Main.Text);
+
+		Pick(j, r2, "Boardroom_top.aspx?action=EnableEdit,EnableDelete,EnableQuery");
+		j.Main = Post(j.Main, "Boardroom_main.aspx?action=Edit");
+		Assert.True(j.Main.HasScript("Boardroom_Edit.aspx&QueryPara=BoardroomNO=" + r2), string.Join("\n", j.Main.Scripts));
+		var e = j.Main.Get("FrameMe.aspx?sTitle=x&sSrc=Boardroom_Edit.aspx&QueryPara=BoardroomNO=" + r2).Frame("frame_main").Form();
+		e["txtBoardroomName"] = "大会议室" + r2;
+		Assert.True(e.Toolbar("Toolbar1", "btnSave").Alerts.Count == 0);
+		Assert.Equal("大会议室" + r2, fx.Scalar<string>("SELECT 名称 FROM 协同办公_会议室表 WHERE 会议室编号 = @r", ("@r", r2)));
+
+		fx.Execute("INSERT INTO 协同办公_事务申请 (申请人, 申请部门, 申请时间, 审批否) VALUES (@w, N'办公室', '2026-03-01', 'N')", ("@w", who));
+		fx.Execute("INSERT INTO 协同办公_会议室预定 (申请序号, 起始时间, 结束时间, 会议室编号) SELECT 申请序号, '2026-03-10 09:00', '2026-03-10 11:00', @r FROM 协同办公_事务申请 WHERE 申请人 = @w", ("@r", r2), ("@w", who));
+		j.Main = Post(j.Main, "Boardroom_main.aspx?action=Query");
+		var q = j.Main.Get("FrameMe.aspx?sTitle=x&sSrc=Boardroom_query_mian.aspx&QueryPara=boardroomNO=" + r2).Frame("frame_main").Form();
+		q["txtStartTime"] = "2026-03-01";
+		Assert.Contains("结束时间不能为空，请填写！", q.Toolbar("f_toolbar", "btnOK").Alerts);
+		q["txtEndTime"] = "2026-03-31";
+		Assert.True(q.Toolbar("f_toolbar", "btnOK").HasScript("Boardroom_query.aspx"));
+		var list = j.Main.Get("Boardroom_query.aspx");
+		Assert.Contains(who, list.Text);
+		Assert.Contains("审批中", list.Text);
+
+		j.Main = j.Main.Get("Boardroom_main.aspx");
+		Pick(j, r1, "Boardroom_top.aspx?action=EnableEdit,EnableDelete,EnableQuery");
+		j.Main = Post(j.Main, "Boardroom_main.aspx?action=LogicalDelete");
+		Assert.True(j.Main.HasScript("Boardroom_main.aspx?action=Delete"), string.Join("\n", j.Main.Scripts));
+		Post(j.Main, "Boardroom_main.aspx?action=Delete");
+		Assert.Equal(0, fx.Scalar<int>("SELECT COUNT(*) FROM 协同办公_会议室表 WHERE 会议室编号 = @r", ("@r", r1)));
+		Assert.Equal(1, fx.Scalar<int>("SELECT COUNT(*) FROM 协同办公_会议室表 WHERE 会议室编号 = @r", ("@r", r2)));
+	}
+
+	/// <summary>The page's form posted to the address its script names.</summary>
+	static Page Post(Page p, string action) => p.Browser.Post(new Uri(p.Url, action), p.Form().Fields);
 }
