@@ -7,6 +7,9 @@
 	</HEAD>
 	<frameset cols="160,*" frameSpacing="0" frameBorder="0" border="0">
 		<frame id="left" name="left" src="Meeting/Meeting_left.aspx" frameBorder="0" scrolling="auto">
-		<frame id="main" name="main" src="Meeting/Meeting_information.aspx" frameBorder="0" scrolling="auto">
+		<frameset rows="30,*" frameSpacing="0" frameBorder="0" border="0">
+			<frame id="frame_top" name="frame_top" src="Meeting/Meeting_top.aspx?page=information" frameBorder="0" noResize scrolling="no">
+			<frame id="frame_main" name="frame_main" src="Meeting/Meeting_information.aspx" frameBorder="0" scrolling="auto">
+		</frameset>
 	</frameset>
 </HTML>
