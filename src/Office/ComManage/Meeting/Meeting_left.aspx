@@ -13,10 +13,10 @@
 		<form id="Meeting_left" method="post" runat="server">
 			<iewc:TreeView id="f_tvMenu" runat="server">
 				<iewc:TreeNode Text="会议管理" Expanded="True">
-					<iewc:TreeNode Text="会议信息" NavigateUrl="javascript:parent.frames['frame_top'].location='Meeting_top.aspx?page=information';parent.frames['frame_main'].location='Meeting_information.aspx';"></iewc:TreeNode>
-					<iewc:TreeNode Text="会议登记" NavigateUrl="javascript:parent.frames['frame_top'].location='Meeting_top.aspx?page=register';parent.frames['frame_main'].location='Meeting_register.aspx';"></iewc:TreeNode>
-					<iewc:TreeNode Text="会议通知" NavigateUrl="javascript:parent.frames['frame_top'].location='Meeting_top.aspx?page=notift';parent.frames['frame_main'].location='Meeting_notift.aspx';"></iewc:TreeNode>
-					<iewc:TreeNode Text="会议纪要" NavigateUrl="javascript:parent.frames['frame_top'].location='Meeting_top.aspx?page=summary';parent.frames['frame_main'].location='Meeting_summary.aspx';"></iewc:TreeNode>
+					<iewc:TreeNode Text="会议信息" NavigateUrl="javascript:parent.frames['frame_top'].location='Meeting_top.aspx?page=information';parent.frames['frame_main'].location='Meeting_information.aspx';void(0);"></iewc:TreeNode>
+					<iewc:TreeNode Text="会议登记" NavigateUrl="javascript:parent.frames['frame_top'].location='Meeting_top.aspx?page=register';parent.frames['frame_main'].location='Meeting_register.aspx';void(0);"></iewc:TreeNode>
+					<iewc:TreeNode Text="会议通知" NavigateUrl="javascript:parent.frames['frame_top'].location='Meeting_top.aspx?page=notift';parent.frames['frame_main'].location='Meeting_notift.aspx';void(0);"></iewc:TreeNode>
+					<iewc:TreeNode Text="会议纪要" NavigateUrl="javascript:parent.frames['frame_top'].location='Meeting_top.aspx?page=summary';parent.frames['frame_main'].location='Meeting_summary.aspx';void(0);"></iewc:TreeNode>
 				</iewc:TreeNode>
 			</iewc:TreeView>
 		</form>
