@@ -4,8 +4,8 @@ using static Brametra.Tests.Jobs;
 namespace Brametra.Tests;
 
 /// <summary>
-/// Office/InnerResource (协同办公 / 内部资源: 图书类别维护, 图书明细管理) and the meeting-room pages of
-/// Office/ComManage/Conference (日常办公 / 会议室管理), driven from the menu through their frames, toolbar
+/// Office/InnerResource (协同办公 / 内部资源: 图书类别维护, 图书明细管理) and the meeting pages of
+/// Office/ComManage/Conference and Meeting (日常办公 / 会议室管理, 会议管理), driven from the menu through their frames, toolbar
 /// clicks and dialogs as the browser's script would.
 /// </summary>
 [Collection("brametra")]
@@ -191,6 +191,67 @@ public class MeetingLibraryTests
 		Post(j.Main, "Boardroom_main.aspx?action=Delete");
 		Assert.Equal(0, fx.Scalar<int>("SELECT COUNT(*) FROM 协同办公_会议室表 WHERE 会议室编号 = @r", ("@r", r1)));
 		Assert.Equal(1, fx.Scalar<int>("SELECT COUNT(*) FROM 协同办公_会议室表 WHERE 会议室编号 = @r", ("@r", r2)));
+	}
+
+	/// <summary>会议管理 / 会议登记: two meetings registered in one dialog (one without a name refused, one held
+	/// outside), the second's subject changed through 修改, the first deleted after the confirm.</summary>
+	[Fact]
+	public void Meetings_are_registered_edited_and_deleted()
+	{
+		string m1 = Key("会"), m2 = Key("会");
+		var entry = OpenEntry(fx.Login(), "日常办公", "Office/ComManage/meeting.aspx");
+		Assert.Contains("Meeting/Meeting_top.aspx", entry.Html);
+		var j = new Job { Entry = entry, Top = entry.Get("Meeting/Meeting_top.aspx?page=register"), Main = entry.Get("Meeting/Meeting_register.aspx") };
+		var opened = j.Top.Form().Toolbar("tbRegister", "btnAdd");
+		Assert.True(opened.HasScript("Meeting_register_add.aspx"), string.Join("\n", opened.Scripts));
+		var f = j.Main.Get("Meeting_register_add.aspx");
+		foreach (var (name, place) in new[] { ("", "内部"), (m1, "内部"), (m2, "外部") })
+		{
+			var form = f.Form();
+			if (place == "外部")
+			{
+				form.Select("ddlSelect", place);
+				form = form.Submit().Form();
+				form["txtAddress"] = "客户公司";
+			}
+			form["txtMeetingName"] = name;
+			form["txtStartTime"] = "2026-12-20 09:00";
+			form["txtEndTime"] = "2026-12-20 10:00";
+			form["txtMaster"] = "admin";
+			form["txtAttendance"] = "admin";
+			f = form.Toolbar("Toolbar1", "btnSave");
+			if (name == "")
+			{
+				Assert.Contains("[会议名称]不能为空，请填写！", f.Alerts);
+				continue;
+			}
+			Assert.True(f.Alerts.Count == 0, string.Join(" | ", f.Alerts));
+			f = f.Form().Toolbar("Toolbar1", "btnNext");
+		}
+		Assert.True(f.Form().Toolbar("Toolbar1", "btnExit").HasScript("Meeting_register.aspx?action=ShowAll"));
+		j.Main = j.Main.Get("Meeting_register.aspx?action=ShowAll");
+		Assert.Contains(m1, j.Main.Text);
+		Assert.Contains("客户公司", j.Main.Text);
+
+		SelectRow(j, "会议名称", m2);
+		Assert.True(j.Main.HasScript("Meeting_top.aspx?action=EnableEdit,EnableDelete"), string.Join("\n", j.Main.Scripts));
+		j.Top = Post(j.Top, "Meeting_top.aspx?action=EnableEdit,EnableDelete");
+		Assert.True(j.Top.Form().Toolbar("tbRegister", "btnEdit").HasScript("Meeting_register.aspx?action=Edit"));
+		j.Main = Post(j.Main, "Meeting_register.aspx?action=Edit");
+		var no = fx.Scalar<int>("SELECT 会议序号 FROM 协同办公_会议信息 WHERE 会议名称 = @n", ("@n", m2));
+		Assert.True(j.Main.HasScript("Meeting_register_edit.aspx?MeetingNO=" + no), string.Join("\n", j.Main.Scripts));
+		var e = j.Main.Get("Meeting_register_edit.aspx?MeetingNO=" + no).Form();
+		e["txtMeetingSubject"] = "合同洽谈";
+		Assert.True(e.Toolbar("Toolbar1", "btnSave").HasScript("Meeting_register.aspx?action=ShowAll"));
+		Assert.Equal("合同洽谈", fx.Scalar<string>("SELECT 会议主题 FROM 协同办公_会议信息 WHERE 会议序号 = @n", ("@n", no)));
+
+		j.Main = j.Main.Get("Meeting_register.aspx");
+		SelectRow(j, "会议名称", m1);
+		j.Main = Post(j.Main, "Meeting_register.aspx?action=LogicalDelete");
+		Assert.True(j.Main.HasScript("Meeting_register.aspx?action=Delete"), string.Join("\n", j.Main.Scripts));
+		Post(j.Main, "Meeting_register.aspx?action=Delete");
+		Assert.Equal(0, fx.Scalar<int>("SELECT COUNT(*) FROM 协同办公_会议信息 WHERE 会议名称 = @n", ("@n", m1)));
+		Assert.Equal(1, fx.Scalar<int>("SELECT COUNT(*) FROM 协同办公_会议信息 WHERE 会议名称 = @n", ("@n", m2)));
 	}
 
 	/// <summary>The page's form posted to the address its script names.</summary>
