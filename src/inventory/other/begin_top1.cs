@@ -53,7 +53,7 @@ namespace brametra.inventory.other
 				{
 					// 选择仓库
 					case "仓库编号":
-						JSUtil.OpenDialog(this,"../Purchase/Depot_choose_dialog.aspx",440,450,"begin_top");
+						JSUtil.OpenDialog(this,"../Purchase/depot_choose_dialog.aspx",440,450,"begin_top");
 						this.ViewState["KindCommon"]="仓库编号";
 						break;
 				}
@@ -185,7 +185,7 @@ namespace brametra.inventory.other
 
             if (sender.ToString() == "ToolbarButton - btnHelp")
 			{
-                if (System.IO.File.Exists(Server.MapPath("\\brametra") + "\\help\\inventory\\other\\begin.htm"))
+                if (System.IO.File.Exists(Server.MapPath(Request.ApplicationPath) + "\\help\\inventory\\other\\begin.htm"))
 				{
 					JSUtil.OpenIEWindowRight(this,"../../help/inventory/other/begin.htm",250);
 					return;
