@@ -148,7 +148,8 @@ CREATE TABLE [仓储库存_业务子表] (
 	[回执日期] datetime NULL,
 	[调出仓库] nvarchar(50) NULL,
 	[工序号] int NULL,
-	[批次] nvarchar(50) NULL
+	[批次] nvarchar(50) NULL,
+	[备注] nvarchar(1000) NULL
 )
 GO
 
