@@ -237,7 +237,7 @@ namespace brametra.inventory.Purchase
 
 			if(sender.ToString()=="ToolbarButton - btnHelp")
 			{
-				if(System.IO.File.Exists(Server.MapPath("\\brametra")+"\\help\\inventory\\Purchase\\comeinuntread.htm"))
+				if(System.IO.File.Exists(Server.MapPath(Request.ApplicationPath)+"\\help\\inventory\\Purchase\\comeinuntread.htm"))
 				{
 					JSUtil.OpenIEWindowRight(this,"../../help/inventory/Purchase/comeinuntread.htm",250);
 				}

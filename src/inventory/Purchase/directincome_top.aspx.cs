@@ -193,7 +193,7 @@ namespace brametra.inventory.Purchase
 				//帮助按钮
 			else if(sender.ToString()=="ToolbarButton - btnHelp")
 			{
-				if (System.IO.File.Exists(Server.MapPath("\\brametra") + "\\help\\inventory\\Purchase\\directincome.htm") == true)
+				if (System.IO.File.Exists(Server.MapPath(Request.ApplicationPath) + "\\help\\inventory\\Purchase\\directincome.htm") == true)
 					JSUtil.OpenIEWindowRight(this,"../../help/inventory/Purchase/directincome.htm",250);
 				else if (DBUtil.IsHelpExists("inventory/Purchase/directincome.aspx"))
 					JSUtil.OpenIEWindowRight(this, Request.ApplicationPath + "/CommonPage/Help.aspx?FileName=inventory/Purchase/directincome.aspx",250);

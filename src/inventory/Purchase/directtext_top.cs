@@ -224,7 +224,7 @@ namespace brametra.inventory.Purchase
 			}
 			if(sender.ToString()=="ToolbarButton - btnHelp")
 			{				
-				if(System.IO.File.Exists(Server.MapPath("\\brametra")+"\\help\\inventory\\Purchase\\directtest.htm"))
+				if(System.IO.File.Exists(Server.MapPath(Request.ApplicationPath)+"\\help\\inventory\\Purchase\\directtest.htm"))
 				{
 					JSUtil.OpenIEWindowRight(this,"../../help/inventory/Purchase/directtest.htm",250);
 				}

@@ -211,7 +211,7 @@ namespace brametra.inventory.Purchase
 
 			if (sender.ToString () == "ToolbarButton - btnHelp")
 			{
-				if (System.IO.File.Exists(Server.MapPath ("\\brametra") + "\\help\\inventory\\Purchase\\directuntread.htm"))
+				if (System.IO.File.Exists(Server.MapPath(Request.ApplicationPath) + "\\help\\inventory\\Purchase\\directuntread.htm"))
 				{
 					JSUtil.OpenIEWindowRight (this,"../../help/inventory/Purchase/directuntread.htm",250);
 					return;

@@ -265,7 +265,7 @@ namespace brametra.inventory.Purchase
 			if(sender.ToString() =="ToolbarButton - btnHelp")
 			{		
 				
-				if(System.IO.File.Exists(Server.MapPath ("\\brametra")+"\\help\\inventory\\Purchase\\incomeconfirm.htm")==true)
+				if(System.IO.File.Exists(Server.MapPath(Request.ApplicationPath)+"\\help\\inventory\\Purchase\\incomeconfirm.htm")==true)
 				{
 					JSUtil .OpenIEWindowRight(this,@"../../help/inventory/Purchase/incomeconfirm.htm",250);
 				}	

@@ -242,7 +242,7 @@ namespace brametra.inventory.Purchase
 			}
 			if(sender.ToString()=="ToolbarButton - btnHelp")
 			{
-				if(System.IO.File.Exists(Server.MapPath("\\brametra")+"\\help\\inventory\\Purchase\\purchasecomein.htm"))
+				if(System.IO.File.Exists(Server.MapPath(Request.ApplicationPath)+"\\help\\inventory\\Purchase\\purchasecomein.htm"))
 				{
 					JSUtil.OpenIEWindowRight(this,"../../help/inventory/Purchase/purchasecomein.htm",250);
 				}

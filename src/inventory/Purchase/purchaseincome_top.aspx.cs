@@ -250,7 +250,7 @@ namespace brametra.inventory.Purchase
 			if(sender.ToString()=="ToolbarButton - btnHelp")
 			{
 				
-				if(System.IO.File.Exists(Server.MapPath("\\brametra")+"\\help\\inventory\\Purchase\\purchaseincome.htm"))
+				if(System.IO.File.Exists(Server.MapPath(Request.ApplicationPath)+"\\help\\inventory\\Purchase\\purchaseincome.htm"))
 				{
 					JSUtil.OpenIEWindowRight(this,"../../help/inventory/Purchase/purchaseincome.htm",250);
 				}

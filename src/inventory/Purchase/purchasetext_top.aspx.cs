@@ -218,7 +218,7 @@ namespace brametra.inventory.Purchase
 
 			if(sender.ToString() == "ToolbarButton - btnHelp")
 			{
-				if(System.IO.File.Exists(Server.MapPath("\\brametra") + @"\help\inventory\Purchase\purchasetest.htm"))
+				if(System.IO.File.Exists(Server.MapPath(Request.ApplicationPath) + @"\help\inventory\Purchase\purchasetest.htm"))
 				{
 					JSUtil.OpenIEWindowRight(this,"../../help/inventory/Purchase/purchasetest.htm",250);
 				}

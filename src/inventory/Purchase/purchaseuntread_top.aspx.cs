@@ -298,7 +298,7 @@ void Toolbar1_ButtonClick(object sender, EventArgs e)
 			//帮助按钮
 			if (sender.ToString()   == "ToolbarButton - btnHelp") 
 			{
-				if (System.IO.File.Exists(Server.MapPath("\\brametra") + "\\help\\inventory\\Purchase\\purchaseuntread.htm"))
+				if (System.IO.File.Exists(Server.MapPath(Request.ApplicationPath) + "\\help\\inventory\\Purchase\\purchaseuntread.htm"))
 				{
 					JSUtil.OpenIEWindowRight(this,"../../help/inventory/Purchase/purchaseuntread.htm",250);  
 					return;

@@ -229,7 +229,7 @@ namespace brametra.inventory.Purchase
 			}
 			if(sender.ToString()=="ToolbarButton - btnHelp")
 			{
-				if(File.Exists(Server.MapPath("\\brametra")+"\\help\\inventory\\Purchase\\testconfirm.htm"))
+				if(File.Exists(Server.MapPath(Request.ApplicationPath)+"\\help\\inventory\\Purchase\\testconfirm.htm"))
 				{
 					JSUtil.OpenIEWindowRight(this,"../../help/inventory/Purchase/testconfirm.htm",250);
 				}

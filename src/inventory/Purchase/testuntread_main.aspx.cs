@@ -226,7 +226,7 @@ namespace brametra.inventory.Purchase
 
 			else if(sender.ToString() =="ToolbarButton - btnHelp")
 			{
-				if (System.IO.File.Exists (Server.MapPath("\\brametra")+"\\help\\inventory\\Purchase\\testuntread.htm"))
+				if (System.IO.File.Exists (Server.MapPath(Request.ApplicationPath)+"\\help\\inventory\\Purchase\\testuntread.htm"))
 					JSUtil.OpenIEWindowRight(this,"../../help/inventory/Purchase/testuntread.htm",250);
 				else
 				{

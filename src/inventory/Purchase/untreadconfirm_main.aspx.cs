@@ -212,7 +212,7 @@ namespace brametra.inventory.Purchase
 
 			else if(sender.ToString() =="ToolbarButton - btnHelp")
 			{
-				if (System.IO.File.Exists (Server.MapPath("\\brametra")+"\\help\\inventory\\Purchase\\untreadconfirm.htm"))
+				if (System.IO.File.Exists (Server.MapPath(Request.ApplicationPath)+"\\help\\inventory\\Purchase\\untreadconfirm.htm"))
 					JSUtil.OpenIEWindowRight(this,"../../help/inventory/Purchase/untreadconfirm.htm",250);
 				else
 				{

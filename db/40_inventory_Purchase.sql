@@ -1,0 +1,115 @@
+-- inventory/Purchase (仓储库存 / 采购收料入库): the menu rows of its entry pages (numbers 4700-4713: the
+-- code names none), the first position's right to them, and the procedure pr_invAffirmHave that the four
+-- confirm pages call. Numbering rows (组别 6101/6102/6301/6302/6303) stand in db/30_data.sql.
+
+SET IDENTITY_INSERT 基础信息_软件菜单 ON
+GO
+
+INSERT INTO 基础信息_软件菜单 (菜单编号, 组别, 菜单名称, 顺序, 开关, 层次, 文件名称, 图片名称, 图标名称, 窗口大小, 各列宽度, 按钮说明, 菜单说明)
+SELECT 4700, 1007, N'采购收料入库', 21, 1, g.层次 + 1, N'', N'images/menu/blank.gif', N'images/menu/blank.gif', N'', N'', N'', N'采购和直接收料、检验、入库、退货及其确认'
+FROM 基础信息_软件菜单 g WHERE g.菜单编号 = 1007
+GO
+
+INSERT INTO 基础信息_软件菜单 (菜单编号, 组别, 菜单名称, 顺序, 开关, 层次, 文件名称, 图片名称, 图标名称, 窗口大小, 各列宽度, 按钮说明, 菜单说明)
+SELECT 4701, 4700, N'收料退回', 1, 1, g.层次 + 1, N'inventory/Purchase/comeinuntread.aspx', N'images/menu/blank.gif', N'images/menu/blank.gif', N'1000,650', N'', N'增加,修改,删除,搜索,筛选,帮助,退出', N'退回尚未入库的收料'
+FROM 基础信息_软件菜单 g WHERE g.菜单编号 = 4700
+UNION ALL
+SELECT 4702, 4700, N'直接收料', 2, 1, g.层次 + 1, N'inventory/Purchase/directcomein.aspx', N'images/menu/blank.gif', N'images/menu/blank.gif', N'1000,650', N'', N'增加,修改,删除,搜索,筛选,帮助,退出', N'无采购订单的收料'
+FROM 基础信息_软件菜单 g WHERE g.菜单编号 = 4700
+UNION ALL
+SELECT 4703, 4700, N'直接收料检验', 3, 1, g.层次 + 1, N'inventory/Purchase/directtest.aspx', N'images/menu/blank.gif', N'images/menu/blank.gif', N'1000,650', N'', N'增加,修改,删除,搜索,筛选,帮助,退出', N'检验直接收料'
+FROM 基础信息_软件菜单 g WHERE g.菜单编号 = 4700
+UNION ALL
+SELECT 4704, 4700, N'直接入库', 4, 1, g.层次 + 1, N'inventory/Purchase/directincome.aspx', N'images/menu/blank.gif', N'images/menu/blank.gif', N'1000,650', N'', N'增加,修改,删除,搜索,筛选,帮助,退出', N'直接收料检验后入库'
+FROM 基础信息_软件菜单 g WHERE g.菜单编号 = 4700
+UNION ALL
+SELECT 4705, 4700, N'直接退货', 5, 1, g.层次 + 1, N'inventory/Purchase/directuntread.aspx', N'images/menu/blank.gif', N'images/menu/blank.gif', N'1000,650', N'', N'增加,修改,删除,搜索,筛选,帮助,退出', N'退回直接入库的物料'
+FROM 基础信息_软件菜单 g WHERE g.菜单编号 = 4700
+UNION ALL
+SELECT 4706, 4700, N'采购收料', 6, 1, g.层次 + 1, N'inventory/Purchase/purchasecomein.aspx', N'images/menu/blank.gif', N'images/menu/blank.gif', N'1000,650', N'', N'增加,修改,删除,搜索,筛选,帮助,退出', N'按采购订单收料'
+FROM 基础信息_软件菜单 g WHERE g.菜单编号 = 4700
+UNION ALL
+SELECT 4707, 4700, N'采购检验', 7, 1, g.层次 + 1, N'inventory/Purchase/purchasetest.aspx', N'images/menu/blank.gif', N'images/menu/blank.gif', N'1000,650', N'', N'增加,修改,删除,搜索,筛选,帮助,退出', N'检验采购收料'
+FROM 基础信息_软件菜单 g WHERE g.菜单编号 = 4700
+UNION ALL
+SELECT 4708, 4700, N'采购入库', 8, 1, g.层次 + 1, N'inventory/Purchase/purchaseincome.aspx', N'images/menu/blank.gif', N'images/menu/blank.gif', N'1000,650', N'', N'增加,修改,删除,搜索,筛选,帮助,退出', N'采购收料检验后入库'
+FROM 基础信息_软件菜单 g WHERE g.菜单编号 = 4700
+UNION ALL
+SELECT 4709, 4700, N'采购退货', 9, 1, g.层次 + 1, N'inventory/Purchase/purchaseuntread.aspx', N'images/menu/blank.gif', N'images/menu/blank.gif', N'1000,650', N'', N'增加,修改,删除,搜索,筛选,帮助,退出', N'按采购订单退货'
+FROM 基础信息_软件菜单 g WHERE g.菜单编号 = 4700
+UNION ALL
+SELECT 4710, 4700, N'检验确认', 10, 1, g.层次 + 1, N'inventory/Purchase/testconfirm.aspx', N'images/menu/blank.gif', N'images/menu/blank.gif', N'460,300', N'', N'确定,帮助,退出', N'确认一段单号和日期内的检验单'
+FROM 基础信息_软件菜单 g WHERE g.菜单编号 = 4700
+UNION ALL
+SELECT 4711, 4700, N'检验退回确认', 11, 1, g.层次 + 1, N'inventory/Purchase/testuntread.aspx', N'images/menu/blank.gif', N'images/menu/blank.gif', N'460,300', N'', N'确定,帮助,退出', N'确认一段单号和日期内的检验退回单'
+FROM 基础信息_软件菜单 g WHERE g.菜单编号 = 4700
+UNION ALL
+SELECT 4712, 4700, N'入库确认', 12, 1, g.层次 + 1, N'inventory/Purchase/incomeconfirm.aspx', N'images/menu/blank.gif', N'images/menu/blank.gif', N'460,300', N'', N'确定,帮助,退出', N'确认一段单号和日期内的入库单'
+FROM 基础信息_软件菜单 g WHERE g.菜单编号 = 4700
+UNION ALL
+SELECT 4713, 4700, N'退货确认', 13, 1, g.层次 + 1, N'inventory/Purchase/untreadconfirm.aspx', N'images/menu/blank.gif', N'images/menu/blank.gif', N'460,300', N'', N'确定,帮助,退出', N'确认一段单号和日期内的退货单'
+FROM 基础信息_软件菜单 g WHERE g.菜单编号 = 4700
+GO
+
+SET IDENTITY_INSERT 基础信息_软件菜单 OFF
+GO
+
+INSERT INTO 基础信息_岗位菜单 (岗位编号, 菜单编号)
+SELECT N'01', m.菜单编号 FROM 基础信息_软件菜单 m WHERE m.菜单编号 BETWEEN 4700 AND 4713
+GO
+
+-- pr_invAffirmHave: confirms the open documents (状态 'OP', not reversed 反冲类型 'B') of business @v_txcode
+-- whose 有无订单 is @v_txformat, 单据日期 from @v_startdate to @v_enddate and 单据编号 from @v_startdocno to
+-- @v_enddocno (an empty start has no lower bound): they become 'CL'. A stock-in (6302) adds its lines'
+-- 数量 to the item's 现有数量, a return from stock (6303) takes it off and stops (99997) where an item's
+-- 现有数量 would fall below zero. 99998: no document in the range. @v_type and the department range the
+-- callers pass do not narrow purchase documents.
+CREATE PROCEDURE pr_invAffirmHave
+	@v_txcode char(4),
+	@v_txformat char(1),
+	@v_startdate datetime,
+	@v_enddate datetime,
+	@v_startdocno char(9),
+	@v_enddocno char(9),
+	@v_type char(1),
+	@v_sdept char(4) = '',
+	@v_edept char(4) = ''
+AS
+BEGIN
+	DECLARE @count int
+	CREATE TABLE #docs (单据编号 nvarchar(20))
+	INSERT INTO #docs (单据编号)
+	SELECT 单据编号 FROM 仓储库存_业务主表
+	WHERE 业务编号 = @v_txcode AND UPPER(有无订单) = @v_txformat AND 状态 = 'OP' AND ISNULL(反冲类型, '') <> 'B'
+		AND 单据日期 >= @v_startdate AND 单据日期 <= @v_enddate
+		AND 单据编号 >= RTRIM(@v_startdocno) AND 单据编号 <= RTRIM(@v_enddocno)
+	SELECT @count = COUNT(*) FROM #docs
+	IF @count = 0
+	BEGIN
+		DROP TABLE #docs
+		RETURN 99998
+	END
+	IF @v_txcode = '6303'
+	BEGIN
+		SELECT @count = COUNT(*) FROM 物料档案_数量档案 q
+		WHERE ISNULL(q.现有数量, 0) < (SELECT SUM(s.数量) FROM 仓储库存_业务子表 s
+			WHERE s.业务编号 = @v_txcode AND s.物料编号 = q.物料编号 AND s.单据编号 IN (SELECT 单据编号 FROM #docs))
+		IF @count > 0
+		BEGIN
+			DROP TABLE #docs
+			RETURN 99997
+		END
+		UPDATE 物料档案_数量档案 SET 现有数量 = ISNULL(现有数量, 0) - (SELECT SUM(s.数量) FROM 仓储库存_业务子表 s
+			WHERE s.业务编号 = @v_txcode AND s.物料编号 = 物料档案_数量档案.物料编号 AND s.单据编号 IN (SELECT 单据编号 FROM #docs))
+		WHERE 物料编号 IN (SELECT s.物料编号 FROM 仓储库存_业务子表 s WHERE s.业务编号 = @v_txcode AND s.单据编号 IN (SELECT 单据编号 FROM #docs))
+	END
+	IF @v_txcode = '6302'
+		UPDATE 物料档案_数量档案 SET 现有数量 = ISNULL(现有数量, 0) + (SELECT SUM(s.数量) FROM 仓储库存_业务子表 s
+			WHERE s.业务编号 = @v_txcode AND s.物料编号 = 物料档案_数量档案.物料编号 AND s.单据编号 IN (SELECT 单据编号 FROM #docs))
+		WHERE 物料编号 IN (SELECT s.物料编号 FROM 仓储库存_业务子表 s WHERE s.业务编号 = @v_txcode AND s.单据编号 IN (SELECT 单据编号 FROM #docs))
+	UPDATE 仓储库存_业务主表 SET 状态 = 'CL', 修改日期 = GETDATE()
+	WHERE 业务编号 = @v_txcode AND 单据编号 IN (SELECT 单据编号 FROM #docs)
+	DROP TABLE #docs
+	RETURN 0
+END
+GO

@@ -1,0 +1,39 @@
+<%@ Page language="c#" Codebehind="brametra.inventory.Purchase.purchaseuntread_main_top_edit.cs" AutoEventWireup="false" Inherits="brametra.inventory.Purchase.purchaseuntread_main_topEdit" %>
+<!DOCTYPE HTML PUBLIC "-//W3C//DTD HTML 4.0 Transitional//EN" >
+<HTML>
+	<HEAD>
+		<title>purchaseuntread_main_topEdit</title>
+		<meta name="GENERATOR" content="Microsoft Visual Studio .NET 7.1">
+		<meta name="CODE_LANGUAGE" content="C#">
+		<meta name="vs_defaultClientScript" content="JavaScript">
+		<meta name="vs_targetSchema" content="http://schemas.microsoft.com/intellisense/ie5">
+		<script language="javascript">
+		function TheForm()
+		{
+			return document.forms["purchaseuntread_main_topEdit"];
+		}
+		// 双击：记下要选的内容，提交后由服务器打开选择对话框
+		function TextBoxCommon_onDblClick(kind)
+		{
+			var f = TheForm();
+			f.elements["HiddenCommon"].value = kind;
+			f.submit();
+			return false;
+		}
+		</script>
+	</HEAD>
+	<body leftMargin="0" topMargin="0" MS_POSITIONING="FlowLayout">
+		<form id="purchaseuntread_main_topEdit" method="post" runat="server">
+			<asp:TextBox id="txtState" runat="server"></asp:TextBox>
+			<asp:Label id="Label6" runat="server"></asp:Label>
+			<asp:TextBox id="txtManufacturer" runat="server"></asp:TextBox>
+			<asp:Label id="Label4" runat="server"></asp:Label>
+			<asp:TextBox id="txtDate" runat="server"></asp:TextBox>
+			<asp:Label id="Label3" runat="server"></asp:Label>
+			<asp:TextBox id="txtNumber" runat="server"></asp:TextBox>
+			<asp:Label id="Label2" runat="server"></asp:Label>
+			<asp:TextBox id="txtPrefix" runat="server"></asp:TextBox>
+			<asp:Label id="Label1" runat="server"></asp:Label>
+		</form>
+	</body>
+</HTML>
