@@ -1165,26 +1165,18 @@ CREATE TABLE [仓储库存_批号备注主表] (
 )
 GO
 
-CREATE TABLE [仓储库存_采购记录] (
-	[单据编号] nvarchar(20) NULL,
-	[单据行号] int NULL,
-	[物料编号] nvarchar(20) NULL,
-	[仓库编号] nvarchar(20) NULL,
-	[供应商] nvarchar(50) NULL,
-	[有无订单] nvarchar(10) NULL,
-	[货币名称] nvarchar(100) NULL,
-	[采购单位] nvarchar(50) NULL,
-	[到货日期] datetime NULL,
-	[采购单号] nvarchar(20) NULL,
-	[采购单行号] int NULL,
-	[到货数量] float NULL,
-	[发票号码] nvarchar(20) NULL,
-	[库存] nvarchar(10) NULL,
-	[数量1] float NULL,
-	[退货数量] float NULL,
-	[采购库存比] float NULL,
-	[验收数量] float NULL DEFAULT 0
-)
+-- 仓储库存_采购记录: the receipt lines (业务编号 6101, 采购收料 and 直接收料) as inspections, returns and
+-- prints read them; 到货/退货/验收数量 kept per line in 仓储库存_表变数量 (数据表名 '仓储库存_采购记录').
+CREATE VIEW [仓储库存_采购记录] AS
+SELECT s.单据编号, s.行号 AS 单据行号, s.物料编号, s.调入仓库 AS 仓库编号, m.业务单位 AS 供应商, m.有无订单,
+	s.货币名称, s.库存单位 AS 采购单位, m.单据日期 AS 到货日期, s.采购订单号 AS 采购单号, s.采购订单行号 AS 采购单行号,
+	v.到货数量, s.发票号码, b.库存, CAST(0 AS float) AS 数量1, v.退货数量, s.采购库存比, v.验收数量
+FROM 仓储库存_业务子表 s
+	INNER JOIN 仓储库存_业务主表 m ON m.业务编号 = s.业务编号 AND m.单据编号 = s.单据编号
+	LEFT OUTER JOIN 仓储库存_表变数量 v ON v.数据表名 = '仓储库存_采购记录' AND v.单据编号 = s.单据编号 AND v.单据行号 = s.行号
+	LEFT OUTER JOIN 物料档案_基本档案 b ON b.物料编号 = s.物料编号
+WHERE s.业务编号 = '6101'
+
 GO
 
 CREATE TABLE [协同办公_事务登记] (
