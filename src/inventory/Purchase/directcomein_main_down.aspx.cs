@@ -686,6 +686,13 @@ namespace brametra.inventory.Purchase
 						sqlConnection1.Close();
 						return -1;
 					}
+					// 到货数量 of the receipt line, which inspections and returns count down from
+					mm.CommandText="insert into 仓储库存_表变数量(数据表名,单据编号,单据行号,数量,到货数量) values('仓储库存_采购记录',@docNo,@row,@qty,@qty)";
+					mm.Parameters.AddWithValue("@docNo",strMatter[1]);
+					mm.Parameters.AddWithValue("@row",m);
+					mm.Parameters.AddWithValue("@qty",DTable.Rows[i]["数量"]);
+					mm.ExecuteNonQuery();
+					mm.Parameters.Clear();
 					m++;
 				}
 			}

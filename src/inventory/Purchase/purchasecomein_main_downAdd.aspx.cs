@@ -714,6 +714,13 @@ namespace brametra.inventory.Purchase
                             return -1;
                         }
                     }
+                    // 到货数量 of the receipt line, which inspections and returns count down from
+                    cmd.CommandText = "insert into 仓储库存_表变数量(数据表名,单据编号,单据行号,数量,到货数量) values('仓储库存_采购记录',@docNo,@row,@qty,@qty)";
+                    cmd.Parameters.Clear();
+                    cmd.Parameters.AddWithValue("@docNo", strMatter[1]);
+                    cmd.Parameters.AddWithValue("@row", intRow);
+                    cmd.Parameters.AddWithValue("@qty", DTable.Rows[i]["收料数量"]);
+                    cmd.ExecuteNonQuery();
                     intRow++;
                 }
  
