@@ -40,56 +40,113 @@ public class InventoryPurchaseTests
 		return top;
 	}
 
+	/// <summary>A document being added: the entry, its toolbar frame after 增加, the header and the lines frame.</summary>
+	class Doc
+	{
+		public Page Entry, Top, Head;
+		public Form Lines;
+	}
+
+	/// <summary>增加 on an entry: the toolbar shows ToolbarAdd and the main frames load the add pages.</summary>
+	Doc Add(string entry, string head, string lines)
+	{
+		var d = new Doc();
+		d.Top = OpenTop(entry, out d.Entry).Form().Toolbar("Toolbar1", "btnAdd");
+		Assert.True(d.Top.HasScript(head + ".aspx"), string.Join("\n", d.Top.Scripts));
+		d.Head = d.Entry.Get(head + ".aspx");
+		d.Lines = d.Entry.Get(lines + ".aspx").Form();
+		return d;
+	}
+
+	/// <summary>Fills line <paramref name="row"/> (增行 first for a second line); with <paramref name="lookup"/> the
+	/// cell's change posts the lines back so the server fills in the rest, as the cell's onchange does.</summary>
+	void Line(Doc d, int row, string lookup, params (int Col, string Value)[] cells)
+	{
+		if (row > 0)
+		{
+			d.Top = d.Top.Form().Toolbar("ToolbarAdd", "btnAddAddRow");
+			d.Lines = d.Lines.Submit().Form();
+		}
+		foreach (var c in cells)
+			d.Lines["Name" + row + "Row" + c.Col] = c.Value;
+		if (lookup != null)
+		{
+			d.Lines["HiddenCommonLocation"] = "Name" + row + "Row" + lookup;
+			var r = d.Lines.Submit();
+			Assert.Empty(r.Alerts);
+			d.Lines = r.Form();
+		}
+	}
+
+	/// <summary>保存: the header frame checks its fields; when they pass it hands on to the lines frame, which
+	/// writes the document. Returns the page that answered last.</summary>
+	Page Save(Doc d, Action<Form> head)
+	{
+		d.Top = d.Top.Form().Toolbar("ToolbarAdd", "btnAddSave");
+		var h = d.Head.Form();
+		head(h);
+		var r = h.Submit();
+		d.Head = r;
+		if (r.Alerts.Count > 0)
+		{
+			d.Top = d.Top.Form().Submit();
+			return r;
+		}
+		Assert.True(r.HasScript("frame_main_down"), string.Join("\n", r.Scripts));
+		return d.Lines.Submit();
+	}
+
+	/// <summary>A direct receipt (直接收料) of the given items and quantities, made through its pages.</summary>
+	string Receive(string supplier, string depot, params (string Item, string Qty)[] items)
+	{
+		var d = Add("directcomein.aspx", "directcomein_main_top", "directcomein_main_down");
+		string number = d.Head.Form()["txtNumber"];
+		for (int i = 0; i < items.Length; i++)
+			Line(d, i, null, (1, items[i].Item), (4, "个"), (5, depot), (6, items[i].Qty));
+		var r = Save(d, h => h["txtManufacturer"] = supplier);
+		Assert.Empty(r.Alerts);
+		Assert.True(r.HasScript("directcomein_main_topShow.aspx?strNumber=" + number), string.Join("\n", r.Scripts));
+		return number;
+	}
+
 	[Fact]
 	public void DirectComeIn_ReceivesTwoItems_AndRefusesAnEmptySupplier()
 	{
 		Seed("DCX-S", "DC1", "DCX-1", "DCX-2");
-		var top = OpenTop("directcomein.aspx", out var entry);
-		Assert.Equal(200, entry.Frame("frame_left").Status);
+		var d = Add("directcomein.aspx", "directcomein_main_top", "directcomein_main_down");
+		Line(d, 0, null, (1, "DCX-1"), (4, "个"), (5, "DC1"), (6, "3"));
+		Assert.Contains("供应厂商不能为空，请输入！", Save(d, h => h["txtManufacturer"] = "").Alerts);
 
-		top = top.Form().Toolbar("Toolbar1", "btnAdd");
-		Assert.True(top.HasScript("directcomein_main_top.aspx"), string.Join("\n", top.Scripts));
-		var head = entry.Get("directcomein_main_top.aspx");
-		var lines = entry.Get("directcomein_main_down.aspx");
-		string number = head.Form()["txtNumber"];
-		Assert.StartsWith("6101", number);
-
-		// 增行 with the first line filled, then the second line.
-		var f = lines.Form();
-		f["Name0Row1"] = "DCX-1"; f["Name0Row4"] = "个"; f["Name0Row5"] = "DC1"; f["Name0Row6"] = "3";
-		top = top.Form().Toolbar("ToolbarAdd", "btnAddAddRow");
-		Assert.True(top.HasScript("directcomein_main_down"), string.Join("\n", top.Scripts));
-		lines = f.Submit();
-		f = lines.Form();
-		Assert.Equal("DCX-1", f["Name0Row1"]);
-		f["Name1Row1"] = "DCX-2"; f["Name1Row4"] = "个"; f["Name1Row5"] = "DC1"; f["Name1Row6"] = "5";
-
-		// 保存 without a supplier: the header refuses it and the toolbar goes back to adding.
-		top = top.Form().Toolbar("ToolbarAdd", "btnAddSave");
-		var h = head.Form();
-		h["txtManufacturer"] = "";
-		var r = h.Submit();
-		Assert.Contains("供应厂商不能为空，请输入！", r.Alerts);
-		top = top.Form().Submit();
-
-		// 保存 with the supplier: the header passes to the lines, which write the receipt.
-		top = top.Form().Toolbar("ToolbarAdd", "btnAddSave");
-		h = r.Form();
-		h["txtManufacturer"] = "DCX-S";
-		r = h.Submit();
-		Assert.Empty(r.Alerts);
-		Assert.True(r.HasScript("frame_main_down"), string.Join("\n", r.Scripts));
-		r = f.Submit();
-		Assert.Empty(r.Alerts);
-		Assert.True(r.HasScript("directcomein_main_topShow.aspx?strNumber=" + number), string.Join("\n", r.Scripts));
-
+		string number = Receive("DCX-S", "DC1", ("DCX-1", "3"), ("DCX-2", "5"));
 		Assert.Equal("DCX-S", fx.Scalar<string>("SELECT 业务单位 FROM 仓储库存_业务主表 WHERE 业务编号 = '6101' AND 单据编号 = @n", ("@n", number)));
 		var rows = fx.Query("SELECT 物料编号, 数量, 调入仓库 FROM 仓储库存_业务子表 WHERE 业务编号 = '6101' AND 单据编号 = @n ORDER BY 行号", ("@n", number));
 		Assert.Equal(2, rows.Rows.Count);
 		Assert.Equal(("DCX-2", 5.0, "DC1"), ((string)rows.Rows[1][0], Convert.ToDouble(rows.Rows[1][1]), (string)rows.Rows[1][2]));
+		Assert.Equal(5.0, fx.Scalar<double>("SELECT 到货数量 FROM 仓储库存_采购记录 WHERE 单据编号 = @n AND 单据行号 = 2", ("@n", number)));
+		var show = OpenTop("directcomein.aspx", out var entry);
+		Assert.Contains("DCX-2", entry.Get("directcomein_main_downShow.aspx?strNumber=" + number).Text);
+	}
 
-		var show = entry.Get("directcomein_main_downShow.aspx?strNumber=" + number);
-		Assert.Equal(200, show.Status);
-		Assert.Contains("DCX-2", show.Text);
+	[Fact]
+	public void DirectTest_AcceptsBothReceiptLines_AndRefusesMoreThanArrived()
+	{
+		Seed("DTX-S", "DT1", "DTX-1", "DTX-2");
+		string receipt = Receive("DTX-S", "DT1", ("DTX-1", "4"), ("DTX-2", "6"));
+		var d = Add("directtest.aspx", "directtext_main_topAdd", "directtext_main_downAdd");
+		string number = d.Head.Form()["txtNumber"];
+		Line(d, 0, "2", (1, receipt), (2, "1"));
+		Assert.Contains("DTX-1", d.Lines.Page.Html);
+		d.Lines["Name0Row8"] = "5";
+		var over = d.Lines.Submit();
+		Assert.Contains("第 1 行验收数量不能大于在检量，请重新输入！", over.Alerts);
+		d.Lines = over.Form();
+		d.Lines["Name0Row8"] = "4";
+		Line(d, 1, "2", (1, receipt), (2, "2"));
+		d.Lines["Name1Row8"] = "6";
+		var r = Save(d, h => h["txtManufacturer"] = "DTX-S");
+		Assert.Empty(r.Alerts);
+		Assert.True(r.HasScript("directtext_main_topShow.aspx?strNumber=" + number), string.Join("\n", r.Scripts));
+		Assert.Equal(2, fx.Scalar<int>("SELECT COUNT(*) FROM 仓储库存_业务子表 WHERE 业务编号 = '6301' AND 单据编号 = @n", ("@n", number)));
+		Assert.Equal(6.0, fx.Scalar<double>("SELECT 验收数量 FROM 仓储库存_采购记录 WHERE 单据编号 = @n AND 单据行号 = 2", ("@n", receipt)));
 	}
 }
