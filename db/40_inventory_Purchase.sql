@@ -60,10 +60,11 @@ GO
 
 -- pr_invAffirmHave: confirms the open documents (状态 'OP', not reversed 反冲类型 'B') of business @v_txcode
 -- whose 有无订单 is @v_txformat, 单据日期 from @v_startdate to @v_enddate and 单据编号 from @v_startdocno to
--- @v_enddocno (an empty start has no lower bound): they become 'CL'. A stock-in (6302) adds its lines'
--- 数量 to the item's 现有数量, a return from stock (6303) takes it off and stops (99997) where an item's
--- 现有数量 would fall below zero. 99998: no document in the range. @v_type and the department range the
--- callers pass do not narrow purchase documents.
+-- @v_enddocno (an empty start has no lower bound): they become 'CL' (已改库存). A stock-in (6302) adds its
+-- lines' 数量 to the on-hand stock of their item, warehouse (调入仓库) and lot (仓储库存_物料数量) and of the
+-- item (物料档案_数量档案.现有数量); a return from stock (6303) takes it off and stops (99997) where a
+-- warehouse's stock would fall below zero. 99998: no document in the range. @v_type and the department
+-- range the callers pass do not narrow purchase documents.
 CREATE PROCEDURE pr_invAffirmHave
 	@v_txcode char(4),
 	@v_txformat char(1),
@@ -77,6 +78,7 @@ CREATE PROCEDURE pr_invAffirmHave
 AS
 BEGIN
 	DECLARE @count int
+	DECLARE @sign float
 	CREATE TABLE #docs (单据编号 nvarchar(20))
 	INSERT INTO #docs (单据编号)
 	SELECT 单据编号 FROM 仓储库存_业务主表
@@ -89,26 +91,37 @@ BEGIN
 		DROP TABLE #docs
 		RETURN 99998
 	END
-	IF @v_txcode = '6303'
-	BEGIN
-		SELECT @count = COUNT(*) FROM 物料档案_数量档案 q
-		WHERE ISNULL(q.现有数量, 0) < (SELECT SUM(s.数量) FROM 仓储库存_业务子表 s
-			WHERE s.业务编号 = @v_txcode AND s.物料编号 = q.物料编号 AND s.单据编号 IN (SELECT 单据编号 FROM #docs))
-		IF @count > 0
-		BEGIN
-			DROP TABLE #docs
-			RETURN 99997
-		END
-		UPDATE 物料档案_数量档案 SET 现有数量 = ISNULL(现有数量, 0) - (SELECT SUM(s.数量) FROM 仓储库存_业务子表 s
-			WHERE s.业务编号 = @v_txcode AND s.物料编号 = 物料档案_数量档案.物料编号 AND s.单据编号 IN (SELECT 单据编号 FROM #docs))
-		WHERE 物料编号 IN (SELECT s.物料编号 FROM 仓储库存_业务子表 s WHERE s.业务编号 = @v_txcode AND s.单据编号 IN (SELECT 单据编号 FROM #docs))
-	END
+	SET @sign = 0
 	IF @v_txcode = '6302'
-		UPDATE 物料档案_数量档案 SET 现有数量 = ISNULL(现有数量, 0) + (SELECT SUM(s.数量) FROM 仓储库存_业务子表 s
-			WHERE s.业务编号 = @v_txcode AND s.物料编号 = 物料档案_数量档案.物料编号 AND s.单据编号 IN (SELECT 单据编号 FROM #docs))
-		WHERE 物料编号 IN (SELECT s.物料编号 FROM 仓储库存_业务子表 s WHERE s.业务编号 = @v_txcode AND s.单据编号 IN (SELECT 单据编号 FROM #docs))
+		SET @sign = 1
+	IF @v_txcode = '6303'
+		SET @sign = -1
+	CREATE TABLE #lines (物料编号 nvarchar(20), 仓库编号 nvarchar(20), 批次编号 nvarchar(20), 数量 float)
+	INSERT INTO #lines (物料编号, 仓库编号, 批次编号, 数量)
+	SELECT s.物料编号, s.调入仓库, ISNULL(s.批次编号, ''), SUM(s.数量) * @sign FROM 仓储库存_业务子表 s
+	WHERE @sign <> 0 AND s.业务编号 = @v_txcode AND s.单据编号 IN (SELECT 单据编号 FROM #docs)
+	GROUP BY s.物料编号, s.调入仓库, ISNULL(s.批次编号, '')
+	SELECT @count = COUNT(*) FROM #lines l
+	WHERE l.数量 < 0 AND ISNULL((SELECT SUM(q.现有数量) FROM 仓储库存_物料数量 q WHERE q.物料编号 = l.物料编号
+		AND q.仓库编号 = l.仓库编号 AND ISNULL(q.批次编号, '') = l.批次编号), 0) + l.数量 < 0
+	IF @count > 0
+	BEGIN
+		DROP TABLE #lines
+		DROP TABLE #docs
+		RETURN 99997
+	END
+	INSERT INTO 仓储库存_物料数量 (物料编号, 仓库编号, 批次编号, 现有数量)
+	SELECT l.物料编号, l.仓库编号, l.批次编号, 0 FROM #lines l
+	WHERE NOT EXISTS (SELECT * FROM 仓储库存_物料数量 q WHERE q.物料编号 = l.物料编号 AND q.仓库编号 = l.仓库编号 AND ISNULL(q.批次编号, '') = l.批次编号)
+	UPDATE 仓储库存_物料数量 SET 现有数量 = ISNULL(现有数量, 0) + (SELECT SUM(l.数量) FROM #lines l
+		WHERE l.物料编号 = 仓储库存_物料数量.物料编号 AND l.仓库编号 = 仓储库存_物料数量.仓库编号 AND l.批次编号 = ISNULL(仓储库存_物料数量.批次编号, ''))
+	WHERE EXISTS (SELECT * FROM #lines l WHERE l.物料编号 = 仓储库存_物料数量.物料编号 AND l.仓库编号 = 仓储库存_物料数量.仓库编号
+		AND l.批次编号 = ISNULL(仓储库存_物料数量.批次编号, ''))
+	UPDATE 物料档案_数量档案 SET 现有数量 = ISNULL(现有数量, 0) + (SELECT SUM(l.数量) FROM #lines l WHERE l.物料编号 = 物料档案_数量档案.物料编号)
+	WHERE 物料编号 IN (SELECT 物料编号 FROM #lines)
 	UPDATE 仓储库存_业务主表 SET 状态 = 'CL', 修改日期 = GETDATE()
 	WHERE 业务编号 = @v_txcode AND 单据编号 IN (SELECT 单据编号 FROM #docs)
+	DROP TABLE #lines
 	DROP TABLE #docs
 	RETURN 0
 END

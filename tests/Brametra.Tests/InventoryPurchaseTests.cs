@@ -28,6 +28,8 @@ public class InventoryPurchaseTests
 			fx.Execute("DELETE FROM 物料档案_数量档案 WHERE 物料编号 = @i", ("@i", i));
 			fx.Execute("INSERT INTO 物料档案_基本档案 (自动编号, 物料编号, 物料名称, 库存, 购制, 缺省仓库) VALUES (NEWID(), @i, '收料件', 'S', 'P', @d)", ("@i", i), ("@d", depot));
 			fx.Execute("INSERT INTO 物料档案_数量档案 (物料编号, 库存单位, 采购单位, 采购库存比, 现有数量) VALUES (@i, '个', '个', 1, 0)", ("@i", i));
+			fx.Execute("DELETE FROM 物料档案_控制档案 WHERE 物料编号 = @i", ("@i", i));
+			fx.Execute("INSERT INTO 物料档案_控制档案 (物料编号, 批次管理, 辅助量控制, 使用状态) VALUES (@i, 0, 0, 1)", ("@i", i));
 		}
 	}
 
@@ -148,5 +150,73 @@ public class InventoryPurchaseTests
 		Assert.True(r.HasScript("directtext_main_topShow.aspx?strNumber=" + number), string.Join("\n", r.Scripts));
 		Assert.Equal(2, fx.Scalar<int>("SELECT COUNT(*) FROM 仓储库存_业务子表 WHERE 业务编号 = '6301' AND 单据编号 = @n", ("@n", number)));
 		Assert.Equal(6.0, fx.Scalar<double>("SELECT 验收数量 FROM 仓储库存_采购记录 WHERE 单据编号 = @n AND 单据行号 = 2", ("@n", receipt)));
+	}
+
+	/// <summary>A direct stock-in (直接入库) of the given items and quantities, made through its pages.</summary>
+	string StockIn(string supplier, string depot, params (string Item, string Qty)[] items)
+	{
+		var d = Add("directincome.aspx", "directincome_main_topAdd", "directincome_main_downAdd");
+		string number = d.Head.Form()["txtNumber"];
+		for (int i = 0; i < items.Length; i++)
+		{
+			Line(d, i, "1", (1, items[i].Item));
+			d.Lines["Name" + i + "Row5"] = depot;
+			d.Lines["Name" + i + "Row7"] = items[i].Qty;
+		}
+		var r = Save(d, h => h["txtManufacturer"] = supplier);
+		Assert.Empty(r.Alerts);
+		Assert.True(r.HasScript("directincome_main_topShow.aspx?strNumber=" + number), string.Join("\n", r.Scripts));
+		return number;
+	}
+
+	[Fact]
+	public void DirectIncome_StoresTwoItems_AndRefusesALineWithoutQuantity()
+	{
+		Seed("DIX-S", "DI1", "DIX-1", "DIX-2");
+		var d = Add("directincome.aspx", "directincome_main_topAdd", "directincome_main_downAdd");
+		Line(d, 0, "1", (1, "DIX-1"));
+		Assert.Equal("个", d.Lines["Name0Row4"]);
+		Assert.Contains("第1行的验收数量不能为空，请输入！", Save(d, h => h["txtManufacturer"] = "DIX-S").Alerts);
+
+		string number = StockIn("DIX-S", "DI1", ("DIX-1", "2"), ("DIX-2", "7"));
+		Assert.Equal("S", fx.Scalar<string>("SELECT 有无订单 FROM 仓储库存_业务主表 WHERE 业务编号 = '6302' AND 单据编号 = @n", ("@n", number)));
+		var rows = fx.Query("SELECT 物料编号, 数量, 调入仓库 FROM 仓储库存_业务子表 WHERE 业务编号 = '6302' AND 单据编号 = @n ORDER BY 行号", ("@n", number));
+		Assert.Equal(2, rows.Rows.Count);
+		Assert.Equal(("DIX-2", 7.0, "DI1"), ((string)rows.Rows[1][0], Convert.ToDouble(rows.Rows[1][1]), (string)rows.Rows[1][2]));
+	}
+
+	/// <summary>The confirm page (frame "main" of the entry): 确定 over a number and date range.</summary>
+	Page Confirm(string entry, string start, string end, string endDate, string kind = null)
+	{
+		var f = Jobs.OpenEntry(fx.Login(), Group, Dir + entry).Frame("main").Form();
+		if (kind != null)
+			f.Check("RadioButtonList1", true, kind);
+		f["txtStartNumber"] = start;
+		f["txtEndNumber"] = end;
+		f["txtStartDate"] = "";
+		f["txtEndDate"] = endDate;
+		return f.Toolbar("Toolbar1", "btnOK");
+	}
+
+	[Fact]
+	public void IncomeConfirm_PutsOpenStockInsIntoStock_AndFindsNothingTheSecondTime()
+	{
+		fx.Execute("UPDATE 系统数据_业务控制 SET 批次更新 = 'N' WHERE 业务编号 = '6302'");
+		try
+		{
+			Seed("ICX-S", "IC1", "ICX-1", "ICX-2");
+			fx.Execute("DELETE FROM 仓储库存_物料数量 WHERE 仓库编号 = 'IC1'");
+			string first = StockIn("ICX-S", "IC1", ("ICX-1", "2"), ("ICX-2", "3"));
+			string second = StockIn("ICX-S", "IC1", ("ICX-1", "4"));
+			string today = DateTime.Today.ToString("yyyy-MM-dd");
+
+			Assert.Contains("结束单据编号不允许为空，请填写！", Confirm("incomeconfirm.aspx", first, "", today, "S").Alerts);
+			Assert.Contains("操作成功！", Confirm("incomeconfirm.aspx", first, second, today, "S").Alerts);
+			Assert.Equal(2, fx.Scalar<int>("SELECT COUNT(*) FROM 仓储库存_业务主表 WHERE 业务编号 = '6302' AND 单据编号 IN (@a, @b) AND 状态 = 'CL'", ("@a", first), ("@b", second)));
+			Assert.Equal(6.0, fx.Scalar<double>("SELECT 现有数量 FROM 仓储库存_物料数量 WHERE 物料编号 = 'ICX-1' AND 仓库编号 = 'IC1'"));
+			Assert.Equal(3.0, fx.Scalar<double>("SELECT 现有数量 FROM 物料档案_数量档案 WHERE 物料编号 = 'ICX-2'"));
+			Assert.Contains("没有数据处理！", Confirm("incomeconfirm.aspx", first, second, today, "S").Alerts);
+		}
+		finally { fx.Execute("UPDATE 系统数据_业务控制 SET 批次更新 = 'Y' WHERE 业务编号 = '6302'"); }
 	}
 }
