@@ -219,4 +219,53 @@ public class InventoryPurchaseTests
 		}
 		finally { fx.Execute("UPDATE 系统数据_业务控制 SET 批次更新 = 'Y' WHERE 业务编号 = '6302'"); }
 	}
+
+	/// <summary>An approved purchase order of the supplier, one line per item (10, 20, ... 个 into the warehouse).
+	/// Written through SqlClient: the purchase-order entry belongs to the Purchase module's jobs.</summary>
+	void Order(string no, string supplier, string depot, params string[] items)
+	{
+		fx.Execute("DELETE FROM 采购进货_订单子表 WHERE 采购订单号 = @n", ("@n", no));
+		fx.Execute("DELETE FROM 采购进货_订单主表 WHERE 采购订单号 = @n", ("@n", no));
+		fx.Execute("DELETE FROM 仓储库存_表变数量 WHERE 单据编号 = @n", ("@n", no));
+		fx.Execute("INSERT INTO 采购进货_订单主表 (采购订单号, 采购类型, 状态, 货币名称, 输入日期, 供应商, 采购人员) VALUES (@n, 'P', 'AP', 'RMB', '2031-05-10', @s, 'admin')",
+			("@n", no), ("@s", supplier));
+		for (int i = 0; i < items.Length; i++)
+			fx.Execute("INSERT INTO 采购进货_订单子表 (采购订单号, 采购订单行号, 物料编号, 状态, 供应商, 数量, 采购单位, 收料仓库, 货币名称, 库存, 采购库存比) " +
+				"VALUES (@n, @r, @i, 'AP', @s, @q, '个', @d, 'RMB', 'S', 1)",
+				("@n", no), ("@r", i + 1), ("@i", items[i]), ("@s", supplier), ("@q", 10 * (i + 1)), ("@d", depot));
+	}
+
+	/// <summary>A receipt against the purchase order (采购收料): its lines and quantities, made through its pages.</summary>
+	string ReceiveOrder(string order, string supplier, params (int Row, string Qty)[] lines)
+	{
+		var d = Add("purchasecomein.aspx", "purchasecomein_main_topAdd", "purchasecomein_main_downAdd");
+		string number = d.Head.Form()["txtNumber"];
+		for (int i = 0; i < lines.Length; i++)
+		{
+			Line(d, i, "2", (1, order), (2, lines[i].Row.ToString()));
+			d.Lines["Name" + i + "Row9"] = lines[i].Qty;
+		}
+		var r = Save(d, h => h["txtManufacturer"] = supplier);
+		Assert.Empty(r.Alerts);
+		Assert.True(r.HasScript("purchasecomein_main_topShow.aspx?strNumber=" + number), string.Join("\n", r.Scripts));
+		return number;
+	}
+
+	[Fact]
+	public void PurchaseComeIn_ReceivesTwoOrderLines_AndRefusesMoreThanOrdered()
+	{
+		Seed("PCX-S", "PC1", "PCX-1", "PCX-2");
+		Order("PCX-PO1", "PCX-S", "PC1", "PCX-1", "PCX-2");
+		var d = Add("purchasecomein.aspx", "purchasecomein_main_topAdd", "purchasecomein_main_downAdd");
+		Line(d, 0, "2", (1, "PCX-PO1"), (2, "1"));
+		Assert.Contains("PCX-1", d.Lines.Page.Html);
+		d.Lines["Name0Row9"] = "11";
+		Assert.Contains("第1行收料数量大于待收料量，请重新输入！", d.Lines.Submit().Alerts);
+
+		string number = ReceiveOrder("PCX-PO1", "PCX-S", (1, "4"), (2, "15"));
+		Assert.Equal("R", fx.Scalar<string>("SELECT 有无订单 FROM 仓储库存_业务主表 WHERE 业务编号 = '6101' AND 单据编号 = @n", ("@n", number)));
+		Assert.Equal(15.0, fx.Scalar<double>("SELECT 数量 FROM 仓储库存_业务子表 WHERE 业务编号 = '6101' AND 单据编号 = @n AND 物料编号 = 'PCX-2'", ("@n", number)));
+		Assert.Equal(4.0, fx.Scalar<double>("SELECT 到货数量 FROM 仓储库存_表变数量 WHERE 数据表名 = '采购进货_订单子表' AND 单据编号 = 'PCX-PO1' AND 单据行号 = 1"));
+		Assert.Equal(15.0, fx.Scalar<double>("SELECT 到货数量 FROM 仓储库存_采购记录 WHERE 单据编号 = @n AND 单据行号 = 2", ("@n", number)));
+	}
 }
