@@ -230,8 +230,8 @@ public class InventoryPurchaseTests
 		fx.Execute("INSERT INTO 采购进货_订单主表 (采购订单号, 采购类型, 状态, 货币名称, 输入日期, 供应商, 采购人员) VALUES (@n, 'P', 'AP', 'RMB', '2031-05-10', @s, 'admin')",
 			("@n", no), ("@s", supplier));
 		for (int i = 0; i < items.Length; i++)
-			fx.Execute("INSERT INTO 采购进货_订单子表 (采购订单号, 采购订单行号, 物料编号, 状态, 供应商, 数量, 采购单位, 收料仓库, 货币名称, 库存, 采购库存比) " +
-				"VALUES (@n, @r, @i, 'AP', @s, @q, '个', @d, 'RMB', 'S', 1)",
+			fx.Execute("INSERT INTO 采购进货_订单子表 (采购订单号, 采购订单行号, 物料编号, 状态, 供应商, 数量, 采购单位, 收料仓库, 货币名称, 库存, 采购库存比, 采购类型) " +
+				"VALUES (@n, @r, @i, 'AP', @s, @q, '个', @d, 'RMB', 'S', 1, 'P')",
 				("@n", no), ("@r", i + 1), ("@i", items[i]), ("@s", supplier), ("@q", 10 * (i + 1)), ("@d", depot));
 	}
 
@@ -267,5 +267,60 @@ public class InventoryPurchaseTests
 		Assert.Equal(15.0, fx.Scalar<double>("SELECT 数量 FROM 仓储库存_业务子表 WHERE 业务编号 = '6101' AND 单据编号 = @n AND 物料编号 = 'PCX-2'", ("@n", number)));
 		Assert.Equal(4.0, fx.Scalar<double>("SELECT 到货数量 FROM 仓储库存_表变数量 WHERE 数据表名 = '采购进货_订单子表' AND 单据编号 = 'PCX-PO1' AND 单据行号 = 1"));
 		Assert.Equal(15.0, fx.Scalar<double>("SELECT 到货数量 FROM 仓储库存_采购记录 WHERE 单据编号 = @n AND 单据行号 = 2", ("@n", number)));
+	}
+
+	/// <summary>An inspection (采购检验 or 直接收料检验) accepting the given receipt lines, made through its pages.</summary>
+	string Inspect(string entry, string prefix, string supplier, string receipt, params (int Row, string Qty)[] lines)
+	{
+		var d = Add(entry, prefix + "_main_topAdd", prefix + "_main_downAdd");
+		string number = d.Head.Form()["txtNumber"];
+		for (int i = 0; i < lines.Length; i++)
+		{
+			Line(d, i, "2", (1, receipt), (2, lines[i].Row.ToString()));
+			d.Lines["Name" + i + "Row8"] = lines[i].Qty;
+		}
+		var r = Save(d, h => h["txtManufacturer"] = supplier);
+		Assert.Empty(r.Alerts);
+		Assert.True(r.HasScript(prefix + "_main_topShow.aspx?strNumber=" + number), string.Join("\n", r.Scripts));
+		return number;
+	}
+
+	[Fact]
+	public void PurchaseTest_AcceptsTwoReceivedOrderLines_AndRefusesADirectReceipt()
+	{
+		Seed("PTX-S", "PT1", "PTX-1", "PTX-2");
+		Order("PTX-PO1", "PTX-S", "PT1", "PTX-1", "PTX-2");
+		string receipt = ReceiveOrder("PTX-PO1", "PTX-S", (1, "5"), (2, "8"));
+		string direct = Receive("PTX-S", "PT1", ("PTX-1", "1"));
+
+		var d = Add("purchasetest.aspx", "purchasetext_main_topAdd", "purchasetext_main_downAdd");
+		d.Lines["Name0Row1"] = direct;
+		d.Lines["Name0Row2"] = "1";
+		d.Lines["HiddenCommonLocation"] = "Name0Row2";
+		Assert.Contains("第1行输入的收料单号不存在，请重新输入！", d.Lines.Submit().Alerts);
+
+		string number = Inspect("purchasetest.aspx", "purchasetext", "PTX-S", receipt, (1, "5"), (2, "6"));
+		Assert.Equal("R", fx.Scalar<string>("SELECT 有无订单 FROM 仓储库存_业务主表 WHERE 业务编号 = '6301' AND 单据编号 = @n", ("@n", number)));
+		Assert.Equal(2, fx.Scalar<int>("SELECT COUNT(*) FROM 仓储库存_业务子表 WHERE 业务编号 = '6301' AND 单据编号 = @n", ("@n", number)));
+		Assert.Equal(6.0, fx.Scalar<double>("SELECT 验收数量 FROM 仓储库存_采购记录 WHERE 单据编号 = @n AND 单据行号 = 2", ("@n", receipt)));
+	}
+
+	[Fact]
+	public void TestConfirm_ClosesOpenInspectionsOfTheChosenKind()
+	{
+		fx.Execute("UPDATE 系统数据_业务控制 SET 批次更新 = 'N' WHERE 业务编号 = '6301'");
+		try
+		{
+			Seed("TCX-S", "TC1", "TCX-1", "TCX-2");
+			string receipt = Receive("TCX-S", "TC1", ("TCX-1", "3"), ("TCX-2", "3"));
+			string first = Inspect("directtest.aspx", "directtext", "TCX-S", receipt, (1, "3"));
+			string second = Inspect("directtest.aspx", "directtext", "TCX-S", receipt, (2, "2"));
+			string today = DateTime.Today.ToString("yyyy-MM-dd");
+
+			Assert.Contains("没有数据处理！", Confirm("testconfirm.aspx", first, second, today, "R").Alerts);
+			Assert.Contains("操作成功！", Confirm("testconfirm.aspx", first, second, today, "S").Alerts);
+			Assert.Equal(2, fx.Scalar<int>("SELECT COUNT(*) FROM 仓储库存_业务主表 WHERE 业务编号 = '6301' AND 单据编号 IN (@a, @b) AND 状态 = 'CL'", ("@a", first), ("@b", second)));
+		}
+		finally { fx.Execute("UPDATE 系统数据_业务控制 SET 批次更新 = 'Y' WHERE 业务编号 = '6301'"); }
 	}
 }
