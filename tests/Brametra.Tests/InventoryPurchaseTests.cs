@@ -323,4 +323,58 @@ public class InventoryPurchaseTests
 		}
 		finally { fx.Execute("UPDATE 系统数据_业务控制 SET 批次更新 = 'Y' WHERE 业务编号 = '6301'"); }
 	}
+
+	/// <summary>A return of received goods before stock-in (收料退回) of the given receipt lines, made through its pages.</summary>
+	string ReturnReceipt(string supplier, string receipt, params (int Row, string Qty)[] lines)
+	{
+		var d = Add("comeinuntread.aspx", "comeinuntread_main_topAdd", "comeinuntread_main_downAdd");
+		string number = d.Head.Form()["txtNumber"];
+		for (int i = 0; i < lines.Length; i++)
+		{
+			Line(d, i, "2", (1, receipt), (2, lines[i].Row.ToString()));
+			d.Lines["Name" + i + "Row8"] = lines[i].Qty;
+		}
+		var r = Save(d, h => h["txtManufacturer"] = supplier);
+		Assert.Empty(r.Alerts);
+		Assert.True(r.HasScript("comeinuntread_main_topShow.aspx?strNumber=" + number), string.Join("\n", r.Scripts));
+		return number;
+	}
+
+	[Fact]
+	public void ComeInUntread_ReturnsTwoReceiptLines_AndRefusesMoreThanUnderInspection()
+	{
+		Seed("CUX-S", "CU1", "CUX-1", "CUX-2");
+		Order("CUX-PO1", "CUX-S", "CU1", "CUX-1", "CUX-2");
+		string receipt = ReceiveOrder("CUX-PO1", "CUX-S", (1, "6"), (2, "9"));
+		var d = Add("comeinuntread.aspx", "comeinuntread_main_topAdd", "comeinuntread_main_downAdd");
+		Line(d, 0, "2", (1, receipt), (2, "1"));
+		d.Lines["Name0Row8"] = "7";
+		Assert.Contains("第1行退料数量不能大于在检量，请重新输入！", d.Lines.Submit().Alerts);
+
+		string number = ReturnReceipt("CUX-S", receipt, (1, "2"), (2, "9"));
+		Assert.Equal(2, fx.Scalar<int>("SELECT COUNT(*) FROM 仓储库存_业务子表 WHERE 业务编号 = '6102' AND 单据编号 = @n", ("@n", number)));
+		Assert.Equal(9.0, fx.Scalar<double>("SELECT 退货数量 FROM 仓储库存_采购记录 WHERE 单据编号 = @n AND 单据行号 = 2", ("@n", receipt)));
+		var list = OpenTop("comeinuntread.aspx", out var entry);
+		Assert.Contains(number, entry.Frame("frame_left").Text);
+	}
+
+	[Fact]
+	public void UntreadConfirm_ClosesOpenReceiptReturns()
+	{
+		fx.Execute("UPDATE 系统数据_业务控制 SET 批次更新 = 'N' WHERE 业务编号 = '6102'");
+		try
+		{
+			Seed("UCX-S", "UC1", "UCX-1");
+			Order("UCX-PO1", "UCX-S", "UC1", "UCX-1");
+			string receipt = ReceiveOrder("UCX-PO1", "UCX-S", (1, "5"));
+			string first = ReturnReceipt("UCX-S", receipt, (1, "1"));
+			string second = ReturnReceipt("UCX-S", receipt, (1, "2"));
+			string today = DateTime.Today.ToString("yyyy-MM-dd");
+
+			Assert.Contains("操作成功！", Confirm("untreadconfirm.aspx", first, second, today).Alerts);
+			Assert.Equal(2, fx.Scalar<int>("SELECT COUNT(*) FROM 仓储库存_业务主表 WHERE 业务编号 = '6102' AND 单据编号 IN (@a, @b) AND 状态 = 'CL'", ("@a", first), ("@b", second)));
+			Assert.Contains("没有数据处理！", Confirm("untreadconfirm.aspx", first, second, today).Alerts);
+		}
+		finally { fx.Execute("UPDATE 系统数据_业务控制 SET 批次更新 = 'Y' WHERE 业务编号 = '6102'"); }
+	}
 }
