@@ -377,4 +377,65 @@ public class InventoryPurchaseTests
 		}
 		finally { fx.Execute("UPDATE 系统数据_业务控制 SET 批次更新 = 'Y' WHERE 业务编号 = '6102'"); }
 	}
+
+	/// <summary>What a purchase stock-in (采购入库, whose header pages the first commit lacks) leaves behind for the
+	/// order's lines: their accepted quantity (验收数量1) and the stock in the warehouse. Written through SqlClient.</summary>
+	void StockedOrder(string order, string depot, string item, double qty)
+	{
+		fx.Execute("INSERT INTO 仓储库存_表变数量 (数据表名, 单据编号, 单据行号, 数量, 到货数量, 验收数量1) VALUES ('采购进货_订单子表', @n, 1, @q, @q, @q)", ("@n", order), ("@q", qty));
+		fx.Execute("DELETE FROM 仓储库存_物料数量 WHERE 仓库编号 = @d", ("@d", depot));
+		fx.Execute("INSERT INTO 仓储库存_物料数量 (物料编号, 仓库编号, 批次编号, 现有数量) VALUES (@i, @d, '**********', @q)", ("@i", item), ("@d", depot), ("@q", qty));
+	}
+
+	/// <summary>A return against the purchase order (采购退货) of its first line, made through its pages.</summary>
+	string ReturnOrder(string order, string supplier, string qty)
+	{
+		var d = Add("purchaseuntread.aspx", "purchaseuntread_main_topAdd", "purchaseuntread_main_downAdd");
+		string number = d.Head.Form()["txtNumber"];
+		Line(d, 0, "2", (1, order), (2, "1"));
+		d.Lines["Name0Row8"] = qty;
+		var r = Save(d, h => h["txtManufacturer"] = supplier);
+		Assert.Empty(r.Alerts);
+		Assert.True(r.HasScript("purchaseuntread_main_topShow.aspx?strNumber=" + number), string.Join("\n", r.Scripts));
+		return number;
+	}
+
+	[Fact]
+	public void PurchaseUntread_ReturnsAnAcceptedOrderLine_AndRefusesMoreThanAccepted()
+	{
+		Seed("PUX-S", "PU1", "PUX-1");
+		Order("PUX-PO1", "PUX-S", "PU1", "PUX-1");
+		StockedOrder("PUX-PO1", "PU1", "PUX-1", 8);
+		var d = Add("purchaseuntread.aspx", "purchaseuntread_main_topAdd", "purchaseuntread_main_downAdd");
+		Line(d, 0, "2", (1, "PUX-PO1"), (2, "1"));
+		d.Lines["Name0Row8"] = "9";
+		Assert.Contains("第 1 行验退数量大于验收数量，请重新输入！", d.Lines.Submit().Alerts);
+
+		string number = ReturnOrder("PUX-PO1", "PUX-S", "3");
+		Assert.Equal(3.0, fx.Scalar<double>("SELECT 数量 FROM 仓储库存_业务子表 WHERE 业务编号 = '6303' AND 单据编号 = @n", ("@n", number)));
+		Assert.Equal("R", fx.Scalar<string>("SELECT 有无订单 FROM 仓储库存_业务主表 WHERE 业务编号 = '6303' AND 单据编号 = @n", ("@n", number)));
+	}
+
+	[Fact]
+	public void TestUntread_TakesConfirmedReturnsOutOfStock_AndStopsWhereStockIsShort()
+	{
+		fx.Execute("UPDATE 系统数据_业务控制 SET 批次更新 = 'N' WHERE 业务编号 = '6303'");
+		try
+		{
+			Seed("TUX-S", "TU1", "TUX-1");
+			Order("TUX-PO1", "TUX-S", "TU1", "TUX-1");
+			StockedOrder("TUX-PO1", "TU1", "TUX-1", 8);
+			string first = ReturnOrder("TUX-PO1", "TUX-S", "2");
+			string second = ReturnOrder("TUX-PO1", "TUX-S", "3");
+			string today = DateTime.Today.ToString("yyyy-MM-dd");
+
+			fx.Execute("UPDATE 仓储库存_物料数量 SET 现有数量 = 4 WHERE 仓库编号 = 'TU1'");
+			Assert.Contains("存在物料的现存量不足问题！", Confirm("testuntread.aspx", first, second, today, "R").Alerts);
+			fx.Execute("UPDATE 仓储库存_物料数量 SET 现有数量 = 8 WHERE 仓库编号 = 'TU1'");
+			Assert.Contains("操作成功！", Confirm("testuntread.aspx", first, second, today, "R").Alerts);
+			Assert.Equal(3.0, fx.Scalar<double>("SELECT 现有数量 FROM 仓储库存_物料数量 WHERE 仓库编号 = 'TU1'"));
+			Assert.Equal(2, fx.Scalar<int>("SELECT COUNT(*) FROM 仓储库存_业务主表 WHERE 业务编号 = '6303' AND 单据编号 IN (@a, @b) AND 状态 = 'CL'", ("@a", first), ("@b", second)));
+		}
+		finally { fx.Execute("UPDATE 系统数据_业务控制 SET 批次更新 = 'Y' WHERE 业务编号 = '6303'"); }
+	}
 }
