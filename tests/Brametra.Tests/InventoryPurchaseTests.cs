@@ -438,4 +438,29 @@ public class InventoryPurchaseTests
 		}
 		finally { fx.Execute("UPDATE 系统数据_业务控制 SET 批次更新 = 'Y' WHERE 业务编号 = '6303'"); }
 	}
+
+	[Fact]
+	public void PurchaseIncome_StoresTwoOrderLines_AndRefusesMoreThanDue()
+	{
+		Seed("PIX-S", "PI1", "PIX-1", "PIX-2");
+		Order("PIX-PO1", "PIX-S", "PI1", "PIX-1", "PIX-2");
+		var d = Add("purchaseincome.aspx", "purchaseincome_main_topAdd", "purchaseincome_main_downAdd");
+		string number = d.Head.Form()["txtNumber"];
+		Line(d, 0, "2", (1, "PIX-PO1"), (2, "1"));
+		d.Lines["Name0Row9"] = "11";
+		var over = d.Lines.Submit();
+		Assert.Contains("第 1 行验收数量不能大于待收数量，请重新输入！", over.Alerts);
+		d.Lines = over.Form();
+		d.Lines["Name0Row9"] = "10";
+		Line(d, 1, "2", (1, "PIX-PO1"), (2, "2"));
+		d.Lines["Name1Row9"] = "12";
+		var r = Save(d, h => h["txtManufacturer"] = "PIX-S");
+		Assert.Empty(r.Alerts);
+		Assert.True(r.HasScript("purchaseincome_main_topShow.aspx?strNumber=" + number), string.Join("\n", r.Scripts));
+		Assert.Equal("R", fx.Scalar<string>("SELECT 有无订单 FROM 仓储库存_业务主表 WHERE 业务编号 = '6302' AND 单据编号 = @n", ("@n", number)));
+		Assert.Equal(12.0, fx.Scalar<double>("SELECT 数量 FROM 仓储库存_业务子表 WHERE 业务编号 = '6302' AND 单据编号 = @n AND 物料编号 = 'PIX-2'", ("@n", number)));
+		var entry = Jobs.OpenEntry(fx.Login(), Group, Dir + "purchaseincome.aspx");
+		Assert.Contains("PIX-S", entry.Get("purchaseincome_main_topShow.aspx?strNumber=" + number).Html);
+		Assert.Contains("PIX-2", entry.Get("purchaseincome_main_downShow.aspx?strNumber=" + number).Html);
+	}
 }
