@@ -463,4 +463,28 @@ public class InventoryPurchaseTests
 		Assert.Contains("PIX-S", entry.Get("purchaseincome_main_topShow.aspx?strNumber=" + number).Html);
 		Assert.Contains("PIX-2", entry.Get("purchaseincome_main_downShow.aspx?strNumber=" + number).Html);
 	}
+
+	[Fact]
+	public void DirectUntread_ReturnsTwoItems_AndRefusesAnUnknownItem()
+	{
+		Seed("DUX-S", "DU1", "DUX-1", "DUX-2");
+		var d = Add("directuntread.aspx", "directuntread_main_topAdd", "directuntread_main_downAdd");
+		string number = d.Head.Form()["txtNumber"];
+		d.Lines["Name0Row1"] = "DUX-9";
+		d.Lines["HiddenCommonLocation"] = "Name0Row1";
+		var r = d.Lines.Submit();
+		Assert.Contains("第1行的物料编号不存在或不是库存品，请重新输入！", r.Alerts);
+		d.Lines = r.Form();
+
+		Line(d, 0, null, (1, "DUX-1"), (4, "个"), (5, "DU1"), (6, "2"));
+		Line(d, 1, null, (1, "DUX-2"), (4, "个"), (5, "DU1"), (6, "1"));
+		r = Save(d, h => h["txtManufacturer"] = "DUX-S");
+		Assert.Empty(r.Alerts);
+		Assert.True(r.HasScript("directuntread_main_topShow.aspx?strNumber=" + number), string.Join("\n", r.Scripts));
+		Assert.Equal("S", fx.Scalar<string>("SELECT 有无订单 FROM 仓储库存_业务主表 WHERE 业务编号 = '6303' AND 单据编号 = @n", ("@n", number)));
+		Assert.Equal(2, fx.Scalar<int>("SELECT COUNT(*) FROM 仓储库存_业务子表 WHERE 业务编号 = '6303' AND 单据编号 = @n", ("@n", number)));
+		var entry = Jobs.OpenEntry(fx.Login(), Group, Dir + "directuntread.aspx");
+		Assert.Contains(number, entry.Frame("frame_left").Text);
+		Assert.Contains("DUX-2", entry.Get("directuntread_main_downShow.aspx?strNumber=" + number).Html);
+	}
 }
