@@ -487,4 +487,41 @@ public class InventoryPurchaseTests
 		Assert.Contains(number, entry.Frame("frame_left").Text);
 		Assert.Contains("DUX-2", entry.Get("directuntread_main_downShow.aspx?strNumber=" + number).Html);
 	}
+
+	[Fact]
+	public void DirectComeIn_EditsAndDeletesAnOpenReceipt_ButNotAClosedOne()
+	{
+		Seed("DEX-S", "DE1", "DEX-1", "DEX-2");
+		string closed = Receive("DEX-S", "DE1", ("DEX-1", "1"));
+		fx.Execute("UPDATE 系统数据_业务控制 SET 批次更新 = 'N' WHERE 业务编号 = '6101'");
+		string open;
+		try { open = Receive("DEX-S", "DE1", ("DEX-1", "2"), ("DEX-2", "3")); }
+		finally { fx.Execute("UPDATE 系统数据_业务控制 SET 批次更新 = 'Y' WHERE 业务编号 = '6101'"); }
+
+		OpenTop("directcomein.aspx", out var entry);
+		// The list's pick hands the number to the toolbar frame (?SelectionNumber=).
+		var top = entry.Get("directcomein_top.aspx?SelectionNumber=" + closed);
+		Assert.Contains("此单号已入库或不存在，此操作被终止！", top.Form().Toolbar("Toolbar1", "btnEdit").Alerts);
+
+		top = entry.Get("directcomein_top.aspx?SelectionNumber=" + open).Form().Toolbar("Toolbar1", "btnEdit");
+		Assert.True(top.HasScript("directcomein_main_downEdit.aspx?strNumber=" + open), string.Join("\n", top.Scripts));
+		var head = entry.Get("directcomein_main_topEdit.aspx?strNumber=" + open);
+		var lines = entry.Get("directcomein_main_downEdit.aspx?strNumber=" + open).Form();
+		Assert.Equal("DEX-2", lines["Name1Row1"]);
+		lines["Name1Row6"] = "9";
+		top = top.Form().Toolbar("ToolbarEdit", "btnEditSave");
+		var r = head.Form().Submit();
+		Assert.Empty(r.Alerts);
+		Assert.True(r.HasScript("frame_main_down"), string.Join("\n", r.Scripts));
+		Assert.Empty(lines.Submit().Alerts);
+		Assert.Equal(9.0, fx.Scalar<double>("SELECT 数量 FROM 仓储库存_业务子表 WHERE 业务编号 = '6101' AND 单据编号 = @n AND 物料编号 = 'DEX-2'", ("@n", open)));
+		Assert.Equal(9.0, fx.Scalar<double>("SELECT 到货数量 FROM 仓储库存_采购记录 WHERE 单据编号 = @n AND 单据行号 = 2", ("@n", open)));
+
+		top = entry.Get("directcomein_top.aspx?SelectionNumber=" + open);
+		r = top.Form().Toolbar("Toolbar1", "btnDel");
+		Assert.True(r.HasScript("directcomein_top.aspx?Event=Delete"), string.Join("\n", r.Scripts));
+		Assert.Equal(200, r.Browser.Post(new Uri(r.Url, "directcomein_top.aspx?Event=Delete"), r.Form().Fields).Status);
+		Assert.Equal(0, fx.Scalar<int>("SELECT COUNT(*) FROM 仓储库存_业务主表 WHERE 业务编号 = '6101' AND 单据编号 = @n", ("@n", open)));
+		Assert.Equal(1, fx.Scalar<int>("SELECT COUNT(*) FROM 仓储库存_业务主表 WHERE 业务编号 = '6101' AND 单据编号 = @n", ("@n", closed)));
+	}
 }

@@ -568,6 +568,17 @@ namespace brametra.inventory.Purchase
 						sqlConnection1.Close();
 						return -1;
 					}
+					// 到货数量 of the receipt line, which inspections and returns count down from
+					sqlComm.CommandText="update 仓储库存_表变数量 set 到货数量=@qty where 数据表名='仓储库存_采购记录' and 单据编号=@docNo and 单据行号=@row";
+					sqlComm.Parameters.AddWithValue("@docNo",str[1]);
+					sqlComm.Parameters.AddWithValue("@row",iRow);
+					sqlComm.Parameters.AddWithValue("@qty",DTable.Rows[i]["数量"]);
+					if(sqlComm.ExecuteNonQuery()==0)
+					{
+						sqlComm.CommandText="insert into 仓储库存_表变数量(数据表名,单据编号,单据行号,数量,到货数量) values('仓储库存_采购记录',@docNo,@row,@qty,@qty)";
+						sqlComm.ExecuteNonQuery();
+					}
+					sqlComm.Parameters.Clear();
 					iRow++;
 				}
 			}

@@ -820,6 +820,17 @@ namespace brametra.inventory.Purchase
                             return -1;
                         }
                     }
+                    // 到货数量 of the receipt line, which inspections and returns count down from
+                    sqlCommand1.CommandText = "update 仓储库存_表变数量 set 到货数量=@qty where 数据表名='仓储库存_采购记录' and 单据编号=@billNumber and 单据行号=@line";
+                    sqlCommand1.Parameters.Clear();
+                    sqlCommand1.Parameters.AddWithValue("@billNumber", strID[1] ?? "");
+                    sqlCommand1.Parameters.AddWithValue("@line", j);
+                    sqlCommand1.Parameters.AddWithValue("@qty", this.DTable.Rows[i]["收料数量"]);
+                    if (sqlCommand1.ExecuteNonQuery() == 0)
+                    {
+                        sqlCommand1.CommandText = "insert into 仓储库存_表变数量(数据表名,单据编号,单据行号,数量,到货数量) values('仓储库存_采购记录',@billNumber,@line,@qty,@qty)";
+                        sqlCommand1.ExecuteNonQuery();
+                    }
                     j++;
                 }
             }
