@@ -524,4 +524,21 @@ public class InventoryPurchaseTests
 		Assert.Equal(0, fx.Scalar<int>("SELECT COUNT(*) FROM 仓储库存_业务主表 WHERE 业务编号 = '6101' AND 单据编号 = @n", ("@n", open)));
 		Assert.Equal(1, fx.Scalar<int>("SELECT COUNT(*) FROM 仓储库存_业务主表 WHERE 业务编号 = '6101' AND 单据编号 = @n", ("@n", closed)));
 	}
+
+	[Fact]
+	public void CausePicker_HandsThePickedReasonCodeToAReceiptLine()
+	{
+		fx.Execute("DELETE FROM 基础信息_原因码表 WHERE 原因码 = 'CRX1'");
+		fx.Execute("INSERT INTO 基础信息_原因码表 (原因码, 说明) VALUES ('CRX1', '来料短少')");
+		var d = Add("directcomein.aspx", "directcomein_main_top", "directcomein_main_down");
+		d.Lines["HiddenCommon"] = "Name0Row7";
+		var r = d.Lines.Submit();
+		Assert.True(r.HasScript("cause_choose.aspx"), string.Join("\n", r.Scripts));
+
+		var picker = r.Get("cause_choose.aspx");
+		var j = new Job { Entry = picker, Top = picker.Frame("frame_top"), Main = picker.Frame("frame_main") };
+		Jobs.SelectRow(j, "原因码", "CRX1");
+		Assert.True(Jobs.Returned(j.Top.Form().Toolbar("Toolbar1", "btn_Confirm")));
+		Assert.Equal("CRX1", r.Form().Submit().Form()["Name0Row7"]);
+	}
 }

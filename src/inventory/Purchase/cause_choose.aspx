@@ -9,7 +9,8 @@
 		<meta content="JavaScript" name="vs_defaultClientScript">
 		<meta content="http://schemas.microsoft.com/intellisense/ie5" name="vs_targetSchema">
 	</HEAD>
-	<frameset rows="*" frameSpacing="0" frameBorder="0" border="0">
+	<frameset rows="30,*" frameSpacing="0" frameBorder="0" border="0">
+		<frame id="frame_top" name="frame_top" src="cause_choose_top.aspx" frameBorder="0" scrolling="no">
 		<frame id="frame_main" name="frame_main" src="cause_choose_main.aspx" frameBorder="0" scrolling="auto">
 	</frameset>
 </HTML>

@@ -13,10 +13,11 @@
 		<form id="goodsNumberAA_choose_top" method="post" runat="server">
 			<input type="hidden" id="HiddenWhere" name="HiddenWhere" runat="server">
 			<iewc:Toolbar id="Toolbar1" runat="server" Width="100%">
+				<iewc:ToolbarButton id="btnOK" Text="确定" ImageUrl="~/images/blank.gif" Enabled="False"></iewc:ToolbarButton>
+				<iewc:ToolbarButton id="btnSearch" Text="搜索" ImageUrl="../../images/search.png"></iewc:ToolbarButton>
+				<iewc:ToolbarButton id="btnFilter" Text="筛选" ImageUrl="../../images/filter.png"></iewc:ToolbarButton>
+				<iewc:ToolbarSeparator></iewc:ToolbarSeparator>
 				<iewc:ToolbarButton id="btnExit" Text="退出" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
-				<iewc:ToolbarButton id="btnOK" Text="确定" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
-				<iewc:ToolbarButton id="btnSearch" Text="搜索" ImageUrl="~/images/search.png"></iewc:ToolbarButton>
-				<iewc:ToolbarButton id="btnFilter" Text="筛选" ImageUrl="~/images/filter.png"></iewc:ToolbarButton>
 			</iewc:Toolbar>
 		</form>
 	</body>
