@@ -426,7 +426,7 @@ CREATE TABLE [销售订单_订单子表] (
 	[库存数量] float NULL,
 	[退货数量] float NULL,
 	[分类行号] int NULL,
-	[销售分析] nvarchar(1) NULL,
+	[销售分析] nvarchar(1) NULL DEFAULT N'N',
 	CONSTRAINT [PK_销售订单_订单子表] PRIMARY KEY ([自动编号])
 )
 GO
@@ -480,7 +480,7 @@ CREATE TABLE [销售订单_订单主表] (
 	[折扣率] float NULL,
 	[货币名称] nvarchar(100) NULL,
 	[部门编号] nvarchar(20) NULL,
-	[销售分析] nvarchar(1) NULL,
+	[销售分析] nvarchar(1) NULL DEFAULT N'N',
 	[销售类型] nvarchar(50) NULL,
 	[业务编号] nvarchar(10) NULL,
 	[交易条件] nvarchar(50) NULL,
@@ -713,10 +713,10 @@ GO
 
 CREATE TABLE [协同办公_事务类别] (
 	[类别名称] nvarchar(100) NULL,
-	[类别编号] nvarchar(20) NULL,
+	[类别编号] int NULL,
 	[说明] nvarchar(1000) NULL,
 	[登记人] nvarchar(20) NULL,
-	[系统标志] bit NULL DEFAULT 0
+	[系统标志] int NULL DEFAULT 0
 )
 GO
 
@@ -1352,7 +1352,9 @@ CREATE TABLE [计划管理_计划参数] (
 	[截止天数] int NULL,
 	[截止日期] datetime NULL,
 	[时栅编号] nvarchar(20) NULL,
-	[编码] nvarchar(20) NULL
+	[编码] nvarchar(20) NULL,
+	[最长提前期] int NULL,
+	[物料编号] nvarchar(20) NULL
 )
 GO
 
@@ -2138,7 +2140,7 @@ GO
 
 CREATE TABLE [协同办公_流程汇总] (
 	[流程编号] nvarchar(20) NULL,
-	[文件记录编号] nvarchar(20) NULL,
+	[文件记录编号] int IDENTITY(1,1) NOT NULL,
 	[文件记录名称] nvarchar(100) NULL
 )
 GO
@@ -3714,7 +3716,7 @@ GO
 
 CREATE TABLE [计划管理_时栅子表] (
 	[时栅编号] nvarchar(20) NULL,
-	[时间] datetime NULL,
+	[时间] int NULL,
 	[行号] int NULL,
 	[预测来源] nvarchar(50) NULL
 )

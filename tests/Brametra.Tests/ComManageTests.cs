@@ -1,0 +1,298 @@
+using Xunit;
+using static Brametra.Tests.Jobs;
+
+namespace Brametra.Tests;
+
+/// <summary>
+/// Office/ComManage and Office/ComManage/carInfoManage (协同办公 / 日常办公): the jobs driven from the menu
+/// through their frames, toolbar clicks and dialogs as the browser's script would.
+/// </summary>
+[Collection("brametra")]
+public class ComManageTests
+{
+	const string Group = "日常办公";
+	readonly BrametraFixture fx;
+	public ComManageTests(BrametraFixture fx) { this.fx = fx; }
+
+	static string Key(string prefix) => prefix + Guid.NewGuid().ToString("N").Substring(0, 8);
+
+	/// <summary>A department (rule 222, first level) the announcement and office-supply jobs name.</summary>
+	string Department(string code)
+	{
+		fx.Execute("IF NOT EXISTS (SELECT * FROM 基础信息_部门编号 WHERE 部门编号 = @c) INSERT INTO 基础信息_部门编号 (部门编号, 部门名称, 编码级次, 末级标志) VALUES (@c, @n, 1, 1)",
+			("@c", code), ("@n", "部门" + code));
+		return code;
+	}
+
+	/// <summary>公告通知管理: 增加 opens the form, 发布 saves it for two departments and lists it; an unknown
+	/// department is refused and keeps the form; the announcement is deleted after the confirmation.</summary>
+	[Fact]
+	public void Announcement_is_published_listed_and_deleted()
+	{
+		string d1 = Department("86"), d2 = Department("87"), title = Key("公告");
+		var j = Open(fx.Login(), Group, "Office/ComManage/proclaimmanage.aspx");
+		var add = j.Top.Form().Toolbar("Toolbar1", "btnAdd");
+		Assert.True(add.HasScript("proclaimmanage_mainAdd.aspx"), string.Join("\n", add.Scripts));
+		j.Top = add;
+		j.Main = j.Main.Get("proclaimmanage_mainAdd.aspx");
+
+		Page Issue(string range)
+		{
+			var f = j.Main.Form();
+			f["txtIssuanceRange"] = range;
+			f["txtTitle"] = title;
+			f["txtContent"] = "明天上午九点全体大会";
+			Assert.True(j.Top.Form().Toolbar("Toolbar2", "btnIssuance").HasScript("proclaimmanage_mainAdd"));
+			return f.Submit();
+		}
+		var bad = Issue(d1 + ",Z9");
+		Assert.Contains("部门编号 Z9 不存在，请重新输入！", bad.Alerts);
+		Assert.Equal(0, fx.Scalar<int>("SELECT COUNT(*) FROM 协同办公_公告通知 WHERE 主题 = @t", ("@t", title)));
+
+		var ok = Issue(d1 + "," + d2);
+		Assert.True(ok.Alerts.Count == 0, string.Join(" | ", ok.Alerts));
+		Assert.Equal(d1 + "," + d2, fx.Scalar<string>("SELECT 部门范围 FROM 协同办公_公告通知 WHERE 主题 = @t", ("@t", title)));
+		j.Main = j.Main.Get("proclaimmanage_main.aspx");
+		Assert.Contains(title, j.Main.Text);
+
+		string no = fx.Scalar<string>("SELECT CAST(公告编号 AS nvarchar(20)) FROM 协同办公_公告通知 WHERE 主题 = @t", ("@t", title)).Trim();
+		j.Top = j.Top.Get("proclaimmanage_top.aspx");
+		SelectRow(j, "序号", no);
+		ConfirmDelete(j, "proclaimmanage_top");
+		Assert.Equal(0, fx.Scalar<int>("SELECT COUNT(*) FROM 协同办公_公告通知 WHERE 主题 = @t", ("@t", title)));
+		Assert.DoesNotContain(title, j.Main.Text);
+	}
+
+	/// <summary>办公用品管理: from the left tree's 用品类别, 增加 opens the category dialog; two categories are
+	/// saved (继续, then 确定) and listed, an empty name is refused; 用品管理's dialog then files an item
+	/// under the second category.</summary>
+	[Fact]
+	public void Office_supply_categories_and_items_are_added()
+	{
+		string c1 = Key("类"), c2 = Key("类"), item = Key("笔");
+		var b = fx.Login();
+		var entry = OpenEntry(b, Group, "Office/ComManage/work.aspx");
+		var tree = entry.Frame("frame_left");
+		Assert.Contains("用品类别", tree.Text);
+		var j = new Job { Entry = entry, Top = entry.Get("work_top.aspx?action=class"), Main = entry.Get("work_main_class.aspx") };
+
+		var opened = j.Top.Form().Toolbar("Toolbar1", "btnAdd");
+		Assert.True(opened.HasScript("work_main_class_add_dialog.aspx"), string.Join("\n", opened.Scripts));
+		var dlg = opened.Get("work_main_class_add_dialog.aspx").Frame("main");
+		var f = dlg.Form();
+		Assert.True(f.Toolbar("Toolbar1", "btnOk").HasScript("work_main_class_add.aspx?Event=btnOk"));
+		var empty = b.Post(new Uri(dlg.Url, "work_main_class_add.aspx?Event=btnOk"), f.Fields);
+		Assert.Contains("请输入类别名称！", empty.Alerts);
+		f["TextBox1"] = c1;
+		dlg = b.Post(new Uri(dlg.Url, "work_main_class_add.aspx?Event=btnContinue"), f.Fields);
+		f = dlg.Form();
+		f["TextBox1"] = c2;
+		Assert.True(Returned(b.Post(new Uri(dlg.Url, "work_main_class_add.aspx?Event=btnOk"), f.Fields)));
+		j.Main = b.Post(new Uri(j.Main.Url, "work_main_class.aspx?Event=ShowAll"), j.Main.Form().Fields);
+		Assert.Contains(c1, j.Main.Text);
+		Assert.Contains(c2, j.Main.Text);
+
+		j.Top = entry.Get("work_top.aspx?action=manage");
+		opened = j.Top.Form().Toolbar("Toolbar1", "btnAdd");
+		Assert.True(opened.HasScript("work_main_manage_add_dialog.aspx"), string.Join("\n", opened.Scripts));
+		dlg = opened.Get("work_main_manage_add_dialog.aspx").Frame("frame_main");
+		f = dlg.Form();
+		f["txtName"] = item;
+		f.Select("DropDownList1", c2);
+		f["txtSpec"] = "0.5mm";
+		f["txtUnit"] = "支";
+		f["txtAllStore"] = "100";
+		f["txtCurrentStore"] = "100";
+		f["txtStore"] = "10";
+		Assert.True(f.Toolbar("Toolbar1", "btnOk").HasScript("work_main_manage_add.aspx?Event=btnOk"));
+		Assert.True(Returned(b.Post(new Uri(dlg.Url, "work_main_manage_add.aspx?Event=btnOk"), f.Fields)));
+		Assert.Equal(c2, fx.Scalar<string>("SELECT c.类别名称 FROM 协同办公_用品库存 s, 协同办公_用品类别 c WHERE s.类别编号 = c.类别编号 AND s.用品名称 = @n", ("@n", item)));
+		Assert.Contains(item, entry.Get("work_main_manage.aspx").Text);
+	}
+
+	/// <summary>日程安排: a day picked in the month calendar, 新建 saves two plans for it (继续, then 确定), an
+	/// end before the start is refused; 查询 lists the day's plans and deletes the one chosen.</summary>
+	[Fact]
+	public void Day_plans_are_added_listed_and_deleted()
+	{
+		string p1 = Key("拜访客户"), p2 = Key("部门例会");
+		var b = fx.Login();
+		var entry = OpenEntry(b, Group, "Office/ComManage/DayPlan.aspx");
+		var top = entry.Frame("frame_top");
+		var cal = entry.Frame("frame_main");
+		var day = new DateTime(DateTime.Today.Year, DateTime.Today.Month, 15);
+		cal = cal.Form().PostBack("Calendar1", (day - new DateTime(2000, 1, 1)).Days.ToString());
+		Assert.Equal(200, cal.Status);
+
+		Assert.True(top.Form().Toolbar("Toolbar1", "btnNew").HasScript("btnNew()"));
+		var dlg = cal.Get("DayPlan_New.aspx");
+		var dtop = dlg.Frame("frame_top");
+		var dmain = dlg.Frame("frame_main");
+		Page Save(string button, string text, string from, string to)
+		{
+			var f = dmain.Form();
+			f.Select("DropDownList1", from);
+			f.Select("DropDownList3", to);
+			f.Select("DropDownList2", "00");
+			f.Select("DropDownList4", "30");
+			f["WorkSyntax"] = text;
+			Assert.True(dtop.Form().Toolbar("Toolbar1", button).HasScript("DayPlan_New_main.aspx?strTop=" + button));
+			return dmain = b.Post(new Uri(dmain.Url, "DayPlan_New_main.aspx?strTop=" + button), f.Fields);
+		}
+		Assert.Contains("开始时间不能大于结束时间", Save("btnNext", p1, "11", "10").Alerts);
+		Assert.True(Save("btnNext", p1, "09", "10").Alerts.Count == 0, dmain.Html);
+		Assert.True(Returned(Save("btnOk", p2, "14", "15")));
+		Assert.Equal(day.AddHours(9), fx.Scalar<DateTime>("SELECT 开始日期 FROM 协同办公_日程安排 WHERE 内容 = @c", ("@c", p1)));
+		Assert.Equal(day.AddHours(15).AddMinutes(30), fx.Scalar<DateTime>("SELECT 结束日期 FROM 协同办公_日程安排 WHERE 内容 = @c", ("@c", p2)));
+
+		Assert.True(top.Form().Toolbar("Toolbar1", "btnQuery").HasScript("btnQuery()"));
+		var q = new Job { Entry = cal.Get("DayPlan_Query.aspx") };
+		q.Top = q.Entry.Frame("frame_top");
+		q.Main = q.Entry.Frame("frame_main");
+		Assert.Contains(p1, q.Main.Text);
+		Assert.Contains(p2, q.Main.Text);
+		SelectRow(q, "内容", p1);
+		Assert.True(q.Top.Form().Toolbar("Toolbar1", "btnDelete").HasScript("btnDelete()"));
+		q.Main = b.Post(new Uri(q.Main.Url, "DayPlan_Query_main.aspx?event=Delete"), q.Main.Form().Fields);
+		Assert.DoesNotContain(p1, q.Main.Text);
+		Assert.Contains(p2, q.Main.Text);
+		Assert.Equal(0, fx.Scalar<int>("SELECT COUNT(*) FROM 协同办公_日程安排 WHERE 内容 = @c", ("@c", p1)));
+	}
+
+	/// <summary>A plan made through 日程安排 (the calendar's 15th, 新建, 确定).</summary>
+	static void NewPlan(Browser b, string text)
+	{
+		var entry = OpenEntry(b, Group, "Office/ComManage/DayPlan.aspx");
+		entry.Frame("frame_top");
+		var day = new DateTime(DateTime.Today.Year, DateTime.Today.Month, 15);
+		var cal = entry.Frame("frame_main").Form().PostBack("Calendar1", (day - new DateTime(2000, 1, 1)).Days.ToString());
+		var main = cal.Get("DayPlan_New.aspx").Frame("frame_main");
+		var f = main.Form();
+		f["WorkSyntax"] = text;
+		Assert.True(Returned(b.Post(new Uri(main.Url, "DayPlan_New_main.aspx?strTop=btnOk"), f.Fields)));
+	}
+
+	/// <summary>日程安排查询 lists the staff's plans with their names; 搜索 (the shared search dialog) narrows
+	/// the list to one plan.</summary>
+	[Fact]
+	public void Staff_plans_are_listed_and_searched()
+	{
+		string p1 = Key("出差"), p2 = Key("培训");
+		var b = fx.Login();
+		NewPlan(b, p1);
+		NewPlan(b, p2);
+		var j = Open(b, Group, "Office/ComManage/dailyQuery.aspx");
+		Assert.Contains(p1, j.Main.Text);
+		Assert.Contains(p2, j.Main.Text);
+		Assert.Contains(fx.Scalar<string>("SELECT 员工姓名 FROM 基础信息_员工编号 WHERE 用户帐号 = N'admin'").Trim(), j.Main.Text);
+
+		var opened = j.Top.Form().Toolbar("Toolbar1", "btnSearch");
+		Assert.True(opened.HasScript("CommonUtility/xuUtility/search.htm"), string.Join("\n", opened.Scripts));
+		var sf = opened.Get("../../CommonUtility/xuUtility/search.htm").Frame("frame_dialog").Form();
+		sf["txtSearch"] = p1;
+		Assert.True(Returned(sf.Toolbar("Toolbar1", "btnOK")));
+		j.Top = opened.Form().Submit();
+		Assert.True(j.Top.HasScript("dailyQuery_main.aspx?Event=Search"), string.Join("\n", j.Top.Scripts));
+		j.Main = b.Post(new Uri(j.Main.Url, "dailyQuery_main.aspx?Event=Search"), j.Main.Form().Fields);
+		Assert.Contains(p1, j.Main.Text);
+		Assert.DoesNotContain(p2, j.Main.Text);
+	}
+
+	/// <summary>个人日志查询 lists every user's work log with the user's position (no page of the first commit
+	/// writes 协同办公_个人日志, so the two logs are written here).</summary>
+	[Fact]
+	public void Work_logs_are_listed_with_positions()
+	{
+		string l1 = Key("日志"), l2 = Key("日志");
+		fx.Execute("INSERT INTO 协同办公_个人日志 (用户帐号, 输入时间, 日志类型, 日志内容) VALUES (N'admin', GETDATE(), @a, N'整理报表'), (N'admin', GETDATE(), @b, N'拜访客户')",
+			("@a", l1), ("@b", l2));
+		var j = Open(fx.Login(), Group, "Office/ComManage/logReport.aspx");
+		Assert.Contains(l1, j.Main.Text);
+		Assert.Contains(l2, j.Main.Text);
+		Assert.Contains(fx.Scalar<string>("SELECT g.岗位名称 FROM 基础信息_用户口令 u, 基础信息_岗位编号 g WHERE u.岗位编号 = g.岗位编号 AND u.用户帐号 = N'admin'").Trim(), j.Main.Text);
+	}
+
+	/// <summary>考勤管理 / 请假登记: two leave requests of an employee (as 考勤登记 of Office/assistant files them,
+	/// which is not served yet) are listed; one is approved (批准: 现行), the other refused (不批准), which
+	/// leaves the list.</summary>
+	[Fact]
+	public void Leave_request_is_approved()
+	{
+		string user = Key("u"), name = Key("员工"), r1 = Key("事假"), r2 = Key("病假");
+		Department("85");
+		fx.Execute("INSERT INTO 基础信息_员工编号 (员工编号, 用户帐号, 员工姓名, 部门编号) VALUES (@u, @u, @n, N'85')", ("@u", user), ("@n", name));
+		fx.Execute("INSERT INTO 协同办公_考勤登记 (用户帐号, 请示领导帐号, 处理事宜, 开始日期, 结束日期, 状态, 批示标记, 考勤登记类型) VALUES (@u, N'admin', @a, @d, @d, '1', '0', '2'), (@u, N'admin', @b, @d, @d, '1', '0', '2')",
+			("@u", user), ("@a", r1), ("@b", r2), ("@d", DateTime.Today.AddDays(3)));
+		var b = fx.Login();
+		var entry = OpenEntry(b, Group, "Office/ComManage/attend.aspx");
+		Assert.Contains("请假登记", entry.Frame("frame_left").Text);
+		var j = new Job { Entry = entry, Top = entry.Get("attend_top.aspx?action=leave"), Main = entry.Get("attend_main_leave.aspx") };
+		Assert.Contains(r1, j.Main.Text);
+		Assert.Contains(r2, j.Main.Text);
+
+		Page Decide(string reason, string button)
+		{
+			var f = j.Main.Form();
+			f["DataGridPro1_iMouseClickedRowIndex"] = RowIndex(j.Main, "销假原因", reason).ToString();
+			f["DataGridPro1_bCtrl"] = "false";
+			f["DataGridPro1_bShift"] = "false";
+			j.Main = f.Submit();
+			Assert.True(j.Main.HasScript("attend_top.aspx?Event=leave"), string.Join("\n", j.Main.Scripts));
+			j.Top = b.Post(new Uri(j.Top.Url, "attend_top.aspx?Event=leave"), j.Top.Form().Fields);
+			var click = j.Top.Form().Fields.Where(kv => kv.Key != "__EVENTTARGET" && kv.Key != "__EVENTARGUMENT").ToList();
+			click.Add(new("__EVENTTARGET", "Toolbar1"));
+			click.Add(new("__EVENTARGUMENT", button));
+			var r = b.Post(new Uri(j.Top.Url, "attend_top.aspx"), click);     // the page's script set the form's action back to attend_top.aspx
+			Assert.True(r.HasScript("attend_main_leave.aspx?Event=" + button.Substring(3)), string.Join("\n", r.Scripts));
+			return j.Main = b.Post(new Uri(j.Main.Url, "attend_main_leave.aspx?Event=" + button.Substring(3)), j.Main.Form().Fields);
+		}
+		string Mark(string reason) => fx.Scalar<string>("SELECT 批示标记 FROM 协同办公_考勤登记 WHERE 处理事宜 = @r", ("@r", reason)).Trim();
+		Decide(r1, "btnSanction");
+		Assert.Equal("1", Mark(r1));
+		Assert.Equal("0", Mark(r2));
+		Assert.Contains("现行", j.Main.Text);
+		Decide(r2, "btnNoSanction");
+		Assert.Equal("2", Mark(r2));
+		Assert.DoesNotContain(r2, j.Main.Text);
+		Assert.Contains(r1, j.Main.Text);
+	}
+
+	/// <summary>车辆状态管理 lists the vehicle states (the first commit has no page that adds one: carState.htm,
+	/// which top1 opens for it, is not in it, so the two states are written here).</summary>
+	[Fact]
+	public void Vehicle_states_are_listed()
+	{
+		string s1 = Key("S"), s2 = Key("S");
+		fx.Execute("INSERT INTO 协同办公_车辆状态管理 (状态型号, 状态名称, 状态类型) VALUES (@a, N'出车', N'使用'), (@b, N'维修', N'停用')", ("@a", s1), ("@b", s2));
+		var page = OpenEntry(fx.Login(), Group, "Office/ComManage/carInfoManage/carState.aspx");
+		Assert.True(RowIndex(page, "状态型号", s1) >= 0, page.Text);
+		Assert.True(RowIndex(page, "状态型号", s2) >= 0, page.Text);
+	}
+
+	/// <summary>工作流程办理 / 发起: a card is started on a workflow (its first step waits to be received); a
+	/// card without a name is refused.</summary>
+	[Fact]
+	public void Work_card_is_started()
+	{
+		string flow = Key("报销流程"), card = Key("差旅报销");
+		fx.Execute("INSERT INTO 协同办公_流程名称 (流程编号, 流程名称) SELECT ISNULL(MAX(流程编号), 0) + 1, @f FROM 协同办公_流程名称", ("@f", flow));
+		var b = fx.Login();
+		var j = Open(b, Group, "Office/ComManage/flowWork.aspx");
+		var add = j.Top.Form().Toolbar("Toolbar1", "btnAdd");
+		Assert.True(add.HasScript("flowWork_mainAdd.aspx"), string.Join("\n", add.Scripts));
+		j.Top = add;
+		j.Main = j.Main.Get("flowWork_mainAdd.aspx");
+		Page Save(string name)
+		{
+			var f = j.Main.Form();
+			f["TextBox1"] = name;
+			f.Select("DropDownList1", flow);
+			Assert.True(j.Top.Form().Toolbar("Toolbar2", "btnSave1").HasScript("flowWork_mainAdd"));
+			return f.Submit();
+		}
+		Assert.Contains("请输入完整的信息！", Save("").Alerts);
+		var ok = Save(card);
+		Assert.True(ok.Alerts.Count == 0, string.Join(" | ", ok.Alerts));
+		Assert.Equal("未接收", fx.Scalar<string>("SELECT s.流程状态 FROM 协同办公_流程汇总 h, 协同办公_流程步骤 s WHERE h.文件记录编号 = s.文件记录编号 AND s.步骤编号 = 1 AND h.文件记录名称 = @c", ("@c", card)).Trim());
+	}
+}
