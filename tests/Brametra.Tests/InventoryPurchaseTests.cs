@@ -1,0 +1,544 @@
+using Xunit;
+
+namespace Brametra.Tests;
+
+/// <summary>
+/// inventory/Purchase (仓储库存 / 采购收料入库): receipts, inspections, stock-ins and returns of purchased goods
+/// and their confirmations. Each test seeds its own supplier, items and warehouse with keys no other test uses.
+/// </summary>
+[Collection("brametra")]
+public class InventoryPurchaseTests
+{
+	readonly BrametraFixture fx;
+	public InventoryPurchaseTests(BrametraFixture fx) { this.fx = fx; }
+
+	const string Group = "采购收料入库";
+	const string Dir = "inventory/Purchase/";
+
+	/// <summary>A supplier, stock items (库存 'S', unit 个, default warehouse) and a warehouse the administrator (员工 001) keeps.</summary>
+	void Seed(string supplier, string depot, params string[] items)
+	{
+		fx.Execute("DELETE FROM 基础信息_供应商档案 WHERE 供应商编号 = @s", ("@s", supplier));
+		fx.Execute("INSERT INTO 基础信息_供应商档案 (自动编号, 供应商编号, 供应商名称, 货币名称) VALUES (NEWID(), @s, '收料供应商', 'RMB')", ("@s", supplier));
+		fx.Execute("DELETE FROM 仓储库存_仓库编号 WHERE 仓库编号 = @d", ("@d", depot));
+		fx.Execute("INSERT INTO 仓储库存_仓库编号 (自动编号, 仓库编号, 仓库名称, 负责人, 所属部门) VALUES (NEWID(), @d, '收料仓', '001', '01')", ("@d", depot));
+		foreach (var i in items)
+		{
+			fx.Execute("DELETE FROM 物料档案_基本档案 WHERE 物料编号 = @i", ("@i", i));
+			fx.Execute("DELETE FROM 物料档案_数量档案 WHERE 物料编号 = @i", ("@i", i));
+			fx.Execute("INSERT INTO 物料档案_基本档案 (自动编号, 物料编号, 物料名称, 库存, 购制, 缺省仓库) VALUES (NEWID(), @i, '收料件', 'S', 'P', @d)", ("@i", i), ("@d", depot));
+			fx.Execute("INSERT INTO 物料档案_数量档案 (物料编号, 库存单位, 采购单位, 采购库存比, 现有数量) VALUES (@i, '个', '个', 1, 0)", ("@i", i));
+			fx.Execute("DELETE FROM 物料档案_控制档案 WHERE 物料编号 = @i", ("@i", i));
+			fx.Execute("INSERT INTO 物料档案_控制档案 (物料编号, 批次管理, 辅助量控制, 使用状态) VALUES (@i, 0, 0, 1)", ("@i", i));
+		}
+	}
+
+	/// <summary>The entry from the menu and its toolbar frame.</summary>
+	Page OpenTop(string entry, out Page frameset)
+	{
+		frameset = Jobs.OpenEntry(fx.Login(), Group, Dir + entry);
+		var top = frameset.Frame("frame_top");
+		Assert.Equal(200, top.Status);
+		return top;
+	}
+
+	/// <summary>A document being added: the entry, its toolbar frame after 增加, the header and the lines frame.</summary>
+	class Doc
+	{
+		public Page Entry, Top, Head;
+		public Form Lines;
+	}
+
+	/// <summary>增加 on an entry: the toolbar shows ToolbarAdd and the main frames load the add pages.</summary>
+	Doc Add(string entry, string head, string lines)
+	{
+		var d = new Doc();
+		d.Top = OpenTop(entry, out d.Entry).Form().Toolbar("Toolbar1", "btnAdd");
+		Assert.True(d.Top.HasScript(head + ".aspx"), string.Join("\n", d.Top.Scripts));
+		d.Head = d.Entry.Get(head + ".aspx");
+		d.Lines = d.Entry.Get(lines + ".aspx").Form();
+		return d;
+	}
+
+	/// <summary>Fills line <paramref name="row"/> (增行 first for a second line); with <paramref name="lookup"/> the
+	/// cell's change posts the lines back so the server fills in the rest, as the cell's onchange does.</summary>
+	void Line(Doc d, int row, string lookup, params (int Col, string Value)[] cells)
+	{
+		if (row > 0)
+		{
+			d.Top = d.Top.Form().Toolbar("ToolbarAdd", "btnAddAddRow");
+			d.Lines = d.Lines.Submit().Form();
+		}
+		foreach (var c in cells)
+			d.Lines["Name" + row + "Row" + c.Col] = c.Value;
+		if (lookup != null)
+		{
+			d.Lines["HiddenCommonLocation"] = "Name" + row + "Row" + lookup;
+			var r = d.Lines.Submit();
+			Assert.Empty(r.Alerts);
+			d.Lines = r.Form();
+		}
+	}
+
+	/// <summary>保存: the header frame checks its fields; when they pass it hands on to the lines frame, which
+	/// writes the document. Returns the page that answered last.</summary>
+	Page Save(Doc d, Action<Form> head)
+	{
+		d.Top = d.Top.Form().Toolbar("ToolbarAdd", "btnAddSave");
+		var h = d.Head.Form();
+		head(h);
+		var r = h.Submit();
+		d.Head = r;
+		if (r.Alerts.Count > 0)
+		{
+			d.Top = d.Top.Form().Submit();
+			return r;
+		}
+		Assert.True(r.HasScript("frame_main_down"), string.Join("\n", r.Scripts));
+		return d.Lines.Submit();
+	}
+
+	/// <summary>A direct receipt (直接收料) of the given items and quantities, made through its pages.</summary>
+	string Receive(string supplier, string depot, params (string Item, string Qty)[] items)
+	{
+		var d = Add("directcomein.aspx", "directcomein_main_top", "directcomein_main_down");
+		string number = d.Head.Form()["txtNumber"];
+		for (int i = 0; i < items.Length; i++)
+			Line(d, i, null, (1, items[i].Item), (4, "个"), (5, depot), (6, items[i].Qty));
+		var r = Save(d, h => h["txtManufacturer"] = supplier);
+		Assert.Empty(r.Alerts);
+		Assert.True(r.HasScript("directcomein_main_topShow.aspx?strNumber=" + number), string.Join("\n", r.Scripts));
+		return number;
+	}
+
+	[Fact]
+	public void DirectComeIn_ReceivesTwoItems_AndRefusesAnEmptySupplier()
+	{
+		Seed("DCX-S", "DC1", "DCX-1", "DCX-2");
+		var d = Add("directcomein.aspx", "directcomein_main_top", "directcomein_main_down");
+		Line(d, 0, null, (1, "DCX-1"), (4, "个"), (5, "DC1"), (6, "3"));
+		Assert.Contains("供应厂商不能为空，请输入！", Save(d, h => h["txtManufacturer"] = "").Alerts);
+
+		string number = Receive("DCX-S", "DC1", ("DCX-1", "3"), ("DCX-2", "5"));
+		Assert.Equal("DCX-S", fx.Scalar<string>("SELECT 业务单位 FROM 仓储库存_业务主表 WHERE 业务编号 = '6101' AND 单据编号 = @n", ("@n", number)));
+		var rows = fx.Query("SELECT 物料编号, 数量, 调入仓库 FROM 仓储库存_业务子表 WHERE 业务编号 = '6101' AND 单据编号 = @n ORDER BY 行号", ("@n", number));
+		Assert.Equal(2, rows.Rows.Count);
+		Assert.Equal(("DCX-2", 5.0, "DC1"), ((string)rows.Rows[1][0], Convert.ToDouble(rows.Rows[1][1]), (string)rows.Rows[1][2]));
+		Assert.Equal(5.0, fx.Scalar<double>("SELECT 到货数量 FROM 仓储库存_采购记录 WHERE 单据编号 = @n AND 单据行号 = 2", ("@n", number)));
+		var show = OpenTop("directcomein.aspx", out var entry);
+		Assert.Contains("DCX-2", entry.Get("directcomein_main_downShow.aspx?strNumber=" + number).Text);
+	}
+
+	[Fact]
+	public void DirectTest_AcceptsBothReceiptLines_AndRefusesMoreThanArrived()
+	{
+		Seed("DTX-S", "DT1", "DTX-1", "DTX-2");
+		string receipt = Receive("DTX-S", "DT1", ("DTX-1", "4"), ("DTX-2", "6"));
+		var d = Add("directtest.aspx", "directtext_main_topAdd", "directtext_main_downAdd");
+		string number = d.Head.Form()["txtNumber"];
+		Line(d, 0, "2", (1, receipt), (2, "1"));
+		Assert.Contains("DTX-1", d.Lines.Page.Html);
+		d.Lines["Name0Row8"] = "5";
+		var over = d.Lines.Submit();
+		Assert.Contains("第 1 行验收数量不能大于在检量，请重新输入！", over.Alerts);
+		d.Lines = over.Form();
+		d.Lines["Name0Row8"] = "4";
+		Line(d, 1, "2", (1, receipt), (2, "2"));
+		d.Lines["Name1Row8"] = "6";
+		var r = Save(d, h => h["txtManufacturer"] = "DTX-S");
+		Assert.Empty(r.Alerts);
+		Assert.True(r.HasScript("directtext_main_topShow.aspx?strNumber=" + number), string.Join("\n", r.Scripts));
+		Assert.Equal(2, fx.Scalar<int>("SELECT COUNT(*) FROM 仓储库存_业务子表 WHERE 业务编号 = '6301' AND 单据编号 = @n", ("@n", number)));
+		Assert.Equal(6.0, fx.Scalar<double>("SELECT 验收数量 FROM 仓储库存_采购记录 WHERE 单据编号 = @n AND 单据行号 = 2", ("@n", receipt)));
+	}
+
+	/// <summary>A direct stock-in (直接入库) of the given items and quantities, made through its pages.</summary>
+	string StockIn(string supplier, string depot, params (string Item, string Qty)[] items)
+	{
+		var d = Add("directincome.aspx", "directincome_main_topAdd", "directincome_main_downAdd");
+		string number = d.Head.Form()["txtNumber"];
+		for (int i = 0; i < items.Length; i++)
+		{
+			Line(d, i, "1", (1, items[i].Item));
+			d.Lines["Name" + i + "Row5"] = depot;
+			d.Lines["Name" + i + "Row7"] = items[i].Qty;
+		}
+		var r = Save(d, h => h["txtManufacturer"] = supplier);
+		Assert.Empty(r.Alerts);
+		Assert.True(r.HasScript("directincome_main_topShow.aspx?strNumber=" + number), string.Join("\n", r.Scripts));
+		return number;
+	}
+
+	[Fact]
+	public void DirectIncome_StoresTwoItems_AndRefusesALineWithoutQuantity()
+	{
+		Seed("DIX-S", "DI1", "DIX-1", "DIX-2");
+		var d = Add("directincome.aspx", "directincome_main_topAdd", "directincome_main_downAdd");
+		Line(d, 0, "1", (1, "DIX-1"));
+		Assert.Equal("个", d.Lines["Name0Row4"]);
+		Assert.Contains("第1行的验收数量不能为空，请输入！", Save(d, h => h["txtManufacturer"] = "DIX-S").Alerts);
+
+		string number = StockIn("DIX-S", "DI1", ("DIX-1", "2"), ("DIX-2", "7"));
+		Assert.Equal("S", fx.Scalar<string>("SELECT 有无订单 FROM 仓储库存_业务主表 WHERE 业务编号 = '6302' AND 单据编号 = @n", ("@n", number)));
+		var rows = fx.Query("SELECT 物料编号, 数量, 调入仓库 FROM 仓储库存_业务子表 WHERE 业务编号 = '6302' AND 单据编号 = @n ORDER BY 行号", ("@n", number));
+		Assert.Equal(2, rows.Rows.Count);
+		Assert.Equal(("DIX-2", 7.0, "DI1"), ((string)rows.Rows[1][0], Convert.ToDouble(rows.Rows[1][1]), (string)rows.Rows[1][2]));
+	}
+
+	/// <summary>The confirm page (frame "main" of the entry): 确定 over a number and date range.</summary>
+	Page Confirm(string entry, string start, string end, string endDate, string kind = null)
+	{
+		var f = Jobs.OpenEntry(fx.Login(), Group, Dir + entry).Frame("main").Form();
+		if (kind != null)
+			f.Check("RadioButtonList1", true, kind);
+		f["txtStartNumber"] = start;
+		f["txtEndNumber"] = end;
+		f["txtStartDate"] = "";
+		f["txtEndDate"] = endDate;
+		return f.Toolbar("Toolbar1", "btnOK");
+	}
+
+	[Fact]
+	public void IncomeConfirm_PutsOpenStockInsIntoStock_AndFindsNothingTheSecondTime()
+	{
+		fx.Execute("UPDATE 系统数据_业务控制 SET 批次更新 = 'N' WHERE 业务编号 = '6302'");
+		try
+		{
+			Seed("ICX-S", "IC1", "ICX-1", "ICX-2");
+			fx.Execute("DELETE FROM 仓储库存_物料数量 WHERE 仓库编号 = 'IC1'");
+			string first = StockIn("ICX-S", "IC1", ("ICX-1", "2"), ("ICX-2", "3"));
+			string second = StockIn("ICX-S", "IC1", ("ICX-1", "4"));
+			string today = DateTime.Today.ToString("yyyy-MM-dd");
+
+			Assert.Contains("结束单据编号不允许为空，请填写！", Confirm("incomeconfirm.aspx", first, "", today, "S").Alerts);
+			Assert.Contains("操作成功！", Confirm("incomeconfirm.aspx", first, second, today, "S").Alerts);
+			Assert.Equal(2, fx.Scalar<int>("SELECT COUNT(*) FROM 仓储库存_业务主表 WHERE 业务编号 = '6302' AND 单据编号 IN (@a, @b) AND 状态 = 'CL'", ("@a", first), ("@b", second)));
+			Assert.Equal(6.0, fx.Scalar<double>("SELECT 现有数量 FROM 仓储库存_物料数量 WHERE 物料编号 = 'ICX-1' AND 仓库编号 = 'IC1'"));
+			Assert.Equal(3.0, fx.Scalar<double>("SELECT 现有数量 FROM 物料档案_数量档案 WHERE 物料编号 = 'ICX-2'"));
+			Assert.Contains("没有数据处理！", Confirm("incomeconfirm.aspx", first, second, today, "S").Alerts);
+		}
+		finally { fx.Execute("UPDATE 系统数据_业务控制 SET 批次更新 = 'Y' WHERE 业务编号 = '6302'"); }
+	}
+
+	/// <summary>An approved purchase order of the supplier, one line per item (10, 20, ... 个 into the warehouse).
+	/// Written through SqlClient: the purchase-order entry belongs to the Purchase module's jobs.</summary>
+	void Order(string no, string supplier, string depot, params string[] items)
+	{
+		fx.Execute("DELETE FROM 采购进货_订单子表 WHERE 采购订单号 = @n", ("@n", no));
+		fx.Execute("DELETE FROM 采购进货_订单主表 WHERE 采购订单号 = @n", ("@n", no));
+		fx.Execute("DELETE FROM 仓储库存_表变数量 WHERE 单据编号 = @n", ("@n", no));
+		fx.Execute("INSERT INTO 采购进货_订单主表 (采购订单号, 采购类型, 状态, 货币名称, 输入日期, 供应商, 采购人员) VALUES (@n, 'P', 'AP', 'RMB', '2031-05-10', @s, 'admin')",
+			("@n", no), ("@s", supplier));
+		for (int i = 0; i < items.Length; i++)
+			fx.Execute("INSERT INTO 采购进货_订单子表 (采购订单号, 采购订单行号, 物料编号, 状态, 供应商, 数量, 采购单位, 收料仓库, 货币名称, 库存, 采购库存比, 采购类型) " +
+				"VALUES (@n, @r, @i, 'AP', @s, @q, '个', @d, 'RMB', 'S', 1, 'P')",
+				("@n", no), ("@r", i + 1), ("@i", items[i]), ("@s", supplier), ("@q", 10 * (i + 1)), ("@d", depot));
+	}
+
+	/// <summary>A receipt against the purchase order (采购收料): its lines and quantities, made through its pages.</summary>
+	string ReceiveOrder(string order, string supplier, params (int Row, string Qty)[] lines)
+	{
+		var d = Add("purchasecomein.aspx", "purchasecomein_main_topAdd", "purchasecomein_main_downAdd");
+		string number = d.Head.Form()["txtNumber"];
+		for (int i = 0; i < lines.Length; i++)
+		{
+			Line(d, i, "2", (1, order), (2, lines[i].Row.ToString()));
+			d.Lines["Name" + i + "Row9"] = lines[i].Qty;
+		}
+		var r = Save(d, h => h["txtManufacturer"] = supplier);
+		Assert.Empty(r.Alerts);
+		Assert.True(r.HasScript("purchasecomein_main_topShow.aspx?strNumber=" + number), string.Join("\n", r.Scripts));
+		return number;
+	}
+
+	[Fact]
+	public void PurchaseComeIn_ReceivesTwoOrderLines_AndRefusesMoreThanOrdered()
+	{
+		Seed("PCX-S", "PC1", "PCX-1", "PCX-2");
+		Order("PCX-PO1", "PCX-S", "PC1", "PCX-1", "PCX-2");
+		var d = Add("purchasecomein.aspx", "purchasecomein_main_topAdd", "purchasecomein_main_downAdd");
+		Line(d, 0, "2", (1, "PCX-PO1"), (2, "1"));
+		Assert.Contains("PCX-1", d.Lines.Page.Html);
+		d.Lines["Name0Row9"] = "11";
+		Assert.Contains("第1行收料数量大于待收料量，请重新输入！", d.Lines.Submit().Alerts);
+
+		string number = ReceiveOrder("PCX-PO1", "PCX-S", (1, "4"), (2, "15"));
+		Assert.Equal("R", fx.Scalar<string>("SELECT 有无订单 FROM 仓储库存_业务主表 WHERE 业务编号 = '6101' AND 单据编号 = @n", ("@n", number)));
+		Assert.Equal(15.0, fx.Scalar<double>("SELECT 数量 FROM 仓储库存_业务子表 WHERE 业务编号 = '6101' AND 单据编号 = @n AND 物料编号 = 'PCX-2'", ("@n", number)));
+		Assert.Equal(4.0, fx.Scalar<double>("SELECT 到货数量 FROM 仓储库存_表变数量 WHERE 数据表名 = '采购进货_订单子表' AND 单据编号 = 'PCX-PO1' AND 单据行号 = 1"));
+		Assert.Equal(15.0, fx.Scalar<double>("SELECT 到货数量 FROM 仓储库存_采购记录 WHERE 单据编号 = @n AND 单据行号 = 2", ("@n", number)));
+	}
+
+	/// <summary>An inspection (采购检验 or 直接收料检验) accepting the given receipt lines, made through its pages.</summary>
+	string Inspect(string entry, string prefix, string supplier, string receipt, params (int Row, string Qty)[] lines)
+	{
+		var d = Add(entry, prefix + "_main_topAdd", prefix + "_main_downAdd");
+		string number = d.Head.Form()["txtNumber"];
+		for (int i = 0; i < lines.Length; i++)
+		{
+			Line(d, i, "2", (1, receipt), (2, lines[i].Row.ToString()));
+			d.Lines["Name" + i + "Row8"] = lines[i].Qty;
+		}
+		var r = Save(d, h => h["txtManufacturer"] = supplier);
+		Assert.Empty(r.Alerts);
+		Assert.True(r.HasScript(prefix + "_main_topShow.aspx?strNumber=" + number), string.Join("\n", r.Scripts));
+		return number;
+	}
+
+	[Fact]
+	public void PurchaseTest_AcceptsTwoReceivedOrderLines_AndRefusesADirectReceipt()
+	{
+		Seed("PTX-S", "PT1", "PTX-1", "PTX-2");
+		Order("PTX-PO1", "PTX-S", "PT1", "PTX-1", "PTX-2");
+		string receipt = ReceiveOrder("PTX-PO1", "PTX-S", (1, "5"), (2, "8"));
+		string direct = Receive("PTX-S", "PT1", ("PTX-1", "1"));
+
+		var d = Add("purchasetest.aspx", "purchasetext_main_topAdd", "purchasetext_main_downAdd");
+		d.Lines["Name0Row1"] = direct;
+		d.Lines["Name0Row2"] = "1";
+		d.Lines["HiddenCommonLocation"] = "Name0Row2";
+		Assert.Contains("第1行输入的收料单号不存在，请重新输入！", d.Lines.Submit().Alerts);
+
+		string number = Inspect("purchasetest.aspx", "purchasetext", "PTX-S", receipt, (1, "5"), (2, "6"));
+		Assert.Equal("R", fx.Scalar<string>("SELECT 有无订单 FROM 仓储库存_业务主表 WHERE 业务编号 = '6301' AND 单据编号 = @n", ("@n", number)));
+		Assert.Equal(2, fx.Scalar<int>("SELECT COUNT(*) FROM 仓储库存_业务子表 WHERE 业务编号 = '6301' AND 单据编号 = @n", ("@n", number)));
+		Assert.Equal(6.0, fx.Scalar<double>("SELECT 验收数量 FROM 仓储库存_采购记录 WHERE 单据编号 = @n AND 单据行号 = 2", ("@n", receipt)));
+	}
+
+	[Fact]
+	public void TestConfirm_ClosesOpenInspectionsOfTheChosenKind()
+	{
+		fx.Execute("UPDATE 系统数据_业务控制 SET 批次更新 = 'N' WHERE 业务编号 = '6301'");
+		try
+		{
+			Seed("TCX-S", "TC1", "TCX-1", "TCX-2");
+			string receipt = Receive("TCX-S", "TC1", ("TCX-1", "3"), ("TCX-2", "3"));
+			string first = Inspect("directtest.aspx", "directtext", "TCX-S", receipt, (1, "3"));
+			string second = Inspect("directtest.aspx", "directtext", "TCX-S", receipt, (2, "2"));
+			string today = DateTime.Today.ToString("yyyy-MM-dd");
+
+			Assert.Contains("没有数据处理！", Confirm("testconfirm.aspx", first, second, today, "R").Alerts);
+			Assert.Contains("操作成功！", Confirm("testconfirm.aspx", first, second, today, "S").Alerts);
+			Assert.Equal(2, fx.Scalar<int>("SELECT COUNT(*) FROM 仓储库存_业务主表 WHERE 业务编号 = '6301' AND 单据编号 IN (@a, @b) AND 状态 = 'CL'", ("@a", first), ("@b", second)));
+		}
+		finally { fx.Execute("UPDATE 系统数据_业务控制 SET 批次更新 = 'Y' WHERE 业务编号 = '6301'"); }
+	}
+
+	/// <summary>A return of received goods before stock-in (收料退回) of the given receipt lines, made through its pages.</summary>
+	string ReturnReceipt(string supplier, string receipt, params (int Row, string Qty)[] lines)
+	{
+		var d = Add("comeinuntread.aspx", "comeinuntread_main_topAdd", "comeinuntread_main_downAdd");
+		string number = d.Head.Form()["txtNumber"];
+		for (int i = 0; i < lines.Length; i++)
+		{
+			Line(d, i, "2", (1, receipt), (2, lines[i].Row.ToString()));
+			d.Lines["Name" + i + "Row8"] = lines[i].Qty;
+		}
+		var r = Save(d, h => h["txtManufacturer"] = supplier);
+		Assert.Empty(r.Alerts);
+		Assert.True(r.HasScript("comeinuntread_main_topShow.aspx?strNumber=" + number), string.Join("\n", r.Scripts));
+		return number;
+	}
+
+	[Fact]
+	public void ComeInUntread_ReturnsTwoReceiptLines_AndRefusesMoreThanUnderInspection()
+	{
+		Seed("CUX-S", "CU1", "CUX-1", "CUX-2");
+		Order("CUX-PO1", "CUX-S", "CU1", "CUX-1", "CUX-2");
+		string receipt = ReceiveOrder("CUX-PO1", "CUX-S", (1, "6"), (2, "9"));
+		var d = Add("comeinuntread.aspx", "comeinuntread_main_topAdd", "comeinuntread_main_downAdd");
+		Line(d, 0, "2", (1, receipt), (2, "1"));
+		d.Lines["Name0Row8"] = "7";
+		Assert.Contains("第1行退料数量不能大于在检量，请重新输入！", d.Lines.Submit().Alerts);
+
+		string number = ReturnReceipt("CUX-S", receipt, (1, "2"), (2, "9"));
+		Assert.Equal(2, fx.Scalar<int>("SELECT COUNT(*) FROM 仓储库存_业务子表 WHERE 业务编号 = '6102' AND 单据编号 = @n", ("@n", number)));
+		Assert.Equal(9.0, fx.Scalar<double>("SELECT 退货数量 FROM 仓储库存_采购记录 WHERE 单据编号 = @n AND 单据行号 = 2", ("@n", receipt)));
+		var list = OpenTop("comeinuntread.aspx", out var entry);
+		Assert.Contains(number, entry.Frame("frame_left").Text);
+	}
+
+	[Fact]
+	public void UntreadConfirm_ClosesOpenReceiptReturns()
+	{
+		fx.Execute("UPDATE 系统数据_业务控制 SET 批次更新 = 'N' WHERE 业务编号 = '6102'");
+		try
+		{
+			Seed("UCX-S", "UC1", "UCX-1");
+			Order("UCX-PO1", "UCX-S", "UC1", "UCX-1");
+			string receipt = ReceiveOrder("UCX-PO1", "UCX-S", (1, "5"));
+			string first = ReturnReceipt("UCX-S", receipt, (1, "1"));
+			string second = ReturnReceipt("UCX-S", receipt, (1, "2"));
+			string today = DateTime.Today.ToString("yyyy-MM-dd");
+
+			Assert.Contains("操作成功！", Confirm("untreadconfirm.aspx", first, second, today).Alerts);
+			Assert.Equal(2, fx.Scalar<int>("SELECT COUNT(*) FROM 仓储库存_业务主表 WHERE 业务编号 = '6102' AND 单据编号 IN (@a, @b) AND 状态 = 'CL'", ("@a", first), ("@b", second)));
+			Assert.Contains("没有数据处理！", Confirm("untreadconfirm.aspx", first, second, today).Alerts);
+		}
+		finally { fx.Execute("UPDATE 系统数据_业务控制 SET 批次更新 = 'Y' WHERE 业务编号 = '6102'"); }
+	}
+
+	/// <summary>What a purchase stock-in (采购入库, whose header pages the first commit lacks) leaves behind for the
+	/// order's lines: their accepted quantity (验收数量1) and the stock in the warehouse. Written through SqlClient.</summary>
+	void StockedOrder(string order, string depot, string item, double qty)
+	{
+		fx.Execute("INSERT INTO 仓储库存_表变数量 (数据表名, 单据编号, 单据行号, 数量, 到货数量, 验收数量1) VALUES ('采购进货_订单子表', @n, 1, @q, @q, @q)", ("@n", order), ("@q", qty));
+		fx.Execute("DELETE FROM 仓储库存_物料数量 WHERE 仓库编号 = @d", ("@d", depot));
+		fx.Execute("INSERT INTO 仓储库存_物料数量 (物料编号, 仓库编号, 批次编号, 现有数量) VALUES (@i, @d, '**********', @q)", ("@i", item), ("@d", depot), ("@q", qty));
+	}
+
+	/// <summary>A return against the purchase order (采购退货) of its first line, made through its pages.</summary>
+	string ReturnOrder(string order, string supplier, string qty)
+	{
+		var d = Add("purchaseuntread.aspx", "purchaseuntread_main_topAdd", "purchaseuntread_main_downAdd");
+		string number = d.Head.Form()["txtNumber"];
+		Line(d, 0, "2", (1, order), (2, "1"));
+		d.Lines["Name0Row8"] = qty;
+		var r = Save(d, h => h["txtManufacturer"] = supplier);
+		Assert.Empty(r.Alerts);
+		Assert.True(r.HasScript("purchaseuntread_main_topShow.aspx?strNumber=" + number), string.Join("\n", r.Scripts));
+		return number;
+	}
+
+	[Fact]
+	public void PurchaseUntread_ReturnsAnAcceptedOrderLine_AndRefusesMoreThanAccepted()
+	{
+		Seed("PUX-S", "PU1", "PUX-1");
+		Order("PUX-PO1", "PUX-S", "PU1", "PUX-1");
+		StockedOrder("PUX-PO1", "PU1", "PUX-1", 8);
+		var d = Add("purchaseuntread.aspx", "purchaseuntread_main_topAdd", "purchaseuntread_main_downAdd");
+		Line(d, 0, "2", (1, "PUX-PO1"), (2, "1"));
+		d.Lines["Name0Row8"] = "9";
+		Assert.Contains("第 1 行验退数量大于验收数量，请重新输入！", d.Lines.Submit().Alerts);
+
+		string number = ReturnOrder("PUX-PO1", "PUX-S", "3");
+		Assert.Equal(3.0, fx.Scalar<double>("SELECT 数量 FROM 仓储库存_业务子表 WHERE 业务编号 = '6303' AND 单据编号 = @n", ("@n", number)));
+		Assert.Equal("R", fx.Scalar<string>("SELECT 有无订单 FROM 仓储库存_业务主表 WHERE 业务编号 = '6303' AND 单据编号 = @n", ("@n", number)));
+	}
+
+	[Fact]
+	public void TestUntread_TakesConfirmedReturnsOutOfStock_AndStopsWhereStockIsShort()
+	{
+		fx.Execute("UPDATE 系统数据_业务控制 SET 批次更新 = 'N' WHERE 业务编号 = '6303'");
+		try
+		{
+			Seed("TUX-S", "TU1", "TUX-1");
+			Order("TUX-PO1", "TUX-S", "TU1", "TUX-1");
+			StockedOrder("TUX-PO1", "TU1", "TUX-1", 8);
+			string first = ReturnOrder("TUX-PO1", "TUX-S", "2");
+			string second = ReturnOrder("TUX-PO1", "TUX-S", "3");
+			string today = DateTime.Today.ToString("yyyy-MM-dd");
+
+			fx.Execute("UPDATE 仓储库存_物料数量 SET 现有数量 = 4 WHERE 仓库编号 = 'TU1'");
+			Assert.Contains("存在物料的现存量不足问题！", Confirm("testuntread.aspx", first, second, today, "R").Alerts);
+			fx.Execute("UPDATE 仓储库存_物料数量 SET 现有数量 = 8 WHERE 仓库编号 = 'TU1'");
+			Assert.Contains("操作成功！", Confirm("testuntread.aspx", first, second, today, "R").Alerts);
+			Assert.Equal(3.0, fx.Scalar<double>("SELECT 现有数量 FROM 仓储库存_物料数量 WHERE 仓库编号 = 'TU1'"));
+			Assert.Equal(2, fx.Scalar<int>("SELECT COUNT(*) FROM 仓储库存_业务主表 WHERE 业务编号 = '6303' AND 单据编号 IN (@a, @b) AND 状态 = 'CL'", ("@a", first), ("@b", second)));
+		}
+		finally { fx.Execute("UPDATE 系统数据_业务控制 SET 批次更新 = 'Y' WHERE 业务编号 = '6303'"); }
+	}
+
+	[Fact]
+	public void PurchaseIncome_StoresTwoOrderLines_AndRefusesMoreThanDue()
+	{
+		Seed("PIX-S", "PI1", "PIX-1", "PIX-2");
+		Order("PIX-PO1", "PIX-S", "PI1", "PIX-1", "PIX-2");
+		var d = Add("purchaseincome.aspx", "purchaseincome_main_topAdd", "purchaseincome_main_downAdd");
+		string number = d.Head.Form()["txtNumber"];
+		Line(d, 0, "2", (1, "PIX-PO1"), (2, "1"));
+		d.Lines["Name0Row9"] = "11";
+		var over = d.Lines.Submit();
+		Assert.Contains("第 1 行验收数量不能大于待收数量，请重新输入！", over.Alerts);
+		d.Lines = over.Form();
+		d.Lines["Name0Row9"] = "10";
+		Line(d, 1, "2", (1, "PIX-PO1"), (2, "2"));
+		d.Lines["Name1Row9"] = "12";
+		var r = Save(d, h => h["txtManufacturer"] = "PIX-S");
+		Assert.Empty(r.Alerts);
+		Assert.True(r.HasScript("purchaseincome_main_topShow.aspx?strNumber=" + number), string.Join("\n", r.Scripts));
+		Assert.Equal("R", fx.Scalar<string>("SELECT 有无订单 FROM 仓储库存_业务主表 WHERE 业务编号 = '6302' AND 单据编号 = @n", ("@n", number)));
+		Assert.Equal(12.0, fx.Scalar<double>("SELECT 数量 FROM 仓储库存_业务子表 WHERE 业务编号 = '6302' AND 单据编号 = @n AND 物料编号 = 'PIX-2'", ("@n", number)));
+		var entry = Jobs.OpenEntry(fx.Login(), Group, Dir + "purchaseincome.aspx");
+		Assert.Contains("PIX-S", entry.Get("purchaseincome_main_topShow.aspx?strNumber=" + number).Html);
+		Assert.Contains("PIX-2", entry.Get("purchaseincome_main_downShow.aspx?strNumber=" + number).Html);
+	}
+
+	[Fact]
+	public void DirectUntread_ReturnsTwoItems_AndRefusesAnUnknownItem()
+	{
+		Seed("DUX-S", "DU1", "DUX-1", "DUX-2");
+		var d = Add("directuntread.aspx", "directuntread_main_topAdd", "directuntread_main_downAdd");
+		string number = d.Head.Form()["txtNumber"];
+		d.Lines["Name0Row1"] = "DUX-9";
+		d.Lines["HiddenCommonLocation"] = "Name0Row1";
+		var r = d.Lines.Submit();
+		Assert.Contains("第1行的物料编号不存在或不是库存品，请重新输入！", r.Alerts);
+		d.Lines = r.Form();
+
+		Line(d, 0, null, (1, "DUX-1"), (4, "个"), (5, "DU1"), (6, "2"));
+		Line(d, 1, null, (1, "DUX-2"), (4, "个"), (5, "DU1"), (6, "1"));
+		r = Save(d, h => h["txtManufacturer"] = "DUX-S");
+		Assert.Empty(r.Alerts);
+		Assert.True(r.HasScript("directuntread_main_topShow.aspx?strNumber=" + number), string.Join("\n", r.Scripts));
+		Assert.Equal("S", fx.Scalar<string>("SELECT 有无订单 FROM 仓储库存_业务主表 WHERE 业务编号 = '6303' AND 单据编号 = @n", ("@n", number)));
+		Assert.Equal(2, fx.Scalar<int>("SELECT COUNT(*) FROM 仓储库存_业务子表 WHERE 业务编号 = '6303' AND 单据编号 = @n", ("@n", number)));
+		var entry = Jobs.OpenEntry(fx.Login(), Group, Dir + "directuntread.aspx");
+		Assert.Contains(number, entry.Frame("frame_left").Text);
+		Assert.Contains("DUX-2", entry.Get("directuntread_main_downShow.aspx?strNumber=" + number).Html);
+	}
+
+	[Fact]
+	public void DirectComeIn_EditsAndDeletesAnOpenReceipt_ButNotAClosedOne()
+	{
+		Seed("DEX-S", "DE1", "DEX-1", "DEX-2");
+		string closed = Receive("DEX-S", "DE1", ("DEX-1", "1"));
+		fx.Execute("UPDATE 系统数据_业务控制 SET 批次更新 = 'N' WHERE 业务编号 = '6101'");
+		string open;
+		try { open = Receive("DEX-S", "DE1", ("DEX-1", "2"), ("DEX-2", "3")); }
+		finally { fx.Execute("UPDATE 系统数据_业务控制 SET 批次更新 = 'Y' WHERE 业务编号 = '6101'"); }
+
+		OpenTop("directcomein.aspx", out var entry);
+		// The list's pick hands the number to the toolbar frame (?SelectionNumber=).
+		var top = entry.Get("directcomein_top.aspx?SelectionNumber=" + closed);
+		Assert.Contains("此单号已入库或不存在，此操作被终止！", top.Form().Toolbar("Toolbar1", "btnEdit").Alerts);
+
+		top = entry.Get("directcomein_top.aspx?SelectionNumber=" + open).Form().Toolbar("Toolbar1", "btnEdit");
+		Assert.True(top.HasScript("directcomein_main_downEdit.aspx?strNumber=" + open), string.Join("\n", top.Scripts));
+		var head = entry.Get("directcomein_main_topEdit.aspx?strNumber=" + open);
+		var lines = entry.Get("directcomein_main_downEdit.aspx?strNumber=" + open).Form();
+		Assert.Equal("DEX-2", lines["Name1Row1"]);
+		lines["Name1Row6"] = "9";
+		top = top.Form().Toolbar("ToolbarEdit", "btnEditSave");
+		var r = head.Form().Submit();
+		Assert.Empty(r.Alerts);
+		Assert.True(r.HasScript("frame_main_down"), string.Join("\n", r.Scripts));
+		Assert.Empty(lines.Submit().Alerts);
+		Assert.Equal(9.0, fx.Scalar<double>("SELECT 数量 FROM 仓储库存_业务子表 WHERE 业务编号 = '6101' AND 单据编号 = @n AND 物料编号 = 'DEX-2'", ("@n", open)));
+		Assert.Equal(9.0, fx.Scalar<double>("SELECT 到货数量 FROM 仓储库存_采购记录 WHERE 单据编号 = @n AND 单据行号 = 2", ("@n", open)));
+
+		top = entry.Get("directcomein_top.aspx?SelectionNumber=" + open);
+		r = top.Form().Toolbar("Toolbar1", "btnDel");
+		Assert.True(r.HasScript("directcomein_top.aspx?Event=Delete"), string.Join("\n", r.Scripts));
+		Assert.Equal(200, r.Browser.Post(new Uri(r.Url, "directcomein_top.aspx?Event=Delete"), r.Form().Fields).Status);
+		Assert.Equal(0, fx.Scalar<int>("SELECT COUNT(*) FROM 仓储库存_业务主表 WHERE 业务编号 = '6101' AND 单据编号 = @n", ("@n", open)));
+		Assert.Equal(1, fx.Scalar<int>("SELECT COUNT(*) FROM 仓储库存_业务主表 WHERE 业务编号 = '6101' AND 单据编号 = @n", ("@n", closed)));
+	}
+
+	[Fact]
+	public void CausePicker_HandsThePickedReasonCodeToAReceiptLine()
+	{
+		fx.Execute("DELETE FROM 基础信息_原因码表 WHERE 原因码 = 'CRX1'");
+		fx.Execute("INSERT INTO 基础信息_原因码表 (原因码, 说明) VALUES ('CRX1', '来料短少')");
+		var d = Add("directcomein.aspx", "directcomein_main_top", "directcomein_main_down");
+		d.Lines["HiddenCommon"] = "Name0Row7";
+		var r = d.Lines.Submit();
+		Assert.True(r.HasScript("cause_choose.aspx"), string.Join("\n", r.Scripts));
+
+		var picker = r.Get("cause_choose.aspx");
+		var j = new Job { Entry = picker, Top = picker.Frame("frame_top"), Main = picker.Frame("frame_main") };
+		Jobs.SelectRow(j, "原因码", "CRX1");
+		Assert.True(Jobs.Returned(j.Top.Form().Toolbar("Toolbar1", "btn_Confirm")));
+		Assert.Equal("CRX1", r.Form().Submit().Form()["Name0Row7"]);
+	}
+}
