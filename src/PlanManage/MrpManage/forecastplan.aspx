@@ -1,0 +1,21 @@
+<%@ Page language="c#" Codebehind="forecastplan.cs" AutoEventWireup="false" Inherits="brametra.PlanManage.MrpManage.forecastplan" %>
+<!DOCTYPE HTML PUBLIC "-//W3C//DTD HTML 4.0 Frameset//EN" >
+<HTML>
+	<HEAD>
+		<title>MRP预测维护</title>
+		<meta name="GENERATOR" content="Microsoft Visual Studio .NET 7.1">
+		<meta name="CODE_LANGUAGE" content="C#">
+		<meta name="vs_defaultClientScript" content="JavaScript">
+		<meta name="vs_targetSchema" content="http://schemas.microsoft.com/intellisense/ie5">
+	</HEAD>
+	<frameset id="frame_outside" rows="30,*" frameSpacing="0" frameBorder="0" border="0">
+		<frame id="frame_top" name="frame_top" src="forecastplan_top.aspx" frameBorder="0" noResize scrolling="no">
+		<frameset cols="300,*" frameSpacing="0" frameBorder="0" border="0">
+			<frameset rows="120,*" frameSpacing="0" frameBorder="0" border="0">
+				<frame id="frame_left_up" name="frame_left_up" src="forecastplan_leftup.aspx" frameBorder="0" scrolling="auto">
+				<frame id="frame_left_down" name="frame_left_down" src="forecastplan_left_below.aspx" frameBorder="0" scrolling="auto">
+			</frameset>
+			<frame id="frame_right" name="frame_right" src="forecastplan_right.aspx" frameBorder="0" scrolling="auto">
+		</frameset>
+	</frameset>
+</HTML>

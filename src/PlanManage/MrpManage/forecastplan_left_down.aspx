@@ -1,0 +1,16 @@
+<%@ Page language="c#" Codebehind="forecastplan_left_down.aspx.cs" AutoEventWireup="false" Inherits="brametra.PlanManage.MrpManage.forecastplan_left_down" %>
+<!DOCTYPE HTML PUBLIC "-//W3C//DTD HTML 4.0 Transitional//EN" >
+<HTML>
+	<HEAD>
+		<title>forecastplan_left_down</title>
+		<meta name="GENERATOR" content="Microsoft Visual Studio .NET 7.1">
+		<meta name="CODE_LANGUAGE" content="C#">
+		<meta name="vs_defaultClientScript" content="JavaScript">
+		<meta name="vs_targetSchema" content="http://schemas.microsoft.com/intellisense/ie5">
+	</HEAD>
+	<body leftMargin="0" topMargin="0" MS_POSITIONING="FlowLayout">
+		<form id="forecastplan_left_down" method="post" runat="server">
+			<asp:DataList id="DataList1" runat="server" AutoPostBack="True"></asp:DataList>
+		</form>
+	</body>
+</HTML>

@@ -1,0 +1,23 @@
+<%@ Page language="c#" Codebehind="forecastplan_leftup.aspx.cs" AutoEventWireup="false" Inherits="brametra.PlanManage.MrpManage.forecastplan_leftup" %>
+<!DOCTYPE HTML PUBLIC "-//W3C//DTD HTML 4.0 Transitional//EN" >
+<HTML>
+	<HEAD>
+		<title>forecastplan_leftup</title>
+		<meta name="GENERATOR" content="Microsoft Visual Studio .NET 7.1">
+		<meta name="CODE_LANGUAGE" content="C#">
+		<meta name="vs_defaultClientScript" content="JavaScript">
+		<meta name="vs_targetSchema" content="http://schemas.microsoft.com/intellisense/ie5">
+	</HEAD>
+	<body leftMargin="0" topMargin="0" MS_POSITIONING="FlowLayout">
+		<form id="forecastplan_leftup" method="post" runat="server">
+			<asp:Label id="Label2" runat="server"></asp:Label>
+			<asp:Label id="Label3" runat="server"></asp:Label>
+			<asp:Label id="Label4" runat="server"></asp:Label>
+			<asp:TextBox id="txtID" runat="server" AutoPostBack="True"></asp:TextBox>
+			<asp:TextBox id="txtConfect" runat="server"></asp:TextBox>
+			<asp:TextBox id="txtName" runat="server"></asp:TextBox>
+			<asp:TextBox id="txtType" runat="server"></asp:TextBox>
+			<asp:Label id="Label1" runat="server"></asp:Label>
+		</form>
+	</body>
+</HTML>

@@ -1,0 +1,16 @@
+<%@ Page language="c#" Codebehind="mrpcount_mid.aspx.cs" AutoEventWireup="false" Inherits="brametra.PlanManage.MrpManage.mrpcount_mid" %>
+<!DOCTYPE HTML PUBLIC "-//W3C//DTD HTML 4.0 Transitional//EN" >
+<HTML>
+	<HEAD>
+		<title>mrpcount_mid</title>
+		<meta name="GENERATOR" content="Microsoft Visual Studio .NET 7.1">
+		<meta name="CODE_LANGUAGE" content="C#">
+		<meta name="vs_defaultClientScript" content="JavaScript">
+		<meta name="vs_targetSchema" content="http://schemas.microsoft.com/intellisense/ie5">
+	</HEAD>
+	<body leftMargin="0" topMargin="0" MS_POSITIONING="FlowLayout">
+		<form id="mrpcount_mid" method="post" runat="server">
+			<asp:Label id="Label1" runat="server"></asp:Label>
+		</form>
+	</body>
+</HTML>

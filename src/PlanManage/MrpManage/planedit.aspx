@@ -1,0 +1,15 @@
+<%@ Page language="c#" Codebehind="planedit.aspx.cs" AutoEventWireup="false" Inherits="brametra.PlanManage.MrpManage.planedit" %>
+<!DOCTYPE HTML PUBLIC "-//W3C//DTD HTML 4.0 Frameset//EN" >
+<HTML>
+	<HEAD>
+		<title>计划修改</title>
+		<meta name="GENERATOR" content="Microsoft Visual Studio .NET 7.1">
+		<meta name="CODE_LANGUAGE" content="C#">
+		<meta name="vs_defaultClientScript" content="JavaScript">
+		<meta name="vs_targetSchema" content="http://schemas.microsoft.com/intellisense/ie5">
+	</HEAD>
+	<frameset id="frame_outside" rows="90,*" frameSpacing="0" frameBorder="0" border="0">
+		<frame id="frame_top" name="frame_top" src="planedit_top.aspx" frameBorder="0" noResize scrolling="no">
+		<frame id="frame_down" name="frame_down" src="planedit_down.aspx" frameBorder="0" scrolling="auto">
+	</frameset>
+</HTML>
