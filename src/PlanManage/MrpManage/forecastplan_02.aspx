@@ -7,6 +7,10 @@
 		<meta name="CODE_LANGUAGE" content="C#">
 		<meta name="vs_defaultClientScript" content="JavaScript">
 		<meta name="vs_targetSchema" content="http://schemas.microsoft.com/intellisense/ie5">
+		<script language="javascript">
+			function IDDblClick() { document.all.txtHidden.value='IDDblClick';document.forms[0].submit(); }
+			function IDClick() { if (event.keyCode == 13) { event.returnValue = false; return false; } }
+		</script>
 	</HEAD>
 	<body leftMargin="0" topMargin="0" MS_POSITIONING="FlowLayout">
 		<form id="forecastplan_02" method="post" runat="server">
@@ -19,7 +23,7 @@
 			<asp:TextBox id="txtType" runat="server"></asp:TextBox>
 			<asp:Label id="Label5" runat="server"></asp:Label>
 			<asp:TextBox id="txtPre" runat="server"></asp:TextBox>
-			<input type="hidden" id="txtHidden" name="txtHidden" runat="server">
+			<input type="hidden" id="txtHidden" name="txtHidden" value="" runat="server">
 			<asp:Label id="Label1" runat="server"></asp:Label>
 		</form>
 	</body>

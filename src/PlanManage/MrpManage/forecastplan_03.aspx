@@ -10,7 +10,7 @@
 	</HEAD>
 	<body leftMargin="0" topMargin="0" MS_POSITIONING="FlowLayout">
 		<form id="forecastplan_03" method="post" runat="server">
-			<input type="hidden" id="txtHidden" name="txtHidden" runat="server">
+			<input type="hidden" id="txtHidden" name="txtHidden" value="" runat="server">
 			<asp:DataList id="DataList1" runat="server"></asp:DataList>
 		</form>
 	</body>

@@ -11,7 +11,7 @@
 	<body leftMargin="0" topMargin="0" MS_POSITIONING="FlowLayout">
 		<form id="forecastplan_left_below" method="post" runat="server">
 			<asp:DataList id="DataList1" runat="server"></asp:DataList>
-			<input type="hidden" id="hiddenValue" name="hiddenValue" runat="server">
+			<input type="hidden" id="hiddenValue" name="hiddenValue" value="" runat="server">
 		</form>
 	</body>
 </HTML>

@@ -7,6 +7,10 @@
 		<meta name="CODE_LANGUAGE" content="C#">
 		<meta name="vs_defaultClientScript" content="JavaScript">
 		<meta name="vs_targetSchema" content="http://schemas.microsoft.com/intellisense/ie5">
+		<script language="javascript">
+			function txtDblClick() { document.all.doubelick.value='true';document.forms[0].submit(); }
+			function txtEnter() { if (event.keyCode == 13) { event.returnValue = false; return false; } }
+		</script>
 	</HEAD>
 	<body leftMargin="0" topMargin="0" MS_POSITIONING="FlowLayout">
 		<form id="forecastplan_leftup" method="post" runat="server">

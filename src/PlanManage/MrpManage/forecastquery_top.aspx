@@ -9,6 +9,13 @@
 		<meta name="CODE_LANGUAGE" content="C#">
 		<meta name="vs_defaultClientScript" content="JavaScript">
 		<meta name="vs_targetSchema" content="http://schemas.microsoft.com/intellisense/ie5">
+		<script language="javascript">
+			function txtdblclick() { document.all.doubeclick.value='true';document.forms[0].submit(); }
+			function txtdblclick1() { document.all.datevalue.value='true';document.forms[0].submit(); }
+			function txtdblclick2() { document.all.datevalue.value='false';document.forms[0].submit(); }
+			function txtdblclick3() { document.all.datevalue.value='true';document.forms[0].submit(); }
+			function txtdblclick4() { document.all.datevalue.value='false';document.forms[0].submit(); }
+		</script>
 	</HEAD>
 	<body leftMargin="0" topMargin="0" MS_POSITIONING="FlowLayout">
 		<form id="forecastquery_top" method="post" runat="server">
@@ -43,8 +50,9 @@
 			<asp:TextBox id="txtStartPrice" runat="server"></asp:TextBox>
 			<asp:TextBox id="txtStartForecast" runat="server"></asp:TextBox>
 			<asp:TextBox id="txtStartID" runat="server"></asp:TextBox>
-			<input type="hidden" id="HiddenDate" name="HiddenDate" runat="server">
+			<input type="hidden" id="HiddenDate" name="HiddenDate" value="" runat="server">
 			<uc1:DataGridPro id="DataGridPro1" runat="server"></uc1:DataGridPro>
+			<input type="hidden" id="doubeclick" name="doubeclick"> <input type="hidden" id="datevalue" name="datevalue">
 		</form>
 	</body>
 </HTML>

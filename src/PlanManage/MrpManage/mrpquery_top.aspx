@@ -8,6 +8,11 @@
 		<meta name="CODE_LANGUAGE" content="C#">
 		<meta name="vs_defaultClientScript" content="JavaScript">
 		<meta name="vs_targetSchema" content="http://schemas.microsoft.com/intellisense/ie5">
+		<script language="javascript">
+			function txtdblclick() { document.all.doubeclick.value='true';document.forms[0].submit(); }
+			function txtdblclick1() { document.all.datevalue.value='true';document.forms[0].submit(); }
+			function txtdblclick2() { document.all.datevalue.value='false';document.forms[0].submit(); }
+		</script>
 	</HEAD>
 	<body leftMargin="0" topMargin="0" MS_POSITIONING="FlowLayout">
 		<form id="mrpquery_top" method="post" runat="server">
@@ -23,12 +28,13 @@
 			<asp:TextBox id="txtEndID" runat="server"></asp:TextBox>
 			<asp:TextBox id="txtEndAmount" runat="server"></asp:TextBox>
 			<asp:TextBox id="txtEndDate" runat="server"></asp:TextBox>
-			<input type="hidden" id="txtHidden" name="txtHidden" runat="server">
+			<input type="hidden" id="txtHidden" name="txtHidden" value="" runat="server">
 			<iewc:Toolbar id="Toolbar1" runat="server" Width="100%">
 				<iewc:ToolbarButton id="btnExit" Text="退出" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
 				<iewc:ToolbarButton id="btnDisp" Text="Disp" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
 				<iewc:ToolbarButton id="btnHelp" Text="帮助" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
 			</iewc:Toolbar>
+			<input type="hidden" id="doubeclick" name="doubeclick"> <input type="hidden" id="datevalue" name="datevalue">
 		</form>
 	</body>
 </HTML>

@@ -9,10 +9,14 @@
 		<meta name="CODE_LANGUAGE" content="C#">
 		<meta name="vs_defaultClientScript" content="JavaScript">
 		<meta name="vs_targetSchema" content="http://schemas.microsoft.com/intellisense/ie5">
+		<script language="javascript">
+			function txtDblClick1() { document.all.Hidden1.value='startClick';document.forms[0].submit(); }
+			function txtDblClick2() { document.all.Hidden1.value='endClick';document.forms[0].submit(); }
+		</script>
 	</HEAD>
 	<body leftMargin="0" topMargin="0" MS_POSITIONING="FlowLayout">
 		<form id="print01" method="post" runat="server">
-			<asp:RadioButtonList id="RadioButtonList1" runat="server" AutoPostBack="True"></asp:RadioButtonList>
+			<asp:RadioButtonList id="RadioButtonList1" runat="server" AutoPostBack="True" RepeatDirection="Horizontal"><asp:ListItem Value="1" Selected="True">预测单号</asp:ListItem><asp:ListItem Value="2">物料编号</asp:ListItem></asp:RadioButtonList>
 			<asp:Label id="Label1" runat="server"></asp:Label>
 			<asp:Label id="Label2" runat="server"></asp:Label>
 			<asp:Label id="Label3" runat="server"></asp:Label>
@@ -25,7 +29,7 @@
 				<iewc:ToolbarButton id="btnHelp" Text="帮助" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
 				<iewc:ToolbarButton id="btnPrint" Text="打印" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
 			</iewc:Toolbar>
-			<input type="hidden" id="Hidden1" name="Hidden1" runat="server">
+			<input type="hidden" id="Hidden1" name="Hidden1" value="" runat="server">
 			<uc1:DataGridPro id="DataGridPro1" runat="server"></uc1:DataGridPro>
 		</form>
 	</body>

@@ -8,13 +8,17 @@
 		<meta name="CODE_LANGUAGE" content="C#">
 		<meta name="vs_defaultClientScript" content="JavaScript">
 		<meta name="vs_targetSchema" content="http://schemas.microsoft.com/intellisense/ie5">
+		<script language="javascript">
+			function txtDblClick1() { document.all.Hidden1.value='startClick';document.forms[0].submit(); }
+			function txtDblClick2() { document.all.Hidden1.value='endClick';document.forms[0].submit(); }
+		</script>
 	</HEAD>
 	<body leftMargin="0" topMargin="0" MS_POSITIONING="FlowLayout">
 		<form id="printold01" method="post" runat="server">
 			<asp:Label id="Label1" runat="server"></asp:Label>
 			<asp:Label id="Label2" runat="server"></asp:Label>
 			<asp:TextBox id="txtEnd" runat="server"></asp:TextBox>
-			<input type="hidden" id="Hidden1" name="Hidden1" runat="server">
+			<input type="hidden" id="Hidden1" name="Hidden1" value="" runat="server">
 			<asp:TextBox id="txtStart" runat="server"></asp:TextBox>
 			<iewc:Toolbar id="Toolbar1" runat="server" Width="100%">
 				<iewc:ToolbarButton id="btnExit" Text="退出" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>

@@ -8,6 +8,9 @@
 		<meta name="CODE_LANGUAGE" content="C#">
 		<meta name="vs_defaultClientScript" content="JavaScript">
 		<meta name="vs_targetSchema" content="http://schemas.microsoft.com/intellisense/ie5">
+		<script language="javascript">
+			function txtclick() { document.all.Hidden1.value='clicked';document.forms[0].submit(); }
+		</script>
 	</HEAD>
 	<body leftMargin="0" topMargin="0" MS_POSITIONING="FlowLayout">
 		<form id="queryfuture02" method="post" runat="server">
@@ -27,7 +30,7 @@
 			<asp:TextBox id="txtUnit" runat="server"></asp:TextBox>
 			<asp:TextBox id="txtType" runat="server"></asp:TextBox>
 			<asp:TextBox id="txtID" runat="server"></asp:TextBox>
-			<input type="hidden" id="Hidden1" name="Hidden1" runat="server">
+			<input type="hidden" id="Hidden1" name="Hidden1" value="" runat="server">
 			<asp:Label id="Label8" runat="server"></asp:Label>
 		</form>
 	</body>

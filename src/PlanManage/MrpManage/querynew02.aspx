@@ -8,13 +8,18 @@
 		<meta name="CODE_LANGUAGE" content="C#">
 		<meta name="vs_defaultClientScript" content="JavaScript">
 		<meta name="vs_targetSchema" content="http://schemas.microsoft.com/intellisense/ie5">
+		<script language="javascript">
+			function dblclick1() { document.all.Hidden1.value='startclicked';document.forms[0].submit(); }
+			function dblclick2() { document.all.Hidden1.value='endclicked';document.forms[0].submit(); }
+			function dblclick3() { document.all.Hidden1.value='dateclicked';document.forms[0].submit(); }
+		</script>
 	</HEAD>
 	<body leftMargin="0" topMargin="0" MS_POSITIONING="FlowLayout">
 		<form id="querynew02" method="post" runat="server">
 			<asp:CheckBox id="CheckBox1" runat="server" AutoPostBack="True"></asp:CheckBox>
 			<asp:TextBox id="txtDate" runat="server"></asp:TextBox>
 			<asp:CheckBoxList id="CheckBoxList1" runat="server"></asp:CheckBoxList>
-			<input type="hidden" id="Hidden1" name="Hidden1" runat="server">
+			<input type="hidden" id="Hidden1" name="Hidden1" value="" runat="server">
 			<asp:Label id="Label1" runat="server"></asp:Label>
 			<asp:TextBox id="txtStart" runat="server"></asp:TextBox>
 			<asp:TextBox id="txtEnd" runat="server"></asp:TextBox>

@@ -8,10 +8,14 @@
 		<meta name="CODE_LANGUAGE" content="C#">
 		<meta name="vs_defaultClientScript" content="JavaScript">
 		<meta name="vs_targetSchema" content="http://schemas.microsoft.com/intellisense/ie5">
+		<script language="javascript">
+			function txtDblClick1() { document.all.Hidden1.value='startClick';document.forms[0].submit(); }
+			function txtDblClick2() { document.all.Hidden1.value='endClick';document.forms[0].submit(); }
+		</script>
 	</HEAD>
 	<body leftMargin="0" topMargin="0" MS_POSITIONING="FlowLayout">
 		<form id="queryplan0401" method="post" runat="server">
-			<asp:RadioButtonList id="RadioButtonList1" runat="server" AutoPostBack="True"></asp:RadioButtonList>
+			<asp:RadioButtonList id="RadioButtonList1" runat="server" AutoPostBack="True" RepeatDirection="Horizontal"><asp:ListItem Value="1" Selected="True">销售订单</asp:ListItem><asp:ListItem Value="2">物料编号</asp:ListItem></asp:RadioButtonList>
 			<asp:Label id="Label1" runat="server"></asp:Label>
 			<asp:Label id="Label2" runat="server"></asp:Label>
 			<asp:Label id="Label3" runat="server"></asp:Label>
@@ -25,7 +29,7 @@
 			<asp:TextBox id="txtEnd" runat="server"></asp:TextBox>
 			<asp:Label id="Label4" runat="server"></asp:Label>
 			<asp:DropDownList id="DropDownList1" runat="server"></asp:DropDownList>
-			<input type="hidden" id="Hidden1" name="Hidden1" runat="server">
+			<input type="hidden" id="Hidden1" name="Hidden1" value="" runat="server">
 		</form>
 	</body>
 </HTML>
