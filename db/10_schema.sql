@@ -3744,7 +3744,7 @@ CREATE TABLE [计划管理_结构计算] (
 	[变动提前期] int NULL,
 	[固定提前期] int NULL,
 	[安全库存] decimal(18,4) NULL,
-	[是否合并] bit NULL DEFAULT 0,
+	[是否合并] nvarchar(1) NULL DEFAULT 'N',
 	[最大订货量] decimal(18,4) NULL,
 	[最小订货量] decimal(18,4) NULL,
 	[物料编号] nvarchar(20) NULL,

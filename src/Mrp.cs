@@ -125,7 +125,7 @@ namespace brametra
 			{
 				CalFirst();
 			}
-			else if(m_sysrow["供需政策"].Equals("LP") && m_sysrow["令单合并"].Equals("Y"))
+			else if(m_sysrow["供需政策"].Equals("LP") && m_sysrow["是否合并"].Equals("Y"))
 			{
 				CalSecond();
 			}
