@@ -32,14 +32,14 @@
 			<asp:Label id="Label11" runat="server"></asp:Label>
 			<asp:Label id="Label12" runat="server"></asp:Label>
 			<iewc:Toolbar id="Toolbar1" runat="server" Width="100%">
-				<iewc:ToolbarButton id="btnExit" Text="退出" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
+				<iewc:ToolbarButton id="btnDisp" Text="显示" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
 				<iewc:ToolbarButton id="btnHelp" Text="帮助" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
-				<iewc:ToolbarButton id="btnDisp" Text="Disp" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
+				<iewc:ToolbarButton id="btnExit" Text="退出" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
 			</iewc:Toolbar>
 			<asp:Label id="Label13" runat="server"></asp:Label>
 			<asp:Label id="Label14" runat="server"></asp:Label>
 			<asp:Label id="Label15" runat="server"></asp:Label>
-			<asp:RadioButtonList id="rdlState" runat="server"></asp:RadioButtonList>
+			<asp:RadioButtonList id="rdlState" runat="server" RepeatDirection="Horizontal"><asp:ListItem Value="1">未审核</asp:ListItem><asp:ListItem Value="2">已审核</asp:ListItem><asp:ListItem Value="3">已下达</asp:ListItem></asp:RadioButtonList>
 			<asp:TextBox id="txtEndDate" runat="server"></asp:TextBox>
 			<asp:TextBox id="txtStartDate" runat="server"></asp:TextBox>
 			<asp:TextBox id="txtMaker" runat="server"></asp:TextBox>

@@ -18,11 +18,11 @@
 			<asp:TextBox id="txtDate" runat="server"></asp:TextBox>
 			<input type="hidden" id="Hidden1" name="Hidden1" value="" runat="server">
 			<iewc:Toolbar id="Toolbar1" runat="server" Width="100%">
-				<iewc:ToolbarButton id="btnExit" Text="退出" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
-				<iewc:ToolbarButton id="btnHelp" Text="帮助" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
 				<iewc:ToolbarButton id="btnPrint" Text="打印" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
+				<iewc:ToolbarButton id="btnHelp" Text="帮助" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
+				<iewc:ToolbarButton id="btnExit" Text="退出" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
 			</iewc:Toolbar>
-			<asp:CheckBoxList id="CheckBoxList1" runat="server"></asp:CheckBoxList>
+			<asp:CheckBoxList id="CheckBoxList1" runat="server" RepeatDirection="Horizontal"><asp:ListItem Value="M" Selected="True">自制件</asp:ListItem><asp:ListItem Value="P" Selected="True">采购件</asp:ListItem><asp:ListItem Value="W" Selected="True">委外件</asp:ListItem></asp:CheckBoxList>
 		</form>
 	</body>
 </HTML>

@@ -16,12 +16,12 @@
 		<form id="printnew02" method="post" runat="server">
 			<asp:TextBox id="txtDate" runat="server"></asp:TextBox>
 			<asp:CheckBox id="CheckBox1" runat="server" AutoPostBack="True"></asp:CheckBox>
-			<asp:CheckBoxList id="CheckBoxList1" runat="server"></asp:CheckBoxList>
+			<asp:CheckBoxList id="CheckBoxList1" runat="server" RepeatDirection="Horizontal"><asp:ListItem Value="M" Selected="True">自制件</asp:ListItem><asp:ListItem Value="P" Selected="True">采购件</asp:ListItem><asp:ListItem Value="W" Selected="True">委外件</asp:ListItem></asp:CheckBoxList>
 			<input type="hidden" id="Hidden1" name="Hidden1" value="" runat="server">
 			<iewc:Toolbar id="Toolbar1" runat="server" Width="100%">
-				<iewc:ToolbarButton id="btnExit" Text="退出" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
-				<iewc:ToolbarButton id="btnHelp" Text="帮助" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
 				<iewc:ToolbarButton id="btnPrint" Text="打印" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
+				<iewc:ToolbarButton id="btnHelp" Text="帮助" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
+				<iewc:ToolbarButton id="btnExit" Text="退出" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
 			</iewc:Toolbar>
 		</form>
 	</body>

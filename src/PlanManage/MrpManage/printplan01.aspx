@@ -26,9 +26,9 @@
 			<asp:DropDownList id="DropDownList1" runat="server"><asp:ListItem Value="A" Selected="True">全部</asp:ListItem><asp:ListItem Value="M">自制件</asp:ListItem><asp:ListItem Value="P">采购件</asp:ListItem><asp:ListItem Value="W">委外件</asp:ListItem></asp:DropDownList>
 			<asp:TextBox id="txtEnd" runat="server"></asp:TextBox>
 			<iewc:Toolbar id="Toolbar1" runat="server" Width="100%">
-				<iewc:ToolbarButton id="btnExit" Text="退出" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
-				<iewc:ToolbarButton id="btnHelp" Text="帮助" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
 				<iewc:ToolbarButton id="btnPrint" Text="打印" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
+				<iewc:ToolbarButton id="btnHelp" Text="帮助" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
+				<iewc:ToolbarButton id="btnExit" Text="退出" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
 			</iewc:Toolbar>
 			<input type="hidden" id="Hidden1" name="Hidden1" value="" runat="server">
 		</form>

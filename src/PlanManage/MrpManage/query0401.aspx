@@ -23,7 +23,7 @@
 			<asp:Label id="lblEnd" runat="server"></asp:Label>
 			<asp:TextBox id="txtStart" runat="server"></asp:TextBox>
 			<iewc:Toolbar id="Toolbar1" runat="server" Width="100%">
-				<iewc:ToolbarButton id="btnConfirm" Text="Confirm" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
+				<iewc:ToolbarButton id="btnConfirm" Text="确定" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
 				<iewc:ToolbarButton id="btnCancel" Text="取消" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
 			</iewc:Toolbar>
 			<input type="hidden" id="Hidden1" name="Hidden1" value="" runat="server">

@@ -18,7 +18,7 @@
 			<asp:Label id="Label2" runat="server"></asp:Label>
 			<asp:TextBox id="TextBox1" runat="server"></asp:TextBox>
 			<input type="hidden" id="Hidden1" name="Hidden1" value="" runat="server">
-			<asp:CheckBoxList id="CheckBoxList1" runat="server"></asp:CheckBoxList>
+			<asp:CheckBoxList id="CheckBoxList1" runat="server" RepeatDirection="Horizontal"><asp:ListItem Value="6" Selected="True">产销计划</asp:ListItem><asp:ListItem Value="7" Selected="True">销售订单</asp:ListItem><asp:ListItem Value="0" Selected="True">生产订单</asp:ListItem><asp:ListItem Value="2" Selected="True">委外令单</asp:ListItem><asp:ListItem Value="1" Selected="True">采购订单</asp:ListItem><asp:ListItem Value="3" Selected="True">锁定令单</asp:ListItem></asp:CheckBoxList>
 			<uc1:DataGridPro id="DataGridPro1" runat="server"></uc1:DataGridPro>
 		</form>
 	</body>

@@ -23,12 +23,12 @@
 			<asp:Label id="lblEnd" runat="server"></asp:Label>
 			<asp:TextBox id="txtStart" runat="server"></asp:TextBox>
 			<iewc:Toolbar id="Toolbar1" runat="server" Width="100%">
-				<iewc:ToolbarButton id="btnConfirm" Text="Confirm" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
+				<iewc:ToolbarButton id="btnConfirm" Text="确定" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
 				<iewc:ToolbarButton id="btnCancel" Text="取消" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
 			</iewc:Toolbar>
 			<asp:TextBox id="txtEnd" runat="server"></asp:TextBox>
 			<asp:Label id="Label4" runat="server"></asp:Label>
-			<asp:DropDownList id="DropDownList1" runat="server"></asp:DropDownList>
+			<asp:DropDownList id="DropDownList1" runat="server"><asp:ListItem Value="A" Selected="True">全部</asp:ListItem><asp:ListItem Value="M">自制件</asp:ListItem><asp:ListItem Value="P">采购件</asp:ListItem><asp:ListItem Value="W">委外件</asp:ListItem></asp:DropDownList>
 			<input type="hidden" id="Hidden1" name="Hidden1" value="" runat="server">
 		</form>
 	</body>
