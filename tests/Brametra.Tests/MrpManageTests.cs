@@ -72,4 +72,56 @@ public class MrpManageTests
 		Assert.Equal(6m, fx.Scalar<decimal>("SELECT SUM(建议计划量) FROM 计划管理_供需主表 WHERE 物料编号 = @n AND 类型 = '0'", ("@n", parent)));
 		Assert.Equal(18m, fx.Scalar<decimal>("SELECT SUM(建议计划量) FROM 计划管理_供需主表 WHERE 物料编号 = @n AND 类型 = '4'", ("@n", child)));
 	}
+
+	/// <summary>The report, and the selection formula the page computed, as the preview shows them.</summary>
+	static string Preview(Page r, string report)
+	{
+		Assert.EndsWith("/CommonPage/Print/Default.htm", r.Url.AbsolutePath);
+		var shown = r.Frame("main").Text;
+		Assert.Contains("/brametra/PlanManage/MrpManage/" + report, shown);
+		return shown;
+	}
+
+	[Fact]
+	public void Prints_hand_their_report_and_the_chosen_range_to_the_preview()
+	{
+		var b = fx.Login();
+		Preview(Jobs.OpenEntry(b, Group, Dir + "exception.aspx").Frame("frame_main").Form().Toolbar("Toolbar1", "btnPrint"), "CrystalReport2.rpt");
+
+		var f = Jobs.OpenEntry(b, Group, Dir + "print.aspx").Frame("frame_main").Form();
+		f["txtStart"] = "F1";
+		f["txtEnd"] = "F9";
+		Assert.Contains("{计划管理_供需展开.预测单号}>='F1' AND {计划管理_供需展开.预测单号}<='F9'", Preview(f.Toolbar("Toolbar1", "btnPrint"), "CrystalReport1.rpt"));
+
+		f = Jobs.OpenEntry(b, Group, Dir + "printold.aspx").Frame("frame_main").Form();
+		f["txtStart"] = "A'1";
+		f["txtEnd"] = "Z9";
+		Assert.Contains("{计划管理_供需展开.供需日期} < CurrentDate AND {计划管理_供需展开.物料编号}>='A''1' AND {计划管理_供需展开.物料编号}<='Z9'", Preview(f.Toolbar("Toolbar1", "btnPrint"), "CrystalReport4.rpt"));
+
+		var plan = Jobs.OpenEntry(b, Group, Dir + "printplan.aspx").Frame("frame_main").Form();
+		plan["RadioButtonList1"] = "2";
+		f = plan.Submit().Form();
+		f["txtStart"] = "A-1";
+		f["txtEnd"] = "Z-9";
+		f.Select("DropDownList1", "采购件");
+		Assert.Contains("{计划管理_供需主表.物料编号}>='A-1' AND {计划管理_供需主表.物料编号}<='Z-9' AND {计划管理_供需主表.类型} ='4'", Preview(f.Toolbar("Toolbar1", "btnPrint"), "CrystalReport3.rpt"));
+	}
+
+	[Fact]
+	public void Print_new_plan_narrows_to_the_ticked_kinds_and_refuses_a_bad_date()
+	{
+		var page = Jobs.OpenEntry(fx.Login(), Group, Dir + "printnew.aspx").Frame("frame_main");
+		var f = page.Form();
+		f.Check("CheckBoxList1$0", false);
+		f.Check("CheckBox1");
+		f["txtDate"] = "2026-13-45";
+		var refused = f.Toolbar("Toolbar1", "btnPrint");
+		Assert.Contains("日期格式无效", refused.Alerts);
+		f = refused.Form();
+		f["txtDate"] = "2031-05-01";
+		var shown = Preview(f.Toolbar("Toolbar1", "btnPrint"), "CrystalReport5.rpt");
+		Assert.DoesNotContain("购制}='M'", shown);
+		Assert.Contains("{物料档案_基本档案.购制}='P'", shown);
+		Assert.True(shown.Contains("{计划管理_供需展开.MPS件}='N'") && shown.Contains("{计划管理_供需展开.供需日期}< CDate('2031-05-01')"), shown);
+	}
 }
