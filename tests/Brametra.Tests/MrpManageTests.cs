@@ -26,6 +26,15 @@ public class MrpManageTests
 		fx.Execute("INSERT INTO 物料档案_数量档案 (物料编号, 物料单位, 安全库存, 现有数量) VALUES (@n, N'件', 0, @q)", ("@n", no), ("@q", onHand));
 	}
 
+	/// <summary>MRP展开计算 from the menu: the run from today to the scheduling row's cut-off date.</summary>
+	void RunMrp(Browser b)
+	{
+		var page = Jobs.OpenEntry(b, Group, Dir + "count.aspx").Frame("frame_main");
+		Assert.Equal(DateTime.Today.ToString("yyyy/M/d") + " 0:00:00", page.Form()["txtStart"]);
+		var done = page.Form().Toolbar("Toolbar1", "btnCalculate");
+		Assert.True(done.Alerts.Contains("展开完毕!\n"), string.Join(" | ", done.Alerts) + done.Text);
+	}
+
 	[Theory]
 	[InlineData("count.aspx", "frame_main")]
 	[InlineData("exception.aspx", "frame_main")]
@@ -65,10 +74,7 @@ public class MrpManageTests
 		fx.Execute("INSERT INTO 产品结构_结构文件 (父项编号, 子项编号, 构成数量, 使用数量) VALUES (@p, @c, 3, 3)", ("@p", parent), ("@c", child));
 		fx.Execute("INSERT INTO 计划管理_MRP预测 (预测编号, 行号, 物料编号, 需求数量, 需求日期) VALUES (@f, 1, @p, 10, @d)", ("@f", Code("F").Substring(0, 6)), ("@p", parent), ("@d", DateTime.Today.AddDays(20)));
 
-		var page = Jobs.OpenEntry(fx.Login(), Group, Dir + "count.aspx").Frame("frame_main");
-		Assert.Equal(DateTime.Today.ToString("yyyy/M/d") + " 0:00:00", page.Form()["txtStart"]);
-		var done = page.Form().Toolbar("Toolbar1", "btnCalculate");
-		Assert.True(done.Alerts.Contains("展开完毕!\n"), string.Join(" | ", done.Alerts));
+		RunMrp(fx.Login());
 		Assert.Equal(6m, fx.Scalar<decimal>("SELECT SUM(建议计划量) FROM 计划管理_供需主表 WHERE 物料编号 = @n AND 类型 = '0'", ("@n", parent)));
 		Assert.Equal(18m, fx.Scalar<decimal>("SELECT SUM(建议计划量) FROM 计划管理_供需主表 WHERE 物料编号 = @n AND 类型 = '4'", ("@n", child)));
 	}
@@ -123,5 +129,59 @@ public class MrpManageTests
 		Assert.DoesNotContain("购制}='M'", shown);
 		Assert.Contains("{物料档案_基本档案.购制}='P'", shown);
 		Assert.True(shown.Contains("{计划管理_供需展开.MPS件}='N'") && shown.Contains("{计划管理_供需展开.供需日期}< CDate('2031-05-01')"), shown);
+	}
+
+	[Fact]
+	public void Overdue_query_lists_the_items_late_orders_of_the_ticked_kinds()
+	{
+		string item = Code("MRO"), order = Code("MO").Substring(0, 9);
+		SeedItem(item, "M");
+		fx.Execute("INSERT INTO 生产控制_已审订单 (生产订单号, 行号, 类型, 状态, 物料编号, 生产数量, 预开工日, 预完工日, 完工数量) VALUES (@o, 1, 'M', '6', @i, 8, @s, @e, 0)",
+			("@o", order), ("@i", item), ("@s", DateTime.Today.AddDays(-9)), ("@e", DateTime.Today.AddDays(-3)));
+		var b = fx.Login();
+		RunMrp(b);
+		var entry = Jobs.OpenEntry(b, Group, Dir + "queryold.aspx");
+		Page Query(Action<Form> fill)
+		{
+			var f = entry.Frame("frame02").Form();
+			Assert.True(entry.Frame("frame01").Form().Toolbar("Toolbar1", "btnQuery").HasScript("queryold02"));
+			f["TextBox1"] = item;
+			fill(f);
+			return f.Submit();
+		}
+		var all = Query(f => { });
+		Assert.Contains(order, all.Text);
+		Assert.Contains("生产订单", all.Text);
+		Assert.DoesNotContain(order, Query(f => f.Check("CheckBoxList1$2", false)).Text);
+	}
+
+	[Fact]
+	public void Plan_query_shows_the_planned_lines_of_the_item_range_and_kind()
+	{
+		string parent = Code("MRQ"), child = Code("MRQ");
+		SeedItem(parent, "M");
+		SeedItem(child, "P");
+		fx.Execute("INSERT INTO 产品结构_结构文件 (父项编号, 子项编号, 构成数量, 使用数量) VALUES (@p, @c, 2, 2)", ("@p", parent), ("@c", child));
+		fx.Execute("INSERT INTO 计划管理_MRP预测 (预测编号, 行号, 物料编号, 需求数量, 需求日期) VALUES (@f, 1, @p, 5, @d)", ("@f", Code("Q").Substring(0, 6)), ("@p", parent), ("@d", DateTime.Today.AddDays(15)));
+		var b = fx.Login();
+		RunMrp(b);
+		var entry = Jobs.OpenEntry(b, Group, Dir + "queryplan.aspx");
+		Page Query(string kind)
+		{
+			var r = entry.Frame("frame01").Form().Toolbar("Toolbar1", "btnQuery");
+			Assert.True(r.HasScript("queryplan04.aspx"), string.Join("\n", r.Scripts));
+			var d = r.Get("queryplan04.aspx").Frame("frame_dialog").Form();
+			d["RadioButtonList1"] = "2";
+			var f = d.Submit().Form();
+			f["txtStart"] = parent;
+			f["txtEnd"] = child;
+			f.Select("DropDownList1", kind);
+			Assert.True(Jobs.Returned(f.Toolbar("Toolbar1", "btnConfirm")));
+			return entry.Frame("frame02").Form().Submit();
+		}
+		var bought = Query("采购件").Text;
+		Assert.Contains(child, bought);
+		Assert.DoesNotContain(parent, bought);
+		Assert.Contains(parent, Query("全部").Text);
 	}
 }
