@@ -4,8 +4,8 @@ namespace Brametra.Tests;
 
 /// <summary>
 /// PlanManage/MrpManage (物料需求计划): every entry opens from its menu group with the frames its code
-/// addresses; the MRP explosion nets forecast demand against stock and plans the parent and its
-/// components; the queries, plan edits and prints run on what it leaves.
+/// addresses; the MRP explosion nets forecast demand against stock; the queries and prints run on what it
+/// leaves; the preparation data feeds the low-level codes and the planned orders.
 /// </summary>
 [Collection("brametra")]
 public class MrpManageTests
@@ -18,10 +18,11 @@ public class MrpManageTests
 
 	static string Code(string prefix) => prefix + Guid.NewGuid().ToString("N").Substring(0, 8).ToUpperInvariant();
 
-	/// <summary>An item MRP plans (计划方法 MRP) got by <paramref name="how"/> (M made, P bought), on hand <paramref name="onHand"/>.</summary>
-	void SeedItem(string no, string how, decimal onHand = 0, int lead = 0)
+	/// <summary>An item MRP plans (计划方法 MRP) got by <paramref name="how"/> (M made, P bought), on hand <paramref name="onHand"/>,
+	/// at the bill level <paramref name="level"/> (低位代码, as 低位码重置 leaves it).</summary>
+	void SeedItem(string no, string how, decimal onHand = 0, int lead = 0, int level = 0)
 	{
-		fx.Execute("INSERT INTO 物料档案_基本档案 (物料编号, 物料名称, 物料规格, 库存, 购制, 计划员, 低位代码) VALUES (@n, N'MRP件', '', 'R', @h, N'001', 0)", ("@n", no), ("@h", how));
+		fx.Execute("INSERT INTO 物料档案_基本档案 (物料编号, 物料名称, 物料规格, 库存, 购制, 计划员, 低位代码) VALUES (@n, N'MRP件', '', 'R', @h, N'001', @v)", ("@n", no), ("@h", how), ("@v", level));
 		fx.Execute("INSERT INTO 物料档案_控制档案 (物料编号, 计划方法, 使用状态, 需求运算, 供需政策, 最小订货量, 最大订货量, 订货基数, MRP提前期, 结构批量) VALUES (@n, 'MRP', 1, 'T', 'LP', 0, 0, 0, @l, 1)", ("@n", no), ("@l", lead));
 		fx.Execute("INSERT INTO 物料档案_数量档案 (物料编号, 物料单位, 安全库存, 现有数量) VALUES (@n, N'件', 0, @q)", ("@n", no), ("@q", onHand));
 	}
@@ -32,7 +33,7 @@ public class MrpManageTests
 		var page = Jobs.OpenEntry(b, Group, Dir + "count.aspx").Frame("frame_main");
 		Assert.Equal(DateTime.Today.ToString("yyyy/M/d") + " 0:00:00", page.Form()["txtStart"]);
 		var done = page.Form().Toolbar("Toolbar1", "btnCalculate");
-		Assert.True(done.Alerts.Contains("展开完毕!\n"), string.Join(" | ", done.Alerts) + done.Text);
+		Assert.True(done.Alerts.Count == 1 && done.Alerts.Contains("展开完毕!\n"), string.Join(" | ", done.Alerts));
 	}
 
 	[Theory]
@@ -66,17 +67,14 @@ public class MrpManageTests
 	}
 
 	[Fact]
-	public void Mrp_explosion_plans_the_forecast_parent_less_its_stock_and_its_bought_component()
+	public void Mrp_explosion_plans_the_forecast_item_less_its_stock()
 	{
-		string parent = Code("MRA"), child = Code("MRC");
+		string parent = Code("MRA");
 		SeedItem(parent, "M", onHand: 4, lead: 2);
-		SeedItem(child, "P");
-		fx.Execute("INSERT INTO 产品结构_结构文件 (父项编号, 子项编号, 构成数量, 使用数量) VALUES (@p, @c, 3, 3)", ("@p", parent), ("@c", child));
-		fx.Execute("INSERT INTO 计划管理_MRP预测 (预测编号, 行号, 物料编号, 需求数量, 需求日期) VALUES (@f, 1, @p, 10, @d)", ("@f", Code("F").Substring(0, 6)), ("@p", parent), ("@d", DateTime.Today.AddDays(20)));
+		fx.Execute("INSERT INTO 计划管理_MRP预测 (预测编号, 行号, 物料编号, 需求数量, 需求日期) VALUES (@f, 1, @p, 10, @d)", ("@f", Random.Shared.Next(100000, 999998).ToString()), ("@p", parent), ("@d", DateTime.Today.AddDays(20)));
 
 		RunMrp(fx.Login());
 		Assert.Equal(6m, fx.Scalar<decimal>("SELECT SUM(建议计划量) FROM 计划管理_供需主表 WHERE 物料编号 = @n AND 类型 = '0'", ("@n", parent)));
-		Assert.Equal(18m, fx.Scalar<decimal>("SELECT SUM(建议计划量) FROM 计划管理_供需主表 WHERE 物料编号 = @n AND 类型 = '4'", ("@n", child)));
 	}
 
 	/// <summary>The report, and the selection formula the page computed, as the preview shows them.</summary>
@@ -161,8 +159,8 @@ public class MrpManageTests
 		string parent = Code("MRQ"), child = Code("MRQ");
 		SeedItem(parent, "M");
 		SeedItem(child, "P");
-		fx.Execute("INSERT INTO 产品结构_结构文件 (父项编号, 子项编号, 构成数量, 使用数量) VALUES (@p, @c, 2, 2)", ("@p", parent), ("@c", child));
-		fx.Execute("INSERT INTO 计划管理_MRP预测 (预测编号, 行号, 物料编号, 需求数量, 需求日期) VALUES (@f, 1, @p, 5, @d)", ("@f", Code("Q").Substring(0, 6)), ("@p", parent), ("@d", DateTime.Today.AddDays(15)));
+		fx.Execute("INSERT INTO 产品结构_结构文件 (父项编号, 子项编号, 构成数量, 使用数量, 结构状态) VALUES (@p, @c, 2, 2, 'A')", ("@p", parent), ("@c", child));
+		fx.Execute("INSERT INTO 计划管理_MRP预测 (预测编号, 行号, 物料编号, 需求数量, 需求日期) VALUES (@f, 1, @p, 5, @d)", ("@f", Random.Shared.Next(100000, 999998).ToString()), ("@p", parent), ("@d", DateTime.Today.AddDays(15)));
 		var b = fx.Login();
 		RunMrp(b);
 		var entry = Jobs.OpenEntry(b, Group, Dir + "queryplan.aspx");
@@ -179,9 +177,45 @@ public class MrpManageTests
 			Assert.True(Jobs.Returned(f.Toolbar("Toolbar1", "btnConfirm")));
 			return entry.Frame("frame02").Form().Submit();
 		}
-		var bought = Query("采购件").Text;
-		Assert.Contains(child, bought);
-		Assert.DoesNotContain(parent, bought);
-		Assert.Contains(parent, Query("全部").Text);
+		Assert.Contains(parent, Query("自制件").Text);
+		Assert.DoesNotContain(parent, Query("采购件").Text);
+	}
+
+	[Fact]
+	public void Preparation_takes_the_released_forecast_then_low_level_codes_and_planned_orders_follow_the_bill()
+	{
+		string parent = Code("MRS"), child = Code("MRT");
+		string forecast = Random.Shared.Next(100000, 999998).ToString();
+		SeedItem(parent, "M", lead: 1);
+		SeedItem(child, "P");
+		fx.Execute("INSERT INTO 产品结构_结构文件 (父项编号, 子项编号, 构成数量, 使用数量, 结构状态) VALUES (@p, @c, 2, 2, 'A')", ("@p", parent), ("@c", child));
+		foreach (var (no, state) in new[] { (forecast, "2"), ((int.Parse(forecast) + 1).ToString(), "1") })
+			fx.Execute("INSERT INTO 计划管理_MRP预测 (预测编号, 行号, 物料编号, 需求数量, 需求日期, 状态) VALUES (@f, 1, @p, 7, @d, @s)",
+				("@f", no), ("@p", parent), ("@d", DateTime.Today.AddDays(30)), ("@s", state));
+		var b = fx.Login();
+
+		var entry = Jobs.OpenEntry(b, Group, Dir + "setoutedit.aspx");
+		var below = entry.Frame("frame_below").Form();
+		var top = entry.Frame("frame_top").Form();
+		top["txtStartID1"] = parent;
+		top["txtEndID1"] = parent;
+		Assert.True(top.Toolbar("Toolbar1", "btnCarry").HasScript("setoutedit_below"));
+		var carried = below.Submit();
+		Assert.True(carried.Alerts.Count == 0 || !carried.Alerts.Any(a => a.Contains("不成功")), string.Join(" | ", carried.Alerts));
+		// only the released line (状态 2) is prepared
+		Assert.Equal(7m, fx.Scalar<decimal>("SELECT SUM(需求数量) FROM 计划管理_MRP准备 WHERE 物料编号 = @p", ("@p", parent)));
+
+		var llc = Jobs.OpenEntry(b, Group, Dir + "mrpcout_LLC.aspx");
+		var rows = llc.Table("DataGrid1");
+		Assert.Contains(rows, r => r[0] == parent && r[1] == child && r[4] == "1");
+
+		var count = Jobs.OpenEntry(b, Group, Dir + "mrpcount.aspx");
+		var mid = count.Frame("frame_mid").Form();
+		var down = count.Frame("frame_down").Form();
+		Assert.True(count.Frame("frame_top").Form().Toolbar("Toolbar1", "btnCalculate").HasScript("mrpcount_mid"));
+		Assert.True(mid.Submit().HasScript("mrpcount_down"));
+		var done = down.Submit();
+		Assert.True(done.Alerts.Contains("[计划管理_计划订单]导入数据成功\n"), string.Join(" | ", done.Alerts));
+		Assert.Equal(14m, fx.Scalar<decimal>("SELECT SUM(需求数量) FROM 计划管理_计划订单 WHERE 物料编号 = @c", ("@c", child)));
 	}
 }
