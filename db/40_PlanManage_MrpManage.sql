@@ -377,13 +377,13 @@ BEGIN
 END
 GO
 
--- MrpPlanSupply: the material requirements plan as the MRP计算 page extends it (plan number, line,
--- item, date, configuration, quantity first).
+-- MrpPlanSupply: the material requirements plan as the MRP计算 page extends it: plan number, line, item,
+-- date, start, then the gross requirement and the planned stock the page fills down the bill.
 CREATE PROCEDURE MrpPlanSupply
 AS
 BEGIN
-	SELECT CAST('' AS nvarchar(20)) AS 计划编号, CAST(0 AS int) AS 行号, 物料编号, 需求日期, CAST('' AS nvarchar(50)) AS 产品配制,
-		ISNULL(毛需求, 0) AS 需求数量, 计划库存, 净需求, 分配数量, 开始日期 AS 开工日期, 需求日期 AS 完工日期, MRP计划
+	SELECT CAST('' AS nvarchar(20)) AS 计划编号, CAST(0 AS int) AS 行号, 物料编号, 需求日期, 开始日期,
+		毛需求, 计划库存, 净需求, 分配数量, MRP计划
 	FROM 计划管理_物料需求计划
 END
 GO
