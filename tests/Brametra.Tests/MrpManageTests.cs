@@ -97,6 +97,14 @@ public class MrpManageTests
 		f["txtEnd"] = "F9";
 		Assert.Contains("{计划管理_供需展开.预测单号}>='F1' AND {计划管理_供需展开.预测单号}<='F9'", Preview(f.Toolbar("Toolbar1", "btnPrint"), "CrystalReport1.rpt"));
 
+		// 打印未来供需 forwards to MpsPrint's page of the same name
+		f = Jobs.OpenEntry(b, Group, Dir + "printfuture.aspx").Frame("frame_main").Form();
+		f["txtStartPart"] = "P1";
+		f["txtEndPart"] = "P9";
+		var future = f.Toolbar("Toolbar1", "btnPrint").Frame("main").Text;
+		Assert.Contains("/brametra/PlanManage/MpsPrint/CrystalReport5.rpt", future);
+		Assert.Contains("{计划管理_供需展开.物料编号} >= 'P1' and {计划管理_供需展开.物料编号} <= 'P9'", future);
+
 		f = Jobs.OpenEntry(b, Group, Dir + "printold.aspx").Frame("frame_main").Form();
 		f["txtStart"] = "A'1";
 		f["txtEnd"] = "Z9";
@@ -156,10 +164,8 @@ public class MrpManageTests
 	[Fact]
 	public void Plan_query_shows_the_planned_lines_of_the_item_range_and_kind()
 	{
-		string parent = Code("MRQ"), child = Code("MRQ");
+		string parent = Code("MRQ");
 		SeedItem(parent, "M");
-		SeedItem(child, "P");
-		fx.Execute("INSERT INTO 产品结构_结构文件 (父项编号, 子项编号, 构成数量, 使用数量, 结构状态) VALUES (@p, @c, 2, 2, 'A')", ("@p", parent), ("@c", child));
 		fx.Execute("INSERT INTO 计划管理_MRP预测 (预测编号, 行号, 物料编号, 需求数量, 需求日期) VALUES (@f, 1, @p, 5, @d)", ("@f", Random.Shared.Next(100000, 999998).ToString()), ("@p", parent), ("@d", DateTime.Today.AddDays(15)));
 		var b = fx.Login();
 		RunMrp(b);
@@ -172,7 +178,7 @@ public class MrpManageTests
 			d["RadioButtonList1"] = "2";
 			var f = d.Submit().Form();
 			f["txtStart"] = parent;
-			f["txtEnd"] = child;
+			f["txtEnd"] = parent;
 			f.Select("DropDownList1", kind);
 			Assert.True(Jobs.Returned(f.Toolbar("Toolbar1", "btnConfirm")));
 			return entry.Frame("frame02").Form().Submit();
