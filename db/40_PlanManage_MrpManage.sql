@@ -315,7 +315,7 @@ END
 GO
 
 -- 低位码计算 (mrpcout_LLC) and the MRP计算 pages (mrpcount_below, mrpcount_calculate) read the items, bills,
--- roots, demand and calendar through these.
+-- roots and demand through these (the calendar through WorkCalendar, which MrpSource's file holds for BomPlan too).
 -- MrpMaterParent: every item, with its number again as 子项编号 (the pages relate a bill line's child to it).
 CREATE PROCEDURE MrpMaterParent
 AS
@@ -385,20 +385,6 @@ BEGIN
 	SELECT CAST('' AS nvarchar(20)) AS 计划编号, CAST(0 AS int) AS 行号, 物料编号, 需求日期, 开始日期,
 		毛需求, 计划库存, 净需求, 分配数量, MRP计划
 	FROM 计划管理_物料需求计划
-END
-GO
-
--- WorkCalendar: the factory's working days (基础信息_工厂日历, 是否休息 0) from @DateStart to @DateEnd
--- (either open when NULL). @Prloc (a warehouse) does not narrow the one factory calendar.
-CREATE PROCEDURE WorkCalendar
-	@DateStart nvarchar(10) = NULL,
-	@DateEnd nvarchar(10) = NULL,
-	@Prloc nvarchar(10) = NULL
-AS
-BEGIN
-	SELECT 公历日期, 是否休息, 工厂日历 FROM 基础信息_工厂日历
-	WHERE 是否休息 = 0 AND (@DateStart IS NULL OR 公历日期 >= @DateStart) AND (@DateEnd IS NULL OR 公历日期 <= @DateEnd)
-	ORDER BY 公历日期
 END
 GO
 
