@@ -1,0 +1,227 @@
+using Xunit;
+
+namespace Brametra.Tests;
+
+/// <summary>
+/// PlanManage/MrpManage (物料需求计划): every entry opens from its menu group with the frames its code
+/// addresses; the MRP explosion nets forecast demand against stock; the queries and prints run on what it
+/// leaves; the preparation data feeds the low-level codes and the planned orders.
+/// </summary>
+[Collection("brametra")]
+public class MrpManageTests
+{
+	readonly BrametraFixture fx;
+	public MrpManageTests(BrametraFixture fx) { this.fx = fx; }
+
+	const string Group = "物料需求计划";
+	const string Dir = "PlanManage/MrpManage/";
+
+	static string Code(string prefix) => prefix + Guid.NewGuid().ToString("N").Substring(0, 8).ToUpperInvariant();
+
+	/// <summary>An item MRP plans (计划方法 MRP) got by <paramref name="how"/> (M made, P bought), on hand <paramref name="onHand"/>,
+	/// at the bill level <paramref name="level"/> (低位代码, as 低位码重置 leaves it).</summary>
+	void SeedItem(string no, string how, decimal onHand = 0, int lead = 0, int level = 0)
+	{
+		fx.Execute("INSERT INTO 物料档案_基本档案 (物料编号, 物料名称, 物料规格, 库存, 购制, 计划员, 低位代码) VALUES (@n, N'MRP件', '', 'R', @h, N'001', @v)", ("@n", no), ("@h", how), ("@v", level));
+		fx.Execute("INSERT INTO 物料档案_控制档案 (物料编号, 计划方法, 使用状态, 需求运算, 供需政策, 最小订货量, 最大订货量, 订货基数, MRP提前期, 结构批量) VALUES (@n, 'MRP', 1, 'T', 'LP', 0, 0, 0, @l, 1)", ("@n", no), ("@l", lead));
+		fx.Execute("INSERT INTO 物料档案_数量档案 (物料编号, 物料单位, 安全库存, 现有数量) VALUES (@n, N'件', 0, @q)", ("@n", no), ("@q", onHand));
+	}
+
+	/// <summary>MRP展开计算 from the menu: the run from today to the scheduling row's cut-off date.</summary>
+	void RunMrp(Browser b)
+	{
+		var page = Jobs.OpenEntry(b, Group, Dir + "count.aspx").Frame("frame_main");
+		Assert.Equal(DateTime.Today.ToString("yyyy/M/d") + " 0:00:00", page.Form()["txtStart"]);
+		var done = page.Form().Toolbar("Toolbar1", "btnCalculate");
+		Assert.True(done.Alerts.Count == 1 && done.Alerts.Contains("展开完毕!\n"), string.Join(" | ", done.Alerts));
+	}
+
+	[Theory]
+	[InlineData("count.aspx", "frame_main")]
+	[InlineData("exception.aspx", "frame_main")]
+	[InlineData("forecastplan.aspx", "frame_top,frame_left_up,frame_left_down,frame_right")]
+	[InlineData("forecastquery.aspx", "frame_top,frame_main")]
+	[InlineData("mrpcount.aspx", "frame_top,frame_mid,frame_down")]
+	[InlineData("mrpcout_LLC.aspx", "")]
+	[InlineData("mrpquery.aspx", "frame_top,frame_down")]
+	[InlineData("planedit.aspx", "frame_top,frame_down")]
+	[InlineData("print.aspx", "frame_main")]
+	[InlineData("printnew.aspx", "frame_main")]
+	[InlineData("printold.aspx", "frame_main")]
+	[InlineData("printplan.aspx", "frame_main")]
+	[InlineData("query.aspx", "frame01,frame02,frame03")]
+	[InlineData("queryfuture.aspx", "frame01,frame02")]
+	[InlineData("querynew.aspx", "frame01,frame02")]
+	[InlineData("queryold.aspx", "frame01,frame02")]
+	[InlineData("queryplan.aspx", "frame01,frame02,frame03")]
+	[InlineData("setoutedit.aspx", "frame_top,frame_below")]
+	public void Entry_opens_from_the_menu_with_its_frames(string entry, string frames)
+	{
+		var page = Jobs.OpenEntry(fx.Login(), Group, Dir + entry);
+		Assert.DoesNotContain("Server Error", page.Html);
+		foreach (var name in frames.Split(',', StringSplitOptions.RemoveEmptyEntries))
+		{
+			var f = page.Frame(name);
+			Assert.True(f.Status == 200 && !f.Html.Contains("Server Error") && !f.Html.Contains("Exception"), name + ": " + f.Html);
+		}
+	}
+
+	[Fact]
+	public void Mrp_explosion_plans_the_forecast_item_less_its_stock()
+	{
+		string parent = Code("MRA");
+		SeedItem(parent, "M", onHand: 4, lead: 2);
+		fx.Execute("INSERT INTO 计划管理_MRP预测 (预测编号, 行号, 物料编号, 需求数量, 需求日期) VALUES (@f, 1, @p, 10, @d)", ("@f", Random.Shared.Next(100000, 999998).ToString()), ("@p", parent), ("@d", DateTime.Today.AddDays(20)));
+
+		RunMrp(fx.Login());
+		Assert.Equal(6m, fx.Scalar<decimal>("SELECT SUM(建议计划量) FROM 计划管理_供需主表 WHERE 物料编号 = @n AND 类型 = '0'", ("@n", parent)));
+	}
+
+	/// <summary>The report, and the selection formula the page computed, as the preview shows them.</summary>
+	static string Preview(Page r, string report)
+	{
+		Assert.EndsWith("/CommonPage/Print/Default.htm", r.Url.AbsolutePath);
+		var shown = r.Frame("main").Text;
+		Assert.Contains("/brametra/PlanManage/MrpManage/" + report, shown);
+		return shown;
+	}
+
+	[Fact]
+	public void Prints_hand_their_report_and_the_chosen_range_to_the_preview()
+	{
+		var b = fx.Login();
+		Preview(Jobs.OpenEntry(b, Group, Dir + "exception.aspx").Frame("frame_main").Form().Toolbar("Toolbar1", "btnPrint"), "CrystalReport2.rpt");
+
+		var f = Jobs.OpenEntry(b, Group, Dir + "print.aspx").Frame("frame_main").Form();
+		f["txtStart"] = "F1";
+		f["txtEnd"] = "F9";
+		Assert.Contains("{计划管理_供需展开.预测单号}>='F1' AND {计划管理_供需展开.预测单号}<='F9'", Preview(f.Toolbar("Toolbar1", "btnPrint"), "CrystalReport1.rpt"));
+
+		// 打印未来供需 forwards to MpsPrint's page of the same name
+		f = Jobs.OpenEntry(b, Group, Dir + "printfuture.aspx").Frame("frame_main").Form();
+		f["txtStartPart"] = "P1";
+		f["txtEndPart"] = "P9";
+		var future = f.Toolbar("Toolbar1", "btnPrint").Frame("main").Text;
+		Assert.Contains("/brametra/PlanManage/MpsPrint/CrystalReport5.rpt", future);
+		Assert.Contains("{计划管理_供需展开.物料编号} >= 'P1' and {计划管理_供需展开.物料编号} <= 'P9'", future);
+
+		f = Jobs.OpenEntry(b, Group, Dir + "printold.aspx").Frame("frame_main").Form();
+		f["txtStart"] = "A'1";
+		f["txtEnd"] = "Z9";
+		Assert.Contains("{计划管理_供需展开.供需日期} < CurrentDate AND {计划管理_供需展开.物料编号}>='A''1' AND {计划管理_供需展开.物料编号}<='Z9'", Preview(f.Toolbar("Toolbar1", "btnPrint"), "CrystalReport4.rpt"));
+
+		var plan = Jobs.OpenEntry(b, Group, Dir + "printplan.aspx").Frame("frame_main").Form();
+		plan["RadioButtonList1"] = "2";
+		f = plan.Submit().Form();
+		f["txtStart"] = "A-1";
+		f["txtEnd"] = "Z-9";
+		f.Select("DropDownList1", "采购件");
+		Assert.Contains("{计划管理_供需主表.物料编号}>='A-1' AND {计划管理_供需主表.物料编号}<='Z-9' AND {计划管理_供需主表.类型} ='4'", Preview(f.Toolbar("Toolbar1", "btnPrint"), "CrystalReport3.rpt"));
+	}
+
+	[Fact]
+	public void Print_new_plan_narrows_to_the_ticked_kinds_and_refuses_a_bad_date()
+	{
+		var page = Jobs.OpenEntry(fx.Login(), Group, Dir + "printnew.aspx").Frame("frame_main");
+		var f = page.Form();
+		f.Check("CheckBoxList1$0", false);
+		f.Check("CheckBox1");
+		f["txtDate"] = "2026-13-45";
+		var refused = f.Toolbar("Toolbar1", "btnPrint");
+		Assert.Contains("日期格式无效", refused.Alerts);
+		f = refused.Form();
+		f["txtDate"] = "2031-05-01";
+		var shown = Preview(f.Toolbar("Toolbar1", "btnPrint"), "CrystalReport5.rpt");
+		Assert.DoesNotContain("购制}='M'", shown);
+		Assert.Contains("{物料档案_基本档案.购制}='P'", shown);
+		Assert.True(shown.Contains("{计划管理_供需展开.MPS件}='N'") && shown.Contains("{计划管理_供需展开.供需日期}< CDate('2031-05-01')"), shown);
+	}
+
+	[Fact]
+	public void Overdue_query_lists_the_items_late_orders_of_the_ticked_kinds()
+	{
+		string item = Code("MRO"), order = Code("MO").Substring(0, 9);
+		SeedItem(item, "M");
+		fx.Execute("INSERT INTO 生产控制_已审订单 (生产订单号, 行号, 类型, 状态, 物料编号, 生产数量, 预开工日, 预完工日, 完工数量) VALUES (@o, 1, 'M', '6', @i, 8, @s, @e, 0)",
+			("@o", order), ("@i", item), ("@s", DateTime.Today.AddDays(-9)), ("@e", DateTime.Today.AddDays(-3)));
+		var b = fx.Login();
+		RunMrp(b);
+		var entry = Jobs.OpenEntry(b, Group, Dir + "queryold.aspx");
+		Page Query(Action<Form> fill)
+		{
+			var f = entry.Frame("frame02").Form();
+			Assert.True(entry.Frame("frame01").Form().Toolbar("Toolbar1", "btnQuery").HasScript("queryold02"));
+			f["TextBox1"] = item;
+			fill(f);
+			return f.Submit();
+		}
+		var all = Query(f => { });
+		Assert.Contains(order, all.Text);
+		Assert.Contains("生产订单", all.Text);
+		Assert.DoesNotContain(order, Query(f => f.Check("CheckBoxList1$2", false)).Text);
+	}
+
+	[Fact]
+	public void Plan_query_shows_the_planned_lines_of_the_item_range_and_kind()
+	{
+		string parent = Code("MRQ");
+		SeedItem(parent, "M");
+		fx.Execute("INSERT INTO 计划管理_MRP预测 (预测编号, 行号, 物料编号, 需求数量, 需求日期) VALUES (@f, 1, @p, 5, @d)", ("@f", Random.Shared.Next(100000, 999998).ToString()), ("@p", parent), ("@d", DateTime.Today.AddDays(15)));
+		var b = fx.Login();
+		RunMrp(b);
+		var entry = Jobs.OpenEntry(b, Group, Dir + "queryplan.aspx");
+		Page Query(string kind)
+		{
+			var r = entry.Frame("frame01").Form().Toolbar("Toolbar1", "btnQuery");
+			Assert.True(r.HasScript("queryplan04.aspx"), string.Join("\n", r.Scripts));
+			var d = r.Get("queryplan04.aspx").Frame("frame_dialog").Form();
+			d["RadioButtonList1"] = "2";
+			var f = d.Submit().Form();
+			f["txtStart"] = parent;
+			f["txtEnd"] = parent;
+			f.Select("DropDownList1", kind);
+			Assert.True(Jobs.Returned(f.Toolbar("Toolbar1", "btnConfirm")));
+			return entry.Frame("frame02").Form().Submit();
+		}
+		Assert.Contains(parent, Query("自制件").Text);
+		Assert.DoesNotContain(parent, Query("采购件").Text);
+	}
+
+	[Fact]
+	public void Preparation_takes_the_released_forecast_then_low_level_codes_and_planned_orders_follow_the_bill()
+	{
+		string parent = Code("MRS"), child = Code("MRT");
+		string forecast = Random.Shared.Next(100000, 999998).ToString();
+		SeedItem(parent, "M", lead: 1);
+		SeedItem(child, "P");
+		fx.Execute("INSERT INTO 产品结构_结构文件 (父项编号, 子项编号, 构成数量, 使用数量, 结构状态) VALUES (@p, @c, 2, 2, 'A')", ("@p", parent), ("@c", child));
+		foreach (var (no, state) in new[] { (forecast, "2"), ((int.Parse(forecast) + 1).ToString(), "1") })
+			fx.Execute("INSERT INTO 计划管理_MRP预测 (预测编号, 行号, 物料编号, 需求数量, 需求日期, 状态) VALUES (@f, 1, @p, 7, @d, @s)",
+				("@f", no), ("@p", parent), ("@d", DateTime.Today.AddDays(30)), ("@s", state));
+		var b = fx.Login();
+
+		var entry = Jobs.OpenEntry(b, Group, Dir + "setoutedit.aspx");
+		var below = entry.Frame("frame_below").Form();
+		var top = entry.Frame("frame_top").Form();
+		top["txtStartID1"] = parent;
+		top["txtEndID1"] = parent;
+		Assert.True(top.Toolbar("Toolbar1", "btnCarry").HasScript("setoutedit_below"));
+		var carried = below.Submit();
+		Assert.True(carried.Alerts.Count == 0 || !carried.Alerts.Any(a => a.Contains("不成功")), string.Join(" | ", carried.Alerts));
+		// only the released line (状态 2) is prepared
+		Assert.Equal(7m, fx.Scalar<decimal>("SELECT SUM(需求数量) FROM 计划管理_MRP准备 WHERE 物料编号 = @p", ("@p", parent)));
+
+		var llc = Jobs.OpenEntry(b, Group, Dir + "mrpcout_LLC.aspx");
+		var rows = llc.Table("DataGrid1");
+		Assert.Contains(rows, r => r[0] == parent && r[1] == child && r[4] == "1");
+
+		var count = Jobs.OpenEntry(b, Group, Dir + "mrpcount.aspx");
+		var mid = count.Frame("frame_mid").Form();
+		var down = count.Frame("frame_down").Form();
+		Assert.True(count.Frame("frame_top").Form().Toolbar("Toolbar1", "btnCalculate").HasScript("mrpcount_mid"));
+		Assert.True(mid.Submit().HasScript("mrpcount_down"));
+		var done = down.Submit();
+		Assert.True(done.Alerts.Contains("[计划管理_计划订单]导入数据成功\n"), string.Join(" | ", done.Alerts));
+		Assert.Equal(14m, fx.Scalar<decimal>("SELECT SUM(需求数量) FROM 计划管理_计划订单 WHERE 物料编号 = @c", ("@c", child)));
+	}
+}
