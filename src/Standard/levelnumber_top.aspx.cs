@@ -150,7 +150,7 @@ namespace brametra.Standard
 			}
 			if(sender.ToString() == "ToolbarButton - btnHelp")
 			{
-                if (System.IO.File.Exists(Server.MapPath("\\brametra") + "\\help\\Quality\\Standard\\levelnumber.htm"))
+                if (System.IO.File.Exists(Server.MapPath(Request.ApplicationPath) + "\\help\\Quality\\Standard\\levelnumber.htm"))
                     JSUtil.OpenIEWindowRight(this, "../../help/Quality/Standard/levelnumber.htm", 250);
                 else if (DBUtil.IsHelpExists("Quality/Standard/levelnumber.aspx"))
                     JSUtil.OpenIEWindowRight(this, Request.ApplicationPath + "/CommonPage/Help.aspx?FileName=Quality/Standard/levelnumber.aspx", 250);

@@ -304,7 +304,7 @@ namespace brametra.Quality.Productiontask
 			if(sender.ToString()=="ToolbarButton - btnHelp")
 			{
 				//为了模块通用所以不得不采用这种方式来处理帮助
-				if (System.IO.File.Exists(Server.MapPath("\\brametra")+"\\help\\Quality\\Productiontask\\create.htm"))
+				if (System.IO.File.Exists(Server.MapPath(Request.ApplicationPath)+"\\help\\Quality\\Productiontask\\create.htm"))
 				{
 					JSUtil.OpenIEWindowRight(this,"../../help/Quality/Productiontask/create.htm",250);
 				}

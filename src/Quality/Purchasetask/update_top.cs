@@ -132,7 +132,7 @@ namespace brametra.Quality.Purchasetask
 			{
 				// The local help file is tried first, then the help page from the database, and an
 				// alert appears when neither exists.
-				if(File.Exists(Server.MapPath("\\brametra")+"\\help\\Quality\\Purchasetask\\update.htm"))
+				if(File.Exists(Server.MapPath(Request.ApplicationPath)+"\\help\\Quality\\Purchasetask\\update.htm"))
 				{
 					JSUtil.OpenIEWindowRight(this,"../../help/Quality/Purchasetask/update.htm",250);
 				}

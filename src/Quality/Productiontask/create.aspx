@@ -1,0 +1,21 @@
+<%@ Page language="c#" Codebehind="create.aspx.cs" AutoEventWireup="false" Inherits="brametra.Quality.Productiontask.create" %>
+<!DOCTYPE HTML PUBLIC "-//W3C//DTD HTML 4.0 Frameset//EN" >
+<HTML>
+	<HEAD>
+		<title>生产检验单录入</title>
+		<meta name="GENERATOR" content="Microsoft Visual Studio .NET 7.1">
+		<meta name="CODE_LANGUAGE" content="C#">
+		<meta name="vs_defaultClientScript" content="JavaScript">
+		<meta name="vs_targetSchema" content="http://schemas.microsoft.com/intellisense/ie5">
+	</HEAD>
+	<frameset rows="30,*" frameSpacing="0" frameBorder="0" border="0">
+		<frame id="frame_top" name="frame_top" src="create_top.aspx" frameBorder="0" scrolling="no">
+		<frameset cols="220,*" frameSpacing="2" frameBorder="1" border="2">
+			<frame id="frame_left" name="frame_left" src="create_left.aspx" frameBorder="0" scrolling="auto">
+			<frameset rows="40%,*" frameSpacing="2" frameBorder="1" border="2">
+				<frame id="frame_main_top" name="frame_main_top" src="create_main_topShow.aspx" frameBorder="0" scrolling="auto">
+				<frame id="frame_main_down" name="frame_main_down" src="create_main_downShow.aspx" frameBorder="0" scrolling="auto">
+			</frameset>
+		</frameset>
+	</frameset>
+</HTML>

@@ -1,0 +1,14 @@
+<%@ Page language="c#" Codebehind="edit_choose_filter_dialog.ascx.cs" AutoEventWireup="false" Inherits="brametra.Quality.Purchasetask.edit_choose_filter_dialog" %>
+<!DOCTYPE HTML PUBLIC "-//W3C//DTD HTML 4.0 Frameset//EN" >
+<HTML>
+	<HEAD>
+		<title>筛选</title>
+		<meta name="GENERATOR" content="Microsoft Visual Studio .NET 7.1">
+		<meta name="CODE_LANGUAGE" content="C#">
+		<meta name="vs_defaultClientScript" content="JavaScript">
+		<meta name="vs_targetSchema" content="http://schemas.microsoft.com/intellisense/ie5">
+	</HEAD>
+	<frameset rows="*" frameSpacing="0" frameBorder="0" border="0">
+		<frame id="main" name="main" src="edit_choose_filter_frame.aspx" frameBorder="0" scrolling="auto">
+	</frameset>
+</HTML>
