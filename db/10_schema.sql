@@ -3090,6 +3090,7 @@ CREATE TABLE [质量检验_检验子表] (
 	[分类行号] int NULL,
 	[厂商类别] nvarchar(10) NULL,
 	[原因码] nvarchar(20) NULL,
+	[检验内容] nvarchar(1000) NULL,
 	[检验单号] nvarchar(20) NULL,
 	[不合格数量] float NULL,
 	[合格数量] float NULL,
