@@ -305,7 +305,7 @@ namespace brametra.Quality.Purchasetask
 				{
 					if (myRead[1].ToString()!="")
 					{
-						if (Convert.ToInt16(myRead[0].ToString())>=Convert.ToInt16(myRead[1].ToString()))
+						if (Convert.ToInt32(myRead[0].ToString())>=Convert.ToInt32(myRead[1].ToString()))
 						{
 							myRead.Close();
 							this.sqlConnection1.Close(); 

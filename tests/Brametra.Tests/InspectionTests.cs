@@ -1,0 +1,170 @@
+using Xunit;
+
+namespace Brametra.Tests;
+
+/// <summary>
+/// 质量管理 / 检验作业: 生成检验单号 (receipt lines needing inspection become inspection lines, QT_CreateTestNumber),
+/// 进货/委外检验任务生成 (judged inspections become acceptance and return documents, QT_QuaPurInventory),
+/// 生产检验确认 (QT_confirm takes the scrap of open production inspection documents off the stock) and
+/// 检验水平维护. Receipts are seeded here (the receipt entry pages belong to the inventory module).
+/// </summary>
+[Collection("brametra")]
+public class InspectionTests
+{
+	readonly BrametraFixture fx;
+	public InspectionTests(BrametraFixture fx) { this.fx = fx; }
+
+	// 9 characters: the procedures take document numbers as char(9)
+	static string Key(string p) => p + Guid.NewGuid().ToString("N").Substring(0, 8).ToUpperInvariant();
+
+	Page Form(string entry) => Jobs.OpenEntry(fx.Login(), "检验作业", entry).Frame("main");
+
+	static Page Ok(Page form, Action<Form> fill)
+	{
+		var f = form.Form();
+		fill(f);
+		return f.Toolbar("Toolbar1", "btnOK");
+	}
+
+	void Receipt(string code, string no, string item, params double[] lines)
+	{
+		fx.Execute("INSERT INTO 仓储库存_调整主表 (业务编号, 单据编号, 验收日期, 业务单位, 状态) VALUES (@c, @n, '2026-03-02', N'VQ1', N'OP')", ("@c", code), ("@n", no));
+		for (int i = 0; i < lines.Length; i++)
+			fx.Execute("INSERT INTO 仓储库存_调整子表 (业务编号, 单据编号, 行号, 物料编号, 数量, 调入仓库, 是否检验) VALUES (@c, @n, @l, @m, @q, N'W1', 'Y')",
+				("@c", code), ("@n", no), ("@l", i + 1), ("@m", item), ("@q", lines[i]));
+	}
+
+	[Fact]
+	public void Test_numbers_come_from_the_receipt_lines_needing_inspection_with_the_items_contents()
+	{
+		string no = Key("T"), item = Key("QI"), content = Key("C");
+		fx.Execute("INSERT INTO 质量检验_物料检验 (物料编号, 是否检验, 检验内容编号) VALUES (@m, 'Y', @c)", ("@m", item), ("@c", content));
+		fx.Execute("INSERT INTO 质量检验_内容主表 (检验内容编号, 分类行号, 行号, 说明) VALUES (@c, 1, 1, N'外观'), (@c, 2, 2, N'尺寸')", ("@c", content));
+		Receipt("6101", no, item, 10, 20);
+
+		var form = Form("QualityTestSystem/GoodsTestExercise/MakeTestOdd.aspx");
+		void Range(Form f)
+		{
+			f["txtStartOddnumber"] = no; f["txtRownumber1"] = "1";
+			f["txtEndOddnumber"] = no; f["txtRownumber2"] = "9";
+			f["txtEndDate"] = "2026/12/31";
+		}
+		Assert.Contains("处理成功！", Ok(form, Range).Alerts);
+		var rows = fx.Query("SELECT 行号, 厂商类别, 状态, 应检数量, 厂商编号 FROM 质量检验_检验主表 WHERE 检验单号 = @n ORDER BY 行号", ("@n", no));
+		Assert.Equal(2, rows.Rows.Count);
+		Assert.Equal("V", rows.Rows[0]["厂商类别"]);
+		Assert.Equal("1", rows.Rows[0]["状态"]);
+		Assert.Equal(20.0, rows.Rows[1]["应检数量"]);
+		Assert.Equal(4, fx.Scalar<int>("SELECT COUNT(*) FROM 质量检验_检验子表 WHERE 检验单号 = @n AND 检验内容 IN (N'外观', N'尺寸')", ("@n", no)));
+
+		// done lines are not taken again; a missing end line number is caught before the procedure
+		Assert.Contains("无处理资料！", Ok(form, Range).Alerts);
+		Assert.DoesNotContain("处理成功！", Ok(form, f => { Range(f); f["txtRownumber2"] = ""; }).Alerts);
+	}
+
+	[Fact]
+	public void Judged_inspections_become_acceptance_and_return_documents()
+	{
+		string no = Key("I"), item = Key("QJ");
+		Receipt("6101", no, item, 10, 5);
+		foreach (var (line, ok) in new[] { (1, 10.0), (2, 3.0) })
+			fx.Execute("INSERT INTO 质量检验_检验主表 (检验单号, 行号, 厂商类别, 厂商编号, 物料编号, 检验日期, 状态, 到货数量, 合格数量, 不合格数量) " +
+				"VALUES (@n, @l, 'V', N'VQ1', @m, '2026-03-03', '2', @a, @o, @a - @o)",
+				("@n", no), ("@l", line), ("@m", item), ("@a", line == 1 ? 10.0 : 5.0), ("@o", ok));
+		int acp = fx.Scalar<int>("SELECT 当前编号 FROM 系统数据_单据编号 WHERE 组别 = '6301' AND 前缀 = '6301'");
+
+		var form = Form("Quality/Purchasetask/inventory.aspx");
+		void Range(Form f)
+		{
+			f["txtStartTestOddNumber"] = no; f["txtEndTestOddNumber"] = no; f["txtRowNumber2"] = "9";
+			f["txtEndDate"] = "2026/12/31";
+			f["txtRecivePrefix"] = "6301"; f["txtQuitPrefix"] = "6102";
+		}
+		Assert.Contains("收退单前缀不允许为空，请填写！", Ok(form, f => { Range(f); f["txtQuitPrefix"] = ""; }).Alerts);
+		Assert.Contains("处理成功！", Ok(form, Range).Alerts);
+
+		var accepted = fx.Query("SELECT s.单据编号, s.行号, s.数量, m.业务单位 FROM 仓储库存_业务子表 s, 仓储库存_业务主表 m " +
+			"WHERE m.业务编号 = s.业务编号 AND m.单据编号 = s.单据编号 AND s.业务编号 = '6301' AND s.物料编号 = @m ORDER BY s.行号", ("@m", item));
+		Assert.Equal(2, accepted.Rows.Count);
+		Assert.Equal("6301" + (acp + 1).ToString("D5"), accepted.Rows[0]["单据编号"]);
+		Assert.Equal(3.0, accepted.Rows[1]["数量"]);
+		Assert.Equal("VQ1", accepted.Rows[0]["业务单位"]);
+		Assert.Equal(2.0, fx.Scalar<double>("SELECT 数量 FROM 仓储库存_业务子表 WHERE 业务编号 = '6102' AND 物料编号 = @m", ("@m", item)));
+		Assert.Equal(2, fx.Scalar<int>("SELECT COUNT(*) FROM 质量检验_检验主表 WHERE 检验单号 = @n AND 状态 = '3'", ("@n", no)));
+		Assert.Contains("无处理资料！", Ok(form, Range).Alerts);
+
+		// the subcontract job takes only subcontract (S) inspections, into 7501 acceptances
+		fx.Execute("UPDATE 质量检验_检验主表 SET 状态 = '2' WHERE 检验单号 = @n", ("@n", no));
+		var sub = Form("Quality/Purchasetask/subcontract.aspx");
+		void SubRange(Form f) { Range(f); f["txtRecivePrefix"] = "7501"; f["txtQuitPrefix"] = "7302"; }
+		Assert.Contains("无处理资料！", Ok(sub, SubRange).Alerts);
+		fx.Execute("UPDATE 质量检验_检验主表 SET 厂商类别 = 'S' WHERE 检验单号 = @n AND 行号 = 1", ("@n", no));
+		Assert.Contains("处理成功！", Ok(sub, SubRange).Alerts);
+		Assert.Equal(10.0, fx.Scalar<double>("SELECT 数量 FROM 仓储库存_业务子表 WHERE 业务编号 = '7501' AND 物料编号 = @m", ("@m", item)));
+	}
+
+	[Fact]
+	public void Confirming_production_inspections_takes_the_scrap_off_the_stock_unless_it_falls_short()
+	{
+		string no = Key("P"), item = Key("QP");
+		fx.Execute("INSERT INTO 仓储库存_物料数量 (物料编号, 仓库编号, 批次编号, 现有数量) VALUES (@m, N'W1', N'', 10)", ("@m", item));
+		fx.Execute("INSERT INTO 仓储库存_业务主表 (业务编号, 单据编号, 单据日期, 状态, 有无订单) VALUES ('OBS', @n, '2026-04-01', 'OP', 'R')", ("@n", no));
+		fx.Execute("INSERT INTO 仓储库存_业务子表 (业务编号, 单据编号, 行号, 物料编号, 调入仓库, 批次编号, 数量) VALUES ('OBS', @n, 1, @m, N'W1', N'', 12)", ("@n", no), ("@m", item));
+
+		var form = Form("Quality/Productiontask/confirm.aspx");
+		void Range(Form f) { f["txtStartOddNumber"] = no; f["txtEndOddNumber"] = no; f["txtEndDate"] = "2026/12/31"; }
+		Assert.Contains("结束单据日期不允许为空，请填写！", Ok(form, f => { Range(f); f["txtEndDate"] = ""; }).Alerts);
+		Assert.Contains("存在物料的现存量不足问题！", Ok(form, Range).Alerts);
+		Assert.Equal(10.0, fx.Scalar<double>("SELECT 现有数量 FROM 仓储库存_物料数量 WHERE 物料编号 = @m", ("@m", item)));
+
+		fx.Execute("UPDATE 仓储库存_业务子表 SET 数量 = 4 WHERE 业务编号 = 'OBS' AND 单据编号 = @n", ("@n", no));
+		Assert.Contains("处理成功！", Ok(form, Range).Alerts);
+		Assert.Equal(6.0, fx.Scalar<double>("SELECT 现有数量 FROM 仓储库存_物料数量 WHERE 物料编号 = @m", ("@m", item)));
+		Assert.Equal("CL", fx.Scalar<string>("SELECT 状态 FROM 仓储库存_业务主表 WHERE 业务编号 = 'OBS' AND 单据编号 = @n", ("@n", no)));
+		Assert.Contains("无处理资料！", Ok(form, Range).Alerts);
+	}
+
+	[Fact]
+	public void Inspection_levels_are_added_from_the_menu_and_a_taken_code_is_refused()
+	{
+		string a = Key("L").Substring(0, 6), b = Key("M").Substring(0, 6);
+		var j = Jobs.Open(fx.Login(), "检验作业", "Standard/levelnumber.aspx");
+		var top = j.Top;
+		var main = j.Main;
+		Page Click(string button)
+		{
+			top = top.Form().Toolbar("Toolbar1", button);
+			return top;
+		}
+		void Post(params (string Name, string Value)[] cells)
+		{
+			var f = main.Form();
+			foreach (var (n, v) in cells) f[n] = v;
+			main = f.Submit();
+		}
+		Click("btnAdd"); Post();
+		Click("btnAdd"); Post(("Name0Row0", a), ("Name0Row1", "一般检验水平"));
+		Assert.Contains("Name1Row0", main.Html);
+		Click("btnSave"); Post(("Name1Row0", b), ("Name1Row1", "加严"));
+		Assert.Equal(2, fx.Scalar<int>("SELECT COUNT(*) FROM 质量检验_检验水平 WHERE 检验水平编号 IN (@a, @b)", ("@a", a), ("@b", b)));
+		Assert.Contains(a, main.Text);
+
+		Click("btnAdd"); Post();
+		int row = int.Parse(System.Text.RegularExpressions.Regex.Match(main.Html, "name=\"Name(\\d+)Row0\"").Groups[1].Value);
+		Click("btnSave"); Post(("Name" + row + "Row0", a), ("Name" + row + "Row1", "重复"));
+		Assert.Contains(string.Format("第{0}行检验水平编号重复！", row + 1), main.Alerts);
+		Assert.Equal(1, fx.Scalar<int>("SELECT COUNT(*) FROM 质量检验_检验水平 WHERE 检验水平编号 = @a", ("@a", a)));
+	}
+
+	[Theory]
+	[InlineData("Quality/Purchasetask/edit.aspx", "frame_main")]
+	[InlineData("Quality/Purchasetask/update.aspx", "frame_left")]
+	[InlineData("Quality/Productiontask/create.aspx", "frame_left")]
+	[InlineData("Quality/Purchasetask/create.aspx", null)]
+	public void The_other_entries_open_from_the_menu(string entry, string frame)
+	{
+		var page = Jobs.OpenEntry(fx.Login(), "检验作业", entry);
+		if (frame != null)
+			Assert.Equal(200, page.Frame(frame).Status);
+	}
+}
