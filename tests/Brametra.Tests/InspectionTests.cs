@@ -62,6 +62,46 @@ public class InspectionTests
 		Assert.DoesNotContain("处理成功！", Ok(form, f => { Range(f); f["txtRownumber2"] = ""; }).Alerts);
 	}
 
+	/// <summary>A picker opened by a double-click on <paramref name="field"/>: the grid row whose
+	/// <paramref name="header"/> is <paramref name="key"/> is clicked (the grid hands it to the top frame's
+	/// action), 确定 keeps it, and the opener's resubmit takes it into its fields.</summary>
+	static Page Pick(Page form, string field, string picker, string header, string key, Action<Form> fill = null)
+	{
+		var f = form.Form();
+		fill?.Invoke(f);
+		f["HiddenCommon"] = field;
+		var opener = f.Submit();
+		Assert.True(opener.HasScript(picker), field + " did not open " + picker);
+		var dialog = opener.Get(picker);
+		Page top = dialog.Frame("frame_top"), main = dialog.Frame("frame_main");
+		int index = Jobs.RowIndex(main, header, key);
+		Assert.True(index >= 0, "no " + key + " in\n" + main.Text);
+		var g = main.Form();
+		g["DataGridPro1_iMouseClickedRowIndex"] = index.ToString();
+		g["DataGridPro1_bCtrl"] = "false";
+		g["DataGridPro1_bShift"] = "false";
+		main = g.Submit();
+		var action = System.Text.RegularExpressions.Regex.Match(string.Join("\n", main.Scripts), "action=\"([^\"]*SelectionNumber=[^\"]*)\"");
+		Assert.True(action.Success, string.Join("\n", main.Scripts));
+		top = top.Browser.Post(new Uri(top.Url, action.Groups[1].Value), top.Form().Fields);
+		Assert.True(Jobs.Returned(top.Form().Toolbar("Toolbar1", "btnOK")));
+		return opener.Form().Submit();
+	}
+
+	[Fact]
+	public void The_receipt_and_inspection_pickers_hand_back_the_picked_line()
+	{
+		string no = Key("K"), item = Key("QK");
+		Receipt("6101", no, item, 1);
+		var back = Pick(Form("QualityTestSystem/GoodsTestExercise/MakeTestOdd.aspx"), "起始收料单号", "stock_choose.aspx", "单据编号", no);
+		Assert.Equal(no, back.Form()["txtStartOddnumber"]);
+		Assert.Equal("1", back.Form()["txtRownumber1"]);
+
+		fx.Execute("INSERT INTO 质量检验_检验主表 (检验单号, 行号, 厂商类别, 物料编号, 检验日期, 状态) VALUES (@n, 1, 'V', @m, '2026-03-03', '2')", ("@n", no), ("@m", item));
+		back = Pick(Form("Quality/Purchasetask/inventory.aspx"), "结束检验单号", "edit_choose.aspx", "检验单号", no);
+		Assert.Equal(no, back.Form()["txtEndTestOddNumber"]);
+	}
+
 	[Fact]
 	public void Judged_inspections_become_acceptance_and_return_documents()
 	{
