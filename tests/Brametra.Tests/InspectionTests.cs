@@ -165,6 +165,38 @@ public class InspectionTests
 	}
 
 	[Fact]
+	public void The_verdict_of_processed_inspections_is_changed_from_the_menu()
+	{
+		string no = Key("E");
+		for (int line = 1; line <= 2; line++)
+			fx.Execute("INSERT INTO 质量检验_检验主表 (检验单号, 行号, 厂商类别, 物料编号, 检验日期, 状态, 判定结果, 应检数量, 应合格数量, 可不合格数量, 验收数量, 合格数量, 不合格数量) " +
+				"VALUES (@n, @l, 'V', N'QE-1', '2026-05-05', '3', '2', 5, 5, 0, 5, 5, 0)", ("@n", no), ("@l", line));
+		var j = Jobs.Open(fx.Login(), "检验作业", "Quality/Purchasetask/edit.aspx");
+		Page Main(Page top)
+		{
+			var action = System.Text.RegularExpressions.Regex.Match(string.Join("\n", top.Scripts), "edit_main.action=\"([^\"]*)\"");
+			var f = j.Main.Form();
+			return action.Success ? top.Browser.Post(new Uri(j.Main.Url, action.Groups[1].Value), f.Fields) : f.Submit();
+		}
+		var q = j.Top.Form();
+		q["txtStartOddnumber"] = no; q["txtEndOddnumber"] = no; q["txtRownumber2"] = "9"; q["txtEndDate"] = "2026/12/31";
+		j.Top = q.Toolbar("Toolbar1", "btnQuery");
+		j.Main = Main(j.Top);
+		Assert.Equal(2, j.Main.Text.Split(no).Length - 1);
+
+		j.Top = j.Top.Form().Toolbar("Toolbar1", "btnEdit");
+		j.Main = Main(j.Top);
+		Assert.Contains("name=\"Name1Row8\"", j.Main.Html);
+		j.Top = j.Top.Form().Toolbar("Toolbar1", "btnSave");
+		var m = j.Main.Form();
+		m["Name1Row8"] = "不合格";
+		j.Main = m.Submit();
+		Assert.Equal("1", fx.Scalar<string>("SELECT 判定结果 FROM 质量检验_检验主表 WHERE 检验单号 = @n AND 行号 = 2", ("@n", no)));
+		Assert.Equal("2", fx.Scalar<string>("SELECT 判定结果 FROM 质量检验_检验主表 WHERE 检验单号 = @n AND 行号 = 1", ("@n", no)));
+		Assert.Contains("无任何需要保存的资料！", j.Top.Form().Toolbar("Toolbar1", "btnSave").Alerts);
+	}
+
+	[Fact]
 	public void Inspection_levels_are_added_from_the_menu_and_a_taken_code_is_refused()
 	{
 		string a = Key("L").Substring(0, 6), b = Key("M").Substring(0, 6);
