@@ -196,6 +196,53 @@ public class InspectionTests
 		Assert.Contains("无任何需要保存的资料！", j.Top.Form().Toolbar("Toolbar1", "btnSave").Alerts);
 	}
 
+	static string Script(Page p, string pattern)
+	{
+		var m = System.Text.RegularExpressions.Regex.Match(string.Join("\n", p.Scripts), pattern);
+		Assert.True(m.Success, pattern + " not in\n" + string.Join("\n", p.Scripts));
+		return m.Groups[1].Value;
+	}
+
+	[Fact]
+	public void Inspection_results_are_entered_line_by_line_for_a_judged_inspection()
+	{
+		string no = Key("U");
+		fx.Execute("INSERT INTO 质量检验_检验主表 (检验单号, 行号, 厂商类别, 物料编号, 检验日期, 状态, 应检数量) VALUES (@n, 1, 'V', N'QU-1', '2026-05-06', '2', 8)", ("@n", no));
+		fx.Execute("INSERT INTO 质量检验_检验子表 (检验单号, 主表行号, 厂商类别, 分类行号, 行号, 检验内容, 合格数量, 不合格数量) VALUES (@n, 1, 'V', 1, 1, N'外观', 0, 0), (@n, 1, 'V', 2, 2, N'尺寸', 0, 0)", ("@n", no));
+		var entry = Jobs.OpenEntry(fx.Login(), "检验作业", "Quality/Purchasetask/update.aspx");
+		Page top = entry.Frame("frame_top"), left = entry.Frame("frame_left");
+
+		// 查询: the dialog's range becomes the list's condition
+		Assert.True(top.Form().Toolbar("Toolbar1", "btnQuery").HasScript("update_QueryWindow.aspx"));
+		var q = entry.Get("update_QueryWindow.aspx").Frame("main").Form();
+		q["txtStartOddnumber"] = no; q["txtEndOddnumber"] = no; q["txtRownumber2"] = "9";
+		Assert.True(Jobs.Returned(q.Toolbar("Toolbar1", "btnOK")));
+		left = left.Form().Submit();
+		int index = Jobs.RowIndex(left, "检验单号", no);
+		Assert.Equal(0, index);
+
+		// a click on the line hands it to the toolbar; 修改 opens the lines for entry
+		var l = left.Form();
+		l["DataGridPro1_iMouseClickedRowIndex"] = "0"; l["DataGridPro1_bCtrl"] = "false"; l["DataGridPro1_bShift"] = "false";
+		left = l.Submit();
+		top = top.Browser.Post(new Uri(top.Url, Script(left, "update_top.action=\"([^\"]*)\"")), top.Form().Fields);
+		top = top.Form().Toolbar("Toolbar1", "btnEdit");
+		var down = top.Get(Script(top, "frame_main_down\"\\].location=\"([^\"]*)\""));
+		var head = top.Get(Script(top, "frame_main_top\"\\].location=\"([^\"]*)\""));
+		Assert.Contains("QU-1", head.Text);
+		Assert.Contains("尺寸", down.Text);
+
+		// 保存: the toolbar hands the save to the header page, which submits the lines
+		top = top.Form().Toolbar("ToolbarEdit", "btnEditSave");
+		Assert.True(head.Form().Submit().HasScript("update_main_downEdit"));
+		var d = down.Form();
+		d["Name0Row2"] = "5"; d["Name0Row3"] = "3";
+		d["Name1Row2"] = "8"; d["Name1Row3"] = "0";
+		d.Submit();
+		Assert.Equal(3.0, fx.Scalar<double>("SELECT 不合格数量 FROM 质量检验_检验子表 WHERE 检验单号 = @n AND 行号 = 1", ("@n", no)));
+		Assert.Equal(8.0, fx.Scalar<double>("SELECT 合格数量 FROM 质量检验_检验子表 WHERE 检验单号 = @n AND 行号 = 2", ("@n", no)));
+	}
+
 	[Fact]
 	public void Inspection_levels_are_added_from_the_menu_and_a_taken_code_is_refused()
 	{
