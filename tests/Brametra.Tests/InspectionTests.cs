@@ -275,10 +275,37 @@ public class InspectionTests
 		Assert.Equal(1, fx.Scalar<int>("SELECT COUNT(*) FROM 质量检验_检验水平 WHERE 检验水平编号 = @a", ("@a", a)));
 	}
 
+	[Fact]
+	public void A_production_inspection_is_not_saved_without_its_number_or_its_lines()
+	{
+		var entry = Jobs.OpenEntry(fx.Login(), "检验作业", "Quality/Productiontask/create.aspx");
+		var top = entry.Frame("frame_top").Form().Toolbar("Toolbar1", "btnAdd");
+		var head = top.Get(Script(top, "frame_main_top\"\\].location=\"([^\"]*)\""));
+		var lines = top.Get(Script(top, "frame_main_down\"\\].location=\"([^\"]*)\""));
+		Assert.Equal("OP", head.Form()["txtStatus"]);
+
+		// 增行 adds an empty line to the list
+		top = top.Form().Toolbar("ToolbarAdd", "btnAddAddRow");
+		Assert.True(top.HasScript("create_main_downAdd"));
+		lines = lines.Form().Submit();
+		Assert.Contains("name=\"Name0Row1\"", lines.Html);
+
+		// 保存 goes through the header: no number stops it there, a number hands on to the empty lines
+		top = top.Form().Toolbar("ToolbarAdd", "btnAddSave");
+		var h = head.Form();
+		h["txtScrapOddNumber"] = ""; h["txtScrapDate"] = "2026/6/1";
+		var r = h.Submit();
+		Assert.Contains("报废单号不能为空，请填写！", r.Alerts);
+		Assert.True(r.HasScript("create_top"));
+		top = top.Form().Submit().Form().Toolbar("ToolbarAdd", "btnAddSave");
+		h["txtScrapOddNumber"] = Key("S");
+		Assert.True(h.Submit().HasScript("create_main_downAdd"));
+		Assert.Contains("明细列表不能为空，请输入！", lines.Form().Submit().Alerts);
+	}
+
 	[Theory]
 	[InlineData("Quality/Purchasetask/edit.aspx", "frame_main")]
 	[InlineData("Quality/Purchasetask/update.aspx", "frame_left")]
-	[InlineData("Quality/Productiontask/create.aspx", "frame_left")]
 	[InlineData("Quality/Purchasetask/create.aspx", null)]
 	public void The_other_entries_open_from_the_menu(string entry, string frame)
 	{
