@@ -425,7 +425,7 @@ CREATE TABLE [销售订单_订单子表] (
 	[库存数量] float NULL,
 	[退货数量] float NULL,
 	[分类行号] int NULL,
-	[销售分析] nvarchar(1) NULL,
+	[销售分析] nvarchar(1) NULL DEFAULT N'N',
 	CONSTRAINT [PK_销售订单_订单子表] PRIMARY KEY ([自动编号])
 )
 GO
@@ -479,7 +479,7 @@ CREATE TABLE [销售订单_订单主表] (
 	[折扣率] float NULL,
 	[货币名称] nvarchar(100) NULL,
 	[部门编号] nvarchar(20) NULL,
-	[销售分析] nvarchar(1) NULL,
+	[销售分析] nvarchar(1) NULL DEFAULT N'N',
 	[销售类型] nvarchar(50) NULL,
 	[业务编号] nvarchar(10) NULL,
 	[交易条件] nvarchar(50) NULL,
@@ -1359,7 +1359,9 @@ CREATE TABLE [计划管理_计划参数] (
 	[截止天数] int NULL,
 	[截止日期] datetime NULL,
 	[时栅编号] nvarchar(20) NULL,
-	[编码] nvarchar(20) NULL
+	[编码] nvarchar(20) NULL,
+	[最长提前期] int NULL,
+	[物料编号] nvarchar(20) NULL
 )
 GO
 
@@ -2145,7 +2147,7 @@ GO
 
 CREATE TABLE [协同办公_流程汇总] (
 	[流程编号] nvarchar(20) NULL,
-	[文件记录编号] nvarchar(20) NULL,
+	[文件记录编号] int IDENTITY(1,1) NOT NULL,
 	[文件记录名称] nvarchar(100) NULL
 )
 GO
@@ -3722,7 +3724,7 @@ GO
 
 CREATE TABLE [计划管理_时栅子表] (
 	[时栅编号] nvarchar(20) NULL,
-	[时间] datetime NULL,
+	[时间] int NULL,
 	[行号] int NULL,
 	[预测来源] nvarchar(50) NULL
 )
