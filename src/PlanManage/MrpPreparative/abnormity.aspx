@@ -1,0 +1,16 @@
+<%@ Page language="c#" Codebehind="abnormity.aspx.cs" AutoEventWireup="false" Inherits="brametra.PlanManage.MrpPreparative.abnormity" %>
+<!DOCTYPE HTML PUBLIC "-//W3C//DTD HTML 4.0 Frameset//EN" >
+<HTML>
+	<HEAD>
+		<title>异常库存检查</title>
+		<meta http-equiv="Content-Type" content="text/html; charset=utf-8">
+		<meta content="Microsoft Visual Studio .NET 7.1" name="GENERATOR">
+		<meta content="C#" name="CODE_LANGUAGE">
+		<meta content="JavaScript" name="vs_defaultClientScript">
+		<meta content="http://schemas.microsoft.com/intellisense/ie5" name="vs_targetSchema">
+	</HEAD>
+	<frameset id="frame_outside" rows="40,*" frameSpacing="0" frameBorder="0">
+		<frame id="frame01" name="frame01" src="abnormity01.aspx" frameSpacing="0" frameBorder="0" scrolling="no">
+		<frame id="frame02" name="frame02" src="abnormity02.aspx" frameSpacing="0" frameBorder="0" scrolling="auto">
+	</frameset>
+</HTML>

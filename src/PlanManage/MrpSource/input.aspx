@@ -1,0 +1,17 @@
+<%@ Page language="c#" Codebehind="input.aspx.cs" AutoEventWireup="false" Inherits="brametra.PlanManage.MrpSource.input" %>
+<!DOCTYPE HTML PUBLIC "-//W3C//DTD HTML 4.0 Frameset//EN" >
+<HTML>
+	<HEAD>
+		<title>预测销售录入</title>
+		<meta http-equiv="Content-Type" content="text/html; charset=utf-8">
+		<meta content="Microsoft Visual Studio .NET 7.1" name="GENERATOR">
+		<meta content="C#" name="CODE_LANGUAGE">
+		<meta content="JavaScript" name="vs_defaultClientScript">
+		<meta content="http://schemas.microsoft.com/intellisense/ie5" name="vs_targetSchema">
+	</HEAD>
+	<frameset id="frame_outside" rows="40,*,170" frameSpacing="0" frameBorder="0">
+		<frame id="frame00" name="frame00" src="input00.aspx" frameSpacing="0" frameBorder="0" scrolling="no">
+		<frame id="frame01" name="frame01" src="input01.aspx" frameSpacing="0" frameBorder="0" scrolling="auto">
+		<frame id="frame02" name="frame02" src="input02.aspx" frameSpacing="0" frameBorder="0" scrolling="auto">
+	</frameset>
+</HTML>

@@ -1,0 +1,21 @@
+<%@ Page language="c#" Codebehind="input02.aspx.cs" AutoEventWireup="false" Inherits="brametra.PlanManage.MrpSource.input02" %>
+<%@ Register TagPrefix="uc1" TagName="DataGridPro" Src="~/CustomControl/DataGridPro.ascx" %>
+<!DOCTYPE HTML PUBLIC "-//W3C//DTD HTML 4.0 Transitional//EN" >
+<HTML>
+	<HEAD>
+		<title>input02</title>
+		<meta name="GENERATOR" content="Microsoft Visual Studio .NET 7.1">
+		<meta name="CODE_LANGUAGE" content="C#">
+		<meta name="vs_defaultClientScript" content="JavaScript">
+		<meta name="vs_targetSchema" content="http://schemas.microsoft.com/intellisense/ie5">
+	</HEAD>
+	<body leftMargin="0" topMargin="0" MS_POSITIONING="FlowLayout">
+		<form id="input02" method="post" runat="server">
+			<uc1:DataGridPro id="DataGridPro1" runat="server"></uc1:DataGridPro>
+			<asp:Label id="Label1" runat="server"></asp:Label>
+			<asp:TextBox id="txtPreNo" runat="server"></asp:TextBox>
+			<input type="hidden" id="HiddenValue" name="HiddenValue" runat="server">
+			<input type="hidden" id="HiddenEvent" name="HiddenEvent" runat="server">
+		</form>
+	</body>
+</HTML>

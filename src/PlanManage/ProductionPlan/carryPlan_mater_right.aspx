@@ -1,0 +1,23 @@
+<%@ Page language="c#" Codebehind="carryPlan_mater_right.aspx.cs" AutoEventWireup="false" Inherits="brametra.PlanManage.ProductionPlan.carryPlan_mater_right" %>
+<%@ Register TagPrefix="uc1" TagName="DataGridPro" Src="~/CustomControl/DataGridPro.ascx" %>
+<!DOCTYPE HTML PUBLIC "-//W3C//DTD HTML 4.0 Transitional//EN" >
+<HTML>
+	<HEAD>
+		<title>carryPlan_mater_right</title>
+		<meta name="GENERATOR" content="Microsoft Visual Studio .NET 7.1">
+		<meta name="CODE_LANGUAGE" content="C#">
+		<meta name="vs_defaultClientScript" content="JavaScript">
+		<meta name="vs_targetSchema" content="http://schemas.microsoft.com/intellisense/ie5">
+	</HEAD>
+	<body leftMargin="0" topMargin="0" MS_POSITIONING="FlowLayout">
+		<form id="carryPlan_mater_right" method="post" runat="server">
+			<asp:TextBox id="txtStart" runat="server"></asp:TextBox>
+			<asp:TextBox id="txtEnd" runat="server"></asp:TextBox>
+			<asp:TextBox id="TextBox1" runat="server"></asp:TextBox>
+			<asp:TextBox id="TextBox2" runat="server"></asp:TextBox>
+			<asp:TextBox id="txtCount" runat="server"></asp:TextBox>
+			<asp:Label id="Label1" runat="server"></asp:Label>
+			<uc1:DataGridPro id="DataGridPro1" runat="server"></uc1:DataGridPro>
+		</form>
+	</body>
+</HTML>
