@@ -98,3 +98,62 @@ SELECT N'01', m.菜单编号 FROM 基础信息_软件菜单 m
 WHERE m.菜单编号 BETWEEN 3100 AND 3199
 AND NOT EXISTS (SELECT * FROM 基础信息_岗位菜单 p WHERE p.岗位编号 = N'01' AND p.菜单编号 = m.菜单编号)
 GO
+
+-- pr_abnormity0201 (MrpPreparative/abnormity02, 异常库存检查): the stock rows that MRP can not net, those
+-- with a negative on-hand quantity, of the items from @id on (every item when @id is empty, as depot02
+-- lists warehouses from the number it is given); @mrpflag 1 keeps only the warehouses that take part in
+-- the requirement calculation (仓储库存_仓库编号.需求计算 = 1, the flag depot02 shows).
+CREATE PROCEDURE pr_abnormity0201
+	@id varchar(20),
+	@mrpflag int
+AS
+BEGIN
+	SELECT q.物料编号, b.物料名称, q.仓库编号, n.库存单位, SUM(q.现有数量) AS 现有量
+	FROM 仓储库存_物料数量 q
+		LEFT JOIN 物料档案_基本档案 b ON b.物料编号 = q.物料编号
+		LEFT JOIN 物料档案_数量档案 n ON n.物料编号 = q.物料编号
+		LEFT JOIN 仓储库存_仓库编号 w ON w.仓库编号 = q.仓库编号
+	WHERE q.物料编号 >= ISNULL(@id, '')
+		AND (ISNULL(@mrpflag, 0) = 0 OR w.需求计算 = '1')
+	GROUP BY q.物料编号, b.物料名称, q.仓库编号, n.库存单位
+	HAVING SUM(q.现有数量) < 0
+	ORDER BY q.物料编号, q.仓库编号
+END
+GO
+
+-- pr_plantask0201_fenvanor (MrpPreparative/plantask02, 计划任务检查): clears the plan tasks waiting for
+-- MRP (计划管理_MRP准备) that the calculation could not use: an item that is no longer in 物料档案_控制档案,
+-- no demand date, or no positive demand quantity. Returns '0003' when the check has run (plantask02
+-- reports 数据处理成功 only on that code).
+CREATE PROCEDURE pr_plantask0201_fenvanor
+AS
+BEGIN
+	DELETE FROM 计划管理_MRP准备
+	WHERE 需求日期 IS NULL OR ISNULL(需求数量, 0) <= 0
+		OR NOT EXISTS (SELECT * FROM 物料档案_控制档案 c WHERE c.物料编号 = 计划管理_MRP准备.物料编号)
+	SELECT '0003' AS 结果
+END
+GO
+
+-- 计划管理_排程参数 keeps the MRP's scheduling parameters in the row with 关键字 '2' (MrpManage's count
+-- and query02 and MpsCount's querydemand03 read that row); 需求来源 1 预测销售, 2 销售订单, 3 both
+-- (query02 leaves forecast lines, 令单形态 '6', out under 2 and sales order lines, '7', out under 1).
+INSERT INTO 计划管理_排程参数 (关键字, 冻结日期, 需求来源, 上次计划, 冻结天数, 截止天数, 截止日期)
+SELECT N'2', CONVERT(datetime, CONVERT(char(10), GETDATE(), 120)), 3, 0, 0, 90,
+	DATEADD(day, 90, CONVERT(datetime, CONVERT(char(10), GETDATE(), 120)))
+WHERE NOT EXISTS (SELECT * FROM 计划管理_排程参数 WHERE 关键字 = N'2')
+GO
+
+-- pr_source0101 (MrpPreparative/source01, 排程参数设置): the MRP's scheduling row (关键字 '2') with the
+-- longest cumulative lead time and its item that 提前期计算 (pr_leadtime0101) keeps in 计划管理_计划参数.
+CREATE PROCEDURE pr_source0101
+AS
+BEGIN
+	SELECT s.关键字, N'物料需求计划(MRP)排程参数' AS 业务说明, s.需求来源, s.冻结天数, s.冻结日期,
+		s.截止天数, s.截止日期, ISNULL(p.最长提前期, 0) AS 最长提前期, ISNULL(b.物料名称, '') AS 物料名称
+	FROM 计划管理_排程参数 s
+		LEFT JOIN 计划管理_计划参数 p ON p.关键字 = '1'
+		LEFT JOIN 物料档案_基本档案 b ON b.物料编号 = p.物料编号
+	WHERE s.关键字 = '2'
+END
+GO
