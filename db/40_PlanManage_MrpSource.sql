@@ -157,3 +157,45 @@ BEGIN
 	WHERE s.关键字 = '2'
 END
 GO
+
+-- pr_input0101 (MrpSource/input01, 预测销售录入's list of documents): the forecast documents that are
+-- not closed (状态 '09', as input12 lists them) between @StartNo and @EndNo; an empty bound leaves that
+-- end open.
+CREATE PROCEDURE pr_input0101
+	@StartNo nchar(9),
+	@EndNo nchar(9)
+AS
+BEGIN
+	SELECT DISTINCT 预测单号 FROM 计划管理_预测销售
+	WHERE ISNULL(状态, '') <> '09'
+		AND (@StartNo IS NULL OR 预测单号 >= RTRIM(@StartNo))
+		AND (@EndNo IS NULL OR 预测单号 <= RTRIM(@EndNo))
+	ORDER BY 预测单号
+END
+GO
+
+-- WareHouseId (BomPlan/WareHouseNo01, the warehouse picker of BOM展开): every warehouse.
+CREATE PROCEDURE WareHouseId
+AS
+BEGIN
+	SELECT 仓库编号, 仓库名称 FROM 仓储库存_仓库编号 ORDER BY 仓库编号
+END
+GO
+
+-- pr_spread0301 / pr_spread0302 (BomPlan/spread03): the parent-child pairs of the bills of materials and
+-- the planning items with their low-level code (物料档案_基本档案.低位代码, kept by 低位码重置), which spread03 numbers row by row.
+CREATE PROCEDURE pr_spread0301
+AS
+BEGIN
+	SELECT 父项编号, 子项编号 FROM 产品结构_结构文件 ORDER BY 父项编号, 子项编号
+END
+GO
+
+CREATE PROCEDURE pr_spread0302
+AS
+BEGIN
+	SELECT c.物料编号, ISNULL(b.低位代码, 0) AS 低位码
+	FROM 物料档案_控制档案 c LEFT JOIN 物料档案_基本档案 b ON b.物料编号 = c.物料编号
+	ORDER BY c.物料编号
+END
+GO

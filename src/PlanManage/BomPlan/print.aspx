@@ -11,7 +11,10 @@
 	</HEAD>
 	<body leftMargin="0" topMargin="0" MS_POSITIONING="FlowLayout">
 		<form id="print01" method="post" runat="server">
-			<asp:RadioButtonList id="RadioButtonList1" runat="server" AutoPostBack="True"></asp:RadioButtonList>
+			<asp:RadioButtonList id="RadioButtonList1" runat="server" AutoPostBack="True" RepeatDirection="Horizontal">
+				<asp:ListItem Value="物料编号" Selected="True">物料编号</asp:ListItem>
+				<asp:ListItem Value="预测单号">预测单号</asp:ListItem>
+			</asp:RadioButtonList>
 			<asp:Label id="Label1" runat="server"></asp:Label>
 			<asp:Label id="Label2" runat="server"></asp:Label>
 			<asp:Label id="Label3" runat="server"></asp:Label>

@@ -19,7 +19,10 @@
 			<asp:TextBox id="txtDateStart" runat="server"></asp:TextBox>
 			<asp:TextBox id="txtDateEnd" runat="server"></asp:TextBox>
 			<asp:TextBox id="txtPro" runat="server"></asp:TextBox>
-			<asp:RadioButtonList id="radChoose" runat="server"></asp:RadioButtonList>
+			<asp:RadioButtonList id="radChoose" runat="server" RepeatDirection="Horizontal">
+				<asp:ListItem Value="全部" Selected="True">全部</asp:ListItem>
+				<asp:ListItem Value="部分">部分</asp:ListItem>
+			</asp:RadioButtonList>
 			<input type="hidden" id="HiddenValue" name="HiddenValue" runat="server">
 			<asp:TextBox id="TextBox1" runat="server"></asp:TextBox>
 			<iewc:Toolbar id="Toolbar1" runat="server" Width="100%">

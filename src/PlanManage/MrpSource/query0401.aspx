@@ -17,7 +17,11 @@
 			</iewc:Toolbar>
 			<asp:TextBox id="txtEnd" runat="server"></asp:TextBox>
 			<asp:TextBox id="txtStart" runat="server"></asp:TextBox>
-			<asp:RadioButtonList id="RadioButtonList1" runat="server" AutoPostBack="True"></asp:RadioButtonList>
+			<asp:RadioButtonList id="RadioButtonList1" runat="server" AutoPostBack="True" RepeatDirection="Horizontal">
+				<asp:ListItem Value="预测单号" Selected="True">预测单号</asp:ListItem>
+				<asp:ListItem Value="完工日期">完工日期</asp:ListItem>
+				<asp:ListItem Value="物料编号">物料编号</asp:ListItem>
+			</asp:RadioButtonList>
 			<asp:Label id="Label4" runat="server"></asp:Label>
 			<asp:Label id="Label3" runat="server"></asp:Label>
 			<asp:Label id="Label2" runat="server"></asp:Label>

@@ -19,7 +19,11 @@
 			<asp:Label id="lblS" runat="server"></asp:Label>
 			<asp:TextBox id="txtEnd" runat="server"></asp:TextBox>
 			<asp:TextBox id="txtStart" runat="server"></asp:TextBox>
-			<asp:RadioButtonList id="RadioButtonList1" runat="server" AutoPostBack="True"></asp:RadioButtonList>
+			<asp:RadioButtonList id="RadioButtonList1" runat="server" AutoPostBack="True" RepeatDirection="Horizontal">
+				<asp:ListItem Value="销售订单号" Selected="True">销售订单号</asp:ListItem>
+				<asp:ListItem Value="物料编号">物料编号</asp:ListItem>
+				<asp:ListItem Value="预完工日">预完工日</asp:ListItem>
+			</asp:RadioButtonList>
 			<asp:Label id="Label4" runat="server"></asp:Label>
 			<asp:Label id="Label3" runat="server"></asp:Label>
 			<asp:Label id="Label2" runat="server"></asp:Label>
