@@ -199,3 +199,324 @@ BEGIN
 	ORDER BY c.物料编号
 END
 GO
+
+-- pr_input02 (MrpSource/input02, 预测销售录入's line grid): the lines of forecast document @PreNo in the
+-- grid's columns (行号 .. 供应日期); an empty number gives the empty grid the page starts with.
+CREATE PROCEDURE pr_input02
+	@PreNo nvarchar(9)
+AS
+BEGIN
+	SELECT f.行号, f.物料编号, b.物料名称, f.产品配制, n.销售单位, f.数量, f.完工日期, f.供应日期
+	FROM 计划管理_预测销售 f
+		LEFT JOIN 物料档案_基本档案 b ON b.物料编号 = f.物料编号
+		LEFT JOIN 物料档案_数量档案 n ON n.物料编号 = f.物料编号
+	WHERE f.预测单号 = @PreNo
+	ORDER BY f.行号
+END
+GO
+
+-- pr_PreNoCount (input02): how many lines forecast document @PreNo has; 增加 refuses a number in use
+-- (资料重复), 修改 a number that has none (无此资料).
+CREATE PROCEDURE pr_PreNoCount
+	@PreNoCount int OUTPUT,
+	@PreNo nvarchar(9)
+AS
+BEGIN
+	SELECT @PreNoCount = COUNT(*) FROM 计划管理_预测销售 WHERE 预测单号 = @PreNo
+END
+GO
+
+-- pr_MaterInfo (input02): the item @ID as a forecast line needs it, no row when there is no such item
+-- (物料编号不存在): its name, sales unit, planning method (MPS items are marked MPS件 'Y') and product
+-- series (a series opens the configuration choice).
+CREATE PROCEDURE pr_MaterInfo
+	@ID nvarchar(20)
+AS
+BEGIN
+	SELECT b.物料编号, b.物料名称, ISNULL(n.销售单位, '') AS 销售单位, ISNULL(c.计划方法, '') AS 计划方法,
+		ISNULL(d.产品系列, '') AS 产品系列
+	FROM 物料档案_基本档案 b
+		LEFT JOIN 物料档案_数量档案 n ON n.物料编号 = b.物料编号
+		LEFT JOIN 物料档案_控制档案 c ON c.物料编号 = b.物料编号
+		LEFT JOIN 物料档案_设计档案 d ON d.物料编号 = b.物料编号
+	WHERE b.物料编号 = @ID
+END
+GO
+
+-- pr_closerow0101 (MrpSource/closerow01 and revertrow01): the forecast lines of the documents from
+-- @PreNoStart to @PreNoEnd (an empty bound leaves that end open) with their state; closerow01 shows the
+-- open ones (状态 <> '09'), revertrow01 the closed ones.
+CREATE PROCEDURE pr_closerow0101
+	@PreNoStart nvarchar(9),
+	@PreNoEnd nvarchar(9)
+AS
+BEGIN
+	SELECT f.预测单号, f.行号, f.物料编号, b.物料名称, f.产品配制, n.库存单位 AS 物料单位, f.完工日期, f.供应日期,
+		f.数量, f.状态
+	FROM 计划管理_预测销售 f
+		LEFT JOIN 物料档案_基本档案 b ON b.物料编号 = f.物料编号
+		LEFT JOIN 物料档案_数量档案 n ON n.物料编号 = f.物料编号
+	WHERE (ISNULL(@PreNoStart, '') = '' OR f.预测单号 >= @PreNoStart)
+		AND (ISNULL(@PreNoEnd, '') = '' OR f.预测单号 <= @PreNoEnd)
+	ORDER BY f.预测单号, f.行号
+END
+GO
+
+-- pr_revertrow01 (MrpSource/revertrow01, 还原预测销售行): the page has set the closed line back to 'N'; its
+-- demand goes back into 计划管理_供需展开 as input02 saves a line (令单形态 '6', 审核单号 '*********'),
+-- since closing removed it. A line that still has its demand row gets no second one.
+CREATE PROCEDURE pr_revertrow01
+	@PreNo char(9),
+	@PreSeq int
+AS
+BEGIN
+	INSERT INTO 计划管理_供需展开 (物料编号, 供需日期, 优先级别, 令单形态, 审核单号, 审核行号, 预测单号, 预测行号, MPS件, 净需求量, 产品配制)
+	SELECT f.物料编号, f.完工日期, 0, '6', '*********', 0, f.预测单号, f.行号,
+		CASE WHEN c.计划方法 = 'MPS' THEN 'Y' ELSE 'N' END, f.数量, f.产品配制
+	FROM 计划管理_预测销售 f LEFT JOIN 物料档案_控制档案 c ON c.物料编号 = f.物料编号
+	WHERE f.预测单号 = RTRIM(@PreNo) AND f.行号 = @PreSeq AND f.状态 = 'N'
+		AND NOT EXISTS (SELECT * FROM 计划管理_供需展开 d WHERE d.令单形态 = '6' AND d.预测单号 = f.预测单号 AND d.预测行号 = f.行号)
+END
+GO
+
+-- pr_revertreport0101 (MrpSource/revertreport01, 还原预测销售单): after the page has reopened forecast
+-- document @PreNo, the demand of each of its lines as pr_revertrow01 puts back one line's.
+CREATE PROCEDURE pr_revertreport0101
+	@PreNo varchar(9)
+AS
+BEGIN
+	INSERT INTO 计划管理_供需展开 (物料编号, 供需日期, 优先级别, 令单形态, 审核单号, 审核行号, 预测单号, 预测行号, MPS件, 净需求量, 产品配制)
+	SELECT f.物料编号, f.完工日期, 0, '6', '*********', 0, f.预测单号, f.行号,
+		CASE WHEN c.计划方法 = 'MPS' THEN 'Y' ELSE 'N' END, f.数量, f.产品配制
+	FROM 计划管理_预测销售 f LEFT JOIN 物料档案_控制档案 c ON c.物料编号 = f.物料编号
+	WHERE f.预测单号 = RTRIM(@PreNo) AND f.状态 = 'N'
+		AND NOT EXISTS (SELECT * FROM 计划管理_供需展开 d WHERE d.令单形态 = '6' AND d.预测单号 = f.预测单号 AND d.预测行号 = f.行号)
+END
+GO
+
+-- pr_ForecastSalesNo (MrpSource/ForecastSalesNo01, the forecast number picker): the forecast documents
+-- from @StartNo to @EndNo (an empty bound leaves that end open) with each line's state; the picker shows
+-- those in the states its opener asks for (open 'N' unless told otherwise).
+CREATE PROCEDURE pr_ForecastSalesNo
+	@StartNo nvarchar(9),
+	@EndNo nvarchar(9)
+AS
+BEGIN
+	SELECT DISTINCT 预测单号, 状态 FROM 计划管理_预测销售
+	WHERE (@StartNo IS NULL OR 预测单号 >= @StartNo) AND (@EndNo IS NULL OR 预测单号 <= @EndNo)
+	ORDER BY 预测单号
+END
+GO
+
+-- pr_search03 (MrpSource/search03, 销售订单查询's line frame): the open sales order lines (状态 OP or SH,
+-- as search02 lists their orders) of items that are not planned by MPS, which MRP takes as demand;
+-- search03 keeps those of the order, date or item picked in search02.
+CREATE PROCEDURE pr_search03
+AS
+BEGIN
+	SELECT s.销售订单号, s.行号, s.物料编号, b.物料名称, s.销售单位, s.数量, s.库存数量, s.退货数量, s.预完工日,
+		s.状态, c.计划方法, s.客户编号
+	FROM 销售订单_订单子表 s
+		LEFT JOIN 物料档案_控制档案 c ON c.物料编号 = s.物料编号
+		LEFT JOIN 物料档案_基本档案 b ON b.物料编号 = s.物料编号
+	WHERE s.状态 IN ('OP', 'SH') AND ISNULL(c.计划方法, '') <> 'MPS'
+	ORDER BY s.销售订单号, s.行号
+END
+GO
+
+-- BOM展开 (BomPlan/spread01 -> spread06): the demand of open sales order lines and open forecast lines is
+-- exploded through the bills of materials level by level, netted against stock, and written to
+-- 计划管理_供需主表. spread05 and spread02/spread03 are earlier frames of the same screen that call
+-- the same kind of procedures.
+
+-- WorkCalendar: the working days of the factory calendar (是否休息 0) from @DateStart to @DateEnd (open
+-- when NULL); spread06 moves a start day back to the nearest one. @Prloc is not used by the calendar.
+CREATE PROCEDURE WorkCalendar
+	@DateStart nvarchar(10) = NULL,
+	@DateEnd nvarchar(10) = NULL,
+	@Prloc nvarchar(10) = NULL
+AS
+BEGIN
+	SELECT 公历日期, 工厂日历, 是否休息 FROM 基础信息_工厂日历
+	WHERE ISNULL(是否休息, 0) = 0
+		AND (@DateStart IS NULL OR 公历日期 >= CONVERT(datetime, @DateStart))
+		AND (@DateEnd IS NULL OR 公历日期 <= CONVERT(datetime, @DateEnd))
+	ORDER BY 公历日期
+END
+GO
+
+-- pr_spread0601: the parent-child pairs of the bills, for the low-level codes spread06 works out.
+CREATE PROCEDURE pr_spread0601
+	@DateStart nvarchar(10) = NULL,
+	@DateEnd nvarchar(10) = NULL,
+	@Prloc nvarchar(10) = NULL
+AS
+BEGIN
+	SELECT 父项编号, 子项编号 FROM 产品结构_结构文件 ORDER BY 父项编号, 子项编号
+END
+GO
+
+-- pr_spread0602: every planning item with what the netting reads: 低位码 -1 (not worked out yet),
+-- 重复位 'N' (the loop mark), lead time, on-hand stock, order multiple and minimum, default
+-- warehouse, low-level code, planner and make/buy.
+CREATE PROCEDURE pr_spread0602
+	@DateStart nvarchar(10) = NULL,
+	@DateEnd nvarchar(10) = NULL,
+	@Prloc nvarchar(10) = NULL
+AS
+BEGIN
+	SELECT c.物料编号, -1 AS 低位码, 'N' AS 重复位, ISNULL(c.MRP提前期, 0) AS MRP提前期,
+		ISNULL((SELECT SUM(q.现有数量) FROM 仓储库存_物料数量 q WHERE q.物料编号 = c.物料编号
+			AND (@Prloc IS NULL OR q.仓库编号 = @Prloc)), 0) AS 现有量,
+		ISNULL(c.订货基数, 0) AS 订货基数, ISNULL(c.最小订货量, 0) AS 最小订货量,
+		b.缺省仓库, ISNULL(b.低位代码, 0) AS 低位代码, b.计划员, b.购制
+	FROM 物料档案_控制档案 c INNER JOIN 物料档案_基本档案 b ON b.物料编号 = c.物料编号
+	ORDER BY c.物料编号
+END
+GO
+
+-- pr_spread0603: the bill lines with their usage and the configuration they belong to.
+CREATE PROCEDURE pr_spread0603
+	@DateStart nvarchar(10) = NULL,
+	@DateEnd nvarchar(10) = NULL,
+	@Prloc nvarchar(10) = NULL
+AS
+BEGIN
+	SELECT 父项编号, 子项编号, ISNULL(构成数量, 0) AS 构成数量, ISNULL(产品配制, '') AS 产品配制
+	FROM 产品结构_结构文件 ORDER BY 父项编号, 子项编号
+END
+GO
+
+-- pr_spread0604: the open forecast lines (状态 'N') due from @DateStart to @DateEnd as demand rows: the
+-- forecast number stands as 销售订单号, 完工日期 as 预完工日 and 供应日期 as 预出货日.
+CREATE PROCEDURE pr_spread0604
+	@DateStart nvarchar(10) = NULL,
+	@DateEnd nvarchar(10) = NULL,
+	@Prloc nvarchar(10) = NULL
+AS
+BEGIN
+	SELECT f.预测单号 AS 销售订单号, f.行号, f.物料编号, ISNULL(f.产品配制, '') AS 产品配制, f.数量,
+		f.完工日期 AS 预完工日, ISNULL(f.供应日期, f.完工日期) AS 预出货日,
+		b.缺省仓库 AS 仓库编号, ISNULL(b.低位代码, 0) AS 低位代码, b.购制 AS 类型, b.计划员
+	FROM 计划管理_预测销售 f INNER JOIN 物料档案_基本档案 b ON b.物料编号 = f.物料编号
+	WHERE f.状态 = 'N' AND ISNULL(f.数量, 0) > 0
+		AND (@DateStart IS NULL OR f.完工日期 >= CONVERT(datetime, @DateStart))
+		AND (@DateEnd IS NULL OR f.完工日期 <= CONVERT(datetime, @DateEnd))
+		AND (@Prloc IS NULL OR b.缺省仓库 = @Prloc)
+	ORDER BY f.预测单号, f.行号
+END
+GO
+
+-- pr_spread0605: the open sales order lines (状态 OP or SH) due from @DateStart to @DateEnd with what is
+-- still to ship as demand.
+CREATE PROCEDURE pr_spread0605
+	@DateStart nvarchar(10) = NULL,
+	@DateEnd nvarchar(10) = NULL
+AS
+BEGIN
+	SELECT s.销售订单号, s.行号, s.物料编号, ISNULL(s.产品配制, '') AS 产品配制,
+		ISNULL(s.数量, 0) - ISNULL(s.累计发货数量, 0) AS 数量,
+		s.预完工日, ISNULL(s.预出货日, s.预完工日) AS 预出货日,
+		ISNULL(s.预出仓库, b.缺省仓库) AS 仓库编号, ISNULL(b.低位代码, 0) AS 低位代码, b.购制 AS 类型, b.计划员
+	FROM 销售订单_订单子表 s INNER JOIN 物料档案_基本档案 b ON b.物料编号 = s.物料编号
+	WHERE s.状态 IN ('OP', 'SH') AND ISNULL(s.数量, 0) - ISNULL(s.累计发货数量, 0) > 0
+		AND (@DateStart IS NULL OR s.预完工日 >= CONVERT(datetime, @DateStart))
+		AND (@DateEnd IS NULL OR s.预完工日 <= CONVERT(datetime, @DateEnd))
+	ORDER BY s.销售订单号, s.行号
+END
+GO
+
+-- pr_spread0607 (spread06's 显示): both demands of pr_spread0604 and pr_spread0605 in one list; with
+-- @Prloc only those going out of that warehouse.
+CREATE PROCEDURE pr_spread0607
+	@DateStart nvarchar(10) = NULL,
+	@DateEnd nvarchar(10) = NULL,
+	@Prloc nvarchar(10) = NULL
+AS
+BEGIN
+	SELECT s.销售订单号, s.行号, s.物料编号, ISNULL(s.产品配制, '') AS 产品配制,
+		ISNULL(s.数量, 0) - ISNULL(s.累计发货数量, 0) AS 数量,
+		s.预完工日, ISNULL(s.预出货日, s.预完工日) AS 预出货日,
+		ISNULL(s.预出仓库, b.缺省仓库) AS 仓库编号, ISNULL(b.低位代码, 0) AS 低位代码, b.购制 AS 类型, b.计划员
+	FROM 销售订单_订单子表 s INNER JOIN 物料档案_基本档案 b ON b.物料编号 = s.物料编号
+	WHERE s.状态 IN ('OP', 'SH') AND ISNULL(s.数量, 0) - ISNULL(s.累计发货数量, 0) > 0
+		AND (@DateStart IS NULL OR s.预完工日 >= CONVERT(datetime, @DateStart))
+		AND (@DateEnd IS NULL OR s.预完工日 <= CONVERT(datetime, @DateEnd))
+		AND (@Prloc IS NULL OR ISNULL(s.预出仓库, b.缺省仓库) = @Prloc)
+	UNION ALL
+	SELECT f.预测单号, f.行号, f.物料编号, ISNULL(f.产品配制, ''), f.数量,
+		f.完工日期, ISNULL(f.供应日期, f.完工日期),
+		b.缺省仓库, ISNULL(b.低位代码, 0), b.购制, b.计划员
+	FROM 计划管理_预测销售 f INNER JOIN 物料档案_基本档案 b ON b.物料编号 = f.物料编号
+	WHERE f.状态 = 'N' AND ISNULL(f.数量, 0) > 0
+		AND (@DateStart IS NULL OR f.完工日期 >= CONVERT(datetime, @DateStart))
+		AND (@DateEnd IS NULL OR f.完工日期 <= CONVERT(datetime, @DateEnd))
+		AND (@Prloc IS NULL OR b.缺省仓库 = @Prloc)
+	ORDER BY 1, 2
+END
+GO
+
+-- pr_spread0606 (spread06's 合并): the plan lines written for demand document @no are merged, one line
+-- per item and day, quantities added up, under the first plan number.
+CREATE PROCEDURE pr_spread0606
+	@no nchar(9)
+AS
+BEGIN
+	DECLARE @doc nvarchar(20)
+	SET @doc = RTRIM(@no)
+	CREATE TABLE #m (物料编号 nvarchar(20), 供需日期 datetime, 计划单号 nvarchar(20), 建议 decimal(18,4), 修改 float)
+	INSERT INTO #m (物料编号, 供需日期, 计划单号, 建议, 修改)
+	SELECT 物料编号, 供需日期, MIN(计划单号), SUM(建议计划量), SUM(修改计划量)
+	FROM 计划管理_供需主表 WHERE 预测单号 = @doc
+	GROUP BY 物料编号, 供需日期 HAVING COUNT(*) > 1
+
+	DELETE FROM 计划管理_供需主表
+	WHERE 预测单号 = @doc
+		AND EXISTS (SELECT * FROM #m m WHERE m.物料编号 = 计划管理_供需主表.物料编号 AND m.供需日期 = 计划管理_供需主表.供需日期
+			AND m.计划单号 <> 计划管理_供需主表.计划单号)
+	UPDATE 计划管理_供需主表 SET
+		建议计划量 = (SELECT m.建议 FROM #m m WHERE m.计划单号 = 计划管理_供需主表.计划单号),
+		修改计划量 = (SELECT m.修改 FROM #m m WHERE m.计划单号 = 计划管理_供需主表.计划单号)
+	WHERE 预测单号 = @doc AND 计划单号 IN (SELECT 计划单号 FROM #m)
+	DROP TABLE #m
+END
+GO
+
+-- spread02 (the earlier calculation frame of BOM展开) reads the same data in one pass each:
+-- pr_spread0201 the bill lines with the child's low-level code (低层码), pr_spread0202/0203 the demand
+-- rows (0203 from one warehouse), pr_spread0204 the items as pr_spread0602 gives them.
+CREATE PROCEDURE pr_spread0201
+AS
+BEGIN
+	SELECT s.父项编号, s.子项编号, ISNULL(s.构成数量, 0) AS 构成数量, ISNULL(s.产品配制, '') AS 产品配制,
+		ISNULL(b.低位代码, 0) AS 低层码
+	FROM 产品结构_结构文件 s LEFT JOIN 物料档案_基本档案 b ON b.物料编号 = s.子项编号
+	ORDER BY ISNULL(b.低位代码, 0), s.父项编号, s.子项编号
+END
+GO
+
+CREATE PROCEDURE pr_spread0202
+	@DateStart nchar(10) = NULL,
+	@DateEnd nchar(10) = NULL
+AS
+BEGIN
+	EXEC pr_spread0607 @DateStart, @DateEnd, NULL
+END
+GO
+
+CREATE PROCEDURE pr_spread0203
+	@DateStart nchar(10) = NULL,
+	@DateEnd nchar(10) = NULL,
+	@Prloc nchar(10) = NULL
+AS
+BEGIN
+	EXEC pr_spread0607 @DateStart, @DateEnd, @Prloc
+END
+GO
+
+CREATE PROCEDURE pr_spread0204
+AS
+BEGIN
+	EXEC pr_spread0602 NULL, NULL, NULL
+END
+GO

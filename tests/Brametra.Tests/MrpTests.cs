@@ -93,26 +93,34 @@ public class MrpTests
 		fx.Execute("INSERT INTO 仓储库存_仓库编号 (仓库编号, 仓库名称, 需求计算) VALUES ('MRB', '寄存仓', '0')");
 		fx.Execute("INSERT INTO 仓储库存_物料数量 (物料编号, 仓库编号, 现有数量) VALUES ('MRA-1', 'MRA', -5)");
 		fx.Execute("INSERT INTO 仓储库存_物料数量 (物料编号, 仓库编号, 现有数量) VALUES ('MRA-1', 'MRB', -2)");
-		var b = fx.Login();
-		var entry = Jobs.OpenEntry(b, Group, "PlanManage/MrpPreparative/abnormity.aspx");
-		var list = Frame(entry, "frame02").Form();
-		list["TextBox1"] = "MRA-1";
-		Frame(entry, "frame01").Form().Toolbar("Toolbar1", "btnQuery");
-		var all = list.Submit();
-		Assert.Contains("MRA-1负库存件MRA", all.Text);
-		Assert.Contains("MRB", all.Text);
+		try
+		{
+			var b = fx.Login();
+			var entry = Jobs.OpenEntry(b, Group, "PlanManage/MrpPreparative/abnormity.aspx");
+			var list = Frame(entry, "frame02").Form();
+			list["TextBox1"] = "MRA-1";
+			Frame(entry, "frame01").Form().Toolbar("Toolbar1", "btnQuery");
+			var all = list.Submit();
+			Assert.Contains("MRA-1负库存件MRA", all.Text);
+			Assert.Contains("MRB", all.Text);
 
-		var f = all.Form();
-		f.Check("chkPrlo");
-		var mrp = f.PostBack("chkPrlo");
-		Assert.Contains("MRA-1负库存件MRA", mrp.Text);
-		Assert.DoesNotContain("MRB", mrp.Text);
+			var f = all.Form();
+			f.Check("chkPrlo");
+			var mrp = f.PostBack("chkPrlo");
+			Assert.Contains("MRA-1负库存件MRA", mrp.Text);
+			Assert.DoesNotContain("MRB", mrp.Text);
 
-		// nothing negative from a number after every item: the code says so
-		list = Frame(entry, "frame02").Form();
-		list["TextBox1"] = "ZZZZZZZZ";
-		Frame(entry, "frame01").Form().Toolbar("Toolbar1", "btnQuery");
-		Assert.Contains("指定范围内无异常库存", list.Submit().Alerts);
+			// nothing negative from a number after every item: the code says so
+			list = Frame(entry, "frame02").Form();
+			list["TextBox1"] = "ZZZZZZZZ";
+			Frame(entry, "frame01").Form().Toolbar("Toolbar1", "btnQuery");
+			Assert.Contains("指定范围内无异常库存", list.Submit().Alerts);
+		}
+		finally
+		{
+			// negative stock stops month-end closing (inventory): it must not outlive the test
+			fx.Execute("DELETE FROM 仓储库存_物料数量 WHERE 物料编号 = 'MRA-1'");
+		}
 	}
 
 	[Fact]

@@ -3,7 +3,7 @@
 <!DOCTYPE HTML PUBLIC "-//W3C//DTD HTML 4.0 Transitional//EN" >
 <HTML>
 	<HEAD>
-		<title>recalculation01</title>
+		<title>重计算</title>
 		<meta name="GENERATOR" content="Microsoft Visual Studio .NET 7.1">
 		<meta name="CODE_LANGUAGE" content="C#">
 		<meta name="vs_defaultClientScript" content="JavaScript">
@@ -13,6 +13,7 @@
 		<form id="recalculation01" method="post" runat="server">
 			<iewc:Toolbar id="Toolbar1" runat="server" Width="100%">
 			</iewc:Toolbar>
+			<P style="MARGIN: 10px">按产品结构重新计算供需计划。</P>
 		</form>
 	</body>
 </HTML>

@@ -3,24 +3,46 @@
 <!DOCTYPE HTML PUBLIC "-//W3C//DTD HTML 4.0 Transitional//EN" >
 <HTML>
 	<HEAD>
-		<title>print01</title>
-		<meta name="GENERATOR" content="Microsoft Visual Studio .NET 7.1">
-		<meta name="CODE_LANGUAGE" content="C#">
-		<meta name="vs_defaultClientScript" content="JavaScript">
-		<meta name="vs_targetSchema" content="http://schemas.microsoft.com/intellisense/ie5">
+		<title>打印预测销售</title>
+		<meta http-equiv="Content-Type" content="text/html; charset=utf-8">
+		<meta content="Microsoft Visual Studio .NET 7.1" name="GENERATOR">
+		<meta content="C#" name="CODE_LANGUAGE">
+		<meta content="JavaScript" name="vs_defaultClientScript">
+		<meta content="http://schemas.microsoft.com/intellisense/ie5" name="vs_targetSchema">
+		<script language="javascript">
+		// 双击起止预测单号：提交后由服务器打开预测销售单号选择
+		function txtDblClick1()
+		{
+			document.getElementById("Hidden1").value = "startClick";
+			document.forms["print01"].submit();
+		}
+		function txtDblClick2()
+		{
+			document.getElementById("Hidden1").value = "endClick";
+			document.forms["print01"].submit();
+		}
+		</script>
 	</HEAD>
-	<body leftMargin="0" topMargin="0" MS_POSITIONING="FlowLayout">
+	<body MS_POSITIONING="GridLayout" bottomMargin="0" leftMargin="0" topMargin="0" rightMargin="0">
 		<form id="print01" method="post" runat="server">
-			<asp:Label id="Label2" runat="server"></asp:Label>
-			<asp:Label id="Label3" runat="server"></asp:Label>
-			<asp:TextBox id="txtStart" runat="server"></asp:TextBox>
-			<asp:TextBox id="txtEnd" runat="server"></asp:TextBox>
-			<input type="hidden" id="Hidden1" name="Hidden1" runat="server">
 			<iewc:Toolbar id="Toolbar1" runat="server" Width="100%">
-				<iewc:ToolbarButton id="btnExit" Text="退出" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
-				<iewc:ToolbarButton id="btnHelp" Text="帮助" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
-				<iewc:ToolbarButton id="btnPrint" Text="打印" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
+				<iewc:ToolbarButton id="btnPrint" Text="打印" ImageUrl="~/images/blank.gif"/>
+				<iewc:ToolbarSeparator/>
+				<iewc:ToolbarButton id="btnHelp" Text="帮助" ImageUrl="~/images/blank.gif"/>
+				<iewc:ToolbarSeparator/>
+				<iewc:ToolbarButton id="btnExit" Text="退出" ImageUrl="~/images/blank.gif"/>
 			</iewc:Toolbar>
+			<TABLE cellSpacing="4" cellPadding="0" border="0" style="MARGIN: 10px">
+				<TR>
+					<TD noWrap><asp:Label id="Label2" runat="server">起始预测单号：</asp:Label></TD>
+					<TD><asp:TextBox id="txtStart" runat="server" Width="120px" title="双击选择预测单号"></asp:TextBox></TD>
+				</TR>
+				<TR>
+					<TD noWrap><asp:Label id="Label3" runat="server">结束预测单号：</asp:Label></TD>
+					<TD><asp:TextBox id="txtEnd" runat="server" Width="120px" title="双击选择预测单号"></asp:TextBox></TD>
+				</TR>
+			</TABLE>
+			<INPUT id="Hidden1" type="hidden" name="Hidden1" runat="server">
 		</form>
 	</body>
 </HTML>

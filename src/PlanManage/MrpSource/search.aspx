@@ -9,7 +9,7 @@
 		<meta content="JavaScript" name="vs_defaultClientScript">
 		<meta content="http://schemas.microsoft.com/intellisense/ie5" name="vs_targetSchema">
 	</HEAD>
-	<frameset id="frame_outside" rows="40,*,0" frameSpacing="0" frameBorder="0">
+	<frameset id="frame_outside" rows="40,*,*" frameSpacing="0" frameBorder="0">
 		<frame id="frame01" name="frame01" src="search01.aspx" frameSpacing="0" frameBorder="0" scrolling="no">
 		<frame id="frame02" name="frame02" src="search02.aspx" frameSpacing="0" frameBorder="0" scrolling="auto">
 		<frame id="frame03" name="frame03" src="search03.aspx" frameSpacing="0" frameBorder="0" scrolling="auto">

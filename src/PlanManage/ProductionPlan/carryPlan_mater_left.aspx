@@ -3,7 +3,7 @@
 <!DOCTYPE HTML PUBLIC "-//W3C//DTD HTML 4.0 Transitional//EN" >
 <HTML>
 	<HEAD>
-		<title>carryPlan_mater_left</title>
+		<title>物料分类</title>
 		<meta name="GENERATOR" content="Microsoft Visual Studio .NET 7.1">
 		<meta name="CODE_LANGUAGE" content="C#">
 		<meta name="vs_defaultClientScript" content="JavaScript">
@@ -11,7 +11,9 @@
 	</HEAD>
 	<body leftMargin="0" topMargin="0" MS_POSITIONING="FlowLayout">
 		<form id="carryPlan_mater_left" method="post" runat="server">
-			<iewc:TreeView id="TreeView" runat="server"></iewc:TreeView>
+			<iewc:TreeView id="TreeView" runat="server" Target="frame_main">
+				<iewc:TreeNode Text="物料分类" Expanded="True"></iewc:TreeNode>
+			</iewc:TreeView>
 		</form>
 	</body>
 </HTML>

@@ -3,7 +3,7 @@
 <!DOCTYPE HTML PUBLIC "-//W3C//DTD HTML 4.0 Transitional//EN" >
 <HTML>
 	<HEAD>
-		<title>carryPlan_mater_right</title>
+		<title>生产计划执行</title>
 		<meta name="GENERATOR" content="Microsoft Visual Studio .NET 7.1">
 		<meta name="CODE_LANGUAGE" content="C#">
 		<meta name="vs_defaultClientScript" content="JavaScript">
@@ -11,12 +11,25 @@
 	</HEAD>
 	<body leftMargin="0" topMargin="0" MS_POSITIONING="FlowLayout">
 		<form id="carryPlan_mater_right" method="post" runat="server">
-			<asp:TextBox id="txtStart" runat="server"></asp:TextBox>
-			<asp:TextBox id="txtEnd" runat="server"></asp:TextBox>
-			<asp:TextBox id="TextBox1" runat="server"></asp:TextBox>
-			<asp:TextBox id="TextBox2" runat="server"></asp:TextBox>
-			<asp:TextBox id="txtCount" runat="server"></asp:TextBox>
-			<asp:Label id="Label1" runat="server"></asp:Label>
+			<TABLE cellSpacing="4" cellPadding="0" border="0" style="MARGIN: 6px">
+				<TR>
+					<TD noWrap>起始日期：</TD>
+					<TD><asp:TextBox id="txtStart" runat="server" Width="100px"></asp:TextBox></TD>
+					<TD noWrap>结束日期：</TD>
+					<TD><asp:TextBox id="txtEnd" runat="server" Width="100px"></asp:TextBox></TD>
+				</TR>
+				<TR>
+					<TD noWrap>物料编号：</TD>
+					<TD><asp:TextBox id="TextBox1" runat="server" Width="100px"></asp:TextBox></TD>
+					<TD noWrap>物料名称：</TD>
+					<TD><asp:TextBox id="TextBox2" runat="server" Width="160px"></asp:TextBox></TD>
+				</TR>
+				<TR>
+					<TD noWrap>数量：</TD>
+					<TD><asp:TextBox id="txtCount" runat="server" Width="100px"></asp:TextBox></TD>
+					<TD colSpan="2"><asp:Label id="Label1" runat="server"></asp:Label></TD>
+				</TR>
+			</TABLE>
 			<uc1:DataGridPro id="DataGridPro1" runat="server"></uc1:DataGridPro>
 		</form>
 	</body>
