@@ -357,7 +357,8 @@ END
 GO
 
 -- pr_spread0602: every planning item with what the netting reads: 低位码 -1 (not worked out yet),
--- 重复位 'N' (the loop mark), lead time, on-hand stock, order multiple and minimum, default
+-- 重复位 'N' (the loop mark), lead time, on-hand stock, order multiple (1 where none is set: spread06
+-- rounds the net demand up to a multiple of it) and minimum, default
 -- warehouse, low-level code, planner and make/buy.
 CREATE PROCEDURE pr_spread0602
 	@DateStart nvarchar(10) = NULL,
@@ -368,7 +369,7 @@ BEGIN
 	SELECT c.物料编号, -1 AS 低位码, 'N' AS 重复位, ISNULL(c.MRP提前期, 0) AS MRP提前期,
 		ISNULL((SELECT SUM(q.现有数量) FROM 仓储库存_物料数量 q WHERE q.物料编号 = c.物料编号
 			AND (@Prloc IS NULL OR q.仓库编号 = @Prloc)), 0) AS 现有量,
-		ISNULL(c.订货基数, 0) AS 订货基数, ISNULL(c.最小订货量, 0) AS 最小订货量,
+		CASE WHEN ISNULL(c.订货基数, 0) > 0 THEN c.订货基数 ELSE 1 END AS 订货基数, ISNULL(c.最小订货量, 0) AS 最小订货量,
 		b.缺省仓库, ISNULL(b.低位代码, 0) AS 低位代码, b.计划员, b.购制
 	FROM 物料档案_控制档案 c INNER JOIN 物料档案_基本档案 b ON b.物料编号 = c.物料编号
 	ORDER BY c.物料编号
