@@ -3,9 +3,10 @@ using Xunit;
 namespace Brametra.Tests;
 
 /// <summary>
-/// PlanManage/MrpPreparative (MRP准备): the checks and settings run before MRP, each from its menu entry
-/// (frame01 toolbar, frame02 list or calculation frame). Keys start with "MR" so no other module's rows
-/// are touched.
+/// PlanManage/MrpPreparative (MRP准备): the checks and settings run before MRP; MrpSource (MRP来源): forecast
+/// sales entered, closed, reopened, queried and printed, sales orders as demand; BomPlan (BOM计划): the
+/// demand exploded through the bills into the supply/demand plan and printed. Each job from its menu
+/// entry. Keys start with "MR" so no other module's rows are touched.
 /// </summary>
 [Collection("brametra")]
 public class MrpTests
@@ -162,5 +163,263 @@ public class MrpTests
 		Assert.Equal(2, Convert.ToInt32(row["需求来源"]));
 		Assert.Equal(DateTime.Today.AddDays(7), Convert.ToDateTime(row["冻结日期"]));
 		Assert.Equal(DateTime.Today.AddDays(60), Convert.ToDateTime(row["截止日期"]));
+	}
+
+	// ---- MRP来源 and BOM计划 --------------------------------------------------------------------
+
+	/// <summary>Forecast document <paramref name="no"/> with lines (item, quantity, due day), as 预测销售录入
+	/// saves them (状态 N), and the item MRQ-1 made from two MRQ-2.</summary>
+	void Forecast(string no, params (string Item, int Qty, DateTime Due)[] lines)
+	{
+		foreach (var (item, name) in new[] { ("MRQ-1", "预测成品"), ("MRQ-2", "预测部件") })
+			if (fx.Scalar<int>("SELECT COUNT(*) FROM 物料档案_基本档案 WHERE 物料编号 = @n", ("@n", item)) == 0)
+			{
+				fx.Execute("INSERT INTO 物料档案_基本档案 (物料编号, 物料名称, 物料规格, 购制, 缺省仓库) VALUES (@n, @m, '', 'M', 'MRW1')", ("@n", item), ("@m", name));
+				fx.Execute("INSERT INTO 物料档案_控制档案 (物料编号, 计划方法, MRP提前期, 使用状态) VALUES (@n, 'MRP', 3, 1)", ("@n", item));
+				fx.Execute("INSERT INTO 物料档案_数量档案 (物料编号, 销售单位, 库存单位) VALUES (@n, '台', '台')", ("@n", item));
+			}
+		if (fx.Scalar<int>("SELECT COUNT(*) FROM 产品结构_结构文件 WHERE 父项编号 = 'MRQ-1'") == 0)
+			fx.Execute("INSERT INTO 产品结构_结构文件 (父项编号, 子项编号, 构成数量, 使用数量) VALUES ('MRQ-1', 'MRQ-2', 2, 2)");
+		fx.Execute("DELETE FROM 计划管理_预测销售 WHERE 预测单号 = @n", ("@n", no));
+		fx.Execute("DELETE FROM 计划管理_供需展开 WHERE 预测单号 = @n", ("@n", no));
+		int line = 1;
+		foreach (var (item, qty, due) in lines)
+			fx.Execute("INSERT INTO 计划管理_预测销售 (状态, 预测单号, 行号, 完工日期, 物料编号, 供应日期, 数量) VALUES ('N', @n, @l, @d, @i, @d, @q)",
+				("@n", no), ("@l", line++), ("@d", due), ("@i", item), ("@q", qty));
+	}
+
+	/// <summary>查询 of a close/reopen page: the range dialog (input03 -> input0301) hands the range back and
+	/// the page lists what it holds.</summary>
+	static Page Range(Page page, string from, string to)
+	{
+		var r = page.Form().Toolbar("Toolbar1", "btnQuery");
+		Assert.True(r.HasScript("input03.aspx"), string.Join("\n", r.Scripts));
+		var d = r.Get("input03.aspx").Frame("frame_dialog").Form();
+		d["txtIDStart"] = from;
+		d["txtIDEnd"] = to;
+		Assert.True(Jobs.Returned(d.Toolbar("Toolbar1", "btnOK")));
+		return r.Form().Submit();
+	}
+
+	/// <summary>Ticks the grid's check box in the row of <paramref name="key"/> (first column) and saves.</summary>
+	static Page TickAndSave(Page list, params string[] keys)
+	{
+		var f = list.Form();
+		foreach (var key in keys)
+		{
+			int i = Jobs.RowIndex(list, "预测单号", key);
+			Assert.True(i >= 0, key + " not listed:\n" + list.Text);
+			f.Check("DataGridPro1$theDataGrid$ctl" + (i + 1).ToString("00") + "$ckSet");
+		}
+		return f.Toolbar("Toolbar1", "btnSave");
+	}
+
+	string State(string no, int line) => fx.Scalar<string>("SELECT 状态 FROM 计划管理_预测销售 WHERE 预测单号 = @n AND 行号 = @l", ("@n", no), ("@l", line)).Trim();
+	int Demand(string no) => fx.Scalar<int>("SELECT COUNT(*) FROM 计划管理_供需展开 WHERE 预测单号 = @n AND 令单形态 = '6'", ("@n", no));
+
+	[Fact]
+	public void Forecast_entry_saves_two_lines_and_refuses_a_number_in_use()
+	{
+		Forecast("MRE000001");
+		fx.Execute("DELETE FROM 计划管理_预测销售 WHERE 预测单号 = 'MRE000002'");
+		fx.Execute("DELETE FROM 计划管理_供需展开 WHERE 预测单号 = 'MRE000002'");
+		Forecast("MRE000001", ("MRQ-1", 1, new DateTime(2031, 1, 1)));
+		var b = fx.Login();
+		var entry = Jobs.OpenEntry(b, "MRP来源", "PlanManage/MrpSource/input.aspx");
+		var top = Frame(entry, "frame00");
+		var grid = Frame(entry, "frame02");
+
+		// 增加 with a number in use
+		var f = grid.Form();
+		f["txtPreNo"] = "MRE000001";
+		top.Form().Toolbar("Toolbar1", "btnAdd");
+		Assert.Contains("资料重复！", f.Submit().Alerts);
+
+		f = grid.Form();
+		f["txtPreNo"] = "MRE000002";
+		top = top.Form().Toolbar("Toolbar1", "btnAdd");
+		grid = f.Submit();
+		Assert.Empty(grid.Alerts);
+		// 增行 saves the line filled before it and adds an empty one; 保存 (保存增加) saves the last
+		top = top.Form().Submit();                           // ValueIsNotRepeat enables 增行
+		var lines = grid.Form();
+		foreach (var (item, qty, due) in new[] { ("MRQ-1", "5", "2031-6-1"), ("MRQ-2", "8", "2031-7-1") })
+		{
+			top = top.Form().Toolbar("Toolbar1", "btnAddRow");
+			grid = lines.Submit();
+			Assert.Empty(grid.Alerts);
+			var cells = System.Text.RegularExpressions.Regex.Matches(grid.Html, "name=\"(DataGridPro1\\$theDataGrid\\$ctl\\d+\\$ctl\\d+)\"").Select(m => m.Groups[1].Value).ToList();
+			lines = grid.Form();
+			lines[cells[^7]] = item;
+			lines[cells[^3]] = qty;
+			lines[cells[^2]] = due;
+			lines[cells[^1]] = due;
+		}
+		top.Form().Toolbar("Toolbar1", "btnSave");
+		Assert.Empty(lines.Submit().Alerts);
+
+		var rows = fx.Query("SELECT 行号, 物料编号, 数量, 状态 FROM 计划管理_预测销售 WHERE 预测单号 = 'MRE000002' ORDER BY 行号");
+		Assert.Equal(2, rows.Rows.Count);
+		Assert.Equal("MRQ-2", rows.Rows[1]["物料编号"].ToString().Trim());
+		Assert.Equal(8m, Convert.ToDecimal(rows.Rows[1]["数量"]));
+		Assert.Equal("N", rows.Rows[0]["状态"].ToString().Trim());
+		Assert.Equal(2, Demand("MRE000002"));
+	}
+
+	[Fact]
+	public void Closing_and_reopening_forecast_lines_takes_their_demand_out_and_back()
+	{
+		Forecast("MRC000001", ("MRQ-1", 5, new DateTime(2031, 6, 1)), ("MRQ-2", 8, new DateTime(2031, 7, 1)));
+		fx.Execute("INSERT INTO 计划管理_供需展开 (物料编号, 供需日期, 优先级别, 令单形态, 审核单号, 审核行号, 预测单号, 预测行号, MPS件, 净需求量) VALUES ('MRQ-1', '2031-06-01', 0, '6', '*********', 0, 'MRC000001', 1, 'N', 5)");
+		var b = fx.Login();
+
+		var close = Range(Frame(Jobs.OpenEntry(b, "MRP来源", "PlanManage/MrpSource/closerow.aspx"), "frame01"), "MRC000001", "MRC000001");
+		var r = TickAndSave(close, "MRC000001");
+		Assert.Equal("09", State("MRC000001", 1));
+		Assert.Equal("N", State("MRC000001", 2));
+		Assert.Equal(0, Demand("MRC000001"));
+
+		var reopen = Range(Frame(Jobs.OpenEntry(b, "MRP来源", "PlanManage/MrpSource/revertrow.aspx"), "frame01"), "MRC000001", "MRC000001");
+		Assert.Equal(1, reopen.Document.QuerySelectorAll("input[type=checkbox]").Length);
+		TickAndSave(reopen, "MRC000001");
+		Assert.Equal("N", State("MRC000001", 1));
+		Assert.Equal(1, Demand("MRC000001"));
+	}
+
+	[Fact]
+	public void Closing_and_reopening_forecast_documents_acts_on_every_line()
+	{
+		Forecast("MRD000001", ("MRQ-1", 5, new DateTime(2031, 6, 1)), ("MRQ-2", 8, new DateTime(2031, 7, 1)));
+		Forecast("MRD000002", ("MRQ-1", 3, new DateTime(2031, 8, 1)));
+		var b = fx.Login();
+
+		var close = Range(Frame(Jobs.OpenEntry(b, "MRP来源", "PlanManage/MrpSource/closereport.aspx"), "frame01"), "MRD000001", "MRD000002");
+		TickAndSave(close, "MRD000001");
+		Assert.Equal("09", State("MRD000001", 1));
+		Assert.Equal("09", State("MRD000001", 2));
+		Assert.Equal("N", State("MRD000002", 1));
+
+		var reopen = Range(Frame(Jobs.OpenEntry(b, "MRP来源", "PlanManage/MrpSource/revertreport.aspx"), "frame01"), "MRD000001", "MRD000002");
+		TickAndSave(reopen, "MRD000001");
+		Assert.Equal("N", State("MRD000001", 2));
+		Assert.Equal(2, Demand("MRD000001"));
+	}
+
+	[Fact]
+	public void Forecast_query_lists_the_documents_and_a_picked_one_s_lines()
+	{
+		Forecast("MRG000001", ("MRQ-1", 5, new DateTime(2031, 6, 1)), ("MRQ-2", 8, new DateTime(2031, 7, 1)));
+		var b = fx.Login();
+		var entry = Jobs.OpenEntry(b, "MRP来源", "PlanManage/MrpSource/query.aspx");
+		var list = Frame(entry, "frame02");
+		var lines = Frame(entry, "frame03");
+		var r = Frame(entry, "frame01").Form().Toolbar("Toolbar1", "btnQuery");
+		Assert.True(r.HasScript("query04.aspx"), string.Join("\n", r.Scripts));
+		var d = r.Get("query04.aspx").Frame("frame_dialog").Form();
+		d["txtStart"] = "MRG000001";
+		Assert.True(Jobs.Returned(d.Toolbar("Toolbar1", "btnOk")));
+
+		var job = new Job { Entry = entry, Top = lines, Main = list.Form().Submit() };
+		Assert.Contains("MRG000001", job.Main.Text);
+		Jobs.SelectRow(job, "预测单号", "MRG000001");
+		Assert.Contains("MRQ-2预测部件8.0000", job.Top.Text);
+	}
+
+	[Fact]
+	public void Forecast_print_hands_the_number_range_to_the_report()
+	{
+		var b = fx.Login();
+		var f = Frame(Jobs.OpenEntry(b, "MRP来源", "PlanManage/MrpSource/print.aspx"), "frame_dialog").Form();
+		f["txtStart"] = "MRP000001";
+		f["txtEnd"] = "MRP000009";
+		var preview = f.Toolbar("Toolbar1", "btnPrint");
+		Assert.EndsWith("/CommonPage/Print/Default.htm", preview.Url.AbsolutePath);
+		var shown = preview.Frame("main").Text;
+		Assert.Contains("/brametra/PlanManage/MrpSource/CrystalReport1.rpt", shown);
+		Assert.Contains("预测单号范围", shown);
+		Assert.Contains("MRP000001 .. MRP000009", shown);
+	}
+
+	[Fact]
+	public void Sales_order_search_lists_open_orders_of_items_not_planned_by_MPS()
+	{
+		Forecast("MRH000001");
+		fx.Execute("DELETE FROM 销售订单_订单子表 WHERE 销售订单号 LIKE 'MRS%'");
+		fx.Execute("DELETE FROM 物料档案_控制档案 WHERE 物料编号 = 'MRQ-M'");
+		fx.Execute("INSERT INTO 物料档案_控制档案 (物料编号, 计划方法, 使用状态) VALUES ('MRQ-M', 'MPS', 1)");
+		foreach (var (no, line, item, state) in new[] { ("MRS0001", 1, "MRQ-1", "OP"), ("MRS0001", 2, "MRQ-M", "OP"), ("MRS0002", 1, "MRQ-1", "CL") })
+			fx.Execute("INSERT INTO 销售订单_订单子表 (销售订单号, 行号, 物料编号, 数量, 状态, 预完工日) VALUES (@n, @l, @i, 12, @s, '2031-06-15')",
+				("@n", no), ("@l", line), ("@i", item), ("@s", state));
+		var b = fx.Login();
+		var entry = Jobs.OpenEntry(b, "MRP来源", "PlanManage/MrpSource/search.aspx");
+		var list = Frame(entry, "frame02");
+		var lines = Frame(entry, "frame03");
+		var r = Frame(entry, "frame01").Form().Toolbar("Toolbar1", "btnQuery");
+		var d = r.Get("search04.aspx").Frame("frame_dialog").Form();
+		d["txtStart"] = "MRS0001";
+		d["txtEnd"] = "MRS0009";
+		Assert.True(Jobs.Returned(d.Toolbar("Toolbar1", "btnOk")));
+
+		var job = new Job { Entry = entry, Top = lines, Main = list.Form().Submit() };
+		Assert.Contains("MRS0001", job.Main.Text);
+		Assert.DoesNotContain("MRS0002", job.Main.Text);
+		Jobs.SelectRow(job, "销售订单号", "MRS0001");
+		Assert.Contains("MRQ-1", job.Top.Text);
+		Assert.DoesNotContain("MRQ-M", job.Top.Text);
+	}
+
+	[Fact]
+	public void BOM_spread_nets_the_demand_against_stock_and_plans_the_components()
+	{
+		Forecast("MRB000001", ("MRQ-1", 5, new DateTime(2031, 6, 2)));
+		fx.Execute("DELETE FROM 计划管理_供需主表 WHERE 预测单号 = 'MRB000001'");
+		fx.Execute("DELETE FROM 仓储库存_物料数量 WHERE 物料编号 = 'MRQ-1'");
+		fx.Execute("INSERT INTO 仓储库存_物料数量 (物料编号, 仓库编号, 现有数量) VALUES ('MRQ-1', 'MRW1', 1)");
+		for (var day = new DateTime(2031, 5, 20); day <= new DateTime(2031, 6, 2); day = day.AddDays(1))
+			if (fx.Scalar<int>("SELECT COUNT(*) FROM 基础信息_工厂日历 WHERE 公历日期 = @d", ("@d", day)) == 0)
+				fx.Execute("INSERT INTO 基础信息_工厂日历 (公历日期, 是否休息) VALUES (@d, 0)", ("@d", day));
+		var b = fx.Login();
+		var entry = Jobs.OpenEntry(b, "BOM计划", "PlanManage/BomPlan/spread.aspx");
+		var criteria = Frame(entry, "frame01");
+		var f = criteria.Form();
+		f.Check("radChoose", true, "部分");
+		criteria = f.PostBack("radChoose");
+		f = criteria.Form();
+		f["txtDateStart"] = "2031-6-2";
+		f["txtDateEnd"] = "2031-6-2";
+		criteria = f.Toolbar("Toolbar1", "btnDisp");
+		var list = Frame(entry, "frame06").Form().Submit();
+		Assert.Contains("MRB000001", list.Text);
+
+		var calc = list.Form();
+		calc.Check("DataGridPro1$theDataGrid$ctl" + (Jobs.RowIndex(list, "销售订单号", "MRB000001") + 1).ToString("00") + "$ckSet");
+		criteria.Form().Toolbar("Toolbar1", "btnCalculate");
+		var done = calc.Submit();
+		Assert.True(done.HasScript("spread01"), done.Text);
+		Assert.Contains("展开完毕！", criteria.Form().Submit().Alerts);
+
+		var plan = fx.Query("SELECT 物料编号, 建议计划量, 预开工日 FROM 计划管理_供需主表 WHERE 预测单号 = 'MRB000001' ORDER BY 物料编号");
+		Assert.Equal(2, plan.Rows.Count);
+		Assert.Equal(4m, Convert.ToDecimal(plan.Rows[0]["建议计划量"]));              // 5 less 1 in stock
+		Assert.Equal(new DateTime(2031, 5, 30), Convert.ToDateTime(plan.Rows[0]["预开工日"]));
+		Assert.Equal("MRQ-2", plan.Rows[1]["物料编号"].ToString().Trim());
+		Assert.Equal(8m, Convert.ToDecimal(plan.Rows[1]["建议计划量"]));              // two for each
+	}
+
+	[Fact]
+	public void Plan_print_selects_the_item_range_and_the_other_plan_pages_open()
+	{
+		var b = fx.Login();
+		var f = Jobs.OpenEntry(b, "BOM计划", "PlanManage/BomPlan/print.aspx").Form();
+		f["txtStart"] = "MRQ-1";
+		f["txtEnd"] = "MRQ-2";
+		var shown = f.Toolbar("Toolbar1", "btnPrint").Frame("main").Text;
+		Assert.Contains("{计划管理_供需主表.物料编号}>='MRQ-1' AND {计划管理_供需主表.物料编号}<='MRQ-2'", shown);
+
+		Frame(Jobs.OpenEntry(b, "BOM计划", "PlanManage/BomPlan/recalculation.aspx"), "frame01");
+		var carry = Jobs.OpenEntry(b, "生产计划", "PlanManage/ProductionPlan/carryPlan.aspx");
+		Assert.Equal(new[] { "frame_top", "frame_left", "frame_main" }, carry.Frames.Select(x => x.Name));
+		foreach (var name in new[] { "frame_top", "frame_left", "frame_main" })
+			Frame(carry, name);
 	}
 }
