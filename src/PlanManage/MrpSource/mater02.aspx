@@ -11,7 +11,7 @@
 	</HEAD>
 	<body leftMargin="0" topMargin="0" MS_POSITIONING="FlowLayout">
 		<form id="mater02" method="post" runat="server">
-			<asp:CheckBox id="CheckBox1" runat="server"></asp:CheckBox>
+			<asp:CheckBox id="CheckBox1" runat="server" Visible="False"></asp:CheckBox>
 			<asp:Label id="Label1" runat="server"></asp:Label>
 			<uc1:DataGridPro id="DataGridPro1" runat="server"></uc1:DataGridPro>
 		</form>
