@@ -125,6 +125,20 @@ public class MrpTests
 	}
 
 	[Fact]
+	public void Items_without_a_bill_are_listed_from_the_number_given()
+	{
+		Item("MRN-1", "无结构自制件", 1);
+		fx.Execute("DELETE FROM 产品结构_结构文件 WHERE 父项编号 = 'MRN-1'");
+		var b = fx.Login();
+		var entry = Jobs.OpenEntry(b, Group, "PlanManage/MrpPreparative/Nobill.aspx");
+		var list = Frame(entry, "frame02").Form();
+		list["TextBox1"] = "MRN-1";
+		var top = Frame(entry, "frame01").Form().Toolbar("Toolbar1", "btnQuery");
+		Assert.True(top.HasScript("nobill02"), string.Join("\n", top.Scripts));
+		Assert.Contains("MRN-1无结构自制件", list.Submit().Text);
+	}
+
+	[Fact]
 	public void Plan_task_check_clears_the_tasks_MRP_cannot_use()
 	{
 		Item("MRT-1", "计划件", 1);
