@@ -364,22 +364,31 @@ public class MrpTests
 		foreach (var (no, line, item, state) in new[] { ("MRS0001", 1, "MRQ-1", "OP"), ("MRS0001", 2, "MRQ-M", "OP"), ("MRS0002", 1, "MRQ-1", "CL") })
 			fx.Execute("INSERT INTO 销售订单_订单子表 (销售订单号, 行号, 物料编号, 数量, 状态, 预完工日) VALUES (@n, @l, @i, 12, @s, '2031-06-15')",
 				("@n", no), ("@l", line), ("@i", item), ("@s", state));
-		var b = fx.Login();
-		var entry = Jobs.OpenEntry(b, "MRP来源", "PlanManage/MrpSource/search.aspx");
-		var list = Frame(entry, "frame02");
-		var lines = Frame(entry, "frame03");
-		var r = Frame(entry, "frame01").Form().Toolbar("Toolbar1", "btnQuery");
-		var d = r.Get("search04.aspx").Frame("frame_dialog").Form();
-		d["txtStart"] = "MRS0001";
-		d["txtEnd"] = "MRS0009";
-		Assert.True(Jobs.Returned(d.Toolbar("Toolbar1", "btnOk")));
+		try
+		{
+			var b = fx.Login();
+			var entry = Jobs.OpenEntry(b, "MRP来源", "PlanManage/MrpSource/search.aspx");
+			var list = Frame(entry, "frame02");
+			var lines = Frame(entry, "frame03");
+			var r = Frame(entry, "frame01").Form().Toolbar("Toolbar1", "btnQuery");
+			var d = r.Get("search04.aspx").Frame("frame_dialog").Form();
+			d["txtStart"] = "MRS0001";
+			d["txtEnd"] = "MRS0009";
+			Assert.True(Jobs.Returned(d.Toolbar("Toolbar1", "btnOk")));
 
-		var job = new Job { Entry = entry, Top = lines, Main = list.Form().Submit() };
-		Assert.Contains("MRS0001", job.Main.Text);
-		Assert.DoesNotContain("MRS0002", job.Main.Text);
-		Jobs.SelectRow(job, "销售订单号", "MRS0001");
-		Assert.Contains("MRQ-1", job.Top.Text);
-		Assert.DoesNotContain("MRQ-M", job.Top.Text);
+			var job = new Job { Entry = entry, Top = lines, Main = list.Form().Submit() };
+			Assert.Contains("MRS0001", job.Main.Text);
+			Assert.DoesNotContain("MRS0002", job.Main.Text);
+			Jobs.SelectRow(job, "销售订单号", "MRS0001");
+			Assert.Contains("MRQ-1", job.Top.Text);
+			Assert.DoesNotContain("MRQ-M", job.Top.Text);
+		}
+		finally
+		{
+			// an MPS item without its item record stops MPS calculation (MpsManage): it must not outlive the test
+			fx.Execute("DELETE FROM 物料档案_控制档案 WHERE 物料编号 = 'MRQ-M'");
+			fx.Execute("DELETE FROM 销售订单_订单子表 WHERE 销售订单号 LIKE 'MRS%'");
+		}
 	}
 
 	[Fact]
