@@ -1,0 +1,31 @@
+<%@ Page language="c#" Codebehind="statistics.aspx.cs" AutoEventWireup="false" Inherits="brametra.SalesOrder.Carry.statistics" %>
+<%@ Register TagPrefix="iewc" Namespace="Microsoft.Web.UI.WebControls" Assembly="Microsoft.Web.UI.WebControls" %>
+<!DOCTYPE HTML PUBLIC "-//W3C//DTD HTML 4.0 Transitional//EN" >
+<HTML>
+	<HEAD>
+		<title>statistics</title>
+		<meta name="GENERATOR" content="Microsoft Visual Studio .NET 7.1">
+		<meta name="CODE_LANGUAGE" content="C#">
+		<meta name="vs_defaultClientScript" content="JavaScript">
+		<meta name="vs_targetSchema" content="http://schemas.microsoft.com/intellisense/ie5">
+	</HEAD>
+	<body leftMargin="0" topMargin="0" MS_POSITIONING="FlowLayout">
+		<form id="statistics" method="post" runat="server">
+			<iewc:Toolbar id="Toolbar1" runat="server" Width="100%">
+				<iewc:ToolbarButton id="btnOk" Text="确定" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
+				<iewc:ToolbarButton id="btnExit" Text="退出" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
+				<iewc:ToolbarButton id="btnHelp" Text="帮助" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
+			</iewc:Toolbar>
+			<asp:Label id="Label1" runat="server"></asp:Label>
+			<asp:Label id="Label2" runat="server"></asp:Label>
+			<asp:Label id="Label3" runat="server"></asp:Label>
+			<asp:Label id="Label4" runat="server"></asp:Label>
+			<asp:Label id="Label5" runat="server"></asp:Label>
+			<asp:TextBox id="txtStartNumber" runat="server"></asp:TextBox>
+			<asp:TextBox id="txtEndNumber" runat="server"></asp:TextBox>
+			<asp:TextBox id="txtStartDate" runat="server"></asp:TextBox>
+			<asp:TextBox id="txtEndDate" runat="server"></asp:TextBox>
+			<asp:RadioButtonList id="RadioButtonList1" runat="server"></asp:RadioButtonList>
+		</form>
+	</body>
+</HTML>

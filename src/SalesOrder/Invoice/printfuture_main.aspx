@@ -1,0 +1,40 @@
+<%@ Page language="c#" Codebehind="printfuture_main.aspx.cs" AutoEventWireup="false" Inherits="brametra.SalesOrder.Invoice.printfuture_main" %>
+<%@ Register TagPrefix="iewc" Namespace="Microsoft.Web.UI.WebControls" Assembly="Microsoft.Web.UI.WebControls" %>
+<!DOCTYPE HTML PUBLIC "-//W3C//DTD HTML 4.0 Transitional//EN" >
+<HTML>
+	<HEAD>
+		<title>printfuture_main</title>
+		<meta name="GENERATOR" content="Microsoft Visual Studio .NET 7.1">
+		<meta name="CODE_LANGUAGE" content="C#">
+		<meta name="vs_defaultClientScript" content="JavaScript">
+		<meta name="vs_targetSchema" content="http://schemas.microsoft.com/intellisense/ie5">
+	</HEAD>
+	<body leftMargin="0" topMargin="0" MS_POSITIONING="FlowLayout">
+		<form id="printfuture_main" method="post" runat="server">
+			<asp:Label id="Label6" runat="server"></asp:Label>
+			<asp:Label id="LabClientID3" runat="server"></asp:Label>
+			<asp:Label id="Label7" runat="server"></asp:Label>
+			<asp:CheckBox id="CBoxCL" runat="server"></asp:CheckBox>
+			<asp:CheckBox id="CBoxOP" runat="server"></asp:CheckBox>
+			<asp:Label id="LabClientID" runat="server"></asp:Label>
+			<asp:TextBox id="txtClientID1" runat="server"></asp:TextBox>
+			<asp:TextBox id="txtClientID2" runat="server"></asp:TextBox>
+			<asp:Label id="Label3" runat="server"></asp:Label>
+			<asp:Label id="Label4" runat="server"></asp:Label>
+			<asp:Label id="Label5" runat="server"></asp:Label>
+			<asp:TextBox id="txtCurrency" runat="server"></asp:TextBox>
+			<asp:Label id="Label8" runat="server"></asp:Label>
+			<asp:Label id="Label9" runat="server"></asp:Label>
+			<asp:CheckBox id="cBox1" runat="server"></asp:CheckBox>
+			<asp:CheckBox id="cBox3" runat="server"></asp:CheckBox>
+			<asp:TextBox id="txtShipmentID1" runat="server"></asp:TextBox>
+			<asp:TextBox id="txtShipmentID2" runat="server"></asp:TextBox>
+			<asp:Label id="LabDate3" runat="server"></asp:Label>
+			<iewc:Toolbar id="Toolbar1" runat="server" Width="100%">
+				<iewc:ToolbarButton id="btnExit" Text="退出" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
+				<iewc:ToolbarButton id="btnPrint" Text="打印" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
+				<iewc:ToolbarButton id="btnHelp" Text="帮助" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
+			</iewc:Toolbar>
+		</form>
+	</body>
+</HTML>

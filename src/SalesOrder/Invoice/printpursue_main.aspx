@@ -1,0 +1,26 @@
+<%@ Page language="c#" Codebehind="printpursue_main.aspx.cs" AutoEventWireup="false" Inherits="brametra.SalesOrder.Invoice.printpursue_main" %>
+<%@ Register TagPrefix="iewc" Namespace="Microsoft.Web.UI.WebControls" Assembly="Microsoft.Web.UI.WebControls" %>
+<!DOCTYPE HTML PUBLIC "-//W3C//DTD HTML 4.0 Transitional//EN" >
+<HTML>
+	<HEAD>
+		<title>printpursue_main</title>
+		<meta name="GENERATOR" content="Microsoft Visual Studio .NET 7.1">
+		<meta name="CODE_LANGUAGE" content="C#">
+		<meta name="vs_defaultClientScript" content="JavaScript">
+		<meta name="vs_targetSchema" content="http://schemas.microsoft.com/intellisense/ie5">
+	</HEAD>
+	<body leftMargin="0" topMargin="0" MS_POSITIONING="FlowLayout">
+		<form id="printpursue_main" method="post" runat="server">
+			<iewc:Toolbar id="Toolbar1" runat="server" Width="100%">
+				<iewc:ToolbarButton id="btnExit" Text="退出" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
+				<iewc:ToolbarButton id="btnPrint" Text="打印" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
+				<iewc:ToolbarButton id="btnHelp" Text="帮助" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
+			</iewc:Toolbar>
+			<asp:Label id="Label2" runat="server"></asp:Label>
+			<asp:Label id="Label4" runat="server"></asp:Label>
+			<asp:Label id="Label6" runat="server"></asp:Label>
+			<asp:TextBox id="txtProductID" runat="server"></asp:TextBox>
+			<asp:TextBox id="txtBatchID" runat="server"></asp:TextBox>
+		</form>
+	</body>
+</HTML>

@@ -1,0 +1,121 @@
+<%@ Page language="c#" Codebehind="shipment_top.aspx.cs" AutoEventWireup="false" Inherits="brametra.SalesOrder.Invoice.shipment_top" %>
+<%@ Register TagPrefix="iewc" Namespace="Microsoft.Web.UI.WebControls" Assembly="Microsoft.Web.UI.WebControls" %>
+<!DOCTYPE HTML PUBLIC "-//W3C//DTD HTML 4.0 Transitional//EN" >
+<HTML>
+	<HEAD>
+		<title>shipment_top</title>
+		<meta name="GENERATOR" content="Microsoft Visual Studio .NET 7.1">
+		<meta name="CODE_LANGUAGE" content="C#">
+		<meta name="vs_defaultClientScript" content="JavaScript">
+		<meta name="vs_targetSchema" content="http://schemas.microsoft.com/intellisense/ie5">
+	</HEAD>
+	<body leftMargin="0" topMargin="0" MS_POSITIONING="FlowLayout">
+		<form id="shipment_top" method="post" runat="server">
+			<iewc:Toolbar id="Toolbar1" runat="server" Width="100%">
+				<iewc:ToolbarButton id="btnExit" Text="退出" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
+				<iewc:ToolbarButton id="btnAdd" Text="增加" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
+				<iewc:ToolbarButton id="btnRemarkData" Text="RemarkData" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
+				<iewc:ToolbarButton id="btnEdit" Text="修改" ImageUrl="~/images/edit.png"></iewc:ToolbarButton>
+				<iewc:ToolbarButton id="btnDelete" Text="删除" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
+				<iewc:ToolbarButton id="btnHelp" Text="帮助" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
+				<iewc:ToolbarButton id="btnExitAdd" Text="ExitAdd" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
+				<iewc:ToolbarButton id="btnSaveAdd" Text="SaveAdd" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
+				<iewc:ToolbarButton id="btnAddRow" Text="AddRow" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
+				<iewc:ToolbarButton id="btnDeleteRowAdd" Text="DeleteRowAdd" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
+				<iewc:ToolbarButton id="btnExitEdit" Text="ExitEdit" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
+				<iewc:ToolbarButton id="btnEditRow" Text="EditRow" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
+				<iewc:ToolbarButton id="btnAddRowEdit" Text="AddRowEdit" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
+				<iewc:ToolbarButton id="btnDeleteEdit" Text="DeleteEdit" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
+				<iewc:ToolbarButton id="btnSaveEdit" Text="SaveEdit" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
+				<iewc:ToolbarButton id="btnExitEditRow" Text="ExitEditRow" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
+				<iewc:ToolbarButton id="btnSaveEditRow" Text="SaveEditRow" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
+				<iewc:ToolbarButton id="btnExitAddRow" Text="ExitAddRow" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
+				<iewc:ToolbarButton id="btnSaveAddRow" Text="SaveAddRow" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
+			</iewc:Toolbar>
+			<iewc:Toolbar id="Toolbar2" runat="server" Width="100%">
+				<iewc:ToolbarButton id="btnExit" Text="退出" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
+				<iewc:ToolbarButton id="btnAdd" Text="增加" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
+				<iewc:ToolbarButton id="btnRemarkData" Text="RemarkData" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
+				<iewc:ToolbarButton id="btnEdit" Text="修改" ImageUrl="~/images/edit.png"></iewc:ToolbarButton>
+				<iewc:ToolbarButton id="btnDelete" Text="删除" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
+				<iewc:ToolbarButton id="btnHelp" Text="帮助" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
+				<iewc:ToolbarButton id="btnExitAdd" Text="ExitAdd" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
+				<iewc:ToolbarButton id="btnSaveAdd" Text="SaveAdd" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
+				<iewc:ToolbarButton id="btnAddRow" Text="AddRow" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
+				<iewc:ToolbarButton id="btnDeleteRowAdd" Text="DeleteRowAdd" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
+				<iewc:ToolbarButton id="btnExitEdit" Text="ExitEdit" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
+				<iewc:ToolbarButton id="btnEditRow" Text="EditRow" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
+				<iewc:ToolbarButton id="btnAddRowEdit" Text="AddRowEdit" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
+				<iewc:ToolbarButton id="btnDeleteEdit" Text="DeleteEdit" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
+				<iewc:ToolbarButton id="btnSaveEdit" Text="SaveEdit" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
+				<iewc:ToolbarButton id="btnExitEditRow" Text="ExitEditRow" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
+				<iewc:ToolbarButton id="btnSaveEditRow" Text="SaveEditRow" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
+				<iewc:ToolbarButton id="btnExitAddRow" Text="ExitAddRow" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
+				<iewc:ToolbarButton id="btnSaveAddRow" Text="SaveAddRow" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
+			</iewc:Toolbar>
+			<iewc:Toolbar id="Toolbar3" runat="server" Width="100%">
+				<iewc:ToolbarButton id="btnExit" Text="退出" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
+				<iewc:ToolbarButton id="btnAdd" Text="增加" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
+				<iewc:ToolbarButton id="btnRemarkData" Text="RemarkData" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
+				<iewc:ToolbarButton id="btnEdit" Text="修改" ImageUrl="~/images/edit.png"></iewc:ToolbarButton>
+				<iewc:ToolbarButton id="btnDelete" Text="删除" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
+				<iewc:ToolbarButton id="btnHelp" Text="帮助" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
+				<iewc:ToolbarButton id="btnExitAdd" Text="ExitAdd" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
+				<iewc:ToolbarButton id="btnSaveAdd" Text="SaveAdd" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
+				<iewc:ToolbarButton id="btnAddRow" Text="AddRow" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
+				<iewc:ToolbarButton id="btnDeleteRowAdd" Text="DeleteRowAdd" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
+				<iewc:ToolbarButton id="btnExitEdit" Text="ExitEdit" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
+				<iewc:ToolbarButton id="btnEditRow" Text="EditRow" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
+				<iewc:ToolbarButton id="btnAddRowEdit" Text="AddRowEdit" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
+				<iewc:ToolbarButton id="btnDeleteEdit" Text="DeleteEdit" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
+				<iewc:ToolbarButton id="btnSaveEdit" Text="SaveEdit" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
+				<iewc:ToolbarButton id="btnExitEditRow" Text="ExitEditRow" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
+				<iewc:ToolbarButton id="btnSaveEditRow" Text="SaveEditRow" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
+				<iewc:ToolbarButton id="btnExitAddRow" Text="ExitAddRow" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
+				<iewc:ToolbarButton id="btnSaveAddRow" Text="SaveAddRow" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
+			</iewc:Toolbar>
+			<iewc:Toolbar id="Toolbar4" runat="server" Width="100%">
+				<iewc:ToolbarButton id="btnExit" Text="退出" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
+				<iewc:ToolbarButton id="btnAdd" Text="增加" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
+				<iewc:ToolbarButton id="btnRemarkData" Text="RemarkData" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
+				<iewc:ToolbarButton id="btnEdit" Text="修改" ImageUrl="~/images/edit.png"></iewc:ToolbarButton>
+				<iewc:ToolbarButton id="btnDelete" Text="删除" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
+				<iewc:ToolbarButton id="btnHelp" Text="帮助" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
+				<iewc:ToolbarButton id="btnExitAdd" Text="ExitAdd" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
+				<iewc:ToolbarButton id="btnSaveAdd" Text="SaveAdd" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
+				<iewc:ToolbarButton id="btnAddRow" Text="AddRow" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
+				<iewc:ToolbarButton id="btnDeleteRowAdd" Text="DeleteRowAdd" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
+				<iewc:ToolbarButton id="btnExitEdit" Text="ExitEdit" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
+				<iewc:ToolbarButton id="btnEditRow" Text="EditRow" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
+				<iewc:ToolbarButton id="btnAddRowEdit" Text="AddRowEdit" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
+				<iewc:ToolbarButton id="btnDeleteEdit" Text="DeleteEdit" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
+				<iewc:ToolbarButton id="btnSaveEdit" Text="SaveEdit" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
+				<iewc:ToolbarButton id="btnExitEditRow" Text="ExitEditRow" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
+				<iewc:ToolbarButton id="btnSaveEditRow" Text="SaveEditRow" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
+				<iewc:ToolbarButton id="btnExitAddRow" Text="ExitAddRow" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
+				<iewc:ToolbarButton id="btnSaveAddRow" Text="SaveAddRow" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
+			</iewc:Toolbar>
+			<iewc:Toolbar id="Toolbar5" runat="server" Width="100%">
+				<iewc:ToolbarButton id="btnExit" Text="退出" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
+				<iewc:ToolbarButton id="btnAdd" Text="增加" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
+				<iewc:ToolbarButton id="btnRemarkData" Text="RemarkData" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
+				<iewc:ToolbarButton id="btnEdit" Text="修改" ImageUrl="~/images/edit.png"></iewc:ToolbarButton>
+				<iewc:ToolbarButton id="btnDelete" Text="删除" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
+				<iewc:ToolbarButton id="btnHelp" Text="帮助" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
+				<iewc:ToolbarButton id="btnExitAdd" Text="ExitAdd" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
+				<iewc:ToolbarButton id="btnSaveAdd" Text="SaveAdd" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
+				<iewc:ToolbarButton id="btnAddRow" Text="AddRow" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
+				<iewc:ToolbarButton id="btnDeleteRowAdd" Text="DeleteRowAdd" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
+				<iewc:ToolbarButton id="btnExitEdit" Text="ExitEdit" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
+				<iewc:ToolbarButton id="btnEditRow" Text="EditRow" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
+				<iewc:ToolbarButton id="btnAddRowEdit" Text="AddRowEdit" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
+				<iewc:ToolbarButton id="btnDeleteEdit" Text="DeleteEdit" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
+				<iewc:ToolbarButton id="btnSaveEdit" Text="SaveEdit" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
+				<iewc:ToolbarButton id="btnExitEditRow" Text="ExitEditRow" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
+				<iewc:ToolbarButton id="btnSaveEditRow" Text="SaveEditRow" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
+				<iewc:ToolbarButton id="btnExitAddRow" Text="ExitAddRow" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
+				<iewc:ToolbarButton id="btnSaveAddRow" Text="SaveAddRow" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
+			</iewc:Toolbar>
+		</form>
+	</body>
+</HTML>
