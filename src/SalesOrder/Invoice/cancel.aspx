@@ -11,7 +11,7 @@
 	</HEAD>
 	<frameset id="frame_outside" rows="40,*" frameSpacing="0" frameBorder="0">
 		<frame id="frame_top" name="frame_top" src="cancel_top.aspx" frameSpacing="0" frameBorder="0" scrolling="auto">
-		<frameset cols="19%,81%" frameSpacing="0" frameBorder="0">
+		<frameset id="leftposition" cols="122,84%" frameSpacing="0" frameBorder="0">
 			<frame id="frame_left" name="frame_left" src="cancel_left.aspx" frameSpacing="0" frameBorder="0" scrolling="auto">
 			<frameset rows="50%,*" frameSpacing="0" frameBorder="0">
 				<frame id="frame_main" name="frame_main" src="cancel_main.aspx" frameSpacing="0" frameBorder="0" scrolling="auto">

@@ -1,3 +1,4 @@
+<%@ Page language="c#" AutoEventWireup="false" %>
 <!DOCTYPE HTML PUBLIC "-//W3C//DTD HTML 4.0 Frameset//EN" >
 <HTML>
 	<HEAD>
