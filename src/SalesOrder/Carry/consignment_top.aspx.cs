@@ -73,7 +73,7 @@ namespace brametra.SalesOrder.Carry {
 			if(sender.ToString() == "ToolbarButton - btnHelp") 
 			{
 
-				if(File.Exists(Server.MapPath(@"\brametra") + @"\help\SaleOrder\Carry\consignment.htm"))
+				if(File.Exists(Server.MapPath(Request.ApplicationPath) + @"\help\SaleOrder\Carry\consignment.htm"))
 				{JSUtil.OpenIEWindowRight(this,@"../../help/SaleOrder/Carry/consignment.htm",250);}
 				else if(DBUtil.IsHelpExists("SaleOrder/Carry/consignment.aspx"))
 				{JSUtil.OpenIEWindowRight(this,Request.ApplicationPath + @"/CommonPage/Help.aspx?FileName=SaleOrder/Carry/consignment.aspx",250);}

@@ -314,7 +314,7 @@ namespace brametra.SalesOrder.Carry
 			if (sender.ToString()=="ToolbarButton - btnHelp")  
 			{
 				// 判断本地帮助文件文件是否存在
-				if (System.IO.File.Exists(Server.MapPath("\\brametra")+"\\help\\SaleOrder\\Carry\\inventory.htm"))
+				if (System.IO.File.Exists(Server.MapPath(Request.ApplicationPath)+"\\help\\SaleOrder\\Carry\\inventory.htm"))
 				{
 					JSUtil.OpenIEWindowRight(this, "../../help/SaleOrder/Carry/inventory.htm",250);
 				}

@@ -366,7 +366,7 @@ namespace brametra.SalesOrder.Carry
             if (sender.ToString() == "ToolbarButton - btnHelp")
             {
                 // A static help page is preferred; otherwise help stored in the database is shown.
-                if (System.IO.File.Exists(Server.MapPath("\\brametra") + @"\help\SaleOrder\Carry\payable.htm"))
+                if (System.IO.File.Exists(Server.MapPath(Request.ApplicationPath) + @"\help\SaleOrder\Carry\payable.htm"))
                 {
                     JSUtil.OpenIEWindowRight(this, "../../help/SaleOrder/Carry/payable.htm", 250);
                 }

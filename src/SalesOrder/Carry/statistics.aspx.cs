@@ -315,7 +315,7 @@ namespace brametra.SalesOrder.Carry
             if (sender.ToString() == "ToolbarButton - btnHelp")
             {
                 // A static help page is used first, then help stored in the database.
-                if (System.IO.File.Exists(Server.MapPath("\\brametra") + @"\help\SaleOrder\Carry\statistics.htm"))
+                if (System.IO.File.Exists(Server.MapPath(Request.ApplicationPath) + @"\help\SaleOrder\Carry\statistics.htm"))
                 {
                     JSUtil.OpenIEWindowRight(this, "../../help/SaleOrder/Carry/statistics.htm", 250);
                 }

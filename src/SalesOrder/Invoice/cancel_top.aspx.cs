@@ -127,7 +127,7 @@ namespace brametra.SalesOrder.Invoice
 			{
 				// Help is looked up first as a static file, then through DBUtil, and otherwise
 				// message 1400 is shown.
-				if(File.Exists(Server.MapPath("\\brametra") + "\\help\\SalesOrder\\Invoice\\cancel.htm"))
+				if(File.Exists(Server.MapPath(Request.ApplicationPath) + "\\help\\SalesOrder\\Invoice\\cancel.htm"))
 				{
 					JSUtil.OpenIEWindowRight((System.Web.UI.Page)this,"../../help/SalesOrder/Invoice/cancel.htm",250);
 				}

@@ -77,7 +77,7 @@ namespace brametra.SalesOrder.Invoice
 				// A static help file under the site folder is preferred. Only when it is missing
 				// does the handler check for database help, and failing that it shows message
 				// 1400.
-				if(System.IO.File.Exists(Server.MapPath(@"\brametra")+@"\help\SalesOrder\Invoice\invoice.htm"))  
+				if(System.IO.File.Exists(Server.MapPath(Request.ApplicationPath)+@"\help\SalesOrder\Invoice\invoice.htm"))  
 				{
 					JSUtil.OpenIEWindowRight(this,@"../../help/SalesOrder/Invoice/invoice.htm",250); 
 					return;

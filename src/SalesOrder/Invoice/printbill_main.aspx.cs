@@ -918,7 +918,7 @@ namespace brametra.SalesOrder.Invoice
 			{
 				// A local help file is preferred, then help stored in the database, then the
 				// message numbered 1400.
-				if (System.IO.File.Exists(Server.MapPath("\\brametra")+"\\help\\SalesOrder\\Invoice\\printbill.htm"))
+				if (System.IO.File.Exists(Server.MapPath(Request.ApplicationPath)+"\\help\\SalesOrder\\Invoice\\printbill.htm"))
 				{
 					JSUtil.OpenIEWindowRight(this, "../../help/SalesOrder/Invoice/printbill.htm",250);
 				}

@@ -305,7 +305,7 @@ namespace brametra.SalesOrder.Invoice
 			{
 				// A help file on disk takes precedence over help stored in the database; 1400 is
 				// the message shown when neither exists.
-				if( File.Exists( Server.MapPath("\\brametra") + "\\help\\SalesOrder\\Invoice\\printcancel.htm" ))
+				if( File.Exists( Server.MapPath(Request.ApplicationPath) + "\\help\\SalesOrder\\Invoice\\printcancel.htm" ))
 				{
 					///打开帮助窗口
 					JSUtil.OpenIEWindowRight( this, "../../help/SalesOrder/Invoice/printcancel.htm" , 250);

@@ -380,7 +380,7 @@ namespace brametra.SalesOrder.Invoice
 			}
 			else if( sender.ToString() == "ToolbarButton - btnHelp")
 			{
-				if( File.Exists( Server.MapPath("\\brametra") + "\\help\\SalesOrder\\Invoice\\printshipment.htm" ))
+				if( File.Exists( Server.MapPath(Request.ApplicationPath) + "\\help\\SalesOrder\\Invoice\\printshipment.htm" ))
 				{
 					///打开帮助窗口
 					JSUtil.OpenIEWindowRight( this, "../../help/SalesOrder/Invoice/printshipment.htm" , 250);

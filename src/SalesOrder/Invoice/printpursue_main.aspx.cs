@@ -212,7 +212,7 @@ namespace brametra.SalesOrder.Invoice
 			}
 			else if( sender.ToString() == "ToolbarButton - btnHelp")
 			{
-				if( File.Exists( Server.MapPath("\\brametra") + "\\help\\SalesOrder\\Invoice\\printpursue.htm" ))
+				if( File.Exists( Server.MapPath(Request.ApplicationPath) + "\\help\\SalesOrder\\Invoice\\printpursue.htm" ))
 				{
 					///打开帮助窗口
 					JSUtil.OpenIEWindowRight( this, "../../help/SalesOrder/Invoice/printpursue.htm" , 250);

@@ -318,7 +318,7 @@ namespace brametra.SalesOrder.Invoice
 			{
 				// A static help file takes priority over help stored in the database; if neither
 				// exists, message 1400 is shown.
-				if(File.Exists(Server.MapPath("\\brametra") + "\\help\\SalesOrder\\Invoice\\printshipment.htm"))
+				if(File.Exists(Server.MapPath(Request.ApplicationPath) + "\\help\\SalesOrder\\Invoice\\printshipment.htm"))
 				{
 					JSUtil.OpenIEWindowRight(this,"../../help/SalesOrder/Invoice/printshipment.htm", 250);
 				}

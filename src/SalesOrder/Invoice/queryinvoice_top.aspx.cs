@@ -62,7 +62,7 @@ namespace brametra.SalesOrder.Invoice
 			{
 				// A static help page wins over database help; if neither exists, message 1400 is
 				// shown.
-				if(File.Exists(Server.MapPath("\\brametra") + "\\help\\SalesOrder\\Invoice\\queryinvoice.htm"))
+				if(File.Exists(Server.MapPath(Request.ApplicationPath) + "\\help\\SalesOrder\\Invoice\\queryinvoice.htm"))
 				{
 					JSUtil.OpenIEWindowRight(this,"../../help/SalesOrder/Invoice/queryinvoice.htm", 250);
 				}

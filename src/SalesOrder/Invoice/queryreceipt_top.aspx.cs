@@ -52,7 +52,7 @@ protected Microsoft.Web.UI.WebControls.Toolbar Toolbar1;
 			else if (sender.ToString() == "ToolbarButton - btnHelp")
 			{
 				//打开指定网页
-				if (System.IO.File.Exists(Server.MapPath("\\brametra") + "\\help\\SalesOrder\\Invoice\\queryreceipt.htm"))
+				if (System.IO.File.Exists(Server.MapPath(Request.ApplicationPath) + "\\help\\SalesOrder\\Invoice\\queryreceipt.htm"))
 				{
 					JSUtil.OpenIEWindowRight(this,"../../help/SalesOrder/Invoice/queryreceipt.htm",250);
 					return;

@@ -66,7 +66,7 @@ namespace brametra.SalesOrder.Invoice
 			else if(sender.ToString() == "ToolbarButton - btnHelp")
 			{
 				//帮助图标
-				if(System.IO.File.Exists(Server.MapPath("\\brametra") + "\\help\\SalesOrder\\Invoice\\queryshipment.htm"))
+				if(System.IO.File.Exists(Server.MapPath(Request.ApplicationPath) + "\\help\\SalesOrder\\Invoice\\queryshipment.htm"))
 					JSUtil.OpenIEWindowRight(this,"../../help/SalesOrder/Invoice/queryshipment.htm",250);
 				else if(DBUtil.IsHelpExists("SalesOrder/Invoice/queryshipment.aspx"))
 					JSUtil.OpenIEWindowRight(this,"../../CommonPage/help.aspx?FileName=SalesOrder/Invoice/queryshipment.aspx",250);

@@ -72,7 +72,7 @@ namespace brametra.SalesOrder.Invoice
 			if(sender.ToString()=="ToolbarButton - btnHelp")
 			{
 				//it be exist?
-				if(File.Exists(Server.MapPath("\\brametra")+"\\help\\SalesOrder\\Invoice\\receipt.htm"))
+				if(File.Exists(Server.MapPath(Request.ApplicationPath)+"\\help\\SalesOrder\\Invoice\\receipt.htm"))
 				{
 					JSUtil.OpenIEWindowRight(this,"../../help/SalesOrder/Invoice/receipt.htm",250);
 				}

@@ -11,7 +11,7 @@
 	</HEAD>
 	<frameset id="frame_outside" rows="40,*" frameSpacing="0" frameBorder="0">
 		<frame id="frame_top" name="frame_top" src="shipment_top.aspx" frameSpacing="0" frameBorder="0" scrolling="auto">
-		<frameset cols="19%,81%" frameSpacing="0" frameBorder="0">
+		<frameset id="orderadd" cols="19%,81%" frameSpacing="0" frameBorder="0">
 			<frame id="frame_left" name="frame_left" src="shipment_left.aspx" frameSpacing="0" frameBorder="0" scrolling="auto">
 			<frameset rows="50%,*" frameSpacing="0" frameBorder="0">
 				<frame id="frame_main" name="frame_main" src="shipment_main.aspx" frameSpacing="0" frameBorder="0" scrolling="auto">

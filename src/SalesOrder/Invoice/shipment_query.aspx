@@ -10,6 +10,6 @@
 		<meta content="http://schemas.microsoft.com/intellisense/ie5" name="vs_targetSchema">
 	</HEAD>
 	<frameset id="frame_outside" rows="*" frameSpacing="0" frameBorder="0">
-		<frame id="frame_main" name="frame_main" src="shipment_query_frame.aspx" frameSpacing="0" frameBorder="0" scrolling="auto">
+		<frame id="frame_dialog" name="frame_dialog" src="shipment_query_frame.aspx" frameSpacing="0" frameBorder="0" scrolling="auto">
 	</frameset>
 </HTML>

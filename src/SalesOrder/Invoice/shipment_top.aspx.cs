@@ -268,7 +268,7 @@ namespace brametra.SalesOrder.Invoice
 			if (sender.ToString()=="ToolbarButton - btnHelp" )
 			{
 				//如果该progID存在帮助文件
-				if(File.Exists(Server.MapPath("\\brametra") + "\\help\\SalesOrder\\Invoice\\shipment.htm"))
+				if(File.Exists(Server.MapPath(Request.ApplicationPath) + "\\help\\SalesOrder\\Invoice\\shipment.htm"))
 				{
 					JSUtil.OpenIEWindowRight(this,"../../help/SalesOrder/Invoice/shipment.htm",250);
 				}
