@@ -62,16 +62,16 @@ AND NOT EXISTS (SELECT * FROM 基础信息_岗位菜单 p WHERE p.岗位编号 =
 GO
 
 -- XS_invoice_mian_query: the shipments (交易格式 '1') numbered @startnum..@endnum ('0' or '' leaves that end
--- open) for 发票登记: 出货单号, 单据日期, 客户编号, 发票号码 (the grid's fourth column takes the invoice number).
+-- open) for 发票登记, in the columns of invoice_main's grid (the fourth takes the invoice number).
 CREATE PROCEDURE XS_invoice_mian_query
 	@startnum nvarchar(9),
 	@endnum nvarchar(9),
 	@createuser nvarchar(9)
 AS
 BEGIN
-	SELECT h.出货单号, CONVERT(varchar(10), h.单据日期, 120) AS 单据日期, h.客户编号, h.发票号码
-	FROM 销售订单_出货主表 h
-	WHERE h.交易格式 = '1'
+	SELECT h.出货单号, h.单据日期, c.客户简称, h.发票号码, h.金额合计 AS 销货总额, h.税额, h.货币名称, h.汇率
+	FROM 销售订单_出货主表 h, 基础信息_客户档案 c
+	WHERE h.客户编号 = c.客户编号 AND h.交易格式 = '1'
 		AND (ISNULL(@startnum, '') = '' OR @startnum = '0' OR h.出货单号 >= @startnum)
 		AND (ISNULL(@endnum, '') = '' OR @endnum = '0' OR h.出货单号 <= @endnum)
 	ORDER BY h.出货单号

@@ -1,0 +1,127 @@
+using Xunit;
+
+namespace Brametra.Tests;
+
+/// <summary>
+/// SalesOrder/Invoice and SalesOrder/Carry (销售管理 / 出货管理, 销售结转): invoice numbers and sign-backs entered on
+/// shipments, the shipment queries and prints, and the carry-over of shipments to stock, receivables and the sales
+/// statistics, each from the menu. The shipments are written through SqlClient (keys SI*): their entry page
+/// (shipment_main) is not in the first commit.
+/// </summary>
+[Collection("brametra")]
+public class SalesInvoiceTests
+{
+	readonly BrametraFixture fx;
+	public SalesInvoiceTests(BrametraFixture fx) { this.fx = fx; }
+
+	const string Invoice = "出货管理";
+	const string Carry = "销售结转";
+
+	/// <summary>A document of SIC1 (交易格式 1 shipment, 2 return) with lines SII-1 x 3 and SII-2 x 2 from SIW.</summary>
+	void Seed(string no, string format, string state, string date)
+	{
+		if (fx.Scalar<int>("SELECT COUNT(*) FROM 基础信息_客户档案 WHERE 客户编号 = 'SIC1'") == 0)
+			fx.Execute("INSERT INTO 基础信息_客户档案 (客户编号, 客户名称, 客户简称, 税率, 折扣率) VALUES ('SIC1', '出货客户一', '出货一', 17, 100)");
+		fx.Execute("DELETE FROM 销售订单_出货主表 WHERE 出货单号 = @n", ("@n", no));
+		fx.Execute("DELETE FROM 销售订单_出货子表 WHERE 出货单号 = @n", ("@n", no));
+		fx.Execute(@"INSERT INTO 销售订单_出货主表 (出货单号, 交易格式, 销售类型, 单据日期, 客户编号, 状态, 创建人, 回执记录, 应收账款, 销售分析)
+			VALUES (@n, @f, 'O.一般销售', @d, 'SIC1', @s, 'admin', 'N', 'N', 'N')", ("@n", no), ("@f", format), ("@d", date), ("@s", state));
+		int line = 1;
+		foreach (var (item, qty) in new[] { ("SII-1", 3), ("SII-2", 2) })
+			fx.Execute(@"INSERT INTO 销售订单_出货子表 (出货单号, 交易格式, 行号, 物料编号, 批次编号, 仓库编号, 数量, 单价, 金额, 状态)
+				VALUES (@n, @f, @l, @i, '', 'SIW', @q, 10, @a, @s)", ("@n", no), ("@f", format), ("@l", line++), ("@i", item), ("@q", qty), ("@a", qty * 10), ("@s", state));
+	}
+
+	string Head(string column, string no) =>
+		fx.Scalar<string>("SELECT " + column + " FROM 销售订单_出货主表 WHERE 出货单号 = @n", ("@n", no))?.Trim();
+
+	double Stock(string item) =>
+		fx.Scalar<double>("SELECT 现有数量 FROM 仓储库存_物料数量 WHERE 物料编号 = @i AND 仓库编号 = 'SIW'", ("@i", item));
+
+	/// <summary>The carry page's 确定 with a range; the alert it gives.</summary>
+	static string CarryOut(Page page, string kind, string from, string to, string date)
+	{
+		var f = page.Form();
+		f.Check("RadioButtonList1", true, kind == "出货" ? "1" : "2");
+		f["txtStartNumber"] = from;
+		f["txtEndNumber"] = to;
+		f["txtStartDate"] = date;
+		f["txtEndDate"] = date;
+		var r = f.Toolbar("Toolbar1", "btnOk");
+		Assert.Equal(200, r.Status);
+		return string.Join(" ", r.Alerts);
+	}
+
+	// ---------------------------------------------------------------- the jobs
+
+	[Fact]
+	public void Shipments_and_returns_are_posted_to_stock()
+	{
+		Seed("SIK01", "1", "OP", "2032-5-1");
+		Seed("SIK02", "1", "OP", "2032-5-1");
+		Seed("SIK03", "2", "OP", "2032-5-1");
+		fx.Execute("DELETE FROM 仓储库存_物料数量 WHERE 仓库编号 = 'SIW'");
+		fx.Execute("INSERT INTO 仓储库存_物料数量 (批次编号, 物料编号, 仓库编号, 现有数量) VALUES ('', 'SII-1', 'SIW', 10)");
+		var page = Jobs.OpenEntry(fx.Login(), Carry, "SalesOrder/Carry/inventory.aspx");
+
+		Assert.Contains("结束单据编号不允许为空", CarryOut(page, "出货", "SIK01", "", "2032/5/1"));
+		Assert.Contains("操作成功", CarryOut(page, "出货", "SIK01", "SIK02", "2032/5/1"));
+		Assert.Equal(4.0, Stock("SII-1"));
+		Assert.Equal(-4.0, Stock("SII-2"));
+		Assert.Equal("CL", Head("状态", "SIK02"));
+		Assert.Equal("OP", Head("状态", "SIK03"));
+		// posted documents are not posted twice; a return puts its quantities back
+		Assert.Contains("没有数据处理", CarryOut(page, "出货", "SIK01", "SIK02", "2032/5/1"));
+		Assert.Contains("操作成功", CarryOut(page, "退货", "SIK03", "SIK03", "2032/5/1"));
+		Assert.Equal(7.0, Stock("SII-1"));
+	}
+
+	[Theory]
+	[InlineData("payable.aspx", "应收账款")]
+	[InlineData("statistics.aspx", "销售分析")]
+	public void Posted_shipments_are_carried_once(string entry, string flag)
+	{
+		Seed("SIP01", "1", "CL", "2032-6-1");
+		Seed("SIP02", "1", "CL", "2032-6-1");
+		Seed("SIP03", "1", "OP", "2032-6-1");
+		var page = Jobs.OpenEntry(fx.Login(), Carry, "SalesOrder/Carry/" + entry);
+
+		Assert.Contains("操作成功", CarryOut(page, "出货", "SIP01", "SIP03", "2032/6/1"));
+		Assert.Equal("Y", Head(flag, "SIP01"));
+		Assert.Equal("Y", Head(flag, "SIP02"));
+		Assert.Equal("N", Head(flag, "SIP03"));
+		Assert.Contains("没有数据处理", CarryOut(page, "出货", "SIP01", "SIP03", "2032/6/1"));
+	}
+
+	[Fact]
+	public void Invoice_numbers_are_entered_on_shipments()
+	{
+		Seed("SIV01", "1", "OP", "2032-7-1");
+		Seed("SIV02", "1", "OP", "2032-7-1");
+		var b = fx.Login();
+		var j = Jobs.Open(b, Invoice, "SalesOrder/Invoice/invoice.aspx");
+
+		var q = Jobs.OpenDialog(j.Top, "btnQuery", "shipment_query.aspx");
+		var f = q.Form();
+		f["txtShipmentIDFrom"] = "SIV99";
+		f["txtShipmentIDTo"] = "SIV99";
+		Assert.Contains("查询条件内无数据！", string.Join(" ", f.Click("Button1").Alerts));
+		f["txtShipmentIDFrom"] = "SIV01";
+		f["txtShipmentIDTo"] = "SIV02";
+		Assert.True(Jobs.Returned(f.Click("Button1")));
+		var main = j.Main.Form().Submit();
+		Assert.True(Jobs.RowIndex(main, "出货单号", "SIV02") >= 0, main.Text);
+
+		// 修改 turns the invoice column into inputs, 保存 writes them
+		Assert.True(j.Top.Form().Toolbar("Toolbar1", "btnEdit").HasScript("btn_Edit()"));
+		main = b.Post(new Uri(main.Url, "invoice_main.aspx?Event=Edit"), main.Form().Fields);
+		var g = main.Form();
+		g["Row" + Jobs.RowIndex(main, "出货单号", "SIV01") + "Column3"] = "FP-0001";
+		g["Row" + Jobs.RowIndex(main, "出货单号", "SIV02") + "Column3"] = "FP-0002";
+		Assert.True(j.Top.Form().Toolbar("Toolbar1", "btnSave").HasScript("btn_Save()"));
+		main = b.Post(new Uri(main.Url, "invoice_main.aspx?Event=Save"), g.Fields);
+		Assert.Equal(200, main.Status);
+		Assert.Equal("FP-0001", Head("发票号码", "SIV01"));
+		Assert.Equal("FP-0002", Head("发票号码", "SIV02"));
+	}
+}
