@@ -124,4 +124,33 @@ public class SalesInvoiceTests
 		Assert.Equal("FP-0001", Head("发票号码", "SIV01"));
 		Assert.Equal("FP-0002", Head("发票号码", "SIV02"));
 	}
+
+	[Fact]
+	public void Sign_backs_are_entered_on_shipments()
+	{
+		Seed("SIR01", "1", "OP", "2032-8-1");
+		Seed("SIR02", "1", "OP", "2032-8-1");
+		var b = fx.Login();
+		var j = Jobs.Open(b, Invoice, "SalesOrder/Invoice/receipt.aspx");
+		var q = Jobs.OpenDialog(j.Top, "btnQuery", "receipt_query.aspx").Form();
+		q["txtCancelDateFrom"] = "2032/8/1";
+		q["txtCancelDateTo"] = "2032/8/1";
+		Assert.True(Jobs.Returned(q.Click("Button1")));
+		var main = j.Main.Form().Submit();
+		int row = Jobs.RowIndex(main, "出货单号", "SIR02");
+		Assert.True(row >= 0, main.Text);
+
+		// 保存 before 修改 is refused; in 修改 a ticked row is signed back
+		main = b.Post(new Uri(main.Url, "receipt_main.aspx?Event=Save"), main.Form().Fields);
+		Assert.Contains("请在修改的时候进行保存！", string.Join(" ", main.Alerts));
+		main = b.Post(new Uri(main.Url, "receipt_main.aspx?Event=Edit"), main.Form().Fields);
+		var box = main.Document.QuerySelectorAll("input[type=checkbox]").ElementAt(row).GetAttribute("name");
+		var f = main.Form();
+		f.Check(box);
+		main = f.PostBack(box);
+		main = b.Post(new Uri(main.Url, "receipt_main.aspx?Event=Save"), main.Form().Fields);
+		Assert.Equal(200, main.Status);
+		Assert.Equal("Y", Head("回执记录", "SIR02"));
+		Assert.Equal("N", Head("回执记录", "SIR01"));
+	}
 }
