@@ -24,8 +24,8 @@ public class SalesInvoiceTests
 			fx.Execute("INSERT INTO 基础信息_客户档案 (客户编号, 客户名称, 客户简称, 税率, 折扣率) VALUES ('SIC1', '出货客户一', '出货一', 17, 100)");
 		fx.Execute("DELETE FROM 销售订单_出货主表 WHERE 出货单号 = @n", ("@n", no));
 		fx.Execute("DELETE FROM 销售订单_出货子表 WHERE 出货单号 = @n", ("@n", no));
-		fx.Execute(@"INSERT INTO 销售订单_出货主表 (出货单号, 交易格式, 销售类型, 单据日期, 客户编号, 状态, 创建人, 回执记录, 应收账款, 销售分析)
-			VALUES (@n, @f, 'O.一般销售', @d, 'SIC1', @s, 'admin', 'N', 'N', 'N')", ("@n", no), ("@f", format), ("@d", date), ("@s", state));
+		fx.Execute(@"INSERT INTO 销售订单_出货主表 (出货单号, 交易格式, 销售类型, 单据日期, 客户编号, 状态, 创建人, 业务员, 回执记录, 应收账款, 销售分析)
+			VALUES (@n, @f, 'O.一般销售', @d, 'SIC1', @s, 'admin', '001', 'N', 'N', 'N')", ("@n", no), ("@f", format), ("@d", date), ("@s", state));
 		int line = 1;
 		foreach (var (item, qty) in new[] { ("SII-1", 3), ("SII-2", 2) })
 			fx.Execute(@"INSERT INTO 销售订单_出货子表 (出货单号, 交易格式, 行号, 物料编号, 批次编号, 仓库编号, 数量, 单价, 金额, 状态)
@@ -152,5 +152,69 @@ public class SalesInvoiceTests
 		Assert.Equal(200, main.Status);
 		Assert.Equal("Y", Head("回执记录", "SIR02"));
 		Assert.Equal("N", Head("回执记录", "SIR01"));
+	}
+
+	[Fact]
+	public void Invoices_and_sign_backs_are_queried()
+	{
+		Seed("SIQ01", "1", "OP", "2032-9-1");
+		Seed("SIQ02", "1", "OP", "2032-9-1");
+		fx.Execute("UPDATE 销售订单_出货主表 SET 发票号码 = 'FP-Q1' WHERE 出货单号 = 'SIQ01'");
+		var b = fx.Login();
+
+		var j = Jobs.Open(b, Invoice, "SalesOrder/Invoice/queryinvoice.aspx");
+		var q = Jobs.OpenDialog(j.Top, "btnQuery", "queryinvoice_query.aspx").Form();
+		q["txtShipmentID"] = "SIQ01";
+		Assert.Contains("客户编号不能为空！", string.Join(" ", q.Click("Button1").Alerts));
+		q["txtClientID"] = "SIC1";
+		Assert.True(Jobs.Returned(q.Click("Button1")));
+		var main = j.Main.Form().Submit();
+		Assert.Contains("FP-Q1", main.Text);
+		Assert.True(Jobs.RowIndex(main, "出货单号", "SIQ02") >= 0, main.Text);
+
+		j = Jobs.Open(b, Invoice, "SalesOrder/Invoice/queryreceipt.aspx");
+		q = Jobs.OpenDialog(j.Top, "btnQuery", "queryreceipt_query.aspx").Form();
+		q["txtCancelDateFrom"] = "2032/9/1";
+		q["txtCancelDateTo"] = "2032/9/1";
+		Assert.True(Jobs.Returned(q.Click("Button1")));
+		main = j.Main.Form().Submit();
+		Assert.True(Jobs.RowIndex(main, "出货单号", "SIQ02") >= 0, main.Text);
+	}
+
+	[Fact]
+	public void Shipments_are_queried_by_client_and_by_day()
+	{
+		Seed("SIQ11", "1", "OP", "2032-9-2");
+		Seed("SIQ12", "2", "CL", "2032-9-2");
+		var b = fx.Login();
+
+		// 出货查询: by client, the lower frame lists the client's shipments
+		var entry = Jobs.OpenEntry(b, Invoice, "SalesOrder/Invoice/queryshipment.aspx");
+		var main = entry.Frame("frame_main").Form().PostBack("ddlQuery");
+		var f = main.Form();
+		f.Select("ddlQuery", "3");
+		main = f.PostBack("ddlQuery");
+		f = main.Form();
+		f["txtClientID4"] = "SIC1";
+		entry.Frame("frame_top").Form().Toolbar("Toolbar1", "btnOK");
+		main = f.Submit();
+		Assert.True(main.HasScript("queryshipment_below.aspx?Event=FourthQuery"), string.Join("\n", main.Alerts));
+		var below = b.Post(new Uri(main.Url, "queryshipment_below.aspx?Event=FourthQuery"), entry.Frame("frame_below").Form().Fields);
+		Assert.Contains("SIQ11", below.Text);
+
+		// 出货结转查询: the day's shipments and returns with their carry-over flags
+		var c = Jobs.OpenEntry(b, Carry, "SalesOrder/Carry/consignment.aspx");
+		below = c.Frame("frame_below");
+		var g = c.Frame("frame_main").Form();
+		c.Frame("frame_top").Form().Toolbar("Toolbar1", "btnOk");
+		Assert.Contains("请输入日期！", string.Join(" ", g.Submit().Alerts));
+		g["TextBox1"] = "2032-9-2";
+		g.Check("CheckBox1");
+		g.Check("CheckBox2");
+		c.Frame("frame_top").Form().Toolbar("Toolbar1", "btnOk");
+		Assert.True(g.Submit().HasScript("consignment_below"));
+		below = below.Form().Submit();
+		Assert.Contains("SIQ11", below.Text);
+		Assert.Contains("SIQ12", below.Text);
 	}
 }
