@@ -20,16 +20,21 @@ public class SalesInvoiceTests
 	/// <summary>A document of SIC1 (交易格式 1 shipment, 2 return) with lines SII-1 x 3 and SII-2 x 2 from SIW.</summary>
 	void Seed(string no, string format, string state, string date)
 	{
-		if (fx.Scalar<int>("SELECT COUNT(*) FROM 基础信息_客户档案 WHERE 客户编号 = 'SIC1'") == 0)
+		if (fx.Scalar<int>("SELECT COUNT(*) FROM 仓储库存_批号备注主表 WHERE 批次编号 = 'SIL1'") == 0)
+		{
 			fx.Execute("INSERT INTO 基础信息_客户档案 (客户编号, 客户名称, 客户简称, 税率, 折扣率) VALUES ('SIC1', '出货客户一', '出货一', 17, 100)");
+			fx.Execute("INSERT INTO 销售订单_订单主表 (销售订单号, 状态, 客户编号, 单据日期) VALUES ('SIO1', 'OP', 'SIC1', '2032-1-1')");
+			fx.Execute("INSERT INTO 物料档案_基本档案 (物料编号, 物料名称, 物料规格, 库存) VALUES ('SII-1', '出货物料一', '', 'S'), ('SII-2', '出货物料二', '', 'S')");
+			fx.Execute("INSERT INTO 仓储库存_批号备注主表 (批次编号, 物料编号) VALUES ('SIL1', 'SII-1')");
+		}
 		fx.Execute("DELETE FROM 销售订单_出货主表 WHERE 出货单号 = @n", ("@n", no));
 		fx.Execute("DELETE FROM 销售订单_出货子表 WHERE 出货单号 = @n", ("@n", no));
-		fx.Execute(@"INSERT INTO 销售订单_出货主表 (出货单号, 交易格式, 销售类型, 单据日期, 客户编号, 状态, 创建人, 业务员, 回执记录, 应收账款, 销售分析)
-			VALUES (@n, @f, 'O.一般销售', @d, 'SIC1', @s, 'admin', '001', 'N', 'N', 'N')", ("@n", no), ("@f", format), ("@d", date), ("@s", state));
+		fx.Execute(@"INSERT INTO 销售订单_出货主表 (出货单号, 交易格式, 销售类型, 单据日期, 客户编号, 状态, 创建人, 业务员, 货币名称, 销售订单号, 回执记录, 应收账款, 销售分析)
+			VALUES (@n, @f, 'O.一般销售', @d, 'SIC1', @s, 'admin', '001', '人民币', 'SIO1', 'N', 'N', 'N')", ("@n", no), ("@f", format), ("@d", date), ("@s", state));
 		int line = 1;
 		foreach (var (item, qty) in new[] { ("SII-1", 3), ("SII-2", 2) })
 			fx.Execute(@"INSERT INTO 销售订单_出货子表 (出货单号, 交易格式, 行号, 物料编号, 批次编号, 仓库编号, 数量, 单价, 金额, 状态)
-				VALUES (@n, @f, @l, @i, '', 'SIW', @q, 10, @a, @s)", ("@n", no), ("@f", format), ("@l", line++), ("@i", item), ("@q", qty), ("@a", qty * 10), ("@s", state));
+				VALUES (@n, @f, @l, @i, 'SIL1', 'SIW', @q, 10, @a, @s)", ("@n", no), ("@f", format), ("@l", line++), ("@i", item), ("@q", qty), ("@a", qty * 10), ("@s", state));
 	}
 
 	string Head(string column, string no) =>
@@ -61,7 +66,7 @@ public class SalesInvoiceTests
 		Seed("SIK02", "1", "OP", "2032-5-1");
 		Seed("SIK03", "2", "OP", "2032-5-1");
 		fx.Execute("DELETE FROM 仓储库存_物料数量 WHERE 仓库编号 = 'SIW'");
-		fx.Execute("INSERT INTO 仓储库存_物料数量 (批次编号, 物料编号, 仓库编号, 现有数量) VALUES ('', 'SII-1', 'SIW', 10)");
+		fx.Execute("INSERT INTO 仓储库存_物料数量 (批次编号, 物料编号, 仓库编号, 现有数量) VALUES ('SIL1', 'SII-1', 'SIW', 10)");
 		var page = Jobs.OpenEntry(fx.Login(), Carry, "SalesOrder/Carry/inventory.aspx");
 
 		Assert.Contains("结束单据编号不允许为空", CarryOut(page, "出货", "SIK01", "", "2032/5/1"));
@@ -216,5 +221,37 @@ public class SalesInvoiceTests
 		below = below.Form().Submit();
 		Assert.Contains("SIQ11", below.Text);
 		Assert.Contains("SIQ12", below.Text);
+	}
+
+	[Theory]
+	[InlineData("printbill.aspx", "printbill_CR1.rpt", "txtClientID1=SIC1 txtClientID2=SIC1 txtDateFrom=2032/10/1 txtDateTo=2032/10/1", false)]
+	[InlineData("printcancel.aspx", "printcancel_CR.rpt", "txtDate1=2032/10/1 txtDate2=2032/10/1 txtCancelID1=SIB02 txtCancelID2=SIB02", true)]
+	[InlineData("printfuture.aspx", "printfuture_CR.rpt", "txtClientID1=SIC1 txtClientID2=SIC1 txtShipmentID1=SIB01 txtShipmentID2=SIB01", true)]
+	[InlineData("printpursue.aspx", "printpursue_CR.rpt", "txtProductID=SII-1 txtBatchID=SIL1", true)]
+	[InlineData("printshipment.aspx", "printshipment_CR.rpt", "txtDate1=2032/10/1 txtDate2=2032/10/1 txtShipmentID1=SIB01 txtShipmentID2=SIB01", true)]
+	public void Print_hands_the_choice_to_the_report(string entry, string report, string fields, bool viaAction)
+	{
+		Seed("SIB01", "1", "OP", "2032-10-1");
+		Seed("SIB02", "2", "OP", "2032-10-1");
+		var b = fx.Login();
+		var entryPage = Jobs.OpenEntry(b, Invoice, "SalesOrder/Invoice/" + entry);
+		var main = entryPage.Frame("frame_main");
+		var f = main.Form();
+		foreach (var kv in fields.Split(' '))
+			f[kv.Split('=')[0]] = kv.Split('=')[1];
+		Page preview;
+		if (viaAction)
+		{
+			// the toolbar posts the form back with action=print
+			var top = entry == "printshipment.aspx" ? entryPage.Frame("frame_top") : main;
+			Assert.True(top.Form().Toolbar("Toolbar1", "btnPrint").HasScript("action=print"));
+			preview = b.Post(new Uri(main.Url, main.Url.AbsolutePath.Split('/').Last() + "?action=print"), f.Fields);
+		}
+		else
+			preview = f.Toolbar("Toolbar1", "btnPrint");
+		Assert.True(preview.Url.AbsolutePath.EndsWith("/CommonPage/Print/Default.htm"), preview.Url + string.Join("\n", preview.Alerts));
+		var shown = preview.Frame("main").Text;
+		Assert.Contains(report, shown);
+		Assert.Contains(fields.Split(' ')[1].Split('=')[1], shown);
 	}
 }

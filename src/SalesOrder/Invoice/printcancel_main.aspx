@@ -3,28 +3,38 @@
 <!DOCTYPE HTML PUBLIC "-//W3C//DTD HTML 4.0 Transitional//EN" >
 <HTML>
 	<HEAD>
-		<title>printcancel_main</title>
+		<title>打印近期退货</title>
 		<meta name="GENERATOR" content="Microsoft Visual Studio .NET 7.1">
 		<meta name="CODE_LANGUAGE" content="C#">
 		<meta name="vs_defaultClientScript" content="JavaScript">
 		<meta name="vs_targetSchema" content="http://schemas.microsoft.com/intellisense/ie5">
+		<script language="javascript">
+		// 双击输入框：打开选择窗口，选定后带 clickedid 回发，由服务器从 Session 取回所选的值
+		function pick(url, id)
+		{
+			var f = document.forms["printcancel_main"];
+			var done = function(r) { if (r) { f.action = "printcancel_main.aspx?clickedid=" + id; f.submit(); } };
+			if (window.JSU) JSU.dialog(url, 300, 420, done);
+			else if (window.showModalDialog) done(window.showModalDialog(url, window, "dialogWidth:300px;dialogHeight:420px"));
+			return false;
+		}
+		function src() { return event.srcElement ? event.srcElement.id : ""; }
+		function dblClickCancelID() { return pick("cancelid_choose.aspx", src()); }
+		function dblClickDate() { return pick("../../BaseInfo/CorporationInfo/calendardate_dialog.aspx", src()); }
+		</script>
 	</HEAD>
 	<body leftMargin="0" topMargin="0" MS_POSITIONING="FlowLayout">
 		<form id="printcancel_main" method="post" runat="server">
-			<asp:Label id="Label1" runat="server"></asp:Label>
-			<asp:TextBox id="txtDate2" runat="server"></asp:TextBox>
-			<asp:TextBox id="txtDate1" runat="server"></asp:TextBox>
-			<asp:Label id="Label2" runat="server"></asp:Label>
-			<asp:Label id="Label3" runat="server"></asp:Label>
-			<asp:Label id="Label4" runat="server"></asp:Label>
-			<asp:TextBox id="txtCancelID1" runat="server"></asp:TextBox>
-			<asp:Label id="Label6" runat="server"></asp:Label>
-			<asp:TextBox id="txtCancelID2" runat="server"></asp:TextBox>
 			<iewc:Toolbar id="Toolbar1" runat="server" Width="100%">
 				<iewc:ToolbarButton id="btnPrint" Text="打印" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
 				<iewc:ToolbarButton id="btnHelp" Text="帮助" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
 				<iewc:ToolbarButton id="btnExit" Text="退出" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
 			</iewc:Toolbar>
+			<table>
+				<tr><td><asp:Label id="Label1" runat="server">退货日期：</asp:Label></td><td><asp:TextBox id="txtDate1" runat="server"></asp:TextBox> <asp:Label id="Label2" runat="server">至</asp:Label> <asp:TextBox id="txtDate2" runat="server"></asp:TextBox></td></tr>
+				<tr><td><asp:Label id="Label3" runat="server">退货单号：</asp:Label></td><td><asp:TextBox id="txtCancelID1" runat="server"></asp:TextBox> <asp:Label id="Label4" runat="server">至</asp:Label> <asp:TextBox id="txtCancelID2" runat="server"></asp:TextBox></td></tr>
+				<tr><td><asp:Label id="Label6" runat="server">（双击选择）</asp:Label></td><td></td></tr>
+			</table>
 		</form>
 	</body>
 </HTML>
