@@ -254,4 +254,31 @@ public class SalesInvoiceTests
 		Assert.Contains(report, shown);
 		Assert.Contains(fields.Split(' ')[1].Split('=')[1], shown);
 	}
+
+	[Fact]
+	public void Returns_are_listed_and_queried_by_number()
+	{
+		Seed("SIX01", "2", "OP", "2032-11-1");
+		Seed("SIX02", "2", "OP", "2032-11-1");
+		Seed("SIX03", "1", "OP", "2032-11-1");
+		var b = fx.Login();
+		var entry = Jobs.OpenEntry(b, Invoice, "SalesOrder/Invoice/cancel.aspx");
+		var left = entry.Frame("frame_left");
+		Assert.True(Jobs.RowIndex(left, "退货单号", "SIX02") >= 0, left.Text);
+		Assert.DoesNotContain("SIX03", left.Text);
+
+		var q = Jobs.OpenDialog(entry.Frame("frame_top"), "btnQuery", "cancel_query.aspx").Form();
+		q["txtCancelIDFrom"] = "SIX03";
+		q["txtCancelIDTo"] = "SIX03";
+		Assert.Contains("查询条件内无数据！", string.Join(" ", q.Click("Button1").Alerts));
+		q["txtCancelIDFrom"] = "SIX02";
+		q["txtCancelIDTo"] = "SIX02";
+		Assert.True(Jobs.Returned(q.Click("Button1")));
+		left = left.Form().Submit();
+		Assert.True(Jobs.RowIndex(left, "退货单号", "SIX02") >= 0, left.Text);
+		Assert.Equal(-1, Jobs.RowIndex(left, "退货单号", "SIX01"));
+
+		// 出货单号 (仅框架页) opens from the same menu group
+		Assert.Equal(200, Jobs.OpenEntry(b, Invoice, "SalesOrder/Invoice/domNumber.aspx").Status);
+	}
 }
