@@ -20,7 +20,6 @@
 	</HEAD>
 	<body leftMargin="0" topMargin="0" MS_POSITIONING="FlowLayout">
 		<form id="statistics" method="post" runat="server">
-			<input type="hidden" name="HiddenCommon" value="">
 			<iewc:Toolbar id="Toolbar1" runat="server" Width="100%">
 				<iewc:ToolbarButton id="btnOk" Text="确定" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
 				<iewc:ToolbarButton id="btnHelp" Text="帮助" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
