@@ -1612,6 +1612,9 @@ CREATE TABLE [销售订单_出货子表] (
 	[销售类型] nvarchar(50) NULL,
 	[销售订单号] nvarchar(20) NULL,
 	[销售订单行号] int NULL,
+	[折扣率] float NULL,
+	[税率] float NULL,
+	[含税单价] float NULL,
 	CONSTRAINT [PK_销售订单_出货子表] PRIMARY KEY ([自动编号])
 )
 GO
