@@ -1359,7 +1359,9 @@ CREATE TABLE [计划管理_计划参数] (
 	[截止天数] int NULL,
 	[截止日期] datetime NULL,
 	[时栅编号] nvarchar(20) NULL,
-	[编码] nvarchar(20) NULL
+	[编码] nvarchar(20) NULL,
+	[最长提前期] int NULL,
+	[物料编号] nvarchar(20) NULL
 )
 GO
 
@@ -2148,7 +2150,7 @@ GO
 
 CREATE TABLE [协同办公_流程汇总] (
 	[流程编号] nvarchar(20) NULL,
-	[文件记录编号] nvarchar(20) NULL,
+	[文件记录编号] int IDENTITY(1,1) NOT NULL,
 	[文件记录名称] nvarchar(100) NULL
 )
 GO
@@ -3724,7 +3726,7 @@ GO
 
 CREATE TABLE [计划管理_时栅子表] (
 	[时栅编号] nvarchar(20) NULL,
-	[时间] datetime NULL,
+	[时间] int NULL,
 	[行号] int NULL,
 	[预测来源] nvarchar(50) NULL
 )
