@@ -66,13 +66,13 @@ public class SalesInvoiceTests
 		Seed("SIK02", "1", "OP", "2032-5-1");
 		Seed("SIK03", "2", "OP", "2032-5-1");
 		fx.Execute("DELETE FROM 仓储库存_物料数量 WHERE 仓库编号 = 'SIW'");
-		fx.Execute("INSERT INTO 仓储库存_物料数量 (批次编号, 物料编号, 仓库编号, 现有数量) VALUES ('SIL1', 'SII-1', 'SIW', 10)");
+		fx.Execute("INSERT INTO 仓储库存_物料数量 (批次编号, 物料编号, 仓库编号, 现有数量) VALUES ('SIL1', 'SII-1', 'SIW', 10), ('SIL1', 'SII-2', 'SIW', 10)");
 		var page = Jobs.OpenEntry(fx.Login(), Carry, "SalesOrder/Carry/inventory.aspx");
 
 		Assert.Contains("结束单据编号不允许为空", CarryOut(page, "出货", "SIK01", "", "2032/5/1"));
 		Assert.Contains("操作成功", CarryOut(page, "出货", "SIK01", "SIK02", "2032/5/1"));
 		Assert.Equal(4.0, Stock("SII-1"));
-		Assert.Equal(-4.0, Stock("SII-2"));
+		Assert.Equal(6.0, Stock("SII-2"));
 		Assert.Equal("CL", Head("状态", "SIK02"));
 		Assert.Equal("OP", Head("状态", "SIK03"));
 		// posted documents are not posted twice; a return puts its quantities back
