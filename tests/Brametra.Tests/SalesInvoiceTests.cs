@@ -1,0 +1,284 @@
+using Xunit;
+
+namespace Brametra.Tests;
+
+/// <summary>
+/// SalesOrder/Invoice and SalesOrder/Carry (销售管理 / 出货管理, 销售结转): invoice numbers and sign-backs entered on
+/// shipments, the shipment queries and prints, and the carry-over of shipments to stock, receivables and the sales
+/// statistics, each from the menu. The shipments are written through SqlClient (keys SI*): their entry page
+/// (shipment_main) is not in the first commit.
+/// </summary>
+[Collection("brametra")]
+public class SalesInvoiceTests
+{
+	readonly BrametraFixture fx;
+	public SalesInvoiceTests(BrametraFixture fx) { this.fx = fx; }
+
+	const string Invoice = "出货管理";
+	const string Carry = "销售结转";
+
+	/// <summary>A document of SIC1 (交易格式 1 shipment, 2 return) with lines SII-1 x 3 and SII-2 x 2 from SIW.</summary>
+	void Seed(string no, string format, string state, string date)
+	{
+		if (fx.Scalar<int>("SELECT COUNT(*) FROM 仓储库存_批号备注主表 WHERE 批次编号 = 'SIL1'") == 0)
+		{
+			fx.Execute("INSERT INTO 基础信息_客户档案 (客户编号, 客户名称, 客户简称, 税率, 折扣率) VALUES ('SIC1', '出货客户一', '出货一', 17, 100)");
+			fx.Execute("INSERT INTO 销售订单_订单主表 (销售订单号, 状态, 客户编号, 单据日期) VALUES ('SIO1', 'OP', 'SIC1', '2032-1-1')");
+			fx.Execute("INSERT INTO 物料档案_基本档案 (物料编号, 物料名称, 物料规格, 库存) VALUES ('SII-1', '出货物料一', '', 'S'), ('SII-2', '出货物料二', '', 'S')");
+			fx.Execute("INSERT INTO 仓储库存_批号备注主表 (批次编号, 物料编号) VALUES ('SIL1', 'SII-1')");
+		}
+		fx.Execute("DELETE FROM 销售订单_出货主表 WHERE 出货单号 = @n", ("@n", no));
+		fx.Execute("DELETE FROM 销售订单_出货子表 WHERE 出货单号 = @n", ("@n", no));
+		fx.Execute(@"INSERT INTO 销售订单_出货主表 (出货单号, 交易格式, 销售类型, 单据日期, 客户编号, 状态, 创建人, 业务员, 货币名称, 销售订单号, 回执记录, 应收账款, 销售分析)
+			VALUES (@n, @f, 'O.一般销售', @d, 'SIC1', @s, 'admin', '001', '人民币', 'SIO1', 'N', 'N', 'N')", ("@n", no), ("@f", format), ("@d", date), ("@s", state));
+		int line = 1;
+		foreach (var (item, qty) in new[] { ("SII-1", 3), ("SII-2", 2) })
+			fx.Execute(@"INSERT INTO 销售订单_出货子表 (出货单号, 交易格式, 行号, 物料编号, 批次编号, 仓库编号, 数量, 单价, 金额, 状态)
+				VALUES (@n, @f, @l, @i, 'SIL1', 'SIW', @q, 10, @a, @s)", ("@n", no), ("@f", format), ("@l", line++), ("@i", item), ("@q", qty), ("@a", qty * 10), ("@s", state));
+	}
+
+	string Head(string column, string no) =>
+		fx.Scalar<string>("SELECT " + column + " FROM 销售订单_出货主表 WHERE 出货单号 = @n", ("@n", no))?.Trim();
+
+	double Stock(string item) =>
+		fx.Scalar<double>("SELECT 现有数量 FROM 仓储库存_物料数量 WHERE 物料编号 = @i AND 仓库编号 = 'SIW'", ("@i", item));
+
+	/// <summary>The carry page's 确定 with a range; the alert it gives.</summary>
+	static string CarryOut(Page page, string kind, string from, string to, string date)
+	{
+		var f = page.Form();
+		f.Check("RadioButtonList1", true, kind == "出货" ? "1" : "2");
+		f["txtStartNumber"] = from;
+		f["txtEndNumber"] = to;
+		f["txtStartDate"] = date;
+		f["txtEndDate"] = date;
+		var r = f.Toolbar("Toolbar1", "btnOk");
+		Assert.Equal(200, r.Status);
+		return string.Join(" ", r.Alerts);
+	}
+
+	// ---------------------------------------------------------------- the jobs
+
+	[Fact]
+	public void Shipments_and_returns_are_posted_to_stock()
+	{
+		Seed("SIK01", "1", "OP", "2032-5-1");
+		Seed("SIK02", "1", "OP", "2032-5-1");
+		Seed("SIK03", "2", "OP", "2032-5-1");
+		fx.Execute("DELETE FROM 仓储库存_物料数量 WHERE 仓库编号 = 'SIW'");
+		fx.Execute("INSERT INTO 仓储库存_物料数量 (批次编号, 物料编号, 仓库编号, 现有数量) VALUES ('SIL1', 'SII-1', 'SIW', 10), ('SIL1', 'SII-2', 'SIW', 10)");
+		var page = Jobs.OpenEntry(fx.Login(), Carry, "SalesOrder/Carry/inventory.aspx");
+
+		Assert.Contains("结束单据编号不允许为空", CarryOut(page, "出货", "SIK01", "", "2032/5/1"));
+		Assert.Contains("操作成功", CarryOut(page, "出货", "SIK01", "SIK02", "2032/5/1"));
+		Assert.Equal(4.0, Stock("SII-1"));
+		Assert.Equal(6.0, Stock("SII-2"));
+		Assert.Equal("CL", Head("状态", "SIK02"));
+		Assert.Equal("OP", Head("状态", "SIK03"));
+		// posted documents are not posted twice; a return puts its quantities back
+		Assert.Contains("没有数据处理", CarryOut(page, "出货", "SIK01", "SIK02", "2032/5/1"));
+		Assert.Contains("操作成功", CarryOut(page, "退货", "SIK03", "SIK03", "2032/5/1"));
+		Assert.Equal(7.0, Stock("SII-1"));
+	}
+
+	[Theory]
+	[InlineData("payable.aspx", "应收账款")]
+	[InlineData("statistics.aspx", "销售分析")]
+	public void Posted_shipments_are_carried_once(string entry, string flag)
+	{
+		Seed("SIP01", "1", "CL", "2032-6-1");
+		Seed("SIP02", "1", "CL", "2032-6-1");
+		Seed("SIP03", "1", "OP", "2032-6-1");
+		var page = Jobs.OpenEntry(fx.Login(), Carry, "SalesOrder/Carry/" + entry);
+
+		Assert.Contains("操作成功", CarryOut(page, "出货", "SIP01", "SIP03", "2032/6/1"));
+		Assert.Equal("Y", Head(flag, "SIP01"));
+		Assert.Equal("Y", Head(flag, "SIP02"));
+		Assert.Equal("N", Head(flag, "SIP03"));
+		Assert.Contains("没有数据处理", CarryOut(page, "出货", "SIP01", "SIP03", "2032/6/1"));
+	}
+
+	[Fact]
+	public void Invoice_numbers_are_entered_on_shipments()
+	{
+		Seed("SIV01", "1", "OP", "2032-7-1");
+		Seed("SIV02", "1", "OP", "2032-7-1");
+		var b = fx.Login();
+		var j = Jobs.Open(b, Invoice, "SalesOrder/Invoice/invoice.aspx");
+
+		var q = Jobs.OpenDialog(j.Top, "btnQuery", "shipment_query.aspx");
+		var f = q.Form();
+		f["txtShipmentIDFrom"] = "SIV99";
+		f["txtShipmentIDTo"] = "SIV99";
+		Assert.Contains("查询条件内无数据！", string.Join(" ", f.Click("Button1").Alerts));
+		f["txtShipmentIDFrom"] = "SIV01";
+		f["txtShipmentIDTo"] = "SIV02";
+		Assert.True(Jobs.Returned(f.Click("Button1")));
+		var main = j.Main.Form().Submit();
+		Assert.True(Jobs.RowIndex(main, "出货单号", "SIV02") >= 0, main.Text);
+
+		// 修改 turns the invoice column into inputs, 保存 writes them
+		Assert.True(j.Top.Form().Toolbar("Toolbar1", "btnEdit").HasScript("btn_Edit()"));
+		main = b.Post(new Uri(main.Url, "invoice_main.aspx?Event=Edit"), main.Form().Fields);
+		var g = main.Form();
+		g["Row" + Jobs.RowIndex(main, "出货单号", "SIV01") + "Column3"] = "FP-0001";
+		g["Row" + Jobs.RowIndex(main, "出货单号", "SIV02") + "Column3"] = "FP-0002";
+		Assert.True(j.Top.Form().Toolbar("Toolbar1", "btnSave").HasScript("btn_Save()"));
+		main = b.Post(new Uri(main.Url, "invoice_main.aspx?Event=Save"), g.Fields);
+		Assert.Equal(200, main.Status);
+		Assert.Equal("FP-0001", Head("发票号码", "SIV01"));
+		Assert.Equal("FP-0002", Head("发票号码", "SIV02"));
+	}
+
+	[Fact]
+	public void Sign_backs_are_entered_on_shipments()
+	{
+		Seed("SIR01", "1", "OP", "2032-8-1");
+		Seed("SIR02", "1", "OP", "2032-8-1");
+		var b = fx.Login();
+		var j = Jobs.Open(b, Invoice, "SalesOrder/Invoice/receipt.aspx");
+		var q = Jobs.OpenDialog(j.Top, "btnQuery", "receipt_query.aspx").Form();
+		q["txtCancelDateFrom"] = "2032/8/1";
+		q["txtCancelDateTo"] = "2032/8/1";
+		Assert.True(Jobs.Returned(q.Click("Button1")));
+		var main = j.Main.Form().Submit();
+		int row = Jobs.RowIndex(main, "出货单号", "SIR02");
+		Assert.True(row >= 0, main.Text);
+
+		// 保存 before 修改 is refused; in 修改 a ticked row is signed back
+		main = b.Post(new Uri(main.Url, "receipt_main.aspx?Event=Save"), main.Form().Fields);
+		Assert.Contains("请在修改的时候进行保存！", string.Join(" ", main.Alerts));
+		main = b.Post(new Uri(main.Url, "receipt_main.aspx?Event=Edit"), main.Form().Fields);
+		var box = main.Document.QuerySelectorAll("input[type=checkbox]").ElementAt(row).GetAttribute("name");
+		var f = main.Form();
+		f.Check(box);
+		main = f.PostBack(box);
+		main = b.Post(new Uri(main.Url, "receipt_main.aspx?Event=Save"), main.Form().Fields);
+		Assert.Equal(200, main.Status);
+		Assert.Equal("Y", Head("回执记录", "SIR02"));
+		Assert.Equal("N", Head("回执记录", "SIR01"));
+	}
+
+	[Fact]
+	public void Invoices_and_sign_backs_are_queried()
+	{
+		Seed("SIQ01", "1", "OP", "2032-9-1");
+		Seed("SIQ02", "1", "OP", "2032-9-1");
+		fx.Execute("UPDATE 销售订单_出货主表 SET 发票号码 = 'FP-Q1' WHERE 出货单号 = 'SIQ01'");
+		var b = fx.Login();
+
+		var j = Jobs.Open(b, Invoice, "SalesOrder/Invoice/queryinvoice.aspx");
+		var q = Jobs.OpenDialog(j.Top, "btnQuery", "queryinvoice_query.aspx").Form();
+		q["txtShipmentID"] = "SIQ01";
+		Assert.Contains("客户编号不能为空！", string.Join(" ", q.Click("Button1").Alerts));
+		q["txtClientID"] = "SIC1";
+		Assert.True(Jobs.Returned(q.Click("Button1")));
+		var main = j.Main.Form().Submit();
+		Assert.Contains("FP-Q1", main.Text);
+		Assert.True(Jobs.RowIndex(main, "出货单号", "SIQ02") >= 0, main.Text);
+
+		j = Jobs.Open(b, Invoice, "SalesOrder/Invoice/queryreceipt.aspx");
+		q = Jobs.OpenDialog(j.Top, "btnQuery", "queryreceipt_query.aspx").Form();
+		q["txtCancelDateFrom"] = "2032/9/1";
+		q["txtCancelDateTo"] = "2032/9/1";
+		Assert.True(Jobs.Returned(q.Click("Button1")));
+		main = j.Main.Form().Submit();
+		Assert.True(Jobs.RowIndex(main, "出货单号", "SIQ02") >= 0, main.Text);
+	}
+
+	[Fact]
+	public void Shipments_are_queried_by_client_and_by_day()
+	{
+		Seed("SIQ11", "1", "OP", "2032-9-2");
+		Seed("SIQ12", "2", "CL", "2032-9-2");
+		var b = fx.Login();
+
+		// 出货查询: by client, the lower frame lists the client's shipments
+		var entry = Jobs.OpenEntry(b, Invoice, "SalesOrder/Invoice/queryshipment.aspx");
+		var main = entry.Frame("frame_main").Form().PostBack("ddlQuery");
+		var f = main.Form();
+		f.Select("ddlQuery", "3");
+		main = f.PostBack("ddlQuery");
+		f = main.Form();
+		f["txtClientID4"] = "SIC1";
+		entry.Frame("frame_top").Form().Toolbar("Toolbar1", "btnOK");
+		main = f.Submit();
+		Assert.True(main.HasScript("queryshipment_below.aspx?Event=FourthQuery"), string.Join("\n", main.Alerts));
+		var below = b.Post(new Uri(main.Url, "queryshipment_below.aspx?Event=FourthQuery"), entry.Frame("frame_below").Form().Fields);
+		Assert.Contains("SIQ11", below.Text);
+
+		// 出货结转查询: the day's shipments and returns with their carry-over flags
+		var c = Jobs.OpenEntry(b, Carry, "SalesOrder/Carry/consignment.aspx");
+		below = c.Frame("frame_below");
+		var g = c.Frame("frame_main").Form();
+		c.Frame("frame_top").Form().Toolbar("Toolbar1", "btnOk");
+		Assert.Contains("请输入日期！", string.Join(" ", g.Submit().Alerts));
+		g["TextBox1"] = "2032-9-2";
+		g.Check("CheckBox1");
+		g.Check("CheckBox2");
+		c.Frame("frame_top").Form().Toolbar("Toolbar1", "btnOk");
+		Assert.True(g.Submit().HasScript("consignment_below"));
+		below = below.Form().Submit();
+		Assert.Contains("SIQ11", below.Text);
+		Assert.Contains("SIQ12", below.Text);
+	}
+
+	[Theory]
+	[InlineData("printbill.aspx", "printbill_CR1.rpt", "txtClientID1=SIC1 txtClientID2=SIC1 txtDateFrom=2032/10/1 txtDateTo=2032/10/1", false)]
+	[InlineData("printcancel.aspx", "printcancel_CR.rpt", "txtDate1=2032/10/1 txtDate2=2032/10/1 txtCancelID1=SIB02 txtCancelID2=SIB02", true)]
+	[InlineData("printfuture.aspx", "printfuture_CR.rpt", "txtClientID1=SIC1 txtClientID2=SIC1 txtShipmentID1=SIB01 txtShipmentID2=SIB01", true)]
+	[InlineData("printpursue.aspx", "printpursue_CR.rpt", "txtProductID=SII-1 txtBatchID=SIL1", true)]
+	[InlineData("printshipment.aspx", "printshipment_CR.rpt", "txtDate1=2032/10/1 txtDate2=2032/10/1 txtShipmentID1=SIB01 txtShipmentID2=SIB01", true)]
+	public void Print_hands_the_choice_to_the_report(string entry, string report, string fields, bool viaAction)
+	{
+		Seed("SIB01", "1", "OP", "2032-10-1");
+		Seed("SIB02", "2", "OP", "2032-10-1");
+		var b = fx.Login();
+		var entryPage = Jobs.OpenEntry(b, Invoice, "SalesOrder/Invoice/" + entry);
+		var main = entryPage.Frame("frame_main");
+		var f = main.Form();
+		foreach (var kv in fields.Split(' '))
+			f[kv.Split('=')[0]] = kv.Split('=')[1];
+		Page preview;
+		if (viaAction)
+		{
+			// the toolbar posts the form back with action=print
+			var top = entry == "printshipment.aspx" ? entryPage.Frame("frame_top") : main;
+			Assert.True(top.Form().Toolbar("Toolbar1", "btnPrint").HasScript("action=print"));
+			preview = b.Post(new Uri(main.Url, main.Url.AbsolutePath.Split('/').Last() + "?action=print"), f.Fields);
+		}
+		else
+			preview = f.Toolbar("Toolbar1", "btnPrint");
+		Assert.True(preview.Url.AbsolutePath.EndsWith("/CommonPage/Print/Default.htm"), preview.Url + string.Join("\n", preview.Alerts));
+		var shown = preview.Frame("main").Text;
+		Assert.Contains(report, shown);
+		Assert.Contains(fields.Split(' ')[1].Split('=')[1], shown);
+	}
+
+	[Fact]
+	public void Returns_are_listed_and_queried_by_number()
+	{
+		Seed("SIX01", "2", "OP", "2032-11-1");
+		Seed("SIX02", "2", "OP", "2032-11-1");
+		Seed("SIX03", "1", "OP", "2032-11-1");
+		var b = fx.Login();
+		var entry = Jobs.OpenEntry(b, Invoice, "SalesOrder/Invoice/cancel.aspx");
+		var left = entry.Frame("frame_left");
+		Assert.True(Jobs.RowIndex(left, "退货单号", "SIX02") >= 0, left.Text);
+		Assert.DoesNotContain("SIX03", left.Text);
+
+		var q = Jobs.OpenDialog(entry.Frame("frame_top"), "btnQuery", "cancel_query.aspx").Form();
+		q["txtCancelIDFrom"] = "SIX03";
+		q["txtCancelIDTo"] = "SIX03";
+		Assert.Contains("查询条件内无数据！", string.Join(" ", q.Click("Button1").Alerts));
+		q["txtCancelIDFrom"] = "SIX02";
+		q["txtCancelIDTo"] = "SIX02";
+		Assert.True(Jobs.Returned(q.Click("Button1")));
+		left = left.Form().Submit();
+		Assert.True(Jobs.RowIndex(left, "退货单号", "SIX02") >= 0, left.Text);
+		Assert.Equal(-1, Jobs.RowIndex(left, "退货单号", "SIX01"));
+
+		// 出货单号 (仅框架页) opens from the same menu group
+		Assert.Equal(200, Jobs.OpenEntry(b, Invoice, "SalesOrder/Invoice/domNumber.aspx").Status);
+	}
+}
