@@ -1,0 +1,22 @@
+<%@ Page language="c#" Codebehind="queryold02.aspx.cs" AutoEventWireup="false" Inherits="brametra.PlanManage.MpsPrint.queryold02" %>
+<%@ Register TagPrefix="uc1" TagName="DataGridPro" Src="~/CustomControl/DataGridPro.ascx" %>
+<!DOCTYPE HTML PUBLIC "-//W3C//DTD HTML 4.0 Transitional//EN" >
+<HTML>
+	<HEAD>
+		<title>逾期订单查询</title>
+		<meta name="GENERATOR" content="Microsoft Visual Studio .NET 7.1">
+		<meta name="CODE_LANGUAGE" content="C#">
+		<meta name="vs_defaultClientScript" content="JavaScript">
+		<meta name="vs_targetSchema" content="http://schemas.microsoft.com/intellisense/ie5">
+	</HEAD>
+	<body leftMargin="0" topMargin="0" MS_POSITIONING="FlowLayout">
+		<form id="queryold02" method="post" runat="server">
+			<asp:Label id="Label1" runat="server"></asp:Label>
+			<asp:CheckBoxList id="CheckBoxList1" runat="server"></asp:CheckBoxList>
+			<asp:TextBox id="txtPart" runat="server"></asp:TextBox>
+			<input type="hidden" id="Hidden1" name="Hidden1" runat="server">
+			<asp:Label id="Label2" runat="server"></asp:Label>
+			<uc1:DataGridPro id="DataGridPro1" runat="server"></uc1:DataGridPro>
+		</form>
+	</body>
+</HTML>
