@@ -55,3 +55,36 @@ SELECT N'01', m.菜单编号 FROM 基础信息_软件菜单 m
 WHERE m.菜单编号 BETWEEN 3300 AND 3311
 AND NOT EXISTS (SELECT * FROM 基础信息_岗位菜单 p WHERE p.岗位编号 = N'01' AND p.菜单编号 = m.菜单编号)
 GO
+
+-- 逾期订单查询 (queryold02) and 打印逾期订单 (printold01): the open orders of the supply/demand table
+-- (计划管理_供需展开, filled by the MPS/MRP runs) whose date is past and that still have a rest
+-- quantity. @Y1-@Y6 are the six order types of the pages' check lists, in the order the pages name
+-- them: 6 产销计划, 7 销售订单, 0 生产订单, 2 委外令单, 1 采购订单, 3 锁定令单.
+CREATE PROCEDURE pr_queryold_mps
+	@part nvarchar(20), @Y1 char(1), @Y2 char(1), @Y3 char(1), @Y4 char(1), @Y5 char(1), @Y6 char(1)
+AS
+BEGIN
+	SELECT 令单形态, 审核单号 AS 令单号码, 审核行号 AS 行号, 供需日期, 令单原量, 令单余量
+	FROM 计划管理_供需展开
+	WHERE 物料编号 = @part AND 令单余量 > 0
+	AND 供需日期 < CONVERT(datetime, CONVERT(char(10), GETDATE(), 120))
+	AND ((@Y1 = 'Y' AND 令单形态 = '6') OR (@Y2 = 'Y' AND 令单形态 = '7') OR (@Y3 = 'Y' AND 令单形态 = '0')
+		OR (@Y4 = 'Y' AND 令单形态 = '2') OR (@Y5 = 'Y' AND 令单形态 = '1') OR (@Y6 = 'Y' AND 令单形态 = '3'))
+	ORDER BY 供需日期, 审核单号, 审核行号
+END
+GO
+
+CREATE PROCEDURE pr_printold_mps
+	@startpart nvarchar(20), @endpart nvarchar(20), @Y1 nvarchar(20), @Y2 nvarchar(1), @Y3 nvarchar(1),
+	@Y4 nvarchar(1), @Y5 nvarchar(1), @Y6 nvarchar(1)
+AS
+BEGIN
+	SELECT 物料编号, 令单形态, 审核单号 AS 令单号码, 审核行号 AS 行号, 供需日期, 令单原量, 令单余量
+	FROM 计划管理_供需展开
+	WHERE 物料编号 >= @startpart AND 物料编号 <= @endpart AND 令单余量 > 0
+	AND 供需日期 < CONVERT(datetime, CONVERT(char(10), GETDATE(), 120))
+	AND ((@Y1 = 'Y' AND 令单形态 = '6') OR (@Y2 = 'Y' AND 令单形态 = '7') OR (@Y3 = 'Y' AND 令单形态 = '0')
+		OR (@Y4 = 'Y' AND 令单形态 = '2') OR (@Y5 = 'Y' AND 令单形态 = '1') OR (@Y6 = 'Y' AND 令单形态 = '3'))
+	ORDER BY 物料编号, 供需日期, 审核单号, 审核行号
+END
+GO

@@ -1,0 +1,84 @@
+using Xunit;
+
+namespace Brametra.Tests;
+
+/// <summary>
+/// PlanManage/MpsPrint (计划打印查询): every entry opens from its menu group with the frames its code
+/// addresses; 逾期订单查询 lists the past open orders of the checked types, 打印逾期订单 stages them for
+/// its report.
+/// </summary>
+[Collection("brametra")]
+public class MpsPrintTests
+{
+	readonly BrametraFixture fx;
+	public MpsPrintTests(BrametraFixture fx) { this.fx = fx; }
+
+	static string Code(string prefix) => prefix + Guid.NewGuid().ToString("N").Substring(0, 8).ToUpperInvariant();
+
+	/// <summary>An MPS item with an overdue production order, an overdue purchase order and a future one.</summary>
+	(string Item, string Made, string Bought, string Future) SeedOrders()
+	{
+		string item = Code("OD"), made = Code("M"), bought = Code("P"), future = Code("F");
+		fx.Execute("INSERT INTO 物料档案_基本档案 (物料编号, 物料名称, 物料规格, 库存, 购制) VALUES (@n, N'逾期件', '', 'R', 'M')", ("@n", item));
+		foreach (var (no, type, days) in new[] { (made, "0", -5), (bought, "1", -3), (future, "0", 7) })
+			fx.Execute("INSERT INTO 计划管理_供需展开 (物料编号, 审核单号, 审核行号, 供需日期, 令单形态, 令单原量, 令单余量) VALUES (@n, @o, 1, @d, @t, 10, 4)",
+				("@n", item), ("@o", no), ("@d", DateTime.Today.AddDays(days)), ("@t", type));
+		return (item, made, bought, future);
+	}
+
+	[Theory]
+	[InlineData("PlanManage/MpsPrint/printdopeout.aspx", "frame_main")]
+	[InlineData("PlanManage/MpsPrint/printfuture.aspx", "frame_main")]
+	[InlineData("PlanManage/MpsPrint/printnew.aspx", "frame_main")]
+	[InlineData("PlanManage/MpsPrint/printold.aspx", "frame_main")]
+	[InlineData("PlanManage/MpsPrint/printstalk.aspx", "frame_main")]
+	[InlineData("PlanManage/MpsPrint/querycollect.aspx", "frame01,frame02,frame03")]
+	[InlineData("PlanManage/MpsPrint/queryfuture.aspx", "")]
+	[InlineData("PlanManage/MpsPrint/queryhow.aspx", "frame01,frame02,frame03")]
+	[InlineData("PlanManage/MpsPrint/querynew.aspx", "frame01,frame02,frame03")]
+	[InlineData("PlanManage/MpsPrint/queryold.aspx", "frame01,frame02")]
+	[InlineData("PlanManage/MpsPrint/querystore.aspx", "")]
+	public void Entry_opens_from_the_menu_with_its_frames(string entry, string frames)
+	{
+		var page = Jobs.OpenEntry(fx.Login(), "计划打印查询", entry);
+		Assert.DoesNotContain("Server Error", page.Html);
+		foreach (var name in frames.Split(',', StringSplitOptions.RemoveEmptyEntries))
+		{
+			var f = page.Frame(name);
+			Assert.True(f.Status == 200 && !f.Html.Contains("Server Error"), name + ": " + f.Html);
+		}
+	}
+
+	[Fact]
+	public void Overdue_query_lists_the_past_open_orders_of_the_checked_types()
+	{
+		var (item, made, bought, future) = SeedOrders();
+		var entry = Jobs.OpenEntry(fx.Login(), "计划打印查询", "PlanManage/MpsPrint/queryold.aspx");
+		entry.Frame("frame01").Form().Toolbar("Toolbar1", "btnQuery");
+		var f = entry.Frame("frame02").Form();
+		f["txtPart"] = item;
+		f.Check("CheckBoxList1$4", false);
+		var list = f.Submit();
+		Assert.Contains(made, list.Text);
+		Assert.Contains("生产订单", list.Text);
+		Assert.DoesNotContain(bought, list.Text);
+		Assert.DoesNotContain(future, list.Text);
+	}
+
+	[Fact]
+	public void Print_overdue_stages_the_past_orders_of_the_range_and_hands_the_range_to_the_preview()
+	{
+		var (item, made, bought, future) = SeedOrders();
+		var form = Jobs.OpenEntry(fx.Login(), "计划打印查询", "PlanManage/MpsPrint/printold.aspx").Frame("frame_main");
+		var f = form.Form();
+		f["txtStartPart"] = item;
+		f["txtEndPart"] = item;
+		var preview = f.Toolbar("Toolbar1", "btnPrint");
+		Assert.EndsWith("/CommonPage/Print/Default.htm", preview.Url.AbsolutePath);
+		var shown = preview.Frame("main").Text;
+		Assert.Contains("/brametra/PlanManage/MpsPrint/CrystalReport1.rpt", shown);
+		Assert.Contains(item, shown);
+		var staged = fx.Query("SELECT 令单号码 FROM 计划管理_逾期订单 WHERE 物料编号 = @n ORDER BY 令单号码", ("@n", item));
+		Assert.Equal(new[] { made, bought }.OrderBy(x => x, StringComparer.Ordinal), staged.Rows.Cast<System.Data.DataRow>().Select(r => (string)r[0]));
+	}
+}
