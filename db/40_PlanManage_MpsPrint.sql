@@ -1,0 +1,90 @@
+-- PlanManage/MpsPrint (计划管理 / 计划打印查询): the menu rows of the folder's entry pages, the first
+-- position's right to them, and the procedures its jobs read that db/ lacks.
+-- The code passes no menu numbers for these pages: group 3300 计划打印查询 under 计划管理 1003, entries
+-- 3301-3311.
+
+SET IDENTITY_INSERT 基础信息_软件菜单 ON
+GO
+
+INSERT INTO 基础信息_软件菜单 (菜单编号, 组别, 菜单名称, 顺序, 开关, 层次, 文件名称, 图片名称, 图标名称, 窗口大小, 各列宽度, 按钮说明, 菜单说明)
+SELECT 3300, 1003, N'计划打印查询', 7, 1, g.层次 + 1, N'', N'images/menu/blank.gif', N'images/menu/blank.gif', N'', N'', N'', N'MPS/MRP计划的打印和查询'
+FROM 基础信息_软件菜单 g WHERE g.菜单编号 = 1003
+GO
+
+INSERT INTO 基础信息_软件菜单 (菜单编号, 组别, 菜单名称, 顺序, 开关, 层次, 文件名称, 图片名称, 图标名称, 窗口大小, 各列宽度, 按钮说明, 菜单说明)
+SELECT 3301, 3300, N'打印预测消抵', 1, 1, g.层次 + 1, N'PlanManage/MpsPrint/printdopeout.aspx', N'images/menu/blank.gif', N'images/menu/blank.gif', N'640,480', N'', N'打印,帮助,退出', N'打印MPS预测消抵'
+FROM 基础信息_软件菜单 g WHERE g.菜单编号 = 3300
+UNION ALL
+SELECT 3302, 3300, N'打印未来供需', 2, 1, g.层次 + 1, N'PlanManage/MpsPrint/printfuture.aspx', N'images/menu/blank.gif', N'images/menu/blank.gif', N'640,480', N'', N'打印,帮助,退出', N'打印未来供需'
+FROM 基础信息_软件菜单 g WHERE g.菜单编号 = 3300
+UNION ALL
+SELECT 3303, 3300, N'打印新计划', 3, 1, g.层次 + 1, N'PlanManage/MpsPrint/printnew.aspx', N'images/menu/blank.gif', N'images/menu/blank.gif', N'640,480', N'', N'打印,帮助,退出', N'打印新计划订单'
+FROM 基础信息_软件菜单 g WHERE g.菜单编号 = 3300
+UNION ALL
+SELECT 3304, 3300, N'打印逾期订单', 4, 1, g.层次 + 1, N'PlanManage/MpsPrint/printold.aspx', N'images/menu/blank.gif', N'images/menu/blank.gif', N'640,480', N'', N'打印,帮助,退出', N'打印逾期订单'
+FROM 基础信息_软件菜单 g WHERE g.菜单编号 = 3300
+UNION ALL
+SELECT 3305, 3300, N'打印供需追溯', 5, 1, g.层次 + 1, N'PlanManage/MpsPrint/printstalk.aspx', N'images/menu/blank.gif', N'images/menu/blank.gif', N'640,480', N'', N'打印,帮助,退出', N'打印供需追溯'
+FROM 基础信息_软件菜单 g WHERE g.菜单编号 = 3300
+UNION ALL
+SELECT 3306, 3300, N'汇总查询', 6, 1, g.层次 + 1, N'PlanManage/MpsPrint/querycollect.aspx', N'images/menu/blank.gif', N'images/menu/blank.gif', N'900,600', N'', N'', N'按物料查询计划汇总'
+FROM 基础信息_软件菜单 g WHERE g.菜单编号 = 3300
+UNION ALL
+SELECT 3307, 3300, N'未来供需查询', 7, 1, g.层次 + 1, N'PlanManage/MpsPrint/queryfuture.aspx', N'images/menu/blank.gif', N'images/menu/blank.gif', N'900,600', N'', N'', N'查询未来供需'
+FROM 基础信息_软件菜单 g WHERE g.菜单编号 = 3300
+UNION ALL
+SELECT 3308, 3300, N'可承诺量查询', 8, 1, g.层次 + 1, N'PlanManage/MpsPrint/queryhow.aspx', N'images/menu/blank.gif', N'images/menu/blank.gif', N'900,600', N'', N'', N'查询可承诺量'
+FROM 基础信息_软件菜单 g WHERE g.菜单编号 = 3300
+UNION ALL
+SELECT 3309, 3300, N'新计划查询', 9, 1, g.层次 + 1, N'PlanManage/MpsPrint/querynew.aspx', N'images/menu/blank.gif', N'images/menu/blank.gif', N'900,600', N'', N'', N'查询新计划订单'
+FROM 基础信息_软件菜单 g WHERE g.菜单编号 = 3300
+UNION ALL
+SELECT 3310, 3300, N'逾期订单查询', 10, 1, g.层次 + 1, N'PlanManage/MpsPrint/queryold.aspx', N'images/menu/blank.gif', N'images/menu/blank.gif', N'900,600', N'', N'', N'查询逾期订单'
+FROM 基础信息_软件菜单 g WHERE g.菜单编号 = 3300
+UNION ALL
+SELECT 3311, 3300, N'库存查询', 11, 1, g.层次 + 1, N'PlanManage/MpsPrint/querystore.aspx', N'images/menu/blank.gif', N'images/menu/blank.gif', N'900,600', N'', N'', N'查询计划用库存'
+FROM 基础信息_软件菜单 g WHERE g.菜单编号 = 3300
+GO
+
+SET IDENTITY_INSERT 基础信息_软件菜单 OFF
+GO
+
+-- 第一个岗位（系统管理员 '01'）可以使用以上菜单
+INSERT INTO 基础信息_岗位菜单 (岗位编号, 菜单编号)
+SELECT N'01', m.菜单编号 FROM 基础信息_软件菜单 m
+WHERE m.菜单编号 BETWEEN 3300 AND 3311
+AND NOT EXISTS (SELECT * FROM 基础信息_岗位菜单 p WHERE p.岗位编号 = N'01' AND p.菜单编号 = m.菜单编号)
+GO
+
+-- 逾期订单查询 (queryold02) and 打印逾期订单 (printold01): the open orders of the supply/demand table
+-- (计划管理_供需展开, filled by the MPS/MRP runs) whose date is past and that still have a rest
+-- quantity. @Y1-@Y6 are the six order types of the pages' check lists, in the order the pages name
+-- them: 6 产销计划, 7 销售订单, 0 生产订单, 2 委外令单, 1 采购订单, 3 锁定令单.
+CREATE PROCEDURE pr_queryold_mps
+	@part nvarchar(20), @Y1 char(1), @Y2 char(1), @Y3 char(1), @Y4 char(1), @Y5 char(1), @Y6 char(1)
+AS
+BEGIN
+	SELECT 令单形态, 审核单号 AS 令单号码, 审核行号 AS 行号, 供需日期, 令单原量, 令单余量
+	FROM 计划管理_供需展开
+	WHERE 物料编号 = @part AND 令单余量 > 0
+	AND 供需日期 < CONVERT(datetime, CONVERT(char(10), GETDATE(), 120))
+	AND ((@Y1 = 'Y' AND 令单形态 = '6') OR (@Y2 = 'Y' AND 令单形态 = '7') OR (@Y3 = 'Y' AND 令单形态 = '0')
+		OR (@Y4 = 'Y' AND 令单形态 = '2') OR (@Y5 = 'Y' AND 令单形态 = '1') OR (@Y6 = 'Y' AND 令单形态 = '3'))
+	ORDER BY 供需日期, 审核单号, 审核行号
+END
+GO
+
+CREATE PROCEDURE pr_printold_mps
+	@startpart nvarchar(20), @endpart nvarchar(20), @Y1 nvarchar(20), @Y2 nvarchar(1), @Y3 nvarchar(1),
+	@Y4 nvarchar(1), @Y5 nvarchar(1), @Y6 nvarchar(1)
+AS
+BEGIN
+	SELECT 物料编号, 令单形态, 审核单号 AS 令单号码, 审核行号 AS 行号, 供需日期, 令单原量, 令单余量
+	FROM 计划管理_供需展开
+	WHERE 物料编号 >= @startpart AND 物料编号 <= @endpart AND 令单余量 > 0
+	AND 供需日期 < CONVERT(datetime, CONVERT(char(10), GETDATE(), 120))
+	AND ((@Y1 = 'Y' AND 令单形态 = '6') OR (@Y2 = 'Y' AND 令单形态 = '7') OR (@Y3 = 'Y' AND 令单形态 = '0')
+		OR (@Y4 = 'Y' AND 令单形态 = '2') OR (@Y5 = 'Y' AND 令单形态 = '1') OR (@Y6 = 'Y' AND 令单形态 = '3'))
+	ORDER BY 物料编号, 供需日期, 审核单号, 审核行号
+END
+GO
