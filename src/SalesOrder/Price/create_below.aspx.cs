@@ -1636,7 +1636,7 @@ namespace brametra.SalesOrder.Price
 						{
 							Session.Add("strProduct",strProduct);
 						}
-						JSUtil.OpenDialog(this, "chooseitem.dialog.aspx", 480,350,"parent.frames[\"frame_below\"].create_below" );
+						JSUtil.OpenDialog(this, "chooseitem.aspx", 480,350,"parent.frames[\"frame_below\"].create_below" );
 					}
 					else
 					{

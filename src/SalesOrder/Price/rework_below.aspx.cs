@@ -1750,7 +1750,7 @@ namespace brametra.SalesOrder.Price
 						{
 							Session.Add("strProduct",strProduct) ;
 						}
-						JSUtil.OpenDialog(this,"chooseitem.dialog.aspx",480,350,@"parent.frames[""frame_below""].rework_below");
+						JSUtil.OpenDialog(this,"chooseitem.aspx",480,350,@"parent.frames[""frame_below""].rework_below");
 					}
 					else
 					{

@@ -1,0 +1,19 @@
+<%@ Page language="c#" Codebehind="chooseitem.aspx.cs" AutoEventWireup="false" Inherits="brametra.SalesOrder.Price.chooseitem" %>
+<!DOCTYPE HTML PUBLIC "-//W3C//DTD HTML 4.0 Frameset//EN" >
+<HTML>
+	<HEAD>
+		<title>特征选项选择</title>
+		<meta http-equiv="Content-Type" content="text/html; charset=utf-8">
+		<meta content="Microsoft Visual Studio .NET 7.1" name="GENERATOR">
+		<meta content="C#" name="CODE_LANGUAGE">
+		<meta content="JavaScript" name="vs_defaultClientScript">
+		<meta content="http://schemas.microsoft.com/intellisense/ie5" name="vs_targetSchema">
+	</HEAD>
+	<frameset rows="32,*" frameSpacing="0" frameBorder="0" border="0">
+		<frame id="frame_top" name="frame_top" src="chooseitem_top.aspx" frameSpacing="0" frameBorder="0" scrolling="no">
+		<frameset cols="200,*" frameSpacing="0" frameBorder="1">
+			<frame id="frame_left" name="frame_left" src="chooseitem_left.aspx" frameSpacing="0" frameBorder="0" scrolling="auto">
+			<frame id="frame_main" name="frame_main" src="chooseitem_main.aspx" frameSpacing="0" frameBorder="0" scrolling="auto">
+		</frameset>
+	</frameset>
+</HTML>

@@ -1,0 +1,25 @@
+<%@ Page language="c#" Codebehind="print_main.aspx.cs" AutoEventWireup="false" Inherits="brametra.SalesOrder.Price.print_main" %>
+<%@ Register TagPrefix="iewc" Namespace="Microsoft.Web.UI.WebControls" Assembly="Microsoft.Web.UI.WebControls" %>
+<!DOCTYPE HTML PUBLIC "-//W3C//DTD HTML 4.0 Transitional//EN" >
+<HTML>
+	<HEAD>
+		<title>print_main</title>
+		<meta name="GENERATOR" content="Microsoft Visual Studio .NET 7.1">
+		<meta name="CODE_LANGUAGE" content="C#">
+		<meta name="vs_defaultClientScript" content="JavaScript">
+		<meta name="vs_targetSchema" content="http://schemas.microsoft.com/intellisense/ie5">
+	</HEAD>
+	<body leftMargin="0" topMargin="0" MS_POSITIONING="FlowLayout">
+		<form id="print_main" method="post" runat="server">
+			<asp:Label id="Label1" runat="server"></asp:Label>
+			<asp:TextBox id="txtBeginQuoteID" runat="server"></asp:TextBox>
+			<asp:TextBox id="txtEndQuoteID" runat="server"></asp:TextBox>
+			<asp:Label id="Label2" runat="server"></asp:Label>
+			<iewc:Toolbar id="Toolbar1" runat="server" Width="100%">
+				<iewc:ToolbarButton id="btnExit" Text="退出" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
+				<iewc:ToolbarButton id="btnPrint" Text="打印" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
+				<iewc:ToolbarButton id="btnHelp" Text="帮助" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
+			</iewc:Toolbar>
+		</form>
+	</body>
+</HTML>
