@@ -58,7 +58,7 @@ namespace brametra.SalesOrder.Price
 			{
 				// A static help page under the site folder wins; otherwise help stored in the
 				// database is used; else message 1400 is shown.
-				if(System.IO.File.Exists(Server.MapPath("\\brametra")+"\\help\\SalesOrder\\Price\\auditing.htm"))
+				if(System.IO.File.Exists(Server.MapPath(Request.ApplicationPath)+"\\help\\SalesOrder\\Price\\auditing.htm"))
 				{
 					JSUtil.OpenIEWindowRight(this,"../../help/SalesOrder/Price/auditing.htm",250);
 				}

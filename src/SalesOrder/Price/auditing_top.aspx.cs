@@ -202,7 +202,7 @@ namespace brametra.SalesOrder.Price
 			else if(sender.ToString()=="ToolbarButton - btnHelp")
 			{
 				UIUtil.EnableToolbarButtonByID(Toolbar1,"btnAuditing", false);
-				if(System.IO.File.Exists(Server.MapPath("\\brametra")+"\\help\\SalesOrder\\Price\\auditing.htm"))
+				if(System.IO.File.Exists(Server.MapPath(Request.ApplicationPath)+"\\help\\SalesOrder\\Price\\auditing.htm"))
 				{
 					JSUtil.OpenIEWindowRight(this,"../../help/SalesOrder/Price/auditing.htm",250);
 				}

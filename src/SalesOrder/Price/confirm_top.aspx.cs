@@ -173,7 +173,7 @@ namespace brametra.SalesOrder.Price
 			{
 				UIUtil.EnableToolbarButtonByID(Toolbar1,"btnConfirm",false);
 
-				if (System.IO.File.Exists(Server.MapPath("\\brametra")+"\\help\\SalesOrder\\Price\\confirm.htm"))
+				if (System.IO.File.Exists(Server.MapPath(Request.ApplicationPath)+"\\help\\SalesOrder\\Price\\confirm.htm"))
 					JSUtil.OpenIEWindowRight(this,"../../help/SalesOrder/Price/confirm.htm",250);
 				else
 				{

@@ -67,7 +67,7 @@ namespace brametra.SalesOrder.Price
 			else if(sender.ToString()=="ToolbarButton - btnHelp")
 			{
 				//如果从这个站点中可以找到帮助文件
-				if(File.Exists(Server.MapPath("\\brametra")+"\\help\\SalesOrder\\Price\\conversion.htm"))
+				if(File.Exists(Server.MapPath(Request.ApplicationPath)+"\\help\\SalesOrder\\Price\\conversion.htm"))
 				{
 					JSUtil.OpenIEWindowRight(this,"../../help/SalesOrder/Price/conversion.htm",250);
 				}

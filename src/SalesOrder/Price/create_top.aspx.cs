@@ -272,7 +272,7 @@ namespace brametra.SalesOrder.Price
             {
                 // A static help page under the site folder wins; otherwise the database help page
                 // is used; if neither exists a message is shown.
-                string strFilePath = Server.MapPath("\\brametra");
+                string strFilePath = Server.MapPath(Request.ApplicationPath);
                 if (System.IO.File.Exists(strFilePath + "\\help\\SalesOrder\\Price\\create.htm"))
                 {
                     JSUtil.OpenIEWindowRight(this, "../../help/SalesOrder/Price/create.htm", 250);

@@ -197,7 +197,7 @@ namespace brametra.SalesOrder.Price
                 UIUtil.EnableToolbarButtonByID(Toolbar1, "btnUrgeData", false);
                 // A static help file is tried first, then a help entry in the database, and only
                 // when both are missing is message 1400 shown.
-                if(File.Exists(Server.MapPath("\\brametra")+"\\help\\SalesOrder\\Price\\edit.htm"))
+                if(File.Exists(Server.MapPath(Request.ApplicationPath)+"\\help\\SalesOrder\\Price\\edit.htm"))
 				{
 					JSUtil.OpenIEWindowRight(this,"../../help/SalesOrder/Price/edit.htm",250);
 				}

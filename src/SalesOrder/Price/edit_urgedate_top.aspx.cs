@@ -541,7 +541,7 @@ namespace brametra.SalesOrder.Price
 			{
 				// Disabled before any help window opens, on every path through this branch.
 				UIUtil.EnableToolbarButtonByID(Toolbar1,"btnEdit",false);
-				if (File.Exists(Server.MapPath(@"\brametra") + @"\help\SalesOrder\Price\edit.htm"))
+				if (File.Exists(Server.MapPath(Request.ApplicationPath) + @"\help\SalesOrder\Price\edit.htm"))
 				{
 					JSUtil.OpenIEWindowRight(this, "../../help/SalesOrder/Price/edit.htm", 250);
 					return;

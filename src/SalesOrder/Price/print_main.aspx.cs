@@ -194,7 +194,7 @@ namespace brametra.SalesOrder.Price
             else if (strSender == "ToolbarButton - btnHelp")
             {
 
-                if (System.IO.File.Exists(Server.MapPath("\\brametra") + "\\help\\SalesOrder\\Price\\print.htm"))
+                if (System.IO.File.Exists(Server.MapPath(Request.ApplicationPath) + "\\help\\SalesOrder\\Price\\print.htm"))
                 {
                     JSUtil.OpenIEWindowRight(this, "../../help/SalesOrder/Price/print.htm", 250);
                 }

@@ -160,7 +160,7 @@ namespace brametra.SalesOrder.Price
 			if(sender.ToString()=="ToolbarButton - btnHelp")
 			{
 				string szPath,szPath2;
-				szPath = this.Server.MapPath("\\brametra");				
+				szPath = this.Server.MapPath(Request.ApplicationPath);				
 				szPath +="\\help\\ProductData\\BillOfMaterials\\public.htm";
 				if(System.IO.File.Exists(szPath))
 				{

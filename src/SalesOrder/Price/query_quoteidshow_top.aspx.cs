@@ -48,7 +48,7 @@ namespace brametra.SalesOrder.Price
 			}
 			else if(sender.ToString() == "ToolbarButton - btnHelp")
 			{	
-				if(File.Exists(Server.MapPath("\\brametra")+"\\help\\SalesOrder\\Price\\query.htm"))
+				if(File.Exists(Server.MapPath(Request.ApplicationPath)+"\\help\\SalesOrder\\Price\\query.htm"))
 				{
 					JSUtil.OpenIEWindowRight(this,"../../help/SalesOrder/Price/query.htm",250);
 				}

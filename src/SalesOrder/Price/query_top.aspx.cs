@@ -173,7 +173,7 @@ namespace brametra.SalesOrder.Price
 
                 // A static help page under the site folder wins; the database-stored help is only
                 // the fallback.
-                if ( System.IO.File.Exists(Server.MapPath("\\brametra")+ "\\help\\SalesOrder\\Price\\query.htm") )
+                if ( System.IO.File.Exists(Server.MapPath(Request.ApplicationPath)+ "\\help\\SalesOrder\\Price\\query.htm") )
                 {
                   JSUtil.OpenIEWindowRight(this, "../../help/SalesOrder/Price/query.htm", 250);
                   return;

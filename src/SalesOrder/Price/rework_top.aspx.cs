@@ -161,7 +161,7 @@ namespace brametra.SalesOrder.Price
 			{
 				// A static help page on disk is used first; the database help entry is tried only
 				// when the file is missing.
-				if(System.IO.File.Exists(Server.MapPath("\\brametra")+@"\help\SalesOrder\Price\rework.htm"))
+				if(System.IO.File.Exists(Server.MapPath(Request.ApplicationPath)+@"\help\SalesOrder\Price\rework.htm"))
 				{
 					JSUtil.OpenIEWindowRight(this,"../../help/SalesOrder/Price/rework.htm",250);
 				}

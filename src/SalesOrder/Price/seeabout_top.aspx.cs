@@ -275,7 +275,7 @@ namespace brametra.SalesOrder.Price
                 #region
                 // Static help is tried first; database help is used only if the file is missing,
                 // and a message is shown if neither exists.
-                if (File.Exists(Server.MapPath("\\brametra") + @"\help\SalesOrder\Price\seeabout.htm"))
+                if (File.Exists(Server.MapPath(Request.ApplicationPath) + @"\help\SalesOrder\Price\seeabout.htm"))
 				{
 					//打开静态帮助
                     JSUtil.OpenIEWindowRight(this, @"../../help/SalesOrder/Price/seeabout.htm", 250);                    
