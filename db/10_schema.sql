@@ -679,7 +679,7 @@ CREATE TABLE [销售订单_报价主表] (
 	[自动编号] uniqueidentifier NOT NULL DEFAULT NEWID(),
 	[报价单号] nvarchar(20) NULL,
 	[客户编号] nvarchar(20) NULL,
-	[状态] nvarchar(10) NULL,
+	[状态] nvarchar(10) NULL DEFAULT '1',
 	[报价日期] datetime NULL,
 	[货币名称] nvarchar(100) NULL,
 	[有效日期] datetime NULL,
