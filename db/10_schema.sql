@@ -3100,7 +3100,15 @@ GO
 CREATE TABLE [销售订单_报价合并] (
 	[客户编号] nvarchar(20) NULL,
 	[报价单号] nvarchar(20) NULL,
-	[物料编号] nvarchar(20) NULL
+	[物料编号] nvarchar(20) NULL,
+	[报价日期] datetime NULL,
+	[货币名称] nvarchar(100) NULL,
+	[汇率] float NULL,
+	[有效日期] datetime NULL,
+	[单位] nvarchar(50) NULL,
+	[数量] float NULL,
+	[单价] float NULL,
+	[产品配制] nvarchar(50) NULL
 )
 GO
 
