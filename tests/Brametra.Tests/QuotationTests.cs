@@ -5,8 +5,9 @@ namespace Brametra.Tests;
 
 /// <summary>
 /// SalesOrder/Price (销售报价): quotations entered through the header and line frames, then approved,
-/// confirmed, followed up, queried, printed and converted to a sales order. Customers and items are
-/// written through SqlClient (their pages belong to other modules); each test uses its own keys.
+/// confirmed, followed up, queried, printed and converted to a sales order. Customers, items and tax
+/// rates are written through SqlClient (their pages belong to other modules); each test uses its own
+/// customer, and the quotation numbers come from the 'QUO' numbering row.
 /// </summary>
 [Collection("brametra")]
 public class QuotationTests
@@ -15,7 +16,7 @@ public class QuotationTests
 	readonly ITestOutputHelper log;
 	public QuotationTests(BrametraFixture fx, ITestOutputHelper log) { this.fx = fx; this.log = log; }
 
-	void Seed(string customer, params string[] items)
+	void Seed(string customer)
 	{
 		if (fx.Scalar<int>("SELECT COUNT(*) FROM 基础信息_货币种类 WHERE 货币名称 = '人民币'") == 0)
 			fx.Execute("INSERT INTO 基础信息_货币种类 (货币名称, 货币符号, 是否本币, 是否使用) VALUES ('人民币', 'RMB', 'Y', 1)");
@@ -23,7 +24,7 @@ public class QuotationTests
 			fx.Execute("INSERT INTO 基础信息_税率编号 (税率编号, 税率) VALUES ('Q17', 17)");
 		if (fx.Scalar<int>("SELECT COUNT(*) FROM 基础信息_客户档案 WHERE 客户编号 = @c", ("@c", customer)) == 0)
 			fx.Execute("INSERT INTO 基础信息_客户档案 (客户编号, 客户简称, 客户名称, 货币名称, 税率, 折扣率) VALUES (@c, '华北', '华北机械公司', '人民币', 17, 100)", ("@c", customer));
-		foreach (var i in items)
+		foreach (var i in new[] { "QI1", "QI2" })
 			if (fx.Scalar<int>("SELECT COUNT(*) FROM 物料档案_基本档案 WHERE 物料编号 = @i", ("@i", i)) == 0)
 			{
 				fx.Execute("INSERT INTO 物料档案_基本档案 (物料编号, 物料名称, 物料规格, 库存, 购制) VALUES (@i, '电机', 'M-1', 'S', 'M')", ("@i", i));
@@ -36,50 +37,90 @@ public class QuotationTests
 	{
 		log.WriteLine("==== " + what + " " + p);
 		foreach (var a in p.Alerts) log.WriteLine("ALERT " + a);
-		foreach (var s in p.Scripts) log.WriteLine("SCRIPT " + s.Replace("\n", " ").Substring(0, Math.Min(300, s.Length)));
+		foreach (var s in p.Scripts)
+			if (s.Contains("JSU.onload") || s.Contains("alert"))
+				log.WriteLine("SCRIPT " + s.Replace("\n", " ").Substring(0, Math.Min(300, s.Length)));
+	}
+
+	/// <summary>报价单录入 as the frames' script runs it: 增加, the header, 增行 per line (the toolbar asks the
+	/// header frame, which checks the header and asks the line frame; leaving the item cell posts the
+	/// line frame), 保存 (header -> lines -> header saves). Returns the quotation number and the last
+	/// line frame (its alerts).</summary>
+	(string No, Page Lines) Create(Browser b, string customer, params (string Item, string Qty, string Price)[] lines)
+	{
+		var entry = Jobs.OpenEntry(b, "销售报价", "SalesOrder/Price/create.aspx");
+		var top = entry.Frame("frame_top").Form().Toolbar("Toolbar1", "btnAdd");
+		Assert.True(top.HasScript("create_addbom.aspx"));
+		var main = entry.Get("create_main.aspx");
+		var below = entry.Get("create_addbom.aspx");
+		var mf = main.Form();
+		mf["txtClientID"] = customer;
+		var no = mf["txtQuoteID"];
+		// 增行: the toolbar asks the header frame, which checks the header and asks the line frame
+		Page AddRow(Form lineForm, string button)
+		{
+			top.Form().Toolbar("Toolbar2", button);
+			main = mf.Submit();
+			mf = main.Form();
+			return main.HasScript("create_addbom") ? lineForm.Submit() : main;
+		}
+		below = AddRow(below.Form(), "btnAddRow");
+		for (int i = 0; i < lines.Length; i++)
+		{
+			if (below.Alerts.Count > 0 || below.Form().Id != "create_addbom")
+				return (null, below);
+			var bf = below.Form();
+			bf["text1"] = lines[i].Item;
+			bf = bf.Submit().Form();   // Blur(): leaving the item cell posts the line frame
+			bf["text7"] = lines[i].Qty;
+			bf["text8"] = lines[i].Price;
+			below = AddRow(bf, i < lines.Length - 1 ? "btnAddRow" : "btnSaveAdd");
+		}
+		Dump("save-below", below);
+		if (!below.HasScript("create_main"))
+			return (null, below);
+		main = main.Form().Submit();
+		Dump("save-main", main);
+		return (no, main);
 	}
 
 	[Fact]
 	public void Create_saves_a_quotation_with_two_lines()
 	{
-		Seed("QK2", "QI1", "QI2");
+		Seed("QK2");
+		var (no, _) = Create(fx.Login(), "QK2", ("QI1", "2", "100"), ("QI2", "3", "95"));
+		Assert.NotNull(no);
+		Assert.Equal(1, fx.Scalar<int>("SELECT COUNT(*) FROM 销售订单_报价主表 WHERE 报价单号 = @n AND 客户编号 = 'QK2' AND 状态 = 1", ("@n", no)));
+		Assert.Equal(285.0, fx.Scalar<double>("SELECT 报价金额 FROM 销售订单_报价子表 WHERE 报价单号 = @n AND 物料编号 = 'QI2'", ("@n", no)));
+		Assert.Equal(2, fx.Scalar<int>("SELECT COUNT(*) FROM 销售订单_报价子表 WHERE 报价单号 = @n", ("@n", no)));
+	}
+
+	/// <summary>A quotation's row picked in a list frame, then the top frame's button that JSUtil.Confirm
+	/// asks about, answered yes (the top posts to <paramref name="confirmUrl"/>, then submits the list).</summary>
+	static Job PickAndConfirm(Job j, string no, string button, string confirmUrl)
+	{
+		Jobs.SelectRow(j, "报价单号", no);
+		var r = j.Top.Form().Toolbar("Toolbar1", button);
+		Assert.True(r.HasScript(confirmUrl), string.Join("\n", r.Scripts));
+		j.Top = r.Browser.Post(new Uri(r.Url, confirmUrl), r.Form().Fields);
+		j.Main = j.Main.Form().Submit();
+		return j;
+	}
+
+	[Fact]
+	public void Auditing_approves_the_picked_quotation()
+	{
+		Seed("QK3");
 		var b = fx.Login();
-		var entry = Jobs.OpenEntry(b, "销售报价", "SalesOrder/Price/create.aspx");
-		var top = entry.Frame("frame_top");
-		var r = top.Form().Toolbar("Toolbar1", "btnAdd");
-		Dump("add", r);
-		var main = entry.Get("create_main.aspx");
-		var below = entry.Get("create_addbom.aspx");
-		var mf = main.Form();
-		mf["txtClientID"] = "QK2";
-		var no = mf["txtQuoteID"];
-		// 增行: the toolbar asks the header frame, which checks the header and asks the line frame
-		top = r;
-		r = top.Form().Toolbar("Toolbar2", "btnAddRow");
-		Dump("addrow-top", r);
-		main = mf.Submit();
-		Dump("addrow-main", main);
-		below = below.Form().Submit();
-		Dump("addrow-below", below);
-		foreach (var f in below.Form().Fields) log.WriteLine(f.Key + "=" + f.Value);
-		log.WriteLine(below.Text);
-		var bf = below.Form();
-		bf["text1"] = "QI1";
-		bf = bf.Submit().Form();   // Blur(): leaving the item cell posts the line frame
-		bf["text7"] = "2"; bf["text8"] = "100";
-		top.Form().Toolbar("Toolbar2", "btnAddRow");
-		Dump("addrow2-main", main = main.Form().Submit());
-		Dump("addrow2-below", below = bf.Submit());
-		bf = below.Form();
-		foreach (var f in bf.Fields) log.WriteLine(f.Key + "=" + f.Value);
-		bf["text1"] = "QI2";
-		bf = bf.Submit().Form();
-		bf["text7"] = "3"; bf["text8"] = "95";
-		top.Form().Toolbar("Toolbar2", "btnSaveAdd");
-		Dump("save-main", main = main.Form().Submit());
-		Dump("save-below", below = bf.Submit());
-		Dump("save-main2", main = main.Form().Submit());
-		foreach (System.Data.DataRow row in fx.Query("SELECT * FROM 销售订单_报价子表 WHERE 报价单号 = @n", ("@n", no)).Rows) log.WriteLine(string.Join(" | ", row.ItemArray));
-		foreach (System.Data.DataRow row in fx.Query("SELECT * FROM 销售订单_报价主表 WHERE 报价单号 = @n", ("@n", no)).Rows) log.WriteLine(string.Join(" | ", row.ItemArray));
+		var (no, _) = Create(b, "QK3", ("QI1", "1", "100"));
+		var (other, _) = Create(b, "QK3", ("QI2", "1", "100"));
+		var j = Jobs.Open(b, "销售报价", "SalesOrder/Price/auditing.aspx");
+		log.WriteLine(j.Main.Text);
+		PickAndConfirm(j, no, "btnAuditing", "auditing_top.aspx?Auditing=Yes");
+		Dump("audit-main", j.Main);
+		Assert.Equal("2", fx.Scalar<string>("SELECT 状态 FROM 销售订单_报价主表 WHERE 报价单号 = @n", ("@n", no)));
+		Assert.Equal("1", fx.Scalar<string>("SELECT 状态 FROM 销售订单_报价主表 WHERE 报价单号 = @n", ("@n", other)));
+		Assert.Equal(-1, Jobs.RowIndex(j.Main, "报价单号", no));
+		foreach (System.Data.DataRow row in fx.Query("SELECT * FROM 销售订单_报价合并 WHERE 报价单号 = @n", ("@n", no)).Rows) log.WriteLine(string.Join(" | ", row.ItemArray));
 	}
 }

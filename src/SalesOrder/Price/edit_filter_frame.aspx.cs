@@ -73,6 +73,7 @@ namespace brametra.SalesOrder.Price //销售订单的模块
             this.Toolbar1.ButtonClick += new System.EventHandler(this.Toolbar1_ButtonClick);
             this.ID = "edit_filter_frame";
             this.Load += new System.EventHandler(this.Page_Load);
+            this.ddlField.SelectedIndexChanged += new System.EventHandler(this.ddlField_SelectedIndexChanged);
 
         }
         #endregion

@@ -16,9 +16,9 @@
 			<asp:TextBox id="txtEndQuoteID" runat="server"></asp:TextBox>
 			<asp:Label id="Label2" runat="server"></asp:Label>
 			<iewc:Toolbar id="Toolbar1" runat="server" Width="100%">
-				<iewc:ToolbarButton id="btnExit" Text="退出" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
 				<iewc:ToolbarButton id="btnPrint" Text="打印" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
 				<iewc:ToolbarButton id="btnHelp" Text="帮助" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
+				<iewc:ToolbarButton id="btnExit" Text="退出" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
 			</iewc:Toolbar>
 		</form>
 	</body>

@@ -57,6 +57,7 @@ namespace brametra.SalesOrder.Price
 			this.Toolbar1.ButtonClick += new System.EventHandler(this.Toolbar1_ButtonClick);
             this.ID = "public_filter_frame";
             this.Load += new System.EventHandler(this.Page_Load);
+            this.ddlField.SelectedIndexChanged += new System.EventHandler(this.ddlField_SelectedIndexChanged);
 
 		}
 		#endregion

@@ -79,6 +79,7 @@ namespace brametra.SalesOrder.Price
 			Toolbar1.ButtonClick += new System.EventHandler(this.Toolbar1_ButtonClick);
 			this.ID="seeabout_filter_frame";
 			this.Load += new System.EventHandler(this.Page_Load);
+			this.ddlField.SelectedIndexChanged += new System.EventHandler(this.ddlField_SelectedIndexChanged);
 
 		}
 		#endregion
