@@ -504,6 +504,7 @@ CREATE TABLE [销售订单_订单主表] (
 	[金额] float NULL,
 	[销售单位] nvarchar(50) NULL,
 	[销售员] nvarchar(20) NULL,
+	[报价单号] nvarchar(20) NULL,
 	CONSTRAINT [PK_销售订单_订单主表] PRIMARY KEY ([自动编号])
 )
 GO
