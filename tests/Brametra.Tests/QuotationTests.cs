@@ -123,4 +123,50 @@ public class QuotationTests
 		Assert.Equal(-1, Jobs.RowIndex(j.Main, "报价单号", no));
 		foreach (System.Data.DataRow row in fx.Query("SELECT * FROM 销售订单_报价合并 WHERE 报价单号 = @n", ("@n", no)).Rows) log.WriteLine(string.Join(" | ", row.ItemArray));
 	}
+
+	string Status(string no) => fx.Scalar<string>("SELECT 状态 FROM 销售订单_报价主表 WHERE 报价单号 = @n", ("@n", no));
+
+	[Fact]
+	public void Confirm_marks_an_approved_quotation_confirmed()
+	{
+		Seed("QK4");
+		var b = fx.Login();
+		var (no, _) = Create(b, "QK4", ("QI1", "1", "100"));
+		PickAndConfirm(Jobs.Open(b, "销售报价", "SalesOrder/Price/auditing.aspx"), no, "btnAuditing", "auditing_top.aspx?Auditing=Yes");
+		var j = Jobs.Open(b, "销售报价", "SalesOrder/Price/confirm.aspx");
+		PickAndConfirm(j, no, "btnConfirm", "confirm_top.aspx?Confirm=Yes");
+		Dump("confirm-main", j.Main);
+		Assert.Equal("3", Status(no));
+	}
+
+	[Fact]
+	public void Conversion_makes_a_sales_order_from_a_confirmed_quotation()
+	{
+		Seed("QK5");
+		if (fx.Scalar<int>("SELECT COUNT(*) FROM 仓储库存_仓库编号 WHERE 仓库编号 = 'QW1'") == 0)
+			fx.Execute("INSERT INTO 仓储库存_仓库编号 (仓库编号, 仓库名称) VALUES ('QW1', '成品仓')");
+		var b = fx.Login();
+		var (no, _) = Create(b, "QK5", ("QI1", "2", "100"), ("QI2", "1", "95"));
+		fx.Execute("UPDATE 销售订单_报价主表 SET 状态 = '3' WHERE 报价单号 = @n", ("@n", no));   // approved and confirmed (jobs tested above)
+		var j = Jobs.Open(b, "销售报价", "SalesOrder/Price/conversion.aspx");
+		var f = j.Main.Form();
+		var order = j.Main.Document.GetElementById("txtSaleOrderID").GetAttribute("value");   // numbered from the 'ORD' prefix
+		log.WriteLine("order " + order);
+		foreach (var x in f.Fields) log.WriteLine(x.Key + "=" + x.Value);
+		f["txtQuoteID"] = "QUO-NONE";
+		Assert.Contains("您输入的报价单号有误！", f.Submit().Alerts);   // Blur() on leaving the field
+		f = j.Main.Form();
+		f["txtQuoteID"] = no;
+		f["txtDepot"] = "QW1";
+		j.Main = f.Submit();
+		Dump("conv-blur", j.Main);
+		j.Top.Form().Toolbar("Toolbar1", "btnConversion");
+		j.Main = j.Main.Form().Submit();
+		Dump("conv", j.Main);
+		Assert.Contains("报价单结转成功！", j.Main.Alerts);
+		foreach (System.Data.DataRow row in fx.Query("SELECT * FROM 销售订单_订单主表 WHERE 销售订单号 = @n", ("@n", order)).Rows) log.WriteLine(string.Join(" | ", row.ItemArray));
+		foreach (System.Data.DataRow row in fx.Query("SELECT * FROM 销售订单_订单子表 WHERE 销售订单号 = @n", ("@n", order)).Rows) log.WriteLine(string.Join(" | ", row.ItemArray));
+		Assert.Equal(2, fx.Scalar<int>("SELECT COUNT(*) FROM 销售订单_订单子表 WHERE 销售订单号 = @n", ("@n", order)));
+		Assert.Equal("4", Status(no));
+	}
 }
