@@ -169,4 +169,48 @@ public class QuotationTests
 		Assert.Equal(2, fx.Scalar<int>("SELECT COUNT(*) FROM 销售订单_订单子表 WHERE 销售订单号 = @n", ("@n", order)));
 		Assert.Equal("4", Status(no));
 	}
+
+	[Fact]
+	public void FollowUp_records_a_call_and_the_next_date()
+	{
+		Seed("QK6");
+		var b = fx.Login();
+		var (no, _) = Create(b, "QK6", ("QI1", "1", "100"));
+		fx.Execute("UPDATE 销售订单_报价主表 SET 状态 = '2' WHERE 报价单号 = @n", ("@n", no));   // approved (job tested above)
+		var j = Jobs.Open(b, "销售报价", "SalesOrder/Price/edit.aspx");
+		Jobs.SelectRow(j, "报价单号", no);
+		j.Top.Form().Toolbar("Toolbar1", "btnUrgeData");
+		j.Main = j.Main.Form().Submit();
+		var r = j.Top.Form().Submit();
+		Assert.True(r.HasScript("edit_urgedata.aspx"), string.Join("\n", r.Scripts));
+		var dialog = r.Get("edit_urgedata.aspx");
+		var top = dialog.Frame("frame_top");
+		var main = dialog.Frame("frame_main");
+		var below = dialog.Frame("frame_below");
+		Dump("dlg-main", main);
+		log.WriteLine(main.Text);
+		var mf = main.Form();
+		foreach (var x in mf.Fields) log.WriteLine(x.Key + "=" + x.Value);
+		mf["txtCurrentUrgeDate"] = "2026/12/14";
+		mf["txtNextUrgeDate"] = "2026/12/28";
+		top.Form().Toolbar("Toolbar1", "btnAdd");
+		main = mf.Submit();
+		Dump("add-main", main);
+		below = below.Form().Submit();
+		Dump("add-below", below);
+		var bf = below.Form();
+		foreach (var x in bf.Fields) log.WriteLine(x.Key + "=" + x.Value);
+		bf["text1"] = "电话跟催，客户下周答复";
+		top = top.Form().Submit();
+		top.Form().Toolbar("Toolbar1", "btnSave");
+		mf = main.Form();
+		mf.Check("CheckBox1");   // 继续跟催: keep following up on the next date
+		main = mf.Submit();
+		Dump("save-main", main);
+		below = bf.Submit();
+		Dump("save-below", below);
+		foreach (System.Data.DataRow row in fx.Query("SELECT * FROM 销售订单_报价跟催 WHERE 报价单号 = @n", ("@n", no)).Rows) log.WriteLine(string.Join(" | ", row.ItemArray));
+		Assert.Equal("电话跟催，客户下周答复", fx.Scalar<string>("SELECT 跟催说明 FROM 销售订单_报价跟催 WHERE 报价单号 = @n", ("@n", no)));
+		Assert.Equal(new DateTime(2026, 12, 28), fx.Scalar<DateTime>("SELECT 跟催日期 FROM 销售订单_报价主表 WHERE 报价单号 = @n", ("@n", no)));
+	}
 }

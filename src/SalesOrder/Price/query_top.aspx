@@ -8,17 +8,32 @@
 		<meta name="CODE_LANGUAGE" content="C#">
 		<meta name="vs_defaultClientScript" content="JavaScript">
 		<meta name="vs_targetSchema" content="http://schemas.microsoft.com/intellisense/ie5">
+		<script language="javascript">
+		function textbox_onfocus(t) { t.select(); }
+		// 回车当作 Tab
+		function txt_Onclick(t)
+		{
+			var e = window.event;
+			if (e != null && e.keyCode == 13)
+			{
+				e.keyCode = 9;
+				return false;
+			}
+			return true;
+		}
+		// 双击起止报价单号：隐藏字段置为 true 后回传，由服务器打开报价单选择
+		function PostFlag(name)
+		{
+			var f = document.forms[0];
+			f.elements[name].value = "true";
+			f.submit();
+		}
+		function dblClick() { PostFlag("Dbl_BeginID"); }
+		function dblClick1() { PostFlag("Dbl_EndID"); }
+		</script>
 	</HEAD>
 	<body leftMargin="0" topMargin="0" MS_POSITIONING="FlowLayout">
 		<form id="query_top" method="post" runat="server">
-			<asp:Label id="Label1" runat="server"></asp:Label>
-			<asp:Label id="Label2" runat="server"></asp:Label>
-			<asp:CheckBox id="CheckBox1" runat="server" AutoPostBack="True"></asp:CheckBox>
-			<asp:CheckBox id="CheckBox2" runat="server" AutoPostBack="True"></asp:CheckBox>
-			<asp:CheckBox id="CheckBox3" runat="server" AutoPostBack="True"></asp:CheckBox>
-			<asp:CheckBox id="CheckBox4" runat="server" AutoPostBack="True"></asp:CheckBox>
-			<asp:TextBox id="txtBeginID" runat="server"></asp:TextBox>
-			<asp:TextBox id="txtEndID" runat="server"></asp:TextBox>
 			<iewc:Toolbar id="Toolbar1" runat="server" Width="100%">
 				<iewc:ToolbarButton id="btnSearch" Text="搜索" ImageUrl="~/images/search.png"></iewc:ToolbarButton>
 				<iewc:ToolbarButton id="btnFilter" Text="筛选" ImageUrl="~/images/filter.png"></iewc:ToolbarButton>
@@ -26,6 +41,18 @@
 				<iewc:ToolbarButton id="btnHelp" Text="帮助" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
 				<iewc:ToolbarButton id="btnExit" Text="退出" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
 			</iewc:Toolbar>
+			<TABLE id="tblForm" cellSpacing="1" cellPadding="1" border="0" style="FONT-SIZE: 9pt">
+				<TR>
+					<TD noWrap align="right"><asp:Label id="Label1" runat="server">开始报价单号</asp:Label></TD>
+					<TD noWrap><asp:TextBox id="txtBeginID" runat="server"></asp:TextBox></TD>
+					<TD noWrap align="right"><asp:Label id="Label2" runat="server">结束报价单号</asp:Label></TD>
+					<TD noWrap><asp:TextBox id="txtEndID" runat="server"></asp:TextBox></TD>
+				</TR>
+				<TR>
+					<TD noWrap align="right">状态</TD>
+					<TD noWrap><asp:CheckBox id="CheckBox1" runat="server" AutoPostBack="True" Text="未审核"></asp:CheckBox><asp:CheckBox id="CheckBox2" runat="server" AutoPostBack="True" Text="已审核"></asp:CheckBox><asp:CheckBox id="CheckBox3" runat="server" AutoPostBack="True" Text="已确认"></asp:CheckBox><asp:CheckBox id="CheckBox4" runat="server" AutoPostBack="True" Text="已关闭"></asp:CheckBox></TD>
+				</TR>
+			</TABLE>
 		</form>
 	</body>
 </HTML>
