@@ -213,4 +213,70 @@ public class QuotationTests
 		Assert.Equal("电话跟催，客户下周答复", fx.Scalar<string>("SELECT 跟催说明 FROM 销售订单_报价跟催 WHERE 报价单号 = @n", ("@n", no)));
 		Assert.Equal(new DateTime(2026, 12, 28), fx.Scalar<DateTime>("SELECT 跟催日期 FROM 销售订单_报价主表 WHERE 报价单号 = @n", ("@n", no)));
 	}
+
+	[Fact]
+	public void Query_lists_the_quotations_in_the_range_and_shows_one()
+	{
+		Seed("QK7");
+		var b = fx.Login();
+		var (a, _) = Create(b, "QK7", ("QI1", "1", "100"));
+		var (z, _) = Create(b, "QK7", ("QI2", "4", "110"));
+		var j = Jobs.Open(b, "销售报价", "SalesOrder/Price/query.aspx");
+		var f = j.Top.Form();
+		f["txtBeginID"] = "QUO-NONE";
+		Assert.Contains("您输入的开始报价单号不存在！", f.Toolbar("Toolbar1", "btnQuery").Alerts);
+		f = j.Top.Form();
+		f["txtBeginID"] = z;
+		f["txtEndID"] = a;
+		Assert.Contains("开始报价单号不能大于结束报价单号！", f.Toolbar("Toolbar1", "btnQuery").Alerts);
+		f = j.Top.Form();
+		f["txtBeginID"] = a;
+		f["txtEndID"] = z;
+		j.Top = f.Toolbar("Toolbar1", "btnQuery");
+		j.Main = j.Main.Form().Submit();
+		log.WriteLine(j.Main.Text);
+		Assert.True(Jobs.RowIndex(j.Main, "报价单号", a) >= 0, j.Main.Text);
+		Assert.True(Jobs.RowIndex(j.Main, "报价单号", z) >= 0, j.Main.Text);
+	}
+
+	[Fact]
+	public void Print_hands_the_report_and_the_range_to_the_viewer()
+	{
+		var j = Jobs.Open(fx.Login(), "销售报价", "SalesOrder/Price/print.aspx");
+		var f = j.Main.Form();
+		f["txtBeginQuoteID"] = "QUO-NONE";
+		j.Top.Form().Toolbar("Toolbar1", "btnPrint");
+		Assert.Contains("您输入的开始报价单号有误！", f.Submit().Alerts);
+		Seed("QK8");
+		var (no, _) = Create(fx.Login(), "QK8", ("QI1", "1", "100"));
+		f = j.Main.Form();
+		f["txtBeginQuoteID"] = no;
+		f["txtEndQuoteID"] = "ALL";
+		j.Top.Form().Toolbar("Toolbar1", "btnPrint");
+		var preview = f.Submit();
+		Assert.EndsWith("/CommonPage/Print/Default.htm", preview.Url.AbsolutePath);
+		var shown = preview.Frame("main").Text;
+		log.WriteLine(shown);
+		Assert.Contains("/brametra/SalesOrder/Price/print_CR.rpt", shown);
+		Assert.Contains("{ 销售订单_报价主表.报价单号} >= '" + no + "'", shown);
+	}
+
+	[Fact]
+	public void SeeAbout_shows_the_follow_ups_of_a_quotation()
+	{
+		Seed("QK9");
+		var b = fx.Login();
+		var (no, _) = Create(b, "QK9", ("QI1", "1", "100"));
+		fx.Execute("INSERT INTO 销售订单_报价跟催 (报价单号, 行号, 跟催日期, 跟催说明) VALUES (@n, 1, '2026-12-14', '客户要求降价')", ("@n", no));
+		var j = Jobs.Open(b, "销售报价", "SalesOrder/Price/seeabout.aspx");
+		var f = j.Top.Form();
+		f["txtQuoteID"] = "";
+		Assert.Contains("请输入报价单号！", f.Toolbar("Toolbar1", "btnQuery").Alerts);
+		f = j.Top.Form();
+		f["txtQuoteID"] = no;
+		j.Top = f.Toolbar("Toolbar1", "btnQuery");
+		j.Main = j.Main.Form().Submit();
+		log.WriteLine(j.Main.Text);
+		Assert.Contains("客户要求降价", j.Main.Text);
+	}
 }

@@ -8,6 +8,17 @@
 		<meta name="CODE_LANGUAGE" content="C#">
 		<meta name="vs_defaultClientScript" content="JavaScript">
 		<meta name="vs_targetSchema" content="http://schemas.microsoft.com/intellisense/ie5">
+		<script language="javascript">
+		// 双击报价单号：报价单选择把所选放进会话后返回 "SubmitForm"，本页回传取回
+		function dblClick()
+		{
+			JSU.dialog("seeabout_quoteid_choose.aspx", 480, 350, function(r)
+			{
+				if (r == "SubmitForm")
+					document.forms[0].submit();
+			});
+		}
+		</script>
 	</HEAD>
 	<body leftMargin="0" topMargin="0" MS_POSITIONING="FlowLayout">
 		<form id="seeabout_top" method="post" runat="server">
@@ -18,8 +29,12 @@
 				<iewc:ToolbarButton id="btnHelp" Text="帮助" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
 				<iewc:ToolbarButton id="btnExit" Text="退出" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
 			</iewc:Toolbar>
-			<asp:TextBox id="txtQuoteID" runat="server"></asp:TextBox>
-			<asp:Label id="Label1" runat="server"></asp:Label>
+			<TABLE id="tblForm" cellSpacing="1" cellPadding="1" border="0" style="FONT-SIZE: 9pt">
+				<TR>
+					<TD noWrap align="right"><asp:Label id="Label1" runat="server">报价单号</asp:Label></TD>
+					<TD noWrap><asp:TextBox id="txtQuoteID" runat="server"></asp:TextBox></TD>
+				</TR>
+			</TABLE>
 		</form>
 	</body>
 </HTML>
