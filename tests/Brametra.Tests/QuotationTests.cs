@@ -279,4 +279,53 @@ public class QuotationTests
 		log.WriteLine(j.Main.Text);
 		Assert.Contains("客户要求降价", j.Main.Text);
 	}
+
+	[Fact]
+	public void Rework_saves_the_changed_header_of_an_approved_quotation()
+	{
+		Seed("QKA");
+		var b = fx.Login();
+		var (no, _) = Create(b, "QKA", ("QI1", "1", "100"));
+		fx.Execute("UPDATE 销售订单_报价主表 SET 状态 = '2' WHERE 报价单号 = @n", ("@n", no));   // approved (job tested above)
+		var entry = Jobs.OpenEntry(b, "销售报价", "SalesOrder/Price/rework.aspx");
+		var left = entry.Frame("frame_left");
+		var lf = left.Form();
+		lf["DataGridPro1_iMouseClickedRowIndex"] = Jobs.RowIndex(left, "报价单号", no).ToString();
+		left = lf.Submit();
+		Dump("left", left);
+		var main = entry.Get("rework_main.aspx");
+		var top = entry.Get("rework_top.aspx").Form().Submit();
+		Assert.Equal(no, main.Form()["txtQuoteID"]);
+		var mf = main.Form();
+		foreach (var x in mf.Fields) log.WriteLine(x.Key + "=" + x.Value);
+		mf["txtRemark"] = "交货期改为两周";
+		top.Form().Toolbar("Toolbar1", "btnSave");
+		main = mf.Submit();
+		Dump("save", main);
+		Assert.Equal("交货期改为两周", fx.Scalar<string>("SELECT 备注 FROM 销售订单_报价主表 WHERE 报价单号 = @n", ("@n", no)));
+	}
+
+	[Fact]
+	public void Public_lists_a_categorys_items_and_hands_back_the_ticked_one()
+	{
+		if (fx.Scalar<int>("SELECT COUNT(*) FROM 物料档案_物料分类 WHERE 分类编号 = 'Q3'") == 0)
+			fx.Execute("INSERT INTO 物料档案_物料分类 (分类编号, 分类名称, 末级标志, 编号级次) VALUES ('Q3', '报价电机', 1, 1)");
+		foreach (var (i, n) in new[] { ("QP1", "小电机"), ("QP2", "大电机") })
+			if (fx.Scalar<int>("SELECT COUNT(*) FROM 物料档案_基本档案 WHERE 物料编号 = @i", ("@i", i)) == 0)
+				fx.Execute("INSERT INTO 物料档案_基本档案 (物料编号, 物料名称, 物料规格, 库存, 购制, 物料分类) VALUES (@i, @n, '', 'S', 'M', 'Q3')", ("@i", i), ("@n", n));
+		var entry = Jobs.OpenEntry(fx.Login(), "销售报价", "SalesOrder/Price/public_dialog.aspx");
+		var tree = entry.Frame("frame_left");
+		log.WriteLine(tree.Html.Length + " " + tree.Text);
+		Assert.Contains("public_main.aspx?publicID=Q3", tree.Html);
+		var main = entry.Get("public_main.aspx?publicID=Q3");
+		log.WriteLine(main.Text);
+		Assert.True(Jobs.RowIndex(main, "物料编号", "QP2") >= 0, main.Text);
+		var f = main.Form();
+		var box = main.Document.QuerySelectorAll("input[type=checkbox]").Select(x => x.GetAttribute("name")).ToList();
+		log.WriteLine(string.Join(",", box));
+		f.Check(box[Jobs.RowIndex(main, "物料编号", "QP2")]);
+		var r = f.PostBack(box[Jobs.RowIndex(main, "物料编号", "QP2")]);
+		r = r.Form().Submit();   // the ticked box's handler submits the grid again
+		Assert.True(r.HasScript("window.returnValue='SubmitForm'"), string.Join("\n", r.Scripts));
+	}
 }

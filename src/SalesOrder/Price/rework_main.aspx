@@ -7,33 +7,68 @@
 		<meta name="CODE_LANGUAGE" content="C#">
 		<meta name="vs_defaultClientScript" content="JavaScript">
 		<meta name="vs_targetSchema" content="http://schemas.microsoft.com/intellisense/ie5">
+		<script language="javascript">
+		// 双击选择：选择窗口把所选放进会话后返回 "SubmitForm"，本页回传取回
+		function Choose(url, w, h)
+		{
+			JSU.dialog(url, w || 480, h || 350, function(r)
+			{
+				if (r == "SubmitForm")
+					document.forms[0].submit();
+			});
+		}
+		// 离开输入框时回传：服务器检查所填内容
+		function Blur()
+		{
+			document.forms[0].submit();
+		}
+		function dblClick1() { Choose("deptid_choose.aspx"); }
+		function dblClick2() { Choose("saleman_choose.aspx"); }
+		function dblClick3() { Choose("lucrename_choose.aspx"); }
+		function dblClickDate() { Choose("datetime_choose.aspx", 320, 225); }
+		function dblClickDate1() { Choose("datetime_choose1.aspx", 320, 225); }
+		</script>
 	</HEAD>
 	<body leftMargin="0" topMargin="0" MS_POSITIONING="FlowLayout">
 		<form id="rework_main" method="post" runat="server">
-			<asp:Label id="Label1" runat="server"></asp:Label>
-			<asp:Label id="Label2" runat="server"></asp:Label>
-			<asp:Label id="Label3" runat="server"></asp:Label>
-			<asp:Label id="Label4" runat="server"></asp:Label>
-			<asp:Label id="Label5" runat="server"></asp:Label>
-			<asp:Label id="Label6" runat="server"></asp:Label>
-			<asp:TextBox id="txtQuoteID" runat="server"></asp:TextBox>
-			<asp:TextBox id="txtClientID" runat="server"></asp:TextBox>
-			<asp:TextBox id="txtDeptID" runat="server"></asp:TextBox>
-			<asp:TextBox id="txtQuoteDate" runat="server"></asp:TextBox>
-			<asp:TextBox id="txtSaleMan" runat="server"></asp:TextBox>
-			<asp:TextBox id="txtExchange_rate" runat="server"></asp:TextBox>
-			<asp:TextBox id="txtMakeList" runat="server"></asp:TextBox>
-			<asp:TextBox id="txtRemark" runat="server"></asp:TextBox>
-			<asp:Label id="Label7" runat="server"></asp:Label>
-			<asp:Label id="Label8" runat="server"></asp:Label>
-			<asp:Label id="Label9" runat="server"></asp:Label>
-			<asp:TextBox id="txtLucreName" runat="server"></asp:TextBox>
-			<asp:Label id="Label12" runat="server"></asp:Label>
-			<asp:Label id="Label13" runat="server"></asp:Label>
-			<asp:TextBox id="txtAvailaDate" runat="server"></asp:TextBox>
-			<asp:TextBox id="txtState" runat="server"></asp:TextBox>
-			<asp:Label id="Label15" runat="server"></asp:Label>
-			<asp:TextBox id="txtUrgeDate" runat="server"></asp:TextBox>
+			<TABLE id="tblForm" cellSpacing="1" cellPadding="1" border="0" style="FONT-SIZE: 9pt">
+				<TR>
+					<TD noWrap align="right"><asp:Label id="Label1" runat="server">报价单号</asp:Label></TD>
+					<TD noWrap><asp:TextBox id="txtQuoteID" runat="server"></asp:TextBox></TD>
+					<TD noWrap align="right"><asp:Label id="Label2" runat="server">报价日期</asp:Label></TD>
+					<TD noWrap><asp:TextBox id="txtQuoteDate" runat="server"></asp:TextBox></TD>
+				</TR>
+				<TR>
+					<TD noWrap align="right"><asp:Label id="Label3" runat="server">客户编号</asp:Label></TD>
+					<TD noWrap><asp:TextBox id="txtClientID" runat="server"></asp:TextBox></TD>
+					<TD noWrap align="right"><asp:Label id="Label4" runat="server">部门编号</asp:Label></TD>
+					<TD noWrap><asp:TextBox id="txtDeptID" runat="server"></asp:TextBox></TD>
+				</TR>
+				<TR>
+					<TD noWrap align="right"><asp:Label id="Label5" runat="server">业务员</asp:Label></TD>
+					<TD noWrap><asp:TextBox id="txtSaleMan" runat="server"></asp:TextBox></TD>
+					<TD noWrap align="right"><asp:Label id="Label6" runat="server">货币名称</asp:Label></TD>
+					<TD noWrap><asp:TextBox id="txtLucreName" runat="server"></asp:TextBox></TD>
+				</TR>
+				<TR>
+					<TD noWrap align="right"><asp:Label id="Label7" runat="server">汇率</asp:Label></TD>
+					<TD noWrap><asp:TextBox id="txtExchange_rate" runat="server"></asp:TextBox></TD>
+					<TD noWrap align="right"><asp:Label id="Label8" runat="server">有效日期</asp:Label></TD>
+					<TD noWrap><asp:TextBox id="txtAvailaDate" runat="server"></asp:TextBox></TD>
+				</TR>
+				<TR>
+					<TD noWrap align="right"><asp:Label id="Label9" runat="server">跟催日期</asp:Label></TD>
+					<TD noWrap><asp:TextBox id="txtUrgeDate" runat="server"></asp:TextBox></TD>
+					<TD noWrap align="right"><asp:Label id="Label12" runat="server">制单人</asp:Label></TD>
+					<TD noWrap><asp:TextBox id="txtMakeList" runat="server"></asp:TextBox></TD>
+				</TR>
+				<TR>
+					<TD noWrap align="right"><asp:Label id="Label13" runat="server">状态</asp:Label></TD>
+					<TD noWrap><asp:TextBox id="txtState" runat="server"></asp:TextBox></TD>
+					<TD noWrap align="right"><asp:Label id="Label15" runat="server">备注</asp:Label></TD>
+					<TD noWrap><asp:TextBox id="txtRemark" runat="server"></asp:TextBox></TD>
+				</TR>
+			</TABLE>
 		</form>
 	</body>
 </HTML>
