@@ -328,4 +328,23 @@ public class QuotationTests
 		r = r.Form().Submit();   // the ticked box's handler submits the grid again
 		Assert.True(r.HasScript("window.returnValue='SubmitForm'"), string.Join("\n", r.Scripts));
 	}
+
+	[Fact]
+	public void Audition_tian_approves_the_picked_quotation()
+	{
+		Seed("QKB");
+		var b = fx.Login();
+		var (no, _) = Create(b, "QKB", ("QI1", "1", "100"));
+		var j = Jobs.Open(b, "销售报价", "SalesOrder/Price/tian_audition.aspx");
+		log.WriteLine(j.Main.Text);
+		Jobs.SelectRow(j, "报价单号", no);
+		var r = j.Top.Form().Toolbar("Toolbar1", "btnAuditing");
+		Assert.True(r.HasScript("tian_audition_top.aspx?Audition=yes"), string.Join("\n", r.Scripts));
+		j.Top = r.Browser.Post(new Uri(r.Url, "tian_audition_top.aspx?Audition=yes"), r.Form().Fields);
+		j.Main = j.Main.Form().Submit();
+		Dump("tian", j.Main);
+		Assert.Equal("2", Status(no));
+		Assert.True(j.Main.HasScript("tian_audition_top"), string.Join("\n", j.Main.Scripts));
+		Assert.Equal(1, fx.Scalar<int>("SELECT COUNT(*) FROM 销售订单_报价合并 WHERE 报价单号 = @n", ("@n", no)));
+	}
 }

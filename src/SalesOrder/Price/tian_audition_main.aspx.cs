@@ -355,7 +355,7 @@ namespace brametra.SalesOrder.Price
 						this.ViewState.Remove("strSelectQuoteID");
 						//传递变量 toolbar变成初始状态
 						Session.Add("EnableToolbar_false","yes");
-						JSUtil.SubmitForm(this,"parent.frames[\"frame_top\"].tian_auditing_top");
+						JSUtil.SubmitForm(this,"parent.frames[\"frame_top\"].tian_audition_top");
 						this.ShowAll();
 
 					}//if(AuditingQuote())
