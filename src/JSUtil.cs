@@ -31,9 +31,11 @@ namespace brametra
 		/// 没有 showModalDialog 的浏览器得到一个打开对话框、返回 null 的 window.showModalDialog（dialogArguments 交给对话框）；
 		/// 对话框返回非空值时，调用它的脚本块再执行一次，这次 showModalDialog 同步返回该值（JSU.again）。
 		/// 没有 name 的表单以 id 为 name，使 document.表单名 可用；表单有 IE 的 form.document（所在的文档）。
+		/// 没有 IE 的 document.frames 的浏览器：本页及各层父页的 document.frames 指向 window.frames（parent.document.frames["x"]）。
 		/// </summary>
 		private const string ClientHelper =
 			"<script language=javascript>\n" +
+			"try{for(var w=window;;w=w.parent){if(!w.document.frames)w.document.frames=w.frames;if(w==w.parent)break;}}catch(x){}\n" +
 			"if(!window.JSU){window.JSU={\n" +
 			" pending:[],later:[],\n" +
 			" wait:function(f){if(JSU.pending.length){JSU.later.push(f);return true;}return false;},\n" +
