@@ -19,10 +19,14 @@
 					document.forms[0].submit();
 			});
 		}
-		// 离开输入框时回传：服务器检查所填内容并带出相关数据
+		// 离开输入框时回传：服务器检查所填内容并带出相关数据（双击打开的选择窗口还开着时不回传，由它交回时回传）
 		function Blur()
 		{
-			document.forms[0].submit();
+			window.setTimeout(function()
+			{
+				if (!(window.JSU && JSU.pending.length))
+					document.forms[0].submit();
+			}, 0);
 		}
 		function dblclick() { Choose("public_dialog.aspx", 640, 450); }
 		function dblclick1() { Choose("tian_unit_choose.aspx"); }

@@ -28,10 +28,14 @@
 			f.elements[name].value = "true";
 			f.submit();
 		}
-		// 离开输入框时回传：服务器检查所填内容并带出相关数据
+		// 离开输入框时回传：服务器检查所填内容并带出相关数据（双击打开的选择窗口还开着时不回传，由它交回时回传）
 		function Blur()
 		{
-			document.forms[0].submit();
+			window.setTimeout(function()
+			{
+				if (!(window.JSU && JSU.pending.length))
+					document.forms[0].submit();
+			}, 0);
 		}
 		function dblClick() { Choose("clientid_choose.aspx"); }
 		function dblClick1() { Choose("deptid_choose.aspx"); }

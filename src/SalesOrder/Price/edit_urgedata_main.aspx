@@ -17,10 +17,14 @@
 					document.forms[0].submit();
 			});
 		}
-		// 离开输入框时回传：服务器检查所填日期
+		// 离开输入框时回传：服务器检查所填内容并带出相关数据（双击打开的选择窗口还开着时不回传，由它交回时回传）
 		function Blur()
 		{
-			document.forms[0].submit();
+			window.setTimeout(function()
+			{
+				if (!(window.JSU && JSU.pending.length))
+					document.forms[0].submit();
+			}, 0);
 		}
 		// 回车当作 Tab
 		function txt_Onclick(t)
