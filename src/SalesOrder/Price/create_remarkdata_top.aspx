@@ -9,6 +9,17 @@
 		<meta name="CODE_LANGUAGE" content="C#">
 		<meta name="vs_defaultClientScript" content="JavaScript">
 		<meta name="vs_targetSchema" content="http://schemas.microsoft.com/intellisense/ie5">
+		<script language="javascript">
+		// 双击备注组：备注选择把所选放进会话后返回 "SubmitForm"，本页回传取回
+		function dblClick()
+		{
+			JSU.dialog("edit_urgedata_choose.aspx", 480, 350, function(r)
+			{
+				if (r == "SubmitForm")
+					document.forms[0].submit();
+			});
+		}
+		</script>
 	</HEAD>
 	<body leftMargin="0" topMargin="0" MS_POSITIONING="FlowLayout">
 		<form id="create_remarkdata_top" method="post" runat="server">
@@ -32,14 +43,20 @@
 				<iewc:ToolbarButton id="btnSaveEditRow" Text="保存" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
 				<iewc:ToolbarButton id="btnExitEditRow" Text="退出" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
 			</iewc:Toolbar>
-			<asp:Label id="Label1" runat="server"></asp:Label>
-			<asp:Label id="Label2" runat="server"></asp:Label>
-			<asp:Label id="Label3" runat="server"></asp:Label>
-			<asp:Label id="Label4" runat="server"></asp:Label>
-			<asp:TextBox id="txtQuoteID" runat="server"></asp:TextBox>
-			<asp:TextBox id="txtClientID" runat="server"></asp:TextBox>
-			<asp:TextBox id="txtGroupCode" runat="server"></asp:TextBox>
-			<asp:TextBox id="txtClientName" runat="server"></asp:TextBox>
+			<TABLE id="tblForm" cellSpacing="1" cellPadding="1" border="0" style="FONT-SIZE: 9pt">
+				<TR>
+					<TD noWrap align="right"><asp:Label id="Label1" runat="server">报价单号</asp:Label></TD>
+					<TD noWrap><asp:TextBox id="txtQuoteID" runat="server"></asp:TextBox></TD>
+					<TD noWrap align="right"><asp:Label id="Label2" runat="server">客户编号</asp:Label></TD>
+					<TD noWrap><asp:TextBox id="txtClientID" runat="server"></asp:TextBox></TD>
+				</TR>
+				<TR>
+					<TD noWrap align="right"><asp:Label id="Label3" runat="server">客户名称</asp:Label></TD>
+					<TD noWrap><asp:TextBox id="txtClientName" runat="server"></asp:TextBox></TD>
+					<TD noWrap align="right"><asp:Label id="Label4" runat="server">备注组</asp:Label></TD>
+					<TD noWrap><asp:TextBox id="txtGroupCode" runat="server"></asp:TextBox></TD>
+				</TR>
+			</TABLE>
 		</form>
 	</body>
 </HTML>
