@@ -1,5 +1,4 @@
 using Xunit;
-using Xunit.Abstractions;
 
 namespace Brametra.Tests;
 
@@ -13,8 +12,7 @@ namespace Brametra.Tests;
 public class QuotationTests
 {
 	readonly BrametraFixture fx;
-	readonly ITestOutputHelper log;
-	public QuotationTests(BrametraFixture fx, ITestOutputHelper log) { this.fx = fx; this.log = log; }
+	public QuotationTests(BrametraFixture fx) { this.fx = fx; }
 
 	void Seed(string customer)
 	{
@@ -33,14 +31,6 @@ public class QuotationTests
 			}
 	}
 
-	void Dump(string what, Page p)
-	{
-		log.WriteLine("==== " + what + " " + p);
-		foreach (var a in p.Alerts) log.WriteLine("ALERT " + a);
-		foreach (var s in p.Scripts)
-			if (s.Contains("JSU.onload") || s.Contains("alert"))
-				log.WriteLine("SCRIPT " + s.Replace("\n", " ").Substring(0, Math.Min(300, s.Length)));
-	}
 
 	/// <summary>报价单录入 as the frames' script runs it: 增加, the header, 增行 per line (the toolbar asks the
 	/// header frame, which checks the header and asks the line frame; leaving the item cell posts the
@@ -71,16 +61,17 @@ public class QuotationTests
 				return (null, below);
 			var bf = below.Form();
 			bf["text1"] = lines[i].Item;
-			bf = bf.Submit().Form();   // Blur(): leaving the item cell posts the line frame
+			below = bf.Submit();   // Blur(): leaving the item cell posts the line frame
+			if (below.Alerts.Count > 0)
+				return (null, below);
+			bf = below.Form();
 			bf["text7"] = lines[i].Qty;
 			bf["text8"] = lines[i].Price;
 			below = AddRow(bf, i < lines.Length - 1 ? "btnAddRow" : "btnSaveAdd");
 		}
-		Dump("save-below", below);
 		if (!below.HasScript("create_main"))
 			return (null, below);
 		main = main.Form().Submit();
-		Dump("save-main", main);
 		return (no, main);
 	}
 
@@ -93,6 +84,17 @@ public class QuotationTests
 		Assert.Equal(1, fx.Scalar<int>("SELECT COUNT(*) FROM 销售订单_报价主表 WHERE 报价单号 = @n AND 客户编号 = 'QK2' AND 状态 = 1", ("@n", no)));
 		Assert.Equal(285.0, fx.Scalar<double>("SELECT 报价金额 FROM 销售订单_报价子表 WHERE 报价单号 = @n AND 物料编号 = 'QI2'", ("@n", no)));
 		Assert.Equal(2, fx.Scalar<int>("SELECT COUNT(*) FROM 销售订单_报价子表 WHERE 报价单号 = @n", ("@n", no)));
+	}
+
+	[Fact]
+	public void Create_refuses_an_unknown_customer_or_item_and_a_price_below_the_lowest()
+	{
+		Seed("QKC");
+		var b = fx.Login();
+		Assert.Contains("您输入的客户编号有误！", Create(b, "QK-NONE", ("QI1", "1", "100")).Lines.Alerts);
+		Assert.Contains("您输入的物料编号有误！", Create(b, "QKC", ("QI-NONE", "1", "100")).Lines.Alerts);
+		Assert.Contains("报价单价不能小于最低售价！", Create(b, "QKC", ("QI1", "1", "80")).Lines.Alerts);
+		Assert.Equal(0, fx.Scalar<int>("SELECT COUNT(*) FROM 销售订单_报价主表 WHERE 客户编号 = 'QKC'"));
 	}
 
 	/// <summary>A quotation's row picked in a list frame, then the top frame's button that JSUtil.Confirm
@@ -115,13 +117,10 @@ public class QuotationTests
 		var (no, _) = Create(b, "QK3", ("QI1", "1", "100"));
 		var (other, _) = Create(b, "QK3", ("QI2", "1", "100"));
 		var j = Jobs.Open(b, "销售报价", "SalesOrder/Price/auditing.aspx");
-		log.WriteLine(j.Main.Text);
 		PickAndConfirm(j, no, "btnAuditing", "auditing_top.aspx?Auditing=Yes");
-		Dump("audit-main", j.Main);
 		Assert.Equal("2", fx.Scalar<string>("SELECT 状态 FROM 销售订单_报价主表 WHERE 报价单号 = @n", ("@n", no)));
 		Assert.Equal("1", fx.Scalar<string>("SELECT 状态 FROM 销售订单_报价主表 WHERE 报价单号 = @n", ("@n", other)));
 		Assert.Equal(-1, Jobs.RowIndex(j.Main, "报价单号", no));
-		foreach (System.Data.DataRow row in fx.Query("SELECT * FROM 销售订单_报价合并 WHERE 报价单号 = @n", ("@n", no)).Rows) log.WriteLine(string.Join(" | ", row.ItemArray));
 	}
 
 	string Status(string no) => fx.Scalar<string>("SELECT 状态 FROM 销售订单_报价主表 WHERE 报价单号 = @n", ("@n", no));
@@ -135,7 +134,6 @@ public class QuotationTests
 		PickAndConfirm(Jobs.Open(b, "销售报价", "SalesOrder/Price/auditing.aspx"), no, "btnAuditing", "auditing_top.aspx?Auditing=Yes");
 		var j = Jobs.Open(b, "销售报价", "SalesOrder/Price/confirm.aspx");
 		PickAndConfirm(j, no, "btnConfirm", "confirm_top.aspx?Confirm=Yes");
-		Dump("confirm-main", j.Main);
 		Assert.Equal("3", Status(no));
 	}
 
@@ -151,21 +149,15 @@ public class QuotationTests
 		var j = Jobs.Open(b, "销售报价", "SalesOrder/Price/conversion.aspx");
 		var f = j.Main.Form();
 		var order = j.Main.Document.GetElementById("txtSaleOrderID").GetAttribute("value");   // numbered from the 'ORD' prefix
-		log.WriteLine("order " + order);
-		foreach (var x in f.Fields) log.WriteLine(x.Key + "=" + x.Value);
 		f["txtQuoteID"] = "QUO-NONE";
 		Assert.Contains("您输入的报价单号有误！", f.Submit().Alerts);   // Blur() on leaving the field
 		f = j.Main.Form();
 		f["txtQuoteID"] = no;
 		f["txtDepot"] = "QW1";
 		j.Main = f.Submit();
-		Dump("conv-blur", j.Main);
 		j.Top.Form().Toolbar("Toolbar1", "btnConversion");
 		j.Main = j.Main.Form().Submit();
-		Dump("conv", j.Main);
 		Assert.Contains("报价单结转成功！", j.Main.Alerts);
-		foreach (System.Data.DataRow row in fx.Query("SELECT * FROM 销售订单_订单主表 WHERE 销售订单号 = @n", ("@n", order)).Rows) log.WriteLine(string.Join(" | ", row.ItemArray));
-		foreach (System.Data.DataRow row in fx.Query("SELECT * FROM 销售订单_订单子表 WHERE 销售订单号 = @n", ("@n", order)).Rows) log.WriteLine(string.Join(" | ", row.ItemArray));
 		Assert.Equal(2, fx.Scalar<int>("SELECT COUNT(*) FROM 销售订单_订单子表 WHERE 销售订单号 = @n", ("@n", order)));
 		Assert.Equal("4", Status(no));
 	}
@@ -187,29 +179,20 @@ public class QuotationTests
 		var top = dialog.Frame("frame_top");
 		var main = dialog.Frame("frame_main");
 		var below = dialog.Frame("frame_below");
-		Dump("dlg-main", main);
-		log.WriteLine(main.Text);
 		var mf = main.Form();
-		foreach (var x in mf.Fields) log.WriteLine(x.Key + "=" + x.Value);
 		mf["txtCurrentUrgeDate"] = "2026/12/14";
 		mf["txtNextUrgeDate"] = "2026/12/28";
 		top.Form().Toolbar("Toolbar1", "btnAdd");
 		main = mf.Submit();
-		Dump("add-main", main);
 		below = below.Form().Submit();
-		Dump("add-below", below);
 		var bf = below.Form();
-		foreach (var x in bf.Fields) log.WriteLine(x.Key + "=" + x.Value);
 		bf["text1"] = "电话跟催，客户下周答复";
 		top = top.Form().Submit();
 		top.Form().Toolbar("Toolbar1", "btnSave");
 		mf = main.Form();
 		mf.Check("CheckBox1");   // 继续跟催: keep following up on the next date
 		main = mf.Submit();
-		Dump("save-main", main);
 		below = bf.Submit();
-		Dump("save-below", below);
-		foreach (System.Data.DataRow row in fx.Query("SELECT * FROM 销售订单_报价跟催 WHERE 报价单号 = @n", ("@n", no)).Rows) log.WriteLine(string.Join(" | ", row.ItemArray));
 		Assert.Equal("电话跟催，客户下周答复", fx.Scalar<string>("SELECT 跟催说明 FROM 销售订单_报价跟催 WHERE 报价单号 = @n", ("@n", no)));
 		Assert.Equal(new DateTime(2026, 12, 28), fx.Scalar<DateTime>("SELECT 跟催日期 FROM 销售订单_报价主表 WHERE 报价单号 = @n", ("@n", no)));
 	}
@@ -234,7 +217,6 @@ public class QuotationTests
 		f["txtEndID"] = z;
 		j.Top = f.Toolbar("Toolbar1", "btnQuery");
 		j.Main = j.Main.Form().Submit();
-		log.WriteLine(j.Main.Text);
 		Assert.True(Jobs.RowIndex(j.Main, "报价单号", a) >= 0, j.Main.Text);
 		Assert.True(Jobs.RowIndex(j.Main, "报价单号", z) >= 0, j.Main.Text);
 	}
@@ -256,7 +238,6 @@ public class QuotationTests
 		var preview = f.Submit();
 		Assert.EndsWith("/CommonPage/Print/Default.htm", preview.Url.AbsolutePath);
 		var shown = preview.Frame("main").Text;
-		log.WriteLine(shown);
 		Assert.Contains("/brametra/SalesOrder/Price/print_CR.rpt", shown);
 		Assert.Contains("{ 销售订单_报价主表.报价单号} >= '" + no + "'", shown);
 	}
@@ -276,7 +257,6 @@ public class QuotationTests
 		f["txtQuoteID"] = no;
 		j.Top = f.Toolbar("Toolbar1", "btnQuery");
 		j.Main = j.Main.Form().Submit();
-		log.WriteLine(j.Main.Text);
 		Assert.Contains("客户要求降价", j.Main.Text);
 	}
 
@@ -292,16 +272,13 @@ public class QuotationTests
 		var lf = left.Form();
 		lf["DataGridPro1_iMouseClickedRowIndex"] = Jobs.RowIndex(left, "报价单号", no).ToString();
 		left = lf.Submit();
-		Dump("left", left);
 		var main = entry.Get("rework_main.aspx");
 		var top = entry.Get("rework_top.aspx").Form().Submit();
 		Assert.Equal(no, main.Form()["txtQuoteID"]);
 		var mf = main.Form();
-		foreach (var x in mf.Fields) log.WriteLine(x.Key + "=" + x.Value);
 		mf["txtRemark"] = "交货期改为两周";
 		top.Form().Toolbar("Toolbar1", "btnSave");
 		main = mf.Submit();
-		Dump("save", main);
 		Assert.Equal("交货期改为两周", fx.Scalar<string>("SELECT 备注 FROM 销售订单_报价主表 WHERE 报价单号 = @n", ("@n", no)));
 	}
 
@@ -315,14 +292,11 @@ public class QuotationTests
 				fx.Execute("INSERT INTO 物料档案_基本档案 (物料编号, 物料名称, 物料规格, 库存, 购制, 物料分类) VALUES (@i, @n, '', 'S', 'M', 'Q3')", ("@i", i), ("@n", n));
 		var entry = Jobs.OpenEntry(fx.Login(), "销售报价", "SalesOrder/Price/public_dialog.aspx");
 		var tree = entry.Frame("frame_left");
-		log.WriteLine(tree.Html.Length + " " + tree.Text);
 		Assert.Contains("public_main.aspx?publicID=Q3", tree.Html);
 		var main = entry.Get("public_main.aspx?publicID=Q3");
-		log.WriteLine(main.Text);
 		Assert.True(Jobs.RowIndex(main, "物料编号", "QP2") >= 0, main.Text);
 		var f = main.Form();
 		var box = main.Document.QuerySelectorAll("input[type=checkbox]").Select(x => x.GetAttribute("name")).ToList();
-		log.WriteLine(string.Join(",", box));
 		f.Check(box[Jobs.RowIndex(main, "物料编号", "QP2")]);
 		var r = f.PostBack(box[Jobs.RowIndex(main, "物料编号", "QP2")]);
 		r = r.Form().Submit();   // the ticked box's handler submits the grid again
@@ -336,13 +310,11 @@ public class QuotationTests
 		var b = fx.Login();
 		var (no, _) = Create(b, "QKB", ("QI1", "1", "100"));
 		var j = Jobs.Open(b, "销售报价", "SalesOrder/Price/tian_audition.aspx");
-		log.WriteLine(j.Main.Text);
 		Jobs.SelectRow(j, "报价单号", no);
 		var r = j.Top.Form().Toolbar("Toolbar1", "btnAuditing");
 		Assert.True(r.HasScript("tian_audition_top.aspx?Audition=yes"), string.Join("\n", r.Scripts));
 		j.Top = r.Browser.Post(new Uri(r.Url, "tian_audition_top.aspx?Audition=yes"), r.Form().Fields);
 		j.Main = j.Main.Form().Submit();
-		Dump("tian", j.Main);
 		Assert.Equal("2", Status(no));
 		Assert.True(j.Main.HasScript("tian_audition_top"), string.Join("\n", j.Main.Scripts));
 		Assert.Equal(1, fx.Scalar<int>("SELECT COUNT(*) FROM 销售订单_报价合并 WHERE 报价单号 = @n", ("@n", no)));
