@@ -425,7 +425,7 @@ CREATE TABLE [销售订单_订单子表] (
 	[库存数量] float NULL,
 	[退货数量] float NULL,
 	[分类行号] int NULL,
-	[销售分析] nvarchar(1) NULL,
+	[销售分析] nvarchar(1) NULL DEFAULT N'N',
 	CONSTRAINT [PK_销售订单_订单子表] PRIMARY KEY ([自动编号])
 )
 GO
@@ -479,7 +479,7 @@ CREATE TABLE [销售订单_订单主表] (
 	[折扣率] float NULL,
 	[货币名称] nvarchar(100) NULL,
 	[部门编号] nvarchar(20) NULL,
-	[销售分析] nvarchar(1) NULL,
+	[销售分析] nvarchar(1) NULL DEFAULT N'N',
 	[销售类型] nvarchar(50) NULL,
 	[业务编号] nvarchar(10) NULL,
 	[交易条件] nvarchar(50) NULL,
@@ -1360,7 +1360,9 @@ CREATE TABLE [计划管理_计划参数] (
 	[截止天数] int NULL,
 	[截止日期] datetime NULL,
 	[时栅编号] nvarchar(20) NULL,
-	[编码] nvarchar(20) NULL
+	[编码] nvarchar(20) NULL,
+	[最长提前期] int NULL,
+	[物料编号] nvarchar(20) NULL
 )
 GO
 
@@ -2146,7 +2148,7 @@ GO
 
 CREATE TABLE [协同办公_流程汇总] (
 	[流程编号] nvarchar(20) NULL,
-	[文件记录编号] nvarchar(20) NULL,
+	[文件记录编号] int IDENTITY(1,1) NOT NULL,
 	[文件记录名称] nvarchar(100) NULL
 )
 GO
@@ -3501,7 +3503,12 @@ CREATE TABLE [mps10102] (
 GO
 
 CREATE TABLE [仓储库存_现有量表] (
-	[仓库编号] nvarchar(20) NULL
+	[仓库编号] nvarchar(20) NULL,
+	[物料编号] nvarchar(20) NULL,
+	[货位编号] nvarchar(20) NULL,
+	[箱位编号] nvarchar(20) NULL,
+	[批次编号] nvarchar(20) NULL,
+	[现有数量] float NULL
 )
 GO
 
@@ -3725,7 +3732,7 @@ GO
 
 CREATE TABLE [计划管理_时栅子表] (
 	[时栅编号] nvarchar(20) NULL,
-	[时间] datetime NULL,
+	[时间] int NULL,
 	[行号] int NULL,
 	[预测来源] nvarchar(50) NULL
 )

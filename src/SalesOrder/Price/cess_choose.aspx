@@ -9,8 +9,8 @@
 		<meta content="JavaScript" name="vs_defaultClientScript">
 		<meta content="http://schemas.microsoft.com/intellisense/ie5" name="vs_targetSchema">
 	</HEAD>
-	<frameset rows="32,*" frameSpacing="0" frameBorder="0" border="0">
-		<frame id="frame_top" name="frame_top" src="cess_choose_top.aspx" frameSpacing="0" frameBorder="0" scrolling="no">
+	<frameset id="frame_outside" rows="40,*" frameSpacing="0" frameBorder="0">
+		<frame id="frame_top" name="frame_top" src="cess_choose_top.aspx" frameSpacing="0" frameBorder="0" scrolling="auto">
 		<frame id="frame_main" name="frame_main" src="cess_choose_main.aspx" frameSpacing="0" frameBorder="0" scrolling="auto">
 	</frameset>
 </HTML>

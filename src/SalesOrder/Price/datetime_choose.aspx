@@ -9,7 +9,7 @@
 		<meta content="JavaScript" name="vs_defaultClientScript">
 		<meta content="http://schemas.microsoft.com/intellisense/ie5" name="vs_targetSchema">
 	</HEAD>
-	<frameset rows="*" frameSpacing="0" frameBorder="0" border="0">
-		<frame id="frame_dialog" name="frame_dialog" src="datetime_choose_frame.aspx" frameSpacing="0" frameBorder="0" scrolling="auto">
+	<frameset id="frame_outside" rows="*" frameSpacing="0" frameBorder="0">
+		<frame id="frame_main" name="frame_main" src="datetime_choose_frame.aspx" frameSpacing="0" frameBorder="0" scrolling="auto">
 	</frameset>
 </HTML>

@@ -1,0 +1,29 @@
+<%@ Page language="c#" Codebehind="teststandard_main_topEdit.aspx.cs" AutoEventWireup="false" Inherits="brametra.Quality.Standard.teststandard_main_topEdit" %>
+<!DOCTYPE HTML PUBLIC "-//W3C//DTD HTML 4.0 Transitional//EN" >
+<HTML>
+	<HEAD>
+		<title>抽样标准</title>
+		<meta name="GENERATOR" content="Microsoft Visual Studio .NET 7.1">
+		<meta name="CODE_LANGUAGE" content="C#">
+		<meta name="vs_defaultClientScript" content="JavaScript">
+		<meta name="vs_targetSchema" content="http://schemas.microsoft.com/intellisense/ie5">
+	</HEAD>
+	<body leftMargin="0" topMargin="0" MS_POSITIONING="FlowLayout">
+		<form id="teststandard_main_topEdit" method="post" runat="server">
+			<TABLE id="Table1" cellSpacing="4" cellPadding="0" border="0" style="FONT-SIZE: 9pt; MARGIN: 6px">
+				<TR>
+					<TD noWrap align="right"><asp:Label id="Label1" runat="server">检验水平编号</asp:Label></TD>
+					<TD><asp:TextBox id="txtTestLevelNumber" runat="server"></asp:TextBox></TD>
+				</TR>
+				<TR>
+					<TD noWrap align="right"><asp:Label id="Label2" runat="server">说明</asp:Label></TD>
+					<TD><asp:TextBox id="txtDescription" runat="server"></asp:TextBox></TD>
+				</TR>
+				<TR>
+					<TD noWrap align="right"><asp:Label id="Label3" runat="server">合格质量水平(AQL)</asp:Label></TD>
+					<TD><asp:TextBox id="txtACQualityLevel" runat="server" AutoPostBack="True"></asp:TextBox></TD>
+				</TR>
+			</TABLE>
+		</form>
+	</body>
+</HTML>

@@ -1,0 +1,378 @@
+using Xunit;
+
+namespace Brametra.Tests;
+
+/// <summary>
+/// inventory/other (仓储库存 / 库存其他): the control period, the monthly average cost, the month-end,
+/// opening balances and lot remarks. The month tests use years no other test uses and put the shared
+/// 系统数据_业务控制 row MCL back afterwards.
+/// </summary>
+[Collection("brametra")]
+public class InventoryOtherTests
+{
+	readonly BrametraFixture fx;
+	public InventoryOtherTests(BrametraFixture fx) { this.fx = fx; }
+
+	const string Group = "库存其他";
+	const string Dir = "inventory/other/";
+
+	(object Year, object Month, object Num) Mcl()
+	{
+		var r = fx.Query("SELECT 上次月结期间年度, 上次月结期间月份, 月份 FROM 系统数据_业务控制 WHERE 业务编号 = 'MCL'").Rows[0];
+		return (r[0], r[1], r[2]);
+	}
+
+	void SetMcl((object Year, object Month, object Num) v) =>
+		fx.Execute("UPDATE 系统数据_业务控制 SET 上次月结期间年度 = @y, 上次月结期间月份 = @m, 月份 = @n WHERE 业务编号 = 'MCL'",
+			("@y", v.Year), ("@m", v.Month), ("@n", v.Num));
+
+	/// <summary>The toolbar's 执行 submits the main frame, which runs the procedure and alerts its outcome.</summary>
+	static Page Execute(Job j, Action<Form> fill)
+	{
+		var main = j.Main.Form();
+		fill(main);
+		var r = j.Top.Form().Toolbar("Toolbar1", "btnExecute");
+		Assert.True(r.HasScript("frame_main"), string.Join("\n", r.Scripts));
+		return main.Submit();
+	}
+
+	[Fact]
+	public void EditCourse_SavesTheLastClosedPeriod_AndRefusesAnEmptyMonth()
+	{
+		var saved = Mcl();
+		try
+		{
+			var main = Jobs.OpenEntry(fx.Login(), Group, Dir + "editcourse.aspx").Frame("frame_main");
+			var edit = main.Form().Toolbar("Toolbar1", "btnEdit");
+			var f = edit.Form();
+			f["txtYear"] = "2043";
+			f["txtMonth"] = "";
+			var r = f.Toolbar("ToolbarEdit", "btnSave");
+			Assert.Contains("月份不能为空！", r.Alerts);
+
+			f = r.Form();
+			f["txtYear"] = "2043";
+			f["txtMonth"] = "11";
+			f["txtNumMonth"] = "2";
+			r = f.Toolbar("ToolbarEdit", "btnSave");
+			Assert.Empty(r.Alerts);
+			Assert.Equal("2043", r.Form()["txtYear"]);
+			Assert.Equal((2043, 11, 2), (fx.Scalar<int>("SELECT 上次月结期间年度 FROM 系统数据_业务控制 WHERE 业务编号 = 'MCL'"),
+				fx.Scalar<int>("SELECT 上次月结期间月份 FROM 系统数据_业务控制 WHERE 业务编号 = 'MCL'"),
+				fx.Scalar<int>("SELECT 月份 FROM 系统数据_业务控制 WHERE 业务编号 = 'MCL'")));
+		}
+		finally { SetMcl(saved); }
+	}
+
+	[Fact]
+	public void AverageCost_WeighsOpeningAndReceipts()
+	{
+		fx.Execute("DELETE FROM 仓储库存_期初物料 WHERE 年 = 2041");
+		fx.Execute("INSERT INTO 仓储库存_期初物料 (物料编号, 年, 月, 期初数量, 期初金额, 数量1, 金额1) VALUES ('ACX-1', 2041, 3, 10, 100, 10, 300)");
+		fx.Execute("INSERT INTO 仓储库存_期初物料 (物料编号, 年, 月, 期初数量, 期初金额) VALUES ('ACX-2', 2041, 3, 5, 50)");
+		var j = Jobs.Open(fx.Login(), Group, Dir + "averagecost.aspx");
+
+		var r = Execute(j, f => { f["txtYear"] = "2041"; f["txtMonth"] = "13"; });
+		Assert.Contains("月份不正确！", r.Alerts);
+		r = Execute(j, f => { f["txtYear"] = "2041"; f["txtMonth"] = "4"; });
+		Assert.Contains("没有数据处理！", r.Alerts);
+
+		r = Execute(j, f => { f["txtYear"] = "2041"; f["txtMonth"] = "3"; });
+		Assert.Contains("操作成功！", r.Alerts);
+		Assert.Equal(20.0, fx.Scalar<double>("SELECT 平均成本 FROM 仓储库存_期初物料 WHERE 物料编号 = 'ACX-1' AND 年 = 2041"));
+		Assert.Equal(10.0, fx.Scalar<double>("SELECT 平均成本 FROM 仓储库存_期初物料 WHERE 物料编号 = 'ACX-2' AND 年 = 2041"));
+	}
+
+	[Fact]
+	public void MonthEnd_CarriesStockIntoNextMonth_AndRefusesAClosedPeriod()
+	{
+		var saved = Mcl();
+		try
+		{
+			SetMcl((2044, 5, 0));
+			fx.Execute("DELETE FROM 仓储库存_物料数量 WHERE 物料编号 LIKE 'MEX-%'");
+			fx.Execute("DELETE FROM 仓储库存_期初物料 WHERE 年 = 2044");
+			fx.Execute("DELETE FROM 仓储库存_期初仓库 WHERE 年 = 2044");
+			fx.Execute("INSERT INTO 仓储库存_物料数量 (物料编号, 仓库编号, 批次编号, 现有数量) VALUES ('MEX-1', 'ME1', '', 4)");
+			fx.Execute("INSERT INTO 仓储库存_物料数量 (物料编号, 仓库编号, 批次编号, 现有数量) VALUES ('MEX-1', 'ME2', '', 6)");
+			fx.Execute("INSERT INTO 仓储库存_物料数量 (物料编号, 仓库编号, 批次编号, 现有数量) VALUES ('MEX-2', 'ME1', '', 3)");
+			fx.Execute("INSERT INTO 仓储库存_期初物料 (物料编号, 年, 月, 期初数量, 期初金额, 平均成本) VALUES ('MEX-1', 2044, 6, 0, 0, 2.5)");
+
+			var j = Jobs.Open(fx.Login(), Group, Dir + "monthend.aspx");
+			Assert.Equal("2044", j.Main.Form()["txtYear"]);
+			Assert.Equal("6", j.Main.Form()["txtMonth"]);
+
+			var r = Execute(j, f => { });
+			Assert.Contains("操作成功！", r.Alerts);
+			Assert.Equal(10.0, fx.Scalar<double>("SELECT 期初数量 FROM 仓储库存_期初物料 WHERE 物料编号 = 'MEX-1' AND 年 = 2044 AND 月 = 7"));
+			Assert.Equal(25.0, fx.Scalar<double>("SELECT 期初金额 FROM 仓储库存_期初物料 WHERE 物料编号 = 'MEX-1' AND 年 = 2044 AND 月 = 7"));
+			Assert.Equal(6.0, fx.Scalar<double>("SELECT 期初数量 FROM 仓储库存_期初仓库 WHERE 物料编号 = 'MEX-1' AND 仓库编号 = 'ME2' AND 年 = 2044 AND 月 = 7"));
+			Assert.Equal(3.0, fx.Scalar<double>("SELECT 期初数量 FROM 仓储库存_期初物料 WHERE 物料编号 = 'MEX-2' AND 年 = 2044 AND 月 = 7"));
+			Assert.Equal(6, fx.Scalar<int>("SELECT 上次月结期间月份 FROM 系统数据_业务控制 WHERE 业务编号 = 'MCL'"));
+
+			r = Execute(j, f => { f["txtYear"] = "2044"; f["txtMonth"] = "6"; });
+			Assert.Contains(r.Alerts, a => a.StartsWith("操作失败！") && a.Contains("已经月结"));
+		}
+		finally
+		{
+			SetMcl(saved);
+			fx.Execute("DELETE FROM 仓储库存_物料数量 WHERE 物料编号 LIKE 'MEX-%'");
+		}
+	}
+	/// <summary>A warehouse the administrator (员工 001) keeps, and items without lot control.</summary>
+	void SeedDepot(string depot, params string[] items)
+	{
+		fx.Execute("DELETE FROM 仓储库存_仓库编号 WHERE 仓库编号 = @d", ("@d", depot));
+		fx.Execute("INSERT INTO 仓储库存_仓库编号 (仓库编号, 仓库名称, 负责人, 所属部门) VALUES (@d, '期初仓', '001', '01')", ("@d", depot));
+		foreach (var i in items)
+		{
+			fx.Execute("DELETE FROM 物料档案_控制档案 WHERE 物料编号 = @i", ("@i", i));
+			fx.Execute("INSERT INTO 物料档案_控制档案 (物料编号, 批次管理, 辅助量控制, 使用状态) VALUES (@i, 0, 0, 1)", ("@i", i));
+		}
+	}
+
+	[Fact]
+	public void Begin_EntersOpeningStockOfTwoItems_AndRefusesAnUnknownItem()
+	{
+		SeedDepot("BG1", "BGX-1", "BGX-2");
+		fx.Execute("DELETE FROM 仓储库存_期初设置 WHERE 仓库编号 = 'BG1'");
+		fx.Execute("DELETE FROM 仓储库存_物料数量 WHERE 仓库编号 = 'BG1'");
+		var j = Jobs.Open(fx.Login(), Group, Dir + "begin.aspx");
+
+		var t = j.Top.Form();
+		t["txtDepot"] = "BG9";
+		var r = t.Toolbar("Toolbar1", "btnQuery");
+		Assert.Contains("你输入的仓库编号不存在或者你无使用权限！", r.Alerts);
+
+		foreach (var (item, qty, amount) in new[] { ("BGX-1", "12", "240"), ("BGX-2", "5", "35") })
+		{
+			t = j.Top.Form();
+			t["txtDepot"] = "BG1";
+			t["txtYear"] = "2042";
+			t["txtMonth"] = "1";
+			j.Top = t.Toolbar("Toolbar1", "btnAdd");
+			Assert.True(j.Top.HasScript("begin_add.aspx"), string.Join("\n", j.Top.Scripts));
+			var add = j.Entry.Get("begin_add.aspx").Form();
+			add["name0"] = item;
+			add["name2"] = qty;
+			add["name4"] = amount;
+			var checkd = add.Submit();
+			Assert.Empty(checkd.Alerts);
+			add = checkd.Form();
+			j.Top = j.Top.Form().Toolbar("ToolbarAdd", "btnAddSave");
+			r = add.Submit();
+			Assert.Empty(r.Alerts);
+			Assert.True(r.HasScript("begin_main.aspx"), string.Join("\n", r.Scripts));
+		}
+		Assert.Equal(12.0, fx.Scalar<double>("SELECT 期初数量 FROM 仓储库存_期初设置 WHERE 仓库编号 = 'BG1' AND 物料编号 = 'BGX-1' AND 年 = 2042 AND 月 = 1"));
+		Assert.Equal(35.0, fx.Scalar<double>("SELECT 期初金额 FROM 仓储库存_期初设置 WHERE 仓库编号 = 'BG1' AND 物料编号 = 'BGX-2'"));
+		Assert.Equal(5.0, fx.Scalar<double>("SELECT 现有数量 FROM 仓储库存_物料数量 WHERE 仓库编号 = 'BG1' AND 物料编号 = 'BGX-2'"));
+		j.Main = j.Entry.Get("begin_main.aspx");
+		Assert.True(Jobs.RowIndex(j.Main, "物料编号", "BGX-2") >= 0, j.Main.Text);
+
+		// 修改: the picked row's opening quantity
+		int row = Jobs.RowIndex(j.Main, "物料编号", "BGX-1");
+		var g = j.Main.Form();
+		g["DataGridPro1_iMouseClickedRowIndex"] = row.ToString();
+		g["DataGridPro1_bCtrl"] = "false";
+		g["DataGridPro1_bShift"] = "false";
+		g.Submit();
+		j.Top = j.Top.Form().Toolbar("Toolbar1", "btnEdit");
+		Assert.True(j.Top.HasScript("begin_edit.aspx"), string.Join("\n", j.Top.Scripts));
+		var edit = j.Entry.Get("begin_edit.aspx").Form();
+		Assert.Equal("BGX-1", edit["name0"]);
+		edit["name2"] = "15";
+		j.Top = j.Top.Form().Toolbar("ToolbarEdit", "btnEditSave");
+		r = edit.Submit();
+		Assert.Empty(r.Alerts);
+		Assert.Equal(15.0, fx.Scalar<double>("SELECT 期初数量 FROM 仓储库存_期初设置 WHERE 仓库编号 = 'BG1' AND 物料编号 = 'BGX-1'"));
+
+		t = j.Top.Form();
+		j.Top = t.Toolbar("Toolbar1", "btnAdd");
+		var bad = j.Entry.Get("begin_add.aspx").Form();
+		bad["name0"] = "BGX-404";
+		Assert.Contains("此物料编号不存在,请重新输入!", bad.Submit().Alerts);
+	}
+	/// <summary>Two lots of one receipt (seeded: the receipt jobs belong to other folders); the second is
+	/// picked on the left and opened with 修改. Returns the job and the lot form and remark grid in edit mode.</summary>
+	(Job J, Page Top, Page Down) EditLot(string page, string kind, string doc, string key)
+	{
+		fx.Execute("DELETE FROM 仓储库存_批号备注主表 WHERE 验收单号 = @d", ("@d", doc));
+		fx.Execute("DELETE FROM 仓储库存_批号备注子表 WHERE 验收单号 = @d", ("@d", doc));
+		foreach (var line in new[] { 1, 2 })
+			fx.Execute("INSERT INTO 仓储库存_批号备注主表 (编号类型, 验收单号, 验收单行号, 物料编号, 批次编号, 验收日期) VALUES (@k, @d, @l, 'LRX-1', @b, '2042-03-01')",
+				("@k", kind), ("@d", doc), ("@l", line), ("@b", "B" + line));
+		var j = new Job { Entry = Jobs.OpenEntry(fx.Login(), Group, Dir + page + ".aspx") };
+		j.Top = j.Entry.Frame("frame_top");
+		var left = j.Entry.Frame("frame_left");
+		int row = Jobs.RowIndex(left, "验收单号", doc);
+		Assert.True(row >= 0, left.Text);
+		var f = left.Form();
+		f["DataGridPro1_iMouseClickedRowIndex"] = row.ToString();
+		f["DataGridPro1_bCtrl"] = "false";
+		f["DataGridPro1_bShift"] = "false";
+		left = f.Submit();
+		Assert.True(left.HasScript(page + "_main_topShow.aspx?strNumber=" + Uri.EscapeDataString(doc)), string.Join("\n", left.Scripts));
+		j.Top = j.Top.Browser.Post(new Uri(j.Top.Url, page + "_top.aspx?SelectionNumber=" + System.Net.WebUtility.UrlEncode(key)), j.Top.Form().Fields);
+
+		j.Top = j.Top.Form().Toolbar("Toolbar1", "btnEdit");
+		Assert.True(j.Top.HasScript(page + "_main_downEdit.aspx"), string.Join("\n", j.Top.Scripts));
+		var top = j.Entry.Get(page + "_main_topEdit.aspx?strNumber=" + System.Net.WebUtility.UrlEncode(key));
+		var down = j.Entry.Get(page + "_main_downEdit.aspx?strNumber=" + System.Net.WebUtility.UrlEncode(key));
+		Assert.Equal("B2", top.Form()["txtGroup"]);
+		return (j, top, down);
+	}
+
+	/// <summary>
+	/// 生产批号备注 and 采购批号备注: pick a lot on the left, 修改, add two remark lines, save; an expiry date
+	/// before the receipt date is refused. The lots are made by the receipt jobs of other folders, so they
+	/// are seeded here.
+	/// </summary>
+	[Theory]
+	[InlineData("productionno", "M")]
+	[InlineData("purchaseno", "P")]
+	public void LotRemarks_SavesRemarkLinesAndExpiry_AndRefusesAnExpiryBeforeReceipt(string page, string kind)
+	{
+		string doc = "LR" + kind + "-1";
+		string key = doc + "①2①LRX-1①B2";
+		var (j, top, down) = EditLot(page, kind, doc, key);
+		foreach (var _ in new[] { 1, 2 })
+		{
+			j.Top.Form().Toolbar("ToolbarEdit", "btnEditAddRow");
+			down = down.Form().Submit();
+		}
+		var d = down.Form();
+		d["Name0Row1"] = "存放"; d["Name0Row2"] = "阴凉干燥处";
+		d["Name1Row1"] = "检验"; d["Name1Row2"] = "每月抽检";
+
+		var t = top.Form();
+		t["txtHaveDate"] = "2042-02-01";
+		j.Top = j.Top.Form().Toolbar("ToolbarEdit", "btnEditSave");
+		var r = t.Submit();
+		Assert.Contains("有效日期不能小于验收日期！", r.Alerts);
+		Assert.Equal(0, fx.Scalar<int>("SELECT COUNT(*) FROM 仓储库存_批号备注子表 WHERE 验收单号 = @d", ("@d", doc)));
+
+		t = r.Form();
+		t["txtHaveDate"] = "2042-09-30";
+		j.Top = j.Top.Browser.Post(new Uri(j.Top.Url, page + "_top.aspx"), j.Top.Form().Fields).Form().Toolbar("ToolbarEdit", "btnEditSave");
+		r = t.Submit();
+		Assert.Empty(r.Alerts);
+		Assert.True(r.HasScript("frame_main_down"), string.Join("\n", r.Scripts));
+		r = d.Submit();
+		Assert.Empty(r.Alerts);
+		var lines = fx.Query("SELECT 行号, 标题, 说明 FROM 仓储库存_批号备注子表 WHERE 验收单号 = @d AND 编号类型 = @k AND 批次编号 = 'B2' ORDER BY 行号", ("@d", doc), ("@k", kind));
+		Assert.Equal(2, lines.Rows.Count);
+		Assert.Equal("阴凉干燥处", lines.Rows[0]["说明"]);
+		Assert.Equal("检验", lines.Rows[1]["标题"]);
+		Assert.Equal(new DateTime(2042, 9, 30), fx.Scalar<DateTime>("SELECT 有效日期 FROM 仓储库存_批号备注主表 WHERE 验收单号 = @d AND 批次编号 = 'B2'", ("@d", doc)));
+		var show = j.Entry.Get(page + "_main_downShow.aspx?strNumber=" + System.Net.WebUtility.UrlEncode(key));
+		Assert.Contains("每月抽检", show.Text);
+	}
+	/// <summary>
+	/// The warehouse picker as 期初设置 opens it (double-click on 仓库编号, ../Purchase/depot_choose_dialog.aspx):
+	/// 搜索 narrows the list to the warehouses the user keeps that match, an empty search is refused, and
+	/// ticking a warehouse hands it back to the page.
+	/// </summary>
+	[Fact]
+	public void DepotPicker_SearchesAndHandsBackAWarehouse()
+	{
+		SeedDepot("DPX1");
+		SeedDepot("DPX2");
+		var j = Jobs.Open(fx.Login(), Group, Dir + "begin.aspx");
+		var t = j.Top.Form();
+		t["HiddenCommon"] = "仓库编号";
+		var opened = t.Submit();
+		Assert.True(opened.HasScript("../Purchase/depot_choose_dialog.aspx"), string.Join("\n", opened.Scripts));
+		var dialog = opened.Get("../Purchase/depot_choose_dialog.aspx");
+		var top = dialog.Frame("frame_top");
+		var main = dialog.Frame("frame_main");
+		Assert.True(Jobs.RowIndex(main, "仓库编号", "DPX1") >= 0 && Jobs.RowIndex(main, "仓库编号", "DPX2") >= 0, main.Text);
+
+		var r = top.Form().Toolbar("Toolbar1", "btn_Search");
+		Assert.True(r.HasScript("search_dialog.aspx"), string.Join("\n", r.Scripts));
+		var search = r.Get("search_dialog.aspx").Frame("frame_dialog");
+		Assert.Contains("搜索内容不能为空!", search.Form().Toolbar("Toolbar1", "btnOK").Alerts);
+		var sf = search.Form();
+		sf["txtSearch"] = "DPX2";
+		Assert.True(Jobs.Returned(sf.Toolbar("Toolbar1", "btnOK")));
+		top = r.Form().Submit();
+		Assert.True(top.HasScript("depot_choose_main"), string.Join("\n", top.Scripts));
+		main = main.Form().Submit();
+		Assert.True(Jobs.RowIndex(main, "仓库编号", "DPX1") < 0 && Jobs.RowIndex(main, "仓库编号", "DPX2") == 0, main.Text);
+
+		var m = main.Form();
+		var box = main.Document.QuerySelector("input[type=checkbox]").GetAttribute("name");
+		m.Check(box);
+		Assert.True(Jobs.Returned(m.PostBack(box)));
+		var back = opened.Form().Submit();
+		Assert.Equal("DPX2.期初仓", back.Form()["txtDepot"]);
+	}
+	/// <summary>The remark picker (remark_choose) from a lot's 备注群码: the picked group's lines fill the
+	/// lot's remark grid.</summary>
+	[Fact]
+	public void RemarkPicker_FillsTheLotsRemarkLinesFromAGroup()
+	{
+		fx.Execute("DELETE FROM 基础信息_备注主表 WHERE 组群码 = 'RMX1'");
+		fx.Execute("DELETE FROM 基础信息_备注子表 WHERE 组群码 = 'RMX1'");
+		fx.Execute("INSERT INTO 基础信息_备注主表 (组群码, 说明) VALUES ('RMX1', '冷藏品')");
+		fx.Execute("INSERT INTO 基础信息_备注子表 (组群码, 行号, 标题, 备注) VALUES ('RMX1', 1, '温度', '2-8度')");
+		var (j, top, down) = EditLot("productionno", "M", "RMX-1", "RMX-1①2①LRX-1①B2");
+		var t = top.Form();
+		t["HiddenCommon"] = "备注";
+		var opened = t.Submit();
+		Assert.True(opened.HasScript("remark_choose.aspx"), string.Join("\n", opened.Scripts));
+		var dialog = opened.Get("remark_choose.aspx");
+		var dtop = dialog.Frame("frame_top");
+		var main = dialog.Frame("frame_main");
+		var m = main.Form();
+		m["DataGridPro1_iMouseClickedRowIndex"] = Jobs.RowIndex(main, "组群码", "RMX1").ToString();
+		m["DataGridPro1_bCtrl"] = "false";
+		m["DataGridPro1_bShift"] = "false";
+		main = m.Submit();
+		var pick = dtop.Form().Submit().Form().Toolbar("Toolbar1", "btnConfirm");
+		Assert.True(Jobs.Returned(pick), string.Join("\n", pick.Scripts));
+		var back = opened.Form().Submit();
+		Assert.Equal("RMX1.冷藏品", back.Form()["txtRemark"]);
+		Assert.True(back.HasScript("productionno_main_downEdit.aspx?strOtherNumber=RMX1"), string.Join("\n", back.Scripts));
+		Assert.Contains("2-8度", j.Entry.Get("productionno_main_downEdit.aspx?strOtherNumber=RMX1").Html);
+	}
+	/// <summary>
+	/// The material picker where 34 inventory pages open it (../Purchase/goodsNumber_choose.aspx, opened here the
+	/// way its code expects): 搜索 through ../Purchase/search_dialog.aspx narrows the list, a picked row enables
+	/// 确定, which hands the item number back.
+	/// </summary>
+	[Fact]
+	public void GoodsPicker_SearchesAndHandsBackAnItem()
+	{
+		foreach (var (no, name) in new[] { ("GPX-1", "垫圈"), ("GPX-2", "螺栓") })
+		{
+			fx.Execute("DELETE FROM 物料档案_基本档案 WHERE 物料编号 = @n", ("@n", no));
+			fx.Execute("INSERT INTO 物料档案_基本档案 (物料编号, 物料名称, 物料规格, 购制) VALUES (@n, @m, 'M8', 'P')", ("@n", no), ("@m", name));
+		}
+		var dialog = fx.Login().Get("inventory/Purchase/goodsNumber_choose.aspx");
+		var top = dialog.Frame("frame_top");
+		var main = dialog.Frame("frame_main");
+		Assert.Equal(200, dialog.Frame("frame_left").Status);
+		Assert.True(Jobs.RowIndex(main, "物料编号", "GPX-1") < 0, main.Text);	// lists nothing until a category or a search
+
+		var r = top.Form().Toolbar("Toolbar1", "btnSearch");
+		Assert.True(r.HasScript("../Purchase/search_dialog.aspx"), string.Join("\n", r.Scripts));
+		var sf = r.Get("../Purchase/search_dialog.aspx").Frame("frame_dialog").Form();
+		sf["txtSearch"] = "螺栓";
+		Assert.True(Jobs.Returned(sf.Toolbar("Toolbar1", "btnOK")));
+		top = r.Form().Submit();
+		main = main.Form().Submit();
+		Assert.True(Jobs.RowIndex(main, "物料编号", "GPX-1") < 0, main.Text);
+		int row = Jobs.RowIndex(main, "物料编号", "GPX-2");
+		Assert.Equal(0, row);
+
+		var m = main.Form();
+		m["DataGridPro1_iMouseClickedRowIndex"] = row.ToString();
+		m["DataGridPro1_bCtrl"] = "false";
+		m["DataGridPro1_bShift"] = "false";
+		main = m.Submit();
+		Assert.True(main.HasScript("goodsNumber_choose_top.aspx?SelectionNumber=GPX-2"), string.Join("\n", main.Scripts));
+		top = top.Browser.Post(new Uri(top.Url, "goodsNumber_choose_top.aspx?SelectionNumber=GPX-2"), top.Form().Fields);
+		Assert.True(Jobs.Returned(top.Form().Toolbar("Toolbar1", "btnOK")));
+	}
+}
