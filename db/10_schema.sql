@@ -505,6 +505,7 @@ CREATE TABLE [销售订单_订单主表] (
 	[金额] float NULL,
 	[销售单位] nvarchar(50) NULL,
 	[销售员] nvarchar(20) NULL,
+	[报价单号] nvarchar(20) NULL,
 	CONSTRAINT [PK_销售订单_订单主表] PRIMARY KEY ([自动编号])
 )
 GO
@@ -680,7 +681,7 @@ CREATE TABLE [销售订单_报价主表] (
 	[自动编号] uniqueidentifier NOT NULL DEFAULT NEWID(),
 	[报价单号] nvarchar(20) NULL,
 	[客户编号] nvarchar(20) NULL,
-	[状态] nvarchar(10) NULL,
+	[状态] nvarchar(10) NULL DEFAULT '1',
 	[报价日期] datetime NULL,
 	[货币名称] nvarchar(100) NULL,
 	[有效日期] datetime NULL,
@@ -3099,7 +3100,15 @@ GO
 CREATE TABLE [销售订单_报价合并] (
 	[客户编号] nvarchar(20) NULL,
 	[报价单号] nvarchar(20) NULL,
-	[物料编号] nvarchar(20) NULL
+	[物料编号] nvarchar(20) NULL,
+	[报价日期] datetime NULL,
+	[货币名称] nvarchar(100) NULL,
+	[汇率] float NULL,
+	[有效日期] datetime NULL,
+	[单位] nvarchar(50) NULL,
+	[数量] float NULL,
+	[单价] float NULL,
+	[产品配制] nvarchar(50) NULL
 )
 GO
 
