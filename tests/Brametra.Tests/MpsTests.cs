@@ -184,6 +184,15 @@ public class MpsTests
 		SeedItem(item, "MPS");
 		// no demand fence: from the first week on the larger of forecast and orders (取最大值) is the gross demand
 		fx.Execute("UPDATE 物料档案_控制档案 SET 需求时界 = 0 WHERE 物料编号 = @n", ("@n", item));
+		// the run reads every MPS item's planning data and quantity record, which 物料档案 makes with each item (it
+		// stops on the first item without them); other modules' tests seed bare MPS items, so those get them here
+		fx.Execute("INSERT INTO 物料档案_数量档案 (物料编号, 安全库存, 现有数量) SELECT 物料编号, 0, 0 FROM 物料档案_控制档案 c WHERE 计划方法 = 'MPS' AND NOT EXISTS (SELECT * FROM 物料档案_数量档案 q WHERE q.物料编号 = c.物料编号)");
+		fx.Execute("UPDATE 物料档案_数量档案 SET 安全库存 = COALESCE(安全库存, 0), 现有数量 = COALESCE(现有数量, 0) WHERE 物料编号 IN (SELECT 物料编号 FROM 物料档案_控制档案 WHERE 计划方法 = 'MPS')");
+		fx.Execute(@"UPDATE 物料档案_控制档案 SET 需求时界 = COALESCE(需求时界, 0), 计划时界 = COALESCE(计划时界, 0), 最小订货量 = COALESCE(最小订货量, 1),
+			最大订货量 = COALESCE(最大订货量, 1000), 订货基数 = COALESCE(订货基数, 1), MRP提前期 = COALESCE(MRP提前期, 0),
+			消耗算法 = CASE WHEN 消耗算法 IN (N'取最大值', N'反推法', N'反推前查') THEN 消耗算法 ELSE N'取最大值' END,
+			超过时界算法 = CASE WHEN 超过时界算法 IN (N'取预测值', N'与消耗算法相同') THEN 超过时界算法 ELSE N'取预测值' END
+			WHERE 计划方法 = 'MPS'");
 		var monday = DateTime.Today.AddDays(7 - ((int)DateTime.Today.DayOfWeek + 6) % 7);
 		fx.Execute("INSERT INTO 计划管理_MPS预测 (物料编号, 需求数量, 需求日期) VALUES (@n, 40, @d)", ("@n", item), ("@d", monday));
 		var entry = Jobs.OpenEntry(fx.Login(), "主生产计划", "PlanManage/MpsManage/mpscount.aspx");

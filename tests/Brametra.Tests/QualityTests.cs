@@ -326,6 +326,7 @@ public class QualityTests
 		string m = Key("QM");
 		fx.Execute("INSERT INTO 物料档案_基本档案 (物料编号, 物料名称, 物料规格, 库存, 购制, 物料分类) VALUES (@m, N'钢板', N'2mm', 'R', 'P', @c)", ("@m", m), ("@c", cls ?? ""));
 		fx.Execute("INSERT INTO 物料档案_控制档案 (物料编号, 计划方法, 使用状态) VALUES (@m, 'MPS', 1)", ("@m", m));
+		fx.Execute("INSERT INTO 物料档案_数量档案 (物料编号, 物料单位, 安全库存, 现有数量) VALUES (@m, N'张', 0, 0)", ("@m", m));
 		return m;
 	}
 
