@@ -1,0 +1,97 @@
+-- SalesOrder/Result and SalesOrder/Print (销售管理 / 销售业绩, 销售报表): the menu rows of the folders'
+-- entry pages and the first position's right to them. The pages name no menu number: the two groups take
+-- 4400 and 4401, the Result entries 4410-4422, the Print entries 4430-4439.
+
+SET IDENTITY_INSERT 基础信息_软件菜单 ON
+GO
+
+INSERT INTO 基础信息_软件菜单 (菜单编号, 组别, 菜单名称, 顺序, 开关, 层次, 文件名称, 图片名称, 图标名称, 窗口大小, 各列宽度, 按钮说明, 菜单说明)
+SELECT 4400, 1006, N'销售业绩', 40, 1, g.层次 + 1, N'', N'images/menu/blank.gif', N'images/menu/blank.gif', N'', N'', N'', N'按地区、部门、客户、人员和产品查询销售业绩'
+FROM 基础信息_软件菜单 g WHERE g.菜单编号 = 1006
+UNION ALL
+SELECT 4401, 1006, N'销售报表', 41, 1, g.层次 + 1, N'', N'images/menu/blank.gif', N'images/menu/blank.gif', N'', N'', N'', N'销售统计和业绩的报表打印'
+FROM 基础信息_软件菜单 g WHERE g.菜单编号 = 1006
+GO
+
+INSERT INTO 基础信息_软件菜单 (菜单编号, 组别, 菜单名称, 顺序, 开关, 层次, 文件名称, 图片名称, 图标名称, 窗口大小, 各列宽度, 按钮说明, 菜单说明)
+SELECT 4410, 4400, N'地区商品业绩', 1, 1, g.层次 + 1, N'SalesOrder/Result/areaclassgrade.aspx', N'images/menu/blank.gif', N'images/menu/blank.gif', N'800,600', N'', N'查询,帮助,退出', N'地区商品业绩'
+FROM 基础信息_软件菜单 g WHERE g.菜单编号 = 4400
+UNION ALL
+SELECT 4411, 4400, N'地区人员业绩', 2, 1, g.层次 + 1, N'SalesOrder/Result/areapersonnelgrade.aspx', N'images/menu/blank.gif', N'images/menu/blank.gif', N'800,600', N'', N'查询,帮助,退出', N'地区人员业绩'
+FROM 基础信息_软件菜单 g WHERE g.菜单编号 = 4400
+UNION ALL
+SELECT 4412, 4400, N'地区产品业绩', 3, 1, g.层次 + 1, N'SalesOrder/Result/areaproductgrade.aspx', N'images/menu/blank.gif', N'images/menu/blank.gif', N'800,600', N'', N'查询,帮助,退出', N'地区产品业绩'
+FROM 基础信息_软件菜单 g WHERE g.菜单编号 = 4400
+UNION ALL
+SELECT 4413, 4400, N'部门业绩查询', 4, 1, g.层次 + 1, N'SalesOrder/Result/branch.aspx', N'images/menu/blank.gif', N'images/menu/blank.gif', N'800,600', N'', N'查询,帮助,退出', N'部门业绩查询'
+FROM 基础信息_软件菜单 g WHERE g.菜单编号 = 4400
+UNION ALL
+SELECT 4414, 4400, N'部门商品业绩', 5, 1, g.层次 + 1, N'SalesOrder/Result/branchclassgrade.aspx', N'images/menu/blank.gif', N'images/menu/blank.gif', N'800,600', N'', N'查询,帮助,退出', N'部门商品业绩'
+FROM 基础信息_软件菜单 g WHERE g.菜单编号 = 4400
+UNION ALL
+SELECT 4415, 4400, N'部门业绩', 6, 1, g.层次 + 1, N'SalesOrder/Result/branchgrade.aspx', N'images/menu/blank.gif', N'images/menu/blank.gif', N'800,600', N'', N'查询,帮助,退出', N'部门业绩'
+FROM 基础信息_软件菜单 g WHERE g.菜单编号 = 4400
+UNION ALL
+SELECT 4416, 4400, N'客户商品业绩', 7, 1, g.层次 + 1, N'SalesOrder/Result/clientclassgrade.aspx', N'images/menu/blank.gif', N'images/menu/blank.gif', N'800,600', N'', N'查询,帮助,退出', N'客户商品业绩'
+FROM 基础信息_软件菜单 g WHERE g.菜单编号 = 4400
+UNION ALL
+SELECT 4417, 4400, N'客户业绩', 8, 1, g.层次 + 1, N'SalesOrder/Result/clientgrade.aspx', N'images/menu/blank.gif', N'images/menu/blank.gif', N'800,600', N'', N'查询,帮助,退出', N'客户业绩'
+FROM 基础信息_软件菜单 g WHERE g.菜单编号 = 4400
+UNION ALL
+SELECT 4418, 4400, N'客户产品业绩', 9, 1, g.层次 + 1, N'SalesOrder/Result/clientproductgrade.aspx', N'images/menu/blank.gif', N'images/menu/blank.gif', N'800,600', N'', N'查询,帮助,退出', N'客户产品业绩'
+FROM 基础信息_软件菜单 g WHERE g.菜单编号 = 4400
+UNION ALL
+SELECT 4419, 4400, N'人员商品业绩', 10, 1, g.层次 + 1, N'SalesOrder/Result/personnelclassgrade.aspx', N'images/menu/blank.gif', N'images/menu/blank.gif', N'800,600', N'', N'查询,帮助,退出', N'人员商品业绩'
+FROM 基础信息_软件菜单 g WHERE g.菜单编号 = 4400
+UNION ALL
+SELECT 4420, 4400, N'人员业绩', 11, 1, g.层次 + 1, N'SalesOrder/Result/personnelgrade.aspx', N'images/menu/blank.gif', N'images/menu/blank.gif', N'800,600', N'', N'查询,帮助,退出', N'人员业绩'
+FROM 基础信息_软件菜单 g WHERE g.菜单编号 = 4400
+UNION ALL
+SELECT 4421, 4400, N'人员产品业绩', 12, 1, g.层次 + 1, N'SalesOrder/Result/personnelproductgrade.aspx', N'images/menu/blank.gif', N'images/menu/blank.gif', N'800,600', N'', N'查询,帮助,退出', N'人员产品业绩'
+FROM 基础信息_软件菜单 g WHERE g.菜单编号 = 4400
+UNION ALL
+SELECT 4422, 4400, N'产品业绩', 13, 1, g.层次 + 1, N'SalesOrder/Result/productGrade.aspx', N'images/menu/blank.gif', N'images/menu/blank.gif', N'800,600', N'', N'查询,帮助,退出', N'产品业绩'
+FROM 基础信息_软件菜单 g WHERE g.菜单编号 = 4400
+GO
+
+INSERT INTO 基础信息_软件菜单 (菜单编号, 组别, 菜单名称, 顺序, 开关, 层次, 文件名称, 图片名称, 图标名称, 窗口大小, 各列宽度, 按钮说明, 菜单说明)
+SELECT 4430, 4401, N'打印地区统计', 1, 1, g.层次 + 1, N'SalesOrder/Print/printarea.aspx', N'images/menu/blank.gif', N'images/menu/blank.gif', N'800,600', N'', N'打印,帮助,退出', N'打印地区统计'
+FROM 基础信息_软件菜单 g WHERE g.菜单编号 = 4401
+UNION ALL
+SELECT 4431, 4401, N'打印地区业绩', 2, 1, g.层次 + 1, N'SalesOrder/Print/printareagrade.aspx', N'images/menu/blank.gif', N'images/menu/blank.gif', N'800,600', N'', N'打印,帮助,退出', N'打印地区业绩'
+FROM 基础信息_软件菜单 g WHERE g.菜单编号 = 4401
+UNION ALL
+SELECT 4432, 4401, N'打印商品类别统计', 3, 1, g.层次 + 1, N'SalesOrder/Print/printclass.aspx', N'images/menu/blank.gif', N'images/menu/blank.gif', N'800,600', N'', N'打印,帮助,退出', N'打印商品类别统计'
+FROM 基础信息_软件菜单 g WHERE g.菜单编号 = 4401
+UNION ALL
+SELECT 4433, 4401, N'打印产品类别业绩', 4, 1, g.层次 + 1, N'SalesOrder/Print/printclassgrade.aspx', N'images/menu/blank.gif', N'images/menu/blank.gif', N'800,600', N'', N'打印,帮助,退出', N'打印产品类别业绩'
+FROM 基础信息_软件菜单 g WHERE g.菜单编号 = 4401
+UNION ALL
+SELECT 4434, 4401, N'打印客户统计', 5, 1, g.层次 + 1, N'SalesOrder/Print/printclient.aspx', N'images/menu/blank.gif', N'images/menu/blank.gif', N'800,600', N'', N'打印,帮助,退出', N'打印客户统计'
+FROM 基础信息_软件菜单 g WHERE g.菜单编号 = 4401
+UNION ALL
+SELECT 4435, 4401, N'打印客户业绩', 6, 1, g.层次 + 1, N'SalesOrder/Print/printclientgrade.aspx', N'images/menu/blank.gif', N'images/menu/blank.gif', N'800,600', N'', N'打印,帮助,退出', N'打印客户业绩'
+FROM 基础信息_软件菜单 g WHERE g.菜单编号 = 4401
+UNION ALL
+SELECT 4436, 4401, N'打印业务员统计', 7, 1, g.层次 + 1, N'SalesOrder/Print/printpersonnel.aspx', N'images/menu/blank.gif', N'images/menu/blank.gif', N'800,600', N'', N'打印,帮助,退出', N'打印业务员统计'
+FROM 基础信息_软件菜单 g WHERE g.菜单编号 = 4401
+UNION ALL
+SELECT 4437, 4401, N'打印销售人员考核系数', 8, 1, g.层次 + 1, N'SalesOrder/Print/printpersonnelgrade.aspx', N'images/menu/blank.gif', N'images/menu/blank.gif', N'800,600', N'', N'打印,帮助,退出', N'打印销售人员考核系数'
+FROM 基础信息_软件菜单 g WHERE g.菜单编号 = 4401
+UNION ALL
+SELECT 4438, 4401, N'打印产品统计', 9, 1, g.层次 + 1, N'SalesOrder/Print/printproduct.aspx', N'images/menu/blank.gif', N'images/menu/blank.gif', N'800,600', N'', N'打印,帮助,退出', N'打印产品统计'
+FROM 基础信息_软件菜单 g WHERE g.菜单编号 = 4401
+UNION ALL
+SELECT 4439, 4401, N'打印产品等级统计', 10, 1, g.层次 + 1, N'SalesOrder/Print/printproductgrade.aspx', N'images/menu/blank.gif', N'images/menu/blank.gif', N'800,600', N'', N'打印,帮助,退出', N'打印产品等级统计'
+FROM 基础信息_软件菜单 g WHERE g.菜单编号 = 4401
+GO
+
+SET IDENTITY_INSERT 基础信息_软件菜单 OFF
+GO
+
+-- 第一个岗位（系统管理员 '01'）可以使用以上菜单
+INSERT INTO 基础信息_岗位菜单 (岗位编号, 菜单编号)
+SELECT N'01', m.菜单编号 FROM 基础信息_软件菜单 m
+WHERE m.菜单编号 BETWEEN 4400 AND 4439
+AND NOT EXISTS (SELECT * FROM 基础信息_岗位菜单 p WHERE p.岗位编号 = N'01' AND p.菜单编号 = m.菜单编号)
+GO

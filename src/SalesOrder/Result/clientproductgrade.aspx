@@ -1,0 +1,18 @@
+<%@ Page language="c#" Codebehind="clientproductgrade.aspx.cs" AutoEventWireup="false" Inherits="brametra.SalesOrder.Result.clientproductgrade" %>
+<!DOCTYPE HTML PUBLIC "-//W3C//DTD HTML 4.0 Frameset//EN" >
+<HTML>
+	<HEAD>
+		<title>客户产品业绩</title>
+		<meta http-equiv="Content-Type" content="text/html; charset=utf-8">
+		<meta content="Microsoft Visual Studio .NET 7.1" name="GENERATOR">
+		<meta content="C#" name="CODE_LANGUAGE">
+		<meta content="JavaScript" name="vs_defaultClientScript">
+	</HEAD>
+	<frameset id="frame_outside" rows="40,*" frameSpacing="0" frameBorder="0">
+		<frame id="frame_top" name="frame_top" src="clientproductgrade_top.aspx" frameSpacing="0" frameBorder="0" scrolling="no">
+		<frameset cols="220,*" frameSpacing="0" frameBorder="0">
+			<frame id="frame_left" name="frame_left" src="clientproductgrade_left.aspx" frameSpacing="0" frameBorder="0" scrolling="auto">
+			<frame id="frame_main" name="frame_main" src="clientproductgrade_main.aspx" frameSpacing="0" frameBorder="0" scrolling="auto">
+		</frameset>
+	</frameset>
+</HTML>
