@@ -9,6 +9,6 @@
 		<meta content="JavaScript" name="vs_defaultClientScript">
 	</HEAD>
 	<frameset id="frame_outside" rows="*" frameSpacing="0" frameBorder="0">
-		<frame id="frame_main" name="frame_main" src="Printarea_main.aspx" frameSpacing="0" frameBorder="0" scrolling="auto">
+		<frame id="frame_main" name="frame_main" src="printarea_main.aspx" frameSpacing="0" frameBorder="0" scrolling="auto">
 	</frameset>
 </HTML>

@@ -34,7 +34,12 @@
 			<asp:TextBox id="txtMonth1" runat="server"></asp:TextBox>
 			<asp:Label id="Label9" runat="server"></asp:Label>
 			<asp:Label id="Label10" runat="server"></asp:Label>
-			<asp:DropDownList id="ddlPrint" runat="server" AutoPostBack="True"></asp:DropDownList>
+			<asp:DropDownList id="ddlPrint" runat="server" AutoPostBack="True">
+				<asp:ListItem Value="0">地区业绩表</asp:ListItem>
+				<asp:ListItem Value="1">地区产品业绩表</asp:ListItem>
+				<asp:ListItem Value="2">地区产品类别业绩表</asp:ListItem>
+				<asp:ListItem Value="3">地区业务员业绩表</asp:ListItem>
+			</asp:DropDownList>
 			<asp:Label id="LabProductClass1" runat="server"></asp:Label>
 			<asp:Label id="LabProductClass2" runat="server"></asp:Label>
 			<asp:TextBox id="txtProductClass1" runat="server"></asp:TextBox>

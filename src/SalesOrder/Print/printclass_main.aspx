@@ -27,7 +27,10 @@
 			<asp:TextBox id="txtMonth1" runat="server"></asp:TextBox>
 			<asp:Label id="Label9" runat="server"></asp:Label>
 			<asp:Label id="Label10" runat="server"></asp:Label>
-			<asp:DropDownList id="ddlPrint" runat="server" AutoPostBack="True"></asp:DropDownList>
+			<asp:DropDownList id="ddlPrint" runat="server" AutoPostBack="True">
+				<asp:ListItem Value="0">产品类别销售统计表</asp:ListItem>
+				<asp:ListItem Value="1">部门产品类别销售统计表</asp:ListItem>
+			</asp:DropDownList>
 			<asp:TextBox id="txtProductClass1" runat="server"></asp:TextBox>
 			<asp:TextBox id="txtProductClass2" runat="server"></asp:TextBox>
 			<iewc:Toolbar id="Toolbar1" runat="server" Width="100%">

@@ -21,7 +21,11 @@
 			<asp:TextBox id="txtMonth1" runat="server"></asp:TextBox>
 			<asp:Label id="Label9" runat="server"></asp:Label>
 			<asp:Label id="Label10" runat="server"></asp:Label>
-			<asp:DropDownList id="ddlPrint" runat="server" AutoPostBack="True"></asp:DropDownList>
+			<asp:DropDownList id="ddlPrint" runat="server" AutoPostBack="True">
+				<asp:ListItem Value="0">业务员销售统计表</asp:ListItem>
+				<asp:ListItem Value="1">业务员产品销售统计表</asp:ListItem>
+				<asp:ListItem Value="2">业务员产品类别销售统计表</asp:ListItem>
+			</asp:DropDownList>
 			<asp:Label id="Label13" runat="server"></asp:Label>
 			<asp:Label id="Label12" runat="server"></asp:Label>
 			<asp:Label id="LabProductID1" runat="server"></asp:Label>

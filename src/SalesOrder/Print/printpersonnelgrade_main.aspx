@@ -29,7 +29,11 @@
 			<asp:TextBox id="txtMonth1" runat="server"></asp:TextBox>
 			<asp:Label id="Label9" runat="server"></asp:Label>
 			<asp:Label id="Label10" runat="server"></asp:Label>
-			<asp:DropDownList id="ddlPrint" runat="server" AutoPostBack="True"></asp:DropDownList>
+			<asp:DropDownList id="ddlPrint" runat="server" AutoPostBack="True">
+				<asp:ListItem Value="0">销售人员考核系数表</asp:ListItem>
+				<asp:ListItem Value="1">销售人员产品考核系数表</asp:ListItem>
+				<asp:ListItem Value="2">销售人员产品类别考核系数表</asp:ListItem>
+			</asp:DropDownList>
 			<asp:Label id="LabProductClass1" runat="server"></asp:Label>
 			<asp:Label id="LabProductClass2" runat="server"></asp:Label>
 			<asp:TextBox id="txtProductClass1" runat="server"></asp:TextBox>

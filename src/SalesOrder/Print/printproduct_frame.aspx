@@ -34,7 +34,10 @@
 			<asp:Label id="LabelDepartmentID2" runat="server"></asp:Label>
 			<asp:Label id="LabelDepartmentID1" runat="server"></asp:Label>
 			<asp:Label id="Label8" runat="server"></asp:Label>
-			<asp:DropDownList id="ddlPrint" runat="server" AutoPostBack="True"></asp:DropDownList>
+			<asp:DropDownList id="ddlPrint" runat="server" AutoPostBack="True">
+				<asp:ListItem Value="0">产品销售统计表</asp:ListItem>
+				<asp:ListItem Value="1">部门产品销售统计表</asp:ListItem>
+			</asp:DropDownList>
 		</form>
 	</body>
 </HTML>
