@@ -55,4 +55,28 @@ public class SalesResultTests
 		foreach (var f in page.Frames)
 			Assert.Equal(200, page.Frame(f.Name).Status);
 	}
+	[Fact]
+	public void Area_statistics_print_two_regions_through_the_preview()
+	{
+		string k = "R" + Guid.NewGuid().ToString("N").Substring(0, 6).ToUpperInvariant();
+		foreach (var (area, month) in new[] { (k + "1", 3), (k + "2", 5) })
+		{
+			fx.Execute("INSERT INTO 基础信息_地区分类 (分类编号, 地区名称) VALUES (@a, N'测试地区')", ("@a", area));
+			fx.Execute("INSERT INTO 销售订单_地区分析 (地区编号, 年, 月, 预计销售数量, 预计销售金额) VALUES (@a, 2025, @m, 10, 100)",
+				("@a", area), ("@m", month));
+		}
+		var form = Jobs.OpenEntry(fx.Login(), "销售报表", "SalesOrder/Print/printarea.aspx").Frame("frame_main");
+		var f = form.Form();
+		f["txtAreaID1"] = k + "1";
+		f["txtAreaID2"] = k + "2";
+		f["txtYear1"] = "2025";
+		f["txtMonth1"] = "1";
+		f["txtYear2"] = "2025";
+		f["txtMonth2"] = "12";
+		var preview = f.Toolbar("Toolbar1", "btnOK");
+		Assert.EndsWith("/CommonPage/Print/Default.htm", preview.Url.AbsolutePath);
+		var shown = preview.Frame("main").Text;
+		Assert.Contains("/brametra/SalesOrder/Print/printarea_CR1.rpt", shown);
+		Assert.Contains("{销售订单_地区分析.地区编号} <='" + k + "2 '", shown);
+	}
 }
