@@ -79,4 +79,23 @@ public class SalesResultTests
 		Assert.Contains("/brametra/SalesOrder/Print/printarea_CR1.rpt", shown);
 		Assert.Contains("{销售订单_地区分析.地区编号} <='" + k + "2 '", shown);
 	}
+	[Fact]
+	public void Department_results_list_search_and_pick_a_department()
+	{
+		string k = Guid.NewGuid().ToString("N").Substring(0, 4).ToUpperInvariant();
+		foreach (var (code, name) in new[] { ("97" + k, "甲部" + k), ("98" + k, "乙部" + k) })
+			fx.Execute("INSERT INTO 基础信息_部门编号 (部门编号, 部门名称, 编码级次, 末级标志) VALUES (@c, @n, 2, 1)", ("@c", code), ("@n", name));
+		var j = Jobs.Open(fx.Login(), "销售业绩", "SalesOrder/Result/branch.aspx");
+		Assert.Contains("甲部" + k, j.Main.Text);
+		Assert.Contains("乙部" + k, j.Main.Text);
+
+		var dialog = Jobs.OpenDialog(j.Top, "btnSearch", "wang_search_dialog.aspx");
+		Assert.Contains("搜索内容不能为空!", dialog.Form().Toolbar("Toolbar1", "btnOk").Alerts);
+		Jobs.SaveDialog(dialog, "btnOk", f => f["txtSearch"] = "乙部" + k);
+		j.Top = j.Top.Form().Submit();
+		j.Main = j.Main.Form().Submit();
+		Assert.DoesNotContain("甲部" + k, j.Main.Text);
+		Jobs.SelectRow(j, "部门名称", "乙部" + k);
+		Assert.True(Jobs.Returned(j.Top.Form().Toolbar("Toolbar1", "btnOk")));
+	}
 }

@@ -9,6 +9,6 @@
 		<meta content="JavaScript" name="vs_defaultClientScript">
 	</HEAD>
 	<frameset id="frame_outside" rows="*" frameSpacing="0" frameBorder="0">
-		<frame id="frame_main" name="frame_main" src="wang_search_frame.aspx" frameSpacing="0" frameBorder="0" scrolling="auto">
+		<frame id="frame_dialog" name="frame_dialog" src="wang_search_frame.aspx" frameSpacing="0" frameBorder="0" scrolling="auto">
 	</frameset>
 </HTML>
