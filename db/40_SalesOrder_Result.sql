@@ -95,3 +95,27 @@ SELECT N'01', m.菜单编号 FROM 基础信息_软件菜单 m
 WHERE m.菜单编号 BETWEEN 4400 AND 4439
 AND NOT EXISTS (SELECT * FROM 基础信息_岗位菜单 p WHERE p.岗位编号 = N'01' AND p.菜单编号 = m.菜单编号)
 GO
+
+-- XS_Print_printareagrade (打印地区业绩): one row per area and month in the area and period range, with the
+-- target (预计销售金额), the actual sales (销售金额 less 销退金额) and the share of the target reached.
+CREATE PROCEDURE XS_Print_printareagrade
+	@a_startid char(12),
+	@a_endid char(12),
+	@a_startmonth int,
+	@a_endmonth int,
+	@a_startyear int,
+	@a_endyear int
+AS
+BEGIN
+	SELECT a.地区编号, c.地区名称, a.年, a.月, ISNULL(a.预计销售金额, 0) AS 预计销售金额,
+		ISNULL(a.销售金额, 0) - ISNULL(a.销退金额, 0) AS 实际销售金额,
+		CASE WHEN ISNULL(a.预计销售金额, 0) = 0 THEN 0
+			ELSE (ISNULL(a.销售金额, 0) - ISNULL(a.销退金额, 0)) / a.预计销售金额 END AS 完成率
+	FROM 销售订单_地区分析 a, 基础信息_地区分类 c
+	WHERE a.地区编号 = c.分类编号
+		AND a.地区编号 >= RTRIM(@a_startid) AND a.地区编号 <= RTRIM(@a_endid)
+		AND a.年 * 100 + a.月 >= @a_startyear * 100 + @a_startmonth
+		AND a.年 * 100 + a.月 <= @a_endyear * 100 + @a_endmonth
+	ORDER BY a.地区编号, a.年, a.月
+END
+GO

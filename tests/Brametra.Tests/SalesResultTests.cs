@@ -56,7 +56,7 @@ public class SalesResultTests
 			Assert.Equal(200, page.Frame(f.Name).Status);
 	}
 	[Fact]
-	public void Area_statistics_print_two_regions_through_the_preview()
+	public void Area_statistics_and_performance_print_two_regions_through_the_preview()
 	{
 		string k = "R" + Guid.NewGuid().ToString("N").Substring(0, 6).ToUpperInvariant();
 		foreach (var (area, month) in new[] { (k + "1", 3), (k + "2", 5) })
@@ -78,6 +78,19 @@ public class SalesResultTests
 		var shown = preview.Frame("main").Text;
 		Assert.Contains("/brametra/SalesOrder/Print/printarea_CR1.rpt", shown);
 		Assert.Contains("{销售订单_地区分析.地区编号} <='" + k + "2 '", shown);
+
+		// 打印地区业绩 asks XS_Print_printareagrade for the rows of the same range first
+		form = Jobs.OpenEntry(fx.Login(), "销售报表", "SalesOrder/Print/printareagrade.aspx").Frame("frame_main");
+		f = form.Form();
+		f["txtAreaID1"] = k + "1";
+		f["txtAreaID2"] = k + "2";
+		f["txtYear1"] = "2025";
+		f["txtMonth1"] = "1";
+		f["txtYear2"] = "2025";
+		f["txtMonth2"] = "12";
+		preview = f.Toolbar("Toolbar1", "btnOK");
+		Assert.EndsWith("/CommonPage/Print/Default.htm", preview.Url.AbsolutePath);
+		Assert.Contains("/brametra/SalesOrder/Print/printareagrade_CR1.rpt", preview.Frame("main").Text);
 	}
 	[Fact]
 	public void Department_results_list_search_and_pick_a_department()
