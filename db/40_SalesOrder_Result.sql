@@ -119,3 +119,49 @@ BEGIN
 	ORDER BY a.地区编号, a.年, a.月
 END
 GO
+
+-- XS_Print_printpersonnelgrade (打印销售人员考核系数): one row per salesperson and month in the range, with
+-- the target, the actual sales (销售金额 less 销退金额) and the share of the target reached.
+CREATE PROCEDURE XS_Print_printpersonnelgrade
+	@a_startid char(12),
+	@a_endid char(12),
+	@a_startmonth int,
+	@a_endmonth int,
+	@a_startyear int,
+	@a_endyear int
+AS
+BEGIN
+	SELECT a.销售员, a.年, a.月, ISNULL(a.预计销售金额, 0) AS 预计销售金额,
+		ISNULL(a.销售金额, 0) - ISNULL(a.销退金额, 0) AS 实际销售金额,
+		CASE WHEN ISNULL(a.预计销售金额, 0) = 0 THEN 0
+			ELSE (ISNULL(a.销售金额, 0) - ISNULL(a.销退金额, 0)) / a.预计销售金额 END AS 完成率
+	FROM 销售订单_人员分析 a
+	WHERE a.销售员 >= RTRIM(@a_startid) AND a.销售员 <= RTRIM(@a_endid)
+		AND a.年 * 100 + a.月 >= @a_startyear * 100 + @a_startmonth
+		AND a.年 * 100 + a.月 <= @a_endyear * 100 + @a_endmonth
+	ORDER BY a.销售员, a.年, a.月
+END
+GO
+
+-- XS_Print_printproductgrade (打印产品等级统计): one row per product and month in the range, with the
+-- target, the actual sales (销售金额 less 销退金额) and the share of the target reached.
+CREATE PROCEDURE XS_Print_printproductgrade
+	@a_startid char(12),
+	@a_endid char(12),
+	@a_startmonth int,
+	@a_endmonth int,
+	@a_startyear int,
+	@a_endyear int
+AS
+BEGIN
+	SELECT a.物料编号, a.年, a.月, ISNULL(a.预计销售金额, 0) AS 预计销售金额,
+		ISNULL(a.销售金额, 0) - ISNULL(a.销退金额, 0) AS 实际销售金额,
+		CASE WHEN ISNULL(a.预计销售金额, 0) = 0 THEN 0
+			ELSE (ISNULL(a.销售金额, 0) - ISNULL(a.销退金额, 0)) / a.预计销售金额 END AS 完成率
+	FROM 销售订单_产品分析 a
+	WHERE a.物料编号 >= RTRIM(@a_startid) AND a.物料编号 <= RTRIM(@a_endid)
+		AND a.年 * 100 + a.月 >= @a_startyear * 100 + @a_startmonth
+		AND a.年 * 100 + a.月 <= @a_endyear * 100 + @a_endmonth
+	ORDER BY a.物料编号, a.年, a.月
+END
+GO

@@ -111,4 +111,26 @@ public class SalesResultTests
 		Jobs.SelectRow(j, "部门名称", "乙部" + k);
 		Assert.True(Jobs.Returned(j.Top.Form().Toolbar("Toolbar1", "btnOk")));
 	}
+	[Theory]
+	[InlineData("printpersonnelgrade.aspx", "销售订单_人员分析", "销售员", "txtSalesID", "printpersonnelgrade_CR1.rpt")]
+	[InlineData("printproductgrade.aspx", "销售订单_产品分析", "物料编号", "txtProductID", "printproductgrade_CR1.rpt")]
+	public void Performance_of_two_keys_prints_through_the_preview(string entry, string table, string key, string box, string report)
+	{
+		string k = "P" + Guid.NewGuid().ToString("N").Substring(0, 6).ToUpperInvariant();
+		foreach (var id in new[] { k + "1", k + "2" })
+			fx.Execute("INSERT INTO " + table + " (" + key + ", 年, 月, 预计销售金额, 销售金额, 销退金额) VALUES (@k, 2025, 4, 100, 80, 0)", ("@k", id));
+		var page = Jobs.OpenEntry(fx.Login(), "销售报表", "SalesOrder/Print/" + entry).Frame("frame_main");
+		if (page.Frames.Any(x => x.Name == "frame_main"))
+			page = page.Frame("frame_main");
+		var f = page.Form();
+		f[box + "1"] = k + "1";
+		f[box + "2"] = k + "2";
+		f["txtYear1"] = "2025";
+		f["txtMonth1"] = "1";
+		f["txtYear2"] = "2025";
+		f["txtMonth2"] = "12";
+		var preview = f.Toolbar("Toolbar1", "btnOK");
+		Assert.True(preview.Url.AbsolutePath.EndsWith("/CommonPage/Print/Default.htm"), string.Join(" | ", preview.Alerts));
+		Assert.Contains("/brametra/SalesOrder/Print/" + report, preview.Frame("main").Text);
+	}
 }
