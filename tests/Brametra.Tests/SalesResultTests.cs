@@ -1,0 +1,136 @@
+using Xunit;
+
+namespace Brametra.Tests;
+
+/// <summary>
+/// SalesOrder/Print (销售管理 / 销售报表) and SalesOrder/Result (销售管理 / 销售业绩): each entry opens from its
+/// menu group; a print page's 确定 without the year and month range stays on the page with the page's alert.
+/// </summary>
+[Collection("brametra")]
+public class SalesResultTests
+{
+	readonly BrametraFixture fx;
+	public SalesResultTests(BrametraFixture fx) { this.fx = fx; }
+
+	[Theory]
+	[InlineData("printarea.aspx")]
+	[InlineData("printareagrade.aspx")]
+	[InlineData("printclass.aspx")]
+	[InlineData("printclassgrade.aspx")]
+	[InlineData("printclient.aspx")]
+	[InlineData("printclientgrade.aspx")]
+	[InlineData("printpersonnel.aspx")]
+	[InlineData("printpersonnelgrade.aspx")]
+	[InlineData("printproduct.aspx")]
+	[InlineData("printproductgrade.aspx")]
+	public void A_print_job_opens_from_the_menu_and_asks_for_its_range(string entry)
+	{
+		var page = Jobs.OpenEntry(fx.Login(), "销售报表", "SalesOrder/Print/" + entry);
+		var form = page.Frame("frame_main");
+		if (form.Frames.Any(f => f.Name == "frame_main"))
+			form = form.Frame("frame_main");
+		Assert.Equal(200, form.Status);
+		var r = form.Form().Toolbar("Toolbar1", "btnOK");
+		Assert.Equal(200, r.Status);
+		Assert.NotEmpty(r.Alerts);
+	}
+
+	[Theory]
+	[InlineData("areaclassgrade.aspx")]
+	[InlineData("areapersonnelgrade.aspx")]
+	[InlineData("areaproductgrade.aspx")]
+	[InlineData("branch.aspx")]
+	[InlineData("branchclassgrade.aspx")]
+	[InlineData("branchgrade.aspx")]
+	[InlineData("clientclassgrade.aspx")]
+	[InlineData("clientgrade.aspx")]
+	[InlineData("clientproductgrade.aspx")]
+	[InlineData("personnelclassgrade.aspx")]
+	[InlineData("personnelgrade.aspx")]
+	[InlineData("personnelproductgrade.aspx")]
+	[InlineData("productGrade.aspx")]
+	public void A_result_entry_opens_from_the_menu_with_its_frames(string entry)
+	{
+		var page = Jobs.OpenEntry(fx.Login(), "销售业绩", "SalesOrder/Result/" + entry);
+		foreach (var f in page.Frames)
+			Assert.Equal(200, page.Frame(f.Name).Status);
+	}
+	[Fact]
+	public void Area_statistics_and_performance_print_two_regions_through_the_preview()
+	{
+		string k = "R" + Guid.NewGuid().ToString("N").Substring(0, 6).ToUpperInvariant();
+		foreach (var (area, month) in new[] { (k + "1", 3), (k + "2", 5) })
+		{
+			fx.Execute("INSERT INTO 基础信息_地区分类 (分类编号, 地区名称) VALUES (@a, N'测试地区')", ("@a", area));
+			fx.Execute("INSERT INTO 销售订单_地区分析 (地区编号, 年, 月, 预计销售数量, 预计销售金额) VALUES (@a, 2025, @m, 10, 100)",
+				("@a", area), ("@m", month));
+		}
+		var form = Jobs.OpenEntry(fx.Login(), "销售报表", "SalesOrder/Print/printarea.aspx").Frame("frame_main");
+		var f = form.Form();
+		f["txtAreaID1"] = k + "1";
+		f["txtAreaID2"] = k + "2";
+		f["txtYear1"] = "2025";
+		f["txtMonth1"] = "1";
+		f["txtYear2"] = "2025";
+		f["txtMonth2"] = "12";
+		var preview = f.Toolbar("Toolbar1", "btnOK");
+		Assert.EndsWith("/CommonPage/Print/Default.htm", preview.Url.AbsolutePath);
+		var shown = preview.Frame("main").Text;
+		Assert.Contains("/brametra/SalesOrder/Print/printarea_CR1.rpt", shown);
+		Assert.Contains("{销售订单_地区分析.地区编号} <='" + k + "2 '", shown);
+
+		// 打印地区业绩 asks XS_Print_printareagrade for the rows of the same range first
+		form = Jobs.OpenEntry(fx.Login(), "销售报表", "SalesOrder/Print/printareagrade.aspx").Frame("frame_main");
+		f = form.Form();
+		f["txtAreaID1"] = k + "1";
+		f["txtAreaID2"] = k + "2";
+		f["txtYear1"] = "2025";
+		f["txtMonth1"] = "1";
+		f["txtYear2"] = "2025";
+		f["txtMonth2"] = "12";
+		preview = f.Toolbar("Toolbar1", "btnOK");
+		Assert.EndsWith("/CommonPage/Print/Default.htm", preview.Url.AbsolutePath);
+		Assert.Contains("/brametra/SalesOrder/Print/printareagrade_CR1.rpt", preview.Frame("main").Text);
+	}
+	[Fact]
+	public void Department_results_list_search_and_pick_a_department()
+	{
+		string k = Guid.NewGuid().ToString("N").Substring(0, 4).ToUpperInvariant();
+		foreach (var (code, name) in new[] { ("97" + k, "甲部" + k), ("98" + k, "乙部" + k) })
+			fx.Execute("INSERT INTO 基础信息_部门编号 (部门编号, 部门名称, 编码级次, 末级标志) VALUES (@c, @n, 2, 1)", ("@c", code), ("@n", name));
+		var j = Jobs.Open(fx.Login(), "销售业绩", "SalesOrder/Result/branch.aspx");
+		Assert.Contains("甲部" + k, j.Main.Text);
+		Assert.Contains("乙部" + k, j.Main.Text);
+
+		var dialog = Jobs.OpenDialog(j.Top, "btnSearch", "wang_search_dialog.aspx");
+		Assert.Contains("搜索内容不能为空!", dialog.Form().Toolbar("Toolbar1", "btnOk").Alerts);
+		Jobs.SaveDialog(dialog, "btnOk", f => f["txtSearch"] = "乙部" + k);
+		j.Top = j.Top.Form().Submit();
+		j.Main = j.Main.Form().Submit();
+		Assert.DoesNotContain("甲部" + k, j.Main.Text);
+		Jobs.SelectRow(j, "部门名称", "乙部" + k);
+		Assert.True(Jobs.Returned(j.Top.Form().Toolbar("Toolbar1", "btnOk")));
+	}
+	[Theory]
+	[InlineData("printpersonnelgrade.aspx", "销售订单_人员分析", "销售员", "txtSalesID", "printpersonnelgrade_CR1.rpt")]
+	[InlineData("printproductgrade.aspx", "销售订单_产品分析", "物料编号", "txtProductID", "printproductgrade_CR1.rpt")]
+	public void Performance_of_two_keys_prints_through_the_preview(string entry, string table, string key, string box, string report)
+	{
+		string k = "P" + Guid.NewGuid().ToString("N").Substring(0, 6).ToUpperInvariant();
+		foreach (var id in new[] { k + "1", k + "2" })
+			fx.Execute("INSERT INTO " + table + " (" + key + ", 年, 月, 预计销售金额, 销售金额, 销退金额) VALUES (@k, 2025, 4, 100, 80, 0)", ("@k", id));
+		var page = Jobs.OpenEntry(fx.Login(), "销售报表", "SalesOrder/Print/" + entry).Frame("frame_main");
+		if (page.Frames.Any(x => x.Name == "frame_main"))
+			page = page.Frame("frame_main");
+		var f = page.Form();
+		f[box + "1"] = k + "1";
+		f[box + "2"] = k + "2";
+		f["txtYear1"] = "2025";
+		f["txtMonth1"] = "1";
+		f["txtYear2"] = "2025";
+		f["txtMonth2"] = "12";
+		var preview = f.Toolbar("Toolbar1", "btnOK");
+		Assert.True(preview.Url.AbsolutePath.EndsWith("/CommonPage/Print/Default.htm"), string.Join(" | ", preview.Alerts));
+		Assert.Contains("/brametra/SalesOrder/Print/" + report, preview.Frame("main").Text);
+	}
+}
