@@ -1,0 +1,25 @@
+<%@ Page language="c#" Codebehind="Main.aspx.cs" AutoEventWireup="false" Inherits="brametra.Office.Communion.Email.Main" %>
+<!DOCTYPE HTML PUBLIC "-//W3C//DTD HTML 4.0 Transitional//EN" >
+<HTML>
+	<HEAD>
+		<title>Main</title>
+		<meta name="GENERATOR" content="Microsoft Visual Studio .NET 7.1">
+		<meta name="CODE_LANGUAGE" content="C#">
+		<meta name="vs_defaultClientScript" content="JavaScript">
+		<meta name="vs_targetSchema" content="http://schemas.microsoft.com/intellisense/ie5">
+	</HEAD>
+	<body leftMargin="0" topMargin="0" MS_POSITIONING="FlowLayout">
+		<form id="Main" method="post" runat="server">
+			<asp:Label id="inboxNew" runat="server"></asp:Label>
+			<asp:Label id="outboxNew" runat="server"></asp:Label>
+			<asp:Label id="outboxTotal" runat="server"></asp:Label>
+			<asp:Label id="a_outboxTotal" runat="server"></asp:Label>
+			<asp:Label id="a_outboxNew" runat="server"></asp:Label>
+			<asp:Label id="deleteNew" runat="server"></asp:Label>
+			<asp:Label id="deleteTotal" runat="server"></asp:Label>
+			<asp:Label id="draftNew" runat="server"></asp:Label>
+			<asp:Label id="draftTotal" runat="server"></asp:Label>
+			<asp:Label id="inboxTotal" runat="server"></asp:Label>
+		</form>
+	</body>
+</HTML>

@@ -1,0 +1,16 @@
+<%@ Page language="c#" Codebehind="Chat.aspx.cs" AutoEventWireup="false" Inherits="brametra.Office.Communion.Messenger.Chat" %>
+<!DOCTYPE HTML PUBLIC "-//W3C//DTD HTML 4.0 Transitional//EN" >
+<HTML>
+	<HEAD>
+		<title>Chat</title>
+		<meta name="GENERATOR" content="Microsoft Visual Studio .NET 7.1">
+		<meta name="CODE_LANGUAGE" content="C#">
+		<meta name="vs_defaultClientScript" content="JavaScript">
+		<meta name="vs_targetSchema" content="http://schemas.microsoft.com/intellisense/ie5">
+	</HEAD>
+	<body leftMargin="0" topMargin="0" MS_POSITIONING="FlowLayout">
+		<form id="Chat" method="post" runat="server">
+			<input type="hidden" id="chatName" name="chatName" runat="server">
+		</form>
+	</body>
+</HTML>
