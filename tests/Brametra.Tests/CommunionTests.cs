@@ -16,7 +16,7 @@ public class CommunionTests
 	/// <summary>Each entry of the group opens from the menu, and so do the frames it holds.</summary>
 	[Theory]
 	[InlineData("Office/Communion/Forum.aspx", "banner", "main")]
-	[InlineData("Office/Communion/email.aspx", "list", "content")]
+	[InlineData("Office/Communion/email.aspx", "bar", "list", "main", "details")]
 	[InlineData("Office/Communion/workDaily.aspx")]
 	[InlineData("Office/Communion/Messenger/Main.aspx")]
 	[InlineData("Office/GameWindow/GameWindow.aspx", "frame_top", "frame_left", "frame_main")]
@@ -48,5 +48,25 @@ public class CommunionTests
 		var r = f.Submit();
 		Assert.Empty(r.Alerts);
 		Assert.Equal(2, fx.Scalar<int>("SELECT COUNT(*) FROM 协同办公_短信息表 WHERE 短信内容 = @t AND 发送者 = 'admin'", ("@t", text)));
+	}
+
+	/// <summary>内部邮件: 创建邮件 opens 写邮件; 发送 to two receivers writes one mail each; without a subject it refuses.</summary>
+	[Fact]
+	public void EmailIsSentToEachReceiver()
+	{
+		var subject = "邮件 " + Guid.NewGuid().ToString("N").Substring(0, 8);
+		var entry = Jobs.OpenEntry(fx.Login(), Group, "Office/Communion/email.aspx");
+		var r = entry.Frame("bar").Form().Toolbar("f_toolbar", "btnNew");
+		Assert.True(r.HasScript("WriteEmail.aspx"), string.Join("\n", r.Scripts));
+		var write = entry.Get("Email/WriteEmail.aspx");
+
+		var f = write.Form();
+		f["txtReceiver"] = "admin,guest49";
+		f["txtContent"] = "内容";
+		Assert.Contains(f.Toolbar("f_toolbar", "btnSend").Scripts, s => s.Contains("您没有填写邮件主题"));
+
+		f["txtSubject"] = subject;
+		Assert.Contains(f.Toolbar("f_toolbar", "btnSend").Scripts, s => s.Contains("邮件发送成功"));
+		Assert.Equal(2, fx.Scalar<int>("SELECT COUNT(*) FROM 协同办公_内部邮件 WHERE 邮件主题 = @s AND 发信人 = 'admin' AND 发送标记 = 1", ("@s", subject)));
 	}
 }

@@ -8,8 +8,14 @@
 		<meta content="C#" name="CODE_LANGUAGE">
 		<meta content="JavaScript" name="vs_defaultClientScript">
 	</HEAD>
-	<frameset cols="150,*" border="1" frameSpacing="0">
-		<frame name="list" src="Email/Tree.aspx">
-		<frame name="content" src="Email/Welcome.aspx">
+	<frameset rows="30,*" border="0" frameSpacing="0">
+		<frame name="bar" src="Email/ToolBar.aspx" scrolling="no" noResize>
+		<frameset id="leftposition" cols="150,*" border="1" frameSpacing="0">
+			<frame name="list" src="Email/Main.aspx">
+			<frameset rows="50%,*" border="1" frameSpacing="0">
+				<frame name="main" src="Email/InBox.aspx">
+				<frame name="details" src="Email/Details.aspx">
+			</frameset>
+		</frameset>
 	</frameset>
 </HTML>

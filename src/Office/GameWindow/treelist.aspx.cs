@@ -47,7 +47,7 @@ namespace brametra.Office.GameWindow
 		}
 		private void GetFileName()
 		{
-			string[] arrFile = System.IO.Directory.GetFiles(Server.MapPath("\\brametra") + "\\Office\\Game");
+			string[] arrFile = System.IO.Directory.GetFiles(Server.MapPath(Request.ApplicationPath) + "\\Office\\Game");
 			for(int i=0;i<arrFile.Length;i++)
 			{
 				f_FilePath = arrFile[i].Substring(0,25);

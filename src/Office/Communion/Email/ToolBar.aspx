@@ -12,6 +12,16 @@
 	<body leftMargin="0" topMargin="0" MS_POSITIONING="FlowLayout">
 		<form id="ToolBar" method="post" runat="server">
 			<iewc:Toolbar id="f_toolbar" runat="server" Width="100%">
+				<iewc:ToolbarButton id="btnFolder" Text="文件夹" ImageUrl="~/images/blank.gif"/>
+				<iewc:ToolbarButton id="btnNew" Text="创建邮件" ImageUrl="~/images/blank.gif"/>
+				<iewc:ToolbarButton id="btnDelete" Text="删除" ImageUrl="~/images/blank.gif" Enabled="False"/>
+				<iewc:ToolbarButton id="btnReply" Text="答复" ImageUrl="~/images/blank.gif" Enabled="False"/>
+				<iewc:ToolbarButton id="btnTransmit" Text="转发" ImageUrl="~/images/blank.gif" Enabled="False"/>
+				<iewc:ToolbarButton id="btnSend" Text="发送" ImageUrl="~/images/blank.gif" Enabled="False"/>
+				<iewc:ToolbarButton id="btnPrint" Text="打印" ImageUrl="~/images/blank.gif" Enabled="False"/>
+				<iewc:ToolbarSeparator/>
+				<iewc:ToolbarButton id="btnHelp" Text="帮助" ImageUrl="~/images/blank.gif"/>
+				<iewc:ToolbarButton id="btnExit" Text="退出" ImageUrl="~/images/blank.gif"/>
 			</iewc:Toolbar>
 		</form>
 	</body>

@@ -187,7 +187,7 @@ namespace brametra.Office.Communion.Email
 				case "帮助":
 					// A static help file is tried first, then a help page in the database,
 					// otherwise an alert.
-					if(File.Exists( Server.MapPath("\\brametra")+"\\help\\office\\Communion\\email.htm"))
+					if(File.Exists( Server.MapPath(Request.ApplicationPath)+"\\help\\office\\Communion\\email.htm"))
 					{
 						JSUtil.OpenIEWindowRight(this,"../../help/office/Communion/email.htm",250);
 					}

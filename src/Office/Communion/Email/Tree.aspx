@@ -11,12 +11,12 @@
 	<body leftMargin="6" topMargin="6">
 		<form id="Tree" method="post" runat="server">
 			<TABLE cellSpacing="4" cellPadding="0" border="0">
-				<TR><TD><A id="lnkWelcome" href="Welcome.aspx" target="content">邮件概况</A></TD></TR>
-				<TR><TD><A id="lnkInBox" href="BoxList.aspx?box=InBox" target="content">收件箱</A></TD></TR>
-				<TR><TD><A id="lnkOutBox" href="BoxList.aspx?box=OutBox" target="content">发件箱</A></TD></TR>
-				<TR><TD><A id="lnkAOutBox" href="BoxList.aspx?box=A_OutBox" target="content">已发送邮件</A></TD></TR>
-				<TR><TD><A id="lnkDraft" href="BoxList.aspx?box=Draft" target="content">草稿箱</A></TD></TR>
-				<TR><TD><A id="lnkRubbish" href="BoxList.aspx?box=Rubbish" target="content">废件箱</A></TD></TR>
+				<TR><TD><A id="lnkWelcome" href="Main.aspx" target="main">邮件概况</A></TD></TR>
+				<TR><TD><A id="lnkInBox" href="InBox.aspx" target="main">收件箱</A></TD></TR>
+				<TR><TD><A id="lnkOutBox" href="OutBox.aspx" target="main">发件箱</A></TD></TR>
+				<TR><TD><A id="lnkAOutBox" href="A_OutBox.aspx" target="main">已发送邮件</A></TD></TR>
+				<TR><TD><A id="lnkDraft" href="Draft.aspx" target="main">草稿箱</A></TD></TR>
+				<TR><TD><A id="lnkRubbish" href="Rubbish.aspx" target="main">废件箱</A></TD></TR>
 			</TABLE>
 		</form>
 	</body>

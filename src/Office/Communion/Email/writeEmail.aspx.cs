@@ -443,7 +443,7 @@ namespace brametra.Office.Communion.Email
 					AppendAttachFile();
 					break;
 				case "帮助" :
-					if(System.IO.File.Exists(Server.MapPath("\\brametra")+"\\help\\office\\Communion\\email.htm"))
+					if(System.IO.File.Exists(Server.MapPath(Request.ApplicationPath)+"\\help\\office\\Communion\\email.htm"))
 					{
 						JSUtil.OpenIEWindowRight(this,"../../help/office/Communion/email.htm",250);
 					}
