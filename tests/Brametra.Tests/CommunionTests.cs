@@ -69,4 +69,24 @@ public class CommunionTests
 		Assert.Contains(f.Toolbar("f_toolbar", "btnSend").Scripts, s => s.Contains("邮件发送成功"));
 		Assert.Equal(2, fx.Scalar<int>("SELECT COUNT(*) FROM 协同办公_内部邮件 WHERE 邮件主题 = @s AND 发信人 = 'admin' AND 发送标记 = 1", ("@s", subject)));
 	}
+
+	/// <summary>即时信息: 添加联系人 of an account that exists adds it once; an unknown account and a second time are refused.</summary>
+	[Fact]
+	public void ContactIsAddedOnce()
+	{
+		fx.Execute("DELETE FROM 协同办公_用户关系 WHERE 用户 = 'admin' AND 联系人 = 'admin'");
+		var main = Jobs.OpenEntry(fx.Login(), Group, "Office/Communion/Messenger/Main.aspx");
+		var add = main.Follow("添加联系人");
+		var f = add.Form();
+		f["contact"] = "nobody49";
+		Assert.Contains("对不起！您要添加的联系人并不存在！", f.Click("next").Alerts);
+
+		f["contact"] = "admin";
+		var r = f.Click("next");
+		Assert.Empty(r.Alerts);
+		Assert.Equal(1, fx.Scalar<int>("SELECT COUNT(*) FROM 协同办公_用户关系 WHERE 用户 = 'admin' AND 联系人 = 'admin'"));
+		var again = add.Form();
+		again["contact"] = "admin";
+		Assert.Contains("您要添加的联系人已经在您的联系人列表中！", again.Click("next").Alerts);
+	}
 }
