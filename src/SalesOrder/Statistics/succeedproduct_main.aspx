@@ -1,0 +1,48 @@
+<%@ Page language="c#" Codebehind="succeedproduct_main.aspx.cs" AutoEventWireup="false" Inherits="brametra.SalesOrder.Statistics.succeedproduct_main" %>
+<%@ Register TagPrefix="iewc" Namespace="Microsoft.Web.UI.WebControls" Assembly="Microsoft.Web.UI.WebControls" %>
+<!DOCTYPE HTML PUBLIC "-//W3C//DTD HTML 4.0 Transitional//EN" >
+<HTML>
+	<HEAD>
+		<title>目标达成 (产品)</title>
+		<meta name="GENERATOR" content="Microsoft Visual Studio .NET 7.1">
+		<meta name="CODE_LANGUAGE" content="C#">
+		<meta name="vs_defaultClientScript" content="JavaScript">
+		<meta name="vs_targetSchema" content="http://schemas.microsoft.com/intellisense/ie5">
+	</HEAD>
+	<body leftMargin="0" topMargin="0" MS_POSITIONING="FlowLayout">
+		<form id="succeedproduct_main" method="post" runat="server">
+			<iewc:Toolbar id="Toolbar1" runat="server" Width="100%">
+				<iewc:ToolbarButton id="btnOK" Text="打印" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
+				<iewc:ToolbarButton id="btnHelp" Text="帮助" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
+				<iewc:ToolbarButton id="btnExit" Text="退出" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
+			</iewc:Toolbar>
+			<asp:TextBox id="txtDepartmentID2" runat="server"></asp:TextBox>
+			<asp:Label id="LabelDepartmentID2" runat="server"></asp:Label>
+			<asp:Label id="LabelDepartmentID1" runat="server"></asp:Label>
+			<asp:TextBox id="txtDepartmentID1" runat="server"></asp:TextBox>
+			<asp:Label id="Label8" runat="server"></asp:Label>
+			<asp:Label id="Label2" runat="server"></asp:Label>
+			<asp:Label id="Label4" runat="server"></asp:Label>
+			<asp:Label id="Label5" runat="server"></asp:Label>
+			<asp:TextBox id="txtProductID1" runat="server"></asp:TextBox>
+			<asp:TextBox id="txtProductID2" runat="server"></asp:TextBox>
+			<asp:Label id="Label6" runat="server"></asp:Label>
+			<asp:Label id="Label7" runat="server"></asp:Label>
+			<asp:TextBox id="txtYear1" runat="server"></asp:TextBox>
+			<asp:TextBox id="txtYear2" runat="server"></asp:TextBox>
+			<asp:TextBox id="txtMonth2" runat="server"></asp:TextBox>
+			<asp:TextBox id="txtMonth1" runat="server"></asp:TextBox>
+			<asp:Label id="Label9" runat="server"></asp:Label>
+			<asp:Label id="Label10" runat="server"></asp:Label>
+			<asp:Label id="Label1" runat="server"></asp:Label>
+			<asp:RadioButtonList id="RadioButtonList1" runat="server">
+				<asp:ListItem Value="0" Selected="True">选项1</asp:ListItem>
+				<asp:ListItem Value="1">选项2</asp:ListItem>
+			</asp:RadioButtonList>
+			<asp:DropDownList id="ddlPrint" runat="server" AutoPostBack="True">
+				<asp:ListItem Value="0" Selected="True">选项1</asp:ListItem>
+				<asp:ListItem Value="1">选项2</asp:ListItem>
+			</asp:DropDownList>
+		</form>
+	</body>
+</HTML>
