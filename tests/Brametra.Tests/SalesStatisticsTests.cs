@@ -1,0 +1,65 @@
+using Xunit;
+
+namespace Brametra.Tests;
+
+/// <summary>
+/// SalesOrder/Statistics (销售管理 / 销售统计): each entry page is a frameset whose frame_main holds the
+/// ranges; 打印 (btnOK) checks them and hands the chosen .rpt with its parameters to the shared preview
+/// (CommonPage/Print/Default.htm) through the Crystal Reports stand-in.
+/// </summary>
+[Collection("brametra")]
+public class SalesStatisticsTests
+{
+	readonly BrametraFixture fx;
+	public SalesStatisticsTests(BrametraFixture fx) { this.fx = fx; }
+
+	/// <summary>The entry from the 销售统计 menu group, its frame_main, filled and printed.</summary>
+	Page Print(string entry, params (string Name, string Value)[] values)
+	{
+		var b = fx.Login();
+		var form = Jobs.OpenEntry(b, "销售统计", "SalesOrder/Statistics/" + entry).Frame("frame_main");
+		Assert.Equal(200, form.Status);
+		var f = form.Form();
+		foreach (var v in values)
+			f[v.Name] = v.Value;
+		return f.Toolbar("Toolbar1", "btnOK");
+	}
+
+	/// <summary>A fresh product code (物料编号 nvarchar(20)).</summary>
+	static string Item() => "ST" + Guid.NewGuid().ToString("N").Substring(0, 10).ToUpperInvariant();
+
+	[Fact]
+	public void Sales_volume_by_product_prints_the_seeded_range_through_the_preview()
+	{
+		string a = Item(), z = Item();
+		if (string.CompareOrdinal(a, z) > 0)
+			(a, z) = (z, a);
+		// 销售订单_产品分析 is what 销售目标 / 收集实绩 (SalesOrder/Object) fills
+		foreach (var (item, month) in new[] { (a, 3), (z, 4) })
+			fx.Execute("INSERT INTO 销售订单_产品分析 (年, 物料编号, 月, 销售金额, 预计销售金额) VALUES (2031, @i, @m, 100, 120)",
+				("@i", item), ("@m", month));
+		var r = Print("lotclient.aspx", ("txtProduce1", a), ("txtProduce2", z), ("txtYear1", "2031"), ("txtYear2", "2031"));
+		Assert.True(r.Url.AbsolutePath.EndsWith("/CommonPage/Print/Default.htm"), r.Url + " " + string.Join(" / ", r.Alerts));
+		Assert.Contains("lotclient_CR1.rpt", r.Frame("main").Text);
+
+		Assert.Contains("年份不能为空！", Print("lotclient.aspx", ("txtProduce2", z), ("txtYear1", "")).Alerts);
+	}
+
+	/// <summary>Jobs whose data check finds nothing in an empty range stay on the page with the alert.</summary>
+	[Theory]
+	[InlineData("increaseclass.aspx", "txtDepartmentID2=ZZ", "txtProductClass2=ZZ", "txtMonth2=6")]
+	[InlineData("increaseclient.aspx", "txtClientID2=ZZ", "txtMonth2=6")]
+	[InlineData("increasepersonnel.aspx", "txtSalesID2=ZZ", "txtMonth2=6")]
+	[InlineData("increaseproduct.aspx", "txtDepartmentID2=ZZ", "txtProductID2=ZZ", "txtMonth2=6")]
+	[InlineData("lotproduct.aspx", "txtCustom2=ZZ", "txtYear1=2026", "txtYear2=2026")]
+	[InlineData("rateclass.aspx", "txtDepartmentID2=ZZ", "txtProductClass2=ZZ", "txtMonth2=6", "txtYear1=2026", "txtYear2=2026")]
+	[InlineData("rateclient.aspx", "txtClientID2=ZZ", "txtMonth2=6", "txtYear1=2026", "txtYear2=2026")]
+	[InlineData("ratepersonnel.aspx", "txtSalesID2=ZZ", "txtMonth2=6", "txtYear1=2026", "txtYear2=2026")]
+	[InlineData("rateproduct.aspx", "txtDepartmentID2=ZZ", "txtProductID2=ZZ", "txtMonth2=6", "txtYear1=2026", "txtYear2=2026")]
+	[InlineData("ratearea.aspx", "txtAreaID2=ZZ", "txtMonth2=6", "txtYear1=2026", "txtYear2=2026")]
+	public void An_empty_range_is_answered_with_no_data(string entry, params string[] values)
+	{
+		var r = Print(entry, values.Select(v => (v.Split('=')[0], v.Split('=')[1])).ToArray());
+		Assert.True(r.Alerts.Any(x => x.StartsWith("查询条件内无数据可供打印")), r.Url + " " + string.Join(" / ", r.Alerts));
+	}
+}
