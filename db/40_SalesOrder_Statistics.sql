@@ -86,3 +86,28 @@ SELECT N'01', m.菜单编号 FROM 基础信息_软件菜单 m
 WHERE m.菜单编号 BETWEEN 4500 AND 4522
 AND NOT EXISTS (SELECT * FROM 基础信息_岗位菜单 p WHERE p.岗位编号 = N'01' AND p.菜单编号 = m.菜单编号)
 GO
+
+-- XS_Statistics_successproduct (目标达成 (产品), succeedproduct_main): the rows of 销售订单_产品分析 (filled by
+-- 销售目标 / 收集实绩) in the product range and the year/month range, target against actual. @a_type is
+-- the 1-based choice of the page's RadioButtonList1: '2' compares quantities (预计销售数量/销售数量),
+-- any other value amounts (预计销售金额/销售金额). The caller only tests whether a row comes back.
+CREATE PROCEDURE XS_Statistics_successproduct
+	@a_type nchar(1),
+	@a_startid nvarchar(20),
+	@a_endid nvarchar(20),
+	@a_startmonth int,
+	@a_endmonth int,
+	@a_startyear int,
+	@a_endyear int
+AS
+BEGIN
+	SELECT p.物料编号, p.年, p.月,
+		CASE WHEN @a_type = '2' THEN ISNULL(p.预计销售数量, 0) ELSE ISNULL(p.预计销售金额, 0) END AS 目标,
+		CASE WHEN @a_type = '2' THEN ISNULL(p.销售数量, 0) ELSE ISNULL(p.销售金额, 0) END AS 实绩
+	FROM 销售订单_产品分析 p
+	WHERE p.物料编号 >= @a_startid AND p.物料编号 <= @a_endid
+		AND p.年 * 100 + p.月 >= @a_startyear * 100 + @a_startmonth
+		AND p.年 * 100 + p.月 <= @a_endyear * 100 + @a_endmonth
+	ORDER BY p.物料编号, p.年, p.月
+END
+GO

@@ -28,8 +28,8 @@ public class SalesStatisticsTests
 	/// <summary>A fresh product code (物料编号 nvarchar(20)).</summary>
 	static string Item() => "ST" + Guid.NewGuid().ToString("N").Substring(0, 10).ToUpperInvariant();
 
-	[Fact]
-	public void Sales_volume_by_product_prints_the_seeded_range_through_the_preview()
+	/// <summary>Two products with targets and sales in 2031/3 and 2031/4, in ascending order.</summary>
+	(string, string) Seed()
 	{
 		string a = Item(), z = Item();
 		if (string.CompareOrdinal(a, z) > 0)
@@ -38,11 +38,33 @@ public class SalesStatisticsTests
 		foreach (var (item, month) in new[] { (a, 3), (z, 4) })
 			fx.Execute("INSERT INTO 销售订单_产品分析 (年, 物料编号, 月, 销售金额, 预计销售金额) VALUES (2031, @i, @m, 100, 120)",
 				("@i", item), ("@m", month));
-		var r = Print("lotclient.aspx", ("txtProduce1", a), ("txtProduce2", z), ("txtYear1", "2031"), ("txtYear2", "2031"));
+		return (a, z);
+	}
+
+	static void Previewed(Page r, string report)
+	{
 		Assert.True(r.Url.AbsolutePath.EndsWith("/CommonPage/Print/Default.htm"), r.Url + " " + string.Join(" / ", r.Alerts));
-		Assert.Contains("lotclient_CR1.rpt", r.Frame("main").Text);
+		Assert.Contains(report, r.Frame("main").Text);
+	}
+
+	[Fact]
+	public void Sales_volume_by_product_prints_the_seeded_range_through_the_preview()
+	{
+		var (a, z) = Seed();
+		Previewed(Print("lotclient.aspx", ("txtProduce1", a), ("txtProduce2", z), ("txtYear1", "2031"), ("txtYear2", "2031")), "lotclient_CR1.rpt");
 
 		Assert.Contains("年份不能为空！", Print("lotclient.aspx", ("txtProduce2", z), ("txtYear1", "")).Alerts);
+	}
+
+	[Fact]
+	public void Target_achievement_by_product_prints_only_a_range_with_rows()
+	{
+		var (a, z) = Seed();
+		Previewed(Print("succeedproduct.aspx", ("txtProductID1", a), ("txtProductID2", z), ("txtMonth1", "1"), ("txtMonth2", "4"),
+			("txtYear1", "2031"), ("txtYear2", "2031")), "succeedproduct_CR1.rpt");
+		// the months before the seeded ones hold nothing
+		Assert.Contains("查询条件内无数据可供打印！", Print("succeedproduct.aspx", ("txtProductID1", a), ("txtProductID2", z),
+			("txtMonth1", "1"), ("txtMonth2", "2"), ("txtYear1", "2031"), ("txtYear2", "2031")).Alerts);
 	}
 
 	/// <summary>Jobs whose data check finds nothing in an empty range stay on the page with the alert.</summary>
