@@ -111,3 +111,47 @@ BEGIN
 	ORDER BY p.物料编号, p.年, p.月
 END
 GO
+
+-- XS_Statistics_successpersonnel (目标达成 (业务员), succeedpersonnel_main): as XS_Statistics_successproduct, over 销售订单_人员分析 by 销售员.
+CREATE PROCEDURE XS_Statistics_successpersonnel
+	@a_type char(1),
+	@a_startid nvarchar(8),
+	@a_endid nvarchar(8),
+	@a_startmonth smallint,
+	@a_endmonth smallint,
+	@a_startyear smallint,
+	@a_endyear smallint
+AS
+BEGIN
+	SELECT t.销售员, t.年, t.月,
+		CASE WHEN @a_type = '2' THEN ISNULL(t.预计销售数量, 0) ELSE ISNULL(t.预计销售金额, 0) END AS 目标,
+		CASE WHEN @a_type = '2' THEN ISNULL(t.销售数量, 0) ELSE ISNULL(t.销售金额, 0) END AS 实绩
+	FROM 销售订单_人员分析 t
+	WHERE t.销售员 >= @a_startid AND t.销售员 <= @a_endid
+		AND t.年 * 100 + t.月 >= @a_startyear * 100 + @a_startmonth
+		AND t.年 * 100 + t.月 <= @a_endyear * 100 + @a_endmonth
+	ORDER BY t.销售员, t.年, t.月
+END
+GO
+
+-- XS_Statistics_successproductclass (目标达成 (产品类别), succeedclass_main): as XS_Statistics_successproduct, over 销售订单_商品代码 by 商品代码.
+CREATE PROCEDURE XS_Statistics_successproductclass
+	@a_type char(1),
+	@a_startid nvarchar(16),
+	@a_endid nvarchar(16),
+	@a_startmonth smallint,
+	@a_endmonth smallint,
+	@a_startyear smallint,
+	@a_endyear smallint
+AS
+BEGIN
+	SELECT t.商品代码, t.年, t.月,
+		CASE WHEN @a_type = '2' THEN ISNULL(t.预计销售数量, 0) ELSE ISNULL(t.预计销售金额, 0) END AS 目标,
+		CASE WHEN @a_type = '2' THEN ISNULL(t.销售数量, 0) ELSE ISNULL(t.销售金额, 0) END AS 实绩
+	FROM 销售订单_商品代码 t
+	WHERE t.商品代码 >= @a_startid AND t.商品代码 <= @a_endid
+		AND t.年 * 100 + t.月 >= @a_startyear * 100 + @a_startmonth
+		AND t.年 * 100 + t.月 <= @a_endyear * 100 + @a_endmonth
+	ORDER BY t.商品代码, t.年, t.月
+END
+GO

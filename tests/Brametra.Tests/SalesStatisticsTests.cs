@@ -25,18 +25,18 @@ public class SalesStatisticsTests
 		return f.Toolbar("Toolbar1", "btnOK");
 	}
 
-	/// <summary>A fresh product code (物料编号 nvarchar(20)).</summary>
-	static string Item() => "ST" + Guid.NewGuid().ToString("N").Substring(0, 10).ToUpperInvariant();
+	/// <summary>A fresh key of 8 characters (the shortest parameter the procedures take: 销售员 nvarchar(8)).</summary>
+	static string Key() => "S" + Guid.NewGuid().ToString("N").Substring(0, 7).ToUpperInvariant();
 
-	/// <summary>Two products with targets and sales in 2031/3 and 2031/4, in ascending order.</summary>
-	(string, string) Seed()
+	/// <summary>Two keys (products by default) with targets and sales in 2031/3 and 2031/4, in ascending order;
+	/// the tables are what 销售目标 / 收集实绩 (SalesOrder/Object) fills.</summary>
+	(string, string) Seed(string table = "销售订单_产品分析", string key = "物料编号")
 	{
-		string a = Item(), z = Item();
+		string a = Key(), z = Key();
 		if (string.CompareOrdinal(a, z) > 0)
 			(a, z) = (z, a);
-		// 销售订单_产品分析 is what 销售目标 / 收集实绩 (SalesOrder/Object) fills
 		foreach (var (item, month) in new[] { (a, 3), (z, 4) })
-			fx.Execute("INSERT INTO 销售订单_产品分析 (年, 物料编号, 月, 销售金额, 预计销售金额) VALUES (2031, @i, @m, 100, 120)",
+			fx.Execute("INSERT INTO " + table + " (年, " + key + ", 月, 销售金额, 预计销售金额) VALUES (2031, @i, @m, 100, 120)",
 				("@i", item), ("@m", month));
 		return (a, z);
 	}
@@ -65,6 +65,17 @@ public class SalesStatisticsTests
 		// the months before the seeded ones hold nothing
 		Assert.Contains("查询条件内无数据可供打印！", Print("succeedproduct.aspx", ("txtProductID1", a), ("txtProductID2", z),
 			("txtMonth1", "1"), ("txtMonth2", "2"), ("txtYear1", "2031"), ("txtYear2", "2031")).Alerts);
+	}
+
+	[Fact]
+	public void Target_achievement_by_salesperson_and_by_product_class_print_their_reports()
+	{
+		var (a, z) = Seed("销售订单_人员分析", "销售员");
+		Previewed(Print("succeedpersonnel.aspx", ("txtSalesID1", a), ("txtSalesID2", z), ("txtMonth1", "1"), ("txtMonth2", "12"),
+			("txtYear1", "2031"), ("txtYear2", "2031")), "succeedpersonnel_CR1.rpt");
+		(a, z) = Seed("销售订单_商品代码", "商品代码");
+		Previewed(Print("succeedclass.aspx", ("txtProductClass1", a), ("txtProductClass2", z), ("txtMonth1", "1"), ("txtMonth2", "12"),
+			("txtYear1", "2031"), ("txtYear2", "2031")), "succeedclass_CR1.rpt");
 	}
 
 	/// <summary>Jobs whose data check finds nothing in an empty range stay on the page with the alert.</summary>
