@@ -96,8 +96,9 @@ public class SalesResultTests
 	public void Department_results_list_search_and_pick_a_department()
 	{
 		string k = Guid.NewGuid().ToString("N").Substring(0, 4).ToUpperInvariant();
-		foreach (var (code, name) in new[] { ("97" + k, "甲部" + k), ("98" + k, "乙部" + k) })
-			fx.Execute("INSERT INTO 基础信息_部门编号 (部门编号, 部门名称, 编码级次, 末级标志) VALUES (@c, @n, 2, 1)", ("@c", code), ("@n", name));
+		// first-level codes (the department code rule is 222, and the department tree finds each code's parent)
+		foreach (var (code, name) in new[] { ("93", "甲部" + k), ("94", "乙部" + k) })
+			fx.Execute("INSERT INTO 基础信息_部门编号 (部门编号, 部门名称, 编码级次, 末级标志) VALUES (@c, @n, 1, 1)", ("@c", code), ("@n", name));
 		var j = Jobs.Open(fx.Login(), "销售业绩", "SalesOrder/Result/branch.aspx");
 		Assert.Contains("甲部" + k, j.Main.Text);
 		Assert.Contains("乙部" + k, j.Main.Text);
