@@ -111,7 +111,7 @@ namespace brametra.inventory.print
                // The goods picker reads this filter from Session: items with 库存 'S' whose control
                // record has 使用状态 other than 4.
                Session["strWhere"]="  物料档案_基本档案.库存='S' and 物料档案_基本档案.物料编号 in (SELECT 物料编号  FROM 物料档案_控制档案  WHERE (使用状态 <> 4) ) ";
-                        JSUtil.OpenDialog(this,"../purchase/goodsNumberA_choose.aspx",580,500,"collect_main");
+                        JSUtil.OpenDialog(this,"../Purchase/goodsNumberA_choose.aspx",580,500,"collect_main");
                         // Remember which box asked, so that the Page_Load after the dialog closes
                         // knows where the value goes.
                         ViewState["KindCommon"] = Request["HiddenCommon"];                        

@@ -28,19 +28,16 @@
 				<iewc:ToolbarButton id="btnExit" Text="退出" ImageUrl="../../images/blank.gif"></iewc:ToolbarButton>
 			</iewc:Toolbar>
 			<TABLE id="Table1" cellSpacing="4" cellPadding="0" border="0" style="MARGIN: 8px">
-				<TR><TD colSpan="2"><asp:Label id="Label1" runat="server"></asp:Label> <asp:Label id="Label_end" runat="server"></asp:Label> <asp:Label id="Label_start" runat="server"></asp:Label> <asp:Label id="Label4" runat="server"></asp:Label> <asp:Label id="Label5" runat="server"></asp:Label> <asp:Label id="Label6" runat="server"></asp:Label> <asp:Label id="Label7" runat="server"></asp:Label> <asp:Label id="Label8" runat="server"></asp:Label> <asp:Label id="Label9" runat="server"></asp:Label> <asp:Label id="Label_depotEnd" runat="server"></asp:Label> <asp:Label id="Label_depotStart" runat="server"></asp:Label></TD></TR>
-				<TR><TD noWrap>截止物料：</TD><TD><asp:TextBox id="txtEndNumber" runat="server"></asp:TextBox></TD></TR>
-				<TR><TD noWrap>起始物料：</TD><TD><asp:TextBox id="txtStartNumber" runat="server"></asp:TextBox></TD></TR>
-				<TR><TD noWrap>截止仓库：</TD><TD><asp:TextBox id="txtEndDepot" runat="server"></asp:TextBox></TD></TR>
-				<TR><TD noWrap>起始仓库：</TD><TD><asp:TextBox id="txtStartDepot" runat="server"></asp:TextBox></TD></TR>
-				<TR><TD noWrap>月份：</TD><TD><asp:TextBox id="txtMonth" runat="server"></asp:TextBox></TD></TR>
-				<TR><TD noWrap>年份：</TD><TD><asp:TextBox id="txtYear" runat="server"></asp:TextBox></TD></TR>
-				<TR><TD colSpan="2"><asp:RadioButtonList id="RadioButtonList1" runat="server" RepeatDirection="Horizontal"><asp:ListItem Value="全部" Selected="True">全部</asp:ListItem><asp:ListItem Value="成品">成品</asp:ListItem><asp:ListItem Value="自制件">自制件</asp:ListItem><asp:ListItem Value="采购件">采购件</asp:ListItem><asp:ListItem Value="委外件">委外件</asp:ListItem></asp:RadioButtonList></TD></TR>
-				<TR><TD colSpan="2"><asp:RadioButtonList id="RadioButtonList2" runat="server" RepeatDirection="Horizontal"><asp:ListItem Value="全部" Selected="True">全部</asp:ListItem><asp:ListItem Value="有库存">有库存</asp:ListItem><asp:ListItem Value="有收发">有收发</asp:ListItem></asp:RadioButtonList></TD></TR>
-				<TR><TD colSpan="2"><asp:RadioButtonList id="RadioButtonList3" runat="server" RepeatDirection="Horizontal"><asp:ListItem Value="全部" Selected="True">全部</asp:ListItem><asp:ListItem Value="数量">数量</asp:ListItem><asp:ListItem Value="金额">金额</asp:ListItem></asp:RadioButtonList></TD></TR>
-				<TR><TD colSpan="2"><asp:CheckBox id="CheckBox1" runat="server"></asp:CheckBox></TD></TR>
-				<TR><TD colSpan="2"><asp:CheckBox id="CheckBox2" runat="server"></asp:CheckBox></TD></TR>
-				<TR><TD colSpan="2"><asp:DropDownList id="DropDownList1" runat="server" AutoPostBack="True"><asp:ListItem Value="物料编号" Selected="True">物料编号</asp:ListItem><asp:ListItem Value="物料分类">物料分类</asp:ListItem><asp:ListItem Value="商品代码">商品代码</asp:ListItem><asp:ListItem Value="按仓库">按仓库</asp:ListItem></asp:DropDownList></TD></TR>
+				<TR><TD noWrap><asp:Label id="Label1" runat="server">范围：</asp:Label></TD><TD><asp:DropDownList id="DropDownList1" runat="server" AutoPostBack="True"><asp:ListItem Value="物料编号" Selected="True">按物料编号（分仓库）</asp:ListItem><asp:ListItem Value="物料分类">按物料分类（分仓库）</asp:ListItem><asp:ListItem Value="商品代码">按商品代码（分仓库）</asp:ListItem><asp:ListItem Value="不分仓库">按物料编号（不分仓库）</asp:ListItem></asp:DropDownList></TD></TR>
+				<TR><TD noWrap><asp:Label id="Label_start" runat="server">起始 物料编号：</asp:Label></TD><TD><asp:TextBox id="txtStartNumber" runat="server"></asp:TextBox></TD></TR>
+				<TR><TD noWrap><asp:Label id="Label_end" runat="server">结束 物料编号：</asp:Label></TD><TD><asp:TextBox id="txtEndNumber" runat="server"></asp:TextBox></TD></TR>
+				<TR><TD noWrap><asp:Label id="Label_depotStart" runat="server">起始 仓库编号：</asp:Label></TD><TD><asp:TextBox id="txtStartDepot" runat="server"></asp:TextBox></TD></TR>
+				<TR><TD noWrap><asp:Label id="Label_depotEnd" runat="server">结束 仓库编号：</asp:Label></TD><TD><asp:TextBox id="txtEndDepot" runat="server"></asp:TextBox></TD></TR>
+				<TR><TD noWrap><asp:Label id="Label5" runat="server">年份：</asp:Label></TD><TD><asp:TextBox id="txtYear" runat="server" Width="60px"></asp:TextBox>&nbsp;<asp:Label id="Label4" runat="server">月份：</asp:Label><asp:TextBox id="txtMonth" runat="server" Width="40px"></asp:TextBox></TD></TR>
+				<TR><TD noWrap><asp:Label id="Label6" runat="server">物料类型：</asp:Label></TD><TD><asp:RadioButtonList id="RadioButtonList1" runat="server" RepeatDirection="Horizontal"><asp:ListItem Value="A" Selected="True">全部</asp:ListItem><asp:ListItem Value="C">成品</asp:ListItem><asp:ListItem Value="M">自制件</asp:ListItem><asp:ListItem Value="P">采购件</asp:ListItem><asp:ListItem Value="W">委外件</asp:ListItem></asp:RadioButtonList></TD></TR>
+				<TR><TD noWrap><asp:Label id="Label7" runat="server">物料范围：</asp:Label></TD><TD><asp:RadioButtonList id="RadioButtonList2" runat="server" RepeatDirection="Horizontal"><asp:ListItem Value="A" Selected="True">全部</asp:ListItem><asp:ListItem Value="B">有库存</asp:ListItem><asp:ListItem Value="C">有收发</asp:ListItem></asp:RadioButtonList></TD></TR>
+				<TR><TD noWrap><asp:Label id="Label8" runat="server">打印内容：</asp:Label></TD><TD><asp:RadioButtonList id="RadioButtonList3" runat="server" RepeatDirection="Horizontal"><asp:ListItem Value="A" Selected="True">数量和金额</asp:ListItem><asp:ListItem Value="B">数量</asp:ListItem><asp:ListItem Value="C">金额</asp:ListItem></asp:RadioButtonList></TD></TR>
+				<TR><TD noWrap><asp:Label id="Label9" runat="server"></asp:Label></TD><TD><asp:CheckBox id="CheckBox1" runat="server" Text="显示明细"></asp:CheckBox>&nbsp;<asp:CheckBox id="CheckBox2" runat="server" Text="只含MRP物料"></asp:CheckBox></TD></TR>
 			</TABLE>
 		</form>
 	</body>

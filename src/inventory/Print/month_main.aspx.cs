@@ -149,7 +149,7 @@ namespace brametra.inventory.print
 						if (DropDownList1.Items[0].Selected==true || DropDownList1.Items[3].Selected==true )
 						{
 							Session["strWhere"]="  物料档案_基本档案.库存='S' and 物料档案_基本档案.物料编号 in (SELECT 物料编号  FROM 物料档案_控制档案  WHERE (使用状态 <> 4) ) ";
-							JSUtil.OpenDialog (this,"../purchase/goodsNumberA_choose.aspx",580,500,"month_main");
+							JSUtil.OpenDialog (this,"../Purchase/goodsNumberA_choose.aspx",580,500,"month_main");
 						}
 
 						if (DropDownList1.Items[1].Selected==true )

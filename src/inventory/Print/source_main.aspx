@@ -8,6 +8,16 @@
 		<meta name="CODE_LANGUAGE" content="C#">
 		<meta name="vs_defaultClientScript" content="JavaScript">
 		<meta name="vs_targetSchema" content="http://schemas.microsoft.com/intellisense/ie5">
+		<script language="javascript">
+		// 双击输入框：记下要选的内容，提交后由服务器打开批号选择对话框
+		function DataGridPro_OnDblClick(kind)
+		{
+			var f = document.forms["source_main"];
+			f.elements["HiddenCommon"].value = kind;
+			f.submit();
+			return false;
+		}
+		</script>
 	</HEAD>
 	<body leftMargin="0" topMargin="0" MS_POSITIONING="FlowLayout">
 		<form id="source_main" method="post" runat="server">

@@ -1,10 +1,9 @@
-===== /tmp/i43gen/bill_choose_top.aspx
 <%@ Page language="c#" Codebehind="bill_choose.aspx.cs" AutoEventWireup="false" Inherits="brametra.inventory.Query.bill_choose_top" %>
 <%@ Register TagPrefix="iewc" Namespace="Microsoft.Web.UI.WebControls" Assembly="Microsoft.Web.UI.WebControls" %>
 <!DOCTYPE HTML PUBLIC "-//W3C//DTD HTML 4.0 Transitional//EN" >
 <HTML>
 	<HEAD>
-		<title>bill_choose_top</title>
+		<title>选择库存调整单</title>
 		<meta name="GENERATOR" content="Microsoft Visual Studio .NET 7.1">
 		<meta name="CODE_LANGUAGE" content="C#">
 		<meta name="vs_defaultClientScript" content="JavaScript">
@@ -13,10 +12,11 @@
 	<body leftMargin="0" topMargin="0" MS_POSITIONING="FlowLayout">
 		<form id="bill_choose_top" method="post" runat="server">
 			<iewc:Toolbar id="Toolbar1" runat="server" Width="100%">
+				<iewc:ToolbarButton id="btnConfirm" Text="确定" ImageUrl="~/images/blank.gif" Enabled="False"></iewc:ToolbarButton>
+				<iewc:ToolbarButton id="btnSearch" Text="搜索" ImageUrl="../../images/search.png"></iewc:ToolbarButton>
+				<iewc:ToolbarButton id="btnFilter" Text="筛选" ImageUrl="../../images/filter.png"></iewc:ToolbarButton>
+				<iewc:ToolbarSeparator></iewc:ToolbarSeparator>
 				<iewc:ToolbarButton id="btnExit" Text="退出" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
-				<iewc:ToolbarButton id="btnConfirm" Text="Confirm" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
-				<iewc:ToolbarButton id="btnSearch" Text="搜索" ImageUrl="~/images/search.png"></iewc:ToolbarButton>
-				<iewc:ToolbarButton id="btnFilter" Text="筛选" ImageUrl="~/images/filter.png"></iewc:ToolbarButton>
 			</iewc:Toolbar>
 		</form>
 	</body>

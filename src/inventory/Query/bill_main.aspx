@@ -1,10 +1,9 @@
-===== /tmp/i43gen/bill_main.aspx
 <%@ Page language="c#" Codebehind="bill_choose.aspx.cs" AutoEventWireup="false" Inherits="brametra.inventory.Query.bill_main" %>
 <%@ Register TagPrefix="uc1" TagName="DataGridPro" Src="~/CustomControl/DataGridPro.ascx" %>
 <!DOCTYPE HTML PUBLIC "-//W3C//DTD HTML 4.0 Transitional//EN" >
 <HTML>
 	<HEAD>
-		<title>bill_main</title>
+		<title>库存调整单明细</title>
 		<meta name="GENERATOR" content="Microsoft Visual Studio .NET 7.1">
 		<meta name="CODE_LANGUAGE" content="C#">
 		<meta name="vs_defaultClientScript" content="JavaScript">

@@ -28,9 +28,9 @@
 				<iewc:ToolbarButton id="btnExit" Text="退出" ImageUrl="../../images/blank.gif"></iewc:ToolbarButton>
 			</iewc:Toolbar>
 			<TABLE id="Table1" cellSpacing="4" cellPadding="0" border="0" style="MARGIN: 8px">
-				<TR><TD colSpan="2"><asp:Label id="Label1" runat="server">调拨单号：</asp:Label> <asp:Label id="Label2" runat="server"></asp:Label></TD></TR>
-				<TR><TD noWrap>单据编号：</TD><TD><asp:TextBox id="txtNumber" runat="server" AutoPostBack="True"></asp:TextBox></TD></TR>
-				<TR><TD noWrap>调拨单号：</TD><TD><asp:TextBox id="txtShow" runat="server"></asp:TextBox></TD></TR>
+				<TR><TD colSpan="2"><asp:Label id="Label1" runat="server"></asp:Label> <asp:Label id="Label2" runat="server"></asp:Label></TD></TR>
+				<TR><TD noWrap>业务编号：</TD><TD><asp:TextBox id="txtNumber" runat="server" AutoPostBack="True"></asp:TextBox></TD></TR>
+				<TR><TD noWrap>业务说明：</TD><TD><asp:TextBox id="txtShow" runat="server" ReadOnly="True"></asp:TextBox></TD></TR>
 			</TABLE>
 		</form>
 	</body>

@@ -80,7 +80,7 @@ namespace brametra.inventory.Query
 					case "开始物料编号":
 						Session["strWhere"] = "  物料档案_基本档案.库存='S' and 物料档案_基本档案.物料编号 in (SELECT 物料编号  FROM 物料档案_控制档案  WHERE (使用状态 <> 4) ) ";
 						//调用物料单据选择界面
-						JSUtil.OpenDialog(this,"../purchase/goodsNumberA_choose.aspx",580,500,"query_GDepot_main");
+						JSUtil.OpenDialog(this,"../Purchase/goodsNumberA_choose.aspx",580,500,"query_GDepot_main");
 						ViewState["KindCommon"] = Request["HiddenCommon"];
 						break;
 					case "结束仓库编号":
