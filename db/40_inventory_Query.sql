@@ -102,8 +102,10 @@ BEGIN
 END
 GO
 
--- pr_XprintMonthReport (月报表): the month rows of @v_year/@v_month for the item range, per warehouse
--- (仓储库存_期初仓库, warehouse range) when @v_type is 'D', else per item (仓储库存_期初物料).
+-- pr_XprintMonthReport (月报表): the month rows of @v_year/@v_month for the chosen range. @v_type 'D' is the
+-- item range without warehouses (仓储库存_期初物料); 'A' (item codes), 'B' (物料分类) and 'C' (商品代码) take
+-- the rows of each warehouse of the warehouse range (仓储库存_期初仓库), the range read on the item's code,
+-- class or commodity code.
 CREATE PROCEDURE pr_XprintMonthReport
 	@v_type char(1),
 	@v_startNumber char(20),
@@ -130,12 +132,22 @@ BEGIN
 	SET @dend = RTRIM(ISNULL(@v_endDepot, ''))
 
 	IF @v_type = 'D'
+		SELECT @count = COUNT(*) FROM 仓储库存_期初物料
+		WHERE 年 = @v_year AND 月 = @v_month AND 物料编号 >= @start AND (@end = '' OR 物料编号 <= @end)
+	ELSE IF @v_type = 'B'
+		SELECT @count = COUNT(*) FROM 仓储库存_期初仓库 w, 物料档案_基本档案 g
+		WHERE w.物料编号 = g.物料编号 AND w.年 = @v_year AND w.月 = @v_month
+			AND ISNULL(g.物料分类, '') >= @start AND (@end = '' OR g.物料分类 <= @end)
+			AND w.仓库编号 >= @dstart AND (@dend = '' OR w.仓库编号 <= @dend)
+	ELSE IF @v_type = 'C'
+		SELECT @count = COUNT(*) FROM 仓储库存_期初仓库 w, 物料档案_基本档案 g
+		WHERE w.物料编号 = g.物料编号 AND w.年 = @v_year AND w.月 = @v_month
+			AND ISNULL(g.商品代码, '') >= @start AND (@end = '' OR g.商品代码 <= @end)
+			AND w.仓库编号 >= @dstart AND (@dend = '' OR w.仓库编号 <= @dend)
+	ELSE
 		SELECT @count = COUNT(*) FROM 仓储库存_期初仓库
 		WHERE 年 = @v_year AND 月 = @v_month AND 物料编号 >= @start AND (@end = '' OR 物料编号 <= @end)
 			AND 仓库编号 >= @dstart AND (@dend = '' OR 仓库编号 <= @dend)
-	ELSE
-		SELECT @count = COUNT(*) FROM 仓储库存_期初物料
-		WHERE 年 = @v_year AND 月 = @v_month AND 物料编号 >= @start AND (@end = '' OR 物料编号 <= @end)
 	RETURN @count
 END
 GO
