@@ -261,4 +261,202 @@ public class InventoryQueryTests
 		Assert.True(RowIndex(left, "物料编号", k + "1") >= 0 && RowIndex(left, "物料编号", k + "2") >= 0, left.Text);
 		Assert.Contains("8", left.Text);
 	}
+
+	/// <summary>库存调整单查询: double-clicking the number opens the adjustment picker that lists the document; an
+	/// unknown number is refused; a number shows its date and 查询 lists its lines with item and warehouse.</summary>
+	[Fact]
+	public void Adjustment_query_lists_the_lines_of_a_document()
+	{
+		string doc = Key("AJ"), i1 = Key("AI"), i2 = Key("AI");
+		fx.Execute("INSERT INTO 仓储库存_调整主表 (业务编号, 单据编号, 验收日期) VALUES ('ADJI', @d, '2033-06-07')", ("@d", doc));
+		fx.Execute("INSERT INTO 仓储库存_调整子表 (业务编号, 单据编号, 行号, 物料编号, 调入仓库, 数量) VALUES ('ADJI', @d, 1, @a, 'WA', 4), ('ADJI', @d, 2, @b, 'WB', -2)",
+			("@d", doc), ("@a", i1), ("@b", i2));
+		foreach (var i in new[] { i1, i2 })
+		{
+			fx.Execute("INSERT INTO 物料档案_基本档案 (物料编号, 物料名称) VALUES (@i, @i)", ("@i", i));
+			fx.Execute("INSERT INTO 物料档案_数量档案 (物料编号, 库存单位) VALUES (@i, N'个')", ("@i", i));
+		}
+		var j = Open(fx.Login(), "库存查询", "inventory/Query/bill.aspx");
+		var f = j.Top.Form();
+		f["HiddenCommon"] = "单据编号";
+		var r = f.Submit();
+		Assert.True(r.HasScript("bill_choose.aspx"), string.Join("\n", r.Scripts));
+		Assert.True(RowIndex(r.Get("bill_choose.aspx").Frame("frame_main"), "单据编号", doc) >= 0);
+
+		f = r.Form();
+		f["txtNumber"] = "没有" + doc;
+		Assert.Contains("单据编号不存单或不需要查询！", f.Submit().Alerts);
+		f["txtNumber"] = doc;
+		r = f.Submit();
+		Assert.Equal("2033/6/7", r.Form()["txtDate"]);
+		r = r.Form().Toolbar("Toolbar1", "btnQuery");
+		Assert.True(r.HasScript("bill_main.aspx?strNumber=" + doc), string.Join("\n", r.Scripts));
+		var main = j.Main.Get("bill_main.aspx?strNumber=" + doc);
+		Assert.True(RowIndex(main, "物料编号", i1) >= 0 && RowIndex(main, "物料编号", i2) >= 0, main.Text);
+		Assert.Contains("WB", main.Text);
+	}
+
+	/// <summary>例外查询: the business picker lists 调拨 (TFO); an unknown code and an empty one are refused; TFO
+	/// lists its transfer lines with the stock left.</summary>
+	[Fact]
+	public void Transfer_exception_query_lists_the_lines_of_a_business()
+	{
+		string d1 = Key("TX"), d2 = Key("TX");
+		fx.Execute("INSERT INTO 仓储库存_调拨数量 (业务编号, 单据编号, 单据行号, 物料编号, 仓库编号, 数量, 现有数量, 交易日期) VALUES ('TFO', @a, 1, 'EX1', 'W1', 5, -3, '2033-02-02'), ('TFO', @b, 1, 'EX2', 'W2', 2, -1, '2033-02-03')",
+			("@a", d1), ("@b", d2));
+		var j = Open(fx.Login(), "库存查询", "inventory/Query/exception.aspx");
+		var f = j.Top.Form();
+		Assert.Contains("交易单号不能为空！", f.Toolbar("Toolbar1", "btnQuery").Alerts);
+		f["HiddenCommon"] = "单据编号";
+		var r = f.Submit();
+		Assert.True(r.HasScript("trade_choose.aspx"), string.Join("\n", r.Scripts));
+		Assert.Contains("调拨", r.Get("trade_choose.aspx").Frame("frame_main").Text);
+
+		f = r.Form();
+		f["txtNumber"] = "NOPE";
+		Assert.Contains("业务编号不存在或不需要查询！", f.Submit().Alerts);
+		f["txtNumber"] = "TFO";
+		r = f.Submit();
+		Assert.Equal("调拨", r.Form()["txtShow"]);
+		r = r.Form().Toolbar("Toolbar1", "btnQuery");
+		Assert.True(r.HasScript("exception_main.aspx?strNumber=TFO"), string.Join("\n", r.Scripts));
+		var main = j.Main.Get("exception_main.aspx?strNumber=TFO");
+		Assert.True(RowIndex(main, "单据编号", d1) >= 0 && RowIndex(main, "单据编号", d2) >= 0, main.Text);
+	}
+
+	/// <summary>月报表: an empty end item and a range without month rows are refused; the item and warehouse range
+	/// of a month hands monthReport.rpt with the range to the preview, and 不分仓库 needs no warehouse.</summary>
+	[Fact]
+	public void Month_report_prints_the_range_of_a_month()
+	{
+		string k = Key("MR");
+		fx.Execute("INSERT INTO 仓储库存_期初仓库 (物料编号, 仓库编号, 年, 月, 期初数量) VALUES (@a, 'MW1', 2032, 7, 3), (@b, 'MW2', 2032, 7, 4)", ("@a", k + "1"), ("@b", k + "2"));
+		fx.Execute("INSERT INTO 仓储库存_期初物料 (物料编号, 年, 月, 期初数量) VALUES (@a, 2032, 7, 3)", ("@a", k + "1"));
+		var f = OpenEntry(fx.Login(), "库存报表", "inventory/Print/month.aspx").Frame("main").Form();
+		f["txtStartNumber"] = k; f["txtStartDepot"] = "MW"; f["txtEndDepot"] = "MW9"; f["txtYear"] = "2032"; f["txtMonth"] = "7";
+		Assert.Contains("结束物料编号不能为空！", f.Toolbar("Toolbar1", "btnOK").Alerts);
+		f["txtEndNumber"] = k + "0";
+		Assert.Contains("没有数据处理！", f.Toolbar("Toolbar1", "btnOK").Alerts);
+
+		f["txtEndNumber"] = k + "9";
+		var shown = f.Toolbar("Toolbar1", "btnOK").Frame("main").Text;
+		Assert.Contains("/brametra/inventory/print/monthReport.rpt", shown);
+		Assert.Contains("[物料编号： " + k + " -- " + k + "9] [仓库编号： MW -- MW9] [交易年月： 2032/7]", shown);
+
+		f.Select("DropDownList1", "不分仓库");
+		f = f.Submit().Form();
+		f["txtStartNumber"] = k; f["txtEndNumber"] = k + "9"; f["txtStartDepot"] = ""; f["txtEndDepot"] = "";
+		shown = f.Toolbar("Toolbar1", "btnOK").Frame("main").Text;
+		Assert.Contains("[物料编号： " + k + " -- " + k + "9] [交易年月： 2032/7]", shown);
+	}
+
+	/// <summary>综合报表: an empty end item is refused, and so is a range without movements in the month; a range
+	/// with adjustments and a month row hands colligateA.rpt with the period to the preview.</summary>
+	[Fact]
+	public void Comprehensive_report_prints_the_moved_items_of_a_month()
+	{
+		string k = Key("CG"), doc = Key("CD");
+		foreach (var i in new[] { k + "1", k + "2" })
+		{
+			fx.Execute("INSERT INTO 物料档案_基本档案 (物料编号, 物料名称, 购制) VALUES (@i, @i, 'P')", ("@i", i));
+			fx.Execute("INSERT INTO 物料档案_数量档案 (物料编号) VALUES (@i)", ("@i", i));
+			fx.Execute("INSERT INTO 物料档案_成本档案 (物料编号, 平均成本) VALUES (@i, 2)", ("@i", i));
+			fx.Execute("INSERT INTO 仓储库存_期初物料 (物料编号, 年, 月, 期初数量) VALUES (@i, 2031, 5, 1)", ("@i", i));
+		}
+		fx.Execute("INSERT INTO 仓储库存_调整主表 (业务编号, 单据编号, 验收日期) VALUES ('ADJI', @d, '2031-05-06')", ("@d", doc));
+		fx.Execute("INSERT INTO 仓储库存_调整子表 (业务编号, 单据编号, 行号, 物料编号, 调入仓库, 数量) VALUES ('ADJI', @d, 1, @a, 'W1', 1), ('ADJI', @d, 2, @b, 'W1', 2)",
+			("@d", doc), ("@a", k + "1"), ("@b", k + "2"));
+		var f = OpenEntry(fx.Login(), "库存报表", "inventory/Print/colligate.aspx").Frame("main").Form();
+		f["txtStartProductID"] = k; f["txtYear"] = "2031"; f["txtMonth"] = "5";
+		Assert.Contains("结束产品编号不能为空！", f.Toolbar("Toolbar1", "btnOk").Alerts);
+		f["txtEndProductID"] = k + "0";
+		Assert.Contains("查询条件内无数据可供打印！", f.Toolbar("Toolbar1", "btnOk").Alerts);
+
+		f["txtEndProductID"] = k + "9";
+		var preview = f.Toolbar("Toolbar1", "btnOk");
+		Assert.EndsWith("/CommonPage/Print/Default.htm", preview.Url.AbsolutePath);
+		var shown = preview.Frame("main").Text;
+		Assert.Contains("/brametra/inventory/Print/colligateA.rpt", shown);
+		Assert.Contains("[单据年月2031/5]", shown);
+	}
+
+	/// <summary>单据打印: an empty end number and a range without documents are refused; 调整单 over a number and
+	/// date range hands billofdocument_adjust.rpt with that range and the business code to the preview.</summary>
+	[Fact]
+	public void Document_print_prints_the_adjustments_of_a_range()
+	{
+		string k = Key("BD"), item = Key("BI");
+		fx.Execute("INSERT INTO 物料档案_数量档案 (物料编号) VALUES (@i)", ("@i", item));
+		fx.Execute("INSERT INTO 仓储库存_业务主表 (业务编号, 单据编号, 单据日期) VALUES ('ADJI', @a, '2030-03-03'), ('ADJI', @b, '2030-03-09')", ("@a", k + "1"), ("@b", k + "2"));
+		fx.Execute("INSERT INTO 仓储库存_业务子表 (业务编号, 单据编号, 行号, 物料编号, 调入仓库, 数量) VALUES ('ADJI', @a, 1, @i, 'W1', 1), ('ADJI', @b, 1, @i, 'W1', 2)",
+			("@a", k + "1"), ("@b", k + "2"), ("@i", item));
+		var f = OpenEntry(fx.Login(), "库存报表", "inventory/Print/billofdocument.aspx").Frame("main").Form();
+		f["RadioButtonList1"] = "调整单";
+		f["txtStartOddnumber"] = k; f["txtStartDate"] = "2030-03-01"; f["txtEndDate"] = "2030-03-31";
+		Assert.Contains("结束单据编号不允许为空，请填写！", f.Toolbar("Toolbar1", "btnOK").Alerts);
+		f["txtEndOddnumber"] = k + "0";
+		Assert.Contains("查询条件内无数据可供打印！", f.Toolbar("Toolbar1", "btnOK").Alerts);
+
+		f["txtEndOddnumber"] = k + "9";
+		var preview = f.Toolbar("Toolbar1", "btnOK");
+		Assert.EndsWith("/CommonPage/Print/Default.htm", preview.Url.AbsolutePath);
+		var shown = preview.Frame("main").Text;
+		Assert.Contains("/brametra/inventory/Print/billofdocument_adjust.rpt", shown);
+		Assert.Contains("{仓储库存_业务子表.单据编号} <='" + k + "9 ')", shown);
+		Assert.Contains("({仓储库存_业务子表.业务编号} = 'ADJI' )", shown);
+	}
+
+	/// <summary>采购入库报表: an empty end item and crossed months are refused; the month rows of purchased items
+	/// hand purchase_Print.rpt with the item range and the months to the preview.</summary>
+	[Fact]
+	public void Purchase_receipt_report_prints_the_months_of_an_item_range()
+	{
+		string k = Key("PR");
+		foreach (var i in new[] { k + "1", k + "2" })
+		{
+			fx.Execute("INSERT INTO 物料档案_基本档案 (物料编号, 物料名称, 购制) VALUES (@i, @i, 'P')", ("@i", i));
+			fx.Execute("INSERT INTO 物料档案_数量档案 (物料编号, 库存单位) VALUES (@i, N'个')", ("@i", i));
+			fx.Execute("INSERT INTO 仓储库存_期初物料 (物料编号, 年, 月, 期初数量, 数量1) VALUES (@i, 2029, 2, 1, 5), (@i, 2029, 3, 6, 2)", ("@i", i));
+		}
+		var f = OpenEntry(fx.Login(), "库存报表", "inventory/Print/purchase.aspx").Frame("main").Form();
+		f["txtStartMaterielNumber"] = k; f["txtYear"] = "2029"; f["txtMonth1"] = "3"; f["txtMonth2"] = "2";
+		Assert.Contains("结束物料编号不允许为空，请填写！", f.Toolbar("Toolbar1", "btnOK").Alerts);
+		f["txtEndMaterielNumber"] = k + "9";
+		Assert.Contains("输入月份范围出错！", f.Toolbar("Toolbar1", "btnOK").Alerts);
+
+		f["txtMonth1"] = "2"; f["txtMonth2"] = "3";
+		var preview = f.Toolbar("Toolbar1", "btnOK");
+		Assert.EndsWith("/CommonPage/Print/Default.htm", preview.Url.AbsolutePath);
+		var shown = preview.Frame("main").Text;
+		Assert.Contains("/brametra/inventory/Print/purchase_Print.rpt", shown);
+		Assert.Contains("2029/2 至 2029/3", shown);
+		Assert.Contains("{仓储库存_期初物料.物料编号} <='" + k + "9 ')", shown);
+	}
+
+	/// <summary>批号来源报表: an empty lot is refused, and so is a lot without remarks; a lot with its receipt
+	/// remark hands sourceA.rpt with item and lot to the preview. 追踪报表 and its picker open (both empty pages).</summary>
+	[Fact]
+	public void Lot_source_report_prints_a_lots_remarks()
+	{
+		string item = Key("LS"), lot = Key("L");
+		fx.Execute("INSERT INTO 物料档案_基本档案 (物料编号, 物料名称) VALUES (@i, @i)", ("@i", item));
+		fx.Execute("INSERT INTO 仓储库存_批号备注主表 (编号类型, 验收单号, 验收单行号, 物料编号, 批次编号, 采购订单号, 采购订单行号, 验收日期, 供应商编号) VALUES ('P', 'YS1', 1, @i, @l, 'PO1', 1, '2028-01-05', 'S1')",
+			("@i", item), ("@l", lot));
+		var b = fx.Login();
+		var f = OpenEntry(b, "库存报表", "inventory/Print/source.aspx").Frame("main").Form();
+		f["txtMaterielID"] = item;
+		Assert.Contains("批号不能为空！", f.Toolbar("Toolbar1", "btnOk").Alerts);
+		f["txtLotNo"] = lot + "X";
+		Assert.Contains("查询条件内无数据可供打印！", f.Toolbar("Toolbar1", "btnOk").Alerts);
+
+		f["txtLotNo"] = lot;
+		var preview = f.Toolbar("Toolbar1", "btnOk");
+		Assert.EndsWith("/CommonPage/Print/Default.htm", preview.Url.AbsolutePath);
+		var shown = preview.Frame("main").Text;
+		Assert.Contains("/brametra/inventory/Print/sourceA.rpt", shown);
+		Assert.Contains("[物料编号： " + item + "][批号：" + lot + "]", shown);
+
+		var track = OpenEntry(b, "库存报表", "inventory/Print/track.aspx");
+		Assert.Equal(200, track.Get("track_choose.aspx").Status);
+	}
 }
