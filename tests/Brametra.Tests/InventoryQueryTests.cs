@@ -380,18 +380,26 @@ public class InventoryQueryTests
 		Assert.Contains("[单据年月2031/5]", shown);
 	}
 
-	/// <summary>单据打印: an empty end number and a range without documents are refused; 调整单 over a number and
+	/// <summary>单据打印: the number picker lists the documents of the chosen type; an empty end number and a range
+	/// without documents are refused; 调整单 over a number and
 	/// date range hands billofdocument_adjust.rpt with that range and the business code to the preview.</summary>
 	[Fact]
 	public void Document_print_prints_the_adjustments_of_a_range()
 	{
 		string k = Key("BD"), item = Key("BI");
 		fx.Execute("INSERT INTO 物料档案_数量档案 (物料编号) VALUES (@i)", ("@i", item));
-		fx.Execute("INSERT INTO 仓储库存_业务主表 (业务编号, 单据编号, 单据日期) VALUES ('ADJI', @a, '2030-03-03'), ('ADJI', @b, '2030-03-09')", ("@a", k + "1"), ("@b", k + "2"));
+		fx.Execute("INSERT INTO 仓储库存_业务主表 (业务编号, 单据编号, 单据日期, 有无订单, 状态) VALUES ('ADJI', @a, '2030-03-03', 'R', 'CL'), ('ADJI', @b, '2030-03-09', 'R', 'CL')", ("@a", k + "1"), ("@b", k + "2"));
 		fx.Execute("INSERT INTO 仓储库存_业务子表 (业务编号, 单据编号, 行号, 物料编号, 调入仓库, 数量) VALUES ('ADJI', @a, 1, @i, 'W1', 1), ('ADJI', @b, 1, @i, 'W1', 2)",
 			("@a", k + "1"), ("@b", k + "2"), ("@i", item));
 		var f = OpenEntry(fx.Login(), "库存报表", "inventory/Print/billofdocument.aspx").Frame("main").Form();
 		f["RadioButtonList1"] = "调整单";
+		f["HiddenCommon"] = "起始单据编号";
+		var r = f.Submit();                                            // double-click: the documents of the type
+		Assert.True(r.HasScript("billofdocument_business_choose.aspx"), string.Join("\n", r.Scripts));
+		var picked = r.Get("billofdocument_business_choose.aspx").Frame("frame_main");
+		Assert.True(RowIndex(picked, "交易单号", k + "1") >= 0 && RowIndex(picked, "交易单号", k + "2") >= 0, picked.Text);
+
+		f = r.Form();
 		f["txtStartOddnumber"] = k; f["txtStartDate"] = "2030-03-01"; f["txtEndDate"] = "2030-03-31";
 		Assert.Contains("结束单据编号不允许为空，请填写！", f.Toolbar("Toolbar1", "btnOK").Alerts);
 		f["txtEndOddnumber"] = k + "0";
