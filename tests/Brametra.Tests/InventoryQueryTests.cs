@@ -467,4 +467,36 @@ public class InventoryQueryTests
 		var track = OpenEntry(b, "库存报表", "inventory/Print/track.aspx");
 		Assert.Equal(200, track.Get("track_choose.aspx").Status);
 	}
+
+	/// <summary>库存状况查询 按仓库: choosing it opens the item and warehouse range dialog (its item box opens the
+	/// item picker of inventory/Purchase); the range lists each item's stock per warehouse in the left frame, and a
+	/// picked row shows that item and warehouse.</summary>
+	[Fact]
+	public void Stock_status_by_warehouse_lists_the_stock_of_each_warehouse()
+	{
+		string k = Key("GW");
+		fx.Execute("INSERT INTO 物料档案_基本档案 (物料编号, 物料名称) VALUES (@i, N'仓库状况物料')", ("@i", k));
+		fx.Execute("INSERT INTO 仓储库存_平均成本 (物料编号, 仓库编号, 现有量) VALUES (@i, 'GW1', 7), (@i, 'GW2', 9)", ("@i", k));
+		var entry = OpenEntry(fx.Login(), "库存查询", "inventory/Query/circs.aspx");
+		var f = entry.Frame("frame_top").Form();
+		f["Toolbar1$0"] = "仓库";
+		var opened = f.Submit();
+		Assert.True(opened.HasScript("query_GDepot.aspx") && opened.HasScript("circs_leftB.aspx"), string.Join("\n", opened.Scripts));
+		var left = entry.Get("circs_leftB.aspx");
+		var d = opened.Get("query_GDepot.aspx").Frame("frame_dialog").Form();
+		d["HiddenCommon"] = "开始物料编号";
+		var r = d.Submit();
+		Assert.True(r.HasScript("../Purchase/goodsNumberA_choose.aspx"), string.Join("\n", r.Scripts));
+		Assert.Equal(200, r.Get("../Purchase/goodsNumberA_choose.aspx").Status);
+
+		d = r.Form();
+		d["txtStartGoods"] = k; d["txtEndGoods"] = k; d["txtStartDepot"] = "GW"; d["txtEndDepot"] = "GW9";
+		Assert.True(Returned(d.Toolbar("Toolbar1", "btnOK")));
+		left = left.Form().Submit();                                   // the dialog's opener
+		Assert.True(RowIndex(left, "仓库编号", "GW1") >= 0 && RowIndex(left, "仓库编号", "GW2") >= 0, left.Text);
+		var lf = left.Form();
+		lf["DataGridPro1_iMouseClickedRowIndex"] = RowIndex(left, "仓库编号", "GW2").ToString();
+		lf["DataGridPro1_bCtrl"] = "false"; lf["DataGridPro1_bShift"] = "false";
+		Assert.True(lf.Submit().HasScript("circs_mainB.aspx?strNumber=" + k + "&strDepot=GW2"));
+	}
 }
