@@ -28,15 +28,14 @@
 				<iewc:ToolbarButton id="btnExit" Text="退出" ImageUrl="../../images/blank.gif"></iewc:ToolbarButton>
 			</iewc:Toolbar>
 			<TABLE id="Table1" cellSpacing="4" cellPadding="0" border="0" style="MARGIN: 8px">
-				<TR><TD colSpan="2"><asp:Label id="Label2" runat="server"></asp:Label> <asp:Label id="Label1" runat="server"></asp:Label> <asp:Label id="Label3" runat="server"></asp:Label> <asp:Label id="Label5" runat="server"></asp:Label> <asp:Label id="Label6" runat="server"></asp:Label> <asp:Label id="Label7" runat="server"></asp:Label> <asp:Label id="Label4" runat="server"></asp:Label></TD></TR>
-				<TR><TD noWrap>截止物料：</TD><TD><asp:TextBox id="txtEndGoods" runat="server"></asp:TextBox></TD></TR>
-				<TR><TD noWrap>起始物料：</TD><TD><asp:TextBox id="txtStartGoods" runat="server"></asp:TextBox></TD></TR>
-				<TR><TD noWrap>截止仓库：</TD><TD><asp:TextBox id="txtEndDepot" runat="server"></asp:TextBox></TD></TR>
-				<TR><TD noWrap>起始仓库：</TD><TD><asp:TextBox id="txtStartDepot" runat="server"></asp:TextBox></TD></TR>
-				<TR><TD noWrap>截止日期：</TD><TD><asp:TextBox id="txtEndDate" runat="server"></asp:TextBox></TD></TR>
-				<TR><TD noWrap>起始日期：</TD><TD><asp:TextBox id="txtStartDate" runat="server"></asp:TextBox></TD></TR>
-				<TR><TD colSpan="2"><asp:CheckBox id="CheckBox1" runat="server"></asp:CheckBox></TD></TR>
-				<TR><TD colSpan="2"><asp:RadioButtonList id="RadioButtonList1" runat="server" RepeatDirection="Horizontal"><asp:ListItem Value="标准成本" Selected="True">标准成本</asp:ListItem><asp:ListItem Value="平均成本">平均成本</asp:ListItem></asp:RadioButtonList></TD></TR>
+				<TR><TD noWrap><asp:Label id="Label1" runat="server">起始 物料编号：</asp:Label></TD><TD><asp:TextBox id="txtStartGoods" runat="server"></asp:TextBox></TD></TR>
+				<TR><TD noWrap><asp:Label id="Label2" runat="server">结束 物料编号：</asp:Label></TD><TD><asp:TextBox id="txtEndGoods" runat="server"></asp:TextBox></TD></TR>
+				<TR><TD noWrap><asp:Label id="Label3" runat="server">起始 仓库编号：</asp:Label></TD><TD><asp:TextBox id="txtStartDepot" runat="server"></asp:TextBox></TD></TR>
+				<TR><TD noWrap><asp:Label id="Label4" runat="server">结束 仓库编号：</asp:Label></TD><TD><asp:TextBox id="txtEndDepot" runat="server"></asp:TextBox></TD></TR>
+				<TR><TD noWrap><asp:Label id="Label5" runat="server">起始 单据日期：</asp:Label></TD><TD><asp:TextBox id="txtStartDate" runat="server"></asp:TextBox></TD></TR>
+				<TR><TD noWrap><asp:Label id="Label6" runat="server">结束 单据日期：</asp:Label></TD><TD><asp:TextBox id="txtEndDate" runat="server"></asp:TextBox></TD></TR>
+				<TR><TD noWrap><asp:Label id="Label7" runat="server">成本：</asp:Label></TD><TD><asp:RadioButtonList id="RadioButtonList1" runat="server" RepeatDirection="Horizontal"><asp:ListItem Value="标准成本" Selected="True">标准成本</asp:ListItem><asp:ListItem Value="平均成本">平均成本</asp:ListItem></asp:RadioButtonList></TD></TR>
+				<TR><TD></TD><TD><asp:CheckBox id="CheckBox1" runat="server" Text="打印金额"></asp:CheckBox></TD></TR>
 			</TABLE>
 		</form>
 	</body>

@@ -27,20 +27,15 @@
 				<iewc:ToolbarButton id="btnExit" Text="退出" ImageUrl="../../images/blank.gif"></iewc:ToolbarButton>
 			</iewc:Toolbar>
 			<TABLE id="Table1" cellSpacing="4" cellPadding="0" border="0" style="MARGIN: 8px">
-				<TR><TD colSpan="2"><asp:Label id="Label2" runat="server"></asp:Label> <asp:Label id="Label3" runat="server"></asp:Label> <asp:Label id="Label4" runat="server"></asp:Label> <asp:Label id="Label5" runat="server"></asp:Label> <asp:Label id="Label6" runat="server">结束 物料编号</asp:Label> <asp:Label id="Label7" runat="server">起始 物料编号</asp:Label> <asp:Label id="Label8" runat="server"></asp:Label> <asp:Label id="Label1" runat="server"></asp:Label></TD></TR>
-				<TR><TD colSpan="2"><asp:RadioButtonList id="RadioButtonList1" runat="server" RepeatDirection="Horizontal" AutoPostBack="True"><asp:ListItem Value="物料编号" Selected="True">物料编号</asp:ListItem><asp:ListItem Value="物料分类">物料分类</asp:ListItem><asp:ListItem Value="商品代码">商品代码</asp:ListItem></asp:RadioButtonList></TD></TR>
-				<TR><TD colSpan="2"><asp:TextBox id="TextBox1" runat="server"></asp:TextBox></TD></TR>
-				<TR><TD colSpan="2"><asp:TextBox id="TextBox2" runat="server"></asp:TextBox></TD></TR>
-				<TR><TD colSpan="2"><asp:TextBox id="TextBox3" runat="server"></asp:TextBox></TD></TR>
-				<TR><TD colSpan="2"><asp:TextBox id="TextBox4" runat="server"></asp:TextBox></TD></TR>
-				<TR><TD noWrap>起始物料：</TD><TD><asp:TextBox id="txtStartPart" runat="server"></asp:TextBox></TD></TR>
-				<TR><TD noWrap>截止物料：</TD><TD><asp:TextBox id="txtEndPart" runat="server"></asp:TextBox></TD></TR>
-				<TR><TD colSpan="2"><asp:CheckBox id="CheckBox1" runat="server"></asp:CheckBox></TD></TR>
-				<TR><TD colSpan="2"><asp:CheckBox id="chkZero" runat="server"></asp:CheckBox></TD></TR>
-				<TR><TD noWrap>截止仓库：</TD><TD><asp:TextBox id="txtEndProc" runat="server"></asp:TextBox></TD></TR>
-				<TR><TD noWrap>起始仓库：</TD><TD><asp:TextBox id="txtStartProc" runat="server"></asp:TextBox></TD></TR>
-				<TR><TD noWrap>截止批号：</TD><TD><asp:TextBox id="txtEndLotno" runat="server"></asp:TextBox></TD></TR>
-				<TR><TD noWrap>起始批号：</TD><TD><asp:TextBox id="txtStartLotno" runat="server"></asp:TextBox></TD></TR>
+				<TR><TD noWrap><asp:Label id="Label1" runat="server">范围：</asp:Label></TD><TD><asp:RadioButtonList id="RadioButtonList1" runat="server" RepeatDirection="Horizontal" AutoPostBack="True"><asp:ListItem Value="物料编号" Selected="True">物料编号</asp:ListItem><asp:ListItem Value="物料分类">物料分类</asp:ListItem><asp:ListItem Value="商品代码">商品代码</asp:ListItem></asp:RadioButtonList></TD></TR>
+				<TR><TD noWrap><asp:Label id="Label7" runat="server">起始 物料编号</asp:Label>：</TD><TD><asp:TextBox id="txtStartPart" runat="server"></asp:TextBox></TD></TR>
+				<TR><TD noWrap><asp:Label id="Label6" runat="server">结束 物料编号</asp:Label>：</TD><TD><asp:TextBox id="txtEndPart" runat="server"></asp:TextBox></TD></TR>
+				<TR><TD noWrap><asp:Label id="Label2" runat="server">起始 仓库编号：</asp:Label></TD><TD><asp:TextBox id="txtStartProc" runat="server"></asp:TextBox></TD></TR>
+				<TR><TD noWrap><asp:Label id="Label3" runat="server">结束 仓库编号：</asp:Label></TD><TD><asp:TextBox id="txtEndProc" runat="server"></asp:TextBox></TD></TR>
+				<TR><TD noWrap><asp:Label id="Label4" runat="server">起始 批号：</asp:Label></TD><TD><asp:TextBox id="txtStartLotno" runat="server"></asp:TextBox></TD></TR>
+				<TR><TD noWrap><asp:Label id="Label5" runat="server">结束 批号：</asp:Label></TD><TD><asp:TextBox id="txtEndLotno" runat="server"></asp:TextBox></TD></TR>
+				<TR><TD noWrap><asp:Label id="Label8" runat="server"></asp:Label></TD><TD><asp:CheckBox id="chkZero" runat="server" Text="不含零库存"></asp:CheckBox>&nbsp;<asp:CheckBox id="CheckBox1" runat="server"></asp:CheckBox></TD></TR>
+				<TR style="DISPLAY: none"><TD colSpan="2"><asp:TextBox id="TextBox1" runat="server"></asp:TextBox><asp:TextBox id="TextBox2" runat="server"></asp:TextBox><asp:TextBox id="TextBox3" runat="server"></asp:TextBox><asp:TextBox id="TextBox4" runat="server"></asp:TextBox></TD></TR>
 			</TABLE>
 			<input type="hidden" id="Hidden1" name="Hidden1" runat="server">
 		</form>

@@ -27,14 +27,12 @@
 				<iewc:ToolbarButton id="btnExit" Text="退出" ImageUrl="../../images/blank.gif"></iewc:ToolbarButton>
 			</iewc:Toolbar>
 			<TABLE id="Table1" cellSpacing="4" cellPadding="0" border="0" style="MARGIN: 8px">
-				<TR><TD colSpan="2"><asp:Label id="Label1" runat="server"></asp:Label> <asp:Label id="Label2" runat="server"></asp:Label> <asp:Label id="Label3" runat="server"></asp:Label> <asp:Label id="Label4" runat="server"></asp:Label> <asp:Label id="Label5" runat="server"></asp:Label> <asp:Label id="Label6" runat="server"></asp:Label> <asp:Label id="Label7" runat="server"></asp:Label></TD></TR>
-				<TR><TD colSpan="2"><asp:RadioButtonList id="rdlChoose" runat="server" RepeatDirection="Horizontal" AutoPostBack="True"><asp:ListItem Value="物料" Selected="True">物料</asp:ListItem><asp:ListItem Value="仓库">仓库</asp:ListItem></asp:RadioButtonList></TD></TR>
-				<TR><TD noWrap>起始物料：</TD><TD><asp:TextBox id="txtStartPart" runat="server"></asp:TextBox></TD></TR>
-				<TR><TD noWrap>截止物料：</TD><TD><asp:TextBox id="txtEndPart" runat="server"></asp:TextBox></TD></TR>
-				<TR><TD noWrap>月份：</TD><TD><asp:TextBox id="txtMonth" runat="server"></asp:TextBox></TD></TR>
-				<TR><TD noWrap>年份：</TD><TD><asp:TextBox id="txtYear" runat="server"></asp:TextBox></TD></TR>
-				<TR><TD noWrap>起始仓库：</TD><TD><asp:TextBox id="txtStartProc" runat="server"></asp:TextBox></TD></TR>
-				<TR><TD noWrap>截止仓库：</TD><TD><asp:TextBox id="txtEndProc" runat="server"></asp:TextBox></TD></TR>
+				<TR><TD noWrap><asp:Label id="Label1" runat="server">范围：</asp:Label></TD><TD><asp:RadioButtonList id="rdlChoose" runat="server" RepeatDirection="Horizontal" AutoPostBack="True"><asp:ListItem Value="物料" Selected="True">物料</asp:ListItem><asp:ListItem Value="仓库">仓库</asp:ListItem></asp:RadioButtonList></TD></TR>
+				<TR><TD noWrap><asp:Label id="Label2" runat="server">起始 物料编号：</asp:Label></TD><TD><asp:TextBox id="txtStartPart" runat="server"></asp:TextBox></TD></TR>
+				<TR><TD noWrap><asp:Label id="Label3" runat="server">结束 物料编号：</asp:Label></TD><TD><asp:TextBox id="txtEndPart" runat="server"></asp:TextBox></TD></TR>
+				<TR><TD noWrap><asp:Label id="Label6" runat="server">起始 仓库编号：</asp:Label></TD><TD><asp:TextBox id="txtStartProc" runat="server"></asp:TextBox></TD></TR>
+				<TR><TD noWrap><asp:Label id="Label7" runat="server">结束 仓库编号：</asp:Label></TD><TD><asp:TextBox id="txtEndProc" runat="server"></asp:TextBox></TD></TR>
+				<TR><TD noWrap><asp:Label id="Label4" runat="server">年份：</asp:Label></TD><TD><asp:TextBox id="txtYear" runat="server" Width="60px"></asp:TextBox>&nbsp;<asp:Label id="Label5" runat="server">月份：</asp:Label><asp:TextBox id="txtMonth" runat="server" Width="40px"></asp:TextBox></TD></TR>
 			</TABLE>
 			<input type="hidden" id="Hidden1" name="Hidden1" runat="server">
 		</form>
