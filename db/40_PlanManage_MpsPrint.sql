@@ -88,3 +88,30 @@ BEGIN
 	ORDER BY 物料编号, 供需日期, 审核单号, 审核行号
 END
 GO
+
+-- 打印预测消抵 (printdopeout01): the product forecasts (计划管理_产品预测) of the planning parameters'
+-- forecast version for the item range, each with the sales order lines of its item to be shipped
+-- (预出货日) within its period. The order lines consume (消抵) the forecast one after another, by date,
+-- order number and line, until the forecast quantity is used up; a forecast no order meets is listed
+-- once with nothing consumed. An empty start or end leaves that side of the range open.
+CREATE PROCEDURE pr_printdopeout01
+	@version nvarchar(9), @startpart nvarchar(20), @endpart nvarchar(20)
+AS
+BEGIN
+	SELECT x.物料编号, x.起始日期, x.结束日期, x.预测数量, x.料品编号, x.预测单号, x.行号, x.预出货日, x.订单原量,
+		CASE WHEN x.订单原量 IS NULL OR x.预测数量 <= x.已消抵 THEN 0
+			WHEN x.订单原量 < x.预测数量 - x.已消抵 THEN x.订单原量 ELSE x.预测数量 - x.已消抵 END AS 消抵数量
+	FROM (SELECT f.物料编号, f.起始日期, f.结束日期, f.预测数量, s.物料编号 AS 料品编号, s.销售订单号 AS 预测单号, s.行号,
+			s.预出货日, s.数量 AS 订单原量,
+			ISNULL((SELECT SUM(e.数量) FROM 销售订单_订单子表 e
+				WHERE e.物料编号 = f.物料编号 AND e.预出货日 >= f.起始日期 AND e.预出货日 <= f.结束日期
+				AND (e.预出货日 < s.预出货日 OR (e.预出货日 = s.预出货日 AND (e.销售订单号 < s.销售订单号
+					OR (e.销售订单号 = s.销售订单号 AND e.行号 < s.行号))))), 0) AS 已消抵
+		FROM 计划管理_产品预测 f
+			LEFT OUTER JOIN 销售订单_订单子表 s ON s.物料编号 = f.物料编号
+				AND s.预出货日 >= f.起始日期 AND s.预出货日 <= f.结束日期
+		WHERE f.预测版本 = @version AND (@startpart = '' OR f.物料编号 >= @startpart)
+			AND (@endpart = '' OR f.物料编号 <= @endpart)) x
+	ORDER BY x.物料编号, x.起始日期, x.预出货日, x.预测单号, x.行号
+END
+GO

@@ -81,4 +81,27 @@ public class MpsPrintTests
 		var staged = fx.Query("SELECT 令单号码 FROM 计划管理_逾期订单 WHERE 物料编号 = @n ORDER BY 令单号码", ("@n", item));
 		Assert.Equal(new[] { made, bought }.OrderBy(x => x, StringComparer.Ordinal), staged.Rows.Cast<System.Data.DataRow>().Select(r => (string)r[0]));
 	}
+
+	[Fact]
+	public void Print_forecast_consumption_stages_each_forecast_with_the_orders_that_consume_it()
+	{
+		string item = Code("FC"), first = Code("S"), second = Code("S");
+		fx.Execute("INSERT INTO 物料档案_基本档案 (物料编号, 物料名称, 物料规格, 库存, 购制) VALUES (@n, N'预测件', '', 'R', 'M')", ("@n", item));
+		fx.Execute("INSERT INTO 计划管理_产品预测 (预测版本, 物料编号, 行号, 起始日期, 结束日期, 预测数量, 状态, 均化类型) VALUES ('V1', @n, 1, '2031-3-1', '2031-3-31', 10, 'OP', 'N')", ("@n", item));
+		foreach (var (no, qty, day) in new[] { (first, 6, 5), (second, 8, 9) })
+			fx.Execute("INSERT INTO 销售订单_订单子表 (销售订单号, 物料编号, 行号, 数量, 预出货日) VALUES (@o, @n, 1, @q, @d)",
+				("@o", no), ("@n", item), ("@q", qty), ("@d", new DateTime(2031, 3, day)));
+		var f = Jobs.OpenEntry(fx.Login(), "计划打印查询", "PlanManage/MpsPrint/printdopeout.aspx").Frame("frame_main").Form();
+		f["txtStartPart"] = item + "Z";
+		f["txtEndPart"] = item + "Z";
+		Assert.Contains("无可打印资料", f.Toolbar("Toolbar1", "btnPrint").Html);
+		f = Jobs.OpenEntry(fx.Login(), "计划打印查询", "PlanManage/MpsPrint/printdopeout.aspx").Frame("frame_main").Form();
+		f["txtStartPart"] = item;
+		f["txtEndPart"] = item;
+		var preview = f.Toolbar("Toolbar1", "btnPrint");
+		Assert.Contains("/brametra/PlanManage/MpsPrint/CrystalReport4.rpt", preview.Frame("main").Text);
+		var staged = fx.Query("SELECT 销售单号, 订单原量, 消抵数量, 预测数量 FROM 计划管理_预测消抵 WHERE 物料编号 = @n ORDER BY 预出日期", ("@n", item));
+		Assert.Equal(new[] { first + " 6 6 10", second + " 8 4 10" },
+			staged.Rows.Cast<System.Data.DataRow>().Select(r => $"{r[0]} {Convert.ToInt32(r[1])} {Convert.ToInt32(r[2])} {Convert.ToInt32(r[3])}"));
+	}
 }

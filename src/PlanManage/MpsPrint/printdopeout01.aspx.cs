@@ -194,8 +194,8 @@ namespace brametra.PlanManage.MpsPrint
 				newsqlcom.Parameters.Add("@seq",SqlDbType.Int);
 				newsqlcom.Parameters.Add("@plandate",SqlDbType.DateTime);
 				newsqlcom.Parameters.Add("@txqty",SqlDbType.Decimal);
-				newsqlcom.Parameters.Add("@qty",SqlDbType.Decimal);
-				newsqlcom.CommandText="INSERT INTO 计划管理_预测消抵 (物料编号, 起始日期, 结束日期, 预测数量, 销售单号, 行号, 预出日期, 订单原量, 消抵数量) VALUES (@part,@sdate,@edate,@qty,@relpart,@no,@seq,@plandate,@txqty,@txqty,@qty)";
+				newsqlcom.Parameters.Add("@dqty",SqlDbType.Decimal);
+				newsqlcom.CommandText="INSERT INTO 计划管理_预测消抵 (物料编号, 起始日期, 结束日期, 预测数量, 销售单号, 行号, 预出日期, 订单原量, 消抵数量) VALUES (@part,@sdate,@edate,@qty,@no,@seq,@plandate,@txqty,@dqty)";
 				// One prepared command with reused parameters sends one INSERT per row.
 				foreach(System.Data.DataRow thisrow in Table.Rows)
 				{
@@ -208,7 +208,7 @@ namespace brametra.PlanManage.MpsPrint
 					newsqlcom.Parameters["@seq"].Value=thisrow["行号"];
 					newsqlcom.Parameters["@plandate"].Value=thisrow["预出货日"];
 					newsqlcom.Parameters["@txqty"].Value=thisrow["订单原量"];
-					newsqlcom.Parameters["@qty"].Value=thisrow["消抵数量"];
+					newsqlcom.Parameters["@dqty"].Value=thisrow["消抵数量"];
 					newsqlcom.ExecuteNonQuery();
 				}
 				newtransaction.Commit();
