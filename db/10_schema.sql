@@ -3723,7 +3723,10 @@ CREATE TABLE [计划管理_供需追溯] (
 GO
 
 CREATE TABLE [计划管理_可承诺量] (
-	[加工时间] decimal(18,4) NULL
+	[加工时间] nvarchar(29) NULL,
+	[物料编号] nvarchar(20) NULL,
+	[日期] datetime NULL,
+	[数量] decimal(18,4) NULL
 )
 GO
 
@@ -3764,7 +3767,14 @@ CREATE TABLE [计划管理_结构计算] (
 GO
 
 CREATE TABLE [计划管理_计划数量] (
-	[加工时间] decimal(18,4) NULL
+	[加工时间] nvarchar(29) NULL,
+	[行号] int NULL,
+	[起始日期] datetime NULL,
+	[结束日期] datetime NULL,
+	[物料编号] nvarchar(20) NULL,
+	[需求量] decimal(18,4) NULL DEFAULT 0,
+	[在单量] decimal(18,4) NULL DEFAULT 0,
+	[计划量] decimal(18,4) NULL DEFAULT 0
 )
 GO
 
@@ -3802,7 +3812,9 @@ CREATE TABLE [计划管理_重订货计划] (
 GO
 
 CREATE TABLE [计划管理_锁定数量] (
-	[加工时间] decimal(18,4) NULL
+	[加工时间] nvarchar(29) NULL,
+	[行号] int NULL,
+	[锁定在单量] decimal(18,4) NULL
 )
 GO
 

@@ -115,3 +115,90 @@ BEGIN
 	ORDER BY x.物料编号, x.起始日期, x.预出货日, x.预测单号, x.行号
 END
 GO
+
+-- 可承诺量查询 (queryhow02/03). pr_queryhow_data lays the periods of time bucket @v_timecode (计划管理_时格子表,
+-- one period a line: 1 周 7 days, 2 旬 10 days, 3 月, 4 季, 5 年, 6 its 日数) from today into
+-- 计划管理_计划数量 under a new processing time, which it returns; the page keeps it as the start of
+-- the run and deletes the run's rows by it.
+CREATE PROCEDURE pr_queryhow_data
+	@v_timecode nvarchar(20)
+AS
+BEGIN
+	DECLARE @stamp nvarchar(29)
+	DECLARE @start datetime
+	DECLARE @end datetime
+	DECLARE @line int
+	DECLARE @type nvarchar(10)
+	DECLARE @days int
+	DECLARE @n int
+	SET @stamp = CONVERT(nvarchar(29), GETDATE(), 121)
+	SET @start = CONVERT(datetime, CONVERT(char(10), GETDATE(), 120))
+	SET @n = 0
+	SELECT @line = MIN(行号) FROM 计划管理_时格子表 WHERE 时格编号 = @v_timecode
+	WHILE @line IS NOT NULL
+	BEGIN
+		SELECT @type = 类型, @days = ISNULL(日数, 0) FROM 计划管理_时格子表 WHERE 时格编号 = @v_timecode AND 行号 = @line
+		SET @end = CASE @type WHEN '1' THEN DATEADD(day, 7, @start) WHEN '2' THEN DATEADD(day, 10, @start)
+			WHEN '3' THEN DATEADD(month, 1, @start) WHEN '4' THEN DATEADD(month, 3, @start)
+			WHEN '5' THEN DATEADD(year, 1, @start) ELSE DATEADD(day, @days, @start) END
+		IF @end > @start
+		BEGIN
+			SET @n = @n + 1
+			INSERT INTO 计划管理_计划数量 (加工时间, 行号, 起始日期, 结束日期) VALUES (@stamp, @n, @start, DATEADD(day, -1, @end))
+			SET @start = @end
+		END
+		SELECT @line = MIN(行号) FROM 计划管理_时格子表 WHERE 时格编号 = @v_timecode AND 行号 > @line
+	END
+	SELECT @stamp AS 加工时间
+END
+GO
+
+-- pr_queryhow01: the available-to-promise of item @v_part in each period of run @v_proctime. When the
+-- item or the time bucket changed (@v_flag 'Y') the run's quantities are read again from the
+-- supply/demand table 计划管理_供需展开 (7 客户销售订单 as demand; 0, 1, 2 the approved production,
+-- purchase and subcontract orders on order; 3 the locked supply into 计划管理_锁定数量) and the MPS plan
+-- (计划管理_主生产计划, counted when @v_planyn is 'Y'); the first period takes what is due before it.
+-- A quantity @v_qty > 0 promised on @v_date is kept in 计划管理_可承诺量 and is demand from then on,
+-- until 重置 deletes the run's promises. Each period's ATP is on hand (first period) + on order + locked
+-- + plan - demand; the page adds them up into 累计可承诺量.
+CREATE PROCEDURE pr_queryhow01
+	@v_proctime nvarchar(29), @v_part nvarchar(20), @v_planyn nvarchar(1), @v_date datetime,
+	@v_qty decimal(18,4), @v_flag nvarchar(1)
+AS
+BEGIN
+	DECLARE @onhand decimal(18,4)
+	IF @v_flag = 'Y'
+	BEGIN
+		UPDATE 计划管理_计划数量 SET 物料编号 = @v_part,
+			需求量 = ISNULL((SELECT SUM(p.令单余量) FROM 计划管理_供需展开 p WHERE p.物料编号 = @v_part AND p.令单形态 = '7'
+				AND (计划管理_计划数量.行号 = 1 OR p.供需日期 >= 计划管理_计划数量.起始日期)
+				AND p.供需日期 < DATEADD(day, 1, 计划管理_计划数量.结束日期)), 0),
+			在单量 = ISNULL((SELECT SUM(p.令单余量) FROM 计划管理_供需展开 p WHERE p.物料编号 = @v_part AND p.令单形态 IN ('0', '1', '2')
+				AND (计划管理_计划数量.行号 = 1 OR p.供需日期 >= 计划管理_计划数量.起始日期)
+				AND p.供需日期 < DATEADD(day, 1, 计划管理_计划数量.结束日期)), 0),
+			计划量 = ISNULL((SELECT SUM(m.MPS计划) FROM 计划管理_主生产计划 m WHERE m.物料编号 = @v_part
+				AND (计划管理_计划数量.行号 = 1 OR m.需求日期 >= 计划管理_计划数量.起始日期)
+				AND m.需求日期 < DATEADD(day, 1, 计划管理_计划数量.结束日期)), 0)
+		WHERE 加工时间 = @v_proctime
+		DELETE FROM 计划管理_锁定数量 WHERE 加工时间 = @v_proctime
+		INSERT INTO 计划管理_锁定数量 (加工时间, 行号, 锁定在单量)
+		SELECT c.加工时间, c.行号, ISNULL((SELECT SUM(p.令单余量) FROM 计划管理_供需展开 p WHERE p.物料编号 = @v_part AND p.令单形态 = '3'
+			AND (c.行号 = 1 OR p.供需日期 >= c.起始日期) AND p.供需日期 < DATEADD(day, 1, c.结束日期)), 0)
+		FROM 计划管理_计划数量 c WHERE c.加工时间 = @v_proctime
+	END
+	IF @v_qty > 0
+		INSERT INTO 计划管理_可承诺量 (加工时间, 物料编号, 日期, 数量) VALUES (@v_proctime, @v_part, @v_date, @v_qty)
+	SELECT @onhand = ISNULL(SUM(现有数量), 0) FROM 物料档案_数量档案 WHERE 物料编号 = @v_part
+	SELECT x.startdate, x.enddate, x.ordqty, x.onoqty, x.firmqty,
+		x.onhand + x.onoqty + x.firmqty + x.planqty - x.ordqty AS atp, x.onhand + x.onoqty + x.firmqty + x.planqty - x.ordqty AS accatp
+	FROM (SELECT c.行号, c.起始日期 AS startdate, c.结束日期 AS enddate,
+			ISNULL(c.需求量, 0) + ISNULL((SELECT SUM(a.数量) FROM 计划管理_可承诺量 a WHERE a.加工时间 = c.加工时间 AND a.物料编号 = @v_part
+				AND (c.行号 = 1 OR a.日期 >= c.起始日期) AND a.日期 < DATEADD(day, 1, c.结束日期)), 0) AS ordqty,
+			ISNULL(c.在单量, 0) AS onoqty, ISNULL(l.锁定在单量, 0) AS firmqty,
+			CASE WHEN @v_planyn = 'Y' THEN ISNULL(c.计划量, 0) ELSE 0 END AS planqty,
+			CASE WHEN c.行号 = 1 THEN @onhand ELSE 0 END AS onhand
+		FROM 计划管理_计划数量 c LEFT OUTER JOIN 计划管理_锁定数量 l ON l.加工时间 = c.加工时间 AND l.行号 = c.行号
+		WHERE c.加工时间 = @v_proctime) x
+	ORDER BY x.行号
+END
+GO

@@ -104,4 +104,34 @@ public class MpsPrintTests
 		Assert.Equal(new[] { first + " 6 6 10", second + " 8 4 10" },
 			staged.Rows.Cast<System.Data.DataRow>().Select(r => $"{r[0]} {Convert.ToInt32(r[1])} {Convert.ToInt32(r[2])} {Convert.ToInt32(r[3])}"));
 	}
+
+	[Fact]
+	public void Available_to_promise_counts_stock_orders_and_the_promise_per_period()
+	{
+		string item = Code("AT"), bucket = Code("TB");
+		fx.Execute("INSERT INTO 物料档案_基本档案 (物料编号, 物料名称, 物料规格, 库存, 购制) VALUES (@n, N'承诺件', '', 'R', 'M')", ("@n", item));
+		fx.Execute("INSERT INTO 物料档案_数量档案 (物料编号, 物料单位, 安全库存, 现有数量) VALUES (@n, N'件', 0, 10)", ("@n", item));
+		fx.Execute("INSERT INTO 计划管理_时格主表 (时格编号, 说明) VALUES (@t, N'两个十日')", ("@t", bucket));
+		for (int line = 1; line <= 2; line++)
+			fx.Execute("INSERT INTO 计划管理_时格子表 (时格编号, 行号, 类型, 日数) VALUES (@t, @l, '6', 10)", ("@t", bucket), ("@l", line));
+		foreach (var (type, qty, days) in new[] { ("7", 4, 2), ("1", 6, 12), ("3", 3, 15) })
+			fx.Execute("INSERT INTO 计划管理_供需展开 (物料编号, 审核单号, 审核行号, 供需日期, 令单形态, 令单原量, 令单余量) VALUES (@n, @o, 1, @d, @t, @q, @q)",
+				("@n", item), ("@o", Code("O")), ("@d", DateTime.Today.AddDays(days)), ("@t", type), ("@q", qty));
+		var entry = Jobs.OpenEntry(fx.Login(), "计划打印查询", "PlanManage/MpsPrint/queryhow.aspx");
+		var f = entry.Frame("frame02").Form();
+		f["txtPart"] = item + "Z";
+		Assert.Contains("无此资料!", f.Submit().Html);
+		f["txtPart"] = item;
+		f["txtTbcode"] = bucket;
+		var form = f.Submit();
+		entry.Frame("frame01").Form().Toolbar("Toolbar1", "btnCalculate");
+		f = form.Form();
+		f["txtDate"] = DateTime.Today.AddDays(13).ToString("yyyy-MM-dd");
+		f["txtQtyUc"] = "5";
+		f.Submit();
+		var grid = entry.Frame("frame03").Form().Submit().Text;
+		// 现有 10 - 订单 4 = 6; 采购 6 + 锁定 3 - 承诺 5 = 4, 累计 10
+		Assert.Matches(@"4(\.0+)?\s*0(\.0+)?\s*0(\.0+)?\s*6(\.0+)?\s*6(\.0+)?", grid);
+		Assert.Matches(@"5(\.0+)?\s*6(\.0+)?\s*3(\.0+)?\s*4(\.0+)?\s*10(\.0+)?", grid);
+	}
 }
