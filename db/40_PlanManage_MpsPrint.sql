@@ -116,22 +116,19 @@ BEGIN
 END
 GO
 
--- 可承诺量查询 (queryhow02/03). pr_queryhow_data lays the periods of time bucket @v_timecode (计划管理_时格子表,
--- one period a line: 1 周 7 days, 2 旬 10 days, 3 月, 4 季, 5 年, 6 its 日数) from today into
--- 计划管理_计划数量 under a new processing time, which it returns; the page keeps it as the start of
--- the run and deletes the run's rows by it.
-CREATE PROCEDURE pr_queryhow_data
-	@v_timecode nvarchar(20)
+-- pr_timebucket_gentab (named beside 汇总查询's code): the periods of time bucket @v_timecode
+-- (计划管理_时格子表, one period a line: 1 周 7 days, 2 旬 10 days, 3 月, 4 季, 5 年, 6 its 日数) from today,
+-- laid into 计划管理_计划数量 under processing time @v_stamp.
+CREATE PROCEDURE pr_timebucket_gentab
+	@v_timecode nvarchar(20), @v_stamp nvarchar(29)
 AS
 BEGIN
-	DECLARE @stamp nvarchar(29)
 	DECLARE @start datetime
 	DECLARE @end datetime
 	DECLARE @line int
 	DECLARE @type nvarchar(10)
 	DECLARE @days int
 	DECLARE @n int
-	SET @stamp = CONVERT(nvarchar(29), GETDATE(), 121)
 	SET @start = CONVERT(datetime, CONVERT(char(10), GETDATE(), 120))
 	SET @n = 0
 	SELECT @line = MIN(行号) FROM 计划管理_时格子表 WHERE 时格编号 = @v_timecode
@@ -144,11 +141,24 @@ BEGIN
 		IF @end > @start
 		BEGIN
 			SET @n = @n + 1
-			INSERT INTO 计划管理_计划数量 (加工时间, 行号, 起始日期, 结束日期) VALUES (@stamp, @n, @start, DATEADD(day, -1, @end))
+			INSERT INTO 计划管理_计划数量 (加工时间, 行号, 起始日期, 结束日期) VALUES (@v_stamp, @n, @start, DATEADD(day, -1, @end))
 			SET @start = @end
 		END
 		SELECT @line = MIN(行号) FROM 计划管理_时格子表 WHERE 时格编号 = @v_timecode AND 行号 > @line
 	END
+END
+GO
+
+-- 可承诺量查询 (queryhow02/03). pr_queryhow_data lays the periods of time bucket @v_timecode under a new
+-- processing time, which it returns; the page keeps it as the start of the run and deletes the run's
+-- rows by it.
+CREATE PROCEDURE pr_queryhow_data
+	@v_timecode nvarchar(20)
+AS
+BEGIN
+	DECLARE @stamp nvarchar(29)
+	SET @stamp = CONVERT(nvarchar(29), GETDATE(), 121)
+	EXEC pr_timebucket_gentab @v_timecode, @stamp
 	SELECT @stamp AS 加工时间
 END
 GO
@@ -200,5 +210,29 @@ BEGIN
 		FROM 计划管理_计划数量 c LEFT OUTER JOIN 计划管理_锁定数量 l ON l.加工时间 = c.加工时间 AND l.行号 = c.行号
 		WHERE c.加工时间 = @v_proctime) x
 	ORDER BY x.行号
+END
+GO
+
+-- 汇总查询 (querycollect03): item @v_part in each period of time bucket @v_timecode from today: the rest
+-- of its customer sales orders (计划管理_供需展开 7), what is reserved for approved and locked orders
+-- (5, 8) and what is on order (0 生产, 1 采购, 2 委外, 3 锁定供应); the first period takes what is due
+-- before it. The page carries the balance on from period to period.
+CREATE PROCEDURE pr_querycollect_data
+	@v_timecode nvarchar(20), @v_part nvarchar(20)
+AS
+BEGIN
+	DECLARE @stamp nvarchar(29)
+	SET @stamp = CONVERT(nvarchar(29), GETDATE(), 121) + 'C'
+	EXEC pr_timebucket_gentab @v_timecode, @stamp
+	SELECT c.起始日期 AS startdate, c.结束日期 AS enddate,
+		ISNULL((SELECT SUM(p.令单余量) FROM 计划管理_供需展开 p WHERE p.物料编号 = @v_part AND p.令单形态 = '7'
+			AND (c.行号 = 1 OR p.供需日期 >= c.起始日期) AND p.供需日期 < DATEADD(day, 1, c.结束日期)), 0) AS ordqty,
+		ISNULL((SELECT SUM(p.令单余量) FROM 计划管理_供需展开 p WHERE p.物料编号 = @v_part AND p.令单形态 IN ('5', '8')
+			AND (c.行号 = 1 OR p.供需日期 >= c.起始日期) AND p.供需日期 < DATEADD(day, 1, c.结束日期)), 0) AS planallo,
+		ISNULL((SELECT SUM(p.令单余量) FROM 计划管理_供需展开 p WHERE p.物料编号 = @v_part AND p.令单形态 IN ('0', '1', '2', '3')
+			AND (c.行号 = 1 OR p.供需日期 >= c.起始日期) AND p.供需日期 < DATEADD(day, 1, c.结束日期)), 0) AS planono
+	FROM 计划管理_计划数量 c WHERE c.加工时间 = @stamp
+	ORDER BY c.行号
+	DELETE FROM 计划管理_计划数量 WHERE 加工时间 = @stamp
 END
 GO

@@ -134,4 +134,27 @@ public class MpsPrintTests
 		Assert.Matches(@"4(\.0+)?\s*0(\.0+)?\s*0(\.0+)?\s*6(\.0+)?\s*6(\.0+)?", grid);
 		Assert.Matches(@"5(\.0+)?\s*6(\.0+)?\s*3(\.0+)?\s*4(\.0+)?\s*10(\.0+)?", grid);
 	}
+
+	[Fact]
+	public void Summary_query_gives_the_item_s_orders_reservations_and_supply_per_period()
+	{
+		string item = Code("SQ"), bucket = Guid.NewGuid().ToString("N").Substring(0, 4).ToUpperInvariant();
+		fx.Execute("INSERT INTO 物料档案_基本档案 (物料编号, 物料名称, 物料规格, 库存, 购制) VALUES (@n, N'汇总件', '', 'R', 'M')", ("@n", item));
+		fx.Execute("INSERT INTO 计划管理_时格子表 (时格编号, 行号, 类型, 日数) VALUES (@t, 1, '2', 0)", ("@t", bucket));
+		fx.Execute("INSERT INTO 计划管理_时格子表 (时格编号, 行号, 类型, 日数) VALUES (@t, 2, '1', 0)", ("@t", bucket));
+		foreach (var (part, type, qty, days) in new[] { (item, "7", 4, 3), (item, "5", 2, 12), (item, "0", 9, 14), (Code("SQ"), "7", 50, 3) })
+			fx.Execute("INSERT INTO 计划管理_供需展开 (物料编号, 审核单号, 审核行号, 供需日期, 令单形态, 令单原量, 令单余量) VALUES (@n, @o, 1, @d, @t, @q, @q)",
+				("@n", part), ("@o", Code("O")), ("@d", DateTime.Today.AddDays(days)), ("@t", type), ("@q", qty));
+		var entry = Jobs.OpenEntry(fx.Login(), "计划打印查询", "PlanManage/MpsPrint/querycollect.aspx");
+		var f = entry.Frame("frame02").Form();
+		f["txtPart"] = item;
+		f["txtTimebucket"] = bucket;
+		var form = f.Submit();
+		entry.Frame("frame01").Form().Toolbar("Toolbar1", "btnQuery");
+		form.Form().Submit();
+		var grid = entry.Frame("frame03").Form().Submit().Text;
+		// 旬: 订单 4, 在单 0 → 现存 -4; 周: 预约 2, 在单 9 → 现存 5
+		Assert.Matches(@"4(\.0+)?\s*0(\.0+)?\s*0(\.0+)?\s*-4\b", grid);
+		Assert.Matches(@"0(\.0+)?\s*2(\.0+)?\s*9(\.0+)?\s*5\b", grid);
+	}
 }

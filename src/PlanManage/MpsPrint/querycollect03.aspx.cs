@@ -37,8 +37,6 @@ namespace brametra.PlanManage.MpsPrint
 				{
 					string[] PassArgArr = (string[])this.Session["EventArgs__mpsprintquerycollect02"];
 					this.Session["EventArgs__mpsprintquerycollect02"] = null;
-					// The first element is passed as part, but ShowStoreData sends only the time
-					// bucket to the stored procedure.
 					ShowStoreData(PassArgArr[0],PassArgArr[1]);
 				}
 			}
@@ -91,6 +89,8 @@ namespace brametra.PlanManage.MpsPrint
 			myCommand.CommandType = CommandType.StoredProcedure;
 			myCommand.Parameters.Add("@v_timecode",SqlDbType.NVarChar,4);
 			myCommand.Parameters["@v_timecode"].Value = timebucket;
+			myCommand.Parameters.Add("@v_part",SqlDbType.NVarChar,20);
+			myCommand.Parameters["@v_part"].Value = part;
 			myAdapter.SelectCommand = myCommand;
 			try
 			{
