@@ -236,3 +236,54 @@ BEGIN
 	DELETE FROM 计划管理_计划数量 WHERE 加工时间 = @stamp
 END
 GO
+
+-- 打印供需追溯 (printstalk01): the demands each supply order of type @v_type (9 未规划 the planned orders
+-- of 计划管理_供需主表; 1 采购, 0 生产订单, 2 委外 the orders of 计划管理_供需展开) from order @v_sno line
+-- @v_sseq to order @v_eno line @v_eseq covers. An item's stock on hand and then its supply, by date,
+-- meet its demand (5 审核需求, 6 预测, 7 客户销售订单, 8 锁定需求), by date, first come first served; a
+-- supply line is listed once for each demand it meets, with the quantity it gives it and, for the
+-- requirement of a production order, that order's item.
+CREATE PROCEDURE pr_mps40400_data
+	@v_type nchar(1), @v_sno nchar(9), @v_sseq int, @v_eno nchar(9), @v_eseq int
+AS
+BEGIN
+	CREATE TABLE #s (单号 nvarchar(20), 行号 int, 物料编号 nvarchar(20), 数量 decimal(18,4), 日期 datetime, 形态 nvarchar(2), 起点 decimal(18,4))
+	CREATE TABLE #d (单号 nvarchar(20), 行号 int, 物料编号 nvarchar(20), 数量 decimal(18,4), 日期 datetime, 形态 nvarchar(2), 起点 decimal(18,4))
+	INSERT INTO #s (单号, 行号, 物料编号, 数量, 日期, 形态)
+	SELECT 审核单号, 审核行号, 物料编号, 令单余量, 供需日期, 令单形态 FROM 计划管理_供需展开
+	WHERE 令单形态 IN ('0', '1', '2', '3') AND 令单余量 > 0
+	INSERT INTO #s (单号, 行号, 物料编号, 数量, 日期, 形态)
+	SELECT 计划单号, 计划行号, 物料编号, ISNULL(修改计划量, 建议计划量), ISNULL(预完工日, 供需日期), '9' FROM 计划管理_供需主表
+	WHERE ISNULL(修改计划量, 建议计划量) > 0
+	INSERT INTO #d (单号, 行号, 物料编号, 数量, 日期, 形态)
+	SELECT CASE WHEN 令单形态 = '6' THEN 预测单号 ELSE 审核单号 END, CASE WHEN 令单形态 = '6' THEN 预测行号 ELSE 审核行号 END,
+		物料编号, 令单余量, 供需日期, 令单形态 FROM 计划管理_供需展开
+	WHERE 令单形态 IN ('5', '6', '7', '8') AND 令单余量 > 0
+	INSERT INTO #s (单号, 行号, 物料编号, 数量, 日期, 形态, 起点)
+	SELECT a.单号, a.行号, a.物料编号, a.数量, a.日期, a.形态,
+		ISNULL((SELECT SUM(q.现有数量) FROM 物料档案_数量档案 q WHERE q.物料编号 = a.物料编号), 0)
+		+ ISNULL((SELECT SUM(e.数量) FROM #s e WHERE e.物料编号 = a.物料编号 AND (e.日期 < a.日期 OR (e.日期 = a.日期
+			AND (e.形态 + e.单号 < a.形态 + a.单号 OR (e.形态 = a.形态 AND e.单号 = a.单号 AND e.行号 < a.行号))))), 0)
+	FROM #s a
+	DELETE FROM #s WHERE 起点 IS NULL
+	INSERT INTO #d (单号, 行号, 物料编号, 数量, 日期, 形态, 起点)
+	SELECT a.单号, a.行号, a.物料编号, a.数量, a.日期, a.形态,
+		ISNULL((SELECT SUM(e.数量) FROM #d e WHERE e.物料编号 = a.物料编号 AND (e.日期 < a.日期 OR (e.日期 = a.日期
+			AND (e.形态 + e.单号 < a.形态 + a.单号 OR (e.形态 = a.形态 AND e.单号 = a.单号 AND e.行号 < a.行号))))), 0)
+	FROM #d a
+	DELETE FROM #d WHERE 起点 IS NULL
+	SELECT s.单号 AS 令单号码, s.行号 AS 令单行号, s.物料编号, s.数量 AS 令单数量, s.日期 AS 令单日期, s.形态 AS 令单形态, d.形态 AS 需求形态,
+		d.单号 AS 审核号码, d.行号 AS 审核行号,
+		ISNULL((SELECT MAX(o.物料编号) FROM 生产控制_已审订单 o WHERE d.形态 = '5' AND o.生产订单号 = d.单号 AND o.行号 = d.行号), d.物料编号) AS 料品编号,
+		CASE WHEN s.起点 + s.数量 < d.起点 + d.数量 THEN s.起点 + s.数量 ELSE d.起点 + d.数量 END
+			- CASE WHEN s.起点 > d.起点 THEN s.起点 ELSE d.起点 END AS 数量,
+		d.日期
+	FROM #s s INNER JOIN #d d ON d.物料编号 = s.物料编号 AND d.起点 < s.起点 + s.数量 AND d.起点 + d.数量 > s.起点
+	WHERE s.形态 = @v_type
+		AND (s.单号 > RTRIM(@v_sno) OR (s.单号 = RTRIM(@v_sno) AND s.行号 >= @v_sseq))
+		AND (s.单号 < RTRIM(@v_eno) OR (s.单号 = RTRIM(@v_eno) AND s.行号 <= @v_eseq))
+	ORDER BY s.单号, s.行号, d.起点
+	DROP TABLE #s
+	DROP TABLE #d
+END
+GO

@@ -157,4 +157,27 @@ public class MpsPrintTests
 		Assert.Matches(@"4(\.0+)?\s*0(\.0+)?\s*0(\.0+)?\s*-4\b", grid);
 		Assert.Matches(@"0(\.0+)?\s*2(\.0+)?\s*9(\.0+)?\s*5\b", grid);
 	}
+
+	[Fact]
+	public void Print_pegging_stages_the_demands_each_order_of_the_range_covers_after_stock_and_earlier_supply()
+	{
+		string item = Code("PG"), made = Code("M"), bought = Code("P"), first = Code("S"), second = Code("S");
+		fx.Execute("INSERT INTO 物料档案_基本档案 (物料编号, 物料名称, 物料规格, 库存, 购制) VALUES (@n, N'追溯件', '', 'R', 'M')", ("@n", item));
+		fx.Execute("INSERT INTO 物料档案_数量档案 (物料编号, 物料单位, 安全库存, 现有数量) VALUES (@n, N'件', 0, 5)", ("@n", item));
+		foreach (var (no, type, qty, days) in new[] { (made, "0", 10, 5), (bought, "1", 4, 1), (first, "7", 6, 2), (second, "7", 7, 8) })
+			fx.Execute("INSERT INTO 计划管理_供需展开 (物料编号, 审核单号, 审核行号, 供需日期, 令单形态, 令单原量, 令单余量) VALUES (@n, @o, 1, @d, @t, @q, @q)",
+				("@n", item), ("@o", no), ("@d", DateTime.Today.AddDays(days)), ("@t", type), ("@q", qty));
+		var f = Jobs.OpenEntry(fx.Login(), "计划打印查询", "PlanManage/MpsPrint/printstalk.aspx").Frame("frame_main").Form();
+		f["rdlType"] = "0";
+		f = f.Submit().Form();
+		f["txtStartPart"] = made;
+		f["txtEndPart"] = made;
+		Assert.Contains("输入值无效!", f.Toolbar("Toolbar1", "btnPrint").Html);
+		f["txtStartSeq"] = "1";
+		f["txtEndSeq"] = "1";
+		Assert.Contains("/brametra/PlanManage/MpsPrint/CrystalReport3.rpt", f.Toolbar("Toolbar1", "btnPrint").Frame("main").Text);
+		// 库存 5 and the purchase (4, earlier) meet the first order; the production order gives 4 to the second
+		var staged = fx.Query("SELECT 审核号码, 数量 FROM 计划管理_供需追溯 WHERE 令单号码 = @o", ("@o", made));
+		Assert.Equal(new[] { second + " 4" }, staged.Rows.Cast<System.Data.DataRow>().Select(r => $"{r[0]} {Convert.ToInt32(r[1])}"));
+	}
 }
