@@ -180,4 +180,61 @@ public class MpsPrintTests
 		var staged = fx.Query("SELECT 审核号码, 数量 FROM 计划管理_供需追溯 WHERE 令单号码 = @o", ("@o", made));
 		Assert.Equal(new[] { second + " 4" }, staged.Rows.Cast<System.Data.DataRow>().Select(r => $"{r[0]} {Convert.ToInt32(r[1])}"));
 	}
+
+	[Fact]
+	public void New_plan_query_lists_the_mps_items_whose_orders_are_overdue()
+	{
+		string late = Code("NL"), onTime = Code("NT");
+		foreach (var (item, days) in new[] { (late, -3), (onTime, 3) })
+		{
+			fx.Execute("INSERT INTO 物料档案_基本档案 (物料编号, 物料名称, 物料规格, 库存, 购制) VALUES (@n, N'新计划件', '', 'R', 'M')", ("@n", item));
+			fx.Execute("INSERT INTO 物料档案_控制档案 (物料编号, 计划方法, 使用状态, 需求运算, 消耗算法, 超过时界算法, 需求时界, 计划时界, 最小订货量, 最大订货量, 订货基数, MRP提前期) VALUES (@n, 'MPS', 1, 'Y', N'取最大值', N'取预测值', 2, 4, 1, 1000, 1, 0)", ("@n", item));
+			fx.Execute("INSERT INTO 物料档案_数量档案 (物料编号, 物料单位, 安全库存, 现有数量) VALUES (@n, N'件', 0, 0)", ("@n", item));
+			fx.Execute("INSERT INTO 计划管理_供需展开 (物料编号, 审核单号, 审核行号, 供需日期, 审核日期, 令单形态, 令单原量, 令单余量) VALUES (@n, @o, 1, @d, @d, '0', 5, 5)",
+				("@n", item), ("@o", Code("M")), ("@d", DateTime.Today.AddDays(days)));
+		}
+		var entry = Jobs.OpenEntry(fx.Login(), "计划打印查询", "PlanManage/MpsPrint/querynew.aspx");
+		var f = entry.Frame("frame02").Form();
+		f.Check("CheckBoxList2$5");
+		f = f.Submit().Form();
+		f["txtRelDate"] = "13/45/2026";
+		var bad = f.Submit();
+		Assert.Contains("时期格式无效!", bad.Html);
+		f = bad.Form();
+		f.Check("CheckBoxList2$5", false);
+		f.Check("CheckBoxList2$0");
+		f["txtStartPart"] = late.Substring(0, 2);
+		f["txtEndPart"] = late.Substring(0, 2) + "Z";
+		f = f.Submit().Form();
+		entry.Frame("frame01").Form().Toolbar("Toolbar1", "btnQuery");
+		f.Submit();
+		var grid = entry.Frame("frame03").Form().Submit().Text;
+		Assert.Contains(late, grid);
+		Assert.DoesNotContain(onTime, grid);
+	}
+
+	[Fact]
+	public void Print_new_plans_hands_the_ticked_supply_types_and_the_range_to_the_preview()
+	{
+		var f = Jobs.OpenEntry(fx.Login(), "计划打印查询", "PlanManage/MpsPrint/printnew.aspx").Frame("frame_main").Form();
+		f["txtStartPart"] = "NP-A";
+		f["txtEndPart"] = "NP-Z";
+		f.Check("CheckBoxList1$2", false);
+		var shown = f.Toolbar("Toolbar1", "btnPrint").Frame("main").Text;
+		Assert.Contains("/brametra/PlanManage/MpsPrint/CrystalReport2.rpt", shown);
+		Assert.Contains("{物料档案_基本档案.购制}='M'", shown);
+		Assert.DoesNotContain("{物料档案_基本档案.购制}='P'", shown);
+		Assert.Contains("{物料档案_基本档案.物料编号}<= 'NP-Z'", shown);
+	}
+
+	[Fact]
+	public void Print_future_supply_and_demand_hands_the_item_range_to_the_preview()
+	{
+		var f = Jobs.OpenEntry(fx.Login(), "计划打印查询", "PlanManage/MpsPrint/printfuture.aspx").Frame("frame_main").Form();
+		f["txtStartPart"] = "FP-A";
+		f["txtEndPart"] = "FP'Z";
+		var shown = f.Toolbar("Toolbar1", "btnPrint").Frame("main").Text;
+		Assert.Contains("/brametra/PlanManage/MpsPrint/CrystalReport5.rpt", shown);
+		Assert.Contains("{计划管理_供需展开.物料编号} <= 'FP''Z'", shown);
+	}
 }

@@ -8,20 +8,33 @@
 		<meta name="CODE_LANGUAGE" content="C#">
 		<meta name="vs_defaultClientScript" content="JavaScript">
 		<meta name="vs_targetSchema" content="http://schemas.microsoft.com/intellisense/ie5">
+		<script language="javascript">
+			function txtStartPart_ondblclick() { document.all.Hidden1.value = "StartPartClicked"; document.forms[0].submit(); }
+			function txtEndPart_ondblclick() { document.all.Hidden1.value = "EndPartClicked"; document.forms[0].submit(); }
+		</script>
 	</HEAD>
 	<body leftMargin="0" topMargin="0" MS_POSITIONING="FlowLayout">
 		<form id="printnew01" method="post" runat="server">
-			<asp:Label id="Label1" runat="server"></asp:Label>
-			<asp:Label id="Label2" runat="server"></asp:Label>
-			<asp:TextBox id="txtStartPart" runat="server"></asp:TextBox>
-			<asp:TextBox id="txtEndPart" runat="server"></asp:TextBox>
-			<input type="hidden" id="Hidden1" name="Hidden1" runat="server">
-			<asp:CheckBoxList id="CheckBoxList1" runat="server"></asp:CheckBoxList>
 			<iewc:Toolbar id="Toolbar1" runat="server" Width="100%">
 				<iewc:ToolbarButton id="btnPrint" Text="打印" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
 				<iewc:ToolbarButton id="btnHelp" Text="帮助" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
 				<iewc:ToolbarButton id="btnExit" Text="退出" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
 			</iewc:Toolbar>
+			<table cellSpacing="4" cellPadding="0" border="0" style="MARGIN: 12px">
+				<tr>
+					<td><asp:Label id="Label1" runat="server">起始物料编号:</asp:Label></td>
+					<td><asp:TextBox id="txtStartPart" runat="server"></asp:TextBox></td>
+				</tr>
+				<tr>
+					<td><asp:Label id="Label2" runat="server">终止物料编号:</asp:Label></td>
+					<td><asp:TextBox id="txtEndPart" runat="server"></asp:TextBox></td>
+				</tr>
+				<tr>
+					<td>供应形态:</td>
+					<td><asp:CheckBoxList id="CheckBoxList1" runat="server" RepeatDirection="Horizontal"><asp:ListItem Value="成品" Selected="True">成品</asp:ListItem><asp:ListItem Value="自制" Selected="True">自制</asp:ListItem><asp:ListItem Value="采购" Selected="True">采购</asp:ListItem><asp:ListItem Value="委外" Selected="True">委外</asp:ListItem></asp:CheckBoxList></td>
+				</tr>
+			</table>
+			<input type="hidden" id="Hidden1" name="Hidden1" value="" runat="server">
 		</form>
 	</body>
 </HTML>
