@@ -1,4 +1,3 @@
-===== create_remarkdata_top.aspx
 <%@ Page language="c#" Codebehind="create_remarkdata_top.aspx.cs" AutoEventWireup="false" Inherits="brametra.SalesOrder.Price.create_remarkdata_top" %>
 <%@ Register TagPrefix="iewc" Namespace="Microsoft.Web.UI.WebControls" Assembly="Microsoft.Web.UI.WebControls" %>
 <!DOCTYPE HTML PUBLIC "-//W3C//DTD HTML 4.0 Transitional//EN" >

@@ -1,4 +1,3 @@
-===== create_top.aspx
 <%@ Page language="c#" Codebehind="create_top.aspx.cs" AutoEventWireup="false" Inherits="brametra.SalesOrder.Price.create_top" %>
 <%@ Register TagPrefix="iewc" Namespace="Microsoft.Web.UI.WebControls" Assembly="Microsoft.Web.UI.WebControls" %>
 <%@ Register TagPrefix="uc1" TagName="DialogDblMaxMin" Src="~/CustomControl/DialogDblMaxMin.ascx" %>

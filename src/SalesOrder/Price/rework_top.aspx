@@ -1,4 +1,3 @@
-===== rework_top.aspx
 <%@ Page language="c#" Codebehind="rework_top.aspx.cs" AutoEventWireup="false" Inherits="brametra.SalesOrder.Price.rework_top" %>
 <%@ Register TagPrefix="iewc" Namespace="Microsoft.Web.UI.WebControls" Assembly="Microsoft.Web.UI.WebControls" %>
 <!DOCTYPE HTML PUBLIC "-//W3C//DTD HTML 4.0 Transitional//EN" >
