@@ -646,6 +646,7 @@ namespace brametra.Production.OrderPrint
 					else
 						strselect=strselect+" AND {生产控制_已审订单.生产部门} <= '"+strdept2+"'";
 
+					reportDocument.DataDefinition.RecordSelectionFormula=strselect;
                     Session["reportSource"] = reportDocument;//保存打印对象
                     Response.Redirect(UIUtil.GetCommonPagePath(Request) + "/Print/Default.htm");
 				}

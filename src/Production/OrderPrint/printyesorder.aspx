@@ -1,0 +1,14 @@
+<%@ Page language="c#" Codebehind="printyesorder.aspx.cs" AutoEventWireup="false" Inherits="brametra.Production.OrderPrint.printyesorder" %>
+<!DOCTYPE HTML PUBLIC "-//W3C//DTD HTML 4.0 Frameset//EN" >
+<HTML>
+	<HEAD>
+		<title>打印已审订单</title>
+		<meta name="GENERATOR" content="Microsoft Visual Studio .NET 7.1">
+		<meta name="CODE_LANGUAGE" content="C#">
+		<meta name="vs_defaultClientScript" content="JavaScript">
+		<meta name="vs_targetSchema" content="http://schemas.microsoft.com/intellisense/ie5">
+	</HEAD>
+	<frameset id="frame_outside" rows="*" frameSpacing="0" frameBorder="0" border="0">
+		<frame id="frame_main" name="frame_main" src="printyesorder_frame.aspx" frameBorder="0" scrolling="auto">
+	</frameset>
+</HTML>

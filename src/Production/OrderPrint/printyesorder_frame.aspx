@@ -1,0 +1,72 @@
+<%@ Page language="c#" Codebehind="printyesorder_frame.aspx.cs" AutoEventWireup="false" Inherits="brametra.Production.OrderPrint.printyesorder_frame" %>
+<%@ Register TagPrefix="iewc" Namespace="Microsoft.Web.UI.WebControls" Assembly="Microsoft.Web.UI.WebControls" %>
+<!DOCTYPE HTML PUBLIC "-//W3C//DTD HTML 4.0 Transitional//EN" >
+<HTML>
+	<HEAD>
+		<title>打印已审订单</title>
+		<meta name="GENERATOR" content="Microsoft Visual Studio .NET 7.1">
+		<meta name="CODE_LANGUAGE" content="C#">
+		<meta name="vs_defaultClientScript" content="JavaScript">
+		<meta name="vs_targetSchema" content="http://schemas.microsoft.com/intellisense/ie5">
+		<script language="javascript">
+		// 双击文本框：打开对应的选择对话框
+		function OnDbClick(id)
+		{
+			document.forms["printyesorder_frame"].action = "printyesorder_frame.aspx?db=true&txtdb=" + id;
+			document.forms["printyesorder_frame"].submit();
+		}
+		// 修改文本框后：检查输入
+		function OnBlur(id)
+		{
+			document.forms["printyesorder_frame"].action = "printyesorder_frame.aspx?bl=true&txtbl=" + id;
+			document.forms["printyesorder_frame"].submit();
+		}
+		</script>
+	</HEAD>
+	<body leftMargin="0" topMargin="0" MS_POSITIONING="FlowLayout">
+		<form id="printyesorder_frame" method="post" runat="server">
+			<iewc:Toolbar id="Toolbar1" runat="server" Width="100%">
+				<iewc:ToolbarButton id="btnPrint" Text="打印" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
+				<iewc:ToolbarSeparator></iewc:ToolbarSeparator>
+				<iewc:ToolbarButton id="btnHelp" Text="帮助" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
+				<iewc:ToolbarButton id="btnExit" Text="退出" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
+			</iewc:Toolbar>
+			<TABLE id="Table1" cellSpacing="4" cellPadding="0" border="0" style="FONT-SIZE: 9pt; MARGIN: 10px">
+				<TR>
+					<TD noWrap align="right"><asp:Label id="Label1" runat="server">起始生产订单号：</asp:Label></TD>
+					<TD><asp:TextBox id="txtno1" runat="server" Width="110px" title="请双击选择" ondblclick="OnDbClick('txtno1')" onchange="OnBlur('txtno1')"></asp:TextBox></TD>
+					<TD noWrap align="right"><asp:Label id="Label2" runat="server">结束生产订单号：</asp:Label></TD>
+					<TD><asp:TextBox id="txtno2" runat="server" Width="110px" title="请双击选择" ondblclick="OnDbClick('txtno2')" onchange="OnBlur('txtno2')"></asp:TextBox></TD>
+				</TR>
+				<TR>
+					<TD noWrap align="right"><asp:Label id="Label3" runat="server">起始预开工日：</asp:Label></TD>
+					<TD><asp:TextBox id="txtDate1" runat="server" Width="110px" title="请双击选择" ondblclick="OnDbClick('txtDate1')" onchange="OnBlur('txtDate1')"></asp:TextBox></TD>
+					<TD noWrap align="right"><asp:Label id="Label4" runat="server">结束预开工日：</asp:Label></TD>
+					<TD><asp:TextBox id="txtDate2" runat="server" Width="110px" title="请双击选择" ondblclick="OnDbClick('txtDate2')" onchange="OnBlur('txtDate2')"></asp:TextBox></TD>
+				</TR>
+				<TR>
+					<TD noWrap align="right"><asp:Label id="Label5" runat="server">起始预完工日：</asp:Label></TD>
+					<TD><asp:TextBox id="txtDate3" runat="server" Width="110px" title="请双击选择" ondblclick="OnDbClick('txtDate3')" onchange="OnBlur('txtDate3')"></asp:TextBox></TD>
+					<TD noWrap align="right"><asp:Label id="Label6" runat="server">结束预完工日：</asp:Label></TD>
+					<TD><asp:TextBox id="txtDate4" runat="server" Width="110px" title="请双击选择" ondblclick="OnDbClick('txtDate4')" onchange="OnBlur('txtDate4')"></asp:TextBox></TD>
+				</TR>
+				<TR>
+					<TD noWrap align="right"><asp:Label id="Label7" runat="server">起始生产部门：</asp:Label></TD>
+					<TD><asp:TextBox id="txtdept1" runat="server" Width="110px" title="请双击选择" ondblclick="OnDbClick('txtdept1')" onchange="OnBlur('txtdept1')"></asp:TextBox></TD>
+					<TD noWrap align="right"><asp:Label id="Label8" runat="server">结束生产部门：</asp:Label></TD>
+					<TD><asp:TextBox id="txtdept2" runat="server" Width="110px" title="请双击选择" ondblclick="OnDbClick('txtdept2')" onchange="OnBlur('txtdept2')"></asp:TextBox></TD>
+				</TR>
+				<TR>
+					<TD noWrap align="right"><asp:Label id="Label9" runat="server">起始物料编号：</asp:Label></TD>
+					<TD><asp:TextBox id="txtStuff1" runat="server" Width="110px" title="请双击选择" ondblclick="OnDbClick('txtStuff1')" onchange="OnBlur('txtStuff1')"></asp:TextBox></TD>
+					<TD noWrap align="right"><asp:Label id="Label10" runat="server">结束物料编号：</asp:Label></TD>
+					<TD><asp:TextBox id="txtStuff2" runat="server" Width="110px" title="请双击选择" ondblclick="OnDbClick('txtStuff2')" onchange="OnBlur('txtStuff2')"></asp:TextBox></TD>
+				</TR>
+				<TR>
+					<TD noWrap align="right"><asp:Label id="Label11" runat="server">结束栏位必须填写</asp:Label></TD>
+					<TD></TD>
+				</TR>
+			</TABLE>
+		</form>
+	</body>
+</HTML>

@@ -1,0 +1,18 @@
+<%@ Page language="c#" Codebehind="querylock.aspx.cs" AutoEventWireup="false" Inherits="brametra.Production.OrderPrint.querylock" %>
+<!DOCTYPE HTML PUBLIC "-//W3C//DTD HTML 4.0 Frameset//EN" >
+<HTML>
+	<HEAD>
+		<title>锁定订单查询</title>
+		<meta name="GENERATOR" content="Microsoft Visual Studio .NET 7.1">
+		<meta name="CODE_LANGUAGE" content="C#">
+		<meta name="vs_defaultClientScript" content="JavaScript">
+		<meta name="vs_targetSchema" content="http://schemas.microsoft.com/intellisense/ie5">
+	</HEAD>
+	<frameset id="frame_outside" rows="30,*" frameSpacing="0" frameBorder="0" border="0">
+		<frame id="frame_top" name="frame_top" src="querylock_top.aspx" frameBorder="0" scrolling="no" noResize>
+		<frameset id="frame_bottom" cols="180,*" frameSpacing="2" frameBorder="1" border="2">
+			<frame id="frame_left" name="frame_left" src="about:blank" frameBorder="1" scrolling="auto">
+			<frame id="frame_main" name="frame_main" src="querylock_main_orderid.aspx" frameBorder="1" scrolling="auto">
+		</frameset>
+	</frameset>
+</HTML>
