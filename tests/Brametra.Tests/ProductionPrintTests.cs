@@ -223,12 +223,16 @@ public class ProductionPrintTests
 	[Fact]
 	public void Efficiency_prints_a_date_and_work_centre_range_and_needs_an_end_centre()
 	{
+		string wc = Key();
+		fx.Execute("INSERT INTO 基础信息_工作中心 (工作中心编号, 工作中心名称) VALUES (@w, N'装配线')", ("@w", wc));
 		var form = Entry(fx.Login(), Reports, "Production/Print/Efficiency.aspx");
 		Assert.Contains(Print(form, f => { f["txtEndCenter"] = ""; f["txtEndDate"] = "2031-1-1"; }).Alerts, a => a.Length > 0);
-		var shown = Shown(Print(form, f => { f["txtStartCenter"] = "WC1"; f["txtEndCenter"] = "WC9"; f["txtEndDate"] = "2031-1-31"; }));
+		form = PickPrint(form, "txtEndCenter", "wkcenter.aspx", "工作中心编号", wc);
+		Assert.Equal(wc, form.Form()["txtEndCenter"]);
+		var shown = Shown(Print(form, f => { f["txtStartCenter"] = "0"; f["txtEndDate"] = "2031-1-31"; }));
 		Assert.Contains("CrystalReport6.rpt", shown);
 		Assert.Contains("{生产控制_工序完工.单据日期}>= CDate('1900-1-1') AND {生产控制_工序完工.单据日期}<=CDate('2031-1-31') " +
-			"AND {工艺路线_工序隶属.工作中心}>='WC1' AND {工艺路线_工序隶属.工作中心}<='WC9'", shown);
+			"AND {工艺路线_工序隶属.工作中心}>='0' AND {工艺路线_工序隶属.工作中心}<='" + wc + "'", shown);
 	}
 
 	[Fact]
