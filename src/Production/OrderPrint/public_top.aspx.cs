@@ -82,7 +82,7 @@ namespace brametra.Production.OrderPrint
 			//帮助
 			if(sender.ToString()=="ToolbarButton - btnHelp")
 			{
-				if(System.IO.File.Exists(Server.MapPath("\\brametra")+"\\help\\ProductData\\BillOfMaterials\\public.htm"))
+				if(System.IO.File.Exists(Server.MapPath(Request.ApplicationPath)+"\\help\\ProductData\\BillOfMaterials\\public.htm"))
 				{
 					JSUtil.OpenIEWindowRight(this,"../../help/ProductData/BillOfMaterials/public.htm",250);
 				}
