@@ -147,43 +147,57 @@ public class ProductionPrintTests
 	}
 
 	[Fact]
-	public void Print_unreviewed_orders_by_item_after_switching_the_kind()
+	public void Print_unreviewed_orders_by_order_number_after_switching_the_kind()
 	{
+		string a = Key();
+		fx.Execute("INSERT INTO 生产控制_未审订单 (生产订单号, 行号, 类型, 物料编号, 生产数量) VALUES (@o, 1, 'M', N'PPT-1', 3)", ("@o", a));
 		var form = Entry(fx.Login(), Orders, "Production/OrderPrint/printnoorder.aspx");
 		var f = form.Form();
-		f["RadioButtonList1"] = "2";
-		form = f.PostBack("RadioButtonList1$1");
-		Assert.NotNull(form.Document.GetElementById("txtStuff2"));
+		f["RadioButtonList1"] = "3";
+		form = f.PostBack("RadioButtonList1$2");
 		Assert.Null(form.Document.GetElementById("txtSale2"));
-		var shown = Shown(Print(form, x => { x["txtStuff1"] = "M-1"; x["txtStuff2"] = "M-9"; }));
-		Assert.Contains("printnoorder2.rpt", shown);
-		Assert.Contains("{生产控制_未审订单.物料编号} >= 'M-1' AND {生产控制_未审订单.物料编号} <= 'M-9'", shown);
+		form = Pick(form, "printnoorder_frame.aspx", "txtNo2", "Select_ProductionID_Dialog.aspx", "生产订单号", a);
+		Assert.Equal(a, form.Form()["txtNo2"]);
+		var shown = Shown(Print(form, x => x["txtNo1"] = "0"));
+		Assert.Contains("printnoorder3.rpt", shown);
+		Assert.Contains("{生产控制_未审订单.生产订单号} >= '0' AND {生产控制_未审订单.生产订单号} <= '" + a + "'", shown);
 	}
 
 	[Fact]
-	public void Print_locked_orders_by_sales_order()
+	public void Print_locked_orders_by_a_sales_order_picked_from_the_open_sales_lines()
 	{
+		string sale = Key();
+		fx.Execute("INSERT INTO 销售订单_订单子表 (销售订单号, 行号, 物料编号, 销售单位, 数量, 客户编号, 状态) VALUES (@s, 1, N'PPT-1', N'件', 5, N'C1', N'OP')", ("@s", sale));
 		var form = Entry(fx.Login(), Orders, "Production/OrderPrint/printlock.aspx");
 		var f = form.Form();
 		f["RadioButtonList1"] = "2";
 		form = f.PostBack("RadioButtonList1$1");
 		Assert.Equal("起始 销售订单号码：", form.Form()["TextBox4"]);
-		var shown = Shown(Print(form, x => { x["TextBox1"] = "S1"; x["TextBox2"] = "S5"; x["txtDate2"] = "2031-8-1"; }));
+		form = Pick(form, "printlock_frame.aspx", "TextBox2", "selectsaleno_dialog.aspx", "销售订单号", sale);
+		Assert.Equal(sale, form.Form()["TextBox2"]);
+		var shown = Shown(Print(form, x => { x["TextBox1"] = "S1"; x["txtDate2"] = "2031-8-1"; }));
 		Assert.Contains("printlock1.rpt", shown);
-		Assert.Contains("{生产控制_锁定母件.销售订单号} >= 'S1' AND {生产控制_锁定母件.销售订单号} <= 'S5' AND {生产控制_锁定母件.预完工日} <= #2031-08-01 00:00:00#", shown);
+		Assert.Contains("{生产控制_锁定母件.销售订单号} >= 'S1' AND {生产控制_锁定母件.销售订单号} <= '" + sale + "' AND {生产控制_锁定母件.预完工日} <= #2031-08-01 00:00:00#", shown);
 	}
 
 	[Fact]
-	public void Print_completion_of_closed_orders_by_item()
+	public void Print_completion_by_an_order_picked_or_by_item_of_closed_orders()
 	{
+		string a = Key();
+		Reviewed(a, 1, "5");
 		var form = Entry(fx.Login(), Orders, "Production/OrderPrint/printcomplete.aspx");
 		Assert.Equal("生产订单号", form.Form()["TextBox3"]);
-		var shown = Shown(Print(form, f =>
+		form = Pick(form, "printcomplete_frame.aspx", "TextBox2", "Select_OpenOrderID_Dialog.aspx", "生产订单号", a);
+		Assert.Equal(a, form.Form()["TextBox2"]);
+		var shown = Shown(Print(form, f => f["TextBox1"] = ""));
+		Assert.Contains("printcomplete1.rpt", shown);
+		Assert.Contains("{生产控制_已审订单.生产订单号} <= '" + a + "' AND {生产控制_已审订单.状态}<>9 AND {生产控制_已审订单.状态}<>0", shown);
+
+		shown = Shown(Print(form, f =>
 		{
 			f.Select("DropDownList1", "物料编号");
 			f["TextBox3"] = "物料编号";     // as the list's onchange (OnKind) sets it
 			f["RadioButtonList1"] = "2";
-			f["TextBox1"] = "";
 			f["TextBox2"] = "M-9";
 		}));
 		Assert.Contains("printcomplete3.rpt", shown);
