@@ -1493,6 +1493,9 @@ GO
 CREATE TABLE [仓储库存_盘点数量] (
 	[盘点单号] nvarchar(20) NULL,
 	[仓库编号] nvarchar(20) NULL,
+	[物料编号] nvarchar(20) NULL,
+	[批次编号] nvarchar(20) NULL,
+	[帐面数量] float NULL,
 	[盘点日期] datetime NULL,
 	[盘点数量] float NULL
 )

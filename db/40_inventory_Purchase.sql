@@ -60,9 +60,9 @@ GO
 
 -- pr_invAffirmHave: confirms the open documents (状态 'OP', not reversed 反冲类型 'B') of business @v_txcode
 -- whose 有无订单 is @v_txformat, 单据日期 from @v_startdate to @v_enddate and 单据编号 from @v_startdocno to
--- @v_enddocno (an empty start has no lower bound): they become 'CL' (已改库存). A stock-in (6302) adds its
+-- @v_enddocno (an empty start has no lower bound): they become 'CL' (已改库存). A stock-in (6302, 7101) adds its
 -- lines' 数量 to the on-hand stock of their item, warehouse (调入仓库) and lot (仓储库存_物料数量) and of the
--- item (物料档案_数量档案.现有数量); a return from stock (6303) takes it off and stops (99997) where a
+-- item (物料档案_数量档案.现有数量); a return from stock (6303, 7102) takes it off and stops (99997) where a
 -- warehouse's stock would fall below zero. 99998: no document in the range. @v_type and the department
 -- range the callers pass do not narrow purchase documents.
 CREATE PROCEDURE pr_invAffirmHave
@@ -95,6 +95,10 @@ BEGIN
 	IF @v_txcode = '6302'
 		SET @sign = 1
 	IF @v_txcode = '6303'
+		SET @sign = -1
+	IF @v_txcode = '7101'
+		SET @sign = 1
+	IF @v_txcode = '7102'
 		SET @sign = -1
 	CREATE TABLE #lines (物料编号 nvarchar(20), 仓库编号 nvarchar(20), 批次编号 nvarchar(20), 数量 float)
 	INSERT INTO #lines (物料编号, 仓库编号, 批次编号, 数量)

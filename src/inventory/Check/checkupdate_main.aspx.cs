@@ -177,7 +177,7 @@ namespace brametra.inventory.Check
 			}
 			if(sender.ToString()=="ToolbarButton - btnHelp") //如果点击帮助按钮
 			{
-				if(System.IO.File.Exists(Server.MapPath("\\brametra") + "\\help\\inventory\\Check\\checkupdate.htm"))
+				if(System.IO.File.Exists(Server.MapPath(Request.ApplicationPath) + "\\help\\inventory\\Check\\checkupdate.htm"))
 					//如果Help文件存在
 					JSUtil.OpenIEWindowRight(this,"../../help/inventory/Check/checkupdate.htm",250);
 				else if(DBUtil.IsHelpExists("inventory/Check/checkupdate.aspx")) //如果数据库中存在help记录

@@ -67,7 +67,7 @@ namespace brametra.inventory.Check
             {
                 // A static help file under the application's help folder wins; the database-held
                 // help page is only tried when that file is absent.
-                if (System.IO.File.Exists(base.Server.MapPath(@"\brametra") + @"\help\inventory\Check\create.htm"))
+                if (System.IO.File.Exists(base.Server.MapPath(base.Request.ApplicationPath) + @"\help\inventory\Check\create.htm"))
                 {
                     JSUtil.OpenIEWindowRight(this, "../../help/inventory/Check/create.htm", 250);
                 }

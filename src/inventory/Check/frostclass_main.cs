@@ -132,7 +132,7 @@ namespace brametra.inventory.Check
                             // The material dialog reads this filter from the session: stock flag
                             // 'S' and control status not 4.
                             Session["strWhere"] = "  物料档案_基本档案.库存='S' and 物料档案_基本档案.物料编号 in (SELECT 物料编号  FROM 物料档案_控制档案  WHERE (使用状态 <> 4) ) ";
-                            JSUtil.OpenDialog(this, "../purchase/goodsNumberA_choose.aspx", 580, 500, "frostclass_main");
+                            JSUtil.OpenDialog(this, "../Purchase/goodsNumberA_choose.aspx", 580, 500, "frostclass_main");
                         }
                         if (this.RadioButtonList1.Items[1].Selected)
                         {
@@ -323,7 +323,7 @@ namespace brametra.inventory.Check
                 }
                 else if (sender.ToString() == "ToolbarButton - btnHelp")
                 {
-                    if (System.IO.File.Exists(base.Server.MapPath(@"\brametra") + @"\help\inventory\Check\frostclass.htm"))
+                    if (System.IO.File.Exists(base.Server.MapPath(base.Request.ApplicationPath) + @"\help\inventory\Check\frostclass.htm"))
                     {
                         JSUtil.OpenIEWindowRight(this, "../../help/inventory/Check/frostclass.htm", 250);
                     }

@@ -209,7 +209,7 @@ namespace brametra.inventory.Check
                 }
                 else if (sender.ToString() == "ToolbarButton - btnHelp")
                 {
-                    if (System.IO.File.Exists(base.Server.MapPath(@"\brametra") + @"\help\inventory\Check\froststock.htm"))
+                    if (System.IO.File.Exists(base.Server.MapPath(base.Request.ApplicationPath) + @"\help\inventory\Check\froststock.htm"))
                     {
                         JSUtil.OpenIEWindowRight(this, "../../help/inventory/Check/froststock.htm", 250);
                     }

@@ -189,7 +189,7 @@ namespace brametra.inventory.Check
             if (sender.ToString() == "ToolbarButton - btnHelp")
             {
                 //如果有本地帮助，则显示本地帮助
-                if(System.IO.File.Exists(Server.MapPath("\\brametra") + "\\help\\inventory\\Check\\printbill.htm"))
+                if(System.IO.File.Exists(Server.MapPath(Request.ApplicationPath) + "\\help\\inventory\\Check\\printbill.htm"))
                 {
                     JSUtil.OpenIEWindowRight(this, "../../help/inventory/Check/printbill.htm", 250);
                     return;

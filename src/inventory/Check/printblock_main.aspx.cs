@@ -251,7 +251,7 @@ namespace brametra.inventory.Check
             if (sender.ToString() == "ToolbarButton - btnHelp")
             {
                 //如果有本地帮助，则显示本地帮助
-                if(System.IO.File.Exists(Server.MapPath("\\brametra") + "\\help\\inventory\\Check\\printblock.htm"))
+                if(System.IO.File.Exists(Server.MapPath(Request.ApplicationPath) + "\\help\\inventory\\Check\\printblock.htm"))
                 {
 					JSUtil.OpenIEWindowRight(this, "../../help/inventory/Check/printblock.htm", 250);
 					return;

@@ -251,7 +251,7 @@ namespace brametra.inventory.Check
 
 				#region 弹出帮助信息窗口的代码，由系统产生 
 
-				if ( File.Exists( Server.MapPath( "\\brametra" ) + "\\help\\inventory\\Check\\printcheck.htm" )  )
+				if ( File.Exists( Server.MapPath( Request.ApplicationPath ) + "\\help\\inventory\\Check\\printcheck.htm" )  )
 				{
 					JSUtil.OpenIEWindowRight( this , "../../help/inventory/Check/printcheck.htm" ,  250  ) ;
 					return;

@@ -194,7 +194,7 @@ namespace brametra.inventory.Check
 			{
 				// A static help page is preferred; the help stored in the database is the
 				// fallback.
-				if (System.IO.File.Exists(Server.MapPath("\\brametra") + @"\help\inventory\Check\printdifference.htm"))
+				if (System.IO.File.Exists(Server.MapPath(Request.ApplicationPath) + @"\help\inventory\Check\printdifference.htm"))
 					JSUtil.OpenIEWindowRight(this,"../../help/inventory/Check/printdifference.htm",250);
 				else if(DBUtil.IsHelpExists("inventory/Check/printdifference.aspx"))
 					JSUtil.OpenIEWindowRight(this,Request.ApplicationPath + "/CommonPage/Help.aspx?FileName=inventory/Check/printdifference.aspx",250);

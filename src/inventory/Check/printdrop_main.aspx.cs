@@ -202,7 +202,7 @@ namespace brametra.inventory.Check
 			}
 			if(sender.ToString()=="ToolbarButton - btnHelp")
 			{
-				if (System.IO.File.Exists(Server.MapPath("\\brametra") + @"\help\inventory\Check\printdrop.htm"))
+				if (System.IO.File.Exists(Server.MapPath(Request.ApplicationPath) + @"\help\inventory\Check\printdrop.htm"))
 					JSUtil.OpenIEWindowRight(this,"../../help/inventory/Check/printdrop.htm",250);
 				else if(DBUtil.IsHelpExists("inventory/Check/printdrop.aspx"))
 					JSUtil.OpenIEWindowRight(this,Request.ApplicationPath + "/CommonPage/Help.aspx?FileName=inventory/Check/printdrop.aspx",250);

@@ -288,7 +288,7 @@ namespace brametra.inventory.Complete
 			if (sender.ToString() == "ToolbarButton - btnHelp")
 			{
 				//查看帮助，判断帮助是否存在
-				if(File.Exists(Server.MapPath("\\brametra") + "\\help\\inventory\\Complete\\completeaffirm.htm"))
+				if(File.Exists(Server.MapPath(Request.ApplicationPath) + "\\help\\inventory\\Complete\\completeaffirm.htm"))
 				{
 					JSUtil.OpenIEWindowRight(this,"../../help/inventory/Complete/completeaffirm.htm",250);
 				}

@@ -256,7 +256,7 @@ namespace brametra.inventory.Complete
             }
             if (sender.ToString() == "ToolbarButton - btnHelp")
             {
-                if (System.IO.File.Exists(Server.MapPath("\\brametra") + "\\help\\inventory\\Complete\\completehave.htm"))
+                if (System.IO.File.Exists(Server.MapPath(Request.ApplicationPath) + "\\help\\inventory\\Complete\\completehave.htm"))
                 {
                     JSUtil.OpenIEWindowRight(this,"../../help/inventory/Complete/completehave.htm", 250);
 

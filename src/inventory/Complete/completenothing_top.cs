@@ -201,7 +201,7 @@ public class completenothing_top : System.Web.UI.Page
         else if (sender.ToString() == "ToolbarButton - btnHelp")
         {
             //其他系统公用的帮助文件名不能一样
-            if (File.Exists(Server.MapPath("\\brametra") + "\\help\\inventory\\Complete\\completenothing.htm"))
+            if (File.Exists(Server.MapPath(Request.ApplicationPath) + "\\help\\inventory\\Complete\\completenothing.htm"))
             {
                 JSUtil.OpenIEWindowRight(this, "../../help/inventory/Complete/completenothing.htm", 250);
             }

@@ -240,7 +240,7 @@ public class untreadaffirm_main : System.Web.UI.Page
         else if (sender.ToString() == "ToolbarButton - btnHelp")
         {
             //其他系统公用的帮助文件名不能一样
-            if (File.Exists(Server.MapPath("\\brametra") + "\\help\\inventory\\Complete\\untreadaffirm.htm"))
+            if (File.Exists(Server.MapPath(Request.ApplicationPath) + "\\help\\inventory\\Complete\\untreadaffirm.htm"))
             {
                 JSUtil.OpenIEWindowRight(this, "../../help/inventory/Complete/untreadaffirm.htm", 250);
             }

@@ -215,7 +215,7 @@ namespace brametra.inventory.Complete
             //帮助按钮
 			if(sender.ToString() == "ToolbarButton - btnHelp")
 			{
-				if(System.IO.File.Exists(Server.MapPath("\\brametra") +"\\help\\" + @"inventory\Complete\untreadhave.htm"))
+				if(System.IO.File.Exists(Server.MapPath(Request.ApplicationPath) +"\\help\\" + @"inventory\Complete\untreadhave.htm"))
 					JSUtil.OpenIEWindowRight(this,"../../help/" + @"inventory/Complete/untreadhave.htm" , 250);
 				else if(DBUtil.IsHelpExists("inventory/Complete/untreadhave.aspx")) 	//看看数据库中时候包含此帮助文件
 					JSUtil.OpenIEWindowRight(this,Request.ApplicationPath +"/CommonPage/Help.aspx?FileName=inventory/" + @"Complete/untreadhave.aspx" , 250);

@@ -285,7 +285,7 @@ namespace brametra.inventory.Complete
 			{
 				// A static help page under the site folder is preferred. When it is absent, the
 				// help kept in the database is looked up by page name.
-				if(System.IO.File.Exists(Server.MapPath("\\brametra")+"\\help\\inventory\\Complete\\untreadnothing.htm"))
+				if(System.IO.File.Exists(Server.MapPath(Request.ApplicationPath)+"\\help\\inventory\\Complete\\untreadnothing.htm"))
 				{
 //						页面名从aspx 转到.htm 文件
 					JSUtil.OpenIEWindowRight(this, "../../help/inventory/Complete/untreadnothing.htm" , 250);

@@ -1,0 +1,19 @@
+<%@ Page language="c#" Codebehind="goodclass_main.aspx.cs" AutoEventWireup="false" Inherits="brametra.inventory.Check.goodclass_main" %>
+<%@ Register TagPrefix="iewc" Namespace="Microsoft.Web.UI.WebControls" Assembly="Microsoft.Web.UI.WebControls" %>
+<!DOCTYPE HTML PUBLIC "-//W3C//DTD HTML 4.0 Transitional//EN" >
+<HTML>
+	<HEAD>
+		<title>物料分类选择</title>
+		<meta name="GENERATOR" content="Microsoft Visual Studio .NET 7.1">
+		<meta name="CODE_LANGUAGE" content="C#">
+		<meta name="vs_defaultClientScript" content="JavaScript">
+		<meta name="vs_targetSchema" content="http://schemas.microsoft.com/intellisense/ie5">
+	</HEAD>
+	<body leftMargin="0" topMargin="0" MS_POSITIONING="FlowLayout">
+		<form id="goodclass_main" method="post" runat="server">
+			<iewc:TreeView id="TreeView1" runat="server">
+				<iewc:TreeNode Text="物料分类" Expanded="True"></iewc:TreeNode>
+			</iewc:TreeView>
+		</form>
+	</body>
+</HTML>
