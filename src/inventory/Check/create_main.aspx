@@ -13,12 +13,12 @@
 		{
 			return document.forms["create_main"];
 		}
-		// 盘点数量离开时：不是数字的提示重填
+		// 盘点数量离开时：不是数字的标红，保存时由服务器拒绝
 		function DataGridPro_onblur(name)
 		{
 			var e = TheForm().elements[name];
-			if (e && e.value != "" && isNaN(e.value))
-				alert("盘点数量必须是数字！");
+			if (e)
+				e.style.backgroundColor = (e.value != "" && isNaN(e.value)) ? "pink" : "";
 			return true;
 		}
 		// 盘点日期改了：随保存一起提交

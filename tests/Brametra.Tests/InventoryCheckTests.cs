@@ -1,0 +1,190 @@
+using Xunit;
+
+namespace Brametra.Tests;
+
+/// <summary>
+/// inventory/Check (仓储库存 / 盘点) and inventory/Complete (完工入库): freezing stock into stocktake rows, entering
+/// the counts, posting them to stock, the six stocktake prints; finished-goods receipts and returns and their
+/// confirmations. Each test seeds its own items and warehouse with keys no other test uses.
+/// </summary>
+[Collection("brametra")]
+public class InventoryCheckTests
+{
+	readonly BrametraFixture fx;
+	public InventoryCheckTests(BrametraFixture fx) { this.fx = fx; }
+
+	const string Check = "盘点";
+	const string Dir = "inventory/Check/";
+
+	/// <summary>Stock items (库存 'S', class <paramref name="cls"/>), a warehouse and on-hand rows of the given quantities
+	/// in it. The on-hand rows are written through SqlClient: they stand for stock put in by earlier receipts.</summary>
+	void Seed(string depot, string cls, params (string Item, double Qty)[] items)
+	{
+		fx.Execute("DELETE FROM 仓储库存_仓库编号 WHERE 仓库编号 = @d", ("@d", depot));
+		fx.Execute("INSERT INTO 仓储库存_仓库编号 (自动编号, 仓库编号, 仓库名称, 负责人, 所属部门) VALUES (NEWID(), @d, '盘点仓', '001', '01')", ("@d", depot));
+		fx.Execute("DELETE FROM 仓储库存_物料数量 WHERE 仓库编号 = @d", ("@d", depot));
+		fx.Execute("DELETE FROM 仓储库存_盘点数量 WHERE 仓库编号 = @d", ("@d", depot));
+		foreach (var (item, qty) in items)
+		{
+			fx.Execute("DELETE FROM 物料档案_基本档案 WHERE 物料编号 = @i", ("@i", item));
+			fx.Execute("DELETE FROM 物料档案_数量档案 WHERE 物料编号 = @i", ("@i", item));
+			fx.Execute("INSERT INTO 物料档案_基本档案 (自动编号, 物料编号, 物料名称, 库存, 购制, 缺省仓库, 物料分类) VALUES (NEWID(), @i, '盘点件', 'S', 'M', @d, @c)",
+				("@i", item), ("@d", depot), ("@c", cls));
+			fx.Execute("INSERT INTO 物料档案_数量档案 (物料编号, 库存单位, 采购单位, 采购库存比, 现有数量) VALUES (@i, '个', '个', 1, @q)", ("@i", item), ("@q", qty));
+			fx.Execute("INSERT INTO 仓储库存_物料数量 (物料编号, 仓库编号, 批次编号, 现有数量) VALUES (@i, @d, '', @q)", ("@i", item), ("@d", depot), ("@q", qty));
+		}
+	}
+
+	/// <summary>The single-frame page of an entry (frame "main"), opened from the menu.</summary>
+	Form Main(string group, string entry) => Jobs.OpenEntry(fx.Login(), group, entry).Frame("main").Form();
+
+	/// <summary>仓库冻结 of one warehouse; returns the page that answered.</summary>
+	Page FreezeDepot(string depot, bool replace = false)
+	{
+		var f = Main(Check, Dir + "froststock.aspx");
+		Assert.Equal("CHK", f["txtPrefix"]);
+		f["txtStartDepot"] = depot;
+		f["txtEndDepot"] = depot;
+		f.Check("CheckBox1", replace);
+		return f.Toolbar("Toolbar1", "btnOK");
+	}
+
+	[Fact]
+	public void FreezeDepot_makes_a_stocktake_row_per_stock_row_once()
+	{
+		Seed("CKW1", "", ("CKW-1", 5), ("CKW-2", 3));
+		var f = Main(Check, Dir + "froststock.aspx");
+		f["txtStartDepot"] = "CKW1";
+		Assert.Contains("结束仓库编号不能为空！", f.Toolbar("Toolbar1", "btnOK").Alerts);
+
+		Assert.Contains("操作成功！", FreezeDepot("CKW1").Alerts);
+		var rows = fx.Query("SELECT 盘点单号, 物料编号, 帐面数量, 盘点数量 FROM 仓储库存_盘点数量 WHERE 仓库编号 = 'CKW1' ORDER BY 物料编号");
+		Assert.Equal(2, rows.Rows.Count);
+		Assert.Equal(("CKW-1", 5.0), ((string)rows.Rows[0][1], Convert.ToDouble(rows.Rows[0][2])));
+		Assert.Matches("^CHK[0-9]{6}$", (string)rows.Rows[0][0]);
+		Assert.NotEqual(rows.Rows[0][0], rows.Rows[1][0]);
+		Assert.True(Convert.IsDBNull(rows.Rows[1][3]));
+		Assert.Contains("没有数据处理！", FreezeDepot("CKW1").Alerts);
+		Assert.Contains("操作成功！", FreezeDepot("CKW1", true).Alerts);
+		Assert.Equal(2, fx.Scalar<int>("SELECT COUNT(*) FROM 仓储库存_盘点数量 WHERE 仓库编号 = 'CKW1'"));
+	}
+
+	[Fact]
+	public void FreezeClass_freezes_the_items_of_a_range()
+	{
+		Seed("CKC1", "87", ("CKC-1", 2), ("CKC-2", 4), ("CKC-3", 6));
+		var f = Main(Check, Dir + "frostclass.aspx");
+		f["txtStartNumber"] = "CKC-2";
+		f["txtEndNumber"] = "CKC-1";
+		Assert.Contains("范围出错，结束物料编号不能小于起始物料编号！", f.Toolbar("Toolbar1", "btnOK").Alerts);
+		f["txtStartNumber"] = "CKC-1";
+		f["txtEndNumber"] = "CKC-2";
+		Assert.Contains("操作成功！", f.Toolbar("Toolbar1", "btnOK").Alerts);
+		Assert.Equal(new[] { "CKC-1", "CKC-2" }, fx.Query("SELECT 物料编号 FROM 仓储库存_盘点数量 WHERE 仓库编号 = 'CKC1' ORDER BY 物料编号")
+			.Rows.Cast<System.Data.DataRow>().Select(r => (string)r[0]).ToArray());
+	}
+
+	/// <summary>盘点数量录入: 查询 from the first stocktake number, 修改, the counts typed into the grid, 保存.</summary>
+	void EnterCounts(string depot, params (string Item, string Count)[] counts)
+	{
+		var first = fx.Scalar<string>("SELECT MIN(盘点单号) FROM 仓储库存_盘点数量 WHERE 仓库编号 = @d", ("@d", depot));
+		var j = Jobs.Open(fx.Login(), Check, Dir + "create.aspx");
+		var top = j.Top.Form();
+		top["txtNumber"] = first;
+		var edit = top.Toolbar("Toolbar1", "btnEdit");
+		Assert.True(edit.HasScript("create_main.aspx?strNumber=" + first + "&Event=Edit"), string.Join("\n", edit.Scripts));
+		var grid = j.Entry.Get("create_main.aspx?strNumber=" + first + "&Event=Edit");
+		var f = grid.Form();
+		foreach (var (item, count) in counts)
+		{
+			int row = Jobs.RowIndex(grid, "物料编号", item);
+			Assert.True(row >= 0, item + " not in\n" + grid.Text);
+			f["Name" + row + "Row4"] = count;
+		}
+		var save = edit.Form().Toolbar("ToolbarEdit", "btnEditSave");
+		Assert.True(save.HasScript("create_main"), string.Join("\n", save.Scripts));
+		var saved = f.Submit();
+		Assert.True(saved.Alerts.Count == 0, string.Join(" | ", saved.Alerts));
+	}
+
+	[Fact]
+	public void Counts_are_entered_and_posted_to_stock()
+	{
+		Seed("CKU1", "", ("CKU-1", 5), ("CKU-2", 3));
+		Assert.Contains("操作成功！", FreezeDepot("CKU1").Alerts);
+		EnterCounts("CKU1", ("CKU-1", "7"), ("CKU-2", "1"));
+		Assert.Equal(7.0, fx.Scalar<double>("SELECT 盘点数量 FROM 仓储库存_盘点数量 WHERE 物料编号 = 'CKU-1'"));
+
+		var f = Main(Check, Dir + "checkupdate.aspx");
+		f.Check("CheckBox1", true);
+		f["txtDepot"] = "";
+		Assert.Contains("仓库编号不允许为空！", f.Toolbar("Toolbar1", "btnOK").Alerts);
+		f["txtDepot"] = "CKU1";
+		Assert.Contains("操作成功！", f.Toolbar("Toolbar1", "btnOK").Alerts);
+		Assert.Equal(7.0, fx.Scalar<double>("SELECT 现有数量 FROM 仓储库存_物料数量 WHERE 物料编号 = 'CKU-1' AND 仓库编号 = 'CKU1'"));
+		Assert.Equal(1.0, fx.Scalar<double>("SELECT 现有数量 FROM 物料档案_数量档案 WHERE 物料编号 = 'CKU-2'"));
+		Assert.Equal(0, fx.Scalar<int>("SELECT COUNT(*) FROM 仓储库存_盘点数量 WHERE 仓库编号 = 'CKU1'"));
+		Assert.Contains("没有数据处理！", f.Toolbar("Toolbar1", "btnOK").Alerts);
+	}
+
+	/// <summary>打印盘点单/盘点表/盘点差异/盘点数量: an empty end is refused; a stocktake-number range hands the
+	/// report, its selection formula and the range text to the preview.</summary>
+	[Theory]
+	[InlineData("printbill.aspx", "printbillReport.rpt", "结束物料编号不能为空！")]
+	[InlineData("printcheck.aspx", "printcheckReport.rpt", "盘点数量不能为空！")]
+	[InlineData("printdifference.aspx", "printdifferenceReport.rpt", "盘点数量不能为空！")]
+	[InlineData("printdrop.aspx", "printdropReport.rpt", "盘点数量不能为空！")]
+	public void Stocktake_prints_reach_the_preview(string entry, string report, string empty)
+	{
+		var f = Main(Check, Dir + entry);
+		f["txtStartNumber"] = "CHK000001";
+		Assert.Contains(empty, f.Toolbar("Toolbar1", "btnOK").Alerts);
+		f["txtEndNumber"] = "CHK000009";
+		var preview = f.Toolbar("Toolbar1", "btnOK");
+		Assert.EndsWith("/CommonPage/Print/Default.htm", preview.Url.AbsolutePath);
+		var shown = preview.Frame("main").Text;
+		Assert.True(shown.Contains("/brametra/inventory/Check/" + report), shown);
+		Assert.Contains("{仓储库存_盘点数量.盘点单号}>='CHK000001'", shown);
+		Assert.Contains("{仓储库存_盘点数量.盘点单号}<='CHK000009'", shown);
+		Assert.Contains("[盘点单号： CHK000001 -- CHK000009]", shown);
+	}
+
+	[Fact]
+	public void Collect_print_takes_year_month_and_range()
+	{
+		var f = Main(Check, Dir + "printcollect.aspx");
+		f["txtYear"] = "2036";
+		f["txtMonth"] = "13";
+		f["txtEndNumber"] = "CHK000009";
+		Assert.Contains("月份输入不对！", f.Toolbar("Toolbar1", "btnOK").Alerts);
+		f["txtMonth"] = "4";
+		var preview = f.Toolbar("Toolbar1", "btnOK");
+		var shown = preview.Frame("main").Text;
+		Assert.Contains("/brametra/inventory/Check/printcollectReport1.rpt", shown);
+		Assert.Contains("year({仓储库存_盘点数量.盘点日期}) = 2036", shown);
+		Assert.Contains("month({仓储库存_盘点数量.盘点日期}) = 4", shown);
+	}
+
+	[Fact]
+	public void Block_print_gives_the_detail_report_or_blank_cards()
+	{
+		var f = Main(Check, Dir + "printblock.aspx");
+		f["txtStartDepot"] = "A";
+		f["txtEndDepot"] = "Z";
+		Assert.Contains("盘点编号不能为空！", f.Toolbar("Toolbar1", "btnOK").Alerts);
+		f["txtEndNumber"] = "CHK000009";
+		var shown = f.Toolbar("Toolbar1", "btnOK").Frame("main").Text;
+		Assert.Contains("/brametra/inventory/Check/printblockReport.rpt", shown);
+		Assert.Contains("{仓储库存_盘点数量.仓库编号}>='A' and {仓储库存_盘点数量.仓库编号}<='Z'", shown);
+
+		var kind = Main(Check, Dir + "printblock.aspx");
+		kind.Check("RadioButtonList1", true, "点盘表");
+		var cards = kind.PostBack("RadioButtonList1$1").Form();
+		cards["txtCount"] = "0";
+		Assert.Contains("打印卡数不能小于零！", cards.Toolbar("Toolbar1", "btnOK").Alerts);
+		cards["txtCount"] = "3";
+		var r = cards.Toolbar("Toolbar1", "btnOK");
+		Assert.EndsWith("printblockReportA.aspx", r.Url.AbsolutePath);
+		Assert.True(r.HasScript("btn_onclick(3)"), string.Join("\n", r.Scripts));
+	}
+}
