@@ -187,4 +187,116 @@ public class InventoryCheckTests
 		Assert.EndsWith("printblockReportA.aspx", r.Url.AbsolutePath);
 		Assert.True(r.HasScript("btn_onclick(3)"), string.Join("\n", r.Scripts));
 	}
+
+	const string Complete = "完工入库";
+	const string CDir = "inventory/Complete/";
+
+	/// <summary>A document being added: the entry, its toolbar frame after 增加, the header and the lines frame.</summary>
+	class Doc
+	{
+		public Page Entry, Top, Head;
+		public Form Lines;
+	}
+
+	Doc Add(string entry)
+	{
+		var d = new Doc();
+		string name = entry.Replace(".aspx", "");
+		d.Entry = Jobs.OpenEntry(fx.Login(), Complete, CDir + entry);
+		d.Top = d.Entry.Frame("frame_top").Form().Toolbar("Toolbar1", "btnAdd");
+		Assert.True(d.Top.HasScript(name + "_main_topAdd.aspx"), string.Join("\n", d.Top.Scripts));
+		d.Head = d.Entry.Get(name + "_main_topAdd.aspx");
+		d.Lines = d.Entry.Get(name + "_main_downAdd.aspx").Form();
+		return d;
+	}
+
+	/// <summary>Fills line <paramref name="row"/> (增行 first for a further line); the cell <paramref name="lookup"/>
+	/// posts the lines back as its onchange does, so the server fills in the rest.</summary>
+	void Line(Doc d, int row, string lookup, params (int Col, string Value)[] cells)
+	{
+		if (row > 0)
+		{
+			d.Top = d.Top.Form().Toolbar("ToolbarAdd", "btnAddAddRow");
+			d.Lines = d.Lines.Submit().Form();
+		}
+		foreach (var c in cells)
+			d.Lines["Name" + row + "Row" + c.Col] = c.Value;
+		d.Lines["HiddenCommonLocation"] = "Name" + row + "Row" + lookup;
+		var r = d.Lines.Submit();
+		Assert.True(r.Alerts.Count == 0, string.Join(" | ", r.Alerts));
+		d.Lines = r.Form();
+	}
+
+	/// <summary>保存: the header frame checks its fields and hands on to the lines frame, which writes the document.</summary>
+	Page Save(Doc d, string dept)
+	{
+		d.Top = d.Top.Form().Toolbar("ToolbarAdd", "btnAddSave");
+		var h = d.Head.Form();
+		h["txtManufacturer"] = dept;
+		var r = h.Submit();
+		if (r.Alerts.Count > 0)
+			return r;
+		Assert.True(r.HasScript("frame_main_down"), string.Join("\n", r.Scripts));
+		return d.Lines.Submit();
+	}
+
+	/// <summary>A document without order (完工入库/完工退回 无订单) of the given items and quantities.</summary>
+	string NoOrder(string entry, string depot, params (string Item, string Qty)[] items)
+	{
+		var d = Add(entry);
+		string number = d.Head.Form()["txtNumber"];
+		for (int i = 0; i < items.Length; i++)
+		{
+			Line(d, i, "1", (1, items[i].Item));
+			d.Lines["Name" + i + "Row5"] = depot;
+			d.Lines["Name" + i + "Row7"] = items[i].Qty;
+		}
+		var r = Save(d, "01");
+		Assert.True(r.Alerts.Count == 0, string.Join(" | ", r.Alerts));
+		Assert.True(r.HasScript("_main_topShow.aspx?strNumber=" + number), string.Join("\n", r.Scripts));
+		return number;
+	}
+
+	/// <summary>A confirm page (frame "main"): 确定 over a number range up to today.</summary>
+	Page Confirm(string entry, string kind, string start, string end)
+	{
+		var f = Main(Complete, CDir + entry);
+		f.Check("RadioButtonList1", true, kind);
+		f["txtStartNumber"] = start;
+		f["txtEndNumber"] = end;
+		f["txtEndDate"] = DateTime.Today.ToString("yyyy-MM-dd");
+		return f.Toolbar("Toolbar1", "btnOK");
+	}
+
+	[Fact]
+	public void Finished_goods_without_order_are_received_confirmed_returned()
+	{
+		// 批次更新 'N': documents stay open until their confirm page posts them (with 'Y' saving closes them at once)
+		fx.Execute("UPDATE 系统数据_业务控制 SET 批次更新 = 'N' WHERE 业务编号 IN ('7101', '7102')");
+		try
+		{
+			Seed("CPN1", "", ("CPN-1", 0), ("CPN-2", 0));
+			var d = Add("completenothing.aspx");
+			Line(d, 0, "1", (1, "CPN-1"));
+			Assert.Contains("制造部门不能为空，请输入！", Save(d, "").Alerts);
+
+			string first = NoOrder("completenothing.aspx", "CPN1", ("CPN-1", "4"), ("CPN-2", "6"));
+			string second = NoOrder("completenothing.aspx", "CPN1", ("CPN-1", "1"));
+			var rows = fx.Query("SELECT 物料编号, 数量, 调入仓库 FROM 仓储库存_业务子表 WHERE 业务编号 = '7101' AND 单据编号 = @n ORDER BY 行号", ("@n", first));
+			Assert.Equal(2, rows.Rows.Count);
+			Assert.Equal(("CPN-2", 6.0, "CPN1"), ((string)rows.Rows[1][0], Convert.ToDouble(rows.Rows[1][1]), (string)rows.Rows[1][2]));
+
+			Assert.Contains("结束单据编号不允许为空，请填写！", Confirm("completeaffirm.aspx", "S", first, "").Alerts);
+			Assert.Contains("操作成功！", Confirm("completeaffirm.aspx", "S", first, second).Alerts);
+			Assert.Equal(5.0, fx.Scalar<double>("SELECT SUM(现有数量) FROM 仓储库存_物料数量 WHERE 物料编号 = 'CPN-1' AND 仓库编号 = 'CPN1'"));
+			Assert.Equal(6.0, fx.Scalar<double>("SELECT 现有数量 FROM 物料档案_数量档案 WHERE 物料编号 = 'CPN-2'"));
+			Assert.Contains("没有数据处理！", Confirm("completeaffirm.aspx", "S", first, second).Alerts);
+
+			string back = NoOrder("untreadnothing.aspx", "CPN1", ("CPN-2", "2"));
+			Assert.Equal(2.0, fx.Scalar<double>("SELECT 数量 FROM 仓储库存_业务子表 WHERE 业务编号 = '7102' AND 单据编号 = @n", ("@n", back)));
+			Assert.Contains("操作成功！", Confirm("untreadaffirm.aspx", "S", back, back).Alerts);
+			Assert.Equal(4.0, fx.Scalar<double>("SELECT SUM(现有数量) FROM 仓储库存_物料数量 WHERE 物料编号 = 'CPN-2' AND 仓库编号 = 'CPN1'"));
+		}
+		finally { fx.Execute("UPDATE 系统数据_业务控制 SET 批次更新 = 'Y' WHERE 业务编号 IN ('7101', '7102')"); }
+	}
 }
