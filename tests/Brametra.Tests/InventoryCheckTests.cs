@@ -299,4 +299,44 @@ public class InventoryCheckTests
 		}
 		finally { fx.Execute("UPDATE 系统数据_业务控制 SET 批次更新 = 'Y' WHERE 业务编号 IN ('7101', '7102')"); }
 	}
+
+	/// <summary>An approved production order line (生产控制_已审订单) making <paramref name="item"/> into the warehouse.
+	/// Written through SqlClient: the orders belong to the Production module's jobs.</summary>
+	void ProductionOrder(string no, int line, string item, double qty, string depot)
+	{
+		fx.Execute("DELETE FROM 生产控制_已审订单 WHERE 生产订单号 = @n", ("@n", no));
+		fx.Execute("DELETE FROM 仓储库存_表变数量 WHERE 单据编号 = @n", ("@n", no));
+		fx.Execute("INSERT INTO 生产控制_已审订单 (生产订单号, 行号, 生产数量, 物料编号, 状态, 生产部门, 库存单位, 预入仓库) VALUES (@n, @l, @q, @i, 'OP', '01', '个', @d)",
+			("@n", no), ("@l", line), ("@q", qty), ("@i", item), ("@d", depot));
+	}
+
+	[Fact]
+	public void Finished_goods_against_a_production_order_are_received_and_confirmed()
+	{
+		fx.Execute("UPDATE 系统数据_业务控制 SET 批次更新 = 'N' WHERE 业务编号 IN ('7101', '7102')");
+		try
+		{
+			Seed("CPH1", "", ("CPH-1", 0), ("CPH-2", 0));
+			ProductionOrder("CPH-MO1", 1, "CPH-1", 10, "CPH1");
+			ProductionOrder("CPH-MO2", 1, "CPH-2", 20, "CPH1");
+			var d = Add("completehave.aspx");
+			string number = d.Head.Form()["txtNumber"];
+			Line(d, 0, "2", (1, "CPH-MO1"), (2, "1"));
+			Assert.Contains("CPH-1", d.Lines.Page.Html);
+			d.Lines["Name0Row10"] = "11";
+			Assert.Contains("第 1 行入库数量不能大于未交数量！", d.Lines.Submit().Alerts);
+			d.Lines["Name0Row10"] = "4";
+			Line(d, 1, "2", (1, "CPH-MO2"), (2, "1"));
+			d.Lines["Name1Row10"] = "20";
+			var r = Save(d, "01");
+			Assert.True(r.Alerts.Count == 0, string.Join(" | ", r.Alerts));
+			Assert.Equal(2, fx.Scalar<int>("SELECT COUNT(*) FROM 仓储库存_业务子表 WHERE 业务编号 = '7101' AND 单据编号 = @n", ("@n", number)));
+			Assert.Equal(4.0, fx.Scalar<double>("SELECT 到货数量 FROM 仓储库存_表变数量 WHERE 数据表名 = '生产控制_已审订单' AND 单据编号 = 'CPH-MO1' AND 单据行号 = 1"));
+
+			Assert.Contains("没有数据处理！", Confirm("completeaffirm.aspx", "S", number, number).Alerts);
+			Assert.Contains("操作成功！", Confirm("completeaffirm.aspx", "R", number, number).Alerts);
+			Assert.Equal(20.0, fx.Scalar<double>("SELECT SUM(现有数量) FROM 仓储库存_物料数量 WHERE 物料编号 = 'CPH-2' AND 仓库编号 = 'CPH1'"));
+		}
+		finally { fx.Execute("UPDATE 系统数据_业务控制 SET 批次更新 = 'Y' WHERE 业务编号 IN ('7101', '7102')"); }
+	}
 }

@@ -124,7 +124,7 @@ namespace brametra.inventory.Complete
 						
 					case "ow13":		//原因码
 					{ 
-						JSUtil.OpenDialog(this,"../purchase/cause_choose.aspx", 240, 500,"completehave_main_downAdd");
+						JSUtil.OpenDialog(this,"../Purchase/cause_choose.aspx", 240, 500,"completehave_main_downAdd");
 						ViewState["KindCommon"]=Request["HiddenCommon"];
 						break;
 					}

@@ -104,7 +104,7 @@ namespace brametra.inventory.Complete
 							}
 							break;
 						case "ow13":
-							JSUtil.OpenDialog(this,"../purchase/cause_choose.aspx",240,500,"completehave_main_downEdit");
+							JSUtil.OpenDialog(this,"../Purchase/cause_choose.aspx",240,500,"completehave_main_downEdit");
 							this.ViewState["KindCommon"]=Request["HiddenCommon"];
 							break;
 						case "Row6":

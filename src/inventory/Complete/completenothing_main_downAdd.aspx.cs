@@ -85,7 +85,7 @@ namespace brametra.inventory.Complete
                         }
                         if (Request["HiddenCommon"].Substring(Request["HiddenCommon"].Length - 4, 4) == "ow10")     //判断原因码
                         {
-                            JSUtil.OpenDialog(this, "../purchase/cause_choose.aspx", 240, 500, "completenothing_main_downAdd");
+                            JSUtil.OpenDialog(this, "../Purchase/cause_choose.aspx", 240, 500, "completenothing_main_downAdd");
                             ViewState["KindCommon"] = Request["HiddenCommon"];
                         }
                         if (Request["HiddenCommon"].Substring(Request["HiddenCommon"].Length - 4, 4) == "Row5")     //判断仓库编号
@@ -108,7 +108,7 @@ namespace brametra.inventory.Complete
                                 }
                             }
 
-                            JSUtil.OpenDialog(this, "../purchase/groupNumber_choose_dialog.aspx", 380, 500, "completenothing_main_downAdd");
+                            JSUtil.OpenDialog(this, "../Purchase/groupNumber_choose_dialog.aspx", 380, 500, "completenothing_main_downAdd");
                             ViewState["KindCommon"] = Request["HiddenCommon"];
                         }
                     }

@@ -81,7 +81,7 @@ namespace brametra.inventory.Complete
 						this.ViewState["KindCommon"]=Request["HiddenCommon"];
 						break;
 					case "ow10":
-						JSUtil.OpenDialog(this,"../purchase/cause_choose.aspx",240,500,"completenothing_main_downEdit");
+						JSUtil.OpenDialog(this,"../Purchase/cause_choose.aspx",240,500,"completenothing_main_downEdit");
 						this.ViewState["KindCommon"]=Request["HiddenCommon"];
 						break;
 					case "Row5":
@@ -100,7 +100,7 @@ namespace brametra.inventory.Complete
 								Session["strWhere"]="( 物料编号='"+theDTable.Rows[j]["物料编号"].ToString ().Replace("'","''")+"' and 仓库编号='"+theDTable.Rows[j]["仓库编号"].ToString ().Replace("'","''")+"')";
 							}
 						}
-						JSUtil.OpenDialog(this,"../purchase/groupNumber_choose_dialog.aspx",380,500,"completenothing_main_downEdit");
+						JSUtil.OpenDialog(this,"../Purchase/groupNumber_choose_dialog.aspx",380,500,"completenothing_main_downEdit");
 						this.ViewState["KindCommon"]=Request["HiddenCommon"];
 						break;
 					default :

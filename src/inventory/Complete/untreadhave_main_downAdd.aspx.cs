@@ -81,7 +81,7 @@ namespace brametra.inventory.Complete
                         this.ViewState["KindCommon"] = Request["HiddenCommon"];
                         break;
                     case "ow12":
-                        JSUtil.OpenDialog(this, "../purchase/cause_choose.aspx", 240,500, "untreadhave_main_downAdd");
+                        JSUtil.OpenDialog(this, "../Purchase/cause_choose.aspx", 240,500, "untreadhave_main_downAdd");
                         this.ViewState["KindCommon"] = Request["HiddenCommon"];
                         break;
                     case "Row5":
@@ -99,7 +99,7 @@ namespace brametra.inventory.Complete
                                 Session["strWhere"] = "( 物料编号='" + SqlText(theDTable.Rows[intNi]["物料编号"].ToString()) + "' and 仓库编号='" + SqlText(theDTable.Rows[intNi]["仓库编号"].ToString()) + "')";
                             }
                         }
-                        JSUtil.OpenDialog(this, "../purchase/groupNumber_choose_dialog.aspx", 380,500, "untreadhave_main_downAdd");
+                        JSUtil.OpenDialog(this, "../Purchase/groupNumber_choose_dialog.aspx", 380,500, "untreadhave_main_downAdd");
                         this.ViewState["KindCommon"] = Request["HiddenCommon"];
                         break;
                 }

@@ -84,7 +84,7 @@ namespace brametra.inventory.Complete
                         ViewState["KindCommon"] = Request["HiddenCommon"];
                         break;
                     case "ow12":
-                        JSUtil.OpenDialog(this, "../purchase/cause_choose.aspx", 240, 500, "untreadhave_main_downEdit");
+                        JSUtil.OpenDialog(this, "../Purchase/cause_choose.aspx", 240, 500, "untreadhave_main_downEdit");
                         ViewState["KindCommon"] = Request["HiddenCommon"];
                         break;
                     case "Row5":
@@ -101,7 +101,7 @@ namespace brametra.inventory.Complete
                             }
                         }
 
-                        JSUtil.OpenDialog(this, "../purchase/groupNumber_choose_dialog.aspx", 380, 500, "untreadhave_main_downEdit");
+                        JSUtil.OpenDialog(this, "../Purchase/groupNumber_choose_dialog.aspx", 380, 500, "untreadhave_main_downEdit");
                         ViewState["KindCommon"] = Request["HiddenCommon"];
                         break;
 

@@ -92,7 +92,7 @@ namespace brametra.inventory.Complete
 						break;
 					case  "ow10":
 						//原因码
-						JSUtil.OpenDialog(this,"../purchase/cause_choose.aspx",240,500,"untreadnothing_main_downEdit");
+						JSUtil.OpenDialog(this,"../Purchase/cause_choose.aspx",240,500,"untreadnothing_main_downEdit");
 						this.ViewState["KindCommon"] = Request["HiddenCommon"];
 
 						break;
@@ -113,7 +113,7 @@ namespace brametra.inventory.Complete
 							}
 						}
 							
-						JSUtil.OpenDialog(this,"../purchase/groupNumber_choose_dialog.aspx",380,500,"untreadnothing_main_downEdit");
+						JSUtil.OpenDialog(this,"../Purchase/groupNumber_choose_dialog.aspx",380,500,"untreadnothing_main_downEdit");
 						this.ViewState["KindCommon"] = Request["HiddenCommon"];
 
 						break;
