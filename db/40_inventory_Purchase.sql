@@ -63,7 +63,9 @@ GO
 -- @v_enddocno (an empty start has no lower bound): they become 'CL' (已改库存). A stock-in (6302, 7101) adds its
 -- lines' 数量 to the on-hand stock of their item, warehouse (调入仓库) and lot (仓储库存_物料数量) and of the
 -- item (物料档案_数量档案.现有数量); a return from stock (6303, 7102) takes it off and stops (99997) where a
--- warehouse's stock would fall below zero. 99998: no document in the range. @v_type and the department
+-- warehouse's stock would fall below zero. A confirmed finished-goods receipt (7101) or return (7102) against a
+-- production order adds its quantity to the order line's confirmed 到货数量1 or 退货数量1 (仓储库存_表变数量),
+-- which 完工入库 and 完工退回 read as returned and received. 99998: no document in the range. @v_type and the department
 -- range the callers pass do not narrow purchase documents.
 CREATE PROCEDURE pr_invAffirmHave
 	@v_txcode char(4),
@@ -123,6 +125,26 @@ BEGIN
 		AND l.批次编号 = ISNULL(仓储库存_物料数量.批次编号, ''))
 	UPDATE 物料档案_数量档案 SET 现有数量 = ISNULL(现有数量, 0) + (SELECT SUM(l.数量) FROM #lines l WHERE l.物料编号 = 物料档案_数量档案.物料编号)
 	WHERE 物料编号 IN (SELECT 物料编号 FROM #lines)
+	IF @v_txcode = '7101' OR @v_txcode = '7102'
+	BEGIN
+		CREATE TABLE #orders (单据编号 nvarchar(20), 单据行号 int, 数量 float)
+		INSERT INTO #orders (单据编号, 单据行号, 数量)
+		SELECT s.采购订单号, s.采购订单行号, SUM(s.数量) FROM 仓储库存_业务子表 s
+		WHERE s.业务编号 = @v_txcode AND s.单据编号 IN (SELECT 单据编号 FROM #docs) AND ISNULL(s.采购订单号, '') <> '' AND s.采购订单行号 IS NOT NULL
+		GROUP BY s.采购订单号, s.采购订单行号
+		INSERT INTO 仓储库存_表变数量 (数据表名, 单据编号, 单据行号)
+		SELECT '生产控制_已审订单', o.单据编号, o.单据行号 FROM #orders o
+		WHERE NOT EXISTS (SELECT * FROM 仓储库存_表变数量 t WHERE t.数据表名 = '生产控制_已审订单' AND t.单据编号 = o.单据编号 AND t.单据行号 = o.单据行号)
+		IF @v_txcode = '7101'
+			UPDATE 仓储库存_表变数量 SET 到货数量1 = ISNULL(到货数量1, 0) + (SELECT SUM(o.数量) FROM #orders o
+				WHERE o.单据编号 = 仓储库存_表变数量.单据编号 AND o.单据行号 = 仓储库存_表变数量.单据行号)
+			WHERE 数据表名 = '生产控制_已审订单' AND EXISTS (SELECT * FROM #orders o WHERE o.单据编号 = 仓储库存_表变数量.单据编号 AND o.单据行号 = 仓储库存_表变数量.单据行号)
+		ELSE
+			UPDATE 仓储库存_表变数量 SET 退货数量1 = ISNULL(退货数量1, 0) + (SELECT SUM(o.数量) FROM #orders o
+				WHERE o.单据编号 = 仓储库存_表变数量.单据编号 AND o.单据行号 = 仓储库存_表变数量.单据行号)
+			WHERE 数据表名 = '生产控制_已审订单' AND EXISTS (SELECT * FROM #orders o WHERE o.单据编号 = 仓储库存_表变数量.单据编号 AND o.单据行号 = 仓储库存_表变数量.单据行号)
+		DROP TABLE #orders
+	END
 	UPDATE 仓储库存_业务主表 SET 状态 = 'CL', 修改日期 = GETDATE()
 	WHERE 业务编号 = @v_txcode AND 单据编号 IN (SELECT 单据编号 FROM #docs)
 	DROP TABLE #lines

@@ -311,7 +311,7 @@ public class InventoryCheckTests
 	}
 
 	[Fact]
-	public void Finished_goods_against_a_production_order_are_received_and_confirmed()
+	public void Finished_goods_against_a_production_order_are_received_confirmed_and_returned()
 	{
 		fx.Execute("UPDATE 系统数据_业务控制 SET 批次更新 = 'N' WHERE 业务编号 IN ('7101', '7102')");
 		try
@@ -336,6 +336,21 @@ public class InventoryCheckTests
 			Assert.Contains("没有数据处理！", Confirm("completeaffirm.aspx", "S", number, number).Alerts);
 			Assert.Contains("操作成功！", Confirm("completeaffirm.aspx", "R", number, number).Alerts);
 			Assert.Equal(20.0, fx.Scalar<double>("SELECT SUM(现有数量) FROM 仓储库存_物料数量 WHERE 物料编号 = 'CPH-2' AND 仓库编号 = 'CPH1'"));
+
+			var u = Add("untreadhave.aspx");
+			string back = u.Head.Form()["txtNumber"];
+			Line(u, 0, "2", (1, "CPH-MO2"), (2, "1"));
+			u.Lines["Name0Row9"] = "21";
+			Assert.Contains("第 1 行退制数量不能大于入库数量！", u.Lines.Submit().Alerts);
+			u.Lines["Name0Row9"] = "5";
+			Line(u, 1, "2", (1, "CPH-MO1"), (2, "1"));
+			u.Lines["Name1Row9"] = "1";
+			r = Save(u, "01");
+			Assert.True(r.Alerts.Count == 0, string.Join(" | ", r.Alerts));
+			Assert.Equal(5.0, fx.Scalar<double>("SELECT 退货数量 FROM 仓储库存_表变数量 WHERE 数据表名 = '生产控制_已审订单' AND 单据编号 = 'CPH-MO2' AND 单据行号 = 1"));
+			Assert.Contains("操作成功！", Confirm("untreadaffirm.aspx", "R", back, back).Alerts);
+			Assert.Equal(15.0, fx.Scalar<double>("SELECT SUM(现有数量) FROM 仓储库存_物料数量 WHERE 物料编号 = 'CPH-2' AND 仓库编号 = 'CPH1'"));
+			Assert.Equal(3.0, fx.Scalar<double>("SELECT 现有数量 FROM 物料档案_数量档案 WHERE 物料编号 = 'CPH-1'"));
 		}
 		finally { fx.Execute("UPDATE 系统数据_业务控制 SET 批次更新 = 'Y' WHERE 业务编号 IN ('7101', '7102')"); }
 	}
