@@ -282,6 +282,13 @@ public class InventoryCheckTests
 
 			string first = NoOrder("completenothing.aspx", "CPN1", ("CPN-1", "4"), ("CPN-2", "6"));
 			string second = NoOrder("completenothing.aspx", "CPN1", ("CPN-1", "1"));
+			string extra = NoOrder("completenothing.aspx", "CPN1", ("CPN-2", "9"));
+			// 删除: the list's pick hands the number to the toolbar frame, whose confirm posts ?Event=Delete
+			var entry = Jobs.OpenEntry(fx.Login(), Complete, CDir + "completenothing.aspx");
+			var del = entry.Get("completenothing_top.aspx?SelectionNumber=" + extra).Form().Toolbar("Toolbar1", "btnDelete");
+			Assert.True(del.HasScript("completenothing_top.aspx?Event=Delete"), string.Join("\n", del.Scripts));
+			Assert.Equal(200, del.Browser.Post(new Uri(del.Url, "completenothing_top.aspx?Event=Delete"), del.Form().Fields).Status);
+			Assert.Equal(0, fx.Scalar<int>("SELECT COUNT(*) FROM 仓储库存_业务主表 WHERE 业务编号 = '7101' AND 单据编号 = @n", ("@n", extra)));
 			var rows = fx.Query("SELECT 物料编号, 数量, 调入仓库 FROM 仓储库存_业务子表 WHERE 业务编号 = '7101' AND 单据编号 = @n ORDER BY 行号", ("@n", first));
 			Assert.Equal(2, rows.Rows.Count);
 			Assert.Equal(("CPN-2", 6.0, "CPN1"), ((string)rows.Rows[1][0], Convert.ToDouble(rows.Rows[1][1]), (string)rows.Rows[1][2]));
