@@ -283,8 +283,17 @@ public class InventoryCheckTests
 			string first = NoOrder("completenothing.aspx", "CPN1", ("CPN-1", "4"), ("CPN-2", "6"));
 			string second = NoOrder("completenothing.aspx", "CPN1", ("CPN-1", "1"));
 			string extra = NoOrder("completenothing.aspx", "CPN1", ("CPN-2", "9"));
-			// 删除: the list's pick hands the number to the toolbar frame, whose confirm posts ?Event=Delete
+			// 修改 and 删除: the list's pick hands the number to the toolbar frame (?SelectionNumber=)
 			var entry = Jobs.OpenEntry(fx.Login(), Complete, CDir + "completenothing.aspx");
+			var top = entry.Get("completenothing_top.aspx?SelectionNumber=" + extra).Form().Toolbar("Toolbar1", "btnEdit");
+			Assert.True(top.HasScript("completenothing_main_downEdit.aspx?strNumber=" + extra), string.Join("\n", top.Scripts));
+			var head = entry.Get("completenothing_main_topEdit.aspx?strNumber=" + extra);
+			var lines = entry.Get("completenothing_main_downEdit.aspx?strNumber=" + extra).Form();
+			lines["Name0Row7"] = "8";
+			top.Form().Toolbar("ToolbarEdit", "btnEditSave");
+			Assert.True(head.Form().Submit().HasScript("frame_main_down"));
+			Assert.Empty(lines.Submit().Alerts);
+			Assert.Equal(8.0, fx.Scalar<double>("SELECT 数量 FROM 仓储库存_业务子表 WHERE 业务编号 = '7101' AND 单据编号 = @n", ("@n", extra)));
 			var del = entry.Get("completenothing_top.aspx?SelectionNumber=" + extra).Form().Toolbar("Toolbar1", "btnDelete");
 			Assert.True(del.HasScript("completenothing_top.aspx?Event=Delete"), string.Join("\n", del.Scripts));
 			Assert.Equal(200, del.Browser.Post(new Uri(del.Url, "completenothing_top.aspx?Event=Delete"), del.Form().Fields).Status);
