@@ -70,7 +70,7 @@ public class InventoryCheckTests
 	}
 
 	[Fact]
-	public void FreezeClass_freezes_the_items_of_a_range()
+	public void FreezeClass_freezes_the_items_of_a_range_or_class()
 	{
 		Seed("CKC1", "87", ("CKC-1", 2), ("CKC-2", 4), ("CKC-3", 6));
 		var f = Main(Check, Dir + "frostclass.aspx");
@@ -82,6 +82,17 @@ public class InventoryCheckTests
 		Assert.Contains("操作成功！", f.Toolbar("Toolbar1", "btnOK").Alerts);
 		Assert.Equal(new[] { "CKC-1", "CKC-2" }, fx.Query("SELECT 物料编号 FROM 仓储库存_盘点数量 WHERE 仓库编号 = 'CKC1' ORDER BY 物料编号")
 			.Rows.Cast<System.Data.DataRow>().Select(r => (string)r[0]).ToArray());
+
+		// by class: class 87 takes its subclass 8701; the items frozen already are left as they are
+		fx.Execute("UPDATE 物料档案_基本档案 SET 物料分类 = '8701' WHERE 物料编号 = 'CKC-3'");
+		var byClass = Main(Check, Dir + "frostclass.aspx");
+		byClass.Check("RadioButtonList1", true, "物料分类");
+		byClass = byClass.PostBack("RadioButtonList1$1").Form();
+		byClass["txtStartNumber"] = "87";
+		byClass["txtEndNumber"] = "87";
+		Assert.Contains("操作成功！", byClass.Toolbar("Toolbar1", "btnOK").Alerts);
+		Assert.Equal(3, fx.Scalar<int>("SELECT COUNT(*) FROM 仓储库存_盘点数量 WHERE 仓库编号 = 'CKC1'"));
+		Assert.Equal(1, fx.Scalar<int>("SELECT COUNT(*) FROM 仓储库存_盘点数量 WHERE 物料编号 = 'CKC-1'"));
 	}
 
 	/// <summary>盘点数量录入: 查询 from the first stocktake number, 修改, the counts typed into the grid, 保存.</summary>
