@@ -42,7 +42,7 @@ namespace brametra.Purchase.Query
 			}
 			
 			myCommand.Parameters.Add("@type", SqlDbType.Int,1);
-			myCommand.Parameters["@type"].Value = strs2;
+			myCommand.Parameters["@type"].Value = strs2.Equals("") ? (object)DBNull.Value : strs2;
 
 			myCommand.Connection.Open();
 			SqlDataReader myReader = myCommand.ExecuteReader();
