@@ -1,4 +1,4 @@
-<%@ Page language="c#" AutoEventWireup="false" %>
+<%@ Page language="c#" Codebehind="offauditingorder_frame.aspx.cs" AutoEventWireup="false" Inherits="brametra.Purchase.Query._offauditingorder" %>
 <!DOCTYPE HTML PUBLIC "-//W3C//DTD HTML 4.0 Frameset//EN" >
 <HTML>
 	<HEAD>
