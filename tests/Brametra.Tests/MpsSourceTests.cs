@@ -244,4 +244,39 @@ public class MpsSourceTests
 		Assert.Contains("保存数据成功", f.Submit().Alerts);
 		Assert.Equal(100m, fx.Scalar<decimal>("SELECT SUM(计划比例) FROM 计划管理_品种结构 WHERE 品种编号 = 'MPT-P'"));
 	}
+
+	[Fact]
+	public void Time_grid_is_added_row_by_row_and_a_day_row_without_days_is_refused()
+	{
+		string code = "G" + Guid.NewGuid().ToString("N").Substring(0, 3).ToUpperInvariant();
+		var b = fx.Login();
+		var frames = Jobs.OpenEntry(b, "主计划参数", "PlanManage/MpsParameter/setdate.aspx");
+		Page top = frames.Frame("frame01"), edit = frames.Frame("frame03");
+		top.Form().Toolbar("Toolbar1", "btnAdd");
+		var f = edit.Form().Submit().Form();
+		f["txtCode"] = code;
+		f["txtDescription"] = "旬加日";
+		f = f.Submit().Form();
+		top = top.Form().Submit();
+		foreach (var type in new[] { "2", "6" })
+		{
+			top.Form().Toolbar("Toolbar1", "btnAddRow");
+			f = f.Submit().Form();
+			var types = f.Page.Document.QuerySelectorAll("select").Select(e => e.GetAttribute("name")).Where(n => n.Contains("theDataGrid")).ToList();
+			f[types[types.Count - 2]] = type;
+		}
+		// each row: 类型 (select), 日数 (text), 起始位置 (select); the second row is the day-count row
+		var dayBox = f.Fields.Select(x => x.Key).Last(k => k.Contains("theDataGrid") && k.EndsWith("$ctl01"));
+		f[dayBox] = "0";
+		top.Form().Toolbar("Toolbar1", "btnSave");
+		var r = f.Submit();
+		Assert.Contains("1\t行,[日期]值无效!", r.Alerts);
+		f = r.Form();
+		f[dayBox] = "5";
+		top.Form().Toolbar("Toolbar1", "btnSave");
+		f.Submit();
+		var rows = fx.Query("SELECT 类型, 日数 FROM 计划管理_时格子表 WHERE 时格编号 = @c ORDER BY 行号", ("@c", code)).Rows.Cast<System.Data.DataRow>().Select(x => x[0] + ":" + x[1]);
+		Assert.Equal(new[] { "2:0", "6:5" }, rows);
+		Assert.Equal("旬加日", fx.Scalar<string>("SELECT 说明 FROM 计划管理_时格主表 WHERE 时格编号 = @c", ("@c", code)));
+	}
 }
