@@ -279,4 +279,45 @@ public class MpsSourceTests
 		Assert.Equal(new[] { "2:0", "6:5" }, rows);
 		Assert.Equal("旬加日", fx.Scalar<string>("SELECT 说明 FROM 计划管理_时格主表 WHERE 时格编号 = @c", ("@c", code)));
 	}
+
+	[Fact]
+	public void Forecast_query_lists_the_open_order_lines_of_the_chosen_item()
+	{
+		// the range dialog's codes go to the list as nvarchar(9)
+		string key = Guid.NewGuid().ToString("N").Substring(0, 7).ToUpperInvariant();
+		string item = "MQ" + key, customer = "QC" + key, order = "QO" + key;
+		Item(item, "查询件", "M", 0, "MPS");
+		fx.Execute("INSERT INTO 基础信息_客户档案 (客户编号, 客户名称, 客户简称) VALUES (@c, N'预测查询客户', N'查询客户')", ("@c", customer));
+		foreach (var (line, qty, shipped) in new[] { (1, 30, 12), (2, 8, 0) })
+			fx.Execute("INSERT INTO 销售订单_订单子表 (销售订单号, 行号, 物料编号, 客户编号, 数量, 库存数量, 退货数量, 状态, 预完工日) VALUES (@o, @l, @n, @c, @q, @s, 0, 'OP', @d)",
+				("@o", order), ("@l", line), ("@n", item), ("@c", customer), ("@q", qty), ("@s", shipped), ("@d", DateTime.Today.AddDays(10)));
+		var b = fx.Login();
+		var frames = Jobs.OpenEntry(b, "产品预测", "PlanManage/MpsSource/query.aspx");
+		Page list = frames.Frame("frame02"), lines = frames.Frame("frame03");
+		Assert.True(frames.Frame("frame01").Form().Toolbar("Toolbar1", "btnQuery").HasScript("query04.aspx"));
+		var d = b.Get("PlanManage/MpsSource/query0401.aspx").Form();
+		d["rdlChoose"] = "完工日期";
+		d = d.Submit().Form();
+		d["txtStart"] = "2031-13-40";
+		d["txtEnd"] = "2031-1-1";
+		Assert.Contains("日期格式错误!", d.Toolbar("Toolbar1", "btnConfirm").Alerts);
+		d["rdlChoose"] = "物料编号";
+		d = d.Submit().Form();
+		d["txtStart"] = item;
+		d["txtEnd"] = item;
+		Assert.True(Jobs.Returned(d.Toolbar("Toolbar1", "btnConfirm")));
+		list = list.Form().Submit();
+		lines = lines.Form().Submit();
+		int row = Jobs.RowIndex(list, "物料编号", item);
+		Assert.True(row >= 0, list.Text);
+		var f = list.Form();
+		f["DataGridPro2_iMouseClickedRowIndex"] = row.ToString();
+		f["DataGridPro2_bCtrl"] = "false";
+		f["DataGridPro2_bShift"] = "false";
+		f.Submit();
+		var shown = lines.Form().Submit().Text;
+		// 未交数量 = 数量 - 库存数量 + 退货数量
+		Assert.Matches(@"30(\.0+)?\s*12(\.0+)?\s*18(\.0+)?\s*查询客户", shown);
+		Assert.Matches(@"8(\.0+)?\s*0(\.0+)?\s*8(\.0+)?\s*查询客户", shown);
+	}
 }
