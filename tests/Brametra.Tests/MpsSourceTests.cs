@@ -320,4 +320,30 @@ public class MpsSourceTests
 		Assert.Matches(@"30(\.0+)?\s*12(\.0+)?\s*18(\.0+)?\s*查询客户", shown);
 		Assert.Matches(@"8(\.0+)?\s*0(\.0+)?\s*8(\.0+)?\s*查询客户", shown);
 	}
+
+	[Fact]
+	public void Item_bill_query_lists_the_made_items_without_a_bill()
+	{
+		Item("MPT-B1", "无结构件", "M", 0, "MPS");
+		Item("MPT-B2", "有结构件", "M", 0, "MPS");
+		fx.Execute("DELETE FROM 产品结构_结构文件 WHERE 父项编号 IN ('MPT-B1', 'MPT-B2')");
+		fx.Execute("INSERT INTO 产品结构_结构文件 (父项编号, 子项编号, 构成数量, 使用数量, 结构状态) VALUES ('MPT-B2', 'MPT-B1', 1, 1, 'A')");
+		var entry = Jobs.OpenEntry(fx.Login(), "产品预测", "PlanManage/MpsSource/itembill.aspx");
+		var list = entry.Frame("frame02").Form();
+		list["TextBox1"] = "MPT-B";
+		Assert.True(entry.Frame("frame01").Form().Toolbar("Toolbar1", "btnQuery").HasScript("nobill02"));
+		var shown = list.Submit().Text;
+		Assert.Contains("MPT-B1无结构件", shown);
+		Assert.DoesNotContain("MPT-B2", shown);
+	}
+
+	[Theory]
+	[InlineData("btnClose", "closeorder.aspx")]
+	[InlineData("btnRevert", "revertorder.aspx")]
+	public void Close_revert_switch_goes_to_the_chosen_job(string button, string page)
+	{
+		var r = Jobs.OpenEntry(fx.Login(), "产品预测", "PlanManage/MpsSource/onoff.aspx").Frame("frame01").Form().Toolbar("Toolbar1", button);
+		Assert.EndsWith("/PlanManage/MpsSource/" + page, r.Url.AbsolutePath);
+		Assert.DoesNotContain("Server Error", r.Html);
+	}
 }
