@@ -244,4 +244,106 @@ public class MpsSourceTests
 		Assert.Contains("保存数据成功", f.Submit().Alerts);
 		Assert.Equal(100m, fx.Scalar<decimal>("SELECT SUM(计划比例) FROM 计划管理_品种结构 WHERE 品种编号 = 'MPT-P'"));
 	}
+
+	[Fact]
+	public void Time_grid_is_added_row_by_row_and_a_day_row_without_days_is_refused()
+	{
+		string code = "G" + Guid.NewGuid().ToString("N").Substring(0, 3).ToUpperInvariant();
+		var b = fx.Login();
+		var frames = Jobs.OpenEntry(b, "主计划参数", "PlanManage/MpsParameter/setdate.aspx");
+		Page top = frames.Frame("frame01"), edit = frames.Frame("frame03");
+		top.Form().Toolbar("Toolbar1", "btnAdd");
+		var f = edit.Form().Submit().Form();
+		f["txtCode"] = code;
+		f["txtDescription"] = "旬加日";
+		f = f.Submit().Form();
+		top = top.Form().Submit();
+		foreach (var type in new[] { "2", "6" })
+		{
+			top.Form().Toolbar("Toolbar1", "btnAddRow");
+			f = f.Submit().Form();
+			var types = f.Page.Document.QuerySelectorAll("select").Select(e => e.GetAttribute("name")).Where(n => n.Contains("theDataGrid")).ToList();
+			f[types[types.Count - 2]] = type;
+		}
+		// each row: 类型 (select), 日数 (text), 起始位置 (select); the second row is the day-count row
+		var dayBox = f.Fields.Select(x => x.Key).Last(k => k.Contains("theDataGrid") && k.EndsWith("$ctl01"));
+		f[dayBox] = "0";
+		top.Form().Toolbar("Toolbar1", "btnSave");
+		var r = f.Submit();
+		Assert.Contains("1\t行,[日期]值无效!", r.Alerts);
+		f = r.Form();
+		f[dayBox] = "5";
+		top.Form().Toolbar("Toolbar1", "btnSave");
+		f.Submit();
+		var rows = fx.Query("SELECT 类型, 日数 FROM 计划管理_时格子表 WHERE 时格编号 = @c ORDER BY 行号", ("@c", code)).Rows.Cast<System.Data.DataRow>().Select(x => x[0] + ":" + x[1]);
+		Assert.Equal(new[] { "2:0", "6:5" }, rows);
+		Assert.Equal("旬加日", fx.Scalar<string>("SELECT 说明 FROM 计划管理_时格主表 WHERE 时格编号 = @c", ("@c", code)));
+	}
+
+	[Fact]
+	public void Forecast_query_lists_the_open_order_lines_of_the_chosen_item()
+	{
+		// the range dialog's codes go to the list as nvarchar(9)
+		string key = Guid.NewGuid().ToString("N").Substring(0, 7).ToUpperInvariant();
+		string item = "MQ" + key, customer = "QC" + key, order = "QO" + key;
+		Item(item, "查询件", "M", 0, "MPS");
+		fx.Execute("INSERT INTO 基础信息_客户档案 (客户编号, 客户名称, 客户简称) VALUES (@c, N'预测查询客户', N'查询客户')", ("@c", customer));
+		foreach (var (line, qty, shipped) in new[] { (1, 30, 12), (2, 8, 0) })
+			fx.Execute("INSERT INTO 销售订单_订单子表 (销售订单号, 行号, 物料编号, 客户编号, 数量, 库存数量, 退货数量, 状态, 预完工日) VALUES (@o, @l, @n, @c, @q, @s, 0, 'OP', @d)",
+				("@o", order), ("@l", line), ("@n", item), ("@c", customer), ("@q", qty), ("@s", shipped), ("@d", DateTime.Today.AddDays(10)));
+		var b = fx.Login();
+		var frames = Jobs.OpenEntry(b, "产品预测", "PlanManage/MpsSource/query.aspx");
+		Page list = frames.Frame("frame02"), lines = frames.Frame("frame03");
+		Assert.True(frames.Frame("frame01").Form().Toolbar("Toolbar1", "btnQuery").HasScript("query04.aspx"));
+		var d = b.Get("PlanManage/MpsSource/query0401.aspx").Form();
+		d["rdlChoose"] = "完工日期";
+		d = d.Submit().Form();
+		d["txtStart"] = "2031-13-40";
+		d["txtEnd"] = "2031-1-1";
+		Assert.Contains("日期格式错误!", d.Toolbar("Toolbar1", "btnConfirm").Alerts);
+		d["rdlChoose"] = "物料编号";
+		d = d.Submit().Form();
+		d["txtStart"] = item;
+		d["txtEnd"] = item;
+		Assert.True(Jobs.Returned(d.Toolbar("Toolbar1", "btnConfirm")));
+		list = list.Form().Submit();
+		lines = lines.Form().Submit();
+		int row = Jobs.RowIndex(list, "物料编号", item);
+		Assert.True(row >= 0, list.Text);
+		var f = list.Form();
+		f["DataGridPro2_iMouseClickedRowIndex"] = row.ToString();
+		f["DataGridPro2_bCtrl"] = "false";
+		f["DataGridPro2_bShift"] = "false";
+		f.Submit();
+		var shown = lines.Form().Submit().Text;
+		// 未交数量 = 数量 - 库存数量 + 退货数量
+		Assert.Matches(@"30(\.0+)?\s*12(\.0+)?\s*18(\.0+)?\s*查询客户", shown);
+		Assert.Matches(@"8(\.0+)?\s*0(\.0+)?\s*8(\.0+)?\s*查询客户", shown);
+	}
+
+	[Fact]
+	public void Item_bill_query_lists_the_made_items_without_a_bill()
+	{
+		Item("MPT-B1", "无结构件", "M", 0, "MPS");
+		Item("MPT-B2", "有结构件", "M", 0, "MPS");
+		fx.Execute("DELETE FROM 产品结构_结构文件 WHERE 父项编号 IN ('MPT-B1', 'MPT-B2')");
+		fx.Execute("INSERT INTO 产品结构_结构文件 (父项编号, 子项编号, 构成数量, 使用数量, 结构状态) VALUES ('MPT-B2', 'MPT-B1', 1, 1, 'A')");
+		var entry = Jobs.OpenEntry(fx.Login(), "产品预测", "PlanManage/MpsSource/itembill.aspx");
+		var list = entry.Frame("frame02").Form();
+		list["TextBox1"] = "MPT-B";
+		Assert.True(entry.Frame("frame01").Form().Toolbar("Toolbar1", "btnQuery").HasScript("nobill02"));
+		var shown = list.Submit().Text;
+		Assert.Contains("MPT-B1无结构件", shown);
+		Assert.DoesNotContain("MPT-B2", shown);
+	}
+
+	[Theory]
+	[InlineData("btnClose", "closeorder.aspx")]
+	[InlineData("btnRevert", "revertorder.aspx")]
+	public void Close_revert_switch_goes_to_the_chosen_job(string button, string page)
+	{
+		var r = Jobs.OpenEntry(fx.Login(), "产品预测", "PlanManage/MpsSource/onoff.aspx").Frame("frame01").Form().Toolbar("Toolbar1", button);
+		Assert.EndsWith("/PlanManage/MpsSource/" + page, r.Url.AbsolutePath);
+		Assert.DoesNotContain("Server Error", r.Html);
+	}
 }
