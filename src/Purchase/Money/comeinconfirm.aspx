@@ -1,0 +1,23 @@
+<%@ Page language="c#" Codebehind="comeinconfirm.aspx.cs" AutoEventWireup="false" Inherits="brametra.Purchase.Money.comeinconfirm" %>
+<!DOCTYPE HTML PUBLIC "-//W3C//DTD HTML 4.0 Frameset//EN" >
+<HTML>
+	<HEAD>
+		<title>验收单应付确认</title>
+		<meta http-equiv="Content-Type" content="text/html; charset=utf-8">
+		<meta content="Microsoft Visual Studio .NET 7.1" name="GENERATOR">
+		<meta content="C#" name="CODE_LANGUAGE">
+		<meta content="JavaScript" name="vs_defaultClientScript">
+		<meta content="http://schemas.microsoft.com/intellisense/ie5" name="vs_targetSchema">
+	</HEAD>
+	<frameset id="frame_outside" rows="40,*,0" frameSpacing="0" frameBorder="0">
+		<frame id="frame_top" name="frame_top" src="comeinconfirm_top.aspx" frameSpacing="0" frameBorder="0" scrolling="no">
+		<frameset id="frame_middle" cols="240,*" frameSpacing="1" frameBorder="1">
+			<frame id="frame_left" name="frame_left" src="comeinconfirm_left.aspx" frameSpacing="0" frameBorder="0" scrolling="auto">
+			<frameset id="frame_right" rows="130,*" frameSpacing="1" frameBorder="1">
+				<frame id="frame_main1" name="frame_main1" src="comeinconfirm_main1.aspx" frameSpacing="0" frameBorder="0" scrolling="auto">
+				<frame id="frame_main2" name="frame_main2" src="comeinconfirm_main2.aspx" frameSpacing="0" frameBorder="0" scrolling="auto">
+			</frameset>
+		</frameset>
+		<frame id="frame_hidden" name="frame_hidden" src="comeinconfirm_hidden.aspx" frameSpacing="0" frameBorder="0" scrolling="no">
+	</frameset>
+</HTML>
