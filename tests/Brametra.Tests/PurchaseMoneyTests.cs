@@ -53,6 +53,16 @@ public class PurchaseMoneyTests
 		// the same supplier, item and currency again is refused
 		Assert.Contains("资料重复，请重试！", AddEnquiry(j, v1, item, "人民币", "11").Alerts);
 		Assert.Equal(2, fx.Scalar<int>("SELECT COUNT(*) FROM 采购进货_询价主表 WHERE 物料编号 = @i", ("@i", item)));
+
+		// 筛选 narrows the list to one supplier; its end numbers are required
+		var filter = Jobs.OpenDialog(j.Top, "btnFilter", "create_quert.aspx").Form();
+		filter["txtStartGoods"] = item; filter["txtEndGoods"] = item;
+		Assert.Contains("结束供应商编号不能为空！", filter.Toolbar("Toolbar1", "btnOK").Alerts);
+		filter["txtStartProvider"] = v1; filter["txtEndProvider"] = v1;
+		Assert.True(Jobs.Returned(filter.Toolbar("Toolbar1", "btnOK")));
+		var list = j.Entry.Frame("frame_left").Form().Submit();
+		Assert.True(Jobs.RowIndex(list, "供应商", v1) == 0 && Jobs.RowIndex(list, "供应商", v2) < 0, list.Text);
+
 		// 询价查询 by material: a change of the material box posts the middle frame, which refreshes the grid below
 		var q = Jobs.OpenEntry(b, "询价管理", "Purchase/Quaere/query.aspx");
 		var middle = q.Frame("middle");
@@ -96,6 +106,19 @@ public class PurchaseMoneyTests
 		bySupplier = Jobs.OpenEntry(b, "询价管理", "Purchase/Quaere/printprovider.aspx").Frame("frame_main").Form();
 		bySupplier["txtProviderFrom"] = "~"; bySupplier["txtProviderTo"] = "~~";
 		Assert.Contains("无任何数据！", bySupplier.Toolbar("Toolbar1", "btnQuery").Alerts);
+
+		// 删除 the picked enquiry (the list's pick shows it in the form; the confirmed delete posts the list)
+		var lf = list.Form();
+		lf["DataGridPro1_iMouseClickedRowIndex"] = "0";
+		lf["DataGridPro1_bCtrl"] = "false";
+		lf["DataGridPro1_bShift"] = "false";
+		list = lf.Submit();
+		Assert.Equal(v1 + " " + item + " 人民币", list.Form()["SelectData"]);
+		Assert.True(j.Top.Form().Toolbar("Toolbar1", "btnDelete").HasScript("create_left.submit()"));
+		list = list.Form().Submit();
+		Assert.Equal(0, fx.Scalar<int>("SELECT COUNT(*) FROM 采购进货_询价主表 WHERE 物料编号 = @i AND 供应商 = @v", ("@i", item), ("@v", v1)));
+		Assert.Equal(0, fx.Scalar<int>("SELECT COUNT(*) FROM 采购进货_询价子表 WHERE 物料编号 = @i AND 供应商 = @v", ("@i", item), ("@v", v1)));
+		Assert.Equal(1, fx.Scalar<int>("SELECT COUNT(*) FROM 采购进货_询价主表 WHERE 物料编号 = @i", ("@i", item)));
 	}
 
 	// ---------------------------------------------------------------- the reports

@@ -10,6 +10,6 @@
 		<meta name="vs_targetSchema" content="http://schemas.microsoft.com/intellisense/ie5">
 	</HEAD>
 	<frameset id="frame_outside" rows="*" frameSpacing="0" frameBorder="0">
-		<frame id="frame_main" name="frame_main" src="create_quert_main.aspx" frameSpacing="0" frameBorder="0" scrolling="auto">
+		<frame id="frame_dialog" name="frame_dialog" src="create_quert_main.aspx" frameSpacing="0" frameBorder="0" scrolling="auto">
 	</frameset>
 </HTML>
