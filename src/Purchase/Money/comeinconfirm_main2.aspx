@@ -47,9 +47,14 @@
 		function reasononblur() { post("reasononblur"); }
 		function dateonblur() { post("dateonblur"); }
 		function rateonblur() { post("rateonblur"); }
-		// 双击选择：没有把所选值连同框名放回 Session 的选择页，只选中框内文字，由用户输入
+		// 双击原因码、税率：没有把所选值连同框名放回 Session 的选择页，只选中框内文字，由用户输入
 		function selectReasoninMain2() { var o = src(); if (o) o.select(); }
-		function selectDateinMain2() { var o = src(); if (o) o.select(); }
+		// 双击发票日期：生产控制的日期选择页把所选日期放进 Session，返回后带上框名回发本页
+		function selectDateinMain2()
+		{
+			var o = src(); if (!o || !o.name) return;
+			JSU.dialog("../../Production/Working/selectdata.frame.aspx", 270, 280, "document.forms[0]", "comeinconfirm_main2.aspx?clickedid_selectedDate=" + o.name);
+		}
 		function selectRateinMain2() { var o = src(); if (o) o.select(); }
 		</script>
 	</HEAD>

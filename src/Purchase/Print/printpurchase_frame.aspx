@@ -19,9 +19,14 @@
 			f.action = location.pathname + "?dateonblur=" + encodeURIComponent(o.value) + "&dateonblurid=" + o.id;
 			f.submit();
 		}
+		// 双击日期：生产控制的日期选择页把所选日期放进 Session，返回后带上框名回发本页（dateclickedid）
+		function SelectDate()
+		{
+			var o = src(); if (!o) return;
+			JSU.dialog("../../Production/Working/selectdata.frame.aspx", 270, 280, "document.forms[0]", location.pathname + "?dateclickedid=" + o.id);
+		}
 		// 双击选择：第一版没有把选中值放回 Session 的选择页，这里只选中框内文字，由用户输入
 		function pick() { var o = src(); if (o && o.select) o.select(); }
-		function SelectDate() { pick(); }
 		function SelectProvider() { pick(); }
 		function SelectOrderNum() { pick(); }
 		function SelectSalesOrderNum() { pick(); }

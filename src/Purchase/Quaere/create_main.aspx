@@ -20,13 +20,18 @@
 		function RateOnBlur() { var o = src(); if (o && !o.disabled) post("rateonblur=true"); }
 		function DataOnBlur() { var o = src(); if (o && !o.disabled) post("havedate=" + o.id); }
 		function x1OnBlur() { }
-		// 双击选择：没有把供应商、税率、币别、物料、日期放回 Session 的选择页，只选中框内文字，由用户输入
+		// 双击选择：没有把供应商、税率、币别、物料放回 Session 的选择页，只选中框内文字，由用户输入
 		function pick() { var o = src(); if (o && o.select) o.select(); }
 		function x1OnDblClick() { pick(); }
 		function x3OnDblClick() { pick(); }
 		function x4OnDblClick() { pick(); }
 		function x5OnDblClick() { pick(); }
-		function SelectDate() { pick(); }
+		// 双击日期：生产控制的日期选择页把所选日期放进 Session，返回后带上框名回发本页（dblclickedid）
+		function SelectDate()
+		{
+			var o = src(); if (!o || o.disabled) return;
+			JSU.dialog("../../Production/Working/selectdata.frame.aspx", 270, 280, "document.forms[0]", "create_main.aspx?dblclickedid=" + o.id);
+		}
 		</script>
 	</HEAD>
 	<body leftMargin="0" topMargin="0" MS_POSITIONING="FlowLayout">
