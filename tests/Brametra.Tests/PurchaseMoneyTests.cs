@@ -58,7 +58,18 @@ public class PurchaseMoneyTests
 		var filter = Jobs.OpenDialog(j.Top, "btnFilter", "create_quert.aspx").Form();
 		filter["txtStartGoods"] = item; filter["txtEndGoods"] = item;
 		Assert.Contains("结束供应商编号不能为空！", filter.Toolbar("Toolbar1", "btnOK").Alerts);
-		filter["txtStartProvider"] = v1; filter["txtEndProvider"] = v1;
+		// a double-click on a supplier box opens the supplier picker; a double-clicked row fills the box
+		filter["HiddenCommon"] = "起始供应商编号";
+		var opened = filter.Submit();
+		Assert.True(opened.HasScript("../Petition/SelectProvider_dialog.aspx"), string.Join("\n", opened.Scripts));
+		var picker = opened.Get("../Petition/SelectProvider_dialog.aspx").Frame("frame_dialog");
+		var pf = picker.Form();
+		pf["DataGridPro1_iMouseDblClickedRowIndex"] = Jobs.RowIndex(picker, "供应商编号", v1).ToString();
+		pf["DataGridPro1_iMouseDblClickedColumnIndex"] = "0";
+		Assert.True(Jobs.Returned(pf.Submit()));
+		filter = opened.Form().Submit().Form();
+		Assert.Equal(v1, filter["txtStartProvider"]);
+		filter["txtEndProvider"] = v1;
 		Assert.True(Jobs.Returned(filter.Toolbar("Toolbar1", "btnOK")));
 		var list = j.Entry.Frame("frame_left").Form().Submit();
 		Assert.True(Jobs.RowIndex(list, "供应商", v1) == 0 && Jobs.RowIndex(list, "供应商", v2) < 0, list.Text);

@@ -22,7 +22,12 @@
 		// 双击选择：第一版没有把选中值放回 Session 的选择页，这里只选中框内文字，由用户输入
 		function pick() { var o = src(); if (o && o.select) o.select(); }
 		function SelectDate() { pick(); }
-		function SelectProvider() { pick(); }
+		// 双击供应商：采购管理的供应商选择对话框把所选编号和简称放进 Session，返回后回发本页
+		function SelectProvider()
+		{
+			var o = src(); if (!o) return;
+			JSU.dialog("../Petition/SelectProvider_dialog.aspx", 300, 450, "document.forms[0]", location.pathname + "?clickedid=" + o.id);
+		}
 		function SelectOrderNum() { pick(); }
 		function SelectSalesOrderNum() { pick(); }
 		function SelectMaterial() { pick(); }

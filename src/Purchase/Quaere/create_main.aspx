@@ -20,9 +20,14 @@
 		function RateOnBlur() { var o = src(); if (o && !o.disabled) post("rateonblur=true"); }
 		function DataOnBlur() { var o = src(); if (o && !o.disabled) post("havedate=" + o.id); }
 		function x1OnBlur() { }
-		// 双击选择：没有把供应商、税率、币别、物料放回 Session 的选择页，只选中框内文字，由用户输入
+		// 双击选择：没有把税率、币别、物料放回 Session 的选择页，只选中框内文字，由用户输入
 		function pick() { var o = src(); if (o && o.select) o.select(); }
-		function x1OnDblClick() { pick(); }
+		// 双击供应商：采购管理的供应商选择对话框把所选编号和简称放进 Session，返回后回发本页，带出币别和税率
+		function x1OnDblClick()
+		{
+			var o = src(); if (!o || o.disabled) return;
+			JSU.dialog("../Petition/SelectProvider_dialog.aspx", 300, 450, "document.forms[0]", "create_main.aspx");
+		}
 		function x3OnDblClick() { pick(); }
 		function x4OnDblClick() { pick(); }
 		function x5OnDblClick() { pick(); }

@@ -12,7 +12,12 @@
 		// 双击选择：没有把物料、供应商放回 Session 的选择页，只选中框内文字，由用户输入
 		function src() { return window.event ? window.event.srcElement : document.activeElement; }
 		function SelectMaterial() { var o = src(); if (o && o.select) o.select(); }
-		function SelectProvider() { var o = src(); if (o && o.select) o.select(); }
+		// 双击供应商：采购管理的供应商选择对话框把所选编号和简称放进 Session，返回后回发本页
+		function SelectProvider()
+		{
+			var o = src(); if (!o) return;
+			JSU.dialog("../Petition/SelectProvider_dialog.aspx", 300, 450, "document.forms[0]", "query_middle.aspx?dblclickedid=" + o.id);
+		}
 		// 改动查询条件：回发本页，由服务器带出名称并刷新下方的表
 		function post(q) { var f = document.forms["query_middle"]; f.action = "query_middle.aspx?" + q + "=true"; f.submit(); }
 		function myonchange1() { post("myonchange1"); }

@@ -11,7 +11,12 @@
 		// 双击选择：没有把物料、供应商放回 Session 的选择页，只选中框内文字，由用户输入
 		function src() { return window.event ? window.event.srcElement : document.activeElement; }
 		function SelectMaterial() { var o = src(); if (o && o.select) o.select(); }
-		function SelectProvider() { var o = src(); if (o && o.select) o.select(); }
+		// 双击供应商：采购管理的供应商选择对话框把所选编号和简称放进 Session，返回后回发本页
+		function SelectProvider()
+		{
+			var o = src(); if (!o) return;
+			JSU.dialog("../Petition/SelectProvider_dialog.aspx", 300, 450, "document.forms[0]", "queryhistory_middle.aspx");
+		}
 		// 改动供应商或物料范围：带上框名回发本页，由服务器带出简称并刷新下方的表
 		function myonchange() { var o = src(); var f = document.forms["queryhistory_middle"]; f.action = "queryhistory_middle.aspx?myonchange=" + o.id; f.submit(); }
 		</script>
