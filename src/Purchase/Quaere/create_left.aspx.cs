@@ -195,7 +195,7 @@ namespace brametra.Purchase.Quaere
 				DataGridPro1.theDataGrid.Columns.Add(voidColumn);
 			}
 			DataGridPro1.Align =DataGridPro.GridAlign.Full; 
-			DataGridPro1.theDataGrid.Style["width"]="320px";
+			DataGridPro1.theDataGrid.Width = 320;
 		}
 		
 		private void create_left_PreRender(object sender, System.EventArgs e)

@@ -342,7 +342,7 @@ namespace brametra.Purchase.Quaere
 			}
 			
 			DataGridPro1.Align=brametra.CustomControl.DataGridPro.GridAlign.Full ;
-			DataGridPro1.theDataGrid.Style["width"]="676px";//设置要显示的宽度为控件宽度676px（Mono 上在 Init 里设 Width 会使回发时 DataGrid 的视图状态无法载入）
+			DataGridPro1.theDataGrid.Width= Unit.Parse("676");//设置要显示的宽度为控件宽度676px
 			DataGridPro1.bAllowSelection=false;
 			#endregion
 
@@ -364,7 +364,7 @@ namespace brametra.Purchase.Quaere
 			}
 			
 			DataGridPro2.Align=brametra.CustomControl.DataGridPro.GridAlign.Full ;
-			DataGridPro2.theDataGrid.Style["width"]="676px";//设置要显示的宽度为控件宽度676px
+			DataGridPro2.theDataGrid.Width= Unit.Parse("676");//设置要显示的宽度为控件宽度676px
 			DataGridPro2.bAllowSelection=false;
 			#endregion
 
@@ -386,7 +386,7 @@ namespace brametra.Purchase.Quaere
 			}
 			
 			DataGridPro3.Align=brametra.CustomControl.DataGridPro.GridAlign.Full ;
-			DataGridPro3.theDataGrid.Style["width"]="676px";//设置要显示的宽度为控件宽度676px
+			DataGridPro3.theDataGrid.Width= Unit.Parse("676");//设置要显示的宽度为控件宽度676px
 			DataGridPro3.bAllowSelection=false;
 			#endregion
 
@@ -408,7 +408,7 @@ namespace brametra.Purchase.Quaere
 			}
 			
 			DataGridPro4.Align=brametra.CustomControl.DataGridPro.GridAlign.Full ;
-			DataGridPro4.theDataGrid.Style["width"]="676px";//设置要显示的宽度为控件宽度676px
+			DataGridPro4.theDataGrid.Width= Unit.Parse("676");//设置要显示的宽度为控件宽度676px
 			DataGridPro4.bAllowSelection=false;
 			#endregion
 		}

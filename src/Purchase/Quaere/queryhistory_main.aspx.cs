@@ -106,7 +106,7 @@ namespace brametra.Purchase.Quaere
 				this.DataGridPro1.theDataGrid.Columns.Add(myboundcolumn);
 			}
 			DataGridPro1.Align=DataGridPro.GridAlign.Full;
-			DataGridPro1.theDataGrid.Style["width"]="676px";
+			DataGridPro1.theDataGrid.Width=676;
 			DataGridPro1.bAllowSelection=false;
 		}
 
