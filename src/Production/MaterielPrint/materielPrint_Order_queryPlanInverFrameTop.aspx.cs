@@ -229,7 +229,7 @@ namespace brametra.Production.MaterielPrint
     {
 			// Looks for a static help page first, then a help entry known to DBUtil, and otherwise
 			// shows message 1400.
-			if(System.IO.File.Exists(Server.MapPath("\\brametra")+"\\help\\Production\\MaterielPrint\\querywant.htm"))
+			if(System.IO.File.Exists(Server.MapPath(Request.ApplicationPath)+"\\help\\Production\\MaterielPrint\\querywant.htm"))
 			{
 				JSUtil.OpenIEWindowRight(this,"../../help/Production/MaterielPrint/querywant.htm",250);
 				return;
