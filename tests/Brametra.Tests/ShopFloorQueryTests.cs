@@ -1,0 +1,129 @@
+using System.Data;
+using Microsoft.Data.SqlClient;
+using Xunit;
+
+namespace Brametra.Tests;
+
+/// <summary>
+/// Production/Query (工序查询), Production/MaterielPrint (领料打印查询) and Production/Complete's 退料(生产):
+/// the queries and prints of the operations and material requirements of released production orders.
+/// Each test makes its own reviewed order and releases it through pr_sfc60200 (the job of
+/// Production/Working), which writes the operations, their material and the limited-issue rows.
+/// </summary>
+[Collection("brametra")]
+public class ShopFloorQueryTests
+{
+	readonly BrametraFixture fx;
+	public ShopFloorQueryTests(BrametraFixture fx) { this.fx = fx; }
+
+	const string Item = "CQP-100";
+
+	/// <summary>An item made in two operations (CQ10 下料, CQ20 装配) from two components.</summary>
+	void SeedItem()
+	{
+		if (fx.Scalar<int>("SELECT COUNT(*) FROM 工艺路线_工艺文件 WHERE 物料编号 = @i", ("@i", Item)) > 0)
+			return;
+		foreach (var (no, name) in new[] { (Item, "减速机"), ("CQC-1", "机壳"), ("CQC-2", "轴") })
+		{
+			fx.Execute("INSERT INTO 物料档案_基本档案 (物料编号, 物料名称, 物料规格, 库存, 购制, 缺省仓库) VALUES (@n, @m, '', 'S', 'M', 'CQ1')", ("@n", no), ("@m", name));
+			fx.Execute("INSERT INTO 物料档案_控制档案 (物料编号, 反冲件, 使用状态) VALUES (@n, 'N', 1)", ("@n", no));
+			fx.Execute("INSERT INTO 物料档案_数量档案 (物料编号, 物料单位) VALUES (@n, '件')", ("@n", no));
+		}
+		fx.Execute("INSERT INTO 仓储库存_仓库编号 (仓库编号, 仓库名称) VALUES ('CQ1', '装配仓')");
+		fx.Execute("INSERT INTO 工艺路线_工序隶属 (工序编号, 工序名称, 工作中心) VALUES ('CQ10', '机壳下料', 'CQW1')");
+		fx.Execute("INSERT INTO 工艺路线_工序隶属 (工序编号, 工序名称, 工作中心) VALUES ('CQ20', '总装', 'CQW2')");
+		var cut = Guid.NewGuid();
+		var fit = Guid.NewGuid();
+		fx.Execute("INSERT INTO 工艺路线_工艺文件 (自动编号, 物料编号, 工序号, 工序名称, 工作中心编号, 单件工时, 准备工时) VALUES (@g, @i, 10, '机壳下料', 'CQW1', 1, 0)", ("@g", cut), ("@i", Item));
+		fx.Execute("INSERT INTO 工艺路线_工艺文件 (自动编号, 物料编号, 工序号, 工序名称, 工作中心编号, 单件工时, 准备工时) VALUES (@g, @i, 20, '总装', 'CQW2', 2, 0)", ("@g", fit), ("@i", Item));
+		fx.Execute("INSERT INTO 产品结构_结构文件 (父项编号, 子项编号, 构成数量, 使用数量, 相关工序) VALUES (@i, 'CQC-1', 1, 1, @g)", ("@i", Item), ("@g", cut));
+		fx.Execute("INSERT INTO 产品结构_结构文件 (父项编号, 子项编号, 构成数量, 使用数量, 相关工序) VALUES (@i, 'CQC-2', 2, 2, @g)", ("@i", Item), ("@g", fit));
+	}
+
+	/// <summary>A reviewed order line of the item, released to the shop floor.</summary>
+	void SeedReleased(string no, decimal qty)
+	{
+		SeedItem();
+		foreach (var t in new[] { "生产控制_任务工序", "生产控制_任务用料", "生产控制_任务资源", "生产控制_任务关系", "生产控制_任务备注", "生产控制_限额领料" })
+			fx.Execute("DELETE FROM " + t + " WHERE 生产订单号 = @n", ("@n", no));
+		fx.Execute("DELETE FROM 计划管理_供需展开 WHERE 审核单号 = @n", ("@n", no));
+		fx.Execute("DELETE FROM 生产控制_已审订单 WHERE 生产订单号 = @n", ("@n", no));
+		fx.Execute(@"INSERT INTO 生产控制_已审订单 (生产订单号, 行号, 类型, 状态, 物料编号, 生产数量, 库存单位, 生产部门, 预开工日, 预完工日,
+				销售订单号, 销售订单行号, 领料仓库, 预入仓库, 完工数量)
+			VALUES (@n, 1, 'M', '6', @i, @q, '件', '01', '2031-4-1', '2031-4-10', 'CQS', 1, 'CQ1', 'CQ1', 0)",
+			("@n", no), ("@i", Item), ("@q", qty));
+		using var c = new SqlConnection(fx.ConnectionString);
+		c.Open();
+		using var cmd = new SqlCommand("pr_sfc60200", c) { CommandType = CommandType.StoredProcedure };
+		cmd.Parameters.AddWithValue("@v_code", "1");
+		cmd.Parameters.AddWithValue("@v_startdocno", no);
+		cmd.Parameters.AddWithValue("@v_startdocseq", 0);
+		cmd.Parameters.AddWithValue("@v_enddocno", no);
+		cmd.Parameters.AddWithValue("@v_enddocseq", 99);
+		cmd.Parameters.AddWithValue("@v_startdate", new DateTime(1900, 1, 1));
+		cmd.Parameters.AddWithValue("@v_enddate", new DateTime(2099, 12, 31));
+		cmd.Parameters.AddWithValue("@v_modifydate", DateTime.Now);
+		cmd.Parameters.AddWithValue("@v_modifyuser", "admin");
+		cmd.ExecuteNonQuery();
+	}
+
+	/// <summary>The query frameset (frame_t toolbar, frame_m order line, frame_b grid) from its menu icon.</summary>
+	static Page OpenQuery(Browser b, string entry)
+	{
+		var frames = Jobs.OpenEntry(b, "工序查询", "Production/Query/" + entry);
+		Assert.Equal(new[] { "frame_t", "frame_m", "frame_b" }, frames.Frames.Select(x => x.Name));
+		return frames;
+	}
+
+	/// <summary>查询: the toolbar hands "Query_m" to the middle frame, which sends the bottom frame its order line.</summary>
+	static Page Query(Page frames, string page, Action<Form> fill)
+	{
+		var m = frames.Frame("frame_m").Form(page + "_m");
+		fill(m);
+		var t = frames.Frame("frame_t").Form(page + "_t").Toolbar("Toolbar1", "btnQuery");
+		Assert.True(t.HasScript(page + "_m"), t.Html);
+		return m.Submit();
+	}
+
+	static Page Bottom(Page frames, Page m, string page)
+	{
+		var url = System.Text.RegularExpressions.Regex.Match(string.Join("\n", m.Scripts), page + "_b\\.aspx\\?strNum=[^']*");
+		Assert.True(url.Success, m.Html);
+		return frames.Get(url.Value);
+	}
+
+	// ---- one test per job -----------------------------------------------------------------------
+
+	[Fact]
+	public void Schedule_query_shows_each_operation_with_its_open_quantity()
+	{
+		SeedReleased("CQA01", 12);
+		fx.Execute("UPDATE 生产控制_任务工序 SET 完成数量 = 5 WHERE 生产订单号 = 'CQA01' AND 工序号 = 10");
+		var b = fx.Login();
+		var frames = OpenQuery(b, "roleschedule.aspx");
+
+		// the line number left out: the page asks for it
+		var r = Query(frames, "roleschedule", m => { m["TextBox1"] = "CQA01"; m["TextBox2"] = ""; });
+		Assert.Contains("请输入完整的信息！", r.Alerts);
+
+		r = Query(frames, "roleschedule", m => { m["TextBox1"] = "CQA01"; m["TextBox2"] = "1"; });
+		var rows = Bottom(frames, r, "roleschedule").Table("DataGridPro1_theDataGrid");
+		Assert.Contains(rows, x => x.Contains("CQ10") && x.Contains("机壳下料") && x.Any(c => c.StartsWith("7")));
+		Assert.Contains(rows, x => x.Contains("CQ20") && x.Contains("总装") && x.Any(c => c.StartsWith("12")));
+	}
+
+	[Fact]
+	public void Material_query_lists_what_an_operation_needs()
+	{
+		SeedReleased("CQB01", 3);
+		var op = fx.Scalar<string>("SELECT MIN(工序名称) FROM 生产控制_任务用料 WHERE 生产订单号 = 'CQB01' AND 子项编号 = 'CQC-2'").Trim();
+		var b = fx.Login();
+		var frames = OpenQuery(b, "rolemateriel.aspx");
+
+		var r = Query(frames, "rolemateriel", m => { m["TextBox1"] = "CQB01"; m["TextBox2"] = "1"; m["TextBox6"] = op; });
+		var text = Bottom(frames, r, "rolemateriel").Text;
+		Assert.Contains("CQC-2", text);
+		Assert.Contains("轴", text);
+		Assert.DoesNotContain("CQC-1", text);
+	}
+}
