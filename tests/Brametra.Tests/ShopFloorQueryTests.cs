@@ -21,6 +21,10 @@ public class ShopFloorQueryTests
 	/// <summary>An item made in two operations (CQ10 下料, CQ20 装配) from two components.</summary>
 	void SeedItem()
 	{
+		// the stock the 平均成本计算 job of inventory keeps per warehouse (the requirement pages join it)
+		fx.Execute("DELETE FROM 仓储库存_平均成本 WHERE 仓库编号 = 'CQ1'");
+		fx.Execute("INSERT INTO 仓储库存_平均成本 (仓库编号, 物料编号, 现有量) VALUES ('CQ1', 'CQC-1', 30)");
+		fx.Execute("INSERT INTO 仓储库存_平均成本 (仓库编号, 物料编号, 现有量) VALUES ('CQ1', 'CQC-2', 8)");
 		if (fx.Scalar<int>("SELECT COUNT(*) FROM 工艺路线_工艺文件 WHERE 物料编号 = @i", ("@i", Item)) > 0)
 			return;
 		foreach (var (no, name) in new[] { (Item, "减速机"), ("CQC-1", "机壳"), ("CQC-2", "轴") })
@@ -125,5 +129,46 @@ public class ShopFloorQueryTests
 		Assert.Contains("CQC-2", text);
 		Assert.Contains("轴", text);
 		Assert.DoesNotContain("CQC-1", text);
+	}
+	[Fact]
+	public void Requirement_print_hands_the_order_to_the_report()
+	{
+		SeedReleased("CQC01", 4);
+		var b = fx.Login();
+		var frames = Jobs.OpenEntry(b, "领料打印查询", "Production/MaterielPrint/printwant.aspx");
+		var form = frames.Frame("frame_main").Form("printwant_frame");
+
+		// no order given: the page asks for one
+		var r = form.Toolbar("Toolbar1", "btnOk");
+		Assert.Contains("产品编号不能为空！", r.Alerts);
+
+		form = r.Form("printwant_frame");
+		form["txtStartProductID"] = "CQC01";
+		var preview = form.Toolbar("Toolbar1", "btnOk");
+		Assert.EndsWith("/CommonPage/Print/Default.htm", preview.Url.AbsolutePath);
+		var shown = preview.Frame("main").Text;
+		Assert.Contains("/brametra/Production/MaterielPrint/printwant_CR1.rpt", shown);
+		Assert.Contains("{生产控制_已审订单.生产订单号} = 'CQC01'", shown);
+	}
+
+	[Fact]
+	public void Requirement_query_lists_the_material_of_an_order()
+	{
+		SeedReleased("CQD01", 5);
+		var b = fx.Login();
+		var frames = Jobs.OpenEntry(b, "领料打印查询", "Production/MaterielPrint/querywant.aspx");
+		var top = frames.Frame("frame_top").Form("querywant_top");
+		var main = frames.Frame("frame_main").Form("querywant_mainA");
+
+		var r = top.Toolbar("Toolbar1", "btnQuery");
+		Assert.Contains("请输入生产订单号！", r.Alerts);
+
+		top = r.Form("querywant_top");
+		top["txtStartNumber"] = "CQD01";
+		r = top.Toolbar("Toolbar1", "btnQuery");
+		Assert.True(r.HasScript("querywant_mainA"), r.Html);
+		var shown = main.Submit();
+		Assert.Contains("CQC-1", shown.Text);
+		Assert.Contains("CQC-2", shown.Text);
 	}
 }
