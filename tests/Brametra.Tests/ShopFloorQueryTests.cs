@@ -171,4 +171,50 @@ public class ShopFloorQueryTests
 		Assert.Contains("CQC-1", shown.Text);
 		Assert.Contains("CQC-2", shown.Text);
 	}
+	[Fact]
+	public void Stock_up_print_hands_the_order_and_date_range_to_the_report()
+	{
+		SeedReleased("CQE01", 2);
+		var b = fx.Login();
+		var form = Jobs.OpenEntry(b, "领料打印查询", "Production/MaterielPrint/printstock.aspx").Frame("frame_main").Form("printstock_frame");
+		form["txtno2"] = "CQE01";
+
+		// the end date left out: the page asks for it
+		var r = form.Toolbar("Toolbar1", "btnPrint");
+		Assert.Contains("此栏位不可为空！", r.Alerts);
+
+		form = r.Form("printstock_frame");
+		form["txtno1"] = "CQE01";
+		form["txtno2"] = "CQE01";
+		form["txtDate2"] = "2031-4-30";
+		var preview = form.Toolbar("Toolbar1", "btnPrint");
+		var shown = preview.Frame("main").Text;
+		Assert.Contains("/brametra/Production/MaterielPrint/printstock1.rpt", shown);
+		Assert.Contains("{生产控制_已审订单.生产订单号} >= 'CQE01' AND {生产控制_已审订单.生产订单号} <= 'CQE01' AND {生产控制_已审订单.预开工日} <= #2031-04-30#", shown);
+	}
+
+	[Fact]
+	public void Production_return_closes_the_open_operation_issues_in_range()
+	{
+		fx.Execute("DELETE FROM 仓储库存_业务主表 WHERE 单据编号 LIKE 'CQM%'");
+		foreach (var no in new[] { "CQM0001", "CQM0002", "CQM0003" })
+			fx.Execute("INSERT INTO 仓储库存_业务主表 (业务编号, 状态, 单据编号, 单据日期, 有无订单, 反冲类型) VALUES ('8101', 'OP', @n, '2031-4-2', 'R', 'N')", ("@n", no));
+		var b = fx.Login();
+		var form = Jobs.OpenEntry(b, "工序完工领料", "Production/Complete/materieluntread.aspx").Form("materieluntread");
+		form["bgProduceID"] = "CQM0001";
+		form["endProduceID"] = "CQM0002";
+
+		// no end date: the page asks for one
+		var r = form.Toolbar("Toolbar1", "btnOk");
+		Assert.Contains("请选择结束 单据日期", r.Alerts);
+		Assert.Equal(0, fx.Scalar<int>("SELECT COUNT(*) FROM 仓储库存_业务主表 WHERE 单据编号 LIKE 'CQM%' AND 状态 = 'CL'"));
+
+		form = r.Form("materieluntread");
+		form["TextBox3"] = "2031-4-1";
+		form["TextBox4"] = "2031-4-30";
+		r = form.Toolbar("Toolbar1", "btnOk");
+		Assert.Contains("成功完成！", r.Alerts);
+		Assert.Equal("CL", fx.Scalar<string>("SELECT 状态 FROM 仓储库存_业务主表 WHERE 单据编号 = 'CQM0002'").Trim());
+		Assert.Equal("OP", fx.Scalar<string>("SELECT 状态 FROM 仓储库存_业务主表 WHERE 单据编号 = 'CQM0003'").Trim());
+	}
 }

@@ -173,14 +173,12 @@ namespace brametra.Production.Complete
 		/// </summary>
 		private bool Stores( SqlDateTime startdate , SqlDateTime enddate , string startdocno , string enddocno )
 		{
-			string numbertxcode = "" ;
+			// The first radio item selects transaction code 8101 and the other selects 8102.
+			string numbertxcode = RadioButtonList1.Items[0].Selected ? "8101" : "8102" ;
 			if ( ViewState["selectId"] != null )
 			{
-				// The first radio item selects transaction code 8101 and the other selects 8102.
-				// When the check is skipped, the code passed on stays empty.
 				if ( RadioButtonList1.Items[0].Selected )
 				{
-					numbertxcode = "8101";
 					if(NumValid(bgProduceID.Text.ToString(),numbertxcode )== false  || NumValid(endProduceID.Text.ToString(),numbertxcode)== false )
 					{
 						JSUtil.Alert(this,"输入的订单号无效！" ) ;
@@ -190,7 +188,6 @@ namespace brametra.Production.Complete
 
 				else
 				{
-					numbertxcode ="8102" ;
 					if( NumValid(bgProduceID.Text.ToString(),numbertxcode )   == false  || NumValid(endProduceID.Text.ToString(),numbertxcode )   == false)
 					{
 						JSUtil.Alert(this,"输入的订单号无效！" ) ;
