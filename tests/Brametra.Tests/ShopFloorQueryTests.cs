@@ -32,6 +32,7 @@ public class ShopFloorQueryTests
 			fx.Execute("INSERT INTO 物料档案_基本档案 (物料编号, 物料名称, 物料规格, 库存, 购制, 缺省仓库) VALUES (@n, @m, '', 'S', 'M', 'CQ1')", ("@n", no), ("@m", name));
 			fx.Execute("INSERT INTO 物料档案_控制档案 (物料编号, 反冲件, 使用状态) VALUES (@n, 'N', 1)", ("@n", no));
 			fx.Execute("INSERT INTO 物料档案_数量档案 (物料编号, 物料单位) VALUES (@n, '件')", ("@n", no));
+			fx.Execute("INSERT INTO 物料档案_成本档案 (物料编号, 平均成本, 计划成本) VALUES (@n, 5, 5)", ("@n", no));
 		}
 		fx.Execute("INSERT INTO 仓储库存_仓库编号 (仓库编号, 仓库名称) VALUES ('CQ1', '装配仓')");
 		fx.Execute("INSERT INTO 工艺路线_工序隶属 (工序编号, 工序名称, 工作中心) VALUES ('CQ10', '机壳下料', 'CQW1')");
@@ -216,5 +217,23 @@ public class ShopFloorQueryTests
 		Assert.Contains("成功完成！", r.Alerts);
 		Assert.Equal("CL", fx.Scalar<string>("SELECT 状态 FROM 仓储库存_业务主表 WHERE 单据编号 = 'CQM0002'").Trim());
 		Assert.Equal("OP", fx.Scalar<string>("SELECT 状态 FROM 仓储库存_业务主表 WHERE 单据编号 = 'CQM0003'").Trim());
+	}
+	[Fact]
+	public void Limited_issue_print_hands_the_order_to_the_report()
+	{
+		SeedReleased("CQF01", 6);
+		var b = fx.Login();
+		var form = Jobs.OpenEntry(b, "领料打印查询", "Production/MaterielPrint/printorder.aspx").Frame("frame_main").Form("printorder_frame");
+
+		// an order that has no limited-issue lines: nothing to print
+		form["txtStartProductID"] = "CQF99";
+		var r = form.Toolbar("Toolbar1", "btnOk");
+		Assert.Contains("查询条件内无数据可供打印！", r.Alerts);
+
+		form = r.Form("printorder_frame");
+		form["txtStartProductID"] = "CQF01";
+		var shown = form.Toolbar("Toolbar1", "btnOk").Frame("main").Text;
+		Assert.Contains("/brametra/Production/MaterielPrint/printorder.rpt", shown);
+		Assert.Contains("{生产控制_已审订单.生产订单号} = 'CQF01'", shown);
 	}
 }
