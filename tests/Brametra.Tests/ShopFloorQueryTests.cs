@@ -198,11 +198,29 @@ public class ShopFloorQueryTests
 	public void Production_return_closes_the_open_operation_issues_in_range()
 	{
 		fx.Execute("DELETE FROM 仓储库存_业务主表 WHERE 单据编号 LIKE 'CQM%'");
+		fx.Execute("DELETE FROM 仓储库存_业务子表 WHERE 单据编号 LIKE 'CQM%'");
 		foreach (var no in new[] { "CQM0001", "CQM0002", "CQM0003" })
+		{
 			fx.Execute("INSERT INTO 仓储库存_业务主表 (业务编号, 状态, 单据编号, 单据日期, 有无订单, 反冲类型) VALUES ('8101', 'OP', @n, '2031-4-2', 'R', 'N')", ("@n", no));
+			fx.Execute("INSERT INTO 仓储库存_业务子表 (业务编号, 单据编号, 物料编号, 数量, 工序名称) VALUES ('8101', @n, 'CQC-1', 2, 'CQ10')", ("@n", no));
+		}
 		var b = fx.Login();
-		var form = Jobs.OpenEntry(b, "工序完工领料", "Production/Complete/materieluntread.aspx").Form("materieluntread");
-		form["bgProduceID"] = "CQM0001";
+		var entry = Jobs.OpenEntry(b, "工序完工领料", "Production/Complete/materieluntread.aspx");
+
+		// double-click on the start number: the issue picker lists the open issues, a double-click on one hands it back
+		var f = entry.Form("materieluntread");
+		var opened = b.Post(new Uri(entry.Url, "materieluntread.aspx?db=true&txtdb=bgProduceID"), f.Fields);
+		Assert.True(opened.HasScript("rolemateriel_chooseOrderer_dialog.aspx"), opened.Html);
+		var list = opened.Get("rolemateriel_chooseOrderer_dialog.aspx").Frame("frame_main");
+		var row = list.Document.QuerySelectorAll("tr[itemindex]").FirstOrDefault(tr => tr.QuerySelector("td")?.TextContent.Trim() == "CQM0001");
+		Assert.True(row != null, list.Text);
+		var lf = list.Form();
+		lf["DataGridPro1_iMouseDblClickedRowIndex"] = row.GetAttribute("itemindex");
+		lf["DataGridPro1_iMouseDblClickedColumnIndex"] = "0";
+		Assert.True(lf.Submit().HasScript("window.returnValue='SubmitForm'"));
+		// the page's script has set the form's action back to db=false before the dialog's return submits it
+		var form = b.Post(new Uri(entry.Url, "materieluntread.aspx?db=false"), opened.Form("materieluntread").Fields).Form("materieluntread");
+		Assert.Equal("CQM0001", form["bgProduceID"]);
 		form["endProduceID"] = "CQM0002";
 
 		// no end date: the page asks for one

@@ -1,16 +1,16 @@
 <%@ Page language="c#" Codebehind="roleuntread_chooseOrderer_dialog.aspx.cs" AutoEventWireup="false" Inherits="brametra.Production.Complete.roleuntread_chooseOrderer_dialog" %>
-<!DOCTYPE HTML PUBLIC "-//W3C//DTD HTML 4.0 Transitional//EN" >
+<!DOCTYPE HTML PUBLIC "-//W3C//DTD HTML 4.0 Frameset//EN" >
 <HTML>
 	<HEAD>
-		<title>选择单据</title>
+		<title>选择领料单据</title>
 		<meta http-equiv="Content-Type" content="text/html; charset=utf-8">
-		<meta name="GENERATOR" content="Microsoft Visual Studio .NET 7.1">
-		<meta name="CODE_LANGUAGE" content="C#">
-		<meta name="vs_defaultClientScript" content="JavaScript">
-		<meta name="vs_targetSchema" content="http://schemas.microsoft.com/intellisense/ie5">
+		<meta content="Microsoft Visual Studio .NET 7.1" name="GENERATOR">
+		<meta content="C#" name="CODE_LANGUAGE">
+		<meta content="JavaScript" name="vs_defaultClientScript">
+		<meta content="http://schemas.microsoft.com/intellisense/ie5" name="vs_targetSchema">
 	</HEAD>
-	<body leftMargin="0" topMargin="0" MS_POSITIONING="FlowLayout">
-		<form id="roleuntread_chooseOrderer_dialog" method="post" runat="server">
-		</form>
-	</body>
+	<frameset id="frame_outside" rows="40,*" frameSpacing="0" frameBorder="0">
+		<frame id="frame_top" name="frame_top" src="roleuntread_chooseOrderer_top.aspx" frameSpacing="0" frameBorder="0" scrolling="auto">
+		<frame id="frame_main" name="frame_main" src="roleuntread_chooseOrderer_frame.aspx" frameSpacing="0" frameBorder="0" scrolling="auto">
+	</frameset>
 </HTML>

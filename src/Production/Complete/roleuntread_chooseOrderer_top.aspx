@@ -1,4 +1,4 @@
-<%@ Page language="c#" Codebehind="rolemateriel_choose_frame1.aspx.cs" AutoEventWireup="false" Inherits="brametra.Production.Complete.rolemateriel_choose_frame1" %>
+<%@ Page language="c#" Codebehind="roleuntread_chooseOrderer_top1.aspx.cs" AutoEventWireup="false" Inherits="brametra.Production.Complete.roleuntread_chooseOrderer_top1" %>
 <%@ Register TagPrefix="iewc" Namespace="Microsoft.Web.UI.WebControls" Assembly="Microsoft.Web.UI.WebControls" %>
 <!DOCTYPE HTML PUBLIC "-//W3C//DTD HTML 4.0 Transitional//EN" >
 <HTML>
@@ -11,15 +11,10 @@
 		<meta name="vs_targetSchema" content="http://schemas.microsoft.com/intellisense/ie5">
 	</HEAD>
 	<body leftMargin="0" topMargin="0" MS_POSITIONING="FlowLayout">
-		<form id="rolemateriel_choose_frame1" method="post" runat="server">
-			<asp:Label id="Label1" runat="server"></asp:Label>
-			<asp:TextBox id="bgProduceID" runat="server"></asp:TextBox>
-			<asp:Label id="Label2" runat="server"></asp:Label>
-			<asp:TextBox id="endProduceID" runat="server"></asp:TextBox>
-			<asp:Label id="Label5" runat="server"></asp:Label>
+		<form id="roleuntread_chooseOrderer_top" method="post" runat="server">
 			<iewc:Toolbar id="Toolbar1" runat="server" Width="100%">
 				<iewc:ToolbarButton id="btnExit" Text="退出" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
-				<iewc:ToolbarButton id="btnYes" Text="Yes" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
+				<iewc:ToolbarButton id="btnSearch" Text="搜索" ImageUrl="~/images/search.png"></iewc:ToolbarButton>
 			</iewc:Toolbar>
 		</form>
 	</body>
