@@ -254,4 +254,35 @@ public class ShopFloorQueryTests
 		Assert.Contains("/brametra/Production/MaterielPrint/printorder.rpt", shown);
 		Assert.Contains("{生产控制_已审订单.生产订单号} = 'CQF01'", shown);
 	}
+	[Fact]
+	public void In_process_query_lists_the_open_tasks_of_an_operation()
+	{
+		SeedReleased("CQG01", 9);
+		fx.Execute("UPDATE 生产控制_任务工序 SET 完成数量 = 4 WHERE 生产订单号 = 'CQG01' AND 工序号 = 10");
+		var b = fx.Login();
+		var frames = OpenQuery(b, "rolemaking.aspx");
+
+		// no operation chosen: the page asks for one
+		var r = Query(frames, "rolemaking", m => m["TextBox1"] = "");
+		Assert.Contains("请输入完整的信息！", r.Alerts);
+
+		// double-click on the operation box: the operation picker hands CQ10 back
+		var m = frames.Frame("frame_m");
+		var opened = b.Post(new Uri(m.Url, "rolemaking_m.aspx?db=true&txtdb=TextBox1"), m.Form("rolemaking_m").Fields);
+		Assert.True(opened.HasScript("rolemaking_select_workingProcedure_dialog.aspx"), opened.Html);
+		var list = opened.Get("rolemaking_select_workingProcedure_dialog.aspx").Frame("frame_main");
+		var row = list.Document.QuerySelectorAll("tr[itemindex]").FirstOrDefault(tr => tr.QuerySelector("td")?.TextContent.Trim() == "CQ10");
+		Assert.True(row != null, list.Text);
+		var lf = list.Form();
+		lf["DataGridPro1_iMouseDblClickedRowIndex"] = row.GetAttribute("itemindex");
+		lf["DataGridPro1_iMouseDblClickedColumnIndex"] = "0";
+		Assert.True(lf.Submit().HasScript("window.returnValue='SubmitForm'"));
+		var picked = b.Post(new Uri(m.Url, "rolemaking_m.aspx?db=false"), opened.Form("rolemaking_m").Fields).Form("rolemaking_m");
+		Assert.Equal("CQ10", picked["TextBox1"]);
+		Assert.Equal("机壳下料", picked["TextBox2"]);
+
+		frames.Frame("frame_t").Form("rolemaking_t").Toolbar("Toolbar1", "btnQuery");
+		var rows = Bottom(frames, picked.Submit(), "rolemaking").Table("DataGridPro1_theDataGrid");
+		Assert.Contains(rows, x => x.Contains("CQG01") && x.Any(c => c.StartsWith("5")));
+	}
 }
