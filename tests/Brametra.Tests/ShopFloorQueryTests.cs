@@ -285,4 +285,34 @@ public class ShopFloorQueryTests
 		var rows = Bottom(frames, picked.Submit(), "rolemaking").Table("DataGridPro1_theDataGrid");
 		Assert.Contains(rows, x => x.Contains("CQG01") && x.Any(c => c.StartsWith("5")));
 	}
+	[Fact]
+	public void Limited_issue_query_shows_the_issue_of_an_order_line()
+	{
+		SeedReleased("CQH01", 3);
+		fx.Execute("UPDATE 生产控制_限额领料 SET 已领数量 = 1 WHERE 生产订单号 = 'CQH01' AND 子项编号 = 'CQC-2'");
+		var b = fx.Login();
+		var frames = Jobs.OpenEntry(b, "领料打印查询", "Production/MaterielPrint/queryorder.aspx");
+		var main = frames.Frame("frame_main").Form("queryorder_mainA");
+		var top = frames.Frame("frame_top").Form("queryorder_top");
+
+		var r = top.Toolbar("Toolbar1", "btnQuery");
+		Assert.Contains("请输入生产订单号！", r.Alerts);
+
+		// by order line: the line's item comes back to the top frame
+		top = r.Form("queryorder_top");
+		top.Select("DDLKind", "按订单行");
+		top = top.PostBack("DDLKind").Form("queryorder_top");
+		top["txtproduceID"] = "CQH01";
+		top["txtSeqID"] = "1";
+		r = top.Toolbar("Toolbar1", "btnQuery");
+		Assert.True(r.HasScript("queryorder_mainA"), r.Html);
+		var shown = main.Submit();
+		var rows = shown.Table("DataGridPro1_theDataGrid");
+		// 轴: 6 to issue, 1 issued, planned cost 5: variance 25
+		Assert.Contains(rows, x => x.Contains("CQC-2") && x.Any(c => c.StartsWith("25")));
+		Assert.True(shown.HasScript("queryorder_top"), shown.Html);
+		var header = r.Form("queryorder_top").Submit().Form("queryorder_top");
+		Assert.Equal(Item, header["txtMaterielID"]);
+		Assert.Equal("减速机", header["txtMaterielName"]);
+	}
 }

@@ -199,8 +199,8 @@ namespace brametra.Production.MaterielPrint {
 								DataGridPro1.theDataGrid.Items[i].Cells[2].Text=theDTable.Rows[0][0].ToString();
 							}
 							// Variance = unit cost × (standard − actual); for example 5 × (100 −
-							// 80) = 100. Int32.Parse throws on decimal or empty text.
-							DataGridPro1.theDataGrid.Items[i].Cells[5].Text=(Int32.Parse(DataGridPro1.theDataGrid.Items[i].Cells[2].Text)*(Int32.Parse(DataGridPro1.theDataGrid.Items[i].Cells[3].Text)-Int32.Parse(DataGridPro1.theDataGrid.Items[i].Cells[4].Text))).ToString();
+							// 80) = 100. Decimal.Parse throws on empty text.
+							DataGridPro1.theDataGrid.Items[i].Cells[5].Text=(Decimal.Parse(DataGridPro1.theDataGrid.Items[i].Cells[2].Text)*(Decimal.Parse(DataGridPro1.theDataGrid.Items[i].Cells[3].Text)-Decimal.Parse(DataGridPro1.theDataGrid.Items[i].Cells[4].Text))).ToString();
 						}
 					}
 					sql = " select 生产控制_已审订单.物料编号 , 生产控制_已审订单.生产数量 , 生产控制_已审订单.完工数量 ";
@@ -256,7 +256,7 @@ namespace brametra.Production.MaterielPrint {
 						{
 							DataGridPro1.theDataGrid.Items[i].Cells[2].Text=theDTable.Rows[0][0].ToString();
 						}
-						DataGridPro1.theDataGrid.Items[i].Cells[5].Text=(Int32.Parse(DataGridPro1.theDataGrid.Items[i].Cells[2].Text)*(Int32.Parse(DataGridPro1.theDataGrid.Items[i].Cells[3].Text)-Int32.Parse(DataGridPro1.theDataGrid.Items[i].Cells[4].Text))).ToString();
+						DataGridPro1.theDataGrid.Items[i].Cells[5].Text=(Decimal.Parse(DataGridPro1.theDataGrid.Items[i].Cells[2].Text)*(Decimal.Parse(DataGridPro1.theDataGrid.Items[i].Cells[3].Text)-Decimal.Parse(DataGridPro1.theDataGrid.Items[i].Cells[4].Text))).ToString();
 
 					}
 				}
