@@ -1,0 +1,318 @@
+using System.Data;
+using Microsoft.Data.SqlClient;
+using Xunit;
+
+namespace Brametra.Tests;
+
+/// <summary>
+/// Production/Query (工序查询), Production/MaterielPrint (领料打印查询) and Production/Complete's 退料(生产):
+/// the queries and prints of the operations and material requirements of released production orders.
+/// Each test makes its own reviewed order and releases it through pr_sfc60200 (the job of
+/// Production/Working), which writes the operations, their material and the limited-issue rows.
+/// </summary>
+[Collection("brametra")]
+public class ShopFloorQueryTests
+{
+	readonly BrametraFixture fx;
+	public ShopFloorQueryTests(BrametraFixture fx) { this.fx = fx; }
+
+	const string Item = "CQP-100";
+
+	/// <summary>An item made in two operations (CQ10 下料, CQ20 装配) from two components.</summary>
+	void SeedItem()
+	{
+		// the stock the 平均成本计算 job of inventory keeps per warehouse (the requirement pages join it)
+		fx.Execute("DELETE FROM 仓储库存_平均成本 WHERE 仓库编号 = 'CQ1'");
+		fx.Execute("INSERT INTO 仓储库存_平均成本 (仓库编号, 物料编号, 现有量) VALUES ('CQ1', 'CQC-1', 30)");
+		fx.Execute("INSERT INTO 仓储库存_平均成本 (仓库编号, 物料编号, 现有量) VALUES ('CQ1', 'CQC-2', 8)");
+		if (fx.Scalar<int>("SELECT COUNT(*) FROM 工艺路线_工艺文件 WHERE 物料编号 = @i", ("@i", Item)) > 0)
+			return;
+		foreach (var (no, name) in new[] { (Item, "减速机"), ("CQC-1", "机壳"), ("CQC-2", "轴") })
+		{
+			fx.Execute("INSERT INTO 物料档案_基本档案 (物料编号, 物料名称, 物料规格, 库存, 购制, 缺省仓库) VALUES (@n, @m, '', 'S', 'M', 'CQ1')", ("@n", no), ("@m", name));
+			fx.Execute("INSERT INTO 物料档案_控制档案 (物料编号, 反冲件, 使用状态) VALUES (@n, 'N', 1)", ("@n", no));
+			fx.Execute("INSERT INTO 物料档案_数量档案 (物料编号, 物料单位) VALUES (@n, '件')", ("@n", no));
+			fx.Execute("INSERT INTO 物料档案_成本档案 (物料编号, 平均成本, 计划成本) VALUES (@n, 5, 5)", ("@n", no));
+		}
+		fx.Execute("INSERT INTO 仓储库存_仓库编号 (仓库编号, 仓库名称) VALUES ('CQ1', '装配仓')");
+		fx.Execute("INSERT INTO 工艺路线_工序隶属 (工序编号, 工序名称, 工作中心) VALUES ('CQ10', '机壳下料', 'CQW1')");
+		fx.Execute("INSERT INTO 工艺路线_工序隶属 (工序编号, 工序名称, 工作中心) VALUES ('CQ20', '总装', 'CQW2')");
+		var cut = Guid.NewGuid();
+		var fit = Guid.NewGuid();
+		fx.Execute("INSERT INTO 工艺路线_工艺文件 (自动编号, 物料编号, 工序号, 工序名称, 工作中心编号, 单件工时, 准备工时) VALUES (@g, @i, 10, '机壳下料', 'CQW1', 1, 0)", ("@g", cut), ("@i", Item));
+		fx.Execute("INSERT INTO 工艺路线_工艺文件 (自动编号, 物料编号, 工序号, 工序名称, 工作中心编号, 单件工时, 准备工时) VALUES (@g, @i, 20, '总装', 'CQW2', 2, 0)", ("@g", fit), ("@i", Item));
+		fx.Execute("INSERT INTO 产品结构_结构文件 (父项编号, 子项编号, 构成数量, 使用数量, 相关工序) VALUES (@i, 'CQC-1', 1, 1, @g)", ("@i", Item), ("@g", cut));
+		fx.Execute("INSERT INTO 产品结构_结构文件 (父项编号, 子项编号, 构成数量, 使用数量, 相关工序) VALUES (@i, 'CQC-2', 2, 2, @g)", ("@i", Item), ("@g", fit));
+	}
+
+	/// <summary>A reviewed order line of the item, released to the shop floor.</summary>
+	void SeedReleased(string no, decimal qty)
+	{
+		SeedItem();
+		foreach (var t in new[] { "生产控制_任务工序", "生产控制_任务用料", "生产控制_任务资源", "生产控制_任务关系", "生产控制_任务备注", "生产控制_限额领料" })
+			fx.Execute("DELETE FROM " + t + " WHERE 生产订单号 = @n", ("@n", no));
+		fx.Execute("DELETE FROM 计划管理_供需展开 WHERE 审核单号 = @n", ("@n", no));
+		fx.Execute("DELETE FROM 生产控制_已审订单 WHERE 生产订单号 = @n", ("@n", no));
+		fx.Execute(@"INSERT INTO 生产控制_已审订单 (生产订单号, 行号, 类型, 状态, 物料编号, 生产数量, 库存单位, 生产部门, 预开工日, 预完工日,
+				销售订单号, 销售订单行号, 领料仓库, 预入仓库, 完工数量)
+			VALUES (@n, 1, 'M', '6', @i, @q, '件', '01', '2031-4-1', '2031-4-10', 'CQS', 1, 'CQ1', 'CQ1', 0)",
+			("@n", no), ("@i", Item), ("@q", qty));
+		using var c = new SqlConnection(fx.ConnectionString);
+		c.Open();
+		using var cmd = new SqlCommand("pr_sfc60200", c) { CommandType = CommandType.StoredProcedure };
+		cmd.Parameters.AddWithValue("@v_code", "1");
+		cmd.Parameters.AddWithValue("@v_startdocno", no);
+		cmd.Parameters.AddWithValue("@v_startdocseq", 0);
+		cmd.Parameters.AddWithValue("@v_enddocno", no);
+		cmd.Parameters.AddWithValue("@v_enddocseq", 99);
+		cmd.Parameters.AddWithValue("@v_startdate", new DateTime(1900, 1, 1));
+		cmd.Parameters.AddWithValue("@v_enddate", new DateTime(2099, 12, 31));
+		cmd.Parameters.AddWithValue("@v_modifydate", DateTime.Now);
+		cmd.Parameters.AddWithValue("@v_modifyuser", "admin");
+		cmd.ExecuteNonQuery();
+	}
+
+	/// <summary>The query frameset (frame_t toolbar, frame_m order line, frame_b grid) from its menu icon.</summary>
+	static Page OpenQuery(Browser b, string entry)
+	{
+		var frames = Jobs.OpenEntry(b, "工序查询", "Production/Query/" + entry);
+		Assert.Equal(new[] { "frame_t", "frame_m", "frame_b" }, frames.Frames.Select(x => x.Name));
+		return frames;
+	}
+
+	/// <summary>查询: the toolbar hands "Query_m" to the middle frame, which sends the bottom frame its order line.</summary>
+	static Page Query(Page frames, string page, Action<Form> fill)
+	{
+		var m = frames.Frame("frame_m").Form(page + "_m");
+		fill(m);
+		var t = frames.Frame("frame_t").Form(page + "_t").Toolbar("Toolbar1", "btnQuery");
+		Assert.True(t.HasScript(page + "_m"), t.Html);
+		return m.Submit();
+	}
+
+	static Page Bottom(Page frames, Page m, string page)
+	{
+		var url = System.Text.RegularExpressions.Regex.Match(string.Join("\n", m.Scripts), page + "_b\\.aspx\\?strNum=[^']*");
+		Assert.True(url.Success, m.Html);
+		return frames.Get(url.Value);
+	}
+
+	// ---- one test per job -----------------------------------------------------------------------
+
+	[Fact]
+	public void Schedule_query_shows_each_operation_with_its_open_quantity()
+	{
+		SeedReleased("CQA01", 12);
+		fx.Execute("UPDATE 生产控制_任务工序 SET 完成数量 = 5 WHERE 生产订单号 = 'CQA01' AND 工序号 = 10");
+		var b = fx.Login();
+		var frames = OpenQuery(b, "roleschedule.aspx");
+
+		// the line number left out: the page asks for it
+		var r = Query(frames, "roleschedule", m => { m["TextBox1"] = "CQA01"; m["TextBox2"] = ""; });
+		Assert.Contains("请输入完整的信息！", r.Alerts);
+
+		r = Query(frames, "roleschedule", m => { m["TextBox1"] = "CQA01"; m["TextBox2"] = "1"; });
+		var rows = Bottom(frames, r, "roleschedule").Table("DataGridPro1_theDataGrid");
+		Assert.Contains(rows, x => x.Contains("CQ10") && x.Contains("机壳下料") && x.Any(c => c.StartsWith("7")));
+		Assert.Contains(rows, x => x.Contains("CQ20") && x.Contains("总装") && x.Any(c => c.StartsWith("12")));
+	}
+
+	[Fact]
+	public void Material_query_lists_what_an_operation_needs()
+	{
+		SeedReleased("CQB01", 3);
+		var op = fx.Scalar<string>("SELECT MIN(工序名称) FROM 生产控制_任务用料 WHERE 生产订单号 = 'CQB01' AND 子项编号 = 'CQC-2'").Trim();
+		var b = fx.Login();
+		var frames = OpenQuery(b, "rolemateriel.aspx");
+
+		var r = Query(frames, "rolemateriel", m => { m["TextBox1"] = "CQB01"; m["TextBox2"] = "1"; m["TextBox6"] = op; });
+		var text = Bottom(frames, r, "rolemateriel").Text;
+		Assert.Contains("CQC-2", text);
+		Assert.Contains("轴", text);
+		Assert.DoesNotContain("CQC-1", text);
+	}
+	[Fact]
+	public void Requirement_print_hands_the_order_to_the_report()
+	{
+		SeedReleased("CQC01", 4);
+		var b = fx.Login();
+		var frames = Jobs.OpenEntry(b, "领料打印查询", "Production/MaterielPrint/printwant.aspx");
+		var form = frames.Frame("frame_main").Form("printwant_frame");
+
+		// no order given: the page asks for one
+		var r = form.Toolbar("Toolbar1", "btnOk");
+		Assert.Contains("产品编号不能为空！", r.Alerts);
+
+		form = r.Form("printwant_frame");
+		form["txtStartProductID"] = "CQC01";
+		var preview = form.Toolbar("Toolbar1", "btnOk");
+		Assert.EndsWith("/CommonPage/Print/Default.htm", preview.Url.AbsolutePath);
+		var shown = preview.Frame("main").Text;
+		Assert.Contains("/brametra/Production/MaterielPrint/printwant_CR1.rpt", shown);
+		Assert.Contains("{生产控制_已审订单.生产订单号} = 'CQC01'", shown);
+	}
+
+	[Fact]
+	public void Requirement_query_lists_the_material_of_an_order()
+	{
+		SeedReleased("CQD01", 5);
+		var b = fx.Login();
+		var frames = Jobs.OpenEntry(b, "领料打印查询", "Production/MaterielPrint/querywant.aspx");
+		var top = frames.Frame("frame_top").Form("querywant_top");
+		var main = frames.Frame("frame_main").Form("querywant_mainA");
+
+		var r = top.Toolbar("Toolbar1", "btnQuery");
+		Assert.Contains("请输入生产订单号！", r.Alerts);
+
+		top = r.Form("querywant_top");
+		top["txtStartNumber"] = "CQD01";
+		r = top.Toolbar("Toolbar1", "btnQuery");
+		Assert.True(r.HasScript("querywant_mainA"), r.Html);
+		var shown = main.Submit();
+		Assert.Contains("CQC-1", shown.Text);
+		Assert.Contains("CQC-2", shown.Text);
+	}
+	[Fact]
+	public void Stock_up_print_hands_the_order_and_date_range_to_the_report()
+	{
+		SeedReleased("CQE01", 2);
+		var b = fx.Login();
+		var form = Jobs.OpenEntry(b, "领料打印查询", "Production/MaterielPrint/printstock.aspx").Frame("frame_main").Form("printstock_frame");
+		form["txtno2"] = "CQE01";
+
+		// the end date left out: the page asks for it
+		var r = form.Toolbar("Toolbar1", "btnPrint");
+		Assert.Contains("此栏位不可为空！", r.Alerts);
+
+		form = r.Form("printstock_frame");
+		form["txtno1"] = "CQE01";
+		form["txtno2"] = "CQE01";
+		form["txtDate2"] = "2031-4-30";
+		var preview = form.Toolbar("Toolbar1", "btnPrint");
+		var shown = preview.Frame("main").Text;
+		Assert.Contains("/brametra/Production/MaterielPrint/printstock1.rpt", shown);
+		Assert.Contains("{生产控制_已审订单.生产订单号} >= 'CQE01' AND {生产控制_已审订单.生产订单号} <= 'CQE01' AND {生产控制_已审订单.预开工日} <= #2031-04-30#", shown);
+	}
+
+	[Fact]
+	public void Production_return_closes_the_open_operation_issues_in_range()
+	{
+		fx.Execute("DELETE FROM 仓储库存_业务主表 WHERE 单据编号 LIKE 'CQM%'");
+		fx.Execute("DELETE FROM 仓储库存_业务子表 WHERE 单据编号 LIKE 'CQM%'");
+		foreach (var no in new[] { "CQM0001", "CQM0002", "CQM0003" })
+		{
+			fx.Execute("INSERT INTO 仓储库存_业务主表 (业务编号, 状态, 单据编号, 单据日期, 有无订单, 反冲类型) VALUES ('8101', 'OP', @n, '2031-4-2', 'R', 'N')", ("@n", no));
+			fx.Execute("INSERT INTO 仓储库存_业务子表 (业务编号, 单据编号, 物料编号, 数量, 工序名称) VALUES ('8101', @n, 'CQC-1', 2, 'CQ10')", ("@n", no));
+		}
+		var b = fx.Login();
+		var entry = Jobs.OpenEntry(b, "工序完工领料", "Production/Complete/materieluntread.aspx");
+
+		// double-click on the start number: the issue picker lists the open issues, a double-click on one hands it back
+		var f = entry.Form("materieluntread");
+		var opened = b.Post(new Uri(entry.Url, "materieluntread.aspx?db=true&txtdb=bgProduceID"), f.Fields);
+		Assert.True(opened.HasScript("rolemateriel_chooseOrderer_dialog.aspx"), opened.Html);
+		var list = opened.Get("rolemateriel_chooseOrderer_dialog.aspx").Frame("frame_main");
+		var row = list.Document.QuerySelectorAll("tr[itemindex]").FirstOrDefault(tr => tr.QuerySelector("td")?.TextContent.Trim() == "CQM0001");
+		Assert.True(row != null, list.Text);
+		var lf = list.Form();
+		lf["DataGridPro1_iMouseDblClickedRowIndex"] = row.GetAttribute("itemindex");
+		lf["DataGridPro1_iMouseDblClickedColumnIndex"] = "0";
+		Assert.True(lf.Submit().HasScript("window.returnValue='SubmitForm'"));
+		// the page's script has set the form's action back to db=false before the dialog's return submits it
+		var form = b.Post(new Uri(entry.Url, "materieluntread.aspx?db=false"), opened.Form("materieluntread").Fields).Form("materieluntread");
+		Assert.Equal("CQM0001", form["bgProduceID"]);
+		form["endProduceID"] = "CQM0002";
+
+		// no end date: the page asks for one
+		var r = form.Toolbar("Toolbar1", "btnOk");
+		Assert.Contains("请选择结束 单据日期", r.Alerts);
+		Assert.Equal(0, fx.Scalar<int>("SELECT COUNT(*) FROM 仓储库存_业务主表 WHERE 单据编号 LIKE 'CQM%' AND 状态 = 'CL'"));
+
+		form = r.Form("materieluntread");
+		form["TextBox3"] = "2031-4-1";
+		form["TextBox4"] = "2031-4-30";
+		r = form.Toolbar("Toolbar1", "btnOk");
+		Assert.Contains("成功完成！", r.Alerts);
+		Assert.Equal("CL", fx.Scalar<string>("SELECT 状态 FROM 仓储库存_业务主表 WHERE 单据编号 = 'CQM0002'").Trim());
+		Assert.Equal("OP", fx.Scalar<string>("SELECT 状态 FROM 仓储库存_业务主表 WHERE 单据编号 = 'CQM0003'").Trim());
+	}
+	[Fact]
+	public void Limited_issue_print_hands_the_order_to_the_report()
+	{
+		SeedReleased("CQF01", 6);
+		var b = fx.Login();
+		var form = Jobs.OpenEntry(b, "领料打印查询", "Production/MaterielPrint/printorder.aspx").Frame("frame_main").Form("printorder_frame");
+
+		// an order that has no limited-issue lines: nothing to print
+		form["txtStartProductID"] = "CQF99";
+		var r = form.Toolbar("Toolbar1", "btnOk");
+		Assert.Contains("查询条件内无数据可供打印！", r.Alerts);
+
+		form = r.Form("printorder_frame");
+		form["txtStartProductID"] = "CQF01";
+		var shown = form.Toolbar("Toolbar1", "btnOk").Frame("main").Text;
+		Assert.Contains("/brametra/Production/MaterielPrint/printorder.rpt", shown);
+		Assert.Contains("{生产控制_已审订单.生产订单号} = 'CQF01'", shown);
+	}
+	[Fact]
+	public void In_process_query_lists_the_open_tasks_of_an_operation()
+	{
+		SeedReleased("CQG01", 9);
+		fx.Execute("UPDATE 生产控制_任务工序 SET 完成数量 = 4 WHERE 生产订单号 = 'CQG01' AND 工序号 = 10");
+		var b = fx.Login();
+		var frames = OpenQuery(b, "rolemaking.aspx");
+
+		// no operation chosen: the page asks for one
+		var r = Query(frames, "rolemaking", m => m["TextBox1"] = "");
+		Assert.Contains("请输入完整的信息！", r.Alerts);
+
+		// double-click on the operation box: the operation picker hands CQ10 back
+		var m = frames.Frame("frame_m");
+		var opened = b.Post(new Uri(m.Url, "rolemaking_m.aspx?db=true&txtdb=TextBox1"), m.Form("rolemaking_m").Fields);
+		Assert.True(opened.HasScript("rolemaking_select_workingProcedure_dialog.aspx"), opened.Html);
+		var list = opened.Get("rolemaking_select_workingProcedure_dialog.aspx").Frame("frame_main");
+		var row = list.Document.QuerySelectorAll("tr[itemindex]").FirstOrDefault(tr => tr.QuerySelector("td")?.TextContent.Trim() == "CQ10");
+		Assert.True(row != null, list.Text);
+		var lf = list.Form();
+		lf["DataGridPro1_iMouseDblClickedRowIndex"] = row.GetAttribute("itemindex");
+		lf["DataGridPro1_iMouseDblClickedColumnIndex"] = "0";
+		Assert.True(lf.Submit().HasScript("window.returnValue='SubmitForm'"));
+		var picked = b.Post(new Uri(m.Url, "rolemaking_m.aspx?db=false"), opened.Form("rolemaking_m").Fields).Form("rolemaking_m");
+		Assert.Equal("CQ10", picked["TextBox1"]);
+		Assert.Equal("机壳下料", picked["TextBox2"]);
+
+		frames.Frame("frame_t").Form("rolemaking_t").Toolbar("Toolbar1", "btnQuery");
+		var rows = Bottom(frames, picked.Submit(), "rolemaking").Table("DataGridPro1_theDataGrid");
+		Assert.Contains(rows, x => x.Contains("CQG01") && x.Any(c => c.StartsWith("5")));
+	}
+	[Fact]
+	public void Limited_issue_query_shows_the_issue_of_an_order_line()
+	{
+		SeedReleased("CQH01", 3);
+		fx.Execute("UPDATE 生产控制_限额领料 SET 已领数量 = 1 WHERE 生产订单号 = 'CQH01' AND 子项编号 = 'CQC-2'");
+		var b = fx.Login();
+		var frames = Jobs.OpenEntry(b, "领料打印查询", "Production/MaterielPrint/queryorder.aspx");
+		var main = frames.Frame("frame_main").Form("queryorder_mainA");
+		var top = frames.Frame("frame_top").Form("queryorder_top");
+
+		var r = top.Toolbar("Toolbar1", "btnQuery");
+		Assert.Contains("请输入生产订单号！", r.Alerts);
+
+		// by order line: the line's item comes back to the top frame
+		top = r.Form("queryorder_top");
+		top.Select("DDLKind", "按订单行");
+		top = top.PostBack("DDLKind").Form("queryorder_top");
+		top["txtproduceID"] = "CQH01";
+		top["txtSeqID"] = "1";
+		r = top.Toolbar("Toolbar1", "btnQuery");
+		Assert.True(r.HasScript("queryorder_mainA"), r.Html);
+		var shown = main.Submit();
+		var rows = shown.Table("DataGridPro1_theDataGrid");
+		// 轴: 6 to issue, 1 issued, planned cost 5: variance 25
+		Assert.Contains(rows, x => x.Contains("CQC-2") && x.Any(c => c.StartsWith("25")));
+		Assert.True(shown.HasScript("queryorder_top"), shown.Html);
+		var header = r.Form("queryorder_top").Submit().Form("queryorder_top");
+		Assert.Equal(Item, header["txtMaterielID"]);
+		Assert.Equal("减速机", header["txtMaterielName"]);
+	}
+}
