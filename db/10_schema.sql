@@ -1501,7 +1501,7 @@ GO
 CREATE TABLE [协同办公_上下班登记] (
 	[用户帐号] nvarchar(18) NULL,
 	[上下班登记时间] datetime NULL,
-	[上下班登记次序] int NULL
+	[上下班登记次序] nvarchar(10) NULL
 )
 GO
 
