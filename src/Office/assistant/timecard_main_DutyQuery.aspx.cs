@@ -203,6 +203,7 @@ namespace brametra.Office.assistant
 				iCount = i+1;
 				if(dst.Rows[0][i]==System.DBNull.Value)
 				{
+					iCount = i;
 					break;
 				}
 			}

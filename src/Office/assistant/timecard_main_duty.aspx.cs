@@ -43,6 +43,7 @@ namespace brametra.Office.assistant
 				iCount = i+1;
 				if(dSetting.Rows[0][i]==System.DBNull.Value)
 				{
+					iCount = i;
 					break;
 				}
 			}

@@ -1,0 +1,25 @@
+<%@ Page language="c#" Codebehind="timecard_left.aspx.cs" AutoEventWireup="false" Inherits="brametra.Office.assistant.timecard_left" %>
+<%@ Register TagPrefix="iewc" Namespace="Microsoft.Web.UI.WebControls" Assembly="Microsoft.Web.UI.WebControls" %>
+<!DOCTYPE HTML PUBLIC "-//W3C//DTD HTML 4.0 Transitional//EN" >
+<HTML>
+	<HEAD>
+		<title>考勤登记</title>
+		<meta name="GENERATOR" content="Microsoft Visual Studio .NET 7.1">
+		<meta name="CODE_LANGUAGE" content="C#">
+		<meta name="vs_defaultClientScript" content="JavaScript">
+		<meta name="vs_targetSchema" content="http://schemas.microsoft.com/intellisense/ie5">
+	</HEAD>
+	<body leftMargin="0" topMargin="0" MS_POSITIONING="FlowLayout">
+		<form id="timecard_left" method="post" runat="server">
+			<iewc:TreeView id="TreeView1" runat="server">
+				<iewc:TreeNode Text="考勤登记" Expanded="True">
+					<iewc:TreeNode Text="上下班登记" NavigateUrl="javascript:parent.frames['frame_top'].location='timecard_top.aspx?action=duty';parent.frames['frame_main'].location='timecard_main_duty.aspx';"></iewc:TreeNode>
+					<iewc:TreeNode Text="外出登记" NavigateUrl="javascript:parent.frames['frame_top'].location='timecard_top.aspx?action=out';parent.frames['frame_main'].location='timecard_main_out.aspx';"></iewc:TreeNode>
+					<iewc:TreeNode Text="请假登记" NavigateUrl="javascript:parent.frames['frame_top'].location='timecard_top.aspx?action=leave';parent.frames['frame_main'].location='timecard_main_leave.aspx';"></iewc:TreeNode>
+					<iewc:TreeNode Text="出差登记" NavigateUrl="javascript:parent.frames['frame_top'].location='timecard_top.aspx?action=GoOnErrands';parent.frames['frame_main'].location='timecard_main_GoOnErrands.aspx';"></iewc:TreeNode>
+					<iewc:TreeNode Text="考勤查询" NavigateUrl="javascript:parent.frames['frame_top'].location='timecard_top.aspx?action=DutyQuery';parent.frames['frame_main'].location='timecard_main_DutyQuery.aspx';"></iewc:TreeNode>
+				</iewc:TreeNode>
+			</iewc:TreeView>
+		</form>
+	</body>
+</HTML>

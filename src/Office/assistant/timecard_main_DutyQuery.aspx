@@ -1,0 +1,19 @@
+<%@ Page language="c#" Codebehind="timecard_main_DutyQuery.aspx.cs" AutoEventWireup="false" Inherits="brametra.Office.assistant.timecard_main_DutyQuery" %>
+<%@ Register TagPrefix="uc1" TagName="DataGridPro" Src="~/CustomControl/DataGridPro.ascx" %>
+<!DOCTYPE HTML PUBLIC "-//W3C//DTD HTML 4.0 Transitional//EN" >
+<HTML>
+	<HEAD>
+		<title>考勤查询</title>
+		<meta name="GENERATOR" content="Microsoft Visual Studio .NET 7.1">
+		<meta name="CODE_LANGUAGE" content="C#">
+		<meta name="vs_defaultClientScript" content="JavaScript">
+		<meta name="vs_targetSchema" content="http://schemas.microsoft.com/intellisense/ie5">
+	</HEAD>
+	<body leftMargin="0" topMargin="0" MS_POSITIONING="FlowLayout">
+		<form id="timecard_main_DutyQuery" method="post" runat="server">
+			<asp:Label id="Label1" runat="server">起始日期</asp:Label> <asp:TextBox id="txtStartDate" runat="server"></asp:TextBox>
+			<asp:Label id="Label2" runat="server">截止日期</asp:Label> <asp:TextBox id="txtEndDate" runat="server"></asp:TextBox>
+			<uc1:DataGridPro id="DataGridPro1" runat="server"></uc1:DataGridPro>
+		</form>
+	</body>
+</HTML>
