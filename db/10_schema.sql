@@ -703,7 +703,7 @@ CREATE TABLE [协同办公_事务申请] (
 	[申请事由] nvarchar(1000) NULL,
 	[申请时间] datetime NULL,
 	[填报人] nvarchar(20) NULL,
-	[审批否] nvarchar(1) NULL DEFAULT 'N',
+	[审批否] nvarchar(1) NULL DEFAULT '0',
 	[申请职位] nvarchar(50) NULL,
 	[入口序号] int NULL,
 	[登记否] nvarchar(1) NULL DEFAULT 'N',
