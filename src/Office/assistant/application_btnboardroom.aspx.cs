@@ -193,7 +193,7 @@ namespace brametra.Office.assistant
 					return false;
 				}
 				this.ViewState["类别编号"] = ((DataRow)DTable.Rows[0])["类别编号"].ToString(); 
-				strSql= string.Format(" select * from 协同办公_审批流程入口 where 申请类别='{0}'",((DataRow)DTable.Rows[0])["类别编号"].ToString());
+				strSql= string.Format(" select * from 协同办公_审批流程入口 where 审请类别='{0}'",((DataRow)DTable.Rows[0])["类别编号"].ToString());
 				DBZenberia Test = new DBZenberia();
 				Test.ExecuteSelectCommand(strSql,"协同办公_申请类别");
 				DTable1 = (DataTable)Test.theDataSet.Tables["协同办公_申请类别"];	

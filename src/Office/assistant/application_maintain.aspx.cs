@@ -255,7 +255,7 @@ namespace brametra.Office.assistant
                 this.ViewState["类别编号"] = DTable.Rows[0]["类别编号"].ToString();
 
                 // 获取数据库中车辆维修的申请类别的设置流程
-                SqlStre = string.Format(" select * from 协同办公_审批流程入口 where 申请类别='{0}'", DTable.Rows[0]["类别编号"].ToString());
+                SqlStre = string.Format(" select * from 协同办公_审批流程入口 where 审请类别='{0}'", DTable.Rows[0]["类别编号"].ToString());
                 DBZenberia dbO2 = new DBZenberia();
                 dbO2.ExecuteSelectCommand(SqlStre, "协同办公_申请类别");
                 DTable1 = dbO2.theDataSet.Tables["协同办公_申请类别"];

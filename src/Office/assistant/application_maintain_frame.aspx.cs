@@ -122,7 +122,7 @@ namespace brametra.Office.assistant
             if (DTable.Rows.Count < 1) return;
             // 类别编号 comes from the database, not from the request, so it is inserted without
             // escaping.
-            str = string.Format("select * from 协同办公_审批流程入口 where 申请类别 ='{0}'", DTable.Rows[0]["类别编号"].ToString());
+            str = string.Format("select * from 协同办公_审批流程入口 where 审请类别 ='{0}'", DTable.Rows[0]["类别编号"].ToString());
             DBZenberia oData = new DBZenberia();
             oData.ExecuteSelectCommand(str, "协同办公_审批流程入口");
             DTable = oData.theDataSet.Tables["协同办公_审批流程入口"];

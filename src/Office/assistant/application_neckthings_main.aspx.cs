@@ -371,7 +371,7 @@ namespace brametra.Office.assistant
 				}
 
 				//绑定流程入口
-				sql=" select  * from 协同办公_审批流程入口 where 申请类别 ='"+DTable.Rows[0]["类别编号"].ToString()+"'";
+				sql=" select  * from 协同办公_审批流程入口 where 审请类别 ='"+DTable.Rows[0]["类别编号"].ToString()+"'";
 				DBZenberia dbY=new DBZenberia();
 				dbY.ExecuteSelectCommand(sql,"协同办公_事务类别");
 				DTable1=dbY.theDataSet.Tables["协同办公_事务类别"];

@@ -360,7 +360,7 @@ namespace brametra.Office.assistant
 
 
 
-				strSQL =string.Format(" select  * from 协同办公_审批流程入口 where 申请类别 ='{0}'",DTable.Rows[0]["类别编号"].ToString());
+				strSQL =string.Format(" select  * from 协同办公_审批流程入口 where 审请类别 ='{0}'",DTable.Rows[0]["类别编号"].ToString());
 				DBZenberia OOByx =new DBZenberia();
 				OOByx.ExecuteSelectCommand(strSQL,"协同办公_事务类别");
 				DTable1 =OOByx.theDataSet.Tables["协同办公_事务类别"];

@@ -458,7 +458,7 @@ namespace brametra.Office.assistant
 				else
 					ViewState.Add("申请序号",Convert.ToString(int.Parse(DTable1.Rows[0]["申请序号"].ToString())+1));
 
-				SQL=string.Format(" select  * from 协同办公_审批流程入口 where 申请类别 ='{0}'",DTable.Rows[0]["类别编号"].ToString());
+				SQL=string.Format(" select  * from 协同办公_审批流程入口 where 审请类别 ='{0}'",DTable.Rows[0]["类别编号"].ToString());
 				DBZenberia dbhexie14=new DBZenberia();
 				dbhexie14.ExecuteSelectCommand(SQL, "协同办公_事务类别");
 				DTable1=dbhexie14.theDataSet.Tables["协同办公_事务类别"];
