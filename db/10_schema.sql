@@ -2430,13 +2430,14 @@ GO
 
 CREATE TABLE [协同办公_文件内容] (
 	[分类编号] int NULL,
-	[附件编号] nvarchar(20) NULL,
+	[附件编号] nvarchar(50) NULL,
 	[文件名称] nvarchar(255) NULL,
-	[文件编号] nvarchar(20) NULL,
+	[文件编号] int IDENTITY(1,1) NOT NULL,
 	[附件名称] nvarchar(100) NULL,
 	[附件说明] nvarchar(1000) NULL,
 	[内容] nvarchar(4000) NULL,
-	[时间] datetime NULL
+	[时间] datetime NULL,
+	CONSTRAINT [PK_协同办公_文件内容] PRIMARY KEY ([文件编号])
 )
 GO
 
