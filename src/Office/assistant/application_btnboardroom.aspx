@@ -11,9 +11,17 @@
 		<script language="javascript">
 		function F() { return document.forms["application_btnboardroom"]; }
 		// 工具条：确定提交申请；关闭；查看会议室预定情况
+		// 工具条事件：IE 的 event，或 Chromium 中调用者传来的事件对象
+		function TbEvent()
+		{
+			var e = toolbar_onbuttonclick.caller && toolbar_onbuttonclick.caller.arguments[0];
+			if (!e || !e.srcNode) e = window.event;
+			e.returnValue = false;
+			return e;
+		}
 		function toolbar_onbuttonclick()
 		{
-			var id = event.srcNode.id, f = F();
+			var id = TbEvent().srcNode.id, f = F();
 			if (id == "btnOk")
 			{
 				for (var i = 1; i <= 3; i++) { var x = document.getElementById("File" + i); if (x) x.disabled = false; }

@@ -10,10 +10,19 @@
 		<meta name="vs_targetSchema" content="http://schemas.microsoft.com/intellisense/ie5">
 		<script language="javascript">
 		// 确定：记下选中的审批流程（流程序号,入口序号）并提交；取消：关闭
+		// 工具条事件：IE 的 event，或 Chromium 中调用者传来的事件对象
+		function TbEvent()
+		{
+			var e = toolbar_onbuttonclick.caller && toolbar_onbuttonclick.caller.arguments[0];
+			if (!e || !e.srcNode) e = window.event;
+			e.returnValue = false;
+			return e;
+		}
 		function toolbar_onbuttonclick()
 		{
 			var f = document.forms["application_maintain_frame"];
-			if (event.srcNode.id == "btnExit") { window.close(); return false; }
+			var id = TbEvent().srcNode.id;
+			if (id == "btnExit") { window.close(); return false; }
 			var r = document.getElementsByName("B_wang"), v = "";
 			for (var i = 0; i < r.length; i++) if (r[i].checked) v = r[i].value;
 			if (v == "") { alert("请选择一个审批流程！"); return false; }

@@ -357,7 +357,7 @@ namespace brametra.Office.assistant
 				}
 				this.ViewState.Add("类别编号",DTable.Rows[0][0].ToString());
 				sql=" select * from 协同办公_事务申请 ";
-				sql += " where 类别='"+int.Parse(ViewState["类别编号"].ToString())+"' order by 申请序号 desc ";
+				sql += " order by 申请序号 desc ";
 				DBZenberia db1=new DBZenberia();
 				db1.ExecuteSelectCommand(sql,"协同办公_事务类别");
 				DTable1=db1.theDataSet.Tables["协同办公_事务类别"];

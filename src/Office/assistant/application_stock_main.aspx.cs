@@ -343,8 +343,7 @@ namespace brametra.Office.assistant
 				this.ViewState.Add("类别编号",DTable.Rows[0][0].ToString());
 				
 				strSQL=" select * from 协同办公_事务申请 ";
-				strSQL=strSQL+string.Format(" where 类别='{0}' order by 申请序号 desc "
-					,int.Parse(this.ViewState["类别编号"].ToString()));
+				strSQL=strSQL+" order by 申请序号 desc ";
 				DBZenberia OOByz=new DBZenberia();
 				OOByz.ExecuteSelectCommand(strSQL,"协同办公_事务类别");
 				DTable1=OOByz.theDataSet.Tables["协同办公_事务类别"];

@@ -447,7 +447,7 @@ namespace brametra.Office.assistant
 				}
 				ViewState.Add("类别编号",DTable.Rows[0][0].ToString());
 				SQL=" select * from 协同办公_事务申请 ";
-				SQL=SQL+string.Format(" where 类别='{0}' order by 申请序号 desc ",int.Parse(ViewState["类别编号"].ToString()));
+				SQL=SQL+" order by 申请序号 desc ";
 				DBZenberia dbhexie13=new DBZenberia();
 				dbhexie13.ExecuteSelectCommand(SQL, "协同办公_事务类别");
 				DTable1=dbhexie13.theDataSet.Tables["协同办公_事务类别"];

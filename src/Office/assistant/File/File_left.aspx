@@ -15,7 +15,7 @@
 		function tvMenu_onselectedindexchange()
 		{
 			HideMenu();
-			var idx = event.newTreeNodeIndex;
+			var idx = Tree().selectedNodeIndex;
 			if (idx == "0")
 				parent.frames['frame_top'].location = "File_top.aspx?action=DisableAdd,DisableEdit,DisableDelete";
 			else
@@ -41,14 +41,14 @@
 		{
 			HideMenu();
 			JSU.dialog("Edit.aspx?sTitle=" + encodeURIComponent("新建文件夹") + "&sSrc=AddFolder.aspx&QueryPara=a=", 300, 150, function(r) {
-				if (r) location = "File_left.aspx?action=ShowAll";
+				if (r) { parent.frames['frame_top'].location = "File_top.aspx"; location = "File_left.aspx"; }
 			});
 		}
 		function EditFolder()
 		{
 			HideMenu();
 			JSU.dialog("Edit.aspx?sTitle=" + encodeURIComponent("重命名文件夹") + "&sSrc=EditFolder.aspx&QueryPara=FolderName=" + encodeURIComponent(NodeText(Tree().clickedNodeIndex)), 300, 150, function(r) {
-				if (r) location = "File_left.aspx?action=ShowAll";
+				if (r) { parent.frames['frame_top'].location = "File_top.aspx"; location = "File_left.aspx"; }
 			});
 		}
 		function Xml(s) { return String(s).replace(/&/g, "&amp;").replace(/</g, "&lt;").replace(/>/g, "&gt;"); }
