@@ -13,11 +13,11 @@
 		<form id="application_left" method="post" runat="server">
 			<iewc:TreeView id="TreeView1" runat="server">
 				<iewc:TreeNode Text="事务申请" Expanded="True">
-					<iewc:TreeNode Text="办公用品领用" NavigateUrl="javascript:parent.frames['frame_top'].location='application_top.aspx?action=neckthings';parent.frames['frame_middle'].location='application_middle.aspx?D_Bird=办公用品领用';parent.frames['frame_main'].location='bus.aspx?D_Bird=办公用品领用';"></iewc:TreeNode>
-					<iewc:TreeNode Text="办公用品采购" NavigateUrl="javascript:parent.frames['frame_top'].location='application_top.aspx?action=stock';parent.frames['frame_middle'].location='application_middle.aspx?D_Bird=办公用品采购';parent.frames['frame_main'].location='bus.aspx?D_Bird=办公用品采购';"></iewc:TreeNode>
-					<iewc:TreeNode Text="会议室" NavigateUrl="javascript:parent.frames['frame_top'].location='application_top.aspx?action=btnboardroom';parent.frames['frame_middle'].location='application_middle.aspx?D_Bird=会议室';parent.frames['frame_main'].location='bus.aspx?D_Bird=会议室';"></iewc:TreeNode>
-					<iewc:TreeNode Text="车辆维修" NavigateUrl="javascript:parent.frames['frame_top'].location='application_top.aspx?action=maintain';parent.frames['frame_middle'].location='application_middle.aspx?D_Bird=车辆维修';parent.frames['frame_main'].location='bus.aspx?D_Bird=车辆维修';"></iewc:TreeNode>
-					<iewc:TreeNode Text="用车" NavigateUrl="javascript:parent.frames['frame_top'].location='application_top.aspx?action=bus';parent.frames['frame_middle'].location='application_middle.aspx?D_Bird=用车';parent.frames['frame_main'].location='bus.aspx?D_Bird=用车';"></iewc:TreeNode>
+					<iewc:TreeNode Text="办公用品领用" NavigateUrl="javascript:parent.frames['frame_top'].location='application_top.aspx?action=neckthings';parent.frames['frame_middle'].location='application_middle.aspx?D_Bird=办公用品领用';parent.frames['frame_main'].location='bus.aspx?D_Bird=办公用品领用';void(0);"></iewc:TreeNode>
+					<iewc:TreeNode Text="办公用品采购" NavigateUrl="javascript:parent.frames['frame_top'].location='application_top.aspx?action=stock';parent.frames['frame_middle'].location='application_middle.aspx?D_Bird=办公用品采购';parent.frames['frame_main'].location='bus.aspx?D_Bird=办公用品采购';void(0);"></iewc:TreeNode>
+					<iewc:TreeNode Text="会议室" NavigateUrl="javascript:parent.frames['frame_top'].location='application_top.aspx?action=btnboardroom';parent.frames['frame_middle'].location='application_middle.aspx?D_Bird=会议室';parent.frames['frame_main'].location='bus.aspx?D_Bird=会议室';void(0);"></iewc:TreeNode>
+					<iewc:TreeNode Text="车辆维修" NavigateUrl="javascript:parent.frames['frame_top'].location='application_top.aspx?action=maintain';parent.frames['frame_middle'].location='application_middle.aspx?D_Bird=车辆维修';parent.frames['frame_main'].location='bus.aspx?D_Bird=车辆维修';void(0);"></iewc:TreeNode>
+					<iewc:TreeNode Text="用车" NavigateUrl="javascript:parent.frames['frame_top'].location='application_top.aspx?action=bus';parent.frames['frame_middle'].location='application_middle.aspx?D_Bird=用车';parent.frames['frame_main'].location='bus.aspx?D_Bird=用车';void(0);"></iewc:TreeNode>
 				</iewc:TreeNode>
 			</iewc:TreeView>
 		</form>

@@ -13,11 +13,11 @@
 		<form id="timecard_left" method="post" runat="server">
 			<iewc:TreeView id="TreeView1" runat="server">
 				<iewc:TreeNode Text="考勤登记" Expanded="True">
-					<iewc:TreeNode Text="上下班登记" NavigateUrl="javascript:parent.frames['frame_top'].location='timecard_top.aspx?action=duty';parent.frames['frame_main'].location='timecard_main_duty.aspx';"></iewc:TreeNode>
-					<iewc:TreeNode Text="外出登记" NavigateUrl="javascript:parent.frames['frame_top'].location='timecard_top.aspx?action=out';parent.frames['frame_main'].location='timecard_main_out.aspx';"></iewc:TreeNode>
-					<iewc:TreeNode Text="请假登记" NavigateUrl="javascript:parent.frames['frame_top'].location='timecard_top.aspx?action=leave';parent.frames['frame_main'].location='timecard_main_leave.aspx';"></iewc:TreeNode>
-					<iewc:TreeNode Text="出差登记" NavigateUrl="javascript:parent.frames['frame_top'].location='timecard_top.aspx?action=GoOnErrands';parent.frames['frame_main'].location='timecard_main_GoOnErrands.aspx';"></iewc:TreeNode>
-					<iewc:TreeNode Text="考勤查询" NavigateUrl="javascript:parent.frames['frame_top'].location='timecard_top.aspx?action=DutyQuery';parent.frames['frame_main'].location='timecard_main_DutyQuery.aspx';"></iewc:TreeNode>
+					<iewc:TreeNode Text="上下班登记" NavigateUrl="javascript:parent.frames['frame_top'].location='timecard_top.aspx?action=duty';parent.frames['frame_main'].location='timecard_main_duty.aspx';void(0);"></iewc:TreeNode>
+					<iewc:TreeNode Text="外出登记" NavigateUrl="javascript:parent.frames['frame_top'].location='timecard_top.aspx?action=out';parent.frames['frame_main'].location='timecard_main_out.aspx';void(0);"></iewc:TreeNode>
+					<iewc:TreeNode Text="请假登记" NavigateUrl="javascript:parent.frames['frame_top'].location='timecard_top.aspx?action=leave';parent.frames['frame_main'].location='timecard_main_leave.aspx';void(0);"></iewc:TreeNode>
+					<iewc:TreeNode Text="出差登记" NavigateUrl="javascript:parent.frames['frame_top'].location='timecard_top.aspx?action=GoOnErrands';parent.frames['frame_main'].location='timecard_main_GoOnErrands.aspx';void(0);"></iewc:TreeNode>
+					<iewc:TreeNode Text="考勤查询" NavigateUrl="javascript:parent.frames['frame_top'].location='timecard_top.aspx?action=DutyQuery';parent.frames['frame_main'].location='timecard_main_DutyQuery.aspx';void(0);"></iewc:TreeNode>
 				</iewc:TreeNode>
 			</iewc:TreeView>
 		</form>

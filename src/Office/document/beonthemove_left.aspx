@@ -13,11 +13,11 @@
 		<form id="beonthemove_left" method="post" runat="server">
 			<iewc:TreeView id="TreeView1" runat="server">
 				<iewc:TreeNode Text="公文办理" Expanded="True">
-					<iewc:TreeNode Text="公文拟制" NavigateUrl="javascript:parent.frames['frame_top'].location='beonthemove_top.aspx?action=workout';parent.frames['frame_main'].location='beonthemove_main_workout.aspx';"></iewc:TreeNode>
-					<iewc:TreeNode Text="公文登记" NavigateUrl="javascript:parent.frames['frame_top'].location='beonthemove_top.aspx?action=enregister';parent.frames['frame_main'].location='beonthemove_main_enregister.aspx';"></iewc:TreeNode>
-					<iewc:TreeNode Text="公文办理" NavigateUrl="javascript:parent.frames['frame_top'].location='beonthemove_top.aspx?action=transaction';parent.frames['frame_main'].location='beonthemove_main_transaction.aspx';"></iewc:TreeNode>
-					<iewc:TreeNode Text="公文催办" NavigateUrl="javascript:parent.frames['frame_top'].location='beonthemove_top.aspx?action=Hasten';parent.frames['frame_main'].location='beonthemove_main_Hasten.aspx';"></iewc:TreeNode>
-					<iewc:TreeNode Text="公文转跳" NavigateUrl="javascript:parent.frames['frame_top'].location='beonthemove_top.aspx?action=TurnJump';parent.frames['frame_main'].location='beonthemove_main_TurnJump.aspx';"></iewc:TreeNode>
+					<iewc:TreeNode Text="公文拟制" NavigateUrl="javascript:parent.frames['frame_top'].location='beonthemove_top.aspx?action=workout';parent.frames['frame_main'].location='beonthemove_main_workout.aspx';void(0);"></iewc:TreeNode>
+					<iewc:TreeNode Text="公文登记" NavigateUrl="javascript:parent.frames['frame_top'].location='beonthemove_top.aspx?action=enregister';parent.frames['frame_main'].location='beonthemove_main_enregister.aspx';void(0);"></iewc:TreeNode>
+					<iewc:TreeNode Text="公文办理" NavigateUrl="javascript:parent.frames['frame_top'].location='beonthemove_top.aspx?action=transaction';parent.frames['frame_main'].location='beonthemove_main_transaction.aspx';void(0);"></iewc:TreeNode>
+					<iewc:TreeNode Text="公文催办" NavigateUrl="javascript:parent.frames['frame_top'].location='beonthemove_top.aspx?action=Hasten';parent.frames['frame_main'].location='beonthemove_main_Hasten.aspx';void(0);"></iewc:TreeNode>
+					<iewc:TreeNode Text="公文转跳" NavigateUrl="javascript:parent.frames['frame_top'].location='beonthemove_top.aspx?action=TurnJump';parent.frames['frame_main'].location='beonthemove_main_TurnJump.aspx';void(0);"></iewc:TreeNode>
 				</iewc:TreeNode>
 			</iewc:TreeView>
 		</form>
