@@ -713,8 +713,8 @@ CREATE TABLE [协同办公_事务申请] (
 GO
 
 CREATE TABLE [协同办公_事务类别] (
-	[类别名称] nvarchar(100) NULL,
 	[类别编号] int NULL,
+	[类别名称] nvarchar(100) NULL,
 	[说明] nvarchar(1000) NULL,
 	[登记人] nvarchar(20) NULL,
 	[系统标志] int NULL DEFAULT 0

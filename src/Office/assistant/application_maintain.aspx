@@ -39,6 +39,8 @@
 		}
 		// 会议室的预定情况
 		function ShowRooms() { JSU.dialog("application_maintain_frame.aspx", 600, 450, null); }
+		// 附件先只开第一个，增加附件时再开下一个（服务器端禁用的文件框在 Mono 上回发时取不到文件）
+		window.addEventListener("load", function() { var n = parseInt(F().elements["txtNumber"].value || "1"); for (var i = n + 1; i <= 3; i++) { var x = document.getElementById("File" + i); if (x) x.disabled = true; } });
 		function btnNo() { }
 		function btnwang(n) { }
 		</script>

@@ -104,8 +104,6 @@ namespace brametra.Office.assistant
                 DBZenberia dbO = new DBZenberia();
 				dbO.ExecuteSelectCommand(Sqlstro,"协同办公_车辆登记表");
 				this.DTable= dbO.theDataSet.Tables["协同办公_车辆登记表"];
-				this.File2.Disabled=true;
-				this.File3.Disabled=true;
 				
 				//将数据显示到下拉列表中
 				for(int i=0 ; i < this.DTable.Rows.Count ; i ++)

@@ -76,8 +76,6 @@ namespace brametra.Office.assistant
 				B_wang1.Visible=false;
 				B_wang2.Visible=false;
 				B_wang3.Visible=false;
-				File2.Disabled=true;
-				File3.Disabled=true;
 				
 				InitShowAll(Session["uid"].ToString());
 			}
