@@ -42,12 +42,12 @@
 				window.close();
 			return false;
 		}
-		// 起始时间离开时：未填截止时间就取起始时间
+		// 起始时间离开时：检查是否为日期时间
 		function MyOnKeyDown()
 		{
-			var f = F();
-			if (f.elements["txtEndTime"] && f.elements["txtEndTime"].value == "")
-				f.elements["txtEndTime"].value = f.elements["txtStartTime"].value;
+			var t = F().elements["txtStartTime"];
+			if (t.value != "" && isNaN(Date.parse(t.value.replace(/-/g, "/"))))
+				alert("起始时间格式不正确！");
 		}
 		// 双击申请人：选择申请人，选定后提交
 		function dblClickAreaID()
