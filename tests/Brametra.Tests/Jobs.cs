@@ -1,3 +1,4 @@
+using System.Net.Http;
 using Xunit;
 
 namespace Brametra.Tests;
@@ -114,5 +115,36 @@ public static class Jobs
 		j.Top = r.Browser.Post(new Uri(r.Url, topPage + ".aspx?Event=Delete"), r.Form().Fields);
 		Assert.Equal(200, j.Top.Status);
 		j.Main = j.Main.Form().Submit();
+	}
+
+	/// <summary>A form with file boxes (input type=file) posted as the browser posts it: multipart/form-data,
+	/// each named file box sent empty; <paramref name="extra"/> adds or replaces fields (e.g. a toolbar's
+	/// __EVENTTARGET/__EVENTARGUMENT from <see cref="ToolbarFields"/>).</summary>
+	public static Page PostMultipart(Page page, Form f, Uri url, string[] fileBoxes, params (string Name, string Value)[] extra)
+	{
+		using var content = new MultipartFormDataContent();
+		var skip = new HashSet<string>(fileBoxes.Concat(extra.Select(e => e.Name)));
+		foreach (var kv in f.Fields.Where(kv => !skip.Contains(kv.Key)))
+			content.Add(new StringContent(kv.Value ?? ""), kv.Key);
+		foreach (var e in extra)
+			content.Add(new StringContent(e.Value ?? ""), e.Name);
+		foreach (var box in fileBoxes)
+		{
+			var file = new ByteArrayContent(Array.Empty<byte>());
+			file.Headers.ContentType = new System.Net.Http.Headers.MediaTypeHeaderValue("application/octet-stream");
+			content.Add(file, box, "\"\"");
+		}
+		using var http = new HttpClient(new HttpClientHandler { CookieContainer = page.Browser.Cookies });
+		var resp = http.PostAsync(url, content).Result;
+		return new Page(page.Browser, url, (int)resp.StatusCode, resp.Content.ReadAsStringAsync().Result, null);
+	}
+
+	/// <summary>The postback fields of a toolbar button click (the toolbar's unique id and the button's argument).</summary>
+	public static (string Name, string Value)[] ToolbarFields(Page page, string toolbarId, string buttonId)
+	{
+		var m = System.Text.RegularExpressions.Regex.Match(page.Html, @"_iewc\.tb\(\s*'(?<id>[^']*" + toolbarId + @")'\s*,\s*'" + buttonId + @"'\s*,\s*\d+\s*,\s*'(?<arg>[^']*)'");
+		Assert.True(m.Success, "no toolbar button " + toolbarId + "/" + buttonId + " on " + page.Url);
+		var uid = page.Document.GetElementById(m.Groups["id"].Value)?.GetAttribute("uid") ?? m.Groups["id"].Value;
+		return new[] { ("__EVENTTARGET", uid), ("__EVENTARGUMENT", m.Groups["arg"].Value) };
 	}
 }

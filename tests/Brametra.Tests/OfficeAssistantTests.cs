@@ -1,0 +1,136 @@
+using Xunit;
+using static Brametra.Tests.Jobs;
+
+namespace Brametra.Tests;
+
+/// <summary>
+/// Office/assistant, Office/assistant/File, Office/document (个人办公): 个人文件柜, 通讯录, 事务申请, 考勤登记,
+/// 今日工作, 公文办理, 公告通知浏览.
+/// </summary>
+[Collection("brametra")]
+public class OfficeAssistantTests
+{
+	readonly BrametraFixture fx;
+	public OfficeAssistantTests(BrametraFixture fx) { this.fx = fx; }
+
+	const string Group = "个人办公";
+	static string Key(string prefix) => prefix + Guid.NewGuid().ToString("N").Substring(0, 6);
+
+	/// <summary>Each entry of the group opens from the menu, and so do the frames it holds.</summary>
+	[Theory]
+	[InlineData("Office/assistant/SelfFile.aspx", "frame_top", "frame_left", "frame_main", "frame_below")]
+	[InlineData("Office/assistant/address.aspx", "frame_top")]
+	[InlineData("Office/assistant/application.aspx", "frame_top", "frame_left", "frame_middle", "frame_main")]
+	[InlineData("Office/assistant/timecard.htm", "frame_top", "frame_left", "frame_main")]
+	[InlineData("Office/assistant/todaywork.aspx")]
+	[InlineData("Office/document/beonthemove.aspx", "frame_top", "frame_left", "frame_main")]
+	[InlineData("Office/document/proclaim.aspx", "frame_top", "frame_main")]
+	public void EntryOpensWithItsFrames(string entry, params string[] frames)
+	{
+		var page = OpenEntry(fx.Login(), Group, entry);
+		foreach (var f in frames)
+			Assert.Equal(200, page.Frame(f).Status);
+	}
+
+	/// <summary>个人文件柜: a folder is added (an empty or repeated name is refused), a file is saved into it
+	/// (not without content), listed and shown below the list.</summary>
+	[Fact]
+	public void FileIsSavedInANewFolder()
+	{
+		string folder = Key("夹"), name = Key("文件");
+		var left = OpenEntry(fx.Login(), Group, "Office/assistant/SelfFile.aspx").Frame("frame_left");
+		Page AddFolder(string n)
+		{
+			var f = left.Get("AddFolder.aspx").Form();
+			f["txtFolderName"] = n;
+			return f.Toolbar("f_toolbar1", "btnSave");
+		}
+		Assert.Contains("文件夹名称不能为空！", AddFolder("").Alerts);
+		Assert.True(AddFolder(folder).HasScript("window.returnValue='" + folder + "'"));
+		Assert.Contains("这个文件夹已经存在，请重新命名！", AddFolder(folder).Alerts);
+		Assert.Contains(folder, left.Get("File_left.aspx").Text);
+
+		int no = fx.Scalar<int>("SELECT 分类编号 FROM 协同办公_文件分类 WHERE 分类名称 = @n AND 用户帐号 = 'admin'", ("@n", folder));
+		var page = left.Get("NewFilePage.aspx?FolderNO=" + no);
+		Page Save(string content)
+		{
+			var f = page.Form();
+			f["txtFileName"] = name;
+			f["txtFileContent"] = content;
+			return PostMultipart(page, f, page.Url, new[] { "inputAttach" }, ToolbarFields(page, "f_toolbar", "btnOK"));
+		}
+		Assert.Contains("'文件内容'不能为空！", Save("").Alerts);
+		Assert.True(Save("年度合同").HasScript("File_main.aspx?FolderNO=" + no));
+		int file = fx.Scalar<int>("SELECT 文件编号 FROM 协同办公_文件内容 WHERE 文件名称 = @n AND 分类编号 = @c", ("@n", name), ("@c", no));
+		Assert.Contains(name, left.Get("File_main.aspx?FolderNO=" + no).Text);
+		Assert.Contains("年度合同", left.Get("File_below.aspx?FileNO=" + file).Html);
+	}
+
+	/// <summary>事务申请 / 用车: 增加 opens the form; without an approval flow for 用车 it is refused; with one the
+	/// application, its car request and its approval step are written and listed as pending.</summary>
+	[Fact]
+	public void CarApplicationIsFiled()
+	{
+		string reason = Key("用车");
+		fx.Execute("DELETE FROM 协同办公_审批流程 WHERE 入口序号 IN (SELECT 入口序号 FROM 协同办公_审批流程入口 WHERE 审请类别 = '5');" +
+			"DELETE FROM 协同办公_审批流程入口 WHERE 审请类别 = '5'");
+		var entry = OpenEntry(fx.Login(), Group, "Office/assistant/application.aspx");
+		var top = entry.Frame("frame_top").Get("application_top.aspx?action=bus");
+		Assert.True(top.Form().Toolbar("Toolbar1", "btnAdd").HasScript("bus_frame_dialog.aspx?Event=btnAdd"));
+		Page Apply()
+		{
+			var form = top.Get("bus_frame.aspx?Event=btnAdd");
+			var f = form.Form();
+			f["txtRide"] = "3";
+			f["txtStartTime"] = "2026-12-20 08:00";
+			f["txtEndTime"] = "2026-12-20 18:00";
+			f["txtPath"] = "公司-机场";
+			f["txtResult"] = reason;
+			return PostMultipart(form, f, new Uri(form.Url, "bus_frame.aspx?Event=btnOk"), new[] { "File1", "File2", "File3" });
+		}
+		Assert.Contains("没有设置流程", Apply().Alerts);
+
+		fx.Execute("INSERT INTO 协同办公_审批流程入口 (审请类别, 流程名称) VALUES ('5', @n)", ("@n", reason));
+		int e = fx.Scalar<int>("SELECT 入口序号 FROM 协同办公_审批流程入口 WHERE 流程名称 = @n", ("@n", reason));
+		fx.Execute("INSERT INTO 协同办公_审批流程 (入口序号, 事件流程编号, 事件不同意流程编号, 流程入口标志, 审批点名称, 审批职位, 审批权限, 部门审批标志, 同级流转标志) " +
+			"VALUES (@e, N'0', N'0', 1, N'经理审批', N'基础信息_岗位编号.岗位编号=\"01\"', 1, 0, 1)", ("@e", e));
+		var r = Apply();
+		Assert.True(Returned(r), r.Text);
+		int sq = fx.Scalar<int>("SELECT 申请序号 FROM 协同办公_事务申请 WHERE 申请事由 = @r AND 类别 = '5' AND 审批否 = '0'", ("@r", reason));
+		Assert.Equal("公司-机场", fx.Scalar<string>("SELECT 用车路径 FROM 协同办公_用车申请 WHERE 申请序号 = @s", ("@s", sq)));
+		Assert.Equal(1, fx.Scalar<int>("SELECT COUNT(*) FROM 协同办公_审批建立 WHERE 申请序号 = @s AND 入口序号 = @e", ("@s", sq), ("@e", e)));
+		Assert.Contains(sq.ToString(), top.Get("bus.aspx?D_Bird=" + Uri.EscapeDataString("用车")).Text);
+	}
+
+	/// <summary>考勤登记: 上班/下班登记 writes the day's next registration (up to the shifts set); 外出 without a
+	/// reason is refused, with one it is written for the chosen leader; 请假 is written from its dialog.</summary>
+	[Fact]
+	public void TimecardRegistersDutyOutingAndLeave()
+	{
+		string reason = Key("外出"), leave = Key("请假");
+		var j = Open(fx.Login(), Group, "Office/assistant/timecard.htm");
+		string today = "SELECT COUNT(*) FROM 协同办公_上下班登记 WHERE 用户帐号 = 'admin' AND 上下班登记时间 >= CONVERT(nvarchar(10), GETDATE(), 120)";
+		int before = fx.Scalar<int>(today);
+		j.Top.Form().Toolbar("ToolbarDuty", "btnDutyRegister");
+		Assert.Equal(Math.Min(before + 1, 2), fx.Scalar<int>(today));
+
+		fx.Execute("DELETE FROM 协同办公_考勤登记 WHERE 用户帐号 = 'admin' AND 考勤登记类型 = '1'");
+		var top = j.Top.Get("timecard_top.aspx?action=out");
+		var main = j.Main.Get("timecard_main_out.aspx");
+		Page Out(string text)
+		{
+			top.Form().Toolbar("ToolbarOut", "btnAppliedOut");
+			var f = main.Form();
+			f["txtReason"] = text;
+			return f.Submit();
+		}
+		Assert.Contains("外出原因不能为空！", Out("").Alerts);
+		Out(reason);
+		Assert.Equal("admin", fx.Scalar<string>("SELECT 请示领导帐号 FROM 协同办公_考勤登记 WHERE 处理事宜 = @r AND 考勤登记类型 = '1' AND 批示标记 = '0'", ("@r", reason)));
+
+		var add = j.Top.Get("timecard_leave_add.aspx").Form();
+		add["txtReason"] = leave;
+		add.Toolbar("Toolbar1", "btnOK");
+		Assert.Equal(1, fx.Scalar<int>("SELECT COUNT(*) FROM 协同办公_考勤登记 WHERE 处理事宜 = @r AND 考勤登记类型 = '2'", ("@r", leave)));
+	}
+}
