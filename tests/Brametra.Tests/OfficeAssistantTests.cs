@@ -133,4 +133,65 @@ public class OfficeAssistantTests
 		add.Toolbar("Toolbar1", "btnOK");
 		Assert.Equal(1, fx.Scalar<int>("SELECT COUNT(*) FROM 协同办公_考勤登记 WHERE 处理事宜 = @r AND 考勤登记类型 = '2'", ("@r", leave)));
 	}
+
+	/// <summary>公文办理 / 公文催办: an overdue document (written through SqlClient: its 公文拟制 form is not in the
+	/// first commit) is listed; 催办 without a notice form is refused, by short message it notifies the handler and
+	/// records the urging.</summary>
+	[Fact]
+	public void OverdueDocumentIsUrged()
+	{
+		string title = Key("公文");
+		int no = 900000 + fx.Scalar<int>("SELECT COALESCE(MAX(公文序号), 0) % 100000 + 1 FROM 协同办公_公文时限");
+		fx.Execute("INSERT INTO 协同办公_公文类别 (类别序号, 类别名称) VALUES (@n, @t);" +
+			"INSERT INTO 协同办公_公文时限 (公文序号, 公文标题, 公文字号, 公文类别, 紧急程度, 办理类别, 完成标志, 公文办理时限) VALUES (@n, @t, N'办字1号', @n, N'1', N'1', N'0', N'2026/01/05');" +
+			"INSERT INTO 协同办公_公文办理 (公文序号, 办理人, 办理序号, 办理标志, 处理时限) VALUES (@n, N'admin', 1, N'N', N'2026/01/05')", ("@n", no), ("@t", title));
+		var j = Open(fx.Login(), Group, "Office/document/beonthemove.aspx");
+		var main = j.Main.Get("beonthemove_main_Hasten.aspx");
+		Assert.True(RowIndex(main, "公文标题", title) >= 0, main.Text);
+		var top = j.Top.Get("beonthemove_top.aspx?action=Hasten");
+		top = top.Browser.Post(new Uri(top.Url, "beonthemove_top.aspx?SelectionNumber=" + no), top.Form().Fields);
+		Assert.True(top.Form().Toolbar("ToolbarHasten", "btnHastenTransaction").HasScript("beonthemove_hasten_transaction_dialog.htm"));
+
+		var urge = top.Get("beonthemove_hasten_transaction.aspx");
+		var f = urge.Form();
+		Assert.Contains("请您选择某种通知形式！", f.Toolbar("Toolbar1", "btnOK").Alerts);
+		f = urge.Form();
+		f.Check("CheckBoxList1$1");
+		f["txtDescription"] = "请尽快办理";
+		var r = f.Toolbar("Toolbar1", "btnOK");
+		Assert.True(r.Alerts.Count == 0, string.Join(" | ", r.Alerts));
+		Assert.Equal(1, fx.Scalar<int>("SELECT COUNT(*) FROM 协同办公_催办记录 WHERE 公文序号 = @n", ("@n", no)));
+		Assert.Equal(1, fx.Scalar<int>("SELECT COUNT(*) FROM 协同办公_短信息表 WHERE 接受者 = 'admin' AND 短信内容 LIKE @t", ("@t", "%" + title + "%")));
+	}
+
+	/// <summary>公告通知浏览 and 今日工作: an announcement published by 公告通知管理 is found under its range
+	/// (全体/部门公告), its content opens from the list, and today's work lists it.</summary>
+	[Fact]
+	public void AnnouncementIsReadAndOnTodaysWork()
+	{
+		string title = Key("公告");
+		var b = fx.Login();
+		var pm = Open(b, "日常办公", "Office/ComManage/proclaimmanage.aspx");
+		pm.Top = pm.Top.Form().Toolbar("Toolbar1", "btnAdd");
+		var add = pm.Main.Get("proclaimmanage_mainAdd.aspx").Form();
+		add["txtIssuanceRange"] = "01";
+		add["txtTitle"] = title;
+		add["txtContent"] = "周五下午大扫除";
+		pm.Top.Form().Toolbar("Toolbar2", "btnIssuance");
+		Assert.Empty(add.Submit().Alerts);
+
+		var j = Open(b, Group, "Office/document/proclaim.aspx");
+		var q = j.Top.Form();
+		q["RadioButtonList1"] = fx.Scalar<string>("SELECT 部门范围 FROM 协同办公_公告通知 WHERE 主题 = @t", ("@t", title)) == "ALL_DEPT" ? "ALL_DEPT" : "DEPT";
+		Assert.True(q.Toolbar("Toolbar1", "btnQuery").HasScript("proclaim_main.aspx"));
+		var main = j.Main.Get("proclaim_main.aspx");
+		int row = RowIndex(main, "标题", title);
+		Assert.True(row >= 0, main.Text);
+		var list = main.Form();
+		list["HiddenCommon"] = "Name" + row + "Row1";
+		Assert.True(list.Submit().HasScript("proclaim_main_content_dialog.htm"));
+		Assert.Contains("周五下午大扫除", main.Get("proclaim_main_content.aspx").Html);
+
+		Assert.Contains(title, j.Entry.Get("../assistant/todaywork.aspx").Text);
+	}
 }
