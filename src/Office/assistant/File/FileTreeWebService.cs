@@ -101,7 +101,7 @@ namespace brametra.Office.assistant.File
 
 		public void PhysicalDeleteFile(string sAttachNO)
 		{
-			string sAttachDelete = f_applicationPath + "\\Office\\AttachFolder\\"+ sAttachNO + "\\";
+			string sAttachDelete = f_applicationPath + "/Office/AttachFolder/"+ sAttachNO + "/";
 			System.IO.Directory.Delete(sAttachDelete,true);
 		}
 		#endregion

@@ -120,7 +120,7 @@ namespace brametra.Office.assistant.File
 					sAttachNO = f_data.GetAttachNO(int.Parse(sFile));
 					if(sAttachNO != null)
 					{
-						sAttachDelete = Server.MapPath(Request.ApplicationPath) + "\\Office\\AttachFolder\\" + sAttachNO + "\\";
+						sAttachDelete = Server.MapPath(Request.ApplicationPath) + "/Office/AttachFolder/" + sAttachNO + "/";
 						System.IO.Directory.Delete(sAttachDelete,true);
 					}
 				}

@@ -85,7 +85,7 @@ namespace brametra.Office.assistant.File
 		{
 			System.Guid guid = System.Guid.NewGuid();
 			string guidPath = guid.ToString().Replace("-","_");
-			string strFolder = Server.MapPath(Request.ApplicationPath)+"\\Office\\AttachFolder\\" + guidPath;
+			string strFolder = Server.MapPath(Request.ApplicationPath)+"/Office/AttachFolder/" + guidPath;
 			System.IO.Directory.CreateDirectory(strFolder);
 			f_filename = inputAttach.PostedFile.FileName.Substring(inputAttach.PostedFile.FileName.LastIndexOf("\\")+1);
 			f_filename = f_filename.Trim();
@@ -96,7 +96,7 @@ namespace brametra.Office.assistant.File
 				strAttachName = strAttachName + "_" + sName[i];
 			}
 			f_filename = strAttachName.Remove(0,1);
-			inputAttach.PostedFile.SaveAs(strFolder + "\\" + f_filename);
+			inputAttach.PostedFile.SaveAs(strFolder + "/" + f_filename);
 			string sql = "INSERT INTO  协同办公_文件内容(文件名称,内容,分类编号,时间,附件编号,附件名称, 附件说明) VALUES (N'{0}',N'{1}',{2},'{3}',N'{4}',N'{5}',N'{6}')";
 			string commandText = string.Format(sql,txtFileName.Text.Replace("'","''"),txtFileContent.Text.Replace("'","''"),int.Parse(ViewState["FolderNO"].ToString()),System.DateTime.Now,guidPath,f_filename.Replace("'","''"),txtAttachBrief.Text.Replace("'","''"));
 			f_database.ExecuteInsertCommand(commandText);

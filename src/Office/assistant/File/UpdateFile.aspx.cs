@@ -90,7 +90,7 @@ namespace brametra.Office.assistant.File
 			if (f_data.GetAttachNO( int.Parse(ViewState["FileNO"].ToString())) != null)
 			{
 				atfolder = f_data.GetAttachNO( int.Parse(ViewState["FileNO"].ToString()));  //获取附件编号赋给atfolder
-				System.IO.Directory.Delete(Server.MapPath(Request.ApplicationPath) + "\\Office\\AttachFolder\\"+ atfolder + "\\", true);  //清空版本文件
+				System.IO.Directory.Delete(Server.MapPath(Request.ApplicationPath) + "/Office/AttachFolder/"+ atfolder + "/", true);  //清空版本文件
 
 				UpdateString = String.Format("UPDATE 协同办公_文件内容 SET 文件名称=N'{0}',内容=N'{1}',附件名称=N'{2}', 附件说明=N'{3}' WHERE 附件编号=N'{4}'",txtFileName.Text.Replace("'","''"),txtFileContent.Text.Replace("'","''"),inputFileName.Replace("'","''"),txtAttachBrief.Text.Replace("'","''"),atfolder.Replace("'","''"));
 			}
@@ -105,10 +105,10 @@ namespace brametra.Office.assistant.File
 			f_database.ExecuteModifyCommand(UpdateString);
 
 			// 创建文件存储空间
-			atrealpath = Server.MapPath(Request.ApplicationPath) + "\\Office\\AttachFolder\\" + atfolder;
+			atrealpath = Server.MapPath(Request.ApplicationPath) + "/Office/AttachFolder/" + atfolder;
 			System.IO.Directory.CreateDirectory(atrealpath);
 			// 上传文件
-			inputAttach.PostedFile.SaveAs(atrealpath + "\\" + inputFileName);
+			inputAttach.PostedFile.SaveAs(atrealpath + "/" + inputFileName);
 		}
 
 		private bool IspectAttachData()
