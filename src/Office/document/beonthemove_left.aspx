@@ -12,7 +12,7 @@
 	<body leftMargin="0" topMargin="0" MS_POSITIONING="FlowLayout">
 		<form id="beonthemove_left" method="post" runat="server">
 			<iewc:TreeView id="TreeView1" runat="server">
-				<iewc:TreeNode Text="公文办理" Expanded="True">
+				<iewc:TreeNode Text="公文管理" Expanded="True">
 					<iewc:TreeNode Text="公文拟制" NavigateUrl="javascript:parent.frames['frame_top'].location='beonthemove_top.aspx?action=workout';parent.frames['frame_main'].location='beonthemove_main_workout.aspx';void(0);"></iewc:TreeNode>
 					<iewc:TreeNode Text="公文登记" NavigateUrl="javascript:parent.frames['frame_top'].location='beonthemove_top.aspx?action=enregister';parent.frames['frame_main'].location='beonthemove_main_enregister.aspx';void(0);"></iewc:TreeNode>
 					<iewc:TreeNode Text="公文办理" NavigateUrl="javascript:parent.frames['frame_top'].location='beonthemove_top.aspx?action=transaction';parent.frames['frame_main'].location='beonthemove_main_transaction.aspx';void(0);"></iewc:TreeNode>
