@@ -703,7 +703,7 @@ CREATE TABLE [协同办公_事务申请] (
 	[申请事由] nvarchar(1000) NULL,
 	[申请时间] datetime NULL,
 	[填报人] nvarchar(20) NULL,
-	[审批否] nvarchar(1) NULL DEFAULT 'N',
+	[审批否] nvarchar(1) NULL DEFAULT '0',
 	[申请职位] nvarchar(50) NULL,
 	[入口序号] int NULL,
 	[登记否] nvarchar(1) NULL DEFAULT 'N',
@@ -713,8 +713,8 @@ CREATE TABLE [协同办公_事务申请] (
 GO
 
 CREATE TABLE [协同办公_事务类别] (
-	[类别名称] nvarchar(100) NULL,
 	[类别编号] int NULL,
+	[类别名称] nvarchar(100) NULL,
 	[说明] nvarchar(1000) NULL,
 	[登记人] nvarchar(20) NULL,
 	[系统标志] int NULL DEFAULT 0
@@ -1504,7 +1504,7 @@ GO
 CREATE TABLE [协同办公_上下班登记] (
 	[用户帐号] nvarchar(18) NULL,
 	[上下班登记时间] datetime NULL,
-	[上下班登记次序] int NULL
+	[上下班登记次序] nvarchar(10) NULL
 )
 GO
 
@@ -2433,13 +2433,14 @@ GO
 
 CREATE TABLE [协同办公_文件内容] (
 	[分类编号] int NULL,
-	[附件编号] nvarchar(20) NULL,
+	[附件编号] nvarchar(50) NULL,
 	[文件名称] nvarchar(255) NULL,
-	[文件编号] nvarchar(20) NULL,
+	[文件编号] int IDENTITY(1,1) NOT NULL,
 	[附件名称] nvarchar(100) NULL,
 	[附件说明] nvarchar(1000) NULL,
 	[内容] nvarchar(4000) NULL,
-	[时间] datetime NULL
+	[时间] datetime NULL,
+	CONSTRAINT [PK_协同办公_文件内容] PRIMARY KEY ([文件编号])
 )
 GO
 

@@ -104,8 +104,6 @@ namespace brametra.Office.assistant
                 DBZenberia dbO = new DBZenberia();
 				dbO.ExecuteSelectCommand(Sqlstro,"协同办公_车辆登记表");
 				this.DTable= dbO.theDataSet.Tables["协同办公_车辆登记表"];
-				this.File2.Disabled=true;
-				this.File3.Disabled=true;
 				
 				//将数据显示到下拉列表中
 				for(int i=0 ; i < this.DTable.Rows.Count ; i ++)
@@ -255,7 +253,7 @@ namespace brametra.Office.assistant
                 this.ViewState["类别编号"] = DTable.Rows[0]["类别编号"].ToString();
 
                 // 获取数据库中车辆维修的申请类别的设置流程
-                SqlStre = string.Format(" select * from 协同办公_审批流程入口 where 申请类别='{0}'", DTable.Rows[0]["类别编号"].ToString());
+                SqlStre = string.Format(" select * from 协同办公_审批流程入口 where 审请类别='{0}'", DTable.Rows[0]["类别编号"].ToString());
                 DBZenberia dbO2 = new DBZenberia();
                 dbO2.ExecuteSelectCommand(SqlStre, "协同办公_申请类别");
                 DTable1 = dbO2.theDataSet.Tables["协同办公_申请类别"];

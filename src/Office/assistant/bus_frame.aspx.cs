@@ -76,8 +76,6 @@ namespace brametra.Office.assistant
 				B_wang1.Visible=false;
 				B_wang2.Visible=false;
 				B_wang3.Visible=false;
-				File2.Disabled=true;
-				File3.Disabled=true;
 				
 				InitShowAll(Session["uid"].ToString());
 			}
@@ -447,7 +445,7 @@ namespace brametra.Office.assistant
 				}
 				ViewState.Add("类别编号",DTable.Rows[0][0].ToString());
 				SQL=" select * from 协同办公_事务申请 ";
-				SQL=SQL+string.Format(" where 类别='{0}' order by 申请序号 desc ",int.Parse(ViewState["类别编号"].ToString()));
+				SQL=SQL+" order by 申请序号 desc ";
 				DBZenberia dbhexie13=new DBZenberia();
 				dbhexie13.ExecuteSelectCommand(SQL, "协同办公_事务类别");
 				DTable1=dbhexie13.theDataSet.Tables["协同办公_事务类别"];
@@ -458,7 +456,7 @@ namespace brametra.Office.assistant
 				else
 					ViewState.Add("申请序号",Convert.ToString(int.Parse(DTable1.Rows[0]["申请序号"].ToString())+1));
 
-				SQL=string.Format(" select  * from 协同办公_审批流程入口 where 申请类别 ='{0}'",DTable.Rows[0]["类别编号"].ToString());
+				SQL=string.Format(" select  * from 协同办公_审批流程入口 where 审请类别 ='{0}'",DTable.Rows[0]["类别编号"].ToString());
 				DBZenberia dbhexie14=new DBZenberia();
 				dbhexie14.ExecuteSelectCommand(SQL, "协同办公_事务类别");
 				DTable1=dbhexie14.theDataSet.Tables["协同办公_事务类别"];
