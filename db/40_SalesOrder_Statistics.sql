@@ -155,3 +155,798 @@ BEGIN
 	ORDER BY t.商品代码, t.年, t.月
 END
 GO
+
+-- XS_Statistics_successarea (succeedarea_main): the rows of 销售订单_地区分析 in the area range and the year/month range, target against actual
+-- (amounts: the table keeps no sold quantity). @a_type is the 1-based choice of RadioButtonList1 (which of the four
+-- statistics); the procedure name already gives it. The caller only tests whether a row comes back.
+CREATE PROCEDURE XS_Statistics_successarea
+	@a_type char(1),
+	@a_startid nvarchar(12),
+	@a_endid nvarchar(12),
+	@a_startmonth smallint,
+	@a_endmonth smallint,
+	@a_startyear smallint,
+	@a_endyear smallint
+AS
+BEGIN
+	SELECT t.地区编号, t.年, t.月,
+		ISNULL(t.预计销售金额, 0) AS 目标,
+		ISNULL(t.销售金额, 0) AS 实绩
+	FROM 销售订单_地区分析 t
+	WHERE t.地区编号 >= @a_startid AND t.地区编号 <= @a_endid
+		AND t.年 * 100 + t.月 >= @a_startyear * 100 + @a_startmonth
+		AND t.年 * 100 + t.月 <= @a_endyear * 100 + @a_endmonth
+	ORDER BY t.地区编号, t.年, t.月
+END
+GO
+
+-- XS_Statistics_successarea_product (succeedarea_main): as XS_Statistics_successarea, over 销售订单_地区产品 by area and product.
+CREATE PROCEDURE XS_Statistics_successarea_product
+	@a_type char(1),
+	@a_startid nvarchar(12),
+	@a_endid nvarchar(12),
+	@a_startid_product nvarchar(20),
+	@a_endid_product nvarchar(20),
+	@a_startmonth smallint,
+	@a_endmonth smallint,
+	@a_startyear smallint,
+	@a_endyear smallint
+AS
+BEGIN
+	SELECT t.地区编号, t.物料编号, t.年, t.月,
+		ISNULL(t.预计销售金额, 0) AS 目标,
+		ISNULL(t.销售金额, 0) AS 实绩
+	FROM 销售订单_地区产品 t
+	WHERE t.地区编号 >= @a_startid AND t.地区编号 <= @a_endid
+		AND t.物料编号 >= @a_startid_product AND t.物料编号 <= @a_endid_product
+		AND t.年 * 100 + t.月 >= @a_startyear * 100 + @a_startmonth
+		AND t.年 * 100 + t.月 <= @a_endyear * 100 + @a_endmonth
+	ORDER BY t.地区编号, t.物料编号, t.年, t.月
+END
+GO
+
+-- XS_Statistics_successarea_productclass (succeedarea_main): as XS_Statistics_successarea, over 销售订单_地区商品 by area and product class.
+CREATE PROCEDURE XS_Statistics_successarea_productclass
+	@a_type char(1),
+	@a_startid nvarchar(12),
+	@a_endid nvarchar(12),
+	@a_startid_productclass nvarchar(16),
+	@a_endid_productclass nvarchar(16),
+	@a_startmonth smallint,
+	@a_endmonth smallint,
+	@a_startyear smallint,
+	@a_endyear smallint
+AS
+BEGIN
+	SELECT t.地区编号, t.商品代码, t.年, t.月,
+		ISNULL(t.预计销售金额, 0) AS 目标,
+		ISNULL(t.销售金额, 0) AS 实绩
+	FROM 销售订单_地区商品 t
+	WHERE t.地区编号 >= @a_startid AND t.地区编号 <= @a_endid
+		AND t.商品代码 >= @a_startid_productclass AND t.商品代码 <= @a_endid_productclass
+		AND t.年 * 100 + t.月 >= @a_startyear * 100 + @a_startmonth
+		AND t.年 * 100 + t.月 <= @a_endyear * 100 + @a_endmonth
+	ORDER BY t.地区编号, t.商品代码, t.年, t.月
+END
+GO
+
+-- XS_Statistics_successarea_sales (succeedarea_main): as XS_Statistics_successarea, over 销售订单_地区人员 by area and salesperson.
+CREATE PROCEDURE XS_Statistics_successarea_sales
+	@a_type char(1),
+	@a_startid nvarchar(12),
+	@a_endid nvarchar(12),
+	@a_startid_sales nvarchar(16),
+	@a_endid_sales nvarchar(16),
+	@a_startmonth smallint,
+	@a_endmonth smallint,
+	@a_startyear smallint,
+	@a_endyear smallint
+AS
+BEGIN
+	SELECT t.地区编号, t.销售员, t.年, t.月,
+		ISNULL(t.预计销售金额, 0) AS 目标,
+		ISNULL(t.销售金额, 0) AS 实绩
+	FROM 销售订单_地区人员 t
+	WHERE t.地区编号 >= @a_startid AND t.地区编号 <= @a_endid
+		AND t.销售员 >= @a_startid_sales AND t.销售员 <= @a_endid_sales
+		AND t.年 * 100 + t.月 >= @a_startyear * 100 + @a_startmonth
+		AND t.年 * 100 + t.月 <= @a_endyear * 100 + @a_endmonth
+	ORDER BY t.地区编号, t.销售员, t.年, t.月
+END
+GO
+
+-- XS_Statistics_successclient (succeedclient_main): as XS_Statistics_successproduct, over 销售订单_客户货币 by customer and currency;
+-- an empty @a_currency takes every currency.
+CREATE PROCEDURE XS_Statistics_successclient
+	@a_type char(1),
+	@a_startid nvarchar(12),
+	@a_endid nvarchar(12),
+	@a_currency nvarchar(8),
+	@a_startmonth smallint,
+	@a_endmonth smallint,
+	@a_startyear smallint,
+	@a_endyear smallint
+AS
+BEGIN
+	SELECT t.客户编号, t.货币名称, t.年, t.月,
+		CASE WHEN @a_type = '2' THEN ISNULL(t.预计销售数量, 0) ELSE ISNULL(t.预计销售金额, 0) END AS 目标,
+		CASE WHEN @a_type = '2' THEN ISNULL(t.销售数量, 0) ELSE ISNULL(t.销售金额, 0) END AS 实绩
+	FROM 销售订单_客户货币 t
+	WHERE t.客户编号 >= @a_startid AND t.客户编号 <= @a_endid
+		AND (@a_currency = N'' OR t.货币名称 = @a_currency)
+		AND t.年 * 100 + t.月 >= @a_startyear * 100 + @a_startmonth
+		AND t.年 * 100 + t.月 <= @a_endyear * 100 + @a_endmonth
+	ORDER BY t.客户编号, t.货币名称, t.年, t.月
+END
+GO
+
+-- XS_Statistics_successclient_product (succeedclient_main): as XS_Statistics_successclient, over 销售订单_客户产品 by customer and product.
+CREATE PROCEDURE XS_Statistics_successclient_product
+	@a_type char(1),
+	@a_startid nvarchar(12),
+	@a_endid nvarchar(12),
+	@a_startid_product nvarchar(20),
+	@a_endid_product nvarchar(20),
+	@a_currency nvarchar(8),
+	@a_startmonth smallint,
+	@a_endmonth smallint,
+	@a_startyear smallint,
+	@a_endyear smallint
+AS
+BEGIN
+	SELECT t.客户编号, t.物料编号, t.货币名称, t.年, t.月,
+		CASE WHEN @a_type = '2' THEN ISNULL(t.预计销售数量, 0) ELSE ISNULL(t.预计销售金额, 0) END AS 目标,
+		CASE WHEN @a_type = '2' THEN ISNULL(t.销售数量, 0) ELSE ISNULL(t.销售金额, 0) END AS 实绩
+	FROM 销售订单_客户产品 t
+	WHERE t.客户编号 >= @a_startid AND t.客户编号 <= @a_endid
+		AND t.物料编号 >= @a_startid_product AND t.物料编号 <= @a_endid_product
+		AND (@a_currency = N'' OR t.货币名称 = @a_currency)
+		AND t.年 * 100 + t.月 >= @a_startyear * 100 + @a_startmonth
+		AND t.年 * 100 + t.月 <= @a_endyear * 100 + @a_endmonth
+	ORDER BY t.客户编号, t.物料编号, t.货币名称, t.年, t.月
+END
+GO
+
+-- XS_Statistics_successclient_productclass (succeedclient_main): as XS_Statistics_successclient, over 销售订单_客户商品 by customer and product class.
+CREATE PROCEDURE XS_Statistics_successclient_productclass
+	@a_type char(1),
+	@a_startid nvarchar(12),
+	@a_endid nvarchar(12),
+	@a_startid_productclass nvarchar(16),
+	@a_endid_productclass nvarchar(16),
+	@a_currency nvarchar(8),
+	@a_startmonth smallint,
+	@a_endmonth smallint,
+	@a_startyear smallint,
+	@a_endyear smallint
+AS
+BEGIN
+	SELECT t.客户编号, t.商品代码, t.货币名称, t.年, t.月,
+		CASE WHEN @a_type = '2' THEN ISNULL(t.预计销售数量, 0) ELSE ISNULL(t.预计销售金额, 0) END AS 目标,
+		CASE WHEN @a_type = '2' THEN ISNULL(t.销售数量, 0) ELSE ISNULL(t.销售金额, 0) END AS 实绩
+	FROM 销售订单_客户商品 t
+	WHERE t.客户编号 >= @a_startid AND t.客户编号 <= @a_endid
+		AND t.商品代码 >= @a_startid_productclass AND t.商品代码 <= @a_endid_productclass
+		AND (@a_currency = N'' OR t.货币名称 = @a_currency)
+		AND t.年 * 100 + t.月 >= @a_startyear * 100 + @a_startmonth
+		AND t.年 * 100 + t.月 <= @a_endyear * 100 + @a_endmonth
+	ORDER BY t.客户编号, t.商品代码, t.货币名称, t.年, t.月
+END
+GO
+
+-- XS_Statistics_successproduct_dep (succeedproduct_main): as XS_Statistics_successproduct, over 销售订单_部门产品 by department and product.
+CREATE PROCEDURE XS_Statistics_successproduct_dep
+	@a_type nchar(1),
+	@a_startid nvarchar(20),
+	@a_endid nvarchar(20),
+	@a_startid_dep nvarchar(12),
+	@a_endid_dep nvarchar(12),
+	@a_startmonth int,
+	@a_endmonth int,
+	@a_startyear int,
+	@a_endyear int
+AS
+BEGIN
+	SELECT t.部门编号, t.物料编号, t.年, t.月,
+		CASE WHEN @a_type = '2' THEN ISNULL(t.预计销售数量, 0) ELSE ISNULL(t.预计销售金额, 0) END AS 目标,
+		CASE WHEN @a_type = '2' THEN ISNULL(t.销售数量, 0) ELSE ISNULL(t.销售金额, 0) END AS 实绩
+	FROM 销售订单_部门产品 t
+	WHERE t.物料编号 >= @a_startid AND t.物料编号 <= @a_endid
+		AND t.部门编号 >= @a_startid_dep AND t.部门编号 <= @a_endid_dep
+		AND t.年 * 100 + t.月 >= @a_startyear * 100 + @a_startmonth
+		AND t.年 * 100 + t.月 <= @a_endyear * 100 + @a_endmonth
+	ORDER BY t.部门编号, t.物料编号, t.年, t.月
+END
+GO
+
+-- XS_Statistics_successproductclass_dep (succeedclass_main): as XS_Statistics_successproductclass, over 销售订单_部门商品 by department and product class.
+CREATE PROCEDURE XS_Statistics_successproductclass_dep
+	@a_type char(1),
+	@a_startid nvarchar(16),
+	@a_endid nvarchar(16),
+	@a_startid_dep nvarchar(12),
+	@a_endid_dep nvarchar(12),
+	@a_startmonth smallint,
+	@a_endmonth smallint,
+	@a_startyear smallint,
+	@a_endyear smallint
+AS
+BEGIN
+	SELECT t.部门编号, t.商品代码, t.年, t.月,
+		CASE WHEN @a_type = '2' THEN ISNULL(t.预计销售数量, 0) ELSE ISNULL(t.预计销售金额, 0) END AS 目标,
+		CASE WHEN @a_type = '2' THEN ISNULL(t.销售数量, 0) ELSE ISNULL(t.销售金额, 0) END AS 实绩
+	FROM 销售订单_部门商品 t
+	WHERE t.商品代码 >= @a_startid AND t.商品代码 <= @a_endid
+		AND t.部门编号 >= @a_startid_dep AND t.部门编号 <= @a_endid_dep
+		AND t.年 * 100 + t.月 >= @a_startyear * 100 + @a_startmonth
+		AND t.年 * 100 + t.月 <= @a_endyear * 100 + @a_endmonth
+	ORDER BY t.部门编号, t.商品代码, t.年, t.月
+END
+GO
+
+-- XS_Statistics_successpersonnel_product (succeedpersonnel_main): as XS_Statistics_successpersonnel, over 销售订单_人员产品 by salesperson and product.
+CREATE PROCEDURE XS_Statistics_successpersonnel_product
+	@a_type char(1),
+	@a_startid nvarchar(8),
+	@a_endid nvarchar(8),
+	@a_startid_product nvarchar(20),
+	@a_endid_product nvarchar(20),
+	@a_startmonth smallint,
+	@a_endmonth smallint,
+	@a_startyear smallint,
+	@a_endyear smallint
+AS
+BEGIN
+	SELECT t.销售员, t.物料编号, t.年, t.月,
+		CASE WHEN @a_type = '2' THEN ISNULL(t.预计销售数量, 0) ELSE ISNULL(t.预计销售金额, 0) END AS 目标,
+		CASE WHEN @a_type = '2' THEN ISNULL(t.销售数量, 0) ELSE ISNULL(t.销售金额, 0) END AS 实绩
+	FROM 销售订单_人员产品 t
+	WHERE t.销售员 >= @a_startid AND t.销售员 <= @a_endid
+		AND t.物料编号 >= @a_startid_product AND t.物料编号 <= @a_endid_product
+		AND t.年 * 100 + t.月 >= @a_startyear * 100 + @a_startmonth
+		AND t.年 * 100 + t.月 <= @a_endyear * 100 + @a_endmonth
+	ORDER BY t.销售员, t.物料编号, t.年, t.月
+END
+GO
+
+-- XS_Statistics_successpersonnel_productclass (succeedpersonnel_main): as XS_Statistics_successpersonnel, over 销售订单_人员商品 by salesperson and product class.
+CREATE PROCEDURE XS_Statistics_successpersonnel_productclass
+	@a_type char(1),
+	@a_startid nvarchar(8),
+	@a_endid nvarchar(8),
+	@a_startid_productclass nvarchar(16),
+	@a_endid_productclass nvarchar(16),
+	@a_startmonth smallint,
+	@a_endmonth smallint,
+	@a_startyear smallint,
+	@a_endyear smallint
+AS
+BEGIN
+	SELECT t.销售员, t.商品代码, t.年, t.月,
+		CASE WHEN @a_type = '2' THEN ISNULL(t.预计销售数量, 0) ELSE ISNULL(t.预计销售金额, 0) END AS 目标,
+		CASE WHEN @a_type = '2' THEN ISNULL(t.销售数量, 0) ELSE ISNULL(t.销售金额, 0) END AS 实绩
+	FROM 销售订单_人员商品 t
+	WHERE t.销售员 >= @a_startid AND t.销售员 <= @a_endid
+		AND t.商品代码 >= @a_startid_productclass AND t.商品代码 <= @a_endid_productclass
+		AND t.年 * 100 + t.月 >= @a_startyear * 100 + @a_startmonth
+		AND t.年 * 100 + t.月 <= @a_endyear * 100 + @a_endmonth
+	ORDER BY t.销售员, t.商品代码, t.年, t.月
+END
+GO
+
+-- XS_Statistics_qtymon_placearea (placearea_main): the areas' sales of each month in the area range and the year/month range (销售订单_地区分析),
+-- highest first within the month. @place_manner (ddlPlace) and @choose_type (rbtnType), both 1-based, choose the
+-- report's layout (placearea_CR*.rpt); the table keeps amounts only. The caller only tests whether a row comes back.
+CREATE PROCEDURE XS_Statistics_qtymon_placearea
+	@place_manner int,
+	@choose_type int,
+	@a_startid nchar(12),
+	@a_endid nchar(12),
+	@a_startmonth int,
+	@a_endmonth int,
+	@a_startyear int,
+	@a_endyear int
+AS
+BEGIN
+	SELECT t.年, t.月, t.地区编号, SUM(ISNULL(t.销售金额, 0)) AS 排名值
+	FROM 销售订单_地区分析 t
+	WHERE t.地区编号 >= RTRIM(@a_startid) AND t.地区编号 <= RTRIM(@a_endid)
+		AND t.年 * 100 + t.月 >= @a_startyear * 100 + @a_startmonth
+		AND t.年 * 100 + t.月 <= @a_endyear * 100 + @a_endmonth
+	GROUP BY t.年, t.月, t.地区编号
+	ORDER BY t.年, t.月, SUM(ISNULL(t.销售金额, 0)) DESC
+END
+GO
+
+-- XS_Statistics_qtymon_placearea_product (placearea_main): as XS_Statistics_qtymon_placearea, over 销售订单_地区产品 by area and product.
+CREATE PROCEDURE XS_Statistics_qtymon_placearea_product
+	@place_manner int,
+	@choose_type int,
+	@a_startid nchar(12),
+	@a_endid nchar(12),
+	@a_startid_product nchar(12),
+	@a_endid_product nchar(12),
+	@a_startmonth int,
+	@a_endmonth int,
+	@a_startyear int,
+	@a_endyear int
+AS
+BEGIN
+	SELECT t.年, t.月, t.地区编号, t.物料编号, SUM(ISNULL(t.销售金额, 0)) AS 排名值
+	FROM 销售订单_地区产品 t
+	WHERE t.地区编号 >= RTRIM(@a_startid) AND t.地区编号 <= RTRIM(@a_endid)
+		AND t.物料编号 >= RTRIM(@a_startid_product) AND t.物料编号 <= RTRIM(@a_endid_product)
+		AND t.年 * 100 + t.月 >= @a_startyear * 100 + @a_startmonth
+		AND t.年 * 100 + t.月 <= @a_endyear * 100 + @a_endmonth
+	GROUP BY t.年, t.月, t.地区编号, t.物料编号
+	ORDER BY t.年, t.月, SUM(ISNULL(t.销售金额, 0)) DESC
+END
+GO
+
+-- XS_Statistics_qtymon_placearea_productclass (placearea_main): as XS_Statistics_qtymon_placearea, over 销售订单_地区商品 by area and product class.
+CREATE PROCEDURE XS_Statistics_qtymon_placearea_productclass
+	@place_manner int,
+	@choose_type int,
+	@a_startid nchar(12),
+	@a_endid nchar(12),
+	@a_startid_productclass nchar(16),
+	@a_endid_productclass nchar(16),
+	@a_startmonth int,
+	@a_endmonth int,
+	@a_startyear int,
+	@a_endyear int
+AS
+BEGIN
+	SELECT t.年, t.月, t.地区编号, t.商品代码, SUM(ISNULL(t.销售金额, 0)) AS 排名值
+	FROM 销售订单_地区商品 t
+	WHERE t.地区编号 >= RTRIM(@a_startid) AND t.地区编号 <= RTRIM(@a_endid)
+		AND t.商品代码 >= RTRIM(@a_startid_productclass) AND t.商品代码 <= RTRIM(@a_endid_productclass)
+		AND t.年 * 100 + t.月 >= @a_startyear * 100 + @a_startmonth
+		AND t.年 * 100 + t.月 <= @a_endyear * 100 + @a_endmonth
+	GROUP BY t.年, t.月, t.地区编号, t.商品代码
+	ORDER BY t.年, t.月, SUM(ISNULL(t.销售金额, 0)) DESC
+END
+GO
+
+-- XS_Statistics_qtymon_placeclient (placeclient_mian): as XS_Statistics_qtymon_placearea, over 销售订单_客户货币 by customer
+-- and currency: @choose_type '2' ranks by quantity, else by amount; an empty @a_currency takes every currency.
+CREATE PROCEDURE XS_Statistics_qtymon_placeclient
+	@place_manner char(1),
+	@choose_type char(1),
+	@a_currency varchar(10),
+	@a_startid varchar(12),
+	@a_endid varchar(12),
+	@a_startmonth int,
+	@a_endmonth int,
+	@a_startyear int,
+	@a_endyear int
+AS
+BEGIN
+	SELECT t.年, t.月, t.客户编号, t.货币名称, SUM(CASE WHEN @choose_type = '2' THEN ISNULL(t.销售数量, 0) ELSE ISNULL(t.销售金额, 0) END) AS 排名值
+	FROM 销售订单_客户货币 t
+	WHERE t.客户编号 >= RTRIM(@a_startid) AND t.客户编号 <= RTRIM(@a_endid)
+		AND (RTRIM(@a_currency) = '' OR t.货币名称 = RTRIM(@a_currency))
+		AND t.年 * 100 + t.月 >= @a_startyear * 100 + @a_startmonth
+		AND t.年 * 100 + t.月 <= @a_endyear * 100 + @a_endmonth
+	GROUP BY t.年, t.月, t.客户编号, t.货币名称
+	ORDER BY t.年, t.月, SUM(CASE WHEN @choose_type = '2' THEN ISNULL(t.销售数量, 0) ELSE ISNULL(t.销售金额, 0) END) DESC
+END
+GO
+
+-- XS_Statistics_qtymon_placeclient_product (placeclient_mian): as XS_Statistics_qtymon_placeclient, over 销售订单_客户产品 by customer and product.
+CREATE PROCEDURE XS_Statistics_qtymon_placeclient_product
+	@place_manner char(1),
+	@choose_type char(1),
+	@a_currency varchar(10),
+	@a_startid varchar(12),
+	@a_endid varchar(12),
+	@a_startid_product varchar(12),
+	@a_endid_product varchar(12),
+	@a_startmonth int,
+	@a_endmonth int,
+	@a_startyear int,
+	@a_endyear int
+AS
+BEGIN
+	SELECT t.年, t.月, t.客户编号, t.物料编号, t.货币名称, SUM(CASE WHEN @choose_type = '2' THEN ISNULL(t.销售数量, 0) ELSE ISNULL(t.销售金额, 0) END) AS 排名值
+	FROM 销售订单_客户产品 t
+	WHERE t.客户编号 >= RTRIM(@a_startid) AND t.客户编号 <= RTRIM(@a_endid)
+		AND t.物料编号 >= RTRIM(@a_startid_product) AND t.物料编号 <= RTRIM(@a_endid_product)
+		AND (RTRIM(@a_currency) = '' OR t.货币名称 = RTRIM(@a_currency))
+		AND t.年 * 100 + t.月 >= @a_startyear * 100 + @a_startmonth
+		AND t.年 * 100 + t.月 <= @a_endyear * 100 + @a_endmonth
+	GROUP BY t.年, t.月, t.客户编号, t.物料编号, t.货币名称
+	ORDER BY t.年, t.月, SUM(CASE WHEN @choose_type = '2' THEN ISNULL(t.销售数量, 0) ELSE ISNULL(t.销售金额, 0) END) DESC
+END
+GO
+
+-- XS_Statistics_qtymon_placeclient_productclass (placeclient_mian): as XS_Statistics_qtymon_placeclient, over 销售订单_客户商品 by customer and product class.
+CREATE PROCEDURE XS_Statistics_qtymon_placeclient_productclass
+	@place_manner char(1),
+	@choose_type char(1),
+	@a_currency varchar(10),
+	@a_startid varchar(12),
+	@a_endid varchar(12),
+	@a_startid_productclass varchar(16),
+	@a_endid_productclass varchar(16),
+	@a_startmonth int,
+	@a_endmonth int,
+	@a_startyear int,
+	@a_endyear int
+AS
+BEGIN
+	SELECT t.年, t.月, t.客户编号, t.商品代码, t.货币名称, SUM(CASE WHEN @choose_type = '2' THEN ISNULL(t.销售数量, 0) ELSE ISNULL(t.销售金额, 0) END) AS 排名值
+	FROM 销售订单_客户商品 t
+	WHERE t.客户编号 >= RTRIM(@a_startid) AND t.客户编号 <= RTRIM(@a_endid)
+		AND t.商品代码 >= RTRIM(@a_startid_productclass) AND t.商品代码 <= RTRIM(@a_endid_productclass)
+		AND (RTRIM(@a_currency) = '' OR t.货币名称 = RTRIM(@a_currency))
+		AND t.年 * 100 + t.月 >= @a_startyear * 100 + @a_startmonth
+		AND t.年 * 100 + t.月 <= @a_endyear * 100 + @a_endmonth
+	GROUP BY t.年, t.月, t.客户编号, t.商品代码, t.货币名称
+	ORDER BY t.年, t.月, SUM(CASE WHEN @choose_type = '2' THEN ISNULL(t.销售数量, 0) ELSE ISNULL(t.销售金额, 0) END) DESC
+END
+GO
+
+-- pr_product_print (placeproduct_main): each product's sales in the product range and the year/month range (销售订单_产品分析),
+-- ranked: @Order (DropDownList2, 1-based) 1 by quantity, else by amount; @Type (RadioButtonList1) 0 highest first, 1 lowest
+-- first. The caller only tests whether a row comes back.
+CREATE PROCEDURE pr_product_print
+	@Type int,
+	@Order int,
+	@Produce1 char(20),
+	@Produce2 char(20),
+	@beginMonth smallint,
+	@endmonth smallint,
+	@beginYear smallint,
+	@endYear smallint
+AS
+BEGIN
+	SELECT t.物料编号, SUM(CASE WHEN @Order = 1 THEN ISNULL(t.销售数量, 0) ELSE ISNULL(t.销售金额, 0) END) AS 排名值
+	FROM 销售订单_产品分析 t
+	WHERE t.物料编号 >= RTRIM(@Produce1) AND t.物料编号 <= RTRIM(@Produce2)
+		AND t.年 * 100 + t.月 >= @beginYear * 100 + @beginMonth
+		AND t.年 * 100 + t.月 <= @endYear * 100 + @endmonth
+	GROUP BY t.物料编号
+	ORDER BY CASE WHEN @Type = 1 THEN SUM(CASE WHEN @Order = 1 THEN ISNULL(t.销售数量, 0) ELSE ISNULL(t.销售金额, 0) END) ELSE -SUM(CASE WHEN @Order = 1 THEN ISNULL(t.销售数量, 0) ELSE ISNULL(t.销售金额, 0) END) END, t.物料编号
+END
+GO
+
+-- pr_produce_Yewu (placeproduct_main): as pr_product_print, over 销售订单_人员产品; @Saler1/@Saler2 bound the salespersons.
+CREATE PROCEDURE pr_produce_Yewu
+	@Type int,
+	@Order int,
+	@Produce1 char(20),
+	@Produce2 char(20),
+	@Saler1 char(20),
+	@Saler2 char(20),
+	@beginMonth smallint,
+	@endmonth smallint,
+	@beginYear smallint,
+	@endYear smallint
+AS
+BEGIN
+	SELECT t.物料编号, t.销售员, SUM(CASE WHEN @Order = 1 THEN ISNULL(t.销售数量, 0) ELSE ISNULL(t.销售金额, 0) END) AS 排名值
+	FROM 销售订单_人员产品 t
+	WHERE t.物料编号 >= RTRIM(@Produce1) AND t.物料编号 <= RTRIM(@Produce2)
+		AND t.销售员 >= RTRIM(@Saler1) AND t.销售员 <= RTRIM(@Saler2)
+		AND t.年 * 100 + t.月 >= @beginYear * 100 + @beginMonth
+		AND t.年 * 100 + t.月 <= @endYear * 100 + @endmonth
+	GROUP BY t.物料编号, t.销售员
+	ORDER BY CASE WHEN @Type = 1 THEN SUM(CASE WHEN @Order = 1 THEN ISNULL(t.销售数量, 0) ELSE ISNULL(t.销售金额, 0) END) ELSE -SUM(CASE WHEN @Order = 1 THEN ISNULL(t.销售数量, 0) ELSE ISNULL(t.销售金额, 0) END) END, t.物料编号, t.销售员
+END
+GO
+
+-- pr_produce_Kehu (placeproduct_main): as pr_product_print, over 销售订单_客户产品; @Saler1/@Saler2 bound the customers.
+CREATE PROCEDURE pr_produce_Kehu
+	@Type int,
+	@Order int,
+	@Produce1 char(20),
+	@Produce2 char(20),
+	@Saler1 char(20),
+	@Saler2 char(20),
+	@beginMonth smallint,
+	@endmonth smallint,
+	@beginYear smallint,
+	@endYear smallint
+AS
+BEGIN
+	SELECT t.物料编号, t.客户编号, SUM(CASE WHEN @Order = 1 THEN ISNULL(t.销售数量, 0) ELSE ISNULL(t.销售金额, 0) END) AS 排名值
+	FROM 销售订单_客户产品 t
+	WHERE t.物料编号 >= RTRIM(@Produce1) AND t.物料编号 <= RTRIM(@Produce2)
+		AND t.客户编号 >= RTRIM(@Saler1) AND t.客户编号 <= RTRIM(@Saler2)
+		AND t.年 * 100 + t.月 >= @beginYear * 100 + @beginMonth
+		AND t.年 * 100 + t.月 <= @endYear * 100 + @endmonth
+	GROUP BY t.物料编号, t.客户编号
+	ORDER BY CASE WHEN @Type = 1 THEN SUM(CASE WHEN @Order = 1 THEN ISNULL(t.销售数量, 0) ELSE ISNULL(t.销售金额, 0) END) ELSE -SUM(CASE WHEN @Order = 1 THEN ISNULL(t.销售数量, 0) ELSE ISNULL(t.销售金额, 0) END) END, t.物料编号, t.客户编号
+END
+GO
+
+-- pr_produce_Diqu (placeproduct_main): as pr_product_print, over 销售订单_地区产品 (amounts only); @Saler1/@Saler2 bound the areas.
+CREATE PROCEDURE pr_produce_Diqu
+	@Type int,
+	@Order int,
+	@Produce1 char(20),
+	@Produce2 char(20),
+	@Saler1 char(20),
+	@Saler2 char(20),
+	@beginMonth int,
+	@endmonth int,
+	@beginYear int,
+	@endYear int
+AS
+BEGIN
+	SELECT t.物料编号, t.地区编号, SUM(ISNULL(t.销售金额, 0)) AS 排名值
+	FROM 销售订单_地区产品 t
+	WHERE t.物料编号 >= RTRIM(@Produce1) AND t.物料编号 <= RTRIM(@Produce2)
+		AND t.地区编号 >= RTRIM(@Saler1) AND t.地区编号 <= RTRIM(@Saler2)
+		AND t.年 * 100 + t.月 >= @beginYear * 100 + @beginMonth
+		AND t.年 * 100 + t.月 <= @endYear * 100 + @endmonth
+	GROUP BY t.物料编号, t.地区编号
+	ORDER BY CASE WHEN @Type = 1 THEN SUM(ISNULL(t.销售金额, 0)) ELSE -SUM(ISNULL(t.销售金额, 0)) END, t.物料编号, t.地区编号
+END
+GO
+
+-- XS_produceType (placeclass_main): as pr_product_print, over 销售订单_商品代码 by product class.
+CREATE PROCEDURE XS_produceType
+	@Type int,
+	@Order int,
+	@Produce1 varchar(20),
+	@Produce2 varchar(20),
+	@beginMonth int,
+	@endmonth int,
+	@beginYear int,
+	@endYear int
+AS
+BEGIN
+	SELECT t.商品代码, SUM(CASE WHEN @Order = 1 THEN ISNULL(t.销售数量, 0) ELSE ISNULL(t.销售金额, 0) END) AS 排名值
+	FROM 销售订单_商品代码 t
+	WHERE t.商品代码 >= RTRIM(@Produce1) AND t.商品代码 <= RTRIM(@Produce2)
+		AND t.年 * 100 + t.月 >= @beginYear * 100 + @beginMonth
+		AND t.年 * 100 + t.月 <= @endYear * 100 + @endmonth
+	GROUP BY t.商品代码
+	ORDER BY CASE WHEN @Type = 1 THEN SUM(CASE WHEN @Order = 1 THEN ISNULL(t.销售数量, 0) ELSE ISNULL(t.销售金额, 0) END) ELSE -SUM(CASE WHEN @Order = 1 THEN ISNULL(t.销售数量, 0) ELSE ISNULL(t.销售金额, 0) END) END, t.商品代码
+END
+GO
+
+-- XS_produceType_Yewu (placeclass_main): as XS_produceType, over 销售订单_人员商品; @Saler1/@Saler2 bound the salespersons.
+CREATE PROCEDURE XS_produceType_Yewu
+	@Type int,
+	@Order int,
+	@Produce1 varchar(20),
+	@Produce2 varchar(20),
+	@Saler1 varchar(20),
+	@Saler2 varchar(20),
+	@beginMonth int,
+	@endmonth int,
+	@beginYear int,
+	@endYear int
+AS
+BEGIN
+	SELECT t.商品代码, t.销售员, SUM(CASE WHEN @Order = 1 THEN ISNULL(t.销售数量, 0) ELSE ISNULL(t.销售金额, 0) END) AS 排名值
+	FROM 销售订单_人员商品 t
+	WHERE t.商品代码 >= RTRIM(@Produce1) AND t.商品代码 <= RTRIM(@Produce2)
+		AND t.销售员 >= RTRIM(@Saler1) AND t.销售员 <= RTRIM(@Saler2)
+		AND t.年 * 100 + t.月 >= @beginYear * 100 + @beginMonth
+		AND t.年 * 100 + t.月 <= @endYear * 100 + @endmonth
+	GROUP BY t.商品代码, t.销售员
+	ORDER BY CASE WHEN @Type = 1 THEN SUM(CASE WHEN @Order = 1 THEN ISNULL(t.销售数量, 0) ELSE ISNULL(t.销售金额, 0) END) ELSE -SUM(CASE WHEN @Order = 1 THEN ISNULL(t.销售数量, 0) ELSE ISNULL(t.销售金额, 0) END) END, t.商品代码, t.销售员
+END
+GO
+
+-- XS_produceType_Kehu (placeclass_main): as XS_produceType, over 销售订单_客户商品; @Saler1/@Saler2 bound the customers, @Money the currency ('ALL': every one).
+CREATE PROCEDURE XS_produceType_Kehu
+	@Type int,
+	@Order int,
+	@Produce1 varchar(20),
+	@Produce2 varchar(20),
+	@Saler1 varchar(20),
+	@Saler2 varchar(20),
+	@Money varchar(20),
+	@beginMonth int,
+	@endmonth int,
+	@beginYear int,
+	@endYear int
+AS
+BEGIN
+	SELECT t.商品代码, t.客户编号, SUM(CASE WHEN @Order = 1 THEN ISNULL(t.销售数量, 0) ELSE ISNULL(t.销售金额, 0) END) AS 排名值
+	FROM 销售订单_客户商品 t
+	WHERE t.商品代码 >= RTRIM(@Produce1) AND t.商品代码 <= RTRIM(@Produce2)
+		AND t.客户编号 >= RTRIM(@Saler1) AND t.客户编号 <= RTRIM(@Saler2)
+		AND (@Money = 'ALL' OR t.货币名称 = @Money)
+		AND t.年 * 100 + t.月 >= @beginYear * 100 + @beginMonth
+		AND t.年 * 100 + t.月 <= @endYear * 100 + @endmonth
+	GROUP BY t.商品代码, t.客户编号
+	ORDER BY CASE WHEN @Type = 1 THEN SUM(CASE WHEN @Order = 1 THEN ISNULL(t.销售数量, 0) ELSE ISNULL(t.销售金额, 0) END) ELSE -SUM(CASE WHEN @Order = 1 THEN ISNULL(t.销售数量, 0) ELSE ISNULL(t.销售金额, 0) END) END, t.商品代码, t.客户编号
+END
+GO
+
+-- XS_produceType_Diqu (placeclass_main): as XS_produceType, over 销售订单_地区商品 (amounts only); @Saler1/@Saler2 bound the areas.
+CREATE PROCEDURE XS_produceType_Diqu
+	@Type int,
+	@Order int,
+	@Produce1 varchar(20),
+	@Produce2 varchar(20),
+	@Saler1 varchar(20),
+	@Saler2 varchar(20),
+	@beginMonth int,
+	@endmonth int,
+	@beginYear int,
+	@endYear int
+AS
+BEGIN
+	SELECT t.商品代码, t.地区编号, SUM(ISNULL(t.销售金额, 0)) AS 排名值
+	FROM 销售订单_地区商品 t
+	WHERE t.商品代码 >= RTRIM(@Produce1) AND t.商品代码 <= RTRIM(@Produce2)
+		AND t.地区编号 >= RTRIM(@Saler1) AND t.地区编号 <= RTRIM(@Saler2)
+		AND t.年 * 100 + t.月 >= @beginYear * 100 + @beginMonth
+		AND t.年 * 100 + t.月 <= @endYear * 100 + @endmonth
+	GROUP BY t.商品代码, t.地区编号
+	ORDER BY CASE WHEN @Type = 1 THEN SUM(ISNULL(t.销售金额, 0)) ELSE -SUM(ISNULL(t.销售金额, 0)) END, t.商品代码, t.地区编号
+END
+GO
+
+-- XS_Yewu (placepersonnel_main): as pr_product_print, over 销售订单_人员分析: @Produce1/@Produce2 bound the salespersons.
+CREATE PROCEDURE XS_Yewu
+	@Type int,
+	@Order int,
+	@Produce1 char(20),
+	@Produce2 char(20),
+	@beginMonth smallint,
+	@endmonth smallint,
+	@beginYear smallint,
+	@endYear smallint
+AS
+BEGIN
+	SELECT t.销售员, SUM(CASE WHEN @Order = 1 THEN ISNULL(t.销售数量, 0) ELSE ISNULL(t.销售金额, 0) END) AS 排名值
+	FROM 销售订单_人员分析 t
+	WHERE t.销售员 >= RTRIM(@Produce1) AND t.销售员 <= RTRIM(@Produce2)
+		AND t.年 * 100 + t.月 >= @beginYear * 100 + @beginMonth
+		AND t.年 * 100 + t.月 <= @endYear * 100 + @endmonth
+	GROUP BY t.销售员
+	ORDER BY CASE WHEN @Type = 1 THEN SUM(CASE WHEN @Order = 1 THEN ISNULL(t.销售数量, 0) ELSE ISNULL(t.销售金额, 0) END) ELSE -SUM(CASE WHEN @Order = 1 THEN ISNULL(t.销售数量, 0) ELSE ISNULL(t.销售金额, 0) END) END, t.销售员
+END
+GO
+
+-- XS_Yewu_produce (placepersonnel_main): as XS_Yewu, over 销售订单_人员产品; @Saler1/@Saler2 bound the products.
+CREATE PROCEDURE XS_Yewu_produce
+	@Type int,
+	@Order int,
+	@Produce1 char(20),
+	@Produce2 char(20),
+	@Saler1 char(20),
+	@Saler2 char(20),
+	@beginMonth int,
+	@endmonth int,
+	@beginYear int,
+	@endYear int
+AS
+BEGIN
+	SELECT t.销售员, t.物料编号, SUM(CASE WHEN @Order = 1 THEN ISNULL(t.销售数量, 0) ELSE ISNULL(t.销售金额, 0) END) AS 排名值
+	FROM 销售订单_人员产品 t
+	WHERE t.销售员 >= RTRIM(@Produce1) AND t.销售员 <= RTRIM(@Produce2)
+		AND t.物料编号 >= RTRIM(@Saler1) AND t.物料编号 <= RTRIM(@Saler2)
+		AND t.年 * 100 + t.月 >= @beginYear * 100 + @beginMonth
+		AND t.年 * 100 + t.月 <= @endYear * 100 + @endmonth
+	GROUP BY t.销售员, t.物料编号
+	ORDER BY CASE WHEN @Type = 1 THEN SUM(CASE WHEN @Order = 1 THEN ISNULL(t.销售数量, 0) ELSE ISNULL(t.销售金额, 0) END) ELSE -SUM(CASE WHEN @Order = 1 THEN ISNULL(t.销售数量, 0) ELSE ISNULL(t.销售金额, 0) END) END, t.销售员, t.物料编号
+END
+GO
+
+-- XS_Yewu_produceType (placepersonnel_main): as XS_Yewu, over 销售订单_人员商品; @Saler1/@Saler2 bound the product classes.
+CREATE PROCEDURE XS_Yewu_produceType
+	@Type int,
+	@Order int,
+	@Produce1 char(20),
+	@Produce2 char(20),
+	@Saler1 char(20),
+	@Saler2 char(20),
+	@beginMonth int,
+	@endmonth int,
+	@beginYear int,
+	@endYear int
+AS
+BEGIN
+	SELECT t.销售员, t.商品代码, SUM(CASE WHEN @Order = 1 THEN ISNULL(t.销售数量, 0) ELSE ISNULL(t.销售金额, 0) END) AS 排名值
+	FROM 销售订单_人员商品 t
+	WHERE t.销售员 >= RTRIM(@Produce1) AND t.销售员 <= RTRIM(@Produce2)
+		AND t.商品代码 >= RTRIM(@Saler1) AND t.商品代码 <= RTRIM(@Saler2)
+		AND t.年 * 100 + t.月 >= @beginYear * 100 + @beginMonth
+		AND t.年 * 100 + t.月 <= @endYear * 100 + @endmonth
+	GROUP BY t.销售员, t.商品代码
+	ORDER BY CASE WHEN @Type = 1 THEN SUM(CASE WHEN @Order = 1 THEN ISNULL(t.销售数量, 0) ELSE ISNULL(t.销售金额, 0) END) ELSE -SUM(CASE WHEN @Order = 1 THEN ISNULL(t.销售数量, 0) ELSE ISNULL(t.销售金额, 0) END) END, t.销售员, t.商品代码
+END
+GO
+
+-- XS_Statistics_increasearea (increasearea_main): each area's sales amount of each month in the month range, in @a_year and in the year
+-- before (销售订单_地区分析), side by side. The caller only tests whether a row comes back.
+CREATE PROCEDURE XS_Statistics_increasearea
+	@a_startid nvarchar(12),
+	@a_endid nvarchar(12),
+	@a_startmonth smallint,
+	@a_endmonth smallint,
+	@a_year smallint
+AS
+BEGIN
+	SELECT t.地区编号, t.月,
+		SUM(CASE WHEN t.年 = @a_year THEN ISNULL(t.销售金额, 0) ELSE 0 END) AS 本年销售金额,
+		SUM(CASE WHEN t.年 = @a_year - 1 THEN ISNULL(t.销售金额, 0) ELSE 0 END) AS 上年销售金额
+	FROM 销售订单_地区分析 t
+	WHERE t.地区编号 >= @a_startid AND t.地区编号 <= @a_endid
+		AND t.月 >= @a_startmonth AND t.月 <= @a_endmonth
+		AND t.年 >= @a_year - 1 AND t.年 <= @a_year
+	GROUP BY t.地区编号, t.月
+	ORDER BY t.地区编号, t.月
+END
+GO
+
+-- XS_Statistics_increasearea_product (increasearea_main): as XS_Statistics_increasearea, over 销售订单_地区产品 by area and product.
+CREATE PROCEDURE XS_Statistics_increasearea_product
+	@a_startid nvarchar(12),
+	@a_endid nvarchar(12),
+	@a_startid_product nvarchar(12),
+	@a_endid_product nvarchar(12),
+	@a_startmonth smallint,
+	@a_endmonth smallint,
+	@a_year smallint
+AS
+BEGIN
+	SELECT t.地区编号, t.物料编号, t.月,
+		SUM(CASE WHEN t.年 = @a_year THEN ISNULL(t.销售金额, 0) ELSE 0 END) AS 本年销售金额,
+		SUM(CASE WHEN t.年 = @a_year - 1 THEN ISNULL(t.销售金额, 0) ELSE 0 END) AS 上年销售金额
+	FROM 销售订单_地区产品 t
+	WHERE t.地区编号 >= @a_startid AND t.地区编号 <= @a_endid
+		AND t.物料编号 >= @a_startid_product AND t.物料编号 <= @a_endid_product
+		AND t.月 >= @a_startmonth AND t.月 <= @a_endmonth
+		AND t.年 >= @a_year - 1 AND t.年 <= @a_year
+	GROUP BY t.地区编号, t.物料编号, t.月
+	ORDER BY t.地区编号, t.物料编号, t.月
+END
+GO
+
+-- XS_Statistics_increasearea_productclass (increasearea_main): as XS_Statistics_increasearea (the year comes as @a_startyear), over 销售订单_地区商品 by area and product class.
+CREATE PROCEDURE XS_Statistics_increasearea_productclass
+	@a_startid nvarchar(12),
+	@a_endid nvarchar(12),
+	@a_startid_productclass nvarchar(16),
+	@a_endid_productclass nvarchar(16),
+	@a_startmonth smallint,
+	@a_endmonth smallint,
+	@a_startyear smallint
+AS
+BEGIN
+	SELECT t.地区编号, t.商品代码, t.月,
+		SUM(CASE WHEN t.年 = @a_startyear THEN ISNULL(t.销售金额, 0) ELSE 0 END) AS 本年销售金额,
+		SUM(CASE WHEN t.年 = @a_startyear - 1 THEN ISNULL(t.销售金额, 0) ELSE 0 END) AS 上年销售金额
+	FROM 销售订单_地区商品 t
+	WHERE t.地区编号 >= @a_startid AND t.地区编号 <= @a_endid
+		AND t.商品代码 >= @a_startid_productclass AND t.商品代码 <= @a_endid_productclass
+		AND t.月 >= @a_startmonth AND t.月 <= @a_endmonth
+		AND t.年 >= @a_startyear - 1 AND t.年 <= @a_startyear
+	GROUP BY t.地区编号, t.商品代码, t.月
+	ORDER BY t.地区编号, t.商品代码, t.月
+END
+GO
+
+-- XS_Statistics_increasearea_sales (increasearea_main): as XS_Statistics_increasearea (the year comes as @a_startyear), over 销售订单_地区人员 by area and salesperson.
+CREATE PROCEDURE XS_Statistics_increasearea_sales
+	@a_startid nvarchar(12),
+	@a_endid nvarchar(12),
+	@a_startid_sales nvarchar(16),
+	@a_endid_sales nvarchar(16),
+	@a_startmonth smallint,
+	@a_endmonth smallint,
+	@a_startyear smallint
+AS
+BEGIN
+	SELECT t.地区编号, t.销售员, t.月,
+		SUM(CASE WHEN t.年 = @a_startyear THEN ISNULL(t.销售金额, 0) ELSE 0 END) AS 本年销售金额,
+		SUM(CASE WHEN t.年 = @a_startyear - 1 THEN ISNULL(t.销售金额, 0) ELSE 0 END) AS 上年销售金额
+	FROM 销售订单_地区人员 t
+	WHERE t.地区编号 >= @a_startid AND t.地区编号 <= @a_endid
+		AND t.销售员 >= @a_startid_sales AND t.销售员 <= @a_endid_sales
+		AND t.月 >= @a_startmonth AND t.月 <= @a_endmonth
+		AND t.年 >= @a_startyear - 1 AND t.年 <= @a_startyear
+	GROUP BY t.地区编号, t.销售员, t.月
+	ORDER BY t.地区编号, t.销售员, t.月
+END
+GO

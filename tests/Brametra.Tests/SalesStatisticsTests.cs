@@ -95,4 +95,27 @@ public class SalesStatisticsTests
 		var r = Print(entry, values.Select(v => (v.Split('=')[0], v.Split('=')[1])).ToArray());
 		Assert.True(r.Alerts.Any(x => x.StartsWith("查询条件内无数据可供打印")), r.Url + " " + string.Join(" / ", r.Alerts));
 	}
+
+	/// <summary>Each remaining job over its analysis table (what 销售目标 / 收集实绩 fill): two keys with sales print the
+	/// job's first report; the harmless mistake named stays on the page with its alert.</summary>
+	[Theory]
+	[InlineData("succeedarea.aspx", "销售订单_地区分析", "地区编号", "txtAreaID", "succeedarea_CR1.rpt", "txtMonth2=13", "月份输入错误！")]
+	[InlineData("succeedclient.aspx", "销售订单_客户货币", "客户编号", "txtClientID", "succeedclient_CR1.rpt", "txtClientID2=", "结束客户编号不能为空！")]
+	[InlineData("placearea.aspx", "销售订单_地区分析", "地区编号", "txtAreaID", "placearea_CR1.rpt", "txtAreaID2=", "结束地区编号不能为空！")]
+	[InlineData("placeclient.aspx", "销售订单_客户货币", "客户编号", "txtClientID", "placeclient_CR1.rpt", "txtYear2=", "结束年份不能为空！")]
+	[InlineData("placeproduct.aspx", "销售订单_产品分析", "物料编号", "txtProduce", "placeproduct_CR1-1.rpt", "txtProduce2=", "结束产品编号不能为空！")]
+	[InlineData("placeclass.aspx", "销售订单_商品代码", "商品代码", "txtProduce", "placeclass_CR1-1.rpt", "txtYear2=20x1", "年份输入错误！")]
+	[InlineData("placepersonnel.aspx", "销售订单_人员分析", "销售员", "txtProduce", "placepersonnel_CR1-1.rpt", "txtMonth2=", "结束月份不能为空！")]
+	[InlineData("increasearea.aspx", "销售订单_地区分析", "地区编号", "txtAreaID", "increasearea_CR1.rpt", "txtMonth2=0", "月份输入错误！")]
+	public void A_job_prints_its_seeded_range_and_answers_a_mistake(string entry, string table, string key, string box, string report, string mistake, string alert)
+	{
+		var (a, z) = Seed(table, key);
+		var values = new List<(string, string)> { (box + "1", a), (box + "2", z), ("txtMonth1", "1"), ("txtMonth2", "12"), ("txtYear1", "2031") };
+		if (entry != "increasearea.aspx")
+			values.Add(("txtYear2", "2031"));
+		Previewed(Print(entry, values.ToArray()), report);
+
+		values.Add((mistake.Split('=')[0], mistake.Split('=')[1]));
+		Assert.Contains(alert, Print(entry, values.ToArray()).Alerts);
+	}
 }
