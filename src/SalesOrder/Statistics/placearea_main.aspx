@@ -38,9 +38,9 @@
 				<asp:ListItem Value="2">选项3</asp:ListItem>
 			</asp:DropDownList>
 			<asp:DropDownList id="ddlPrint" runat="server" AutoPostBack="True">
-				<asp:ListItem Value="0" Selected="True">选项1</asp:ListItem>
-				<asp:ListItem Value="1">选项2</asp:ListItem>
-				<asp:ListItem Value="2">选项3</asp:ListItem>
+				<asp:ListItem Value="0" Selected="True">按地区</asp:ListItem>
+				<asp:ListItem Value="1">按地区+产品</asp:ListItem>
+				<asp:ListItem Value="2">按地区+产品类别</asp:ListItem>
 			</asp:DropDownList>
 			<asp:Label id="LabProductID1" runat="server"></asp:Label>
 			<asp:Label id="LabProductID2" runat="server"></asp:Label>

@@ -48,10 +48,10 @@
 			<asp:Label id="Label4" runat="server"></asp:Label>
 			<asp:Label id="Label2" runat="server"></asp:Label>
 			<asp:DropDownList id="DropDownList1" runat="server" AutoPostBack="True">
-				<asp:ListItem Value="0" Selected="True">选项1</asp:ListItem>
-				<asp:ListItem Value="1">选项2</asp:ListItem>
-				<asp:ListItem Value="2">选项3</asp:ListItem>
-				<asp:ListItem Value="3">选项4</asp:ListItem>
+				<asp:ListItem Value="0" Selected="True">按产品类别</asp:ListItem>
+				<asp:ListItem Value="1">按产品类别+业务员</asp:ListItem>
+				<asp:ListItem Value="2">按产品类别+客户</asp:ListItem>
+				<asp:ListItem Value="3">按产品类别+地区</asp:ListItem>
 			</asp:DropDownList>
 			<asp:Label id="Label9" runat="server"></asp:Label>
 		</form>

@@ -45,9 +45,9 @@
 			<asp:Label id="Label4" runat="server"></asp:Label>
 			<asp:Label id="Label2" runat="server"></asp:Label>
 			<asp:DropDownList id="DropDownList1" runat="server" AutoPostBack="True">
-				<asp:ListItem Value="0" Selected="True">选项1</asp:ListItem>
-				<asp:ListItem Value="1">选项2</asp:ListItem>
-				<asp:ListItem Value="2">选项3</asp:ListItem>
+				<asp:ListItem Value="0" Selected="True">按业务员</asp:ListItem>
+				<asp:ListItem Value="1">按业务员+产品</asp:ListItem>
+				<asp:ListItem Value="2">按业务员+产品类别</asp:ListItem>
 			</asp:DropDownList>
 			<asp:Label id="Label8" runat="server"></asp:Label>
 			<asp:Label id="Label9" runat="server"></asp:Label>

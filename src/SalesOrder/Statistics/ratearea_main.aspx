@@ -35,10 +35,10 @@
 			<asp:Label id="Label9" runat="server"></asp:Label>
 			<asp:Label id="Label10" runat="server"></asp:Label>
 			<asp:DropDownList id="ddlPrint" runat="server" AutoPostBack="True">
-				<asp:ListItem Value="0" Selected="True">选项1</asp:ListItem>
-				<asp:ListItem Value="1">选项2</asp:ListItem>
-				<asp:ListItem Value="2">选项3</asp:ListItem>
-				<asp:ListItem Value="3">选项4</asp:ListItem>
+				<asp:ListItem Value="0" Selected="True">按地区</asp:ListItem>
+				<asp:ListItem Value="1">按地区+产品</asp:ListItem>
+				<asp:ListItem Value="2">按地区+产品类别</asp:ListItem>
+				<asp:ListItem Value="3">按地区+业务员</asp:ListItem>
 			</asp:DropDownList>
 			<asp:Label id="LabProductClass1" runat="server"></asp:Label>
 			<asp:Label id="LabProductClass2" runat="server"></asp:Label>

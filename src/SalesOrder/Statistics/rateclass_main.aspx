@@ -35,8 +35,8 @@
 			<asp:Label id="Label9" runat="server"></asp:Label>
 			<asp:Label id="Label10" runat="server"></asp:Label>
 			<asp:DropDownList id="ddlPrint" runat="server" AutoPostBack="True">
-				<asp:ListItem Value="0" Selected="True">选项1</asp:ListItem>
-				<asp:ListItem Value="1">选项2</asp:ListItem>
+				<asp:ListItem Value="0" Selected="True">按产品类别</asp:ListItem>
+				<asp:ListItem Value="1">按部门+产品类别</asp:ListItem>
 			</asp:DropDownList>
 		</form>
 	</body>

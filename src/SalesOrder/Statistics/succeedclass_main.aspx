@@ -40,8 +40,8 @@
 				<asp:ListItem Value="1">选项2</asp:ListItem>
 			</asp:RadioButtonList>
 			<asp:DropDownList id="ddlPrint" runat="server" AutoPostBack="True">
-				<asp:ListItem Value="0" Selected="True">选项1</asp:ListItem>
-				<asp:ListItem Value="1">选项2</asp:ListItem>
+				<asp:ListItem Value="0" Selected="True">按产品类别</asp:ListItem>
+				<asp:ListItem Value="1">按部门+产品类别</asp:ListItem>
 			</asp:DropDownList>
 		</form>
 	</body>
