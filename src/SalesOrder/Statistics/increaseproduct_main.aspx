@@ -16,26 +16,42 @@
 				<iewc:ToolbarButton id="btnHelp" Text="帮助" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
 				<iewc:ToolbarButton id="btnExit" Text="退出" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
 			</iewc:Toolbar>
-			<asp:TextBox id="txtDepartmentID2" runat="server"></asp:TextBox>
-			<asp:Label id="LabelDepartmentID2" runat="server"></asp:Label>
-			<asp:Label id="LabelDepartmentID1" runat="server"></asp:Label>
-			<asp:TextBox id="txtDepartmentID1" runat="server"></asp:TextBox>
-			<asp:Label id="Label8" runat="server"></asp:Label>
-			<asp:Label id="Label2" runat="server"></asp:Label>
-			<asp:Label id="Label4" runat="server"></asp:Label>
-			<asp:Label id="Label5" runat="server"></asp:Label>
-			<asp:TextBox id="txtProductID1" runat="server"></asp:TextBox>
-			<asp:TextBox id="txtProductID2" runat="server"></asp:TextBox>
-			<asp:Label id="Label6" runat="server"></asp:Label>
-			<asp:Label id="Label7" runat="server"></asp:Label>
-			<asp:TextBox id="txtMonth2" runat="server"></asp:TextBox>
+			<table cellSpacing="2" cellPadding="2" border="0">
+				<tr>
+					<td><asp:Label id="Label8" runat="server">打印方式</asp:Label></td>
+					<td><asp:DropDownList id="ddlPrint" runat="server" AutoPostBack="True">
+						<asp:ListItem Value="0" Selected="True">按产品</asp:ListItem>
+						<asp:ListItem Value="1">按部门+产品</asp:ListItem>
+					</asp:DropDownList></td>
+					<td></td>
+					<td></td>
+				</tr>
+				<tr>
+					<td><asp:Label id="LabelDepartmentID1" runat="server">起始 部门编号</asp:Label></td>
+					<td><asp:TextBox id="txtDepartmentID1" runat="server"></asp:TextBox></td>
+					<td><asp:Label id="LabelDepartmentID2" runat="server">结束 部门编号</asp:Label></td>
+					<td><asp:TextBox id="txtDepartmentID2" runat="server"></asp:TextBox></td>
+				</tr>
+				<tr>
+					<td><asp:Label id="Label2" runat="server">起始 产品编号</asp:Label></td>
+					<td><asp:TextBox id="txtProductID1" runat="server"></asp:TextBox></td>
+					<td><asp:Label id="Label4" runat="server">结束 产品编号</asp:Label></td>
+					<td><asp:TextBox id="txtProductID2" runat="server"></asp:TextBox></td>
+				</tr>
+				<tr>
+					<td><asp:Label id="Label5" runat="server">年份</asp:Label></td>
+					<td><asp:TextBox id="txtYear1" runat="server"></asp:TextBox></td>
+					<td></td>
+					<td></td>
+				</tr>
+				<tr>
+					<td><asp:Label id="Label6" runat="server">起始 月份</asp:Label></td>
+					<td><asp:TextBox id="txtMonth1" runat="server"></asp:TextBox></td>
+					<td><asp:Label id="Label7" runat="server">结束 月份</asp:Label></td>
+					<td><asp:TextBox id="txtMonth2" runat="server"></asp:TextBox></td>
+				</tr>
+			</table>
 			<asp:Label id="Label10" runat="server"></asp:Label>
-			<asp:DropDownList id="ddlPrint" runat="server" AutoPostBack="True">
-				<asp:ListItem Value="0" Selected="True">按产品</asp:ListItem>
-				<asp:ListItem Value="1">按部门+产品</asp:ListItem>
-			</asp:DropDownList>
-			<asp:TextBox id="txtMonth1" runat="server"></asp:TextBox>
-			<asp:TextBox id="txtYear1" runat="server"></asp:TextBox>
 		</form>
 	</body>
 </HTML>

@@ -15,16 +15,26 @@
 				<iewc:ToolbarButton id="btnOK" Text="打印" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
 				<iewc:ToolbarButton id="btnExit" Text="退出" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
 			</iewc:Toolbar>
-			<asp:TextBox id="txtCustom1" runat="server"></asp:TextBox>
-			<asp:TextBox id="txtCustom2" runat="server"></asp:TextBox>
-			<asp:TextBox id="txtType" runat="server"></asp:TextBox>
-			<asp:TextBox id="txtYear1" runat="server"></asp:TextBox>
-			<asp:TextBox id="txtYear2" runat="server"></asp:TextBox>
-			<asp:Label id="Label1" runat="server"></asp:Label>
-			<asp:Label id="Label2" runat="server"></asp:Label>
-			<asp:Label id="Label3" runat="server"></asp:Label>
-			<asp:Label id="Label4" runat="server"></asp:Label>
-			<asp:Label id="Label5" runat="server"></asp:Label>
+			<table cellSpacing="2" cellPadding="2" border="0">
+				<tr>
+					<td><asp:Label id="Label1" runat="server">起始 客户编号</asp:Label></td>
+					<td><asp:TextBox id="txtCustom1" runat="server"></asp:TextBox></td>
+					<td><asp:Label id="Label2" runat="server">结束 客户编号</asp:Label></td>
+					<td><asp:TextBox id="txtCustom2" runat="server"></asp:TextBox></td>
+				</tr>
+				<tr>
+					<td><asp:Label id="Label3" runat="server">起始 年份</asp:Label></td>
+					<td><asp:TextBox id="txtYear1" runat="server"></asp:TextBox></td>
+					<td><asp:Label id="Label4" runat="server">结束 年份</asp:Label></td>
+					<td><asp:TextBox id="txtYear2" runat="server"></asp:TextBox></td>
+				</tr>
+				<tr>
+					<td><asp:Label id="Label5" runat="server">币别</asp:Label></td>
+					<td><asp:TextBox id="txtType" runat="server"></asp:TextBox></td>
+					<td></td>
+					<td></td>
+				</tr>
+			</table>
 			<asp:Label id="Label6" runat="server"></asp:Label>
 		</form>
 	</body>

@@ -16,40 +16,62 @@
 				<iewc:ToolbarButton id="btnHelp" Text="帮助" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
 				<iewc:ToolbarButton id="btnExit" Text="退出" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
 			</iewc:Toolbar>
-			<asp:RadioButtonList id="RadioButtonList1" runat="server">
-				<asp:ListItem Value="0" Selected="True">选项1</asp:ListItem>
-				<asp:ListItem Value="1">选项2</asp:ListItem>
-			</asp:RadioButtonList>
-			<asp:DropDownList id="DropDownList2" runat="server">
-				<asp:ListItem Value="0" Selected="True">选项1</asp:ListItem>
-				<asp:ListItem Value="1">选项2</asp:ListItem>
-				<asp:ListItem Value="2">选项3</asp:ListItem>
-				<asp:ListItem Value="3">选项4</asp:ListItem>
-			</asp:DropDownList>
-			<asp:Label id="Label11" runat="server"></asp:Label>
-			<asp:Label id="Label10" runat="server"></asp:Label>
-			<asp:Label id="Label7" runat="server"></asp:Label>
-			<asp:TextBox id="txtYear2" runat="server"></asp:TextBox>
-			<asp:Label id="Label1" runat="server"></asp:Label>
-			<asp:TextBox id="txtMonth2" runat="server"></asp:TextBox>
-			<asp:TextBox id="txtMonth1" runat="server"></asp:TextBox>
-			<asp:TextBox id="txtYear1" runat="server"></asp:TextBox>
-			<asp:Label id="Label6" runat="server"></asp:Label>
-			<asp:Label id="LabelYewu2" runat="server"></asp:Label>
-			<asp:TextBox id="txtYewu2" runat="server"></asp:TextBox>
-			<asp:TextBox id="txtYewu1" runat="server"></asp:TextBox>
-			<asp:Label id="LabelYewu1" runat="server"></asp:Label>
-			<asp:Label id="Label5" runat="server"></asp:Label>
-			<asp:TextBox id="txtProduce2" runat="server"></asp:TextBox>
-			<asp:TextBox id="txtProduce1" runat="server"></asp:TextBox>
-			<asp:Label id="Label4" runat="server"></asp:Label>
-			<asp:Label id="Label2" runat="server"></asp:Label>
-			<asp:DropDownList id="DropDownList1" runat="server" AutoPostBack="True">
-				<asp:ListItem Value="0" Selected="True">按业务员</asp:ListItem>
-				<asp:ListItem Value="1">按业务员+产品</asp:ListItem>
-				<asp:ListItem Value="2">按业务员+产品类别</asp:ListItem>
-			</asp:DropDownList>
-			<asp:Label id="Label8" runat="server"></asp:Label>
+			<table cellSpacing="2" cellPadding="2" border="0">
+				<tr>
+					<td><asp:Label id="Label11" runat="server">打印方式</asp:Label></td>
+					<td><asp:DropDownList id="DropDownList1" runat="server" AutoPostBack="True">
+						<asp:ListItem Value="0" Selected="True">按业务员</asp:ListItem>
+						<asp:ListItem Value="1">按业务员+产品</asp:ListItem>
+						<asp:ListItem Value="2">按业务员+产品类别</asp:ListItem>
+					</asp:DropDownList></td>
+					<td></td>
+					<td></td>
+				</tr>
+				<tr>
+					<td><asp:Label id="LabelYewu1" runat="server">起始 业务员编号</asp:Label></td>
+					<td><asp:TextBox id="txtYewu1" runat="server"></asp:TextBox></td>
+					<td><asp:Label id="LabelYewu2" runat="server">结束 业务员编号</asp:Label></td>
+					<td><asp:TextBox id="txtYewu2" runat="server"></asp:TextBox></td>
+				</tr>
+				<tr>
+					<td><asp:Label id="Label10" runat="server">起始 业务员编号</asp:Label></td>
+					<td><asp:TextBox id="txtProduce1" runat="server"></asp:TextBox></td>
+					<td><asp:Label id="Label7" runat="server">结束 业务员编号</asp:Label></td>
+					<td><asp:TextBox id="txtProduce2" runat="server"></asp:TextBox></td>
+				</tr>
+				<tr>
+					<td><asp:Label id="Label1" runat="server">起始 年份</asp:Label></td>
+					<td><asp:TextBox id="txtYear1" runat="server"></asp:TextBox></td>
+					<td><asp:Label id="Label6" runat="server">结束 年份</asp:Label></td>
+					<td><asp:TextBox id="txtYear2" runat="server"></asp:TextBox></td>
+				</tr>
+				<tr>
+					<td><asp:Label id="Label5" runat="server">起始 月份</asp:Label></td>
+					<td><asp:TextBox id="txtMonth1" runat="server"></asp:TextBox></td>
+					<td><asp:Label id="Label4" runat="server">结束 月份</asp:Label></td>
+					<td><asp:TextBox id="txtMonth2" runat="server"></asp:TextBox></td>
+				</tr>
+				<tr>
+					<td><asp:Label id="Label2" runat="server">统计类型</asp:Label></td>
+					<td><asp:RadioButtonList id="RadioButtonList1" runat="server">
+						<asp:ListItem Value="0" Selected="True">选项1</asp:ListItem>
+						<asp:ListItem Value="1">选项2</asp:ListItem>
+					</asp:RadioButtonList></td>
+					<td></td>
+					<td></td>
+				</tr>
+				<tr>
+					<td><asp:Label id="Label8" runat="server">排名依据</asp:Label></td>
+					<td><asp:DropDownList id="DropDownList2" runat="server">
+						<asp:ListItem Value="0" Selected="True">选项1</asp:ListItem>
+						<asp:ListItem Value="1">选项2</asp:ListItem>
+						<asp:ListItem Value="2">选项3</asp:ListItem>
+						<asp:ListItem Value="3">选项4</asp:ListItem>
+					</asp:DropDownList></td>
+					<td></td>
+					<td></td>
+				</tr>
+			</table>
 			<asp:Label id="Label9" runat="server"></asp:Label>
 		</form>
 	</body>

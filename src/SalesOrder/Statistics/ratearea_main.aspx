@@ -16,38 +16,56 @@
 				<iewc:ToolbarButton id="btnHelp" Text="帮助" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
 				<iewc:ToolbarButton id="btnExit" Text="退出" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
 			</iewc:Toolbar>
-			<asp:TextBox id="txtAreaID2" runat="server"></asp:TextBox>
-			<asp:Label id="Label13" runat="server"></asp:Label>
-			<asp:Label id="Label12" runat="server"></asp:Label>
-			<asp:TextBox id="txtAreaID1" runat="server"></asp:TextBox>
-			<asp:Label id="Label8" runat="server"></asp:Label>
-			<asp:Label id="Label2" runat="server"></asp:Label>
-			<asp:Label id="LabProductID1" runat="server"></asp:Label>
-			<asp:Label id="LabProductID2" runat="server"></asp:Label>
-			<asp:TextBox id="txtProductID1" runat="server"></asp:TextBox>
-			<asp:TextBox id="txtProductID2" runat="server"></asp:TextBox>
-			<asp:Label id="Label6" runat="server"></asp:Label>
-			<asp:Label id="Label7" runat="server"></asp:Label>
-			<asp:TextBox id="txtYear1" runat="server"></asp:TextBox>
-			<asp:TextBox id="txtYear2" runat="server"></asp:TextBox>
-			<asp:TextBox id="txtMonth2" runat="server"></asp:TextBox>
-			<asp:TextBox id="txtMonth1" runat="server"></asp:TextBox>
-			<asp:Label id="Label9" runat="server"></asp:Label>
+			<table cellSpacing="2" cellPadding="2" border="0">
+				<tr>
+					<td><asp:Label id="Label13" runat="server">打印方式</asp:Label></td>
+					<td><asp:DropDownList id="ddlPrint" runat="server" AutoPostBack="True">
+						<asp:ListItem Value="0" Selected="True">按地区</asp:ListItem>
+						<asp:ListItem Value="1">按地区+产品</asp:ListItem>
+						<asp:ListItem Value="2">按地区+产品类别</asp:ListItem>
+						<asp:ListItem Value="3">按地区+业务员</asp:ListItem>
+					</asp:DropDownList></td>
+					<td></td>
+					<td></td>
+				</tr>
+				<tr>
+					<td><asp:Label id="Label12" runat="server">起始 地区编号</asp:Label></td>
+					<td><asp:TextBox id="txtAreaID1" runat="server"></asp:TextBox></td>
+					<td><asp:Label id="Label8" runat="server">结束 地区编号</asp:Label></td>
+					<td><asp:TextBox id="txtAreaID2" runat="server"></asp:TextBox></td>
+				</tr>
+				<tr>
+					<td><asp:Label id="LabProductID1" runat="server">起始 产品编号</asp:Label></td>
+					<td><asp:TextBox id="txtProductID1" runat="server"></asp:TextBox></td>
+					<td><asp:Label id="LabProductID2" runat="server">结束 产品编号</asp:Label></td>
+					<td><asp:TextBox id="txtProductID2" runat="server"></asp:TextBox></td>
+				</tr>
+				<tr>
+					<td><asp:Label id="LabProductClass1" runat="server">起始 产品类别</asp:Label></td>
+					<td><asp:TextBox id="txtProductClass1" runat="server"></asp:TextBox></td>
+					<td><asp:Label id="LabProductClass2" runat="server">结束 产品类别</asp:Label></td>
+					<td><asp:TextBox id="txtProductClass2" runat="server"></asp:TextBox></td>
+				</tr>
+				<tr>
+					<td><asp:Label id="LabSalesID1" runat="server">起始 业务员编号</asp:Label></td>
+					<td><asp:TextBox id="txtSalesID1" runat="server"></asp:TextBox></td>
+					<td><asp:Label id="LabSalesID2" runat="server">结束 业务员编号</asp:Label></td>
+					<td><asp:TextBox id="txtSalesID2" runat="server"></asp:TextBox></td>
+				</tr>
+				<tr>
+					<td><asp:Label id="Label2" runat="server">起始 年份</asp:Label></td>
+					<td><asp:TextBox id="txtYear1" runat="server"></asp:TextBox></td>
+					<td><asp:Label id="Label6" runat="server">结束 年份</asp:Label></td>
+					<td><asp:TextBox id="txtYear2" runat="server"></asp:TextBox></td>
+				</tr>
+				<tr>
+					<td><asp:Label id="Label7" runat="server">起始 月份</asp:Label></td>
+					<td><asp:TextBox id="txtMonth1" runat="server"></asp:TextBox></td>
+					<td><asp:Label id="Label9" runat="server">结束 月份</asp:Label></td>
+					<td><asp:TextBox id="txtMonth2" runat="server"></asp:TextBox></td>
+				</tr>
+			</table>
 			<asp:Label id="Label10" runat="server"></asp:Label>
-			<asp:DropDownList id="ddlPrint" runat="server" AutoPostBack="True">
-				<asp:ListItem Value="0" Selected="True">按地区</asp:ListItem>
-				<asp:ListItem Value="1">按地区+产品</asp:ListItem>
-				<asp:ListItem Value="2">按地区+产品类别</asp:ListItem>
-				<asp:ListItem Value="3">按地区+业务员</asp:ListItem>
-			</asp:DropDownList>
-			<asp:Label id="LabProductClass1" runat="server"></asp:Label>
-			<asp:Label id="LabProductClass2" runat="server"></asp:Label>
-			<asp:TextBox id="txtProductClass1" runat="server"></asp:TextBox>
-			<asp:TextBox id="txtProductClass2" runat="server"></asp:TextBox>
-			<asp:Label id="LabSalesID1" runat="server"></asp:Label>
-			<asp:TextBox id="txtSalesID1" runat="server"></asp:TextBox>
-			<asp:Label id="LabSalesID2" runat="server"></asp:Label>
-			<asp:TextBox id="txtSalesID2" runat="server"></asp:TextBox>
 		</form>
 	</body>
 </HTML>

@@ -16,39 +16,63 @@
 				<iewc:ToolbarButton id="btnHelp" Text="帮助" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
 				<iewc:ToolbarButton id="btnExit" Text="退出" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
 			</iewc:Toolbar>
-			<asp:TextBox id="txtClientID2" runat="server"></asp:TextBox>
-			<asp:Label id="Label13" runat="server"></asp:Label>
-			<asp:Label id="Label12" runat="server"></asp:Label>
-			<asp:TextBox id="txtClientID1" runat="server"></asp:TextBox>
-			<asp:Label id="Label8" runat="server"></asp:Label>
-			<asp:Label id="Label2" runat="server"></asp:Label>
-			<asp:Label id="LabProductID1" runat="server"></asp:Label>
-			<asp:Label id="LabProductID2" runat="server"></asp:Label>
-			<asp:TextBox id="txtProductID1" runat="server"></asp:TextBox>
-			<asp:TextBox id="txtProductID2" runat="server"></asp:TextBox>
-			<asp:Label id="Label6" runat="server"></asp:Label>
-			<asp:Label id="Label7" runat="server"></asp:Label>
-			<asp:TextBox id="txtYear1" runat="server"></asp:TextBox>
-			<asp:TextBox id="txtYear2" runat="server"></asp:TextBox>
-			<asp:TextBox id="txtMonth2" runat="server"></asp:TextBox>
-			<asp:TextBox id="txtMonth1" runat="server"></asp:TextBox>
-			<asp:Label id="Label9" runat="server"></asp:Label>
-			<asp:Label id="Label10" runat="server"></asp:Label>
-			<asp:DropDownList id="ddlPrint" runat="server" AutoPostBack="True">
-				<asp:ListItem Value="0" Selected="True">按客户</asp:ListItem>
-				<asp:ListItem Value="1">按客户+产品</asp:ListItem>
-				<asp:ListItem Value="2">按客户+产品类别</asp:ListItem>
-			</asp:DropDownList>
-			<asp:Label id="LabProductClass1" runat="server"></asp:Label>
-			<asp:Label id="LabProductClass2" runat="server"></asp:Label>
-			<asp:TextBox id="txtProductClass1" runat="server"></asp:TextBox>
-			<asp:TextBox id="txtProductClass2" runat="server"></asp:TextBox>
-			<asp:Label id="Label1" runat="server"></asp:Label>
-			<asp:TextBox id="txtCurrency" runat="server"></asp:TextBox>
-			<asp:RadioButtonList id="RadioButtonList1" runat="server">
-				<asp:ListItem Value="0" Selected="True">选项1</asp:ListItem>
-				<asp:ListItem Value="1">选项2</asp:ListItem>
-			</asp:RadioButtonList>
+			<table cellSpacing="2" cellPadding="2" border="0">
+				<tr>
+					<td><asp:Label id="Label13" runat="server">打印方式</asp:Label></td>
+					<td><asp:DropDownList id="ddlPrint" runat="server" AutoPostBack="True">
+						<asp:ListItem Value="0" Selected="True">按客户</asp:ListItem>
+						<asp:ListItem Value="1">按客户+产品</asp:ListItem>
+						<asp:ListItem Value="2">按客户+产品类别</asp:ListItem>
+					</asp:DropDownList></td>
+					<td></td>
+					<td></td>
+				</tr>
+				<tr>
+					<td><asp:Label id="Label12" runat="server">起始 客户编号</asp:Label></td>
+					<td><asp:TextBox id="txtClientID1" runat="server"></asp:TextBox></td>
+					<td><asp:Label id="Label8" runat="server">结束 客户编号</asp:Label></td>
+					<td><asp:TextBox id="txtClientID2" runat="server"></asp:TextBox></td>
+				</tr>
+				<tr>
+					<td><asp:Label id="LabProductID1" runat="server">起始 产品编号</asp:Label></td>
+					<td><asp:TextBox id="txtProductID1" runat="server"></asp:TextBox></td>
+					<td><asp:Label id="LabProductID2" runat="server">结束 产品编号</asp:Label></td>
+					<td><asp:TextBox id="txtProductID2" runat="server"></asp:TextBox></td>
+				</tr>
+				<tr>
+					<td><asp:Label id="LabProductClass1" runat="server">起始 产品类别</asp:Label></td>
+					<td><asp:TextBox id="txtProductClass1" runat="server"></asp:TextBox></td>
+					<td><asp:Label id="LabProductClass2" runat="server">结束 产品类别</asp:Label></td>
+					<td><asp:TextBox id="txtProductClass2" runat="server"></asp:TextBox></td>
+				</tr>
+				<tr>
+					<td><asp:Label id="Label2" runat="server">起始 年份</asp:Label></td>
+					<td><asp:TextBox id="txtYear1" runat="server"></asp:TextBox></td>
+					<td><asp:Label id="Label6" runat="server">结束 年份</asp:Label></td>
+					<td><asp:TextBox id="txtYear2" runat="server"></asp:TextBox></td>
+				</tr>
+				<tr>
+					<td><asp:Label id="Label7" runat="server">起始 月份</asp:Label></td>
+					<td><asp:TextBox id="txtMonth1" runat="server"></asp:TextBox></td>
+					<td><asp:Label id="Label9" runat="server">结束 月份</asp:Label></td>
+					<td><asp:TextBox id="txtMonth2" runat="server"></asp:TextBox></td>
+				</tr>
+				<tr>
+					<td><asp:Label id="Label10" runat="server">币别</asp:Label></td>
+					<td><asp:TextBox id="txtCurrency" runat="server"></asp:TextBox></td>
+					<td></td>
+					<td></td>
+				</tr>
+				<tr>
+					<td><asp:Label id="Label1" runat="server">统计类型</asp:Label></td>
+					<td><asp:RadioButtonList id="RadioButtonList1" runat="server">
+						<asp:ListItem Value="0" Selected="True">选项1</asp:ListItem>
+						<asp:ListItem Value="1">选项2</asp:ListItem>
+					</asp:RadioButtonList></td>
+					<td></td>
+					<td></td>
+				</tr>
+			</table>
 			<asp:Label id="Label3" runat="server"></asp:Label>
 		</form>
 	</body>
