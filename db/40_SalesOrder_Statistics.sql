@@ -435,8 +435,8 @@ END
 GO
 
 -- XS_Statistics_qtymon_placearea (placearea_main): the areas' sales of each month in the area range and the year/month range (销售订单_地区分析),
--- highest first within the month. @place_manner (ddlPlace) and @choose_type (rbtnType), both 1-based, choose the
--- report's layout (placearea_CR*.rpt); the table keeps amounts only. The caller only tests whether a row comes back.
+-- highest first within the month. @place_manner (ddlPlace) and @choose_type (rbtnType: 数量, 金额), both 1-based, choose
+-- the report's layout (placearea_CR*.rpt); the area tables keep amounts only. The caller only tests whether a row comes back.
 CREATE PROCEDURE XS_Statistics_qtymon_placearea
 	@place_manner int,
 	@choose_type int,
@@ -509,7 +509,7 @@ END
 GO
 
 -- XS_Statistics_qtymon_placeclient (placeclient_mian): as XS_Statistics_qtymon_placearea, over 销售订单_客户货币 by customer
--- and currency: @choose_type '2' ranks by quantity, else by amount; an empty @a_currency takes every currency.
+-- and currency: @choose_type (rbtnType: 数量, 金额) '1' ranks by quantity, else by amount; an empty @a_currency takes every currency.
 CREATE PROCEDURE XS_Statistics_qtymon_placeclient
 	@place_manner char(1),
 	@choose_type char(1),
@@ -522,14 +522,14 @@ CREATE PROCEDURE XS_Statistics_qtymon_placeclient
 	@a_endyear int
 AS
 BEGIN
-	SELECT t.年, t.月, t.客户编号, t.货币名称, SUM(CASE WHEN @choose_type = '2' THEN ISNULL(t.销售数量, 0) ELSE ISNULL(t.销售金额, 0) END) AS 排名值
+	SELECT t.年, t.月, t.客户编号, t.货币名称, SUM(CASE WHEN @choose_type = '1' THEN ISNULL(t.销售数量, 0) ELSE ISNULL(t.销售金额, 0) END) AS 排名值
 	FROM 销售订单_客户货币 t
 	WHERE t.客户编号 >= RTRIM(@a_startid) AND t.客户编号 <= RTRIM(@a_endid)
 		AND (RTRIM(@a_currency) = '' OR t.货币名称 = RTRIM(@a_currency))
 		AND t.年 * 100 + t.月 >= @a_startyear * 100 + @a_startmonth
 		AND t.年 * 100 + t.月 <= @a_endyear * 100 + @a_endmonth
 	GROUP BY t.年, t.月, t.客户编号, t.货币名称
-	ORDER BY t.年, t.月, SUM(CASE WHEN @choose_type = '2' THEN ISNULL(t.销售数量, 0) ELSE ISNULL(t.销售金额, 0) END) DESC
+	ORDER BY t.年, t.月, SUM(CASE WHEN @choose_type = '1' THEN ISNULL(t.销售数量, 0) ELSE ISNULL(t.销售金额, 0) END) DESC
 END
 GO
 
@@ -548,7 +548,7 @@ CREATE PROCEDURE XS_Statistics_qtymon_placeclient_product
 	@a_endyear int
 AS
 BEGIN
-	SELECT t.年, t.月, t.客户编号, t.物料编号, t.货币名称, SUM(CASE WHEN @choose_type = '2' THEN ISNULL(t.销售数量, 0) ELSE ISNULL(t.销售金额, 0) END) AS 排名值
+	SELECT t.年, t.月, t.客户编号, t.物料编号, t.货币名称, SUM(CASE WHEN @choose_type = '1' THEN ISNULL(t.销售数量, 0) ELSE ISNULL(t.销售金额, 0) END) AS 排名值
 	FROM 销售订单_客户产品 t
 	WHERE t.客户编号 >= RTRIM(@a_startid) AND t.客户编号 <= RTRIM(@a_endid)
 		AND t.物料编号 >= RTRIM(@a_startid_product) AND t.物料编号 <= RTRIM(@a_endid_product)
@@ -556,7 +556,7 @@ BEGIN
 		AND t.年 * 100 + t.月 >= @a_startyear * 100 + @a_startmonth
 		AND t.年 * 100 + t.月 <= @a_endyear * 100 + @a_endmonth
 	GROUP BY t.年, t.月, t.客户编号, t.物料编号, t.货币名称
-	ORDER BY t.年, t.月, SUM(CASE WHEN @choose_type = '2' THEN ISNULL(t.销售数量, 0) ELSE ISNULL(t.销售金额, 0) END) DESC
+	ORDER BY t.年, t.月, SUM(CASE WHEN @choose_type = '1' THEN ISNULL(t.销售数量, 0) ELSE ISNULL(t.销售金额, 0) END) DESC
 END
 GO
 
@@ -575,7 +575,7 @@ CREATE PROCEDURE XS_Statistics_qtymon_placeclient_productclass
 	@a_endyear int
 AS
 BEGIN
-	SELECT t.年, t.月, t.客户编号, t.商品代码, t.货币名称, SUM(CASE WHEN @choose_type = '2' THEN ISNULL(t.销售数量, 0) ELSE ISNULL(t.销售金额, 0) END) AS 排名值
+	SELECT t.年, t.月, t.客户编号, t.商品代码, t.货币名称, SUM(CASE WHEN @choose_type = '1' THEN ISNULL(t.销售数量, 0) ELSE ISNULL(t.销售金额, 0) END) AS 排名值
 	FROM 销售订单_客户商品 t
 	WHERE t.客户编号 >= RTRIM(@a_startid) AND t.客户编号 <= RTRIM(@a_endid)
 		AND t.商品代码 >= RTRIM(@a_startid_productclass) AND t.商品代码 <= RTRIM(@a_endid_productclass)
@@ -583,7 +583,7 @@ BEGIN
 		AND t.年 * 100 + t.月 >= @a_startyear * 100 + @a_startmonth
 		AND t.年 * 100 + t.月 <= @a_endyear * 100 + @a_endmonth
 	GROUP BY t.年, t.月, t.客户编号, t.商品代码, t.货币名称
-	ORDER BY t.年, t.月, SUM(CASE WHEN @choose_type = '2' THEN ISNULL(t.销售数量, 0) ELSE ISNULL(t.销售金额, 0) END) DESC
+	ORDER BY t.年, t.月, SUM(CASE WHEN @choose_type = '1' THEN ISNULL(t.销售数量, 0) ELSE ISNULL(t.销售金额, 0) END) DESC
 END
 GO
 

@@ -75,8 +75,9 @@
 				</tr>
 				<tr>
 					<td><asp:Label id="Label3" runat="server">统计类型</asp:Label></td>
-					<td><asp:RadioButtonList id="rbtnType" runat="server">
-						<asp:ListItem Value="0" Selected="True">选项1</asp:ListItem>
+					<td><asp:RadioButtonList id="rbtnType" runat="server" RepeatDirection="Horizontal">
+						<asp:ListItem Value="0" Selected="True">数量</asp:ListItem>
+						<asp:ListItem Value="1">金额</asp:ListItem>
 					</asp:RadioButtonList></td>
 					<td></td>
 					<td></td>
