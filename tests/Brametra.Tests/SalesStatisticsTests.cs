@@ -36,7 +36,7 @@ public class SalesStatisticsTests
 		if (string.CompareOrdinal(a, z) > 0)
 			(a, z) = (z, a);
 		foreach (var (item, month) in new[] { (a, 3), (z, 4) })
-			fx.Execute("INSERT INTO " + table + " (年, " + key + ", 月, 销售金额, 预计销售金额) VALUES (2031, @i, @m, 100, 120)",
+			fx.Execute("INSERT INTO " + table + " (年, " + key + ", 月, 销售金额, 预计销售金额, 销退金额, 销售成本) VALUES (2031, @i, @m, 100, 120, 0, 80)",
 				("@i", item), ("@m", month));
 		return (a, z);
 	}
@@ -117,5 +117,29 @@ public class SalesStatisticsTests
 
 		values.Add((mistake.Split('=')[0], mistake.Split('=')[1]));
 		Assert.Contains(alert, Print(entry, values.ToArray()).Alerts);
+	}
+
+	/// <summary>The jobs that query the analysis table joined to its master data (the master row named, keyed and
+	/// named by the seeded key) print the seeded keys.</summary>
+	[Theory]
+	[InlineData("increaseclass.aspx", "销售订单_商品代码", "商品代码", "物料档案_设计分类 (设计分类, 备注)", "txtProductClass", "txtYear1=2031")]
+	[InlineData("increaseclient.aspx", "销售订单_客户货币", "客户编号", "基础信息_客户档案 (客户编号, 客户名称)", "txtClientID", "txtYear1=2031")]
+	[InlineData("increasepersonnel.aspx", "销售订单_人员分析", "销售员", "基础信息_员工编号 (员工编号, 其它编号, 员工姓名)", "txtSalesID", "txtYear1=2031", "txtYear2=2031")]
+	[InlineData("increaseproduct.aspx", "销售订单_产品分析", "物料编号", "物料档案_基本档案 (物料编号, 物料名称)", "txtProductID", "txtYear1=2031")]
+	[InlineData("rateclass.aspx", "销售订单_商品代码", "商品代码", "物料档案_设计分类 (设计分类, 备注)", "txtProductClass", "txtYear1=2031", "txtYear2=2031")]
+	[InlineData("rateclient.aspx", "销售订单_客户货币", "客户编号", "基础信息_客户档案 (客户编号, 客户名称)", "txtClientID", "txtYear1=2031", "txtYear2=2031")]
+	[InlineData("ratepersonnel.aspx", "销售订单_人员分析", "销售员", "基础信息_员工编号 (员工编号, 其它编号, 员工姓名)", "txtSalesID", "txtYear1=2031", "txtYear2=2031")]
+	[InlineData("rateproduct.aspx", "销售订单_产品分析", "物料编号", "物料档案_基本档案 (物料编号, 物料名称)", "txtProductID", "txtYear1=2031", "txtYear2=2031")]
+	[InlineData("ratearea.aspx", "销售订单_地区分析", "地区编号", "基础信息_地区分类 (分类编号, 地区名称)", "txtAreaID", "txtYear1=2031", "txtYear2=2031")]
+	[InlineData("lotproduct.aspx", "销售订单_客户货币", "客户编号", null, "txtCustom", "txtYear1=2031", "txtYear2=2031")]
+	public void A_job_over_master_data_prints_its_seeded_range(string entry, string table, string key, string master, string box, params string[] years)
+	{
+		var (a, z) = Seed(table, key);
+		foreach (var k in new[] { a, z })
+			if (master != null)
+				fx.Execute("INSERT INTO " + master + " VALUES (@k" + string.Concat(Enumerable.Repeat(", @k", master.Count(c => c == ','))) + ")", ("@k", k));
+		var values = new List<(string, string)> { (box + "1", a), (box + "2", z), ("txtMonth1", "1"), ("txtMonth2", "12") };
+		values.AddRange(years.Select(v => (v.Split('=')[0], v.Split('=')[1])));
+		Previewed(Print(entry, values.ToArray()), entry.Replace(".aspx", "_CR1.rpt"));
 	}
 }
