@@ -237,7 +237,7 @@ namespace brametra.inventory.Production
             {
                 // The static help file is used first, then the help stored in the database, and an
                 // alert is shown only when neither exists.
-                if (System.IO.File.Exists(Server.MapPath("\\brametra") + "\\help\\inventory\\Production\\affirmhave.htm"))
+                if (System.IO.File.Exists(Server.MapPath(Request.ApplicationPath) + "\\help\\inventory\\Production\\affirmhave.htm"))
                 {
                     JSUtil.OpenIEWindowRight(this,"../../help/inventory/Production/affirmhave.htm",250);
                 }

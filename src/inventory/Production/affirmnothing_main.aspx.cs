@@ -256,7 +256,7 @@ namespace brametra.inventory.Production
             if (sender.ToString() == "ToolbarButton - btnHelp")
             {
                 // The static help file is tried first, then the database help, then an alert.
-                if (System.IO.File.Exists(Server.MapPath("\\brametra") + "\\help\\inventory\\Production\\affirmnothing.htm"))
+                if (System.IO.File.Exists(Server.MapPath(Request.ApplicationPath) + "\\help\\inventory\\Production\\affirmnothing.htm"))
                 {
                     JSUtil.OpenIEWindowRight(this,"../../help/inventory/Production/affirmnothing.htm",250);
                 }

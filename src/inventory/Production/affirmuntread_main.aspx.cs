@@ -251,7 +251,7 @@ namespace brametra.inventory.Production
 			else if (sender.ToString()=="ToolbarButton - btnHelp")
 			{
 				#region 使用指定的CHM帮助文档
-				if (System.IO.File.Exists(Server.MapPath("\\brametra")+"\\help\\inventory\\Production\\affirmuntread.htm"))
+				if (System.IO.File.Exists(Server.MapPath(Request.ApplicationPath)+"\\help\\inventory\\Production\\affirmuntread.htm"))
 				{
 					JSUtil.OpenIEWindowRight(this,"../../help/inventory/Production/affirmuntread.htm",250);
 				}

@@ -177,7 +177,7 @@ namespace brametra.inventory.Production
 			{
 				// The static help file is checked first, then help stored in the database, then a
 				// message that none exists.
-				if (File.Exists(Server.MapPath("\\brametra") + "\\help\\inventory\\production\\createformal.htm"))
+				if (File.Exists(Server.MapPath(Request.ApplicationPath) + "\\help\\inventory\\production\\createformal.htm"))
 				{
 					JSUtil.OpenIEWindowRight(this,"../../help/inventory/production/createformal.htm",250);
 				}

@@ -116,7 +116,7 @@ namespace brametra.inventory.Production
 					ViewState["KindCommon"]=Request["HiddenCommon"];
 					break;
 				case "ow10": //  原因码
-					JSUtil.OpenDialog(this,"../purchase/cause_choose.aspx",240,500,"createhave_main_downEdit");
+					JSUtil.OpenDialog(this,"../Purchase/cause_choose.aspx",240,500,"createhave_main_downEdit");
 					ViewState["KindCommon"]=Request["HiddenCommon"];
 					break;
 				case "Row5": //  仓库	
@@ -135,7 +135,7 @@ namespace brametra.inventory.Production
 						}			    
 
 					}
-					JSUtil.OpenDialog(this,"../purchase/groupNumber_choose_dialog.aspx",380,500,"createhave_main_downEdit");
+					JSUtil.OpenDialog(this,"../Purchase/groupNumber_choose_dialog.aspx",380,500,"createhave_main_downEdit");
 					ViewState["KindCommon"]=Request["HiddenCommon"];
 					break;
 

@@ -89,7 +89,7 @@ namespace brametra.inventory.Production
 						ViewState["KindCommon"] =Request["HiddenCommon"];
 						break;
 					case "ow10":
-						JSUtil.OpenDialog(this,"../purchase/cause_choose.aspx",240,500,"createnothing_main_downAdd");
+						JSUtil.OpenDialog(this,"../Purchase/cause_choose.aspx",240,500,"createnothing_main_downAdd");
 						ViewState["KindCommon"] =Request["HiddenCommon"];
 						break;
 					case "Row5":
@@ -108,7 +108,7 @@ namespace brametra.inventory.Production
 									+"' and 仓库编号='"+SqlQuote(theDTable.Rows[k]["仓库编号"].ToString())+"')";
 							}
 						}
-						JSUtil.OpenDialog(this,"../purchase/groupNumber_choose_dialog.aspx",380,500,"createnothing_main_downAdd");
+						JSUtil.OpenDialog(this,"../Purchase/groupNumber_choose_dialog.aspx",380,500,"createnothing_main_downAdd");
 						ViewState["KindCommon"] =Request["HiddenCommon"];
 						break;
 				}

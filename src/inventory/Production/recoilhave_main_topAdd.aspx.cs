@@ -130,7 +130,7 @@ namespace brametra.inventory.Production
 						ViewState["KindCommon"] = "初期日期";
 						break;
 					case "原因码":
-						JSUtil.OpenDialog(this,"../purchase/cause_choose.aspx",240,500,"recoilhave_main_topAdd");
+						JSUtil.OpenDialog(this,"../Purchase/cause_choose.aspx",240,500,"recoilhave_main_topAdd");
 						ViewState["KindCommon"] = "原因码";
 						break;
 					case "生产订单":

@@ -174,7 +174,7 @@ namespace brametra.inventory.Production
 			
 			if(sender.ToString()=="ToolbarButton - btnHelp")
 			{
-				if(System.IO.File.Exists(Server.MapPath("\\brametra")+"\\help\\inventory\\production\\recoilhave.htm"))
+				if(System.IO.File.Exists(Server.MapPath(Request.ApplicationPath)+"\\help\\inventory\\production\\recoilhave.htm"))
 				{
                     JSUtil.OpenIEWindowRight(this, "../../help/inventory/production/recoilhave.htm", 250);
 				}

@@ -116,7 +116,7 @@ namespace brametra.inventory.Production
 							this.ViewState["KindCommon"]=Request["HiddenCommon"];
 							break;
 						case "ow10"://选择原因码
-							JSUtil.OpenDialog(this,"../purchase/cause_choose.aspx",240,500,"untreadnothing_main_downEdit");
+							JSUtil.OpenDialog(this,"../Purchase/cause_choose.aspx",240,500,"untreadnothing_main_downEdit");
 							this.ViewState["KindCommon"]=Request["HiddenCommon"];
 							break;
 						case "Row5":////选择是仓库编号
@@ -135,7 +135,7 @@ namespace brametra.inventory.Production
 									Session["strWhere"]="( 物料编号='"+SqlText(theDTable.Rows[i]["物料编号"].ToString())+"' and 仓库编号='"+SqlText(theDTable.Rows[i]["仓库编号"].ToString())+"')";
 								}
 							}
-							JSUtil.OpenDialog(this,"../purchase/groupNumber_choose_dialog.aspx",380,500,"untreadnothing_main_downEdit");
+							JSUtil.OpenDialog(this,"../Purchase/groupNumber_choose_dialog.aspx",380,500,"untreadnothing_main_downEdit");
 							this.ViewState["KindCommon"]=Request["HiddenCommon"];
 							break;
 					}

@@ -232,7 +232,7 @@ namespace brametra.inventory.Production
 			}
 			if (sender.ToString()=="ToolbarButton - btnHelp")
 			{
-                if (System.IO.File.Exists(Server.MapPath("\\brametra") + "\\help\\inventory\\production\\untreadnothing.htm"))
+                if (System.IO.File.Exists(Server.MapPath(Request.ApplicationPath) + "\\help\\inventory\\production\\untreadnothing.htm"))
 				{
 					JSUtil.OpenIEWindowRight(this,"../../help/inventory/production/untreadnothing.htm",250);
 				}

@@ -214,7 +214,7 @@ namespace brametra.inventory.recoil
 			if( sender.ToString() == "ToolbarButton - btnHelp" )
 			{
 				//打开在线帮助
-				if( File.Exists(Server.MapPath("\\brametra") + "\\help\\inventory\\recoil\\checkrecoil.htm") )
+				if( File.Exists(Server.MapPath(Request.ApplicationPath) + "\\help\\inventory\\recoil\\checkrecoil.htm") )
 				{
 					JSUtil.OpenIEWindowRight( this, "../../help/inventory/recoil/checkrecoil.htm" , 250);
 				}

@@ -243,7 +243,7 @@ namespace brametra.inventory.recoil
 			if( sender.ToString() == "ToolbarButton - btnHelp" )
 			{
 				//打开在线帮助
-				if( File.Exists(Server.MapPath("\\brametra") + "\\help\\inventory\\recoil\\completeaffirm.htm") )
+				if( File.Exists(Server.MapPath(Request.ApplicationPath) + "\\help\\inventory\\recoil\\completeaffirm.htm") )
 				{
 					JSUtil.OpenIEWindowRight( this, "../../help/inventory/recoil/completeaffirm.htm" , 250);
 				}

@@ -71,7 +71,7 @@ namespace brametra.inventory.recoil
 						break;
 
                     case "原因":
-                        JSUtil.OpenDialog(this, "../purchase/cause_choose.aspx", 240, 500, "completeincome_main_topEdit");
+                        JSUtil.OpenDialog(this, "../Purchase/cause_choose.aspx", 240, 500, "completeincome_main_topEdit");
                         this.ViewState["KindCommon"] = "原因";
 						break;
 				}	

@@ -241,7 +241,7 @@ namespace brametra.inventory.recoil
             }
             if (sender.ToString() == "ToolbarButton - btnHelp")
             {
-                if (File.Exists(Server.MapPath("\\brametra") + "\\help\\inventory\\recoil\\completeincome.htm"))
+                if (File.Exists(Server.MapPath(Request.ApplicationPath) + "\\help\\inventory\\recoil\\completeincome.htm"))
                 {
                     JSUtil.OpenIEWindowRight(this, "../../help/inventory/recoil/completeincome.htm", 250);
                 }

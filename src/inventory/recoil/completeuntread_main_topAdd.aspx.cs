@@ -85,7 +85,7 @@ namespace brametra.inventory.recoil
 						this.ViewState["KindCommon"]="单据日期";
 						break;
 					case "原因":			//原因查询进行跳转
-						JSUtil.OpenDialog(this,"../purchase/cause_choose.aspx",240,500,"completeuntread_main_topAdd");
+						JSUtil.OpenDialog(this,"../Purchase/cause_choose.aspx",240,500,"completeuntread_main_topAdd");
 						this.ViewState["KindCommon"]="原因";
 						break;
 					default:

@@ -199,7 +199,7 @@ namespace brametra.inventory.recoil
 
 			if(sender.ToString() =="ToolbarButton - btnHelp")
 			{
-				if(System.IO.File.Exists(this.Server.MapPath("\\brametra")+"\\help\\inventory\\recoil\\printrecoil.htm"))
+				if(System.IO.File.Exists(this.Server.MapPath(Request.ApplicationPath)+"\\help\\inventory\\recoil\\printrecoil.htm"))
 				{
 					JSUtil.OpenIEWindowRight(this,"../../help/inventory/recoil/printrecoil.htm",250);
 					return;

@@ -1,0 +1,29 @@
+<%@ Page language="c#" Codebehind="createnothing_filter_frame.aspx.cs" AutoEventWireup="false" Inherits="brametra.inventory.Production.createnothing_filter_frame" %>
+<%@ Register TagPrefix="iewc" Namespace="Microsoft.Web.UI.WebControls" Assembly="Microsoft.Web.UI.WebControls" %>
+<!DOCTYPE HTML PUBLIC "-//W3C//DTD HTML 4.0 Transitional//EN" >
+<HTML>
+	<HEAD>
+		<title>createnothing_filter_frame</title>
+		<meta name="GENERATOR" content="Microsoft Visual Studio .NET 7.1">
+		<meta name="CODE_LANGUAGE" content="C#">
+		<meta name="vs_defaultClientScript" content="JavaScript">
+		<meta name="vs_targetSchema" content="http://schemas.microsoft.com/intellisense/ie5">
+	</HEAD>
+	<body leftMargin="0" topMargin="0" MS_POSITIONING="FlowLayout">
+		<form id="createnothing_filter_frame" method="post" runat="server">
+			<iewc:Toolbar id="Toolbar1" runat="server" Width="100%">
+				<iewc:ToolbarButton id="btnCancel" Text="取消" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
+				<iewc:ToolbarButton id="btnAdd" Text="增加" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
+				<iewc:ToolbarButton id="btnChoose" Text="选择" ImageUrl="~/images/choose.png"></iewc:ToolbarButton>
+				<iewc:ToolbarButton id="btnClear" Text="Clear" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
+				<iewc:ToolbarButton id="btnOK" Text="确定" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
+			</iewc:Toolbar>
+			<asp:DropDownList id="ddlFieldMembers" runat="server"></asp:DropDownList>
+			<asp:TextBox id="txtFilterClause" runat="server"></asp:TextBox>
+			<asp:TextBox id="txtFilterValue" runat="server"></asp:TextBox>
+			<asp:DropDownList id="ddlOperator" runat="server"></asp:DropDownList>
+			<asp:DropDownList id="ddlField" runat="server" AutoPostBack="True"></asp:DropDownList>
+			<asp:DropDownList id="ddlLogic" runat="server"></asp:DropDownList>
+		</form>
+	</body>
+</HTML>
