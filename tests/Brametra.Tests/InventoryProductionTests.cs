@@ -1,0 +1,228 @@
+using Xunit;
+
+namespace Brametra.Tests;
+
+/// <summary>
+/// inventory/Production and inventory/recoil (仓储库存 / 生产领料退料, 倒冲): the confirmations of production issues,
+/// returns and completions, the backflush calculations of a site warehouse and their report. Each test seeds its
+/// own items, warehouses and documents with keys no other test uses.
+/// </summary>
+[Collection("brametra")]
+public class InventoryProductionTests
+{
+	readonly BrametraFixture fx;
+	public InventoryProductionTests(BrametraFixture fx) { this.fx = fx; }
+
+	const string Issues = "生产领料退料";
+	const string Recoil = "倒冲";
+	static readonly string Today = DateTime.Today.ToString("yyyy-MM-dd");
+
+	/// <summary>A warehouse the administrator (员工 001) keeps (仓库类别 '1' a stock, '3' a site warehouse) and its items
+	/// with the given stock there.</summary>
+	void Seed(string depot, string kind, params (string Item, double Stock)[] items)
+	{
+		fx.Execute("DELETE FROM 仓储库存_仓库编号 WHERE 仓库编号 = @d", ("@d", depot));
+		fx.Execute("INSERT INTO 仓储库存_仓库编号 (自动编号, 仓库编号, 仓库名称, 负责人, 所属部门, 仓库类别) VALUES (NEWID(), @d, '生产仓', '001', '01', @k)", ("@d", depot), ("@k", kind));
+		fx.Execute("DELETE FROM 仓储库存_物料数量 WHERE 仓库编号 = @d", ("@d", depot));
+		foreach (var (item, stock) in items)
+		{
+			fx.Execute("DELETE FROM 物料档案_数量档案 WHERE 物料编号 = @i", ("@i", item));
+			fx.Execute("INSERT INTO 物料档案_数量档案 (物料编号, 库存单位, 现有数量) VALUES (@i, '个', @q)", ("@i", item), ("@q", stock));
+			fx.Execute("INSERT INTO 仓储库存_物料数量 (物料编号, 仓库编号, 批次编号, 现有数量) VALUES (@i, @d, '', @q)", ("@i", item), ("@d", depot), ("@q", stock));
+		}
+	}
+
+	/// <summary>An open document of business <paramref name="code"/> (8101 issue, 8102 return, 7101/7102 completion)
+	/// dated today, one line per item out of or into the warehouse. Written through SqlClient: the issue pages that
+	/// make them lack their header pages in the first commit.</summary>
+	void Doc(string code, string no, string format, string dept, string depot, string kind, params (string Item, double Qty)[] lines)
+	{
+		fx.Execute("DELETE FROM 仓储库存_业务子表 WHERE 业务编号 = @c AND 单据编号 = @n", ("@c", code), ("@n", no));
+		fx.Execute("DELETE FROM 仓储库存_业务主表 WHERE 业务编号 = @c AND 单据编号 = @n", ("@c", code), ("@n", no));
+		fx.Execute("INSERT INTO 仓储库存_业务主表 (业务编号, 单据编号, 单据日期, 业务单位, 状态, 有无订单, 反冲类型) VALUES (@c, @n, @t, @u, 'OP', @f, @k)",
+			("@c", code), ("@n", no), ("@t", Today), ("@u", dept), ("@f", format), ("@k", kind));
+		for (int i = 0; i < lines.Length; i++)
+			fx.Execute("INSERT INTO 仓储库存_业务子表 (业务编号, 单据编号, 行号, 物料编号, 调入仓库, 批次编号, 数量, 采购订单号, 采购订单行号) VALUES (@c, @n, @r, @i, @d, '', @q, @o, 1)",
+				("@o", no.StartsWith("RCX") ? "RCX-MO" : ""), ("@c", code), ("@n", no), ("@r", i + 1), ("@i", lines[i].Item), ("@d", depot), ("@q", lines[i].Qty));
+	}
+
+	double Stock(string item, string depot) =>
+		fx.Scalar<double>("SELECT 现有数量 FROM 仓储库存_物料数量 WHERE 物料编号 = @i AND 仓库编号 = @d", ("@i", item), ("@d", depot));
+
+	string Status(string code, string no) =>
+		fx.Scalar<string>("SELECT 状态 FROM 仓储库存_业务主表 WHERE 业务编号 = @c AND 单据编号 = @n", ("@c", code), ("@n", no));
+
+	/// <summary>The form in frame "main" of an entry page opened from the menu.</summary>
+	Form Main(string group, string entry) => Jobs.OpenEntry(fx.Login(), group, entry).Frame("main").Form();
+
+	Form Range(Form f, string start, string end)
+	{
+		f["txtStartNumber"] = start;
+		f["txtEndNumber"] = end;
+		f["txtStartDate"] = "";
+		f["txtEndDate"] = Today;
+		return f;
+	}
+
+	[Fact]
+	public void AffirmNothing_IssuesTheDepartmentsDocuments_AndRefusesAnEmptyEndDepartment()
+	{
+		Seed("AN1", "1", ("ANX-1", 10), ("ANX-2", 10));
+		Doc("8101", "ANX000001", "S", "AN", "AN1", null, ("ANX-1", 3), ("ANX-2", 4));
+		Doc("8101", "ANX000002", "S", "AN", "AN1", null, ("ANX-1", 2));
+		Doc("8101", "ANX000003", "S", "AZ", "AN1", null, ("ANX-1", 1));
+		var f = Range(Main(Issues, "inventory/Production/affirmnothing.aspx"), "ANX000001", "ANX000003");
+		f["txtDepartmentStart"] = "AN";
+		f["txtDepartmentEnd"] = "";
+		Assert.Contains("结束部门代号不允许为空，请填写！", f.Toolbar("Toolbar1", "btnOK").Alerts);
+
+		f["txtDepartmentEnd"] = "AN";
+		Assert.Contains("操作成功！", f.Toolbar("Toolbar1", "btnOK").Alerts);
+		Assert.Equal(("CL", "CL", "OP"), (Status("8101", "ANX000001"), Status("8101", "ANX000002"), Status("8101", "ANX000003")));
+		Assert.Equal(5.0, Stock("ANX-1", "AN1"));
+		Assert.Equal(6.0, fx.Scalar<double>("SELECT 现有数量 FROM 物料档案_数量档案 WHERE 物料编号 = 'ANX-2'"));
+		Assert.Contains("没有数据处理！", f.Toolbar("Toolbar1", "btnOK").Alerts);
+	}
+
+	[Fact]
+	public void AffirmHave_IssuesOrderDocuments_AndStopsWhereStockIsShort()
+	{
+		Seed("AH1", "1", ("AHX-1", 4));
+		Doc("8101", "AHX000001", "R", "", "AH1", null, ("AHX-1", 3));
+		Doc("8101", "AHX000002", "R", "", "AH1", null, ("AHX-1", 2));
+		var f = Range(Main(Issues, "inventory/Production/affirmhave.aspx"), "AHX000001", "AHX000002");
+		Assert.Contains("存在物料的现存量不足问题！", f.Toolbar("Toolbar1", "btnOK").Alerts);
+		Assert.Equal("OP", Status("8101", "AHX000001"));
+
+		fx.Execute("UPDATE 仓储库存_物料数量 SET 现有数量 = 9 WHERE 仓库编号 = 'AH1'");
+		Assert.Contains("操作成功！", f.Toolbar("Toolbar1", "btnOK").Alerts);
+		Assert.Equal(4.0, Stock("AHX-1", "AH1"));
+		Assert.Equal("CL", Status("8101", "AHX000002"));
+	}
+
+	[Fact]
+	public void AffirmUntread_ReturnsOrderOrDepartmentDocumentsToStock()
+	{
+		Seed("AU1", "1", ("AUX-1", 1));
+		Doc("8102", "AUX000001", "R", "", "AU1", null, ("AUX-1", 2));
+		Doc("8102", "AUX000002", "S", "AU", "AU1", null, ("AUX-1", 5));
+		var f = Range(Main(Issues, "inventory/Production/affirmuntread.aspx"), "AUX000001", "AUX000002");
+		f["txtDepartmentStart"] = "AU";
+		f["txtDepartmentEnd"] = "AU";
+		Assert.Contains("操作成功！", f.Toolbar("Toolbar1", "btnOK").Alerts);
+		Assert.Equal(("OP", "CL"), (Status("8102", "AUX000001"), Status("8102", "AUX000002")));
+
+		f = Range(f.Click("Button1").Form(), "AUX000001", "AUX000002");
+		Assert.Contains("操作成功！", f.Toolbar("Toolbar1", "btnOK").Alerts);
+		Assert.Equal("CL", Status("8102", "AUX000001"));
+		Assert.Equal(8.0, Stock("AUX-1", "AU1"));
+	}
+
+	[Fact]
+	public void CompleteAffirm_StoresCompletions_AndTakesReturnsBack()
+	{
+		Seed("CA1", "1", ("CAX-P", 0));
+		Doc("7101", "CAX000001", "R", "", "CA1", "B", ("CAX-P", 6));
+		Doc("7102", "CAX000002", "R", "", "CA1", "B", ("CAX-P", 2));
+		var f = Range(Main(Recoil, "inventory/recoil/completeaffirm.aspx"), "CAX000001", "");
+		Assert.Contains("结束单据编号不允许为空，请填写！", f.Toolbar("Toolbar1", "btnOK").Alerts);
+
+		f = Range(f, "CAX000001", "CAX000002");
+		f.Check("RadioButtonList1", true, "7102");
+		Assert.Contains("存在物料的现存量不足问题！", f.Toolbar("Toolbar1", "btnOK").Alerts);
+		f.Check("RadioButtonList1", true, "7101");
+		Assert.Contains("操作成功！", f.Toolbar("Toolbar1", "btnOK").Alerts);
+		f.Check("RadioButtonList1", true, "7102");
+		Assert.Contains("操作成功！", f.Toolbar("Toolbar1", "btnOK").Alerts);
+		Assert.Equal(4.0, Stock("CAX-P", "CA1"));
+		Assert.Equal("admin", fx.Scalar<string>("SELECT 修改人 FROM 仓储库存_业务主表 WHERE 业务编号 = '7102' AND 单据编号 = 'CAX000002'"));
+	}
+
+	/// <summary>A site warehouse RC3 with components RCX-1 (backflushed) and RCX-2 drawn by order RCX-MO (10 of the
+	/// product; 20 and 10 allowed), a completion of 4 (backflushed), an issue of 12 RCX-1 from the site warehouse and
+	/// a count of 5 at the month's end.</summary>
+	void SeedSite(int year, int month)
+	{
+		Seed("RC3", "3", ("RCX-1", 30), ("RCX-2", 30));
+		fx.Execute("DELETE FROM 生产控制_已审订单 WHERE 生产订单号 = 'RCX-MO'");
+		fx.Execute("INSERT INTO 生产控制_已审订单 (生产订单号, 行号, 物料编号, 生产数量, 状态) VALUES ('RCX-MO', 1, 'RCX-P', 10, 'AP')");
+		fx.Execute("DELETE FROM 生产控制_限额领料 WHERE 生产订单号 = 'RCX-MO'");
+		fx.Execute("INSERT INTO 生产控制_限额领料 (生产订单号, 生产订单行号, 子项编号, 应领数量, 领料仓库, 反冲件) VALUES ('RCX-MO', 1, 'RCX-1', 20, 'RC3', 'Y'), ('RCX-MO', 1, 'RCX-2', 10, 'RC3', 'N')");
+		fx.Execute("DELETE FROM 仓储库存_开工数量 WHERE 仓库编号 = 'RC3'");
+		fx.Execute("DELETE FROM 仓储库存_业务子表 WHERE 采购订单号 = 'RCX-MO'");
+		fx.Execute("DELETE FROM 系统数据_系统期间 WHERE 系统编号 = 'INV' AND 年度 = @y AND 月份 = @m", ("@y", year), ("@m", month));
+		Doc("7101", "RCX000001", "R", "", "RC1", "B", ("RCX-P", 4));
+		Doc("8101", "RCX000002", "S", "", "RC3", null, ("RCX-1", 12));
+	}
+
+	Form Period(string entry, string frame = "main")
+	{
+		var f = Main(Recoil, "inventory/recoil/" + entry);
+		f["txtDepot"] = "RC3";
+		return f;
+	}
+
+	double Wip(string item, string column) =>
+		fx.Scalar<double>("SELECT " + column + " FROM 仓储库存_开工数量 WHERE 仓库编号 = 'RC3' AND 物料编号 = @i AND 年 = @y AND 月 = @m",
+			("@i", item), ("@y", DateTime.Today.Year), ("@m", DateTime.Today.Month));
+
+	[Fact]
+	public void BackflushMonth_TheoryRecoilCountAndFactLeadToAnAdjustment()
+	{
+		SeedSite(DateTime.Today.Year, DateTime.Today.Month);
+		Seed("RC1", "1");
+		var f = Period("counttheory.aspx");
+		f["txtDepot"] = "RC1";
+		Assert.Contains("此仓库非委外仓或现场仓", f.Toolbar("Toolbar1", "btnOK").Alerts);
+		f["txtDepot"] = "RC3";
+		Assert.Contains("处理成功！", f.Toolbar("Toolbar1", "btnOK").Alerts);
+		Assert.Equal((8.0, 4.0), (Wip("RCX-1", "理论耗用"), Wip("RCX-2", "理论耗用")));
+
+		Assert.Contains("处理成功！", Period("countrecoil.aspx").Toolbar("Toolbar1", "btnOK").Alerts);
+		Assert.Equal((8.0, 0.0), (Wip("RCX-1", "倒冲数量"), Wip("RCX-2", "倒冲数量")));
+
+		// 倒冲检查: the month's rows of the warehouse, 修改 and 保存 a count of 5 for RCX-1.
+		var j = Jobs.Open(fx.Login(), Recoil, "inventory/recoil/checkrecoil.aspx");
+		var top = j.Top.Form();
+		top["txtDepot"] = "";
+		var edit = top.Toolbar("Toolbar1", "btnEdit");
+		Assert.True(edit.HasScript("frame_main"), string.Join("\n", edit.Scripts));
+		var where = System.Text.RegularExpressions.Regex.Match(string.Join("\n", edit.Scripts), "strWhere.value=\"([^\"]*)\"").Groups[1].Value;
+		var main = j.Main.Form();
+		main["strWhere"] = System.Net.WebUtility.HtmlDecode(where);
+		var grid = main.Submit();
+		int row = Jobs.RowIndex(grid, "物料编号", "RCX-1");
+		edit.Form().Toolbar("ToolbarEdit", "btnOK");
+		var g = grid.Form();
+		g["Name" + row] = "5";
+		Assert.Empty(g.Submit().Alerts);
+		Assert.Equal(5.0, Wip("RCX-1", "结束数量"));
+
+		Assert.Contains("处理成功！", Period("countfact.aspx").Toolbar("Toolbar1", "btnOK").Alerts);
+		Assert.Equal(7.0, Wip("RCX-1", "实际耗用"));
+
+		var a = Period("adjustdifference.aspx");
+		Assert.Contains("处理成功！", a.Toolbar("Toolbar1", "btnOK").Alerts);
+		Assert.Equal(31.0, Stock("RCX-1", "RC3"));
+		Assert.Contains("处理成功！", a.Toolbar("Toolbar1", "btnOK").Alerts);
+		Assert.Equal(31.0, Stock("RCX-1", "RC3"));
+	}
+
+	[Fact]
+	public void PrintRecoil_HandsTheWarehouseRangeAndMonthToTheReport()
+	{
+		var f = Main(Recoil, "inventory/recoil/printrecoil.aspx");
+		f["txtStartDepot"] = "RA";
+		f["txtEndDepot"] = "";
+		f["txtYear"] = "2031";
+		f["txtMonth"] = "4";
+		Assert.Contains("结束仓库编号不能空！", f.Toolbar("Toolbar1", "btnOK").Alerts);
+		f["txtEndDepot"] = "RZ";
+		var preview = f.Toolbar("Toolbar1", "btnOK");
+		Assert.EndsWith("/CommonPage/Print/Default.htm", preview.Url.AbsolutePath);
+		var shown = System.Net.WebUtility.HtmlDecode(preview.Frame("main").Html);
+		Assert.Contains("printRecoilReport.rpt", shown);
+		Assert.Contains("{仓储库存_开工数量.年} = 2031", shown);
+		Assert.Contains("[仓库编号： RA --  RZ]", shown);
+	}
+}
