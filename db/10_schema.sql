@@ -3153,7 +3153,10 @@ CREATE TABLE [仓储库存_开工数量] (
 	[月] int NULL,
 	[物料编号] nvarchar(20) NULL,
 	[结束数量] float NULL,
-	[起始数量] float NULL
+	[起始数量] float NULL,
+	[理论耗用] float NULL,
+	[倒冲数量] float NULL,
+	[实际耗用] float NULL
 )
 GO
 
