@@ -63,7 +63,8 @@ GO
 -- @v_enddocno (an empty start has no lower bound): they become 'CL' (已改库存). A stock-in (6302) adds its
 -- lines' 数量 to the on-hand stock of their item, warehouse (调入仓库) and lot (仓储库存_物料数量) and of the
 -- item (物料档案_数量档案.现有数量); a return from stock (6303) takes it off and stops (99997) where a
--- warehouse's stock would fall below zero. 99998: no document in the range. @v_type and the department
+-- warehouse's stock would fall below zero. A production issue (8101) takes its lines off the stock of their
+-- warehouse (调入仓库), a production return (8102) puts them back. 99998: no document in the range. @v_type and the department
 -- range the callers pass do not narrow purchase documents.
 CREATE PROCEDURE pr_invAffirmHave
 	@v_txcode char(4),
@@ -96,6 +97,10 @@ BEGIN
 		SET @sign = 1
 	IF @v_txcode = '6303'
 		SET @sign = -1
+	IF @v_txcode = '8101'
+		SET @sign = -1
+	IF @v_txcode = '8102'
+		SET @sign = 1
 	CREATE TABLE #lines (物料编号 nvarchar(20), 仓库编号 nvarchar(20), 批次编号 nvarchar(20), 数量 float)
 	INSERT INTO #lines (物料编号, 仓库编号, 批次编号, 数量)
 	SELECT s.物料编号, s.调入仓库, ISNULL(s.批次编号, ''), SUM(s.数量) * @sign FROM 仓储库存_业务子表 s
