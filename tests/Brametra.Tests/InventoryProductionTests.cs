@@ -138,6 +138,75 @@ public class InventoryProductionTests
 		Assert.Equal("admin", fx.Scalar<string>("SELECT 修改人 FROM 仓储库存_业务主表 WHERE 业务编号 = '7102' AND 单据编号 = 'CAX000002'"));
 	}
 
+	/// <summary>An approved production order (10 of the product into the warehouse, department CI) whose product
+	/// has neither lots nor auxiliary quantities. Written through SqlClient: orders belong to Production/Order.</summary>
+	void Order(string order, string item, string depot)
+	{
+		fx.Execute("DELETE FROM 生产控制_已审订单 WHERE 生产订单号 = @o", ("@o", order));
+		fx.Execute("INSERT INTO 生产控制_已审订单 (生产订单号, 行号, 物料编号, 生产数量, 库存单位, 预入仓库, 生产部门, 状态) VALUES (@o, 1, @i, 10, '个', @d, 'CI', 'AP')",
+			("@o", order), ("@i", item), ("@d", depot));
+		fx.Execute("DELETE FROM 仓储库存_表变数量 WHERE 数据表名 = '生产控制_已审订单' AND 单据编号 = @o", ("@o", order));
+		fx.Execute("DELETE FROM 物料档案_控制档案 WHERE 物料编号 = @i", ("@i", item));
+		fx.Execute("INSERT INTO 物料档案_控制档案 (物料编号, 批次管理, 辅助量控制, 使用状态) VALUES (@i, 0, 0, 1)", ("@i", item));
+	}
+
+	/// <summary>增加 on 完工入库 or 完工退回: one line per order quantity (order number, line 1 looked up, then the
+	/// quantity in column 10), 保存 through the header, which hands on to the lines. Returns the page that answered
+	/// last and the number.</summary>
+	(Page, string) Complete(string entry, string dept, params (string Order, string Qty)[] lines)
+	{
+		var home = Jobs.OpenEntry(fx.Login(), Recoil, "inventory/recoil/" + entry + ".aspx");
+		var top = home.Frame("frame_top").Form().Toolbar("Toolbar1", "btnAdd");
+		Assert.True(top.HasScript(entry + "_main_topAdd.aspx"), string.Join("\n", top.Scripts));
+		var head = home.Get(entry + "_main_topAdd.aspx");
+		string number = head.Form()["txtNumber"];
+		var down = home.Get(entry + "_main_downAdd.aspx").Form();
+		for (int i = 0; i < lines.Length; i++)
+		{
+			if (i > 0)
+			{
+				top = top.Form().Toolbar("ToolbarAdd", "btnAddAddRow");
+				down = down.Submit().Form();
+			}
+			down["Name" + i + "Row1"] = lines[i].Order;
+			down["Name" + i + "Row2"] = "1";
+			down["HiddenCommonLocation"] = "Name" + i + "Row2";
+			var r = down.Submit();
+			Assert.Empty(r.Alerts);
+			down = r.Form();
+			down["Name" + i + "Row10"] = lines[i].Qty;
+		}
+		top = top.Form().Toolbar("ToolbarAdd", "btnAddSave");
+		var h = head.Form();
+		h["txtManufacturer"] = dept;
+		var saved = h.Submit();
+		if (saved.Alerts.Count > 0)
+			return (saved, number);
+		Assert.True(saved.HasScript("frame_main_down"), string.Join("\n", saved.Scripts));
+		return (down.Submit(), number);
+	}
+
+	[Fact]
+	public void CompleteIncome_ReceivesTwoOrders_AndRefusesMoreThanIsDue()
+	{
+		Seed("CI1", "1", ("CIX-P", 0));
+		Order("CIX-MO1", "CIX-P", "CI1");
+		Order("CIX-MO2", "CIX-P", "CI1");
+		var (over, _) = Complete("completeincome", "CI", ("CIX-MO1", "11"));
+		Assert.Contains("第 1 行入库数量不能大于未交数量！", over.Alerts);
+
+		var (r, number) = Complete("completeincome", "CI", ("CIX-MO1", "4"), ("CIX-MO2", "10"));
+		Assert.Empty(r.Alerts);
+		Assert.Equal("B", fx.Scalar<string>("SELECT 反冲类型 FROM 仓储库存_业务主表 WHERE 业务编号 = '7101' AND 单据编号 = @n", ("@n", number)));
+		var rows = fx.Query("SELECT 采购订单号, 数量, 调入仓库 FROM 仓储库存_业务子表 WHERE 业务编号 = '7101' AND 单据编号 = @n ORDER BY 行号", ("@n", number));
+		Assert.Equal(2, rows.Rows.Count);
+		Assert.Equal(("CIX-MO2", 10.0, "CI1"), ((string)rows.Rows[1][0], Convert.ToDouble(rows.Rows[1][1]), (string)rows.Rows[1][2]));
+		Assert.Equal(4.0, fx.Scalar<double>("SELECT 到货数量 FROM 仓储库存_表变数量 WHERE 数据表名 = '生产控制_已审订单' AND 单据编号 = 'CIX-MO1'"));
+		var home = Jobs.OpenEntry(fx.Login(), Recoil, "inventory/recoil/completeincome.aspx");
+		Assert.Contains(number, home.Frame("frame_left").Text);
+		Assert.Contains("CIX-MO2", home.Get("completeincome_main_downShow.aspx?strNumber=" + number).Html);
+	}
+
 	/// <summary>A site warehouse RC3 with components RCX-1 (backflushed) and RCX-2 drawn by order RCX-MO (10 of the
 	/// product; 20 and 10 allowed), a completion of 4 (backflushed), an issue of 12 RCX-1 from the site warehouse and
 	/// a count of 5 at the month's end.</summary>
