@@ -79,8 +79,10 @@ GO
 INSERT INTO 基础信息_岗位菜单 (岗位编号, 菜单编号)
 SELECT N'01', m.菜单编号 FROM 基础信息_软件菜单 m WHERE m.菜单编号 BETWEEN 4800 AND 4829
 GO
--- 完工入库/完工退回 (倒冲) refuse to start without the prefix GMN of the production issues (8101) they make.
+-- 完工入库 and 完工退回 (倒冲) refuse to start without the prefixes GMN of production issues (8101) and GMR of
+-- production returns (8102).
 INSERT INTO 系统数据_单据编号 (组别, 级数, 前缀, 当前编号, 结束编号, 说明, 缺省, 禁用) VALUES (N'8101', 2, N'GMN', 1, 99999, N'倒冲领料单前缀', 'N', 'N')
+INSERT INTO 系统数据_单据编号 (组别, 级数, 前缀, 当前编号, 结束编号, 说明, 缺省, 禁用) VALUES (N'8102', 2, N'GMR', 1, 99999, N'倒冲退料单前缀', 'N', 'N')
 GO
 
 -- pr_AffirmNothing: confirms the open documents (状态 'OP') without order (有无订单 @v_txformat) of a production

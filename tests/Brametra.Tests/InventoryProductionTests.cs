@@ -153,7 +153,7 @@ public class InventoryProductionTests
 	/// <summary>增加 on 完工入库 or 完工退回: one line per order quantity (order number, line 1 looked up, then the
 	/// quantity in column 10), 保存 through the header, which hands on to the lines. Returns the page that answered
 	/// last and the number.</summary>
-	(Page, string) Complete(string entry, string dept, params (string Order, string Qty)[] lines)
+	(Page, string) Complete(string entry, string dept, int qty, params (string Order, string Qty)[] lines)
 	{
 		var home = Jobs.OpenEntry(fx.Login(), Recoil, "inventory/recoil/" + entry + ".aspx");
 		var top = home.Frame("frame_top").Form().Toolbar("Toolbar1", "btnAdd");
@@ -174,7 +174,7 @@ public class InventoryProductionTests
 			var r = down.Submit();
 			Assert.Empty(r.Alerts);
 			down = r.Form();
-			down["Name" + i + "Row10"] = lines[i].Qty;
+			down["Name" + i + "Row" + qty] = lines[i].Qty;
 		}
 		top = top.Form().Toolbar("ToolbarAdd", "btnAddSave");
 		var h = head.Form();
@@ -192,10 +192,10 @@ public class InventoryProductionTests
 		Seed("CI1", "1", ("CIX-P", 0));
 		Order("CIX-MO1", "CIX-P", "CI1");
 		Order("CIX-MO2", "CIX-P", "CI1");
-		var (over, _) = Complete("completeincome", "CI", ("CIX-MO1", "11"));
+		var (over, _) = Complete("completeincome", "CI", 10, ("CIX-MO1", "11"));
 		Assert.Contains("第 1 行入库数量不能大于未交数量！", over.Alerts);
 
-		var (r, number) = Complete("completeincome", "CI", ("CIX-MO1", "4"), ("CIX-MO2", "10"));
+		var (r, number) = Complete("completeincome", "CI", 10, ("CIX-MO1", "4"), ("CIX-MO2", "10"));
 		Assert.Empty(r.Alerts);
 		Assert.Equal("B", fx.Scalar<string>("SELECT 反冲类型 FROM 仓储库存_业务主表 WHERE 业务编号 = '7101' AND 单据编号 = @n", ("@n", number)));
 		var rows = fx.Query("SELECT 采购订单号, 数量, 调入仓库 FROM 仓储库存_业务子表 WHERE 业务编号 = '7101' AND 单据编号 = @n ORDER BY 行号", ("@n", number));
@@ -205,6 +205,24 @@ public class InventoryProductionTests
 		var home = Jobs.OpenEntry(fx.Login(), Recoil, "inventory/recoil/completeincome.aspx");
 		Assert.Contains(number, home.Frame("frame_left").Text);
 		Assert.Contains("CIX-MO2", home.Get("completeincome_main_downShow.aspx?strNumber=" + number).Html);
+	}
+
+	[Fact]
+	public void CompleteUntread_ReturnsFromTwoOrders_AndRefusesMoreThanWasMade()
+	{
+		Seed("CU1", "1", ("CUX-P", 0));
+		Order("CUX-MO1", "CUX-P", "CU1");
+		Order("CUX-MO2", "CUX-P", "CU1");
+		var (over, _) = Complete("completeuntread", "CI", 9, ("CUX-MO1", "11"));
+		Assert.Contains("第 1 行退制数量不能大于制造数量！", over.Alerts);
+
+		var (r, number) = Complete("completeuntread", "CI", 9, ("CUX-MO1", "3"), ("CUX-MO2", "2"));
+		Assert.Empty(r.Alerts);
+		var rows = fx.Query("SELECT 采购订单号, 数量 FROM 仓储库存_业务子表 WHERE 业务编号 = '7102' AND 单据编号 = @n ORDER BY 行号", ("@n", number));
+		Assert.Equal(2, rows.Rows.Count);
+		Assert.Equal(("CUX-MO2", 2.0), ((string)rows.Rows[1][0], Convert.ToDouble(rows.Rows[1][1])));
+		var home = Jobs.OpenEntry(fx.Login(), Recoil, "inventory/recoil/completeuntread.aspx");
+		Assert.Contains(number, home.Frame("frame_left").Text);
 	}
 
 	/// <summary>A site warehouse RC3 with components RCX-1 (backflushed) and RCX-2 drawn by order RCX-MO (10 of the

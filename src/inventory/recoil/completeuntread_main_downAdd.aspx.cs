@@ -394,8 +394,8 @@ namespace brametra.inventory.recoil
                         JSUtil.Alert(this, "第" + Convert.ToString(i + 1) + "行退制数量类型出错，请重新输入！");
                     }
                     // The return quantity is cleared when the planned quantity is unknown or is
-                    // exceeded. The casts assume the columns are of type double.
-                    if (theDTable.Rows[i]["制造数量"].ToString() == "" || (theDTable.Rows[i]["退制数量"].ToString() != "" && (double)theDTable.Rows[i]["退制数量"] > (double)theDTable.Rows[i]["制造数量"]))
+                    // exceeded.
+                    if (theDTable.Rows[i]["制造数量"].ToString() == "" || (theDTable.Rows[i]["退制数量"].ToString() != "" && (double)theDTable.Rows[i]["退制数量"] > Convert.ToDouble(theDTable.Rows[i]["制造数量"])))
                     {
                         theDTable.Rows[i]["退制数量"] = DBNull.Value;
                         JSUtil.Alert(this, "第 " + Convert.ToString(i + 1) + " 行退制数量不能大于制造数量！");

@@ -341,7 +341,7 @@ namespace brametra.inventory.recoil {
                     // the return quantity. Otherwise it is cleared only when it exceeds the
                     // manufactured quantity. The (double) casts expect both cells to hold double
                     // values.
-                    if (theDTable.Rows[i]["制造数量"].ToString() == "" || theDTable.Rows[i]["退制数量"].ToString() != "" && (double)theDTable.Rows[i]["退制数量"] > (double)theDTable.Rows[i]["制造数量"]) {
+                    if (theDTable.Rows[i]["制造数量"].ToString() == "" || theDTable.Rows[i]["退制数量"].ToString() != "" && (double)theDTable.Rows[i]["退制数量"] > Convert.ToDouble(theDTable.Rows[i]["制造数量"])) {
                         theDTable.Rows[i]["退制数量"] = System.DBNull.Value;
                         JSUtil.Alert(this, "第 " + Convert.ToString(i + 1) + " 行退制数量不能大于制造数量！");
                     }
