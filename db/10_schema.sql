@@ -2373,7 +2373,8 @@ GO
 CREATE TABLE [仓储库存_申请主表] (
 	[申请单号] nvarchar(20) NULL,
 	[状态] nvarchar(10) NULL,
-	[部门编号] nvarchar(20) NULL
+	[部门编号] nvarchar(20) NULL,
+	[申请日期] datetime NULL
 )
 GO
 
