@@ -1,15 +1,22 @@
 <%@ Page language="c#" Codebehind="createformal.aspx.cs" AutoEventWireup="false" Inherits="brametra.inventory.Production.createformal" %>
-<!DOCTYPE HTML PUBLIC "-//W3C//DTD HTML 4.0 Transitional//EN" >
+<!DOCTYPE HTML PUBLIC "-//W3C//DTD HTML 4.0 Frameset//EN" >
 <HTML>
 	<HEAD>
-		<title>createformal</title>
-		<meta name="GENERATOR" content="Microsoft Visual Studio .NET 7.1">
-		<meta name="CODE_LANGUAGE" content="C#">
-		<meta name="vs_defaultClientScript" content="JavaScript">
-		<meta name="vs_targetSchema" content="http://schemas.microsoft.com/intellisense/ie5">
+		<title>领料单(按申请)</title>
+		<meta http-equiv="Content-Type" content="text/html; charset=utf-8">
+		<meta content="Microsoft Visual Studio .NET 7.1" name="GENERATOR">
+		<meta content="C#" name="CODE_LANGUAGE">
+		<meta content="JavaScript" name="vs_defaultClientScript">
+		<meta content="http://schemas.microsoft.com/intellisense/ie5" name="vs_targetSchema">
 	</HEAD>
-	<body leftMargin="0" topMargin="0" MS_POSITIONING="FlowLayout">
-		<form id="createformal" method="post" runat="server">
-		</form>
-	</body>
+	<frameset rows="30,*" frameSpacing="0" frameBorder="0" border="0">
+		<frame id="frame_top" name="frame_top" src="createformal_top.aspx" frameBorder="0" scrolling="no">
+		<frameset cols="260,*" frameSpacing="2" frameBorder="1" border="2">
+			<frame id="frame_left" name="frame_left" src="createformal_left.aspx" frameBorder="0" scrolling="auto">
+			<frameset rows="170,*" frameSpacing="2" frameBorder="1" border="2">
+				<frame id="frame_main_top" name="frame_main_top" src="createformal_main_topShow.aspx" frameBorder="0" scrolling="auto">
+				<frame id="frame_main_down" name="frame_main_down" frameBorder="0" scrolling="auto">
+			</frameset>
+		</frameset>
+	</frameset>
 </HTML>

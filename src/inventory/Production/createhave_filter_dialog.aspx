@@ -1,15 +1,15 @@
 <%@ Page language="c#" Codebehind="createhave_filter_dialog.aspx.cs" AutoEventWireup="false" Inherits="brametra.inventory.Production.createhave_filter_dialog" %>
-<!DOCTYPE HTML PUBLIC "-//W3C//DTD HTML 4.0 Transitional//EN" >
+<!DOCTYPE HTML PUBLIC "-//W3C//DTD HTML 4.0 Frameset//EN" >
 <HTML>
 	<HEAD>
-		<title>createhave_filter_dialog</title>
-		<meta name="GENERATOR" content="Microsoft Visual Studio .NET 7.1">
-		<meta name="CODE_LANGUAGE" content="C#">
-		<meta name="vs_defaultClientScript" content="JavaScript">
-		<meta name="vs_targetSchema" content="http://schemas.microsoft.com/intellisense/ie5">
+		<title>筛选</title>
+		<meta http-equiv="Content-Type" content="text/html; charset=utf-8">
+		<meta content="Microsoft Visual Studio .NET 7.1" name="GENERATOR">
+		<meta content="C#" name="CODE_LANGUAGE">
+		<meta content="JavaScript" name="vs_defaultClientScript">
+		<meta content="http://schemas.microsoft.com/intellisense/ie5" name="vs_targetSchema">
 	</HEAD>
-	<body leftMargin="0" topMargin="0" MS_POSITIONING="FlowLayout">
-		<form id="createhave_filter_dialog" method="post" runat="server">
-		</form>
-	</body>
+	<frameset rows="*" frameSpacing="0" frameBorder="0" border="0">
+		<frame id="frame_dialog" name="frame_dialog" src="createhave_filter_frame.aspx" frameBorder="0" scrolling="auto">
+	</frameset>
 </HTML>

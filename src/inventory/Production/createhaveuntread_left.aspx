@@ -1,8 +1,9 @@
 <%@ Page language="c#" Codebehind="createhaveuntread_left.aspx.cs" AutoEventWireup="false" Inherits="brametra.inventory.Production.createhaveuntread_left" %>
+<%@ Register TagPrefix="uc1" TagName="DataGridPro" Src="~/CustomControl/DataGridPro.ascx" %>
 <!DOCTYPE HTML PUBLIC "-//W3C//DTD HTML 4.0 Transitional//EN" >
 <HTML>
 	<HEAD>
-		<title>createhaveuntread_left</title>
+		<title>退料单(有订单)</title>
 		<meta name="GENERATOR" content="Microsoft Visual Studio .NET 7.1">
 		<meta name="CODE_LANGUAGE" content="C#">
 		<meta name="vs_defaultClientScript" content="JavaScript">
@@ -10,6 +11,7 @@
 	</HEAD>
 	<body leftMargin="0" topMargin="0" MS_POSITIONING="FlowLayout">
 		<form id="createhaveuntread_left" method="post" runat="server">
+			<uc1:DataGridPro id="DataGridPro1" runat="server"></uc1:DataGridPro>
 		</form>
 	</body>
 </HTML>
