@@ -225,6 +225,27 @@ public class InventoryProductionTests
 		Assert.Contains(number, home.Frame("frame_left").Text);
 	}
 
+	[Fact]
+	public void ProducePicker_HandsThePickedOrderToACompletionLine()
+	{
+		Seed("PP1", "1", ("PPX-P", 0));
+		Order("PPX-MO", "PPX-P", "PP1");
+		var home = Jobs.OpenEntry(fx.Login(), Recoil, "inventory/recoil/completeincome.aspx");
+		home.Frame("frame_top").Form().Toolbar("Toolbar1", "btnAdd");
+		var down = home.Get("completeincome_main_downAdd.aspx").Form();
+		down["HiddenCommon"] = "Name0Row1";
+		var r = down.Submit();
+		Assert.True(r.HasScript("produce_choose.aspx"), string.Join("\n", r.Scripts));
+
+		var picker = r.Get("../Production/produce_choose.aspx");
+		var j = new Job { Entry = picker, Top = picker.Frame("frame_top"), Main = picker.Frame("frame_main") };
+		Jobs.SelectRow(j, "生产订单号", "PPX-MO");
+		Assert.True(Jobs.Returned(j.Top.Form().Toolbar("Toolbar1", "btnConfirm")));
+		var line = r.Form().Submit().Form();
+		Assert.Equal(("PPX-MO", "1"), (line["Name0Row1"], line["Name0Row2"]));
+		Assert.Contains("PPX-P", line.Page.Html);
+	}
+
 	/// <summary>A site warehouse RC3 with components RCX-1 (backflushed) and RCX-2 drawn by order RCX-MO (10 of the
 	/// product; 20 and 10 allowed), a completion of 4 (backflushed), an issue of 12 RCX-1 from the site warehouse and
 	/// a count of 5 at the month's end.</summary>

@@ -154,14 +154,15 @@ namespace brametra.inventory.Production
                 JSUtil.SubmitForm(this, "parent.frames[\"frame_top\"].produce_choose_top");
 				return;
 			}
-            Session.Add("Selection", DataGridPro1.theDataGrid.Items[iIndex].Cells[0].Text); ;
+            // The callers split the pick as "order.line".
+            Session.Add("Selection", DataGridPro1.theDataGrid.Items[iIndex].Cells[0].Text + "." + DataGridPro1.theDataGrid.Items[iIndex].Cells[1].Text);
             JSUtil.SubmitForm(this, "parent.frames[\"frame_top\"].produce_choose_top");
 		}
 
         private void DataGridPro1_OnDblClick(ref DataGrid theDataGrid, int iMouseDblClickedRowIndex, int iMouseDblClickedColumnIndex)
         {
             int iIndex = DataGridPro1.GetFirstSelectedItemIndex();
-            Session.Add("thingNumber", DataGridPro1.theDataGrid.Items[iIndex].Cells[0].Text);
+            Session.Add("thingNumber", DataGridPro1.theDataGrid.Items[iIndex].Cells[0].Text + "." + DataGridPro1.theDataGrid.Items[iIndex].Cells[1].Text);
             JSUtil.ExecuteBlock(this, "window.returnValue=\"SubmitForm\"");
             JSUtil.CloseWindow(this);
         }
