@@ -2,7 +2,7 @@
 <!DOCTYPE HTML PUBLIC "-//W3C//DTD HTML 4.0 Transitional//EN" >
 <HTML>
 	<HEAD>
-		<title>createformal_main_topShow</title>
+		<title>领料单(按申请)</title>
 		<meta name="GENERATOR" content="Microsoft Visual Studio .NET 7.1">
 		<meta name="CODE_LANGUAGE" content="C#">
 		<meta name="vs_defaultClientScript" content="JavaScript">
@@ -10,18 +10,21 @@
 	</HEAD>
 	<body leftMargin="0" topMargin="0" MS_POSITIONING="FlowLayout">
 		<form id="createformal_main_topShow" method="post" runat="server">
-			<asp:TextBox id="txtMake" runat="server"></asp:TextBox>
-			<asp:Label id="Label5" runat="server"></asp:Label>
-			<asp:TextBox id="txtState" runat="server"></asp:TextBox>
-			<asp:Label id="Label6" runat="server"></asp:Label>
-			<asp:TextBox id="txtapplication" runat="server"></asp:TextBox>
-			<asp:Label id="Label4" runat="server"></asp:Label>
-			<asp:TextBox id="txtDate" runat="server"></asp:TextBox>
-			<asp:Label id="Label3" runat="server"></asp:Label>
-			<asp:TextBox id="txtNumber" runat="server"></asp:TextBox>
-			<asp:Label id="Label2" runat="server"></asp:Label>
-			<asp:TextBox id="txtPrefix" runat="server"></asp:TextBox>
-			<asp:Label id="Label1" runat="server"></asp:Label>
+			<TABLE id="Table1" cellSpacing="3" cellPadding="0" border="0" style="MARGIN: 6px">
+				<TR>
+					<TD noWrap><asp:Label id="Label1" runat="server">前缀：</asp:Label></TD><TD><asp:TextBox id="txtPrefix" runat="server" Width="60px"></asp:TextBox></TD>
+					<TD noWrap><asp:Label id="Label2" runat="server">单号：</asp:Label></TD><TD><asp:TextBox id="txtNumber" runat="server" Width="100px"></asp:TextBox></TD>
+					<TD noWrap><asp:Label id="Label3" runat="server">日期：</asp:Label></TD><TD><asp:TextBox id="txtDate" runat="server" Width="90px"></asp:TextBox></TD>
+				</TR>
+				<TR>
+					
+					<TD noWrap><asp:Label id="Label6" runat="server">状态：</asp:Label></TD><TD><asp:TextBox id="txtState" runat="server" Width="110px" ReadOnly="True"></asp:TextBox></TD>
+				</TR>
+				<TR>
+					<TD noWrap><asp:Label id="Label4" runat="server">申请单号：</asp:Label></TD><TD><asp:TextBox id="txtapplication" runat="server" Width="120px"></asp:TextBox></TD>
+					<TD noWrap><asp:Label id="Label5" runat="server">申请部门：</asp:Label></TD><TD><asp:TextBox id="txtMake" runat="server" Width="120px"></asp:TextBox></TD>
+				</TR>
+			</TABLE>
 		</form>
 	</body>
 </HTML>
