@@ -246,6 +246,26 @@ public class InventoryProductionTests
 		Assert.Contains("PPX-P", line.Page.Html);
 	}
 
+	[Fact]
+	public void CreateHaveUntread_ListsReturns_DeletesAnOpenOne_AndRefusesToEditAClosedOne()
+	{
+		Seed("HU1", "1", ("HUX-1", 0));
+		Doc("8102", "HUX000001", "R", "", "HU1", null, ("HUX-1", 2));
+		Doc("8102", "HUX000002", "R", "", "HU1", null, ("HUX-1", 3));
+		fx.Execute("UPDATE 仓储库存_业务主表 SET 状态 = 'CL' WHERE 业务编号 = '8102' AND 单据编号 = 'HUX000002'");
+		var home = Jobs.OpenEntry(fx.Login(), Issues, "inventory/Production/createhaveuntread.aspx");
+		Assert.Contains("HUX000001", home.Frame("frame_left").Text);
+
+		var top = home.Get("createhaveuntread_top.aspx?SelectionNumber=HUX000002");
+		Assert.Contains("此单号已入库或不存在，此操作被终止！", top.Form().Toolbar("Toolbar1", "btnEdit").Alerts);
+		top = home.Get("createhaveuntread_top.aspx?SelectionNumber=HUX000001");
+		var r = top.Form().Toolbar("Toolbar1", "btnDelete");
+		Assert.True(r.HasScript("createhaveuntread_top.aspx?Event=Delete"), string.Join("\n", r.Scripts));
+		Assert.Equal(200, r.Browser.Post(new Uri(r.Url, "createhaveuntread_top.aspx?Event=Delete"), r.Form().Fields).Status);
+		Assert.Equal(0, fx.Scalar<int>("SELECT COUNT(*) FROM 仓储库存_业务子表 WHERE 业务编号 = '8102' AND 单据编号 = 'HUX000001'"));
+		Assert.Equal(1, fx.Scalar<int>("SELECT COUNT(*) FROM 仓储库存_业务主表 WHERE 业务编号 = '8102' AND 单据编号 = 'HUX000002'"));
+	}
+
 	/// <summary>A site warehouse RC3 with components RCX-1 (backflushed) and RCX-2 drawn by order RCX-MO (10 of the
 	/// product; 20 and 10 allowed), a completion of 4 (backflushed), an issue of 12 RCX-1 from the site warehouse and
 	/// a count of 5 at the month's end.</summary>

@@ -238,7 +238,7 @@ Delete from 仓储库存_业务主表 where 状态='OP' and  业务编号='8101'
 			}
 			if(sender.ToString() == "ToolbarButton - btnHelp")
 			{
-				if(File.Exists(Server.MapPath(@"\brametra") + @"\help\inventory\production\createhave.htm"))
+				if(File.Exists(Server.MapPath(Request.ApplicationPath) + @"\help\inventory\production\createhave.htm"))
 					JSUtil.OpenIEWindowRight(this, @"../../help/inventory/production/createhave.htm", 250);
 				else
 				{

@@ -10,7 +10,7 @@
 		<meta content="http://schemas.microsoft.com/intellisense/ie5" name="vs_targetSchema">
 	</HEAD>
 	<frameset rows="30,*" frameSpacing="0" frameBorder="0" border="0">
-		<frame id="frame_top" name="frame_top" frameBorder="0" scrolling="no">
+		<frame id="frame_top" name="frame_top" src="createhaveuntread_top.aspx" frameBorder="0" scrolling="no">
 		<frameset cols="260,*" frameSpacing="2" frameBorder="1" border="2">
 			<frame id="frame_left" name="frame_left" src="createhaveuntread_left.aspx" frameBorder="0" scrolling="auto">
 			<frameset rows="170,*" frameSpacing="2" frameBorder="1" border="2">
