@@ -266,6 +266,59 @@ public class InventoryProductionTests
 		Assert.Equal(1, fx.Scalar<int>("SELECT COUNT(*) FROM 仓储库存_业务主表 WHERE 业务编号 = '8102' AND 单据编号 = 'HUX000002'"));
 	}
 
+	[Fact]
+	public void UntreadNothing_ReturnsTwoItems_AndRefusesAnUnknownItem()
+	{
+		Seed("UN1", "1", ("UNX-1", 0), ("UNX-2", 0));
+		foreach (var i in new[] { "UNX-1", "UNX-2" })
+		{
+			fx.Execute("DELETE FROM 物料档案_基本档案 WHERE 物料编号 = @i", ("@i", i));
+			fx.Execute("INSERT INTO 物料档案_基本档案 (自动编号, 物料编号, 物料名称, 库存, 购制, 缺省仓库) VALUES (NEWID(), @i, '退料件', 'S', 'P', 'UN1')", ("@i", i));
+			fx.Execute("DELETE FROM 物料档案_控制档案 WHERE 物料编号 = @i", ("@i", i));
+			fx.Execute("INSERT INTO 物料档案_控制档案 (物料编号, 批次管理, 辅助量控制, 使用状态) VALUES (@i, 0, 0, 1)", ("@i", i));
+		}
+		var home = Jobs.OpenEntry(fx.Login(), Issues, "inventory/Production/untreadnothing.aspx");
+		var top = home.Frame("frame_top").Form().Toolbar("Toolbar1", "btnAdd");
+		Assert.True(top.HasScript("untreadnothing_main_topAdd.aspx"), string.Join("\n", top.Scripts));
+		var head = home.Get("untreadnothing_main_topAdd.aspx");
+		string number = head.Form()["txtNumber"];
+		var down = home.Get("untreadnothing_main_downAdd.aspx").Form();
+		down["Name0Row1"] = "UNX-9";
+		down["HiddenCommonLocation"] = "Name0Row1";
+		var r = down.Submit();
+		Assert.Contains("第1行的物料编号不存在或不是库存品，请重新输入！", r.Alerts);
+		down = r.Form();
+		for (int i = 0; i < 2; i++)
+		{
+			if (i > 0)
+			{
+				top = top.Form().Toolbar("ToolbarAdd", "btnAddAddRow");
+				down = down.Submit().Form();
+			}
+			down["Name" + i + "Row1"] = "UNX-" + (i + 1);
+			down["HiddenCommonLocation"] = "Name" + i + "Row1";
+			r = down.Submit();
+			Assert.Empty(r.Alerts);
+			down = r.Form();
+			Assert.Equal("UN1", down["Name" + i + "Row5"]);
+			down["Name" + i + "Row7"] = (i + 2).ToString();
+		}
+		top = top.Form().Toolbar("ToolbarAdd", "btnAddSave");
+		var h = head.Form();
+		h["txtManufacturer"] = "UN";
+		var saved = h.Submit();
+		Assert.Empty(saved.Alerts);
+		Assert.True(saved.HasScript("frame_main_down"), string.Join("\n", saved.Scripts));
+		r = down.Submit();
+		Assert.Empty(r.Alerts);
+		Assert.True(r.HasScript("untreadnothing_main_topShow.aspx?strNumber=" + number), string.Join("\n", r.Scripts));
+		Assert.Equal(("S", "UN"), (fx.Scalar<string>("SELECT 有无订单 FROM 仓储库存_业务主表 WHERE 业务编号 = '8102' AND 单据编号 = @n", ("@n", number)),
+			fx.Scalar<string>("SELECT 业务单位 FROM 仓储库存_业务主表 WHERE 业务编号 = '8102' AND 单据编号 = @n", ("@n", number))));
+		Assert.Equal(3.0, fx.Scalar<double>("SELECT 数量 FROM 仓储库存_业务子表 WHERE 业务编号 = '8102' AND 单据编号 = @n AND 物料编号 = 'UNX-2'", ("@n", number)));
+		Assert.Contains("UNX-2", home.Get("untreadnothing_main_downShow.aspx?strNumber=" + number).Html);
+		Assert.Contains(number, home.Get("untreadnothing_main_topShow.aspx?strNumber=" + number).Html);
+	}
+
 	/// <summary>A site warehouse RC3 with components RCX-1 (backflushed) and RCX-2 drawn by order RCX-MO (10 of the
 	/// product; 20 and 10 allowed), a completion of 4 (backflushed), an issue of 12 RCX-1 from the site warehouse and
 	/// a count of 5 at the month's end.</summary>

@@ -14,8 +14,8 @@
 		<frameset cols="260,*" frameSpacing="2" frameBorder="1" border="2">
 			<frame id="frame_left" name="frame_left" src="untreadnothing_left.aspx" frameBorder="0" scrolling="auto">
 			<frameset rows="170,*" frameSpacing="2" frameBorder="1" border="2">
-				<frame id="frame_main_top" name="frame_main_top" frameBorder="0" scrolling="auto">
-				<frame id="frame_main_down" name="frame_main_down" frameBorder="0" scrolling="auto">
+				<frame id="frame_main_top" name="frame_main_top" src="untreadnothing_main_topShow.aspx" frameBorder="0" scrolling="auto">
+				<frame id="frame_main_down" name="frame_main_down" src="untreadnothing_main_downShow.aspx" frameBorder="0" scrolling="auto">
 			</frameset>
 		</frameset>
 	</frameset>
