@@ -266,24 +266,25 @@ public class InventoryProductionTests
 		Assert.Equal(1, fx.Scalar<int>("SELECT COUNT(*) FROM 仓储库存_业务主表 WHERE 业务编号 = '8102' AND 单据编号 = 'HUX000002'"));
 	}
 
-	[Fact]
-	public void UntreadNothing_ReturnsTwoItems_AndRefusesAnUnknownItem()
+	/// <summary>增加 on 领料单(无订单) or 退料单(无订单) (entry <paramref name="doc"/>): an unknown item is refused, then
+	/// two items of the warehouse <paramref name="depot"/> (2 and 3), 保存 through the header with department UN.</summary>
+	string NoOrder(string doc, string depot, string prefix)
 	{
-		Seed("UN1", "1", ("UNX-1", 0), ("UNX-2", 0));
-		foreach (var i in new[] { "UNX-1", "UNX-2" })
+		Seed(depot, "1", (prefix + "-1", 10), (prefix + "-2", 10));
+		foreach (var i in new[] { prefix + "-1", prefix + "-2" })
 		{
 			fx.Execute("DELETE FROM 物料档案_基本档案 WHERE 物料编号 = @i", ("@i", i));
-			fx.Execute("INSERT INTO 物料档案_基本档案 (自动编号, 物料编号, 物料名称, 库存, 购制, 缺省仓库) VALUES (NEWID(), @i, '退料件', 'S', 'P', 'UN1')", ("@i", i));
+			fx.Execute("INSERT INTO 物料档案_基本档案 (自动编号, 物料编号, 物料名称, 库存, 购制, 缺省仓库) VALUES (NEWID(), @i, '领退料件', 'S', 'P', @d)", ("@i", i), ("@d", depot));
 			fx.Execute("DELETE FROM 物料档案_控制档案 WHERE 物料编号 = @i", ("@i", i));
 			fx.Execute("INSERT INTO 物料档案_控制档案 (物料编号, 批次管理, 辅助量控制, 使用状态) VALUES (@i, 0, 0, 1)", ("@i", i));
 		}
-		var home = Jobs.OpenEntry(fx.Login(), Issues, "inventory/Production/untreadnothing.aspx");
+		var home = Jobs.OpenEntry(fx.Login(), Issues, "inventory/Production/" + doc + ".aspx");
 		var top = home.Frame("frame_top").Form().Toolbar("Toolbar1", "btnAdd");
-		Assert.True(top.HasScript("untreadnothing_main_topAdd.aspx"), string.Join("\n", top.Scripts));
-		var head = home.Get("untreadnothing_main_topAdd.aspx");
+		Assert.True(top.HasScript(doc + "_main_topAdd.aspx"), string.Join("\n", top.Scripts));
+		var head = home.Get(doc + "_main_topAdd.aspx");
 		string number = head.Form()["txtNumber"];
-		var down = home.Get("untreadnothing_main_downAdd.aspx").Form();
-		down["Name0Row1"] = "UNX-9";
+		var down = home.Get(doc + "_main_downAdd.aspx").Form();
+		down["Name0Row1"] = prefix + "-9";
 		down["HiddenCommonLocation"] = "Name0Row1";
 		var r = down.Submit();
 		Assert.Contains("第1行的物料编号不存在或不是库存品，请重新输入！", r.Alerts);
@@ -295,12 +296,12 @@ public class InventoryProductionTests
 				top = top.Form().Toolbar("ToolbarAdd", "btnAddAddRow");
 				down = down.Submit().Form();
 			}
-			down["Name" + i + "Row1"] = "UNX-" + (i + 1);
+			down["Name" + i + "Row1"] = prefix + "-" + (i + 1);
 			down["HiddenCommonLocation"] = "Name" + i + "Row1";
 			r = down.Submit();
 			Assert.Empty(r.Alerts);
 			down = r.Form();
-			Assert.Equal("UN1", down["Name" + i + "Row5"]);
+			Assert.Equal(depot, down["Name" + i + "Row5"]);
 			down["Name" + i + "Row7"] = (i + 2).ToString();
 		}
 		top = top.Form().Toolbar("ToolbarAdd", "btnAddSave");
@@ -311,12 +312,30 @@ public class InventoryProductionTests
 		Assert.True(saved.HasScript("frame_main_down"), string.Join("\n", saved.Scripts));
 		r = down.Submit();
 		Assert.Empty(r.Alerts);
-		Assert.True(r.HasScript("untreadnothing_main_topShow.aspx?strNumber=" + number), string.Join("\n", r.Scripts));
-		Assert.Equal(("S", "UN"), (fx.Scalar<string>("SELECT 有无订单 FROM 仓储库存_业务主表 WHERE 业务编号 = '8102' AND 单据编号 = @n", ("@n", number)),
-			fx.Scalar<string>("SELECT 业务单位 FROM 仓储库存_业务主表 WHERE 业务编号 = '8102' AND 单据编号 = @n", ("@n", number))));
-		Assert.Equal(3.0, fx.Scalar<double>("SELECT 数量 FROM 仓储库存_业务子表 WHERE 业务编号 = '8102' AND 单据编号 = @n AND 物料编号 = 'UNX-2'", ("@n", number)));
-		Assert.Contains("UNX-2", home.Get("untreadnothing_main_downShow.aspx?strNumber=" + number).Html);
-		Assert.Contains(number, home.Get("untreadnothing_main_topShow.aspx?strNumber=" + number).Html);
+		Assert.True(r.HasScript(doc + "_main_topShow.aspx?strNumber=" + number), string.Join("\n", r.Scripts));
+		Assert.Contains(prefix + "-2", home.Get(doc + "_main_downShow.aspx?strNumber=" + number).Html);
+		Assert.Contains(number, home.Get(doc + "_main_topShow.aspx?strNumber=" + number).Html);
+		Assert.Contains(number, Jobs.OpenEntry(fx.Login(), Issues, "inventory/Production/" + doc + ".aspx").Frame("frame_left").Text);
+		return number;
+	}
+
+	double Line(string code, string number, string item) =>
+		fx.Scalar<double>("SELECT 数量 FROM 仓储库存_业务子表 WHERE 业务编号 = @c AND 单据编号 = @n AND 物料编号 = @i", ("@c", code), ("@n", number), ("@i", item));
+
+	[Fact]
+	public void CreateNothing_IssuesTwoItems_AndRefusesAnUnknownItem()
+	{
+		string number = NoOrder("createnothing", "CN1", "CNX");
+		Assert.Equal("S", fx.Scalar<string>("SELECT 有无订单 FROM 仓储库存_业务主表 WHERE 业务编号 = '8101' AND 单据编号 = @n", ("@n", number)));
+		Assert.Equal(3.0, Line("8101", number, "CNX-2"));
+	}
+
+	[Fact]
+	public void UntreadNothing_ReturnsTwoItems_AndRefusesAnUnknownItem()
+	{
+		string number = NoOrder("untreadnothing", "UN1", "UNX");
+		Assert.Equal("UN", fx.Scalar<string>("SELECT 业务单位 FROM 仓储库存_业务主表 WHERE 业务编号 = '8102' AND 单据编号 = @n", ("@n", number)));
+		Assert.Equal(3.0, Line("8102", number, "UNX-2"));
 	}
 
 	/// <summary>A site warehouse RC3 with components RCX-1 (backflushed) and RCX-2 drawn by order RCX-MO (10 of the

@@ -10,12 +10,12 @@
 		<meta content="http://schemas.microsoft.com/intellisense/ie5" name="vs_targetSchema">
 	</HEAD>
 	<frameset rows="30,*" frameSpacing="0" frameBorder="0" border="0">
-		<frame id="frame_top" name="frame_top" frameBorder="0" scrolling="no">
+		<frame id="frame_top" name="frame_top" src="createnothing_top.aspx" frameBorder="0" scrolling="no">
 		<frameset cols="260,*" frameSpacing="2" frameBorder="1" border="2">
-			<frame id="frame_left" name="frame_left" frameBorder="0" scrolling="auto">
+			<frame id="frame_left" name="frame_left" src="createnothing_left.aspx" frameBorder="0" scrolling="auto">
 			<frameset rows="170,*" frameSpacing="2" frameBorder="1" border="2">
-				<frame id="frame_main_top" name="frame_main_top" frameBorder="0" scrolling="auto">
-				<frame id="frame_main_down" name="frame_main_down" frameBorder="0" scrolling="auto">
+				<frame id="frame_main_top" name="frame_main_top" src="createnothing_main_topShow.aspx" frameBorder="0" scrolling="auto">
+				<frame id="frame_main_down" name="frame_main_down" src="createnothing_main_downShow.aspx" frameBorder="0" scrolling="auto">
 			</frameset>
 		</frameset>
 	</frameset>
