@@ -2376,7 +2376,8 @@ GO
 CREATE TABLE [仓储库存_申请主表] (
 	[申请单号] nvarchar(20) NULL,
 	[状态] nvarchar(10) NULL,
-	[部门编号] nvarchar(20) NULL
+	[部门编号] nvarchar(20) NULL,
+	[申请日期] datetime NULL
 )
 GO
 
@@ -3157,7 +3158,10 @@ CREATE TABLE [仓储库存_开工数量] (
 	[月] int NULL,
 	[物料编号] nvarchar(20) NULL,
 	[结束数量] float NULL,
-	[起始数量] float NULL
+	[起始数量] float NULL,
+	[理论耗用] float NULL,
+	[倒冲数量] float NULL,
+	[实际耗用] float NULL
 )
 GO
 

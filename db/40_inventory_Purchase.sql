@@ -65,7 +65,9 @@ GO
 -- item (物料档案_数量档案.现有数量); a return from stock (6303, 7102) takes it off and stops (99997) where a
 -- warehouse's stock would fall below zero. A confirmed finished-goods receipt (7101) or return (7102) against a
 -- production order adds its quantity to the order line's confirmed 到货数量1 or 退货数量1 (仓储库存_表变数量),
--- which 完工入库 and 完工退回 read as returned and received. 99998: no document in the range. @v_type and the department
+-- which 完工入库 and 完工退回 read as returned and received. A production issue (8101) takes its lines off the
+-- stock of their warehouse (调入仓库), a production return (8102) puts them back. 99998: no document in the
+-- range. @v_type and the department
 -- range the callers pass do not narrow purchase documents.
 CREATE PROCEDURE pr_invAffirmHave
 	@v_txcode char(4),
@@ -102,6 +104,10 @@ BEGIN
 		SET @sign = 1
 	IF @v_txcode = '7102'
 		SET @sign = -1
+	IF @v_txcode = '8101'
+		SET @sign = -1
+	IF @v_txcode = '8102'
+		SET @sign = 1
 	CREATE TABLE #lines (物料编号 nvarchar(20), 仓库编号 nvarchar(20), 批次编号 nvarchar(20), 数量 float)
 	INSERT INTO #lines (物料编号, 仓库编号, 批次编号, 数量)
 	SELECT s.物料编号, s.调入仓库, ISNULL(s.批次编号, ''), SUM(s.数量) * @sign FROM 仓储库存_业务子表 s

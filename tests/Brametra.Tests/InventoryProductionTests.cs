@@ -1,0 +1,428 @@
+using Xunit;
+
+namespace Brametra.Tests;
+
+/// <summary>
+/// inventory/Production and inventory/recoil (仓储库存 / 生产领料退料, 倒冲): the confirmations of production issues,
+/// returns and completions, the backflush calculations of a site warehouse and their report. Each test seeds its
+/// own items, warehouses and documents with keys no other test uses.
+/// </summary>
+[Collection("brametra")]
+public class InventoryProductionTests
+{
+	readonly BrametraFixture fx;
+	public InventoryProductionTests(BrametraFixture fx) { this.fx = fx; }
+
+	const string Issues = "生产领料退料";
+	const string Recoil = "倒冲";
+	static readonly string Today = DateTime.Today.ToString("yyyy-MM-dd");
+
+	/// <summary>A warehouse the administrator (员工 001) keeps (仓库类别 '1' a stock, '3' a site warehouse) and its items
+	/// with the given stock there.</summary>
+	void Seed(string depot, string kind, params (string Item, double Stock)[] items)
+	{
+		fx.Execute("DELETE FROM 仓储库存_仓库编号 WHERE 仓库编号 = @d", ("@d", depot));
+		fx.Execute("INSERT INTO 仓储库存_仓库编号 (自动编号, 仓库编号, 仓库名称, 负责人, 所属部门, 仓库类别) VALUES (NEWID(), @d, '生产仓', '001', '01', @k)", ("@d", depot), ("@k", kind));
+		fx.Execute("DELETE FROM 仓储库存_物料数量 WHERE 仓库编号 = @d", ("@d", depot));
+		foreach (var (item, stock) in items)
+		{
+			fx.Execute("DELETE FROM 物料档案_数量档案 WHERE 物料编号 = @i", ("@i", item));
+			fx.Execute("INSERT INTO 物料档案_数量档案 (物料编号, 库存单位, 现有数量) VALUES (@i, '个', @q)", ("@i", item), ("@q", stock));
+			fx.Execute("INSERT INTO 仓储库存_物料数量 (物料编号, 仓库编号, 批次编号, 现有数量) VALUES (@i, @d, '', @q)", ("@i", item), ("@d", depot), ("@q", stock));
+		}
+	}
+
+	/// <summary>An open document of business <paramref name="code"/> (8101 issue, 8102 return, 7101/7102 completion)
+	/// dated today, one line per item out of or into the warehouse. Written through SqlClient: the issue pages that
+	/// make them lack their header pages in the first commit.</summary>
+	void Doc(string code, string no, string format, string dept, string depot, string kind, params (string Item, double Qty)[] lines)
+	{
+		fx.Execute("DELETE FROM 仓储库存_业务子表 WHERE 业务编号 = @c AND 单据编号 = @n", ("@c", code), ("@n", no));
+		fx.Execute("DELETE FROM 仓储库存_业务主表 WHERE 业务编号 = @c AND 单据编号 = @n", ("@c", code), ("@n", no));
+		fx.Execute("INSERT INTO 仓储库存_业务主表 (业务编号, 单据编号, 单据日期, 业务单位, 状态, 有无订单, 反冲类型) VALUES (@c, @n, @t, @u, 'OP', @f, @k)",
+			("@c", code), ("@n", no), ("@t", Today), ("@u", dept), ("@f", format), ("@k", kind));
+		for (int i = 0; i < lines.Length; i++)
+			fx.Execute("INSERT INTO 仓储库存_业务子表 (业务编号, 单据编号, 行号, 物料编号, 调入仓库, 批次编号, 数量, 采购订单号, 采购订单行号) VALUES (@c, @n, @r, @i, @d, '', @q, @o, 1)",
+				("@o", no.StartsWith("RCX") ? "RCX-MO" : ""), ("@c", code), ("@n", no), ("@r", i + 1), ("@i", lines[i].Item), ("@d", depot), ("@q", lines[i].Qty));
+	}
+
+	double Stock(string item, string depot) =>
+		fx.Scalar<double>("SELECT 现有数量 FROM 仓储库存_物料数量 WHERE 物料编号 = @i AND 仓库编号 = @d", ("@i", item), ("@d", depot));
+
+	string Status(string code, string no) =>
+		fx.Scalar<string>("SELECT 状态 FROM 仓储库存_业务主表 WHERE 业务编号 = @c AND 单据编号 = @n", ("@c", code), ("@n", no));
+
+	/// <summary>The form in frame "main" of an entry page opened from the menu.</summary>
+	Form Main(string group, string entry) => Jobs.OpenEntry(fx.Login(), group, entry).Frame("main").Form();
+
+	Form Range(Form f, string start, string end)
+	{
+		f["txtStartNumber"] = start;
+		f["txtEndNumber"] = end;
+		f["txtStartDate"] = "";
+		f["txtEndDate"] = Today;
+		return f;
+	}
+
+	[Fact]
+	public void AffirmNothing_IssuesTheDepartmentsDocuments_AndRefusesAnEmptyEndDepartment()
+	{
+		Seed("AN1", "1", ("ANX-1", 10), ("ANX-2", 10));
+		Doc("8101", "ANX000001", "S", "AN", "AN1", null, ("ANX-1", 3), ("ANX-2", 4));
+		Doc("8101", "ANX000002", "S", "AN", "AN1", null, ("ANX-1", 2));
+		Doc("8101", "ANX000003", "S", "AZ", "AN1", null, ("ANX-1", 1));
+		var f = Range(Main(Issues, "inventory/Production/affirmnothing.aspx"), "ANX000001", "ANX000003");
+		f["txtDepartmentStart"] = "AN";
+		f["txtDepartmentEnd"] = "";
+		Assert.Contains("结束部门代号不允许为空，请填写！", f.Toolbar("Toolbar1", "btnOK").Alerts);
+
+		f["txtDepartmentEnd"] = "AN";
+		Assert.Contains("操作成功！", f.Toolbar("Toolbar1", "btnOK").Alerts);
+		Assert.Equal(("CL", "CL", "OP"), (Status("8101", "ANX000001"), Status("8101", "ANX000002"), Status("8101", "ANX000003")));
+		Assert.Equal(5.0, Stock("ANX-1", "AN1"));
+		Assert.Equal(6.0, fx.Scalar<double>("SELECT 现有数量 FROM 物料档案_数量档案 WHERE 物料编号 = 'ANX-2'"));
+		Assert.Contains("没有数据处理！", f.Toolbar("Toolbar1", "btnOK").Alerts);
+	}
+
+	[Fact]
+	public void AffirmHave_IssuesOrderDocuments_AndStopsWhereStockIsShort()
+	{
+		Seed("AH1", "1", ("AHX-1", 4));
+		Doc("8101", "AHX000001", "R", "", "AH1", null, ("AHX-1", 3));
+		Doc("8101", "AHX000002", "R", "", "AH1", null, ("AHX-1", 2));
+		var f = Range(Main(Issues, "inventory/Production/affirmhave.aspx"), "AHX000001", "AHX000002");
+		Assert.Contains("存在物料的现存量不足问题！", f.Toolbar("Toolbar1", "btnOK").Alerts);
+		Assert.Equal("OP", Status("8101", "AHX000001"));
+
+		fx.Execute("UPDATE 仓储库存_物料数量 SET 现有数量 = 9 WHERE 仓库编号 = 'AH1'");
+		Assert.Contains("操作成功！", f.Toolbar("Toolbar1", "btnOK").Alerts);
+		Assert.Equal(4.0, Stock("AHX-1", "AH1"));
+		Assert.Equal("CL", Status("8101", "AHX000002"));
+	}
+
+	[Fact]
+	public void AffirmUntread_ReturnsOrderOrDepartmentDocumentsToStock()
+	{
+		Seed("AU1", "1", ("AUX-1", 1));
+		Doc("8102", "AUX000001", "R", "", "AU1", null, ("AUX-1", 2));
+		Doc("8102", "AUX000002", "S", "AU", "AU1", null, ("AUX-1", 5));
+		var f = Range(Main(Issues, "inventory/Production/affirmuntread.aspx"), "AUX000001", "AUX000002");
+		f["txtDepartmentStart"] = "AU";
+		f["txtDepartmentEnd"] = "AU";
+		Assert.Contains("操作成功！", f.Toolbar("Toolbar1", "btnOK").Alerts);
+		Assert.Equal(("OP", "CL"), (Status("8102", "AUX000001"), Status("8102", "AUX000002")));
+
+		f = Range(f.Click("Button1").Form(), "AUX000001", "AUX000002");
+		Assert.Contains("操作成功！", f.Toolbar("Toolbar1", "btnOK").Alerts);
+		Assert.Equal("CL", Status("8102", "AUX000001"));
+		Assert.Equal(8.0, Stock("AUX-1", "AU1"));
+	}
+
+	[Fact]
+	public void CompleteAffirm_StoresCompletions_AndTakesReturnsBack()
+	{
+		Seed("CA1", "1", ("CAX-P", 0));
+		Doc("7101", "CAX000001", "R", "", "CA1", "B", ("CAX-P", 6));
+		Doc("7102", "CAX000002", "R", "", "CA1", "B", ("CAX-P", 2));
+		var f = Range(Main(Recoil, "inventory/recoil/completeaffirm.aspx"), "CAX000001", "");
+		Assert.Contains("结束单据编号不允许为空，请填写！", f.Toolbar("Toolbar1", "btnOK").Alerts);
+
+		f = Range(f, "CAX000001", "CAX000002");
+		f.Check("RadioButtonList1", true, "7102");
+		Assert.Contains("存在物料的现存量不足问题！", f.Toolbar("Toolbar1", "btnOK").Alerts);
+		f.Check("RadioButtonList1", true, "7101");
+		Assert.Contains("操作成功！", f.Toolbar("Toolbar1", "btnOK").Alerts);
+		f.Check("RadioButtonList1", true, "7102");
+		Assert.Contains("操作成功！", f.Toolbar("Toolbar1", "btnOK").Alerts);
+		Assert.Equal(4.0, Stock("CAX-P", "CA1"));
+		Assert.Equal("admin", fx.Scalar<string>("SELECT 修改人 FROM 仓储库存_业务主表 WHERE 业务编号 = '7102' AND 单据编号 = 'CAX000002'"));
+	}
+
+	/// <summary>An approved production order (10 of the product into the warehouse, department CI) whose product
+	/// has neither lots nor auxiliary quantities. Written through SqlClient: orders belong to Production/Order.</summary>
+	void Order(string order, string item, string depot)
+	{
+		fx.Execute("DELETE FROM 生产控制_已审订单 WHERE 生产订单号 = @o", ("@o", order));
+		fx.Execute("INSERT INTO 生产控制_已审订单 (生产订单号, 行号, 物料编号, 生产数量, 库存单位, 预入仓库, 生产部门, 状态) VALUES (@o, 1, @i, 10, '个', @d, 'CI', 'AP')",
+			("@o", order), ("@i", item), ("@d", depot));
+		fx.Execute("DELETE FROM 仓储库存_表变数量 WHERE 数据表名 = '生产控制_已审订单' AND 单据编号 = @o", ("@o", order));
+		fx.Execute("DELETE FROM 物料档案_控制档案 WHERE 物料编号 = @i", ("@i", item));
+		fx.Execute("INSERT INTO 物料档案_控制档案 (物料编号, 批次管理, 辅助量控制, 使用状态) VALUES (@i, 0, 0, 1)", ("@i", item));
+	}
+
+	/// <summary>增加 on 完工入库 or 完工退回: one line per order quantity (order number, line 1 looked up, then the
+	/// quantity in column 10), 保存 through the header, which hands on to the lines. Returns the page that answered
+	/// last and the number.</summary>
+	(Page, string) Complete(string entry, string dept, int qty, params (string Order, string Qty)[] lines)
+	{
+		var home = Jobs.OpenEntry(fx.Login(), Recoil, "inventory/recoil/" + entry + ".aspx");
+		var top = home.Frame("frame_top").Form().Toolbar("Toolbar1", "btnAdd");
+		Assert.True(top.HasScript(entry + "_main_topAdd.aspx"), string.Join("\n", top.Scripts));
+		var head = home.Get(entry + "_main_topAdd.aspx");
+		string number = head.Form()["txtNumber"];
+		var down = home.Get(entry + "_main_downAdd.aspx").Form();
+		for (int i = 0; i < lines.Length; i++)
+		{
+			if (i > 0)
+			{
+				top = top.Form().Toolbar("ToolbarAdd", "btnAddAddRow");
+				down = down.Submit().Form();
+			}
+			down["Name" + i + "Row1"] = lines[i].Order;
+			down["Name" + i + "Row2"] = "1";
+			down["HiddenCommonLocation"] = "Name" + i + "Row2";
+			var r = down.Submit();
+			Assert.Empty(r.Alerts);
+			down = r.Form();
+			down["Name" + i + "Row" + qty] = lines[i].Qty;
+		}
+		top = top.Form().Toolbar("ToolbarAdd", "btnAddSave");
+		var h = head.Form();
+		h["txtManufacturer"] = dept;
+		var saved = h.Submit();
+		if (saved.Alerts.Count > 0)
+			return (saved, number);
+		Assert.True(saved.HasScript("frame_main_down"), string.Join("\n", saved.Scripts));
+		return (down.Submit(), number);
+	}
+
+	[Fact]
+	public void CompleteIncome_ReceivesTwoOrders_AndRefusesMoreThanIsDue()
+	{
+		Seed("CI1", "1", ("CIX-P", 0));
+		Order("CIX-MO1", "CIX-P", "CI1");
+		Order("CIX-MO2", "CIX-P", "CI1");
+		var (over, _) = Complete("completeincome", "CI", 10, ("CIX-MO1", "11"));
+		Assert.Contains("第 1 行入库数量不能大于未交数量！", over.Alerts);
+
+		var (r, number) = Complete("completeincome", "CI", 10, ("CIX-MO1", "4"), ("CIX-MO2", "10"));
+		Assert.Empty(r.Alerts);
+		Assert.Equal("B", fx.Scalar<string>("SELECT 反冲类型 FROM 仓储库存_业务主表 WHERE 业务编号 = '7101' AND 单据编号 = @n", ("@n", number)));
+		var rows = fx.Query("SELECT 采购订单号, 数量, 调入仓库 FROM 仓储库存_业务子表 WHERE 业务编号 = '7101' AND 单据编号 = @n ORDER BY 行号", ("@n", number));
+		Assert.Equal(2, rows.Rows.Count);
+		Assert.Equal(("CIX-MO2", 10.0, "CI1"), ((string)rows.Rows[1][0], Convert.ToDouble(rows.Rows[1][1]), (string)rows.Rows[1][2]));
+		Assert.Equal(4.0, fx.Scalar<double>("SELECT 到货数量 FROM 仓储库存_表变数量 WHERE 数据表名 = '生产控制_已审订单' AND 单据编号 = 'CIX-MO1'"));
+		var home = Jobs.OpenEntry(fx.Login(), Recoil, "inventory/recoil/completeincome.aspx");
+		Assert.Contains(number, home.Frame("frame_left").Text);
+		Assert.Contains("CIX-MO2", home.Get("completeincome_main_downShow.aspx?strNumber=" + number).Html);
+	}
+
+	[Fact]
+	public void CompleteUntread_ReturnsFromTwoOrders_AndRefusesMoreThanWasMade()
+	{
+		Seed("CU1", "1", ("CUX-P", 0));
+		Order("CUX-MO1", "CUX-P", "CU1");
+		Order("CUX-MO2", "CUX-P", "CU1");
+		var (over, _) = Complete("completeuntread", "CI", 9, ("CUX-MO1", "11"));
+		Assert.Contains("第 1 行退制数量不能大于制造数量！", over.Alerts);
+
+		var (r, number) = Complete("completeuntread", "CI", 9, ("CUX-MO1", "3"), ("CUX-MO2", "2"));
+		Assert.Empty(r.Alerts);
+		var rows = fx.Query("SELECT 采购订单号, 数量 FROM 仓储库存_业务子表 WHERE 业务编号 = '7102' AND 单据编号 = @n ORDER BY 行号", ("@n", number));
+		Assert.Equal(2, rows.Rows.Count);
+		Assert.Equal(("CUX-MO2", 2.0), ((string)rows.Rows[1][0], Convert.ToDouble(rows.Rows[1][1])));
+		var home = Jobs.OpenEntry(fx.Login(), Recoil, "inventory/recoil/completeuntread.aspx");
+		Assert.Contains(number, home.Frame("frame_left").Text);
+	}
+
+	[Fact]
+	public void ProducePicker_HandsThePickedOrderToACompletionLine()
+	{
+		Seed("PP1", "1", ("PPX-P", 0));
+		Order("PPX-MO", "PPX-P", "PP1");
+		var home = Jobs.OpenEntry(fx.Login(), Recoil, "inventory/recoil/completeincome.aspx");
+		home.Frame("frame_top").Form().Toolbar("Toolbar1", "btnAdd");
+		var down = home.Get("completeincome_main_downAdd.aspx").Form();
+		down["HiddenCommon"] = "Name0Row1";
+		var r = down.Submit();
+		Assert.True(r.HasScript("produce_choose.aspx"), string.Join("\n", r.Scripts));
+
+		var picker = r.Get("../Production/produce_choose.aspx");
+		var j = new Job { Entry = picker, Top = picker.Frame("frame_top"), Main = picker.Frame("frame_main") };
+		Jobs.SelectRow(j, "生产订单号", "PPX-MO");
+		Assert.True(Jobs.Returned(j.Top.Form().Toolbar("Toolbar1", "btnConfirm")));
+		var line = r.Form().Submit().Form();
+		Assert.Equal(("PPX-MO", "1"), (line["Name0Row1"], line["Name0Row2"]));
+		Assert.Contains("PPX-P", line.Page.Html);
+	}
+
+	[Fact]
+	public void CreateHaveUntread_ListsReturns_DeletesAnOpenOne_AndRefusesToEditAClosedOne()
+	{
+		Seed("HU1", "1", ("HUX-1", 0));
+		Doc("8102", "HUX000001", "R", "", "HU1", null, ("HUX-1", 2));
+		Doc("8102", "HUX000002", "R", "", "HU1", null, ("HUX-1", 3));
+		fx.Execute("UPDATE 仓储库存_业务主表 SET 状态 = 'CL' WHERE 业务编号 = '8102' AND 单据编号 = 'HUX000002'");
+		var home = Jobs.OpenEntry(fx.Login(), Issues, "inventory/Production/createhaveuntread.aspx");
+		Assert.Contains("HUX000001", home.Frame("frame_left").Text);
+
+		var top = home.Get("createhaveuntread_top.aspx?SelectionNumber=HUX000002");
+		Assert.Contains("此单号已入库或不存在，此操作被终止！", top.Form().Toolbar("Toolbar1", "btnEdit").Alerts);
+		top = home.Get("createhaveuntread_top.aspx?SelectionNumber=HUX000001");
+		var r = top.Form().Toolbar("Toolbar1", "btnDelete");
+		Assert.True(r.HasScript("createhaveuntread_top.aspx?Event=Delete"), string.Join("\n", r.Scripts));
+		Assert.Equal(200, r.Browser.Post(new Uri(r.Url, "createhaveuntread_top.aspx?Event=Delete"), r.Form().Fields).Status);
+		Assert.Equal(0, fx.Scalar<int>("SELECT COUNT(*) FROM 仓储库存_业务子表 WHERE 业务编号 = '8102' AND 单据编号 = 'HUX000001'"));
+		Assert.Equal(1, fx.Scalar<int>("SELECT COUNT(*) FROM 仓储库存_业务主表 WHERE 业务编号 = '8102' AND 单据编号 = 'HUX000002'"));
+	}
+
+	/// <summary>增加 on 领料单(无订单) or 退料单(无订单) (entry <paramref name="doc"/>): an unknown item is refused, then
+	/// two items of the warehouse <paramref name="depot"/> (2 and 3), 保存 through the header with department UN.</summary>
+	string NoOrder(string doc, string depot, string prefix)
+	{
+		Seed(depot, "1", (prefix + "-1", 10), (prefix + "-2", 10));
+		foreach (var i in new[] { prefix + "-1", prefix + "-2" })
+		{
+			fx.Execute("DELETE FROM 物料档案_基本档案 WHERE 物料编号 = @i", ("@i", i));
+			fx.Execute("INSERT INTO 物料档案_基本档案 (自动编号, 物料编号, 物料名称, 库存, 购制, 缺省仓库) VALUES (NEWID(), @i, '领退料件', 'S', 'P', @d)", ("@i", i), ("@d", depot));
+			fx.Execute("DELETE FROM 物料档案_控制档案 WHERE 物料编号 = @i", ("@i", i));
+			fx.Execute("INSERT INTO 物料档案_控制档案 (物料编号, 批次管理, 辅助量控制, 使用状态) VALUES (@i, 0, 0, 1)", ("@i", i));
+		}
+		var home = Jobs.OpenEntry(fx.Login(), Issues, "inventory/Production/" + doc + ".aspx");
+		var top = home.Frame("frame_top").Form().Toolbar("Toolbar1", "btnAdd");
+		Assert.True(top.HasScript(doc + "_main_topAdd.aspx"), string.Join("\n", top.Scripts));
+		var head = home.Get(doc + "_main_topAdd.aspx");
+		string number = head.Form()["txtNumber"];
+		var down = home.Get(doc + "_main_downAdd.aspx").Form();
+		down["Name0Row1"] = prefix + "-9";
+		down["HiddenCommonLocation"] = "Name0Row1";
+		var r = down.Submit();
+		Assert.Contains("第1行的物料编号不存在或不是库存品，请重新输入！", r.Alerts);
+		down = r.Form();
+		for (int i = 0; i < 2; i++)
+		{
+			if (i > 0)
+			{
+				top = top.Form().Toolbar("ToolbarAdd", "btnAddAddRow");
+				down = down.Submit().Form();
+			}
+			down["Name" + i + "Row1"] = prefix + "-" + (i + 1);
+			down["HiddenCommonLocation"] = "Name" + i + "Row1";
+			r = down.Submit();
+			Assert.Empty(r.Alerts);
+			down = r.Form();
+			Assert.Equal(depot, down["Name" + i + "Row5"]);
+			down["Name" + i + "Row7"] = (i + 2).ToString();
+		}
+		top = top.Form().Toolbar("ToolbarAdd", "btnAddSave");
+		var h = head.Form();
+		h["txtManufacturer"] = "UN";
+		var saved = h.Submit();
+		Assert.Empty(saved.Alerts);
+		Assert.True(saved.HasScript("frame_main_down"), string.Join("\n", saved.Scripts));
+		r = down.Submit();
+		Assert.Empty(r.Alerts);
+		Assert.True(r.HasScript(doc + "_main_topShow.aspx?strNumber=" + number), string.Join("\n", r.Scripts));
+		Assert.Contains(prefix + "-2", home.Get(doc + "_main_downShow.aspx?strNumber=" + number).Html);
+		Assert.Contains(number, home.Get(doc + "_main_topShow.aspx?strNumber=" + number).Html);
+		Assert.Contains(number, Jobs.OpenEntry(fx.Login(), Issues, "inventory/Production/" + doc + ".aspx").Frame("frame_left").Text);
+		return number;
+	}
+
+	double Line(string code, string number, string item) =>
+		fx.Scalar<double>("SELECT 数量 FROM 仓储库存_业务子表 WHERE 业务编号 = @c AND 单据编号 = @n AND 物料编号 = @i", ("@c", code), ("@n", number), ("@i", item));
+
+	[Fact]
+	public void CreateNothing_IssuesTwoItems_AndRefusesAnUnknownItem()
+	{
+		string number = NoOrder("createnothing", "CN1", "CNX");
+		Assert.Equal("S", fx.Scalar<string>("SELECT 有无订单 FROM 仓储库存_业务主表 WHERE 业务编号 = '8101' AND 单据编号 = @n", ("@n", number)));
+		Assert.Equal(3.0, Line("8101", number, "CNX-2"));
+	}
+
+	[Fact]
+	public void UntreadNothing_ReturnsTwoItems_AndRefusesAnUnknownItem()
+	{
+		string number = NoOrder("untreadnothing", "UN1", "UNX");
+		Assert.Equal("UN", fx.Scalar<string>("SELECT 业务单位 FROM 仓储库存_业务主表 WHERE 业务编号 = '8102' AND 单据编号 = @n", ("@n", number)));
+		Assert.Equal(3.0, Line("8102", number, "UNX-2"));
+	}
+
+	/// <summary>A site warehouse RC3 with components RCX-1 (backflushed) and RCX-2 drawn by order RCX-MO (10 of the
+	/// product; 20 and 10 allowed), a completion of 4 (backflushed), an issue of 12 RCX-1 from the site warehouse and
+	/// a count of 5 at the month's end.</summary>
+	void SeedSite(int year, int month)
+	{
+		Seed("RC3", "3", ("RCX-1", 30), ("RCX-2", 30));
+		fx.Execute("DELETE FROM 生产控制_已审订单 WHERE 生产订单号 = 'RCX-MO'");
+		fx.Execute("INSERT INTO 生产控制_已审订单 (生产订单号, 行号, 物料编号, 生产数量, 状态) VALUES ('RCX-MO', 1, 'RCX-P', 10, 'AP')");
+		fx.Execute("DELETE FROM 生产控制_限额领料 WHERE 生产订单号 = 'RCX-MO'");
+		fx.Execute("INSERT INTO 生产控制_限额领料 (生产订单号, 生产订单行号, 子项编号, 应领数量, 领料仓库, 反冲件) VALUES ('RCX-MO', 1, 'RCX-1', 20, 'RC3', 'Y'), ('RCX-MO', 1, 'RCX-2', 10, 'RC3', 'N')");
+		fx.Execute("DELETE FROM 仓储库存_开工数量 WHERE 仓库编号 = 'RC3'");
+		fx.Execute("DELETE FROM 仓储库存_业务子表 WHERE 采购订单号 = 'RCX-MO'");
+		fx.Execute("DELETE FROM 系统数据_系统期间 WHERE 系统编号 = 'INV' AND 年度 = @y AND 月份 = @m", ("@y", year), ("@m", month));
+		Doc("7101", "RCX000001", "R", "", "RC1", "B", ("RCX-P", 4));
+		Doc("8101", "RCX000002", "S", "", "RC3", null, ("RCX-1", 12));
+	}
+
+	Form Period(string entry, string frame = "main")
+	{
+		var f = Main(Recoil, "inventory/recoil/" + entry);
+		f["txtDepot"] = "RC3";
+		return f;
+	}
+
+	double Wip(string item, string column) =>
+		fx.Scalar<double>("SELECT " + column + " FROM 仓储库存_开工数量 WHERE 仓库编号 = 'RC3' AND 物料编号 = @i AND 年 = @y AND 月 = @m",
+			("@i", item), ("@y", DateTime.Today.Year), ("@m", DateTime.Today.Month));
+
+	[Fact]
+	public void BackflushMonth_TheoryRecoilCountAndFactLeadToAnAdjustment()
+	{
+		SeedSite(DateTime.Today.Year, DateTime.Today.Month);
+		Seed("RC1", "1");
+		var f = Period("counttheory.aspx");
+		f["txtDepot"] = "RC1";
+		Assert.Contains("此仓库非委外仓或现场仓", f.Toolbar("Toolbar1", "btnOK").Alerts);
+		f["txtDepot"] = "RC3";
+		Assert.Contains("处理成功！", f.Toolbar("Toolbar1", "btnOK").Alerts);
+		Assert.Equal((8.0, 4.0), (Wip("RCX-1", "理论耗用"), Wip("RCX-2", "理论耗用")));
+
+		Assert.Contains("处理成功！", Period("countrecoil.aspx").Toolbar("Toolbar1", "btnOK").Alerts);
+		Assert.Equal((8.0, 0.0), (Wip("RCX-1", "倒冲数量"), Wip("RCX-2", "倒冲数量")));
+
+		// 倒冲检查: the month's rows of the warehouse, 修改 and 保存 a count of 5 for RCX-1.
+		var j = Jobs.Open(fx.Login(), Recoil, "inventory/recoil/checkrecoil.aspx");
+		var top = j.Top.Form();
+		top["txtDepot"] = "";
+		var edit = top.Toolbar("Toolbar1", "btnEdit");
+		Assert.True(edit.HasScript("frame_main"), string.Join("\n", edit.Scripts));
+		var where = System.Text.RegularExpressions.Regex.Match(string.Join("\n", edit.Scripts), "strWhere.value=\"([^\"]*)\"").Groups[1].Value;
+		var main = j.Main.Form();
+		main["strWhere"] = System.Net.WebUtility.HtmlDecode(where);
+		var grid = main.Submit();
+		int row = Jobs.RowIndex(grid, "物料编号", "RCX-1");
+		edit.Form().Toolbar("ToolbarEdit", "btnOK");
+		var g = grid.Form();
+		g["Name" + row] = "5";
+		Assert.Empty(g.Submit().Alerts);
+		Assert.Equal(5.0, Wip("RCX-1", "结束数量"));
+
+		Assert.Contains("处理成功！", Period("countfact.aspx").Toolbar("Toolbar1", "btnOK").Alerts);
+		Assert.Equal(7.0, Wip("RCX-1", "实际耗用"));
+
+		var a = Period("adjustdifference.aspx");
+		Assert.Contains("处理成功！", a.Toolbar("Toolbar1", "btnOK").Alerts);
+		Assert.Equal(31.0, Stock("RCX-1", "RC3"));
+		Assert.Contains("处理成功！", a.Toolbar("Toolbar1", "btnOK").Alerts);
+		Assert.Equal(31.0, Stock("RCX-1", "RC3"));
+	}
+
+	[Fact]
+	public void PrintRecoil_HandsTheWarehouseRangeAndMonthToTheReport()
+	{
+		var f = Main(Recoil, "inventory/recoil/printrecoil.aspx");
+		f["txtStartDepot"] = "RA";
+		f["txtEndDepot"] = "";
+		f["txtYear"] = "2031";
+		f["txtMonth"] = "4";
+		Assert.Contains("结束仓库编号不能空！", f.Toolbar("Toolbar1", "btnOK").Alerts);
+		f["txtEndDepot"] = "RZ";
+		var preview = f.Toolbar("Toolbar1", "btnOK");
+		Assert.EndsWith("/CommonPage/Print/Default.htm", preview.Url.AbsolutePath);
+		var shown = System.Net.WebUtility.HtmlDecode(preview.Frame("main").Html);
+		Assert.Contains("printRecoilReport.rpt", shown);
+		Assert.Contains("{仓储库存_开工数量.年} = 2031", shown);
+		Assert.Contains("[仓库编号： RA --  RZ]", shown);
+	}
+}
