@@ -2984,7 +2984,7 @@ CREATE TABLE [协同办公_版面文章] (
 	[标题] nvarchar(100) NULL,
 	[版面编号] nvarchar(20) NULL,
 	[相关主题] nvarchar(100) NULL,
-	[编号] nvarchar(20) NULL,
+	[编号] int IDENTITY(1,1) NOT NULL,
 	[内容] nvarchar(4000) NULL,
 	[发表时间] datetime NULL
 )
