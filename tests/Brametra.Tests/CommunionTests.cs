@@ -1,3 +1,4 @@
+using System.Text.RegularExpressions;
 using Xunit;
 
 namespace Brametra.Tests;
@@ -88,5 +89,67 @@ public class CommunionTests
 		var again = add.Form();
 		again["contact"] = "admin";
 		Assert.Contains("您要添加的联系人已经在您的联系人列表中！", again.Click("next").Alerts);
+	}
+
+	/// <summary>论坛设置 makes a board and admin's right on it (as its tree's context menu and rights grid do).</summary>
+	string Board(Browser b, string name, string right)
+	{
+		var set = Jobs.OpenEntry(b, "办公系统设置", "Office/SysManage/setforum.aspx");
+		var left = set.Frame("left");
+		var no = Regex.Match(b.Post(new Uri(left.Url, "forumNo.asmx/AddNode"),
+			new Dictionary<string, string> { ["strNewName"] = Uri.EscapeDataString(name), ["strParentNo"] = "null" }).Html, ">([0-9]+)<").Groups[1].Value;
+		var rights = left.Get("main.aspx?nForumNO=" + no);
+		set.Frame("toolbar").Form().Toolbar("Toolbar1", "btnSetup");                 // 设置 submits the rights grid
+		var f = rights.Form();
+		f["hidOnclick" + Jobs.RowIndex(rights, "用户帐号", "admin")] = right;
+		Assert.Equal(200, f.Submit().Status);
+		return no;
+	}
+
+	/// <summary>The forum's toolbar as the board page hands it its state (Toolbar.aspx?action=...).</summary>
+	static Page Banner(Page entry, Page main)
+	{
+		var m = Regex.Match(string.Join("\n", main.Scripts), "Toolbar\\.aspx\\?[^\"']*");
+		Assert.True(m.Success, string.Join("\n", main.Scripts));
+		var banner = entry.Frame("banner");
+		return banner.Browser.Post(new Uri(banner.Url, m.Value), banner.Form().Fields);
+	}
+
+	/// <summary>论坛: on a board given the right 3 through 论坛设置, 发表文章 posts an article and 回复文章 on its row posts
+	/// "Re:" under it; a board given the right 1 (read) does not let admin post.</summary>
+	[Fact]
+	public void ForumArticleIsPostedAndReplied()
+	{
+		string key = Guid.NewGuid().ToString("N").Substring(0, 8), title = "文章" + key;
+		var b = fx.Login();
+		string read = Board(b, "只读" + key, "1"), no = Board(b, "版面" + key, "3");
+		var entry = Jobs.OpenEntry(b, Group, "Office/Communion/Forum.aspx");
+		var content = entry.Frame("content");
+		Assert.Contains("Main.aspx?nForumNO=" + no, content.Html);
+		Assert.Contains("DisableWriteNew", Banner(entry, content.Get("Main.aspx?nForumNO=" + read)).Url.Query);
+
+		var main = content.Get("Main.aspx?nForumNO=" + no);
+		Page Write(string button, string text)
+		{
+			Assert.Equal(200, Banner(entry, main).Form().Toolbar("m_toolbar", button).Status);
+			main = b.Post(new Uri(main.Url, "Main.aspx"), main.Form().Fields);  // the page's startup script set the action
+			Assert.True(main.HasScript("WriteArticle.aspx"), string.Join("\n", main.Scripts));
+			var w = main.Get("WriteArticle.aspx");
+			var f = w.Form();
+			if (text != null)
+				f["m_title"] = text;
+			f["m_content"] = "内容 " + key;
+			Assert.True(f.Toolbar("m_toolbar", "btnSave").HasScript("window.returnValue='SubmitForm'"));
+			main = b.Post(new Uri(main.Url, "Main.aspx?action=NewArticle"), main.Form().Fields);
+			return w;
+		}
+		Write("btnWriteNew", title);
+		int article = fx.Scalar<int>("SELECT 编号 FROM 协同办公_版面文章 WHERE 标题 = @t AND 版面编号 = " + no + " AND 相关主题 IS NULL", ("@t", title));
+
+		var g = main.Form();
+		g["m_dataGrid_iMouseClickedRowIndex"] = Jobs.RowIndex(main, "标题", title).ToString();
+		main = b.Post(new Uri(main.Url, "Main.aspx"), g.Fields);
+		Write("btnReply", null);
+		Assert.Equal(1, fx.Scalar<int>("SELECT COUNT(*) FROM 协同办公_版面文章 WHERE 标题 = @t AND 相关主题 = " + article, ("@t", "Re:" + title)));
 	}
 }

@@ -10,6 +10,9 @@
 	</HEAD>
 	<frameset rows="30,*" border="0" frameSpacing="0">
 		<frame name="banner" src="Forum/Toolbar.aspx" scrolling="no" noResize>
-		<frame name="main" src="Forum/Main.aspx">
+		<frameset cols="180,*" border="1" frameSpacing="2">
+			<frame name="content" src="Forum/content.aspx">
+			<frame name="main" src="Forum/Main.aspx">
+		</frameset>
 	</frameset>
 </HTML>

@@ -3,7 +3,7 @@
 <!DOCTYPE HTML PUBLIC "-//W3C//DTD HTML 4.0 Transitional//EN" >
 <HTML>
 	<HEAD>
-		<title>Content</title>
+		<title>论坛版面</title>
 		<meta name="GENERATOR" content="Microsoft Visual Studio .NET 7.1">
 		<meta name="CODE_LANGUAGE" content="C#">
 		<meta name="vs_defaultClientScript" content="JavaScript">
@@ -11,7 +11,7 @@
 	</HEAD>
 	<body leftMargin="0" topMargin="0" MS_POSITIONING="FlowLayout">
 		<form id="Content" method="post" runat="server">
-			<iewc:TreeView id="m_tvMenu" runat="server"></iewc:TreeView>
+			<iewc:TreeView id="m_tvMenu" runat="server" Target="main"></iewc:TreeView>
 		</form>
 	</body>
 </HTML>
