@@ -71,6 +71,51 @@ public class CommunionTests
 		Assert.Equal(2, fx.Scalar<int>("SELECT COUNT(*) FROM 协同办公_内部邮件 WHERE 邮件主题 = @s AND 发信人 = 'admin' AND 发送标记 = 1", ("@s", subject)));
 	}
 
+	/// <summary>内部邮件: a mail admin got, picked in 收件箱: 答复 writes "Re：" back to its sender; 转发 leaves the receiver
+	/// empty (发送 refuses until one is given) and sends "Fw："; 删除 marks it deleted.</summary>
+	[Fact]
+	public void ReceivedEmailIsRepliedForwardedAndDeleted()
+	{
+		var subject = "收到 " + Guid.NewGuid().ToString("N").Substring(0, 8);
+		var entry = Jobs.OpenEntry(fx.Login(), Group, "Office/Communion/email.aspx");
+		var w = entry.Get("Email/WriteEmail.aspx").Form();
+		w["txtReceiver"] = "admin"; w["txtSubject"] = subject; w["txtContent"] = "原文";
+		Assert.Contains(w.Toolbar("f_toolbar", "btnSend").Scripts, s => s.Contains("邮件发送成功"));
+		int no = fx.Scalar<int>("SELECT 邮件编号 FROM 协同办公_内部邮件 WHERE 邮件主题 = @s", ("@s", subject));
+
+		var main = entry.Frame("main");
+		Page Pick(string button)
+		{
+			var g = main.Form();
+			g["DataGridPro1_iMouseClickedRowIndex"] = Jobs.RowIndex(main, "主题", subject).ToString();
+			main = g.Submit();
+			var m = Regex.Match(string.Join("\n", main.Scripts), "Toolbar\\.aspx\\?action=[^\"']*");
+			Assert.True(m.Success, string.Join("\n", main.Scripts));
+			var bar = entry.Frame("bar");
+			Assert.Equal(200, b(bar, m.Value).Form().Toolbar("f_toolbar", button).Status);
+			return main = main.Form().Submit();
+		}
+		static Page b(Page p, string url) => p.Browser.Post(new Uri(p.Url, url), p.Form().Fields);
+
+		Assert.True(Pick("btnReply").HasScript("WriteEmail.aspx?action=Reply"), string.Join("\n", main.Scripts));
+		var reply = main.Get("WriteEmail.aspx?action=Reply").Form();
+		Assert.Equal("admin", reply["txtReceiver"]);
+		Assert.Contains(reply.Toolbar("f_toolbar", "btnSend").Scripts, s => s.Contains("邮件发送成功"));
+		Assert.Equal(1, fx.Scalar<int>("SELECT COUNT(*) FROM 协同办公_内部邮件 WHERE 邮件主题 = @s AND 收信人 = 'admin'", ("@s", "Re：" + subject)));
+
+		Assert.True(Pick("btnTransmit").HasScript("WriteEmail.aspx?action=Transmit"), string.Join("\n", main.Scripts));
+		var fw = main.Get("WriteEmail.aspx?action=Transmit").Form();
+		Assert.Equal("", fw["txtReceiver"]);
+		Assert.Contains("您没有填写邮件收件人", string.Join("\n", fw.Toolbar("f_toolbar", "btnSend").Alerts));
+		fw["txtReceiver"] = "guest49";
+		Assert.Contains(fw.Toolbar("f_toolbar", "btnSend").Scripts, s => s.Contains("邮件发送成功"));
+		Assert.Equal(1, fx.Scalar<int>("SELECT COUNT(*) FROM 协同办公_内部邮件 WHERE 邮件主题 = @s AND 收信人 = 'guest49'", ("@s", "Fw：" + subject)));
+
+		Assert.True(Pick("btnDelete").HasScript("Inbox.aspx?action=Delete"), string.Join("\n", main.Scripts));
+		b(main, "Inbox.aspx?action=Delete");
+		Assert.Equal(1, fx.Scalar<int>("SELECT 删除标记 FROM 协同办公_内部邮件 WHERE 邮件编号 = " + no));
+	}
+
 	/// <summary>即时信息: 添加联系人 of an account that exists adds it once; an unknown account and a second time are refused.</summary>
 	[Fact]
 	public void ContactIsAddedOnce()
