@@ -136,6 +136,40 @@ public class CommunionTests
 		Assert.Contains("您要添加的联系人已经在您的联系人列表中！", again.Click("next").Alerts);
 	}
 
+	/// <summary>即时信息: 即时聊天 opens a room; admin, online through the contact list, is invited by a double click
+	/// (a note of type Z for the room); admin's words reach another member but are not echoed to admin; the first poll
+	/// (1900) only gives the server's time; 退出 leaves "用户退出！" in the room.</summary>
+	[Fact]
+	public void ChatMessagesReachTheOtherMembers()
+	{
+		var words = "你好 " + Guid.NewGuid().ToString("N").Substring(0, 8);
+		var main = Jobs.OpenEntry(fx.Login(), Group, "Office/Communion/Messenger/Main.aspx");
+		Assert.Equal("admin", main.Form()["userID"]);
+		Page Call(string method, params (string, string)[] args) =>
+			main.Browser.Post(new Uri(main.Url, "ChatWebService.asmx/" + method), args.ToDictionary(a => a.Item1, a => a.Item2));
+		Assert.Equal(200, Call("GetContactList", ("userID", "admin")).Status);
+
+		var chat = main.Follow("即时聊天");
+		var room = chat.Form()["chatName"];
+		Assert.True(Guid.TryParse(room, out _), chat.Html);
+		var invite = chat.Get("invitePerson.aspx?chatRoom=" + room);
+		var f = invite.Form();
+		f["hidChatRoom"] = room;                                            // its script copies chatRoom from the address
+		f["DataGridPro1_iMouseClickedRowIndex"] = f["DataGridPro1_iMouseDblClickedRowIndex"] = Jobs.RowIndex(invite, "用户", "admin").ToString();
+		f["DataGridPro1_iMouseDblClickedColumnIndex"] = "0";
+		Assert.Equal(200, f.Submit().Status);
+		Assert.Equal(1, fx.Scalar<int>("SELECT COUNT(*) FROM 协同办公_短信息表 WHERE 聊天室 = @r AND 接受者 = 'admin' AND 短信类型 = 'Z'", ("@r", room)));
+
+		Assert.DoesNotContain("<sender>admin", Call("GetMessage", ("sender", "guest49"), ("dateTime", "1900-01-01-00-00-00"), ("chatRoom", room)).Html);
+		var since = DateTime.Now.AddMinutes(-1).ToString("yyyy-MM-dd-HH-mm-ss");
+		Call("SendMessage", ("sender", "admin"), ("chatRoom", room), ("message", words));
+		Assert.Contains(words, Call("GetMessage", ("sender", "guest49"), ("dateTime", since), ("chatRoom", room)).Html);
+		Assert.DoesNotContain(words, Call("GetMessage", ("sender", "admin"), ("dateTime", since), ("chatRoom", room)).Html);
+
+		Assert.Equal(200, chat.Form().Submit().Status);
+		Assert.Equal(1, fx.Scalar<int>("SELECT COUNT(*) FROM 协同办公_即时信息 WHERE 聊天室 = @r AND 内容 = 'admin用户退出！'", ("@r", room)));
+	}
+
 	/// <summary>论坛设置 makes a board and admin's right on it (as its tree's context menu and rights grid do).</summary>
 	string Board(Browser b, string name, string right)
 	{
