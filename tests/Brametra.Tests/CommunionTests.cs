@@ -170,6 +170,28 @@ public class CommunionTests
 		Assert.Equal(1, fx.Scalar<int>("SELECT COUNT(*) FROM 协同办公_即时信息 WHERE 聊天室 = @r AND 内容 = 'admin用户退出！'", ("@r", room)));
 	}
 
+	/// <summary>娱乐休闲: a game set up through 娱乐休闲设置 is in the tree; its page holds the game; a click on it gives the
+	/// toolbar 全屏/取消, and 全屏 opens the game's file in a window of its own; 帮助 without a help page says so.</summary>
+	[Fact]
+	public void GameIsListedAndPlayed()
+	{
+		string key = Guid.NewGuid().ToString("N").Substring(0, 8), name = "游戏" + key, file = "g" + key + ".swf";
+		var b = fx.Login();
+		var setup = Jobs.OpenEntry(b, "办公系统设置", "Office/SysManage/GameSetup.aspx").Frame("frame_top");
+		var add = setup.Form().Toolbar("f_toolbar1", "btnAdd").Get("Frame.aspx?sSrc=AddPage.aspx&sTitle=x").Frame("main").Form();
+		add["txtMenuName"] = name; add["txtImageUrl"] = "tree__.png"; add["txtFileName"] = file;
+		Assert.Empty(add.Toolbar("Toolbar1", "btnSave").Alerts);
+
+		var entry = Jobs.OpenEntry(b, Group, "Office/GameWindow/GameWindow.aspx");
+		Assert.Contains("PlayGame.aspx?sGameName=" + file, entry.Frame("frame_left").Html);
+		Assert.Contains("value=\"../game/" + file + "\"", entry.Frame("frame_main").Get("PlayGame.aspx?sGameName=" + file).Html);
+		var top = entry.Frame("frame_top");
+		Assert.Contains("本页面暂时没有帮助信息。", top.Form().Toolbar("f_toolbar1", "btnHelp").Alerts);
+		var full = top.Get("ToolBar.aspx?action=VisibleToolbar2").Form().Toolbar("f_toolbar2", "btnFullScreen");
+		Assert.True(full.HasScript("PlayGame.aspx?action=fullscreen"), string.Join("\n", full.Scripts));
+		Assert.True(full.Get("PlayGame.aspx?action=fullscreen").HasScript("window.open('../game/" + file + "'"));
+	}
+
 	/// <summary>论坛设置 makes a board and admin's right on it (as its tree's context menu and rights grid do).</summary>
 	string Board(Browser b, string name, string right)
 	{

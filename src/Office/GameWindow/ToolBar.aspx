@@ -12,8 +12,12 @@
 	<body leftMargin="0" topMargin="0" MS_POSITIONING="FlowLayout">
 		<form id="ToolBar" method="post" runat="server">
 			<iewc:Toolbar id="f_toolbar1" runat="server" Width="100%">
+				<iewc:ToolbarButton id="btnHelp" Text="帮助" ImageUrl="~/images/blank.gif"/>
+				<iewc:ToolbarButton id="btnExit" Text="退出" ImageUrl="~/images/blank.gif"/>
 			</iewc:Toolbar>
 			<iewc:Toolbar id="f_toolbar2" runat="server" Width="100%">
+				<iewc:ToolbarButton id="btnFullScreen" Text="全屏" ImageUrl="~/images/blank.gif"/>
+				<iewc:ToolbarButton id="btnCancel" Text="取消" ImageUrl="~/images/blank.gif"/>
 			</iewc:Toolbar>
 		</form>
 	</body>

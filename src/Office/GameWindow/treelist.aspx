@@ -3,7 +3,14 @@
 <!DOCTYPE HTML PUBLIC "-//W3C//DTD HTML 4.0 Transitional//EN" >
 <HTML>
 	<HEAD>
-		<title>TreeList</title>
+		<title>游戏</title>
+		<script language="javascript">
+			// 点击游戏：工具条换成“全屏、取消”
+			function OnClick_tvMenu()
+			{
+				parent.frames['frame_top'].location = 'ToolBar.aspx?action=VisibleToolbar2';
+			}
+		</script>
 		<meta name="GENERATOR" content="Microsoft Visual Studio .NET 7.1">
 		<meta name="CODE_LANGUAGE" content="C#">
 		<meta name="vs_defaultClientScript" content="JavaScript">
