@@ -303,6 +303,87 @@ public class InspectionTests
 		Assert.Contains("明细列表不能为空，请输入！", lines.Form().Submit().Alerts);
 	}
 
+	[Fact]
+	public void A_production_inspection_of_two_lines_is_saved_edited_and_deleted_from_the_menu()
+	{
+		string a = Key("QA"), b = Key("QB"), w = Key("W");
+		fx.Execute("INSERT INTO 仓储库存_仓库编号 (仓库编号, 仓库名称, 负责人) VALUES (@w, N'检验库', N'001')", ("@w", w));
+		foreach (var item in new[] { a, b })
+		{
+			fx.Execute("INSERT INTO 物料档案_基本档案 (物料编号, 物料名称, 库存, 购制, 缺省仓库) VALUES (@m, N'检验件', 'S', 'M', @w)", ("@m", item), ("@w", w));
+			fx.Execute("INSERT INTO 物料档案_数量档案 (物料编号, 库存单位) VALUES (@m, N'PCS')", ("@m", item));
+			fx.Execute("INSERT INTO 物料档案_控制档案 (物料编号, 使用状态) VALUES (@m, 1)", ("@m", item));
+			fx.Execute("INSERT INTO 仓储库存_平均成本 (仓库编号, 物料编号, 现有量) VALUES (@w, @m, 10)", ("@m", item), ("@w", w));
+			fx.Execute("INSERT INTO 仓储库存_物料数量 (物料编号, 仓库编号, 批次编号, 现有数量) VALUES (@m, @w, N'**********', 10)", ("@m", item), ("@w", w));
+		}
+		// slips stay open (OP) until 生产检验确认 when the business control posts no batch update
+		fx.Execute("UPDATE 系统数据_业务控制 SET 批次更新 = 'N' WHERE 业务编号 = N'OBS'");
+		try
+		{
+			var entry = Jobs.OpenEntry(fx.Login(), "检验作业", "Quality/Productiontask/create.aspx");
+			Page top = entry.Frame("frame_top").Form().Toolbar("Toolbar1", "btnAdd"), left = entry.Frame("frame_left");
+			var head = top.Get(Script(top, "frame_main_top\"\\].location=\"([^\"]*)\""));
+			var lines = top.Get(Script(top, "frame_main_down\"\\].location=\"([^\"]*)\""));
+			string no = head.Form()["txtScrapOddNumber"];
+			Assert.StartsWith("OBS", no);
+
+			// each cell posts its change: the item brings its unit and warehouse, the quantity is checked against the stock
+			Page Cell(Page page, string name, string value)
+			{
+				var f = page.Form();
+				f[name] = value; f["HiddenCommonLocation"] = name; f["HiddenCommon"] = "";
+				return f.Submit();
+			}
+			lines = Cell(lines, "Name0Row1", a);
+			Assert.Contains("PCS", lines.Text);
+			Assert.Equal(w, lines.Form()["Name0Row3"]);
+			lines = Cell(lines, "Name0Row6", "12");
+			Assert.Contains("第1行的现存量不足，只有：10", lines.Alerts);
+			lines = Cell(lines, "Name0Row6", "3");
+			top = top.Form().Toolbar("ToolbarAdd", "btnAddAddRow");
+			lines = lines.Form().Submit();
+			lines = Cell(lines, "Name1Row1", b);
+			lines = Cell(lines, "Name1Row6", "2");
+
+			top = top.Form().Toolbar("ToolbarAdd", "btnAddSave");
+			Assert.True(head.Form().Submit().HasScript("create_main_downAdd"));
+			lines = lines.Form().Submit();
+			var rows = fx.Query("SELECT 行号, 物料编号, 调入仓库, 数量 FROM 仓储库存_业务子表 WHERE 业务编号 = 'OBS' AND 单据编号 = @n ORDER BY 行号", ("@n", no));
+			Assert.Equal(2, rows.Rows.Count);
+			Assert.Equal(b, rows.Rows[1]["物料编号"]);
+			Assert.Equal(3.0, rows.Rows[0]["数量"]);
+			Assert.Equal("OP", fx.Scalar<string>("SELECT 状态 FROM 仓储库存_业务主表 WHERE 业务编号 = 'OBS' AND 单据编号 = @n", ("@n", no)));
+
+			// the list shows the slip; picking it enables 修改, which loads it for editing
+			left = left.Form().Submit();
+			int index = Jobs.RowIndex(left, "报废单号", no);
+			Assert.True(index >= 0, left.Text);
+			var l = left.Form();
+			l["DataGridPro1_iMouseClickedRowIndex"] = index.ToString(); l["DataGridPro1_bCtrl"] = "false"; l["DataGridPro1_bShift"] = "false";
+			left = l.Submit();
+			top = top.Browser.Post(new Uri(top.Url, Script(left, "create_top.action=\"([^\"]*SelectionNumber=[^\"]*)\"")), top.Form().Fields);
+			top = top.Form().Toolbar("Toolbar1", "btnEdit");
+			head = top.Get(Script(top, "frame_main_top\"\\].location=\"([^\"]*)\""));
+			lines = top.Get(Script(top, "frame_main_down\"\\].location=\"([^\"]*)\""));
+			Assert.Equal(no, head.Form()["txtScrapOddNumber"]);
+			lines = Cell(lines, "Name1Row6", "5");
+			top = top.Form().Toolbar("ToolbarEdit", "btnEditSave");
+			Assert.True(head.Form().Submit().HasScript("create_main_downEdit"));
+			lines.Form().Submit();
+			Assert.Equal(5.0, fx.Scalar<double>("SELECT 数量 FROM 仓储库存_业务子表 WHERE 业务编号 = 'OBS' AND 单据编号 = @n AND 行号 = 2", ("@n", no)));
+
+			// 删除 after the confirmation takes the slip and its lines away
+			var j = new Job { Entry = entry, Top = top, Main = left };
+			Jobs.ConfirmDelete(j, "create_top");
+			Assert.Equal(0, fx.Scalar<int>("SELECT COUNT(*) FROM 仓储库存_业务子表 WHERE 业务编号 = 'OBS' AND 单据编号 = @n", ("@n", no)));
+			Assert.Equal(-1, Jobs.RowIndex(j.Main, "报废单号", no));
+		}
+		finally
+		{
+			fx.Execute("UPDATE 系统数据_业务控制 SET 批次更新 = 'Y' WHERE 业务编号 = N'OBS'");
+		}
+	}
+
 	[Theory]
 	[InlineData("Quality/Purchasetask/edit.aspx", "frame_main")]
 	[InlineData("Quality/Purchasetask/update.aspx", "frame_left")]
