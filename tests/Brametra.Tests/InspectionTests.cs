@@ -354,8 +354,15 @@ public class InspectionTests
 			Assert.Equal(3.0, rows.Rows[0]["数量"]);
 			Assert.Equal("OP", fx.Scalar<string>("SELECT 状态 FROM 仓储库存_业务主表 WHERE 业务编号 = 'OBS' AND 单据编号 = @n", ("@n", no)));
 
-			// the list shows the slip; picking it enables 修改, which loads it for editing
+			// 筛选 finds the slip in the list; picking it enables 修改, which loads it for editing
+			top = top.Form().Toolbar("Toolbar1", "btnFilter");
+			var filter = top.Get("create_filter_dialog.aspx").Frame("main").Form();
+			filter["txtFilterValue"] = no;
+			filter = filter.Toolbar("Toolbar1", "btnAdd").Form();
+			Assert.True(Jobs.Returned(filter.Toolbar("Toolbar1", "btnOK")));
+			top = top.Form().Submit();
 			left = left.Form().Submit();
+			Assert.Equal(1, left.Text.Split("OBS").Length - 1);
 			int index = Jobs.RowIndex(left, "报废单号", no);
 			Assert.True(index >= 0, left.Text);
 			var l = left.Form();
