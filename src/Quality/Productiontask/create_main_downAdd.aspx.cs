@@ -643,7 +643,7 @@ namespace brametra.Quality.Productiontask
 						this.ViewState["KindCommon"]=null;
 						break;
 					case "Row4":
-						this.DataGridPro_InsertNumber(this.ViewState["KindCommon"].ToString(),((string[])Session["thingNumber"])[0]);
+						this.DataGridPro_InsertNumber(this.ViewState["KindCommon"].ToString(),Session["thingNumber"].ToString());
 						Session["thingNumber"]=null;
 						this.ViewState["KindCommon"]=null;
 						break;

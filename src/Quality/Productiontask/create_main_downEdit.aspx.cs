@@ -843,7 +843,7 @@ namespace brametra.Quality.Productiontask
 						this.ViewState["KindCommon"]=null;
 						break;
 					case "Row4":
-						DataGridPro_InsertNumber(this.ViewState["KindCommon"].ToString(),((string[])Session["thingNumber"])[0].ToString());
+						DataGridPro_InsertNumber(this.ViewState["KindCommon"].ToString(),Session["thingNumber"].ToString());
 						
 						Session["thingNumber"]=null;
 
