@@ -391,6 +391,25 @@ public class InspectionTests
 		}
 	}
 
+	[Fact]
+	public void A_batch_managed_line_of_a_production_inspection_takes_its_batch_from_the_batch_picker()
+	{
+		string item = Key("QC"), w = Key("W"), batch = Key("B");
+		fx.Execute("INSERT INTO 仓储库存_仓库编号 (仓库编号, 仓库名称, 负责人) VALUES (@w, N'检验库', N'001')", ("@w", w));
+		fx.Execute("INSERT INTO 物料档案_基本档案 (物料编号, 物料名称, 库存, 购制, 缺省仓库) VALUES (@m, N'批次件', 'S', 'M', @w)", ("@m", item), ("@w", w));
+		fx.Execute("INSERT INTO 物料档案_数量档案 (物料编号, 库存单位) VALUES (@m, N'PCS')", ("@m", item));
+		fx.Execute("INSERT INTO 物料档案_控制档案 (物料编号, 使用状态, 批次管理) VALUES (@m, 1, 1)", ("@m", item));
+		fx.Execute("INSERT INTO 仓储库存_物料数量 (物料编号, 仓库编号, 批次编号, 现有数量) VALUES (@m, @w, @b, 5)", ("@m", item), ("@w", w), ("@b", batch));
+
+		var top = Jobs.OpenEntry(fx.Login(), "检验作业", "Quality/Productiontask/create.aspx").Frame("frame_top").Form().Toolbar("Toolbar1", "btnAdd");
+		var f = top.Get(Script(top, "frame_main_down\"\\].location=\"([^\"]*)\"")).Form();
+		f["Name0Row1"] = item; f["HiddenCommonLocation"] = "Name0Row1";
+		var lines = f.Submit();
+		Assert.Equal("", lines.Form()["Name0Row4"]);
+		var back = Pick(lines, "Name0Row4", "create_groupnumber_choose.aspx", "批次编号", batch, g => g["HiddenCommonLocation"] = "");
+		Assert.Equal(batch, back.Form()["Name0Row4"]);
+	}
+
 	[Theory]
 	[InlineData("Quality/Purchasetask/edit.aspx", "frame_main")]
 	[InlineData("Quality/Purchasetask/update.aspx", "frame_left")]
