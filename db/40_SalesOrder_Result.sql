@@ -165,3 +165,282 @@ BEGIN
 	ORDER BY a.物料编号, a.年, a.月
 END
 GO
+
+-- The other report choices of the four performance prints: each reads the table that 销售目标 / 收集实绩 keep
+-- for its pair of keys, one row per key pair and month in the ranges, with the target (预计销售金额), the
+-- actual sales (销售金额 less 销退金额) and the share of the target reached; the callers test for a first row.
+
+-- XS_Print_printareagrade_product (打印地区业绩, 地区产品业绩表): 销售订单_地区产品 by 地区编号 and 物料编号.
+CREATE PROCEDURE XS_Print_printareagrade_product
+	@a_startid char(12),
+	@a_endid char(12),
+	@a_startid_product char(20),
+	@a_endid_product char(20),
+	@a_startmonth int,
+	@a_endmonth int,
+	@a_startyear int,
+	@a_endyear int
+AS
+BEGIN
+	SELECT a.地区编号, a.物料编号, a.年, a.月, ISNULL(a.预计销售金额, 0) AS 预计销售金额,
+		ISNULL(a.销售金额, 0) - ISNULL(a.销退金额, 0) AS 实际销售金额,
+		CASE WHEN ISNULL(a.预计销售金额, 0) = 0 THEN 0
+			ELSE (ISNULL(a.销售金额, 0) - ISNULL(a.销退金额, 0)) / a.预计销售金额 END AS 完成率
+	FROM 销售订单_地区产品 a
+	WHERE a.地区编号 >= RTRIM(@a_startid) AND a.地区编号 <= RTRIM(@a_endid)
+		AND a.物料编号 >= RTRIM(@a_startid_product) AND a.物料编号 <= RTRIM(@a_endid_product)
+		AND a.年 * 100 + a.月 >= @a_startyear * 100 + @a_startmonth
+		AND a.年 * 100 + a.月 <= @a_endyear * 100 + @a_endmonth
+	ORDER BY a.地区编号, a.物料编号, a.年, a.月
+END
+GO
+
+-- XS_Print_printareagrade_productclass (打印地区业绩, 地区产品类别业绩表): 销售订单_地区商品 by 地区编号 and 商品代码.
+CREATE PROCEDURE XS_Print_printareagrade_productclass
+	@a_startid char(12),
+	@a_endid char(12),
+	@a_startid_productclass char(16),
+	@a_endid_productclass char(16),
+	@a_startmonth int,
+	@a_endmonth int,
+	@a_startyear int,
+	@a_endyear int
+AS
+BEGIN
+	SELECT a.地区编号, a.商品代码, a.年, a.月, ISNULL(a.预计销售金额, 0) AS 预计销售金额,
+		ISNULL(a.销售金额, 0) - ISNULL(a.销退金额, 0) AS 实际销售金额,
+		CASE WHEN ISNULL(a.预计销售金额, 0) = 0 THEN 0
+			ELSE (ISNULL(a.销售金额, 0) - ISNULL(a.销退金额, 0)) / a.预计销售金额 END AS 完成率
+	FROM 销售订单_地区商品 a
+	WHERE a.地区编号 >= RTRIM(@a_startid) AND a.地区编号 <= RTRIM(@a_endid)
+		AND a.商品代码 >= RTRIM(@a_startid_productclass) AND a.商品代码 <= RTRIM(@a_endid_productclass)
+		AND a.年 * 100 + a.月 >= @a_startyear * 100 + @a_startmonth
+		AND a.年 * 100 + a.月 <= @a_endyear * 100 + @a_endmonth
+	ORDER BY a.地区编号, a.商品代码, a.年, a.月
+END
+GO
+
+-- XS_Print_printareagrade_sales (打印地区业绩, 地区业务员业绩表): 销售订单_地区人员 by 地区编号 and 销售员.
+CREATE PROCEDURE XS_Print_printareagrade_sales
+	@a_startid char(12),
+	@a_endid char(12),
+	@a_startid_sales char(16),
+	@a_endid_sales char(16),
+	@a_startmonth int,
+	@a_endmonth int,
+	@a_startyear int,
+	@a_endyear int
+AS
+BEGIN
+	SELECT a.地区编号, a.销售员, a.年, a.月, ISNULL(a.预计销售金额, 0) AS 预计销售金额,
+		ISNULL(a.销售金额, 0) - ISNULL(a.销退金额, 0) AS 实际销售金额,
+		CASE WHEN ISNULL(a.预计销售金额, 0) = 0 THEN 0
+			ELSE (ISNULL(a.销售金额, 0) - ISNULL(a.销退金额, 0)) / a.预计销售金额 END AS 完成率
+	FROM 销售订单_地区人员 a
+	WHERE a.地区编号 >= RTRIM(@a_startid) AND a.地区编号 <= RTRIM(@a_endid)
+		AND a.销售员 >= RTRIM(@a_startid_sales) AND a.销售员 <= RTRIM(@a_endid_sales)
+		AND a.年 * 100 + a.月 >= @a_startyear * 100 + @a_startmonth
+		AND a.年 * 100 + a.月 <= @a_endyear * 100 + @a_endmonth
+	ORDER BY a.地区编号, a.销售员, a.年, a.月
+END
+GO
+
+-- XS_Print_printclassgrade (打印产品类别业绩, 产品类别业绩表): 销售订单_商品代码 by 商品代码.
+CREATE PROCEDURE XS_Print_printclassgrade
+	@a_startid varchar(16),
+	@a_endid varchar(16),
+	@a_startmonth int,
+	@a_endmonth int,
+	@a_startyear int,
+	@a_endyear int
+AS
+BEGIN
+	SELECT a.商品代码, a.年, a.月, ISNULL(a.预计销售金额, 0) AS 预计销售金额,
+		ISNULL(a.销售金额, 0) - ISNULL(a.销退金额, 0) AS 实际销售金额,
+		CASE WHEN ISNULL(a.预计销售金额, 0) = 0 THEN 0
+			ELSE (ISNULL(a.销售金额, 0) - ISNULL(a.销退金额, 0)) / a.预计销售金额 END AS 完成率
+	FROM 销售订单_商品代码 a
+	WHERE a.商品代码 >= RTRIM(@a_startid) AND a.商品代码 <= RTRIM(@a_endid)
+		AND a.年 * 100 + a.月 >= @a_startyear * 100 + @a_startmonth
+		AND a.年 * 100 + a.月 <= @a_endyear * 100 + @a_endmonth
+	ORDER BY a.商品代码, a.年, a.月
+END
+GO
+
+-- XS_Print_printclassgrade_dep (打印产品类别业绩, 部门产品类别业绩表): 销售订单_部门商品 by 商品代码 and 部门编号.
+CREATE PROCEDURE XS_Print_printclassgrade_dep
+	@a_startid varchar(16),
+	@a_endid varchar(16),
+	@a_startid_dep varchar(12),
+	@a_endid_dep varchar(12),
+	@a_startmonth int,
+	@a_endmonth int,
+	@a_startyear int,
+	@a_endyear int
+AS
+BEGIN
+	SELECT a.商品代码, a.部门编号, a.年, a.月, ISNULL(a.预计销售金额, 0) AS 预计销售金额,
+		ISNULL(a.销售金额, 0) - ISNULL(a.销退金额, 0) AS 实际销售金额,
+		CASE WHEN ISNULL(a.预计销售金额, 0) = 0 THEN 0
+			ELSE (ISNULL(a.销售金额, 0) - ISNULL(a.销退金额, 0)) / a.预计销售金额 END AS 完成率
+	FROM 销售订单_部门商品 a
+	WHERE a.商品代码 >= RTRIM(@a_startid) AND a.商品代码 <= RTRIM(@a_endid)
+		AND a.部门编号 >= RTRIM(@a_startid_dep) AND a.部门编号 <= RTRIM(@a_endid_dep)
+		AND a.年 * 100 + a.月 >= @a_startyear * 100 + @a_startmonth
+		AND a.年 * 100 + a.月 <= @a_endyear * 100 + @a_endmonth
+	ORDER BY a.商品代码, a.部门编号, a.年, a.月
+END
+GO
+
+-- XS_Print_printclientgrade (打印客户业绩, 客户业绩表): 销售订单_客户货币 by 客户编号; an empty @a_currency takes every currency.
+CREATE PROCEDURE XS_Print_printclientgrade
+	@a_startid char(12),
+	@a_endid char(12),
+	@a_currency char(8),
+	@a_startmonth int,
+	@a_endmonth int,
+	@a_startyear int,
+	@a_endyear int
+AS
+BEGIN
+	SELECT a.客户编号, a.货币名称, a.年, a.月, ISNULL(a.预计销售金额, 0) AS 预计销售金额,
+		ISNULL(a.销售金额, 0) - ISNULL(a.销退金额, 0) AS 实际销售金额,
+		CASE WHEN ISNULL(a.预计销售金额, 0) = 0 THEN 0
+			ELSE (ISNULL(a.销售金额, 0) - ISNULL(a.销退金额, 0)) / a.预计销售金额 END AS 完成率
+	FROM 销售订单_客户货币 a
+	WHERE a.客户编号 >= RTRIM(@a_startid) AND a.客户编号 <= RTRIM(@a_endid)
+		AND (RTRIM(ISNULL(@a_currency, '')) = '' OR a.货币名称 = RTRIM(@a_currency))
+		AND a.年 * 100 + a.月 >= @a_startyear * 100 + @a_startmonth
+		AND a.年 * 100 + a.月 <= @a_endyear * 100 + @a_endmonth
+	ORDER BY a.客户编号, a.年, a.月
+END
+GO
+
+-- XS_Print_printclientgrade_product (打印客户业绩, 客户产品业绩表): 销售订单_客户产品 by 客户编号 and 物料编号; an empty @a_currency takes every currency.
+CREATE PROCEDURE XS_Print_printclientgrade_product
+	@a_startid char(12),
+	@a_endid char(12),
+	@a_startid_product char(20),
+	@a_endid_product char(20),
+	@a_currency char(8),
+	@a_startmonth int,
+	@a_endmonth int,
+	@a_startyear int,
+	@a_endyear int
+AS
+BEGIN
+	SELECT a.客户编号, a.物料编号, a.货币名称, a.年, a.月, ISNULL(a.预计销售金额, 0) AS 预计销售金额,
+		ISNULL(a.销售金额, 0) - ISNULL(a.销退金额, 0) AS 实际销售金额,
+		CASE WHEN ISNULL(a.预计销售金额, 0) = 0 THEN 0
+			ELSE (ISNULL(a.销售金额, 0) - ISNULL(a.销退金额, 0)) / a.预计销售金额 END AS 完成率
+	FROM 销售订单_客户产品 a
+	WHERE a.客户编号 >= RTRIM(@a_startid) AND a.客户编号 <= RTRIM(@a_endid)
+		AND a.物料编号 >= RTRIM(@a_startid_product) AND a.物料编号 <= RTRIM(@a_endid_product)
+		AND (RTRIM(ISNULL(@a_currency, '')) = '' OR a.货币名称 = RTRIM(@a_currency))
+		AND a.年 * 100 + a.月 >= @a_startyear * 100 + @a_startmonth
+		AND a.年 * 100 + a.月 <= @a_endyear * 100 + @a_endmonth
+	ORDER BY a.客户编号, a.物料编号, a.年, a.月
+END
+GO
+
+-- XS_Print_printclientgrade_productclass (打印客户业绩, 客户产品类别业绩表): 销售订单_客户商品 by 客户编号 and 商品代码; an empty @a_currency takes every currency.
+CREATE PROCEDURE XS_Print_printclientgrade_productclass
+	@a_startid char(12),
+	@a_endid char(12),
+	@a_startid_productclass char(16),
+	@a_endid_productclass char(16),
+	@a_currency char(8),
+	@a_startmonth int,
+	@a_endmonth int,
+	@a_startyear int,
+	@a_endyear int
+AS
+BEGIN
+	SELECT a.客户编号, a.商品代码, a.货币名称, a.年, a.月, ISNULL(a.预计销售金额, 0) AS 预计销售金额,
+		ISNULL(a.销售金额, 0) - ISNULL(a.销退金额, 0) AS 实际销售金额,
+		CASE WHEN ISNULL(a.预计销售金额, 0) = 0 THEN 0
+			ELSE (ISNULL(a.销售金额, 0) - ISNULL(a.销退金额, 0)) / a.预计销售金额 END AS 完成率
+	FROM 销售订单_客户商品 a
+	WHERE a.客户编号 >= RTRIM(@a_startid) AND a.客户编号 <= RTRIM(@a_endid)
+		AND a.商品代码 >= RTRIM(@a_startid_productclass) AND a.商品代码 <= RTRIM(@a_endid_productclass)
+		AND (RTRIM(ISNULL(@a_currency, '')) = '' OR a.货币名称 = RTRIM(@a_currency))
+		AND a.年 * 100 + a.月 >= @a_startyear * 100 + @a_startmonth
+		AND a.年 * 100 + a.月 <= @a_endyear * 100 + @a_endmonth
+	ORDER BY a.客户编号, a.商品代码, a.年, a.月
+END
+GO
+
+-- XS_Print_printpersonnelgrade_product (打印销售人员考核系数, 销售人员产品考核系数表): 销售订单_人员产品 by 销售员 and 物料编号.
+CREATE PROCEDURE XS_Print_printpersonnelgrade_product
+	@a_startid nvarchar(8),
+	@a_endid nvarchar(8),
+	@a_startid_product nvarchar(20),
+	@a_endid_product nvarchar(20),
+	@a_startmonth smallint,
+	@a_endmonth smallint,
+	@a_startyear smallint,
+	@a_endyear smallint
+AS
+BEGIN
+	SELECT a.销售员, a.物料编号, a.年, a.月, ISNULL(a.预计销售金额, 0) AS 预计销售金额,
+		ISNULL(a.销售金额, 0) - ISNULL(a.销退金额, 0) AS 实际销售金额,
+		CASE WHEN ISNULL(a.预计销售金额, 0) = 0 THEN 0
+			ELSE (ISNULL(a.销售金额, 0) - ISNULL(a.销退金额, 0)) / a.预计销售金额 END AS 完成率
+	FROM 销售订单_人员产品 a
+	WHERE a.销售员 >= RTRIM(@a_startid) AND a.销售员 <= RTRIM(@a_endid)
+		AND a.物料编号 >= RTRIM(@a_startid_product) AND a.物料编号 <= RTRIM(@a_endid_product)
+		AND a.年 * 100 + a.月 >= @a_startyear * 100 + @a_startmonth
+		AND a.年 * 100 + a.月 <= @a_endyear * 100 + @a_endmonth
+	ORDER BY a.销售员, a.物料编号, a.年, a.月
+END
+GO
+
+-- XS_Print_printpersonnelgrade_productclass (打印销售人员考核系数, 销售人员产品类别考核系数表): 销售订单_人员商品 by 销售员 and 商品代码.
+CREATE PROCEDURE XS_Print_printpersonnelgrade_productclass
+	@a_startid nvarchar(8),
+	@a_endid nvarchar(8),
+	@a_startid_productclass nvarchar(16),
+	@a_endid_productclass nvarchar(16),
+	@a_startmonth smallint,
+	@a_endmonth smallint,
+	@a_startyear smallint,
+	@a_endyear smallint
+AS
+BEGIN
+	SELECT a.销售员, a.商品代码, a.年, a.月, ISNULL(a.预计销售金额, 0) AS 预计销售金额,
+		ISNULL(a.销售金额, 0) - ISNULL(a.销退金额, 0) AS 实际销售金额,
+		CASE WHEN ISNULL(a.预计销售金额, 0) = 0 THEN 0
+			ELSE (ISNULL(a.销售金额, 0) - ISNULL(a.销退金额, 0)) / a.预计销售金额 END AS 完成率
+	FROM 销售订单_人员商品 a
+	WHERE a.销售员 >= RTRIM(@a_startid) AND a.销售员 <= RTRIM(@a_endid)
+		AND a.商品代码 >= RTRIM(@a_startid_productclass) AND a.商品代码 <= RTRIM(@a_endid_productclass)
+		AND a.年 * 100 + a.月 >= @a_startyear * 100 + @a_startmonth
+		AND a.年 * 100 + a.月 <= @a_endyear * 100 + @a_endmonth
+	ORDER BY a.销售员, a.商品代码, a.年, a.月
+END
+GO
+
+-- XS_Print_printproductgrade_dep (打印产品等级统计, 部门产品等级统计表): 销售订单_部门产品 by 物料编号 and 部门编号.
+CREATE PROCEDURE XS_Print_printproductgrade_dep
+	@a_startid varchar(20),
+	@a_endid varchar(20),
+	@a_startid_dep varchar(12),
+	@a_endid_dep varchar(12),
+	@a_startmonth int,
+	@a_endmonth int,
+	@a_startyear int,
+	@a_endyear int
+AS
+BEGIN
+	SELECT a.物料编号, a.部门编号, a.年, a.月, ISNULL(a.预计销售金额, 0) AS 预计销售金额,
+		ISNULL(a.销售金额, 0) - ISNULL(a.销退金额, 0) AS 实际销售金额,
+		CASE WHEN ISNULL(a.预计销售金额, 0) = 0 THEN 0
+			ELSE (ISNULL(a.销售金额, 0) - ISNULL(a.销退金额, 0)) / a.预计销售金额 END AS 完成率
+	FROM 销售订单_部门产品 a
+	WHERE a.物料编号 >= RTRIM(@a_startid) AND a.物料编号 <= RTRIM(@a_endid)
+		AND a.部门编号 >= RTRIM(@a_startid_dep) AND a.部门编号 <= RTRIM(@a_endid_dep)
+		AND a.年 * 100 + a.月 >= @a_startyear * 100 + @a_startmonth
+		AND a.年 * 100 + a.月 <= @a_endyear * 100 + @a_endmonth
+	ORDER BY a.物料编号, a.部门编号, a.年, a.月
+END
+GO

@@ -134,4 +134,51 @@ public class SalesResultTests
 		Assert.True(preview.Url.AbsolutePath.EndsWith("/CommonPage/Print/Default.htm"), string.Join(" | ", preview.Alerts));
 		Assert.Contains("/brametra/SalesOrder/Print/" + report, preview.Frame("main").Text);
 	}
+
+	// The other report choices: the choice posts back and opens its second range; 确定 without the end of that
+	// range is refused with the page's alert, then two key pairs of the choice's table reach the preview.
+	[Theory]
+	[InlineData("printareagrade.aspx", 1, "销售订单_地区产品", "地区编号", "txtAreaID", "物料编号", "txtProductID", "结束产品编号不能为空！", "printareagrade_CR2.rpt")]
+	[InlineData("printareagrade.aspx", 2, "销售订单_地区商品", "地区编号", "txtAreaID", "商品代码", "txtProductClass", "结束产品类别不能为空！", "printareagrade_CR3.rpt")]
+	[InlineData("printareagrade.aspx", 3, "销售订单_地区人员", "地区编号", "txtAreaID", "销售员", "txtSalesID", "结束业务员编号不能为空！", "printareagrade_CR4.rpt")]
+	[InlineData("printclassgrade.aspx", 0, "销售订单_商品代码", "商品代码", "txtProductClass", null, null, "结束产品类别不能为空！", "printclassgrade_CR1.rpt")]
+	[InlineData("printclassgrade.aspx", 1, "销售订单_部门商品", "商品代码", "txtProductClass", "部门编号", "txtDepartmentID", "结束部门编号不能为空！", "printclassgrade_CR2.rpt")]
+	[InlineData("printclientgrade.aspx", 0, "销售订单_客户货币", "客户编号", "txtClientID", null, null, "结束客户编号不能为空！", "printclientgrade_CR1.rpt")]
+	[InlineData("printclientgrade.aspx", 1, "销售订单_客户产品", "客户编号", "txtClientID", "物料编号", "txtProductID", "结束产品编号不能为空！", "printclientgrade_CR2.rpt")]
+	[InlineData("printclientgrade.aspx", 2, "销售订单_客户商品", "客户编号", "txtClientID", "商品代码", "txtProductClass", "结束产品类别不能为空！", "printclientgrade_CR3.rpt")]
+	[InlineData("printpersonnelgrade.aspx", 1, "销售订单_人员产品", "销售员", "txtSalesID", "物料编号", "txtProductID", "结束产品编号不能为空！", "printpersonnelgrade_CR2.rpt")]
+	[InlineData("printpersonnelgrade.aspx", 2, "销售订单_人员商品", "销售员", "txtSalesID", "商品代码", "txtProductClass", "结束产品类别不能为空！", "printpersonnelgrade_CR3.rpt")]
+	[InlineData("printproductgrade.aspx", 1, "销售订单_部门产品", "物料编号", "txtProductID", "部门编号", "txtDepartmentID", "结束部门编号不能为空！", "printproductgrade_CR2.rpt")]
+	public void A_report_choice_prints_two_key_pairs_through_the_preview(string entry, int choice, string table, string key, string box, string key2, string box2, string refusal, string report)
+	{
+		string k = "C" + Guid.NewGuid().ToString("N").Substring(0, 5).ToUpperInvariant();
+		foreach (var n in new[] { "1", "2" })
+			fx.Execute("INSERT INTO " + table + " (" + key + (key2 == null ? "" : ", " + key2) + (table.StartsWith("销售订单_客户") ? ", 货币名称" : "")
+				+ ", 年, 月, 预计销售金额, 销售金额, 销退金额) VALUES (@k" + (key2 == null ? "" : ", @k") + (table.StartsWith("销售订单_客户") ? ", N'人民币'" : "")
+				+ ", 2025, 4, 100, 80, 0)", ("@k", k + n));
+		var page = Jobs.OpenEntry(fx.Login(), "销售报表", "SalesOrder/Print/" + entry).Frame("frame_main");
+		if (page.Frames.Any(x => x.Name == "frame_main"))
+			page = page.Frame("frame_main");
+		var f = page.Form();
+		if (choice > 0)
+		{
+			f["ddlPrint"] = choice.ToString();
+			f = f.PostBack("ddlPrint").Form();
+		}
+		f[box + "1"] = k + "1";
+		f[box + "2"] = k + "2";
+		f["txtYear1"] = "2025";
+		f["txtMonth1"] = "1";
+		f["txtYear2"] = "2025";
+		f["txtMonth2"] = "12";
+		var mistake = key2 == null ? box + "2" : box2 + "2";
+		f[mistake] = "";
+		Assert.Contains(refusal, string.Join(" | ", f.Toolbar("Toolbar1", "btnOK").Alerts));
+		f[mistake] = k + "2";
+		if (key2 != null)
+			f[box2 + "1"] = k + "1";
+		var preview = f.Toolbar("Toolbar1", "btnOK");
+		Assert.True(preview.Url.AbsolutePath.EndsWith("/CommonPage/Print/Default.htm"), string.Join(" | ", preview.Alerts));
+		Assert.Contains("/brametra/SalesOrder/Print/" + report, preview.Frame("main").Text);
+	}
 }
