@@ -181,4 +181,50 @@ public class SalesResultTests
 		Assert.True(preview.Url.AbsolutePath.EndsWith("/CommonPage/Print/Default.htm"), string.Join(" | ", preview.Alerts));
 		Assert.Contains("/brametra/SalesOrder/Print/" + report, preview.Frame("main").Text);
 	}
+
+	// A grade review lists the year and key pairs of its table, shows the picked one in the main frame, refuses
+	// 保存 of an empty new entry (" 输入有误！") and deletes the picked pair. The month targets below (X_below) are in no file.
+	[Theory]
+	[InlineData("areapersonnelgrade", "销售订单_地区人员", "地区编号,销售员", "业务员编号")]
+	[InlineData("areaproductgrade", "销售订单_地区产品", "地区编号,物料编号", "产品编号")]
+	[InlineData("branchclassgrade", "销售订单_部门商品", "部门编号,商品代码", "产品类别:")]
+	[InlineData("clientclassgrade", "销售订单_客户商品", "客户编号,商品代码,货币名称", "产品类别")]
+	[InlineData("clientgrade", "销售订单_客户货币", "客户编号,货币名称", "币别")]
+	[InlineData("clientproductgrade", "销售订单_客户产品", "客户编号,物料编号,货币名称", "产品编号")]
+	[InlineData("productGrade", "销售订单_产品分析", "物料编号", "产品编号")]
+	public void A_grade_review_lists_shows_and_deletes_a_pair(string job, string table, string keys, string header)
+	{
+		string k = "G" + Guid.NewGuid().ToString("N").Substring(0, 5).ToUpperInvariant();
+		var cols = keys.Split(',');
+		foreach (var n in new[] { "1", "2" })
+		{
+			fx.Execute("INSERT INTO " + table + " (年, " + keys + ") VALUES (2025" + string.Concat(cols.Select(c => ", @k")) + ")", ("@k", k + n));
+			if (job == "productGrade")
+				fx.Execute("INSERT INTO 物料档案_基本档案 (物料编号, 物料名称, 购制) VALUES (@k, N'业绩产品', 'M')", ("@k", k + n));
+		}
+		var j = Jobs.Open(fx.Login(), "销售业绩", "SalesOrder/Result/" + job + ".aspx");
+		var left = j.Entry.Frame("frame_left");
+		Assert.Contains(k + "1", left.Text);
+		int index = Jobs.RowIndex(left, header, k + "2");
+		Assert.True(index >= 0, left.Text);
+		var pick = left.Form();
+		pick["DataGridPro1_iMouseClickedRowIndex"] = index.ToString();
+		pick["DataGridPro1_bCtrl"] = "false";
+		pick["DataGridPro1_bShift"] = "false";
+		left = pick.Submit();
+		var action = System.Text.RegularExpressions.Regex.Match(left.Html, job + "_main\\.action=\"([^\"]+)\"");
+		Assert.True(action.Success, left.Html);
+		j.Main = j.Main.Browser.Post(new Uri(j.Main.Url, action.Groups[1].Value), j.Main.Form().Fields);
+		Assert.Contains("value=\"" + k + "2\"", j.Main.Html);
+
+		j.Top = j.Top.Form().Submit();
+		Assert.True(j.Top.Form().Toolbar("Toolbar1", "btnDelete").HasScript("btnDelete()"));
+		left = left.Browser.Post(new Uri(left.Url, job + "_left.aspx?Event=Delete"), left.Form().Fields);
+		Assert.Contains(k + "1", left.Text);
+		Assert.DoesNotContain(k + "2", left.Text);
+
+		Assert.True(j.Top.Form().Toolbar("Toolbar1", "btnAdd").HasScript("btnAdd()"));
+		var main = j.Main.Browser.Post(new Uri(j.Main.Url, job + "_main.aspx?Event=Add"), j.Main.Form().Fields);
+		Assert.Contains(" 输入有误！", j.Main.Browser.Post(new Uri(j.Main.Url, job + "_main.aspx?Event=AddSave"), main.Form().Fields).Alerts);
+	}
 }
