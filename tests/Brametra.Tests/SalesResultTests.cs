@@ -227,4 +227,33 @@ public class SalesResultTests
 		var main = j.Main.Browser.Post(new Uri(j.Main.Url, job + "_main.aspx?Event=Add"), j.Main.Form().Fields);
 		Assert.Contains(" 输入有误！", j.Main.Browser.Post(new Uri(j.Main.Url, job + "_main.aspx?Event=AddSave"), main.Form().Fields).Alerts);
 	}
+
+	// The statistics prints count the target rows of keys known to the master table before they open the report.
+	[Theory]
+	[InlineData("printclass.aspx", "INSERT INTO 物料档案_设计分类 (设计分类) VALUES (@k)", "销售订单_商品代码", "商品代码", "txtProductClass", "printclass_CR1.rpt")]
+	[InlineData("printclient.aspx", "INSERT INTO 基础信息_客户档案 (客户编号, 客户名称) VALUES (@k, N'统计客户')", "销售订单_客户货币", "客户编号", "txtClientID", "printclient_CR1.rpt")]
+	[InlineData("printpersonnel.aspx", "INSERT INTO 基础信息_员工编号 (员工编号, 其它编号, 员工姓名) VALUES (@k, @k, N'统计员')", "销售订单_人员分析", "销售员", "txtSalesID", "printpersonnel_CR1.rpt")]
+	[InlineData("printproduct.aspx", "INSERT INTO 物料档案_基本档案 (物料编号, 物料名称, 购制) VALUES (@k, N'统计产品', 'M')", "销售订单_产品分析", "物料编号", "txtProductID", "printproduct_CR1.rpt")]
+	public void A_statistics_print_of_two_known_keys_reaches_the_preview(string entry, string master, string table, string key, string box, string report)
+	{
+		string k = "S" + Guid.NewGuid().ToString("N").Substring(0, 6).ToUpperInvariant();
+		foreach (var id in new[] { k + "1", k + "2" })
+		{
+			fx.Execute(master, ("@k", id));
+			fx.Execute("INSERT INTO " + table + " (" + key + ", 年, 月, 预计销售数量, 预计销售金额) VALUES (@k, 2025, 4, 10, 100)", ("@k", id));
+		}
+		var page = Jobs.OpenEntry(fx.Login(), "销售报表", "SalesOrder/Print/" + entry).Frame("frame_main");
+		if (page.Frames.Any(x => x.Name == "frame_main"))
+			page = page.Frame("frame_main");
+		var f = page.Form();
+		f[box + "1"] = k + "1";
+		f[box + "2"] = k + "2";
+		f["txtYear1"] = "2025";
+		f["txtMonth1"] = "1";
+		f["txtYear2"] = "2025";
+		f["txtMonth2"] = "12";
+		var preview = f.Toolbar("Toolbar1", "btnOK");
+		Assert.True(preview.Url.AbsolutePath.EndsWith("/CommonPage/Print/Default.htm"), string.Join(" | ", preview.Alerts));
+		Assert.Contains("/brametra/SalesOrder/Print/" + report, preview.Frame("main").Text);
+	}
 }
