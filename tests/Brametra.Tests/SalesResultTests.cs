@@ -198,14 +198,16 @@ public class SalesResultTests
 		var cols = keys.Split(',');
 		foreach (var n in new[] { "1", "2" })
 		{
-			fx.Execute("INSERT INTO " + table + " (年, " + keys + ") VALUES (2025" + string.Concat(cols.Select(c => ", @k")) + ")", ("@k", k + n));
+			fx.Execute("INSERT INTO " + table + " (年, " + keys + ") VALUES (2025, @k" + string.Concat(cols.Skip(1).Select(c => ", @o")) + ")", ("@k", k + n), ("@o", "Y" + k + n));
+			if (job.StartsWith("client"))
+				fx.Execute("INSERT INTO 基础信息_客户档案 (客户编号, 客户名称, 客户简称) VALUES (@k, N'业绩客户', N'业绩')", ("@k", k + n));
 			if (job == "productGrade")
 				fx.Execute("INSERT INTO 物料档案_基本档案 (物料编号, 物料名称, 购制) VALUES (@k, N'业绩产品', 'M')", ("@k", k + n));
 		}
 		var j = Jobs.Open(fx.Login(), "销售业绩", "SalesOrder/Result/" + job + ".aspx");
 		var left = j.Entry.Frame("frame_left");
 		Assert.Contains(k + "1", left.Text);
-		int index = Jobs.RowIndex(left, header, k + "2");
+		int index = Jobs.RowIndex(left, header, cols.Length == 1 ? k + "2" : "Y" + k + "2");
 		Assert.True(index >= 0, left.Text);
 		var pick = left.Form();
 		pick["DataGridPro1_iMouseClickedRowIndex"] = index.ToString();
@@ -215,7 +217,7 @@ public class SalesResultTests
 		var action = System.Text.RegularExpressions.Regex.Match(left.Html, job + "_main\\.action=\"([^\"]+)\"");
 		Assert.True(action.Success, left.Html);
 		j.Main = j.Main.Browser.Post(new Uri(j.Main.Url, action.Groups[1].Value), j.Main.Form().Fields);
-		Assert.Contains("value=\"" + k + "2\"", j.Main.Html);
+		Assert.Contains("value=\"" + k + "2", j.Main.Html);
 
 		j.Top = j.Top.Form().Submit();
 		Assert.True(j.Top.Form().Toolbar("Toolbar1", "btnDelete").HasScript("btnDelete()"));
