@@ -132,7 +132,7 @@ namespace brametra.SalesOrder.Result
 			}
 			if (sender.ToString() == "ToolbarButton - btnHelp")
 			{
-				if (System.IO.File.Exists(Server.MapPath("\\brametra") + "\\help\\SalesOrder\\Result\\areapersonnelgrade.htm"))
+				if (System.IO.File.Exists(Server.MapPath(Request.ApplicationPath) + "\\help\\SalesOrder\\Result\\areapersonnelgrade.htm"))
 				{
 					JSUtil.OpenIEWindowRight(this,"../../help/SalesOrder/Result/areapersonnelgrade.htm",250);
 				}

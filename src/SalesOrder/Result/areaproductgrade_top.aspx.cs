@@ -120,7 +120,7 @@ namespace brametra.SalesOrder.Result
 
 			if(sender.ToString()=="ToolbarButton - btnHelp")
 			{
-				if(System.IO.File.Exists(Server.MapPath("\\brametra")+"\\help\\SalesOrder\\Result\\areaproductgrade.htm"))
+				if(System.IO.File.Exists(Server.MapPath(Request.ApplicationPath)+"\\help\\SalesOrder\\Result\\areaproductgrade.htm"))
 				{
 					JSUtil.OpenIEWindowRight(this,"../../help/SalesOrder/Result/areaproductgrade.htm" ,250);
 					return;

@@ -124,7 +124,7 @@ namespace brametra.SalesOrder.Result
 			{
 				// Help is looked for first as a static file, then as a database entry, and
 				// otherwise message 1400 is shown.
-				if (System.IO.File.Exists(Server.MapPath("\\brametra")+@"\help\SalesOrder\Result\branchclassgrade.htm"))
+				if (System.IO.File.Exists(Server.MapPath(Request.ApplicationPath)+@"\help\SalesOrder\Result\branchclassgrade.htm"))
 				{
 					JSUtil.OpenIEWindowRight(this,"../../help/SalesOrder/Result/branchclassgrade.htm",250);
 				}

@@ -99,7 +99,7 @@ namespace brametra.SalesOrder.Result
 					UIUtil.EnableToolbarButtonByID(Toolbar1,"btnGiveUp",true);
 					// A static help page is used first, then a help entry from the database, and
 					// otherwise the message for code 1400 is shown.
-					if(System.IO.File.Exists(Server.MapPath("\\brametra")+ "\\help\\SalesOrder\\Result\\clientclassgrade.htm"))
+					if(System.IO.File.Exists(Server.MapPath(Request.ApplicationPath)+ "\\help\\SalesOrder\\Result\\clientclassgrade.htm"))
 					
 					{
 						JSUtil.OpenIEWindowRight(this,"../../help/SalesOrder/Result/clientclassgrade.htm",250);

@@ -122,7 +122,7 @@ namespace brametra.SalesOrder.Result
 
 				// Help is looked up in order: a static file under the help folder, then help
 				// registered in the database, otherwise the message text with code 1400.
-				if(File.Exists(Server.MapPath("\\brametra")+"\\help\\SalesOrder\\Result\\clientgrade.htm"))			//在相应目录下有帮助文件则访问其
+				if(File.Exists(Server.MapPath(Request.ApplicationPath)+"\\help\\SalesOrder\\Result\\clientgrade.htm"))			//在相应目录下有帮助文件则访问其
 				{
 					JSUtil.OpenIEWindowRight(this,"../../help/SalesOrder/Result/clientgrade.htm",250);							
 				}

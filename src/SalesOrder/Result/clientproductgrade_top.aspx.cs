@@ -107,7 +107,7 @@ namespace brametra.SalesOrder.Result
             {
                 UIUtil.EnableToolbarButtonByID(Toolbar1, "btnGiveUp", true);
                 //存在一个帮助文件***********************************************************************
-                if (System.IO.File.Exists(Server.MapPath("\\brametra") + "\\help\\SalesOrder\\Result\\clientproductgrade.htm"))
+                if (System.IO.File.Exists(Server.MapPath(Request.ApplicationPath) + "\\help\\SalesOrder\\Result\\clientproductgrade.htm"))
                 {
                     JSUtil.OpenIEWindowRight(this, "../../help/SalesOrder/Result/clientproductgrade.htm", 250); 
                 }

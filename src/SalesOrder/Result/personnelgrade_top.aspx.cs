@@ -118,7 +118,7 @@ namespace brametra.SalesOrder.Result
 				UIUtil .EnableToolbarButtonByID (Toolbar1 ,"btnGiveUp" ,true) ;
 				// A static help file is preferred; otherwise help stored in the database is used;
 				// otherwise message 1400 is shown.
-				if (File .Exists (Server .MapPath (@"\brametra")+ @"\help\SalesOrder\Result\personnelgrade.htm") )
+				if (File .Exists (Server .MapPath (Request.ApplicationPath)+ @"\help\SalesOrder\Result\personnelgrade.htm") )
 				{					
 					JSUtil .OpenIEWindowRight (this ,@"../../help/SalesOrder/Result/personnelgrade.htm" ,250) ; 					
 				}

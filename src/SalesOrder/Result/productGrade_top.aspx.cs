@@ -106,7 +106,7 @@ namespace brametra.SalesOrder.Result
             {
                 UIUtil.EnableToolbarButtonByID(Toolbar1, "btnGiveUp", true);
                 //过"检验权限"后，打开相应的帮助文件 
-                if (System.IO.File.Exists(Server.MapPath("\\" + "brametra") + "\\" + "help\\SalesOrder\\Result\\productGrade.htm"))
+                if (System.IO.File.Exists(Server.MapPath(Request.ApplicationPath) + "\\" + "help\\SalesOrder\\Result\\productGrade.htm"))
                 {
                     JSUtil.OpenIEWindowRight(this, "../../help/SalesOrder/Result/productGrade.htm", 250);
                 }
