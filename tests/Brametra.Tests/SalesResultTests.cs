@@ -230,26 +230,51 @@ public class SalesResultTests
 		Assert.Contains(" 输入有误！", j.Main.Browser.Post(new Uri(j.Main.Url, job + "_main.aspx?Event=AddSave"), main.Form().Fields).Alerts);
 	}
 
-	// The statistics prints count the target rows of keys known to the master table before they open the report.
+	// The statistics prints count the target rows of keys known to their master tables before they open the report.
+	static readonly Dictionary<string, string> Known = new()
+	{
+		["A"] = "INSERT INTO 基础信息_地区分类 (分类编号, 地区名称) VALUES (@k, N'统计地区')",
+		["C"] = "INSERT INTO 物料档案_设计分类 (设计分类) VALUES (@k)",
+		["K"] = "INSERT INTO 基础信息_客户档案 (客户编号, 客户名称) VALUES (@k, N'统计客户')",
+		["S"] = "INSERT INTO 基础信息_员工编号 (员工编号, 其它编号, 员工姓名) VALUES (@k, @k, N'统计员')",
+		["P"] = "INSERT INTO 物料档案_基本档案 (物料编号, 物料名称, 购制) VALUES (@k, N'统计产品', 'M')",
+	};
+
 	[Theory]
-	[InlineData("printclass.aspx", "INSERT INTO 物料档案_设计分类 (设计分类) VALUES (@k)", "销售订单_商品代码", "商品代码", "txtProductClass", "printclass_CR1.rpt")]
-	[InlineData("printclient.aspx", "INSERT INTO 基础信息_客户档案 (客户编号, 客户名称) VALUES (@k, N'统计客户')", "销售订单_客户货币", "客户编号", "txtClientID", "printclient_CR1.rpt")]
-	[InlineData("printpersonnel.aspx", "INSERT INTO 基础信息_员工编号 (员工编号, 其它编号, 员工姓名) VALUES (@k, @k, N'统计员')", "销售订单_人员分析", "销售员", "txtSalesID", "printpersonnel_CR1.rpt")]
-	[InlineData("printproduct.aspx", "INSERT INTO 物料档案_基本档案 (物料编号, 物料名称, 购制) VALUES (@k, N'统计产品', 'M')", "销售订单_产品分析", "物料编号", "txtProductID", "printproduct_CR1.rpt")]
-	public void A_statistics_print_of_two_known_keys_reaches_the_preview(string entry, string master, string table, string key, string box, string report)
+	[InlineData("printarea.aspx", 1, "AP", "销售订单_地区产品", "地区编号,物料编号", "txtAreaID,txtProductID", "printarea_CR2.rpt")]
+	[InlineData("printarea.aspx", 2, "AC", "销售订单_地区商品", "地区编号,商品代码", "txtAreaID,txtProductClass", "printarea_CR3.rpt")]
+	[InlineData("printarea.aspx", 3, "AS", "销售订单_地区人员", "地区编号,销售员", "txtAreaID,txtSalesID", "printarea_CR4.rpt")]
+	[InlineData("printclass.aspx", 0, "C", "销售订单_商品代码", "商品代码", "txtProductClass", "printclass_CR1.rpt")]
+	[InlineData("printclient.aspx", 0, "K", "销售订单_客户货币", "客户编号", "txtClientID", "printclient_CR1.rpt")]
+	[InlineData("printclient.aspx", 1, "KP", "销售订单_客户产品", "客户编号,物料编号", "txtClientID,txtProductID", "printclient_CR2.rpt")]
+	[InlineData("printclient.aspx", 2, "KC", "销售订单_客户商品", "客户编号,商品代码", "txtClientID,txtProductClass", "printclient_CR3.rpt")]
+	[InlineData("printpersonnel.aspx", 0, "S", "销售订单_人员分析", "销售员", "txtSalesID", "printpersonnel_CR1.rpt")]
+	[InlineData("printpersonnel.aspx", 1, "SP", "销售订单_人员产品", "销售员,物料编号", "txtSalesID,txtProductID", "printpersonnel_CR2.rpt")]
+	[InlineData("printpersonnel.aspx", 2, "SC", "销售订单_人员商品", "销售员,商品代码", "txtSalesID,txtProductClass", "printpersonnel_CR3.rpt")]
+	[InlineData("printproduct.aspx", 0, "P", "销售订单_产品分析", "物料编号", "txtProductID", "printproduct_CR1.rpt")]
+	public void A_statistics_print_of_two_known_keys_reaches_the_preview(string entry, int choice, string masters, string table, string keys, string boxes, string report)
 	{
 		string k = "S" + Guid.NewGuid().ToString("N").Substring(0, 6).ToUpperInvariant();
 		foreach (var id in new[] { k + "1", k + "2" })
 		{
-			fx.Execute(master, ("@k", id));
-			fx.Execute("INSERT INTO " + table + " (" + key + ", 年, 月, 预计销售数量, 预计销售金额) VALUES (@k, 2025, 4, 10, 100)", ("@k", id));
+			foreach (var m in masters)
+				fx.Execute(Known[m.ToString()], ("@k", id));
+			fx.Execute("INSERT INTO " + table + " (" + keys + ", 年, 月, 预计销售数量, 预计销售金额) VALUES (@k" + (masters.Length > 1 ? ", @k" : "") + ", 2025, 4, 10, 100)", ("@k", id));
 		}
 		var page = Jobs.OpenEntry(fx.Login(), "销售报表", "SalesOrder/Print/" + entry).Frame("frame_main");
 		if (page.Frames.Any(x => x.Name == "frame_main"))
 			page = page.Frame("frame_main");
 		var f = page.Form();
-		f[box + "1"] = k + "1";
-		f[box + "2"] = k + "2";
+		if (choice > 0)
+		{
+			f["ddlPrint"] = choice.ToString();
+			f = f.PostBack("ddlPrint").Form();
+		}
+		foreach (var box in boxes.Split(','))
+		{
+			f[box + "1"] = k + "1";
+			f[box + "2"] = k + "2";
+		}
 		f["txtYear1"] = "2025";
 		f["txtMonth1"] = "1";
 		f["txtYear2"] = "2025";
