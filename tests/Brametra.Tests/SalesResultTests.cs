@@ -192,6 +192,7 @@ public class SalesResultTests
 	[InlineData("clientgrade", "销售订单_客户货币", "客户编号,货币名称", "币别")]
 	[InlineData("clientproductgrade", "销售订单_客户产品", "客户编号,物料编号,货币名称", "产品编号")]
 	[InlineData("productGrade", "销售订单_产品分析", "物料编号", "产品编号")]
+	[InlineData("personnelgrade", "销售订单_人员分析", "销售员", "业务员编号")]
 	public void A_grade_review_lists_shows_and_deletes_a_pair(string job, string table, string keys, string header)
 	{
 		string k = "G" + Guid.NewGuid().ToString("N").Substring(0, 5).ToUpperInvariant();
@@ -201,6 +202,8 @@ public class SalesResultTests
 			fx.Execute("INSERT INTO " + table + " (年, " + keys + ") VALUES (2025, @k" + string.Concat(cols.Skip(1).Select(c => ", @o")) + ")", ("@k", k + n), ("@o", "Y" + k + n));
 			if (job.StartsWith("client"))
 				fx.Execute("INSERT INTO 基础信息_客户档案 (客户编号, 客户名称, 客户简称) VALUES (@k, N'业绩客户', N'业绩')", ("@k", k + n));
+			if (job == "personnelgrade")
+				fx.Execute(Known["S"], ("@k", k + n));
 			if (job == "productGrade")
 				fx.Execute("INSERT INTO 物料档案_基本档案 (物料编号, 物料名称, 购制) VALUES (@k, N'业绩产品', 'M')", ("@k", k + n));
 		}

@@ -1,21 +1,18 @@
-<%@ Page language="c#" Codebehind="personnelgrade.aspx.cs" AutoEventWireup="false" Inherits="brametra.SalesOrder.Result.personnelgrade_left" %>
-<%@ Register TagPrefix="uc1" TagName="DataGridPro" Src="~/CustomControl/DataGridPro.ascx" %>
-<!DOCTYPE HTML PUBLIC "-//W3C//DTD HTML 4.0 Transitional//EN" >
+<%@ Page language="c#" AutoEventWireup="false" %>
+<!DOCTYPE HTML PUBLIC "-//W3C//DTD HTML 4.0 Frameset//EN" >
 <HTML>
 	<HEAD>
-		<title>personnelgrade_left</title>
-		<meta name="GENERATOR" content="Microsoft Visual Studio .NET 7.1">
-		<meta name="CODE_LANGUAGE" content="C#">
-		<meta name="vs_defaultClientScript" content="JavaScript">
-		<meta name="vs_targetSchema" content="http://schemas.microsoft.com/intellisense/ie5">
+		<title>人员业绩</title>
+		<meta http-equiv="Content-Type" content="text/html; charset=utf-8">
+		<meta content="Microsoft Visual Studio .NET 7.1" name="GENERATOR">
+		<meta content="C#" name="CODE_LANGUAGE">
+		<meta content="JavaScript" name="vs_defaultClientScript">
 	</HEAD>
-	<body leftMargin="0" topMargin="0" MS_POSITIONING="FlowLayout">
-		<form id="personnelgrade_left" method="post" runat="server">
-			<asp:TextBox id="TextBox1" runat="server"></asp:TextBox>
-			<uc1:DataGridPro id="DataGridPro1" runat="server"></uc1:DataGridPro>
-			<asp:TextBox id="TextBox2" runat="server"></asp:TextBox>
-			<asp:TextBox id="SelectFirstData" runat="server"></asp:TextBox>
-			<asp:TextBox id="SelectSecondData" runat="server"></asp:TextBox>
-		</form>
-	</body>
+	<frameset id="frame_outside" rows="40,*" frameSpacing="0" frameBorder="0">
+		<frame id="frame_top" name="frame_top" src="personnelgrade_top.aspx" frameSpacing="0" frameBorder="0" scrolling="no">
+		<frameset cols="220,*" frameSpacing="0" frameBorder="0">
+			<frame id="frame_left" name="frame_left" src="personnelgrade_left.aspx" frameSpacing="0" frameBorder="0" scrolling="auto">
+			<frame id="frame_main" name="frame_main" src="personnelgrade_main.aspx" frameSpacing="0" frameBorder="0" scrolling="auto">
+		</frameset>
+	</frameset>
 </HTML>

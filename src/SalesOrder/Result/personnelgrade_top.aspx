@@ -8,6 +8,45 @@
 		<meta name="CODE_LANGUAGE" content="C#">
 		<meta name="vs_defaultClientScript" content="JavaScript">
 		<meta name="vs_targetSchema" content="http://schemas.microsoft.com/intellisense/ie5">
+		<script language="javascript">
+		// 工具栏按钮：把动作交给其他框架（Event 参数见各框架的代码；框架 frame_below 尚无页面时跳过）
+		function Frm(frame, form)
+		{
+			var w = parent.frames[frame];
+			return (w && w.document.forms[form]) ? w.document.forms[form] : null;
+		}
+		function Post(frame, form, query)
+		{
+			var f = Frm(frame, form);
+			if (f == null)
+				return;
+			f.action = form + ".aspx" + query;
+			f.submit();
+		}
+		function btnAdd()
+		{
+			Post("frame_main", "personnelgrade_main", "?Event=Add");
+			Post("frame_below", "personnelgrade_below", "?Event=Add");
+		}
+		function btnEdit()
+		{
+			Post("frame_below", "personnelgrade_below", "?Event=Edit");
+		}
+		function btnSave()
+		{
+			Post("frame_main", "personnelgrade_main", "?Event=AddSave");
+		}
+		function btnDelete()
+		{
+			if (confirm("确定要删除选中的记录吗？"))
+				Post("frame_left", "personnelgrade_left", "?Event=Delete");
+		}
+		function btnGiveUp()
+		{
+			Post("frame_main", "personnelgrade_main", "?strLeft=");
+			Post("frame_below", "personnelgrade_below", "?strLeft=");
+		}
+		</script>
 	</HEAD>
 	<body leftMargin="0" topMargin="0" MS_POSITIONING="FlowLayout">
 		<form id="personnelgrade_top" method="post" runat="server">
