@@ -286,4 +286,26 @@ public class SalesResultTests
 		Assert.True(preview.Url.AbsolutePath.EndsWith("/CommonPage/Print/Default.htm"), string.Join(" | ", preview.Alerts));
 		Assert.Contains("/brametra/SalesOrder/Print/" + report, preview.Frame("main").Text);
 	}
+
+	// 保存 of a new area/product pair: a pair the year already holds is refused; a new one is handed to the month
+	// targets frame (areaproductgrade_below, in no file).
+	[Fact]
+	public void A_new_grade_pair_is_refused_when_the_year_holds_it()
+	{
+		string k = "N" + Guid.NewGuid().ToString("N").Substring(0, 6).ToUpperInvariant();
+		fx.Execute(Known["A"], ("@k", k));
+		fx.Execute(Known["P"], ("@k", k));
+		fx.Execute("INSERT INTO 销售订单_地区产品 (年, 地区编号, 物料编号) VALUES (2025, @k, @k)", ("@k", k));
+		var j = Jobs.Open(fx.Login(), "销售业绩", "SalesOrder/Result/areaproductgrade.aspx");
+		var f = j.Main.Browser.Post(new Uri(j.Main.Url, "areaproductgrade_main.aspx?Event=Add"), j.Main.Form().Fields).Form();
+		f["txtAreaID"] = k;
+		f["txtProductID"] = k;
+		f["txtYear"] = "2025";
+		var save = new Uri(j.Main.Url, "areaproductgrade_main.aspx?Event=AddSave");
+		Assert.Contains("资料重复，请重新输入！", j.Main.Browser.Post(save, f.Fields).Alerts);
+		f["txtYear"] = "2026";
+		var r = j.Main.Browser.Post(save, f.Fields);
+		Assert.Empty(r.Alerts);
+		Assert.True(r.HasScript("areaproductgrade_below.aspx?Event=AddSave"), string.Join("\n", r.Scripts));
+	}
 }
