@@ -134,4 +134,178 @@ public class SalesResultTests
 		Assert.True(preview.Url.AbsolutePath.EndsWith("/CommonPage/Print/Default.htm"), string.Join(" | ", preview.Alerts));
 		Assert.Contains("/brametra/SalesOrder/Print/" + report, preview.Frame("main").Text);
 	}
+
+	// The other report choices: the choice posts back and opens its second range; 确定 without the end of that
+	// range is refused with the page's alert, then two key pairs of the choice's table reach the preview.
+	[Theory]
+	[InlineData("printareagrade.aspx", 1, "销售订单_地区产品", "地区编号", "txtAreaID", "物料编号", "txtProductID", "结束产品编号不能为空！", "printareagrade_CR2.rpt")]
+	[InlineData("printareagrade.aspx", 2, "销售订单_地区商品", "地区编号", "txtAreaID", "商品代码", "txtProductClass", "结束产品类别不能为空！", "printareagrade_CR3.rpt")]
+	[InlineData("printareagrade.aspx", 3, "销售订单_地区人员", "地区编号", "txtAreaID", "销售员", "txtSalesID", "结束业务员编号不能为空！", "printareagrade_CR4.rpt")]
+	[InlineData("printclassgrade.aspx", 0, "销售订单_商品代码", "商品代码", "txtProductClass", null, null, "结束产品类别不能为空！", "printclassgrade_CR1.rpt")]
+	[InlineData("printclassgrade.aspx", 1, "销售订单_部门商品", "商品代码", "txtProductClass", "部门编号", "txtDepartmentID", "结束部门编号不能为空！", "printclassgrade_CR2.rpt")]
+	[InlineData("printclientgrade.aspx", 0, "销售订单_客户货币", "客户编号", "txtClientID", null, null, "结束客户编号不能为空！", "printclientgrade_CR1.rpt")]
+	[InlineData("printclientgrade.aspx", 1, "销售订单_客户产品", "客户编号", "txtClientID", "物料编号", "txtProductID", "结束产品编号不能为空！", "printclientgrade_CR2.rpt")]
+	[InlineData("printclientgrade.aspx", 2, "销售订单_客户商品", "客户编号", "txtClientID", "商品代码", "txtProductClass", "结束产品类别不能为空！", "printclientgrade_CR3.rpt")]
+	[InlineData("printpersonnelgrade.aspx", 1, "销售订单_人员产品", "销售员", "txtSalesID", "物料编号", "txtProductID", "结束产品编号不能为空！", "printpersonnelgrade_CR2.rpt")]
+	[InlineData("printpersonnelgrade.aspx", 2, "销售订单_人员商品", "销售员", "txtSalesID", "商品代码", "txtProductClass", "结束产品类别不能为空！", "printpersonnelgrade_CR3.rpt")]
+	[InlineData("printproductgrade.aspx", 1, "销售订单_部门产品", "物料编号", "txtProductID", "部门编号", "txtDepartmentID", "结束部门编号不能为空！", "printproductgrade_CR2.rpt")]
+	public void A_report_choice_prints_two_key_pairs_through_the_preview(string entry, int choice, string table, string key, string box, string key2, string box2, string refusal, string report)
+	{
+		string k = "C" + Guid.NewGuid().ToString("N").Substring(0, 5).ToUpperInvariant();
+		foreach (var n in new[] { "1", "2" })
+			fx.Execute("INSERT INTO " + table + " (" + key + (key2 == null ? "" : ", " + key2) + (table.StartsWith("销售订单_客户") ? ", 货币名称" : "")
+				+ ", 年, 月, 预计销售金额, 销售金额, 销退金额) VALUES (@k" + (key2 == null ? "" : ", @k") + (table.StartsWith("销售订单_客户") ? ", N'人民币'" : "")
+				+ ", 2025, 4, 100, 80, 0)", ("@k", k + n));
+		var page = Jobs.OpenEntry(fx.Login(), "销售报表", "SalesOrder/Print/" + entry).Frame("frame_main");
+		if (page.Frames.Any(x => x.Name == "frame_main"))
+			page = page.Frame("frame_main");
+		var f = page.Form();
+		if (choice > 0)
+		{
+			f["ddlPrint"] = choice.ToString();
+			f = f.PostBack("ddlPrint").Form();
+		}
+		f[box + "1"] = k + "1";
+		f[box + "2"] = k + "2";
+		f["txtYear1"] = "2025";
+		f["txtMonth1"] = "1";
+		f["txtYear2"] = "2025";
+		f["txtMonth2"] = "12";
+		var mistake = key2 == null ? box + "2" : box2 + "2";
+		f[mistake] = "";
+		Assert.Contains(refusal, string.Join(" | ", f.Toolbar("Toolbar1", "btnOK").Alerts));
+		f[mistake] = k + "2";
+		if (key2 != null)
+			f[box2 + "1"] = k + "1";
+		var preview = f.Toolbar("Toolbar1", "btnOK");
+		Assert.True(preview.Url.AbsolutePath.EndsWith("/CommonPage/Print/Default.htm"), string.Join(" | ", preview.Alerts));
+		Assert.Contains("/brametra/SalesOrder/Print/" + report, preview.Frame("main").Text);
+	}
+
+	// A grade review lists the year and key pairs of its table, shows the picked one in the main frame, refuses
+	// 保存 of an empty new entry (" 输入有误！") and deletes the picked pair. The month targets below (X_below) are in no file.
+	[Theory]
+	[InlineData("areapersonnelgrade", "销售订单_地区人员", "地区编号,销售员", "业务员编号")]
+	[InlineData("areaproductgrade", "销售订单_地区产品", "地区编号,物料编号", "产品编号")]
+	[InlineData("branchclassgrade", "销售订单_部门商品", "部门编号,商品代码", "产品类别:")]
+	[InlineData("clientclassgrade", "销售订单_客户商品", "客户编号,商品代码,货币名称", "产品类别")]
+	[InlineData("clientgrade", "销售订单_客户货币", "客户编号,货币名称", "币别")]
+	[InlineData("clientproductgrade", "销售订单_客户产品", "客户编号,物料编号,货币名称", "产品编号")]
+	[InlineData("productGrade", "销售订单_产品分析", "物料编号", "产品编号")]
+	[InlineData("personnelgrade", "销售订单_人员分析", "销售员", "业务员编号")]
+	public void A_grade_review_lists_shows_and_deletes_a_pair(string job, string table, string keys, string header)
+	{
+		string k = "G" + Guid.NewGuid().ToString("N").Substring(0, 5).ToUpperInvariant();
+		var cols = keys.Split(',');
+		foreach (var n in new[] { "1", "2" })
+		{
+			fx.Execute("INSERT INTO " + table + " (年, " + keys + ") VALUES (2025, @k" + string.Concat(cols.Skip(1).Select(c => ", @o")) + ")", ("@k", k + n), ("@o", "Y" + k + n));
+			if (job.StartsWith("client"))
+				fx.Execute("INSERT INTO 基础信息_客户档案 (客户编号, 客户名称, 客户简称) VALUES (@k, N'业绩客户', N'业绩')", ("@k", k + n));
+			if (job == "personnelgrade")
+				fx.Execute(Known["S"], ("@k", k + n));
+			if (job == "productGrade")
+				fx.Execute("INSERT INTO 物料档案_基本档案 (物料编号, 物料名称, 购制) VALUES (@k, N'业绩产品', 'M')", ("@k", k + n));
+		}
+		var j = Jobs.Open(fx.Login(), "销售业绩", "SalesOrder/Result/" + job + ".aspx");
+		var left = j.Entry.Frame("frame_left");
+		Assert.Contains(k + "1", left.Text);
+		int index = Jobs.RowIndex(left, header, cols.Length == 1 ? k + "2" : "Y" + k + "2");
+		Assert.True(index >= 0, left.Text);
+		var pick = left.Form();
+		pick["DataGridPro1_iMouseClickedRowIndex"] = index.ToString();
+		pick["DataGridPro1_bCtrl"] = "false";
+		pick["DataGridPro1_bShift"] = "false";
+		left = pick.Submit();
+		var action = System.Text.RegularExpressions.Regex.Match(left.Html, job + "_main\\.action=\"([^\"]+)\"");
+		Assert.True(action.Success, left.Html);
+		j.Main = j.Main.Browser.Post(new Uri(j.Main.Url, action.Groups[1].Value), j.Main.Form().Fields);
+		Assert.Contains("value=\"" + k + "2", j.Main.Html);
+
+		j.Top = j.Top.Form().Submit();
+		Assert.True(j.Top.Form().Toolbar("Toolbar1", "btnDelete").HasScript("btnDelete()"));
+		left = left.Browser.Post(new Uri(left.Url, job + "_left.aspx?Event=Delete"), left.Form().Fields);
+		Assert.Contains(k + "1", left.Text);
+		Assert.DoesNotContain(k + "2", left.Text);
+
+		Assert.True(j.Top.Form().Toolbar("Toolbar1", "btnAdd").HasScript("btnAdd()"));
+		var main = j.Main.Browser.Post(new Uri(j.Main.Url, job + "_main.aspx?Event=Add"), j.Main.Form().Fields);
+		Assert.Contains(" 输入有误！", j.Main.Browser.Post(new Uri(j.Main.Url, job + "_main.aspx?Event=AddSave"), main.Form().Fields).Alerts);
+	}
+
+	// The statistics prints count the target rows of keys known to their master tables before they open the report.
+	static readonly Dictionary<string, string> Known = new()
+	{
+		["A"] = "INSERT INTO 基础信息_地区分类 (分类编号, 地区名称) VALUES (@k, N'统计地区')",
+		["C"] = "INSERT INTO 物料档案_设计分类 (设计分类) VALUES (@k)",
+		["K"] = "INSERT INTO 基础信息_客户档案 (客户编号, 客户名称) VALUES (@k, N'统计客户')",
+		["S"] = "INSERT INTO 基础信息_员工编号 (员工编号, 其它编号, 员工姓名) VALUES (@k, @k, N'统计员')",
+		["P"] = "INSERT INTO 物料档案_基本档案 (物料编号, 物料名称, 购制) VALUES (@k, N'统计产品', 'M')",
+	};
+
+	[Theory]
+	[InlineData("printarea.aspx", 1, "AP", "销售订单_地区产品", "地区编号,物料编号", "txtAreaID,txtProductID", "printarea_CR2.rpt")]
+	[InlineData("printarea.aspx", 2, "AC", "销售订单_地区商品", "地区编号,商品代码", "txtAreaID,txtProductClass", "printarea_CR3.rpt")]
+	[InlineData("printarea.aspx", 3, "AS", "销售订单_地区人员", "地区编号,销售员", "txtAreaID,txtSalesID", "printarea_CR4.rpt")]
+	[InlineData("printclass.aspx", 0, "C", "销售订单_商品代码", "商品代码", "txtProductClass", "printclass_CR1.rpt")]
+	[InlineData("printclient.aspx", 0, "K", "销售订单_客户货币", "客户编号", "txtClientID", "printclient_CR1.rpt")]
+	[InlineData("printclient.aspx", 1, "KP", "销售订单_客户产品", "客户编号,物料编号", "txtClientID,txtProductID", "printclient_CR2.rpt")]
+	[InlineData("printclient.aspx", 2, "KC", "销售订单_客户商品", "客户编号,商品代码", "txtClientID,txtProductClass", "printclient_CR3.rpt")]
+	[InlineData("printpersonnel.aspx", 0, "S", "销售订单_人员分析", "销售员", "txtSalesID", "printpersonnel_CR1.rpt")]
+	[InlineData("printpersonnel.aspx", 1, "SP", "销售订单_人员产品", "销售员,物料编号", "txtSalesID,txtProductID", "printpersonnel_CR2.rpt")]
+	[InlineData("printpersonnel.aspx", 2, "SC", "销售订单_人员商品", "销售员,商品代码", "txtSalesID,txtProductClass", "printpersonnel_CR3.rpt")]
+	[InlineData("printproduct.aspx", 0, "P", "销售订单_产品分析", "物料编号", "txtProductID", "printproduct_CR1.rpt")]
+	public void A_statistics_print_of_two_known_keys_reaches_the_preview(string entry, int choice, string masters, string table, string keys, string boxes, string report)
+	{
+		string k = "S" + Guid.NewGuid().ToString("N").Substring(0, 6).ToUpperInvariant();
+		foreach (var id in new[] { k + "1", k + "2" })
+		{
+			foreach (var m in masters)
+				fx.Execute(Known[m.ToString()], ("@k", id));
+			fx.Execute("INSERT INTO " + table + " (" + keys + ", 年, 月, 预计销售数量, 预计销售金额) VALUES (@k" + (masters.Length > 1 ? ", @k" : "") + ", 2025, 4, 10, 100)", ("@k", id));
+		}
+		var page = Jobs.OpenEntry(fx.Login(), "销售报表", "SalesOrder/Print/" + entry).Frame("frame_main");
+		if (page.Frames.Any(x => x.Name == "frame_main"))
+			page = page.Frame("frame_main");
+		var f = page.Form();
+		if (choice > 0)
+		{
+			f["ddlPrint"] = choice.ToString();
+			f = f.PostBack("ddlPrint").Form();
+		}
+		foreach (var box in boxes.Split(','))
+		{
+			f[box + "1"] = k + "1";
+			f[box + "2"] = k + "2";
+		}
+		f["txtYear1"] = "2025";
+		f["txtMonth1"] = "1";
+		f["txtYear2"] = "2025";
+		f["txtMonth2"] = "12";
+		var preview = f.Toolbar("Toolbar1", "btnOK");
+		Assert.True(preview.Url.AbsolutePath.EndsWith("/CommonPage/Print/Default.htm"), string.Join(" | ", preview.Alerts));
+		Assert.Contains("/brametra/SalesOrder/Print/" + report, preview.Frame("main").Text);
+	}
+
+	// 保存 of a new area/product pair: a pair the year already holds is refused; a new one is handed to the month
+	// targets frame (areaproductgrade_below, in no file).
+	[Fact]
+	public void A_new_grade_pair_is_refused_when_the_year_holds_it()
+	{
+		string k = "N" + Guid.NewGuid().ToString("N").Substring(0, 6).ToUpperInvariant();
+		fx.Execute(Known["A"], ("@k", k));
+		fx.Execute(Known["P"], ("@k", k));
+		fx.Execute("INSERT INTO 销售订单_地区产品 (年, 地区编号, 物料编号) VALUES (2025, @k, @k)", ("@k", k));
+		var j = Jobs.Open(fx.Login(), "销售业绩", "SalesOrder/Result/areaproductgrade.aspx");
+		var f = j.Main.Browser.Post(new Uri(j.Main.Url, "areaproductgrade_main.aspx?Event=Add"), j.Main.Form().Fields).Form();
+		f["txtAreaID"] = k;
+		f["txtProductID"] = k;
+		f["txtYear"] = "2025";
+		var save = new Uri(j.Main.Url, "areaproductgrade_main.aspx?Event=AddSave");
+		Assert.Contains("资料重复，请重新输入！", j.Main.Browser.Post(save, f.Fields).Alerts);
+		f["txtYear"] = "2026";
+		var r = j.Main.Browser.Post(save, f.Fields);
+		Assert.Empty(r.Alerts);
+		Assert.True(r.HasScript("areaproductgrade_below.aspx?Event=AddSave"), string.Join("\n", r.Scripts));
+	}
 }
