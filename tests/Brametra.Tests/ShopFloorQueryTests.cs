@@ -202,8 +202,11 @@ public class ShopFloorQueryTests
 		foreach (var no in new[] { "CQM0001", "CQM0002", "CQM0003" })
 		{
 			fx.Execute("INSERT INTO 仓储库存_业务主表 (业务编号, 状态, 单据编号, 单据日期, 有无订单, 反冲类型) VALUES ('8101', 'OP', @n, '2031-4-2', 'R', 'N')", ("@n", no));
-			fx.Execute("INSERT INTO 仓储库存_业务子表 (业务编号, 单据编号, 物料编号, 数量, 工序名称) VALUES ('8101', @n, 'CQC-1', 2, 'CQ10')", ("@n", no));
+			fx.Execute("INSERT INTO 仓储库存_业务子表 (业务编号, 单据编号, 物料编号, 数量, 工序名称, 调入仓库) VALUES ('8101', @n, 'CQC-1', 2, 'CQ10', 'CQW')", ("@n", no));
 		}
+		// an issue takes its lines off the warehouse's stock (pr_invAffirmHave)
+		fx.Execute("DELETE FROM 仓储库存_物料数量 WHERE 物料编号 = 'CQC-1' AND 仓库编号 = 'CQW'");
+		fx.Execute("INSERT INTO 仓储库存_物料数量 (物料编号, 仓库编号, 现有数量) VALUES ('CQC-1', 'CQW', 10)");
 		var b = fx.Login();
 		var entry = Jobs.OpenEntry(b, "工序完工领料", "Production/Complete/materieluntread.aspx");
 
@@ -235,6 +238,7 @@ public class ShopFloorQueryTests
 		Assert.Contains("成功完成！", r.Alerts);
 		Assert.Equal("CL", fx.Scalar<string>("SELECT 状态 FROM 仓储库存_业务主表 WHERE 单据编号 = 'CQM0002'").Trim());
 		Assert.Equal("OP", fx.Scalar<string>("SELECT 状态 FROM 仓储库存_业务主表 WHERE 单据编号 = 'CQM0003'").Trim());
+		Assert.Equal(6m, fx.Scalar<decimal>("SELECT 现有数量 FROM 仓储库存_物料数量 WHERE 物料编号 = 'CQC-1' AND 仓库编号 = 'CQW'"));
 	}
 	[Fact]
 	public void Limited_issue_print_hands_the_order_to_the_report()
