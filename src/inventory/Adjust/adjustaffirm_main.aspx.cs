@@ -199,7 +199,7 @@ namespace brametra.inventory.Adjust
 			else if(sender.ToString() == "ToolbarButton - btnHelp")//帮助
 			{
 				// 判断静态帮助是否存在
-				if(System.IO.File.Exists(Server.MapPath("\\brametra") + "\\help\\inventory\\Adjust\\adjustaffirm.htm"))
+				if(System.IO.File.Exists(Server.MapPath(Request.ApplicationPath) + "\\help\\inventory\\Adjust\\adjustaffirm.htm"))
 				{
 					JSUtil.OpenIEWindowRight(this,"../../help/inventory/Adjust/adjustaffirm.htm",250);
 				}

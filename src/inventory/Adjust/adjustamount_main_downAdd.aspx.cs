@@ -98,7 +98,7 @@ namespace brametra.inventory.Adjust
 						break;
 					
 					case "Row8":
-						JSUtil.OpenDialog(this,"../purchase/cause_choose.aspx",240,500,"adjustamount_main_downAdd");
+						JSUtil.OpenDialog(this,"../Purchase/cause_choose.aspx",240,500,"adjustamount_main_downAdd");
 						ViewState["KindCommon"]=Request["HiddenCommon"];
 						break;
 					
@@ -118,7 +118,7 @@ namespace brametra.inventory.Adjust
 								Session["strWhere"]="("+" 物料编号='"+SqlText(theDTable.Rows[i]["物料编号"].ToString())+"' and 仓库编号='"+SqlText(theDTable.Rows[i]["仓库编号"].ToString())+"')";
 							}
 						}
-						JSUtil.OpenDialog(this,"../purchase/groupNumber_choose_dialog.aspx",380,500,"adjustamount_main_downAdd");
+						JSUtil.OpenDialog(this,"../Purchase/groupNumber_choose_dialog.aspx",380,500,"adjustamount_main_downAdd");
 						ViewState["KindCommon"]=Request["HiddenCommon"];
 						break;
 

@@ -106,7 +106,7 @@ namespace brametra.inventory.Adjust
 						break;
 						
 					case "Row8":
-						JSUtil.OpenDialog(this,"../purchase/cause_choose.aspx",240,500,"adjustamount_main_downEdit");
+						JSUtil.OpenDialog(this,"../Purchase/cause_choose.aspx",240,500,"adjustamount_main_downEdit");
 						ViewState["KindCommon"]=Request["HiddenCommon"];
 						break;
 						
@@ -125,7 +125,7 @@ namespace brametra.inventory.Adjust
 							Session["strWhere"]="( 物料编号='" + SqlText(theDTable.Rows[i]["物料编号"].ToString())+ "' and 仓库编号='" + SqlText(theDTable.Rows[i]["仓库编号"].ToString()) + "')";
 							}
 						}
-						JSUtil.OpenDialog(this,"../purchase/groupNumber_choose_dialog.aspx",380,500,"adjustamount_main_downEdit");
+						JSUtil.OpenDialog(this,"../Purchase/groupNumber_choose_dialog.aspx",380,500,"adjustamount_main_downEdit");
 						ViewState["KindCommon"]=Request["HiddenCommon"];
 						break;
 					default:

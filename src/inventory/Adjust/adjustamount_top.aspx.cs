@@ -227,7 +227,7 @@ namespace brametra.inventory.Adjust
 			if (sender.ToString() == "ToolbarButton - btnHelp")
 			{
 				//为每个模块定制帮助文档专用页
-				if (File.Exists(Server.MapPath("\\brametra")+"\\help\\inventory\\Adjust\\adjustamount.htm"))
+				if (File.Exists(Server.MapPath(Request.ApplicationPath)+"\\help\\inventory\\Adjust\\adjustamount.htm"))
 				{
 					JSUtil.OpenIEWindowRight(this,"../../help/inventory/Adjust/adjustamount.htm",250);
 				}

@@ -99,7 +99,7 @@ namespace brametra.inventory.Adjust
 									JSUtil.OpenDialog(this,"../Purchase/goodsNumber_choose.aspx",580,500,"adjustmoney_main_downAdd");
 									ViewState["KindCommon"]=Request["HiddenCommon"];
 									break;
-						   case "Row5":JSUtil.OpenDialog( this,"../purchase/cause_choose.aspx",240,500,"adjustmoney_main_downAdd");
+						   case "Row5":JSUtil.OpenDialog( this,"../Purchase/cause_choose.aspx",240,500,"adjustmoney_main_downAdd");
 									ViewState["KindCommon"]=Request["HiddenCommon"];
 									break;
 						   case "Row3":JSUtil.OpenDialog(this,"../Purchase/depot_choose_dialog.aspx",380,500,"adjustmoney_main_downAdd");

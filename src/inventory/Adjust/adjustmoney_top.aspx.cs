@@ -133,7 +133,7 @@ namespace brametra.inventory.Adjust
 
 			if(sender.ToString()=="ToolbarButton - btnHelp")
 			{
-				if (System.IO.File.Exists(Server.MapPath("\\brametra")+"\\help\\inventory\\Adjust\\adjustmoney.htm"))
+				if (System.IO.File.Exists(Server.MapPath(Request.ApplicationPath)+"\\help\\inventory\\Adjust\\adjustmoney.htm"))
 				{
 					JSUtil.OpenIEWindowRight(this,"../../help/inventory/Adjust/adjustmoney.htm",250);
 				}

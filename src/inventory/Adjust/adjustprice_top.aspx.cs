@@ -186,7 +186,7 @@ namespace brametra.inventory.Adjust
 			{
 				// A static help file is used first, then help stored in the database, and
 				// otherwise an alert is shown.
-				if(File.Exists(Server.MapPath("\\brametra") +"\\help\\inventory\\Adjust\\adjustprice.htm"))
+				if(File.Exists(Server.MapPath(Request.ApplicationPath) +"\\help\\inventory\\Adjust\\adjustprice.htm"))
 				{
 					JSUtil.OpenIEWindowRight(this,"../../help/inventory/Adjust/adjustprice.htm",250);
 				}

@@ -223,7 +223,7 @@ namespace brametra.inventory.Adjust
 			if(sender.ToString() == "ToolbarButton - btnHelp")
 			{
 				//先在help目录里查找帮助页面
-				if(System.IO.File.Exists(Server.MapPath("\\brametra")+"\\help\\inventory\\Adjust\\affirm.htm"))
+				if(System.IO.File.Exists(Server.MapPath(Request.ApplicationPath)+"\\help\\inventory\\Adjust\\affirm.htm"))
 				{
 					JSUtil.OpenIEWindowRight(this,"../../help/inventory/Adjust/affirm.htm",250);
 				}

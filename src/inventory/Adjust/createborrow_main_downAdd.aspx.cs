@@ -89,7 +89,7 @@ namespace brametra.inventory.Adjust
 						ViewState["KindCommon"] = Request["HiddenCommon"];
 						break;
 					case "ow10":
-						JSUtil.OpenDialog(this,"../purchase/cause_choose.aspx",240,500,"createborrow_main_downAdd");
+						JSUtil.OpenDialog(this,"../Purchase/cause_choose.aspx",240,500,"createborrow_main_downAdd");
 						ViewState["KindCommon"] = Request["HiddenCommon"];
 						break;		
 					case "Row3":
@@ -101,7 +101,7 @@ namespace brametra.inventory.Adjust
 							if("Name"+i.ToString()+"Row3" ==Request["HiddenCommon"])
 								Session["strWhere"] = "( 物料编号='" + SqlText(theDTable.Rows[i]["物料编号"]) + "' and 仓库编号='" + SqlText(Request["HiddenDepot"]) + "')";
 						}
-						JSUtil.OpenDialog(this,"../purchase/groupNumber_choose_dialog.aspx",380,500,"createborrow_main_downAdd");
+						JSUtil.OpenDialog(this,"../Purchase/groupNumber_choose_dialog.aspx",380,500,"createborrow_main_downAdd");
 						ViewState["KindCommon"] = Request["HiddenCommon"];
 						break;
 					case "Row4":

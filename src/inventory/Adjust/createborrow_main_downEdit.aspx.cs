@@ -94,7 +94,7 @@ namespace brametra.inventory.Adjust
 							ViewState["KindCommon"]=Request["HiddenCommon"];
 							break;
                         case "ow10":
-                            JSUtil.OpenDialog(this, "../purchase/cause_choose.aspx", 240, 500, "createborrow_main_downEdit");
+                            JSUtil.OpenDialog(this, "../Purchase/cause_choose.aspx", 240, 500, "createborrow_main_downEdit");
                             ViewState["KindCommon"] = Request["HiddenCommon"];
                             break;
 						case "Row3":
@@ -107,7 +107,7 @@ namespace brametra.inventory.Adjust
 									Session["strWhere"]="( 物料编号='"+SqlEscape(theDTable.Rows[i]["物料编号"].ToString())+"' and 仓库编号='"+SqlEscape(Request["HiddenDepot"].ToString())+"')";
 								}
 							}	
-							JSUtil.OpenDialog(this,"../purchase/groupNumber_choose_dialog.aspx",380,500,"createborrow_main_downEdit");
+							JSUtil.OpenDialog(this,"../Purchase/groupNumber_choose_dialog.aspx",380,500,"createborrow_main_downEdit");
 							ViewState["KindCommon"]=Request["HiddenCommon"];
 							break;
 						case "Row4":

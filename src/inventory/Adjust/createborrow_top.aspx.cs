@@ -198,7 +198,7 @@ namespace brametra.inventory.Adjust
 			//帮助
 			if(sender.ToString()=="ToolbarButton - btnHelp")
 			{
-				if (File.Exists(Server.MapPath("\\brametra")+"\\help\\inventory\\Adjust\\createborrow.htm")==true)
+				if (File.Exists(Server.MapPath(Request.ApplicationPath)+"\\help\\inventory\\Adjust\\createborrow.htm")==true)
 				{
 					JSUtil.OpenIEWindowRight(this,"../../help/inventory/Adjust/createborrow.htm",250);
 				}

@@ -210,7 +210,7 @@ namespace brametra.inventory.Adjust
 			if(sender.ToString() == "ToolbarButton - btnHelp") 
 			{
 				//在帮助文件夹HELP下检测是否存在帮助，若存在，则打开帮助文件
-				if(File.Exists( Server.MapPath("\\brametra") +"\\help\\inventory\\Adjust\\createreturn.htm"))
+				if(File.Exists( Server.MapPath(Request.ApplicationPath) +"\\help\\inventory\\Adjust\\createreturn.htm"))
 				{
 					JSUtil.OpenIEWindowRight(this, "../../help/inventory/Adjust/createreturn.htm", 250);						
 				}

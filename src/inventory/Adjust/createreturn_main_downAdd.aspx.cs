@@ -89,7 +89,7 @@ namespace brametra.inventory.Adjust
 						this.ViewState["KindCommon"]=Request["HiddenCommon"];
 						break;
 					case "Row9":
-						JSUtil.OpenDialog(this,"../purchase/cause_choose.aspx",240,500,"createreturn_main_downAdd");
+						JSUtil.OpenDialog(this,"../Purchase/cause_choose.aspx",240,500,"createreturn_main_downAdd");
 						this.ViewState["KindCommon"]=Request["HiddenCommon"];
 						break;
 					case "Row3":
@@ -105,7 +105,7 @@ namespace brametra.inventory.Adjust
 								Session["strWhere"]="( 物料编号='"+SqlText(theDTable.Rows[i]["物料编号"].ToString ()) +"' and 仓库编号='"+SqlText(Request["HiddenDepot"].ToString ())+"')";
 							}
 						}
-						JSUtil.OpenDialog(this,"../purchase/groupNumber_choose_dialog.aspx",380,500,"createreturn_main_downAdd");
+						JSUtil.OpenDialog(this,"../Purchase/groupNumber_choose_dialog.aspx",380,500,"createreturn_main_downAdd");
 						this.ViewState["KindCommon"]=Request["HiddenCommon"];
 						break;
 					case "Row4":

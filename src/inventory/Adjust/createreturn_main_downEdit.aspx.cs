@@ -112,7 +112,7 @@ namespace brametra.inventory.Adjust
 					}
 					case "Row9":
 					{
-						JSUtil.OpenDialog(this, "../purchase/cause_choose.aspx",240,500,"createreturn_main_downEdit");
+						JSUtil.OpenDialog(this, "../Purchase/cause_choose.aspx",240,500,"createreturn_main_downEdit");
 						ViewState["KindCommon"]=Request["HiddenCommon"];
 						break;
 					}
@@ -126,7 +126,7 @@ namespace brametra.inventory.Adjust
 								Session["strWhere"]="( 物料编号='"+SqlQuote(theDTable.Rows[i]["物料编号"].ToString())+"' and 仓库编号='"+SqlQuote(Request["HiddenDepot"].ToString())+"')";
 							}
 						}
-						JSUtil.OpenDialog(this, "../purchase/groupNumber_choose_dialog.aspx",380,500,"createreturn_main_downEdit");
+						JSUtil.OpenDialog(this, "../Purchase/groupNumber_choose_dialog.aspx",380,500,"createreturn_main_downEdit");
 						ViewState["KindCommon"]=Request["HiddenCommon"];
 						break;
 					}

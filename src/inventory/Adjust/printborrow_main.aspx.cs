@@ -322,7 +322,7 @@ namespace brametra.inventory.Adjust
 
             if (sender.ToString() == "ToolbarButton - btnHelp")
             {
-                if (System.IO.File.Exists(Server.MapPath("\\brametra") + "\\help\\inventory\\Adjust\\printborrow.htm"))
+                if (System.IO.File.Exists(Server.MapPath(Request.ApplicationPath) + "\\help\\inventory\\Adjust\\printborrow.htm"))
                 {
                     JSUtil.OpenIEWindowRight(this, "../../help/inventory/Adjust/printborrow.htm", 250);
                     return;

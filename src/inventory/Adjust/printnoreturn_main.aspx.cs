@@ -497,7 +497,7 @@ namespace brametra.inventory.Adjust
 			{
 				// A static help file is tried first, then help stored in the database, and only
 				// then the user is told that no help exists.
-				if(System.IO.File.Exists(Server.MapPath("\\brametra") + "\\help\\inventory\\Adjust\\printnoreturn.htm"))
+				if(System.IO.File.Exists(Server.MapPath(Request.ApplicationPath) + "\\help\\inventory\\Adjust\\printnoreturn.htm"))
 				{
 					JSUtil.OpenIEWindowRight(this,"../../help/inventory/Adjust/printnoreturn.htm",250);
 					return;

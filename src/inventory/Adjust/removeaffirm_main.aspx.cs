@@ -213,7 +213,7 @@ namespace brametra.inventory.Adjust
             //帮助
             if (sender.ToString()=="ToolbarButton - btnHelp")
             {
-                if (File.Exists(Server.MapPath("\\brametra")+"\\help\\inventory\\Adjust\\removeaffirm.htm"))
+                if (File.Exists(Server.MapPath(Request.ApplicationPath)+"\\help\\inventory\\Adjust\\removeaffirm.htm"))
                 {
                     JSUtil.OpenIEWindowRight(this,"../../help/inventory/Adjust/removeaffirm.htm",250);
                 }

@@ -69,7 +69,7 @@ namespace brametra.inventory.Adjust
             ViewState["KindCommon"] = Request["HiddenCommon"];
             break;
           case "Row7":
-            JSUtil.OpenDialog(this,"../purchase/cause_choose.aspx",240,500,"removecreate_main_downAdd");
+            JSUtil.OpenDialog(this,"../Purchase/cause_choose.aspx",240,500,"removecreate_main_downAdd");
             ViewState["KindCommon"] = Request["HiddenCommon"];
             break;
           case "Row2":
@@ -78,7 +78,7 @@ namespace brametra.inventory.Adjust
               if ("Name" + i.ToString() + "Row2" == Request["HiddenCommon"])
                 Session["strWhere"] = "( 物料编号='"+ SqlText(theDTable.Rows[i]["物料编号"].ToString()) +"' and 仓库编号='"+ SqlText(Request["HiddenDepot"].ToString()) +"')";
             }
-            JSUtil.OpenDialog(this,"../purchase/groupNumber_choose_dialog.aspx", 380,500, "removecreate_main_downAdd");
+            JSUtil.OpenDialog(this,"../Purchase/groupNumber_choose_dialog.aspx", 380,500, "removecreate_main_downAdd");
             ViewState["KindCommon"] = Request["HiddenCommon"];
             break;
         }

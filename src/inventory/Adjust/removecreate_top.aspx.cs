@@ -219,7 +219,7 @@ namespace brametra.inventory.Adjust
 			#region 帮助
 			if(sender.ToString() == "ToolbarButton - btnHelp")
 			{
-				if(System.IO.File.Exists(Server.MapPath("\\brametra")+"\\help\\inventory\\Adjust\\removecreate.htm"))
+				if(System.IO.File.Exists(Server.MapPath(Request.ApplicationPath)+"\\help\\inventory\\Adjust\\removecreate.htm"))
 				{
 					JSUtil.OpenIEWindowRight(this,"../../help/inventory/Adjust/removecreate.htm",250);
 				}

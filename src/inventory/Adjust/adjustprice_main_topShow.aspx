@@ -1,0 +1,22 @@
+<%@ Page language="c#" Codebehind="adjustprice_main_topShow.aspx.cs" AutoEventWireup="false" Inherits="brametra.inventory.Adjust.adjustprice_main_topShow" %>
+<!DOCTYPE HTML PUBLIC "-//W3C//DTD HTML 4.0 Transitional//EN" >
+<HTML>
+	<HEAD>
+		<title>单价调整</title>
+		<meta http-equiv="Content-Type" content="text/html; charset=utf-8">
+		<meta content="Microsoft Visual Studio .NET 7.1" name="GENERATOR">
+		<meta content="C#" name="CODE_LANGUAGE">
+		<meta content="JavaScript" name="vs_defaultClientScript">
+		<meta content="http://schemas.microsoft.com/intellisense/ie5" name="vs_targetSchema">
+	</HEAD>
+	<body leftMargin="0" topMargin="0" MS_POSITIONING="FlowLayout">
+		<form id="adjustprice_main_topShow" method="post" runat="server">
+			<TABLE id="Table1" cellSpacing="3" cellPadding="0" border="0" style="MARGIN: 6px">
+				<TR>
+					<TD noWrap><asp:Label id="Label2" runat="server">单号：</asp:Label></TD><TD noWrap><asp:TextBox id="txtNumber" runat="server" Width="100px"></asp:TextBox></TD>
+					<TD noWrap><asp:Label id="Label3" runat="server">日期：</asp:Label></TD><TD noWrap><asp:TextBox id="txtDate" runat="server" Width="100px"></asp:TextBox></TD>
+				</TR>
+			</TABLE>
+		</form>
+	</body>
+</HTML>

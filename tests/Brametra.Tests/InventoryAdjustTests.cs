@@ -1,0 +1,149 @@
+using Xunit;
+
+namespace Brametra.Tests;
+
+/// <summary>
+/// inventory/Adjust (仓储库存 / 库存调整): quantity adjustments, transfers and their confirmations. Each test
+/// seeds its own items and warehouses with keys no other test uses.
+/// </summary>
+[Collection("brametra")]
+public class InventoryAdjustTests
+{
+	readonly BrametraFixture fx;
+	public InventoryAdjustTests(BrametraFixture fx) { this.fx = fx; }
+
+	const string Group = "库存调整";
+	const string Dir = "inventory/Adjust/";
+
+	/// <summary>Stock items (库存 'S', unit 个, no batches: batch key **********) with their stock in each warehouse, and the warehouses.</summary>
+	void Seed(string[] depots, string[] items, double stock)
+	{
+		foreach (var d in depots)
+		{
+			fx.Execute("DELETE FROM 仓储库存_仓库编号 WHERE 仓库编号 = @d", ("@d", d));
+			fx.Execute("INSERT INTO 仓储库存_仓库编号 (自动编号, 仓库编号, 仓库名称, 负责人, 所属部门) VALUES (NEWID(), @d, '调整仓', '001', '01')", ("@d", d));
+			fx.Execute("DELETE FROM 仓储库存_物料数量 WHERE 仓库编号 = @d", ("@d", d));
+		}
+		foreach (var i in items)
+		{
+			fx.Execute("DELETE FROM 物料档案_基本档案 WHERE 物料编号 = @i", ("@i", i));
+			fx.Execute("DELETE FROM 物料档案_数量档案 WHERE 物料编号 = @i", ("@i", i));
+			fx.Execute("INSERT INTO 物料档案_基本档案 (自动编号, 物料编号, 物料名称, 库存, 购制, 缺省仓库) VALUES (NEWID(), @i, '调整件', 'S', 'P', @d)", ("@i", i), ("@d", depots[0]));
+			fx.Execute("INSERT INTO 物料档案_数量档案 (物料编号, 库存单位, 采购单位, 采购库存比, 现有数量) VALUES (@i, '个', '个', 1, @q)", ("@i", i), ("@q", stock * depots.Length));
+			fx.Execute("DELETE FROM 物料档案_控制档案 WHERE 物料编号 = @i", ("@i", i));
+			fx.Execute("INSERT INTO 物料档案_控制档案 (物料编号, 批次管理, 辅助量控制, 使用状态) VALUES (@i, 0, 0, 1)", ("@i", i));
+			foreach (var d in depots)
+				fx.Execute("INSERT INTO 仓储库存_物料数量 (物料编号, 仓库编号, 批次编号, 现有数量) VALUES (@i, @d, '**********', @q)", ("@i", i), ("@d", d), ("@q", stock));
+		}
+	}
+
+	double Stock(string item, string depot) =>
+		fx.Scalar<double>("SELECT 现有数量 FROM 仓储库存_物料数量 WHERE 物料编号 = @i AND 仓库编号 = @d", ("@i", item), ("@d", depot));
+
+	/// <summary>A document being added: the entry, its toolbar frame after 增加, the header and the lines frame.</summary>
+	class Doc
+	{
+		public Page Entry, Top, Head;
+		public Form Lines;
+	}
+
+	/// <summary>增加 on an entry from the menu: the toolbar shows ToolbarAdd and the main frames load the add pages.</summary>
+	Doc Add(string entry, string head, string lines)
+	{
+		var d = new Doc { Entry = Jobs.OpenEntry(fx.Login(), Group, Dir + entry) };
+		var top = d.Entry.Frame("frame_top");
+		Assert.Equal(200, top.Status);
+		Assert.Equal(200, d.Entry.Frame("frame_left").Status);
+		d.Top = top.Form().Toolbar("Toolbar1", "btnAdd");
+		Assert.True(d.Top.HasScript(head + ".aspx"), string.Join("\n", d.Top.Scripts));
+		d.Head = d.Entry.Get(head + ".aspx");
+		d.Lines = d.Entry.Get(lines + ".aspx").Form();
+		return d;
+	}
+
+	/// <summary>Fills line <paramref name="row"/> (增行 first for a later line); the item cell's change posts the
+	/// lines back so the server fills in the rest, as the cell's onchange does.</summary>
+	void Line(Doc d, int row, params (int Col, string Value)[] cells)
+	{
+		if (row > 0)
+		{
+			d.Top = d.Top.Form().Toolbar("ToolbarAdd", "btnAddAddRow");
+			d.Lines = d.Lines.Submit().Form();
+		}
+		d.Lines["Name" + row + "Row1"] = cells[0].Value;
+		d.Lines["HiddenCommonLocation"] = "Name" + row + "Row1";
+		var r = d.Lines.Submit();
+		Assert.Empty(r.Alerts);
+		d.Lines = r.Form();
+		foreach (var c in cells.Skip(1))
+			d.Lines["Name" + row + "Row" + c.Col] = c.Value;
+	}
+
+	/// <summary>保存: the header frame checks its fields and hands on to the lines frame, which writes the document.</summary>
+	Page Save(Doc d)
+	{
+		d.Top = d.Top.Form().Toolbar("ToolbarAdd", "btnAddSave");
+		var r = d.Head.Form().Submit();
+		Assert.Empty(r.Alerts);
+		Assert.True(r.HasScript("frame_main_down"), string.Join("\n", r.Scripts));
+		return d.Lines.Submit();
+	}
+
+	/// <summary>The confirm page (frame "main" of the entry): 确定 over a number range up to a date.</summary>
+	Page Confirm(string entry, string start, string end, string endDate)
+	{
+		var f = Jobs.OpenEntry(fx.Login(), Group, Dir + entry).Frame("main").Form();
+		f["txtStartNumber"] = start;
+		f["txtEndNumber"] = end;
+		f["txtStartDate"] = "";
+		f["txtEndDate"] = endDate;
+		return f.Toolbar("Toolbar1", "btnOK");
+	}
+
+	/// <summary>A quantity adjustment (数量调整单) of the given items in one warehouse, made through its pages.</summary>
+	string Adjust(string depot, params (string Item, string Qty)[] items)
+	{
+		var d = Add("adjustamount.aspx", "adjustamount_main_topAdd", "adjustamount_main_downAdd");
+		string number = d.Head.Form()["txtNumber"];
+		for (int i = 0; i < items.Length; i++)
+			Line(d, i, (1, items[i].Item), (2, depot), (5, items[i].Qty));
+		var r = Save(d);
+		Assert.Empty(r.Alerts);
+		Assert.True(r.HasScript("adjustamount_main_topShow.aspx?strNumber=" + number), string.Join("\n", r.Scripts));
+		return number;
+	}
+
+	[Fact]
+	public void AdjustAmount_StoresTwoLines_AndRefusesAQuantityThatIsNoNumber()
+	{
+		Seed(new[] { "AJ1" }, new[] { "AJX-1", "AJX-2" }, 10);
+		var d = Add("adjustamount.aspx", "adjustamount_main_topAdd", "adjustamount_main_downAdd");
+		Line(d, 0, (1, "AJX-1"), (2, "AJ1"), (5, "x"));
+		d.Top = d.Top.Form().Toolbar("ToolbarAdd", "btnAddSave");
+		Assert.Empty(d.Head.Form().Submit().Alerts);
+		Assert.Contains("第1行调整数量类型出错，请重新输入！", d.Lines.Submit().Alerts);
+
+		string number = Adjust("AJ1", ("AJX-1", "5"), ("AJX-2", "-2"));
+		Assert.Equal("OP", fx.Scalar<string>("SELECT 状态 FROM 仓储库存_业务主表 WHERE 业务编号 = 'ADJI' AND 单据编号 = @n", ("@n", number)));
+		var rows = fx.Query("SELECT 物料编号, 数量, 调入仓库 FROM 仓储库存_业务子表 WHERE 业务编号 = 'ADJI' AND 单据编号 = @n ORDER BY 行号", ("@n", number));
+		Assert.Equal(2, rows.Rows.Count);
+		Assert.Equal(("AJX-2", -2.0, "AJ1"), ((string)rows.Rows[1][0], Convert.ToDouble(rows.Rows[1][1]), (string)rows.Rows[1][2]));
+		Assert.Contains("AJX-2", d.Entry.Get("adjustamount_main_downShow.aspx?strNumber=" + number).Text);
+	}
+
+	[Fact]
+	public void AdjustAffirm_ChangesTheStockOfOpenAdjustments_AndFindsNothingTheSecondTime()
+	{
+		Seed(new[] { "AA1" }, new[] { "AAX-1", "AAX-2" }, 10);
+		string first = Adjust("AA1", ("AAX-1", "5"), ("AAX-2", "-2"));
+		string second = Adjust("AA1", ("AAX-1", "1"));
+		string today = DateTime.Today.ToString("yyyy-MM-dd");
+
+		Assert.Contains("结束单据时期不允许为空，请填写！", Confirm("adjustaffirm.aspx", first, second, "").Alerts);
+		Assert.Contains("操作成功！", Confirm("adjustaffirm.aspx", first, second, today).Alerts);
+		Assert.Equal(16.0, Stock("AAX-1", "AA1"));
+		Assert.Equal(8.0, Stock("AAX-2", "AA1"));
+		Assert.Equal(8.0, fx.Scalar<double>("SELECT 现有数量 FROM 物料档案_数量档案 WHERE 物料编号 = 'AAX-2'"));
+		Assert.Contains("没有数据处理！", Confirm("adjustaffirm.aspx", first, second, today).Alerts);
+	}
+}
