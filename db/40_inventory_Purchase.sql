@@ -63,7 +63,9 @@ GO
 -- @v_enddocno (an empty start has no lower bound): they become 'CL' (已改库存). A stock-in (6302) adds its
 -- lines' 数量 to the on-hand stock of their item, warehouse (调入仓库) and lot (仓储库存_物料数量) and of the
 -- item (物料档案_数量档案.现有数量); a return from stock (6303) takes it off and stops (99997) where a
--- warehouse's stock would fall below zero. 99998: no document in the range. @v_type and the department
+-- warehouse's stock would fall below zero. A quantity adjustment (ADJI) adds its signed 数量; a transfer (TFO)
+-- moves its lines from 调出仓库 to 调入仓库, closes its twin TFI document too, and when @v_type is not 'T'
+-- takes only the documents of that 反冲类型 (A 借出, C 归还). 99998: no document in the range. @v_type and the department
 -- range the callers pass do not narrow purchase documents.
 CREATE PROCEDURE pr_invAffirmHave
 	@v_txcode char(4),
@@ -85,6 +87,7 @@ BEGIN
 	WHERE 业务编号 = @v_txcode AND UPPER(有无订单) = @v_txformat AND 状态 = 'OP' AND ISNULL(反冲类型, '') <> 'B'
 		AND 单据日期 >= @v_startdate AND 单据日期 <= @v_enddate
 		AND 单据编号 >= RTRIM(@v_startdocno) AND 单据编号 <= RTRIM(@v_enddocno)
+		AND (@v_txcode <> 'TFO' OR @v_type = 'T' OR 反冲类型 = @v_type)
 	SELECT @count = COUNT(*) FROM #docs
 	IF @count = 0
 	BEGIN
@@ -96,11 +99,17 @@ BEGIN
 		SET @sign = 1
 	IF @v_txcode = '6303'
 		SET @sign = -1
+	IF @v_txcode = 'ADJI' OR @v_txcode = 'TFO'
+		SET @sign = 1
 	CREATE TABLE #lines (物料编号 nvarchar(20), 仓库编号 nvarchar(20), 批次编号 nvarchar(20), 数量 float)
 	INSERT INTO #lines (物料编号, 仓库编号, 批次编号, 数量)
 	SELECT s.物料编号, s.调入仓库, ISNULL(s.批次编号, ''), SUM(s.数量) * @sign FROM 仓储库存_业务子表 s
 	WHERE @sign <> 0 AND s.业务编号 = @v_txcode AND s.单据编号 IN (SELECT 单据编号 FROM #docs)
 	GROUP BY s.物料编号, s.调入仓库, ISNULL(s.批次编号, '')
+	INSERT INTO #lines (物料编号, 仓库编号, 批次编号, 数量)
+	SELECT s.物料编号, s.调出仓库, ISNULL(s.批次编号, ''), SUM(s.数量) * -1 FROM 仓储库存_业务子表 s
+	WHERE @v_txcode = 'TFO' AND s.业务编号 = @v_txcode AND s.单据编号 IN (SELECT 单据编号 FROM #docs)
+	GROUP BY s.物料编号, s.调出仓库, ISNULL(s.批次编号, '')
 	SELECT @count = COUNT(*) FROM #lines l
 	WHERE l.数量 < 0 AND ISNULL((SELECT SUM(q.现有数量) FROM 仓储库存_物料数量 q WHERE q.物料编号 = l.物料编号
 		AND q.仓库编号 = l.仓库编号 AND ISNULL(q.批次编号, '') = l.批次编号), 0) + l.数量 < 0
@@ -120,7 +129,7 @@ BEGIN
 	UPDATE 物料档案_数量档案 SET 现有数量 = ISNULL(现有数量, 0) + (SELECT SUM(l.数量) FROM #lines l WHERE l.物料编号 = 物料档案_数量档案.物料编号)
 	WHERE 物料编号 IN (SELECT 物料编号 FROM #lines)
 	UPDATE 仓储库存_业务主表 SET 状态 = 'CL', 修改日期 = GETDATE()
-	WHERE 业务编号 = @v_txcode AND 单据编号 IN (SELECT 单据编号 FROM #docs)
+	WHERE (业务编号 = @v_txcode OR (@v_txcode = 'TFO' AND 业务编号 = 'TFI')) AND 单据编号 IN (SELECT 单据编号 FROM #docs)
 	DROP TABLE #lines
 	DROP TABLE #docs
 	RETURN 0
