@@ -146,4 +146,43 @@ public class InventoryAdjustTests
 		Assert.Equal(8.0, fx.Scalar<double>("SELECT 现有数量 FROM 物料档案_数量档案 WHERE 物料编号 = 'AAX-2'"));
 		Assert.Contains("没有数据处理！", Confirm("adjustaffirm.aspx", first, second, today).Alerts);
 	}
+
+	/// <summary>A transfer (调拨单) of the given items from one warehouse to another, made through its pages.</summary>
+	Page Transfer(string from, string to, out string number, params (string Item, string Qty)[] items)
+	{
+		var d = Add("removecreate.aspx", "removecreate_main_topAdd", "removecreate_main_downAdd");
+		number = d.Head.Form()["txtNumber"];
+		d.Lines["HiddenDepot"] = from;
+		for (int i = 0; i < items.Length; i++)
+			Line(d, i, (1, items[i].Item), (4, items[i].Qty));
+		d.Top = d.Top.Form().Toolbar("ToolbarAdd", "btnAddSave");
+		var h = d.Head.Form();
+		h["txtOutDepot"] = from;
+		h["txtInDepot"] = to;
+		var r = h.Submit();
+		if (r.Alerts.Count > 0)
+			return r;
+		Assert.True(r.HasScript("frame_main_down"), string.Join("\n", r.Scripts));
+		return d.Lines.Submit();
+	}
+
+	[Fact]
+	public void RemoveCreate_AndRemoveAffirm_MoveTwoItemsBetweenWarehouses_AndRefuseAnEmptyTargetWarehouse()
+	{
+		Seed(new[] { "RC1", "RC2" }, new[] { "RCX-1", "RCX-2" }, 10);
+		Assert.Contains("调入仓库不允许为空！", Transfer("RC1", "", out _, ("RCX-1", "3")).Alerts);
+		var r = Transfer("RC1", "RC2", out string number, ("RCX-1", "3"), ("RCX-2", "4"));
+		Assert.Empty(r.Alerts);
+		Assert.True(r.HasScript("removecreate_main_topShow.aspx?strNumber=" + number), string.Join("\n", r.Scripts));
+		var rows = fx.Query("SELECT 物料编号, 数量, 调出仓库, 调入仓库 FROM 仓储库存_业务子表 WHERE 业务编号 = 'TFO' AND 单据编号 = @n ORDER BY 行号", ("@n", number));
+		Assert.Equal(2, rows.Rows.Count);
+		Assert.Equal(("RCX-2", 4.0, "RC1", "RC2"), ((string)rows.Rows[1][0], Convert.ToDouble(rows.Rows[1][1]), (string)rows.Rows[1][2], (string)rows.Rows[1][3]));
+		Assert.Contains("RCX-2", r.Get("removecreate_main_downShow.aspx?strNumber=" + number).Text);
+
+		string today = DateTime.Today.ToString("yyyy-MM-dd");
+		Assert.Contains("操作成功！", Confirm("removeaffirm.aspx", number, number, today).Alerts);
+		Assert.Equal((7.0, 13.0), (Stock("RCX-1", "RC1"), Stock("RCX-1", "RC2")));
+		Assert.Equal((6.0, 14.0), (Stock("RCX-2", "RC1"), Stock("RCX-2", "RC2")));
+		Assert.Equal(2, fx.Scalar<int>("SELECT COUNT(*) FROM 仓储库存_业务主表 WHERE 业务编号 IN ('TFO', 'TFI') AND 单据编号 = @n AND 状态 = 'CL'", ("@n", number)));
+	}
 }
