@@ -55,7 +55,8 @@ INSERT INTO 基础信息_岗位菜单 (岗位编号, 菜单编号)
 SELECT N'01', m.菜单编号 FROM 基础信息_软件菜单 m WHERE m.菜单编号 BETWEEN 5000 AND 5012
 GO
 
--- 调整确认 and 调拨确认 confirm open (OP) adjustments and transfers and change the stock then: with 批次更新 'Y'
--- the entry pages close a document as soon as it is saved and its stock never moves.
-UPDATE 系统数据_业务控制 SET 批次更新 = 'N' WHERE 业务编号 IN (N'ADJI', N'TFO')
+-- 调整确认, 调拨确认 and 单据确认 confirm open (OP) adjustments, transfers, loans (TFOA) and returns (TFOB) and
+-- change the stock then: with 批次更新 'Y' the entry pages close a document as soon as it is saved and its
+-- stock never moves.
+UPDATE 系统数据_业务控制 SET 批次更新 = 'N' WHERE 业务编号 IN (N'ADJI', N'TFO', N'TFOA', N'TFOB')
 GO

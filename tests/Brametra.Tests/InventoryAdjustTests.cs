@@ -185,4 +185,53 @@ public class InventoryAdjustTests
 		Assert.Equal((6.0, 14.0), (Stock("RCX-2", "RC1"), Stock("RCX-2", "RC2")));
 		Assert.Equal(2, fx.Scalar<int>("SELECT COUNT(*) FROM 仓储库存_业务主表 WHERE 业务编号 IN ('TFO', 'TFI') AND 单据编号 = @n AND 状态 = 'CL'", ("@n", number)));
 	}
+
+	/// <summary>A loan (借出单) to a customer of the given items from one warehouse into another, made through its pages.</summary>
+	string Borrow(string customer, string from, string to, params (string Item, string Qty)[] items)
+	{
+		var d = Add("createborrow.aspx", "createborrow_main_topAdd", "createborrow_main_downAdd");
+		string number = d.Head.Form()["txtNumber"];
+		d.Lines["HiddenDepot"] = from;
+		d.Lines["HiddenKind"] = "C";
+		d.Lines["HiddenKindArg"] = customer;
+		for (int i = 0; i < items.Length; i++)
+			Line(d, i, (1, items[i].Item), (6, items[i].Qty));
+		d.Top = d.Top.Form().Toolbar("ToolbarAdd", "btnAddSave");
+		var h = d.Head.Form();
+		h["txtGroup"] = customer;
+		h["txtOutDepot"] = from;
+		h["txtInDepot"] = to;
+		var r = h.Submit();
+		Assert.Empty(r.Alerts);
+		Assert.True(r.HasScript("frame_main_down"), string.Join("\n", r.Scripts));
+		r = d.Lines.Submit();
+		Assert.Empty(r.Alerts);
+		Assert.True(r.HasScript("createborrow_main_topShow.aspx?strNumber=" + number), string.Join("\n", r.Scripts));
+		return number;
+	}
+
+	[Fact]
+	public void CreateBorrow_AndAffirm_LendTwoItemsToACustomer_AndWarnOfMoreThanInStock()
+	{
+		Seed(new[] { "BW1", "BW2" }, new[] { "BWX-1", "BWX-2" }, 10);
+		fx.Execute("DELETE FROM 基础信息_客户档案 WHERE 客户编号 = 'BWX-C'");
+		fx.Execute("INSERT INTO 基础信息_客户档案 (客户编号, 客户简称, 客户名称) VALUES ('BWX-C', '借用', '借用客户')");
+		var d = Add("createborrow.aspx", "createborrow_main_topAdd", "createborrow_main_downAdd");
+		d.Lines["HiddenDepot"] = "BW1";
+		Line(d, 0, (1, "BWX-1"), (6, "12"));
+		d.Lines["HiddenCommonLocation"] = "Name0Row6";
+		Assert.Contains("第1行的“BWX-1”物料库存量只有：10", d.Lines.Submit().Alerts);
+
+		string number = Borrow("BWX-C", "BW1", "BW2", ("BWX-1", "3"), ("BWX-2", "4"));
+		var head = fx.Query("SELECT 业务单位, 有无订单, 反冲类型, 状态 FROM 仓储库存_业务主表 WHERE 业务编号 = 'TFO' AND 单据编号 = @n", ("@n", number));
+		Assert.Equal(("BWX-C", "C", "A", "OP"), ((string)head.Rows[0][0], (string)head.Rows[0][1], (string)head.Rows[0][2], (string)head.Rows[0][3]));
+
+		var f = Jobs.OpenEntry(fx.Login(), Group, Dir + "affirm.aspx").Frame("main").Form();
+		f["txtStartNumber"] = number;
+		f["txtEndNumber"] = number;
+		f["txtEndDate"] = DateTime.Today.ToString("yyyy-MM-dd");
+		Assert.Contains("操作成功！", f.Toolbar("Toolbar1", "btnOK").Alerts);
+		Assert.Equal((7.0, 13.0), (Stock("BWX-1", "BW1"), Stock("BWX-1", "BW2")));
+		Assert.Equal((6.0, 14.0), (Stock("BWX-2", "BW1"), Stock("BWX-2", "BW2")));
+	}
 }
