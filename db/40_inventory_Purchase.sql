@@ -64,8 +64,9 @@ GO
 -- lines' 数量 to the on-hand stock of their item, warehouse (调入仓库) and lot (仓储库存_物料数量) and of the
 -- item (物料档案_数量档案.现有数量); a return from stock (6303) takes it off and stops (99997) where a
 -- warehouse's stock would fall below zero. A quantity adjustment (ADJI) adds its signed 数量; a transfer (TFO)
--- moves its lines from 调出仓库 to 调入仓库, closes its twin TFI document too, and when @v_type is not 'T'
--- takes only the documents of that 反冲类型 (A 借出, C 归还). 99998: no document in the range. @v_type and the department
+-- moves its lines from 调出仓库 to 调入仓库 (a loan, 反冲类型 A, which 借出单 stores the other way round: from
+-- 调入仓库 to 调出仓库), closes its twin TFI document too, and when @v_type is not 'T' takes only the documents
+-- of that 反冲类型 (A 借出, C 归还). 99998: no document in the range. @v_type and the department
 -- range the callers pass do not narrow purchase documents.
 CREATE PROCEDURE pr_invAffirmHave
 	@v_txcode char(4),
@@ -99,7 +100,7 @@ BEGIN
 		SET @sign = 1
 	IF @v_txcode = '6303'
 		SET @sign = -1
-	IF @v_txcode = 'ADJI' OR @v_txcode = 'TFO'
+	IF @v_txcode = 'ADJI'
 		SET @sign = 1
 	CREATE TABLE #lines (物料编号 nvarchar(20), 仓库编号 nvarchar(20), 批次编号 nvarchar(20), 数量 float)
 	INSERT INTO #lines (物料编号, 仓库编号, 批次编号, 数量)
@@ -107,9 +108,15 @@ BEGIN
 	WHERE @sign <> 0 AND s.业务编号 = @v_txcode AND s.单据编号 IN (SELECT 单据编号 FROM #docs)
 	GROUP BY s.物料编号, s.调入仓库, ISNULL(s.批次编号, '')
 	INSERT INTO #lines (物料编号, 仓库编号, 批次编号, 数量)
-	SELECT s.物料编号, s.调出仓库, ISNULL(s.批次编号, ''), SUM(s.数量) * -1 FROM 仓储库存_业务子表 s
-	WHERE @v_txcode = 'TFO' AND s.业务编号 = @v_txcode AND s.单据编号 IN (SELECT 单据编号 FROM #docs)
-	GROUP BY s.物料编号, s.调出仓库, ISNULL(s.批次编号, '')
+	SELECT s.物料编号, CASE WHEN h.反冲类型 = 'A' THEN s.调出仓库 ELSE s.调入仓库 END, ISNULL(s.批次编号, ''), SUM(s.数量)
+	FROM 仓储库存_业务子表 s, 仓储库存_业务主表 h
+	WHERE @v_txcode = 'TFO' AND h.业务编号 = s.业务编号 AND h.单据编号 = s.单据编号 AND s.业务编号 = 'TFO' AND s.单据编号 IN (SELECT 单据编号 FROM #docs)
+	GROUP BY s.物料编号, CASE WHEN h.反冲类型 = 'A' THEN s.调出仓库 ELSE s.调入仓库 END, ISNULL(s.批次编号, '')
+	INSERT INTO #lines (物料编号, 仓库编号, 批次编号, 数量)
+	SELECT s.物料编号, CASE WHEN h.反冲类型 = 'A' THEN s.调入仓库 ELSE s.调出仓库 END, ISNULL(s.批次编号, ''), SUM(s.数量) * -1
+	FROM 仓储库存_业务子表 s, 仓储库存_业务主表 h
+	WHERE @v_txcode = 'TFO' AND h.业务编号 = s.业务编号 AND h.单据编号 = s.单据编号 AND s.业务编号 = 'TFO' AND s.单据编号 IN (SELECT 单据编号 FROM #docs)
+	GROUP BY s.物料编号, CASE WHEN h.反冲类型 = 'A' THEN s.调入仓库 ELSE s.调出仓库 END, ISNULL(s.批次编号, '')
 	SELECT @count = COUNT(*) FROM #lines l
 	WHERE l.数量 < 0 AND ISNULL((SELECT SUM(q.现有数量) FROM 仓储库存_物料数量 q WHERE q.物料编号 = l.物料编号
 		AND q.仓库编号 = l.仓库编号 AND ISNULL(q.批次编号, '') = l.批次编号), 0) + l.数量 < 0
