@@ -234,4 +234,48 @@ public class InventoryAdjustTests
 		Assert.Equal((7.0, 13.0), (Stock("BWX-1", "BW1"), Stock("BWX-1", "BW2")));
 		Assert.Equal((6.0, 14.0), (Stock("BWX-2", "BW1"), Stock("BWX-2", "BW2")));
 	}
+
+	/// <summary>单据确认 of the loans (反冲类型 A) or returns (C) of customers in a number range.</summary>
+	Page Affirm(string kind, string number)
+	{
+		var f = Jobs.OpenEntry(fx.Login(), Group, Dir + "affirm.aspx").Frame("main").Form();
+		f.Check("RadioButtonList2", true, kind);
+		f["txtStartNumber"] = number;
+		f["txtEndNumber"] = number;
+		f["txtEndDate"] = DateTime.Today.ToString("yyyy-MM-dd");
+		return f.Toolbar("Toolbar1", "btnOK");
+	}
+
+	[Fact]
+	public void CreateReturn_BringsTwoLentItemsBack_AndRefusesAnEmptyWarehouse()
+	{
+		Seed(new[] { "RW1", "RW2" }, new[] { "RWX-1", "RWX-2" }, 10);
+		fx.Execute("DELETE FROM 基础信息_客户档案 WHERE 客户编号 = 'RWX-C'");
+		fx.Execute("INSERT INTO 基础信息_客户档案 (客户编号, 客户简称, 客户名称) VALUES ('RWX-C', '归还', '归还客户')");
+		Assert.Contains("操作成功！", Affirm("A", Borrow("RWX-C", "RW1", "RW2", ("RWX-1", "3"), ("RWX-2", "4"))).Alerts);
+
+		var d = Add("createreturn.aspx", "createreturn_main_topAdd", "createreturn_main_downAdd");
+		string number = d.Head.Form()["txtNumber"];
+		d.Lines["HiddenDepot"] = "RW2";
+		d.Lines["HiddenKind"] = "C";
+		d.Lines["HiddenKindArg"] = "RWX-C";
+		Line(d, 0, (1, "RWX-1"), (6, "2"));
+		Line(d, 1, (1, "RWX-2"), (6, "4"));
+		d.Top = d.Top.Form().Toolbar("ToolbarAdd", "btnAddSave");
+		var h = d.Head.Form();
+		h["txtGroup"] = "RWX-C";
+		h["txtInDepot"] = "RW1";
+		Assert.Contains("归还仓库不能空！", h.Submit().Alerts);
+		d.Top = d.Top.Form().Submit().Form().Toolbar("ToolbarAdd", "btnAddSave");
+		h["txtOutDepot"] = "RW2";
+		var r = h.Submit();
+		Assert.Empty(r.Alerts);
+		r = d.Lines.Submit();
+		Assert.Empty(r.Alerts);
+		Assert.True(r.HasScript("createreturn_main_topShow.aspx?strNumber=" + number), string.Join("\n", r.Scripts));
+
+		Assert.Contains("操作成功！", Affirm("C", number).Alerts);
+		Assert.Equal((9.0, 11.0), (Stock("RWX-1", "RW1"), Stock("RWX-1", "RW2")));
+		Assert.Equal((10.0, 10.0), (Stock("RWX-2", "RW1"), Stock("RWX-2", "RW2")));
+	}
 }
