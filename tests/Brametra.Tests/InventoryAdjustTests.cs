@@ -278,4 +278,27 @@ public class InventoryAdjustTests
 		Assert.Equal((9.0, 11.0), (Stock("RWX-1", "RW1"), Stock("RWX-1", "RW2")));
 		Assert.Equal((10.0, 10.0), (Stock("RWX-2", "RW1"), Stock("RWX-2", "RW2")));
 	}
+
+	[Fact]
+	public void AdjustMoney_StoresTwoValueLines_AndRefusesAnAmountThatIsNoNumber()
+	{
+		Seed(new[] { "AM1" }, new[] { "AMX-1", "AMX-2" }, 10);
+		var d = Add("adjustmoney.aspx", "adjustmoney_main_topAdd", "adjustmoney_main_downAdd");
+		string number = d.Head.Form()["txtNumber"];
+		Line(d, 0, (1, "AMX-1"), (3, "AM1"), (4, "y"));
+		d.Lines["HiddenCommonLocation"] = "Name0Row4";
+		var bad = d.Lines.Submit();
+		Assert.Contains("第1行调整金额类型出错，请重新输入！", bad.Alerts);
+		d.Lines = bad.Form();
+		d.Lines["Name0Row4"] = "12.5";
+		Line(d, 1, (1, "AMX-2"), (3, "AM1"), (4, "-3"));
+		var r = Save(d);
+		Assert.Empty(r.Alerts);
+		Assert.True(r.HasScript("adjustmoney_main_topShow.aspx?strNumber=" + number), string.Join("\n", r.Scripts));
+		var rows = fx.Query("SELECT 物料编号, 金额, 调入仓库 FROM 仓储库存_调整子表 WHERE 业务编号 = 'ADJI' AND 单据编号 = @n ORDER BY 行号", ("@n", number));
+		Assert.Equal(2, rows.Rows.Count);
+		Assert.Equal(("AMX-1", 12.5, "AM1"), ((string)rows.Rows[0][0], Convert.ToDouble(rows.Rows[0][1]), (string)rows.Rows[0][2]));
+		Assert.Equal(-3.0, Convert.ToDouble(rows.Rows[1][1]));
+		Assert.Contains("AMX-2", d.Entry.Get("adjustmoney_main_downShow.aspx?strNumber=" + number).Text);
+	}
 }
