@@ -280,7 +280,7 @@ public class InventoryAdjustTests
 	}
 
 	[Fact]
-	public void AdjustMoney_StoresTwoValueLines_AndRefusesAnAmountThatIsNoNumber()
+	public void AdjustMoney_AndAdjustPrice_StoreAndChangeTwoValueLines_AndRefuseAnAmountThatIsNoNumber()
 	{
 		Seed(new[] { "AM1" }, new[] { "AMX-1", "AMX-2" }, 10);
 		var d = Add("adjustmoney.aspx", "adjustmoney_main_topAdd", "adjustmoney_main_downAdd");
@@ -300,5 +300,22 @@ public class InventoryAdjustTests
 		Assert.Equal(("AMX-1", 12.5, "AM1"), ((string)rows.Rows[0][0], Convert.ToDouble(rows.Rows[0][1]), (string)rows.Rows[0][2]));
 		Assert.Equal(-3.0, Convert.ToDouble(rows.Rows[1][1]));
 		Assert.Contains("AMX-2", d.Entry.Get("adjustmoney_main_downShow.aspx?strNumber=" + number).Text);
+
+		// 单价调整 of that document: the list hands the number to the toolbar, 修改 opens its lines for editing.
+		var entry = Jobs.OpenEntry(fx.Login(), Group, Dir + "adjustprice.aspx");
+		var top = entry.Frame("frame_top");
+		Assert.Equal(200, entry.Frame("frame_left").Status);
+		top = top.Browser.Post(new Uri(top.Url, "adjustprice_top.aspx?SelectionNumber=" + number), top.Form().Fields);
+		top = top.Form().Toolbar("Toolbar1", "btnEdit");
+		Assert.True(top.HasScript("adjustprice_main_downEdit.aspx?strNumber=" + number), string.Join("\n", top.Scripts));
+		var lines = entry.Get("adjustprice_main_downEdit.aspx?strNumber=" + number).Form();
+		lines["Name1Row7"] = "z";
+		bad = lines.Submit();
+		Assert.Contains("第2行金额类型出错，请重新输入！", bad.Alerts);
+		lines = bad.Form();
+		lines["Name1Row7"] = "-4";
+		top.Form().Toolbar("ToolbarEdit", "btnEditSave");
+		Assert.Empty(lines.Submit().Alerts);
+		Assert.Equal(-4.0, fx.Scalar<double>("SELECT 金额 FROM 仓储库存_调整子表 WHERE 业务编号 = 'ADJI' AND 单据编号 = @n AND 行号 = 2", ("@n", number)));
 	}
 }
