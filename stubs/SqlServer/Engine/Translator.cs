@@ -681,6 +681,11 @@ namespace SqlServerStandIn
 			col = default;
 			string name = cr.Column;
 			string qual = cr.Parts.Count >= 2 ? cr.Parts[cr.Parts.Count - 2] : null;
+			// As in T-SQL, a table given an alias is not found under its own name while an enclosing
+			// query holds that table unaliased (a correlated subquery "FROM t AS b WHERE b.x = t.x").
+			bool outerByName = false;
+			for (var sc = scope.Parent; qual != null && walkUp && sc != null; sc = sc.Parent)
+				outerByName |= sc.Sources.Any(x => x.TableName != null && !x.HasExplicitAlias && string.Equals(x.TableName, qual, StringComparison.OrdinalIgnoreCase));
 			for (var sc = scope; sc != null; sc = walkUp ? sc.Parent : null)
 			{
 				if (qual == null)
@@ -698,7 +703,7 @@ namespace SqlServerStandIn
 				else
 				{
 					var s = sc.Sources.FirstOrDefault(x => string.Equals(x.Alias, qual, StringComparison.OrdinalIgnoreCase))
-						?? sc.Sources.FirstOrDefault(x => x.TableName != null && string.Equals(x.TableName, qual, StringComparison.OrdinalIgnoreCase));
+						?? sc.Sources.FirstOrDefault(x => x.TableName != null && !(outerByName && x.HasExplicitAlias) && string.Equals(x.TableName, qual, StringComparison.OrdinalIgnoreCase));
 					if (s != null)
 					{
 						foreach (var c in s.Columns)
