@@ -66,7 +66,8 @@ GO
 -- warehouse's stock would fall below zero. A quantity adjustment (ADJI) adds its signed 数量; a transfer (TFO)
 -- moves its lines from 调出仓库 to 调入仓库 (a loan, 反冲类型 A, which 借出单 stores the other way round: from
 -- 调入仓库 to 调出仓库), closes its twin TFI document too, and when @v_type is not 'T' takes only the documents
--- of that 反冲类型 (A 借出, C 归还). 99998: no document in the range. @v_type and the department
+-- of that 反冲类型 (A 借出, C 归还). Confirmed adjustments and transfers are copied into 仓储库存_调整主表 and
+-- 仓储库存_调整子表 (验收日期 = 单据日期), which 库存调整单查询, 打印借出单 and 打印未归还 read. 99998: no document in the range. @v_type and the department
 -- range the callers pass do not narrow purchase documents.
 CREATE PROCEDURE pr_invAffirmHave
 	@v_txcode char(4),
@@ -135,6 +136,15 @@ BEGIN
 		AND l.批次编号 = ISNULL(仓储库存_物料数量.批次编号, ''))
 	UPDATE 物料档案_数量档案 SET 现有数量 = ISNULL(现有数量, 0) + (SELECT SUM(l.数量) FROM #lines l WHERE l.物料编号 = 物料档案_数量档案.物料编号)
 	WHERE 物料编号 IN (SELECT 物料编号 FROM #lines)
+	IF @v_txcode = 'ADJI' OR @v_txcode = 'TFO'
+	BEGIN
+		INSERT INTO 仓储库存_调整主表 (业务编号, 单据编号, 验收日期, 业务单位, 状态, 有无订单, 修改人, 修改日期, 创建人, 创建日期, 反冲类型)
+		SELECT 业务编号, 单据编号, 单据日期, 业务单位, 'CL', 有无订单, 修改人, GETDATE(), 创建人, 创建日期, 反冲类型 FROM 仓储库存_业务主表
+		WHERE 业务编号 = @v_txcode AND 单据编号 IN (SELECT 单据编号 FROM #docs)
+		INSERT INTO 仓储库存_调整子表 (单据编号, 业务编号, 行号, 物料编号, 调入仓库, 原因码, 数量, 库存单位, 批次编号, 辅助量)
+		SELECT 单据编号, 业务编号, 行号, 物料编号, 调入仓库, 原因码, 数量, 库存单位, 批次编号, 辅助量 FROM 仓储库存_业务子表
+		WHERE 业务编号 = @v_txcode AND 单据编号 IN (SELECT 单据编号 FROM #docs)
+	END
 	UPDATE 仓储库存_业务主表 SET 状态 = 'CL', 修改日期 = GETDATE()
 	WHERE (业务编号 = @v_txcode OR (@v_txcode = 'TFO' AND 业务编号 = 'TFI')) AND 单据编号 IN (SELECT 单据编号 FROM #docs)
 	DROP TABLE #lines
