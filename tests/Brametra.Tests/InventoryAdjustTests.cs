@@ -233,6 +233,30 @@ public class InventoryAdjustTests
 		Assert.Contains("操作成功！", f.Toolbar("Toolbar1", "btnOK").Alerts);
 		Assert.Equal((7.0, 13.0), (Stock("BWX-1", "BW1"), Stock("BWX-1", "BW2")));
 		Assert.Equal((6.0, 14.0), (Stock("BWX-2", "BW1"), Stock("BWX-2", "BW2")));
+
+		// 打印借出单 reads the confirmed loan: an empty end customer refused, then the viewer gets the range.
+		var p = PrintRange("printborrow.aspx", "BWX-C", "BWX");
+		p["txtEndGroup"] = "";
+		Assert.Contains("结束客户编号不允许为空，请填写！", p.Toolbar("Toolbar1", "btnOK").Alerts);
+		p["txtEndGroup"] = "BWX-C";
+		var preview = p.Toolbar("Toolbar1", "btnOK");
+		Assert.EndsWith("/CommonPage/Print/Default.htm", preview.Url.AbsolutePath);
+		var shown = preview.Frame("main").Text;
+		Assert.Contains("{仓储库存_调整主表.业务单位} >= 'BWX-C'", shown);
+		Assert.Contains("[客户编号： BWX-C -- BWX-C]", shown);
+	}
+
+	/// <summary>A print range page (frame "main" of the entry) for customers, items and dates up to today.</summary>
+	Form PrintRange(string entry, string customer, string item)
+	{
+		var f = Jobs.OpenEntry(fx.Login(), Group, Dir + entry).Frame("main").Form();
+		f["txtStartGroup"] = customer;
+		f["txtEndGroup"] = customer;
+		f["txtStartNumber"] = item + "-0";
+		f["txtEndNumber"] = item + "-9";
+		f["txtStartDate"] = "";
+		f["txtEndDate"] = DateTime.Today.ToString("yyyy-MM-dd");
+		return f;
 	}
 
 	/// <summary>单据确认 of the loans (反冲类型 A) or returns (C) of customers in a number range.</summary>
@@ -277,6 +301,13 @@ public class InventoryAdjustTests
 		Assert.Contains("操作成功！", Affirm("C", number).Alerts);
 		Assert.Equal((9.0, 11.0), (Stock("RWX-1", "RW1"), Stock("RWX-1", "RW2")));
 		Assert.Equal((10.0, 10.0), (Stock("RWX-2", "RW1"), Stock("RWX-2", "RW2")));
+
+		// 打印未归还: only RWX-1 (3 lent, 2 back) is still out.
+		var preview = PrintRange("printnoreturn.aspx", "RWX-C", "RWX").Toolbar("Toolbar1", "btnOK");
+		Assert.EndsWith("/CommonPage/Print/Default.htm", preview.Url.AbsolutePath);
+		var shown = preview.Frame("main").Text;
+		Assert.Contains("{仓储库存_调整子表.物料编号} = 'RWX-1'", shown);
+		Assert.DoesNotContain("{仓储库存_调整子表.物料编号} = 'RWX-2'", shown);
 	}
 
 	[Fact]
