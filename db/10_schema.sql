@@ -2472,7 +2472,8 @@ GO
 
 CREATE TABLE [基础信息_供应商地址] (
 	[地址编号] nvarchar(20) NULL,
-	[供应商编号] nvarchar(20) NULL
+	[供应商编号] nvarchar(20) NULL,
+	[地址] nvarchar(100) NULL
 )
 GO
 
