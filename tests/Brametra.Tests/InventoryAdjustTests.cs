@@ -349,4 +349,23 @@ public class InventoryAdjustTests
 		Assert.Empty(lines.Submit().Alerts);
 		Assert.Equal(-4.0, fx.Scalar<double>("SELECT 金额 FROM 仓储库存_调整子表 WHERE 业务编号 = 'ADJI' AND 单据编号 = @n AND 行号 = 2", ("@n", number)));
 	}
+
+	[Fact]
+	public void ClientAddressPicker_HandsThePickedAddressToALoanLine()
+	{
+		fx.Execute("DELETE FROM 基础信息_客户地址 WHERE 客户编号 = 'CAX-C'");
+		fx.Execute("INSERT INTO 基础信息_客户地址 (地址编号, 客户编号, 地址) VALUES ('CAX1', 'CAX-C', '一号库'), ('CAX2', 'CAX-C', '二号库')");
+		var d = Add("createborrow.aspx", "createborrow_main_topAdd", "createborrow_main_downAdd");
+		d.Lines["HiddenKind"] = "C";
+		d.Lines["HiddenKindArg"] = "CAX-C";
+		d.Lines["HiddenCommon"] = "Name0Row4";
+		var r = d.Lines.Submit();
+		Assert.True(r.HasScript("clientaddress_choose_dialog.aspx"), string.Join("\n", r.Scripts));
+
+		var picker = r.Get("clientaddress_choose_dialog.aspx").Frame("frame_dialog");
+		var j = new Job { Entry = picker, Top = picker.Frame("frame_top"), Main = picker.Frame("frame_main") };
+		Jobs.SelectRow(j, "地址编号", "CAX2");
+		Assert.True(Jobs.Returned(j.Top.Form().Toolbar("Toolbar1", "btnConfirm")));
+		Assert.Equal("CAX2", r.Form().Submit().Form()["Name0Row4"]);
+	}
 }

@@ -13,10 +13,9 @@
 	<body leftMargin="0" topMargin="0" MS_POSITIONING="FlowLayout">
 		<form id="provideaddress_choose_top" method="post" runat="server">
 			<iewc:Toolbar id="Toolbar1" runat="server" Width="100%">
+				<iewc:ToolbarButton id="btnConfirm" Text="确认" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
 				<iewc:ToolbarButton id="btnSearch" Text="搜索" ImageUrl="../../images/search.png"></iewc:ToolbarButton>
 				<iewc:ToolbarButton id="btnFilter" Text="筛选" ImageUrl="../../images/filter.png"></iewc:ToolbarButton>
-				<iewc:ToolbarSeparator></iewc:ToolbarSeparator>
-				<iewc:ToolbarButton id="btnConfirm" Text="确认" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
 				<iewc:ToolbarSeparator></iewc:ToolbarSeparator>
 				<iewc:ToolbarButton id="btnExit" Text="退出" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
 			</iewc:Toolbar>
