@@ -129,6 +129,22 @@ public class InventoryAdjustTests
 		Assert.Equal(2, rows.Rows.Count);
 		Assert.Equal(("AJX-2", -2.0, "AJ1"), ((string)rows.Rows[1][0], Convert.ToDouble(rows.Rows[1][1]), (string)rows.Rows[1][2]));
 		Assert.Contains("AJX-2", d.Entry.Get("adjustamount_main_downShow.aspx?strNumber=" + number).Text);
+
+		// 删除 of the open document (the list hands its number to the toolbar); a second 删除 finds it gone.
+		var top = d.Entry.Frame("frame_top");
+		top = top.Browser.Post(new Uri(top.Url, "adjustamount_top.aspx?SelectionNumber=" + number), top.Form().Fields);
+		var job = new Job { Entry = d.Entry, Top = top, Main = d.Entry.Frame("frame_left") };
+		Jobs.ConfirmDelete(job, "adjustamount_top");
+		Assert.Equal(0, fx.Scalar<int>("SELECT COUNT(*) FROM 仓储库存_业务子表 WHERE 业务编号 = 'ADJI' AND 单据编号 = @n", ("@n", number)));
+		Assert.Contains("此单号已入库或不存在，此操作被终止！", top.Form().Toolbar("Toolbar1", "btnDelete").Alerts);
+	}
+
+	[Fact]
+	public void EveryEntryOfTheGroup_OpensFromTheMenu()
+	{
+		foreach (var entry in new[] { "adjustamount", "adjustmoney", "adjustprice", "adjustaffirm", "removecreate", "removeaffirm",
+			"createborrow", "createreturn", "affirm", "printborrow", "printnoreturn", "printreturn" })
+			Jobs.OpenEntry(fx.Login(), Group, Dir + entry + ".aspx");
 	}
 
 	[Fact]
