@@ -76,11 +76,11 @@
 			</iewc:Toolbar>
 			<TABLE id="Table1" cellSpacing="4" cellPadding="0" border="0" style="MARGIN: 10px">
 				<TR>
-					<TD noWrap><asp:Label id="Label6" runat="server">反冲类型：</asp:Label></TD>
-					<TD noWrap><asp:RadioButtonList id="RadioButtonList2" runat="server" RepeatDirection="Horizontal" RepeatLayout="Flow"><asp:ListItem Value="A" Selected="True">A 正常</asp:ListItem><asp:ListItem Value="C">C 反冲</asp:ListItem></asp:RadioButtonList></TD>
+					<TD noWrap><asp:Label id="Label6" runat="server">单据类型：</asp:Label></TD>
+					<TD noWrap><asp:RadioButtonList id="RadioButtonList2" runat="server" RepeatDirection="Horizontal" RepeatLayout="Flow"><asp:ListItem Value="A" Selected="True">借出单</asp:ListItem><asp:ListItem Value="C">归还单</asp:ListItem></asp:RadioButtonList></TD>
 				</TR>
 				<TR>
-					<TD noWrap><asp:Label id="Label1" runat="server">有无订单：</asp:Label></TD>
+					<TD noWrap><asp:Label id="Label1" runat="server">借用对象：</asp:Label></TD>
 					<TD noWrap><asp:RadioButtonList id="RadioButtonList1" runat="server" RepeatDirection="Horizontal" RepeatLayout="Flow"><asp:ListItem Value="C" Selected="True">客户</asp:ListItem><asp:ListItem Value="V">厂商</asp:ListItem><asp:ListItem Value="D">部门</asp:ListItem></asp:RadioButtonList></TD>
 				</TR>
 				<TR>

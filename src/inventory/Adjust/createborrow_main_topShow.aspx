@@ -24,8 +24,8 @@
 				</TR>
 				<TR>
 					<TD noWrap><asp:Label id="LabelEmployee" runat="server">借用员：</asp:Label></TD><TD noWrap><asp:TextBox id="txtEmployee" runat="server" Width="100px"></asp:TextBox></TD>
-					<TD noWrap><asp:Label id="Label7" runat="server">调出仓库：</asp:Label></TD><TD noWrap><asp:TextBox id="txtOutDepot" runat="server" Width="100px"></asp:TextBox></TD>
-					<TD noWrap><asp:Label id="Label8" runat="server">调入仓库：</asp:Label></TD><TD noWrap><asp:TextBox id="txtInDepot" runat="server" Width="100px"></asp:TextBox></TD>
+					<TD noWrap><asp:Label id="Label7" runat="server">借出仓库：</asp:Label></TD><TD noWrap><asp:TextBox id="txtOutDepot" runat="server" Width="100px"></asp:TextBox></TD>
+					<TD noWrap><asp:Label id="Label8" runat="server">借用仓库：</asp:Label></TD><TD noWrap><asp:TextBox id="txtInDepot" runat="server" Width="100px"></asp:TextBox></TD>
 				</TR>
 				<TR>
 					<TD noWrap></TD><TD noWrap><asp:TextBox id="txtReturnDate" runat="server" Width="100px"></asp:TextBox></TD>

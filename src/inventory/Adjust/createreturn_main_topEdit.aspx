@@ -75,13 +75,13 @@
 				</TR>
 				<TR>
 					<TD noWrap><asp:Label id="Label6" runat="server">状态：</asp:Label></TD><TD noWrap><asp:TextBox id="txtState" runat="server" Width="100px" ReadOnly="True"></asp:TextBox></TD>
-					<TD noWrap><asp:Label id="Label4" runat="server">借出对象：</asp:Label></TD><TD noWrap><asp:RadioButtonList id="RadioButtonList1" runat="server" RepeatDirection="Horizontal" RepeatLayout="Flow" AutoPostBack="True"><asp:ListItem Value="C" Selected="True">客户</asp:ListItem><asp:ListItem Value="V">厂商</asp:ListItem><asp:ListItem Value="D">部门</asp:ListItem></asp:RadioButtonList></TD>
+					<TD noWrap><asp:Label id="Label4" runat="server">归还对象：</asp:Label></TD><TD noWrap><asp:RadioButtonList id="RadioButtonList1" runat="server" RepeatDirection="Horizontal" RepeatLayout="Flow" AutoPostBack="True"><asp:ListItem Value="C" Selected="True">客户</asp:ListItem><asp:ListItem Value="V">厂商</asp:ListItem><asp:ListItem Value="D">部门</asp:ListItem></asp:RadioButtonList></TD>
 					<TD noWrap><asp:Label id="LabelGroup" runat="server">客户编号：</asp:Label></TD><TD noWrap><asp:TextBox id="txtGroup" runat="server" Width="100px" AutoPostBack="True"></asp:TextBox></TD>
 				</TR>
 				<TR>
 					<TD noWrap><asp:Label id="LabelEmployee" runat="server">借用员：</asp:Label></TD><TD noWrap><asp:TextBox id="txtEmployee" runat="server" Width="100px" AutoPostBack="True"></asp:TextBox></TD>
-					<TD noWrap><asp:Label id="Label7" runat="server">调出仓库：</asp:Label></TD><TD noWrap><asp:TextBox id="txtOutDepot" runat="server" Width="100px" AutoPostBack="True"></asp:TextBox></TD>
-					<TD noWrap><asp:Label id="Label8" runat="server">调入仓库：</asp:Label></TD><TD noWrap><asp:TextBox id="txtInDepot" runat="server" Width="100px" AutoPostBack="True"></asp:TextBox></TD>
+					<TD noWrap><asp:Label id="Label7" runat="server">归还仓库：</asp:Label></TD><TD noWrap><asp:TextBox id="txtOutDepot" runat="server" Width="100px" AutoPostBack="True"></asp:TextBox></TD>
+					<TD noWrap><asp:Label id="Label8" runat="server">借出仓库：</asp:Label></TD><TD noWrap><asp:TextBox id="txtInDepot" runat="server" Width="100px" AutoPostBack="True"></asp:TextBox></TD>
 				</TR>
 			</TABLE>
 		</form>
