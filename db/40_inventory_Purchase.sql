@@ -66,8 +66,12 @@ GO
 -- warehouse's stock would fall below zero. A confirmed finished-goods receipt (7101) or return (7102) against a
 -- production order adds its quantity to the order line's confirmed 到货数量1 or 退货数量1 (仓储库存_表变数量),
 -- which 完工入库 and 完工退回 read as returned and received. A production issue (8101) takes its lines off the
--- stock of their warehouse (调入仓库), a production return (8102) puts them back. 99998: no document in the
--- range. @v_type and the department
+-- stock of their warehouse (调入仓库), a production return (8102) puts them back. A quantity adjustment (ADJI) adds
+-- its signed 数量; a transfer (TFO) moves its lines from 调出仓库 to 调入仓库 (a loan, 反冲类型 A, which 借出单 stores
+-- the other way round: from 调入仓库 to 调出仓库), closes its twin TFI document too, and when @v_type is not 'T'
+-- takes only the documents of that 反冲类型 (A 借出, C 归还). Confirmed adjustments and transfers are copied into
+-- 仓储库存_调整主表 and 仓储库存_调整子表 (验收日期 = 单据日期), which 库存调整单查询, 打印借出单 and 打印未归还 read.
+-- 99998: no document in the range. @v_type and the department
 -- range the callers pass do not narrow purchase documents.
 CREATE PROCEDURE pr_invAffirmHave
 	@v_txcode char(4),
@@ -89,6 +93,7 @@ BEGIN
 	WHERE 业务编号 = @v_txcode AND UPPER(有无订单) = @v_txformat AND 状态 = 'OP' AND ISNULL(反冲类型, '') <> 'B'
 		AND 单据日期 >= @v_startdate AND 单据日期 <= @v_enddate
 		AND 单据编号 >= RTRIM(@v_startdocno) AND 单据编号 <= RTRIM(@v_enddocno)
+		AND (@v_txcode <> 'TFO' OR @v_type = 'T' OR 反冲类型 = @v_type)
 	SELECT @count = COUNT(*) FROM #docs
 	IF @count = 0
 	BEGIN
@@ -108,11 +113,23 @@ BEGIN
 		SET @sign = -1
 	IF @v_txcode = '8102'
 		SET @sign = 1
+	IF @v_txcode = 'ADJI'
+		SET @sign = 1
 	CREATE TABLE #lines (物料编号 nvarchar(20), 仓库编号 nvarchar(20), 批次编号 nvarchar(20), 数量 float)
 	INSERT INTO #lines (物料编号, 仓库编号, 批次编号, 数量)
 	SELECT s.物料编号, s.调入仓库, ISNULL(s.批次编号, ''), SUM(s.数量) * @sign FROM 仓储库存_业务子表 s
 	WHERE @sign <> 0 AND s.业务编号 = @v_txcode AND s.单据编号 IN (SELECT 单据编号 FROM #docs)
 	GROUP BY s.物料编号, s.调入仓库, ISNULL(s.批次编号, '')
+	INSERT INTO #lines (物料编号, 仓库编号, 批次编号, 数量)
+	SELECT s.物料编号, CASE WHEN h.反冲类型 = 'A' THEN s.调出仓库 ELSE s.调入仓库 END, ISNULL(s.批次编号, ''), SUM(s.数量)
+	FROM 仓储库存_业务子表 s, 仓储库存_业务主表 h
+	WHERE @v_txcode = 'TFO' AND h.业务编号 = s.业务编号 AND h.单据编号 = s.单据编号 AND s.业务编号 = 'TFO' AND s.单据编号 IN (SELECT 单据编号 FROM #docs)
+	GROUP BY s.物料编号, CASE WHEN h.反冲类型 = 'A' THEN s.调出仓库 ELSE s.调入仓库 END, ISNULL(s.批次编号, '')
+	INSERT INTO #lines (物料编号, 仓库编号, 批次编号, 数量)
+	SELECT s.物料编号, CASE WHEN h.反冲类型 = 'A' THEN s.调入仓库 ELSE s.调出仓库 END, ISNULL(s.批次编号, ''), SUM(s.数量) * -1
+	FROM 仓储库存_业务子表 s, 仓储库存_业务主表 h
+	WHERE @v_txcode = 'TFO' AND h.业务编号 = s.业务编号 AND h.单据编号 = s.单据编号 AND s.业务编号 = 'TFO' AND s.单据编号 IN (SELECT 单据编号 FROM #docs)
+	GROUP BY s.物料编号, CASE WHEN h.反冲类型 = 'A' THEN s.调入仓库 ELSE s.调出仓库 END, ISNULL(s.批次编号, '')
 	SELECT @count = COUNT(*) FROM #lines l
 	WHERE l.数量 < 0 AND ISNULL((SELECT SUM(q.现有数量) FROM 仓储库存_物料数量 q WHERE q.物料编号 = l.物料编号
 		AND q.仓库编号 = l.仓库编号 AND ISNULL(q.批次编号, '') = l.批次编号), 0) + l.数量 < 0
@@ -151,8 +168,17 @@ BEGIN
 			WHERE 数据表名 = '生产控制_已审订单' AND EXISTS (SELECT * FROM #orders o WHERE o.单据编号 = 仓储库存_表变数量.单据编号 AND o.单据行号 = 仓储库存_表变数量.单据行号)
 		DROP TABLE #orders
 	END
+	IF @v_txcode = 'ADJI' OR @v_txcode = 'TFO'
+	BEGIN
+		INSERT INTO 仓储库存_调整主表 (业务编号, 单据编号, 验收日期, 业务单位, 状态, 有无订单, 修改人, 修改日期, 创建人, 创建日期, 反冲类型)
+		SELECT 业务编号, 单据编号, 单据日期, 业务单位, 'CL', 有无订单, 修改人, GETDATE(), 创建人, 创建日期, 反冲类型 FROM 仓储库存_业务主表
+		WHERE 业务编号 = @v_txcode AND 单据编号 IN (SELECT 单据编号 FROM #docs)
+		INSERT INTO 仓储库存_调整子表 (单据编号, 业务编号, 行号, 物料编号, 调入仓库, 原因码, 数量, 库存单位, 批次编号, 辅助量)
+		SELECT 单据编号, 业务编号, 行号, 物料编号, 调入仓库, 原因码, 数量, 库存单位, 批次编号, 辅助量 FROM 仓储库存_业务子表
+		WHERE 业务编号 = @v_txcode AND 单据编号 IN (SELECT 单据编号 FROM #docs)
+	END
 	UPDATE 仓储库存_业务主表 SET 状态 = 'CL', 修改日期 = GETDATE()
-	WHERE 业务编号 = @v_txcode AND 单据编号 IN (SELECT 单据编号 FROM #docs)
+	WHERE (业务编号 = @v_txcode OR (@v_txcode = 'TFO' AND 业务编号 = 'TFI')) AND 单据编号 IN (SELECT 单据编号 FROM #docs)
 	DROP TABLE #lines
 	DROP TABLE #docs
 	RETURN 0
