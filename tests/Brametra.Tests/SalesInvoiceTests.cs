@@ -1,3 +1,4 @@
+using System;
 using Xunit;
 
 namespace Brametra.Tests;
@@ -253,6 +254,68 @@ public class SalesInvoiceTests
 		var shown = preview.Frame("main").Text;
 		Assert.Contains(report, shown);
 		Assert.Contains(fields.Split(' ')[1].Split('=')[1], shown);
+	}
+
+	[Fact]
+	public void Enter_a_shipment_with_two_lines_and_post_it()
+	{
+		Seed("SIE00", "1", "CL", "2032-12-1");
+		if (fx.Scalar<int>("SELECT COUNT(*) FROM 仓储库存_仓库编号 WHERE 仓库编号 = 'SIE'") == 0)
+			fx.Execute("INSERT INTO 仓储库存_仓库编号 (仓库编号, 仓库名称) VALUES ('SIE', '出货仓')");
+		if (fx.Scalar<int>("SELECT COUNT(*) FROM 基础信息_税率编号 WHERE 税率 = 17") == 0)
+			fx.Execute("INSERT INTO 基础信息_税率编号 (税率, 税率编号, 说明) VALUES (17, 'SI17', '增值税')");
+		fx.Execute("DELETE FROM 物料档案_成本档案 WHERE 物料编号 IN ('SII-1', 'SII-2')");
+		fx.Execute("INSERT INTO 物料档案_成本档案 (物料编号, 参考售价, 最低售价) VALUES ('SII-1', 12, 8), ('SII-2', 12, 8)");
+		fx.Execute("DELETE FROM 仓储库存_物料数量 WHERE 仓库编号 = 'SIE'");
+		fx.Execute("INSERT INTO 仓储库存_物料数量 (批次编号, 物料编号, 仓库编号, 现有数量) VALUES ('SIL1', 'SII-1', 'SIE', 10), ('', 'SII-2', 'SIE', 10)");
+		var b = fx.Login();
+		var entry = Jobs.OpenEntry(b, Invoice, "SalesOrder/Invoice/shipment.aspx");
+		var top = entry.Frame("frame_top").Form().Toolbar("Toolbar1", "btnAdd");
+		Assert.True(top.HasScript("shipment_addbom.aspx"), string.Join("\n", top.Scripts));
+		var main = b.Get(new Uri(entry.Url, "shipment_main.aspx"));
+		var addbom = b.Get(new Uri(entry.Url, "shipment_addbom.aspx"));
+		string no = main.Form()["txtShipmentID"];
+		Assert.False(string.IsNullOrEmpty(no), main.Text);
+
+		// 增行 with an unknown customer is refused; then the customer's tax rate comes with it
+		var f = main.Form();
+		f["txtClientID"] = "SI-NONE";
+		f["txtDate"] = "2032/12/1";
+		top.Form().Toolbar("Toolbar2", "btnAddRow");
+		Assert.Contains("您输入的客户编号有误！", string.Join(" ", f.Submit().Alerts));
+		f["txtClientID"] = "SIC1";
+		f["txtDepot"] = "SIE";
+		foreach (var (item, batch, qty) in new[] { ("SII-1", "SIL1", "3"), ("SII-2", "", "2") })
+		{
+			top.Form().Toolbar("Toolbar2", "btnAddRow");
+			main = f.Submit();
+			Assert.True(main.HasScript("shipment_addbom"), string.Join("\n", main.Alerts));
+			f = main.Form();
+			addbom = addbom.Form().Submit();
+			var g = addbom.Form();
+			g["text4"] = item;
+			g["text8"] = "SIE";
+			g["text9"] = batch;
+			g["text15"] = qty;
+			g["text16"] = "10";
+			addbom = g.Submit();
+		}
+		Assert.Equal("17", f["txtCess"]);
+		top.Form().Toolbar("Toolbar2", "btnSaveAdd");
+		main = f.Submit();
+		addbom = addbom.Form().Submit();
+		Assert.True(addbom.HasScript("shipment_main"), string.Join("\n", addbom.Alerts));
+		main = main.Form().Submit();
+		Assert.True(main.Alerts.Count == 0, string.Join(" ", main.Alerts));
+		Assert.Equal("OP", Head("状态", no));
+		Assert.Equal(50.0, fx.Scalar<double>("SELECT 金额合计 FROM 销售订单_出货主表 WHERE 出货单号 = @n", ("@n", no)));
+
+		// 出货/退货结转库存 confirms the saved shipment: its lines leave the warehouse
+		var carry = Jobs.OpenEntry(b, Carry, "SalesOrder/Carry/inventory.aspx");
+		Assert.Contains("操作成功", CarryOut(carry, "出货", no, no, "2032/12/1"));
+		Assert.Equal("CL", Head("状态", no));
+		Assert.Equal(7.0, fx.Scalar<double>("SELECT 现有数量 FROM 仓储库存_物料数量 WHERE 物料编号 = 'SII-1' AND 仓库编号 = 'SIE'"));
+		Assert.Equal(8.0, fx.Scalar<double>("SELECT 现有数量 FROM 仓储库存_物料数量 WHERE 物料编号 = 'SII-2' AND 仓库编号 = 'SIE'"));
 	}
 
 	[Fact]
