@@ -1593,16 +1593,16 @@ namespace brametra.SalesOrder.Invoice
 				dtInvoice.Columns.Add(new DataColumn("批号",typeof(string)));
 				dtInvoice.Columns.Add(new DataColumn("单位",typeof(string)));
 				dtInvoice.Columns.Add(new DataColumn("辅助单位",typeof(string)));
-				dtInvoice.Columns.Add(new DataColumn("辅助量",typeof(int)));
-				dtInvoice.Columns.Add(new DataColumn("定价",typeof(int)));
-				dtInvoice.Columns.Add(new DataColumn("折扣率",typeof(int)));
-				dtInvoice.Columns.Add(new DataColumn("数量",typeof(int)));
+				dtInvoice.Columns.Add(new DataColumn("辅助量",typeof(float)));
+				dtInvoice.Columns.Add(new DataColumn("定价",typeof(float)));
+				dtInvoice.Columns.Add(new DataColumn("折扣率",typeof(float)));
+				dtInvoice.Columns.Add(new DataColumn("数量",typeof(float)));
 				dtInvoice.Columns.Add(new DataColumn("不含税单价",typeof(float)));
-				dtInvoice.Columns.Add(new DataColumn("销售金额",typeof(int)));
-				dtInvoice.Columns.Add(new DataColumn("税率",typeof(int)));
-				dtInvoice.Columns.Add(new DataColumn("含税单价",typeof(int)));
-				dtInvoice.Columns.Add(new DataColumn("税额",typeof(int)));
-				dtInvoice.Columns.Add(new DataColumn("价税合计",typeof(int)));
+				dtInvoice.Columns.Add(new DataColumn("销售金额",typeof(float)));
+				dtInvoice.Columns.Add(new DataColumn("税率",typeof(float)));
+				dtInvoice.Columns.Add(new DataColumn("含税单价",typeof(float)));
+				dtInvoice.Columns.Add(new DataColumn("税额",typeof(float)));
+				dtInvoice.Columns.Add(new DataColumn("价税合计",typeof(float)));
 				dtInvoice.Columns.Add(new DataColumn("原因码",typeof(string)));
 				dtInvoice.Columns.Add(new DataColumn("备注",typeof(string)));
 
