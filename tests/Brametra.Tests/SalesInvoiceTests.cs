@@ -1,3 +1,4 @@
+using System.Linq;
 using System;
 using Xunit;
 
@@ -316,6 +317,65 @@ public class SalesInvoiceTests
 		Assert.Equal("CL", Head("状态", no));
 		Assert.Equal(7.0, fx.Scalar<double>("SELECT 现有数量 FROM 仓储库存_物料数量 WHERE 物料编号 = 'SII-1' AND 仓库编号 = 'SIE'"));
 		Assert.Equal(8.0, fx.Scalar<double>("SELECT 现有数量 FROM 仓储库存_物料数量 WHERE 物料编号 = 'SII-2' AND 仓库编号 = 'SIE'"));
+	}
+
+	[Fact]
+	public void Enter_a_return_with_two_lines_and_post_it()
+	{
+		Seed("SIT00", "1", "CL", "2032-12-2");
+		if (fx.Scalar<int>("SELECT COUNT(*) FROM 仓储库存_仓库编号 WHERE 仓库编号 = 'SIT'") == 0)
+			fx.Execute("INSERT INTO 仓储库存_仓库编号 (仓库编号, 仓库名称) VALUES ('SIT', '退货仓')");
+		fx.Execute("DELETE FROM 仓储库存_物料数量 WHERE 仓库编号 = 'SIT'");
+		fx.Execute("INSERT INTO 仓储库存_物料数量 (批次编号, 物料编号, 仓库编号, 现有数量) VALUES ('SIL1', 'SII-1', 'SIT', 10), ('', 'SII-2', 'SIT', 10)");
+		var b = fx.Login();
+		var entry = Jobs.OpenEntry(b, Invoice, "SalesOrder/Invoice/cancel.aspx");
+		var top = entry.Frame("frame_top").Form().Toolbar("Toolbar1", "btnAdd");
+		Assert.True(top.HasScript("cancel_main.aspx?Event=Add"), string.Join("\n", top.Scripts));
+		Page Post(Page frame, string url) => b.Post(new Uri(entry.Url, url), frame.Form().Fields);
+		var main = Post(entry.Frame("frame_main"), "cancel_main.aspx?Event=Add");
+		string no = main.Form()["txtCancelID"];
+		Assert.False(string.IsNullOrEmpty(no), main.Text);
+		var f = main.Form();
+		f["txtClientID"] = "SIC1";
+		f["txtCancelDate"] = "2032/12/2";
+		main = b.Post(new Uri(entry.Url, "cancel_main.aspx"), f.Fields);
+
+		// 增行 twice (the script of the toolbar posts the lines frame with Event=AddRow)
+		var below = b.Get(new Uri(entry.Url, "cancel_below.aspx"));
+		foreach (var (item, batch, qty) in new[] { ("SII-1", "SIL1", "3"), ("SI-NONE", "", "2") })
+		{
+			below = Post(below, "cancel_below.aspx?Event=AddRow");
+			var g = below.Form();
+			int r = g.Fields.Count(x => x.Key.StartsWith("bom")) - 1;
+			g["bom" + r] = item;
+			g["depot" + r] = "SIT";
+			g["batch" + r] = batch;
+			g["qty" + r] = qty;
+			g["price" + r] = "10";
+			below = b.Post(new Uri(entry.Url, "cancel_below.aspx"), g.Fields);
+		}
+		Page Save()
+		{
+			main = b.Post(new Uri(entry.Url, "cancel_main.aspx?Event=Add_Save"), main.Form().Fields);
+			Assert.True(main.HasScript("cancel_below.aspx?Event=Add_Save"), string.Join("\n", main.Alerts));
+			return below = Post(below, "cancel_below.aspx?Event=Add_Save");
+		}
+		// a line with an unknown item is refused and nothing is written
+		Assert.Contains("第2行物料编号有误！", string.Join(" ", Save().Alerts));
+		Assert.Null(Head("状态", no));
+		var h = below.Form();
+		h["bom1"] = "SII-2";
+		below = b.Post(new Uri(entry.Url, "cancel_below.aspx"), h.Fields);
+		Assert.True(Save().HasScript("cancel_top.aspx?Event=AddSuccess"), string.Join(" ", below.Alerts));
+		Assert.Equal("OP", Head("状态", no));
+		Assert.Equal("SIC1", Head("客户编号", no));
+
+		// 出货/退货结转库存 confirms the saved return: its lines come back into the warehouse
+		var carry = Jobs.OpenEntry(b, Carry, "SalesOrder/Carry/inventory.aspx");
+		Assert.Contains("操作成功", CarryOut(carry, "退货", no, no, "2032/12/2"));
+		Assert.Equal("CL", Head("状态", no));
+		Assert.Equal(13.0, fx.Scalar<double>("SELECT 现有数量 FROM 仓储库存_物料数量 WHERE 物料编号 = 'SII-1' AND 仓库编号 = 'SIT'"));
+		Assert.Equal(12.0, fx.Scalar<double>("SELECT 现有数量 FROM 仓储库存_物料数量 WHERE 物料编号 = 'SII-2' AND 仓库编号 = 'SIT'"));
 	}
 
 	[Fact]

@@ -43,7 +43,7 @@
 			<asp:TextBox id="txtExchangeRate" runat="server"></asp:TextBox>
 			<asp:TextBox id="txtCess" runat="server" AutoPostBack="True"></asp:TextBox>
 			<asp:TextBox id="txtDepotID" runat="server" AutoPostBack="True"></asp:TextBox>
-			<asp:DropDownList id="ddlInvoiceType" runat="server" AutoPostBack="True"></asp:DropDownList>
+			<asp:DropDownList id="ddlInvoiceType" runat="server" AutoPostBack="True" Visible="False"><asp:ListItem Value="2">两联</asp:ListItem><asp:ListItem Value="3">三联</asp:ListItem><asp:ListItem Value="4">三联式收银机</asp:ListItem><asp:ListItem Value="5">收据</asp:ListItem></asp:DropDownList>
 			<asp:Label id="Label19" runat="server"></asp:Label>
 			<asp:Label id="Label20" runat="server"></asp:Label>
 			<asp:TextBox id="txtRemark" runat="server"></asp:TextBox>
