@@ -7,9 +7,29 @@
 		<meta name="CODE_LANGUAGE" content="C#">
 		<meta name="vs_defaultClientScript" content="JavaScript">
 		<meta name="vs_targetSchema" content="http://schemas.microsoft.com/intellisense/ie5">
+		<script language="javascript">
+		// 双击前缀：服务器打开前缀选择；点发票类型：换成下拉列表；其余栏位直接输入
+		function dblClickPrefix(s) { if (document.all.txtPrefix.readOnly) return false; document.all.HiddenCommon.value = s; document.forms["cancel_main"].submit(); return false; }
+		function ClickInvoiceType() { if (document.all.txtInvoiceType.readOnly) return false; var f = document.forms["cancel_main"]; f.action = "cancel_main.aspx?ClickInvoiceType=1"; f.submit(); return false; }
+		function dblClickCancelDate() { return false; }
+		function dblClickShipmentID() { return false; }
+		function dblClickSalesOrderID() { return false; }
+		function dblClickClientID() { return false; }
+		function dblClickCurrency() { return false; }
+		function dblClickSalesID() { return false; }
+		function dblClickAreaID() { return false; }
+		function dblClickDepartmentID() { return false; }
+		function dblClickPayTerm() { return false; }
+		function dblClickCess() { return false; }
+		function dblClickDepotID() { return false; }
+		function MyOnKeyDown() { }
+		function MyOnKeyUp() { }
+		function OnKeyDown_Date() { }
+		</script>
 	</HEAD>
 	<body leftMargin="0" topMargin="0" MS_POSITIONING="FlowLayout">
 		<form id="cancel_main" method="post" runat="server">
+			<input type="hidden" name="HiddenCommon" value="">
 			<asp:Label id="Label2" runat="server"></asp:Label>
 			<asp:TextBox id="txtPrefix" runat="server" AutoPostBack="True"></asp:TextBox>
 			<asp:Label id="Label1" runat="server"></asp:Label>

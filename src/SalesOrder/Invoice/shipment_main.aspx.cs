@@ -34,7 +34,7 @@ namespace brametra.SalesOrder.Invoice
 		protected System.Web.UI.WebControls.TextBox txtMakeList;
 
 		protected SqlConnection sqlConnection1 = new SqlConnection(System.Configuration.ConfigurationSettings.AppSettings["BrametraSqlConnectionString"]);
-		BodNumber BodNumber1 = new BodNumber("SHP","销售订单_出货主表","出货单号");
+		BodNumber BodNumber1 = new BodNumber("SHP","销售订单_出货主表","出货单号","1");
 
 		//可输入的表头栏位
 		private TextBox[] Boxes()
