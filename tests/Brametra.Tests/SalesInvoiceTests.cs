@@ -7,8 +7,8 @@ namespace Brametra.Tests;
 /// <summary>
 /// SalesOrder/Invoice and SalesOrder/Carry (销售管理 / 出货管理, 销售结转): invoice numbers and sign-backs entered on
 /// shipments, the shipment queries and prints, and the carry-over of shipments to stock, receivables and the sales
-/// statistics, each from the menu. The shipments are written through SqlClient (keys SI*): their entry page
-/// (shipment_main) is not in the first commit.
+/// statistics, each from the menu; 出货单录入 and 退货 entered through their pages and confirmed by 出货/退货结转库存.
+/// The documents the other jobs read are written through SqlClient (keys SI*).
 /// </summary>
 [Collection("brametra")]
 public class SalesInvoiceTests
