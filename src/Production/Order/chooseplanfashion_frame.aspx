@@ -11,33 +11,49 @@
 	</HEAD>
 	<body leftMargin="0" topMargin="0" MS_POSITIONING="FlowLayout">
 		<form id="chooseplanfashion_frame" method="post" runat="server">
-			<asp:TextBox id="txtPlanman1" runat="server"></asp:TextBox>
-			<asp:Label id="Label2" runat="server"></asp:Label>
-			<asp:Label id="Label1" runat="server"></asp:Label>
-			<asp:Label id="Label3" runat="server"></asp:Label>
-			<asp:Label id="Label4" runat="server"></asp:Label>
-			<asp:Label id="Label5" runat="server"></asp:Label>
-			<asp:TextBox id="txtPlanman2" runat="server"></asp:TextBox>
-			<asp:TextBox id="TxtDate1" runat="server"></asp:TextBox>
-			<asp:TextBox id="txtDate2" runat="server"></asp:TextBox>
-			<asp:RadioButtonList id="RadioButtonList1" runat="server" AutoPostBack="True"></asp:RadioButtonList>
-			<asp:Label id="Label11" runat="server"></asp:Label>
-			<asp:Label id="Label10" runat="server"></asp:Label>
-			<asp:Label id="Label9" runat="server"></asp:Label>
-			<asp:Label id="Label8" runat="server"></asp:Label>
-			<asp:Label id="Label7" runat="server"></asp:Label>
-			<asp:Label id="Label6" runat="server"></asp:Label>
-			<asp:TextBox id="txtSaleno1" runat="server"></asp:TextBox>
-			<asp:TextBox id="txtSaleno2" runat="server"></asp:TextBox>
-			<asp:TextBox id="txtSaleid1" runat="server"></asp:TextBox>
-			<asp:TextBox id="txtSaleid2" runat="server"></asp:TextBox>
-			<asp:TextBox id="txtStuffno1" runat="server"></asp:TextBox>
 			<iewc:Toolbar id="Toolbar1" runat="server" Width="100%">
 				<iewc:ToolbarButton id="btnOK" Text="确定" ImageUrl="~/images/blank.gif"/>
 				<iewc:ToolbarSeparator/>
 				<iewc:ToolbarButton id="btnExit" Text="退出" ImageUrl="~/images/blank.gif"/>
 			</iewc:Toolbar>
-			<asp:TextBox id="txtStuffno2" runat="server"></asp:TextBox>
+			<asp:Label id="Label1" runat="server">显示方式：</asp:Label>
+			<asp:RadioButtonList id="RadioButtonList1" runat="server" AutoPostBack="True" RepeatDirection="Horizontal">
+				<asp:ListItem Value="0" Selected="True">按照—规划员</asp:ListItem>
+				<asp:ListItem Value="1">按照—销售订单</asp:ListItem>
+				<asp:ListItem Value="2">按照—物料</asp:ListItem>
+			</asp:RadioButtonList>
+			<TABLE cellSpacing="4" cellPadding="0" border="0" style="MARGIN-LEFT: 10px">
+				<TR>
+					<TD noWrap><asp:Label id="Label2" runat="server">起始规划员：</asp:Label></TD>
+					<TD><asp:TextBox id="txtPlanman1" runat="server" Width="100px"></asp:TextBox></TD>
+					<TD noWrap><asp:Label id="Label3" runat="server">结束规划员：</asp:Label></TD>
+					<TD><asp:TextBox id="txtPlanman2" runat="server" Width="100px"></asp:TextBox></TD>
+				</TR>
+				<TR>
+					<TD noWrap><asp:Label id="Label4" runat="server">起始完工日期：</asp:Label></TD>
+					<TD><asp:TextBox id="TxtDate1" runat="server" Width="100px"></asp:TextBox></TD>
+					<TD noWrap><asp:Label id="Label5" runat="server">结束完工日期：</asp:Label></TD>
+					<TD><asp:TextBox id="txtDate2" runat="server" Width="100px"></asp:TextBox></TD>
+				</TR>
+				<TR>
+					<TD noWrap><asp:Label id="Label6" runat="server">起始销售订单号：</asp:Label></TD>
+					<TD><asp:TextBox id="txtSaleno1" runat="server" Width="100px"></asp:TextBox></TD>
+					<TD noWrap><asp:Label id="Label7" runat="server">行号：</asp:Label></TD>
+					<TD><asp:TextBox id="txtSaleid1" runat="server" Width="100px"></asp:TextBox></TD>
+				</TR>
+				<TR>
+					<TD noWrap><asp:Label id="Label8" runat="server">结束销售订单号：</asp:Label></TD>
+					<TD><asp:TextBox id="txtSaleno2" runat="server" Width="100px"></asp:TextBox></TD>
+					<TD noWrap><asp:Label id="Label9" runat="server">行号：</asp:Label></TD>
+					<TD><asp:TextBox id="txtSaleid2" runat="server" Width="100px"></asp:TextBox></TD>
+				</TR>
+				<TR>
+					<TD noWrap><asp:Label id="Label10" runat="server">起始物料编号：</asp:Label></TD>
+					<TD><asp:TextBox id="txtStuffno1" runat="server" Width="100px"></asp:TextBox></TD>
+					<TD noWrap><asp:Label id="Label11" runat="server">结束物料编号：</asp:Label></TD>
+					<TD><asp:TextBox id="txtStuffno2" runat="server" Width="100px"></asp:TextBox></TD>
+				</TR>
+			</TABLE>
 		</form>
 	</body>
 </HTML>

@@ -198,7 +198,7 @@ namespace brametra.Production.Order
                 UIUtil.EnableToolbarButtonByID(Toolbar1,"btnQuit",false);
                 UIUtil.EnableToolbarButtonByID(Toolbar1,"btnEdit",false);
                 string script="";
-                script = script+"\tretValue=window.showModalDialog(\"chooseplanfashion_dialog.aspx\",null,\"dialogWidth:360px;dialogHeight:275px;"+
+                script = script+"\tretValue=window.showModalDialog(\"../Plan/chooseplanfashion_dialog.aspx\",null,\"dialogWidth:360px;dialogHeight:275px;"+
                                 "help:no;unadorned:yes;resizable:no;status:no;edge:raised;center:yes\");\n";
                 script = script+"\tif (retValue!=null)\n";
                 script = script+"\t{\n";
