@@ -377,4 +377,158 @@ public class OrderTests
 		Assert.Equal("ORR1", row["原因码"].ToString().Trim());
 		Assert.Equal(10m, fx.Scalar<decimal>("SELECT 生产数量 FROM 生产控制_已审订单 WHERE 生产订单号 = 'ORE02'"));
 	}
+
+	/// <summary>A made item ORD-L1 with one component ORD-L2 (2 a piece), and a plan line of ORD-L1.</summary>
+	void SeedLockPlan(string sale, int line, decimal qty)
+	{
+		foreach (var (no, kind) in new[] { ("ORD-L1", "M"), ("ORD-L2", "P") })
+			if (fx.Scalar<int>("SELECT COUNT(*) FROM 物料档案_基本档案 WHERE 物料编号 = @i", ("@i", no)) == 0)
+			{
+				fx.Execute("INSERT INTO 物料档案_基本档案 (物料编号, 物料名称, 物料规格, 库存, 购制, 缺省仓库) VALUES (@n, '锁定件', '', 'S', @k, 'OR1')", ("@n", no), ("@k", kind));
+				fx.Execute("INSERT INTO 物料档案_控制档案 (物料编号, 反冲件, 使用状态) VALUES (@n, 'N', 1)", ("@n", no));
+				fx.Execute("INSERT INTO 物料档案_数量档案 (物料编号, 物料单位, 库存单位) VALUES (@n, '件', '件')", ("@n", no));
+			}
+		if (fx.Scalar<int>("SELECT COUNT(*) FROM 产品结构_结构文件 WHERE 父项编号 = 'ORD-L1'") == 0)
+			fx.Execute("INSERT INTO 产品结构_结构文件 (父项编号, 子项编号, 构成数量, 使用数量, 父项系数) VALUES ('ORD-L1', 'ORD-L2', 2, 2, 1)");
+		fx.Execute("DELETE FROM 计划管理_供需主表 WHERE 预测单号 = @s AND 预测行号 = @l", ("@s", sale), ("@l", line));
+		fx.Execute(@"INSERT INTO 计划管理_供需主表 (预测单号, 预测行号, 物料编号, 类型, 修改计划量, 审核单号, 审核行号, 仓库编号, 低位代码, 预开工日, 预完工日, 计划员)
+			VALUES (@s, @l, 'ORD-L1', '0', @q, @s, @l, 'OR1', 0, '2031-6-1', '2031-6-9', 'P1')", ("@s", sale), ("@l", line), ("@q", qty));
+	}
+
+	/// <summary>A click on the grid row of a left frame, then the main frame it submits.</summary>
+	static Page Pick(Page left, Page main, string header, string key)
+	{
+		int index = Jobs.RowIndex(left, header, key);
+		Assert.True(index >= 0, left.Text);
+		var f = left.Form();
+		f["DataGridPro1_iMouseClickedRowIndex"] = index.ToString();
+		f["DataGridPro1_bCtrl"] = "false";
+		f["DataGridPro1_bShift"] = "false";
+		Assert.Equal(200, f.Submit().Status);
+		return main.Form().Submit();
+	}
+
+	[Fact]
+	public void Lock_a_plan_line_as_a_locked_order()
+	{
+		SeedLockPlan("ORL01", 1, 10);
+		SeedLockPlan("ORL01", 2, 6);
+		fx.Execute("DELETE FROM 生产控制_锁定母件 WHERE 生产订单号 = 'ORLK01'");
+		var b = fx.Login();
+		var top = Jobs.OpenEntry(b, Group, "Production/Order/lockplan.aspx").Frame("frame_top");
+		var r = top.Form().Toolbar("Toolbar1", "btnChoose");
+		Assert.True(r.HasScript("lockplan_choose_dialog.aspx"));
+		var d = r.Get("lockplan_choose_dialog.aspx").Frame("main").Form();
+		d["txtSale1"] = "ORL01";
+		Assert.Contains("结束销售订单单号和行号不能为空！", d.Toolbar("Toolbar1", "btnYes").Alerts);
+		d["txtseq1"] = "1";
+		d["txtSale2"] = "ORL01";
+		d["txtseq2"] = "2";
+		Assert.True(Jobs.Returned(d.Toolbar("Toolbar1", "btnYes")));
+		top = r.Form().Submit();
+		Assert.True(top.HasScript("lockplan_main.aspx"), top.Html);
+		var left = top.Get("lockplan_left.aspx");
+		var main = Pick(left, top.Get("lockplan_main.aspx"), "销售订单号码", "ORL01");
+		Assert.Equal("10", main.Form()["txtplanqty"]);
+
+		top.Form().Toolbar("Toolbar1", "btnEdit");
+		var f = main.Form().Submit().Form();
+		f["txtno"] = "ORLK01";
+		f["txtqty"] = "12";
+		top.Form().Toolbar("Toolbar1", "btnSave");
+		var saved = f.Submit();
+		Assert.Contains("锁定数量超过计划量！", saved.Alerts);
+		f = saved.Form();
+		f["txtqty"] = "4";
+		top.Form().Toolbar("Toolbar1", "btnSave");
+		saved = f.Submit();
+		Assert.Empty(saved.Alerts);
+		Assert.True(saved.HasScript("lockplan_left"));
+		Assert.Equal(4m, fx.Scalar<decimal>("SELECT 生产数量 FROM 生产控制_锁定母件 WHERE 生产订单号 = 'ORLK01' AND 销售订单号 = 'ORL01' AND 销售订单行号 = 1"));
+		Assert.Equal(8m, fx.Scalar<decimal>("SELECT 应领数量 FROM 生产控制_锁定子件 WHERE 生产订单号 = 'ORLK01' AND 物料编号 = 'ORD-L2'"));
+		Assert.Equal(2, fx.Scalar<int>("SELECT COUNT(*) FROM 计划管理_供需展开 WHERE 预测单号 = 'ORLK01'"));
+		Assert.Equal(6.0, fx.Scalar<double>("SELECT 修改计划量 FROM 计划管理_供需主表 WHERE 预测单号 = 'ORL01' AND 预测行号 = 1"));
+		Assert.Equal(6.0, fx.Scalar<double>("SELECT 修改计划量 FROM 计划管理_供需主表 WHERE 预测单号 = 'ORL01' AND 预测行号 = 2"));
+	}
+
+	[Fact]
+	public void Edit_a_locked_order_chosen_by_number_range()
+	{
+		SeedLockPlan("ORL02", 1, 10);
+		SeedUnapproved("ORM09", 1, "M", "6");
+		foreach (var no in new[] { "ORM01", "ORM02", "ORM03" })
+		{
+			fx.Execute("DELETE FROM 生产控制_锁定母件 WHERE 生产订单号 = @n", ("@n", no));
+			fx.Execute(@"INSERT INTO 生产控制_锁定母件 (生产订单号, 行号, 类型, 物料编号, 生产数量, 库存单位, 预开工日, 预完工日, 状态, 共同状态, 销售订单号, 销售订单行号, 审核单号, 审核行号, 生产部门, 原因码, 预入仓库, 领料仓库)
+				VALUES (@n, 1, 'M', 'ORD-L1', 3, '件', '2031-6-1', '2031-6-9', '6', 'N', 'ORL02', 1, 'ORL02', 1, '98', 'ORR1', 'OR1', 'OR1')", ("@n", no));
+		}
+		var b = fx.Login();
+		var entry = Jobs.OpenEntry(b, Group, "Production/Order/editlockorder.aspx");
+		var top = entry.Frame("frame_top");
+		var main = entry.Frame("frame_main");
+		var r = top.Form().Toolbar("Toolbar1", "btnChoose1");
+		Assert.True(r.HasScript("editlockorder_choose_dialog.aspx"));
+		var d = r.Get("editlockorder_choose_dialog.aspx").Form();
+		d["txtNo1"] = "ORM01";
+		Assert.Contains("结束生产订单号不能为空！", d.Toolbar("Toolbar1", "btnYes").Alerts);
+		d["txtNo2"] = "ORM02";
+		Assert.True(Jobs.Returned(d.Toolbar("Toolbar1", "btnYes")));
+		top = r.Form().Submit();
+		Assert.True(top.HasScript("editlockorder_leftmother.aspx?TJ=ORM01,ORM02,"), top.Html);
+		var left = top.Get("editlockorder_leftmother.aspx?TJ=ORM01,ORM02,");
+		Assert.Contains("ORM01", left.Text);
+		Assert.DoesNotContain("ORM03", left.Text);
+		main = Pick(left, main, "生产订单号", "ORM02");
+		Assert.Equal("ORM02", main.Form()["txtno"]);
+
+		top.Form().Toolbar("Toolbar1", "btnEdit1");
+		var f = main.Form().Submit().Form();
+		f["txtqty"] = "5";
+		top.Form().Toolbar("Toolbar1", "btnSave1");
+		Assert.Empty(f.Submit().Alerts);
+		Assert.Equal(5m, fx.Scalar<decimal>("SELECT 生产数量 FROM 生产控制_锁定母件 WHERE 生产订单号 = 'ORM02'"));
+		Assert.Equal(3m, fx.Scalar<decimal>("SELECT 生产数量 FROM 生产控制_锁定母件 WHERE 生产订单号 = 'ORM01'"));
+	}
+
+	[Fact]
+	public void Edit_plan_lines_chosen_by_sales_order()
+	{
+		SeedLockPlan("ORP01", 1, 10);
+		SeedLockPlan("ORP01", 2, 6);
+		var b = fx.Login();
+		var entry = Jobs.OpenEntry(b, Group, "Production/Order/editplan.aspx");
+		var top = entry.Frame("frame_top");
+		var r = top.Form().Toolbar("Toolbar1", "btnChoose");
+		Assert.True(r.HasScript("../Plan/chooseplanfashion_dialog.aspx"));
+		var d = r.Get("../Plan/chooseplanfashion_dialog.aspx").Frame("main").Form();
+		d.Check("RadioButtonList1", true, "1");
+		d = d.PostBack("RadioButtonList1$1").Form();
+		d["txtSaleno2"] = "ORP01";
+		Assert.Contains("结束销售订单单号和行号不能为空！", d.Toolbar("Toolbar1", "btnOK").Alerts);
+		d["txtSaleno1"] = "ORP01";
+		d["txtSaleid1"] = "1";
+		d["txtSaleid2"] = "2";
+		Assert.True(Jobs.Returned(d.Toolbar("Toolbar1", "btnOK")));
+		top = r.Form().Submit();
+		Assert.True(top.HasScript("editplan_saleorder.aspx"), top.Html);
+		var main = top.Get("editplan_saleorder.aspx");
+		var left = entry.Frame("frame_left").Form().Submit();
+		main = Pick(left, main, "销售订单号码", "ORP01");
+		Assert.Equal("10", main.Form()["txtqty"]);
+
+		top = top.Form().Submit().Form().Toolbar("Toolbar1", "btnEdit");
+		var f = main.Form().Submit().Form();
+		f["txtqty"] = "x";
+		top.Form().Toolbar("Toolbar1", "btnSave");
+		var saved = f.Submit();
+		Assert.Contains("修改计划量输入有误！", saved.Alerts);
+		f = saved.Form();
+		f["txtqty"] = "7";
+		f["txtduedate"] = "2031-6-20";
+		top.Form().Toolbar("Toolbar1", "btnSave");
+		Assert.Empty(f.Submit().Alerts);
+		Assert.Equal(7.0, fx.Scalar<double>("SELECT 修改计划量 FROM 计划管理_供需主表 WHERE 预测单号 = 'ORP01' AND 预测行号 = 1"));
+		Assert.Equal(new DateTime(2031, 6, 20), fx.Scalar<DateTime>("SELECT 预完工日 FROM 计划管理_供需主表 WHERE 预测单号 = 'ORP01' AND 预测行号 = 1"));
+		Assert.Equal(6.0, fx.Scalar<double>("SELECT 修改计划量 FROM 计划管理_供需主表 WHERE 预测单号 = 'ORP01' AND 预测行号 = 2"));
+	}
 }
