@@ -2,48 +2,81 @@
 <!DOCTYPE HTML PUBLIC "-//W3C//DTD HTML 4.0 Transitional//EN" >
 <HTML>
 	<HEAD>
-		<title>生产订单</title>
+		<title>锁定订单维护—母件</title>
 		<meta name="GENERATOR" content="Microsoft Visual Studio .NET 7.1">
 		<meta name="CODE_LANGUAGE" content="C#">
 		<meta name="vs_defaultClientScript" content="JavaScript">
 		<meta name="vs_targetSchema" content="http://schemas.microsoft.com/intellisense/ie5">
+		<script language="javascript">
+		// 双击：选择日期、部门、仓库、原因码；离开：检查输入
+		function OnDbClick(id)
+		{
+			document.forms["editlockorder_mother"].action = "editlockorder_mother.aspx?db=true&txtdb=" + id;
+			document.forms["editlockorder_mother"].submit();
+		}
+		function OnBlur(id)
+		{
+			document.forms["editlockorder_mother"].action = "editlockorder_mother.aspx?bl=true&txtbl=" + id;
+			document.forms["editlockorder_mother"].submit();
+		}
+		</script>
 	</HEAD>
 	<body leftMargin="0" topMargin="0" MS_POSITIONING="FlowLayout">
 		<form id="editlockorder_mother" method="post" runat="server">
-			<asp:Label id="Label5" runat="server"></asp:Label>
-			<asp:TextBox id="txtSaleseq" runat="server"></asp:TextBox>
-			<asp:Label id="Label1" runat="server"></asp:Label>
-			<asp:Label id="Label2" runat="server"></asp:Label>
-			<asp:Label id="Label3" runat="server"></asp:Label>
-			<asp:Label id="Label4" runat="server"></asp:Label>
-			<asp:Label id="Label6" runat="server"></asp:Label>
-			<asp:Label id="Label7" runat="server"></asp:Label>
-			<asp:Label id="Label8" runat="server"></asp:Label>
-			<asp:Label id="Label9" runat="server"></asp:Label>
-			<asp:Label id="Label10" runat="server"></asp:Label>
-			<asp:Label id="Label11" runat="server"></asp:Label>
-			<asp:Label id="Label12" runat="server"></asp:Label>
-			<asp:Label id="Label16" runat="server"></asp:Label>
-			<asp:Label id="Label17" runat="server"></asp:Label>
-			<asp:Label id="Label18" runat="server"></asp:Label>
-			<asp:TextBox id="txtno" runat="server"></asp:TextBox>
-			<asp:TextBox id="txtseq" runat="server"></asp:TextBox>
-			<asp:TextBox id="txtpart" runat="server"></asp:TextBox>
-			<asp:TextBox id="txtprloc" runat="server"></asp:TextBox>
-			<asp:TextBox id="txtuom" runat="server"></asp:TextBox>
-			<asp:TextBox id="txtpartName" runat="server"></asp:TextBox>
-			<asp:TextBox id="txtadvancedate" runat="server"></asp:TextBox>
-			<asp:TextBox id="txtreldate" runat="server"></asp:TextBox>
-			<asp:TextBox id="txtduedate" runat="server"></asp:TextBox>
-			<asp:TextBox id="txtqty" runat="server"></asp:TextBox>
-			<asp:TextBox id="txtvendor" runat="server"></asp:TextBox>
-			<asp:TextBox id="txtalcloc" runat="server"></asp:TextBox>
-			<asp:Label id="Label19" runat="server"></asp:Label>
-			<asp:TextBox id="txtSaleno" runat="server"></asp:TextBox>
-			<asp:Label id="Label13" runat="server"></asp:Label>
-			<asp:RadioButtonList id="RadioButtonList1" runat="server"></asp:RadioButtonList>
-			<asp:TextBox id="txtprice" runat="server"></asp:TextBox>
-			<asp:TextBox id="txtreason" runat="server"></asp:TextBox>
+			<TABLE cellSpacing="4" cellPadding="0" border="0" style="MARGIN-LEFT: 10px">
+				<TR>
+					<TD noWrap><asp:Label id="Label2" runat="server">生产订单号：</asp:Label></TD>
+					<TD><asp:TextBox id="txtno" runat="server" Width="140px"></asp:TextBox></TD>
+					<TD noWrap><asp:Label id="Label1" runat="server">行号：</asp:Label></TD>
+					<TD><asp:TextBox id="txtseq" runat="server" Width="140px"></asp:TextBox></TD>
+				</TR>
+				<TR>
+					<TD noWrap><asp:Label id="Label3" runat="server">物料编号：</asp:Label></TD>
+					<TD><asp:TextBox id="txtpart" runat="server" Width="140px"></asp:TextBox></TD>
+					<TD noWrap><asp:Label id="Label4" runat="server">物料名称：</asp:Label></TD>
+					<TD><asp:TextBox id="txtpartName" runat="server" Width="140px"></asp:TextBox></TD>
+				</TR>
+				<TR>
+					<TD noWrap><asp:Label id="Label5" runat="server">单价：</asp:Label></TD>
+					<TD><asp:TextBox id="txtprice" runat="server" Width="140px"></asp:TextBox></TD>
+					<TD noWrap><asp:Label id="Label6" runat="server">库存单位：</asp:Label></TD>
+					<TD><asp:TextBox id="txtuom" runat="server" Width="140px"></asp:TextBox></TD>
+				</TR>
+				<TR>
+					<TD noWrap><asp:Label id="Label7" runat="server">预入仓库：</asp:Label></TD>
+					<TD><asp:TextBox id="txtprloc" runat="server" Width="140px"></asp:TextBox></TD>
+					<TD noWrap><asp:Label id="Label8" runat="server">生产数量：</asp:Label></TD>
+					<TD><asp:TextBox id="txtqty" runat="server" Width="140px"></asp:TextBox></TD>
+				</TR>
+				<TR>
+					<TD noWrap><asp:Label id="Label9" runat="server">开工日期：</asp:Label></TD>
+					<TD><asp:TextBox id="txtreldate" runat="server" Width="140px" title="双击选择" ondblclick="OnDbClick('txtreldate')" onchange="OnBlur('txtreldate')"></asp:TextBox></TD>
+					<TD noWrap><asp:Label id="Label10" runat="server">完工日期：</asp:Label></TD>
+					<TD><asp:TextBox id="txtduedate" runat="server" Width="140px" title="双击选择" ondblclick="OnDbClick('txtduedate')" onchange="OnBlur('txtduedate')"></asp:TextBox></TD>
+				</TR>
+				<TR>
+					<TD noWrap><asp:Label id="Label11" runat="server">提前期：</asp:Label></TD>
+					<TD><asp:TextBox id="txtadvancedate" runat="server" Width="140px"></asp:TextBox></TD>
+					<TD noWrap><asp:Label id="Label16" runat="server">生产部门：</asp:Label></TD>
+					<TD><asp:TextBox id="txtvendor" runat="server" Width="140px" title="双击选择" ondblclick="OnDbClick('txtvendor')" onchange="OnBlur('txtvendor')"></asp:TextBox></TD>
+				</TR>
+				<TR>
+					<TD noWrap><asp:Label id="Label17" runat="server">领料仓库：</asp:Label></TD>
+					<TD><asp:TextBox id="txtalcloc" runat="server" Width="140px" title="双击选择" ondblclick="OnDbClick('txtalcloc')" onchange="OnBlur('txtalcloc')"></asp:TextBox></TD>
+					<TD noWrap><asp:Label id="Label18" runat="server">原因码：</asp:Label></TD>
+					<TD><asp:TextBox id="txtreason" runat="server" Width="140px" title="双击选择" ondblclick="OnDbClick('txtreason')" onchange="OnBlur('txtreason')"></asp:TextBox></TD>
+				</TR>
+				<TR>
+					<TD noWrap><asp:Label id="Label19" runat="server">销售订单号：</asp:Label></TD>
+					<TD><asp:TextBox id="txtSaleno" runat="server" Width="140px"></asp:TextBox></TD>
+					<TD noWrap><asp:Label id="Label12" runat="server">销售订单行号：</asp:Label></TD>
+					<TD><asp:TextBox id="txtSaleseq" runat="server" Width="140px"></asp:TextBox></TD>
+				</TR>
+				<TR>
+					<TD noWrap><asp:Label id="Label13" runat="server">类型：</asp:Label></TD>
+					<TD colSpan="3"><asp:RadioButtonList id="RadioButtonList1" runat="server" RepeatDirection="Horizontal" RepeatLayout="Flow"><asp:ListItem Value="C">成品</asp:ListItem><asp:ListItem Value="M">自制件</asp:ListItem><asp:ListItem Value="P">采购件</asp:ListItem><asp:ListItem Value="W">委外件</asp:ListItem></asp:RadioButtonList></TD>
+				</TR>
+			</TABLE>
 		</form>
 	</body>
 </HTML>
