@@ -131,6 +131,7 @@ namespace brametra.Production.Order
 			cmd.Parameters.AddWithValue("@start",dtStart);
 			cmd.Parameters.AddWithValue("@end",dtEnd);
 			cmd.Parameters.AddWithValue("@uid",Session["uid"].ToString());
+			cmd.Parameters.AddWithValue("@today",DateTime.Today);
 			sqlConnection1.Open();
 			cmd.CommandText="select (select count(*) from 生产控制_锁定母件 where 生产订单号=@no)+(select count(*) from 生产控制_未审订单 where 生产订单号=@no)+(select count(*) from 生产控制_已审订单 where 生产订单号=@no)";
 			if(Convert.ToInt32(cmd.ExecuteScalar())>0)
@@ -149,15 +150,15 @@ namespace brametra.Production.Order
 					"from 计划管理_供需主表 gx,物料档案_基本档案 jb,物料档案_数量档案 sl where jb.物料编号=gx.物料编号 and sl.物料编号=gx.物料编号 and gx.预测单号=@saleno and gx.预测行号=@saleseq and gx.物料编号=@part";
 				cmd.ExecuteNonQuery();
 				//锁定子件：产品结构的子项，应领数量=使用数量*锁定数量
-				cmd.CommandText="insert into 生产控制_锁定子件 (生产订单号,生产订单行号,物料编号,基本用量,子件损耗率,使用数量,应领数量,已领数量,预入仓库,反冲件,需求日期,销售订单号,销售订单行号) "+
-					"select @no,1,jg.子项编号,jg.构成数量,jg.损耗系数,isnull(jg.使用数量,jg.构成数量),isnull(jg.使用数量,jg.构成数量)*@qty,0,jb.缺省仓库,'N',@start,@saleno,@saleseq "+
+				cmd.CommandText="insert into 生产控制_锁定子件 (生产订单号,生产订单行号,物料编号,基本用量,子件损耗率,使用数量,应领数量,已领数量,预入仓库,反冲件,需求日期,审核日期,销售订单号,销售订单行号) "+
+					"select @no,1,jg.子项编号,jg.构成数量,jg.损耗系数,isnull(jg.使用数量,jg.构成数量),isnull(jg.使用数量,jg.构成数量)*@qty,0,jb.缺省仓库,'N',@start,@today,@saleno,@saleseq "+
 					"from 产品结构_结构文件 jg,物料档案_基本档案 jb where jb.物料编号=jg.子项编号 and jg.父项编号=@part";
 				cmd.ExecuteNonQuery();
 				//供需展开：母件为锁定订单的供给('3')，子件为其需求('8')
-				cmd.CommandText="insert into 计划管理_供需展开 (物料编号,供需日期,令单形态,审核单号,审核行号,预测单号,预测行号,MPS件,令单余量,令单原量) values (@part,@end,'3',@saleno,@saleseq,@no,1,'N',@qty,@qty)";
+				cmd.CommandText="insert into 计划管理_供需展开 (物料编号,供需日期,令单形态,审核单号,审核行号,预测单号,预测行号,MPS件,审核日期,令单余量,令单原量) values (@part,@end,'3',@saleno,@saleseq,@no,1,'N',@today,@qty,@qty)";
 				cmd.ExecuteNonQuery();
-				cmd.CommandText="insert into 计划管理_供需展开 (物料编号,供需日期,令单形态,审核单号,审核行号,预测单号,预测行号,MPS件,令单余量,令单原量) "+
-					"select 物料编号,需求日期,'8',@saleno,@saleseq,@no,1,'N',应领数量,应领数量 from 生产控制_锁定子件 where 生产订单号=@no and 生产订单行号=1";
+				cmd.CommandText="insert into 计划管理_供需展开 (物料编号,供需日期,令单形态,审核单号,审核行号,预测单号,预测行号,MPS件,审核日期,令单余量,令单原量) "+
+					"select 物料编号,需求日期,'8',@saleno,@saleseq,@no,1,'N',审核日期,应领数量,应领数量 from 生产控制_锁定子件 where 生产订单号=@no and 生产订单行号=1";
 				cmd.ExecuteNonQuery();
 				//计划量中扣除锁定数量
 				cmd.CommandText="update 计划管理_供需主表 set 修改计划量=修改计划量-@qty where 预测单号=@saleno and 预测行号=@saleseq and 物料编号=@part and (类型='0' or 类型='2')";
