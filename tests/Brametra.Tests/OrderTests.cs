@@ -161,6 +161,13 @@ public class OrderTests
 		var b = fx.Login();
 		var j = Jobs.Open(b, Group, "Production/Order/auditing.aspx");
 		Assert.Contains("ORB03", j.Main.Text);
+		// a double click on a row opens the order's detail
+		var g = j.Main.Form();
+		g["DataGridPro1_iMouseClickedRowIndex"] = g["DataGridPro1_iMouseDblClickedRowIndex"] = Jobs.RowIndex(j.Main, "生产订单号", "ORB03").ToString();
+		g["DataGridPro1_iMouseDblClickedColumnIndex"] = "0";
+		j.Main = g.Submit();
+		Assert.True(j.Main.HasScript("detailed_production_order_dialog.aspx"), j.Main.Html);
+		Assert.Contains("ORB03", j.Main.Get("detailed_production_order_dialog.aspx").Text);
 		TickAndSave(j, "auditing_main", "ORB01", "ORB02");
 		Assert.Equal("Y", fx.Scalar<string>("SELECT 共同状态 FROM 生产控制_未审订单 WHERE 生产订单号 = 'ORB01'").Trim());
 		Assert.Equal("Y", fx.Scalar<string>("SELECT 共同状态 FROM 生产控制_未审订单 WHERE 生产订单号 = 'ORB02'").Trim());
@@ -414,6 +421,8 @@ public class OrderTests
 		SeedLockPlan("ORL01", 1, 10);
 		SeedLockPlan("ORL01", 2, 6);
 		fx.Execute("DELETE FROM 生产控制_锁定母件 WHERE 生产订单号 = 'ORLK01'");
+		fx.Execute("DELETE FROM 生产控制_锁定子件 WHERE 生产订单号 = 'ORLK01'");
+		fx.Execute("DELETE FROM 计划管理_供需展开 WHERE 预测单号 = 'ORLK01'");
 		var b = fx.Login();
 		var top = Jobs.OpenEntry(b, Group, "Production/Order/lockplan.aspx").Frame("frame_top");
 		var r = top.Form().Toolbar("Toolbar1", "btnChoose");

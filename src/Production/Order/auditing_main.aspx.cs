@@ -487,6 +487,7 @@ namespace brametra.Production.Order
 
 		private void auditing_main_Init(object sender, System.EventArgs e)
 		{	
+					DataGridPro1.OnDblClick+=new brametra.CustomControl.DataGridPro.dlgtDblClickEventHandler(DblclickRowId);
 					//初始化DataGrid
 					string[] strColumns = new string[] {"生产订单号","行号","物料编号","物料名称","开工日期","完工日期","领料仓库","销售订单号","销售订单行号","生产数量"};
 					
