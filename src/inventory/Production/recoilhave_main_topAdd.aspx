@@ -20,6 +20,14 @@
 			f.submit();
 			return false;
 		}
+		// 改了生产订单或行号：回传，由服务器查出生产部门并重载明细
+		function TextBoxCommon_onchange(kind)
+		{
+			var f = TheForm();
+			f.elements["HiddenCommon"].value = kind;
+			f.submit();
+			return true;
+		}
 		</script>
 	</HEAD>
 	<body leftMargin="0" topMargin="0" MS_POSITIONING="FlowLayout">

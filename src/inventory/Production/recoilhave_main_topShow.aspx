@@ -1,0 +1,33 @@
+<%@ Page language="c#" Codebehind="recoilhave_main_topShow.aspx.cs" AutoEventWireup="false" Inherits="brametra.inventory.Production.recoilhave_main_topShow" %>
+<!DOCTYPE HTML PUBLIC "-//W3C//DTD HTML 4.0 Transitional//EN" >
+<HTML>
+	<HEAD>
+		<title>倒冲领料</title>
+		<meta name="GENERATOR" content="Microsoft Visual Studio .NET 7.1">
+		<meta name="CODE_LANGUAGE" content="C#">
+		<meta name="vs_defaultClientScript" content="JavaScript">
+		<meta name="vs_targetSchema" content="http://schemas.microsoft.com/intellisense/ie5">
+	</HEAD>
+	<body leftMargin="0" topMargin="0" MS_POSITIONING="FlowLayout">
+		<form id="recoilhave_main_topShow" method="post" runat="server">
+			<TABLE id="Table1" cellSpacing="3" cellPadding="0" border="0" style="MARGIN: 6px">
+				<TR>
+					<TD noWrap><asp:Label id="Label1" runat="server">前缀：</asp:Label></TD><TD><asp:TextBox id="txtPrefix" runat="server" Width="60px" ReadOnly="True"></asp:TextBox></TD>
+					<TD noWrap><asp:Label id="Label2" runat="server">单号：</asp:Label></TD><TD><asp:TextBox id="txtNumber" runat="server" Width="100px" ReadOnly="True"></asp:TextBox></TD>
+					<TD noWrap><asp:Label id="Label3" runat="server">日期：</asp:Label></TD><TD><asp:TextBox id="txtDate" runat="server" Width="90px" ReadOnly="True"></asp:TextBox></TD>
+				</TR>
+				<TR>
+					<TD noWrap><asp:Label id="Label4" runat="server">生产部门：</asp:Label></TD><TD colSpan="3"><asp:TextBox id="txtManufacturer" runat="server" Width="220px" ReadOnly="True"></asp:TextBox></TD>
+					<TD noWrap><asp:Label id="Label6" runat="server">状态：</asp:Label></TD><TD><asp:TextBox id="txtState" runat="server" Width="110px" ReadOnly="True"></asp:TextBox></TD>
+				</TR>
+				<TR>
+					<TD noWrap><asp:Label id="Label5" runat="server">原因码：</asp:Label></TD><TD><asp:TextBox id="txtReason" runat="server" Width="100px" ReadOnly="True"></asp:TextBox></TD>
+				</TR>
+				<TR>
+					<TD noWrap><asp:Label id="Label7" runat="server">生产订单：</asp:Label></TD><TD><asp:TextBox id="txtProduce" runat="server" Width="120px" ReadOnly="True"></asp:TextBox></TD>
+					<TD noWrap><asp:Label id="Label8" runat="server">行号：</asp:Label></TD><TD><asp:TextBox id="txtProduceRow" runat="server" Width="120px" ReadOnly="True"></asp:TextBox></TD>
+				</TR>
+			</TABLE>
+		</form>
+	</body>
+</HTML>
