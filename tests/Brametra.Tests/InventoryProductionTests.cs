@@ -15,6 +15,7 @@ public class InventoryProductionTests
 
 	const string Issues = "生产领料退料";
 	const string Recoil = "倒冲";
+	const string NoBatch = "**********";
 	static readonly string Today = DateTime.Today.ToString("yyyy-MM-dd");
 
 	/// <summary>A warehouse the administrator (员工 001) keeps (仓库类别 '1' a stock, '3' a site warehouse) and its items
@@ -336,6 +337,110 @@ public class InventoryProductionTests
 		string number = NoOrder("untreadnothing", "UN1", "UNX");
 		Assert.Equal("UN", fx.Scalar<string>("SELECT 业务单位 FROM 仓储库存_业务主表 WHERE 业务编号 = '8102' AND 单据编号 = @n", ("@n", number)));
 		Assert.Equal(3.0, Line("8102", number, "UNX-2"));
+	}
+
+	/// <summary>An approved order <paramref name="order"/> line 1 of department MD with issue limits of 5 for the items
+	/// <paramref name="prefix"/>-1 and -2 from <paramref name="depot"/> (stock 10 each, without batch control: batch
+	/// "**********", as the order pages store it).</summary>
+	void OrderLimits(string order, string depot, string prefix)
+	{
+		Seed(depot, "1", (prefix + "-1", 10), (prefix + "-2", 10));
+		fx.Execute("UPDATE 仓储库存_物料数量 SET 批次编号 = @b WHERE 仓库编号 = @d", ("@b", NoBatch), ("@d", depot));
+		foreach (var i in new[] { prefix + "-1", prefix + "-2" })
+		{
+			fx.Execute("DELETE FROM 物料档案_基本档案 WHERE 物料编号 = @i", ("@i", i));
+			fx.Execute("INSERT INTO 物料档案_基本档案 (自动编号, 物料编号, 物料名称, 库存, 购制, 缺省仓库) VALUES (NEWID(), @i, '订单件', 'S', 'P', @d)", ("@i", i), ("@d", depot));
+			fx.Execute("DELETE FROM 物料档案_控制档案 WHERE 物料编号 = @i", ("@i", i));
+			fx.Execute("INSERT INTO 物料档案_控制档案 (物料编号, 批次管理, 辅助量控制, 使用状态) VALUES (@i, 0, 0, 1)", ("@i", i));
+		}
+		fx.Execute("DELETE FROM 生产控制_已审订单 WHERE 生产订单号 = @o", ("@o", order));
+		fx.Execute("INSERT INTO 生产控制_已审订单 (生产订单号, 行号, 物料编号, 生产数量, 生产部门, 状态, 类型, 销售订单号, 销售订单行号) VALUES (@o, 1, @p, 10, 'MD', 'AP', '0', '', 0)",
+			("@o", order), ("@p", prefix + "-P"));
+		fx.Execute("DELETE FROM 生产控制_限额领料 WHERE 生产订单号 = @o", ("@o", order));
+		fx.Execute("DELETE FROM 生产控制_批次编号 WHERE 生产订单号 = @o", ("@o", order));
+		fx.Execute("DELETE FROM 仓储库存_业务子表 WHERE 采购订单号 = @o", ("@o", order));
+		foreach (var i in new[] { prefix + "-1", prefix + "-2" })
+			fx.Execute("INSERT INTO 生产控制_限额领料 (生产订单号, 生产订单行号, 子项编号, 批次编号, 应领数量, 领料仓库, 销售订单号, 销售订单行号) VALUES (@o, 1, @i, @b, 5, @d, '', 0)",
+				("@o", order), ("@i", i), ("@d", depot), ("@b", NoBatch));
+	}
+
+	/// <summary>增加 on 领料单(有订单) or 退料单(有订单) (entry <paramref name="doc"/>): an unknown order is refused, then the
+	/// order's two items (2 and 3) from the warehouse, 保存 through the header. Returns the number.</summary>
+	string WithOrder(string doc, string order, string depot, string prefix)
+	{
+		var home = Jobs.OpenEntry(fx.Login(), Issues, "inventory/Production/" + doc + ".aspx");
+		var top = home.Frame("frame_top").Form().Toolbar("Toolbar1", "btnAdd");
+		Assert.True(top.HasScript(doc + "_main_downAdd.aspx"), string.Join("\n", top.Scripts));
+		var head = home.Get(doc + "_main_topAdd.aspx");
+		string number = head.Form()["txtNumber"];
+		var down = home.Get(doc + "_main_downAdd.aspx").Form();
+		down["Name0Row1"] = order + "X";
+		down["Name0Row2"] = "1";
+		down["HiddenCommonLocation"] = "Name0Row1";
+		var r = down.Submit();
+		Assert.Contains("第 1 行此生产单号不存在，请重新输入！", r.Alerts);
+		down = r.Form();
+		for (int i = 0; i < 2; i++)
+		{
+			if (i > 0)
+			{
+				top = top.Form().Toolbar("ToolbarAdd", "btnAddAddRow");
+				down = down.Submit().Form();
+			}
+			foreach (var (col, value) in new[] { ("1", order), ("3", prefix + "-" + (i + 1)), ("5", depot) })
+			{
+				down["Name" + i + "Row1"] = order;
+				down["Name" + i + "Row2"] = "1";
+				down["Name" + i + "Row" + col] = value;
+				down["HiddenCommonLocation"] = "Name" + i + "Row" + col;
+				r = down.Submit();
+				Assert.Empty(r.Alerts);
+				down = r.Form();
+			}
+			down["Name" + i + "Row9"] = (i + 2).ToString();
+		}
+		top = top.Form().Toolbar("ToolbarAdd", "btnAddSave");
+		var h = head.Form();
+		h["txtManufacturer"] = "MD";
+		var saved = h.Submit();
+		Assert.Empty(saved.Alerts);
+		r = down.Submit();
+		Assert.Empty(r.Alerts);
+		Assert.True(r.HasScript(doc + "_main_topShow.aspx?strNumber=" + number), string.Join("\n", r.Scripts));
+		Assert.Contains(prefix + "-2", home.Get(doc + "_main_downShow.aspx?strNumber=" + number).Html);
+		Assert.Contains(number, home.Get(doc + "_main_topShow.aspx?strNumber=" + number).Html);
+		Assert.Contains(number, Jobs.OpenEntry(fx.Login(), Issues, "inventory/Production/" + doc + ".aspx").Frame("frame_left").Text);
+		return number;
+	}
+
+	double Issued(string order, string item) =>
+		fx.Scalar<double>("SELECT COALESCE(SUM(已领数量), 0) FROM 生产控制_批次编号 WHERE 生产订单号 = @o AND 物料编号 = @i", ("@o", order), ("@i", item));
+
+	[Fact]
+	public void CreateHave_IssuesTwoLimitsOfAnOrder_ThenTheyAreConfirmed()
+	{
+		OrderLimits("CHX-MO", "CH1", "CHX");
+		string number = WithOrder("createhave", "CHX-MO", "CH1", "CHX");
+		Assert.Equal((2.0, 3.0), (Issued("CHX-MO", "CHX-1"), Issued("CHX-MO", "CHX-2")));
+		var f = Range(Main(Issues, "inventory/Production/affirmhave.aspx"), number, number);
+		Assert.Contains("操作成功！", f.Toolbar("Toolbar1", "btnOK").Alerts);
+		Assert.Equal("CL", Status("8101", number));
+		Assert.Equal(7.0, Stock("CHX-2", "CH1"));
+	}
+
+	[Fact]
+	public void CreateHaveUntread_ReturnsTwoItemsOfAnOrder_ThenTheyAreConfirmed()
+	{
+		OrderLimits("HRX-MO", "HR1", "HRX");
+		foreach (var i in new[] { "HRX-1", "HRX-2" })
+			fx.Execute("INSERT INTO 生产控制_批次编号 (生产订单号, 生产订单行号, 物料编号, 批次编号, 预入仓库, 批次编号1, 预入仓库1, 销售订单号, 销售订单行号, 已领数量) VALUES ('HRX-MO', 1, @i, @b, 'HR1', @b, 'HR1', '', 0, 5)", ("@i", i), ("@b", NoBatch));
+		string number = WithOrder("createhaveuntread", "HRX-MO", "HR1", "HRX");
+		Assert.Equal("R", fx.Scalar<string>("SELECT 有无订单 FROM 仓储库存_业务主表 WHERE 业务编号 = '8102' AND 单据编号 = @n", ("@n", number)));
+		Assert.Equal(2.0, Issued("HRX-MO", "HRX-2"));
+		var f = Range(Main(Issues, "inventory/Production/affirmuntread.aspx").Click("Button1").Form(), number, number);
+		Assert.Contains("操作成功！", f.Toolbar("Toolbar1", "btnOK").Alerts);
+		Assert.Equal("CL", Status("8102", number));
+		Assert.Equal(13.0, Stock("HRX-2", "HR1"));
 	}
 
 	/// <summary>A site warehouse RC3 with components RCX-1 (backflushed) and RCX-2 drawn by order RCX-MO (10 of the
