@@ -443,6 +443,50 @@ public class InventoryProductionTests
 		Assert.Equal(13.0, Stock("HRX-2", "HR1"));
 	}
 
+	[Fact]
+	public void RecoilHave_IssuesTheChosenLimitsOfAnOrderLine_ThenTheyAreConfirmed()
+	{
+		OrderLimits("RHX-MO", "RH1", "RHX");
+		var home = Jobs.OpenEntry(fx.Login(), Issues, "inventory/Production/recoilhave.aspx");
+		var top = home.Frame("frame_top").Form().Toolbar("Toolbar1", "btnAdd");
+		Assert.True(top.HasScript("recoilhave_main_downAdd.aspx"), string.Join("\n", top.Scripts));
+		var head = home.Get("recoilhave_main_topAdd.aspx").Form();
+		string number = head["txtNumber"];
+		head["txtProduce"] = "RHX-MOX";
+		head["txtProduceRow"] = "1";
+		head["HiddenCommon"] = "生产订单号改变";
+		var r = head.Submit();
+		Assert.Contains("无此生产订单号，请重新输入！", r.Alerts);
+		head = r.Form();
+		head["txtProduce"] = "RHX-MO";
+		head["txtProduceRow"] = "1";
+		head["HiddenCommon"] = "生产订单号改变";
+		r = head.Submit();
+		Assert.True(r.HasScript("recoilhave_main_downAdd.aspx?strNumber=RHX-MO&strRow=1"), string.Join("\n", r.Scripts));
+		head = r.Form();
+		Assert.Equal("MD", head["txtManufacturer"]);
+		var down = home.Get("recoilhave_main_downAdd.aspx?strNumber=RHX-MO&strRow=1").Form();
+		Assert.Equal(("5", "5"), (down["Name0Row9"], down["Name1Row9"]));
+		down["Name0Row7"] = "on";
+		down["Name0Row9"] = "2";
+		down["Name1Row7"] = "on";
+		down["Name1Row9"] = "3";
+		home.Frame("frame_top").Form().Toolbar("Toolbar1", "btnAdd").Form().Toolbar("ToolbarAdd", "btnAddSave");
+		var saved = head.Submit();
+		Assert.Empty(saved.Alerts);
+		r = down.Submit();
+		Assert.Empty(r.Alerts);
+		Assert.True(r.HasScript("recoilhave_main_topShow.aspx?strNumber=" + number), string.Join("\n", r.Scripts));
+		Assert.Contains("RHX-MO", home.Get("recoilhave_main_topShow.aspx?strNumber=" + number).Html);
+		Assert.Contains("RHX-2", home.Get("recoilhave_main_downShow.aspx?strNumber=" + number).Html);
+		Assert.Equal((2.0, 3.0), (Issued("RHX-MO", "RHX-1"), Issued("RHX-MO", "RHX-2")));
+
+		var f = Range(Main(Issues, "inventory/Production/affirmhave.aspx"), number, number);
+		Assert.Contains("操作成功！", f.Toolbar("Toolbar1", "btnOK").Alerts);
+		Assert.Equal("CL", Status("8101", number));
+		Assert.Equal(7.0, Stock("RHX-2", "RH1"));
+	}
+
 	/// <summary>A site warehouse RC3 with components RCX-1 (backflushed) and RCX-2 drawn by order RCX-MO (10 of the
 	/// product; 20 and 10 allowed), a completion of 4 (backflushed), an issue of 12 RCX-1 from the site warehouse and
 	/// a count of 5 at the month's end.</summary>

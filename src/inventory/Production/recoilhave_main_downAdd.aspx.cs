@@ -63,13 +63,12 @@ namespace brametra.inventory.Production
 		private void DataGridPro_Init(string strProduce,string strRow)
 		{
 			string strIssued="coalesce((select  coalesce(sum(coalesce(生产控制_批次编号.已领数量,0)),0)  from  生产控制_批次编号  where   (生产控制_批次编号.物料编号=生产控制_限额领料.子项编号 and  生产控制_批次编号.批次编号1=生产控制_限额领料.批次编号 and 生产控制_批次编号.预入仓库1=生产控制_限额领料.领料仓库  and  生产控制_批次编号.销售订单号=生产控制_限额领料.销售订单号 and  生产控制_批次编号.销售订单行号=生产控制_限额领料.销售订单行号  and 生产控制_批次编号.生产订单号=生产控制_限额领料.生产订单号 and 生产控制_批次编号.生产订单行号=生产控制_限额领料.生产订单行号)),0)";
-			string strSql="select 生产控制_限额领料.子项编号 as 物料编号, 物料档案_基本档案.库存单位 as 单位,"
+			string strSql="select 生产控制_限额领料.子项编号 as 物料编号, 物料档案_数量档案.库存单位 as 单位,"
 				+" coalesce((select sum(仓储库存_物料数量.现有数量) from 仓储库存_物料数量 where 仓储库存_物料数量.物料编号=生产控制_限额领料.子项编号 and 仓储库存_物料数量.仓库编号=生产控制_限额领料.领料仓库 and coalesce(仓储库存_物料数量.批次编号,'')=coalesce(生产控制_限额领料.批次编号,'')),0) as 现存量,"
 				+" coalesce(生产控制_限额领料.应领数量,0)-"+strIssued+" as 未领量, "+strIssued+" as 已领料量,"
 				+" 生产控制_限额领料.批次编号 as 批号, 物料档案_数量档案.辅助单位, '' as 选择, 生产控制_限额领料.领料仓库 as 仓库编号,"
 				+" coalesce(生产控制_限额领料.应领数量,0)-"+strIssued+" as 领料数量, '' as 辅助量"
-				+" from 生产控制_限额领料 left outer join 物料档案_基本档案 on 物料档案_基本档案.物料编号=生产控制_限额领料.子项编号"
-				+" left outer join 物料档案_数量档案 on 物料档案_数量档案.物料编号=生产控制_限额领料.子项编号"
+				+" from 生产控制_限额领料 left outer join 物料档案_数量档案 on 物料档案_数量档案.物料编号=生产控制_限额领料.子项编号"
 				+" where 生产控制_限额领料.生产订单号=@p0 and 生产控制_限额领料.生产订单行号=@p1 order by 生产控制_限额领料.子项编号";
 			int iRow=0;
 			try
