@@ -444,6 +444,56 @@ public class InventoryProductionTests
 	}
 
 	[Fact]
+	public void CreateFormal_IssuesTwoItemsForARequest_AndRefusesAnUnknownRequest()
+	{
+		Seed("CF1", "1", ("CFX-1", 10), ("CFX-2", 10));
+		foreach (var i in new[] { "CFX-1", "CFX-2" })
+		{
+			fx.Execute("DELETE FROM 物料档案_基本档案 WHERE 物料编号 = @i", ("@i", i));
+			fx.Execute("INSERT INTO 物料档案_基本档案 (自动编号, 物料编号, 物料名称, 库存, 购制, 缺省仓库) VALUES (NEWID(), @i, '申请件', 'S', 'P', 'CF1')", ("@i", i));
+			fx.Execute("DELETE FROM 物料档案_控制档案 WHERE 物料编号 = @i", ("@i", i));
+			fx.Execute("INSERT INTO 物料档案_控制档案 (物料编号, 批次管理, 辅助量控制, 使用状态) VALUES (@i, 0, 0, 1)", ("@i", i));
+		}
+		fx.Execute("DELETE FROM 仓储库存_申请主表 WHERE 申请单号 = 'CFX-A1'");
+		fx.Execute("INSERT INTO 仓储库存_申请主表 (申请单号, 状态, 部门编号, 申请日期) VALUES ('CFX-A1', 'OP', '01', @t)", ("@t", Today));
+		var home = Jobs.OpenEntry(fx.Login(), Issues, "inventory/Production/createformal.aspx");
+		var top = home.Frame("frame_top").Form().Toolbar("Toolbar1", "btnAdd");
+		Assert.True(top.HasScript("createformal_main_downAdd.aspx"), string.Join("\n", top.Scripts));
+		var head = home.Get("createformal_main_topAdd.aspx").Form();
+		string number = head["txtNumber"];
+		head["txtapplication"] = "CFX-A9";
+		var r = head.Submit();
+		Assert.Contains("此申请单号不存在或已改库存，请重新输入！", r.Alerts);
+		head = r.Form();
+		head["txtapplication"] = "CFX-A1";
+		r = head.Submit();
+		Assert.True(r.HasScript("createformal_main_downAdd.aspx?strNumber=CFX-A1"), string.Join("\n", r.Scripts));
+		head = r.Form();
+		var down = home.Get("createformal_main_downAdd.aspx?strNumber=CFX-A1").Form();
+		for (int i = 0; i < 2; i++)
+		{
+			down["Name" + i + "Row1"] = "CFX-" + (i + 1);
+			down["HiddenCommonLocation"] = "Name" + i + "Row1";
+			r = down.Submit();
+			Assert.Empty(r.Alerts);
+			down = r.Form();
+			Assert.Equal("CF1", down["Name" + i + "Row5"]);
+			down["Name" + i + "Row7"] = (i + 2).ToString();
+		}
+		top.Form().Toolbar("ToolbarAdd", "btnSave");
+		Assert.Empty(head.Submit().Alerts);
+		r = down.Submit();
+		Assert.Empty(r.Alerts);
+		Assert.True(r.HasScript("createformal_main_topShow.aspx?strNumber=" + number), string.Join("\n", r.Scripts));
+		Assert.Contains("CFX-2", home.Get("createformal_main_downShow.aspx?strNumber=" + number).Html);
+		Assert.Contains("CFX-A1", home.Get("createformal_main_topShow.aspx?strNumber=" + number).Html);
+		Assert.Contains(number, Jobs.OpenEntry(fx.Login(), Issues, "inventory/Production/createformal.aspx").Frame("frame_left").Text);
+		Assert.Equal(("01", "CFX-A1"), (fx.Scalar<string>("SELECT 业务单位 FROM 仓储库存_业务主表 WHERE 业务编号 = '8101' AND 单据编号 = @n", ("@n", number)),
+			fx.Scalar<string>("SELECT 采购订单号 FROM 仓储库存_业务主表 WHERE 业务编号 = '8101' AND 单据编号 = @n", ("@n", number))));
+		Assert.Equal(3.0, Line("8101", number, "CFX-2"));
+	}
+
+	[Fact]
 	public void RecoilHave_IssuesTheChosenLimitsOfAnOrderLine_ThenTheyAreConfirmed()
 	{
 		OrderLimits("RHX-MO", "RH1", "RHX");
