@@ -422,10 +422,22 @@ public class InventoryProductionTests
 		OrderLimits("CHX-MO", "CH1", "CHX");
 		string number = WithOrder("createhave", "CHX-MO", "CH1", "CHX");
 		Assert.Equal((2.0, 3.0), (Issued("CHX-MO", "CHX-1"), Issued("CHX-MO", "CHX-2")));
+
+		// 修改: the second line to 4 through the written header page and the first commit's lines page.
+		var home = Jobs.OpenEntry(fx.Login(), Issues, "inventory/Production/createhave.aspx");
+		var top = home.Get("createhave_top.aspx?SelectionNumber=" + number).Form().Toolbar("Toolbar1", "btnEdit");
+		Assert.True(top.HasScript("createhave_main_topEdit.aspx?strNumber=" + number), string.Join("\n", top.Scripts));
+		var head = home.Get("createhave_main_topEdit.aspx?strNumber=" + number).Form();
+		var down = home.Get("createhave_main_downEdit.aspx?strNumber=" + number).Form();
+		down["Name1Row9"] = "4";
+		top.Form().Toolbar("ToolbarEdit", "btnEditSave");
+		Assert.Empty(head.Submit().Alerts);
+		Assert.Empty(down.Submit().Alerts);
+		Assert.Equal((2.0, 4.0), (Issued("CHX-MO", "CHX-1"), Issued("CHX-MO", "CHX-2")));
 		var f = Range(Main(Issues, "inventory/Production/affirmhave.aspx"), number, number);
 		Assert.Contains("操作成功！", f.Toolbar("Toolbar1", "btnOK").Alerts);
 		Assert.Equal("CL", Status("8101", number));
-		Assert.Equal(7.0, Stock("CHX-2", "CH1"));
+		Assert.Equal(6.0, Stock("CHX-2", "CH1"));
 	}
 
 	[Fact]
