@@ -9,6 +9,9 @@ using brametra.CustomControl;
 namespace brametra.inventory.Production
 {
 
+	/// <summary>
+	/// createformal_main_downAdd: 领料/退料单 page the first commit opens but lacks, written after createnothing_main_downAdd; the request number is kept in 采购订单号.
+	/// </summary>
 	public class createformal_main_downAdd : System.Web.UI.Page
 	{
 		protected brametra.CustomControl.DataGridPro DataGridPro1;

@@ -7,6 +7,9 @@ using System.Configuration;
 using brametra.CustomControl;
 namespace brametra.inventory.Production
 {
+	/// <summary>
+	/// createhave_main_downAdd: 领料/退料单 page the first commit opens but lacks, written after createhave_main_downEdit (保存 as a new slip).
+	/// </summary>
 	public class createhave_main_downAdd : System.Web.UI.Page
 	{
 		

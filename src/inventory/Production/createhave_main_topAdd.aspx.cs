@@ -12,7 +12,7 @@ using System.Data.SqlClient;
 namespace brametra.inventory.Production
 {
 	/// <summary>
-	/// createhave_main_topAdd 的摘要说明。
+	/// createhave_main_topAdd: 领料/退料单 page the first commit opens but lacks, written after createhaveuntread_main_topAdd (组别 8101).
 	/// </summary>
 	public class createhave_main_topAdd : Page
 	{

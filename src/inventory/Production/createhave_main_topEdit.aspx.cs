@@ -10,7 +10,7 @@ using System.Data.SqlClient;
 namespace brametra.inventory.Production
 {
 	/// <summary>
-	/// createhave_main_topEdit 的摘要说明。
+	/// createhave_main_topEdit: 领料/退料单 page the first commit opens but lacks, written after createhaveuntread_main_topEdit.
 	/// </summary>
 	public class createhave_main_topEdit : Page
 	{

@@ -10,7 +10,7 @@ using System.Data.SqlClient;
 namespace brametra.inventory.Production
 {
 	/// <summary>
-	/// createhave_main_topShow 的摘要说明。
+	/// createhave_main_topShow: 领料/退料单 page the first commit opens but lacks, written after createhaveuntread_main_topShow (业务编号 8101).
 	/// </summary>
 	public class createhave_main_topShow : Page
 	{

@@ -1,6 +1,9 @@
 namespace brametra.inventory.Production
 {
 	using System;
+	/// <summary>
+	/// createhaveuntread_main_downAdd: 领料/退料单 page the first commit opens but lacks, written after createhaveuntread_main_downEdit (保存 as a new slip).
+	/// </summary>
 	public class createhaveuntread_main_downAdd : System.Web.UI.Page
 	{
 		protected brametra.CustomControl.DataGridPro DataGridPro1;
