@@ -9,7 +9,7 @@ using System.Web.UI.HtmlControls;
 namespace brametra.inventory.Production
 {
     /// <summary>
-    /// createformal_main_downShow: 领料单(按申请) (business 8101), written after untreadnothing_main_downShow (business 8102).
+    /// createformal_main_downShow: 领料单(按申请) (business 8101), written after createnothing_main_downShow.
     /// </summary>
     public class createformal_main_downShow : System.Web.UI.Page
     {
