@@ -1,7 +1,9 @@
 -- Office/ComManage and Office/ComManage/carInfoManage (协同办公 / 日常办公): the menu rows of the entry pages
 -- and the first position's right to them. The code names no menu numbers for these pages (310, which
 -- DayPlan_New_main and work_main_purchase_manage_add_main log under, is a log number shared by both):
--- 5500-5599 are theirs (issue 47), in one group under 1009 协同办公 (db/30_data.sql).
+-- 5500-5599 are theirs (issue 47), in one group under 1009 协同办公 (db/30_data.sql). The vehicle pages'
+-- toolbar (top1) takes the menu caption as nCarNO and switches on it, so each of its seven captions is a
+-- row of its own opening the frame page carInfoManage.aspx (which hands MenuName on to top1 as nCarNO).
 
 SET IDENTITY_INSERT 基础信息_软件菜单 ON
 GO
@@ -42,7 +44,25 @@ UNION ALL
 SELECT 5510, 5500, N'车辆状态管理', 10, 1, g.层次 + 1, N'Office/ComManage/carInfoManage/carState.aspx', N'images/menu/blank.gif', N'images/menu/blank.gif', N'800,600', N'', N'', N'查看车辆状态'
 FROM 基础信息_软件菜单 g WHERE g.菜单编号 = 5500
 UNION ALL
-SELECT 5511, 5500, N'车辆信息管理', 11, 1, g.层次 + 1, N'Office/ComManage/carInfoManage/top1.aspx', N'images/menu/blank.gif', N'images/menu/blank.gif', N'800,600', N'', N'', N'车辆登记、类型、油耗、维修、补贴和用车'
+SELECT 5511, 5500, N'车辆信息管理', 11, 1, g.层次 + 1, N'Office/ComManage/carInfoManage/carInfoManage.aspx', N'images/menu/blank.gif', N'images/menu/blank.gif', N'800,600', N'', N'', N'车辆登记'
+FROM 基础信息_软件菜单 g WHERE g.菜单编号 = 5500
+UNION ALL
+SELECT 5512, 5500, N'车辆油耗管', 12, 1, g.层次 + 1, N'Office/ComManage/carInfoManage/carInfoManage.aspx', N'images/menu/blank.gif', N'images/menu/blank.gif', N'800,600', N'', N'', N'车辆油耗登记'
+FROM 基础信息_软件菜单 g WHERE g.菜单编号 = 5500
+UNION ALL
+SELECT 5513, 5500, N'补贴情况查询', 13, 1, g.层次 + 1, N'Office/ComManage/carInfoManage/carInfoManage.aspx', N'images/menu/blank.gif', N'images/menu/blank.gif', N'800,600', N'', N'', N'车辆里程补贴查询'
+FROM 基础信息_软件菜单 g WHERE g.菜单编号 = 5500
+UNION ALL
+SELECT 5514, 5500, N'维修情况查询', 14, 1, g.层次 + 1, N'Office/ComManage/carInfoManage/carInfoManage.aspx', N'images/menu/blank.gif', N'images/menu/blank.gif', N'800,600', N'', N'', N'车辆维修情况查询'
+FROM 基础信息_软件菜单 g WHERE g.菜单编号 = 5500
+UNION ALL
+SELECT 5515, 5500, N'用车登记查询', 15, 1, g.层次 + 1, N'Office/ComManage/carInfoManage/carInfoManage.aspx', N'images/menu/blank.gif', N'images/menu/blank.gif', N'800,600', N'', N'', N'用车登记查询'
+FROM 基础信息_软件菜单 g WHERE g.菜单编号 = 5500
+UNION ALL
+SELECT 5516, 5500, N'车辆类型管理', 16, 1, g.层次 + 1, N'Office/ComManage/carInfoManage/carInfoManage.aspx', N'images/menu/blank.gif', N'images/menu/blank.gif', N'800,600', N'', N'', N'车辆类型维护'
+FROM 基础信息_软件菜单 g WHERE g.菜单编号 = 5500
+UNION ALL
+SELECT 5517, 5500, N'车辆状态管', 17, 1, g.层次 + 1, N'Office/ComManage/carInfoManage/carInfoManage.aspx', N'images/menu/blank.gif', N'images/menu/blank.gif', N'800,600', N'', N'', N'车辆状态维护'
 FROM 基础信息_软件菜单 g WHERE g.菜单编号 = 5500
 GO
 

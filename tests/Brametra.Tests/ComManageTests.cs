@@ -295,4 +295,72 @@ public class ComManageTests
 		Assert.True(ok.Alerts.Count == 0, string.Join(" | ", ok.Alerts));
 		Assert.Equal("未接收", fx.Scalar<string>("SELECT s.流程状态 FROM 协同办公_流程汇总 h, 协同办公_流程步骤 s WHERE h.文件记录编号 = s.文件记录编号 AND s.步骤编号 = 1 AND h.文件记录名称 = @c", ("@c", card)).Trim());
 	}
+
+	/// <summary>车辆信息管理's frame page as the menu opens it under one of top1's captions (MenuName → nCarNO),
+	/// with the toolbar frame "top1" and the list top1 sends to the "main" frame.</summary>
+	Job OpenCars(Browser b, string caption, string list)
+	{
+		var menu = Menu(b, Group);
+		var url = System.Text.RegularExpressions.Regex.Matches(menu.Html, "navigateUrl=\"(Office/ComManage/carInfoManage/carInfoManage\\.aspx\\?MenuName=[^\"]*)\"")
+			.Select(m => System.Net.WebUtility.HtmlDecode(m.Groups[1].Value)).First(u => Uri.UnescapeDataString(u.Substring(u.IndexOf('=') + 1)) == caption);
+		var j = new Job { Entry = menu.Get(url) };
+		j.Top = j.Entry.Frame("top1");
+		Assert.True(j.Top.HasScript(list), string.Join("\n", j.Top.Scripts));
+		j.Main = j.Top.Get(list);
+		Assert.Equal(200, j.Main.Status);
+		return j;
+	}
+
+	/// <summary>车辆信息管理: two types added in carType.htm (an empty name refused), then two vehicles registered
+	/// through 增加/保存 (a plate already registered refused), one edited through 修改; 车辆维修 and the fuel page
+	/// list them by plate.</summary>
+	[Fact]
+	public void Vehicles_are_registered_with_their_types()
+	{
+		var b = fx.Login();
+		string t1 = Key("T"), t2 = Key("T"), p1 = Key("沪A"), p2 = Key("沪B");
+		var types = OpenCars(b, "车辆类型管理", "main_carType.aspx");
+		var dlg = OpenDialog(types.Top, "btnAdd", "carType.htm");
+		var f = dlg.Form();
+		f["TypeNo"] = t1;
+		Assert.Contains("类型型号和类型名称不可为空！", f.Toolbar("Toolbar1", "btnSave").Alerts);
+		SaveDialog(dlg, fill: x => { x["TypeNo"] = t1; x["TypeName"] = "轿车" + t1; });
+		SaveDialog(OpenDialog(types.Top, "btnAdd", "carType.htm"), fill: x => { x["TypeNo"] = t2; x["TypeName"] = "客车" + t2; });
+		Assert.Equal(2, fx.Scalar<int>("SELECT COUNT(*) FROM 协同办公_车辆类型表 WHERE 类型型号 IN (@a, @b)", ("@a", t1), ("@b", t2)));
+
+		var j = OpenCars(b, "车辆信息管理", "main.aspx");
+		Page Register(string plate, string type)
+		{
+			var add = j.Top.Form().Toolbar("Toolbar1", "btnAdd");
+			Assert.True(add.HasScript("main_add.aspx?Event='Add1'"), string.Join("\n", add.Scripts));
+			j.Top = add;
+			var form = j.Main.Get("main_add.aspx?Event='Add1'").Form();
+			form["CarNum"] = plate;
+			form["CarName"] = "公务车" + plate;
+			form.Select("CarType", type);
+			form["Passenger"] = "5";
+			form["SendDate"] = "2026-03-01";
+			j.Top = j.Top.Form().Toolbar("Toolbar3", "btnSave1");
+			Assert.True(j.Top.HasScript("main_add"), string.Join("\n", j.Top.Scripts));
+			return form.Submit();
+		}
+		Assert.True(Register(p1, "轿车" + t1).Alerts.Count == 0);
+		Assert.Contains("号牌号码已经存在，请重新输入！", Register(p1, "客车" + t2).Alerts);
+		Assert.True(Register(p2, "客车" + t2).Alerts.Count == 0);
+		j.Main = j.Main.Get("main.aspx");
+		Assert.True(RowIndex(j.Main, "号牌号码", p1) >= 0 && RowIndex(j.Main, "号牌号码", p2) >= 0, j.Main.Text);
+
+		int seq = fx.Scalar<int>("SELECT 车辆序号 FROM 协同办公_车辆登记表 WHERE 号牌号码 = @p", ("@p", p2));
+		SelectRow(j, "号牌号码", p2);
+		j.Top = b.Post(new Uri(j.Top.Url, "top.aspx?strNumber=" + seq), j.Top.Form().Fields);
+		var edit = j.Top.Form().Toolbar("Toolbar1", "btnEdit");
+		Assert.True(edit.HasScript("main_add.aspx?Event=Edit&strNumber=" + seq), string.Join("\n", edit.Scripts));
+		var ef = j.Main.Get("main_add.aspx?Event=Edit&strNumber=" + seq).Form();
+		Assert.Equal(p2, ef["CarNum"]);
+		ef["Passenger"] = "7";
+		edit.Form().Toolbar("Toolbar3", "btnSave1");
+		Assert.True(ef.Submit().Alerts.Count == 0);
+		Assert.Equal(7, fx.Scalar<int>("SELECT 核定载客 FROM 协同办公_车辆登记表 WHERE 车辆序号 = @s", ("@s", seq)));
+		Assert.Contains(p2, j.Main.Get("main_oil_add.aspx?Event=Add2").Text);
+	}
 }
