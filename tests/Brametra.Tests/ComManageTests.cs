@@ -363,4 +363,68 @@ public class ComManageTests
 		Assert.Equal(7, fx.Scalar<int>("SELECT 核定载客 FROM 协同办公_车辆登记表 WHERE 车辆序号 = @s", ("@s", seq)));
 		Assert.Contains(p2, j.Main.Get("main_oil_add.aspx?Event=Add2").Text);
 	}
+
+	/// <summary>办公用品管理 / 用品采购: 增加 opens the purchase dialog; 保存 with no line is refused; two lines are
+	/// added (增行), the first item picked in the item chooser by a double click, the second typed; 保存 writes
+	/// the order with both lines and the dialog returns to the list.</summary>
+	[Fact]
+	public void Office_supplies_are_purchased()
+	{
+		string item1 = Key("纸"), item2 = Key("墨");
+		fx.Execute("INSERT INTO 协同办公_用品类别 (类别编号, 类别名称) VALUES (@c, @c)", ("@c", Key("C")));
+		fx.Execute("INSERT INTO 协同办公_用品库存 (用品名称, 用品编号, 类别编号, 单位, 入库数量, 仓库数量, 序号) SELECT @a, @a, MAX(类别编号), N'包', 0, 0, 1 FROM 协同办公_用品类别 UNION ALL SELECT @b, @b, MAX(类别编号), N'盒', 0, 0, 2 FROM 协同办公_用品类别",
+			("@a", item1), ("@b", item2));
+		int before = fx.Scalar<int>("SELECT COUNT(*) FROM 协同办公_用品采购主表");
+		var b = fx.Login();
+		var entry = OpenEntry(b, Group, "Office/ComManage/work.aspx");
+		Assert.Contains("work_top.aspx?action=pmanage", entry.Frame("frame_left").Html);
+		var top = entry.Get("work_top.aspx?action=pmanage");
+		var opened = top.Form().Toolbar("Toolbar1", "btnAdd");
+		Assert.True(opened.HasScript("work_main_purchase_manage_add.aspx?Event=btnAdd"), string.Join("\n", opened.Scripts));
+		var dlg = opened.Get("work_main_purchase_manage_add.aspx?Event=btnAdd");
+		var head = dlg.Frame("frame_top");
+		var lines = dlg.Frame("frame_main");
+
+		Page Save(Form form = null)
+		{
+			Assert.True(head.Form().Toolbar("Toolbar1", "btnAddSave").HasScript("btnSave();"));
+			head = b.Post(new Uri(head.Url, "work_main_purchase_manage_add_top.aspx?Event=AddSave"), head.Form().Fields);
+			Assert.True(head.HasScript("work_main_purchase_manage_add_main.aspx?Event=AddSave"), string.Join("\n", head.Scripts));
+			return Lines("AddSave", form);
+		}
+		Page Lines(string sEvent, Form form = null) => lines = b.Post(new Uri(lines.Url, "work_main_purchase_manage_add_main.aspx?Event=" + sEvent), (form ?? lines.Form()).Fields);
+		// the page's script sets its form's action back to the bare page after each step
+		Page Post(Form form) => lines = b.Post(new Uri(lines.Url, "work_main_purchase_manage_add_main.aspx"), form.Fields);
+		Assert.Contains("请增加明细子表！", Save().Alerts);
+		Lines("btnAddAdd");
+
+		// 双击第一行的用品名称：用品选择框中双击用品，选择框返回后本页回发，用品名称填入该格
+		var chooser = lines.Get("work_main_purchase_manage_add_main_things.aspx");
+		var things = chooser.Frame("frame_main");
+		var tf = things.Form();
+		tf["DataGridPro1_iMouseClickedRowIndex"] = tf["DataGridPro1_iMouseDblClickedRowIndex"] = RowIndex(things, "办公用品名称", item1).ToString();
+		tf["DataGridPro1_iMouseDblClickedColumnIndex"] = "0";
+		Assert.True(Returned(tf.Submit()));
+		var f = lines.Form();
+		f["hideBox"] = "Row0Column1";
+		Post(f);
+		f = lines.Form();
+		Assert.Equal(item1, f["Row0Column1"]);
+		f["Row0Column2"] = "3";
+		f["Row0Column3"] = "12";
+		f["Row0Column4"] = "2026-12-01";
+		Lines("btnAddAdd", f);
+		f = lines.Form();
+		Assert.Equal("3", f["Row0Column2"]);
+		f["Row1Column1"] = item2;
+		f["Row1Column2"] = "2";
+		f["Row1Column3"] = "30";
+		f["Row1Column4"] = "2026-12-02";
+		var saved = Save(f);
+		Assert.True(saved.Alerts.Count == 0, string.Join(" | ", saved.Alerts));
+		Assert.True(saved.HasScript("work_main_purchase_manage_add_top.aspx?Event=Success"), string.Join("\n", saved.Scripts));
+		Assert.Equal(before + 1, fx.Scalar<int>("SELECT COUNT(*) FROM 协同办公_用品采购主表"));
+		Assert.Equal(36, fx.Scalar<int>("SELECT CAST(SUM(数量 * 单价) AS int) FROM 协同办公_用品采购子表 WHERE 用品编号 = @a", ("@a", item1)));
+		Assert.Equal(1, fx.Scalar<int>("SELECT COUNT(*) FROM 协同办公_用品采购子表 WHERE 用品编号 = @b", ("@b", item2)));
+	}
 }

@@ -628,7 +628,14 @@ namespace brametra.Office.ComManage
 						default:
 							if(Request.Form["Row"+i.ToString()+"Column"+j.ToString()] !=null )
 							{
-								theDTable.Rows[i][j] = Request.Form["Row"+i.ToString()+"Column"+j.ToString()].ToString() ;
+								// 采购日期 is a date column: an empty or unreadable date is dropped like the numbers above
+								try
+								{
+									theDTable.Rows[i][j] = Request.Form["Row"+i.ToString()+"Column"+j.ToString()].ToString() ;
+								}
+								catch(Exception)
+								{
+								}
 							}
 							break ;
 

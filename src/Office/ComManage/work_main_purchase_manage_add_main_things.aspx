@@ -1,15 +1,15 @@
 <%@ Page language="c#" Codebehind="work_main_purchase_manage_add_main_things.aspx.cs" AutoEventWireup="false" Inherits="brametra.Office.ComManage.work_main_purchase_manage_add_main_things" %>
-<!DOCTYPE HTML PUBLIC "-//W3C//DTD HTML 4.0 Transitional//EN" >
+<!DOCTYPE HTML PUBLIC "-//W3C//DTD HTML 4.0 Frameset//EN" >
 <HTML>
 	<HEAD>
-		<title>work_main_purchase_manage_add_main_things</title>
+		<title>选择用品</title>
 		<meta name="GENERATOR" content="Microsoft Visual Studio .NET 7.1">
 		<meta name="CODE_LANGUAGE" content="C#">
 		<meta name="vs_defaultClientScript" content="JavaScript">
 		<meta name="vs_targetSchema" content="http://schemas.microsoft.com/intellisense/ie5">
 	</HEAD>
-	<body leftMargin="0" topMargin="0" MS_POSITIONING="FlowLayout">
-		<form id="work_main_purchase_manage_add_main_things" method="post" runat="server">
-		</form>
-	</body>
+	<frameset rows="30,*" frameSpacing="0" frameBorder="0" border="0">
+		<frame id="frame_top" name="frame_top" src="work_main_purchase_manage_add_main_things_top.aspx" frameBorder="0" scrolling="no">
+		<frame id="frame_main" name="frame_main" src="work_main_purchase_manage_add_main_things_main.aspx?Event=dialog" frameBorder="0" scrolling="auto">
+	</frameset>
 </HTML>
