@@ -257,14 +257,20 @@ public class ComManageTests
 		Assert.Contains(r1, j.Main.Text);
 	}
 
-	/// <summary>车辆状态管理 lists the vehicle states (the first commit has no page that adds one: carState.htm,
-	/// which top1 opens for it, is not in it, so the two states are written here).</summary>
+	/// <summary>车辆状态管: two states added in carState.htm (a duplicate 状态型号 refused); 车辆状态管理 lists them.</summary>
 	[Fact]
-	public void Vehicle_states_are_listed()
+	public void Vehicle_states_are_added_and_listed()
 	{
 		string s1 = Key("S"), s2 = Key("S");
-		fx.Execute("INSERT INTO 协同办公_车辆状态管理 (状态型号, 状态名称, 状态类型) VALUES (@a, N'出车', N'使用'), (@b, N'维修', N'停用')", ("@a", s1), ("@b", s2));
-		var page = OpenEntry(fx.Login(), Group, "Office/ComManage/carInfoManage/carState.aspx");
+		var b = fx.Login();
+		var j = OpenCars(b, "车辆状态管", "main_carState.aspx");
+		SaveDialog(OpenDialog(j.Top, "btnAdd", "carState.htm"), fill: x => { x["StateNo"] = s1; x["StateName"] = "出车"; x["StateType"] = "使用"; });
+		var f = OpenDialog(j.Top, "btnAdd", "carState.htm").Form();
+		f["StateNo"] = s1;
+		f["StateName"] = "维修";
+		Assert.Contains("状态型号已经存在，请重新输入！", f.Toolbar("Toolbar1", "btnSave").Alerts);
+		SaveDialog(OpenDialog(j.Top, "btnAdd", "carState.htm"), fill: x => { x["StateNo"] = s2; x["StateName"] = "维修"; x["StateType"] = "停用"; });
+		var page = OpenEntry(b, Group, "Office/ComManage/carInfoManage/carState.aspx");
 		Assert.True(RowIndex(page, "状态型号", s1) >= 0, page.Text);
 		Assert.True(RowIndex(page, "状态型号", s2) >= 0, page.Text);
 	}
