@@ -318,8 +318,8 @@ public class ComManageTests
 	}
 
 	/// <summary>车辆信息管理: two types added in carType.htm (an empty name refused), then two vehicles registered
-	/// through 增加/保存 (a plate already registered refused), one edited through 修改; 车辆维修 and the fuel page
-	/// list them by plate.</summary>
+	/// through 增加/保存 (a plate already registered refused), one edited through 修改; the fuel page and 事务申请's
+	/// 车辆维修 form offer them by plate.</summary>
 	[Fact]
 	public void Vehicles_are_registered_with_their_types()
 	{
@@ -368,6 +368,9 @@ public class ComManageTests
 		Assert.True(ef.Submit().Alerts.Count == 0);
 		Assert.Equal(7, fx.Scalar<int>("SELECT 核定载客 FROM 协同办公_车辆登记表 WHERE 车辆序号 = @s", ("@s", seq)));
 		Assert.Contains(p2, j.Main.Get("main_oil_add.aspx?Event=Add2").Text);
+		var repair = j.Main.Get("../../assistant/application_maintain.aspx").Form().Options("DropDownList1").Select(o => o.Text).ToList();
+		Assert.Contains(p1, repair);
+		Assert.Contains(p2, repair);
 	}
 
 	/// <summary>办公用品管理 / 用品采购: 增加 opens the purchase dialog; 保存 with no line is refused; two lines are
