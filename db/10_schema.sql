@@ -1537,7 +1537,7 @@ GO
 
 CREATE TABLE [协同办公_用品库存] (
 	[用品名称] nvarchar(100) NULL,
-	[用品编号] nvarchar(20) NULL,
+	[用品编号] int IDENTITY(1,1) NOT NULL,
 	[类别编号] nvarchar(20) NULL,
 	[平均进价] float NULL,
 	[单位] nvarchar(50) NULL,
