@@ -380,8 +380,7 @@ public class ComManageTests
 	public void Office_supplies_are_purchased()
 	{
 		string item1 = Key("纸"), item2 = Key("墨");
-		fx.Execute("INSERT INTO 协同办公_用品类别 (类别编号, 类别名称) VALUES (@c, @c)", ("@c", Key("C")));
-		fx.Execute("INSERT INTO 协同办公_用品库存 (用品名称, 用品编号, 类别编号, 单位, 入库数量, 仓库数量, 序号) SELECT @a, @a, MAX(类别编号), N'包', 0, 0, 1 FROM 协同办公_用品类别 UNION ALL SELECT @b, @b, MAX(类别编号), N'盒', 0, 0, 2 FROM 协同办公_用品类别",
+		fx.Execute("INSERT INTO 协同办公_用品库存 (用品名称, 单位, 入库数量, 仓库数量, 序号) VALUES (@a, N'包', 0, 0, 1), (@b, N'盒', 0, 0, 2)",
 			("@a", item1), ("@b", item2));
 		int before = fx.Scalar<int>("SELECT COUNT(*) FROM 协同办公_用品采购主表");
 		var b = fx.Login();
@@ -433,7 +432,8 @@ public class ComManageTests
 		Assert.True(saved.Alerts.Count == 0, string.Join(" | ", saved.Alerts));
 		Assert.True(saved.HasScript("work_main_purchase_manage_add_top.aspx?Event=Success"), string.Join("\n", saved.Scripts));
 		Assert.Equal(before + 1, fx.Scalar<int>("SELECT COUNT(*) FROM 协同办公_用品采购主表"));
-		Assert.Equal(36, fx.Scalar<int>("SELECT CAST(SUM(数量 * 单价) AS int) FROM 协同办公_用品采购子表 WHERE 用品编号 = @a", ("@a", item1)));
-		Assert.Equal(1, fx.Scalar<int>("SELECT COUNT(*) FROM 协同办公_用品采购子表 WHERE 用品编号 = @b", ("@b", item2)));
+		const string LinesOf = "SELECT {0} FROM 协同办公_用品采购子表 p, 协同办公_用品库存 s WHERE p.用品编号 = s.用品编号 AND s.用品名称 = @n";
+		Assert.Equal(36, fx.Scalar<int>(string.Format(LinesOf, "CAST(SUM(p.数量 * p.单价) AS int)"), ("@n", item1)));
+		Assert.Equal(1, fx.Scalar<int>(string.Format(LinesOf, "COUNT(*)"), ("@n", item2)));
 	}
 }
