@@ -3266,7 +3266,7 @@ CREATE TABLE [协同办公_车辆油耗登记表] (
 	[路码表读数] float NULL,
 	[里程数] float NULL,
 	[金额] float NULL,
-	[编号] nvarchar(20) NULL,
+	[编号] int IDENTITY(1,1) NOT NULL,
 	[备注] nvarchar(1000) NULL,
 	[车辆序号] int NULL
 )
