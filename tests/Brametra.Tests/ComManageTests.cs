@@ -318,8 +318,8 @@ public class ComManageTests
 	}
 
 	/// <summary>车辆信息管理: two types added in carType.htm (an empty name refused), then two vehicles registered
-	/// through 增加/保存 (a plate already registered refused), one edited through 修改; the fuel page and 事务申请's
-	/// 车辆维修 form offer them by plate.</summary>
+	/// through 增加/保存 (a plate already registered refused), one edited through 修改; 车辆油耗管 files fuel for one (by plate) and
+	/// 事务申请's 车辆维修 form offers them.</summary>
 	[Fact]
 	public void Vehicles_are_registered_with_their_types()
 	{
@@ -367,7 +367,18 @@ public class ComManageTests
 		edit.Form().Toolbar("Toolbar3", "btnSave1");
 		Assert.True(ef.Submit().Alerts.Count == 0);
 		Assert.Equal(7, fx.Scalar<int>("SELECT 核定载客 FROM 协同办公_车辆登记表 WHERE 车辆序号 = @s", ("@s", seq)));
-		Assert.Contains(p2, j.Main.Get("main_oil_add.aspx?Event=Add2").Text);
+
+		var oil = OpenCars(b, "车辆油耗管", "main_oil.aspx");
+		var add2 = oil.Top.Form().Toolbar("Toolbar1", "btnAdd");
+		Assert.True(add2.HasScript("main_oil_add.aspx?Event=Add2"), string.Join("\n", add2.Scripts));
+		var of = oil.Main.Get("main_oil_add.aspx?Event=Add2").Form();
+		of.Select("CarNum", p2);
+		of["Data"] = "2026-12-10";
+		of["OilInput"] = "40";
+		of["OilPerson"] = p2;
+		Assert.True(add2.Form().Toolbar("Toolbar3", "btnSave1").HasScript("main_oil_add"));
+		b.Post(new Uri(oil.Main.Url, "main_oil_add.aspx?"), of.Fields);
+		Assert.Equal(seq, fx.Scalar<int>("SELECT 车辆序号 FROM 协同办公_车辆油耗登记表 WHERE 加油人 = @p AND 编号 > 0", ("@p", p2)));
 		var repair = j.Main.Get("../../assistant/application_maintain.aspx").Form().Options("DropDownList1").Select(o => o.Text).ToList();
 		Assert.Contains(p1, repair);
 		Assert.Contains(p2, repair);
