@@ -1537,7 +1537,7 @@ GO
 
 CREATE TABLE [协同办公_用品库存] (
 	[用品名称] nvarchar(100) NULL,
-	[用品编号] nvarchar(20) NULL,
+	[用品编号] int IDENTITY(1,1) NOT NULL,
 	[类别编号] nvarchar(20) NULL,
 	[平均进价] float NULL,
 	[单位] nvarchar(50) NULL,
@@ -3266,7 +3266,7 @@ CREATE TABLE [协同办公_车辆油耗登记表] (
 	[路码表读数] float NULL,
 	[里程数] float NULL,
 	[金额] float NULL,
-	[编号] nvarchar(20) NULL,
+	[编号] int IDENTITY(1,1) NOT NULL,
 	[备注] nvarchar(1000) NULL,
 	[车辆序号] int NULL
 )

@@ -257,14 +257,20 @@ public class ComManageTests
 		Assert.Contains(r1, j.Main.Text);
 	}
 
-	/// <summary>车辆状态管理 lists the vehicle states (the first commit has no page that adds one: carState.htm,
-	/// which top1 opens for it, is not in it, so the two states are written here).</summary>
+	/// <summary>车辆状态管: two states added in carState.htm (a duplicate 状态型号 refused); 车辆状态管理 lists them.</summary>
 	[Fact]
-	public void Vehicle_states_are_listed()
+	public void Vehicle_states_are_added_and_listed()
 	{
 		string s1 = Key("S"), s2 = Key("S");
-		fx.Execute("INSERT INTO 协同办公_车辆状态管理 (状态型号, 状态名称, 状态类型) VALUES (@a, N'出车', N'使用'), (@b, N'维修', N'停用')", ("@a", s1), ("@b", s2));
-		var page = OpenEntry(fx.Login(), Group, "Office/ComManage/carInfoManage/carState.aspx");
+		var b = fx.Login();
+		var j = OpenCars(b, "车辆状态管", "main_carState.aspx");
+		SaveDialog(OpenDialog(j.Top, "btnAdd", "carState.htm"), fill: x => { x["StateNo"] = s1; x["StateName"] = "出车"; x["StateType"] = "使用"; });
+		var f = OpenDialog(j.Top, "btnAdd", "carState.htm").Form();
+		f["StateNo"] = s1;
+		f["StateName"] = "维修";
+		Assert.Contains("状态型号已经存在，请重新输入！", f.Toolbar("Toolbar1", "btnSave").Alerts);
+		SaveDialog(OpenDialog(j.Top, "btnAdd", "carState.htm"), fill: x => { x["StateNo"] = s2; x["StateName"] = "维修"; x["StateType"] = "停用"; });
+		var page = OpenEntry(b, Group, "Office/ComManage/carInfoManage/carState.aspx");
 		Assert.True(RowIndex(page, "状态型号", s1) >= 0, page.Text);
 		Assert.True(RowIndex(page, "状态型号", s2) >= 0, page.Text);
 	}
@@ -294,5 +300,151 @@ public class ComManageTests
 		var ok = Save(card);
 		Assert.True(ok.Alerts.Count == 0, string.Join(" | ", ok.Alerts));
 		Assert.Equal("未接收", fx.Scalar<string>("SELECT s.流程状态 FROM 协同办公_流程汇总 h, 协同办公_流程步骤 s WHERE h.文件记录编号 = s.文件记录编号 AND s.步骤编号 = 1 AND h.文件记录名称 = @c", ("@c", card)).Trim());
+	}
+
+	/// <summary>车辆信息管理's frame page as the menu opens it under one of top1's captions (MenuName → nCarNO),
+	/// with the toolbar frame "top1" and the list top1 sends to the "main" frame.</summary>
+	Job OpenCars(Browser b, string caption, string list)
+	{
+		var menu = Menu(b, Group);
+		var url = System.Text.RegularExpressions.Regex.Matches(menu.Html, "navigateUrl=\"(Office/ComManage/carInfoManage/carInfoManage\\.aspx\\?MenuName=[^\"]*)\"")
+			.Select(m => System.Net.WebUtility.HtmlDecode(m.Groups[1].Value)).First(u => Uri.UnescapeDataString(u.Substring(u.IndexOf('=') + 1)) == caption);
+		var j = new Job { Entry = menu.Get(url) };
+		j.Top = j.Entry.Frame("top1");
+		Assert.True(j.Top.HasScript(list), string.Join("\n", j.Top.Scripts));
+		j.Main = j.Top.Get(list);
+		Assert.Equal(200, j.Main.Status);
+		return j;
+	}
+
+	/// <summary>车辆信息管理: two types added in carType.htm (an empty name refused), then two vehicles registered
+	/// through 增加/保存 (a plate already registered refused), one edited through 修改; 车辆油耗管 files fuel for one (by plate) and
+	/// 事务申请's 车辆维修 form offers them.</summary>
+	[Fact]
+	public void Vehicles_are_registered_with_their_types()
+	{
+		var b = fx.Login();
+		string t1 = Key("T"), t2 = Key("T"), p1 = Key("沪A"), p2 = Key("沪B");
+		var types = OpenCars(b, "车辆类型管理", "main_carType.aspx");
+		var dlg = OpenDialog(types.Top, "btnAdd", "carType.htm");
+		var f = dlg.Form();
+		f["TypeNo"] = t1;
+		Assert.Contains("类型型号和类型名称不可为空！", f.Toolbar("Toolbar1", "btnSave").Alerts);
+		SaveDialog(dlg, fill: x => { x["TypeNo"] = t1; x["TypeName"] = "轿车" + t1; });
+		SaveDialog(OpenDialog(types.Top, "btnAdd", "carType.htm"), fill: x => { x["TypeNo"] = t2; x["TypeName"] = "客车" + t2; });
+		Assert.Equal(2, fx.Scalar<int>("SELECT COUNT(*) FROM 协同办公_车辆类型表 WHERE 类型型号 IN (@a, @b)", ("@a", t1), ("@b", t2)));
+
+		var j = OpenCars(b, "车辆信息管理", "main.aspx");
+		Page Register(string plate, string type)
+		{
+			var add = j.Top.Form().Toolbar("Toolbar1", "btnAdd");
+			Assert.True(add.HasScript("main_add.aspx?Event='Add1'"), string.Join("\n", add.Scripts));
+			j.Top = add;
+			var form = j.Main.Get("main_add.aspx?Event='Add1'").Form();
+			form["CarNum"] = plate;
+			form["CarName"] = "公务车" + plate;
+			form.Select("CarType", type);
+			form["Passenger"] = "5";
+			form["SendDate"] = "2026-03-01";
+			j.Top = j.Top.Form().Toolbar("Toolbar3", "btnSave1");
+			Assert.True(j.Top.HasScript("main_add"), string.Join("\n", j.Top.Scripts));
+			return form.Submit();
+		}
+		Assert.True(Register(p1, "轿车" + t1).Alerts.Count == 0);
+		Assert.Contains("号牌号码已经存在，请重新输入！", Register(p1, "客车" + t2).Alerts);
+		Assert.True(Register(p2, "客车" + t2).Alerts.Count == 0);
+		j.Main = j.Main.Get("main.aspx");
+		Assert.True(RowIndex(j.Main, "号牌号码", p1) >= 0 && RowIndex(j.Main, "号牌号码", p2) >= 0, j.Main.Text);
+
+		int seq = fx.Scalar<int>("SELECT 车辆序号 FROM 协同办公_车辆登记表 WHERE 号牌号码 = @p", ("@p", p2));
+		SelectRow(j, "号牌号码", p2);
+		j.Top = b.Post(new Uri(j.Top.Url, "top.aspx?strNumber=" + seq), j.Top.Form().Fields);
+		var edit = j.Top.Form().Toolbar("Toolbar1", "btnEdit");
+		Assert.True(edit.HasScript("main_add.aspx?Event=Edit&strNumber=" + seq), string.Join("\n", edit.Scripts));
+		var ef = j.Main.Get("main_add.aspx?Event=Edit&strNumber=" + seq).Form();
+		Assert.Equal(p2, ef["CarNum"]);
+		ef["Passenger"] = "7";
+		edit.Form().Toolbar("Toolbar3", "btnSave1");
+		Assert.True(ef.Submit().Alerts.Count == 0);
+		Assert.Equal(7, fx.Scalar<int>("SELECT 核定载客 FROM 协同办公_车辆登记表 WHERE 车辆序号 = @s", ("@s", seq)));
+
+		var oil = OpenCars(b, "车辆油耗管", "main_oil.aspx");
+		var add2 = oil.Top.Form().Toolbar("Toolbar1", "btnAdd");
+		Assert.True(add2.HasScript("main_oil_add.aspx?Event=Add2"), string.Join("\n", add2.Scripts));
+		var of = oil.Main.Get("main_oil_add.aspx?Event=Add2").Form();
+		of.Select("CarNum", p2);
+		of["Data"] = "2026-12-10";
+		of["OilInput"] = "40";
+		of["OilPerson"] = p2;
+		Assert.True(add2.Form().Toolbar("Toolbar3", "btnSave1").HasScript("main_oil_add"));
+		b.Post(new Uri(oil.Main.Url, "main_oil_add.aspx?"), of.Fields);
+		Assert.Equal(seq, fx.Scalar<int>("SELECT 车辆序号 FROM 协同办公_车辆油耗登记表 WHERE 加油人 = @p AND 编号 > 0", ("@p", p2)));
+		var repair = j.Main.Get("../../assistant/application_maintain.aspx").Form().Options("DropDownList1").Select(o => o.Text).ToList();
+		Assert.Contains(p1, repair);
+		Assert.Contains(p2, repair);
+	}
+
+	/// <summary>办公用品管理 / 用品采购: 增加 opens the purchase dialog; 保存 with no line is refused; two lines are
+	/// added (增行), the first item picked in the item chooser by a double click, the second typed; 保存 writes
+	/// the order with both lines and the dialog returns to the list.</summary>
+	[Fact]
+	public void Office_supplies_are_purchased()
+	{
+		string item1 = Key("纸"), item2 = Key("墨");
+		fx.Execute("INSERT INTO 协同办公_用品库存 (用品名称, 单位, 入库数量, 仓库数量, 序号) VALUES (@a, N'包', 0, 0, 1), (@b, N'盒', 0, 0, 2)",
+			("@a", item1), ("@b", item2));
+		int before = fx.Scalar<int>("SELECT COUNT(*) FROM 协同办公_用品采购主表");
+		var b = fx.Login();
+		var entry = OpenEntry(b, Group, "Office/ComManage/work.aspx");
+		Assert.Contains("work_top.aspx?action=pmanage", entry.Frame("frame_left").Html);
+		var top = entry.Get("work_top.aspx?action=pmanage");
+		var opened = top.Form().Toolbar("Toolbar1", "btnAdd");
+		Assert.True(opened.HasScript("work_main_purchase_manage_add.aspx?Event=btnAdd"), string.Join("\n", opened.Scripts));
+		var dlg = opened.Get("work_main_purchase_manage_add.aspx?Event=btnAdd");
+		var head = dlg.Frame("frame_top");
+		var lines = dlg.Frame("frame_main");
+
+		Page Save(Form form = null)
+		{
+			Assert.True(head.Form().Toolbar("Toolbar1", "btnAddSave").HasScript("btnSave();"));
+			head = b.Post(new Uri(head.Url, "work_main_purchase_manage_add_top.aspx?Event=AddSave"), head.Form().Fields);
+			Assert.True(head.HasScript("work_main_purchase_manage_add_main.aspx?Event=AddSave"), string.Join("\n", head.Scripts));
+			return Lines("AddSave", form);
+		}
+		Page Lines(string sEvent, Form form = null) => lines = b.Post(new Uri(lines.Url, "work_main_purchase_manage_add_main.aspx?Event=" + sEvent), (form ?? lines.Form()).Fields);
+		// the page's script sets its form's action back to the bare page after each step
+		Page Post(Form form) => lines = b.Post(new Uri(lines.Url, "work_main_purchase_manage_add_main.aspx"), form.Fields);
+		Assert.Contains("请增加明细子表！", Save().Alerts);
+		Lines("btnAddAdd");
+
+		// 双击第一行的用品名称：用品选择框中双击用品，选择框返回后本页回发，用品名称填入该格
+		var chooser = lines.Get("work_main_purchase_manage_add_main_things.aspx");
+		var things = chooser.Frame("frame_main");
+		var tf = things.Form();
+		tf["DataGridPro1_iMouseClickedRowIndex"] = tf["DataGridPro1_iMouseDblClickedRowIndex"] = RowIndex(things, "办公用品名称", item1).ToString();
+		tf["DataGridPro1_iMouseDblClickedColumnIndex"] = "0";
+		Assert.True(Returned(tf.Submit()));
+		var f = lines.Form();
+		f["hideBox"] = "Row0Column1";
+		Post(f);
+		f = lines.Form();
+		Assert.Equal(item1, f["Row0Column1"]);
+		f["Row0Column2"] = "3";
+		f["Row0Column3"] = "12";
+		f["Row0Column4"] = "2026-12-01";
+		Lines("btnAddAdd", f);
+		f = lines.Form();
+		Assert.Equal("3", f["Row0Column2"]);
+		f["Row1Column1"] = item2;
+		f["Row1Column2"] = "2";
+		f["Row1Column3"] = "30";
+		f["Row1Column4"] = "2026-12-02";
+		var saved = Save(f);
+		Assert.True(saved.Alerts.Count == 0, string.Join(" | ", saved.Alerts));
+		Assert.True(saved.HasScript("work_main_purchase_manage_add_top.aspx?Event=Success"), string.Join("\n", saved.Scripts));
+		Assert.Equal(before + 1, fx.Scalar<int>("SELECT COUNT(*) FROM 协同办公_用品采购主表"));
+		const string LinesOf = "SELECT {0} FROM 协同办公_用品采购子表 p, 协同办公_用品库存 s WHERE p.用品编号 = s.用品编号 AND s.用品名称 = @n";
+		Assert.Equal(36, fx.Scalar<int>(string.Format(LinesOf, "CAST(SUM(p.数量 * p.单价) AS int)"), ("@n", item1)));
+		Assert.Equal(1, fx.Scalar<int>(string.Format(LinesOf, "COUNT(*)"), ("@n", item2)));
 	}
 }
