@@ -319,4 +319,89 @@ public class ShopFloorQueryTests
 		Assert.Equal(Item, header["txtMaterielID"]);
 		Assert.Equal("减速机", header["txtMaterielName"]);
 	}
+
+	[Fact]
+	public void Operation_issue_saves_an_open_8101_slip_the_issue_confirm_takes_off_stock()
+	{
+		SeedReleased("CQR-101", 5);
+		fx.Execute("DELETE FROM 仓储库存_业务子表 WHERE 单据编号 = 'CQL0001'");
+		fx.Execute("DELETE FROM 仓储库存_业务主表 WHERE 单据编号 = 'CQL0001'");
+		fx.Execute("DELETE FROM 仓储库存_物料数量 WHERE 物料编号 = 'CQC-1' AND 仓库编号 = 'CQ1'");
+		fx.Execute("INSERT INTO 仓储库存_物料数量 (物料编号, 仓库编号, 现有数量) VALUES ('CQC-1', 'CQ1', 10)");
+		var b = fx.Login();
+		var entry = Jobs.OpenEntry(b, "工序完工领料", "Production/Complete/rolemateriel.aspx");
+		var head = entry.Frame("frame_main_T");
+		var lines = entry.Frame("frame_main_B");
+
+		// 增加: the top hands bg_Add to the slip head, which opens its fields and clears the lines
+		var top = entry.Frame("frame_top").Form("rolemateriel_top").Toolbar("Toolbar1", "btnAdd");
+		Assert.True(top.HasScript("rolemateriel_main_T"), top.Html);
+		head = head.Form("rolemateriel_main_T").Submit();
+		lines = lines.Form("rolemateriel_main_B").Submit();
+
+		// double-click on 生产订单号: the operation picker hands back order, line and operation
+		var opened = b.Post(new Uri(head.Url, "rolemateriel_main_T.aspx?db=true&txtdb=TextBox3"), head.Form("rolemateriel_main_T").Fields);
+		Assert.True(opened.HasScript("rolemateriel_chooseproduce_dialog.aspx"), opened.Html);
+		var list = opened.Get("rolemateriel_chooseproduce_dialog.aspx").Frame("frame_main");
+		var row = list.Document.QuerySelectorAll("tr[itemindex]").First(tr => tr.TextContent.Contains("CQR-101") && tr.TextContent.Contains("CQ10"));
+		var lf = list.Form();
+		lf["DataGridPro1_iMouseDblClickedRowIndex"] = row.GetAttribute("itemindex");
+		lf["DataGridPro1_iMouseDblClickedColumnIndex"] = "0";
+		Assert.True(lf.Submit().HasScript("window.returnValue='SubmitForm'"));
+		var form = b.Post(new Uri(head.Url, "rolemateriel_main_T.aspx?db=false"), opened.Form("rolemateriel_main_T").Fields).Form("rolemateriel_main_T");
+		Assert.Equal("CQ10", form["TextBox5"]);
+		form["TextBox1"] = "CQL0001";
+
+		// 增行 after 增加: the head is checked and the lines frame loads the new slip with a first empty row
+		top = top.Form("rolemateriel_top").Toolbar("Toolbar2", "btnAddrow");
+		head = form.Submit();
+		var url = System.Text.RegularExpressions.Regex.Match(string.Join("\n", head.Scripts), "rolemateriel_main_B\\.aspx\\?strNumber=[^']*");
+		Assert.True(url.Success, head.Html);
+		lines = head.Get(url.Value).Form("rolemateriel_main_B").Submit();
+		Assert.Contains("Name0Row1", lines.Html);
+
+		// an item that is not in the operation's material is refused
+		var f = lines.Form("rolemateriel_main_B");
+		f["Hidden1"] = "Name0Row1";
+		var r = b.Post(new Uri(lines.Url, "rolemateriel_main_B.aspx?cg=true&txt=CQX-9"), f.Fields);
+		Assert.Contains("无效的物料编号输入！", r.Alerts);
+		foreach (var (cell, value) in new[] { ("Name0Row1", "CQC-1"), ("Name0Row3", "CQ1") })
+		{
+			f = r.Form("rolemateriel_main_B");
+			f["Hidden1"] = cell;
+			r = b.Post(new Uri(lines.Url, "rolemateriel_main_B.aspx?cg=true&txt=" + value), f.Fields);
+			Assert.Empty(r.Alerts);
+		}
+		// a second line (增行), then 保存: lines → head (Save) → lines (end_Save)
+		f = r.Form("rolemateriel_main_B");
+		f["Name0Row1"] = "CQC-1"; f["Name0Row3"] = "CQ1"; f["Name0Row7"] = "3"; f["Name0Row8"] = "0";
+		// (the page's script has set the action back to cg=false before the top's submit)
+		var plain = new Uri(lines.Url, "rolemateriel_main_B.aspx?cg=false&txt=null");
+		top = top.Form("rolemateriel_top").Toolbar("Toolbar2", "btnAddrow");
+		r = b.Post(plain, f.Fields);
+		f = r.Form("rolemateriel_main_B");
+		f["Name1Row1"] = "CQC-1"; f["Name1Row3"] = "CQ1"; f["Name1Row7"] = "2"; f["Name1Row8"] = "0";
+		top = top.Form("rolemateriel_top").Toolbar("Toolbar2", "btnSave2");
+		r = b.Post(plain, f.Fields);
+		Assert.True(r.HasScript("rolemateriel_main_T"), r.Html);
+		head = head.Form("rolemateriel_main_T").Submit();
+		Assert.Empty(head.Alerts);
+		Assert.True(head.HasScript("rolemateriel_main_B"), head.Html);
+		r = r.Form("rolemateriel_main_B").Submit();
+		Assert.Contains("CQC-1", r.Text);
+
+		Assert.Equal("OP", fx.Scalar<string>("SELECT 状态 FROM 仓储库存_业务主表 WHERE 业务编号 = '8101' AND 单据编号 = 'CQL0001' AND 有无订单 = 'R' AND 反冲类型 = 'N'"));
+		Assert.Equal(5m, fx.Scalar<decimal>("SELECT SUM(数量) FROM 仓储库存_业务子表 WHERE 业务编号 = '8101' AND 单据编号 = 'CQL0001' AND 工序名称 = 'CQ10' AND 采购订单号 = 'CQR-101' AND 调入仓库 = 'CQ1'"));
+
+		// the slip is one 领料确认 (有订单) confirms: its lines come off the warehouse's stock
+		using var c = new SqlConnection(fx.ConnectionString);
+		c.Open();
+		using var cmd = new SqlCommand("pr_invAffirmHave", c) { CommandType = CommandType.StoredProcedure };
+		foreach (var (n, v) in new (string, object)[] { ("@v_txcode", "8101"), ("@v_txformat", "R"), ("@v_startdate", new DateTime(1900, 1, 1)),
+			("@v_enddate", new DateTime(2099, 12, 31)), ("@v_startdocno", "CQL0001"), ("@v_enddocno", "CQL0001"), ("@v_type", "N") })
+			cmd.Parameters.AddWithValue(n, v);
+		cmd.ExecuteNonQuery();
+		Assert.Equal("CL", fx.Scalar<string>("SELECT 状态 FROM 仓储库存_业务主表 WHERE 业务编号 = '8101' AND 单据编号 = 'CQL0001'").Trim());
+		Assert.Equal(5m, fx.Scalar<decimal>("SELECT 现有数量 FROM 仓储库存_物料数量 WHERE 物料编号 = 'CQC-1' AND 仓库编号 = 'CQ1'"));
+	}
 }

@@ -360,7 +360,7 @@ namespace brametra.Production.Complete
 					// Keeps the mode typed in column 7 so the redraw after the dialog shows the
 					// same 选择 value.
 					DTable.Rows[i]["选择"]=Request.Form["Name" + i.ToString() + "Row7"].ToString();
-					JSUtil.OpenDialog(this,"../working/editrole_select_producenum_son_2_dialog.aspx",500,400,"ordermateriel_main_B");
+					JSUtil.OpenDialog(this,"../Working/editrole_select_producenum_son_2_dialog.aspx",500,400,"ordermateriel_main_B");
 				}
 			}			
 		}

@@ -531,7 +531,7 @@ namespace brametra.Production.Complete
 				if("Name"+i.ToString()+"Row3"==str)
 				{
 					ViewState.Add("RowNum","Name"+i.ToString()+"Row3");
-					JSUtil.OpenDialog(this,"../working/editrole_select_producenum_son_2_dialog.aspx",500,400,"rolemateriel_main_B");
+					JSUtil.OpenDialog(this,"../Working/editrole_select_producenum_son_2_dialog.aspx",500,400,"rolemateriel_main_B");
 				}
 			}// end for
 

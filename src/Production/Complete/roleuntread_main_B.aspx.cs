@@ -346,7 +346,7 @@ namespace brametra.Production.Complete
                         else if("Name" + i.ToString() + "Row3" == str)
                         {
                             this.ViewState.Add("RowNum","Name" + i.ToString() + "Row3");
-                            JSUtil.OpenDialog(this, "../working/editrole_select_producenum_son_2_dialog.aspx", 500, 400, "roleuntread_main_B");
+                            JSUtil.OpenDialog(this, "../Working/editrole_select_producenum_son_2_dialog.aspx", 500, 400, "roleuntread_main_B");
                         }
                     }
                     
