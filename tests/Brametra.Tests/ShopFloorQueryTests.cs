@@ -404,4 +404,73 @@ public class ShopFloorQueryTests
 		Assert.Equal("CL", fx.Scalar<string>("SELECT 状态 FROM 仓储库存_业务主表 WHERE 业务编号 = '8101' AND 单据编号 = 'CQL0001'").Trim());
 		Assert.Equal(5m, fx.Scalar<decimal>("SELECT 现有数量 FROM 仓储库存_物料数量 WHERE 物料编号 = 'CQC-1' AND 仓库编号 = 'CQ1'"));
 	}
+
+	[Fact]
+	public void Operation_return_saves_an_open_8102_slip_the_return_confirm_puts_back()
+	{
+		SeedReleased("CQR-102", 5);
+		fx.Execute("DELETE FROM 仓储库存_业务子表 WHERE 单据编号 = 'CQT0001'");
+		fx.Execute("DELETE FROM 仓储库存_业务主表 WHERE 单据编号 = 'CQT0001'");
+		fx.Execute("DELETE FROM 仓储库存_物料数量 WHERE 物料编号 = 'CQC-2' AND 仓库编号 = 'CQ1'");
+		fx.Execute("INSERT INTO 仓储库存_物料数量 (物料编号, 仓库编号, 现有数量) VALUES ('CQC-2', 'CQ1', 10)");
+		var b = fx.Login();
+		var entry = Jobs.OpenEntry(b, "工序完工领料", "Production/Complete/roleuntread.aspx");
+		var head = entry.Frame("frame_main_T");
+		var top = entry.Frame("frame_top").Form("roleuntread_top").Toolbar("Toolbar1", "btnAdd");
+		head = head.Form("roleuntread_main_T").Submit();
+
+		// the operation picker (double-click on 生产订单号) hands back order, line, operation and its number
+		var opened = b.Post(new Uri(head.Url, "roleuntread_main_T.aspx?db=true&txtdb=TextBox3"), head.Form("roleuntread_main_T").Fields);
+		var list = opened.Get("rolemateriel_chooseproduce_dialog.aspx").Frame("frame_main");
+		var row = list.Document.QuerySelectorAll("tr[itemindex]").First(tr => tr.TextContent.Contains("CQR-102") && tr.TextContent.Contains("CQ20"));
+		var lf = list.Form();
+		lf["DataGridPro1_iMouseDblClickedRowIndex"] = row.GetAttribute("itemindex");
+		lf["DataGridPro1_iMouseDblClickedColumnIndex"] = "0";
+		Assert.True(lf.Submit().HasScript("window.returnValue='SubmitForm'"));
+		var form = b.Post(new Uri(head.Url, "roleuntread_main_T.aspx?db=false"), opened.Form("roleuntread_main_T").Fields).Form("roleuntread_main_T");
+		Assert.Equal("20", form["TextBox7"]);
+		form["TextBox1"] = "CQT0001";
+
+		top = top.Form("roleuntread_top").Toolbar("Toolbar2", "btnAddrow");
+		head = form.Submit();
+		var url = System.Text.RegularExpressions.Regex.Match(string.Join("\n", head.Scripts), "roleuntread_main_B\\.aspx\\?strNumber=[^']*");
+		Assert.True(url.Success, head.Html);
+		var lines = head.Get(url.Value);
+		var plain = new Uri(lines.Url, "roleuntread_main_B.aspx?strNumber=null");
+		var r = b.Post(plain, lines.Form("roleuntread_main_B").Fields);
+		Assert.Contains("Name0Row1", r.Html);
+
+		// a warehouse that does not exist is refused
+		var f = r.Form("roleuntread_main_B");
+		f["Hidden1"] = "Name0Row3";
+		r = b.Post(new Uri(lines.Url, "roleuntread_main_B.aspx?cg=true&txt=CQX"), f.Fields);
+		Assert.Contains("无效的仓库编号输入！", r.Alerts);
+		plain = new Uri(lines.Url, "roleuntread_main_B.aspx?cg=false&txt=null");
+		top = top.Form("roleuntread_top").Toolbar("Toolbar2", "btnAddrow");
+		r = b.Post(plain, r.Form("roleuntread_main_B").Fields);
+		f = r.Form("roleuntread_main_B");
+		foreach (var (i, qty) in new[] { (0, "1"), (1, "2") })
+		{
+			f["Name" + i + "Row1"] = "CQC-2"; f["Name" + i + "Row3"] = "CQ1"; f["Name" + i + "Row7"] = qty; f["Name" + i + "Row8"] = "0";
+		}
+		top = top.Form("roleuntread_top").Toolbar("Toolbar2", "btnSave2");
+		r = b.Post(plain, f.Fields);
+		Assert.True(r.HasScript("roleuntread_main_T"), r.Html);
+		head = head.Form("roleuntread_main_T").Submit();
+		Assert.Empty(head.Alerts);
+		Assert.True(head.HasScript("roleuntread_main_B"), head.Html);
+
+		Assert.Equal("OP", fx.Scalar<string>("SELECT 状态 FROM 仓储库存_业务主表 WHERE 业务编号 = '8102' AND 单据编号 = 'CQT0001' AND 有无订单 = 'R' AND 反冲类型 = 'N'"));
+		Assert.Equal(3m, fx.Scalar<decimal>("SELECT SUM(数量) FROM 仓储库存_业务子表 WHERE 业务编号 = '8102' AND 单据编号 = 'CQT0001' AND 工序名称 = 'CQ20' AND 工序号 = 20 AND 采购订单号 = 'CQR-102'"));
+
+		// 退料确认 (有订单) puts the lines back on the warehouse's stock
+		using var c = new SqlConnection(fx.ConnectionString);
+		c.Open();
+		using var cmd = new SqlCommand("pr_invAffirmHave", c) { CommandType = CommandType.StoredProcedure };
+		foreach (var (n, v) in new (string, object)[] { ("@v_txcode", "8102"), ("@v_txformat", "R"), ("@v_startdate", new DateTime(1900, 1, 1)),
+			("@v_enddate", new DateTime(2099, 12, 31)), ("@v_startdocno", "CQT0001"), ("@v_enddocno", "CQT0001"), ("@v_type", "N") })
+			cmd.Parameters.AddWithValue(n, v);
+		cmd.ExecuteNonQuery();
+		Assert.Equal(13m, fx.Scalar<decimal>("SELECT 现有数量 FROM 仓储库存_物料数量 WHERE 物料编号 = 'CQC-2' AND 仓库编号 = 'CQ1'"));
+	}
 }

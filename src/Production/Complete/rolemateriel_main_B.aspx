@@ -27,6 +27,7 @@
 		}
 		function DataGridPro_OnFocus(name)
 		{
+			document.getElementById("Hidden1").value = name;
 			SetLocation(name);
 			return true;
 		}
