@@ -473,4 +473,57 @@ public class ShopFloorQueryTests
 		cmd.ExecuteNonQuery();
 		Assert.Equal(13m, fx.Scalar<decimal>("SELECT 现有数量 FROM 仓储库存_物料数量 WHERE 物料编号 = 'CQC-2' AND 仓库编号 = 'CQ1'"));
 	}
+
+	[Fact]
+	public void Operation_completion_saves_the_quantities_of_an_order_lines_operations()
+	{
+		SeedReleased("CQR-103", 5);
+		fx.Execute("DELETE FROM 生产控制_工序不良 WHERE 单据编号 = 'CQF0001'");
+		var b = fx.Login();
+		var entry = Jobs.OpenEntry(b, "工序完工领料", "Production/Complete/rolecomplete.aspx");
+		var head = entry.Frame("frame_main_T");
+		var top = entry.Frame("frame_top").Form("rolecomplete_top").Toolbar("Toolbar1", "btnAdd");
+		head = head.Form("rolecomplete_main_T").Submit();
+
+		// the order picker (double-click on 生产订单号); the lines frame then lists the line's operations
+		var opened = b.Post(new Uri(head.Url, "rolecomplete_main_T.aspx?db=true&txtdb=TextBox3"), head.Form("rolecomplete_main_T").Fields);
+		var list = opened.Get("rolemateriel_chooseproduce_dialog.aspx").Frame("frame_main");
+		var row = list.Document.QuerySelectorAll("tr[itemindex]").First(tr => tr.TextContent.Contains("CQR-103"));
+		var lf = list.Form();
+		lf["DataGridPro1_iMouseDblClickedRowIndex"] = row.GetAttribute("itemindex");
+		lf["DataGridPro1_iMouseDblClickedColumnIndex"] = "0";
+		Assert.True(lf.Submit().HasScript("window.returnValue='SubmitForm'"));
+		head = b.Post(new Uri(head.Url, "rolecomplete_main_T.aspx?db=false"), opened.Form("rolecomplete_main_T").Fields);
+		Assert.Equal(Item, head.Form("rolecomplete_main_T")["TextBox5"]);
+		var url = System.Text.RegularExpressions.Regex.Match(string.Join("\n", head.Scripts), "rolecomplete_main_B\\.aspx\\?db=true&strNumber=[^']*");
+		Assert.True(url.Success, head.Html);
+		var lines = head.Get(url.Value);
+		Assert.Contains("CQ20", lines.Text);
+		var plain = new Uri(lines.Url, "rolecomplete_main_B.aspx?db=false&strNumber=null");
+		var f = lines.Form("rolecomplete_main_B");
+		f["Name0Row4"] = "2";
+		f["Name1Row4"] = "1";
+
+		// 保存 without a document number: the head asks for one and nothing is written
+		top = top.Form("rolecomplete_top").Toolbar("Toolbar2", "btnSave2");
+		var r = b.Post(plain, f.Fields);
+		Assert.True(r.HasScript("rolecomplete_main_T"), r.Html);
+		var h = head.Form("rolecomplete_main_T").Submit();
+		Assert.Contains("请输入单据编号！", h.Alerts);
+
+		var hf = h.Form("rolecomplete_main_T");
+		hf["TextBox1"] = "CQF0001";
+		top = top.Form("rolecomplete_top").Toolbar("Toolbar2", "btnSave2");
+		r = b.Post(plain, r.Form("rolecomplete_main_B").Fields);
+		h = hf.Submit();
+		Assert.Empty(h.Alerts);
+		Assert.True(h.HasScript("rolecomplete_main_B"), h.Html);
+		r = r.Form("rolecomplete_main_B").Submit();
+		Assert.True(r.HasScript("rolecomplete_top"), r.Html);
+		Assert.Equal(2m, fx.Scalar<decimal>("SELECT 数量 FROM 生产控制_工序不良 WHERE 单据编号 = 'CQF0001' AND 工序名称 = 'CQ10' AND 工序号 = 10 AND 生产订单号 = 'CQR-103'"));
+		Assert.Equal(1m, fx.Scalar<decimal>("SELECT 数量 FROM 生产控制_工序不良 WHERE 单据编号 = 'CQF0001' AND 工序名称 = 'CQ20'"));
+		var left = System.Text.RegularExpressions.Regex.Match(string.Join("\n", h.Scripts), "rolecomplete_left\\.aspx\\?TJ=[^']*");
+		Assert.True(left.Success, h.Html);
+		Assert.Contains("CQF0001", h.Get(left.Value).Text);
+	}
 }

@@ -185,6 +185,9 @@ namespace brametra.Production.Complete
 						Session.Add("Flag","Save");
 						// Flag tells main_T which action to carry out when its form is submitted.
 						JSUtil.SubmitForm(this,"parent.frames['frame_main_T'].rolecomplete_main_T");
+						// The inputs are drawn again: when main_T refuses the save, the next 保存
+						// posts them once more.
+						edit_DataGrid((DataTable)ViewState["DTables"]);
 						
 						
 						break;
