@@ -526,4 +526,63 @@ public class ShopFloorQueryTests
 		Assert.True(left.Success, h.Html);
 		Assert.Contains("CQF0001", h.Get(left.Value).Text);
 	}
+
+	[Fact]
+	public void Operation_exception_reports_done_quantities_onto_the_tasks()
+	{
+		SeedReleased("CQR-104", 5);
+		fx.Execute("DELETE FROM 生产控制_工序完工 WHERE 单据编号 = 'CQE0001'");
+		var b = fx.Login();
+		var entry = Jobs.OpenEntry(b, "工序完工领料", "Production/Complete/roleexception.aspx");
+		var head = entry.Frame("frame_main_T");
+		var top = entry.Frame("frame_top").Form("roleexception_top").Toolbar("Toolbar1", "btnAdd");
+		head = head.Form("roleexception_main_T").Submit();
+
+		var opened = b.Post(new Uri(head.Url, "roleexception_main_T.aspx?db=true&txtdb=TextBox3"), head.Form("roleexception_main_T").Fields);
+		var list = opened.Get("rolemateriel_chooseproduce_dialog.aspx").Frame("frame_main");
+		var row = list.Document.QuerySelectorAll("tr[itemindex]").First(tr => tr.TextContent.Contains("CQR-104"));
+		var lf = list.Form();
+		lf["DataGridPro1_iMouseDblClickedRowIndex"] = row.GetAttribute("itemindex");
+		lf["DataGridPro1_iMouseDblClickedColumnIndex"] = "0";
+		Assert.True(lf.Submit().HasScript("window.returnValue='SubmitForm'"));
+		head = b.Post(new Uri(head.Url, "roleexception_main_T.aspx?db=false"), opened.Form("roleexception_main_T").Fields);
+		var url = System.Text.RegularExpressions.Regex.Match(string.Join("\n", head.Scripts), "roleexception_main_B\\.aspx\\?db=true&strNumber=[^']*");
+		Assert.True(url.Success, head.Html);
+		var lines = head.Get(url.Value);
+		Assert.Contains("CQ20", lines.Text);
+		var plain = new Uri(lines.Url, "roleexception_main_B.aspx?db=false&strNumber=null");
+		// CQ10: 5 done (完工否 ticked), CQ20: 2 of 5 with 3 hours
+		var f = lines.Form("roleexception_main_B");
+		f["Name0Row6"] = "on"; f["Name0Row7"] = "5"; f["Name0Row8"] = "0";
+		f["Name1Row7"] = "2"; f["Name1Row8"] = "3";
+
+		// a quantity that is not a number is refused and nothing is written
+		f["Name1Row7"] = "x";
+		top = top.Form("roleexception_top").Toolbar("Toolbar2", "btnSave2");
+		var r = b.Post(plain, f.Fields);
+		var hf = head.Form("roleexception_main_T");
+		hf["TextBox1"] = "CQE0001";
+		var h = hf.Submit();
+		Assert.Contains("第2行的数量或工时不是数字！", h.Alerts);
+		Assert.Equal(0, fx.Scalar<int>("SELECT COUNT(*) FROM 生产控制_工序完工 WHERE 单据编号 = 'CQE0001'"));
+
+		f = r.Form("roleexception_main_B");
+		f["Name0Row6"] = "on";
+		f["Name1Row7"] = "2";
+		top = top.Form("roleexception_top").Toolbar("Toolbar2", "btnSave2");
+		r = b.Post(plain, f.Fields);
+		h = h.Form("roleexception_main_T").Submit();
+		Assert.Empty(h.Alerts);
+		Assert.True(h.HasScript("roleexception_main_B"), h.Html);
+		r = r.Form("roleexception_main_B").Submit();
+		Assert.True(r.HasScript("roleexception_top"), r.Html);
+
+		Assert.Equal("Y", fx.Scalar<string>("SELECT 主工序否 FROM 生产控制_工序完工 WHERE 单据编号 = 'CQE0001' AND 工序名称 = 'CQ10' AND 工序号 = 10 AND 数量 = 5"));
+		Assert.Equal("N", fx.Scalar<string>("SELECT 主工序否 FROM 生产控制_工序完工 WHERE 单据编号 = 'CQE0001' AND 工序名称 = 'CQ20' AND 数量 = 2 AND 工时 = 3"));
+		Assert.Equal("Y", fx.Scalar<string>("SELECT 是否完工 FROM 生产控制_任务工序 WHERE 生产订单号 = 'CQR-104' AND 工序名称 = 'CQ10'"));
+		Assert.Equal(2m, fx.Scalar<decimal>("SELECT 完成数量 FROM 生产控制_任务工序 WHERE 生产订单号 = 'CQR-104' AND 工序名称 = 'CQ20'"));
+		var left = System.Text.RegularExpressions.Regex.Match(string.Join("\n", h.Scripts), "roleexception_left\\.aspx\\?TJ=[^']*");
+		Assert.True(left.Success, h.Html);
+		Assert.Contains("CQE0001", h.Get(left.Value).Text);
+	}
 }

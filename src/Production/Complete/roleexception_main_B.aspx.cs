@@ -131,6 +131,9 @@ namespace brametra.Production.Complete
 						Session["OLD_Table"]=ViewState["old_DTables"];
 						Session.Add("Flag","Save");						
 						JSUtil.SubmitForm(this,"parent.frames['frame_main_T'].roleexception_main_T");
+						// The inputs are drawn again: when main_T refuses the save, the next 保存
+						// posts them once more.
+						edit_DataGrid((DataTable)ViewState["DTables"]);
 						break;
 						
 					case "end_Save":      // 保存动作完成

@@ -1,0 +1,37 @@
+<%@ Page language="c#" Codebehind="roleexception_top.aspx.cs" AutoEventWireup="false" Inherits="brametra.Production.Complete.roleexception_top" %>
+<%@ Register TagPrefix="iewc" Namespace="Microsoft.Web.UI.WebControls" Assembly="Microsoft.Web.UI.WebControls" %>
+<!DOCTYPE HTML PUBLIC "-//W3C//DTD HTML 4.0 Transitional//EN" >
+<HTML>
+	<HEAD>
+		<title>工序异常</title>
+		<meta http-equiv="Content-Type" content="text/html; charset=utf-8">
+		<meta name="GENERATOR" content="Microsoft Visual Studio .NET 7.1">
+		<meta name="CODE_LANGUAGE" content="C#">
+		<meta name="vs_defaultClientScript" content="JavaScript">
+		<meta name="vs_targetSchema" content="http://schemas.microsoft.com/intellisense/ie5">
+	</HEAD>
+	<body leftMargin="0" topMargin="0" MS_POSITIONING="FlowLayout">
+		<form id="roleexception_top" method="post" runat="server">
+			<iewc:Toolbar id="Toolbar2" runat="server" Width="100%">
+				<iewc:ToolbarButton id="btnCutrow" Text="删行" ImageUrl="~/images/blank.gif"/>
+				<iewc:ToolbarSeparator/>
+				<iewc:ToolbarButton id="btnSave2" Text="保存" ImageUrl="~/images/blank.gif"/>
+				<iewc:ToolbarSeparator/>
+				<iewc:ToolbarButton id="btnExit2" Text="放弃" ImageUrl="~/images/blank.gif"/>
+			</iewc:Toolbar>
+			<iewc:Toolbar id="Toolbar1" runat="server" Width="100%">
+				<iewc:ToolbarButton id="btnQuery" Text="选择" ImageUrl="~/images/blank.gif"/>
+				<iewc:ToolbarSeparator/>
+				<iewc:ToolbarButton id="btnAdd" Text="增加" ImageUrl="~/images/blank.gif"/>
+				<iewc:ToolbarSeparator/>
+				<iewc:ToolbarButton id="btnEdit1" Text="修改" ImageUrl="~/images/blank.gif"/>
+				<iewc:ToolbarSeparator/>
+				<iewc:ToolbarButton id="btnDelete" Text="删除" ImageUrl="~/images/blank.gif"/>
+				<iewc:ToolbarSeparator/>
+				<iewc:ToolbarButton id="btnHelp" Text="帮助" ImageUrl="~/images/blank.gif"/>
+				<iewc:ToolbarSeparator/>
+				<iewc:ToolbarButton id="btnExit1" Text="退出" ImageUrl="~/images/blank.gif"/>
+			</iewc:Toolbar>
+		</form>
+	</body>
+</HTML>
