@@ -585,4 +585,73 @@ public class ShopFloorQueryTests
 		Assert.True(left.Success, h.Html);
 		Assert.Contains("CQE0001", h.Get(left.Value).Text);
 	}
+
+	[Fact]
+	public void Requisition_entry_numbers_and_saves_open_requisitions_the_issue_by_requisition_picks()
+	{
+		fx.Execute("DELETE FROM 仓储库存_申请主表 WHERE 申请单号 LIKE 'CQA%'");
+		fx.Execute("DELETE FROM 系统数据_单据编号 WHERE 组别 = '8100' AND 前缀 = 'CQA'");
+		fx.Execute("DELETE FROM 系统数据_单据用户 WHERE 组别 = '8100' AND 前缀 = 'CQA'");
+		fx.Execute("INSERT INTO 系统数据_单据编号 (组别, 级数, 前缀, 当前编号, 结束编号, 说明, 缺省, 禁用) VALUES ('8100', 2, 'CQA', 7, 99999, '测试', 'N', 'N')");
+		fx.Execute("INSERT INTO 系统数据_单据用户 (组别, 级数, 前缀, 用户帐号, 员工姓名) VALUES ('8100', 2, 'CQA', 'admin', '系统管理员')");
+		var b = fx.Login();
+		var entry = Jobs.OpenEntry(b, "领料申请", "Production/Materiel/create.aspx");
+		var main = entry.Frame("frame_main");
+		var top = entry.Frame("frame_top");
+
+		Page Add(string dept)
+		{
+			top = top.Form("create_top").Toolbar("Toolbar1", "btnAdd");
+			main = main.Form("create_main").Submit();
+			// the prefix picker's answer: the next number of that prefix
+			var m = main.Form("create_main");
+			var opened = b.Post(new Uri(main.Url, "create_main.aspx?db=true"), m.Fields);
+			Assert.True(opened.HasScript("prefix_choose.aspx"), opened.Html);
+			var list = opened.Get("prefix_choose.aspx").Frame("frame_main");
+			var row = list.Document.QuerySelectorAll("tr[itemindex]").First(tr => tr.TextContent.Contains("CQA"));
+			var lf = list.Form();
+			lf["DataGridPro1_iMouseDblClickedRowIndex"] = row.GetAttribute("itemindex");
+			lf["DataGridPro1_iMouseDblClickedColumnIndex"] = "0";
+			lf.Submit();
+			main = b.Post(new Uri(main.Url, "create_main.aspx?db=false"), opened.Form("create_main").Fields);
+			var f = main.Form("create_main");
+			f["txtDept"] = dept;
+			top = top.Form("create_top").Toolbar("Toolbar1", "btnSave");
+			return main = f.Submit();
+		}
+
+		// an unknown department is refused and nothing is written
+		var r = Add("ZZ9");
+		Assert.Contains("部门编号不存在，请重新输入！", r.Alerts);
+		Assert.Equal("CQA000007", r.Form("create_main")["txtNumber"]);
+		Assert.Equal(0, fx.Scalar<int>("SELECT COUNT(*) FROM 仓储库存_申请主表 WHERE 申请单号 LIKE 'CQA%'"));
+		var f = r.Form("create_main");
+		f["txtDept"] = "01";
+		top = top.Form("create_top").Toolbar("Toolbar1", "btnSave");
+		main = f.Submit();
+		Assert.Empty(main.Alerts);
+		r = Add("");
+		Assert.Empty(r.Alerts);
+		Assert.Equal("01", fx.Scalar<string>("SELECT 部门编号 FROM 仓储库存_申请主表 WHERE 申请单号 = 'CQA000007' AND 状态 = 'OP'"));
+		Assert.Equal(1, fx.Scalar<int>("SELECT COUNT(*) FROM 仓储库存_申请主表 WHERE 申请单号 = 'CQA000008' AND 状态 = 'OP'"));
+
+		// 领料单(按申请)'s requisition picker lists the open requisitions
+		Assert.Contains("CQA000008", b.Get("inventory/Production/application_choose_main.aspx").Text);
+
+		// 删除 of the selected requisition, confirmed
+		int index = Jobs.RowIndex(main, "申请单号", "CQA000008");
+		Assert.True(index >= 0, main.Text);
+		f = main.Form("create_main");
+		f["DataGridPro1_iMouseClickedRowIndex"] = index.ToString();
+		f["DataGridPro1_bCtrl"] = "false";
+		f["DataGridPro1_bShift"] = "false";
+		main = f.Submit();
+		var t = top.Form("create_top").Toolbar("Toolbar1", "btnDelete");
+		Assert.True(t.HasScript("create_top.aspx?Event=Delete"), t.Html);
+		top = b.Post(new Uri(t.Url, "create_top.aspx?Event=Delete"), t.Form("create_top").Fields);
+		Assert.True(top.HasScript("create_main"), top.Html);
+		main = main.Form("create_main").Submit();
+		Assert.Equal(0, fx.Scalar<int>("SELECT COUNT(*) FROM 仓储库存_申请主表 WHERE 申请单号 = 'CQA000008'"));
+		Assert.Equal(1, fx.Scalar<int>("SELECT COUNT(*) FROM 仓储库存_申请主表 WHERE 申请单号 = 'CQA000007'"));
+	}
 }

@@ -1,5 +1,5 @@
 <%@ Page language="c#" Codebehind="prefix_choose.aspx.cs" AutoEventWireup="false" Inherits="brametra.Production.Materiel.prefix_choose" %>
-<!DOCTYPE HTML PUBLIC "-//W3C//DTD HTML 4.0 Transitional//EN" >
+<!DOCTYPE HTML PUBLIC "-//W3C//DTD HTML 4.0 Frameset//EN" >
 <HTML>
 	<HEAD>
 		<title>选择单据前缀</title>
@@ -9,8 +9,7 @@
 		<meta name="vs_defaultClientScript" content="JavaScript">
 		<meta name="vs_targetSchema" content="http://schemas.microsoft.com/intellisense/ie5">
 	</HEAD>
-	<body leftMargin="0" topMargin="0" MS_POSITIONING="FlowLayout">
-		<form id="prefix_choose" method="post" runat="server">
-		</form>
-	</body>
+	<frameset rows="*" frameSpacing="0" frameBorder="0">
+		<frame id="frame_main" name="frame_main" src="prefix_choose_main.aspx" frameSpacing="0" frameBorder="0" scrolling="auto">
+	</frameset>
 </HTML>
