@@ -184,8 +184,17 @@ public class ShopFloorQueryTests
 		var r = form.Toolbar("Toolbar1", "btnPrint");
 		Assert.Contains("此栏位不可为空！", r.Alerts);
 
-		form = r.Form("printstock_frame");
-		form["txtno1"] = "CQE01";
+		// the start order from its picker (double-click on the box): order and line come back
+		var opened = b.Post(new Uri(r.Url, "printstock_frame.aspx?db=true&txtdb=txtno1"), r.Form("printstock_frame").Fields);
+		var list = opened.Get("choose_productionid_dialog.aspx").Frame("frame_main");
+		var row = list.Document.QuerySelectorAll("tr[itemindex]").First(tr => tr.QuerySelector("td")?.TextContent.Trim() == "CQE01");
+		var lf = list.Form();
+		lf["DataGridPro1_iMouseDblClickedRowIndex"] = row.GetAttribute("itemindex");
+		lf["DataGridPro1_iMouseDblClickedColumnIndex"] = "0";
+		Assert.True(lf.Submit().HasScript("window.returnValue='SubmitForm'"));
+		form = b.Post(new Uri(r.Url, "printstock_frame.aspx?db=false"), opened.Form("printstock_frame").Fields).Form("printstock_frame");
+		Assert.Equal("CQE01", form["txtno1"]);
+		Assert.Equal("1", form["txtseq1"]);
 		form["txtno2"] = "CQE01";
 		form["txtDate2"] = "2031-4-30";
 		var preview = form.Toolbar("Toolbar1", "btnPrint");

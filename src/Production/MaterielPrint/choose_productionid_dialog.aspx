@@ -1,5 +1,5 @@
 <%@ Page language="c#" Codebehind="choose_productionid_dialog.aspx.cs" AutoEventWireup="false" Inherits="brametra.Production.MaterielPrint.choose_productionid_dialog" %>
-<!DOCTYPE HTML PUBLIC "-//W3C//DTD HTML 4.0 Transitional//EN" >
+<!DOCTYPE HTML PUBLIC "-//W3C//DTD HTML 4.0 Frameset//EN" >
 <HTML>
 	<HEAD>
 		<title>选择生产订单</title>
@@ -9,8 +9,7 @@
 		<meta name="vs_defaultClientScript" content="JavaScript">
 		<meta name="vs_targetSchema" content="http://schemas.microsoft.com/intellisense/ie5">
 	</HEAD>
-	<body leftMargin="0" topMargin="0" MS_POSITIONING="FlowLayout">
-		<form id="choose_productionid_dialog" method="post" runat="server">
-		</form>
-	</body>
+	<frameset rows="*" frameSpacing="0" frameBorder="0">
+		<frame id="frame_main" name="frame_main" src="choose_productionid_frame.aspx" frameSpacing="0" frameBorder="0" scrolling="auto">
+	</frameset>
 </HTML>
