@@ -509,9 +509,10 @@ public class ShopFloorQueryTests
 		var lines = head.Get(url.Value);
 		Assert.Contains("CQ20", lines.Text);
 		var plain = new Uri(lines.Url, "rolecomplete_main_B.aspx?db=false&strNumber=null");
+		// the operations come in no set order: each quantity goes to its operation's row
 		var f = lines.Form("rolecomplete_main_B");
-		f["Name0Row4"] = "2";
-		f["Name1Row4"] = "1";
+		f["Name" + Jobs.RowIndex(lines, "工序代号", "CQ10") + "Row4"] = "2";
+		f["Name" + Jobs.RowIndex(lines, "工序代号", "CQ20") + "Row4"] = "1";
 
 		// 保存 without a document number: the head asks for one and nothing is written
 		top = top.Form("rolecomplete_top").Toolbar("Toolbar2", "btnSave2");
