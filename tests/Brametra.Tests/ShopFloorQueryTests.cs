@@ -184,8 +184,17 @@ public class ShopFloorQueryTests
 		var r = form.Toolbar("Toolbar1", "btnPrint");
 		Assert.Contains("此栏位不可为空！", r.Alerts);
 
-		form = r.Form("printstock_frame");
-		form["txtno1"] = "CQE01";
+		// the start order from its picker (double-click on the box): order and line come back
+		var opened = b.Post(new Uri(r.Url, "printstock_frame.aspx?db=true&txtdb=txtno1"), r.Form("printstock_frame").Fields);
+		var list = opened.Get("choose_productionid_dialog.aspx").Frame("frame_main");
+		var row = list.Document.QuerySelectorAll("tr[itemindex]").First(tr => tr.QuerySelector("td")?.TextContent.Trim() == "CQE01");
+		var lf = list.Form();
+		lf["DataGridPro1_iMouseDblClickedRowIndex"] = row.GetAttribute("itemindex");
+		lf["DataGridPro1_iMouseDblClickedColumnIndex"] = "0";
+		Assert.True(lf.Submit().HasScript("window.returnValue='SubmitForm'"));
+		form = b.Post(new Uri(r.Url, "printstock_frame.aspx?db=false"), opened.Form("printstock_frame").Fields).Form("printstock_frame");
+		Assert.Equal("CQE01", form["txtno1"]);
+		Assert.Equal("1", form["txtseq1"]);
 		form["txtno2"] = "CQE01";
 		form["txtDate2"] = "2031-4-30";
 		var preview = form.Toolbar("Toolbar1", "btnPrint");
@@ -318,5 +327,341 @@ public class ShopFloorQueryTests
 		var header = r.Form("queryorder_top").Submit().Form("queryorder_top");
 		Assert.Equal(Item, header["txtMaterielID"]);
 		Assert.Equal("减速机", header["txtMaterielName"]);
+	}
+
+	[Fact]
+	public void Operation_issue_saves_an_open_8101_slip_the_issue_confirm_takes_off_stock()
+	{
+		SeedReleased("CQR-101", 5);
+		fx.Execute("DELETE FROM 仓储库存_业务子表 WHERE 单据编号 = 'CQL0001'");
+		fx.Execute("DELETE FROM 仓储库存_业务主表 WHERE 单据编号 = 'CQL0001'");
+		fx.Execute("DELETE FROM 仓储库存_物料数量 WHERE 物料编号 = 'CQC-1' AND 仓库编号 = 'CQ1'");
+		fx.Execute("INSERT INTO 仓储库存_物料数量 (物料编号, 仓库编号, 现有数量) VALUES ('CQC-1', 'CQ1', 10)");
+		var b = fx.Login();
+		var entry = Jobs.OpenEntry(b, "工序完工领料", "Production/Complete/rolemateriel.aspx");
+		var head = entry.Frame("frame_main_T");
+		var lines = entry.Frame("frame_main_B");
+
+		// 增加: the top hands bg_Add to the slip head, which opens its fields and clears the lines
+		var top = entry.Frame("frame_top").Form("rolemateriel_top").Toolbar("Toolbar1", "btnAdd");
+		Assert.True(top.HasScript("rolemateriel_main_T"), top.Html);
+		head = head.Form("rolemateriel_main_T").Submit();
+		lines = lines.Form("rolemateriel_main_B").Submit();
+
+		// double-click on 生产订单号: the operation picker hands back order, line and operation
+		var opened = b.Post(new Uri(head.Url, "rolemateriel_main_T.aspx?db=true&txtdb=TextBox3"), head.Form("rolemateriel_main_T").Fields);
+		Assert.True(opened.HasScript("rolemateriel_chooseproduce_dialog.aspx"), opened.Html);
+		var list = opened.Get("rolemateriel_chooseproduce_dialog.aspx").Frame("frame_main");
+		var row = list.Document.QuerySelectorAll("tr[itemindex]").First(tr => tr.TextContent.Contains("CQR-101") && tr.TextContent.Contains("CQ10"));
+		var lf = list.Form();
+		lf["DataGridPro1_iMouseDblClickedRowIndex"] = row.GetAttribute("itemindex");
+		lf["DataGridPro1_iMouseDblClickedColumnIndex"] = "0";
+		Assert.True(lf.Submit().HasScript("window.returnValue='SubmitForm'"));
+		var form = b.Post(new Uri(head.Url, "rolemateriel_main_T.aspx?db=false"), opened.Form("rolemateriel_main_T").Fields).Form("rolemateriel_main_T");
+		Assert.Equal("CQ10", form["TextBox5"]);
+		form["TextBox1"] = "CQL0001";
+
+		// 增行 after 增加: the head is checked and the lines frame loads the new slip with a first empty row
+		top = top.Form("rolemateriel_top").Toolbar("Toolbar2", "btnAddrow");
+		head = form.Submit();
+		var url = System.Text.RegularExpressions.Regex.Match(string.Join("\n", head.Scripts), "rolemateriel_main_B\\.aspx\\?strNumber=[^']*");
+		Assert.True(url.Success, head.Html);
+		lines = head.Get(url.Value).Form("rolemateriel_main_B").Submit();
+		Assert.Contains("Name0Row1", lines.Html);
+
+		// an item that is not in the operation's material is refused
+		var f = lines.Form("rolemateriel_main_B");
+		f["Hidden1"] = "Name0Row1";
+		var r = b.Post(new Uri(lines.Url, "rolemateriel_main_B.aspx?cg=true&txt=CQX-9"), f.Fields);
+		Assert.Contains("无效的物料编号输入！", r.Alerts);
+		foreach (var (cell, value) in new[] { ("Name0Row1", "CQC-1"), ("Name0Row3", "CQ1") })
+		{
+			f = r.Form("rolemateriel_main_B");
+			f["Hidden1"] = cell;
+			r = b.Post(new Uri(lines.Url, "rolemateriel_main_B.aspx?cg=true&txt=" + value), f.Fields);
+			Assert.Empty(r.Alerts);
+		}
+		// a second line (增行), then 保存: lines → head (Save) → lines (end_Save)
+		f = r.Form("rolemateriel_main_B");
+		f["Name0Row1"] = "CQC-1"; f["Name0Row3"] = "CQ1"; f["Name0Row7"] = "3"; f["Name0Row8"] = "0";
+		// (the page's script has set the action back to cg=false before the top's submit)
+		var plain = new Uri(lines.Url, "rolemateriel_main_B.aspx?cg=false&txt=null");
+		top = top.Form("rolemateriel_top").Toolbar("Toolbar2", "btnAddrow");
+		r = b.Post(plain, f.Fields);
+		f = r.Form("rolemateriel_main_B");
+		f["Name1Row1"] = "CQC-1"; f["Name1Row3"] = "CQ1"; f["Name1Row7"] = "2"; f["Name1Row8"] = "0";
+		top = top.Form("rolemateriel_top").Toolbar("Toolbar2", "btnSave2");
+		r = b.Post(plain, f.Fields);
+		Assert.True(r.HasScript("rolemateriel_main_T"), r.Html);
+		head = head.Form("rolemateriel_main_T").Submit();
+		Assert.Empty(head.Alerts);
+		Assert.True(head.HasScript("rolemateriel_main_B"), head.Html);
+		r = r.Form("rolemateriel_main_B").Submit();
+		Assert.Contains("CQC-1", r.Text);
+
+		Assert.Equal("OP", fx.Scalar<string>("SELECT 状态 FROM 仓储库存_业务主表 WHERE 业务编号 = '8101' AND 单据编号 = 'CQL0001' AND 有无订单 = 'R' AND 反冲类型 = 'N'"));
+		Assert.Equal(5m, fx.Scalar<decimal>("SELECT SUM(数量) FROM 仓储库存_业务子表 WHERE 业务编号 = '8101' AND 单据编号 = 'CQL0001' AND 工序名称 = 'CQ10' AND 采购订单号 = 'CQR-101' AND 调入仓库 = 'CQ1'"));
+
+		// the slip is one 领料确认 (有订单) confirms: its lines come off the warehouse's stock
+		using var c = new SqlConnection(fx.ConnectionString);
+		c.Open();
+		using var cmd = new SqlCommand("pr_invAffirmHave", c) { CommandType = CommandType.StoredProcedure };
+		foreach (var (n, v) in new (string, object)[] { ("@v_txcode", "8101"), ("@v_txformat", "R"), ("@v_startdate", new DateTime(1900, 1, 1)),
+			("@v_enddate", new DateTime(2099, 12, 31)), ("@v_startdocno", "CQL0001"), ("@v_enddocno", "CQL0001"), ("@v_type", "N") })
+			cmd.Parameters.AddWithValue(n, v);
+		cmd.ExecuteNonQuery();
+		Assert.Equal("CL", fx.Scalar<string>("SELECT 状态 FROM 仓储库存_业务主表 WHERE 业务编号 = '8101' AND 单据编号 = 'CQL0001'").Trim());
+		Assert.Equal(5m, fx.Scalar<decimal>("SELECT 现有数量 FROM 仓储库存_物料数量 WHERE 物料编号 = 'CQC-1' AND 仓库编号 = 'CQ1'"));
+	}
+
+	[Fact]
+	public void Operation_return_saves_an_open_8102_slip_the_return_confirm_puts_back()
+	{
+		SeedReleased("CQR-102", 5);
+		fx.Execute("DELETE FROM 仓储库存_业务子表 WHERE 单据编号 = 'CQT0001'");
+		fx.Execute("DELETE FROM 仓储库存_业务主表 WHERE 单据编号 = 'CQT0001'");
+		fx.Execute("DELETE FROM 仓储库存_物料数量 WHERE 物料编号 = 'CQC-2' AND 仓库编号 = 'CQ1'");
+		fx.Execute("INSERT INTO 仓储库存_物料数量 (物料编号, 仓库编号, 现有数量) VALUES ('CQC-2', 'CQ1', 10)");
+		var b = fx.Login();
+		var entry = Jobs.OpenEntry(b, "工序完工领料", "Production/Complete/roleuntread.aspx");
+		var head = entry.Frame("frame_main_T");
+		var top = entry.Frame("frame_top").Form("roleuntread_top").Toolbar("Toolbar1", "btnAdd");
+		head = head.Form("roleuntread_main_T").Submit();
+
+		// the operation picker (double-click on 生产订单号) hands back order, line, operation and its number
+		var opened = b.Post(new Uri(head.Url, "roleuntread_main_T.aspx?db=true&txtdb=TextBox3"), head.Form("roleuntread_main_T").Fields);
+		var list = opened.Get("rolemateriel_chooseproduce_dialog.aspx").Frame("frame_main");
+		var row = list.Document.QuerySelectorAll("tr[itemindex]").First(tr => tr.TextContent.Contains("CQR-102") && tr.TextContent.Contains("CQ20"));
+		var lf = list.Form();
+		lf["DataGridPro1_iMouseDblClickedRowIndex"] = row.GetAttribute("itemindex");
+		lf["DataGridPro1_iMouseDblClickedColumnIndex"] = "0";
+		Assert.True(lf.Submit().HasScript("window.returnValue='SubmitForm'"));
+		var form = b.Post(new Uri(head.Url, "roleuntread_main_T.aspx?db=false"), opened.Form("roleuntread_main_T").Fields).Form("roleuntread_main_T");
+		Assert.Equal("20", form["TextBox7"]);
+		form["TextBox1"] = "CQT0001";
+
+		top = top.Form("roleuntread_top").Toolbar("Toolbar2", "btnAddrow");
+		head = form.Submit();
+		var url = System.Text.RegularExpressions.Regex.Match(string.Join("\n", head.Scripts), "roleuntread_main_B\\.aspx\\?strNumber=[^']*");
+		Assert.True(url.Success, head.Html);
+		var lines = head.Get(url.Value);
+		var plain = new Uri(lines.Url, "roleuntread_main_B.aspx?strNumber=null");
+		var r = b.Post(plain, lines.Form("roleuntread_main_B").Fields);
+		Assert.Contains("Name0Row1", r.Html);
+
+		// a warehouse that does not exist is refused
+		var f = r.Form("roleuntread_main_B");
+		f["Hidden1"] = "Name0Row3";
+		r = b.Post(new Uri(lines.Url, "roleuntread_main_B.aspx?cg=true&txt=CQX"), f.Fields);
+		Assert.Contains("无效的仓库编号输入！", r.Alerts);
+		plain = new Uri(lines.Url, "roleuntread_main_B.aspx?cg=false&txt=null");
+		top = top.Form("roleuntread_top").Toolbar("Toolbar2", "btnAddrow");
+		r = b.Post(plain, r.Form("roleuntread_main_B").Fields);
+		f = r.Form("roleuntread_main_B");
+		foreach (var (i, qty) in new[] { (0, "1"), (1, "2") })
+		{
+			f["Name" + i + "Row1"] = "CQC-2"; f["Name" + i + "Row3"] = "CQ1"; f["Name" + i + "Row7"] = qty; f["Name" + i + "Row8"] = "0";
+		}
+		top = top.Form("roleuntread_top").Toolbar("Toolbar2", "btnSave2");
+		r = b.Post(plain, f.Fields);
+		Assert.True(r.HasScript("roleuntread_main_T"), r.Html);
+		head = head.Form("roleuntread_main_T").Submit();
+		Assert.Empty(head.Alerts);
+		Assert.True(head.HasScript("roleuntread_main_B"), head.Html);
+
+		Assert.Equal("OP", fx.Scalar<string>("SELECT 状态 FROM 仓储库存_业务主表 WHERE 业务编号 = '8102' AND 单据编号 = 'CQT0001' AND 有无订单 = 'R' AND 反冲类型 = 'N'"));
+		Assert.Equal(3m, fx.Scalar<decimal>("SELECT SUM(数量) FROM 仓储库存_业务子表 WHERE 业务编号 = '8102' AND 单据编号 = 'CQT0001' AND 工序名称 = 'CQ20' AND 工序号 = 20 AND 采购订单号 = 'CQR-102'"));
+
+		// 退料确认 (有订单) puts the lines back on the warehouse's stock
+		using var c = new SqlConnection(fx.ConnectionString);
+		c.Open();
+		using var cmd = new SqlCommand("pr_invAffirmHave", c) { CommandType = CommandType.StoredProcedure };
+		foreach (var (n, v) in new (string, object)[] { ("@v_txcode", "8102"), ("@v_txformat", "R"), ("@v_startdate", new DateTime(1900, 1, 1)),
+			("@v_enddate", new DateTime(2099, 12, 31)), ("@v_startdocno", "CQT0001"), ("@v_enddocno", "CQT0001"), ("@v_type", "N") })
+			cmd.Parameters.AddWithValue(n, v);
+		cmd.ExecuteNonQuery();
+		Assert.Equal(13m, fx.Scalar<decimal>("SELECT 现有数量 FROM 仓储库存_物料数量 WHERE 物料编号 = 'CQC-2' AND 仓库编号 = 'CQ1'"));
+	}
+
+	[Fact]
+	public void Operation_completion_saves_the_quantities_of_an_order_lines_operations()
+	{
+		SeedReleased("CQR-103", 5);
+		fx.Execute("DELETE FROM 生产控制_工序不良 WHERE 单据编号 = 'CQF0001'");
+		var b = fx.Login();
+		var entry = Jobs.OpenEntry(b, "工序完工领料", "Production/Complete/rolecomplete.aspx");
+		var head = entry.Frame("frame_main_T");
+		var top = entry.Frame("frame_top").Form("rolecomplete_top").Toolbar("Toolbar1", "btnAdd");
+		head = head.Form("rolecomplete_main_T").Submit();
+
+		// the order picker (double-click on 生产订单号); the lines frame then lists the line's operations
+		var opened = b.Post(new Uri(head.Url, "rolecomplete_main_T.aspx?db=true&txtdb=TextBox3"), head.Form("rolecomplete_main_T").Fields);
+		var list = opened.Get("rolemateriel_chooseproduce_dialog.aspx").Frame("frame_main");
+		var row = list.Document.QuerySelectorAll("tr[itemindex]").First(tr => tr.TextContent.Contains("CQR-103"));
+		var lf = list.Form();
+		lf["DataGridPro1_iMouseDblClickedRowIndex"] = row.GetAttribute("itemindex");
+		lf["DataGridPro1_iMouseDblClickedColumnIndex"] = "0";
+		Assert.True(lf.Submit().HasScript("window.returnValue='SubmitForm'"));
+		head = b.Post(new Uri(head.Url, "rolecomplete_main_T.aspx?db=false"), opened.Form("rolecomplete_main_T").Fields);
+		Assert.Equal(Item, head.Form("rolecomplete_main_T")["TextBox5"]);
+		var url = System.Text.RegularExpressions.Regex.Match(string.Join("\n", head.Scripts), "rolecomplete_main_B\\.aspx\\?db=true&strNumber=[^']*");
+		Assert.True(url.Success, head.Html);
+		var lines = head.Get(url.Value);
+		Assert.Contains("CQ20", lines.Text);
+		var plain = new Uri(lines.Url, "rolecomplete_main_B.aspx?db=false&strNumber=null");
+		// the operations come in no set order: each quantity goes to its operation's row
+		var f = lines.Form("rolecomplete_main_B");
+		f["Name" + Jobs.RowIndex(lines, "工序代号", "CQ10") + "Row4"] = "2";
+		f["Name" + Jobs.RowIndex(lines, "工序代号", "CQ20") + "Row4"] = "1";
+
+		// 保存 without a document number: the head asks for one and nothing is written
+		top = top.Form("rolecomplete_top").Toolbar("Toolbar2", "btnSave2");
+		var r = b.Post(plain, f.Fields);
+		Assert.True(r.HasScript("rolecomplete_main_T"), r.Html);
+		var h = head.Form("rolecomplete_main_T").Submit();
+		Assert.Contains("请输入单据编号！", h.Alerts);
+
+		var hf = h.Form("rolecomplete_main_T");
+		hf["TextBox1"] = "CQF0001";
+		top = top.Form("rolecomplete_top").Toolbar("Toolbar2", "btnSave2");
+		r = b.Post(plain, r.Form("rolecomplete_main_B").Fields);
+		h = hf.Submit();
+		Assert.Empty(h.Alerts);
+		Assert.True(h.HasScript("rolecomplete_main_B"), h.Html);
+		r = r.Form("rolecomplete_main_B").Submit();
+		Assert.True(r.HasScript("rolecomplete_top"), r.Html);
+		Assert.Equal(2m, fx.Scalar<decimal>("SELECT 数量 FROM 生产控制_工序不良 WHERE 单据编号 = 'CQF0001' AND 工序名称 = 'CQ10' AND 工序号 = 10 AND 生产订单号 = 'CQR-103'"));
+		Assert.Equal(1m, fx.Scalar<decimal>("SELECT 数量 FROM 生产控制_工序不良 WHERE 单据编号 = 'CQF0001' AND 工序名称 = 'CQ20'"));
+		var left = System.Text.RegularExpressions.Regex.Match(string.Join("\n", h.Scripts), "rolecomplete_left\\.aspx\\?TJ=[^']*");
+		Assert.True(left.Success, h.Html);
+		Assert.Contains("CQF0001", h.Get(left.Value).Text);
+	}
+
+	[Fact]
+	public void Operation_exception_reports_done_quantities_onto_the_tasks()
+	{
+		SeedReleased("CQR-104", 5);
+		fx.Execute("DELETE FROM 生产控制_工序完工 WHERE 单据编号 = 'CQE0001'");
+		var b = fx.Login();
+		var entry = Jobs.OpenEntry(b, "工序完工领料", "Production/Complete/roleexception.aspx");
+		var head = entry.Frame("frame_main_T");
+		var top = entry.Frame("frame_top").Form("roleexception_top").Toolbar("Toolbar1", "btnAdd");
+		head = head.Form("roleexception_main_T").Submit();
+
+		var opened = b.Post(new Uri(head.Url, "roleexception_main_T.aspx?db=true&txtdb=TextBox3"), head.Form("roleexception_main_T").Fields);
+		var list = opened.Get("rolemateriel_chooseproduce_dialog.aspx").Frame("frame_main");
+		var row = list.Document.QuerySelectorAll("tr[itemindex]").First(tr => tr.TextContent.Contains("CQR-104"));
+		var lf = list.Form();
+		lf["DataGridPro1_iMouseDblClickedRowIndex"] = row.GetAttribute("itemindex");
+		lf["DataGridPro1_iMouseDblClickedColumnIndex"] = "0";
+		Assert.True(lf.Submit().HasScript("window.returnValue='SubmitForm'"));
+		head = b.Post(new Uri(head.Url, "roleexception_main_T.aspx?db=false"), opened.Form("roleexception_main_T").Fields);
+		var url = System.Text.RegularExpressions.Regex.Match(string.Join("\n", head.Scripts), "roleexception_main_B\\.aspx\\?db=true&strNumber=[^']*");
+		Assert.True(url.Success, head.Html);
+		var lines = head.Get(url.Value);
+		Assert.Contains("CQ20", lines.Text);
+		var plain = new Uri(lines.Url, "roleexception_main_B.aspx?db=false&strNumber=null");
+		// CQ10: 5 done (完工否 ticked), CQ20: 2 of 5 with 3 hours
+		var f = lines.Form("roleexception_main_B");
+		f["Name0Row6"] = "on"; f["Name0Row7"] = "5"; f["Name0Row8"] = "0";
+		f["Name1Row7"] = "2"; f["Name1Row8"] = "3";
+
+		// a quantity that is not a number is refused and nothing is written
+		f["Name1Row7"] = "x";
+		top = top.Form("roleexception_top").Toolbar("Toolbar2", "btnSave2");
+		var r = b.Post(plain, f.Fields);
+		var hf = head.Form("roleexception_main_T");
+		hf["TextBox1"] = "CQE0001";
+		var h = hf.Submit();
+		Assert.Contains("第2行的数量或工时不是数字！", h.Alerts);
+		Assert.Equal(0, fx.Scalar<int>("SELECT COUNT(*) FROM 生产控制_工序完工 WHERE 单据编号 = 'CQE0001'"));
+
+		f = r.Form("roleexception_main_B");
+		f["Name0Row6"] = "on";
+		f["Name1Row7"] = "2";
+		top = top.Form("roleexception_top").Toolbar("Toolbar2", "btnSave2");
+		r = b.Post(plain, f.Fields);
+		h = h.Form("roleexception_main_T").Submit();
+		Assert.Empty(h.Alerts);
+		Assert.True(h.HasScript("roleexception_main_B"), h.Html);
+		r = r.Form("roleexception_main_B").Submit();
+		Assert.True(r.HasScript("roleexception_top"), r.Html);
+
+		Assert.Equal("Y", fx.Scalar<string>("SELECT 主工序否 FROM 生产控制_工序完工 WHERE 单据编号 = 'CQE0001' AND 工序名称 = 'CQ10' AND 工序号 = 10 AND 数量 = 5"));
+		Assert.Equal("N", fx.Scalar<string>("SELECT 主工序否 FROM 生产控制_工序完工 WHERE 单据编号 = 'CQE0001' AND 工序名称 = 'CQ20' AND 数量 = 2 AND 工时 = 3"));
+		Assert.Equal("Y", fx.Scalar<string>("SELECT 是否完工 FROM 生产控制_任务工序 WHERE 生产订单号 = 'CQR-104' AND 工序名称 = 'CQ10'"));
+		Assert.Equal(2m, fx.Scalar<decimal>("SELECT 完成数量 FROM 生产控制_任务工序 WHERE 生产订单号 = 'CQR-104' AND 工序名称 = 'CQ20'"));
+		var left = System.Text.RegularExpressions.Regex.Match(string.Join("\n", h.Scripts), "roleexception_left\\.aspx\\?TJ=[^']*");
+		Assert.True(left.Success, h.Html);
+		Assert.Contains("CQE0001", h.Get(left.Value).Text);
+	}
+
+	[Fact]
+	public void Requisition_entry_numbers_and_saves_open_requisitions_the_issue_by_requisition_picks()
+	{
+		fx.Execute("DELETE FROM 仓储库存_申请主表 WHERE 申请单号 LIKE 'CQA%'");
+		fx.Execute("DELETE FROM 系统数据_单据编号 WHERE 组别 = '8100' AND 前缀 = 'CQA'");
+		fx.Execute("DELETE FROM 系统数据_单据用户 WHERE 组别 = '8100' AND 前缀 = 'CQA'");
+		fx.Execute("INSERT INTO 系统数据_单据编号 (组别, 级数, 前缀, 当前编号, 结束编号, 说明, 缺省, 禁用) VALUES ('8100', 2, 'CQA', 7, 99999, '测试', 'N', 'N')");
+		fx.Execute("INSERT INTO 系统数据_单据用户 (组别, 级数, 前缀, 用户帐号, 员工姓名) VALUES ('8100', 2, 'CQA', 'admin', '系统管理员')");
+		var b = fx.Login();
+		var entry = Jobs.OpenEntry(b, "领料申请", "Production/Materiel/create.aspx");
+		var main = entry.Frame("frame_main");
+		var top = entry.Frame("frame_top");
+
+		Page Add(string dept)
+		{
+			top = top.Form("create_top").Toolbar("Toolbar1", "btnAdd");
+			main = main.Form("create_main").Submit();
+			// the prefix picker's answer: the next number of that prefix
+			var m = main.Form("create_main");
+			var opened = b.Post(new Uri(main.Url, "create_main.aspx?db=true"), m.Fields);
+			Assert.True(opened.HasScript("prefix_choose.aspx"), opened.Html);
+			var list = opened.Get("prefix_choose.aspx").Frame("frame_main");
+			var row = list.Document.QuerySelectorAll("tr[itemindex]").First(tr => tr.TextContent.Contains("CQA"));
+			var lf = list.Form();
+			lf["DataGridPro1_iMouseDblClickedRowIndex"] = row.GetAttribute("itemindex");
+			lf["DataGridPro1_iMouseDblClickedColumnIndex"] = "0";
+			lf.Submit();
+			main = b.Post(new Uri(main.Url, "create_main.aspx?db=false"), opened.Form("create_main").Fields);
+			var f = main.Form("create_main");
+			f["txtDept"] = dept;
+			top = top.Form("create_top").Toolbar("Toolbar1", "btnSave");
+			return main = f.Submit();
+		}
+
+		// an unknown department is refused and nothing is written
+		var r = Add("ZZ9");
+		Assert.Contains("部门编号不存在，请重新输入！", r.Alerts);
+		Assert.Equal("CQA000007", r.Form("create_main")["txtNumber"]);
+		Assert.Equal(0, fx.Scalar<int>("SELECT COUNT(*) FROM 仓储库存_申请主表 WHERE 申请单号 LIKE 'CQA%'"));
+		var f = r.Form("create_main");
+		f["txtDept"] = "01";
+		top = top.Form("create_top").Toolbar("Toolbar1", "btnSave");
+		main = f.Submit();
+		Assert.Empty(main.Alerts);
+		r = Add("");
+		Assert.Empty(r.Alerts);
+		Assert.Equal("01", fx.Scalar<string>("SELECT 部门编号 FROM 仓储库存_申请主表 WHERE 申请单号 = 'CQA000007' AND 状态 = 'OP'"));
+		Assert.Equal(1, fx.Scalar<int>("SELECT COUNT(*) FROM 仓储库存_申请主表 WHERE 申请单号 = 'CQA000008' AND 状态 = 'OP'"));
+
+		// 领料单(按申请)'s requisition picker lists the open requisitions
+		Assert.Contains("CQA000008", b.Get("inventory/Production/application_choose_main.aspx").Text);
+
+		// 删除 of the selected requisition, confirmed
+		int index = Jobs.RowIndex(main, "申请单号", "CQA000008");
+		Assert.True(index >= 0, main.Text);
+		f = main.Form("create_main");
+		f["DataGridPro1_iMouseClickedRowIndex"] = index.ToString();
+		f["DataGridPro1_bCtrl"] = "false";
+		f["DataGridPro1_bShift"] = "false";
+		main = f.Submit();
+		var t = top.Form("create_top").Toolbar("Toolbar1", "btnDelete");
+		Assert.True(t.HasScript("create_top.aspx?Event=Delete"), t.Html);
+		top = b.Post(new Uri(t.Url, "create_top.aspx?Event=Delete"), t.Form("create_top").Fields);
+		Assert.True(top.HasScript("create_main"), top.Html);
+		main = main.Form("create_main").Submit();
+		Assert.Equal(0, fx.Scalar<int>("SELECT COUNT(*) FROM 仓储库存_申请主表 WHERE 申请单号 = 'CQA000008'"));
+		Assert.Equal(1, fx.Scalar<int>("SELECT COUNT(*) FROM 仓储库存_申请主表 WHERE 申请单号 = 'CQA000007'"));
 	}
 }
