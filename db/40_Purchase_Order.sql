@@ -286,7 +286,10 @@ CREATE PROCEDURE CG_purchase_planlist
 AS
 BEGIN
 	SELECT 预测单号, 预测行号, 物料编号, ISNULL(修改计划量, 建议计划量) AS 计划量, 建议计划量, 计划员, 仓库编号,
-		供需日期, 优先级别, 审核单号
+		供需日期, 优先级别, 审核单号,
+		-- the names the plan grids bind (editpurchase2/3_left, lockplan2_left)
+		预测单号 AS 销售订单号, 预测单号 AS 销售订单号码, 预测行号 AS 行号, ISNULL(修改计划量, 建议计划量) AS 未规划数量,
+		ISNULL(预完工日, 供需日期) AS 预交日期, 审核行号, 低位代码
 	FROM 计划管理_供需主表
 	WHERE (@state = '' OR ISNULL(状态, '') = @state)
 		AND (@mode = 'A'
@@ -344,8 +347,7 @@ BEGIN
 END
 GO
 
--- 采购需求规划：计划员, 类型, 物料编号, 预测单号, 预测行号, 计划量, 仓库编号, 供需日期, 优先级别, 审核单号
--- （editpurchase1_left 按位置取 2..9 列）；计划员范围、供需日期范围
+-- 采购需求规划：editpurchase1_left 的各列（按位置取 2..11 列）；计划员范围、供需日期范围
 CREATE PROCEDURE CG_editpurchase1_query
 	@date1 datetime,
 	@date2 datetime,
@@ -353,8 +355,8 @@ CREATE PROCEDURE CG_editpurchase1_query
 	@purchaser2 nvarchar(6)
 AS
 BEGIN
-	SELECT 计划员, 类型, 物料编号, 预测单号, 预测行号, ISNULL(修改计划量, 建议计划量) AS 计划量, 仓库编号, 供需日期,
-		优先级别, 审核单号
+	SELECT 计划员 AS 规划人员, ISNULL(预完工日, 供需日期) AS 预交日期, 物料编号, 预测单号 AS 销售订单号, 预测行号 AS 行号,
+		ISNULL(修改计划量, 建议计划量) AS 未规划数量, 仓库编号, 供需日期, 优先级别, 审核单号, 审核行号, 低位代码
 	FROM 计划管理_供需主表
 	WHERE (@purchaser1 = '0' OR @purchaser1 = '' OR 计划员 >= @purchaser1)
 		AND (@purchaser2 = '0' OR @purchaser2 = '' OR 计划员 <= @purchaser2)

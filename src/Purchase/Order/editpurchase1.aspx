@@ -13,8 +13,8 @@
 		<frame id="frame_top" name="frame_top" src="editpurchase1_top.aspx" frameSpacing="0" frameBorder="0" scrolling="auto">
 		<frameset id="frame_middle" cols="260,*" frameSpacing="1" frameBorder="1">
 			<frame id="frame_left" name="frame_left" src="editpurchase1_left.aspx" frameSpacing="0" frameBorder="0" scrolling="auto">
-			<frame id="frame_main" name="frame_main" src="about:blank" frameSpacing="0" frameBorder="0" scrolling="auto">
+			<frame id="frame_main" name="frame_main" src="editpurchase1_main.aspx" frameSpacing="0" frameBorder="0" scrolling="auto">
 		</frameset>
-		<frame id="frame_hidden" name="frame_hidden" src="about:blank" frameSpacing="0" frameBorder="0" scrolling="auto">
+		<frame id="frame_hidden" name="frame_hidden" src="editpurchase1_hidden.aspx" frameSpacing="0" frameBorder="0" scrolling="auto">
 	</frameset>
 </HTML>
