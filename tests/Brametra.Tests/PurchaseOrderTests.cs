@@ -4,8 +4,8 @@ namespace Brametra.Tests;
 
 /// <summary>
 /// Purchase/Order (采购管理 / 采购订单): approving purchase orders by number range and from the order grid,
-/// locking and unlocking them and approving locked orders. 采购订单录入's form frames are not in the first
-/// commit, so each test writes its own orders (状态 NA, LK) through SqlClient.
+/// locking and unlocking them and approving locked orders (each writes its own orders, 状态 NA and LK, through
+/// SqlClient); entering orders (采购订单录入) and planning demand lines into orders (采购需求规划 and the two 储备件 jobs).
 /// </summary>
 [Collection("brametra")]
 public class PurchaseOrderTests
@@ -135,5 +135,110 @@ public class PurchaseOrderTests
 
 		Assert.Equal("OP", State("P29G01"));
 		Assert.Equal("NA", State("P29G02"));
+	}
+	/// <summary>A text box's value, also when it is disabled (a browser does not post it).</summary>
+	static string Value(Page p, string id) => p.Document.GetElementById(id)?.GetAttribute("value");
+
+	/// <summary>A supplier, warehouse, currency and purchased materials with keys of their own.</summary>
+	void SeedBasics(string key, params string[] parts)
+	{
+		fx.Execute("DELETE FROM 基础信息_供应商档案 WHERE 供应商编号 = @k", ("@k", "G" + key));
+		fx.Execute("INSERT INTO 基础信息_供应商档案 (供应商编号, 供应商名称, 货币名称) VALUES (@k, N'测试供应商', @m)", ("@k", "G" + key), ("@m", "M" + key));
+		fx.Execute("DELETE FROM 仓储库存_仓库编号 WHERE 仓库编号 = @k", ("@k", "C" + key));
+		fx.Execute("INSERT INTO 仓储库存_仓库编号 (仓库编号, 仓库名称) VALUES (@k, N'测试仓库')", ("@k", "C" + key));
+		fx.Execute("DELETE FROM 基础信息_货币种类 WHERE 货币名称 = @k", ("@k", "M" + key));
+		fx.Execute("INSERT INTO 基础信息_货币种类 (货币名称, 货币符号, 是否使用) VALUES (@k, 'X', 1)", ("@k", "M" + key));
+		foreach (var part in parts)
+		{
+			foreach (var t in new[] { "物料档案_基本档案", "物料档案_数量档案", "物料档案_控制档案" })
+				fx.Execute("DELETE FROM " + t + " WHERE 物料编号 = @p", ("@p", part));
+			fx.Execute("INSERT INTO 物料档案_基本档案 (物料编号, 物料名称, 库存, 购制) VALUES (@p, N'测试料', 'Y', 'P')", ("@p", part));
+			fx.Execute("INSERT INTO 物料档案_数量档案 (物料编号, 库存单位, 采购单位, 采购库存比) VALUES (@p, N'个', N'箱', 10)", ("@p", part));
+			fx.Execute("INSERT INTO 物料档案_控制档案 (物料编号, 第一供应商) VALUES (@p, @g)", ("@p", part), ("@g", "G" + key));
+		}
+	}
+
+	[Fact]
+	public void Enter_an_order_with_two_lines()
+	{
+		SeedBasics("29E", "WL29E1", "WL29E2");
+		var b = fx.Login();
+		var entry = Jobs.OpenEntry(b, Group, Dir + "createorder.aspx");
+		var top = entry.Frame("frame_top");
+		// 增加 posts both frames: main1 takes a new number, main2 an empty editable grid
+		Assert.True(top.Form().Toolbar("Toolbar1", "btnAdd").HasScript("createorder_main1.submit()"));
+		var m1 = entry.Frame("frame_main1").Form().Submit();
+		var m2 = entry.Frame("frame_main2").Form().Submit();
+		var no = Value(m1, "txtOrderNum");
+		Assert.StartsWith("PUR", no);
+		var f1 = m1.Form();
+		f1["txtProvider"] = "NOPE29"; f1["txtStorehouse"] = "C29E"; f1["txtMoney"] = "M29E"; f1["txtCess"] = "17";
+		for (int i = 0; i < 2; i++)
+		{
+			top.Form().Toolbar("Toolbar1", "btnAddChild");
+			var f = m2.Form(); f["hiddenText"] = "17";
+			m2 = f.Submit();
+		}
+		var f2 = m2.Form();
+		f2["part0"] = "WL29E1"; f2["qty0"] = "5"; f2["date0"] = "2031-07-01";
+		f2["part1"] = "WL29E2"; f2["qty1"] = "8"; f2["date1"] = "2031-07-05"; f2["so1"] = "S29E";
+
+		// 保存 with an unknown supplier is refused by main1; with the right one main1 hands over to main2
+		top.Form().Toolbar("Toolbar1", "btnSave");
+		var r = f1.Submit();
+		Assert.Contains("您输入的供应商不存在！", r.Alerts);
+		f1 = r.Form(); f1["txtProvider"] = "G29E";
+		top.Form().Toolbar("Toolbar1", "btnSave");
+		Assert.True(f1.Submit().HasScript("createorder_main2.aspx"));
+		m2 = f2.Submit();
+		Assert.True(m2.Alerts.Count == 0, string.Join(" | ", m2.Alerts));
+
+		Assert.Equal("NA", State(no));
+		Assert.Equal("C29E", fx.Scalar<string>("SELECT 收料仓库 FROM 采购进货_订单主表 WHERE 采购订单号 = @n", ("@n", no)));
+		Assert.Equal(13.0, fx.Scalar<double>("SELECT SUM(数量) FROM 采购进货_订单子表 WHERE 采购订单号 = @n AND 供应商 = 'G29E' AND 采购单位 = N'箱'", ("@n", no)));
+		Assert.Equal("S29E", fx.Scalar<string>("SELECT 销售订单号 FROM 采购进货_订单子表 WHERE 采购订单号 = @n AND 采购订单行号 = 2", ("@n", no)));
+		Assert.Contains(no, entry.Frame("frame_left").Text);
+	}
+
+	[Theory]
+	[InlineData("editpurchase1")]
+	[InlineData("editpurchase2")]
+	[InlineData("editpurchase3")]
+	public void Plan_a_demand_line_into_an_order(string job)
+	{
+		var key = "29" + job[^1];
+		var part = "WL" + key + "P";
+		SeedBasics(key, part);
+		fx.Execute("DELETE FROM 计划管理_供需主表 WHERE 物料编号 = @p", ("@p", part));
+		fx.Execute("INSERT INTO 计划管理_供需主表 (预测单号, 物料编号, 预测行号, 审核单号, 审核行号, 仓库编号, 优先级别, 供需日期, 建议计划量, 低位代码, 计划员) VALUES ('YC29P', @p, 1, 'SH29P', 1, @c, 1, '2031-08-01', 100, 0, 'admin')",
+			("@p", part), ("@c", "C" + key));
+		var b = fx.Login();
+		var entry = Jobs.OpenEntry(b, Group, Dir + job + ".aspx");
+		var left = entry.Frame("frame_left");
+		var top = entry.Frame("frame_top");
+		var lf = left.Form();
+		lf["DataGridPro1_iMouseClickedRowIndex"] = Jobs.RowIndex(left, "物料编号", part).ToString();
+		lf["DataGridPro1_bCtrl"] = "false"; lf["DataGridPro1_bShift"] = "false";
+		left = lf.Submit();
+		var main = entry.Frame("frame_main").Form().Submit();
+		Assert.Equal("G" + key, Value(main, "txtProvider"));
+
+		// 修改 proposes a new order number; more than the unplanned 100 is refused, 30 is planned
+		top.Form().Toolbar("Toolbar1", "btnEdit");
+		main = main.Form().Submit();
+		var f = main.Form();
+		var no = Value(main, "txtOrderNum");
+		f["txtStockQuantity"] = "500";
+		top.Form().Toolbar("Toolbar1", "btnSave");
+		var r = f.Submit();
+		Assert.Contains("采购数量应大于零且不能大于未规划数量！", r.Alerts);
+		f = r.Form(); f["txtStockQuantity"] = "30";
+		top.Form().Toolbar("Toolbar1", "btnSave");
+		Assert.True(f.Submit().HasScript(job + "_left.aspx"));
+		left = left.Form().Submit();
+
+		Assert.Equal(70.0, fx.Scalar<double>("SELECT 修改计划量 FROM 计划管理_供需主表 WHERE 物料编号 = @p", ("@p", part)));
+		Assert.Equal(30.0, fx.Scalar<double>("SELECT 数量 FROM 采购进货_订单子表 WHERE 采购订单号 = @n AND 物料编号 = @p AND 收料仓库 = @c AND 销售订单号 = 'YC29P'", ("@n", no), ("@p", part), ("@c", "C" + key)));
+		Assert.Equal("NA", State(no));
 	}
 }
