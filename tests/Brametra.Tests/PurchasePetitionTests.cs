@@ -4,7 +4,7 @@ namespace Brametra.Tests;
 
 /// <summary>
 /// Purchase/Petition (采购管理 / 请购管理): entering a purchase requisition (header in frame_main1, lines in
-/// frame_main2, driven by create_top's toolbar through Session["Event"]).
+/// frame_main2, driven by create_top's toolbar through Session["Event"]) and confirming its lines (请购单确认).
 /// </summary>
 [Collection("brametra")]
 public class PurchasePetitionTests
@@ -105,5 +105,46 @@ public class PurchasePetitionTests
 		f2["yyy01"] = "NO-SUCH-29";
 		r = b.Post(new Uri(main2.Url, "create_main2.aspx?OnBlur=yyy01"), f2.Fields);
 		Assert.Contains("您所输入的物料编号不存在或输入有误！", r.Alerts);
+	}
+	[Fact]
+	public void Confirm_requisition_lines_with_a_supplier()
+	{
+		SeedItem("PT29-3");
+		fx.Execute("DELETE FROM 基础信息_供应商档案 WHERE 供应商编号 = 'G29C'");
+		fx.Execute("INSERT INTO 基础信息_供应商档案 (供应商编号, 供应商名称) VALUES ('G29C', N'确认供应商')");
+		fx.Execute("DELETE FROM 采购进货_请购子表 WHERE 请购单号 LIKE 'QG29C%'");
+		foreach (var (no, row) in new[] { ("QG29C1", 1), ("QG29C1", 2), ("QG29C9", 1) })
+			fx.Execute("INSERT INTO 采购进货_请购子表 (请购单号, 行号, 物料编号, 请购数量, 状态) VALUES (@n, @r, 'PT29-3', 5, 'NA')", ("@n", no), ("@r", row));
+		var b = fx.Login();
+		var entry = Jobs.OpenEntry(b, Group, Dir + "confirm.aspx");
+		var top = entry.Frame("frame_top");
+
+		// 查询 limits the list to QG29C1..QG29C5
+		var dlg = top.Form().Toolbar("Toolbar1", "btnQuery");
+		var q = dlg.Get("confirm_query_dialog.aspx").Form();
+		q["txtStartNum"] = "QG29C1"; q["txtEndNum"] = "QG29C5";
+		Assert.True(Jobs.Returned(q.Click("btnOK")));
+		var left = entry.Frame("frame_left").Form().Submit();
+		Assert.DoesNotContain("QG29C9", left.Text);
+
+		// the second line of QG29C1: an unknown supplier is refused, G29C confirms it
+		var lf = left.Form();
+		lf["DataGridPro1_iMouseClickedRowIndex"] = (Jobs.RowIndex(left, "请购单号", "QG29C1") + 1).ToString();
+		lf["DataGridPro1_bCtrl"] = "false"; lf["DataGridPro1_bShift"] = "false";
+		lf.Submit();
+		var main = entry.Frame("frame_main").Form().Submit();
+		top.Form().Toolbar("Toolbar1", "btnEdit");
+		main = main.Form().Submit();
+		var f = main.Form();
+		f["txtManufacturerNum"] = "NOPE29";
+		top.Form().Toolbar("Toolbar1", "btnSave");
+		var r = f.Submit();
+		Assert.Contains("您输入的供应商不存在！", r.Alerts);
+		f = r.Form(); f["txtManufacturerNum"] = "G29C";
+		top.Form().Toolbar("Toolbar1", "btnSave");
+		Assert.True(f.Submit().HasScript("confirm_left.aspx"));
+
+		Assert.Equal("OP", fx.Scalar<string>("SELECT 状态 FROM 采购进货_请购子表 WHERE 请购单号 = 'QG29C1' AND 行号 = 2 AND 第一供应商 = 'G29C'"));
+		Assert.Equal("NA", fx.Scalar<string>("SELECT 状态 FROM 采购进货_请购子表 WHERE 请购单号 = 'QG29C1' AND 行号 = 1"));
 	}
 }

@@ -66,8 +66,8 @@ namespace brametra.Purchase.Petition
 			}
 			else if (sender.ToString()=="ToolbarButton - btnOK")
 			{
-				Session.Add("xEvent","Search");
-				Session.Add("xEventArg",txtSearch.Text.Replace("'","''"));
+				Session.Add("Event","Search");
+				Session.Add("EventArg",txtSearch.Text.Replace("'","''"));
 				JSUtil.ExecuteBlock(this , "window.returnValue=\"SubmitForm\";");
 				JSUtil.CloseParent(this);
 
