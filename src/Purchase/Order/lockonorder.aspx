@@ -9,12 +9,13 @@
 		<meta content="JavaScript" name="vs_defaultClientScript">
 		<meta content="http://schemas.microsoft.com/intellisense/ie5" name="vs_targetSchema">
 	</HEAD>
-	<frameset id="frame_outside" rows="*,0" frameSpacing="0" frameBorder="0">
+	<frameset id="frame_outside" rows="40,*,0" frameSpacing="0" frameBorder="0">
+		<frame id="frame_top" name="frame_top" src="lockonorder_top.aspx" frameSpacing="0" frameBorder="0" scrolling="auto">
 		<frameset id="frame_middle" cols="260,*" frameSpacing="1" frameBorder="1">
 			<frame id="frame_left" name="frame_left" src="lockonorder_left.aspx" frameSpacing="0" frameBorder="0" scrolling="auto">
 			<frameset id="frame_right" rows="*,*" frameSpacing="1" frameBorder="1">
-				<frame id="frame_main1" name="frame_main1" src="about:blank" frameSpacing="0" frameBorder="0" scrolling="auto">
-				<frame id="frame_main2" name="frame_main2" src="about:blank" frameSpacing="0" frameBorder="0" scrolling="auto">
+				<frame id="frame_main1" name="frame_main1" src="lockonorder_main1.aspx" frameSpacing="0" frameBorder="0" scrolling="auto">
+				<frame id="frame_main2" name="frame_main2" src="lockonorder_main2.aspx" frameSpacing="0" frameBorder="0" scrolling="auto">
 			</frameset>
 		</frameset>
 		<frame id="frame_hidden" name="frame_hidden" src="lockonorder_hidden.aspx" frameSpacing="0" frameBorder="0" scrolling="auto">

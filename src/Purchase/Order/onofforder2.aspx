@@ -12,8 +12,8 @@
 	<frameset id="frame_outside" rows="40,*,0" frameSpacing="0" frameBorder="0">
 		<frame id="frame_top" name="frame_top" src="onofforder2_top.aspx" frameSpacing="0" frameBorder="0" scrolling="auto">
 		<frameset id="frame_middle" cols="*" frameSpacing="0" frameBorder="0">
-			<frame id="main" name="main" src="about:blank" frameSpacing="0" frameBorder="0" scrolling="auto">
+			<frame id="main" name="main" src="onofforder2_main.aspx" frameSpacing="0" frameBorder="0" scrolling="auto">
 		</frameset>
-		<frame id="hidden" name="hidden" src="about:blank" frameSpacing="0" frameBorder="0" scrolling="auto">
+		<frame id="hidden" name="hidden" src="onofforder2_hidden.aspx" frameSpacing="0" frameBorder="0" scrolling="auto">
 	</frameset>
 </HTML>

@@ -13,8 +13,8 @@
 		<frameset id="frame_middle" cols="260,*" frameSpacing="1" frameBorder="1">
 			<frame id="frame_left" name="frame_left" src="reworkonorder_left.aspx" frameSpacing="0" frameBorder="0" scrolling="auto">
 			<frameset id="frame_right" rows="*,*" frameSpacing="1" frameBorder="1">
-				<frame id="frame_main1" name="frame_main1" src="about:blank" frameSpacing="0" frameBorder="0" scrolling="auto">
-				<frame id="frame_main2" name="frame_main2" src="about:blank" frameSpacing="0" frameBorder="0" scrolling="auto">
+				<frame id="frame_main1" name="frame_main1" src="reworkonorder_main1.aspx" frameSpacing="0" frameBorder="0" scrolling="auto">
+				<frame id="frame_main2" name="frame_main2" src="reworkonorder_main2.aspx" frameSpacing="0" frameBorder="0" scrolling="auto">
 			</frameset>
 		</frameset>
 		<frame id="frame_hidden" name="frame_hidden" src="reworkonorder_hidden.aspx" frameSpacing="0" frameBorder="0" scrolling="auto">
