@@ -5,7 +5,8 @@ namespace Brametra.Tests;
 /// <summary>
 /// Purchase/Order (采购管理 / 采购订单): approving purchase orders by number range and from the order grid,
 /// locking and unlocking them and approving locked orders (each writes its own orders, 状态 NA and LK, through
-/// SqlClient); entering orders (采购订单录入) and planning demand lines into orders (采购需求规划 and the two 储备件 jobs).
+/// SqlClient); entering orders (采购订单录入), planning demand lines into orders (采购需求规划 and the two 储备件 jobs),
+/// deleting locked orders and closing/reopening orders and lines.
 /// </summary>
 [Collection("brametra")]
 public class PurchaseOrderTests
@@ -240,5 +241,66 @@ public class PurchaseOrderTests
 		Assert.Equal(70.0, fx.Scalar<double>("SELECT 修改计划量 FROM 计划管理_供需主表 WHERE 物料编号 = @p", ("@p", part)));
 		Assert.Equal(30.0, fx.Scalar<double>("SELECT 数量 FROM 采购进货_订单子表 WHERE 采购订单号 = @n AND 物料编号 = @p AND 收料仓库 = @c AND 销售订单号 = 'YC29P'", ("@n", no), ("@p", part), ("@c", "C" + key)));
 		Assert.Equal("NA", State(no));
+	}
+	/// <summary>A click on the left grid's row whose 采购订单号 is <paramref name="no"/>: the posted left page.</summary>
+	static Page PickOrder(Page left, string no)
+	{
+		var f = left.Form();
+		f["DataGridPro1_iMouseClickedRowIndex"] = Jobs.RowIndex(left, "采购订单号", no).ToString();
+		f["DataGridPro1_bCtrl"] = "false"; f["DataGridPro1_bShift"] = "false";
+		return f.Submit();
+	}
+
+	[Fact]
+	public void Delete_a_locked_order()
+	{
+		SeedOrder("P29D01", "LK");
+		SeedOrder("P29D02", "LK");
+		var b = fx.Login();
+		var entry = Jobs.OpenEntry(b, Group, Dir + "lockonorder.aspx");
+		var left = PickOrder(entry.Frame("frame_left"), "P29D01");
+		var main2 = entry.Frame("frame_main2");
+		Assert.Contains("PO29-1", b.Post(new Uri(main2.Url, "lockonorder_main2.aspx?leftkey=P29D01"), main2.Form().Fields).Text);
+		Assert.True(entry.Frame("frame_top").Form().Toolbar("Toolbar1", "btnDelete").HasScript("window.confirm("));
+		left.Form().Submit();
+		Assert.Equal(0, fx.Scalar<int>("SELECT COUNT(*) FROM 采购进货_订单子表 WHERE 采购订单号 = 'P29D01'"));
+		Assert.Equal(0, fx.Scalar<int>("SELECT COUNT(*) FROM 采购进货_订单主表 WHERE 采购订单号 = 'P29D01'"));
+		Assert.Equal("LK", State("P29D02"));
+	}
+
+	[Fact]
+	public void Close_and_reopen_an_order_and_its_lines()
+	{
+		SeedOrder("P29C01", "OP");
+		SeedOrder("P29C02", "OP");
+		var b = fx.Login();
+
+		// 按订单: 还原 an open order is refused, 关闭 closes it with its lines
+		var entry = Jobs.OpenEntry(b, Group, Dir + "onofforder1.aspx");
+		PickOrder(entry.Frame("frame_left"), "P29C01");
+		var main2 = entry.Frame("frame_main2").Form().Submit();
+		Assert.Contains("只有已关闭的采购订单才能还原！", main2.Form().Click("btnOpen").Alerts);
+		main2.Form().Click("btnClose");
+		Assert.Equal("CL", State("P29C01"));
+		Assert.Equal("CL", LineState("P29C01"));
+
+		// 按行: within P29C01..P29C02 untick P29C01's line (reopened) and tick P29C02's (closed)
+		entry = Jobs.OpenEntry(b, Group, Dir + "onofforder2.aspx");
+		var top = entry.Frame("frame_top");
+		var q = top.Form().Toolbar("Toolbar1", "btnQuery").Get("onofforder2_query.aspx").Form();
+		q["txtStartNum"] = "P29C01"; q["txtEndNum"] = "P29C02";
+		Assert.True(Jobs.Returned(q.Click("btnOK")));
+		var main = entry.Frame("main").Form().Submit();
+		top.Form().Toolbar("Toolbar1", "btnEdit");
+		main = main.Form().Submit();
+		var f = main.Form();
+		f.Check("closeP29C01|1", false);
+		f.Check("closeP29C02|1");
+		top.Form().Toolbar("Toolbar1", "btnSave");
+		Assert.Contains("处理成功！", f.Submit().Alerts);
+		Assert.Equal("OP", LineState("P29C01"));
+		Assert.Equal("OP", State("P29C01"));
+		Assert.Equal("CL", LineState("P29C02"));
+		Assert.Equal("CL", State("P29C02"));
 	}
 }
