@@ -289,7 +289,7 @@ BEGIN
 		供需日期, 优先级别, 审核单号,
 		-- the names the plan grids bind (editpurchase2/3_left, lockplan2_left)
 		预测单号 AS 销售订单号, 预测单号 AS 销售订单号码, 预测行号 AS 行号, ISNULL(修改计划量, 建议计划量) AS 未规划数量,
-		ISNULL(预完工日, 供需日期) AS 预交日期, 审核行号, 低位代码
+		供需日期 AS 预交日期, 审核行号, 低位代码
 	FROM 计划管理_供需主表
 	WHERE (@state = '' OR ISNULL(状态, '') = @state)
 		AND (@mode = 'A'
@@ -355,7 +355,7 @@ CREATE PROCEDURE CG_editpurchase1_query
 	@purchaser2 nvarchar(6)
 AS
 BEGIN
-	SELECT 计划员 AS 规划人员, ISNULL(预完工日, 供需日期) AS 预交日期, 物料编号, 预测单号 AS 销售订单号, 预测行号 AS 行号,
+	SELECT 计划员 AS 规划人员, 供需日期 AS 预交日期, 物料编号, 预测单号 AS 销售订单号, 预测行号 AS 行号,
 		ISNULL(修改计划量, 建议计划量) AS 未规划数量, 仓库编号, 供需日期, 优先级别, 审核单号, 审核行号, 低位代码
 	FROM 计划管理_供需主表
 	WHERE (@purchaser1 = '0' OR @purchaser1 = '' OR 计划员 >= @purchaser1)
@@ -373,7 +373,7 @@ BEGIN
 END
 GO
 
--- 锁定计划 / 重工计划的查询对话框：单号、行号范围内有无计划行（只读第一行判断）
+-- 锁定计划 / 重工计划的查询对话框：单号、行号范围内还没有锁定的计划行（对话框只读第一行判断；lockplan1_left 列出它们）
 CREATE PROCEDURE CG_lockplan1_left_query
 	@startdocno nvarchar(9),
 	@enddocno nvarchar(9),
@@ -381,9 +381,13 @@ CREATE PROCEDURE CG_lockplan1_left_query
 	@endrow smallint
 AS
 BEGIN
-	SELECT 预测单号, 预测行号, 物料编号, ISNULL(修改计划量, 建议计划量) AS 计划量, 供需日期, 状态
+	SELECT 预测单号, 预测行号, 物料编号, ISNULL(修改计划量, 建议计划量) AS 计划量, 供需日期, 状态,
+		-- the names lockplan1_left binds
+		预测单号 AS 销售订单号, 预测行号 AS 行号, ISNULL(修改计划量, 建议计划量) AS 未规划数量, 供需日期 AS 预交日期,
+		计划员, 仓库编号, 优先级别, 审核单号, 审核行号, 低位代码
 	FROM 计划管理_供需主表
-	WHERE 预测单号 >= @startdocno AND 预测单号 <= @enddocno
+	WHERE ISNULL(状态, '') NOT IN ('L', 'LA')
+		AND 预测单号 >= @startdocno AND 预测单号 <= @enddocno
 		AND (预测单号 <> @startdocno OR 预测行号 >= @startrow)
 		AND (预测单号 <> @enddocno OR 预测行号 <= @endrow)
 	ORDER BY 预测单号, 预测行号

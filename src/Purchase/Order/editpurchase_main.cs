@@ -9,7 +9,7 @@ namespace brametra.Purchase.Order
 {
 	/// <summary>
 	/// editpurchase_main 的摘要说明：采购需求规划（editpurchase1）、储备件订货统计（editpurchase2）、储备件需求规划
-	/// （editpurchase3）共用的详细页：把左边选中的一行供需（未规划数量）排进一张采购订单。
+	/// （editpurchase3）、锁定计划（lockplan1，左边另把该行锁定）、锁定计划修改（lockplan2）共用的详细页：把左边选中的一行供需（未规划数量）排进一张采购订单。
 	/// X_left 选中一行后把它的键放进 Session["X_leftkey"]（物料编号、仓库编号、供需日期、优先级别、单号、行号、
 	/// 审核单号、审核行号、低位代码、未规划数量）并提交本页；X_top 以 Session["Event"] 传来 Edit / Save / GiveUp，
 	/// 修改状态由 txtPrePrefix 可输入表示。保存时检查后把这一行写入 采购进货_订单子表（订单还不存在时先写表头，
@@ -30,8 +30,14 @@ namespace brametra.Purchase.Order
 
 		SqlConnection sqlConnection1=new SqlConnection(System.Configuration.ConfigurationSettings.AppSettings["BrametraSqlConnectionString"]);
 
-		//本作业的名称前缀（editpurchase1 / editpurchase2 / editpurchase3）
+		//本作业的名称前缀（editpurchase1 / editpurchase2 / editpurchase3 / lockplan1 / lockplan2）
 		protected abstract string JobName { get; }
+
+		//未规划数量在左边交来的键中的位置（lockplan2_left 放在第 8 个）
+		protected virtual int QtyIndex
+		{
+			get { return 9; }
+		}
 
 		private void Page_Load(object sender, System.EventArgs e)
 		{
@@ -101,8 +107,8 @@ namespace brametra.Purchase.Order
 			foreach(TextBox t in new TextBox[]{txtPrePrefix,txtOrderNum,txtOrderRow,txtProvider,txtCurrency})
 				t.Text="";
 			txtMaterialNum.Text=key[0];
-			txtPlanQuantity.Text=key[9];
-			txtStockQuantity.Text=key[9];
+			txtPlanQuantity.Text=key[QtyIndex];
+			txtStockQuantity.Text=key[QtyIndex];
 			try
 			{
 				txtAuditingDate.Text=DateTime.Parse(key[2]).ToShortDateString();
@@ -171,7 +177,7 @@ namespace brametra.Purchase.Order
 			try
 			{
 				dQty=double.Parse(txtStockQuantity.Text.Trim());
-				dPlan=double.Parse(key[9]);
+				dPlan=double.Parse(key[QtyIndex]);
 				nRow=int.Parse(txtOrderRow.Text.Trim());
 				dtDue=DateTime.Parse(txtAuditingDate.Text.Trim());
 			}

@@ -13,7 +13,7 @@
 		<frame id="frame_top" name="frame_top" src="lockplan2_top.aspx" frameSpacing="0" frameBorder="0" scrolling="auto">
 		<frameset id="frame_middle" cols="260,*" frameSpacing="1" frameBorder="1">
 			<frame id="frame_left" name="frame_left" src="lockplan2_left.aspx" frameSpacing="0" frameBorder="0" scrolling="auto">
-			<frame id="frame_main" name="frame_main" src="about:blank" frameSpacing="0" frameBorder="0" scrolling="auto">
+			<frame id="frame_main" name="frame_main" src="lockplan2_main.aspx" frameSpacing="0" frameBorder="0" scrolling="auto">
 		</frameset>
 		<frame id="frame_hidden" name="frame_hidden" src="lockplan2_hidden.aspx" frameSpacing="0" frameBorder="0" scrolling="auto">
 	</frameset>
