@@ -6,7 +6,7 @@ namespace Brametra.Tests;
 /// Purchase/Order (采购管理 / 采购订单): approving purchase orders by number range and from the order grid,
 /// locking and unlocking them and approving locked orders (each writes its own orders, 状态 NA and LK, through
 /// SqlClient); entering orders (采购订单录入), planning demand lines into orders (采购需求规划 and the two 储备件 jobs),
-/// deleting locked orders and closing/reopening orders and lines.
+/// locking plan lines (锁定计划, 锁定计划修改), deleting locked orders and closing/reopening orders and lines.
 /// </summary>
 [Collection("brametra")]
 public class PurchaseOrderTests
@@ -302,5 +302,53 @@ public class PurchaseOrderTests
 		Assert.Equal("OP", State("P29C01"));
 		Assert.Equal("CL", LineState("P29C02"));
 		Assert.Equal("CL", State("P29C02"));
+	}
+	[Fact]
+	public void Lock_a_plan_line_then_plan_more_of_it()
+	{
+		const string part = "WL29LP";
+		SeedBasics("29L", part);
+		fx.Execute("DELETE FROM 计划管理_供需主表 WHERE 预测单号 = 'YC29L'");
+		fx.Execute("INSERT INTO 计划管理_供需主表 (预测单号, 物料编号, 预测行号, 审核单号, 审核行号, 仓库编号, 优先级别, 供需日期, 建议计划量, 低位代码, 计划员) VALUES ('YC29L', @p, 1, 'SH29L', 1, 'C29L', 1, '2031-09-01', 100, 0, 'admin')", ("@p", part));
+		var b = fx.Login();
+
+		// 锁定计划: the query dialog's range fills the left frame; 30 of the 100 go into an order, the line is locked
+		var entry = Jobs.OpenEntry(b, Group, Dir + "lockplan1.aspx");
+		var top = entry.Frame("frame_top");
+		var q = top.Form().Toolbar("Toolbar1", "btnQuery").Get("lockplan1_query_frame.aspx").Form();
+		q["txtOrdernumFrom"] = "YC29L"; q["txtStartRow"] = "1"; q["txtOrdernumTo"] = "YC29L"; q["txtEndRow"] = "9";
+		Assert.True(Jobs.Returned(q.Click("Button1")));
+		var left = entry.Frame("frame_left").Form().Submit();
+		var lf = left.Form();
+		lf["DataGridPro1_iMouseClickedRowIndex"] = Jobs.RowIndex(left, "物料编号", part).ToString();
+		lf["DataGridPro1_bCtrl"] = "false"; lf["DataGridPro1_bShift"] = "false";
+		left = lf.Submit();
+		var main = entry.Frame("frame_main").Form().Submit();
+		top.Form().Toolbar("Toolbar1", "btnEdit");
+		var f = main.Form().Submit().Form();
+		f["txtStockQuantity"] = "30";
+		top.Form().Toolbar("Toolbar1", "btnSave");
+		Assert.True(f.Submit().HasScript("lockplan1_left.aspx"));
+		Assert.DoesNotContain(part, left.Form().Submit().Text);
+		Assert.Equal("L", fx.Scalar<string>("SELECT 状态 FROM 计划管理_供需主表 WHERE 预测单号 = 'YC29L'"));
+
+		// 锁定计划修改 lists the locked line with 70 left; 20 more go into another order
+		entry = Jobs.OpenEntry(b, Group, Dir + "lockplan2.aspx");
+		top = entry.Frame("frame_top");
+		left = entry.Frame("frame_left");
+		lf = left.Form();
+		lf["DataGridPro1_iMouseClickedRowIndex"] = Jobs.RowIndex(left, "物料编号", part).ToString();
+		lf["DataGridPro1_bCtrl"] = "false"; lf["DataGridPro1_bShift"] = "false";
+		left = lf.Submit();
+		main = entry.Frame("frame_main").Form().Submit();
+		Assert.Equal("70", Value(main, "txtPlanQuantity"));
+		top.Form().Toolbar("Toolbar1", "btnEdit");
+		f = main.Form().Submit().Form();
+		f["txtStockQuantity"] = "20";
+		top.Form().Toolbar("Toolbar1", "btnSave");
+		Assert.True(f.Submit().HasScript("lockplan2_left.aspx"));
+		left.Form().Submit();
+		Assert.Equal(50.0, fx.Scalar<double>("SELECT 修改计划量 FROM 计划管理_供需主表 WHERE 预测单号 = 'YC29L'"));
+		Assert.Equal(50.0, fx.Scalar<double>("SELECT SUM(数量) FROM 采购进货_订单子表 WHERE 物料编号 = @p", ("@p", part)));
 	}
 }
