@@ -373,7 +373,7 @@ BEGIN
 END
 GO
 
--- 锁定计划 / 重工计划的查询对话框：单号、行号范围内还没有锁定的计划行（对话框只读第一行判断；lockplan1_left 列出它们）
+-- 锁定计划的查询对话框：单号、行号范围内还没有锁定的计划行（对话框只读第一行判断；lockplan1_left 列出它们）
 CREATE PROCEDURE CG_lockplan1_left_query
 	@startdocno nvarchar(9),
 	@enddocno nvarchar(9),
@@ -394,6 +394,8 @@ BEGIN
 END
 GO
 
+-- 重工计划：单号、行号范围内的计划行排进的、还没有审核（NA、LK）的采购订单行（查询对话框只读第一行判断；
+-- reworkonplan_left 列出它们）；订单行的销售订单号、物料编号即计划行的预测单号、物料编号
 CREATE PROCEDURE CG_reworkonplan_left_query
 	@startproductionordernum nvarchar(9),
 	@endproductionordernum nvarchar(9),
@@ -401,7 +403,14 @@ CREATE PROCEDURE CG_reworkonplan_left_query
 	@endrow int
 AS
 BEGIN
-	EXEC CG_lockplan1_left_query @startproductionordernum, @endproductionordernum, @startrow, @endrow
+	SELECT s.采购订单号, s.采购订单行号 AS 行号, s.物料编号, s.数量, s.预交日期, s.供应商, s.货币名称, s.状态,
+		p.预测单号 AS 计划单号, p.预测行号 AS 计划行号, ISNULL(p.修改计划量, p.建议计划量) AS 未规划数量
+	FROM 计划管理_供需主表 p, 采购进货_订单子表 s
+	WHERE s.销售订单号 = p.预测单号 AND s.物料编号 = p.物料编号 AND s.状态 IN ('NA', 'LK')
+		AND p.预测单号 >= @startproductionordernum AND p.预测单号 <= @endproductionordernum
+		AND (p.预测单号 <> @startproductionordernum OR p.预测行号 >= @startrow)
+		AND (p.预测单号 <> @endproductionordernum OR p.预测行号 <= @endrow)
+	ORDER BY s.采购订单号, s.采购订单行号
 END
 GO
 

@@ -13,10 +13,10 @@
 		<frame id="frame_top" name="frame_top" src="reworkonplan_top.aspx" frameSpacing="0" frameBorder="0" scrolling="auto">
 		<frameset id="frame_middle" cols="*" frameSpacing="0" frameBorder="0">
 			<frameset id="frame_right" rows="*,*" frameSpacing="1" frameBorder="1">
-				<frame id="frame_left" name="frame_left" src="about:blank" frameSpacing="0" frameBorder="0" scrolling="auto">
-				<frame id="frame_main" name="frame_main" src="about:blank" frameSpacing="0" frameBorder="0" scrolling="auto">
+				<frame id="frame_left" name="frame_left" src="reworkonplan_left.aspx" frameSpacing="0" frameBorder="0" scrolling="auto">
+				<frame id="frame_main" name="frame_main" src="reworkonplan_main.aspx" frameSpacing="0" frameBorder="0" scrolling="auto">
 			</frameset>
 		</frameset>
-		<frame id="frame_hidden" name="frame_hidden" src="about:blank" frameSpacing="0" frameBorder="0" scrolling="auto">
+		<frame id="frame_hidden" name="frame_hidden" src="reworkonplan_hidden.aspx" frameSpacing="0" frameBorder="0" scrolling="auto">
 	</frameset>
 </HTML>
