@@ -6,7 +6,7 @@ namespace Brametra.Tests;
 /// Purchase/Order (采购管理 / 采购订单): approving purchase orders by number range and from the order grid,
 /// locking and unlocking them and approving locked orders (each writes its own orders, 状态 NA and LK, through
 /// SqlClient); entering orders (采购订单录入), planning demand lines into orders (采购需求规划 and the two 储备件 jobs),
-/// locking plan lines (锁定计划, 锁定计划修改), deleting locked orders and closing/reopening orders and lines.
+/// locking plan lines (锁定计划, 锁定计划修改), re-planning an order line (重工计划), deleting locked orders and closing/reopening orders and lines.
 /// </summary>
 [Collection("brametra")]
 public class PurchaseOrderTests
@@ -350,5 +350,36 @@ public class PurchaseOrderTests
 		left.Form().Submit();
 		Assert.Equal(50.0, fx.Scalar<double>("SELECT 修改计划量 FROM 计划管理_供需主表 WHERE 预测单号 = 'YC29L'"));
 		Assert.Equal(50.0, fx.Scalar<double>("SELECT SUM(数量) FROM 采购进货_订单子表 WHERE 物料编号 = @p", ("@p", part)));
+	}
+	[Fact]
+	public void Replan_an_order_line_made_from_a_plan_line()
+	{
+		const string part = "WL29RP";
+		SeedBasics("29R", part);
+		fx.Execute("DELETE FROM 计划管理_供需主表 WHERE 预测单号 = 'YC29R'");
+		fx.Execute("INSERT INTO 计划管理_供需主表 (预测单号, 物料编号, 预测行号, 审核单号, 审核行号, 仓库编号, 优先级别, 供需日期, 建议计划量, 修改计划量, 低位代码) VALUES ('YC29R', @p, 1, 'SH29R', 1, 'C29R', 1, '2031-09-01', 100, 70, 0)", ("@p", part));
+		SeedOrder("P29R01", "NA", "YC29R");
+		fx.Execute("UPDATE 采购进货_订单子表 SET 物料编号 = @p, 数量 = 30, 供应商 = 'G29R', 货币名称 = 'M29R' WHERE 采购订单号 = 'P29R01'", ("@p", part));
+		var b = fx.Login();
+		var entry = Jobs.OpenEntry(b, Group, Dir + "reworkonplan.aspx");
+		var top = entry.Frame("frame_top");
+		var q = top.Form().Toolbar("Toolbar1", "btnQuery").Get("reworkonplan_query_frame.aspx").Form();
+		q["txtOrdernumFrom"] = "YC29R"; q["txtStartRow"] = "1"; q["txtOrdernumTo"] = "YC29R"; q["txtEndRow"] = "9";
+		Assert.True(Jobs.Returned(q.Click("Button1")));
+		var left = PickOrder(entry.Frame("frame_left").Form().Submit(), "P29R01");
+		var main = entry.Frame("frame_main").Form().Submit();
+		top.Form().Toolbar("Toolbar1", "btnEdit");
+		var f = main.Form().Submit().Form();
+
+		// 30 -> 200 would take more than the 70 unplanned; 30 -> 50 takes 20 of them
+		f["txtStockQuantity"] = "200";
+		top.Form().Toolbar("Toolbar1", "btnSave");
+		var r = f.Submit();
+		Assert.Contains("采购数量应大于零，增加的数量不能大于未规划数量！", r.Alerts);
+		f = r.Form(); f["txtStockQuantity"] = "50";
+		top.Form().Toolbar("Toolbar1", "btnSave");
+		Assert.True(f.Submit().HasScript("reworkonplan_left.aspx"));
+		Assert.Equal(50.0, fx.Scalar<double>("SELECT 数量 FROM 采购进货_订单子表 WHERE 采购订单号 = 'P29R01'"));
+		Assert.Equal(50.0, fx.Scalar<double>("SELECT 修改计划量 FROM 计划管理_供需主表 WHERE 预测单号 = 'YC29R'"));
 	}
 }
