@@ -286,7 +286,10 @@ CREATE PROCEDURE CG_purchase_planlist
 AS
 BEGIN
 	SELECT 预测单号, 预测行号, 物料编号, ISNULL(修改计划量, 建议计划量) AS 计划量, 建议计划量, 计划员, 仓库编号,
-		供需日期, 优先级别, 审核单号
+		供需日期, 优先级别, 审核单号,
+		-- the names the plan grids bind (editpurchase2/3_left, lockplan2_left)
+		预测单号 AS 销售订单号, 预测单号 AS 销售订单号码, 预测行号 AS 行号, ISNULL(修改计划量, 建议计划量) AS 未规划数量,
+		供需日期 AS 预交日期, 审核行号, 低位代码
 	FROM 计划管理_供需主表
 	WHERE (@state = '' OR ISNULL(状态, '') = @state)
 		AND (@mode = 'A'
@@ -344,8 +347,7 @@ BEGIN
 END
 GO
 
--- 采购需求规划：计划员, 类型, 物料编号, 预测单号, 预测行号, 计划量, 仓库编号, 供需日期, 优先级别, 审核单号
--- （editpurchase1_left 按位置取 2..9 列）；计划员范围、供需日期范围
+-- 采购需求规划：editpurchase1_left 的各列（按位置取 2..11 列）；计划员范围、供需日期范围
 CREATE PROCEDURE CG_editpurchase1_query
 	@date1 datetime,
 	@date2 datetime,
@@ -353,8 +355,8 @@ CREATE PROCEDURE CG_editpurchase1_query
 	@purchaser2 nvarchar(6)
 AS
 BEGIN
-	SELECT 计划员, 类型, 物料编号, 预测单号, 预测行号, ISNULL(修改计划量, 建议计划量) AS 计划量, 仓库编号, 供需日期,
-		优先级别, 审核单号
+	SELECT 计划员 AS 规划人员, 供需日期 AS 预交日期, 物料编号, 预测单号 AS 销售订单号, 预测行号 AS 行号,
+		ISNULL(修改计划量, 建议计划量) AS 未规划数量, 仓库编号, 供需日期, 优先级别, 审核单号, 审核行号, 低位代码
 	FROM 计划管理_供需主表
 	WHERE (@purchaser1 = '0' OR @purchaser1 = '' OR 计划员 >= @purchaser1)
 		AND (@purchaser2 = '0' OR @purchaser2 = '' OR 计划员 <= @purchaser2)
@@ -371,7 +373,7 @@ BEGIN
 END
 GO
 
--- 锁定计划 / 重工计划的查询对话框：单号、行号范围内有无计划行（只读第一行判断）
+-- 锁定计划的查询对话框：单号、行号范围内还没有锁定的计划行（对话框只读第一行判断；lockplan1_left 列出它们）
 CREATE PROCEDURE CG_lockplan1_left_query
 	@startdocno nvarchar(9),
 	@enddocno nvarchar(9),
@@ -379,15 +381,21 @@ CREATE PROCEDURE CG_lockplan1_left_query
 	@endrow smallint
 AS
 BEGIN
-	SELECT 预测单号, 预测行号, 物料编号, ISNULL(修改计划量, 建议计划量) AS 计划量, 供需日期, 状态
+	SELECT 预测单号, 预测行号, 物料编号, ISNULL(修改计划量, 建议计划量) AS 计划量, 供需日期, 状态,
+		-- the names lockplan1_left binds
+		预测单号 AS 销售订单号, 预测行号 AS 行号, ISNULL(修改计划量, 建议计划量) AS 未规划数量, 供需日期 AS 预交日期,
+		计划员, 仓库编号, 优先级别, 审核单号, 审核行号, 低位代码
 	FROM 计划管理_供需主表
-	WHERE 预测单号 >= @startdocno AND 预测单号 <= @enddocno
+	WHERE ISNULL(状态, '') NOT IN ('L', 'LA')
+		AND 预测单号 >= @startdocno AND 预测单号 <= @enddocno
 		AND (预测单号 <> @startdocno OR 预测行号 >= @startrow)
 		AND (预测单号 <> @enddocno OR 预测行号 <= @endrow)
 	ORDER BY 预测单号, 预测行号
 END
 GO
 
+-- 重工计划：单号、行号范围内的计划行排进的、还没有审核（NA、LK）的采购订单行（查询对话框只读第一行判断；
+-- reworkonplan_left 列出它们）；订单行的销售订单号、物料编号即计划行的预测单号、物料编号
 CREATE PROCEDURE CG_reworkonplan_left_query
 	@startproductionordernum nvarchar(9),
 	@endproductionordernum nvarchar(9),
@@ -395,7 +403,14 @@ CREATE PROCEDURE CG_reworkonplan_left_query
 	@endrow int
 AS
 BEGIN
-	EXEC CG_lockplan1_left_query @startproductionordernum, @endproductionordernum, @startrow, @endrow
+	SELECT s.采购订单号, s.采购订单行号 AS 行号, s.物料编号, s.数量, s.预交日期, s.供应商, s.货币名称, s.状态,
+		p.预测单号 AS 计划单号, p.预测行号 AS 计划行号, ISNULL(p.修改计划量, p.建议计划量) AS 未规划数量
+	FROM 计划管理_供需主表 p, 采购进货_订单子表 s
+	WHERE s.销售订单号 = p.预测单号 AND s.物料编号 = p.物料编号 AND s.状态 IN ('NA', 'LK')
+		AND p.预测单号 >= @startproductionordernum AND p.预测单号 <= @endproductionordernum
+		AND (p.预测单号 <> @startproductionordernum OR p.预测行号 >= @startrow)
+		AND (p.预测单号 <> @endproductionordernum OR p.预测行号 <= @endrow)
+	ORDER BY s.采购订单号, s.采购订单行号
 END
 GO
 
