@@ -16,8 +16,9 @@ public class ExamineApproveTests
 
 	static string Key(string prefix) => prefix + Guid.NewGuid().ToString("N").Substring(0, 8);
 
-	/// <summary>An affair category with a one-step flow and an application in it waiting for admin.</summary>
-	(int Cat, string CatName, int Sq, int Sp) Application(string reason)
+	/// <summary>An affair category with a one-step flow (or, with next, a second step after it whose approvers
+	/// are the first step's position, admin) and an application in it waiting for admin.</summary>
+	(int Cat, string CatName, int Sq, int Sp) Application(string reason, string next = null)
 	{
 		string cat = Key("类");
 		int no = 1000 + fx.Scalar<int>("SELECT COALESCE(MAX(类别编号), 0) FROM 协同办公_事务类别");
@@ -27,6 +28,10 @@ public class ExamineApproveTests
 		fx.Execute("INSERT INTO 协同办公_审批流程 (入口序号, 事件流程编号, 事件不同意流程编号, 流程入口标志, 审批点名称, 审批职位, 审批权限, 部门审批标志, 同级流转标志) " +
 			"VALUES (@e, N'0', N'0', 1, N'经理审批', @p, 1, 0, 1)", ("@e", entry), ("@p", "基础信息_岗位编号.岗位名称=\"" + Key("岗") + "\""));
 		int step = fx.Scalar<int>("SELECT 流程序号 FROM 协同办公_审批流程 WHERE 入口序号 = @e", ("@e", entry));
+		if (next != null)
+			fx.Execute("UPDATE 协同办公_审批流程 SET 审批职位 = N'基础信息_用户口令.用户帐号=\"admin\"' WHERE 流程序号 = @s;" +
+				"INSERT INTO 协同办公_审批流程 (入口序号, 事件流程编号, 事件不同意流程编号, 流程入口标志, 审批点名称, 审批职位, 审批权限, 部门审批标志, 同级流转标志) " +
+				"VALUES (@e, @s, N'0', 0, @n, @p, 1, 0, 1)", ("@e", entry), ("@s", step.ToString()), ("@n", next), ("@p", "基础信息_岗位编号.岗位名称=\"" + Key("岗") + "\""));
 		fx.Execute("INSERT INTO 协同办公_事务申请 (申请人, 申请部门, 类别, 申请事由, 申请时间, 填报人, 审批否, 入口序号) VALUES (N'admin', N'总经理室', @n, @r, N'2026-12-01 09:00', N'admin', N'0', @e)",
 			("@n", no), ("@r", reason), ("@e", entry));
 		int sq = fx.Scalar<int>("SELECT 申请序号 FROM 协同办公_事务申请 WHERE 申请事由 = @r", ("@r", reason));
@@ -124,6 +129,36 @@ public class ExamineApproveTests
 		var row = all.Document.QuerySelectorAll("tr").Select(r => r.TextContent).First(t => t.Contains(r1) && !t.Contains(r2));
 		Assert.Contains("同意", row);
 		Assert.DoesNotContain("未审批", row);
+	}
+
+	/// <summary>事务审批 in two steps: the first step's 提交 hands the application on (still open), its next step
+	/// is listed to its approver, whose 同意 closes it.</summary>
+	[Fact]
+	public void A_two_step_application_is_handed_on_and_approved()
+	{
+		string reason = Key("事由"), next = Key("总经理");
+		var a = Application(reason, next);
+		var b = fx.Login();
+		var j = Open(b, "事务审批", "Office/ExamineApprove/Approve.aspx");
+		SelectRow(j, "申请事由", reason);
+		var opened = b.Post(new Uri(j.Main.Url, "Approve_main.aspx?action=Approve"), j.Main.Form().Fields);
+		var f = opened.Get("Approve_handle_frame.aspx?spxh=" + a.Sp + "&sqxh=" + a.Sq).Frame("frame_main").Form();
+		Assert.Contains(next, f.Page.Html);                             // the next step is named beside 提交
+		f["rBtnYes"] = "提交";
+		Assert.True(f.Toolbar("f_toolbar", "btnOK").HasScript("window.returnValue='ShowAll'"));
+		Assert.Equal("2", fx.Scalar<string>("SELECT 审批否 FROM 协同办公_事务申请 WHERE 申请序号 = @s", ("@s", a.Sq)));
+		int sp2 = fx.Scalar<int>("SELECT 审批序号 FROM 协同办公_审批建立 WHERE 申请序号 = @s AND 审批标志 = N'0'", ("@s", a.Sq));
+
+		j = Open(b, "事务审批", "Office/ExamineApprove/Approve.aspx");
+		Assert.Contains(reason, j.Main.Text);
+		SelectRow(j, "申请事由", reason);
+		opened = b.Post(new Uri(j.Main.Url, "Approve_main.aspx?action=Approve"), j.Main.Form().Fields);
+		Assert.True(opened.HasScript("Approve_handle_frame.aspx?spxh=" + sp2 + "&sqxh=" + a.Sq), string.Join("\n", opened.Scripts));
+		f = opened.Get("Approve_handle_frame.aspx?spxh=" + sp2 + "&sqxh=" + a.Sq).Frame("frame_main").Form();
+		f["rBtnYes"] = "同意";
+		Assert.True(f.Toolbar("f_toolbar", "btnOK").HasScript("window.returnValue='ShowAll'"));
+		Assert.Equal("Y", fx.Scalar<string>("SELECT 审批否 FROM 协同办公_事务申请 WHERE 申请序号 = @s", ("@s", a.Sq)));
+		Assert.Equal(0, fx.Scalar<int>("SELECT COUNT(*) FROM 协同办公_审批建立 WHERE 申请序号 = @s AND 审批标志 = N'0'", ("@s", a.Sq)));
 	}
 
 	/// <summary>审批代理人: a delegate for a category is added (an empty delegate refused), listed in both

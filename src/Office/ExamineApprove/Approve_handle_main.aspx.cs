@@ -260,9 +260,9 @@ namespace brametra.Office.ExamineApprove
 					if(result2>0)
 						myDLR=f_database.theDataSet.Tables["SPDLR"].Rows[0][0].ToString();
 					
-					String strAffairEXInsert="INSERT INTO 协同办公_审批建立 (申请序号,流程编号,入口序号,审批人,审批标志,审批代理人,事件流程编号) VALUES ({0},{1},{2},'{3}','0','{4}',{5})";
+					String strAffairEXInsert="INSERT INTO 协同办公_审批建立 (申请序号,流程编号,入口序号,审批人,审批标志,审批代理人,事件流程编号) VALUES ({0},{1},{2},'{3}','0',{4},{5})";
 					strAffairEXInsert=String.Format(strAffairEXInsert,int.Parse(ViewState["sqxh"].ToString()),LCBH+1,
-						RKXH,dt.Rows[i][0].ToString(),myDLR,LCBH);
+						RKXH,dt.Rows[i][0].ToString(),myDLR==null?"NULL":"'"+myDLR+"'",LCBH);
 					f_database.ExecuteInsertCommand(strAffairEXInsert);
 				}
 		}
@@ -300,9 +300,9 @@ namespace brametra.Office.ExamineApprove
 				if(result2>0)
 					myDLR=f_database.theDataSet.Tables["SPDLR"].Rows[0][0].ToString();
 					
-				String strAffairEXInsert="INSERT INTO 协同办公_审批建立 (申请序号,流程编号,入口序号,审批人,审批标志,审批代理人,事件流程编号) VALUES ({0},{1},{2},'{3}','0','{4}',{5})";
+				String strAffairEXInsert="INSERT INTO 协同办公_审批建立 (申请序号,流程编号,入口序号,审批人,审批标志,审批代理人,事件流程编号) VALUES ({0},{1},{2},'{3}','0',{4},{5})";
 				strAffairEXInsert=String.Format(strAffairEXInsert,int.Parse(ViewState["sqxh"].ToString()),sDisagree[0],
-					RKXH,dt.Rows[i][0].ToString(),myDLR,sDisagree[1]);
+					RKXH,dt.Rows[i][0].ToString(),myDLR==null?"NULL":"'"+myDLR+"'",sDisagree[1]);
 				f_database.ExecuteInsertCommand(strAffairEXInsert);
 			}
 		}
