@@ -257,7 +257,7 @@ namespace brametra.Office.SysManage
 				}
 				else
 				{
-					strUid2 = DTable.Rows[this.Examine1.SelectedIndex]["流程序号"].ToString();
+					strUid2 = DTable.Rows[this.Examine1.SelectedIndex - 1]["流程序号"].ToString();
 				}
 				if(Examine2.SelectedIndex == 0)
 				{
@@ -265,7 +265,7 @@ namespace brametra.Office.SysManage
 				}
 				else
 				{
-					strUid1 = DTable.Rows[this.Examine2.SelectedIndex]["流程序号"].ToString();
+					strUid1 = DTable.Rows[this.Examine2.SelectedIndex - 1]["流程序号"].ToString();
 				}
 				SqlCommand SqlCmd = new SqlCommand();
 				SqlCmd.Connection = sqlConnection1;
