@@ -16,9 +16,9 @@ public class ExamineApproveTests
 
 	static string Key(string prefix) => prefix + Guid.NewGuid().ToString("N").Substring(0, 8);
 
-	/// <summary>An affair category with a one-step flow (or, with next, a second step after it whose approvers
-	/// are the first step's position, admin) and an application in it waiting for admin.</summary>
-	(int Cat, string CatName, int Sq, int Sp) Application(string reason, string next = null)
+	/// <summary>An affair category with a one-step flow and an application in it waiting for admin (with
+	/// adminStep, the step's 审批职位 names admin: it hands on to admin).</summary>
+	(int Cat, string CatName, int Sq, int Sp) Application(string reason, bool adminStep = false)
 	{
 		string cat = Key("类");
 		int no = 1000 + fx.Scalar<int>("SELECT COALESCE(MAX(类别编号), 0) FROM 协同办公_事务类别");
@@ -28,10 +28,8 @@ public class ExamineApproveTests
 		fx.Execute("INSERT INTO 协同办公_审批流程 (入口序号, 事件流程编号, 事件不同意流程编号, 流程入口标志, 审批点名称, 审批职位, 审批权限, 部门审批标志, 同级流转标志) " +
 			"VALUES (@e, N'0', N'0', 1, N'经理审批', @p, 1, 0, 1)", ("@e", entry), ("@p", "基础信息_岗位编号.岗位名称=\"" + Key("岗") + "\""));
 		int step = fx.Scalar<int>("SELECT 流程序号 FROM 协同办公_审批流程 WHERE 入口序号 = @e", ("@e", entry));
-		if (next != null)
-			fx.Execute("UPDATE 协同办公_审批流程 SET 审批职位 = N'基础信息_用户口令.用户帐号=\"admin\"' WHERE 流程序号 = @s;" +
-				"INSERT INTO 协同办公_审批流程 (入口序号, 事件流程编号, 事件不同意流程编号, 流程入口标志, 审批点名称, 审批职位, 审批权限, 部门审批标志, 同级流转标志) " +
-				"VALUES (@e, @s, N'0', 0, @n, @p, 1, 0, 1)", ("@e", entry), ("@s", step.ToString()), ("@n", next), ("@p", "基础信息_岗位编号.岗位名称=\"" + Key("岗") + "\""));
+		if (adminStep)
+			fx.Execute("UPDATE 协同办公_审批流程 SET 审批职位 = N'基础信息_用户口令.用户帐号=\"admin\"' WHERE 流程序号 = @s", ("@s", step));
 		fx.Execute("INSERT INTO 协同办公_事务申请 (申请人, 申请部门, 类别, 申请事由, 申请时间, 填报人, 审批否, 入口序号) VALUES (N'admin', N'总经理室', @n, @r, N'2026-12-01 09:00', N'admin', N'0', @e)",
 			("@n", no), ("@r", reason), ("@e", entry));
 		int sq = fx.Scalar<int>("SELECT 申请序号 FROM 协同办公_事务申请 WHERE 申请事由 = @r", ("@r", reason));
@@ -131,14 +129,40 @@ public class ExamineApproveTests
 		Assert.DoesNotContain("未审批", row);
 	}
 
-	/// <summary>事务审批 in two steps: the first step's 提交 hands the application on (still open), its next step
-	/// is listed to its approver, whose 同意 closes it.</summary>
+	/// <summary>事务审批 in two steps: 审批流程设置's step editor (double-click on the flow) adds a second step after
+	/// the first (a step without an entry condition refused); the first step's 提交 hands the application on
+	/// (still open), the next step is listed to its approver, whose 同意 closes it.</summary>
 	[Fact]
 	public void A_two_step_application_is_handed_on_and_approved()
 	{
 		string reason = Key("事由"), next = Key("总经理");
-		var a = Application(reason, next);
+		var a = Application(reason, true);
 		var b = fx.Login();
+		var fs = Open(b, "办公系统设置", "Office/SysManage/ExamineFlowSet.aspx");
+		var g = fs.Main.Form();
+		g["DataGridPro1_iMouseClickedRowIndex"] = g["DataGridPro1_iMouseDblClickedRowIndex"] = RowIndex(fs.Main, "流程名称", a.CatName).ToString();
+		g["DataGridPro1_iMouseDblClickedColumnIndex"] = "0";
+		int entry = fx.Scalar<int>("SELECT 入口序号 FROM 协同办公_审批流程入口 WHERE 流程名称 = @c", ("@c", a.CatName));
+		var dbl = g.Submit();
+		Assert.True(dbl.HasScript("Main_Setting.aspx?RowNum=\" + " + entry), string.Join("\n", dbl.Scripts));
+		var steps = dbl.Get("Main_Setting.aspx?RowNum=" + entry).Frame("main");
+		Assert.Contains("经理审批", steps.Text);
+		Assert.True(steps.Form().Toolbar("Toolbar1", "btnAdd").HasScript("Main_Setting_main_add.aspx?strNumber=" + entry));
+		var s = steps.Get("Main_Setting_main_add.aspx?strNumber=" + entry).Form();
+		s["TextBox1"] = next;
+		s["Examine2"] = "经理审批";
+		s["RadioButtonList4"] = "0";
+		s["Position"] = "基础信息_岗位编号.岗位名称=\"" + Key("岗") + "\"";
+		s["RadioButtonList1"] = "0";
+		s["RadioButtonList2"] = "1";
+		s["RadioButtonList3"] = "1";
+		Assert.Contains("直接进入本审批点条件不能为空 !", s.Toolbar("Toolbar1", "btnSave1").Alerts);
+		s["Qualification"] = "1=1";
+		Assert.True(s.Toolbar("Toolbar1", "btnSave1").HasScript("Main_Setting_main.aspx?RowNum=" + entry));
+		Assert.Equal(1, fx.Scalar<int>("SELECT COUNT(*) FROM 协同办公_审批流程 a JOIN 协同办公_审批流程 n ON n.事件流程编号 = a.流程序号 AND n.入口序号 = a.入口序号 " +
+			"WHERE a.入口序号 = @e AND n.审批点名称 = @n AND n.事件不同意流程编号 = 0 AND n.流程入口标志 = 0", ("@e", entry), ("@n", next)));
+		Assert.Contains(next, steps.Get("Main_Setting_main.aspx?RowNum=" + entry).Text);
+
 		var j = Open(b, "事务审批", "Office/ExamineApprove/Approve.aspx");
 		SelectRow(j, "申请事由", reason);
 		var opened = b.Post(new Uri(j.Main.Url, "Approve_main.aspx?action=Approve"), j.Main.Form().Fields);
