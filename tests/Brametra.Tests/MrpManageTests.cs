@@ -67,6 +67,32 @@ public class MrpManageTests
 	}
 
 	[Fact]
+	public void Forecast_add_saves_one_line_of_the_item_and_refuses_an_empty_item()
+	{
+		string item = Code("MRF"), no = Random.Shared.Next(100000, 999998).ToString();
+		SeedItem(item, "M");
+		var entry = Jobs.OpenEntry(fx.Login(), Group, Dir + "forecastplan.aspx");
+		var up = entry.Frame("frame_left_up").Form();
+		var right = entry.Frame("frame_right").Form();
+		var top = entry.Frame("frame_top").Form().Toolbar("Toolbar1", "btnAdd");
+		Assert.True(top.HasScript("frame_left_up"));
+		Assert.Contains("请输入要增加的物料编号", string.Join("|", up.Submit().Alerts));
+
+		top = entry.Frame("frame_top").Form().Toolbar("Toolbar1", "btnAdd");
+		up["txtID"] = item;
+		Assert.True(up.Submit().HasScript("frame_right"));
+		var add = right.Submit().Form();
+		Assert.Equal(1, add.Fields.Count(f => f.Key == "ADDDATA0"));
+		add["ADDDATA0"] = no;
+		add["ADDDATA2"] = "12";
+		add["ADDDATA3"] = DateTime.Today.AddDays(10).ToString("yyyy-MM-dd");
+		Assert.True(top.Form().Toolbar("Toolbar3", "btnSave").HasScript("frame_right"));
+		var saved = add.Submit();
+		Assert.False(saved.Alerts.Any(a => a.Contains("不成功")), string.Join(" | ", saved.Alerts));
+		Assert.Equal(12m, fx.Scalar<decimal>("SELECT SUM(需求数量) FROM 计划管理_MRP预测 WHERE 物料编号 = @n AND 预测编号 = @f", ("@n", item), ("@f", no)));
+	}
+
+	[Fact]
 	public void Mrp_explosion_plans_the_forecast_item_less_its_stock()
 	{
 		string parent = Code("MRA");

@@ -503,7 +503,7 @@ namespace brametra.PlanManage.MrpManage
 		private void DataGridPro1_Add_ItemDataBound(object sender, DataGridItemEventArgs e)
 		{
 			//有数据即非title和老表数据时(这边一定要转义，外围引用双引号时要'',如果'单引号要''''）
-			if (!e.Item.Cells[0].Text.StartsWith("<INPUT"))
+			if (e.Item.ItemType != ListItemType.Header && !e.Item.Cells[0].Text.StartsWith("<INPUT"))
 			{
 
 				e.Item.Cells[0].Controls.Add(new LiteralControl(string.Format("<INPUT style='Z-INDEX: 101; WIDTH: 100%; POSITION: static;' value={0} type='text' name='ADDDATA{1}' readonly>",((string[])ViewState["Data"])[1].Trim(),"0")));
@@ -545,7 +545,7 @@ namespace brametra.PlanManage.MrpManage
 		//修改（update数据库）
 		private void DataGridPro1_Edit_ItemDataBound(object sender, DataGridItemEventArgs e)
 		{
-			if (!e.Item.Cells[0].Text.StartsWith("<INPUT") && ViewState["forecastFirstIndex"] != null)
+			if (e.Item.ItemType != ListItemType.Header && !e.Item.Cells[0].Text.StartsWith("<INPUT") && ViewState["forecastFirstIndex"] != null)
 			{
 				if (e.Item.ItemIndex.Equals(int.Parse(ViewState["forecastFirstIndex"].ToString())) && !e.Item.Cells[7].Text.Equals("下达"))
 				{

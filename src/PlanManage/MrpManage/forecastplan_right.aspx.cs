@@ -412,7 +412,7 @@ namespace brametra.PlanManage.MrpManage
 		{
 			// The date box defaults to today. The status select defaults to value 1, and its
 			// option values match the codes read in DataGridPro1_ItemDataBound.
-			if(!((System.Web.UI.WebControls.TableRow)e.Item).Cells[0].Text.StartsWith("<INPUT"))
+			if(e.Item.ItemType != ListItemType.Header && !((System.Web.UI.WebControls.TableRow)e.Item).Cells[0].Text.StartsWith("<INPUT"))
 			{
 				((System.Web.UI.WebControls.TableRow)e.Item).Cells[0].Controls.Add(new LiteralControl( string.Format("<INPUT style='Z-INDEX: 101; WIDTH: 100%; POSITION: static;' value=\"{0}\" type='text' name='ADDDATA{1}'>",AttributeValue(((System.Web.UI.WebControls.TableRow)e.Item).Cells[0].Text),"0")));
 				((System.Web.UI.WebControls.TableRow)e.Item).Cells[1].Controls.Add(new LiteralControl( string.Format("<INPUT style='Z-INDEX: 101; WIDTH: 100%; POSITION: static;' value=\"{0}\" type='text' name='ADDDATA{1}'>",AttributeValue(((System.Web.UI.WebControls.TableRow)e.Item).Cells[1].Text),"1")));
@@ -448,7 +448,7 @@ namespace brametra.PlanManage.MrpManage
 		/// </summary>
 		private void DataGridPro1_Edit_ItemDataBound(object sender, DataGridItemEventArgs e)
 		{
-			if (!((System.Web.UI.WebControls.TableRow)e.Item).Cells[0].Text.StartsWith("<INPUT"))
+			if (e.Item.ItemType != ListItemType.Header && !((System.Web.UI.WebControls.TableRow)e.Item).Cells[0].Text.StartsWith("<INPUT"))
 			{
 				if(this.ViewState["forecastFirstIndex"] !=null)
 				{

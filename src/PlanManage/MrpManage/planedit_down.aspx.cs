@@ -487,7 +487,7 @@ namespace brametra.PlanManage.MrpManage
 		{
 			// Cells that already hold a rendered <INPUT are skipped. This keeps a second bind in
 			// the same request from nesting inputs.
-			if(!e.Item.Cells[0].Text.StartsWith("<INPUT") && ViewState["planeditFirstIndex"]!=null) 
+			if(e.Item.ItemType != ListItemType.Header && !e.Item.Cells[0].Text.StartsWith("<INPUT") && ViewState["planeditFirstIndex"]!=null) 
 			{
 				int idx;
 				if(e.Item.ItemIndex.Equals(int.Parse(ViewState["planeditFirstIndex"].ToString()))) 
@@ -505,7 +505,7 @@ namespace brametra.PlanManage.MrpManage
 
 		private void DataGridPro1_Add_ItemDataBound(object sender, DataGridItemEventArgs e)
 		{
-			if(!e.Item.Cells[0].Text.StartsWith("<INPUT")) 
+			if(e.Item.ItemType != ListItemType.Header && !e.Item.Cells[0].Text.StartsWith("<INPUT")) 
 			{
 				int idx;
 				// Only the first data row turns into the add form. Its current values prefill the

@@ -127,7 +127,7 @@ namespace brametra.PlanManage.MrpManage
 			TableCell cell2 = e.Item.Cells[9];
 			// Rows whose form cell holds an input element carry no dates, so they are skipped
 			// before the dates are parsed.
-			if (cell.Text.ToUpper().StartsWith("<INPUT"))
+			if (e.Item.ItemType == ListItemType.Header || cell.Text.ToUpper().StartsWith("<INPUT"))
 			{
 				return;
 			}
