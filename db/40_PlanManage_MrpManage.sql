@@ -446,7 +446,8 @@ AS
 BEGIN
 	SELECT ISNULL(预测行号, 0) AS 行号, 物料编号, 供需 AS 类型, 审核单号, 审核行号, 令单形态, 供需日期,
 		ISNULL(审核日期, 供需日期) AS 审核日期, ISNULL(令单余量, 0) AS 令单余量, ISNULL(重规划日, 供需日期) AS 重规划日,
-		ISNULL(重规划量, 0) AS 重规划量, ISNULL(净需求量, 0) AS 净需求量, ISNULL(令单原量, 0) AS 令单原量, CAST('' AS nvarchar(10)) AS 状态
+		ISNULL(重规划量, 0) AS 重规划量, ISNULL(净需求量, 0) AS 净需求量, ISNULL(令单原量, 0) AS 令单原量, CAST('' AS nvarchar(10)) AS 状态,
+		预测单号 AS 销售单号
 	FROM 计划管理_供需展开
 	WHERE 物料编号 = @id
 	ORDER BY 供需日期

@@ -90,6 +90,20 @@ public class MrpManageTests
 		var saved = add.Submit();
 		Assert.False(saved.Alerts.Any(a => a.Contains("不成功")), string.Join(" | ", saved.Alerts));
 		Assert.Equal(12m, fx.Scalar<decimal>("SELECT SUM(需求数量) FROM 计划管理_MRP预测 WHERE 物料编号 = @n AND 预测编号 = @f", ("@n", item), ("@f", no)));
+
+		// 预测查询 lists it by item range; a date that is no date is refused
+		var query = Jobs.OpenEntry(entry.Browser, Group, Dir + "forecastquery.aspx");
+		var main = query.Frame("frame_main").Form();
+		var q = query.Frame("frame_top").Form();
+		q["txtStartID"] = item;
+		q["txtEndID"] = item;
+		q["txtStartDate"] = "2026-02-31";
+		Assert.Contains("输入的不是日期格式,请重新输入", string.Join("|", q.Toolbar("Toolbar1", "btnDisp").Alerts));
+		q["txtStartDate"] = DateTime.Today.ToString("yyyy-MM-dd");
+		q["txtEndDate"] = DateTime.Today.AddDays(10).ToString("yyyy-MM-dd");
+		Assert.True(q.Toolbar("Toolbar1", "btnDisp").HasScript("frame_main"));
+		var listed = main.Submit();
+		Assert.True(listed.Text.Contains(no) && listed.Text.Contains(item), listed.Text);
 	}
 
 	[Fact]
@@ -249,5 +263,91 @@ public class MrpManageTests
 		var done = down.Submit();
 		Assert.True(done.Alerts.Contains("[计划管理_计划订单]导入数据成功\n"), string.Join(" | ", done.Alerts));
 		Assert.Equal(14m, fx.Scalar<decimal>("SELECT SUM(需求数量) FROM 计划管理_计划订单 WHERE 物料编号 = @c", ("@c", child)));
+	}
+
+	[Fact]
+	public void Plan_edit_adds_an_MRP_line_that_the_requirements_query_lists()
+	{
+		string item = Code("MRE");
+		// 增加 copies the grid's first line into the boxes: the table gets one line when it has none
+		if (fx.Scalar<int>("SELECT COUNT(*) FROM 计划管理_物料需求计划") == 0)
+			fx.Execute("INSERT INTO 计划管理_物料需求计划 (物料编号, 需求日期, 分配数量, 在单数量, 计划库存, 毛需求, 净需求, MRP计划, 开始日期, BOM级次) VALUES (@n, @d, 0, 0, 0, 1, 1, 1, @d, 0)", ("@n", Code("MRX")), ("@d", DateTime.Today));
+		var entry = Jobs.OpenEntry(fx.Login(), Group, Dir + "planedit.aspx");
+		var down = entry.Frame("frame_down").Form();
+		var top = entry.Frame("frame_top").Form().Toolbar("Toolbar1", "btnAdd");
+		Assert.True(top.HasScript("frame_down"));
+		var add = down.Submit().Form();
+		Assert.Equal(1, add.Fields.Count(f => f.Key == "ADDDATA0"));
+		add["ADDDATA0"] = item;
+		add["ADDDATA1"] = DateTime.Today.AddDays(5).ToString("yyyy-MM-dd");
+		add["ADDDATA6"] = "9";
+		Assert.True(top.Form().Toolbar("Toolbar2", "btnSaveAdd").HasScript("frame_down"));
+		var saved = add.Submit();
+		Assert.False(saved.Alerts.Any(a => a.Contains("不成功")), string.Join(" | ", saved.Alerts));
+		Assert.Equal(9m, fx.Scalar<decimal>("SELECT SUM(净需求) FROM 计划管理_物料需求计划 WHERE 物料编号 = @n", ("@n", item)));
+
+		var query = Jobs.OpenEntry(entry.Browser, Group, Dir + "mrpquery.aspx");
+		var result = query.Frame("frame_down").Form();
+		var q = query.Frame("frame_top").Form();
+		q["txtStartID"] = item;
+		q["txtEndID"] = item;
+		Assert.True(q.Toolbar("Toolbar1", "btnDisp").HasScript("frame_down"));
+		var rows = result.Submit().Table("DataGridPro1_theDataGrid");
+		Assert.Contains(rows, r => r[0] == item);
+	}
+
+	[Fact]
+	public void Result_future_and_new_plan_queries_show_the_runs_lines_of_the_item()
+	{
+		// due inside the lead time: the planned order's release date is past
+		string item = Code("MRR");
+		SeedItem(item, "P", onHand: 2, lead: 6);
+		fx.Execute("INSERT INTO 计划管理_MRP预测 (预测编号, 行号, 物料编号, 需求数量, 需求日期) VALUES (@f, 1, @p, 8, @d)", ("@f", Random.Shared.Next(100000, 999998).ToString()), ("@p", item), ("@d", DateTime.Today.AddDays(2)));
+		var b = fx.Login();
+		RunMrp(b);
+
+		// MRP结果查询: the item range from its dialog, then the item's row
+		var entry = Jobs.OpenEntry(b, Group, Dir + "query.aspx");
+		var list = entry.Frame("frame02").Form();
+		var lines = entry.Frame("frame03").Form();
+		var r = entry.Frame("frame01").Form().Toolbar("Toolbar1", "btnQuery");
+		Assert.True(r.HasScript("query04.aspx"), string.Join("\n", r.Scripts));
+		var d = r.Get("query04.aspx").Frame("frame_dialog").Form();
+		d["RadioButtonList1"] = "2";
+		var f = d.Submit().Form();
+		f["txtStart"] = item;
+		f["txtEnd"] = item;
+		Assert.True(Jobs.Returned(f.Toolbar("Toolbar1", "btnConfirm")));
+		var listed = list.Submit();
+		int row = Jobs.RowIndex(listed, "物料编号", item);
+		Assert.True(row >= 0, listed.Text);
+		var pick = listed.Form();
+		pick["DataGridPro2_iMouseClickedRowIndex"] = row.ToString();
+		pick["DataGridPro2_bCtrl"] = "false";
+		pick["DataGridPro2_bShift"] = "false";
+		Assert.True(pick.Submit().HasScript("frame03"));
+		var shown = lines.Submit();
+		Assert.False(shown.Html.Contains("Exception"), shown.Text);
+		Assert.Equal(item, shown.Form()["TextBox1"]);
+		Assert.Equal("2", shown.Form()["txtNow"].Split('.')[0]);
+
+		// 未来供需查询: the item's data; no open order, so no lines
+		entry = Jobs.OpenEntry(b, Group, Dir + "queryfuture.aspx");
+		f = entry.Frame("frame02").Form();
+		Assert.True(entry.Frame("frame01").Form().Toolbar("Toolbar1", "btnQuery").HasScript("queryfuture02"));
+		f["txtID"] = item;
+		shown = f.Submit();
+		Assert.False(shown.Html.Contains("Exception"), shown.Text);
+		Assert.Equal("采购", shown.Form()["txtType"]);
+		Assert.Contains("无资料", shown.Alerts);
+
+		// 新计划查询: the item, its planned order overdue for release
+		entry = Jobs.OpenEntry(b, Group, Dir + "querynew.aspx");
+		f = entry.Frame("frame02").Form();
+		Assert.True(entry.Frame("frame01").Form().Toolbar("Toolbar1", "btnQuery").HasScript("querynew02"));
+		f["txtStart"] = item;
+		f["txtEnd"] = item;
+		shown = f.Submit();
+		Assert.True(shown.Text.Contains(item), string.Join(" | ", shown.Alerts) + shown.Text);
 	}
 }

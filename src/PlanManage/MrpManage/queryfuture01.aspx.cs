@@ -69,9 +69,9 @@ namespace brametra.PlanManage.MrpManage
 			
 			if(sender.ToString()=="ToolbarButton - btnQuery")
 			{
-				// The "queryold01" flag is set before the frame02 form is submitted, so that page
+				// The "queryfuture01" flag is set before the frame02 form is submitted, so that page
 				// sees it on its postback.
-				Session.Add("queryold01","Disp");
+				Session.Add("queryfuture01","Disp");
 				JSUtil.SubmitForm(this,"top.frames['frame02'].queryfuture02");			
 			}
 
