@@ -3608,7 +3608,28 @@ CREATE TABLE [协同办公_车辆类型表] (
 GO
 
 CREATE TABLE [协同办公_通讯记录] (
-	[人员编号] nvarchar(20) NULL
+	[人员编号] int IDENTITY(1,1) NOT NULL,
+	[姓名] nvarchar(50) NULL,
+	[昵称] nvarchar(50) NULL,
+	[性别] nvarchar(50) NULL,
+	[出生日期] datetime NULL,
+	[职务] nvarchar(50) NULL,
+	[配偶] nvarchar(50) NULL,
+	[子女] nvarchar(50) NULL,
+	[单位名称] nvarchar(100) NULL,
+	[单位地址] nvarchar(100) NULL,
+	[单位邮编] nvarchar(50) NULL,
+	[单位电话] nvarchar(50) NULL,
+	[单位传真] nvarchar(50) NULL,
+	[家庭住址] nvarchar(100) NULL,
+	[家庭邮编] nvarchar(50) NULL,
+	[家庭电话] nvarchar(50) NULL,
+	[手机] nvarchar(50) NULL,
+	[寻呼机] nvarchar(50) NULL,
+	[电子邮件] nvarchar(100) NULL,
+	[OICQ_号码] nvarchar(50) NULL,
+	[ICQ_号码] nvarchar(50) NULL,
+	[备注] nvarchar(1000) NULL
 )
 GO
 

@@ -66,6 +66,59 @@ public class OfficeAssistantTests
 		Assert.Contains("年度合同", left.Get("File_below.aspx?FileNO=" + file).Html);
 	}
 
+	/// <summary>通讯录: 增加 then 继续 saves two entries (a nameless one is refused and the toolbar stays on 保存),
+	/// the list shows them, 修改 saves the picked one, 删除 removes both picked.</summary>
+	[Fact]
+	public void AddressBookEntriesAreAddedEditedAndDeleted()
+	{
+		string n1 = Key("张"), n2 = Key("李");
+		var j = Open(fx.Login(), Group, "Office/assistant/address.aspx");
+		var top = j.Top.Form().Toolbar("Toolbar1", "btnAdd");
+		Assert.True(top.HasScript("address_add.aspx"));
+		Page Save(string button, Page form, string name, string mobile)
+		{
+			var t = top.Form().Toolbar("Toolbar2", button);
+			Assert.True(t.HasScript("address_add.submit()"), string.Join("\n", t.Scripts));
+			if (button == "btnSave")
+				top = t;
+			var f = form.Form();
+			f["txtName"] = name;
+			f["txtMobile"] = mobile;
+			return f.Submit();
+		}
+		var add = j.Main.Get("address_add.aspx");
+		var r = Save("btnNext", add, "", "1390000");
+		Assert.Contains("姓名不能为空！", r.Alerts);
+		Assert.True(r.HasScript("address_top.aspx?Event=MissSave"));
+		Assert.True(Save("btnNext", add, n1, "13900001111").HasScript("location=\"address_add.aspx\""));
+		Assert.True(Save("btnSave", add, n2, "13900002222").HasScript("address_main.aspx"));
+		Assert.Contains("btnAdd", top.Html);
+
+		var main = j.Main.Get("address_main.aspx");
+		Assert.Contains(n2, main.Text);
+		int id1 = fx.Scalar<int>("SELECT 人员编号 FROM 协同办公_通讯记录 WHERE 姓名 = @n", ("@n", n1));
+		int id2 = fx.Scalar<int>("SELECT 人员编号 FROM 协同办公_通讯记录 WHERE 姓名 = @n", ("@n", n2));
+		var f = main.Form();
+		f["DataGridPro1_iMouseClickedRowIndex"] = RowIndex(main, "姓名", n1).ToString();
+		Assert.True(f.Submit().HasScript("DataGridPro1_Selected(\"" + id1 + "\")"));
+		var t = top.Form();
+		t["txtSelect"] = id1.ToString();
+		t = t.Submit().Form();
+		var edit = t.Toolbar("Toolbar1", "btnEdit");
+		Assert.True(edit.HasScript("address_add.aspx?keyWord=" + id1));
+		top = edit;
+		var form = j.Main.Get("address_add.aspx?keyWord=" + id1);
+		Assert.Equal("13900001111", form.Form()["txtMobile"]);
+		Save("btnSave", form, n1, "13911113333");
+		Assert.Equal("13911113333", fx.Scalar<string>("SELECT 手机 FROM 协同办公_通讯记录 WHERE 人员编号 = @k", ("@k", id1)));
+
+		t = top.Form();
+		t["txtSelect"] = id1 + "," + id2;
+		j.Top = t.Submit();
+		ConfirmDelete(j, "address_top");
+		Assert.Equal(0, fx.Scalar<int>("SELECT COUNT(*) FROM 协同办公_通讯记录 WHERE 人员编号 IN (@a, @b)", ("@a", id1), ("@b", id2)));
+	}
+
 	/// <summary>事务申请 / 用车: 增加 opens the form; without an approval flow for 用车 it is refused; with one the
 	/// application, its car request and its approval step are written and listed as pending.</summary>
 	[Fact]

@@ -8,6 +8,15 @@
 		<meta name="CODE_LANGUAGE" content="C#">
 		<meta name="vs_defaultClientScript" content="JavaScript">
 		<meta name="vs_targetSchema" content="http://schemas.microsoft.com/intellisense/ie5">
+		<script language="javascript">
+		// 列表选中记录时调用：记下选中的人员编号（逗号分隔），提交以设置工具条状态
+		function DataGridPro1_Selected(strKeys)
+		{
+			var f = document.forms["address_top"];
+			f.elements["txtSelect"].value = (strKeys == null) ? "" : strKeys;
+			f.submit();
+		}
+		</script>
 	</HEAD>
 	<body leftMargin="0" topMargin="0" MS_POSITIONING="FlowLayout">
 		<form id="address_top" method="post" runat="server">
