@@ -1182,7 +1182,7 @@ GO
 
 CREATE TABLE [协同办公_事务登记] (
 	[登记序号] int NULL,
-	[登记时间] datetime NULL,
+	[登记时间] nvarchar(50) NULL,
 	[经办人] nvarchar(20) NULL,
 	[部门] nvarchar(50) NULL,
 	[事由] nvarchar(1000) NULL,

@@ -119,6 +119,24 @@ public class OfficeAssistantTests
 		Assert.Equal(0, fx.Scalar<int>("SELECT COUNT(*) FROM 协同办公_通讯记录 WHERE 人员编号 IN (@a, @b)", ("@a", id1), ("@b", id2)));
 	}
 
+	/// <summary>协同办公_事务登记.登记时间 holds the text the registers compare by LEFT(登记时间, 7) with a month
+	/// (事务审批's 办公用品领用 register): a November register is printed for 2026-11, an October one is not.</summary>
+	[Fact]
+	public void SuppliesRegisterIsPrintedForItsMonth()
+	{
+		string nov = Key("领用"), oct = Key("领用"), item = Key("YP");
+		int no = 800000 + fx.Scalar<int>("SELECT COALESCE(MAX(登记序号), 0) % 100000 + 1 FROM 协同办公_事务登记");
+		fx.Execute("INSERT INTO 协同办公_用品库存 (用品编号, 用品名称, 平均进价) VALUES (@i, N'签字笔', 2);" +
+			"INSERT INTO 协同办公_事务登记 (登记序号, 登记时间, 事由, 部门, 经办人) VALUES (@n, N'2026-11-05 09:30:00', @a, N'行政部', N'admin'), (@n + 1, N'2026-10-28 10:00:00', @b, N'行政部', N'admin');" +
+			"INSERT INTO 协同办公_用品登记 (用品编号, 登记序号, 领用数量) VALUES (@i, @n, 3), (@i, @n + 1, 4)",
+			("@i", item), ("@n", no), ("@a", nov), ("@b", oct));
+		var b = fx.Login();
+		var page = b.Get("Office/ExamineApprove/Print_GWFY.aspx");
+		var r = b.Post(new Uri(page.Url, "Print_GWFY.aspx?action=Print&date=2026-11"), page.Form().Fields);
+		Assert.Contains(nov, r.Html);
+		Assert.DoesNotContain(oct, r.Html);
+	}
+
 	/// <summary>事务申请 / 用车: 增加 opens the form; without an approval flow for 用车 it is refused; with one the
 	/// application, its car request and its approval step are written and listed as pending.</summary>
 	[Fact]
