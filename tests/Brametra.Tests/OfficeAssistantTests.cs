@@ -236,7 +236,7 @@ public class OfficeAssistantTests
 	}
 
 	/// <summary>公告通知浏览 and 今日工作: an announcement published by 公告通知管理 is found under its range
-	/// (全体/部门公告), its content opens from the list, and today's work lists it.</summary>
+	/// (全体/部门公告), its content opens from the list; today's work lists it and today's plan, which opens 日程安排.</summary>
 	[Fact]
 	public void AnnouncementIsReadAndOnTodaysWork()
 	{
@@ -263,6 +263,11 @@ public class OfficeAssistantTests
 		Assert.True(list.Submit().HasScript("proclaim_main_content_dialog.htm"));
 		Assert.Contains("周五下午大扫除", main.Get("proclaim_main_content.aspx").Html);
 
-		Assert.Contains(title, j.Entry.Get("../assistant/todaywork.aspx").Text);
+		string plan = Key("日程");
+		fx.Execute("INSERT INTO 协同办公_日程安排 (用户帐号, 内容, 开始日期, 结束日期, 日程编号) VALUES (N'admin', @p, GETDATE(), GETDATE(), @p)", ("@p", plan));
+		var today = j.Entry.Get("../assistant/todaywork.aspx");
+		Assert.Contains(title, today.Text);
+		Assert.Contains(plan, today.Text);
+		Assert.Contains("OpenDialogEmail(\"../ComManage/DayPlan.aspx\"", today.Html);
 	}
 }

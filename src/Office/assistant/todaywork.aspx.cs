@@ -73,7 +73,7 @@ namespace brametra.office.assistant
             DBZenberia Daywork = new DBZenberia();
             Daywork.ExecuteSelectCommand(strDayWork, "协同办公_日程安排");
             //写权限判断
-            strDayWork = "SELECT a.菜单编号,   a.窗口大小 FROM 基础信息_软件菜单 a ,基础信息_用户口令 b,基础信息_岗位菜单 c  where 文件名称 = 'office/assistant/dayplan.aspx' and a.开关 = 1 and  c.菜单编号 = a.菜单编号 and  b.岗位编号 = c.岗位编号 and b.用户帐号 = '" + SqlText(Session["uid"].ToString()) + "'";
+            strDayWork = "SELECT a.菜单编号,   a.窗口大小 FROM 基础信息_软件菜单 a ,基础信息_用户口令 b,基础信息_岗位菜单 c  where 文件名称 = 'Office/ComManage/DayPlan.aspx' and a.开关 = 1 and  c.菜单编号 = a.菜单编号 and  b.岗位编号 = c.岗位编号 and b.用户帐号 = '" + SqlText(Session["uid"].ToString()) + "'";
             // Each result lands in its own named table of the same DataSet, so the schedule rows
             // read later are still present after this second query.
             Daywork.ExecuteSelectCommand(strDayWork, "基础信息_软件菜单");
@@ -95,7 +95,7 @@ namespace brametra.office.assistant
                 }
                 // The menu number is inserted without quotes, so it must be numeric to form a
                 // valid script call.
-                DayWork_click = "OpenDialogEmail(\"dayplan.aspx\"," + "\"" + DlgWidth + "\",\"" + DlgHight + "\"," + menu + ")";
+                DayWork_click = "OpenDialogEmail(\"../ComManage/DayPlan.aspx\"," + "\"" + DlgWidth + "\",\"" + DlgHight + "\"," + menu + ")";
             }
             DataTable dt = Daywork.theDataSet.Tables["协同办公_日程安排"];
             // An empty schedule still yields one row, so the literal is never blank.
