@@ -205,6 +205,44 @@ public class OfficeAssistantTests
 		Assert.Equal(1, fx.Scalar<int>("SELECT COUNT(*) FROM 协同办公_考勤登记 WHERE 处理事宜 = @r AND 考勤登记类型 = '2'", ("@r", leave)));
 	}
 
+	/// <summary>公文办理 / 公文拟制: 新建 opens the form; a document without a title is refused; two are drafted
+	/// (办理类别 2, 发文拟制) and listed; the picked one opens by 修改 with its values and is saved again.</summary>
+	[Fact]
+	public void DocumentsAreDraftedAndEdited()
+	{
+		string t1 = Key("拟制"), t2 = Key("拟制");
+		int cat = 700000 + fx.Scalar<int>("SELECT COALESCE(MAX(类别序号), 0) % 100000 + 1 FROM 协同办公_公文类别");
+		fx.Execute("INSERT INTO 协同办公_公文类别 (类别序号, 类别名称) VALUES (@c, @n); INSERT INTO 协同办公_密级权限 (密级序号, 密级名称, 密级级别) VALUES (@c, N'秘密', N'1')",
+			("@c", cat), ("@n", Key("类别")));
+		var j = Open(fx.Login(), Group, "Office/document/beonthemove.aspx");
+		Assert.True(j.Top.Form().Toolbar("ToolbarWorkOut", "btnWorkOutAdd").HasScript("beonthemove_workout_add_dialog.htm"));
+		var dialog = j.Top.Get("beonthemove_workout_add_dialog.htm").Frame("main");
+		Page Save(Page form, string title)
+		{
+			var f = form.Form();
+			f["ddlSort"] = cat.ToString();
+			f["ddlSecretLevel"] = cat.ToString();
+			f["txtTitle"] = title;
+			f["txtDocumentNumber"] = "办字2号";
+			var r = f.Toolbar("Toolbar1", "btnAdd");
+			if (Returned(r))
+				j.Main = j.Main.Form().Submit();
+			return r;
+		}
+		Assert.Contains("公文标题不能为空！", Save(dialog, "").Alerts);
+		Assert.True(Returned(Save(dialog, t1)));
+		Assert.True(Returned(Save(j.Top.Get("beonthemove_workout_add_dialog.htm").Frame("main"), t2)));
+		int no = fx.Scalar<int>("SELECT 公文序号 FROM 协同办公_公文时限 WHERE 公文标题 = @t AND 拟制人 = 'admin' AND 办理类别 = '2' AND 办理状态 = 'FK'", ("@t", t1));
+		Assert.True(RowIndex(j.Main, "公文标题", t2) >= 0, j.Main.Text);
+
+		var top = j.Top.Browser.Post(new Uri(j.Top.Url, "beonthemove_top.aspx?SelectionNumber=" + no), j.Top.Form().Fields);
+		Assert.True(top.Form().Toolbar("ToolbarWorkOut", "btnWorkOutEdit").HasScript("beonthemove_workout_add_dialog.htm"));
+		var edit = top.Get("beonthemove_workout_add.aspx");
+		Assert.Equal(t1, edit.Form()["txtTitle"]);
+		Assert.True(Returned(Save(edit, t1 + "改")));
+		Assert.Equal(1, fx.Scalar<int>("SELECT COUNT(*) FROM 协同办公_公文时限 WHERE 公文序号 = @n AND 公文标题 = @t", ("@n", no), ("@t", t1 + "改")));
+	}
+
 	/// <summary>公文办理 / 公文催办: an overdue document (written through SqlClient: its 公文拟制 form is not in the
 	/// first commit) is listed; 催办 without a notice form is refused, by short message it notifies the handler and
 	/// records the urging.</summary>
