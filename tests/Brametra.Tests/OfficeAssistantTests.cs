@@ -243,9 +243,9 @@ public class OfficeAssistantTests
 		Assert.Equal(1, fx.Scalar<int>("SELECT COUNT(*) FROM 协同办公_公文时限 WHERE 公文序号 = @n AND 公文标题 = @t", ("@n", no), ("@t", t1 + "改")));
 	}
 
-	/// <summary>公文办理 / 公文催办: an overdue document (written through SqlClient: its 公文拟制 form is not in the
-	/// first commit) is listed; 催办 without a notice form is refused, by short message it notifies the handler and
-	/// records the urging.</summary>
+	/// <summary>公文办理 / 公文催办: an overdue document (written through SqlClient: no page of the first commit sends a
+	/// draft into 办理) is listed; 附送 picks a user (ygUtility/employeenumber; none picked is refused); 催办 without a
+	/// notice form is refused, by short message it notifies the handler and the copy (附送), and records the urging.</summary>
 	[Fact]
 	public void OverdueDocumentIsUrged()
 	{
@@ -263,6 +263,21 @@ public class OfficeAssistantTests
 
 		var urge = top.Get("beonthemove_hasten_transaction.aspx");
 		var f = urge.Form();
+		f["HiddenCommon"] = "附送";
+		var opened = f.Submit();
+		Assert.True(opened.HasScript("ygUtility/employeenumber.htm"));
+		var pick = urge.Get("../../CommonUtility/ygUtility/employeenumber.aspx");
+		var box = pick.Document.QuerySelectorAll("label").First(l => l.TextContent.Contains("（admin）")).GetAttribute("for");
+		var pf = pick.Form();
+		Assert.Contains("请选择人员！", pf.Click("btnOK").Alerts);
+		pf = pick.Form();
+		pf.Check(pick.Document.GetElementById(box).GetAttribute("name"));
+		Assert.True(Returned(pf.Click("btnOK")));
+		f = opened.Form();
+		f["HiddenCommon"] = "";
+		urge = f.Submit();
+		Assert.Equal("admin", urge.Form()["txtFigure"]);
+		f = urge.Form();
 		Assert.Contains("请您选择某种通知形式！", f.Toolbar("Toolbar1", "btnOK").Alerts);
 		f = urge.Form();
 		f.Check("CheckBoxList1$1");
@@ -270,7 +285,7 @@ public class OfficeAssistantTests
 		var r = f.Toolbar("Toolbar1", "btnOK");
 		Assert.True(r.Alerts.Count == 0, string.Join(" | ", r.Alerts));
 		Assert.Equal(1, fx.Scalar<int>("SELECT COUNT(*) FROM 协同办公_催办记录 WHERE 公文序号 = @n", ("@n", no)));
-		Assert.Equal(1, fx.Scalar<int>("SELECT COUNT(*) FROM 协同办公_短信息表 WHERE 接受者 = 'admin' AND 短信内容 LIKE @t", ("@t", "%" + title + "%")));
+		Assert.Equal(2, fx.Scalar<int>("SELECT COUNT(*) FROM 协同办公_短信息表 WHERE 接受者 = 'admin' AND 短信内容 LIKE @t", ("@t", "%" + title + "%")));
 	}
 
 	/// <summary>公告通知浏览 and 今日工作: an announcement published by 公告通知管理 is found under its range
