@@ -118,6 +118,7 @@ namespace brametra
 		/// </summary>
 		public static void RegisterClientScriptBlock(Page page, string script)
 		{
+			RegisterClientHelper(page, EventArgs.Empty);
 			string sKey = "JSUtilBlock" + System.DateTime.Now.ToString();
 			int x = 0;
 			for (; x < 10000; x++)
