@@ -32,9 +32,11 @@
 		</script>
 	</HEAD>
 	<body onload="ShowFields()" style="FONT-SIZE:9pt">
+		<form id="setup" method="post" runat="server">
 		<div>选择列表显示的字段（不选为缺省字段）：</div>
 		<div id="divFields" style="OVERFLOW:auto;HEIGHT:280px"></div>
 		<input type="button" id="btnOK" value="确定" onclick="btnOK_onclick()">
 		<input type="button" id="btnCancel" value="取消" onclick="window.close()">
+		</form>
 	</body>
 </HTML>

@@ -72,8 +72,9 @@ namespace brametra.office.assistant
 			Session["Event"] = null;
 			if (!Save())
 			{
-				//保存未成功：工具条留在保存、取消状态
-				JSUtil.ExecuteBlock(this, "parent.frames[\"frame_top\"].location=\"address_top.aspx?Event=MissSave\";");
+				//保存未成功：工具条回到保存、取消状态（继续时工具条未曾切换）
+				if (strEvent == "SaveData")
+					JSUtil.ExecuteBlock(this, "parent.frames[\"frame_top\"].location=\"address_top.aspx?Event=MissSave\";");
 				return;
 			}
 			if (strEvent == "SaveDataNext")

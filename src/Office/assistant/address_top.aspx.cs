@@ -227,7 +227,7 @@ namespace brametra.office.assistant
 				string strScript;
 
 				strScript = "<script language=javascript  for=window event=onload >\n";
-				strScript= strScript+ "	retValue=window.showModalDialog(\"../../commonUtility/xuUtility/setup.aspx\",top,\"dialogWidth:400px;dialogHeight:380px;help:no;unadorned:yes;resizable:yes;status:no\");\n";
+				strScript= strScript+ "	retValue=window.showModalDialog(\"../../CommonUtility/xuUtility/setup.aspx\",top,\"dialogWidth:400px;dialogHeight:380px;help:no;unadorned:yes;resizable:yes;status:no\");\n";
 				strScript = strScript+ "	if (retValue!=null)\n"; 
 				strScript = strScript+ "	{\n"; 
 				strScript = strScript+ "		if (retValue==\"SubmitForm\")\n"; 
