@@ -1197,7 +1197,7 @@ CREATE TABLE [协同办公_公文时限] (
 	[公文字号] nvarchar(20) NULL,
 	[公文类别] nvarchar(50) NULL,
 	[紧急程度] nvarchar(50) NULL,
-	[内外公文标志] bit NULL DEFAULT 0,
+	[内外公文标志] nvarchar(1) NULL DEFAULT '0',
 	[办理状态] nvarchar(10) NULL,
 	[密级] nvarchar(50) NULL,
 	[办理类别] nvarchar(50) NULL,

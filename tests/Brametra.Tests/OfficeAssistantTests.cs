@@ -206,7 +206,8 @@ public class OfficeAssistantTests
 	}
 
 	/// <summary>公文办理 / 公文拟制: 新建 opens the form; a document without a title is refused; two are drafted
-	/// (办理类别 2, 发文拟制) and listed; the picked one opens by 修改 with its values and is saved again.</summary>
+	/// (办理类别 2, 发文拟制) and listed; the picked one opens by 修改 with its values (外部 read back as the
+	/// '0' the pages compare 内外公文标志 with) and is saved again.</summary>
 	[Fact]
 	public void DocumentsAreDraftedAndEdited()
 	{
@@ -222,6 +223,7 @@ public class OfficeAssistantTests
 			var f = form.Form();
 			f["ddlSort"] = cat.ToString();
 			f["ddlSecretLevel"] = cat.ToString();
+			f["ddlPosition"] = "0";
 			f["txtTitle"] = title;
 			f["txtDocumentNumber"] = "办字2号";
 			var r = f.Toolbar("Toolbar1", "btnAdd");
@@ -239,6 +241,7 @@ public class OfficeAssistantTests
 		Assert.True(top.Form().Toolbar("ToolbarWorkOut", "btnWorkOutEdit").HasScript("beonthemove_workout_add_dialog.htm"));
 		var edit = top.Get("beonthemove_workout_add.aspx");
 		Assert.Equal(t1, edit.Form()["txtTitle"]);
+		Assert.Equal("0", edit.Form()["ddlPosition"]);
 		Assert.True(Returned(Save(edit, t1 + "改")));
 		Assert.Equal(1, fx.Scalar<int>("SELECT COUNT(*) FROM 协同办公_公文时限 WHERE 公文序号 = @n AND 公文标题 = @t", ("@n", no), ("@t", t1 + "改")));
 	}

@@ -166,7 +166,7 @@ namespace brametra.Office.document
 				cmd.CommandText="insert into 协同办公_公文时限 (公文序号,内外公文标志,公文类别,密级,紧急程度,公文字号,公文办理时限,公文标题,主题词,发文单位名称,收文单位名称,公文摘要,附注,拟制人,拟制日期,办理类别,办理状态,完成标志) ";
 				cmd.CommandText+="select coalesce(max(公文序号),0)+1,@内外,@类别,@密级,@紧急,@字号,@时限,@标题,@主题词,@发文,@收文,@摘要,@附注,@拟制人,getdate(),'2','FK','0' from 协同办公_公文时限";
 			}
-			cmd.Parameters.Add("@内外",ddlPosition.SelectedValue=="1");
+			cmd.Parameters.Add("@内外",ddlPosition.SelectedValue);
 			cmd.Parameters.Add("@类别",ddlSort.SelectedValue);
 			cmd.Parameters.Add("@密级",ddlSecretLevel.SelectedValue);
 			cmd.Parameters.Add("@紧急",ddlExigenceDegree.SelectedValue);
