@@ -66,7 +66,7 @@ public class OfficeAssistantTests
 		Assert.Contains("年度合同", left.Get("File_below.aspx?FileNO=" + file).Html);
 	}
 
-	/// <summary>通讯录: 增加 then 继续 saves two entries (a nameless one is refused and the toolbar stays on 保存),
+	/// <summary>通讯录: 增加, 继续 and 保存 save two entries (a nameless one is refused; after 保存 the toolbar returns to 保存),
 	/// the list shows them, 修改 saves the picked one, 删除 removes both picked.</summary>
 	[Fact]
 	public void AddressBookEntriesAreAddedEditedAndDeleted()
@@ -77,7 +77,11 @@ public class OfficeAssistantTests
 		Assert.True(top.HasScript("address_add.aspx"));
 		Page Save(string button, Page form, string name, string mobile)
 		{
-			var t = top.Form().Toolbar("Toolbar2", button);
+			// the page's script points the form back at address_top.aspx (without ?Event=)
+			var tf = top.Form();
+			foreach (var (n, v) in ToolbarFields(top, "Toolbar2", button))
+				tf[n] = v;
+			var t = top.Browser.Post(new Uri(top.Url, "address_top.aspx"), tf.Fields);
 			Assert.True(t.HasScript("address_add.submit()"), string.Join("\n", t.Scripts));
 			if (button == "btnSave")
 				top = t;
@@ -87,10 +91,12 @@ public class OfficeAssistantTests
 			return f.Submit();
 		}
 		var add = j.Main.Get("address_add.aspx");
-		var r = Save("btnNext", add, "", "1390000");
+		Assert.Contains("姓名不能为空！", Save("btnNext", add, "", "1390000").Alerts);
+		Assert.True(Save("btnNext", add, n1, "13900001111").HasScript("location=\"address_add.aspx\""));
+		var r = Save("btnSave", add, "", "1390000");
 		Assert.Contains("姓名不能为空！", r.Alerts);
 		Assert.True(r.HasScript("address_top.aspx?Event=MissSave"));
-		Assert.True(Save("btnNext", add, n1, "13900001111").HasScript("location=\"address_add.aspx\""));
+		top = top.Get("address_top.aspx?Event=MissSave");
 		Assert.True(Save("btnSave", add, n2, "13900002222").HasScript("address_main.aspx"));
 		Assert.Contains("btnAdd", top.Html);
 
