@@ -1182,7 +1182,7 @@ GO
 
 CREATE TABLE [协同办公_事务登记] (
 	[登记序号] int NULL,
-	[登记时间] datetime NULL,
+	[登记时间] nvarchar(50) NULL,
 	[经办人] nvarchar(20) NULL,
 	[部门] nvarchar(50) NULL,
 	[事由] nvarchar(1000) NULL,
@@ -1197,7 +1197,7 @@ CREATE TABLE [协同办公_公文时限] (
 	[公文字号] nvarchar(20) NULL,
 	[公文类别] nvarchar(50) NULL,
 	[紧急程度] nvarchar(50) NULL,
-	[内外公文标志] bit NULL DEFAULT 0,
+	[内外公文标志] nvarchar(1) NULL DEFAULT '0',
 	[办理状态] nvarchar(10) NULL,
 	[密级] nvarchar(50) NULL,
 	[办理类别] nvarchar(50) NULL,
@@ -3608,7 +3608,28 @@ CREATE TABLE [协同办公_车辆类型表] (
 GO
 
 CREATE TABLE [协同办公_通讯记录] (
-	[人员编号] nvarchar(20) NULL
+	[人员编号] int IDENTITY(1,1) NOT NULL,
+	[姓名] nvarchar(50) NULL,
+	[昵称] nvarchar(50) NULL,
+	[性别] nvarchar(50) NULL,
+	[出生日期] datetime NULL,
+	[职务] nvarchar(50) NULL,
+	[配偶] nvarchar(50) NULL,
+	[子女] nvarchar(50) NULL,
+	[单位名称] nvarchar(100) NULL,
+	[单位地址] nvarchar(100) NULL,
+	[单位邮编] nvarchar(50) NULL,
+	[单位电话] nvarchar(50) NULL,
+	[单位传真] nvarchar(50) NULL,
+	[家庭住址] nvarchar(100) NULL,
+	[家庭邮编] nvarchar(50) NULL,
+	[家庭电话] nvarchar(50) NULL,
+	[手机] nvarchar(50) NULL,
+	[寻呼机] nvarchar(50) NULL,
+	[电子邮件] nvarchar(100) NULL,
+	[OICQ_号码] nvarchar(50) NULL,
+	[ICQ_号码] nvarchar(50) NULL,
+	[备注] nvarchar(1000) NULL
 )
 GO
 

@@ -66,6 +66,83 @@ public class OfficeAssistantTests
 		Assert.Contains("年度合同", left.Get("File_below.aspx?FileNO=" + file).Html);
 	}
 
+	/// <summary>通讯录: 增加, 继续 and 保存 save two entries (a nameless one is refused; after 保存 the toolbar returns to 保存),
+	/// the list shows them, 修改 saves the picked one, 删除 removes both picked.</summary>
+	[Fact]
+	public void AddressBookEntriesAreAddedEditedAndDeleted()
+	{
+		string n1 = Key("张"), n2 = Key("李");
+		var j = Open(fx.Login(), Group, "Office/assistant/address.aspx");
+		var top = j.Top.Form().Toolbar("Toolbar1", "btnAdd");
+		Assert.True(top.HasScript("address_add.aspx"));
+		Page Save(string button, Page form, string name, string mobile)
+		{
+			// the page's script points the form back at address_top.aspx (without ?Event=)
+			var tf = top.Form();
+			foreach (var (n, v) in ToolbarFields(top, "Toolbar2", button))
+				tf[n] = v;
+			var t = top.Browser.Post(new Uri(top.Url, "address_top.aspx"), tf.Fields);
+			Assert.True(t.HasScript("address_add.submit()"), string.Join("\n", t.Scripts));
+			if (button == "btnSave")
+				top = t;
+			var f = form.Form();
+			f["txtName"] = name;
+			f["txtMobile"] = mobile;
+			return f.Submit();
+		}
+		var add = j.Main.Get("address_add.aspx");
+		Assert.Contains("姓名不能为空！", Save("btnNext", add, "", "1390000").Alerts);
+		Assert.True(Save("btnNext", add, n1, "13900001111").HasScript("location=\"address_add.aspx\""));
+		var r = Save("btnSave", add, "", "1390000");
+		Assert.Contains("姓名不能为空！", r.Alerts);
+		Assert.True(r.HasScript("address_top.aspx?Event=MissSave"));
+		top = top.Get("address_top.aspx?Event=MissSave");
+		Assert.True(Save("btnSave", add, n2, "13900002222").HasScript("address_main.aspx"));
+		Assert.Contains("btnAdd", top.Html);
+
+		var main = j.Main.Get("address_main.aspx");
+		Assert.Contains(n2, main.Text);
+		int id1 = fx.Scalar<int>("SELECT 人员编号 FROM 协同办公_通讯记录 WHERE 姓名 = @n", ("@n", n1));
+		int id2 = fx.Scalar<int>("SELECT 人员编号 FROM 协同办公_通讯记录 WHERE 姓名 = @n", ("@n", n2));
+		var f = main.Form();
+		f["DataGridPro1_iMouseClickedRowIndex"] = RowIndex(main, "姓名", n1).ToString();
+		Assert.True(f.Submit().HasScript("DataGridPro1_Selected(\"" + id1 + "\")"));
+		var t = top.Form();
+		t["txtSelect"] = id1.ToString();
+		t = t.Submit().Form();
+		var edit = t.Toolbar("Toolbar1", "btnEdit");
+		Assert.True(edit.HasScript("address_add.aspx?keyWord=" + id1));
+		top = edit;
+		var form = j.Main.Get("address_add.aspx?keyWord=" + id1);
+		Assert.Equal("13900001111", form.Form()["txtMobile"]);
+		Save("btnSave", form, n1, "13911113333");
+		Assert.Equal("13911113333", fx.Scalar<string>("SELECT 手机 FROM 协同办公_通讯记录 WHERE 人员编号 = @k", ("@k", id1)));
+
+		t = top.Form();
+		t["txtSelect"] = id1 + "," + id2;
+		j.Top = t.Submit();
+		ConfirmDelete(j, "address_top");
+		Assert.Equal(0, fx.Scalar<int>("SELECT COUNT(*) FROM 协同办公_通讯记录 WHERE 人员编号 IN (@a, @b)", ("@a", id1), ("@b", id2)));
+	}
+
+	/// <summary>协同办公_事务登记.登记时间 holds the text the registers compare by LEFT(登记时间, 7) with a month
+	/// (事务审批's 办公用品领用 register): a November register is printed for 2026-11, an October one is not.</summary>
+	[Fact]
+	public void SuppliesRegisterIsPrintedForItsMonth()
+	{
+		string nov = Key("领用"), oct = Key("领用"), item = Key("YP");
+		int no = 800000 + fx.Scalar<int>("SELECT COALESCE(MAX(登记序号), 0) % 100000 + 1 FROM 协同办公_事务登记");
+		fx.Execute("INSERT INTO 协同办公_用品库存 (用品编号, 用品名称, 平均进价) VALUES (@i, N'签字笔', 2);" +
+			"INSERT INTO 协同办公_事务登记 (登记序号, 登记时间, 事由, 部门, 经办人) VALUES (@n, N'2026-11-05 09:30:00', @a, N'行政部', N'admin'), (@n + 1, N'2026-10-28 10:00:00', @b, N'行政部', N'admin');" +
+			"INSERT INTO 协同办公_用品登记 (用品编号, 登记序号, 领用数量) VALUES (@i, @n, 3), (@i, @n + 1, 4)",
+			("@i", item), ("@n", no), ("@a", nov), ("@b", oct));
+		var b = fx.Login();
+		var page = b.Get("Office/ExamineApprove/Print_GWFY.aspx");
+		var r = b.Post(new Uri(page.Url, "Print_GWFY.aspx?action=Print&date=2026-11"), page.Form().Fields);
+		Assert.Contains(nov, r.Html);
+		Assert.DoesNotContain(oct, r.Html);
+	}
+
 	/// <summary>事务申请 / 用车: 增加 opens the form; without an approval flow for 用车 it is refused; with one the
 	/// application, its car request and its approval step are written and listed as pending.</summary>
 	[Fact]
@@ -134,9 +211,50 @@ public class OfficeAssistantTests
 		Assert.Equal(1, fx.Scalar<int>("SELECT COUNT(*) FROM 协同办公_考勤登记 WHERE 处理事宜 = @r AND 考勤登记类型 = '2'", ("@r", leave)));
 	}
 
-	/// <summary>公文办理 / 公文催办: an overdue document (written through SqlClient: its 公文拟制 form is not in the
-	/// first commit) is listed; 催办 without a notice form is refused, by short message it notifies the handler and
-	/// records the urging.</summary>
+	/// <summary>公文办理 / 公文拟制: 新建 opens the form; a document without a title is refused; two are drafted
+	/// (办理类别 2, 发文拟制) and listed; the picked one opens by 修改 with its values (外部 read back as the
+	/// '0' the pages compare 内外公文标志 with) and is saved again.</summary>
+	[Fact]
+	public void DocumentsAreDraftedAndEdited()
+	{
+		string t1 = Key("拟制"), t2 = Key("拟制");
+		int cat = 700000 + fx.Scalar<int>("SELECT COALESCE(MAX(类别序号), 0) % 100000 + 1 FROM 协同办公_公文类别");
+		fx.Execute("INSERT INTO 协同办公_公文类别 (类别序号, 类别名称) VALUES (@c, @n); INSERT INTO 协同办公_密级权限 (密级序号, 密级名称, 密级级别) VALUES (@c, N'秘密', N'1')",
+			("@c", cat), ("@n", Key("类别")));
+		var j = Open(fx.Login(), Group, "Office/document/beonthemove.aspx");
+		Assert.True(j.Top.Form().Toolbar("ToolbarWorkOut", "btnWorkOutAdd").HasScript("beonthemove_workout_add_dialog.htm"));
+		var dialog = j.Top.Get("beonthemove_workout_add_dialog.htm").Frame("main");
+		Page Save(Page form, string title)
+		{
+			var f = form.Form();
+			f["ddlSort"] = cat.ToString();
+			f["ddlSecretLevel"] = cat.ToString();
+			f["ddlPosition"] = "0";
+			f["txtTitle"] = title;
+			f["txtDocumentNumber"] = "办字2号";
+			var r = f.Toolbar("Toolbar1", "btnAdd");
+			if (Returned(r))
+				j.Main = j.Main.Form().Submit();
+			return r;
+		}
+		Assert.Contains("公文标题不能为空！", Save(dialog, "").Alerts);
+		Assert.True(Returned(Save(dialog, t1)));
+		Assert.True(Returned(Save(j.Top.Get("beonthemove_workout_add_dialog.htm").Frame("main"), t2)));
+		int no = fx.Scalar<int>("SELECT 公文序号 FROM 协同办公_公文时限 WHERE 公文标题 = @t AND 拟制人 = 'admin' AND 办理类别 = '2' AND 办理状态 = 'FK'", ("@t", t1));
+		Assert.True(RowIndex(j.Main, "公文标题", t2) >= 0, j.Main.Text);
+
+		var top = j.Top.Browser.Post(new Uri(j.Top.Url, "beonthemove_top.aspx?SelectionNumber=" + no), j.Top.Form().Fields);
+		Assert.True(top.Form().Toolbar("ToolbarWorkOut", "btnWorkOutEdit").HasScript("beonthemove_workout_add_dialog.htm"));
+		var edit = top.Get("beonthemove_workout_add.aspx");
+		Assert.Equal(t1, edit.Form()["txtTitle"]);
+		Assert.Equal("0", edit.Form()["ddlPosition"]);
+		Assert.True(Returned(Save(edit, t1 + "改")));
+		Assert.Equal(1, fx.Scalar<int>("SELECT COUNT(*) FROM 协同办公_公文时限 WHERE 公文序号 = @n AND 公文标题 = @t", ("@n", no), ("@t", t1 + "改")));
+	}
+
+	/// <summary>公文办理 / 公文催办: an overdue document (written through SqlClient: no page of the first commit sends a
+	/// draft into 办理) is listed; 附送 picks a user (ygUtility/employeenumber; none picked is refused); 催办 without a
+	/// notice form is refused, by short message it notifies the handler and the copy (附送), and records the urging.</summary>
 	[Fact]
 	public void OverdueDocumentIsUrged()
 	{
@@ -154,6 +272,21 @@ public class OfficeAssistantTests
 
 		var urge = top.Get("beonthemove_hasten_transaction.aspx");
 		var f = urge.Form();
+		f["HiddenCommon"] = "附送";
+		var opened = f.Submit();
+		Assert.True(opened.HasScript("ygUtility/employeenumber.htm"));
+		var pick = urge.Get("../../CommonUtility/ygUtility/employeenumber.aspx");
+		var box = pick.Document.QuerySelectorAll("label").First(l => l.TextContent.Contains("（admin）")).GetAttribute("for");
+		var pf = pick.Form();
+		Assert.Contains("请选择人员！", pf.Click("btnOK").Alerts);
+		pf = pick.Form();
+		pf.Check(pick.Document.GetElementById(box).GetAttribute("name"));
+		Assert.True(Returned(pf.Click("btnOK")));
+		f = opened.Form();
+		f["HiddenCommon"] = "";
+		urge = f.Submit();
+		Assert.Equal("admin", urge.Form()["txtFigure"]);
+		f = urge.Form();
 		Assert.Contains("请您选择某种通知形式！", f.Toolbar("Toolbar1", "btnOK").Alerts);
 		f = urge.Form();
 		f.Check("CheckBoxList1$1");
@@ -161,11 +294,11 @@ public class OfficeAssistantTests
 		var r = f.Toolbar("Toolbar1", "btnOK");
 		Assert.True(r.Alerts.Count == 0, string.Join(" | ", r.Alerts));
 		Assert.Equal(1, fx.Scalar<int>("SELECT COUNT(*) FROM 协同办公_催办记录 WHERE 公文序号 = @n", ("@n", no)));
-		Assert.Equal(1, fx.Scalar<int>("SELECT COUNT(*) FROM 协同办公_短信息表 WHERE 接受者 = 'admin' AND 短信内容 LIKE @t", ("@t", "%" + title + "%")));
+		Assert.Equal(2, fx.Scalar<int>("SELECT COUNT(*) FROM 协同办公_短信息表 WHERE 接受者 = 'admin' AND 短信内容 LIKE @t", ("@t", "%" + title + "%")));
 	}
 
 	/// <summary>公告通知浏览 and 今日工作: an announcement published by 公告通知管理 is found under its range
-	/// (全体/部门公告), its content opens from the list, and today's work lists it.</summary>
+	/// (全体/部门公告), its content opens from the list; today's work lists it and today's plan, which opens 日程安排.</summary>
 	[Fact]
 	public void AnnouncementIsReadAndOnTodaysWork()
 	{
@@ -192,6 +325,11 @@ public class OfficeAssistantTests
 		Assert.True(list.Submit().HasScript("proclaim_main_content_dialog.htm"));
 		Assert.Contains("周五下午大扫除", main.Get("proclaim_main_content.aspx").Html);
 
-		Assert.Contains(title, j.Entry.Get("../assistant/todaywork.aspx").Text);
+		string plan = Key("日程");
+		fx.Execute("INSERT INTO 协同办公_日程安排 (用户帐号, 内容, 开始日期, 结束日期, 日程编号) VALUES (N'admin', @p, GETDATE(), GETDATE(), @p)", ("@p", plan));
+		var today = j.Entry.Get("../assistant/todaywork.aspx");
+		Assert.Contains(title, today.Text);
+		Assert.Contains(plan, today.Text);
+		Assert.Contains("OpenDialogEmail(\"../ComManage/DayPlan.aspx\"", today.Html);
 	}
 }
