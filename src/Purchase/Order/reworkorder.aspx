@@ -9,7 +9,8 @@
 		<meta content="JavaScript" name="vs_defaultClientScript">
 		<meta content="http://schemas.microsoft.com/intellisense/ie5" name="vs_targetSchema">
 	</HEAD>
-	<frameset id="frame_outside" rows="*,0" frameSpacing="0" frameBorder="0">
+	<frameset id="frame_outside" rows="40,*,0" frameSpacing="0" frameBorder="0">
+		<frame id="frame_top" name="frame_top" src="reworkorder_top.aspx" frameSpacing="0" frameBorder="0" scrolling="auto">
 		<frameset id="frame_middle" cols="260,*" frameSpacing="1" frameBorder="1">
 			<frame id="frame_left" name="frame_left" src="reworkorder_left.aspx" frameSpacing="0" frameBorder="0" scrolling="auto">
 			<frameset id="frame_right" rows="*,*" frameSpacing="1" frameBorder="1">
