@@ -6,7 +6,7 @@ namespace Brametra.Tests;
 /// Purchase/Order (采购管理 / 采购订单): approving purchase orders by number range and from the order grid,
 /// locking and unlocking them and approving locked orders (each writes its own orders, 状态 NA and LK, through
 /// SqlClient); entering orders (采购订单录入), planning demand lines into orders (采购需求规划 and the two 储备件 jobs),
-/// locking plan lines (锁定计划, 锁定计划修改), re-planning an order line (重工计划), deleting locked orders and closing/reopening orders and lines.
+/// locking plan lines (锁定计划, 锁定计划修改), re-planning an order line (重工计划), deleting locked orders, deleting/reworking open orders (删除/重工, 重工) and closing/reopening orders and lines.
 /// </summary>
 [Collection("brametra")]
 public class PurchaseOrderTests
@@ -266,6 +266,25 @@ public class PurchaseOrderTests
 		Assert.Equal(0, fx.Scalar<int>("SELECT COUNT(*) FROM 采购进货_订单子表 WHERE 采购订单号 = 'P29D01'"));
 		Assert.Equal(0, fx.Scalar<int>("SELECT COUNT(*) FROM 采购进货_订单主表 WHERE 采购订单号 = 'P29D01'"));
 		Assert.Equal("LK", State("P29D02"));
+	}
+
+	[Theory]
+	[InlineData("reworkorder", "P29W")]
+	[InlineData("reworkonorder", "P29X")]
+	public void Delete_or_rework_an_open_order(string job, string key)
+	{
+		SeedOrder(key + "01", "OP");
+		SeedOrder(key + "02", "OP");
+		var b = fx.Login();
+		var entry = Jobs.OpenEntry(b, Group, Dir + job + ".aspx");
+		var left = PickOrder(entry.Frame("frame_left"), key + "01");
+		var main2 = entry.Frame("frame_main2");
+		Assert.Contains("PO29-1", b.Post(new Uri(main2.Url, job + "_main2.aspx?leftkey=" + key + "01"), main2.Form().Fields).Text);
+		Assert.True(entry.Frame("frame_top").Form().Toolbar("Toolbar1", "btnDelete").HasScript("window.confirm("));
+		left.Form().Submit();
+		Assert.Equal(0, fx.Scalar<int>("SELECT COUNT(*) FROM 采购进货_订单子表 WHERE 采购订单号 = @n", ("@n", key + "01")));
+		Assert.Equal(0, fx.Scalar<int>("SELECT COUNT(*) FROM 采购进货_订单主表 WHERE 采购订单号 = @n", ("@n", key + "01")));
+		Assert.Equal("OP", State(key + "02"));
 	}
 
 	[Fact]
