@@ -380,6 +380,40 @@ public class BillOfMaterialsTests
 	}
 
 	[Fact]
+	public void Bomedit_replaces_a_part_in_every_structure_that_uses_it()
+	{
+		Tree("BRA");
+		Item("BRN", "新零件", "P");
+		var b = fx.Login();
+
+		Page Replace(string by)
+		{
+			var entry = Jobs.OpenEntry(b, Group, Dir + "bomedit.aspx");
+			var main1 = entry.Frame("frame_main1").Form();
+			main1["TextBox1"] = "BRAC2";
+			var shown = main1.Submit();
+			entry.Frame("frame_top").Form().Toolbar("Toolbar1", "btnReplace");
+			var opened = shown.Form().Submit();
+			Assert.True(opened.HasScript("bomedit_replace_dialog.aspx"), string.Join("\n", opened.Scripts));
+			var f = opened.Get("bomedit_replace_dialog.aspx").Frame("main").Form();
+			Assert.Equal("BRAC2", f["TextBox2"]);
+			f["TextBox1"] = by;
+			return f.Toolbar("Toolbar1", "btnSave");
+		}
+
+		// an unknown number, and the product itself (it holds the parts' parents), are refused
+		Assert.Contains("物料编号（BRX）不存在！", Replace("BRX").Alerts);
+		Assert.Contains("记录替换会引起循环调用，请重新检查！", Replace("BRA").Alerts);
+		Assert.True(Jobs.Returned(Replace("BRN")));
+		// BRAC2 went into BRA and BRAS: both now hold BRN, with their quantities
+		var rows = fx.Query("SELECT 父项编号, 构成数量 FROM 产品结构_结构文件 WHERE 子项编号 = 'BRN' ORDER BY 父项编号");
+		Assert.Equal(2, rows.Rows.Count);
+		Assert.Equal(3m, Convert.ToDecimal(rows.Rows[0]["构成数量"]));
+		Assert.Equal("BRAS", rows.Rows[1]["父项编号"].ToString().Trim());
+		Assert.Equal(0, fx.Scalar<int>("SELECT COUNT(*) FROM 产品结构_结构文件 WHERE 子项编号 = 'BRAC2'"));
+	}
+
+	[Fact]
 	public void Bomedit_adds_a_child_to_a_parent()
 	{
 		Tree("BGA");
@@ -414,6 +448,11 @@ public class BillOfMaterialsTests
 		Assert.True(r.Alerts.Count == 0, string.Join(" | ", r.Alerts));
 		Assert.Equal(2m, fx.Scalar<decimal>("SELECT 构成数量 FROM 产品结构_结构文件 WHERE 父项编号 = 'BGA' AND 子项编号 = 'BGAN'"));
 		Assert.True(Jobs.RowIndex(r, "子项物料编号", "BGAN") >= 0, r.Text);
+		// the save submits the tree frame: it shows BGA's structure with the new child
+		Assert.True(r.HasScript("bomedit_left"), string.Join("\n", r.Scripts));
+		var tree = r.Get("bomedit_left.aspx").Form().Submit();
+		Assert.Contains("bomedit_main1.aspx?MaterielNumber=BGAN", tree.Html);
+		Assert.Contains("bomedit_main1.aspx?MaterielNumber=BGAC1", tree.Html);
 
 		// a child the parent already has, and a child that contains the parent, are refused
 		Assert.Contains("该子项已经存在，不能重复增加！", Add("BGAS", "1").Alerts);

@@ -12,7 +12,7 @@
 	<frameset rows="32,*" frameSpacing="0" frameBorder="0" border="0">
 		<frame id="frame_top" name="frame_top" src="bomedit_top.aspx" frameBorder="0" scrolling="auto">
 		<frameset cols="0,*" id="leftposition" frameSpacing="0" frameBorder="0" border="0">
-			<frame id="frame_left" name="frame_left" src="about:blank" frameBorder="0" scrolling="auto">
+			<frame id="frame_left" name="frame_left" src="bomedit_left.aspx" frameBorder="0" scrolling="auto">
 			<frameset rows="40%,*" frameSpacing="0" frameBorder="0" border="0">
 				<frame id="frame_main1" name="frame_main1" src="bomedit_main1.aspx" frameBorder="0" scrolling="auto">
 				<frame id="frame_main2" name="frame_main2" src="bomedit_main2.aspx" frameBorder="0" scrolling="auto">

@@ -1,15 +1,14 @@
 <%@ Page language="c#" Codebehind="bomedit_replace_dialog.aspx.cs" AutoEventWireup="false" Inherits="brametra.ProductData.BillOfMaterials.bomedit_replace_dialog" %>
-<!DOCTYPE HTML PUBLIC "-//W3C//DTD HTML 4.0 Transitional//EN" >
+<!DOCTYPE HTML PUBLIC "-//W3C//DTD HTML 4.0 Frameset//EN" >
 <HTML>
 	<HEAD>
-		<title>产品结构维护</title>
+		<title>替换产品结构</title>
 		<meta name="GENERATOR" content="Microsoft Visual Studio .NET 7.1">
 		<meta name="CODE_LANGUAGE" content="C#">
 		<meta name="vs_defaultClientScript" content="JavaScript">
 		<meta name="vs_targetSchema" content="http://schemas.microsoft.com/intellisense/ie5">
 	</HEAD>
-	<body leftMargin="0" topMargin="0" MS_POSITIONING="FlowLayout">
-		<form id="bomedit_replace_dialog" method="post" runat="server">
-		</form>
-	</body>
+	<frameset rows="*" frameSpacing="0" frameBorder="0" border="0">
+		<frame id="main" name="main" src="bomedit_replace_frame.aspx" frameBorder="0" scrolling="auto">
+	</frameset>
 </HTML>
