@@ -367,7 +367,12 @@ public class BillOfMaterialsTests
 			return r.Form().Submit();
 		}
 
-		Assert.True(Jobs.Returned(Copy("BEN")));
+		var copied = Copy("BEN");
+		Assert.True(Jobs.Returned(copied));
+		// bomedit_main1 then submits the tree frame: it shows the structure copied to
+		var tree = copied.Get("bomedit_left.aspx").Form().Submit();
+		Assert.Contains("bomedit_main1.aspx?MaterielNumber=BEAC1", tree.Html);
+		Assert.Contains("MaterielNumber=BEN", tree.Html);
 		var rows = fx.Query("SELECT 子项编号, 构成数量 FROM 产品结构_结构文件 WHERE 父项编号 = 'BEN' ORDER BY 子项编号");
 		Assert.Equal(2, rows.Rows.Count);
 		Assert.Equal("BEAC2", rows.Rows[0]["子项编号"].ToString().Trim());
@@ -404,6 +409,7 @@ public class BillOfMaterialsTests
 		// an unknown number, and the product itself (it holds the parts' parents), are refused
 		Assert.Contains("物料编号（BRX）不存在！", Replace("BRX").Alerts);
 		Assert.Contains("记录替换会引起循环调用，请重新检查！", Replace("BRA").Alerts);
+		Assert.Contains("BRAS已有子项BRAC1，不能替换！", Replace("BRAC1").Alerts);
 		Assert.True(Jobs.Returned(Replace("BRN")));
 		// BRAC2 went into BRA and BRAS: both now hold BRN, with their quantities
 		var rows = fx.Query("SELECT 父项编号, 构成数量 FROM 产品结构_结构文件 WHERE 子项编号 = 'BRN' ORDER BY 父项编号");

@@ -35,6 +35,19 @@ namespace brametra.ProductData.BillOfMaterials
 			sqlConnection1.Close();
 		}
 
+		private bool Holds(string strRoot,string strMateriel,ArrayList path)
+		{
+			if (strRoot==strMateriel)
+				return true;
+			if (children[strRoot]==null || path.Contains(strRoot))
+				return false;
+			path.Add(strRoot);
+			foreach (string strChild in (ArrayList)children[strRoot])
+				if (Holds(strChild,strMateriel,path))
+					return true;
+			return false;
+		}
+
 		private Microsoft.Web.UI.WebControls.TreeNode NewNode(string strMateriel,string strPath,ArrayList path)
 		{
 			Microsoft.Web.UI.WebControls.TreeNode node=new Microsoft.Web.UI.WebControls.TreeNode();
@@ -66,6 +79,7 @@ namespace brametra.ProductData.BillOfMaterials
 				Response.End();
 				return;
 			}
+			LoadStructure();
 			if (Session["myCopyRefresh"]!=null)
 			{
 				ViewState["Root"]=Session["myCopyRefresh"].ToString();
@@ -73,7 +87,8 @@ namespace brametra.ProductData.BillOfMaterials
 			}
 			else if (Session["ParentNode"]!=null)
 			{
-				if (ViewState["Root"]==null)
+				// a child added under a material the tree does not hold: the tree shows that material
+				if (ViewState["Root"]==null || !Holds(ViewState["Root"].ToString(),Session["ParentNode"].ToString(),new ArrayList()))
 					ViewState["Root"]=Session["ParentNode"].ToString();
 				Session.Remove("ParentNode");
 				Session.Remove("InsertChild");
@@ -85,7 +100,6 @@ namespace brametra.ProductData.BillOfMaterials
 			TreeView1.Nodes.Clear();
 			if (ViewState["Root"]==null)
 				return;
-			LoadStructure();
 			TreeView1.Nodes.Add(NewNode(ViewState["Root"].ToString(),"n",new ArrayList()));
 			TreeView1.Target="frame_main1";
 		}

@@ -83,12 +83,21 @@ namespace brametra.ProductData.BillOfMaterials
 			ArrayList below=new ArrayList();
 			FindAllChild(strNew,below);
 			below.Add(strNew);
+			ArrayList already=Select("select 父项编号 from 产品结构_结构文件 where 子项编号=@MaterielNumber",strNew);
 			foreach (string strParent in Select("select 父项编号 from 产品结构_结构文件 where 子项编号=@MaterielNumber",strOld))
+			{
 				if (below.Contains(strParent))
 				{
 					JSUtil.Alert(this,"记录替换会引起循环调用，请重新检查！");
 					return;
 				}
+				// as in adding a child: a parent holds a child once
+				if (already.Contains(strParent))
+				{
+					JSUtil.Alert(this,string.Format("{0}已有子项{1}，不能替换！",strParent,strNew));
+					return;
+				}
+			}
 			SqlCommand sqlCommand1=new SqlCommand("update 产品结构_结构文件 set 子项编号=@NewNumber where 子项编号=@OldNumber",sqlConnection1);
 			sqlCommand1.Parameters.Add(new SqlParameter("@NewNumber",strNew));
 			sqlCommand1.Parameters.Add(new SqlParameter("@OldNumber",strOld));
