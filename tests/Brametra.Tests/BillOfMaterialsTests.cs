@@ -459,6 +459,12 @@ public class BillOfMaterialsTests
 		var tree = r.Get("bomedit_left.aspx").Form().Submit();
 		Assert.Contains("bomedit_main1.aspx?MaterielNumber=BGAN", tree.Html);
 		Assert.Contains("bomedit_main1.aspx?MaterielNumber=BGAC1", tree.Html);
+		// a node shows its material in frame_main1, and its children below
+		var node = tree.Get("bomedit_main1.aspx?MaterielNumber=BGAS");
+		Assert.True(node.HasScript("bomedit_main2"), string.Join("\n", node.Scripts));
+		var below = r.Form().Submit();
+		Assert.True(Jobs.RowIndex(below, "子项物料编号", "BGAC1") >= 0, below.Text);
+		Assert.True(Jobs.RowIndex(below, "子项物料编号", "BGAN") < 0, below.Text);
 
 		// a child the parent already has, and a child that contains the parent, are refused
 		Assert.Contains("该子项已经存在，不能重复增加！", Add("BGAS", "1").Alerts);

@@ -93,7 +93,7 @@ namespace brametra.ProductData.BillOfMaterials
 				Session.Remove("ParentNode");
 				Session.Remove("InsertChild");
 			}
-			else if (ViewState["Root"]==null && Session["ParentIdofMateriel"]!=null)
+			else if (Session["ParentIdofMateriel"]!=null && (ViewState["Root"]==null || !Holds(ViewState["Root"].ToString(),Session["ParentIdofMateriel"].ToString(),new ArrayList())))
 			{
 				ViewState["Root"]=Session["ParentIdofMateriel"].ToString();
 			}

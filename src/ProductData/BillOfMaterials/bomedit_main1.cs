@@ -541,6 +541,7 @@ namespace brametra.ProductData.BillOfMaterials
 				if ((int )this.ViewState["myclicktree"]==1)
 				{
 					Session.Add("ParentIdofMateriel",Request.QueryString["MaterielNumber"].ToString()); 
+					Session.Add("SelectChild",Request.QueryString["MaterielNumber"].ToString());
 					selectchild.Checked=true;
 					selectparent.Checked=false;
 					JSUtil.SubmitForm(this,"parent.frames[\"frame_main2\"].bomedit_main2");
@@ -570,6 +571,7 @@ namespace brametra.ProductData.BillOfMaterials
 					selectchild.Checked=true;
 					selectparent.Checked=false;
 					JSUtil.ExecuteStartup(this,"parent.leftposition.cols=\"22%,78%\";");
+					JSUtil.SubmitForm(this,"parent.frames[\"frame_left\"].bomedit_left");
 					this.ViewState["addhistoryistrue"]="false";
 					
 				}
