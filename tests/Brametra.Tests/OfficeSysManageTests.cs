@@ -434,4 +434,86 @@ public class OfficeSysManageTests
 		Assert.Equal(1, fx.Scalar<int>("SELECT COUNT(*) FROM 协同办公_公文类别 WHERE 类别名称 = @n AND 拟制权限 = N'admin'", ("@n", name)));
 		Assert.Contains(name, j.Main.Form().Submit().Text);
 	}
+
+	/// <summary>排班设置: 增加 (an empty 排班类型说明 refused) writes two shifts numbered after the last; 修改 of
+	/// the chosen one opens it filled and saves the change.</summary>
+	[Fact]
+	public void Duty_settings_are_added_and_edited()
+	{
+		string n1 = Key("班"), n2 = Key("班"), n3 = Key("班");
+		var j = Open(fx.Login(), "办公系统设置", "Office/SysManage/dutysetting.aspx");
+		var f = OpenDialog(j.Top, "btnAdd", "dutysetting_top_add_dialog.htm").Form();
+		f["ddlType1"] = "1";
+		f["txtTime1"] = "08:00";
+		Assert.Contains("排班类型说明不能为空，请输入！", f.Toolbar("Toolbar1", "btnOK").Alerts);
+		f["txtName"] = n1;
+		f["ddlType2"] = "2";
+		f["txtTime2"] = "17:30";
+		Assert.True(Returned(f.Toolbar("Toolbar1", "btnOK")));
+		SaveDialog(OpenDialog(j.Top, "btnAdd", "dutysetting_top_add_dialog.htm"), "btnOK",
+			d => { d["txtName"] = n2; d["ddlType1"] = "1"; d["txtTime1"] = "09:00"; });
+		j.Main = j.Main.Form().Submit();
+		Assert.Contains("17:30 下班", j.Main.Text);
+		string no = fx.Scalar<string>("SELECT 排班设置编号 FROM 协同办公_排班设置 WHERE 排班名称 = @n", ("@n", n2));
+		Assert.Equal(int.Parse(no) - 1, int.Parse(fx.Scalar<string>("SELECT 排班设置编号 FROM 协同办公_排班设置 WHERE 排班名称 = @n", ("@n", n1))));
+		j.Top = j.Top.Browser.Post(new Uri(j.Top.Url, "dutysetting_top.aspx?SelectionNumber=" + no), j.Top.Form().Fields);
+		var e = OpenDialog(j.Top, "btnEdit", "dutysetting_top_add_dialog.htm");
+		Assert.Equal(n2, e.Form()["txtName"]);
+		SaveDialog(e, "btnOK", d => { d["txtName"] = n3; d["ddlType2"] = "2"; d["txtTime2"] = "18:00"; });
+		j.Main = j.Main.Form().Submit();
+		Assert.Contains(n3, j.Main.Text);
+		Assert.DoesNotContain(n2, j.Main.Text);
+		Assert.Equal("18:00", fx.Scalar<string>("SELECT 上下班规定时间2 FROM 协同办公_排班设置 WHERE 排班设置编号 = @i", ("@i", no)));
+	}
+
+	/// <summary>工作流程设置: 修改 + 增加行 adds a flow on a flow card (保存 without a 流程名称 is refused); 流程步骤
+	/// of the chosen flow opens the step dialog, where two steps are added and kept with 确定.</summary>
+	[Fact]
+	public void Workflows_are_added_with_two_steps()
+	{
+		string card = Key("卡"), flow = Key("流程"), s1 = Key("步"), s2 = Key("步");
+		int id = 2000 + fx.Scalar<int>("SELECT COALESCE(MAX(流程卡号), 0) FROM 协同办公_工作流卡");
+		fx.Execute("INSERT INTO 协同办公_工作流卡 (流程卡号, 流程卡名, 表单打印模块名称) VALUES (@i, @n, N'模块')", ("@i", id), ("@n", card));
+		var j = Open(fx.Login(), "办公系统设置", "Office/SysManage/flowSet.aspx");
+		j.Top = j.Top.Form().Toolbar("Toolbar1", "btnEdit1");
+		j.Main = j.Main.Form().Submit();
+		j.Top = j.Top.Form().Toolbar("Toolbar2", "btnAddrow");
+		j.Main = j.Main.Form().Submit();
+		var f = j.Main.Form();
+		int n = f.Fields.Count(x => x.Key.StartsWith("Name") && x.Key.EndsWith("Row0")) - 1;
+		f["Name" + n + "Row2"] = card;
+		j.Top = j.Top.Form().Toolbar("Toolbar2", "btnSave2");
+		Assert.Contains("流程卡名不能为空！", f.Submit().Alerts);
+		f["Name" + n + "Row0"] = flow;
+		j.Top = j.Top.Form().Toolbar("Toolbar2", "btnSave2");
+		var r = f.Submit();
+		Assert.True(r.Alerts.Count == 0, string.Join(" | ", r.Alerts));
+		j.Main = r.Form().Submit();                                   // Recover: the grid again, the toolbar back
+		Assert.True(j.Main.HasScript("flowSet_top"), string.Join("\n", j.Main.Scripts));
+		j.Top = j.Top.Form().Submit();
+		Assert.Contains("btnEdit1", j.Top.Html);
+		Assert.Equal(id.ToString(), fx.Scalar<string>("SELECT 流程卡号 FROM 协同办公_流程名称 WHERE 流程名称 = @n", ("@n", flow)));
+
+		SelectRow(j, "流程名称", flow);
+		j.Top.Form().Toolbar("Toolbar1", "btnSetup");
+		var m = j.Main.Form().Submit();
+		Assert.True(m.HasScript("flowSet_main_son.aspx"), string.Join("\n", m.Scripts));
+		var son = m.Get("flowSet_main_son.aspx");
+		var t = son.Frame("frame_t");
+		var b = son.Frame("frame_b");
+		var bf = b.Form();
+		foreach (var step in new[] { s1, s2 })
+		{
+			t.Form().Toolbar("Toolbar1", "btnAddrow");
+			bf = bf.Submit().Form();
+			int k = bf.Fields.Count(x => x.Key.StartsWith("Name") && x.Key.EndsWith("Row1")) - 1;
+			bf["Name" + k + "Row1"] = step;
+			bf["Name" + k + "Row2"] = "admin";
+		}
+		t.Form().Toolbar("Toolbar1", "btnYes");
+		r = bf.Submit();
+		Assert.True(r.Alerts.Count == 0, string.Join(" | ", r.Alerts));
+		Assert.Equal(2, fx.Scalar<int>("SELECT COUNT(*) FROM 协同办公_步骤名称 s JOIN 协同办公_流程名称 f ON f.流程编号 = s.流程编号 WHERE f.流程名称 = @f AND s.步骤名称 IN (@a, @b)",
+			("@f", flow), ("@a", s1), ("@b", s2)));
+	}
 }
