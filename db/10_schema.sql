@@ -1395,8 +1395,8 @@ CREATE TABLE [协同办公_密级权限] (
 	[密级名称] nvarchar(100) NULL,
 	[密级级别] nvarchar(50) NULL,
 	[密级说明] nvarchar(1000) NULL,
-	[查看标题权限] int NULL,
-	[阅读内容权限] int NULL
+	[查看标题权限] nvarchar(4000) NULL,
+	[阅读内容权限] nvarchar(4000) NULL
 )
 GO
 
