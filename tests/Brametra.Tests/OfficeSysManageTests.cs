@@ -422,7 +422,7 @@ public class OfficeSysManageTests
 	{
 		string name = Key("公文");
 		var j = Open(fx.Login(), "办公系统设置", "Office/SysManage/documentparametersetting.aspx");
-		var d = OpenDialog(j.Top, "btnDocumentSortAdd", "documentparametersetting_documentsort_add_dialog.htm", "ToolbarDocumentSort").Form();
+		var d = Dialog(j.Top, "ToolbarDocumentSort", "btnDocumentSortAdd", "documentparametersetting_documentsort_add_dialog.htm").Form();
 		d["txtSortName"] = name;
 		d["txtSortDescription"] = "说明";
 		d["txtPigeonholePurview"] = Key("nobody");
@@ -515,5 +515,85 @@ public class OfficeSysManageTests
 		Assert.True(r.Alerts.Count == 0, string.Join(" | ", r.Alerts));
 		Assert.Equal(2, fx.Scalar<int>("SELECT COUNT(*) FROM 协同办公_步骤名称 s JOIN 协同办公_流程名称 f ON f.流程编号 = s.流程编号 WHERE f.流程名称 = @f AND s.步骤名称 IN (@a, @b)",
 			("@f", flow), ("@a", s1), ("@b", s2)));
+	}
+
+	/// <summary>A dialog of 公文参数设置 whose page names its frame "main" (公文类别, 办理工作定义, 密级权限).</summary>
+	static Page Dialog(Page top, string toolbar, string button, string htm)
+	{
+		var r = top.Form().Toolbar(toolbar, button);
+		Assert.True(r.HasScript(htm), string.Join("\n", r.Scripts));
+		return r.Get(htm).Frame("main");
+	}
+
+	/// <summary>公文参数设置's other panes, each from the left tree: 办理工作定义 (an odd number refused; the second
+	/// work picks the first as 前提工作 in its dialog), 公文模板 under a 公文类别, 流程模板, 密级权限, 日志管理.</summary>
+	[Fact]
+	public void Document_parameter_panes_add_their_rows()
+	{
+		string w1 = Key("工作"), w2 = Key("工作"), model = Key("模板"), flow = Key("流程"), secret = Key("密");
+		fx.Execute("DELETE FROM 协同办公_办理工作 WHERE 办理工作编号 IN (N'97', N'98')");
+		var j = Open(fx.Login(), "办公系统设置", "Office/SysManage/documentparametersetting.aspx");
+		var left = j.Entry.Frame("frame_left");
+		Page Pane(string action, string page)
+		{
+			Assert.Contains("show('" + action + "','" + page + "')", System.Net.WebUtility.HtmlDecode(left.Html));
+			j.Main = j.Entry.Get(page);
+			Assert.Equal(200, j.Main.Status);
+			return j.Top = j.Entry.Get("documentparametersetting_top.aspx?action=" + action);
+		}
+
+		Pane("transactiondefine", "documentparametersetting_main_transactiondefine.aspx");
+		var f = Dialog(j.Top, "ToolbarTransactionDefine", "btnTransactionDefineAdd", "documentparametersetting_transactiondefine_add_dialog.htm").Form();
+		f["txtNumber"] = "9x";
+		f["txtJobName"] = w1;
+		Assert.Contains("请输入两位数字编号", f.Toolbar("Toolbar1", "btnOK").Alerts);
+		f["txtNumber"] = "97";
+		Assert.True(Returned(f.Toolbar("Toolbar1", "btnOK")));
+		Assert.Contains(w1, j.Main.Form().Submit().Text);               // the dialog's return refreshes the grid
+		var d = Dialog(j.Top, "ToolbarTransactionDefine", "btnTransactionDefineAdd", "documentparametersetting_transactiondefine_add_dialog.htm");
+		f = d.Form();
+		f["txtNumber"] = "98";
+		f["txtJobName"] = w2;
+		f["HiddenCommon"] = "前提工作";                                 // double click on 前提工作
+		var r = f.Submit();
+		Assert.True(r.HasScript("documentparametersetting_transactiondefine_PreconditionWork.htm"), string.Join("\n", r.Scripts));
+		var pick = r.Get("documentparametersetting_transactiondefine_PreconditionWork.htm");
+		var pj = new Job { Top = pick.Frame("frame_top"), Main = pick.Frame("frame_main") };
+		SelectRow(pj, "编号", "97");
+		Assert.True(Returned(pj.Top.Form().Toolbar("Toolbar1", "btn_Confirm")));
+		f = r.Form();
+		f["HiddenCommon"] = "";
+		f = f.Submit().Form();
+		Assert.Equal(w1 + ",", f["txtPreconditionWork"]);
+		Assert.True(Returned(f.Toolbar("Toolbar1", "btnOK")));
+		Assert.Equal("97,", fx.Scalar<string>("SELECT 前提工作编号 FROM 协同办公_办理工作 WHERE 办理工作编号 = N'98'"));
+		Assert.Contains(w2, j.Main.Form().Submit().Text);
+
+		Pane("DocumentModel", "documentparametersetting_main_documentmodel.aspx");
+		f = OpenDialog(j.Top, "btnDocumentModelAdd", "documentparametersetting_documentmodel_add_dialog.htm", "ToolbarDocumentModel").Form();
+		Assert.Contains("模板名称不能为空，请输入！", f.Toolbar("Toolbar1", "btnSave").Alerts);
+		f["txtName"] = model;
+		f["txtDocumentModel"] = "正文";
+		Assert.True(Returned(f.Toolbar("Toolbar1", "btnSave")));
+		Assert.Contains(model, j.Main.Form().Submit().Text);
+
+		Pane("FlowModel", "documentparametersetting_main_FlowModel.aspx");
+		f = OpenDialog(j.Top, "btnFlowModelAdd", "documentparametersetting_FlowModel_add_dialog.htm", "ToolbarFlowModel").Form();
+		f["txtFlowName"] = flow;
+		Assert.True(Returned(f.Toolbar("Toolbar1", "btnOK")));
+		Assert.Contains(flow, j.Main.Form().Submit().Text);
+
+		Pane("SecretLevel", "documentparametersetting_main_secretlevelpurview.aspx");
+		f = Dialog(j.Top, "ToolbarSecret", "btnSecretAdd", "documentparametersetting_secretlevelpurview_add_dialog.htm").Form();
+		f["DropDownList1"] = "2";
+		f["txtSecertName"] = secret;
+		f["txtContentPurview"] = f["txtTitlePurview"] = "admin";
+		r = f.Toolbar("Toolbar1", "btnOK");
+		Assert.True(Returned(r), string.Join(" | ", r.Alerts));
+		Assert.Contains(secret, j.Main.Form().Submit().Text);
+		Assert.Equal("2", fx.Scalar<string>("SELECT 密级级别 FROM 协同办公_密级权限 WHERE 密级名称 = @n", ("@n", secret)));
+
+		Pane("logmanagement", "documentparametersetting_main_logmanagement.aspx");
+		Assert.Contains("btnLogManagementDelete", j.Top.Html);
 	}
 }

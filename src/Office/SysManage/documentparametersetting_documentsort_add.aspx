@@ -8,6 +8,16 @@
 		<meta name="CODE_LANGUAGE" content="C#">
 		<meta name="vs_defaultClientScript" content="JavaScript">
 		<meta name="vs_targetSchema" content="http://schemas.microsoft.com/intellisense/ie5">
+		<script language="javascript">
+		// 双击：记下是哪一栏并提交，服务器打开选择对话框
+		function TextBoxes_OnDblClick(kind)
+		{
+			var f = document.forms[0];
+			f.elements["HiddenCommon"].value = kind;
+			f.submit();
+			return false;
+		}
+		</script>
 	</HEAD>
 	<body leftMargin="0" topMargin="0" MS_POSITIONING="FlowLayout">
 		<form id="documentparametersetting_documentsort_add" method="post" runat="server">
