@@ -339,7 +339,7 @@ public class OfficeSysManageTests
 		Assert.Contains("规章制度", p.Text);
 	}
 
-	/// <summary>列车时刻查询: 查询 opens the query dialog; by two stations it lists the train that runs from the
+	/// <summary>列车时刻查询: 查询 opens the query dialog, 起始站 is chosen in the station chooser; by two stations it lists the train that runs from the
 	/// first to the second, not one that runs the other way; an empty 终点站 is refused.</summary>
 	[Fact]
 	public void Trains_are_found_by_two_stations()
@@ -353,7 +353,13 @@ public class OfficeSysManageTests
 		var q = j.Top.Form().Toolbar("Toolbar1", "btnQuery");
 		Assert.True(q.HasScript("btnQuery()") && j.Top.HasScript("TrainTransport_Query_dialog.aspx"), string.Join("\n", q.Scripts));
 		var d = j.Top.Get("TrainTransport_Query_dialog.aspx").Frame("frame_dialog").Form();
-		d["TxtStartStation"] = sa;
+		var pick = j.Top.Get("TrainTransport_Query_frame_choose.aspx");  // a double click on 起始站: the station chooser
+		var pj = new Job { Top = pick.Frame("frame_top"), Main = pick.Frame("frame_main") };
+		SelectRow(pj, "车站名称", sa);
+		pj.Top.Form().Toolbar("Toolbar1", "btnOk");
+		d["ClickID"] = "TxtStartStation";
+		d = d.Submit().Form();
+		Assert.Equal(sa, d["TxtStartStation"]);
 		Assert.Contains("终点站不允许为空，请填写！", d.Toolbar("Toolbar1", "btnOk").Alerts);
 		d["TxtEndStation"] = sb;
 		Assert.True(Returned(d.Toolbar("Toolbar1", "btnOk")));

@@ -12,12 +12,11 @@
 		function dbStation()
 		{
 			var id = window.event.srcElement.id;
-			var r = window.showModalDialog("TrainTransport_Query_frame_choose.aspx", null, "dialogWidth:500px;dialogHeight:400px;help:no;status:no");
-			if (r == "SubmitForm")
-			{
-				document.getElementById("ClickID").value = id;
-				document.forms[0].submit();
-			}
+			// 确定 closes the chooser without a return value, a double click returns "SubmitForm": the form is
+			// submitted either way and the server fills the box only when a station was chosen
+			window.showModalDialog("TrainTransport_Query_frame_choose.aspx", null, "dialogWidth:500px;dialogHeight:400px;help:no;status:no");
+			document.getElementById("ClickID").value = id;
+			document.forms[0].submit();
 		}
 		</script>
 	</HEAD>
