@@ -1682,7 +1682,7 @@ CREATE TABLE [协同办公_会议信息] (
 GO
 
 CREATE TABLE [协同办公_流程名称] (
-	[流程编号] int NULL DEFAULT 0,
+	[流程编号] int IDENTITY(1,1) NOT NULL,
 	[流程名称] nvarchar(100) NULL,
 	[流程卡号] nvarchar(20) NULL,
 	[流程类型] nvarchar(50) NULL,
