@@ -275,7 +275,7 @@ public class ComManageTests
 	public void Work_card_is_started()
 	{
 		string flow = Key("报销流程"), card = Key("差旅报销");
-		fx.Execute("INSERT INTO 协同办公_流程名称 (流程编号, 流程名称) SELECT ISNULL(MAX(流程编号), 0) + 1, @f FROM 协同办公_流程名称", ("@f", flow));
+		fx.Execute("INSERT INTO 协同办公_流程名称 (流程名称) VALUES (@f)", ("@f", flow));
 		var b = fx.Login();
 		var j = Open(b, Group, "Office/ComManage/flowWork.aspx");
 		var add = j.Top.Form().Toolbar("Toolbar1", "btnAdd");
