@@ -17,7 +17,7 @@ public class OfficeSysManageTests
 
 	static string Key(string prefix) => prefix + Guid.NewGuid().ToString("N").Substring(0, 8);
 
-	/// <summary>邮编区号查询 / 电话区号查询: 中国 lists the provinces, the shared search dialog narrows the grid
+	/// <summary>邮编区号查询 / 电话区号查询: the list frame opens before the toolbar frame has run; 中国 lists the provinces, the shared search dialog narrows the grid
 	/// to one code, 国际 in the toolbar's list shows the continents.</summary>
 	[Theory]
 	[InlineData("AreaCode", "邮编区号查询", "邮政编码")]
@@ -27,6 +27,7 @@ public class OfficeSysManageTests
 		string k1 = Key("市"), k2 = Key("市"), k3 = Key("城"), c1 = Key("");
 		fx.Execute("INSERT INTO 协同办公_邮编区号 (省份, 地区名称, 邮政编码, 区号) VALUES (N'江苏', @a, @c, @c), (N'江苏', @b, N'x1', N'x1'), (N'亚洲', @d, N'x2', N'x2')",
 			("@a", k1), ("@b", k2), ("@d", k3), ("@c", c1));
+		Assert.Equal(200, fx.Login().Get("Office/publicInfo/" + page + "_main.aspx").Status);  // the list frame may load before the toolbar
 		var j = new Job { Entry = OpenEntry(fx.Login(), "公共信息", "Office/publicInfo/" + page + ".aspx") };
 		j.Top = j.Entry.Frame("frame_top");                           // the top frame sets 中国 for the grid
 		j.Main = j.Entry.Frame("frame_main");

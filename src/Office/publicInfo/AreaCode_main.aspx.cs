@@ -189,8 +189,10 @@ namespace brametra.Office.publicInfo {
             DataGridPro1.bAllowSelection = false;
             DataGridPro1.Align = brametra.CustomControl.DataGridPro.GridAlign.Full;
             DataGridPro1.szColumnsWidth = "100,100,100,100,100";
-            if (Session["btnToolbar"] != null){
-                if (Session["btnToolbar"].ToString() =="国际"){
+            // The top frame sets btnToolbar on its first load, which may come after this frame's;
+            // until then the 中国 fields are shown.
+            {
+                if (Convert.ToString(Session["btnToolbar"]) =="国际"){
                     this.strShowFields = new string[3];
                     this.strShowFields[0] = "省份";
                     this.strShowFields[1] = "地区名称";

@@ -222,9 +222,10 @@ namespace brametra.Office.publicInfo
 			DataGridPro1.bAllowSelection=false;
 			DataGridPro1.Align = DataGridPro.GridAlign.Full;
 			DataGridPro1.szColumnsWidth="100,100,100,100,100";
-			if( Session["btnToolbar"]!=null)	//国际和中国的显示字段所对应的strShowFields[i]，什么样的结尾
+			// 国际和中国的显示字段所对应的strShowFields[i]；the top frame sets btnToolbar on its first load, which
+			// may come after this frame's, and until then the 中国 fields are shown
 			{
-				if(Session["btnToolbar"].ToString()=="国际")
+				if(Convert.ToString(Session["btnToolbar"])=="国际")
 				{
 					strShowFields = new string[3];
 					strShowFields[0] = "省份";

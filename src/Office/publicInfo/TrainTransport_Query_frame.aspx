@@ -13,10 +13,12 @@
 		{
 			var id = window.event.srcElement.id;
 			// 确定 closes the chooser without a return value, a double click returns "SubmitForm": the form is
-			// submitted either way and the server fills the box only when a station was chosen
-			window.showModalDialog("TrainTransport_Query_frame_choose.aspx", null, "dialogWidth:500px;dialogHeight:400px;help:no;status:no");
-			document.getElementById("ClickID").value = id;
-			document.forms[0].submit();
+			// submitted either way once it closes, and the server fills the box only when a station was chosen
+			JSU.dialog("TrainTransport_Query_frame_choose.aspx", 500, 400, function(r)
+			{
+				document.getElementById("ClickID").value = id;
+				document.forms[0].submit();
+			}, null);
 		}
 		</script>
 	</HEAD>
