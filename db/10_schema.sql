@@ -1395,8 +1395,8 @@ CREATE TABLE [协同办公_密级权限] (
 	[密级名称] nvarchar(100) NULL,
 	[密级级别] nvarchar(50) NULL,
 	[密级说明] nvarchar(1000) NULL,
-	[查看标题权限] int NULL,
-	[阅读内容权限] int NULL
+	[查看标题权限] nvarchar(4000) NULL,
+	[阅读内容权限] nvarchar(4000) NULL
 )
 GO
 
@@ -1682,7 +1682,7 @@ CREATE TABLE [协同办公_会议信息] (
 GO
 
 CREATE TABLE [协同办公_流程名称] (
-	[流程编号] int NULL DEFAULT 0,
+	[流程编号] int IDENTITY(1,1) NOT NULL,
 	[流程名称] nvarchar(100) NULL,
 	[流程卡号] nvarchar(20) NULL,
 	[流程类型] nvarchar(50) NULL,

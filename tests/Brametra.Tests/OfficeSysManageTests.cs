@@ -17,7 +17,7 @@ public class OfficeSysManageTests
 
 	static string Key(string prefix) => prefix + Guid.NewGuid().ToString("N").Substring(0, 8);
 
-	/// <summary>邮编区号查询 / 电话区号查询: 中国 lists the provinces, the shared search dialog narrows the grid
+	/// <summary>邮编区号查询 / 电话区号查询: the list frame opens before the toolbar frame has run; 中国 lists the provinces, the shared search dialog narrows the grid
 	/// to one code, 国际 in the toolbar's list shows the continents.</summary>
 	[Theory]
 	[InlineData("AreaCode", "邮编区号查询", "邮政编码")]
@@ -27,6 +27,7 @@ public class OfficeSysManageTests
 		string k1 = Key("市"), k2 = Key("市"), k3 = Key("城"), c1 = Key("");
 		fx.Execute("INSERT INTO 协同办公_邮编区号 (省份, 地区名称, 邮政编码, 区号) VALUES (N'江苏', @a, @c, @c), (N'江苏', @b, N'x1', N'x1'), (N'亚洲', @d, N'x2', N'x2')",
 			("@a", k1), ("@b", k2), ("@d", k3), ("@c", c1));
+		Assert.Equal(200, fx.Login().Get("Office/publicInfo/" + page + "_main.aspx").Status);  // the list frame may load before the toolbar
 		var j = new Job { Entry = OpenEntry(fx.Login(), "公共信息", "Office/publicInfo/" + page + ".aspx") };
 		j.Top = j.Entry.Frame("frame_top");                           // the top frame sets 中国 for the grid
 		j.Main = j.Entry.Frame("frame_main");
@@ -339,7 +340,7 @@ public class OfficeSysManageTests
 		Assert.Contains("规章制度", p.Text);
 	}
 
-	/// <summary>列车时刻查询: 查询 opens the query dialog; by two stations it lists the train that runs from the
+	/// <summary>列车时刻查询: 查询 opens the query dialog, 起始站 is chosen in the station chooser; by two stations it lists the train that runs from the
 	/// first to the second, not one that runs the other way; an empty 终点站 is refused.</summary>
 	[Fact]
 	public void Trains_are_found_by_two_stations()
@@ -353,7 +354,13 @@ public class OfficeSysManageTests
 		var q = j.Top.Form().Toolbar("Toolbar1", "btnQuery");
 		Assert.True(q.HasScript("btnQuery()") && j.Top.HasScript("TrainTransport_Query_dialog.aspx"), string.Join("\n", q.Scripts));
 		var d = j.Top.Get("TrainTransport_Query_dialog.aspx").Frame("frame_dialog").Form();
-		d["TxtStartStation"] = sa;
+		var pick = j.Top.Get("TrainTransport_Query_frame_choose.aspx");  // a double click on 起始站: the station chooser
+		var pj = new Job { Top = pick.Frame("frame_top"), Main = pick.Frame("frame_main") };
+		SelectRow(pj, "车站名称", sa);
+		pj.Top.Form().Toolbar("Toolbar1", "btnOk");
+		d["ClickID"] = "TxtStartStation";
+		d = d.Submit().Form();
+		Assert.Equal(sa, d["TxtStartStation"]);
 		Assert.Contains("终点站不允许为空，请填写！", d.Toolbar("Toolbar1", "btnOk").Alerts);
 		d["TxtEndStation"] = sb;
 		Assert.True(Returned(d.Toolbar("Toolbar1", "btnOk")));
@@ -422,7 +429,7 @@ public class OfficeSysManageTests
 	{
 		string name = Key("公文");
 		var j = Open(fx.Login(), "办公系统设置", "Office/SysManage/documentparametersetting.aspx");
-		var d = OpenDialog(j.Top, "btnDocumentSortAdd", "documentparametersetting_documentsort_add_dialog.htm", "ToolbarDocumentSort").Form();
+		var d = Dialog(j.Top, "ToolbarDocumentSort", "btnDocumentSortAdd", "documentparametersetting_documentsort_add_dialog.htm").Form();
 		d["txtSortName"] = name;
 		d["txtSortDescription"] = "说明";
 		d["txtPigeonholePurview"] = Key("nobody");
@@ -433,5 +440,167 @@ public class OfficeSysManageTests
 		Assert.True(Returned(r), string.Join(" | ", r.Alerts));
 		Assert.Equal(1, fx.Scalar<int>("SELECT COUNT(*) FROM 协同办公_公文类别 WHERE 类别名称 = @n AND 拟制权限 = N'admin'", ("@n", name)));
 		Assert.Contains(name, j.Main.Form().Submit().Text);
+	}
+
+	/// <summary>排班设置: 增加 (an empty 排班类型说明 refused) writes two shifts numbered after the last; 修改 of
+	/// the chosen one opens it filled and saves the change.</summary>
+	[Fact]
+	public void Duty_settings_are_added_and_edited()
+	{
+		string n1 = Key("班"), n2 = Key("班"), n3 = Key("班");
+		var j = Open(fx.Login(), "办公系统设置", "Office/SysManage/dutysetting.aspx");
+		var f = OpenDialog(j.Top, "btnAdd", "dutysetting_top_add_dialog.htm").Form();
+		f["ddlType1"] = "1";
+		f["txtTime1"] = "08:00";
+		Assert.Contains("排班类型说明不能为空，请输入！", f.Toolbar("Toolbar1", "btnOK").Alerts);
+		f["txtName"] = n1;
+		f["ddlType2"] = "2";
+		f["txtTime2"] = "17:30";
+		Assert.True(Returned(f.Toolbar("Toolbar1", "btnOK")));
+		SaveDialog(OpenDialog(j.Top, "btnAdd", "dutysetting_top_add_dialog.htm"), "btnOK",
+			d => { d["txtName"] = n2; d["ddlType1"] = "1"; d["txtTime1"] = "09:00"; });
+		j.Main = j.Main.Form().Submit();
+		Assert.Contains("17:30 下班", j.Main.Text);
+		string no = fx.Scalar<string>("SELECT 排班设置编号 FROM 协同办公_排班设置 WHERE 排班名称 = @n", ("@n", n2));
+		Assert.Equal(int.Parse(no) - 1, int.Parse(fx.Scalar<string>("SELECT 排班设置编号 FROM 协同办公_排班设置 WHERE 排班名称 = @n", ("@n", n1))));
+		j.Top = j.Top.Browser.Post(new Uri(j.Top.Url, "dutysetting_top.aspx?SelectionNumber=" + no), j.Top.Form().Fields);
+		var e = OpenDialog(j.Top, "btnEdit", "dutysetting_top_add_dialog.htm");
+		Assert.Equal(n2, e.Form()["txtName"]);
+		SaveDialog(e, "btnOK", d => { d["txtName"] = n3; d["ddlType2"] = "2"; d["txtTime2"] = "18:00"; });
+		j.Main = j.Main.Form().Submit();
+		Assert.Contains(n3, j.Main.Text);
+		Assert.DoesNotContain(n2, j.Main.Text);
+		Assert.Equal("18:00", fx.Scalar<string>("SELECT 上下班规定时间2 FROM 协同办公_排班设置 WHERE 排班设置编号 = @i", ("@i", no)));
+	}
+
+	/// <summary>工作流程设置: 修改 + 增加行 adds a flow on a flow card (保存 without a 流程名称 is refused); 流程步骤
+	/// of the chosen flow opens the step dialog, where two steps are added and kept with 确定.</summary>
+	[Fact]
+	public void Workflows_are_added_with_two_steps()
+	{
+		string card = Key("卡"), flow = Key("流程"), s1 = Key("步"), s2 = Key("步");
+		int id = 2000 + fx.Scalar<int>("SELECT COALESCE(MAX(流程卡号), 0) FROM 协同办公_工作流卡");
+		fx.Execute("INSERT INTO 协同办公_工作流卡 (流程卡号, 流程卡名, 表单打印模块名称) VALUES (@i, @n, N'模块')", ("@i", id), ("@n", card));
+		var j = Open(fx.Login(), "办公系统设置", "Office/SysManage/flowSet.aspx");
+		j.Top = j.Top.Form().Toolbar("Toolbar1", "btnEdit1");
+		j.Main = j.Main.Form().Submit();
+		j.Top = j.Top.Form().Toolbar("Toolbar2", "btnAddrow");
+		j.Main = j.Main.Form().Submit();
+		var f = j.Main.Form();
+		int n = f.Fields.Count(x => x.Key.StartsWith("Name") && x.Key.EndsWith("Row0")) - 1;
+		f["Name" + n + "Row2"] = card;
+		j.Top = j.Top.Form().Toolbar("Toolbar2", "btnSave2");
+		Assert.Contains("流程卡名不能为空！", f.Submit().Alerts);
+		f["Name" + n + "Row0"] = flow;
+		j.Top = j.Top.Form().Toolbar("Toolbar2", "btnSave2");
+		var r = f.Submit();
+		Assert.True(r.Alerts.Count == 0, string.Join(" | ", r.Alerts));
+		j.Main = r.Form().Submit();                                   // Recover: the grid again, the toolbar back
+		Assert.True(j.Main.HasScript("flowSet_top"), string.Join("\n", j.Main.Scripts));
+		j.Top = j.Top.Form().Submit();
+		Assert.Contains("btnEdit1", j.Top.Html);
+		Assert.Equal(id.ToString(), fx.Scalar<string>("SELECT 流程卡号 FROM 协同办公_流程名称 WHERE 流程名称 = @n", ("@n", flow)));
+
+		SelectRow(j, "流程名称", flow);
+		j.Top.Form().Toolbar("Toolbar1", "btnSetup");
+		var m = j.Main.Form().Submit();
+		Assert.True(m.HasScript("flowSet_main_son.aspx"), string.Join("\n", m.Scripts));
+		var son = m.Get("flowSet_main_son.aspx");
+		var t = son.Frame("frame_t");
+		var b = son.Frame("frame_b");
+		var bf = b.Form();
+		foreach (var step in new[] { s1, s2 })
+		{
+			t.Form().Toolbar("Toolbar1", "btnAddrow");
+			bf = bf.Submit().Form();
+			int k = bf.Fields.Count(x => x.Key.StartsWith("Name") && x.Key.EndsWith("Row1")) - 1;
+			bf["Name" + k + "Row1"] = step;
+			bf["Name" + k + "Row2"] = "admin";
+		}
+		t.Form().Toolbar("Toolbar1", "btnYes");
+		r = bf.Submit();
+		Assert.True(r.Alerts.Count == 0, string.Join(" | ", r.Alerts));
+		Assert.Equal(2, fx.Scalar<int>("SELECT COUNT(*) FROM 协同办公_步骤名称 s JOIN 协同办公_流程名称 f ON f.流程编号 = s.流程编号 WHERE f.流程名称 = @f AND s.步骤名称 IN (@a, @b)",
+			("@f", flow), ("@a", s1), ("@b", s2)));
+	}
+
+	/// <summary>A dialog of 公文参数设置 whose page names its frame "main" (公文类别, 办理工作定义, 密级权限).</summary>
+	static Page Dialog(Page top, string toolbar, string button, string htm)
+	{
+		var r = top.Form().Toolbar(toolbar, button);
+		Assert.True(r.HasScript(htm), string.Join("\n", r.Scripts));
+		return r.Get(htm).Frame("main");
+	}
+
+	/// <summary>公文参数设置's other panes, each from the left tree: 办理工作定义 (an odd number refused; the second
+	/// work picks the first as 前提工作 in its dialog), 公文模板 under a 公文类别, 流程模板, 密级权限, 日志管理.</summary>
+	[Fact]
+	public void Document_parameter_panes_add_their_rows()
+	{
+		string w1 = Key("工作"), w2 = Key("工作"), model = Key("模板"), flow = Key("流程"), secret = Key("密");
+		fx.Execute("DELETE FROM 协同办公_办理工作 WHERE 办理工作编号 IN (N'97', N'98')");
+		var j = Open(fx.Login(), "办公系统设置", "Office/SysManage/documentparametersetting.aspx");
+		var left = j.Entry.Frame("frame_left");
+		Page Pane(string action, string page)
+		{
+			Assert.Contains("show('" + action + "','" + page + "')", System.Net.WebUtility.HtmlDecode(left.Html));
+			j.Main = j.Entry.Get(page);
+			Assert.Equal(200, j.Main.Status);
+			return j.Top = j.Entry.Get("documentparametersetting_top.aspx?action=" + action);
+		}
+
+		Pane("transactiondefine", "documentparametersetting_main_transactiondefine.aspx");
+		var f = Dialog(j.Top, "ToolbarTransactionDefine", "btnTransactionDefineAdd", "documentparametersetting_transactiondefine_add_dialog.htm").Form();
+		f["txtNumber"] = "9x";
+		f["txtJobName"] = w1;
+		Assert.Contains("请输入两位数字编号", f.Toolbar("Toolbar1", "btnOK").Alerts);
+		f["txtNumber"] = "97";
+		Assert.True(Returned(f.Toolbar("Toolbar1", "btnOK")));
+		Assert.Contains(w1, j.Main.Form().Submit().Text);               // the dialog's return refreshes the grid
+		var d = Dialog(j.Top, "ToolbarTransactionDefine", "btnTransactionDefineAdd", "documentparametersetting_transactiondefine_add_dialog.htm");
+		f = d.Form();
+		f["txtNumber"] = "98";
+		f["txtJobName"] = w2;
+		f["HiddenCommon"] = "前提工作";                                 // double click on 前提工作
+		var r = f.Submit();
+		Assert.True(r.HasScript("documentparametersetting_transactiondefine_PreconditionWork.htm"), string.Join("\n", r.Scripts));
+		var pick = r.Get("documentparametersetting_transactiondefine_PreconditionWork.htm");
+		var pj = new Job { Top = pick.Frame("frame_top"), Main = pick.Frame("frame_main") };
+		SelectRow(pj, "编号", "97");
+		Assert.True(Returned(pj.Top.Form().Toolbar("Toolbar1", "btn_Confirm")));
+		f = r.Form();
+		f["HiddenCommon"] = "";
+		f = f.Submit().Form();
+		Assert.Equal(w1 + ",", f["txtPreconditionWork"]);
+		Assert.True(Returned(f.Toolbar("Toolbar1", "btnOK")));
+		Assert.Equal("97,", fx.Scalar<string>("SELECT 前提工作编号 FROM 协同办公_办理工作 WHERE 办理工作编号 = N'98'"));
+		Assert.Contains(w2, j.Main.Form().Submit().Text);
+
+		Pane("DocumentModel", "documentparametersetting_main_documentmodel.aspx");
+		f = OpenDialog(j.Top, "btnDocumentModelAdd", "documentparametersetting_documentmodel_add_dialog.htm", "ToolbarDocumentModel").Form();
+		Assert.Contains("模板名称不能为空，请输入！", f.Toolbar("Toolbar1", "btnSave").Alerts);
+		f["txtName"] = model;
+		f["txtDocumentModel"] = "正文";
+		Assert.True(Returned(f.Toolbar("Toolbar1", "btnSave")));
+		Assert.Contains(model, j.Main.Form().Submit().Text);
+
+		Pane("FlowModel", "documentparametersetting_main_FlowModel.aspx");
+		f = OpenDialog(j.Top, "btnFlowModelAdd", "documentparametersetting_FlowModel_add_dialog.htm", "ToolbarFlowModel").Form();
+		f["txtFlowName"] = flow;
+		Assert.True(Returned(f.Toolbar("Toolbar1", "btnOK")));
+		Assert.Contains(flow, j.Main.Form().Submit().Text);
+
+		Pane("SecretLevel", "documentparametersetting_main_secretlevelpurview.aspx");
+		f = Dialog(j.Top, "ToolbarSecret", "btnSecretAdd", "documentparametersetting_secretlevelpurview_add_dialog.htm").Form();
+		f["DropDownList1"] = "2";
+		f["txtSecertName"] = secret;
+		f["txtContentPurview"] = f["txtTitlePurview"] = "admin";
+		r = f.Toolbar("Toolbar1", "btnOK");
+		Assert.True(Returned(r), string.Join(" | ", r.Alerts));
+		Assert.Contains(secret, j.Main.Form().Submit().Text);
+		Assert.Equal("2", fx.Scalar<string>("SELECT 密级级别 FROM 协同办公_密级权限 WHERE 密级名称 = @n", ("@n", secret)));
+
+		Pane("logmanagement", "documentparametersetting_main_logmanagement.aspx");
+		Assert.Contains("btnLogManagementDelete", j.Top.Html);
 	}
 }

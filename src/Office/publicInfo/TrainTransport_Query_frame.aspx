@@ -12,12 +12,13 @@
 		function dbStation()
 		{
 			var id = window.event.srcElement.id;
-			var r = window.showModalDialog("TrainTransport_Query_frame_choose.aspx", null, "dialogWidth:500px;dialogHeight:400px;help:no;status:no");
-			if (r == "SubmitForm")
+			// 确定 closes the chooser without a return value, a double click returns "SubmitForm": the form is
+			// submitted either way once it closes, and the server fills the box only when a station was chosen
+			JSU.dialog("TrainTransport_Query_frame_choose.aspx", 500, 400, function(r)
 			{
 				document.getElementById("ClickID").value = id;
 				document.forms[0].submit();
-			}
+			}, null);
 		}
 		</script>
 	</HEAD>
