@@ -107,14 +107,20 @@ public class MrpManageTests
 	}
 
 	[Fact]
-	public void Mrp_explosion_plans_the_forecast_item_less_its_stock()
+	public void Mrp_explosion_nets_the_forecast_against_stock_and_passes_the_planned_order_down_the_bill()
 	{
-		string parent = Code("MRA");
+		string parent = Code("MRB"), child = Code("MRC");
 		SeedItem(parent, "M", onHand: 4, lead: 2);
+		SeedItem(child, "P", onHand: 1, level: 1);
+		fx.Execute("INSERT INTO 产品结构_结构文件 (父项编号, 子项编号, 构成数量, 使用数量, 结构状态) VALUES (@p, @c, 2, 2, 'A')", ("@p", parent), ("@c", child));
 		fx.Execute("INSERT INTO 计划管理_MRP预测 (预测编号, 行号, 物料编号, 需求数量, 需求日期) VALUES (@f, 1, @p, 10, @d)", ("@f", Random.Shared.Next(100000, 999998).ToString()), ("@p", parent), ("@d", DateTime.Today.AddDays(20)));
 
 		RunMrp(fx.Login());
 		Assert.Equal(6m, fx.Scalar<decimal>("SELECT SUM(建议计划量) FROM 计划管理_供需主表 WHERE 物料编号 = @n AND 类型 = '0'", ("@n", parent)));
+		// 6 of the parent, made in 2 days, need 12 of the component when they start, of which 1 is on hand:
+		// a planned purchase order (令单形态 4 PLPO) of 11
+		var plan = fx.Query("SELECT 类型, 建议计划量, 供需日期 FROM 计划管理_供需主表 WHERE 物料编号 = @n", ("@n", child)).Rows.Cast<System.Data.DataRow>().Single();
+		Assert.Equal(("4", 11m, DateTime.Today.AddDays(18)), ((string)plan[0], Convert.ToDecimal(plan[1]), Convert.ToDateTime(plan[2])));
 	}
 
 	/// <summary>The report, and the selection formula the page computed, as the preview shows them.</summary>
