@@ -309,6 +309,12 @@ public class MrpManageTests
 		string item = Code("MRR");
 		SeedItem(item, "P", onHand: 2, lead: 6);
 		fx.Execute("INSERT INTO 计划管理_MRP预测 (预测编号, 行号, 物料编号, 需求数量, 需求日期) VALUES (@f, 1, @p, 8, @d)", ("@f", Random.Shared.Next(100000, 999998).ToString()), ("@p", item), ("@d", DateTime.Today.AddDays(2)));
+		// an open purchase line of 5 (day 10) and an open sales line of 3 (day 15), for 未来供需查询
+		string po = Code("PO"), so = Code("SO"), customer = Code("MC");
+		fx.Execute("INSERT INTO 采购进货_订单子表 (采购订单号, 采购订单行号, 分类行号, 物料编号, 状态, 数量, 验收数量, 在检数量, 到货数量, 收料仓库, 预交日期) VALUES (@o, 1, 1, @n, 'AP', 5, 0, 0, 0, 'W1', @d)", ("@o", po), ("@n", item), ("@d", DateTime.Today.AddDays(10)));
+		fx.Execute("INSERT INTO 基础信息_客户档案 (客户编号, 客户名称, 客户简称) VALUES (@c, N'未来供需客户', N'供需客户')", ("@c", customer));
+		fx.Execute("INSERT INTO 销售订单_订单主表 (销售订单号, 状态, 客户编号, 预出仓库) VALUES (@o, 'OP', @c, 'W2')", ("@o", so), ("@c", customer));
+		fx.Execute("INSERT INTO 销售订单_订单子表 (销售订单号, 行号, 分类行号, 物料编号, 数量, 库存数量, 退货数量, 累计发货数量, 预发日期) VALUES (@o, 1, 1, @n, 3, 0, 0, 0, @d)", ("@o", so), ("@n", item), ("@d", DateTime.Today.AddDays(15)));
 		var b = fx.Login();
 		RunMrp(b);
 
@@ -337,7 +343,7 @@ public class MrpManageTests
 		Assert.Equal(item, shown.Form()["TextBox1"]);
 		Assert.Equal("2", shown.Form()["txtNow"].Split('.')[0]);
 
-		// 未来供需查询: the item's data; no open order, so no lines
+		// 未来供需查询: the item's data, then its open orders by date with the running balance (no stock: 0 + 5 - 3)
 		entry = Jobs.OpenEntry(b, Group, Dir + "queryfuture.aspx");
 		f = entry.Frame("frame02").Form();
 		Assert.True(entry.Frame("frame01").Form().Toolbar("Toolbar1", "btnQuery").HasScript("queryfuture02"));
@@ -345,7 +351,8 @@ public class MrpManageTests
 		shown = f.Submit();
 		Assert.False(shown.Html.Contains("Exception"), shown.Text);
 		Assert.Equal("采购", shown.Form()["txtType"]);
-		Assert.Contains("无资料", shown.Alerts);
+		var future = shown.Table("DataGridPro1_theDataGrid").Where(l => l.Length > 8 && (l[3] == po || l[3] == so)).Select(l => string.Join(",", l[1], l[2], l[3], l[5], l[7], l[8])).ToList();
+		Assert.Equal(new[] { ",审核采购," + po + ",W1,5,5", "未来供需客户,客户销售订单," + so + ",W2,3,2" }, future);
 
 		// 新计划查询: the item, its planned order overdue for release
 		entry = Jobs.OpenEntry(b, Group, Dir + "querynew.aspx");

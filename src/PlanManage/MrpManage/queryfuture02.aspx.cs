@@ -256,9 +256,9 @@ namespace brametra.PlanManage.MrpManage
 							dtRow["仓库代号"] = dr["预出仓库"] ;
 							dtRow["令单原量"] = dr["令单原量"] ;
 							dtRow["令单余量"] = dr["令单余量"] ;
-							dtRow["预计现存量"] = (allocate - ((decimal) (dr["令单余量"]))) ;
+							dtRow["预计现存量"] = (allocate - (Convert.ToDecimal (dr["令单余量"]))) ;
 
-							allocate -= (decimal) (dr["令单余量"]) ;
+							allocate -= Convert.ToDecimal (dr["令单余量"]) ;
 							bCustomer = true ;
 						}
 						dr.Close() ;
@@ -393,8 +393,8 @@ namespace brametra.PlanManage.MrpManage
 							dtRow["行号"] = theRow["行号"] ;
 							dtRow["令单原量"] = dr["令单原量"] ;
 							dtRow["令单余量"] = dr["令单余量"] ;
-							dtRow["预计现存量"] = (allocate - ((decimal) (dr["令单余量"]))) ;
-							allocate -= (decimal) (dr["令单余量"]) ;
+							dtRow["预计现存量"] = (allocate - (Convert.ToDecimal (dr["令单余量"]))) ;
+							allocate -= Convert.ToDecimal (dr["令单余量"]) ;
 						}
 						dr.Close() ;
 			
@@ -434,8 +434,8 @@ namespace brametra.PlanManage.MrpManage
 							dtRow["仓库代号"] = dr["收料仓库"] ;
 							dtRow["令单原量"] = dr["令单原量"] ;
 							dtRow["令单余量"] = dr["令单余量"] ;
-							dtRow["预计现存量"] = (allocate + ((decimal) (dr["令单余量"]))) ;
-							allocate += (decimal) (dr["令单余量"]) ;
+							dtRow["预计现存量"] = (allocate + (Convert.ToDecimal (dr["令单余量"]))) ;
+							allocate += Convert.ToDecimal (dr["令单余量"]) ;
 						}
 						dr.Close() ;
 			
