@@ -107,14 +107,20 @@ public class MrpManageTests
 	}
 
 	[Fact]
-	public void Mrp_explosion_plans_the_forecast_item_less_its_stock()
+	public void Mrp_explosion_nets_the_forecast_against_stock_and_passes_the_planned_order_down_the_bill()
 	{
-		string parent = Code("MRA");
+		string parent = Code("MRB"), child = Code("MRC");
 		SeedItem(parent, "M", onHand: 4, lead: 2);
+		SeedItem(child, "P", onHand: 1, level: 1);
+		fx.Execute("INSERT INTO 产品结构_结构文件 (父项编号, 子项编号, 构成数量, 使用数量, 结构状态) VALUES (@p, @c, 2, 2, 'A')", ("@p", parent), ("@c", child));
 		fx.Execute("INSERT INTO 计划管理_MRP预测 (预测编号, 行号, 物料编号, 需求数量, 需求日期) VALUES (@f, 1, @p, 10, @d)", ("@f", Random.Shared.Next(100000, 999998).ToString()), ("@p", parent), ("@d", DateTime.Today.AddDays(20)));
 
 		RunMrp(fx.Login());
 		Assert.Equal(6m, fx.Scalar<decimal>("SELECT SUM(建议计划量) FROM 计划管理_供需主表 WHERE 物料编号 = @n AND 类型 = '0'", ("@n", parent)));
+		// 6 of the parent, made in 2 days, need 12 of the component when they start, of which 1 is on hand:
+		// a planned purchase order (令单形态 4 PLPO) of 11
+		var plan = fx.Query("SELECT 类型, 建议计划量, 供需日期 FROM 计划管理_供需主表 WHERE 物料编号 = @n", ("@n", child)).Rows.Cast<System.Data.DataRow>().Single();
+		Assert.Equal(("4", 11m, DateTime.Today.AddDays(18)), ((string)plan[0], Convert.ToDecimal(plan[1]), Convert.ToDateTime(plan[2])));
 	}
 
 	/// <summary>The report, and the selection formula the page computed, as the preview shows them.</summary>
@@ -303,6 +309,12 @@ public class MrpManageTests
 		string item = Code("MRR");
 		SeedItem(item, "P", onHand: 2, lead: 6);
 		fx.Execute("INSERT INTO 计划管理_MRP预测 (预测编号, 行号, 物料编号, 需求数量, 需求日期) VALUES (@f, 1, @p, 8, @d)", ("@f", Random.Shared.Next(100000, 999998).ToString()), ("@p", item), ("@d", DateTime.Today.AddDays(2)));
+		// an open purchase line of 5 (day 10) and an open sales line of 3 (day 15), for 未来供需查询
+		string po = Code("PO"), so = Code("SO"), customer = Code("MC");
+		fx.Execute("INSERT INTO 采购进货_订单子表 (采购订单号, 采购订单行号, 分类行号, 物料编号, 状态, 数量, 验收数量, 在检数量, 到货数量, 收料仓库, 预交日期) VALUES (@o, 1, 1, @n, 'AP', 5, 0, 0, 0, 'W1', @d)", ("@o", po), ("@n", item), ("@d", DateTime.Today.AddDays(10)));
+		fx.Execute("INSERT INTO 基础信息_客户档案 (客户编号, 客户名称, 客户简称) VALUES (@c, N'未来供需客户', N'供需客户')", ("@c", customer));
+		fx.Execute("INSERT INTO 销售订单_订单主表 (销售订单号, 状态, 客户编号, 预出仓库) VALUES (@o, 'OP', @c, 'W2')", ("@o", so), ("@c", customer));
+		fx.Execute("INSERT INTO 销售订单_订单子表 (销售订单号, 行号, 分类行号, 物料编号, 数量, 库存数量, 退货数量, 累计发货数量, 预发日期) VALUES (@o, 1, 1, @n, 3, 0, 0, 0, @d)", ("@o", so), ("@n", item), ("@d", DateTime.Today.AddDays(15)));
 		var b = fx.Login();
 		RunMrp(b);
 
@@ -331,7 +343,7 @@ public class MrpManageTests
 		Assert.Equal(item, shown.Form()["TextBox1"]);
 		Assert.Equal("2", shown.Form()["txtNow"].Split('.')[0]);
 
-		// 未来供需查询: the item's data; no open order, so no lines
+		// 未来供需查询: the item's data, then its open orders by date with the running balance (no stock: 0 + 5 - 3)
 		entry = Jobs.OpenEntry(b, Group, Dir + "queryfuture.aspx");
 		f = entry.Frame("frame02").Form();
 		Assert.True(entry.Frame("frame01").Form().Toolbar("Toolbar1", "btnQuery").HasScript("queryfuture02"));
@@ -339,7 +351,8 @@ public class MrpManageTests
 		shown = f.Submit();
 		Assert.False(shown.Html.Contains("Exception"), shown.Text);
 		Assert.Equal("采购", shown.Form()["txtType"]);
-		Assert.Contains("无资料", shown.Alerts);
+		var future = shown.Table("DataGridPro1_theDataGrid").Where(l => l.Length > 8 && (l[3] == po || l[3] == so)).Select(l => string.Join(",", l[1], l[2], l[3], l[5], l[7], l[8])).ToList();
+		Assert.Equal(new[] { ",审核采购," + po + ",W1,5,5", "未来供需客户,客户销售订单," + so + ",W2,3,2" }, future);
 
 		// 新计划查询: the item, its planned order overdue for release
 		entry = Jobs.OpenEntry(b, Group, Dir + "querynew.aspx");
