@@ -99,8 +99,7 @@ namespace brametra
 			m_demtable.Clear();
 			m_suptemp.Clear();
 			m_suptable.Clear();
-			m_worktemp.Clear();
-			m_bomtemp.Clear();
+			// 工作日 and BOM are the caller's tables, shared by every item's Mps: not cleared here
 			m_reltemp.Clear();
 		}
 		/// <summary>
