@@ -132,7 +132,7 @@ public class OfficeAssistantTests
 	{
 		string nov = Key("领用"), oct = Key("领用"), item = Key("YP");
 		int no = 800000 + fx.Scalar<int>("SELECT COALESCE(MAX(登记序号), 0) % 100000 + 1 FROM 协同办公_事务登记");
-		fx.Execute("INSERT INTO 协同办公_用品库存 (用品名称, 平均进价) VALUES (@i, 2)", ("@i", item));
+		fx.Execute("INSERT INTO 协同办公_用品库存 (用品名称, 单位, 平均进价, 入库数量, 仓库数量, 序号) VALUES (@i, N'支', 2, 0, 0, 1)", ("@i", item));
 		int id = fx.Scalar<int>("SELECT MAX(用品编号) FROM 协同办公_用品库存 WHERE 用品名称 = @i", ("@i", item));
 		fx.Execute("INSERT INTO 协同办公_事务登记 (登记序号, 登记时间, 事由, 部门, 经办人) VALUES (@n, N'2026-11-05 09:30:00', @a, N'行政部', N'admin'), (@n + 1, N'2026-10-28 10:00:00', @b, N'行政部', N'admin');" +
 			"INSERT INTO 协同办公_用品登记 (用品编号, 登记序号, 领用数量) VALUES (@i, @n, 3), (@i, @n + 1, 4)",
