@@ -195,10 +195,30 @@ public class InventoryAdjustTests
 		Assert.Equal(("RCX-2", 4.0, "RC1", "RC2"), ((string)rows.Rows[1][0], Convert.ToDouble(rows.Rows[1][1]), (string)rows.Rows[1][2], (string)rows.Rows[1][3]));
 		Assert.Contains("RCX-2", r.Get("removecreate_main_downShow.aspx?strNumber=" + number).Text);
 
+		// 修改 of the open transfer: the list hands the number to the toolbar, 修改 opens header and lines for editing.
+		var entry = Jobs.OpenEntry(fx.Login(), Group, Dir + "removecreate.aspx");
+		var top = entry.Frame("frame_top");
+		top = top.Browser.Post(new Uri(top.Url, "removecreate_top.aspx?SelectionNumber=" + number), top.Form().Fields);
+		top = top.Form().Toolbar("Toolbar1", "btnEdit");
+		Assert.True(top.HasScript("removecreate_main_downEdit.aspx?strNumber=" + number), string.Join("\n", top.Scripts));
+		var head = entry.Get("removecreate_main_topEdit.aspx?strNumber=" + number).Form();
+		var lines = entry.Get("removecreate_main_downEdit.aspx?strNumber=" + number).Form();
+		lines["Name1Row4"] = "x";
+		var bad = lines.Submit();
+		Assert.Contains("第2行调拨数量类型出错，请重新输入！", bad.Alerts);
+		lines = bad.Form();
+		lines["Name1Row4"] = "5";
+		top.Form().Toolbar("ToolbarEdit", "btnEditSave");
+		Assert.Empty(head.Submit().Alerts);
+		r = lines.Submit();
+		Assert.Empty(r.Alerts);
+		Assert.True(r.HasScript("removecreate_main_topShow.aspx?strNumber=" + number), string.Join("\n", r.Scripts));
+		Assert.Equal(2, fx.Scalar<int>("SELECT COUNT(*) FROM 仓储库存_业务子表 WHERE 业务编号 IN ('TFO', 'TFI') AND 单据编号 = @n AND 物料编号 = 'RCX-2' AND 数量 = 5", ("@n", number)));
+
 		string today = DateTime.Today.ToString("yyyy-MM-dd");
 		Assert.Contains("操作成功！", Confirm("removeaffirm.aspx", number, number, today).Alerts);
 		Assert.Equal((7.0, 13.0), (Stock("RCX-1", "RC1"), Stock("RCX-1", "RC2")));
-		Assert.Equal((6.0, 14.0), (Stock("RCX-2", "RC1"), Stock("RCX-2", "RC2")));
+		Assert.Equal((5.0, 15.0), (Stock("RCX-2", "RC1"), Stock("RCX-2", "RC2")));
 		Assert.Equal(2, fx.Scalar<int>("SELECT COUNT(*) FROM 仓储库存_业务主表 WHERE 业务编号 IN ('TFO', 'TFI') AND 单据编号 = @n AND 状态 = 'CL'", ("@n", number)));
 	}
 
