@@ -404,4 +404,28 @@ public class InventoryAdjustTests
 		Assert.True(Jobs.Returned(j.Top.Form().Toolbar("Toolbar1", "btnConfirm")));
 		Assert.Equal("CAX2", r.Form().Submit().Form()["Name0Row4"]);
 	}
+
+	[Fact]
+	public void SupplierAddressPicker_FiltersItsList_AndRefusesAnEmptyFilterValue()
+	{
+		fx.Execute("DELETE FROM 基础信息_供应商地址 WHERE 供应商编号 = 'PAX-V'");
+		fx.Execute("INSERT INTO 基础信息_供应商地址 (地址编号, 供应商编号, 地址) VALUES ('PAX1', 'PAX-V', '一号厂'), ('PAX2', 'PAX-V', '二号厂')");
+		var d = Add("createborrow.aspx", "createborrow_main_topAdd", "createborrow_main_downAdd");
+		d.Lines["HiddenKind"] = "V";
+		d.Lines["HiddenKindArg"] = "PAX-V";
+		d.Lines["HiddenCommon"] = "Name0Row4";
+		var picker = d.Lines.Submit().Get("provideaddress_choose_dialog.aspx").Frame("frame_dialog");
+		var top = picker.Frame("frame_top").Form().Toolbar("Toolbar1", "btnFilter");
+		Assert.True(top.HasScript("provideaddress_choose_filter.aspx"), string.Join("\n", top.Scripts));
+
+		var f = top.Get("provideaddress_choose_filter.aspx").Frame("frame_dialog").Form();
+		Assert.Contains("筛选值不能为空！", f.Toolbar("Toolbar1", "btnAdd").Alerts);
+		f["txtFilterValue"] = "PAX2";
+		Assert.True(Jobs.Returned(f.Toolbar("Toolbar1", "btnAdd").Form().Toolbar("Toolbar1", "btnOK")));
+		// the picker's toolbar frame, submitted on the dialog's return, hands the filter to the list
+		Assert.True(top.Form().Submit().HasScript("frame_main"));
+		var list = picker.Frame("frame_main").Form().Submit().Text;
+		Assert.Contains("PAX2", list);
+		Assert.DoesNotContain("PAX1", list);
+	}
 }
