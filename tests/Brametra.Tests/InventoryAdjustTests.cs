@@ -183,7 +183,7 @@ public class InventoryAdjustTests
 	}
 
 	[Fact]
-	public void RemoveCreate_AndRemoveAffirm_MoveTwoItemsBetweenWarehouses_AndRefuseAnEmptyTargetWarehouse()
+	public void RemoveCreate_Edit_AndRemoveAffirm_MoveTwoItemsBetweenWarehouses_AndRefuseAWrongValue()
 	{
 		Seed(new[] { "RC1", "RC2" }, new[] { "RCX-1", "RCX-2" }, 10);
 		Assert.Contains("调入仓库不允许为空！", Transfer("RC1", "", out _, ("RCX-1", "3")).Alerts);
