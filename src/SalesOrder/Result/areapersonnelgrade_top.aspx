@@ -9,7 +9,7 @@
 		<meta name="vs_defaultClientScript" content="JavaScript">
 		<meta name="vs_targetSchema" content="http://schemas.microsoft.com/intellisense/ie5">
 		<script language="javascript">
-		// 工具栏按钮：把动作交给其他框架（Event 参数见各框架的代码；框架 frame_below 尚无页面时跳过）
+		// 工具栏按钮：把动作交给其他框架（Event 参数见各框架的代码）
 		function Frm(frame, form)
 		{
 			var w = parent.frames[frame];
@@ -34,7 +34,11 @@
 		}
 		function btnSave()
 		{
-			Post("frame_main", "areapersonnelgrade_main", "?Event=AddSave");
+			var b = Frm("frame_below", "areapersonnelgrade_below");
+			if (b != null && b.elements["txtEditState"] && b.elements["txtEditState"].value == "Yes")
+				Post("frame_below", "areapersonnelgrade_below", "?Event=EditSave");
+			else
+				Post("frame_main", "areapersonnelgrade_main", "?Event=AddSave");
 		}
 		function btnDelete()
 		{

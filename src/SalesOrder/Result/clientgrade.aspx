@@ -12,7 +12,10 @@
 		<frame id="frame_top" name="frame_top" src="clientgrade_top.aspx" frameSpacing="0" frameBorder="0" scrolling="no">
 		<frameset cols="220,*" frameSpacing="0" frameBorder="0">
 			<frame id="frame_left" name="frame_left" src="clientgrade_left.aspx" frameSpacing="0" frameBorder="0" scrolling="auto">
-			<frame id="frame_main" name="frame_main" src="clientgrade_main.aspx" frameSpacing="0" frameBorder="0" scrolling="auto">
+			<frameset rows="110,*" frameSpacing="0" frameBorder="1">
+				<frame id="frame_main" name="frame_main" src="clientgrade_main.aspx" frameSpacing="0" frameBorder="0" scrolling="auto">
+				<frame id="frame_below" name="frame_below" src="clientgrade_below.aspx" frameSpacing="0" frameBorder="0" scrolling="auto">
+			</frameset>
 		</frameset>
 	</frameset>
 </HTML>
