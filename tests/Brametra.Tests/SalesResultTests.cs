@@ -288,9 +288,9 @@ public class SalesResultTests
 	}
 
 	// 保存 of a new area/product pair: a pair the year already holds is refused; a new one is handed to the month
-	// targets frame (areaproductgrade_below, in no file).
+	// targets frame (areaproductgrade_below), which writes the months filled; 修改 of the pair rewrites a month.
 	[Fact]
-	public void A_new_grade_pair_is_refused_when_the_year_holds_it()
+	public void A_new_grade_pair_is_saved_with_its_months_and_edited_and_a_held_pair_is_refused()
 	{
 		string k = "N" + Guid.NewGuid().ToString("N").Substring(0, 6).ToUpperInvariant();
 		fx.Execute(Known["A"], ("@k", k));
@@ -307,5 +307,22 @@ public class SalesResultTests
 		var r = j.Main.Browser.Post(save, f.Fields);
 		Assert.Empty(r.Alerts);
 		Assert.True(r.HasScript("areaproductgrade_below.aspx?Event=AddSave"), string.Join("\n", r.Scripts));
+		var below = j.Entry.Frame("frame_below");
+		below = below.Browser.Post(new Uri(below.Url, "areaproductgrade_below.aspx?Event=Add"), below.Form().Fields);
+		var b = below.Form();
+		b["Row1Column1"] = "7";
+		b["Row1Column2"] = "700";
+		below = below.Browser.Post(new Uri(below.Url, "areaproductgrade_below.aspx?Event=AddSave"), b.Fields);
+		Assert.True(below.HasScript("areaproductgrade_top.aspx"), below.Html);
+		string month = "SELECT 预计销售金额 FROM 销售订单_地区产品 WHERE 年 = 2026 AND 月 = 2 AND 地区编号 = @k";
+		Assert.Equal(700.0, fx.Scalar<double>(month, ("@k", k)));
+
+		below = below.Browser.Post(new Uri(below.Url, "areaproductgrade_below.aspx?strLeft=2026;" + k + ";" + k), below.Form().Fields);
+		below = below.Browser.Post(new Uri(below.Url, "areaproductgrade_below.aspx?Event=Edit"), below.Form().Fields);
+		b = below.Form();
+		Assert.Equal("Yes", b["txtEditState"]);
+		b["Row1Column2"] = "900";
+		below.Browser.Post(new Uri(below.Url, "areaproductgrade_below.aspx?Event=EditSave"), b.Fields);
+		Assert.Equal(900.0, fx.Scalar<double>(month, ("@k", k)));
 	}
 }
