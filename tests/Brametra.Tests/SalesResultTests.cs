@@ -183,7 +183,7 @@ public class SalesResultTests
 	}
 
 	// A grade review lists the year and key pairs of its table, shows the picked one in the main frame, refuses
-	// 保存 of an empty new entry (" 输入有误！") and deletes the picked pair. The month targets below (X_below) are in no file.
+	// 保存 of an empty new entry (" 输入有误！") and deletes the picked pair.
 	[Theory]
 	[InlineData("areapersonnelgrade", "销售订单_地区人员", "地区编号,销售员", "业务员编号")]
 	[InlineData("areaproductgrade", "销售订单_地区产品", "地区编号,物料编号", "产品编号")]
