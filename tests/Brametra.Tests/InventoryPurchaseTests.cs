@@ -351,11 +351,34 @@ public class InventoryPurchaseTests
 		d.Lines["Name0Row8"] = "7";
 		Assert.Contains("第1行退料数量不能大于在检量，请重新输入！", d.Lines.Submit().Alerts);
 
-		string number = ReturnReceipt("CUX-S", receipt, (1, "2"), (2, "9"));
+		// Kept open (批次更新 N) so that 修改 takes it.
+		fx.Execute("UPDATE 系统数据_业务控制 SET 批次更新 = 'N' WHERE 业务编号 = '6102'");
+		string number;
+		try { number = ReturnReceipt("CUX-S", receipt, (1, "2"), (2, "9")); }
+		finally { fx.Execute("UPDATE 系统数据_业务控制 SET 批次更新 = 'Y' WHERE 业务编号 = '6102'"); }
 		Assert.Equal(2, fx.Scalar<int>("SELECT COUNT(*) FROM 仓储库存_业务子表 WHERE 业务编号 = '6102' AND 单据编号 = @n", ("@n", number)));
 		Assert.Equal(9.0, fx.Scalar<double>("SELECT 退货数量 FROM 仓储库存_采购记录 WHERE 单据编号 = @n AND 单据行号 = 2", ("@n", receipt)));
 		var list = OpenTop("comeinuntread.aspx", out var entry);
 		Assert.Contains(number, entry.Frame("frame_left").Text);
+
+		// 修改: line 2's 在检量 counts this note's own 9 again; 10 is refused, 4 is saved in place of 9.
+		var top = entry.Get("comeinuntread_top.aspx?SelectionNumber=" + number).Form().Toolbar("Toolbar1", "btnEdit");
+		Assert.True(top.HasScript("comeinuntread_main_downEdit.aspx?strNumber=" + number), string.Join("\n", top.Scripts));
+		var head = entry.Get("comeinuntread_main_topEdit.aspx?strNumber=" + number);
+		var lines = entry.Get("comeinuntread_main_downEdit.aspx?strNumber=" + number).Form();
+		lines["Name1Row8"] = "10";
+		var r = lines.Submit();
+		Assert.Contains("第2行退料数量不能大于在检量，请重新输入！", r.Alerts);
+		lines = r.Form();
+		lines["Name1Row8"] = "4";
+		top = top.Form().Toolbar("ToolbarEdit", "btnEditSave");
+		r = head.Form().Submit();
+		Assert.True(r.HasScript("frame_main_down"), string.Join("\n", r.Scripts));
+		r = lines.Submit();
+		Assert.Empty(r.Alerts);
+		Assert.True(r.HasScript("comeinuntread_main_downShow.aspx?strNumber=" + number), string.Join("\n", r.Scripts));
+		Assert.Equal(4.0, fx.Scalar<double>("SELECT 退货数量 FROM 仓储库存_采购记录 WHERE 单据编号 = @n AND 单据行号 = 2", ("@n", receipt)));
+		Assert.Equal(2.0, fx.Scalar<double>("SELECT 退货数量 FROM 仓储库存_采购记录 WHERE 单据编号 = @n AND 单据行号 = 1", ("@n", receipt)));
 	}
 
 	[Fact]
