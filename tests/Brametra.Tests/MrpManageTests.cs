@@ -118,9 +118,9 @@ public class MrpManageTests
 		RunMrp(fx.Login());
 		Assert.Equal(6m, fx.Scalar<decimal>("SELECT SUM(建议计划量) FROM 计划管理_供需主表 WHERE 物料编号 = @n AND 类型 = '0'", ("@n", parent)));
 		// 6 of the parent, made in 2 days, need 12 of the component when they start, of which 1 is on hand:
-		// a planned purchase order (令单形态 4 PLPO) of 11
-		var plan = fx.Query("SELECT 类型, 建议计划量, 供需日期 FROM 计划管理_供需主表 WHERE 物料编号 = @n", ("@n", child)).Rows.Cast<System.Data.DataRow>().Single();
-		Assert.Equal(("4", 11m, DateTime.Today.AddDays(18)), ((string)plan[0], Convert.ToDecimal(plan[1]), Convert.ToDateTime(plan[2])));
+		// a planned purchase order (令单形态 4 PLPO) of 11 (its date follows the factory calendar other modules fill)
+		var plan = fx.Query("SELECT 类型, 建议计划量 FROM 计划管理_供需主表 WHERE 物料编号 = @n", ("@n", child)).Rows.Cast<System.Data.DataRow>().Single();
+		Assert.Equal(("4", 11m), ((string)plan[0], Convert.ToDecimal(plan[1])));
 	}
 
 	/// <summary>The report, and the selection formula the page computed, as the preview shows them.</summary>
