@@ -80,9 +80,13 @@ namespace brametra
 		protected void Application_PreRequestHandlerExecute(Object sender, EventArgs e)
 		{
 			//每个页面都输出 JSUtil 的客户端公共脚本：Mono 不输出表单的 name（document.表单名），Chromium 没有 showModalDialog
+			//（页面之前用 Response.Write 写出的脚本也用得上：见 JSUtil.ClientHelperFilter）
 			System.Web.UI.Page page=Context.Handler as System.Web.UI.Page;
 			if(page!=null)
+			{
 				page.PreRender+=new EventHandler(JSUtil.RegisterClientHelper);
+				Response.Filter=new JSUtil.ClientHelperFilter(Response.Filter,Response.ContentEncoding);
+			}
 		}
 
 		protected void Application_AuthenticateRequest(object sender, EventArgs e)

@@ -54,14 +54,15 @@ namespace brametra
 			" close:function(w){if(JSU.wait(function(){JSU.close(w);}))return;var t=w.top;try{if(w.returnValue!==undefined)t.returnValue=w.returnValue;}catch(x){}if(t.JSUclose)JSU.shut(t);else t.close();},\n" +
 			" shut:function(t){var r=t.returnValue;for(var i=0;r===undefined&&i<t.frames.length;i++){try{r=t.frames[i].returnValue;}catch(x){}}try{if(t.opener&&t.opener.JSU)t.opener.JSU.ret(t,r===undefined?null:r);}catch(x){}t.JSUclose.call(t);}\n" +
 			"};\n" +
-			"for(var i=0;i<document.forms.length;i++){var f=document.forms[i];if(!f.name&&f.id)f.name=f.id;}\n" +
 			"try{for(var w=window;;w=w.parent){if(!w.document.frames)w.document.frames=w.frames;if(w===w.parent)break;}}catch(x){}\n" +
 			"if(window.HTMLFormElement&&!(\"document\" in HTMLFormElement.prototype))Object.defineProperty(HTMLFormElement.prototype,\"document\",{get:function(){return this.ownerDocument;}});\n" +
 			"try{var t=window.top;if(t.opener){if(!t.JSUclose)t.JSUclose=t.close;t.close=function(){JSU.shut(t);};if(window!==t)window.close=function(){JSU.close(window);};}}catch(x){}\n" +
 			"if(!window.showModalDialog){window.showModalDialog=function(u,a,f){var s=document.currentScript,p=JSU.again,w=/dialogWidth:\\s*(\\d+)/i.exec(f||\"\"),h=/dialogHeight:\\s*(\\d+)/i.exec(f||\"\");if(p&&p.u===u){JSU.again=null;return p.r;}\n" +
 			" JSU.dialog(u,w?+w[1]:400,h?+h[1]:300,function(r){if(s&&r!=null&&r!==\"\"){JSU.again={u:u,r:r};try{(0,eval)(s.text);}finally{JSU.again=null;}}},null);\n" +
 			" var q=JSU.pending[JSU.pending.length-1];if(q&&a!=null)try{q.w.dialogArguments=a;}catch(x){}return null;};window.showModalDialog.jsu=true;}\n" +
+			"if(!window.showModelessDialog)window.showModelessDialog=function(u,a,f){var w=/dialogWidth:\\s*(\\d+)/i.exec(f||\"\"),h=/dialogHeight:\\s*(\\d+)/i.exec(f||\"\");w=w?+w[1]:400;h=h?+h[1]:300;var d=JSU.open(u,w,h,(screen.availWidth-w)/2,(screen.availHeight-h)/2);if(d&&a!=null)try{d.dialogArguments=a;}catch(x){}return d;};\n" +
 			"}\n" +
+			"for(var i=0;i<document.forms.length;i++){var f=document.forms[i];if(!f.name&&f.id)f.name=f.id;}\n" +
 			"</script>\n";
 
 		private static string Quote(string s)
@@ -80,6 +81,49 @@ namespace brametra
 			{
 				page.RegisterClientScriptBlock("JSUtil", ClientHelper);
 			}
+		}
+
+		/// <summary>
+		/// 页面在输出之前用 Response.Write 写出的脚本（如 window.showModalDialog）比表单开头的公共脚本先执行。
+		/// Global 给每个页面的输出装上这个过滤器：输出以 &lt;script 开头时，先输出公共脚本。
+		/// </summary>
+		public class ClientHelperFilter : System.IO.Stream
+		{
+			private System.IO.Stream sink;
+			private Encoding encoding;
+			private bool started;
+
+			public ClientHelperFilter(System.IO.Stream sink, Encoding encoding)
+			{
+				this.sink = sink;
+				this.encoding = encoding;
+			}
+
+			public override void Write(byte[] buffer, int offset, int count)
+			{
+				if (!started && count > 0)
+				{
+					started = true;
+					string head = encoding.GetString(buffer, offset, Math.Min(count, 64)).TrimStart();
+					if (head.ToLower().StartsWith("<script"))
+					{
+						byte[] helper = encoding.GetBytes(ClientHelper);
+						sink.Write(helper, 0, helper.Length);
+					}
+				}
+				sink.Write(buffer, offset, count);
+			}
+
+			public override void Flush() { sink.Flush(); }
+			public override void Close() { sink.Close(); }
+			public override bool CanRead { get { return false; } }
+			public override bool CanSeek { get { return false; } }
+			public override bool CanWrite { get { return true; } }
+			public override long Length { get { throw new NotSupportedException(); } }
+			public override long Position { get { throw new NotSupportedException(); } set { throw new NotSupportedException(); } }
+			public override int Read(byte[] buffer, int offset, int count) { throw new NotSupportedException(); }
+			public override long Seek(long offset, System.IO.SeekOrigin origin) { throw new NotSupportedException(); }
+			public override void SetLength(long value) { throw new NotSupportedException(); }
 		}
 
 		/// <summary>

@@ -192,27 +192,27 @@ namespace CrystalDecisions.CrystalReports.Engine
 
 	public class ParameterFieldDefinition : FieldDefinition, IParameterField
 	{
-		private ParameterValues currentValues = new ParameterValues();
+		private string valueText = "";
 
 		internal string Name
 		{
 			get { return FieldName; }
 		}
 
+		/// <summary>
+		/// The field takes the value as it is when applied (the caller may change or reuse its value objects
+		/// afterwards); a collection that holds the values applied to earlier fields gives the last one.
+		/// </summary>
 		public void ApplyCurrentValues(ParameterValues currentValues)
 		{
-			this.currentValues = currentValues;
+			valueText = "";
+			foreach (ParameterValue v in currentValues)
+				valueText = v.ToString();
 		}
 
 		internal string ValueText
 		{
-			get
-			{
-				StringBuilder sb = new StringBuilder();
-				foreach (ParameterValue v in currentValues)
-					sb.Append(sb.Length > 0 ? "; " : "").Append(v.ToString());
-				return sb.ToString();
-			}
+			get { return valueText; }
 		}
 	}
 
