@@ -9,6 +9,6 @@
 		<meta name="vs_targetSchema" content="http://schemas.microsoft.com/intellisense/ie5">
 	</HEAD>
 	<frameset rows="*" frameSpacing="0" frameBorder="0" border="0">
-		<frame id="frame_dialog" name="frame_dialog" src="subjectadd.aspx" frameBorder="0" scrolling="auto">
+		<frame id="frame_dialog" name="frame_dialog" src="subjectadd.aspx?Edit=1" frameBorder="0" scrolling="auto">
 	</frameset>
 </HTML>
