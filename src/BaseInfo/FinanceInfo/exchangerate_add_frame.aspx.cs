@@ -54,7 +54,7 @@ namespace brametra.BaseInfo.FinanceInfo
 			{
 				// A copied record prefills name (with "复制" added), period and type, but leaves
 				// date and value empty.
-				if(Session["Copy"]!=null)
+				if(Session["Copy"] is string[]) // 货币种类维护（moneyclass_main）在 Copy 中放的是选中的货币名称（字符串），不是本页的复制来源
 				{
 					string[] arrCopyData = (string[])Session["Copy"];
 					this.txtName.Text=arrCopyData[0]+"复制";
