@@ -547,10 +547,10 @@ namespace brametra.BaseInfo.CorporationInfo
 				txtNume1.Text,txtShort1.Text,
 
 				//分类编号
-				ddlKind1.SelectedItem.Value,
+				Selected(ddlKind1),
 
 				//地区编号,行业编号
-				ddlArea1.SelectedItem.Value,IfNull(ddlCalling1.SelectedItem.Value),
+				Selected(ddlArea1),IfNull(Selected(ddlCalling1)),
 
 				//地址,邮政编码
 				txtAddress2.Text,txtPostalcode2.Text,
@@ -566,7 +566,7 @@ namespace brametra.BaseInfo.CorporationInfo
 				txtPhone2.Text,txtFax2.Text,txtBP2.Text,txtHandset2.Text,
 
 				//业务员
-				ddlOperation4.SelectedItem.Value,
+				Selected(ddlOperation4),
 
 				//折扣率，信用等级
 				IfNull(txtAgio3.Text),txtCreditGrade3.Text,
@@ -576,19 +576,19 @@ namespace brametra.BaseInfo.CorporationInfo
 				IfNull(txtCreditTerm3.Text),
 				
 				//付款条件
-				ddlMoneyIF3.SelectedItem.Value,
+				Selected(ddlMoneyIF3),
 				
 				//发货地址
 				txtConsignment2.Text,
 				
 				//发运方式
-				ddlCarry2.SelectedItem.Value,
+				Selected(ddlCarry2),
 
-				ddlCompany1.SelectedItem.Value,
+				Selected(ddlCompany1),
 
-				ddlConsignment2.SelectedItem.Value,
+				Selected(ddlConsignment2),
 
-				ddlCentCanal4.SelectedItem.Value,
+				Selected(ddlCentCanal4),
 
 				IfNull(txtAcceptBalance3.Text),
 				
@@ -642,6 +642,14 @@ namespace brametra.BaseInfo.CorporationInfo
 			sqlDataReader1.Close();
 			sqlConnection1.Close();
 			return(0);
+		}
+
+		/// <summary>
+		/// 列表为空（如还没有地区分类、行业分类）时取空串，同 client_add_frame
+		/// </summary>
+		private string Selected(DropDownList ddl)
+		{
+			return ddl.SelectedItem == null ? "" : ddl.SelectedItem.Value;
 		}
 
 		/// <summary>
