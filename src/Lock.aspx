@@ -21,7 +21,7 @@
 				<TR>
 					<TD><asp:Label id="Label1" runat="server">全部岗位：</asp:Label></TD>
 					<TD></TD>
-					<TD><asp:Label id="Label2" runat="server">锁定的岗位（这些岗位看不到所选数据）：</asp:Label></TD>
+					<TD><asp:Label id="Label2" runat="server">锁定给的岗位（只有这些岗位看得到所选数据）：</asp:Label></TD>
 				</TR>
 				<TR>
 					<TD><asp:ListBox id="lstbxAllPos" runat="server" Width="180px" Height="240px" SelectionMode="Multiple"></asp:ListBox></TD>

@@ -15,6 +15,11 @@
 				document.title=(typeof(title1)!="undefined")?title1:sTableName;
 				window.print();
 			}
+			function ShowLockDialog(sGuid)
+			{
+				// 锁定：在 Lock.aspx 中选择看不到这些数据的岗位；所选记录的自动编号（以逗号分隔）作为 dialogArguments 传入
+				return window.showModalDialog("../../Lock.aspx",sGuid,"dialogWidth:460px;dialogHeight:360px;help:no;status:no;resizable:yes");
+			}
 		</script>
 	</HEAD>
 	<body leftMargin="0" topMargin="0" MS_POSITIONING="FlowLayout">
