@@ -425,6 +425,55 @@ public class CorporationInfoTests
 		Assert.Equal(0, fx.Scalar<int>("SELECT COUNT(*) FROM 基础信息_客户档案 WHERE 客户编号 = @b", ("@b", c2)));
 	}
 
+	/// <summary>客户档案维护 修改 on a database with no 地区分类 and no 行业分类 rows (the lists stay empty).</summary>
+	[Fact]
+	public void Customer_is_edited_without_area_and_trade_classes()
+	{
+		string c = Unique("C");
+		fx.Execute("INSERT INTO 基础信息_客户档案 (客户编号, 客户名称, 客户简称) VALUES (@c, N'丙公司', N'丙')", ("@c", c));
+		var areas = fx.Query("SELECT 分类编号, 地区名称 FROM 基础信息_地区分类");
+		var trades = fx.Query("SELECT 分类编号, 分类名称 FROM 基础信息_行业分类");
+		fx.Execute("DELETE FROM 基础信息_地区分类; DELETE FROM 基础信息_行业分类");
+		try
+		{
+			var j = OpenCorp(fx.Login(), "client.aspx");
+			SelectRow(j, "客户编号", c);
+			SaveDialog(OpenDialog(j.Top, "btnEdit", "client_edit_dialog.aspx"), "btnSave", f => f["txtNume1"] = "丙公司改");
+			Assert.Equal("丙公司改", fx.Scalar<string>("SELECT 客户名称 FROM 基础信息_客户档案 WHERE 客户编号 = @c", ("@c", c)));
+		}
+		finally
+		{
+			foreach (System.Data.DataRow r in areas.Rows)
+				fx.Execute("INSERT INTO 基础信息_地区分类 (分类编号, 地区名称) VALUES (@a, @b)", ("@a", r[0]), ("@b", r[1]));
+			foreach (System.Data.DataRow r in trades.Rows)
+				fx.Execute("INSERT INTO 基础信息_行业分类 (分类编号, 分类名称) VALUES (@a, @b)", ("@a", r[0]), ("@b", r[1]));
+		}
+	}
+
+	/// <summary>客户档案维护 锁定: the chosen row's 自动编号 goes to Lock.aspx (ShowLockDialog); the positions
+	/// saved there are the ones that see it, and the grid marks the row.</summary>
+	[Fact]
+	public void Customer_is_locked_to_a_position()
+	{
+		string c = Unique("C");
+		fx.Execute("INSERT INTO 基础信息_客户档案 (客户编号, 客户名称, 客户简称) VALUES (@c, N'丁公司', N'丁')", ("@c", c));
+		string id = fx.Scalar<Guid>("SELECT 自动编号 FROM 基础信息_客户档案 WHERE 客户编号 = @c", ("@c", c)).ToString();
+		var j = OpenCorp(fx.Login(), "client.aspx");
+		SelectRow(j, "客户编号", c);
+		j.Top = j.Top.Form().Toolbar("Toolbar1", "btnLock");
+		j.Main = j.Main.Form().Submit();
+		Assert.Contains("function ShowLockDialog", j.Main.Html);
+		Assert.True(j.Main.Scripts.Any(s => s.Contains("ShowLockDialog(\"" + id + "\")", StringComparison.OrdinalIgnoreCase)), string.Join("\n", j.Main.Scripts));
+		var f = j.Main.Get("../../Lock.aspx").Form();
+		f["sGuid"] = id;                          // the page's script takes it from dialogArguments
+		f.Select("lstbxAllPos", "01");
+		f = f.Click("btnAdd").Form();
+		Assert.True(f.Toolbar("tlbrOption", "btnSave").HasScript("window.returnValue=true"));
+		Assert.Equal(1, fx.Scalar<int>("SELECT COUNT(*) FROM 基础信息_数据岗位 WHERE 自动编号 = @g AND 岗位编号 = N'01'", ("@g", Guid.Parse(id))));
+		var row = j.Entry.Frame("frame_main").Document.QuerySelectorAll("tr").First(r => r.TextContent.Contains(c));
+		Assert.Contains("images/key.png", row.InnerHtml);
+	}
+
 	/// <summary>供应商档案维护: two suppliers added (the first in the class chosen in the tree), a number
 	/// already there refused, one edited (a bad e-mail refused), filtered, deleted.</summary>
 	[Fact]

@@ -303,6 +303,72 @@ public class FinanceInfoTests
 	}
 
 
+	/// <summary>会计科目维护: two subjects saved through subjectadd (the second with its 核算科目 from the
+	/// picker), a code already there and a code that does not fit its 级次 refused, one edited.</summary>
+	[Fact]
+	public void Subjects_are_added_and_edited_through_the_subject_form()
+	{
+		string a = SubjectCode(), c = SubjectCode();
+		var j = Open(fx.Login(), "subject");
+		Add(j, "subject_add_dialog.aspx", f => { f.Select("f0", "资产"); f["f1"] = a; f["f2"] = "库存现金"; f["f5"] = "1"; });
+		// 核算科目: a double-click posts the form back, which opens the picker; the picked code comes back in f33
+		var r = OpenDialog(j.Top, "btnAdd", "subject_add_dialog.aspx");
+		var f = r.Form();
+		f["Subject"] = "true";
+		r = f.Submit();
+		Assert.True(r.HasScript("subject_subjecttype_dialog.aspx"), string.Join("\n", r.Scripts));
+		var picker = r.Get("subject_subjecttype_dialog.aspx").Frame("frame_dialog");
+		var pf = picker.Form();
+		pf["lstSubject"] = a;
+		Assert.True(Returned(pf.PostBack("lstSubject")));
+		r = r.Form().Submit();
+		Assert.Equal(a, r.Form()["f33"]);
+		SaveDialog(r, "btnSave", g => { g["f1"] = c; g["f2"] = "银行存款"; g["f5"] = "1"; g["f10"] = "美元"; });
+		j.Main = j.Main.Form().Submit();
+		Assert.True(RowIndex(j.Main, "科目编码", c) >= 0, j.Main.Text);
+		Assert.Equal("美元", Value("基础信息_会计科目", "外币名称", "科目编码", c));
+
+		Assert.Equal(Info(1509), Refused(j, "subject_add_dialog.aspx", g => { g["f1"] = a; g["f2"] = "重复"; g["f5"] = "1"; }));
+		Assert.Equal(Info(1512), Refused(j, "subject_add_dialog.aspx", g => { g["f1"] = a + "01"; g["f2"] = "二级"; g["f5"] = "1"; }));
+
+		Edit(j, "科目编码", c, "subject_edit_dialog.aspx", g => { Assert.Equal("银行存款", g["f2"]); g["f2"] = "银行存款-工行"; });
+		Assert.Equal("银行存款-工行", Value("基础信息_会计科目", "科目名称", "科目编码", c));
+		Assert.Equal(1, Count("基础信息_会计科目", "科目编码", c));
+	}
+
+	/// <summary>会计科目维护 筛选: the clause built in subject_filter_dialog narrows the grid.</summary>
+	[Fact]
+	public void Subjects_are_filtered_by_the_filter_dialog()
+	{
+		string a = SubjectCode(), c = SubjectCode();
+		foreach (var code in new[] { a, c })
+			fx.Execute("INSERT INTO 基础信息_会计科目 (科目编码, 科目名称, 科目类型, 级次) VALUES (@c, N'应收票据', N'资产', 1)", ("@c", code));
+		var j = Open(fx.Login(), "subject");
+		var f = OpenDialog(j.Top, "btnFilter", "subject_filter_dialog.aspx").Form();
+		f.Select("ddlField", "科目编码");
+		f["txtFilterValue"] = a;
+		f = f.Toolbar("Toolbar1", "btnAdd").Form();
+		Assert.Contains("科目编码='" + a + "'", f["txtFilterClause"]);
+		Assert.True(Returned(f.Toolbar("Toolbar1", "btnOK")));
+		j.Top = j.Top.Form().Submit();
+		j.Main = j.Main.Form().Submit();
+		Assert.True(RowIndex(j.Main, "科目编码", a) >= 0, j.Main.Text);
+		Assert.True(RowIndex(j.Main, "科目编码", c) < 0, j.Main.Text);
+	}
+
+	/// <summary>货币汇率维护 增加 after a row was chosen in 货币种类维护 in the same login.</summary>
+	[Fact]
+	public void An_exchange_rate_is_added_after_a_currency_was_chosen()
+	{
+		string name = Unique("英镑");
+		fx.Execute("INSERT INTO 基础信息_货币种类 (货币名称, 货币符号, 汇率位数, 最大误差) VALUES (@n, N'£', 4, 0.01)", ("@n", name));
+		var b = fx.Login();
+		SelectRow(Open(b, "moneyclass"), "货币名称", name);
+		var j = Open(b, "exchangerate");
+		Add(j, "exchangerate_add_dialog.aspx", f => { Assert.Equal("", f["txtName"]); f["txtName"] = name; f["txtSquen"] = "3"; f["txtType"] = "1"; f["txtDate"] = "2031-3-1"; f["txtValue"] = "8.6"; });
+		Assert.Equal(8.6, fx.Scalar<double>("SELECT 汇率值 FROM 基础信息_货币汇率 WHERE 货币名称 = @k", ("@k", name)));
+	}
+
 	[Fact]
 	public void Help_without_a_help_page_says_so_instead_of_failing()
 	{
