@@ -6,7 +6,7 @@ SET IDENTITY_INSERT 基础信息_软件菜单 ON
 GO
 
 INSERT INTO 基础信息_软件菜单 (菜单编号, 组别, 菜单名称, 顺序, 开关, 层次, 文件名称, 图片名称, 图标名称, 窗口大小, 各列宽度, 按钮说明, 菜单说明)
-SELECT 3701, 1005, N'请购管理', 1, 1, g.层次 + 1, N'', N'images/menu/blank.gif', N'images/menu/blank.gif', N'', N'', N'', N'请购单的录入、确认和拆单'
+SELECT 3701, 1005, N'请购管理', 1, 1, g.层次 + 1, N'', N'images/menu/blank.gif', N'images/menu/blank.gif', N'', N'', N'', N'请购单的录入、确认和转订单'
 FROM 基础信息_软件菜单 g WHERE g.菜单编号 = 1005
 GO
 
@@ -18,9 +18,6 @@ SELECT 3723, 3701, N'请购转订单', 2, 1, g.层次 + 1, N'Purchase/Petition/c
 FROM 基础信息_软件菜单 g WHERE g.菜单编号 = 3701
 UNION ALL
 SELECT 410, 3701, N'请购单录入', 3, 1, g.层次 + 1, N'Purchase/Petition/creat.aspx', N'images/menu/blank.gif', N'images/menu/blank.gif', N'900,600', N'', N'搜索,筛选,增加,修改,删除,保存,放弃,备注,帮助,退出', N'录入、修改和删除请购单'
-FROM 基础信息_软件菜单 g WHERE g.菜单编号 = 3701
-UNION ALL
-SELECT 3724, 3701, N'拆单维护', 4, 1, g.层次 + 1, N'Purchase/Petition/order_disconnect_main.aspx', N'images/menu/blank.gif', N'images/menu/blank.gif', N'900,600', N'', N'', N'按供应商拆分请购单'
 FROM 基础信息_软件菜单 g WHERE g.菜单编号 = 3701
 GO
 
