@@ -235,13 +235,24 @@ public class PurchaseMoneyTests
 		Page top = entry.Frame("frame_top"), left = entry.Frame("frame_left"), main1 = entry.Frame("frame_main1"), main2 = entry.Frame("frame_main2");
 		Page Post(Page frame, string query) => b.Post(new Uri(frame.Url, family + frame.Url.AbsolutePath.Substring(frame.Url.AbsolutePath.LastIndexOf('_')) + query), frame.Form().Fields);
 
-		// 查询 narrows the list to a number range; a range holding nothing is refused
+		// 查询 (the dialog stands in Purchase/Order) narrows the list to a number range; a range holding nothing is refused
 		var query = top.Form().Toolbar("Toolbar1", "btnQuery");
-		Assert.True(query.HasScript(family + "_query.aspx"), string.Join("\n", query.Scripts));
+		Assert.True(query.HasScript("\"../Order/" + family + "_query.aspx\""), string.Join("\n", query.Scripts));
 		var qf = query.Get("../Order/" + family + "_query.aspx").Frame("frame_main").Form();
 		qf["txtCheck_AcceptNum1"] = "~"; qf["txtCheck_AcceptNum2"] = "~~";
 		Assert.Contains("查询条件内无数据！", qf.Click("Button1").Alerts);
-		qf["txtCheck_AcceptNum1"] = doc; qf["txtCheck_AcceptNum2"] = doc;
+		// a double-click on the start box opens the number picker of the job's documents; a double-clicked one fills the box
+		qf["HiddenCommon"] = "起始单号";
+		var opened = qf.Submit();
+		Assert.True(opened.HasScript("SelectAdjustNo_dialog.aspx"), string.Join("\n", opened.Scripts));
+		var picker = opened.Get("SelectAdjustNo_dialog.aspx").Frame("frame_dialog");
+		var pf = picker.Form();
+		pf["DataGridPro1_iMouseDblClickedRowIndex"] = Jobs.RowIndex(picker, "验收单号", doc).ToString();
+		pf["DataGridPro1_iMouseDblClickedColumnIndex"] = "0";
+		Assert.True(Jobs.Returned(pf.Submit()));
+		qf = opened.Form().Submit().Form();
+		Assert.Equal(doc, qf["txtCheck_AcceptNum1"]);
+		qf["HiddenCommon"] = ""; qf["txtCheck_AcceptNum2"] = doc;
 		Assert.True(Jobs.Returned(qf.Click("Button1")));
 		left = left.Form().Submit();
 		Assert.True(Jobs.RowIndex(left, "验收单号", doc) == 0 && Jobs.RowIndex(left, "验收单号", other) < 0, left.Text);

@@ -50,7 +50,7 @@ namespace brametra.Purchase.Money
             else if (sender.ToString() == "ToolbarButton - btnQuery")
             {
                 // The last argument names the frame form that receives the dialog result.
-                JSUtil.OpenDialog(this, "comeinconfirm_query.aspx", 340, 240, "parent.frames[\"frame_left\"].comeinconfirm_left");
+                JSUtil.OpenDialog(this, "../Order/comeinconfirm_query.aspx", 340, 240, "parent.frames[\"frame_left\"].comeinconfirm_left");
             }
             else if (sender.ToString() == "ToolbarButton - btnEdit")
             {

@@ -72,7 +72,7 @@ namespace brametra.Purchase.Money
 			if(sender.ToString()=="ToolbarButton - btnQuery")
 			{
 				//打开左边的查询窗体
-				JSUtil.OpenDialog(this, "comeinuntread_query.aspx", 340, 240,"parent.frames[\"frame_left\"].comeinuntread_left");
+				JSUtil.OpenDialog(this, "../Order/comeinuntread_query.aspx", 340, 240,"parent.frames[\"frame_left\"].comeinuntread_left");
 			}
 			//修改
 			if(sender.ToString()=="ToolbarButton - btnEdit")

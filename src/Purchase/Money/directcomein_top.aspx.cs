@@ -40,7 +40,7 @@ namespace brametra.Purchase.Money
 			if(sender.ToString()=="ToolbarButton - btnQuery") 
 			{
 				//打开查询窗口
-				JSUtil.OpenDialog(this,"directcomein_query.aspx",340,240,"parent.frames[\"frame_left\"].directcomein_left");
+				JSUtil.OpenDialog(this,"../Order/directcomein_query.aspx",340,240,"parent.frames[\"frame_left\"].directcomein_left");
 				return;
 			}
 
