@@ -17,7 +17,7 @@ public class InspectionTests
 	// 9 characters: the procedures take document numbers as char(9)
 	static string Key(string p) => p + Guid.NewGuid().ToString("N").Substring(0, 8).ToUpperInvariant();
 
-	Page Form(string entry) => Jobs.OpenEntry(fx.Login(), "检验作业", entry).Frame("main");
+	Page Form(string entry, Browser b = null) => Jobs.OpenEntry(b ?? fx.Login(), "检验作业", entry).Frame("main");
 
 	static Page Ok(Page form, Action<Form> fill)
 	{
@@ -32,6 +32,21 @@ public class InspectionTests
 		for (int i = 0; i < lines.Length; i++)
 			fx.Execute("INSERT INTO 仓储库存_调整子表 (业务编号, 单据编号, 行号, 物料编号, 数量, 调入仓库, 是否检验) VALUES (@c, @n, @l, @m, @q, N'W1', 'Y')",
 				("@c", code), ("@n", no), ("@l", i + 1), ("@m", item), ("@q", lines[i]));
+	}
+
+	/// <summary>A receipt <paramref name="no"/> of an item with two inspection contents (外观, 尺寸), made an
+	/// inspection by 生成检验单号 from the menu.</summary>
+	string Generated(Browser b, string no, params double[] lines)
+	{
+		string item = Key("QG"), content = Key("C");
+		fx.Execute("INSERT INTO 质量检验_物料检验 (物料编号, 是否检验, 检验内容编号) VALUES (@m, 'Y', @c)", ("@m", item), ("@c", content));
+		fx.Execute("INSERT INTO 质量检验_内容主表 (检验内容编号, 分类行号, 行号, 说明) VALUES (@c, 1, 1, N'外观'), (@c, 2, 2, N'尺寸')", ("@c", content));
+		Receipt("6101", no, item, lines);
+		Assert.Contains("处理成功！", Ok(Form("QualityTestSystem/GoodsTestExercise/MakeTestOdd.aspx", b), f =>
+		{
+			f["txtStartOddnumber"] = no; f["txtEndOddnumber"] = no; f["txtRownumber2"] = "9"; f["txtEndDate"] = "2099/12/31";
+		}).Alerts);
+		return item;
 	}
 
 	[Fact]
@@ -53,7 +68,9 @@ public class InspectionTests
 		var rows = fx.Query("SELECT 行号, 厂商类别, 状态, 应检数量, 厂商编号 FROM 质量检验_检验主表 WHERE 检验单号 = @n ORDER BY 行号", ("@n", no));
 		Assert.Equal(2, rows.Rows.Count);
 		Assert.Equal("V", rows.Rows[0]["厂商类别"]);
-		Assert.Equal("1", rows.Rows[0]["状态"]);
+		// ready for 检验结果录入 and 进货检验任务生成 (状态 2), dated by the day (检验资料修改 finds its lines by the date's text)
+		Assert.Equal("2", rows.Rows[0]["状态"]);
+		Assert.Equal(TimeSpan.Zero, fx.Scalar<DateTime>("SELECT 检验日期 FROM 质量检验_检验主表 WHERE 检验单号 = @n AND 行号 = 1", ("@n", no)).TimeOfDay);
 		Assert.Equal(20.0, rows.Rows[1]["应检数量"]);
 		Assert.Equal(4, fx.Scalar<int>("SELECT COUNT(*) FROM 质量检验_检验子表 WHERE 检验单号 = @n AND 检验内容 IN (N'外观', N'尺寸')", ("@n", no)));
 
@@ -165,13 +182,17 @@ public class InspectionTests
 	}
 
 	[Fact]
-	public void The_verdict_of_processed_inspections_is_changed_from_the_menu()
+	public void The_verdict_of_a_generated_and_processed_inspection_is_changed_from_the_menu()
 	{
 		string no = Key("E");
-		for (int line = 1; line <= 2; line++)
-			fx.Execute("INSERT INTO 质量检验_检验主表 (检验单号, 行号, 厂商类别, 物料编号, 检验日期, 状态, 判定结果, 应检数量, 应合格数量, 可不合格数量, 验收数量, 合格数量, 不合格数量) " +
-				"VALUES (@n, @l, 'V', N'QE-1', '2026-05-05', '3', '2', 5, 5, 0, 5, 5, 0)", ("@n", no), ("@l", line));
-		var j = Jobs.Open(fx.Login(), "检验作业", "Quality/Purchasetask/edit.aspx");
+		var b = fx.Login();
+		Generated(b, no, 5, 5);
+		Assert.Contains("处理成功！", Ok(Form("Quality/Purchasetask/inventory.aspx", b), f =>
+		{
+			f["txtStartTestOddNumber"] = no; f["txtEndTestOddNumber"] = no; f["txtRowNumber2"] = "9";
+			f["txtEndDate"] = "2099/12/31"; f["txtRecivePrefix"] = "6301"; f["txtQuitPrefix"] = "6102";
+		}).Alerts);
+		var j = Jobs.Open(b, "检验作业", "Quality/Purchasetask/edit.aspx");
 		Page Main(Page top)
 		{
 			var action = System.Text.RegularExpressions.Regex.Match(string.Join("\n", top.Scripts), "edit_main.action=\"([^\"]*)\"");
@@ -179,7 +200,7 @@ public class InspectionTests
 			return action.Success ? top.Browser.Post(new Uri(j.Main.Url, action.Groups[1].Value), f.Fields) : f.Submit();
 		}
 		var q = j.Top.Form();
-		q["txtStartOddnumber"] = no; q["txtEndOddnumber"] = no; q["txtRownumber2"] = "9"; q["txtEndDate"] = "2026/12/31";
+		q["txtStartOddnumber"] = no; q["txtEndOddnumber"] = no; q["txtRownumber2"] = "9"; q["txtEndDate"] = "2099/12/31";
 		j.Top = q.Toolbar("Toolbar1", "btnQuery");
 		j.Main = Main(j.Top);
 		Assert.Equal(2, j.Main.Text.Split(no).Length - 1);
@@ -189,7 +210,7 @@ public class InspectionTests
 		Assert.Contains("name=\"Name1Row8\"", j.Main.Html);
 		j.Top = j.Top.Form().Toolbar("Toolbar1", "btnSave");
 		var m = j.Main.Form();
-		m["Name1Row8"] = "不合格";
+		m["Name0Row8"] = "合格"; m["Name1Row8"] = "不合格";
 		j.Main = m.Submit();
 		Assert.Equal("1", fx.Scalar<string>("SELECT 判定结果 FROM 质量检验_检验主表 WHERE 检验单号 = @n AND 行号 = 2", ("@n", no)));
 		Assert.Equal("2", fx.Scalar<string>("SELECT 判定结果 FROM 质量检验_检验主表 WHERE 检验单号 = @n AND 行号 = 1", ("@n", no)));
@@ -204,12 +225,12 @@ public class InspectionTests
 	}
 
 	[Fact]
-	public void Inspection_results_are_entered_line_by_line_for_a_judged_inspection()
+	public void Inspection_results_are_entered_line_by_line_for_a_generated_inspection()
 	{
 		string no = Key("U");
-		fx.Execute("INSERT INTO 质量检验_检验主表 (检验单号, 行号, 厂商类别, 物料编号, 检验日期, 状态, 应检数量) VALUES (@n, 1, 'V', N'QU-1', '2026-05-06', '2', 8)", ("@n", no));
-		fx.Execute("INSERT INTO 质量检验_检验子表 (检验单号, 主表行号, 厂商类别, 分类行号, 行号, 检验内容, 合格数量, 不合格数量) VALUES (@n, 1, 'V', 1, 1, N'外观', 0, 0), (@n, 1, 'V', 2, 2, N'尺寸', 0, 0)", ("@n", no));
-		var entry = Jobs.OpenEntry(fx.Login(), "检验作业", "Quality/Purchasetask/update.aspx");
+		var b = fx.Login();
+		string item = Generated(b, no, 8);
+		var entry = Jobs.OpenEntry(b, "检验作业", "Quality/Purchasetask/update.aspx");
 		Page top = entry.Frame("frame_top"), left = entry.Frame("frame_left");
 
 		// 查询: the dialog's range becomes the list's condition
@@ -229,7 +250,7 @@ public class InspectionTests
 		top = top.Form().Toolbar("Toolbar1", "btnEdit");
 		var down = top.Get(Script(top, "frame_main_down\"\\].location=\"([^\"]*)\""));
 		var head = top.Get(Script(top, "frame_main_top\"\\].location=\"([^\"]*)\""));
-		Assert.Contains("QU-1", head.Text);
+		Assert.Contains(item, head.Text);
 		Assert.Contains("尺寸", down.Text);
 
 		// 保存: the toolbar hands the save to the header page, which submits the lines

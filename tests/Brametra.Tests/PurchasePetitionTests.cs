@@ -147,4 +147,13 @@ public class PurchasePetitionTests
 		Assert.Equal("OP", fx.Scalar<string>("SELECT 状态 FROM 采购进货_请购子表 WHERE 请购单号 = 'QG29C1' AND 行号 = 2 AND 第一供应商 = 'G29C'"));
 		Assert.Equal("NA", fx.Scalar<string>("SELECT 状态 FROM 采购进货_请购子表 WHERE 请购单号 = 'QG29C1' AND 行号 = 1"));
 	}
+
+	[Fact]
+	public void Splitting_is_no_entry_of_the_requisition_menu()
+	{
+		// 拆单维护 (order_disconnect_main) is a sub-page that needs its parent's Session["TotalCount"]
+		var menu = Jobs.Menu(fx.Login(), Group);
+		Assert.Contains("Purchase/Petition/creat.aspx", menu.Html);
+		Assert.DoesNotContain("order_disconnect_main", menu.Html);
+	}
 }
