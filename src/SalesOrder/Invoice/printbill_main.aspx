@@ -21,6 +21,9 @@
 		function src() { return event.srcElement ? event.srcElement.id : ""; }
 		function dblClickBodID() { var f = document.forms["printbill_main"]; f.action = "printbill_main.aspx?clickedid=" + src(); f.submit(); return false; }
 		function dblClickDate() { return pick("../../BaseInfo/CorporationInfo/calendardate_dialog.aspx", src()); }
+		function dblClickClientID() { return pick("../Object/client_choose.aspx", src()); }
+		function dblClickSalesID() { return pick("../Object/personnel_choose.aspx", src()); }
+		function dblClickCurrency() { return pick("../Object/Currency_choose.aspx", src()); }
 		</script>
 	</HEAD>
 	<body leftMargin="0" topMargin="0" MS_POSITIONING="FlowLayout">

@@ -20,6 +20,8 @@
 		}
 		function src() { return event.srcElement ? event.srcElement.id : ""; }
 		function dblClickShipmentID() { return pick("bodNumber_choose.aspx", src()); }
+		function dblClickClientID() { return pick("../Object/client_choose.aspx", src()); }
+		function dblClickCurrency() { return pick("../Object/Currency_choose.aspx", src()); }
 		</script>
 	</HEAD>
 	<body leftMargin="0" topMargin="0" MS_POSITIONING="FlowLayout">

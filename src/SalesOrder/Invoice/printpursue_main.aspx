@@ -19,6 +19,7 @@
 			return false;
 		}
 		function src() { return event.srcElement ? event.srcElement.id : ""; }
+		function dblClickProductID() { return pick("../Price/public_dialog.aspx", src()); }
 		</script>
 	</HEAD>
 	<body leftMargin="0" topMargin="0" MS_POSITIONING="FlowLayout">

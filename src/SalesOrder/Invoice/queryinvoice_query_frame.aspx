@@ -18,6 +18,7 @@
 			return false;
 		}
 		function dblClickShipmentID() { return pick("bodNumber_choose.aspx", event.srcElement ? event.srcElement.id : ""); }
+		function dblClickClientID() { return pick("../Object/client_choose.aspx", event.srcElement ? event.srcElement.id : ""); }
 		</script>
 	</HEAD>
 	<body leftMargin="10" topMargin="10" MS_POSITIONING="FlowLayout">

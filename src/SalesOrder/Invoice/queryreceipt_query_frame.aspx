@@ -18,6 +18,7 @@
 			return false;
 		}
 		function dblClickDate() { return pick("../../BaseInfo/CorporationInfo/calendardate_dialog.aspx", event.srcElement ? event.srcElement.id : ""); }
+		function dblClickClientID() { return pick("../Object/client_choose.aspx", event.srcElement ? event.srcElement.id : ""); }
 		</script>
 	</HEAD>
 	<body leftMargin="10" topMargin="10" MS_POSITIONING="FlowLayout">

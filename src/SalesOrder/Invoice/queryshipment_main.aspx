@@ -12,6 +12,12 @@
 		// 双击输入框：带 clickedid 回发，由服务器打开相应的选择窗口（单号按出货/退货）
 		function clicked(id) { var f = document.forms["queryshipment_main"]; f.action = "queryshipment_main.aspx?clickedid=" + id; f.submit(); }
 		function dblClickBodID() { clicked("txtBodID"); }
+		// 其他输入框：打开选择窗口，选定后带 clickedid 回发，由服务器从 Session 取回所选的值
+		function pick(url) { var id = event.srcElement ? event.srcElement.id : ""; JSU.dialog(url, 600, 450, function(r) { if (r) clicked(id); }); }
+		function dblClickProductID() { pick("../Price/public_dialog.aspx"); }
+		function dblClickDate() { pick("../../BaseInfo/CorporationInfo/calendardate_dialog.aspx"); }
+		function dblClickClientID() { pick("../Object/client_choose.aspx"); }
+		function dblClickSalesID() { pick("../Object/personnel_choose.aspx"); }
 		</script>
 	</HEAD>
 	<body leftMargin="0" topMargin="0" MS_POSITIONING="FlowLayout">

@@ -18,7 +18,7 @@
 			});
 		}
 		function dblClickAreaID() { Choose("area_choose.aspx"); }
-		function dblClickProductID() { }
+		function dblClickProductID() { Choose("../Price/public_dialog.aspx"); }
 		</script>
 	</HEAD>
 	<body leftMargin="0" topMargin="0" MS_POSITIONING="FlowLayout">

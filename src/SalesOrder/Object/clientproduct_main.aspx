@@ -19,7 +19,7 @@
 		}
 		function dblClickClientID() { Choose("client_choose.aspx"); }
 		function dblClickCurrency() { Choose("Currency_choose.aspx"); }
-		function dblClickProductID() { }
+		function dblClickProductID() { Choose("../Price/public_dialog.aspx"); }
 		</script>
 	</HEAD>
 	<body leftMargin="0" topMargin="0" MS_POSITIONING="FlowLayout">

@@ -17,7 +17,7 @@
 					document.forms["personnelproduct_main"].submit();
 			});
 		}
-		function dblClickProductID() { }
+		function dblClickProductID() { Choose("../Price/public_dialog.aspx"); }
 		function dblClickSalesID() { Choose("personnel_choose.aspx"); }
 		</script>
 	</HEAD>

@@ -17,7 +17,7 @@
 					document.forms["product_main"].submit();
 			});
 		}
-		function dblClickProductID() { }
+		function dblClickProductID() { Choose("../Price/public_dialog.aspx"); }
 		</script>
 	</HEAD>
 	<body leftMargin="0" topMargin="0" MS_POSITIONING="FlowLayout">

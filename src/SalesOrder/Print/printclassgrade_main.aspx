@@ -8,6 +8,24 @@
 		<meta name="CODE_LANGUAGE" content="C#">
 		<meta name="vs_defaultClientScript" content="JavaScript">
 		<meta name="vs_targetSchema" content="http://schemas.microsoft.com/intellisense/ie5">
+		<script language="javascript">
+		// 双击输入框：打开选择窗口（SalesOrder/Object 的选择页面，产品用物料公共选择），选定后带 clickedid 回发，由服务器从 Session 取回所选的值
+		function pick(url)
+		{
+			var id = event.srcElement ? event.srcElement.id : "";
+			JSU.dialog(url, 600, 450, function(r)
+			{
+				if (r == "SubmitForm")
+				{
+					var f = document.forms["printclassgrade_main"];
+					f.action = "printclassgrade_main.aspx?clickedid=" + id;
+					f.submit();
+				}
+			});
+		}
+		function DblClickDepartmentID() { pick("../Object/branch_choose.aspx"); }
+		function DblClickProductClass() { pick("../Object/class_choose.aspx"); }
+		</script>
 	</HEAD>
 	<body leftMargin="0" topMargin="0" MS_POSITIONING="FlowLayout">
 		<form id="printclassgrade_main" method="post" runat="server">

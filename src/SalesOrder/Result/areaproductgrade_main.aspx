@@ -7,6 +7,19 @@
 		<meta name="CODE_LANGUAGE" content="C#">
 		<meta name="vs_defaultClientScript" content="JavaScript">
 		<meta name="vs_targetSchema" content="http://schemas.microsoft.com/intellisense/ie5">
+		<script language="javascript">
+		// 双击选择：选择窗口（SalesOrder/Object 的选择页面，产品用物料公共选择）把所选放进会话后返回 "SubmitForm"，本页回传取回（JSU.dialog：IE 用模态对话框，其他浏览器用弹出窗口）
+		function Choose(url)
+		{
+			JSU.dialog(url, 600, 450, function(r)
+			{
+				if (r == "SubmitForm")
+					document.forms["areaproductgrade_main"].submit();
+			});
+		}
+		function dblClickAreaID() { Choose("../Object/area_choose.aspx"); }
+		function dblClickProductID() { Choose("../Price/public_dialog.aspx"); }
+		</script>
 	</HEAD>
 	<body leftMargin="0" topMargin="0" MS_POSITIONING="FlowLayout">
 		<form id="areaproductgrade_main" method="post" runat="server">
