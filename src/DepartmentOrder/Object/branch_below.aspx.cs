@@ -94,7 +94,7 @@ namespace brametra.DepartmentOrder.Object
 							string[] strShow=new string[3];
 							strShow=(string[])Session["txtValue"];
 							DataGridPro_ShowALL(strShow);
-							JSUtil.ExecuteStartup(this,"parent.frames[\"frame_top\"].location='branch_top.aspx'");
+							JSUtil.ExecuteStartup(this,"parent.frames[\"frame_top\"].location='../../SalesOrder/Object/branch_top.aspx'");
 							JSUtil.ExecuteStartup(this,"parent.frames[\"frame_main\"].branch_main.action=\"branch_main.aspx?Event=ShowAll\";");
 							JSUtil.SubmitForm(this,"parent.frames[\"frame_main\"].branch_main");
 							JSUtil.ExecuteStartup(this,"parent.frames[\"frame_left\"].branch_left.action=\"branch_left.aspx?Event=ShowAll\";");
@@ -110,7 +110,7 @@ namespace brametra.DepartmentOrder.Object
 						if(SaveEditRecord())
 						{
 							DataGridPro_ShowALL((string[])(ViewState["strSelection"]));
-							JSUtil.ExecuteStartup(this,"parent.frames[\"frame_top\"].location='branch_top.aspx'");
+							JSUtil.ExecuteStartup(this,"parent.frames[\"frame_top\"].location='../../SalesOrder/Object/branch_top.aspx'");
 							JSUtil.ExecuteStartup(this,"parent.frames[\"frame_left\"].branch_left.action=\"branch_left.aspx?Event=ShowAll\";");
 							JSUtil.SubmitForm(this,"parent.frames[\"frame_left\"].branch_left");
 						}
