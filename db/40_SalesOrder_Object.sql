@@ -76,15 +76,19 @@ WHERE m.菜单编号 BETWEEN 4000 AND 4016
 AND NOT EXISTS (SELECT * FROM 基础信息_岗位菜单 p WHERE p.岗位编号 = N'01' AND p.菜单编号 = m.菜单编号)
 GO
 
--- XS_collect: the year's shipments into the 销售数量/销售金额 of the @v_type table, one row per key and
--- month (a missing row is made with targets 0). Returns 99999 when the year has no shipments.
+-- XS_collect: the year's shipments into the 销售数量/销售金额 and its returns (交易格式 '2') into the
+-- 销退数量/销退金额 of the @v_type table, one row per key and month (a missing row is made with targets 0).
+-- Returns 99999 when the year has no shipments.
 CREATE PROCEDURE XS_collect
 	@v_type char(1),
 	@v_year smallint
 AS
 BEGIN
 	SELECT m.业务员 AS 销售员, m.客户编号, m.货币名称, d.物料编号, DATEPART(mm, m.单据日期) AS 月,
-		ISNULL(d.数量, 0) AS 数量, ISNULL(d.金额, 0) AS 金额
+		CASE WHEN d.交易格式 = '2' THEN 0 ELSE ISNULL(d.数量, 0) END AS 数量,
+		CASE WHEN d.交易格式 = '2' THEN 0 ELSE ISNULL(d.金额, 0) END AS 金额,
+		CASE WHEN d.交易格式 = '2' THEN ISNULL(d.数量, 0) ELSE 0 END AS 退数量,
+		CASE WHEN d.交易格式 = '2' THEN ISNULL(d.金额, 0) ELSE 0 END AS 退金额
 	INTO #出货
 	FROM 销售订单_出货主表 m, 销售订单_出货子表 d
 	WHERE m.出货单号 = d.出货单号 AND DATEPART(yy, m.单据日期) = @v_year
@@ -99,7 +103,9 @@ BEGIN
 		WHERE NOT EXISTS (SELECT * FROM 销售订单_产品分析 t WHERE t.年 = @v_year AND t.月 = s.月 AND t.物料编号 = s.物料编号)
 		UPDATE 销售订单_产品分析
 		SET 销售数量 = (SELECT ISNULL(SUM(s.数量), 0) FROM #出货 s WHERE s.物料编号 = 销售订单_产品分析.物料编号 AND s.月 = 销售订单_产品分析.月),
-			销售金额 = (SELECT ISNULL(SUM(s.金额), 0) FROM #出货 s WHERE s.物料编号 = 销售订单_产品分析.物料编号 AND s.月 = 销售订单_产品分析.月)
+			销售金额 = (SELECT ISNULL(SUM(s.金额), 0) FROM #出货 s WHERE s.物料编号 = 销售订单_产品分析.物料编号 AND s.月 = 销售订单_产品分析.月),
+			销退数量 = (SELECT ISNULL(SUM(s.退数量), 0) FROM #出货 s WHERE s.物料编号 = 销售订单_产品分析.物料编号 AND s.月 = 销售订单_产品分析.月),
+			销退金额 = (SELECT ISNULL(SUM(s.退金额), 0) FROM #出货 s WHERE s.物料编号 = 销售订单_产品分析.物料编号 AND s.月 = 销售订单_产品分析.月)
 		WHERE 年 = @v_year
 	END
 	IF @v_type = '2'
@@ -109,7 +115,9 @@ BEGIN
 		WHERE NOT EXISTS (SELECT * FROM 销售订单_客户货币 t WHERE t.年 = @v_year AND t.月 = s.月 AND t.客户编号 = s.客户编号 AND t.货币名称 = s.货币名称)
 		UPDATE 销售订单_客户货币
 		SET 销售数量 = (SELECT ISNULL(SUM(s.数量), 0) FROM #出货 s WHERE s.客户编号 = 销售订单_客户货币.客户编号 AND s.货币名称 = 销售订单_客户货币.货币名称 AND s.月 = 销售订单_客户货币.月),
-			销售金额 = (SELECT ISNULL(SUM(s.金额), 0) FROM #出货 s WHERE s.客户编号 = 销售订单_客户货币.客户编号 AND s.货币名称 = 销售订单_客户货币.货币名称 AND s.月 = 销售订单_客户货币.月)
+			销售金额 = (SELECT ISNULL(SUM(s.金额), 0) FROM #出货 s WHERE s.客户编号 = 销售订单_客户货币.客户编号 AND s.货币名称 = 销售订单_客户货币.货币名称 AND s.月 = 销售订单_客户货币.月),
+			销退数量 = (SELECT ISNULL(SUM(s.退数量), 0) FROM #出货 s WHERE s.客户编号 = 销售订单_客户货币.客户编号 AND s.货币名称 = 销售订单_客户货币.货币名称 AND s.月 = 销售订单_客户货币.月),
+			销退金额 = (SELECT ISNULL(SUM(s.退金额), 0) FROM #出货 s WHERE s.客户编号 = 销售订单_客户货币.客户编号 AND s.货币名称 = 销售订单_客户货币.货币名称 AND s.月 = 销售订单_客户货币.月)
 		WHERE 年 = @v_year
 	END
 	IF @v_type = '3'
@@ -119,7 +127,9 @@ BEGIN
 		WHERE NOT EXISTS (SELECT * FROM 销售订单_人员分析 t WHERE t.年 = @v_year AND t.月 = s.月 AND t.销售员 = s.销售员)
 		UPDATE 销售订单_人员分析
 		SET 销售数量 = (SELECT ISNULL(SUM(s.数量), 0) FROM #出货 s WHERE s.销售员 = 销售订单_人员分析.销售员 AND s.月 = 销售订单_人员分析.月),
-			销售金额 = (SELECT ISNULL(SUM(s.金额), 0) FROM #出货 s WHERE s.销售员 = 销售订单_人员分析.销售员 AND s.月 = 销售订单_人员分析.月)
+			销售金额 = (SELECT ISNULL(SUM(s.金额), 0) FROM #出货 s WHERE s.销售员 = 销售订单_人员分析.销售员 AND s.月 = 销售订单_人员分析.月),
+			销退数量 = (SELECT ISNULL(SUM(s.退数量), 0) FROM #出货 s WHERE s.销售员 = 销售订单_人员分析.销售员 AND s.月 = 销售订单_人员分析.月),
+			销退金额 = (SELECT ISNULL(SUM(s.退金额), 0) FROM #出货 s WHERE s.销售员 = 销售订单_人员分析.销售员 AND s.月 = 销售订单_人员分析.月)
 		WHERE 年 = @v_year
 	END
 	RETURN 0
