@@ -565,6 +565,10 @@ namespace brametra.SalesOrder.Price
 			strFields=strFields+",销售订单号";
 			strValues=strValues+","+AddInsertValue(strSaleOrderID);
 
+			//新订单的状态（同销售订单录入），待销售订单审核
+			strFields=strFields+",状态";
+			strValues=strValues+","+AddInsertValue("NA");
+
 
 			//往销售订单主档中添加数据
 			if(InsertToMain(strFields,strValues)!=-1)
