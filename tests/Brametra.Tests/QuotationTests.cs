@@ -99,9 +99,9 @@ public class QuotationTests
 
 	/// <summary>A quotation's row picked in a list frame, then the top frame's button that JSUtil.Confirm
 	/// asks about, answered yes (the top posts to <paramref name="confirmUrl"/>, then submits the list).</summary>
-	static Job PickAndConfirm(Job j, string no, string button, string confirmUrl)
+	static Job PickAndConfirm(Job j, string no, string button, string confirmUrl, string header = "报价单号")
 	{
-		Jobs.SelectRow(j, "报价单号", no);
+		Jobs.SelectRow(j, header, no);
 		var r = j.Top.Form().Toolbar("Toolbar1", button);
 		Assert.True(r.HasScript(confirmUrl), string.Join("\n", r.Scripts));
 		j.Top = r.Browser.Post(new Uri(r.Url, confirmUrl), r.Form().Fields);
@@ -138,7 +138,7 @@ public class QuotationTests
 	}
 
 	[Fact]
-	public void Conversion_makes_a_sales_order_from_a_confirmed_quotation()
+	public void Conversion_makes_a_sales_order_from_a_confirmed_quotation_that_order_auditing_approves()
 	{
 		Seed("QK5");
 		if (fx.Scalar<int>("SELECT COUNT(*) FROM 仓储库存_仓库编号 WHERE 仓库编号 = 'QW1'") == 0)
@@ -160,6 +160,9 @@ public class QuotationTests
 		Assert.Contains("报价单结转成功！", j.Main.Alerts);
 		Assert.Equal(2, fx.Scalar<int>("SELECT COUNT(*) FROM 销售订单_订单子表 WHERE 销售订单号 = @n", ("@n", order)));
 		Assert.Equal("4", Status(no));
+		// the new order waits in 销售订单审核 as an entered one does, and is approved there
+		PickAndConfirm(Jobs.Open(b, "销售订单", "SalesOrder/Order/auditing.aspx"), order, "btnAuditing", "auditing_top.aspx?Auditing=Yes", "销售订单号");
+		Assert.Equal("OP", fx.Scalar<string>("SELECT 状态 FROM 销售订单_订单主表 WHERE 销售订单号 = @n", ("@n", order)).Trim());
 	}
 
 	[Fact]

@@ -404,4 +404,13 @@ public class SalesInvoiceTests
 		// 出货单号 (仅框架页) opens from the same menu group
 		Assert.Equal(200, Jobs.OpenEntry(b, Invoice, "SalesOrder/Invoice/domNumber.aspx").Status);
 	}
+
+	/// <summary>打印追溯查询's item box: its double-click picks an item and hands it back.</summary>
+	[Fact]
+	public void Pursue_print_picks_its_item_by_double_click()
+	{
+		SalesResultTests.SeedPicks(fx);
+		var form = Jobs.OpenEntry(fx.Login(), Invoice, "SalesOrder/Invoice/printpursue.aspx").Frame("frame_main");
+		Assert.Equal("RPI1", SalesResultTests.Pick(form, "txtProductID", "RPI1", "RPG").Form()["txtProductID"]);
+	}
 }

@@ -1,3 +1,4 @@
+using System.Text.RegularExpressions;
 using Xunit;
 
 namespace Brametra.Tests;
@@ -324,5 +325,66 @@ public class SalesResultTests
 		b["Row1Column2"] = "900";
 		below.Browser.Post(new Uri(below.Url, "areaproductgrade_below.aspx?Event=EditSave"), b.Fields);
 		Assert.Equal(900.0, fx.Scalar<double>(month, ("@k", k)));
+	}
+
+	/// <summary>A double-click on <paramref name="box"/> as the form's script runs it: the function its ondblclick names
+	/// opens the picker the markup gives it; the row <paramref name="key"/> double-clicked there (in the item picker the
+	/// item of <paramref name="category"/> ticked) goes into Session with "SubmitForm", on which the form posts back
+	/// (the print forms with ?clickedid=box) and takes the value.</summary>
+	internal static Page Pick(Page form, string box, string key, string category = null)
+	{
+		var call = Regex.Match(form.Document.GetElementById(box)?.GetAttribute("ondblclick") ?? "", @"(\w+)\(").Groups[1].Value;
+		var opens = Regex.Match(string.Join("\n", form.Scripts), "function " + call + @"\(\)\s*\{[^}]*""([^""]+\.aspx)""");
+		Assert.True(opens.Success, box + " double-click (" + call + ") opens nothing on " + form.Url);
+		var picker = form.Get(opens.Groups[1].Value);
+		Page chosen;
+		if (category != null)
+		{
+			var items = picker.Get("public_main.aspx?publicID=" + category);
+			var ticks = items.Document.QuerySelectorAll("input[type=checkbox]").Select(x => x.GetAttribute("name")).ToList();
+			var tick = ticks[Jobs.RowIndex(items, "物料编号", key)];
+			var f = items.Form();
+			f.Check(tick);
+			chosen = f.PostBack(tick).Form().Submit();   // the tick's handler submits the grid again
+		}
+		else
+		{
+			var grid = picker.Frame("frame_main");
+			var row = grid.Document.QuerySelectorAll("tr[itemindex]").FirstOrDefault(r => r.Children.FirstOrDefault()?.TextContent.Trim() == key);
+			Assert.True(row != null, "no " + key + " in " + grid.Url + "\n" + grid.Text);
+			var f = grid.Form();
+			foreach (var (field, value) in new[] { ("_iMouseClickedRowIndex", row.GetAttribute("itemindex")), ("_iMouseDblClickedRowIndex", row.GetAttribute("itemindex")),
+				("_iMouseDblClickedColumnIndex", "0"), ("_bCtrl", "false"), ("_bShift", "false") })
+				f["DataGridPro1" + field] = value;
+			chosen = f.Submit();
+		}
+		Assert.True(Regex.IsMatch(string.Join("\n", chosen.Scripts), @"window\.returnValue\s*=\s*[""']SubmitForm"), string.Join("\n", chosen.Scripts));
+		if (form.HasScript("?clickedid="))
+			return form.Browser.Post(new Uri(form.Url, Path.GetFileName(form.Url.AbsolutePath) + "?clickedid=" + box), form.Form().Fields);
+		return form.Form().Submit();
+	}
+
+	/// <summary>The 业绩 reviews' and the print forms' double-clicks (customer, item, area) pick and
+	/// hand back their values.</summary>
+	[Theory]
+	[InlineData("销售业绩", "SalesOrder/Result/clientgrade.aspx", "txtClientID", "RPC1", null)]
+	[InlineData("销售业绩", "SalesOrder/Result/productGrade.aspx", "txtProductID", "RPI1", "RPG")]
+	[InlineData("销售报表", "SalesOrder/Print/printarea.aspx", "txtAreaID1", "RPA1", null)]
+	public void A_double_click_picks_and_hands_back_its_value(string group, string entry, string box, string key, string category)
+	{
+		SeedPicks(fx);
+		var form = Jobs.OpenEntry(fx.Login(), group, entry).Frame("frame_main");
+		Assert.StartsWith(key, Pick(form, box, key, category).Form()[box]);
+	}
+
+	/// <summary>What the pickers list: customer RPC1, item RPI1 of category RPG, area RPA1.</summary>
+	internal static void SeedPicks(BrametraFixture fx)
+	{
+		if (fx.Scalar<int>("SELECT COUNT(*) FROM 基础信息_客户档案 WHERE 客户编号 = 'RPC1'") > 0)
+			return;
+		fx.Execute("INSERT INTO 基础信息_地区分类 (分类编号, 地区名称) VALUES ('RPA1', '华南')");
+		fx.Execute("INSERT INTO 物料档案_物料分类 (分类编号, 分类名称) VALUES ('RPG', '业绩物料')");
+		fx.Execute("INSERT INTO 物料档案_基本档案 (物料编号, 物料名称, 物料规格, 库存, 购制, 物料分类) VALUES ('RPI1', '齿轮', '', 'S', 'M', 'RPG')");
+		fx.Execute("INSERT INTO 基础信息_客户档案 (客户编号, 客户简称, 客户名称, 货币名称) VALUES ('RPC1', '南方', '南方公司', '人民币')");
 	}
 }

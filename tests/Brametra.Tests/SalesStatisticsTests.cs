@@ -142,4 +142,13 @@ public class SalesStatisticsTests
 		values.AddRange(years.Select(v => (v.Split('=')[0], v.Split('=')[1])));
 		Previewed(Print(entry, values.ToArray()), entry.Replace(".aspx", "_CR1.rpt"));
 	}
+
+	/// <summary>目标达成 (地区)'s area box: its double-click picks an area and hands it back.</summary>
+	[Fact]
+	public void Target_achievement_by_area_picks_its_area_by_double_click()
+	{
+		SalesResultTests.SeedPicks(fx);
+		var form = Jobs.OpenEntry(fx.Login(), "销售统计", "SalesOrder/Statistics/succeedarea.aspx").Frame("frame_main");
+		Assert.Equal("RPA1", SalesResultTests.Pick(form, "txtAreaID2", "RPA1").Form()["txtAreaID2"]);
+	}
 }

@@ -1,3 +1,4 @@
+using System.Text.RegularExpressions;
 using Xunit;
 
 namespace Brametra.Tests;
@@ -152,5 +153,56 @@ public class SalesTargetTests
 		Assert.True(saved.HasScript(p + "_below.aspx?Event=AddSave"), string.Join("\n", saved.Alerts) + saved.Text);
 		Event(below, p + "_below", "?Event=AddSave", f => { f["Row1Column1"] = "7"; f["Row1Column2"] = "700"; });
 		Assert.Equal(700.0, fx.Scalar<double>("SELECT SUM(预计销售金额) FROM " + table + " WHERE 年 = @y AND 月 = 2", ("@y", year)));
+	}
+
+	/// <summary>销售收集 over a shipment and a return (交易格式 '2') of one month: sales and returns apart, so 销售增长
+	/// (客户), which tests 销售 - 销退, prints the customer.</summary>
+	[Fact]
+	public void Collect_keeps_returns_apart_and_the_growth_by_customer_prints_them()
+	{
+		if (fx.Scalar<int>("SELECT COUNT(*) FROM 基础信息_客户档案 WHERE 客户编号 = 'STRC'") == 0)
+			fx.Execute("INSERT INTO 基础信息_客户档案 (客户编号, 客户简称, 客户名称, 货币名称) VALUES ('STRC', '退货', '退货客户', '人民币')");
+		Ship("STR-01", new DateTime(2046, 12, 5), "STRC", "STR", ("STR-A", 78, 780));
+		Ship("STR-02", new DateTime(2046, 12, 20), "STRC", "STR", ("STR-A", 20, 200));
+		fx.Execute("UPDATE 销售订单_出货子表 SET 交易格式 = '2' WHERE 出货单号 = 'STR-02'");
+		Assert.Contains("处理成功！", Run(Open("Collect.aspx"), "collect_main", "2", "2046").Alerts);
+		string month = "SELECT {0} FROM 销售订单_客户货币 WHERE 年 = 2046 AND 月 = 12 AND 客户编号 = 'STRC'";
+		Assert.Equal(780.0, fx.Scalar<double>(string.Format(month, "销售金额")));
+		Assert.Equal(200.0, fx.Scalar<double>(string.Format(month, "销退金额")));
+		Assert.Equal(20.0, fx.Scalar<double>(string.Format(month, "销退数量")));
+
+		var f = Jobs.OpenEntry(fx.Login(), "销售统计", "SalesOrder/Statistics/increaseclient.aspx").Frame("frame_main").Form();
+		foreach (var (box, value) in new[] { ("txtClientID1", "STRC"), ("txtClientID2", "STRC"), ("txtYear1", "2046"), ("txtMonth1", "1"), ("txtMonth2", "12") })
+			f[box] = value;
+		var r = f.Toolbar("Toolbar1", "btnOK");
+		Assert.True(r.Url.AbsolutePath.EndsWith("/CommonPage/Print/Default.htm"), string.Join(" / ", r.Alerts));
+	}
+
+	/// <summary>产品分析目标's item box: its double-click picks an item and hands it back.</summary>
+	[Fact]
+	public void Product_targets_pick_their_item_by_double_click()
+	{
+		SalesResultTests.SeedPicks(fx);
+		var main = Jobs.OpenEntry(fx.Login(), "销售目标", "SalesOrder/Object/product.aspx").Frame("frame_main");
+		Assert.StartsWith("RPI1", SalesResultTests.Pick(main, "txtProductID", "RPI1", "RPG").Form()["txtProductID"]);
+	}
+
+	/// <summary>部门产品目标's 保存: the month frame (served from DepartmentOrder/Object) reloads the toolbar frame, which answers.</summary>
+	[Fact]
+	public void Department_product_targets_keep_their_toolbar_after_save()
+	{
+		SeedBase();
+		fx.Execute("DELETE FROM 销售订单_部门产品 WHERE 年 = 2064");
+		var entry = Jobs.OpenEntry(fx.Login(), "销售目标", "SalesOrder/Object/Branch.aspx");
+		var below = Event(entry.Frame("frame_below"), "branch_below", "?Event=Add");
+		var main = Event(entry.Frame("frame_main"), "branch_main", "?Event=Add");
+		Event(main, "branch_main", "?Event=AddSave", f => { f["txtDepartmentID"] = "96"; f["txtProductID"] = "STI"; f["txtYear"] = "2064"; });
+		below = Event(below, "branch_below", "?Event=AddSave", f => { f["Row0Column1"] = "3"; f["Row0Column2"] = "300"; });
+		var top = Regex.Match(string.Join("\n", below.Scripts), @"frames\[""frame_top""\]\.location='([^']+)'");
+		Assert.True(top.Success, string.Join("\n", below.Scripts));
+		var toolbar = below.Get(top.Groups[1].Value);
+		Assert.Equal(200, toolbar.Status);
+		Assert.Contains("增加", toolbar.Text);
+		Assert.Equal(300.0, fx.Scalar<double>("SELECT 预计销售金额 FROM 销售订单_部门产品 WHERE 年 = 2064 AND 月 = 1"));
 	}
 }
