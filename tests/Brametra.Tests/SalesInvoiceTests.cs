@@ -411,6 +411,6 @@ public class SalesInvoiceTests
 	{
 		SalesResultTests.SeedPicks(fx);
 		var form = Jobs.OpenEntry(fx.Login(), Invoice, "SalesOrder/Invoice/printpursue.aspx").Frame("frame_main");
-		Assert.Equal("RPI1", SalesResultTests.Pick(form, "txtProductID", "RPI1", "RPG").Form()["txtProductID"]);
+		Assert.Equal("RPI1", SalesResultTests.Pick(form, "txtProductID", "RPI1", "R8").Form()["txtProductID"]);
 	}
 }

@@ -368,7 +368,7 @@ public class SalesResultTests
 	/// hand back their values.</summary>
 	[Theory]
 	[InlineData("销售业绩", "SalesOrder/Result/clientgrade.aspx", "txtClientID", "RPC1", null)]
-	[InlineData("销售业绩", "SalesOrder/Result/productGrade.aspx", "txtProductID", "RPI1", "RPG")]
+	[InlineData("销售业绩", "SalesOrder/Result/productGrade.aspx", "txtProductID", "RPI1", "R8")]
 	[InlineData("销售报表", "SalesOrder/Print/printarea.aspx", "txtAreaID1", "RPA1", null)]
 	public void A_double_click_picks_and_hands_back_its_value(string group, string entry, string box, string key, string category)
 	{
@@ -377,14 +377,14 @@ public class SalesResultTests
 		Assert.StartsWith(key, Pick(form, box, key, category).Form()[box]);
 	}
 
-	/// <summary>What the pickers list: customer RPC1, item RPI1 of category RPG, area RPA1.</summary>
+	/// <summary>What the pickers list: customer RPC1, item RPI1 of category R8 (2 characters: the tree's first level), area RPA1.</summary>
 	internal static void SeedPicks(BrametraFixture fx)
 	{
 		if (fx.Scalar<int>("SELECT COUNT(*) FROM 基础信息_客户档案 WHERE 客户编号 = 'RPC1'") > 0)
 			return;
 		fx.Execute("INSERT INTO 基础信息_地区分类 (分类编号, 地区名称) VALUES ('RPA1', '华南')");
-		fx.Execute("INSERT INTO 物料档案_物料分类 (分类编号, 分类名称) VALUES ('RPG', '业绩物料')");
-		fx.Execute("INSERT INTO 物料档案_基本档案 (物料编号, 物料名称, 物料规格, 库存, 购制, 物料分类) VALUES ('RPI1', '齿轮', '', 'S', 'M', 'RPG')");
+		fx.Execute("INSERT INTO 物料档案_物料分类 (分类编号, 分类名称, 末级标志, 编号级次) VALUES ('R8', '业绩物料', 1, 1)");
+		fx.Execute("INSERT INTO 物料档案_基本档案 (物料编号, 物料名称, 物料规格, 库存, 购制, 物料分类) VALUES ('RPI1', '齿轮', '', 'S', 'M', 'R8')");
 		fx.Execute("INSERT INTO 基础信息_客户档案 (客户编号, 客户简称, 客户名称, 货币名称) VALUES ('RPC1', '南方', '南方公司', '人民币')");
 	}
 }

@@ -184,7 +184,7 @@ public class SalesTargetTests
 	{
 		SalesResultTests.SeedPicks(fx);
 		var main = Jobs.OpenEntry(fx.Login(), "销售目标", "SalesOrder/Object/product.aspx").Frame("frame_main");
-		Assert.StartsWith("RPI1", SalesResultTests.Pick(main, "txtProductID", "RPI1", "RPG").Form()["txtProductID"]);
+		Assert.StartsWith("RPI1", SalesResultTests.Pick(main, "txtProductID", "RPI1", "R8").Form()["txtProductID"]);
 	}
 
 	/// <summary>部门产品目标's 保存: the month frame (served from DepartmentOrder/Object) reloads the toolbar frame, which answers.</summary>
