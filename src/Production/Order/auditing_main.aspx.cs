@@ -12,8 +12,9 @@ namespace brametra.Production.Order
 	using System.Collections;
 	/// <summary>
 	/// Code-behind for the main frame of the approval page: lists unapproved orders, lets the user
-	/// tick rows and writes the approval flag back. Toolbar actions reach it through
-	/// Session["Event"], set by auditing_top before it submits this frame.
+	/// tick rows, writes the approval flag back and moves the approved rows to 生产控制_已审订单.
+	/// Toolbar actions reach it through Session["Event"], set by auditing_top before it submits
+	/// this frame.
 	/// </summary>
 	public class auditing_main : System.Web.UI.Page
 	{
@@ -65,7 +66,7 @@ namespace brametra.Production.Order
 			SqlCommand sqlCommand1 = new SqlCommand(); 
 			// Column order here must match strColumns in auditing_main_Init, because cells are
 			// later read by position (0 order number, 1 line, 2 item, 4 start date, 9 quantity).
-			sqlCommand1.CommandText="select 生产订单号,行号,生产控制_未审订单.物料编号,物料名称,开工日期,完工日期,领料仓库,销售订单号,销售订单行号,生产数量 from 生产控制_未审订单,物料档案_基本档案 where 物料档案_基本档案.物料编号=生产控制_未审订单.物料编号 and (类型 = '0'  or 类型 = '2' )  order by 生产订单号 ASC,行号 ASC";
+			sqlCommand1.CommandText="select 生产订单号,行号,生产控制_未审订单.物料编号,物料名称,开工日期,完工日期,领料仓库,销售订单号,销售订单行号,生产数量 from 生产控制_未审订单,物料档案_基本档案 where 物料档案_基本档案.物料编号=生产控制_未审订单.物料编号 and (类型 = 'M'  or 类型 = 'C' )  order by 生产订单号 ASC,行号 ASC";
 			sqlCommand1.Connection=sqlConnection1;
 			sqlConnection1.Open();
 			SqlDataReader dreader;
@@ -191,6 +192,14 @@ namespace brametra.Production.Order
 				DBZenberia dbh = new DBZenberia();
 			
 				string strRes = dbh.ExecuteModifyCommand(strSQL);
+				// The approved lines move to 生产控制_已审订单, where release, the prints and the
+				// queries read them (as 锁定订单审核 moves the locked ones).
+				if(strRes=="")
+				{
+					strRes = dbh.ExecuteModifyCommand("insert into 生产控制_已审订单 (生产订单号,行号,物料编号,类型,状态,生产数量,库存单位,生产部门,销售订单号,销售订单行号,预开工日,预完工日,预入仓库,领料仓库,审核单号,审核行号,原因码,单价,含税单价,税率,税额,金额合计,价税合计,货币名称) "
+						+"select 生产订单号,行号,物料编号,类型,状态,生产数量,库存单位,生产部门,销售订单号,销售订单行号,开工日期,完工日期,预入仓库,领料仓库,审核单号,审核行号,原因码,单价,含税单价,税率,税额,金额合计,价税合计,货币名称 from 生产控制_未审订单 where 共同状态 = 'Y' "
+						+"delete from 生产控制_未审订单 where 共同状态 = 'Y'");
+				}
 				// A non-empty return is treated as an error message.
 				if(strRes!="")
 				{

@@ -392,7 +392,7 @@ namespace brametra.Production.Order
 					SqlCommand cmd2=new SqlCommand();
 					cmd2.Connection=sqlConnection1;
 					sqlConnection1.Open();
-					cmd2.CommandText="insert into 生产控制_未审订单 ("+strField+", 创建人, 类型, 状态, 创建日期, 低位代码, 货币名称, 修改日期, 修改人,审核单号,审核行号) values ("+iSQL+",@creator,'"+strType+"','"+int.Parse(strStatus)+"','"+Convert.ToDateTime(System.DateTime.Now.ToShortDateString())+"',"+int.Parse(this.ViewState["lowcode"].ToString())+",'人民币','"+Convert.ToDateTime(System.DateTime.Now.ToShortDateString())+"',@creator,@auditingno,"+int.Parse(this.ViewState["auditingseq"].ToString())+")";
+					cmd2.CommandText="insert into 生产控制_未审订单 ("+strField+", 创建人, 类型, 状态, 共同状态, 创建日期, 低位代码, 货币名称, 修改日期, 修改人,审核单号,审核行号) values ("+iSQL+",@creator,'"+strType+"','"+int.Parse(strStatus)+"','N','"+Convert.ToDateTime(System.DateTime.Now.ToShortDateString())+"',"+int.Parse(this.ViewState["lowcode"].ToString())+",'人民币','"+Convert.ToDateTime(System.DateTime.Now.ToShortDateString())+"',@creator,@auditingno,"+int.Parse(this.ViewState["auditingseq"].ToString())+")";
 					foreach (SqlParameter insertParam in insertParams)
 					{
 						cmd2.Parameters.Add(insertParam);

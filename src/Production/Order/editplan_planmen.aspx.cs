@@ -127,6 +127,9 @@ namespace brametra.Production.Order
 			sqlConnection1.Close();
 			EnableEdit(false);
 			JSUtil.SubmitForm(this,"parent.frames[\"frame_left\"].editplan_left");
+			//工具栏回到选中计划行时的状态（可修改）
+			Session["DataGridSelection_editplan_top"]=ViewState["KeyWord"];
+			JSUtil.SubmitForm(this,"parent.frames[\"frame_top\"].editplan_top");
 		}
 
 		private void Page_Load(object sender, System.EventArgs e)

@@ -27,11 +27,37 @@ namespace brametra.Production.Order
 		protected SqlConnection  sqlConnection1= new SqlConnection(ConfigurationSettings.AppSettings["BrametraSqlConnectionString"]);
 
 		/// <summary>
-		/// 确定处理 (Lock)
+		/// 确定处理 (Lock)：范围内（生产订单号、开工日期）的未审订单行封锁为状态 '0'，下达、
+		/// 打印和追溯都不再取它；范围内的行已全部封锁时则解除封锁，状态回到订单建立时的值
+		/// （生产订单录入 '1'，由计划转来的 C '5'、M '6'）。
 		/// </summary>
 		private void Yes(DateTime beginDate,DateTime endDate,String  beginproduction,String endproduction)
 		{
-			JSUtil.Alert(this,"sdfklhdksjhdsjklhgklfdjklsh");
+			SqlCommand cmd=new SqlCommand();
+			cmd.Connection=sqlConnection1;
+			cmd.Parameters.Add(new SqlParameter("@no1",beginproduction));
+			cmd.Parameters.Add(new SqlParameter("@no2",endproduction));
+			cmd.Parameters.Add(new SqlParameter("@date1",beginDate));
+			cmd.Parameters.Add(new SqlParameter("@date2",endDate));
+			string strRange=" where (类型='M' OR 类型='C') and 生产订单号>=@no1 and 生产订单号<=@no2 and 开工日期>=@date1 and 开工日期<=@date2";
+			sqlConnection1.Open();
+			cmd.CommandText="select count(*) from 生产控制_未审订单"+strRange;
+			int iAll=Convert.ToInt32(cmd.ExecuteScalar());
+			cmd.CommandText="select count(*) from 生产控制_未审订单"+strRange+" and 状态<>'0'";
+			int iOpen=Convert.ToInt32(cmd.ExecuteScalar());
+			if(iOpen>0)
+				cmd.CommandText="update 生产控制_未审订单 set 状态='0'"+strRange+" and 状态<>'0'";
+			else
+				cmd.CommandText="update 生产控制_未审订单 set 状态=case when isnull(审核单号,'')='' then '1' when 类型='C' then '5' else '6' end"+strRange;
+			if(iAll>0)
+				cmd.ExecuteNonQuery();
+			sqlConnection1.Close();
+			if(iAll==0)
+				JSUtil.Alert(this,"无相关数据处理！");
+			else if(iOpen>0)
+				JSUtil.Alert(this,"已封锁 "+iOpen.ToString()+" 行生产订单！");
+			else
+				JSUtil.Alert(this,"已解除封锁 "+iAll.ToString()+" 行生产订单！");
 		}
 		private void Page_Load(object sender, System.EventArgs e)
 		{

@@ -551,9 +551,9 @@ namespace brametra.Production.Order
                     {
                         if ((bool)ViewState["bAllowSelection"] == true && (Session["location"] == null || Session["location"].ToString() == "关闭生产订单"))//允许修改时查看是否有新的输入
                         {
-                            // The comparison is against the literal text "1900-1-1", so it matches
-                            // only when the short date format renders the placeholder that way.
-                            if (Request.Form["date" + i].ToString() == "1900-1-1")//无日期值输入时，默认为当天
+                            // The placeholder is compared as the box shows it (the short date of
+                            // 1900-01-01, as BoundTextColumn renders it).
+                            if (Request.Form["date" + i].ToString() == DateTime.Parse("1900-01-01").ToShortDateString())//无日期值输入时，默认为当天
                                 DataGridPro1.theDataGrid.Items[i].Cells[8].Text = "<INPUT style=\"FONT-SIZE: 9pt; WIDTH: 100%;  HEIGHT: 100%; BORDER-TOP-STYLE: none; BORDER-BOTTOM: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BACKGROUND-COLOR: lightyellow\" type=\"text\" value=\"" + DateTime.Now.ToShortDateString() + "\" name=\"date" + i + "\" onblur=\"Dateblur(" + i + ");\" ondblclick=\"DatedbClick(" + i + ");\" title=\"双击选择。\">";
                         }
                     }

@@ -230,6 +230,21 @@ namespace brametra.Production.Working
 			// start with a finish of 2005-3-1 passes, but an empty finish with a real start fails.
 			for(int index=0;index<DTable.Rows.Count;index++)
 			{
+				// SaveAll writes the date boxes as they were posted, typed or picked from the
+				// calendar, so the boxes are what is compared.
+				if(Request.Form["Name"+index.ToString()+"Row8"]!=null && Request.Form["Name"+index.ToString()+"Row9"]!=null)
+				{
+					try
+					{
+						DTable.Rows[index]["预计开工日"]=Request.Form["Name"+index.ToString()+"Row8"].Trim()=="" ? (object)DBNull.Value : Convert.ToDateTime(Request.Form["Name"+index.ToString()+"Row8"]);
+						DTable.Rows[index]["预计完工日"]=Request.Form["Name"+index.ToString()+"Row9"].Trim()=="" ? (object)DBNull.Value : Convert.ToDateTime(Request.Form["Name"+index.ToString()+"Row9"]);
+					}
+					catch(FormatException)
+					{
+						JSUtil.Alert(this,"输入的日期有错！");
+						return false;
+					}
+				}
 				if(DTable.Rows[index]["预计完工日"].ToString()==""  || DTable.Rows[index]["预计开工日"].ToString()=="")
 				{
 					if(DTable.Rows[index]["预计完工日"].ToString()=="")

@@ -1212,7 +1212,7 @@ namespace brametra.Production.Working
 							DataGridPro1.theDataGrid.Items[i].Cells[j].Attributes.Add("onkeydown","MyOnKeyDown()");
 							DataGridPro1.theDataGrid.Items[i].Cells[j].BackColor = Color.LightBlue;
 							DataGridPro1.theDataGrid.Items[i].Cells[j].Style.Add("TEXT-ALIGN","center");
-							DataGridPro1.theDataGrid.Items[i].Cells[j].Text = string.Format("<INPUT name=\"{0}\" style=\"BORDER-TOP-STYLE: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BORDER-BOTTOM-STYLE: none; WIDTH: 100%; HEIGHT: 15px; BACKGROUND-COLOR:lightblue\" value=\"{1}\" type=\"text\"  onkeydown=\"MyOnKeyDown()\" onkeyup=\"MyOnKeyUp()\"  OnFocus=\"return  DataGridPro_OnFocus('{2}')\" onchange=\"Chang('{3}',this)\">",strName,0,strName,strName);
+							DataGridPro1.theDataGrid.Items[i].Cells[j].Text = string.Format("<INPUT name=\"{0}\" style=\"BORDER-TOP-STYLE: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BORDER-BOTTOM-STYLE: none; WIDTH: 100%; HEIGHT: 15px; BACKGROUND-COLOR:lightblue\" value=\"{1}\" type=\"text\"  onkeydown=\"MyOnKeyDown()\" onkeyup=\"MyOnKeyUp()\"  OnFocus=\"return  DataGridPro_OnFocus('{2}')\" onchange=\"Chang('{3}',this)\">",strName,DTable.Rows[i][DataGridPro1.theDataGrid.Columns[j].HeaderText]==DBNull.Value?(object)0:DTable.Rows[i][DataGridPro1.theDataGrid.Columns[j].HeaderText],strName,strName);
 							
 							if(j==2)
 							{
