@@ -89,6 +89,10 @@ namespace brametra.Production.Complete
                 case "btnAddrow":
                     Session.Remove("Event");
                     DTable =(System.Data.DataTable)this.ViewState["DTables"];
+                    if(DTable != null)
+                    {
+                        DataGridPro_TOtable(DTable);//先存下已输入的行
+                    }
                     btnAddrow(DTable);
                     break;
                 case "btnCutrow":
@@ -139,8 +143,8 @@ namespace brametra.Production.Complete
             {
                 DTable.Rows[i]["物料编号"] = Request.Form["Name" + i.ToString() + "Row1"];
                 DTable.Rows[i]["仓库代号"] = Request.Form["Name" + i.ToString() + "Row3"];
-                DTable.Rows[i]["退料数量"] = Request.Form["Name" + i.ToString() + "Row7"];
-                DTable.Rows[i]["辅助量"] = Convert.ToDouble(Request.Form["Name" + i.ToString() + "Row8"]);        
+                DTable.Rows[i]["退料数量"] = Request.Form["Name" + i.ToString() + "Row7"] == "" ? (object)DBNull.Value : Request.Form["Name" + i.ToString() + "Row7"];
+                DTable.Rows[i]["辅助量"] = Request.Form["Name" + i.ToString() + "Row8"] == "" ? 0 : Convert.ToDouble(Request.Form["Name" + i.ToString() + "Row8"]);        
             }
             this.ViewState["DTables"] = DTable;
         }
@@ -205,11 +209,13 @@ namespace brametra.Production.Complete
                     }
                     else
                     {
-                        
+                        DataGridPro_TOtable(DTable);
                         DTable.Rows[i]["物料编号"] = str2;
                     }
                     my_dr.Close();
                     sqlConnection1.Close();
+                    DataGridShow(DTable);
+                    edit_DataGrid(DTable);
                     return;
                 }
                 else if("Name" + i.ToString() + "Row3" == str1)
@@ -228,10 +234,13 @@ namespace brametra.Production.Complete
                     }
                     else
                     {
+                        DataGridPro_TOtable(DTable);
                         DTable.Rows[i]["仓库代号"] = str2;
                     }
                     my_dr.Close();
                     sqlConnection1.Close();
+                    DataGridShow(DTable);
+                    edit_DataGrid(DTable);
                     return;
                 }
             }

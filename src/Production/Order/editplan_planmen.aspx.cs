@@ -125,11 +125,8 @@ namespace brametra.Production.Order
 				return;
 			}
 			sqlConnection1.Close();
-			EnableEdit(false);
+			//保存后仍可继续修改（editplan_top 的保存、放弃保持可用）
 			JSUtil.SubmitForm(this,"parent.frames[\"frame_left\"].editplan_left");
-			//工具栏回到选中计划行时的状态（可修改）
-			Session["DataGridSelection_editplan_top"]=ViewState["KeyWord"];
-			JSUtil.SubmitForm(this,"parent.frames[\"frame_top\"].editplan_top");
 		}
 
 		private void Page_Load(object sender, System.EventArgs e)

@@ -151,7 +151,10 @@ namespace brametra.Production.Order
             //保存物料时脚本处理
             else if(sender.ToString()=="ToolbarButton - btnSave")
             {
-                // Save leaves the button states as they are, so editing can go on after a save.
+                // Save leaves Save and Quit usable (Page_Load has disabled them on this postback),
+                // so editing can go on after a save or after a refused value.
+                UIUtil.EnableToolbarButtonByID(Toolbar1,"btnSave",true);
+                UIUtil.EnableToolbarButtonByID(Toolbar1,"btnQuit",true);
                 Session.Remove("Event");
                 Session.Add("Event","Save");
                 if((String)ViewState["ChoosedItem"]=="按照—规划员")

@@ -162,14 +162,16 @@ namespace brametra.Production.Working
 					case "Save":
 						Session.Remove("Event");
 						// Save runs only when no finish date is earlier than its start date. On a
-						// failed check the grid is not rebuilt, so the user's edits stay on
-						// screen.
+						// failed check the grid is drawn again in edit mode with the posted dates,
+						// so the user's edits stay on screen.
 						if(DataCmp((System.Data.DataTable)this.ViewState["DTables"]))
 						{
 							SaveAll();
 
 							DataGrid_Init();
 						}
+						else
+							edit_DataGrid((System.Data.DataTable)this.ViewState["DTables"]);
 						break;
 
 						//退出修改
