@@ -135,6 +135,59 @@ public class OrderTests
 		Assert.Contains("请您正确输入处理条件！", r.Alerts);
 	}
 
+	[Fact]
+	public void Lock_and_unlock_a_range_of_orders()
+	{
+		SeedItem();
+		foreach (var (no, state, audit, start) in new[] { ("ORL01", "1", "", "2031-5-2"), ("ORL02", "6", "ORS09", "2031-5-3"), ("ORL03", "1", "", "2031-6-1") })
+		{
+			fx.Execute("DELETE FROM 生产控制_未审订单 WHERE 生产订单号 = @n", ("@n", no));
+			fx.Execute(@"INSERT INTO 生产控制_未审订单 (生产订单号, 行号, 类型, 状态, 物料编号, 生产数量, 开工日期, 完工日期, 审核单号, 共同状态)
+				VALUES (@n, 1, 'M', @s, @i, 5, @d, '2031-6-30', @a, 'N')", ("@n", no), ("@s", state), ("@i", Item), ("@d", start), ("@a", audit));
+		}
+		var b = fx.Login();
+		var j = Jobs.Open(b, Group, "Production/Order/lockorder.aspx");
+		var f = j.Main.Form();
+		f["txtProduction1"] = "ORL01";
+		f["txtProduction2"] = "ORL03";
+		f["txtDate1"] = "2031-5-1";
+		f["txtDate2"] = "2031-5-31";
+		string States() => string.Join(",", fx.Query("SELECT 状态 FROM 生产控制_未审订单 WHERE 生产订单号 LIKE 'ORL0%' ORDER BY 生产订单号").Rows.Cast<System.Data.DataRow>().Select(r => r[0].ToString().Trim()));
+
+		j.Top.Form().Toolbar("Toolbar1", "btnYes");
+		var r = b.Post(new Uri(j.Main.Url, "lockorder_main.aspx?bl=false"), f.Fields);
+		Assert.Contains("已封锁 2 行生产订单！", r.Alerts);
+		Assert.Equal("0,0,1", States());
+		// a locked line leaves the list of 生产订单录入 (状态 1 or 2)
+		Assert.DoesNotContain("ORL01", b.Get("Production/Order/create_left.aspx").Text);
+
+		// the same range again: all locked, so 确定 unlocks them to the state their page wrote
+		j.Top.Form().Toolbar("Toolbar1", "btnYes");
+		r = b.Post(new Uri(j.Main.Url, "lockorder_main.aspx?bl=false"), r.Form().Fields);
+		Assert.Contains("已解除封锁 2 行生产订单！", r.Alerts);
+		Assert.Equal("1,6,1", States());
+	}
+
+	[Fact]
+	public void Close_without_a_date_takes_today()
+	{
+		SeedReviewed("ORF01", 1);
+		var b = fx.Login();
+		var j = Jobs.Open(b, Group, "Production/Order/onoff.aspx");
+		var top = j.Top.Form().Toolbar("Toolbar1", "btnEdit");
+		var main = j.Main.Form().Submit();
+		// ticking the line posts back (AutoPostBack) and puts today into its empty close date
+		var f = main.Form();
+		var box = RowCheckBox(main, "ORF01");
+		f.Check(box);
+		main = f.PostBack(box);
+		Assert.Equal(DateTime.Today, DateTime.Parse(main.Form()[RowInput(main, "ORF01", "text")]));
+		top.Form().Toolbar("Toolbar1", "btnSave");
+		main.Form().Submit();
+		Assert.Equal("9", State("ORF01"));
+		Assert.Equal(DateTime.Today, fx.Scalar<DateTime>("SELECT 关闭日期 FROM 生产控制_已审订单 WHERE 生产订单号 = 'ORF01'"));
+	}
+
 	/// <summary>The top frame's 修改, the rows ticked, then 保存 (auditing, auditinglock: same toolbar).</summary>
 	static Page TickAndSave(Job j, string mainForm, params string[] keys)
 	{
@@ -152,11 +205,13 @@ public class OrderTests
 	public void Approve_production_orders()
 	{
 		SeedItem();
-		foreach (var no in new[] { "ORB01", "ORB02", "ORB03" })
+		// lines as 生产订单录入 (状态 1) and 生产订单修改 (状态 6, from a plan line) write them
+		foreach (var (no, state) in new[] { ("ORB01", "1"), ("ORB02", "6"), ("ORB03", "1") })
 		{
 			fx.Execute("DELETE FROM 生产控制_未审订单 WHERE 生产订单号 = @n", ("@n", no));
-			fx.Execute(@"INSERT INTO 生产控制_未审订单 (生产订单号, 行号, 类型, 物料编号, 生产数量, 开工日期, 完工日期, 领料仓库, 共同状态)
-				VALUES (@n, 1, '0', @i, 5, '2031-4-1', '2031-4-9', 'OR1', 'N')", ("@n", no), ("@i", Item));
+			fx.Execute("DELETE FROM 生产控制_已审订单 WHERE 生产订单号 = @n", ("@n", no));
+			fx.Execute(@"INSERT INTO 生产控制_未审订单 (生产订单号, 行号, 类型, 状态, 物料编号, 生产数量, 库存单位, 开工日期, 完工日期, 领料仓库, 共同状态)
+				VALUES (@n, 1, 'M', @s, @i, 5, '件', '2031-4-1', '2031-4-9', 'OR1', 'N')", ("@n", no), ("@s", state), ("@i", Item));
 		}
 		var b = fx.Login();
 		var j = Jobs.Open(b, Group, "Production/Order/auditing.aspx");
@@ -168,9 +223,20 @@ public class OrderTests
 		j.Main = g.Submit();
 		Assert.True(j.Main.HasScript("detailed_production_order_dialog.aspx"), j.Main.Html);
 		Assert.Contains("ORB03", j.Main.Get("detailed_production_order_dialog.aspx").Text);
-		TickAndSave(j, "auditing_main", "ORB01", "ORB02");
-		Assert.Equal("Y", fx.Scalar<string>("SELECT 共同状态 FROM 生产控制_未审订单 WHERE 生产订单号 = 'ORB01'").Trim());
-		Assert.Equal("Y", fx.Scalar<string>("SELECT 共同状态 FROM 生产控制_未审订单 WHERE 生产订单号 = 'ORB02'").Trim());
+		var saved = TickAndSave(j, "auditing_main", "ORB01", "ORB02");
+
+		// the approved lines move to the reviewed orders, as release and the prints read them
+		Assert.Empty(saved.Alerts);
+		Assert.DoesNotContain("ORB01", saved.Text);
+		Assert.Equal(0, fx.Scalar<int>("SELECT COUNT(*) FROM 生产控制_未审订单 WHERE 生产订单号 IN ('ORB01', 'ORB02')"));
+		var rows = fx.Query("SELECT 生产订单号, 类型, 状态, 生产数量, 预开工日, 预完工日, 关闭日期 FROM 生产控制_已审订单 WHERE 生产订单号 IN ('ORB01', 'ORB02') ORDER BY 生产订单号");
+		Assert.Equal(2, rows.Rows.Count);
+		Assert.Equal("M", rows.Rows[0]["类型"].ToString().Trim());
+		Assert.Equal("6", rows.Rows[1]["状态"].ToString().Trim());
+		Assert.Equal(5m, Convert.ToDecimal(rows.Rows[0]["生产数量"]));
+		Assert.Equal(new DateTime(2031, 4, 1), rows.Rows[0]["预开工日"]);
+		Assert.Equal(new DateTime(2031, 4, 9), rows.Rows[1]["预完工日"]);
+		Assert.Equal(new DateTime(1900, 1, 1), rows.Rows[0]["关闭日期"]);
 		Assert.Equal("N", fx.Scalar<string>("SELECT 共同状态 FROM 生产控制_未审订单 WHERE 生产订单号 = 'ORB03'").Trim());
 	}
 
@@ -238,6 +304,9 @@ public class OrderTests
 		Assert.Equal(2, rows.Rows.Count);
 		Assert.Equal(4m, Convert.ToDecimal(rows.Rows[1]["生产数量"]));
 		Assert.Equal("M", rows.Rows[0]["类型"].ToString().Trim());
+		// not yet approved (共同状态 N): 重工计划 lists the order
+		Assert.Equal("N", fx.Scalar<string>("SELECT 共同状态 FROM 生产控制_未审订单 WHERE 生产订单号 = @n AND 行号 = 1", ("@n", no)).Trim());
+		Assert.Contains(no, b.Get("Production/Order/reworkplan_left.aspx").Text);
 		// the plan keeps what was not ordered
 		Assert.Equal(2.0, fx.Scalar<double>("SELECT 修改计划量 FROM 计划管理_供需主表 WHERE 预测单号 = 'ORS01' AND 预测行号 = 2"));
 	}
@@ -528,9 +597,10 @@ public class OrderTests
 		top = top.Form().Submit().Form().Toolbar("Toolbar1", "btnEdit");
 		var f = main.Form().Submit().Form();
 		f["txtqty"] = "x";
-		top.Form().Toolbar("Toolbar1", "btnSave");
+		top = top.Form().Toolbar("Toolbar1", "btnSave");
 		var saved = f.Submit();
 		Assert.Contains("修改计划量输入有误！", saved.Alerts);
+		// the toolbar after the refused 保存 still offers 保存
 		f = saved.Form();
 		f["txtqty"] = "7";
 		f["txtduedate"] = "2031-6-20";

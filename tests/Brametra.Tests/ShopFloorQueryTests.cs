@@ -454,14 +454,27 @@ public class ShopFloorQueryTests
 		f["Hidden1"] = "Name0Row3";
 		r = b.Post(new Uri(lines.Url, "roleuntread_main_B.aspx?cg=true&txt=CQX"), f.Fields);
 		Assert.Contains("无效的仓库编号输入！", r.Alerts);
-		plain = new Uri(lines.Url, "roleuntread_main_B.aspx?cg=false&txt=null");
-		top = top.Form("roleuntread_top").Toolbar("Toolbar2", "btnAddrow");
-		r = b.Post(plain, r.Form("roleuntread_main_B").Fields);
-		f = r.Form("roleuntread_main_B");
-		foreach (var (i, qty) in new[] { (0, "1"), (1, "2") })
+		// an item and a warehouse that are accepted are drawn again in their boxes
+		foreach (var (box, value) in new[] { ("Name0Row1", "CQC-2"), ("Name0Row3", "CQ1") })
 		{
-			f["Name" + i + "Row1"] = "CQC-2"; f["Name" + i + "Row3"] = "CQ1"; f["Name" + i + "Row7"] = qty; f["Name" + i + "Row8"] = "0";
+			f = r.Form("roleuntread_main_B");
+			f[box] = value;
+			f["Hidden1"] = box;
+			r = b.Post(new Uri(lines.Url, "roleuntread_main_B.aspx?cg=true&txt=" + value), f.Fields);
+			Assert.Empty(r.Alerts);
+			Assert.Equal(value, r.Form("roleuntread_main_B")[box]);
 		}
+		Assert.Equal("CQC-2", r.Form("roleuntread_main_B")["Name0Row1"]);
+		// 增行 keeps what was typed in the first line
+		plain = new Uri(lines.Url, "roleuntread_main_B.aspx?cg=false&txt=null");
+		f = r.Form("roleuntread_main_B");
+		f["Name0Row7"] = "1";
+		top = top.Form("roleuntread_top").Toolbar("Toolbar2", "btnAddrow");
+		r = b.Post(plain, f.Fields);
+		f = r.Form("roleuntread_main_B");
+		Assert.Equal("1", f["Name0Row7"]);
+		Assert.Equal("CQ1", f["Name0Row3"]);
+		f["Name1Row1"] = "CQC-2"; f["Name1Row3"] = "CQ1"; f["Name1Row7"] = "2";
 		top = top.Form("roleuntread_top").Toolbar("Toolbar2", "btnSave2");
 		r = b.Post(plain, f.Fields);
 		Assert.True(r.HasScript("roleuntread_main_T"), r.Html);

@@ -179,6 +179,35 @@ public class WorkingTests
 	}
 
 	[Fact]
+	public void Shop_task_maintenance_adds_an_operation()
+	{
+		SeedOrder("WKP01", 1, 10, Start);
+		Release("WKP01", "WKP01");
+		var b = fx.Login();
+		var top = b.Get(Dir + "editrole_top.aspx?strNumber=WKP01,1,").Form("editrole_top");
+		var mainB = b.Get(Dir + "editrole_main_B.aspx?strNumber=WKP01,1,");
+
+		var edit = top.Toolbar("Toolbar1", "btnEdit1");
+		var editing = PostTo(mainB.Form("editrole_main_B"), "editrole_main_B.aspx?strNumber=null").Form("editrole_main_B");
+		edit.Form("editrole_top").Toolbar("Toolbar2", "btnAddrow");
+		var added = PostTo(editing, "editrole_main_B.aspx?strNumber=null").Form("editrole_main_B");
+		Assert.True(added.Has("Name2Row2"), added.Page.Html);
+
+		// 工序号 typed, then 工序代号 entered: its blur fetches the operation's name and draws the row again
+		added["Name2Row1"] = "30";
+		added["Name2Row2"] = "WK20";
+		added["HiddenCommonLocation"] = "Name2Row2";
+		var named = PostTo(added, "editrole_main_B.aspx?bl=true&txt=WK20").Form("editrole_main_B");
+		Assert.Equal("30", named["Name2Row1"]);
+		Assert.Contains("装配", named.Page.Text);
+
+		edit.Form("editrole_top").Toolbar("Toolbar2", "btnSave2");
+		PostTo(named, "editrole_main_B.aspx?bl=false&txt=null");
+		Assert.Equal("WK20", fx.Scalar<string>("SELECT 工序名称 FROM 生产控制_任务工序 WHERE 生产订单号 = 'WKP01' AND 工序号 = 30").Trim());
+		Assert.Equal(3, Tasks("WKP01"));
+	}
+
+	[Fact]
 	public void Operation_dates_page_marks_an_operation_finished()
 	{
 		SeedOrder("WKD01", 1, 10, Start);
@@ -380,6 +409,32 @@ public class WorkingTests
 		Assert.Equal(200, r.Status);
 		Assert.Contains("结束生产订单单号或行号不能为空！", r.Alerts);
 		Assert.Equal(0, Tasks("WKN01"));
+	}
+
+	[Fact]
+	public void Operation_dates_refuse_a_typed_finish_day_before_the_start_day()
+	{
+		SeedOrder("WKQ01", 1, 10, Start);
+		Release("WKQ01", "WKQ01");
+		var b = fx.Login();
+		var top = b.Get(Dir + "editdate_t.aspx").Form("editdate_t");
+		var bottom = b.Get(Dir + "editdate_b.aspx?strNum=WKQ01%2c1%2cWKQ01%2c1");
+		top.Toolbar("Toolbar1", "btnEdit");
+		var editing = PostTo(bottom.Form("editdate_b"), "editdate_b.aspx?strNum=null").Form("editdate_b");
+
+		editing["Name0Row9"] = "2031-3-1";
+		top.Toolbar("Toolbar1", "btnSave");
+		var refused = PostTo(editing, "editdate_b.aspx?db=false");
+		Assert.Contains("输入的日期有错！", refused.Alerts);
+		Assert.Equal(Start.AddDays(10), fx.Scalar<DateTime>("SELECT 预计完工日 FROM 生产控制_任务工序 WHERE 生产订单号 = 'WKQ01' AND 工序号 = 10"));
+
+		// the range stays in edit mode with the typed day; a finish day after the start is saved
+		var again = refused.Form("editdate_b");
+		Assert.Equal(new DateTime(2031, 3, 1), DateTime.Parse(again["Name0Row9"]));
+		again["Name0Row9"] = "2031-3-15";
+		top.Toolbar("Toolbar1", "btnSave");
+		PostTo(again, "editdate_b.aspx?db=false");
+		Assert.Equal(new DateTime(2031, 3, 15), fx.Scalar<DateTime>("SELECT 预计完工日 FROM 生产控制_任务工序 WHERE 生产订单号 = 'WKQ01' AND 工序号 = 10"));
 	}
 
 	[Fact]
