@@ -195,11 +195,10 @@ namespace brametra.Production.Order
 				// The approved lines move to 生产控制_已审订单, where release, the prints and the
 				// queries read them (as 锁定订单审核 moves the locked ones).
 				if(strRes=="")
-				{
 					strRes = dbh.ExecuteModifyCommand("insert into 生产控制_已审订单 (生产订单号,行号,物料编号,类型,状态,生产数量,库存单位,生产部门,销售订单号,销售订单行号,预开工日,预完工日,预入仓库,领料仓库,审核单号,审核行号,原因码,单价,含税单价,税率,税额,金额合计,价税合计,货币名称) "
-						+"select 生产订单号,行号,物料编号,类型,状态,生产数量,库存单位,生产部门,销售订单号,销售订单行号,开工日期,完工日期,预入仓库,领料仓库,审核单号,审核行号,原因码,单价,含税单价,税率,税额,金额合计,价税合计,货币名称 from 生产控制_未审订单 where 共同状态 = 'Y' "
-						+"delete from 生产控制_未审订单 where 共同状态 = 'Y'");
-				}
+						+"select 生产订单号,行号,物料编号,类型,状态,生产数量,库存单位,生产部门,销售订单号,销售订单行号,开工日期,完工日期,预入仓库,领料仓库,审核单号,审核行号,原因码,单价,含税单价,税率,税额,金额合计,价税合计,货币名称 from 生产控制_未审订单 where 共同状态 = 'Y'");
+				if(strRes=="")
+					strRes = dbh.ExecuteModifyCommand("delete from 生产控制_未审订单 where 共同状态 = 'Y'");
 				// A non-empty return is treated as an error message.
 				if(strRes!="")
 				{
