@@ -125,7 +125,7 @@ namespace brametra.Production.Order
 				return;
 			}
 			sqlConnection1.Close();
-			EnableEdit(false);
+			//保存后仍可继续修改（editplan_top 的保存、放弃保持可用）
 			JSUtil.SubmitForm(this,"parent.frames[\"frame_left\"].editplan_left");
 		}
 

@@ -162,14 +162,16 @@ namespace brametra.Production.Working
 					case "Save":
 						Session.Remove("Event");
 						// Save runs only when no finish date is earlier than its start date. On a
-						// failed check the grid is not rebuilt, so the user's edits stay on
-						// screen.
+						// failed check the grid is drawn again in edit mode with the posted dates,
+						// so the user's edits stay on screen.
 						if(DataCmp((System.Data.DataTable)this.ViewState["DTables"]))
 						{
 							SaveAll();
 
 							DataGrid_Init();
 						}
+						else
+							edit_DataGrid((System.Data.DataTable)this.ViewState["DTables"]);
 						break;
 
 						//退出修改
@@ -230,6 +232,21 @@ namespace brametra.Production.Working
 			// start with a finish of 2005-3-1 passes, but an empty finish with a real start fails.
 			for(int index=0;index<DTable.Rows.Count;index++)
 			{
+				// SaveAll writes the date boxes as they were posted, typed or picked from the
+				// calendar, so the boxes are what is compared.
+				if(Request.Form["Name"+index.ToString()+"Row8"]!=null && Request.Form["Name"+index.ToString()+"Row9"]!=null)
+				{
+					try
+					{
+						DTable.Rows[index]["预计开工日"]=Request.Form["Name"+index.ToString()+"Row8"].Trim()=="" ? (object)DBNull.Value : Convert.ToDateTime(Request.Form["Name"+index.ToString()+"Row8"]);
+						DTable.Rows[index]["预计完工日"]=Request.Form["Name"+index.ToString()+"Row9"].Trim()=="" ? (object)DBNull.Value : Convert.ToDateTime(Request.Form["Name"+index.ToString()+"Row9"]);
+					}
+					catch(FormatException)
+					{
+						JSUtil.Alert(this,"输入的日期有错！");
+						return false;
+					}
+				}
 				if(DTable.Rows[index]["预计完工日"].ToString()==""  || DTable.Rows[index]["预计开工日"].ToString()=="")
 				{
 					if(DTable.Rows[index]["预计完工日"].ToString()=="")
