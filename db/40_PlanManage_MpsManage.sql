@@ -105,16 +105,18 @@ GO
 -- planned by MPS (物料档案_控制档案.计划方法 'MPS', 需求运算 not 'N'), nets them item by item (class Mps)
 -- and saves the planned supply (令单形态 '4'), the demand and the pegging (计划管理_供需子表); then it calls
 -- the last three to tidy the tables and to turn the planned supply into plan lines (计划管理_供需主表).
--- 令单形态 of a supply: '1' production order, '2' purchase order, '3' subcontract order, '4' planned by
--- MPS; of a demand: '1' sales order, '6' forecast. Quantities are what is still open.
+-- 令单形态 as the MPS queries read it (需求查询, 新计划查询, 可承诺量查询): of a supply '0' production order,
+-- '1' purchase order, '2' subcontract order, '3' locked supply, '4' planned by MPS; of a demand '6' forecast,
+-- '7' customer (sales) order, '9' planned (a component's). Quantities are what is still open; a released
+-- order is due (审核日期) on its own date and has no re-planning date yet (1900-01-01, as class Mps writes it).
 
 -- pr_mps20100_mom10200: open reviewed production orders (已审订单 类型 M or C, not closed) as supply.
 CREATE PROCEDURE pr_mps20100_mom10200
 AS
 BEGIN
-	INSERT INTO 计划管理_预测供应 (物料编号, 供需日期, 优先级别, 预测单号, 行号, 审核单号, 审核行号, 低位代码, MPS件, 令单余量, 令单原量, 毛需求量, 净需求量, 预约数量, 令单形态)
-	SELECT o.物料编号, o.预完工日, 1, o.生产订单号, o.行号, o.生产订单号, o.行号, ISNULL(b.低位代码, 0), 'Y',
-		o.生产数量 - ISNULL(o.完工数量, 0), o.生产数量, 0, 0, 0, '1'
+	INSERT INTO 计划管理_预测供应 (物料编号, 供需日期, 优先级别, 预测单号, 行号, 审核单号, 审核行号, 低位代码, 审核日期, 重规划日, MPS件, 令单余量, 令单原量, 毛需求量, 净需求量, 预约数量, 令单形态)
+	SELECT o.物料编号, o.预完工日, 1, o.生产订单号, o.行号, o.生产订单号, o.行号, ISNULL(b.低位代码, 0), o.预完工日, '19000101', 'Y',
+		o.生产数量 - ISNULL(o.完工数量, 0), o.生产数量, 0, 0, 0, '0'
 	FROM 生产控制_已审订单 o
 		INNER JOIN 物料档案_控制档案 c ON o.物料编号 = c.物料编号
 		INNER JOIN 物料档案_基本档案 b ON o.物料编号 = b.物料编号
@@ -127,9 +129,9 @@ GO
 CREATE PROCEDURE pr_mps20100_pur10110
 AS
 BEGIN
-	INSERT INTO 计划管理_预测供应 (物料编号, 供需日期, 优先级别, 预测单号, 行号, 审核单号, 审核行号, 低位代码, MPS件, 令单余量, 令单原量, 毛需求量, 净需求量, 预约数量, 令单形态)
-	SELECT p.物料编号, p.预交日期, 1, p.采购订单号, p.采购订单行号, p.采购订单号, p.采购订单行号, ISNULL(b.低位代码, 0), 'Y',
-		p.数量 - ISNULL(p.到货数量, 0), p.数量, 0, 0, 0, '2'
+	INSERT INTO 计划管理_预测供应 (物料编号, 供需日期, 优先级别, 预测单号, 行号, 审核单号, 审核行号, 低位代码, 审核日期, 重规划日, MPS件, 令单余量, 令单原量, 毛需求量, 净需求量, 预约数量, 令单形态)
+	SELECT p.物料编号, p.预交日期, 1, p.采购订单号, p.采购订单行号, p.采购订单号, p.采购订单行号, ISNULL(b.低位代码, 0), p.预交日期, '19000101', 'Y',
+		p.数量 - ISNULL(p.到货数量, 0), p.数量, 0, 0, 0, '1'
 	FROM 采购进货_订单子表 p
 		INNER JOIN 物料档案_控制档案 c ON p.物料编号 = c.物料编号
 		INNER JOIN 物料档案_基本档案 b ON p.物料编号 = b.物料编号
@@ -141,9 +143,9 @@ GO
 CREATE PROCEDURE pr_mps20100_sub10100
 AS
 BEGIN
-	INSERT INTO 计划管理_预测供应 (物料编号, 供需日期, 优先级别, 预测单号, 行号, 审核单号, 审核行号, 低位代码, MPS件, 令单余量, 令单原量, 毛需求量, 净需求量, 预约数量, 令单形态)
-	SELECT o.物料编号, o.预完工日, 1, o.生产订单号, o.行号, o.生产订单号, o.行号, ISNULL(b.低位代码, 0), 'Y',
-		o.生产数量 - ISNULL(o.完工数量, 0), o.生产数量, 0, 0, 0, '3'
+	INSERT INTO 计划管理_预测供应 (物料编号, 供需日期, 优先级别, 预测单号, 行号, 审核单号, 审核行号, 低位代码, 审核日期, 重规划日, MPS件, 令单余量, 令单原量, 毛需求量, 净需求量, 预约数量, 令单形态)
+	SELECT o.物料编号, o.预完工日, 1, o.生产订单号, o.行号, o.生产订单号, o.行号, ISNULL(b.低位代码, 0), o.预完工日, '19000101', 'Y',
+		o.生产数量 - ISNULL(o.完工数量, 0), o.生产数量, 0, 0, 0, '2'
 	FROM 生产控制_已审订单 o
 		INNER JOIN 物料档案_控制档案 c ON o.物料编号 = c.物料编号
 		INNER JOIN 物料档案_基本档案 b ON o.物料编号 = b.物料编号
@@ -165,12 +167,12 @@ END
 GO
 
 -- pr_mps20100_mom10320: the confirmed MPS weeks (计划管理_主生产计划 状态 '2', MPS计划 > 0) from today on
--- are supply the run keeps.
+-- are supply the run keeps (locked supply '3').
 CREATE PROCEDURE pr_mps20100_mom10320
 AS
 BEGIN
-	INSERT INTO 计划管理_预测供应 (物料编号, 供需日期, 优先级别, 预测单号, 行号, 审核单号, 审核行号, 低位代码, MPS件, 令单余量, 令单原量, 毛需求量, 净需求量, 预约数量, 令单形态, 备注)
-	SELECT m.物料编号, m.需求日期, 2, '', 0, '', 0, ISNULL(b.低位代码, 0), 'Y', m.MPS计划, m.MPS计划, 0, 0, 0, '1', 'MPS'
+	INSERT INTO 计划管理_预测供应 (物料编号, 供需日期, 优先级别, 预测单号, 行号, 审核单号, 审核行号, 低位代码, 审核日期, 重规划日, MPS件, 令单余量, 令单原量, 毛需求量, 净需求量, 预约数量, 令单形态, 备注)
+	SELECT m.物料编号, m.需求日期, 2, '', 0, '', 0, ISNULL(b.低位代码, 0), m.需求日期, '19000101', 'Y', m.MPS计划, m.MPS计划, 0, 0, 0, '3', 'MPS'
 	FROM 计划管理_主生产计划 m
 		INNER JOIN 物料档案_控制档案 c ON m.物料编号 = c.物料编号
 		INNER JOIN 物料档案_基本档案 b ON m.物料编号 = b.物料编号
@@ -178,13 +180,14 @@ BEGIN
 END
 GO
 
--- pr_mps20100_mps20100: the open sales order lines of the MPS items are their demand.
+-- pr_mps20100_mps20100: the open sales order lines of the MPS items are their demand ('7'; 预测来源 '7', the
+-- time fence source under which class Mps fences off neither orders nor forecasts).
 CREATE PROCEDURE pr_mps20100_mps20100
 AS
 BEGIN
 	INSERT INTO 计划管理_预测需求 (物料编号, 供需日期, 优先级别, 令单形态, 预测单号, 预测行号, 审核单号, 审核行号, 低位代码, MPS件, 令单余量, 令单原量, 毛需求量, 净需求量, 分配数量, 预测来源)
-	SELECT s.物料编号, s.预发日期, 1, '1', s.销售订单号, s.行号, s.销售订单号, s.行号, ISNULL(b.低位代码, 0), 'Y',
-		s.数量 - ISNULL(s.累计发货数量, 0), s.数量, s.数量 - ISNULL(s.累计发货数量, 0), s.数量 - ISNULL(s.累计发货数量, 0), 0, '1'
+	SELECT s.物料编号, s.预发日期, 1, '7', s.销售订单号, s.行号, s.销售订单号, s.行号, ISNULL(b.低位代码, 0), 'Y',
+		s.数量 - ISNULL(s.累计发货数量, 0), s.数量, s.数量 - ISNULL(s.累计发货数量, 0), s.数量 - ISNULL(s.累计发货数量, 0), 0, '7'
 	FROM 销售订单_订单子表 s
 		INNER JOIN 物料档案_控制档案 c ON s.物料编号 = c.物料编号
 		INNER JOIN 物料档案_基本档案 b ON s.物料编号 = b.物料编号
@@ -268,6 +271,8 @@ GO
 -- pr_mps20100_mrp20150: the supply the run planned ('4') becomes plan lines of 计划管理_供需主表, typed by how
 -- the item is got (购制): made (M, C) '0', subcontracted (W) '6', bought (P) '4'; to start the lead time
 -- (MRP提前期) before it is due; 预测单号/预测行号 name the demand the line covers (计划管理_供需子表).
+-- The expanded supply and demand of the MPS items (计划管理_供需展开, what the MPS queries read: 供需 'S'
+-- supply, 'D' demand) are made again from the run.
 CREATE PROCEDURE pr_mps20100_mrp20150
 AS
 BEGIN
@@ -281,5 +286,16 @@ BEGIN
 		INNER JOIN 物料档案_基本档案 b ON s.物料编号 = b.物料编号
 		LEFT OUTER JOIN 计划管理_供需子表 r ON r.审核单号 = s.审核单号 AND r.审核行号 = s.审核行号 AND r.物料编号 = s.物料编号 AND r.供应类型 = '4'
 	WHERE s.令单形态 = '4' AND c.计划方法 = 'MPS' AND ISNULL(s.令单余量, 0) > 0
+
+	DELETE 计划管理_供需展开 FROM 计划管理_供需展开 p, 物料档案_控制档案 c
+	WHERE p.物料编号 = c.物料编号 AND c.计划方法 = 'MPS'
+	INSERT INTO 计划管理_供需展开 (物料编号, 预测单号, 预测行号, 供需日期, 令单形态, 令单余量, 令单原量, 审核单号, 审核行号, 审核日期, 优先级别, 净需求量, 毛需求量, 重规划日, 重规划量, 低位代码, MPS件, 供需)
+	SELECT s.物料编号, s.预测单号, s.行号, s.供需日期, s.令单形态, s.令单余量, s.令单原量, s.审核单号, s.审核行号, s.审核日期, s.优先级别, s.净需求量, s.毛需求量, s.重规划日, s.重规划量, s.低位代码, s.MPS件, 'S'
+	FROM 计划管理_预测供应 s INNER JOIN 物料档案_控制档案 c ON s.物料编号 = c.物料编号
+	WHERE c.计划方法 = 'MPS'
+	INSERT INTO 计划管理_供需展开 (物料编号, 预测单号, 预测行号, 供需日期, 令单形态, 令单余量, 令单原量, 审核单号, 审核行号, 审核日期, 优先级别, 净需求量, 毛需求量, 重规划日, 重规划量, 低位代码, MPS件, 供需)
+	SELECT d.物料编号, d.预测单号, d.预测行号, d.供需日期, d.令单形态, d.令单余量, d.令单原量, d.审核单号, d.审核行号, d.审核日期, d.优先级别, d.净需求量, d.毛需求量, d.重规划日, d.重规划量, d.低位代码, d.MPS件, 'D'
+	FROM 计划管理_预测需求 d INNER JOIN 物料档案_控制档案 c ON d.物料编号 = c.物料编号
+	WHERE c.计划方法 = 'MPS'
 END
 GO

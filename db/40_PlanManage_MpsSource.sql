@@ -124,7 +124,7 @@ CREATE PROCEDURE pr_nobill0201
 	@id varchar(20)
 AS
 BEGIN
-	SELECT b.物料编号, b.物料名称, c.计划方法, N'无物料清单' AS 说明
+	SELECT b.物料编号, b.物料名称, c.计划方法, N'无物料清单' AS 说明内容
 	FROM 物料档案_基本档案 b INNER JOIN 物料档案_控制档案 c ON c.物料编号 = b.物料编号
 	WHERE b.购制 IN ('M', 'C') AND ISNULL(c.使用状态, 0) <> 4
 		AND (@id = '' OR b.物料编号 LIKE @id + '%')

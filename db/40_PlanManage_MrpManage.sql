@@ -176,7 +176,8 @@ END
 GO
 
 -- pr_mrp20100_ord20111: the demand up to the cut-off date (@v_enddate) from the source the scheduling row
--- names (@v_code): '1' 预测销售 (计划管理_预测销售, demand '6'), '2' open sales order lines (demand '7'), '3' both.
+-- names (@v_code): '1' 预测销售 (the lines of 计划管理_预测销售 not closed ('09'), demand '6' of priority 0 as
+-- 预测销售录入 writes it, which 关闭预测销售行 deletes), '2' open sales order lines (demand '7'), '3' both.
 CREATE PROCEDURE pr_mrp20100_ord20111
 	@v_enddate datetime,
 	@v_code char(1)
@@ -184,10 +185,10 @@ AS
 BEGIN
 	IF @v_code IN ('1', '3')
 		INSERT INTO 计划管理_预测需求 (物料编号, 供需日期, 优先级别, 令单形态, 预测单号, 预测行号, 审核单号, 审核行号, 低位代码, MPS件, 截止日期, 令单余量, 令单原量, 毛需求量, 净需求量, 分配数量, 重规划量, 备注, 前缀编号, 前缀行号)
-		SELECT f.物料编号, f.完工日期, 2, '6', f.预测单号, f.行号, '', 0, k.低位代码, k.MPS件, f.完工日期,
+		SELECT f.物料编号, f.完工日期, 0, '6', f.预测单号, f.行号, '', 0, k.低位代码, k.MPS件, f.完工日期,
 			f.数量, f.数量, f.数量, f.数量, 0, 0, '', '', 0
 		FROM 计划管理_预测销售 f INNER JOIN 计划管理_结构计算 k ON f.物料编号 = k.物料编号
-		WHERE f.数量 > 0 AND (@v_enddate IS NULL OR f.完工日期 <= @v_enddate)
+		WHERE f.数量 > 0 AND ISNULL(f.状态, 'N') <> '09' AND (@v_enddate IS NULL OR f.完工日期 <= @v_enddate)
 	IF @v_code IN ('2', '3')
 		INSERT INTO 计划管理_预测需求 (物料编号, 供需日期, 优先级别, 令单形态, 预测单号, 预测行号, 审核单号, 审核行号, 低位代码, MPS件, 截止日期, 令单余量, 令单原量, 毛需求量, 净需求量, 分配数量, 重规划量, 备注, 前缀编号, 前缀行号)
 		SELECT s.物料编号, s.预发日期, 1, '7', s.销售订单号, s.行号, '', 0, k.低位代码, k.MPS件, s.预发日期,

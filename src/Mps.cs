@@ -576,14 +576,14 @@ namespace brametra
 			}
 		}
 		/// <summary>
-		/// This walks the work calendar in the table's order. It returns the date itself when the
-		/// date matches a calendar day, and returns the first calendar day that comes before the
-		/// date otherwise. It assumes the calendar runs in descending order, and if no earlier day
-		/// is found the date is returned unchanged.
+		/// This walks the work calendar newest first (the caller loads it in no order). It returns
+		/// the date itself when the date matches a calendar day, and returns the first calendar day
+		/// that comes before the date otherwise. If no earlier day is found the date is returned
+		/// unchanged.
 		/// </summary>
 		private DateTime RelDate(DateTime date)
 		{//接近当前日期的工作日期
-			foreach(DataRow Row in m_worktemp.Rows)
+			foreach(DataRow Row in m_worktemp.Select("", "公历日期 DESC"))
 			{
 				DateTime worktem=Convert.ToDateTime(Row["公历日期"]);
 				TimeSpan ts=date-worktem;

@@ -533,16 +533,15 @@ namespace brametra
 			}			
 		}
 		/// <summary>
-		/// Snaps a date onto the work calendar. Rows are scanned in table order; an exact match
-		/// returns the date, and the first calendar day that is earlier returns that day. Working
-		/// days are only found if the calendar is sorted newest first. If no row qualifies, the
-		/// date comes back unchanged.
+		/// Snaps a date onto the work calendar. Days are scanned newest first (the caller loads the
+		/// calendar in no order); an exact match returns the date, and the first calendar day that
+		/// is earlier returns that day. If no row qualifies, the date comes back unchanged.
 		/// </summary>
 		private DateTime RelDate(DateTime date)
 		{
 			TimeSpan t;
 			DateTime workdate;
-			foreach(DataRow row in m_worktemp.Rows)
+			foreach(DataRow row in m_worktemp.Select("", "公历日期 DESC"))
 			{
 				workdate = Convert.ToDateTime(row["公历日期"]);
 				t = date - workdate;

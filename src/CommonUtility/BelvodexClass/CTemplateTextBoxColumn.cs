@@ -183,6 +183,8 @@ namespace brametra.CommonUtility.BelvodexClass
 		/// <summary>
 		/// 模板列事件注册的方法,实现由Mouse 右键单击和双击来触发页面回传的机制，注意此方法中不包括TextChange事件
 		/// </summary>
+		// The column posted is 1-based (the cell index plus one): the pages (item03, create03) read the
+		// cell at the posted column minus one.
 		public void OnTemplateMouseRightClicking(object sender,EventArgs e)
 		{
 			// Both right click and double click write into the same DblClicked fields, so the
@@ -198,7 +200,7 @@ namespace brametra.CommonUtility.BelvodexClass
 			// nothing here.
 			js+="\tif(event.button==2)\n";
 			js+="  \t{\n";
-			js+="\t\t\tvar ColumnIndex= event.srcElement.parentElement.cellIndex ;\n";
+			js+="\t\t\tvar ColumnIndex= event.srcElement.parentElement.cellIndex+1 ;\n";
 			// One is subtracted to skip the header row, giving zero-based data row indexes.
 			js+="\t\t\tvar RowIndex = event.srcElement.parentElement.parentElement.rowIndex-1;\n";
 			js+="          document.all.iHiddenMouseDblClickedColumnIndex.value=ColumnIndex;\n";
@@ -211,7 +213,7 @@ namespace brametra.CommonUtility.BelvodexClass
 			js+="{\n";
 			js+="\t ";
 			js+="  \t{\n";
-			js+="\t\t\tvar ColumnIndex= event.srcElement.parentElement.cellIndex ;\n";
+			js+="\t\t\tvar ColumnIndex= event.srcElement.parentElement.cellIndex+1 ;\n";
 			js+="\t\t\tvar RowIndex = event.srcElement.parentElement.parentElement.rowIndex-1;\n";
 			js+="          document.all.iHiddenMouseDblClickedColumnIndex.value=ColumnIndex;\n";
 			js+="          document.all.iHiddenMouseDblClickedRowIndex.value=RowIndex;\n";
@@ -222,7 +224,7 @@ namespace brametra.CommonUtility.BelvodexClass
 			js+="{\n";
 			js+="\t ";
 			js+="  \t{\n";
-			js+="\t\t\tvar ColumnIndex= event.srcElement.parentElement.cellIndex ;\n";
+			js+="\t\t\tvar ColumnIndex= event.srcElement.parentElement.cellIndex+1 ;\n";
 			js+="\t\t\tvar RowIndex = event.srcElement.parentElement.parentElement.rowIndex-1;\n";
 			js+="          document.all.iHiddenTextChangeColumnIndex.value=ColumnIndex;\n";
 			js+="          document.all.iHiddenTextChangeRowIndex.value=RowIndex;\n";

@@ -8,6 +8,14 @@
 		<meta name="CODE_LANGUAGE" content="C#">
 		<meta name="vs_defaultClientScript" content="JavaScript">
 		<meta name="vs_targetSchema" content="http://schemas.microsoft.com/intellisense/ie5">
+		<script language="javascript">
+			function Print(sTableName)
+			{
+				// 打印数据表格：以表名(title1)为标题，由浏览器打印本页
+				document.title=(typeof(title1)!="undefined")?title1:sTableName;
+				window.print();
+			}
+		</script>
 	</HEAD>
 	<body leftMargin="0" topMargin="0" MS_POSITIONING="FlowLayout">
 		<form id="mpsquery_right" method="post" runat="server">

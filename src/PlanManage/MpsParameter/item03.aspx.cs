@@ -528,7 +528,7 @@ namespace brametra.PlanManage.MpsParameter
 					MyComm.CommandText = "INSERT INTO 计划管理_品种结构(品种编号, 行号, 子项编号, 结构批量, 基本用量, 计划比例, 使用数量) VALUES (@InsMatId,@Row,@Child,@Batch,@Amount,@Percnt,@Get)";
 					MyComm.Parameters.Add(new SqlParameter("@InsMatId", sMatId == "" ? (object)DBNull.Value : sMatId));
 					MyComm.Parameters.Add(new SqlParameter("@Child", sChild));
-					MyComm.Parameters.Add(new SqlParameter("@Batch", sBatch));
+					MyComm.Parameters.Add(new SqlParameter("@Batch", sBatch == "" ? (object)DBNull.Value : sBatch));
 					MyComm.Parameters.Add(new SqlParameter("@Amount", sAmount));
 					MyComm.Parameters.Add(new SqlParameter("@Percnt", sPercnt));
 					MyComm.Parameters.Add(new SqlParameter("@Get", sGet));

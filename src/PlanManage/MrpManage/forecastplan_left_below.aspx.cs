@@ -108,7 +108,7 @@ namespace brametra.PlanManage.MrpManage
             String sql=" SELECT  产品配制, 需求数量, 需求日期 FROM 计划管理_MRP预测  Where 物料编号= @mrpForecastID and 需求日期 >= '"+(System.DateTime.Today.Year-1)+"'";
 			SqlCommand theSqlSelectCommand=new SqlCommand(sql,theSqlConnection);
 			theSqlSelectCommand.Parameters.Add(new SqlParameter("@mrpForecastID",this.ViewState["mrpForecastID"].ToString().Trim()));
-			SqlDataReader dr = theSqlSelectCommand.ExecuteReader(CommandBehavior.SequentialAccess);
+			SqlDataReader dr = theSqlSelectCommand.ExecuteReader();
 			while(dr.Read())
 			{
 				//若是配置件则比较是否是属于相应的配置件中

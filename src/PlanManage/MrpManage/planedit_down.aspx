@@ -12,6 +12,7 @@
 	<body leftMargin="0" topMargin="0" MS_POSITIONING="FlowLayout">
 		<form id="planedit_down" method="post" runat="server">
 			<input type="hidden" id="txtHidden" name="txtHidden" value="" runat="server">
+			<input type="hidden" id="txtClientHidden" name="txtClientHidden" value="">
 			<uc1:DataGridPro id="DataGridPro1" runat="server"></uc1:DataGridPro>
 		</form>
 	</body>

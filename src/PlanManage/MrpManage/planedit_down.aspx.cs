@@ -80,6 +80,7 @@ namespace brametra.PlanManage.MrpManage
 						DataGridPro1.bAllowSelection = false;
 						Session.Remove("planedit_top_EventArgs");
 						DataGridPro1.theDataGrid.ItemDataBound+= new DataGridItemEventHandler(DataGridPro1_Add_ItemDataBound);
+						DataGridPro1.theDataGrid.DataBinding+= new EventHandler(DataGridPro1_Add_DataBinding);
 						break;
 					case "planedit_SureAdd":
 						DataGridPro1.bAllowMultiSelection = true;
@@ -501,6 +502,19 @@ namespace brametra.PlanManage.MrpManage
 					}//for
 				}//if
 			}//if
+		}
+
+		/// <summary>
+		/// An empty table gets one blank line to bind, so that there is a first row for
+		/// DataGridPro1_Add_ItemDataBound to turn into the add form.
+		/// </summary>
+		private void DataGridPro1_Add_DataBinding(object sender, EventArgs e)
+		{
+			DataView theDataView = DataGridPro1.theDataGrid.DataSource as DataView;
+			if(theDataView != null && theDataView.Count == 0)
+			{
+				theDataView.Table.Rows.Add(theDataView.Table.NewRow());
+			}
 		}
 
 		private void DataGridPro1_Add_ItemDataBound(object sender, DataGridItemEventArgs e)

@@ -127,6 +127,8 @@ namespace brametra.PlanManage.MrpSource
         }
 
         //右键双击，单击事件处理
+        // The column posted is 1-based (the cell index plus one): input02 reads the cell at the
+        // posted column minus one.
         public void OnTemplateMouseRightClicking(object sender, EventArgs e)
         {
             // Every text box registers the same hidden fields and script key. The page emits them
@@ -140,7 +142,7 @@ namespace brametra.PlanManage.MrpSource
             strScript +=        "{\n";
             strScript +=        "\tif(event.button==2)\n";
             strScript +=        "  \t{\n";
-            strScript +=        "\t\t\tvar ColumnIndex= event.srcElement.parentElement.cellIndex ;\n";
+            strScript +=        "\t\t\tvar ColumnIndex= event.srcElement.parentElement.cellIndex+1 ;\n";
             // The cell's row index is reduced by 1 to skip the header row. The resulting index is
             // the data row on the server.
             strScript +=        "\t\t\tvar RowIndex = event.srcElement.parentElement.parentElement.rowIndex-1;\n";
@@ -153,7 +155,7 @@ namespace brametra.PlanManage.MrpSource
             strScript +=        "{\n";
             strScript +=        "\t ";
             strScript +=        "  \t{\n";
-            strScript +=        "\t\t\tvar ColumnIndex= event.srcElement.parentElement.cellIndex ;\n";
+            strScript +=        "\t\t\tvar ColumnIndex= event.srcElement.parentElement.cellIndex+1 ;\n";
             strScript +=        "\t\t\tvar RowIndex = event.srcElement.parentElement.parentElement.rowIndex-1;\n";
             strScript +=        "          document.all.iHiddenMouseDblClickedColumnIndex.value=ColumnIndex;\n";
             strScript +=        "          document.all.iHiddenMouseDblClickedRowIndex.value=RowIndex;\n";
@@ -164,7 +166,7 @@ namespace brametra.PlanManage.MrpSource
             strScript +=        "{\n";
             strScript +=        "\t ";
             strScript +=        "  \t{\n";
-            strScript +=        "\t\t\tvar ColumnIndex= event.srcElement.parentElement.cellIndex ;\n";
+            strScript +=        "\t\t\tvar ColumnIndex= event.srcElement.parentElement.cellIndex+1 ;\n";
             strScript +=        "\t\t\tvar RowIndex = event.srcElement.parentElement.parentElement.rowIndex-1;\n";
             strScript +=        "          document.all.iHiddenTextChangeColumnIndex.value=ColumnIndex;\n";
             strScript +=        "          document.all.iHiddenTextChangeRowIndex.value=RowIndex;\n";
