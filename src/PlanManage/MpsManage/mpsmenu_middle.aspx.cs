@@ -547,7 +547,8 @@ namespace brametra.PlanManage.MpsManage
 
 			// 26 past weeks followed by the current week and 25 more, 52 rows in all. Each is
 			// labeled "Sunday~Saturday" in short date form, and that label is what the '~' splits
-			// elsewhere rely on.
+			// elsewhere rely on. A week's forecast starts at 0 (SetNoAndPre shows a stored one):
+			// SaveInMps and ValidateDataList read every box as a number.
 			for(int i = -26; i <= -1; i++)
 			{
 				// 取出历史数据
@@ -555,7 +556,7 @@ namespace brametra.PlanManage.MpsManage
 				tempRow["mpsDate"] = SundayOfWeek().AddDays(i * 7).ToShortDateString() + "~" + SaturdayOfWeek().AddDays(i * 7).ToShortDateString();
 				tempRow["mpsNeed"] = this.dMpsNeed(SundayOfWeek().AddDays(i * 7), SaturdayOfWeek().AddDays(i * 7));
 				tempRow["mpsPast"] = this.dMpsPast(SundayOfWeek().AddDays(i * 7));
-				tempRow["mpsFore"] = System.DBNull.Value;
+				tempRow["mpsFore"] = 0;
 				tempRow["Number"] = null;
 				tempDataTable.Rows.Add(tempRow);
 			}
@@ -568,7 +569,7 @@ namespace brametra.PlanManage.MpsManage
 				theRow["mpsDate"] = SundayOfWeek().AddDays(wk * 7).ToShortDateString() + "~" + SaturdayOfWeek().AddDays(wk * 7).ToShortDateString();
 				theRow["mpsNeed"] = this.dMpsNeed(SundayOfWeek().AddDays(wk * 7), SaturdayOfWeek().AddDays(wk * 7));
 				theRow["mpsPast"] = this.dMpsPast(SundayOfWeek().AddDays(wk * 7));
-				theRow["mpsFore"] = System.DBNull.Value;
+				theRow["mpsFore"] = 0;
 				theRow["Number"] = null;
 				tempDataTable.Rows.Add(theRow);
 			}
