@@ -113,14 +113,69 @@ public class MrpManageTests
 		SeedItem(parent, "M", onHand: 4, lead: 2);
 		SeedItem(child, "P", onHand: 1, level: 1);
 		fx.Execute("INSERT INTO 产品结构_结构文件 (父项编号, 子项编号, 构成数量, 使用数量, 结构状态) VALUES (@p, @c, 2, 2, 'A')", ("@p", parent), ("@c", child));
-		fx.Execute("INSERT INTO 计划管理_MRP预测 (预测编号, 行号, 物料编号, 需求数量, 需求日期) VALUES (@f, 1, @p, 10, @d)", ("@f", Random.Shared.Next(100000, 999998).ToString()), ("@p", parent), ("@d", DateTime.Today.AddDays(20)));
+		// due on a Monday; the factory calendar around it works Monday to Friday
+		var due = DateTime.Today.AddDays(40);
+		while (due.DayOfWeek != DayOfWeek.Monday)
+			due = due.AddDays(1);
+		for (var d = due.AddDays(-14); d <= due.AddDays(7); d = d.AddDays(1))
+		{
+			fx.Execute("DELETE FROM 基础信息_工厂日历 WHERE 公历日期 = @d", ("@d", d));
+			fx.Execute("INSERT INTO 基础信息_工厂日历 (公历日期, 是否休息) VALUES (@d, @r)", ("@d", d), ("@r", d.DayOfWeek is DayOfWeek.Saturday or DayOfWeek.Sunday ? 1 : 0));
+		}
+		fx.Execute("INSERT INTO 计划管理_MRP预测 (预测编号, 行号, 物料编号, 需求数量, 需求日期) VALUES (@f, 1, @p, 10, @d)", ("@f", Random.Shared.Next(100000, 999998).ToString()), ("@p", parent), ("@d", due));
 
 		RunMrp(fx.Login());
 		Assert.Equal(6m, fx.Scalar<decimal>("SELECT SUM(建议计划量) FROM 计划管理_供需主表 WHERE 物料编号 = @n AND 类型 = '0'", ("@n", parent)));
-		// 6 of the parent, made in 2 days, need 12 of the component when they start, of which 1 is on hand:
-		// a planned purchase order (令单形态 4 PLPO) of 11 (its date follows the factory calendar other modules fill)
-		var plan = fx.Query("SELECT 类型, 建议计划量 FROM 计划管理_供需主表 WHERE 物料编号 = @n", ("@n", child)).Rows.Cast<System.Data.DataRow>().Single();
-		Assert.Equal(("4", 11m), ((string)plan[0], Convert.ToDecimal(plan[1])));
+		// 6 of the parent, made in 2 days, start on the Saturday before, on the calendar the Friday: then 12 of the
+		// component are needed, of which 1 is on hand: a planned purchase order (令单形态 4 PLPO) of 11 due that Friday
+		var plan = fx.Query("SELECT 类型, 建议计划量, 供需日期 FROM 计划管理_供需主表 WHERE 物料编号 = @n", ("@n", child)).Rows.Cast<System.Data.DataRow>().Single();
+		Assert.Equal(("4", 11m, due.AddDays(-3)), ((string)plan[0], Convert.ToDecimal(plan[1]), Convert.ToDateTime(plan[2])));
+	}
+
+	[Fact]
+	public void Forecast_maintenance_shows_the_item_s_months_and_edits_and_deletes_a_line_of_the_month_clicked()
+	{
+		string item = Code("MRM");
+		int keep = Random.Shared.Next(100000, 999990), gone = keep + 1;
+		SeedItem(item, "M");
+		foreach (var (no, qty) in new[] { (keep, 7), (gone, 3) })
+			fx.Execute("INSERT INTO 计划管理_MRP预测 (预测编号, 行号, 物料编号, 需求数量, 需求日期, 状态) VALUES (@f, 1, @p, @q, @d, '1')",
+				("@f", no.ToString()), ("@p", item), ("@q", qty), ("@d", DateTime.Today));
+		var b = fx.Login();
+		var entry = Jobs.OpenEntry(b, Group, Dir + "forecastplan.aspx");
+		var top = entry.Frame("frame_top");
+		var below = entry.Frame("frame_left_down");
+		var up = entry.Frame("frame_left_up").Form();
+		up["txtID"] = item;
+		Assert.True(top.Form().Toolbar("Toolbar1", "btnDisp").HasScript("frame_left_up"));
+		Assert.True(up.Submit().HasScript("frame_left_down"));
+		// 显示: this year's quantity of each month; a click on the month lists its lines on the right
+		var months = below.Form().Submit();
+		Assert.Equal(10m, decimal.Parse(months.Form()["DataList1$ctl" + DateTime.Today.Month.ToString("00") + "$txtNow"]));
+		Assert.Contains("ShowMonth('" + DateTime.Today.Month + "')", months.Html);
+		var right = b.Get(Dir + "forecastplan_right.aspx?SetMonth=" + Uri.EscapeDataString(DateTime.Today.Month + "," + item + ","));
+		Page Pick(int no)
+		{
+			var f = right.Form();
+			f["DataGridPro1_iMouseClickedRowIndex"] = Jobs.RowIndex(right, "预测编号", no.ToString()).ToString();
+			f["DataGridPro1_bCtrl"] = "false";
+			f["DataGridPro1_bShift"] = "false";
+			right = f.Submit();
+			return top = top.Form().Submit();
+		}
+
+		// 修改 the picked line, 确定
+		top = Pick(keep).Form().Toolbar("Toolbar1", "btnEdit");
+		var edit = right.Form().Submit().Form();
+		edit["INPUTDATA2"] = "12";
+		top = top.Form().Toolbar("Toolbar2", "btnOK");
+		right = edit.Submit();
+		Assert.Equal(12m, fx.Scalar<decimal>("SELECT 需求数量 FROM 计划管理_MRP预测 WHERE 预测编号 = @f", ("@f", keep.ToString())));
+		// 删除 the other, confirmed
+		Assert.True(Pick(gone).Form().Toolbar("Toolbar1", "btnDelete").HasScript("ForecastEvent=DeleteSelect"));
+		Assert.True(b.Get(Dir + "forecastplan_top.aspx?ForecastEvent=DeleteSelect").HasScript("frame_right"));
+		Assert.Contains("[计划管理_MRP预测]删除数据成功行数1", right.Form().Submit().Alerts);
+		Assert.Equal(1, fx.Scalar<int>("SELECT COUNT(*) FROM 计划管理_MRP预测 WHERE 物料编号 = @p", ("@p", item)));
 	}
 
 	/// <summary>The report, and the selection formula the page computed, as the preview shows them.</summary>
@@ -275,11 +330,13 @@ public class MrpManageTests
 	public void Plan_edit_adds_an_MRP_line_that_the_requirements_query_lists()
 	{
 		string item = Code("MRE");
-		// 增加 copies the grid's first line into the boxes: the table gets one line when it has none
-		if (fx.Scalar<int>("SELECT COUNT(*) FROM 计划管理_物料需求计划") == 0)
-			fx.Execute("INSERT INTO 计划管理_物料需求计划 (物料编号, 需求日期, 分配数量, 在单数量, 计划库存, 毛需求, 净需求, MRP计划, 开始日期, BOM级次) VALUES (@n, @d, 0, 0, 0, 1, 1, 1, @d, 0)", ("@n", Code("MRX")), ("@d", DateTime.Today));
+		// 增加 on an empty table: a blank line to fill in
+		fx.Execute("DELETE FROM 计划管理_物料需求计划");
 		var entry = Jobs.OpenEntry(fx.Login(), Group, Dir + "planedit.aspx");
-		var down = entry.Frame("frame_down").Form();
+		var grid = entry.Frame("frame_down");
+		// the grid's script writes the view it opens in (ROP) into txtClientHidden
+		Assert.True(grid.Form().Has("txtClientHidden") && grid.HasScript("document.all.txtClientHidden.value =\"ROP\""));
+		var down = grid.Form();
 		var top = entry.Frame("frame_top").Form().Toolbar("Toolbar1", "btnAdd");
 		Assert.True(top.HasScript("frame_down"));
 		var add = down.Submit().Form();

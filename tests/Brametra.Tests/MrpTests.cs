@@ -135,7 +135,10 @@ public class MrpTests
 		list["TextBox1"] = "MRN-1";
 		var top = Frame(entry, "frame01").Form().Toolbar("Toolbar1", "btnQuery");
 		Assert.True(top.HasScript("nobill02"), string.Join("\n", top.Scripts));
-		Assert.Contains("MRN-1无结构自制件", list.Submit().Text);
+		var listed = list.Submit();
+		Assert.Empty(listed.Alerts);                         // the grid binds the list's 说明内容
+		Assert.Contains("MRN-1无结构自制件", listed.Text);
+		Assert.Contains("无物料清单", listed.Text);
 	}
 
 	[Fact]
@@ -280,6 +283,77 @@ public class MrpTests
 		Assert.Equal(2, Demand("MRE000002"));
 	}
 
+	/// <summary>The column the grid's cell script (txtTemplateOnChange, txtTemplateMouseDblClick) posts for a
+	/// text box in cell <paramref name="cell"/> of its row, computed as the script computes it.</summary>
+	static string PostedColumn(Page grid, int cell)
+	{
+		var m = System.Text.RegularExpressions.Regex.Match(string.Join("\n", grid.Scripts), @"ColumnIndex= event\.srcElement\.parentElement\.cellIndex(\+(\d+))? ;");
+		Assert.True(m.Success, "no cell script");
+		return (cell + (m.Groups[2].Success ? int.Parse(m.Groups[2].Value) : 0)).ToString();
+	}
+
+	[Fact]
+	public void Forecast_entry_puts_a_typed_and_a_picked_item_in_their_cells_and_refuses_an_unknown_one()
+	{
+		Forecast("MRE000003");
+		fx.Execute("UPDATE 物料档案_基本档案 SET 物料分类 = 'MRE' WHERE 物料编号 = 'MRQ-2'");
+		var b = fx.Login();
+		var entry = Jobs.OpenEntry(b, "MRP来源", "PlanManage/MrpSource/input.aspx");
+		var top = Frame(entry, "frame00");
+		var grid = Frame(entry, "frame02");
+		var f = grid.Form();
+		f["txtPreNo"] = "MRE000003";
+		top = top.Form().Toolbar("Toolbar1", "btnAdd");
+		grid = f.Submit();
+		top = top.Form().Submit();
+		List<string> Cells() => System.Text.RegularExpressions.Regex.Matches(grid.Html, "name=\"(DataGridPro1\\$theDataGrid\\$ctl\\d+\\$ctl\\d+)\"").Select(m => m.Groups[1].Value).ToList();
+		// the item cell of the last line (8 cells: 行号 物料编号 物料名称 产品配制 销售单位 数量 完工日期 供应日期)
+		// typed in: its change script posts the cell
+		Page Type(string item)
+		{
+			var lines = grid.Form();
+			lines[Cells()[^7]] = item;
+			lines["iHiddenTextChangeRowIndex"] = (Cells().Count / 8 - 1).ToString();
+			lines["iHiddenTextChangeColumnIndex"] = PostedColumn(grid, 1);
+			return grid = lines.Submit();
+		}
+		Form Fill(string qty, string due)
+		{
+			var lines = grid.Form();
+			lines[Cells()[^3]] = qty;
+			lines[Cells()[^2]] = due;
+			lines[Cells()[^1]] = due;
+			return lines;
+		}
+
+		// line 1: the item typed in; 增行 saves it
+		top = top.Form().Toolbar("Toolbar1", "btnAddRow");
+		grid = grid.Form().Submit();
+		Assert.Empty(Type("MRQ-1").Alerts);
+		Assert.Equal("预测成品", grid.Form()[Cells()[^6]]);
+		top = top.Form().Toolbar("Toolbar1", "btnAddRow");
+		grid = Fill("5", "2031-6-1").Submit();
+		Assert.Empty(grid.Alerts);
+		// line 2: an unknown item is refused; the item is picked with a double-click on its cell
+		Assert.Contains("物料编号不存在，重新输入！", Type("MRQ-NONE").Alerts);
+		var dbl = grid.Form();
+		dbl["iHiddenMouseDblClickedRowIndex"] = "1";
+		dbl["iHiddenMouseDblClickedColumnIndex"] = PostedColumn(grid, 1);
+		Assert.True((grid = dbl.Submit()).HasScript("mater.aspx"));
+		var pick = b.Get("PlanManage/MrpSource/mater02.aspx?materID=MRE");
+		var pf = pick.Form();
+		pf.Check(pick.Document.QuerySelectorAll("tr").First(tr => tr.TextContent.Contains("MRQ-2")).QuerySelector("input[type=checkbox]").GetAttribute("name"));
+		Assert.True(Jobs.Returned(pf.Submit()));
+		grid = grid.Form().Submit();
+		Assert.Equal("MRQ-2", grid.Form()[Cells()[^7]]);
+		Assert.Equal("预测部件", grid.Form()[Cells()[^6]]);
+		top = top.Form().Toolbar("Toolbar1", "btnSave");
+		Assert.Empty(Fill("8", "2031-7-1").Submit().Alerts);
+
+		var rows = fx.Query("SELECT 物料编号, 数量 FROM 计划管理_预测销售 WHERE 预测单号 = 'MRE000003' ORDER BY 行号").Rows.Cast<System.Data.DataRow>();
+		Assert.Equal(new[] { "MRQ-1 5", "MRQ-2 8" }, rows.Select(r => r[0].ToString().Trim() + " " + Convert.ToInt32(r[1])));
+	}
+
 	[Fact]
 	public void Closing_and_reopening_forecast_lines_takes_their_demand_out_and_back()
 	{
@@ -298,6 +372,27 @@ public class MrpTests
 		TickAndSave(reopen, "MRC000001");
 		Assert.Equal("N", State("MRC000001", 1));
 		Assert.Equal(1, Demand("MRC000001"));
+	}
+
+	[Fact]
+	public void Closing_a_forecast_line_after_an_MRP_run_takes_its_demand_out_of_the_run_and_the_next()
+	{
+		Forecast("MRC000002", ("MRQ-1", 5, DateTime.Today.AddDays(30)), ("MRQ-1", 3, DateTime.Today.AddDays(31)));
+		fx.Execute("UPDATE 计划管理_排程参数 SET 需求来源 = 3 WHERE 关键字 = '2'");   // 预测销售 and sales orders
+		var b = fx.Login();
+		void RunMrp()
+		{
+			var done = Jobs.OpenEntry(b, "物料需求计划", "PlanManage/MrpManage/count.aspx").Frame("frame_main").Form().Toolbar("Toolbar1", "btnCalculate");
+			Assert.Contains("展开完毕!\n", done.Alerts);
+		}
+		RunMrp();
+		Assert.Equal(2, Demand("MRC000002"));
+
+		TickAndSave(Range(Frame(Jobs.OpenEntry(b, "MRP来源", "PlanManage/MrpSource/closerow.aspx"), "frame01"), "MRC000002", "MRC000002"), "MRC000002");
+		Assert.Equal("09", State("MRC000002", 1));
+		Assert.Equal(1, Demand("MRC000002"));
+		RunMrp();
+		Assert.Equal(1, Demand("MRC000002"));
 	}
 
 	[Fact]
