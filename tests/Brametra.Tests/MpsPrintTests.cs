@@ -214,6 +214,35 @@ public class MpsPrintTests
 	}
 
 	[Fact]
+	public void New_plan_query_lists_after_an_mps_run_with_every_status_ticked()
+	{
+		fx.Execute("IF NOT EXISTS (SELECT * FROM 计划管理_计划参数 WHERE 关键字 = '1') INSERT INTO 计划管理_计划参数 (关键字, 上次计划, 冻结天数, 截止天数, 截止日期, 预测版本, 编码) VALUES ('1', 0, 0, 365, @d, '1', '')", ("@d", DateTime.Today.AddYears(1)));
+		fx.Execute("IF NOT EXISTS (SELECT * FROM 计划管理_排程参数 WHERE 关键字 = '2') INSERT INTO 计划管理_排程参数 (关键字, 上次计划) VALUES ('2', 0)");
+		// an MPS item with an overdue production order and a sales order the run plans for
+		string item = Code("NR"), made = Code("M").Substring(0, 9), order = Code("S").Substring(0, 9);
+		fx.Execute("INSERT INTO 物料档案_基本档案 (物料编号, 物料名称, 物料规格, 库存, 购制, 计划员) VALUES (@n, N'新计划件', '', 'R', 'M', N'001')", ("@n", item));
+		fx.Execute("INSERT INTO 物料档案_控制档案 (物料编号, 计划方法, 使用状态, 需求运算, 最小订货量, 最大订货量, 订货基数, MRP提前期) VALUES (@n, 'MPS', 1, 'Y', 1, 1000, 1, 2)", ("@n", item));
+		fx.Execute("INSERT INTO 物料档案_数量档案 (物料编号, 物料单位, 安全库存, 现有数量) VALUES (@n, N'件', 0, 0)", ("@n", item));
+		fx.Execute("INSERT INTO 生产控制_已审订单 (生产订单号, 行号, 物料编号, 类型, 状态, 生产数量, 完工数量, 预完工日) VALUES (@o, 1, @n, 'M', '1', 4, 0, @d)", ("@o", made), ("@n", item), ("@d", DateTime.Today.AddDays(-3)));
+		fx.Execute("INSERT INTO 销售订单_订单子表 (销售订单号, 行号, 物料编号, 数量, 累计发货数量, 预发日期) VALUES (@o, 1, @n, 20, 0, @d)", ("@o", order), ("@n", item), ("@d", DateTime.Today.AddDays(15)));
+		var b = fx.Login();
+		Assert.True(Jobs.OpenEntry(b, "MPS需求展开", "PlanManage/MpsCount/countdemand.aspx").Form().Toolbar("Toolbar1", "btnCalculate").HasScript("展开完毕"));
+
+		var entry = Jobs.OpenEntry(b, "计划打印查询", "PlanManage/MpsPrint/querynew.aspx");
+		var f = entry.Frame("frame02").Form();
+		for (int i = 0; i <= 4; i++)                         // 逾期 提前 延后 取消 冲突
+			f.Check("CheckBoxList2$" + i);
+		f["txtStartPart"] = item;
+		f["txtEndPart"] = item;
+		f = f.Submit().Form();
+		entry.Frame("frame01").Form().Toolbar("Toolbar1", "btnQuery");
+		f.Submit();
+		var grid = entry.Frame("frame03").Form().Submit();
+		Assert.Equal(200, grid.Status);
+		Assert.Contains(item, grid.Text);                    // the overdue production order
+	}
+
+	[Fact]
 	public void Print_new_plans_hands_the_ticked_supply_types_and_the_range_to_the_preview()
 	{
 		var f = Jobs.OpenEntry(fx.Login(), "计划打印查询", "PlanManage/MpsPrint/printnew.aspx").Frame("frame_main").Form();

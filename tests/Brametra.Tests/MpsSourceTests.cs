@@ -215,10 +215,11 @@ public class MpsSourceTests
 	[Fact]
 	public void Family_structure_saves_its_children_and_refuses_a_parent_that_is_no_planning_item()
 	{
+		// the parent has no 结构批量 (the box stays empty)
 		foreach (var (no, plan) in new[] { ("MPT-P", "M"), ("MPT-P1", ""), ("MPT-P2", ""), ("MPT-Q", "") })
 		{
 			Item(no, "品种" + no, "M", 0, "MPS");
-			fx.Execute("UPDATE 物料档案_控制档案 SET 规划料品 = @p, 结构批量 = 1 WHERE 物料编号 = @n", ("@p", plan), ("@n", no));
+			fx.Execute("UPDATE 物料档案_控制档案 SET 规划料品 = @p, 结构批量 = NULL WHERE 物料编号 = @n", ("@p", plan), ("@n", no));
 		}
 		fx.Execute("DELETE FROM 计划管理_品种结构 WHERE 品种编号 = 'MPT-P'");
 		var b = fx.Login();

@@ -276,11 +276,24 @@ public class MpsTests
 		var opened = top.Form().Submit().Form().Toolbar("Toolbar1", "btnWorkMenu");
 		Assert.True(opened.HasScript("mpsmenu.aspx"), string.Join("\n", opened.Scripts));
 		var menu = opened.Get("mpsmenu.aspx");
+		var frames = new Dictionary<string, Page>();
 		foreach (var name in new[] { "mps_top", "mps_left", "mps_middle", "mps_right" })
 		{
-			var f = menu.Frame(name);
+			var f = frames[name] = menu.Frame(name);
 			Assert.True(f.Status == 200 && !f.Html.Contains("Server Error") && !f.HasScript("没有得到物料编号"), name + ": " + f.Text);
 		}
+
+		// ReCulculate with next week's forecast typed in (the others left as they show): the left frame saves
+		// the parameters, the middle one the weekly forecast, and shows it again
+		var week = frames["mps_middle"].Form();
+		week["model_dltNumber$ctl27$dl_txtMpsF"] = "12";
+		Assert.True(frames["mps_top"].Form().Toolbar("Toolbar1", "btnReCulculate").HasScript("mps_left"));
+		Assert.True(frames["mps_left"].Form().Submit().HasScript("mps_middle"));
+		var saved = week.Submit();
+		Assert.True(saved.Status == 200 && !saved.Alerts.Contains("输入数值为空或不是数值型"), saved.Text);
+		Assert.Equal(12m, decimal.Parse(saved.Form()["model_dltNumber$ctl27$dl_txtMpsF"]));
+		var monday = DateTime.Today.AddDays(7 - (int)DateTime.Today.DayOfWeek + 1);
+		Assert.Equal(12m, fx.Scalar<decimal>("SELECT 需求数量 FROM 计划管理_MPS预测 WHERE 物料编号 = @n AND 需求日期 = @d", ("@n", item), ("@d", monday)));
 	}
 
 	[Fact]
@@ -326,6 +339,56 @@ public class MpsTests
 		Assert.True(done.HasScript("展开完毕"), string.Join("\n", done.Scripts));
 		Assert.Equal(30m, fx.Scalar<decimal>("SELECT SUM(建议计划量) FROM 计划管理_供需主表 WHERE 物料编号 = @n", ("@n", item)));
 		Assert.Equal("0", fx.Scalar<string>("SELECT MAX(类型) FROM 计划管理_供需主表 WHERE 物料编号 = @n", ("@n", item)));
+	}
+
+	[Fact]
+	public void Demand_explosion_gives_the_demand_and_promise_queries_the_sales_order_as_demand()
+	{
+		fx.Execute("IF NOT EXISTS (SELECT * FROM 计划管理_计划参数 WHERE 关键字 = '1') INSERT INTO 计划管理_计划参数 (关键字, 上次计划, 冻结天数, 截止天数, 截止日期, 预测版本, 编码) VALUES ('1', 0, 0, 365, @d, '1', '')", ("@d", DateTime.Today.AddYears(1)));
+		fx.Execute("IF NOT EXISTS (SELECT * FROM 计划管理_排程参数 WHERE 关键字 = '2') INSERT INTO 计划管理_排程参数 (关键字, 上次计划) VALUES ('2', 0)");
+		string item = Code("MA"), order = Code("SO").Substring(0, 9), made = Code("MO").Substring(0, 9), bucket = Code("TB");
+		SeedItem(item, "MPS");
+		fx.Execute("UPDATE 物料档案_控制档案 SET 需求运算 = 'Y' WHERE 物料编号 = @n", ("@n", item));
+		fx.Execute("INSERT INTO 销售订单_订单子表 (销售订单号, 行号, 物料编号, 数量, 累计发货数量, 预发日期) VALUES (@o, 1, @n, 30, 0, @d)", ("@o", order), ("@n", item), ("@d", DateTime.Today.AddDays(20)));
+		fx.Execute("INSERT INTO 生产控制_已审订单 (生产订单号, 行号, 物料编号, 类型, 状态, 生产数量, 完工数量, 预完工日) VALUES (@o, 1, @n, 'M', '1', 5, 0, @d)", ("@o", made), ("@n", item), ("@d", DateTime.Today.AddDays(5)));
+		var b = fx.Login();
+		Assert.True(Jobs.OpenEntry(b, "MPS需求展开", "PlanManage/MpsCount/countdemand.aspx").Form().Toolbar("Toolbar1", "btnCalculate").HasScript("展开完毕"));
+
+		// 需求查询 of the order: a customer order, on the demand side
+		var entry = Jobs.OpenEntry(b, "MPS需求展开", "PlanManage/MpsCount/querydemand.aspx");
+		var job = new Job { Entry = entry, Top = entry.Frame("frame03") };
+		var f = entry.Frame("frame01").Form().Toolbar("Toolbar1", "btnQuery").Get("querydemand04.aspx").Frame("frame_dialog").Form();
+		f["txtStart"] = order;
+		f["txtEnd"] = order;
+		Assert.True(Jobs.Returned(f.Toolbar("Toolbar1", "btnConfirm")));
+		job.Main = entry.Frame("frame02").Form().Submit();
+		Jobs.SelectRow(job, "销售订单号", order);
+		var line = job.Top.Document.QuerySelectorAll("tr").Single(tr => tr.TextContent.Contains(order)).TextContent;
+		Assert.True(line.Contains("客户订单") && line.Contains("需求"), line);
+
+		// 可承诺量查询 in two 30-day periods: the order's 30 against the 5 on order
+		fx.Execute("INSERT INTO 计划管理_时格主表 (时格编号, 说明) VALUES (@t, N'两个三十日')", ("@t", bucket));
+		for (int l = 1; l <= 2; l++)
+			fx.Execute("INSERT INTO 计划管理_时格子表 (时格编号, 行号, 类型, 日数) VALUES (@t, @l, '6', 30)", ("@t", bucket), ("@l", l));
+		var atp = Jobs.OpenEntry(b, "计划打印查询", "PlanManage/MpsPrint/queryhow.aspx");
+		var af = atp.Frame("frame02").Form();
+		af["txtPart"] = item;
+		af["txtTbcode"] = bucket;
+		var form = af.Submit();
+		atp.Frame("frame01").Form().Toolbar("Toolbar1", "btnCalculate");
+		form.Form().Submit();
+		Assert.Matches(@"30(\.0+)?\s*5(\.0+)?\s*0(\.0+)?\s*-25", atp.Frame("frame03").Form().Submit().Text);
+	}
+
+	[Fact]
+	public void Query_prints_its_grid_through_the_page_s_print_function()
+	{
+		var entry = Jobs.OpenEntry(fx.Login(), "主生产计划", "PlanManage/MpsManage/mpsquery.aspx");
+		var right = entry.Frame("frame_right");
+		Assert.True(entry.Frame("frame_top").Form().Toolbar("Toolbar1", "btnPrint").HasScript("mpsquery_right"));
+		var printed = right.Form().Submit();
+		Assert.True(printed.HasScript("Print(\"计划管理_主生产计划\");"), string.Join("\n", printed.Scripts));
+		Assert.True(printed.HasScript("function Print(sTableName)"));
 	}
 
 	[Fact]
