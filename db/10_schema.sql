@@ -1266,7 +1266,7 @@ CREATE TABLE [协同办公_审批建立] (
 	[流程编号] nvarchar(20) NULL,
 	[入口序号] int NULL,
 	[同级流转标志] int NULL DEFAULT 0,
-	[审批标志] nvarchar(1) NULL,
+	[审批标志] nvarchar(1) NULL DEFAULT '0',
 	[创立时间] datetime NULL,
 	[审批序号] int IDENTITY(1,1) NOT NULL,
 	[审批意见] nvarchar(1000) NULL,

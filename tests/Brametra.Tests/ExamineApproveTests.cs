@@ -152,7 +152,7 @@ public class ExamineApproveTests
 		s["TextBox1"] = next;
 		s["Examine2"] = "经理审批";
 		s["RadioButtonList4"] = "0";
-		s["Position"] = "基础信息_岗位编号.岗位名称=\"" + Key("岗") + "\"";
+		s["Position"] = "基础信息_用户口令.用户帐号=\"admin\"";
 		s["RadioButtonList1"] = "0";
 		s["RadioButtonList2"] = "1";
 		s["RadioButtonList3"] = "1";
@@ -183,6 +183,69 @@ public class ExamineApproveTests
 		Assert.True(f.Toolbar("f_toolbar", "btnOK").HasScript("window.returnValue='ShowAll'"));
 		Assert.Equal("Y", fx.Scalar<string>("SELECT 审批否 FROM 协同办公_事务申请 WHERE 申请序号 = @s", ("@s", a.Sq)));
 		Assert.Equal(0, fx.Scalar<int>("SELECT COUNT(*) FROM 协同办公_审批建立 WHERE 申请序号 = @s AND 审批标志 = N'0'", ("@s", a.Sq)));
+	}
+
+	/// <summary>事务申请 (车辆维修) to 事务审批 with a second user: with two flows for the category the 选择流程
+	/// picker takes the two-step one; the application waits for the first step's approver (no delegate: himself),
+	/// whose 提交 hands it to the second step's; that one's 同意 closes it with nothing left pending.</summary>
+	[Fact]
+	public void A_repair_application_reaches_each_steps_approver()
+	{
+		string user = Key("u"), reason = Key("事由"), car = Key("苏A"), flow = Key("流程");
+		fx.Execute("INSERT INTO 基础信息_用户口令 (用户帐号, 用户口令, 岗位编号, 开关) VALUES (@u, @u, N'01', 1);" +
+			"INSERT INTO 基础信息_员工编号 (员工编号, 用户帐号, 员工姓名, 部门编号) VALUES (@u, @u, @u, N'01');" +
+			"INSERT INTO 协同办公_车辆登记表 (号牌号码, 车辆序号) VALUES (@c, 1);" +
+			"INSERT INTO 协同办公_审批流程入口 (审请类别, 流程名称) VALUES (N'4', @f), (N'4', @f + N'二')", ("@u", user), ("@c", car), ("@f", flow));
+		int e1 = fx.Scalar<int>("SELECT 入口序号 FROM 协同办公_审批流程入口 WHERE 流程名称 = @f", ("@f", flow));
+		int e2 = fx.Scalar<int>("SELECT 入口序号 FROM 协同办公_审批流程入口 WHERE 流程名称 = @f", ("@f", flow + "二"));
+		string step = "INSERT INTO 协同办公_审批流程 (入口序号, 事件流程编号, 事件不同意流程编号, 流程入口标志, 审批点名称, 审批职位, 入口条件, 审批权限, 部门审批标志, 同级流转标志) " +
+			"VALUES (@e, @p, N'0', @entry, @n, N'基础信息_用户口令.用户帐号=\"' + @u + N'\"', N'1=1', 1, 0, 1)";
+		fx.Execute(step, ("@e", e1), ("@p", "0"), ("@entry", 1), ("@n", "部门审批"), ("@u", user));
+		int s1 = fx.Scalar<int>("SELECT 流程序号 FROM 协同办公_审批流程 WHERE 入口序号 = @e", ("@e", e1));
+		fx.Execute(step, ("@e", e1), ("@p", s1.ToString()), ("@entry", 0), ("@n", "经理审批"), ("@u", "admin"));
+		fx.Execute(step, ("@e", e2), ("@p", "0"), ("@entry", 1), ("@n", "直批"), ("@u", "admin"));
+
+		var admin = fx.Login();
+		var top = OpenEntry(admin, "个人办公", "Office/assistant/application.aspx").Frame("frame_top").Get("application_top.aspx?action=maintain");
+		Assert.True(top.Form().Toolbar("Toolbar1", "btnAdd").HasScript("application_maintain_dialog.aspx?Event=btnAdd"));
+		var form = top.Get("application_maintain.aspx?Event=btnAdd");
+		var f = form.Form();
+		f.Select("DropDownList1", car);
+		f["txtResult"] = reason;
+		f["txtRepair"] = "换刹车片";
+		f["txtRepairMoney"] = "300";
+		f["txtReportDate"] = "2026-12-01";
+		string[] files = { "File1", "File2", "File3" };
+		var r = PostMultipart(form, f, new Uri(form.Url, "application_maintain.aspx?Event=btnOk"), files);
+		Assert.True(r.HasScript("application_maintain_frame_dialog.aspx"), r.Text);
+		var picker = r.Get("application_maintain_frame.aspx");
+		var choice = picker.Document.QuerySelectorAll("input[name=B_wang]").Select(i => i.GetAttribute("value")).Single(v => v == s1 + "," + e1);
+		var pf = picker.Form();
+		pf["TextBox1"] = choice;
+		Assert.True(Returned(admin.Post(new Uri(picker.Url, "application_maintain_frame.aspx?Event=btnOk"), pf.Fields)));
+		r = PostMultipart(r, r.Form(), new Uri(r.Url, "application_maintain.aspx?Event=btnOk"), files);
+		Assert.True(Returned(r), r.Text);
+		int sq = fx.Scalar<int>("SELECT 申请序号 FROM 协同办公_事务申请 WHERE 申请事由 = @r", ("@r", reason));
+		Assert.Equal(user, fx.Scalar<string>("SELECT 审批代理人 FROM 协同办公_审批建立 WHERE 申请序号 = @s AND 审批人 = @u AND 审批标志 = N'0'", ("@s", sq), ("@u", user)));
+
+		void Handle(Browser b, string choice)
+		{
+			var entry = b.Get("Office/ExamineApprove/Approve.aspx");       // the entry 事务审批 opens (the menu: the tests above)
+			var j = new Job { Entry = entry, Top = entry.Frame("frame_top"), Main = entry.Frame("frame_main") };
+			SelectRow(j, "申请事由", reason);
+			var opened = b.Post(new Uri(j.Main.Url, "Approve_main.aspx?action=Approve"), j.Main.Form().Fields);
+			var m = System.Text.RegularExpressions.Regex.Match(opened.Html, @"Approve_handle_frame\.aspx\?spxh=\d+&sqxh=" + sq);
+			Assert.True(m.Success, string.Join("\n", opened.Scripts));
+			var h = opened.Get(m.Value).Frame("frame_main").Form();
+			h["rBtnYes"] = choice;
+			Assert.True(h.Toolbar("f_toolbar", "btnOK").HasScript("window.returnValue='ShowAll'"));
+		}
+		Handle(fx.Login(user, user), "提交");
+		Assert.Equal("admin", fx.Scalar<string>("SELECT 审批人 FROM 协同办公_审批建立 WHERE 申请序号 = @s AND 审批标志 = N'0' AND 流程编号 = @n",
+			("@s", sq), ("@n", fx.Scalar<int>("SELECT 流程序号 FROM 协同办公_审批流程 WHERE 事件流程编号 = @p", ("@p", s1.ToString())).ToString())));
+		Handle(admin, "同意");
+		Assert.Equal("Y", fx.Scalar<string>("SELECT 审批否 FROM 协同办公_事务申请 WHERE 申请序号 = @s", ("@s", sq)));
+		Assert.Equal(0, fx.Scalar<int>("SELECT COUNT(*) FROM 协同办公_审批建立 WHERE 申请序号 = @s AND 审批标志 = N'0'", ("@s", sq)));
 	}
 
 	/// <summary>审批代理人: a delegate for a category is added (an empty delegate refused), listed in both

@@ -240,10 +240,12 @@ namespace brametra.Office.ExamineApprove
 				str="DELETE FROM 协同办公_审批建立 WHERE 流程编号="+LCBH+" AND 申请序号="+int.Parse(ViewState["sqxh"].ToString())+" AND 审批序号<>"+int.Parse(ViewState["spxh"].ToString());
 				f_database.ExecuteDeleteCommand(str);
 
-				//将下一步的审批人写入表协同办公_审批建立
+				//将下一步的审批人写入表协同办公_审批建立（提交时才有下一步）
 			
-				str="SELECT 审批职位 FROM 协同办公_审批流程 WHERE 流程序号="+LCBH+" AND 入口序号="+RKXH;				
+				str="SELECT 审批职位,流程序号 FROM 协同办公_审批流程 WHERE 事件流程编号='"+LCBH+"' AND 入口序号="+RKXH;				
 				f_database.ExecuteSelectCommand(str,"SPZW");
+				if(BZ!="2" || f_database.theDataSet.Tables["SPZW"].Rows.Count==0)
+					return;
 				String str1="SELECT distinct 基础信息_用户口令.用户帐号 FROM 基础信息_用户口令 INNER JOIN 基础信息_岗位编号 ON 基础信息_用户口令.岗位编号 = 基础信息_岗位编号.岗位编号 INNER JOIN 基础信息_员工编号 INNER JOIN 基础信息_部门编号 ON 基础信息_员工编号.部门编号 = 基础信息_部门编号.部门编号 ON 基础信息_用户口令.用户帐号 = 基础信息_员工编号.用户帐号 ";
 				if(f_database.theDataSet.Tables["SPZW"]!=null&&f_database.theDataSet.Tables["SPZW"].Rows[0][0]!=System.DBNull.Value)
 					str1=str1+"WHERE "+f_database.theDataSet.Tables["SPZW"].Rows[0][0].ToString().Replace("\"","'");
@@ -261,7 +263,7 @@ namespace brametra.Office.ExamineApprove
 						myDLR=f_database.theDataSet.Tables["SPDLR"].Rows[0][0].ToString();
 					
 					String strAffairEXInsert="INSERT INTO 协同办公_审批建立 (申请序号,流程编号,入口序号,审批人,审批标志,审批代理人,事件流程编号) VALUES ({0},{1},{2},'{3}','0',{4},{5})";
-					strAffairEXInsert=String.Format(strAffairEXInsert,int.Parse(ViewState["sqxh"].ToString()),LCBH+1,
+					strAffairEXInsert=String.Format(strAffairEXInsert,int.Parse(ViewState["sqxh"].ToString()),f_database.theDataSet.Tables["SPZW"].Rows[0]["流程序号"],
 						RKXH,dt.Rows[i][0].ToString(),myDLR==null?"NULL":"'"+myDLR+"'",LCBH);
 					f_database.ExecuteInsertCommand(strAffairEXInsert);
 				}

@@ -39,8 +39,10 @@
 		}
 		// 会议室的预定情况
 		function ShowRooms() { JSU.dialog("application_maintain_frame.aspx", 600, 450, null); }
-		// 附件先只开第一个，增加附件时再开下一个（服务器端禁用的文件框在 Mono 上回发时取不到文件）
-		window.addEventListener("load", function() { var n = parseInt(F().elements["txtNumber"].value || "1"); for (var i = n + 1; i <= 3; i++) { var x = document.getElementById("File" + i); if (x) x.disabled = true; } });
+		// 附件先只开第一个，增加附件时再开下一个（服务器端禁用的文件框在 Mono 上回发时取不到文件）；
+		// 提交时（也包括选择流程后的提交）全部打开，禁用的文件框不回发，页面要读到它们
+		window.addEventListener("load", function() { var f = F(), s = f.submit, n = parseInt(f.elements["txtNumber"].value || "1"); for (var i = n + 1; i <= 3; i++) { var x = document.getElementById("File" + i); if (x) x.disabled = true; }
+			f.submit = function() { for (var i = 1; i <= 3; i++) { var x = document.getElementById("File" + i); if (x) x.disabled = false; } s.call(f); }; });
 		function btnNo() { }
 		function btnwang(n) { }
 		</script>

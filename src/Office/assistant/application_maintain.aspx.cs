@@ -361,7 +361,7 @@ namespace brametra.Office.assistant
             }
             else
             {
-                this.ViewState["代理人编号"] = "admin";
+                this.ViewState["代理人编号"] = this.ViewState["审批人"].ToString();
             }
 
             //插入数据库

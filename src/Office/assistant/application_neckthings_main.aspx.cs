@@ -500,7 +500,7 @@ namespace brametra.Office.assistant
 			}
 			else
 			{
-				this.ViewState.Add("代理人编号","admin");
+				this.ViewState.Add("代理人编号",ViewState["审批人"].ToString());
 			}
 
 			//插入协同办公_审批建立表

@@ -505,7 +505,7 @@ namespace brametra.Office.assistant
 			}
 			else
 			{
-				this.ViewState["代理人编号"]="admin";
+				this.ViewState["代理人编号"]=this.ViewState["审批人"].ToString();
 			}
 
 			strSQL="insert into 协同办公_审批建立 (申请序号,流程编号,入口序号,审批人,同级流转标志,事件流程编号,创立时间,审批代理人) values ";

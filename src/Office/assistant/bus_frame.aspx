@@ -55,8 +55,10 @@
 			JSU.dialog("application_apply.aspx", 420, 400, function(r) { if (r) F().submit(); });
 		}
 		// 查看时：没有附件，不显示附件行
-		// 附件先只开第一个，增加附件时再开下一个（服务器端禁用的文件框在 Mono 上回发时取不到文件）
-		window.addEventListener("load", function() { var n = parseInt(F().elements["txtNumber"].value || "1"); for (var i = n + 1; i <= 3; i++) { var x = document.getElementById("File" + i); if (x) x.disabled = true; } });
+		// 附件先只开第一个，增加附件时再开下一个（服务器端禁用的文件框在 Mono 上回发时取不到文件）；
+		// 提交时（也包括选择流程后的提交）全部打开，禁用的文件框不回发，页面要读到它们
+		window.addEventListener("load", function() { var f = F(), s = f.submit, n = parseInt(f.elements["txtNumber"].value || "1"); for (var i = n + 1; i <= 3; i++) { var x = document.getElementById("File" + i); if (x) x.disabled = true; }
+			f.submit = function() { for (var i = 1; i <= 3; i++) { var x = document.getElementById("File" + i); if (x) x.disabled = false; } s.call(f); }; });
 		function btnNo()
 		{
 			for (var i = 2; i <= 3; i++) { var r = document.getElementById("rowAttach" + i); if (r) r.style.display = "none"; }

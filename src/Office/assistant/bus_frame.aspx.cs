@@ -577,7 +577,7 @@ namespace brametra.Office.assistant
 					h=ViewState["代理人编号"].ToString();
 				}
 				else
-					h="admin";
+					h=d;
 				SQL=SQL+" ({0},{1},{2},'{3}','{4}','{5}','{6}','{7}')";
 				SQL=string.Format(SQL,a,b, c,d,f,e,g,h);
 				DBZenberia dbhexie20=new DBZenberia();
