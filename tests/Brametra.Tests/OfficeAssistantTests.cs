@@ -253,6 +253,46 @@ public class OfficeAssistantTests
 		Assert.Equal(1, fx.Scalar<int>("SELECT COUNT(*) FROM 协同办公_公文时限 WHERE 公文序号 = @n AND 公文标题 = @t", ("@n", no), ("@t", t1 + "改")));
 	}
 
+	/// <summary>公文办理 / 公文登记: 登记 opens the form; a document without a title is refused; one is saved (办理类别 1,
+	/// 收文登记 SK), one is sent by 办理 into the first 办理工作 for the registering user; both are listed under 公文登记,
+	/// the sent one (overdue) under 公文办理 and 公文催办.</summary>
+	[Fact]
+	public void RegisteredDocumentIsSavedAndSent()
+	{
+		string t1 = Key("登记"), t2 = Key("登记");
+		int cat = 800000 + fx.Scalar<int>("SELECT COALESCE(MAX(类别序号), 0) % 100000 + 1 FROM 协同办公_公文类别");
+		fx.Execute("INSERT INTO 协同办公_公文类别 (类别序号, 类别名称) VALUES (@c, @n); INSERT INTO 协同办公_密级权限 (密级序号, 密级名称, 密级级别) VALUES (@c, N'秘密', N'1');" +
+			"INSERT INTO 协同办公_办理工作 (办理工作编号, 办理工作名称, 定制流程权限, 前提工作编号) SELECT N'01', N'拟办', 1, N'' WHERE NOT EXISTS (SELECT * FROM 协同办公_办理工作 WHERE 办理工作编号 = N'01')",
+			("@c", cat), ("@n", Key("类别")));
+		var j = Open(fx.Login(), Group, "Office/document/beonthemove.aspx");
+		var top = j.Top.Get("beonthemove_top.aspx?action=enregister");
+		var list = j.Main.Get("beonthemove_main_enregister.aspx");
+		Assert.True(top.Form().Toolbar("ToolbarEnregister", "btnEnregisterAdd").HasScript("beonthemove_enregister_add_dialog.htm"));
+		Page Register(string title, string button)
+		{
+			var f = top.Get("beonthemove_enregister_add_dialog.htm").Frame("main").Form();
+			f["ddlSort"] = f["ddlSecretLevel"] = cat.ToString();
+			f["txtTitle"] = title;
+			f["txtDocumentNumber"] = "收字3号";
+			f["txtTimeLimit"] = "2026/01/05";
+			var r = f.Toolbar("Toolbar1", button);
+			if (Returned(r))
+				list = list.Form().Submit();                                 // the dialog's opener: the list, shown again
+			return r;
+		}
+		Assert.Contains("公文标题不能为空！", Register("", "btnAdd").Alerts);
+		Assert.True(Returned(Register(t1, "btnAdd")));
+		Assert.True(Returned(Register(t2, "btnBeOnTheMove")));
+		Assert.Equal("SK", fx.Scalar<string>("SELECT 办理状态 FROM 协同办公_公文时限 WHERE 公文标题 = @t AND 登记人 = N'admin' AND 办理类别 = N'1'", ("@t", t1)));
+		int no = fx.Scalar<int>("SELECT 公文序号 FROM 协同办公_公文时限 WHERE 公文标题 = @t AND 办理状态 = " +
+			"(SELECT MIN(办理工作编号) FROM 协同办公_办理工作 WHERE COALESCE(前提工作编号, N'') = N'')", ("@t", t2));
+		Assert.Equal("admin", fx.Scalar<string>("SELECT 办理人 FROM 协同办公_公文办理 WHERE 公文序号 = @n AND 办理标志 = N'N' AND 处理时限 = N'2026/01/05'", ("@n", no)));
+		Assert.Contains(t1, list.Text);
+		Assert.Contains(t2, list.Text);
+		Assert.Contains(t2, j.Main.Get("beonthemove_main_transaction.aspx").Text);
+		Assert.Contains(t2, j.Main.Get("beonthemove_main_Hasten.aspx").Text);
+	}
+
 	/// <summary>公文办理 / 公文催办: an overdue document (written through SqlClient: no page of the first commit sends a
 	/// draft into 办理) is listed; 附送 picks a user (ygUtility/employeenumber; none picked is refused); 催办 without a
 	/// notice form is refused, by short message it notifies the handler and the copy (附送), and records the urging.</summary>

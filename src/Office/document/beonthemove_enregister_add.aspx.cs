@@ -8,6 +8,7 @@ using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
 using System.Web.Security;
 using System.Data.SqlClient;
+using System.Configuration;
 using brametra.CustomControl;
 namespace brametra.Office.document
 {
@@ -206,7 +207,13 @@ namespace brametra.Office.document
 			}
 			else if(sender.ToString()=="ToolbarButton - btnAdd")
 			{
-
+				if(Save())
+				{
+					//列表页面提交后显示全部
+					Session["Event"]="ShowAll";
+					JSUtil.ExecuteBlock(this,"window.returnValue=\"SubmitForm\";");
+					JSUtil.CloseWindow(this);
+				}
 			}
 			else if(sender.ToString()=="ToolbarButton - btnCustomizeFlow")
 			{
@@ -214,8 +221,112 @@ namespace brametra.Office.document
 			}
 			else if(sender.ToString()=="ToolbarButton - btnBeOnTheMove")
 			{
-
+				if(Save() && BeOnTheMove())
+				{
+					Session["Event"]="ShowAll";
+					JSUtil.ExecuteBlock(this,"window.returnValue=\"SubmitForm\";");
+					JSUtil.CloseWindow(this);
+				}
 			}
+		}
+
+		private SqlCommand NewCommand(string strSql)
+		{
+			SqlCommand cmd=new SqlCommand(strSql);
+			cmd.Connection=new SqlConnection(ConfigurationSettings.AppSettings["BrametraSqlConnectionString"]);
+			return cmd;
+		}
+
+		//保存（公文拟制的保存）：新建时公文序号取最大序号加一，办理类别 1（登记）、办理状态 SK（收文登记）
+		private bool Save()
+		{
+			if(txtTitle.Text.Trim()=="")
+			{
+				JSUtil.Alert(this,"公文标题不能为空！");
+				return false;
+			}
+			if(ddlSort.SelectedValue=="" || ddlSecretLevel.SelectedValue=="")
+			{
+				JSUtil.Alert(this,"请先设置公文类别和密级！");
+				return false;
+			}
+			SqlCommand cmd=NewCommand("select coalesce(max(公文序号),0)+1 from 协同办公_公文时限");
+			try
+			{
+				cmd.Connection.Open();
+				if(this.ViewState["SelectionNumber"]!=null)
+				{
+					cmd.CommandText="update 协同办公_公文时限 set 内外公文标志=@内外,公文类别=@类别,密级=@密级,紧急程度=@紧急,公文字号=@字号,公文办理时限=@时限,公文标题=@标题,主题词=@主题词,发文单位名称=@发文,收文单位名称=@收文,公文摘要=@摘要,附注=@附注 where 公文序号=@序号 and 登记人=@登记人";
+				}
+				else
+				{
+					this.ViewState["SelectionNumber"]=cmd.ExecuteScalar().ToString();
+					cmd.CommandText="insert into 协同办公_公文时限 (公文序号,内外公文标志,公文类别,密级,紧急程度,公文字号,公文办理时限,公文标题,主题词,发文单位名称,收文单位名称,公文摘要,附注,登记人,登记日期,办理类别,办理状态,完成标志) ";
+					cmd.CommandText+="values (@序号,@内外,@类别,@密级,@紧急,@字号,@时限,@标题,@主题词,@发文,@收文,@摘要,@附注,@登记人,getdate(),'1','SK','0')";
+				}
+				cmd.Parameters.Add("@序号",int.Parse(this.ViewState["SelectionNumber"].ToString()));
+				cmd.Parameters.Add("@内外",ddlPosition.SelectedValue);
+				cmd.Parameters.Add("@类别",ddlSort.SelectedValue);
+				cmd.Parameters.Add("@密级",ddlSecretLevel.SelectedValue);
+				cmd.Parameters.Add("@紧急",ddlExigenceDegree.SelectedValue);
+				cmd.Parameters.Add("@字号",txtDocumentNumber.Text.Trim());
+				cmd.Parameters.Add("@时限",txtTimeLimit.Text.Trim());
+				cmd.Parameters.Add("@标题",txtTitle.Text.Trim());
+				cmd.Parameters.Add("@主题词",txtTopic.Text.Trim());
+				cmd.Parameters.Add("@发文",txtDispatchUnit.Text.Trim());
+				cmd.Parameters.Add("@收文",txtAcceptDocumentUnit.Text.Trim());
+				cmd.Parameters.Add("@摘要",txtSummary.Text.Trim());
+				cmd.Parameters.Add("@附注",txtAnnotations.Text.Trim());
+				cmd.Parameters.Add("@登记人",Session["uid"].ToString());
+				cmd.ExecuteNonQuery();
+			}
+			catch(Exception er)
+			{
+				JSUtil.Alert(this,"保存公文出错，出错原因为" + er.Message);
+				return false;
+			}
+			finally
+			{
+				cmd.Connection.Close();
+			}
+			return true;
+		}
+
+		//办理：公文进入第一项办理工作（没有前提工作的办理工作），工作点 1 由登记人办理，
+		//办理时限即公文办理时限；公文办理、公文催办列出它
+		private bool BeOnTheMove()
+		{
+			SqlCommand cmd=NewCommand("select 办理工作编号,办理工作名称 from 协同办公_办理工作 where coalesce(前提工作编号,'')='' order by 办理工作编号");
+			try
+			{
+				cmd.Connection.Open();
+				DataTable DT=new DataTable();
+				new SqlDataAdapter(cmd).Fill(DT);
+				if(DT.Rows.Count<1)
+				{
+					JSUtil.Alert(this,"公文已保存；请先在公文参数设置中定义办理工作！");
+					return false;
+				}
+				cmd.CommandText="insert into 协同办公_工作点定义 (公文序号,工作点序号,工作点名称,加签权限,退签权限,撤消权限) values (@序号,1,@名称,0,0,0);";
+				cmd.CommandText+="insert into 协同办公_公文办理 (公文序号,办理人,办理序号,办理标志,工作点序号,修改标志,处理时限,工作点编号) ";
+				cmd.CommandText+="select @序号,@办理人,1,'N',1,'0',公文办理时限,@工作 from 协同办公_公文时限 where 公文序号=@序号;";
+				cmd.CommandText+="update 协同办公_公文时限 set 办理状态=@工作 where 公文序号=@序号";
+				cmd.Parameters.Add("@序号",int.Parse(this.ViewState["SelectionNumber"].ToString()));
+				cmd.Parameters.Add("@名称",DT.Rows[0]["办理工作名称"].ToString());
+				cmd.Parameters.Add("@办理人",Session["uid"].ToString());
+				cmd.Parameters.Add("@工作",DT.Rows[0]["办理工作编号"].ToString());
+				cmd.ExecuteNonQuery();
+			}
+			catch(Exception er)
+			{
+				JSUtil.Alert(this,"办理公文出错，出错原因为" + er.Message);
+				return false;
+			}
+			finally
+			{
+				cmd.Connection.Close();
+			}
+			return true;
 		}
 		private void beonthemove_enregister_add_PreRender(object sender, System.EventArgs e)
 		{

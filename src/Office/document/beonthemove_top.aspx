@@ -20,7 +20,7 @@
 				<iewc:ToolbarButton id="btnEnregisterExit" Text="退出" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
 			</iewc:Toolbar>
 			<iewc:Toolbar id="ToolbarTransaction" runat="server" Width="100%" Visible="False">
-				<iewc:ToolbarButton id="btnTransactionEdit" Text="办理" ImageUrl="~/images/edit.png" Enabled="False"></iewc:ToolbarButton>
+				<iewc:ToolbarButton id="btnTransactionEdit" Text="修改" ImageUrl="~/images/edit.png" Enabled="False"></iewc:ToolbarButton>
 				<iewc:ToolbarButton id="btnTransactionAttorney" Text="代理" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
 				<iewc:ToolbarButton id="btnTransactionSearch" Text="搜索" ImageUrl="~/images/search.png"></iewc:ToolbarButton>
 				<iewc:ToolbarButton id="btnTransactionFilter" Text="筛选" ImageUrl="~/images/filter.png"></iewc:ToolbarButton>
