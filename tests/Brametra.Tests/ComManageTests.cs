@@ -172,6 +172,17 @@ public class ComManageTests
 		Assert.True(Returned(b.Post(new Uri(main.Url, "DayPlan_New_main.aspx?strTop=btnOk"), f.Fields)));
 	}
 
+	/// <summary>日程安排 by a second user: the plan is saved under that user's account (not admin's).</summary>
+	[Fact]
+	public void A_users_plan_is_his_own()
+	{
+		string user = Key("u"), plan = Key("日程");
+		fx.Execute("INSERT INTO 基础信息_用户口令 (用户帐号, 用户口令, 岗位编号, 开关) VALUES (@u, @u, N'01', 1);" +
+			"INSERT INTO 基础信息_员工编号 (员工编号, 用户帐号, 员工姓名, 部门编号) VALUES (@u, @u, @u, N'01')", ("@u", user));
+		NewPlan(fx.Login(user, user), plan);
+		Assert.Equal(user, fx.Scalar<string>("SELECT 用户帐号 FROM 协同办公_日程安排 WHERE 内容 = @c", ("@c", plan)));
+	}
+
 	/// <summary>日程安排查询 lists the staff's plans with their names; 搜索 (the shared search dialog) narrows
 	/// the list to one plan.</summary>
 	[Fact]

@@ -135,7 +135,7 @@ namespace brametra.Office.ComManage
 
 			sqlCmd2.CommandText = "insert into 协同办公_日程安排(用户帐号,开始日期,结束日期,事务类型,内容) values ";
 			sqlCmd2.CommandText += "	(@UserAccount,@StartDate,@EndDate,@EventType,@Content)";
-			sqlCmd2.Parameters.Add(new SqlParameter("@UserAccount", "admin"));
+			sqlCmd2.Parameters.Add(new SqlParameter("@UserAccount", Session["uid"].ToString()));
 			sqlCmd2.Parameters.Add(new SqlParameter("@StartDate", this.StartTime.Text.ToString()));
 			sqlCmd2.Parameters.Add(new SqlParameter("@EndDate", this.EndTime.Text.ToString()));
 			sqlCmd2.Parameters.Add(new SqlParameter("@EventType", cbValue));
