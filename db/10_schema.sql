@@ -1275,21 +1275,23 @@ CREATE TABLE [协同办公_审批建立] (
 )
 GO
 
+-- 考勤管理 reads select * by position: the times are columns 3-8, the types 9-14
 CREATE TABLE [协同办公_排班设置] (
+	[自动编号] uniqueidentifier NOT NULL DEFAULT NEWID(),
 	[排班设置编号] nvarchar(20) NULL,
 	[排班名称] nvarchar(50) NULL,
-	[上下班登记类型1] nvarchar(50) NULL,
-	[上下班登记类型2] nvarchar(50) NULL,
-	[上下班登记类型3] nvarchar(50) NULL,
-	[上下班登记类型4] nvarchar(50) NULL,
-	[上下班登记类型5] nvarchar(50) NULL,
-	[上下班登记类型6] nvarchar(50) NULL,
 	[上下班规定时间1] nvarchar(10) NULL,
 	[上下班规定时间2] nvarchar(10) NULL,
 	[上下班规定时间3] nvarchar(10) NULL,
 	[上下班规定时间4] nvarchar(10) NULL,
 	[上下班规定时间5] nvarchar(10) NULL,
-	[上下班规定时间6] nvarchar(10) NULL
+	[上下班规定时间6] nvarchar(10) NULL,
+	[上下班登记类型1] nvarchar(50) NULL,
+	[上下班登记类型2] nvarchar(50) NULL,
+	[上下班登记类型3] nvarchar(50) NULL,
+	[上下班登记类型4] nvarchar(50) NULL,
+	[上下班登记类型5] nvarchar(50) NULL,
+	[上下班登记类型6] nvarchar(50) NULL
 )
 GO
 
@@ -1501,10 +1503,12 @@ CREATE TABLE [仓储库存_盘点数量] (
 )
 GO
 
+-- 考勤管理 reads select * by position: the time is column 3
 CREATE TABLE [协同办公_上下班登记] (
+	[自动编号] uniqueidentifier NOT NULL DEFAULT NEWID(),
 	[用户帐号] nvarchar(18) NULL,
-	[上下班登记时间] datetime NULL,
-	[上下班登记次序] nvarchar(10) NULL
+	[上下班登记次序] nvarchar(10) NULL,
+	[上下班登记时间] datetime NULL
 )
 GO
 

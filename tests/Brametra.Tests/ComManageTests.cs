@@ -183,6 +183,25 @@ public class ComManageTests
 		Assert.Equal(user, fx.Scalar<string>("SELECT 用户帐号 FROM 协同办公_日程安排 WHERE 内容 = @c", ("@c", plan)));
 	}
 
+	/// <summary>考勤管理 / 上下班登记: the tree's links leave the left frame in place (void(0)); the list shows a user's
+	/// day with its date and the late arrival counted against the first shift (08:00).</summary>
+	[Fact]
+	public void Attendance_is_listed_with_its_date_and_counts()
+	{
+		string user = Key("u");
+		fx.Execute("INSERT INTO 基础信息_员工编号 (员工编号, 用户帐号, 员工姓名, 部门编号) VALUES (@u, @u, @u, N'01');" +
+			"INSERT INTO 协同办公_上下班登记 (用户帐号, 上下班登记次序, 上下班登记时间) VALUES (@u, N'1', N'2099-01-01 08:30')", ("@u", user));
+		var entry = OpenEntry(fx.Login(), Group, "Office/ComManage/attend.aspx");
+		Assert.All(entry.Frame("frame_left").Document.QuerySelectorAll("a[href^='javascript:']").Select(a => a.GetAttribute("href")),
+			href => Assert.EndsWith("void(0);", href));
+		var main = entry.Frame("frame_main");                          // 上下班登记, the tree's first entry
+		Assert.Equal(200, main.Status);
+		var row = main.Document.QuerySelectorAll("tr").Select(r => r.QuerySelectorAll("td").Select(c => c.TextContent.Trim()).ToArray())
+			.Single(c => c.Contains(user));
+		Assert.Equal("1", row[2]);                                       // 上班迟到 (the latest day's counts fill the list)
+		Assert.Equal("2099/1/1", row[^1]);
+	}
+
 	/// <summary>日程安排查询 lists the staff's plans with their names; 搜索 (the shared search dialog) narrows
 	/// the list to one plan.</summary>
 	[Fact]

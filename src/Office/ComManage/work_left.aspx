@@ -13,14 +13,14 @@
 		<form id="work_left" method="post" runat="server">
 			<iewc:TreeView id="TreeView1" runat="server">
 				<iewc:TreeNode Text="办公用品管理" Expanded="True">
-					<iewc:TreeNode Text="用品类别" NavigateUrl="javascript:parent.frames['frame_top'].location='work_top.aspx?action=class';parent.frames['frame_main'].location='work_main_class.aspx';"></iewc:TreeNode>
-					<iewc:TreeNode Text="用品管理" NavigateUrl="javascript:parent.frames['frame_top'].location='work_top.aspx?action=manage';parent.frames['frame_main'].location='work_main_manage.aspx';"></iewc:TreeNode>
-					<iewc:TreeNode Text="用品预算" NavigateUrl="javascript:parent.frames['frame_top'].location='work_top.aspx?action=budget';parent.frames['frame_main'].location='work_main_budget.aspx';"></iewc:TreeNode>
-					<iewc:TreeNode Text="用品采购" NavigateUrl="javascript:parent.frames['frame_top'].location='work_top.aspx?action=pmanage';parent.frames['frame_main'].location='work_main_purchase_manage.aspx';"></iewc:TreeNode>
-					<iewc:TreeNode Text="采购查询" NavigateUrl="javascript:parent.frames['frame_top'].location='work_top.aspx?action=query';parent.frames['frame_main'].location='work_main_purchase_query.aspx';"></iewc:TreeNode>
-					<iewc:TreeNode Text="用品库存" NavigateUrl="javascript:parent.frames['frame_top'].location='work_top.aspx?action=things';parent.frames['frame_main'].location='work_main_things.aspx';"></iewc:TreeNode>
-					<iewc:TreeNode Text="部门领用" NavigateUrl="javascript:parent.frames['frame_top'].location='work_top.aspx?action=branch';parent.frames['frame_main'].location='work_main_branch.aspx';"></iewc:TreeNode>
-					<iewc:TreeNode Text="入库记录" NavigateUrl="javascript:parent.frames['frame_top'].location='work_top.aspx?action=store';parent.frames['frame_main'].location='work_main_store.aspx';"></iewc:TreeNode>
+					<iewc:TreeNode Text="用品类别" NavigateUrl="javascript:parent.frames['frame_top'].location='work_top.aspx?action=class';parent.frames['frame_main'].location='work_main_class.aspx';void(0);"></iewc:TreeNode>
+					<iewc:TreeNode Text="用品管理" NavigateUrl="javascript:parent.frames['frame_top'].location='work_top.aspx?action=manage';parent.frames['frame_main'].location='work_main_manage.aspx';void(0);"></iewc:TreeNode>
+					<iewc:TreeNode Text="用品预算" NavigateUrl="javascript:parent.frames['frame_top'].location='work_top.aspx?action=budget';parent.frames['frame_main'].location='work_main_budget.aspx';void(0);"></iewc:TreeNode>
+					<iewc:TreeNode Text="用品采购" NavigateUrl="javascript:parent.frames['frame_top'].location='work_top.aspx?action=pmanage';parent.frames['frame_main'].location='work_main_purchase_manage.aspx';void(0);"></iewc:TreeNode>
+					<iewc:TreeNode Text="采购查询" NavigateUrl="javascript:parent.frames['frame_top'].location='work_top.aspx?action=query';parent.frames['frame_main'].location='work_main_purchase_query.aspx';void(0);"></iewc:TreeNode>
+					<iewc:TreeNode Text="用品库存" NavigateUrl="javascript:parent.frames['frame_top'].location='work_top.aspx?action=things';parent.frames['frame_main'].location='work_main_things.aspx';void(0);"></iewc:TreeNode>
+					<iewc:TreeNode Text="部门领用" NavigateUrl="javascript:parent.frames['frame_top'].location='work_top.aspx?action=branch';parent.frames['frame_main'].location='work_main_branch.aspx';void(0);"></iewc:TreeNode>
+					<iewc:TreeNode Text="入库记录" NavigateUrl="javascript:parent.frames['frame_top'].location='work_top.aspx?action=store';parent.frames['frame_main'].location='work_main_store.aspx';void(0);"></iewc:TreeNode>
 				</iewc:TreeNode>
 			</iewc:TreeView>
 		</form>
