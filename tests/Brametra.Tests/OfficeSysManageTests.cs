@@ -302,11 +302,13 @@ public class OfficeSysManageTests
 	}
 
 	/// <summary>论坛设置: two boards under a new one added as the tree's context menu does it (forumNo.asmx),
-	/// shown in the tree; a right given to a user on the parent board is written for both boards under it.</summary>
+	/// shown in the tree; rights given to two users on the parent board (each row's button field named by its row)
+	/// are written for both boards under it.</summary>
 	[Fact]
 	public void Forum_boards_are_added_and_rights_set()
 	{
-		string top = Key("版"), c1 = Key("版"), c2 = Key("版");
+		string top = Key("版"), c1 = Key("版"), c2 = Key("版"), user = Key("u");
+		fx.Execute("INSERT INTO 基础信息_用户口令 (用户帐号, 用户口令, 岗位编号, 开关) VALUES (@u, @u, N'01', 1)", ("@u", user));
 		var b = fx.Login();
 		var entry = OpenEntry(b, "办公系统设置", "Office/SysManage/setforum.aspx");
 		var left = entry.Frame("left");
@@ -326,10 +328,19 @@ public class OfficeSysManageTests
 		var setup = entry.Frame("toolbar").Form().Toolbar("Toolbar1", "btnSetup");  // 设置: the toolbar submits the grid
 		Assert.True(setup.HasScript(".main\",null)"), string.Join("\n", setup.Scripts));
 		var f = main.Form();
-		f["hidOnclick" + row] = "3";                                    // input_click: the button 3 of admin's row
+		int row2 = RowIndex(main, "用户帐号", user);
+		foreach (var (r, right) in new[] { (row, "3"), (row2, "2") })
+		{
+			var cell = main.Document.QuerySelectorAll("tr").Where(t => t.QuerySelector("input[type=button]") != null).ElementAt(r + 1);   // after the header's
+			Assert.Equal("hidOnclick" + r, cell.QuerySelector("input[type=hidden]").GetAttribute("name"));
+			f["hidOnclick" + r] = right;                                  // input_click: the button of the row
+		}
 		Assert.Equal(200, f.Submit().Status);
 		foreach (var n in new[] { n1, n2 })
+		{
 			Assert.Equal(3, fx.Scalar<int>("SELECT 权限 FROM 协同办公_用户权限 WHERE 用户帐号 = N'admin' AND 版面编号 = @n", ("@n", n)));
+			Assert.Equal(2, fx.Scalar<int>("SELECT 权限 FROM 协同办公_用户权限 WHERE 用户帐号 = @u AND 版面编号 = @n", ("@u", user), ("@n", n)));
+		}
 	}
 
 	/// <summary>规章制度 (静态页) opens from the menu.</summary>

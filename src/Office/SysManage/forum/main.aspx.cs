@@ -32,7 +32,7 @@ namespace brametra.office.SysManage.forum
 				string sql_setup="";
 				for(int i=0;i<DataGridPro1.theDataGrid.Items.Count;i++)
 				{
-					if(Request.Form["hidOnclick" + i.ToString()]!="")//有改变
+					if((Request.Form["hidOnclick" + i.ToString()]+"")!="")//有改变
 					{
 						string account=DataGridPro1.theDataGrid.Items[i].Cells[0].Text.Replace("'","''");
 						string right=(Request.Form["hidOnclick" + i.ToString()]+"").Replace("'","''");
@@ -162,7 +162,7 @@ namespace brametra.office.SysManage.forum
 				strwhere+="\" type=\"button\" value=\"" + i.ToString() + "\">";
 			}
 			dt.Clear();
-			strwhere+="<input type=hidden name='hidOnclick" + index.ToString() + "'>";
+			strwhere+="<input type=hidden name='hidOnclick" + e.Item.ItemIndex.ToString() + "'>";
 			e.Item.Cells[2].Text=strwhere;
 			e.Item.Cells[2].Attributes.Add("onclick","input_click()");
 			index++;
