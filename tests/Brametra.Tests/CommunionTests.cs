@@ -137,7 +137,7 @@ public class CommunionTests
 	}
 
 	/// <summary>即时信息: 即时聊天 opens a room; admin, online through the contact list, is invited by a double click
-	/// (a note of type Z for the room); admin's words reach another member but are not echoed to admin; the first poll
+	/// (a note of type Z for the room), and the invited user's 即时聊天 enters that room (the note used up); admin's words reach another member but are not echoed to admin; the first poll
 	/// (1900) only gives the server's time; 退出 leaves "用户退出！" in the room.</summary>
 	[Fact]
 	public void ChatMessagesReachTheOtherMembers()
@@ -159,6 +159,8 @@ public class CommunionTests
 		f["DataGridPro1_iMouseDblClickedColumnIndex"] = "0";
 		Assert.Equal(200, f.Submit().Status);
 		Assert.Equal(1, fx.Scalar<int>("SELECT COUNT(*) FROM 协同办公_短信息表 WHERE 聊天室 = @r AND 接受者 = 'admin' AND 短信类型 = 'Z'", ("@r", room)));
+		Assert.Equal(room, main.Follow("即时聊天").Form()["chatName"]);
+		Assert.Equal(0, fx.Scalar<int>("SELECT COUNT(*) FROM 协同办公_短信息表 WHERE 接受者 = 'admin' AND 短信类型 = 'Z'"));
 
 		Assert.DoesNotContain("<sender>admin", Call("GetMessage", ("sender", "guest49"), ("dateTime", "1900-01-01-00-00-00"), ("chatRoom", room)).Html);
 		var since = DateTime.Now.AddMinutes(-1).ToString("yyyy-MM-dd-HH-mm-ss");

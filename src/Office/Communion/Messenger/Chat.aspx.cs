@@ -1,5 +1,7 @@
 using System;
 using System.ComponentModel;
+using System.Configuration;
+using System.Data.SqlClient;
 using System.Web;
 using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
@@ -18,6 +20,15 @@ namespace brametra.Office.Communion.Messenger
 			if (!Page.IsPostBack)
 			{
 				chatName.Value = Guid.NewGuid().ToString();
+				// 被邀请（邀请是记着聊天室的 Z 类短信息）：进入邀请的聊天室，邀请随即删去
+				SqlCommand cmd = new SqlCommand("select top 1 聊天室 from 协同办公_短信息表 where 短信类型='Z' and 接受者=@uid order by 发送时间 desc;" +
+					" delete from 协同办公_短信息表 where 短信类型='Z' and 接受者=@uid", new SqlConnection(ConfigurationSettings.AppSettings["BrametraSqlConnectionString"]));
+				cmd.Parameters.Add("@uid", Session["uid"].ToString());
+				cmd.Connection.Open();
+				object room = cmd.ExecuteScalar();
+				cmd.Connection.Close();
+				if (room != null)
+					chatName.Value = room.ToString();
 			}
 			else
 			{
