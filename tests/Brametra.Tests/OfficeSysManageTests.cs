@@ -409,6 +409,62 @@ public class OfficeSysManageTests
 		Assert.Equal(1, fx.Scalar<int>("SELECT COUNT(*) FROM 协同办公_工作流卡 WHERE 流程卡名 = @n AND 表单打印模块名称 = N'打印模块'", ("@n", n3)));
 	}
 
+	/// <summary>From an empty card list: 工作流程设置 has no card to offer and refuses 保存; 流程表单设置's 修改 + 增加行
+	/// gives the first card (number 1) its input row and 保存 writes it; its 设置 dialog adds two form fields and saves them.</summary>
+	[Fact]
+	public void First_flow_card_and_its_form_are_set_up()
+	{
+		string card = Key("卡"), flow = Key("流程");
+		fx.Execute("DELETE FROM 协同办公_工作流卡; DELETE FROM 协同办公_流程名称 WHERE 流程卡号 = N'1'; DELETE FROM 协同办公_打印选项 WHERE 流程卡号 = N'1'");   // the card numbered 1 is free to set up
+		var b = fx.Login();
+		var entry = b.Get("Office/SysManage/flowSet.aspx");                // 工作流程设置 (its menu path: Workflows_are_added_with_two_steps)
+		var w = new Job { Entry = entry, Top = entry.Frame("frame_top"), Main = entry.Frame("frame_main") };
+		w.Top = w.Top.Form().Toolbar("Toolbar1", "btnEdit1");
+		w.Main = w.Main.Form().Submit();
+		w.Top = w.Top.Form().Toolbar("Toolbar2", "btnAddrow");
+		var wf = w.Main.Form().Submit().Form();
+		int n = wf.Fields.Count(x => x.Key.StartsWith("Name") && x.Key.EndsWith("Row0")) - 1;
+		wf["Name" + n + "Row0"] = flow;
+		w.Top.Form().Toolbar("Toolbar2", "btnSave2");
+		Assert.Contains("流程卡名不能为空！", wf.Submit().Alerts);
+		Assert.Equal(0, fx.Scalar<int>("SELECT COUNT(*) FROM 协同办公_流程名称 WHERE 流程名称 = @f", ("@f", flow)));
+
+		var j = Open(b, "办公系统设置", "Office/SysManage/flowFormSet.aspx");
+		j.Top = j.Top.Form().Toolbar("Toolbar1", "btnEdit1");
+		j.Main = j.Main.Form().Submit();
+		j.Top = j.Top.Form().Toolbar("Toolbar2", "btnAddrow");
+		var f = j.Main.Form().Submit().Form();
+		f["Name0Row1"] = card;
+		f["Name0Row2"] = "请假单";
+		j.Top.Form().Toolbar("Toolbar2", "btnSave2");
+		Assert.True(f.Submit().Alerts.Count == 0);
+		Assert.Equal(1, fx.Scalar<int>("SELECT 流程卡号 FROM 协同办公_工作流卡 WHERE 流程卡名 = @c", ("@c", card)));
+
+		var list = j.Main.Get("flowFormSet_main.aspx").Form();
+		list["DataGridPro1_iMouseClickedRowIndex"] = "0";
+		list["DataGridPro1_bCtrl"] = list["DataGridPro1_bShift"] = "false";
+		var m = System.Text.RegularExpressions.Regex.Match(list.Submit().Html, @"flowFormSet_top\.aspx\?strNumber=[^""]*");
+		Assert.True(m.Success);
+		var opened = j.Main.Get(m.Value).Form().Toolbar("Toolbar1", "btnSetup");
+		Assert.True(opened.HasScript("flowFormSet_setup_dialog.aspx"), string.Join("\n", opened.Scripts));
+		var dialog = opened.Get("flowFormSet_setup_dialog.aspx");
+		var top = dialog.Frame("frame_top");
+		var main = dialog.Frame("frame_main");
+		var sf = main.Form();
+		foreach (var (field, type) in new[] { ("事由", "单行输入框"), ("意见", "多行输入框") })
+		{
+			Assert.True(top.Form().Toolbar("Toolbar1", "btnAddrow").HasScript("flowFormSet_setup_main"));
+			sf = sf.Submit().Form();                                        // the grid with one more row, the typed ones kept
+			int k = sf.Fields.Count(x => x.Key.StartsWith("Name") && x.Key.EndsWith("Row1")) - 1;
+			sf["Name" + k + "Row1"] = field;
+			sf["Name" + k + "Row2"] = type;
+		}
+		top.Form().Toolbar("Toolbar1", "btnSave2");
+		Assert.Equal(200, sf.Submit().Status);
+		Assert.Equal("事由,单行输入框;意见,多行输入框", string.Join(";", fx.Query("SELECT 打印项名称, 打印类别 FROM 协同办公_打印选项 WHERE 流程卡号 = N'1' ORDER BY 打印项编号")
+			.Rows.Cast<System.Data.DataRow>().Select(r => r[0] + "," + r[1])));
+	}
+
 	/// <summary>审批流程设置: 增加 opens the form in the main frame; 保存 without a 流程名称 is refused, then saves
 	/// the flow under the chosen 事务类别 and the grid lists it.</summary>
 	[Fact]

@@ -203,7 +203,7 @@ namespace brametra.Office.SysManage
       DTable = (System.Data.DataTable)ViewState["DTable"];    
       InputTable(DTable);
       DTable.Rows.Add(DTable.NewRow());
-      DTable.Rows[DTable.Rows.Count-1][0]=(int)(DTable.Rows[DTable.Rows.Count-2][0])+1;     
+      DTable.Rows[DTable.Rows.Count-1][0]=DTable.Rows.Count<2?1:(int)(DTable.Rows[DTable.Rows.Count-2][0])+1;     
       DataGridShow(DTable);
       edit_DataGrid();     
     }

@@ -121,7 +121,7 @@ namespace brametra.Office.SysManage
 		private bool NoNull() {
 			DTable = (DataTable)ViewState["DTable"];
 			for(int i=0; i<DTable.Rows.Count; i++){
-				if(Request.Form["Name"+i.ToString()+"Row0"].ToString() == "") {
+				if(Request.Form["Name"+i.ToString()+"Row0"].ToString() == "" || (Request.Form["Name"+i.ToString()+"Row2"]+"") == "") {
 					return false;
 				}
 			}

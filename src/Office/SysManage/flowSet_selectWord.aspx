@@ -3,7 +3,7 @@
 <!DOCTYPE HTML PUBLIC "-//W3C//DTD HTML 4.0 Transitional//EN" >
 <HTML>
 	<HEAD>
-		<title>flowSet_selectWord</title>
+		<title>选择可写字段</title>
 		<meta name="GENERATOR" content="Microsoft Visual Studio .NET 7.1">
 		<meta name="CODE_LANGUAGE" content="C#">
 		<meta name="vs_defaultClientScript" content="JavaScript">
@@ -15,12 +15,12 @@
 				<iewc:ToolbarButton id="btnExit" Text="退出" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
 				<iewc:ToolbarButton id="btnOk" Text="确定" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
 			</iewc:Toolbar>
-			<asp:ListBox id="ListBox1" runat="server"></asp:ListBox>
-			<asp:Label id="Label1" runat="server"></asp:Label>
-			<asp:Label id="Label2" runat="server"></asp:Label>
-			<asp:Button id="Button1" runat="server" Text="Button1"></asp:Button>
-			<asp:Button id="Button2" runat="server" Text="Button2"></asp:Button>
-			<asp:ListBox id="ListBox2" runat="server"></asp:ListBox>
+			<table style="FONT-SIZE:9pt">
+				<tr><td><asp:Label id="Label1" runat="server">可写字段</asp:Label></td><td></td><td><asp:Label id="Label2" runat="server">表单的其它字段</asp:Label></td></tr>
+				<tr><td><asp:ListBox id="ListBox1" runat="server" Rows="10" Width="130px"></asp:ListBox></td>
+					<td><asp:Button id="Button2" runat="server" Text="加入 ←"></asp:Button><br><br><asp:Button id="Button1" runat="server" Text="移出 →"></asp:Button></td>
+					<td><asp:ListBox id="ListBox2" runat="server" Rows="10" Width="130px"></asp:ListBox></td></tr>
+			</table>
 		</form>
 	</body>
 </HTML>

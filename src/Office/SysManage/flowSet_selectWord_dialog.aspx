@@ -2,14 +2,13 @@
 <!DOCTYPE HTML PUBLIC "-//W3C//DTD HTML 4.0 Transitional//EN" >
 <HTML>
 	<HEAD>
-		<title>flowSet_selectWord_dialog</title>
+		<title>选择可写字段</title>
 		<meta name="GENERATOR" content="Microsoft Visual Studio .NET 7.1">
 		<meta name="CODE_LANGUAGE" content="C#">
 		<meta name="vs_defaultClientScript" content="JavaScript">
 		<meta name="vs_targetSchema" content="http://schemas.microsoft.com/intellisense/ie5">
 	</HEAD>
-	<body leftMargin="0" topMargin="0" MS_POSITIONING="FlowLayout">
-		<form id="flowSet_selectWord_dialog" method="post" runat="server">
-		</form>
-	</body>
+	<frameset rows="*" frameSpacing="0" frameBorder="0" border="0">
+		<frame id="main" name="main" src="flowSet_selectWord.aspx" frameBorder="0" scrolling="auto">
+	</frameset>
 </HTML>
