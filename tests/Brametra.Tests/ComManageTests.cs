@@ -332,6 +332,70 @@ public class ComManageTests
 		Assert.Equal("未接收", fx.Scalar<string>("SELECT s.流程状态 FROM 协同办公_流程汇总 h, 协同办公_流程步骤 s WHERE h.文件记录编号 = s.文件记录编号 AND s.步骤编号 = 1 AND h.文件记录名称 = @c", ("@c", card)).Trim());
 	}
 
+	/// <summary>工作流程办理 on a fixed flow of two steps whose card has 事由 (written at step 1) and 意见 (step 2): the
+	/// first 接收 puts the card inside the form and keeps what is typed; 办理's button is 转交, which hands the work to
+	/// the person chosen from the step's list; step 2 is received with the card's values and its 办结 finishes the work.</summary>
+	[Fact]
+	public void Work_is_received_handed_on_and_finished()
+	{
+		string work = Key("请假"), flow = Key("流程"), reason = Key("事由");
+		int card = 3000 + fx.Scalar<int>("SELECT COALESCE(MAX(流程卡号), 0) FROM 协同办公_工作流卡");
+		fx.Execute("INSERT INTO 协同办公_工作流卡 (流程卡号, 流程卡名, 表单打印模块名称) VALUES (@c, @f, N'请假单');" +
+			"INSERT INTO 协同办公_打印选项 (流程卡号, 打印项编号, 打印项名称, 打印类别, 宽度, 高度, 此字段之后换行) VALUES (@c, N'1', N'事由', N'单行输入框', 30, 1, N'是'), (@c, N'2', N'意见', N'多行输入框', 40, 2, N'是');" +
+			"INSERT INTO 协同办公_流程名称 (流程名称, 流程卡号, 流程类型, 有附件否) VALUES (@f, @c, N'固定流程', 0)", ("@c", card), ("@f", flow));
+		string no = fx.Scalar<int>("SELECT 流程编号 FROM 协同办公_流程名称 WHERE 流程名称 = @f", ("@f", flow)).ToString();
+		fx.Execute("INSERT INTO 协同办公_步骤名称 (流程编号, 步骤编号, 步骤名称, 经办人姓名, 可写字段名) VALUES (@n, N'1', N'部门审核', N'admin,', N'事由,'), (@n, N'2', N'经理批准', N'admin,', N'意见,')", ("@n", no));
+		var b = fx.Login();
+		var j = Open(b, Group, "Office/ComManage/flowWork.aspx");
+		j.Top = j.Top.Form().Toolbar("Toolbar1", "btnAdd");
+		var add = j.Main.Get("flowWork_mainAdd.aspx").Form();
+		add["TextBox1"] = work;
+		add.Select("DropDownList1", flow);
+		j.Top = j.Top.Form().Toolbar("Toolbar2", "btnSave1");
+		Assert.True(add.Submit().HasScript("flowWork_top"));
+		j.Top = j.Top.Form().Submit();                                  // the saved list submits the top frame (Recover)
+		string file = fx.Scalar<int>("SELECT 文件记录编号 FROM 协同办公_流程汇总 WHERE 文件记录名称 = @w", ("@w", work)).ToString();
+		Page Top(string step)                                           // the list's row of the step: the top frame gets its strNumber
+		{
+			var list = j.Main.Get("flowWork_main.aspx");
+			var rows = list.Document.QuerySelectorAll("tr").Select(r => r.QuerySelectorAll("td").Select(c => c.TextContent.Trim()).ToArray()).Where(c => c.Length == 6).ToList();
+			var f = list.Form();
+			f["DataGridPro1_iMouseClickedRowIndex"] = (rows.FindIndex(c => c[3] == work && c[4] == step) - 1).ToString();   // after the header
+			f["DataGridPro1_bCtrl"] = f["DataGridPro1_bShift"] = "false";
+			var m = System.Text.RegularExpressions.Regex.Match(f.Submit().Html, @"flowWork_top\.aspx\?strNumber=[^""]*");
+			Assert.True(m.Success, list.Text);
+			return list.Get(m.Value);
+		}
+		Page Receive(string step, string field, string text)
+		{
+			Assert.True(Top(step).Form().Toolbar("Toolbar1", "goto").HasScript("flowWork_mainReceive.aspx"));
+			var r = j.Main.Get("flowWork_mainReceive_main.aspx");
+			Assert.NotNull(r.Document.QuerySelector("form [name=" + field + "]:not([readonly])"));
+			var f = r.Form();
+			f[field] = text;
+			Assert.True(Returned(f.Toolbar("Toolbar1", "btnYes")));
+			return r;
+		}
+		void Transact(string step, string button)
+		{
+			Assert.True(Top(step).Form().Toolbar("Toolbar1", "nextstep").HasScript("flowWork_mainTransact.aspx"));
+			var tt = j.Main.Get("flowWork_mainTransact_top.aspx");
+			var tm = j.Main.Get("flowWork_mainTransact_main.aspx");
+			Assert.Contains(">&nbsp;" + button + "</td>", tt.Html);
+			Assert.True(tt.Form().Toolbar("Toolbar1", "btnNextstep").HasScript("flowWork_mainTransact_main"));
+			Assert.True(Returned(tm.Form().Submit()));
+		}
+		Receive("1", "Name0", reason);
+		Assert.Equal(reason, fx.Scalar<string>("SELECT 打印内容 FROM 协同办公_打印汇总 WHERE 文件记录编号 = @f AND 打印项编号 = N'1'", ("@f", file)));
+		Transact("1", "转交");
+		Assert.Equal("未接收", fx.Scalar<string>("SELECT 流程状态 FROM 协同办公_流程步骤 WHERE 文件记录编号 = @f AND 步骤编号 = 2 AND 用户帐号 = N'admin'", ("@f", file)).Trim());
+		var second = Receive("2", "Name1", "同意");
+		Assert.Equal(reason, second.Form()["Name0"]);
+		Assert.Equal("同意", fx.Scalar<string>("SELECT 打印内容 FROM 协同办公_打印汇总 WHERE 文件记录编号 = @f AND 打印项编号 = N'2'", ("@f", file)));
+		Transact("2", "办结");
+		Assert.Equal("完成", fx.Scalar<string>("SELECT 流程状态 FROM 协同办公_流程步骤 WHERE 文件记录编号 = @f AND 步骤编号 = 2", ("@f", file)).Trim());
+	}
+
 	/// <summary>车辆信息管理's frame page as the menu opens it under one of top1's captions (MenuName → nCarNO),
 	/// with the toolbar frame "top1" and the list top1 sends to the "main" frame.</summary>
 	Job OpenCars(Browser b, string caption, string list)

@@ -196,7 +196,7 @@ namespace brametra.Office.ComManage
             }
             tableHTML=tableHTML+"</TBODY>";
             tableHTML=tableHTML+"</table>";
-            Response.Write(tableHTML);
+            JSUtil.RegisterStartupScript(this,tableHTML);
         }
 
         private void TableInit(string [] str)
