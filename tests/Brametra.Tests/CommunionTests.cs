@@ -28,7 +28,8 @@ public class CommunionTests
 			Assert.Equal(200, page.Frame(f).Status);
 	}
 
-	/// <summary>内部短信息: 新建, then 发送 to two receivers writes one message each; with no receiver it asks for one.</summary>
+	/// <summary>内部短信息: 新建, then 发送 to two receivers writes one message each; with no receiver it asks for one;
+	/// a double click on 收信人 opens the person picker, whose double-clicked user is added to the receivers.</summary>
 	[Fact]
 	public void ShortMessageIsSentToEachReceiver()
 	{
@@ -37,6 +38,14 @@ public class CommunionTests
 		var top = j.Top.Form().Toolbar("Toolbar1", "btnSuperior");
 		Assert.True(top.HasScript("innerShortMessage_main_Add.aspx"), string.Join("\n", top.Scripts));
 		var add = j.Entry.Get("innerShortMessage_main_Add.aspx");
+		Assert.True(add.HasScript("function DBClick()"));
+		var pick = add.Get("innerShortMessage_SelectPerson.aspx").Frame("frame_main");
+		var pf = pick.Form();
+		pf["DataGridPro1_iMouseClickedRowIndex"] = pf["DataGridPro1_iMouseDblClickedRowIndex"] = Jobs.RowIndex(pick, "用户帐号", "admin").ToString();
+		pf["DataGridPro1_iMouseDblClickedColumnIndex"] = "0";
+		Assert.True(pf.Submit().HasScript("window.returnValue='SubmitForm'"));
+		add = add.Form().Submit();                                          // DBClick's dialog returned: the form is submitted
+		Assert.Equal("admin,", add.Form()["TEXTAREA2"]);
 
 		top.Form().Toolbar("Toolbar2", "btnSave1");
 		var f = add.Form();
