@@ -193,22 +193,26 @@ public class MeetingLibraryTests
 		Assert.Equal(1, fx.Scalar<int>("SELECT COUNT(*) FROM 协同办公_会议室表 WHERE 会议室编号 = @r", ("@r", r2)));
 	}
 
-	/// <summary>会议管理 / 会议登记: two meetings registered in one dialog (one without a name refused, one held
-	/// outside), the second's subject changed through 修改, the first deleted after the confirm.</summary>
+	/// <summary>会议管理 / 会议登记: three meetings registered in one dialog (one without a name refused; after 继续 a
+	/// second in an internal room, then one held outside), the last one's subject changed through 修改, the first
+	/// deleted after the confirm.</summary>
 	[Fact]
 	public void Meetings_are_registered_edited_and_deleted()
 	{
-		string m1 = Key("会"), m2 = Key("会");
+		string m1 = Key("会"), m2 = Key("会"), m3 = Key("会"), room = Key("室");
+		fx.Execute("INSERT INTO 协同办公_会议室表 (名称, 会议室编号) VALUES (@r, @r)", ("@r", room));
 		var entry = OpenEntry(fx.Login(), "日常办公", "Office/ComManage/meeting.aspx");
 		Assert.Contains("Meeting/Meeting_top.aspx", entry.Html);
 		var j = new Job { Entry = entry, Top = entry.Get("Meeting/Meeting_top.aspx?page=register"), Main = entry.Get("Meeting/Meeting_register.aspx") };
 		var opened = j.Top.Form().Toolbar("tbRegister", "btnAdd");
 		Assert.True(opened.HasScript("Meeting_register_add.aspx"), string.Join("\n", opened.Scripts));
 		var f = j.Main.Get("Meeting_register_add.aspx");
-		foreach (var (name, place) in new[] { ("", "内部"), (m1, "内部"), (m2, "外部") })
+		foreach (var (name, place) in new[] { ("", "内部"), (m1, "内部"), (m3, "内部"), (m2, "外部") })
 		{
 			var form = f.Form();
-			if (place == "外部")
+			if (place == "内部")
+				form.Select("ddlAddress", room);
+			else
 			{
 				form.Select("ddlSelect", place);
 				form = form.Submit().Form();
@@ -232,6 +236,7 @@ public class MeetingLibraryTests
 		j.Main = j.Main.Get("Meeting_register.aspx?action=ShowAll");
 		Assert.Contains(m1, j.Main.Text);
 		Assert.Contains("客户公司", j.Main.Text);
+		Assert.Equal(room, fx.Scalar<string>("SELECT 会议地点 FROM 协同办公_会议信息 WHERE 会议名称 = @n", ("@n", m3)));
 
 		SelectRow(j, "会议名称", m2);
 		Assert.True(j.Main.HasScript("Meeting_top.aspx?action=EnableEdit,EnableDelete"), string.Join("\n", j.Main.Scripts));

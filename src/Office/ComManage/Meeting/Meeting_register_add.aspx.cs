@@ -192,7 +192,8 @@ namespace brametra.Office.ComManage.Meeting
 				LbeInfo3.Visible=false;
 				UIUtil.EnableToolbarButton(Toolbar1,"继续",false);
 				UIUtil.EnableToolbarButton(Toolbar1,"保存",true);
-								
+				//会议地点：内部的会议室选择，外部的才填写
+				ddlSelect_SelectedIndexChanged(null,null);
 			
 			}
 
