@@ -5,8 +5,9 @@ namespace Brametra.Tests;
 
 /// <summary>
 /// Office/ExamineApprove, Office/ExamineQuery (协同办公 / 事务审批): the jobs driven from the menu through their
-/// frames, toolbar scripts and dialogs as the browser's script would. The applications themselves are made
-/// by Office/assistant, which is not served yet: they are written through SqlClient.
+/// frames, toolbar scripts and dialogs as the browser's script would. The applications are made by
+/// Office/assistant (事务申请, A_repair_application_reaches_each_steps_approver); the other tests write theirs
+/// through SqlClient.
 /// </summary>
 [Collection("brametra")]
 public class ExamineApproveTests
