@@ -28,7 +28,8 @@ public class CommunionTests
 			Assert.Equal(200, page.Frame(f).Status);
 	}
 
-	/// <summary>内部短信息: 新建, then 发送 to two receivers writes one message each; with no receiver it asks for one.</summary>
+	/// <summary>内部短信息: 新建, then 发送 to two receivers writes one message each; with no receiver it asks for one;
+	/// a double click on 收信人 opens the person picker, whose double-clicked user is added to the receivers.</summary>
 	[Fact]
 	public void ShortMessageIsSentToEachReceiver()
 	{
@@ -37,6 +38,14 @@ public class CommunionTests
 		var top = j.Top.Form().Toolbar("Toolbar1", "btnSuperior");
 		Assert.True(top.HasScript("innerShortMessage_main_Add.aspx"), string.Join("\n", top.Scripts));
 		var add = j.Entry.Get("innerShortMessage_main_Add.aspx");
+		Assert.True(add.HasScript("function DBClick()"));
+		var pick = add.Get("innerShortMessage_SelectPerson.aspx").Frame("frame_main");
+		var pf = pick.Form();
+		pf["DataGridPro1_iMouseClickedRowIndex"] = pf["DataGridPro1_iMouseDblClickedRowIndex"] = Jobs.RowIndex(pick, "用户帐号", "admin").ToString();
+		pf["DataGridPro1_iMouseDblClickedColumnIndex"] = "0";
+		Assert.True(pf.Submit().HasScript("window.returnValue='SubmitForm'"));
+		add = add.Form().Submit();                                          // DBClick's dialog returned: the form is submitted
+		Assert.Equal("admin,", add.Form()["TEXTAREA2"]);
 
 		top.Form().Toolbar("Toolbar2", "btnSave1");
 		var f = add.Form();
@@ -137,7 +146,7 @@ public class CommunionTests
 	}
 
 	/// <summary>即时信息: 即时聊天 opens a room; admin, online through the contact list, is invited by a double click
-	/// (a note of type Z for the room); admin's words reach another member but are not echoed to admin; the first poll
+	/// (a note of type Z for the room), and the invited user's 即时聊天 enters that room (the note used up); admin's words reach another member but are not echoed to admin; the first poll
 	/// (1900) only gives the server's time; 退出 leaves "用户退出！" in the room.</summary>
 	[Fact]
 	public void ChatMessagesReachTheOtherMembers()
@@ -159,6 +168,8 @@ public class CommunionTests
 		f["DataGridPro1_iMouseDblClickedColumnIndex"] = "0";
 		Assert.Equal(200, f.Submit().Status);
 		Assert.Equal(1, fx.Scalar<int>("SELECT COUNT(*) FROM 协同办公_短信息表 WHERE 聊天室 = @r AND 接受者 = 'admin' AND 短信类型 = 'Z'", ("@r", room)));
+		Assert.Equal(room, main.Follow("即时聊天").Form()["chatName"]);
+		Assert.Equal(0, fx.Scalar<int>("SELECT COUNT(*) FROM 协同办公_短信息表 WHERE 接受者 = 'admin' AND 短信类型 = 'Z'"));
 
 		Assert.DoesNotContain("<sender>admin", Call("GetMessage", ("sender", "guest49"), ("dateTime", "1900-01-01-00-00-00"), ("chatRoom", room)).Html);
 		var since = DateTime.Now.AddMinutes(-1).ToString("yyyy-MM-dd-HH-mm-ss");

@@ -302,11 +302,13 @@ public class OfficeSysManageTests
 	}
 
 	/// <summary>论坛设置: two boards under a new one added as the tree's context menu does it (forumNo.asmx),
-	/// shown in the tree; a right given to a user on the parent board is written for both boards under it.</summary>
+	/// shown in the tree; rights given to two users on the parent board (each row's button field named by its row)
+	/// are written for both boards under it.</summary>
 	[Fact]
 	public void Forum_boards_are_added_and_rights_set()
 	{
-		string top = Key("版"), c1 = Key("版"), c2 = Key("版");
+		string top = Key("版"), c1 = Key("版"), c2 = Key("版"), user = Key("u");
+		fx.Execute("INSERT INTO 基础信息_用户口令 (用户帐号, 用户口令, 岗位编号, 开关) VALUES (@u, @u, N'01', 1)", ("@u", user));
 		var b = fx.Login();
 		var entry = OpenEntry(b, "办公系统设置", "Office/SysManage/setforum.aspx");
 		var left = entry.Frame("left");
@@ -326,10 +328,19 @@ public class OfficeSysManageTests
 		var setup = entry.Frame("toolbar").Form().Toolbar("Toolbar1", "btnSetup");  // 设置: the toolbar submits the grid
 		Assert.True(setup.HasScript(".main\",null)"), string.Join("\n", setup.Scripts));
 		var f = main.Form();
-		f["hidOnclick" + row] = "3";                                    // input_click: the button 3 of admin's row
+		int row2 = RowIndex(main, "用户帐号", user);
+		foreach (var (r, right) in new[] { (row, "3"), (row2, "2") })
+		{
+			var cell = main.Document.QuerySelectorAll("tr").Where(t => t.QuerySelector("input[type=button]") != null).ElementAt(r + 1);   // after the header's
+			Assert.Equal("hidOnclick" + r, cell.QuerySelector("input[type=hidden]").GetAttribute("name"));
+			f["hidOnclick" + r] = right;                                  // input_click: the button of the row
+		}
 		Assert.Equal(200, f.Submit().Status);
 		foreach (var n in new[] { n1, n2 })
+		{
 			Assert.Equal(3, fx.Scalar<int>("SELECT 权限 FROM 协同办公_用户权限 WHERE 用户帐号 = N'admin' AND 版面编号 = @n", ("@n", n)));
+			Assert.Equal(2, fx.Scalar<int>("SELECT 权限 FROM 协同办公_用户权限 WHERE 用户帐号 = @u AND 版面编号 = @n", ("@u", user), ("@n", n)));
+		}
 	}
 
 	/// <summary>规章制度 (静态页) opens from the menu.</summary>
@@ -396,6 +407,62 @@ public class OfficeSysManageTests
 		Assert.Equal(1, fx.Scalar<int>("SELECT COUNT(*) FROM 协同办公_工作流卡 WHERE 流程卡名 = @n", ("@n", n2)));
 		Assert.Equal(0, fx.Scalar<int>("SELECT COUNT(*) FROM 协同办公_工作流卡 WHERE 流程卡名 = @n", ("@n", n1)));
 		Assert.Equal(1, fx.Scalar<int>("SELECT COUNT(*) FROM 协同办公_工作流卡 WHERE 流程卡名 = @n AND 表单打印模块名称 = N'打印模块'", ("@n", n3)));
+	}
+
+	/// <summary>From an empty card list: 工作流程设置 has no card to offer and refuses 保存; 流程表单设置's 修改 + 增加行
+	/// gives the first card (number 1) its input row and 保存 writes it; its 设置 dialog adds two form fields and saves them.</summary>
+	[Fact]
+	public void First_flow_card_and_its_form_are_set_up()
+	{
+		string card = Key("卡"), flow = Key("流程");
+		fx.Execute("DELETE FROM 协同办公_工作流卡; DELETE FROM 协同办公_流程名称 WHERE 流程卡号 = N'1'; DELETE FROM 协同办公_打印选项 WHERE 流程卡号 = N'1'");   // the card numbered 1 is free to set up
+		var b = fx.Login();
+		var entry = b.Get("Office/SysManage/flowSet.aspx");                // 工作流程设置 (its menu path: Workflows_are_added_with_two_steps)
+		var w = new Job { Entry = entry, Top = entry.Frame("frame_top"), Main = entry.Frame("frame_main") };
+		w.Top = w.Top.Form().Toolbar("Toolbar1", "btnEdit1");
+		w.Main = w.Main.Form().Submit();
+		w.Top = w.Top.Form().Toolbar("Toolbar2", "btnAddrow");
+		var wf = w.Main.Form().Submit().Form();
+		int n = wf.Fields.Count(x => x.Key.StartsWith("Name") && x.Key.EndsWith("Row0")) - 1;
+		wf["Name" + n + "Row0"] = flow;
+		w.Top.Form().Toolbar("Toolbar2", "btnSave2");
+		Assert.Contains("流程卡名不能为空！", wf.Submit().Alerts);
+		Assert.Equal(0, fx.Scalar<int>("SELECT COUNT(*) FROM 协同办公_流程名称 WHERE 流程名称 = @f", ("@f", flow)));
+
+		var j = Open(b, "办公系统设置", "Office/SysManage/flowFormSet.aspx");
+		j.Top = j.Top.Form().Toolbar("Toolbar1", "btnEdit1");
+		j.Main = j.Main.Form().Submit();
+		j.Top = j.Top.Form().Toolbar("Toolbar2", "btnAddrow");
+		var f = j.Main.Form().Submit().Form();
+		f["Name0Row1"] = card;
+		f["Name0Row2"] = "请假单";
+		j.Top.Form().Toolbar("Toolbar2", "btnSave2");
+		Assert.True(f.Submit().Alerts.Count == 0);
+		Assert.Equal(1, fx.Scalar<int>("SELECT 流程卡号 FROM 协同办公_工作流卡 WHERE 流程卡名 = @c", ("@c", card)));
+
+		var list = j.Main.Get("flowFormSet_main.aspx").Form();
+		list["DataGridPro1_iMouseClickedRowIndex"] = "0";
+		list["DataGridPro1_bCtrl"] = list["DataGridPro1_bShift"] = "false";
+		var m = System.Text.RegularExpressions.Regex.Match(list.Submit().Html, @"flowFormSet_top\.aspx\?strNumber=[^""]*");
+		Assert.True(m.Success);
+		var opened = j.Main.Get(m.Value).Form().Toolbar("Toolbar1", "btnSetup");
+		Assert.True(opened.HasScript("flowFormSet_setup_dialog.aspx"), string.Join("\n", opened.Scripts));
+		var dialog = opened.Get("flowFormSet_setup_dialog.aspx");
+		var top = dialog.Frame("frame_top");
+		var main = dialog.Frame("frame_main");
+		var sf = main.Form();
+		foreach (var (field, type) in new[] { ("事由", "单行输入框"), ("意见", "多行输入框") })
+		{
+			Assert.True(top.Form().Toolbar("Toolbar1", "btnAddrow").HasScript("flowFormSet_setup_main"));
+			sf = sf.Submit().Form();                                        // the grid with one more row, the typed ones kept
+			int k = sf.Fields.Count(x => x.Key.StartsWith("Name") && x.Key.EndsWith("Row1")) - 1;
+			sf["Name" + k + "Row1"] = field;
+			sf["Name" + k + "Row2"] = type;
+		}
+		top.Form().Toolbar("Toolbar1", "btnSave2");
+		Assert.Equal(200, sf.Submit().Status);
+		Assert.Equal("事由,单行输入框;意见,多行输入框", string.Join(";", fx.Query("SELECT 打印项名称, 打印类别 FROM 协同办公_打印选项 WHERE 流程卡号 = N'1' ORDER BY 打印项编号")
+			.Rows.Cast<System.Data.DataRow>().Select(r => r[0] + "," + r[1])));
 	}
 
 	/// <summary>审批流程设置: 增加 opens the form in the main frame; 保存 without a 流程名称 is refused, then saves
