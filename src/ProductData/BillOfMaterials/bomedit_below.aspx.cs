@@ -266,9 +266,8 @@ namespace brametra.ProductData.BillOfMaterials
 			}		
 		}
 		/// <summary>
-		/// Lists the current parent's children. It returns -1 without rebinding when the display
-		/// field list is missing or the parent has no children, so the grid keeps its earlier
-		/// contents.
+		/// Lists the current parent's children (none for a new structure, so that 增加 can start
+		/// it). It returns -1 without rebinding when the display field list is missing.
 		/// </summary>
 		private int ShowAll()
 		{
@@ -299,7 +298,7 @@ namespace brametra.ProductData.BillOfMaterials
 				cmd.Parameters.AddWithValue("@child0",reader[0].ToString());
 			}
 			else
-				return -1;
+				where="(产品结构_结构文件.父项编号=@bomid)";
 			while(reader.Read())
 			{
 				k++;

@@ -255,6 +255,9 @@ namespace brametra.ProductData.BillOfMaterials
 			{
 				return;
 			}		
+			// the structure the user agreed to overwrite goes only once the loop check has passed
+			if (HaveChild(TextBox1.Text.ToString().Trim()))
+				Delete(TextBox1.Text.ToString().Trim());
 			CopyTo();			
 			Session.Add("myCopyRefresh",TextBox1.Text.ToString().Trim());
 			JSUtil.ExecuteBlock(this,"window.returnValue=\"SubmitForm\"");		
@@ -317,7 +320,6 @@ namespace brametra.ProductData.BillOfMaterials
 					{
 						if (ViewState["myconfirm"].ToString()=="false")
 						{
-							Delete(TextBox1.Text.ToString().Trim());
 							ViewState["Save"]=1;
 					
 							string myscript;

@@ -39,7 +39,7 @@
 				</tr>
 			</table>
 			<asp:Panel id="Panel1" runat="server">
-				<uc1:DataGridPro id="DataGridPro1" runat="server"></uc1:DataGridPro>
+				<uc1:DataGridPro id="DataGridPro1" runat="server" Top="30"></uc1:DataGridPro>
 			</asp:Panel>
 		</form>
 	</body>

@@ -36,6 +36,10 @@
 					<TD><asp:DropDownList id="ddlStock" runat="server" Width="150px"><asp:ListItem Value="S">S 库存</asp:ListItem><asp:ListItem Value="R">R 需求</asp:ListItem><asp:ListItem Value="N">N 不管理</asp:ListItem></asp:DropDownList></TD>
 				</TR>
 				<TR>
+					<TD noWrap align="right">控制</TD>
+					<TD><asp:DropDownList id="ddlControl" runat="server" Width="150px"><asp:ListItem Value="C">C 控制件</asp:ListItem><asp:ListItem Value="N">N 非控制件</asp:ListItem></asp:DropDownList></TD>
+				</TR>
+				<TR>
 					<TD noWrap align="right">缺省仓库</TD>
 					<TD><asp:TextBox id="txtDepot" runat="server" Width="150px"></asp:TextBox></TD>
 				</TR>
@@ -66,6 +70,10 @@
 				<TR>
 					<TD noWrap align="right">MRP提前期</TD>
 					<TD><asp:TextBox id="txtLead" runat="server" Width="150px"></asp:TextBox></TD>
+				</TR>
+				<TR>
+					<TD noWrap align="right">经济批量</TD>
+					<TD><asp:TextBox id="txtLot" runat="server" Width="150px"></asp:TextBox></TD>
 				</TR>
 				<TR>
 					<TD noWrap align="right">第一供应商</TD>
