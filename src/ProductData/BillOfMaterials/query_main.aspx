@@ -11,6 +11,15 @@
 		// 这两个文本框没有选择对话框（没有页面给出 MaterielID），直接输入
 		function dblClick1() { }
 		function dblClick2() { }
+		// 回车：提交本页，由 query_below 列出物料的结构
+		function OnKeyDown()
+		{
+			if (window.event && window.event.keyCode == 13)
+			{
+				document.forms["query_main"].submit();
+				return false;
+			}
+		}
 		</script>
 	</HEAD>
 	<body leftMargin="0" topMargin="0" MS_POSITIONING="FlowLayout">
@@ -18,9 +27,9 @@
 						<table cellSpacing="4" cellPadding="0" border="0" style="FONT-SIZE: 12px">
 				<tr>
 					<td><asp:Label id="Label1" runat="server">物料编号</asp:Label></td>
-					<td><asp:TextBox id="TextBox1" runat="server" Width="140px"></asp:TextBox></td>
+					<td><asp:TextBox id="TextBox1" runat="server" Width="140px" onkeydown="return OnKeyDown();"></asp:TextBox></td>
 					<td><asp:Label id="Label2" runat="server">日期</asp:Label></td>
-					<td><asp:TextBox id="TextBox2" runat="server" Width="100px"></asp:TextBox></td>
+					<td><asp:TextBox id="TextBox2" runat="server" Width="100px" onkeydown="return OnKeyDown();"></asp:TextBox></td>
 				</tr>
 			</table>
 		</form>

@@ -28,6 +28,13 @@ namespace brametra.ProductData.BillOfMaterials
 				TextBox1.Text=Session["MaterielID"].ToString();
 				Session.Remove("MaterielID");
 			}
+			// 回车和 query_top 的按钮提交本页：物料编号和日期交给 query_below 列出结构
+			if (IsPostBack)
+			{
+				Session["QueryBomID"]=TextBox1.Text;
+				Session["QueryBomDate"]=TextBox2.Text;
+				JSUtil.SubmitForm(this,"parent.frames[\"frame_below\"].query_below");
+			}
 		}
 
 		#region Web 窗体设计器生成的代码
