@@ -45,3 +45,7 @@ SELECT N'01', m.菜单编号 FROM 基础信息_软件菜单 m
 WHERE m.菜单编号 IN (61, 62, 65, 66, 67, 354, 2502)
 AND NOT EXISTS (SELECT * FROM 基础信息_岗位菜单 p WHERE p.岗位编号 = N'01' AND p.菜单编号 = m.菜单编号)
 GO
+
+-- 选项编号 is the option's key: 产品特征定义's 增加 (su_pdefine) refuses a number already there by its insert failing.
+ALTER TABLE [特征选项_选项编号] ADD CONSTRAINT [UQ_特征选项_选项编号_选项编号] UNIQUE ([选项编号])
+GO

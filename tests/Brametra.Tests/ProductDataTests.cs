@@ -222,19 +222,19 @@ public class ProductDataTests
 		var r = DefineOption(b, "", "添加下级分类", p, "电动机");
 		Assert.Empty(r.Alerts);
 		Assert.Equal("电动机", OptionName(p));
-		r = DefineOption(b, p, "添加下级分类", p + "01", "功率");
+		r = DefineOption(b, p, "添加下级分类", p + "000001", "功率");
 		Assert.Empty(r.Alerts);
-		r = DefineOption(b, p + "01", "添加下级分类", p + "0101", "3千瓦", 2);
+		r = DefineOption(b, p + "000001", "添加下级分类", p + "0000010001", "3千瓦", 2);
 		Assert.Empty(r.Alerts);
-		r = DefineOption(b, p + "0101", "添加同级分类", p + "0102", "5千瓦", 1);
+		r = DefineOption(b, p + "0000010001", "添加同级分类", p + "0000010002", "5千瓦", 1);
 		Assert.Empty(r.Alerts);
-		Assert.Equal("5千瓦", OptionName(p + "0102"));
-		Assert.True(fx.Scalar<bool>("SELECT 默认关系 FROM 特征选项_选项编号 WHERE 选项编号 = @c", ("@c", p + "0101")));
-		Assert.True(fx.Scalar<bool>("SELECT 末级标志 FROM 特征选项_选项编号 WHERE 选项编号 = @c", ("@c", p + "0102")));
-		Assert.False(fx.Scalar<bool>("SELECT 末级标志 FROM 特征选项_选项编号 WHERE 选项编号 = @c", ("@c", p + "01")));
+		Assert.Equal("5千瓦", OptionName(p + "0000010002"));
+		Assert.True(fx.Scalar<bool>("SELECT 默认关系 FROM 特征选项_选项编号 WHERE 选项编号 = @c", ("@c", p + "0000010001")));
+		Assert.True(fx.Scalar<bool>("SELECT 末级标志 FROM 特征选项_选项编号 WHERE 选项编号 = @c", ("@c", p + "0000010002")));
+		Assert.False(fx.Scalar<bool>("SELECT 末级标志 FROM 特征选项_选项编号 WHERE 选项编号 = @c", ("@c", p + "000001")));
 
 		// a code that does not follow the coding rule is refused
-		r = DefineOption(b, p + "01", "添加同级分类", p + "2", "电压");
+		r = DefineOption(b, p + "000001", "添加同级分类", p + "2", "电压");
 		Assert.NotEmpty(r.Alerts);
 		Assert.Null(OptionName(p + "2"));
 	}
@@ -246,17 +246,20 @@ public class ProductDataTests
 		fx.Execute("DELETE FROM 特征选项_选项关系 WHERE 选中选项 LIKE @p + '%'", ("@p", p));
 		fx.Execute("DELETE FROM 特征选项_选项编号 WHERE 选项编号 LIKE @p + '%'", ("@p", p));
 		Assert.Empty(DefineOption(b, "", "添加下级分类", p, "产品" + p).Alerts);
-		Assert.Empty(DefineOption(b, p, "添加下级分类", p + "01", "颜色").Alerts);
+		Assert.Empty(DefineOption(b, p, "添加下级分类", p + "000001", "颜色").Alerts);
 		for (int i = 0; i < options.Length; i++)
-			Assert.Empty(DefineOption(b, p + "01", "添加下级分类", p + "010" + (i + 1), options[i].Name, options[i].Relation).Alerts);
+			Assert.Empty(DefineOption(b, p + "000001", "添加下级分类", p + "000001000" + (i + 1), options[i].Name, options[i].Relation).Alerts);
 		return p;
 	}
 
 	/// <summary>A left tree (product / feature / option) with the branches above the node opened.</summary>
 	static Page ExpandTo(Page left, string code)
 	{
-		for (int len = 2; len < code.Length; len += 2)
+		// the option codes follow parameter 234 ("264"): product 2, feature 8, option 12 characters
+		foreach (int len in new[] { 2, 8 })
 		{
+			if (len >= code.Length)
+				break;
 			var node = left.Document.QuerySelector("div[nodeid='" + code.Substring(0, len) + "']");
 			var f = left.Form();
 			f["Expand"] = node.GetAttribute("index");
@@ -313,14 +316,14 @@ public class ProductDataTests
 		Assert.True(top.HasScript("define_top.action=\"define_top.aspx\""));
 		top = top.Get("define_top.aspx");      // the page's script resets its form's action
 		Assert.Equal(6, fx.Scalar<int>("SELECT COUNT(*) FROM 特征选项_选项关系 WHERE 选中选项 LIKE @p + '%'", ("@p", p)));
-		Assert.Equal(2, fx.Scalar<int>("SELECT COUNT(*) FROM 特征选项_选项关系 WHERE 选中选项 = @a AND 选项关系 = 1", ("@a", p + "0101")));
-		Assert.Equal(2, fx.Scalar<int>("SELECT COUNT(*) FROM 特征选项_选项关系 WHERE 选中选项 = @a AND 选项关系 IS NULL", ("@a", p + "0102")));
+		Assert.Equal(2, fx.Scalar<int>("SELECT COUNT(*) FROM 特征选项_选项关系 WHERE 选中选项 = @a AND 选项关系 = 1", ("@a", p + "0000010001")));
+		Assert.Equal(2, fx.Scalar<int>("SELECT COUNT(*) FROM 特征选项_选项关系 WHERE 选中选项 = @a AND 选项关系 IS NULL", ("@a", p + "0000010002")));
 
 		// pick 红, show all its relations, 修改, set 红-蓝 to 不选, 保存
-		var main = SetRelations(b, top, left, p + "0101", (p + "0102，蓝", "RBL3"));
+		var main = SetRelations(b, top, left, p + "0000010001", (p + "0000010002，蓝", "RBL3"));
 		Assert.Empty(main.Alerts);
-		Assert.False(fx.Scalar<bool>("SELECT 选项关系 FROM 特征选项_选项关系 WHERE 选中选项 = @a AND 相关选项 = @b", ("@a", p + "0101"), ("@b", p + "0102")));
-		Assert.True(fx.Scalar<bool>("SELECT 选项关系 FROM 特征选项_选项关系 WHERE 选中选项 = @a AND 相关选项 = @b", ("@a", p + "0101"), ("@b", p + "0103")));
+		Assert.False(fx.Scalar<bool>("SELECT 选项关系 FROM 特征选项_选项关系 WHERE 选中选项 = @a AND 相关选项 = @b", ("@a", p + "0000010001"), ("@b", p + "0000010002")));
+		Assert.True(fx.Scalar<bool>("SELECT 选项关系 FROM 特征选项_选项关系 WHERE 选中选项 = @a AND 相关选项 = @b", ("@a", p + "0000010001"), ("@b", p + "0000010003")));
 	}
 
 	[Fact]
@@ -356,8 +359,8 @@ public class ProductDataTests
 		string x = ((char)('G' + new Random().Next(12))).ToString();
 		fx.Execute("DELETE FROM 特征选项_选项关系 WHERE 选中选项 LIKE @p + '%' OR 相关选项 LIKE @p + '%'", ("@p", x));
 		fx.Execute("DELETE FROM 特征选项_选项编号 WHERE 选项编号 LIKE @p + '%'", ("@p", x));
-		foreach (var (parent, code, name) in new[] { ("", x + "1", "水泵"), (x + "1", x + "101", "口径"), (x + "101", x + "10101", "50毫米"),
-			("", x + "2", "阀门"), ("", x + "3", "电缆"), (x + "3", x + "301", "长度") })
+		foreach (var (parent, code, name) in new[] { ("", x + "1", "水泵"), (x + "1", x + "1000001", "口径"), (x + "1000001", x + "10000010001", "50毫米"),
+			("", x + "2", "阀门"), ("", x + "3", "电缆"), (x + "3", x + "3000001", "长度") })
 			Assert.Empty(DefineOption(b, parent, "添加下级分类", code, name).Alerts);
 		return x;
 	}
@@ -384,9 +387,9 @@ public class ProductDataTests
 		var main = RunRange(b, "check.aspx", "btnCheck", x + "1", x + "3");
 		Assert.True(Jobs.RowIndex(main, "选项编号", x + "2") >= 0, main.Text);
 		Assert.Contains("此产品下无特征和相关选项！", main.Text);
-		Assert.True(Jobs.RowIndex(main, "选项编号", x + "301") >= 0);
+		Assert.True(Jobs.RowIndex(main, "选项编号", x + "3000001") >= 0);
 		Assert.Contains("此产品特征下无选项！", main.Text);
-		Assert.True(Jobs.RowIndex(main, "选项编号", x + "101") < 0);
+		Assert.True(Jobs.RowIndex(main, "选项编号", x + "1000001") < 0);
 
 		// a range the wrong way round is refused
 		main = RunRange(b, "check.aspx", "btnCheck", x + "3", x + "1");
@@ -409,8 +412,8 @@ public class ProductDataTests
 		CompleteRelations(b);
 
 		var main = RunRange(b, "query.aspx", "btnQuery", p, p, "frame_main", "query_frame");
-		Assert.True(Jobs.RowIndex(main, "选中选项", p + "0101，红") >= 0, main.Text);
-		Assert.True(Jobs.RowIndex(main, "选中选项", p + "0102，蓝") >= 0);
+		Assert.True(Jobs.RowIndex(main, "选中选项", p + "0000010001，红") >= 0, main.Text);
+		Assert.True(Jobs.RowIndex(main, "选中选项", p + "0000010002，蓝") >= 0);
 
 		// only 必选 and 不选
 		var page = Jobs.OpenEntry(b, "特征选项", OptDir + "query.aspx");
@@ -422,8 +425,8 @@ public class ProductDataTests
 		var f = main.Form();
 		f.Check("cbOR", false);
 		main = f.Submit();
-		Assert.True(Jobs.RowIndex(main, "选中选项", p + "0101，红") >= 0, main.Text);
-		Assert.True(Jobs.RowIndex(main, "选中选项", p + "0102，蓝") < 0);
+		Assert.True(Jobs.RowIndex(main, "选中选项", p + "0000010001，红") >= 0, main.Text);
+		Assert.True(Jobs.RowIndex(main, "选中选项", p + "0000010002，蓝") < 0);
 	}
 
 	[Fact]
@@ -445,8 +448,8 @@ public class ProductDataTests
 		r = m.Submit();
 		Assert.True(r.HasScript("optionquery_main"), string.Join("\n", r.Scripts));
 		main = main.Form().Submit();
-		Assert.Contains(p + "0101", main.Text);
-		Assert.Contains(p + "0102", main.Text);
+		Assert.Contains(p + "0000010001", main.Text);
+		Assert.Contains(p + "0000010002", main.Text);
 	}
 
 	[Fact]
@@ -459,15 +462,15 @@ public class ProductDataTests
 		var entry = Jobs.OpenEntry(b, "特征选项", OptDir + "define.aspx");
 		var top = entry.Frame("frame_top");
 		var left = entry.Frame("frame_left");
-		Assert.Empty(SetRelations(b, top, left, p + "0101", (p + "0102，蓝", "RBL1"), (p + "0103，白", "RBL3")).Alerts);
-		Assert.Empty(SetRelations(b, top, left, p + "0102", (p + "0103，白", "RBL1")).Alerts);
+		Assert.Empty(SetRelations(b, top, left, p + "0000010001", (p + "0000010002，蓝", "RBL1"), (p + "0000010003，白", "RBL3")).Alerts);
+		Assert.Empty(SetRelations(b, top, left, p + "0000010002", (p + "0000010003，白", "RBL1")).Alerts);
 
 		var main = RunRange(b, "circle.aspx", "btnCheck", p, p);
 		Assert.Contains("出现循环互斥", main.Text);
-		Assert.True(Jobs.RowIndex(main, "相关选项", p + "0103，白") >= 0, main.Text);
+		Assert.True(Jobs.RowIndex(main, "相关选项", p + "0000010003，白") >= 0, main.Text);
 
 		// without the exclusion there is no circle
-		Assert.Empty(SetRelations(b, top, left, p + "0101", (p + "0103，白", "RBL2")).Alerts);
+		Assert.Empty(SetRelations(b, top, left, p + "0000010001", (p + "0000010003，白", "RBL2")).Alerts);
 		main = RunRange(b, "circle.aspx", "btnCheck", p, p);
 		Assert.Contains("在您检查的范围内没有“循环互斥”关系发生。", main.Alerts);
 	}

@@ -220,9 +220,8 @@ public class StandardRoutingTests
 		SeedItem("RTM-1");
 		fx.Execute("DELETE FROM 物料档案_设计档案 WHERE 物料编号 = 'RTM-1'");
 		fx.Execute("INSERT INTO 物料档案_设计档案 (物料编号, 矩阵父项, 产品系列) VALUES ('RTM-1', 1, '91')");
-		// matrix_main1 codes options 2-6-12; the rows go again at the end, as the option pages of the
-		// feature module code them by parameter 234
-		foreach (var (no, name) in new[] { ("91", "箱体系列"), ("910001", "颜色"), ("910001000001", "红色"), ("910001000002", "蓝色") })
+		// options coded 2-8-12 (parameter 234, "264"); the rows go again at the end
+		foreach (var (no, name) in new[] { ("91", "箱体系列"), ("91000001", "颜色"), ("910000010001", "红色"), ("910000010002", "蓝色") })
 			if (fx.Scalar<int>("SELECT COUNT(*) FROM 特征选项_选项编号 WHERE 选项编号 = @n", ("@n", no)) == 0)
 				fx.Execute("INSERT INTO 特征选项_选项编号 (选项编号, 选项名称) VALUES (@n, @m)", ("@n", no), ("@m", name));
 		try { ChooseMatrixOption(); }
@@ -240,7 +239,7 @@ public class StandardRoutingTests
 		var m = t.D.Get("matrix_dialog.aspx").Frame("frame_dialog");
 		var top = m.Frame("frame_top");
 		var main = m.Frame("frame_main");
-		var leaf = System.Text.RegularExpressions.Regex.Match(main.Html, "text=\"910001000001 红色\".*?name=\"TreeView1_chk\" value=\"([0-9.]+)\"", System.Text.RegularExpressions.RegexOptions.Singleline);
+		var leaf = System.Text.RegularExpressions.Regex.Match(main.Html, "text=\"910000010001 红色\".*?name=\"TreeView1_chk\" value=\"([0-9.]+)\"", System.Text.RegularExpressions.RegexOptions.Singleline);
 		Assert.True(leaf.Success, main.Text);
 		Assert.True(top.Form().Toolbar("Toolbar1", "btnSave").HasScript("matrix_main"));
 		var f = main.Form();

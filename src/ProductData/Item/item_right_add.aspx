@@ -92,6 +92,10 @@
 					<TD><asp:TextBox id="txtSeries" runat="server" Width="150px"></asp:TextBox></TD>
 				</TR>
 				<TR>
+					<TD noWrap align="right">矩阵父项</TD>
+					<TD><asp:CheckBox id="chkMatrix" runat="server"></asp:CheckBox></TD>
+				</TR>
+				<TR>
 					<TD noWrap align="right">基本备注</TD>
 					<TD><asp:TextBox id="txtMemo" runat="server" Width="250px" TextMode="MultiLine" Rows="3"></asp:TextBox></TD>
 				</TR>

@@ -25,14 +25,15 @@ namespace brametra.ProductData.StandardRouting
 		private System.Data.SqlClient.SqlConnection sqlConnection2 = new SqlConnection(ConfigurationSettings.AppSettings["BrametraSqlConnectionString"]);
 		
 		/// <summary>
-		/// The rule "246" gives segment lengths of 2, 4 and 6. Each entry holds {segment length,
-		/// cumulative ID length}, so the cumulative lengths are 2, 6 and 12. The expression -48
-		/// turns a digit character into its value.
+		/// The rule "264" (parameter 234: product series, feature, option) gives segment lengths
+		/// of 2, 6 and 4. Each entry holds {segment length, cumulative ID length}, so the
+		/// cumulative lengths are 2, 8 and 12. The expression -48 turns a digit character into its
+		/// value.
 		/// </summary>
 		private void GetEncodeRule_FLBH()
 		{
 			string EncodeRule = "";
-			EncodeRule = "246";
+			EncodeRule = "264";
 
 			arrEncodeRule = new int[EncodeRule.Length + 1][];
 			for(int i = 0; i < EncodeRule.Length + 1; i++)
@@ -49,8 +50,8 @@ namespace brametra.ProductData.StandardRouting
 		}
 		/// <summary>
 		/// A top-level ID hangs off the root. Any other ID hangs off the node whose ID is its
-		/// prefix one level up, and that parent must already be in the tree. Example: ID "ABCDEF"
-		/// has length 6, which is depth 2, so its parent is "AB".
+		/// prefix one level up, and that parent must already be in the tree. Example: ID "ABCDEFGH"
+		/// has length 8, which is depth 2, so its parent is "AB".
 		/// </summary>
 		private void InsertIntoTreeView(TreeNode theRoot, TreeNode node)
 		{
