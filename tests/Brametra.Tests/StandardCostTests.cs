@@ -100,7 +100,7 @@ public class StandardCostTests
 		fx.Execute("INSERT INTO 基础信息_工作中心 (工作中心编号, 工作中心名称, 人工费用费率, 制造费用费率) VALUES ('SCWC', '成本测试', 5, 4)");
 		foreach (var (op, kind, setup, run, men, mach) in new[] { (10, "P", 20m, 0m, 1, 0m), (20, "M", 0m, 2m, 2, 3m) })
 		{
-			fx.Execute("INSERT INTO 工艺路线_工艺文件 (物料编号, 工序号, 工序名称, 工作中心编号, 工序分类, 准备工时, 单件工时, 配备人数, 单件机时) VALUES ('SCT-1', @o, 'x', 'SCWC', @k, @s, @r, @m, @c)",
+			fx.Execute("INSERT INTO 工艺路线_工艺文件 (物料编号, 工序号, 工序名称, 工作中心编号, 工序类型, 准备工时, 单件工时, 配备人数, 单件机时) VALUES ('SCT-1', @o, 'x', 'SCWC', @k, @s, @r, @m, @c)",
 				("@o", op), ("@k", kind), ("@s", setup), ("@r", run), ("@m", men), ("@c", mach));
 			fx.Execute("INSERT INTO 计划成本_成本子表 (物料编号, 工序号, 工序分类, 购制, 当前人工增值, 当前制造增值) VALUES ('SCT-1', @o, @k, 'M', 0, 0)", ("@o", op), ("@k", kind));
 		}

@@ -147,7 +147,8 @@ namespace brametra.ProductData.StandardCost
 		protected bool TechTable(string Condition)
 		{
 					
-			theSqlSelectCommand.CommandText="select 物料编号,工作中心编号,配备人数,准备工时,单件工时,单件工时,工序号,单件机时,工序分类 from 工艺路线_工艺文件 ";
+			// 工艺路线维护 keeps an operation's kind (M 制造, S 准备, P 计划) in 工序类型
+			theSqlSelectCommand.CommandText="select 物料编号,工作中心编号,配备人数,准备工时,单件工时,单件工时,工序号,单件机时,工序类型 as 工序分类 from 工艺路线_工艺文件 ";
 			if(Condition != null && Condition.Trim() != "") 
 			{
 				theSqlSelectCommand.CommandText+="  where "+Condition;
@@ -344,8 +345,9 @@ namespace brametra.ProductData.StandardCost
 
 		/// <summary>
 		/// Copies the computed labour and overhead values into 计划成本_成本子表 rows that match on both
-		/// item number and step number, then writes the rows back. SqlCommandBuilder needs a
-		/// primary key on that table to generate the update.
+		/// item number and step number, then writes the rows back; an operation without its row
+		/// gets one first. SqlCommandBuilder needs a primary key on that table to generate the
+		/// insert and update.
 		/// </summary>
 		protected bool update()
 		{
@@ -363,6 +365,17 @@ namespace brametra.ProductData.StandardCost
       
 			date1.Fill(dv2,"计划成本_成本子表");
 
+			foreach(DataRow parentRow1 in theDataSet.Tables["childTable"].Rows)
+			{
+				if(parentRow1["工序号"]==DBNull.Value || dv2.Tables["计划成本_成本子表"].Select("物料编号='"+parentRow1["物料编号"].ToString().Replace("'","''")+"' and 工序号="+parentRow1["工序号"].ToString()).Length>0)
+					continue;
+				DataRow newRow=dv2.Tables["计划成本_成本子表"].NewRow();
+				newRow["物料编号"]=parentRow1["物料编号"];
+				newRow["工序号"]=parentRow1["工序号"];
+				newRow["工序分类"]=parentRow1["工序分类"];
+				newRow["购制"]=parentRow1["购制"];
+				dv2.Tables["计划成本_成本子表"].Rows.Add(newRow);
+			}
       
 			foreach(DataRow childRow1 in dv2.Tables["计划成本_成本子表"].Rows)
 			{  
@@ -590,12 +603,12 @@ namespace brametra.ProductData.StandardCost
 			{
 				if(ddlType.Items[0].Selected)
 				{
-					string strResult1 = " 工序分类 = 'M'  or 工序分类 = 'S'  ";
+					string strResult1 = " 工序类型 = 'M'  or 工序类型 = 'S'  ";
 					return strResult1;
 				}
 				else if (ddlType.Items[1].Selected)
 				{
-					string strResult1 = " 工序分类 = 'P'  ";
+					string strResult1 = " 工序类型 = 'P'  ";
 					return strResult1;		
 				}
 			}

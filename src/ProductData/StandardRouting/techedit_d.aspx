@@ -25,7 +25,10 @@
 			}
 			function matrix()
 			{
-				// 打开选择对话框，返回后提交本页，由页面读取选中的值
+				// 打开选择对话框，返回后提交本页，由页面读取选中的值；这一下单击不再当作选中行提交
+				// （对话框不阻塞的浏览器里，那次提交会先换掉本页）
+				if(window.event)
+					window.event.cancelBubble=true;
 				var o=window.event?window.event.srcElement:null;
 				var id=(o&&o.id)?o.id:"";
 				JSU.dialog("matrix_dialog.aspx",500,400,"document.techedit_d",null);

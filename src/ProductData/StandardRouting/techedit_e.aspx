@@ -11,9 +11,9 @@
 		<script language="javascript">
 			function SelectToolID()
 			{
-				// 打开选择对话框，返回后提交本页，由页面读取选中的值
+				// 打开选择对话框，返回后提交本页，由页面读取选中的值（clickedid：双击的输入框，它只有 name）
 				var o=window.event?window.event.srcElement:null;
-				var id=(o&&o.id)?o.id:"";
+				var id=o?(o.id||o.name||""):"";
 				JSU.dialog("techedit_e_selectToolID_dialog.aspx",640,420,"document.techedit_e","techedit_e.aspx?clickedid="+id);
 			}
 		</script>

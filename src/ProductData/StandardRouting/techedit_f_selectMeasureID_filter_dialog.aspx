@@ -1,5 +1,5 @@
 <%@ Page language="c#" Codebehind="techedit_f_selectMeasureID_filter_dialog.aspx.cs" AutoEventWireup="false" Inherits="brametra.ProductData.StandardRouting.techedit_f_selectMeasureID_filter_dialog" %>
-<!DOCTYPE HTML PUBLIC "-//W3C//DTD HTML 4.0 Transitional//EN" >
+<!DOCTYPE HTML PUBLIC "-//W3C//DTD HTML 4.0 Frameset//EN" >
 <HTML>
 	<HEAD>
 		<title>筛选</title>
@@ -8,8 +8,7 @@
 		<meta name="vs_defaultClientScript" content="JavaScript">
 		<meta name="vs_targetSchema" content="http://schemas.microsoft.com/intellisense/ie5">
 	</HEAD>
-	<body leftMargin="0" topMargin="0" MS_POSITIONING="FlowLayout">
-		<form id="techedit_f_selectMeasureID_filter_dialog" method="post" runat="server">
-		</form>
-	</body>
+	<frameset rows="*" frameSpacing="0" frameBorder="0" border="0">
+		<frame id="frame_dialog" name="frame_dialog" src="techedit_f_selectMeasureID_filter_frame.aspx" frameBorder="0" scrolling="auto">
+	</frameset>
 </HTML>

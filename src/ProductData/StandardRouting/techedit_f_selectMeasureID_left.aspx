@@ -1,0 +1,17 @@
+<%@ Page language="c#" Codebehind="techedit_f_selectMeasureID_left.aspx.cs" AutoEventWireup="false" Inherits="brametra.ProductData.StandardRouting.techedit_f_selectMeasureID_left" %>
+<%@ Register TagPrefix="iewc" Namespace="Microsoft.Web.UI.WebControls" Assembly="Microsoft.Web.UI.WebControls" %>
+<!DOCTYPE HTML PUBLIC "-//W3C//DTD HTML 4.0 Transitional//EN" >
+<HTML>
+	<HEAD>
+		<title>量具选择</title>
+		<meta name="GENERATOR" content="Microsoft Visual Studio .NET 7.1">
+		<meta name="CODE_LANGUAGE" content="C#">
+		<meta name="vs_defaultClientScript" content="JavaScript">
+		<meta name="vs_targetSchema" content="http://schemas.microsoft.com/intellisense/ie5">
+	</HEAD>
+	<body leftMargin="0" topMargin="0" MS_POSITIONING="FlowLayout">
+		<form id="techedit_f_selectMeasureID_left" method="post" runat="server">
+			<iewc:TreeView id="TreeView1" runat="server"></iewc:TreeView>
+		</form>
+	</body>
+</HTML>
