@@ -9,6 +9,8 @@
 		<meta name="vs_targetSchema" content="http://schemas.microsoft.com/intellisense/ie5">
 		<script language="javascript">
 		// 预配置号、矩阵物料编号：回车或离开时由服务器查出物料；双击打开选择对话框
+		// 服务器让输入框 setActive()（IE 的方法）；别的浏览器用 focus()
+		if (window.HTMLElement && !HTMLElement.prototype.setActive) HTMLElement.prototype.setActive = function () { this.focus(); };
 		function myMax() { }
 		function myMin() { }
 		function post(flag)
@@ -49,5 +51,9 @@
 			<asp:Label id="Label1" style="Z-INDEX: 102; LEFT: 31px; POSITION: absolute; TOP: 250px" runat="server" Font-Size="9pt" ForeColor="DarkCyan">（双击矩阵物料编号、产品配置选择）</asp:Label>
 			<asp:Label id="Label2" style="Z-INDEX: 103; LEFT: 330px; POSITION: absolute; TOP: 277px" runat="server" Font-Size="9pt" ForeColor="DarkCyan">（由矩阵物料的计划成本得出）</asp:Label>
 		</form>
+		<script language="javascript">
+		// 查找（?txtMatrixMaterielOnBlur=1 等）只随那一次提交：之后的提交（保存）不再带它，免得又查一次、清掉产品配置
+		document.forms["prefabricate_b"].action = "prefabricate_b.aspx";
+		</script>
 	</body>
 </HTML>
