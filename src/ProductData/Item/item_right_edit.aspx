@@ -88,6 +88,10 @@
 					<TD><asp:TextBox id="txtPrice" runat="server" Width="150px"></asp:TextBox></TD>
 				</TR>
 				<TR>
+					<TD noWrap align="right">最低售价</TD>
+					<TD><asp:TextBox id="txtMinPrice" runat="server" Width="150px"></asp:TextBox></TD>
+				</TR>
+				<TR>
 					<TD noWrap align="right">产品系列</TD>
 					<TD><asp:TextBox id="txtSeries" runat="server" Width="150px"></asp:TextBox></TD>
 				</TR>
