@@ -267,7 +267,8 @@ namespace brametra.SalesOrder.Order
 					Session.Remove("tblItem");
 					string strJScriptReturn = "";
 					strJScriptReturn += "window.returnValue='SubmitForm';\n";
-					strJScriptReturn += "window.parent.close()";
+					// the dialog (chooseitem.dialog.aspx) holds chooseitem.aspx in a frame: close it, with this answer
+					strJScriptReturn += "JSU.close(window)";
 					JSUtil.ExecuteStartup(this,strJScriptReturn);
 				}
 				Session.Remove("SaveItem");
