@@ -326,7 +326,8 @@ public class BillOfMaterialsTests
 			var g = page.Form();
 			Assert.Equal("矩阵产品", g["txtMaterielName"] ?? page.Document.GetElementById("txtMaterielName")?.GetAttribute("value"));
 			g["txtProductConfigure"] = "Z8";
-			return b.Post(new Uri(page.Url, "prefabricate_b.aspx"), g.Fields);
+			// the save posts the form where it posts (not again with the lookup's flag, which cleared 产品配置)
+			return g.Submit();
 		}
 
 		var r = Add();

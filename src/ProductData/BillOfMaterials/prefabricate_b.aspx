@@ -8,7 +8,8 @@
 		<meta name="vs_defaultClientScript" content="JavaScript">
 		<meta name="vs_targetSchema" content="http://schemas.microsoft.com/intellisense/ie5">
 		<script language="javascript">
-		// 预配置号、矩阵物料编号：回车或离开时由服务器查出物料；双击打开选择对话框
+		// 预配置号、矩阵物料编号：回车或离开时由服务器查出物料（查找的标志只随那一次提交：表单本身总是提交到
+		// prefabricate_b.aspx，免得保存时又查一次、清掉产品配置）；双击打开选择对话框
 		// 服务器让输入框 setActive()（IE 的方法）；别的浏览器用 focus()
 		if (window.HTMLElement && !HTMLElement.prototype.setActive) HTMLElement.prototype.setActive = function () { this.focus(); };
 		function myMax() { }
@@ -35,7 +36,7 @@
 		</script>
 	</HEAD>
 	<body leftMargin="0" topMargin="0" MS_POSITIONING="GridLayout">
-		<form id="prefabricate_b" method="post" runat="server">
+		<form id="prefabricate_b" method="post" runat="server" action="prefabricate_b.aspx">
 						<asp:Literal id="Literal1" runat="server"></asp:Literal>
 			<asp:TextBox id="txtPrefabricateNum" style="Z-INDEX: 101; LEFT: 115px; POSITION: absolute; TOP: 30px" runat="server" Width="200px" Font-Size="9pt"></asp:TextBox>
 			<asp:TextBox id="txtPrefabricateName" style="Z-INDEX: 101; LEFT: 115px; POSITION: absolute; TOP: 62px" runat="server" Width="200px" Font-Size="9pt"></asp:TextBox>
@@ -51,9 +52,5 @@
 			<asp:Label id="Label1" style="Z-INDEX: 102; LEFT: 31px; POSITION: absolute; TOP: 250px" runat="server" Font-Size="9pt" ForeColor="DarkCyan">（双击矩阵物料编号、产品配置选择）</asp:Label>
 			<asp:Label id="Label2" style="Z-INDEX: 103; LEFT: 330px; POSITION: absolute; TOP: 277px" runat="server" Font-Size="9pt" ForeColor="DarkCyan">（由矩阵物料的计划成本得出）</asp:Label>
 		</form>
-		<script language="javascript">
-		// 查找（?txtMatrixMaterielOnBlur=1 等）只随那一次提交：之后的提交（保存）不再带它，免得又查一次、清掉产品配置
-		document.forms["prefabricate_b"].action = "prefabricate_b.aspx";
-		</script>
 	</body>
 </HTML>
