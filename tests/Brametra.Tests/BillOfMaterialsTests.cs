@@ -365,7 +365,8 @@ public class BillOfMaterialsTests
 			f["TextBox1"] = to;
 			var r = f.Toolbar("Toolbar1", "btnSave");
 			Assert.True(r.HasScript("bomedit_copy_frame"), string.Join("\n", r.Scripts) + string.Join("\n", r.Alerts));
-			return r.Form().Submit();
+			// a target with its own structure is asked about first
+			return r.HasScript("Event=confirm") ? r : r.Form().Submit();
 		}
 
 		var copied = Copy("BEN");
@@ -380,9 +381,82 @@ public class BillOfMaterialsTests
 		Assert.Equal(3m, Convert.ToDecimal(rows.Rows[0]["构成数量"]));
 		Assert.Equal("BEAS", rows.Rows[1]["子项编号"].ToString().Trim());
 
-		// a part of the structure itself can't take it: it would contain itself
-		Assert.Contains("记录复制会引起循环调用，请重新检查！", Copy("BEAC1").Alerts);
-		Assert.Equal(0, fx.Scalar<int>("SELECT COUNT(*) FROM 产品结构_结构文件 WHERE 父项编号 = 'BEAC1'"));
+		// a part of the structure itself can't take it: it would contain itself; the part's own
+		// structure, which the user agreed to overwrite, stays whole
+		Item("BEAX", "垫片", "P");
+		Link("BEAC1", "BEAX", 6);
+		var asked = Copy("BEAC1");
+		Assert.True(asked.HasScript("bomedit_copy_frame.aspx?Event=confirm"), string.Join("\n", asked.Scripts));
+		var confirmed = b.Post(new Uri(asked.Url, "bomedit_copy_frame.aspx?Event=confirm"), asked.Form().Fields);
+		Assert.Contains("记录复制会引起循环调用，请重新检查！", confirmed.Form().Submit().Alerts);
+		Assert.Equal(6m, fx.Scalar<decimal>("SELECT 构成数量 FROM 产品结构_结构文件 WHERE 父项编号 = 'BEAC1' AND 子项编号 = 'BEAX'"));
+		Assert.Equal(1, fx.Scalar<int>("SELECT COUNT(*) FROM 产品结构_结构文件 WHERE 父项编号 = 'BEAC1'"));
+	}
+
+	[Fact]
+	public void Bomedit_starts_the_structure_of_a_parent_without_components()
+	{
+		Item("BNA", "新产品");
+		Item("BNC1", "零件一", "P");
+		Item("BNC2", "零件二", "P");
+		Item("BNT", "总成");
+		Link("BNT", "BNA", 1);
+		var b = fx.Login();
+		var entry = Jobs.OpenEntry(b, Group, Dir + "bomedit.aspx");
+		var main1 = entry.Frame("frame_main1");
+		// the parent box is above the grid, not under it
+		Assert.Contains("TOP:30px", main1.Html);
+		var f1 = main1.Form();
+		f1["TextBox1"] = "BNA";
+		var shown = f1.Submit();
+
+		Page Add(string child, string qty)
+		{
+			var top = entry.Frame("frame_top").Form().Toolbar("Toolbar1", "btnAdd");
+			Assert.True(shown.Form().Submit().HasScript("bomedit_main2"));
+			var main2 = entry.Frame("frame_main2").Form().Submit();
+			Assert.True(main2.Form().Has("text0"), "no input row:\n" + main2.Text);
+			var f = main2.Form();
+			f["text0"] = child;
+			f["text5"] = qty;
+			top.Form().Toolbar("Toolbar2", "btnSaveExit");
+			return f.Submit();
+		}
+
+		Assert.Empty(Add("BNC1", "2").Alerts);
+		var r = Add("BNC2", "3");
+		Assert.Empty(r.Alerts);
+		Assert.True(Jobs.RowIndex(r, "子项物料编号", "BNC1") >= 0, r.Text);
+		Assert.Equal(3m, fx.Scalar<decimal>("SELECT 构成数量 FROM 产品结构_结构文件 WHERE 父项编号 = 'BNA' AND 子项编号 = 'BNC2'"));
+		// its own assembly can't go into it
+		Assert.Contains("增加该子项会使产品结构循环嵌套，请重新输入！", Add("BNT", "1").Alerts);
+		Assert.Equal(2, fx.Scalar<int>("SELECT COUNT(*) FROM 产品结构_结构文件 WHERE 父项编号 = 'BNA'"));
+	}
+
+	[Fact]
+	public void Query_lists_the_structure_of_the_item_named()
+	{
+		Tree("BQA");
+		var entry = Jobs.OpenEntry(fx.Login(), Group, Dir + "query.aspx");
+		var below = entry.Frame("frame_below");
+
+		Page Query(string item, string date)
+		{
+			var f = entry.Frame("frame_main").Form();
+			f["TextBox1"] = item;
+			f["TextBox2"] = date;
+			var r = f.Submit();
+			Assert.True(r.HasScript("query_below"), string.Join("\n", r.Scripts));
+			return below = below.Form().Submit();
+		}
+
+		var list = Query("BQA", "");
+		Assert.True(list.HasScript("query_top"), "the list enables the top's buttons");
+		var rows = list.Table("DataGridPro1_theDataGrid");
+		Assert.Contains(rows, x => x.Contains("BQA") && x.Contains("BQAS") && x.Contains("2"));
+		Assert.Contains(rows, x => x.Contains("BQAS") && x.Contains("BQAC1") && x.Contains("4"));
+		// on a day before the links were valid there is nothing
+		Assert.Contains("此次查询没有查出符合条件的记录项！", Query("BQA", "2000-01-01").Alerts);
 	}
 
 	[Fact]

@@ -31,13 +31,14 @@ public class ProductDataTests
 		}
 	}
 
-	class ItemJob
+	internal class ItemJob
 	{
 		public Page Top, Left, Middle, Right;
 	}
 
-	/// <summary>物料档案维护 from the menu, with a category picked in the left tree.</summary>
-	static ItemJob OpenItems(Browser b, string category)
+	/// <summary>物料档案维护 from the menu, with a category picked in the left tree (other modules' tests
+	/// make their items with it too).</summary>
+	internal static ItemJob OpenItems(Browser b, string category)
 	{
 		var entry = Jobs.OpenEntry(b, "物料档案", ItemDir + "itembase.aspx");
 		var j = new ItemJob { Top = entry.Frame("frame_top"), Left = entry.Frame("frame_left"), Right = entry.Frame("frame_right") };
@@ -49,7 +50,7 @@ public class ProductDataTests
 	}
 
 	/// <summary>增加, fill the right frame, then 保存 (or 下一条): the top submits the add form.</summary>
-	static Page AddItem(ItemJob j, string no, string name, string button = "btnAddSave", string unit = "件", Action<Form> fill = null)
+	internal static Page AddItem(ItemJob j, string no, string name, string button = "btnAddSave", string unit = "件", Action<Form> fill = null)
 	{
 		j.Top = j.Top.Form().Toolbar("Toolbar1", "btnAdd");
 		Assert.True(j.Top.HasScript("item_right_add.aspx"), string.Join("\n", j.Top.Scripts));
@@ -473,5 +474,126 @@ public class ProductDataTests
 		Assert.Empty(SetRelations(b, top, left, p + "0000010001", (p + "0000010003，白", "RBL2")).Alerts);
 		main = RunRange(b, "circle.aspx", "btnCheck", p, p);
 		Assert.Contains("在您检查的范围内没有“循环互斥”关系发生。", main.Alerts);
+	}
+
+	[Fact]
+	public void Product_feature_definition_refuses_an_option_number_already_there()
+	{
+		string p = "V" + Unique("").Substring(0, 1);
+		fx.Execute("DELETE FROM 特征选项_选项编号 WHERE 选项编号 LIKE @p + '%'", ("@p", p));
+		var b = fx.Login();
+		Assert.Empty(DefineOption(b, "", "添加下级分类", p, "水泵").Alerts);
+		var r = DefineOption(b, "", "添加下级分类", p, "阀门");
+		Assert.Contains(r.Alerts, a => a.StartsWith("您填写的选项编号已经存在，请重新填写!"));
+		Assert.Equal(1, fx.Scalar<int>("SELECT COUNT(*) FROM 特征选项_选项编号 WHERE 选项编号 = @p", ("@p", p)));
+		Assert.Equal("水泵", OptionName(p));
+	}
+
+	[Fact]
+	public void Item_queries_find_the_items_made_in_the_item_master()
+	{
+		string cat = Category();
+		string p = "W" + Unique("").Substring(0, 1);
+		fx.Execute("DELETE FROM 特征选项_选项编号 WHERE 选项编号 LIKE @p + '%'", ("@p", p));
+		fx.Execute("DELETE FROM 物料档案_基本档案 WHERE 物料分类 = @p", ("@p", p));
+		string a = Unique("IQ"), c = Unique("IQ");
+		fx.Execute("INSERT INTO 特征选项_选项编号 (选项编号, 选项名称) VALUES (@p, '减速机系列')", ("@p", p));
+		var b = fx.Login();
+		var j = OpenItems(b, cat);
+		Assert.Empty(AddItem(j, a, "减速机").Alerts);
+		Assert.Empty(AddItem(j, c, "减速机配置件", fill: f => f["txtClass"] = p).Alerts);
+		Assert.Equal("C", fx.Scalar<string>("SELECT 控制 FROM 物料档案_基本档案 WHERE 物料编号 = @n", ("@n", a)).Trim());
+
+		// 物料公共查询: the made items of the category
+		var left = Jobs.OpenEntry(b, "产品结构", "ProductData/BillOfMaterials/public.aspx").Frame("frame_left");
+		var link = left.Links.First(l => l.Href.EndsWith("main.aspx?publicID=" + cat));
+		var main = left.Get(System.Net.WebUtility.HtmlDecode(link.Href));
+		Assert.True(Jobs.RowIndex(main, "物料编号", a) >= 0, main.Text);
+		// 产品特征选项查询: the made items of the option
+		left = Jobs.OpenEntry(b, "产品结构", "ProductData/BillOfMaterials/query_CharacterOption.aspx").Frame("frame_left");
+		link = left.Links.First(l => l.Href.EndsWith("query_CharacterOptionID=" + p));
+		main = left.Get(System.Net.WebUtility.HtmlDecode(link.Href));
+		Assert.True(Jobs.RowIndex(main, "物料编号", c) >= 0, main.Text);
+	}
+
+	[Fact]
+	public void Quotation_lines_take_the_options_defined_for_their_product()
+	{
+		// a matrix product of series p with a feature and two options, coded as 产品特征定义 codes them (parameter
+		// 234), made in the item master
+		string p = "U" + Unique("").Substring(0, 1);
+		string rule = fx.Scalar<string>("SELECT 设置值 FROM 系统数据_参数规则 WHERE 参数编号 = 234").Trim();
+		string feature = p + "1".PadLeft(rule[1] - '0', '0'), option = feature + "2".PadLeft(rule[2] - '0', '0');
+		fx.Execute("DELETE FROM 特征选项_选项编号 WHERE 选项编号 LIKE @p + '%'", ("@p", p));
+		foreach (var (code, name) in new[] { (p, "电机系列"), (feature, "功率"), (feature + "1".PadLeft(rule[2] - '0', '0'), "3千瓦"), (option, "5千瓦") })
+			fx.Execute("INSERT INTO 特征选项_选项编号 (选项编号, 选项名称) VALUES (@c, @n)", ("@c", code), ("@n", name));
+		var b = fx.Login();
+		string m = Unique("IM");
+		Assert.Empty(AddItem(OpenItems(b, Category()), m, "电机", fill: f => { f["txtSeries"] = p; f.Check("chkMatrix"); f["txtPrice"] = "500"; f["txtMinPrice"] = "400"; }).Alerts);
+		if (fx.Scalar<int>("SELECT COUNT(*) FROM 基础信息_货币种类 WHERE 货币名称 = '人民币'") == 0)
+			fx.Execute("INSERT INTO 基础信息_货币种类 (货币名称, 货币符号, 是否本币, 是否使用) VALUES ('人民币', 'RMB', 'Y', 1)");
+		if (fx.Scalar<int>("SELECT COUNT(*) FROM 基础信息_税率编号 WHERE 税率 = 17") == 0)
+			fx.Execute("INSERT INTO 基础信息_税率编号 (税率编号, 税率) VALUES ('Q17', 17)");
+		if (fx.Scalar<int>("SELECT COUNT(*) FROM 基础信息_客户档案 WHERE 客户编号 = 'PDQ'") == 0)
+			fx.Execute("INSERT INTO 基础信息_客户档案 (客户编号, 客户简称, 客户名称, 货币名称, 税率, 折扣率) VALUES ('PDQ', '华东', '华东机电', '人民币', 17, 100)");
+
+		// 报价单录入: 增加, the customer, 增行, the product; double-clicking 产品配制 opens the option picker
+		var entry = Jobs.OpenEntry(b, "销售报价", "SalesOrder/Price/create.aspx");
+		var top = entry.Frame("frame_top").Form().Toolbar("Toolbar1", "btnAdd");
+		var mf = entry.Get("create_main.aspx").Form();
+		var below = entry.Get("create_addbom.aspx");
+		mf["txtClientID"] = "PDQ";
+		top.Form().Toolbar("Toolbar2", "btnAddRow");
+		Assert.True(mf.Submit().HasScript("create_addbom"));
+		var bf = below.Form().Submit().Form();
+		bf["text1"] = m;
+		bf = bf.Submit().Form();
+		bf["text7"] = "2";
+		bf["text8"] = "450";
+		bf["hiddenTxt"] = "true";
+		var opened = bf.Submit();
+		Assert.True(opened.HasScript("chooseitem.aspx"), string.Join("\n", opened.Scripts) + string.Join("\n", opened.Alerts));
+		var dialog = opened.Get("chooseitem.aspx");
+		var left = dialog.Frame("frame_left");
+		var link = left.Links.First(l => System.Net.WebUtility.HtmlDecode(l.Href).Contains("ItemID=" + option + "&"));
+		var chosen = left.Get(System.Net.WebUtility.HtmlDecode(link.Href));
+		Assert.True(Jobs.RowIndex(chosen, "特征", "功率") >= 0, chosen.Text);
+		dialog.Frame("frame_top").Form().Toolbar("Toolbar1", "btnSave");
+		Assert.True(chosen.Form().Submit().HasScript("SubmitForm"));
+		Assert.Equal(option, opened.Form().Submit().Form()["text11"]);
+	}
+
+	[Fact]
+	public void Opening_stock_takes_its_item_from_the_item_number_picker()
+	{
+		fx.Execute("DELETE FROM 仓储库存_仓库编号 WHERE 仓库编号 = 'PDB'");
+		fx.Execute("INSERT INTO 仓储库存_仓库编号 (仓库编号, 仓库名称, 负责人, 所属部门) VALUES ('PDB', '期初仓', '001', '01')");
+		string a = Unique("IB");
+		var b = fx.Login();
+		Assert.Empty(AddItem(OpenItems(b, Category()), a, "油漆").Alerts);
+		var j = Jobs.Open(b, "库存其他", "inventory/other/begin.aspx");
+		var t = j.Top.Form();
+		t["txtDepot"] = "PDB";
+		t["txtYear"] = "2043";
+		t["txtMonth"] = "1";
+		j.Top = t.Toolbar("Toolbar1", "btnAdd");
+		var add = j.Entry.Get("begin_add.aspx").Form();
+		add["HiddenCommon"] = "name0";                   // the double-click on 物料编号
+		var opened = add.Submit();
+		Assert.True(opened.HasScript("item_right_edit_number_choose_dialog.htm"), string.Join("\n", opened.Scripts));
+		var dialog = opened.Get("../../ProductData/item/item_right_edit_number_choose_dialog.htm");
+		Assert.Equal(200, dialog.Status);
+		var top = dialog.Frame("frame_top");
+		var main = dialog.Frame("frame_main");
+		var g = main.Form();
+		g["DataGridPro1_iMouseClickedRowIndex"] = Jobs.RowIndex(main, "物料编号", a).ToString();
+		g["DataGridPro1_bCtrl"] = "false";
+		g["DataGridPro1_bShift"] = "false";
+		Assert.True(g.Submit().HasScript("item_right_edit_number_choose_top"));
+		top = top.Form().Submit();
+		Assert.True(Jobs.Returned(top.Form().Toolbar("Toolbar1", "btn_Confirm")));
+		var back = opened.Form();
+		back["HiddenCommon"] = "";                        // the page's script clears it once the dialog is open
+		Assert.Equal(a, back.Submit().Form()["name0"]);
 	}
 }

@@ -319,4 +319,40 @@ public class StandardCostTests
 		var list = dialog.Frame("frame_right");
 		Assert.True(Jobs.RowIndex(list, "物料编号", "SCM-P") >= 0, list.Text);
 	}
+
+	[Fact]
+	public void Items_made_in_the_item_master_get_their_current_and_routing_cost()
+	{
+		if (fx.Scalar<int>("SELECT COUNT(*) FROM 物料档案_物料分类 WHERE 分类编号 = '98'") == 0)
+			fx.Execute("INSERT INTO 物料档案_物料分类 (分类编号, 分类名称, 末级标志, 编号级次) VALUES ('98', '成本测试', 1, 1)");
+		string tag = Guid.NewGuid().ToString("N").Substring(0, 6).ToUpper();
+		string made = "SCM" + tag, bought = "SCP" + tag;
+		var b = fx.Login();
+		var items = ProductDataTests.OpenItems(b, "98");
+		Assert.Empty(ProductDataTests.AddItem(items, made, "减速机", fill: f => f["txtLot"] = "10").Alerts);
+		Assert.Empty(ProductDataTests.AddItem(items, bought, "轴承", fill: f => f.Select("ddlBuy", "P")).Alerts);
+
+		// 当前成本维护: the bought item's cost form, saved
+		Assert.Contains("当前成本维护成功！", SaveCost(b, bought, "8", "1", "0.5").Alerts);
+		Assert.Equal(8m, Cost(bought, "当前材料增值"));
+
+		// 工艺成本计算: two operations of 2 people (工序类型 as 工艺路线维护 keeps it) at a centre of rates 20 and 10
+		fx.Execute("DELETE FROM 基础信息_工作中心 WHERE 工作中心编号 = 'SCWM'");
+		fx.Execute("INSERT INTO 基础信息_工作中心 (工作中心编号, 工作中心名称, 人工费用费率, 制造费用费率) VALUES ('SCWM', '成本测试', 20, 10)");
+		foreach (var (op, run, mach) in new[] { (10, 0.5m, 0.2m), (20, 1.5m, 0.4m) })
+			fx.Execute("INSERT INTO 工艺路线_工艺文件 (物料编号, 工序号, 工序名称, 工作中心编号, 工序类型, 准备工时, 单件工时, 配备人数, 单件机时) VALUES (@n, @o, 'x', 'SCWM', 'M', 1, @r, 2, @c)",
+				("@n", made), ("@o", op), ("@r", run), ("@c", mach));
+		var f = Frame(b, "techcost.aspx").Form();
+		f.Check("chkID");
+		f["txtStartID"] = made;
+		var r = f.Toolbar("Toolbar1", "btnRepeat").Form().Submit();
+		Assert.Contains("兄弟！对不起，我没有结束编号", r.Alerts);
+		f = r.Form();
+		f["txtEndID"] = made;
+		r = f.Toolbar("Toolbar1", "btnRepeat").Form().Submit();
+		Assert.Contains("兄弟！恭喜你重置成功", r.Alerts);
+		Assert.Equal(2, fx.Scalar<int>("SELECT COUNT(*) FROM 计划成本_成本子表 WHERE 物料编号 = @n", ("@n", made)));
+		Assert.Equal(80m, Cost(made, "当前人工增值"));
+		Assert.Equal(6m, Cost(made, "当前制造增值"));
+	}
 }

@@ -34,12 +34,12 @@ public class StandardRoutingTests
 
 	/// <summary>工艺路线维护 from the menu, its frames loaded, an item chosen in frame_c (typed, then
 	/// Enter); frame_c then submits frame_d, which lists the item's operations.</summary>
-	class Routing { public Page A, C, D, E; }
+	class Routing { public Page A, C, D, E, F; }
 
 	Routing OpenRouting(Browser b, string item)
 	{
 		var entry = Jobs.OpenEntry(b, Group, Dir + "techedit.aspx");
-		var r = new Routing { A = entry.Frame("frame_a"), C = entry.Frame("frame_c"), D = entry.Frame("frame_d"), E = entry.Frame("frame_e") };
+		var r = new Routing { A = entry.Frame("frame_a"), C = entry.Frame("frame_c"), D = entry.Frame("frame_d"), E = entry.Frame("frame_e"), F = entry.Frame("frame_f") };
 		Assert.Equal(200, r.A.Status);
 		var f = r.C.Form();
 		f["txtMaterielNumber"] = item;
@@ -220,13 +220,18 @@ public class StandardRoutingTests
 		SeedItem("RTM-1");
 		fx.Execute("DELETE FROM 物料档案_设计档案 WHERE 物料编号 = 'RTM-1'");
 		fx.Execute("INSERT INTO 物料档案_设计档案 (物料编号, 矩阵父项, 产品系列) VALUES ('RTM-1', 1, '91')");
-		// options coded 2-8-12 (parameter 234, "264"); the rows go again at the end
-		foreach (var (no, name) in new[] { ("91", "箱体系列"), ("91000001", "颜色"), ("910000010001", "红色"), ("910000010002", "蓝色") })
+		// options coded as the feature pages code them, by parameter 234; the rows go again at the end
+		string rule = fx.Scalar<string>("SELECT 设置值 FROM 系统数据_参数规则 WHERE 参数编号 = 234").Trim();
+		string feature = "91" + "1".PadLeft(rule[1] - '0', '0');
+		red = feature + "1".PadLeft(rule[2] - '0', '0');
+		foreach (var (no, name) in new[] { ("91", "箱体系列"), (feature, "颜色"), (red, "红色"), (feature + "2".PadLeft(rule[2] - '0', '0'), "蓝色") })
 			if (fx.Scalar<int>("SELECT COUNT(*) FROM 特征选项_选项编号 WHERE 选项编号 = @n", ("@n", no)) == 0)
 				fx.Execute("INSERT INTO 特征选项_选项编号 (选项编号, 选项名称) VALUES (@n, @m)", ("@n", no), ("@m", name));
 		try { ChooseMatrixOption(); }
 		finally { fx.Execute("DELETE FROM 特征选项_选项编号 WHERE 选项编号 LIKE '91%'"); }
 	}
+
+	string red;
 
 	void ChooseMatrixOption()
 	{
@@ -239,7 +244,7 @@ public class StandardRoutingTests
 		var m = t.D.Get("matrix_dialog.aspx").Frame("frame_dialog");
 		var top = m.Frame("frame_top");
 		var main = m.Frame("frame_main");
-		var leaf = System.Text.RegularExpressions.Regex.Match(main.Html, "text=\"910000010001 红色\".*?name=\"TreeView1_chk\" value=\"([0-9.]+)\"", System.Text.RegularExpressions.RegexOptions.Singleline);
+		var leaf = System.Text.RegularExpressions.Regex.Match(main.Html, "text=\"" + red + " 红色\".*?name=\"TreeView1_chk\" value=\"([0-9.]+)\"", System.Text.RegularExpressions.RegexOptions.Singleline);
 		Assert.True(leaf.Success, main.Text);
 		Assert.True(top.Form().Toolbar("Toolbar1", "btnSave").HasScript("matrix_main"));
 		var f = main.Form();
@@ -342,5 +347,36 @@ public class StandardRoutingTests
 		var main = j.Main.Form().Submit();
 		Assert.Contains("RTC-1", main.Text);
 		Assert.DoesNotContain("RTC-2", main.Text);
+	}
+
+	[Fact]
+	public void Gauge_picker_puts_the_gauge_into_the_operation()
+	{
+		SeedItem("RTG-1");
+		fx.Execute("DELETE FROM 工艺路线_量具分类 WHERE 分类编号 = '97'");
+		fx.Execute("DELETE FROM 工艺路线_量具编号 WHERE 量具分类 = '97'");
+		fx.Execute("INSERT INTO 工艺路线_量具分类 (分类编号, 分类名称, 末级标志, 分类级次) VALUES ('97', '检具', 1, 1)");
+		fx.Execute("INSERT INTO 工艺路线_量具编号 (量具编号, 量具名称, 量具规格, 量具分类) VALUES ('97001', '卡规', '0-25', '97')");
+		fx.Execute("INSERT INTO 工艺路线_量具编号 (量具编号, 量具名称, 量具规格, 量具分类) VALUES ('97002', '塞规', 'D10', '97')");
+		var t = OpenRouting(fx.Login(), "RTG-1");
+		StartAdd(t);
+		t.F = t.F.Form().Submit();
+		Assert.True(t.F.Form().Has("fff01"), t.F.Text);
+
+		// double-clicking the gauge box: the category in the tree, the gauge ticked
+		var dialog = t.F.Get("techedit_f_selectMeasureID_dialog.aspx");
+		var left = dialog.Frame("frame_left");
+		var link = left.Links.First(l => System.Net.WebUtility.HtmlDecode(l.Href).Contains("MeasureID=97&"));
+		var list = left.Get(System.Net.WebUtility.HtmlDecode(link.Href));
+		int row = Jobs.RowIndex(list, "量具编号", "97002");
+		Assert.True(row >= 0, list.Text);
+		var box = list.Document.QuerySelectorAll("input[type=checkbox]")[row].GetAttribute("name");
+		var f = list.Form();
+		f.Check(box);
+		Assert.True(Jobs.Returned(f.PostBack(box)));
+		// the dialog returned: the gauge frame is posted with the box it was opened from
+		t.F = t.F.Browser.Post(new Uri(t.F.Url, "techedit_f.aspx?clickedid=fff01"), t.F.Form().Fields);
+		Assert.Equal("97002", t.F.Form()["fff01"]);
+		Assert.Contains("塞规", t.F.Text);
 	}
 }
