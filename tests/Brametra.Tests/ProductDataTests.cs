@@ -31,13 +31,14 @@ public class ProductDataTests
 		}
 	}
 
-	class ItemJob
+	internal class ItemJob
 	{
 		public Page Top, Left, Middle, Right;
 	}
 
-	/// <summary>物料档案维护 from the menu, with a category picked in the left tree.</summary>
-	static ItemJob OpenItems(Browser b, string category)
+	/// <summary>物料档案维护 from the menu, with a category picked in the left tree (other modules' tests
+	/// make their items with it too).</summary>
+	internal static ItemJob OpenItems(Browser b, string category)
 	{
 		var entry = Jobs.OpenEntry(b, "物料档案", ItemDir + "itembase.aspx");
 		var j = new ItemJob { Top = entry.Frame("frame_top"), Left = entry.Frame("frame_left"), Right = entry.Frame("frame_right") };
@@ -49,7 +50,7 @@ public class ProductDataTests
 	}
 
 	/// <summary>增加, fill the right frame, then 保存 (or 下一条): the top submits the add form.</summary>
-	static Page AddItem(ItemJob j, string no, string name, string button = "btnAddSave", string unit = "件", Action<Form> fill = null)
+	internal static Page AddItem(ItemJob j, string no, string name, string button = "btnAddSave", string unit = "件", Action<Form> fill = null)
 	{
 		j.Top = j.Top.Form().Toolbar("Toolbar1", "btnAdd");
 		Assert.True(j.Top.HasScript("item_right_add.aspx"), string.Join("\n", j.Top.Scripts));
@@ -222,19 +223,19 @@ public class ProductDataTests
 		var r = DefineOption(b, "", "添加下级分类", p, "电动机");
 		Assert.Empty(r.Alerts);
 		Assert.Equal("电动机", OptionName(p));
-		r = DefineOption(b, p, "添加下级分类", p + "01", "功率");
+		r = DefineOption(b, p, "添加下级分类", p + "000001", "功率");
 		Assert.Empty(r.Alerts);
-		r = DefineOption(b, p + "01", "添加下级分类", p + "0101", "3千瓦", 2);
+		r = DefineOption(b, p + "000001", "添加下级分类", p + "0000010001", "3千瓦", 2);
 		Assert.Empty(r.Alerts);
-		r = DefineOption(b, p + "0101", "添加同级分类", p + "0102", "5千瓦", 1);
+		r = DefineOption(b, p + "0000010001", "添加同级分类", p + "0000010002", "5千瓦", 1);
 		Assert.Empty(r.Alerts);
-		Assert.Equal("5千瓦", OptionName(p + "0102"));
-		Assert.True(fx.Scalar<bool>("SELECT 默认关系 FROM 特征选项_选项编号 WHERE 选项编号 = @c", ("@c", p + "0101")));
-		Assert.True(fx.Scalar<bool>("SELECT 末级标志 FROM 特征选项_选项编号 WHERE 选项编号 = @c", ("@c", p + "0102")));
-		Assert.False(fx.Scalar<bool>("SELECT 末级标志 FROM 特征选项_选项编号 WHERE 选项编号 = @c", ("@c", p + "01")));
+		Assert.Equal("5千瓦", OptionName(p + "0000010002"));
+		Assert.True(fx.Scalar<bool>("SELECT 默认关系 FROM 特征选项_选项编号 WHERE 选项编号 = @c", ("@c", p + "0000010001")));
+		Assert.True(fx.Scalar<bool>("SELECT 末级标志 FROM 特征选项_选项编号 WHERE 选项编号 = @c", ("@c", p + "0000010002")));
+		Assert.False(fx.Scalar<bool>("SELECT 末级标志 FROM 特征选项_选项编号 WHERE 选项编号 = @c", ("@c", p + "000001")));
 
 		// a code that does not follow the coding rule is refused
-		r = DefineOption(b, p + "01", "添加同级分类", p + "2", "电压");
+		r = DefineOption(b, p + "000001", "添加同级分类", p + "2", "电压");
 		Assert.NotEmpty(r.Alerts);
 		Assert.Null(OptionName(p + "2"));
 	}
@@ -246,17 +247,20 @@ public class ProductDataTests
 		fx.Execute("DELETE FROM 特征选项_选项关系 WHERE 选中选项 LIKE @p + '%'", ("@p", p));
 		fx.Execute("DELETE FROM 特征选项_选项编号 WHERE 选项编号 LIKE @p + '%'", ("@p", p));
 		Assert.Empty(DefineOption(b, "", "添加下级分类", p, "产品" + p).Alerts);
-		Assert.Empty(DefineOption(b, p, "添加下级分类", p + "01", "颜色").Alerts);
+		Assert.Empty(DefineOption(b, p, "添加下级分类", p + "000001", "颜色").Alerts);
 		for (int i = 0; i < options.Length; i++)
-			Assert.Empty(DefineOption(b, p + "01", "添加下级分类", p + "010" + (i + 1), options[i].Name, options[i].Relation).Alerts);
+			Assert.Empty(DefineOption(b, p + "000001", "添加下级分类", p + "000001000" + (i + 1), options[i].Name, options[i].Relation).Alerts);
 		return p;
 	}
 
 	/// <summary>A left tree (product / feature / option) with the branches above the node opened.</summary>
 	static Page ExpandTo(Page left, string code)
 	{
-		for (int len = 2; len < code.Length; len += 2)
+		// the option codes follow parameter 234 ("264"): product 2, feature 8, option 12 characters
+		foreach (int len in new[] { 2, 8 })
 		{
+			if (len >= code.Length)
+				break;
 			var node = left.Document.QuerySelector("div[nodeid='" + code.Substring(0, len) + "']");
 			var f = left.Form();
 			f["Expand"] = node.GetAttribute("index");
@@ -313,14 +317,14 @@ public class ProductDataTests
 		Assert.True(top.HasScript("define_top.action=\"define_top.aspx\""));
 		top = top.Get("define_top.aspx");      // the page's script resets its form's action
 		Assert.Equal(6, fx.Scalar<int>("SELECT COUNT(*) FROM 特征选项_选项关系 WHERE 选中选项 LIKE @p + '%'", ("@p", p)));
-		Assert.Equal(2, fx.Scalar<int>("SELECT COUNT(*) FROM 特征选项_选项关系 WHERE 选中选项 = @a AND 选项关系 = 1", ("@a", p + "0101")));
-		Assert.Equal(2, fx.Scalar<int>("SELECT COUNT(*) FROM 特征选项_选项关系 WHERE 选中选项 = @a AND 选项关系 IS NULL", ("@a", p + "0102")));
+		Assert.Equal(2, fx.Scalar<int>("SELECT COUNT(*) FROM 特征选项_选项关系 WHERE 选中选项 = @a AND 选项关系 = 1", ("@a", p + "0000010001")));
+		Assert.Equal(2, fx.Scalar<int>("SELECT COUNT(*) FROM 特征选项_选项关系 WHERE 选中选项 = @a AND 选项关系 IS NULL", ("@a", p + "0000010002")));
 
 		// pick 红, show all its relations, 修改, set 红-蓝 to 不选, 保存
-		var main = SetRelations(b, top, left, p + "0101", (p + "0102，蓝", "RBL3"));
+		var main = SetRelations(b, top, left, p + "0000010001", (p + "0000010002，蓝", "RBL3"));
 		Assert.Empty(main.Alerts);
-		Assert.False(fx.Scalar<bool>("SELECT 选项关系 FROM 特征选项_选项关系 WHERE 选中选项 = @a AND 相关选项 = @b", ("@a", p + "0101"), ("@b", p + "0102")));
-		Assert.True(fx.Scalar<bool>("SELECT 选项关系 FROM 特征选项_选项关系 WHERE 选中选项 = @a AND 相关选项 = @b", ("@a", p + "0101"), ("@b", p + "0103")));
+		Assert.False(fx.Scalar<bool>("SELECT 选项关系 FROM 特征选项_选项关系 WHERE 选中选项 = @a AND 相关选项 = @b", ("@a", p + "0000010001"), ("@b", p + "0000010002")));
+		Assert.True(fx.Scalar<bool>("SELECT 选项关系 FROM 特征选项_选项关系 WHERE 选中选项 = @a AND 相关选项 = @b", ("@a", p + "0000010001"), ("@b", p + "0000010003")));
 	}
 
 	[Fact]
@@ -356,8 +360,8 @@ public class ProductDataTests
 		string x = ((char)('G' + new Random().Next(12))).ToString();
 		fx.Execute("DELETE FROM 特征选项_选项关系 WHERE 选中选项 LIKE @p + '%' OR 相关选项 LIKE @p + '%'", ("@p", x));
 		fx.Execute("DELETE FROM 特征选项_选项编号 WHERE 选项编号 LIKE @p + '%'", ("@p", x));
-		foreach (var (parent, code, name) in new[] { ("", x + "1", "水泵"), (x + "1", x + "101", "口径"), (x + "101", x + "10101", "50毫米"),
-			("", x + "2", "阀门"), ("", x + "3", "电缆"), (x + "3", x + "301", "长度") })
+		foreach (var (parent, code, name) in new[] { ("", x + "1", "水泵"), (x + "1", x + "1000001", "口径"), (x + "1000001", x + "10000010001", "50毫米"),
+			("", x + "2", "阀门"), ("", x + "3", "电缆"), (x + "3", x + "3000001", "长度") })
 			Assert.Empty(DefineOption(b, parent, "添加下级分类", code, name).Alerts);
 		return x;
 	}
@@ -384,9 +388,9 @@ public class ProductDataTests
 		var main = RunRange(b, "check.aspx", "btnCheck", x + "1", x + "3");
 		Assert.True(Jobs.RowIndex(main, "选项编号", x + "2") >= 0, main.Text);
 		Assert.Contains("此产品下无特征和相关选项！", main.Text);
-		Assert.True(Jobs.RowIndex(main, "选项编号", x + "301") >= 0);
+		Assert.True(Jobs.RowIndex(main, "选项编号", x + "3000001") >= 0);
 		Assert.Contains("此产品特征下无选项！", main.Text);
-		Assert.True(Jobs.RowIndex(main, "选项编号", x + "101") < 0);
+		Assert.True(Jobs.RowIndex(main, "选项编号", x + "1000001") < 0);
 
 		// a range the wrong way round is refused
 		main = RunRange(b, "check.aspx", "btnCheck", x + "3", x + "1");
@@ -409,8 +413,8 @@ public class ProductDataTests
 		CompleteRelations(b);
 
 		var main = RunRange(b, "query.aspx", "btnQuery", p, p, "frame_main", "query_frame");
-		Assert.True(Jobs.RowIndex(main, "选中选项", p + "0101，红") >= 0, main.Text);
-		Assert.True(Jobs.RowIndex(main, "选中选项", p + "0102，蓝") >= 0);
+		Assert.True(Jobs.RowIndex(main, "选中选项", p + "0000010001，红") >= 0, main.Text);
+		Assert.True(Jobs.RowIndex(main, "选中选项", p + "0000010002，蓝") >= 0);
 
 		// only 必选 and 不选
 		var page = Jobs.OpenEntry(b, "特征选项", OptDir + "query.aspx");
@@ -422,8 +426,8 @@ public class ProductDataTests
 		var f = main.Form();
 		f.Check("cbOR", false);
 		main = f.Submit();
-		Assert.True(Jobs.RowIndex(main, "选中选项", p + "0101，红") >= 0, main.Text);
-		Assert.True(Jobs.RowIndex(main, "选中选项", p + "0102，蓝") < 0);
+		Assert.True(Jobs.RowIndex(main, "选中选项", p + "0000010001，红") >= 0, main.Text);
+		Assert.True(Jobs.RowIndex(main, "选中选项", p + "0000010002，蓝") < 0);
 	}
 
 	[Fact]
@@ -445,8 +449,8 @@ public class ProductDataTests
 		r = m.Submit();
 		Assert.True(r.HasScript("optionquery_main"), string.Join("\n", r.Scripts));
 		main = main.Form().Submit();
-		Assert.Contains(p + "0101", main.Text);
-		Assert.Contains(p + "0102", main.Text);
+		Assert.Contains(p + "0000010001", main.Text);
+		Assert.Contains(p + "0000010002", main.Text);
 	}
 
 	[Fact]
@@ -459,16 +463,137 @@ public class ProductDataTests
 		var entry = Jobs.OpenEntry(b, "特征选项", OptDir + "define.aspx");
 		var top = entry.Frame("frame_top");
 		var left = entry.Frame("frame_left");
-		Assert.Empty(SetRelations(b, top, left, p + "0101", (p + "0102，蓝", "RBL1"), (p + "0103，白", "RBL3")).Alerts);
-		Assert.Empty(SetRelations(b, top, left, p + "0102", (p + "0103，白", "RBL1")).Alerts);
+		Assert.Empty(SetRelations(b, top, left, p + "0000010001", (p + "0000010002，蓝", "RBL1"), (p + "0000010003，白", "RBL3")).Alerts);
+		Assert.Empty(SetRelations(b, top, left, p + "0000010002", (p + "0000010003，白", "RBL1")).Alerts);
 
 		var main = RunRange(b, "circle.aspx", "btnCheck", p, p);
 		Assert.Contains("出现循环互斥", main.Text);
-		Assert.True(Jobs.RowIndex(main, "相关选项", p + "0103，白") >= 0, main.Text);
+		Assert.True(Jobs.RowIndex(main, "相关选项", p + "0000010003，白") >= 0, main.Text);
 
 		// without the exclusion there is no circle
-		Assert.Empty(SetRelations(b, top, left, p + "0101", (p + "0103，白", "RBL2")).Alerts);
+		Assert.Empty(SetRelations(b, top, left, p + "0000010001", (p + "0000010003，白", "RBL2")).Alerts);
 		main = RunRange(b, "circle.aspx", "btnCheck", p, p);
 		Assert.Contains("在您检查的范围内没有“循环互斥”关系发生。", main.Alerts);
+	}
+
+	[Fact]
+	public void Product_feature_definition_refuses_an_option_number_already_there()
+	{
+		string p = "V" + Unique("").Substring(0, 1);
+		fx.Execute("DELETE FROM 特征选项_选项编号 WHERE 选项编号 LIKE @p + '%'", ("@p", p));
+		var b = fx.Login();
+		Assert.Empty(DefineOption(b, "", "添加下级分类", p, "水泵").Alerts);
+		var r = DefineOption(b, "", "添加下级分类", p, "阀门");
+		Assert.Contains(r.Alerts, a => a.StartsWith("您填写的选项编号已经存在，请重新填写!"));
+		Assert.Equal(1, fx.Scalar<int>("SELECT COUNT(*) FROM 特征选项_选项编号 WHERE 选项编号 = @p", ("@p", p)));
+		Assert.Equal("水泵", OptionName(p));
+	}
+
+	[Fact]
+	public void Item_queries_find_the_items_made_in_the_item_master()
+	{
+		string cat = Category();
+		string p = "W" + Unique("").Substring(0, 1);
+		fx.Execute("DELETE FROM 特征选项_选项编号 WHERE 选项编号 LIKE @p + '%'", ("@p", p));
+		fx.Execute("DELETE FROM 物料档案_基本档案 WHERE 物料分类 = @p", ("@p", p));
+		string a = Unique("IQ"), c = Unique("IQ");
+		fx.Execute("INSERT INTO 特征选项_选项编号 (选项编号, 选项名称) VALUES (@p, '减速机系列')", ("@p", p));
+		var b = fx.Login();
+		var j = OpenItems(b, cat);
+		Assert.Empty(AddItem(j, a, "减速机").Alerts);
+		Assert.Empty(AddItem(j, c, "减速机配置件", fill: f => f["txtClass"] = p).Alerts);
+		Assert.Equal("C", fx.Scalar<string>("SELECT 控制 FROM 物料档案_基本档案 WHERE 物料编号 = @n", ("@n", a)).Trim());
+
+		// 物料公共查询: the made items of the category
+		var left = Jobs.OpenEntry(b, "产品结构", "ProductData/BillOfMaterials/public.aspx").Frame("frame_left");
+		var link = left.Links.First(l => l.Href.EndsWith("main.aspx?publicID=" + cat));
+		var main = left.Get(System.Net.WebUtility.HtmlDecode(link.Href));
+		Assert.True(Jobs.RowIndex(main, "物料编号", a) >= 0, main.Text);
+		// 产品特征选项查询: the made items of the option
+		left = Jobs.OpenEntry(b, "产品结构", "ProductData/BillOfMaterials/query_CharacterOption.aspx").Frame("frame_left");
+		link = left.Links.First(l => l.Href.EndsWith("query_CharacterOptionID=" + p));
+		main = left.Get(System.Net.WebUtility.HtmlDecode(link.Href));
+		Assert.True(Jobs.RowIndex(main, "物料编号", c) >= 0, main.Text);
+	}
+
+	[Fact]
+	public void Quotation_lines_take_the_options_defined_for_their_product()
+	{
+		// a matrix product of series p with a feature and two options, coded as 产品特征定义 codes them (parameter
+		// 234), made in the item master
+		string p = "U" + Unique("").Substring(0, 1);
+		string rule = fx.Scalar<string>("SELECT 设置值 FROM 系统数据_参数规则 WHERE 参数编号 = 234").Trim();
+		string feature = p + "1".PadLeft(rule[1] - '0', '0'), option = feature + "2".PadLeft(rule[2] - '0', '0');
+		fx.Execute("DELETE FROM 特征选项_选项编号 WHERE 选项编号 LIKE @p + '%'", ("@p", p));
+		foreach (var (code, name) in new[] { (p, "电机系列"), (feature, "功率"), (feature + "1".PadLeft(rule[2] - '0', '0'), "3千瓦"), (option, "5千瓦") })
+			fx.Execute("INSERT INTO 特征选项_选项编号 (选项编号, 选项名称) VALUES (@c, @n)", ("@c", code), ("@n", name));
+		var b = fx.Login();
+		string m = Unique("IM");
+		Assert.Empty(AddItem(OpenItems(b, Category()), m, "电机", fill: f => { f["txtSeries"] = p; f.Check("chkMatrix"); f["txtPrice"] = "500"; f["txtMinPrice"] = "400"; }).Alerts);
+		if (fx.Scalar<int>("SELECT COUNT(*) FROM 基础信息_货币种类 WHERE 货币名称 = '人民币'") == 0)
+			fx.Execute("INSERT INTO 基础信息_货币种类 (货币名称, 货币符号, 是否本币, 是否使用) VALUES ('人民币', 'RMB', 'Y', 1)");
+		if (fx.Scalar<int>("SELECT COUNT(*) FROM 基础信息_税率编号 WHERE 税率 = 17") == 0)
+			fx.Execute("INSERT INTO 基础信息_税率编号 (税率编号, 税率) VALUES ('Q17', 17)");
+		if (fx.Scalar<int>("SELECT COUNT(*) FROM 基础信息_客户档案 WHERE 客户编号 = 'PDQ'") == 0)
+			fx.Execute("INSERT INTO 基础信息_客户档案 (客户编号, 客户简称, 客户名称, 货币名称, 税率, 折扣率) VALUES ('PDQ', '华东', '华东机电', '人民币', 17, 100)");
+
+		// 报价单录入: 增加, the customer, 增行, the product; double-clicking 产品配制 opens the option picker
+		var entry = Jobs.OpenEntry(b, "销售报价", "SalesOrder/Price/create.aspx");
+		var top = entry.Frame("frame_top").Form().Toolbar("Toolbar1", "btnAdd");
+		var mf = entry.Get("create_main.aspx").Form();
+		var below = entry.Get("create_addbom.aspx");
+		mf["txtClientID"] = "PDQ";
+		top.Form().Toolbar("Toolbar2", "btnAddRow");
+		Assert.True(mf.Submit().HasScript("create_addbom"));
+		var bf = below.Form().Submit().Form();
+		bf["text1"] = m;
+		bf = bf.Submit().Form();
+		bf["text7"] = "2";
+		bf["text8"] = "450";
+		bf["hiddenTxt"] = "true";
+		var opened = bf.Submit();
+		Assert.True(opened.HasScript("chooseitem.aspx"), string.Join("\n", opened.Scripts) + string.Join("\n", opened.Alerts));
+		var dialog = opened.Get("chooseitem.aspx");
+		var left = dialog.Frame("frame_left");
+		var link = left.Links.First(l => System.Net.WebUtility.HtmlDecode(l.Href).Contains("ItemID=" + option + "&"));
+		var chosen = left.Get(System.Net.WebUtility.HtmlDecode(link.Href));
+		Assert.True(Jobs.RowIndex(chosen, "特征", "功率") >= 0, chosen.Text);
+		dialog.Frame("frame_top").Form().Toolbar("Toolbar1", "btnSave");
+		Assert.True(chosen.Form().Submit().HasScript("SubmitForm"));
+		Assert.Equal(option, opened.Form().Submit().Form()["text11"]);
+	}
+
+	[Fact]
+	public void Opening_stock_takes_its_item_from_the_item_number_picker()
+	{
+		fx.Execute("DELETE FROM 仓储库存_仓库编号 WHERE 仓库编号 = 'PDB'");
+		fx.Execute("INSERT INTO 仓储库存_仓库编号 (仓库编号, 仓库名称, 负责人, 所属部门) VALUES ('PDB', '期初仓', '001', '01')");
+		string a = Unique("IB");
+		var b = fx.Login();
+		Assert.Empty(AddItem(OpenItems(b, Category()), a, "油漆").Alerts);
+		var j = Jobs.Open(b, "库存其他", "inventory/other/begin.aspx");
+		var t = j.Top.Form();
+		t["txtDepot"] = "PDB";
+		t["txtYear"] = "2043";
+		t["txtMonth"] = "1";
+		j.Top = t.Toolbar("Toolbar1", "btnAdd");
+		var add = j.Entry.Get("begin_add.aspx").Form();
+		add["HiddenCommon"] = "name0";                   // the double-click on 物料编号
+		var opened = add.Submit();
+		Assert.True(opened.HasScript("item_right_edit_number_choose_dialog.htm"), string.Join("\n", opened.Scripts));
+		var dialog = opened.Get("../../ProductData/item/item_right_edit_number_choose_dialog.htm");
+		Assert.Equal(200, dialog.Status);
+		var top = dialog.Frame("frame_top");
+		var main = dialog.Frame("frame_main");
+		var g = main.Form();
+		g["DataGridPro1_iMouseClickedRowIndex"] = Jobs.RowIndex(main, "物料编号", a).ToString();
+		g["DataGridPro1_bCtrl"] = "false";
+		g["DataGridPro1_bShift"] = "false";
+		Assert.True(g.Submit().HasScript("item_right_edit_number_choose_top"));
+		top = top.Form().Submit();
+		Assert.True(Jobs.Returned(top.Form().Toolbar("Toolbar1", "btn_Confirm")));
+		var back = opened.Form();
+		back["HiddenCommon"] = "";                        // the page's script clears it once the dialog is open
+		Assert.Equal(a, back.Submit().Form()["name0"]);
 	}
 }

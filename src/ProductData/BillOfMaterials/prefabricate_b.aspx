@@ -8,7 +8,10 @@
 		<meta name="vs_defaultClientScript" content="JavaScript">
 		<meta name="vs_targetSchema" content="http://schemas.microsoft.com/intellisense/ie5">
 		<script language="javascript">
-		// 预配置号、矩阵物料编号：回车或离开时由服务器查出物料；双击打开选择对话框
+		// 预配置号、矩阵物料编号：回车或离开时由服务器查出物料（查找的标志只随那一次提交：表单本身总是提交到
+		// prefabricate_b.aspx，免得保存时又查一次、清掉产品配置）；双击打开选择对话框
+		// 服务器让输入框 setActive()（IE 的方法）；别的浏览器用 focus()
+		if (window.HTMLElement && !HTMLElement.prototype.setActive) HTMLElement.prototype.setActive = function () { this.focus(); };
 		function myMax() { }
 		function myMin() { }
 		function post(flag)
@@ -33,7 +36,7 @@
 		</script>
 	</HEAD>
 	<body leftMargin="0" topMargin="0" MS_POSITIONING="GridLayout">
-		<form id="prefabricate_b" method="post" runat="server">
+		<form id="prefabricate_b" method="post" runat="server" action="prefabricate_b.aspx">
 						<asp:Literal id="Literal1" runat="server"></asp:Literal>
 			<asp:TextBox id="txtPrefabricateNum" style="Z-INDEX: 101; LEFT: 115px; POSITION: absolute; TOP: 30px" runat="server" Width="200px" Font-Size="9pt"></asp:TextBox>
 			<asp:TextBox id="txtPrefabricateName" style="Z-INDEX: 101; LEFT: 115px; POSITION: absolute; TOP: 62px" runat="server" Width="200px" Font-Size="9pt"></asp:TextBox>

@@ -36,6 +36,10 @@
 					<TD><asp:DropDownList id="ddlStock" runat="server" Width="150px"><asp:ListItem Value="S">S 库存</asp:ListItem><asp:ListItem Value="R">R 需求</asp:ListItem><asp:ListItem Value="N">N 不管理</asp:ListItem></asp:DropDownList></TD>
 				</TR>
 				<TR>
+					<TD noWrap align="right">控制</TD>
+					<TD><asp:DropDownList id="ddlControl" runat="server" Width="150px"><asp:ListItem Value="C">C 控制件</asp:ListItem><asp:ListItem Value="N">N 非控制件</asp:ListItem></asp:DropDownList></TD>
+				</TR>
+				<TR>
 					<TD noWrap align="right">缺省仓库</TD>
 					<TD><asp:TextBox id="txtDepot" runat="server" Width="150px"></asp:TextBox></TD>
 				</TR>
@@ -68,6 +72,10 @@
 					<TD><asp:TextBox id="txtLead" runat="server" Width="150px"></asp:TextBox></TD>
 				</TR>
 				<TR>
+					<TD noWrap align="right">经济批量</TD>
+					<TD><asp:TextBox id="txtLot" runat="server" Width="150px"></asp:TextBox></TD>
+				</TR>
+				<TR>
 					<TD noWrap align="right">第一供应商</TD>
 					<TD><asp:TextBox id="txtSupplier" runat="server" Width="150px"></asp:TextBox></TD>
 				</TR>
@@ -80,8 +88,16 @@
 					<TD><asp:TextBox id="txtPrice" runat="server" Width="150px"></asp:TextBox></TD>
 				</TR>
 				<TR>
+					<TD noWrap align="right">最低售价</TD>
+					<TD><asp:TextBox id="txtMinPrice" runat="server" Width="150px"></asp:TextBox></TD>
+				</TR>
+				<TR>
 					<TD noWrap align="right">产品系列</TD>
 					<TD><asp:TextBox id="txtSeries" runat="server" Width="150px"></asp:TextBox></TD>
+				</TR>
+				<TR>
+					<TD noWrap align="right">矩阵父项</TD>
+					<TD><asp:CheckBox id="chkMatrix" runat="server"></asp:CheckBox></TD>
 				</TR>
 				<TR>
 					<TD noWrap align="right">基本备注</TD>
