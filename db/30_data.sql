@@ -303,22 +303,24 @@ GO
 
 -- 5. Inventory business codes (系统数据_业务控制): the inventory, production and quality pages read
 -- 业务说明, 现有量控制 and 批次更新 of these codes; MCL holds the last month-end period (set it with
--- inventory/other/editcourse before the first month-end).
+-- inventory/other/editcourse before the first month-end). 批次更新 'Y' means 立即更新 to the pages (入库业务控制
+-- shows it so): they close a document (状态 CL) as soon as it is saved. Stock moves when a confirm page posts an
+-- open document, so the documents that move stock (6301-8102) ship 'N' (批次更新: saved open, posted by 确认).
 INSERT INTO 系统数据_业务控制 (业务编号, 业务说明, 批次更新, 现有量控制) VALUES (N'6101', N'采购收料', 'Y', 'Y')
 INSERT INTO 系统数据_业务控制 (业务编号, 业务说明, 批次更新, 现有量控制) VALUES (N'6102', N'采购退料', 'Y', 'Y')
-INSERT INTO 系统数据_业务控制 (业务编号, 业务说明, 批次更新, 现有量控制) VALUES (N'6301', N'采购验收入库', 'Y', 'Y')
-INSERT INTO 系统数据_业务控制 (业务编号, 业务说明, 批次更新, 现有量控制) VALUES (N'6302', N'采购直接入库', 'Y', 'Y')
-INSERT INTO 系统数据_业务控制 (业务编号, 业务说明, 批次更新, 现有量控制) VALUES (N'6303', N'采购验退', 'Y', 'Y')
-INSERT INTO 系统数据_业务控制 (业务编号, 业务说明, 批次更新, 现有量控制) VALUES (N'6304', N'采购退货', 'Y', 'Y')
-INSERT INTO 系统数据_业务控制 (业务编号, 业务说明, 批次更新, 现有量控制) VALUES (N'7101', N'完工入库', 'Y', 'Y')
-INSERT INTO 系统数据_业务控制 (业务编号, 业务说明, 批次更新, 现有量控制) VALUES (N'7102', N'完工退库', 'Y', 'Y')
-INSERT INTO 系统数据_业务控制 (业务编号, 业务说明, 批次更新, 现有量控制) VALUES (N'7301', N'外协收料', 'Y', 'Y')
-INSERT INTO 系统数据_业务控制 (业务编号, 业务说明, 批次更新, 现有量控制) VALUES (N'7302', N'外协退料', 'Y', 'Y')
-INSERT INTO 系统数据_业务控制 (业务编号, 业务说明, 批次更新, 现有量控制) VALUES (N'7501', N'外协验收入库', 'Y', 'Y')
-INSERT INTO 系统数据_业务控制 (业务编号, 业务说明, 批次更新, 现有量控制) VALUES (N'7502', N'外协直接入库', 'Y', 'Y')
-INSERT INTO 系统数据_业务控制 (业务编号, 业务说明, 批次更新, 现有量控制) VALUES (N'7503', N'外协验退', 'Y', 'Y')
-INSERT INTO 系统数据_业务控制 (业务编号, 业务说明, 批次更新, 现有量控制) VALUES (N'8101', N'生产领料', 'Y', 'Y')
-INSERT INTO 系统数据_业务控制 (业务编号, 业务说明, 批次更新, 现有量控制) VALUES (N'8102', N'生产退料', 'Y', 'Y')
+INSERT INTO 系统数据_业务控制 (业务编号, 业务说明, 批次更新, 现有量控制) VALUES (N'6301', N'采购验收入库', 'N', 'Y')
+INSERT INTO 系统数据_业务控制 (业务编号, 业务说明, 批次更新, 现有量控制) VALUES (N'6302', N'采购直接入库', 'N', 'Y')
+INSERT INTO 系统数据_业务控制 (业务编号, 业务说明, 批次更新, 现有量控制) VALUES (N'6303', N'采购验退', 'N', 'Y')
+INSERT INTO 系统数据_业务控制 (业务编号, 业务说明, 批次更新, 现有量控制) VALUES (N'6304', N'采购退货', 'N', 'Y')
+INSERT INTO 系统数据_业务控制 (业务编号, 业务说明, 批次更新, 现有量控制) VALUES (N'7101', N'完工入库', 'N', 'Y')
+INSERT INTO 系统数据_业务控制 (业务编号, 业务说明, 批次更新, 现有量控制) VALUES (N'7102', N'完工退库', 'N', 'Y')
+INSERT INTO 系统数据_业务控制 (业务编号, 业务说明, 批次更新, 现有量控制) VALUES (N'7301', N'外协收料', 'N', 'Y')
+INSERT INTO 系统数据_业务控制 (业务编号, 业务说明, 批次更新, 现有量控制) VALUES (N'7302', N'外协退料', 'N', 'Y')
+INSERT INTO 系统数据_业务控制 (业务编号, 业务说明, 批次更新, 现有量控制) VALUES (N'7501', N'外协验收入库', 'N', 'Y')
+INSERT INTO 系统数据_业务控制 (业务编号, 业务说明, 批次更新, 现有量控制) VALUES (N'7502', N'外协直接入库', 'N', 'Y')
+INSERT INTO 系统数据_业务控制 (业务编号, 业务说明, 批次更新, 现有量控制) VALUES (N'7503', N'外协验退', 'N', 'Y')
+INSERT INTO 系统数据_业务控制 (业务编号, 业务说明, 批次更新, 现有量控制) VALUES (N'8101', N'生产领料', 'N', 'Y')
+INSERT INTO 系统数据_业务控制 (业务编号, 业务说明, 批次更新, 现有量控制) VALUES (N'8102', N'生产退料', 'N', 'Y')
 INSERT INTO 系统数据_业务控制 (业务编号, 业务说明, 批次更新, 现有量控制) VALUES (N'9101', N'其他入库', 'Y', 'Y')
 INSERT INTO 系统数据_业务控制 (业务编号, 业务说明, 批次更新, 现有量控制) VALUES (N'9102', N'其他出库', 'Y', 'Y')
 INSERT INTO 系统数据_业务控制 (业务编号, 业务说明, 批次更新, 现有量控制) VALUES (N'ADJI', N'库存调整', 'Y', 'Y')

@@ -203,7 +203,8 @@ GO
 
 -- pr_Xcheckupdate: posts the counted stocktake rows (盘点数量 entered, 盘点日期 up to @v_docdate; with @v_yn
 -- 'Y' only those of warehouse @v_prloc) to stock: each row's difference 盘点数量 - 帐面数量 is added to its
--- on-hand row (仓储库存_物料数量) and to the item's 物料档案_数量档案.现有数量, and the posted rows leave
+-- on-hand row (仓储库存_物料数量), to the item's 物料档案_数量档案.现有数量 and to the warehouse total
+-- (仓储库存_平均成本), and the posted rows leave
 -- 仓储库存_盘点数量. 99998: nothing counted in range; 99997: a stock row would fall below zero (nothing posted).
 CREATE PROCEDURE pr_Xcheckupdate
 	@v_docdate datetime,
@@ -240,6 +241,14 @@ BEGIN
 		AND t.批次编号 = ISNULL(仓储库存_物料数量.批次编号, ''))
 	UPDATE 物料档案_数量档案 SET 现有数量 = ISNULL(现有数量, 0) + (SELECT SUM(t.差异) FROM #counted t WHERE t.物料编号 = 物料档案_数量档案.物料编号)
 	WHERE 物料编号 IN (SELECT 物料编号 FROM #counted)
+	UPDATE 仓储库存_平均成本 SET 现有量 = ISNULL(现有量, 0) + (SELECT SUM(t.差异) FROM #counted t
+		WHERE t.物料编号 = 仓储库存_平均成本.物料编号 AND t.仓库编号 = 仓储库存_平均成本.仓库编号)
+	WHERE EXISTS (SELECT * FROM #counted t WHERE t.物料编号 = 仓储库存_平均成本.物料编号 AND t.仓库编号 = 仓储库存_平均成本.仓库编号)
+	INSERT INTO 仓储库存_平均成本 (仓库编号, 物料编号, 现有量)
+	SELECT q.仓库编号, q.物料编号, SUM(ISNULL(q.现有数量, 0)) FROM 仓储库存_物料数量 q
+	WHERE EXISTS (SELECT * FROM #counted t WHERE t.物料编号 = q.物料编号 AND t.仓库编号 = q.仓库编号)
+		AND NOT EXISTS (SELECT * FROM 仓储库存_平均成本 a WHERE a.物料编号 = q.物料编号 AND a.仓库编号 = q.仓库编号)
+	GROUP BY q.仓库编号, q.物料编号
 	DELETE FROM 仓储库存_盘点数量 WHERE 盘点单号 IN (SELECT 盘点单号 FROM #counted)
 	DROP TABLE #counted
 	RETURN 0

@@ -88,8 +88,8 @@ GO
 -- pr_AffirmNothing: confirms the open documents (状态 'OP') without order (有无订单 @v_txformat) of a production
 -- issue (8101) or return (8102) whose 单据日期, 单据编号 and department (业务单位, from @v_sdept to @v_edept) lie in
 -- the ranges given (an empty start has no lower bound): they become 'CL'. An issue takes its lines' 数量 off the
--- stock of their item, warehouse (调入仓库) and lot (仓储库存_物料数量) and of the item (物料档案_数量档案); a return
--- puts it back. 99997: a warehouse's stock would fall below zero (nothing changes); 99998: no document in range.
+-- stock of their item, warehouse (调入仓库) and lot (仓储库存_物料数量; no lot is the lot '**********'), of the item
+-- (物料档案_数量档案) and of the warehouse total (仓储库存_平均成本); a return puts it back. 99997: a warehouse's stock would fall below zero (nothing changes); 99998: no document in range.
 CREATE PROCEDURE pr_AffirmNothing
 	@v_txcode char(4),
 	@v_txformat char(1),
@@ -122,12 +122,12 @@ BEGIN
 		SET @sign = 1
 	CREATE TABLE #lines (物料编号 nvarchar(20), 仓库编号 nvarchar(20), 批次编号 nvarchar(20), 数量 float)
 	INSERT INTO #lines (物料编号, 仓库编号, 批次编号, 数量)
-	SELECT s.物料编号, s.调入仓库, ISNULL(s.批次编号, ''), SUM(s.数量) * @sign FROM 仓储库存_业务子表 s
+	SELECT s.物料编号, s.调入仓库, CASE WHEN ISNULL(s.批次编号, '') = '' THEN '**********' ELSE s.批次编号 END, SUM(s.数量) * @sign FROM 仓储库存_业务子表 s
 	WHERE s.业务编号 = @v_txcode AND s.单据编号 IN (SELECT 单据编号 FROM #docs)
-	GROUP BY s.物料编号, s.调入仓库, ISNULL(s.批次编号, '')
+	GROUP BY s.物料编号, s.调入仓库, CASE WHEN ISNULL(s.批次编号, '') = '' THEN '**********' ELSE s.批次编号 END
 	SELECT @count = COUNT(*) FROM #lines l
 	WHERE l.数量 < 0 AND ISNULL((SELECT SUM(q.现有数量) FROM 仓储库存_物料数量 q WHERE q.物料编号 = l.物料编号
-		AND q.仓库编号 = l.仓库编号 AND ISNULL(q.批次编号, '') = l.批次编号), 0) + l.数量 < 0
+		AND q.仓库编号 = l.仓库编号 AND CASE WHEN ISNULL(q.批次编号, '') = '' THEN '**********' ELSE q.批次编号 END = l.批次编号), 0) + l.数量 < 0
 	IF @count > 0
 	BEGIN
 		DROP TABLE #lines
@@ -136,13 +136,21 @@ BEGIN
 	END
 	INSERT INTO 仓储库存_物料数量 (物料编号, 仓库编号, 批次编号, 现有数量)
 	SELECT l.物料编号, l.仓库编号, l.批次编号, 0 FROM #lines l
-	WHERE NOT EXISTS (SELECT * FROM 仓储库存_物料数量 q WHERE q.物料编号 = l.物料编号 AND q.仓库编号 = l.仓库编号 AND ISNULL(q.批次编号, '') = l.批次编号)
+	WHERE NOT EXISTS (SELECT * FROM 仓储库存_物料数量 q WHERE q.物料编号 = l.物料编号 AND q.仓库编号 = l.仓库编号 AND CASE WHEN ISNULL(q.批次编号, '') = '' THEN '**********' ELSE q.批次编号 END = l.批次编号)
 	UPDATE 仓储库存_物料数量 SET 现有数量 = ISNULL(现有数量, 0) + (SELECT SUM(l.数量) FROM #lines l
-		WHERE l.物料编号 = 仓储库存_物料数量.物料编号 AND l.仓库编号 = 仓储库存_物料数量.仓库编号 AND l.批次编号 = ISNULL(仓储库存_物料数量.批次编号, ''))
+		WHERE l.物料编号 = 仓储库存_物料数量.物料编号 AND l.仓库编号 = 仓储库存_物料数量.仓库编号 AND l.批次编号 = CASE WHEN ISNULL(仓储库存_物料数量.批次编号, '') = '' THEN '**********' ELSE 仓储库存_物料数量.批次编号 END)
 	WHERE EXISTS (SELECT * FROM #lines l WHERE l.物料编号 = 仓储库存_物料数量.物料编号 AND l.仓库编号 = 仓储库存_物料数量.仓库编号
-		AND l.批次编号 = ISNULL(仓储库存_物料数量.批次编号, ''))
+		AND l.批次编号 = CASE WHEN ISNULL(仓储库存_物料数量.批次编号, '') = '' THEN '**********' ELSE 仓储库存_物料数量.批次编号 END)
 	UPDATE 物料档案_数量档案 SET 现有数量 = ISNULL(现有数量, 0) + (SELECT SUM(l.数量) FROM #lines l WHERE l.物料编号 = 物料档案_数量档案.物料编号)
 	WHERE 物料编号 IN (SELECT 物料编号 FROM #lines)
+	UPDATE 仓储库存_平均成本 SET 现有量 = ISNULL(现有量, 0) + (SELECT SUM(l.数量) FROM #lines l
+		WHERE l.物料编号 = 仓储库存_平均成本.物料编号 AND l.仓库编号 = 仓储库存_平均成本.仓库编号)
+	WHERE EXISTS (SELECT * FROM #lines l WHERE l.物料编号 = 仓储库存_平均成本.物料编号 AND l.仓库编号 = 仓储库存_平均成本.仓库编号)
+	INSERT INTO 仓储库存_平均成本 (仓库编号, 物料编号, 现有量)
+	SELECT q.仓库编号, q.物料编号, SUM(ISNULL(q.现有数量, 0)) FROM 仓储库存_物料数量 q
+	WHERE EXISTS (SELECT * FROM #lines l WHERE l.物料编号 = q.物料编号 AND l.仓库编号 = q.仓库编号)
+		AND NOT EXISTS (SELECT * FROM 仓储库存_平均成本 a WHERE a.物料编号 = q.物料编号 AND a.仓库编号 = q.仓库编号)
+	GROUP BY q.仓库编号, q.物料编号
 	UPDATE 仓储库存_业务主表 SET 状态 = 'CL', 修改日期 = GETDATE()
 	WHERE 业务编号 = @v_txcode AND 单据编号 IN (SELECT 单据编号 FROM #docs)
 	DROP TABLE #lines
@@ -153,7 +161,8 @@ GO
 
 -- pr_XNotRushAffirm: confirms the open completion receipts (7101) or completion returns (7102) whose 单据日期 and
 -- 单据编号 lie in the ranges given: they become 'CL' (修改人 @v_modifyuser). A receipt adds its lines' 数量 to the
--- stock of the item in its warehouse (调入仓库) and lot and to the item's 现有数量; a return takes it off.
+-- stock of the item in its warehouse (调入仓库) and lot (no lot is the lot '**********'), to the item's 现有数量 and to
+-- the warehouse total (仓储库存_平均成本); a return takes it off.
 -- 99997: a warehouse's stock would fall below zero (nothing changes); 99998: no document in range.
 CREATE PROCEDURE pr_XNotRushAffirm
 	@v_txcode nvarchar(4),
@@ -183,12 +192,12 @@ BEGIN
 		SET @sign = -1
 	CREATE TABLE #lines (物料编号 nvarchar(20), 仓库编号 nvarchar(20), 批次编号 nvarchar(20), 数量 float)
 	INSERT INTO #lines (物料编号, 仓库编号, 批次编号, 数量)
-	SELECT s.物料编号, s.调入仓库, ISNULL(s.批次编号, ''), SUM(s.数量) * @sign FROM 仓储库存_业务子表 s
+	SELECT s.物料编号, s.调入仓库, CASE WHEN ISNULL(s.批次编号, '') = '' THEN '**********' ELSE s.批次编号 END, SUM(s.数量) * @sign FROM 仓储库存_业务子表 s
 	WHERE s.业务编号 = @v_txcode AND s.单据编号 IN (SELECT 单据编号 FROM #docs)
-	GROUP BY s.物料编号, s.调入仓库, ISNULL(s.批次编号, '')
+	GROUP BY s.物料编号, s.调入仓库, CASE WHEN ISNULL(s.批次编号, '') = '' THEN '**********' ELSE s.批次编号 END
 	SELECT @count = COUNT(*) FROM #lines l
 	WHERE l.数量 < 0 AND ISNULL((SELECT SUM(q.现有数量) FROM 仓储库存_物料数量 q WHERE q.物料编号 = l.物料编号
-		AND q.仓库编号 = l.仓库编号 AND ISNULL(q.批次编号, '') = l.批次编号), 0) + l.数量 < 0
+		AND q.仓库编号 = l.仓库编号 AND CASE WHEN ISNULL(q.批次编号, '') = '' THEN '**********' ELSE q.批次编号 END = l.批次编号), 0) + l.数量 < 0
 	IF @count > 0
 	BEGIN
 		DROP TABLE #lines
@@ -197,13 +206,21 @@ BEGIN
 	END
 	INSERT INTO 仓储库存_物料数量 (物料编号, 仓库编号, 批次编号, 现有数量)
 	SELECT l.物料编号, l.仓库编号, l.批次编号, 0 FROM #lines l
-	WHERE NOT EXISTS (SELECT * FROM 仓储库存_物料数量 q WHERE q.物料编号 = l.物料编号 AND q.仓库编号 = l.仓库编号 AND ISNULL(q.批次编号, '') = l.批次编号)
+	WHERE NOT EXISTS (SELECT * FROM 仓储库存_物料数量 q WHERE q.物料编号 = l.物料编号 AND q.仓库编号 = l.仓库编号 AND CASE WHEN ISNULL(q.批次编号, '') = '' THEN '**********' ELSE q.批次编号 END = l.批次编号)
 	UPDATE 仓储库存_物料数量 SET 现有数量 = ISNULL(现有数量, 0) + (SELECT SUM(l.数量) FROM #lines l
-		WHERE l.物料编号 = 仓储库存_物料数量.物料编号 AND l.仓库编号 = 仓储库存_物料数量.仓库编号 AND l.批次编号 = ISNULL(仓储库存_物料数量.批次编号, ''))
+		WHERE l.物料编号 = 仓储库存_物料数量.物料编号 AND l.仓库编号 = 仓储库存_物料数量.仓库编号 AND l.批次编号 = CASE WHEN ISNULL(仓储库存_物料数量.批次编号, '') = '' THEN '**********' ELSE 仓储库存_物料数量.批次编号 END)
 	WHERE EXISTS (SELECT * FROM #lines l WHERE l.物料编号 = 仓储库存_物料数量.物料编号 AND l.仓库编号 = 仓储库存_物料数量.仓库编号
-		AND l.批次编号 = ISNULL(仓储库存_物料数量.批次编号, ''))
+		AND l.批次编号 = CASE WHEN ISNULL(仓储库存_物料数量.批次编号, '') = '' THEN '**********' ELSE 仓储库存_物料数量.批次编号 END)
 	UPDATE 物料档案_数量档案 SET 现有数量 = ISNULL(现有数量, 0) + (SELECT SUM(l.数量) FROM #lines l WHERE l.物料编号 = 物料档案_数量档案.物料编号)
 	WHERE 物料编号 IN (SELECT 物料编号 FROM #lines)
+	UPDATE 仓储库存_平均成本 SET 现有量 = ISNULL(现有量, 0) + (SELECT SUM(l.数量) FROM #lines l
+		WHERE l.物料编号 = 仓储库存_平均成本.物料编号 AND l.仓库编号 = 仓储库存_平均成本.仓库编号)
+	WHERE EXISTS (SELECT * FROM #lines l WHERE l.物料编号 = 仓储库存_平均成本.物料编号 AND l.仓库编号 = 仓储库存_平均成本.仓库编号)
+	INSERT INTO 仓储库存_平均成本 (仓库编号, 物料编号, 现有量)
+	SELECT q.仓库编号, q.物料编号, SUM(ISNULL(q.现有数量, 0)) FROM 仓储库存_物料数量 q
+	WHERE EXISTS (SELECT * FROM #lines l WHERE l.物料编号 = q.物料编号 AND l.仓库编号 = q.仓库编号)
+		AND NOT EXISTS (SELECT * FROM 仓储库存_平均成本 a WHERE a.物料编号 = q.物料编号 AND a.仓库编号 = q.仓库编号)
+	GROUP BY q.仓库编号, q.物料编号
 	UPDATE 仓储库存_业务主表 SET 状态 = 'CL', 修改人 = @v_modifyuser, 修改日期 = GETDATE()
 	WHERE 业务编号 = @v_txcode AND 单据编号 IN (SELECT 单据编号 FROM #docs)
 	DROP TABLE #lines
@@ -341,8 +358,8 @@ END
 GO
 
 -- pr_adjustdifference: for the month holding @v_docdate, the difference between the actual consumption and the
--- backflushed quantity (实际耗用 - 倒冲数量) of each item of the warehouse is taken off its stock there (lot '') and
--- off the item's 现有数量, recorded as a closed adjustment (业务编号 'ADJI', 单据编号 'CY' + warehouse + yyyymm,
+-- backflushed quantity (实际耗用 - 倒冲数量) of each item of the warehouse is taken off its stock there (no lot:
+-- '**********', as the pages keep it, or '') and off the item's 现有数量 and warehouse total (仓储库存_平均成本), recorded as a closed adjustment (业务编号 'ADJI', 单据编号 'CY' + warehouse + yyyymm,
 -- 创建人 @v_createuser); the month's earlier adjustment of the warehouse is replaced. 99998: no difference;
 -- 99997: the stock would fall below zero (nothing changes); 99999: no such warehouse.
 CREATE PROCEDURE pr_adjustdifference
@@ -378,23 +395,27 @@ BEGIN
 		RETURN 99998
 	END
 	-- an earlier adjustment of the month is undone first
+	CREATE TABLE #touched (物料编号 nvarchar(20))
+	INSERT INTO #touched (物料编号) SELECT 物料编号 FROM #diff
+	INSERT INTO #touched (物料编号) SELECT 物料编号 FROM 仓储库存_业务子表 WHERE 业务编号 = 'ADJI' AND 单据编号 = @no
 	UPDATE 仓储库存_物料数量 SET 现有数量 = ISNULL(现有数量, 0) + ISNULL((SELECT SUM(s.数量) FROM 仓储库存_业务子表 s
 		WHERE s.业务编号 = 'ADJI' AND s.单据编号 = @no AND s.物料编号 = 仓储库存_物料数量.物料编号), 0)
-	WHERE 仓库编号 = @prloc AND ISNULL(批次编号, '') = ''
+	WHERE 仓库编号 = @prloc AND ISNULL(批次编号, '') IN ('', '**********')
 	UPDATE 物料档案_数量档案 SET 现有数量 = ISNULL(现有数量, 0) + ISNULL((SELECT SUM(s.数量) FROM 仓储库存_业务子表 s
 		WHERE s.业务编号 = 'ADJI' AND s.单据编号 = @no AND s.物料编号 = 物料档案_数量档案.物料编号), 0)
 	WHERE 物料编号 IN (SELECT 物料编号 FROM 仓储库存_业务子表 WHERE 业务编号 = 'ADJI' AND 单据编号 = @no)
 	SELECT @count = COUNT(*) FROM #diff d
 	WHERE d.数量 > 0 AND ISNULL((SELECT SUM(q.现有数量) FROM 仓储库存_物料数量 q WHERE q.物料编号 = d.物料编号
-		AND q.仓库编号 = @prloc AND ISNULL(q.批次编号, '') = ''), 0) < d.数量
+		AND q.仓库编号 = @prloc AND ISNULL(q.批次编号, '') IN ('', '**********')), 0) < d.数量
 	IF @count > 0
 	BEGIN
 		UPDATE 仓储库存_物料数量 SET 现有数量 = ISNULL(现有数量, 0) - ISNULL((SELECT SUM(s.数量) FROM 仓储库存_业务子表 s
 			WHERE s.业务编号 = 'ADJI' AND s.单据编号 = @no AND s.物料编号 = 仓储库存_物料数量.物料编号), 0)
-		WHERE 仓库编号 = @prloc AND ISNULL(批次编号, '') = ''
+		WHERE 仓库编号 = @prloc AND ISNULL(批次编号, '') IN ('', '**********')
 		UPDATE 物料档案_数量档案 SET 现有数量 = ISNULL(现有数量, 0) - ISNULL((SELECT SUM(s.数量) FROM 仓储库存_业务子表 s
 			WHERE s.业务编号 = 'ADJI' AND s.单据编号 = @no AND s.物料编号 = 物料档案_数量档案.物料编号), 0)
 		WHERE 物料编号 IN (SELECT 物料编号 FROM 仓储库存_业务子表 WHERE 业务编号 = 'ADJI' AND 单据编号 = @no)
+		DROP TABLE #touched
 		DROP TABLE #diff
 		RETURN 99997
 	END
@@ -403,14 +424,23 @@ BEGIN
 	INSERT INTO 仓储库存_业务主表 (业务编号, 单据编号, 单据日期, 业务单位, 状态, 有无订单, 调出仓库, 创建人, 创建日期, 修改人, 修改日期)
 	VALUES ('ADJI', @no, @v_docdate, @prloc, 'CL', 'S', @prloc, RTRIM(@v_createuser), GETDATE(), RTRIM(@v_createuser), GETDATE())
 	INSERT INTO 仓储库存_业务子表 (业务编号, 单据编号, 行号, 物料编号, 调出仓库, 批次编号, 数量)
-	SELECT 'ADJI', @no, 0, d.物料编号, @prloc, '', d.数量 FROM #diff d
+	SELECT 'ADJI', @no, 0, d.物料编号, @prloc, '**********', d.数量 FROM #diff d
 	INSERT INTO 仓储库存_物料数量 (物料编号, 仓库编号, 批次编号, 现有数量)
-	SELECT d.物料编号, @prloc, '', 0 FROM #diff d
-	WHERE NOT EXISTS (SELECT * FROM 仓储库存_物料数量 q WHERE q.物料编号 = d.物料编号 AND q.仓库编号 = @prloc AND ISNULL(q.批次编号, '') = '')
+	SELECT d.物料编号, @prloc, '**********', 0 FROM #diff d
+	WHERE NOT EXISTS (SELECT * FROM 仓储库存_物料数量 q WHERE q.物料编号 = d.物料编号 AND q.仓库编号 = @prloc AND ISNULL(q.批次编号, '') IN ('', '**********'))
 	UPDATE 仓储库存_物料数量 SET 现有数量 = ISNULL(现有数量, 0) - (SELECT d.数量 FROM #diff d WHERE d.物料编号 = 仓储库存_物料数量.物料编号)
-	WHERE 仓库编号 = @prloc AND ISNULL(批次编号, '') = '' AND 物料编号 IN (SELECT 物料编号 FROM #diff)
+	WHERE 仓库编号 = @prloc AND ISNULL(批次编号, '') IN ('', '**********') AND 物料编号 IN (SELECT 物料编号 FROM #diff)
 	UPDATE 物料档案_数量档案 SET 现有数量 = ISNULL(现有数量, 0) - (SELECT d.数量 FROM #diff d WHERE d.物料编号 = 物料档案_数量档案.物料编号)
 	WHERE 物料编号 IN (SELECT 物料编号 FROM #diff)
+	UPDATE 仓储库存_平均成本 SET 现有量 = (SELECT SUM(ISNULL(q.现有数量, 0)) FROM 仓储库存_物料数量 q
+		WHERE q.物料编号 = 仓储库存_平均成本.物料编号 AND q.仓库编号 = @prloc)
+	WHERE 仓库编号 = @prloc AND 物料编号 IN (SELECT 物料编号 FROM #touched)
+	INSERT INTO 仓储库存_平均成本 (仓库编号, 物料编号, 现有量)
+	SELECT @prloc, q.物料编号, SUM(ISNULL(q.现有数量, 0)) FROM 仓储库存_物料数量 q
+	WHERE q.仓库编号 = @prloc AND q.物料编号 IN (SELECT 物料编号 FROM #touched)
+		AND NOT EXISTS (SELECT * FROM 仓储库存_平均成本 a WHERE a.物料编号 = q.物料编号 AND a.仓库编号 = @prloc)
+	GROUP BY q.物料编号
+	DROP TABLE #touched
 	DROP TABLE #diff
 	RETURN 0
 END

@@ -63,16 +63,26 @@ GO
 -- @v_enddocno (an empty start has no lower bound): they become 'CL' (已改库存). A stock-in (6302, 7101) adds its
 -- lines' 数量 to the on-hand stock of their item, warehouse (调入仓库) and lot (仓储库存_物料数量) and of the
 -- item (物料档案_数量档案.现有数量); a return from stock (6303, 7102) takes it off and stops (99997) where a
--- warehouse's stock would fall below zero. A confirmed finished-goods receipt (7101) or return (7102) against a
--- production order adds its quantity to the order line's confirmed 到货数量1 or 退货数量1 (仓储库存_表变数量),
--- which 完工入库 and 完工退回 read as returned and received. A production issue (8101) takes its lines off the
--- stock of their warehouse (调入仓库), a production return (8102) puts them back. A quantity adjustment (ADJI) adds
--- its signed 数量; a transfer (TFO) moves its lines from 调出仓库 to 调入仓库 (a loan, 反冲类型 A, which 借出单 stores
--- the other way round: from 调入仓库 to 调出仓库), closes its twin TFI document too, and when @v_type is not 'T'
--- takes only the documents of that 反冲类型 (A 借出, C 归还). Confirmed adjustments and transfers are copied into
--- 仓储库存_调整主表 and 仓储库存_调整子表 (验收日期 = 单据日期), which 库存调整单查询, 打印借出单 and 打印未归还 read.
--- 99998: no document in the range. @v_type and the department
--- range the callers pass do not narrow purchase documents.
+-- warehouse's stock would fall below zero. A line without a lot (批次编号 NULL or '') is stock of the lot
+-- '**********', under which the pages keep items that are not lot-managed. The warehouse totals of the items moved
+-- (仓储库存_平均成本.现有量, which 库存状况查询 按仓库, 负库存 and 库存报表 read) move with them. A confirmed stock-in
+-- against a purchase order (6302 'R', 采购入库) adds its 采购数量 to the order line's confirmed 到货数量1 and
+-- 验收数量1, a confirmed return against one (6303 'R', 采购退货) to its 在检数量1 (仓储库存_表变数量): 采购入库 reads
+-- the due quantity and 采购退货 the quantity it may return (验收数量1 - 在检数量1) from them. A confirmed
+-- finished-goods receipt (7101) or return (7102) against a production order adds its quantity to the order line's
+-- confirmed 到货数量1 or 退货数量1, which 完工入库 and 完工退回 read as returned and received. The lines of a
+-- lot-managed item (物料档案_控制档案.批次管理) received into a lot by a stock-in leave that lot in
+-- 仓储库存_批号备注主表 (编号类型 'P' for 6302 with the supplier and purchase order, 'M' for 7101 with the department
+-- and production order; 验收单号/行号 = the document and line, 验收日期 = 单据日期), whose remarks 采购批号备注 and
+-- 生产批号备注 keep. A production issue (8101) takes its lines off the stock of their warehouse (调入仓库), a
+-- production return (8102) puts them back. A quantity adjustment (ADJI) adds its signed 数量; a transfer (TFO)
+-- moves its lines from 调出仓库 to 调入仓库 (a loan, 反冲类型 A, which 借出单 stores the other way round: from 调入仓库
+-- to 调出仓库), closes its twin TFI document too, and when @v_type is not 'T' takes only the documents of that
+-- 反冲类型 (A 借出, C 归还). Confirmed adjustments, transfers and purchase inspections (6301 验收单), stock-ins (6302)
+-- and returns (6303 验退单) are copied into 仓储库存_调整主表 and 仓储库存_调整子表 (验收日期 = 单据日期), which
+-- 库存调整单查询, 打印借出单, 打印未归还 and the payables pages (验收单应付确认, 直接收料应付, 验退单应付) read.
+-- 99998: no document in the range. @v_type and the department range the callers pass do not narrow purchase
+-- documents.
 CREATE PROCEDURE pr_invAffirmHave
 	@v_txcode char(4),
 	@v_txformat char(1),
@@ -117,22 +127,23 @@ BEGIN
 		SET @sign = 1
 	CREATE TABLE #lines (物料编号 nvarchar(20), 仓库编号 nvarchar(20), 批次编号 nvarchar(20), 数量 float)
 	INSERT INTO #lines (物料编号, 仓库编号, 批次编号, 数量)
-	SELECT s.物料编号, s.调入仓库, ISNULL(s.批次编号, ''), SUM(s.数量) * @sign FROM 仓储库存_业务子表 s
+	SELECT s.物料编号, s.调入仓库, CASE WHEN ISNULL(s.批次编号, '') = '' THEN '**********' ELSE s.批次编号 END, SUM(s.数量) * @sign
+	FROM 仓储库存_业务子表 s
 	WHERE @sign <> 0 AND s.业务编号 = @v_txcode AND s.单据编号 IN (SELECT 单据编号 FROM #docs)
-	GROUP BY s.物料编号, s.调入仓库, ISNULL(s.批次编号, '')
+	GROUP BY s.物料编号, s.调入仓库, CASE WHEN ISNULL(s.批次编号, '') = '' THEN '**********' ELSE s.批次编号 END
 	INSERT INTO #lines (物料编号, 仓库编号, 批次编号, 数量)
-	SELECT s.物料编号, CASE WHEN h.反冲类型 = 'A' THEN s.调出仓库 ELSE s.调入仓库 END, ISNULL(s.批次编号, ''), SUM(s.数量)
+	SELECT s.物料编号, CASE WHEN h.反冲类型 = 'A' THEN s.调出仓库 ELSE s.调入仓库 END, CASE WHEN ISNULL(s.批次编号, '') = '' THEN '**********' ELSE s.批次编号 END, SUM(s.数量)
 	FROM 仓储库存_业务子表 s, 仓储库存_业务主表 h
 	WHERE @v_txcode = 'TFO' AND h.业务编号 = s.业务编号 AND h.单据编号 = s.单据编号 AND s.业务编号 = 'TFO' AND s.单据编号 IN (SELECT 单据编号 FROM #docs)
-	GROUP BY s.物料编号, CASE WHEN h.反冲类型 = 'A' THEN s.调出仓库 ELSE s.调入仓库 END, ISNULL(s.批次编号, '')
+	GROUP BY s.物料编号, CASE WHEN h.反冲类型 = 'A' THEN s.调出仓库 ELSE s.调入仓库 END, CASE WHEN ISNULL(s.批次编号, '') = '' THEN '**********' ELSE s.批次编号 END
 	INSERT INTO #lines (物料编号, 仓库编号, 批次编号, 数量)
-	SELECT s.物料编号, CASE WHEN h.反冲类型 = 'A' THEN s.调入仓库 ELSE s.调出仓库 END, ISNULL(s.批次编号, ''), SUM(s.数量) * -1
+	SELECT s.物料编号, CASE WHEN h.反冲类型 = 'A' THEN s.调入仓库 ELSE s.调出仓库 END, CASE WHEN ISNULL(s.批次编号, '') = '' THEN '**********' ELSE s.批次编号 END, SUM(s.数量) * -1
 	FROM 仓储库存_业务子表 s, 仓储库存_业务主表 h
 	WHERE @v_txcode = 'TFO' AND h.业务编号 = s.业务编号 AND h.单据编号 = s.单据编号 AND s.业务编号 = 'TFO' AND s.单据编号 IN (SELECT 单据编号 FROM #docs)
-	GROUP BY s.物料编号, CASE WHEN h.反冲类型 = 'A' THEN s.调入仓库 ELSE s.调出仓库 END, ISNULL(s.批次编号, '')
+	GROUP BY s.物料编号, CASE WHEN h.反冲类型 = 'A' THEN s.调入仓库 ELSE s.调出仓库 END, CASE WHEN ISNULL(s.批次编号, '') = '' THEN '**********' ELSE s.批次编号 END
 	SELECT @count = COUNT(*) FROM #lines l
 	WHERE l.数量 < 0 AND ISNULL((SELECT SUM(q.现有数量) FROM 仓储库存_物料数量 q WHERE q.物料编号 = l.物料编号
-		AND q.仓库编号 = l.仓库编号 AND ISNULL(q.批次编号, '') = l.批次编号), 0) + l.数量 < 0
+		AND q.仓库编号 = l.仓库编号 AND CASE WHEN ISNULL(q.批次编号, '') = '' THEN '**********' ELSE q.批次编号 END = l.批次编号), 0) + l.数量 < 0
 	IF @count > 0
 	BEGIN
 		DROP TABLE #lines
@@ -141,13 +152,45 @@ BEGIN
 	END
 	INSERT INTO 仓储库存_物料数量 (物料编号, 仓库编号, 批次编号, 现有数量)
 	SELECT l.物料编号, l.仓库编号, l.批次编号, 0 FROM #lines l
-	WHERE NOT EXISTS (SELECT * FROM 仓储库存_物料数量 q WHERE q.物料编号 = l.物料编号 AND q.仓库编号 = l.仓库编号 AND ISNULL(q.批次编号, '') = l.批次编号)
+	WHERE NOT EXISTS (SELECT * FROM 仓储库存_物料数量 q WHERE q.物料编号 = l.物料编号 AND q.仓库编号 = l.仓库编号
+		AND CASE WHEN ISNULL(q.批次编号, '') = '' THEN '**********' ELSE q.批次编号 END = l.批次编号)
 	UPDATE 仓储库存_物料数量 SET 现有数量 = ISNULL(现有数量, 0) + (SELECT SUM(l.数量) FROM #lines l
-		WHERE l.物料编号 = 仓储库存_物料数量.物料编号 AND l.仓库编号 = 仓储库存_物料数量.仓库编号 AND l.批次编号 = ISNULL(仓储库存_物料数量.批次编号, ''))
+		WHERE l.物料编号 = 仓储库存_物料数量.物料编号 AND l.仓库编号 = 仓储库存_物料数量.仓库编号
+		AND l.批次编号 = CASE WHEN ISNULL(仓储库存_物料数量.批次编号, '') = '' THEN '**********' ELSE 仓储库存_物料数量.批次编号 END)
 	WHERE EXISTS (SELECT * FROM #lines l WHERE l.物料编号 = 仓储库存_物料数量.物料编号 AND l.仓库编号 = 仓储库存_物料数量.仓库编号
-		AND l.批次编号 = ISNULL(仓储库存_物料数量.批次编号, ''))
+		AND l.批次编号 = CASE WHEN ISNULL(仓储库存_物料数量.批次编号, '') = '' THEN '**********' ELSE 仓储库存_物料数量.批次编号 END)
 	UPDATE 物料档案_数量档案 SET 现有数量 = ISNULL(现有数量, 0) + (SELECT SUM(l.数量) FROM #lines l WHERE l.物料编号 = 物料档案_数量档案.物料编号)
 	WHERE 物料编号 IN (SELECT 物料编号 FROM #lines)
+	UPDATE 仓储库存_平均成本 SET 现有量 = ISNULL(现有量, 0) + (SELECT SUM(l.数量) FROM #lines l
+		WHERE l.物料编号 = 仓储库存_平均成本.物料编号 AND l.仓库编号 = 仓储库存_平均成本.仓库编号)
+	WHERE EXISTS (SELECT * FROM #lines l WHERE l.物料编号 = 仓储库存_平均成本.物料编号 AND l.仓库编号 = 仓储库存_平均成本.仓库编号)
+	INSERT INTO 仓储库存_平均成本 (仓库编号, 物料编号, 现有量)
+	SELECT q.仓库编号, q.物料编号, SUM(ISNULL(q.现有数量, 0)) FROM 仓储库存_物料数量 q
+	WHERE EXISTS (SELECT * FROM #lines l WHERE l.物料编号 = q.物料编号 AND l.仓库编号 = q.仓库编号)
+		AND NOT EXISTS (SELECT * FROM 仓储库存_平均成本 a WHERE a.物料编号 = q.物料编号 AND a.仓库编号 = q.仓库编号)
+	GROUP BY q.仓库编号, q.物料编号
+	IF (@v_txcode = '6302' OR @v_txcode = '6303') AND @v_txformat = 'R'
+	BEGIN
+		CREATE TABLE #purchase (单据编号 nvarchar(20), 单据行号 int, 数量 float)
+		INSERT INTO #purchase (单据编号, 单据行号, 数量)
+		SELECT s.采购订单号, s.采购订单行号, SUM(ISNULL(s.采购数量, s.数量)) FROM 仓储库存_业务子表 s
+		WHERE s.业务编号 = @v_txcode AND s.单据编号 IN (SELECT 单据编号 FROM #docs) AND ISNULL(s.采购订单号, '') <> '' AND s.采购订单行号 IS NOT NULL
+		GROUP BY s.采购订单号, s.采购订单行号
+		INSERT INTO 仓储库存_表变数量 (数据表名, 单据编号, 单据行号)
+		SELECT '采购进货_订单子表', o.单据编号, o.单据行号 FROM #purchase o
+		WHERE NOT EXISTS (SELECT * FROM 仓储库存_表变数量 t WHERE t.数据表名 = '采购进货_订单子表' AND t.单据编号 = o.单据编号 AND t.单据行号 = o.单据行号)
+		IF @v_txcode = '6302'
+			UPDATE 仓储库存_表变数量 SET 到货数量1 = ISNULL(到货数量1, 0) + (SELECT SUM(o.数量) FROM #purchase o
+					WHERE o.单据编号 = 仓储库存_表变数量.单据编号 AND o.单据行号 = 仓储库存_表变数量.单据行号),
+				验收数量1 = ISNULL(验收数量1, 0) + (SELECT SUM(o.数量) FROM #purchase o
+					WHERE o.单据编号 = 仓储库存_表变数量.单据编号 AND o.单据行号 = 仓储库存_表变数量.单据行号)
+			WHERE 数据表名 = '采购进货_订单子表' AND EXISTS (SELECT * FROM #purchase o WHERE o.单据编号 = 仓储库存_表变数量.单据编号 AND o.单据行号 = 仓储库存_表变数量.单据行号)
+		ELSE
+			UPDATE 仓储库存_表变数量 SET 在检数量1 = ISNULL(在检数量1, 0) + (SELECT SUM(o.数量) FROM #purchase o
+				WHERE o.单据编号 = 仓储库存_表变数量.单据编号 AND o.单据行号 = 仓储库存_表变数量.单据行号)
+			WHERE 数据表名 = '采购进货_订单子表' AND EXISTS (SELECT * FROM #purchase o WHERE o.单据编号 = 仓储库存_表变数量.单据编号 AND o.单据行号 = 仓储库存_表变数量.单据行号)
+		DROP TABLE #purchase
+	END
 	IF @v_txcode = '7101' OR @v_txcode = '7102'
 	BEGIN
 		CREATE TABLE #orders (单据编号 nvarchar(20), 单据行号 int, 数量 float)
@@ -168,13 +211,22 @@ BEGIN
 			WHERE 数据表名 = '生产控制_已审订单' AND EXISTS (SELECT * FROM #orders o WHERE o.单据编号 = 仓储库存_表变数量.单据编号 AND o.单据行号 = 仓储库存_表变数量.单据行号)
 		DROP TABLE #orders
 	END
-	IF @v_txcode = 'ADJI' OR @v_txcode = 'TFO'
+	IF @v_txcode = '6302' OR @v_txcode = '7101'
+		INSERT INTO 仓储库存_批号备注主表 (批次编号, 物料编号, 编号类型, 验收单号, 验收单行号, 供应商编号, 采购订单号, 采购订单行号, 验收日期)
+		SELECT s.批次编号, s.物料编号, CASE WHEN @v_txcode = '6302' THEN 'P' ELSE 'M' END, s.单据编号, s.行号, h.业务单位,
+			s.采购订单号, s.采购订单行号, h.单据日期
+		FROM 仓储库存_业务子表 s, 仓储库存_业务主表 h, 物料档案_控制档案 c
+		WHERE h.业务编号 = s.业务编号 AND h.单据编号 = s.单据编号 AND s.业务编号 = @v_txcode AND s.单据编号 IN (SELECT 单据编号 FROM #docs)
+			AND c.物料编号 = s.物料编号 AND c.批次管理 = 1 AND ISNULL(s.批次编号, '') <> '' AND s.批次编号 <> '**********'
+	IF @v_txcode = 'ADJI' OR @v_txcode = 'TFO' OR @v_txcode = '6301' OR @v_txcode = '6302' OR @v_txcode = '6303'
 	BEGIN
 		INSERT INTO 仓储库存_调整主表 (业务编号, 单据编号, 验收日期, 业务单位, 状态, 有无订单, 修改人, 修改日期, 创建人, 创建日期, 反冲类型)
 		SELECT 业务编号, 单据编号, 单据日期, 业务单位, 'CL', 有无订单, 修改人, GETDATE(), 创建人, 创建日期, 反冲类型 FROM 仓储库存_业务主表
 		WHERE 业务编号 = @v_txcode AND 单据编号 IN (SELECT 单据编号 FROM #docs)
-		INSERT INTO 仓储库存_调整子表 (单据编号, 业务编号, 行号, 物料编号, 调入仓库, 原因码, 数量, 库存单位, 批次编号, 辅助量)
-		SELECT 单据编号, 业务编号, 行号, 物料编号, 调入仓库, 原因码, 数量, 库存单位, 批次编号, 辅助量 FROM 仓储库存_业务子表
+		INSERT INTO 仓储库存_调整子表 (单据编号, 业务编号, 行号, 物料编号, 调入仓库, 原因码, 数量, 库存单位, 批次编号, 辅助量,
+			采购订单号, 采购订单行号, 发票号码, 发票日期, 发票联式, 付款条件, 货币名称, 汇率, 是否检验, 组号)
+		SELECT 单据编号, 业务编号, 行号, 物料编号, 调入仓库, 原因码, 数量, 库存单位, 批次编号, 辅助量,
+			采购订单号, 采购订单行号, 发票号码, 发票日期, 发票联式, 付款条件, 货币名称, 汇率, 是否检验, 组号 FROM 仓储库存_业务子表
 		WHERE 业务编号 = @v_txcode AND 单据编号 IN (SELECT 单据编号 FROM #docs)
 	END
 	UPDATE 仓储库存_业务主表 SET 状态 = 'CL', 修改日期 = GETDATE()

@@ -11,7 +11,8 @@ namespace brametra.inventory.common
 	/// <summary>
 	/// 单据编号选择（Purchase/formNumber_choose.aspx 的 frame_main）：列出 仓储库存_业务主表 中符合调用页
 	/// Session["strWhere"] 的单据；选中行交给 formNumber_choose_top（?SelectionNumber=），双击即选定
-	/// （Session["thingNumber"]）。写法同 Purchase/stockNumber_choose_main。
+	/// （Session["thingNumber"]）；搜索、筛选（formNumber_choose_Filter_dialog）由顶框交来 Session["Event"]。
+	/// 写法同 Purchase/stockNumber_choose_main。
 	/// </summary>
 	public class formNumber_choose_main : System.Web.UI.Page
 	{
@@ -34,7 +35,7 @@ namespace brametra.inventory.common
 			{
 				//调用页给出的筛选条件
 				ViewState["strWhere"]=Session["strWhere"]==null ? "" : Session["strWhere"].ToString();
-				this.Show("");
+				this.Show("","");
 			}
 
 			if(Session["Event"] != null )
@@ -42,11 +43,15 @@ namespace brametra.inventory.common
 				switch (Session["Event"].ToString())
 				{
 					case "ShowAll":
-						this.Show("");
+						this.Show("","");
 						Session["Event"]=null;
 						break;
 					case "Search":
-						this.Show(Session["EventArg"].ToString());
+						this.Show(Session["EventArg"].ToString(),"");
+						Session["Event"]=null;
+						break;
+					case "Filter":
+						this.Show("",Session["EventArg"].ToString());
 						Session["Event"]=null;
 						break;
 				}
@@ -54,9 +59,9 @@ namespace brametra.inventory.common
 		}
 
 		/// <summary>
-		/// 列出单据；strSearch 不为空时只列出有一列含它的单据。
+		/// 列出单据；strSearch 不为空时只列出有一列含它的单据，strFilter 不为空时只列出符合该筛选字符串的单据。
 		/// </summary>
-		private void Show(string strSearch)
+		private void Show(string strSearch,string strFilter)
 		{
 			SqlCommand cmd=new SqlCommand();
 			cmd.Connection=this.sqlConnection1;
@@ -69,6 +74,10 @@ namespace brametra.inventory.common
 			if(ViewState["strWhere"].ToString().Trim()!="")
 			{
 				cmd.CommandText=cmd.CommandText+" and "+ViewState["strWhere"].ToString();
+			}
+			if(strFilter.Trim()!="")
+			{
+				cmd.CommandText=cmd.CommandText+" and ("+strFilter+")";
 			}
 			if(strSearch!="")
 			{

@@ -1,0 +1,16 @@
+<%@ Page language="c#" Codebehind="../common/formAccept_choose.aspx.cs" AutoEventWireup="false" Inherits="brametra.inventory.common.formAccept_choose" %>
+<!DOCTYPE HTML PUBLIC "-//W3C//DTD HTML 4.0 Frameset//EN" >
+<HTML>
+	<HEAD>
+		<title>收料单选择</title>
+		<meta http-equiv="Content-Type" content="text/html; charset=utf-8">
+		<meta content="Microsoft Visual Studio .NET 7.1" name="GENERATOR">
+		<meta content="C#" name="CODE_LANGUAGE">
+		<meta content="JavaScript" name="vs_defaultClientScript">
+		<meta content="http://schemas.microsoft.com/intellisense/ie5" name="vs_targetSchema">
+	</HEAD>
+	<frameset rows="30,*" frameSpacing="0" frameBorder="0" border="0">
+		<frame id="frame_top" name="frame_top" src="../common/formAccept_choose_top.aspx" frameBorder="0" scrolling="no">
+		<frame id="frame_main" name="frame_main" src="../common/formAccept_choose_main.aspx" frameBorder="0" scrolling="auto">
+	</frameset>
+</HTML>

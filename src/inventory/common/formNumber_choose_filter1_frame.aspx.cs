@@ -1,0 +1,219 @@
+using System;
+using System.Web;
+using System.Web.UI.WebControls;
+using System.Data;
+using System.Data.SqlClient;
+using System.Configuration;
+
+namespace brametra.inventory.common
+{
+	/// <summary>
+	/// 单据编号选择的筛选（formNumber_choose_Filter_dialog.aspx 的 frame_dialog，formNumber_choose_top 的“筛选”打开）：
+	/// 对 仓储库存_业务主表 的字段组成筛选字符串，交回 Session["Event"]="Filter"、Session["EventArg"]；
+	/// “选择”列出调用页 Session["strWhere"] 范围内的单据的字段值。写法同 formAccept_choose_filter_frame。
+	/// </summary>
+	public class formNumber_choose_filter1_frame : System.Web.UI.Page
+	{
+		protected Microsoft.Web.UI.WebControls.Toolbar Toolbar1;
+		protected System.Web.UI.WebControls.DropDownList ddlFieldMembers;
+		protected System.Web.UI.WebControls.TextBox txtFilterClause;
+		protected System.Web.UI.WebControls.TextBox txtFilterValue;
+		protected System.Web.UI.WebControls.DropDownList ddlOperator;
+		protected System.Web.UI.WebControls.DropDownList ddlField;
+		protected System.Web.UI.WebControls.DropDownList ddlLogic;
+		
+		private void Page_Load(object sender, System.EventArgs e)
+		{
+			if (Session["uid"] == null || Session["uid"].ToString() == "")
+			{	
+				Response.Redirect (Request.ApplicationPath + "/PleaseLogin.aspx");
+				Response.End ();
+				return;
+			}
+
+			if (!Page.IsPostBack)	
+			{
+				if (Session["strWhere"] != null )
+				{
+					ViewState.Add("strWhere",Session["strWhere"]);
+				}
+				else
+				{
+					ViewState.Add("strWhere","");
+				}
+
+				ddlLogic.Enabled = false; 
+
+				string[] astrField = new string[]{"单据编号","单据日期","业务编号","业务单位","状态"};
+
+				for (int i=0;i<= astrField.GetUpperBound (0);i++)
+				{
+					ListItem li;
+					if (i==1)
+						li = new ListItem(astrField[i],"convert(char(10),仓储库存_业务主表." + astrField[i] + ",120)");
+					else
+						li = new ListItem(astrField[i],"仓储库存_业务主表." + astrField[i]);		
+					ddlField.Items.Add (li);
+				}			
+			}
+		}
+		
+		private void Toolbar1_ButtonClick(object sender, System.EventArgs e)
+		{
+			if (sender.ToString ()== "ToolbarButton - btnCancel")
+			{
+				JSUtil.CloseWindow (this);
+				return;
+			}
+
+			if (sender.ToString ()== "ToolbarButton - btnAdd")
+			{
+				ddlLogic.Enabled = true; 
+				string strValue;
+
+				if (txtFilterValue.Visible)
+				{
+					strValue = txtFilterValue.Text.Trim ();
+				}
+				else
+				{
+					strValue = ddlFieldMembers.SelectedItem == null ? "" : ddlFieldMembers.SelectedItem.Value;
+				}
+
+				if (strValue == "" )
+				{
+					JSUtil.Alert (this,"筛选值不能为空！");
+					return;
+				}
+
+				strValue = strValue.Replace ("'","''");
+
+				if (ddlOperator.SelectedItem.Text == "包含")
+				{
+					strValue = "%" + strValue + "%";
+				}
+
+				if (!Toolbar1.Items[0].Enabled)
+					UIUtil.EnableToolbarButton (Toolbar1,"确定",true);
+
+				txtFilterClause.Text  += ddlLogic.SelectedItem.Value + ddlField.SelectedItem.Value + ddlOperator.SelectedItem.Value;
+				txtFilterClause.Text  += "'" + strValue + "' \n";
+
+				if (ddlLogic.SelectedIndex == 0)
+				{
+					ddlLogic.SelectedIndex = 1;
+				}
+				return;
+			}
+
+			if (sender.ToString ()== "ToolbarButton - btnChoose")
+			{
+				Microsoft.Web.UI.WebControls.ToolbarButton tb = (Microsoft.Web.UI.WebControls.ToolbarButton)Toolbar1.Items[2];
+				if (tb.Text == "选择")
+				{
+					tb.Text = "编辑";
+					tb.ImageUrl = "../../images/edit.png";
+					txtFilterValue.Visible = false;	
+					ddlFieldMembers.Visible = true;	
+					ddlField_SelectedIndexChanged (null ,null);
+				}
+				else
+				{
+					tb.Text = "选择";
+					tb.ImageUrl = "../../images/choose.png";
+					txtFilterValue.Visible = true;	
+					ddlFieldMembers.Visible = false;	
+				}
+				return;
+			}
+
+			if (sender.ToString ()== "ToolbarButton - btnClear")
+			{
+				ddlLogic.SelectedIndex = 0;
+				ddlLogic.Enabled = false; 
+				UIUtil.EnableToolbarButton (Toolbar1,"确定",false);
+				txtFilterClause.Text = "";
+				return;
+			}
+
+			if (sender.ToString ()== "ToolbarButton - btnOK")
+			{
+				SqlCommand cmd = new SqlCommand ();
+				cmd.Connection = sqlConnection1;
+				cmd.CommandText = "select  top 0 * from 仓储库存_业务主表  where " + txtFilterClause.Text;
+				sqlConnection1.Open ();
+				SqlDataReader sqlDataReader;
+				try
+				{
+					sqlDataReader = cmd.ExecuteReader ();
+				}
+				catch
+				{
+					JSUtil.Alert (this,"筛选字符串格式错误！");
+					sqlConnection1.Close ();
+					return;
+				}
+				sqlDataReader.Close ();
+				sqlConnection1.Close ();
+
+				Session.Add("Event","Filter");
+				Session.Add("EventArg",txtFilterClause.Text);
+				JSUtil.ExecuteBlock (this,"window.returnValue=\"SubmitForm\";");
+				JSUtil.CloseWindow (this);
+			}
+		}
+		
+		protected SqlConnection sqlConnection1= new SqlConnection(ConfigurationSettings.AppSettings["BrametraSqlConnectionString"]);
+
+		/// <summary>
+		/// “选择”时列出所选字段在调用页范围（strWhere）内的各个值。
+		/// </summary>
+		private void ddlField_SelectedIndexChanged(object sender, System.EventArgs e)
+		{
+			if (!ddlFieldMembers.Visible)
+				return;
+
+			string strSQL;
+			strSQL = "Select distinct " + ddlField.SelectedItem.Value + "   from 仓储库存_业务主表  where 1=1 ";
+
+			if (ViewState["strWhere"].ToString() != "")
+			{
+				strSQL += " and (" + ViewState["strWhere"].ToString() + " ) ";
+			}
+
+			strSQL +=" order by " + ddlField.SelectedItem.Value;
+
+			DBZenberia theDB = new DBZenberia ();
+			theDB.ExecuteSelectCommand (strSQL,"仓储库存_业务主表");
+			System.Data.DataTable dt = theDB.theDataSet.Tables["仓储库存_业务主表"];
+			ddlFieldMembers.Items.Clear ();
+			for (int i=0;i< dt.Rows.Count;i++)
+			{
+				ListItem li = new ListItem (dt.Rows[i][0].ToString (),dt.Rows[i][0].ToString ());
+				ddlFieldMembers.Items.Add (li);
+			}
+		}
+
+		#region Web 窗体设计器生成的代码
+		override protected void OnInit(EventArgs e)
+		{
+			//
+			// CODEGEN: 该调用是 ASP.NET Web 窗体设计器所必需的。
+			//
+			InitializeComponent();
+			base.OnInit(e);
+		}
+		
+		/// <summary>
+		/// 设计器支持所需的方法 - 不要使用代码编辑器修改
+		/// 此方法的内容。
+		/// </summary>
+		private void InitializeComponent()
+		{    
+			this.ddlField.SelectedIndexChanged += new System.EventHandler(this.ddlField_SelectedIndexChanged);
+			this.Toolbar1.ButtonClick += new System.EventHandler(this.Toolbar1_ButtonClick);
+			this.Load += new System.EventHandler(this.Page_Load);
+		}
+		#endregion
+	}
+}
