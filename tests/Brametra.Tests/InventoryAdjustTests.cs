@@ -163,6 +163,44 @@ public class InventoryAdjustTests
 		Assert.Contains("没有数据处理！", Confirm("adjustaffirm.aspx", first, second, today).Alerts);
 	}
 
+	/// <summary>调整确认's 起始单号 picker (../Purchase/formNumber_choose.aspx): the open adjustments are listed, 筛选
+	/// (formNumber_choose_Filter_dialog) narrows them to one number, and the picked number is handed back.</summary>
+	[Fact]
+	public void FormNumberPicker_FiltersTheOpenAdjustments_AndHandsOneBack()
+	{
+		Seed(new[] { "FN1" }, new[] { "FNX-1" }, 10);
+		string first = Adjust("FN1", ("FNX-1", "1"));
+		string second = Adjust("FN1", ("FNX-1", "2"));
+		var f = Jobs.OpenEntry(fx.Login(), Group, Dir + "adjustaffirm.aspx").Frame("main").Form();
+		f["HiddenCommon"] = "起始单号";
+		var opened = f.Submit();
+		Assert.True(opened.HasScript("../Purchase/formNumber_choose.aspx"), string.Join("\n", opened.Scripts));
+		var picker = opened.Get("../Purchase/formNumber_choose.aspx");
+		Page top = picker.Frame("frame_top"), main = picker.Frame("frame_main");
+		Assert.True(Jobs.RowIndex(main, "单据编号", first) >= 0 && Jobs.RowIndex(main, "单据编号", second) >= 0, main.Text);
+
+		var empty = Jobs.OpenDialog(top, "btnFilter", "formNumber_choose_Filter_dialog.aspx").Form().Toolbar("Toolbar1", "btnAdd");
+		Assert.Contains("筛选值不能为空！", empty.Alerts);
+		var ff = empty.Form();
+		ff.Select("ddlField", "单据编号");
+		ff["txtFilterValue"] = second;
+		ff = ff.Toolbar("Toolbar1", "btnAdd").Form();
+		Assert.True(Jobs.Returned(ff.Toolbar("Toolbar1", "btnOK")));
+		top = top.Form().Submit();
+		Assert.True(top.HasScript("formNumber_choose_main"), string.Join("\n", top.Scripts));
+		main = main.Form().Submit();
+		Assert.True(Jobs.RowIndex(main, "单据编号", first) < 0 && Jobs.RowIndex(main, "单据编号", second) == 0, main.Text);
+
+		var m = main.Form();
+		m["DataGridPro1_iMouseClickedRowIndex"] = "0";
+		m["DataGridPro1_bCtrl"] = "false";
+		m["DataGridPro1_bShift"] = "false";
+		Assert.True(m.Submit().HasScript("formNumber_choose_top.aspx?SelectionNumber=" + second));
+		top = top.Browser.Post(new Uri(top.Url, "formNumber_choose_top.aspx?SelectionNumber=" + second), top.Form().Fields);
+		Assert.True(Jobs.Returned(top.Form().Toolbar("Toolbar1", "btnOK")));
+		Assert.Equal(second, opened.Form().Submit().Form()["txtStartNumber"]);
+	}
+
 	/// <summary>A transfer (调拨单) of the given items from one warehouse to another, made through its pages.</summary>
 	Page Transfer(string from, string to, out string number, params (string Item, string Qty)[] items)
 	{

@@ -282,49 +282,43 @@ public class InventoryCheckTests
 	[Fact]
 	public void Finished_goods_without_order_are_received_confirmed_returned()
 	{
-		// 批次更新 'N': documents stay open until their confirm page posts them (with 'Y' saving closes them at once)
-		fx.Execute("UPDATE 系统数据_业务控制 SET 批次更新 = 'N' WHERE 业务编号 IN ('7101', '7102')");
-		try
-		{
-			Seed("CPN1", "", ("CPN-1", 0), ("CPN-2", 0));
-			var d = Add("completenothing.aspx");
-			Line(d, 0, "1", (1, "CPN-1"));
-			Assert.Contains("制造部门不能为空，请输入！", Save(d, "").Alerts);
+		Seed("CPN1", "", ("CPN-1", 0), ("CPN-2", 0));
+		var d = Add("completenothing.aspx");
+		Line(d, 0, "1", (1, "CPN-1"));
+		Assert.Contains("制造部门不能为空，请输入！", Save(d, "").Alerts);
 
-			string first = NoOrder("completenothing.aspx", "CPN1", ("CPN-1", "4"), ("CPN-2", "6"));
-			string second = NoOrder("completenothing.aspx", "CPN1", ("CPN-1", "1"));
-			string extra = NoOrder("completenothing.aspx", "CPN1", ("CPN-2", "9"));
-			// 修改 and 删除: the list's pick hands the number to the toolbar frame (?SelectionNumber=)
-			var entry = Jobs.OpenEntry(fx.Login(), Complete, CDir + "completenothing.aspx");
-			var top = entry.Get("completenothing_top.aspx?SelectionNumber=" + extra).Form().Toolbar("Toolbar1", "btnEdit");
-			Assert.True(top.HasScript("completenothing_main_downEdit.aspx?strNumber=" + extra), string.Join("\n", top.Scripts));
-			var head = entry.Get("completenothing_main_topEdit.aspx?strNumber=" + extra);
-			var lines = entry.Get("completenothing_main_downEdit.aspx?strNumber=" + extra).Form();
-			lines["Name0Row7"] = "8";
-			top.Form().Toolbar("ToolbarEdit", "btnEditSave");
-			Assert.True(head.Form().Submit().HasScript("frame_main_down"));
-			Assert.Empty(lines.Submit().Alerts);
-			Assert.Equal(8.0, fx.Scalar<double>("SELECT 数量 FROM 仓储库存_业务子表 WHERE 业务编号 = '7101' AND 单据编号 = @n", ("@n", extra)));
-			var del = entry.Get("completenothing_top.aspx?SelectionNumber=" + extra).Form().Toolbar("Toolbar1", "btnDelete");
-			Assert.True(del.HasScript("completenothing_top.aspx?Event=Delete"), string.Join("\n", del.Scripts));
-			Assert.Equal(200, del.Browser.Post(new Uri(del.Url, "completenothing_top.aspx?Event=Delete"), del.Form().Fields).Status);
-			Assert.Equal(0, fx.Scalar<int>("SELECT COUNT(*) FROM 仓储库存_业务主表 WHERE 业务编号 = '7101' AND 单据编号 = @n", ("@n", extra)));
-			var rows = fx.Query("SELECT 物料编号, 数量, 调入仓库 FROM 仓储库存_业务子表 WHERE 业务编号 = '7101' AND 单据编号 = @n ORDER BY 行号", ("@n", first));
-			Assert.Equal(2, rows.Rows.Count);
-			Assert.Equal(("CPN-2", 6.0, "CPN1"), ((string)rows.Rows[1][0], Convert.ToDouble(rows.Rows[1][1]), (string)rows.Rows[1][2]));
+		string first = NoOrder("completenothing.aspx", "CPN1", ("CPN-1", "4"), ("CPN-2", "6"));
+		string second = NoOrder("completenothing.aspx", "CPN1", ("CPN-1", "1"));
+		string extra = NoOrder("completenothing.aspx", "CPN1", ("CPN-2", "9"));
+		// 修改 and 删除: the list's pick hands the number to the toolbar frame (?SelectionNumber=)
+		var entry = Jobs.OpenEntry(fx.Login(), Complete, CDir + "completenothing.aspx");
+		var top = entry.Get("completenothing_top.aspx?SelectionNumber=" + extra).Form().Toolbar("Toolbar1", "btnEdit");
+		Assert.True(top.HasScript("completenothing_main_downEdit.aspx?strNumber=" + extra), string.Join("\n", top.Scripts));
+		var head = entry.Get("completenothing_main_topEdit.aspx?strNumber=" + extra);
+		var lines = entry.Get("completenothing_main_downEdit.aspx?strNumber=" + extra).Form();
+		lines["Name0Row7"] = "8";
+		top.Form().Toolbar("ToolbarEdit", "btnEditSave");
+		Assert.True(head.Form().Submit().HasScript("frame_main_down"));
+		Assert.Empty(lines.Submit().Alerts);
+		Assert.Equal(8.0, fx.Scalar<double>("SELECT 数量 FROM 仓储库存_业务子表 WHERE 业务编号 = '7101' AND 单据编号 = @n", ("@n", extra)));
+		var del = entry.Get("completenothing_top.aspx?SelectionNumber=" + extra).Form().Toolbar("Toolbar1", "btnDelete");
+		Assert.True(del.HasScript("completenothing_top.aspx?Event=Delete"), string.Join("\n", del.Scripts));
+		Assert.Equal(200, del.Browser.Post(new Uri(del.Url, "completenothing_top.aspx?Event=Delete"), del.Form().Fields).Status);
+		Assert.Equal(0, fx.Scalar<int>("SELECT COUNT(*) FROM 仓储库存_业务主表 WHERE 业务编号 = '7101' AND 单据编号 = @n", ("@n", extra)));
+		var rows = fx.Query("SELECT 物料编号, 数量, 调入仓库 FROM 仓储库存_业务子表 WHERE 业务编号 = '7101' AND 单据编号 = @n ORDER BY 行号", ("@n", first));
+		Assert.Equal(2, rows.Rows.Count);
+		Assert.Equal(("CPN-2", 6.0, "CPN1"), ((string)rows.Rows[1][0], Convert.ToDouble(rows.Rows[1][1]), (string)rows.Rows[1][2]));
 
-			Assert.Contains("结束单据编号不允许为空，请填写！", Confirm("completeaffirm.aspx", "S", first, "").Alerts);
-			Assert.Contains("操作成功！", Confirm("completeaffirm.aspx", "S", first, second).Alerts);
-			Assert.Equal(5.0, fx.Scalar<double>("SELECT SUM(现有数量) FROM 仓储库存_物料数量 WHERE 物料编号 = 'CPN-1' AND 仓库编号 = 'CPN1'"));
-			Assert.Equal(6.0, fx.Scalar<double>("SELECT 现有数量 FROM 物料档案_数量档案 WHERE 物料编号 = 'CPN-2'"));
-			Assert.Contains("没有数据处理！", Confirm("completeaffirm.aspx", "S", first, second).Alerts);
+		Assert.Contains("结束单据编号不允许为空，请填写！", Confirm("completeaffirm.aspx", "S", first, "").Alerts);
+		Assert.Contains("操作成功！", Confirm("completeaffirm.aspx", "S", first, second).Alerts);
+		Assert.Equal(5.0, fx.Scalar<double>("SELECT SUM(现有数量) FROM 仓储库存_物料数量 WHERE 物料编号 = 'CPN-1' AND 仓库编号 = 'CPN1'"));
+		Assert.Equal(6.0, fx.Scalar<double>("SELECT 现有数量 FROM 物料档案_数量档案 WHERE 物料编号 = 'CPN-2'"));
+		Assert.Contains("没有数据处理！", Confirm("completeaffirm.aspx", "S", first, second).Alerts);
 
-			string back = NoOrder("untreadnothing.aspx", "CPN1", ("CPN-2", "2"));
-			Assert.Equal(2.0, fx.Scalar<double>("SELECT 数量 FROM 仓储库存_业务子表 WHERE 业务编号 = '7102' AND 单据编号 = @n", ("@n", back)));
-			Assert.Contains("操作成功！", Confirm("untreadaffirm.aspx", "S", back, back).Alerts);
-			Assert.Equal(4.0, fx.Scalar<double>("SELECT SUM(现有数量) FROM 仓储库存_物料数量 WHERE 物料编号 = 'CPN-2' AND 仓库编号 = 'CPN1'"));
-		}
-		finally { fx.Execute("UPDATE 系统数据_业务控制 SET 批次更新 = 'Y' WHERE 业务编号 IN ('7101', '7102')"); }
+		string back = NoOrder("untreadnothing.aspx", "CPN1", ("CPN-2", "2"));
+		Assert.Equal(2.0, fx.Scalar<double>("SELECT 数量 FROM 仓储库存_业务子表 WHERE 业务编号 = '7102' AND 单据编号 = @n", ("@n", back)));
+		Assert.Contains("操作成功！", Confirm("untreadaffirm.aspx", "S", back, back).Alerts);
+		Assert.Equal(4.0, fx.Scalar<double>("SELECT SUM(现有数量) FROM 仓储库存_物料数量 WHERE 物料编号 = 'CPN-2' AND 仓库编号 = 'CPN1'"));
 	}
 
 	/// <summary>An approved production order line (生产控制_已审订单) making <paramref name="item"/> into the warehouse.
@@ -340,45 +334,40 @@ public class InventoryCheckTests
 	[Fact]
 	public void Finished_goods_against_a_production_order_are_received_confirmed_and_returned()
 	{
-		fx.Execute("UPDATE 系统数据_业务控制 SET 批次更新 = 'N' WHERE 业务编号 IN ('7101', '7102')");
-		try
-		{
-			Seed("CPH1", "", ("CPH-1", 0), ("CPH-2", 0));
-			ProductionOrder("CPH-MO1", 1, "CPH-1", 10, "CPH1");
-			ProductionOrder("CPH-MO2", 1, "CPH-2", 20, "CPH1");
-			var d = Add("completehave.aspx");
-			string number = d.Head.Form()["txtNumber"];
-			Line(d, 0, "2", (1, "CPH-MO1"), (2, "1"));
-			Assert.Contains("CPH-1", d.Lines.Page.Html);
-			d.Lines["Name0Row10"] = "11";
-			Assert.Contains("第 1 行入库数量不能大于未交数量！", d.Lines.Submit().Alerts);
-			d.Lines["Name0Row10"] = "4";
-			Line(d, 1, "2", (1, "CPH-MO2"), (2, "1"));
-			d.Lines["Name1Row10"] = "20";
-			var r = Save(d, "01");
-			Assert.True(r.Alerts.Count == 0, string.Join(" | ", r.Alerts));
-			Assert.Equal(2, fx.Scalar<int>("SELECT COUNT(*) FROM 仓储库存_业务子表 WHERE 业务编号 = '7101' AND 单据编号 = @n", ("@n", number)));
-			Assert.Equal(4.0, fx.Scalar<double>("SELECT 到货数量 FROM 仓储库存_表变数量 WHERE 数据表名 = '生产控制_已审订单' AND 单据编号 = 'CPH-MO1' AND 单据行号 = 1"));
+		Seed("CPH1", "", ("CPH-1", 0), ("CPH-2", 0));
+		ProductionOrder("CPH-MO1", 1, "CPH-1", 10, "CPH1");
+		ProductionOrder("CPH-MO2", 1, "CPH-2", 20, "CPH1");
+		var d = Add("completehave.aspx");
+		string number = d.Head.Form()["txtNumber"];
+		Line(d, 0, "2", (1, "CPH-MO1"), (2, "1"));
+		Assert.Contains("CPH-1", d.Lines.Page.Html);
+		d.Lines["Name0Row10"] = "11";
+		Assert.Contains("第 1 行入库数量不能大于未交数量！", d.Lines.Submit().Alerts);
+		d.Lines["Name0Row10"] = "4";
+		Line(d, 1, "2", (1, "CPH-MO2"), (2, "1"));
+		d.Lines["Name1Row10"] = "20";
+		var r = Save(d, "01");
+		Assert.True(r.Alerts.Count == 0, string.Join(" | ", r.Alerts));
+		Assert.Equal(2, fx.Scalar<int>("SELECT COUNT(*) FROM 仓储库存_业务子表 WHERE 业务编号 = '7101' AND 单据编号 = @n", ("@n", number)));
+		Assert.Equal(4.0, fx.Scalar<double>("SELECT 到货数量 FROM 仓储库存_表变数量 WHERE 数据表名 = '生产控制_已审订单' AND 单据编号 = 'CPH-MO1' AND 单据行号 = 1"));
 
-			Assert.Contains("没有数据处理！", Confirm("completeaffirm.aspx", "S", number, number).Alerts);
-			Assert.Contains("操作成功！", Confirm("completeaffirm.aspx", "R", number, number).Alerts);
-			Assert.Equal(20.0, fx.Scalar<double>("SELECT SUM(现有数量) FROM 仓储库存_物料数量 WHERE 物料编号 = 'CPH-2' AND 仓库编号 = 'CPH1'"));
+		Assert.Contains("没有数据处理！", Confirm("completeaffirm.aspx", "S", number, number).Alerts);
+		Assert.Contains("操作成功！", Confirm("completeaffirm.aspx", "R", number, number).Alerts);
+		Assert.Equal(20.0, fx.Scalar<double>("SELECT SUM(现有数量) FROM 仓储库存_物料数量 WHERE 物料编号 = 'CPH-2' AND 仓库编号 = 'CPH1'"));
 
-			var u = Add("untreadhave.aspx");
-			string back = u.Head.Form()["txtNumber"];
-			Line(u, 0, "2", (1, "CPH-MO2"), (2, "1"));
-			u.Lines["Name0Row9"] = "21";
-			Assert.Contains("第 1 行退制数量不能大于入库数量！", u.Lines.Submit().Alerts);
-			u.Lines["Name0Row9"] = "5";
-			Line(u, 1, "2", (1, "CPH-MO1"), (2, "1"));
-			u.Lines["Name1Row9"] = "1";
-			r = Save(u, "01");
-			Assert.True(r.Alerts.Count == 0, string.Join(" | ", r.Alerts));
-			Assert.Equal(5.0, fx.Scalar<double>("SELECT 退货数量 FROM 仓储库存_表变数量 WHERE 数据表名 = '生产控制_已审订单' AND 单据编号 = 'CPH-MO2' AND 单据行号 = 1"));
-			Assert.Contains("操作成功！", Confirm("untreadaffirm.aspx", "R", back, back).Alerts);
-			Assert.Equal(15.0, fx.Scalar<double>("SELECT SUM(现有数量) FROM 仓储库存_物料数量 WHERE 物料编号 = 'CPH-2' AND 仓库编号 = 'CPH1'"));
-			Assert.Equal(3.0, fx.Scalar<double>("SELECT 现有数量 FROM 物料档案_数量档案 WHERE 物料编号 = 'CPH-1'"));
-		}
-		finally { fx.Execute("UPDATE 系统数据_业务控制 SET 批次更新 = 'Y' WHERE 业务编号 IN ('7101', '7102')"); }
+		var u = Add("untreadhave.aspx");
+		string back = u.Head.Form()["txtNumber"];
+		Line(u, 0, "2", (1, "CPH-MO2"), (2, "1"));
+		u.Lines["Name0Row9"] = "21";
+		Assert.Contains("第 1 行退制数量不能大于入库数量！", u.Lines.Submit().Alerts);
+		u.Lines["Name0Row9"] = "5";
+		Line(u, 1, "2", (1, "CPH-MO1"), (2, "1"));
+		u.Lines["Name1Row9"] = "1";
+		r = Save(u, "01");
+		Assert.True(r.Alerts.Count == 0, string.Join(" | ", r.Alerts));
+		Assert.Equal(5.0, fx.Scalar<double>("SELECT 退货数量 FROM 仓储库存_表变数量 WHERE 数据表名 = '生产控制_已审订单' AND 单据编号 = 'CPH-MO2' AND 单据行号 = 1"));
+		Assert.Contains("操作成功！", Confirm("untreadaffirm.aspx", "R", back, back).Alerts);
+		Assert.Equal(15.0, fx.Scalar<double>("SELECT SUM(现有数量) FROM 仓储库存_物料数量 WHERE 物料编号 = 'CPH-2' AND 仓库编号 = 'CPH1'"));
+		Assert.Equal(3.0, fx.Scalar<double>("SELECT 现有数量 FROM 物料档案_数量档案 WHERE 物料编号 = 'CPH-1'"));
 	}
 }

@@ -193,15 +193,28 @@ public class InventoryOtherTests
 		bad["name0"] = "BGX-404";
 		Assert.Contains("此物料编号不存在,请重新输入!", bad.Submit().Alerts);
 	}
-	/// <summary>Two lots of one receipt (seeded: the receipt jobs belong to other folders); the second is
-	/// picked on the left and opened with 修改. Returns the job and the lot form and remark grid in edit mode.</summary>
+	/// <summary>Two lots B1, B2 of the lot-managed item LRX-1, received by one document of 2042-03-01: a stock-in
+	/// (6302, kind P) or a completion (7101, kind M), seeded open (the receipt jobs belong to other folders) and
+	/// confirmed in 入库确认 or 完工入库确认, which leaves the lots to remark on. The second is picked on the left
+	/// and opened with 修改. Returns the job and the lot form and remark grid in edit mode.</summary>
 	(Job J, Page Top, Page Down) EditLot(string page, string kind, string doc, string key)
 	{
+		string code = kind == "P" ? "6302" : "7101";
 		fx.Execute("DELETE FROM 仓储库存_批号备注主表 WHERE 验收单号 = @d", ("@d", doc));
 		fx.Execute("DELETE FROM 仓储库存_批号备注子表 WHERE 验收单号 = @d", ("@d", doc));
+		fx.Execute("DELETE FROM 物料档案_控制档案 WHERE 物料编号 = 'LRX-1'");
+		fx.Execute("INSERT INTO 物料档案_控制档案 (物料编号, 批次管理, 辅助量控制, 使用状态) VALUES ('LRX-1', 1, 0, 1)");
+		fx.Execute("DELETE FROM 仓储库存_业务子表 WHERE 业务编号 = @c AND 单据编号 = @d", ("@c", code), ("@d", doc));
+		fx.Execute("DELETE FROM 仓储库存_业务主表 WHERE 业务编号 = @c AND 单据编号 = @d", ("@c", code), ("@d", doc));
+		fx.Execute("INSERT INTO 仓储库存_业务主表 (业务编号, 单据编号, 单据日期, 业务单位, 状态, 有无订单) VALUES (@c, @d, '2042-03-01', 'LRS', 'OP', 'S')", ("@c", code), ("@d", doc));
 		foreach (var line in new[] { 1, 2 })
-			fx.Execute("INSERT INTO 仓储库存_批号备注主表 (编号类型, 验收单号, 验收单行号, 物料编号, 批次编号, 验收日期) VALUES (@k, @d, @l, 'LRX-1', @b, '2042-03-01')",
-				("@k", kind), ("@d", doc), ("@l", line), ("@b", "B" + line));
+			fx.Execute("INSERT INTO 仓储库存_业务子表 (业务编号, 单据编号, 行号, 物料编号, 调入仓库, 批次编号, 数量, 采购数量) VALUES (@c, @d, @l, 'LRX-1', 'LR1', @b, 1, 1)",
+				("@c", code), ("@d", doc), ("@l", line), ("@b", "B" + line));
+		var c = (kind == "P" ? Jobs.OpenEntry(fx.Login(), "采购收料入库", "inventory/Purchase/incomeconfirm.aspx")
+			: Jobs.OpenEntry(fx.Login(), "完工入库", "inventory/Complete/completeaffirm.aspx")).Frame("main").Form();
+		c.Check("RadioButtonList1", true, "S");
+		c["txtStartNumber"] = doc; c["txtEndNumber"] = doc; c["txtStartDate"] = ""; c["txtEndDate"] = "2042-03-01";
+		Assert.Contains("操作成功！", c.Toolbar("Toolbar1", "btnOK").Alerts);
 		var j = new Job { Entry = Jobs.OpenEntry(fx.Login(), Group, Dir + page + ".aspx") };
 		j.Top = j.Entry.Frame("frame_top");
 		var left = j.Entry.Frame("frame_left");
@@ -225,8 +238,7 @@ public class InventoryOtherTests
 
 	/// <summary>
 	/// 生产批号备注 and 采购批号备注: pick a lot on the left, 修改, add two remark lines, save; an expiry date
-	/// before the receipt date is refused. The lots are made by the receipt jobs of other folders, so they
-	/// are seeded here.
+	/// before the receipt date is refused. The lots are those a confirmed receipt of a lot-managed item left.
 	/// </summary>
 	[Theory]
 	[InlineData("productionno", "M")]

@@ -19,7 +19,7 @@ public class InventoryProductionTests
 	static readonly string Today = DateTime.Today.ToString("yyyy-MM-dd");
 
 	/// <summary>A warehouse the administrator (员工 001) keeps (仓库类别 '1' a stock, '3' a site warehouse) and its items
-	/// with the given stock there.</summary>
+	/// with the given stock there (without batch control: batch "**********", as the pages store it).</summary>
 	void Seed(string depot, string kind, params (string Item, double Stock)[] items)
 	{
 		fx.Execute("DELETE FROM 仓储库存_仓库编号 WHERE 仓库编号 = @d", ("@d", depot));
@@ -29,7 +29,7 @@ public class InventoryProductionTests
 		{
 			fx.Execute("DELETE FROM 物料档案_数量档案 WHERE 物料编号 = @i", ("@i", item));
 			fx.Execute("INSERT INTO 物料档案_数量档案 (物料编号, 库存单位, 现有数量) VALUES (@i, '个', @q)", ("@i", item), ("@q", stock));
-			fx.Execute("INSERT INTO 仓储库存_物料数量 (物料编号, 仓库编号, 批次编号, 现有数量) VALUES (@i, @d, '', @q)", ("@i", item), ("@d", depot), ("@q", stock));
+			fx.Execute("INSERT INTO 仓储库存_物料数量 (物料编号, 仓库编号, 批次编号, 现有数量) VALUES (@i, @d, @b, @q)", ("@i", item), ("@d", depot), ("@b", NoBatch), ("@q", stock));
 		}
 	}
 
@@ -329,6 +329,12 @@ public class InventoryProductionTests
 		string number = NoOrder("createnothing", "CN1", "CNX");
 		Assert.Equal("S", fx.Scalar<string>("SELECT 有无订单 FROM 仓储库存_业务主表 WHERE 业务编号 = '8101' AND 单据编号 = @n", ("@n", number)));
 		Assert.Equal(3.0, Line("8101", number, "CNX-2"));
+		// the saved issue stays open until 领料确认(无订单) takes it off the stock
+		var f = Range(Main(Issues, "inventory/Production/affirmnothing.aspx"), number, number);
+		f["txtDepartmentStart"] = "UN";
+		f["txtDepartmentEnd"] = "UN";
+		Assert.Contains("操作成功！", f.Toolbar("Toolbar1", "btnOK").Alerts);
+		Assert.Equal((8.0, 7.0), (Stock("CNX-1", "CN1"), Stock("CNX-2", "CN1")));
 	}
 
 	[Fact]

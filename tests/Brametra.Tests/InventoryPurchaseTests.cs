@@ -201,23 +201,18 @@ public class InventoryPurchaseTests
 	[Fact]
 	public void IncomeConfirm_PutsOpenStockInsIntoStock_AndFindsNothingTheSecondTime()
 	{
-		fx.Execute("UPDATE 系统数据_业务控制 SET 批次更新 = 'N' WHERE 业务编号 = '6302'");
-		try
-		{
-			Seed("ICX-S", "IC1", "ICX-1", "ICX-2");
-			fx.Execute("DELETE FROM 仓储库存_物料数量 WHERE 仓库编号 = 'IC1'");
-			string first = StockIn("ICX-S", "IC1", ("ICX-1", "2"), ("ICX-2", "3"));
-			string second = StockIn("ICX-S", "IC1", ("ICX-1", "4"));
-			string today = DateTime.Today.ToString("yyyy-MM-dd");
+		Seed("ICX-S", "IC1", "ICX-1", "ICX-2");
+		fx.Execute("DELETE FROM 仓储库存_物料数量 WHERE 仓库编号 = 'IC1'");
+		string first = StockIn("ICX-S", "IC1", ("ICX-1", "2"), ("ICX-2", "3"));
+		string second = StockIn("ICX-S", "IC1", ("ICX-1", "4"));
+		string today = DateTime.Today.ToString("yyyy-MM-dd");
 
-			Assert.Contains("结束单据编号不允许为空，请填写！", Confirm("incomeconfirm.aspx", first, "", today, "S").Alerts);
-			Assert.Contains("操作成功！", Confirm("incomeconfirm.aspx", first, second, today, "S").Alerts);
-			Assert.Equal(2, fx.Scalar<int>("SELECT COUNT(*) FROM 仓储库存_业务主表 WHERE 业务编号 = '6302' AND 单据编号 IN (@a, @b) AND 状态 = 'CL'", ("@a", first), ("@b", second)));
-			Assert.Equal(6.0, fx.Scalar<double>("SELECT 现有数量 FROM 仓储库存_物料数量 WHERE 物料编号 = 'ICX-1' AND 仓库编号 = 'IC1'"));
-			Assert.Equal(3.0, fx.Scalar<double>("SELECT 现有数量 FROM 物料档案_数量档案 WHERE 物料编号 = 'ICX-2'"));
-			Assert.Contains("没有数据处理！", Confirm("incomeconfirm.aspx", first, second, today, "S").Alerts);
-		}
-		finally { fx.Execute("UPDATE 系统数据_业务控制 SET 批次更新 = 'Y' WHERE 业务编号 = '6302'"); }
+		Assert.Contains("结束单据编号不允许为空，请填写！", Confirm("incomeconfirm.aspx", first, "", today, "S").Alerts);
+		Assert.Contains("操作成功！", Confirm("incomeconfirm.aspx", first, second, today, "S").Alerts);
+		Assert.Equal(2, fx.Scalar<int>("SELECT COUNT(*) FROM 仓储库存_业务主表 WHERE 业务编号 = '6302' AND 单据编号 IN (@a, @b) AND 状态 = 'CL'", ("@a", first), ("@b", second)));
+		Assert.Equal(6.0, fx.Scalar<double>("SELECT 现有数量 FROM 仓储库存_物料数量 WHERE 物料编号 = 'ICX-1' AND 仓库编号 = 'IC1'"));
+		Assert.Equal(3.0, fx.Scalar<double>("SELECT 现有数量 FROM 物料档案_数量档案 WHERE 物料编号 = 'ICX-2'"));
+		Assert.Contains("没有数据处理！", Confirm("incomeconfirm.aspx", first, second, today, "S").Alerts);
 	}
 
 	/// <summary>An approved purchase order of the supplier, one line per item (10, 20, ... 个 into the warehouse).
@@ -308,20 +303,18 @@ public class InventoryPurchaseTests
 	[Fact]
 	public void TestConfirm_ClosesOpenInspectionsOfTheChosenKind()
 	{
-		fx.Execute("UPDATE 系统数据_业务控制 SET 批次更新 = 'N' WHERE 业务编号 = '6301'");
-		try
-		{
-			Seed("TCX-S", "TC1", "TCX-1", "TCX-2");
-			string receipt = Receive("TCX-S", "TC1", ("TCX-1", "3"), ("TCX-2", "3"));
-			string first = Inspect("directtest.aspx", "directtext", "TCX-S", receipt, (1, "3"));
-			string second = Inspect("directtest.aspx", "directtext", "TCX-S", receipt, (2, "2"));
-			string today = DateTime.Today.ToString("yyyy-MM-dd");
+		Seed("TCX-S", "TC1", "TCX-1", "TCX-2");
+		string receipt = Receive("TCX-S", "TC1", ("TCX-1", "3"), ("TCX-2", "3"));
+		string first = Inspect("directtest.aspx", "directtext", "TCX-S", receipt, (1, "3"));
+		string second = Inspect("directtest.aspx", "directtext", "TCX-S", receipt, (2, "2"));
+		string today = DateTime.Today.ToString("yyyy-MM-dd");
 
-			Assert.Contains("没有数据处理！", Confirm("testconfirm.aspx", first, second, today, "R").Alerts);
-			Assert.Contains("操作成功！", Confirm("testconfirm.aspx", first, second, today, "S").Alerts);
-			Assert.Equal(2, fx.Scalar<int>("SELECT COUNT(*) FROM 仓储库存_业务主表 WHERE 业务编号 = '6301' AND 单据编号 IN (@a, @b) AND 状态 = 'CL'", ("@a", first), ("@b", second)));
-		}
-		finally { fx.Execute("UPDATE 系统数据_业务控制 SET 批次更新 = 'Y' WHERE 业务编号 = '6301'"); }
+		Assert.Contains("没有数据处理！", Confirm("testconfirm.aspx", first, second, today, "R").Alerts);
+		Assert.Contains("操作成功！", Confirm("testconfirm.aspx", first, second, today, "S").Alerts);
+		Assert.Equal(2, fx.Scalar<int>("SELECT COUNT(*) FROM 仓储库存_业务主表 WHERE 业务编号 = '6301' AND 单据编号 IN (@a, @b) AND 状态 = 'CL'", ("@a", first), ("@b", second)));
+		// the confirmed inspections (验收单) stand in 验收单应付确认's list
+		var payables = Jobs.OpenEntry(fx.Login(), "应付款", "Purchase/Money/comeinconfirm.aspx").Frame("frame_left");
+		Assert.True(Jobs.RowIndex(payables, "验收单号", first) >= 0 && Jobs.RowIndex(payables, "验收单号", second) >= 0, payables.Text);
 	}
 
 	/// <summary>A return of received goods before stock-in (收料退回) of the given receipt lines, made through its pages.</summary>
@@ -401,13 +394,17 @@ public class InventoryPurchaseTests
 		finally { fx.Execute("UPDATE 系统数据_业务控制 SET 批次更新 = 'Y' WHERE 业务编号 = '6102'"); }
 	}
 
-	/// <summary>What a purchase stock-in (采购入库, whose header pages the first commit lacks) leaves behind for the
-	/// order's lines: their accepted quantity (验收数量1) and the stock in the warehouse. Written through SqlClient.</summary>
-	void StockedOrder(string order, string depot, string item, double qty)
+	/// <summary>A purchase stock-in (采购入库) of the order's first line into its warehouse, made through its pages and
+	/// confirmed in 入库确认: the stock and the order line's confirmed quantity (验收数量1) that 采购退货 returns.</summary>
+	void StockedOrder(string order, string supplier, string depot, double qty)
 	{
-		fx.Execute("INSERT INTO 仓储库存_表变数量 (数据表名, 单据编号, 单据行号, 数量, 到货数量, 验收数量1) VALUES ('采购进货_订单子表', @n, 1, @q, @q, @q)", ("@n", order), ("@q", qty));
 		fx.Execute("DELETE FROM 仓储库存_物料数量 WHERE 仓库编号 = @d", ("@d", depot));
-		fx.Execute("INSERT INTO 仓储库存_物料数量 (物料编号, 仓库编号, 批次编号, 现有数量) VALUES (@i, @d, '**********', @q)", ("@i", item), ("@d", depot), ("@q", qty));
+		var d = Add("purchaseincome.aspx", "purchaseincome_main_topAdd", "purchaseincome_main_downAdd");
+		string number = d.Head.Form()["txtNumber"];
+		Line(d, 0, "2", (1, order), (2, "1"));
+		d.Lines["Name0Row9"] = qty.ToString();
+		Assert.Empty(Save(d, h => h["txtManufacturer"] = supplier).Alerts);
+		Assert.Contains("操作成功！", Confirm("incomeconfirm.aspx", number, number, DateTime.Today.ToString("yyyy-MM-dd"), "R").Alerts);
 	}
 
 	/// <summary>A return against the purchase order (采购退货) of its first line, made through its pages.</summary>
@@ -428,7 +425,7 @@ public class InventoryPurchaseTests
 	{
 		Seed("PUX-S", "PU1", "PUX-1");
 		Order("PUX-PO1", "PUX-S", "PU1", "PUX-1");
-		StockedOrder("PUX-PO1", "PU1", "PUX-1", 8);
+		StockedOrder("PUX-PO1", "PUX-S", "PU1", 8);
 		var d = Add("purchaseuntread.aspx", "purchaseuntread_main_topAdd", "purchaseuntread_main_downAdd");
 		Line(d, 0, "2", (1, "PUX-PO1"), (2, "1"));
 		d.Lines["Name0Row8"] = "9";
@@ -442,24 +439,20 @@ public class InventoryPurchaseTests
 	[Fact]
 	public void TestUntread_TakesConfirmedReturnsOutOfStock_AndStopsWhereStockIsShort()
 	{
-		fx.Execute("UPDATE 系统数据_业务控制 SET 批次更新 = 'N' WHERE 业务编号 = '6303'");
-		try
-		{
-			Seed("TUX-S", "TU1", "TUX-1");
-			Order("TUX-PO1", "TUX-S", "TU1", "TUX-1");
-			StockedOrder("TUX-PO1", "TU1", "TUX-1", 8);
-			string first = ReturnOrder("TUX-PO1", "TUX-S", "2");
-			string second = ReturnOrder("TUX-PO1", "TUX-S", "3");
-			string today = DateTime.Today.ToString("yyyy-MM-dd");
+		Seed("TUX-S", "TU1", "TUX-1");
+		Order("TUX-PO1", "TUX-S", "TU1", "TUX-1");
+		StockedOrder("TUX-PO1", "TUX-S", "TU1", 8);
+		string first = ReturnOrder("TUX-PO1", "TUX-S", "2");
+		string second = ReturnOrder("TUX-PO1", "TUX-S", "3");
+		string today = DateTime.Today.ToString("yyyy-MM-dd");
 
-			fx.Execute("UPDATE 仓储库存_物料数量 SET 现有数量 = 4 WHERE 仓库编号 = 'TU1'");
-			Assert.Contains("存在物料的现存量不足问题！", Confirm("testuntread.aspx", first, second, today, "R").Alerts);
-			fx.Execute("UPDATE 仓储库存_物料数量 SET 现有数量 = 8 WHERE 仓库编号 = 'TU1'");
-			Assert.Contains("操作成功！", Confirm("testuntread.aspx", first, second, today, "R").Alerts);
-			Assert.Equal(3.0, fx.Scalar<double>("SELECT 现有数量 FROM 仓储库存_物料数量 WHERE 仓库编号 = 'TU1'"));
-			Assert.Equal(2, fx.Scalar<int>("SELECT COUNT(*) FROM 仓储库存_业务主表 WHERE 业务编号 = '6303' AND 单据编号 IN (@a, @b) AND 状态 = 'CL'", ("@a", first), ("@b", second)));
-		}
-		finally { fx.Execute("UPDATE 系统数据_业务控制 SET 批次更新 = 'Y' WHERE 业务编号 = '6303'"); }
+		fx.Execute("UPDATE 仓储库存_物料数量 SET 现有数量 = 4 WHERE 仓库编号 = 'TU1'");
+		Assert.Contains("存在物料的现存量不足问题！", Confirm("testuntread.aspx", first, second, today, "R").Alerts);
+		fx.Execute("UPDATE 仓储库存_物料数量 SET 现有数量 = 8 WHERE 仓库编号 = 'TU1'");
+		Assert.Contains("操作成功！", Confirm("testuntread.aspx", first, second, today, "R").Alerts);
+		Assert.Equal(3.0, fx.Scalar<double>("SELECT 现有数量 FROM 仓储库存_物料数量 WHERE 仓库编号 = 'TU1'"));
+		Assert.Equal(2, fx.Scalar<int>("SELECT COUNT(*) FROM 仓储库存_业务主表 WHERE 业务编号 = '6303' AND 单据编号 IN (@a, @b) AND 状态 = 'CL'", ("@a", first), ("@b", second)));
+		Assert.Equal(5.0, fx.Scalar<double>("SELECT 在检数量1 FROM 仓储库存_表变数量 WHERE 数据表名 = '采购进货_订单子表' AND 单据编号 = 'TUX-PO1' AND 单据行号 = 1"));
 	}
 
 	[Fact]
@@ -469,6 +462,8 @@ public class InventoryPurchaseTests
 		Order("PIX-PO1", "PIX-S", "PI1", "PIX-1", "PIX-2");
 		var d = Add("purchaseincome.aspx", "purchaseincome_main_topAdd", "purchaseincome_main_downAdd");
 		string number = d.Head.Form()["txtNumber"];
+		// the 行号 cell posts its change, as the 订单号 cell does
+		Assert.Contains("onchange=\"return DataGridPro_onchange('Name0Row2')\"", d.Lines.Page.Html);
 		Line(d, 0, "2", (1, "PIX-PO1"), (2, "1"));
 		d.Lines["Name0Row9"] = "11";
 		var over = d.Lines.Submit();
@@ -509,6 +504,94 @@ public class InventoryPurchaseTests
 		var entry = Jobs.OpenEntry(fx.Login(), Group, Dir + "directuntread.aspx");
 		Assert.Contains(number, entry.Frame("frame_left").Text);
 		Assert.Contains("DUX-2", entry.Get("directuntread_main_downShow.aspx?strNumber=" + number).Html);
+	}
+
+	/// <summary>直接退货 of a confirmed direct stock-in, confirmed in 检验退回确认: its lines carry no lot and come off the
+	/// stock the stock-in made (lot **********). Both documents then stand in the payables pages (直接收料应付, 验退单应付),
+	/// and 直接收料应付 saves its payment terms on the stock-in's lines.</summary>
+	[Fact]
+	public void DirectUntread_IsConfirmedOutOfTheStockIn_AndBothReachThePayablesPages()
+	{
+		Seed("DRX-S", "DR1", "DRX-1", "DRX-2");
+		fx.Execute("DELETE FROM 仓储库存_物料数量 WHERE 仓库编号 = 'DR1'");
+		fx.Execute("DELETE FROM 基础信息_付款条件 WHERE 付款条件编号 = 'PT65'");
+		fx.Execute("INSERT INTO 基础信息_付款条件 (付款条件编号, 付款条件名称) VALUES ('PT65', N'月结65天')");
+		string today = DateTime.Today.ToString("yyyy-MM-dd");
+		string stockIn = StockIn("DRX-S", "DR1", ("DRX-1", "5"), ("DRX-2", "4"));
+		Assert.Contains("操作成功！", Confirm("incomeconfirm.aspx", stockIn, stockIn, today, "S").Alerts);
+
+		var d = Add("directuntread.aspx", "directuntread_main_topAdd", "directuntread_main_downAdd");
+		string back = d.Head.Form()["txtNumber"];
+		Line(d, 0, null, (1, "DRX-1"), (4, "个"), (5, "DR1"), (6, "2"));
+		Line(d, 1, null, (1, "DRX-2"), (4, "个"), (5, "DR1"), (6, "4"));
+		Assert.Empty(Save(d, h => h["txtManufacturer"] = "DRX-S").Alerts);
+		Assert.Contains("操作成功！", Confirm("testuntread.aspx", back, back, today, "S").Alerts);
+		Assert.Equal(3.0, fx.Scalar<double>("SELECT SUM(现有数量) FROM 仓储库存_物料数量 WHERE 物料编号 = 'DRX-1' AND 仓库编号 = 'DR1'"));
+		Assert.Equal(0.0, fx.Scalar<double>("SELECT SUM(现有数量) FROM 仓储库存_物料数量 WHERE 物料编号 = 'DRX-2' AND 仓库编号 = 'DR1'"));
+
+		var b = fx.Login();
+		var returns = Jobs.OpenEntry(b, "应付款", "Purchase/Money/comeinuntread.aspx").Frame("frame_left");
+		Assert.True(Jobs.RowIndex(returns, "验收单号", back) >= 0, returns.Text);
+		var entry = Jobs.OpenEntry(b, "应付款", "Purchase/Money/directcomein.aspx");
+		Page top = entry.Frame("frame_top"), left = entry.Frame("frame_left"), main1 = entry.Frame("frame_main1"), main2 = entry.Frame("frame_main2");
+		var lf = left.Form();
+		lf["DataGridPro1_iMouseClickedRowIndex"] = Jobs.RowIndex(left, "验收单号", stockIn).ToString();
+		lf["DataGridPro1_bCtrl"] = "false";
+		lf["DataGridPro1_bShift"] = "false";
+		Assert.True(lf.Submit().HasScript("directcomein_main1.aspx?leftkey=" + stockIn));
+		main1 = b.Post(new Uri(main1.Url, "directcomein_main1.aspx?leftkey=" + stockIn), main1.Form().Fields);
+		main2 = b.Post(new Uri(main2.Url, "directcomein_main2.aspx?leftkey=" + stockIn), main2.Form().Fields);
+		Assert.True(Jobs.RowIndex(main2, "物料编号", "DRX-2") >= 0, main2.Text);
+		// 修改 and 保存 post the header to directcomein_main1.aspx, the header hands on to the lines
+		var plain = new Uri(main1.Url, "directcomein_main1.aspx");
+		top = top.Form().Toolbar("Toolbar1", "btnEdit");
+		main1 = b.Post(plain, main1.Form().Fields);
+		main2 = main2.Form().Submit();
+		var f = main1.Form();
+		f["txtPayment"] = "PT65";
+		top.Form().Toolbar("Toolbar1", "btnSave");
+		b.Post(plain, f.Fields);
+		Assert.Empty(main2.Form().Submit().Alerts);
+		Assert.Equal(2, fx.Scalar<int>("SELECT COUNT(*) FROM 仓储库存_调整子表 WHERE 业务编号 = '6302' AND 单据编号 = @n AND 付款条件 = 'PT65'", ("@n", stockIn)));
+	}
+
+	/// <summary>The receipt picker of the inspections and 收料退回 (double-click on 收料单号: formAccept_choose.aspx): the
+	/// receipt lines still under inspection are listed, 筛选 narrows them to one receipt, and the picked line is handed
+	/// to the inspection's line as 收料单号 and 行号.</summary>
+	[Fact]
+	public void ReceiptPicker_FiltersTheLinesUnderInspection_AndHandsOneToAnInspection()
+	{
+		Seed("FAX-S", "FA1", "FAX-1", "FAX-2");
+		string first = Receive("FAX-S", "FA1", ("FAX-1", "3"), ("FAX-2", "4"));
+		string second = Receive("FAX-S", "FA1", ("FAX-1", "5"));
+		var d = Add("directtest.aspx", "directtext_main_topAdd", "directtext_main_downAdd");
+		d.Lines["HiddenCommon"] = "Name0Row1";
+		var opened = d.Lines.Submit();
+		Assert.True(opened.HasScript("formAccept_choose.aspx"), string.Join("\n", opened.Scripts));
+		var picker = opened.Get("formAccept_choose.aspx");
+		Page top = picker.Frame("frame_top"), main = picker.Frame("frame_main");
+		Assert.True(Jobs.RowIndex(main, "收料单号", first) >= 0 && Jobs.RowIndex(main, "收料单号", second) >= 0, main.Text);
+
+		var ff = Jobs.OpenDialog(top, "btnFilter", "formAccept_choose_filter_dialog.aspx").Form();
+		ff.Select("ddlField", "单据编号");
+		ff["txtFilterValue"] = first;
+		ff = ff.Toolbar("Toolbar1", "btnAdd").Form();
+		Assert.True(Jobs.Returned(ff.Toolbar("Toolbar1", "btnOK")));
+		top = top.Form().Submit();
+		Assert.True(top.HasScript("formAccept_choose_main"), string.Join("\n", top.Scripts));
+		main = main.Form().Submit();
+		Assert.True(Jobs.RowIndex(main, "收料单号", second) < 0 && Jobs.RowIndex(main, "行号", "2") >= 0, main.Text);
+
+		var m = main.Form();
+		m["DataGridPro1_iMouseClickedRowIndex"] = Jobs.RowIndex(main, "行号", "2").ToString();
+		m["DataGridPro1_bCtrl"] = "false";
+		m["DataGridPro1_bShift"] = "false";
+		Assert.True(m.Submit().HasScript("formAccept_choose_top.aspx?SelectionNumber=" + first + ".2"));
+		top = top.Browser.Post(new Uri(top.Url, "formAccept_choose_top.aspx?SelectionNumber=" + first + ".2"), top.Form().Fields);
+		Assert.True(Jobs.Returned(top.Form().Toolbar("Toolbar1", "btnOK")));
+		var lines = opened.Form().Submit();
+		Assert.Equal((first, "2"), (lines.Form()["Name0Row1"], lines.Form()["Name0Row2"]));
+		Assert.Contains("FAX-2", lines.Html);
 	}
 
 	[Fact]

@@ -470,13 +470,20 @@ public class InventoryQueryTests
 
 	/// <summary>库存状况查询 按仓库: choosing it opens the item and warehouse range dialog (its item box opens the
 	/// item picker of inventory/Purchase); the range lists each item's stock per warehouse in the left frame, and a
-	/// picked row shows that item and warehouse.</summary>
+	/// picked row shows that item and warehouse. The stock comes from a stock-in of two warehouses confirmed in
+	/// 入库确认 (seeded open: the stock-in pages are another job).</summary>
 	[Fact]
 	public void Stock_status_by_warehouse_lists_the_stock_of_each_warehouse()
 	{
-		string k = Key("GW");
+		string k = Key("GW"), doc = Key("Q"), today = DateTime.Today.ToString("yyyy-MM-dd");
 		fx.Execute("INSERT INTO 物料档案_基本档案 (物料编号, 物料名称) VALUES (@i, N'仓库状况物料')", ("@i", k));
-		fx.Execute("INSERT INTO 仓储库存_平均成本 (物料编号, 仓库编号, 现有量) VALUES (@i, 'GW1', 7), (@i, 'GW2', 9)", ("@i", k));
+		fx.Execute("INSERT INTO 仓储库存_业务主表 (业务编号, 单据编号, 单据日期, 业务单位, 状态, 有无订单) VALUES ('6302', @n, @t, 'GWS', 'OP', 'S')", ("@n", doc), ("@t", today));
+		fx.Execute("INSERT INTO 仓储库存_业务子表 (业务编号, 单据编号, 行号, 物料编号, 调入仓库, 批次编号, 数量, 采购数量) VALUES ('6302', @n, 1, @i, 'GW1', '**********', 7, 7), ('6302', @n, 2, @i, 'GW2', '**********', 9, 9)",
+			("@n", doc), ("@i", k));
+		var c = OpenEntry(fx.Login(), "采购收料入库", "inventory/Purchase/incomeconfirm.aspx").Frame("main").Form();
+		c.Check("RadioButtonList1", true, "S");
+		c["txtStartNumber"] = doc; c["txtEndNumber"] = doc; c["txtStartDate"] = ""; c["txtEndDate"] = today;
+		Assert.Contains("操作成功！", c.Toolbar("Toolbar1", "btnOK").Alerts);
 		var entry = OpenEntry(fx.Login(), "库存查询", "inventory/Query/circs.aspx");
 		var f = entry.Frame("frame_top").Form();
 		f["Toolbar1$0"] = "仓库";
@@ -494,6 +501,7 @@ public class InventoryQueryTests
 		Assert.True(Returned(d.Toolbar("Toolbar1", "btnOK")));
 		left = left.Form().Submit();                                   // the dialog's opener
 		Assert.True(RowIndex(left, "仓库编号", "GW1") >= 0 && RowIndex(left, "仓库编号", "GW2") >= 0, left.Text);
+		Assert.Equal(RowIndex(left, "仓库编号", "GW2"), RowIndex(left, "现有数量", "9"));
 		var lf = left.Form();
 		lf["DataGridPro1_iMouseClickedRowIndex"] = RowIndex(left, "仓库编号", "GW2").ToString();
 		lf["DataGridPro1_bCtrl"] = "false"; lf["DataGridPro1_bShift"] = "false";
