@@ -168,9 +168,11 @@ public class InventoryAdjustTests
 	[Fact]
 	public void FormNumberPicker_FiltersTheOpenAdjustments_AndHandsOneBack()
 	{
-		Seed(new[] { "FN1" }, new[] { "FNX-1" }, 10);
-		string first = Adjust("FN1", ("FNX-1", "1"));
-		string second = Adjust("FN1", ("FNX-1", "2"));
+		// two open adjustments (seeded: their entry is another job)
+		string key = "FN" + Guid.NewGuid().ToString("N").Substring(0, 6), first = key + "1", second = key + "2";
+		foreach (var n in new[] { first, second })
+			fx.Execute("INSERT INTO 仓储库存_业务主表 (业务编号, 单据编号, 单据日期, 业务单位, 状态, 有无订单) VALUES ('ADJI', @n, @t, 'FN1', 'OP', 'R')",
+				("@n", n), ("@t", DateTime.Today.ToString("yyyy-MM-dd")));
 		var f = Jobs.OpenEntry(fx.Login(), Group, Dir + "adjustaffirm.aspx").Frame("main").Form();
 		f["HiddenCommon"] = "起始单号";
 		var opened = f.Submit();

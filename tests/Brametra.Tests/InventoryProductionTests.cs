@@ -566,6 +566,8 @@ public class InventoryProductionTests
 		fx.Execute("DELETE FROM 生产控制_限额领料 WHERE 生产订单号 = 'RCX-MO'");
 		fx.Execute("INSERT INTO 生产控制_限额领料 (生产订单号, 生产订单行号, 子项编号, 应领数量, 领料仓库, 反冲件) VALUES ('RCX-MO', 1, 'RCX-1', 20, 'RC3', 'Y'), ('RCX-MO', 1, 'RCX-2', 10, 'RC3', 'N')");
 		fx.Execute("DELETE FROM 仓储库存_开工数量 WHERE 仓库编号 = 'RC3'");
+		fx.Execute("DELETE FROM 仓储库存_业务子表 WHERE 业务编号 = 'ADJI' AND 单据编号 LIKE 'CYRC3%'");
+		fx.Execute("DELETE FROM 仓储库存_业务主表 WHERE 业务编号 = 'ADJI' AND 单据编号 LIKE 'CYRC3%'");
 		fx.Execute("DELETE FROM 仓储库存_业务子表 WHERE 采购订单号 = 'RCX-MO'");
 		fx.Execute("DELETE FROM 系统数据_系统期间 WHERE 系统编号 = 'INV' AND 年度 = @y AND 月份 = @m", ("@y", year), ("@m", month));
 		Doc("7101", "RCX000001", "R", "", "RC1", "B", ("RCX-P", 4));

@@ -562,8 +562,17 @@ public class InventoryPurchaseTests
 	public void ReceiptPicker_FiltersTheLinesUnderInspection_AndHandsOneToAnInspection()
 	{
 		Seed("FAX-S", "FA1", "FAX-1", "FAX-2");
-		string first = Receive("FAX-S", "FA1", ("FAX-1", "3"), ("FAX-2", "4"));
-		string second = Receive("FAX-S", "FA1", ("FAX-1", "5"));
+		// two direct receipts (seeded: 直接收料 is another job), the first of two lines
+		string first = "FA" + Guid.NewGuid().ToString("N").Substring(0, 7), second = first.Substring(0, 8) + "Z";
+		foreach (var (n, line, item, qty) in new[] { (first, 1, "FAX-1", 3), (first, 2, "FAX-2", 4), (second, 1, "FAX-1", 5) })
+		{
+			if (line == 1)
+				fx.Execute("INSERT INTO 仓储库存_业务主表 (业务编号, 单据编号, 单据日期, 业务单位, 状态, 有无订单) VALUES ('6101', @n, @t, 'FAX-S', 'CL', 'S')",
+					("@n", n), ("@t", DateTime.Today.ToString("yyyy-MM-dd")));
+			fx.Execute("INSERT INTO 仓储库存_业务子表 (业务编号, 单据编号, 行号, 物料编号, 库存单位, 调入仓库, 数量, 采购数量) VALUES ('6101', @n, @l, @i, '个', 'FA1', @q, @q)",
+				("@n", n), ("@l", line), ("@i", item), ("@q", qty));
+			fx.Execute("INSERT INTO 仓储库存_表变数量 (数据表名, 单据编号, 单据行号, 数量, 到货数量) VALUES ('仓储库存_采购记录', @n, @l, @q, @q)", ("@n", n), ("@l", line), ("@q", qty));
+		}
 		var d = Add("directtest.aspx", "directtext_main_topAdd", "directtext_main_downAdd");
 		d.Lines["HiddenCommon"] = "Name0Row1";
 		var opened = d.Lines.Submit();
