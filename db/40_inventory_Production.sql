@@ -89,7 +89,8 @@ GO
 -- issue (8101) or return (8102) whose 单据日期, 单据编号 and department (业务单位, from @v_sdept to @v_edept) lie in
 -- the ranges given (an empty start has no lower bound): they become 'CL'. An issue takes its lines' 数量 off the
 -- stock of their item, warehouse (调入仓库) and lot (仓储库存_物料数量; no lot is the lot '**********'), of the item
--- (物料档案_数量档案) and of the warehouse total (仓储库存_平均成本); a return puts it back. 99997: a warehouse's stock would fall below zero (nothing changes); 99998: no document in range.
+-- (物料档案_数量档案) and of the warehouse total (仓储库存_平均成本); a return puts it back. 99997: a warehouse's stock
+-- would fall below zero (nothing changes); 99998: no document in range.
 CREATE PROCEDURE pr_AffirmNothing
 	@v_txcode char(4),
 	@v_txformat char(1),
@@ -359,8 +360,8 @@ GO
 
 -- pr_adjustdifference: for the month holding @v_docdate, the difference between the actual consumption and the
 -- backflushed quantity (实际耗用 - 倒冲数量) of each item of the warehouse is taken off its stock there (no lot:
--- '**********', as the pages keep it, or '') and off the item's 现有数量 and warehouse total (仓储库存_平均成本), recorded as a closed adjustment (业务编号 'ADJI', 单据编号 'CY' + warehouse + yyyymm,
--- 创建人 @v_createuser); the month's earlier adjustment of the warehouse is replaced. 99998: no difference;
+-- '**********', as the pages keep it, or '') and off the item's 现有数量 and warehouse total (仓储库存_平均成本),
+-- recorded as a closed adjustment (业务编号 'ADJI', 单据编号 'CY' + warehouse + yyyymm, 创建人 @v_createuser); the month's earlier adjustment of the warehouse is replaced. 99998: no difference;
 -- 99997: the stock would fall below zero (nothing changes); 99999: no such warehouse.
 CREATE PROCEDURE pr_adjustdifference
 	@v_docdate datetime,
