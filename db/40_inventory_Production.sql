@@ -361,8 +361,9 @@ GO
 -- pr_adjustdifference: for the month holding @v_docdate, the difference between the actual consumption and the
 -- backflushed quantity (实际耗用 - 倒冲数量) of each item of the warehouse is taken off its stock there (no lot:
 -- '**********', as the pages keep it, or '') and off the item's 现有数量 and warehouse total (仓储库存_平均成本),
--- recorded as a closed adjustment (业务编号 'ADJI', 单据编号 'CY' + warehouse + yyyymm, 创建人 @v_createuser); the month's earlier adjustment of the warehouse is replaced. 99998: no difference;
--- 99997: the stock would fall below zero (nothing changes); 99999: no such warehouse.
+-- recorded as a closed adjustment (业务编号 'ADJI', 单据编号 'CY' + warehouse + yyyymm, 创建人 @v_createuser); the
+-- month's earlier adjustment of the warehouse is replaced. 99998: no difference; 99997: the stock would fall below
+-- zero (nothing changes); 99999: no such warehouse.
 CREATE PROCEDURE pr_adjustdifference
 	@v_docdate datetime,
 	@v_prloc char(8),
