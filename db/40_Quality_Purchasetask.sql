@@ -192,7 +192,7 @@ BEGIN
 
 		IF EXISTS (SELECT * FROM #tests WHERE 检验单号 = @testno AND 合格数量 > 0)
 		BEGIN
-			SELECT @next = ISNULL(当前编号, 0) + 1, @last = 结束编号 FROM 系统数据_单据编号 WHERE 组别 = @acpcode AND 级数 = 2 AND 前缀 = @acpprefix
+			SELECT @next = ISNULL(当前编号, 1), @last = 结束编号 FROM 系统数据_单据编号 WHERE 组别 = @acpcode AND 级数 = 2 AND 前缀 = @acpprefix
 			IF @last IS NOT NULL AND @next > @last
 			BEGIN
 				DROP TABLE #tests
@@ -202,7 +202,7 @@ BEGIN
 			WHILE LEN(@digits) < 9 - LEN(@acpprefix)
 				SET @digits = '0' + @digits
 			SET @docno = @acpprefix + @digits
-			UPDATE 系统数据_单据编号 SET 当前编号 = @next WHERE 组别 = @acpcode AND 级数 = 2 AND 前缀 = @acpprefix
+			UPDATE 系统数据_单据编号 SET 当前编号 = @next + 1 WHERE 组别 = @acpcode AND 级数 = 2 AND 前缀 = @acpprefix
 
 			INSERT INTO 仓储库存_业务主表 (业务编号, 状态, 单据编号, 单据日期, 业务单位, 有无订单, 修改日期, 修改人, 反冲类型, 创建人, 创建日期)
 			VALUES (@acpcode, 'OP', @docno, @v_modifydate, @vendor, 'Y', @v_modifydate, @user, @v_bktype, @user, @v_modifydate)
@@ -214,7 +214,7 @@ BEGIN
 
 		IF EXISTS (SELECT * FROM #tests WHERE 检验单号 = @testno AND 不合格数量 > 0)
 		BEGIN
-			SELECT @next = ISNULL(当前编号, 0) + 1, @last = 结束编号 FROM 系统数据_单据编号 WHERE 组别 = @rtncode AND 级数 = 2 AND 前缀 = @rtnprefix
+			SELECT @next = ISNULL(当前编号, 1), @last = 结束编号 FROM 系统数据_单据编号 WHERE 组别 = @rtncode AND 级数 = 2 AND 前缀 = @rtnprefix
 			IF @last IS NOT NULL AND @next > @last
 			BEGIN
 				DROP TABLE #tests
@@ -224,7 +224,7 @@ BEGIN
 			WHILE LEN(@digits) < 9 - LEN(@rtnprefix)
 				SET @digits = '0' + @digits
 			SET @docno = @rtnprefix + @digits
-			UPDATE 系统数据_单据编号 SET 当前编号 = @next WHERE 组别 = @rtncode AND 级数 = 2 AND 前缀 = @rtnprefix
+			UPDATE 系统数据_单据编号 SET 当前编号 = @next + 1 WHERE 组别 = @rtncode AND 级数 = 2 AND 前缀 = @rtnprefix
 
 			INSERT INTO 仓储库存_业务主表 (业务编号, 状态, 单据编号, 单据日期, 业务单位, 有无订单, 修改日期, 修改人, 反冲类型, 创建人, 创建日期)
 			VALUES (@rtncode, 'OP', @docno, @v_modifydate, @vendor, 'Y', @v_modifydate, @user, @v_bktype, @user, @v_modifydate)

@@ -143,7 +143,8 @@ public class InspectionTests
 		var accepted = fx.Query("SELECT s.单据编号, s.行号, s.数量, m.业务单位 FROM 仓储库存_业务子表 s, 仓储库存_业务主表 m " +
 			"WHERE m.业务编号 = s.业务编号 AND m.单据编号 = s.单据编号 AND s.业务编号 = '6301' AND s.物料编号 = @m ORDER BY s.行号", ("@m", item));
 		Assert.Equal(2, accepted.Rows.Count);
-		Assert.Equal("6301" + (acp + 1).ToString("D5"), accepted.Rows[0]["单据编号"]);
+		Assert.Equal("6301" + acp.ToString("D5"), accepted.Rows[0]["单据编号"]);     // the pages' next number, as 当前编号 says
+		Assert.Equal(acp + 1, fx.Scalar<int>("SELECT 当前编号 FROM 系统数据_单据编号 WHERE 组别 = '6301' AND 前缀 = '6301'"));
 		Assert.Equal(3.0, accepted.Rows[1]["数量"]);
 		Assert.Equal("VQ1", accepted.Rows[0]["业务单位"]);
 		Assert.Equal(2.0, fx.Scalar<double>("SELECT 数量 FROM 仓储库存_业务子表 WHERE 业务编号 = '6102' AND 物料编号 = @m", ("@m", item)));
