@@ -1,6 +1,6 @@
 // Stands in for SQL Server: the engine behind the TDS front end. It keeps the database in one SQLite
-// file (WAL mode, one connection per client session), loads the T-SQL scripts of db/ at start and
-// hands out sessions that run T-SQL batches and procedures.
+// file (WAL mode, one connection per client session, kept open for the next session when it ends), loads
+// the T-SQL scripts of db/ at start and hands out sessions that run T-SQL batches and procedures.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -19,6 +19,9 @@ namespace SqlServerStandIn
 		/// <summary>The session that holds an open transaction (SQLite's one write lock), or null.</summary>
 		internal volatile Session TranHolder;
 		int nextSpid = 51;
+		// connections of ended sessions, kept open for the next sessions: a new SQLite connection reads the whole
+		// schema again at its first statement, and closing the last one checkpoints the WAL
+		readonly Stack<SqliteConnection> idle = new Stack<SqliteConnection>();
 
 		/// <summary>Errors met while loading the scripts (file, line, message); also written to stderr.</summary>
 		public List<string> LoadErrors = new List<string>();
@@ -50,11 +53,30 @@ namespace SqlServerStandIn
 
 		internal SqliteConnection OpenConnection()
 		{
+			lock (idle) if (idle.Count > 0) return idle.Pop();
 			var conn = new SqliteConnection(ConnectionString);
 			conn.Open();
 			using (var cmd = conn.CreateCommand()) { cmd.CommandText = "PRAGMA busy_timeout=25000; PRAGMA foreign_keys=OFF; PRAGMA case_sensitive_like=OFF;"; cmd.ExecuteNonQuery(); }
 			Functions.Register(conn);
 			return conn;
+		}
+
+		/// <summary>Takes back the connection of an ended session: kept for the next session when nothing of this one is
+		/// left on it (no open transaction, no temp table), closed otherwise.</summary>
+		internal void ReleaseConnection(SqliteConnection conn)
+		{
+			try
+			{
+				if (SQLitePCL.raw.sqlite3_get_autocommit(conn.Handle) != 0)
+				{
+					using var cmd = conn.CreateCommand();
+					cmd.CommandText = "SELECT count(*) FROM temp.sqlite_master";
+					if ((long)cmd.ExecuteScalar() == 0)
+						lock (idle) if (idle.Count < 64) { idle.Push(conn); return; }
+				}
+			}
+			catch (SqliteException) { }
+			conn.Dispose();
 		}
 
 		void LoadScript(Session session, string file)

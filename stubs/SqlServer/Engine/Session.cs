@@ -73,7 +73,7 @@ namespace SqlServerStandIn
 			{
 				try { if (tranCount > 0) Raw("ROLLBACK"); } catch { }
 				if (eng.TranHolder == this) eng.TranHolder = null;
-				own.Dispose();
+				eng.ReleaseConnection(own);
 			}
 		}
 
