@@ -469,11 +469,25 @@ namespace SqlServerStandIn
 			return 0L;
 		}
 
+		// the commands of each connection by SQL text, kept with their prepared statements (preparing GetSubSystemMenu's
+		// join costs a third of what running it costs); a connection runs one batch at a time, and each command is read
+		// to its end (its statements reset) before the next one runs
+		static readonly System.Runtime.CompilerServices.ConditionalWeakTable<SqliteConnection, Dictionary<string, SqliteCommand>> prepared =
+			new System.Runtime.CompilerServices.ConditionalWeakTable<SqliteConnection, Dictionary<string, SqliteCommand>>();
+
+		/// <summary>The connection's command for c's SQL with c's values bound; the caller does not dispose it.</summary>
 		SqliteCommand Command(Compiled c)
 		{
-			var cmd = Conn.CreateCommand();
-			cmd.CommandText = c.Sql;
-			cmd.CommandTimeout = 25;
+			var cache = prepared.GetValue(Conn, _ => new Dictionary<string, SqliteCommand>(StringComparer.Ordinal));
+			if (!cache.TryGetValue(c.Sql, out var cmd))
+			{
+				if (cache.Count >= 256) { foreach (var old in cache.Values) old.Dispose(); cache.Clear(); }
+				cmd = Conn.CreateCommand();
+				cmd.CommandText = c.Sql;
+				cmd.CommandTimeout = 25;
+				cache[c.Sql] = cmd;
+			}
+			cmd.Parameters.Clear();
 			var vals = Bind(c);
 			for (int i = 0; i < vals.Length; i++) cmd.Parameters.AddWithValue("?" + (i + 1), vals[i] ?? DBNull.Value);
 			return cmd;
@@ -482,8 +496,7 @@ namespace SqlServerStandIn
 		List<object[]> Query(Compiled c)
 		{
 			var rows = new List<object[]>();
-			using var cmd = Command(c);
-			using var r = cmd.ExecuteReader();
+			using var r = Command(c).ExecuteReader();
 			int n = r.FieldCount;
 			while (r.Read())
 			{
@@ -594,7 +607,7 @@ namespace SqlServerStandIn
 				if (fmtOnly) return;
 				CreateTableInfo(ti, null);
 				long n;
-				using (var cmd = Command(c)) n = cmd.ExecuteNonQuery();
+				n = Command(c).ExecuteNonQuery();
 				rowCount = n;
 				if (!nocount) result.Results.Add(new StatementResult { RowCount = n });
 				return;
@@ -716,7 +729,7 @@ namespace SqlServerStandIn
 				if (rows.Count > 0)
 					for (int i = 0; i < c.Columns.Count; i++) Assign(c.Columns[i].AssignVar, rows[rows.Count - 1][i], c.Columns[i].Type);
 			}
-			else using (var cmd = Command(c)) n = cmd.ExecuteNonQuery();
+			else n = Command(c).ExecuteNonQuery();
 			rowCount = n;
 			if (c.Kind == "INSERT" && n > 0)
 			{
