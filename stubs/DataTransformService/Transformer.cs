@@ -2,9 +2,12 @@
 // the code at hand. Callers (src/Output.aspx.cs, src/BaseInfo/UserManage/sys_logfile_content.aspx.cs)
 // set thePage, call Save(format) with the format the user picked (the file extension) and link to
 // Request.ApplicationPath + "/DataTransformService/_DB/" + the returned file name. Own code written
-// from those callers: Save writes what the page shows (its text boxes, labels and data grids) into
-// that folder, as an HTML document (which Word and Excel open) or, for "txt"/"csv", as plain text.
+// from those callers: Save writes the list the calling page left in Session["dtOutputSrc"] (a DataTable:
+// its columns, then its rows), or, where there is none, what the page shows (its text boxes, labels and
+// data grids), into that folder, as an HTML document (which Word, Excel and LibreOffice open; "xls" is
+// such a table) or, for "txt"/"csv", as plain text.
 using System;
+using System.Data;
 using System.IO;
 using System.Text;
 using System.Web;
@@ -40,8 +43,12 @@ namespace DataTransformService
 			string sep = (ext == "csv" ? "," : "\t");
 			StringBuilder sb = new StringBuilder();
 			if (!plain)
-				sb.Append("<html><head><meta http-equiv=\"Content-Type\" content=\"text/html; charset=utf-8\"></head><body>\n");
-			Append(thePage, sb, plain, sep);
+				sb.Append("<html><head><meta http-equiv=\"Content-Type\" content=\"text/html; charset=utf-8\" /></head><body>\n");
+			DataTable table = thePage.Session["dtOutputSrc"] as DataTable;
+			if (table != null)
+				AppendTable(table, sb, plain, sep);
+			else
+				Append(thePage, sb, plain, sep);
 			if (!plain)
 				sb.Append("</body></html>\n");
 			File.WriteAllText(Path.Combine(folder, fileName), sb.ToString(), new UTF8Encoding(true));
@@ -81,6 +88,27 @@ namespace DataTransformService
 			}
 		}
 
+		private static void AppendTable(DataTable table, StringBuilder sb, bool plain, string sep)
+		{
+			if (!plain)
+				sb.Append("<table border=\"1\">\n");
+			string[] cells = new string[table.Columns.Count];
+			for (int i = 0; i < cells.Length; i++)
+				cells[i] = table.Columns[i].ColumnName;
+			AppendRow(cells, sb, plain, sep, true);
+			foreach (DataRow row in table.Rows)
+			{
+				if (row.RowState == DataRowState.Deleted)
+					continue;
+				cells = new string[table.Columns.Count];
+				for (int i = 0; i < cells.Length; i++)
+					cells[i] = Convert.ToString(row[i]).Trim();
+				AppendRow(cells, sb, plain, sep, false);
+			}
+			if (!plain)
+				sb.Append("</table>\n");
+		}
+
 		private static string[] HeaderTexts(DataGrid grid)
 		{
 			string[] texts = new string[grid.Columns.Count];
@@ -109,13 +137,25 @@ namespace DataTransformService
 				return;
 			if (plain)
 			{
-				sb.Append(string.Join(sep, cells)).Append("\r\n");
+				for (int i = 0; i < cells.Length; i++)
+					sb.Append(i == 0 ? "" : sep).Append(Quote(cells[i], sep));
+				sb.Append("\r\n");
 				return;
 			}
 			sb.Append("<tr>");
 			foreach (string cell in cells)
 				sb.Append(header ? "<th>" : "<td>").Append(HttpUtility.HtmlEncode(cell)).Append(header ? "</th>" : "</td>");
 			sb.Append("</tr>\n");
+		}
+
+		/// <summary>
+		/// A csv field that holds the separator, a quote or a line break goes in quotes, its quotes doubled.
+		/// </summary>
+		private static string Quote(string cell, string sep)
+		{
+			if (sep != "," || cell.IndexOfAny(new char[] { ',', '"', '\r', '\n' }) < 0)
+				return cell;
+			return "\"" + cell.Replace("\"", "\"\"") + "\"";
 		}
 	}
 }

@@ -153,6 +153,39 @@ public class CorporationInfoTests
 		Assert.True(RowIndex(j.Main, "员工编号", e1) >= 0, j.Main.Text);
 	}
 
+	/// <summary>员工编号 输出: the dialog's csv and xls files hold the list's columns and its rows (the table the page
+	/// leaves in Session["dtOutputSrc"]), not the dialog's own text.</summary>
+	[Fact]
+	public void Employee_output_writes_the_list_as_csv_and_xls()
+	{
+		var b = fx.Login();
+		string e1 = Unique("E"), e2 = Unique("E");
+		AddEmployee(b, e1, "输出甲");
+		var j = AddEmployee(b, e2, "输出乙");
+		j.Top.Form().Toolbar("toolbar2", "btnOutput");
+		Assert.Contains("sSrc=Output.aspx", j.Main.Form().Submit().Html);
+		var output = j.Main.Get("/brametra/CommonPage/Output.aspx");
+		string[][] File(string ext)
+		{
+			var f = output.Form();
+			f.Select("ddlFileExt", ext);
+			output = f.Click("btnGenerateFile");
+			var file = output.Follow("请点击下载");
+			Assert.EndsWith("." + ext, file.Url.AbsolutePath);
+			return ext == "csv"
+				? file.Html.TrimStart('\uFEFF').Split("\r\n", StringSplitOptions.RemoveEmptyEntries).Select(l => l.Split(',')).ToArray()
+				: file.Document.QuerySelectorAll("tr").Select(tr => tr.Children.Select(c => c.TextContent).ToArray()).ToArray();
+		}
+		foreach (var rows in new[] { File("csv"), File("xls") })
+		{
+			int no = Array.IndexOf(rows[0], "员工编号"), name = Array.IndexOf(rows[0], "员工姓名");
+			Assert.True(no >= 0 && name >= 0, string.Join(",", rows[0]));
+			Assert.Equal(fx.Scalar<int>("SELECT COUNT(*) FROM 基础信息_员工编号") + 1, rows.Length);
+			Assert.Contains(rows, r => r[no] == e1 && r[name] == "输出甲");
+			Assert.Contains(rows, r => r[no] == e2 && r[name] == "输出乙");
+		}
+	}
+
 	/// <summary>员工编号 筛选 (the dialog of BaseInfo/UserManage) and 搜索 narrow the grid.</summary>
 	[Fact]
 	public void Employee_filter_and_search()

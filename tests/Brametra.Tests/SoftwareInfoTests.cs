@@ -322,6 +322,12 @@ public class SoftwareInfoTests
 		j.Top = j.Top.Form().Toolbar("Toolbar1", "btnQuit");
 		j.Main = j.Main.Form().Submit();
 
+		Add(f => f["end2"] = "");                                    // March has no end: no row is stored
+		Assert.Contains("开始日期或结束日期不能为空！（第3行）", j.Main.Alerts);
+		Assert.Equal(0, Count());
+		j.Top = j.Top.Form().Toolbar("Toolbar1", "btnQuit");
+		j.Main = j.Main.Form().Submit();
+
 		Add(f => { });
 		Assert.Empty(j.Main.Alerts);
 		Assert.Equal(12, Count());

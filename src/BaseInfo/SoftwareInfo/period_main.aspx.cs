@@ -626,10 +626,10 @@ namespace brametra.BaseInfo.SoftwareInfo
 
 					} // end for j
 
-					// Each row is checked for missing dates, order and year, then inserted right
-					// away. Rows before a row that fails are already stored when the alert
-					// appears.
+					// Every row is checked for missing dates, order and year in a first pass and
+					// inserted in a second, so a row that fails leaves nothing stored.
 					int mY=0;
+                    for (int pass = 0; pass < 2; pass++)
                     for (mY = 0; mY < DataGridPro1.theDataGrid.Items.Count; mY++)
                     {
                         if ((Request.Form["start" + mY].ToString() != "") && (Request.Form["end" + mY].ToString() == ""))
@@ -654,6 +654,7 @@ namespace brametra.BaseInfo.SoftwareInfo
                             // The year is compared as text, so the year box must hold exactly the
                             // four-digit year (for example "2024") with no spaces.
                             if ((stime.Year.ToString() != txt_Year.Text) || (etime.Year.ToString() != txt_Year.Text)) { JSUtil.Alert(this, "第" + (mY + 1) + "行的开始日期或结束日期中的年份必须与设定的年份相同！"); return; }
+                            if (pass == 0) continue;
 
                             cmd_add = new SqlCommand();
                             cmd_add.Connection = sqlConnection1;
