@@ -93,8 +93,12 @@ namespace DataTransformService
 			if (!plain)
 				sb.Append("<table border=\"1\">\n");
 			string[] cells = new string[table.Columns.Count];
+			bool[] text = new bool[cells.Length];
 			for (int i = 0; i < cells.Length; i++)
+			{
 				cells[i] = table.Columns[i].ColumnName;
+				text[i] = (table.Columns[i].DataType == typeof(string));
+			}
 			AppendRow(cells, sb, plain, sep, true);
 			foreach (DataRow row in table.Rows)
 			{
@@ -103,7 +107,7 @@ namespace DataTransformService
 				cells = new string[table.Columns.Count];
 				for (int i = 0; i < cells.Length; i++)
 					cells[i] = Convert.ToString(row[i]).Trim();
-				AppendRow(cells, sb, plain, sep, false);
+				AppendRow(cells, sb, plain, sep, false, text);
 			}
 			if (!plain)
 				sb.Append("</table>\n");
@@ -131,7 +135,11 @@ namespace DataTransformService
 			return HttpUtility.HtmlDecode(text).Replace("\u00a0", " ").Trim();
 		}
 
-		private static void AppendRow(string[] cells, StringBuilder sb, bool plain, string sep, bool header)
+		/// <summary>
+		/// Cells of a text column (text[i]) are marked as text for Excel (mso-number-format) and LibreOffice
+		/// (sdnum), so codes such as "001" keep their zeros.
+		/// </summary>
+		private static void AppendRow(string[] cells, StringBuilder sb, bool plain, string sep, bool header, bool[] text = null)
 		{
 			if (cells == null)
 				return;
@@ -143,8 +151,9 @@ namespace DataTransformService
 				return;
 			}
 			sb.Append("<tr>");
-			foreach (string cell in cells)
-				sb.Append(header ? "<th>" : "<td>").Append(HttpUtility.HtmlEncode(cell)).Append(header ? "</th>" : "</td>");
+			for (int i = 0; i < cells.Length; i++)
+				sb.Append(header ? "<th>" : (text != null && text[i] ? "<td style=\"mso-number-format:'\\@'\" sdnum=\"2052;0;@\">" : "<td>"))
+					.Append(HttpUtility.HtmlEncode(cells[i])).Append(header ? "</th>" : "</td>");
 			sb.Append("</tr>\n");
 		}
 
