@@ -172,6 +172,35 @@ public class ShopFloorQueryTests
 		Assert.Contains("CQC-1", shown.Text);
 		Assert.Contains("CQC-2", shown.Text);
 	}
+
+	[Fact]
+	public void Requirement_query_takes_fractional_quantities_and_a_range_without_its_start_line()
+	{
+		SeedReleased("CQD02", 2.5m);
+		var b = fx.Login();
+		var frames = Jobs.OpenEntry(b, "领料打印查询", "Production/MaterielPrint/querywant.aspx");
+		var top = frames.Frame("frame_top").Form("querywant_top");
+		var main = frames.Frame("frame_main").Form("querywant_mainA");
+
+		// one order: 机壳 2.5 to issue against 30 in stock leaves 27.5
+		top["txtStartNumber"] = "CQD02";
+		top.Toolbar("Toolbar1", "btnQuery");
+		var rows = main.Submit().Table("DataGridPro1_theDataGrid");
+		Assert.Contains(rows, x => x.Contains("CQC-1") && x.Contains("2.5") && x.Contains("27.5"));
+
+		// by range, the start order typed without its line: every line of the start order
+		top["Toolbar1$0"] = "1";
+		top = top.Submit().Form("querywant_top");
+		main = main.Submit().Form("querywant_mainA");
+		top["txtStartNumber"] = "CQD02";
+		top["TextBox2"] = "";
+		top["txtEndNumber"] = "CQD02";
+		top["TextBox4"] = "1";
+		top.Toolbar("Toolbar1", "btnQuery");
+		rows = main.Submit().Table("DataGridPro1_theDataGrid");
+		// 轴: 5 to issue against 8 in stock leaves 3
+		Assert.Contains(rows, x => x.Contains("CQD02") && x.Contains("CQC-2") && x.Contains("5") && x.Contains("3"));
+	}
 	[Fact]
 	public void Stock_up_print_hands_the_order_and_date_range_to_the_report()
 	{
@@ -388,8 +417,22 @@ public class ShopFloorQueryTests
 		var plain = new Uri(lines.Url, "rolemateriel_main_B.aspx?cg=false&txt=null");
 		top = top.Form("rolemateriel_top").Toolbar("Toolbar2", "btnAddrow");
 		r = b.Post(plain, f.Fields);
+		// the second line's item from the picker (double-click): it hands back the quantities as decimal text
 		f = r.Form("rolemateriel_main_B");
-		f["Name1Row1"] = "CQC-1"; f["Name1Row3"] = "CQ1"; f["Name1Row7"] = "2"; f["Name1Row8"] = "0";
+		f["Hidden1"] = "Name1Row1";
+		var pick = b.Post(new Uri(lines.Url, "rolemateriel_main_B.aspx?db=true"), f.Fields);
+		Assert.True(pick.HasScript("rolemateriel_selectMaterial_dialog.aspx"), pick.Html);
+		var mats = pick.Get("rolemateriel_selectMaterial_dialog.aspx").Frame("frame_main");
+		var mat = mats.Document.QuerySelectorAll("tr[itemindex]").First(tr => tr.TextContent.Contains("CQC-1"));
+		var mf = mats.Form();
+		mf["DataGridPro1_iMouseDblClickedRowIndex"] = mat.GetAttribute("itemindex");
+		mf["DataGridPro1_iMouseDblClickedColumnIndex"] = "0";
+		Assert.True(mf.Submit().HasScript("window.returnValue='SubmitForm'"));
+		r = b.Post(new Uri(lines.Url, "rolemateriel_main_B.aspx?db=false&txt=null"), pick.Form("rolemateriel_main_B").Fields);
+		f = r.Form("rolemateriel_main_B");
+		Assert.Equal("CQC-1", f["Name1Row1"]);
+		Assert.Equal("CQ1", f["Name1Row3"]);
+		f["Name1Row7"] = "2"; f["Name1Row8"] = "0";
 		top = top.Form("rolemateriel_top").Toolbar("Toolbar2", "btnSave2");
 		r = b.Post(plain, f.Fields);
 		Assert.True(r.HasScript("rolemateriel_main_T"), r.Html);
@@ -401,6 +444,7 @@ public class ShopFloorQueryTests
 
 		Assert.Equal("OP", fx.Scalar<string>("SELECT 状态 FROM 仓储库存_业务主表 WHERE 业务编号 = '8101' AND 单据编号 = 'CQL0001' AND 有无订单 = 'R' AND 反冲类型 = 'N'"));
 		Assert.Equal(5m, fx.Scalar<decimal>("SELECT SUM(数量) FROM 仓储库存_业务子表 WHERE 业务编号 = '8101' AND 单据编号 = 'CQL0001' AND 工序名称 = 'CQ10' AND 采购订单号 = 'CQR-101' AND 调入仓库 = 'CQ1'"));
+		Assert.Equal(0, fx.Scalar<int>("SELECT COUNT(*) FROM 仓储库存_业务子表 WHERE 单据编号 = 'CQL0001' AND 批次编号 = '&nbsp;'"));
 
 		// the slip is one 领料确认 (有订单) confirms: its lines come off the warehouse's stock
 		using var c = new SqlConnection(fx.ConnectionString);
@@ -484,6 +528,20 @@ public class ShopFloorQueryTests
 
 		Assert.Equal("OP", fx.Scalar<string>("SELECT 状态 FROM 仓储库存_业务主表 WHERE 业务编号 = '8102' AND 单据编号 = 'CQT0001' AND 有无订单 = 'R' AND 反冲类型 = 'N'"));
 		Assert.Equal(3m, fx.Scalar<decimal>("SELECT SUM(数量) FROM 仓储库存_业务子表 WHERE 业务编号 = '8102' AND 单据编号 = 'CQT0001' AND 工序名称 = 'CQ20' AND 工序号 = 20 AND 采购订单号 = 'CQR-102'"));
+
+		// 选择 picks the slip again from the list: the head hands its lines frame the slip, whose two lines come back
+		var slips = b.Get("Production/Complete/roleuntread_left.aspx?TJ=CQT0001,CQT0001,");
+		var sf = slips.Form();
+		sf["DataGridPro1_iMouseClickedRowIndex"] = Jobs.RowIndex(slips, "领料代号", "CQT0001").ToString();
+		sf["DataGridPro1_bCtrl"] = "false";
+		sf["DataGridPro1_bShift"] = "false";
+		var picked = sf.Submit();
+		var headUrl = System.Text.RegularExpressions.Regex.Match(string.Join("\n", picked.Scripts), "roleuntread_main_T\\.aspx\\?strNumber=[^\"]*");
+		Assert.True(headUrl.Success, picked.Html);
+		var again = picked.Get(headUrl.Value);
+		url = System.Text.RegularExpressions.Regex.Match(string.Join("\n", again.Scripts), "roleuntread_main_B\\.aspx\\?strNumber=[^']*");
+		Assert.True(url.Success, again.Html);
+		Assert.Equal(2, again.Get(url.Value).Table("DataGridPro1_theDataGrid").Count(x => x.Contains("CQC-2")));
 
 		// 退料确认 (有订单) puts the lines back on the warehouse's stock
 		using var c = new SqlConnection(fx.ConnectionString);

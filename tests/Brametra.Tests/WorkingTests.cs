@@ -179,6 +179,31 @@ public class WorkingTests
 	}
 
 	[Fact]
+	public void Shop_task_list_without_a_start_order_keeps_every_line_of_the_earlier_orders()
+	{
+		SeedOrder("WKS01", 2, 10, Start);
+		SeedOrder("WKS02", 1, 10, Start);
+		Release("WKS01", "WKS02");
+		var b = fx.Login();
+		var frames = b.Get(Dir + "editrole.aspx");
+		var top = frames.Frame("frame_top");
+
+		// 选择 with only the end order and its line: the left frame lists the lines up to it
+		var choose = top.Form("editrole_top").Toolbar("Toolbar1", "btnChoose1");
+		Assert.True(choose.HasScript("editrole_choose_dialog.aspx"), choose.Html);
+		var range = choose.Get("editrole_choose_dialog.aspx").Frame("frame_main").Form("editrole_choose_frame");
+		range["endProduceID"] = "WKS02";
+		range["TextBox4"] = "1";
+		Assert.True(Jobs.Returned(range.Toolbar("Toolbar1", "btnYes")));
+		var listed = choose.Form("editrole_top").Submit();
+		var url = System.Text.RegularExpressions.Regex.Match(string.Join("\n", listed.Scripts), "editrole_left\\.aspx\\?TJ=[^']*");
+		Assert.True(url.Success, listed.Html);
+		var rows = listed.Get(url.Value).Table("DataGridPro1_theDataGrid");
+		Assert.Contains(rows, x => x.Contains("WKS01") && x.Contains("2"));
+		Assert.Contains(rows, x => x.Contains("WKS02") && x.Contains("1"));
+	}
+
+	[Fact]
 	public void Shop_task_maintenance_adds_an_operation()
 	{
 		SeedOrder("WKP01", 1, 10, Start);
@@ -279,6 +304,38 @@ public class WorkingTests
 		Assert.Equal(10, Convert.ToInt32(rel["前工序号"]));
 	}
 
+	[Fact]
+	public void Relation_page_deletes_only_the_unsaved_row_in_add_mode_and_offers_every_relation()
+	{
+		SeedOrder("WKT01", 1, 10, Start);
+		Release("WKT01", "WKT01");
+		var b = fx.Login();
+		var top = b.Get(Dir + "editworking.aspx").Frame("editworking_t").Form("editworking_t");
+		var bottom = b.Get(Dir + "editworking_b.aspx?strNum=WKT01,1");
+		// the stored row clicked (selected) first
+		var f = bottom.Form("editworking_b");
+		f["DataGridPro1_iMouseClickedRowIndex"] = "0";
+		f["DataGridPro1_bCtrl"] = "false";
+		f["DataGridPro1_bShift"] = "false";
+		f = PostTo(f, "editworking_b.aspx?strNum=null").Form("editworking_b");
+
+		// 增加 twice: two unsaved rows, each offering the four relations
+		top.Toolbar("Toolbar1", "btnAdd");
+		f = PostTo(f, "editworking_b.aspx?strNum=null").Form("editworking_b");
+		Assert.Equal(new[] { "FS", "SS", "FF", "SF" }, f.Options("Name1Row4").Select(o => o.Text));
+		top.Toolbar("Toolbar1", "btnAdd");
+		f = PostTo(f, "editworking_b.aspx?strNum=null").Form("editworking_b");
+		Assert.True(f.Has("Name2Row0"), f.Page.Html);
+
+		// 删除 with the second new row's cell focused: only that row goes
+		f["Hidden1"] = "Name2Row0";
+		top.Toolbar("Toolbar1", "btnDelete");
+		f = PostTo(f, "editworking_b.aspx?strNum=null").Form("editworking_b");
+		Assert.True(f.Has("Name1Row0"), f.Page.Html);
+		Assert.False(f.Has("Name2Row0"));
+		Assert.Equal(1, fx.Scalar<int>("SELECT COUNT(*) FROM 生产控制_任务关系 WHERE 生产订单号 = 'WKT01'"));
+	}
+
 	// ---- rules, branches and error paths --------------------------------------------------------
 
 	[Fact]
@@ -359,7 +416,19 @@ public class WorkingTests
 		var page = fx.Login().Get(Dir + "create.aspx");
 		var f = page.Form("create");
 		f["RadioButtonList1"] = "2";
-		f["TextBox1"] = "WKK01"; f["TextBox5"] = "1"; f["TextBox2"] = "WKK01"; f["TextBox6"] = "1";
+		// the start order picked after the choice (a double-click posts the page back, the pick posts it again)
+		f["Hidden1"] = "clicked1";
+		var opened = f.Submit();
+		Assert.True(opened.HasScript("create_select_producenum_dialog.aspx"), opened.Html);
+		var list = opened.Get("create_select_producenum_dialog.aspx").Frame("main");
+		var lf = list.Form();
+		lf["DataGridPro1_iMouseDblClickedRowIndex"] = Jobs.RowIndex(list, "生产订单号", "WKK01").ToString();
+		lf["DataGridPro1_iMouseDblClickedColumnIndex"] = "0";
+		Assert.True(Jobs.Returned(lf.Submit()));
+		f = opened.Form("create").Submit().Form("create");
+		Assert.Equal("WKK01", f["TextBox1"]);
+		Assert.Equal("1", f["TextBox5"]);
+		f["TextBox2"] = "WKK01"; f["TextBox6"] = "1";
 		f["TextBox4"] = "2031-12-31";
 
 		var r = f.Toolbar("Toolbar1", "btnOk");

@@ -443,7 +443,7 @@ namespace brametra.Production.Complete
           				
 						// The picker returns a comma-separated string in the order item, batch,
 						// warehouse, required quantity, issued quantity. The indexes 0 to 4 below
-						// depend on that order.
+						// depend on that order. An empty batch cell comes back as "&nbsp;".
 						string[] Shit=str2.Split(',');				
 						
 						SqlCommand sqlCommand1= new SqlCommand();
@@ -461,17 +461,17 @@ namespace brametra.Production.Complete
 						
 						DTable.Rows[i]["物料编号"]=Shit[0];
 						DTable.Rows[i]["库存单位"]=sqlDataReader1.GetValue(0).ToString();
-						DTable.Rows[i]["批次编号"]=Shit[1];
+						DTable.Rows[i]["批次编号"]=Shit[1].Replace("&nbsp;","");
 						DTable.Rows[i]["仓库代号"]=Shit[2];
 						DTable.Rows[i]["应领量"]=Shit[3];
 						DTable.Rows[i]["领料量"]=Shit[4];
 
 	
-						// Both quantities must be whole-number text, because Convert.ToInt32
-						// throws on text such as "2.5". The pending amount is clamped at zero, for
-						// example 5 required and 8 issued gives -3, which is stored as 0. This is
-						// the same rule as the CASE expression in the loading queries.
-						int daiLing =Convert.ToInt32(Shit[3])-Convert.ToInt32(Shit[4]);
+						// Both quantities are decimal text such as "5.0000". The pending amount is
+						// clamped at zero, for example 5 required and 8 issued gives -3, which is
+						// stored as 0. This is the same rule as the CASE expression in the loading
+						// queries.
+						decimal daiLing =Convert.ToDecimal(Shit[3])-Convert.ToDecimal(Shit[4]);
 						
 						
 						if(daiLing<0)

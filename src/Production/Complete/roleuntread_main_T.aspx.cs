@@ -308,7 +308,7 @@ namespace brametra.Production.Complete
 					cmd.Parameters.AddWithValue("@Item", Value(row,"物料编号"));
 					cmd.Parameters.AddWithValue("@Unit", Value(row,"库存单位"));
 					cmd.Parameters.AddWithValue("@Store", Value(row,"仓库代号"));
-					cmd.Parameters.AddWithValue("@Batch", Value(row,"批次编号"));
+					cmd.Parameters.AddWithValue("@Batch", Value(row,"批次编号")==DBNull.Value ? "" : Value(row,"批次编号"));
 					cmd.Parameters.AddWithValue("@Qty", Number(row,"退料数量"));
 					cmd.Parameters.AddWithValue("@Aux", Number(row,"辅助量"));
 					cmd.Parameters.AddWithValue("@OrderNo", TextBox3.Text.Trim());

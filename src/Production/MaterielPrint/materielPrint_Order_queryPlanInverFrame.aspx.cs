@@ -138,8 +138,8 @@ namespace brametra.Production.MaterielPrint
 					com.CommandText = com.CommandText+" ((生产控制_限额领料.生产订单号 > @startNumber) or  "; 
 				com.CommandText = com.CommandText+" (生产控制_限额领料.生产订单号 = @startNumber and ("; 
 				// The line number is inserted through int.Parse, so only integer text reaches the
-				// SQL. Empty or non-numeric text throws a FormatException here.
-				com.CommandText+=string.Format("  生产控制_限额领料.生产订单行号 >= {0})) ) and  ",int.Parse(Session["txtTextBox2"].ToString()));
+				// SQL. An empty start line is no lower bound (0); non-numeric text throws here.
+				com.CommandText+=string.Format("  生产控制_限额领料.生产订单行号 >= {0})) ) and  ",Session["txtTextBox2"].ToString().Trim()=="" ? 0 : int.Parse(Session["txtTextBox2"].ToString()));
 					//生产订单行号是float型，int.Parse和string.Format中有负责转换，否则出错
 				com.Parameters.Add(new SqlParameter("@startNumber",Session["txtStartNumber"].ToString()));
 				}
@@ -232,15 +232,15 @@ namespace brametra.Production.MaterielPrint
 				if(theDTable.Rows.Count!=0)
 				{
 				   // Simulated stock = on hand − (required − issued). Example: 50 on hand, 80
-				   // required, 20 issued gives 50 − 60 = −10. int.Parse throws on decimal text.
-				   DataGridPro1.theDataGrid.Items[i].Cells[6].Text=(int.Parse(theDTable.Rows[0][1].ToString())-(int.Parse(DataGridPro1.theDataGrid.Items[i].Cells[4].Text)-int.Parse(DataGridPro1.theDataGrid.Items[i].Cells[5].Text))).ToString();
-					if(int.Parse(DataGridPro1.theDataGrid.Items[i].Cells[6].Text)>=0) {
+				   // required, 20 issued gives 50 − 60 = −10. The float quantities may be fractional.
+				   DataGridPro1.theDataGrid.Items[i].Cells[6].Text=(decimal.Parse(theDTable.Rows[0][1].ToString())-(decimal.Parse(DataGridPro1.theDataGrid.Items[i].Cells[4].Text)-decimal.Parse(DataGridPro1.theDataGrid.Items[i].Cells[5].Text))).ToString();
+					if(decimal.Parse(DataGridPro1.theDataGrid.Items[i].Cells[6].Text)>=0) {
 						DataGridPro1.theDataGrid.Items[i].Cells[7].Text="0";
 					}
 					else {
 						// When stock goes negative, the shortage shown is the whole outstanding
 						// quantity (60 in the example), not the deficit (10).
-						DataGridPro1.theDataGrid.Items[i].Cells[7].Text=(int.Parse(DataGridPro1.theDataGrid.Items[i].Cells[4].Text)-int.Parse(DataGridPro1.theDataGrid.Items[i].Cells[5].Text)).ToString();
+						DataGridPro1.theDataGrid.Items[i].Cells[7].Text=(decimal.Parse(DataGridPro1.theDataGrid.Items[i].Cells[4].Text)-decimal.Parse(DataGridPro1.theDataGrid.Items[i].Cells[5].Text)).ToString();
 					}
 				}
 				}
@@ -265,12 +265,12 @@ namespace brametra.Production.MaterielPrint
 				{
 					// Cell 4 is overwritten here, so the comparison on the next line reads the
 					// computed result, not the stock value.
-					DataGridPro1.theDataGrid.Items[i].Cells[4].Text=(int.Parse(DataGridPro1.theDataGrid.Items[i].Cells[4].Text)-(int.Parse(DataGridPro1.theDataGrid.Items[i].Cells[2].Text)-int.Parse(DataGridPro1.theDataGrid.Items[i].Cells[3].Text))).ToString();
-					if(int.Parse(DataGridPro1.theDataGrid.Items[i].Cells[4].Text)>=0) {
+					DataGridPro1.theDataGrid.Items[i].Cells[4].Text=(decimal.Parse(DataGridPro1.theDataGrid.Items[i].Cells[4].Text)-(decimal.Parse(DataGridPro1.theDataGrid.Items[i].Cells[2].Text)-decimal.Parse(DataGridPro1.theDataGrid.Items[i].Cells[3].Text))).ToString();
+					if(decimal.Parse(DataGridPro1.theDataGrid.Items[i].Cells[4].Text)>=0) {
 						DataGridPro1.theDataGrid.Items[i].Cells[5].Text="0";
 					}
 					else {
-						DataGridPro1.theDataGrid.Items[i].Cells[5].Text=(int.Parse(DataGridPro1.theDataGrid.Items[i].Cells[2].Text)-int.Parse(DataGridPro1.theDataGrid.Items[i].Cells[3].Text)).ToString();
+						DataGridPro1.theDataGrid.Items[i].Cells[5].Text=(decimal.Parse(DataGridPro1.theDataGrid.Items[i].Cells[2].Text)-decimal.Parse(DataGridPro1.theDataGrid.Items[i].Cells[3].Text)).ToString();
 					}
 				}
 				}

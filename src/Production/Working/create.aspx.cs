@@ -60,10 +60,8 @@ namespace brametra.Production.Working
 	
 		private void Page_Load(object sender, System.EventArgs e)
 		{
-			// Code is reset to "1" on every load, and the radio list's change handler runs after
-			// Load, so a selection of the second option survives only for the postback that raised
-			// it.
-			Session.Add("Code", "1");
+			// Code follows the choice shown (item values "1" and "2"), on postbacks as well.
+			Session.Add("Code", RadioButtonList1.SelectedValue);
 
 			if((Session["uid"]==null)||(Session["uid"].ToString()=="")) 
 			{ 

@@ -41,10 +41,10 @@ namespace brametra.Production.Working
 				if(Request.QueryString["TJ"].Split(',')[0]=="")
 				{
 					cmd.CommandText = "SELECT DISTINCT 生产控制_任务工序.生产订单号, 生产控制_任务工序.生产订单行号  FROM 生产控制_任务工序 ";
-					// In this branch the line bound applies to every order, not only to EndOrder.
-					cmd.CommandText += "WHERE (生产控制_任务工序.生产订单号 <=@EndOrder) and";
+					// The line bound applies to EndOrder only; earlier orders keep all their lines.
+					cmd.CommandText += "WHERE (生产控制_任务工序.生产订单号 <@EndOrder) or (生产控制_任务工序.生产订单号 =@EndOrder and";
 					cmd.Parameters.Add(new System.Data.SqlClient.SqlParameter("@EndOrder", Request.QueryString["TJ"].Split(',')[2]));
-					cmd.CommandText += "( 生产控制_任务工序.生产订单行号 <= @EndLine)";
+					cmd.CommandText += "( 生产控制_任务工序.生产订单行号 <= @EndLine))";
 					cmd.Parameters.Add(new System.Data.SqlClient.SqlParameter("@EndLine", Request.QueryString["TJ"].Split(',')[3]));
 					cmd.CommandText+="ORDER BY 生产控制_任务工序.生产订单号          ASC,           生产控制_任务工序.生产订单行号          ASC";
 				}

@@ -222,9 +222,9 @@ namespace brametra.Production.Working
 						break;
 					case "Delete":
 						Session.Remove("Event");
-						// Editing cannot be both "add" and "edit", so this branch is never taken
-						// and Delete always goes through deleteRow.
-						if (this.ViewState["Editing"] != null && this.ViewState["Editing"].ToString() == "add" && this.ViewState["Editing"].ToString() == "edit")
+						// In add mode the focused unsaved row is cut from the table; otherwise the
+						// selected stored row is deleted through deleteRow.
+						if (this.ViewState["Editing"] != null && this.ViewState["Editing"].ToString() == "add")
 						{
 							DTable = (DataTable)this.ViewState["DTables"];
 							Cut_Row_IN_add(Hidden1.Value, DTable);
@@ -1020,7 +1020,7 @@ namespace brametra.Production.Working
 							{
 
 								DataGridPro1.theDataGrid.Items[i].Cells[j].BackColor = Color.LightBlue;
-								DataGridPro1.theDataGrid.Items[i].Cells[j].Text = string.Format("<SELECT  name=\"{0}\"style=\"Z-INDEX: 102; LEFT: 168px; WIDTH: 99px; \"><OPTION selected>FS</OPTION><OPTION >SS</OPTION><OPTION >FS</OPTION><OPTION >FF</OPTION></SELECT>", str);
+								DataGridPro1.theDataGrid.Items[i].Cells[j].Text = string.Format("<SELECT  name=\"{0}\"style=\"Z-INDEX: 102; LEFT: 168px; WIDTH: 99px; \"><OPTION selected>FS</OPTION><OPTION >SS</OPTION><OPTION >FF</OPTION><OPTION >SF</OPTION></SELECT>", str);
 							}
 						}
 						if (j == 6)
