@@ -1230,7 +1230,7 @@ namespace brametra.Production.Working
 					temp[i] = DataGridPro1.theDataGrid.Items[index].Cells[i].Text.Trim();
 				}
 				this.ViewState.Add("DataGridSelection", temp);
-				JSUtil.ExecuteBlock(this, "parent.frames['editworking'].action='editworking_b.aspx");
+				JSUtil.ExecuteBlock(this, "parent.frames['editworking'].action='editworking_b.aspx'");
 			}
 		}
 
