@@ -196,7 +196,8 @@ END
 GO
 
 -- pr_mps20100_mps10220: the MPS forecast (计划管理_MPS预测) from @v_startdate to @v_enddate becomes demand
--- ('6', its 预测编号 as 预测单号), and the expanded demand table 计划管理_供需展开 of the MPS items is
+-- ('6', its 预测编号 as 预测单号; 审核单号 '*********', no approved order, by which class Mps pegs supply to
+-- the forecast), and the expanded demand table 计划管理_供需展开 of the MPS items is
 -- made again from the demand. @v_version is the forecast version of the planning parameters.
 CREATE PROCEDURE pr_mps20100_mps10220
 	@v_version nvarchar(50),
@@ -205,7 +206,7 @@ CREATE PROCEDURE pr_mps20100_mps10220
 AS
 BEGIN
 	INSERT INTO 计划管理_预测需求 (物料编号, 供需日期, 优先级别, 令单形态, 预测单号, 预测行号, 审核单号, 审核行号, 低位代码, MPS件, 令单余量, 令单原量, 毛需求量, 净需求量, 分配数量, 预测来源)
-	SELECT f.物料编号, f.需求日期, 3, '6', ISNULL(f.预测编号, ''), 0, '', 0, ISNULL(b.低位代码, 0), 'Y',
+	SELECT f.物料编号, f.需求日期, 3, '6', ISNULL(f.预测编号, ''), 0, '*********', 0, ISNULL(b.低位代码, 0), 'Y',
 		f.需求数量, f.需求数量, f.需求数量, f.需求数量, 0, '6'
 	FROM 计划管理_MPS预测 f
 		INNER JOIN 物料档案_控制档案 c ON f.物料编号 = c.物料编号
@@ -223,12 +224,13 @@ END
 GO
 
 -- pr_mps20100_inv10100: the items to plan, lowest level first, with what class Mps reads of each:
--- quantities on hand and safety stock (物料档案_数量档案), order rules and lead time (物料档案_控制档案).
+-- quantities on hand and safety stock (物料档案_数量档案), order rules and lead time (物料档案_控制档案); an item
+-- without a 供需政策 is planned 'PE', netted against its open orders (as pr_mrp20100_inv10100 does).
 CREATE PROCEDURE pr_mps20100_inv10100
 AS
 BEGIN
 	SELECT c.物料编号, ISNULL(b.低位代码, 0) AS 低位代码, 'Y' AS MPS件, ISNULL(c.MRP提前期, 0) AS MRP提前期,
-		'N' AS 令单合并, ISNULL(c.固定周期, 0) AS 供应期间, ISNULL(c.供需政策, 'LP') AS 供需政策, 'N' AS 切除尾数,
+		'N' AS 令单合并, ISNULL(c.固定周期, 0) AS 供应期间, ISNULL(c.供需政策, 'PE') AS 供需政策, 'N' AS 切除尾数,
 		ISNULL(c.变动基数, 0) AS 变动基数, ISNULL(c.变动提前期, 0) AS 变动提前期, ISNULL(q.安全库存, 0) AS 安全库存,
 		ISNULL(c.最大订货量, 0) AS 最大订货量, ISNULL(c.最小订货量, 0) AS 最小订货量, ISNULL(q.现有数量, 0) AS 现有数量,
 		ISNULL(c.订货基数, 0) AS 订货基数

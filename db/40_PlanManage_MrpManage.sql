@@ -96,16 +96,19 @@ GO
 -- are calculated (物料档案_控制档案.需求运算 not 'F'); MPS件 'Y' for the items planned by MPS.
 -- 令单形态 (as 逾期计划查询 names them): supply '0' production order, '1' purchase order, '2' subcontract
 -- order, '3' locked order, '4' planned by the run; demand '6' 产销计划 (forecast, MPS), '7' sales order,
--- '9' the components' demand the run makes.
+-- '9' the components' demand the run makes. A demand no approved order stands behind carries 审核单号
+-- '*********' (as 预测销售录入 writes it), the mark by which class Mrp pegs supply to its 预测单号 and line.
 
--- pr_mrp20100_inv10100: the items to plan, with on-hand and safety stock, order rules and lead times.
+-- pr_mrp20100_inv10100: the items to plan, with on-hand and safety stock, order rules and lead times. An
+-- item without a 供需政策 (no page sets one) is planned 'PE', the policy under which class Mrp nets the
+-- demand against the open orders ('LP' gives each demand its own order and leaves the open ones unused).
 CREATE PROCEDURE pr_mrp20100_inv10100
 AS
 BEGIN
 	DELETE FROM 计划管理_结构计算
 	INSERT INTO 计划管理_结构计算 (物料编号, 低位代码, 结构批量, 现有量, 安全库存, 供需政策, 是否合并, MPS件, 切除尾数, 最小订货量, 供应倍数, 变动基数, 变动提前期, 固定提前期, 类型, 供应期间, 最大订货量, 采购库存比, 传递)
 	SELECT c.物料编号, ISNULL(b.低位代码, 0), ISNULL(c.结构批量, 1), ISNULL(q.现有数量, 0), ISNULL(q.安全库存, 0),
-		ISNULL(c.供需政策, 'LP'), 'N', CASE WHEN c.计划方法 = 'MPS' THEN 'Y' ELSE 'N' END, 'N',
+		ISNULL(c.供需政策, 'PE'), 'N', CASE WHEN c.计划方法 = 'MPS' THEN 'Y' ELSE 'N' END, 'N',
 		ISNULL(c.最小订货量, 0), ISNULL(c.订货基数, 0), ISNULL(c.变动基数, 0), ISNULL(c.变动提前期, 0), ISNULL(c.MRP提前期, 0),
 		b.购制, ISNULL(c.固定周期, 0), ISNULL(c.最大订货量, 0), ISNULL(q.采购库存比, 1), 'T'
 	FROM 物料档案_控制档案 c
@@ -185,13 +188,13 @@ AS
 BEGIN
 	IF @v_code IN ('1', '3')
 		INSERT INTO 计划管理_预测需求 (物料编号, 供需日期, 优先级别, 令单形态, 预测单号, 预测行号, 审核单号, 审核行号, 低位代码, MPS件, 截止日期, 令单余量, 令单原量, 毛需求量, 净需求量, 分配数量, 重规划量, 备注, 前缀编号, 前缀行号)
-		SELECT f.物料编号, f.完工日期, 0, '6', f.预测单号, f.行号, '', 0, k.低位代码, k.MPS件, f.完工日期,
+		SELECT f.物料编号, f.完工日期, 0, '6', f.预测单号, f.行号, '*********', 0, k.低位代码, k.MPS件, f.完工日期,
 			f.数量, f.数量, f.数量, f.数量, 0, 0, '', '', 0
 		FROM 计划管理_预测销售 f INNER JOIN 计划管理_结构计算 k ON f.物料编号 = k.物料编号
 		WHERE f.数量 > 0 AND ISNULL(f.状态, 'N') <> '09' AND (@v_enddate IS NULL OR f.完工日期 <= @v_enddate)
 	IF @v_code IN ('2', '3')
 		INSERT INTO 计划管理_预测需求 (物料编号, 供需日期, 优先级别, 令单形态, 预测单号, 预测行号, 审核单号, 审核行号, 低位代码, MPS件, 截止日期, 令单余量, 令单原量, 毛需求量, 净需求量, 分配数量, 重规划量, 备注, 前缀编号, 前缀行号)
-		SELECT s.物料编号, s.预发日期, 1, '7', s.销售订单号, s.行号, '', 0, k.低位代码, k.MPS件, s.预发日期,
+		SELECT s.物料编号, s.预发日期, 1, '7', s.销售订单号, s.行号, '*********', 0, k.低位代码, k.MPS件, s.预发日期,
 			s.数量 - ISNULL(s.累计发货数量, 0), s.数量, s.数量 - ISNULL(s.累计发货数量, 0), s.数量 - ISNULL(s.累计发货数量, 0), 0, 0, '', '', 0
 		FROM 销售订单_订单子表 s INNER JOIN 计划管理_结构计算 k ON s.物料编号 = k.物料编号
 		WHERE s.数量 - ISNULL(s.累计发货数量, 0) > 0 AND (@v_enddate IS NULL OR s.预发日期 <= @v_enddate)
@@ -224,7 +227,7 @@ CREATE PROCEDURE pr_mrp20100_mps20100
 AS
 BEGIN
 	INSERT INTO 计划管理_预测需求 (物料编号, 供需日期, 优先级别, 令单形态, 预测单号, 预测行号, 审核单号, 审核行号, 低位代码, MPS件, 截止日期, 令单余量, 令单原量, 毛需求量, 净需求量, 分配数量, 重规划量, 备注, 前缀编号, 前缀行号)
-	SELECT m.物料编号, m.需求日期, 2, '6', ISNULL(m.计划编号, 'MPS'), 0, '', 0, k.低位代码, 'Y', m.需求日期,
+	SELECT m.物料编号, m.需求日期, 2, '6', ISNULL(m.计划编号, 'MPS'), 0, '*********', 0, k.低位代码, 'Y', m.需求日期,
 		m.MPS计划, m.MPS计划, m.MPS计划, m.MPS计划, 0, 0, 'MPS', '', 0
 	FROM 计划管理_主生产计划 m INNER JOIN 计划管理_结构计算 k ON m.物料编号 = k.物料编号
 	WHERE k.MPS件 = 'Y' AND m.状态 = '2' AND m.MPS计划 > 0 AND (@v_enddate IS NULL OR m.需求日期 <= @v_enddate)
@@ -241,7 +244,7 @@ CREATE PROCEDURE pr_mrp20100_mps10110
 AS
 BEGIN
 	INSERT INTO 计划管理_预测需求 (物料编号, 供需日期, 优先级别, 令单形态, 预测单号, 预测行号, 审核单号, 审核行号, 低位代码, MPS件, 截止日期, 令单余量, 令单原量, 毛需求量, 净需求量, 分配数量, 重规划量, 备注, 前缀编号, 前缀行号)
-	SELECT f.物料编号, f.需求日期, 3, '6', f.预测编号, ISNULL(f.行号, 0), '', 0, k.低位代码, k.MPS件, f.需求日期,
+	SELECT f.物料编号, f.需求日期, 3, '6', f.预测编号, ISNULL(f.行号, 0), '*********', 0, k.低位代码, k.MPS件, f.需求日期,
 		f.需求数量, f.需求数量, f.需求数量, f.需求数量, 0, 0, '', '', 0
 	FROM 计划管理_MRP预测 f INNER JOIN 计划管理_结构计算 k ON f.物料编号 = k.物料编号
 	WHERE k.MPS件 = 'N' AND f.需求数量 > 0 AND f.需求日期 >= @v_startdate AND (@v_enddate IS NULL OR f.需求日期 <= @v_enddate)

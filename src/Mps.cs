@@ -70,10 +70,7 @@ namespace brametra
 			m_demtemp=DemandTable.Copy();
 			m_demtemp.Columns.Add("remove",typeof(bool));
 			m_demtable=m_demtemp.Clone();//m_demtable是预测表的克隆(有remove列)
-			// The supply table keeps only the schema of SupplyTable; its rows are never copied, so
-			// existing supply always starts empty in m_suptemp and CalBySupply only ever sees an
-			// empty table.
-			m_suptemp=SupplyTable.Clone();//SupplyTable令单表
+			m_suptemp=SupplyTable.Copy();//SupplyTable令单表
 			m_suptemp.Columns.Add("remove",typeof(bool));
 			m_suptable=m_suptemp.Clone();
 			m_reltemp=new DataTable();//供需关挂表
@@ -159,15 +156,15 @@ namespace brametra
 		/// </summary>
 		private void CalBySupply()//MPS -- MPS
 		{
-			for(;m_suptemp.Rows.Count>0;)
+			// Ends when the demand runs out: the supply still in m_suptemp is what is left over
+			for(;m_suptemp.Rows.Count>0 && m_demtemp.Rows.Count>0;)
 			{
 				bool first=true;
 				DataRow supRow=m_suptemp.Rows[0];//supRow--要处理的第一行
 				for(;m_demtemp.Rows.Count>0;)
 				{
 					DataRow demRow=m_demtemp.Rows[0];
-					// If this supply has nothing left to reserve, neither branch runs and no row
-					// is deleted, so the inner loop never ends while any demand remains.
+					// A supply with nothing left to reserve is moved out as it is (else below)
 					if(Convert.ToDouble(supRow["令单余量"])-Convert.ToDouble(supRow["预约数量"])!=0)
 					{
 						if(first)
@@ -204,6 +201,12 @@ namespace brametra
 							break;
 						}
 					}
+					else
+					{
+						m_suptable.Rows.Add(supRow.ItemArray);
+						supRow.Delete();
+						break;
+					}
 				}
 			}
 			foreach(DataRow Row in m_suptemp.Rows)
@@ -226,7 +229,7 @@ namespace brametra
 			// The sentinel order number "*********" means the demand has no approved order, so the
 			// forecast number and line are used instead.
 			Row["no"]=demRow["审核单号"].Equals("*********")?demRow["预测单号"]:demRow["审核单号"];
-			Row["seq"]=demRow["审核行号"].Equals("*********")?demRow["预测行号"]:demRow["审核行号"];
+			Row["seq"]=demRow["审核单号"].Equals("*********")?demRow["预测行号"]:demRow["审核行号"];
 			Row["part"]=demRow["物料编号"];
 			Row["sdate"]=demRow["供需日期"];
 			Row["qty"]=demRow["令单余量"];
@@ -308,8 +311,6 @@ namespace brametra
 				rRow["relno"]=sRow["审核单号"];
 				rRow["relseq"]=sRow["审核行号"];
 				rRow["no"]=Row["审核单号"].Equals("*********")?Row["预测单号"]:Row["审核单号"];
-				// Unlike RecSup2Dem, this checks the order number, not the line number, when it
-				// chooses the line number.
 				rRow["seq"]=Row["审核单号"].Equals("*********")?Row["预测行号"]:Row["审核行号"];
 				rRow["sdate"]=Row["供需日期"];
 				rRow["part"]=Row["物料编号"];

@@ -81,9 +81,7 @@ namespace brametra
 			m_demtemp = DemandTable.Copy();
 			m_demtemp.Columns.Add("remove",typeof(Boolean));
 			m_demtable = m_demtemp.Clone();
-			// Clone copies only the schema. The supply rows passed in are never loaded, so
-			// m_suptemp starts empty.
-			m_suptemp = SupplyTable.Clone();
+			m_suptemp = SupplyTable.Copy();
 			m_suptemp.Columns.Add("remove",typeof(Boolean));
 			m_suptable = m_suptemp.Clone();
 			m_reltemp = new DataTable();
@@ -161,16 +159,15 @@ namespace brametra
 		}
 		private void CalBySupply()
 		{
-			while(m_suptemp.Rows.Count>0)
+			// Ends when the demand runs out: the supply still in m_suptemp is what is left over
+			while(m_suptemp.Rows.Count>0 && m_demtemp.Rows.Count>0)
 			{
 				bool flagsup = true;
 				DataRow suprow = m_suptemp.Rows[0];
 				while(m_demtemp.Rows.Count>0)
 				{
 					DataRow demrow = m_demtemp.Rows[0];
-					// A supply row with nothing left unreserved is never deleted or broken out of,
-					// so this inner loop only ends once demand runs out. The outer loop then keeps
-					// reading the same row.
+					// A supply row with nothing left unreserved is moved out as it is (else below)
 					if(Convert.ToDouble(suprow["令单余量"])-Convert.ToDouble(suprow["预约数量"])!=0)
 					{
 						if(flagsup) // 第一次设置预约数量
@@ -212,6 +209,12 @@ namespace brametra
 							break;
 						}
 					}
+					else
+					{
+						m_suptable.Rows.Add(suprow.ItemArray);
+						suprow.Delete();
+						break;
+					}
 				}
 			}
 			// 表明还有富余量
@@ -229,7 +232,7 @@ namespace brametra
 			// A demand whose audit number is the placeholder is keyed by its forecast number and
 			// line instead.
 			row["no"] = demRow["审核单号"].Equals("*********")?demRow["预测单号"]:demRow["审核单号"];
-			row["seq"] = demRow["审核行号"].Equals("*********")?demRow["预测行号"]:demRow["审核行号"];
+			row["seq"] = demRow["审核单号"].Equals("*********")?demRow["预测行号"]:demRow["审核行号"];
 			row["part"] = demRow["物料编号"];
 			row["sdate"] = demRow["供需日期"];
 			row["qty"] = demRow["令单余量"];
@@ -309,8 +312,6 @@ namespace brametra
 				relrow["relno"] = suprow["审核单号"];
 				relrow["relseq"] = suprow["审核行号"];
 				relrow["no"] = demrow["审核单号"].Equals("*********")?demrow["预测单号"]:demrow["审核单号"];
-				// This branch tests the audit number, not the audit line, when it picks the line
-				// value.
 				relrow["seq"] = demrow["审核单号"].Equals("*********")?demrow["预测行号"]:demrow["审核行号"];
 				relrow["sdate"] = demrow["供需日期"];
 				relrow["part"] = demrow["物料编号"];

@@ -342,6 +342,23 @@ public class MpsTests
 	}
 
 	[Fact]
+	public void Demand_explosion_nets_the_open_orders_and_plans_the_shortfall_only()
+	{
+		fx.Execute("IF NOT EXISTS (SELECT * FROM 计划管理_计划参数 WHERE 关键字 = '1') INSERT INTO 计划管理_计划参数 (关键字, 上次计划, 冻结天数, 截止天数, 截止日期, 预测版本, 编码) VALUES ('1', 0, 0, 365, @d, '1', '')", ("@d", DateTime.Today.AddYears(1)));
+		fx.Execute("IF NOT EXISTS (SELECT * FROM 计划管理_排程参数 WHERE 关键字 = '2') INSERT INTO 计划管理_排程参数 (关键字, 上次计划) VALUES ('2', 0)");
+		// 30 ordered; an approved production order of 5 and a purchase line of 4 open: 21 to plan
+		string item = Code("MN"), order = Code("SO").Substring(0, 9), made = Code("MO").Substring(0, 9), bought = Code("PO").Substring(0, 9);
+		SeedItem(item, "MPS");
+		fx.Execute("UPDATE 物料档案_控制档案 SET 需求运算 = 'Y' WHERE 物料编号 = @n", ("@n", item));
+		fx.Execute("INSERT INTO 销售订单_订单子表 (销售订单号, 行号, 物料编号, 数量, 累计发货数量, 预发日期) VALUES (@o, 1, @n, 30, 0, @d)", ("@o", order), ("@n", item), ("@d", DateTime.Today.AddDays(20)));
+		fx.Execute("INSERT INTO 生产控制_已审订单 (生产订单号, 行号, 物料编号, 类型, 状态, 生产数量, 完工数量, 预完工日) VALUES (@o, 1, @n, 'M', '1', 5, 0, @d)", ("@o", made), ("@n", item), ("@d", DateTime.Today.AddDays(5)));
+		fx.Execute("INSERT INTO 采购进货_订单子表 (采购订单号, 采购订单行号, 物料编号, 状态, 数量, 到货数量, 预交日期) VALUES (@o, 1, @n, 'AP', 4, 0, @d)", ("@o", bought), ("@n", item), ("@d", DateTime.Today.AddDays(10)));
+
+		Assert.True(Jobs.OpenEntry(fx.Login(), "MPS需求展开", "PlanManage/MpsCount/countdemand.aspx").Form().Toolbar("Toolbar1", "btnCalculate").HasScript("展开完毕"));
+		Assert.Equal(21m, fx.Scalar<decimal>("SELECT SUM(建议计划量) FROM 计划管理_供需主表 WHERE 物料编号 = @n", ("@n", item)));
+	}
+
+	[Fact]
 	public void Demand_explosion_gives_the_demand_and_promise_queries_the_sales_order_as_demand()
 	{
 		fx.Execute("IF NOT EXISTS (SELECT * FROM 计划管理_计划参数 WHERE 关键字 = '1') INSERT INTO 计划管理_计划参数 (关键字, 上次计划, 冻结天数, 截止天数, 截止日期, 预测版本, 编码) VALUES ('1', 0, 0, 365, @d, '1', '')", ("@d", DateTime.Today.AddYears(1)));

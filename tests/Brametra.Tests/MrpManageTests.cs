@@ -19,11 +19,12 @@ public class MrpManageTests
 	static string Code(string prefix) => prefix + Guid.NewGuid().ToString("N").Substring(0, 8).ToUpperInvariant();
 
 	/// <summary>An item MRP plans (计划方法 MRP) got by <paramref name="how"/> (M made, P bought), on hand <paramref name="onHand"/>,
-	/// at the bill level <paramref name="level"/> (低位代码, as 低位码重置 leaves it).</summary>
-	void SeedItem(string no, string how, decimal onHand = 0, int lead = 0, int level = 0)
+	/// at the bill level <paramref name="level"/> (低位代码, as 低位码重置 leaves it), of the supply/demand policy
+	/// <paramref name="policy"/> (none, as the item pages leave it, is planned 'PE').</summary>
+	void SeedItem(string no, string how, decimal onHand = 0, int lead = 0, int level = 0, string policy = "LP")
 	{
 		fx.Execute("INSERT INTO 物料档案_基本档案 (物料编号, 物料名称, 物料规格, 库存, 购制, 计划员, 低位代码) VALUES (@n, N'MRP件', '', 'R', @h, N'001', @v)", ("@n", no), ("@h", how), ("@v", level));
-		fx.Execute("INSERT INTO 物料档案_控制档案 (物料编号, 计划方法, 使用状态, 需求运算, 供需政策, 最小订货量, 最大订货量, 订货基数, MRP提前期, 结构批量) VALUES (@n, 'MRP', 1, 'T', 'LP', 0, 0, 0, @l, 1)", ("@n", no), ("@l", lead));
+		fx.Execute("INSERT INTO 物料档案_控制档案 (物料编号, 计划方法, 使用状态, 需求运算, 供需政策, 最小订货量, 最大订货量, 订货基数, MRP提前期, 结构批量) VALUES (@n, 'MRP', 1, 'T', @p, 0, 0, 0, @l, 1)", ("@n", no), ("@l", lead), ("@p", (object)policy ?? DBNull.Value));
 		fx.Execute("INSERT INTO 物料档案_数量档案 (物料编号, 物料单位, 安全库存, 现有数量) VALUES (@n, N'件', 0, @q)", ("@n", no), ("@q", onHand));
 	}
 
@@ -130,6 +131,31 @@ public class MrpManageTests
 		// component are needed, of which 1 is on hand: a planned purchase order (令单形态 4 PLPO) of 11 due that Friday
 		var plan = fx.Query("SELECT 类型, 建议计划量, 供需日期 FROM 计划管理_供需主表 WHERE 物料编号 = @n", ("@n", child)).Rows.Cast<System.Data.DataRow>().Single();
 		Assert.Equal(("4", 11m, due.AddDays(-3)), ((string)plan[0], Convert.ToDecimal(plan[1]), Convert.ToDateTime(plan[2])));
+	}
+
+	[Fact]
+	public void Mrp_explosion_nets_stock_and_the_open_approved_orders_and_plans_the_shortfall_only()
+	{
+		// A: 12 needed, 4 on hand, an approved order of 3 open: 5 to plan. B: 1 and 2 needed on one day, 2 later,
+		// orders of 3 then 4 open: the first order is used up by the first day, the second covers the other and
+		// keeps 2 over
+		string a = Code("MRA"), b = Code("MRB"), forecast = Random.Shared.Next(100000, 999990).ToString();
+		string oa = Code("MA").Substring(0, 9), ob1 = Code("MB").Substring(0, 9), ob2 = Code("MB").Substring(0, 9);
+		SeedItem(a, "M", onHand: 4, policy: null);
+		SeedItem(b, "M", policy: null);
+		int line = 1;
+		foreach (var (item, qty, days) in new[] { (a, 12, 20), (b, 1, 10), (b, 2, 10), (b, 2, 20) })
+			fx.Execute("INSERT INTO 计划管理_MRP预测 (预测编号, 行号, 物料编号, 需求数量, 需求日期) VALUES (@f, @l, @p, @q, @d)",
+				("@f", forecast), ("@l", line++), ("@p", item), ("@q", qty), ("@d", DateTime.Today.AddDays(days)));
+		foreach (var (order, item, qty, days) in new[] { (oa, a, 3, 15), (ob1, b, 3, 5), (ob2, b, 4, 15) })
+			fx.Execute("INSERT INTO 生产控制_已审订单 (生产订单号, 行号, 类型, 状态, 物料编号, 生产数量, 预开工日, 预完工日, 完工数量) VALUES (@o, 1, 'M', '1', @i, @q, @s, @e, 0)",
+				("@o", order), ("@i", item), ("@q", qty), ("@s", DateTime.Today), ("@e", DateTime.Today.AddDays(days)));
+
+		RunMrp(fx.Login());
+		Assert.Equal(5m, fx.Scalar<decimal>("SELECT SUM(建议计划量) FROM 计划管理_供需主表 WHERE 物料编号 = @n", ("@n", a)));
+		Assert.Equal(0, fx.Scalar<int>("SELECT COUNT(*) FROM 计划管理_供需主表 WHERE 物料编号 = @n", ("@n", b)));
+		decimal Replan(string order) => fx.Scalar<decimal>("SELECT 重规划量 FROM 计划管理_供需展开 WHERE 审核单号 = @o AND 供需 = 'S'", ("@o", order));
+		Assert.Equal((0m, 0m, -2m), (Replan(oa), Replan(ob1), Replan(ob2)));
 	}
 
 	[Fact]
