@@ -398,6 +398,9 @@ public class MrpManageTests
 		fx.Execute("INSERT INTO 基础信息_客户档案 (客户编号, 客户名称, 客户简称) VALUES (@c, N'未来供需客户', N'供需客户')", ("@c", customer));
 		fx.Execute("INSERT INTO 销售订单_订单主表 (销售订单号, 状态, 客户编号, 预出仓库) VALUES (@o, 'OP', @c, 'W2')", ("@o", so), ("@c", customer));
 		fx.Execute("INSERT INTO 销售订单_订单子表 (销售订单号, 行号, 分类行号, 物料编号, 数量, 库存数量, 退货数量, 累计发货数量, 预发日期) VALUES (@o, 1, 1, @n, 3, 0, 0, 0, @d)", ("@o", so), ("@n", item), ("@d", DateTime.Today.AddDays(15)));
+		// and an approved production order (类型 M, as the order pages write it), due on day 20
+		string mo = Code("MO").Substring(0, 9);
+		fx.Execute("INSERT INTO 生产控制_已审订单 (生产订单号, 行号, 类型, 状态, 物料编号, 生产数量, 完工数量, 预开工日, 预完工日, 预入仓库) VALUES (@o, 1, 'M', '1', @n, 4, 0, @s, @d, 'W3')", ("@o", mo), ("@n", item), ("@s", DateTime.Today), ("@d", DateTime.Today.AddDays(20)));
 		var b = fx.Login();
 		RunMrp(b);
 
@@ -436,6 +439,7 @@ public class MrpManageTests
 		Assert.Equal("采购", shown.Form()["txtType"]);
 		var future = shown.Table("DataGridPro1_theDataGrid").Where(l => l.Length > 8 && (l[3] == po || l[3] == so)).Select(l => string.Join(",", l[1], l[2], l[3], l[5], l[7], l[8])).ToList();
 		Assert.Equal(new[] { ",审核采购," + po + ",W1,5,5", "未来供需客户,客户销售订单," + so + ",W2,3,2" }, future);
+		Assert.Contains(shown.Table("DataGridPro1_theDataGrid"), l => l.Length > 5 && l[2] == "审核生产订单" && l[3] == mo && l[5] == "W3");
 
 		// 新计划查询: the item, its planned order overdue for release
 		entry = Jobs.OpenEntry(b, Group, Dir + "querynew.aspx");

@@ -346,11 +346,11 @@ namespace brametra.PlanManage.MrpManage
 						}
 						dr.Close() ;
 						break;
-					// Only production orders of type '0' or '2' are counted. 完工数量 is what gets
-					// added to the balance.
+					// The production orders the order pages write (类型 'M' or 'C') are counted. 完工数量
+					// is what gets added to the balance.
 					case "0":	//审核生产订单
 				
-						sql = @"SELECT 生产数量, 完工数量, 预开工日, 预入仓库 FROM 生产控制_已审订单 WHERE ((类型 = '0') OR (类型 = '2')) AND 生产订单号=@DocumentID AND 行号=@Item" ;
+						sql = @"SELECT 生产数量, 完工数量, 预开工日, 预入仓库 FROM 生产控制_已审订单 WHERE ((类型 = 'M') OR (类型 = 'C')) AND 生产订单号=@DocumentID AND 行号=@Item" ;
 
 						sc.CommandText = sql ;
 						dr = sc.ExecuteReader() ;
