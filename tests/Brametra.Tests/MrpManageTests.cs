@@ -360,10 +360,14 @@ public class MrpManageTests
 		fx.Execute("DELETE FROM 计划管理_物料需求计划");
 		var entry = Jobs.OpenEntry(fx.Login(), Group, Dir + "planedit.aspx");
 		var grid = entry.Frame("frame_down");
-		// the grid's script writes the view it opens in (ROP) into txtClientHidden
+		// the grid's script writes the view it opens in (ROP) into txtClientHidden; MRP is ticked first
 		Assert.True(grid.Form().Has("txtClientHidden") && grid.HasScript("document.all.txtClientHidden.value =\"ROP\""));
-		var down = grid.Form();
-		var top = entry.Frame("frame_top").Form().Toolbar("Toolbar1", "btnAdd");
+		var radio = entry.Frame("frame_top").Form();
+		radio.Check("rdlSet", true, "MRP");
+		var switched = radio.PostBack("rdlSet");
+		Assert.True(switched.HasScript("frame_down"));
+		var down = grid.Form().Submit().Form();
+		var top = switched.Form().Toolbar("Toolbar1", "btnAdd");
 		Assert.True(top.HasScript("frame_down"));
 		var add = down.Submit().Form();
 		Assert.Equal(1, add.Fields.Count(f => f.Key == "ADDDATA0"));
@@ -383,6 +387,40 @@ public class MrpManageTests
 		Assert.True(q.Toolbar("Toolbar1", "btnDisp").HasScript("frame_down"));
 		var rows = result.Submit().Table("DataGridPro1_theDataGrid");
 		Assert.Contains(rows, r => r[0] == item);
+	}
+
+	[Fact]
+	public void Plan_edit_opened_again_in_one_login_lists_each_row_once_in_the_view_its_radio_shows()
+	{
+		string rop = Code("MRO"), mrp = Code("MRP");
+		fx.Execute("INSERT INTO 计划管理_重订货计划 (物料编号, 需求数量, 需求日期) VALUES (@n, 6, @d)", ("@n", rop), ("@d", DateTime.Today.AddDays(5)));
+		fx.Execute("INSERT INTO 计划管理_物料需求计划 (物料编号, 需求日期, 净需求) VALUES (@n, @d, 7)", ("@n", mrp), ("@d", DateTime.Today.AddDays(5)));
+		var b = fx.Login();
+		int Rows(Page grid, string item) => grid.Table("DataGridPro1_theDataGrid").Count(r => r.Length > 0 && r[0] == item);
+		Page Reopen()
+		{
+			var entry = Jobs.OpenEntry(b, Group, Dir + "planedit.aspx");
+			Assert.Equal("ROP", entry.Frame("frame_top").Form()["rdlSet"]);
+			var grid = entry.Frame("frame_down");
+			Assert.True(grid.Status == 200 && !grid.Html.Contains("Server Error"), grid.Text);
+			Assert.Equal(1, Rows(grid, rop));
+			return entry;
+		}
+		// the MRP view from the radio, then 计划修改 opened again
+		var entry = Reopen();
+		var down = entry.Frame("frame_down").Form();
+		var radio = entry.Frame("frame_top").Form();
+		radio.Check("rdlSet", true, "MRP");
+		Assert.True(radio.PostBack("rdlSet").HasScript("frame_down"));
+		Assert.Equal(1, Rows(down.Submit(), mrp));
+		// 增加 and 取消 in the ROP view, then opened again
+		entry = Reopen();
+		down = entry.Frame("frame_down").Form();
+		var top = entry.Frame("frame_top").Form().Toolbar("Toolbar1", "btnAdd");
+		down = down.Submit().Form();
+		top.Form().Toolbar("Toolbar2", "btnCancelAdd");
+		Assert.Equal(1, Rows(down.Submit(), rop));
+		Reopen();
 	}
 
 	[Fact]

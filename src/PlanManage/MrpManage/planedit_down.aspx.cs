@@ -104,8 +104,7 @@ namespace brametra.PlanManage.MrpManage
 				}
 			}
 
-			// On a first load, the table is bound twice: once by ROPBindTable above and once here.
-			// Both Fill calls target the same DataSet table.
+			// A postback binds the list of the set chosen; a first load has bound ROP above.
 			if(ViewState["planedit_Sign"]!=null)
 			{
 				switch(ViewState["planedit_Sign"].ToString()) 
@@ -604,6 +603,10 @@ namespace brametra.PlanManage.MrpManage
 			string[]  ROP = {"物料编号","需求日期","分配数量","在单数量","计划库存","毛需求","净需求","MRP计划",
 				"开始日期","BOM级次","备注"};
 
+			// A first load shows ROP: the set the toolbar left in Session on an earlier opening
+			// is dropped, or its columns and rows would come on top of ROP's.
+			if(!this.IsPostBack)
+				Session.Remove("planedit_Sign");
 			if(Session["planedit_Sign"]!=null) 
 			{
 				txtHidden.Value = Session["planedit_Sign"].ToString();
@@ -648,8 +651,7 @@ namespace brametra.PlanManage.MrpManage
 			}
 
 
-			// On a first load, ROP columns are added here. If Session also holds a sign, the
-			// columns from the switch above are added as well.
+			// On a first load, ROP columns are added here.
 			if(!this.IsPostBack)
 			{
 				for(idx =0; idx <=MRP.GetUpperBound(0); idx++) 

@@ -11,7 +11,7 @@
 	</HEAD>
 	<body leftMargin="0" topMargin="0" MS_POSITIONING="FlowLayout">
 		<form id="planedit_top" method="post" runat="server">
-			<asp:RadioButtonList id="rdlSet" runat="server" AutoPostBack="True" RepeatDirection="Horizontal"><asp:ListItem Value="MRP" Selected="True">MRP</asp:ListItem><asp:ListItem Value="ROP">ROP</asp:ListItem></asp:RadioButtonList>
+			<asp:RadioButtonList id="rdlSet" runat="server" AutoPostBack="True" RepeatDirection="Horizontal"><asp:ListItem Value="MRP">MRP</asp:ListItem><asp:ListItem Value="ROP" Selected="True">ROP</asp:ListItem></asp:RadioButtonList>
 			<iewc:Toolbar id="Toolbar1" runat="server" Width="100%">
 				<iewc:ToolbarButton id="btnAdd" Text="增加" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
 				<iewc:ToolbarButton id="btnEdit" Text="修改" ImageUrl="~/images/edit.png"></iewc:ToolbarButton>
