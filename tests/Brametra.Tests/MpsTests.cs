@@ -283,9 +283,18 @@ public class MpsTests
 			Assert.True(f.Status == 200 && !f.Html.Contains("Server Error") && !f.HasScript("没有得到物料编号"), name + ": " + f.Text);
 		}
 
+		// ReCulculate with "abc" in next week's forecast: the page's own check refuses it, nothing is saved
+		var bad = frames["mps_middle"].Form();
+		bad["model_dltNumber$ctl27$dl_txtMpsF"] = "abc";
+		Assert.True(frames["mps_top"].Form().Toolbar("Toolbar1", "btnReCulculate").HasScript("mps_left"));
+		Assert.True(frames["mps_left"].Form().Submit().HasScript("mps_middle"));
+		var refused = bad.Submit();
+		Assert.True(refused.Status == 200 && refused.Alerts.Contains("输入数值为空或不是数值型"), refused.Text);
+		Assert.Equal(0, fx.Scalar<int>("SELECT COUNT(*) FROM 计划管理_MPS预测 WHERE 物料编号 = @n", ("@n", item)));
+
 		// ReCulculate with next week's forecast typed in (the others left as they show): the left frame saves
 		// the parameters, the middle one the weekly forecast, and shows it again
-		var week = frames["mps_middle"].Form();
+		var week = refused.Form();
 		week["model_dltNumber$ctl27$dl_txtMpsF"] = "12";
 		Assert.True(frames["mps_top"].Form().Toolbar("Toolbar1", "btnReCulculate").HasScript("mps_left"));
 		Assert.True(frames["mps_left"].Form().Submit().HasScript("mps_middle"));

@@ -50,6 +50,12 @@ namespace brametra.PlanManage.MpsManage
 			// be taken before the DataList is rebound below, since rebinding replaces the posted
 			// rows. On a first request the list has no items, so null is stored.
 			Session.Add("Hash_ForeData", SaveDataInHashtable());
+			// Validate the input data before the save reads each box as a number
+			if(Session["ReCulculate"] != null && this.ValidateDataList() == -1)
+			{
+				JSUtil.Alert(this, "输入数值为空或不是数值型");
+				return;
+			}
 			if(this.IsPostBack)
 			{
 				// Runs before the demand tables are filled and the list is rebound. It therefore
@@ -99,13 +105,6 @@ namespace brametra.PlanManage.MpsManage
 			{
 				
 				JSUtil.Alert(this, "I have got a message." + Session["mps_IDParameter"].GetType().ToString());
-			}
-
-			// Validate the input data
-			if(Session["ReCulculate"] != null && this.ValidateDataList() == -1)
-			{
-				JSUtil.Alert(this, "输入数值为空或不是数值型");
-				return;
 			}
 
 			this.MpsTable();
