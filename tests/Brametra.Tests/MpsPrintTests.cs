@@ -214,6 +214,31 @@ public class MpsPrintTests
 	}
 
 	[Fact]
+	public void New_plan_query_cancel_lists_the_orders_the_plan_no_longer_needs()
+	{
+		// the run leaves an order nothing needs with a 重规划量 of minus its 令单余量; one half used keeps less
+		string unused = Code("NC"), used = unused + "U";
+		foreach (var (item, replan) in new[] { (unused, -5), (used, -2) })
+		{
+			fx.Execute("INSERT INTO 物料档案_基本档案 (物料编号, 物料名称, 物料规格, 库存, 购制) VALUES (@n, N'取消件', '', 'R', 'M')", ("@n", item));
+			fx.Execute("INSERT INTO 物料档案_控制档案 (物料编号, 计划方法, 使用状态, 需求运算) VALUES (@n, 'MPS', 1, 'Y')", ("@n", item));
+			fx.Execute("INSERT INTO 计划管理_供需展开 (物料编号, 审核单号, 审核行号, 供需日期, 审核日期, 令单形态, 令单原量, 令单余量, 重规划日, 重规划量) VALUES (@n, @o, 1, @d, @d, '0', 5, 5, @d, @r)",
+				("@n", item), ("@o", Code("M")), ("@d", DateTime.Today.AddDays(10)), ("@r", replan));
+		}
+		var entry = Jobs.OpenEntry(fx.Login(), "计划打印查询", "PlanManage/MpsPrint/querynew.aspx");
+		var f = entry.Frame("frame02").Form();
+		f.Check("CheckBoxList2$3");                          // 取消
+		f["txtStartPart"] = unused;
+		f["txtEndPart"] = used;
+		f = f.Submit().Form();
+		entry.Frame("frame01").Form().Toolbar("Toolbar1", "btnQuery");
+		f.Submit();
+		var grid = entry.Frame("frame03").Form().Submit().Text;
+		Assert.Contains(unused, grid);
+		Assert.DoesNotContain(used, grid);
+	}
+
+	[Fact]
 	public void New_plan_query_lists_after_an_mps_run_with_every_status_ticked()
 	{
 		fx.Execute("IF NOT EXISTS (SELECT * FROM 计划管理_计划参数 WHERE 关键字 = '1') INSERT INTO 计划管理_计划参数 (关键字, 上次计划, 冻结天数, 截止天数, 截止日期, 预测版本, 编码) VALUES ('1', 0, 0, 365, @d, '1', '')", ("@d", DateTime.Today.AddYears(1)));

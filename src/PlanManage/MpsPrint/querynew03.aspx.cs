@@ -239,9 +239,7 @@ namespace brametra.PlanManage.MpsPrint
 				{
 					if(row["令单形态"].Equals("0")||row["令单形态"].Equals("1")||row["令单形态"].Equals("2"))
 					{
-						// Equals compares boxed values, so this matches only if 令单余量 is a double
-						// holding exactly |重规划量|.
-						if(row["令单余量"].Equals(System.Math.Abs(System.Convert.ToDouble(row["重规划量"]))))
+						if(System.Convert.ToDouble(row["令单余量"])==System.Math.Abs(System.Convert.ToDouble(row["重规划量"])))
 						{
 							match=true;
 						}
