@@ -198,7 +198,9 @@ GO
 -- pr_mps20100_mps10220: the MPS forecast (计划管理_MPS预测) from @v_startdate to @v_enddate becomes demand
 -- ('6', its 预测编号 as 预测单号; 审核单号 '*********', no approved order, by which class Mps pegs supply to
 -- the forecast), and the expanded demand table 计划管理_供需展开 of the MPS items is
--- made again from the demand. @v_version is the forecast version of the planning parameters.
+-- made again from the demand. @v_version is the forecast version of the planning parameters. The supply
+-- gathered so far is copied into mps20120, where the run writes what it re-plans of the open orders (as
+-- pr_mrp20100_mps10110 does for MRP).
 CREATE PROCEDURE pr_mps20100_mps10220
 	@v_version nvarchar(50),
 	@v_startdate datetime,
@@ -220,6 +222,11 @@ BEGIN
 	INSERT INTO 计划管理_供需展开 (物料编号, 预测单号, 预测行号, 供需日期, 令单形态, 令单余量, 令单原量, 审核单号, 审核行号, 优先级别, 净需求量, 低位代码)
 	SELECT d.物料编号, d.预测单号, d.预测行号, d.供需日期, d.令单形态, d.令单余量, d.令单原量, d.审核单号, d.审核行号, d.优先级别, d.净需求量, d.低位代码
 	FROM 计划管理_预测需求 d
+
+	DELETE FROM mps20120
+	INSERT INTO mps20120 (物料编号, 供需日期, 优先级别, 令单形态, 预测单号, 行号, 审核单号, 审核行号, 低位代码, 重规划日, 重规划量, 预约数量)
+	SELECT 物料编号, 供需日期, 优先级别, 令单形态, 预测单号, 行号, 审核单号, 审核行号, 低位代码, 重规划日, 重规划量, 预约数量
+	FROM 计划管理_预测供应
 END
 GO
 
@@ -255,10 +262,15 @@ BEGIN
 END
 GO
 
--- pr_mps20100_mps20100_s / _d: after the run, supply and demand rows left with nothing open are removed.
+-- pr_mps20100_mps20100_s / _d: after the run, the re-planning the run wrote to mps20120 (重规划日, 重规划量,
+-- 预约数量) is carried to the open orders, and supply and demand rows left with nothing open are removed.
 CREATE PROCEDURE pr_mps20100_mps20100_s
 AS
 BEGIN
+	UPDATE 计划管理_预测供应 SET 重规划日 = w.重规划日, 重规划量 = w.重规划量, 预约数量 = w.预约数量
+	FROM 计划管理_预测供应 s, mps20120 w
+	WHERE s.物料编号 = w.物料编号 AND s.令单形态 = w.令单形态 AND s.审核单号 = w.审核单号 AND s.审核行号 = w.审核行号
+		AND s.预测单号 = w.预测单号 AND s.行号 = w.行号 AND s.令单形态 <> '4'
 	DELETE FROM 计划管理_预测供应 WHERE ISNULL(令单余量, 0) <= 0
 END
 GO

@@ -214,18 +214,25 @@ public class MpsPrintTests
 	}
 
 	[Fact]
-	public void New_plan_query_cancel_lists_the_orders_the_plan_no_longer_needs()
+	public void New_plan_query_cancel_lists_the_orders_an_mps_run_no_longer_needs()
 	{
-		// the run leaves an order nothing needs with a 重规划量 of minus its 令单余量; one half used keeps less
+		fx.Execute("IF NOT EXISTS (SELECT * FROM 计划管理_计划参数 WHERE 关键字 = '1') INSERT INTO 计划管理_计划参数 (关键字, 上次计划, 冻结天数, 截止天数, 截止日期, 预测版本, 编码) VALUES ('1', 0, 0, 365, @d, '1', '')", ("@d", DateTime.Today.AddYears(1)));
+		fx.Execute("IF NOT EXISTS (SELECT * FROM 计划管理_排程参数 WHERE 关键字 = '2') INSERT INTO 计划管理_排程参数 (关键字, 上次计划) VALUES ('2', 0)");
+		// an approved order of 5 nothing needs (the run re-plans it by -5: to cancel), one of 5 of which a sales
+		// order needs 3 (re-planned by -2)
 		string unused = Code("NC"), used = unused + "U";
-		foreach (var (item, replan) in new[] { (unused, -5), (used, -2) })
+		foreach (var item in new[] { unused, used })
 		{
-			fx.Execute("INSERT INTO 物料档案_基本档案 (物料编号, 物料名称, 物料规格, 库存, 购制) VALUES (@n, N'取消件', '', 'R', 'M')", ("@n", item));
-			fx.Execute("INSERT INTO 物料档案_控制档案 (物料编号, 计划方法, 使用状态, 需求运算) VALUES (@n, 'MPS', 1, 'Y')", ("@n", item));
-			fx.Execute("INSERT INTO 计划管理_供需展开 (物料编号, 审核单号, 审核行号, 供需日期, 审核日期, 令单形态, 令单原量, 令单余量, 重规划日, 重规划量) VALUES (@n, @o, 1, @d, @d, '0', 5, 5, @d, @r)",
-				("@n", item), ("@o", Code("M")), ("@d", DateTime.Today.AddDays(10)), ("@r", replan));
+			fx.Execute("INSERT INTO 物料档案_基本档案 (物料编号, 物料名称, 物料规格, 库存, 购制, 计划员) VALUES (@n, N'取消件', '', 'R', 'M', N'001')", ("@n", item));
+			fx.Execute("INSERT INTO 物料档案_控制档案 (物料编号, 计划方法, 使用状态, 需求运算, 最小订货量, 最大订货量, 订货基数, MRP提前期) VALUES (@n, 'MPS', 1, 'Y', 1, 1000, 1, 0)", ("@n", item));
+			fx.Execute("INSERT INTO 物料档案_数量档案 (物料编号, 物料单位, 安全库存, 现有数量) VALUES (@n, N'件', 0, 0)", ("@n", item));
+			fx.Execute("INSERT INTO 生产控制_已审订单 (生产订单号, 行号, 物料编号, 类型, 状态, 生产数量, 完工数量, 预完工日) VALUES (@o, 1, @n, 'M', '1', 5, 0, @d)", ("@o", Code("M").Substring(0, 9)), ("@n", item), ("@d", DateTime.Today.AddDays(5)));
 		}
-		var entry = Jobs.OpenEntry(fx.Login(), "计划打印查询", "PlanManage/MpsPrint/querynew.aspx");
+		fx.Execute("INSERT INTO 销售订单_订单子表 (销售订单号, 行号, 物料编号, 数量, 累计发货数量, 预发日期) VALUES (@o, 1, @n, 3, 0, @d)", ("@o", Code("S").Substring(0, 9)), ("@n", used), ("@d", DateTime.Today.AddDays(10)));
+		var b = fx.Login();
+		Assert.True(Jobs.OpenEntry(b, "MPS需求展开", "PlanManage/MpsCount/countdemand.aspx").Form().Toolbar("Toolbar1", "btnCalculate").HasScript("展开完毕"));
+
+		var entry = Jobs.OpenEntry(b, "计划打印查询", "PlanManage/MpsPrint/querynew.aspx");
 		var f = entry.Frame("frame02").Form();
 		f.Check("CheckBoxList2$3");                          // 取消
 		f["txtStartPart"] = unused;
