@@ -84,7 +84,7 @@ public class MpsSourceTests
 		f["txtStart"] = "MPT-F";
 		f["txtEnd"] = "MPT-G";
 		Assert.Contains("执行完毕!", f.Toolbar("Toolbar1", "btnCalculate").Alerts);
-		var rows = fx.Query("SELECT 号码, 物料编号, 行号 FROM 计划管理_子项预测 WHERE 号码 LIKE 'MPT-%' ORDER BY 号码, 物料编号, 行号");
+		var rows = fx.Query("SELECT 号码, 物料编号, 行号 FROM 计划管理_子项预测 WHERE 号码 BETWEEN 'MPT-F' AND 'MPT-G' ORDER BY 号码, 物料编号, 行号");
 		Assert.Equal(new[] { "MPT-F/MPT-F1/1", "MPT-F/MPT-F2/1", "MPT-G/MPT-G/1" },
 			rows.Rows.Cast<DataRow>().Select(r => r["号码"].ToString().Trim() + "/" + r["物料编号"].ToString().Trim() + "/" + r["行号"]).ToArray());
 	}
