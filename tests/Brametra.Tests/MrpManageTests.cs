@@ -19,11 +19,12 @@ public class MrpManageTests
 	static string Code(string prefix) => prefix + Guid.NewGuid().ToString("N").Substring(0, 8).ToUpperInvariant();
 
 	/// <summary>An item MRP plans (计划方法 MRP) got by <paramref name="how"/> (M made, P bought), on hand <paramref name="onHand"/>,
-	/// at the bill level <paramref name="level"/> (低位代码, as 低位码重置 leaves it).</summary>
-	void SeedItem(string no, string how, decimal onHand = 0, int lead = 0, int level = 0)
+	/// at the bill level <paramref name="level"/> (低位代码, as 低位码重置 leaves it), of the supply/demand policy
+	/// <paramref name="policy"/> (none, as the item pages leave it, is planned 'PE').</summary>
+	void SeedItem(string no, string how, decimal onHand = 0, int lead = 0, int level = 0, string policy = "LP")
 	{
 		fx.Execute("INSERT INTO 物料档案_基本档案 (物料编号, 物料名称, 物料规格, 库存, 购制, 计划员, 低位代码) VALUES (@n, N'MRP件', '', 'R', @h, N'001', @v)", ("@n", no), ("@h", how), ("@v", level));
-		fx.Execute("INSERT INTO 物料档案_控制档案 (物料编号, 计划方法, 使用状态, 需求运算, 供需政策, 最小订货量, 最大订货量, 订货基数, MRP提前期, 结构批量) VALUES (@n, 'MRP', 1, 'T', 'LP', 0, 0, 0, @l, 1)", ("@n", no), ("@l", lead));
+		fx.Execute("INSERT INTO 物料档案_控制档案 (物料编号, 计划方法, 使用状态, 需求运算, 供需政策, 最小订货量, 最大订货量, 订货基数, MRP提前期, 结构批量) VALUES (@n, 'MRP', 1, 'T', @p, 0, 0, 0, @l, 1)", ("@n", no), ("@l", lead), ("@p", (object)policy ?? DBNull.Value));
 		fx.Execute("INSERT INTO 物料档案_数量档案 (物料编号, 物料单位, 安全库存, 现有数量) VALUES (@n, N'件', 0, @q)", ("@n", no), ("@q", onHand));
 	}
 
@@ -130,6 +131,31 @@ public class MrpManageTests
 		// component are needed, of which 1 is on hand: a planned purchase order (令单形态 4 PLPO) of 11 due that Friday
 		var plan = fx.Query("SELECT 类型, 建议计划量, 供需日期 FROM 计划管理_供需主表 WHERE 物料编号 = @n", ("@n", child)).Rows.Cast<System.Data.DataRow>().Single();
 		Assert.Equal(("4", 11m, due.AddDays(-3)), ((string)plan[0], Convert.ToDecimal(plan[1]), Convert.ToDateTime(plan[2])));
+	}
+
+	[Fact]
+	public void Mrp_explosion_nets_stock_and_the_open_approved_orders_and_plans_the_shortfall_only()
+	{
+		// A: 12 needed, 4 on hand, an approved order of 3 open: 5 to plan. B: 1 and 2 needed on one day, 2 later,
+		// orders of 3 then 4 open: the first order is used up by the first day, the second covers the other and
+		// keeps 2 over
+		string a = Code("MRA"), b = Code("MRB"), forecast = Random.Shared.Next(100000, 999990).ToString();
+		string oa = Code("MA").Substring(0, 9), ob1 = Code("MB").Substring(0, 9), ob2 = Code("MB").Substring(0, 9);
+		SeedItem(a, "M", onHand: 4, policy: null);
+		SeedItem(b, "M", policy: null);
+		int line = 1;
+		foreach (var (item, qty, days) in new[] { (a, 12, 20), (b, 1, 10), (b, 2, 10), (b, 2, 20) })
+			fx.Execute("INSERT INTO 计划管理_MRP预测 (预测编号, 行号, 物料编号, 需求数量, 需求日期) VALUES (@f, @l, @p, @q, @d)",
+				("@f", forecast), ("@l", line++), ("@p", item), ("@q", qty), ("@d", DateTime.Today.AddDays(days)));
+		foreach (var (order, item, qty, days) in new[] { (oa, a, 3, 15), (ob1, b, 3, 5), (ob2, b, 4, 15) })
+			fx.Execute("INSERT INTO 生产控制_已审订单 (生产订单号, 行号, 类型, 状态, 物料编号, 生产数量, 预开工日, 预完工日, 完工数量) VALUES (@o, 1, 'M', '1', @i, @q, @s, @e, 0)",
+				("@o", order), ("@i", item), ("@q", qty), ("@s", DateTime.Today), ("@e", DateTime.Today.AddDays(days)));
+
+		RunMrp(fx.Login());
+		Assert.Equal(5m, fx.Scalar<decimal>("SELECT SUM(建议计划量) FROM 计划管理_供需主表 WHERE 物料编号 = @n", ("@n", a)));
+		Assert.Equal(0, fx.Scalar<int>("SELECT COUNT(*) FROM 计划管理_供需主表 WHERE 物料编号 = @n", ("@n", b)));
+		decimal Replan(string order) => fx.Scalar<decimal>("SELECT 重规划量 FROM 计划管理_供需展开 WHERE 审核单号 = @o AND 供需 = 'S'", ("@o", order));
+		Assert.Equal((0m, 0m, -2m), (Replan(oa), Replan(ob1), Replan(ob2)));
 	}
 
 	[Fact]
@@ -334,10 +360,14 @@ public class MrpManageTests
 		fx.Execute("DELETE FROM 计划管理_物料需求计划");
 		var entry = Jobs.OpenEntry(fx.Login(), Group, Dir + "planedit.aspx");
 		var grid = entry.Frame("frame_down");
-		// the grid's script writes the view it opens in (ROP) into txtClientHidden
+		// the grid's script writes the view it opens in (ROP) into txtClientHidden; MRP is ticked first
 		Assert.True(grid.Form().Has("txtClientHidden") && grid.HasScript("document.all.txtClientHidden.value =\"ROP\""));
-		var down = grid.Form();
-		var top = entry.Frame("frame_top").Form().Toolbar("Toolbar1", "btnAdd");
+		var radio = entry.Frame("frame_top").Form();
+		radio.Check("rdlSet", true, "MRP");
+		var switched = radio.PostBack("rdlSet");
+		Assert.True(switched.HasScript("frame_down"));
+		var down = grid.Form().Submit().Form();
+		var top = switched.Form().Toolbar("Toolbar1", "btnAdd");
 		Assert.True(top.HasScript("frame_down"));
 		var add = down.Submit().Form();
 		Assert.Equal(1, add.Fields.Count(f => f.Key == "ADDDATA0"));
@@ -360,6 +390,40 @@ public class MrpManageTests
 	}
 
 	[Fact]
+	public void Plan_edit_opened_again_in_one_login_lists_each_row_once_in_the_view_its_radio_shows()
+	{
+		string rop = Code("MRO"), mrp = Code("MRP");
+		fx.Execute("INSERT INTO 计划管理_重订货计划 (物料编号, 需求数量, 需求日期) VALUES (@n, 6, @d)", ("@n", rop), ("@d", DateTime.Today.AddDays(5)));
+		fx.Execute("INSERT INTO 计划管理_物料需求计划 (物料编号, 需求日期, 净需求) VALUES (@n, @d, 7)", ("@n", mrp), ("@d", DateTime.Today.AddDays(5)));
+		var b = fx.Login();
+		int Rows(Page grid, string item) => grid.Table("DataGridPro1_theDataGrid").Count(r => r.Length > 0 && r[0] == item);
+		Page Reopen()
+		{
+			var entry = Jobs.OpenEntry(b, Group, Dir + "planedit.aspx");
+			Assert.Equal("ROP", entry.Frame("frame_top").Form()["rdlSet"]);
+			var grid = entry.Frame("frame_down");
+			Assert.True(grid.Status == 200 && !grid.Html.Contains("Server Error"), grid.Text);
+			Assert.Equal(1, Rows(grid, rop));
+			return entry;
+		}
+		// the MRP view from the radio, then 计划修改 opened again
+		var entry = Reopen();
+		var down = entry.Frame("frame_down").Form();
+		var radio = entry.Frame("frame_top").Form();
+		radio.Check("rdlSet", true, "MRP");
+		Assert.True(radio.PostBack("rdlSet").HasScript("frame_down"));
+		Assert.Equal(1, Rows(down.Submit(), mrp));
+		// 增加 and 取消 in the ROP view, then opened again
+		entry = Reopen();
+		down = entry.Frame("frame_down").Form();
+		var top = entry.Frame("frame_top").Form().Toolbar("Toolbar1", "btnAdd");
+		down = down.Submit().Form();
+		top.Form().Toolbar("Toolbar2", "btnCancelAdd");
+		Assert.Equal(1, Rows(down.Submit(), rop));
+		Reopen();
+	}
+
+	[Fact]
 	public void Result_future_and_new_plan_queries_show_the_runs_lines_of_the_item()
 	{
 		// due inside the lead time: the planned order's release date is past
@@ -372,6 +436,9 @@ public class MrpManageTests
 		fx.Execute("INSERT INTO 基础信息_客户档案 (客户编号, 客户名称, 客户简称) VALUES (@c, N'未来供需客户', N'供需客户')", ("@c", customer));
 		fx.Execute("INSERT INTO 销售订单_订单主表 (销售订单号, 状态, 客户编号, 预出仓库) VALUES (@o, 'OP', @c, 'W2')", ("@o", so), ("@c", customer));
 		fx.Execute("INSERT INTO 销售订单_订单子表 (销售订单号, 行号, 分类行号, 物料编号, 数量, 库存数量, 退货数量, 累计发货数量, 预发日期) VALUES (@o, 1, 1, @n, 3, 0, 0, 0, @d)", ("@o", so), ("@n", item), ("@d", DateTime.Today.AddDays(15)));
+		// and an approved production order (类型 M, as the order pages write it), due on day 20
+		string mo = Code("MO").Substring(0, 9);
+		fx.Execute("INSERT INTO 生产控制_已审订单 (生产订单号, 行号, 类型, 状态, 物料编号, 生产数量, 完工数量, 预开工日, 预完工日, 预入仓库) VALUES (@o, 1, 'M', '1', @n, 4, 0, @s, @d, 'W3')", ("@o", mo), ("@n", item), ("@s", DateTime.Today), ("@d", DateTime.Today.AddDays(20)));
 		var b = fx.Login();
 		RunMrp(b);
 
@@ -410,6 +477,7 @@ public class MrpManageTests
 		Assert.Equal("采购", shown.Form()["txtType"]);
 		var future = shown.Table("DataGridPro1_theDataGrid").Where(l => l.Length > 8 && (l[3] == po || l[3] == so)).Select(l => string.Join(",", l[1], l[2], l[3], l[5], l[7], l[8])).ToList();
 		Assert.Equal(new[] { ",审核采购," + po + ",W1,5,5", "未来供需客户,客户销售订单," + so + ",W2,3,2" }, future);
+		Assert.Contains(shown.Table("DataGridPro1_theDataGrid"), l => l.Length > 5 && l[2] == "审核生产订单" && l[3] == mo && l[5] == "W3");
 
 		// 新计划查询: the item, its planned order overdue for release
 		entry = Jobs.OpenEntry(b, Group, Dir + "querynew.aspx");
