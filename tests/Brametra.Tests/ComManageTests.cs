@@ -333,19 +333,22 @@ public class ComManageTests
 		Assert.Equal("未接收", fx.Scalar<string>("SELECT s.流程状态 FROM 协同办公_流程汇总 h, 协同办公_流程步骤 s WHERE h.文件记录编号 = s.文件记录编号 AND s.步骤编号 = 1 AND h.文件记录名称 = @c", ("@c", card)).Trim());
 	}
 
-	/// <summary>工作流程办理 on a fixed flow of two steps whose card has 事由 (written at step 1) and 意见 (step 2): the
-	/// first 接收 puts the card inside the form and keeps what is typed; 办理's button is 转交, which hands the work to
-	/// the person chosen from the step's list; step 2 is received with the card's values and its 办结 finishes the work.</summary>
+	/// <summary>工作流程办理 on a fixed flow of two steps whose card has 事由 (written at step 1, admin) and 意见 (step 2,
+	/// a second user): the first 接收 puts the card inside the form and keeps what is typed; 办理's button is 转交, which
+	/// offers the handlers of step 2 and hands the work to the one chosen; step 2 is received by that user with the
+	/// card's values and its 办结 finishes the work.</summary>
 	[Fact]
 	public void Work_is_received_handed_on_and_finished()
 	{
-		string work = Key("请假"), flow = Key("流程"), reason = Key("事由");
+		string work = Key("请假"), flow = Key("流程"), reason = Key("事由"), user = Key("u");
+		fx.Execute("INSERT INTO 基础信息_用户口令 (用户帐号, 用户口令, 岗位编号, 开关) VALUES (@u, @u, N'01', 1)", ("@u", user));
 		int card = 3000 + fx.Scalar<int>("SELECT COALESCE(MAX(流程卡号), 0) FROM 协同办公_工作流卡");
-		fx.Execute("INSERT INTO 协同办公_工作流卡 (流程卡号, 流程卡名, 表单打印模块名称) VALUES (@c, @f, N'请假单');" +
+		fx.Execute("DELETE FROM 协同办公_打印选项 WHERE 流程卡号 = @c;" +   // a card number freed by 流程表单设置's test may keep its old fields
+			"INSERT INTO 协同办公_工作流卡 (流程卡号, 流程卡名, 表单打印模块名称) VALUES (@c, @f, N'请假单');" +
 			"INSERT INTO 协同办公_打印选项 (流程卡号, 打印项编号, 打印项名称, 打印类别, 宽度, 高度, 此字段之后换行) VALUES (@c, N'1', N'事由', N'单行输入框', 30, 1, N'是'), (@c, N'2', N'意见', N'多行输入框', 40, 2, N'是');" +
 			"INSERT INTO 协同办公_流程名称 (流程名称, 流程卡号, 流程类型, 有附件否) VALUES (@f, @c, N'固定流程', 0)", ("@c", card), ("@f", flow));
 		string no = fx.Scalar<int>("SELECT 流程编号 FROM 协同办公_流程名称 WHERE 流程名称 = @f", ("@f", flow)).ToString();
-		fx.Execute("INSERT INTO 协同办公_步骤名称 (流程编号, 步骤编号, 步骤名称, 经办人姓名, 可写字段名) VALUES (@n, N'1', N'部门审核', N'admin,', N'事由,'), (@n, N'2', N'经理批准', N'admin,', N'意见,')", ("@n", no));
+		fx.Execute("INSERT INTO 协同办公_步骤名称 (流程编号, 步骤编号, 步骤名称, 经办人姓名, 可写字段名) VALUES (@n, N'1', N'部门审核', N'admin,', N'事由,'), (@n, N'2', N'经理批准', @u + N',', N'意见,')", ("@n", no), ("@u", user));
 		var b = fx.Login();
 		var j = Open(b, Group, "Office/ComManage/flowWork.aspx");
 		j.Top = j.Top.Form().Toolbar("Toolbar1", "btnAdd");
@@ -377,19 +380,22 @@ public class ComManageTests
 			Assert.True(Returned(f.Toolbar("Toolbar1", "btnYes")));
 			return r;
 		}
-		void Transact(string step, string button)
+		void Transact(string step, string button, params string[] handlers)
 		{
 			Assert.True(Top(step).Form().Toolbar("Toolbar1", "nextstep").HasScript("flowWork_mainTransact.aspx"));
 			var tt = j.Main.Get("flowWork_mainTransact_top.aspx");
 			var tm = j.Main.Get("flowWork_mainTransact_main.aspx");
 			Assert.Contains(">&nbsp;" + button + "</td>", tt.Html);
+			if (handlers.Length > 0)                                    // 转交 offers the handlers of the next step
+				Assert.Equal(handlers, tm.Form().Options("NameRow1").Select(o => o.Text).ToArray());
 			Assert.True(tt.Form().Toolbar("Toolbar1", "btnNextstep").HasScript("flowWork_mainTransact_main"));
 			Assert.True(Returned(tm.Form().Submit()));
 		}
 		Receive("1", "Name0", reason);
 		Assert.Equal(reason, fx.Scalar<string>("SELECT 打印内容 FROM 协同办公_打印汇总 WHERE 文件记录编号 = @f AND 打印项编号 = N'1'", ("@f", file)));
-		Transact("1", "转交");
-		Assert.Equal("未接收", fx.Scalar<string>("SELECT 流程状态 FROM 协同办公_流程步骤 WHERE 文件记录编号 = @f AND 步骤编号 = 2 AND 用户帐号 = N'admin'", ("@f", file)).Trim());
+		Transact("1", "转交", user);
+		Assert.Equal("未接收", fx.Scalar<string>("SELECT 流程状态 FROM 协同办公_流程步骤 WHERE 文件记录编号 = @f AND 步骤编号 = 2 AND 用户帐号 = @u", ("@f", file), ("@u", user)).Trim());
+		j = Open(fx.Login(user, user), Group, "Office/ComManage/flowWork.aspx");
 		var second = Receive("2", "Name1", "同意");
 		Assert.Equal(reason, second.Form()["Name0"]);
 		Assert.Equal("同意", fx.Scalar<string>("SELECT 打印内容 FROM 协同办公_打印汇总 WHERE 文件记录编号 = @f AND 打印项编号 = N'2'", ("@f", file)));
@@ -480,8 +486,9 @@ public class ComManageTests
 	}
 
 	/// <summary>办公用品管理 / 用品采购: 增加 opens the purchase dialog; 保存 with no line is refused; two lines are
-	/// added (增行), the first item picked in the item chooser by a double click, the second typed; 保存 writes
-	/// the order with both lines and the dialog returns to the list.</summary>
+	/// added (增行), the first item picked in the item chooser by a double click, the second typed, both at a unit
+	/// price of 2.5; 保存 writes the order with both lines and the dialog returns to the list. 修改 of the order picked
+	/// in the list changes the first line; the second is kept.</summary>
 	[Fact]
 	public void Office_supplies_are_purchased()
 	{
@@ -525,21 +532,47 @@ public class ComManageTests
 		f = lines.Form();
 		Assert.Equal(item1, f["Row0Column1"]);
 		f["Row0Column2"] = "3";
-		f["Row0Column3"] = "12";
+		f["Row0Column3"] = "2.5";
 		f["Row0Column4"] = "2026-12-01";
 		Lines("btnAddAdd", f);
 		f = lines.Form();
 		Assert.Equal("3", f["Row0Column2"]);
 		f["Row1Column1"] = item2;
 		f["Row1Column2"] = "2";
-		f["Row1Column3"] = "30";
+		f["Row1Column3"] = "2.5";
 		f["Row1Column4"] = "2026-12-02";
 		var saved = Save(f);
 		Assert.True(saved.Alerts.Count == 0, string.Join(" | ", saved.Alerts));
 		Assert.True(saved.HasScript("work_main_purchase_manage_add_top.aspx?Event=Success"), string.Join("\n", saved.Scripts));
 		Assert.Equal(before + 1, fx.Scalar<int>("SELECT COUNT(*) FROM 协同办公_用品采购主表"));
 		const string LinesOf = "SELECT {0} FROM 协同办公_用品采购子表 p, 协同办公_用品库存 s WHERE p.用品编号 = s.用品编号 AND s.用品名称 = @n";
-		Assert.Equal(36, fx.Scalar<int>(string.Format(LinesOf, "CAST(SUM(p.数量 * p.单价) AS int)"), ("@n", item1)));
-		Assert.Equal(1, fx.Scalar<int>(string.Format(LinesOf, "COUNT(*)"), ("@n", item2)));
+		Assert.Equal(7.5, fx.Scalar<double>(string.Format(LinesOf, "SUM(p.数量 * p.单价)"), ("@n", item1)));
+		Assert.Equal(2.5, fx.Scalar<double>(string.Format(LinesOf, "p.单价"), ("@n", item2)));
+
+		string order = fx.Scalar<string>(string.Format(LinesOf, "p.采购入库单号"), ("@n", item1));
+		var list = entry.Get("work_main_purchase_manage.aspx").Form();   // a click on the order's row: the list submits the toolbar
+		list["DataGridPro1_iMouseClickedRowIndex"] = RowIndex(list.Page, "采购单", order).ToString();
+		list["DataGridPro1_bCtrl"] = list["DataGridPro1_bShift"] = "false";
+		var picked = list.Submit();
+		Assert.True(picked.HasScript("work_top.aspx?Event=pmanage"), string.Join("\n", picked.Scripts));
+		top = b.Post(new Uri(top.Url, "work_top.aspx?Event=pmanage"), top.Form().Fields);
+		Assert.True(top.Form().Toolbar("Toolbar1", "btnEdit").HasScript("work_main_purchase_manage.aspx?Event=btnEdit"));
+		opened = b.Post(new Uri(picked.Url, "work_main_purchase_manage.aspx?Event=btnEdit"), picked.Form().Fields);
+		Assert.True(opened.HasScript("work_main_purchase_manage_add.aspx?Event=btnEdit"), string.Join("\n", opened.Scripts));
+		dlg = opened.Get("work_main_purchase_manage_add.aspx?Event=btnEdit");
+		head = dlg.Frame("frame_top");
+		lines = dlg.Frame("frame_main");
+		f = lines.Form();
+		Assert.Equal(item1, f["Row0Column1"]);
+		f["Row0Column2"] = "6";
+		f["Row0Column3"] = "3.5";
+		Assert.True(head.Form().Toolbar("Toolbar3", "btnEditSave").HasScript("btnSave();"));
+		head = b.Post(new Uri(head.Url, "work_main_purchase_manage_add_top.aspx?Event=EditSave"), head.Form().Fields);
+		Assert.True(head.HasScript("work_main_purchase_manage_add_main.aspx?Event=EditSave"), string.Join("\n", head.Scripts));
+		saved = Lines("EditSave", f);
+		Assert.True(saved.Status == 200 && saved.Alerts.Count == 0, saved.Text);
+		Assert.Equal(21.0, fx.Scalar<double>(string.Format(LinesOf, "SUM(p.数量 * p.单价)"), ("@n", item1)));
+		Assert.Equal(5.0, fx.Scalar<double>(string.Format(LinesOf, "SUM(p.数量 * p.单价)"), ("@n", item2)));
+		Assert.Equal(2, fx.Scalar<int>("SELECT COUNT(*) FROM 协同办公_用品采购子表 WHERE 采购入库单号 = @o", ("@o", order)));
 	}
 }

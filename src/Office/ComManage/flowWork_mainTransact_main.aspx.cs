@@ -39,7 +39,7 @@ namespace brametra.office.ComManage
                     if(content[4].CompareTo(dtStepName.Rows.Count.ToString())<0)
                     {
                         TableInit1(content[6],content[7]);
-                        DataGridInit(content[4],content[7],dtStepName);
+                        DataGridInit((int.Parse(content[4])+1).ToString(),content[7],dtStepName);
                     }
                     else
                     {

@@ -273,8 +273,8 @@ namespace brametra.Office.ComManage
 						DBZenberia DB1 = new DBZenberia();
 						DB1.ExecuteSelectCommand(sql,"协同办公_用品库存");
 						DTable1 = DB1.theDataSet.Tables["协同办公_用品库存"] ;	
-						// The update names only the order number, so it writes the same values to
-						// every line of that order.
+						// The update names the order number and the stored line number (str0) of this
+						// grid line, so only that line is written.
 						CMD.Parameters.Clear();
 						CMD.CommandText = "Update  协同办公_用品采购子表 set 采购序号=@p0,用品编号=@p1,数量=@p2,单价=@p3,采购日期=@p4" ;
 						CMD.Parameters.Add(new SqlParameter("@p0",theDTable.Rows[j][0].ToString()));
@@ -282,8 +282,9 @@ namespace brametra.Office.ComManage
 						CMD.Parameters.Add(new SqlParameter("@p2",theDTable.Rows[j][2].ToString()));
 						CMD.Parameters.Add(new SqlParameter("@p3",theDTable.Rows[j][3].ToString()));
 						CMD.Parameters.Add(new SqlParameter("@p4",theDTable.Rows[j][4].ToString()));
-						CMD.CommandText += " where 采购入库单号=@p5 " ;
+						CMD.CommandText += " where 采购入库单号=@p5 and 采购序号=@p6 " ;
 						CMD.Parameters.Add(new SqlParameter("@p5",((string[])Session["strValue"])[0].ToString()));
+						CMD.Parameters.Add(new SqlParameter("@p6",str0));
 					}
 
 				}
@@ -400,10 +401,10 @@ namespace brametra.Office.ComManage
 
 				string str1 = theDTable.Rows[j][0].ToString() ;
 				string str2 = DTable.Rows[0][0].ToString() ;
-				// Quantity and unit price must parse as whole numbers; any other text throws here,
-				// outside the try block.
+				// Quantity must parse as a whole number and unit price as a number (单价 is float);
+				// any other text throws here, outside the try block.
 				int str3 =  int.Parse(theDTable.Rows[j][2].ToString()) ;
-				int str4 =  int.Parse(theDTable.Rows[j][3].ToString()) ;
+				double str4 =  double.Parse(theDTable.Rows[j][3].ToString()) ;
 				string str5 = theDTable.Rows[j][4].ToString() ;
 	
 				CMD.Parameters.Clear();
@@ -575,8 +576,8 @@ namespace brametra.Office.ComManage
 		/// </summary>
 		private void DataGridPro_ToTable()
 		{
-			// Posted text that fails to parse as an integer in columns 0, 2 and 3 is dropped, and
-			// the cell keeps its earlier value.
+			// Posted text that fails to parse as an integer in columns 0 and 2, or as a number in
+			// column 3 (unit price), is dropped, and the cell keeps its earlier value.
 			theDTable = DataGridPro1.GenSourceTable() ;
 			for(int i=0; i< DataGridPro1.theDataGrid.Items.Count; i++)
 			{
@@ -617,7 +618,7 @@ namespace brametra.Office.ComManage
 							{
 								try
 								{
-									theDTable.Rows[i][j] =int.Parse(Request.Form["Row"+i.ToString()+"Column"+j.ToString()].ToString());
+									theDTable.Rows[i][j] =double.Parse(Request.Form["Row"+i.ToString()+"Column"+j.ToString()].ToString());
 								}
 								catch(Exception ex3)
 								{
