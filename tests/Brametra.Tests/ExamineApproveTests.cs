@@ -207,6 +207,19 @@ public class ExamineApproveTests
 		fx.Execute(step, ("@e", e2), ("@p", "0"), ("@entry", 1), ("@n", "直批"), ("@u", "admin"));
 
 		var admin = fx.Login();
+		int sq = FileRepair(admin, car, reason, s1 + "," + e1);
+		Assert.Equal(user, fx.Scalar<string>("SELECT 审批代理人 FROM 协同办公_审批建立 WHERE 申请序号 = @s AND 审批人 = @u AND 审批标志 = N'0'", ("@s", sq), ("@u", user)));
+		Handle(fx.Login(user, user), sq, reason, "提交");
+		Assert.Equal("admin", fx.Scalar<string>("SELECT 审批人 FROM 协同办公_审批建立 WHERE 申请序号 = @s AND 审批标志 = N'0' AND 流程编号 = @n",
+			("@s", sq), ("@n", fx.Scalar<int>("SELECT 流程序号 FROM 协同办公_审批流程 WHERE 事件流程编号 = @p", ("@p", s1.ToString())).ToString())));
+		Handle(admin, sq, reason, "同意");
+		Assert.Equal("Y", fx.Scalar<string>("SELECT 审批否 FROM 协同办公_事务申请 WHERE 申请序号 = @s", ("@s", sq)));
+		Assert.Equal(0, fx.Scalar<int>("SELECT COUNT(*) FROM 协同办公_审批建立 WHERE 申请序号 = @s AND 审批标志 = N'0'", ("@s", sq)));
+	}
+
+	/// <summary>事务申请 / 车辆维修 filed by admin for the car, the flow (流程序号,入口序号) picked in 选择流程; its 申请序号.</summary>
+	int FileRepair(Browser admin, string car, string reason, string flow)
+	{
 		var top = OpenEntry(admin, "个人办公", "Office/assistant/application.aspx").Frame("frame_top").Get("application_top.aspx?action=maintain");
 		Assert.True(top.Form().Toolbar("Toolbar1", "btnAdd").HasScript("application_maintain_dialog.aspx?Event=btnAdd"));
 		var form = top.Get("application_maintain.aspx?Event=btnAdd");
@@ -220,33 +233,57 @@ public class ExamineApproveTests
 		var r = PostMultipart(form, f, new Uri(form.Url, "application_maintain.aspx?Event=btnOk"), files);
 		Assert.True(r.HasScript("application_maintain_frame_dialog.aspx"), r.Text);
 		var picker = r.Get("application_maintain_frame.aspx");
-		var choice = picker.Document.QuerySelectorAll("input[name=B_wang]").Select(i => i.GetAttribute("value")).Single(v => v == s1 + "," + e1);
+		var choice = picker.Document.QuerySelectorAll("input[name=B_wang]").Select(i => i.GetAttribute("value")).Single(v => v == flow);
 		var pf = picker.Form();
 		pf["TextBox1"] = choice;
 		Assert.True(Returned(admin.Post(new Uri(picker.Url, "application_maintain_frame.aspx?Event=btnOk"), pf.Fields)));
 		r = PostMultipart(r, r.Form(), new Uri(r.Url, "application_maintain.aspx?Event=btnOk"), files);
 		Assert.True(Returned(r), r.Text);
-		int sq = fx.Scalar<int>("SELECT 申请序号 FROM 协同办公_事务申请 WHERE 申请事由 = @r", ("@r", reason));
-		Assert.Equal(user, fx.Scalar<string>("SELECT 审批代理人 FROM 协同办公_审批建立 WHERE 申请序号 = @s AND 审批人 = @u AND 审批标志 = N'0'", ("@s", sq), ("@u", user)));
+		return fx.Scalar<int>("SELECT 申请序号 FROM 协同办公_事务申请 WHERE 申请事由 = @r", ("@r", reason));
+	}
 
-		void Handle(Browser b, string choice)
-		{
-			var entry = b.Get("Office/ExamineApprove/Approve.aspx");       // the entry 事务审批 opens (the menu: the tests above)
-			var j = new Job { Entry = entry, Top = entry.Frame("frame_top"), Main = entry.Frame("frame_main") };
-			SelectRow(j, "申请事由", reason);
-			var opened = b.Post(new Uri(j.Main.Url, "Approve_main.aspx?action=Approve"), j.Main.Form().Fields);
-			var m = System.Text.RegularExpressions.Regex.Match(opened.Html, @"Approve_handle_frame\.aspx\?spxh=\d+&sqxh=" + sq);
-			Assert.True(m.Success, string.Join("\n", opened.Scripts));
-			var h = opened.Get(m.Value).Frame("frame_main").Form();
-			h["rBtnYes"] = choice;
-			Assert.True(h.Toolbar("f_toolbar", "btnOK").HasScript("window.returnValue='ShowAll'"));
-		}
-		Handle(fx.Login(user, user), "提交");
-		Assert.Equal("admin", fx.Scalar<string>("SELECT 审批人 FROM 协同办公_审批建立 WHERE 申请序号 = @s AND 审批标志 = N'0' AND 流程编号 = @n",
-			("@s", sq), ("@n", fx.Scalar<int>("SELECT 流程序号 FROM 协同办公_审批流程 WHERE 事件流程编号 = @p", ("@p", s1.ToString())).ToString())));
-		Handle(admin, "同意");
+	/// <summary>事务审批 as this user: the application picked in the list, 审批 opens it, the choice is confirmed.</summary>
+	static void Handle(Browser b, int sq, string reason, string choice)
+	{
+		var entry = b.Get("Office/ExamineApprove/Approve.aspx");           // the entry 事务审批 opens (the menu: the tests above)
+		var j = new Job { Entry = entry, Top = entry.Frame("frame_top"), Main = entry.Frame("frame_main") };
+		SelectRow(j, "申请事由", reason);
+		var opened = b.Post(new Uri(j.Main.Url, "Approve_main.aspx?action=Approve"), j.Main.Form().Fields);
+		var m = System.Text.RegularExpressions.Regex.Match(opened.Html, @"Approve_handle_frame\.aspx\?spxh=\d+&sqxh=" + sq);
+		Assert.True(m.Success, string.Join("\n", opened.Scripts));
+		var h = opened.Get(m.Value).Frame("frame_main").Form();
+		h["rBtnYes"] = choice;
+		Assert.True(h.Toolbar("f_toolbar", "btnOK").HasScript("window.returnValue='ShowAll'"));
+	}
+
+	/// <summary>审批代理人 on 车辆维修: a user whose employee number is not his account names a delegate on the 代理人
+	/// page; an application whose first step's approver is that user waits for the delegate, who finds it in 事务审批
+	/// and approves it.</summary>
+	[Fact]
+	public void A_delegate_receives_an_application_on_its_first_step()
+	{
+		string user = Key("u"), agent = Key("d"), reason = Key("事由"), car = Key("苏A"), flow = Key("流程");
+		fx.Execute("DELETE FROM 协同办公_审批代理人 WHERE 申请类别 = N'4';" +      // the page offers a category only while it has no delegate
+			"INSERT INTO 基础信息_用户口令 (用户帐号, 用户口令, 岗位编号, 开关) VALUES (@u, @u, N'01', 1), (@d, @d, N'01', 1);" +
+			"INSERT INTO 基础信息_员工编号 (员工编号, 用户帐号, 员工姓名, 部门编号) VALUES (N'E' + @u, @u, @u, N'01'), (N'E' + @d, @d, @d, N'01');" +
+			"INSERT INTO 协同办公_车辆登记表 (号牌号码, 车辆序号) VALUES (@c, 1);" +
+			"INSERT INTO 协同办公_审批流程入口 (审请类别, 流程名称) VALUES (N'4', @f), (N'4', @f + N'二')", ("@u", user), ("@d", agent), ("@c", car), ("@f", flow));
+		int e1 = fx.Scalar<int>("SELECT 入口序号 FROM 协同办公_审批流程入口 WHERE 流程名称 = @f", ("@f", flow));
+		int e2 = fx.Scalar<int>("SELECT 入口序号 FROM 协同办公_审批流程入口 WHERE 流程名称 = @f", ("@f", flow + "二"));
+		string step = "INSERT INTO 协同办公_审批流程 (入口序号, 事件流程编号, 事件不同意流程编号, 流程入口标志, 审批点名称, 审批职位, 入口条件, 审批权限, 部门审批标志, 同级流转标志) " +
+			"VALUES (@e, N'0', N'0', 1, N'主管审批', N'基础信息_用户口令.用户帐号=\"' + @u + N'\"', N'1=1', 1, 0, 1)";
+		fx.Execute(step, ("@e", e1), ("@u", user));
+		fx.Execute(step, ("@e", e2), ("@u", "admin"));
+		int s1 = fx.Scalar<int>("SELECT 流程序号 FROM 协同办公_审批流程 WHERE 入口序号 = @e", ("@e", e1));
+
+		var f = fx.Login(user, user).Get("Office/ExamineApprove/Frame.aspx?sTitle=x&sSrc=Approve_agent_add.aspx").Frame("main").Form();
+		f.Select("DropDownList1", "车辆维修");
+		f["txtAgenter"] = agent;
+		Assert.True(f.Toolbar("f_toolbar", "btnOK").HasScript("Approve_agent_main.aspx?action=ShowAll"));
+		int sq = FileRepair(fx.Login(), car, reason, s1 + "," + e1);
+		Assert.Equal(agent, fx.Scalar<string>("SELECT 审批代理人 FROM 协同办公_审批建立 WHERE 申请序号 = @s AND 审批人 = @u AND 审批标志 = N'0'", ("@s", sq), ("@u", user)));
+		Handle(fx.Login(agent, agent), sq, reason, "同意");
 		Assert.Equal("Y", fx.Scalar<string>("SELECT 审批否 FROM 协同办公_事务申请 WHERE 申请序号 = @s", ("@s", sq)));
-		Assert.Equal(0, fx.Scalar<int>("SELECT COUNT(*) FROM 协同办公_审批建立 WHERE 申请序号 = @s AND 审批标志 = N'0'", ("@s", sq)));
 	}
 
 	/// <summary>审批代理人: a delegate for a category is added (an empty delegate refused), listed in both

@@ -290,7 +290,7 @@ namespace brametra.Office.assistant
 
 			//得到代理人编号
 			strSql = " select 代理人编号 from 协同办公_审批代理人 ";
-			strSql += string.Format(" where 员工编号='{0}' and 申请类别='{1}'",this.ViewState["员工编号"].ToString(),this.ViewState["类别编号"].ToString());  
+			strSql += string.Format(" where 员工编号='{0}' and 申请类别='{1}'",this.ViewState["审批人"].ToString(),this.ViewState["类别编号"].ToString());  
 			DBZenberia agentNumber = new DBZenberia();
 			agentNumber.ExecuteSelectCommand(strSql,"协同办公_事务申请");
 			DTable = (DataTable)agentNumber.theDataSet.Tables["协同办公_事务申请"];

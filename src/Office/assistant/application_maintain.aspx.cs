@@ -351,7 +351,7 @@ namespace brametra.Office.assistant
             //查询所有的工作代理
             SqlStre = " select 代理人编号 from 协同办公_审批代理人 ";
             SqlStre += string.Format(" where 员工编号='{0}' and 申请类别='{1}'",
-                this.ViewState["员工编号"].ToString(), this.ViewState["类别编号"].ToString());
+                this.ViewState["审批人"].ToString(), this.ViewState["类别编号"].ToString());
             DBZenberia dbO7 = new DBZenberia();
             dbO7.ExecuteSelectCommand(SqlStre, "协同办公_事务申请");
             DTable = dbO7.theDataSet.Tables["协同办公_事务申请"];

@@ -490,7 +490,7 @@ namespace brametra.Office.assistant
 				this.ViewState.Add("员工编号",Session["员工编号"].ToString());
 			}
 			sql= " select 代理人编号 from 协同办公_审批代理人 ";
-			sql+=" where 员工编号='"+SqlStr(ViewState["员工编号"].ToString())+"' and 申请类别='"+ViewState["类别编号"].ToString()+"'";
+			sql+=" where 员工编号='"+SqlStr(ViewState["审批人"].ToString())+"' and 申请类别='"+ViewState["类别编号"].ToString()+"'";
 			DBZenberia dbDO=new DBZenberia();
 			dbDO.ExecuteSelectCommand(sql,"协同办公_事务申请");
 			DTable=dbDO.theDataSet.Tables["协同办公_事务申请"];

@@ -494,7 +494,7 @@ namespace brametra.Office.assistant
 			}
 			strSQL=" select 代理人编号 from 协同办公_审批代理人 ";
 			strSQL=strSQL+string.Format(" where 员工编号='{0}' and 申请类别='{1}'",
-				SqlText(this.ViewState["员工编号"].ToString()),
+				SqlText(this.ViewState["审批人"].ToString()),
 				SqlText(this.ViewState["类别编号"].ToString()));
 			DBZenberia dbdl =new DBZenberia();
 			dbdl.ExecuteSelectCommand(strSQL,"协同办公_事务申请");

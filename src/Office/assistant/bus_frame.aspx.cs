@@ -553,7 +553,7 @@ namespace brametra.Office.assistant
 			}
 			for(int i=0;i<DTableY.Rows.Count;i++)
 			{
-				SQL=string.Format(" select 代理人编号 from 协同办公_审批代理人 where 员工编号='{0}' and 申请类别='{1}'",ViewState["员工编号"].ToString(),ViewState["类别编号"].ToString());
+				SQL=string.Format(" select 代理人编号 from 协同办公_审批代理人 where 员工编号='{0}' and 申请类别='{1}'",ViewState["审批人"].ToString(),ViewState["类别编号"].ToString());
 				DBZenberia dbhexie19=new DBZenberia();
 				dbhexie19.ExecuteSelectCommand(SQL, "协同办公_事务类别");
 				DTableD.Clear();
