@@ -180,6 +180,51 @@ public class OfficeAssistantTests
 		Assert.Contains(sq.ToString(), top.Get("bus.aspx?D_Bird=" + Uri.EscapeDataString("用车")).Text);
 	}
 
+	/// <summary>事务申请 / 办公用品采购 on an empty application table (the first application of a fresh database): 增加
+	/// opens the form, two lines are added (增行) and 保存 writes the application with its lines.</summary>
+	[Fact]
+	public void FirstStockApplicationIsFiled()
+	{
+		string reason = Key("采购"), paper = Key("纸"), pen = Key("笔");
+		fx.Execute("DELETE FROM 协同办公_事务申请;" +                  // no application yet: MAX(申请序号) is NULL
+			"DELETE FROM 协同办公_审批流程 WHERE 入口序号 IN (SELECT 入口序号 FROM 协同办公_审批流程入口 WHERE 审请类别 = '2');" +
+			"DELETE FROM 协同办公_审批流程入口 WHERE 审请类别 = '2';" +
+			"INSERT INTO 协同办公_审批流程入口 (审请类别, 流程名称) VALUES ('2', @n)", ("@n", reason));
+		int e = fx.Scalar<int>("SELECT 入口序号 FROM 协同办公_审批流程入口 WHERE 流程名称 = @n", ("@n", reason));
+		fx.Execute("INSERT INTO 协同办公_审批流程 (入口序号, 事件流程编号, 事件不同意流程编号, 流程入口标志, 审批点名称, 审批职位, 审批权限, 部门审批标志, 同级流转标志) " +
+			"VALUES (@e, N'0', N'0', 1, N'经理审批', N'基础信息_岗位编号.岗位编号=\"01\"', 1, 0, 1)", ("@e", e));
+		var b = fx.Login();
+		var top = OpenEntry(b, Group, "Office/assistant/application.aspx").Frame("frame_top").Get("application_top.aspx?action=stock");
+		Assert.True(top.Form().Toolbar("Toolbar1", "btnAdd").HasScript("application_stock.aspx?Event=btnAdd"));
+		var dlg = top.Get("application_stock.aspx?Event=btnAdd");
+		var head = dlg.Frame("frame_top");
+		var lines = dlg.Frame("frame_main");
+		Page Lines(string ev, Form f) => lines = b.Post(new Uri(lines.Url, "application_stock_main.aspx?Event=" + ev), f.Fields);
+		Assert.True(head.Form().Toolbar("Toolbar1", "btnAddAdd").HasScript("btnAddAdd()"));
+		var lf = Lines("btnAddAdd", lines.Form()).Form();
+		lf["Row0Column1"] = paper;
+		lf["Row0Column2"] = "10";
+		lf["Row0Column3"] = "25";
+		lf["Row0Column4"] = "250";
+		lf["Row0Column5"] = "2026-12-20";
+		lf = Lines("btnAddAdd", lf).Form();
+		lf["Row1Column1"] = pen;
+		lf["Row1Column2"] = "20";
+		lf["Row1Column3"] = "2";
+		lf["Row1Column4"] = "40";
+		lf["Row1Column5"] = "2026-12-20";
+		var hf = head.Form();
+		hf["txtResult"] = reason;
+		Assert.True(hf.Toolbar("Toolbar1", "btnAddSave").HasScript("btnSave();"));
+		head = b.Post(new Uri(head.Url, "application_stock_top.aspx?Event=AddSave"), hf.Fields);
+		Assert.True(head.Status == 200 && head.HasScript("application_stock_main.aspx?Event=AddSave"), head.Text);
+		var saved = Lines("AddSave", lf);
+		Assert.True(saved.Alerts.Count == 0, string.Join(" | ", saved.Alerts));
+		Assert.True(saved.HasScript("application_stock_top.aspx?Event=Success"), string.Join("\n", saved.Scripts));
+		Assert.Equal("2", fx.Scalar<string>("SELECT 类别 FROM 协同办公_事务申请 WHERE 申请事由 = @r", ("@r", reason)));
+		Assert.Equal(290, fx.Scalar<int>("SELECT CAST(SUM(金额) AS int) FROM 协同办公_采购申请明细表 WHERE 品名规格 IN (@a, @b)", ("@a", paper), ("@b", pen)));
+	}
+
 	/// <summary>考勤登记: 上班/下班登记 writes the day's next registration (up to the shifts set); 外出 without a
 	/// reason is refused, with one it is written for the chosen leader; 请假 is written from its dialog.</summary>
 	[Fact]
@@ -295,14 +340,16 @@ public class OfficeAssistantTests
 
 	/// <summary>公文办理 / 公文催办: an overdue document (written through SqlClient: no page of the first commit sends a
 	/// draft into 办理) is listed; 附送 picks a user (ygUtility/employeenumber; none picked is refused); 催办 without a
-	/// notice form is refused, by short message it notifies the handler and the copy (附送), and records the urging.</summary>
+	/// notice form is refused, by short message it notifies the handler and the copy (附送), and records the urging;
+	/// then 查看催办历史记录 lists the urging and 查看公文信息 shows the document.</summary>
 	[Fact]
 	public void OverdueDocumentIsUrged()
 	{
 		string title = Key("公文");
 		int no = 900000 + fx.Scalar<int>("SELECT COALESCE(MAX(公文序号), 0) % 100000 + 1 FROM 协同办公_公文时限");
 		fx.Execute("INSERT INTO 协同办公_公文类别 (类别序号, 类别名称) VALUES (@n, @t);" +
-			"INSERT INTO 协同办公_公文时限 (公文序号, 公文标题, 公文字号, 公文类别, 紧急程度, 办理类别, 完成标志, 公文办理时限) VALUES (@n, @t, N'办字1号', @n, N'1', N'1', N'0', N'2026/01/05');" +
+			"INSERT INTO 协同办公_密级权限 (密级序号, 密级名称, 密级级别) VALUES (@n, N'普通', N'1');" +
+			"INSERT INTO 协同办公_公文时限 (公文序号, 公文标题, 公文字号, 公文类别, 紧急程度, 办理类别, 完成标志, 公文办理时限, 密级) VALUES (@n, @t, N'办字1号', @n, N'1', N'1', N'0', N'2026/01/05', @n);" +
 			"INSERT INTO 协同办公_公文办理 (公文序号, 办理人, 办理序号, 办理标志, 处理时限) VALUES (@n, N'admin', 1, N'N', N'2026/01/05')", ("@n", no), ("@t", title));
 		var j = Open(fx.Login(), Group, "Office/document/beonthemove.aspx");
 		var main = j.Main.Get("beonthemove_main_Hasten.aspx");
@@ -336,6 +383,14 @@ public class OfficeAssistantTests
 		Assert.True(r.Alerts.Count == 0, string.Join(" | ", r.Alerts));
 		Assert.Equal(1, fx.Scalar<int>("SELECT COUNT(*) FROM 协同办公_催办记录 WHERE 公文序号 = @n", ("@n", no)));
 		Assert.Equal(2, fx.Scalar<int>("SELECT COUNT(*) FROM 协同办公_短信息表 WHERE 接受者 = 'admin' AND 短信内容 LIKE @t", ("@t", "%" + title + "%")));
+
+		top = top.Browser.Post(new Uri(top.Url, "beonthemove_top.aspx?SelectionNumber=" + no), top.Form().Fields);
+		var history = top.Form().Toolbar("ToolbarHasten", "btnHastenRecordQuery");
+		Assert.True(history.HasScript("beonthemove_Hasten_historyrecord.htm"), string.Join("\n", history.Scripts));
+		Assert.Contains("请尽快办理", history.Get("beonthemove_Hasten_historyrecord.htm").Frame("frame_main").Text);
+		var info = top.Form().Toolbar("ToolbarHasten", "btnHastenInformationQuery");
+		Assert.True(info.HasScript("beonthemove_document_query_dialog.htm"), string.Join("\n", info.Scripts));
+		Assert.Contains(title, info.Get("beonthemove_document_query_dialog.htm").Frame("main").Text);
 	}
 
 	/// <summary>公告通知浏览 and 今日工作: an announcement published by 公告通知管理 is found under its range

@@ -158,7 +158,7 @@ namespace brametra.Office.assistant
 			// The next request number is the current maximum plus one. For example, a maximum of
 			// 41 gives "42". It is stored in Session["Selection"] because the AddSave step reads
 			// it back from there.
-			Session["Selection"]=(int.Parse(DTable.Rows[0]["maxsqdh"].ToString())+1).ToString();
+			Session["Selection"]=(DTable.Rows[0]["maxsqdh"]==DBNull.Value ? 1 : int.Parse(DTable.Rows[0]["maxsqdh"].ToString())+1).ToString();
 		}
 
 		//显示

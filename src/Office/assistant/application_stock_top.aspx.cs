@@ -152,14 +152,14 @@ namespace brametra.Office.assistant
 		/// </summary>
 		private void Init_Show()
 		{
-			// The next key is max+1, for example a max of 41 gives "42". If the table is empty,
-			// MAX returns NULL and int.Parse throws. Two users saving at the same time can get the
+			// The next key is max+1, for example a max of 41 gives "42"; on an empty table MAX
+			// returns NULL and the first key is "1". Two users saving at the same time can get the
 			// same number.
 			string str = "select max(申请序号) as maxsqdh from 协同办公_事务申请 ";
 			DBZenberia db = new DBZenberia();
 			db.ExecuteSelectCommand(str,"协同办公_事务申请");
 			DTable = db.theDataSet.Tables["协同办公_事务申请"];
-			Session["Selection"] = (int.Parse(DTable.Rows[0]["maxsqdh"].ToString())+1).ToString();
+			Session["Selection"] = (DTable.Rows[0]["maxsqdh"]==DBNull.Value ? 1 : int.Parse(DTable.Rows[0]["maxsqdh"].ToString())+1).ToString();
 
 		}
 		/// <summary>

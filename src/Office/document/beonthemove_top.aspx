@@ -28,8 +28,8 @@
 			</iewc:Toolbar>
 			<iewc:Toolbar id="ToolbarHasten" runat="server" Width="100%" Visible="False">
 				<iewc:ToolbarButton id="btnHastenTransaction" Text="催办" ImageUrl="~/images/blank.gif" Enabled="False"></iewc:ToolbarButton>
-				<iewc:ToolbarButton id="btnHastenRecordQuery" Text="催办记录" ImageUrl="~/images/query.png" Enabled="False"></iewc:ToolbarButton>
-				<iewc:ToolbarButton id="btnHastenInformationQuery" Text="公文信息" ImageUrl="~/images/query.png" Enabled="False"></iewc:ToolbarButton>
+				<iewc:ToolbarButton id="btnHastenRecordQuery" Text="查看催办历史记录" ImageUrl="~/images/query.png" Enabled="False"></iewc:ToolbarButton>
+				<iewc:ToolbarButton id="btnHastenInformationQuery" Text="查看公文信息" ImageUrl="~/images/query.png" Enabled="False"></iewc:ToolbarButton>
 				<iewc:ToolbarButton id="btnHastenSearch" Text="搜索" ImageUrl="~/images/search.png"></iewc:ToolbarButton>
 				<iewc:ToolbarButton id="btnHastenFilter" Text="筛选" ImageUrl="~/images/filter.png"></iewc:ToolbarButton>
 				<iewc:ToolbarButton id="btnHastenExit" Text="退出" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
