@@ -351,7 +351,8 @@ public class OfficeSysManageTests
 		Assert.Contains("规章制度", p.Text);
 	}
 
-	/// <summary>列车时刻查询: 查询 opens the query dialog, 起始站 is chosen in the station chooser; by two stations it lists the train that runs from the
+	/// <summary>列车时刻查询: 查询 opens the query dialog, 起始站 is chosen in the station chooser, whose 筛选 opens the filter
+	/// dialog and narrows its list to the station (放弃 keeps its caption); by two stations it lists the train that runs from the
 	/// first to the second, not one that runs the other way; an empty 终点站 is refused.</summary>
 	[Fact]
 	public void Trains_are_found_by_two_stations()
@@ -367,6 +368,19 @@ public class OfficeSysManageTests
 		var d = j.Top.Get("TrainTransport_Query_dialog.aspx").Frame("frame_dialog").Form();
 		var pick = j.Top.Get("TrainTransport_Query_frame_choose.aspx");  // a double click on 起始站: the station chooser
 		var pj = new Job { Top = pick.Frame("frame_top"), Main = pick.Frame("frame_main") };
+		var filter = pj.Top.Form().Toolbar("Toolbar1", "btnFilter");
+		Assert.True(filter.HasScript("CommonUtility/xuUtility/filter.htm"), string.Join("\n", filter.Scripts));
+		Assert.Contains(">&nbsp;放弃</td>", filter.Html);
+		var ff = filter.Get("../../CommonUtility/xuUtility/filter.htm").Frame("frame_dialog").Form();
+		ff.Select("ddlField", "车站名称");
+		ff["txtFilterValue"] = sa;
+		ff = ff.Toolbar("Toolbar1", "btnAdd").Form();
+		Assert.True(Returned(ff.Toolbar("Toolbar1", "btnOK")));
+		pj.Top = filter.Form().Submit();
+		Assert.True(pj.Top.HasScript("TrainTransport_Query_frame_choose_main.aspx?Event=Filter"), string.Join("\n", pj.Top.Scripts));
+		pj.Main = pj.Main.Browser.Post(new Uri(pj.Main.Url, "TrainTransport_Query_frame_choose_main.aspx?Event=Filter"), pj.Main.Form().Fields);
+		Assert.Contains(sa, pj.Main.Text);
+		Assert.DoesNotContain(sb, pj.Main.Text);
 		SelectRow(pj, "车站名称", sa);
 		pj.Top.Form().Toolbar("Toolbar1", "btnOk");
 		d["ClickID"] = "TxtStartStation";

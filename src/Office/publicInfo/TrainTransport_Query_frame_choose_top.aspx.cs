@@ -97,8 +97,8 @@ public class TrainTransport_Query_frame_choose_top : System.Web.UI.Page
 	/// </summary>
 	private void Toolbar1_ButtonClick(object sender, System.EventArgs e)
 	{
-		// The OK branch does not return, but no later check matches btnOk, so only the Items[1]
-		// cast below still runs.
+		// The OK branch does not return, but no later check matches btnOk, so only the lookup of
+		// the filter button below still runs.
 		if (sender.ToString()=="ToolbarButton - btnOk") //确定
 		{
 			Session["thingNumber"]=Session["Selection"];
@@ -114,15 +114,12 @@ public class TrainTransport_Query_frame_choose_top : System.Web.UI.Page
 		}
 
 		Microsoft.Web.UI.WebControls.ToolbarButton b;
-		// This runs for every button except btnGiveUp, so Items[1] must always be a ToolbarButton
-		// or the cast throws.
-		b = (Microsoft.Web.UI.WebControls.ToolbarButton) (Toolbar1.Items[1]);
+		// The filter button is looked up by its ID, as the search button is below.
+		b = UIUtil.GetToolbarButtonByID(Toolbar1,"btnFilter");
 
 		//筛选
 		if (sender.ToString()=="ToolbarButton - btnFilter")
 		{
-			// The filter button is read from Items[1] and the search button is looked up by ID;
-			// moving toolbar items changes which one this tests.
 			if (((Microsoft.Web.UI.WebControls.ToolbarLabel) b).Text=="筛选")
 			{
 				// The filter dialog reads these three strings from Session["strContext"], so it
