@@ -145,6 +145,31 @@ public class CommunionTests
 		Assert.Contains("您要添加的联系人已经在您的联系人列表中！", again.Click("next").Alerts);
 	}
 
+	/// <summary>即时信息 with a second user: opening it (its contact list poll) shows the user online in admin's list;
+	/// closing the window sends ChangeState as a beacon (unload allows no synchronous request), after which admin's
+	/// list shows the user offline.</summary>
+	[Fact]
+	public void ClosingMessengerShowsTheUserOffline()
+	{
+		string user = "m" + Guid.NewGuid().ToString("N").Substring(0, 8);
+		fx.Execute("INSERT INTO 基础信息_用户口令 (用户帐号, 用户口令, 岗位编号, 开关) VALUES (@u, @u, N'01', 1)", ("@u", user));
+		var admin = Jobs.OpenEntry(fx.Login(), Group, "Office/Communion/Messenger/Main.aspx");
+		var add = admin.Follow("添加联系人").Form();
+		add["contact"] = user;
+		Assert.Empty(add.Click("next").Alerts);
+		var main = Jobs.OpenEntry(fx.Login(user, user), Group, "Office/Communion/Messenger/Main.aspx");
+		Page Call(Page page, string method, string userID, string state = null) => page.Browser.Post(new Uri(page.Url, "ChatWebService.asmx/" + method),
+			state == null ? new Dictionary<string, string> { ["userID"] = userID } : new Dictionary<string, string> { ["userID"] = userID, ["state"] = state });
+		string StateSeen() => Regex.Match(Call(admin, "GetContactList", "admin").Html, "<name>" + user + @"</name>\s*<state>(\w+)</state>").Groups[1].Value;
+		Call(main, "GetContactList", user);
+		Assert.Equal("online", StateSeen());
+
+		Assert.Contains("onunload=\"state_leave()\"", main.Html);
+		Assert.True(main.HasScript("navigator.sendBeacon(\"ChatWebService.asmx/ChangeState\"") && main.HasScript("\"&state=offline\""), main.Html);
+		Assert.Equal(200, Call(main, "ChangeState", user, "offline").Status);    // what the beacon posts (form-encoded)
+		Assert.Equal("offline", StateSeen());
+	}
+
 	/// <summary>即时信息: 即时聊天 opens a room; admin, online through the contact list, is invited by a double click
 	/// (a note of type Z for the room), and the invited user's 即时聊天 enters that room (the note used up); admin's words reach another member but are not echoed to admin; the first poll
 	/// (1900) only gives the server's time; 退出 leaves "用户退出！" in the room.</summary>

@@ -47,9 +47,20 @@
 					chat_call("ChangeContactRelation", "userID=" + uid() + "&contactID=" + encodeURIComponent(name) + "&relation=" + encodeURIComponent(encodeURIComponent(r)));
 			}
 			function state_change(s) { chat_call("ChangeState", "userID=" + uid() + "&state=" + s); }
+			// 关闭窗口时登记离线：Chromium 不许在 unload 中发同步请求，有 sendBeacon（或 fetch keepalive）的浏览器用它发送
+			function state_leave()
+			{
+				var args = "userID=" + uid() + "&state=offline";
+				if (navigator.sendBeacon)
+					navigator.sendBeacon("ChatWebService.asmx/ChangeState", new Blob([args], { type: "application/x-www-form-urlencoded" }));
+				else if (window.fetch)
+					fetch("ChatWebService.asmx/ChangeState", { method: "POST", keepalive: true, headers: { "Content-Type": "application/x-www-form-urlencoded" }, body: args });
+				else
+					state_change("offline");
+			}
 		</script>
 	</HEAD>
-	<body leftMargin="0" topMargin="0" MS_POSITIONING="FlowLayout" onload="contacts_refresh()" onunload="state_change('offline')">
+	<body leftMargin="0" topMargin="0" MS_POSITIONING="FlowLayout" onload="contacts_refresh()" onunload="state_leave()">
 		<form id="Main" method="post" runat="server">
 			<TABLE cellSpacing="6" cellPadding="0" border="0">
 				<TR><TD><A id="lnkAddContact" href="AddContactPage.aspx" target="_blank">添加联系人</A></TD></TR>
