@@ -165,6 +165,97 @@ public class QuotationTests
 		Assert.Equal("OP", fx.Scalar<string>("SELECT 状态 FROM 销售订单_订单主表 WHERE 销售订单号 = @n", ("@n", order)).Trim());
 	}
 
+	/// <summary>报价转销售订单 as its boxes post on leaving them: the quotation typed (保留报价单号 ticked if
+	/// <paramref name="keep"/>), the warehouse, then 转换. Returns the order number the page proposed and the page.</summary>
+	static (string Order, Page Main) Convert(Job j, string quote, bool keep = false)
+	{
+		var f = j.Main.Form();
+		if (keep)
+			f.Check("CheckBox1");
+		f["txtQuoteID"] = quote;
+		f["txtDepot"] = "QW1";
+		j.Main = f.Submit();
+		var order = j.Main.Document.GetElementById("txtSaleOrderID").GetAttribute("value");   // numbered from the prefix, disabled
+		j.Top.Form().Toolbar("Toolbar1", "btnConversion");
+		return (order, j.Main = j.Main.Form().Submit());
+	}
+
+	/// <summary>A quotation of <paramref name="customer"/> entered through its page, then approved and confirmed
+	/// (jobs tested above) with the 有效日期 given (none: cleared, as the page allows).</summary>
+	string Confirmed(Browser b, string customer, DateTime? validTo)
+	{
+		Seed(customer);
+		if (fx.Scalar<int>("SELECT COUNT(*) FROM 仓储库存_仓库编号 WHERE 仓库编号 = 'QW1'") == 0)
+			fx.Execute("INSERT INTO 仓储库存_仓库编号 (仓库编号, 仓库名称) VALUES ('QW1', '成品仓')");
+		var (no, _) = Create(b, customer, ("QI1", "2", "100"), ("QI2", "1", "95"));
+		fx.Execute("UPDATE 销售订单_报价主表 SET 状态 = '3', 有效日期 = @d WHERE 报价单号 = @n", ("@n", no), ("@d", (object)validTo ?? DBNull.Value));
+		return no;
+	}
+
+	/// <summary>An order converted from a quotation gets the quotation's 有效日期 as 预出日期 (the day of conversion
+	/// when the quotation has none), so 销售订单审核's detail, 关闭销售订单 and 还原销售订单 show it.</summary>
+	[Fact]
+	public void A_converted_order_is_shown_approved_closed_and_reverted()
+	{
+		var b = fx.Login();
+		var dated = Confirmed(b, "QKD", new DateTime(2031, 5, 20));
+		var bare = Confirmed(b, "QKE", null);
+		var j = Jobs.Open(b, "销售报价", "SalesOrder/Price/conversion.aspx");
+		var order = Convert(j, dated).Order;
+		var (plain, r) = Convert(j, bare);
+		Assert.Contains("报价单结转成功！", r.Alerts);
+		string Day(string o) => fx.Scalar<DateTime>("SELECT 预出日期 FROM 销售订单_订单主表 WHERE 销售订单号 = @n", ("@n", o)).ToString("yyyy/M/d");
+		Assert.Equal("2031/5/20", Day(order));
+		Assert.Equal(DateTime.Today.ToString("yyyy/M/d"), Day(plain));
+
+		// 销售订单审核: the double-clicked order's detail, then 审核
+		var a = Jobs.Open(b, "销售订单", "SalesOrder/Order/auditing.aspx");
+		foreach (var o in new[] { order, plain })
+		{
+			var f = a.Main.Form();
+			var i = Jobs.RowIndex(a.Main, "销售订单号", o).ToString();
+			foreach (var (field, value) in new[] { ("iMouseClickedRowIndex", i), ("iMouseDblClickedRowIndex", i), ("iMouseDblClickedColumnIndex", "0"), ("bCtrl", "false"), ("bShift", "false") })
+				f["DataGridPro1_" + field] = value;
+			Assert.True(f.Submit().HasScript("auditing_saleordershow.aspx"));
+			Assert.Equal(Day(o), a.Main.Get("auditing_saleordershow_main.aspx").Form()["txtPrepDate"]);
+		}
+		PickAndConfirm(a, order, "btnAuditing", "auditing_top.aspx?Auditing=Yes", "销售订单号");
+
+		// 关闭销售订单 shows the order and closes it; 还原销售订单 shows the closed order
+		Job Show(string entry)
+		{
+			var k = Jobs.Open(b, "销售订单", "SalesOrder/Order/" + entry + ".aspx");
+			k.Main = k.Entry.Frame("frame_left");
+			Jobs.SelectRow(k, "销售订单号", order);
+			var main = k.Entry.Get(entry + "_main.aspx");
+			Assert.Equal("2031/5/20", main.Form()["txtPrepDate"]);
+			return k;
+		}
+		var c = Show("close");
+		var q = c.Top.Form().Toolbar("Toolbar1", "btnClose");
+		Assert.True(q.HasScript("close_top.aspx?Event=Close"), string.Join("\n", q.Scripts));
+		b.Post(new Uri(q.Url, "close_top.aspx?Event=Close"), q.Form().Fields);
+		c.Main.Form().Submit();   // the list frame closes the picked order
+		Assert.Equal("CL", fx.Scalar<string>("SELECT 状态 FROM 销售订单_订单主表 WHERE 销售订单号 = @n", ("@n", order)).Trim());
+		Show("revert");
+	}
+
+	/// <summary>With 保留报价单号 ticked, a quotation typed after a conversion that fails the status check (not
+	/// confirmed) is refused: nothing is converted in its place.</summary>
+	[Fact]
+	public void Conversion_with_the_number_kept_refuses_an_unconfirmed_quotation()
+	{
+		var b = fx.Login();
+		var no = Confirmed(b, "QKF", null);
+		var (unconfirmed, _) = Create(b, "QKF", ("QI1", "1", "100"));
+		var j = Jobs.Open(b, "销售报价", "SalesOrder/Price/conversion.aspx");
+		Assert.Contains("报价单结转成功！", Convert(j, no, true).Main.Alerts);
+		Assert.Contains("您输入的报价单号有误！", Convert(j, unconfirmed, true).Main.Alerts);
+		Assert.Equal(1, fx.Scalar<int>("SELECT COUNT(*) FROM 销售订单_订单主表 WHERE 报价单号 = @n", ("@n", no)));
+		Assert.Equal(0, fx.Scalar<int>("SELECT COUNT(*) FROM 销售订单_订单主表 WHERE 报价单号 = @n", ("@n", unconfirmed)));
+		Assert.Equal("1", Status(unconfirmed));
+	}
+
 	[Fact]
 	public void FollowUp_records_a_call_and_the_next_date()
 	{

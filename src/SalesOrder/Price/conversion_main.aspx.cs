@@ -565,6 +565,10 @@ namespace brametra.SalesOrder.Price
 			strFields=strFields+",销售订单号";
 			strValues=strValues+","+AddInsertValue(strSaleOrderID);
 
+			//预出日期：报价单的有效日期，未填时为单据日期
+			strFields=strFields+",预出日期";
+			strValues=strValues+","+AddInsertValue(Main.Rows[0]["有效日期"]==DBNull.Value?(object)System.DateTime.Now.ToShortDateString():Main.Rows[0]["有效日期"]);
+
 			//新订单的状态（同销售订单录入），待销售订单审核
 			strFields=strFields+",状态";
 			strValues=strValues+","+AddInsertValue("NA");
@@ -727,11 +731,11 @@ namespace brametra.SalesOrder.Price
 			//报价单号正确与否
 			if(InspectQuoteID(txtQuoteID.Text.ToString().Trim())==false)
 			{
-				// A quotation that fails the status check is still accepted if it exists and a
-				// quotation was remembered; the remembered number is then used, not the typed one.
-				if( this.ViewState["RepeatQuoteID"]!=null && InsQuoteID(txtQuoteID.Text.ToString().Trim()))
+				// With 保留报价单号 ticked, only the remembered quotation itself may be converted again
+				// once it fails the status check; any other typed number is refused.
+				if( this.ViewState["RepeatQuoteID"]!=null && this.ViewState["RepeatQuoteID"].ToString()==txtQuoteID.Text.ToString().Trim() && InsQuoteID(txtQuoteID.Text.ToString().Trim()))
 				{
-					strQuoteID=this.ViewState["RepeatQuoteID"].ToString();
+					strQuoteID=txtQuoteID.Text.ToString().Trim();
 				}
 				else
 				{
