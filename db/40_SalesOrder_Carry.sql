@@ -36,7 +36,9 @@ GO
 -- pr_inventory: post the shipments (@v_txformat '1') or returns ('2') dated @v_startdate..@v_enddate and
 -- numbered @v_startdocno..@v_enddocno (an empty bound leaves that end open) that are not posted yet
 -- (状态 <> 'CL') to stock: a shipment takes its lines' 数量 out of 仓储库存_物料数量.现有数量 (material, depot,
--- lot), a return puts it back; the document and its lines become 'CL'. Returns 99998 when nothing was posted.
+-- lot; no lot, NULL or '', is the lot '**********' as the inventory postings keep it, so a shipment line and a
+-- return line without lot move the same row), a return puts it back; the document and its lines become 'CL'.
+-- Returns 99998 when nothing was posted.
 CREATE PROCEDURE pr_inventory
 	@v_txformat char(1),
 	@v_startdate datetime,
@@ -68,18 +70,18 @@ BEGIN
 
 	-- 库存里还没有的物料、仓库、批号先立一行
 	INSERT INTO 仓储库存_物料数量 (批次编号, 物料编号, 仓库编号, 现有数量, 辅助数量, 分配数量)
-	SELECT DISTINCT ISNULL(l.批次编号, ''), l.物料编号, l.仓库编号, 0, 0, 0
+	SELECT DISTINCT CASE WHEN ISNULL(l.批次编号, '') = '' THEN '**********' ELSE l.批次编号 END, l.物料编号, l.仓库编号, 0, 0, 0
 	FROM 销售订单_出货子表 l, #doc d
 	WHERE l.出货单号 = d.出货单号 AND l.交易格式 = @v_txformat
-		AND NOT EXISTS (SELECT * FROM 仓储库存_物料数量 q WHERE q.物料编号 = l.物料编号 AND q.仓库编号 = l.仓库编号 AND ISNULL(q.批次编号, '') = ISNULL(l.批次编号, ''))
+		AND NOT EXISTS (SELECT * FROM 仓储库存_物料数量 q WHERE q.物料编号 = l.物料编号 AND q.仓库编号 = l.仓库编号 AND CASE WHEN ISNULL(q.批次编号, '') = '' THEN '**********' ELSE q.批次编号 END = CASE WHEN ISNULL(l.批次编号, '') = '' THEN '**********' ELSE l.批次编号 END)
 
 	UPDATE 仓储库存_物料数量 SET 现有数量 = ISNULL(现有数量, 0) + @sign * (SELECT SUM(ISNULL(l.数量, 0))
 		FROM 销售订单_出货子表 l, #doc d
 		WHERE l.出货单号 = d.出货单号 AND l.交易格式 = @v_txformat AND l.物料编号 = 仓储库存_物料数量.物料编号
-			AND l.仓库编号 = 仓储库存_物料数量.仓库编号 AND ISNULL(l.批次编号, '') = ISNULL(仓储库存_物料数量.批次编号, ''))
+			AND l.仓库编号 = 仓储库存_物料数量.仓库编号 AND CASE WHEN ISNULL(l.批次编号, '') = '' THEN '**********' ELSE l.批次编号 END = CASE WHEN ISNULL(仓储库存_物料数量.批次编号, '') = '' THEN '**********' ELSE 仓储库存_物料数量.批次编号 END)
 	WHERE EXISTS (SELECT * FROM 销售订单_出货子表 l, #doc d
 		WHERE l.出货单号 = d.出货单号 AND l.交易格式 = @v_txformat AND l.物料编号 = 仓储库存_物料数量.物料编号
-			AND l.仓库编号 = 仓储库存_物料数量.仓库编号 AND ISNULL(l.批次编号, '') = ISNULL(仓储库存_物料数量.批次编号, ''))
+			AND l.仓库编号 = 仓储库存_物料数量.仓库编号 AND CASE WHEN ISNULL(l.批次编号, '') = '' THEN '**********' ELSE l.批次编号 END = CASE WHEN ISNULL(仓储库存_物料数量.批次编号, '') = '' THEN '**********' ELSE 仓储库存_物料数量.批次编号 END)
 
 	UPDATE 销售订单_出货子表 SET 状态 = 'CL'
 	WHERE 交易格式 = @v_txformat AND 出货单号 IN (SELECT 出货单号 FROM #doc)

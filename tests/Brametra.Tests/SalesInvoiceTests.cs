@@ -286,7 +286,7 @@ public class SalesInvoiceTests
 		Assert.Contains("您输入的客户编号有误！", string.Join(" ", f.Submit().Alerts));
 		f["txtClientID"] = "SIC1";
 		f["txtDepot"] = "SIE";
-		foreach (var (item, batch, qty) in new[] { ("SII-1", "SIL1", "3"), ("SII-2", "", "2") })
+		foreach (var (item, batch, qty, aux) in new[] { ("SII-1", "SIL1", "3", "1"), ("SII-2", "", "2", "0.5") })
 		{
 			top.Form().Toolbar("Toolbar2", "btnAddRow");
 			main = f.Submit();
@@ -297,6 +297,7 @@ public class SalesInvoiceTests
 			g["text4"] = item;
 			g["text8"] = "SIE";
 			g["text9"] = batch;
+			g["text12"] = aux;   // 辅助量
 			g["text15"] = qty;
 			g["text16"] = "10";
 			addbom = g.Submit();
@@ -310,6 +311,7 @@ public class SalesInvoiceTests
 		Assert.True(main.Alerts.Count == 0, string.Join(" ", main.Alerts));
 		Assert.Equal("OP", Head("状态", no));
 		Assert.Equal(50.0, fx.Scalar<double>("SELECT 金额合计 FROM 销售订单_出货主表 WHERE 出货单号 = @n", ("@n", no)));
+		Assert.Equal(0.5, fx.Scalar<double>("SELECT 辅助量 FROM 销售订单_出货子表 WHERE 出货单号 = @n AND 物料编号 = 'SII-2'", ("@n", no)));
 
 		// 出货/退货结转库存 confirms the saved shipment: its lines leave the warehouse
 		var carry = Jobs.OpenEntry(b, Carry, "SalesOrder/Carry/inventory.aspx");
@@ -376,6 +378,51 @@ public class SalesInvoiceTests
 		Assert.Equal("CL", Head("状态", no));
 		Assert.Equal(13.0, fx.Scalar<double>("SELECT 现有数量 FROM 仓储库存_物料数量 WHERE 物料编号 = 'SII-1' AND 仓库编号 = 'SIT'"));
 		Assert.Equal(12.0, fx.Scalar<double>("SELECT 现有数量 FROM 仓储库存_物料数量 WHERE 物料编号 = 'SII-2' AND 仓库编号 = 'SIT'"));
+	}
+
+	/// <summary>A shipment line without lot (出货单录入 keeps '**********') and a return line without lot (NULL) move the
+	/// same stock row, as the inventory postings keep a row without lot.</summary>
+	[Fact]
+	public void A_shipment_and_a_return_without_lot_move_one_stock_row()
+	{
+		Seed("SIN01", "1", "OP", "2032-7-1");
+		Seed("SIN02", "2", "OP", "2032-7-1");
+		fx.Execute("UPDATE 销售订单_出货子表 SET 仓库编号 = 'SIN', 批次编号 = '**********' WHERE 出货单号 = 'SIN01'");
+		fx.Execute("UPDATE 销售订单_出货子表 SET 仓库编号 = 'SIN', 批次编号 = NULL, 数量 = 1 WHERE 出货单号 = 'SIN02'");
+		fx.Execute("DELETE FROM 仓储库存_物料数量 WHERE 仓库编号 = 'SIN'");
+		fx.Execute("INSERT INTO 仓储库存_物料数量 (批次编号, 物料编号, 仓库编号, 现有数量) VALUES ('**********', 'SII-1', 'SIN', 20), ('', 'SII-2', 'SIN', 20)");
+		var page = Jobs.OpenEntry(fx.Login(), Carry, "SalesOrder/Carry/inventory.aspx");
+		Assert.Contains("操作成功", CarryOut(page, "出货", "SIN01", "SIN01", "2032/7/1"));
+		Assert.Contains("操作成功", CarryOut(page, "退货", "SIN02", "SIN02", "2032/7/1"));
+		Assert.Equal(2, fx.Scalar<int>("SELECT COUNT(*) FROM 仓储库存_物料数量 WHERE 仓库编号 = 'SIN'"));
+		Assert.Equal(18.0, fx.Scalar<double>("SELECT 现有数量 FROM 仓储库存_物料数量 WHERE 物料编号 = 'SII-1' AND 仓库编号 = 'SIN'"));
+		Assert.Equal(19.0, fx.Scalar<double>("SELECT 现有数量 FROM 仓储库存_物料数量 WHERE 物料编号 = 'SII-2' AND 仓库编号 = 'SIN'"));
+	}
+
+	/// <summary>退货's double-clicks: the customer box opens the customer picker, a line's item box the item picker
+	/// (物料公共选择); each hands its choice back into the box.</summary>
+	[Fact]
+	public void Return_pickers_hand_back_a_customer_and_an_item()
+	{
+		SalesResultTests.SeedPicks(fx);
+		var b = fx.Login();
+		var entry = Jobs.OpenEntry(b, Invoice, "SalesOrder/Invoice/cancel.aspx");
+		entry.Frame("frame_top").Form().Toolbar("Toolbar1", "btnAdd");
+		var main = b.Post(new Uri(entry.Url, "cancel_main.aspx?Event=Add"), entry.Frame("frame_main").Form().Fields);
+		main = b.Post(new Uri(entry.Url, "cancel_main.aspx"), main.Form().Fields);   // the add's script resets the form's action
+		Assert.StartsWith("RPC1", SalesResultTests.Pick(main, "txtClientID", "RPC1").Form()["txtClientID"]);
+
+		var below = b.Post(new Uri(entry.Url, "cancel_below.aspx?Event=AddRow"), entry.Frame("frame_below").Form().Fields);
+		Assert.Contains("dblClickBomID(0)", below.ById("lblLines"));
+		Assert.True(below.HasScript("../Price/public_dialog.aspx"), string.Join("\n", below.Scripts));
+		var items = below.Get("../Price/public_main.aspx?publicID=R8");
+		var tick = items.Document.QuerySelectorAll("input[type=checkbox]").Select(x => x.GetAttribute("name")).ToList()[Jobs.RowIndex(items, "物料编号", "RPI1")];
+		var f = items.Form();
+		f.Check(tick);
+		var picked = f.PostBack(tick).Form().Submit();   // the ticked box's handler submits the grid again
+		Assert.True(picked.HasScript("window.returnValue='SubmitForm'"), string.Join("\n", picked.Scripts));
+		below = b.Post(new Uri(entry.Url, "cancel_below.aspx?PickBomID=0"), below.Form().Fields);
+		Assert.Equal("RPI1", below.Form()["bom0"]);
 	}
 
 	[Fact]

@@ -280,7 +280,7 @@ namespace brametra.SalesOrder.Invoice
 					string v = HttpUtility.HtmlEncode(dt.Rows[r][i].ToString());
 					if (bEdit)
 					{
-						sb.Append("<TD><INPUT type=\"text\" style=\"WIDTH: 100%; FONT-SIZE: 9pt\" name=\"" + strInputs[i] + r.ToString() + "\" value=\"" + v + "\"></TD>");
+						sb.Append("<TD><INPUT type=\"text\" style=\"WIDTH: 100%; FONT-SIZE: 9pt\" name=\"" + strInputs[i] + r.ToString() + "\" value=\"" + v + "\"" + (i==0 ? " ondblclick=\"dblClickBomID(" + r.ToString() + ")\"" : "") + "></TD>");
 					}
 					else
 					{
@@ -304,6 +304,17 @@ namespace brametra.SalesOrder.Invoice
 			if (IsPostBack && bEdit)
 			{
 				ReadLines();
+			}
+			//物料公共选择交回的物料放进所双击的行
+			if (Request.QueryString["PickBomID"]!=null)
+			{
+				JSUtil.ExecuteBlock(this, "cancel_below.action=\"cancel_below.aspx\"");
+				int iRow = int.Parse(Request.QueryString["PickBomID"]);
+				if (Session["BomID"]!=null && bEdit && iRow < Lines.Rows.Count)
+				{
+					Lines.Rows[iRow]["物料编号"] = Session["BomID"].ToString();
+				}
+				Session.Remove("BomID");
 			}
 			if (Request.QueryString["strLeft"]!=null)
 			{

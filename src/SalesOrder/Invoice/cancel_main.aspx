@@ -8,20 +8,32 @@
 		<meta name="vs_defaultClientScript" content="JavaScript">
 		<meta name="vs_targetSchema" content="http://schemas.microsoft.com/intellisense/ie5">
 		<script language="javascript">
-		// 双击前缀：服务器打开前缀选择；点发票类型：换成下拉列表；其余栏位直接输入
+		// 双击前缀：服务器打开前缀选择；点发票类型：换成下拉列表
 		function dblClickPrefix(s) { if (document.all.txtPrefix.readOnly) return false; document.all.HiddenCommon.value = s; document.forms["cancel_main"].submit(); return false; }
 		function ClickInvoiceType() { if (document.all.txtInvoiceType.readOnly) return false; var f = document.forms["cancel_main"]; f.action = "cancel_main.aspx?ClickInvoiceType=1"; f.submit(); return false; }
-		function dblClickCancelDate() { return false; }
-		function dblClickShipmentID() { return false; }
-		function dblClickSalesOrderID() { return false; }
-		function dblClickClientID() { return false; }
-		function dblClickCurrency() { return false; }
-		function dblClickSalesID() { return false; }
-		function dblClickAreaID() { return false; }
-		function dblClickDepartmentID() { return false; }
-		function dblClickPayTerm() { return false; }
-		function dblClickCess() { return false; }
-		function dblClickDepotID() { return false; }
+		// 双击其余栏位（可输入时）：打开选择窗口，选定后（返回 "SubmitForm"）回传，由服务器从 Session 取回所选的值
+		function pick(url)
+		{
+			var t = window.event ? (event.srcElement || event.target) : null;
+			if (t && t.readOnly) return false;
+			JSU.dialog(url, 600, 450, function(r)
+			{
+				if (r == "SubmitForm")
+					document.forms["cancel_main"].submit();
+			});
+			return false;
+		}
+		function dblClickCancelDate() { return pick("../../BaseInfo/CorporationInfo/calendardate_dialog.aspx"); }
+		function dblClickShipmentID() { return pick("bodNumber_choose.aspx"); }
+		function dblClickSalesOrderID() { return pick("salesorder_choose.aspx"); }
+		function dblClickClientID() { return pick("../Object/client_choose.aspx"); }
+		function dblClickCurrency() { return pick("../Object/Currency_choose.aspx"); }
+		function dblClickSalesID() { return pick("../Object/personnel_choose.aspx"); }
+		function dblClickAreaID() { return pick("../Object/area_choose.aspx"); }
+		function dblClickDepartmentID() { return pick("../Object/branch_choose.aspx"); }
+		function dblClickPayTerm() { return pick("../Order/getheringterm_choose.aspx"); }
+		function dblClickCess() { return pick("../Price/cess_choose.aspx"); }
+		function dblClickDepotID() { return pick("../Order/stockid_choose.aspx"); }
 		function MyOnKeyDown() { }
 		function MyOnKeyUp() { }
 		function OnKeyDown_Date() { }

@@ -1217,12 +1217,15 @@ namespace brametra.SalesOrder.Invoice
 					}
 					else if(DataGridPro1.theDataGrid.Columns[i].HeaderText.ToString()=="辅助量")
 					{
-						// The auxiliary quantity is checked but never stored in the row.
 						if(!InspectData(Request.Form[string.Format("text{0}",i.ToString())].ToString().Trim()))		
 						{
 							JSUtil.Alert(this,"您输入的辅助量有误！");
 							bMark=true;
 							break;
+						}
+						else if(Request.Form[string.Format("text{0}",i.ToString())].ToString().Trim()!="")
+						{
+							dtTemp.Rows[iRow-1]["辅助量"]=Request.Form[string.Format("text{0}",i.ToString())].ToString().Trim();
 						}
 					}
 					else if(DataGridPro1.theDataGrid.Columns[i].HeaderText.ToString()=="不含税单价")
