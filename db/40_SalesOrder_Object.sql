@@ -77,14 +77,17 @@ AND NOT EXISTS (SELECT * FROM 基础信息_岗位菜单 p WHERE p.岗位编号 =
 GO
 
 -- XS_collect: the year's shipments into the 销售数量/销售金额 and its returns (交易格式 '2') into the
--- 销退数量/销退金额 of the @v_type table, one row per key and month (a missing row is made with targets 0).
--- Returns 99999 when the year has no shipments.
+-- 销退数量/销退金额 of the @v_type table, one row per key and month (a missing row is made with targets 0);
+-- whatever the type, also into 销售订单_地区分析 (the customer's 地区编号; amounts only) and 销售订单_商品代码
+-- (the item's 商品代码), which 销售比率/销售增长 by 地区 and 类别 print. Returns 99999 when the year has no shipments.
 CREATE PROCEDURE XS_collect
 	@v_type char(1),
 	@v_year smallint
 AS
 BEGIN
 	SELECT m.业务员 AS 销售员, m.客户编号, m.货币名称, d.物料编号, DATEPART(mm, m.单据日期) AS 月,
+		(SELECT c.地区编号 FROM 基础信息_客户档案 c WHERE c.客户编号 = m.客户编号) AS 地区编号,
+		(SELECT b.商品代码 FROM 物料档案_基本档案 b WHERE b.物料编号 = d.物料编号) AS 商品代码,
 		CASE WHEN d.交易格式 = '2' THEN 0 ELSE ISNULL(d.数量, 0) END AS 数量,
 		CASE WHEN d.交易格式 = '2' THEN 0 ELSE ISNULL(d.金额, 0) END AS 金额,
 		CASE WHEN d.交易格式 = '2' THEN ISNULL(d.数量, 0) ELSE 0 END AS 退数量,
@@ -95,6 +98,23 @@ BEGIN
 
 	IF NOT EXISTS (SELECT * FROM #出货)
 		RETURN 99999
+
+	INSERT INTO 销售订单_地区分析 (年, 月, 地区编号, 预计销售数量, 预计销售金额, 创建日期)
+	SELECT DISTINCT @v_year, s.月, s.地区编号, 0, 0, GETDATE() FROM #出货 s
+	WHERE ISNULL(s.地区编号, '') <> '' AND NOT EXISTS (SELECT * FROM 销售订单_地区分析 t WHERE t.年 = @v_year AND t.月 = s.月 AND t.地区编号 = s.地区编号)
+	UPDATE 销售订单_地区分析
+	SET 销售金额 = (SELECT ISNULL(SUM(s.金额), 0) FROM #出货 s WHERE s.地区编号 = 销售订单_地区分析.地区编号 AND s.月 = 销售订单_地区分析.月),
+		销退金额 = (SELECT ISNULL(SUM(s.退金额), 0) FROM #出货 s WHERE s.地区编号 = 销售订单_地区分析.地区编号 AND s.月 = 销售订单_地区分析.月)
+	WHERE 年 = @v_year
+	INSERT INTO 销售订单_商品代码 (年, 月, 商品代码, 预计销售数量, 预计销售金额, 创建日期)
+	SELECT DISTINCT @v_year, s.月, s.商品代码, 0, 0, GETDATE() FROM #出货 s
+	WHERE ISNULL(s.商品代码, '') <> '' AND NOT EXISTS (SELECT * FROM 销售订单_商品代码 t WHERE t.年 = @v_year AND t.月 = s.月 AND t.商品代码 = s.商品代码)
+	UPDATE 销售订单_商品代码
+	SET 销售数量 = (SELECT ISNULL(SUM(s.数量), 0) FROM #出货 s WHERE s.商品代码 = 销售订单_商品代码.商品代码 AND s.月 = 销售订单_商品代码.月),
+		销售金额 = (SELECT ISNULL(SUM(s.金额), 0) FROM #出货 s WHERE s.商品代码 = 销售订单_商品代码.商品代码 AND s.月 = 销售订单_商品代码.月),
+		销退数量 = (SELECT ISNULL(SUM(s.退数量), 0) FROM #出货 s WHERE s.商品代码 = 销售订单_商品代码.商品代码 AND s.月 = 销售订单_商品代码.月),
+		销退金额 = (SELECT ISNULL(SUM(s.退金额), 0) FROM #出货 s WHERE s.商品代码 = 销售订单_商品代码.商品代码 AND s.月 = 销售订单_商品代码.月)
+	WHERE 年 = @v_year
 
 	IF @v_type = '1'
 	BEGIN

@@ -178,6 +178,42 @@ public class SalesTargetTests
 		Assert.True(r.Url.AbsolutePath.EndsWith("/CommonPage/Print/Default.htm"), string.Join(" / ", r.Alerts));
 	}
 
+	/// <summary>销售收集 also fills 销售订单_地区分析 (the customer's 地区编号) and 销售订单_商品代码 (the item's 商品代码), so
+	/// 销售比率 (地区), 销售比率 (类别) and 销售增长 (类别) print the ranges typed.</summary>
+	[Fact]
+	public void Collect_fills_the_area_and_class_tables_that_ratios_and_growth_print()
+	{
+		if (fx.Scalar<int>("SELECT COUNT(*) FROM 基础信息_客户档案 WHERE 客户编号 = 'STAC'") == 0)
+		{
+			fx.Execute("INSERT INTO 基础信息_地区分类 (分类编号, 地区名称) VALUES ('STAR', '西北区')");
+			fx.Execute("INSERT INTO 基础信息_客户档案 (客户编号, 客户简称, 客户名称, 货币名称, 地区编号) VALUES ('STAC', '西北', '西北客户', '人民币', 'STAR')");
+			foreach (var (item, cls) in new[] { ("STA-A", "STCA"), ("STA-B", "STCB") })
+			{
+				fx.Execute("INSERT INTO 物料档案_设计分类 (设计分类, 备注) VALUES (@c, '类别')", ("@c", cls));
+				fx.Execute("INSERT INTO 物料档案_基本档案 (物料编号, 物料名称, 库存, 商品代码) VALUES (@i, '类别物料', 'S', @c)", ("@i", item), ("@c", cls));
+			}
+		}
+		Ship("STA-01", new DateTime(2047, 4, 3), "STAC", "STA", ("STA-A", 5, 500), ("STA-B", 2, 300));
+		Ship("STA-02", new DateTime(2047, 4, 10), "STAC", "STA", ("STA-A", 1, 100));
+		fx.Execute("UPDATE 销售订单_出货子表 SET 交易格式 = '2' WHERE 出货单号 = 'STA-02'");
+		Assert.Contains("处理成功！", Run(Open("Collect.aspx"), "collect_main", "1", "2047").Alerts);
+		Assert.Equal(800.0, fx.Scalar<double>("SELECT 销售金额 FROM 销售订单_地区分析 WHERE 年 = 2047 AND 月 = 4 AND 地区编号 = 'STAR'"));
+		Assert.Equal(100.0, fx.Scalar<double>("SELECT 销退金额 FROM 销售订单_地区分析 WHERE 年 = 2047 AND 月 = 4 AND 地区编号 = 'STAR'"));
+		Assert.Equal(5.0, fx.Scalar<double>("SELECT 销售数量 FROM 销售订单_商品代码 WHERE 年 = 2047 AND 月 = 4 AND 商品代码 = 'STCA'"));
+		Assert.Equal(1.0, fx.Scalar<double>("SELECT 销退数量 FROM 销售订单_商品代码 WHERE 年 = 2047 AND 月 = 4 AND 商品代码 = 'STCA'"));
+
+		foreach (var (entry, box, from, to, years) in new[] { ("ratearea", "txtAreaID", "STAR", "STAR", 2), ("rateclass", "txtProductClass", "STCA", "STCB", 2), ("increaseclass", "txtProductClass", "STCA", "STCB", 1) })
+		{
+			var f = Jobs.OpenEntry(fx.Login(), "销售统计", "SalesOrder/Statistics/" + entry + ".aspx").Frame("frame_main").Form();
+			foreach (var (name, value) in new[] { (box + "1", from), (box + "2", to), ("txtYear1", "2047"), ("txtMonth1", "1"), ("txtMonth2", "12") })
+				f[name] = value;
+			if (years == 2)
+				f["txtYear2"] = "2047";
+			var r = f.Toolbar("Toolbar1", "btnOK");
+			Assert.True(r.Url.AbsolutePath.EndsWith("/CommonPage/Print/Default.htm"), entry + ": " + string.Join(" / ", r.Alerts));
+		}
+	}
+
 	/// <summary>产品分析目标's item box: its double-click picks an item and hands it back.</summary>
 	[Fact]
 	public void Product_targets_pick_their_item_by_double_click()
