@@ -199,6 +199,7 @@ public class SalesTargetTests
 		Assert.Contains("处理成功！", Run(Open("Collect.aspx"), "collect_main", "1", "2047").Alerts);
 		Assert.Equal(800.0, fx.Scalar<double>("SELECT 销售金额 FROM 销售订单_地区分析 WHERE 年 = 2047 AND 月 = 4 AND 地区编号 = 'STAR'"));
 		Assert.Equal(100.0, fx.Scalar<double>("SELECT 销退金额 FROM 销售订单_地区分析 WHERE 年 = 2047 AND 月 = 4 AND 地区编号 = 'STAR'"));
+		Assert.Equal(1, fx.Scalar<int>("SELECT COUNT(*) FROM 销售订单_商品代码 WHERE 年 = 2047 AND 月 = 4 AND 商品代码 = 'STCA'"));
 		Assert.Equal(5.0, fx.Scalar<double>("SELECT 销售数量 FROM 销售订单_商品代码 WHERE 年 = 2047 AND 月 = 4 AND 商品代码 = 'STCA'"));
 		Assert.Equal(1.0, fx.Scalar<double>("SELECT 销退数量 FROM 销售订单_商品代码 WHERE 年 = 2047 AND 月 = 4 AND 商品代码 = 'STCA'"));
 
