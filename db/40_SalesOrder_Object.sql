@@ -85,10 +85,6 @@ CREATE PROCEDURE XS_collect
 	@v_year smallint
 AS
 BEGIN
-	-- the rows made carry one 创建日期: a clock read per row (as the SQL Server stand-in reads GETDATE())
-	-- would keep the DISTINCT from merging a month's shipment and return of one key
-	DECLARE @now datetime
-	SET @now = GETDATE()
 	SELECT m.业务员 AS 销售员, m.客户编号, m.货币名称, d.物料编号, DATEPART(mm, m.单据日期) AS 月,
 		(SELECT c.地区编号 FROM 基础信息_客户档案 c WHERE c.客户编号 = m.客户编号) AS 地区编号,
 		(SELECT b.商品代码 FROM 物料档案_基本档案 b WHERE b.物料编号 = d.物料编号) AS 商品代码,
@@ -104,14 +100,14 @@ BEGIN
 		RETURN 99999
 
 	INSERT INTO 销售订单_地区分析 (年, 月, 地区编号, 预计销售数量, 预计销售金额, 创建日期)
-	SELECT DISTINCT @v_year, s.月, s.地区编号, 0, 0, @now FROM #出货 s
+	SELECT DISTINCT @v_year, s.月, s.地区编号, 0, 0, GETDATE() FROM #出货 s
 	WHERE ISNULL(s.地区编号, '') <> '' AND NOT EXISTS (SELECT * FROM 销售订单_地区分析 t WHERE t.年 = @v_year AND t.月 = s.月 AND t.地区编号 = s.地区编号)
 	UPDATE 销售订单_地区分析
 	SET 销售金额 = (SELECT ISNULL(SUM(s.金额), 0) FROM #出货 s WHERE s.地区编号 = 销售订单_地区分析.地区编号 AND s.月 = 销售订单_地区分析.月),
 		销退金额 = (SELECT ISNULL(SUM(s.退金额), 0) FROM #出货 s WHERE s.地区编号 = 销售订单_地区分析.地区编号 AND s.月 = 销售订单_地区分析.月)
 	WHERE 年 = @v_year
 	INSERT INTO 销售订单_商品代码 (年, 月, 商品代码, 预计销售数量, 预计销售金额, 创建日期)
-	SELECT DISTINCT @v_year, s.月, s.商品代码, 0, 0, @now FROM #出货 s
+	SELECT DISTINCT @v_year, s.月, s.商品代码, 0, 0, GETDATE() FROM #出货 s
 	WHERE ISNULL(s.商品代码, '') <> '' AND NOT EXISTS (SELECT * FROM 销售订单_商品代码 t WHERE t.年 = @v_year AND t.月 = s.月 AND t.商品代码 = s.商品代码)
 	UPDATE 销售订单_商品代码
 	SET 销售数量 = (SELECT ISNULL(SUM(s.数量), 0) FROM #出货 s WHERE s.商品代码 = 销售订单_商品代码.商品代码 AND s.月 = 销售订单_商品代码.月),
@@ -123,7 +119,7 @@ BEGIN
 	IF @v_type = '1'
 	BEGIN
 		INSERT INTO 销售订单_产品分析 (年, 月, 物料编号, 预计销售数量, 预计销售金额, 创建日期)
-		SELECT DISTINCT @v_year, s.月, s.物料编号, 0, 0, @now FROM #出货 s
+		SELECT DISTINCT @v_year, s.月, s.物料编号, 0, 0, GETDATE() FROM #出货 s
 		WHERE NOT EXISTS (SELECT * FROM 销售订单_产品分析 t WHERE t.年 = @v_year AND t.月 = s.月 AND t.物料编号 = s.物料编号)
 		UPDATE 销售订单_产品分析
 		SET 销售数量 = (SELECT ISNULL(SUM(s.数量), 0) FROM #出货 s WHERE s.物料编号 = 销售订单_产品分析.物料编号 AND s.月 = 销售订单_产品分析.月),
@@ -135,7 +131,7 @@ BEGIN
 	IF @v_type = '2'
 	BEGIN
 		INSERT INTO 销售订单_客户货币 (年, 月, 客户编号, 货币名称, 预计销售数量, 预计销售金额, 创建日期)
-		SELECT DISTINCT @v_year, s.月, s.客户编号, s.货币名称, 0, 0, @now FROM #出货 s
+		SELECT DISTINCT @v_year, s.月, s.客户编号, s.货币名称, 0, 0, GETDATE() FROM #出货 s
 		WHERE NOT EXISTS (SELECT * FROM 销售订单_客户货币 t WHERE t.年 = @v_year AND t.月 = s.月 AND t.客户编号 = s.客户编号 AND t.货币名称 = s.货币名称)
 		UPDATE 销售订单_客户货币
 		SET 销售数量 = (SELECT ISNULL(SUM(s.数量), 0) FROM #出货 s WHERE s.客户编号 = 销售订单_客户货币.客户编号 AND s.货币名称 = 销售订单_客户货币.货币名称 AND s.月 = 销售订单_客户货币.月),
@@ -147,7 +143,7 @@ BEGIN
 	IF @v_type = '3'
 	BEGIN
 		INSERT INTO 销售订单_人员分析 (年, 月, 销售员, 预计销售数量, 预计销售金额, 创建日期)
-		SELECT DISTINCT @v_year, s.月, s.销售员, 0, 0, @now FROM #出货 s
+		SELECT DISTINCT @v_year, s.月, s.销售员, 0, 0, GETDATE() FROM #出货 s
 		WHERE NOT EXISTS (SELECT * FROM 销售订单_人员分析 t WHERE t.年 = @v_year AND t.月 = s.月 AND t.销售员 = s.销售员)
 		UPDATE 销售订单_人员分析
 		SET 销售数量 = (SELECT ISNULL(SUM(s.数量), 0) FROM #出货 s WHERE s.销售员 = 销售订单_人员分析.销售员 AND s.月 = 销售订单_人员分析.月),

@@ -10,6 +10,9 @@ namespace SqlServerStandIn
 {
 	public static class Functions
 	{
+		/// <summary>GETDATE() is read once per statement, as SQL Server does (set by Session.RunGuarded).</summary>
+		[ThreadStatic] public static DateTime? StatementNow;
+
 		static readonly int[] Key = BuildKeys();
 		static readonly CultureInfo Inv = CultureInfo.InvariantCulture;
 
@@ -83,7 +86,7 @@ namespace SqlServerStandIn
 			c.CreateFunction("tsql_str", (object f, object len, object dec) => Str(f, len, dec), true);
 			c.CreateFunction("tsql_isnumeric", (object s) => IsNumeric(s), true);
 			c.CreateFunction("tsql_isdate", (object s) => s is string str && Conv.TryParseDate(str, out _) && str.Trim().Length > 0 ? 1L : 0L, true);
-			c.CreateFunction("tsql_getdate", () => Conv.FormatDate(DateTime.Now), false);
+			c.CreateFunction("tsql_getdate", () => Conv.FormatDate(StatementNow ?? DateTime.Now), false);
 			c.CreateFunction("tsql_getutcdate", () => Conv.FormatDate(DateTime.UtcNow), false);
 			c.CreateFunction("tsql_newid", () => Guid.NewGuid().ToString("D").ToUpperInvariant(), false);
 			c.CreateFunction("tsql_rand", () => Random.Shared.NextDouble(), false);

@@ -263,8 +263,10 @@ namespace SqlServerStandIn
 
 		Flow RunGuarded(Stmt st)
 		{
+			var outerNow = Functions.StatementNow;
 			try
 			{
+				Functions.StatementNow = DateTime.Now;
 				var f = Run(st);
 				if (!(st is IfStmt || st is WhileStmt || st is BlockStmt || st is TryCatchStmt || st is RaiserrorStmt || st is ExecStmt || st is DeclareStmt || st is ReturnStmt)) lastError = 0;
 				return f;
@@ -289,6 +291,7 @@ namespace SqlServerStandIn
 				if (StatementLevel(e.Number)) { result.Errors.Add(e); return Flow.Normal; }
 				throw new BatchAbort(e);
 			}
+			finally { Functions.StatementNow = outerNow; }
 		}
 
 		static EngineError MapMessage(EngineError e)
