@@ -311,23 +311,12 @@ public class BillOfMaterialsTests
 
 		Page Add()
 		{
-			var entry = Jobs.OpenEntry(b, Group, Dir + "prefabricate.aspx");
-			var a = entry.Frame("frame_a").Form().Toolbar("Toolbar1", "btnAdd");
-			Assert.True(a.HasScript("prefabricate_b"), string.Join("\n", a.Scripts));
-			var f = entry.Frame("frame_b").Form().Submit().Form();
-			f["txtPrefabricateNum"] = "BMX-01";
-			f["txtPrefabricateName"] = "矩阵产品红色";
-			f["txtMatrixMateriel"] = "BMX";
-			// leaving the matrix item looks it up (name, specification, planned cost)
-			var page = b.Post(new Uri(f.Page.Url, "prefabricate_b.aspx?txtMatrixMaterielOnBlur=1"), f.Fields);
-			var save = a.Form().Toolbar("Toolbar2", "btn2Save");
-			Assert.True(save.HasScript("prefabricate_b"), string.Join("\n", save.Scripts));
+			var (page, a) = StartPrefab(b, "BMX-01", "矩阵产品红色", "BMX");
 			// the configuration is chosen for the matrix item found
 			var g = page.Form();
 			Assert.Equal("矩阵产品", g["txtMaterielName"] ?? page.Document.GetElementById("txtMaterielName")?.GetAttribute("value"));
 			g["txtProductConfigure"] = "Z8";
-			// the save posts the form where it posts (not again with the lookup's flag, which cleared 产品配置)
-			return g.Submit();
+			return SavePrefab(page, a, g);
 		}
 
 		var r = Add();
@@ -339,6 +328,90 @@ public class BillOfMaterialsTests
 		// the same number again is refused
 		Assert.Contains("预配置号已存在，请重新输入！", Add().Alerts);
 		Assert.Equal(1, fx.Scalar<int>("SELECT COUNT(*) FROM 产品结构_预配置表 WHERE 预配置号 = 'BMX-01'"));
+	}
+
+	/// <summary>预配置物料维护 from the menu: 增加, the number, name and matrix item typed; leaving the matrix box
+	/// looks the item up (name, specification, its components' planned cost). The form and the toolbar frame.</summary>
+	internal static (Page Form, Page Toolbar) StartPrefab(Browser b, string no, string name, string matrix)
+	{
+		var entry = Jobs.OpenEntry(b, Group, Dir + "prefabricate.aspx");
+		var form = entry.Frame("frame_b");
+		var a = entry.Frame("frame_a").Form().Toolbar("Toolbar1", "btnAdd");
+		Assert.True(a.HasScript("prefabricate_b"), string.Join("\n", a.Scripts));
+		var f = form.Form().Submit().Form();
+		f["txtPrefabricateNum"] = no;
+		f["txtPrefabricateName"] = name;
+		f["txtMatrixMateriel"] = matrix;
+		return (b.Post(new Uri(f.Page.Url, "prefabricate_b.aspx?txtMatrixMaterielOnBlur=1"), f.Fields), a);
+	}
+
+	/// <summary>保存: the toolbar asks the form to post, which posts where it posts (not again with the lookup's
+	/// flag, which cleared 产品配置).</summary>
+	internal static Page SavePrefab(Page form, Page toolbar, Form f = null)
+	{
+		var save = toolbar.Form().Toolbar("Toolbar2", "btn2Save");
+		Assert.True(save.HasScript("prefabricate_b"), string.Join("\n", save.Scripts));
+		return (f ?? form.Form()).Submit();
+	}
+
+	[Fact]
+	public void Prefabricate_sums_the_components_cost_and_takes_the_picked_configuration()
+	{
+		// a matrix product of series Z9 (two features: parameter 234 codes them 2/8/12) made of two components
+		Item("BMY", "矩阵电钻");
+		Item("BMYA", "机壳", "P");
+		Item("BMYB", "电机", "P");
+		Link("BMY", "BMYA", 2);
+		Link("BMY", "BMYB", 1);
+		fx.Execute("DELETE FROM 物料档案_设计档案 WHERE 物料编号 IN ('BMY', 'BMY-01')");
+		fx.Execute("DELETE FROM 产品结构_预配置表 WHERE 预配置号 = 'BMY-01'");
+		fx.Execute("DELETE FROM 物料档案_基本档案 WHERE 物料编号 = 'BMY-01'");
+		foreach (var t in new[] { "物料档案_成本档案", "物料档案_数量档案", "物料档案_控制档案", "计划成本_成本主表" })
+			fx.Execute("DELETE FROM " + t + " WHERE 物料编号 IN ('BMY-01', 'BMYA', 'BMYB')");
+		fx.Execute("INSERT INTO 物料档案_设计档案 (物料编号, 矩阵父项, 产品系列) VALUES ('BMY', 1, 'Z9')");
+		foreach (var (no, m, l, o) in new[] { ("BMYA", 6m, 1m, 0.5m), ("BMYB", 20m, 2m, 1m) })
+			fx.Execute(@"INSERT INTO 计划成本_成本主表 (物料编号, 计划材料累计, 计划人工累计, 计划制造累计, 计划材料增值, 计划人工增值, 计划制造增值,
+					当前材料增值, 当前人工增值, 当前制造增值, 当前材料累计, 当前人工累计, 当前制造累计, 上次材料增值, 上次人工增值, 上次制造增值)
+				VALUES (@n, @m, @l, @o, @m, @l, @o, 0, 0, 0, 0, 0, 0, 0, 0, 0)", ("@n", no), ("@m", m), ("@l", l), ("@o", o));
+		fx.Execute("DELETE FROM 特征选项_选项编号 WHERE 选项编号 LIKE 'Z9%'");
+		foreach (var (code, name) in new[] { ("Z9", "电钻"), ("Z9000001", "颜色"), ("Z90000010001", "红色"), ("Z9000002", "电压"), ("Z90000020001", "220V") })
+			fx.Execute("INSERT INTO 特征选项_选项编号 (选项编号, 选项名称) VALUES (@c, @n)", ("@c", code), ("@n", name));
+		if (fx.Scalar<int>("SELECT COUNT(*) FROM 物料档案_物料分类 WHERE 分类编号 = '99'") == 0)
+			fx.Execute("INSERT INTO 物料档案_物料分类 (分类编号, 分类名称, 末级标志, 编号级次) VALUES ('99', '预配置物料', 1, 1)");
+		var b = fx.Login();
+		var (page, a) = StartPrefab(b, "BMY-01", "电钻红色220V", "BMY");
+
+		// both components' planned costs added up: material 26, labour 3, overhead 1.5
+		var f = page.Form();
+		Assert.Equal(new[] { "30.5", "26", "3", "1.5" }, new[] { "TextBox11", "TextBox22", "TextBox33", "TextBox44" }.Select(x => f[x]));
+
+		// 产品配置 (double-click): the picker hands its choice back through JSU.dialog, which posts the form when
+		// the dialog closes with "SubmitForm" (showModalDialog's own return value never comes in Chromium)
+		Assert.Contains("JSU.dialog(url, w, h, \"document.prefabricate_b\", null)", page.Html);
+		var dialog = page.Get("bomproductconfigure_dialog.aspx");
+		var main = dialog.Frame("frame_main");
+		foreach (var option in new[] { "Z90000010001", "Z90000020001" })
+		{
+			// a click on the option enables 选择 (the tree's link loads the toolbar); 选择 posts the tree
+			var top = main.Get("bomproductconfigure_top.aspx?allow=true");
+			Assert.True(top.Form().Toolbar("Toolbar1", "btnSelected").HasScript("bomproductconfigure_main"));
+			var t = main.Form();
+			t["TreeView1"] = main.Document.QuerySelector("div.iewc-tn[nodeid='" + option + "']").GetAttribute("index");
+			main = t.Submit();
+		}
+		dialog.Frame("frame_top").Form().Toolbar("Toolbar1", "btnSave");
+		Assert.True(Jobs.Returned(main.Form().Submit()));
+		page = page.Form().Submit();
+		Assert.Equal("Z90000010001,Z90000020001", page.Form()["txtProductConfigure"]);
+
+		var r = SavePrefab(page, a);
+		Assert.True(r.Alerts.Count == 0, string.Join(" | ", r.Alerts));
+		Assert.Equal("Z90000010001,Z90000020001", fx.Scalar<string>("SELECT 产品配置 FROM 产品结构_预配置表 WHERE 预配置号 = 'BMY-01'"));
+		Assert.Equal(26m, fx.Scalar<decimal>("SELECT 计划材料累计 FROM 计划成本_成本主表 WHERE 物料编号 = 'BMY-01'"));
+		Assert.Equal(1.5m, fx.Scalar<decimal>("SELECT 计划制造累计 FROM 计划成本_成本主表 WHERE 物料编号 = 'BMY-01'"));
+		// a made item (存货成本重置 reads 购制) with zero current costs (成本累计 adds them up)
+		Assert.Equal("M", fx.Scalar<string>("SELECT 购制 FROM 物料档案_基本档案 WHERE 物料编号 = 'BMY-01'"));
+		Assert.Equal(0m, fx.Scalar<decimal>("SELECT 当前材料增值 FROM 计划成本_成本主表 WHERE 物料编号 = 'BMY-01'"));
 	}
 
 	[Fact]

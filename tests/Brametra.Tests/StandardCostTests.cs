@@ -133,7 +133,20 @@ public class StandardCostTests
 		Item("SCI-3", "P", 1);
 		foreach (var (no, cost) in new[] { ("SCI-1", 8.5m), ("SCI-2", 3m), ("SCI-3", 9m) })
 			fx.Execute("INSERT INTO 物料档案_成本档案 (物料编号, 最新成本) VALUES (@n, @c)", ("@n", no), ("@c", cost));
-		var page = Jobs.OpenEntry(fx.Login(), Group, Dir + "inventorycost.aspx");
+		// SCI-2R, a pre-configuration of the matrix product SCI-2, made in 预配置物料维护 (no latest cost)
+		foreach (var t in new[] { "物料档案_基本档案", "物料档案_成本档案", "物料档案_数量档案", "物料档案_控制档案", "物料档案_设计档案", "计划成本_成本主表" })
+			fx.Execute("DELETE FROM " + t + " WHERE 物料编号 = 'SCI-2R'");
+		fx.Execute("DELETE FROM 产品结构_预配置表 WHERE 预配置号 = 'SCI-2R'");
+		fx.Execute("DELETE FROM 物料档案_设计档案 WHERE 物料编号 = 'SCI-2'");
+		fx.Execute("INSERT INTO 物料档案_设计档案 (物料编号, 矩阵父项, 产品系列) VALUES ('SCI-2', 1, 'Z7')");
+		if (fx.Scalar<int>("SELECT COUNT(*) FROM 物料档案_物料分类 WHERE 分类编号 = '99'") == 0)
+			fx.Execute("INSERT INTO 物料档案_物料分类 (分类编号, 分类名称, 末级标志, 编号级次) VALUES ('99', '预配置物料', 1, 1)");
+		var b = fx.Login();
+		var (form, toolbar) = BillOfMaterialsTests.StartPrefab(b, "SCI-2R", "SCI-2 红色", "SCI-2");
+		var g = form.Form();
+		g["txtProductConfigure"] = "Z70000010001";
+		Assert.Empty(BillOfMaterialsTests.SavePrefab(form, toolbar, g).Alerts);
+		var page = Jobs.OpenEntry(b, Group, Dir + "inventorycost.aspx");
 
 		var f = page.Form();
 		f["txtStartID"] = "SCI-1";
@@ -144,6 +157,7 @@ public class StandardCostTests
 		Assert.Equal(8.5m, Cost("SCI-1", "当前材料增值"));
 		Assert.Equal(3m, Cost("SCI-2", "当前材料增值"));
 		Assert.Equal(1m, Cost("SCI-3", "当前材料增值"));
+		Assert.Equal(0m, Cost("SCI-2R", "当前材料增值"));
 	}
 
 	[Fact]
@@ -199,6 +213,67 @@ public class StandardCostTests
 		var r = content.Form().Submit();
 		Assert.Equal(200, r.Status);
 		return r;
+	}
+
+	/// <summary>物料档案维护 with category 98.</summary>
+	ProductDataTests.ItemJob ItemMaster(Browser b)
+	{
+		if (fx.Scalar<int>("SELECT COUNT(*) FROM 物料档案_物料分类 WHERE 分类编号 = '98'") == 0)
+			fx.Execute("INSERT INTO 物料档案_物料分类 (分类编号, 分类名称, 末级标志, 编号级次) VALUES ('98', '成本测试', 1, 1)");
+		return ProductDataTests.OpenItems(b, "98");
+	}
+
+	/// <summary>A product and its two bought parts made in 物料档案维护 (each with a cost row of zeros), the
+	/// parts' current costs kept in 当前成本维护, the product made of 2 A and 1 B, with the low-level codes
+	/// 低位码重置 gives.</summary>
+	string MadeProduct(Browser b)
+	{
+		string p = "SCU" + Guid.NewGuid().ToString("N").Substring(0, 6).ToUpper();
+		var items = ItemMaster(b);
+		Assert.Empty(ProductDataTests.AddItem(items, p, "电钻").Alerts);
+		foreach (var (no, name) in new[] { (p + "A", "机壳"), (p + "B", "电机") })
+			Assert.Empty(ProductDataTests.AddItem(items, no, name, fill: f => f.Select("ddlBuy", "P")).Alerts);
+		Assert.Contains("当前成本维护成功！", SaveCost(b, p + "A", "6", "1", "0.5").Alerts);
+		Assert.Contains("当前成本维护成功！", SaveCost(b, p + "B", "20", "2", "1").Alerts);
+		foreach (var (child, qty) in new[] { (p + "A", 2), (p + "B", 1) })
+			fx.Execute("INSERT INTO 产品结构_结构文件 (父项编号, 子项编号, 构成数量, 使用数量) VALUES (@p, @c, @q, @q)", ("@p", p), ("@c", child), ("@q", qty));
+		fx.Execute("UPDATE 物料档案_基本档案 SET 低位代码 = 1 WHERE 物料编号 LIKE @p + '_'", ("@p", p));
+		fx.Execute("UPDATE 物料档案_基本档案 SET 低位代码 = 0 WHERE 物料编号 = @p", ("@p", p));
+		return p;
+	}
+
+	[Fact]
+	public void Sum_cost_rolls_up_items_made_in_the_item_master()
+	{
+		var b = fx.Login();
+		string p = MadeProduct(b);
+		var f = Frame(b, "sumcost.aspx").Form();
+		f["txtStart"] = p;
+		f["txtEnd"] = p + "B";
+		var r = f.Toolbar("Toolbar1", "btnSum").Form().Submit();
+
+		Assert.Contains("累计完毕！", r.Alerts);
+		Assert.Equal(2 * 6m + 20, Cost(p, "当前材料累计"));
+		Assert.Equal(2 * 1m + 2, Cost(p, "当前人工累计"));
+		Assert.Equal(2 * 0.5m + 1, Cost(p, "当前制造累计"));
+	}
+
+	[Fact]
+	public void Roll_up_breaks_down_an_item_made_in_the_item_master()
+	{
+		var b = fx.Login();
+		string p = MadeProduct(b);
+		var page = Jobs.OpenEntry(b, Group, Dir + "reducecost.aspx");
+		var main = page.Frame("frame_main");
+		var top = page.Frame("frame_top").Form();
+		top["txtStart"] = p;
+		top["txtEnd"] = p;
+		Assert.True(top.Toolbar("Toolbar1", "btnFind").HasScript("reducecost_mainnew"));
+		var r = main.Form().Submit();
+
+		Assert.Equal(12m, decimal.Parse(Cell(r, "当前材料增值", p + "A", "子项编号")));
+		Assert.Equal(20m, decimal.Parse(Cell(r, "当前材料增值", p + "B", "子项编号")));
+		Assert.Equal(32m, decimal.Parse(Cell(r, "当前材料增值", "合计：" + p, "子项编号")));
 	}
 
 	[Fact]
@@ -323,12 +398,10 @@ public class StandardCostTests
 	[Fact]
 	public void Items_made_in_the_item_master_get_their_current_and_routing_cost()
 	{
-		if (fx.Scalar<int>("SELECT COUNT(*) FROM 物料档案_物料分类 WHERE 分类编号 = '98'") == 0)
-			fx.Execute("INSERT INTO 物料档案_物料分类 (分类编号, 分类名称, 末级标志, 编号级次) VALUES ('98', '成本测试', 1, 1)");
 		string tag = Guid.NewGuid().ToString("N").Substring(0, 6).ToUpper();
 		string made = "SCM" + tag, bought = "SCP" + tag;
 		var b = fx.Login();
-		var items = ProductDataTests.OpenItems(b, "98");
+		var items = ItemMaster(b);
 		Assert.Empty(ProductDataTests.AddItem(items, made, "减速机", fill: f => f["txtLot"] = "10").Alerts);
 		Assert.Empty(ProductDataTests.AddItem(items, bought, "轴承", fill: f => f.Select("ddlBuy", "P")).Alerts);
 

@@ -23,11 +23,10 @@
 		function txtMatrixMaterielOnKeyDown() { if (window.event && window.event.keyCode == 13) { post("txtMatrixMaterielOnKeyDown"); return false; } }
 		function txtMatrixMaterielOnBlur() { var t = document.getElementById("txtMatrixMateriel"); if (t.value != t.defaultValue) post("txtMatrixMaterielOnBlur"); }
 		function txtPrefabricateNumOnKeyDown() { if (window.event && window.event.keyCode == 13) { post("txtPrefabricateNumOnKeyDown"); return false; } }
+		// 打开选择对话框，返回后提交本页，由页面读取选中的值
 		function pick(url, w, h)
 		{
-			var r = window.showModalDialog(url, null, "dialogWidth:" + w + "px;dialogHeight:" + h + "px;help:no;resizable:yes;status:no");
-			if (r == "SubmitForm")
-				document.forms["prefabricate_b"].submit();
+			JSU.dialog(url, w, h, "document.prefabricate_b", null);
 		}
 		function txtMatrixMaterielOnDblClick() { pick("SelectMatrixMaterielNumber_dialog.aspx", 700, 480); }
 		function txtProductConfigureOnDblClick() { pick("bomproductconfigure_dialog.aspx", 480, 400); }

@@ -156,7 +156,7 @@ namespace brametra.ProductData.StandardCost
 
 			foreach(DataRow dr in CostSet.Tables["计划成本_成本主表"].Rows)
 				foreach(DataRow tmpdr in theDataSet.Tables["最新成本"].Rows)
-					if(tmpdr["物料编号"].Equals(dr["物料编号"]) && (string)tmpdr["购制"] == "M")
+					if(tmpdr["物料编号"].Equals(dr["物料编号"]) && (string)tmpdr["购制"] == "M" && tmpdr["最新成本"] != DBNull.Value)
 						dr["当前材料增值"] = tmpdr["最新成本"];
 
 			try
