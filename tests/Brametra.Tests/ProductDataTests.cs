@@ -477,6 +477,51 @@ public class ProductDataTests
 	}
 
 	[Fact]
+	public void Circle_check_shows_each_conflict_once_for_an_option_of_several_relations()
+	{
+		// LED requires 玻璃 and 按键, 玻璃 requires 塑料, but LED excludes 塑料; LED's two 必选 rows come back apart
+		string x = "C" + Unique("").Substring(0, 1);
+		fx.Execute("DELETE FROM 特征选项_选项关系 WHERE 选中选项 LIKE @p + '%'", ("@p", x));
+		fx.Execute("DELETE FROM 特征选项_选项编号 WHERE 选项编号 LIKE @p + '%'", ("@p", x));
+		string led = x + "0000010001", glass = x + "0000020001", plastic = x + "0000020002", key = x + "0000030001";
+		foreach (var (code, name) in new[] { (x, "台灯"), (x + "000001", "灯泡"), (led, "LED"), (x + "000002", "灯罩"), (glass, "玻璃"), (plastic, "塑料"),
+			(x + "000003", "开关"), (key, "按键") })
+			fx.Execute("INSERT INTO 特征选项_选项编号 (选项编号, 选项名称) VALUES (@c, @n)", ("@c", code), ("@n", name));
+		foreach (var (chosen, related, relation) in new[] { (led, glass, 1), (glass, plastic, 1), (led, plastic, 0), (led, key, 1) })
+			fx.Execute("INSERT INTO 特征选项_选项关系 (选中选项, 相关选项, 选项关系) VALUES (@a, @r, @k)", ("@a", chosen), ("@r", related), ("@k", relation));
+		var b = fx.Login();
+
+		// the product's range, and the whole table (both boxes empty)
+		foreach (var range in new[] { x, "" })
+		{
+			var main = RunRange(b, "circle.aspx", "btnCheck", range, range);
+			Assert.Single(System.Text.RegularExpressions.Regex.Matches(main.Text, glass + "，玻璃"));
+		}
+	}
+
+	[Fact]
+	public void Product_code_picker_searches_the_code_names()
+	{
+		string code = Unique("SC"), other = Unique("SC"), name = "割草机" + code.Substring(2);
+		fx.Execute("INSERT INTO 物料档案_商品代码 (商品代码, 代码名称) VALUES (@c, @n)", ("@c", code), ("@n", name));
+		fx.Execute("INSERT INTO 物料档案_商品代码 (商品代码, 代码名称) VALUES (@c, N'电钻')", ("@c", other));
+		// 产品结构分解's 商品代码 box (double-click) opens the picker
+		var opener = Jobs.OpenEntry(fx.Login(), "产品结构", "ProductData/BillOfMaterials/reduce.aspx").Frame("frame_top");
+		var dialog = opener.Get("../Item/SHang_code_choose_dialog.aspx");
+		var top = dialog.Frame("frame_top");
+		var main = dialog.Frame("frame_main");
+
+		// 搜索: an empty term is refused; a term of the name finds the code, which the term does not contain
+		var search = Jobs.OpenDialog(top, "btn_Search", "item_search_dialog.aspx");
+		Assert.Contains("搜索内容不能为空!", search.Form().Toolbar("Toolbar1", "btnOK").Alerts);
+		Jobs.SaveDialog(search, "btnOK", f => f["txtSearch"] = name);
+		Assert.True(top.Form().Submit().HasScript("shang_code_choose_main"));
+		main = main.Form().Submit();
+		Assert.True(Jobs.RowIndex(main, "商品代码", code) >= 0, main.Text);
+		Assert.Equal(-1, Jobs.RowIndex(main, "商品代码", other));
+	}
+
+	[Fact]
 	public void Product_feature_definition_refuses_an_option_number_already_there()
 	{
 		string p = "V" + Unique("").Substring(0, 1);

@@ -56,10 +56,8 @@ namespace brametra.ProductData.FeaturesOption
 					strNoNeedNode = dr_Node[0].ToString().Trim() + ",";
 				}
 				
-				// Scans the comma list built so far. A row is appended only when the token just
-				// before the final comma differs from it, so only a repeat of the most recently
-				// added value is skipped. For example, rows A,A,B give "A,B," but rows A,B,A give
-				// "A,B,A,".
+				// Scans the comma list built so far. At the final comma the row is appended unless
+				// the list already holds it, so rows A,B,A give "A,B,".
 				for(int k = 0; k < strNoNeedNode.Length; ++k)
 				{
 					if(strNoNeedNode[k] != ',')
@@ -68,7 +66,7 @@ namespace brametra.ProductData.FeaturesOption
 					}
 					else
 					{
-						if((str_Need_Node != dr_Node[0].ToString().Trim()) && (k >= strNoNeedNode.Length -1) )
+						if((("," + strNoNeedNode).IndexOf("," + dr_Node[0].ToString().Trim() + ",") < 0) && (k >= strNoNeedNode.Length -1) )
 						{							
 							strNoNeedNode = strNoNeedNode + dr_Node[0].ToString().Trim() + ",";
 							// Counts the tokens added after the first one, so the array below has
@@ -652,8 +650,7 @@ namespace brametra.ProductData.FeaturesOption
 				SqlDataReader gettemprder = getIDcommand.ExecuteReader();
 				while (gettemprder.Read())
 				{				
-					// Uses the same comma-list collection as Get_And_Node, so only back-to-back
-					// duplicates are dropped.
+					// Uses the same comma-list collection as Get_And_Node, so each option is kept once.
 					if(strNeedNode == null)
 					{
 						strNeedNode = gettemprder[0].ToString().Trim() + ",";
@@ -667,7 +664,7 @@ namespace brametra.ProductData.FeaturesOption
 						}
 						else
 						{
-							if((str_Need_Node != gettemprder[0].ToString().Trim()) && (j >= strNeedNode.Length -1) )
+							if((("," + strNeedNode).IndexOf("," + gettemprder[0].ToString().Trim() + ",") < 0) && (j >= strNeedNode.Length -1) )
 							{							
 								strNeedNode = strNeedNode + gettemprder[0].ToString().Trim() + ",";
 								i_Need_Node++;

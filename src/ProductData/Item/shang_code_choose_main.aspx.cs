@@ -60,9 +60,7 @@ namespace brametra.ProductData.Item
 		{
 			//===============
 			string sqlCommand="SELECT  商品代码,代码名称  FROM 物料档案_商品代码"+" where 商品代码"+" like @EventArg";
-			// With strs of length two this loop never runs, so only the product code column is
-			// searched.
-			for(int i=2;i<=strs.GetUpperBound(0);i++)
+			for(int i=1;i<=strs.GetUpperBound(0);i++)
 			{
 				sqlCommand=sqlCommand+"  or "+strs[i]+" like @EventArg";
 			}
