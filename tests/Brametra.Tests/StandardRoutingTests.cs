@@ -334,6 +334,7 @@ public class StandardRoutingTests
 	public void Routing_check_lists_made_items_lacking_an_operation_type()
 	{
 		SeedItem("RTC-1");
+		SeedItem("RTC-3", "P");                          // bought: no routing needed
 		SeedRouting("RTC-2", "M");
 		fx.Execute("INSERT INTO 工艺路线_工艺文件 (物料编号, 工序号, 工序类型, 工序名称) VALUES ('RTC-2', 20, 'S', N'铣削')");
 		fx.Execute("INSERT INTO 工艺路线_工艺文件 (物料编号, 工序号, 工序类型, 工序名称) VALUES ('RTC-2', 30, 'P', N'铣削')");
@@ -347,6 +348,7 @@ public class StandardRoutingTests
 		var main = j.Main.Form().Submit();
 		Assert.Contains("RTC-1", main.Text);
 		Assert.DoesNotContain("RTC-2", main.Text);
+		Assert.DoesNotContain("RTC-3", main.Text);
 	}
 
 	[Fact]

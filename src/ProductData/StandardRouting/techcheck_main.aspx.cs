@@ -58,14 +58,12 @@ namespace brametra.ProductData.StandardRouting
 			{
 				sWhere += " where 物料编号 in (select 物料编号 from 工艺路线_工艺文件 where 工序类型='M') and  物料编号 in (select 物料编号 from 工艺路线_工艺文件 where 工序类型='S') and  物料编号 in (select 物料编号 from 工艺路线_工艺文件 where 工序类型='P') ";
 			}
-			cmd.CommandText += " from 物料档案_基本档案 where 购制='M' ";
-			// AND binds tighter than OR, so the last clause is ORed with the others; rows it
-			// matches are returned even if they are not made items.
-			cmd.CommandText += " and  物料编号 not  in  ( select  distinct 物料编号  from 工艺路线_工艺文件 where 工序类型='M' or 工序类型='S' or 工序类型='P' or 工序类型 IS NULL )";
+			cmd.CommandText += " from 物料档案_基本档案 where 购制='M' and (";
+			cmd.CommandText += " 物料编号 not  in  ( select  distinct 物料编号  from 工艺路线_工艺文件 where 工序类型='M' or 工序类型='S' or 工序类型='P' or 工序类型 IS NULL )";
 			cmd.CommandText += " and  物料编号 in (select 物料编号 from 物料档案_基本档案) ";
 			// Without a chosen type this clause keeps items lacking any of M, S or P; with one,
 			// items lacking that type.
-			cmd.CommandText += string.Format(" or  物料编号 not in (select 物料编号 from 工艺路线_工艺文件 {0}) ", sWhere);
+			cmd.CommandText += string.Format(" or  物料编号 not in (select 物料编号 from 工艺路线_工艺文件 {0})) ", sWhere);
 			sqlConnection1.Open();
 			cmd.Connection = sqlConnection1;
 			dreader = cmd.ExecuteReader();
