@@ -29,7 +29,8 @@ namespace brametra
 		/// 在 window.open 打开的对话框中，顶层窗口的 close 被接管（每个载入的页面重新接管，框架回发后仍有效），
 		/// 关闭时把 returnValue 交给打开它的页面（JSU.shut / JSU.ret）；对话框中框架页面的 window.close() 关闭对话框（同 IE）。
 		/// 没有 showModalDialog 的浏览器得到一个打开对话框、返回 null 的 window.showModalDialog（dialogArguments 交给对话框）；
-		/// 对话框返回非空值时，调用它的脚本块再执行一次，这次 showModalDialog 同步返回该值（JSU.again）。
+		/// 对话框返回非空值时，调用它的脚本块（在函数中调用时为该函数，以原来的参数）再执行一次，这次 showModalDialog
+		/// 同步返回该值（JSU.again）。
 		/// 没有 name 的表单以 id 为 name，使 document.表单名 可用；表单有 IE 的 form.document（所在的文档）；
 		/// 本窗口及上层框架窗口的文档有 IE 的 document.frames（= window.frames）。
 		/// </summary>
@@ -57,8 +58,9 @@ namespace brametra
 			"try{for(var w=window;;w=w.parent){if(!w.document.frames)w.document.frames=w.frames;if(w===w.parent)break;}}catch(x){}\n" +
 			"if(window.HTMLFormElement&&!(\"document\" in HTMLFormElement.prototype))Object.defineProperty(HTMLFormElement.prototype,\"document\",{get:function(){return this.ownerDocument;}});\n" +
 			"try{var t=window.top;if(t.opener){if(!t.JSUclose)t.JSUclose=t.close;t.close=function(){JSU.shut(t);};if(window!==t)window.close=function(){JSU.close(window);};}}catch(x){}\n" +
-			"if(!window.showModalDialog){window.showModalDialog=function(u,a,f){var s=document.currentScript,p=JSU.again,w=/dialogWidth:\\s*(\\d+)/i.exec(f||\"\"),h=/dialogHeight:\\s*(\\d+)/i.exec(f||\"\");if(p&&p.u===u){JSU.again=null;return p.r;}\n" +
-			" JSU.dialog(u,w?+w[1]:400,h?+h[1]:300,function(r){if(s&&r!=null&&r!==\"\"){JSU.again={u:u,r:r};try{(0,eval)(s.text);}finally{JSU.again=null;}}},null);\n" +
+			"if(!window.showModalDialog){window.showModalDialog=function(u,a,f){var s=document.currentScript,c=null,ca=null,p=JSU.again,w=/dialogWidth:\\s*(\\d+)/i.exec(f||\"\"),h=/dialogHeight:\\s*(\\d+)/i.exec(f||\"\");if(p&&p.u===u){JSU.again=null;return p.r;}\n" +
+			" if(!s)try{c=arguments.callee.caller;ca=c?Array.prototype.slice.call(c.arguments):null;}catch(x){c=null;}\n" +
+			" JSU.dialog(u,w?+w[1]:400,h?+h[1]:300,function(r){if((s||c)&&r!=null&&r!==\"\"){JSU.again={u:u,r:r};try{if(s)(0,eval)(s.text);else c.apply(window,ca);}finally{JSU.again=null;}}},null);\n" +
 			" var q=JSU.pending[JSU.pending.length-1];if(q&&a!=null)try{q.w.dialogArguments=a;}catch(x){}return null;};window.showModalDialog.jsu=true;}\n" +
 			"if(!window.showModelessDialog)window.showModelessDialog=function(u,a,f){var w=/dialogWidth:\\s*(\\d+)/i.exec(f||\"\"),h=/dialogHeight:\\s*(\\d+)/i.exec(f||\"\");w=w?+w[1]:400;h=h?+h[1]:300;var d=JSU.open(u,w,h,(screen.availWidth-w)/2,(screen.availHeight-h)/2);if(d&&a!=null)try{d.dialogArguments=a;}catch(x){}return d;};\n" +
 			"}\n" +
