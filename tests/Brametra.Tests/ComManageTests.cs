@@ -522,7 +522,7 @@ public class ComManageTests
 		// 双击第一行的用品名称：用品选择框中双击用品，选择框返回后本页回发，用品名称填入该格
 		var chooser = lines.Get("work_main_purchase_manage_add_main_things.aspx");
 		var things = chooser.Frame("frame_main");
-		var tf = things.Form();
+		var tf = things.Form("work_main_manage");                       // the form its script addresses by the class name
 		tf["DataGridPro1_iMouseClickedRowIndex"] = tf["DataGridPro1_iMouseDblClickedRowIndex"] = RowIndex(things, "办公用品名称", item1).ToString();
 		tf["DataGridPro1_iMouseDblClickedColumnIndex"] = "0";
 		Assert.True(Returned(tf.Submit()));

@@ -10,9 +10,13 @@
 		<meta name="vs_targetSchema" content="http://schemas.microsoft.com/intellisense/ie5">
 	</HEAD>
 	<body leftMargin="0" topMargin="0" MS_POSITIONING="FlowLayout">
-		<form id="work_main_purchase_manage_add_main_things_main" method="post" runat="server">
+		<form id="work_main_manage" method="post" runat="server">
 			<uc1:DataGridPro id="DataGridPro1" runat="server"></uc1:DataGridPro>
 			<asp:TextBox id="txtdialog" runat="server" style="DISPLAY:none"></asp:TextBox>
 		</form>
+		<script language="javascript">
+		// 选择框的工具条（筛选、搜索）按页面文件名称提交本页的表单
+		var work_main_purchase_manage_add_main_things_main = document.forms["work_main_manage"];
+		</script>
 	</body>
 </HTML>
