@@ -1,3 +1,4 @@
+using System.Text.RegularExpressions;
 using Xunit;
 using static Brametra.Tests.Jobs;
 
@@ -181,15 +182,18 @@ public class OfficeAssistantTests
 	}
 
 	/// <summary>事务申请 / 办公用品采购 on an empty application table (the first application of a fresh database): 增加
-	/// opens the form, two lines are added (增行) and 保存 writes the application with its lines.</summary>
+	/// opens the form, two lines are added (增行), the first item picked in the item chooser by a double click before
+	/// its date is typed, at a unit price of 25.5, and 保存 writes the application with its lines. The grid's cells (and
+	/// 办公用品领用's) name only functions their page defines.</summary>
 	[Fact]
 	public void FirstStockApplicationIsFiled()
 	{
 		string reason = Key("采购"), paper = Key("纸"), pen = Key("笔");
 		fx.Execute("DELETE FROM 协同办公_事务申请;" +                  // no application yet: MAX(申请序号) is NULL
+			"INSERT INTO 协同办公_用品库存 (用品名称, 规格, 单位, 入库数量, 仓库数量) VALUES (@p, @p, N'包', 50, 50);" +
 			"DELETE FROM 协同办公_审批流程 WHERE 入口序号 IN (SELECT 入口序号 FROM 协同办公_审批流程入口 WHERE 审请类别 = '2');" +
 			"DELETE FROM 协同办公_审批流程入口 WHERE 审请类别 = '2';" +
-			"INSERT INTO 协同办公_审批流程入口 (审请类别, 流程名称) VALUES ('2', @n)", ("@n", reason));
+			"INSERT INTO 协同办公_审批流程入口 (审请类别, 流程名称) VALUES ('2', @n)", ("@n", reason), ("@p", paper));
 		int e = fx.Scalar<int>("SELECT 入口序号 FROM 协同办公_审批流程入口 WHERE 流程名称 = @n", ("@n", reason));
 		fx.Execute("INSERT INTO 协同办公_审批流程 (入口序号, 事件流程编号, 事件不同意流程编号, 流程入口标志, 审批点名称, 审批职位, 审批权限, 部门审批标志, 同级流转标志) " +
 			"VALUES (@e, N'0', N'0', 1, N'经理审批', N'基础信息_岗位编号.岗位编号=\"01\"', 1, 0, 1)", ("@e", e));
@@ -202,10 +206,21 @@ public class OfficeAssistantTests
 		Page Lines(string ev, Form f) => lines = b.Post(new Uri(lines.Url, "application_stock_main.aspx?Event=" + ev), f.Fields);
 		Assert.True(head.Form().Toolbar("Toolbar1", "btnAddAdd").HasScript("btnAddAdd()"));
 		var lf = Lines("btnAddAdd", lines.Form()).Form();
-		lf["Row0Column1"] = paper;
+		var neck = b.Get(new Uri(lines.Url, "application_neckthings_main.aspx?Event=btnAdd"));
+		foreach (var p in new[] { lines, b.Post(new Uri(neck.Url, "application_neckthings_main.aspx?Event=btnAddAdd"), neck.Form().Fields) })
+			foreach (Match m in Regex.Matches(p.Html, @"on\w+=""return (\w+)\("))
+				Assert.Contains("function " + m.Groups[1].Value + "(", p.Html);
+		var things = lines.Get("../ComManage/work_main_purchase_manage_add_main_things.aspx").Frame("frame_main");
+		var tf = things.Form();
+		tf["DataGridPro1_iMouseClickedRowIndex"] = tf["DataGridPro1_iMouseDblClickedRowIndex"] = RowIndex(things, "办公用品名称", paper).ToString();
+		tf["DataGridPro1_iMouseDblClickedColumnIndex"] = "0";
+		Assert.True(Returned(tf.Submit()));
+		lf["hideBox"] = "Row0Column1";                               // 要求日期 still empty
+		lf = (lines = b.Post(new Uri(lines.Url, "application_stock_main.aspx"), lf.Fields)).Form();
+		Assert.Equal(paper, lf["Row0Column1"]);
 		lf["Row0Column2"] = "10";
-		lf["Row0Column3"] = "25";
-		lf["Row0Column4"] = "250";
+		lf["Row0Column3"] = "25.5";
+		lf["Row0Column4"] = "255";
 		lf["Row0Column5"] = "2026-12-20";
 		lf = Lines("btnAddAdd", lf).Form();
 		lf["Row1Column1"] = pen;
@@ -222,7 +237,8 @@ public class OfficeAssistantTests
 		Assert.True(saved.Alerts.Count == 0, string.Join(" | ", saved.Alerts));
 		Assert.True(saved.HasScript("application_stock_top.aspx?Event=Success"), string.Join("\n", saved.Scripts));
 		Assert.Equal("2", fx.Scalar<string>("SELECT 类别 FROM 协同办公_事务申请 WHERE 申请事由 = @r", ("@r", reason)));
-		Assert.Equal(290, fx.Scalar<int>("SELECT CAST(SUM(金额) AS int) FROM 协同办公_采购申请明细表 WHERE 品名规格 IN (@a, @b)", ("@a", paper), ("@b", pen)));
+		Assert.Equal(295, fx.Scalar<int>("SELECT CAST(SUM(金额) AS int) FROM 协同办公_采购申请明细表 WHERE 品名规格 IN (@a, @b)", ("@a", paper), ("@b", pen)));
+		Assert.Equal(25.5, fx.Scalar<double>("SELECT 单价 FROM 协同办公_采购申请明细表 WHERE 品名规格 = @a", ("@a", paper)));
 	}
 
 	/// <summary>考勤登记: 上班/下班登记 writes the day's next registration (up to the shifts set); 外出 without a

@@ -264,14 +264,13 @@ namespace brametra.Office.assistant
 				{
 					switch(j)
 					{
-						case 0:
 						case 4:
 						case 3:
 							if (Request.Form["Row"+i.ToString()+"Column"+j.ToString()]!=null)
 							{
 								try
 								{
-									theDTable.Rows[i][j]=int.Parse(Request.Form["Row"+i.ToString()+"Column"+j.ToString()].ToString());
+									theDTable.Rows[i][j]=double.Parse(Request.Form["Row"+i.ToString()+"Column"+j.ToString()].ToString());
 								}
 								catch(Exception ex)
 								{
@@ -279,6 +278,7 @@ namespace brametra.Office.assistant
 								}
 							}
 							break;
+						case 0:
 						case 2:
 							if (Request.Form["Row"+i.ToString()+"Column"+j.ToString()]!=null)
 							{
@@ -295,7 +295,14 @@ namespace brametra.Office.assistant
 						default:
 							if (Request.Form["Row"+i.ToString()+"Column"+j.ToString()]!=null)	
 							{
-								theDTable.Rows[i][j]=Request.Form["Row"+i.ToString()+"Column"+j.ToString()].ToString();
+								// 要求日期 is a date column: an empty or unreadable date is dropped like the numbers above
+								try
+								{
+									theDTable.Rows[i][j]=Request.Form["Row"+i.ToString()+"Column"+j.ToString()].ToString();
+								}
+								catch(Exception)
+								{
+								}
 							}
 							break;
 					}
