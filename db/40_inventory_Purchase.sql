@@ -60,10 +60,10 @@ GO
 
 -- pr_invAffirmHave: confirms the open documents (状态 'OP', not reversed 反冲类型 'B') of business @v_txcode
 -- whose 有无订单 is @v_txformat, 单据日期 from @v_startdate to @v_enddate and 单据编号 from @v_startdocno to
--- @v_enddocno (an empty start has no lower bound): they become 'CL' (已改库存). A stock-in (6302, 7101) adds its
--- lines' 数量 to the on-hand stock of their item, warehouse (调入仓库) and lot (仓储库存_物料数量) and of the
--- item (物料档案_数量档案.现有数量); a return from stock (6303, 7102) takes it off and stops (99997) where a
--- warehouse's stock would fall below zero. A line without a lot (批次编号 NULL or '') is stock of the lot
+-- @v_enddocno (an empty start has no lower bound): they become 'CL' (已改库存). A stock-in (6301 验收入库, 6302,
+-- 7101) adds its lines' 数量 to the on-hand stock of their item, warehouse (调入仓库) and lot (仓储库存_物料数量)
+-- and of the item (物料档案_数量档案.现有数量); a return from stock (6303, 7102) takes it off and stops (99997)
+-- where a warehouse's stock would fall below zero. A line without a lot (批次编号 NULL or '') is stock of the lot
 -- '**********', under which the pages keep items that are not lot-managed. The warehouse totals of the items moved
 -- (仓储库存_平均成本.现有量, which 库存状况查询 按仓库, 负库存 and 库存报表 read) move with them. A confirmed stock-in
 -- against a purchase order (6302 'R', 采购入库) adds its 采购数量 to the order line's confirmed 到货数量1 and
@@ -111,6 +111,8 @@ BEGIN
 		RETURN 99998
 	END
 	SET @sign = 0
+	IF @v_txcode = '6301'
+		SET @sign = 1
 	IF @v_txcode = '6302'
 		SET @sign = 1
 	IF @v_txcode = '6303'

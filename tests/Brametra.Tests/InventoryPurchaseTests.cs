@@ -304,6 +304,7 @@ public class InventoryPurchaseTests
 	public void TestConfirm_ClosesOpenInspectionsOfTheChosenKind()
 	{
 		Seed("TCX-S", "TC1", "TCX-1", "TCX-2");
+		fx.Execute("DELETE FROM 仓储库存_物料数量 WHERE 仓库编号 = 'TC1'");
 		string receipt = Receive("TCX-S", "TC1", ("TCX-1", "3"), ("TCX-2", "3"));
 		string first = Inspect("directtest.aspx", "directtext", "TCX-S", receipt, (1, "3"));
 		string second = Inspect("directtest.aspx", "directtext", "TCX-S", receipt, (2, "2"));
@@ -312,6 +313,8 @@ public class InventoryPurchaseTests
 		Assert.Contains("没有数据处理！", Confirm("testconfirm.aspx", first, second, today, "R").Alerts);
 		Assert.Contains("操作成功！", Confirm("testconfirm.aspx", first, second, today, "S").Alerts);
 		Assert.Equal(2, fx.Scalar<int>("SELECT COUNT(*) FROM 仓储库存_业务主表 WHERE 业务编号 = '6301' AND 单据编号 IN (@a, @b) AND 状态 = 'CL'", ("@a", first), ("@b", second)));
+		// the accepted quantities went into stock (验收入库)
+		Assert.Equal(5.0, fx.Scalar<double>("SELECT SUM(现有数量) FROM 仓储库存_物料数量 WHERE 仓库编号 = 'TC1'"));
 		// the confirmed inspections (验收单) stand in 验收单应付确认's list
 		var payables = Jobs.OpenEntry(fx.Login(), "应付款", "Purchase/Money/comeinconfirm.aspx").Frame("frame_left");
 		Assert.True(Jobs.RowIndex(payables, "验收单号", first) >= 0 && Jobs.RowIndex(payables, "验收单号", second) >= 0, payables.Text);
