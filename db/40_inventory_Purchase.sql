@@ -80,7 +80,9 @@ GO
 -- to 调出仓库), closes its twin TFI document too, and when @v_type is not 'T' takes only the documents of that
 -- 反冲类型 (A 借出, C 归还). Confirmed adjustments, transfers and purchase inspections (6301 验收单), stock-ins (6302)
 -- and returns (6303 验退单) are copied into 仓储库存_调整主表 and 仓储库存_调整子表 (验收日期 = 单据日期), which
--- 库存调整单查询, 打印借出单, 打印未归还 and the payables pages (验收单应付确认, 直接收料应付, 验退单应付) read.
+-- 库存调整单查询, 打印借出单, 打印未归还 and the payables pages (验收单应付确认, 直接收料应付, 验退单应付) read; so are
+-- receipts (6101 采购收料, 7301 外协收料) and their returns (6102 收料退回, 7302), which move no stock: the inspection
+-- pages (检验单生成 QT_CreateTestNumber, 采购检验, 收料退回) read the receipt lines to be inspected (是否检验) there.
 -- 99998: no document in the range. @v_type and the department range the callers pass do not narrow purchase
 -- documents.
 CREATE PROCEDURE pr_invAffirmHave
@@ -220,7 +222,7 @@ BEGIN
 		FROM 仓储库存_业务子表 s, 仓储库存_业务主表 h, 物料档案_控制档案 c
 		WHERE h.业务编号 = s.业务编号 AND h.单据编号 = s.单据编号 AND s.业务编号 = @v_txcode AND s.单据编号 IN (SELECT 单据编号 FROM #docs)
 			AND c.物料编号 = s.物料编号 AND c.批次管理 = 1 AND ISNULL(s.批次编号, '') <> '' AND s.批次编号 <> '**********'
-	IF @v_txcode = 'ADJI' OR @v_txcode = 'TFO' OR @v_txcode = '6301' OR @v_txcode = '6302' OR @v_txcode = '6303'
+	IF @v_txcode IN ('ADJI', 'TFO', '6101', '6102', '6301', '6302', '6303', '7301', '7302')
 	BEGIN
 		INSERT INTO 仓储库存_调整主表 (业务编号, 单据编号, 验收日期, 业务单位, 状态, 有无订单, 修改人, 修改日期, 创建人, 创建日期, 反冲类型)
 		SELECT 业务编号, 单据编号, 单据日期, 业务单位, 'CL', 有无订单, 修改人, GETDATE(), 创建人, 创建日期, 反冲类型 FROM 仓储库存_业务主表
