@@ -240,3 +240,19 @@ BEGIN
 	RETURN 0
 END
 GO
+
+-- pr_invAffirmSaved: posts document @v_docno of business @v_txcode as its confirm page would (pr_invAffirmHave over
+-- that one number, its own 有无订单 and any date). The entry pages call it where they close a document on saving
+-- it (批次更新 'Y', 立即更新); a document that would take a warehouse below zero stays open for its confirm page.
+CREATE PROCEDURE pr_invAffirmSaved
+	@v_txcode char(4),
+	@v_docno nvarchar(20)
+AS
+BEGIN
+	DECLARE @format char(1)
+	DECLARE @result int
+	SELECT @format = UPPER(有无订单) FROM 仓储库存_业务主表 WHERE 业务编号 = @v_txcode AND 单据编号 = @v_docno
+	EXEC @result = pr_invAffirmHave @v_txcode, @format, '1900-01-01', '9999-12-31', @v_docno, @v_docno, 'T'
+	RETURN @result
+END
+GO

@@ -377,6 +377,28 @@ public class InventoryPurchaseTests
 		Assert.Equal(2.0, fx.Scalar<double>("SELECT 退货数量 FROM 仓储库存_采购记录 WHERE 单据编号 = @n AND 单据行号 = 1", ("@n", receipt)));
 	}
 
+	/// <summary>As shipped (批次更新 'Y', 立即更新) 采购收料 and 收料退回 are posted on saving: closed, their lines in
+	/// 仓储库存_调整子表 with 是否检验, where the inspection pages look for the receipt lines to inspect.</summary>
+	[Fact]
+	public void ReceiptAndItsReturn_SavedAsShipped_ArePostedForTheInspection()
+	{
+		Seed("RQX-S", "RQ1", "RQX-1", "RQX-2");
+		fx.Execute("DELETE FROM 质量检验_物料检验 WHERE 物料编号 IN ('RQX-1', 'RQX-2')");
+		fx.Execute("INSERT INTO 质量检验_物料检验 (物料编号, 是否检验) VALUES ('RQX-2', 'Y')");
+		Order("RQX-PO1", "RQX-S", "RQ1", "RQX-1", "RQX-2");
+		string receipt = ReceiveOrder("RQX-PO1", "RQX-S", (1, "6"), (2, "4"));
+		var rows = fx.Query("SELECT s.物料编号, s.是否检验, s.采购订单号, m.业务单位, m.状态 FROM 仓储库存_调整子表 s, 仓储库存_调整主表 m " +
+			"WHERE m.业务编号 = s.业务编号 AND m.单据编号 = s.单据编号 AND s.业务编号 = '6101' AND s.单据编号 = @n ORDER BY s.行号", ("@n", receipt));
+		Assert.Equal(2, rows.Rows.Count);
+		Assert.Equal(("RQX-2", "Y", "RQX-PO1", "RQX-S"), ((string)rows.Rows[1][0], (string)rows.Rows[1][1], (string)rows.Rows[1][2], (string)rows.Rows[1][3]));
+		Assert.Equal("CL", fx.Scalar<string>("SELECT 状态 FROM 仓储库存_业务主表 WHERE 业务编号 = '6101' AND 单据编号 = @n", ("@n", receipt)));
+
+		string back = ReturnReceipt("RQX-S", receipt, (2, "1"));
+		Assert.Equal("CL", fx.Scalar<string>("SELECT 状态 FROM 仓储库存_业务主表 WHERE 业务编号 = '6102' AND 单据编号 = @n", ("@n", back)));
+		Assert.Equal(1.0, fx.Scalar<double>("SELECT 数量 FROM 仓储库存_调整子表 WHERE 业务编号 = '6102' AND 单据编号 = @n", ("@n", back)));
+		Assert.Equal(0, fx.Scalar<int>("SELECT COUNT(*) FROM 仓储库存_物料数量 WHERE 仓库编号 = 'RQ1'"));
+	}
+
 	[Fact]
 	public void UntreadConfirm_ClosesOpenReceiptReturns()
 	{

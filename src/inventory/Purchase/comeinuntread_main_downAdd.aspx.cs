@@ -634,7 +634,9 @@ namespace brametra.inventory.Purchase
             }
             if (bauto == true)
             {
-                sqlcmd.CommandText = string.Format("update  仓储库存_业务主表 set 状态='CL'  where  业务编号='6102' and  单据编号='{0}'", SqlText(strMatter[1]));
+                sqlcmd.CommandText = "exec pr_invAffirmSaved '6102', @docNo";
+                sqlcmd.Parameters.Clear();
+                sqlcmd.Parameters.AddWithValue("@docNo", strMatter[1]);
                 try
                 {
                     sqlcmd.ExecuteNonQuery();

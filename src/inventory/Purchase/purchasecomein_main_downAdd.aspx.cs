@@ -728,8 +728,7 @@ namespace brametra.inventory.Purchase
 
             if (strBatch == true)//更新主表状态
             {
-                cmd.CommandText = "update  仓储库存_业务主表 set 状态='CL' "
-                    + " where  业务编号='6101' and  单据编号=@docNo";
+                cmd.CommandText = "exec pr_invAffirmSaved '6101', @docNo";
                 cmd.Parameters.Clear();
                 cmd.Parameters.AddWithValue("@docNo", strMatter[1]);
                 try
