@@ -185,6 +185,21 @@ public class InventoryPurchaseTests
 		Assert.Equal(("DIX-2", 7.0, "DI1"), ((string)rows.Rows[1][0], Convert.ToDouble(rows.Rows[1][1]), (string)rows.Rows[1][2]));
 	}
 
+	/// <summary>A stock-in set to 立即更新 (批次更新 'Y') is posted on saving, as 入库确认 would post it.</summary>
+	[Fact]
+	public void DirectIncome_UnderImmediateUpdate_IsPostedOnSaving()
+	{
+		Seed("DYX-S", "DY1", "DYX-1", "DYX-2");
+		fx.Execute("DELETE FROM 仓储库存_物料数量 WHERE 仓库编号 = 'DY1'");
+		fx.Execute("UPDATE 系统数据_业务控制 SET 批次更新 = 'Y' WHERE 业务编号 = '6302'");
+		string number;
+		try { number = StockIn("DYX-S", "DY1", ("DYX-1", "2"), ("DYX-2", "5")); }
+		finally { fx.Execute("UPDATE 系统数据_业务控制 SET 批次更新 = 'N' WHERE 业务编号 = '6302'"); }
+		Assert.Equal("CL", fx.Scalar<string>("SELECT 状态 FROM 仓储库存_业务主表 WHERE 业务编号 = '6302' AND 单据编号 = @n", ("@n", number)));
+		Assert.Equal(5.0, fx.Scalar<double>("SELECT 现有数量 FROM 仓储库存_物料数量 WHERE 物料编号 = 'DYX-2' AND 仓库编号 = 'DY1'"));
+		Assert.Equal(2, fx.Scalar<int>("SELECT COUNT(*) FROM 仓储库存_调整子表 WHERE 业务编号 = '6302' AND 单据编号 = @n", ("@n", number)));
+	}
+
 	/// <summary>The confirm page (frame "main" of the entry): 确定 over a number and date range.</summary>
 	Page Confirm(string entry, string start, string end, string endDate, string kind = null)
 	{

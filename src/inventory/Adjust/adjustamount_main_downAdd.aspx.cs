@@ -777,7 +777,7 @@ namespace brametra.inventory.Adjust
 			}
 			if(ifCanCommit)
 			{
-				theCommand.CommandText="update  仓储库存_业务主表 set 状态='CL'  where  业务编号='ADJI' and  单据编号=@BillNo";
+				theCommand.CommandText="exec pr_invAffirmSaved 'ADJI', @BillNo";
 				theCommand.Parameters.Clear();
 				theCommand.Parameters.Add(new SqlParameter("@BillNo",strMatter[1]));
 				try

@@ -994,11 +994,13 @@ namespace brametra.inventory.Adjust
 					intBack = intBack + 1 ;										//按照数据循环计算行号
 				}
 			}
-			// When 批次更新 is "Y", the outbound header is set to status CL straight after saving. The
-			// inbound header stays OP.
+			// When 批次更新 is "Y", the loan is posted straight after saving, as 借出确认 would: both
+			// headers (TFO and TFI) are closed.
 			if(bIfReplace == true)
 			{
-				afmCommand.CommandText = string.Format("update  仓储库存_业务主表 set 状态='CL'  where  业务编号='TFO' and  单据编号='{0}'",SqlText(strMatter[1]));
+				afmCommand.CommandText = "exec pr_invAffirmSaved 'TFO', @docNo";
+				afmCommand.Parameters.Clear();
+				afmCommand.Parameters.AddWithValue("@docNo",strMatter[1]);
 				try
 				{
 					afmCommand.ExecuteNonQuery();

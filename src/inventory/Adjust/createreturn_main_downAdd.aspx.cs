@@ -925,9 +925,11 @@ namespace brametra.inventory.Adjust
 			//批次更新时将单据状态置为结案
 			if(blBatch==true)
 			{
-				// When batch update is on, only the outbound TFO header is closed. The TFI header
-				// stays "OP".
-				Command.CommandText=string.Format("update  仓储库存_业务主表 set 状态='CL'  where  业务编号='TFO' and  单据编号='{0}'",SqlText(strMatter [1]));
+				// When batch update is on, the return is posted as its confirm page would: the TFO
+				// and TFI headers are closed.
+				Command.CommandText="exec pr_invAffirmSaved 'TFO', @docNo";
+				Command.Parameters.Clear();
+				Command.Parameters.AddWithValue("@docNo",strMatter[1]);
 				try{Command.ExecuteNonQuery();}
 				catch(Exception Error)
 				{

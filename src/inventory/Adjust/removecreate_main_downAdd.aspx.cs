@@ -518,7 +518,9 @@ namespace brametra.inventory.Adjust
 				}
 			}			
 			if (blnQuickCreate){
-				dcmAdd.CommandText = string.Format("update  仓储库存_业务主表 set 状态='CL'  where  业务编号='TFO' and  单据编号='{0}'",SqlText(strMatter[1]) );
+				dcmAdd.CommandText = "exec pr_invAffirmSaved 'TFO', @docNo";
+				dcmAdd.Parameters.Clear();
+				dcmAdd.Parameters.AddWithValue("@docNo",strMatter[1]);
 				try{
 					dcmAdd.ExecuteNonQuery();
 				}

@@ -699,7 +699,9 @@ namespace brametra.inventory.Complete
 			//如果表更新,更新数据库单据状态
 			if(bBatch)
 			{
-				objCommand.CommandText=string.Format("update  仓储库存_业务主表 set 状态='CL'  where  业务编号='7101' and  单据编号='{0}'",SqlEscape(theMatter[1]));
+				objCommand.CommandText="exec pr_invAffirmSaved '7101', @docNo";
+				objCommand.Parameters.Clear();
+				objCommand.Parameters.AddWithValue("@docNo",theMatter[1]);
 				try
 				{
 					objCommand.ExecuteNonQuery();

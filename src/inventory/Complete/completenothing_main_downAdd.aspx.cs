@@ -803,7 +803,7 @@ namespace brametra.inventory.Complete
             // stays "OP".
             if (IfBatch)
             {
-                myComm.CommandText = "update  仓储库存_业务主表 set 状态='CL'  where  业务编号='7101' and  单据编号=@billNo";
+                myComm.CommandText = "exec pr_invAffirmSaved '7101', @billNo";
                 myComm.Parameters.Clear();
                 myComm.Parameters.Add(new System.Data.SqlClient.SqlParameter("@billNo", TextOrEmpty(ss[1])));
                 try

@@ -889,7 +889,7 @@ namespace brametra.inventory.Complete
             {
                 myCommand.Parameters.Clear();
                 myCommand.Parameters.AddWithValue("@billNumber", strMatter[1]);
-                myCommand.CommandText = "update  仓储库存_业务主表 set 状态='CL'  where  业务编号='7102' and  单据编号=@billNumber";
+                myCommand.CommandText = "exec pr_invAffirmSaved '7102', @billNumber";
                 try
                 {
                     myCommand.ExecuteNonQuery();

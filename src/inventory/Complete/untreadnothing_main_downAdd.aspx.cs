@@ -832,7 +832,7 @@ namespace brametra.inventory.Complete
             }
             if (CloseMainTable)
             {
-                theSComm.CommandText = "update  仓储库存_业务主表 set 状态='CL'  where  业务编号='7102' and  单据编号=@number";
+                theSComm.CommandText = "exec pr_invAffirmSaved '7102', @number";
                 theSComm.Parameters.Clear();
                 theSComm.Parameters.Add("@number", SqlValue(data[1]));
                 try

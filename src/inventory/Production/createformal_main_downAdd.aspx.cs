@@ -874,7 +874,9 @@ namespace brametra.inventory.Production
 			
 			if(bUpdate)
 			{
-				myCommand.CommandText= string.Format("update  仓储库存_业务主表 set 状态='CL'  where  业务编号='8101' and  单据编号='{0}'",SqlQuote(strSave[1]));
+				myCommand.CommandText="exec pr_invAffirmSaved '8101', @docNo";
+				myCommand.Parameters.Clear();
+				myCommand.Parameters.AddWithValue("@docNo",strSave[1]);
 				try
 				{
 					myCommand.ExecuteNonQuery();

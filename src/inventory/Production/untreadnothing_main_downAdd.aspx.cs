@@ -683,7 +683,9 @@ namespace brametra.inventory.Production
 			
             if (batchUpdate)
             {
-                sqlCommand.CommandText = string.Format("update  仓储库存_业务主表 set 状态='CL'  where  业务编号='8102' and  单据编号='{0}'", SqlEncode(strhiden[1]));
+                sqlCommand.CommandText = "exec pr_invAffirmSaved '8102', @docNo";
+                sqlCommand.Parameters.Clear();
+                sqlCommand.Parameters.AddWithValue("@docNo",strhiden[1]);
                 try
                 {
                     sqlCommand.ExecuteNonQuery();

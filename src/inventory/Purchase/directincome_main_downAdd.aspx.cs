@@ -681,7 +681,9 @@ namespace brametra.inventory.Purchase
             }
             if (IFUpp)
             {//批次进位，过数
-                cmd.CommandText = string.Format("update  仓储库存_业务主表 set 状态='CL'  where  业务编号='6302' and  单据编号='{0}'", SqlText(strMatter[1]));
+                cmd.CommandText = "exec pr_invAffirmSaved '6302', @docNo";
+                cmd.Parameters.Clear();
+                cmd.Parameters.AddWithValue("@docNo",strMatter[1]);
                 try { cmd.ExecuteNonQuery(); }
                 catch (System.Exception error)
                 {

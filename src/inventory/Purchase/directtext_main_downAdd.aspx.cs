@@ -981,8 +981,9 @@ namespace brametra.inventory.Purchase
 			//更新仓储库存_业务主表,状态为已确认
 			if(isUpdateBatch)
 			{
-				myCommand.CommandText=string.Format("update  仓储库存_业务主表 set 状态='CL'  "+
-					" where  业务编号='6301' and  单据编号='{0}'",SqlQuote(thingNumber[1]));
+				myCommand.CommandText="exec pr_invAffirmSaved '6301', @docNo";
+				myCommand.Parameters.Clear();
+				myCommand.Parameters.AddWithValue("@docNo",thingNumber[1]);
 
 				try
 				{

@@ -694,7 +694,9 @@ namespace brametra.inventory.Purchase
 			if(UpdataStatus)
 			{
 				//状态变更处理
-				mm.CommandText=string.Format("update  仓储库存_业务主表 set 状态='CL'  where  业务编号='6303' and  单据编号='{0}'",SqlQuote(strMatter[1]));
+				mm.CommandText="exec pr_invAffirmSaved '6303', @docNo";
+				mm.Parameters.Clear();
+				mm.Parameters.AddWithValue("@docNo",strMatter[1]);
 				try
 				{
 					mm.ExecuteNonQuery();

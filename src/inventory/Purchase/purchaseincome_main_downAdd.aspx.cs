@@ -775,7 +775,9 @@ namespace brametra.inventory.Purchase
 			if(changeCondition)
 			{
 				// The header is closed only after every detail row has been saved.
-				mycom.CommandText=string.Format("update  仓储库存_业务主表 set 状态='CL'  where  业务编号='6302' and  单据编号='{0}'",SqlText(AddRow[1]));
+				mycom.CommandText="exec pr_invAffirmSaved '6302', @docNo";
+				mycom.Parameters.Clear();
+				mycom.Parameters.AddWithValue("@docNo",AddRow[1]);
 				try
 				{
 					mycom.ExecuteNonQuery();

@@ -745,7 +745,9 @@ namespace brametra.inventory.Purchase
            	if(ifAutoOk)
 			{
 					//更新仓储库存_业务主表状态为CL
-					sqlCommand1.CommandText=string.Format("update  仓储库存_业务主表 set 状态='CL'  where  业务编号='6301' and  单据编号='{0}'",SqlText(strMatter[1]));
+					sqlCommand1.CommandText="exec pr_invAffirmSaved '6301', @docNo";
+					sqlCommand1.Parameters.Clear();
+					sqlCommand1.Parameters.AddWithValue("@docNo",strMatter[1]);
 					try
 					{sqlCommand1.ExecuteNonQuery();}
 					catch( Exception ex )

@@ -865,7 +865,7 @@ namespace brametra.inventory.Purchase
 
 			if (IFCL)
 			{
-				Command.CommandText="update  仓储库存_业务主表 set 状态='CL'  where  业务编号='6303' and  单据编号=@billNumber";
+				Command.CommandText="exec pr_invAffirmSaved '6303', @billNumber";
 				Command.Parameters.Clear();
 				Command.Parameters.Add(TextParameter("@billNumber",strMatter[1]));
 				try
