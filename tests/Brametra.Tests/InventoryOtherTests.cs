@@ -119,6 +119,48 @@ public class InventoryOtherTests
 			fx.Execute("DELETE FROM 仓储库存_物料数量 WHERE 物料编号 LIKE 'MEX-%'");
 		}
 	}
+	/// <summary>月结 writes the closed month's movements into its month rows: a month opened by 期初设置, a posted
+	/// stock-in and a posted issue (seeded: their entry is another job) show in 数量查询 and value at the opening cost.</summary>
+	[Fact]
+	public void MonthEnd_WritesTheMonthsMovements_WhichTheQuantityQueryShows()
+	{
+		var saved = Mcl();
+		try
+		{
+			SetMcl((2045, 2, 0));
+			fx.Execute("DELETE FROM 仓储库存_期初物料 WHERE 年 = 2045");
+			fx.Execute("DELETE FROM 仓储库存_期初仓库 WHERE 年 = 2045");
+			fx.Execute("DELETE FROM 仓储库存_物料数量 WHERE 物料编号 = 'MMX-1'");
+			fx.Execute("DELETE FROM 仓储库存_期初设置 WHERE 物料编号 = 'MMX-1'");
+			fx.Execute("INSERT INTO 仓储库存_期初设置 (物料编号, 批次编号, 仓库编号, 年, 月, 期初数量, 期初金额) VALUES ('MMX-1', '**********', 'MM1', 2045, 3, 10, 50)");
+			fx.Execute("INSERT INTO 仓储库存_物料数量 (物料编号, 仓库编号, 批次编号, 现有数量) VALUES ('MMX-1', 'MM1', '**********', 15)");
+			foreach (var (code, doc, qty) in new[] { ("6302", "MMX-IN", 8), ("8101", "MMX-OUT", 3) })
+			{
+				fx.Execute("DELETE FROM 仓储库存_业务子表 WHERE 单据编号 = @d", ("@d", doc));
+				fx.Execute("DELETE FROM 仓储库存_业务主表 WHERE 单据编号 = @d", ("@d", doc));
+				fx.Execute("INSERT INTO 仓储库存_业务主表 (业务编号, 单据编号, 单据日期, 状态, 有无订单) VALUES (@c, @d, '2045-03-10', 'CL', 'S')", ("@c", code), ("@d", doc));
+				fx.Execute("INSERT INTO 仓储库存_业务子表 (业务编号, 单据编号, 行号, 物料编号, 调入仓库, 数量) VALUES (@c, @d, 1, 'MMX-1', 'MM1', @q)", ("@c", code), ("@d", doc), ("@q", qty));
+			}
+			var r = Execute(Jobs.Open(fx.Login(), Group, Dir + "monthend.aspx"), f => { });
+			Assert.Contains("操作成功！", r.Alerts);
+			Assert.Equal(40.0, fx.Scalar<double>("SELECT 金额1 FROM 仓储库存_期初仓库 WHERE 物料编号 = 'MMX-1' AND 仓库编号 = 'MM1' AND 年 = 2045 AND 月 = 3"));
+			Assert.Equal(15.0, fx.Scalar<double>("SELECT 期初数量 FROM 仓储库存_期初物料 WHERE 物料编号 = 'MMX-1' AND 年 = 2045 AND 月 = 4"));
+
+			var j = Jobs.Open(fx.Login(), "库存查询", "inventory/Query/number.aspx");
+			var q = j.Top.Form();
+			q["txtGoods"] = "MMX-1"; q["txtYear"] = "2045"; q["txtMonth"] = "3";
+			q.Toolbar("Toolbar1", "btnQuery");
+			var main = j.Main.Get("number_mainA.aspx?Show=Yes");
+			Assert.True(main.HasScript("txtGroup.value = '10'"), string.Join("\n", main.Scripts));
+			Assert.Equal(("8", "3"), (main.Form()["TextBox1"], main.Form()["TextBox3"]));
+		}
+		finally
+		{
+			SetMcl(saved);
+			fx.Execute("DELETE FROM 仓储库存_物料数量 WHERE 物料编号 = 'MMX-1'");
+		}
+	}
+
 	/// <summary>A warehouse the administrator (员工 001) keeps, and items without lot control.</summary>
 	void SeedDepot(string depot, params string[] items)
 	{
@@ -134,9 +176,12 @@ public class InventoryOtherTests
 	[Fact]
 	public void Begin_EntersOpeningStockOfTwoItems_AndRefusesAnUnknownItem()
 	{
-		SeedDepot("BG1", "BGX-1", "BGX-2");
+		SeedDepot("BG1", "BGX-1", "BGX-2", "BGX-3");
 		fx.Execute("DELETE FROM 仓储库存_期初设置 WHERE 仓库编号 = 'BG1'");
 		fx.Execute("DELETE FROM 仓储库存_物料数量 WHERE 仓库编号 = 'BG1'");
+		fx.Execute("DELETE FROM 仓储库存_平均成本 WHERE 仓库编号 = 'BG1'");
+		fx.Execute("DELETE FROM 物料档案_数量档案 WHERE 物料编号 LIKE 'BGX-%'");
+		fx.Execute("INSERT INTO 物料档案_数量档案 (物料编号, 库存单位, 现有数量) VALUES ('BGX-1', '个', 0), ('BGX-2', '个', 0)");
 		var j = Jobs.Open(fx.Login(), Group, Dir + "begin.aspx");
 
 		var t = j.Top.Form();
@@ -167,6 +212,9 @@ public class InventoryOtherTests
 		Assert.Equal(12.0, fx.Scalar<double>("SELECT 期初数量 FROM 仓储库存_期初设置 WHERE 仓库编号 = 'BG1' AND 物料编号 = 'BGX-1' AND 年 = 2042 AND 月 = 1"));
 		Assert.Equal(35.0, fx.Scalar<double>("SELECT 期初金额 FROM 仓储库存_期初设置 WHERE 仓库编号 = 'BG1' AND 物料编号 = 'BGX-2'"));
 		Assert.Equal(5.0, fx.Scalar<double>("SELECT 现有数量 FROM 仓储库存_物料数量 WHERE 仓库编号 = 'BG1' AND 物料编号 = 'BGX-2'"));
+		// in step with what 库存状况查询 按仓库 and 按物料 read
+		Assert.Equal(5.0, fx.Scalar<double>("SELECT 现有量 FROM 仓储库存_平均成本 WHERE 仓库编号 = 'BG1' AND 物料编号 = 'BGX-2'"));
+		Assert.Equal(12.0, fx.Scalar<double>("SELECT 现有数量 FROM 物料档案_数量档案 WHERE 物料编号 = 'BGX-1'"));
 		j.Main = j.Entry.Get("begin_main.aspx");
 		Assert.True(Jobs.RowIndex(j.Main, "物料编号", "BGX-2") >= 0, j.Main.Text);
 
@@ -186,6 +234,19 @@ public class InventoryOtherTests
 		r = edit.Submit();
 		Assert.Empty(r.Alerts);
 		Assert.Equal(15.0, fx.Scalar<double>("SELECT 期初数量 FROM 仓储库存_期初设置 WHERE 仓库编号 = 'BG1' AND 物料编号 = 'BGX-1'"));
+		Assert.Equal(15.0, fx.Scalar<double>("SELECT 现有量 FROM 仓储库存_平均成本 WHERE 仓库编号 = 'BG1' AND 物料编号 = 'BGX-1'"));
+
+		// a quantity that is no number is refused, and nothing is saved
+		j.Top = j.Top.Form().Toolbar("Toolbar1", "btnAdd");
+		var wrong = j.Entry.Get("begin_add.aspx").Form();
+		wrong["name0"] = "BGX-3";
+		wrong = wrong.Submit().Form();
+		wrong["name2"] = "3x";
+		j.Top = j.Top.Form().Toolbar("ToolbarAdd", "btnAddSave");
+		r = wrong.Submit();
+		Assert.Contains("你输入的数据类型无效，请检查后再操作！", r.Alerts);
+		Assert.False(r.HasScript("begin_main.aspx"), string.Join("\n", r.Scripts));
+		Assert.Equal(0, fx.Scalar<int>("SELECT COUNT(*) FROM 仓储库存_期初设置 WHERE 物料编号 = 'BGX-3'"));
 
 		t = j.Top.Form();
 		j.Top = t.Toolbar("Toolbar1", "btnAdd");

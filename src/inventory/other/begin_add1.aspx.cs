@@ -17,6 +17,7 @@ namespace brametra.inventory.other
 		protected brametra.CustomControl.DataGridPro DataGridPro1;
 		protected string[] strShowFields;
 		protected DataTable DT;
+		protected bool bBadValue=false;
 	
 		private void Page_Load(object sender, System.EventArgs e)
 		{
@@ -96,6 +97,7 @@ namespace brametra.inventory.other
 						}
 						catch{
 							JSUtil.Alert(this,"你输入的数据类型无效，请检查后再操作！");
+							bBadValue=true;
 						}
 
 					}
@@ -245,6 +247,8 @@ namespace brametra.inventory.other
 		private int AddSave()
 		{
 			DT=(DataTable)ViewState["RowMatter"];
+			if(bBadValue)
+				return -1;
 			if(DT.Rows[0]["物料编号"].ToString()=="")
 			{
 				JSUtil.Alert(this,"物料编号不能为空！");
@@ -296,6 +300,8 @@ namespace brametra.inventory.other
 
 			try
 			{
+				theCommand.ExecuteNonQuery();
+				theCommand.CommandText="exec pr_invStockTotals @MatterNumber,@Depot";
 				theCommand.ExecuteNonQuery();
 			}
 			catch(Exception e)

@@ -17,6 +17,7 @@ namespace brametra.inventory.other
 		protected string[] strShowFields;
 		protected SqlConnection sqlConnection1 = new SqlConnection(System.Configuration.ConfigurationSettings.AppSettings["BrametraSqlConnectionString"]);//创建一个SQL数据连接
 		protected DataTable DT;
+		protected bool bBadValue=false;
 
 		private void Page_Load(object sender, System.EventArgs e)
 		{
@@ -107,6 +108,7 @@ namespace brametra.inventory.other
 						catch
 						{
 							JSUtil.Alert(this, "你输入的数据类型出错，请检查后再操作！");
+							bBadValue=true;
 						}
 					}
 					else
@@ -224,6 +226,8 @@ namespace brametra.inventory.other
 		private int EditSave()
 		{
 			DT = (DataTable)ViewState["RowMatter"];
+			if(bBadValue)
+				return -1;
 			if(ViewState["辅助量控制"]!=null && ViewState["辅助量控制"].ToString()=="是")
 			{
 				if(DT.Rows[0]["辅助数量"].ToString() == "")
@@ -247,6 +251,8 @@ namespace brametra.inventory.other
             
 				try
 				{
+					sqlCommand1.ExecuteNonQuery();
+					sqlCommand1.CommandText = "exec pr_invStockTotals @number, @depot";
 					sqlCommand1.ExecuteNonQuery();
 				}
 				catch(System.Exception e)
