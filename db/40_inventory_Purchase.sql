@@ -70,7 +70,10 @@ GO
 -- 验收数量1, a confirmed return against one (6303 'R', 采购退货) to its 在检数量1 (仓储库存_表变数量): 采购入库 reads
 -- the due quantity and 采购退货 the quantity it may return (验收数量1 - 在检数量1) from them. A confirmed
 -- finished-goods receipt (7101) or return (7102) against a production order adds its quantity to the order line's
--- confirmed 到货数量1 or 退货数量1, which 完工入库 and 完工退回 read as returned and received. The lines of a
+-- confirmed 到货数量1 or 退货数量1, which 完工入库 and 完工退回 read as returned and received. A confirmed production
+-- issue (8101 'R', 领料单(有订单)) adds its quantity to the order's issue limit (生产控制_限额领料.已领数量: the
+-- order line, item, warehouse and lot, a limit's lot '' standing for '**********'), which 限额领料查询 and
+-- 领料需求查询 read; a confirmed return (8102 'R') takes it off. The lines of a
 -- lot-managed item (物料档案_控制档案.批次管理) received into a lot by a stock-in leave that lot in
 -- 仓储库存_批号备注主表 (编号类型 'P' for 6302 with the supplier and purchase order, 'M' for 7101 with the department
 -- and production order; 验收单号/行号 = the document and line, 验收日期 = 单据日期), whose remarks 采购批号备注 and
@@ -214,6 +217,22 @@ BEGIN
 				WHERE o.单据编号 = 仓储库存_表变数量.单据编号 AND o.单据行号 = 仓储库存_表变数量.单据行号)
 			WHERE 数据表名 = '生产控制_已审订单' AND EXISTS (SELECT * FROM #orders o WHERE o.单据编号 = 仓储库存_表变数量.单据编号 AND o.单据行号 = 仓储库存_表变数量.单据行号)
 		DROP TABLE #orders
+	END
+	IF (@v_txcode = '8101' OR @v_txcode = '8102') AND @v_txformat = 'R'
+	BEGIN
+		CREATE TABLE #issued (单据编号 nvarchar(20), 单据行号 int, 物料编号 nvarchar(20), 仓库编号 nvarchar(50), 批次编号 nvarchar(20), 数量 float)
+		INSERT INTO #issued (单据编号, 单据行号, 物料编号, 仓库编号, 批次编号, 数量)
+		SELECT s.采购订单号, s.采购订单行号, s.物料编号, s.调入仓库, CASE WHEN ISNULL(s.批次编号, '') = '' THEN '**********' ELSE s.批次编号 END, SUM(s.数量) * (0 - @sign)
+		FROM 仓储库存_业务子表 s
+		WHERE s.业务编号 = @v_txcode AND s.单据编号 IN (SELECT 单据编号 FROM #docs) AND ISNULL(s.采购订单号, '') <> '' AND s.采购订单行号 IS NOT NULL
+		GROUP BY s.采购订单号, s.采购订单行号, s.物料编号, s.调入仓库, CASE WHEN ISNULL(s.批次编号, '') = '' THEN '**********' ELSE s.批次编号 END
+		UPDATE 生产控制_限额领料 SET 已领数量 = ISNULL(已领数量, 0) + (SELECT SUM(o.数量) FROM #issued o
+			WHERE o.单据编号 = 生产控制_限额领料.生产订单号 AND o.单据行号 = 生产控制_限额领料.生产订单行号 AND o.物料编号 = 生产控制_限额领料.子项编号
+			AND o.仓库编号 = 生产控制_限额领料.领料仓库 AND o.批次编号 = CASE WHEN ISNULL(生产控制_限额领料.批次编号, '') = '' THEN '**********' ELSE 生产控制_限额领料.批次编号 END)
+		WHERE EXISTS (SELECT * FROM #issued o
+			WHERE o.单据编号 = 生产控制_限额领料.生产订单号 AND o.单据行号 = 生产控制_限额领料.生产订单行号 AND o.物料编号 = 生产控制_限额领料.子项编号
+			AND o.仓库编号 = 生产控制_限额领料.领料仓库 AND o.批次编号 = CASE WHEN ISNULL(生产控制_限额领料.批次编号, '') = '' THEN '**********' ELSE 生产控制_限额领料.批次编号 END)
+		DROP TABLE #issued
 	END
 	IF @v_txcode = '6302' OR @v_txcode = '7101'
 		INSERT INTO 仓储库存_批号备注主表 (批次编号, 物料编号, 编号类型, 验收单号, 验收单行号, 供应商编号, 采购订单号, 采购订单行号, 验收日期)

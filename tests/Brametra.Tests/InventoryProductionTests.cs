@@ -348,7 +348,7 @@ public class InventoryProductionTests
 	/// <summary>An approved order <paramref name="order"/> line 1 of department MD with issue limits of 5 for the items
 	/// <paramref name="prefix"/>-1 and -2 from <paramref name="depot"/> (stock 10 each, without batch control: batch
 	/// "**********", as the order pages store it).</summary>
-	void OrderLimits(string order, string depot, string prefix)
+	void OrderLimits(string order, string depot, string prefix, string limitBatch = NoBatch)
 	{
 		Seed(depot, "1", (prefix + "-1", 10), (prefix + "-2", 10));
 		fx.Execute("UPDATE 仓储库存_物料数量 SET 批次编号 = @b WHERE 仓库编号 = @d", ("@b", NoBatch), ("@d", depot));
@@ -367,7 +367,7 @@ public class InventoryProductionTests
 		fx.Execute("DELETE FROM 仓储库存_业务子表 WHERE 采购订单号 = @o", ("@o", order));
 		foreach (var i in new[] { prefix + "-1", prefix + "-2" })
 			fx.Execute("INSERT INTO 生产控制_限额领料 (生产订单号, 生产订单行号, 子项编号, 批次编号, 应领数量, 领料仓库, 销售订单号, 销售订单行号) VALUES (@o, 1, @i, @b, 5, @d, '', 0)",
-				("@o", order), ("@i", i), ("@d", depot), ("@b", NoBatch));
+				("@o", order), ("@i", i), ("@d", depot), ("@b", limitBatch));
 	}
 
 	/// <summary>增加 on 领料单(有订单) or 退料单(有订单) (entry <paramref name="doc"/>): an unknown order is refused, then the
@@ -459,6 +459,25 @@ public class InventoryProductionTests
 		Assert.Contains("操作成功！", f.Toolbar("Toolbar1", "btnOK").Alerts);
 		Assert.Equal("CL", Status("8102", number));
 		Assert.Equal(13.0, Stock("HRX-2", "HR1"));
+	}
+
+	double Limit(string order, string item) =>
+		fx.Scalar<double>("SELECT 已领数量 FROM 生产控制_限额领料 WHERE 生产订单号 = @o AND 子项编号 = @i", ("@o", order), ("@i", item));
+
+	/// <summary>Limits as 生产订单下达 writes them (lot ''): 领料单(有订单) and 退料单(有订单) take them for their
+	/// lines of lot **********, and their confirmations raise and lower the limits' 已领数量.</summary>
+	[Fact]
+	public void CreateHave_AndItsReturn_OnLimitsWithoutLot_RaiseAndLowerTheIssuedQuantity()
+	{
+		OrderLimits("LLX-MO", "LL1", "LLX", "");
+		string issue = WithOrder("createhave", "LLX-MO", "LL1", "LLX");
+		Assert.Contains("操作成功！", Range(Main(Issues, "inventory/Production/affirmhave.aspx"), issue, issue).Toolbar("Toolbar1", "btnOK").Alerts);
+		Assert.Equal((2.0, 3.0), (Limit("LLX-MO", "LLX-1"), Limit("LLX-MO", "LLX-2")));
+		string back = WithOrder("createhaveuntread", "LLX-MO", "LL1", "LLX");
+		var f = Range(Main(Issues, "inventory/Production/affirmuntread.aspx").Click("Button1").Form(), back, back);
+		Assert.Contains("操作成功！", f.Toolbar("Toolbar1", "btnOK").Alerts);
+		Assert.Equal(0.0, Limit("LLX-MO", "LLX-2"));
+		Assert.Equal(10.0, Stock("LLX-2", "LL1"));
 	}
 
 	[Fact]

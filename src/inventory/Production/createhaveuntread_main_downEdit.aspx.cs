@@ -383,8 +383,8 @@ namespace brametra.inventory.Production
 						// Reads the allowed issue quantity and the sum already issued for the same
 						// material, batch, warehouse, sales line and production line; with no
 						// matching limit line both are set to 0.
-						strSql="select   coalesce(生产控制_限额领料.应领数量,0)  as  应领量,coalesce((select  coalesce(sum(coalesce(生产控制_批次编号.已领数量,0)),0)  from  生产控制_批次编号  where   (生产控制_批次编号.物料编号=生产控制_限额领料.子项编号 and  生产控制_批次编号.批次编号1=生产控制_限额领料.批次编号 and 生产控制_批次编号.预入仓库1=生产控制_限额领料.领料仓库  and  生产控制_批次编号.销售订单号=生产控制_限额领料.销售订单号 and  生产控制_批次编号.销售订单行号=生产控制_限额领料.销售订单行号  and 生产控制_批次编号.生产订单号=生产控制_限额领料.生产订单号 and 生产控制_批次编号.生产订单行号=生产控制_限额领料.生产订单行号)),0)  已领量";
-						strSql+="   from  生产控制_已审订单,生产控制_限额领料  where  生产控制_已审订单.生产订单号='{0}' and  生产控制_已审订单.行号={1} and    生产控制_限额领料.子项编号='{2}' and   生产控制_限额领料.领料仓库='{3}'  and     生产控制_限额领料.批次编号='{4}'  and     生产控制_限额领料.生产订单号=生产控制_已审订单.生产订单号   and    生产控制_限额领料.生产订单行号=生产控制_已审订单.行号   and   生产控制_限额领料.销售订单号=生产控制_已审订单.销售订单号 and  生产控制_限额领料.销售订单行号=生产控制_已审订单.销售订单行号";
+						strSql="select   coalesce(生产控制_限额领料.应领数量,0)  as  应领量,coalesce((select  coalesce(sum(coalesce(生产控制_批次编号.已领数量,0)),0)  from  生产控制_批次编号  where   (生产控制_批次编号.物料编号=生产控制_限额领料.子项编号 and  生产控制_批次编号.批次编号1=isnull(nullif(生产控制_限额领料.批次编号,''),'**********') and 生产控制_批次编号.预入仓库1=生产控制_限额领料.领料仓库  and  生产控制_批次编号.销售订单号=生产控制_限额领料.销售订单号 and  生产控制_批次编号.销售订单行号=生产控制_限额领料.销售订单行号  and 生产控制_批次编号.生产订单号=生产控制_限额领料.生产订单号 and 生产控制_批次编号.生产订单行号=生产控制_限额领料.生产订单行号)),0)  已领量";
+						strSql+="   from  生产控制_已审订单,生产控制_限额领料  where  生产控制_已审订单.生产订单号='{0}' and  生产控制_已审订单.行号={1} and    生产控制_限额领料.子项编号='{2}' and   生产控制_限额领料.领料仓库='{3}'  and     isnull(nullif(生产控制_限额领料.批次编号,''),'**********')='{4}'  and     生产控制_限额领料.生产订单号=生产控制_已审订单.生产订单号   and    生产控制_限额领料.生产订单行号=生产控制_已审订单.行号   and   生产控制_限额领料.销售订单号=生产控制_已审订单.销售订单号 and  生产控制_限额领料.销售订单行号=生产控制_已审订单.销售订单行号";
 						strSql=string.Format(strSql,SqlText(theDTable.Rows[i]["生产订单号"].ToString()),theDTable.Rows[i]["行号"].ToString()==""?"0":theDTable.Rows[i]["行号"].ToString(),SqlText(theDTable.Rows[i]["物料编号"].ToString()),SqlText(theDTable.Rows[i]["仓库编号"].ToString()),SqlText(theDTable.Rows[i]["批号"].ToString()));
 						if(TheDB.ExecuteSelectCommand(strSql,"生产控制_限额领料_生产控制_已审订单")>0)
 						{
@@ -530,7 +530,7 @@ namespace brametra.inventory.Production
 			strShowFileds[7] = "coalesce(生产控制_限额领料.应领数量,0) as  应领量";
             // The issued quantity is shown with this slip's own quantity added back, since saving
             // first restores it before subtracting the new lines.
-            strShowFileds[8] = "仓储库存_业务子表.采购数量+coalesce((select  coalesce(sum(coalesce(生产控制_批次编号.已领数量,0)),0)  from  生产控制_批次编号  where   (生产控制_批次编号.物料编号=生产控制_限额领料.子项编号 and  生产控制_批次编号.批次编号1=生产控制_限额领料.批次编号 and 生产控制_批次编号.预入仓库1=生产控制_限额领料.领料仓库  and  生产控制_批次编号.销售订单号=生产控制_限额领料.销售订单号 and  生产控制_批次编号.销售订单行号=生产控制_限额领料.销售订单行号  and 生产控制_批次编号.生产订单号=生产控制_限额领料.生产订单号 and 生产控制_批次编号.生产订单行号=生产控制_限额领料.生产订单行号)),0)   as   已领量";
+            strShowFileds[8] = "仓储库存_业务子表.采购数量+coalesce((select  coalesce(sum(coalesce(生产控制_批次编号.已领数量,0)),0)  from  生产控制_批次编号  where   (生产控制_批次编号.物料编号=生产控制_限额领料.子项编号 and  生产控制_批次编号.批次编号1=isnull(nullif(生产控制_限额领料.批次编号,''),'**********') and 生产控制_批次编号.预入仓库1=生产控制_限额领料.领料仓库  and  生产控制_批次编号.销售订单号=生产控制_限额领料.销售订单号 and  生产控制_批次编号.销售订单行号=生产控制_限额领料.销售订单行号  and 生产控制_批次编号.生产订单号=生产控制_限额领料.生产订单号 and 生产控制_批次编号.生产订单行号=生产控制_限额领料.生产订单行号)),0)   as   已领量";
 			strShowFileds[9] = "仓储库存_业务子表.采购数量  as  退料数量";
 			strShowFileds[10]="物料档案_数量档案.辅助单位";
 			strShowFileds[11]="仓储库存_业务子表.辅助量 as  辅助量";
@@ -544,7 +544,7 @@ namespace brametra.inventory.Production
 				strSql=strSql+","+strShowFileds[i];
 			}
 			strSql=strSql+"  from  仓储库存_业务子表,物料档案_数量档案,生产控制_限额领料,生产控制_已审订单";
-			strSql=strSql+"   where   仓储库存_业务子表.采购订单号=生产控制_已审订单.生产订单号 and 仓储库存_业务子表.采购订单行号=生产控制_已审订单.行号 and  仓储库存_业务子表.业务编号='8102'  and  仓储库存_业务子表.物料编号=物料档案_数量档案.物料编号  and (生产控制_限额领料.生产订单号=生产控制_已审订单.生产订单号)   and (生产控制_限额领料.生产订单行号=生产控制_已审订单.行号)  and  (生产控制_限额领料.子项编号=仓储库存_业务子表.物料编号) and (生产控制_限额领料.批次编号=仓储库存_业务子表.批次编号) and  (生产控制_限额领料.领料仓库=仓储库存_业务子表.调入仓库) and   (生产控制_限额领料.销售订单号=生产控制_已审订单.销售订单号)and (生产控制_限额领料.销售订单行号=生产控制_已审订单.销售订单行号) and 仓储库存_业务子表.单据编号='"+SqlText(strID)+"'";
+			strSql=strSql+"   where   仓储库存_业务子表.采购订单号=生产控制_已审订单.生产订单号 and 仓储库存_业务子表.采购订单行号=生产控制_已审订单.行号 and  仓储库存_业务子表.业务编号='8102'  and  仓储库存_业务子表.物料编号=物料档案_数量档案.物料编号  and (生产控制_限额领料.生产订单号=生产控制_已审订单.生产订单号)   and (生产控制_限额领料.生产订单行号=生产控制_已审订单.行号)  and  (生产控制_限额领料.子项编号=仓储库存_业务子表.物料编号) and (isnull(nullif(生产控制_限额领料.批次编号,''),'**********')=仓储库存_业务子表.批次编号) and  (生产控制_限额领料.领料仓库=仓储库存_业务子表.调入仓库) and   (生产控制_限额领料.销售订单号=生产控制_已审订单.销售订单号)and (生产控制_限额领料.销售订单行号=生产控制_已审订单.销售订单行号) and 仓储库存_业务子表.单据编号='"+SqlText(strID)+"'";
 
 			DBZenberia TheDB=new DBZenberia();
 			TheDB.ExecuteSelectCommand(strSql,"仓储库存_业务子表");

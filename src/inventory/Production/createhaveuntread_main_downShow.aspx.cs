@@ -68,7 +68,7 @@ namespace brametra.inventory.Production
 			strShowFileds[7] = "coalesce(生产控制_限额领料.应领数量,0) as  应领量";      
 			// This is the sum already issued across batch rows that match on item, batch,
 			// warehouse, sales order line and production order line. It is 0 when no row matches.
-			strShowFileds[8] = "coalesce((select  coalesce(sum(coalesce(生产控制_批次编号.已领数量,0)),0)  from  生产控制_批次编号  where   (生产控制_批次编号.物料编号=生产控制_限额领料.子项编号 and  生产控制_批次编号.批次编号1=生产控制_限额领料.批次编号 and 生产控制_批次编号.预入仓库1=生产控制_限额领料.领料仓库  and  生产控制_批次编号.销售订单号=生产控制_限额领料.销售订单号 and  生产控制_批次编号.销售订单行号=生产控制_限额领料.销售订单行号  and 生产控制_批次编号.生产订单号=生产控制_限额领料.生产订单号 and 生产控制_批次编号.生产订单行号=生产控制_限额领料.生产订单行号)),0)   as   已领量";      
+			strShowFileds[8] = "coalesce((select  coalesce(sum(coalesce(生产控制_批次编号.已领数量,0)),0)  from  生产控制_批次编号  where   (生产控制_批次编号.物料编号=生产控制_限额领料.子项编号 and  生产控制_批次编号.批次编号1=isnull(nullif(生产控制_限额领料.批次编号,''),'**********') and 生产控制_批次编号.预入仓库1=生产控制_限额领料.领料仓库  and  生产控制_批次编号.销售订单号=生产控制_限额领料.销售订单号 and  生产控制_批次编号.销售订单行号=生产控制_限额领料.销售订单行号  and 生产控制_批次编号.生产订单号=生产控制_限额领料.生产订单号 and 生产控制_批次编号.生产订单行号=生产控制_限额领料.生产订单行号)),0)   as   已领量";      
 			strShowFileds[9] = "仓储库存_业务子表.采购数量  as  退料数量";        
 			strShowFileds[10] = "物料档案_数量档案.辅助单位";                        
 			strShowFileds[11] = "仓储库存_业务子表.辅助量 as  辅助量";              
@@ -83,7 +83,7 @@ namespace brametra.inventory.Production
 			}
 			strSQL=strSQL+ "  from  仓储库存_业务子表,物料档案_数量档案,生产控制_限额领料,生产控制_已审订单";
             // Quotes in the number are doubled so it stays inside the string literal.
-            strSQL = strSQL + "   where   仓储库存_业务子表.采购订单号=生产控制_已审订单.生产订单号 and 仓储库存_业务子表.采购订单行号=生产控制_已审订单.行号 and  仓储库存_业务子表.业务编号='8102'  and  仓储库存_业务子表.物料编号=物料档案_数量档案.物料编号  and (生产控制_限额领料.生产订单号=生产控制_已审订单.生产订单号)   and (生产控制_限额领料.生产订单行号=生产控制_已审订单.行号)  and  (生产控制_限额领料.子项编号=仓储库存_业务子表.物料编号) and (生产控制_限额领料.批次编号=仓储库存_业务子表.批次编号) and  (生产控制_限额领料.领料仓库=仓储库存_业务子表.调入仓库) and   (生产控制_限额领料.销售订单号=生产控制_已审订单.销售订单号)and (生产控制_限额领料.销售订单行号=生产控制_已审订单.销售订单行号) and 仓储库存_业务子表.单据编号='" + strID.Replace("'","''")+"'";		
+            strSQL = strSQL + "   where   仓储库存_业务子表.采购订单号=生产控制_已审订单.生产订单号 and 仓储库存_业务子表.采购订单行号=生产控制_已审订单.行号 and  仓储库存_业务子表.业务编号='8102'  and  仓储库存_业务子表.物料编号=物料档案_数量档案.物料编号  and (生产控制_限额领料.生产订单号=生产控制_已审订单.生产订单号)   and (生产控制_限额领料.生产订单行号=生产控制_已审订单.行号)  and  (生产控制_限额领料.子项编号=仓储库存_业务子表.物料编号) and (isnull(nullif(生产控制_限额领料.批次编号,''),'**********')=仓储库存_业务子表.批次编号) and  (生产控制_限额领料.领料仓库=仓储库存_业务子表.调入仓库) and   (生产控制_限额领料.销售订单号=生产控制_已审订单.销售订单号)and (生产控制_限额领料.销售订单行号=生产控制_已审订单.销售订单行号) and 仓储库存_业务子表.单据编号='" + strID.Replace("'","''")+"'";		
 			DBZenberia db=new DBZenberia(); 
 			db.ExecuteSelectCommand(strSQL,"仓储库存_业务子表");
 			ShowDataGrid(db.theDataSet.Tables["仓储库存_业务子表"]);
