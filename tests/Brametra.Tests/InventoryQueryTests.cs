@@ -507,4 +507,21 @@ public class InventoryQueryTests
 		lf["DataGridPro1_bCtrl"] = "false"; lf["DataGridPro1_bShift"] = "false";
 		Assert.True(lf.Submit().HasScript("circs_mainB.aspx?strNumber=" + k + "&strDepot=GW2"));
 	}
+
+	/// <summary>库存状况查询 按仓库: the range dialog opens once the left frame holds its list (opened while that frame
+	/// loaded, its return found no list); a range whose list was never posted is not run by the next window's
+	/// 按物料 list (it answered 500).</summary>
+	[Fact]
+	public void Stock_status_by_warehouse_dialog_waits_for_its_list_and_leaves_no_range_behind()
+	{
+		var b = fx.Login();
+		var f = OpenEntry(b, "库存查询", "inventory/Query/circs.aspx").Frame("frame_top").Form();
+		f["Toolbar1$0"] = "仓库";
+		var opened = f.Submit();
+		Assert.True(opened.HasScript("d.forms[\"circs_leftB\"]") && opened.HasScript("query_GDepot.aspx"), string.Join("\n", opened.Scripts));
+		var d = opened.Get("query_GDepot.aspx").Frame("frame_dialog").Form();
+		d["txtStartGoods"] = "A"; d["txtEndGoods"] = "Z"; d["txtStartDepot"] = "A"; d["txtEndDepot"] = "Z";
+		Assert.True(Returned(d.Toolbar("Toolbar1", "btnOK")));
+		Assert.Equal(200, OpenEntry(b, "库存查询", "inventory/Query/circs.aspx").Frame("frame_left").Status);
+	}
 }

@@ -22,7 +22,8 @@ namespace brametra.inventory.Query
 				return; 
 			}
 			DataGridPro1.functionSelectedIndexChangedEventHandler += new brametra.CustomControl.DataGridPro.delegateSelectedIndexChangedEventHandler(DataGridPro1_OnSelectionChanged);
-			if (Session["Event"]!=null)
+			// The range comes with the post its dialog makes; a frame's first load leaves a range meant for another list.
+			if (Page.IsPostBack && Session["Event"]!=null)
 			{
 				if (Session["Event"].ToString()=="ShowFilter")
 				{

@@ -39,14 +39,14 @@ namespace brametra.inventory.Query
 			{
 				JSUtil.ExecuteBlock(this,"parent.frames[\"frame_main_top\"].location=\"circs_mainA.aspx\"");
 				JSUtil.ExecuteBlock(this,"parent.frames[\"frame_left\"].location=\"circs_leftA.aspx\"");
-				JSUtil.OpenDialog(this,"query_goods.aspx",350,180,"parent.frames[\"frame_left\"].circs_leftA");
+				OpenWhenLoaded("query_goods.aspx",350,180,"circs_leftA");
 			}
 
 			if (DDLKind.SelectedIndex == 1) 
 			{
 				JSUtil.ExecuteBlock(this,"parent.frames[\"frame_main_top\"].location=\"circs_mainB.aspx\"");
 				JSUtil.ExecuteBlock(this,"parent.frames[\"frame_left\"].location=\"circs_leftB.aspx\"");
-				JSUtil.OpenDialog(this,"query_GDepot.aspx",380,240,"parent.frames[\"frame_left\"].circs_leftB");
+				OpenWhenLoaded("query_GDepot.aspx",380,240,"circs_leftB");
 			}
 
 			if (DDLKind.SelectedIndex == 2) 
@@ -54,8 +54,17 @@ namespace brametra.inventory.Query
 				JSUtil.ExecuteBlock(this,"parent.frames[\"frame_main_top\"].location=\"circs_mainC.aspx\"");
 				JSUtil.ExecuteBlock(this,"parent.frames[\"frame_main_down\"].location=\"circs_main_down.aspx\"");
 				JSUtil.ExecuteBlock(this,"parent.frames[\"frame_left\"].location=\"circs_leftC.aspx\"");
-				JSUtil.OpenDialog(this,"query_GDepot.aspx",380,240,"parent.frames[\"frame_left\"].circs_leftC");
+				OpenWhenLoaded("query_GDepot.aspx",380,240,"circs_leftC");
 			}
+		}
+
+		// The range dialog opens once the left frame holds the list it hands the range to: opened while that
+		// frame still loads, its return found no list to post (and a browser held the frame's load while
+		// the pop-up opened), so the range stayed in the session for the next list opened.
+		private void OpenWhenLoaded(string url,int width,int height,string form)
+		{
+			JSUtil.ExecuteBlock(this,"(function q(){var d=parent.frames[\"frame_left\"].document;if(d.readyState!=\"complete\"||!d.forms[\""+form+"\"]){window.setTimeout(q,200);return;}"
+				+"JSU.dialog(\""+url+"\","+width+","+height+",\"parent.frames[\\\"frame_left\\\"]."+form+"\",null);})();");
 		}
 
 		#region Web 窗体设计器生成的代码
