@@ -123,8 +123,10 @@ namespace brametra.CustomControl
 		}
 		private void RegisterEvent_WindowOnLoad()
 		{
-			string sClientScript="<script language=\"javascript\" for=\"window\" event=\"onload\">\n";
-			sClientScript+="\treturn window_onload();\n";
+			// Bound with attachEvent/addEventListener: a browser other than IE runs a for="window" event="onload"
+			// script at once, where its return is a syntax error.
+			string sClientScript="<script language=\"javascript\">\n";
+			sClientScript+="\tif(window.attachEvent)window.attachEvent(\"onload\",window_onload);else window.addEventListener(\"load\",window_onload,false);\n";
 			sClientScript+="</script>\n";		
 			JSUtil_RegisterClientScriptBlock(this.Page,sClientScript);
 		}

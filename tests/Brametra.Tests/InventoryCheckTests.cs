@@ -138,6 +138,28 @@ public class InventoryCheckTests
 		Assert.Contains("没有数据处理！", f.Toolbar("Toolbar1", "btnOK").Alerts);
 	}
 
+	/// <summary>盘点更新's warehouse picker (double-click on 仓库编号): its toolbar frame binds its onload without the IE-only
+	/// script form (a syntax error elsewhere), and the ticked warehouse comes back into the box.</summary>
+	[Fact]
+	public void CheckUpdate_warehouse_picker_hands_back_a_warehouse()
+	{
+		Seed("CKP1", "");
+		var f = Main(Check, Dir + "checkupdate.aspx");
+		f["HiddenCommon"] = "仓库编号";
+		var opened = f.Submit();
+		Assert.True(opened.HasScript("../Purchase/depot_choose_dialog.aspx"), string.Join("\n", opened.Scripts));
+		var dialog = opened.Get("../Purchase/depot_choose_dialog.aspx");
+		Assert.DoesNotContain("event=\"onload\"", dialog.Frame("frame_top").Html);
+		var main = dialog.Frame("frame_main");
+		int row = Jobs.RowIndex(main, "仓库编号", "CKP1");
+		Assert.True(row >= 0, main.Text);
+		var m = main.Form();
+		var box = main.Document.QuerySelectorAll("input[type=checkbox]")[row].GetAttribute("name");
+		m.Check(box);
+		Assert.True(Jobs.Returned(m.PostBack(box)));
+		Assert.Equal("CKP1", opened.Form().Submit().Form()["txtDepot"]);
+	}
+
 	/// <summary>打印盘点单/盘点表/盘点差异/盘点数量: an empty end is refused; a stocktake-number range hands the
 	/// report, its selection formula and the range text to the preview.</summary>
 	[Theory]
