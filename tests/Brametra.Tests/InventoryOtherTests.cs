@@ -42,7 +42,14 @@ public class InventoryOtherTests
 		var saved = Mcl();
 		try
 		{
+			// no month closed yet: the month before this one is offered and 保存 keeps it
+			SetMcl((DBNull.Value, DBNull.Value, 0));
+			var last = DateTime.Now.AddMonths(-1);
 			var main = Jobs.OpenEntry(fx.Login(), Group, Dir + "editcourse.aspx").Frame("frame_main");
+			Assert.Equal((last.Year.ToString(), last.Month.ToString()), (main.Form()["txtYear"], main.Form()["txtMonth"]));
+			Assert.Empty(main.Form().Toolbar("Toolbar1", "btnEdit").Form().Toolbar("ToolbarEdit", "btnSave").Alerts);
+			Assert.Equal(last.Year, fx.Scalar<int>("SELECT 上次月结期间年度 FROM 系统数据_业务控制 WHERE 业务编号 = 'MCL'"));
+
 			var edit = main.Form().Toolbar("Toolbar1", "btnEdit");
 			var f = edit.Form();
 			f["txtYear"] = "2043";

@@ -30,6 +30,12 @@ namespace brametra.inventory.other
 				{
 					txtYear.Text = db.theDataSet.Tables["系统数据_业务控制"].Rows[0][0].ToString();
 					txtMonth.Text = db.theDataSet.Tables["系统数据_业务控制"].Rows[0][1].ToString();
+					// No month closed yet (a new database): the month before this one is offered, so 保存 has a year.
+					if(txtYear.Text == "")
+					{
+						txtYear.Text = DateTime.Now.AddMonths(-1).Year.ToString();
+						txtMonth.Text = DateTime.Now.AddMonths(-1).Month.ToString();
+					}
 					try
 					{
 						DateTime dt = DateTime.Parse(txtYear.Text + "-" + txtMonth.Text + "-1");
