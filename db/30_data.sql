@@ -304,8 +304,8 @@ GO
 -- 5. Inventory business codes (系统数据_业务控制): the inventory, production and quality pages read
 -- 业务说明, 现有量控制 and 批次更新 of these codes; MCL holds the last month-end period (set it with
 -- inventory/other/editcourse before the first month-end). 批次更新 'Y' means 立即更新 to the pages (入库业务控制
--- shows it so): they close a document (状态 CL) as soon as it is saved. Stock moves when a confirm page posts an
--- open document, so the documents that move stock (6301-8102) ship 'N' (批次更新: saved open, posted by 确认).
+-- shows it so): they post a document (pr_invAffirmSaved, as its confirm page would) as soon as it is saved. The
+-- documents that move stock (6301-8102) ship 'N' (批次更新: saved open, posted by 确认).
 INSERT INTO 系统数据_业务控制 (业务编号, 业务说明, 批次更新, 现有量控制) VALUES (N'6101', N'采购收料', 'Y', 'Y')
 INSERT INTO 系统数据_业务控制 (业务编号, 业务说明, 批次更新, 现有量控制) VALUES (N'6102', N'采购退料', 'Y', 'Y')
 INSERT INTO 系统数据_业务控制 (业务编号, 业务说明, 批次更新, 现有量控制) VALUES (N'6301', N'采购验收入库', 'N', 'Y')
