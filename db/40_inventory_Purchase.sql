@@ -60,17 +60,20 @@ GO
 
 -- pr_invAffirmHave: confirms the open documents (状态 'OP', not reversed 反冲类型 'B') of business @v_txcode
 -- whose 有无订单 is @v_txformat, 单据日期 from @v_startdate to @v_enddate and 单据编号 from @v_startdocno to
--- @v_enddocno (an empty start has no lower bound): they become 'CL' (已改库存). A stock-in (6302, 7101) adds its
--- lines' 数量 to the on-hand stock of their item, warehouse (调入仓库) and lot (仓储库存_物料数量) and of the
--- item (物料档案_数量档案.现有数量); a return from stock (6303, 7102) takes it off and stops (99997) where a
--- warehouse's stock would fall below zero. A line without a lot (批次编号 NULL or '') is stock of the lot
+-- @v_enddocno (an empty start has no lower bound): they become 'CL' (已改库存). A stock-in (6301 验收入库, 6302,
+-- 7101) adds its lines' 数量 to the on-hand stock of their item, warehouse (调入仓库) and lot (仓储库存_物料数量)
+-- and of the item (物料档案_数量档案.现有数量); a return from stock (6303, 7102) takes it off and stops (99997)
+-- where a warehouse's stock would fall below zero. A line without a lot (批次编号 NULL or '') is stock of the lot
 -- '**********', under which the pages keep items that are not lot-managed. The warehouse totals of the items moved
 -- (仓储库存_平均成本.现有量, which 库存状况查询 按仓库, 负库存 and 库存报表 read) move with them. A confirmed stock-in
 -- against a purchase order (6302 'R', 采购入库) adds its 采购数量 to the order line's confirmed 到货数量1 and
 -- 验收数量1, a confirmed return against one (6303 'R', 采购退货) to its 在检数量1 (仓储库存_表变数量): 采购入库 reads
 -- the due quantity and 采购退货 the quantity it may return (验收数量1 - 在检数量1) from them. A confirmed
 -- finished-goods receipt (7101) or return (7102) against a production order adds its quantity to the order line's
--- confirmed 到货数量1 or 退货数量1, which 完工入库 and 完工退回 read as returned and received. The lines of a
+-- confirmed 到货数量1 or 退货数量1, which 完工入库 and 完工退回 read as returned and received. A confirmed production
+-- issue (8101 'R', 领料单(有订单)) adds its quantity to the order's issue limit (生产控制_限额领料.已领数量: the
+-- order line, item, warehouse and lot, a limit's lot '' standing for '**********'), which 限额领料查询 and
+-- 领料需求查询 read; a confirmed return (8102 'R') takes it off. The lines of a
 -- lot-managed item (物料档案_控制档案.批次管理) received into a lot by a stock-in leave that lot in
 -- 仓储库存_批号备注主表 (编号类型 'P' for 6302 with the supplier and purchase order, 'M' for 7101 with the department
 -- and production order; 验收单号/行号 = the document and line, 验收日期 = 单据日期), whose remarks 采购批号备注 and
@@ -80,7 +83,9 @@ GO
 -- to 调出仓库), closes its twin TFI document too, and when @v_type is not 'T' takes only the documents of that
 -- 反冲类型 (A 借出, C 归还). Confirmed adjustments, transfers and purchase inspections (6301 验收单), stock-ins (6302)
 -- and returns (6303 验退单) are copied into 仓储库存_调整主表 and 仓储库存_调整子表 (验收日期 = 单据日期), which
--- 库存调整单查询, 打印借出单, 打印未归还 and the payables pages (验收单应付确认, 直接收料应付, 验退单应付) read.
+-- 库存调整单查询, 打印借出单, 打印未归还 and the payables pages (验收单应付确认, 直接收料应付, 验退单应付) read; so are
+-- receipts (6101 采购收料, 7301 外协收料) and their returns (6102 收料退回, 7302), which move no stock: the inspection
+-- pages (检验单生成 QT_CreateTestNumber, 采购检验, 收料退回) read the receipt lines to be inspected (是否检验) there.
 -- 99998: no document in the range. @v_type and the department range the callers pass do not narrow purchase
 -- documents.
 CREATE PROCEDURE pr_invAffirmHave
@@ -111,6 +116,8 @@ BEGIN
 		RETURN 99998
 	END
 	SET @sign = 0
+	IF @v_txcode = '6301'
+		SET @sign = 1
 	IF @v_txcode = '6302'
 		SET @sign = 1
 	IF @v_txcode = '6303'
@@ -211,6 +218,22 @@ BEGIN
 			WHERE 数据表名 = '生产控制_已审订单' AND EXISTS (SELECT * FROM #orders o WHERE o.单据编号 = 仓储库存_表变数量.单据编号 AND o.单据行号 = 仓储库存_表变数量.单据行号)
 		DROP TABLE #orders
 	END
+	IF (@v_txcode = '8101' OR @v_txcode = '8102') AND @v_txformat = 'R'
+	BEGIN
+		CREATE TABLE #issued (单据编号 nvarchar(20), 单据行号 int, 物料编号 nvarchar(20), 仓库编号 nvarchar(50), 批次编号 nvarchar(20), 数量 float)
+		INSERT INTO #issued (单据编号, 单据行号, 物料编号, 仓库编号, 批次编号, 数量)
+		SELECT s.采购订单号, s.采购订单行号, s.物料编号, s.调入仓库, CASE WHEN ISNULL(s.批次编号, '') = '' THEN '**********' ELSE s.批次编号 END, SUM(s.数量) * (0 - @sign)
+		FROM 仓储库存_业务子表 s
+		WHERE s.业务编号 = @v_txcode AND s.单据编号 IN (SELECT 单据编号 FROM #docs) AND ISNULL(s.采购订单号, '') <> '' AND s.采购订单行号 IS NOT NULL
+		GROUP BY s.采购订单号, s.采购订单行号, s.物料编号, s.调入仓库, CASE WHEN ISNULL(s.批次编号, '') = '' THEN '**********' ELSE s.批次编号 END
+		UPDATE 生产控制_限额领料 SET 已领数量 = ISNULL(已领数量, 0) + (SELECT SUM(o.数量) FROM #issued o
+			WHERE o.单据编号 = 生产控制_限额领料.生产订单号 AND o.单据行号 = 生产控制_限额领料.生产订单行号 AND o.物料编号 = 生产控制_限额领料.子项编号
+			AND o.仓库编号 = 生产控制_限额领料.领料仓库 AND o.批次编号 = CASE WHEN ISNULL(生产控制_限额领料.批次编号, '') = '' THEN '**********' ELSE 生产控制_限额领料.批次编号 END)
+		WHERE EXISTS (SELECT * FROM #issued o
+			WHERE o.单据编号 = 生产控制_限额领料.生产订单号 AND o.单据行号 = 生产控制_限额领料.生产订单行号 AND o.物料编号 = 生产控制_限额领料.子项编号
+			AND o.仓库编号 = 生产控制_限额领料.领料仓库 AND o.批次编号 = CASE WHEN ISNULL(生产控制_限额领料.批次编号, '') = '' THEN '**********' ELSE 生产控制_限额领料.批次编号 END)
+		DROP TABLE #issued
+	END
 	IF @v_txcode = '6302' OR @v_txcode = '7101'
 		INSERT INTO 仓储库存_批号备注主表 (批次编号, 物料编号, 编号类型, 验收单号, 验收单行号, 供应商编号, 采购订单号, 采购订单行号, 验收日期)
 		SELECT s.批次编号, s.物料编号, CASE WHEN @v_txcode = '6302' THEN 'P' ELSE 'M' END, s.单据编号, s.行号, h.业务单位,
@@ -218,7 +241,7 @@ BEGIN
 		FROM 仓储库存_业务子表 s, 仓储库存_业务主表 h, 物料档案_控制档案 c
 		WHERE h.业务编号 = s.业务编号 AND h.单据编号 = s.单据编号 AND s.业务编号 = @v_txcode AND s.单据编号 IN (SELECT 单据编号 FROM #docs)
 			AND c.物料编号 = s.物料编号 AND c.批次管理 = 1 AND ISNULL(s.批次编号, '') <> '' AND s.批次编号 <> '**********'
-	IF @v_txcode = 'ADJI' OR @v_txcode = 'TFO' OR @v_txcode = '6301' OR @v_txcode = '6302' OR @v_txcode = '6303'
+	IF @v_txcode IN ('ADJI', 'TFO', '6101', '6102', '6301', '6302', '6303', '7301', '7302')
 	BEGIN
 		INSERT INTO 仓储库存_调整主表 (业务编号, 单据编号, 验收日期, 业务单位, 状态, 有无订单, 修改人, 修改日期, 创建人, 创建日期, 反冲类型)
 		SELECT 业务编号, 单据编号, 单据日期, 业务单位, 'CL', 有无订单, 修改人, GETDATE(), 创建人, 创建日期, 反冲类型 FROM 仓储库存_业务主表
@@ -234,5 +257,21 @@ BEGIN
 	DROP TABLE #lines
 	DROP TABLE #docs
 	RETURN 0
+END
+GO
+
+-- pr_invAffirmSaved: posts document @v_docno of business @v_txcode as its confirm page would (pr_invAffirmHave over
+-- that one number, its own 有无订单 and any date). The entry pages call it where they close a document on saving
+-- it (批次更新 'Y', 立即更新); a document that would take a warehouse below zero stays open for its confirm page.
+CREATE PROCEDURE pr_invAffirmSaved
+	@v_txcode char(4),
+	@v_docno nvarchar(20)
+AS
+BEGIN
+	DECLARE @format char(1)
+	DECLARE @result int
+	SELECT @format = UPPER(有无订单) FROM 仓储库存_业务主表 WHERE 业务编号 = @v_txcode AND 单据编号 = @v_docno
+	EXEC @result = pr_invAffirmHave @v_txcode, @format, '1900-01-01', '9999-12-31', @v_docno, @v_docno, 'T'
+	RETURN @result
 END
 GO

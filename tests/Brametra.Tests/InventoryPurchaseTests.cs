@@ -185,6 +185,21 @@ public class InventoryPurchaseTests
 		Assert.Equal(("DIX-2", 7.0, "DI1"), ((string)rows.Rows[1][0], Convert.ToDouble(rows.Rows[1][1]), (string)rows.Rows[1][2]));
 	}
 
+	/// <summary>A stock-in set to 立即更新 (批次更新 'Y') is posted on saving, as 入库确认 would post it.</summary>
+	[Fact]
+	public void DirectIncome_UnderImmediateUpdate_IsPostedOnSaving()
+	{
+		Seed("DYX-S", "DY1", "DYX-1", "DYX-2");
+		fx.Execute("DELETE FROM 仓储库存_物料数量 WHERE 仓库编号 = 'DY1'");
+		fx.Execute("UPDATE 系统数据_业务控制 SET 批次更新 = 'Y' WHERE 业务编号 = '6302'");
+		string number;
+		try { number = StockIn("DYX-S", "DY1", ("DYX-1", "2"), ("DYX-2", "5")); }
+		finally { fx.Execute("UPDATE 系统数据_业务控制 SET 批次更新 = 'N' WHERE 业务编号 = '6302'"); }
+		Assert.Equal("CL", fx.Scalar<string>("SELECT 状态 FROM 仓储库存_业务主表 WHERE 业务编号 = '6302' AND 单据编号 = @n", ("@n", number)));
+		Assert.Equal(5.0, fx.Scalar<double>("SELECT 现有数量 FROM 仓储库存_物料数量 WHERE 物料编号 = 'DYX-2' AND 仓库编号 = 'DY1'"));
+		Assert.Equal(2, fx.Scalar<int>("SELECT COUNT(*) FROM 仓储库存_调整子表 WHERE 业务编号 = '6302' AND 单据编号 = @n", ("@n", number)));
+	}
+
 	/// <summary>The confirm page (frame "main" of the entry): 确定 over a number and date range.</summary>
 	Page Confirm(string entry, string start, string end, string endDate, string kind = null)
 	{
@@ -304,6 +319,7 @@ public class InventoryPurchaseTests
 	public void TestConfirm_ClosesOpenInspectionsOfTheChosenKind()
 	{
 		Seed("TCX-S", "TC1", "TCX-1", "TCX-2");
+		fx.Execute("DELETE FROM 仓储库存_物料数量 WHERE 仓库编号 = 'TC1'");
 		string receipt = Receive("TCX-S", "TC1", ("TCX-1", "3"), ("TCX-2", "3"));
 		string first = Inspect("directtest.aspx", "directtext", "TCX-S", receipt, (1, "3"));
 		string second = Inspect("directtest.aspx", "directtext", "TCX-S", receipt, (2, "2"));
@@ -312,6 +328,8 @@ public class InventoryPurchaseTests
 		Assert.Contains("没有数据处理！", Confirm("testconfirm.aspx", first, second, today, "R").Alerts);
 		Assert.Contains("操作成功！", Confirm("testconfirm.aspx", first, second, today, "S").Alerts);
 		Assert.Equal(2, fx.Scalar<int>("SELECT COUNT(*) FROM 仓储库存_业务主表 WHERE 业务编号 = '6301' AND 单据编号 IN (@a, @b) AND 状态 = 'CL'", ("@a", first), ("@b", second)));
+		// the accepted quantities went into stock (验收入库)
+		Assert.Equal(5.0, fx.Scalar<double>("SELECT SUM(现有数量) FROM 仓储库存_物料数量 WHERE 仓库编号 = 'TC1'"));
 		// the confirmed inspections (验收单) stand in 验收单应付确认's list
 		var payables = Jobs.OpenEntry(fx.Login(), "应付款", "Purchase/Money/comeinconfirm.aspx").Frame("frame_left");
 		Assert.True(Jobs.RowIndex(payables, "验收单号", first) >= 0 && Jobs.RowIndex(payables, "验收单号", second) >= 0, payables.Text);
@@ -372,6 +390,28 @@ public class InventoryPurchaseTests
 		Assert.True(r.HasScript("comeinuntread_main_downShow.aspx?strNumber=" + number), string.Join("\n", r.Scripts));
 		Assert.Equal(4.0, fx.Scalar<double>("SELECT 退货数量 FROM 仓储库存_采购记录 WHERE 单据编号 = @n AND 单据行号 = 2", ("@n", receipt)));
 		Assert.Equal(2.0, fx.Scalar<double>("SELECT 退货数量 FROM 仓储库存_采购记录 WHERE 单据编号 = @n AND 单据行号 = 1", ("@n", receipt)));
+	}
+
+	/// <summary>As shipped (批次更新 'Y', 立即更新) 采购收料 and 收料退回 are posted on saving: closed, their lines in
+	/// 仓储库存_调整子表 with 是否检验, where the inspection pages look for the receipt lines to inspect.</summary>
+	[Fact]
+	public void ReceiptAndItsReturn_SavedAsShipped_ArePostedForTheInspection()
+	{
+		Seed("RQX-S", "RQ1", "RQX-1", "RQX-2");
+		fx.Execute("DELETE FROM 质量检验_物料检验 WHERE 物料编号 IN ('RQX-1', 'RQX-2')");
+		fx.Execute("INSERT INTO 质量检验_物料检验 (物料编号, 是否检验) VALUES ('RQX-2', 'Y')");
+		Order("RQX-PO1", "RQX-S", "RQ1", "RQX-1", "RQX-2");
+		string receipt = ReceiveOrder("RQX-PO1", "RQX-S", (1, "6"), (2, "4"));
+		var rows = fx.Query("SELECT s.物料编号, s.是否检验, s.采购订单号, m.业务单位, m.状态 FROM 仓储库存_调整子表 s, 仓储库存_调整主表 m " +
+			"WHERE m.业务编号 = s.业务编号 AND m.单据编号 = s.单据编号 AND s.业务编号 = '6101' AND s.单据编号 = @n ORDER BY s.行号", ("@n", receipt));
+		Assert.Equal(2, rows.Rows.Count);
+		Assert.Equal(("RQX-2", "Y", "RQX-PO1", "RQX-S"), ((string)rows.Rows[1][0], (string)rows.Rows[1][1], (string)rows.Rows[1][2], (string)rows.Rows[1][3]));
+		Assert.Equal("CL", fx.Scalar<string>("SELECT 状态 FROM 仓储库存_业务主表 WHERE 业务编号 = '6101' AND 单据编号 = @n", ("@n", receipt)));
+
+		string back = ReturnReceipt("RQX-S", receipt, (2, "1"));
+		Assert.Equal("CL", fx.Scalar<string>("SELECT 状态 FROM 仓储库存_业务主表 WHERE 业务编号 = '6102' AND 单据编号 = @n", ("@n", back)));
+		Assert.Equal(1.0, fx.Scalar<double>("SELECT 数量 FROM 仓储库存_调整子表 WHERE 业务编号 = '6102' AND 单据编号 = @n", ("@n", back)));
+		Assert.Equal(0, fx.Scalar<int>("SELECT COUNT(*) FROM 仓储库存_物料数量 WHERE 仓库编号 = 'RQ1'"));
 	}
 
 	[Fact]
