@@ -149,7 +149,7 @@ public class PurchaseMoneyTests
 	[InlineData("采购报表", "Purchase/Print/purchaseorder.aspx", "txtOrderNum2", "printpurchaseorder.rpt", "{采购进货_订单子表.采购订单号}<='ZZ'")]
 	[InlineData("采购报表", "Purchase/Print/test.aspx", "txtMaterialNum2", "printtest.rpt", "{仓储库存_采购记录.物料编号}<='ZZ'")]
 	[InlineData("应付款", "Purchase/Money/printreceivables.aspx", "txtProvider2", "printprintreceivables.rpt", "{仓储库存_调整主表.业务单位}<='ZZ'")]
-	[InlineData("应付款", "Purchase/Money/receivables.aspx", "txtProvider2", "printprintreceivables.rpt", "{仓储库存_调整主表.验收日期}<=#2031-12-31#")]
+	[InlineData("应付款", "Purchase/Money/receivables.aspx", "txtProvider2", "printprintreceivables.rpt", "{仓储库存_调整主表.业务编号}='6302' OR {仓储库存_调整主表.业务编号}='6303')")]
 	public void A_report_prints_from_the_menu_with_the_formula_of_its_range(string group, string entry, string end, string report, string part)
 	{
 		var b = fx.Login();

@@ -92,6 +92,24 @@ public class PurchaseQueryTests
 	}
 
 	[Fact]
+	public void Locks_by_purchase_order_show_the_sales_order_line()
+	{
+		fx.Execute("DELETE FROM 生产控制_锁定母件 WHERE 生产订单号 = 'L31P01'");
+		fx.Execute("INSERT INTO 生产控制_锁定母件 (生产订单号, 类型, 物料编号, 行号, 销售订单号, 销售订单行号, 生产数量, 库存单位, 预完工日, 创建日期) VALUES ('L31P01', '4', 'LQ31-P', 1, 'S31P1', 7, 4, 'PCS', '2031-07-01', '2031-06-01')");
+		var f = Jobs.OpenEntry(fx.Login(), Group, Dir + "lock.aspx").Frame("frame_main").Form();
+		f.Check("RadioButtonList1", true, "2");
+		f = f.PostBack("RadioButtonList1$2").Form();
+		f["txtOrderNum1"] = "L31P01";
+		f["txtOrderNum2"] = "L31P01";
+		var view = f.Toolbar("Toolbar1", "btnOK");
+		Assert.EndsWith("/lock3.aspx", view.Url.AbsolutePath);
+		var grid = Pick(view.Frame("frame_left"), view.Frame("frame_main"), "采购订单号", "L31P01").Table("DataGridPro1_theDataGrid");
+		int col = Array.IndexOf(grid[0], "销售订单行号");
+		Assert.True(col >= 0, string.Join(" | ", grid[0]));
+		Assert.Equal("7", grid.Single(r => r.Contains("LQ31-P"))[col]);
+	}
+
+	[Fact]
 	public void Print_locked_orders_by_material_hands_the_range_to_the_preview()
 	{
 		var f = Jobs.OpenEntry(fx.Login(), Group, Dir + "lockorder.aspx").Frame("frame_main").Form();

@@ -166,7 +166,7 @@ namespace brametra.Purchase.Money
     myRep.Load(this.Request.ApplicationPath+"/Purchase/Money/printprintreceivables.rpt");     
 
     string strWhere;
-    strWhere="({仓储库存_调整主表.业务编号}='6301' OR {仓储库存_调整主表.业务编号}='6302' OR {仓储库存_调整主表.业务编号}='6301') AND {采购进货_订单子表.采购类型}<>'F' ";
+    strWhere="({仓储库存_调整主表.业务编号}='6301' OR {仓储库存_调整主表.业务编号}='6302' OR {仓储库存_调整主表.业务编号}='6303') AND {采购进货_订单子表.采购类型}<>'F' ";
     strWhere=strWhere+" AND {仓储库存_调整主表.业务单位}<='"+this.txtProvider2.Text.ToString().Trim()+"' AND {仓储库存_调整主表.业务单位}>='"+txtProvider1.Text.ToString().Trim()+"'";
     
     strWhere=strWhere+" AND {仓储库存_调整主表.验收日期}<=#"+this.txtDate2.Text.ToString().Trim()+"# AND {仓储库存_调整主表.验收日期}>=#"+strDate1+"#";

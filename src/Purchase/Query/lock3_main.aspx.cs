@@ -24,9 +24,7 @@ namespace brametra.Purchase.Query
 		/// <param name="e"></param>
 		private void lock3_main_Init(object sender, System.EventArgs e)
 		{		
-			// "行号" appears twice, so the same DataField is bound to two columns and both show the
-			// same value.
-			string[] strHeader={"行号","物料编号","销售订单号","行号","供应商简称","单位","审核日期","预交日期","采购数量","物料名称","物料规格"};
+			string[] strHeader={"行号","物料编号","销售订单号","销售订单行号","供应商简称","单位","审核日期","预交日期","采购数量","物料名称","物料规格"};
 			DataGridPro1.Align=DataGridPro.GridAlign.Full;
 			for (int i=0;i<=strHeader.GetUpperBound(0);i++) 
 			{
