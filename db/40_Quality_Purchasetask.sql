@@ -52,7 +52,8 @@ GO
 -- 生成检验单号：范围内需检验（是否检验='Y'）且尚未生成检验单（检验维修<>'Y'）的收料行（6101 采购收料、
 -- 7301 外协收料），各生成一行检验主表（厂商类别 V 采购 / S 外协）和物料各检验内容的检验子表行，并标记收料行。
 -- 检验单生成即为状态 2（已判定存盘）：检验结果录入（update_top）只许修改状态 2 的检验单，进货/委外检验任务生成
--- 只处理状态 2 的检验单，而第一版没有别的页面或程序改写检验单的状态（采购检验 create 是空页）。
+-- 只处理状态 2 的检验单，而第一版没有别的页面或程序改写检验单的状态（采购检验 create 是空页）。合格、不合格数量
+-- 留空：检验结果录入把各检验内容的结果记在检验子表，进货/委外检验任务生成再由它们算出。
 -- 检验日期记当天日期（不带时间）：检验资料修改按检验日期的文字找回各行（edit_main），各页按日期范围查询。
 -- 返回 0 成功，99998 无处理资料。
 CREATE PROCEDURE QT_CreateTestNumber
@@ -98,8 +99,8 @@ BEGIN
 	END
 
 	-- 未定抽样时全数检验：应合格数量即应检数量，可不合格数量为 0
-	INSERT INTO 质量检验_检验主表 (厂商类别, 状态, 检验单号, 行号, 检验日期, 物料编号, 到货日期, 厂商编号, 到货数量, 应检数量, 应合格数量, 可不合格数量, 合格数量, 不合格数量)
-	SELECT @kind, '2', r.单据编号, r.行号, CONVERT(datetime, CONVERT(char(10), GETDATE(), 120)), r.物料编号, r.到货日期, r.厂商编号, r.数量, r.数量, r.数量, 0, 0, 0
+	INSERT INTO 质量检验_检验主表 (厂商类别, 状态, 检验单号, 行号, 检验日期, 物料编号, 到货日期, 厂商编号, 到货数量, 应检数量, 应合格数量, 可不合格数量)
+	SELECT @kind, '2', r.单据编号, r.行号, CONVERT(datetime, CONVERT(char(10), GETDATE(), 120)), r.物料编号, r.到货日期, r.厂商编号, r.数量, r.数量, r.数量, 0
 	FROM #rows r
 
 	-- 每行检验单按物料的检验内容（物料检验 → 内容主表的各分类）列出待录入的检验项目
@@ -116,9 +117,13 @@ BEGIN
 END
 GO
 
--- 进货/委外检验任务生成：范围内已判定（状态 2）的检验单（6101 采购 V、7301 外协 S），每张检验单生成一张
--- 验收单（合格数量，6301 / 7501，前缀 @v_acpautono）和有不合格数量时一张退货单（6102 / 7302，前缀
--- @v_rtnautono），单号为前缀加补零的下一编号（共 9 位）；检验单记下验收、退货数量，状态改为 3（已处理）。
+-- 进货/委外检验任务生成：范围内状态 2 的检验单行（6101 采购 V、7301 外协 S）先由检验结果录入记在检验子表的
+-- 结果定出合格、不合格数量：合格数量取已录入各检验内容中最小的合格数量，不合格数量取最大的不合格数量（一件
+-- 有一项不合格即不合格）；没有任何录入结果（合格、不合格数量都为 0）的行不处理，仍为状态 2。每张检验单生成
+-- 一张验收单（合格数量，6301 / 7501，前缀 @v_acpautono，有无订单同收料单）和有不合格数量时一张退货单（6102 /
+-- 7302，前缀 @v_rtnautono，有无订单 R，如收料退回），单号为前缀加补零的下一编号（共 9 位）；各行如采购检验、
+-- 收料退回的页面所记：采购订单号、行号为收料单号、行号，收料行的验收、退货数量（仓储库存_表变数量）随之增加。
+-- 检验单记下验收、退货数量，状态改为 3（已处理）。
 -- 返回 0 成功，99998 无处理资料，99999 失败（前缀的编号已用完）。
 CREATE PROCEDURE QT_QuaPurInventory
 	@v_txcode char(4),
@@ -150,6 +155,7 @@ BEGIN
 	DECLARE @last int
 	DECLARE @digits nvarchar(20)
 	DECLARE @docno nvarchar(20)
+	DECLARE @format nvarchar(10)
 
 	SET @startno = RTRIM(ISNULL(@v_startdocno, ''))
 	SET @endno = RTRIM(ISNULL(@v_enddocno, ''))
@@ -169,6 +175,21 @@ BEGIN
 		SET @rtncode = '6102'
 	END
 
+	UPDATE 质量检验_检验主表 SET
+		合格数量 = (SELECT MIN(ISNULL(c.合格数量, 0)) FROM 质量检验_检验子表 c
+			WHERE c.检验单号 = 质量检验_检验主表.检验单号 AND c.主表行号 = 质量检验_检验主表.行号 AND c.厂商类别 = 质量检验_检验主表.厂商类别
+				AND ISNULL(c.合格数量, 0) + ISNULL(c.不合格数量, 0) > 0),
+		不合格数量 = (SELECT MAX(ISNULL(c.不合格数量, 0)) FROM 质量检验_检验子表 c
+			WHERE c.检验单号 = 质量检验_检验主表.检验单号 AND c.主表行号 = 质量检验_检验主表.行号 AND c.厂商类别 = 质量检验_检验主表.厂商类别
+				AND ISNULL(c.合格数量, 0) + ISNULL(c.不合格数量, 0) > 0)
+	WHERE 厂商类别 = @kind AND 状态 = '2'
+		AND (检验单号 > @startno OR (检验单号 = @startno AND 行号 >= @v_startdocseq))
+		AND (检验单号 < @endno OR (检验单号 = @endno AND 行号 <= @v_enddocseq))
+		AND 检验日期 >= @v_startdate AND 检验日期 <= @v_enddate
+		AND EXISTS (SELECT * FROM 质量检验_检验子表 c
+			WHERE c.检验单号 = 质量检验_检验主表.检验单号 AND c.主表行号 = 质量检验_检验主表.行号 AND c.厂商类别 = 质量检验_检验主表.厂商类别
+				AND ISNULL(c.合格数量, 0) + ISNULL(c.不合格数量, 0) > 0)
+
 	CREATE TABLE #tests (检验单号 nvarchar(20), 行号 int, 物料编号 nvarchar(20), 厂商编号 nvarchar(50), 合格数量 float, 不合格数量 float)
 
 	INSERT INTO #tests (检验单号, 行号, 物料编号, 厂商编号, 合格数量, 不合格数量)
@@ -178,6 +199,7 @@ BEGIN
 		AND (t.检验单号 > @startno OR (t.检验单号 = @startno AND t.行号 >= @v_startdocseq))
 		AND (t.检验单号 < @endno OR (t.检验单号 = @endno AND t.行号 <= @v_enddocseq))
 		AND t.检验日期 >= @v_startdate AND t.检验日期 <= @v_enddate
+		AND ISNULL(t.合格数量, 0) + ISNULL(t.不合格数量, 0) > 0
 
 	SELECT @count = COUNT(*) FROM #tests
 	IF @count = 0
@@ -189,6 +211,8 @@ BEGIN
 	WHILE EXISTS (SELECT * FROM #tests)
 	BEGIN
 		SELECT TOP 1 @testno = 检验单号, @vendor = 厂商编号 FROM #tests ORDER BY 检验单号
+		SET @format = NULL
+		SELECT @format = 有无订单 FROM 仓储库存_调整主表 WHERE 业务编号 = RTRIM(@v_txcode) AND 单据编号 = @testno
 
 		IF EXISTS (SELECT * FROM #tests WHERE 检验单号 = @testno AND 合格数量 > 0)
 		BEGIN
@@ -205,11 +229,15 @@ BEGIN
 			UPDATE 系统数据_单据编号 SET 当前编号 = @next + 1 WHERE 组别 = @acpcode AND 级数 = 2 AND 前缀 = @acpprefix
 
 			INSERT INTO 仓储库存_业务主表 (业务编号, 状态, 单据编号, 单据日期, 业务单位, 有无订单, 修改日期, 修改人, 反冲类型, 创建人, 创建日期)
-			VALUES (@acpcode, 'OP', @docno, @v_modifydate, @vendor, 'Y', @v_modifydate, @user, @v_bktype, @user, @v_modifydate)
+			VALUES (@acpcode, 'OP', @docno, @v_modifydate, @vendor, ISNULL(@format, 'R'), @v_modifydate, @user, @v_bktype, @user, @v_modifydate)
 			INSERT INTO 仓储库存_业务子表 (业务编号, 单据编号, 行号, 物料编号, 库存单位, 调入仓库, 采购订单号, 采购订单行号, 批次编号, 数量, 是否检验)
-			SELECT @acpcode, @docno, t.行号, t.物料编号, s.库存单位, s.调入仓库, s.采购订单号, s.采购订单行号, s.批次编号, t.合格数量, 'Y'
+			SELECT @acpcode, @docno, t.行号, t.物料编号, s.库存单位, s.调入仓库, t.检验单号, t.行号, s.批次编号, t.合格数量, 'Y'
 			FROM #tests t LEFT JOIN 仓储库存_调整子表 s ON s.业务编号 = RTRIM(@v_txcode) AND s.单据编号 = t.检验单号 AND s.行号 = t.行号
 			WHERE t.检验单号 = @testno AND t.合格数量 > 0
+			UPDATE 仓储库存_表变数量 SET 验收数量 = ISNULL(验收数量, 0) + (SELECT SUM(t.合格数量) FROM #tests t
+				WHERE t.检验单号 = 仓储库存_表变数量.单据编号 AND t.行号 = 仓储库存_表变数量.单据行号)
+			WHERE 数据表名 = '仓储库存_采购记录' AND 单据编号 = @testno
+				AND EXISTS (SELECT * FROM #tests t WHERE t.检验单号 = @testno AND t.行号 = 仓储库存_表变数量.单据行号 AND t.合格数量 > 0)
 		END
 
 		IF EXISTS (SELECT * FROM #tests WHERE 检验单号 = @testno AND 不合格数量 > 0)
@@ -227,11 +255,15 @@ BEGIN
 			UPDATE 系统数据_单据编号 SET 当前编号 = @next + 1 WHERE 组别 = @rtncode AND 级数 = 2 AND 前缀 = @rtnprefix
 
 			INSERT INTO 仓储库存_业务主表 (业务编号, 状态, 单据编号, 单据日期, 业务单位, 有无订单, 修改日期, 修改人, 反冲类型, 创建人, 创建日期)
-			VALUES (@rtncode, 'OP', @docno, @v_modifydate, @vendor, 'Y', @v_modifydate, @user, @v_bktype, @user, @v_modifydate)
+			VALUES (@rtncode, 'OP', @docno, @v_modifydate, @vendor, 'R', @v_modifydate, @user, @v_bktype, @user, @v_modifydate)
 			INSERT INTO 仓储库存_业务子表 (业务编号, 单据编号, 行号, 物料编号, 库存单位, 调入仓库, 采购订单号, 采购订单行号, 批次编号, 数量, 是否检验)
-			SELECT @rtncode, @docno, t.行号, t.物料编号, s.库存单位, s.调入仓库, s.采购订单号, s.采购订单行号, s.批次编号, t.不合格数量, 'Y'
+			SELECT @rtncode, @docno, t.行号, t.物料编号, s.库存单位, s.调入仓库, t.检验单号, t.行号, s.批次编号, t.不合格数量, 'Y'
 			FROM #tests t LEFT JOIN 仓储库存_调整子表 s ON s.业务编号 = RTRIM(@v_txcode) AND s.单据编号 = t.检验单号 AND s.行号 = t.行号
 			WHERE t.检验单号 = @testno AND t.不合格数量 > 0
+			UPDATE 仓储库存_表变数量 SET 退货数量 = ISNULL(退货数量, 0) + (SELECT SUM(t.不合格数量) FROM #tests t
+				WHERE t.检验单号 = 仓储库存_表变数量.单据编号 AND t.行号 = 仓储库存_表变数量.单据行号)
+			WHERE 数据表名 = '仓储库存_采购记录' AND 单据编号 = @testno
+				AND EXISTS (SELECT * FROM #tests t WHERE t.检验单号 = @testno AND t.行号 = 仓储库存_表变数量.单据行号 AND t.不合格数量 > 0)
 		END
 
 		UPDATE 质量检验_检验主表 SET 状态 = '3', 验收数量 = ISNULL(合格数量, 0), 退货数量 = ISNULL(不合格数量, 0)

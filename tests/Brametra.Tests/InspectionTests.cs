@@ -123,11 +123,18 @@ public class InspectionTests
 	public void Judged_inspections_become_acceptance_and_return_documents()
 	{
 		string no = Key("I"), item = Key("QJ");
-		Receipt("6101", no, item, 10, 5);
-		foreach (var (line, ok) in new[] { (1, 10.0), (2, 3.0) })
-			fx.Execute("INSERT INTO 质量检验_检验主表 (检验单号, 行号, 厂商类别, 厂商编号, 物料编号, 检验日期, 状态, 到货数量, 合格数量, 不合格数量) " +
-				"VALUES (@n, @l, 'V', N'VQ1', @m, '2026-03-03', '2', @a, @o, @a - @o)",
-				("@n", no), ("@l", line), ("@m", item), ("@a", line == 1 ? 10.0 : 5.0), ("@o", ok));
+		Receipt("6101", no, item, 10, 5, 4);
+		// the results of two contents a line as 检验结果录入 keeps them: line 2 fails 2 at most (合格 3), line 3 is not judged
+		var results = new[] { (10.0, 0.0, 10.0, 0.0), (4.0, 1.0, 3.0, 2.0), (0.0, 0.0, 0.0, 0.0) };
+		for (int line = 1; line <= 3; line++)
+		{
+			var (ok1, bad1, ok2, bad2) = results[line - 1];
+			fx.Execute("INSERT INTO 质量检验_检验主表 (检验单号, 行号, 厂商类别, 厂商编号, 物料编号, 检验日期, 状态, 到货数量) " +
+				"VALUES (@n, @l, 'V', N'VQ1', @m, '2026-03-03', '2', 10)", ("@n", no), ("@l", line), ("@m", item));
+			fx.Execute("INSERT INTO 质量检验_检验子表 (检验单号, 主表行号, 厂商类别, 分类行号, 行号, 合格数量, 不合格数量) " +
+				"VALUES (@n, @l, 'V', 1, 1, @o1, @b1), (@n, @l, 'V', 2, 2, @o2, @b2)",
+				("@n", no), ("@l", line), ("@o1", ok1), ("@b1", bad1), ("@o2", ok2), ("@b2", bad2));
+		}
 		int acp = fx.Scalar<int>("SELECT 当前编号 FROM 系统数据_单据编号 WHERE 组别 = '6301' AND 前缀 = '6301'");
 
 		var form = Form("Quality/Purchasetask/inventory.aspx");
@@ -149,6 +156,8 @@ public class InspectionTests
 		Assert.Equal("VQ1", accepted.Rows[0]["业务单位"]);
 		Assert.Equal(2.0, fx.Scalar<double>("SELECT 数量 FROM 仓储库存_业务子表 WHERE 业务编号 = '6102' AND 物料编号 = @m", ("@m", item)));
 		Assert.Equal(2, fx.Scalar<int>("SELECT COUNT(*) FROM 质量检验_检验主表 WHERE 检验单号 = @n AND 状态 = '3'", ("@n", no)));
+		// the line nothing judged stays open and is not taken
+		Assert.Equal("2", fx.Scalar<string>("SELECT 状态 FROM 质量检验_检验主表 WHERE 检验单号 = @n AND 行号 = 3", ("@n", no)));
 		Assert.Contains("无处理资料！", Ok(form, Range).Alerts);
 
 		// the subcontract job takes only subcontract (S) inspections, into 7501 acceptances
@@ -188,6 +197,7 @@ public class InspectionTests
 		string no = Key("E");
 		var b = fx.Login();
 		Generated(b, no, 5, 5);
+		fx.Execute("UPDATE 质量检验_检验子表 SET 合格数量 = 5 WHERE 检验单号 = @n", ("@n", no));
 		Assert.Contains("处理成功！", Ok(Form("Quality/Purchasetask/inventory.aspx", b), f =>
 		{
 			f["txtStartTestOddNumber"] = no; f["txtEndTestOddNumber"] = no; f["txtRowNumber2"] = "9";
