@@ -123,7 +123,7 @@ GO
 -- 一张验收单（合格数量，6301 / 7501，前缀 @v_acpautono，有无订单同收料单）和有不合格数量时一张退货单（6102 /
 -- 7302，前缀 @v_rtnautono，有无订单 R，如收料退回），单号为前缀加补零的下一编号（共 9 位）；各行如采购检验、
 -- 收料退回的页面所记：采购订单号、行号为收料单号、行号，收料行的验收、退货数量（仓储库存_表变数量）随之增加。
--- 检验单记下验收、退货数量，状态改为 3（已处理）。
+-- 单据日期记当天日期（不带时间），确认页按日期范围找单据。检验单记下验收、退货数量，状态改为 3（已处理）。
 -- 返回 0 成功，99998 无处理资料，99999 失败（前缀的编号已用完）。
 CREATE PROCEDURE QT_QuaPurInventory
 	@v_txcode char(4),
@@ -156,12 +156,14 @@ BEGIN
 	DECLARE @digits nvarchar(20)
 	DECLARE @docno nvarchar(20)
 	DECLARE @format nvarchar(10)
+	DECLARE @day datetime
 
 	SET @startno = RTRIM(ISNULL(@v_startdocno, ''))
 	SET @endno = RTRIM(ISNULL(@v_enddocno, ''))
 	SET @acpprefix = RTRIM(ISNULL(@v_acpautono, ''))
 	SET @rtnprefix = RTRIM(ISNULL(@v_rtnautono, ''))
 	SET @user = RTRIM(ISNULL(@v_modifyuser, ''))
+	SET @day = CONVERT(datetime, CONVERT(char(10), @v_modifydate, 120))
 	IF RTRIM(@v_txcode) = '7301'
 	BEGIN
 		SET @kind = 'S'
@@ -229,7 +231,7 @@ BEGIN
 			UPDATE 系统数据_单据编号 SET 当前编号 = @next + 1 WHERE 组别 = @acpcode AND 级数 = 2 AND 前缀 = @acpprefix
 
 			INSERT INTO 仓储库存_业务主表 (业务编号, 状态, 单据编号, 单据日期, 业务单位, 有无订单, 修改日期, 修改人, 反冲类型, 创建人, 创建日期)
-			VALUES (@acpcode, 'OP', @docno, @v_modifydate, @vendor, ISNULL(@format, 'R'), @v_modifydate, @user, @v_bktype, @user, @v_modifydate)
+			VALUES (@acpcode, 'OP', @docno, @day, @vendor, ISNULL(@format, 'R'), @v_modifydate, @user, @v_bktype, @user, @v_modifydate)
 			INSERT INTO 仓储库存_业务子表 (业务编号, 单据编号, 行号, 物料编号, 库存单位, 调入仓库, 采购订单号, 采购订单行号, 批次编号, 数量, 是否检验)
 			SELECT @acpcode, @docno, t.行号, t.物料编号, s.库存单位, s.调入仓库, t.检验单号, t.行号, s.批次编号, t.合格数量, 'Y'
 			FROM #tests t LEFT JOIN 仓储库存_调整子表 s ON s.业务编号 = RTRIM(@v_txcode) AND s.单据编号 = t.检验单号 AND s.行号 = t.行号
@@ -255,7 +257,7 @@ BEGIN
 			UPDATE 系统数据_单据编号 SET 当前编号 = @next + 1 WHERE 组别 = @rtncode AND 级数 = 2 AND 前缀 = @rtnprefix
 
 			INSERT INTO 仓储库存_业务主表 (业务编号, 状态, 单据编号, 单据日期, 业务单位, 有无订单, 修改日期, 修改人, 反冲类型, 创建人, 创建日期)
-			VALUES (@rtncode, 'OP', @docno, @v_modifydate, @vendor, 'R', @v_modifydate, @user, @v_bktype, @user, @v_modifydate)
+			VALUES (@rtncode, 'OP', @docno, @day, @vendor, 'R', @v_modifydate, @user, @v_bktype, @user, @v_modifydate)
 			INSERT INTO 仓储库存_业务子表 (业务编号, 单据编号, 行号, 物料编号, 库存单位, 调入仓库, 采购订单号, 采购订单行号, 批次编号, 数量, 是否检验)
 			SELECT @rtncode, @docno, t.行号, t.物料编号, s.库存单位, s.调入仓库, t.检验单号, t.行号, s.批次编号, t.不合格数量, 'Y'
 			FROM #tests t LEFT JOIN 仓储库存_调整子表 s ON s.业务编号 = RTRIM(@v_txcode) AND s.单据编号 = t.检验单号 AND s.行号 = t.行号

@@ -34,18 +34,31 @@ public class InspectionTests
 				("@c", code), ("@n", no), ("@l", i + 1), ("@m", item), ("@q", lines[i]));
 	}
 
-	/// <summary>A receipt <paramref name="no"/> of an item with two inspection contents (外观, 尺寸), made an
-	/// inspection by 生成检验单号 from the menu.</summary>
-	string Generated(Browser b, string no, params double[] lines)
+	/// <summary>An item to inspect (是否检验 Y) with two inspection contents, 外观 and 尺寸.</summary>
+	string Inspected(string item)
 	{
-		string item = Key("QG"), content = Key("C");
+		string content = Key("C");
 		fx.Execute("INSERT INTO 质量检验_物料检验 (物料编号, 是否检验, 检验内容编号) VALUES (@m, 'Y', @c)", ("@m", item), ("@c", content));
 		fx.Execute("INSERT INTO 质量检验_内容主表 (检验内容编号, 分类行号, 行号, 说明) VALUES (@c, 1, 1, N'外观'), (@c, 2, 2, N'尺寸')", ("@c", content));
-		Receipt("6101", no, item, lines);
+		return item;
+	}
+
+	/// <summary>生成检验单号 from the menu over the receipts <paramref name="start"/> to <paramref name="end"/>
+	/// (外协收料 when <paramref name="subcontract"/>).</summary>
+	void MakeTests(Browser b, string start, string end, bool subcontract = false) =>
 		Assert.Contains("处理成功！", Ok(Form("QualityTestSystem/GoodsTestExercise/MakeTestOdd.aspx", b), f =>
 		{
-			f["txtStartOddnumber"] = no; f["txtEndOddnumber"] = no; f["txtRownumber2"] = "9"; f["txtEndDate"] = "2099/12/31";
+			if (subcontract) f.Check("RadioButtonList1", true, "1");
+			f["txtStartOddnumber"] = start; f["txtEndOddnumber"] = end; f["txtRownumber2"] = "9"; f["txtEndDate"] = "2099/12/31";
 		}).Alerts);
+
+	/// <summary>A receipt <paramref name="no"/> (business <paramref name="code"/>) of an item with two inspection
+	/// contents (外观, 尺寸), made an inspection by 生成检验单号 from the menu.</summary>
+	string Generated(Browser b, string code, string no, params double[] lines)
+	{
+		string item = Inspected(Key("QG"));
+		Receipt(code, no, item, lines);
+		MakeTests(b, no, no, code == "7301");
 		return item;
 	}
 
@@ -196,7 +209,7 @@ public class InspectionTests
 	{
 		string no = Key("E");
 		var b = fx.Login();
-		Generated(b, no, 5, 5);
+		Generated(b, "6101", no, 5, 5);
 		fx.Execute("UPDATE 质量检验_检验子表 SET 合格数量 = 5 WHERE 检验单号 = @n", ("@n", no));
 		Assert.Contains("处理成功！", Ok(Form("Quality/Purchasetask/inventory.aspx", b), f =>
 		{
@@ -235,19 +248,19 @@ public class InspectionTests
 		return m.Groups[1].Value;
 	}
 
-	[Fact]
-	public void Inspection_results_are_entered_line_by_line_for_a_generated_inspection()
+	/// <summary>检验结果录入 from the menu: 查询 over line <paramref name="line"/> of inspection <paramref name="no"/>
+	/// (外协厂 when <paramref name="subcontract"/>), a click on it, 修改, 合格 and 不合格 of each content in turn typed
+	/// in, and 保存, which the header frame hands to the lines. Returns the header shown for 修改.</summary>
+	Page Judge(Browser b, string no, int line, bool subcontract, params string[] cells)
 	{
-		string no = Key("U");
-		var b = fx.Login();
-		string item = Generated(b, no, 8);
 		var entry = Jobs.OpenEntry(b, "检验作业", "Quality/Purchasetask/update.aspx");
 		Page top = entry.Frame("frame_top"), left = entry.Frame("frame_left");
 
 		// 查询: the dialog's range becomes the list's condition
 		Assert.True(top.Form().Toolbar("Toolbar1", "btnQuery").HasScript("update_QueryWindow.aspx"));
 		var q = entry.Get("update_QueryWindow.aspx").Frame("main").Form();
-		q["txtStartOddnumber"] = no; q["txtEndOddnumber"] = no; q["txtRownumber2"] = "9";
+		if (subcontract) q.Check("RadioButtonList1", true, "1");
+		q["txtStartOddnumber"] = no; q["txtEndOddnumber"] = no; q["txtRownumber1"] = line.ToString(); q["txtRownumber2"] = line.ToString();
 		Assert.True(Jobs.Returned(q.Toolbar("Toolbar1", "btnOK")));
 		left = left.Form().Submit();
 		int index = Jobs.RowIndex(left, "检验单号", no);
@@ -261,18 +274,44 @@ public class InspectionTests
 		top = top.Form().Toolbar("Toolbar1", "btnEdit");
 		var down = top.Get(Script(top, "frame_main_down\"\\].location=\"([^\"]*)\""));
 		var head = top.Get(Script(top, "frame_main_top\"\\].location=\"([^\"]*)\""));
-		Assert.Contains(item, head.Text);
 		Assert.Contains("尺寸", down.Text);
 
 		// 保存: the toolbar hands the save to the header page, which submits the lines
 		top = top.Form().Toolbar("ToolbarEdit", "btnEditSave");
 		Assert.True(head.Form().Submit().HasScript("update_main_downEdit"));
 		var d = down.Form();
-		d["Name0Row2"] = "5"; d["Name0Row3"] = "3";
-		d["Name1Row2"] = "8"; d["Name1Row3"] = "0";
-		d.Submit();
+		for (int i = 0; i < cells.Length; i++)
+			d["Name" + i / 2 + "Row" + (2 + i % 2)] = cells[i];
+		Assert.Empty(d.Submit().Alerts);
+		return head;
+	}
+
+	[Fact]
+	public void Inspection_results_are_entered_line_by_line_for_a_generated_inspection()
+	{
+		string no = Key("U");
+		var b = fx.Login();
+		string item = Generated(b, "6101", no, 8);
+		Assert.Contains(item, Judge(b, no, 1, false, "5", "3", "8", "0").Text);
 		Assert.Equal(3.0, fx.Scalar<double>("SELECT 不合格数量 FROM 质量检验_检验子表 WHERE 检验单号 = @n AND 行号 = 1", ("@n", no)));
 		Assert.Equal(8.0, fx.Scalar<double>("SELECT 合格数量 FROM 质量检验_检验子表 WHERE 检验单号 = @n AND 行号 = 2", ("@n", no)));
+	}
+
+	[Fact]
+	public void A_judged_subcontract_receipt_becomes_a_subcontract_acceptance_and_return()
+	{
+		string no = Key("W");
+		var b = fx.Login();
+		string item = Generated(b, "7301", no, 6);
+		Judge(b, no, 1, true, "6", "0", "4", "2");
+		Assert.Contains("处理成功！", Ok(Form("Quality/Purchasetask/subcontract.aspx", b), f =>
+		{
+			f["txtStartTestOddNumber"] = no; f["txtEndTestOddNumber"] = no; f["txtRowNumber2"] = "9";
+			f["txtEndDate"] = "2099/12/31"; f["txtRecivePrefix"] = "7501"; f["txtQuitPrefix"] = "7302";
+		}).Alerts);
+		Assert.Equal(4.0, fx.Scalar<double>("SELECT 数量 FROM 仓储库存_业务子表 WHERE 业务编号 = '7501' AND 物料编号 = @m", ("@m", item)));
+		Assert.Equal(2.0, fx.Scalar<double>("SELECT 数量 FROM 仓储库存_业务子表 WHERE 业务编号 = '7302' AND 物料编号 = @m", ("@m", item)));
+		Assert.Equal("3", fx.Scalar<string>("SELECT 状态 FROM 质量检验_检验主表 WHERE 检验单号 = @n AND 厂商类别 = 'S'", ("@n", no)));
 	}
 
 	[Fact]
