@@ -60,10 +60,10 @@ GO
 
 -- pr_invAffirmHave: confirms the open documents (状态 'OP', not reversed 反冲类型 'B') of business @v_txcode
 -- whose 有无订单 is @v_txformat, 单据日期 from @v_startdate to @v_enddate and 单据编号 from @v_startdocno to
--- @v_enddocno (an empty start has no lower bound): they become 'CL' (已改库存). A stock-in (6302, 7101) adds its
--- lines' 数量 to the on-hand stock of their item, warehouse (调入仓库) and lot (仓储库存_物料数量) and of the
--- item (物料档案_数量档案.现有数量); a return from stock (6303, 7102) takes it off and stops (99997) where a
--- warehouse's stock would fall below zero. A line without a lot (批次编号 NULL or '') is stock of the lot
+-- @v_enddocno (an empty start has no lower bound): they become 'CL' (已改库存). A stock-in (6301 验收入库, 6302,
+-- 7101) adds its lines' 数量 to the on-hand stock of their item, warehouse (调入仓库) and lot (仓储库存_物料数量)
+-- and of the item (物料档案_数量档案.现有数量); a return from stock (6303, 7102) takes it off and stops (99997)
+-- where a warehouse's stock would fall below zero. A line without a lot (批次编号 NULL or '') is stock of the lot
 -- '**********', under which the pages keep items that are not lot-managed. The warehouse totals of the items moved
 -- (仓储库存_平均成本.现有量, which 库存状况查询 按仓库, 负库存 and 库存报表 read) move with them. A confirmed stock-in
 -- against a purchase order (6302 'R', 采购入库) adds its 采购数量 to the order line's confirmed 到货数量1 and
@@ -80,7 +80,9 @@ GO
 -- to 调出仓库), closes its twin TFI document too, and when @v_type is not 'T' takes only the documents of that
 -- 反冲类型 (A 借出, C 归还). Confirmed adjustments, transfers and purchase inspections (6301 验收单), stock-ins (6302)
 -- and returns (6303 验退单) are copied into 仓储库存_调整主表 and 仓储库存_调整子表 (验收日期 = 单据日期), which
--- 库存调整单查询, 打印借出单, 打印未归还 and the payables pages (验收单应付确认, 直接收料应付, 验退单应付) read.
+-- 库存调整单查询, 打印借出单, 打印未归还 and the payables pages (验收单应付确认, 直接收料应付, 验退单应付) read; so are
+-- receipts (6101 采购收料, 7301 外协收料) and their returns (6102 收料退回, 7302), which move no stock: the inspection
+-- pages (检验单生成 QT_CreateTestNumber, 采购检验, 收料退回) read the receipt lines to be inspected (是否检验) there.
 -- 99998: no document in the range. @v_type and the department range the callers pass do not narrow purchase
 -- documents.
 CREATE PROCEDURE pr_invAffirmHave
@@ -111,6 +113,8 @@ BEGIN
 		RETURN 99998
 	END
 	SET @sign = 0
+	IF @v_txcode = '6301'
+		SET @sign = 1
 	IF @v_txcode = '6302'
 		SET @sign = 1
 	IF @v_txcode = '6303'
@@ -218,7 +222,7 @@ BEGIN
 		FROM 仓储库存_业务子表 s, 仓储库存_业务主表 h, 物料档案_控制档案 c
 		WHERE h.业务编号 = s.业务编号 AND h.单据编号 = s.单据编号 AND s.业务编号 = @v_txcode AND s.单据编号 IN (SELECT 单据编号 FROM #docs)
 			AND c.物料编号 = s.物料编号 AND c.批次管理 = 1 AND ISNULL(s.批次编号, '') <> '' AND s.批次编号 <> '**********'
-	IF @v_txcode = 'ADJI' OR @v_txcode = 'TFO' OR @v_txcode = '6301' OR @v_txcode = '6302' OR @v_txcode = '6303'
+	IF @v_txcode IN ('ADJI', 'TFO', '6101', '6102', '6301', '6302', '6303', '7301', '7302')
 	BEGIN
 		INSERT INTO 仓储库存_调整主表 (业务编号, 单据编号, 验收日期, 业务单位, 状态, 有无订单, 修改人, 修改日期, 创建人, 创建日期, 反冲类型)
 		SELECT 业务编号, 单据编号, 单据日期, 业务单位, 'CL', 有无订单, 修改人, GETDATE(), 创建人, 创建日期, 反冲类型 FROM 仓储库存_业务主表
@@ -234,5 +238,21 @@ BEGIN
 	DROP TABLE #lines
 	DROP TABLE #docs
 	RETURN 0
+END
+GO
+
+-- pr_invAffirmSaved: posts document @v_docno of business @v_txcode as its confirm page would (pr_invAffirmHave over
+-- that one number, its own 有无订单 and any date). The entry pages call it where they close a document on saving
+-- it (批次更新 'Y', 立即更新); a document that would take a warehouse below zero stays open for its confirm page.
+CREATE PROCEDURE pr_invAffirmSaved
+	@v_txcode char(4),
+	@v_docno nvarchar(20)
+AS
+BEGIN
+	DECLARE @format char(1)
+	DECLARE @result int
+	SELECT @format = UPPER(有无订单) FROM 仓储库存_业务主表 WHERE 业务编号 = @v_txcode AND 单据编号 = @v_docno
+	EXEC @result = pr_invAffirmHave @v_txcode, @format, '1900-01-01', '9999-12-31', @v_docno, @v_docno, 'T'
+	RETURN @result
 END
 GO
