@@ -314,6 +314,98 @@ public class InspectionTests
 		Assert.Equal("3", fx.Scalar<string>("SELECT 状态 FROM 质量检验_检验主表 WHERE 检验单号 = @n AND 厂商类别 = 'S'", ("@n", no)));
 	}
 
+	/// <summary>A receipt made through 仓储库存's pages: 增加 on <paramref name="page"/>, each line filled by
+	/// <paramref name="line"/> (增行 before the next), 保存 through the header frame with the supplier.</summary>
+	static string ReceiptPage(Browser b, string page, string head, string down, string supplier, int lines, Func<Form, int, Form> line)
+	{
+		var entry = Jobs.OpenEntry(b, "采购收料入库", "inventory/Purchase/" + page + ".aspx");
+		var top = entry.Frame("frame_top").Form().Toolbar("Toolbar1", "btnAdd");
+		var h = entry.Get(head + ".aspx").Form();
+		var f = entry.Get(down + ".aspx").Form();
+		string number = h["txtNumber"];
+		for (int i = 0; i < lines; i++)
+		{
+			if (i > 0)
+			{
+				top = top.Form().Toolbar("ToolbarAdd", "btnAddAddRow");
+				f = f.Submit().Form();
+			}
+			f = line(f, i);
+		}
+		top.Form().Toolbar("ToolbarAdd", "btnAddSave");
+		h["txtManufacturer"] = supplier;
+		Assert.True(h.Submit().HasScript("frame_main_down"));
+		Assert.Empty(f.Submit().Alerts);
+		return number;
+	}
+
+	/// <summary>A confirm page of 采购收料入库 (检验确认, 退货确认) over one document.</summary>
+	static Page Confirm(Browser b, string entry, string no, string kind = null)
+	{
+		var f = Jobs.OpenEntry(b, "采购收料入库", "inventory/Purchase/" + entry).Frame("main").Form();
+		if (kind != null) f.Check("RadioButtonList1", true, kind);
+		f["txtStartNumber"] = no; f["txtEndNumber"] = no; f["txtStartDate"] = ""; f["txtEndDate"] = DateTime.Today.ToString("yyyy-MM-dd");
+		return f.Toolbar("Toolbar1", "btnOK");
+	}
+
+	[Fact]
+	public void Receipts_made_in_the_receipt_pages_are_inspected_judged_and_confirmed_into_stock()
+	{
+		string v = Key("V"), w = Key("W"), po = Key("O"), i1 = Inspected(Key("R")), i2 = Inspected(Key("R"));
+		fx.Execute("INSERT INTO 基础信息_供应商档案 (自动编号, 供应商编号, 供应商名称, 货币名称) VALUES (NEWID(), @v, N'检验供应商', 'RMB')", ("@v", v));
+		fx.Execute("INSERT INTO 仓储库存_仓库编号 (自动编号, 仓库编号, 仓库名称, 负责人, 所属部门) VALUES (NEWID(), @w, N'检验仓', '001', '01')", ("@w", w));
+		fx.Execute("INSERT INTO 采购进货_订单主表 (采购订单号, 采购类型, 状态, 货币名称, 输入日期, 供应商, 采购人员) VALUES (@o, 'P', 'AP', 'RMB', '2031-05-10', @v, 'admin')", ("@o", po), ("@v", v));
+		int row = 0;
+		foreach (var i in new[] { i1, i2 })
+		{
+			fx.Execute("INSERT INTO 物料档案_基本档案 (自动编号, 物料编号, 物料名称, 库存, 购制, 缺省仓库) VALUES (NEWID(), @i, N'检验件', 'S', 'P', @w)", ("@i", i), ("@w", w));
+			fx.Execute("INSERT INTO 物料档案_数量档案 (物料编号, 库存单位, 采购单位, 采购库存比, 现有数量) VALUES (@i, '个', '个', 1, 0)", ("@i", i));
+			fx.Execute("INSERT INTO 物料档案_控制档案 (物料编号, 批次管理, 辅助量控制, 使用状态) VALUES (@i, 0, 0, 1)", ("@i", i));
+			fx.Execute("INSERT INTO 采购进货_订单子表 (采购订单号, 采购订单行号, 物料编号, 状态, 供应商, 数量, 采购单位, 收料仓库, 货币名称, 库存, 采购库存比, 采购类型) " +
+				"VALUES (@o, @r, @i, 'AP', @v, 20, '个', @w, 'RMB', 'S', 1, 'P')", ("@o", po), ("@r", ++row), ("@i", i), ("@v", v), ("@w", w));
+		}
+		var b = fx.Login();
+		// 直接收料 of 4 and 6, 采购收料 of the order's lines, 5 and 8
+		string direct = ReceiptPage(b, "directcomein", "directcomein_main_top", "directcomein_main_down", v, 2, (f, i) =>
+		{
+			f["Name" + i + "Row1"] = i == 0 ? i1 : i2; f["Name" + i + "Row4"] = "个"; f["Name" + i + "Row5"] = w; f["Name" + i + "Row6"] = i == 0 ? "4" : "6";
+			return f;
+		});
+		string order = ReceiptPage(b, "purchasecomein", "purchasecomein_main_topAdd", "purchasecomein_main_downAdd", v, 2, (f, i) =>
+		{
+			f["Name" + i + "Row1"] = po; f["Name" + i + "Row2"] = (i + 1).ToString(); f["HiddenCommonLocation"] = "Name" + i + "Row2";
+			f = f.Submit().Form();
+			f["Name" + i + "Row9"] = i == 0 ? "5" : "8";
+			return f;
+		});
+
+		// each receipt line an inspection line; the direct receipt's first line partly 不合格 (外观 1 of 4)
+		MakeTests(b, direct, order);
+		Judge(b, direct, 1, false, "3", "1", "4", "0");
+		Judge(b, direct, 2, false, "6", "0", "6", "0");
+		Judge(b, order, 1, false, "5", "0", "5", "0");
+		Judge(b, order, 2, false, "8", "0", "8", "0");
+		Assert.Contains("处理成功！", Ok(Form("Quality/Purchasetask/inventory.aspx", b), f =>
+		{
+			f["txtStartTestOddNumber"] = direct; f["txtEndTestOddNumber"] = order; f["txtRowNumber2"] = "9";
+			f["txtEndDate"] = "2099/12/31"; f["txtRecivePrefix"] = "6301"; f["txtQuitPrefix"] = "6102";
+		}).Alerts);
+		string Doc(string code, string receipt) => fx.Scalar<string>("SELECT MAX(单据编号) FROM 仓储库存_业务子表 WHERE 业务编号 = @c AND 采购订单号 = @r", ("@c", code), ("@r", receipt));
+		double Qty(string code, string receipt, int line) => fx.Scalar<double>("SELECT 数量 FROM 仓储库存_业务子表 WHERE 业务编号 = @c AND 采购订单号 = @r AND 采购订单行号 = @l", ("@c", code), ("@r", receipt), ("@l", line));
+		Assert.Equal(3.0, Qty("6301", direct, 1));
+		Assert.Equal(1.0, Qty("6102", direct, 1));
+		Assert.Equal(8.0, Qty("6301", order, 2));
+		Assert.Null(Doc("6102", order));
+
+		// 检验确认 (直接收料 S, 采购收料 R) puts the accepted quantities into stock; 退货确认 closes the return
+		Assert.Contains("操作成功！", Confirm(b, "testconfirm.aspx", Doc("6301", direct), "S").Alerts);
+		Assert.Contains("操作成功！", Confirm(b, "testconfirm.aspx", Doc("6301", order), "R").Alerts);
+		Assert.Contains("操作成功！", Confirm(b, "untreadconfirm.aspx", Doc("6102", direct)).Alerts);
+		double Stock(string i) => fx.Scalar<double>("SELECT SUM(现有数量) FROM 仓储库存_物料数量 WHERE 物料编号 = @i AND 仓库编号 = @w", ("@i", i), ("@w", w));
+		Assert.Equal(8.0, Stock(i1));
+		Assert.Equal(14.0, Stock(i2));
+	}
+
 	[Fact]
 	public void Inspection_levels_are_added_from_the_menu_and_a_taken_code_is_refused()
 	{
