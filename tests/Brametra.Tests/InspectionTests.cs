@@ -34,18 +34,31 @@ public class InspectionTests
 				("@c", code), ("@n", no), ("@l", i + 1), ("@m", item), ("@q", lines[i]));
 	}
 
-	/// <summary>A receipt <paramref name="no"/> of an item with two inspection contents (外观, 尺寸), made an
-	/// inspection by 生成检验单号 from the menu.</summary>
-	string Generated(Browser b, string no, params double[] lines)
+	/// <summary>An item to inspect (是否检验 Y) with two inspection contents, 外观 and 尺寸.</summary>
+	string Inspected(string item)
 	{
-		string item = Key("QG"), content = Key("C");
+		string content = Key("C");
 		fx.Execute("INSERT INTO 质量检验_物料检验 (物料编号, 是否检验, 检验内容编号) VALUES (@m, 'Y', @c)", ("@m", item), ("@c", content));
 		fx.Execute("INSERT INTO 质量检验_内容主表 (检验内容编号, 分类行号, 行号, 说明) VALUES (@c, 1, 1, N'外观'), (@c, 2, 2, N'尺寸')", ("@c", content));
-		Receipt("6101", no, item, lines);
+		return item;
+	}
+
+	/// <summary>生成检验单号 from the menu over the receipts <paramref name="start"/> to <paramref name="end"/>
+	/// (外协收料 when <paramref name="subcontract"/>).</summary>
+	void MakeTests(Browser b, string start, string end, bool subcontract = false) =>
 		Assert.Contains("处理成功！", Ok(Form("QualityTestSystem/GoodsTestExercise/MakeTestOdd.aspx", b), f =>
 		{
-			f["txtStartOddnumber"] = no; f["txtEndOddnumber"] = no; f["txtRownumber2"] = "9"; f["txtEndDate"] = "2099/12/31";
+			if (subcontract) f.Check("RadioButtonList1", true, "1");
+			f["txtStartOddnumber"] = start; f["txtEndOddnumber"] = end; f["txtRownumber2"] = "9"; f["txtEndDate"] = "2099/12/31";
 		}).Alerts);
+
+	/// <summary>A receipt <paramref name="no"/> (business <paramref name="code"/>) of an item with two inspection
+	/// contents (外观, 尺寸), made an inspection by 生成检验单号 from the menu.</summary>
+	string Generated(Browser b, string code, string no, params double[] lines)
+	{
+		string item = Inspected(Key("QG"));
+		Receipt(code, no, item, lines);
+		MakeTests(b, no, no, code == "7301");
 		return item;
 	}
 
@@ -123,11 +136,18 @@ public class InspectionTests
 	public void Judged_inspections_become_acceptance_and_return_documents()
 	{
 		string no = Key("I"), item = Key("QJ");
-		Receipt("6101", no, item, 10, 5);
-		foreach (var (line, ok) in new[] { (1, 10.0), (2, 3.0) })
-			fx.Execute("INSERT INTO 质量检验_检验主表 (检验单号, 行号, 厂商类别, 厂商编号, 物料编号, 检验日期, 状态, 到货数量, 合格数量, 不合格数量) " +
-				"VALUES (@n, @l, 'V', N'VQ1', @m, '2026-03-03', '2', @a, @o, @a - @o)",
-				("@n", no), ("@l", line), ("@m", item), ("@a", line == 1 ? 10.0 : 5.0), ("@o", ok));
+		Receipt("6101", no, item, 10, 5, 4);
+		// the results of two contents a line as 检验结果录入 keeps them: line 2 fails 2 at most (合格 3), line 3 is not judged
+		var results = new[] { (10.0, 0.0, 10.0, 0.0), (4.0, 1.0, 3.0, 2.0), (0.0, 0.0, 0.0, 0.0) };
+		for (int line = 1; line <= 3; line++)
+		{
+			var (ok1, bad1, ok2, bad2) = results[line - 1];
+			fx.Execute("INSERT INTO 质量检验_检验主表 (检验单号, 行号, 厂商类别, 厂商编号, 物料编号, 检验日期, 状态, 到货数量) " +
+				"VALUES (@n, @l, 'V', N'VQ1', @m, '2026-03-03', '2', 10)", ("@n", no), ("@l", line), ("@m", item));
+			fx.Execute("INSERT INTO 质量检验_检验子表 (检验单号, 主表行号, 厂商类别, 分类行号, 行号, 合格数量, 不合格数量) " +
+				"VALUES (@n, @l, 'V', 1, 1, @o1, @b1), (@n, @l, 'V', 2, 2, @o2, @b2)",
+				("@n", no), ("@l", line), ("@o1", ok1), ("@b1", bad1), ("@o2", ok2), ("@b2", bad2));
+		}
 		int acp = fx.Scalar<int>("SELECT 当前编号 FROM 系统数据_单据编号 WHERE 组别 = '6301' AND 前缀 = '6301'");
 
 		var form = Form("Quality/Purchasetask/inventory.aspx");
@@ -149,6 +169,8 @@ public class InspectionTests
 		Assert.Equal("VQ1", accepted.Rows[0]["业务单位"]);
 		Assert.Equal(2.0, fx.Scalar<double>("SELECT 数量 FROM 仓储库存_业务子表 WHERE 业务编号 = '6102' AND 物料编号 = @m", ("@m", item)));
 		Assert.Equal(2, fx.Scalar<int>("SELECT COUNT(*) FROM 质量检验_检验主表 WHERE 检验单号 = @n AND 状态 = '3'", ("@n", no)));
+		// the line nothing judged stays open and is not taken
+		Assert.Equal("2", fx.Scalar<string>("SELECT 状态 FROM 质量检验_检验主表 WHERE 检验单号 = @n AND 行号 = 3", ("@n", no)));
 		Assert.Contains("无处理资料！", Ok(form, Range).Alerts);
 
 		// the subcontract job takes only subcontract (S) inspections, into 7501 acceptances
@@ -187,7 +209,8 @@ public class InspectionTests
 	{
 		string no = Key("E");
 		var b = fx.Login();
-		Generated(b, no, 5, 5);
+		Generated(b, "6101", no, 5, 5);
+		fx.Execute("UPDATE 质量检验_检验子表 SET 合格数量 = 5 WHERE 检验单号 = @n", ("@n", no));
 		Assert.Contains("处理成功！", Ok(Form("Quality/Purchasetask/inventory.aspx", b), f =>
 		{
 			f["txtStartTestOddNumber"] = no; f["txtEndTestOddNumber"] = no; f["txtRowNumber2"] = "9";
@@ -225,19 +248,19 @@ public class InspectionTests
 		return m.Groups[1].Value;
 	}
 
-	[Fact]
-	public void Inspection_results_are_entered_line_by_line_for_a_generated_inspection()
+	/// <summary>检验结果录入 from the menu: 查询 over line <paramref name="line"/> of inspection <paramref name="no"/>
+	/// (外协厂 when <paramref name="subcontract"/>), a click on it, 修改, 合格 and 不合格 of each content in turn typed
+	/// in, and 保存, which the header frame hands to the lines. Returns the header shown for 修改.</summary>
+	Page Judge(Browser b, string no, int line, bool subcontract, params string[] cells)
 	{
-		string no = Key("U");
-		var b = fx.Login();
-		string item = Generated(b, no, 8);
 		var entry = Jobs.OpenEntry(b, "检验作业", "Quality/Purchasetask/update.aspx");
 		Page top = entry.Frame("frame_top"), left = entry.Frame("frame_left");
 
 		// 查询: the dialog's range becomes the list's condition
 		Assert.True(top.Form().Toolbar("Toolbar1", "btnQuery").HasScript("update_QueryWindow.aspx"));
 		var q = entry.Get("update_QueryWindow.aspx").Frame("main").Form();
-		q["txtStartOddnumber"] = no; q["txtEndOddnumber"] = no; q["txtRownumber2"] = "9";
+		if (subcontract) q.Check("RadioButtonList1", true, "1");
+		q["txtStartOddnumber"] = no; q["txtEndOddnumber"] = no; q["txtRownumber1"] = line.ToString(); q["txtRownumber2"] = line.ToString();
 		Assert.True(Jobs.Returned(q.Toolbar("Toolbar1", "btnOK")));
 		left = left.Form().Submit();
 		int index = Jobs.RowIndex(left, "检验单号", no);
@@ -251,18 +274,136 @@ public class InspectionTests
 		top = top.Form().Toolbar("Toolbar1", "btnEdit");
 		var down = top.Get(Script(top, "frame_main_down\"\\].location=\"([^\"]*)\""));
 		var head = top.Get(Script(top, "frame_main_top\"\\].location=\"([^\"]*)\""));
-		Assert.Contains(item, head.Text);
 		Assert.Contains("尺寸", down.Text);
 
 		// 保存: the toolbar hands the save to the header page, which submits the lines
 		top = top.Form().Toolbar("ToolbarEdit", "btnEditSave");
 		Assert.True(head.Form().Submit().HasScript("update_main_downEdit"));
 		var d = down.Form();
-		d["Name0Row2"] = "5"; d["Name0Row3"] = "3";
-		d["Name1Row2"] = "8"; d["Name1Row3"] = "0";
-		d.Submit();
+		for (int i = 0; i < cells.Length; i++)
+			d["Name" + i / 2 + "Row" + (2 + i % 2)] = cells[i];
+		Assert.Empty(d.Submit().Alerts);
+		return head;
+	}
+
+	[Fact]
+	public void Inspection_results_are_entered_line_by_line_for_a_generated_inspection()
+	{
+		string no = Key("U");
+		var b = fx.Login();
+		string item = Generated(b, "6101", no, 8);
+		Assert.Contains(item, Judge(b, no, 1, false, "5", "3", "8", "0").Text);
 		Assert.Equal(3.0, fx.Scalar<double>("SELECT 不合格数量 FROM 质量检验_检验子表 WHERE 检验单号 = @n AND 行号 = 1", ("@n", no)));
 		Assert.Equal(8.0, fx.Scalar<double>("SELECT 合格数量 FROM 质量检验_检验子表 WHERE 检验单号 = @n AND 行号 = 2", ("@n", no)));
+	}
+
+	[Fact]
+	public void A_judged_subcontract_receipt_becomes_a_subcontract_acceptance_and_return()
+	{
+		string no = Key("W");
+		var b = fx.Login();
+		string item = Generated(b, "7301", no, 6);
+		Judge(b, no, 1, true, "6", "0", "4", "2");
+		Assert.Contains("处理成功！", Ok(Form("Quality/Purchasetask/subcontract.aspx", b), f =>
+		{
+			f["txtStartTestOddNumber"] = no; f["txtEndTestOddNumber"] = no; f["txtRowNumber2"] = "9";
+			f["txtEndDate"] = "2099/12/31"; f["txtRecivePrefix"] = "7501"; f["txtQuitPrefix"] = "7302";
+		}).Alerts);
+		Assert.Equal(4.0, fx.Scalar<double>("SELECT 数量 FROM 仓储库存_业务子表 WHERE 业务编号 = '7501' AND 物料编号 = @m", ("@m", item)));
+		Assert.Equal(2.0, fx.Scalar<double>("SELECT 数量 FROM 仓储库存_业务子表 WHERE 业务编号 = '7302' AND 物料编号 = @m", ("@m", item)));
+		Assert.Equal("3", fx.Scalar<string>("SELECT 状态 FROM 质量检验_检验主表 WHERE 检验单号 = @n AND 厂商类别 = 'S'", ("@n", no)));
+	}
+
+	/// <summary>A receipt made through 仓储库存's pages: 增加 on <paramref name="page"/>, each line filled by
+	/// <paramref name="line"/> (增行 before the next), 保存 through the header frame with the supplier.</summary>
+	static string ReceiptPage(Browser b, string page, string head, string down, string supplier, int lines, Func<Form, int, Form> line)
+	{
+		var entry = Jobs.OpenEntry(b, "采购收料入库", "inventory/Purchase/" + page + ".aspx");
+		var top = entry.Frame("frame_top").Form().Toolbar("Toolbar1", "btnAdd");
+		var h = entry.Get(head + ".aspx").Form();
+		var f = entry.Get(down + ".aspx").Form();
+		string number = h["txtNumber"];
+		for (int i = 0; i < lines; i++)
+		{
+			if (i > 0)
+			{
+				top = top.Form().Toolbar("ToolbarAdd", "btnAddAddRow");
+				f = f.Submit().Form();
+			}
+			f = line(f, i);
+		}
+		top.Form().Toolbar("ToolbarAdd", "btnAddSave");
+		h["txtManufacturer"] = supplier;
+		Assert.True(h.Submit().HasScript("frame_main_down"));
+		Assert.Empty(f.Submit().Alerts);
+		return number;
+	}
+
+	/// <summary>A confirm page of 采购收料入库 (检验确认, 退货确认) over one document.</summary>
+	static Page Confirm(Browser b, string entry, string no, string kind = null)
+	{
+		var f = Jobs.OpenEntry(b, "采购收料入库", "inventory/Purchase/" + entry).Frame("main").Form();
+		if (kind != null) f.Check("RadioButtonList1", true, kind);
+		f["txtStartNumber"] = no; f["txtEndNumber"] = no; f["txtStartDate"] = ""; f["txtEndDate"] = DateTime.Today.ToString("yyyy-MM-dd");
+		return f.Toolbar("Toolbar1", "btnOK");
+	}
+
+	[Fact]
+	public void Receipts_made_in_the_receipt_pages_are_inspected_judged_and_confirmed_into_stock()
+	{
+		string v = Key("V"), w = Key("W"), po = Key("O"), i1 = Inspected(Key("R")), i2 = Inspected(Key("R"));
+		fx.Execute("INSERT INTO 基础信息_供应商档案 (自动编号, 供应商编号, 供应商名称, 货币名称) VALUES (NEWID(), @v, N'检验供应商', 'RMB')", ("@v", v));
+		fx.Execute("INSERT INTO 仓储库存_仓库编号 (自动编号, 仓库编号, 仓库名称, 负责人, 所属部门) VALUES (NEWID(), @w, N'检验仓', '001', '01')", ("@w", w));
+		fx.Execute("INSERT INTO 采购进货_订单主表 (采购订单号, 采购类型, 状态, 货币名称, 输入日期, 供应商, 采购人员) VALUES (@o, 'P', 'AP', 'RMB', '2031-05-10', @v, 'admin')", ("@o", po), ("@v", v));
+		int row = 0;
+		foreach (var i in new[] { i1, i2 })
+		{
+			fx.Execute("INSERT INTO 物料档案_基本档案 (自动编号, 物料编号, 物料名称, 库存, 购制, 缺省仓库) VALUES (NEWID(), @i, N'检验件', 'S', 'P', @w)", ("@i", i), ("@w", w));
+			fx.Execute("INSERT INTO 物料档案_数量档案 (物料编号, 库存单位, 采购单位, 采购库存比, 现有数量) VALUES (@i, '个', '个', 1, 0)", ("@i", i));
+			fx.Execute("INSERT INTO 物料档案_控制档案 (物料编号, 批次管理, 辅助量控制, 使用状态) VALUES (@i, 0, 0, 1)", ("@i", i));
+			fx.Execute("INSERT INTO 采购进货_订单子表 (采购订单号, 采购订单行号, 物料编号, 状态, 供应商, 数量, 采购单位, 收料仓库, 货币名称, 库存, 采购库存比, 采购类型) " +
+				"VALUES (@o, @r, @i, 'AP', @v, 20, '个', @w, 'RMB', 'S', 1, 'P')", ("@o", po), ("@r", ++row), ("@i", i), ("@v", v), ("@w", w));
+		}
+		var b = fx.Login();
+		// 直接收料 of 4 and 6, 采购收料 of the order's lines, 5 and 8
+		string direct = ReceiptPage(b, "directcomein", "directcomein_main_top", "directcomein_main_down", v, 2, (f, i) =>
+		{
+			f["Name" + i + "Row1"] = i == 0 ? i1 : i2; f["Name" + i + "Row4"] = "个"; f["Name" + i + "Row5"] = w; f["Name" + i + "Row6"] = i == 0 ? "4" : "6";
+			return f;
+		});
+		string order = ReceiptPage(b, "purchasecomein", "purchasecomein_main_topAdd", "purchasecomein_main_downAdd", v, 2, (f, i) =>
+		{
+			f["Name" + i + "Row1"] = po; f["Name" + i + "Row2"] = (i + 1).ToString(); f["HiddenCommonLocation"] = "Name" + i + "Row2";
+			f = f.Submit().Form();
+			f["Name" + i + "Row9"] = i == 0 ? "5" : "8";
+			return f;
+		});
+
+		// each receipt line an inspection line; the direct receipt's first line partly 不合格 (外观 1 of 4)
+		MakeTests(b, direct, order);
+		Judge(b, direct, 1, false, "3", "1", "4", "0");
+		Judge(b, direct, 2, false, "6", "0", "6", "0");
+		Judge(b, order, 1, false, "5", "0", "5", "0");
+		Judge(b, order, 2, false, "8", "0", "8", "0");
+		Assert.Contains("处理成功！", Ok(Form("Quality/Purchasetask/inventory.aspx", b), f =>
+		{
+			f["txtStartTestOddNumber"] = direct; f["txtEndTestOddNumber"] = order; f["txtRowNumber2"] = "9";
+			f["txtEndDate"] = "2099/12/31"; f["txtRecivePrefix"] = "6301"; f["txtQuitPrefix"] = "6102";
+		}).Alerts);
+		string Doc(string code, string receipt) => fx.Scalar<string>("SELECT MAX(单据编号) FROM 仓储库存_业务子表 WHERE 业务编号 = @c AND 采购订单号 = @r", ("@c", code), ("@r", receipt));
+		double Qty(string code, string receipt, int line) => fx.Scalar<double>("SELECT 数量 FROM 仓储库存_业务子表 WHERE 业务编号 = @c AND 采购订单号 = @r AND 采购订单行号 = @l", ("@c", code), ("@r", receipt), ("@l", line));
+		Assert.Equal(3.0, Qty("6301", direct, 1));
+		Assert.Equal(1.0, Qty("6102", direct, 1));
+		Assert.Equal(8.0, Qty("6301", order, 2));
+		Assert.Null(Doc("6102", order));
+
+		// 检验确认 (直接收料 S, 采购收料 R) puts the accepted quantities into stock; 退货确认 closes the return
+		Assert.Contains("操作成功！", Confirm(b, "testconfirm.aspx", Doc("6301", direct), "S").Alerts);
+		Assert.Contains("操作成功！", Confirm(b, "testconfirm.aspx", Doc("6301", order), "R").Alerts);
+		Assert.Contains("操作成功！", Confirm(b, "untreadconfirm.aspx", Doc("6102", direct)).Alerts);
+		double Stock(string i) => fx.Scalar<double>("SELECT SUM(现有数量) FROM 仓储库存_物料数量 WHERE 物料编号 = @i AND 仓库编号 = @w", ("@i", i), ("@w", w));
+		Assert.Equal(8.0, Stock(i1));
+		Assert.Equal(14.0, Stock(i2));
 	}
 
 	[Fact]
