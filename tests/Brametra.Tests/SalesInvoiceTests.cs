@@ -410,6 +410,11 @@ public class SalesInvoiceTests
 		entry.Frame("frame_top").Form().Toolbar("Toolbar1", "btnAdd");
 		var main = b.Post(new Uri(entry.Url, "cancel_main.aspx?Event=Add"), entry.Frame("frame_main").Form().Fields);
 		main = b.Post(new Uri(entry.Url, "cancel_main.aspx"), main.Form().Fields);   // the add's script resets the form's action
+		// 预设前缀: dblClickPrefix sets the one HiddenCommon box and posts; the page opens the prefix picker
+		Assert.Single(main.Document.QuerySelectorAll("input[name=HiddenCommon]"));
+		var p = main.Form();
+		p["HiddenCommon"] = "前缀";
+		Assert.True(p.Submit().HasScript("begin_prefix_choose_dialog.aspx"));
 		Assert.StartsWith("RPC1", SalesResultTests.Pick(main, "txtClientID", "RPC1").Form()["txtClientID"]);
 
 		var below = b.Post(new Uri(entry.Url, "cancel_below.aspx?Event=AddRow"), entry.Frame("frame_below").Form().Fields);

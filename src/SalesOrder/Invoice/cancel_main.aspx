@@ -2,7 +2,7 @@
 <!DOCTYPE HTML PUBLIC "-//W3C//DTD HTML 4.0 Transitional//EN" >
 <HTML>
 	<HEAD>
-		<title>cancel_main</title>
+		<title>退货单表头</title>
 		<meta name="GENERATOR" content="Microsoft Visual Studio .NET 7.1">
 		<meta name="CODE_LANGUAGE" content="C#">
 		<meta name="vs_defaultClientScript" content="JavaScript">
@@ -41,54 +41,20 @@
 	</HEAD>
 	<body leftMargin="0" topMargin="0" MS_POSITIONING="FlowLayout">
 		<form id="cancel_main" method="post" runat="server">
-			<input type="hidden" name="HiddenCommon" value="">
-			<asp:Label id="Label2" runat="server"></asp:Label>
-			<asp:TextBox id="txtPrefix" runat="server" AutoPostBack="True"></asp:TextBox>
-			<asp:Label id="Label1" runat="server"></asp:Label>
-			<asp:TextBox id="txtCancelID" runat="server" AutoPostBack="True"></asp:TextBox>
-			<asp:TextBox id="txtCancelDate" runat="server" AutoPostBack="True"></asp:TextBox>
-			<asp:Label id="Label4" runat="server"></asp:Label>
-			<asp:TextBox id="txtShipmentID" runat="server" AutoPostBack="True"></asp:TextBox>
-			<asp:Label id="Label5" runat="server"></asp:Label>
-			<asp:TextBox id="txtSaleOrderID" runat="server" AutoPostBack="True"></asp:TextBox>
-			<asp:Label id="Label6" runat="server"></asp:Label>
-			<asp:TextBox id="txtClientID" runat="server" AutoPostBack="True"></asp:TextBox>
-			<asp:Label id="Label7" runat="server"></asp:Label>
-			<asp:Label id="Label8" runat="server"></asp:Label>
-			<asp:TextBox id="txtDepartmentID" runat="server" AutoPostBack="True"></asp:TextBox>
-			<asp:Label id="Label9" runat="server"></asp:Label>
-			<asp:TextBox id="txtAreaID" runat="server" AutoPostBack="True"></asp:TextBox>
-			<asp:Label id="Label10" runat="server"></asp:Label>
-			<asp:Label id="Label11" runat="server"></asp:Label>
-			<asp:Label id="Label12" runat="server"></asp:Label>
-			<asp:Label id="Label13" runat="server"></asp:Label>
-			<asp:Label id="Label14" runat="server"></asp:Label>
-			<asp:Label id="Label15" runat="server"></asp:Label>
-			<asp:TextBox id="txtInvoiceID" runat="server"></asp:TextBox>
-			<asp:Label id="Label16" runat="server"></asp:Label>
-			<asp:TextBox id="txtDiscountRate" runat="server"></asp:TextBox>
-			<asp:Label id="Label17" runat="server"></asp:Label>
-			<asp:Label id="Label18" runat="server"></asp:Label>
-			<asp:TextBox id="txtStatus" runat="server"></asp:TextBox>
-			<asp:TextBox id="txtCurrency" runat="server" AutoPostBack="True"></asp:TextBox>
-			<asp:TextBox id="txtPayTerm" runat="server" AutoPostBack="True"></asp:TextBox>
-			<asp:TextBox id="txtExchangeRate" runat="server"></asp:TextBox>
-			<asp:TextBox id="txtCess" runat="server" AutoPostBack="True"></asp:TextBox>
-			<asp:TextBox id="txtDepotID" runat="server" AutoPostBack="True"></asp:TextBox>
-			<asp:DropDownList id="ddlInvoiceType" runat="server" AutoPostBack="True" Visible="False"><asp:ListItem Value="2">两联</asp:ListItem><asp:ListItem Value="3">三联</asp:ListItem><asp:ListItem Value="4">三联式收银机</asp:ListItem><asp:ListItem Value="5">收据</asp:ListItem></asp:DropDownList>
-			<asp:Label id="Label19" runat="server"></asp:Label>
-			<asp:Label id="Label20" runat="server"></asp:Label>
-			<asp:TextBox id="txtRemark" runat="server"></asp:TextBox>
-			<asp:Label id="Label21" runat="server"></asp:Label>
-			<asp:TextBox id="txtAdvancePay" runat="server"></asp:TextBox>
-			<asp:TextBox id="txtOffset" runat="server"></asp:TextBox>
-			<asp:TextBox id="txtSalesID" runat="server" AutoPostBack="True"></asp:TextBox>
-			<asp:Label id="Label3" runat="server"></asp:Label>
-			<asp:TextBox id="txtInvoiceType" runat="server"></asp:TextBox>
-			<asp:TextBox id="hiddenTaxSum" runat="server"></asp:TextBox>
-			<asp:TextBox id="hiddenMoneySum" runat="server"></asp:TextBox>
-			<asp:TextBox id="hiddenBelowNull" runat="server"></asp:TextBox>
-			<asp:TextBox id="hiddenEditState" runat="server"></asp:TextBox>
+			<TABLE id="tblMain" cellSpacing="1" cellPadding="1" border="0" style="FONT-SIZE: 9pt">
+				<TR><TD noWrap align="right"><asp:Label id="Label2" runat="server">预设前缀</asp:Label></TD><TD><asp:TextBox id="txtPrefix" runat="server" AutoPostBack="True"></asp:TextBox></TD><TD noWrap align="right"><asp:Label id="Label1" runat="server">退货单号</asp:Label></TD><TD><asp:TextBox id="txtCancelID" runat="server" AutoPostBack="True"></asp:TextBox></TD><TD noWrap align="right"><asp:Label id="Label3" runat="server">退货日期</asp:Label></TD><TD><asp:TextBox id="txtCancelDate" runat="server" AutoPostBack="True"></asp:TextBox></TD></TR>
+				<TR><TD noWrap align="right"><asp:Label id="Label4" runat="server">出货单号</asp:Label></TD><TD><asp:TextBox id="txtShipmentID" runat="server" AutoPostBack="True"></asp:TextBox></TD><TD noWrap align="right"><asp:Label id="Label5" runat="server">销售订单号</asp:Label></TD><TD><asp:TextBox id="txtSaleOrderID" runat="server" AutoPostBack="True"></asp:TextBox></TD><TD noWrap align="right"><asp:Label id="Label6" runat="server">客户编号</asp:Label></TD><TD><asp:TextBox id="txtClientID" runat="server" AutoPostBack="True"></asp:TextBox></TD></TR>
+				<TR><TD noWrap align="right"><asp:Label id="Label10" runat="server">货币名称</asp:Label></TD><TD><asp:TextBox id="txtCurrency" runat="server" AutoPostBack="True"></asp:TextBox></TD><TD noWrap align="right"><asp:Label id="Label11" runat="server">汇率</asp:Label></TD><TD><asp:TextBox id="txtExchangeRate" runat="server"></asp:TextBox></TD><TD noWrap align="right"><asp:Label id="Label13" runat="server">税率</asp:Label></TD><TD><asp:TextBox id="txtCess" runat="server" AutoPostBack="True"></asp:TextBox></TD></TR>
+				<TR><TD noWrap align="right"><asp:Label id="Label7" runat="server">业务员</asp:Label></TD><TD><asp:TextBox id="txtSalesID" runat="server" AutoPostBack="True"></asp:TextBox></TD><TD noWrap align="right"><asp:Label id="Label8" runat="server">部门编号</asp:Label></TD><TD><asp:TextBox id="txtDepartmentID" runat="server" AutoPostBack="True"></asp:TextBox></TD><TD noWrap align="right"><asp:Label id="Label9" runat="server">地区编号</asp:Label></TD><TD><asp:TextBox id="txtAreaID" runat="server" AutoPostBack="True"></asp:TextBox></TD></TR>
+				<TR><TD noWrap align="right"><asp:Label id="Label12" runat="server">付款条件</asp:Label></TD><TD><asp:TextBox id="txtPayTerm" runat="server" AutoPostBack="True"></asp:TextBox></TD><TD noWrap align="right"><asp:Label id="Label16" runat="server">折扣率</asp:Label></TD><TD><asp:TextBox id="txtDiscountRate" runat="server"></asp:TextBox></TD><TD noWrap align="right"><asp:Label id="Label14" runat="server">退货仓库</asp:Label></TD><TD><asp:TextBox id="txtDepotID" runat="server" AutoPostBack="True"></asp:TextBox></TD></TR>
+				<TR><TD noWrap align="right"><asp:Label id="Label17" runat="server">发票类型</asp:Label></TD><TD><asp:TextBox id="txtInvoiceType" runat="server"></asp:TextBox><asp:DropDownList id="ddlInvoiceType" runat="server" AutoPostBack="True" Visible="False"><asp:ListItem Value="2">两联</asp:ListItem><asp:ListItem Value="3">三联</asp:ListItem><asp:ListItem Value="4">三联式收银机</asp:ListItem><asp:ListItem Value="5">收据</asp:ListItem></asp:DropDownList></TD><TD noWrap align="right"><asp:Label id="Label15" runat="server">发票号码</asp:Label></TD><TD><asp:TextBox id="txtInvoiceID" runat="server"></asp:TextBox></TD><TD noWrap align="right"><asp:Label id="Label18" runat="server">状态</asp:Label></TD><TD><asp:TextBox id="txtStatus" runat="server"></asp:TextBox></TD></TR>
+				<TR><TD noWrap align="right"><asp:Label id="Label19" runat="server">预收款</asp:Label></TD><TD><asp:TextBox id="txtAdvancePay" runat="server"></asp:TextBox></TD><TD noWrap align="right"><asp:Label id="Label21" runat="server">冲销</asp:Label></TD><TD><asp:TextBox id="txtOffset" runat="server"></asp:TextBox></TD></TR>
+				<TR><TD noWrap align="right"><asp:Label id="Label20" runat="server">备注</asp:Label></TD><TD colSpan="5"><asp:TextBox id="txtRemark" runat="server" Width="100%"></asp:TextBox></TD></TR>
+			</TABLE>
+			<asp:TextBox id="hiddenTaxSum" runat="server" style="DISPLAY: none"></asp:TextBox>
+			<asp:TextBox id="hiddenMoneySum" runat="server" style="DISPLAY: none"></asp:TextBox>
+			<asp:TextBox id="hiddenBelowNull" runat="server" style="DISPLAY: none"></asp:TextBox>
+			<asp:TextBox id="hiddenEditState" runat="server" style="DISPLAY: none"></asp:TextBox>
 		</form>
 	</body>
 </HTML>
