@@ -235,7 +235,9 @@ public class QuotationTests
 		var q = c.Top.Form().Toolbar("Toolbar1", "btnClose");
 		Assert.True(q.HasScript("close_top.aspx?Event=Close"), string.Join("\n", q.Scripts));
 		b.Post(new Uri(q.Url, "close_top.aspx?Event=Close"), q.Form().Fields);
-		c.Main.Form().Submit();   // the list frame closes the picked order
+		var left = c.Main.Form().Submit();   // the list frame closes the picked order
+		if (left.HasScript("close_main.aspx"))
+			left.Get("close_main.aspx");   // and reloads the main frame with the next open order (its Session key is used there, not by 还原)
 		Assert.Equal("CL", fx.Scalar<string>("SELECT 状态 FROM 销售订单_订单主表 WHERE 销售订单号 = @n", ("@n", order)).Trim());
 		Show("revert");
 	}
