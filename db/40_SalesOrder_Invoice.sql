@@ -164,13 +164,15 @@ BEGIN
 END
 GO
 
--- XS_cancel_main_shipchange: the shipment @shipmentID1 (交易格式 '1') a return is made from.
+-- XS_cancel_main_shipchange: the shipment @shipmentID1 (交易格式 '1') a return is made from, with the code
+-- (税率编号, which the page turns into the rate it shows) of the client's tax rate (the shipment keeps only its
+-- 税额) and no state of its own (the new return is OP).
 CREATE PROCEDURE XS_cancel_main_shipchange
 	@shipmentID1 nvarchar(9)
 AS
 BEGIN
-	SELECT h.出货单号, h.客户编号, h.货币名称, c.地区编号, c.分管部门, h.业务员, c.付款条件, h.税额, c.折扣率, c.发货仓库,
-		h.销售订单号, '', '', '', h.汇率, h.发票号码, '', '', '', h.状态,
+	SELECT h.出货单号, h.客户编号, h.货币名称, c.地区编号, c.分管部门, h.业务员, c.付款条件, (SELECT TOP 1 t.税率编号 FROM 基础信息_税率编号 t WHERE t.税率 = c.税率), c.折扣率, c.发货仓库,
+		h.销售订单号, '', '', '', h.汇率, h.发票号码, '', '', '', '',
 		'', h.交易格式, h.销售类型, h.创建人
 	FROM 销售订单_出货主表 h LEFT JOIN 基础信息_客户档案 c ON c.客户编号 = h.客户编号
 	WHERE h.交易格式 = '1' AND h.出货单号 = @shipmentID1
@@ -178,13 +180,13 @@ END
 GO
 
 -- XS_cancel_main_salesorderchange: the sales order @SalesOrderID (or, without one, the client @ClientID) a
--- return is made against, with the client's terms.
+-- return is made against, with the client's terms (its tax rate as its 税率编号, as above).
 CREATE PROCEDURE XS_cancel_main_salesorderchange
 	@SalesOrderID nvarchar(9),
 	@ClientID nvarchar(9)
 AS
 BEGIN
-	SELECT '', c.客户编号, c.货币名称, c.地区编号, c.分管部门, c.业务员, c.付款条件, c.税率, c.折扣率, c.发货仓库,
+	SELECT '', c.客户编号, c.货币名称, c.地区编号, c.分管部门, c.业务员, c.付款条件, (SELECT TOP 1 t.税率编号 FROM 基础信息_税率编号 t WHERE t.税率 = c.税率), c.折扣率, c.发货仓库,
 		o.销售订单号, '', '', '', NULL, '', '', '', '', '',
 		'', '2', '', ''
 	FROM 基础信息_客户档案 c LEFT JOIN 销售订单_订单主表 o ON o.客户编号 = c.客户编号 AND o.销售订单号 = @SalesOrderID
