@@ -111,7 +111,9 @@ done
 wait_port_free $FCGI_PORT
 mkdir -p "$VAR/aspnet-temp"
 : > "$VAR/fastcgi.log"
-MONO_IOMAP=all TMPDIR="$VAR/aspnet-temp" nohup setsid fastcgi-mono-server4 "/applications=/brametra:$ROOT/src" \
+# A 64 MB nursery: the pages make much short-lived data (DataSets), and the default 4 MB one collected it
+# several times a second.
+MONO_GC_PARAMS="${MONO_GC_PARAMS:-nursery-size=64m}" MONO_IOMAP=all TMPDIR="$VAR/aspnet-temp" nohup setsid fastcgi-mono-server4 "/applications=/brametra:$ROOT/src" \
 	"/socket=tcp:127.0.0.1:$FCGI_PORT" /printlog=true >> "$VAR/fastcgi.log" 2>&1 < /dev/null &
 echo $! > "$VAR/fastcgi.pid"
 
