@@ -86,6 +86,9 @@ GO
 -- 库存调整单查询, 打印借出单, 打印未归还 and the payables pages (验收单应付确认, 直接收料应付, 验退单应付) read; so are
 -- receipts (6101 采购收料, 7301 外协收料) and their returns (6102 收料退回, 7302), which move no stock: the inspection
 -- pages (检验单生成 QT_CreateTestNumber, 采购检验, 收料退回) read the receipt lines to be inspected (是否检验) there.
+-- What the receipts of an item still hold in inspection (received less returned and accepted, 仓储库存_采购记录) is
+-- its 仓储库存_平均成本.在检量 per warehouse, which 库存状况查询 and 未来供需查询 show: set again when a receipt, a
+-- receipt's return or an acceptance (6301, 6302) of the item is posted.
 -- 99998: no document in the range. @v_type and the department range the callers pass do not narrow purchase
 -- documents.
 CREATE PROCEDURE pr_invAffirmHave
@@ -241,6 +244,20 @@ BEGIN
 		FROM 仓储库存_业务子表 s, 仓储库存_业务主表 h, 物料档案_控制档案 c
 		WHERE h.业务编号 = s.业务编号 AND h.单据编号 = s.单据编号 AND s.业务编号 = @v_txcode AND s.单据编号 IN (SELECT 单据编号 FROM #docs)
 			AND c.物料编号 = s.物料编号 AND c.批次管理 = 1 AND ISNULL(s.批次编号, '') <> '' AND s.批次编号 <> '**********'
+	IF @v_txcode IN ('6101', '6102', '6301', '6302')
+	BEGIN
+		CREATE TABLE #checked (物料编号 nvarchar(20), 仓库编号 nvarchar(20), 数量 float)
+		INSERT INTO #checked (物料编号, 仓库编号, 数量)
+		SELECT r.物料编号, r.仓库编号, SUM(ISNULL(r.到货数量, 0) - ISNULL(r.退货数量, 0) - ISNULL(r.验收数量, 0)) FROM 仓储库存_采购记录 r
+		WHERE r.物料编号 IN (SELECT s.物料编号 FROM 仓储库存_业务子表 s WHERE s.业务编号 = @v_txcode AND s.单据编号 IN (SELECT 单据编号 FROM #docs))
+		GROUP BY r.物料编号, r.仓库编号
+		INSERT INTO 仓储库存_平均成本 (仓库编号, 物料编号, 现有量)
+		SELECT c.仓库编号, c.物料编号, ISNULL((SELECT SUM(q.现有数量) FROM 仓储库存_物料数量 q WHERE q.物料编号 = c.物料编号 AND q.仓库编号 = c.仓库编号), 0)
+		FROM #checked c WHERE NOT EXISTS (SELECT * FROM 仓储库存_平均成本 a WHERE a.物料编号 = c.物料编号 AND a.仓库编号 = c.仓库编号)
+		UPDATE 仓储库存_平均成本 SET 在检量 = (SELECT c.数量 FROM #checked c WHERE c.物料编号 = 仓储库存_平均成本.物料编号 AND c.仓库编号 = 仓储库存_平均成本.仓库编号)
+		WHERE EXISTS (SELECT * FROM #checked c WHERE c.物料编号 = 仓储库存_平均成本.物料编号 AND c.仓库编号 = 仓储库存_平均成本.仓库编号)
+		DROP TABLE #checked
+	END
 	IF @v_txcode IN ('ADJI', 'TFO', '6101', '6102', '6301', '6302', '6303', '7301', '7302')
 	BEGIN
 		INSERT INTO 仓储库存_调整主表 (业务编号, 单据编号, 验收日期, 业务单位, 状态, 有无订单, 修改人, 修改日期, 创建人, 创建日期, 反冲类型)

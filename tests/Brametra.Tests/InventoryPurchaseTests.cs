@@ -401,7 +401,10 @@ public class InventoryPurchaseTests
 		fx.Execute("DELETE FROM 质量检验_物料检验 WHERE 物料编号 IN ('RQX-1', 'RQX-2')");
 		fx.Execute("INSERT INTO 质量检验_物料检验 (物料编号, 是否检验) VALUES ('RQX-2', 'Y')");
 		Order("RQX-PO1", "RQX-S", "RQ1", "RQX-1", "RQX-2");
+		const string inspecting = "SELECT ISNULL(SUM(在检量), 0) FROM 仓储库存_平均成本 WHERE 仓库编号 = 'RQ1' AND 物料编号 = 'RQX-2'";
+		double before = fx.Scalar<double>(inspecting);
 		string receipt = ReceiveOrder("RQX-PO1", "RQX-S", (1, "6"), (2, "4"));
+		Assert.Equal(before + 4, fx.Scalar<double>(inspecting));	// 库存状况查询's 在检量
 		var rows = fx.Query("SELECT s.物料编号, s.是否检验, s.采购订单号, m.业务单位, m.状态 FROM 仓储库存_调整子表 s, 仓储库存_调整主表 m " +
 			"WHERE m.业务编号 = s.业务编号 AND m.单据编号 = s.单据编号 AND s.业务编号 = '6101' AND s.单据编号 = @n ORDER BY s.行号", ("@n", receipt));
 		Assert.Equal(2, rows.Rows.Count);
@@ -411,6 +414,7 @@ public class InventoryPurchaseTests
 		string back = ReturnReceipt("RQX-S", receipt, (2, "1"));
 		Assert.Equal("CL", fx.Scalar<string>("SELECT 状态 FROM 仓储库存_业务主表 WHERE 业务编号 = '6102' AND 单据编号 = @n", ("@n", back)));
 		Assert.Equal(1.0, fx.Scalar<double>("SELECT 数量 FROM 仓储库存_调整子表 WHERE 业务编号 = '6102' AND 单据编号 = @n", ("@n", back)));
+		Assert.Equal(before + 3, fx.Scalar<double>(inspecting));
 		Assert.Equal(0, fx.Scalar<int>("SELECT COUNT(*) FROM 仓储库存_物料数量 WHERE 仓库编号 = 'RQ1'"));
 	}
 
