@@ -201,6 +201,30 @@ public class ShopFloorQueryTests
 		// 轴: 5 to issue against 8 in stock leaves 3
 		Assert.Contains(rows, x => x.Contains("CQD02") && x.Contains("CQC-2") && x.Contains("5") && x.Contains("3"));
 	}
+
+	[Fact]
+	public void Requirement_query_by_range_takes_the_end_order_without_its_line()
+	{
+		SeedReleased("CQD03", 1);
+		SeedReleased("CQD04", 1);
+		var b = fx.Login();
+		var frames = Jobs.OpenEntry(b, "领料打印查询", "Production/MaterielPrint/querywant.aspx");
+		var top = frames.Frame("frame_top").Form("querywant_top");
+		var main = frames.Frame("frame_main").Form("querywant_mainA");
+		top["Toolbar1$0"] = "1";
+		top = top.Submit().Form("querywant_top");
+		main = main.Submit().Form("querywant_mainA");
+		top["txtStartNumber"] = "CQD03";
+		top["TextBox2"] = "1";
+		top["txtEndNumber"] = "CQD04";
+		top["TextBox4"] = "";
+		top.Toolbar("Toolbar1", "btnQuery");
+		var shown = main.Submit();
+		Assert.Equal(200, shown.Status);
+		var rows = shown.Table("DataGridPro1_theDataGrid");
+		Assert.Contains(rows, x => x.Contains("CQD03"));
+		Assert.Contains(rows, x => x.Contains("CQD04"));
+	}
 	[Fact]
 	public void Stock_up_print_hands_the_order_and_date_range_to_the_report()
 	{

@@ -145,12 +145,12 @@ namespace brametra.Production.MaterielPrint
 				}
 				// Upper bound mirrors the lower one: earlier orders, or the same order with line
 				// <= the end line. When the end is null (the top frame maps "z" to null), the
-				// range is open at the top.
+				// range is open at the top; an empty end line is no upper bound on the end order's lines.
 				if(Session["txtEndNumber"]!=null)//判断是否填入结束生产订单号
 				{
 				com.CommandText = com.CommandText+"  ((生产控制_限额领料.生产订单号 < @endNumber) or "; 
 				com.CommandText = com.CommandText+" (生产控制_限额领料.生产订单号 = @endNumber and"; 
-				com.CommandText+=string.Format(" ( 生产控制_限额领料.生产订单行号 <={0} ))) and ",int.Parse(Session["txtTextBox4"].ToString())); 
+				com.CommandText+=string.Format(" ( 生产控制_限额领料.生产订单行号 <={0} ))) and ",Session["txtTextBox4"].ToString().Trim()=="" ? int.MaxValue : int.Parse(Session["txtTextBox4"].ToString())); 
 				com.Parameters.Add(new SqlParameter("@endNumber",Session["txtEndNumber"].ToString()));
 				}
 				// Each optional bound clause ends in "and", so this fixed clause must always
