@@ -336,6 +336,34 @@ public class WorkingTests
 		Assert.Equal(1, fx.Scalar<int>("SELECT COUNT(*) FROM 生产控制_任务关系 WHERE 生产订单号 = 'WKT01'"));
 	}
 
+	[Fact]
+	public void Relation_page_keeps_the_delay_typed_into_a_new_row()
+	{
+		SeedOrder("WKU01", 1, 10, Start);
+		Release("WKU01", "WKU01");
+		var b = fx.Login();
+		var top = b.Get(Dir + "editworking.aspx").Frame("editworking_t").Form("editworking_t");
+		var f = b.Get(Dir + "editworking_b.aspx?strNum=WKU01,1").Form("editworking_b");
+		top.Toolbar("Toolbar1", "btnAdd");
+		f = PostTo(f, "editworking_b.aspx?strNum=null").Form("editworking_b");
+		// each box posts its value as it loses focus (IsOnBlur -> ?bl=true), the delay box too
+		foreach (var (cell, value) in new[] { ("Name1Row0", "10"), ("Name1Row2", "20"), ("Name1Row5", "2") })
+		{
+			f[cell] = value;
+			f["Name1Row4"] = "SS";
+			f["Hidden1"] = cell;
+			var r = PostTo(f, "editworking_b.aspx?bl=true&txtbl=" + value);
+			Assert.Empty(r.Alerts);
+			f = r.Form("editworking_b");
+		}
+		top.Toolbar("Toolbar1", "btnSave");
+		PostTo(f, "editworking_b.aspx?bl=false&txtbl=null");
+
+		var rel = fx.Query("SELECT 工序关联, 延迟时间 FROM 生产控制_任务关系 WHERE 生产订单号 = 'WKU01' AND 工序号 = 10").Rows[0];
+		Assert.Equal("SS", rel["工序关联"].ToString().Trim());
+		Assert.Equal(2m, Convert.ToDecimal(rel["延迟时间"]));
+	}
+
 	// ---- rules, branches and error paths --------------------------------------------------------
 
 	[Fact]

@@ -596,6 +596,12 @@ namespace brametra.Production.Working
 		//在添加状态下结合Request.QueryString["bl"] != null 对工序号与前工序号是否为同一工序情况进行判断和提示
 		private void Onblur(string str1, string str2)
 		{
+			// Only the 工序号 and 前工序号 cells are looked up; the delay cell's blur keeps the typed delay.
+			if (!str1.EndsWith("Row0") && !str1.EndsWith("Row2"))
+			{
+				insert_into_TextBox(str1, str2);
+				return;
+			}
 			SqlCommand cmd = new SqlCommand();
 			cmd.Connection = sqlConnection1;
 			sqlConnection1.Open();
