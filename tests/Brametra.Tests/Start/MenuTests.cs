@@ -67,6 +67,19 @@ public class MenuTests
 	}
 
 	[Fact]
+	public void Menu_tree_and_icons_are_not_reused_for_the_next_user()
+	{
+		var b = fx.Login();
+		using var http = new HttpClient(new HttpClientHandler { CookieContainer = b.Cookies });
+		foreach (var page in new[] { "Left.aspx", "MainFrame.aspx" })
+		{
+			// both vary by user (VaryByCustom): "Vary: *", which a browser never reuses for another request
+			var r = http.GetAsync(b.Resolve(page)).Result;
+			Assert.Equal("*", string.Join(",", r.Headers.GetValues("Vary")));
+		}
+	}
+
+	[Fact]
 	public void Detail_frame_describes_the_chosen_menu()
 	{
 		var group = GroupsWithMenus().First();
