@@ -409,6 +409,38 @@ public class OfficeAssistantTests
 		Assert.Contains(title, info.Get("beonthemove_document_query_dialog.htm").Frame("main").Text);
 	}
 
+	/// <summary>公文催办 twice (each urging its own 催办序号), then 查看催办历史记录's 删除 of one: the other stays.</summary>
+	[Fact]
+	public void DeletingOneUrgingKeepsTheOther()
+	{
+		int no = 800000 + fx.Scalar<int>("SELECT COALESCE(MAX(公文序号), 0) % 100000 + 1 FROM 协同办公_公文时限");
+		fx.Execute("INSERT INTO 协同办公_公文时限 (公文序号, 公文标题, 公文字号, 公文类别, 紧急程度, 办理类别, 完成标志, 公文办理时限) VALUES (@n, @t, N'办字2号', 1, N'1', N'1', N'0', N'2026/01/05');" +
+			"INSERT INTO 协同办公_公文办理 (公文序号, 办理人, 办理序号, 办理标志, 处理时限) VALUES (@n, N'admin', 1, N'N', N'2026/01/05')", ("@n", no), ("@t", Key("公文")));
+		var top = Open(fx.Login(), Group, "Office/document/beonthemove.aspx").Top.Get("beonthemove_top.aspx?action=Hasten");
+		foreach (var text in new[] { "第一次催办", "第二次催办" })
+		{
+			top = top.Browser.Post(new Uri(top.Url, "beonthemove_top.aspx?SelectionNumber=" + no), top.Form().Fields);
+			Assert.True(top.Form().Toolbar("ToolbarHasten", "btnHastenTransaction").HasScript("beonthemove_hasten_transaction_dialog.htm"));
+			var f = top.Get("beonthemove_hasten_transaction.aspx").Form();
+			f.Check("CheckBoxList1$1");
+			f["txtDescription"] = text;
+			Assert.Empty(f.Toolbar("Toolbar1", "btnOK").Alerts);
+		}
+		top = top.Browser.Post(new Uri(top.Url, "beonthemove_top.aspx?SelectionNumber=" + no), top.Form().Fields);
+		var history = top.Form().Toolbar("ToolbarHasten", "btnHastenRecordQuery").Get("beonthemove_Hasten_historyrecord.htm");
+		var j = new Job { Top = history.Frame("frame_top"), Main = history.Frame("frame_main") };
+		var pick = j.Main.Form();
+		pick["DataGridPro1_iMouseClickedRowIndex"] = RowIndex(j.Main, "催办邮件信息", "第一次催办").ToString();
+		pick["DataGridPro1_bCtrl"] = "false";
+		pick["DataGridPro1_bShift"] = "false";
+		var picked = Regex.Match(string.Join("\n", pick.Submit().Scripts), "beonthemove_Hasten_historyrecord_top.aspx\\?SelectionNumber=[^\"\\\\]+").Value;
+		Assert.NotEqual("", picked);
+		j.Top = j.Top.Browser.Post(new Uri(j.Top.Url, picked), j.Top.Form().Fields);
+		ConfirmDelete(j, "beonthemove_Hasten_historyrecord_top");
+		Assert.Equal(1, fx.Scalar<int>("SELECT COUNT(*) FROM 协同办公_催办记录 WHERE 公文序号 = @n", ("@n", no)));
+		Assert.Equal("第二次催办", fx.Scalar<string>("SELECT 催办内容 FROM 协同办公_催办记录 WHERE 公文序号 = @n", ("@n", no)));
+	}
+
 	/// <summary>公告通知浏览 and 今日工作: an announcement published by 公告通知管理 is found under its range
 	/// (全体/部门公告), its content opens from the list; today's work lists it and today's plan, which opens 日程安排.</summary>
 	[Fact]

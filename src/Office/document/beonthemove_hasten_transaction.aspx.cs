@@ -256,7 +256,7 @@ namespace brametra.Office.document
 						}						
 					}
 				}
-				strSQL="select 催办序号=max(催办序号) from 协同办公_催办记录";
+				strSQL="select 催办序号=isnull(max(催办序号),0)+1 from 协同办公_催办记录";
 				db.ExecuteSelectCommand(strSQL,"协同办公_催办记录");				
 				strSQL=string.Format("insert into 协同办公_催办记录(催办序号,公文序号,催办时间,转送人员帐号,附送人员帐号,催办内容)values ('{0}','{1}','{2}','{3}','{4}','{5}')",db.theDataSet.Tables["协同办公_催办记录"].Rows[0]["催办序号"].ToString(),SqlText(ViewState["DocumentNumber"].ToString().Trim()),System.DateTime.Now.ToString(),SqlText(strUserID),SqlText(txtFigure.Text.Trim()),SqlText(txtDescription.Text.Trim()));
 				try
