@@ -488,4 +488,20 @@ public class MrpManageTests
 		shown = f.Submit();
 		Assert.True(shown.Text.Contains(item), string.Join(" | ", shown.Alerts) + shown.Text);
 	}
+
+	[Fact]
+	public void Future_query_counts_an_approved_order_by_what_is_still_to_come_in()
+	{
+		// an approved order of 5 with 2 finished, as the MRP run leaves it in 计划管理_供需展开: 3 to come in
+		string item = Code("MRQ"), mo = Code("MQ").Substring(0, 9);
+		SeedItem(item, "M");
+		fx.Execute("INSERT INTO 生产控制_已审订单 (生产订单号, 行号, 类型, 状态, 物料编号, 生产数量, 完工数量, 预开工日, 预完工日, 预入仓库) VALUES (@o, 1, 'M', '1', @n, 5, 2, @d, @d, 'W3')", ("@o", mo), ("@n", item), ("@d", DateTime.Today.AddDays(5)));
+		fx.Execute("INSERT INTO 计划管理_供需展开 (物料编号, 审核单号, 审核行号, 供需日期, 令单形态, 令单原量, 令单余量) VALUES (@n, @o, 1, @d, '0', 5, 3)", ("@n", item), ("@o", mo), ("@d", DateTime.Today.AddDays(5)));
+		var entry = Jobs.OpenEntry(fx.Login(), Group, Dir + "queryfuture.aspx");
+		var f = entry.Frame("frame02").Form();
+		Assert.True(entry.Frame("frame01").Form().Toolbar("Toolbar1", "btnQuery").HasScript("queryfuture02"));
+		f["txtID"] = item;
+		var row = f.Submit().Table("DataGridPro1_theDataGrid").Single(l => l.Length > 8 && l[3] == mo);
+		Assert.Equal("审核生产订单,5.0000,3.0000,3.0000", string.Join(",", row[2], row[6], row[7], row[8]));
+	}
 }

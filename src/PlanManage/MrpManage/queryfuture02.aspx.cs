@@ -346,8 +346,8 @@ namespace brametra.PlanManage.MrpManage
 						}
 						dr.Close() ;
 						break;
-					// The production orders the order pages write (类型 'M' or 'C') are counted. 完工数量
-					// is what gets added to the balance.
+					// The production orders the order pages write (类型 'M' or 'C') are counted. What is still
+					// to come in (生产数量 less 完工数量) is added to the balance.
 					case "0":	//审核生产订单
 				
 						sql = @"SELECT 生产数量, 完工数量, 预开工日, 预入仓库 FROM 生产控制_已审订单 WHERE ((类型 = 'M') OR (类型 = 'C')) AND 生产订单号=@DocumentID AND 行号=@Item" ;
@@ -362,9 +362,9 @@ namespace brametra.PlanManage.MrpManage
 							dtRow["行号"] = theRow["行号"] ;
 							dtRow["仓库代号"] = dr["预入仓库"] ;
 							dtRow["令单原量"] = dr["生产数量"] ;
-							dtRow["令单余量"] = dr["完工数量"] ;
-							dtRow["预计现存量"] = (allocate + ((decimal) (dr["完工数量"]))) ;
-							allocate += (decimal) (dr["完工数量"]) ;
+							dtRow["令单余量"] = (decimal) (dr["生产数量"]) - (decimal) (dr["完工数量"]) ;
+							dtRow["预计现存量"] = (allocate + ((decimal) (dr["生产数量"]) - (decimal) (dr["完工数量"]))) ;
+							allocate += (decimal) (dr["生产数量"]) - (decimal) (dr["完工数量"]) ;
 							dtMain.Rows.Add(dtRow);
 						}
 						dr.Close() ;
