@@ -103,6 +103,29 @@ public class MpsTests
 	}
 
 	[Fact]
+	public void Edit_plan_opens_the_work_sheet_of_the_typed_item()
+	{
+		// the typed item sorts after another, so the whole list's first row is not it
+		string a = Code("MV"), z = a + "Z";
+		SeedItem(a, "MPS");
+		SeedItem(z, "MPS");
+		var entry = Jobs.OpenEntry(fx.Login(), "主生产计划", "PlanManage/MpsManage/mpsedit.aspx");
+		var right = entry.Frame("edit_right").Form();
+		var left = entry.Frame("edit_left").Form();
+		left["txtID"] = z;
+		Assert.True(left.PostBack("txtID").HasScript("edit_right"));
+		var listed = right.Submit();
+		Assert.Equal(0, Jobs.RowIndex(listed, "物料编号", z));
+		var rf = listed.Form();
+		rf["DataGridPro1_iMouseClickedRowIndex"] = "0";
+		rf["DataGridPro1_bCtrl"] = "false";
+		rf["DataGridPro1_bShift"] = "false";
+		Assert.True(rf.Submit().HasScript("mpsedit_top"));
+		var bill = entry.Frame("edit_top").Form().Submit().Form().Toolbar("Toolbar1", "btnBill");
+		Assert.Equal(z, bill.Get("mpsbill.aspx").Frame("bill_up").Form()["txtID"]);
+	}
+
+	[Fact]
 	public void Item_parameters_are_saved_for_the_picked_item_and_a_planning_fence_inside_the_demand_fence_is_refused()
 	{
 		string a = Code("MP"), z = Code("MP");

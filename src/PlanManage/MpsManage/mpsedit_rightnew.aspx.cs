@@ -150,21 +150,17 @@ namespace brametra.PlanManage.MpsManage {
             //取查询条件
             if (Session["materID"] != null && Session["materID"].ToString().Trim()!="" && Session["materID"].ToString().Trim() != "全部"){
                 Filterstring = Filterstring+" and 物料编号 = '" + Session["materID"].ToString().Trim().Replace("'", "''") + "' ";
-                Session.Remove("materID");
             }
             if (Session["materDate"] != null && Session["materDate"].ToString().Trim() != "") {
                 Filterstring = Filterstring + " and Convert(" + 
                     "上次MPS计算时间" 
                     + ",'System.String') like '*" +  Session["materDate"].ToString().Trim().Replace("'", "''")+ "*'";
-                Session.Remove("materDate");
             }
             if (Session["materPurchase"] != null && Session["materPurchase"].ToString().Trim() != "") {
                 Filterstring =Filterstring + " and 购制 = '" +Session["materPurchase"].ToString().Trim().Replace("'", "''") + "'";
-                Session.Remove("materPurchase");
             }
             if (Session["materType"] != null && Session["materType"].ToString().Trim() != "") {
                 Filterstring = Filterstring + " and 物料分类 = '" + Session["materType"].ToString().Trim().Replace("'", "''") + "'";
-                Session.Remove("materType");
             }     
   
             //取排序列
