@@ -413,7 +413,7 @@ public class OfficeAssistantTests
 	[Fact]
 	public void DeletingOneUrgingKeepsTheOther()
 	{
-		int no = 800000 + fx.Scalar<int>("SELECT COALESCE(MAX(公文序号), 0) % 100000 + 1 FROM 协同办公_公文时限");
+		int no = fx.Scalar<int>("SELECT COALESCE(MAX(公文序号), 0) + 1 FROM 协同办公_公文时限");
 		fx.Execute("INSERT INTO 协同办公_公文时限 (公文序号, 公文标题, 公文字号, 公文类别, 紧急程度, 办理类别, 完成标志, 公文办理时限) VALUES (@n, @t, N'办字2号', 1, N'1', N'1', N'0', N'2026/01/05');" +
 			"INSERT INTO 协同办公_公文办理 (公文序号, 办理人, 办理序号, 办理标志, 处理时限) VALUES (@n, N'admin', 1, N'N', N'2026/01/05')", ("@n", no), ("@t", Key("公文")));
 		var top = Open(fx.Login(), Group, "Office/document/beonthemove.aspx").Top.Get("beonthemove_top.aspx?action=Hasten");
@@ -437,6 +437,7 @@ public class OfficeAssistantTests
 		Assert.NotEqual("", picked);
 		j.Top = j.Top.Browser.Post(new Uri(j.Top.Url, picked), j.Top.Form().Fields);
 		ConfirmDelete(j, "beonthemove_Hasten_historyrecord_top");
+		Assert.True(RowIndex(j.Main, "催办邮件信息", "第二次催办") == 0 && !j.Main.Text.Contains("第一次催办"), j.Main.Text);
 		Assert.Equal(1, fx.Scalar<int>("SELECT COUNT(*) FROM 协同办公_催办记录 WHERE 公文序号 = @n", ("@n", no)));
 		Assert.Equal("第二次催办", fx.Scalar<string>("SELECT 催办内容 FROM 协同办公_催办记录 WHERE 公文序号 = @n", ("@n", no)));
 	}

@@ -53,7 +53,7 @@ namespace brametra.Office.document
 
 		private void ShowAll()
 		{
-			string strSql="select 催办序号 as 序号,催办时间 ,转送人员帐号 as 办理人员,附送人员帐号 as 附送人员,催办内容 as 催办邮件信息  from 协同办公_催办记录 where 公文序号='"+this.ViewState["SelectionNumber"].ToString().Replace("'","''")+"'order by 催办序号 desc " ;
+			string strSql="select 催办序号 as 序号,公文序号,催办时间 ,转送人员帐号 as 办理人员,附送人员帐号 as 附送人员,催办内容 as 催办邮件信息  from 协同办公_催办记录 where 公文序号='"+this.ViewState["SelectionNumber"].ToString().Replace("'","''")+"'order by 催办序号 desc " ;
 			DBZenberia db=new DBZenberia();
 			db.ExecuteSelectCommand(strSql,"协同办公_催办记录");
 			DataTable DT=db.theDataSet.Tables["协同办公_催办记录"];
