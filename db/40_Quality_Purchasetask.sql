@@ -280,7 +280,8 @@ END
 GO
 
 -- 生产检验确认：范围内未记帐（状态 OP）的生产检验单（OBS），逐行从库存（物料、仓库、批次）扣减报废数量，
--- 单据状态改为 CL。返回 0 成功，99998 无处理资料，99997 库存不足（不扣减任何一张）。
+-- 物料的现有数量（物料档案_数量档案）和仓库合计（仓储库存_平均成本）一并扣减，单据状态改为 CL。
+-- 返回 0 成功，99998 无处理资料，99997 库存不足（不扣减任何一张）。
 CREATE PROCEDURE QT_confirm
 	@v_txcode char(4),
 	@v_txformat char(1),
@@ -329,6 +330,20 @@ BEGIN
 	WHERE EXISTS (SELECT * FROM 仓储库存_业务子表 s, #docs d
 		WHERE s.业务编号 = @code AND s.单据编号 = d.单据编号 AND s.物料编号 = 仓储库存_物料数量.物料编号
 			AND s.调入仓库 = 仓储库存_物料数量.仓库编号 AND ISNULL(s.批次编号, '') = ISNULL(仓储库存_物料数量.批次编号, ''))
+	UPDATE 物料档案_数量档案 SET 现有数量 = ISNULL(现有数量, 0) - (SELECT SUM(ISNULL(s.数量, 0)) FROM 仓储库存_业务子表 s, #docs d
+			WHERE s.业务编号 = @code AND s.单据编号 = d.单据编号 AND s.物料编号 = 物料档案_数量档案.物料编号)
+	WHERE EXISTS (SELECT * FROM 仓储库存_业务子表 s, #docs d
+		WHERE s.业务编号 = @code AND s.单据编号 = d.单据编号 AND s.物料编号 = 物料档案_数量档案.物料编号)
+	UPDATE 仓储库存_平均成本 SET 现有量 = ISNULL(现有量, 0) - (SELECT SUM(ISNULL(s.数量, 0)) FROM 仓储库存_业务子表 s, #docs d
+			WHERE s.业务编号 = @code AND s.单据编号 = d.单据编号 AND s.物料编号 = 仓储库存_平均成本.物料编号 AND s.调入仓库 = 仓储库存_平均成本.仓库编号)
+	WHERE EXISTS (SELECT * FROM 仓储库存_业务子表 s, #docs d
+		WHERE s.业务编号 = @code AND s.单据编号 = d.单据编号 AND s.物料编号 = 仓储库存_平均成本.物料编号 AND s.调入仓库 = 仓储库存_平均成本.仓库编号)
+	INSERT INTO 仓储库存_平均成本 (仓库编号, 物料编号, 现有量)
+	SELECT q.仓库编号, q.物料编号, SUM(ISNULL(q.现有数量, 0)) FROM 仓储库存_物料数量 q
+	WHERE EXISTS (SELECT * FROM 仓储库存_业务子表 s, #docs d
+		WHERE s.业务编号 = @code AND s.单据编号 = d.单据编号 AND s.物料编号 = q.物料编号 AND s.调入仓库 = q.仓库编号)
+		AND NOT EXISTS (SELECT * FROM 仓储库存_平均成本 a WHERE a.物料编号 = q.物料编号 AND a.仓库编号 = q.仓库编号)
+	GROUP BY q.仓库编号, q.物料编号
 
 	UPDATE 仓储库存_业务主表 SET 状态 = 'CL'
 	WHERE 业务编号 = @code AND EXISTS (SELECT * FROM #docs d WHERE d.单据编号 = 仓储库存_业务主表.单据编号)

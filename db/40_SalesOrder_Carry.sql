@@ -37,8 +37,9 @@ GO
 -- numbered @v_startdocno..@v_enddocno (an empty bound leaves that end open) that are not posted yet
 -- (状态 <> 'CL') to stock: a shipment takes its lines' 数量 out of 仓储库存_物料数量.现有数量 (material, depot,
 -- lot; no lot, NULL or '', is the lot '**********' as the inventory postings keep it, so a shipment line and a
--- return line without lot move the same row), a return puts it back; the document and its lines become 'CL'.
--- Returns 99998 when nothing was posted.
+-- return line without lot move the same row), a return puts it back, and so for the item's 现有数量
+-- (物料档案_数量档案, which 库存状况查询 按物料 reads) and the warehouse total (仓储库存_平均成本.现有量, 按仓库).
+-- The document and its lines become 'CL'. Returns 99998 when nothing was posted.
 CREATE PROCEDURE pr_inventory
 	@v_txformat char(1),
 	@v_startdate datetime,
@@ -82,6 +83,23 @@ BEGIN
 	WHERE EXISTS (SELECT * FROM 销售订单_出货子表 l, #doc d
 		WHERE l.出货单号 = d.出货单号 AND l.交易格式 = @v_txformat AND l.物料编号 = 仓储库存_物料数量.物料编号
 			AND l.仓库编号 = 仓储库存_物料数量.仓库编号 AND CASE WHEN ISNULL(l.批次编号, '') = '' THEN '**********' ELSE l.批次编号 END = CASE WHEN ISNULL(仓储库存_物料数量.批次编号, '') = '' THEN '**********' ELSE 仓储库存_物料数量.批次编号 END)
+
+	-- 物料的现有数量（物料档案_数量档案）和仓库合计（仓储库存_平均成本）随之增减
+	CREATE TABLE #lines (物料编号 nvarchar(20), 仓库编号 nvarchar(20), 数量 float)
+	INSERT INTO #lines (物料编号, 仓库编号, 数量)
+	SELECT l.物料编号, l.仓库编号, @sign * SUM(ISNULL(l.数量, 0)) FROM 销售订单_出货子表 l, #doc d
+	WHERE l.出货单号 = d.出货单号 AND l.交易格式 = @v_txformat
+	GROUP BY l.物料编号, l.仓库编号
+	UPDATE 物料档案_数量档案 SET 现有数量 = ISNULL(现有数量, 0) + (SELECT SUM(l.数量) FROM #lines l WHERE l.物料编号 = 物料档案_数量档案.物料编号)
+	WHERE 物料编号 IN (SELECT 物料编号 FROM #lines)
+	UPDATE 仓储库存_平均成本 SET 现有量 = ISNULL(现有量, 0) + (SELECT SUM(l.数量) FROM #lines l
+		WHERE l.物料编号 = 仓储库存_平均成本.物料编号 AND l.仓库编号 = 仓储库存_平均成本.仓库编号)
+	WHERE EXISTS (SELECT * FROM #lines l WHERE l.物料编号 = 仓储库存_平均成本.物料编号 AND l.仓库编号 = 仓储库存_平均成本.仓库编号)
+	INSERT INTO 仓储库存_平均成本 (仓库编号, 物料编号, 现有量)
+	SELECT q.仓库编号, q.物料编号, SUM(ISNULL(q.现有数量, 0)) FROM 仓储库存_物料数量 q
+	WHERE EXISTS (SELECT * FROM #lines l WHERE l.物料编号 = q.物料编号 AND l.仓库编号 = q.仓库编号)
+		AND NOT EXISTS (SELECT * FROM 仓储库存_平均成本 a WHERE a.物料编号 = q.物料编号 AND a.仓库编号 = q.仓库编号)
+	GROUP BY q.仓库编号, q.物料编号
 
 	UPDATE 销售订单_出货子表 SET 状态 = 'CL'
 	WHERE 交易格式 = @v_txformat AND 出货单号 IN (SELECT 出货单号 FROM #doc)

@@ -4,9 +4,10 @@ namespace Brametra.Tests;
 
 /// <summary>
 /// 质量管理: the 质量报表 jobs (Quality/Report: each entry page holds its form in frame_main; 打印 hands a Crystal
-/// report with the selection formula the page computed to the shared preview, CommonPage/Print/Default.htm) and
-/// the 质量标准 jobs (Quality/Standard: toolbar frame, tree/list frames, add/edit frames). Inspections are seeded
-/// here with their own numbers (the inspection entry pages belong to another module).
+/// report with the selection formula the page computed to the shared preview, CommonPage/Print/Default.htm),
+/// the 质量标准 jobs (Quality/Standard: toolbar frame, tree/list frames, add/edit frames) and the stock totals a
+/// production scrap (Quality/Productiontask) lowers. Inspections are seeded here with their own numbers (the
+/// inspection entry pages belong to another module).
 /// </summary>
 [Collection("brametra")]
 public class QualityTests
@@ -435,6 +436,53 @@ public class QualityTests
 		Assert.Empty(saved.Alerts);
 		Assert.True(saved.HasScript("manufacturer_mainShow.aspx"), string.Join("\n", saved.Scripts));
 		Assert.Equal("Y", fx.Scalar<string>("SELECT 检验状态 FROM 质量检验_厂商检验 WHERE 厂商类别 = 'V' AND 厂商编号 = @v AND 物料编号 = @m", ("@v", v), ("@m", m)));
+	}
+
+	static string Script(Page p, string pattern)
+	{
+		var m = System.Text.RegularExpressions.Regex.Match(string.Join("\n", p.Scripts), pattern);
+		Assert.True(m.Success, pattern + " not in\n" + string.Join("\n", p.Scripts));
+		return m.Groups[1].Value;
+	}
+
+	/// <summary>A scrap in 生产检验单录入, posted on saving (批次更新 'Y'), and one confirmed by 生产检验确认 lower the
+	/// stock that 库存状况查询 shows by item (物料档案_数量档案) and by warehouse (仓储库存_平均成本) as well as the lot row.</summary>
+	[Fact]
+	public void A_production_scrap_lowers_the_stock_status_by_item_and_by_warehouse()
+	{
+		string item = Key("QS"), w = Key("W"), no = Key("P");
+		fx.Execute("INSERT INTO 仓储库存_仓库编号 (仓库编号, 仓库名称, 负责人) VALUES (@w, N'检验库', N'001')", ("@w", w));
+		fx.Execute("INSERT INTO 物料档案_基本档案 (物料编号, 物料名称, 库存, 购制, 缺省仓库) VALUES (@m, N'报废件', 'S', 'M', @w)", ("@m", item), ("@w", w));
+		fx.Execute("INSERT INTO 物料档案_数量档案 (物料编号, 库存单位, 现有数量) VALUES (@m, N'PCS', 10)", ("@m", item));
+		fx.Execute("INSERT INTO 物料档案_控制档案 (物料编号, 使用状态) VALUES (@m, 1)", ("@m", item));
+		fx.Execute("INSERT INTO 仓储库存_平均成本 (仓库编号, 物料编号, 现有量) VALUES (@w, @m, 10)", ("@m", item), ("@w", w));
+		fx.Execute("INSERT INTO 仓储库存_物料数量 (物料编号, 仓库编号, 批次编号, 现有数量) VALUES (@m, @w, N'**********', 10)", ("@m", item), ("@w", w));
+		double[] Stock() => new[] {
+			fx.Scalar<double>("SELECT 现有数量 FROM 仓储库存_物料数量 WHERE 物料编号 = @m", ("@m", item)),
+			fx.Scalar<double>("SELECT 现有数量 FROM 物料档案_数量档案 WHERE 物料编号 = @m", ("@m", item)),
+			fx.Scalar<double>("SELECT 现有量 FROM 仓储库存_平均成本 WHERE 物料编号 = @m", ("@m", item)) };
+
+		var b = fx.Login();
+		var top = Jobs.OpenEntry(b, "检验作业", "Quality/Productiontask/create.aspx").Frame("frame_top").Form().Toolbar("Toolbar1", "btnAdd");
+		var head = top.Get(Script(top, "frame_main_top\"\\].location=\"([^\"]*)\""));
+		var lines = top.Get(Script(top, "frame_main_down\"\\].location=\"([^\"]*)\""));
+		foreach (var (cell, value) in new[] { ("Name0Row1", item), ("Name0Row6", "2") })
+		{
+			var f = lines.Form();
+			f[cell] = value; f["HiddenCommonLocation"] = cell; f["HiddenCommon"] = "";
+			lines = f.Submit();
+		}
+		top.Form().Toolbar("ToolbarAdd", "btnAddSave");
+		Assert.True(head.Form().Submit().HasScript("create_main_downAdd"));
+		Assert.Empty(lines.Form().Submit().Alerts);
+		Assert.Equal(new[] { 8.0, 8.0, 8.0 }, Stock());
+
+		fx.Execute("INSERT INTO 仓储库存_业务主表 (业务编号, 单据编号, 单据日期, 状态) VALUES ('OBS', @n, '2026-04-01', 'OP')", ("@n", no));
+		fx.Execute("INSERT INTO 仓储库存_业务子表 (业务编号, 单据编号, 行号, 物料编号, 调入仓库, 批次编号, 数量) VALUES ('OBS', @n, 1, @m, @w, N'**********', 2)", ("@n", no), ("@m", item), ("@w", w));
+		var c = Jobs.OpenEntry(b, "检验作业", "Quality/Productiontask/confirm.aspx").Frame("main").Form();
+		c["txtStartOddNumber"] = no; c["txtEndOddNumber"] = no; c["txtEndDate"] = "2026/12/31";
+		Assert.Contains("处理成功！", c.Toolbar("Toolbar1", "btnOK").Alerts);
+		Assert.Equal(new[] { 6.0, 6.0, 6.0 }, Stock());
 	}
 
 	[Fact]

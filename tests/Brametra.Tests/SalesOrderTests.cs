@@ -4,8 +4,9 @@ namespace Brametra.Tests;
 
 /// <summary>
 /// SalesOrder/Order (销售管理 / 销售订单): approving, closing and reopening lines, carrying orders to the sales
-/// analysis, the status and line queries and the four Crystal prints, each from the menu. Customers, items
-/// and the orders the jobs start from are written through SqlClient (keys SO*), each test with its own orders.
+/// analysis, the status and line queries and the four Crystal prints, each from the menu; and what 出货/退货结转库存
+/// moves: the stock totals. Customers, items, shipments and the orders the jobs start from are written through
+/// SqlClient (keys SO*), each test with its own orders.
 /// </summary>
 [Collection("brametra")]
 public class SalesOrderTests
@@ -270,6 +271,54 @@ public class SalesOrderTests
 		below = below.Form().Submit();
 		Assert.Equal(3, fx.Scalar<int>("SELECT COUNT(*) FROM 销售订单_订单子表 WHERE 销售订单号 = 'SOG01'"));
 		Assert.Equal(180.0, fx.Scalar<double>("SELECT 金额 FROM 销售订单_订单子表 WHERE 销售订单号 = 'SOG01' AND 行号 = 3"));
+	}
+
+	// ---------------------------------------------------------------- posting shipments (出货/退货结转库存)
+
+	static string Key(string p) => p + Guid.NewGuid().ToString("N").Substring(0, 8).ToUpperInvariant();
+
+	/// <summary>A shipment (交易格式 1) or return (2) of SOC1 dated 2031-4-1, open, of one line: <paramref name="qty"/> of
+	/// <paramref name="item"/> from <paramref name="depot"/> without lot.</summary>
+	void SeedShipment(string no, string format, string item, string depot, double qty)
+	{
+		fx.Execute(@"INSERT INTO 销售订单_出货主表 (出货单号, 交易格式, 销售类型, 单据日期, 客户编号, 状态, 应收账款, 销售分析)
+			VALUES (@n, @f, 'O.一般销售', '2031-4-1', 'SOC1', 'OP', 'N', 'N')", ("@n", no), ("@f", format));
+		fx.Execute(@"INSERT INTO 销售订单_出货子表 (出货单号, 交易格式, 行号, 物料编号, 批次编号, 仓库编号, 数量, 状态)
+			VALUES (@n, @f, 1, @i, '**********', @w, @q, 'OP')", ("@n", no), ("@f", format), ("@i", item), ("@w", depot), ("@q", qty));
+	}
+
+	/// <summary>出货/退货结转库存 from the menu over the one document <paramref name="no"/>; the alert it gives.</summary>
+	string Post(string format, string no)
+	{
+		var f = Jobs.OpenEntry(fx.Login(), "销售结转", "SalesOrder/Carry/inventory.aspx").Form();
+		f.Check("RadioButtonList1", true, format);
+		f["txtStartNumber"] = no; f["txtEndNumber"] = no; f["txtStartDate"] = "2031/4/1"; f["txtEndDate"] = "2031/4/1";
+		return string.Join(" ", f.Toolbar("Toolbar1", "btnOk").Alerts);
+	}
+
+	/// <summary>What 库存状况查询 shows of <paramref name="item"/>: 按物料 (物料档案_数量档案.现有数量) and 按仓库 in
+	/// <paramref name="depot"/> (仓储库存_平均成本.现有量).</summary>
+	(double ByItem, double ByDepot) Totals(string item, string depot) =>
+		(fx.Scalar<double>("SELECT 现有数量 FROM 物料档案_数量档案 WHERE 物料编号 = @i", ("@i", item)),
+		 fx.Scalar<double>("SELECT 现有量 FROM 仓储库存_平均成本 WHERE 物料编号 = @i AND 仓库编号 = @w", ("@i", item), ("@w", depot)));
+
+	[Fact]
+	public void A_posted_shipment_and_return_move_the_stock_status_by_item_and_by_warehouse()
+	{
+		SeedBase();
+		string item = Key("SOS"), depot = Key("W").Substring(0, 6), ship = Key("S"), back = Key("R");
+		fx.Execute("INSERT INTO 物料档案_基本档案 (物料编号, 物料名称, 物料规格, 库存) VALUES (@i, N'结转物料', '', 'S')", ("@i", item));
+		fx.Execute("INSERT INTO 物料档案_控制档案 (物料编号, 使用状态) VALUES (@i, 1)", ("@i", item));
+		fx.Execute("INSERT INTO 物料档案_数量档案 (物料编号, 现有数量) VALUES (@i, 10)", ("@i", item));
+		fx.Execute("INSERT INTO 仓储库存_平均成本 (仓库编号, 物料编号, 现有量) VALUES (@w, @i, 10)", ("@w", depot), ("@i", item));
+		fx.Execute("INSERT INTO 仓储库存_物料数量 (批次编号, 物料编号, 仓库编号, 现有数量) VALUES ('**********', @i, @w, 10)", ("@i", item), ("@w", depot));
+		SeedShipment(ship, "1", item, depot, 3);
+		SeedShipment(back, "2", item, depot, 1);
+
+		Assert.Contains("操作成功", Post("1", ship));
+		Assert.Equal((7.0, 7.0), Totals(item, depot));
+		Assert.Contains("操作成功", Post("2", back));
+		Assert.Equal((8.0, 8.0), Totals(item, depot));
 	}
 
 	[Theory]

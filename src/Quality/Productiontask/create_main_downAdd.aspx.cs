@@ -574,6 +574,11 @@ namespace brametra.Quality.Productiontask
 						try
 						{
 							myCommand.ExecuteNonQuery();
+							myCommand.CommandText="exec pr_invStockTotals @MatterNumber,@Depot";
+							myCommand.Parameters.Add(new SqlParameter("@MatterNumber",this.DTable.Rows[i]["物料编号"].ToString()));
+							myCommand.Parameters.Add(new SqlParameter("@Depot",this.DTable.Rows[i]["仓库编号"].ToString()));
+							myCommand.ExecuteNonQuery();
+							myCommand.Parameters.Clear();
 						}
 						catch(System.Exception err)
 						{
