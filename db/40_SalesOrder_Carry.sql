@@ -38,8 +38,10 @@ GO
 -- (状态 <> 'CL') to stock: a shipment takes its lines' 数量 out of 仓储库存_物料数量.现有数量 (material, depot,
 -- lot; no lot, NULL or '', is the lot '**********' as the inventory postings keep it, so a shipment line and a
 -- return line without lot move the same row), a return puts it back, and so for the item's 现有数量
--- (物料档案_数量档案, which 库存状况查询 按物料 reads) and the warehouse total (仓储库存_平均成本.现有量, 按仓库).
--- The document and its lines become 'CL'. Returns 99998 when nothing was posted.
+-- (物料档案_数量档案, which 库存状况查询 按物料 reads) and the warehouse total (仓储库存_平均成本.现有量, 按仓库). A
+-- shipment line that names its 销售订单号/销售订单行号 adds its 数量 to that order line's 库存数量 (关闭/还原销售订单's
+-- 出货量) and 累计发货数量 (what MPS/MRP take as shipped), a return line to its 退货数量. The document and its
+-- lines become 'CL'. Returns 99998 when nothing was posted.
 CREATE PROCEDURE pr_inventory
 	@v_txformat char(1),
 	@v_startdate datetime,
@@ -100,6 +102,22 @@ BEGIN
 	WHERE EXISTS (SELECT * FROM #lines l WHERE l.物料编号 = q.物料编号 AND l.仓库编号 = q.仓库编号)
 		AND NOT EXISTS (SELECT * FROM 仓储库存_平均成本 a WHERE a.物料编号 = q.物料编号 AND a.仓库编号 = q.仓库编号)
 	GROUP BY q.仓库编号, q.物料编号
+
+	-- 注明销售订单号、行号的出货行记入该订单行的库存数量和累计发货数量，退货行记入其退货数量
+	CREATE TABLE #order (销售订单号 nvarchar(20), 行号 int, 数量 float)
+	INSERT INTO #order (销售订单号, 行号, 数量)
+	SELECT l.销售订单号, l.销售订单行号, SUM(ISNULL(l.数量, 0)) FROM 销售订单_出货子表 l, #doc d
+	WHERE l.出货单号 = d.出货单号 AND l.交易格式 = @v_txformat AND ISNULL(l.销售订单号, '') <> '' AND l.销售订单行号 IS NOT NULL
+	GROUP BY l.销售订单号, l.销售订单行号
+	IF @v_txformat = '1'
+		UPDATE 销售订单_订单子表
+		SET 库存数量 = ISNULL(库存数量, 0) + (SELECT o.数量 FROM #order o WHERE o.销售订单号 = 销售订单_订单子表.销售订单号 AND o.行号 = 销售订单_订单子表.行号),
+			累计发货数量 = ISNULL(累计发货数量, 0) + (SELECT o.数量 FROM #order o WHERE o.销售订单号 = 销售订单_订单子表.销售订单号 AND o.行号 = 销售订单_订单子表.行号)
+		WHERE EXISTS (SELECT * FROM #order o WHERE o.销售订单号 = 销售订单_订单子表.销售订单号 AND o.行号 = 销售订单_订单子表.行号)
+	ELSE
+		UPDATE 销售订单_订单子表
+		SET 退货数量 = ISNULL(退货数量, 0) + (SELECT o.数量 FROM #order o WHERE o.销售订单号 = 销售订单_订单子表.销售订单号 AND o.行号 = 销售订单_订单子表.行号)
+		WHERE EXISTS (SELECT * FROM #order o WHERE o.销售订单号 = 销售订单_订单子表.销售订单号 AND o.行号 = 销售订单_订单子表.行号)
 
 	UPDATE 销售订单_出货子表 SET 状态 = 'CL'
 	WHERE 交易格式 = @v_txformat AND 出货单号 IN (SELECT 出货单号 FROM #doc)

@@ -5,8 +5,8 @@ namespace Brametra.Tests;
 /// <summary>
 /// SalesOrder/Order (销售管理 / 销售订单): approving, closing and reopening lines, carrying orders to the sales
 /// analysis, the status and line queries and the four Crystal prints, each from the menu; and what 出货/退货结转库存
-/// moves: the stock totals. Customers, items, shipments and the orders the jobs start from are written through
-/// SqlClient (keys SO*), each test with its own orders.
+/// moves: the stock totals and the order line shipped. Customers, items, shipments and the orders the jobs start
+/// from are written through SqlClient (keys SO*), each test with its own orders.
 /// </summary>
 [Collection("brametra")]
 public class SalesOrderTests
@@ -278,13 +278,14 @@ public class SalesOrderTests
 	static string Key(string p) => p + Guid.NewGuid().ToString("N").Substring(0, 8).ToUpperInvariant();
 
 	/// <summary>A shipment (交易格式 1) or return (2) of SOC1 dated 2031-4-1, open, of one line: <paramref name="qty"/> of
-	/// <paramref name="item"/> from <paramref name="depot"/> without lot.</summary>
-	void SeedShipment(string no, string format, string item, string depot, double qty)
+	/// <paramref name="item"/> from <paramref name="depot"/> without lot, naming order line <paramref name="order"/>/1 when given.</summary>
+	void SeedShipment(string no, string format, string item, string depot, double qty, string order = null)
 	{
 		fx.Execute(@"INSERT INTO 销售订单_出货主表 (出货单号, 交易格式, 销售类型, 单据日期, 客户编号, 状态, 应收账款, 销售分析)
 			VALUES (@n, @f, 'O.一般销售', '2031-4-1', 'SOC1', 'OP', 'N', 'N')", ("@n", no), ("@f", format));
-		fx.Execute(@"INSERT INTO 销售订单_出货子表 (出货单号, 交易格式, 行号, 物料编号, 批次编号, 仓库编号, 数量, 状态)
-			VALUES (@n, @f, 1, @i, '**********', @w, @q, 'OP')", ("@n", no), ("@f", format), ("@i", item), ("@w", depot), ("@q", qty));
+		fx.Execute(@"INSERT INTO 销售订单_出货子表 (出货单号, 交易格式, 行号, 物料编号, 批次编号, 仓库编号, 数量, 状态, 销售订单号, 销售订单行号)
+			VALUES (@n, @f, 1, @i, '**********', @w, @q, 'OP', @o, @l)", ("@n", no), ("@f", format), ("@i", item), ("@w", depot), ("@q", qty),
+			("@o", (object)order ?? DBNull.Value), ("@l", order == null ? DBNull.Value : (object)1));
 	}
 
 	/// <summary>出货/退货结转库存 from the menu over the one document <paramref name="no"/>; the alert it gives.</summary>
@@ -319,6 +320,41 @@ public class SalesOrderTests
 		Assert.Equal((7.0, 7.0), Totals(item, depot));
 		Assert.Contains("操作成功", Post("2", back));
 		Assert.Equal((8.0, 8.0), Totals(item, depot));
+	}
+
+	[Fact]
+	public void A_posted_shipment_counts_on_its_order_line_in_closing_and_in_the_mps_demand()
+	{
+		SeedBase();
+		fx.Execute("IF NOT EXISTS (SELECT * FROM 计划管理_计划参数 WHERE 关键字 = '1') INSERT INTO 计划管理_计划参数 (关键字, 上次计划, 冻结天数, 截止天数, 截止日期, 预测版本, 编码) VALUES ('1', 0, 0, 365, @d, '1', '')", ("@d", DateTime.Today.AddYears(1)));
+		fx.Execute("IF NOT EXISTS (SELECT * FROM 计划管理_排程参数 WHERE 关键字 = '2') INSERT INTO 计划管理_排程参数 (关键字, 上次计划) VALUES ('2', 0)");
+		for (var day = DateTime.Today; day < DateTime.Today.AddDays(30); day = day.AddDays(1))
+			fx.Execute("IF NOT EXISTS (SELECT * FROM 基础信息_工厂日历 WHERE 公历日期 = @d) INSERT INTO 基础信息_工厂日历 (公历日期, 是否休息) VALUES (@d, 0)", ("@d", day));
+		string item = Key("SOM"), order = Key("O"), ship = Key("S"), back = Key("R");
+		fx.Execute("INSERT INTO 物料档案_基本档案 (物料编号, 物料名称, 物料规格, 库存, 购制, 计划员) VALUES (@i, N'订单成品', '', 'S', 'M', N'001')", ("@i", item));
+		fx.Execute("INSERT INTO 物料档案_控制档案 (物料编号, 计划方法, 需求运算, 使用状态, 消耗算法, 超过时界算法, 需求时界, 计划时界, 最小订货量, 最大订货量, 订货基数, MRP提前期) VALUES (@i, 'MPS', 'Y', 1, N'取最大值', N'取预测值', 2, 4, 1, 1000, 1, 0)", ("@i", item));
+		fx.Execute("INSERT INTO 物料档案_数量档案 (物料编号, 物料单位, 安全库存, 现有数量) VALUES (@i, N'件', 0, 5)", ("@i", item));
+		fx.Execute("INSERT INTO 仓储库存_物料数量 (批次编号, 物料编号, 仓库编号, 现有数量) VALUES ('**********', @i, 'SOW', 5)", ("@i", item));
+		fx.Execute("INSERT INTO 销售订单_订单主表 (销售订单号, 状态, 客户编号, 单据日期) VALUES (@o, 'OP', 'SOC1', '2031-3-1')", ("@o", order));
+		fx.Execute(@"INSERT INTO 销售订单_订单子表 (销售订单号, 行号, 客户编号, 物料编号, 数量, 状态, 预出仓库, 库存, 预发日期, 预完工日, 累计发货数量)
+			VALUES (@o, 1, 'SOC1', @i, 12, 'OP', 'SOW', 'S', @d, @d, 0)", ("@o", order), ("@i", item), ("@d", DateTime.Today.AddDays(20)));
+		SeedShipment(ship, "1", item, "SOW", 5, order);
+		SeedShipment(back, "2", item, "SOW", 1, order);
+		Assert.Contains("操作成功", Post("1", ship));
+
+		// the 5 on hand went out with the shipment: of the order only the 7 still to ship is planned
+		var b = fx.Login();
+		var run = Jobs.OpenEntry(b, "MPS需求展开", "PlanManage/MpsCount/countdemand.aspx").Form().Toolbar("Toolbar1", "btnCalculate");
+		Assert.True(run.HasScript("展开完毕"), run.Text);
+		Assert.Equal(7m, fx.Scalar<decimal>("SELECT SUM(建议计划量) FROM 计划管理_供需主表 WHERE 物料编号 = @i", ("@i", item)));
+
+		// 关闭销售订单 shows the line's 出货量 and, once a return of 1 is posted, its 退货量
+		Assert.Contains("操作成功", Post("2", back));
+		var entry = Jobs.OpenEntry(b, Group, Dir + "close.aspx");
+		ClickRow(entry.Frame("frame_left"), "销售订单号", order);
+		entry.Frame("frame_top").Form().Submit();
+		var below = b.Get(new Uri(entry.Url, "close_below.aspx"));
+		Assert.True(Jobs.RowIndex(below, "出货量", "5") == 0 && Jobs.RowIndex(below, "退货量", "1") == 0, below.Text);
 	}
 
 	[Theory]
