@@ -10,34 +10,43 @@
 	</HEAD>
 	<body leftMargin="0" topMargin="0" MS_POSITIONING="FlowLayout">
 		<form id="circs_mainA" method="post" runat="server">
-			<asp:Label id="Label1" runat="server"></asp:Label>
-			<asp:Label id="Label2" runat="server"></asp:Label>
-			<asp:Label id="Label3" runat="server"></asp:Label>
-			<asp:Label id="Label4" runat="server"></asp:Label>
-			<asp:TextBox id="txtNumber" runat="server"></asp:TextBox>
-			<asp:TextBox id="txtName" runat="server"></asp:TextBox>
-			<asp:TextBox id="txtRule" runat="server"></asp:TextBox>
-			<asp:TextBox id="txtDBit" runat="server"></asp:TextBox>
-			<asp:TextBox id="txtABit" runat="server"></asp:TextBox>
-			<asp:Label id="Label6" runat="server"></asp:Label>
-			<asp:Label id="Label7" runat="server"></asp:Label>
-			<asp:Label id="Label8" runat="server"></asp:Label>
-			<asp:Label id="Label9" runat="server"></asp:Label>
-			<asp:Label id="Label10" runat="server"></asp:Label>
-			<asp:Label id="Label11" runat="server"></asp:Label>
-			<asp:Label id="Label12" runat="server"></asp:Label>
-			<asp:Label id="Label13" runat="server"></asp:Label>
-			<asp:Label id="Label14" runat="server"></asp:Label>
-			<asp:Label id="Label15" runat="server"></asp:Label>
-			<asp:Label id="Label16" runat="server"></asp:Label>
-			<asp:Label id="Label_Save" runat="server"></asp:Label>
-			<asp:Label id="Label_About" runat="server"></asp:Label>
-			<asp:Label id="Label_Can" runat="server"></asp:Label>
-			<asp:Label id="Label_odd" runat="server"></asp:Label>
-			<asp:Label id="Label_use" runat="server"></asp:Label>
-			<asp:Label id="Label_Help" runat="server"></asp:Label>
-			<asp:Label id="Label_Checked" runat="server"></asp:Label>
-			<asp:Label id="Label5" runat="server"></asp:Label>
+			<TABLE id="Table1" cellSpacing="3" cellPadding="0" border="0" style="MARGIN: 4px">
+				<TR>
+					<TD noWrap><asp:Label id="Label1" runat="server">物料编号：</asp:Label></TD><TD><asp:TextBox id="txtNumber" runat="server"></asp:TextBox></TD>
+					<TD noWrap><asp:Label id="Label2" runat="server">物料名称：</asp:Label></TD><TD><asp:TextBox id="txtName" runat="server"></asp:TextBox></TD>
+				</TR>
+				<TR>
+					<TD noWrap><asp:Label id="Label3" runat="server">规格型号：</asp:Label></TD><TD><asp:TextBox id="txtRule" runat="server"></asp:TextBox></TD>
+					<TD noWrap><asp:Label id="Label4" runat="server">库存单位：</asp:Label></TD><TD><asp:TextBox id="txtDBit" runat="server"></asp:TextBox></TD>
+				</TR>
+				<TR>
+					<TD noWrap><asp:Label id="Label5" runat="server">辅助单位：</asp:Label></TD><TD><asp:TextBox id="txtABit" runat="server"></asp:TextBox></TD>
+				</TR>
+			</TABLE>
+			<TABLE id="Table2" cellSpacing="3" cellPadding="0" border="0" style="MARGIN: 4px">
+				<TR>
+					<TD noWrap><asp:Label id="Label6" runat="server">现有数量：</asp:Label></TD><TD noWrap width="80"><asp:Label id="Label_Save" runat="server"></asp:Label></TD>
+					<TD noWrap><asp:Label id="Label7" runat="server">分配数量：</asp:Label></TD><TD noWrap width="80"><asp:Label id="Label_About" runat="server"></asp:Label></TD>
+				</TR>
+				<TR>
+					<TD noWrap><asp:Label id="Label8" runat="server">在单数量：</asp:Label></TD><TD noWrap width="80"><asp:Label id="Label_odd" runat="server"></asp:Label></TD>
+					<TD noWrap><asp:Label id="Label9" runat="server">待检数量：</asp:Label></TD><TD noWrap width="80"><asp:Label id="Label_Checked" runat="server"></asp:Label></TD>
+				</TR>
+				<TR>
+					<TD noWrap><asp:Label id="Label10" runat="server">现存可用量：</asp:Label></TD><TD noWrap width="80"><asp:Label id="Label_Can" runat="server"></asp:Label></TD>
+					<TD noWrap colSpan="2"><asp:Label id="Label11" runat="server">＝现有数量－分配数量</asp:Label></TD>
+				</TR>
+				<TR>
+					<TD noWrap><asp:Label id="Label12" runat="server">可用量：</asp:Label></TD><TD noWrap width="80"><asp:Label id="Label_use" runat="server"></asp:Label></TD>
+					<TD noWrap colSpan="2"><asp:Label id="Label13" runat="server">＝现有数量－分配数量＋在单数量</asp:Label></TD>
+				</TR>
+				<TR>
+					<TD noWrap><asp:Label id="Label14" runat="server">辅助量：</asp:Label></TD><TD noWrap width="80"><asp:Label id="Label_Help" runat="server"></asp:Label></TD>
+				</TR>
+				<TR>
+					<TD noWrap colSpan="4"><asp:Label id="Label15" runat="server">数量按库存单位计，</asp:Label><asp:Label id="Label16" runat="server">辅助量按辅助单位计。</asp:Label></TD>
+				</TR>
+			</TABLE>
 		</form>
 	</body>
 </HTML>

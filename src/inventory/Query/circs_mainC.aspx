@@ -10,18 +10,20 @@
 	</HEAD>
 	<body leftMargin="0" topMargin="0" MS_POSITIONING="FlowLayout">
 		<form id="circs_mainC" method="post" runat="server">
-			<asp:TextBox id="txtDName" runat="server"></asp:TextBox>
-			<asp:Label id="Label17" runat="server"></asp:Label>
-			<asp:TextBox id="txtABit" runat="server"></asp:TextBox>
-			<asp:Label id="Label5" runat="server"></asp:Label>
-			<asp:TextBox id="txtDBit" runat="server"></asp:TextBox>
-			<asp:Label id="Label4" runat="server"></asp:Label>
-			<asp:TextBox id="txtRule" runat="server"></asp:TextBox>
-			<asp:Label id="Label3" runat="server"></asp:Label>
-			<asp:TextBox id="txtName" runat="server"></asp:TextBox>
-			<asp:Label id="Label2" runat="server"></asp:Label>
-			<asp:TextBox id="txtNumber" runat="server"></asp:TextBox>
-			<asp:Label id="Label1" runat="server"></asp:Label>
+			<TABLE id="Table1" cellSpacing="3" cellPadding="0" border="0" style="MARGIN: 4px">
+				<TR>
+					<TD noWrap><asp:Label id="Label1" runat="server">物料编号：</asp:Label></TD><TD><asp:TextBox id="txtNumber" runat="server"></asp:TextBox></TD>
+					<TD noWrap><asp:Label id="Label2" runat="server">物料名称：</asp:Label></TD><TD><asp:TextBox id="txtName" runat="server"></asp:TextBox></TD>
+				</TR>
+				<TR>
+					<TD noWrap><asp:Label id="Label3" runat="server">规格型号：</asp:Label></TD><TD><asp:TextBox id="txtRule" runat="server"></asp:TextBox></TD>
+					<TD noWrap><asp:Label id="Label4" runat="server">库存单位：</asp:Label></TD><TD><asp:TextBox id="txtDBit" runat="server"></asp:TextBox></TD>
+				</TR>
+				<TR>
+					<TD noWrap><asp:Label id="Label5" runat="server">辅助单位：</asp:Label></TD><TD><asp:TextBox id="txtABit" runat="server"></asp:TextBox></TD>
+					<TD noWrap><asp:Label id="Label17" runat="server">仓库名称：</asp:Label></TD><TD><asp:TextBox id="txtDName" runat="server"></asp:TextBox></TD>
+				</TR>
+			</TABLE>
 		</form>
 	</body>
 </HTML>
