@@ -10,12 +10,18 @@
 	</HEAD>
 	<body leftMargin="0" topMargin="0" MS_POSITIONING="FlowLayout">
 		<form id="onofforder1_main1" method="post" runat="server">
-			<asp:Label id="Label1" runat="server"></asp:Label>
-			<asp:Label id="Label2" runat="server"></asp:Label>
-			<asp:TextBox id="txtProviderShort" runat="server"></asp:TextBox>
-			<asp:TextBox id="txtProvider" runat="server"></asp:TextBox>
-			<asp:TextBox id="txtOrdernum" runat="server"></asp:TextBox>
-			<asp:Label id="Label3" runat="server"></asp:Label>
+			<TABLE cellSpacing="4" cellPadding="0" border="0" style="MARGIN-LEFT: 10px">
+				<TR>
+					<TD noWrap><asp:Label id="Label1" runat="server">采购订单号：</asp:Label></TD>
+					<TD><asp:TextBox id="txtOrdernum" runat="server"></asp:TextBox></TD>
+				</TR>
+				<TR>
+					<TD noWrap><asp:Label id="Label2" runat="server">供应商：</asp:Label></TD>
+					<TD><asp:TextBox id="txtProvider" runat="server"></asp:TextBox></TD>
+					<TD noWrap><asp:Label id="Label3" runat="server">供应商简称：</asp:Label></TD>
+					<TD><asp:TextBox id="txtProviderShort" runat="server"></asp:TextBox></TD>
+				</TR>
+			</TABLE>
 		</form>
 	</body>
 </HTML>
