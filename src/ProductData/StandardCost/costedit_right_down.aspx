@@ -24,7 +24,7 @@
 				<tr><td><asp:TextBox id="t110" runat="server" ReadOnly="True" BorderStyle="None" Width="100px"></asp:TextBox></td><td><asp:TextBox id="t111" runat="server" ReadOnly="True" Width="150px"></asp:TextBox></td></tr>
 				<tr><td><asp:TextBox id="t120" runat="server" ReadOnly="True" BorderStyle="None" Width="100px"></asp:TextBox></td><td><asp:TextBox id="t121" runat="server" ReadOnly="True" Width="150px"></asp:TextBox></td></tr>
 				<tr><td><asp:TextBox id="t130" runat="server" ReadOnly="True" BorderStyle="None" Width="100px"></asp:TextBox></td><td><asp:TextBox id="t131" runat="server" ReadOnly="True" Width="150px"></asp:TextBox></td></tr>
-				<tr><td><asp:TextBox id="t140" runat="server" ReadOnly="True" BorderStyle="None" Width="100px"></asp:TextBox></td><td><asp:TextBox id="t141" runat="server" ReadOnly="True" Width="150px"></asp:TextBox></td></tr>
+				<tr><td><asp:TextBox id="t140" runat="server" ReadOnly="True" BorderStyle="None" Width="100px" style="DISPLAY: none"></asp:TextBox></td><td><asp:TextBox id="t141" runat="server" ReadOnly="True" Width="150px" style="DISPLAY: none"></asp:TextBox></td></tr>
 			</table>
 		</form>
 	</body>
