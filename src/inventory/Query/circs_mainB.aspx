@@ -45,7 +45,7 @@
 					<TD noWrap><asp:Label id="Label14" runat="server">辅助量：</asp:Label></TD><TD noWrap width="80"><asp:Label id="Label_Help" runat="server"></asp:Label></TD>
 				</TR>
 				<TR>
-					<TD noWrap colSpan="4"><asp:Label id="Label15" runat="server">数量按库存单位计，</asp:Label><asp:Label id="Label16" runat="server">辅助量按辅助单位计。</asp:Label></TD>
+					<TD noWrap colSpan="4"><asp:Label id="Label15" runat="server"></asp:Label><asp:Label id="Label16" runat="server"></asp:Label></TD>
 				</TR>
 			</TABLE>
 		</form>
