@@ -23,16 +23,11 @@
 	</HEAD>
 	<body leftMargin="0" topMargin="0" MS_POSITIONING="FlowLayout">
 		<form id="areapersonnelgrade_main" method="post" runat="server">
-			<asp:Label id="Label1" runat="server"></asp:Label>
-			<asp:TextBox id="txtAreaName" runat="server"></asp:TextBox>
-			<asp:TextBox id="txtSalesID" runat="server"></asp:TextBox>
-			<asp:TextBox id="txtAreaID" runat="server"></asp:TextBox>
-			<asp:Label id="Label2" runat="server"></asp:Label>
-			<asp:Label id="Label3" runat="server"></asp:Label>
-			<asp:Label id="Label4" runat="server"></asp:Label>
-			<asp:TextBox id="txtSalesName" runat="server"></asp:TextBox>
-			<asp:TextBox id="txtYear" runat="server"></asp:TextBox>
-			<asp:Label id="Label5" runat="server"></asp:Label>
+			<TABLE cellSpacing="1" cellPadding="1" border="0" style="FONT-SIZE: 9pt">
+				<TR><TD noWrap align="right"><asp:Label id="Label2" runat="server">年度：</asp:Label></TD><TD><asp:TextBox id="txtYear" runat="server"></asp:TextBox></TD></TR>
+				<TR><TD noWrap align="right"><asp:Label id="Label3" runat="server">地区编号：</asp:Label></TD><TD><asp:TextBox id="txtAreaID" runat="server"></asp:TextBox></TD><TD noWrap align="right"><asp:Label id="Label1" runat="server">地区名称：</asp:Label></TD><TD><asp:TextBox id="txtAreaName" runat="server"></asp:TextBox></TD></TR>
+				<TR><TD noWrap align="right"><asp:Label id="Label5" runat="server">业务员编号：</asp:Label></TD><TD><asp:TextBox id="txtSalesID" runat="server"></asp:TextBox></TD><TD noWrap align="right"><asp:Label id="Label4" runat="server">姓名：</asp:Label></TD><TD><asp:TextBox id="txtSalesName" runat="server"></asp:TextBox></TD></TR>
+			</TABLE>
 		</form>
 	</body>
 </HTML>

@@ -23,14 +23,11 @@
 	</HEAD>
 	<body leftMargin="0" topMargin="0" MS_POSITIONING="FlowLayout">
 		<form id="branchclassgrade_main" method="post" runat="server">
-			<asp:Label id="txtYearName" runat="server"></asp:Label>
-			<asp:Label id="txtclassName" runat="server"></asp:Label>
-			<asp:Label id="txtproductName" runat="server"></asp:Label>
-			<asp:TextBox id="txtdepartmentID" runat="server"></asp:TextBox>
-			<asp:TextBox id="txtproductID" runat="server"></asp:TextBox>
-			<asp:TextBox id="txtclassID" runat="server"></asp:TextBox>
-			<asp:TextBox id="txtYearID" runat="server"></asp:TextBox>
-			<asp:Label id="txtDepartmentName" runat="server"></asp:Label>
+			<TABLE cellSpacing="1" cellPadding="1" border="0" style="FONT-SIZE: 9pt">
+				<TR><TD noWrap align="right"><asp:Label id="txtYearName" runat="server">年度：</asp:Label></TD><TD><asp:TextBox id="txtYearID" runat="server"></asp:TextBox></TD></TR>
+				<TR><TD noWrap align="right"><asp:Label id="txtDepartmentName" runat="server">部门编号：</asp:Label></TD><TD><asp:TextBox id="txtdepartmentID" runat="server"></asp:TextBox></TD></TR>
+				<TR><TD noWrap align="right"><asp:Label id="txtproductName" runat="server">商品代码：</asp:Label></TD><TD><asp:TextBox id="txtproductID" runat="server"></asp:TextBox></TD><TD noWrap align="right"><asp:Label id="txtclassName" runat="server">商品名称：</asp:Label></TD><TD><asp:TextBox id="txtclassID" runat="server"></asp:TextBox></TD></TR>
+			</TABLE>
 		</form>
 	</body>
 </HTML>

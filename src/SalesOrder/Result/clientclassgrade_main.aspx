@@ -24,18 +24,11 @@
 	</HEAD>
 	<body leftMargin="0" topMargin="0" MS_POSITIONING="FlowLayout">
 		<form id="clientclassgrade_main" method="post" runat="server">
-			<asp:Label id="Label1" runat="server"></asp:Label>
-			<asp:TextBox id="txtCurrency" runat="server" AutoPostBack="True"></asp:TextBox>
-			<asp:TextBox id="txtClientID" runat="server"></asp:TextBox>
-			<asp:TextBox id="txtYear" runat="server"></asp:TextBox>
-			<asp:Label id="Label2" runat="server"></asp:Label>
-			<asp:Label id="Label3" runat="server"></asp:Label>
-			<asp:Label id="Label4" runat="server"></asp:Label>
-			<asp:TextBox id="txtClientName" runat="server"></asp:TextBox>
-			<asp:Label id="Label5" runat="server"></asp:Label>
-			<asp:TextBox id="txtProductClass" runat="server"></asp:TextBox>
-			<asp:Label id="Label6" runat="server"></asp:Label>
-			<asp:TextBox id="txtClassName" runat="server"></asp:TextBox>
+			<TABLE cellSpacing="1" cellPadding="1" border="0" style="FONT-SIZE: 9pt">
+				<TR><TD noWrap align="right"><asp:Label id="Label2" runat="server">年度：</asp:Label></TD><TD><asp:TextBox id="txtYear" runat="server"></asp:TextBox></TD><TD noWrap align="right"><asp:Label id="Label1" runat="server">货币：</asp:Label></TD><TD><asp:TextBox id="txtCurrency" runat="server" AutoPostBack="True"></asp:TextBox></TD></TR>
+				<TR><TD noWrap align="right"><asp:Label id="Label3" runat="server">客户编号：</asp:Label></TD><TD><asp:TextBox id="txtClientID" runat="server"></asp:TextBox></TD><TD noWrap align="right"><asp:Label id="Label4" runat="server">客户名称：</asp:Label></TD><TD><asp:TextBox id="txtClientName" runat="server"></asp:TextBox></TD></TR>
+				<TR><TD noWrap align="right"><asp:Label id="Label5" runat="server">商品代码：</asp:Label></TD><TD><asp:TextBox id="txtProductClass" runat="server"></asp:TextBox></TD><TD noWrap align="right"><asp:Label id="Label6" runat="server">商品名称：</asp:Label></TD><TD><asp:TextBox id="txtClassName" runat="server"></asp:TextBox></TD></TR>
+			</TABLE>
 		</form>
 	</body>
 </HTML>

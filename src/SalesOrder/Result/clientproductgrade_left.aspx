@@ -11,10 +11,10 @@
 	</HEAD>
 	<body leftMargin="0" topMargin="0" MS_POSITIONING="FlowLayout">
 		<form id="clientproductgrade_left" method="post" runat="server">
-			<asp:TextBox id="SelectFirstData" runat="server"></asp:TextBox>
-			<asp:TextBox id="SelectSecondData" runat="server"></asp:TextBox>
-			<asp:TextBox id="SelectThirdData" runat="server"></asp:TextBox>
-			<asp:TextBox id="SelectFourthData" runat="server"></asp:TextBox>
+			<asp:TextBox id="SelectFirstData" runat="server" style="DISPLAY: none"></asp:TextBox>
+			<asp:TextBox id="SelectSecondData" runat="server" style="DISPLAY: none"></asp:TextBox>
+			<asp:TextBox id="SelectThirdData" runat="server" style="DISPLAY: none"></asp:TextBox>
+			<asp:TextBox id="SelectFourthData" runat="server" style="DISPLAY: none"></asp:TextBox>
 			<uc1:DataGridPro id="DataGridPro1" runat="server"></uc1:DataGridPro>
 		</form>
 	</body>

@@ -11,11 +11,11 @@
 	</HEAD>
 	<body leftMargin="0" topMargin="0" MS_POSITIONING="FlowLayout">
 		<form id="personnelgrade_left" method="post" runat="server">
-			<asp:TextBox id="TextBox1" runat="server"></asp:TextBox>
+			<asp:TextBox id="TextBox1" runat="server" style="DISPLAY: none"></asp:TextBox>
 			<uc1:DataGridPro id="DataGridPro1" runat="server"></uc1:DataGridPro>
-			<asp:TextBox id="TextBox2" runat="server"></asp:TextBox>
-			<asp:TextBox id="SelectFirstData" runat="server"></asp:TextBox>
-			<asp:TextBox id="SelectSecondData" runat="server"></asp:TextBox>
+			<asp:TextBox id="TextBox2" runat="server" style="DISPLAY: none"></asp:TextBox>
+			<asp:TextBox id="SelectFirstData" runat="server" style="DISPLAY: none"></asp:TextBox>
+			<asp:TextBox id="SelectSecondData" runat="server" style="DISPLAY: none"></asp:TextBox>
 		</form>
 	</body>
 </HTML>
