@@ -11,23 +11,17 @@
 	</HEAD>
 	<body leftMargin="0" topMargin="0" MS_POSITIONING="FlowLayout">
 		<form id="Meeting_summary_edit" method="post" runat="server">
-			<asp:Label id="Label2" runat="server"></asp:Label>
-			<asp:Label id="Label1" runat="server"></asp:Label>
-			<asp:Label id="Label4" runat="server"></asp:Label>
-			<asp:TextBox id="txtContent" runat="server"></asp:TextBox>
-			<asp:Label id="Label9" runat="server"></asp:Label>
-			<asp:Label id="LbeMeetingName" runat="server"></asp:Label>
-			<asp:Label id="Label5" runat="server"></asp:Label>
-			<asp:Label id="Label7" runat="server"></asp:Label>
-			<asp:Label id="Label6" runat="server"></asp:Label>
-			<asp:TextBox id="txtTitle" runat="server"></asp:TextBox>
-			<asp:Label id="LbeMeetingSubject" runat="server"></asp:Label>
-			<input type="file" id="inputAttach3" name="inputAttach3" runat="server">
-			<input type="file" id="inputAttach2" name="inputAttach2" runat="server">
-			<span id="theFieldset" runat="server"></span>
 			<iewc:Toolbar id="f_toolbar" runat="server" Width="100%">
 			</iewc:Toolbar>
-			<input type="file" id="inputAttach1" name="inputAttach1" runat="server">
+			<table cellSpacing="3" cellPadding="0" border="0">
+				<tr><td noWrap><asp:Label id="Label1" runat="server">会议名称</asp:Label></td><td><asp:Label id="LbeMeetingName" runat="server"></asp:Label></td><td noWrap><asp:Label id="Label2" runat="server">会议主题</asp:Label></td><td><asp:Label id="LbeMeetingSubject" runat="server"></asp:Label></td></tr>
+				<tr><td noWrap><asp:Label id="Label4" runat="server">纪要主题</asp:Label></td><td colSpan="3"><asp:TextBox id="txtTitle" runat="server" Width="380px"></asp:TextBox></td></tr>
+				<tr><td noWrap vAlign="top"><asp:Label id="Label5" runat="server">纪要内容</asp:Label></td><td colSpan="3"><asp:TextBox id="txtContent" runat="server" Width="380px" Height="100px" TextMode="MultiLine"></asp:TextBox></td></tr>
+				<tr><td noWrap><asp:Label id="Label6" runat="server">附件1</asp:Label></td><td colSpan="3"><input type="file" id="inputAttach1" name="inputAttach1" runat="server"></td></tr>
+				<tr><td noWrap><asp:Label id="Label7" runat="server">附件2</asp:Label></td><td colSpan="3"><input type="file" id="inputAttach2" name="inputAttach2" runat="server"></td></tr>
+				<tr><td noWrap><asp:Label id="Label9" runat="server">附件3</asp:Label></td><td colSpan="3"><input type="file" id="inputAttach3" name="inputAttach3" runat="server"></td></tr>
+			</table>
+			<span id="theFieldset" runat="server"></span>
 		</form>
 	</body>
 </HTML>

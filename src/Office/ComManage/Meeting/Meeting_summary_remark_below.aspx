@@ -10,19 +10,15 @@
 	</HEAD>
 	<body leftMargin="0" topMargin="0" MS_POSITIONING="FlowLayout">
 		<form id="Meeting_summary_remark_below" method="post" runat="server">
-			<asp:Label id="Label1" runat="server"></asp:Label>
-			<asp:Label id="Label2" runat="server"></asp:Label>
-			<asp:Label id="lbeSummerTime" runat="server"></asp:Label>
-			<asp:Label id="Label3" runat="server"></asp:Label>
-			<asp:Label id="Label4" runat="server"></asp:Label>
-			<asp:Label id="lbeAttach1" runat="server"></asp:Label>
-			<asp:Label id="Label5" runat="server"></asp:Label>
-			<asp:Label id="Label6" runat="server"></asp:Label>
-			<asp:Label id="lbeAttach2" runat="server"></asp:Label>
-			<asp:Label id="lbeAttach3" runat="server"></asp:Label>
-			<asp:TextBox id="txtContent" runat="server"></asp:TextBox>
+			<table cellSpacing="3" cellPadding="0" border="0">
+				<tr><td noWrap><asp:Label id="Label1" runat="server">纪要主题</asp:Label></td><td><asp:Label id="lbeSummerSubject" runat="server"></asp:Label></td></tr>
+				<tr><td noWrap><asp:Label id="Label2" runat="server">纪要时间</asp:Label></td><td><asp:Label id="lbeSummerTime" runat="server"></asp:Label></td></tr>
+				<tr><td noWrap vAlign="top"><asp:Label id="Label3" runat="server">纪要内容</asp:Label></td><td><asp:TextBox id="txtContent" runat="server" Width="460px" Height="200px" TextMode="MultiLine"></asp:TextBox></td></tr>
+				<tr><td noWrap><asp:Label id="Label4" runat="server"></asp:Label></td><td><asp:Label id="lbeAttach1" runat="server"></asp:Label></td></tr>
+				<tr><td noWrap><asp:Label id="Label5" runat="server"></asp:Label></td><td><asp:Label id="lbeAttach2" runat="server"></asp:Label></td></tr>
+				<tr><td noWrap><asp:Label id="Label6" runat="server"></asp:Label></td><td><asp:Label id="lbeAttach3" runat="server"></asp:Label></td></tr>
+			</table>
 			<span id="DivInfo" runat="server"></span>
-			<asp:Label id="lbeSummerSubject" runat="server"></asp:Label>
 		</form>
 	</body>
 </HTML>
