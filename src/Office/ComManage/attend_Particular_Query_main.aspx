@@ -10,10 +10,9 @@
 	</HEAD>
 	<body leftMargin="0" topMargin="0" MS_POSITIONING="FlowLayout">
 		<form id="attend_Particular_Query_main" method="post" runat="server">
-			<asp:Label id="Label2" runat="server"></asp:Label>
-			<asp:Label id="Label1" runat="server"></asp:Label>
-			<asp:TextBox id="TextBox2" runat="server"></asp:TextBox>
-			<asp:TextBox id="TextBox1" runat="server"></asp:TextBox>
+			<table cellSpacing="3" cellPadding="0" border="0">
+				<tr><td noWrap><asp:Label id="Label2" runat="server">部门</asp:Label></td><td><asp:TextBox id="TextBox2" runat="server"></asp:TextBox></td><td noWrap><asp:Label id="Label1" runat="server">姓名</asp:Label></td><td><asp:TextBox id="TextBox1" runat="server"></asp:TextBox></td></tr>
+			</table>
 		</form>
 	</body>
 </HTML>

@@ -10,30 +10,19 @@
 	</HEAD>
 	<body leftMargin="0" topMargin="0" MS_POSITIONING="FlowLayout">
 		<form id="attend_main_Particular" method="post" runat="server">
-			<asp:Label id="Label1" runat="server"></asp:Label>
-			<asp:TextBox id="TextBox1" runat="server"></asp:TextBox>
-			<asp:Label id="Label2" runat="server"></asp:Label>
-			<asp:TextBox id="txtTime1" runat="server"></asp:TextBox>
-			<asp:TextBox id="txtTime2" runat="server"></asp:TextBox>
-			<asp:TextBox id="txtTime3" runat="server"></asp:TextBox>
-			<asp:TextBox id="txtTime4" runat="server"></asp:TextBox>
-			<asp:TextBox id="txtTime5" runat="server"></asp:TextBox>
-			<asp:TextBox id="txtTime6" runat="server"></asp:TextBox>
-			<asp:TextBox id="txtType1" runat="server"></asp:TextBox>
-			<asp:TextBox id="txtType2" runat="server"></asp:TextBox>
-			<asp:TextBox id="txtType3" runat="server"></asp:TextBox>
-			<asp:TextBox id="txtType4" runat="server"></asp:TextBox>
-			<asp:TextBox id="txtType5" runat="server"></asp:TextBox>
-			<asp:TextBox id="txtType6" runat="server"></asp:TextBox>
-			<asp:TextBox id="TextBox2" runat="server"></asp:TextBox>
-			<asp:Label id="Label3" runat="server"></asp:Label>
-			<asp:Label id="Label4" runat="server"></asp:Label>
-			<asp:Label id="Label5" runat="server"></asp:Label>
-			<asp:Label id="Label6" runat="server"></asp:Label>
-			<asp:Label id="Label7" runat="server"></asp:Label>
-			<asp:Label id="Label8" runat="server"></asp:Label>
-			<asp:Label id="Label9" runat="server"></asp:Label>
-			<asp:TextBox id="txtTime" runat="server"></asp:TextBox>
+			<table cellSpacing="3" cellPadding="0" border="0">
+				<tr><td noWrap><asp:Label id="Label1" runat="server">部门</asp:Label></td><td><asp:TextBox id="TextBox1" runat="server"></asp:TextBox></td><td noWrap><asp:Label id="Label2" runat="server">姓名</asp:Label></td><td><asp:TextBox id="TextBox2" runat="server"></asp:TextBox></td></tr>
+				<tr><td noWrap><asp:Label id="Label9" runat="server">日期</asp:Label></td><td><asp:TextBox id="txtTime" runat="server"></asp:TextBox></td></tr>
+				<tr><td noWrap><asp:Label id="Label3" runat="server">第1次上班</asp:Label></td><td><asp:TextBox id="txtTime1" runat="server"></asp:TextBox></td><td noWrap><asp:Label id="Label4" runat="server">第1次下班</asp:Label></td><td><asp:TextBox id="txtTime2" runat="server"></asp:TextBox></td></tr>
+				<tr><td noWrap><asp:Label id="Label5" runat="server">第2次上班</asp:Label></td><td><asp:TextBox id="txtTime3" runat="server"></asp:TextBox></td><td noWrap><asp:Label id="Label6" runat="server">第2次下班</asp:Label></td><td><asp:TextBox id="txtTime4" runat="server"></asp:TextBox></td></tr>
+				<tr><td noWrap><asp:Label id="Label7" runat="server">第3次上班</asp:Label></td><td><asp:TextBox id="txtTime5" runat="server"></asp:TextBox></td><td noWrap><asp:Label id="Label8" runat="server">第3次下班</asp:Label></td><td><asp:TextBox id="txtTime6" runat="server"></asp:TextBox></td></tr>
+			</table>
+			<asp:TextBox id="txtType1" runat="server" style="DISPLAY: none"></asp:TextBox>
+			<asp:TextBox id="txtType2" runat="server" style="DISPLAY: none"></asp:TextBox>
+			<asp:TextBox id="txtType3" runat="server" style="DISPLAY: none"></asp:TextBox>
+			<asp:TextBox id="txtType4" runat="server" style="DISPLAY: none"></asp:TextBox>
+			<asp:TextBox id="txtType5" runat="server" style="DISPLAY: none"></asp:TextBox>
+			<asp:TextBox id="txtType6" runat="server" style="DISPLAY: none"></asp:TextBox>
 		</form>
 	</body>
 </HTML>

@@ -10,16 +10,13 @@
 	</HEAD>
 	<body leftMargin="0" topMargin="0" MS_POSITIONING="FlowLayout">
 		<form id="work_main_branch_particular" method="post" runat="server">
-			<asp:TextBox id="TextBox1" runat="server"></asp:TextBox>
-			<asp:TextBox id="TextBox2" runat="server"></asp:TextBox>
-			<asp:TextBox id="TextBox3" runat="server"></asp:TextBox>
-			<asp:TextBox id="TextBox4" runat="server"></asp:TextBox>
-			<asp:TextBox id="TextBox5" runat="server"></asp:TextBox>
-			<asp:Label id="Label1" runat="server"></asp:Label>
-			<asp:Label id="Label2" runat="server"></asp:Label>
-			<asp:Label id="Label3" runat="server"></asp:Label>
-			<asp:Label id="Label4" runat="server"></asp:Label>
-			<asp:Label id="Label5" runat="server"></asp:Label>
+			<table cellSpacing="2" cellPadding="2" border="0" style="FONT-SIZE: 9pt">
+				<tr><td align="right"><asp:Label id="Label1" runat="server">登记序号</asp:Label></td><td><asp:TextBox id="TextBox1" runat="server"></asp:TextBox></td></tr>
+				<tr><td align="right"><asp:Label id="Label2" runat="server">申请数量</asp:Label></td><td><asp:TextBox id="TextBox2" runat="server"></asp:TextBox></td></tr>
+				<tr><td align="right"><asp:Label id="Label3" runat="server">申请人</asp:Label></td><td><asp:TextBox id="TextBox3" runat="server"></asp:TextBox></td></tr>
+				<tr><td align="right"><asp:Label id="Label4" runat="server">登记时间</asp:Label></td><td><asp:TextBox id="TextBox4" runat="server"></asp:TextBox></td></tr>
+				<tr><td align="right"><asp:Label id="Label5" runat="server"></asp:Label></td><td><asp:TextBox id="TextBox5" runat="server"></asp:TextBox></td></tr>
+			</table>
 		</form>
 	</body>
 </HTML>

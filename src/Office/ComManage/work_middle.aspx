@@ -10,9 +10,11 @@
 	</HEAD>
 	<body leftMargin="0" topMargin="0" MS_POSITIONING="FlowLayout">
 		<form id="work_middle" method="post" runat="server">
-			<asp:Label id="Label2" runat="server"></asp:Label>
-			<asp:Label id="Label3" runat="server"></asp:Label>
-			<asp:Label id="Label1" runat="server"></asp:Label>
+			<table cellSpacing="2" cellPadding="2" border="0" style="FONT-SIZE: 9pt">
+				<tr><td><asp:Label id="Label1" runat="server" Font-Bold="True">办公用品管理</asp:Label></td></tr>
+				<tr><td><asp:Label id="Label2" runat="server"></asp:Label></td></tr>
+				<tr><td><asp:Label id="Label3" runat="server">请在左边的目录中选择要做的工作。</asp:Label></td></tr>
+			</table>
 		</form>
 	</body>
 </HTML>
