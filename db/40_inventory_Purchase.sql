@@ -66,7 +66,8 @@ GO
 -- where a warehouse's stock would fall below zero. A line without a lot (批次编号 NULL or '') is stock of the lot
 -- '**********', under which the pages keep items that are not lot-managed. The warehouse totals of the items moved
 -- (仓储库存_平均成本.现有量, which 库存状况查询 按仓库, 负库存 and 库存报表 read) move with them. A confirmed stock-in
--- against a purchase order (6302 'R', 采购入库) adds its 采购数量 to the order line's confirmed 到货数量1 and
+-- against a purchase order (6302 'R', 采购入库; 6301 'R', 采购检验, through the order line of the receipt line it
+-- accepts) adds its 采购数量 to the order line's confirmed 到货数量1 and
 -- 验收数量1, a confirmed return against one (6303 'R', 采购退货) to its 在检数量1 (仓储库存_表变数量): 采购入库 reads
 -- the due quantity and 采购退货 the quantity it may return (验收数量1 - 在检数量1) from them. A confirmed
 -- finished-goods receipt (7101) or return (7102) against a production order adds its quantity to the order line's
@@ -179,17 +180,22 @@ BEGIN
 	WHERE EXISTS (SELECT * FROM #lines l WHERE l.物料编号 = q.物料编号 AND l.仓库编号 = q.仓库编号)
 		AND NOT EXISTS (SELECT * FROM 仓储库存_平均成本 a WHERE a.物料编号 = q.物料编号 AND a.仓库编号 = q.仓库编号)
 	GROUP BY q.仓库编号, q.物料编号
-	IF (@v_txcode = '6302' OR @v_txcode = '6303') AND @v_txformat = 'R'
+	IF (@v_txcode = '6301' OR @v_txcode = '6302' OR @v_txcode = '6303') AND @v_txformat = 'R'
 	BEGIN
 		CREATE TABLE #purchase (单据编号 nvarchar(20), 单据行号 int, 数量 float)
 		INSERT INTO #purchase (单据编号, 单据行号, 数量)
 		SELECT s.采购订单号, s.采购订单行号, SUM(ISNULL(s.采购数量, s.数量)) FROM 仓储库存_业务子表 s
-		WHERE s.业务编号 = @v_txcode AND s.单据编号 IN (SELECT 单据编号 FROM #docs) AND ISNULL(s.采购订单号, '') <> '' AND s.采购订单行号 IS NOT NULL
+		WHERE @v_txcode <> '6301' AND s.业务编号 = @v_txcode AND s.单据编号 IN (SELECT 单据编号 FROM #docs) AND ISNULL(s.采购订单号, '') <> '' AND s.采购订单行号 IS NOT NULL
 		GROUP BY s.采购订单号, s.采购订单行号
 		INSERT INTO 仓储库存_表变数量 (数据表名, 单据编号, 单据行号)
 		SELECT '采购进货_订单子表', o.单据编号, o.单据行号 FROM #purchase o
+		INSERT INTO #purchase (单据编号, 单据行号, 数量)
+		SELECT r.采购订单号, r.采购订单行号, SUM(ISNULL(s.采购数量, s.数量)) FROM 仓储库存_业务子表 s, 仓储库存_业务子表 r
+		WHERE @v_txcode = '6301' AND s.业务编号 = '6301' AND s.单据编号 IN (SELECT 单据编号 FROM #docs)
+			AND r.业务编号 = '6101' AND r.单据编号 = s.采购订单号 AND r.行号 = s.采购订单行号 AND ISNULL(r.采购订单号, '') <> '' AND r.采购订单行号 IS NOT NULL
+		GROUP BY r.采购订单号, r.采购订单行号
 		WHERE NOT EXISTS (SELECT * FROM 仓储库存_表变数量 t WHERE t.数据表名 = '采购进货_订单子表' AND t.单据编号 = o.单据编号 AND t.单据行号 = o.单据行号)
-		IF @v_txcode = '6302'
+		IF @v_txcode <> '6303'
 			UPDATE 仓储库存_表变数量 SET 到货数量1 = ISNULL(到货数量1, 0) + (SELECT SUM(o.数量) FROM #purchase o
 					WHERE o.单据编号 = 仓储库存_表变数量.单据编号 AND o.单据行号 = 仓储库存_表变数量.单据行号),
 				验收数量1 = ISNULL(验收数量1, 0) + (SELECT SUM(o.数量) FROM #purchase o

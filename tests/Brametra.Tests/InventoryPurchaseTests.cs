@@ -481,6 +481,25 @@ public class InventoryPurchaseTests
 	}
 
 	[Fact]
+	public void PurchaseUntread_ReturnsGoodsAcceptedThroughInspection()
+	{
+		Seed("PVX-S", "PV1", "PVX-1");
+		Order("PVX-PO1", "PVX-S", "PV1", "PVX-1");
+		fx.Execute("UPDATE 采购进货_订单子表 SET 数量 = 20 WHERE 采购订单号 = 'PVX-PO1'");
+		fx.Execute("DELETE FROM 仓储库存_物料数量 WHERE 仓库编号 = 'PV1'");
+		string today = DateTime.Today.ToString("yyyy-MM-dd");
+		string receipt = ReceiveOrder("PVX-PO1", "PVX-S", (1, "15"));
+		string test = Inspect("purchasetest.aspx", "purchasetext", "PVX-S", receipt, (1, "15"));
+		Assert.Contains("操作成功！", Confirm("testconfirm.aspx", test, test, today, "R").Alerts);
+		// the order line counts the accepted 15 as come in (采购入库's 待收 5)
+		Assert.Equal(15.0, fx.Scalar<double>("SELECT 到货数量1 FROM 仓储库存_表变数量 WHERE 数据表名 = '采购进货_订单子表' AND 单据编号 = 'PVX-PO1' AND 单据行号 = 1"));
+
+		string number = ReturnOrder("PVX-PO1", "PVX-S", "4");
+		Assert.Contains("操作成功！", Confirm("testuntread.aspx", number, number, today, "R").Alerts);
+		Assert.Equal(11.0, fx.Scalar<double>("SELECT 现有数量 FROM 仓储库存_物料数量 WHERE 仓库编号 = 'PV1'"));
+	}
+
+	[Fact]
 	public void TestUntread_TakesConfirmedReturnsOutOfStock_AndStopsWhereStockIsShort()
 	{
 		Seed("TUX-S", "TU1", "TUX-1");
