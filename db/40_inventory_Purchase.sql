@@ -74,7 +74,9 @@ GO
 -- confirmed 到货数量1 or 退货数量1, which 完工入库 and 完工退回 read as returned and received. A confirmed production
 -- issue (8101 'R', 领料单(有订单)) adds its quantity to the order's issue limit (生产控制_限额领料.已领数量: the
 -- order line, item, warehouse and lot, a limit's lot '' standing for '**********'), which 限额领料查询 and
--- 领料需求查询 read; a confirmed return (8102 'R') takes it off. The lines of a
+-- 领料需求查询 read; a confirmed return (8102 'R') takes it off. A line that names its operation (工序名称: 工序领料,
+-- 工序退料) moves that operation's issued quantity the same way (生产控制_任务用料.数量2 of the order line, operation
+-- and item), which 工序用料查询 shows as 已领 and 工序退料 as 已领料量. The lines of a
 -- lot-managed item (物料档案_控制档案.批次管理) received into a lot by a stock-in leave that lot in
 -- 仓储库存_批号备注主表 (编号类型 'P' for 6302 with the supplier and purchase order, 'M' for 7101 with the department
 -- and production order; 验收单号/行号 = the document and line, 验收日期 = 单据日期), whose remarks 采购批号备注 and
@@ -187,13 +189,13 @@ BEGIN
 		SELECT s.采购订单号, s.采购订单行号, SUM(ISNULL(s.采购数量, s.数量)) FROM 仓储库存_业务子表 s
 		WHERE @v_txcode <> '6301' AND s.业务编号 = @v_txcode AND s.单据编号 IN (SELECT 单据编号 FROM #docs) AND ISNULL(s.采购订单号, '') <> '' AND s.采购订单行号 IS NOT NULL
 		GROUP BY s.采购订单号, s.采购订单行号
-		INSERT INTO 仓储库存_表变数量 (数据表名, 单据编号, 单据行号)
-		SELECT '采购进货_订单子表', o.单据编号, o.单据行号 FROM #purchase o
 		INSERT INTO #purchase (单据编号, 单据行号, 数量)
 		SELECT r.采购订单号, r.采购订单行号, SUM(ISNULL(s.采购数量, s.数量)) FROM 仓储库存_业务子表 s, 仓储库存_业务子表 r
 		WHERE @v_txcode = '6301' AND s.业务编号 = '6301' AND s.单据编号 IN (SELECT 单据编号 FROM #docs)
 			AND r.业务编号 = '6101' AND r.单据编号 = s.采购订单号 AND r.行号 = s.采购订单行号 AND ISNULL(r.采购订单号, '') <> '' AND r.采购订单行号 IS NOT NULL
 		GROUP BY r.采购订单号, r.采购订单行号
+		INSERT INTO 仓储库存_表变数量 (数据表名, 单据编号, 单据行号)
+		SELECT '采购进货_订单子表', o.单据编号, o.单据行号 FROM #purchase o
 		WHERE NOT EXISTS (SELECT * FROM 仓储库存_表变数量 t WHERE t.数据表名 = '采购进货_订单子表' AND t.单据编号 = o.单据编号 AND t.单据行号 = o.单据行号)
 		IF @v_txcode <> '6303'
 			UPDATE 仓储库存_表变数量 SET 到货数量1 = ISNULL(到货数量1, 0) + (SELECT SUM(o.数量) FROM #purchase o
@@ -229,18 +231,24 @@ BEGIN
 	END
 	IF (@v_txcode = '8101' OR @v_txcode = '8102') AND @v_txformat = 'R'
 	BEGIN
-		CREATE TABLE #issued (单据编号 nvarchar(20), 单据行号 int, 物料编号 nvarchar(20), 仓库编号 nvarchar(50), 批次编号 nvarchar(20), 数量 float)
-		INSERT INTO #issued (单据编号, 单据行号, 物料编号, 仓库编号, 批次编号, 数量)
-		SELECT s.采购订单号, s.采购订单行号, s.物料编号, s.调入仓库, CASE WHEN ISNULL(s.批次编号, '') = '' THEN '**********' ELSE s.批次编号 END, SUM(s.数量) * (0 - @sign)
+		CREATE TABLE #issued (单据编号 nvarchar(20), 单据行号 int, 物料编号 nvarchar(20), 仓库编号 nvarchar(50), 批次编号 nvarchar(20), 工序名称 nvarchar(100), 数量 float)
+		INSERT INTO #issued (单据编号, 单据行号, 物料编号, 仓库编号, 批次编号, 工序名称, 数量)
+		SELECT s.采购订单号, s.采购订单行号, s.物料编号, s.调入仓库, CASE WHEN ISNULL(s.批次编号, '') = '' THEN '**********' ELSE s.批次编号 END, s.工序名称, SUM(s.数量) * (0 - @sign)
 		FROM 仓储库存_业务子表 s
 		WHERE s.业务编号 = @v_txcode AND s.单据编号 IN (SELECT 单据编号 FROM #docs) AND ISNULL(s.采购订单号, '') <> '' AND s.采购订单行号 IS NOT NULL
-		GROUP BY s.采购订单号, s.采购订单行号, s.物料编号, s.调入仓库, CASE WHEN ISNULL(s.批次编号, '') = '' THEN '**********' ELSE s.批次编号 END
+		GROUP BY s.采购订单号, s.采购订单行号, s.物料编号, s.调入仓库, CASE WHEN ISNULL(s.批次编号, '') = '' THEN '**********' ELSE s.批次编号 END, s.工序名称
 		UPDATE 生产控制_限额领料 SET 已领数量 = ISNULL(已领数量, 0) + (SELECT SUM(o.数量) FROM #issued o
 			WHERE o.单据编号 = 生产控制_限额领料.生产订单号 AND o.单据行号 = 生产控制_限额领料.生产订单行号 AND o.物料编号 = 生产控制_限额领料.子项编号
 			AND o.仓库编号 = 生产控制_限额领料.领料仓库 AND o.批次编号 = CASE WHEN ISNULL(生产控制_限额领料.批次编号, '') = '' THEN '**********' ELSE 生产控制_限额领料.批次编号 END)
 		WHERE EXISTS (SELECT * FROM #issued o
 			WHERE o.单据编号 = 生产控制_限额领料.生产订单号 AND o.单据行号 = 生产控制_限额领料.生产订单行号 AND o.物料编号 = 生产控制_限额领料.子项编号
 			AND o.仓库编号 = 生产控制_限额领料.领料仓库 AND o.批次编号 = CASE WHEN ISNULL(生产控制_限额领料.批次编号, '') = '' THEN '**********' ELSE 生产控制_限额领料.批次编号 END)
+		UPDATE 生产控制_任务用料 SET 数量2 = ISNULL(数量2, 0) + (SELECT SUM(o.数量) FROM #issued o
+			WHERE o.单据编号 = 生产控制_任务用料.生产订单号 AND o.单据行号 = 生产控制_任务用料.生产订单行号 AND o.物料编号 = 生产控制_任务用料.子项编号
+			AND o.工序名称 = 生产控制_任务用料.工序名称)
+		WHERE EXISTS (SELECT * FROM #issued o
+			WHERE o.单据编号 = 生产控制_任务用料.生产订单号 AND o.单据行号 = 生产控制_任务用料.生产订单行号 AND o.物料编号 = 生产控制_任务用料.子项编号
+			AND o.工序名称 = 生产控制_任务用料.工序名称)
 		DROP TABLE #issued
 	END
 	IF @v_txcode = '6302' OR @v_txcode = '7101'

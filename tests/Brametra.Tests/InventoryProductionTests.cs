@@ -480,6 +480,47 @@ public class InventoryProductionTests
 		Assert.Equal(10.0, Stock("LLX-2", "LL1"));
 	}
 
+	/// <summary>An operation slip (工序领料 8101 / 工序退料 8102) of one line against operation OPX10 of order OPX-MO,
+	/// as rolemateriel_main_T and roleuntread_main_T save it (有订单 R, the operation in 工序名称).</summary>
+	void OperationSlip(string code, string no, double qty)
+	{
+		Doc(code, no, "R", "", "OP1", "N");
+		fx.Execute("INSERT INTO 仓储库存_业务子表 (业务编号, 单据编号, 行号, 物料编号, 库存单位, 调入仓库, 批次编号, 数量, 采购订单号, 采购订单行号, 工序名称) " +
+			"VALUES (@c, @n, 1, 'OPX-1', '个', 'OP1', '', @q, 'OPX-MO', 1, 'OPX10')", ("@c", code), ("@n", no), ("@q", qty));
+	}
+
+	[Fact]
+	public void OperationIssue_ShowsAsIssuedInTheMaterialQuery_AndOperationReturnsTakeItBack()
+	{
+		Seed("OP1", "1", ("OPX-1", 10));
+		fx.Execute("DELETE FROM 物料档案_基本档案 WHERE 物料编号 = 'OPX-1'");
+		fx.Execute("INSERT INTO 物料档案_基本档案 (自动编号, 物料编号, 物料名称, 库存) VALUES (NEWID(), 'OPX-1', '工序料', 'S')");
+		fx.Execute("DELETE FROM 生产控制_任务用料 WHERE 生产订单号 = 'OPX-MO'");
+		fx.Execute("INSERT INTO 生产控制_任务用料 (生产订单号, 生产订单行号, 工序名称, 工序号, 子项编号, 父项编号, 数量1, 数量2, 仓库编号) VALUES ('OPX-MO', 1, 'OPX10', 10, 'OPX-1', 'OPX-P', 8, 0, 'OP1')");
+		double Issued() => fx.Scalar<double>("SELECT 数量2 FROM 生产控制_任务用料 WHERE 生产订单号 = 'OPX-MO'");
+
+		OperationSlip("8101", "OPX000001", 5);
+		Assert.Contains("操作成功！", Range(Main(Issues, "inventory/Production/affirmhave.aspx"), "OPX000001", "OPX000001").Toolbar("Toolbar1", "btnOK").Alerts);
+		// 工序用料查询 of the order line and operation: 已领 5
+		var frames = Jobs.OpenEntry(fx.Login(), "工序查询", "Production/Query/rolemateriel.aspx");
+		var m = frames.Frame("frame_m").Form("rolemateriel_m");
+		m["TextBox1"] = "OPX-MO"; m["TextBox2"] = "1"; m["TextBox6"] = "OPX10";
+		frames.Frame("frame_t").Form("rolemateriel_t").Toolbar("Toolbar1", "btnQuery");
+		var url = System.Text.RegularExpressions.Regex.Match(string.Join("\n", m.Submit().Scripts), "rolemateriel_b\\.aspx\\?strNum=[^']*");
+		var rows = frames.Get(url.Value).Table("DataGridPro1_theDataGrid");
+		int col = Array.IndexOf(rows[0], "已领量");
+		Assert.Contains(rows, x => x.Contains("OPX-1") && x[col].StartsWith("5"));
+
+		// 工序退料 of 2, then of 3, confirmed in 退料确认 (有订单)
+		foreach (var (no, qty, left) in new[] { ("OPX000002", 2.0, 3.0), ("OPX000003", 3.0, 0.0) })
+		{
+			OperationSlip("8102", no, qty);
+			Assert.Contains("操作成功！", Range(Main(Issues, "inventory/Production/affirmuntread.aspx").Click("Button1").Form(), no, no).Toolbar("Toolbar1", "btnOK").Alerts);
+			Assert.Equal(left, Issued());
+		}
+		Assert.Equal(10.0, Stock("OPX-1", "OP1"));
+	}
+
 	[Fact]
 	public void CreateFormal_IssuesTwoItemsForARequest_AndRefusesAnUnknownRequest()
 	{
