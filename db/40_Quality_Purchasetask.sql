@@ -122,7 +122,9 @@ GO
 -- 有一项不合格即不合格）；没有任何录入结果（合格、不合格数量都为 0）的行不处理，仍为状态 2。每张检验单生成
 -- 一张验收单（合格数量，6301 / 7501，前缀 @v_acpautono，有无订单同收料单）和有不合格数量时一张退货单（6102 /
 -- 7302，前缀 @v_rtnautono，有无订单 R，如收料退回），单号为前缀加补零的下一编号（共 9 位）；各行如采购检验、
--- 收料退回的页面所记：采购订单号、行号为收料单号、行号，收料行的验收、退货数量（仓储库存_表变数量）随之增加。
+-- 收料退回的页面所记：采购订单号、行号为收料单号、行号，数量为库存单位的合格、不合格数量，采购数量（页面读作验收、
+-- 退料数量）为其除以收料行的采购库存比，组号、数据类型如页面（63/61，验收单同单头有无订单，退货单 R），收料行的
+-- 验收、退货数量（仓储库存_表变数量，采购单位）随之增加。
 -- 单据日期记当天日期（不带时间），确认页按日期范围找单据。检验单记下验收、退货数量，状态改为 3（已处理）。
 -- 返回 0 成功，99998 无处理资料，99999 失败（前缀的编号已用完）。
 CREATE PROCEDURE QT_QuaPurInventory
@@ -192,10 +194,11 @@ BEGIN
 			WHERE c.检验单号 = 质量检验_检验主表.检验单号 AND c.主表行号 = 质量检验_检验主表.行号 AND c.厂商类别 = 质量检验_检验主表.厂商类别
 				AND ISNULL(c.合格数量, 0) + ISNULL(c.不合格数量, 0) > 0)
 
-	CREATE TABLE #tests (检验单号 nvarchar(20), 行号 int, 物料编号 nvarchar(20), 厂商编号 nvarchar(50), 合格数量 float, 不合格数量 float)
+	CREATE TABLE #tests (检验单号 nvarchar(20), 行号 int, 物料编号 nvarchar(20), 厂商编号 nvarchar(50), 合格数量 float, 不合格数量 float, 采购库存比 float)
 
-	INSERT INTO #tests (检验单号, 行号, 物料编号, 厂商编号, 合格数量, 不合格数量)
-	SELECT t.检验单号, t.行号, t.物料编号, t.厂商编号, ISNULL(t.合格数量, 0), ISNULL(t.不合格数量, 0)
+	INSERT INTO #tests (检验单号, 行号, 物料编号, 厂商编号, 合格数量, 不合格数量, 采购库存比)
+	SELECT t.检验单号, t.行号, t.物料编号, t.厂商编号, ISNULL(t.合格数量, 0), ISNULL(t.不合格数量, 0),
+		ISNULL((SELECT MAX(r.采购库存比) FROM 仓储库存_业务子表 r WHERE r.业务编号 = RTRIM(@v_txcode) AND r.单据编号 = t.检验单号 AND r.行号 = t.行号), 1)
 	FROM 质量检验_检验主表 t
 	WHERE t.厂商类别 = @kind AND t.状态 = '2'
 		AND (t.检验单号 > @startno OR (t.检验单号 = @startno AND t.行号 >= @v_startdocseq))
@@ -232,11 +235,11 @@ BEGIN
 
 			INSERT INTO 仓储库存_业务主表 (业务编号, 状态, 单据编号, 单据日期, 业务单位, 有无订单, 修改日期, 修改人, 反冲类型, 创建人, 创建日期)
 			VALUES (@acpcode, 'OP', @docno, @day, @vendor, ISNULL(@format, 'R'), @v_modifydate, @user, @v_bktype, @user, @v_modifydate)
-			INSERT INTO 仓储库存_业务子表 (业务编号, 单据编号, 行号, 物料编号, 库存单位, 调入仓库, 采购订单号, 采购订单行号, 批次编号, 数量, 是否检验)
-			SELECT @acpcode, @docno, t.行号, t.物料编号, s.库存单位, s.调入仓库, t.检验单号, t.行号, s.批次编号, t.合格数量, 'Y'
+			INSERT INTO 仓储库存_业务子表 (业务编号, 单据编号, 行号, 物料编号, 库存单位, 调入仓库, 采购订单号, 采购订单行号, 批次编号, 数量, 是否检验, 采购数量, 采购库存比, 组号, 数据类型)
+			SELECT @acpcode, @docno, t.行号, t.物料编号, s.库存单位, s.调入仓库, t.检验单号, t.行号, s.批次编号, t.合格数量, 'Y', t.合格数量 / t.采购库存比, t.采购库存比, SUBSTRING(@acpcode, 1, 2), ISNULL(@format, 'R')
 			FROM #tests t LEFT JOIN 仓储库存_调整子表 s ON s.业务编号 = RTRIM(@v_txcode) AND s.单据编号 = t.检验单号 AND s.行号 = t.行号
 			WHERE t.检验单号 = @testno AND t.合格数量 > 0
-			UPDATE 仓储库存_表变数量 SET 验收数量 = ISNULL(验收数量, 0) + (SELECT SUM(t.合格数量) FROM #tests t
+			UPDATE 仓储库存_表变数量 SET 验收数量 = ISNULL(验收数量, 0) + (SELECT SUM(t.合格数量 / t.采购库存比) FROM #tests t
 				WHERE t.检验单号 = 仓储库存_表变数量.单据编号 AND t.行号 = 仓储库存_表变数量.单据行号)
 			WHERE 数据表名 = '仓储库存_采购记录' AND 单据编号 = @testno
 				AND EXISTS (SELECT * FROM #tests t WHERE t.检验单号 = @testno AND t.行号 = 仓储库存_表变数量.单据行号 AND t.合格数量 > 0)
@@ -258,11 +261,11 @@ BEGIN
 
 			INSERT INTO 仓储库存_业务主表 (业务编号, 状态, 单据编号, 单据日期, 业务单位, 有无订单, 修改日期, 修改人, 反冲类型, 创建人, 创建日期)
 			VALUES (@rtncode, 'OP', @docno, @day, @vendor, 'R', @v_modifydate, @user, @v_bktype, @user, @v_modifydate)
-			INSERT INTO 仓储库存_业务子表 (业务编号, 单据编号, 行号, 物料编号, 库存单位, 调入仓库, 采购订单号, 采购订单行号, 批次编号, 数量, 是否检验)
-			SELECT @rtncode, @docno, t.行号, t.物料编号, s.库存单位, s.调入仓库, t.检验单号, t.行号, s.批次编号, t.不合格数量, 'Y'
+			INSERT INTO 仓储库存_业务子表 (业务编号, 单据编号, 行号, 物料编号, 库存单位, 调入仓库, 采购订单号, 采购订单行号, 批次编号, 数量, 是否检验, 采购数量, 采购库存比, 组号, 数据类型)
+			SELECT @rtncode, @docno, t.行号, t.物料编号, s.库存单位, s.调入仓库, t.检验单号, t.行号, s.批次编号, t.不合格数量, 'Y', t.不合格数量 / t.采购库存比, t.采购库存比, SUBSTRING(@rtncode, 1, 2), 'R'
 			FROM #tests t LEFT JOIN 仓储库存_调整子表 s ON s.业务编号 = RTRIM(@v_txcode) AND s.单据编号 = t.检验单号 AND s.行号 = t.行号
 			WHERE t.检验单号 = @testno AND t.不合格数量 > 0
-			UPDATE 仓储库存_表变数量 SET 退货数量 = ISNULL(退货数量, 0) + (SELECT SUM(t.不合格数量) FROM #tests t
+			UPDATE 仓储库存_表变数量 SET 退货数量 = ISNULL(退货数量, 0) + (SELECT SUM(t.不合格数量 / t.采购库存比) FROM #tests t
 				WHERE t.检验单号 = 仓储库存_表变数量.单据编号 AND t.行号 = 仓储库存_表变数量.单据行号)
 			WHERE 数据表名 = '仓储库存_采购记录' AND 单据编号 = @testno
 				AND EXISTS (SELECT * FROM #tests t WHERE t.检验单号 = @testno AND t.行号 = 仓储库存_表变数量.单据行号 AND t.不合格数量 > 0)

@@ -348,15 +348,15 @@ public class InspectionTests
 		return f.Toolbar("Toolbar1", "btnOK");
 	}
 
-	[Fact]
-	public void Receipts_made_in_the_receipt_pages_are_inspected_judged_and_confirmed_into_stock()
+	/// <summary>A supplier, a warehouse and an approved purchase order of theirs, a line of 20 个 for each item (inspected,
+	/// stock items with their quantity, control and purchase records).</summary>
+	void PurchaseOrder(string v, string w, string po, params string[] items)
 	{
-		string v = Key("V"), w = Key("W"), po = Key("O"), i1 = Inspected(Key("R")), i2 = Inspected(Key("R"));
 		fx.Execute("INSERT INTO 基础信息_供应商档案 (自动编号, 供应商编号, 供应商名称, 货币名称) VALUES (NEWID(), @v, N'检验供应商', 'RMB')", ("@v", v));
 		fx.Execute("INSERT INTO 仓储库存_仓库编号 (自动编号, 仓库编号, 仓库名称, 负责人, 所属部门) VALUES (NEWID(), @w, N'检验仓', '001', '01')", ("@w", w));
 		fx.Execute("INSERT INTO 采购进货_订单主表 (采购订单号, 采购类型, 状态, 货币名称, 输入日期, 供应商, 采购人员) VALUES (@o, 'P', 'AP', 'RMB', '2031-05-10', @v, 'admin')", ("@o", po), ("@v", v));
 		int row = 0;
-		foreach (var i in new[] { i1, i2 })
+		foreach (var i in items)
 		{
 			fx.Execute("INSERT INTO 物料档案_基本档案 (自动编号, 物料编号, 物料名称, 库存, 购制, 缺省仓库) VALUES (NEWID(), @i, N'检验件', 'S', 'P', @w)", ("@i", i), ("@w", w));
 			fx.Execute("INSERT INTO 物料档案_数量档案 (物料编号, 库存单位, 采购单位, 采购库存比, 现有数量) VALUES (@i, '个', '个', 1, 0)", ("@i", i));
@@ -364,6 +364,13 @@ public class InspectionTests
 			fx.Execute("INSERT INTO 采购进货_订单子表 (采购订单号, 采购订单行号, 物料编号, 状态, 供应商, 数量, 采购单位, 收料仓库, 货币名称, 库存, 采购库存比, 采购类型) " +
 				"VALUES (@o, @r, @i, 'AP', @v, 20, '个', @w, 'RMB', 'S', 1, 'P')", ("@o", po), ("@r", ++row), ("@i", i), ("@v", v), ("@w", w));
 		}
+	}
+
+	[Fact]
+	public void Receipts_made_in_the_receipt_pages_are_inspected_judged_and_confirmed_into_stock()
+	{
+		string v = Key("V"), w = Key("W"), po = Key("O"), i1 = Inspected(Key("R")), i2 = Inspected(Key("R"));
+		PurchaseOrder(v, w, po, i1, i2);
 		var b = fx.Login();
 		// 直接收料 of 4 and 6, 采购收料 of the order's lines, 5 and 8
 		string direct = ReceiptPage(b, "directcomein", "directcomein_main_top", "directcomein_main_down", v, 2, (f, i) =>
@@ -404,6 +411,48 @@ public class InspectionTests
 		double Stock(string i) => fx.Scalar<double>("SELECT SUM(现有数量) FROM 仓储库存_物料数量 WHERE 物料编号 = @i AND 仓库编号 = @w", ("@i", i), ("@w", w));
 		Assert.Equal(8.0, Stock(i1));
 		Assert.Equal(14.0, Stock(i2));
+	}
+
+	[Fact]
+	public void Generated_documents_show_their_quantities_in_the_inspection_pages_and_save_unchanged()
+	{
+		string v = Key("V"), w = Key("W"), po = Key("O"), item = Inspected(Key("R"));
+		PurchaseOrder(v, w, po, item);
+		var b = fx.Login();
+		string receipt = ReceiptPage(b, "purchasecomein", "purchasecomein_main_topAdd", "purchasecomein_main_downAdd", v, 1, (f, i) =>
+		{
+			f["Name0Row1"] = po; f["Name0Row2"] = "1"; f["HiddenCommonLocation"] = "Name0Row2";
+			f = f.Submit().Form();
+			f["Name0Row9"] = "5";
+			return f;
+		});
+		MakeTests(b, receipt, receipt);
+		fx.Execute("UPDATE 质量检验_检验子表 SET 合格数量 = 4, 不合格数量 = 1 WHERE 检验单号 = @n", ("@n", receipt));
+		Assert.Contains("处理成功！", Ok(Form("Quality/Purchasetask/inventory.aspx", b), f =>
+		{
+			f["txtStartTestOddNumber"] = receipt; f["txtEndTestOddNumber"] = receipt; f["txtRowNumber2"] = "9";
+			f["txtEndDate"] = "2099/12/31"; f["txtRecivePrefix"] = "6301"; f["txtQuitPrefix"] = "6102";
+		}).Alerts);
+		string Doc(string code) => fx.Scalar<string>("SELECT MAX(单据编号) FROM 仓储库存_业务子表 WHERE 业务编号 = @c AND 采购订单号 = @r", ("@c", code), ("@r", receipt));
+		string accepted = Doc("6301"), returned = Doc("6102");
+
+		// 收料退回 shows the return's 退料数量 1
+		var back = Jobs.OpenEntry(b, "采购收料入库", "inventory/Purchase/comeinuntread.aspx");
+		var rows = back.Get("comeinuntread_main_downShow.aspx?strNumber=" + returned).Table("DataGridPro1_theDataGrid");
+		int col = Array.IndexOf(rows[0], "退料数量");
+		Assert.Contains(rows, x => x.Contains(item) && x[col].StartsWith("1"));
+		// 采购检验: 修改 shows the 验收数量 4, and 保存 takes the lines as they stand
+		var entry = Jobs.OpenEntry(b, "采购收料入库", "inventory/Purchase/purchasetest.aspx");
+		var top = entry.Get("purchasetext_top.aspx?SelectionNumber=" + accepted).Form().Toolbar("Toolbar1", "btnEdit");
+		Assert.True(top.HasScript("purchasetext_main_downEdit.aspx?strNumber=" + accepted), string.Join("\n", top.Scripts));
+		var head = entry.Get("purchasetext_main_topEdit.aspx?strNumber=" + accepted);
+		var lines = entry.Get("purchasetext_main_downEdit.aspx?strNumber=" + accepted).Form();
+		Assert.Equal("4", lines["Name0Row8"]);
+		top = top.Form().Toolbar("ToolbarEdit", "btnEditSave");
+		var r = head.Form().Submit();
+		Assert.True(r.HasScript("frame_main_down"), string.Join("\n", r.Scripts));
+		Assert.Empty(lines.Submit().Alerts);
+		Assert.Equal(4.0, fx.Scalar<double>("SELECT 采购数量 FROM 仓储库存_业务子表 WHERE 业务编号 = '6301' AND 单据编号 = @n", ("@n", accepted)));
 	}
 
 	[Fact]
