@@ -28,9 +28,20 @@
 								</TABLE>
 							</ItemTemplate>
 						</asp:DataList>
+						<TABLE cellSpacing="1" cellPadding="0" border="0" style="FONT-SIZE: 9pt">
+							<TR><TD noWrap height="22">确定MPS计划</TD></TR>
+							<TR><TD noWrap height="22">日期</TD></TR>
+							<TR><TD noWrap height="22">预测量</TD></TR>
+							<TR><TD noWrap height="22">订单量</TD></TR>
+							<TR><TD noWrap height="22">毛需求量</TD></TR>
+							<TR><TD noWrap height="22">计划接收量</TD></TR>
+							<TR><TD noWrap height="22">预计可用量</TD></TR>
+							<TR><TD noWrap height="22">MPS计划</TD></TR>
+							<TR><TD noWrap height="22">可承诺量</TD></TR>
+						</TABLE>
 					</TD>
 					<TD vAlign="top">
-						<asp:DataList id="dltData" runat="server" RepeatColumns="13" RepeatDirection="Horizontal">
+						<asp:DataList id="dltData" runat="server" RepeatDirection="Horizontal">
 							<ItemTemplate>
 								<TABLE cellSpacing="1" cellPadding="0" border="0" style="FONT-SIZE: 9pt">
 									<TR><TD noWrap height="22"><asp:CheckBox id="chkOk" runat="server"></asp:CheckBox></TD></TR>

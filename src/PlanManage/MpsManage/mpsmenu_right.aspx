@@ -30,7 +30,7 @@
 						</asp:DataList>
 					</TD>
 					<TD vAlign="top">
-						<asp:DataList id="model_dltMenu" runat="server" RepeatColumns="13" RepeatDirection="Horizontal">
+						<asp:DataList id="model_dltMenu" runat="server" RepeatDirection="Horizontal">
 							<ItemTemplate>
 								<TABLE cellSpacing="1" cellPadding="0" border="0" style="FONT-SIZE: 9pt">
 									<TR><TD height="22">&nbsp;</TD></TR>
