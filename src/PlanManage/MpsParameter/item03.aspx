@@ -12,14 +12,20 @@
 	<body leftMargin="0" topMargin="0" MS_POSITIONING="FlowLayout">
 		<form id="item03" method="post" runat="server">
 			<uc1:DataGridPro id="DataGridPro1" runat="server"></uc1:DataGridPro>
-			<asp:Label id="Label1" runat="server"></asp:Label>
-			<asp:Label id="Label3" runat="server"></asp:Label>
-			<asp:TextBox id="txtId" runat="server" AutoPostBack="True"></asp:TextBox>
-			<asp:TextBox id="txtBatch" runat="server"></asp:TextBox>
-			<asp:TextBox id="txtDescription" runat="server"></asp:TextBox>
+			<TABLE cellSpacing="4" cellPadding="0" border="0" style="FONT-SIZE: 9pt; MARGIN: 6px">
+				<TR>
+					<TD noWrap align="right"><asp:Label id="Label1" runat="server">母件编号</asp:Label></TD>
+					<TD><asp:TextBox id="txtId" runat="server" AutoPostBack="True"></asp:TextBox></TD>
+					<TD noWrap align="right"><asp:Label id="Label2" runat="server">物料名称</asp:Label></TD>
+					<TD><asp:TextBox id="txtDescription" runat="server"></asp:TextBox></TD>
+				</TR>
+				<TR>
+					<TD noWrap align="right"><asp:Label id="Label3" runat="server">结构批量</asp:Label></TD>
+					<TD><asp:TextBox id="txtBatch" runat="server"></asp:TextBox></TD>
+				</TR>
+			</TABLE>
 			<input type="hidden" id="Hidden1" name="Hidden1" runat="server">
 			<input type="hidden" id="Hidden2" name="Hidden2" runat="server">
-			<asp:Label id="Label2" runat="server"></asp:Label>
 			<script language="javascript">
 			function txtDblClick()
 			{

@@ -10,19 +10,27 @@
 	</HEAD>
 	<body leftMargin="0" topMargin="0" MS_POSITIONING="FlowLayout">
 		<form id="itemtime03" method="post" runat="server">
-			<asp:Label id="Label1" runat="server"></asp:Label>
-			<asp:Label id="Label2" runat="server"></asp:Label>
-			<asp:Label id="Label3" runat="server"></asp:Label>
-			<asp:Label id="Label4" runat="server"></asp:Label>
-			<asp:Label id="Label5" runat="server"></asp:Label>
-			<asp:TextBox id="txtId" runat="server"></asp:TextBox>
-			<asp:TextBox id="txtTimecode" runat="server"></asp:TextBox>
-			<asp:TextBox id="txtState" runat="server"></asp:TextBox>
-			<asp:TextBox id="txtDescription" runat="server"></asp:TextBox>
-			<asp:TextBox id="txtStyle" runat="server"></asp:TextBox>
-			<asp:TextBox id="txtUnit" runat="server"></asp:TextBox>
+			<TABLE cellSpacing="4" cellPadding="0" border="0" style="FONT-SIZE: 9pt; MARGIN: 6px">
+				<TR>
+					<TD noWrap align="right"><asp:Label id="Label1" runat="server">物料编号</asp:Label></TD>
+					<TD><asp:TextBox id="txtId" runat="server"></asp:TextBox></TD>
+					<TD noWrap align="right"><asp:Label id="Label2" runat="server">物料名称</asp:Label></TD>
+					<TD><asp:TextBox id="txtDescription" runat="server"></asp:TextBox></TD>
+				</TR>
+				<TR>
+					<TD noWrap align="right"><asp:Label id="Label3" runat="server">物料规格</asp:Label></TD>
+					<TD><asp:TextBox id="txtStyle" runat="server"></asp:TextBox></TD>
+					<TD noWrap align="right"><asp:Label id="Label4" runat="server">库存单位</asp:Label></TD>
+					<TD><asp:TextBox id="txtUnit" runat="server"></asp:TextBox></TD>
+				</TR>
+				<TR>
+					<TD noWrap align="right"><asp:Label id="Label5" runat="server">供应形态</asp:Label></TD>
+					<TD><asp:TextBox id="txtState" runat="server"></asp:TextBox></TD>
+					<TD noWrap align="right"><asp:Label id="Label6" runat="server">时栅编号</asp:Label></TD>
+					<TD><asp:TextBox id="txtTimecode" runat="server"></asp:TextBox></TD>
+				</TR>
+			</TABLE>
 			<input type="hidden" id="Hidden1" name="Hidden1" runat="server">
-			<asp:Label id="Label6" runat="server"></asp:Label>
 			<script language="javascript">
 			function txtDblclick()
 			{

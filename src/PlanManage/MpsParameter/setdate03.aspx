@@ -11,10 +11,14 @@
 	</HEAD>
 	<body leftMargin="0" topMargin="0" MS_POSITIONING="FlowLayout">
 		<form id="setdate03" method="post" runat="server">
-			<asp:Label id="Label2" runat="server"></asp:Label>
-			<asp:TextBox id="txtCode" runat="server" AutoPostBack="True"></asp:TextBox>
-			<asp:TextBox id="txtDescription" runat="server"></asp:TextBox>
-			<asp:Label id="Label1" runat="server"></asp:Label>
+			<TABLE cellSpacing="4" cellPadding="0" border="0" style="FONT-SIZE: 9pt; MARGIN: 6px">
+				<TR>
+					<TD noWrap align="right"><asp:Label id="Label2" runat="server">时格编号</asp:Label></TD>
+					<TD><asp:TextBox id="txtCode" runat="server" AutoPostBack="True"></asp:TextBox></TD>
+					<TD noWrap align="right"><asp:Label id="Label1" runat="server">说明</asp:Label></TD>
+					<TD><asp:TextBox id="txtDescription" runat="server"></asp:TextBox></TD>
+				</TR>
+			</TABLE>
 			<input type="hidden" id="Hidden1" name="Hidden1" runat="server">
 			<uc1:DataGridPro id="DataGridPro1" runat="server"></uc1:DataGridPro>
 		</form>

@@ -12,11 +12,15 @@
 	<body leftMargin="0" topMargin="0" MS_POSITIONING="FlowLayout">
 		<form id="time03" method="post" runat="server">
 			<uc1:DataGridPro id="DataGridPro1" runat="server"></uc1:DataGridPro>
-			<asp:TextBox id="txtCode" runat="server"></asp:TextBox>
-			<asp:Label id="Label2" runat="server"></asp:Label>
-			<asp:TextBox id="txtContext" runat="server"></asp:TextBox>
+			<TABLE cellSpacing="4" cellPadding="0" border="0" style="FONT-SIZE: 9pt; MARGIN: 6px">
+				<TR>
+					<TD noWrap align="right"><asp:Label id="Label1" runat="server">时栅编号</asp:Label></TD>
+					<TD><asp:TextBox id="txtCode" runat="server"></asp:TextBox></TD>
+					<TD noWrap align="right"><asp:Label id="Label2" runat="server">说明</asp:Label></TD>
+					<TD><asp:TextBox id="txtContext" runat="server"></asp:TextBox></TD>
+				</TR>
+			</TABLE>
 			<input type="hidden" id="Hidden1" name="Hidden1" runat="server">
-			<asp:Label id="Label1" runat="server"></asp:Label>
 			<script language="javascript">
 			function txtDblClick()
 			{
