@@ -11,12 +11,19 @@
 	</HEAD>
 	<body leftMargin="0" topMargin="0" MS_POSITIONING="FlowLayout">
 		<form id="closeorder03" method="post" runat="server">
-			<asp:Label id="Label2" runat="server"></asp:Label>
-			<asp:TextBox id="txtVersion" runat="server"></asp:TextBox>
-			<asp:TextBox id="txtPart" runat="server"></asp:TextBox>
-			<asp:TextBox id="txtDescription" runat="server"></asp:TextBox>
-			<asp:Button id="Button1" runat="server" Text="Button1"></asp:Button>
-			<asp:Label id="Label1" runat="server"></asp:Label>
+			<TABLE cellSpacing="4" cellPadding="0" border="0" style="FONT-SIZE: 9pt; MARGIN: 6px">
+				<TR>
+					<TD noWrap align="right"><asp:Label id="Label2" runat="server">物料编号</asp:Label></TD>
+					<TD><asp:TextBox id="txtPart" runat="server"></asp:TextBox></TD>
+					<TD noWrap align="right"><asp:Label id="Label1" runat="server">预测版本</asp:Label></TD>
+					<TD><asp:TextBox id="txtVersion" runat="server"></asp:TextBox></TD>
+				</TR>
+				<TR>
+					<TD noWrap align="right">物料名称</TD>
+					<TD><asp:TextBox id="txtDescription" runat="server"></asp:TextBox></TD>
+					<TD><asp:Button id="Button1" runat="server" Text="Button1"></asp:Button></TD>
+				</TR>
+			</TABLE>
 			<uc1:DataGridPro id="DataGridPro1" runat="server"></uc1:DataGridPro>
 		</form>
 	</body>

@@ -12,11 +12,18 @@
 	<body leftMargin="0" topMargin="0" MS_POSITIONING="FlowLayout">
 		<form id="revertorder03" method="post" runat="server">
 			<uc1:DataGridPro id="DataGridPro1" runat="server"></uc1:DataGridPro>
-			<asp:Label id="Label2" runat="server"></asp:Label>
-			<asp:TextBox id="txtVersion" runat="server"></asp:TextBox>
-			<asp:TextBox id="txtPart" runat="server"></asp:TextBox>
-			<asp:TextBox id="txtDescription" runat="server"></asp:TextBox>
-			<asp:Label id="Label1" runat="server"></asp:Label>
+			<TABLE cellSpacing="4" cellPadding="0" border="0" style="FONT-SIZE: 9pt; MARGIN: 6px">
+				<TR>
+					<TD noWrap align="right"><asp:Label id="Label2" runat="server">物料编号</asp:Label></TD>
+					<TD><asp:TextBox id="txtPart" runat="server"></asp:TextBox></TD>
+					<TD noWrap align="right"><asp:Label id="Label1" runat="server">预测版本</asp:Label></TD>
+					<TD><asp:TextBox id="txtVersion" runat="server"></asp:TextBox></TD>
+				</TR>
+				<TR>
+					<TD noWrap align="right">物料名称</TD>
+					<TD><asp:TextBox id="txtDescription" runat="server"></asp:TextBox></TD>
+				</TR>
+			</TABLE>
 		</form>
 	</body>
 </HTML>
