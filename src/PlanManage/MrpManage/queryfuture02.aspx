@@ -15,23 +15,31 @@
 	<body leftMargin="0" topMargin="0" MS_POSITIONING="FlowLayout">
 		<form id="queryfuture02" method="post" runat="server">
 			<uc1:DataGridPro id="DataGridPro1" runat="server"></uc1:DataGridPro>
-			<asp:Label id="Label1" runat="server"></asp:Label>
-			<asp:Label id="Label2" runat="server"></asp:Label>
-			<asp:Label id="Label3" runat="server"></asp:Label>
-			<asp:Label id="Label4" runat="server"></asp:Label>
-			<asp:Label id="Label5" runat="server"></asp:Label>
-			<asp:Label id="Label6" runat="server"></asp:Label>
-			<asp:Label id="Label7" runat="server"></asp:Label>
-			<asp:TextBox id="txtOnorder" runat="server"></asp:TextBox>
-			<asp:TextBox id="txtCheck" runat="server"></asp:TextBox>
-			<asp:TextBox id="txtAllocate" runat="server"></asp:TextBox>
-			<asp:TextBox id="txtOnhand" runat="server"></asp:TextBox>
-			<asp:TextBox id="txtName" runat="server"></asp:TextBox>
-			<asp:TextBox id="txtUnit" runat="server"></asp:TextBox>
-			<asp:TextBox id="txtType" runat="server"></asp:TextBox>
-			<asp:TextBox id="txtID" runat="server"></asp:TextBox>
+			<TABLE cellSpacing="2" cellPadding="0" border="0" style="FONT-SIZE: 9pt">
+				<TR>
+					<TD noWrap align="right"><asp:Label id="Label1" runat="server">物料编号</asp:Label></TD>
+					<TD><asp:TextBox id="txtID" runat="server"></asp:TextBox></TD>
+					<TD noWrap align="right"><asp:Label id="Label2" runat="server">物料名称</asp:Label></TD>
+					<TD><asp:TextBox id="txtName" runat="server"></asp:TextBox></TD>
+					<TD noWrap align="right"><asp:Label id="Label3" runat="server">供应形态</asp:Label></TD>
+					<TD><asp:TextBox id="txtType" runat="server"></asp:TextBox></TD>
+				</TR>
+				<TR>
+					<TD noWrap align="right"><asp:Label id="Label4" runat="server">库存单位</asp:Label></TD>
+					<TD><asp:TextBox id="txtUnit" runat="server"></asp:TextBox></TD>
+					<TD noWrap align="right"><asp:Label id="Label5" runat="server">现有量</asp:Label></TD>
+					<TD><asp:TextBox id="txtOnhand" runat="server"></asp:TextBox></TD>
+					<TD noWrap align="right"><asp:Label id="Label6" runat="server">预约量</asp:Label></TD>
+					<TD><asp:TextBox id="txtAllocate" runat="server"></asp:TextBox></TD>
+				</TR>
+				<TR>
+					<TD noWrap align="right"><asp:Label id="Label7" runat="server">在单量</asp:Label></TD>
+					<TD><asp:TextBox id="txtOnorder" runat="server"></asp:TextBox></TD>
+					<TD noWrap align="right"><asp:Label id="Label8" runat="server">在检量</asp:Label></TD>
+					<TD><asp:TextBox id="txtCheck" runat="server"></asp:TextBox></TD>
+				</TR>
+			</TABLE>
 			<input type="hidden" id="Hidden1" name="Hidden1" value="" runat="server">
-			<asp:Label id="Label8" runat="server"></asp:Label>
 		</form>
 	</body>
 </HTML>
