@@ -12,7 +12,12 @@
 	<body leftMargin="0" topMargin="0" MS_POSITIONING="FlowLayout">
 		<form id="mater02" method="post" runat="server">
 			<asp:CheckBox id="CheckBox1" runat="server" Visible="False"></asp:CheckBox>
-			<asp:Label id="Label1" runat="server"></asp:Label>
+			<TABLE cellSpacing="4" cellPadding="0" border="0" style="MARGIN: 6px">
+				<TR>
+					<TD noWrap>物料数：</TD>
+					<TD noWrap><asp:Label id="Label1" runat="server"></asp:Label></TD>
+				</TR>
+			</TABLE>
 			<uc1:DataGridPro id="DataGridPro1" runat="server"></uc1:DataGridPro>
 		</form>
 	</body>
