@@ -260,7 +260,8 @@ BEGIN
 END
 GO
 
--- pr_invStockTotals: after 期初设置 has set the on-hand stock of item @v_item in warehouse @v_depot
+-- pr_invStockTotals: after 期初设置 (or 生产检验单录入's save under 批次更新 'Y') has set the on-hand stock of item
+-- @v_item in warehouse @v_depot
 -- (仓储库存_物料数量), the item's 现有数量 (物料档案_数量档案, which 库存状况查询 按物料 reads) and the warehouse total
 -- (仓储库存_平均成本.现有量, which 按仓库 reads) are made the sums of that stock again, which the posting
 -- procedures keep them.
