@@ -423,8 +423,8 @@ CREATE TABLE [销售订单_订单子表] (
 	[折扣率] float NULL,
 	[税率] float NULL,
 	[税额] float NULL,
-	[库存数量] float NULL,
-	[退货数量] float NULL,
+	[库存数量] float NULL DEFAULT 0,
+	[退货数量] float NULL DEFAULT 0,
 	[分类行号] int NULL,
 	[销售分析] nvarchar(1) NULL DEFAULT N'N',
 	CONSTRAINT [PK_销售订单_订单子表] PRIMARY KEY ([自动编号])

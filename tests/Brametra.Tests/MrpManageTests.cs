@@ -504,4 +504,24 @@ public class MrpManageTests
 		var row = f.Submit().Table("DataGridPro1_theDataGrid").Single(l => l.Length > 8 && l[3] == mo);
 		Assert.Equal("审核生产订单,5.0000,3.0000,3.0000", string.Join(",", row[2], row[6], row[7], row[8]));
 	}
+
+	[Fact]
+	public void Future_query_takes_a_sales_order_line_as_the_order_page_writes_it()
+	{
+		// 销售订单录入 writes no 库存数量 or 退货数量 (nothing shipped or returned yet): the whole line is open
+		string item = Code("MRL"), so = Code("SL"), customer = Code("MC");
+		SeedItem(item, "M");
+		fx.Execute("INSERT INTO 基础信息_客户档案 (客户编号, 客户名称, 客户简称) VALUES (@c, N'订单页客户', N'订单页')", ("@c", customer));
+		fx.Execute("INSERT INTO 销售订单_订单主表 (销售订单号, 状态, 客户编号, 预出仓库) VALUES (@o, 'NA', @c, 'W2')", ("@o", so), ("@c", customer));
+		fx.Execute("INSERT INTO 销售订单_订单子表 (销售订单号, 行号, 分类行号, 客户编号, 物料编号, 数量, 销售单位, 预出仓库, 状态) VALUES (@o, 1, 1, @c, @n, 6, N'件', 'W2', 'NA')", ("@o", so), ("@c", customer), ("@n", item));
+		fx.Execute("INSERT INTO 计划管理_供需展开 (物料编号, 预测单号, 预测行号, 审核单号, 审核行号, 供需日期, 令单形态, 令单原量, 令单余量) VALUES (@n, @o, 1, '*********', 0, @d, '7', 6, 6)", ("@n", item), ("@o", so), ("@d", DateTime.Today.AddDays(5)));
+		var entry = Jobs.OpenEntry(fx.Login(), Group, Dir + "queryfuture.aspx");
+		var f = entry.Frame("frame02").Form();
+		Assert.True(entry.Frame("frame01").Form().Toolbar("Toolbar1", "btnQuery").HasScript("queryfuture02"));
+		f["txtID"] = item;
+		var shown = f.Submit();
+		Assert.False(shown.Html.Contains("Exception"), shown.Text);
+		var row = shown.Table("DataGridPro1_theDataGrid").Single(l => l.Length > 8 && l[3] == so);
+		Assert.Equal("客户销售订单,6,6", string.Join(",", row[2], row[6], row[7]));
+	}
 }
