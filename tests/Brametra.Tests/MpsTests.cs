@@ -473,4 +473,25 @@ public class MpsTests
 		Assert.Contains("/brametra/PlanManage/MpsCount/CrystalReport1.rpt", shown);
 		Assert.Contains(" and ({计划管理_供需展开.预测单号}>='SO-A' and {计划管理_供需展开.预测单号}<='SO-K')", shown);
 	}
+
+	[Fact]
+	public void Edit_plan_lists_the_items_got_as_chosen_under_purchase()
+	{
+		// 购制 in the left frame: 采购 lists the bought MPS item, not the made one; the item box's double-click
+		// calls a function the page defines
+		string made = Code("MW"), bought = Code("MW");
+		SeedItem(made, "MPS");
+		SeedItem(bought, "MPS");
+		fx.Execute("UPDATE 物料档案_基本档案 SET 购制 = 'P' WHERE 物料编号 = @n", ("@n", bought));
+		var entry = Jobs.OpenEntry(fx.Login(), "主生产计划", "PlanManage/MpsManage/mpsedit.aspx");
+		var right = entry.Frame("edit_right").Form();
+		var left = entry.Frame("edit_left");
+		Assert.True(left.HasScript("function txtdblclick()"), left.Html);
+		var f = left.Form();
+		f.Select("ddlPurchase", "采购");
+		Assert.True(f.PostBack("ddlPurchase").HasScript("edit_right"));
+		var listed = right.Submit();
+		Assert.Contains(bought, listed.Text);
+		Assert.DoesNotContain(made, listed.Text);
+	}
 }

@@ -7,6 +7,14 @@
 		<meta name="CODE_LANGUAGE" content="C#">
 		<meta name="vs_defaultClientScript" content="JavaScript">
 		<meta name="vs_targetSchema" content="http://schemas.microsoft.com/intellisense/ie5">
+		<script language="javascript">
+			// 双击物料编号框：提交本页，服务器显示物料编号的下拉选单
+			function txtdblclick()
+			{
+				document.getElementsByName("idvalue")[0].value="true";
+				document.forms["mpsedit_leftnew"].submit();
+			}
+		</script>
 	</HEAD>
 	<body leftMargin="0" topMargin="0" MS_POSITIONING="FlowLayout">
 		<form id="mpsedit_leftnew" method="post" runat="server">
@@ -18,7 +26,13 @@
 				<TR><TD noWrap align="right"><asp:Label id="Label2" runat="server">物料分类</asp:Label></TD>
 					<TD><asp:DropDownList id="ddlType" runat="server" AutoPostBack="True" Width="130px"></asp:DropDownList></TD></TR>
 				<TR><TD noWrap align="right"><asp:Label id="Label3" runat="server">购制</asp:Label></TD>
-					<TD><asp:DropDownList id="ddlPurchase" runat="server" AutoPostBack="True" Width="130px"></asp:DropDownList></TD></TR>
+					<TD><asp:DropDownList id="ddlPurchase" runat="server" AutoPostBack="True" Width="130px">
+							<asp:ListItem Value="" Selected="True">请选择</asp:ListItem>
+							<asp:ListItem Value="M">自制</asp:ListItem>
+							<asp:ListItem Value="W">委外</asp:ListItem>
+							<asp:ListItem Value="P">采购</asp:ListItem>
+							<asp:ListItem Value="C">成品</asp:ListItem>
+						</asp:DropDownList></TD></TR>
 				<TR><TD noWrap align="right"><asp:Label id="Label4" runat="server">上次MPS计算</asp:Label></TD>
 					<TD><asp:DropDownList id="ddlDate" runat="server" AutoPostBack="True" Width="130px"></asp:DropDownList></TD></TR>
 			</TABLE>
