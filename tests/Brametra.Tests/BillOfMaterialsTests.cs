@@ -706,4 +706,16 @@ public class BillOfMaterialsTests
 		Assert.Equal(5m, fx.Scalar<decimal>("SELECT 构成数量 FROM 产品结构_结构文件 WHERE 父项编号 = 'BJA' AND 子项编号 = 'BJAS'"));
 		Assert.Equal(3m, fx.Scalar<decimal>("SELECT 构成数量 FROM 产品结构_结构文件 WHERE 父项编号 = 'BJA' AND 子项编号 = 'BJAC2'"));
 	}
+
+	[Fact]
+	public void Bomedit_record_query_opens_its_dialog_where_there_is_no_showModalDialog()
+	{
+		// 记录查询 registers its window.showModalDialog in the click: the Chromium fallback must come before it
+		var top = Jobs.OpenEntry(fx.Login(), Group, Dir + "bomedit.aspx").Frame("frame_top").Form().Toolbar("Toolbar1", "btnRecordQuery");
+		int call = top.Html.IndexOf("window.showModalDialog(\"bomedit_recordquery.aspx\"", StringComparison.Ordinal);
+		int fallback = top.Html.IndexOf("window.showModalDialog=function", StringComparison.Ordinal);
+		Assert.True(call >= 0 && fallback >= 0 && fallback < call, top.Html);
+		var log = top.Get("bomedit_recordquery.aspx").Frame("frame_dialog");
+		Assert.True(log.Status == 200 && log.Text.Contains("事件描述"), log.Text);
+	}
 }

@@ -309,7 +309,7 @@ namespace brametra.ProductData.BillOfMaterials
 			}
 			else if(sender.ToString()== "ToolbarButton - btnRecordQuery")
 			{
-				RegisterClientScriptBlock("strscript1234","<script language=javascript> window.showModalDialog(\"bomedit_recordquery.aspx\",null,\"dialogWidth:525px;dialogHeight:380px;help:no;unadorned:yes;resizable:yes;status:no\");</script>");
+				JSUtil.RegisterClientScriptBlock(this,"<script language=javascript> window.showModalDialog(\"bomedit_recordquery.aspx\",null,\"dialogWidth:525px;dialogHeight:380px;help:no;unadorned:yes;resizable:yes;status:no\");</script>");
 			}
 			else if(sender.ToString()== "ToolbarButton - btnTechQuery")
 			{
