@@ -146,13 +146,12 @@ namespace brametra.Office.ComManage
             Table = theDB.theDataSet.Tables["销售订单_地区商品"];
          for( int I=0;I<Table.Rows.Count;I++)
          {
-             // Cell I+1 receives the text after character 8 of the formatted time. The row count
+             // Cell I+1 receives the time part of the formatted time. The row count
              // must stay below the column count or the cell index overflows.
-             DataGridPro1.theDataGrid.Items[0].Cells[I + 1].Text = Table.Rows[I][1].ToString().Substring(8);
+             DataGridPro1.theDataGrid.Items[0].Cells[I + 1].Text = Table.Rows[I][1].ToString().Split(' ')[1];
          }
-         // The first 8 characters of the first record go in the date column; the cut assumes a
-         // fixed-width date format.
-         DataGridPro1.theDataGrid.Items[0].Cells[0].Text = Table.Rows[0][1].ToString().Substring(0, 8);
+         // The date part of the first record goes in the date column.
+         DataGridPro1.theDataGrid.Items[0].Cells[0].Text = Table.Rows[0][1].ToString().Split(' ')[0];
                
    }
 

@@ -76,7 +76,7 @@ namespace brametra.Office.ComManage
             this.Table = idb.theDataSet.Tables["销售订单_地区商品"];
             if (this.Table.Rows.Count >= 1)
             {
-                this.DataGridPro1.theDataGrid.Items[t].Cells[this.DataGridPro1.theDataGrid.Columns.Count - 1].Text = this.Table.Rows[0][3].ToString().Substring(0, 8);
+                this.DataGridPro1.theDataGrid.Items[t].Cells[this.DataGridPro1.theDataGrid.Columns.Count - 1].Text = this.Table.Rows[0][3].ToString().Split(new char[] { ' ' })[0];
                 szQueryDB = " select * from 协同办公_排班设置 ";
                 DBZenberia idb2 = new DBZenberia();
                 idb2.ExecuteSelectCommand(szQueryDB, "销售订单_地区商品");
