@@ -118,19 +118,17 @@ namespace brametra.Office.ComManage
     {
         ListHead();
         int TI=0;        
-        // Each test is true whenever the cell is not null, and a database NULL arrives as DBNull
-        // rather than null, so the first branch is taken for every row and TI is always 6.
-        if (Table.Rows[0][14] != null || Table.Rows[0][14].ToString() != "")
+        if (Table.Rows[0][14] != null && Table.Rows[0][14].ToString() != "")
         {
             TI = 6;                  
         }
-        else if (Table.Rows[0][13] != null || Table.Rows[0][13].ToString() != "")
+        else if (Table.Rows[0][13] != null && Table.Rows[0][13].ToString() != "")
         {
             TI = 5;
             Label8.Visible = false;
             txtTime6.Visible = false;           
         }
-        else if (Table.Rows[0][12] != null || Table.Rows[0][12].ToString() != "")
+        else if (Table.Rows[0][12] != null && Table.Rows[0][12].ToString() != "")
         {
             TI = 4;
             Label8.Visible = false;
@@ -139,7 +137,7 @@ namespace brametra.Office.ComManage
             txtTime5.Visible = false;
                       
         }
-        else if (Table.Rows[0][11] != null || Table.Rows[0][11].ToString() != "")
+        else if (Table.Rows[0][11] != null && Table.Rows[0][11].ToString() != "")
         {
             TI = 3;
             Label8.Visible = false;
@@ -149,7 +147,7 @@ namespace brametra.Office.ComManage
             Label6.Visible = false;
             txtTime4.Visible = false;
         }
-        else if (Table.Rows[0][10] != null || Table.Rows[0][10].ToString() != "")
+        else if (Table.Rows[0][10] != null && Table.Rows[0][10].ToString() != "")
         {
             TI = 2;
             Label8.Visible = false;
@@ -161,7 +159,7 @@ namespace brametra.Office.ComManage
             Label5.Visible = false;
             txtTime3.Visible = false;
         }
-        else if (Table.Rows[0][9] != null || Table.Rows[0][9].ToString() != "")
+        else if (Table.Rows[0][9] != null && Table.Rows[0][9].ToString() != "")
         {
             TI = 1;
             Label8.Visible = false;
