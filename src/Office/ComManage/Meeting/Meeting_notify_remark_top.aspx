@@ -12,6 +12,11 @@
 	<body leftMargin="0" topMargin="0" MS_POSITIONING="FlowLayout">
 		<form id="Meeting_notify_remark_top" method="post" runat="server">
 			<iewc:Toolbar id="f_toolbar" runat="server" Width="100%">
+				<iewc:ToolbarButton id="btnAdd" Text="增加会议通知" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
+				<iewc:ToolbarButton id="btnEdit" Text="修改会议通知" ImageUrl="~/images/blank.gif" Enabled="False"></iewc:ToolbarButton>
+				<iewc:ToolbarButton id="btnDelete" Text="删除会议通知" ImageUrl="~/images/blank.gif" Enabled="False"></iewc:ToolbarButton>
+				<iewc:ToolbarSeparator></iewc:ToolbarSeparator>
+				<iewc:ToolbarButton id="btnExit" Text="退出" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
 			</iewc:Toolbar>
 		</form>
 	</body>

@@ -8,10 +8,44 @@
 		<meta name="CODE_LANGUAGE" content="C#">
 		<meta name="vs_defaultClientScript" content="JavaScript">
 		<meta name="vs_targetSchema" content="http://schemas.microsoft.com/intellisense/ie5">
+		<script language="javascript">
+		// 工具条事件：IE 的 event，或 Chromium 中调用者传来的事件对象
+		function TbEvent()
+		{
+			var e = toolbar_onbuttonclick.caller && toolbar_onbuttonclick.caller.arguments[0];
+			if (!e || !e.srcNode) e = window.event;
+			e.returnValue = false;
+			return e;
+		}
+		// 工具条：保存（表单连同附件提交，带上对话框的大小，附件超出上传容量时用它恢复）；退出
+		function toolbar_onbuttonclick()
+		{
+			var e = TbEvent(), f = document.forms["Meeting_summary_add"], t = window.top;
+			if (e.srcNode.id == "btnSave")
+			{
+				f.action = "Meeting_summary_add.aspx?action=buttonclick&windowsize=" + escape(t.dialogWidth ? t.dialogWidth + "," + t.dialogHeight : t.outerWidth + "," + t.outerHeight);
+				f.submit();
+			}
+			else if (e.srcNode.id == "btnExit")
+				window.close();
+		}
+		// 对话框恢复为 size（"宽,高"）
+		function RetrievesWindowSize(size)
+		{
+			var a = size.split(","), t = window.top;
+			if (a.length < 2)
+				return;
+			if (t.dialogWidth) { t.dialogWidth = a[0]; t.dialogHeight = a[1]; }
+			else try { t.resizeTo(parseInt(a[0]), parseInt(a[1])); } catch (x) {}
+		}
+		</script>
 	</HEAD>
 	<body leftMargin="0" topMargin="0" MS_POSITIONING="FlowLayout">
-		<form id="Meeting_summary_add" method="post" runat="server">
+		<form id="Meeting_summary_add" method="post" runat="server" enctype="multipart/form-data">
 			<iewc:Toolbar id="f_toolbar" runat="server" Width="100%">
+				<iewc:ToolbarButton id="btnSave" Text="保存" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
+				<iewc:ToolbarSeparator></iewc:ToolbarSeparator>
+				<iewc:ToolbarButton id="btnExit" Text="退出" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
 			</iewc:Toolbar>
 			<table cellSpacing="3" cellPadding="0" border="0">
 				<tr><td noWrap><asp:Label id="Label1" runat="server">会议名称</asp:Label></td><td><asp:Label id="LbeMeetingName" runat="server"></asp:Label></td><td noWrap><asp:Label id="Label2" runat="server">会议主题</asp:Label></td><td><asp:Label id="LbeMeetingSubject" runat="server"></asp:Label></td></tr>
