@@ -11,18 +11,24 @@
 	</HEAD>
 	<body leftMargin="0" topMargin="0" MS_POSITIONING="FlowLayout">
 		<form id="work_main_budget_edit" method="post" runat="server">
-			<asp:Label id="Label1" runat="server"></asp:Label>
-			<asp:Label id="Label2" runat="server"></asp:Label>
-			<asp:Label id="Label3" runat="server"></asp:Label>
-			<asp:Label id="Label4" runat="server"></asp:Label>
-			<asp:TextBox id="TextBox1" runat="server"></asp:TextBox>
-			<asp:TextBox id="TextBox2" runat="server"></asp:TextBox>
-			<asp:TextBox id="TextBox3" runat="server"></asp:TextBox>
-			<asp:TextBox id="TextBox4" runat="server"></asp:TextBox>
 			<iewc:Toolbar id="Toolbar1" runat="server" Width="100%">
 				<iewc:ToolbarButton id="btnSave" Text="保存" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
 				<iewc:ToolbarButton id="btnCancel" Text="取消" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
 			</iewc:Toolbar>
+			<table cellSpacing="0" cellPadding="4" border="0" style="FONT-SIZE: 9pt">
+				<tr>
+					<td><asp:Label id="Label1" runat="server">部门名称</asp:Label></td>
+					<td><asp:TextBox id="TextBox1" runat="server" Width="120px"></asp:TextBox></td>
+					<td><asp:Label id="Label2" runat="server">年月</asp:Label></td>
+					<td><asp:TextBox id="TextBox2" runat="server" Width="120px"></asp:TextBox></td>
+				</tr>
+				<tr>
+					<td><asp:Label id="Label3" runat="server">预算金额</asp:Label></td>
+					<td><asp:TextBox id="TextBox3" runat="server" Width="120px"></asp:TextBox></td>
+					<td><asp:Label id="Label4" runat="server">实际领用金额</asp:Label></td>
+					<td><asp:TextBox id="TextBox4" runat="server" Width="120px"></asp:TextBox></td>
+				</tr>
+			</table>
 		</form>
 	</body>
 </HTML>

@@ -10,17 +10,14 @@
 	</HEAD>
 	<body leftMargin="0" topMargin="0" MS_POSITIONING="FlowLayout">
 		<form id="Meeting_Details" method="post" runat="server">
-			<span id="divName" runat="server"></span>
-			<span id="divSubject" runat="server"></span>
-			<span id="divStartTime" runat="server"></span>
-			<span id="divZhuchi" runat="server"></span>
-			<span id="divShuji" runat="server"></span>
-			<span id="divDengji" runat="server"></span>
-			<span id="divDengjiTime" runat="server"></span>
-			<span id="divContent" runat="server"></span>
-			<span id="divAttendence" runat="server"></span>
-			<span id="divAddress" runat="server"></span>
-			<span id="divEndTime" runat="server"></span>
+			<table cellSpacing="3" cellPadding="0" border="0">
+				<tr><td noWrap>会议名称</td><td><span id="divName" runat="server"></span></td><td noWrap>会议主题</td><td><span id="divSubject" runat="server"></span></td></tr>
+				<tr><td noWrap>开始时间</td><td><span id="divStartTime" runat="server"></span></td><td noWrap>结束时间</td><td><span id="divEndTime" runat="server"></span></td></tr>
+				<tr><td noWrap>主 持 人</td><td><span id="divZhuchi" runat="server"></span></td><td noWrap>书 记 员</td><td><span id="divShuji" runat="server"></span></td></tr>
+				<tr><td noWrap>登 记 人</td><td><span id="divDengji" runat="server"></span></td><td noWrap>登记时间</td><td><span id="divDengjiTime" runat="server"></span></td></tr>
+				<tr><td noWrap>出席人员</td><td><span id="divAttendence" runat="server"></span></td><td noWrap>会议地点</td><td><span id="divAddress" runat="server"></span></td></tr>
+				<tr><td noWrap vAlign="top">会议说明</td><td colSpan="3"><span id="divContent" runat="server"></span></td></tr>
+			</table>
 		</form>
 	</body>
 </HTML>
