@@ -203,6 +203,53 @@ public class ComManageTests
 		Assert.StartsWith("2099/1/1", row[^1]);
 	}
 
+	/// <summary>考勤管理 / 上下班登记: a double click on the row of a day whose month and day have two digits opens the day's
+	/// registrations with its whole date, and as many times as the shift sets (two), each with its caption.</summary>
+	[Fact]
+	public void Attendance_day_opens_with_its_date_and_the_shifts_registrations()
+	{
+		string user = Key("u");
+		fx.Execute("INSERT INTO 基础信息_员工编号 (员工编号, 用户帐号, 员工姓名, 部门编号) VALUES (@u, @u, @u, N'01');" +
+			"INSERT INTO 协同办公_上下班登记 (用户帐号, 上下班登记次序, 上下班登记时间) VALUES (@u, N'1', N'2099-12-15 08:30'), (@u, N'2', N'2099-12-15 17:40')", ("@u", user));
+		var main = OpenEntry(fx.Login(), Group, "Office/ComManage/attend.aspx").Frame("frame_main");
+		var f = main.Form();
+		f["DataGridPro1_iMouseClickedRowIndex"] = f["DataGridPro1_iMouseDblClickedRowIndex"] = RowIndex(main, "姓名", user).ToString();
+		f["DataGridPro1_iMouseDblClickedColumnIndex"] = "1";
+		Assert.True(f.Submit().HasScript("attend_main_wang.aspx"));
+		var day = main.Get("attend_main_wang.aspx");
+		Assert.True(day.Status == 200, day.Text);
+		Assert.Equal(new[] { "2099/12/15", "8:30:00", "17:40:00" }, new[] { "txtTime", "txtTime1", "txtTime2" }.Select(n => day.Form()[n]));
+		Assert.False(day.Form().Has("txtTime3"));
+		Assert.DoesNotContain("()", day.Text);
+	}
+
+	/// <summary>列车时刻查询: a double click on a train found between two stations opens its detail: the times and fares over
+	/// the train's stops.</summary>
+	[Fact]
+	public void Train_detail_shows_times_fares_and_stops()
+	{
+		string t = Key("T"), sa = Key("站"), sb = Key("站"), kind = Key("K");
+		fx.Execute("INSERT INTO 协同办公_车站名称 (车站名称, 车站编号) VALUES (@sa, @sa), (@sb, @sb);" +
+			"INSERT INTO 协同办公_列车类别 (类别编号, 类别名称) VALUES (@k, N'特快');" +
+			"INSERT INTO 协同办公_车次编号 (车次, 车次编号, 开车时间, 到达时间, 公里数, 天数, 类别编号, 始发站, 终点站) VALUES (@t, @t, N'8.30', N'12', 300, 0, @k, @sa, @sb);" +
+			"INSERT INTO 协同办公_车站次序 (车次编号, 车站编号, 车站序号, 天数, 公里数, 发车时间, 到站时间) VALUES (@t, @sa, 1, 0, 0, N'8.30', N'0'), (@t, @sb, 2, 0, 300, N'0', N'12');" +
+			"INSERT INTO 协同办公_类别价格 (公里数, 特快, 特快卧铺) VALUES (300, N'40,62', N'70,73,76,108,114,')", ("@t", t), ("@sa", sa), ("@sb", sb), ("@k", kind));
+		var j = Open(fx.Login(), "公共信息", "Office/publicInfo/TrainTransport.aspx");
+		var q = j.Top.Get("TrainTransport_Query_dialog.aspx").Frame("frame_dialog").Form();
+		q["TxtStartStation"] = sa;
+		q["TxtEndStation"] = sb;
+		Assert.True(Returned(q.Toolbar("Toolbar1", "btnOk")));
+		var main = j.Main.Get("TrainTransport_main.aspx?Event=Query");
+		var f = main.Form();
+		f["DataGridPro1_iMouseClickedRowIndex"] = f["DataGridPro1_iMouseDblClickedRowIndex"] = "0";
+		f["DataGridPro1_iMouseDblClickedColumnIndex"] = "1";
+		Assert.True(f.Submit().HasScript("TrainTransport_Particular_Query.aspx"));
+		var d = main.Get("TrainTransport_Particular_Query.aspx");
+		var top = d.Frame("frame_top").Form();
+		Assert.Equal(new[] { "8:30", "当天12:00", "3小时30分钟", "40", "114" }, new[] { "TextBox1", "TextBox2", "TextBox3", "TextBox4", "TextBox10" }.Select(n => top[n]));
+		Assert.Contains(sb, d.Frame("frame_main").Text);
+	}
+
 	/// <summary>日程安排查询 lists the staff's plans with their names; 搜索 (the shared search dialog) narrows
 	/// the list to one plan.</summary>
 	[Fact]

@@ -259,6 +259,43 @@ public class MeetingLibraryTests
 		Assert.Equal(1, fx.Scalar<int>("SELECT COUNT(*) FROM 协同办公_会议信息 WHERE 会议名称 = @n", ("@n", m2)));
 	}
 
+	/// <summary>会议管理 / 会议纪要 and 发布通知: the summary dialog's 增加会议纪要 opens the summary form, whose 保存 (its script posts
+	/// the form with its attachments as ?action=buttonclick) writes the summary and returns to the summary frame; the notices
+	/// dialog's 增加会议通知 opens the notice form, which refuses an empty title and saves a notice.</summary>
+	[Fact]
+	public void Meeting_summary_and_notice_are_added_from_their_toolbars()
+	{
+		string m = Key("会"), title = Key("纪要"), notice = Key("通知");
+		fx.Execute("INSERT INTO 协同办公_会议信息 (会议名称, 会议主题, 开始时间, 结束时间, 主持人, 登记人, 出席人员, 会议地点) VALUES (@m, N'年度计划', '2026-12-20 09:00', '2026-12-20 10:00', N'admin', N'admin', N'admin', N'三楼')", ("@m", m));
+		int no = fx.Scalar<int>("SELECT 会议序号 FROM 协同办公_会议信息 WHERE 会议名称 = @m", ("@m", m));
+		var entry = OpenEntry(fx.Login(), "日常办公", "Office/ComManage/meeting.aspx");
+		var j = new Job { Entry = entry, Top = entry.Get("Meeting/Meeting_top.aspx?page=summary"), Main = entry.Get("Meeting/Meeting_summary.aspx") };
+		SelectRow(j, "会议名称", m);
+		j.Top = Post(j.Top, "Meeting_top.aspx?action=EnableRemark");
+		Assert.True(j.Top.Form().Toolbar("tbSummary", "btnSummary").HasScript("Meeting_summary.aspx?action=Add"));
+		Assert.True(Post(j.Main, "Meeting_summary.aspx?action=Add").HasScript("Meeting_summary_remark.aspx?MeetingNO=" + no));
+		var top = j.Main.Get("Meeting_summary_remark.aspx?MeetingNO=" + no).Frame("frame_top");
+		Assert.True(top.Form().Toolbar("f_toolbar", "btnAdd").HasScript("Meeting_summary_add.aspx?MeetingNO=" + no));
+		var add = top.Get("Meeting_summary_add.aspx?MeetingNO=" + no);
+		Assert.True(add.HasScript("Meeting_summary_add.aspx?action=buttonclick"), string.Join("\n", add.Scripts));
+		var f = add.Form();
+		f["txtTitle"] = title;
+		f["txtContent"] = "一、确定明年目标。";
+		var saved = PostMultipart(add, f, new Uri(add.Url, "Meeting_summary_add.aspx?action=buttonclick&windowsize=505,310"), new[] { "inputAttach1", "inputAttach2", "inputAttach3" });
+		Assert.True(saved.HasScript("Meeting_summary_remark_below.aspx?MeetingNO=" + no), saved.Text);
+		Assert.Equal(title, fx.Scalar<string>("SELECT 纪要主题 FROM 协同办公_会议信息 WHERE 会议序号 = @n", ("@n", no)));
+
+		var ntop = j.Main.Get("Meeting_notify_remark.aspx?MeetingNO=" + no).Frame("frame_top");   // 发布通知's dialog
+		Assert.True(ntop.Form().Toolbar("f_toolbar", "btnAdd").HasScript("Meeting_notift_add.aspx?MeetingNO=" + no));
+		var nf = ntop.Get("Meeting_notift_add.aspx?MeetingNO=" + no).Form();
+		nf["txtContent"] = "周一上午九点";
+		nf["txtRange"] = "admin";
+		Assert.Contains("[通知标题]不能为空，请填写！", nf.Toolbar("Toolbar1", "btnSave").Alerts);
+		nf["txtTitle"] = notice;
+		Assert.Contains("通知已经发布。", nf.Toolbar("Toolbar1", "btnSave").Text);
+		Assert.Equal(no, fx.Scalar<int>("SELECT 会议序号 FROM 协同办公_会议通知 WHERE 通知标题 = @t", ("@t", notice)));
+	}
+
 	/// <summary>The page's form posted to the address its script names.</summary>
 	static Page Post(Page p, string action) => p.Browser.Post(new Uri(p.Url, action), p.Form().Fields);
 }
