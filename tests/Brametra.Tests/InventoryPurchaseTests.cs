@@ -315,6 +315,45 @@ public class InventoryPurchaseTests
 		Assert.Equal(6.0, fx.Scalar<double>("SELECT 验收数量 FROM 仓储库存_采购记录 WHERE 单据编号 = @n AND 单据行号 = 2", ("@n", receipt)));
 	}
 
+	/// <summary>采购检验 and 直接收料检验: 修改 → 保存 takes the document's old lines out of the receipt's 验收数量 before
+	/// adding the grid's (unchanged 4 stays 4, 5 makes 5), and 删除 takes them out (it counted them twice and kept them).</summary>
+	[Theory]
+	[InlineData("purchasetest.aspx", "purchasetext", "IPX")]
+	[InlineData("directtest.aspx", "directtext", "IDX")]
+	public void Inspection_EditAndDelete_KeepTheReceiptsAcceptedQuantity(string page, string prefix, string key)
+	{
+		Seed(key + "-S", key + "1", key + "-1");
+		string receipt;
+		if (prefix == "purchasetext")
+		{
+			Order(key + "-PO1", key + "-S", key + "1", key + "-1");
+			fx.Execute("UPDATE 采购进货_订单子表 SET 数量 = 20 WHERE 采购订单号 = @n", ("@n", key + "-PO1"));
+			receipt = ReceiveOrder(key + "-PO1", key + "-S", (1, "15"));
+		}
+		else
+			receipt = Receive(key + "-S", key + "1", (key + "-1", "15"));
+		string number = Inspect(page, prefix, key + "-S", receipt, (1, "4"));
+		double Accepted() => fx.Scalar<double>("SELECT ISNULL(验收数量, 0) FROM 仓储库存_采购记录 WHERE 单据编号 = @n AND 单据行号 = 1", ("@n", receipt));
+
+		OpenTop(page, out var entry);
+		foreach (var qty in new[] { "4", "5" })
+		{
+			var top = entry.Get(prefix + "_top.aspx?SelectionNumber=" + number).Form().Toolbar("Toolbar1", "btnEdit");
+			var head = entry.Get(prefix + "_main_topEdit.aspx?strNumber=" + number);
+			var lines = entry.Get(prefix + "_main_downEdit.aspx?strNumber=" + number).Form();
+			lines["Name0Row8"] = qty;
+			top.Form().Toolbar("ToolbarEdit", "btnEditSave");
+			Assert.True(head.Form().Submit().HasScript("frame_main_down"));
+			Assert.Empty(lines.Submit().Alerts);
+			Assert.Equal(double.Parse(qty), Accepted());
+		}
+		var r = entry.Get(prefix + "_top.aspx?SelectionNumber=" + number).Form().Toolbar("Toolbar1", "btnDelete");
+		Assert.True(r.HasScript(prefix + "_top.aspx?Event=Delete"), string.Join("\n", r.Scripts));
+		Assert.Equal(200, r.Browser.Post(new Uri(r.Url, prefix + "_top.aspx?Event=Delete"), r.Form().Fields).Status);
+		Assert.Equal(0, fx.Scalar<int>("SELECT COUNT(*) FROM 仓储库存_业务子表 WHERE 业务编号 = '6301' AND 单据编号 = @n", ("@n", number)));
+		Assert.Equal(0.0, Accepted());
+	}
+
 	[Fact]
 	public void TestConfirm_ClosesOpenInspectionsOfTheChosenKind()
 	{

@@ -496,6 +496,11 @@ namespace brametra.inventory.Purchase
 			theCommand.CommandText = string.Format ("update  仓储库存_业务主表 set  单据日期='{0}',业务单位='{1}',修改日期='{2}',修改人='{3}' where 业务编号='6301' and  单据编号='{4}'" ,SqlText(str[2]),SqlText(str[3]),DateTime.Now.ToString (),SqlText(Session["uid"].ToString ()),SqlText(str[1]));
 			try{
 				theCommand.ExecuteNonQuery ();
+				//本单原有的验收数量先从收料单的验收数量中减去（明细先删后插）
+				theCommand.CommandText = "update 仓储库存_表变数量 set 验收数量=coalesce(验收数量,0)-(select sum(s.采购数量) from 仓储库存_业务子表 s where s.业务编号='6301' and s.单据编号=@p0 and s.采购订单号=仓储库存_表变数量.单据编号 and s.采购订单行号=仓储库存_表变数量.单据行号) where 数据表名='仓储库存_采购记录' and exists (select * from 仓储库存_业务子表 s where s.业务编号='6301' and s.单据编号=@p0 and s.采购订单号=仓储库存_表变数量.单据编号 and s.采购订单行号=仓储库存_表变数量.单据行号)";
+				theCommand.Parameters.Add(new SqlParameter("@p0", str[1]));
+				theCommand.ExecuteNonQuery ();
+				theCommand.Parameters.Clear();
 			}catch(Exception theEX){
 				sqlConnection1.Close ();
 				JSUtil.Alert (this,"更新仓储库存_业务主表记录出错，出错原因为：" + theEX.Message.ToString());

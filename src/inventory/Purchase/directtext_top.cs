@@ -119,6 +119,12 @@ namespace brametra.inventory.Purchase
 			
 			try
 			{
+				//本单的验收数量先从收料单的验收数量中减去
+				SqlCommand cmd = new SqlCommand("update 仓储库存_表变数量 set 验收数量=coalesce(验收数量,0)-(select sum(s.采购数量) from 仓储库存_业务子表 s where s.业务编号='6301' and s.单据编号=@p0 and s.采购订单号=仓储库存_表变数量.单据编号 and s.采购订单行号=仓储库存_表变数量.单据行号) where 数据表名='仓储库存_采购记录' and exists (select * from 仓储库存_业务子表 s where s.业务编号='6301' and s.单据编号=@p0 and s.采购订单号=仓储库存_表变数量.单据编号 and s.采购订单行号=仓储库存_表变数量.单据行号)", new SqlConnection(System.Configuration.ConfigurationSettings.AppSettings["BrametraSqlConnectionString"]));
+				cmd.Parameters.Add(new SqlParameter("@p0", strID));
+				cmd.Connection.Open();
+				cmd.ExecuteNonQuery();
+				cmd.Connection.Close();
 				hd.ExecuteDeleteCommand(strDelete);
 			}
 			catch(Exception exp)
