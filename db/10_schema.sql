@@ -81,7 +81,7 @@ GO
 CREATE TABLE [物料档案_控制档案] (
 	[自动编号] uniqueidentifier NOT NULL DEFAULT NEWID(),
 	[物料编号] nvarchar(20) NOT NULL,
-	[使用状态] int NULL,
+	[使用状态] int NULL DEFAULT 1,
 	[辅助量控制] bit NULL DEFAULT 0,
 	[批次管理] bit NULL DEFAULT 0,
 	[计划方法] nvarchar(10) NULL,

@@ -262,6 +262,25 @@ public class InventoryQueryTests
 		Assert.Contains("8", left.Text);
 	}
 
+	/// <summary>库存状况查询 按物料 lists an item made in 物料主档维护: the page leaves 使用状态 to the column's default,
+	/// an item in use (the list keeps out 作废 items, 4, and so kept out every item the program made while it was NULL).</summary>
+	[Fact]
+	public void Stock_status_lists_an_item_made_in_the_item_master()
+	{
+		string k = "SM" + Guid.NewGuid().ToString("N").Substring(0, 6).ToUpper();
+		if (fx.Scalar<int>("SELECT COUNT(*) FROM 物料档案_物料分类 WHERE 分类编号 = '97'") == 0)
+			fx.Execute("INSERT INTO 物料档案_物料分类 (分类编号, 分类名称, 末级标志, 编号级次) VALUES ('97', N'状况测试', 1, 1)");
+		var b = fx.Login();
+		Assert.Empty(ProductDataTests.AddItem(ProductDataTests.OpenItems(b, "97"), k, "状况物料").Alerts);
+		var entry = OpenEntry(b, "库存查询", "inventory/Query/circs.aspx");
+		var left = entry.Frame("frame_left");
+		var f = entry.Frame("frame_top").Form().Toolbar("Toolbar1", "btnQuery").Get("query_goods.aspx").Frame("frame_dialog").Form();
+		f["txtStartGoods"] = k; f["txtEndGoods"] = k;
+		Assert.True(Returned(f.Toolbar("Toolbar1", "btnOK")));
+		left = left.Form().Submit();
+		Assert.True(RowIndex(left, "物料编号", k) >= 0, left.Text);
+	}
+
 	/// <summary>库存调整单查询: double-clicking the number opens the adjustment picker that lists the document; an
 	/// unknown number is refused; a number shows its date and 查询 lists its lines with item and warehouse.</summary>
 	[Fact]
