@@ -406,7 +406,7 @@ CREATE TABLE [销售订单_订单子表] (
 	[产品配制] nvarchar(50) NULL,
 	[修改人] nvarchar(20) NULL,
 	[修改日期] datetime NULL,
-	[累计发货数量] float NULL,
+	[累计发货数量] float NULL DEFAULT 0,
 	[预出货日] datetime NULL,
 	[预发日期] datetime NULL,
 	[预出仓库] nvarchar(50) NULL,

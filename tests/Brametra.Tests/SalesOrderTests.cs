@@ -322,18 +322,27 @@ public class SalesOrderTests
 		Assert.Equal((8.0, 8.0), Totals(item, depot));
 	}
 
-	[Fact]
-	public void A_posted_shipment_counts_on_its_order_line_in_closing_and_in_the_mps_demand()
+	/// <summary>The planning setup MPS需求展开 needs (计划参数, 排程参数, 30 days of 工厂日历) and a new MPS item of
+	/// SOC1's base data with <paramref name="onHand"/> on hand; its code.</summary>
+	string SeedMpsItem(double onHand)
 	{
 		SeedBase();
 		fx.Execute("IF NOT EXISTS (SELECT * FROM 计划管理_计划参数 WHERE 关键字 = '1') INSERT INTO 计划管理_计划参数 (关键字, 上次计划, 冻结天数, 截止天数, 截止日期, 预测版本, 编码) VALUES ('1', 0, 0, 365, @d, '1', '')", ("@d", DateTime.Today.AddYears(1)));
 		fx.Execute("IF NOT EXISTS (SELECT * FROM 计划管理_排程参数 WHERE 关键字 = '2') INSERT INTO 计划管理_排程参数 (关键字, 上次计划) VALUES ('2', 0)");
 		for (var day = DateTime.Today; day < DateTime.Today.AddDays(30); day = day.AddDays(1))
 			fx.Execute("IF NOT EXISTS (SELECT * FROM 基础信息_工厂日历 WHERE 公历日期 = @d) INSERT INTO 基础信息_工厂日历 (公历日期, 是否休息) VALUES (@d, 0)", ("@d", day));
-		string item = Key("SOM"), order = Key("O"), ship = Key("S"), back = Key("R");
+		string item = Key("SOM");
 		fx.Execute("INSERT INTO 物料档案_基本档案 (物料编号, 物料名称, 物料规格, 库存, 购制, 计划员) VALUES (@i, N'订单成品', '', 'S', 'M', N'001')", ("@i", item));
 		fx.Execute("INSERT INTO 物料档案_控制档案 (物料编号, 计划方法, 需求运算, 使用状态, 消耗算法, 超过时界算法, 需求时界, 计划时界, 最小订货量, 最大订货量, 订货基数, MRP提前期) VALUES (@i, 'MPS', 'Y', 1, N'取最大值', N'取预测值', 2, 4, 1, 1000, 1, 0)", ("@i", item));
-		fx.Execute("INSERT INTO 物料档案_数量档案 (物料编号, 物料单位, 安全库存, 现有数量) VALUES (@i, N'件', 0, 5)", ("@i", item));
+		fx.Execute("INSERT INTO 物料档案_数量档案 (物料编号, 物料单位, 安全库存, 现有数量, 销售单位) VALUES (@i, N'件', 0, @q, N'件')", ("@i", item), ("@q", onHand));
+		fx.Execute("INSERT INTO 物料档案_成本档案 (物料编号, 参考售价, 最低售价) VALUES (@i, 10, 1)", ("@i", item));
+		return item;
+	}
+
+	[Fact]
+	public void A_posted_shipment_counts_on_its_order_line_in_closing_and_in_the_mps_demand()
+	{
+		string item = SeedMpsItem(5), order = Key("O"), ship = Key("S"), back = Key("R");
 		fx.Execute("INSERT INTO 仓储库存_物料数量 (批次编号, 物料编号, 仓库编号, 现有数量) VALUES ('**********', @i, 'SOW', 5)", ("@i", item));
 		fx.Execute("INSERT INTO 销售订单_订单主表 (销售订单号, 状态, 客户编号, 单据日期) VALUES (@o, 'OP', 'SOC1', '2031-3-1')", ("@o", order));
 		fx.Execute(@"INSERT INTO 销售订单_订单子表 (销售订单号, 行号, 客户编号, 物料编号, 数量, 状态, 预出仓库, 库存, 预发日期, 预完工日, 累计发货数量)
@@ -355,6 +364,41 @@ public class SalesOrderTests
 		entry.Frame("frame_top").Form().Submit();
 		var below = b.Get(new Uri(entry.Url, "close_below.aspx"));
 		Assert.True(Jobs.RowIndex(below, "出货量", "5") == 0 && Jobs.RowIndex(below, "退货量", "1") == 0, below.Text);
+	}
+
+	[Fact]
+	public void An_order_entered_and_approved_from_the_menu_is_planned_by_the_mps_demand_run()
+	{
+		string item = SeedMpsItem(0);
+		var b = fx.Login();
+		var entry = Jobs.OpenEntry(b, Group, Dir + "create.aspx");
+		var top = entry.Frame("frame_top").Form().Toolbar("Toolbar1", "btnAdd");
+		var main = b.Get(new Uri(entry.Url, "create_main.aspx"));
+		var addbom = b.Get(new Uri(entry.Url, "create_addbom.aspx"));
+		string no = main.Form()["txtSaleOrderID"];
+		var f = main.Form();
+		f["txtClientID"] = "SOC1"; f["txtDepot"] = "SOW"; f["txtPrepDate"] = DateTime.Today.AddDays(20).ToString("yyyy/M/d"); f["txtInvoiceAddress"] = "A1";
+		main = f.Submit();
+		top.Form().Toolbar("Toolbar2", "btnAddRow");
+		main = main.Form().Submit();
+		addbom = addbom.Form().Submit();
+		var g = addbom.Form();
+		g["text2"] = item; g["text10"] = "12"; g["text20"] = DateTime.Today.AddDays(20).ToString("yyyy/M/d");
+		addbom = g.Submit();
+		top.Form().Toolbar("Toolbar2", "btnSaveAdd");
+		main.Form().Submit();
+		Assert.True(addbom.Form().Submit().HasScript("create_main"));
+		main.Form().Submit();
+
+		var j = Jobs.Open(b, Group, Dir + "auditing.aspx");
+		Jobs.SelectRow(j, "销售订单号", no);
+		Confirm(j.Top, "btnAuditing", "auditing_top.aspx?Auditing=Yes");
+		j.Main.Form().Submit();
+		Assert.Equal("OP", LineState(no, 1));
+
+		var run = Jobs.OpenEntry(b, "MPS需求展开", "PlanManage/MpsCount/countdemand.aspx").Form().Toolbar("Toolbar1", "btnCalculate");
+		Assert.True(run.HasScript("展开完毕"), run.Text);
+		Assert.Equal(12m, fx.Scalar<decimal>("SELECT SUM(建议计划量) FROM 计划管理_供需主表 WHERE 物料编号 = @i", ("@i", item)));
 	}
 
 	[Theory]

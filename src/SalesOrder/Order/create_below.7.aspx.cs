@@ -347,7 +347,7 @@ namespace brametra.SalesOrder.Order
 							break;
 						}
 						
-						strFields += ", 预出货日= @ShipDate";
+						strFields += ", 预出货日= @ShipDate, 预发日期= @ShipDate";
 						dbCommand.Parameters.AddWithValue("@ShipDate",Request.Form[string.Format("text{0}",i.ToString())].ToString().Trim());
 					}
 
@@ -526,8 +526,8 @@ namespace brametra.SalesOrder.Order
 					}
 					else if(dt.Columns[i].Caption.ToString() == "预出货日")
 					{
-						strFields += ",预出货日";
-						strValues += ",@c" + i.ToString();
+						strFields += ",预出货日,预发日期";
+						strValues += ",@c" + i.ToString() + ",@c" + i.ToString();
 						dbCommand.Parameters.AddWithValue("@c" + i.ToString(),dt.Rows[iLastRow][i].ToString().Trim());
 					}
 					else if(dt.Columns[i].Caption.ToString() == "预完工日")

@@ -1187,8 +1187,9 @@ namespace brametra.SalesOrder.Order
                         }
                         else if (dt.Columns[k].Caption.ToString() == "预出货日")
                         {
-                            strFields += ",预出货日";
-                            strValues += ",'" + SqlText(dt.Rows[j][k].ToString().Trim()) + "'";
+                            strFields += ",预出货日,预发日期";
+                            strValues += ",'" + SqlText(dt.Rows[j][k].ToString().Trim()) + "',@v" + k.ToString();
+                            objSqlCmd.Parameters.Add("@v" + k.ToString(), dt.Rows[j][k].ToString().Trim());
                         }
                         else if (dt.Columns[k].Caption.ToString() == "预完工日")
                         {

@@ -1981,6 +1981,7 @@ namespace brametra.SalesOrder.Order
 						bool bInspect=false;
 						string strBomID=ViewState["BomID"].ToString().Trim();
 						int count = int.Parse(ViewState["iSelection"].ToString().Trim())+1;
+						string strShipDate=null;
 
 						strFields=" 修改次数=修改次数+1 ";
 						//修改已经添加的一行的各个属性
@@ -2234,7 +2235,8 @@ namespace brametra.SalesOrder.Order
 														bInspect=true;
 														break;
 												}
-												strFields=strFields+", 预出货日= '"+SqlText(Request.Form[String.Format("text{0}",k.ToString())].ToString().Trim())+"'";
+												strFields=strFields+", 预出货日= '"+SqlText(Request.Form[String.Format("text{0}",k.ToString())].ToString().Trim())+"', 预发日期= @ShipDate";
+												strShipDate=Request.Form[String.Format("text{0}",k.ToString())].ToString().Trim();
 										}
 
 										//状态只读
@@ -2263,6 +2265,7 @@ namespace brametra.SalesOrder.Order
 						//更新销售订单_订单子表总数据
 						sqlCom.CommandText=String.Format("update  销售订单_订单子表  set {0}   where   销售订单号=@SaleOrderID  and   行号={1}",strFields,count);
 						sqlCom.Parameters.Add(new SqlParameter("@SaleOrderID",ViewState["strSelectBelow"].ToString()));
+						sqlCom.Parameters.Add(new SqlParameter("@ShipDate",ParamValue(strShipDate)));
 						try
 						{
 								sqlCom.ExecuteNonQuery();
@@ -2375,8 +2378,8 @@ namespace brametra.SalesOrder.Order
 										}
 										else if(dtTable.Columns[i].Caption.ToString()=="预出货日")
 										{
-												strField=strField+",预出货日";
-												strValue=strValue+",'"+SqlText(dtTable.Rows[iTotRow][i].ToString().Trim())+"'";
+												strField=strField+",预出货日,预发日期";
+												strValue=strValue+",'"+SqlText(dtTable.Rows[iTotRow][i].ToString().Trim())+"',@ShipDate";
 										}
 										else if(dtTable.Columns[i].Caption.ToString()=="预完工日")
 										{
@@ -2416,6 +2419,7 @@ namespace brametra.SalesOrder.Order
 						sqlConnection1.Close();
 						sqlConnection1.Open();
 						sqlCom.CommandText=String.Format(" insert into  销售订单_订单子表({0}) values({1})",strField,strValue);
+						sqlCom.Parameters.Add(new SqlParameter("@ShipDate",dtTable.Rows[iTotRow]["预出货日"].ToString().Trim()));
 						try
 						{
 								sqlCom.ExecuteNonQuery();
