@@ -431,6 +431,27 @@ public class InventoryPurchaseTests
 		Assert.Equal(2.0, fx.Scalar<double>("SELECT 退货数量 FROM 仓储库存_采购记录 WHERE 单据编号 = @n AND 单据行号 = 1", ("@n", receipt)));
 	}
 
+	/// <summary>收料退回's 删除 takes the note's lines back out of the receipt line's 退货数量 (it kept them, so the
+	/// receipt's 在检量 stayed 15 of 20 and a new return of 20 was refused).</summary>
+	[Fact]
+	public void ComeInUntread_Delete_GivesTheReturnedQuantityBackToTheReceipt()
+	{
+		Seed("CDX-S", "CD1", "CDX-1");
+		string receipt = Receive("CDX-S", "CD1", ("CDX-1", "20"));
+		fx.Execute("UPDATE 系统数据_业务控制 SET 批次更新 = 'N' WHERE 业务编号 = '6102'");
+		try
+		{
+			string number = ReturnReceipt("CDX-S", receipt, (1, "5"));
+			OpenTop("comeinuntread.aspx", out var entry);
+			var r = entry.Get("comeinuntread_top.aspx?SelectionNumber=" + number).Form().Toolbar("Toolbar1", "btnDel");
+			Assert.True(r.HasScript("comeinuntread_top.aspx?Event=Delete"), string.Join("\n", r.Scripts));
+			Assert.Equal(200, r.Browser.Post(new Uri(r.Url, "comeinuntread_top.aspx?Event=Delete"), r.Form().Fields).Status);
+			Assert.Equal(0, fx.Scalar<int>("SELECT COUNT(*) FROM 仓储库存_业务子表 WHERE 业务编号 = '6102' AND 单据编号 = @n", ("@n", number)));
+			ReturnReceipt("CDX-S", receipt, (1, "20"));
+		}
+		finally { fx.Execute("UPDATE 系统数据_业务控制 SET 批次更新 = 'Y' WHERE 业务编号 = '6102'"); }
+	}
+
 	/// <summary>As shipped (批次更新 'Y', 立即更新) 采购收料 and 收料退回 are posted on saving: closed, their lines in
 	/// 仓储库存_调整子表 with 是否检验, where the inspection pages look for the receipt lines to inspect.</summary>
 	[Fact]

@@ -105,6 +105,12 @@ namespace brametra.inventory.Purchase
 			string mysql="Delete from 仓储库存_业务子表 where  业务编号='6102' and  单据编号='"+ViewState["SelectionNumber"].ToString().Replace("'","''")+"'"+"\n"+"Delete from 仓储库存_业务主表 where 状态='OP' and  业务编号='6102' and  单据编号='"+ViewState["SelectionNumber"].ToString().Replace("'","''")+"'";
 			try
 			{
+				//本单的退料数量先从收料单的退货数量中减去
+				SqlCommand cmd=new SqlCommand("update 仓储库存_表变数量 set 退货数量=coalesce(退货数量,0)-(select sum(s.采购数量) from 仓储库存_业务子表 s where s.业务编号='6102' and s.单据编号=@p0 and s.采购订单号=仓储库存_表变数量.单据编号 and s.采购订单行号=仓储库存_表变数量.单据行号) where 数据表名='仓储库存_采购记录' and exists (select * from 仓储库存_业务子表 s where s.业务编号='6102' and s.单据编号=@p0 and s.采购订单号=仓储库存_表变数量.单据编号 and s.采购订单行号=仓储库存_表变数量.单据行号)",new SqlConnection(System.Configuration.ConfigurationSettings.AppSettings["BrametraSqlConnectionString"]));
+				cmd.Parameters.Add(new SqlParameter("@p0",strID));
+				cmd.Connection.Open();
+				cmd.ExecuteNonQuery();
+				cmd.Connection.Close();
 				JsDelete.ExecuteDeleteCommand(mysql);
 				
 								
