@@ -10,16 +10,18 @@
 	</HEAD>
 	<body leftMargin="0" topMargin="0" MS_POSITIONING="FlowLayout">
 		<form id="mpsedit_left" method="post" runat="server">
-			<asp:Label id="Label1" runat="server"></asp:Label>
-			<asp:Label id="Label6" runat="server"></asp:Label>
-			<asp:TextBox id="txtID" runat="server" AutoPostBack="True"></asp:TextBox>
-			<asp:DropDownList id="ddlID" runat="server" AutoPostBack="True"></asp:DropDownList>
-			<asp:DropDownList id="ddlType" runat="server" AutoPostBack="True"></asp:DropDownList>
-			<asp:DropDownList id="ddlPurchase" runat="server" AutoPostBack="True"></asp:DropDownList>
-			<asp:DropDownList id="ddlDate" runat="server" AutoPostBack="True"></asp:DropDownList>
-			<asp:Label id="Label4" runat="server"></asp:Label>
-			<asp:Label id="Label3" runat="server"></asp:Label>
-			<asp:Label id="Label2" runat="server"></asp:Label>
+			<TABLE id="Table1" cellSpacing="4" cellPadding="0" border="0" style="FONT-SIZE: 9pt; MARGIN: 8px">
+				<TR><TD colspan="2"><asp:Label id="Label6" runat="server" Font-Bold="True">筛选条件</asp:Label></TD></TR>
+				<TR><TD noWrap align="right"><asp:Label id="Label1" runat="server">物料编号</asp:Label></TD>
+					<TD><asp:TextBox id="txtID" runat="server" AutoPostBack="True" Width="130px"></asp:TextBox><br>
+						<asp:DropDownList id="ddlID" runat="server" AutoPostBack="True" Width="130px"></asp:DropDownList></TD></TR>
+				<TR><TD noWrap align="right"><asp:Label id="Label2" runat="server">物料分类</asp:Label></TD>
+					<TD><asp:DropDownList id="ddlType" runat="server" AutoPostBack="True" Width="130px"></asp:DropDownList></TD></TR>
+				<TR><TD noWrap align="right"><asp:Label id="Label3" runat="server">购制</asp:Label></TD>
+					<TD><asp:DropDownList id="ddlPurchase" runat="server" AutoPostBack="True" Width="130px"></asp:DropDownList></TD></TR>
+				<TR><TD noWrap align="right"><asp:Label id="Label4" runat="server">上次MPS计算</asp:Label></TD>
+					<TD><asp:DropDownList id="ddlDate" runat="server" AutoPostBack="True" Width="130px"></asp:DropDownList></TD></TR>
+			</TABLE>
 		</form>
 	</body>
 </HTML>

@@ -14,17 +14,29 @@
 	</HEAD>
 	<body leftMargin="0" topMargin="0" MS_POSITIONING="FlowLayout">
 		<form id="forecastplan_02" method="post" runat="server">
-			<asp:Label id="Label2" runat="server"></asp:Label>
-			<asp:Label id="Label3" runat="server"></asp:Label>
-			<asp:Label id="Label4" runat="server"></asp:Label>
-			<asp:TextBox id="txtID" runat="server" AutoPostBack="True"></asp:TextBox>
-			<asp:TextBox id="txtConfect" runat="server"></asp:TextBox>
-			<asp:TextBox id="txtName" runat="server"></asp:TextBox>
-			<asp:TextBox id="txtType" runat="server"></asp:TextBox>
-			<asp:Label id="Label5" runat="server"></asp:Label>
-			<asp:TextBox id="txtPre" runat="server"></asp:TextBox>
+			<TABLE cellSpacing="2" cellPadding="0" border="0" style="FONT-SIZE: 9pt">
+				<TR>
+					<TD noWrap align="right"><asp:Label id="Label1" runat="server">物料编号</asp:Label></TD>
+					<TD><asp:TextBox id="txtID" runat="server" AutoPostBack="True"></asp:TextBox></TD>
+				</TR>
+				<TR>
+					<TD noWrap align="right"><asp:Label id="Label2" runat="server">产品配制</asp:Label></TD>
+					<TD><asp:TextBox id="txtConfect" runat="server"></asp:TextBox></TD>
+				</TR>
+				<TR>
+					<TD noWrap align="right"><asp:Label id="Label3" runat="server">物料名称</asp:Label></TD>
+					<TD><asp:TextBox id="txtName" runat="server"></asp:TextBox></TD>
+				</TR>
+				<TR>
+					<TD noWrap align="right"><asp:Label id="Label4" runat="server">物料分类</asp:Label></TD>
+					<TD><asp:TextBox id="txtType" runat="server"></asp:TextBox></TD>
+				</TR>
+				<TR>
+					<TD noWrap align="right"><asp:Label id="Label5" runat="server">预测编号</asp:Label></TD>
+					<TD><asp:TextBox id="txtPre" runat="server"></asp:TextBox></TD>
+				</TR>
+			</TABLE>
 			<input type="hidden" id="txtHidden" name="txtHidden" value="" runat="server">
-			<asp:Label id="Label1" runat="server"></asp:Label>
 		</form>
 	</body>
 </HTML>

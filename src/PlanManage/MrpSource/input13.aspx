@@ -10,9 +10,13 @@
 	</HEAD>
 	<body leftMargin="0" topMargin="0" MS_POSITIONING="FlowLayout">
 		<form id="input13" method="post" runat="server">
-			<asp:TextBox id="txtNo" runat="server"></asp:TextBox>
+			<TABLE cellSpacing="4" cellPadding="0" border="0" style="MARGIN: 6px">
+				<TR>
+					<TD noWrap><asp:Label id="Label1" runat="server">预测单号：</asp:Label></TD>
+					<TD><asp:TextBox id="txtNo" runat="server"></asp:TextBox></TD>
+				</TR>
+			</TABLE>
 			<input type="hidden" id="Hidden1" name="Hidden1" runat="server">
-			<asp:Label id="Label1" runat="server"></asp:Label>
 		</form>
 	</body>
 </HTML>

@@ -11,13 +11,19 @@
 	</HEAD>
 	<body leftMargin="0" topMargin="0" MS_POSITIONING="FlowLayout">
 		<form id="input1401" method="post" runat="server">
-			<asp:Label id="Label1" runat="server"></asp:Label>
-			<asp:Label id="Label2" runat="server"></asp:Label>
-			<asp:TextBox id="txtIDStart" runat="server"></asp:TextBox>
-			<asp:TextBox id="txtIDEnd" runat="server"></asp:TextBox>
-			<input type="hidden" id="Hidden1" name="Hidden1" runat="server">
 			<iewc:Toolbar id="Toolbar1" runat="server" Width="100%">
 			</iewc:Toolbar>
+			<TABLE cellSpacing="4" cellPadding="0" border="0" style="MARGIN: 10px">
+				<TR>
+					<TD noWrap><asp:Label id="Label1" runat="server">起始预测单号：</asp:Label></TD>
+					<TD><asp:TextBox id="txtIDStart" runat="server"></asp:TextBox></TD>
+				</TR>
+				<TR>
+					<TD noWrap><asp:Label id="Label2" runat="server">结束预测单号：</asp:Label></TD>
+					<TD><asp:TextBox id="txtIDEnd" runat="server"></asp:TextBox></TD>
+				</TR>
+			</TABLE>
+			<input type="hidden" id="Hidden1" name="Hidden1" runat="server">
 		</form>
 	</body>
 </HTML>
