@@ -10,22 +10,17 @@
 	</HEAD>
 	<body leftMargin="0" topMargin="0" MS_POSITIONING="FlowLayout">
 		<form id="bomedit_add_frame" method="post" runat="server">
-			<asp:Label id="Label1" runat="server"></asp:Label>
-			<asp:Label id="Label2" runat="server"></asp:Label>
-			<asp:Label id="Label3" runat="server"></asp:Label>
-			<asp:Label id="Label5" runat="server"></asp:Label>
-			<asp:Label id="Label6" runat="server"></asp:Label>
-			<asp:Label id="Label7" runat="server"></asp:Label>
-			<asp:Label id="Label4" runat="server"></asp:Label>
-			<asp:TextBox id="TextBox1" runat="server"></asp:TextBox>
-			<asp:TextBox id="TextBox2" runat="server"></asp:TextBox>
-			<asp:TextBox id="TextBox3" runat="server"></asp:TextBox>
-			<asp:TextBox id="TextBox4" runat="server"></asp:TextBox>
-			<asp:TextBox id="TextBox5" runat="server"></asp:TextBox>
-			<asp:TextBox id="TextBox6" runat="server"></asp:TextBox>
-			<asp:TextBox id="TextBox7" runat="server"></asp:TextBox>
-			<asp:DropDownList id="DropDownList1" runat="server"></asp:DropDownList>
-			<asp:CheckBox id="CheckBox1" runat="server"></asp:CheckBox>
+			<table cellSpacing="2" cellPadding="0" border="0" style="FONT-SIZE: 12px">
+				<tr><td><asp:Label id="Label1" runat="server">子项编号</asp:Label></td><td><asp:TextBox id="TextBox1" runat="server"></asp:TextBox></td></tr>
+				<tr><td><asp:Label id="Label2" runat="server">构成数量</asp:Label></td><td><asp:TextBox id="TextBox2" runat="server"></asp:TextBox></td></tr>
+				<tr><td><asp:Label id="Label3" runat="server">产品配制</asp:Label></td><td><asp:TextBox id="TextBox3" runat="server"></asp:TextBox></td></tr>
+				<tr><td>结构状态</td><td><asp:DropDownList id="DropDownList1" runat="server"></asp:DropDownList></td></tr>
+				<tr><td><asp:Label id="Label4" runat="server">图纸序号</asp:Label></td><td><asp:TextBox id="TextBox4" runat="server"></asp:TextBox></td></tr>
+				<tr><td><asp:Label id="Label5" runat="server">生效日期</asp:Label></td><td><asp:TextBox id="TextBox5" runat="server"></asp:TextBox></td></tr>
+				<tr><td><asp:Label id="Label6" runat="server">失效日期</asp:Label></td><td><asp:TextBox id="TextBox6" runat="server"></asp:TextBox></td></tr>
+				<tr><td><asp:Label id="Label7" runat="server">备注说明</asp:Label></td><td><asp:TextBox id="TextBox7" runat="server"></asp:TextBox></td></tr>
+			</table>
+			<asp:CheckBox id="CheckBox1" runat="server" style="DISPLAY: none"></asp:CheckBox>
 		</form>
 	</body>
 </HTML>
