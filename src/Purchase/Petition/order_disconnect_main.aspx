@@ -11,9 +11,13 @@
 	</HEAD>
 	<body leftMargin="0" topMargin="0" MS_POSITIONING="FlowLayout">
 		<form id="order_disconnect_main" method="post" runat="server">
-			<asp:Label id="Label1" runat="server"></asp:Label>
-			<asp:TextBox id="TextBox1" runat="server"></asp:TextBox>
-			<uc1:DataGridPro id="DataGridPro1" runat="server"></uc1:DataGridPro>
+			<TABLE cellSpacing="4" cellPadding="0" border="0" style="MARGIN-LEFT: 10px">
+				<TR>
+					<TD noWrap><asp:Label id="Label1" runat="server">采购数量合计：</asp:Label></TD>
+					<TD><asp:TextBox id="TextBox1" runat="server" Width="140px"></asp:TextBox></TD>
+				</TR>
+			</TABLE>
+			<uc1:DataGridPro id="DataGridPro1" runat="server" Top="30"></uc1:DataGridPro>
 		</form>
 	</body>
 </HTML>
