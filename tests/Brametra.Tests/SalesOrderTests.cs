@@ -129,6 +129,39 @@ public class SalesOrderTests
 	}
 
 	[Fact]
+	public void Change_a_line_of_an_entered_order_whose_item_code_has_capitals()
+	{
+		SeedOrder("SOE01", "NA");
+		fx.Execute("UPDATE 销售订单_订单子表 SET 折扣率 = 100 WHERE 销售订单号 = 'SOE01'");   // as the line frame writes it
+		var b = fx.Login();
+		var entry = Jobs.OpenEntry(b, Group, Dir + "create.aspx");
+		var top = entry.Frame("frame_top");
+		ClickRow(entry.Frame("frame_left"), "销售订单号", "SOE01");
+		top = top.Form().Submit();
+		var main = b.Get(new Uri(entry.Url, "create_main.aspx"));
+		var below = b.Get(new Uri(entry.Url, "create_below.aspx"));
+
+		// 修改, pick line SOI-1, 改行: the line opens with its code as stored; an empty quantity is refused, 7 is kept
+		top = top.Form().Toolbar("Toolbar1", "btnEdit");
+		main.Form().Submit();
+		below = below.Form().Submit();
+		below = ClickRow(below, "物料编号", "SOI-1");
+		top = top.Form().Submit().Form().Toolbar("Toolbar3", "btnEditRow");
+		below = below.Form().Submit();
+		Assert.Equal(200, below.Status);
+		var f = below.Form();
+		Assert.Equal("SOI-1", f["text2"]);
+		f["text10"] = "";
+		top.Form().Toolbar("Toolbar4", "btnSaveEditRow");
+		Assert.Contains("数量不允许为空！", f.Submit().Alerts);
+		f["text10"] = "7";
+		top.Form().Toolbar("Toolbar4", "btnSaveEditRow");
+		Assert.True(f.Submit().HasScript("create_top"));
+		Assert.Equal("SOI-1", fx.Scalar<string>("SELECT 物料编号 FROM 销售订单_订单子表 WHERE 销售订单号 = 'SOE01' AND 行号 = 1").Trim());
+		Assert.Equal(7.0, fx.Scalar<double>("SELECT 数量 FROM 销售订单_订单子表 WHERE 销售订单号 = 'SOE01' AND 行号 = 1"));
+	}
+
+	[Fact]
 	public void Approve_an_entered_order_from_the_menu()
 	{
 		SeedOrder("SOA01", "NA");

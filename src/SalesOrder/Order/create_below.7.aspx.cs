@@ -798,7 +798,7 @@ namespace brametra.SalesOrder.Order
 		{
 		    if(e.Item.ItemType == ListItemType.Item)
 			{
-				e.Item.Cells[2].Text = e.Item.Cells[2].Text.ToLower().Replace("style=\""," style=\" COLOR: blue; ");
+				e.Item.Cells[2].Text = e.Item.Cells[2].Text.Replace("style=\""," style=\" COLOR: blue; ");
 				e.Item.Cells[10].Text = e.Item.Cells[10].Text.ToLower().Replace("style=\""," style=\" COLOR: blue; ");
 				e.Item.Cells[11].Text = e.Item.Cells[11].Text.ToLower().Replace("style=\""," style=\" COLOR: blue; ");
 			}
