@@ -2452,7 +2452,7 @@ GO
 CREATE TABLE [协同办公_用品预算] (
 	[部门编号] nvarchar(20) NULL,
 	[实际领用金额] float NULL,
-	[年月] nvarchar(6) NULL,
+	[年月] nvarchar(7) NULL,
 	[预算金额] float NULL
 )
 GO
