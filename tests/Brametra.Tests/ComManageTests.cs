@@ -110,6 +110,30 @@ public class ComManageTests
 		Assert.Contains(item, entry.Get("work_main_manage.aspx").Text);
 	}
 
+	/// <summary>办公用品管理 / 部门领用: a double click on the department's row of this month opens the registration of its
+	/// supply application with five values, the fifth the item (用品编号). No page writes 协同办公_用品预算 or 协同办公_用品事务,
+	/// so the budget, the application and its registration are written here.</summary>
+	[Fact]
+	public void Department_supply_registration_opens_with_its_item()
+	{
+		string d = Department("84"), user = Key("u"), reason = Key("领用");
+		fx.Execute("INSERT INTO 协同办公_用品预算 (部门编号, 年月, 预算金额, 实际领用金额) VALUES (@d, @m, 500, 120);" +
+			"INSERT INTO 协同办公_事务申请 (申请人, 申请部门, 类别, 申请事由) VALUES (@u, @d, '1', @r)", ("@d", d), ("@m", DateTime.Today.ToString("yyyy-MM")), ("@u", user), ("@r", reason));
+		int no = fx.Scalar<int>("SELECT 申请序号 FROM 协同办公_事务申请 WHERE 申请事由 = @r", ("@r", reason));
+		fx.Execute("INSERT INTO 协同办公_用品申请 (申请序号, 用品编号, 申请数量, 明细编号) VALUES (@n, N'9', 5, N'1');" +
+			"INSERT INTO 协同办公_用品事务 (申请序号, 登记序号, 登记时间, 部门编号) VALUES (@n, 77, N'2026-11-05 09:30:00', @d)", ("@n", no), ("@d", d));
+		var main = OpenEntry(fx.Login(), Group, "Office/ComManage/work.aspx").Get("work_main_branch.aspx");
+		var f = main.Form();
+		f["DataGridPro1_iMouseClickedRowIndex"] = f["DataGridPro1_iMouseDblClickedRowIndex"] = RowIndex(main, "部门名称", "部门" + d).ToString();
+		f["DataGridPro1_iMouseDblClickedColumnIndex"] = "0";
+		Assert.True(f.Submit().HasScript("work_main_branch_particular.aspx"));
+		var dlg = main.Get("work_main_branch_particular.aspx");
+		Assert.True(dlg.Status == 200, dlg.Text);
+		Assert.Equal(new[] { "77", "5", user, "9" }, new[] { "TextBox1", "TextBox2", "TextBox3", "TextBox5" }.Select(n => dlg.Form()[n]));
+		Assert.StartsWith("2026/11/5", dlg.Form()["TextBox4"]);
+		Assert.Contains("用品编号", dlg.Text);
+	}
+
 	/// <summary>日程安排: a day picked in the month calendar, 新建 saves two plans for it (继续, then 确定), an
 	/// end before the start is refused; 查询 lists the day's plans and deletes the one chosen.</summary>
 	[Fact]

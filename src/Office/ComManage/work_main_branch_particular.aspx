@@ -15,7 +15,7 @@
 				<tr><td align="right"><asp:Label id="Label2" runat="server">申请数量</asp:Label></td><td><asp:TextBox id="TextBox2" runat="server"></asp:TextBox></td></tr>
 				<tr><td align="right"><asp:Label id="Label3" runat="server">申请人</asp:Label></td><td><asp:TextBox id="TextBox3" runat="server"></asp:TextBox></td></tr>
 				<tr><td align="right"><asp:Label id="Label4" runat="server">登记时间</asp:Label></td><td><asp:TextBox id="TextBox4" runat="server"></asp:TextBox></td></tr>
-				<tr><td align="right"><asp:Label id="Label5" runat="server"></asp:Label></td><td><asp:TextBox id="TextBox5" runat="server"></asp:TextBox></td></tr>
+				<tr><td align="right"><asp:Label id="Label5" runat="server">用品编号</asp:Label></td><td><asp:TextBox id="TextBox5" runat="server"></asp:TextBox></td></tr>
 			</table>
 		</form>
 	</body>

@@ -70,7 +70,7 @@ namespace brametra.Office.ComManage
 			//\初始化DTable
 			Init_ShowAll();
 			//\查找信息
-			string sqlSelect = " select 登记序号,申请数量,申请人,登记时间 from 协同办公_用品事务,协同办公_用品申请,协同办公_事务申请 ";
+			string sqlSelect = " select 登记序号,申请数量,申请人,登记时间,用品编号 from 协同办公_用品事务,协同办公_用品申请,协同办公_事务申请 ";
 			sqlSelect = sqlSelect + " where 协同办公_用品事务.申请序号=协同办公_用品申请.申请序号";
 			sqlSelect = sqlSelect + " and 协同办公_用品事务.申请序号=协同办公_事务申请.申请序号";
 			sqlSelect = sqlSelect + string.Format(" and 部门编号='{0}'",DTable.Rows[0][0].ToString());
