@@ -131,6 +131,16 @@ public class ShopFloorQueryTests
 		Assert.Contains("轴", text);
 		Assert.DoesNotContain("CQC-1", text);
 	}
+
+	/// <summary>A second visit in one session, the first window closed by its X (not 退出): frame_m does not ask again.</summary>
+	[Fact]
+	public void Material_query_opened_again_does_not_ask_for_the_order_line()
+	{
+		var b = fx.Login();
+		var r = Query(OpenQuery(b, "rolemateriel.aspx"), "rolemateriel", m => { m["TextBox1"] = "CQB02"; m["TextBox2"] = "1"; });
+		Assert.True(r.HasScript("rolemateriel_b.aspx?strNum=CQB02"), r.Html);
+		Assert.Empty(OpenQuery(b, "rolemateriel.aspx").Frame("frame_m").Alerts);
+	}
 	[Fact]
 	public void Requirement_print_hands_the_order_to_the_report()
 	{

@@ -84,9 +84,7 @@ namespace brametra.Production.Query
                 switch(strEvent)
                 {
                     case "Query_m":       
-                        // This removes the key "Query_m", not "Event", so Session["Event"] stays
-                        // set after this branch.
-                        Session.Remove("Query_m") ; 
+                        Session.Remove("Event") ; 
                     
                         // The order number and line are required; the step may be empty.
                         if((this.TextBox1.Text.ToString() == "")
