@@ -115,6 +115,8 @@ public class ShopFloorQueryTests
 		var rows = Bottom(frames, r, "roleschedule").Table("DataGridPro1_theDataGrid");
 		Assert.Contains(rows, x => x.Contains("CQ10") && x.Contains("机壳下料") && x.Any(c => c.StartsWith("7")));
 		Assert.Contains(rows, x => x.Contains("CQ20") && x.Contains("总装") && x.Any(c => c.StartsWith("12")));
+		// opened again (the first window closed by its X): frame_m does not ask again
+		Assert.Empty(OpenQuery(b, "roleschedule.aspx").Frame("frame_m").Alerts);
 	}
 
 	[Fact]

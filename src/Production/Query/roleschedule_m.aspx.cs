@@ -66,9 +66,7 @@ namespace brametra.Production.Query
 					switch (Session["Event"].ToString())
 					{
 						case "Query_m" :
-							// This removes the key "Query_m", not "Event", so Event keeps its
-							// value across later loads.
-							Session.Remove("Query_m");
+							Session.Remove("Event");
 
 
 							//添加必要性检查
