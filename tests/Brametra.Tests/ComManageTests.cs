@@ -134,6 +134,43 @@ public class ComManageTests
 		Assert.Contains("用品编号", dlg.Text);
 	}
 
+	/// <summary>用品预算: after 搜索 a double click on a department's row opens its registration (the postback to
+	/// ?Event=Search searched again once the search text had been cleared, a 500).</summary>
+	[Fact]
+	public void Supply_budget_row_opens_after_a_search()
+	{
+		Assert.Equal("82", Particular(SearchedMonth("work_main_budget.aspx", "2031-11", "82"), "82").Form()["TextBox1"]);
+	}
+
+	/// <summary>Each department gets a budget of the month and a registration numbered as its code (written here,
+	/// as above); the list page is searched for the month through the search dialog.</summary>
+	Page SearchedMonth(string page, string month, params string[] departments)
+	{
+		foreach (string d in departments)
+		{
+			string reason = Key("领用");
+			fx.Execute("INSERT INTO 协同办公_用品预算 (部门编号, 年月, 预算金额, 实际领用金额) VALUES (@d, @m, 500, 120);" +
+				"INSERT INTO 协同办公_事务申请 (申请人, 申请部门, 类别, 申请事由) VALUES (N'u', @d, '1', @r)", ("@d", Department(d)), ("@m", month), ("@r", reason));
+			fx.Execute("INSERT INTO 协同办公_用品申请 (申请序号, 用品编号, 申请数量, 明细编号) SELECT 申请序号, N'9', 5, N'1' FROM 协同办公_事务申请 WHERE 申请事由 = @r;" +
+				"INSERT INTO 协同办公_用品事务 (申请序号, 登记序号, 登记时间, 部门编号) SELECT 申请序号, @d, GETDATE(), @d FROM 协同办公_事务申请 WHERE 申请事由 = @r", ("@r", reason), ("@d", d));
+		}
+		var main = OpenEntry(fx.Login(), Group, "Office/ComManage/work.aspx").Get(page);
+		var sf = main.Get("../../CommonUtility/xuUtility/search.htm").Frame("frame_dialog").Form();
+		sf["txtSearch"] = month;
+		Assert.True(Returned(sf.Toolbar("Toolbar1", "btnOK")));
+		return main.Browser.Post(new Uri(main.Url, page + "?Event=Search"), main.Form().Fields);
+	}
+
+	/// <summary>The dialog a double click on the department's row opens.</summary>
+	Page Particular(Page list, string department)
+	{
+		var f = list.Form();
+		f["DataGridPro1_iMouseClickedRowIndex"] = f["DataGridPro1_iMouseDblClickedRowIndex"] = RowIndex(list, "部门名称", "部门" + department).ToString();
+		f["DataGridPro1_iMouseDblClickedColumnIndex"] = "0";
+		Assert.True(f.Submit().HasScript("work_main_branch_particular.aspx"));
+		return list.Get("work_main_branch_particular.aspx");
+	}
+
 	/// <summary>日程安排: a day picked in the month calendar, 新建 saves two plans for it (继续, then 确定), an
 	/// end before the start is refused; 查询 lists the day's plans and deletes the one chosen.</summary>
 	[Fact]

@@ -94,7 +94,6 @@ namespace brametra.Office.ComManage
 			DTable = db.theDataSet.Tables["销售订单_地区商品"];
 			this.ShowDataGrid(sdr);
 			sdr.Close();
-			Session["EventArg"] = null;
 			sqlConnection1.Close();
 		}
 		
@@ -148,7 +147,6 @@ namespace brametra.Office.ComManage
 			this.ShowDataGrid(sdr);
 			sdr.Close();
 			sqlConnection1.Close();
-			Session["EventArg"] = null;
 		}
 
 		private void ShowAll()

@@ -73,7 +73,6 @@ namespace brametra.Office.ComManage
 			DTable=d.theDataSet.Tables["销售订单_地区商品"];
 			ShowDataGrid(dr);
 			dr.Close();
-			Session["EventArg"]=null;//筛选子句以后就用不着了。
 			sqlConnection1.Close();
 		}
 		private void ShowDataGrid(SqlDataReader dreader) 
@@ -110,7 +109,6 @@ namespace brametra.Office.ComManage
 			ShowDataGrid(dr);
 			dr.Close();
 			sqlConnection1.Close();
-			Session["EventArg"]=null;
 		}
 		private void ShowAll()
 		{
