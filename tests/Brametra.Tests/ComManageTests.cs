@@ -142,6 +142,14 @@ public class ComManageTests
 		Assert.Equal("82", Particular(SearchedMonth("work_main_budget.aspx", "2031-11", "82"), "82").Form()["TextBox1"]);
 	}
 
+	/// <summary>部门领用, budgets of two departments in a one-digit month: the second's row opens its own registration
+	/// (the dialog's month OR bound looser than its AND 部门名称, so it took the first department's).</summary>
+	[Fact]
+	public void Department_supply_of_a_one_digit_month_opens_the_departments_own_registration()
+	{
+		Assert.Equal("81", Particular(SearchedMonth("work_main_branch.aspx", "2031-3", "80", "81"), "81").Form()["TextBox1"]);
+	}
+
 	/// <summary>Each department gets a budget of the month and a registration numbered as its code (written here,
 	/// as above); the list page is searched for the month through the search dialog.</summary>
 	Page SearchedMonth(string page, string month, params string[] departments)

@@ -50,14 +50,14 @@ namespace brametra.Office.ComManage
 			sqlSelect = sqlSelect + " from 协同办公_用品预算 left outer join 基础信息_部门编号 on (协同办公_用品预算.部门编号=基础信息_部门编号.部门编号)";
 				
 			string sDt = ((string[])Session["Selection"])[1].ToString().Replace("'","''");
-			string sqlWhere1 = " where 年月 like '{0}%'";
+			string sqlWhere1 = " where (年月 like '{0}%'";
 			string sWhere = string.Format(sqlWhere1,sDt.Split('-')[0] + "-" + sDt.Split('-')[1].Split('-')[0]);
 			if(sDt.Split('-')[1].Split('-')[0].Length < 2)
 			{
 				string ymd = sDt.Split('-')[0] + "-0" + sDt.Split('-')[1].Split('-')[0];
 				sWhere = sWhere + string.Format(" or 年月 like '{0}%'",ymd);
 			}
-			sqlSelect = sqlSelect + sWhere + string.Format(" and 部门名称='{0}'",((string[])Session["Selection"])[0].ToString().Replace("'","''"));
+			sqlSelect = sqlSelect + sWhere + string.Format(") and 部门名称='{0}'",((string[])Session["Selection"])[0].ToString().Replace("'","''"));
 			//\执行操作
 			DBZenberia db = new DBZenberia();
 			db.ExecuteSelectCommand(sqlSelect,"基础信息_部门编号");
