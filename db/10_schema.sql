@@ -1545,7 +1545,7 @@ CREATE TABLE [协同办公_用品库存] (
 	[类别编号] nvarchar(20) NULL,
 	[平均进价] float NULL,
 	[单位] nvarchar(50) NULL,
-	[库存报警] bit NULL DEFAULT 0,
+	[库存报警] int NULL DEFAULT 0,
 	[规格] nvarchar(100) NULL,
 	[仓库数量] float NULL,
 	[入库数量] float NULL,

@@ -108,6 +108,7 @@ public class ComManageTests
 		Assert.True(Returned(b.Post(new Uri(dlg.Url, "work_main_manage_add.aspx?Event=btnOk"), f.Fields)));
 		Assert.Equal(c2, fx.Scalar<string>("SELECT c.类别名称 FROM 协同办公_用品库存 s, 协同办公_用品类别 c WHERE s.类别编号 = c.类别编号 AND s.用品名称 = @n", ("@n", item)));
 		Assert.Contains(item, entry.Get("work_main_manage.aspx").Text);
+		Assert.Contains("报警设置", entry.Get("work_main_store.aspx").Text);    // 入库记录 reads the item's 库存报警 10 as a number
 	}
 
 	/// <summary>办公用品管理 / 部门领用: a double click on the department's row of this month opens the registration of its
