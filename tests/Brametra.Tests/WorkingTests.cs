@@ -241,6 +241,11 @@ public class WorkingTests
 		var frames = b.Get(Dir + "editdate.aspx");
 		Assert.Equal(new[] { "frame_top", "frame_middle", "frame_bottom" }, frames.Frames.Select(x => x.Name));
 		var middle = frames.Frame("frame_middle").Form("editdate_m");
+		// 查询 with an end order that is not there: the page says so, and a new window does not say it again
+		middle["TextBox2"] = "WKD-NONE";
+		frames.Frame("frame_top").Form("editdate_t").Toolbar("Toolbar1", "btnQuery");
+		Assert.Contains("您输入的结束 生产订单号无效！", middle.Submit().Alerts);
+		Assert.Empty(b.Get(Dir + "editdate.aspx").Frame("frame_middle").Alerts);
 		middle["TextBox1"] = "WKD01";
 		middle["TextBox3"] = "1";
 		middle["TextBox2"] = "WKD01";

@@ -93,9 +93,7 @@ namespace brametra.Production.Working
 				switch (Session["Event"].ToString())
 				{
 					case "Query_m":
-						// This removes a key named "Query_m", not "Event", so Session["Event"] is
-						// only replaced when a valid query sets it to "btnQuery".
-						Session.Remove("Query_m");
+						Session.Remove("Event");
 					  if(OnBlur(TextBox2.Text.ToString()))
 					  {
 						  string strNum = QueryValue(TextBox1.Text.ToString() + "," + TextBox3.Text.ToString() + "," + TextBox2.Text.ToString() + "," + TextBox4.Text.ToString()) ;
