@@ -692,4 +692,48 @@ public class ComManageTests
 		Assert.Equal(5.0, fx.Scalar<double>(string.Format(LinesOf, "SUM(p.数量 * p.单价)"), ("@n", item2)));
 		Assert.Equal(2, fx.Scalar<int>("SELECT COUNT(*) FROM 协同办公_用品采购子表 WHERE 采购入库单号 = @o", ("@o", order)));
 	}
+	/// <summary>办公用品管理: 筛选 of 用品采购, 采购查询 and 用品管理 (work_top hands the dialog each page's own fields and
+	/// table; the dialog answered a 500 for the first two and refused every clause of the third): each list narrows to
+	/// its two matching rows; an empty value is refused.</summary>
+	[Fact]
+	public void Office_supply_purchases_requests_and_items_are_filtered()
+	{
+		string k = Key("筛"), c = Key("C");
+		fx.Execute("INSERT INTO 协同办公_用品采购主表 (采购入库单号, 备注说明, 经办人) VALUES (@k + '1', @k, N'admin'), (@k + '2', @k, N'admin'), (@k + '3', N'其他', N'admin');" +
+			"INSERT INTO 协同办公_事务申请 (申请人, 申请部门, 类别, 申请事由) VALUES (@k, N'01', N'2', @k + '1'), (@k, N'01', N'2', @k + '2'), (N'admin', N'01', N'2', @k + '3');" +
+			"INSERT INTO 协同办公_用品类别 (类别名称, 类别编号) VALUES (@c, @c);" +
+			"INSERT INTO 协同办公_用品库存 (用品名称, 类别编号, 入库数量, 仓库数量) VALUES (@k + '1', @c, 5, 5), (@k + '2', @c, 5, 5), (@k + '3', N'X', 5, 5)", ("@k", k), ("@c", c));
+		var entry = OpenEntry(fx.Login(), Group, "Office/ComManage/work.aspx");
+		Page Filtered(string action, string page, string field, string value)
+		{
+			var top = entry.Get("work_top.aspx?action=" + action);
+			var main = entry.Get(page);
+			var t = top.Form();
+			foreach (var (n, v) in ToolbarFields(top, "Toolbar1", "btnFilter"))
+				t[n] = v;
+			var opened = top.Browser.Post(new Uri(top.Url, "work_top.aspx"), t.Fields);     // its script set the form's action to the bare page
+			Assert.True(opened.HasScript("CommonUtility/xuUtility/filter.htm"), string.Join("\n", opened.Scripts));
+			var dlg = opened.Get("../../CommonUtility/xuUtility/filter.htm").Frame("frame_dialog");
+			Assert.True(dlg.Status == 200, dlg.Text);
+			var f = dlg.Form();
+			f.Select("ddlField", field);
+			Assert.Contains("筛选值不能为空！", f.Toolbar("Toolbar1", "btnAdd").Alerts);
+			f["txtFilterValue"] = value;
+			f = f.Toolbar("Toolbar1", "btnAdd").Form();
+			var ok = f.Toolbar("Toolbar1", "btnOK");
+			Assert.True(Returned(ok), string.Join(" | ", ok.Alerts));
+			Assert.True(opened.Form().Submit().HasScript(page + "?Event=Filter"));
+			var list = main.Browser.Post(new Uri(main.Url, page + "?Event=Filter"), main.Form().Fields);
+			Assert.True(list.Status == 200 && list.Alerts.Count == 0, list.Text);
+			return list;
+		}
+		foreach (var list in new[] { Filtered("pmanage", "work_main_purchase_manage.aspx", "备注说明", k),
+			Filtered("query", "work_main_purchase_query.aspx", "申请人", k), Filtered("manage", "work_main_manage.aspx", "所属类别", c) })
+		{
+			Assert.Contains(k + "1", list.Text);
+			Assert.Contains(k + "2", list.Text);
+			Assert.DoesNotContain(k + "3", list.Text);
+		}
+	}
+
 }

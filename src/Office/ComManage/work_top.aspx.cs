@@ -479,7 +479,7 @@ namespace brametra.Office.ComManage
 							//显示库存查询  办公用品名称,所属类别,', '规格,单位,入库数量,仓库数量
 							sParaContext[0]="办公用品名称,所属类别,规格,单位,领用,库存";
 							sParaContext[1]="协同办公_用品库存.用品名称 ,协同办公_用品类别.类别名称,规格,单位,入库数量,仓库数量";
-							sParaContext[2]="基础信息_员工编号 INNER JOIN 基础信息_部门编号 ON 基础信息_员工编号.部门编号 = 基础信息_部门编号.部门编号 INNER JOIN 协同办公_考勤登记 ON 基础信息_员工编号.用户帐号 = 协同办公_考勤登记.用户帐号 ";
+							sParaContext[2]="协同办公_用品库存 left outer join 协同办公_用品类别 on (协同办公_用品库存.类别编号=协同办公_用品类别.类别编号)";
 												
 							Session["strContext"]=sParaContext;
 						}
@@ -537,9 +537,23 @@ namespace brametra.Office.ComManage
 												
 							Session["strContext"]=sParaContext;
 						}
+						else if(TextBox1.Text.ToString()=="pmanage")
+						{
+							//显示用品采购
+							sParaContext[0]="采购入库单号,经办人,备注说明,登记日期";
+							sParaContext[1]="采购入库单号,经办人,备注说明,登记日期";
+							sParaContext[2]="协同办公_用品采购主表";
 						}
-					// The array is stored even when no section matched, as with query or pmanage.
-					// The filter page then receives an array whose three slots are all null.
+						else if(TextBox1.Text.ToString()=="query")
+						{
+							//显示采购查询
+							sParaContext[0]="申请序号,申请人,申请时间,申请部门,申请事由,审批否";
+							sParaContext[1]="申请序号,申请人,申请时间,申请部门,申请事由,审批否";
+							sParaContext[2]="协同办公_事务申请";
+						}
+						}
+					// The array is stored even when no section matched; the filter page then
+					// receives an array whose three slots are all null.
 					Session["strContext"]=sParaContext;
 					//打开新窗口
 					JSUtil.OpenDialog(this,"../../CommonUtility/xuUtility/filter.htm",385,320,"parent.frames[\"frame_top\"].work_top");
