@@ -736,4 +736,46 @@ public class ComManageTests
 		}
 	}
 
+	/// <summary>办公用品管理 / 用品库存: items bought at a unit price of 2.5 are listed with their amounts (the list read the
+	/// price as a whole number, a 500); 搜索 by the category's number and 筛选 by its name each list the category's two items
+	/// (搜索 named 类别编号, which both joined tables hold; 筛选 put no "and" before the clause).</summary>
+	[Fact]
+	public void Office_supply_stock_is_listed_searched_and_filtered()
+	{
+		string k = Key("库"), c = Key("C"), c2 = Key("C"), name = Key("类");
+		fx.Execute("INSERT INTO 协同办公_用品类别 (类别名称, 类别编号) VALUES (@n, @c), (@c2, @c2);" +
+			"INSERT INTO 协同办公_用品库存 (用品名称, 类别编号, 入库数量, 仓库数量) VALUES (@k + '1', @c, 9, 9), (@k + '2', @c, 9, 9), (@k + '3', @c2, 9, 9);" +
+			"INSERT INTO 协同办公_用品采购子表 (用品编号, 采购入库单号, 单价, 数量) SELECT CAST(用品编号 AS nvarchar(20)), @k, 2.5, 3 FROM 协同办公_用品库存 WHERE 用品名称 LIKE @k + '%';" +
+			"INSERT INTO 协同办公_用品登记 (用品编号, 登记序号, 领用数量, 申请数量) SELECT CAST(用品编号 AS nvarchar(20)), 1, 1, 2 FROM 协同办公_用品库存 WHERE 用品名称 LIKE @k + '%'",
+			("@k", k), ("@c", c), ("@c2", c2), ("@n", name));
+		var entry = OpenEntry(fx.Login(), Group, "Office/ComManage/work.aspx");
+		var main = entry.Get("work_main_things.aspx");
+		Assert.True(main.Status == 200, main.Text);
+		var row = main.Document.QuerySelectorAll("tr").Select(r => r.Children.Select(d => d.TextContent.Trim()).ToArray()).First(r => r[0] == k + "1");
+		Assert.Equal(new[] { name, "3", "7.5", "2", "1", "2.5" }, row.Skip(1).Take(6));
+
+		void Lists(Page list)
+		{
+			Assert.True(list.Status == 200 && list.Alerts.Count == 0, list.Text + string.Join(" | ", list.Alerts));
+			Assert.Contains(k + "1", list.Text);
+			Assert.Contains(k + "2", list.Text);
+			Assert.DoesNotContain(k + "3", list.Text);
+		}
+		var sf = main.Get("../../CommonUtility/xuUtility/search.htm").Frame("frame_dialog").Form();
+		sf["txtSearch"] = c;
+		Assert.True(Returned(sf.Toolbar("Toolbar1", "btnOK")));
+		Lists(main.Browser.Post(new Uri(main.Url, "work_main_things.aspx?Event=Search"), main.Form().Fields));
+
+		var top = entry.Get("work_top.aspx?action=things");
+		var t = top.Form();
+		foreach (var (n, v) in ToolbarFields(top, "Toolbar1", "btnFilter"))
+			t[n] = v;
+		var opened = top.Browser.Post(new Uri(top.Url, "work_top.aspx"), t.Fields);
+		var f = opened.Get("../../CommonUtility/xuUtility/filter.htm").Frame("frame_dialog").Form();
+		f.Select("ddlField", "类别名称");
+		f["txtFilterValue"] = name;
+		f = f.Toolbar("Toolbar1", "btnAdd").Form();
+		Assert.True(Returned(f.Toolbar("Toolbar1", "btnOK")));
+		Lists(main.Browser.Post(new Uri(main.Url, "work_main_things.aspx?Event=Filter"), main.Form().Fields));
+	}
 }

@@ -68,10 +68,10 @@ namespace brametra.Office.ComManage
 			cmd1.CommandText += " and 协同办公_用品库存.类别编号=协同办公_用品类别.类别编号 ";
 			if(Session["btnToolbar"]!=null && Session["btnToolbar"].ToString() != "")
 			{
-				cmd1.CommandText += String.Format("   and 协同办公_用品类别.类别名称='{0}' and " , Session["btnToolbar"].ToString().Replace("'","''"));
+				cmd1.CommandText += String.Format("   and 协同办公_用品类别.类别名称='{0}'" , Session["btnToolbar"].ToString().Replace("'","''"));
 				Session["btnToolbar"] = null;
 			}
-			cmd1.CommandText = cmd1.CommandText + Session["EventArg"].ToString() + "   order by 类别名称";
+			cmd1.CommandText = cmd1.CommandText + " and " + Session["EventArg"].ToString() + "   order by 类别名称";
 
 			//带格式化的查询语句
 			string sqlstr1 = cmd1.CommandText;
@@ -124,7 +124,7 @@ namespace brametra.Office.ComManage
 			cmd1.CommandText += " where 协同办公_用品库存.用品编号=协同办公_用品登记.用品编号";
 			cmd1.CommandText += " and 协同办公_用品库存.用品编号=协同办公_用品采购子表.用品编号";
 			cmd1.CommandText += " and 协同办公_用品库存.类别编号=协同办公_用品类别.类别编号 ";
-			cmd1.CommandText = cmd1.CommandText + " and  ( 类别编号 like '%" + Session["EventArg"].ToString().Replace("'","''") + "%' or " ;
+			cmd1.CommandText = cmd1.CommandText + " and  ( 协同办公_用品类别.类别编号 like '%" + Session["EventArg"].ToString().Replace("'","''") + "%' or " ;
 			cmd1.CommandText = cmd1.CommandText + "类别名称 like '%" + Session["EventArg"].ToString().Replace("'","''") + "%' ) " ;
 			if(Session["btnToolbar"]!=null && Session["btnToolbar"].ToString() != "")
 			{
@@ -235,20 +235,20 @@ namespace brametra.Office.ComManage
 					return;
 				if(DTablewang.Rows.Count > 1)
 				{
-					int j = 0;
-                    int w = 0;
+					double j = 0;
+                    double w = 0;
 					for(int n=0;n<DTablewang.Rows.Count;n++)
 					{
-						j = j + (int.Parse(DTablewang.Rows[n][0].ToString()) * int.Parse(DTablewang.Rows[n][2].ToString()) );
-						w = w + (int.Parse(DTablewang.Rows[n][1].ToString()) * int.Parse(DTablewang.Rows[n][2].ToString()) );
+						j = j + (int.Parse(DTablewang.Rows[n][0].ToString()) * double.Parse(DTablewang.Rows[n][2].ToString()) );
+						w = w + (int.Parse(DTablewang.Rows[n][1].ToString()) * double.Parse(DTablewang.Rows[n][2].ToString()) );
 					}
 					DataGridPro1.theDataGrid.Items[i].Cells[3].Text = j.ToString();
 					DataGridPro1.theDataGrid.Items[i].Cells[6].Text = w.ToString();
 				}
 				else
 				{
-					DataGridPro1.theDataGrid.Items[i].Cells[3].Text = Convert.ToString( int.Parse(DTablewang.Rows[0][0].ToString()) * int.Parse(DTablewang.Rows[0][2].ToString()));
-					DataGridPro1.theDataGrid.Items[i].Cells[6].Text = Convert.ToString(int.Parse(DTablewang.Rows[0][1].ToString()) * int.Parse(DTablewang.Rows[0][2].ToString()));
+					DataGridPro1.theDataGrid.Items[i].Cells[3].Text = Convert.ToString( int.Parse(DTablewang.Rows[0][0].ToString()) * double.Parse(DTablewang.Rows[0][2].ToString()));
+					DataGridPro1.theDataGrid.Items[i].Cells[6].Text = Convert.ToString(int.Parse(DTablewang.Rows[0][1].ToString()) * double.Parse(DTablewang.Rows[0][2].ToString()));
 				}
 			}
 		}
