@@ -276,8 +276,8 @@ public class QuotationTests
 		var main = dialog.Frame("frame_main");
 		var below = dialog.Frame("frame_below");
 		var mf = main.Form();
-		mf["txtCurrentUrgeDate"] = "2026/12/14";
-		mf["txtNextUrgeDate"] = "2026/12/28";
+		mf["txtCurrentUrgeDate"] = DateTime.Today.ToString("yyyy/M/d");
+		mf["txtNextUrgeDate"] = DateTime.Today.AddDays(14).ToString("yyyy/M/d");
 		top.Form().Toolbar("Toolbar1", "btnAdd");
 		main = mf.Submit();
 		below = below.Form().Submit();
@@ -290,7 +290,7 @@ public class QuotationTests
 		main = mf.Submit();
 		below = bf.Submit();
 		Assert.Equal("电话跟催，客户下周答复", fx.Scalar<string>("SELECT 跟催说明 FROM 销售订单_报价跟催 WHERE 报价单号 = @n", ("@n", no)));
-		Assert.Equal(new DateTime(2026, 12, 28), fx.Scalar<DateTime>("SELECT 跟催日期 FROM 销售订单_报价主表 WHERE 报价单号 = @n", ("@n", no)));
+		Assert.Equal(DateTime.Today.AddDays(14), fx.Scalar<DateTime>("SELECT 跟催日期 FROM 销售订单_报价主表 WHERE 报价单号 = @n", ("@n", no)));
 	}
 
 	[Fact]
