@@ -307,13 +307,18 @@ namespace Microsoft.Web.UI.WebControls
 			for (int i = 0; i < list.Count; i++)
 			{
 				object[] s = (object[])list[i];
-				ToolbarItem item = i < items.Count ? items[i] : null;
-				if (item == null || item.GetType().Name != (string)s[0] || item.ID != (string)s[1])
+				// the markup's own item where the page removed others before it (it keeps the page's handlers)
+				ToolbarItem item = null;
+				for (int j = i; j < items.Count && item == null; j++)
+					if (items[j].GetType().Name == (string)s[0] && items[j].ID == (string)s[1])
+						item = items[j];
+				if (item == null)
 				{
 					item = (ToolbarItem)Activator.CreateInstance(typeof(Toolbar).Assembly.GetType("Microsoft.Web.UI.WebControls." + (string)s[0]));
 					item.ID = (string)s[1];
-					items.AddAt(i, item);
 				}
+				if (i >= items.Count || items[i] != item)
+					items.AddAt(i, item);
 				item.Enabled = (bool)s[4];
 				if (item.Enabled)
 					shown.Add(item);

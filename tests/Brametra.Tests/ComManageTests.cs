@@ -777,5 +777,18 @@ public class ComManageTests
 		f = f.Toolbar("Toolbar1", "btnAdd").Form();
 		Assert.True(Returned(f.Toolbar("Toolbar1", "btnOK")));
 		Lists(main.Browser.Post(new Uri(main.Url, "work_main_things.aspx?Event=Filter"), main.Form().Fields));
+
+		// the toolbar's category list, after the top frame has submitted itself, posts on change: that category's items only
+		top = entry.Get("work_top.aspx?action=things");
+		var choose = top.Browser.Post(new Uri(top.Url, "work_top.aspx"), top.Form().Fields);
+		var list = choose.Document.QuerySelector("select[onchange]");
+		Assert.True(list != null, choose.Html);
+		t = choose.Form();
+		t[list.GetAttribute("name")] = c2;
+		t["__EVENTTARGET"] = choose.Document.GetElementById("Toolbar1").GetAttribute("uid");
+		Assert.True(t.Submit().HasScript("work_main_things.aspx"));
+		var only = entry.Get("work_main_things.aspx").Text;
+		Assert.Contains(k + "3", only);
+		Assert.DoesNotContain(k + "1", only);
 	}
 }
