@@ -16,10 +16,16 @@
 				<iewc:ToolbarButton id="btnHelp" Text="帮助" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
 				<iewc:ToolbarButton id="btnExit" Text="退出" ImageUrl="~/images/blank.gif"></iewc:ToolbarButton>
 			</iewc:Toolbar>
-			<asp:Label id="Label1" runat="server"></asp:Label>
-			<asp:Label id="Label2" runat="server"></asp:Label>
-			<asp:TextBox id="txtStart" runat="server"></asp:TextBox>
-			<asp:TextBox id="txtEnd" runat="server"></asp:TextBox>
+			<TABLE id="Table1" cellSpacing="4" cellPadding="0" border="0" style="FONT-SIZE: 9pt; MARGIN: 10px">
+				<TR>
+					<TD noWrap align="right"><asp:Label id="Label1" runat="server">开始日期</asp:Label></TD>
+					<TD><asp:TextBox id="txtStart" runat="server"></asp:TextBox></TD>
+				</TR>
+				<TR>
+					<TD noWrap align="right"><asp:Label id="Label2" runat="server">截止日期</asp:Label></TD>
+					<TD><asp:TextBox id="txtEnd" runat="server"></asp:TextBox></TD>
+				</TR>
+			</TABLE>
 		</form>
 	</body>
 </HTML>
