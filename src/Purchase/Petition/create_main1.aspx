@@ -35,10 +35,10 @@
 			<asp:Button id="Button1" runat="server" Text="备注"></asp:Button>
 			<asp:Literal id="Literal1" runat="server"></asp:Literal>
 			<asp:TextBox id="txtStockNum" runat="server"></asp:TextBox>
-			<asp:TextBox id="txtStockData" runat="server"></asp:TextBox>
+			<asp:TextBox id="txtStockData" runat="server" Width="140px"></asp:TextBox>
 			<asp:TextBox id="txtStockPerson" runat="server"></asp:TextBox>
-			<asp:TextBox id="txtDepartmentCode" runat="server"></asp:TextBox>
-			<asp:TextBox id="txtPrePrefix" runat="server"></asp:TextBox>
+			<asp:TextBox id="txtDepartmentCode" runat="server" Width="140px"></asp:TextBox>
+			<asp:TextBox id="txtPrePrefix" runat="server" Width="140px"></asp:TextBox>
 		</form>
 	</body>
 </HTML>

@@ -564,7 +564,7 @@ namespace brametra.Purchase.Petition
 			strhtml=strhtml+"<INPUT style=\"BORDER-RIGHT: teal 1px solid; BORDER-TOP: teal 1px solid; FONT-SIZE: 9pt; Z-INDEX: 103; LEFT: 10px; VERTICAL-ALIGN: baseline; BORDER-LEFT: teal 1px solid; WIDTH: 78px; CURSOR: default; BORDER-BOTTOM: teal 1px solid; POSITION: absolute; TOP: 38px; HEIGHT: 19px; BACKGROUND-COLOR: transparent; TEXT-ALIGN: center\" readOnly type=\"text\" size=\"7\" value=\"请购日期\">";
 			strhtml=strhtml+"<INPUT style=\"BORDER-RIGHT: teal 1px solid; BORDER-TOP: teal 1px solid; FONT-SIZE: 9pt; Z-INDEX: 104; LEFT: 245px; VERTICAL-ALIGN: baseline; BORDER-LEFT: teal 1px solid; WIDTH: 78px; CURSOR: default; BORDER-BOTTOM: teal 1px solid; POSITION: absolute; TOP: 37px; HEIGHT: 19px; BACKGROUND-COLOR: transparent; TEXT-ALIGN: center\" readOnly type=\"text\" size=\"7\" value=\"请购人\">";
 			strhtml=strhtml+"<INPUT style=\"BORDER-RIGHT: teal 1px solid; BORDER-TOP: teal 1px solid; FONT-SIZE: 9pt; Z-INDEX: 105; LEFT: 10px; VERTICAL-ALIGN: baseline; BORDER-LEFT: teal 1px solid; WIDTH: 78px; CURSOR: default; BORDER-BOTTOM: teal 1px solid; POSITION: absolute; TOP: 68px; HEIGHT: 19px; BACKGROUND-COLOR: transparent; TEXT-ALIGN: center\" readOnly type=\"text\" size=\"7\" value=\"部门代号\">";
-	
+			this.Literal1.Text=strhtml;
 						
 		}
 
