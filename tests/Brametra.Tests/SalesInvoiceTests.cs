@@ -380,6 +380,49 @@ public class SalesInvoiceTests
 		Assert.Equal(12.0, fx.Scalar<double>("SELECT 现有数量 FROM 仓储库存_物料数量 WHERE 物料编号 = 'SII-2' AND 仓库编号 = 'SIT'"));
 	}
 
+	/// <summary>A return naming its shipment (which brings the order) counts, once posted, on the order line each
+	/// item was shipped from: 关闭销售订单's 出货量 and 退货量.</summary>
+	[Fact]
+	public void A_posted_return_counts_on_the_order_lines_of_its_shipment()
+	{
+		Seed("SIU00", "1", "OP", "2032-12-3");
+		fx.Execute("UPDATE 销售订单_出货子表 SET 数量 = CASE 行号 WHEN 1 THEN 5 ELSE 3 END, 销售订单号 = 'SIO1', 销售订单行号 = 行号 WHERE 出货单号 = 'SIU00'");
+		fx.Execute("DELETE FROM 销售订单_订单子表 WHERE 销售订单号 = 'SIO1'");
+		fx.Execute("INSERT INTO 销售订单_订单子表 (销售订单号, 行号, 客户编号, 物料编号, 数量, 状态, 库存) VALUES ('SIO1', 1, 'SIC1', 'SII-1', 12, 'OP', 'S'), ('SIO1', 2, 'SIC1', 'SII-2', 8, 'OP', 'S')");
+		if (fx.Scalar<int>("SELECT COUNT(*) FROM 仓储库存_仓库编号 WHERE 仓库编号 = 'SIT'") == 0)
+			fx.Execute("INSERT INTO 仓储库存_仓库编号 (仓库编号, 仓库名称) VALUES ('SIT', '退货仓')");
+		if (fx.Scalar<int>("SELECT COUNT(*) FROM 基础信息_货币种类 WHERE 货币名称 = '人民币'") == 0)
+			fx.Execute("INSERT INTO 基础信息_货币种类 (货币名称, 货币符号, 是否本币, 是否使用) VALUES ('人民币', 'RMB', 'Y', 1)");
+		var b = fx.Login();
+		var carry = Jobs.OpenEntry(b, Carry, "SalesOrder/Carry/inventory.aspx");
+		Assert.Contains("操作成功", CarryOut(carry, "出货", "SIU00", "SIU00", "2032/12/3"));
+
+		// 退货 of that shipment, its items in the other order: 2 of SII-1, 1 of SII-2
+		var entry = Jobs.OpenEntry(b, Invoice, "SalesOrder/Invoice/cancel.aspx");
+		entry.Frame("frame_top").Form().Toolbar("Toolbar1", "btnAdd");
+		Page Post(Page frame, string url) => b.Post(new Uri(entry.Url, url), frame.Form().Fields);
+		var main = Post(entry.Frame("frame_main"), "cancel_main.aspx?Event=Add");
+		string no = main.Form()["txtCancelID"];
+		var f = main.Form();
+		f["txtShipmentID"] = "SIU00";
+		f["txtCancelDate"] = "2032/12/3";
+		main = b.Post(new Uri(entry.Url, "cancel_main.aspx"), f.Fields);
+		Assert.Equal("SIO1", main.Form()["txtSaleOrderID"]);
+		var below = b.Get(new Uri(entry.Url, "cancel_below.aspx"));
+		foreach (var (r, item, qty) in new[] { (0, "SII-2", "1"), (1, "SII-1", "2") })
+		{
+			var g = Post(below, "cancel_below.aspx?Event=AddRow").Form();
+			g["bom" + r] = item; g["depot" + r] = "SIT"; g["qty" + r] = qty;
+			below = b.Post(new Uri(entry.Url, "cancel_below.aspx"), g.Fields);
+		}
+		main = Post(main, "cancel_main.aspx?Event=Add_Save");
+		Assert.True(main.HasScript("cancel_below.aspx?Event=Add_Save"), string.Join("\n", main.Alerts));
+		Assert.True(Post(below, "cancel_below.aspx?Event=Add_Save").HasScript("cancel_top.aspx?Event=AddSuccess"));
+		Assert.Contains("操作成功", CarryOut(carry, "退货", no, no, "2032/12/3"));
+		double Line(string column, int l) => fx.Scalar<double>("SELECT " + column + " FROM 销售订单_订单子表 WHERE 销售订单号 = 'SIO1' AND 行号 = @l", ("@l", l));
+		Assert.Equal((5.0, 2.0, 3.0, 1.0), (Line("库存数量", 1), Line("退货数量", 1), Line("库存数量", 2), Line("退货数量", 2)));
+	}
+
 	/// <summary>A shipment line without lot (出货单录入 keeps '**********') and a return line without lot (NULL) move the
 	/// same stock row, as the inventory postings keep a row without lot.</summary>
 	[Fact]

@@ -220,8 +220,9 @@ namespace brametra.SalesOrder.Invoice
 				for (int r=0;r<dt.Rows.Count;r++)
 				{
 					DataRow row = dt.Rows[r];
-					cmd = new SqlCommand("insert into 销售订单_出货子表 (出货单号,交易格式,行号,物料编号,仓库编号,批次编号,数量,单价,金额,原因码,备注,销售订单号,库存,状态)"
-						+ " values (@CancelID,'2',@Row,@BomID,@DepotID,@BatchID,@Qty,@Price,@Amount,@Reason,@Remark,@SaleOrderID,'S','OP')",sqlConnection1,tran);
+					cmd = new SqlCommand("insert into 销售订单_出货子表 (出货单号,交易格式,行号,物料编号,仓库编号,批次编号,数量,单价,金额,原因码,备注,销售订单号,销售订单行号,库存,状态)"
+						+ " values (@CancelID,'2',@Row,@BomID,@DepotID,@BatchID,@Qty,@Price,@Amount,@Reason,@Remark,@SaleOrderID,"
+						+ "(select min(销售订单行号) from 销售订单_出货子表 where 交易格式='1' and 出货单号=@ShipmentID and 物料编号=@BomID and 销售订单号=@SaleOrderID),'S','OP')",sqlConnection1,tran);
 					cmd.Parameters.Add(new SqlParameter("@CancelID",strCancelID));
 					cmd.Parameters.Add(new SqlParameter("@Row",r+1));
 					cmd.Parameters.Add(new SqlParameter("@BomID",row["物料编号"].ToString()));
@@ -233,6 +234,7 @@ namespace brametra.SalesOrder.Invoice
 					cmd.Parameters.Add(new SqlParameter("@Reason",Value(GNUtil.GetPrePrefix(row["原因码"].ToString()))));
 					cmd.Parameters.Add(new SqlParameter("@Remark",Value(row["备注"].ToString())));
 					cmd.Parameters.Add(new SqlParameter("@SaleOrderID",Value(Common[2])));
+					cmd.Parameters.Add(new SqlParameter("@ShipmentID",Value(Common[3])));
 					cmd.ExecuteNonQuery();
 				}
 				tran.Commit();
