@@ -442,6 +442,29 @@ public class OfficeAssistantTests
 		Assert.Equal("第二次催办", fx.Scalar<string>("SELECT 催办内容 FROM 协同办公_催办记录 WHERE 公文序号 = @n", ("@n", no)));
 	}
 
+	/// <summary>公文催办 by 内部邮件 twice: the handler's 收件箱 lists both mails.</summary>
+	[Fact]
+	public void UrgingByMailReachesTheHandlersInbox()
+	{
+		string user = Key("u");
+		int no = fx.Scalar<int>("SELECT COALESCE(MAX(公文序号), 0) + 1 FROM 协同办公_公文时限");
+		fx.Execute("INSERT INTO 基础信息_用户口令 (用户帐号, 用户口令, 岗位编号, 开关) VALUES (@u, @u, N'01', 1);" +
+			"INSERT INTO 基础信息_员工编号 (员工编号, 用户帐号, 员工姓名, 部门编号) VALUES (@u, @u, @u, N'01');" +
+			"INSERT INTO 协同办公_公文时限 (公文序号, 公文标题, 公文字号, 公文类别, 紧急程度, 办理类别, 完成标志, 公文办理时限) VALUES (@n, @t, N'办字3号', 1, N'1', N'1', N'0', N'2026/01/05');" +
+			"INSERT INTO 协同办公_公文办理 (公文序号, 办理人, 办理序号, 办理标志, 处理时限) VALUES (@n, @u, 1, N'N', N'2026/01/05')", ("@u", user), ("@n", no), ("@t", Key("公文")));
+		var top = Open(fx.Login(), Group, "Office/document/beonthemove.aspx").Top.Get("beonthemove_top.aspx?action=Hasten");
+		for (int i = 0; i < 2; i++)
+		{
+			top = top.Browser.Post(new Uri(top.Url, "beonthemove_top.aspx?SelectionNumber=" + no), top.Form().Fields);
+			Assert.True(top.Form().Toolbar("ToolbarHasten", "btnHastenTransaction").HasScript("beonthemove_hasten_transaction_dialog.htm"));
+			var f = top.Get("beonthemove_hasten_transaction.aspx").Form();
+			f.Check("CheckBoxList1$0");
+			Assert.True(Returned(f.Toolbar("Toolbar1", "btnOK")));
+		}
+		var inbox = OpenEntry(fx.Login(user, user), "信息交流", "Office/Communion/email.aspx").Frame("main");
+		Assert.True(Regex.Matches(inbox.Text, "系统邮件--公文催办").Count == 2, inbox.Text);
+	}
+
 	/// <summary>公告通知浏览 and 今日工作: an announcement published by 公告通知管理 is found under its range
 	/// (全体/部门公告), its content opens from the list; today's work lists it and today's plan, which opens 日程安排.</summary>
 	[Fact]

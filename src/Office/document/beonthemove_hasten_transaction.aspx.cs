@@ -136,13 +136,13 @@ namespace brametra.Office.document
 					strContent = "该办理的公文"+ db.theDataSet.Tables["协同办公_公文时限"].Rows[0]["公文标题"].ToString()+ "【"+ db.theDataSet.Tables["协同办公_公文时限"].Rows[0]["公文字号"].ToString()+ "】,请促以办理！";
 					strUserID = "";
 				}
-				strSQL="select 邮件编号=max(邮件编号) from 协同办公_内部邮件";
+				strSQL="select 邮件编号=isnull(max(邮件编号),0) from 协同办公_内部邮件";
 				db.ExecuteSelectCommand(strSQL,"协同办公_内部邮件");
 				if(CheckBoxList1.Items[0].Selected)
 				{
 					if(RadioButtonList1.Items[0].Selected)
 					{							
-						strSQL=string.Format("insert into 协同办公_内部邮件(邮件编号,发信人帐号,收信人帐号,邮件主题,邮件内容,创建时间)  values ({0},'{1}','{2}','{3}','{4}','{5}')",int.Parse(db.theDataSet.Tables["协同办公_内部邮件"].Rows[0]["邮件编号"].ToString())+1,"协同办公系统",SqlText(strUserID),"系统邮件--公文催办",SqlText(strContent),System.DateTime.Now.ToString());
+						strSQL=string.Format("insert into 协同办公_内部邮件(邮件编号,发信人,收信人,邮件主题,邮件内容,创建时间)  values ({0},'{1}','{2}','{3}','{4}','{5}')",int.Parse(db.theDataSet.Tables["协同办公_内部邮件"].Rows[0]["邮件编号"].ToString())+1,"协同办公系统",SqlText(strUserID),"系统邮件--公文催办",SqlText(strContent),System.DateTime.Now.ToString());
 						try
 						{
 							db.ExecuteInsertCommand(strSQL);
@@ -154,7 +154,7 @@ namespace brametra.Office.document
 						}
 						if(txtFigure.Text.Trim() !="")
 						{
-							strSQL=string.Format("insert into 协同办公_内部邮件(邮件编号,发信人帐号,收信人帐号,邮件主题,邮件内容,创建时间)  values ({0},'{1}','{2}','{3}','{4}','{5}')",int.Parse(db.theDataSet.Tables["协同办公_内部邮件"].Rows[0]["邮件编号"].ToString())+2,"协同办公系统",SqlText(txtFigure.Text),"系统邮件--公文催办",SqlText(strContent),System.DateTime.Now.ToString());
+							strSQL=string.Format("insert into 协同办公_内部邮件(邮件编号,发信人,收信人,邮件主题,邮件内容,创建时间)  values ({0},'{1}','{2}','{3}','{4}','{5}')",int.Parse(db.theDataSet.Tables["协同办公_内部邮件"].Rows[0]["邮件编号"].ToString())+2,"协同办公系统",SqlText(txtFigure.Text),"系统邮件--公文催办",SqlText(strContent),System.DateTime.Now.ToString());
 							try
 							{
 								db.ExecuteInsertCommand(strSQL);
@@ -168,7 +168,7 @@ namespace brametra.Office.document
 					}
 					else
 					{
-						strSQL=string.Format("insert into 协同办公_内部邮件 (邮件编号,发信人帐号,收信人帐号,邮件主题,邮件内容,创建时间)  values ({0},'{1}','{2}','{3}','{4}','{5}')",int.Parse(db.theDataSet.Tables["协同办公_内部邮件"].Rows[0]["邮件编号"].ToString())+1,Session["uid"].ToString(),SqlText(strUserID),"系统邮件--公文催办",SqlText(strContent),System.DateTime.Now.ToString());
+						strSQL=string.Format("insert into 协同办公_内部邮件 (邮件编号,发信人,收信人,邮件主题,邮件内容,创建时间)  values ({0},'{1}','{2}','{3}','{4}','{5}')",int.Parse(db.theDataSet.Tables["协同办公_内部邮件"].Rows[0]["邮件编号"].ToString())+1,Session["uid"].ToString(),SqlText(strUserID),"系统邮件--公文催办",SqlText(strContent),System.DateTime.Now.ToString());
 						try
 						{
 							db.ExecuteInsertCommand(strSQL);
@@ -180,7 +180,7 @@ namespace brametra.Office.document
 						}
 						if(txtFigure.Text.Trim() !="")
 						{
-							strSQL=string.Format("insert into 协同办公_内部邮件(邮件编号,发信人帐号,收信人帐号,邮件主题,邮件内容,创建时间)  values ({0},'{1}','{2}','{3}','{4}','{5}')",int.Parse(db.theDataSet.Tables["协同办公_内部邮件"].Rows[0]["邮件编号"].ToString())+2,Session["uid"].ToString(),SqlText(txtFigure.Text),"系统邮件--公文催办",SqlText(strContent),System.DateTime.Now.ToString());
+							strSQL=string.Format("insert into 协同办公_内部邮件(邮件编号,发信人,收信人,邮件主题,邮件内容,创建时间)  values ({0},'{1}','{2}','{3}','{4}','{5}')",int.Parse(db.theDataSet.Tables["协同办公_内部邮件"].Rows[0]["邮件编号"].ToString())+2,Session["uid"].ToString(),SqlText(txtFigure.Text),"系统邮件--公文催办",SqlText(strContent),System.DateTime.Now.ToString());
 							try
 							{
 								db.ExecuteInsertCommand(strSQL);
