@@ -135,12 +135,13 @@ namespace brametra.BaseInfo.CorporationInfo
 					UIUtil.EnableToolbarButton(Toolbar1,"确定",true);
 				}
 
-				txtFilterClause.Text=txtFilterClause.Text+ddlLogic.SelectedItem.Value +ddlField.SelectedItem.Text + ddlOperator.SelectedItem.Value;
+				txtFilterClause.Text=Convert.ToString(ViewState["FilterClause"])+ddlLogic.SelectedItem.Value +ddlField.SelectedItem.Text + ddlOperator.SelectedItem.Value;
 				Type theType=theDBCenter.GetTableFieldType(ddlField.SelectedItem.Text,"基础信息_客户档案");
 				if(theType==System.Type.GetType("System.String")||theType==System.Type.GetType("System.DateTime"))
 					txtFilterClause.Text=txtFilterClause.Text +"'"+szFilter+"' \n";
 				else
-					txtFilterClause.Text=txtFilterClause.Text +szFilter;
+					txtFilterClause.Text=txtFilterClause.Text +"'"+szFilter+"'";
+				ViewState["FilterClause"]=txtFilterClause.Text;
 
 				if (ddlLogic.SelectedIndex==0)
 				{
@@ -175,6 +176,7 @@ namespace brametra.BaseInfo.CorporationInfo
 			if (sender.ToString()=="ToolbarButton - btnClear")
 			{
 				txtFilterClause.Text="";
+				ViewState["FilterClause"]="";
 				UIUtil.EnableToolbarButton(Toolbar1,"确定",false);
 				ddlLogic.SelectedIndex=0;
 				return;
@@ -184,6 +186,7 @@ namespace brametra.BaseInfo.CorporationInfo
 			{
 
 				
+				txtFilterClause.Text=Convert.ToString(ViewState["FilterClause"]);
 				SqlCommand theSqlCommand=new SqlCommand();
 				theSqlCommand.Connection=sqlConnection1;
 				theSqlCommand.CommandText="select top 0 * from 基础信息_客户档案 where "+txtFilterClause.Text;
