@@ -100,7 +100,7 @@ namespace brametra.BaseInfo.CorporationInfo
 		// 从后端数据库中取得“分类编号，分类名称”数据表；
 		private void FillDataSet_FLBH()
 		{
-			theSqlSelectCommand.CommandText="select  分类编号,分类名称 from 基础信息_客户分类 ";
+			theSqlSelectCommand.CommandText="select  分类编号,分类名称 from 基础信息_客户分类 order by 分类编号";
 			theSqlDataAdapter.Fill(theDataSet,"分类编号_分类编号_客户分类");
 		}
 
@@ -139,6 +139,8 @@ namespace brametra.BaseInfo.CorporationInfo
 			n=GetDepthofMine(newNode)-1;
 			szObject=newNode.NodeData.Substring(0,arrEncodeRule[n][1]);
 			FindNodeByID(TreeView1.Nodes[0],szObject,ref theAnswer);
+			if(theAnswer==null)
+				theAnswer=theRoot;
 			theAnswer.Nodes.Add(newNode);
 		}
 
