@@ -144,7 +144,7 @@ namespace brametra.BaseInfo.CorporationInfo
 
 		private void FillDataSet_FLBH()//自定义函数不返回任何值，作用：填充dataset对象
 		{
-			theSqlSelectCommand.CommandText= "select  分类编号,分类名称 from 基础信息_客户分类";
+			theSqlSelectCommand.CommandText= "select  分类编号,分类名称 from 基础信息_客户分类 order by 分类编号";
 			theSqlDataAdapter.Fill(theDataSet,"分类编号_分类编号_客户分类");
 		}
 
