@@ -270,8 +270,8 @@ namespace brametra.BaseInfo.CorporationInfo
 		private void inventory_main_Init(object sender, System.EventArgs e)
 		{
 			DataGridPro1.szColumnsWidth = "100,80,80";
-			// Reset on every Init, so a selection from an earlier request never enables Edit.
-			Session["Selection"]=null;
+			// Reset on a first request, so a selection from an earlier visit never enables Edit.
+			if (!Page.IsPostBack) Session["Selection"]=null;
 			DataGridPro1.bAllowMultiSelection=false; // Single-Selection allowed //--
 			DataGridPro1.Align=brametra.CustomControl.DataGridPro.GridAlign.Full;
 
