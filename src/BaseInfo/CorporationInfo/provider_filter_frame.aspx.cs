@@ -39,7 +39,7 @@ namespace brametra.BaseInfo.CorporationInfo
 			{
 				strs=(string[])Session["ShowFields"];
 
-				for(int i=0;i<strs.GetUpperBound(0);i++)
+				for(int i=0;i<=strs.GetUpperBound(0);i++)
 				{
 					ListItem li=new ListItem(strs[i],strs[i]);
 					ddlField.Items.Add(li);
