@@ -145,15 +145,10 @@ namespace brametra.BaseInfo.CorporationInfo
 					return;
 				}
 				
-				string[] s1=(string[])Session["AllFields"];
-				// The first two entries of AllFields are always carried over ahead of the user's
-				// columns. With three columns shown, for example, the saved array has 5 entries.
-				string[] s=new string[lstShow.Items.Count+2];
-				s[0]=s1[0];
-				s[1]=s1[1];
+				string[] s=new string[lstShow.Items.Count];
 				for(int i=0;i<lstShow.Items.Count;i++)
 				{
-					s[i+2]=lstShow.Items[i].Text;
+					s[i]=lstShow.Items[i].Text;
 				}
 
 
