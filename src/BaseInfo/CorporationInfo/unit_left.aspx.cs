@@ -239,6 +239,15 @@ namespace brametra.BaseInfo.CorporationInfo
 			theSqlSelectCommand.CommandText = "select 部门编号,部门名称 from 基础信息_部门编号  where  部门编号=@MenuID" ;
 			theSqlSelectCommand.Parameters.Add(new SqlParameter("@MenuID",MenuID.ToString()));
 			theSqlDataAdapter.Fill(theDataSet,"部门编号_部门编号_部门名称");
+			if(theDataSet.Tables["部门编号_部门编号_部门名称"].Rows.Count == 0)
+			{
+				//部门编号已被修改，重新生成整棵树
+				TreeView1.Nodes[0].Nodes.Clear();
+				theDataSet.Clear();
+				FillDataSet_FLBH();
+				GenerateTree();
+				return;
+			}
 			DataRow theRow = theDataSet.Tables["部门编号_部门编号_部门名称"].Rows[0];
 			returnNode.Text = theRow["部门编号"].ToString() + " " + theRow["部门名称"].ToString() ;
 			//选择菜单结点的同时转向菜单信息类型
