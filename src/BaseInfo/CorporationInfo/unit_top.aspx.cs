@@ -172,14 +172,14 @@ namespace brametra.BaseInfo.CorporationInfo
 				Toolbar2.Visible  = false;
 				// MenuID is passed in the query string so the add frame knows the parent
 				// department.
-				JSUtil.ExecuteStartup(this,"parent.frames[\"frame_main\"].location=\"unit_add_frame.aspx?MenuID="+Session["MenuID"]+"\"");
+				JSUtil.ExecuteStartup(this,"parent.frames[\"frame_main\"].location=\"unit_add_frame.aspx?MenuID="+Server.UrlEncode(Convert.ToString(Session["MenuID"]))+"\"");
 			}
 			else if(sender.ToString() =="ToolbarButton - btnEdit")
 			{
 				Toolbar1.Visible  = false;
 				Toolbar2.Visible  = true;
 				Toolbar3.Visible  = false;
-				JSUtil.ExecuteStartup(this,"parent.frames[\"frame_main\"].location=\"unit_edit_frame.aspx?MenuID="+Session["MenuID"]+"\"");
+				JSUtil.ExecuteStartup(this,"parent.frames[\"frame_main\"].location=\"unit_edit_frame.aspx?MenuID="+Server.UrlEncode(Convert.ToString(Session["MenuID"]))+"\"");
 			}
 			else if(sender.ToString() =="ToolbarButton - btnDelete")
 			{
@@ -203,7 +203,7 @@ namespace brametra.BaseInfo.CorporationInfo
 				Toolbar1.Visible  = true;
 				Toolbar2.Visible  = false;
 				Toolbar3.Visible  = false;
-				JSUtil.ExecuteStartup(this,"parent.frames[\"frame_main\"].location=\"unit_main.aspx?MenuID="+Session["MenuID"]+"\"");
+				JSUtil.ExecuteStartup(this,"parent.frames[\"frame_main\"].location=\"unit_main.aspx?MenuID="+Server.UrlEncode(Convert.ToString(Session["MenuID"]))+"\"");
 			}
 			else if(sender.ToString() =="ToolbarButton - btnEditSave")
 			{
@@ -223,7 +223,7 @@ namespace brametra.BaseInfo.CorporationInfo
 				Toolbar1.Visible  = true;
 				Toolbar2.Visible  = false;
 				Toolbar3.Visible  = false;
-				JSUtil.ExecuteStartup(this,"parent.frames[\"frame_main\"].location=\"unit_main.aspx?MenuID="+Session["MenuID"]+"\"");
+				JSUtil.ExecuteStartup(this,"parent.frames[\"frame_main\"].location=\"unit_main.aspx?MenuID="+Server.UrlEncode(Convert.ToString(Session["MenuID"]))+"\"");
 			}
 			else if(sender.ToString() =="ToolbarButton - btnAddSave")
 			{
