@@ -86,7 +86,7 @@ namespace brametra.BaseInfo.CorporationInfo
 					this.ddlbranch.Items.Add(item1);
 					// Preselects the source employee's department. If several rows match, the last
 					// match wins.
-					if(dr[0].ToString() == strs[0].ToString())
+					if(dr[0].ToString() == strs[0])
 					{
 						ddlbranch.SelectedIndex = i;
 					}
@@ -104,7 +104,7 @@ namespace brametra.BaseInfo.CorporationInfo
 					item1 = new ListItem(dr[0].ToString());
 					ddluseraccunts.Items.Add(item1);
 					// Preselects the source employee's account in the same way.
-					if(dr[0].ToString() == strs[1].ToString())
+					if(dr[0].ToString() == strs[1])
 					{
 						ddluseraccunts.SelectedIndex = i;
 					}
