@@ -54,7 +54,7 @@ namespace brametra.BaseInfo.CorporationInfo
 				cmdExist.CommandText="select 员工姓名,电话,部门编号,用户帐号 from 基础信息_员工编号  where  员工编号=@ygbh";
 				cmdExist.Parameters.Add(new System.Data.SqlClient.SqlParameter("@ygbh",txt_number.Text));
 				dreader=cmdExist.ExecuteReader();	
-				string[] oldValue=new string[2];
+				string[] oldValue=new string[]{"",""};
 				if (dreader.Read())
 				{					
 					txtname.Text=dreader[0].ToString();
