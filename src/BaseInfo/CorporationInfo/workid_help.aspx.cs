@@ -49,7 +49,7 @@ namespace brametra.BaseInfo.CorporationInfo
 				else
 				{
 					this.lblTitle.Text="没有找到帮助文件";
-					this.lblContent.Text=Request["FileName"].ToString()+"的帮助文件不存在！";
+					this.lblContent.Text=Server.HtmlEncode(Request["FileName"].ToString())+"的帮助文件不存在！";
 				}
 				dreader.Close();
 				sqlConnection1.Close();
