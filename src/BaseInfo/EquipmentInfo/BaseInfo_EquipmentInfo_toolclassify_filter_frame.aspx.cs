@@ -103,8 +103,8 @@ namespace brametra.BaseInfo.EquipmentInfo
 						{
 							this.Toolbar1.Items[0].Enabled = true;
 						}
-						this.txtFilterClause.Text += this.ddlLogic.SelectedItem.Value + this.ddlField.SelectedItem.Value + this.ddlOperator.SelectedItem.Value;
-						this.txtFilterClause.Text += "'" + szFilterValue + "' \n";
+						ViewState["FilterClause"] = ViewState["FilterClause"] + this.ddlLogic.SelectedItem.Value + this.ddlField.SelectedItem.Value + this.ddlOperator.SelectedItem.Value + "'" + szFilterValue + "' \n";
+						this.txtFilterClause.Text = Convert.ToString(ViewState["FilterClause"]);
 
 						if (this.ddlLogic.SelectedIndex == 0)
 						{
@@ -136,6 +136,7 @@ namespace brametra.BaseInfo.EquipmentInfo
 
 				case "ToolbarButton - btnClear":
 					this.txtFilterClause.Text = "";
+					ViewState["FilterClause"] = "";
 					this.Toolbar1.Items[0].Enabled = false;
 					this.ddlLogic.SelectedIndex = 0;
 					return;
@@ -143,7 +144,8 @@ namespace brametra.BaseInfo.EquipmentInfo
 				case "ToolbarButton - btnOK":
 					SqlCommand sqlCommand1 = new SqlCommand();
 					sqlCommand1.Connection = sqlConnection1;
-					sqlCommand1.CommandText = "select * from 工艺路线_工具分类  where " + this.txtFilterClause.Text;
+					string szClause = Convert.ToString(ViewState["FilterClause"]);
+					sqlCommand1.CommandText = "select * from 工艺路线_工具分类  where " + szClause;
 					sqlConnection1.Open();
 					SqlDataReader myReader;
 					try
@@ -160,7 +162,7 @@ namespace brametra.BaseInfo.EquipmentInfo
 					myReader.Close(); 
 					sqlConnection1.Close();
 					Session.Add("Event","Filter");
-					Session.Add("EventArg",this.txtFilterClause.Text);
+					Session.Add("EventArg",szClause);
                     JSUtil.ExecuteBlock(this, "window.returnValue=\"SubmitForm\";");
                     JSUtil.CloseWindow(this);
 					return;
