@@ -137,7 +137,7 @@ namespace brametra.BaseInfo.EquipmentInfo
 		{
 			SqlCommand sqlCommand1 = new SqlCommand();
 			sqlCommand1.Connection = sqlConnection1;
-			sqlCommand1.CommandText = "select 分类编号,分类名称 from 工艺路线_工具分类 ";
+			sqlCommand1.CommandText = "select 分类编号,分类名称 from 工艺路线_工具分类 order by 分类编号";
 
 			sqlConnection1.Open();
 			SqlDataReader myReader = sqlCommand1.ExecuteReader(); 
@@ -320,8 +320,8 @@ namespace brametra.BaseInfo.EquipmentInfo
 			
 				if(theSubNode.Nodes.Count ==0)
 				{
-					nodesid +=" or 分类编号='"+theSubNode.ID.ToString()+"'";//得到树中的所有孩子，那么未加入的就是所有父亲啦!
-					nodesid000+= " and 分类编号<>'"+theSubNode.ID.ToString()+"'"; 
+					nodesid +=" or 分类编号='"+theSubNode.ID.ToString().Replace("'","''")+"'";//得到树中的所有孩子，那么未加入的就是所有父亲啦!
+					nodesid000+= " and 分类编号<>'"+theSubNode.ID.ToString().Replace("'","''")+"'"; 
 				}
 			}
 		}
