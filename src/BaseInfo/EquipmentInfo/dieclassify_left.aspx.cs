@@ -77,8 +77,8 @@ namespace brametra.BaseInfo.EquipmentInfo
 			// rule "224", code "01020003" has parent "0102".
 			DepthOfMine=GetDepthofMine(node)-1;
 			theFatherID=node.ID.Substring(0,arrEncodeRule[DepthOfMine][1]);
-			// The parent must already be in the tree. FillTreeView does not sort its query, so a
-			// child read before its parent leaves theAnswer null and Add throws.
+			// The parent must already be in the tree. FillTreeView sorts its query by code length,
+			// so a parent is always read before its children.
 			this.FindNodeByID(this.TreeView1.Nodes[0],theFatherID,ref theAnswer);
 			theAnswer.Nodes.Add(node);
 		}
@@ -116,7 +116,7 @@ namespace brametra.BaseInfo.EquipmentInfo
 		{
 			System.Data.SqlClient.SqlCommand mycomm0=new System.Data.SqlClient.SqlCommand();
 			mycomm0.Connection=this.sqlConnection1;
-			mycomm0.CommandText="select 分类编号,分类名称 from 工艺路线_模具分类 ";
+			mycomm0.CommandText="select 分类编号,分类名称 from 工艺路线_模具分类 order by len(分类编号),分类编号";
 			sqlConnection1.Open();
 			System.Data.SqlClient.SqlDataReader objReader0=mycomm0.ExecuteReader();
 			
