@@ -119,7 +119,7 @@ namespace brametra.BaseInfo.EquipmentInfo
 		{
 			// 在此处放置用户代码以初始化页面
 			TextBox4.Enabled = false;
-			if(Session["DieID"].ToString()!="")
+			if(Session["DieID"] != null && Session["DieID"].ToString()!="")
 			{
 				TextBox4.Text = Session["DieID"].ToString()+"，"+GetFLMC();
 			}
