@@ -113,8 +113,8 @@ namespace brametra.BaseInfo.EquipmentInfo
 		{
 			SqlCommand sqlCommand1=new SqlCommand();
 			sqlCommand1.Connection =sqlConnection1;
-			// Rows come back in no stated order, yet each child needs its parent inserted first.
-			sqlCommand1.CommandText ="select 分类编号,分类名称 from 工艺路线_设备分类 ";
+			// Rows are ordered by code length so each child comes after its parent.
+			sqlCommand1.CommandText ="select 分类编号,分类名称 from 工艺路线_设备分类 order by len(分类编号),分类编号";
 
 			sqlConnection1.Open();
 			SqlDataReader dr = sqlCommand1.ExecuteReader();
