@@ -139,9 +139,9 @@ namespace brametra.BaseInfo.EquipmentInfo
 			
 
 			
-			// This is read before the login check, so a missing "EquipID" throws before any
-			// redirect happens.
-			if(Session["EquipID"].ToString() != "")
+			// This is read before the login check, so a missing "EquipID" is shown as empty
+			// before any redirect happens.
+			if(Session["EquipID"] != null && Session["EquipID"].ToString() != "")
 			{
 				// Shows the category as "id，name" for display only. On save it is reset to the
 				// bare id.
