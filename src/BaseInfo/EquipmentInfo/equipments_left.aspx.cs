@@ -104,6 +104,7 @@ namespace brametra.BaseInfo.EquipmentInfo
 				szID = node.ID.Substring(0,arrEncodeRule[deep][1]);
 
 				FindNodeByID(TreeView1.Nodes[0], szID, ref nd) ;
+				if (nd == null) nd = theRoot ;
 				nd.Nodes.Add(node) ;
 			}
 		}
@@ -114,7 +115,7 @@ namespace brametra.BaseInfo.EquipmentInfo
 			SqlCommand sqlCommand1 = new SqlCommand();
 
 			sqlCommand1.Connection=sqlConnection1;			
-			sqlCommand1.CommandText = "select 分类编号,分类名称 from 工艺路线_设备分类 ";
+			sqlCommand1.CommandText = "select 分类编号,分类名称 from 工艺路线_设备分类 order by 分类编号 ";
 			sqlConnection1.Open();
 
 			SqlDataReader dreader1=sqlCommand1.ExecuteReader();
