@@ -275,7 +275,7 @@ namespace brametra.BaseInfo.EquipmentInfo
 			currentIndex = DataGridPro1.GetNextSelectedItemIndex();
 			while (currentIndex != -1)
 			{
-				value = value + ","+DataGridPro1.theDataGrid.Items[currentIndex].Cells[0].Text; 
+				value = value + ","+DataGridPro1.theDataGrid.Items[currentIndex].Cells[keyIndex].Text; 
 
 				currentIndex = DataGridPro1.GetNextSelectedItemIndex();
 			}
