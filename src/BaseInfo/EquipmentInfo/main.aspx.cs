@@ -160,6 +160,7 @@ namespace brametra.BaseInfo.EquipmentInfo //基础资料->设备管理扩展
 			{dr=mySqlCommand.ExecuteReader();}
 			catch
 			{
+				sqlConnection1.Close();
 				JSUtil.Alert(this,"筛选字符串格式错误！");
 				return;
 			}
