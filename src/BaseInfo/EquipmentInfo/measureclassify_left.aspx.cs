@@ -129,7 +129,7 @@ namespace brametra.BaseInfo.EquipmentInfo
 		{	
 			SqlCommand cmd = new SqlCommand();
 			cmd.Connection = sqlConnection1;
-			cmd.CommandText = "select 分类编号,分类名称 from 工艺路线_量具分类 ";
+			cmd.CommandText = "select 分类编号,分类名称 from 工艺路线_量具分类 order by 分类编号";
 			sqlConnection1.Open();
 			SqlDataReader aReader = cmd.ExecuteReader();			
 			TreeView1.Nodes.Clear();
