@@ -20,7 +20,7 @@ protected System.Web.UI.WebControls.Label Label1;
 
 private void Page_Load(object sender, System.EventArgs e)
 {
-	Label1.Text=Request.QueryString["content"].ToString();
+	Label1.Text=HttpUtility.HtmlEncode(Request.QueryString["content"]);
 }
 		#region Web 窗体设计器生成的代码
 		override protected void OnInit(EventArgs e)
