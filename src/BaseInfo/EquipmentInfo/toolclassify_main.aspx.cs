@@ -122,7 +122,7 @@ namespace brametra.BaseInfo.EquipmentInfo
 
                         GetEncodeRule_FLBH();
 
-                        if(Request.QueryString["ToolID"].ToString()=="")
+                        if(Request.QueryString["ToolID"]==null || Request.QueryString["ToolID"].ToString()=="")
                         {
                             DropDownList1.Visible=true;
                             DropDownList1.Items.Add("添加下级分类");
