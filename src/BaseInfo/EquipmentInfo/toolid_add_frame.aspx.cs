@@ -104,7 +104,7 @@ namespace brametra.BaseInfo.EquipmentInfo
         private void Page_Load(object sender, System.EventArgs e)
         {
             TextBox4.Enabled = false;
-            if (Session["ToolID"].ToString() != "")
+            if (Session["ToolID"] != null && Session["ToolID"].ToString() != "")
             {
                 TextBox4.Text = Session["ToolID"].ToString() + "，" + GetFLMC();
             }
