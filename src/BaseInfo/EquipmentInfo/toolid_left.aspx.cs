@@ -57,8 +57,15 @@ namespace brametra.BaseInfo.EquipmentInfo
 				return;
 			}
 			iDepth=GetDepthofMine(node)-1;
+			if(iDepth<1)
+			{
+				theRoot.Nodes.Add(node);
+				return;
+			}
 			szParentID=node.ID.Substring(0,arrEncodeRule[iDepth][1]);
 			FindNodeByID(TreeView1.Nodes[0],szParentID,ref theP);
+			if(theP==null)
+				theP=theRoot;
 			theP.Nodes.Add(node);
 		}
 		private void FindNodeByID(TreeNode theRoot,string szID,ref TreeNode theAnswer)			//查找父亲节点
@@ -88,7 +95,7 @@ namespace brametra.BaseInfo.EquipmentInfo
 		{
 			System.Data.SqlClient.SqlCommand mycom=new System.Data.SqlClient.SqlCommand();
 			mycom.Connection=this.sqlConnection1;
-			mycom.CommandText="select 分类编号,分类名称 from 工艺路线_工具分类 ";	//取工具分类
+			mycom.CommandText="select 分类编号,分类名称 from 工艺路线_工具分类 order by 分类编号 ";	//取工具分类
 			this.sqlConnection1.Open();
 			System.Data.SqlClient.SqlDataReader mydr=mycom.ExecuteReader();
 			this.TreeView1.Nodes.Clear();
