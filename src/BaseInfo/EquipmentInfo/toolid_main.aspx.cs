@@ -128,6 +128,7 @@ namespace brametra.BaseInfo.EquipmentInfo
             catch
             {
                 JSUtil.Alert(this, "筛选字符串格式错误！");
+                sqlConnection1.Close();
                 return;
             }
             ShowDataGrid(dreader);
@@ -248,7 +249,7 @@ namespace brametra.BaseInfo.EquipmentInfo
 
             while (index != -1)
             {
-                strResult = strResult + "," + ((TableRow)DataGridPro1.theDataGrid.Items[index]).Cells[0].Text;
+                strResult = strResult + "," + ((TableRow)DataGridPro1.theDataGrid.Items[index]).Cells[j].Text;
                 index = this.DataGridPro1.GetNextSelectedItemIndex();
             }
             Session.Add("DataGridSelection", strResult);
