@@ -113,7 +113,7 @@ namespace brametra.BaseInfo.FinanceInfo
 					}
 
 					//填充筛选字符串
-					txtFilterClause.Text = txtFilterClause.Text + this.ddlLogic.SelectedItem.Value + this.ddlField.SelectedItem.Text + this.ddlOperator.SelectedItem.Value;
+					txtFilterClause.Text = (string)ViewState["FilterClause"] + this.ddlLogic.SelectedItem.Value + this.ddlField.SelectedItem.Text + this.ddlOperator.SelectedItem.Value;
 
 					txtFilterClause.Text = txtFilterClause.Text + "'" + DataMember+"' \n";
 
@@ -123,6 +123,7 @@ namespace brametra.BaseInfo.FinanceInfo
 					strRp.Replace("'False'", "0");
 
 					txtFilterClause.Text = strRp.ToString();
+					ViewState["FilterClause"] = txtFilterClause.Text;
 
 					if (this.ddlLogic.SelectedIndex == 0)
 					{
@@ -161,6 +162,7 @@ namespace brametra.BaseInfo.FinanceInfo
 			if (sender.ToString()=="ToolbarButton - btnClear")
 			{
 				this.txtFilterClause.Text = "";
+				ViewState["FilterClause"] = "";
 				Toolbar1.Items[0].Enabled = false;
 				this.ddlLogic.SelectedIndex = 0;
 				return;
@@ -172,6 +174,7 @@ namespace brametra.BaseInfo.FinanceInfo
 				//判断所输入的筛选字符串是否有错误
 				SqlCommand sqlCommand1 = new System.Data.SqlClient.SqlCommand();
 				sqlCommand1.Connection = sqlConnection1;
+				txtFilterClause.Text = (string)ViewState["FilterClause"];
 				sqlCommand1.CommandText = "select * from 基础信息_结算方式 where " + txtFilterClause.Text;
 
 				this.sqlConnection1.Open();				
