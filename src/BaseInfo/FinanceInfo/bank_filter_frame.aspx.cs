@@ -88,12 +88,13 @@ namespace brametra.BaseInfo.FinanceInfo
 
 					if(!Toolbar1.Items[0].Enabled)
 						Toolbar1.Items[0].Enabled=true;
-					txtFilterClause.Text=txtFilterClause.Text+ddlLogic.SelectedItem.Value+ddlField.SelectedItem.Text+ddlOperator.SelectedItem.Value;
+					txtFilterClause.Text=Convert.ToString(ViewState["FilterClause"])+ddlLogic.SelectedItem.Value+ddlField.SelectedItem.Text+ddlOperator.SelectedItem.Value;
 					txtFilterClause.Text=txtFilterClause.Text+"'"+sTempStr+"' \n";
 					strRp.Append(txtFilterClause.Text);
                     strRp.Replace("'True'", "1");
                     strRp.Replace("'False'", "0");
 					txtFilterClause.Text = strRp.ToString();
+					ViewState["FilterClause"]=txtFilterClause.Text;
 					if(ddlLogic.SelectedIndex==0)
 						ddlLogic.SelectedIndex=1;
 				}
@@ -124,12 +125,14 @@ namespace brametra.BaseInfo.FinanceInfo
 			if(sender.ToString()=="ToolbarButton - btnClear")//清空
 			{
 				this.txtFilterClause.Text="";
+				ViewState["FilterClause"]="";
 				Toolbar1.Items[0].Enabled=false;
 				ddlLogic.SelectedIndex=0;
 				return;
 			}
 			if(sender.ToString()=="ToolbarButton - btnOK")//确定
 			{
+				this.txtFilterClause.Text=Convert.ToString(ViewState["FilterClause"]);
                 SqlCommand dcmd = new SqlCommand();
                 dcmd.Connection = sqlConnection1;
                 //先查询一下，确保表达式是正确的
