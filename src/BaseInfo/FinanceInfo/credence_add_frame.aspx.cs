@@ -204,6 +204,8 @@ namespace brametra.BaseInfo.FinanceInfo
 				return -1;
 			}
 			myReader.Close();
+			SqlTransaction tran = sqlConnection1.BeginTransaction();
+			aCommand.Transaction = tran;
 
 			SQLString = "insert into 基础信息_凭证类别主表(凭证类别字,凭证类别排序号,凭证类别名称,限制方式) " +
 				"values (@Word,@ID,@Name,@Limit)" ;
@@ -301,6 +303,8 @@ namespace brametra.BaseInfo.FinanceInfo
 				myReader.Close();
 			}
 
+			tran.Commit();
+			aCommand.Transaction = null;
 			aCommand.CommandText = "select 自动编号 from 基础信息_凭证类别主表 where 凭证类别字 = @Word";
 			myReader = aCommand.ExecuteReader();
 			if ( myReader.Read() ) 
