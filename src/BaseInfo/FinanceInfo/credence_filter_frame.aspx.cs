@@ -115,6 +115,7 @@ namespace brametra.BaseInfo.FinanceInfo
 					{
 						Toolbar1.Items[0].Enabled = true;
 					}
+					txtFilterClause.Text = Convert.ToString(ViewState["FilterClause"]);
 					txtFilterClause.Text += ddlLogic.SelectedItem.Value+ddlField.SelectedItem.Text+ddlOperator.SelectedItem.Value;
 					txtFilterClause.Text += "'"+fieldValue+"' \n";
 
@@ -122,6 +123,7 @@ namespace brametra.BaseInfo.FinanceInfo
 					strRp.Replace("'True'","1");
 					strRp.Replace("'False'","0");
 					txtFilterClause.Text = strRp.ToString();
+					ViewState["FilterClause"] = txtFilterClause.Text;
 
 					//一般为真
 					if(ddlLogic.SelectedIndex == 0)
@@ -161,6 +163,7 @@ namespace brametra.BaseInfo.FinanceInfo
 			else if(sender.ToString()=="ToolbarButton - btnClear")
 			{
 				txtFilterClause.Text = "";
+				ViewState["FilterClause"] = "";
 
 				Toolbar1.Items[0].Enabled = false;
 
@@ -171,7 +174,7 @@ namespace brametra.BaseInfo.FinanceInfo
 			{
 				SqlCommand dbs0=new SqlCommand();
 				dbs0.Connection=sqlConnection1;
-				dbs0.CommandText="select * from 基础信息_凭证类别主表 where "+txtFilterClause.Text;
+				dbs0.CommandText="select * from 基础信息_凭证类别主表 where "+Convert.ToString(ViewState["FilterClause"]);
 				sqlConnection1.Open();
 				SqlDataReader sqlReader;
 				try
@@ -187,7 +190,7 @@ namespace brametra.BaseInfo.FinanceInfo
 				sqlConnection1.Close();
 
 				Session.Add("Event","Filter");
-				Session.Add("EventArg",txtFilterClause.Text);
+				Session.Add("EventArg",Convert.ToString(ViewState["FilterClause"]));
 				JSUtil.ExecuteBlock(this,"window.returnValue=\"SubmitForm\";");
 				JSUtil.CloseWindow(this);
 			}
