@@ -232,7 +232,7 @@ namespace brametra.BaseInfo.FinanceInfo
 
 			if( IsIn("受限科目",arr)==true)
 			{
-				theSqlSelectCommand.CommandText=" SELECT * FROM 基础信息_凭证类别子表 where 凭证类别字"+"  like '%'+@EventArg+'%'"+" or 受限科目"+"  like '%'+@EventArg+'%'"+" order by 凭证类别字";
+				theSqlSelectCommand.CommandText=" SELECT * FROM 基础信息_凭证类别子表 order by 凭证类别字";
 				theSqlDataAdapter.Fill(theDataSet,"凭证类别子表");
 				theDataSet.Tables["凭证类别主表"].Columns.Add(myDataColumn);
 
@@ -471,7 +471,7 @@ namespace brametra.BaseInfo.FinanceInfo
 			//根据在“选项”菜单中的信息动态向数据网格添加列
 			BoundColumn dc;
 			string[] arr=(string[])Session["ShowFields"];
-			for( int i=0;i<=arr.GetUpperBound(0);i++ )
+			for( int i=0;arr!=null && i<=arr.GetUpperBound(0);i++ )
 			{
 				dc = new BoundColumn();
 				dc.HeaderText = arr[i];
