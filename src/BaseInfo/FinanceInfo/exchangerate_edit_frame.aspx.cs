@@ -31,6 +31,7 @@ namespace brametra.BaseInfo.FinanceInfo
             {
                 txtDate.Text = Session["Date"].ToString();
                 Session.Remove("Date");
+                JSUtil.ExecuteStartup(this,"document.all.ondblclick.value = \"null\"");
             }
             else if (Request["ondblclick"] == "true")
             {
