@@ -86,8 +86,11 @@ namespace brametra.BaseInfo.FinanceInfo
 					if (!Toolbar1.Items[0].Enabled)
 					Toolbar1.Items[0].Enabled = true;
 
-					txtFilterClause.Text = txtFilterClause.Text + ddlLogic.SelectedItem.Value+ ddlField.SelectedItem.Text + ddlOperator.SelectedItem.Value;
-					txtFilterClause.Text = txtFilterClause.Text + "'" + text + "' " + "\n";
+					string clause = (ViewState["FilterClause"] == null) ? "" : (string)ViewState["FilterClause"];
+					clause = clause + ddlLogic.SelectedItem.Value+ ddlField.SelectedItem.Text + ddlOperator.SelectedItem.Value;
+					clause = clause + "'" + text + "' " + "\n";
+					ViewState["FilterClause"] = clause;
+					txtFilterClause.Text = clause;
 					if (ddlLogic.SelectedIndex == 0)
 						ddlLogic.SelectedIndex = 1;
 				}
@@ -118,6 +121,7 @@ namespace brametra.BaseInfo.FinanceInfo
 			if (sender.ToString() == "ToolbarButton - btnClear")
 			{
 				txtFilterClause.Text = "";
+				ViewState["FilterClause"] = null;
 				Toolbar1.Items[0].Enabled = false;
 				ddlLogic.SelectedIndex = 0;
 
@@ -128,7 +132,8 @@ namespace brametra.BaseInfo.FinanceInfo
 			{
 				SqlCommand myCommand = new SqlCommand();
 				myCommand.Connection = sqlConnection1;
-				myCommand.CommandText = "select * from 基础信息_货币汇率 where " + txtFilterClause.Text;
+				string filterClause = (ViewState["FilterClause"] == null) ? "" : (string)ViewState["FilterClause"];
+				myCommand.CommandText = "select * from 基础信息_货币汇率 where " + filterClause;
 				sqlConnection1.Open();
 				SqlDataReader myReader;
 				try
@@ -144,7 +149,7 @@ namespace brametra.BaseInfo.FinanceInfo
 				myReader.Close();
 				sqlConnection1.Close();
 				Session.Add("Event", "Filter");
-				Session.Add("EventArg", txtFilterClause.Text);
+				Session.Add("EventArg", filterClause);
 				JSUtil.ExecuteBlock(
 					this,
 					"window.returnValue=\"SubmitForm\";");
