@@ -319,7 +319,7 @@ namespace brametra.BaseInfo.FinanceInfo
             }
 
             string[] arrField = (string[])Session["ShowFields"];
-            for (int i = 0; i <= arrField.GetUpperBound(0); i++)
+            for (int i = 0; arrField != null && i <= arrField.GetUpperBound(0); i++)
             {
                 BoundColumn boundCol = new BoundColumn();
                 boundCol.HeaderText = arrField[i];
