@@ -53,6 +53,8 @@ namespace brametra.BaseInfo.FinanceInfo
 					txtMoneySign.Text = reader[0].ToString();
 					txtMoneyBit.Text = reader[2].ToString();
 					txtMoneyError.Text = reader[3].ToString();
+					drpMoneyMethod.SelectedIndex = drpMoneyMethod.Items.IndexOf(drpMoneyMethod.Items.FindByValue(reader[1].ToString().Trim()));
+					radUserOrNot.SelectedIndex = radUserOrNot.Items.IndexOf(radUserOrNot.Items.FindByValue(reader[4].ToString().Trim()));
 				}
 				reader.Close();
 				sqlConnection1.Close();
