@@ -93,13 +93,14 @@ namespace brametra.BaseInfo.FinanceInfo
 						g = "%" + g + "%";
 					}
 					if (!Toolbar1.Items[0].Enabled) Toolbar1.Items[0].Enabled = true;
-					txtFilterClause.Text = txtFilterClause.Text + ddlLogic.SelectedItem.Value + 
+					txtFilterClause.Text = Convert.ToString(ViewState["FilterClause"]) + ddlLogic.SelectedItem.Value + 
 						ddlField.SelectedItem.Text + ddlOperator.SelectedItem.Value;
 					txtFilterClause.Text = txtFilterClause.Text + "'" + g + "' \n";
 					strRp.Append(txtFilterClause.Text);
 					strRp.Replace("'True'","1");
 					strRp.Replace("'False'","0");
 					txtFilterClause.Text = strRp.ToString();
+					ViewState["FilterClause"] = txtFilterClause.Text;
 					if (ddlLogic.SelectedIndex == 0)
 					{
 						ddlLogic.SelectedIndex = 1;
@@ -135,6 +136,7 @@ namespace brametra.BaseInfo.FinanceInfo
 			if (sender.ToString() == "ToolbarButton - btnClear")
 			{
 				txtFilterClause.Text = "";
+				ViewState["FilterClause"] = "";
 				Toolbar1.Items[0].Enabled = false;
 				ddlLogic.SelectedIndex = 0;
 				return;
@@ -145,7 +147,8 @@ namespace brametra.BaseInfo.FinanceInfo
 				SqlCommand mycommand =  new SqlCommand();
 				mycommand.Connection = sqlConnection1;
 
-				mycommand.CommandText = "select * from 基础信息_货币种类 where " + txtFilterClause.Text;
+				string clause = Convert.ToString(ViewState["FilterClause"]);
+				mycommand.CommandText = "select * from 基础信息_货币种类 where " + clause;
 
 				sqlConnection1.Open();
 
@@ -164,7 +167,7 @@ namespace brametra.BaseInfo.FinanceInfo
 				sqlConnection1.Close();
 
 				Session.Add("Event","Filter");
-				Session.Add("EventArg",txtFilterClause.Text);
+				Session.Add("EventArg",clause);
 				JSUtil.ExecuteBlock(this, "window.returnValue=\"SubmitForm\";");
 				JSUtil.CloseWindow(this);
 			}
