@@ -391,7 +391,7 @@ namespace brametra.BaseInfo.FinanceInfo
 
          string[] arrShowFile = (string[]) Session["ShowFields"];                  
          BoundColumn bc;
-         for (int i=0; i<=arrShowFile.GetUpperBound(0); i++)
+         for (int i=0; arrShowFile != null && i<=arrShowFile.GetUpperBound(0); i++)
          {
             bc = new BoundColumn();
             bc.HeaderText = arrShowFile[i];
