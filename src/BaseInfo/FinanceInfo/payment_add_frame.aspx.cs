@@ -93,11 +93,18 @@ namespace brametra.BaseInfo.FinanceInfo
 			try
 			{
 				dr=sqlComm.ExecuteReader();
-				dr.Read();
+				if(!dr.Read())
+				{
+					dr.Close();
+					sqlConnection1.Close();
+					JSUtil.Alert(this,new ZenberiaDataBase().Info(1508));
+					return;
+				}
 			}
 			catch
 			{
 				JSUtil.Alert(this,new ZenberiaDataBase().Info(1508));
+				sqlConnection1.Close();
 				return;
 			}
 
