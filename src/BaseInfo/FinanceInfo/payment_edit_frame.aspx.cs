@@ -86,7 +86,13 @@ namespace brametra.BaseInfo.FinanceInfo
 			try
 			{
 				dr=sqlComm.ExecuteReader();
-				dr.Read();
+				if(!dr.Read())
+				{
+					dr.Close();
+					sqlConnection1.Close();
+					JSUtil.Alert(this,new ZenberiaDataBase().Info(1508));
+					return;
+				}
 			}
 			catch
 			{
