@@ -97,11 +97,12 @@ namespace brametra.BaseInfo.FinanceInfo
 						Toolbar1.Items[0].Enabled = true;
 					}
 
-					txtFilterClause.Text+=ddlLogic.SelectedItem.Value
+					ViewState["FilterClause"]=Convert.ToString(ViewState["FilterClause"])+ddlLogic.SelectedItem.Value
 					+ddlField.SelectedItem.Text
-					+ddlOperator.SelectedItem.Value;
+					+ddlOperator.SelectedItem.Value
+					+"'" + strValue + "' \n";
 
-					txtFilterClause.Text+="'" + strValue + "' \n";
+					txtFilterClause.Text=Convert.ToString(ViewState["FilterClause"]);
 
 					if(ddlLogic.SelectedIndex==0)
 					{
@@ -135,6 +136,7 @@ namespace brametra.BaseInfo.FinanceInfo
 			if(sender.ToString() == "ToolbarButton - btnClear")
 			{
 				txtFilterClause.Text="";
+				ViewState["FilterClause"]="";
 				Toolbar1.Items[0].Enabled=false;
 				ddlLogic.SelectedIndex=0;
 				return;
@@ -145,7 +147,7 @@ namespace brametra.BaseInfo.FinanceInfo
 				SqlCommand myCommand = new SqlCommand();
 				myCommand.Connection = sqlConnection1;
 
-				myCommand.CommandText="select * from 基础信息_付款条件 where " + txtFilterClause.Text;
+				myCommand.CommandText="select * from 基础信息_付款条件 where " + Convert.ToString(ViewState["FilterClause"]);
 				sqlConnection1.Open();
 				SqlDataReader dr;
 				try
@@ -162,7 +164,7 @@ namespace brametra.BaseInfo.FinanceInfo
 				sqlConnection1.Close();
 
 				Session.Add("Event","Filter");
-				Session.Add("EventArg",txtFilterClause.Text);
+				Session.Add("EventArg",Convert.ToString(ViewState["FilterClause"]));
 				JSUtil.ExecuteBlock(this,"window.returnValue=\"SubmitForm\";");
 				JSUtil.CloseWindow(this);
 				return;
