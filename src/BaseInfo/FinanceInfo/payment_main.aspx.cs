@@ -337,6 +337,10 @@ namespace brametra.BaseInfo.FinanceInfo
 			}
 
 			string[] ShowFields=(string[])Session["ShowFields"];
+			if(ShowFields==null)
+			{
+				return;
+			}
 			for(int i=0;i<=ShowFields.GetUpperBound(0);i++)
 			{
 				System.Web.UI.WebControls.BoundColumn column
