@@ -96,9 +96,9 @@ namespace brametra.BaseInfo.FinanceInfo
 					{
 						Toolbar1.Items[0].Enabled = true;
 					}
-					txtFilterClause.Text += ddlLogic.SelectedItem.Value;
-					txtFilterClause.Text += ddlField.SelectedItem.Text + ddlOperator.SelectedItem.Value;
-					txtFilterClause.Text += "'" + str + "' \n";
+					ViewState["FilterClause"] = (string)ViewState["FilterClause"] + ddlLogic.SelectedItem.Value +
+						ddlField.SelectedItem.Text + ddlOperator.SelectedItem.Value + "'" + str + "' \n";
+					txtFilterClause.Text = (string)ViewState["FilterClause"];
 
 					//改变ddlLogic 从"(空)"改变为"并且
 					if(ddlLogic.SelectedIndex == 0)
@@ -136,6 +136,7 @@ namespace brametra.BaseInfo.FinanceInfo
 			if(sender.ToString() == "ToolbarButton - btnClear")
 			{
 				txtFilterClause.Text = "";
+				ViewState["FilterClause"] = "";
 				Toolbar1.Items[0].Enabled = false;
 				ddlLogic.SelectedIndex = 0;
 				return;
@@ -146,7 +147,7 @@ namespace brametra.BaseInfo.FinanceInfo
 				//检查是否可以执行
 				SqlCommand sqlcmd = new SqlCommand();
 				sqlcmd.Connection = sqlConnection1;
-				sqlcmd.CommandText = "select * from 基础信息_常用摘要 where " + txtFilterClause.Text;
+				sqlcmd.CommandText = "select * from 基础信息_常用摘要 where " + (string)ViewState["FilterClause"];
 				
 				sqlConnection1.Open();
 				SqlDataReader dreader;
@@ -166,7 +167,7 @@ namespace brametra.BaseInfo.FinanceInfo
 				sqlConnection1.Close();
 
 				Session.Add("Event","Filter");
-				Session.Add("EventArg",txtFilterClause.Text);
+				Session.Add("EventArg",(string)ViewState["FilterClause"]);
 				JSUtil.ExecuteBlock(this,"window.returnValue=\"SubmitForm\";");
 				JSUtil.CloseWindow(this);
 			}
