@@ -196,6 +196,7 @@ namespace brametra.BaseInfo.FinanceInfo
 			{
 				brametra.ZenberiaDataBase zenberiaData = new brametra.ZenberiaDataBase();
 				JSUtil.Alert(this,zenberiaData.Info(1515));
+				sqlConnection1.Close();
 				return;
 			}
 
@@ -298,6 +299,7 @@ namespace brametra.BaseInfo.FinanceInfo
 				DataGridPro1.Align = brametra.CustomControl.DataGridPro.GridAlign.Full;
 			}
 			string[] shows = (string[])Session["ShowFields"];
+			if(shows != null)
 			for(int i = 0; i <= shows.GetUpperBound(0); i++)
 			{
 				BoundColumn BndColumn = new BoundColumn();
