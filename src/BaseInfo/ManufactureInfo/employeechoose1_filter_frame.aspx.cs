@@ -37,7 +37,7 @@ namespace brametra.BaseInfo.ManufactureInfo
 
 			// The field list is the columns of the staff table left in Session by the main page.
 			// With no table, the list stays empty.
-			if(Session["tblID"] ==null) return;
+			if(IsPostBack || Session["tblID"] ==null) return;
 			DataTable tblID=new DataTable();
 
 			tblID=(DataTable)Session["tblID"];
