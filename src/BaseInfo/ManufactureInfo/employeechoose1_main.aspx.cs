@@ -56,8 +56,8 @@ namespace brametra.BaseInfo.ManufactureInfo
 			DataGridPro1.DataSource=myDataSet.Tables["Table1"];
 			DataGridPro1.DataBind();
 
-            // Session["Edit"] holds comma-separated staff numbers, for example "001,007". Each one
-            // ticks the row whose cell 2 matches exactly after trimming.
+            // Session["Edit"] holds comma-separated staff names (负责人 as stored). Each one ticks
+            // the row whose cell 2 matches exactly after trimming.
             if (Session["Edit"] != null)
 			{
 				string szEdit=Session["Edit"].ToString();
@@ -67,7 +67,7 @@ namespace brametra.BaseInfo.ManufactureInfo
                 {
                     for (int j = 0; j < DataGridPro1.theDataGrid.Items.Count; j++)
                     {
-                        // Cell 2 is 员工编号, because the checkbox column sits at index 0.
+                        // Cell 2 is 员工姓名, because the checkbox column sits at index 0.
                         if (TmpEdit[i] == DataGridPro1.theDataGrid.Items[j].Cells[2].Text.Trim())
                         {
                             ckSingle = (CheckBox)DataGridPro1.theDataGrid.Items[j].Cells[0].Controls[0];
@@ -138,7 +138,7 @@ namespace brametra.BaseInfo.ManufactureInfo
 			//创建列
 			for(int i=0;i<tblID.Columns.Count;i++)
 			{
-				tblFilter.Columns.Add(new DataColumn(tblID.Columns[i].ColumnName,tblID.Columns[i].GetType()));
+				tblFilter.Columns.Add(new DataColumn(tblID.Columns[i].ColumnName,tblID.Columns[i].DataType));
 			}
 			//将筛选后的行插入到表中
 			for (int i = 0; i <= FoundRows.GetUpperBound(0); i++)
