@@ -135,7 +135,7 @@ namespace brametra.BaseInfo.ManufactureInfo
 			//创建列
 			for(int i=0;i<tblID.Columns.Count;i++)
 			{
-				tblFilter.Columns.Add(new DataColumn(tblID.Columns[i].ColumnName,tblID.Columns[i].GetType()));
+				tblFilter.Columns.Add(new DataColumn(tblID.Columns[i].ColumnName,tblID.Columns[i].DataType));
 			}
 			//将筛选后的行插入到表中
 			for (int i = 0; i <= FoundRows.GetUpperBound(0); i++)
