@@ -204,7 +204,7 @@ namespace brametra.BaseInfo.ManufactureInfo
 			i=DataGridPro1.GetNextSelectedItemIndex();
 			while(i!=-1)
 			{
-				SelectedKeys+=","+((TableRow)DataGridPro1.theDataGrid.Items[i]).Cells[0].Text;
+				SelectedKeys+=","+((TableRow)DataGridPro1.theDataGrid.Items[i]).Cells[j].Text;
 				i=DataGridPro1.GetNextSelectedItemIndex();
 			}
 			Session.Add("DataGridSelection",SelectedKeys);
@@ -330,6 +330,10 @@ namespace brametra.BaseInfo.ManufactureInfo
 			}
 			Session["Copy"]=null;
 			string[] ShowFields=(string[])Session["ShowFields"];
+			if(ShowFields==null)
+			{
+				return;
+			}
 			for(int i=0;i<=ShowFields.GetUpperBound(0);i++)
 			{
 				BoundColumn NewCol = new BoundColumn();
