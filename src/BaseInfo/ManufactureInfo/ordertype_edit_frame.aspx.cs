@@ -169,7 +169,7 @@ namespace brametra.BaseInfo.ManufactureInfo
 				sd1 = s1.ExecuteReader();
 				if (sd1.Read())
 				{
-					ddlDispatchType.SelectedItem.Text =  sd1[0].ToString() + " ," + sd1[1].ToString();
+					ddlDispatchType.SelectedIndex = ddlDispatchType.Items.IndexOf(ddlDispatchType.Items.FindByText(sd1[0].ToString() + " ," + sd1[1].ToString()));
 				}
 				sd1.Close();
 
