@@ -120,6 +120,7 @@ namespace brametra.BaseInfo.ManufactureInfo
 				if (Toolbar1.Items[0].Enabled == false) 
 					Toolbar1.Items[0].Enabled = true;
 
+				this.txtFilterClause.Text = Convert.ToString(ViewState["FilterClause"]);
 				this.txtFilterClause.Text = this.txtFilterClause.Text
 					+ this.ddlLogic.SelectedItem.Value 
 					+ s
@@ -128,6 +129,7 @@ namespace brametra.BaseInfo.ManufactureInfo
 					+ "'"
 					+ strValue	
 					+ "' \n";
+				ViewState["FilterClause"] = this.txtFilterClause.Text;
 				if(ddlLogic.SelectedIndex==0)
 					ddlLogic.SelectedIndex=1;	
 
@@ -158,12 +160,14 @@ namespace brametra.BaseInfo.ManufactureInfo
 			else if(sender.ToString() == "ToolbarButton - btnClear")
 			{	//输入串清零
 				this.txtFilterClause.Text = "";
+				ViewState["FilterClause"] = "";
 				Toolbar1.Items[0].Enabled = false;
 				ddlLogic.SelectedIndex=0;
 			}
 			else if(sender.ToString()=="ToolbarButton - btnOK")
 			{
 				//验证输入语句的合法性
+				this.txtFilterClause.Text = Convert.ToString(ViewState["FilterClause"]);
 				SqlCommand sqlCommand1 = new SqlCommand();
 				sqlCommand1.Connection = sqlConnection1;
 				sqlCommand1.CommandText =" select *  from "
