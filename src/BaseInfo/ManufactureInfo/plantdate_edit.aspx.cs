@@ -166,14 +166,28 @@ namespace brametra.BaseInfo.ManufactureInfo
 					sqlReader1	= sqlCommand1.ExecuteReader();
 					if (sqlReader1.Read ())
 					{
-						// The selected date's own number is kept; if that date is a rest day this
-						// is 0.
+						// The selected date's own number is read; if that date is a rest day this
+						// is 0 and the next numbered day is looked up below.
 						iPlantdate= Int32.Parse(sqlReader1[0].ToString()); 
 	        		}
 	        		dateFrom = System.Convert.ToDateTime(datetime); 
 					sqlReader1.Close();
 				
 	        		dateUpdate=dateFrom;
+					dateStart=dateFrom;
+					while(iPlantdate==0 && dateStart<dateEnd)
+					{
+						dateStart=dateStart.AddDays(1);
+						sqlCommand1.CommandText="select  工厂日历   from  基础信息_工厂日历  where  公历日期=@date";
+						sqlCommand1.Parameters.Clear();
+						sqlCommand1.Parameters.Add("@date", SqlDbType.DateTime).Value = dateStart;
+						sqlReader1 = sqlCommand1.ExecuteReader ();
+						if (sqlReader1.Read () && sqlReader1[0].ToString()!="")
+						{
+							iPlantdate =Int32.Parse(sqlReader1[0].ToString());
+						}
+						sqlReader1.Close();
+					}
 				}
 				
 				if (CheckBox1.Checked) //星期一
