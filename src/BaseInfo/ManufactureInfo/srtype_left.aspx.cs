@@ -113,7 +113,7 @@ namespace brametra.BaseInfo.ManufactureInfo
 		{
 			System.Data.SqlClient.SqlCommand sqlCom=new System.Data.SqlClient.SqlCommand();
 			sqlCom.Connection=sqlConnection1;
-			sqlCom.CommandText="select 类型编号,类型名称  from 仓储库存_收发类型 ";
+			sqlCom.CommandText="select 类型编号,类型名称  from 仓储库存_收发类型 order by 类型编号";
 			sqlConnection1.Open();
 			System.Data.SqlClient.SqlDataReader sqlRead=sqlCom.ExecuteReader();			
 			TreeView1.Nodes.Clear();
