@@ -220,6 +220,7 @@ namespace brametra.BaseInfo.ManufactureInfo
 									if(strTypeID[i]>'Z' || strTypeID[i]<'A')
 									{
 										JSUtil.Alert(this,"输入的类型编号类型(不在0-9,a-z,A-Z范围)有误，请重新输入！");
+										Session.Remove("Event");//删除事件变量
 										Session.Add("SaveError","yes");
 										//刷新菜单
 										JSUtil.SubmitForm(this,"parent.frames[\"frame_top\"].srtype_top");
@@ -334,8 +335,8 @@ namespace brametra.BaseInfo.ManufactureInfo
 					}
 				}
 				// The sibling prefix is the parent's code length, taken from row lenLevel-1. If
-				// the code's length fits no level, lenLevel stays 0 and the index becomes -1.
-				this.txtTypeID.Text=Request.QueryString["srtypeID"].ToString().Substring(0,arrEncodeRule[lenLevel-1][1]);
+				// the code's length fits no level, lenLevel stays 0 and the field starts empty.
+				this.txtTypeID.Text=Request.QueryString["srtypeID"].ToString().Substring(0,lenLevel>0 ? arrEncodeRule[lenLevel-1][1] : 0);
 			}
 			if(ddlParentSort.SelectedItem.Text=="添加下级分类")			
 			{
