@@ -78,6 +78,8 @@ namespace brametra.BaseInfo.ManufactureInfo
 			cmdNewStockID.Parameters.Add(new System.Data.SqlClient.SqlParameter("@Principal", txtPrincipal.Text.Trim()));
 			cmdNewStockID.Parameters.Add(new System.Data.SqlClient.SqlParameter("@BankrollRation", txtBankrollRation.Text.Trim()));
 			cmdNewStockID.Parameters.Add(new System.Data.SqlClient.SqlParameter("@PeriodMonth", txtPeriodMonth.Text.Trim()));
+			cmdNewStockID.Parameters.Add(new System.Data.SqlClient.SqlParameter("@Telephone", txtTelephone.Text.Trim()));
+			cmdNewStockID.Parameters.Add(new System.Data.SqlClient.SqlParameter("@Remark", txtRemark.Text.Trim()));
 			sqlConnection1.Open();
 			System.Data.SqlClient.SqlDataReader XSDR = cmdNewStockID.ExecuteReader();
 			// A row already holding this code means a duplicate; message 1147 is shown and nothing
@@ -199,7 +201,7 @@ namespace brametra.BaseInfo.ManufactureInfo
 				// The trailing blank item lets the department be left empty.
 				this.ddlAffiliatedDepartment.Items.Add(" ");
 
-				this.ddlAffiliatedDepartment.SelectedItem.Text = " ";
+				this.ddlAffiliatedDepartment.SelectedIndex = this.ddlAffiliatedDepartment.Items.Count - 1;
 				XSDR.Close();
 				this.cbxStockManage.Checked = true;
                 
@@ -235,7 +237,7 @@ namespace brametra.BaseInfo.ManufactureInfo
 						this.ddlAffiliatedDepartment.Items.Add(XSDR[0].ToString() + " , " + XSDR[1].ToString());
 					}
 					this.ddlAffiliatedDepartment.Items.Add(" ");
-					this.ddlAffiliatedDepartment.SelectedItem.Text = "";
+					this.ddlAffiliatedDepartment.SelectedIndex = this.ddlAffiliatedDepartment.Items.Count - 1;
 					XSDR.Close();
 					if(!flag)
 						this.cbxStockManage.Checked = false;
@@ -332,6 +334,18 @@ namespace brametra.BaseInfo.ManufactureInfo
 				strValues += ",@BankrollRation";
 			}
 			
+			if(this.txtTelephone.Text.Trim()!="")
+			{
+				strFields += ", 电话 ";
+				strValues += ",@Telephone";
+			}
+			
+			if(this.txtRemark.Text.Trim()!="")
+			{
+				strFields += ", 备注 ";
+				strValues += ",@Remark";
+			}
+			
 			if(this.txtPeriodMonth.Text.Trim()!="")
 			{
 				strFields += ",期末月份";
@@ -349,13 +363,14 @@ namespace brametra.BaseInfo.ManufactureInfo
 					sqlConnection1.Open();
 					cmdAffiliatedDepartment.CommandText = "select  部门编号, 部门名称 from  基础信息_部门编号   order by  部门编号 ";
 					System.Data.SqlClient.SqlDataReader XSDR = cmdAffiliatedDepartment.ExecuteReader();
+					string strSelected = this.ddlAffiliatedDepartment.SelectedItem.Text;
 					this.ddlAffiliatedDepartment.Items.Clear();
 					while(XSDR.Read())
 					{
 						this.ddlAffiliatedDepartment.Items.Add(XSDR[0].ToString() + " , " + XSDR[1].ToString());
 					}
 					this.ddlAffiliatedDepartment.Items.Add(" ");
-					this.ddlAffiliatedDepartment.SelectedItem.Text = "";
+					this.ddlAffiliatedDepartment.SelectedIndex = this.ddlAffiliatedDepartment.Items.IndexOf(this.ddlAffiliatedDepartment.Items.FindByText(strSelected));
 					XSDR.Close();
 					sqlConnection1.Close();
 					return;
@@ -378,13 +393,14 @@ namespace brametra.BaseInfo.ManufactureInfo
 					sqlConnection1.Open();
 					cmdAffiliatedDepartment.CommandText = "select  部门编号, 部门名称 from  基础信息_部门编号   order by  部门编号 ";
 					System.Data.SqlClient.SqlDataReader XSDR = cmdAffiliatedDepartment.ExecuteReader();
+					string strSelected = this.ddlAffiliatedDepartment.SelectedItem.Text;
 					this.ddlAffiliatedDepartment.Items.Clear();
 					while(XSDR.Read())
 					{
 						this.ddlAffiliatedDepartment.Items.Add(XSDR[0].ToString() + " , " + XSDR[1].ToString());
 					}
 					this.ddlAffiliatedDepartment.Items.Add(" ");
-					this.ddlAffiliatedDepartment.SelectedItem.Text = " ";
+					this.ddlAffiliatedDepartment.SelectedIndex = this.ddlAffiliatedDepartment.Items.IndexOf(this.ddlAffiliatedDepartment.Items.FindByText(strSelected));
 					XSDR.Close();
 					sqlConnection1.Close();
 					return;
@@ -398,7 +414,7 @@ namespace brametra.BaseInfo.ManufactureInfo
 					this.ddlAffiliatedDepartment.Items.Add(XSDR1[0].ToString() + " , " + XSDR1[1].ToString());
 				}
 				this.ddlAffiliatedDepartment.Items.Add(" ");
-                this.ddlAffiliatedDepartment.SelectedItem.Text = " ";
+                this.ddlAffiliatedDepartment.SelectedIndex = this.ddlAffiliatedDepartment.Items.Count - 1;
 				XSDR1.Close();
 				sqlConnection1.Close();                
 				
