@@ -194,7 +194,7 @@ private void Page_Load(object sender, System.EventArgs e)
 					txtPrincipal.Text    =d1[3].ToString();
 					// Keeps the manager value as loaded, under Session["Edit"].
 					Session.Add("Edit",d1[3].ToString().Trim());
-				    ddlPriceMode.SelectedItem.Text    =d1[4].ToString();
+				    ddlPriceMode.SelectedIndex    =ddlPriceMode.Items.IndexOf(ddlPriceMode.Items.FindByText(d1[4].ToString().Trim()));
 					bBz      = d1.GetBoolean(5);
 					txtBankrollRation.Text  =d1[6].ToString();
 					txtPeriodMonth.Text     =d1[7].ToString();
@@ -224,7 +224,7 @@ private void Page_Load(object sender, System.EventArgs e)
 								d1 = sqlCommand1.ExecuteReader();
 								if(d1.Read())
 				                {
-					               ddlAffiliatedDepartment.SelectedItem.Text=d1[0].ToString()+" , "+d1[1].ToString();
+					               ddlAffiliatedDepartment.SelectedIndex=ddlAffiliatedDepartment.Items.IndexOf(ddlAffiliatedDepartment.Items.FindByText(d1[0].ToString()+" , "+d1[1].ToString()));
 				                }
 								d1.Close() ;
 								// A blank item is added last so the department can be left unset.
@@ -312,6 +312,14 @@ private void Page_Load(object sender, System.EventArgs e)
 		}
 
 
+		if (txtTelephone.Text.Trim() != "")
+		{
+    	strFields = strFields +", 电话= ";
+    	strFields = strFields + "@Telephone";
+    	alFieldParams.Add(new SqlParameter("@Telephone", txtTelephone.Text.Trim()));
+		}
+
+
     	if (txtPrincipal.Text.Trim() != "")
 		{
     	strFields = strFields +", 负责人= ";
@@ -333,6 +341,14 @@ private void Page_Load(object sender, System.EventArgs e)
     	strFields = strFields +", 期末月份= ";
     	strFields = strFields + "@PeriodMonth";
     	alFieldParams.Add(new SqlParameter("@PeriodMonth", txtPeriodMonth.Text.ToString().Trim()));
+		}
+
+
+		if (txtRemark.Text.Trim() != "")
+		{
+    	strFields = strFields +", 备注= ";
+    	strFields = strFields + "@Remark";
+    	alFieldParams.Add(new SqlParameter("@Remark", txtRemark.Text.Trim()));
 		}
 
 	if(sender.ToString() == "ToolbarButton - btnSave")
