@@ -90,7 +90,7 @@ namespace brametra.BaseInfo.ManufactureInfo
 		{
 			// In choose mode the value comes from the list of distinct values of the chosen
 			// column.
-			strValue = ddlFieldMembers.SelectedItem.Value;
+			strValue = ddlFieldMembers.SelectedItem == null ? "" : ddlFieldMembers.SelectedItem.Value;
 		}
 			
 		
