@@ -271,14 +271,13 @@ else
 				return ;
 			}
 
-			// The first selected row is read in the key column; later selections are read in
-			// column 0, which is the key only while 仓库编号 stays first.
+			// Every selected row is read in the key column.
 			int tt=UIUtil.GetIndex(DataGridPro1.theDataGrid.Columns,Session["KeyField"].ToString());
 			string path = DataGridPro1.theDataGrid.Items[iFirstIndex].Cells[tt].Text;
 			int intNext = DataGridPro1.GetNextSelectedItemIndex();
 			while(intNext!=-1)
 			{
-				path += ","+DataGridPro1.theDataGrid.Items[intNext].Cells[0].Text;
+				path += ","+DataGridPro1.theDataGrid.Items[intNext].Cells[tt].Text;
 				intNext = DataGridPro1.GetNextSelectedItemIndex();
 			}
 	
