@@ -79,15 +79,16 @@ namespace brametra.BaseInfo.ManufactureInfo
             string str2 = text.Substring(length, num3);
             selectCommand.CommandText = " select  部门编号 from  基础信息_部门编号  where  部门名称=@name";
             selectCommand.Parameters.Add(new SqlParameter("@name", str2.Trim()));
+            string department = text;
             SqlDataReader reader = selectCommand.ExecuteReader();
             if (reader.Read())
             {
-                this.ddlAffiliatedDepartment.SelectedItem.Text = reader[0].ToString();
+                department = reader[0].ToString();
             }
             reader.Close();
             string[] strArray = new string[11];
             strArray[0] = this.txtWorkCenterName.Text.Trim();
-            strArray[1] = this.ddlAffiliatedDepartment.SelectedItem.Text;
+            strArray[1] = department;
             strArray[2] = this.txtManpowerFeeRatio.Text.Trim();
             strArray[3] = this.txtMakeFeeRatio.Text.Trim();
             strArray[4] = num.ToString();
