@@ -37,13 +37,11 @@ namespace brametra.BaseInfo.ManufactureInfo
                 }
                 else if (text == "人工费用费率")
                 {
-                    command.CommandText = "select  distinct   Convert( char(20), 人工费用费率 )  from  基础信息_工作中心 order by " +
-                                          this.ddlField.SelectedItem.Text;
+                    command.CommandText = "select  distinct   Convert( char(20), 人工费用费率 )  from  基础信息_工作中心 order by 1";
                 }
                 else if (text == "制造费用费率")
                 {
-                    command.CommandText = "select  distinct   Convert( char(20), 制造费用费率 )  from  基础信息_工作中心 order by " +
-                                          this.ddlField.SelectedItem.Text;
+                    command.CommandText = "select  distinct   Convert( char(20), 制造费用费率 )  from  基础信息_工作中心 order by 1";
                 }
                 else
                 {
