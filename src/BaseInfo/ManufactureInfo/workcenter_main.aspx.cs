@@ -203,7 +203,7 @@ namespace brametra.BaseInfo.ManufactureInfo
 			rowindex= DataGridPro1.GetNextSelectedItemIndex();
 			while(rowindex!=-1)
 			{
-				result= result +","+ DataGridPro1.theDataGrid.Items[rowindex].Cells[0].Text;
+				result= result +","+ DataGridPro1.theDataGrid.Items[rowindex].Cells[iKeyField].Text;
 				rowindex= DataGridPro1.GetNextSelectedItemIndex();
 			}
 			Session.Add("DataGridSelection",result);
