@@ -247,8 +247,8 @@ namespace brametra.BaseInfo.ProductInfo
 
 
 		#region Private Fields
-		private static string strChecked=null;
-		private static string str=null;
+		private string strChecked=null;
+		private string str=null;
 		#endregion
 
         private SqlConnection sqlConnection1 = new SqlConnection(System.Configuration.ConfigurationSettings.AppSettings["BrametraSqlConnectionString"]);
