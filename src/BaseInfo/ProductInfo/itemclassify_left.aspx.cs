@@ -143,7 +143,7 @@ namespace brametra.BaseInfo.ProductInfo
 
 			SqlCommand command1 = new System.Data.SqlClient.SqlCommand();
 			command1.Connection = sqlConnection1;
-			command1.CommandText = "Select 分类编号, 分类名称 From 物料档案_物料分类";
+			command1.CommandText = "Select 分类编号, 分类名称 From 物料档案_物料分类 Order By LEN(分类编号), 分类编号";
 
 			sqlConnection1.Open();
 			SqlDataReader sdr1 = command1.ExecuteReader();
