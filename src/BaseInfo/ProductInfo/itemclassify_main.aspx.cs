@@ -429,7 +429,7 @@ namespace brametra.BaseInfo.ProductInfo
                 }
                 // The sibling prefix is the code cut to the length of the parent level. Example:
                 // rule "224" and code "0102" give level 2, so the prefix is "01".
-                this.txtClassifyID.Text = Request.QueryString["ClassID"].ToString().Substring(0,arrEncodeRule[j-1][1]);	
+                this.txtClassifyID.Text = Request.QueryString["ClassID"].ToString().Substring(0, j > 0 ? arrEncodeRule[j-1][1] : 0);	
             }
             //点击添加下级分类 
             if (this.DropDownList1.SelectedItem.Text == "添加下级分类")
