@@ -92,8 +92,11 @@ namespace brametra.BaseInfo.ProductInfo
 					if(Toolbar1.Items[0].Enabled==false)
 						Toolbar1.Items[0].Enabled=true;
 			
-					txtFilterClause.Text+=ddlLogic.SelectedItem.Value + ddlField.SelectedItem.Text + ddlOperator.SelectedItem.Value;
-					txtFilterClause.Text+="'" + l_str1 + "' \n";
+					string l_clause=(ViewState["FilterClause"]==null) ? "" : ViewState["FilterClause"].ToString();
+					l_clause+=ddlLogic.SelectedItem.Value + ddlField.SelectedItem.Text + ddlOperator.SelectedItem.Value;
+					l_clause+="'" + l_str1 + "' \n";
+					ViewState["FilterClause"]=l_clause;
+					txtFilterClause.Text=l_clause;
 
 					if(ddlLogic.SelectedIndex==0)
 					{
@@ -129,6 +132,7 @@ namespace brametra.BaseInfo.ProductInfo
 			if(sender.ToString()=="ToolbarButton - btnClear")
 			{
 				txtFilterClause.Text="";
+				ViewState.Remove("FilterClause");
 				Toolbar1.Items[0].Enabled=false;
 				ddlLogic.SelectedIndex=0;	
 				return;
@@ -138,7 +142,8 @@ namespace brametra.BaseInfo.ProductInfo
 			{
 				SqlCommand sqlComm=new SqlCommand();
 				sqlComm.Connection=sqlConnection1;
-				sqlComm.CommandText="select * from 物料档案_物料单位 where " + txtFilterClause.Text;
+				string l_filter=(ViewState["FilterClause"]==null) ? "" : ViewState["FilterClause"].ToString();
+				sqlComm.CommandText="select * from 物料档案_物料单位 where " + l_filter;
 				
 				sqlConnection1.Open();
 				SqlDataReader dr;
@@ -158,7 +163,7 @@ namespace brametra.BaseInfo.ProductInfo
 				sqlConnection1.Close();
 
 				Session.Add("Event","Filter");
-				Session.Add("EventArg",txtFilterClause.Text);
+				Session.Add("EventArg",l_filter);
 				JSUtil.ExecuteBlock(this,"window.returnValue=\"SubmitForm\";");
 				JSUtil.CloseWindow(this);
 				return;
