@@ -199,7 +199,7 @@ namespace brametra.BaseInfo.Productinfo
 			index = DataGridPro1.GetNextSelectedItemIndex();
 			while (index != -1)
 			{
-				sKey += ","+((System.Web.UI.WebControls.TableRow)(DataGridPro1.theDataGrid.Items[index])).Cells[0].Text;
+				sKey += ","+((System.Web.UI.WebControls.TableRow)(DataGridPro1.theDataGrid.Items[index])).Cells[iKeyIndex].Text;
 				index = DataGridPro1.GetNextSelectedItemIndex();
 			}
 			Session.Add("DataGridSelection",sKey);
