@@ -128,7 +128,7 @@ namespace brametra.BaseInfo.ProductInfo
 			TreeView1.Nodes.Clear();
 			SqlCommand sqlCmd1 = new SqlCommand();
 			sqlCmd1.Connection = this.sqlConnection1;
-			sqlCmd1.CommandText = "Select 分类编号, 分类名称 From 工艺路线_工序分类";
+			sqlCmd1.CommandText = "Select 分类编号, 分类名称 From 工艺路线_工序分类 Order By 分类编号";
 			this.sqlConnection1.Open();
 			SqlDataReader resultReader1;
 			resultReader1 = sqlCmd1.ExecuteReader();
@@ -331,10 +331,10 @@ namespace brametra.BaseInfo.ProductInfo
 				if(nn.Nodes.Count==0)
 				{
 					// Leaf IDs are put directly into the SQL text instead of being passed as
-					// parameters; IDs in the tree come from the database or from codes already
-					// checked in the main frame.
-					nodesid += " or 分类编号='"+nn.ID.ToString()+"'";
-					nodesid000 += " and 分类编号<>'"+nn.ID.ToString()+"'";
+					// parameters; any single quote in an ID is doubled so it stays inside the
+					// string literal.
+					nodesid += " or 分类编号='"+nn.ID.ToString().Replace("'","''")+"'";
+					nodesid000 += " and 分类编号<>'"+nn.ID.ToString().Replace("'","''")+"'";
 				}
 			}		
 		}
