@@ -262,16 +262,16 @@ namespace brametra.BaseInfo.ProductInfo
 				int n = 0;
 				for(int i=1;i<arrEncodeRule.Length;i++)
 				{
-					if(Request.QueryString["ClassID"].ToString().Length ==arrEncodeRule[i][1])
+					if(Request.QueryString["ClassID"].ToString().Length <=arrEncodeRule[i][1])
 					{
 						n=i;
 						break;
 					}			
 				}	
 			
-				// The field is prefilled with the parent prefix. If ClassID fits no level, n stays
-				// 0, and the index n-1 is out of range.
-				txtClassifyID.Text = Request.QueryString["ClassID"].ToString().Substring(0,arrEncodeRule[n-1][1]);
+				// The field is prefilled with the parent prefix. If ClassID is longer than every
+				// level, n stays 0, and the field starts empty.
+				txtClassifyID.Text = Request.QueryString["ClassID"].ToString().Substring(0,n>0 ? arrEncodeRule[n-1][1] : 0);
 			}
 			if(DropDownList1.SelectedItem.Text =="添加下级分类")
 			{
