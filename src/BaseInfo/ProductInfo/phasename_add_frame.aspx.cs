@@ -119,7 +119,7 @@ namespace brametra.BaseInfo.ProductInfo
 			this.txtClassify.Enabled=false;  //暂时置灰
 			//显示标签
 			
-			if(Session["PhaseID"].ToString()!="")
+			if(Session["PhaseID"]!=null && Session["PhaseID"].ToString()!="")
 			{
 				this.txtClassify.Text=Session["PhaseID"].ToString()+"，"+GetPhase();
 			}
