@@ -21,8 +21,8 @@ namespace brametra.BaseInfo.ProductInfo
 		protected System.Web.UI.WebControls.TextBox txtName;
 		protected System.Web.UI.WebControls.TextBox txtClassify;
 		protected System.Web.UI.WebControls.TextBox txtRemark;
-		private static string SelectedGridCell=null;
-		private static string SaveRemark = null;
+		private string SelectedGridCell { get { return (string)ViewState["SelectedGridCell"]; } set { ViewState["SelectedGridCell"] = value; } }
+		private string SaveRemark { get { return (string)ViewState["SaveRemark"]; } set { ViewState["SaveRemark"] = value; } }
 		private System.Data.SqlClient.SqlConnection sqlConnection1 = new System.Data.SqlClient.SqlConnection(System.Configuration.ConfigurationSettings.AppSettings["BrametraSqlConnectionString"]);
 			
 		private int EditPhase()
