@@ -102,11 +102,12 @@ namespace brametra.BaseInfo.ProductInfo
 						this.Toolbar1.Items[0].Enabled = true;
 					}						
 				
-					this.txtFilterClause.Text += this.ddlLogic.SelectedItem.Value +
+					this.ViewState["FilterClause"] = (string)this.ViewState["FilterClause"] + this.ddlLogic.SelectedItem.Value +
 						this.ddlField.SelectedItem.Text +  								
 						this.ddlOperator.SelectedItem.Value; 
 				
-					this.txtFilterClause.Text += "'"+sAddValue+"' \n";
+					this.ViewState["FilterClause"] = (string)this.ViewState["FilterClause"] + "'"+sAddValue+"' \n";
+					this.txtFilterClause.Text = (string)this.ViewState["FilterClause"];
 				
 					if(this.ddlLogic.SelectedIndex== 0)
 					{
@@ -143,6 +144,7 @@ namespace brametra.BaseInfo.ProductInfo
 			if(sender.ToString() == "ToolbarButton - btnClear")
 			{					
 				this.txtFilterClause.Text = "";
+				this.ViewState["FilterClause"] = "";
 				this.Toolbar1.Items[0].Enabled=false;
 				this.ddlLogic.SelectedIndex = 0;
 				return;
@@ -155,7 +157,7 @@ namespace brametra.BaseInfo.ProductInfo
 				SqlCommand myCmd = new SqlCommand();
 	
 				myCmd.Connection = this.sqlConnection1;
-				myCmd.CommandText = "select 工序名称,备注 from 工艺路线_工序名称 where " + this.txtFilterClause.Text ;			
+				myCmd.CommandText = "select 工序名称,备注 from 工艺路线_工序名称 where " + (string)this.ViewState["FilterClause"] ;			
 				this.sqlConnection1.Open();
 
 				SqlDataReader dr;
@@ -173,7 +175,7 @@ namespace brametra.BaseInfo.ProductInfo
 				this.sqlConnection1.Close();
 				
 				Session.Add("Event","Filter");
-				Session.Add("EventArg",this.txtFilterClause.Text);
+				Session.Add("EventArg",(string)this.ViewState["FilterClause"]);
 											
 				JSUtil.ExecuteBlock(this,"window.returnValue=\"SubmitForm\";");
 				JSUtil.CloseWindow(this);				
