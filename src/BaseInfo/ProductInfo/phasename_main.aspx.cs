@@ -346,7 +346,7 @@ namespace brametra.BaseInfo.ProductInfo
             int iNextSelectedIndex=DataGridPro1.GetNextSelectedItemIndex();
             while (iNextSelectedIndex != -1) 
             {
-                szMenuNO=szMenuNO+","+((TableRow)DataGridPro1.theDataGrid.Items[iNextSelectedIndex]).Cells[0].Text;
+                szMenuNO=szMenuNO+","+((TableRow)DataGridPro1.theDataGrid.Items[iNextSelectedIndex]).Cells[iCell].Text;
                 iNextSelectedIndex=DataGridPro1.GetNextSelectedItemIndex();
             }
 
