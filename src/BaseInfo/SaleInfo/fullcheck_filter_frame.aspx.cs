@@ -82,10 +82,11 @@ namespace brametra.BaseInfo.SaleInfo
 				if (! Toolbar1.Items[0].Enabled)
 					Toolbar1.Items[0].Enabled = true;
 
-				txtFilterClause.Text += ddlLogic.SelectedItem.Value + ddlField.SelectedItem.Text + 
+				ViewState["FilterClause"] = (string) ViewState["FilterClause"] + ddlLogic.SelectedItem.Value + ddlField.SelectedItem.Text + 
 					ddlOperator.SelectedItem.Value;
 
-				txtFilterClause.Text += "'" + filter_lc + "' \n";
+				ViewState["FilterClause"] = (string) ViewState["FilterClause"] + "'" + filter_lc + "' \n";
+				txtFilterClause.Text = (string) ViewState["FilterClause"];
 				
 				//将逻辑运算符调整到And
 				if (ddlLogic.SelectedIndex == 0) ddlLogic.SelectedIndex = 1;
@@ -112,15 +113,18 @@ namespace brametra.BaseInfo.SaleInfo
 			else if (sender.ToString () == "ToolbarButton - btnClear")
 			{
 				txtFilterClause.Text = "";
+				ViewState["FilterClause"] = "";
 				Toolbar1.Items[0].Enabled = false;
 				ddlLogic.SelectedIndex = 0;
 			}
 			else if (sender.ToString () == "ToolbarButton - btnOK")   //收到确定按钮消息
 			{
 				//核查筛选字符串是否正确
+				string filterClause = (string) ViewState["FilterClause"];
+				txtFilterClause.Text = filterClause;
 				SqlCommand sqlCommand1 = new SqlCommand();
 				sqlCommand1.Connection = sqlConnection1;
-				sqlCommand1.CommandText="select * from 物料档案_基本档案   where " + txtFilterClause.Text;
+				sqlCommand1.CommandText="select * from 物料档案_基本档案   where " + filterClause;
 
 				sqlConnection1.Open();
 				SqlDataReader dataReader1 ;
@@ -138,7 +142,7 @@ namespace brametra.BaseInfo.SaleInfo
 				sqlConnection1.Close();
 
 				Session.Add ("Event", "Filter");
-				Session.Add("EventArg", txtFilterClause.Text);
+				Session.Add("EventArg", filterClause);
 				JSUtil.ExecuteBlock(this, "window.returnValue=\"SubmitForm\";");
 				JSUtil.CloseWindow(this);
 			}
