@@ -357,7 +357,7 @@ namespace brametra.BaseInfo.SaleInfo
 
 				 
 			// Only the first load resets the session field lists; postbacks reuse them, so
-			// sShowFields below is never null once the first load has run.
+			// sShowFields below is null only when the session has expired.
 			if(!IsPostBack)
 			{
 				Session.Remove("DataGridSelection");
@@ -381,6 +381,11 @@ namespace brametra.BaseInfo.SaleInfo
 
 			string [] sShowFields;
 			sShowFields=(string[])Session["ShowFields"];
+			if (sShowFields==null)
+			{
+				Response.Redirect(Request.ApplicationPath+"/PleaseLogin.aspx");
+				Response.End();
+			}
 
 			BoundColumn  boundColumn;
 			int i;
