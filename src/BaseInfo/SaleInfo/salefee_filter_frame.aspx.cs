@@ -81,10 +81,13 @@ namespace brametra.BaseInfo.SaleInfo
 				{
 					Toolbar1.Items[0].Enabled = true;
 				}
-				txtFilterClause.Text = txtFilterClause.Text + ddlLogic.SelectedItem.Value+
+				string strClause = (ViewState["FilterClause"] == null) ? "" : (string)ViewState["FilterClause"];
+				strClause = strClause + ddlLogic.SelectedItem.Value+
 						ddlField.SelectedItem.Text + ddlOperator.SelectedItem.Value;
                 
-				txtFilterClause.Text = txtFilterClause.Text + "'" + strValue + "' \n";
+				strClause = strClause + "'" + strValue + "' \n";
+				ViewState["FilterClause"] = strClause;
+				txtFilterClause.Text = strClause;
 				if (ddlLogic.SelectedIndex == 0)		//所有过滤条件的开头不能出现关联词"AND"、"OR"；不然过滤即出错
 					ddlLogic.SelectedIndex = 1;	
 			}
@@ -110,6 +113,7 @@ namespace brametra.BaseInfo.SaleInfo
 			else if (sender.ToString() == "ToolbarButton - btnClear")
 			{
 				txtFilterClause.Text = "";
+				ViewState["FilterClause"] = "";
 				Toolbar1.Items[0].Enabled = false;
 				ddlLogic.SelectedIndex = 0;
 				
@@ -119,7 +123,8 @@ namespace brametra.BaseInfo.SaleInfo
 				SqlCommand cmd;
 				cmd=new SqlCommand();
 				cmd.Connection = sqlConnection1;
-				cmd.CommandText ="select * from 销售订单_销售费用  where " + txtFilterClause.Text ;
+				string strFilter = (ViewState["FilterClause"] == null) ? "" : (string)ViewState["FilterClause"];
+				cmd.CommandText ="select * from 销售订单_销售费用  where " + strFilter ;
 				sqlConnection1.Open();
 				try
 				{
@@ -134,7 +139,7 @@ namespace brametra.BaseInfo.SaleInfo
 					return;
 				}
 				Session.Add("Event", "Filter");
-				Session.Add("EventArg", txtFilterClause.Text);
+				Session.Add("EventArg", strFilter);
 				JSUtil.ExecuteBlock(this,"window.returnValue=\"SubmitForm\";");
 				JSUtil.CloseWindow(this);
 
