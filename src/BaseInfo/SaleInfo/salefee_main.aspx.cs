@@ -121,6 +121,7 @@ namespace brametra.BaseInfo.SaleInfo
 			catch
 			{
 				JSUtil.Alert(this, "筛选字符串格式错误！");
+				sqlConnection1.Close();
 				return;
 			}
 			ShowDataGrid(dreader);
@@ -246,7 +247,7 @@ namespace brametra.BaseInfo.SaleInfo
 
 			while (iRow != -1)
 			{
-				strSelection += "," + DataGridPro1.theDataGrid.Items[iRow].Cells[0].Text;
+				strSelection += "," + DataGridPro1.theDataGrid.Items[iRow].Cells[iField].Text;
 				iRow = DataGridPro1.GetNextSelectedItemIndex();
 			}
 			Session.Add("DataGridSelection", strSelection);
