@@ -120,8 +120,8 @@ namespace brametra.BaseInfo.SaleInfo
 				if(this.Toolbar1.Items[0].Enabled==false)
 					this.Toolbar1.Items[0].Enabled=true;
 
-				this.txtFilterClause.Text+=this.ddlLogic.SelectedItem.Value+filField+this.ddlOperator.SelectedItem.Value;
-				this.txtFilterClause.Text+="'"+filterValue+"' \n";
+				ViewState["FilterClause"]=ViewState["FilterClause"]+this.ddlLogic.SelectedItem.Value+filField+this.ddlOperator.SelectedItem.Value+"'"+filterValue+"' \n";
+				this.txtFilterClause.Text=(string)ViewState["FilterClause"];
 				if(this.ddlLogic.SelectedIndex==0)
 					this.ddlLogic.SelectedIndex=1;
 
@@ -153,6 +153,7 @@ namespace brametra.BaseInfo.SaleInfo
 			else if(sender.ToString()=="ToolbarButton - btnClear")
 			{
 				this.txtFilterClause.Text="";
+				ViewState["FilterClause"]="";
 				this.Toolbar1.Items[0].Enabled=false;
 
 				//将逻辑运算符复归原始
@@ -163,6 +164,7 @@ namespace brametra.BaseInfo.SaleInfo
 			else if(sender.ToString()=="ToolbarButton - btnOK")
 			{
 				//试查询
+				this.txtFilterClause.Text=Convert.ToString(ViewState["FilterClause"]);
 				SqlCommand cmdTry=new SqlCommand();
 				cmdTry.Connection=this.sqlConnection1;
 				cmdTry.CommandText="select * from 销售订单_销售类型   where "+this.txtFilterClause.Text;
