@@ -86,8 +86,9 @@ namespace brametra.BaseInfo.SaleInfo
 				//当tip增加一个字符后，disabled属性已不起作用，将不可用变成可用
 				if(Toolbar1.Items[0].Enabled==false)    Toolbar1.Items[0].Enabled =true;
 
-				txtFilterClause.Text=txtFilterClause.Text+ddlLogic.SelectedItem.Value+ddlField.SelectedItem.Text+ddlOperator.SelectedItem.Value;
-				txtFilterClause.Text=txtFilterClause.Text+"'"+strFilterValue+"' \n";
+				ViewState["FilterClause"]=ViewState["FilterClause"]+ddlLogic.SelectedItem.Value+ddlField.SelectedItem.Text+ddlOperator.SelectedItem.Value;
+				ViewState["FilterClause"]=ViewState["FilterClause"]+"'"+strFilterValue+"' \n";
+				txtFilterClause.Text=(string)ViewState["FilterClause"];
 
 				if(ddlLogic.SelectedIndex==0)
 				{
@@ -121,6 +122,7 @@ namespace brametra.BaseInfo.SaleInfo
 			if(sender.ToString()=="ToolbarButton - btnClear")
 			{
 				txtFilterClause.Text="";
+				ViewState["FilterClause"]="";
             //当tip清空后，disabled属性已不起作用，将可用变成不可用
 				Toolbar1.Items[0].Enabled=false;
 
@@ -133,7 +135,8 @@ namespace brametra.BaseInfo.SaleInfo
 			{
 				SqlCommand myCommand=new SqlCommand();
 				myCommand.Connection=sqlConnection1;                    
-				myCommand.CommandText=" select * from 基础信息_发运方式 "+" where "+txtFilterClause.Text;
+				string strFilterClause=(string)ViewState["FilterClause"];
+				myCommand.CommandText=" select * from 基础信息_发运方式 "+" where "+strFilterClause;
 				
 				sqlConnection1.Open();
 				SqlDataReader myReader;
@@ -151,7 +154,7 @@ namespace brametra.BaseInfo.SaleInfo
 				sqlConnection1.Close();
 
 				Session.Add("Event","Filter");
-				Session.Add("EventArg",txtFilterClause.Text);
+				Session.Add("EventArg",strFilterClause);
 
 				JSUtil.ExecuteBlock(this,"window.returnValue=\"SubmitForm\";");
 				JSUtil.CloseWindow(this);				
