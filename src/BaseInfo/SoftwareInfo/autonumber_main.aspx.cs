@@ -105,13 +105,13 @@ namespace brametra.BaseInfo.SoftwareInfo
 					if(Session["Add_Edit"].ToString() == "IsAdd")
 					{
 						((TableRow)(DataGridPro1.theDataGrid.Items[DataGridPro1.theDataGrid.Items.Count-1])).Cells[0].Text = 
-							string.Format("<INPUT style=\"FONT-SIZE: 9pt; WIDTH: 50px; HEIGHT: 14pt; BORDER-TOP-STYLE: none; BORDER-BOTTOM: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BACKGROUND-COLOR: #99ccff\" type=\"text\" value=\"{0}\" name=\"txt1\"  onblur=\"OnblurText1();\">",Request.Form["txt1"].ToString().Trim());
+							string.Format("<INPUT style=\"FONT-SIZE: 9pt; WIDTH: 50px; HEIGHT: 14pt; BORDER-TOP-STYLE: none; BORDER-BOTTOM: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BACKGROUND-COLOR: #99ccff\" type=\"text\" value=\"{0}\" name=\"txt1\"  onblur=\"OnblurText1();\">",HttpUtility.HtmlEncode(Request.Form["txt1"].ToString().Trim()));
 						((TableRow)(DataGridPro1.theDataGrid.Items[DataGridPro1.theDataGrid.Items.Count-1])).Cells[1].Text = 
-							string.Format("<INPUT style=\"FONT-SIZE: 9pt; WIDTH: 70px; HEIGHT: 14pt; BORDER-TOP-STYLE: none; BORDER-BOTTOM: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BACKGROUND-COLOR: #99ccff\" type=\"text\" value=\"{0}\" name=\"txt2\"  onblur=\"OnblurText2();\">",Request.Form["txt2"].ToString().Trim());
+							string.Format("<INPUT style=\"FONT-SIZE: 9pt; WIDTH: 70px; HEIGHT: 14pt; BORDER-TOP-STYLE: none; BORDER-BOTTOM: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BACKGROUND-COLOR: #99ccff\" type=\"text\" value=\"{0}\" name=\"txt2\"  onblur=\"OnblurText2();\">",HttpUtility.HtmlEncode(Request.Form["txt2"].ToString().Trim()));
 						((TableRow)(DataGridPro1.theDataGrid.Items[DataGridPro1.theDataGrid.Items.Count-1])).Cells[2].Text = 
-							string.Format("<INPUT style=\"FONT-SIZE: 9pt; WIDTH: 70px; HEIGHT: 14pt; BORDER-TOP-STYLE: none; BORDER-BOTTOM: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BACKGROUND-COLOR: #99ccff\" type=\"text\" value=\"{0}\" name=\"txt3\"  onblur=\"OnblurText3();\">",Request.Form["txt3"].ToString().Trim());
+							string.Format("<INPUT style=\"FONT-SIZE: 9pt; WIDTH: 70px; HEIGHT: 14pt; BORDER-TOP-STYLE: none; BORDER-BOTTOM: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BACKGROUND-COLOR: #99ccff\" type=\"text\" value=\"{0}\" name=\"txt3\"  onblur=\"OnblurText3();\">",HttpUtility.HtmlEncode(Request.Form["txt3"].ToString().Trim()));
 						((TableRow)(DataGridPro1.theDataGrid.Items[DataGridPro1.theDataGrid.Items.Count-1])).Cells[3].Text = 
-							string.Format("<INPUT style=\"FONT-SIZE: 9pt; WIDTH: 225px; HEIGHT: 14pt; BORDER-TOP-STYLE: none; BORDER-BOTTOM: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BACKGROUND-COLOR: #99ccff\" type=\"text\" value=\"{0}\" name=\"txt4\">",Request.Form["txt4"].ToString().Trim());
+							string.Format("<INPUT style=\"FONT-SIZE: 9pt; WIDTH: 225px; HEIGHT: 14pt; BORDER-TOP-STYLE: none; BORDER-BOTTOM: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BACKGROUND-COLOR: #99ccff\" type=\"text\" value=\"{0}\" name=\"txt4\">",HttpUtility.HtmlEncode(Request.Form["txt4"].ToString().Trim()));
 						ChkBox = (CheckBox)(((TableRow)DataGridPro1.theDataGrid.Items[DataGridPro1.theDataGrid.Items.Count-1]).Cells[5].Controls[0]);
 						ChkBox.Checked = false;
 					}
@@ -120,11 +120,11 @@ namespace brametra.BaseInfo.SoftwareInfo
 					if(Session["Add_Edit"].ToString() == "IsEdit")
 					{
 						((TableRow)(DataGridPro1.theDataGrid.Items[(int)ViewState["EditRow"]])).Cells[1].Text = 
-							string.Format("<INPUT style=\"FONT-SIZE: 9pt; WIDTH: 70px; HEIGHT: 14pt; BORDER-TOP-STYLE: none; BORDER-BOTTOM: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BACKGROUND-COLOR: #99ccff\" type=\"text\" value=\"{0}\" name=\"t2\"  onblur=\"Onblur2();\">",Request.Form["t2"].ToString().Trim());
+							string.Format("<INPUT style=\"FONT-SIZE: 9pt; WIDTH: 70px; HEIGHT: 14pt; BORDER-TOP-STYLE: none; BORDER-BOTTOM: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BACKGROUND-COLOR: #99ccff\" type=\"text\" value=\"{0}\" name=\"t2\"  onblur=\"Onblur2();\">",HttpUtility.HtmlEncode(Request.Form["t2"].ToString().Trim()));
 						((TableRow)(DataGridPro1.theDataGrid.Items[(int)ViewState["EditRow"]])).Cells[2].Text = 
-							string.Format("<INPUT style=\"FONT-SIZE: 9pt; WIDTH: 70px; HEIGHT: 14pt; BORDER-TOP-STYLE: none; BORDER-BOTTOM: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BACKGROUND-COLOR: #99ccff\" type=\"text\" value=\"{0}\" name=\"t3\"  onblur=\"Onblur3();\">",Request.Form["t3"].ToString().Trim());
+							string.Format("<INPUT style=\"FONT-SIZE: 9pt; WIDTH: 70px; HEIGHT: 14pt; BORDER-TOP-STYLE: none; BORDER-BOTTOM: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BACKGROUND-COLOR: #99ccff\" type=\"text\" value=\"{0}\" name=\"t3\"  onblur=\"Onblur3();\">",HttpUtility.HtmlEncode(Request.Form["t3"].ToString().Trim()));
 						((TableRow)(DataGridPro1.theDataGrid.Items[(int)ViewState["EditRow"]])).Cells[3].Text = 
-							string.Format("<INPUT style=\"FONT-SIZE: 9pt; WIDTH: 225px; HEIGHT: 14pt; BORDER-TOP-STYLE: none; BORDER-BOTTOM: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BACKGROUND-COLOR: #99ccff\" type=\"text\" value=\"{0}\" name=\"t4\">",Request.Form["t4"].ToString().Trim());
+							string.Format("<INPUT style=\"FONT-SIZE: 9pt; WIDTH: 225px; HEIGHT: 14pt; BORDER-TOP-STYLE: none; BORDER-BOTTOM: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BACKGROUND-COLOR: #99ccff\" type=\"text\" value=\"{0}\" name=\"t4\">",HttpUtility.HtmlEncode(Request.Form["t4"].ToString().Trim()));
 						ChkBox = (CheckBox)(((TableRow)DataGridPro1.theDataGrid.Items[(int)ViewState["EditRow"]]).Cells[5].Controls[0]);
 						ChkBox.Checked = false;
 					}
@@ -138,13 +138,13 @@ namespace brametra.BaseInfo.SoftwareInfo
 					{
 						Request.Form["txt1"].ToString().Trim();
 						((TableRow)(DataGridPro1.theDataGrid.Items[DataGridPro1.theDataGrid.Items.Count-1])).Cells[0].Text = 
-							string.Format("<INPUT style=\"FONT-SIZE: 9pt; WIDTH: 50px; HEIGHT: 14pt; BORDER-TOP-STYLE: none; BORDER-BOTTOM: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BACKGROUND-COLOR: #99ccff\" type=\"text\" value=\"{0}\" name=\"txt1\"  onblur=\"OnblurText1();\">",Request.Form["txt1"].ToString().Trim());
+							string.Format("<INPUT style=\"FONT-SIZE: 9pt; WIDTH: 50px; HEIGHT: 14pt; BORDER-TOP-STYLE: none; BORDER-BOTTOM: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BACKGROUND-COLOR: #99ccff\" type=\"text\" value=\"{0}\" name=\"txt1\"  onblur=\"OnblurText1();\">",HttpUtility.HtmlEncode(Request.Form["txt1"].ToString().Trim()));
 						((TableRow)(DataGridPro1.theDataGrid.Items[DataGridPro1.theDataGrid.Items.Count - 1])).Cells[1].Text = 
-							string.Format("<INPUT style=\"FONT-SIZE: 9pt; WIDTH: 70px; HEIGHT: 14pt; BORDER-TOP-STYLE: none; BORDER-BOTTOM: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BACKGROUND-COLOR: #99ccff\" type=\"text\" value=\"{0}\" name=\"txt2\"  onblur=\"OnblurText2();\">",Request.Form["txt2"].ToString().Trim());
+							string.Format("<INPUT style=\"FONT-SIZE: 9pt; WIDTH: 70px; HEIGHT: 14pt; BORDER-TOP-STYLE: none; BORDER-BOTTOM: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BACKGROUND-COLOR: #99ccff\" type=\"text\" value=\"{0}\" name=\"txt2\"  onblur=\"OnblurText2();\">",HttpUtility.HtmlEncode(Request.Form["txt2"].ToString().Trim()));
 						((TableRow)(DataGridPro1.theDataGrid.Items[DataGridPro1.theDataGrid.Items.Count-1])).Cells[2].Text = 
-							string.Format("<INPUT style=\"FONT-SIZE: 9pt; WIDTH: 70px; HEIGHT: 14pt; BORDER-TOP-STYLE: none; BORDER-BOTTOM: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BACKGROUND-COLOR: #99ccff\" type=\"text\" value=\"{0}\" name=\"txt3\"  onblur=\"OnblurText3();\">",Request.Form["txt3"].ToString().Trim());
+							string.Format("<INPUT style=\"FONT-SIZE: 9pt; WIDTH: 70px; HEIGHT: 14pt; BORDER-TOP-STYLE: none; BORDER-BOTTOM: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BACKGROUND-COLOR: #99ccff\" type=\"text\" value=\"{0}\" name=\"txt3\"  onblur=\"OnblurText3();\">",HttpUtility.HtmlEncode(Request.Form["txt3"].ToString().Trim()));
 						((TableRow)(DataGridPro1.theDataGrid.Items[DataGridPro1.theDataGrid.Items.Count-1])).Cells[3].Text = 
-							string.Format("<INPUT style=\"FONT-SIZE: 9pt; WIDTH: 225px; HEIGHT: 14pt; BORDER-TOP-STYLE: none; BORDER-BOTTOM: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BACKGROUND-COLOR: #99ccff\" type=\"text\" value=\"{0}\" name=\"txt4\">",Request.Form["txt4"].ToString().Trim());
+							string.Format("<INPUT style=\"FONT-SIZE: 9pt; WIDTH: 225px; HEIGHT: 14pt; BORDER-TOP-STYLE: none; BORDER-BOTTOM: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BACKGROUND-COLOR: #99ccff\" type=\"text\" value=\"{0}\" name=\"txt4\">",HttpUtility.HtmlEncode(Request.Form["txt4"].ToString().Trim()));
 					}
 				}
 
@@ -155,11 +155,11 @@ namespace brametra.BaseInfo.SoftwareInfo
 					(((TableRow)DataGridPro1.theDataGrid.Items[(int)ViewState["EditRow"]]).Cells[1].Text.IndexOf("<INPUT")>=0))
 				{
 					((TableRow)(DataGridPro1.theDataGrid.Items[(int)ViewState["EditRow"]])).Cells[1].Text = 
-						string.Format("<INPUT style=\"FONT-SIZE: 9pt; WIDTH: 70px; HEIGHT: 14pt; BORDER-TOP-STYLE: none; BORDER-BOTTOM: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BACKGROUND-COLOR: #99ccff\" type=\"text\" value=\"{0}\" name=\"t2\"  onblur=\"Onblur2();\">",Request.Form["t2"].ToString().Trim());
+						string.Format("<INPUT style=\"FONT-SIZE: 9pt; WIDTH: 70px; HEIGHT: 14pt; BORDER-TOP-STYLE: none; BORDER-BOTTOM: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BACKGROUND-COLOR: #99ccff\" type=\"text\" value=\"{0}\" name=\"t2\"  onblur=\"Onblur2();\">",HttpUtility.HtmlEncode(Request.Form["t2"].ToString().Trim()));
 					((TableRow)(DataGridPro1.theDataGrid.Items[(int)ViewState["EditRow"]])).Cells[2].Text = 
-						string.Format("<INPUT style=\"FONT-SIZE: 9pt; WIDTH: 70px; HEIGHT: 14pt; BORDER-TOP-STYLE: none; BORDER-BOTTOM: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BACKGROUND-COLOR: #99ccff\" type=\"text\" value=\"{0}\" name=\"t3\"  onblur=\"Onblur3();\">",Request.Form["t3"].ToString().Trim());
+						string.Format("<INPUT style=\"FONT-SIZE: 9pt; WIDTH: 70px; HEIGHT: 14pt; BORDER-TOP-STYLE: none; BORDER-BOTTOM: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BACKGROUND-COLOR: #99ccff\" type=\"text\" value=\"{0}\" name=\"t3\"  onblur=\"Onblur3();\">",HttpUtility.HtmlEncode(Request.Form["t3"].ToString().Trim()));
 					((TableRow)(DataGridPro1.theDataGrid.Items[(int)ViewState["EditRow"]])).Cells[3].Text = 
-						string.Format("<INPUT style=\"FONT-SIZE: 9pt; WIDTH: 225px; HEIGHT: 14pt; BORDER-TOP-STYLE: none; BORDER-BOTTOM: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BACKGROUND-COLOR: #99ccff\" type=\"text\" value=\"{0}\" name=\"t4\">",Request.Form["t4"].ToString().Trim());
+						string.Format("<INPUT style=\"FONT-SIZE: 9pt; WIDTH: 225px; HEIGHT: 14pt; BORDER-TOP-STYLE: none; BORDER-BOTTOM: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BACKGROUND-COLOR: #99ccff\" type=\"text\" value=\"{0}\" name=\"t4\">",HttpUtility.HtmlEncode(Request.Form["t4"].ToString().Trim()));
 				}
 			}
 
@@ -396,7 +396,7 @@ namespace brametra.BaseInfo.SoftwareInfo
 				((TableRow)(DataGridPro1.theDataGrid.Items[DataGridPro1.theDataGrid.Items.Count - 1])).Cells[2].Text = 
 					"<INPUT style=\"FONT-SIZE: 9pt; WIDTH: 70px; HEIGHT: 14pt; BORDER-TOP-STYLE: none; BORDER-BOTTOM: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BACKGROUND-COLOR: #99ccff\" type=\"text\" value=\"\" name=\"txt3\"  onblur=\"OnblurText3();\">";
 				((TableRow)(DataGridPro1.theDataGrid.Items[DataGridPro1.theDataGrid.Items.Count - 1])).Cells[3].Text = 
-					string.Format("<INPUT style=\"FONT-SIZE: 9pt; WIDTH: 225px; HEIGHT: 14pt; BORDER-TOP-STYLE: none; BORDER-BOTTOM: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BACKGROUND-COLOR: #99ccff\" type=\"text\" value=\"{0}\" name=\"txt4\">",Request.Form["txt4"].ToString().Trim());
+					string.Format("<INPUT style=\"FONT-SIZE: 9pt; WIDTH: 225px; HEIGHT: 14pt; BORDER-TOP-STYLE: none; BORDER-BOTTOM: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BACKGROUND-COLOR: #99ccff\" type=\"text\" value=\"{0}\" name=\"txt4\">",HttpUtility.HtmlEncode(Request.Form["txt4"].ToString().Trim()));
 				return;
 			}
 			else if(Request.Form["txt1"].ToString().Trim().Length<9)
@@ -408,13 +408,13 @@ namespace brametra.BaseInfo.SoftwareInfo
 					str=str+"9";
 				}
 				((TableRow)(DataGridPro1.theDataGrid.Items[DataGridPro1.theDataGrid.Items.Count - 1])).Cells[0].Text = 
-					string.Format("<INPUT style=\"FONT-SIZE: 9pt; WIDTH: 50px; HEIGHT: 14pt; BORDER-TOP-STYLE: none; BORDER-BOTTOM: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BACKGROUND-COLOR: #99ccff\" type=\"text\" value=\"{0}\" name=\"txt1\"  onblur=\"OnblurText1();\">",Request.Form["txt1"].ToString().Trim());
+					string.Format("<INPUT style=\"FONT-SIZE: 9pt; WIDTH: 50px; HEIGHT: 14pt; BORDER-TOP-STYLE: none; BORDER-BOTTOM: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BACKGROUND-COLOR: #99ccff\" type=\"text\" value=\"{0}\" name=\"txt1\"  onblur=\"OnblurText1();\">",HttpUtility.HtmlEncode(Request.Form["txt1"].ToString().Trim()));
 				((TableRow)(DataGridPro1.theDataGrid.Items[DataGridPro1.theDataGrid.Items.Count - 1])).Cells[1].Text = 
 					string.Format("<INPUT style=\"FONT-SIZE: 9pt; WIDTH: 70px; HEIGHT: 14pt; BORDER-TOP-STYLE: none; BORDER-BOTTOM: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BACKGROUND-COLOR: #99ccff\" type=\"text\" value=\"{0}\" name=\"txt2\"  onblur=\"OnblurText2();\">","1");
 				((TableRow)(DataGridPro1.theDataGrid.Items[DataGridPro1.theDataGrid.Items.Count - 1])).Cells[2].Text = 
 					string.Format("<INPUT style=\"FONT-SIZE: 9pt; WIDTH: 70px; HEIGHT: 14pt; BORDER-TOP-STYLE: none; BORDER-BOTTOM: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BACKGROUND-COLOR: #99ccff\" type=\"text\" value=\"{0}\" name=\"txt3\"  onblur=\"OnblurText3();\">",int.Parse(str));
 				((TableRow)(DataGridPro1.theDataGrid.Items[DataGridPro1.theDataGrid.Items.Count - 1])).Cells[3].Text = 
-					string.Format("<INPUT style=\"FONT-SIZE: 9pt; WIDTH: 225px; HEIGHT: 14pt; BORDER-TOP-STYLE: none; BORDER-BOTTOM: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BACKGROUND-COLOR: #99ccff\" type=\"text\" value=\"{0}\" name=\"txt4\">",Request.Form["txt4"].ToString().Trim());
+					string.Format("<INPUT style=\"FONT-SIZE: 9pt; WIDTH: 225px; HEIGHT: 14pt; BORDER-TOP-STYLE: none; BORDER-BOTTOM: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BACKGROUND-COLOR: #99ccff\" type=\"text\" value=\"{0}\" name=\"txt4\">",HttpUtility.HtmlEncode(Request.Form["txt4"].ToString().Trim()));
 			}
 			else
 			{
@@ -427,7 +427,7 @@ namespace brametra.BaseInfo.SoftwareInfo
 				((TableRow)(DataGridPro1.theDataGrid.Items[DataGridPro1.theDataGrid.Items.Count - 1])).Cells[2].Text = 
 					"<INPUT style=\"FONT-SIZE: 9pt; WIDTH: 70px; HEIGHT: 14pt; BORDER-TOP-STYLE: none; BORDER-BOTTOM: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BACKGROUND-COLOR: #99ccff\" type=\"text\" value=\"\" name=\"txt3\"  onblur=\"OnblurText3();\">";
 				((TableRow)(DataGridPro1.theDataGrid.Items[DataGridPro1.theDataGrid.Items.Count - 1])).Cells[3].Text = 
-					string.Format("<INPUT style=\"FONT-SIZE: 9pt; WIDTH: 225px; HEIGHT: 14pt; BORDER-TOP-STYLE: none; BORDER-BOTTOM: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BACKGROUND-COLOR: #99ccff\" type=\"text\" value=\"{0}\" name=\"txt4\">",Request.Form["txt4"].ToString().Trim());
+					string.Format("<INPUT style=\"FONT-SIZE: 9pt; WIDTH: 225px; HEIGHT: 14pt; BORDER-TOP-STYLE: none; BORDER-BOTTOM: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BACKGROUND-COLOR: #99ccff\" type=\"text\" value=\"{0}\" name=\"txt4\">",HttpUtility.HtmlEncode(Request.Form["txt4"].ToString().Trim()));
 				return;
 			}
 
@@ -460,7 +460,7 @@ namespace brametra.BaseInfo.SoftwareInfo
 					((TableRow)(DataGridPro1.theDataGrid.Items[DataGridPro1.theDataGrid.Items.Count - 1])).Cells[2].Text = 
 						"<INPUT style=\"FONT-SIZE: 9pt; WIDTH: 70px; HEIGHT: 14pt; BORDER-TOP-STYLE: none; BORDER-BOTTOM: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BACKGROUND-COLOR: #99ccff\" type=\"text\" value=\"\" name=\"txt3\"  onblur=\"OnblurText3();\">";
 					((TableRow)(DataGridPro1.theDataGrid.Items[DataGridPro1.theDataGrid.Items.Count - 1])).Cells[3].Text = 
-						string.Format("<INPUT style=\"FONT-SIZE: 9pt; WIDTH: 225px; HEIGHT: 14pt; BORDER-TOP-STYLE: none; BORDER-BOTTOM: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BACKGROUND-COLOR: #99ccff\" type=\"text\" value=\"{0}\" name=\"txt4\">",Request.Form["txt4"].ToString().Trim());
+						string.Format("<INPUT style=\"FONT-SIZE: 9pt; WIDTH: 225px; HEIGHT: 14pt; BORDER-TOP-STYLE: none; BORDER-BOTTOM: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BACKGROUND-COLOR: #99ccff\" type=\"text\" value=\"{0}\" name=\"txt4\">",HttpUtility.HtmlEncode(Request.Form["txt4"].ToString().Trim()));
 					return;
 				}
 			}
@@ -480,13 +480,13 @@ namespace brametra.BaseInfo.SoftwareInfo
 						JSUtil.Alert(this,"当前编号不可为空！");
 
 						((TableRow)(DataGridPro1.theDataGrid.Items[DataGridPro1.theDataGrid.Items.Count - 1])).Cells[0].Text = 
-							string.Format("<INPUT style=\"FONT-SIZE: 9pt; WIDTH: 50px; HEIGHT: 14pt; BORDER-TOP-STYLE: none; BORDER-BOTTOM: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BACKGROUND-COLOR: #99ccff\" type=\"text\" value=\"{0}\" name=\"txt1\"  onblur=\"OnblurText1();\">",Request.Form["txt1"].ToString().Trim());
+							string.Format("<INPUT style=\"FONT-SIZE: 9pt; WIDTH: 50px; HEIGHT: 14pt; BORDER-TOP-STYLE: none; BORDER-BOTTOM: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BACKGROUND-COLOR: #99ccff\" type=\"text\" value=\"{0}\" name=\"txt1\"  onblur=\"OnblurText1();\">",HttpUtility.HtmlEncode(Request.Form["txt1"].ToString().Trim()));
 						((TableRow)(DataGridPro1.theDataGrid.Items[DataGridPro1.theDataGrid.Items.Count - 1])).Cells[1].Text = 
 							string.Format("<INPUT style=\"FONT-SIZE: 9pt; WIDTH: 70px; HEIGHT: 14pt; BORDER-TOP-STYLE: none; BORDER-BOTTOM: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BACKGROUND-COLOR: #99ccff\" type=\"text\" value=\"{0}\" name=\"txt2\"  onblur=\"OnblurText2();\">","1");
 						((TableRow)(DataGridPro1.theDataGrid.Items[DataGridPro1.theDataGrid.Items.Count - 1])).Cells[2].Text = 
-							string.Format("<INPUT style=\"FONT-SIZE: 9pt; WIDTH: 70px; HEIGHT: 14pt; BORDER-TOP-STYLE: none; BORDER-BOTTOM: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BACKGROUND-COLOR: #99ccff\" type=\"text\" value=\"{0}\" name=\"txt3\"  onblur=\"OnblurText3();\">",Request.Form["txt3"].ToString().Trim());
+							string.Format("<INPUT style=\"FONT-SIZE: 9pt; WIDTH: 70px; HEIGHT: 14pt; BORDER-TOP-STYLE: none; BORDER-BOTTOM: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BACKGROUND-COLOR: #99ccff\" type=\"text\" value=\"{0}\" name=\"txt3\"  onblur=\"OnblurText3();\">",HttpUtility.HtmlEncode(Request.Form["txt3"].ToString().Trim()));
 						((TableRow)(DataGridPro1.theDataGrid.Items[DataGridPro1.theDataGrid.Items.Count - 1])).Cells[3].Text = 
-							string.Format("<INPUT style=\"FONT-SIZE: 9pt; WIDTH: 225px; HEIGHT: 14pt; BORDER-TOP-STYLE: none; BORDER-BOTTOM: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BACKGROUND-COLOR: #99ccff\" type=\"text\" value=\"{0}\" name=\"txt4\">",Request.Form["txt4"].ToString().Trim());
+							string.Format("<INPUT style=\"FONT-SIZE: 9pt; WIDTH: 225px; HEIGHT: 14pt; BORDER-TOP-STYLE: none; BORDER-BOTTOM: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BACKGROUND-COLOR: #99ccff\" type=\"text\" value=\"{0}\" name=\"txt4\">",HttpUtility.HtmlEncode(Request.Form["txt4"].ToString().Trim()));
 						break;
 					}
 					else
@@ -497,13 +497,13 @@ namespace brametra.BaseInfo.SoftwareInfo
 							JSUtil.Alert(this,"只能输入 1——"+(9-Request.Form["txt1"].ToString().Trim().Length)+"位数字！");
                             
 							((TableRow)(DataGridPro1.theDataGrid.Items[DataGridPro1.theDataGrid.Items.Count - 1])).Cells[0].Text = 
-								string.Format("<INPUT style=\"FONT-SIZE: 9pt; WIDTH: 50px; HEIGHT: 14pt; BORDER-TOP-STYLE: none; BORDER-BOTTOM: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BACKGROUND-COLOR: #99ccff\" type=\"text\" value=\"{0}\" name=\"txt1\"  onblur=\"OnblurText1();\">",Request.Form["txt1"].ToString().Trim());
+								string.Format("<INPUT style=\"FONT-SIZE: 9pt; WIDTH: 50px; HEIGHT: 14pt; BORDER-TOP-STYLE: none; BORDER-BOTTOM: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BACKGROUND-COLOR: #99ccff\" type=\"text\" value=\"{0}\" name=\"txt1\"  onblur=\"OnblurText1();\">",HttpUtility.HtmlEncode(Request.Form["txt1"].ToString().Trim()));
 							((TableRow)(DataGridPro1.theDataGrid.Items[DataGridPro1.theDataGrid.Items.Count - 1])).Cells[1].Text = 
 								string.Format("<INPUT style=\"FONT-SIZE: 9pt; WIDTH: 70px; HEIGHT: 14pt; BORDER-TOP-STYLE: none; BORDER-BOTTOM: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BACKGROUND-COLOR: #99ccff\" type=\"text\" value=\"{0}\" name=\"txt2\"  onblur=\"OnblurText2();\">","1");
 							((TableRow)(DataGridPro1.theDataGrid.Items[DataGridPro1.theDataGrid.Items.Count - 1])).Cells[2].Text = 
-								string.Format("<INPUT style=\"FONT-SIZE: 9pt; WIDTH: 70px; HEIGHT: 14pt; BORDER-TOP-STYLE: none; BORDER-BOTTOM: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BACKGROUND-COLOR: #99ccff\" type=\"text\" value=\"{0}\" name=\"txt3\"  onblur=\"OnblurText3();\">",Request.Form["txt3"].ToString().Trim());
+								string.Format("<INPUT style=\"FONT-SIZE: 9pt; WIDTH: 70px; HEIGHT: 14pt; BORDER-TOP-STYLE: none; BORDER-BOTTOM: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BACKGROUND-COLOR: #99ccff\" type=\"text\" value=\"{0}\" name=\"txt3\"  onblur=\"OnblurText3();\">",HttpUtility.HtmlEncode(Request.Form["txt3"].ToString().Trim()));
 							((TableRow)(DataGridPro1.theDataGrid.Items[DataGridPro1.theDataGrid.Items.Count - 1])).Cells[3].Text = 
-								string.Format("<INPUT style=\"FONT-SIZE: 9pt; WIDTH: 225px; HEIGHT: 14pt; BORDER-TOP-STYLE: none; BORDER-BOTTOM: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BACKGROUND-COLOR: #99ccff\" type=\"text\" value=\"{0}\" name=\"txt4\">",Request.Form["txt4"].ToString().Trim());
+								string.Format("<INPUT style=\"FONT-SIZE: 9pt; WIDTH: 225px; HEIGHT: 14pt; BORDER-TOP-STYLE: none; BORDER-BOTTOM: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BACKGROUND-COLOR: #99ccff\" type=\"text\" value=\"{0}\" name=\"txt4\">",HttpUtility.HtmlEncode(Request.Form["txt4"].ToString().Trim()));
 							break;
 						}
 						else
@@ -515,13 +515,13 @@ namespace brametra.BaseInfo.SoftwareInfo
 									JSUtil.Alert(this,"只能输入 1——"+(9-Request.Form["txt1"].ToString().Trim().Length)+"位数字！");
 
 									((TableRow)(DataGridPro1.theDataGrid.Items[DataGridPro1.theDataGrid.Items.Count - 1])).Cells[0].Text = 
-										string.Format("<INPUT style=\"FONT-SIZE: 9pt; WIDTH: 50px; HEIGHT: 14pt; BORDER-TOP-STYLE: none; BORDER-BOTTOM: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BACKGROUND-COLOR: #99ccff\" type=\"text\" value=\"{0}\" name=\"txt1\"  onblur=\"OnblurText1();\">",Request.Form["txt1"].ToString().Trim());
+										string.Format("<INPUT style=\"FONT-SIZE: 9pt; WIDTH: 50px; HEIGHT: 14pt; BORDER-TOP-STYLE: none; BORDER-BOTTOM: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BACKGROUND-COLOR: #99ccff\" type=\"text\" value=\"{0}\" name=\"txt1\"  onblur=\"OnblurText1();\">",HttpUtility.HtmlEncode(Request.Form["txt1"].ToString().Trim()));
 									((TableRow)(DataGridPro1.theDataGrid.Items[DataGridPro1.theDataGrid.Items.Count - 1])).Cells[1].Text = 
 										string.Format("<INPUT style=\"FONT-SIZE: 9pt; WIDTH: 70px; HEIGHT: 14pt; BORDER-TOP-STYLE: none; BORDER-BOTTOM: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BACKGROUND-COLOR: #99ccff\" type=\"text\" value=\"{0}\" name=\"txt2\"  onblur=\"OnblurText2();\">","1");
 									((TableRow)(DataGridPro1.theDataGrid.Items[DataGridPro1.theDataGrid.Items.Count - 1])).Cells[2].Text = 
-										string.Format("<INPUT style=\"FONT-SIZE: 9pt; WIDTH: 70px; HEIGHT: 14pt; BORDER-TOP-STYLE: none; BORDER-BOTTOM: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BACKGROUND-COLOR: #99ccff\" type=\"text\" value=\"{0}\" name=\"txt3\"  onblur=\"OnblurText3();\">",Request.Form["txt3"].ToString().Trim());
+										string.Format("<INPUT style=\"FONT-SIZE: 9pt; WIDTH: 70px; HEIGHT: 14pt; BORDER-TOP-STYLE: none; BORDER-BOTTOM: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BACKGROUND-COLOR: #99ccff\" type=\"text\" value=\"{0}\" name=\"txt3\"  onblur=\"OnblurText3();\">",HttpUtility.HtmlEncode(Request.Form["txt3"].ToString().Trim()));
 									((TableRow)(DataGridPro1.theDataGrid.Items[DataGridPro1.theDataGrid.Items.Count - 1])).Cells[3].Text = 
-										string.Format("<INPUT style=\"FONT-SIZE: 9pt; WIDTH: 225px; HEIGHT: 14pt; BORDER-TOP-STYLE: none; BORDER-BOTTOM: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BACKGROUND-COLOR: #99ccff\" type=\"text\" value=\"{0}\" name=\"txt4\">",Request.Form["txt4"].ToString().Trim());
+										string.Format("<INPUT style=\"FONT-SIZE: 9pt; WIDTH: 225px; HEIGHT: 14pt; BORDER-TOP-STYLE: none; BORDER-BOTTOM: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BACKGROUND-COLOR: #99ccff\" type=\"text\" value=\"{0}\" name=\"txt4\">",HttpUtility.HtmlEncode(Request.Form["txt4"].ToString().Trim()));
 									return;
 								}
 							}
@@ -532,25 +532,25 @@ namespace brametra.BaseInfo.SoftwareInfo
 							JSUtil.Alert(this,"当前编号必须小于结束编号！\n并且只能输入 1——"+(9-Request.Form["txt1"].ToString().Trim().Length)+"位数字！");
 
 							((TableRow)(DataGridPro1.theDataGrid.Items[DataGridPro1.theDataGrid.Items.Count - 1])).Cells[0].Text = 
-								string.Format("<INPUT style=\"FONT-SIZE: 9pt; WIDTH: 50px; HEIGHT: 14pt; BORDER-TOP-STYLE: none; BORDER-BOTTOM: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BACKGROUND-COLOR: #99ccff\" type=\"text\" value=\"{0}\" name=\"txt1\"  onblur=\"OnblurText1();\">",Request.Form["txt1"].ToString().Trim());
+								string.Format("<INPUT style=\"FONT-SIZE: 9pt; WIDTH: 50px; HEIGHT: 14pt; BORDER-TOP-STYLE: none; BORDER-BOTTOM: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BACKGROUND-COLOR: #99ccff\" type=\"text\" value=\"{0}\" name=\"txt1\"  onblur=\"OnblurText1();\">",HttpUtility.HtmlEncode(Request.Form["txt1"].ToString().Trim()));
 							((TableRow)(DataGridPro1.theDataGrid.Items[DataGridPro1.theDataGrid.Items.Count - 1])).Cells[1].Text = 
 								string.Format("<INPUT style=\"FONT-SIZE: 9pt; WIDTH: 70px; HEIGHT: 14pt; BORDER-TOP-STYLE: none; BORDER-BOTTOM: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BACKGROUND-COLOR: #99ccff\" type=\"text\" value=\"{0}\" name=\"txt2\"  onblur=\"OnblurText2();\">","1");
 							((TableRow)(DataGridPro1.theDataGrid.Items[DataGridPro1.theDataGrid.Items.Count - 1])).Cells[2].Text = 
-								string.Format("<INPUT style=\"FONT-SIZE: 9pt; WIDTH: 70px; HEIGHT: 14pt; BORDER-TOP-STYLE: none; BORDER-BOTTOM: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BACKGROUND-COLOR: #99ccff\" type=\"text\" value=\"{0}\" name=\"txt3\"  onblur=\"OnblurText3();\">",Request.Form["txt3"].ToString().Trim());
+								string.Format("<INPUT style=\"FONT-SIZE: 9pt; WIDTH: 70px; HEIGHT: 14pt; BORDER-TOP-STYLE: none; BORDER-BOTTOM: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BACKGROUND-COLOR: #99ccff\" type=\"text\" value=\"{0}\" name=\"txt3\"  onblur=\"OnblurText3();\">",HttpUtility.HtmlEncode(Request.Form["txt3"].ToString().Trim()));
 							((TableRow)(DataGridPro1.theDataGrid.Items[DataGridPro1.theDataGrid.Items.Count - 1])).Cells[3].Text = 
-								string.Format("<INPUT style=\"FONT-SIZE: 9pt; WIDTH: 225px; HEIGHT: 14pt; BORDER-TOP-STYLE: none; BORDER-BOTTOM: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BACKGROUND-COLOR: #99ccff\" type=\"text\" value=\"{0}\" name=\"txt4\">",Request.Form["txt4"].ToString().Trim());
+								string.Format("<INPUT style=\"FONT-SIZE: 9pt; WIDTH: 225px; HEIGHT: 14pt; BORDER-TOP-STYLE: none; BORDER-BOTTOM: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BACKGROUND-COLOR: #99ccff\" type=\"text\" value=\"{0}\" name=\"txt4\">",HttpUtility.HtmlEncode(Request.Form["txt4"].ToString().Trim()));
 							break;
 						}
 					}
 
 					((TableRow)(DataGridPro1.theDataGrid.Items[DataGridPro1.theDataGrid.Items.Count - 1])).Cells[0].Text = 
-						string.Format("<INPUT style=\"FONT-SIZE: 9pt; WIDTH: 50px; HEIGHT: 14pt; BORDER-TOP-STYLE: none; BORDER-BOTTOM: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BACKGROUND-COLOR: #99ccff\" type=\"text\" value=\"{0}\" name=\"txt1\"  onblur=\"OnblurText1();\">",Request.Form["txt1"].ToString().Trim());
+						string.Format("<INPUT style=\"FONT-SIZE: 9pt; WIDTH: 50px; HEIGHT: 14pt; BORDER-TOP-STYLE: none; BORDER-BOTTOM: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BACKGROUND-COLOR: #99ccff\" type=\"text\" value=\"{0}\" name=\"txt1\"  onblur=\"OnblurText1();\">",HttpUtility.HtmlEncode(Request.Form["txt1"].ToString().Trim()));
 					((TableRow)(DataGridPro1.theDataGrid.Items[DataGridPro1.theDataGrid.Items.Count - 1])).Cells[1].Text = 
-						string.Format("<INPUT style=\"FONT-SIZE: 9pt; WIDTH: 70px; HEIGHT: 14pt; BORDER-TOP-STYLE: none; BORDER-BOTTOM: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BACKGROUND-COLOR: #99ccff\" type=\"text\" value=\"{0}\" name=\"txt2\"  onblur=\"OnblurText2();\">",Request.Form["txt2"].ToString().Trim());
+						string.Format("<INPUT style=\"FONT-SIZE: 9pt; WIDTH: 70px; HEIGHT: 14pt; BORDER-TOP-STYLE: none; BORDER-BOTTOM: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BACKGROUND-COLOR: #99ccff\" type=\"text\" value=\"{0}\" name=\"txt2\"  onblur=\"OnblurText2();\">",HttpUtility.HtmlEncode(Request.Form["txt2"].ToString().Trim()));
 					((TableRow)(DataGridPro1.theDataGrid.Items[DataGridPro1.theDataGrid.Items.Count - 1])).Cells[2].Text = 
-						string.Format("<INPUT style=\"FONT-SIZE: 9pt; WIDTH: 70px; HEIGHT: 14pt; BORDER-TOP-STYLE: none; BORDER-BOTTOM: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BACKGROUND-COLOR: #99ccff\" type=\"text\" value=\"{0}\" name=\"txt3\"  onblur=\"OnblurText3();\">",Request.Form["txt3"].ToString().Trim());
+						string.Format("<INPUT style=\"FONT-SIZE: 9pt; WIDTH: 70px; HEIGHT: 14pt; BORDER-TOP-STYLE: none; BORDER-BOTTOM: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BACKGROUND-COLOR: #99ccff\" type=\"text\" value=\"{0}\" name=\"txt3\"  onblur=\"OnblurText3();\">",HttpUtility.HtmlEncode(Request.Form["txt3"].ToString().Trim()));
 					((TableRow)(DataGridPro1.theDataGrid.Items[DataGridPro1.theDataGrid.Items.Count - 1])).Cells[3].Text = 
-						string.Format("<INPUT style=\"FONT-SIZE: 9pt; WIDTH: 225px; HEIGHT: 14pt; BORDER-TOP-STYLE: none; BORDER-BOTTOM: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BACKGROUND-COLOR: #99ccff\" type=\"text\" value=\"{0}\" name=\"txt4\">",Request.Form["txt4"].ToString().Trim());
+						string.Format("<INPUT style=\"FONT-SIZE: 9pt; WIDTH: 225px; HEIGHT: 14pt; BORDER-TOP-STYLE: none; BORDER-BOTTOM: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BACKGROUND-COLOR: #99ccff\" type=\"text\" value=\"{0}\" name=\"txt4\">",HttpUtility.HtmlEncode(Request.Form["txt4"].ToString().Trim()));
 					break;
 				}
 				case 3:
@@ -567,13 +567,13 @@ namespace brametra.BaseInfo.SoftwareInfo
 						JSUtil.Alert(this,"结束编号不可为空！");
 
 						((TableRow)(DataGridPro1.theDataGrid.Items[DataGridPro1.theDataGrid.Items.Count - 1])).Cells[0].Text = 
-							string.Format("<INPUT style=\"FONT-SIZE: 9pt; WIDTH: 50px; HEIGHT: 14pt; BORDER-TOP-STYLE: none; BORDER-BOTTOM: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BACKGROUND-COLOR: #99ccff\" type=\"text\" value=\"{0}\" name=\"txt1\"  onblur=\"OnblurText1();\">",Request.Form["txt1"].ToString().Trim());
+							string.Format("<INPUT style=\"FONT-SIZE: 9pt; WIDTH: 50px; HEIGHT: 14pt; BORDER-TOP-STYLE: none; BORDER-BOTTOM: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BACKGROUND-COLOR: #99ccff\" type=\"text\" value=\"{0}\" name=\"txt1\"  onblur=\"OnblurText1();\">",HttpUtility.HtmlEncode(Request.Form["txt1"].ToString().Trim()));
 						((TableRow)(DataGridPro1.theDataGrid.Items[DataGridPro1.theDataGrid.Items.Count - 1])).Cells[1].Text = 
-							string.Format("<INPUT style=\"FONT-SIZE: 9pt; WIDTH: 70px; HEIGHT: 14pt; BORDER-TOP-STYLE: none; BORDER-BOTTOM: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BACKGROUND-COLOR: #99ccff\" type=\"text\" value=\"{0}\" name=\"txt2\"  onblur=\"OnblurText2();\">",Request.Form["txt2"].ToString().Trim());
+							string.Format("<INPUT style=\"FONT-SIZE: 9pt; WIDTH: 70px; HEIGHT: 14pt; BORDER-TOP-STYLE: none; BORDER-BOTTOM: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BACKGROUND-COLOR: #99ccff\" type=\"text\" value=\"{0}\" name=\"txt2\"  onblur=\"OnblurText2();\">",HttpUtility.HtmlEncode(Request.Form["txt2"].ToString().Trim()));
 						((TableRow)(DataGridPro1.theDataGrid.Items[DataGridPro1.theDataGrid.Items.Count - 1])).Cells[2].Text = 
 							string.Format("<INPUT style=\"FONT-SIZE: 9pt; WIDTH: 70px; HEIGHT: 14pt; BORDER-TOP-STYLE: none; BORDER-BOTTOM: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BACKGROUND-COLOR: #99ccff\" type=\"text\" value=\"{0}\" name=\"txt3\"  onblur=\"OnblurText3();\">",strTemp1);
 						((TableRow)(DataGridPro1.theDataGrid.Items[DataGridPro1.theDataGrid.Items.Count - 1])).Cells[3].Text = 
-							string.Format("<INPUT style=\"FONT-SIZE: 9pt; WIDTH: 225px; HEIGHT: 14pt; BORDER-TOP-STYLE: none; BORDER-BOTTOM: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BACKGROUND-COLOR: #99ccff\" type=\"text\" value=\"{0}\" name=\"txt4\">",Request.Form["txt4"].ToString().Trim());
+							string.Format("<INPUT style=\"FONT-SIZE: 9pt; WIDTH: 225px; HEIGHT: 14pt; BORDER-TOP-STYLE: none; BORDER-BOTTOM: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BACKGROUND-COLOR: #99ccff\" type=\"text\" value=\"{0}\" name=\"txt4\">",HttpUtility.HtmlEncode(Request.Form["txt4"].ToString().Trim()));
 						break;
 					}
 					else
@@ -584,13 +584,13 @@ namespace brametra.BaseInfo.SoftwareInfo
 							JSUtil.Alert(this,"只能输入 "+Request.Form["txt2"].ToString().Trim().Length+"——"+(9-Request.Form["txt1"].ToString().Trim().Length)+"位数字！");
 
 							((TableRow)(DataGridPro1.theDataGrid.Items[DataGridPro1.theDataGrid.Items.Count - 1])).Cells[0].Text = 
-								string.Format("<INPUT style=\"FONT-SIZE: 9pt; WIDTH: 50px; HEIGHT: 14pt; BORDER-TOP-STYLE: none; BORDER-BOTTOM: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BACKGROUND-COLOR: #99ccff\" type=\"text\" value=\"{0}\" name=\"txt1\"  onblur=\"OnblurText1();\">",Request.Form["txt1"].ToString().Trim());
+								string.Format("<INPUT style=\"FONT-SIZE: 9pt; WIDTH: 50px; HEIGHT: 14pt; BORDER-TOP-STYLE: none; BORDER-BOTTOM: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BACKGROUND-COLOR: #99ccff\" type=\"text\" value=\"{0}\" name=\"txt1\"  onblur=\"OnblurText1();\">",HttpUtility.HtmlEncode(Request.Form["txt1"].ToString().Trim()));
 							((TableRow)(DataGridPro1.theDataGrid.Items[DataGridPro1.theDataGrid.Items.Count - 1])).Cells[1].Text = 
-								string.Format("<INPUT style=\"FONT-SIZE: 9pt; WIDTH: 70px; HEIGHT: 14pt; BORDER-TOP-STYLE: none; BORDER-BOTTOM: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BACKGROUND-COLOR: #99ccff\" type=\"text\" value=\"{0}\" name=\"txt2\"  onblur=\"OnblurText2();\">",Request.Form["txt2"].ToString().Trim());
+								string.Format("<INPUT style=\"FONT-SIZE: 9pt; WIDTH: 70px; HEIGHT: 14pt; BORDER-TOP-STYLE: none; BORDER-BOTTOM: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BACKGROUND-COLOR: #99ccff\" type=\"text\" value=\"{0}\" name=\"txt2\"  onblur=\"OnblurText2();\">",HttpUtility.HtmlEncode(Request.Form["txt2"].ToString().Trim()));
 							((TableRow)(DataGridPro1.theDataGrid.Items[DataGridPro1.theDataGrid.Items.Count - 1])).Cells[2].Text = 
 								string.Format("<INPUT style=\"FONT-SIZE: 9pt; WIDTH: 70px; HEIGHT: 14pt; BORDER-TOP-STYLE: none; BORDER-BOTTOM: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BACKGROUND-COLOR: #99ccff\" type=\"text\" value=\"{0}\" name=\"txt3\"  onblur=\"OnblurText3();\">",strTemp1);
 							((TableRow)(DataGridPro1.theDataGrid.Items[DataGridPro1.theDataGrid.Items.Count - 1])).Cells[3].Text = 
-								string.Format("<INPUT style=\"FONT-SIZE: 9pt; WIDTH: 225px; HEIGHT: 14pt; BORDER-TOP-STYLE: none; BORDER-BOTTOM: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BACKGROUND-COLOR: #99ccff\" type=\"text\" value=\"{0}\" name=\"txt4\">",Request.Form["txt4"].ToString().Trim());
+								string.Format("<INPUT style=\"FONT-SIZE: 9pt; WIDTH: 225px; HEIGHT: 14pt; BORDER-TOP-STYLE: none; BORDER-BOTTOM: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BACKGROUND-COLOR: #99ccff\" type=\"text\" value=\"{0}\" name=\"txt4\">",HttpUtility.HtmlEncode(Request.Form["txt4"].ToString().Trim()));
 							break;
 						}
 						else
@@ -602,13 +602,13 @@ namespace brametra.BaseInfo.SoftwareInfo
 									JSUtil.Alert(this,"只能输入 "+Request.Form["txt2"].ToString().Trim().Length+"——"+(9-Request.Form["txt1"].ToString().Trim().Length)+"位数字！");
 
 									((TableRow)(DataGridPro1.theDataGrid.Items[DataGridPro1.theDataGrid.Items.Count - 1])).Cells[0].Text = 
-										string.Format("<INPUT style=\"FONT-SIZE: 9pt; WIDTH: 50px; HEIGHT: 14pt; BORDER-TOP-STYLE: none; BORDER-BOTTOM: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BACKGROUND-COLOR: #99ccff\" type=\"text\" value=\"{0}\" name=\"txt1\"  onblur=\"OnblurText1();\">",Request.Form["txt1"].ToString().Trim());
+										string.Format("<INPUT style=\"FONT-SIZE: 9pt; WIDTH: 50px; HEIGHT: 14pt; BORDER-TOP-STYLE: none; BORDER-BOTTOM: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BACKGROUND-COLOR: #99ccff\" type=\"text\" value=\"{0}\" name=\"txt1\"  onblur=\"OnblurText1();\">",HttpUtility.HtmlEncode(Request.Form["txt1"].ToString().Trim()));
 									((TableRow)(DataGridPro1.theDataGrid.Items[DataGridPro1.theDataGrid.Items.Count - 1])).Cells[1].Text = 
-										string.Format("<INPUT style=\"FONT-SIZE: 9pt; WIDTH: 70px; HEIGHT: 14pt; BORDER-TOP-STYLE: none; BORDER-BOTTOM: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BACKGROUND-COLOR: #99ccff\" type=\"text\" value=\"{0}\" name=\"txt2\"  onblur=\"OnblurText2();\">",Request.Form["txt2"].ToString().Trim());
+										string.Format("<INPUT style=\"FONT-SIZE: 9pt; WIDTH: 70px; HEIGHT: 14pt; BORDER-TOP-STYLE: none; BORDER-BOTTOM: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BACKGROUND-COLOR: #99ccff\" type=\"text\" value=\"{0}\" name=\"txt2\"  onblur=\"OnblurText2();\">",HttpUtility.HtmlEncode(Request.Form["txt2"].ToString().Trim()));
 									((TableRow)(DataGridPro1.theDataGrid.Items[DataGridPro1.theDataGrid.Items.Count - 1])).Cells[2].Text = 
 										string.Format("<INPUT style=\"FONT-SIZE: 9pt; WIDTH: 70px; HEIGHT: 14pt; BORDER-TOP-STYLE: none; BORDER-BOTTOM: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BACKGROUND-COLOR: #99ccff\" type=\"text\" value=\"{0}\" name=\"txt3\"  onblur=\"OnblurText3();\">",strTemp1);
 									((TableRow)(DataGridPro1.theDataGrid.Items[DataGridPro1.theDataGrid.Items.Count - 1])).Cells[3].Text = 
-										string.Format("<INPUT style=\"FONT-SIZE: 9pt; WIDTH: 225px; HEIGHT: 14pt; BORDER-TOP-STYLE: none; BORDER-BOTTOM: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BACKGROUND-COLOR: #99ccff\" type=\"text\" value=\"{0}\" name=\"txt4\">",Request.Form["txt4"].ToString().Trim());
+										string.Format("<INPUT style=\"FONT-SIZE: 9pt; WIDTH: 225px; HEIGHT: 14pt; BORDER-TOP-STYLE: none; BORDER-BOTTOM: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BACKGROUND-COLOR: #99ccff\" type=\"text\" value=\"{0}\" name=\"txt4\">",HttpUtility.HtmlEncode(Request.Form["txt4"].ToString().Trim()));
 									return;
 								}
 							}
@@ -618,25 +618,25 @@ namespace brametra.BaseInfo.SoftwareInfo
 								JSUtil.Alert(this,"当前编号必须大于结束编号！\n并且只能输入 "+Request.Form["txt2"].ToString().Trim().Length+"——"+(9-Request.Form["txt1"].ToString().Trim().Length)+"位数字！");
 
 								((TableRow)(DataGridPro1.theDataGrid.Items[DataGridPro1.theDataGrid.Items.Count - 1])).Cells[0].Text = 
-									string.Format("<INPUT style=\"FONT-SIZE: 9pt; WIDTH: 50px; HEIGHT: 14pt; BORDER-TOP-STYLE: none; BORDER-BOTTOM: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BACKGROUND-COLOR: #99ccff\" type=\"text\" value=\"{0}\" name=\"txt1\"  onblur=\"OnblurText1();\">",Request.Form["txt1"].ToString().Trim());
+									string.Format("<INPUT style=\"FONT-SIZE: 9pt; WIDTH: 50px; HEIGHT: 14pt; BORDER-TOP-STYLE: none; BORDER-BOTTOM: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BACKGROUND-COLOR: #99ccff\" type=\"text\" value=\"{0}\" name=\"txt1\"  onblur=\"OnblurText1();\">",HttpUtility.HtmlEncode(Request.Form["txt1"].ToString().Trim()));
 								((TableRow)(DataGridPro1.theDataGrid.Items[DataGridPro1.theDataGrid.Items.Count - 1])).Cells[1].Text = 
-									string.Format("<INPUT style=\"FONT-SIZE: 9pt; WIDTH: 70px; HEIGHT: 14pt; BORDER-TOP-STYLE: none; BORDER-BOTTOM: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BACKGROUND-COLOR: #99ccff\" type=\"text\" value=\"{0}\" name=\"txt2\"  onblur=\"OnblurText2();\">",Request.Form["txt2"].ToString().Trim());
+									string.Format("<INPUT style=\"FONT-SIZE: 9pt; WIDTH: 70px; HEIGHT: 14pt; BORDER-TOP-STYLE: none; BORDER-BOTTOM: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BACKGROUND-COLOR: #99ccff\" type=\"text\" value=\"{0}\" name=\"txt2\"  onblur=\"OnblurText2();\">",HttpUtility.HtmlEncode(Request.Form["txt2"].ToString().Trim()));
 								((TableRow)(DataGridPro1.theDataGrid.Items[DataGridPro1.theDataGrid.Items.Count - 1])).Cells[2].Text = 
 									string.Format("<INPUT style=\"FONT-SIZE: 9pt; WIDTH: 70px; HEIGHT: 14pt; BORDER-TOP-STYLE: none; BORDER-BOTTOM: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BACKGROUND-COLOR: #99ccff\" type=\"text\" value=\"{0}\" name=\"txt3\"  onblur=\"OnblurText3();\">",strTemp1);
 								((TableRow)(DataGridPro1.theDataGrid.Items[DataGridPro1.theDataGrid.Items.Count - 1])).Cells[3].Text = 
-									string.Format("<INPUT style=\"FONT-SIZE: 9pt; WIDTH: 225px; HEIGHT: 14pt; BORDER-TOP-STYLE: none; BORDER-BOTTOM: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BACKGROUND-COLOR: #99ccff\" type=\"text\" value=\"{0}\" name=\"txt4\">",Request.Form["txt4"].ToString().Trim());
+									string.Format("<INPUT style=\"FONT-SIZE: 9pt; WIDTH: 225px; HEIGHT: 14pt; BORDER-TOP-STYLE: none; BORDER-BOTTOM: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BACKGROUND-COLOR: #99ccff\" type=\"text\" value=\"{0}\" name=\"txt4\">",HttpUtility.HtmlEncode(Request.Form["txt4"].ToString().Trim()));
 								break;
 							}
 						}
 
 						((TableRow)(DataGridPro1.theDataGrid.Items[DataGridPro1.theDataGrid.Items.Count - 1])).Cells[0].Text = 
-							string.Format("<INPUT style=\"FONT-SIZE: 9pt; WIDTH: 50px; HEIGHT: 14pt; BORDER-TOP-STYLE: none; BORDER-BOTTOM: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BACKGROUND-COLOR: #99ccff\" type=\"text\" value=\"{0}\" name=\"txt1\"  onblur=\"OnblurText1();\">",Request.Form["txt1"].ToString().Trim());
+							string.Format("<INPUT style=\"FONT-SIZE: 9pt; WIDTH: 50px; HEIGHT: 14pt; BORDER-TOP-STYLE: none; BORDER-BOTTOM: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BACKGROUND-COLOR: #99ccff\" type=\"text\" value=\"{0}\" name=\"txt1\"  onblur=\"OnblurText1();\">",HttpUtility.HtmlEncode(Request.Form["txt1"].ToString().Trim()));
 						((TableRow)(DataGridPro1.theDataGrid.Items[DataGridPro1.theDataGrid.Items.Count - 1])).Cells[1].Text = 
-							string.Format("<INPUT style=\"FONT-SIZE: 9pt; WIDTH: 70px; HEIGHT: 14pt; BORDER-TOP-STYLE: none; BORDER-BOTTOM: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BACKGROUND-COLOR: #99ccff\" type=\"text\" value=\"{0}\" name=\"txt2\"  onblur=\"OnblurText2();\">",Request.Form["txt2"].ToString().Trim());
+							string.Format("<INPUT style=\"FONT-SIZE: 9pt; WIDTH: 70px; HEIGHT: 14pt; BORDER-TOP-STYLE: none; BORDER-BOTTOM: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BACKGROUND-COLOR: #99ccff\" type=\"text\" value=\"{0}\" name=\"txt2\"  onblur=\"OnblurText2();\">",HttpUtility.HtmlEncode(Request.Form["txt2"].ToString().Trim()));
 						((TableRow)(DataGridPro1.theDataGrid.Items[DataGridPro1.theDataGrid.Items.Count - 1])).Cells[2].Text = 
-							string.Format("<INPUT style=\"FONT-SIZE: 9pt; WIDTH: 70px; HEIGHT: 14pt; BORDER-TOP-STYLE: none; BORDER-BOTTOM: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BACKGROUND-COLOR: #99ccff\" type=\"text\" value=\"{0}\" name=\"txt3\"  onblur=\"OnblurText3();\">",Request.Form["txt3"].ToString().Trim());
+							string.Format("<INPUT style=\"FONT-SIZE: 9pt; WIDTH: 70px; HEIGHT: 14pt; BORDER-TOP-STYLE: none; BORDER-BOTTOM: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BACKGROUND-COLOR: #99ccff\" type=\"text\" value=\"{0}\" name=\"txt3\"  onblur=\"OnblurText3();\">",HttpUtility.HtmlEncode(Request.Form["txt3"].ToString().Trim()));
 						((TableRow)(DataGridPro1.theDataGrid.Items[DataGridPro1.theDataGrid.Items.Count - 1])).Cells[3].Text = 
-							string.Format("<INPUT style=\"FONT-SIZE: 9pt; WIDTH: 225px; HEIGHT: 14pt; BORDER-TOP-STYLE: none; BORDER-BOTTOM: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BACKGROUND-COLOR: #99ccff\" type=\"text\" value=\"{0}\" name=\"txt4\">",Request.Form["txt4"].ToString().Trim());
+							string.Format("<INPUT style=\"FONT-SIZE: 9pt; WIDTH: 225px; HEIGHT: 14pt; BORDER-TOP-STYLE: none; BORDER-BOTTOM: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BACKGROUND-COLOR: #99ccff\" type=\"text\" value=\"{0}\" name=\"txt4\">",HttpUtility.HtmlEncode(Request.Form["txt4"].ToString().Trim()));
 					}
 					break;
 				}
@@ -657,9 +657,9 @@ namespace brametra.BaseInfo.SoftwareInfo
 						((TableRow)(DataGridPro1.theDataGrid.Items[(int)ViewState["EditRow"]])).Cells[1].Text = 
 							string.Format("<INPUT style=\"FONT-SIZE: 9pt; WIDTH: 70px; HEIGHT: 14pt; BORDER-TOP-STYLE: none; BORDER-BOTTOM: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BACKGROUND-COLOR: #99ccff\" type=\"text\" value=\"{0}\" name=\"t2\"  onblur=\"Onblur2();\">",SaveCell);
 						((TableRow)(DataGridPro1.theDataGrid.Items[(int)ViewState["EditRow"]])).Cells[2].Text = 
-							string.Format("<INPUT style=\"FONT-SIZE: 9pt; WIDTH: 70px; HEIGHT: 14pt; BORDER-TOP-STYLE: none; BORDER-BOTTOM: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BACKGROUND-COLOR: #99ccff\" type=\"text\" value=\"{0}\" name=\"t3\"  onblur=\"Onblur3();\">",Request.Form["t3"].ToString().Trim());
+							string.Format("<INPUT style=\"FONT-SIZE: 9pt; WIDTH: 70px; HEIGHT: 14pt; BORDER-TOP-STYLE: none; BORDER-BOTTOM: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BACKGROUND-COLOR: #99ccff\" type=\"text\" value=\"{0}\" name=\"t3\"  onblur=\"Onblur3();\">",HttpUtility.HtmlEncode(Request.Form["t3"].ToString().Trim()));
 						((TableRow)(DataGridPro1.theDataGrid.Items[(int)ViewState["EditRow"]])).Cells[3].Text = 
-							string.Format("<INPUT style=\"FONT-SIZE: 9pt; WIDTH: 225px; HEIGHT: 14pt; BORDER-TOP-STYLE: none; BORDER-BOTTOM: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BACKGROUND-COLOR: #99ccff\" type=\"text\" value=\"{0}\" name=\"t4\">",Request.Form["t4"].ToString().Trim());
+							string.Format("<INPUT style=\"FONT-SIZE: 9pt; WIDTH: 225px; HEIGHT: 14pt; BORDER-TOP-STYLE: none; BORDER-BOTTOM: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BACKGROUND-COLOR: #99ccff\" type=\"text\" value=\"{0}\" name=\"t4\">",HttpUtility.HtmlEncode(Request.Form["t4"].ToString().Trim()));
 						break;
 					}
 					else
@@ -672,9 +672,9 @@ namespace brametra.BaseInfo.SoftwareInfo
 							((TableRow)(DataGridPro1.theDataGrid.Items[(int)ViewState["EditRow"]])).Cells[1].Text = 
 								string.Format("<INPUT style=\"FONT-SIZE: 9pt; WIDTH: 70px; HEIGHT: 14pt; BORDER-TOP-STYLE: none; BORDER-BOTTOM: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BACKGROUND-COLOR: #99ccff\" type=\"text\" value=\"{0}\" name=\"t2\"  onblur=\"Onblur2();\">",SaveCell);
 							((TableRow)(DataGridPro1.theDataGrid.Items[(int)ViewState["EditRow"]])).Cells[2].Text = 
-								string.Format("<INPUT style=\"FONT-SIZE: 9pt; WIDTH: 70px; HEIGHT: 14pt; BORDER-TOP-STYLE: none; BORDER-BOTTOM: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BACKGROUND-COLOR: #99ccff\" type=\"text\" value=\"{0}\" name=\"t3\"  onblur=\"Onblur3();\">",Request.Form["t3"].ToString().Trim());
+								string.Format("<INPUT style=\"FONT-SIZE: 9pt; WIDTH: 70px; HEIGHT: 14pt; BORDER-TOP-STYLE: none; BORDER-BOTTOM: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BACKGROUND-COLOR: #99ccff\" type=\"text\" value=\"{0}\" name=\"t3\"  onblur=\"Onblur3();\">",HttpUtility.HtmlEncode(Request.Form["t3"].ToString().Trim()));
 							((TableRow)(DataGridPro1.theDataGrid.Items[(int)ViewState["EditRow"]])).Cells[3].Text = 
-								string.Format("<INPUT style=\"FONT-SIZE: 9pt; WIDTH: 225px; HEIGHT: 14pt; BORDER-TOP-STYLE: none; BORDER-BOTTOM: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BACKGROUND-COLOR: #99ccff\" type=\"text\" value=\"{0}\" name=\"t4\">",Request.Form["t4"].ToString().Trim());
+								string.Format("<INPUT style=\"FONT-SIZE: 9pt; WIDTH: 225px; HEIGHT: 14pt; BORDER-TOP-STYLE: none; BORDER-BOTTOM: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BACKGROUND-COLOR: #99ccff\" type=\"text\" value=\"{0}\" name=\"t4\">",HttpUtility.HtmlEncode(Request.Form["t4"].ToString().Trim()));
 							break;
 						}
 						else
@@ -688,9 +688,9 @@ namespace brametra.BaseInfo.SoftwareInfo
 									((TableRow)(DataGridPro1.theDataGrid.Items[(int)ViewState["EditRow"]])).Cells[1].Text = 
 										string.Format("<INPUT style=\"FONT-SIZE: 9pt; WIDTH: 70px; HEIGHT: 14pt; BORDER-TOP-STYLE: none; BORDER-BOTTOM: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BACKGROUND-COLOR: #99ccff\" type=\"text\" value=\"{0}\" name=\"t2\"  onblur=\"Onblur2();\">",SaveCell);
 									((TableRow)(DataGridPro1.theDataGrid.Items[(int)ViewState["EditRow"]])).Cells[2].Text = 
-										string.Format("<INPUT style=\"FONT-SIZE: 9pt; WIDTH: 70px; HEIGHT: 14pt; BORDER-TOP-STYLE: none; BORDER-BOTTOM: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BACKGROUND-COLOR: #99ccff\" type=\"text\" value=\"{0}\" name=\"t3\"  onblur=\"Onblur3();\">",Request.Form["t3"].ToString().Trim());
+										string.Format("<INPUT style=\"FONT-SIZE: 9pt; WIDTH: 70px; HEIGHT: 14pt; BORDER-TOP-STYLE: none; BORDER-BOTTOM: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BACKGROUND-COLOR: #99ccff\" type=\"text\" value=\"{0}\" name=\"t3\"  onblur=\"Onblur3();\">",HttpUtility.HtmlEncode(Request.Form["t3"].ToString().Trim()));
 									((TableRow)(DataGridPro1.theDataGrid.Items[(int)ViewState["EditRow"]])).Cells[3].Text = 
-										string.Format("<INPUT style=\"FONT-SIZE: 9pt; WIDTH: 225px; HEIGHT: 14pt; BORDER-TOP-STYLE: none; BORDER-BOTTOM: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BACKGROUND-COLOR: #99ccff\" type=\"text\" value=\"{0}\" name=\"t4\">",Request.Form["t4"].ToString().Trim());
+										string.Format("<INPUT style=\"FONT-SIZE: 9pt; WIDTH: 225px; HEIGHT: 14pt; BORDER-TOP-STYLE: none; BORDER-BOTTOM: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BACKGROUND-COLOR: #99ccff\" type=\"text\" value=\"{0}\" name=\"t4\">",HttpUtility.HtmlEncode(Request.Form["t4"].ToString().Trim()));
 									return;
 								}
 							}
@@ -702,19 +702,19 @@ namespace brametra.BaseInfo.SoftwareInfo
 								((TableRow)(DataGridPro1.theDataGrid.Items[(int)ViewState["EditRow"]])).Cells[1].Text = 
 									string.Format("<INPUT style=\"FONT-SIZE: 9pt; WIDTH: 70px; HEIGHT: 14pt; BORDER-TOP-STYLE: none; BORDER-BOTTOM: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BACKGROUND-COLOR: #99ccff\" type=\"text\" value=\"{0}\" name=\"t2\"  onblur=\"Onblur2();\">",SaveCell);
 								((TableRow)(DataGridPro1.theDataGrid.Items[(int)ViewState["EditRow"]])).Cells[2].Text = 
-									string.Format("<INPUT style=\"FONT-SIZE: 9pt; WIDTH: 70px; HEIGHT: 14pt; BORDER-TOP-STYLE: none; BORDER-BOTTOM: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BACKGROUND-COLOR: #99ccff\" type=\"text\" value=\"{0}\" name=\"t3\"  onblur=\"Onblur3();\">",Request.Form["t3"].ToString().Trim());
+									string.Format("<INPUT style=\"FONT-SIZE: 9pt; WIDTH: 70px; HEIGHT: 14pt; BORDER-TOP-STYLE: none; BORDER-BOTTOM: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BACKGROUND-COLOR: #99ccff\" type=\"text\" value=\"{0}\" name=\"t3\"  onblur=\"Onblur3();\">",HttpUtility.HtmlEncode(Request.Form["t3"].ToString().Trim()));
 								((TableRow)(DataGridPro1.theDataGrid.Items[(int)ViewState["EditRow"]])).Cells[3].Text = 
-									string.Format("<INPUT style=\"FONT-SIZE: 9pt; WIDTH: 225px; HEIGHT: 14pt; BORDER-TOP-STYLE: none; BORDER-BOTTOM: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BACKGROUND-COLOR: #99ccff\" type=\"text\" value=\"{0}\" name=\"t4\">",Request.Form["t4"].ToString().Trim());
+									string.Format("<INPUT style=\"FONT-SIZE: 9pt; WIDTH: 225px; HEIGHT: 14pt; BORDER-TOP-STYLE: none; BORDER-BOTTOM: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BACKGROUND-COLOR: #99ccff\" type=\"text\" value=\"{0}\" name=\"t4\">",HttpUtility.HtmlEncode(Request.Form["t4"].ToString().Trim()));
 								break;
 							}
 						}
 
 						((TableRow)(DataGridPro1.theDataGrid.Items[(int)ViewState["EditRow"]])).Cells[1].Text = 
-							string.Format("<INPUT style=\"FONT-SIZE: 9pt; WIDTH: 70px; HEIGHT: 14pt; BORDER-TOP-STYLE: none; BORDER-BOTTOM: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BACKGROUND-COLOR: #99ccff\" type=\"text\" value=\"{0}\" name=\"t2\"  onblur=\"Onblur2();\">",Request.Form["t2"].ToString().Trim());
+							string.Format("<INPUT style=\"FONT-SIZE: 9pt; WIDTH: 70px; HEIGHT: 14pt; BORDER-TOP-STYLE: none; BORDER-BOTTOM: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BACKGROUND-COLOR: #99ccff\" type=\"text\" value=\"{0}\" name=\"t2\"  onblur=\"Onblur2();\">",HttpUtility.HtmlEncode(Request.Form["t2"].ToString().Trim()));
 						((TableRow)(DataGridPro1.theDataGrid.Items[(int)ViewState["EditRow"]])).Cells[2].Text = 
-							string.Format("<INPUT style=\"FONT-SIZE: 9pt; WIDTH: 70px; HEIGHT: 14pt; BORDER-TOP-STYLE: none; BORDER-BOTTOM: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BACKGROUND-COLOR: #99ccff\" type=\"text\" value=\"{0}\" name=\"t3\"  onblur=\"Onblur3();\">",Request.Form["t3"].ToString().Trim());
+							string.Format("<INPUT style=\"FONT-SIZE: 9pt; WIDTH: 70px; HEIGHT: 14pt; BORDER-TOP-STYLE: none; BORDER-BOTTOM: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BACKGROUND-COLOR: #99ccff\" type=\"text\" value=\"{0}\" name=\"t3\"  onblur=\"Onblur3();\">",HttpUtility.HtmlEncode(Request.Form["t3"].ToString().Trim()));
 						((TableRow)(DataGridPro1.theDataGrid.Items[(int)ViewState["EditRow"]])).Cells[3].Text = 
-							string.Format("<INPUT style=\"FONT-SIZE: 9pt; WIDTH: 225px; HEIGHT: 14pt; BORDER-TOP-STYLE: none; BORDER-BOTTOM: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BACKGROUND-COLOR: #99ccff\" type=\"text\" value=\"{0}\" name=\"t4\">",Request.Form["t4"].ToString().Trim());
+							string.Format("<INPUT style=\"FONT-SIZE: 9pt; WIDTH: 225px; HEIGHT: 14pt; BORDER-TOP-STYLE: none; BORDER-BOTTOM: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BACKGROUND-COLOR: #99ccff\" type=\"text\" value=\"{0}\" name=\"t4\">",HttpUtility.HtmlEncode(Request.Form["t4"].ToString().Trim()));
 
 						break;
 					}
@@ -726,11 +726,11 @@ namespace brametra.BaseInfo.SoftwareInfo
 						JSUtil.Alert(this,"结束编号不可为空！");
 
 						((TableRow)(DataGridPro1.theDataGrid.Items[(int)ViewState["EditRow"]])).Cells[1].Text = 
-							string.Format("<INPUT style=\"FONT-SIZE: 9pt; WIDTH: 70px; HEIGHT: 14pt; BORDER-TOP-STYLE: none; BORDER-BOTTOM: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BACKGROUND-COLOR: #99ccff\" type=\"text\" value=\"{0}\" name=\"t2\"  onblur=\"Onblur2();\">",Request.Form["t2"].ToString().Trim());
+							string.Format("<INPUT style=\"FONT-SIZE: 9pt; WIDTH: 70px; HEIGHT: 14pt; BORDER-TOP-STYLE: none; BORDER-BOTTOM: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BACKGROUND-COLOR: #99ccff\" type=\"text\" value=\"{0}\" name=\"t2\"  onblur=\"Onblur2();\">",HttpUtility.HtmlEncode(Request.Form["t2"].ToString().Trim()));
 						((TableRow)(DataGridPro1.theDataGrid.Items[(int)ViewState["EditRow"]])).Cells[2].Text = 
 							string.Format("<INPUT style=\"FONT-SIZE: 9pt; WIDTH: 70px; HEIGHT: 14pt; BORDER-TOP-STYLE: none; BORDER-BOTTOM: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BACKGROUND-COLOR: #99ccff\" type=\"text\" value=\"{0}\" name=\"t3\"  onblur=\"Onblur3();\">",SaveCell);
 						((TableRow)(DataGridPro1.theDataGrid.Items[(int)ViewState["EditRow"]])).Cells[3].Text = 
-							string.Format("<INPUT style=\"FONT-SIZE: 9pt; WIDTH: 225px; HEIGHT: 14pt; BORDER-TOP-STYLE: none; BORDER-BOTTOM: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BACKGROUND-COLOR: #99ccff\" type=\"text\" value=\"{0}\" name=\"t4\">",Request.Form["t4"].ToString().Trim());
+							string.Format("<INPUT style=\"FONT-SIZE: 9pt; WIDTH: 225px; HEIGHT: 14pt; BORDER-TOP-STYLE: none; BORDER-BOTTOM: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BACKGROUND-COLOR: #99ccff\" type=\"text\" value=\"{0}\" name=\"t4\">",HttpUtility.HtmlEncode(Request.Form["t4"].ToString().Trim()));
 						break;
 					}
 					else
@@ -741,11 +741,11 @@ namespace brametra.BaseInfo.SoftwareInfo
 							JSUtil.Alert(this,"只能输入 "+Request.Form["t2"].ToString().Trim().Length+"——"+(9-((TableRow)(DataGridPro1.theDataGrid.Items[(int)ViewState["EditRow"]])).Cells[0].Text.Trim().Length)+"位数字！");
 
 							((TableRow)(DataGridPro1.theDataGrid.Items[(int)ViewState["EditRow"]])).Cells[1].Text = 
-								string.Format("<INPUT style=\"FONT-SIZE: 9pt; WIDTH: 70px; HEIGHT: 14pt; BORDER-TOP-STYLE: none; BORDER-BOTTOM: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BACKGROUND-COLOR: #99ccff\" type=\"text\" value=\"{0}\" name=\"t2\"  onblur=\"Onblur2();\">",Request.Form["t2"].ToString().Trim());
+								string.Format("<INPUT style=\"FONT-SIZE: 9pt; WIDTH: 70px; HEIGHT: 14pt; BORDER-TOP-STYLE: none; BORDER-BOTTOM: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BACKGROUND-COLOR: #99ccff\" type=\"text\" value=\"{0}\" name=\"t2\"  onblur=\"Onblur2();\">",HttpUtility.HtmlEncode(Request.Form["t2"].ToString().Trim()));
 							((TableRow)(DataGridPro1.theDataGrid.Items[(int)ViewState["EditRow"]])).Cells[2].Text = 
 								string.Format("<INPUT style=\"FONT-SIZE: 9pt; WIDTH: 70px; HEIGHT: 14pt; BORDER-TOP-STYLE: none; BORDER-BOTTOM: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BACKGROUND-COLOR: #99ccff\" type=\"text\" value=\"{0}\" name=\"t3\"  onblur=\"Onblur3();\">",SaveCell);
 							((TableRow)(DataGridPro1.theDataGrid.Items[(int)ViewState["EditRow"]])).Cells[3].Text = 
-								string.Format("<INPUT style=\"FONT-SIZE: 9pt; WIDTH: 225px; HEIGHT: 14pt; BORDER-TOP-STYLE: none; BORDER-BOTTOM: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BACKGROUND-COLOR: #99ccff\" type=\"text\" value=\"{0}\" name=\"t4\">",Request.Form["t4"].ToString().Trim());
+								string.Format("<INPUT style=\"FONT-SIZE: 9pt; WIDTH: 225px; HEIGHT: 14pt; BORDER-TOP-STYLE: none; BORDER-BOTTOM: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BACKGROUND-COLOR: #99ccff\" type=\"text\" value=\"{0}\" name=\"t4\">",HttpUtility.HtmlEncode(Request.Form["t4"].ToString().Trim()));
 							break;
 						}
 						else
@@ -757,11 +757,11 @@ namespace brametra.BaseInfo.SoftwareInfo
 									JSUtil.Alert(this,"只能输入 "+Request.Form["t2"].ToString().Trim().Length+"——"+(9-((TableRow)(DataGridPro1.theDataGrid.Items[(int)ViewState["EditRow"]])).Cells[0].Text.Trim().Length)+"位数字！");
 
 									((TableRow)(DataGridPro1.theDataGrid.Items[(int)ViewState["EditRow"]])).Cells[1].Text = 
-										string.Format("<INPUT style=\"FONT-SIZE: 9pt; WIDTH: 70px; HEIGHT: 14pt; BORDER-TOP-STYLE: none; BORDER-BOTTOM: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BACKGROUND-COLOR: #99ccff\" type=\"text\" value=\"{0}\" name=\"t2\"  onblur=\"Onblur2();\">",Request.Form["t2"].ToString().Trim());
+										string.Format("<INPUT style=\"FONT-SIZE: 9pt; WIDTH: 70px; HEIGHT: 14pt; BORDER-TOP-STYLE: none; BORDER-BOTTOM: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BACKGROUND-COLOR: #99ccff\" type=\"text\" value=\"{0}\" name=\"t2\"  onblur=\"Onblur2();\">",HttpUtility.HtmlEncode(Request.Form["t2"].ToString().Trim()));
 									((TableRow)(DataGridPro1.theDataGrid.Items[(int)ViewState["EditRow"]])).Cells[2].Text = 
 										string.Format("<INPUT style=\"FONT-SIZE: 9pt; WIDTH: 70px; HEIGHT: 14pt; BORDER-TOP-STYLE: none; BORDER-BOTTOM: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BACKGROUND-COLOR: #99ccff\" type=\"text\" value=\"{0}\" name=\"t3\"  onblur=\"Onblur3();\">",SaveCell);
 									((TableRow)(DataGridPro1.theDataGrid.Items[(int)ViewState["EditRow"]])).Cells[3].Text = 
-										string.Format("<INPUT style=\"FONT-SIZE: 9pt; WIDTH: 225px; HEIGHT: 14pt; BORDER-TOP-STYLE: none; BORDER-BOTTOM: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BACKGROUND-COLOR: #99ccff\" type=\"text\" value=\"{0}\" name=\"t4\">",Request.Form["t4"].ToString().Trim());
+										string.Format("<INPUT style=\"FONT-SIZE: 9pt; WIDTH: 225px; HEIGHT: 14pt; BORDER-TOP-STYLE: none; BORDER-BOTTOM: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BACKGROUND-COLOR: #99ccff\" type=\"text\" value=\"{0}\" name=\"t4\">",HttpUtility.HtmlEncode(Request.Form["t4"].ToString().Trim()));
 									return;
 								}
 							}
@@ -771,21 +771,21 @@ namespace brametra.BaseInfo.SoftwareInfo
 								JSUtil.Alert(this,"当前编号必须大于结束编号！\n并且只能输入 "+Request.Form["t2"].ToString().Trim().Length+"——"+(9-((TableRow)(DataGridPro1.theDataGrid.Items[(int)ViewState["EditRow"]])).Cells[0].Text.Trim().Length)+"位数字！");
 
 								((TableRow)(DataGridPro1.theDataGrid.Items[(int)ViewState["EditRow"]])).Cells[1].Text = 
-									string.Format("<INPUT style=\"FONT-SIZE: 9pt; WIDTH: 70px; HEIGHT: 14pt; BORDER-TOP-STYLE: none; BORDER-BOTTOM: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BACKGROUND-COLOR: #99ccff\" type=\"text\" value=\"{0}\" name=\"t2\"  onblur=\"Onblur2();\">",Request.Form["t2"].ToString().Trim());
+									string.Format("<INPUT style=\"FONT-SIZE: 9pt; WIDTH: 70px; HEIGHT: 14pt; BORDER-TOP-STYLE: none; BORDER-BOTTOM: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BACKGROUND-COLOR: #99ccff\" type=\"text\" value=\"{0}\" name=\"t2\"  onblur=\"Onblur2();\">",HttpUtility.HtmlEncode(Request.Form["t2"].ToString().Trim()));
 								((TableRow)(DataGridPro1.theDataGrid.Items[(int)ViewState["EditRow"]])).Cells[2].Text = 
 									string.Format("<INPUT style=\"FONT-SIZE: 9pt; WIDTH: 70px; HEIGHT: 14pt; BORDER-TOP-STYLE: none; BORDER-BOTTOM: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BACKGROUND-COLOR: #99ccff\" type=\"text\" value=\"{0}\" name=\"t3\"  onblur=\"Onblur3();\">",SaveCell);
 								((TableRow)(DataGridPro1.theDataGrid.Items[(int)ViewState["EditRow"]])).Cells[3].Text = 
-									string.Format("<INPUT style=\"FONT-SIZE: 9pt; WIDTH: 225px; HEIGHT: 14pt; BORDER-TOP-STYLE: none; BORDER-BOTTOM: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BACKGROUND-COLOR: #99ccff\" type=\"text\" value=\"{0}\" name=\"t4\">",Request.Form["t4"].ToString().Trim());
+									string.Format("<INPUT style=\"FONT-SIZE: 9pt; WIDTH: 225px; HEIGHT: 14pt; BORDER-TOP-STYLE: none; BORDER-BOTTOM: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BACKGROUND-COLOR: #99ccff\" type=\"text\" value=\"{0}\" name=\"t4\">",HttpUtility.HtmlEncode(Request.Form["t4"].ToString().Trim()));
 								break;
 							}
 						}
 
 						((TableRow)(DataGridPro1.theDataGrid.Items[(int)ViewState["EditRow"]])).Cells[1].Text = 
-							string.Format("<INPUT style=\"FONT-SIZE: 9pt; WIDTH: 70px; HEIGHT: 14pt; BORDER-TOP-STYLE: none; BORDER-BOTTOM: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BACKGROUND-COLOR: #99ccff\" type=\"text\" value=\"{0}\" name=\"t2\"  onblur=\"Onblur2();\">",Request.Form["t2"].ToString().Trim());
+							string.Format("<INPUT style=\"FONT-SIZE: 9pt; WIDTH: 70px; HEIGHT: 14pt; BORDER-TOP-STYLE: none; BORDER-BOTTOM: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BACKGROUND-COLOR: #99ccff\" type=\"text\" value=\"{0}\" name=\"t2\"  onblur=\"Onblur2();\">",HttpUtility.HtmlEncode(Request.Form["t2"].ToString().Trim()));
 						((TableRow)(DataGridPro1.theDataGrid.Items[(int)ViewState["EditRow"]])).Cells[2].Text = 
-							string.Format("<INPUT style=\"FONT-SIZE: 9pt; WIDTH: 70px; HEIGHT: 14pt; BORDER-TOP-STYLE: none; BORDER-BOTTOM: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BACKGROUND-COLOR: #99ccff\" type=\"text\" value=\"{0}\" name=\"t3\"  onblur=\"Onblur3();\">",Request.Form["t3"].ToString().Trim());
+							string.Format("<INPUT style=\"FONT-SIZE: 9pt; WIDTH: 70px; HEIGHT: 14pt; BORDER-TOP-STYLE: none; BORDER-BOTTOM: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BACKGROUND-COLOR: #99ccff\" type=\"text\" value=\"{0}\" name=\"t3\"  onblur=\"Onblur3();\">",HttpUtility.HtmlEncode(Request.Form["t3"].ToString().Trim()));
 						((TableRow)(DataGridPro1.theDataGrid.Items[(int)ViewState["EditRow"]])).Cells[3].Text = 
-							string.Format("<INPUT style=\"FONT-SIZE: 9pt; WIDTH: 225px; HEIGHT: 14pt; BORDER-TOP-STYLE: none; BORDER-BOTTOM: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BACKGROUND-COLOR: #99ccff\" type=\"text\" value=\"{0}\" name=\"t4\">",Request.Form["t4"].ToString().Trim());
+							string.Format("<INPUT style=\"FONT-SIZE: 9pt; WIDTH: 225px; HEIGHT: 14pt; BORDER-TOP-STYLE: none; BORDER-BOTTOM: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BACKGROUND-COLOR: #99ccff\" type=\"text\" value=\"{0}\" name=\"t4\">",HttpUtility.HtmlEncode(Request.Form["t4"].ToString().Trim()));
 					}
 					break;
 				}
@@ -988,13 +988,13 @@ namespace brametra.BaseInfo.SoftwareInfo
 					{
 						JSUtil.Alert(this,"当前编号不可为空！");
 						((TableRow)(DataGridPro1.theDataGrid.Items[DataGridPro1.theDataGrid.Items.Count-1])).Cells[0].Text = 
-							string.Format("<INPUT style=\"FONT-SIZE: 9pt; WIDTH: 50px; HEIGHT: 14pt; BORDER-TOP-STYLE: none; BORDER-BOTTOM: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BACKGROUND-COLOR: #99ccff\" type=\"text\" value=\"{0}\" name=\"txt1\"  onblur=\"OnblurText1();\">",Request.Form["txt1"].ToString().Trim());
+							string.Format("<INPUT style=\"FONT-SIZE: 9pt; WIDTH: 50px; HEIGHT: 14pt; BORDER-TOP-STYLE: none; BORDER-BOTTOM: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BACKGROUND-COLOR: #99ccff\" type=\"text\" value=\"{0}\" name=\"txt1\"  onblur=\"OnblurText1();\">",HttpUtility.HtmlEncode(Request.Form["txt1"].ToString().Trim()));
 						((TableRow)(DataGridPro1.theDataGrid.Items[DataGridPro1.theDataGrid.Items.Count-1])).Cells[1].Text = 
 							string.Format("<INPUT style=\"FONT-SIZE: 9pt; WIDTH: 70px; HEIGHT: 14pt; BORDER-TOP-STYLE: none; BORDER-BOTTOM: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BACKGROUND-COLOR: #99ccff\" type=\"text\" value=\"{0}\" name=\"txt2\"  onblur=\"OnblurText2();\">","1");
 						((TableRow)(DataGridPro1.theDataGrid.Items[DataGridPro1.theDataGrid.Items.Count-1])).Cells[2].Text = 
-							string.Format("<INPUT style=\"FONT-SIZE: 9pt; WIDTH: 70px; HEIGHT: 14pt; BORDER-TOP-STYLE: none; BORDER-BOTTOM: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BACKGROUND-COLOR: #99ccff\" type=\"text\" value=\"{0}\" name=\"txt3\"  onblur=\"OnblurText3();\">",Request.Form["txt3"].ToString().Trim());
+							string.Format("<INPUT style=\"FONT-SIZE: 9pt; WIDTH: 70px; HEIGHT: 14pt; BORDER-TOP-STYLE: none; BORDER-BOTTOM: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BACKGROUND-COLOR: #99ccff\" type=\"text\" value=\"{0}\" name=\"txt3\"  onblur=\"OnblurText3();\">",HttpUtility.HtmlEncode(Request.Form["txt3"].ToString().Trim()));
 						((TableRow)(DataGridPro1.theDataGrid.Items[DataGridPro1.theDataGrid.Items.Count-1])).Cells[3].Text = 
-							string.Format("<INPUT style=\"FONT-SIZE: 9pt; WIDTH: 225px; HEIGHT: 14pt; BORDER-TOP-STYLE: none; BORDER-BOTTOM: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BACKGROUND-COLOR: #99ccff\" type=\"text\" value=\"{0}\" name=\"txt4\">",Request.Form["txt4"].ToString().Trim());
+							string.Format("<INPUT style=\"FONT-SIZE: 9pt; WIDTH: 225px; HEIGHT: 14pt; BORDER-TOP-STYLE: none; BORDER-BOTTOM: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BACKGROUND-COLOR: #99ccff\" type=\"text\" value=\"{0}\" name=\"txt4\">",HttpUtility.HtmlEncode(Request.Form["txt4"].ToString().Trim()));
 
 						Session.Add("KeepToolbar2","Yes");
 						JSUtil.SubmitForm(this,"parent.frames[\"frame_top\"].autonumber_top");
@@ -1008,13 +1008,13 @@ namespace brametra.BaseInfo.SoftwareInfo
 							JSUtil.Alert(this,"只能输入 1——"+(9-Request.Form["txt1"].ToString().Trim().Length)+"位数字！");
 
 							((TableRow)(DataGridPro1.theDataGrid.Items[DataGridPro1.theDataGrid.Items.Count-1])).Cells[0].Text = 
-								string.Format("<INPUT style=\"FONT-SIZE: 9pt; WIDTH: 50px; HEIGHT: 14pt; BORDER-TOP-STYLE: none; BORDER-BOTTOM: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BACKGROUND-COLOR: #99ccff\" type=\"text\" value=\"{0}\" name=\"txt1\"  onblur=\"OnblurText1();\">",Request.Form["txt1"].ToString().Trim());
+								string.Format("<INPUT style=\"FONT-SIZE: 9pt; WIDTH: 50px; HEIGHT: 14pt; BORDER-TOP-STYLE: none; BORDER-BOTTOM: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BACKGROUND-COLOR: #99ccff\" type=\"text\" value=\"{0}\" name=\"txt1\"  onblur=\"OnblurText1();\">",HttpUtility.HtmlEncode(Request.Form["txt1"].ToString().Trim()));
 							((TableRow)(DataGridPro1.theDataGrid.Items[DataGridPro1.theDataGrid.Items.Count-1])).Cells[1].Text = 
 								string.Format("<INPUT style=\"FONT-SIZE: 9pt; WIDTH: 70px; HEIGHT: 14pt; BORDER-TOP-STYLE: none; BORDER-BOTTOM: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BACKGROUND-COLOR: #99ccff\" type=\"text\" value=\"{0}\" name=\"txt2\"  onblur=\"OnblurText2();\">","1");
 							((TableRow)(DataGridPro1.theDataGrid.Items[DataGridPro1.theDataGrid.Items.Count-1])).Cells[2].Text = 
-								string.Format("<INPUT style=\"FONT-SIZE: 9pt; WIDTH: 70px; HEIGHT: 14pt; BORDER-TOP-STYLE: none; BORDER-BOTTOM: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BACKGROUND-COLOR: #99ccff\" type=\"text\" value=\"{0}\" name=\"txt3\"  onblur=\"OnblurText3();\">",Request.Form["txt3"].ToString().Trim());
+								string.Format("<INPUT style=\"FONT-SIZE: 9pt; WIDTH: 70px; HEIGHT: 14pt; BORDER-TOP-STYLE: none; BORDER-BOTTOM: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BACKGROUND-COLOR: #99ccff\" type=\"text\" value=\"{0}\" name=\"txt3\"  onblur=\"OnblurText3();\">",HttpUtility.HtmlEncode(Request.Form["txt3"].ToString().Trim()));
 							((TableRow)(DataGridPro1.theDataGrid.Items[DataGridPro1.theDataGrid.Items.Count-1])).Cells[3].Text = 
-								string.Format("<INPUT style=\"FONT-SIZE: 9pt; WIDTH: 225px; HEIGHT: 14pt; BORDER-TOP-STYLE: none; BORDER-BOTTOM: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BACKGROUND-COLOR: #99ccff\" type=\"text\" value=\"{0}\" name=\"txt4\">",Request.Form["txt4"].ToString().Trim());
+								string.Format("<INPUT style=\"FONT-SIZE: 9pt; WIDTH: 225px; HEIGHT: 14pt; BORDER-TOP-STYLE: none; BORDER-BOTTOM: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BACKGROUND-COLOR: #99ccff\" type=\"text\" value=\"{0}\" name=\"txt4\">",HttpUtility.HtmlEncode(Request.Form["txt4"].ToString().Trim()));
 
 							Session.Add("KeepToolbar2","Yes");
 							JSUtil.SubmitForm(this,"parent.frames[\"frame_top\"].autonumber_top");
@@ -1029,13 +1029,13 @@ namespace brametra.BaseInfo.SoftwareInfo
 									JSUtil.Alert(this,"只能输入 1——"+(9-Request.Form["txt1"].ToString().Trim().Length)+"位数字！");
 
 									((TableRow)(DataGridPro1.theDataGrid.Items[DataGridPro1.theDataGrid.Items.Count-1])).Cells[0].Text = 
-										string.Format("<INPUT style=\"FONT-SIZE: 9pt; WIDTH: 50px; HEIGHT: 14pt; BORDER-TOP-STYLE: none; BORDER-BOTTOM: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BACKGROUND-COLOR: #99ccff\" type=\"text\" value=\"{0}\" name=\"txt1\"  onblur=\"OnblurText1();\">",Request.Form["txt1"].ToString().Trim());
+										string.Format("<INPUT style=\"FONT-SIZE: 9pt; WIDTH: 50px; HEIGHT: 14pt; BORDER-TOP-STYLE: none; BORDER-BOTTOM: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BACKGROUND-COLOR: #99ccff\" type=\"text\" value=\"{0}\" name=\"txt1\"  onblur=\"OnblurText1();\">",HttpUtility.HtmlEncode(Request.Form["txt1"].ToString().Trim()));
 									((TableRow)(DataGridPro1.theDataGrid.Items[DataGridPro1.theDataGrid.Items.Count-1])).Cells[1].Text = 
 										string.Format("<INPUT style=\"FONT-SIZE: 9pt; WIDTH: 70px; HEIGHT: 14pt; BORDER-TOP-STYLE: none; BORDER-BOTTOM: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BACKGROUND-COLOR: #99ccff\" type=\"text\" value=\"{0}\" name=\"txt2\"  onblur=\"OnblurText2();\">","1");
 									((TableRow)(DataGridPro1.theDataGrid.Items[DataGridPro1.theDataGrid.Items.Count-1])).Cells[2].Text = 
-										string.Format("<INPUT style=\"FONT-SIZE: 9pt; WIDTH: 70px; HEIGHT: 14pt; BORDER-TOP-STYLE: none; BORDER-BOTTOM: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BACKGROUND-COLOR: #99ccff\" type=\"text\" value=\"{0}\" name=\"txt3\"  onblur=\"OnblurText3();\">",Request.Form["txt3"].ToString().Trim());
+										string.Format("<INPUT style=\"FONT-SIZE: 9pt; WIDTH: 70px; HEIGHT: 14pt; BORDER-TOP-STYLE: none; BORDER-BOTTOM: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BACKGROUND-COLOR: #99ccff\" type=\"text\" value=\"{0}\" name=\"txt3\"  onblur=\"OnblurText3();\">",HttpUtility.HtmlEncode(Request.Form["txt3"].ToString().Trim()));
 									((TableRow)(DataGridPro1.theDataGrid.Items[DataGridPro1.theDataGrid.Items.Count-1])).Cells[3].Text = 
-										string.Format("<INPUT style=\"FONT-SIZE: 9pt; WIDTH: 225px; HEIGHT: 14pt; BORDER-TOP-STYLE: none; BORDER-BOTTOM: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BACKGROUND-COLOR: #99ccff\" type=\"text\" value=\"{0}\" name=\"txt4\">",Request.Form["txt4"].ToString().Trim());
+										string.Format("<INPUT style=\"FONT-SIZE: 9pt; WIDTH: 225px; HEIGHT: 14pt; BORDER-TOP-STYLE: none; BORDER-BOTTOM: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BACKGROUND-COLOR: #99ccff\" type=\"text\" value=\"{0}\" name=\"txt4\">",HttpUtility.HtmlEncode(Request.Form["txt4"].ToString().Trim()));
 
 									Session.Add("KeepToolbar2","Yes");
 									JSUtil.SubmitForm(this,"parent.frames[\"frame_top\"].autonumber_top");
@@ -1055,13 +1055,13 @@ namespace brametra.BaseInfo.SoftwareInfo
 							JSUtil.Alert(this,"结束编号不可为空！");
 
 							((TableRow)(DataGridPro1.theDataGrid.Items[DataGridPro1.theDataGrid.Items.Count-1])).Cells[0].Text = 
-								string.Format("<INPUT style=\"FONT-SIZE: 9pt; WIDTH: 50px; HEIGHT: 14pt; BORDER-TOP-STYLE: none; BORDER-BOTTOM: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BACKGROUND-COLOR: #99ccff\" type=\"text\" value=\"{0}\" name=\"txt1\"  onblur=\"OnblurText1();\">",Request.Form["txt1"].ToString().Trim());
+								string.Format("<INPUT style=\"FONT-SIZE: 9pt; WIDTH: 50px; HEIGHT: 14pt; BORDER-TOP-STYLE: none; BORDER-BOTTOM: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BACKGROUND-COLOR: #99ccff\" type=\"text\" value=\"{0}\" name=\"txt1\"  onblur=\"OnblurText1();\">",HttpUtility.HtmlEncode(Request.Form["txt1"].ToString().Trim()));
 							((TableRow)(DataGridPro1.theDataGrid.Items[DataGridPro1.theDataGrid.Items.Count-1])).Cells[1].Text = 
-								string.Format("<INPUT style=\"FONT-SIZE: 9pt; WIDTH: 70px; HEIGHT: 14pt; BORDER-TOP-STYLE: none; BORDER-BOTTOM: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BACKGROUND-COLOR: #99ccff\" type=\"text\" value=\"{0}\" name=\"txt2\"  onblur=\"OnblurText2();\">",Request.Form["txt2"].ToString().Trim());
+								string.Format("<INPUT style=\"FONT-SIZE: 9pt; WIDTH: 70px; HEIGHT: 14pt; BORDER-TOP-STYLE: none; BORDER-BOTTOM: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BACKGROUND-COLOR: #99ccff\" type=\"text\" value=\"{0}\" name=\"txt2\"  onblur=\"OnblurText2();\">",HttpUtility.HtmlEncode(Request.Form["txt2"].ToString().Trim()));
 							((TableRow)(DataGridPro1.theDataGrid.Items[DataGridPro1.theDataGrid.Items.Count-1])).Cells[2].Text = 
 								string.Format("<INPUT style=\"FONT-SIZE: 9pt; WIDTH: 70px; HEIGHT: 14pt; BORDER-TOP-STYLE: none; BORDER-BOTTOM: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BACKGROUND-COLOR: #99ccff\" type=\"text\" value=\"{0}\" name=\"txt3\"  onblur=\"OnblurText3();\">",strTempEndNumber);
 							((TableRow)(DataGridPro1.theDataGrid.Items[DataGridPro1.theDataGrid.Items.Count-1])).Cells[3].Text = 
-								string.Format("<INPUT style=\"FONT-SIZE: 9pt; WIDTH: 225px; HEIGHT: 14pt; BORDER-TOP-STYLE: none; BORDER-BOTTOM: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BACKGROUND-COLOR: #99ccff\" type=\"text\" value=\"{0}\" name=\"txt4\">",Request.Form["txt4"].ToString().Trim());
+								string.Format("<INPUT style=\"FONT-SIZE: 9pt; WIDTH: 225px; HEIGHT: 14pt; BORDER-TOP-STYLE: none; BORDER-BOTTOM: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BACKGROUND-COLOR: #99ccff\" type=\"text\" value=\"{0}\" name=\"txt4\">",HttpUtility.HtmlEncode(Request.Form["txt4"].ToString().Trim()));
 
 							Session.Add("KeepToolbar2","Yes");
 							JSUtil.SubmitForm(this,"parent.frames[\"frame_top\"].autonumber_top");
@@ -1075,13 +1075,13 @@ namespace brametra.BaseInfo.SoftwareInfo
 								JSUtil.Alert(this,"只能输入小于"+((9-Request.Form["txt1"].ToString().Trim().Length)+1)+" 位数字！并且要大于当前编号。");
 
 								((TableRow)(DataGridPro1.theDataGrid.Items[DataGridPro1.theDataGrid.Items.Count-1])).Cells[0].Text = 
-									string.Format("<INPUT style=\"FONT-SIZE: 9pt; WIDTH: 50px; HEIGHT: 14pt; BORDER-TOP-STYLE: none; BORDER-BOTTOM: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BACKGROUND-COLOR: #99ccff\" type=\"text\" value=\"{0}\" name=\"txt1\"  onblur=\"OnblurText1();\">",Request.Form["txt1"].ToString().Trim());
+									string.Format("<INPUT style=\"FONT-SIZE: 9pt; WIDTH: 50px; HEIGHT: 14pt; BORDER-TOP-STYLE: none; BORDER-BOTTOM: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BACKGROUND-COLOR: #99ccff\" type=\"text\" value=\"{0}\" name=\"txt1\"  onblur=\"OnblurText1();\">",HttpUtility.HtmlEncode(Request.Form["txt1"].ToString().Trim()));
 								((TableRow)(DataGridPro1.theDataGrid.Items[DataGridPro1.theDataGrid.Items.Count-1])).Cells[1].Text = 
-									string.Format("<INPUT style=\"FONT-SIZE: 9pt; WIDTH: 70px; HEIGHT: 14pt; BORDER-TOP-STYLE: none; BORDER-BOTTOM: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BACKGROUND-COLOR: #99ccff\" type=\"text\" value=\"{0}\" name=\"txt2\"  onblur=\"OnblurText2();\">",Request.Form["txt2"].ToString().Trim());
+									string.Format("<INPUT style=\"FONT-SIZE: 9pt; WIDTH: 70px; HEIGHT: 14pt; BORDER-TOP-STYLE: none; BORDER-BOTTOM: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BACKGROUND-COLOR: #99ccff\" type=\"text\" value=\"{0}\" name=\"txt2\"  onblur=\"OnblurText2();\">",HttpUtility.HtmlEncode(Request.Form["txt2"].ToString().Trim()));
 								((TableRow)(DataGridPro1.theDataGrid.Items[DataGridPro1.theDataGrid.Items.Count-1])).Cells[2].Text = 
 									string.Format("<INPUT style=\"FONT-SIZE: 9pt; WIDTH: 70px; HEIGHT: 14pt; BORDER-TOP-STYLE: none; BORDER-BOTTOM: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BACKGROUND-COLOR: #99ccff\" type=\"text\" value=\"{0}\" name=\"txt3\"  onblur=\"OnblurText3();\">",strTempEndNumber);
 								((TableRow)(DataGridPro1.theDataGrid.Items[DataGridPro1.theDataGrid.Items.Count-1])).Cells[3].Text = 
-									string.Format("<INPUT style=\"FONT-SIZE: 9pt; WIDTH: 225px; HEIGHT: 14pt; BORDER-TOP-STYLE: none; BORDER-BOTTOM: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BACKGROUND-COLOR: #99ccff\" type=\"text\" value=\"{0}\" name=\"txt4\">",Request.Form["txt4"].ToString().Trim());
+									string.Format("<INPUT style=\"FONT-SIZE: 9pt; WIDTH: 225px; HEIGHT: 14pt; BORDER-TOP-STYLE: none; BORDER-BOTTOM: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BACKGROUND-COLOR: #99ccff\" type=\"text\" value=\"{0}\" name=\"txt4\">",HttpUtility.HtmlEncode(Request.Form["txt4"].ToString().Trim()));
 
 								Session.Add("KeepToolbar2","Yes");
 								JSUtil.SubmitForm(this,"parent.frames[\"frame_top\"].autonumber_top");
@@ -1096,13 +1096,13 @@ namespace brametra.BaseInfo.SoftwareInfo
 										JSUtil.Alert(this,"只能输入小于"+((9-Request.Form["txt1"].ToString().Trim().Length)+1)+" 位数字！并且要大于当前编号。");
 
 										((TableRow)(DataGridPro1.theDataGrid.Items[DataGridPro1.theDataGrid.Items.Count-1])).Cells[0].Text = 
-											string.Format("<INPUT style=\"FONT-SIZE: 9pt; WIDTH: 50px; HEIGHT: 14pt; BORDER-TOP-STYLE: none; BORDER-BOTTOM: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BACKGROUND-COLOR: #99ccff\" type=\"text\" value=\"{0}\" name=\"txt1\"  onblur=\"OnblurText1();\">",Request.Form["txt1"].ToString().Trim());
+											string.Format("<INPUT style=\"FONT-SIZE: 9pt; WIDTH: 50px; HEIGHT: 14pt; BORDER-TOP-STYLE: none; BORDER-BOTTOM: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BACKGROUND-COLOR: #99ccff\" type=\"text\" value=\"{0}\" name=\"txt1\"  onblur=\"OnblurText1();\">",HttpUtility.HtmlEncode(Request.Form["txt1"].ToString().Trim()));
 										((TableRow)(DataGridPro1.theDataGrid.Items[DataGridPro1.theDataGrid.Items.Count-1])).Cells[1].Text = 
-											string.Format("<INPUT style=\"FONT-SIZE: 9pt; WIDTH: 70px; HEIGHT: 14pt; BORDER-TOP-STYLE: none; BORDER-BOTTOM: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BACKGROUND-COLOR: #99ccff\" type=\"text\" value=\"{0}\" name=\"txt2\"  onblur=\"OnblurText2();\">",Request.Form["txt2"].ToString().Trim());
+											string.Format("<INPUT style=\"FONT-SIZE: 9pt; WIDTH: 70px; HEIGHT: 14pt; BORDER-TOP-STYLE: none; BORDER-BOTTOM: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BACKGROUND-COLOR: #99ccff\" type=\"text\" value=\"{0}\" name=\"txt2\"  onblur=\"OnblurText2();\">",HttpUtility.HtmlEncode(Request.Form["txt2"].ToString().Trim()));
 										((TableRow)(DataGridPro1.theDataGrid.Items[DataGridPro1.theDataGrid.Items.Count-1])).Cells[2].Text = 
 											string.Format("<INPUT style=\"FONT-SIZE: 9pt; WIDTH: 70px; HEIGHT: 14pt; BORDER-TOP-STYLE: none; BORDER-BOTTOM: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BACKGROUND-COLOR: #99ccff\" type=\"text\" value=\"{0}\" name=\"txt3\"  onblur=\"OnblurText3();\">",strTempEndNumber);
 										((TableRow)(DataGridPro1.theDataGrid.Items[DataGridPro1.theDataGrid.Items.Count-1])).Cells[3].Text = 
-											string.Format("<INPUT style=\"FONT-SIZE: 9pt; WIDTH: 225px; HEIGHT: 14pt; BORDER-TOP-STYLE: none; BORDER-BOTTOM: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BACKGROUND-COLOR: #99ccff\" type=\"text\" value=\"{0}\" name=\"txt4\">",Request.Form["txt4"].ToString().Trim());
+											string.Format("<INPUT style=\"FONT-SIZE: 9pt; WIDTH: 225px; HEIGHT: 14pt; BORDER-TOP-STYLE: none; BORDER-BOTTOM: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BACKGROUND-COLOR: #99ccff\" type=\"text\" value=\"{0}\" name=\"txt4\">",HttpUtility.HtmlEncode(Request.Form["txt4"].ToString().Trim()));
 
 										Session.Add("KeepToolbar2","Yes");
 										JSUtil.SubmitForm(this,"parent.frames[\"frame_top\"].autonumber_top");
@@ -1116,13 +1116,13 @@ namespace brametra.BaseInfo.SoftwareInfo
 								JSUtil.Alert(this,"当前编号必须小于结束编号！\n并且只能输入 1——"+(9-Request.Form["txt1"].ToString().Trim().Length)+"位数字！");
 
 								((TableRow)(DataGridPro1.theDataGrid.Items[DataGridPro1.theDataGrid.Items.Count-1])).Cells[0].Text = 
-									string.Format("<INPUT style=\"FONT-SIZE: 9pt; WIDTH: 50px; HEIGHT: 14pt; BORDER-TOP-STYLE: none; BORDER-BOTTOM: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BACKGROUND-COLOR: #99ccff\" type=\"text\" value=\"{0}\" name=\"txt1\"  onblur=\"OnblurText1();\">",Request.Form["txt1"].ToString().Trim());
+									string.Format("<INPUT style=\"FONT-SIZE: 9pt; WIDTH: 50px; HEIGHT: 14pt; BORDER-TOP-STYLE: none; BORDER-BOTTOM: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BACKGROUND-COLOR: #99ccff\" type=\"text\" value=\"{0}\" name=\"txt1\"  onblur=\"OnblurText1();\">",HttpUtility.HtmlEncode(Request.Form["txt1"].ToString().Trim()));
 								((TableRow)(DataGridPro1.theDataGrid.Items[DataGridPro1.theDataGrid.Items.Count-1])).Cells[1].Text = 
 									string.Format("<INPUT style=\"FONT-SIZE: 9pt; WIDTH: 70px; HEIGHT: 14pt; BORDER-TOP-STYLE: none; BORDER-BOTTOM: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BACKGROUND-COLOR: #99ccff\" type=\"text\" value=\"{0}\" name=\"txt2\"  onblur=\"OnblurText2();\">","1");
 								((TableRow)(DataGridPro1.theDataGrid.Items[DataGridPro1.theDataGrid.Items.Count-1])).Cells[2].Text = 
 									string.Format("<INPUT style=\"FONT-SIZE: 9pt; WIDTH: 70px; HEIGHT: 14pt; BORDER-TOP-STYLE: none; BORDER-BOTTOM: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BACKGROUND-COLOR: #99ccff\" type=\"text\" value=\"{0}\" name=\"txt3\"  onblur=\"OnblurText3();\">",strTempEndNumber);
 								((TableRow)(DataGridPro1.theDataGrid.Items[DataGridPro1.theDataGrid.Items.Count-1])).Cells[3].Text = 
-									string.Format("<INPUT style=\"FONT-SIZE: 9pt; WIDTH: 225px; HEIGHT: 14pt; BORDER-TOP-STYLE: none; BORDER-BOTTOM: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BACKGROUND-COLOR: #99ccff\" type=\"text\" value=\"{0}\" name=\"txt4\">",Request.Form["txt4"].ToString().Trim());
+									string.Format("<INPUT style=\"FONT-SIZE: 9pt; WIDTH: 225px; HEIGHT: 14pt; BORDER-TOP-STYLE: none; BORDER-BOTTOM: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BACKGROUND-COLOR: #99ccff\" type=\"text\" value=\"{0}\" name=\"txt4\">",HttpUtility.HtmlEncode(Request.Form["txt4"].ToString().Trim()));
 
 								Session.Add("KeepToolbar2","Yes");
 								JSUtil.SubmitForm(this,"parent.frames[\"frame_top\"].autonumber_top");
@@ -1196,9 +1196,9 @@ namespace brametra.BaseInfo.SoftwareInfo
 						((TableRow)(DataGridPro1.theDataGrid.Items[(int)ViewState["EditRow"]])).Cells[1].Text = 
 							string.Format("<INPUT style=\"FONT-SIZE: 9pt; WIDTH: 70px; HEIGHT: 14pt; BORDER-TOP-STYLE: none; BORDER-BOTTOM: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BACKGROUND-COLOR: #99ccff\" type=\"text\" value=\"{0}\" name=\"t2\"  onblur=\"Onblur2();\">",(int)ViewState["SaveCell2"]);
 						((TableRow)(DataGridPro1.theDataGrid.Items[(int)ViewState["EditRow"]])).Cells[2].Text = 
-							string.Format("<INPUT style=\"FONT-SIZE: 9pt; WIDTH: 70px; HEIGHT: 14pt; BORDER-TOP-STYLE: none; BORDER-BOTTOM: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BACKGROUND-COLOR: #99ccff\" type=\"text\" value=\"{0}\" name=\"t3\"  onblur=\"Onblur3();\">",Request.Form["t3"].ToString().Trim());
+							string.Format("<INPUT style=\"FONT-SIZE: 9pt; WIDTH: 70px; HEIGHT: 14pt; BORDER-TOP-STYLE: none; BORDER-BOTTOM: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BACKGROUND-COLOR: #99ccff\" type=\"text\" value=\"{0}\" name=\"t3\"  onblur=\"Onblur3();\">",HttpUtility.HtmlEncode(Request.Form["t3"].ToString().Trim()));
 						((TableRow)(DataGridPro1.theDataGrid.Items[(int)ViewState["EditRow"]])).Cells[3].Text = 
-							string.Format("<INPUT style=\"FONT-SIZE: 9pt; WIDTH: 225px; HEIGHT: 14pt; BORDER-TOP-STYLE: none; BORDER-BOTTOM: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BACKGROUND-COLOR: #99ccff\" type=\"text\" value=\"{0}\" name=\"t4\">",Request.Form["t4"].ToString().Trim());
+							string.Format("<INPUT style=\"FONT-SIZE: 9pt; WIDTH: 225px; HEIGHT: 14pt; BORDER-TOP-STYLE: none; BORDER-BOTTOM: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BACKGROUND-COLOR: #99ccff\" type=\"text\" value=\"{0}\" name=\"t4\">",HttpUtility.HtmlEncode(Request.Form["t4"].ToString().Trim()));
 						
 						Session.Add("KeepToolbar2","Yes");
 						JSUtil.SubmitForm(this,"parent.frames[\"frame_top\"].autonumber_top");		
@@ -1213,9 +1213,9 @@ namespace brametra.BaseInfo.SoftwareInfo
 							((TableRow)(DataGridPro1.theDataGrid.Items[(int)ViewState["EditRow"]])).Cells[1].Text = 
 								string.Format("<INPUT style=\"FONT-SIZE: 9pt; WIDTH: 70px; HEIGHT: 14pt; BORDER-TOP-STYLE: none; BORDER-BOTTOM: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BACKGROUND-COLOR: #99ccff\" type=\"text\" value=\"{0}\" name=\"t2\"  onblur=\"Onblur2();\">",(int)ViewState["SaveCell2"]);
 							((TableRow)(DataGridPro1.theDataGrid.Items[(int)ViewState["EditRow"]])).Cells[2].Text = 
-								string.Format("<INPUT style=\"FONT-SIZE: 9pt; WIDTH: 70px; HEIGHT: 14pt; BORDER-TOP-STYLE: none; BORDER-BOTTOM: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BACKGROUND-COLOR: #99ccff\" type=\"text\" value=\"{0}\" name=\"t3\"  onblur=\"Onblur3();\">",Request.Form["t3"].ToString().Trim());
+								string.Format("<INPUT style=\"FONT-SIZE: 9pt; WIDTH: 70px; HEIGHT: 14pt; BORDER-TOP-STYLE: none; BORDER-BOTTOM: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BACKGROUND-COLOR: #99ccff\" type=\"text\" value=\"{0}\" name=\"t3\"  onblur=\"Onblur3();\">",HttpUtility.HtmlEncode(Request.Form["t3"].ToString().Trim()));
 							((TableRow)(DataGridPro1.theDataGrid.Items[(int)ViewState["EditRow"]])).Cells[3].Text = 
-								string.Format("<INPUT style=\"FONT-SIZE: 9pt; WIDTH: 225px; HEIGHT: 14pt; BORDER-TOP-STYLE: none; BORDER-BOTTOM: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BACKGROUND-COLOR: #99ccff\" type=\"text\" value=\"{0}\" name=\"t4\">",Request.Form["t4"].ToString().Trim());
+								string.Format("<INPUT style=\"FONT-SIZE: 9pt; WIDTH: 225px; HEIGHT: 14pt; BORDER-TOP-STYLE: none; BORDER-BOTTOM: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BACKGROUND-COLOR: #99ccff\" type=\"text\" value=\"{0}\" name=\"t4\">",HttpUtility.HtmlEncode(Request.Form["t4"].ToString().Trim()));
 
 							Session.Add("KeepToolbar2","Yes");
 							JSUtil.SubmitForm(this,"parent.frames[\"frame_top\"].autonumber_top");
@@ -1231,9 +1231,9 @@ namespace brametra.BaseInfo.SoftwareInfo
 									((TableRow)(DataGridPro1.theDataGrid.Items[(int)ViewState["EditRow"]])).Cells[1].Text = 
 										string.Format("<INPUT style=\"FONT-SIZE: 9pt; WIDTH: 70px; HEIGHT: 14pt; BORDER-TOP-STYLE: none; BORDER-BOTTOM: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BACKGROUND-COLOR: #99ccff\" type=\"text\" value=\"{0}\" name=\"t2\"  onblur=\"Onblur2();\">",(int)ViewState["SaveCell2"]);
 									((TableRow)(DataGridPro1.theDataGrid.Items[(int)ViewState["EditRow"]])).Cells[2].Text = 
-										string.Format("<INPUT style=\"FONT-SIZE: 9pt; WIDTH: 70px; HEIGHT: 14pt; BORDER-TOP-STYLE: none; BORDER-BOTTOM: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BACKGROUND-COLOR: #99ccff\" type=\"text\" value=\"{0}\" name=\"t3\"  onblur=\"Onblur3();\">",Request.Form["t3"].ToString().Trim());
+										string.Format("<INPUT style=\"FONT-SIZE: 9pt; WIDTH: 70px; HEIGHT: 14pt; BORDER-TOP-STYLE: none; BORDER-BOTTOM: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BACKGROUND-COLOR: #99ccff\" type=\"text\" value=\"{0}\" name=\"t3\"  onblur=\"Onblur3();\">",HttpUtility.HtmlEncode(Request.Form["t3"].ToString().Trim()));
 									((TableRow)(DataGridPro1.theDataGrid.Items[(int)ViewState["EditRow"]])).Cells[3].Text = 
-										string.Format("<INPUT style=\"FONT-SIZE: 9pt; WIDTH: 225px; HEIGHT: 14pt; BORDER-TOP-STYLE: none; BORDER-BOTTOM: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BACKGROUND-COLOR: #99ccff\" type=\"text\" value=\"{0}\" name=\"t4\">",Request.Form["t4"].ToString().Trim());
+										string.Format("<INPUT style=\"FONT-SIZE: 9pt; WIDTH: 225px; HEIGHT: 14pt; BORDER-TOP-STYLE: none; BORDER-BOTTOM: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BACKGROUND-COLOR: #99ccff\" type=\"text\" value=\"{0}\" name=\"t4\">",HttpUtility.HtmlEncode(Request.Form["t4"].ToString().Trim()));
 
 									Session.Add("KeepToolbar2","Yes");
 									JSUtil.SubmitForm(this,"parent.frames[\"frame_top\"].autonumber_top");
@@ -1247,11 +1247,11 @@ namespace brametra.BaseInfo.SoftwareInfo
 						{
 							JSUtil.Alert(this,"结束编号不可为空！");
 							((TableRow)(DataGridPro1.theDataGrid.Items[(int)ViewState["EditRow"]])).Cells[1].Text = 
-								string.Format("<INPUT style=\"FONT-SIZE: 9pt; WIDTH: 70px; HEIGHT: 14pt; BORDER-TOP-STYLE: none; BORDER-BOTTOM: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BACKGROUND-COLOR: #99ccff\" type=\"text\" value=\"{0}\" name=\"t2\"  onblur=\"Onblur2();\">",Request.Form["t2"].ToString().Trim());
+								string.Format("<INPUT style=\"FONT-SIZE: 9pt; WIDTH: 70px; HEIGHT: 14pt; BORDER-TOP-STYLE: none; BORDER-BOTTOM: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BACKGROUND-COLOR: #99ccff\" type=\"text\" value=\"{0}\" name=\"t2\"  onblur=\"Onblur2();\">",HttpUtility.HtmlEncode(Request.Form["t2"].ToString().Trim()));
 							((TableRow)(DataGridPro1.theDataGrid.Items[(int)ViewState["EditRow"]])).Cells[2].Text = 
 								string.Format("<INPUT style=\"FONT-SIZE: 9pt; WIDTH: 70px; HEIGHT: 14pt; BORDER-TOP-STYLE: none; BORDER-BOTTOM: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BACKGROUND-COLOR: #99ccff\" type=\"text\" value=\"{0}\" name=\"t3\"  onblur=\"Onblur3();\">",(int)ViewState["SaveCell3"]);
 							((TableRow)(DataGridPro1.theDataGrid.Items[(int)ViewState["EditRow"]])).Cells[3].Text = 
-								string.Format("<INPUT style=\"FONT-SIZE: 9pt; WIDTH: 225px; HEIGHT: 14pt; BORDER-TOP-STYLE: none; BORDER-BOTTOM: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BACKGROUND-COLOR: #99ccff\" type=\"text\" value=\"{0}\" name=\"t4\">",Request.Form["t4"].ToString().Trim());
+								string.Format("<INPUT style=\"FONT-SIZE: 9pt; WIDTH: 225px; HEIGHT: 14pt; BORDER-TOP-STYLE: none; BORDER-BOTTOM: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BACKGROUND-COLOR: #99ccff\" type=\"text\" value=\"{0}\" name=\"t4\">",HttpUtility.HtmlEncode(Request.Form["t4"].ToString().Trim()));
 
 							Session.Add("KeepToolbar2","Yes");
 							JSUtil.SubmitForm(this,"parent.frames[\"frame_top\"].autonumber_top");
@@ -1264,11 +1264,11 @@ namespace brametra.BaseInfo.SoftwareInfo
 							{
 								JSUtil.Alert(this,"只能输入小于"+(9-((TableRow)(DataGridPro1.theDataGrid.Items[(int)ViewState["EditRow"]])).Cells[0].Text.Trim().Length+1)+"位数字！并且要大于当前编号。");
 								((TableRow)(DataGridPro1.theDataGrid.Items[(int)ViewState["EditRow"]])).Cells[1].Text = 
-									string.Format("<INPUT style=\"FONT-SIZE: 9pt; WIDTH: 70px; HEIGHT: 14pt; BORDER-TOP-STYLE: none; BORDER-BOTTOM: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BACKGROUND-COLOR: #99ccff\" type=\"text\" value=\"{0}\" name=\"t2\"  onblur=\"Onblur2();\">",Request.Form["t2"].ToString().Trim());
+									string.Format("<INPUT style=\"FONT-SIZE: 9pt; WIDTH: 70px; HEIGHT: 14pt; BORDER-TOP-STYLE: none; BORDER-BOTTOM: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BACKGROUND-COLOR: #99ccff\" type=\"text\" value=\"{0}\" name=\"t2\"  onblur=\"Onblur2();\">",HttpUtility.HtmlEncode(Request.Form["t2"].ToString().Trim()));
 								((TableRow)(DataGridPro1.theDataGrid.Items[(int)ViewState["EditRow"]])).Cells[2].Text = 
 									string.Format("<INPUT style=\"FONT-SIZE: 9pt; WIDTH: 70px; HEIGHT: 14pt; BORDER-TOP-STYLE: none; BORDER-BOTTOM: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BACKGROUND-COLOR: #99ccff\" type=\"text\" value=\"{0}\" name=\"t3\"  onblur=\"Onblur3();\">",(int)ViewState["SaveCell3"]);
 								((TableRow)(DataGridPro1.theDataGrid.Items[(int)ViewState["EditRow"]])).Cells[3].Text = 
-									string.Format("<INPUT style=\"FONT-SIZE: 9pt; WIDTH: 225px; HEIGHT: 14pt; BORDER-TOP-STYLE: none; BORDER-BOTTOM: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BACKGROUND-COLOR: #99ccff\" type=\"text\" value=\"{0}\" name=\"t4\">",Request.Form["t4"].ToString().Trim());
+									string.Format("<INPUT style=\"FONT-SIZE: 9pt; WIDTH: 225px; HEIGHT: 14pt; BORDER-TOP-STYLE: none; BORDER-BOTTOM: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BACKGROUND-COLOR: #99ccff\" type=\"text\" value=\"{0}\" name=\"t4\">",HttpUtility.HtmlEncode(Request.Form["t4"].ToString().Trim()));
 
 								Session.Add("KeepToolbar2","Yes");
 								JSUtil.SubmitForm(this,"parent.frames[\"frame_top\"].autonumber_top");
@@ -1283,11 +1283,11 @@ namespace brametra.BaseInfo.SoftwareInfo
 										JSUtil.Alert(this,"只能输入 "+Request.Form["t2"].ToString().Trim().Length+"——"+(9-((TableRow)(DataGridPro1.theDataGrid.Items[(int)ViewState["EditRow"]])).Cells[0].Text.Trim().Length)+"位数字！");
 								
 										((TableRow)(DataGridPro1.theDataGrid.Items[(int)ViewState["EditRow"]])).Cells[1].Text = 
-											string.Format("<INPUT style=\"FONT-SIZE: 9pt; WIDTH: 70px; HEIGHT: 14pt; BORDER-TOP-STYLE: none; BORDER-BOTTOM: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BACKGROUND-COLOR: #99ccff\" type=\"text\" value=\"{0}\" name=\"t2\"  onblur=\"Onblur2();\">",Request.Form["t2"].ToString().Trim());
+											string.Format("<INPUT style=\"FONT-SIZE: 9pt; WIDTH: 70px; HEIGHT: 14pt; BORDER-TOP-STYLE: none; BORDER-BOTTOM: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BACKGROUND-COLOR: #99ccff\" type=\"text\" value=\"{0}\" name=\"t2\"  onblur=\"Onblur2();\">",HttpUtility.HtmlEncode(Request.Form["t2"].ToString().Trim()));
 										((TableRow)(DataGridPro1.theDataGrid.Items[(int)ViewState["EditRow"]])).Cells[2].Text = 
 											string.Format("<INPUT style=\"FONT-SIZE: 9pt; WIDTH: 70px; HEIGHT: 14pt; BORDER-TOP-STYLE: none; BORDER-BOTTOM: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BACKGROUND-COLOR: #99ccff\" type=\"text\" value=\"{0}\" name=\"t3\"  onblur=\"Onblur3();\">",(int)ViewState["SaveCell3"]);
 										((TableRow)(DataGridPro1.theDataGrid.Items[(int)ViewState["EditRow"]])).Cells[3].Text = 
-											string.Format("<INPUT style=\"FONT-SIZE: 9pt; WIDTH: 225px; HEIGHT: 14pt; BORDER-TOP-STYLE: none; BORDER-BOTTOM: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BACKGROUND-COLOR: #99ccff\" type=\"text\" value=\"{0}\" name=\"t4\">",Request.Form["t4"].ToString().Trim());
+											string.Format("<INPUT style=\"FONT-SIZE: 9pt; WIDTH: 225px; HEIGHT: 14pt; BORDER-TOP-STYLE: none; BORDER-BOTTOM: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BACKGROUND-COLOR: #99ccff\" type=\"text\" value=\"{0}\" name=\"t4\">",HttpUtility.HtmlEncode(Request.Form["t4"].ToString().Trim()));
 
 										Session.Add("KeepToolbar2","Yes");
 										JSUtil.SubmitForm(this,"parent.frames[\"frame_top\"].autonumber_top");
@@ -1305,7 +1305,7 @@ namespace brametra.BaseInfo.SoftwareInfo
 								((TableRow)(DataGridPro1.theDataGrid.Items[(int)ViewState["EditRow"]])).Cells[2].Text = 
 									string.Format("<INPUT style=\"FONT-SIZE: 9pt; WIDTH: 70px; HEIGHT: 14pt; BORDER-TOP-STYLE: none; BORDER-BOTTOM: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BACKGROUND-COLOR: #99ccff\" type=\"text\" value=\"{0}\" name=\"t3\"  onblur=\"Onblur3();\">",(int)ViewState["SaveCell3"]);
 								((TableRow)(DataGridPro1.theDataGrid.Items[(int)ViewState["EditRow"]])).Cells[3].Text = 
-									string.Format("<INPUT style=\"FONT-SIZE: 9pt; WIDTH: 225px; HEIGHT: 14pt; BORDER-TOP-STYLE: none; BORDER-BOTTOM: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BACKGROUND-COLOR: #99ccff\" type=\"text\" value=\"{0}\" name=\"t4\">",Request.Form["t4"].ToString().Trim());
+									string.Format("<INPUT style=\"FONT-SIZE: 9pt; WIDTH: 225px; HEIGHT: 14pt; BORDER-TOP-STYLE: none; BORDER-BOTTOM: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BACKGROUND-COLOR: #99ccff\" type=\"text\" value=\"{0}\" name=\"t4\">",HttpUtility.HtmlEncode(Request.Form["t4"].ToString().Trim()));
 
 								Session.Add("KeepToolbar2","Yes");
 								JSUtil.SubmitForm(this,"parent.frames[\"frame_top\"].autonumber_top");
