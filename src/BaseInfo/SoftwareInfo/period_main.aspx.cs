@@ -804,6 +804,8 @@ namespace brametra.BaseInfo.SoftwareInfo
 						cmd_delete.Connection=sqlConnection1;
 
 						sqlConnection1.Open();
+						SqlTransaction tran=sqlConnection1.BeginTransaction();
+						cmd_delete.Transaction=tran;
 						cmd_delete.CommandText="delete from 系统数据_系统期间 where 系统编号=@sysId and 年度=@year";
 						cmd_delete.Parameters.Add(new SqlParameter("@sysId",moduleId==null?"":moduleId));
 						cmd_delete.Parameters.Add(new SqlParameter("@year",txt_Year.Text.Trim()));
@@ -815,7 +817,7 @@ namespace brametra.BaseInfo.SoftwareInfo
 						{
 							JSUtil.Alert(this,"删除系统数据_系统期间出错！"+exp.Message);
 						}
-						sqlConnection1.Close();
+						bool failed=false;
 
 
 						for(int i=0;i<DataGridPro1.theDataGrid.Items.Count;i++)
@@ -824,7 +826,7 @@ namespace brametra.BaseInfo.SoftwareInfo
 							{
 								SqlCommand cmd_modify=new SqlCommand();
 								cmd_modify.Connection=sqlConnection1;
-								sqlConnection1.Open();
+								cmd_modify.Transaction=tran;
                                 cmd_modify.CommandText = "insert into 系统数据_系统期间" +
                                 "(系统编号,年度,月份,开始日期,结束日期) values (@sysId,@year,@month,@startDate,@endDate)";
                                 cmd_modify.Parameters.Add(new SqlParameter("@sysId", moduleId == null ? "" : moduleId));
@@ -840,12 +842,17 @@ namespace brametra.BaseInfo.SoftwareInfo
                                 catch (Exception excep)
                                 {
                                     JSUtil.Alert(this, "修改数据库出错，请重新再试！" + excep.Message);
-                                    sqlConnection1.Close();
+                                    tran.Rollback();
+                                    failed=true;
                                     break;
                                 }
-								sqlConnection1.Close();
 							}
 						}
+						if(!failed)
+						{
+							tran.Commit();
+						}
+						sqlConnection1.Close();
 						
 						Session.Add("renew","renew");
 						// "left_not_submit_top" tells the left frame not to rebuild its tree, so
