@@ -90,6 +90,7 @@ namespace brametra.BaseInfo.SoftwareInfo
                     {
                         JSUtil.Alert(this, "用户帐号不可为空！");
                         myDataTable.Rows[myDataTable.Rows.Count - 1].Delete();
+                        ViewState["Adding"] = false;
                         return;
                     }
                     SqlCommand myOldCommand = new SqlCommand();
@@ -289,10 +290,10 @@ namespace brametra.BaseInfo.SoftwareInfo
 
 			DataTable myDataTable =new DataTable();
 			myDataTable = ((DataTable)Session["SaveProof_dt"]).Copy();
-			string MyUserID = myDataTable.Rows[myDataTable.Rows.Count-1][1].ToString().Trim();
-			string UID = myDataTable.Rows[0][1].ToString().Trim();
+			string MyUserID = myDataTable.Rows.Count>0 ? myDataTable.Rows[myDataTable.Rows.Count-1][1].ToString().Trim() : "";
+			string UID = myDataTable.Rows.Count>0 ? myDataTable.Rows[0][1].ToString().Trim() : "";
 			DataRow myDataRow  = myDataTable.NewRow();
-			if(Request.Form["userID"].ToString().Trim() != "" && ((TableRow)DataGridPro1.theDataGrid.Items[DataGridPro1.theDataGrid.Items.Count-1]).Cells[1].Text.Trim() !=@"&nbsp;" )
+			if((Request.Form["userID"] ?? "").ToString().Trim() != "" && ((TableRow)DataGridPro1.theDataGrid.Items[DataGridPro1.theDataGrid.Items.Count-1]).Cells[1].Text.Trim() !=@"&nbsp;" )
 			{
 				myDataTable.Rows[myDataTable.Rows.Count-1].Delete();
 				myDataRow[0] = Request.Form["userID"].ToString().Trim();
@@ -302,7 +303,7 @@ namespace brametra.BaseInfo.SoftwareInfo
 				myDataTable.Rows.Add(myDataRow);
 			}
             else
-                if (Request.Form["userID"].ToString().Trim() != "" && ((TableRow)DataGridPro1.theDataGrid.Items[DataGridPro1.theDataGrid.Items.Count - 1]).Cells[1].Text.Trim() == @"&nbsp;")
+                if ((Request.Form["userID"] ?? "").ToString().Trim() != "" && ((TableRow)DataGridPro1.theDataGrid.Items[DataGridPro1.theDataGrid.Items.Count - 1]).Cells[1].Text.Trim() == @"&nbsp;")
                 {
                     SqlCommand myOldCommand = new SqlCommand();
                     myOldCommand.CommandText = "SELECT 用户帐号,员工姓名 FROM 基础信息_员工编号 WHERE  用户帐号=@userID";
@@ -329,10 +330,11 @@ namespace brametra.BaseInfo.SoftwareInfo
                 }
             else
             {
-                myDataTable.Rows[myDataTable.Rows.Count-1].Delete();
+                if (Request.Form["userID"] != null)
+                    myDataTable.Rows[myDataTable.Rows.Count-1].Delete();
             }
-            MyUserID=myDataTable.Rows[myDataTable.Rows.Count-1][1].ToString().Trim();
-			UID=myDataTable.Rows[0][1].ToString().Trim();
+            MyUserID=myDataTable.Rows.Count>0 ? myDataTable.Rows[myDataTable.Rows.Count-1][1].ToString().Trim() : "";
+			UID=myDataTable.Rows.Count>0 ? myDataTable.Rows[0][1].ToString().Trim() : "";
 			
 			Session.Remove("SaveProof_dt");
 			Session.Remove("SaveProofparameter");
