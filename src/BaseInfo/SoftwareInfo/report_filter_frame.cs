@@ -109,6 +109,7 @@ namespace brametra.BaseInfo.SoftwareInfo
 				
 					//append value
 					txtFilterClause.Text += "'" + strFilterValue + "' \n" ; 	
+					ViewState["FilterClause"] = (string)ViewState["FilterClause"] + ddlLogic.SelectedItem.Value + ddlField.SelectedItem.Text + ddlOperator.SelectedItem.Value + "'" + strFilterValue + "' \n";
 					if(ddlLogic.SelectedIndex == 0)
 					{
 						ddlLogic.SelectedIndex = 1;
@@ -149,6 +150,7 @@ namespace brametra.BaseInfo.SoftwareInfo
 			else if(sender.ToString() == "ToolbarButton - btnClear")
 			{
 				txtFilterClause.Text = "";
+				ViewState["FilterClause"] = "";
 				Toolbar1.Items[0].Enabled = false;
 
 				ddlLogic.SelectedIndex = 0;
@@ -161,7 +163,12 @@ namespace brametra.BaseInfo.SoftwareInfo
 				SqlCommand scom = new SqlCommand();
 				scom.Connection = sqlConnection1;
 			
-				scom.CommandText = "select * from 系统数据_报表文件 where " + txtFilterClause.Text ;
+				string strFilterClause = (string)ViewState["FilterClause"];
+				if(strFilterClause == null)
+				{
+					strFilterClause = "";
+				}
+				scom.CommandText = "select * from 系统数据_报表文件 where " + strFilterClause ;
 				
 				sqlConnection1.Open();
 
@@ -180,7 +187,7 @@ namespace brametra.BaseInfo.SoftwareInfo
 				sqlConnection1.Close();
 
 				Session.Add("Event","Filter");
-				Session.Add("EventArg",txtFilterClause.Text);
+				Session.Add("EventArg",strFilterClause);
 
 				JSUtil.ExecuteBlock(this, "window.returnValue=\"SubmitForm\";");
 
