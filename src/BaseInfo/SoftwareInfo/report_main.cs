@@ -232,7 +232,7 @@ namespace brametra.BaseInfo.SoftwareInfo
 					int i;
 					for(i=DataGridPro1.GetNextSelectedItemIndex();i!=-1;i=DataGridPro1.GetNextSelectedItemIndex())
 					{
-						mySelection +="," + ((System.Web.UI.WebControls.TableRow)DataGridPro1.theDataGrid.Items[i]).Cells[0].Text;
+						mySelection +="," + ((System.Web.UI.WebControls.TableRow)DataGridPro1.theDataGrid.Items[i]).Cells[colKeyWord].Text;
 					}
 
 					Session.Add("DataGridSelection",mySelection);
