@@ -107,6 +107,7 @@ namespace brametra.BaseInfo.UserManage
 					//动态生成筛选字符串
 					txtFilterClause.Text+=ddlLogic.SelectedItem.Value+ddlField.SelectedItem.Text+ddlOperator.SelectedItem.Value;
 					txtFilterClause.Text += "'" + colValue + "' \n";
+					ViewState["FilterClause"] = Convert.ToString(ViewState["FilterClause"]) + ddlLogic.SelectedItem.Value + ddlField.SelectedItem.Text + ddlOperator.SelectedItem.Value + "'" + colValue + "' \n";
 
 					//若为添加的第一项，则切换逻辑连接符
 					if (ddlLogic.SelectedIndex==0) 
@@ -138,6 +139,7 @@ namespace brametra.BaseInfo.UserManage
 			else if (sender.ToString()=="ToolbarButton - btnClear")	//清空字符串
 			{
 				txtFilterClause.Text="";
+				ViewState["FilterClause"]="";
 				Toolbar1.Items[0].Enabled=false;	//使工具条上的第一个按钮不可用
 				ddlLogic.SelectedIndex=0;
 				return;
@@ -146,7 +148,8 @@ namespace brametra.BaseInfo.UserManage
 			{
 				SqlCommand MyCommand = new SqlCommand();
 				MyCommand.Connection=sqlConnection1;
-				MyCommand.CommandText = "select * from 系统数据_参数规则 where "+txtFilterClause.Text;
+				string filterClause = Convert.ToString(ViewState["FilterClause"]);
+				MyCommand.CommandText = "select * from 系统数据_参数规则 where "+filterClause;
 				sqlConnection1.Open();
 				SqlDataReader DReader;
 				try
@@ -162,7 +165,7 @@ namespace brametra.BaseInfo.UserManage
 				DReader.Close();
 				sqlConnection1.Close();
 				Session.Add("Event","Filter");
-				Session.Add("EventArg",txtFilterClause.Text);
+				Session.Add("EventArg",filterClause);
 				JSUtil.ExecuteBlock(this,"window.returnValue=\"SubmitForm\";");
 				JSUtil.CloseWindow(this);
 			}
