@@ -33,6 +33,8 @@ namespace brametra.BaseInfo.UserManage
 				Response.Redirect(Request.ApplicationPath + "/PleaseLogin.aspx");
 				Response.End();
 			}
+			if(!IsPostBack)
+				Session["HelpFilterClause"] = txtFilterClause.Text;
 		}
 
 		#region InitializeComponent
@@ -84,8 +86,10 @@ namespace brametra.BaseInfo.UserManage
 
 				if(!Toolbar1.Items[0].Enabled)
 					Toolbar1.Items[0].Enabled = true;
+				txtFilterClause.Text = Convert.ToString(Session["HelpFilterClause"]);
 				txtFilterClause.Text += ddlLogic.SelectedItem.Value + ddlField.SelectedItem.Text + ddlOperator.SelectedItem.Value;
                 txtFilterClause.Text += "'" + sFilterValue + "' \n";
+				Session["HelpFilterClause"] = txtFilterClause.Text;
 				if(ddlLogic.SelectedIndex == 0)
 					ddlLogic.SelectedIndex = 1;
 				return;
@@ -113,12 +117,14 @@ namespace brametra.BaseInfo.UserManage
 			if(sender.ToString() == "ToolbarButton - btnClear")
 			{
 				txtFilterClause.Text = "";
+				Session["HelpFilterClause"] = "";
 				Toolbar1.Items[0].Enabled = false;
 				ddlLogic.SelectedIndex = 0;
 				return;
 			}
 			if(sender.ToString() == "ToolbarButton - btnOK")
 			{
+				txtFilterClause.Text = Convert.ToString(Session["HelpFilterClause"]);
 				if(txtFilterClause.Text.Trim() == "")
 				{
 					JSUtil.Alert(this,"筛选字符串不能为空！");
