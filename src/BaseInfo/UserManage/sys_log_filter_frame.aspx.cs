@@ -136,8 +136,10 @@ namespace brametra.BaseInfo.UserManage
 				{
 					Toolbar1.Items[0].Enabled = true;
 				}
-				txtFilterClause.Text += ddlLogic.SelectedItem.Value + ddlField.SelectedItem.Text + ddlOperator.SelectedItem.Value;
-				txtFilterClause.Text += "'" + strFilterValue + "' \n";
+				string strClause = (ViewState["FilterClause"] == null ? "" : ViewState["FilterClause"].ToString()) + ddlLogic.SelectedItem.Value + ddlField.SelectedItem.Text + ddlOperator.SelectedItem.Value;
+				strClause += "'" + strFilterValue + "' \n";
+				ViewState["FilterClause"] = strClause;
+				txtFilterClause.Text = strClause;
 
 				// 逻辑运算符默认为“并且”
  				if (ddlLogic.SelectedIndex == 0)
@@ -172,13 +174,15 @@ namespace brametra.BaseInfo.UserManage
 			else if (sender.ToString() == "ToolbarButton - btnClear")
 			{
 				txtFilterClause.Text = "";
+				ViewState["FilterClause"] = "";
 				Toolbar1.Items[0].Enabled = false;
 				ddlLogic.SelectedIndex = 0;
 			}
 				// 确定
 			else if (sender.ToString() == "ToolbarButton - btnOK") 
 			{
-				if (txtFilterClause.Text.Trim() == "")
+				string strFilterClause = ViewState["FilterClause"] == null ? "" : ViewState["FilterClause"].ToString();
+				if (strFilterClause.Trim() == "")
 				{
 					JSUtil.Alert(this, "筛选字符串不能为空！");
 					return;
@@ -187,7 +191,7 @@ namespace brametra.BaseInfo.UserManage
 				// 检查筛选字符串格式是否有误	
 				SqlCommand myCommand = new SqlCommand();                       
 				myCommand.Connection = sqlConnection1; 
-				myCommand.CommandText = "select * from 基础信息_用户日志 where " + txtFilterClause.Text;        
+				myCommand.CommandText = "select * from 基础信息_用户日志 where " + strFilterClause;        
 				sqlConnection1.Open();
 				SqlDataReader myReader;
 				try
@@ -204,7 +208,7 @@ namespace brametra.BaseInfo.UserManage
 				sqlConnection1.Close();
 				
 				Session.Add("Event", "Filter");
-				Session.Add("EventArg", txtFilterClause.Text);
+				Session.Add("EventArg", strFilterClause);
 				JSUtil.ExecuteBlock(this, "window.returnValue=\"SubmitForm\"");
 				JSUtil.CloseWindow(this);
 			}
