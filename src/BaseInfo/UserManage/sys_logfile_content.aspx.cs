@@ -64,8 +64,11 @@ namespace brametra.BaseInfo.UserManage
             SqlCommand_ReadFileContent.CommandText = "Select 文件内容 from 基础信息_用户日志 where 顺序编号=@FileNo";
             SqlCommand_ReadFileContent.Parameters.Add("@FileNo", Session["FileContent"].ToString().Trim());
             SqlCommand_ReadFileContent.Connection = sqlConnection1;
+            SqlDataReader SqlDataReader_ReadFileContent = null;
+            try
+            {
             sqlConnection1.Open();
-            SqlDataReader SqlDataReader_ReadFileContent = SqlCommand_ReadFileContent.ExecuteReader();
+            SqlDataReader_ReadFileContent = SqlCommand_ReadFileContent.ExecuteReader();
             if(SqlDataReader_ReadFileContent.Read())
             {
                 // The array length comes from the text form of the column: two leading characters
@@ -89,8 +92,13 @@ namespace brametra.BaseInfo.UserManage
                     TextBox1.Text += FileContent[i].ToString();
                 }
             }
-            SqlDataReader_ReadFileContent.Close();
-            sqlConnection1.Close();
+            }
+            finally
+            {
+                if (SqlDataReader_ReadFileContent != null)
+                    SqlDataReader_ReadFileContent.Close();
+                sqlConnection1.Close();
+            }
         }
         #endregion
 
