@@ -99,6 +99,27 @@ namespace brametra.BaseInfo.UserManage
 				}
 				else
 					s +=",菜单说明 = DEFAULT";
+				SqlCommand sqlOrderCmd=new SqlCommand("select 组别,顺序 from 基础信息_软件菜单 where 菜单编号=@菜单编号",sqlConnection1,sqlT);
+				sqlOrderCmd.Parameters.Add("@菜单编号", SqlDbType.BigInt).Value = strMenuID;
+				sqlDR=sqlOrderCmd.ExecuteReader();
+				sqlDR.Read();
+				object objRoot=sqlDR[0];
+				int nOldOrder=(int)sqlDR[1];
+				sqlDR.Close();
+				int nNewOrder=int.Parse(ddlOrder.SelectedItem.Text);
+				sqlOrderCmd.Parameters.Add("@组别", SqlDbType.BigInt).Value = objRoot;
+				sqlOrderCmd.Parameters.Add("@旧顺序", SqlDbType.Int).Value = nOldOrder;
+				sqlOrderCmd.Parameters.Add("@新顺序", SqlDbType.Int).Value = nNewOrder;
+				if(nNewOrder>nOldOrder)
+				{
+					sqlOrderCmd.CommandText="update 基础信息_软件菜单 set 顺序=顺序-1 where 组别=@组别 and 顺序>@旧顺序 and 顺序<=@新顺序 and 菜单编号<>@菜单编号";
+					sqlOrderCmd.ExecuteNonQuery();
+				}
+				else if(nNewOrder<nOldOrder)
+				{
+					sqlOrderCmd.CommandText="update 基础信息_软件菜单 set 顺序=顺序+1 where 组别=@组别 and 顺序>=@新顺序 and 顺序<@旧顺序 and 菜单编号<>@菜单编号";
+					sqlOrderCmd.ExecuteNonQuery();
+				}
 				sqlCmd.Parameters.Add("@菜单名称",txtMenu.Text);
 				sqlCmd.Parameters.Add("@顺序", SqlDbType.Int).Value = ddlOrder.SelectedItem.Text;
 				sqlCmd.CommandText="update 基础信息_软件菜单 set 菜单名称=@菜单名称"
