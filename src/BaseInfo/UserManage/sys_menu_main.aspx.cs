@@ -39,11 +39,13 @@ namespace brametra.BaseInfo.UserManage
         /// <param name="strMenuID"></param>
 		private void ShowMenu(string strMenuID)
 		{
-			SqlDataReader sqlDR;
+			SqlDataReader sqlDR=null;
 			SqlCommand sqlCmd=new SqlCommand();
 			sqlCmd.Connection=sqlConnection1;
             sqlCmd.CommandText = @"select 组别,菜单名称,顺序,开关,文件名称,图片名称,按钮说明,窗口大小,各列宽度,菜单说明 from 基础信息_软件菜单 where 菜单编号=@菜单编号";
             sqlCmd.Parameters.Add("@菜单编号", SqlDbType.BigInt).Value = strMenuID;
+			try
+			{
 			sqlConnection1.Open();
 			sqlDR=sqlCmd.ExecuteReader();
 			if(sqlDR.Read())
@@ -62,8 +64,13 @@ namespace brametra.BaseInfo.UserManage
 				txtColumnWidth.Text=sqlDR[8].ToString();
 				txtDescription.Text=sqlDR[9].ToString();
 			}
-			sqlDR.Close();
+			}
+			finally
+			{
+			if(sqlDR!=null)
+				sqlDR.Close();
 			sqlConnection1.Close();
+			}
 		}
 
 		private void Page_Load(object sender, System.EventArgs e)
