@@ -161,7 +161,7 @@ namespace brametra.BaseInfo.UserManage
 			{
 				Toolbar1.Visible=true;
 				Toolbar2.Visible=false;
-				JSUtil.ExecuteStartup(this, "parent.frames[\"frame_main\"].location=\"sys_menu_main.aspx?MenuID="+Session["MenuID"]+"\"");
+				JSUtil.ExecuteStartup(this, "parent.frames[\"frame_main\"].location=\"sys_menu_main.aspx?MenuID="+HttpUtility.UrlEncode(Convert.ToString(Session["MenuID"]))+"\"");
 			}
 			else if(sender.ToString()=="ToolbarButton - btnEditSave")
 			{
