@@ -141,11 +141,12 @@ namespace brametra.BaseInfo.UserManage
 				{
 					Toolbar1.Items[0].Enabled = true;
 				}
-				txtFilterClause.Text = txtFilterClause.Text
+				ViewState["FilterClause"] = ViewState["FilterClause"]
 					+ ddlLogic.SelectedItem.Value
 					+ ddlField.SelectedItem.Text
 					+ ddlOperator.SelectedItem.Value
 					+ "'" + value + "' \n";
+				txtFilterClause.Text = (string)ViewState["FilterClause"];
 				if(ddlLogic.SelectedIndex == 0)
 				{
 					ddlLogic.SelectedIndex = 1;
@@ -178,6 +179,7 @@ namespace brametra.BaseInfo.UserManage
 			if(sender.ToString() == "ToolbarButton - btnClear")
 			{
 				txtFilterClause.Text = "";
+				ViewState["FilterClause"] = "";
 				Toolbar1.Items[0].Enabled = false;
 				ddlLogic.SelectedIndex = 0;
 				return;
@@ -185,14 +187,15 @@ namespace brametra.BaseInfo.UserManage
 
 			if(sender.ToString() == "ToolbarButton - btnOK")
 			{
-				if(txtFilterClause.Text.Trim() == "")
+				string clause = Convert.ToString(ViewState["FilterClause"]);
+				if(clause.Trim() == "")
 				{
 					JSUtil.Alert(this,"筛选字符串不能为空！");
 					return;
 				}
 				SqlCommand Command = new SqlCommand();
 				Command.Connection = sqlConnection1;
-				Command.CommandText = "select * from 基础信息_信息提示 " + "where " + txtFilterClause.Text;
+				Command.CommandText = "select * from 基础信息_信息提示 " + "where " + clause;
 				sqlConnection1.Open();
 				SqlDataReader dreader;
 				try
@@ -208,7 +211,7 @@ namespace brametra.BaseInfo.UserManage
 				dreader.Close();
 				sqlConnection1.Close();
 				Session.Add("Event","Filter");
-				Session.Add("EventArg",txtFilterClause.Text);
+				Session.Add("EventArg",clause);
 				JSUtil.ExecuteBlock(this,"window.returnValue=\"SubmitForm\"");
 				JSUtil.CloseWindow(this);
 				return ;
