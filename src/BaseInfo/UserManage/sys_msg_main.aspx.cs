@@ -340,6 +340,10 @@ namespace brametra.BaseInfo.UserManage
 
 			System.Web.UI.WebControls.BoundColumn dgColumn;
 			string[] strShowFieldsNameArray = (string[])Session["ShowFields"];
+			if(strShowFieldsNameArray == null)
+			{
+				return;
+			}
 			for(int i=0; i <= strShowFieldsNameArray.GetUpperBound(0); i=i+1)
 			{
 				dgColumn = new System.Web.UI.WebControls.BoundColumn();
