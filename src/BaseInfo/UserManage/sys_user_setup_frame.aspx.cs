@@ -183,6 +183,10 @@ namespace brametra.BaseInfo.UserManage
 				{
 					Session.Add("OrderField", ddlOrder.SelectedItem.Value);
 				}
+				else
+				{
+					Session.Remove("OrderField");
+				}
 				Session.Add("Event", "ShowAll");
 				brametra.JSUtil.ExecuteBlock(this, "window.returnValue=\"SubmitForm\"");
 				brametra.JSUtil.CloseWindow(this);
