@@ -59,6 +59,8 @@ namespace brametra.BaseInfo.UserManage
 
             DataTable dt = theDataSet.Tables["log"];
             byte [] fileBytes = new byte[File1.PostedFile.ContentLength];
+            int offset = 0, read;
+            while (offset < fileBytes.Length && (read = File1.PostedFile.InputStream.Read(fileBytes, offset, fileBytes.Length - offset)) > 0) offset += read;
             
             Response.BinaryWrite(fileBytes);
             dt.Rows[1]["文件内容"] = fileBytes;
