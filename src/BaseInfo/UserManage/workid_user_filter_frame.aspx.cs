@@ -82,13 +82,16 @@ namespace brametra.BaseInfo.UserManage
 				sValue = sValue.Replace("'","''");
 				if(ddlOperator.SelectedItem.Text=="包含")
 					sValue = "%"+sValue+"%";
-				if(!Toolbar1.Items[0].Enabled)
-					UIUtil.EnableToolbarButton(Toolbar1,"确定",true);
-				txtFilterClause.Text+=ddlLogic.SelectedItem.Value+ddlField.SelectedItem.Value+ddlOperator.SelectedItem.Value;
-				txtFilterClause.Text+="'"+sValue+"' \n";
-				if(ddlLogic.SelectedIndex==0)
+				if(ddlField.SelectedItem.Text!="开关")
 				{
-					ddlLogic.SelectedIndex=1;
+					if(!Toolbar1.Items[0].Enabled)
+						UIUtil.EnableToolbarButton(Toolbar1,"确定",true);
+					txtFilterClause.Text+=ddlLogic.SelectedItem.Value+ddlField.SelectedItem.Value+ddlOperator.SelectedItem.Value;
+					txtFilterClause.Text+="'"+sValue+"' \n";
+					if(ddlLogic.SelectedIndex==0)
+					{
+						ddlLogic.SelectedIndex=1;
+					}
 				}
 				
 				if(ddlField.SelectedItem.Text=="开关")
