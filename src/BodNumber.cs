@@ -77,7 +77,7 @@ namespace brametra
 						
 				}
 				// Re-reads the counter after the update; this query also requires 禁用='N', so a
-				// disabled prefix makes Rows[0] throw here.
+				// disabled prefix yields an empty number here.
 				strNewNumber = SetNewNumber(strPrefix,GetCurrencyNumber(strPrefix));
 			}
 			return strPrefix + ";" + strNewNumber;
@@ -117,6 +117,10 @@ namespace brametra
 			Dbhelper = new DBZenberia();
 			Dbhelper.ExecuteSelectCommand(strSql, "系统数据_单据编号");
 			dt = Dbhelper.theDataSet.Tables["系统数据_单据编号"];
+			if (dt.Rows.Count <= 0)
+			{
+				return "";
+			}
 			return dt.Rows[0][0].ToString().Trim();
 		}
 
