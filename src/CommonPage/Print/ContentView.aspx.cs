@@ -19,7 +19,7 @@ namespace brametra.CommonPage.Print
 		private void Page_Load(object sender, System.EventArgs e)
 		{
 			//得到报表源
-			if (!Page.IsPostBack && Session["reportSource"] == null)
+			if (ViewState["reportSourceKey"] == null && Session["reportSource"] == null)
 			{
 				return;
 			}
@@ -28,13 +28,18 @@ namespace brametra.CommonPage.Print
 			{
 				String sKey = Guid.NewGuid().ToString();
 				ViewState["reportSourceKey"] = sKey;
-				Cache[sKey] = Session["reportSource"];
+				Cache.Insert(sKey, Session["reportSource"], null,
+					System.Web.Caching.Cache.NoAbsoluteExpiration, TimeSpan.FromMinutes(Session.Timeout));
 				Session["reportSource"] = null;
 			}
 
 			string reportSourceKey = (string)ViewState["reportSourceKey"];
 			CrystalDecisions.CrystalReports.Engine.ReportDocument reportSource = 
 				(CrystalDecisions.CrystalReports.Engine.ReportDocument)Cache[reportSourceKey]; 
+			if (reportSource == null)
+			{
+				return;
+			}
 			
 			brametra.CommonUtility.GlobalUtil.SetDatabaseLogonInfo(reportSource);
 
