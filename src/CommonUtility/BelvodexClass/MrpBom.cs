@@ -109,7 +109,8 @@ namespace brametra.CommonUtility.BelvodexClass
 			{
 				decimal sum = System.Convert.ToDecimal(requirerows[pointrequire]["结存量"]);
 				// Safety stock is never consumed. Example: on hand 100, safety 20 and demand 90
-				// fails since 100-90-20 < 0, so netting stops and the rest goes to open orders.
+				// fails since 100-90-20 < 0, so only the stock above safety is netted and the rest
+				// goes to open orders.
 				if(_onhand - sum - _safqty >= 0)
 				{
 					requirerows[pointrequire]["结存量"] = 0;
@@ -122,7 +123,9 @@ namespace brametra.CommonUtility.BelvodexClass
 				}
 				else
 				{
-					sum = System.Convert.ToDecimal(requirerows[pointrequire]["结存量"]);
+					decimal avail = System.Math.Max(_onhand - _safqty, 0);
+					sum = System.Convert.ToDecimal(requirerows[pointrequire]["结存量"]) - avail;
+					_onhand -= avail;
 					requirerows[pointrequire]["结存量"] = sum;
 					break;
 				}
@@ -313,7 +316,7 @@ namespace brametra.CommonUtility.BelvodexClass
 			double lead = System.Convert.ToDouble(_lead + System.Convert.ToInt32(qty / _varbase) * _duration);
 
 			//是否大于最小订货量
-			qty = qty < _minqty ? _minqty : qty;
+			qty = qty > 0 && qty < _minqty ? _minqty : qty;
 
 			//是否满足批量倍数
 			qty = System.Convert.ToDecimal(System.Math.Ceiling(System.Convert.ToDouble(qty / _mutqty))) * _mutqty ;
@@ -332,9 +335,9 @@ namespace brametra.CommonUtility.BelvodexClass
 			newRow["令单形态"] = "4";
 			newRow["预测单号"] = Row["预测单号"];
 			newRow["行号"] = Row["预测行号"];
-			// This uses modulo 100000, while configured demand rows use modulo 1000000, so the two
-			// GEN number ranges differ. The shared counter still moves on after each use.
-			newRow["审核单号"] = "GEN" + System.Convert.ToString(_lastmps % 100000).PadLeft(6,'0');
+			// This uses modulo 1000000, the same as configured demand rows, so both share one
+			// GEN number range. The shared counter still moves on after each use.
+			newRow["审核单号"] = "GEN" + System.Convert.ToString(_lastmps % 1000000).PadLeft(6,'0');
 			_lastmps++;
 			newRow["审核行号"] = 1;
 			newRow["产品配制"] = Row["产品配制"];
@@ -506,7 +509,7 @@ namespace brametra.CommonUtility.BelvodexClass
 		private System.DateTime DateWork(System.DateTime NeedDate)
 		{
 			//是过去或今日则返回原日期
-			if(NeedDate.ToShortDateString().CompareTo(System.DateTime.Today.ToShortDateString()) <= 0)
+			if(NeedDate.Date.CompareTo(System.DateTime.Today) <= 0)
 			{
 				return NeedDate;
 			}
