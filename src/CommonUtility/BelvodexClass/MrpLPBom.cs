@@ -148,7 +148,7 @@ namespace brametra.CommonUtility.BelvodexClass
             // A missing minimum order quantity or order multiple defaults to 1, so sizing in
             // SupplyRow never divides by zero.
             _minqty = Row["最小订货量"].GetType() == typeof(System.DBNull) ? 1 : Convert.ToDouble(Row["最小订货量"]);
-            _mutqty = Row["供应倍数"].GetType() == typeof(System.DBNull) ? 1 : Convert.ToDouble(Row["供应倍数"]);
+            _mutqty = Row["供应倍数"].GetType() == typeof(System.DBNull) || Convert.ToDouble(Row["供应倍数"]) == 0 ? 1 : Convert.ToDouble(Row["供应倍数"]);
             // The variable-lead base defaults to 1 when missing or zero, because SupplyRow divides
             // the order quantity by it.
             _varbase = Row["变动基数"].GetType() == typeof(System.DBNull) || Row["变动基数"].Equals(0) ? 1 : Convert.ToInt32(Row["变动基数"]);
@@ -297,6 +297,8 @@ namespace brametra.CommonUtility.BelvodexClass
 
 			}
 
+			pointreq=k;
+
 		}
 		/// <summary>
 		/// Demands sharing a trimmed forecast number are summed into the first row seen for that
@@ -415,7 +417,7 @@ namespace brametra.CommonUtility.BelvodexClass
 
 			newRow["行号"]=Row["预测行号"];
 
-			newRow["审核单号"]="GEN"+Convert.ToString(_lastmps%100000).PadLeft(6,'0');
+			newRow["审核单号"]="GEN"+Convert.ToString(_lastmps%1000000).PadLeft(6,'0');
 
 			_lastmps++;
 
@@ -482,9 +484,9 @@ namespace brametra.CommonUtility.BelvodexClass
 
 			{
 
-				// A BOM line applies when each of its configuration options appears in the
-				// demand's configuration, and the demand date falls inside the line's validity
-				// range, with both ends inclusive.
+				// A BOM line applies when each option of the demand's configuration appears in
+				// the line's configuration (as in the other planning classes and Mps), and the
+				// demand date falls inside the line's validity range, with both ends inclusive.
 				if (BlurCompare(Convert.ToString(Row["产品配制"]),Convert.ToString(bomrow["产品配制"])) && dd.CompareTo(bomrow["生效日期"])>=0 && dd.CompareTo(bomrow["失效日期"])<=0)
 
 				{
