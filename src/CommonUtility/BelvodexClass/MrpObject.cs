@@ -334,11 +334,11 @@ namespace brametra.CommonUtility.BelvodexClass
 
 				dd+=(decimal)requirerows[_pr]["结存量"];
 
+				GetConfigurateRow(requirerows[_pr]);
+
 				requirerows[_pr]["结存量"]=0;
 
 				requirequeue.Enqueue(requirerows[_pr]);
-
-				GetConfigurateRow(requirerows[_pr]);
 
 				_pr++;
 
@@ -488,6 +488,8 @@ namespace brametra.CommonUtility.BelvodexClass
 			sp+=(decimal)orderrows[_ps]["令单余量"];
 
 			requirerows[_pr]["结存量"]=(decimal)requirerows[_pr]["结存量"]-_onhand+_safqty;
+
+			_onhand=_safqty;
 
 			ss=(decimal)requirerows[_pr]["结存量"];
 
