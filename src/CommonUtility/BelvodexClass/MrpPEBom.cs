@@ -77,7 +77,7 @@ namespace brametra.CommonUtility.BelvodexClass
 			_mpsok=Convert.ToString(Row["MPS件"]);
 			_rounded=Convert.ToString(Row["切除尾数"]);
 			_minqty=(typeof(System.DBNull)==Row["最小订货量"].GetType())?1:Convert.ToDouble(Row["最小订货量"]);
-			_mutqty=(typeof(System.DBNull)==Row["供应倍数"].GetType())?1:Convert.ToDouble(Row["供应倍数"]);
+			_mutqty=(typeof(System.DBNull)==Row["供应倍数"].GetType()||Convert.ToDouble(Row["供应倍数"])==0)?1:Convert.ToDouble(Row["供应倍数"]);
 			// A null or zero variable base falls back to 1, because the lead-time step divides by
 			// _varbase.
 			_varbase=(typeof(System.DBNull)==Row["变动基数"].GetType()||Row["变动基数"].Equals(0))?1:Convert.ToInt32(Row["变动基数"]);
@@ -450,9 +450,8 @@ namespace brametra.CommonUtility.BelvodexClass
 		/// <param name="NeedDate"></param>
 		private DateTime DateWork(DateTime NeedDate)
 		{
-			// Dates are compared as short-date strings, so the result depends on the culture's
-			// date format.
-			if(NeedDate.ToShortDateString().CompareTo(DateTime.Today.ToShortDateString())<=0)
+			// Dates are compared by calendar day, ignoring the time of day.
+			if(NeedDate.Date.CompareTo(DateTime.Today)<=0)
 			{
 				return NeedDate;
 			}
