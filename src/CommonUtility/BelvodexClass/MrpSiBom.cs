@@ -107,7 +107,10 @@ namespace brametra.CommonUtility.BelvodexClass
 			//----------------------------------------------------------------
 			foreach(DataRow tmpRow in requirerows)
 			{
-				DoPlanSupply(tmpRow);
+				if(Convert.ToDouble(tmpRow["结存量"])>0)
+				{
+					DoPlanSupply(tmpRow);
+				}
 			}
 		}
 		/// <summary>
@@ -187,7 +190,7 @@ namespace brametra.CommonUtility.BelvodexClass
 		/// <param name="NeedDate"></param>
 		private DateTime DateWork(DateTime NeedDate)
 		{
-			if(NeedDate.ToShortDateString().CompareTo(DateTime.Today.ToShortDateString())<=0)
+			if(NeedDate.Date.CompareTo(DateTime.Today)<=0)
 			{
 				return NeedDate;
 			}
