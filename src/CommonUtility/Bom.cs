@@ -115,7 +115,7 @@ namespace Boms
 		private SqlDataReader GetSubItem(string strParentID)
 		{
 			m_cmdGetSubItem.Parameters[0].Value=strParentID;
-			SqlDataReader theReader=m_cmdGetSubItem.ExecuteReader(CommandBehavior.CloseConnection);
+			SqlDataReader theReader=m_cmdGetSubItem.ExecuteReader(CommandBehavior.Default);
 			return(theReader);
 		}
 
@@ -160,7 +160,7 @@ namespace Boms
 				{
 					// 如果已经被扩展了,则不要再读来自数据库的记录了
 					nodeParent.Children=new LinkList();
-					foreach(object oNode in nodeParent.Children)
+					foreach(object oNode in bomChildren)
 					{
 						BomNode nodeChild=(BomNode)(oNode);
 						BomNode nodeItem=new BomNode();
