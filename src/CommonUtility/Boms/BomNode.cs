@@ -68,6 +68,13 @@ namespace brametra.CommonUtility.Boms
 				}
 				nodeInList=nodeInList.Next;
 			}
+			if(nodeInList.Next==null && nodeInsert.LevelCode<nodeInList.LevelCode)
+			{
+				nodeInsert.Prev=nodeInList;
+				nodeInsert.Next=null;
+				nodeInList.Next=nodeInsert;
+				return;
+			}
 			// 如果结点级数小则插在当前位置的后面
 			nodeInsert.Next=nodeInList;
 			nodeInsert.Prev=nodeInList.Prev;
