@@ -145,6 +145,7 @@ namespace brametra.CommonUtility.FlsUtility
 				szContent = "%" + szContent + "%";
 
 			//处理条件中的NULL情况
+			string szCondition = szContent == "NULL" ? "IS" : DropDownList_Condition.SelectedItem.Value;
 			if (szContent != "NULL")
 				szContent = "'" + szContent.Replace("'", "''") + "'";
 
@@ -162,11 +163,11 @@ namespace brametra.CommonUtility.FlsUtility
             //使SQL语句有序排列，以及正确处理与NULL的比较
 			if (TextBox_Answer.Text.Length == 0)
 			{
-				TextBox_Answer.Text = szField + " " + DropDownList_Condition.SelectedItem.Value + " " + szContent;
+				TextBox_Answer.Text = szField + " " + szCondition + " " + szContent;
 			}
 			else
 			{
-				TextBox_Answer.Text += " " + DropDownList_Connector.SelectedItem.Value + " " + szField + " " + DropDownList_Condition.SelectedItem.Value + " " + szContent;
+				TextBox_Answer.Text += " " + DropDownList_Connector.SelectedItem.Value + " " + szField + " " + szCondition + " " + szContent;
 			}
 		}
 
@@ -225,9 +226,15 @@ namespace brametra.CommonUtility.FlsUtility
 		{
 			Session["Common_Filter_Answer"] = TextBox_Answer.Text;
 			Response.Write("<Script Language = Javascript>\n");
-			Response.Write("\twindow.returnValue = \"" + TextBox_Answer.Text + "\";\n");
+			Response.Write("\twindow.returnValue = \"" + JsEscape(TextBox_Answer.Text) + "\";\n");
 			Response.Write("\twindow.close();\n");
 			Response.Write("</Script>\n");
+		}
+
+		private static string JsEscape(string s)
+		{
+			return s.Replace("\\", "\\\\").Replace("\"", "\\\"")
+				.Replace("\r", "\\r").Replace("\n", "\\n").Replace("</", "<\\/");
 		}
 
 		private void Button_Cancel_Click(object sender, System.EventArgs e)
