@@ -56,7 +56,7 @@ namespace brametra.CommonUtility.FlsUtility
 				szTableName = Request["szTableName"];
 			}
 
-			Label_TableName.Text = "表名：" + szTableName;
+			Label_TableName.Text = "表名：" + Server.HtmlEncode(szTableName);
 		}
 
 		private void Button_OK_Click(object sender, System.EventArgs e)
@@ -78,7 +78,7 @@ namespace brametra.CommonUtility.FlsUtility
 			szAnswer = "(" + szAnswer + ")";
 			Session["Common_Search_Answer"] = szAnswer;
 			Response.Write("<Script Language=Javascript>\n");
-			Response.Write("\twindow.returnValue = \"" + szAnswer + "\";\n");
+			Response.Write("\twindow.returnValue = \"" + JsStringEncode(szAnswer) + "\";\n");
 			Response.Write("\twindow.close();\n");
 			Response.Write("</Script>\n");
 		}
@@ -88,6 +88,14 @@ namespace brametra.CommonUtility.FlsUtility
 			if (szTableName == null)
 				return null;
 			return "[" + szTableName.Replace("]", "]]") + "]";
+		}
+
+		private static string JsStringEncode(string s)
+		{
+			if (s == null)
+				return "";
+			return s.Replace("\\", "\\\\").Replace("\"", "\\\"")
+				.Replace("\r", "\\r").Replace("\n", "\\n").Replace("</", "<\\/");
 		}
 
 		private void Button_Cancel_Click(object sender, System.EventArgs e)
