@@ -128,7 +128,7 @@ namespace brametra.CommonUtility.comInterface
 		{
 			//把双击选择的记录值传给调用窗口
 			string szBankNO;
-			int iIndex=DataGridPro1.GetFirstSelectedItemIndex();
+			int iIndex=iMouseDblClickedRowIndex;
  
 			szBankNO = DataGridPro1.theDataGrid.Items[iIndex].Cells[0].Text;
 			szBankNO = szBankNO.Replace("&nbsp;", "");
