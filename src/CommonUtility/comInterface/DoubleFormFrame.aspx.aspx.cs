@@ -46,15 +46,15 @@ namespace brametra.CommonUtility.comInterface
 				string HTMLStr="<!DOCTYPE HTML PUBLIC \"-//W3C//DTD HTML 4.01 Frameset//EN\">";
 				HTMLStr+="<HTML>";
 				HTMLStr+="<HEAD>";
-				HTMLStr+="<TITLE>" + Request["sTitle"] + "</TITLE>";
+				HTMLStr+="<TITLE>" + Server.HtmlEncode(Request["sTitle"]) + "</TITLE>";
 				HTMLStr+="<META HTTP-EQUIV=\"Content-Type\" CONTENT=\"text/html; charset=gb2312\">";
 				HTMLStr+="<meta name=\"GENERATOR\" content=\"Microsoft Visual Studio.NET 7.0\">";
 				HTMLStr+="<meta content=\"http://schemas.microsoft.com/intellisense/ie5\" name=\"vs_targetSchema\">";
 				HTMLStr+="</HEAD>";
 
 				HTMLStr+="<frameset rows=\"29,*\" runat=\"server\">"; 
-				HTMLStr+="<frame name='frame_top' scrolling='no' src=" + arr_szSources[0] + "?" + arr_szQueryPara[0] + "=" + Server.UrlEncode(arr_szQueryPara[1])+">";
-                HTMLStr+="<frame name=\"frame_main\" scrolling=\"no\"  src=" + arr_szSources[1] + "?" + arr_szQueryPara[0] + "=" + Server.UrlEncode(arr_szQueryPara[1])+">";
+				HTMLStr+="<frame name='frame_top' scrolling='no' src=\"" + HttpUtility.HtmlAttributeEncode(LocalSrc(arr_szSources[0]) + "?" + arr_szQueryPara[0] + "=" + Server.UrlEncode(arr_szQueryPara[1]))+"\">";
+                HTMLStr+="<frame name=\"frame_main\" scrolling=\"no\"  src=\"" + HttpUtility.HtmlAttributeEncode(LocalSrc(arr_szSources[1]) + "?" + arr_szQueryPara[0] + "=" + Server.UrlEncode(arr_szQueryPara[1]))+"\">";
 				
 				HTMLStr+="<noframes>";
                 HTMLStr+="<p id=\"p1\">";
@@ -66,6 +66,20 @@ namespace brametra.CommonUtility.comInterface
 				
 				Response.Write(HTMLStr);
 			}
+		}
+
+		private static string LocalSrc(string src)
+		{
+			if(src == null) return "";
+			string s = src.Replace("\t", "").Replace("\r", "").Replace("\n", "");
+			int i = 0;
+			while(i < s.Length && s[i] <= ' ') i++;
+			s = s.Substring(i);
+			if(s.Length >= 2 && (s[0] == '/' || s[0] == '\\') && (s[1] == '/' || s[1] == '\\')) return "";
+			int colon = s.IndexOf(':');
+			int sep = s.IndexOfAny(new char[] { '/', '\\', '?', '#' });
+			if(colon >= 0 && (sep < 0 || colon < sep)) return "";
+			return s;
 		}
 		#endregion
 	}
