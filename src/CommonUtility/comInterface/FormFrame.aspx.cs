@@ -50,7 +50,7 @@ namespace brametra.CommonUtility.comInterface
 				string HTMLStr="<!DOCTYPE HTML PUBLIC \"-//W3C//DTD HTML 4.01 Frameset//EN\">";
 				HTMLStr+="<HTML>";
 				HTMLStr+="<HEAD>";
-				HTMLStr+="<TITLE>" + Request["sTitle"] + "</TITLE>";
+				HTMLStr+="<TITLE>" + Server.HtmlEncode(Request["sTitle"]) + "</TITLE>";
 				HTMLStr+="<META HTTP-EQUIV=\"Content-Type\" CONTENT=\"text/html; charset=gb2312\">";
 				HTMLStr+="<meta name=\"GENERATOR\" content=\"Microsoft Visual Studio.NET 7.0\">";
 				HTMLStr+="<meta content=\"http://schemas.microsoft.com/intellisense/ie5\" name=\"vs_targetSchema\">";
@@ -61,11 +61,11 @@ namespace brametra.CommonUtility.comInterface
 				if(Request["QueryPara"] != null)
 				{
 					//与窗体外其他网页的连接用TAG形式输入（可能存在多个frame）
-					HTMLStr+="<frame name=\"frame_main\"  scrolling=\"no\" src=" + Request["sSrc"] + "?" + arr_szQueryPara[0] + "=" + Server.UrlEncode(arr_szQueryPara[1]) + ">";
+					HTMLStr+="<frame name=\"frame_main\"  scrolling=\"no\" src=\"" + Server.HtmlEncode(SafeSrc(Request["sSrc"]) + "?" + arr_szQueryPara[0] + "=" + Server.UrlEncode(arr_szQueryPara[1])) + "\">";
 				}
 				else
 				{
-	                HTMLStr+="<frame name=\"main\" src=" + Request["sSrc"]+">";
+	                HTMLStr+="<frame name=\"main\" src=\"" + Server.HtmlEncode(SafeSrc(Request["sSrc"])) + "\">";
 				}
 
 				HTMLStr+="<noframes>";
@@ -77,6 +77,20 @@ namespace brametra.CommonUtility.comInterface
 				HTMLStr+="</HTML>";
 				Response.Write(HTMLStr);
 			}
+		}
+
+		private string SafeSrc(string src)
+		{
+			if(src == null) return "";
+			string s = src.Replace("\t", "").Replace("\r", "").Replace("\n", "");
+			int i = 0;
+			while(i < s.Length && s[i] <= ' ') i++;
+			s = s.Substring(i);
+			if(s.Length >= 2 && (s[0] == '/' || s[0] == '\\') && (s[1] == '/' || s[1] == '\\')) return "";
+			int colon = s.IndexOf(':');
+			int sep = s.IndexOfAny(new char[] { '/', '\\', '?', '#' });
+			if(colon >= 0 && (sep < 0 || colon < sep)) return "";
+			return s;
 		}
 		#endregion
 	}
