@@ -42,7 +42,7 @@ namespace brametra.CommonUtility.comInterface
 			string HTMLStr="<!DOCTYPE HTML PUBLIC \"-//W3C//DTD HTML 4.01 Frameset//EN\">";
 			HTMLStr+="<HTML>";
 			HTMLStr+="<HEAD>";
-			HTMLStr+="<TITLE>" + Request["sTitle"] + "</TITLE>";
+			HTMLStr+="<TITLE>" + Server.HtmlEncode(Request["sTitle"]) + "</TITLE>";
 			HTMLStr+="<META HTTP-EQUIV=\"Content-Type\" CONTENT=\"text/html; charset=gb2312\">";
 			HTMLStr+="<meta name=\"GENERATOR\" content=\"Microsoft Visual Studio.NET 7.0\">";
 			HTMLStr+="<meta content=\"http://schemas.microsoft.com/intellisense/ie5\" name=\"vs_targetSchema\">";
@@ -51,7 +51,8 @@ namespace brametra.CommonUtility.comInterface
 			HTMLStr+="<frameset cols=\"*\" runat=\"server\">"; 
 	
 			//与窗体外其他网页的连接用TAG形式输入（可能存在多个frame）
-			HTMLStr+="<frame name=\"frame_main\"  scrolling=\"no\" src=" + Request["sSrc"] + "?" + arr_szQueryPara[0] + "=" + Server.UrlEncode(arr_szQueryPara[1]) + ">";
+			string sSrc = LocalSrc(Request["sSrc"]);
+			HTMLStr+="<frame name=\"frame_main\"  scrolling=\"no\" src=\"" + Server.HtmlEncode(sSrc + "?" + arr_szQueryPara[0] + "=" + Server.UrlEncode(arr_szQueryPara[1])) + "\">";
   
 			HTMLStr+="<noframes>";
             HTMLStr+="<p id=\"p1\">";
@@ -61,6 +62,20 @@ namespace brametra.CommonUtility.comInterface
 			HTMLStr+="</frameset>";
 			HTMLStr+="</HTML>";
 			Response.Write(HTMLStr);
+		}
+
+		private static string LocalSrc(string src)
+		{
+			if(src == null) return "";
+			string s = src.Replace("\t", "").Replace("\r", "").Replace("\n", "");
+			int i = 0;
+			while(i < s.Length && s[i] <= ' ') i++;
+			s = s.Substring(i);
+			if(s.Length >= 2 && (s[0] == '/' || s[0] == '\\') && (s[1] == '/' || s[1] == '\\')) return "";
+			int colon = s.IndexOf(':');
+			int sep = s.IndexOfAny(new char[] { '/', '\\', '?', '#' });
+			if(colon >= 0 && (sep < 0 || colon < sep)) return "";
+			return s;
 		}
 		#endregion
 	
