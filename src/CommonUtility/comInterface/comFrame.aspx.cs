@@ -44,14 +44,14 @@ namespace brametra.CommonUtility.comInterface
 				string HTMLStr="<!DOCTYPE HTML PUBLIC \"-//W3C//DTD HTML 4.01 Frameset//EN\">";
 				HTMLStr+="<HTML>";
 				HTMLStr+="<HEAD>";
-				HTMLStr+="<TITLE>" + Request["sTitle"] + "</TITLE>";
+				HTMLStr+="<TITLE>" + HttpUtility.HtmlEncode(Request["sTitle"]) + "</TITLE>";
 				HTMLStr+="<META HTTP-EQUIV=\"Content-Type\" CONTENT=\"text/html; charset=gb2312\">";
 				HTMLStr+="<meta name=\"GENERATOR\" content=\"Microsoft Visual Studio.NET 7.0\">";
 				HTMLStr+="<meta content=\"http://schemas.microsoft.com/intellisense/ie5\" name=\"vs_targetSchema\">";
 				HTMLStr+="</HEAD>";
 
 				HTMLStr+="<frameset cols=\"*\"  runat=\"server\">"; 
-	            HTMLStr+="<frame name=\"main\" scrolling=\"no\" src=" + Request["sSrc"]+">";
+	            HTMLStr+="<frame name=\"main\" scrolling=\"no\" src=\"" + LocalFrameSrc(Request["sSrc"])+"\">";
 
 				HTMLStr+="<noframes>";
                 HTMLStr+="<p id=\"p1\">";
@@ -63,6 +63,20 @@ namespace brametra.CommonUtility.comInterface
 				
 				Response.Write(HTMLStr);
 			}
+		}
+
+		private static string LocalFrameSrc(string src)
+		{
+			if(src == null) return "";
+			string s = src.Replace("\t", "").Replace("\r", "").Replace("\n", "");
+			int i = 0;
+			while(i < s.Length && s[i] <= ' ') i++;
+			s = s.Substring(i);
+			if(s.Length >= 2 && (s[0] == '/' || s[0] == '\\') && (s[1] == '/' || s[1] == '\\')) return "";
+			int colon = s.IndexOf(':');
+			int sep = s.IndexOfAny(new char[] { '/', '\\', '?', '#' });
+			if(colon >= 0 && (sep < 0 || colon < sep)) return "";
+			return HttpUtility.HtmlAttributeEncode(s);
 		}
 		#endregion
 	}
