@@ -194,10 +194,10 @@ namespace brametra.CustomControl
 			}
 			OutputClientScript_Event();
 			OutputClientScript_Function();
-			// Every instance registers under the same key "ClientScript".
+			// Each instance registers under its own key, built from its ID.
 			// Page.RegisterClientScriptBlock keeps only the first block registered under a given
 			// key.
-			this.Page.RegisterClientScriptBlock("ClientScript", szClientScript);
+			this.Page.RegisterClientScriptBlock(this.ID + "_ClientScript", szClientScript);
 			if (_bAllowSelection)
 			{
 				// The stored selection must be loaded before UpdateSelection applies the posted
@@ -374,6 +374,11 @@ namespace brametra.CustomControl
 			if (Request[this.ID + "_iMouseClickedRowIndex"] != null && Request[this.ID + "_iMouseClickedRowIndex"] != "")
 			{
 				iMouseClickedRowIndex = int.Parse(Request[this.ID + "_iMouseClickedRowIndex"]);
+				if (iMouseClickedRowIndex >= theDataGrid.Items.Count)
+				{
+					iMouseClickedRowIndex = -1;
+					return;
+				}
 				bool Ctrl_Key = bool.Parse(Request[this.ID + "_bCtrl"]);
 				bool Shift_Key = bool.Parse(Request[this.ID + "_bShift"]);
 				// In single-selection mode, a Ctrl click on the row that is already first selected
@@ -853,6 +858,10 @@ szClientScript = szClientScript + "	if(document.all." + this.ID + "_theDataGrid 
 			// above have been set.
 			foreach (TableCell tableCell in e.Item.Cells)
 			{
+				if (tableCell.Controls.Count > 0)
+				{
+					continue;
+				}
 				// The tooltip keeps the cell's text as it was, because the cell text is replaced
 				// with the input markup below.
 				tableCell.ToolTip = tableCell.Text;
@@ -891,8 +900,8 @@ szClientScript = szClientScript + "	if(document.all." + this.ID + "_theDataGrid 
 		// clear the datagrid items that have been selected
 		public void ClearSelection()
 		{
-			// ClearSelection removes the view state entries, so SelectedItemCount and Shift clicks
-			// need another DataBind before they can be used.
+			// ClearSelection stores the cleared array, a count of 0 and a Shift anchor of 0 in
+			// view state.
 			if (!_bAllowSelection)
 			{
 				return;
@@ -902,9 +911,9 @@ szClientScript = szClientScript + "	if(document.all." + this.ID + "_theDataGrid 
 				arr_bSelection[i] = false;
 			}
 			ViewState.Remove("theDataGrid");
-			ViewState.Remove("iSelectionCount");
-			ViewState.Remove("iSelectionArray");
-			ViewState.Remove("iLastMouseClickedRowIndex");
+			ViewState["iSelectionCount"] = 0;
+			ViewState["iSelectionArray"] = arr_bSelection;
+			ViewState["iLastMouseClickedRowIndex"] = 0;
 		}
 		// to execute logic before rendering the webpage
 		protected override void OnPreRender(EventArgs e)
