@@ -357,9 +357,9 @@ namespace brametra.CustomControl
 			sClientScript+="function "+ClientID+"_ChangePhotoAndText(cur,which){\n";
 			sClientScript+="\tif (which==0){\n";
 			// Hovering swaps "name.ext" for "name_.ext" and mouse-out swaps it back. replace
-			// changes only the first ".", so the URL must not contain any dot before the file
+			// changes only the last "." of the URL, the one before the file
 			// extension.
-			sClientScript+="\t\tcur.src=cur.src.replace(\".\",\"_.\");\n";
+			sClientScript+="\t\tcur.src=cur.src.replace(/\\.([^.\\/]*)$/,\"_.$1\");\n";
 			sClientScript+="\t}\n";
 			sClientScript+="\telse{\n";
 			sClientScript+="\t\tcur.src=cur.src.replace(\"_.\",\".\");\n";
