@@ -62,8 +62,9 @@ DBUtil.EscapeQuotes(szMenuName), DBUtil.EscapeQuotes(szParentMenuName));
                 string.Format(
                     "Select * From 基础信息_岗位菜单 Where 岗位编号 = '{0}' and 菜单编号 = '{1}'", 
                         DBUtil.EscapeQuotes(szPositionID), DBUtil.EscapeQuotes(szMenuID));
-            // This table is not cleared afterwards, so repeated calls append rows and a button
-            // hidden once stays hidden for later checks on the same instance.
+            // The table is cleared first because Fill appends to rows left by an earlier call.
+            if (theDataSet.Tables["IsMenuItemAccessible"] != null)
+                theDataSet.Tables["IsMenuItemAccessible"].Clear();
             theSqlDataAdapter.Fill(theDataSet, "IsMenuItemAccessible");
 
             // 输出到返回值
@@ -247,6 +248,8 @@ DBUtil.EscapeQuotes(szMenuName), DBUtil.EscapeQuotes(szParentMenuName));
         public string GetMessage(int iIndex)
         {
             string str = string.Format("Select 提示内容 From 基础信息_信息提示 Where 提示编号 = {0}", iIndex);
+            if (theDataSet.Tables["提示信息"] != null)
+                theDataSet.Tables["提示信息"].Clear();
             int iRet = ExecuteSelectCommand(str, "提示信息");
             if (iRet == 0)
                 return "";
@@ -368,6 +371,8 @@ DBUtil.EscapeQuotes(szMenuName), DBUtil.EscapeQuotes(szParentMenuName));
             // Only enabled menus (开关 = 1) are returned, in 顺序 order.
             string str = string.Format(
 "SELECT 基础信息_软件菜单.* FROM 基础信息_软件菜单 INNER JOIN 基础信息_岗位菜单 ON 基础信息_软件菜单.菜单编号 = 基础信息_岗位菜单.菜单编号 WHERE (基础信息_软件菜单.组别 = '{0}') AND (基础信息_岗位菜单.岗位编号 = '{1}') AND (基础信息_软件菜单.开关 = 1) ORDER BY 基础信息_软件菜单.顺序", iParentMenuID, DBUtil.EscapeQuotes(strPositionID));
+            if (theDataSet.Tables["ret"] != null)
+                theDataSet.Tables["ret"].Clear();
             ExecuteSelectCommand(str, "ret");
 
             int [] ret = new int[theDataSet.Tables["ret"].Rows.Count];
@@ -447,6 +452,8 @@ DBUtil.EscapeQuotes(szMenuName), DBUtil.EscapeQuotes(szParentMenuName));
                 "SELECT 状态 FROM [协同办公_用户状态] WHERE (用户 = N'{0}')",
                 DBUtil.EscapeQuotes(userID));
 
+            if (theDataSet.Tables["ret"] != null)
+                theDataSet.Tables["ret"].Clear();
             if(ExecuteSelectCommand(str, "ret") > 0)
             {
                 //the user has already in the table
