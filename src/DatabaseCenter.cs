@@ -42,6 +42,7 @@ namespace brametra
             theSqlDataAdapter.Fill(theDataSet, "GetTableFieldType");
             Type theType = theDataSet.Tables["GetTableFieldType"].Columns[0].DataType;
             theDataSet.Clear();
+            theDataSet.Tables.Remove("GetTableFieldType");
             return theType;
         }
 
@@ -60,6 +61,7 @@ namespace brametra
             theSqlDataReader = theSqlSelectCommand.ExecuteReader();
             string szType = theSqlDataReader.GetDataTypeName(theSqlDataReader.GetOrdinal(szFieldName));
             theSqlDataReader.Close();
+            theSqlSelectCommand.Connection.Close();
             return szType;
         }
 
@@ -92,6 +94,7 @@ namespace brametra
             {
                 theAnswer.Add(theColumn.ColumnName);
             }
+            theDataSet.Tables.Remove("GetAllFieldsNamesFromTable_ArrayList");
             return theAnswer;
         }
 
@@ -202,9 +205,14 @@ namespace brametra
         {
             theSqlInsertCommand.CommandText = szSqlSelectCommand;
             theSqlInsertCommand.Connection.Open();
-            int iRowAffected = theSqlInsertCommand.ExecuteNonQuery();
-            theSqlInsertCommand.Connection.Close();
-            return iRowAffected;
+            try
+            {
+                return theSqlInsertCommand.ExecuteNonQuery();
+            }
+            finally
+            {
+                theSqlInsertCommand.Connection.Close();
+            }
         }
 
         //执行一次SQL语句，不返回DataSet，如insert, update,  delete.
@@ -236,9 +244,14 @@ namespace brametra
         {
             theSqlDeleteCommand.CommandText = szSqlDeleteCommand;
             theSqlDeleteCommand.Connection.Open();
-            int iRowAffected = theSqlDeleteCommand.ExecuteNonQuery();
-            theSqlDeleteCommand.Connection.Close();
-            return iRowAffected;
+            try
+            {
+                return theSqlDeleteCommand.ExecuteNonQuery();
+            }
+            finally
+            {
+                theSqlDeleteCommand.Connection.Close();
+            }
         }
 
         protected SqlDataReader theSqlDataReader;
