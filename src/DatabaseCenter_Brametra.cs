@@ -62,6 +62,8 @@ namespace brametra
         public bool IsMenuItemAccessible(string szPositionID, string szMenuID, string szMenuItemName)
         {
             theSqlSelectCommand.CommandText = string.Format("Select * From 基础信息_岗位菜单 Where 岗位编号 = '{0}' and 菜单编号 = '{1}'", QuoteSafe(szPositionID), QuoteSafe(szMenuID));
+            if (theDataSet.Tables["IsMenuItemAccessible"] != null)
+                theDataSet.Tables["IsMenuItemAccessible"].Clear();
             theSqlDataAdapter.Fill(theDataSet, "IsMenuItemAccessible");
             foreach (DataRow aRow in theDataSet.Tables["IsMenuItemAccessible"].Rows)
             {
