@@ -133,11 +133,12 @@ namespace EvtaRia{
 									//如果两个选项的父亲选项不同，选中选项的父亲的默认关系为不共存，则补充选项关系的默认关系为：不共存
 									if(flbh.Substring(0,arrEncodeRule[arrEncodeRule.Length-2][1])
 										!=((String)arratr1[k]).Trim().Substring(0,arrEncodeRule[arrEncodeRule.Length-2][1])){								
-										// @related still holds the k-th code from the existence
-										// check, so this reads that option's own default relation.
+										// @parent holds the selected option's parent code, so this
+										// reads that parent's default relation.
 										com.Connection =sqlConnection1;
 										sqlConnection1.Open();
-										com.CommandText="select 默认关系 from 特征选项_选项编号 where (选项编号)=@related";
+										com.CommandText="select 默认关系 from 特征选项_选项编号 where (选项编号)=@parent";
+										com.Parameters.Add(new SqlParameter("@parent", flbh.Substring(0,arrEncodeRule[arrEncodeRule.Length-2][1])));
 										dataread = com.ExecuteReader();			
 										if (dataread.Read()){
 											if (dataread[0].ToString().Trim()=="False"){
