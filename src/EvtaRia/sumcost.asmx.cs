@@ -342,9 +342,11 @@ namespace EvtaRia
             decimal sumCostEmp = 0;
             decimal sumCostMake = 0;
             DataRow[] matchingRow = table.Select(strCondition);
+            int firstRow = Math.Max(0, matchingRow.Length - this.theDataSet.Tables["结构文件"].Select(strCondition).Length);
             DataRow TempCost = table.NewRow();  // 声明一个存放值的行。
-            foreach (DataRow theRow in matchingRow)
+            for (int k = firstRow; k < matchingRow.Length; k++)
 			{
+                DataRow theRow = matchingRow[k];
                 sumCostMate = sumCostMate + Convert.ToDecimal(theRow["当前材料累计"])* Convert.ToDecimal(theRow["构成数量"]);
                 sumCostEmp = sumCostEmp + Convert.ToDecimal(theRow["当前人工累计"]) * Convert.ToDecimal(theRow["构成数量"]);
                 sumCostMake = sumCostMake + Convert.ToDecimal(theRow["当前制造累计"]) * Convert.ToDecimal(theRow["构成数量"]);
