@@ -643,25 +643,23 @@ namespace brametra
                 //小数点后保留两位，第三位四舍五入
                 if(strTemp.IndexOf('.')!=-1 && GetBackPrefix(strTemp).Length>=3)
                 {
-                    // The value is scaled to hundredths. For example, 1.235 becomes about 123.5.
-                    // The float keeps only about seven significant digits, so large amounts lose
-                    // precision.
-                    float iTemp=float.Parse(strTemp)*100;
+                    // The value is scaled to hundredths. For example, 1.235 becomes 123.5.
+                    // The decimal type keeps the digits and the scale of the input exactly.
+                    decimal iTemp=decimal.Parse(strTemp)*100;
                     // Only the third decimal digit decides rounding up, and later digits are
-                    // ignored. A minus sign is not handled, so negative values round away from
-                    // zero the same way.
+                    // ignored. Negative values round away from zero the same way.
                     float iRemain=int.Parse(GetBackPrefix(strTemp).Substring(2,1));
 					
                     if(iRemain>=5)
                     {
-                        iTemp=iTemp+1;
+                        iTemp=iTemp<0?iTemp-1:iTemp+1;
                     }
 
                     iTemp=iTemp/100;
-                    // Cutting two characters after the dot drops the fraction that float
-                    // multiplication leaves over. For example, 123.5+1=124.5, divided by 100 gives
-                    // 1.245, which becomes "1.24". If ToString gives no dot (a whole result) or
-                    // exponent form, the cut throws and the caller gets the original string.
+                    // Cutting two characters after the dot drops the leftover fraction.
+                    // For example, 123.5+1=124.5, divided by 100 gives
+                    // 1.245, which becomes "1.24". The decimal keeps the input's decimals, so its
+                    // text always has a dot and at least two digits after it.
                     string strTemp1=iTemp.ToString();
 
                     //再做一个小数定位，也就是浮点数四舍五入的不准确性
@@ -699,12 +697,12 @@ namespace brametra
                 //小数点后保留两位，第三位四舍五入
                 if(strTemp.IndexOf('.')!=-1 && GetBackPrefix(strTemp).Length>=3)
                 {
-                    float iTemp=float.Parse(strTemp)*100;
+                    decimal iTemp=decimal.Parse(strTemp)*100;
                     float iRemain=int.Parse(GetBackPrefix(strTemp).Substring(2,1));
 					
                     if(iRemain>=5)
                     {
-                        iTemp=iTemp+1;
+                        iTemp=iTemp<0?iTemp-1:iTemp+1;
                     }
 
                     iTemp=iTemp/100;
