@@ -40,14 +40,14 @@ namespace brametra.Office.ComManage.Conference
 			{
 				return;
 			}
-			this.lbeRoomNO.Text = Request["BoardroomNO"];
+			this.lbeRoomNO.Text = HttpUtility.HtmlEncode(Request["BoardroomNO"]);
 		    DataTable dt = GetOriginalInfo(Request["BoardroomNO"]);
 			if(dt !=null && dt.Rows.Count > 0)
 			{
-				this.lbeRoomName.Text = dt.Rows[0]["名称"].ToString();
-				this.lbeRoomAddress.Text = dt.Rows[0]["地点"].ToString();
+				this.lbeRoomName.Text = HttpUtility.HtmlEncode(dt.Rows[0]["名称"].ToString());
+				this.lbeRoomAddress.Text = HttpUtility.HtmlEncode(dt.Rows[0]["地点"].ToString());
 				this.divEquipment.InnerText = dt.Rows[0]["设备情况"].ToString();
-				this.lbePersonNum.Text = dt.Rows[0]["可容纳人数"].ToString();
+				this.lbePersonNum.Text = HttpUtility.HtmlEncode(dt.Rows[0]["可容纳人数"].ToString());
 				this.divRemark.InnerText = dt.Rows[0]["备注"].ToString();
 				this.divSay.InnerText = dt.Rows[0]["使用说明"].ToString();
 			}
