@@ -81,7 +81,8 @@ namespace brametra.Office.ComManage.Conference
 		private void DeleteData()
 		{
 			string  strlocatString="";
-			for (int i = 0 ; i<this.DataGridPro1.SelectedItemCount ;i++)
+			int iSelectedCount = this.DataGridPro1.SelectedItemCount;
+			for (int i = 0 ; i<iSelectedCount ;i++)
 			{
 					strlocatString =((TableRow)this.DataGridPro1.theDataGrid.Items[this.DataGridPro1.GetFirstSelectedItemIndex()]).Cells[0].Text;
 					DeleteDataSingle(strlocatString);
