@@ -52,6 +52,11 @@ namespace brametra.Office.ComManage
 				String strSqlSms = "delete from 协同办公_短信息表  where ";
 				strSqlSms +=string.Format(" 短信类型='4' and 发送时间='{0}'",SelectFirstData.Text.ToString().Replace("'","''"));
 				dBZenberiaSms.ExecuteSelectCommand(strSqlSms,"协同办公_短信息表");
+				SelectFirstData.Text = "";
+				SelectSecondData.Text = "";
+				SelectThirdData.Text = "";
+				SelectForthData.Text = "";
+				JSUtil.ExecuteBlock(this,"document.forms[0].action='DayPlan_Query_main.aspx'");
 			}
 			
 			
