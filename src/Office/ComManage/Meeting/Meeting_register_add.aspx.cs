@@ -185,6 +185,8 @@ namespace brametra.Office.ComManage.Meeting
 						((Label)this.Page.FindControl(((Lbe)(i)).ToString())).Visible=true;
 				}
 				
+				txtDengji.Text=Session["uid"].ToString();
+				txtDengjiTime.Text= System.DateTime.Now.ToString(); 
 				fieldset1.Visible=true;
 				fieldset3.Visible=true;
 				LbeInfo1.Visible=false;
