@@ -95,12 +95,13 @@ namespace brametra.Office.ComManage.Meeting
 							strSQL=string.Format(strSQLPattern0,txtTitle.Text.Replace("'","''"),txtContent.Text.Replace("'","''"),DateTime.Now,int.Parse(ViewState["MeetingNO"].ToString()));
 							break;
 						case 1:
-							if(Attach.IsExceedMaxLength(inputAttach1))
+							System.Web.UI.HtmlControls.HtmlInputFile singleAttach=inputAttach1.PostedFile.FileName!=""?inputAttach1:(inputAttach2.PostedFile.FileName!=""?inputAttach2:inputAttach3);
+							if(Attach.IsExceedMaxLength(singleAttach))
 							{
-								JSUtil.Alert(this,Attach.GetAlertDescription(inputAttach1));
+								JSUtil.Alert(this,Attach.GetAlertDescription(singleAttach));
 								return;
 							}
-							savePath1=Attach.HandleAttachSave(inputAttach1);
+							savePath1=Attach.HandleAttachSave(singleAttach);
 							string strSQLPattern1="Update  协同办公_会议信息 SET 纪要主题='{0}',纪要内容='{1}',纪要时间='{2}',纪要附件1='{3}' WHERE 会议序号={4}";
 							strSQL=string.Format(strSQLPattern1,txtTitle.Text.Replace("'","''"),txtContent.Text.Replace("'","''"),DateTime.Now,savePath1,int.Parse(ViewState["MeetingNO"].ToString()));
 							break;
