@@ -182,8 +182,8 @@ namespace brametra.Office.ComManage
             strSql+="  from  协同办公_上下班登记,基础信息_员工编号,基础信息_部门编号 ";
             strSql+=" where 基础信息_员工编号.用户帐号=协同办公_上下班登记.用户帐号 ";
             strSql+=" and 基础信息_员工编号.部门编号=基础信息_部门编号.部门编号";
-            strSql+=string.Format(" and 基础信息_员工编号.员工姓名='{0}'",((string[])Session["thingNumber"])[1].ToString());
-            strSql+=string.Format(" and 基础信息_部门编号.部门名称='{0}'",((string[])Session["thingNumber"])[0].ToString());
+            strSql+=string.Format(" and 基础信息_员工编号.员工姓名='{0}'",((string[])Session["thingNumber"])[1].ToString().Replace("'","''"));
+            strSql+=string.Format(" and 基础信息_部门编号.部门名称='{0}'",((string[])Session["thingNumber"])[0].ToString().Replace("'","''"));
             strSql+=string.Format(" and 协同办公_上下班登记.上下班登记时间<'{0}'",thedate2.ToString());
             strSql+=string.Format(" and 协同办公_上下班登记.上下班登记时间>'{0}'",thedate1.ToString());
 
@@ -211,9 +211,9 @@ namespace brametra.Office.ComManage
             for(int i=0;i<Table.Rows.Count;i++)
             {
                 ((TextBox)this.Page.FindControl("txtTime"+(i+1).ToString()))
-                    .Text=Table.Rows[i][1].ToString().Substring (8);
+                    .Text=Table.Rows[i][1].ToString().Substring (Table.Rows[i][1].ToString().IndexOf(' ')+1);
             }
-            txtTime.Text=Table.Rows[0][1].ToString().Substring (0,8);
+            txtTime.Text=Table.Rows[0][1].ToString().Split(' ')[0];
         }
 
 		#region Web 窗体设计器生成的代码
