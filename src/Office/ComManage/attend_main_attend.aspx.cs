@@ -84,6 +84,8 @@ namespace brametra.Office.ComManage
 
         private void ShowFilterResult()
         {
+            if (Session["EventArg"] == null)
+                return;
             SqlCommand myCommand = new SqlCommand();//声明一个SqlCommand类的MyCommand实例
             System.Data.SqlClient.SqlDataReader dr;
             string strWhere = "";
@@ -151,6 +153,8 @@ namespace brametra.Office.ComManage
         
         private void ShowSearchResult()
         {
+            if (Session["EventArg"] == null)
+                return;
             SqlCommand myCommand = new SqlCommand();//声明一个SqlCommand类的MyCommand实例
             System.Data.SqlClient.SqlDataReader dr;
             
@@ -274,13 +278,13 @@ namespace brametra.Office.ComManage
             strWhere +="  from 基础信息_员工编号 left outer join 基础信息_部门编号 on (基础信息_员工编号.部门编号=基础信息_部门编号.部门编号),协同办公_上下班登记 ";
             strWhere +=" where 基础信息_员工编号.用户帐号=协同办公_上下班登记.用户帐号 ";
 
-            if(Request.QueryString["Event"] != null&&Request.QueryString["Event"].ToString()=="Search")
+            if(Request.QueryString["Event"] != null&&Request.QueryString["Event"].ToString()=="Search"&&Session["EventArg"]!=null)
             {
                 strWhere = strWhere + " and (基础信息_部门编号.部门名称  like '%"+Session["EventArg"].ToString().Replace("'","''")+"%' or ";
                 strWhere = strWhere + " 基础信息_员工编号.员工姓名  like '%"+Session["EventArg"].ToString().Replace("'","''")+"%' ) ";
                 Session["EventArg"]=null; 
             }
-            if(Request.QueryString["Event"] != null&&Request.QueryString["Event"].ToString()=="Filter")
+            if(Request.QueryString["Event"] != null&&Request.QueryString["Event"].ToString()=="Filter"&&Session["EventArg"]!=null)
             {
                 strWhere = strWhere + " and "+Session["EventArg"].ToString();
                 Session["EventArg"]=null; 
@@ -390,7 +394,7 @@ namespace brametra.Office.ComManage
                 }
                 
             }
-            for(int abc=0;abc<DataGridPro1.theDataGrid.Items.Count;abc++)
+            for(int abc=t;abc<=t&&abc<DataGridPro1.theDataGrid.Items.Count;abc++)
             {
 				for(int abd=2;abd<DataGridPro1.theDataGrid.Columns.Count;abd++)
                 {
