@@ -32,13 +32,13 @@ namespace brametra.Office.ComManage
 				{
                     case "NoSanction":
                         EventDealWithNoSanction();
-                        ShowAll();
                         DealwithMessage();
+                        ShowAll();
                         break;
                     case "Sanction":
                         EventDealWithSanction();
-                        ShowAll();
                         DealwithMessage();
+                        ShowAll();
                         break;
                     case "delete":
                         DeleteAnnal();
@@ -46,8 +46,8 @@ namespace brametra.Office.ComManage
                         break;
                     case "Noleave":
                         EventDealWithNoleave();
-                        ShowAll();
                         DealwithMessage();
+                        ShowAll();
                         break;
                     case "Filter":
                         ShowFilterResult();
@@ -100,12 +100,12 @@ namespace brametra.Office.ComManage
         }
 		private void DeleteAnnal()
 		{
-			string selectcommand=" select distinct 顺序编号,协同办公_考勤登记.用户帐号 ";
+			string selectcommand=" select distinct 顺序编号,协同办公_考勤登记.用户帐号,基础信息_部门编号.部门名称 ";
 			selectcommand+="  from 基础信息_员工编号 left outer join 基础信息_部门编号 on (基础信息_员工编号.部门编号=基础信息_部门编号.部门编号),协同办公_考勤登记  ";
 			selectcommand+=" where 基础信息_员工编号.用户帐号=协同办公_考勤登记.用户帐号 ";
 			selectcommand+=" and 协同办公_考勤登记.考勤登记类型='2' ";
 			selectcommand+=string.Format(" and 基础信息_部门编号.部门名称='{0}'",SqlText(((string[])Session["Selection"])[0].ToString()));
-			selectcommand+=string.Format(" and 基础信息_员工编号.员工名称='{0}'",SqlText(((string[])Session["Selection"])[1].ToString()));
+			selectcommand+=string.Format(" and 基础信息_员工编号.员工姓名='{0}'",SqlText(((string[])Session["Selection"])[1].ToString()));
 			selectcommand+=string.Format(" and 协同办公_考勤登记.处理事宜='{0}'",SqlText(((string[])Session["Selection"])[2].ToString()));
 			selectcommand+=string.Format(" and 协同办公_考勤登记.开始日期='{0}'",SqlText(((string[])Session["Selection"])[3].ToString()));
 			selectcommand+=string.Format(" and 协同办公_考勤登记.结束日期='{0}'",SqlText(((string[])Session["Selection"])[4].ToString()));
@@ -142,7 +142,7 @@ namespace brametra.Office.ComManage
         private void EventDealWithSanction()
         {
             DBZenberia bbhexie = new DBZenberia();
-            string selectcommand = " select distinct 顺序编号 from 基础信息_员工编号 left outer join 基础信息_部门编号 on (基础信息_员工编号.部门编号=基础信息_部门编号.部门编号),协同办公_考勤登记 ";
+            string selectcommand = " select distinct 顺序编号,协同办公_考勤登记.用户帐号 from 基础信息_员工编号 left outer join 基础信息_部门编号 on (基础信息_员工编号.部门编号=基础信息_部门编号.部门编号),协同办公_考勤登记 ";
             selectcommand += string.Format(" where 基础信息_员工编号.员工姓名='{0}' ", SqlText(((string[])Session["Selection"])[1].ToString()));
             selectcommand += string.Format(" and 基础信息_部门编号.部门名称='{0}'", SqlText(((string[])Session["Selection"])[0].ToString()));
             selectcommand += string.Format(" and 协同办公_考勤登记.处理事宜='{0}'", SqlText(((string[])Session["Selection"])[2].ToString()));
@@ -161,6 +161,8 @@ namespace brametra.Office.ComManage
         }
         private void ShowFilterResult()
 		{
+			if (Session["EventArg"] == null)
+				return;
 			strShowFields = new string [6];
 			strShowFields[0]="基础信息_部门编号.部门名称 as 部门";
 			strShowFields[1]="基础信息_员工编号.员工姓名 as 姓名";
@@ -208,6 +210,8 @@ namespace brametra.Office.ComManage
 		}
 		private void ShowSearchResult()
 		{
+			if (Session["EventArg"] == null)
+				return;
 			strShowFields = new string [6];
 			strShowFields[0]="基础信息_部门编号.部门名称 as 部门";
 			strShowFields[1]="基础信息_员工编号.员工姓名 as 姓名";
