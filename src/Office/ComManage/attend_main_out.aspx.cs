@@ -36,13 +36,13 @@ namespace brametra.Office.ComManage
 			    {
 					case "NoSanction":
                         EventDealWithNoSanction();
-                        ShowAll();
                         DealwithMessage();
+                        ShowAll();
 					    break;
 					case "Sanction":
 						EventDealWithSanction();
-                        ShowAll();
                         DealwithMessage();
+                        ShowAll();
 						break;
                     case "delete":
 						DeleteAnnal();
@@ -72,10 +72,10 @@ namespace brametra.Office.ComManage
             strSQL+=" where 基础信息_员工编号.用户帐号=协同办公_考勤登记.用户帐号 ";
             strSQL+=" and 协同办公_考勤登记.考勤登记类型='1' ";
             strSQL+=string.Format(" and 基础信息_部门编号.部门名称='{0}'",((string[])Session["Selection"])[0].ToString());
-            strSQL+=string.Format(" and 基础信息_员工编号.员工名称='{0}'",((string[])Session["Selection"])[1].ToString());
+            strSQL+=string.Format(" and 基础信息_员工编号.员工姓名='{0}'",((string[])Session["Selection"])[1].ToString());
             strSQL+=string.Format(" and 协同办公_考勤登记.处理事宜='{0}'",((string[])Session["Selection"])[2].ToString());
-            strSQL+=string.Format(" and 协同办公_考勤登记.开始日期='{0}'",((string[])Session["Selection"])[3].ToString());
-            strSQL+=string.Format(" and 协同办公_考勤登记.结束日期='{0}'",((string[])Session["Selection"])[4].ToString());
+            strSQL+=string.Format(" and 协同办公_考勤登记.外出欲出发时间='{0}'",((string[])Session["Selection"])[3].ToString());
+            strSQL+=string.Format(" and 协同办公_考勤登记.外出欲归来时间='{0}'",((string[])Session["Selection"])[4].ToString());
             strSQL+=" and 状态<>'1'";
 			DBZenberia DBZenberia1 =new DBZenberia();
 
@@ -113,8 +113,8 @@ namespace brametra.Office.ComManage
             strSQL+=string.Format(" where 基础信息_员工编号.员工姓名='{0}' ",((string[])Session["Selection"])[1].ToString());
             strSQL+=string.Format(" and 基础信息_部门编号.部门名称='{0}'",((string[])Session["Selection"])[0].ToString());
             strSQL+=string.Format(" and 协同办公_考勤登记.处理事宜='{0}'",((string[])Session["Selection"])[2].ToString());
-            strSQL+=string.Format(" and 协同办公_考勤登记.开始日期='{0}'",((string[])Session["Selection"])[3].ToString());
-            strSQL+=string.Format(" and 协同办公_考勤登记.结束日期='{0}'",((string[])Session["Selection"])[4].ToString());
+            strSQL+=string.Format(" and 协同办公_考勤登记.外出欲出发时间='{0}'",((string[])Session["Selection"])[3].ToString());
+            strSQL+=string.Format(" and 协同办公_考勤登记.外出欲归来时间='{0}'",((string[])Session["Selection"])[4].ToString());
             strSQL+=" and 基础信息_员工编号.用户帐号=协同办公_考勤登记.用户帐号";
             strSQL+=" and 协同办公_考勤登记.状态='1'";
             strSQL+=" and 协同办公_考勤登记.考勤登记类型='1'";
@@ -136,8 +136,8 @@ namespace brametra.Office.ComManage
             strSQL+=string.Format(" where 基础信息_员工编号.员工姓名='{0}' ",((string[])Session["Selection"])[1].ToString());
             strSQL+=string.Format(" and 基础信息_部门编号.部门名称='{0}'",((string[])Session["Selection"])[0].ToString());
             strSQL+=string.Format(" and 协同办公_考勤登记.处理事宜='{0}'",((string[])Session["Selection"])[2].ToString());
-            strSQL+=string.Format(" and 协同办公_考勤登记.开始日期='{0}'",((string[])Session["Selection"])[3].ToString());
-            strSQL+=string.Format(" and 协同办公_考勤登记.结束日期='{0}'",((string[])Session["Selection"])[4].ToString());
+            strSQL+=string.Format(" and 协同办公_考勤登记.外出欲出发时间='{0}'",((string[])Session["Selection"])[3].ToString());
+            strSQL+=string.Format(" and 协同办公_考勤登记.外出欲归来时间='{0}'",((string[])Session["Selection"])[4].ToString());
             strSQL+=" and 基础信息_员工编号.用户帐号=协同办公_考勤登记.用户帐号";
             strSQL+=" and 协同办公_考勤登记.状态='1'";
             strSQL+=" and 协同办公_考勤登记.考勤登记类型='1'";
@@ -155,6 +155,8 @@ namespace brametra.Office.ComManage
 
 		private void ShowFilterResult()
 		{
+			if (Session["EventArg"] == null)
+				return;
 			System.Data.SqlClient.SqlCommand cmd = new System.Data.SqlClient.SqlCommand();
 			cmd.Connection =this.sqlConnection1;
 			strShowFields = new string[6];
@@ -206,6 +208,8 @@ namespace brametra.Office.ComManage
 
 		private void ShowSearchResult()
 		{
+			if (Session["EventArg"] == null)
+				return;
 			strShowFields = new string[6];
             strShowFields[0]="基础信息_部门编号.部门名称 as 部门";
             strShowFields[1]="基础信息_员工编号.员工姓名 as 姓名";
@@ -314,11 +318,11 @@ namespace brametra.Office.ComManage
                 strSQL+=" where 基础信息_员工编号.用户帐号=协同办公_考勤登记.用户帐号 ";
                             strSQL+=" and 协同办公_考勤登记.考勤登记类型='1'";
                             strSQL+=" and 协同办公_考勤登记.批示标记<>'2'";
-                            strSQL+=string.Format(" and 基础信息_部门编号.部门名称='{0}'",DTable.Rows[irow][0].ToString());
-                            strSQL+=string.Format(" and 基础信息_员工编号.员工姓名='{0}'",DTable.Rows[irow][1].ToString());
-                            strSQL+=string.Format(" and 协同办公_考勤登记.处理事宜='{0}'",DTable.Rows[irow][2].ToString());
-                            strSQL+=string.Format(" and 协同办公_考勤登记.外出欲出发时间='{0}'",DTable.Rows[irow][3].ToString());
-                            strSQL+=string.Format(" and 协同办公_考勤登记.外出欲归来时间='{0}'",DTable.Rows[irow][4].ToString());
+                            strSQL+=string.Format(" and 基础信息_部门编号.部门名称='{0}'",DTable.Rows[irow][0].ToString().Replace("'","''"));
+                            strSQL+=string.Format(" and 基础信息_员工编号.员工姓名='{0}'",DTable.Rows[irow][1].ToString().Replace("'","''"));
+                            strSQL+=string.Format(" and 协同办公_考勤登记.处理事宜='{0}'",DTable.Rows[irow][2].ToString().Replace("'","''"));
+                            strSQL+=string.Format(" and 协同办公_考勤登记.外出欲出发时间='{0}'",DTable.Rows[irow][3].ToString().Replace("'","''"));
+                            strSQL+=string.Format(" and 协同办公_考勤登记.外出欲归来时间='{0}'",DTable.Rows[irow][4].ToString().Replace("'","''"));
                 
 
                 DBZenberia DBZenberia1 = new DBZenberia();
@@ -355,7 +359,7 @@ namespace brametra.Office.ComManage
         #region # 事件dealwith函数
 		private void DataGridPro1_OnSelectionChanged(ref DataGrid theDataGrid,bool[] arr_bSelection,int iMouseClickedRowIndex)
         {
-            string[] sa = new String[2];
+            string[] sa = new String[5];
             //取得最近一次被选中的行的序号
             int iSelectedIndex = DataGridPro1.GetFirstSelectedItemIndex();
             if(iSelectedIndex==-1)
@@ -366,6 +370,9 @@ namespace brametra.Office.ComManage
             }
             sa[0] = DataGridPro1.theDataGrid.Items[iSelectedIndex].Cells[0].Text;
             sa[1] = DataGridPro1.theDataGrid.Items[iSelectedIndex].Cells[1].Text;
+            sa[2] = DataGridPro1.theDataGrid.Items[iSelectedIndex].Cells[2].Text;
+            sa[3] = DataGridPro1.theDataGrid.Items[iSelectedIndex].Cells[3].Text;
+            sa[4] = DataGridPro1.theDataGrid.Items[iSelectedIndex].Cells[4].Text;
 
             
             Session.Add("Toolbarout",DataGridPro1.theDataGrid.Items[iSelectedIndex].Cells[5].Text.Replace("出外申请","0").Replace("现行在外","1").Replace("外出归来","2"));
