@@ -61,7 +61,7 @@ namespace brametra.Office.ComManage.carInfoManage
 			db.ExecuteSelectCommand(sqlString,"车辆登记表");
 			dt = (DataTable)db.theDataSet.Tables["车辆登记表"];
 			
-            if (dt == null)
+            if (dt == null || dt.Rows.Count == 0)
             {
                 JSUtil.Alert(this,"无记录可添！");
                 return;
