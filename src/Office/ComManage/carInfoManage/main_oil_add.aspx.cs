@@ -127,8 +127,8 @@ namespace brametra.Office.ComManage.carInfoManage
 		
 		me.Connection = sqlConnection1; 
 		sqlConnection1.Open();
-		me.ExecuteNonQuery();
-        sqlConnection1.Close(); 
+		try { me.ExecuteNonQuery(); }
+		finally { sqlConnection1.Close(); }
 	}
 	private void EditRow()
 	{
@@ -227,8 +227,8 @@ namespace brametra.Office.ComManage.carInfoManage
 
 		me.Connection = sqlConnection1; 
 		sqlConnection1.Open();
-		me.ExecuteNonQuery();
-		sqlConnection1.Close();	
+		try { me.ExecuteNonQuery(); }
+		finally { sqlConnection1.Close(); }
 	
 		return true;
 	}
