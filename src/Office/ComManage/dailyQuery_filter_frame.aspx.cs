@@ -103,9 +103,9 @@ namespace brametra.Office.ComManage
                     onBtn.ImageUrl = "../../images/yes.png";
                 }
 
-                this.txtFilterClause.Text = this.txtFilterClause.Text +
-                    this.ddlLogic.SelectedItem.Value + this.ddlField.SelectedItem.Text + this.ddlOperator.SelectedItem.Value;
-                this.txtFilterClause.Text = this.txtFilterClause.Text + "'" + val + "' \n";
+                ViewState["FilterClause"] = Convert.ToString(ViewState["FilterClause"]) +
+                    this.ddlLogic.SelectedItem.Value + this.ddlField.SelectedItem.Text + this.ddlOperator.SelectedItem.Value + "'" + val + "' \n";
+                this.txtFilterClause.Text = Convert.ToString(ViewState["FilterClause"]);
 
                 if (ddlLogic.SelectedIndex == 0)
                 {
@@ -137,6 +137,7 @@ namespace brametra.Office.ComManage
             else if (sender.ToString() == "ToolbarButton - btnClear")
             {
                 this.txtFilterClause.Text = "";
+                ViewState["FilterClause"] = "";
                 Toolbar1.Items[0].Enabled = false;
                 ToolbarButton tbbtn = (ToolbarButton)Toolbar1.Items[0];
                 tbbtn.ImageUrl = "../../images/yes_.png";
@@ -148,7 +149,7 @@ namespace brametra.Office.ComManage
                 //日程安排的SQL字符串
                 SqlCommand mySqlCommand = new SqlCommand();
                 mySqlCommand.Connection = sqlConnection1;
-                mySqlCommand.CommandText = "select * from 协同办公_日程安排,基础信息_员工编号   where 基础信息_员工编号.用户帐号=协同办公_日程安排.用户帐号 and " + this.txtFilterClause.Text;
+                mySqlCommand.CommandText = "select * from 协同办公_日程安排,基础信息_员工编号   where 基础信息_员工编号.用户帐号=协同办公_日程安排.用户帐号 and " + Convert.ToString(ViewState["FilterClause"]);
                 sqlConnection1.Open();
                 SqlDataReader sqlReader;
                 try
@@ -165,7 +166,7 @@ namespace brametra.Office.ComManage
                 sqlConnection1.Close();
 
                 Session.Add("Event", "Filter");
-                Session.Add("EventArg", this.txtFilterClause.Text);
+                Session.Add("EventArg", Convert.ToString(ViewState["FilterClause"]));
                 JSUtil.ExecuteBlock(this, "window.returnValue=\"SubmitForm\";");
                 JSUtil.CloseWindow(this);
             }
