@@ -79,6 +79,8 @@ namespace brametra.Office.ComManage
 		}
 		private void ShowFilterResult()
 		{
+			if (Session["EventArg"] == null)
+				return;
 			System.Data.SqlClient.SqlCommand command1= new System.Data.SqlClient.SqlCommand();
 			command1.Connection=sqlConnection1;
 			command1.CommandText = "select " + strShowFields[0];
@@ -109,6 +111,8 @@ namespace brametra.Office.ComManage
 
 		private void ShowSearchResult()
 		{
+			if (Session["EventArg"] == null)
+				return;
 			System.Data.SqlClient.SqlCommand command1= new System.Data.SqlClient.SqlCommand();
 			command1.Connection=sqlConnection1;
 			command1.CommandText = "select " + strShowFields[0];
