@@ -83,6 +83,13 @@ namespace brametra.Office.ComManage
 			try
 			{
 				cmd.Parameters.Add("@RecordId", SqlDbType.NVarChar).Value = str[6];
+				cmd.Parameters.Add("@Uid", SqlDbType.NVarChar).Value = Session["uid"].ToString();
+				cmd.CommandText = " select count(*) from 协同办公_流程步骤 where 文件记录编号=@RecordId and 用户帐号=@Uid ";
+				if(Convert.ToInt32(cmd.ExecuteScalar())==0)
+				{
+					sqlConnection1.Close();
+					return;
+				}
 				cmd.CommandText = " delete from  协同办公_流程步骤 where  文件记录编号=@RecordId  ";	 			 
 				cmd.ExecuteNonQuery();				
 				cmd.CommandText = " delete from 协同办公_打印汇总 where  文件记录编号=@RecordId ";	 
