@@ -87,7 +87,7 @@ namespace brametra.office.ComManage
                     cmd.ExecuteNonQuery();
                     string strSQL = " select 文件记录编号 from 协同办公_流程汇总"
                                               + "  where 文件记录名称='" + this.TextBox1.Text.ToString().Replace("'", "''") + "'"
-                                              + "  and 流程编号=" + (b).ToString() + "  ";
+                                              + "  and 流程编号=" + (b).ToString() + "  order by 文件记录编号 desc ";
                     DBZenberia db = new DBZenberia();
                     db.ExecuteSelectCommand(strSQL, "流程汇总12");
                     DataTable Rs = db.theDataSet.Tables["流程汇总12"];
