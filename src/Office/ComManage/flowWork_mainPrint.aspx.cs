@@ -188,7 +188,7 @@ namespace brametra.Office.ComManage
 				{
 					strValue=strValue+" <td nowrap width=\"120\">"+DTable.Rows[i]["打印项名称"].ToString()+"</td> <td width=\"130\"> ";
 					strValue+=" <P style=\"DISPLAY: block; VISIBILITY: visible; OVERFLOW: hidden; \"> ";
-					strValue=strValue+"  &nbsp"+TableSource.Rows[i]["打印内容"].ToString() +"</td>";
+					strValue=strValue+"  &nbsp"+PrintContent(TableSource,DTable.Rows[i]) +"</td>";
 					if(DTable.Rows[i]["此字段之后换行"].ToString()=="是        "|| DTable.Rows[i]["此字段之后换行"].ToString()=="是")
 					{
 						strValue+=" </tr> <tr class=\"TableData\">";				
@@ -208,7 +208,7 @@ namespace brametra.Office.ComManage
 					strValue=strValue+" <tr valign=\"top\">  ";
 					strValue=strValue+" <td colspan=\""+(MaxColSpan-1)+"\">   " ;
 					strValue+=" <P style=\"DISPLAY: block; VISIBILITY: visible; OVERFLOW: hidden; \">  ";
-					strValue=strValue+"  &nbsp"+TableSource.Rows[i]["打印内容"]+"</P></td></tr>  " ;
+					strValue=strValue+"  &nbsp"+PrintContent(TableSource,DTable.Rows[i])+"</P></td></tr>  " ;
 					strValue=strValue+"  </table> </td> " ;						
 					strValue=strValue+" </tr> <tr class=\"TableData\">";				
 				}
@@ -217,6 +217,17 @@ namespace brametra.Office.ComManage
 			strValue=strValue+" </tr> ";
 			strValue=strValue+"</table>  " ; 	
 			JSUtil.RegisterStartupScript(this, @strValue);  
+		}
+		private string PrintContent(DataTable TableSource,DataRow option)
+		{
+			foreach(DataRow row in TableSource.Rows)
+			{
+				if(row["打印项编号"].ToString()==option["打印项编号"].ToString())
+				{
+					return HttpUtility.HtmlEncode(row["打印内容"].ToString());
+				}
+			}
+			return "";
 		}
 		#region Web 窗体设计器生成的代码
 		override protected void OnInit(EventArgs e)
