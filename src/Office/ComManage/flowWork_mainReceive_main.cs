@@ -207,11 +207,13 @@ namespace brametra.Office.ComManage
             System.Data.SqlClient.SqlCommand myCommand = new System.Data.SqlClient.SqlCommand();
             myCommand.Connection=this.sqlConnection1;
             this.sqlConnection1.Open();
+            System.Data.SqlClient.SqlDataReader jsd=null;
+            try
+            {
             
             myCommand.CommandText="  select 可写字段名 from 协同办公_步骤名称 where  流程编号=@flowNo  and 步骤编号=@stepNo" ;
             myCommand.Parameters.Add(new System.Data.SqlClient.SqlParameter("@flowNo",str[7]));
             myCommand.Parameters.Add(new System.Data.SqlClient.SqlParameter("@stepNo",str[4]));
-            System.Data.SqlClient.SqlDataReader jsd;
             jsd=myCommand.ExecuteReader();
             if (!jsd.Read())
             {
@@ -267,13 +269,13 @@ namespace brametra.Office.ComManage
                         {
                             if (DTable.Rows[k]["打印项名称"].ToString()==ce[temp])
                             {		
-                                rst=rst+"<b style=\"FONT-SIZE: 12pt; COLOR: blue\">"+DTable.Rows[k]["打印项名称"].ToString()+"</b>&nbsp;&nbsp;&nbsp;&nbsp;<input type=\"text\" name=\"Name"+k.ToString()+"\" size=\""+DTable.Rows[k]["宽度"].ToString()+"\" value=\""+Server.HtmlEncode(moon.Rows[k]["打印内容"].ToString())+"\">";
+                                rst=rst+"<b style=\"FONT-SIZE: 12pt; COLOR: blue\">"+DTable.Rows[k]["打印项名称"].ToString()+"</b>&nbsp;&nbsp;&nbsp;&nbsp;<input type=\"text\" name=\"Name"+k.ToString()+"\" size=\""+DTable.Rows[k]["宽度"].ToString()+"\" value=\""+Server.HtmlEncode(k<moon.Rows.Count?moon.Rows[k]["打印内容"].ToString():"")+"\">";
                                 break;
                             }
                         }
                         if (ce.Length!=0 && temp== ce.Length && DTable.Rows[k]["打印项名称"].ToString()!=ce[ce.Length-1])
                         {
-                            rst=rst+"<b style=\"FONT-SIZE: 12pt\">"+DTable.Rows[k]["打印项名称"].ToString()+"&nbsp;&nbsp;&nbsp;&nbsp;<input type=\"text\" name=\"Name"+k.ToString()+"\" readonly size=\""+DTable.Rows[k]["宽度"].ToString()+"\"  value=\""+Server.HtmlEncode(moon.Rows[k]["打印内容"].ToString())+"\">";
+                            rst=rst+"<b style=\"FONT-SIZE: 12pt\">"+DTable.Rows[k]["打印项名称"].ToString()+"&nbsp;&nbsp;&nbsp;&nbsp;<input type=\"text\" name=\"Name"+k.ToString()+"\" readonly size=\""+DTable.Rows[k]["宽度"].ToString()+"\"  value=\""+Server.HtmlEncode(k<moon.Rows.Count?moon.Rows[k]["打印内容"].ToString():"")+"\">";
                         }
                         if (DTable.Rows[k]["此字段之后换行"].ToString()=="是        " ||DTable.Rows[k]["此字段之后换行"].ToString()=="是")
                         {
@@ -290,12 +292,12 @@ namespace brametra.Office.ComManage
                         {
                             if (DTable.Rows[k]["打印项名称"].ToString()==ce[temp])
                             {		
-                                rst=rst+"<b style=\"FONT-SIZE: 12pt; COLOR: blue\">"+DTable.Rows[k]["打印项名称"].ToString()+"</b>&nbsp;&nbsp;&nbsp;&nbsp;<center><textarea cols="+DTable.Rows[k]["宽度"]+" rows="+DTable.Rows[k]["高度"]+"  name=\"Name"+k.ToString()+"\"   >"+ Server.HtmlEncode(moon.Rows[k]["打印内容"].ToString())+"</textarea></center>";
+                                rst=rst+"<b style=\"FONT-SIZE: 12pt; COLOR: blue\">"+DTable.Rows[k]["打印项名称"].ToString()+"</b>&nbsp;&nbsp;&nbsp;&nbsp;<center><textarea cols="+DTable.Rows[k]["宽度"]+" rows="+DTable.Rows[k]["高度"]+"  name=\"Name"+k.ToString()+"\"   >"+ Server.HtmlEncode(k<moon.Rows.Count?moon.Rows[k]["打印内容"].ToString():"")+"</textarea></center>";
                                 break;
                             }
                         }
                         if(ce.Length!=0 && temp==ce.Length && DTable.Rows[k]["打印项名称"].ToString() != ce[ce.Length-1])
-                            rst=rst+"<b style=\"FONT-SIZE: 12pt\">"+DTable.Rows[k]["打印项名称"].ToString()+"&nbsp;&nbsp;&nbsp;&nbsp;<center><textarea cols="+DTable.Rows[k]["宽度"]+" rows="+DTable.Rows[k]["高度"]+ " readonly  name=\"Name" + k.ToString()  + "\"   >" + Server.HtmlEncode(moon.Rows[k]["打印内容"].ToString()) + "</textarea></center>";
+                            rst=rst+"<b style=\"FONT-SIZE: 12pt\">"+DTable.Rows[k]["打印项名称"].ToString()+"&nbsp;&nbsp;&nbsp;&nbsp;<center><textarea cols="+DTable.Rows[k]["宽度"]+" rows="+DTable.Rows[k]["高度"]+ " readonly  name=\"Name" + k.ToString()  + "\"   >" + Server.HtmlEncode(k<moon.Rows.Count?moon.Rows[k]["打印内容"].ToString():"") + "</textarea></center>";
                             
                         if (DTable.Rows[k]["此字段之后换行"].ToString()=="是        " ||DTable.Rows[k]["此字段之后换行"].ToString()=="是")
                         {
@@ -311,6 +313,15 @@ namespace brametra.Office.ComManage
                 rst=rst+"</table>";
                 JSUtil.RegisterStartupScript(this,rst);
             }
+            }
+            finally
+            {
+                if (jsd!=null)
+                {
+                    jsd.Close();
+                }
+                this.sqlConnection1.Close();
+            }
         }
 
         private void ReceiveEvent()
@@ -319,6 +330,8 @@ namespace brametra.Office.ComManage
             System.Data.SqlClient.SqlCommand myCommand = new System.Data.SqlClient.SqlCommand();
             myCommand.Connection=this.sqlConnection1;
             this.sqlConnection1.Open();
+            try
+            {
             DTable=(System.Data.DataTable)this.ViewState["DTable"];
             if(DTable==null || DTable.Rows.Count<1)
             {
@@ -376,6 +389,11 @@ namespace brametra.Office.ComManage
                     break;
                 }
             
+            }
+            }
+            finally
+            {
+                this.sqlConnection1.Close();
             }
         }
 
