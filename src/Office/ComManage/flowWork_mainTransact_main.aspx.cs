@@ -36,7 +36,7 @@ namespace brametra.office.ComManage
                         " where 协同办公_步骤名称.流程编号=协同办公_流程名称.流程编号 "+
                         " and  协同办公_流程名称.流程编号=@flowId  ";
                     DataTable dtStepName=SelectTable(verystr,"步骤名称",new SqlParameter("@flowId",content[7]));
-                    if(content[4].CompareTo(dtStepName.Rows.Count.ToString())<0)
+                    if(Convert.ToInt32(content[4])<dtStepName.Rows.Count)
                     {
                         TableInit1(content[6],content[7]);
                         DataGridInit((int.Parse(content[4])+1).ToString(),content[7],dtStepName);
