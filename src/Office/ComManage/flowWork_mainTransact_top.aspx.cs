@@ -32,7 +32,7 @@ namespace brametra.office.ComManage
                     adapter.SelectCommand.Parameters.Add(new SqlParameter("@flowId",content[7]));
                     DataTable dtStepName=new DataTable("步骤名称");
                     adapter.Fill(dtStepName);
-                    if(content[4].CompareTo(dtStepName.Rows.Count.ToString())<0)
+                    if(Convert.ToInt32(content[4])<dtStepName.Rows.Count)
                     {
                         return;
                     }
