@@ -126,6 +126,8 @@ namespace brametra.Office.ComManage
             sqlCommand1.Connection=sqlConnection1;
 			
             sqlConnection1.Open();
+            SqlTransaction trans=sqlConnection1.BeginTransaction();
+            sqlCommand1.Transaction=trans;
             try
             {
                 sqlCommand1.CommandText=" update 协同办公_流程步骤 set   流程状态='已接收'   where 文件记录编号=@fileId"
@@ -138,6 +140,7 @@ namespace brametra.Office.ComManage
                 string verystr=" select 用户帐号, 步骤创建时间 from 协同办公_流程步骤 where  文件记录编号=@fileId"+
                     "  and   流程状态='未接收' ";
                 SqlDataAdapter adapter=new SqlDataAdapter(verystr,sqlConnection1);
+                adapter.SelectCommand.Transaction=trans;
                 adapter.SelectCommand.Parameters.Add(new SqlParameter("@fileId",str[6]));
                 DataTable dtTemp=new DataTable("协同办公_流程步骤");
                 adapter.Fill(dtTemp);
@@ -152,9 +155,11 @@ namespace brametra.Office.ComManage
                 sqlCommand1.CommandText=" delete from  协同办公_流程步骤";
                 sqlCommand1.CommandText+=" where  文件记录编号=@fileId  and   流程状态='未接收' ";
                 sqlCommand1.ExecuteNonQuery();
+                trans.Commit();
             }
             catch(Exception ex)
             {
+                trans.Rollback();
                 JSUtil.Alert(this,ex.Message.ToString());
                 sqlConnection1.Close();
                 return;
@@ -311,7 +316,7 @@ namespace brametra.Office.ComManage
                                                            "协同办公_流程名称.流程名称,协同办公_流程名称.流程类型 ,协同办公_流程步骤.流程状态",
                                                            "协同办公_流程名称,协同办公_流程汇总,协同办公_流程步骤",
                                                            "协同办公_流程步骤.文件记录编号=协同办公_流程汇总.文件记录编号 " +
-                                                           "  and 协同办公_流程名称.流程编号=协同办公_流程名称.流程编号  "
+                                                           "  and 协同办公_流程名称.流程编号=协同办公_流程汇总.流程编号  "
                                                        };
                     JSUtil.OpenDialog(this,"../../CommonUtility/xuUtility/filter.htm",385,320,@"parent.frames[""frame_main""].flowWork_main");
                 }
