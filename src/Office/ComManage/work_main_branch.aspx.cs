@@ -59,6 +59,8 @@ namespace brametra.Office.ComManage
 		
 		private void ShowFilterResult()
 		{
+			if(Session["EventArg"] == null)
+				return;
 			strShowFields = new string[4];
 			strShowFields[0] = "部门名称";
 			strShowFields[1] = "年月";
@@ -105,6 +107,8 @@ namespace brametra.Office.ComManage
 
 		private void ShowSearchResult()
 		{
+			if(Session["EventArg"] == null)
+				return;
 			//你可以从Search event 传递过来的结果中选出你想要显示的栏位。也可以直接指定数据库表中
 			//的栏位名字
 			strShowFields = new string[4];
