@@ -51,6 +51,7 @@ namespace brametra.Office.ComManage
 		}
 		private void ShowFilterResult()
 		{
+			if (Session["EventArg"]==null) return;
 			strShowFields = new string[]{"部门名称","年月","预算金额","实际领用金额"};
 			SqlCommand command= new SqlCommand();
 			command.Connection=sqlConnection1;
@@ -82,6 +83,7 @@ namespace brametra.Office.ComManage
 		}
 		private void ShowSearchResult()
 		{
+			if (Session["EventArg"]==null) return;
 			strShowFields = new string[]{"部门名称","年月","预算金额","实际领用金额"};
 			SqlCommand command= new SqlCommand();
 			command.Connection=sqlConnection1;
