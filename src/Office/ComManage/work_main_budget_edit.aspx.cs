@@ -25,7 +25,7 @@ namespace brametra.Office.ComManage
 		{
 			// 在此处放置用户代码以初始化页面			
 			
-			if (Session["Selection"]!=null&&Session["Selection"].ToString()!="")
+			if (!IsPostBack&&Session["Selection"]!=null&&Session["Selection"].ToString()!="")
 			{
 				ShowAll();
 			}		
@@ -53,6 +53,7 @@ namespace brametra.Office.ComManage
 
 			string strSQL=string.Format(" update  协同办公_用品预算 set 年月='{0}',预算金额='{1}', 实际领用金额='{2}'",strmonth,budget,receive);
 			strSQL+=string.Format(" where 部门编号='{0}'",DTable.Rows[0][0].ToString());
+			strSQL+=string.Format(" and 年月='{0}'",((string[]) Session["Selection"])[1].ToString().Replace("'","''"));
 			DBZenberia d= new DBZenberia();
 			d.ExecuteSelectCommand(strSQL,"销售订单_地区商品");
 		}
