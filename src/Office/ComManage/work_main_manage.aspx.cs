@@ -92,18 +92,25 @@ namespace brametra.Office.ComManage
 		{
 			return s==null?null:s.Replace("'","''");
 		}
+		private static string CellText(string s)
+		{
+			return s==null||s=="&nbsp;"?"":HttpUtility.HtmlDecode(s);
+		}
 		private void DeleteAll()
 		{
 			string SqlComm="select distinct 类别编号 from 协同办公_用品类别 ";
-			SqlComm+=string.Format(" where 类别名称 ='{0}'",SqlText(((string[])Session["Selection"])[1].ToString()));
+			SqlComm+=string.Format(" where 类别名称 ='{0}'",SqlText(CellText(((string[])Session["Selection"])[1].ToString())));
 			DBZenberia db1=new DBZenberia();
 			db1.ExecuteSelectCommand(SqlComm,"协同办公_用品类别");
 			DTable=db1.theDataSet.Tables["协同办公_用品类别"];
 			SqlComm="delete from 协同办公_用品库存 where  ";
-			SqlComm+=string.Format("   用品名称='{0}'",SqlText(((string[]) Session["Selection"])[0].ToString()));
-			SqlComm+=string.Format(" and 类别编号='{0}'",SqlText(DTable.Rows[0][0].ToString()));
-			SqlComm+=string.Format(" and  规格='{0}'",SqlText(((string[])Session["Selection"])[2].ToString()));
-			SqlComm+=string.Format(" and 单位='{0}'",SqlText(((string[]) Session["Selection"])[3].ToString()));
+			SqlComm+=string.Format("   用品名称='{0}'",SqlText(CellText(((string[]) Session["Selection"])[0].ToString())));
+			if(DTable.Rows.Count>0)
+				SqlComm+=string.Format(" and 类别编号='{0}'",SqlText(DTable.Rows[0][0].ToString()));
+			else
+				SqlComm+=" and (类别编号 is null or 类别编号 not in (select 类别编号 from 协同办公_用品类别))";
+			SqlComm+=string.Format(" and  isnull(规格,'')='{0}'",SqlText(CellText(((string[])Session["Selection"])[2].ToString())));
+			SqlComm+=string.Format(" and isnull(单位,'')='{0}'",SqlText(CellText(((string[]) Session["Selection"])[3].ToString())));
 			DBZenberia db=new DBZenberia();
 			db.ExecuteSelectCommand(SqlComm,"协同办公_用品库存");
 
@@ -144,6 +151,8 @@ namespace brametra.Office.ComManage
 
 		private void ShowFilterResult()
 		{
+			if(Session["EventArg"]==null)
+				return;
 			strShowFields=new string[7];
 			strShowFields[0]="协同办公_用品库存.用品名称  as 办公用品名称";
 			strShowFields[1]="协同办公_用品类别.类别名称 as 所属类别 ";
@@ -192,6 +201,8 @@ namespace brametra.Office.ComManage
 		}
 		private void ShowSearchResult()
 		{
+			if(Session["EventArg"]==null)
+				return;
 			strShowFields=new string[7];
 			strShowFields[0]="协同办公_用品库存.用品名称  as 办公用品名称";
 			strShowFields[1]="协同办公_用品类别.类别名称 as 所属类别 ";
