@@ -40,7 +40,7 @@ namespace brametra.BaseInfo.CorporationInfo
 			{
 
 				strs=(string[])Session["ShowFields"];
-				for (int i=2;i<strs.GetUpperBound(0);i++)
+				for (int i=2;i<=strs.GetUpperBound(0);i++)
 				{
 					ListItem litem=new ListItem(strs[i],strs[i]);
 					ddlField.Items.Add(litem);
