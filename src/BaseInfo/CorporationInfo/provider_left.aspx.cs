@@ -86,7 +86,7 @@ namespace brametra.BaseInfo.CorporationInfo
 		}
 		private void FillDataSet_FLBH()
 		{
-			theSqlSelectCommand.CommandText="SELECT 分类编号, 分类名称   FROM 基础信息_供应商分类";
+			theSqlSelectCommand.CommandText="SELECT 分类编号, 分类名称   FROM 基础信息_供应商分类 ORDER BY 分类编号";
 			theSqlDataAdapter.Fill(theDataSet,"供应商分类_分类编号_分类名称");
 		}
 

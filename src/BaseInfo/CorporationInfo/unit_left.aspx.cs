@@ -120,7 +120,7 @@ namespace brametra.BaseInfo.CorporationInfo
 
 		private void FillDataSet_FLBH()
 		{
-			theSqlSelectCommand.CommandText = "select 部门编号,部门名称 from 基础信息_部门编号";
+			theSqlSelectCommand.CommandText = "select 部门编号,部门名称 from 基础信息_部门编号 order by 部门编号";
 			theSqlDataAdapter.Fill(theDataSet,"部门编号_部门编号_部门名称");
 		}
 

@@ -88,7 +88,7 @@ namespace brametra.BaseInfo.EquipmentInfo
 		{
 			System.Data.SqlClient.SqlCommand mycom=new System.Data.SqlClient.SqlCommand();
 			mycom.Connection=this.sqlConnection1;
-			mycom.CommandText="select 分类编号,分类名称 from 工艺路线_量具分类 ";	//取量具分类
+			mycom.CommandText="select 分类编号,分类名称 from 工艺路线_量具分类 order by 分类编号 ";	//取量具分类
 			this.sqlConnection1.Open();
 			System.Data.SqlClient.SqlDataReader mydr=mycom.ExecuteReader();
 			this.TreeView1.Nodes.Clear();

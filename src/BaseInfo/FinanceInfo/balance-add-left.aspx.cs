@@ -118,7 +118,7 @@ namespace brametra.BaseInfo.FinanceInfo
 		//填充数据集
 		private void FillDataSet_FLBH()
 		{
-			theSqlSelectCommand.CommandText = "Select 结算编号, 结算名称 From 基础信息_结算方式";
+			theSqlSelectCommand.CommandText = "Select 结算编号, 结算名称 From 基础信息_结算方式 order by 结算编号";
 
 			theSqlDataAdapter.Fill(theDataSet, "结算方式_结算编号_结算名称");
 

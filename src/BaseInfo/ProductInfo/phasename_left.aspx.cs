@@ -126,7 +126,7 @@ namespace brametra.BaseInfo.ProductInfo
         {
             SqlCommand sqlCommand1 = new SqlCommand();
             sqlCommand1.Connection=this.sqlConnection1;
-            sqlCommand1.CommandText="select 分类编号,分类名称 from 工艺路线_工序分类 " ;
+            sqlCommand1.CommandText="select 分类编号,分类名称 from 工艺路线_工序分类 order by 分类编号 " ;
             this.sqlConnection1.Open();
 
             SqlDataReader dreader;

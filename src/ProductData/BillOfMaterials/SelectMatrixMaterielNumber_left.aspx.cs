@@ -130,7 +130,7 @@ namespace brametra.ProductData.BillOfMaterials
 			SqlCommand cmd = new SqlCommand();
 			cmd.Connection = this.sqlConnection1;
 			
-			cmd.CommandText = 	"select 分类编号,分类名称 from 物料档案_物料分类 ";
+			cmd.CommandText = 	"select 分类编号,分类名称 from 物料档案_物料分类 order by 分类编号 ";
 			
 			sqlConnection1.Open();
 			SqlDataReader theReader = cmd.ExecuteReader();

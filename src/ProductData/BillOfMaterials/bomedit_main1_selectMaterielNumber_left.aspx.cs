@@ -110,7 +110,7 @@ namespace brametra.ProductData.BillOfMaterials
 		{
 			SqlCommand sqlCommand1 = new SqlCommand();
 			sqlCommand1.Connection = this.sqlConnection1;
-			sqlCommand1.CommandText = "select 分类编号,分类名称 from 物料档案_物料分类 ";
+			sqlCommand1.CommandText = "select 分类编号,分类名称 from 物料档案_物料分类 order by 分类编号 ";
 
 			this.sqlConnection1.Open();
 			SqlDataReader myReader = sqlCommand1.ExecuteReader();

@@ -182,7 +182,7 @@ namespace brametra.ProductData.BillOfMaterials
 			else return;
 			SqlCommand dbComm2 = new SqlCommand();
 			dbComm2.Connection = sqlConnection1;
-			dbComm2.CommandText = "select 选项编号,选项名称 from 特征选项_选项编号 where 选项编号 like @OptionPrefix ";
+			dbComm2.CommandText = "select 选项编号,选项名称 from 特征选项_选项编号 where 选项编号 like @OptionPrefix order by 选项编号 ";
 			dbComm2.Parameters.Add(new SqlParameter("@OptionPrefix",FirstSelectedstrs+"%"));
 			sqlConnection1.Open();
 			SqlDataReader reader=dbComm2.ExecuteReader();

@@ -151,7 +151,7 @@ namespace brametra.ProductData.BillOfMaterials
 			sqlCommand_FLBH.Connection=this.sqlConnection1;
 			// Loads every option whose code starts with the given prefix; an empty prefix loads
 			// them all.
-			sqlCommand_FLBH.CommandText="select 选项编号,选项名称 from  特征选项_选项编号  where  选项编号 like @ItemID + '%'";
+			sqlCommand_FLBH.CommandText="select 选项编号,选项名称 from  特征选项_选项编号  where  选项编号 like @ItemID + '%' order by 选项编号";
 			sqlCommand_FLBH.Parameters.Add(new SqlParameter("@ItemID",strItemID));
 			sqlConnection1.Open();
 			SqlDataReader dbRead_FLBH=sqlCommand_FLBH.ExecuteReader();

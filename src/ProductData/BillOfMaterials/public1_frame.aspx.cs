@@ -107,7 +107,7 @@ namespace brametra.ProductData.BillOfMaterials
 		{
 			SqlCommand cmdFillTreeView = new SqlCommand();
 			cmdFillTreeView.Connection=sqlConnection1;
-			cmdFillTreeView.CommandText = "select 分类编号,分类名称 from  物料档案_物料分类";		//取出物料分类编号及其名称
+			cmdFillTreeView.CommandText = "select 分类编号,分类名称 from  物料档案_物料分类 order by 分类编号";		//取出物料分类编号及其名称
 			sqlConnection1.Open();
 			SqlDataReader dreader = cmdFillTreeView.ExecuteReader();
 			

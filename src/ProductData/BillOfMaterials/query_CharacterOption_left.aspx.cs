@@ -94,7 +94,7 @@ namespace brametra.ProductData.BillOfMaterials
 
 			SqlCommand sqlCommand1 = new SqlCommand ();
 			sqlCommand1.Connection = sqlConnection1;
-			sqlCommand1.CommandText = "select 选项编号,选项名称 from  特征选项_选项编号";
+			sqlCommand1.CommandText = "select 选项编号,选项名称 from  特征选项_选项编号 order by 选项编号";
 
 			sqlConnection1.Open();
 			SqlDataReader dataReader1 = sqlCommand1.ExecuteReader();

@@ -95,7 +95,7 @@ namespace brametra.ProductData.BillOfMaterials
 			SqlCommand xCommand;
 			xCommand=new SqlCommand();
 			xCommand.Connection=sqlConnection1;
-			xCommand.CommandText="select 分类编号,分类名称 from 物料档案_物料分类 ";
+			xCommand.CommandText="select 分类编号,分类名称 from 物料档案_物料分类 order by 分类编号 ";
 			sqlConnection1.Open();
 			SqlDataReader xReader=xCommand.ExecuteReader();
 			//首先清空所有节点

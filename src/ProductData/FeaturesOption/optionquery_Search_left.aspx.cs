@@ -110,7 +110,7 @@ namespace brametra.ProductData.FeaturesOption
             sqlCommand1.Connection =sqlConnection1;
             // Length-2 is the second-to-last level, so codes of the deepest level never enter the
             // tree; with "223" only codes of length 4 or less appear.
-            sqlCommand1.CommandText = "Select  选项编号,选项名称,选项集合,备注  from  特征选项_选项编号 where len(选项编号)<="+arrEncodeRule[arrEncodeRule.Length-2][1];
+            sqlCommand1.CommandText = "Select  选项编号,选项名称,选项集合,备注  from  特征选项_选项编号 where len(选项编号)<="+arrEncodeRule[arrEncodeRule.Length-2][1]+" order by 选项编号";
             sqlConnection1.Open();
             SqlDataReader dReader = sqlCommand1.ExecuteReader();
 
@@ -128,8 +128,8 @@ namespace brametra.ProductData.FeaturesOption
                 newNode.Text=dReader.GetValue(0).ToString() + "&nbsp &nbsp &nbsp" + dReader.GetValue(1).ToString();
                 newNode.NavigateUrl="optionquery_Search_Right.aspx?PdefineID="+Server.UrlEncode(dReader.GetValue(0).ToString())+"&PdefineName=" + Server.UrlEncode(dReader.GetValue(1).ToString())+"&Collective="+Server.UrlEncode(dReader.GetValue(2).ToString())+"&ReMark="+Server.UrlEncode(dReader.GetValue(3).ToString()); 
                 TreeView1.Target = "frame_right";
-                // Rows go in reader order with no ORDER BY, so a parent has to be read before its
-                // children or the parent lookup finds nothing.
+                // Rows come ordered by code, so a parent is read before its children and the parent
+                // lookup finds it.
                 InsertIntoTreeView(TreeView1.Nodes[0], newNode);
             }
             dReader.Close();

@@ -122,7 +122,7 @@ namespace brametra.ProductData.Item
 		private void FillDataSet_FLBH()
 		{
 			//取得分类编号、名称
-			theSqlSelectCommand.CommandText="select  分类编号,分类名称 from 物料档案_物料分类";
+			theSqlSelectCommand.CommandText="select  分类编号,分类名称 from 物料档案_物料分类 order by 分类编号";
 			
 			theSqlDataAdapter.Fill(theDataSet,"分类编号_分类名称_物料分类");
 	

@@ -96,7 +96,7 @@ namespace brametra.ProductData.Item
 		#region FillDataSet_FLBH 获取物料档案_物料分类表各节点
 		private void FillDataSet_FLBH()
 		{
-			theSqlSelectCommand.CommandText = "select  分类编号,分类名称 from 物料档案_物料分类";
+			theSqlSelectCommand.CommandText = "select  分类编号,分类名称 from 物料档案_物料分类 order by 分类编号";
 			theSqlDataAdapter.Fill(theDataSet, "分类编号_分类名称_物料分类");
 		}
 		#endregion

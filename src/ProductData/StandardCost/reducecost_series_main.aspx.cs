@@ -113,7 +113,7 @@ namespace brametra.ProductData.StandardCost
 		//读取“选项编号_选项名称”登记表
 		private void FillDataSet_FLBH()
 		{
-			string szSQLString = "Select 选项编号, 选项名称 From 特征选项_选项编号";
+			string szSQLString = "Select 选项编号, 选项名称 From 特征选项_选项编号 order by 选项编号";
 			// 生成表“选项方式_选项编号_选项名称”
 			theSqlSelectCommand.CommandText = szSQLString;
 			theSqlDataAdapter.Fill(theDataSet, "选项方式_选项编号_选项名称");			

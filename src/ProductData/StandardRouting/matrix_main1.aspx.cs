@@ -136,7 +136,7 @@ namespace brametra.ProductData.StandardRouting
 			CMD.Connection = this.sqlConnection1;
 			// Options are selected by the series number as a prefix, so the tree holds only that
 			// series' option codes.
-			CMD.CommandText = "select 选项编号,选项名称 from 特征选项_选项编号 where 选项编号 like @prefix + '%' ";
+			CMD.CommandText = "select 选项编号,选项名称 from 特征选项_选项编号 where 选项编号 like @prefix + '%' order by 选项编号 ";
 			CMD.Parameters.Add("@prefix", GetSelectedNumber());
 
 			this.sqlConnection1.Open();

@@ -99,7 +99,7 @@ namespace brametra.ProductData.StandardRouting
 
 			SqlCommand q5=new SqlCommand();
 			q5.Connection=sqlConnection1;
-			q5.CommandText = "select 分类编号,分类名称 from 物料档案_物料分类 ";	
+			q5.CommandText = "select 分类编号,分类名称 from 物料档案_物料分类 order by 分类编号 ";	
 
 			sqlConnection1.Open();
 			SqlDataReader dreader5=q5.ExecuteReader();

@@ -122,7 +122,7 @@ namespace brametra.ProductData.StandardRouting
 			
 			SqlCommand vr_cmd=new SqlCommand();
 			vr_cmd.Connection=sqlConnection1;
-			vr_cmd.CommandText=("select 分类编号,分类名称 from 工艺路线_设备分类 ");
+			vr_cmd.CommandText=("select 分类编号,分类名称 from 工艺路线_设备分类 order by 分类编号 ");
 			sqlConnection1.Open();
 			SqlDataReader vr_dr=vr_cmd.ExecuteReader();
 			//清除树节点

@@ -83,7 +83,7 @@ namespace brametra.ProductData.StandardRouting
 		{
 			SqlCommand myCommand=new SqlCommand();
             myCommand.Connection=sqlConnection1;
-            myCommand.CommandText = "select 部门编号,部门名称 from 基础信息_部门编号 ";
+            myCommand.CommandText = "select 部门编号,部门名称 from 基础信息_部门编号 order by 部门编号 ";
 			sqlConnection1.Open();
 			SqlDataReader dreader=myCommand.ExecuteReader();
 			TreeView1.Nodes.Clear();

@@ -101,7 +101,7 @@ namespace brametra.ProductData.StandardRouting
 
 			 System.Data.SqlClient.SqlCommand orderCommand = new System.Data.SqlClient.SqlCommand();
 			orderCommand.Connection = sqlConnection1;
-			orderCommand.CommandText = "select 分类编号,分类名称 from 工艺路线_量具分类 ";
+			orderCommand.CommandText = "select 分类编号,分类名称 from 工艺路线_量具分类 order by 分类编号 ";
 			sqlConnection1.Open();
 
 			System.Data.SqlClient.SqlDataReader dr = orderCommand.ExecuteReader();

@@ -123,7 +123,7 @@ namespace brametra.ProductData.StandardRouting
 		{
 			SqlCommand sqlCommand1=new SqlCommand ();
 			sqlCommand1.Connection=sqlConnection1;
-			sqlCommand1.CommandText="select 分类编号,分类名称 from 工艺路线_模具分类 ";
+			sqlCommand1.CommandText="select 分类编号,分类名称 from 工艺路线_模具分类 order by 分类编号 ";
 
 			sqlConnection1.Open();
 				

@@ -108,7 +108,7 @@ namespace brametra.ProductData.StandardRouting
 			SqlCommand oCommand =new SqlCommand();
 			oCommand.Connection=sqlConnection1;
 			//填写分类编码
-			oCommand.CommandText="select 分类编号,分类名称 from 物料档案_物料分类 ";
+			oCommand.CommandText="select 分类编号,分类名称 from 物料档案_物料分类 order by 分类编号 ";
 			sqlConnection1.Open();
 			SqlDataReader oReader = oCommand.ExecuteReader();
 			

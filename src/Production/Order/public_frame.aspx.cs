@@ -104,7 +104,7 @@ namespace brametra.Production.Order
 		{
 			SqlCommand sqlComm1=new SqlCommand();
 			sqlComm1.Connection =this.sqlConnection1;
-			sqlComm1.CommandText =string.Format("select 分类编号,分类名称 from  物料档案_物料分类");
+			sqlComm1.CommandText =string.Format("select 分类编号,分类名称 from  物料档案_物料分类 order by 分类编号");
 	
 			sqlConnection1.Open();
 	

@@ -106,7 +106,7 @@ namespace brametra.Production.Order
 			SqlCommand mycommand=new SqlCommand();
 
 			mycommand.Connection=sqlConnection1;
-			mycommand.CommandText="select 分类编号,分类名称 from  物料档案_物料分类";
+			mycommand.CommandText="select 分类编号,分类名称 from  物料档案_物料分类 order by 分类编号";
 			sqlConnection1.Open();
 			SqlDataReader dreader=mycommand.ExecuteReader();
 			

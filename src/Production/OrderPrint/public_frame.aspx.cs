@@ -142,7 +142,7 @@ namespace brametra.Production.OrderPrint
 		{
 			SqlCommand sqlCommand = new SqlCommand();
 			sqlCommand.Connection = sqlConnection1;
-			sqlCommand.CommandText = "select 分类编号,分类名称 from  物料档案_物料分类";
+			sqlCommand.CommandText = "select 分类编号,分类名称 from  物料档案_物料分类 order by 分类编号";
 		
 			sqlConnection1.Open();
 			SqlDataReader sqlDataReader = sqlCommand.ExecuteReader();

@@ -124,7 +124,7 @@ namespace brametra.SalesOrder.Order
 		{
 			SqlCommand myCommand = new SqlCommand();
 			myCommand.Connection = this.sqlConnection1;
-			myCommand.CommandText = "select 分类编号,地区名称 from  基础信息_地区分类";
+			myCommand.CommandText = "select 分类编号,地区名称 from  基础信息_地区分类 order by 分类编号";
 			sqlConnection1.Open();
 			SqlDataReader myReader = myCommand.ExecuteReader();
 			TreeView1.Nodes.Clear();

@@ -128,7 +128,7 @@ namespace brametra.SalesOrder.Order
 		private void FillTreeView(string strItemID)
 		{
 			string sqlCommand;
-			sqlCommand="select 选项编号,选项名称 from  特征选项_选项编号  where  选项编号 like @ItemID";
+			sqlCommand="select 选项编号,选项名称 from  特征选项_选项编号  where  选项编号 like @ItemID order by 选项编号";
 			
 			SqlCommand mySqlCommand1 = new SqlCommand();
 			mySqlCommand1.Connection = this.sqlConnection1;

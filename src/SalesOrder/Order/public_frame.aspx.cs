@@ -150,7 +150,7 @@ namespace brametra.SalesOrder.Order
 			//先把数据读出来，放到TreeNode对象中
 			SqlCommand cmd=new SqlCommand();
 			cmd.Connection=sqlConnection1;
-			cmd.CommandText="select 分类编号,分类名称 from  物料档案_物料分类";
+			cmd.CommandText="select 分类编号,分类名称 from  物料档案_物料分类 order by 分类编号";
 			sqlConnection1.Open();
 			SqlDataReader dr=cmd.ExecuteReader();
 			TreeView1.Nodes.Clear();

@@ -153,7 +153,7 @@ namespace brametra.SalesOrder.Price
             SqlCommand myCommand = new SqlCommand();
             myCommand.Connection = sqlConnection1;
 
-            myCommand.CommandText = "select 选项编号,选项名称 from  特征选项_选项编号  where  选项编号 like @ItemID + '%'";
+            myCommand.CommandText = "select 选项编号,选项名称 from  特征选项_选项编号  where  选项编号 like @ItemID + '%' order by 选项编号";
             myCommand.Parameters.Add(new SqlParameter("@ItemID", strItemID));
 
             sqlConnection1.Open();

@@ -101,7 +101,7 @@ namespace brametra.SalesOrder.Price
 		{
 			System.Data.SqlClient.SqlCommand objCommand = new System.Data.SqlClient.SqlCommand();
 			objCommand.Connection = this.sqlConnection1;
-			objCommand.CommandText = "select 分类编号,分类名称 from  物料档案_物料分类";
+			objCommand.CommandText = "select 分类编号,分类名称 from  物料档案_物料分类 order by 分类编号";
 			this.sqlConnection1.Open();
 			System.Data.SqlClient.SqlDataReader objReader = objCommand.ExecuteReader();
 			TreeNode theRn = null;

@@ -129,7 +129,7 @@ namespace brametra.inventory.common
 		/// </summary>
 		private void FillDataSet_FLBH()
 		{
-			theSqlSelectCommand.CommandText="select  分类编号,分类名称 from 物料档案_物料分类";
+			theSqlSelectCommand.CommandText="select  分类编号,分类名称 from 物料档案_物料分类 order by 分类编号";
 			theSqlDataAdapter.Fill(theDataSet,"分类编号_分类名称_物料分类");	
 		}
 

@@ -88,7 +88,7 @@ namespace brametra.inventory.income
 		/********把类型名称表和类型编号表合为一个表的代码*********/
 		private void FillDataSet_FLBH()
 		{
-			theSqlSelectCommand.CommandText="SELECT 类型编号, 类型名称  FROM 仓储库存_收发类型";
+			theSqlSelectCommand.CommandText="SELECT 类型编号, 类型名称  FROM 仓储库存_收发类型 ORDER BY 类型编号";
 			theSqlDataAdapter.Fill(theDataSet,"类型编号_类型名称_收发类型");
 		}
 		/*******************把数据添加到树组件*****************/
