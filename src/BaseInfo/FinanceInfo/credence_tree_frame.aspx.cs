@@ -134,7 +134,7 @@ namespace brametra.BaseInfo.FinanceInfo
 
 			private void FillDataSet_FLBH()
 			{
-				theSqlSelectCommand.CommandText = "Select 科目编码, 科目名称 From 基础信息_会计科目";
+				theSqlSelectCommand.CommandText = "Select 科目编码, 科目名称 From 基础信息_会计科目 order by 科目编码";
 			
 				this.theSqlDataAdapter.Fill(this.theDataSet, "会计科目_科目编码_科目名称"); 
 			}

@@ -139,7 +139,7 @@ namespace brametra.PlanManage.MpsManage
 		//Procedure FillDataSet_FLBH
 		private void FillDataSet_FLBH()
 		{
-			theSqlSelectCommand.CommandText = "Select 分类编号, 分类名称 From 物料档案_物料分类";
+			theSqlSelectCommand.CommandText = "Select 分类编号, 分类名称 From 物料档案_物料分类 order by 分类编号";
 			theSqlDataAdapter.Fill(theDataSet,"物料档案_物料分类");
 			
 		}
@@ -149,8 +149,8 @@ namespace brametra.PlanManage.MpsManage
 		{
 			((BaseChildNode)TreeView.Nodes[0]).ID = null; 
 			TreeNode newNode;
-			// Rows arrive in no ORDER BY, so a child can come before its parent; such a child
-			// finds no parent node and is silently dropped.
+			// Rows arrive ordered by code, so a parent comes before its children; a child whose
+			// parent is missing finds no parent node and is silently dropped.
 			foreach (DataRow dr in theDataSet.Tables["物料档案_物料分类"].Rows)
 			{
 				newNode = new TreeNode();

@@ -137,7 +137,7 @@ namespace brametra.PlanManage.MpsManage
 		void FillDataSet_FLBH()
 		{
 			//Set up SQLCommand object for 2nd Query
-			theSqlSelectCommand.CommandText = "Select 分类编号, 分类名称 From 物料档案_物料分类" ; 
+			theSqlSelectCommand.CommandText = "Select 分类编号, 分类名称 From 物料档案_物料分类 order by 分类编号" ; 
 			
 			theSqlDataAdapter.Fill(theDataSet,"物料档案_物料分类");
 			

@@ -145,7 +145,7 @@ namespace brametra.PlanManage.MrpManage
 		/// </summary>
 		private void FillDataSet_FLBH()
 		{
-			theSqlSelectCommand.CommandText="Select 分类编号, 分类名称 From 物料档案_物料分类";
+			theSqlSelectCommand.CommandText="Select 分类编号, 分类名称 From 物料档案_物料分类 order by 分类编号";
 			theSqlDataAdapter.Fill(theDataSet,"物料档案_物料分类");
 		}
 

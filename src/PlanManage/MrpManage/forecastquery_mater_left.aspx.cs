@@ -118,7 +118,7 @@ namespace brametra.PlanManage.MrpManage {
 		}
 
 		private void FillDataSet_FLBH() {
-			theSqlSelectCommand.CommandText = "Select 分类编号, 分类名称 From 物料档案_物料分类";
+			theSqlSelectCommand.CommandText = "Select 分类编号, 分类名称 From 物料档案_物料分类 order by 分类编号";
 			theSqlDataAdapter.Fill(theDataSet, "物料档案_物料分类");
 		}
 
