@@ -104,7 +104,7 @@ namespace brametra.BaseInfo.EquipmentInfo
         private void Page_Load(object sender, System.EventArgs e)
         {
             TextBox4.Enabled = false;
-            if (Session["MeasureID"].ToString() != "")
+            if (Session["MeasureID"] != null && Session["MeasureID"].ToString() != "")
             {
                 TextBox4.Text = Session["MeasureID"].ToString() + "，" + GetFLMC();
             }
