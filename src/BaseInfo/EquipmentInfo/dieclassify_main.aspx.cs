@@ -115,7 +115,7 @@ namespace brametra.BaseInfo.EquipmentInfo
 						this.TextBox2.Text="";
 						DropDownList1.Items.Clear();
 						DropDownList1.Items.Add("请您选择分类");
-						
+						Session["IsEdit"]="no";
 						this.GetEncodeRule_FLBH();
 						if(Request.QueryString["DieID"].ToString()=="")
 						{

@@ -119,7 +119,7 @@ namespace brametra.BaseInfo.EquipmentInfo
                         TextBox2.Text="";
                         DropDownList1.Items.Clear();
                         DropDownList1.Items.Add("请您选择分类");
-
+                        Session["IsEdit"]="no";
                         GetEncodeRule_FLBH();
 
                         if(Request.QueryString["ToolID"]==null || Request.QueryString["ToolID"].ToString()=="")
