@@ -275,7 +275,7 @@ namespace brametra.BaseInfo.EquipmentInfo
 				
 				while( nFirst != -1 )
 				{
-					szSelection = szSelection + "," + DataGridPro1.theDataGrid.Items[nFirst].Cells[0].Text;
+					szSelection = szSelection + "," + DataGridPro1.theDataGrid.Items[nFirst].Cells[iColumn].Text;
 					nFirst = DataGridPro1.GetNextSelectedItemIndex();
 				}
 				Session.Add( "DataGridSelection", szSelection );

@@ -370,7 +370,7 @@ namespace brametra.BaseInfo.EquipmentInfo //基础资料->设备管理扩展
 			for(index=DataGridPro1.GetNextSelectedItemIndex();index!=-1;)
 			{
 				strSel=strSel+",";
-				strSel = strSel + ((TableRow)(DataGridPro1.theDataGrid.Items[index])).Cells[0].Text;
+				strSel = strSel + ((TableRow)(DataGridPro1.theDataGrid.Items[index])).Cells[indexKeyField].Text;
 				index=DataGridPro1.GetNextSelectedItemIndex();
 			}
 
