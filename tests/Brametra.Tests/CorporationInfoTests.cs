@@ -389,6 +389,57 @@ public class CorporationInfoTests
 		}
 	}
 
+	/// <summary>The class and department trees read their rows in any order: a child added before its parent
+	/// still shows (the database returns it first).</summary>
+	[Theory]
+	[InlineData("clientclass.aspx", "基础信息_客户分类", "分类编号", "分类名称")]
+	[InlineData("client.aspx", "基础信息_客户分类", "分类编号", "分类名称")]
+	[InlineData("providerclass.aspx", "基础信息_供应商分类", "分类编号", "分类名称")]
+	[InlineData("provider.aspx", "基础信息_供应商分类", "分类编号", "分类名称")]
+	[InlineData("unit.aspx", "基础信息_部门编号", "部门编号", "部门名称")]
+	public void Tree_shows_a_child_added_before_its_parent(string entry, string table, string code, string name)
+	{
+		string insert = "INSERT INTO " + table + " (" + code + ", " + name + ") VALUES (@c, @n)";
+		fx.Execute("DELETE FROM " + table + " WHERE " + code + " LIKE N'93%'");
+		fx.Execute(insert, ("@c", "9301"), ("@n", "先加子类"));
+		fx.Execute(insert, ("@c", "93"), ("@n", "后加父类"));
+		try
+		{
+			var left = OpenCorp(fx.Login(), entry).Entry.Frame("frame_left");
+			Assert.Equal(200, left.Status);
+			Assert.Contains("9301 先加子类", left.Text);
+		}
+		finally
+		{
+			fx.Execute("DELETE FROM " + table + " WHERE " + code + " LIKE N'93%'");
+		}
+	}
+
+	/// <summary>供应商档案 显示字段设置 saved unchanged: the grid shows each column once.</summary>
+	[Fact]
+	public void Supplier_column_setup_shows_each_column_once()
+	{
+		var j = OpenCorp(fx.Login(), "provider.aspx");
+		var ok = OpenDialog(j.Top, "btnSetup", "provider_setup_dialog.aspx").Form().Toolbar("Toolbar1", "btnSave");
+		Assert.True(Returned(ok), string.Join("\n", ok.Scripts) + string.Join(" | ", ok.Alerts));
+		j.Main = j.Main.Form().Submit();
+		var header = j.Main.Document.QuerySelectorAll("tr").First(r => r.TextContent.Contains("供应商简称"));
+		Assert.Equal(1, header.Children.Count(c => c.TextContent.Trim() == "供应商名称"));
+	}
+
+	/// <summary>入库业务控制: a row chosen, then 输出 (which posts the grid back): 修改 still opens the chosen row.</summary>
+	[Fact]
+	public void Inventory_business_stays_chosen_after_output()
+	{
+		var j = OpenCorp(fx.Login(), "inventory.aspx");
+		SelectRow(j, "业务说明", "报废");
+		j.Top = j.Top.Form().Toolbar("Toolbar1", "btnOutput");
+		j.Main = j.Main.Form().Submit();
+		Assert.Contains("sSrc=Output.aspx", j.Main.Html);
+		var r = j.Top.Form().Toolbar("Toolbar1", "btnEdit");
+		Assert.True(r.HasScript("inventory_edit.aspx"), string.Join("\n", r.Scripts));
+	}
+
 	/// <summary>The lists a customer or supplier is edited with (other modules' data, not served here yet).</summary>
 	void ReferenceRows()
 	{

@@ -158,6 +158,79 @@ public class EquipmentInfoTests
 		Assert.Equal(1, fx.Scalar<int>("SELECT COUNT(*) FROM 工艺路线_模具分类 WHERE 分类编号 LIKE @c", ("@c", top + "%")));
 	}
 
+	/// <summary>The classification and list trees read their rows in any order: a child added before its
+	/// parent still shows (the database returns it first).</summary>
+	[Theory]
+	[InlineData("dieclassify", "工艺路线_模具分类")]
+	[InlineData("equipclassify", "工艺路线_设备分类")]
+	[InlineData("measureclassify", "工艺路线_量具分类")]
+	[InlineData("toolclassify", "工艺路线_工具分类")]
+	[InlineData("dieid", "工艺路线_模具分类")]
+	[InlineData("equipments", "工艺路线_设备分类")]
+	[InlineData("measureid", "工艺路线_量具分类")]
+	[InlineData("toolid", "工艺路线_工具分类")]
+	public void Tree_shows_a_child_added_before_its_parent(string page, string table)
+	{
+		string top = Code(), child = top + "01";
+		string insert = "INSERT INTO " + table + " (分类编号, 分类名称, 分类级次, 末级标志) VALUES (@c, @n, @l, @e)";
+		fx.Execute("DELETE FROM " + table + " WHERE 分类编号 LIKE @c", ("@c", top + "%"));
+		fx.Execute(insert, ("@c", child), ("@n", "先加子类"), ("@l", 2), ("@e", 1));
+		fx.Execute(insert, ("@c", top), ("@n", "后加父类"), ("@l", 1), ("@e", 0));
+		try
+		{
+			var left = Jobs.Open(Admin(), Group, Dir + page + ".aspx").Entry.Frame("frame_left");
+			Assert.Equal(200, left.Status);
+			Assert.Contains(left.Links, l => l.Text.Contains(child + " 先加子类"));
+		}
+		finally
+		{
+			fx.Execute("DELETE FROM " + table + " WHERE 分类编号 LIKE @c", ("@c", top + "%"));
+		}
+	}
+
+	/// <summary>增加 in one window while 修改 is open in another window of the same login: the new category is
+	/// saved (the edit mode of the other window does not turn the save into an edit).</summary>
+	[Theory]
+	[InlineData("dieclassify", "DieID", "工艺路线_模具分类")]
+	[InlineData("equipclassify", "EquipID", "工艺路线_设备分类")]
+	[InlineData("measureclassify", "MeasureID", "工艺路线_量具分类")]
+	[InlineData("toolclassify", "ToolID", "工艺路线_工具分类")]
+	public void Category_added_while_another_window_edits_is_saved(string page, string idParam, string table)
+	{
+		string top = Code(), child = top + "01";
+		fx.Execute("DELETE FROM " + table + " WHERE 分类编号 LIKE @c", ("@c", top + "%"));
+		fx.Execute("INSERT INTO " + table + " (分类编号, 分类名称, 分类级次, 末级标志) VALUES (@c, N'一级', 1, 1)", ("@c", top));
+		var b = Admin();
+		var adding = OpenTree(b, page, idParam);
+		Click(adding, top);
+		var editing = OpenTree(b, page, idParam);
+		Click(editing, top);
+		TopToMain(editing, "Toolbar1", "btnEdit");
+
+		TopToMain(adding, "Toolbar1", "btnAdd");
+		var f = adding.Main.Form();
+		f.Select("DropDownList1", "添加下级分类");
+		adding.Main = f.PostBack("DropDownList1");
+		TopToMain(adding, "Toolbar2", "btnEditSave", m => { m["TextBox1"] = child; m["TextBox2"] = "二级"; });
+		MainToLeft(adding);
+		Assert.Equal(1, fx.Scalar<int>("SELECT COUNT(*) FROM " + table + " WHERE 分类编号 = @c", ("@c", child)));
+		Assert.Contains(adding.Left.Links, l => l.Text.Contains(child + " 二级"));
+	}
+
+	/// <summary>An add dialog requested without a login (none made, or login and session both lapsed) sends
+	/// the browser to the login page.</summary>
+	[Theory]
+	[InlineData("dieid")]
+	[InlineData("equipments")]
+	[InlineData("measureid")]
+	[InlineData("toolid")]
+	public void Add_dialog_without_a_login_goes_to_the_login_page(string page)
+	{
+		var r = fx.NewBrowser().Get(Dir + page + "_add_frame.aspx");
+		Assert.Equal(200, r.Status);
+		Assert.EndsWith("/PleaseLogin.aspx", r.Url.AbsolutePath);
+	}
+
 	// ---------------------------------------------------------------- lists under a category
 
 	/// <summary>The list's entry page, with a category clicked.</summary>
