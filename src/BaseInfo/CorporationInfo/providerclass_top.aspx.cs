@@ -159,7 +159,7 @@ namespace brametra.BaseInfo.CorporationInfo
 				Toolbar1.Visible=false;
 				Toolbar2.Visible=false;
 				
-				JSUtil.ExecuteStartup(this,"parent.frames[\"frame_main\"].location=\"providerclass_add_frame.aspx?MenuID="+Session["MenuID"]+"\"");
+				JSUtil.ExecuteStartup(this,"parent.frames[\"frame_main\"].location=\"providerclass_add_frame.aspx?MenuID="+Server.UrlEncode(Convert.ToString(Session["MenuID"]))+"\"");
 				return;
 			}
 
@@ -169,7 +169,7 @@ namespace brametra.BaseInfo.CorporationInfo
 				Toolbar2.Visible=true;
 				Toolbar3.Visible=false;
 
-				JSUtil.ExecuteStartup(this,"parent.frames[\"frame_main\"].location=\"providerclass_edit_frame.aspx?MenuID="+Session["MenuID"]+"\"");
+				JSUtil.ExecuteStartup(this,"parent.frames[\"frame_main\"].location=\"providerclass_edit_frame.aspx?MenuID="+Server.UrlEncode(Convert.ToString(Session["MenuID"]))+"\"");
 				return;
 			}
 
@@ -192,7 +192,7 @@ namespace brametra.BaseInfo.CorporationInfo
 				Toolbar2.Visible=false;
 				Toolbar3.Visible=false;
 
-				JSUtil.ExecuteStartup(this,"parent.frames[\"frame_main\"].location=\"providerclass_main.aspx?MenuID="+Session["MenuID"]+"\"");	
+				JSUtil.ExecuteStartup(this,"parent.frames[\"frame_main\"].location=\"providerclass_main.aspx?MenuID="+Server.UrlEncode(Convert.ToString(Session["MenuID"]))+"\"");	
 				return;
 			}
 
@@ -215,7 +215,7 @@ namespace brametra.BaseInfo.CorporationInfo
 				Toolbar1.Visible=true;
 				Toolbar2.Visible=false;
 				Toolbar3.Visible=false;
-				JSUtil.ExecuteStartup(this,"parent.frames[\"frame_main\"].location=\"providerclass_main.aspx?MenuID="+Session["MenuID"]+"\"");	
+				JSUtil.ExecuteStartup(this,"parent.frames[\"frame_main\"].location=\"providerclass_main.aspx?MenuID="+Server.UrlEncode(Convert.ToString(Session["MenuID"]))+"\"");	
 				return;
 			}
 
