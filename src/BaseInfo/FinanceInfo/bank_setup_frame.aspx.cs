@@ -184,6 +184,10 @@ namespace brametra.BaseInfo.FinanceInfo
 				{
 					Session.Add("OrderField",ddlOrder.SelectedItem.Value);
 				}
+				else
+				{
+					Session.Remove("OrderField");
+				}
 
 				//执行指定恶操作
 				Session.Add("Event","ShowAll");

@@ -169,6 +169,10 @@ namespace brametra.BaseInfo.FinanceInfo
 				{
 					Session.Add("OrderField",ddlOrder.SelectedItem.Value);
 				}
+				else
+				{
+					Session.Remove("OrderField");
+				}
 
 				Session.Add("Event","ShowAll");
 				JSUtil.ExecuteBlock(this,"window.returnValue=\"SubmitForm\"");

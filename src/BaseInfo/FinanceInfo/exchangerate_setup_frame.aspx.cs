@@ -226,10 +226,14 @@ namespace brametra.BaseInfo.FinanceInfo
 					s[i]=lstShow.Items[i].Text;
 				}
 				Session.Add("ShowFields", s);
-				// When "不排序" is chosen, any OrderField already in the session is kept as it was.
+				// When "不排序" is chosen, any OrderField already in the session is removed.
 				if(ddlOrder.SelectedItem.Value!="null")
 				{
 					Session.Add("OrderField", ddlOrder.SelectedItem.Value);
+				}
+				else
+				{
+					Session.Remove("OrderField");
 				}
 				Session.Add("Event", "ShowAll");
 				// The dialog's return value tells the opener to resubmit and reload with the new

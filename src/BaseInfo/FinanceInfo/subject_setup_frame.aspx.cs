@@ -193,11 +193,15 @@ namespace brametra.BaseInfo.FinanceInfo
 				}
 
 				Session.Add("ShowFields",ShowFields);
-				// With "不排序" chosen, OrderField is left untouched, so an earlier sort choice stays
+				// With "不排序" chosen, OrderField is removed, so an earlier sort choice does not stay
 				// in session.
 				if(ddlOrder.SelectedItem.Value != "null")
 				{
 					Session.Add("OrderField",ddlOrder.SelectedItem.Value);
+				}
+				else
+				{
+					Session.Remove("OrderField");
 				}
 				Session.Add("Event","ShowAll");
 				JSUtil.ExecuteBlock(this,"window.returnValue=\"SubmitForm\"");
