@@ -261,7 +261,7 @@ namespace brametra.BaseInfo.FinanceInfo
 
 			}
 			string[] arr_strFields1=(string[])Session["ShowFields"];
-			for(int i=0;i<=arr_strFields1.GetUpperBound(0);i++)
+			for(int i=0;arr_strFields1!=null && i<=arr_strFields1.GetUpperBound(0);i++)
 			{
 				BoundColumn bndc_tmp =new BoundColumn();
 				bndc_tmp.HeaderText=arr_strFields1[i];

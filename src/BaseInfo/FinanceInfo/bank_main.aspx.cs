@@ -313,7 +313,7 @@ namespace brametra.BaseInfo.FinanceInfo
 			string[] arrSelectedFields=(string[])Session["ShowFields"];
 
 			//动态添加cloumn
-			for(int i=0;i<=arrSelectedFields.GetUpperBound(0);i++)
+			for(int i=0;arrSelectedFields!=null && i<=arrSelectedFields.GetUpperBound(0);i++)
 			{
 				//动态量必须在这里实例化。
 				System.Web.UI.WebControls.BoundColumn boundcol=new System.Web.UI.WebControls.BoundColumn ();

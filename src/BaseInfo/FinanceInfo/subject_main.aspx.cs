@@ -1200,7 +1200,7 @@ namespace brametra.BaseInfo.FinanceInfo
 
 
 			string[] showColumns = (string[])Session["ShowFields"];
-			for (int i=0; i<=showColumns.GetUpperBound(0); i++)
+			for (int i=0; showColumns!=null && i<=showColumns.GetUpperBound(0); i++)
 			{
 				BoundColumn dgc = new BoundColumn();
 				dgc.HeaderText = showColumns[i];

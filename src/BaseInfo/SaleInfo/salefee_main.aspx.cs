@@ -220,7 +220,7 @@ namespace brametra.BaseInfo.SaleInfo
 			
 			string[] arrShowFields = (string[])Session["ShowFields"];
 			System.Web.UI.WebControls.BoundColumn bcSrcData;
-			for (int i = 0; i <= arrShowFields.GetUpperBound(0); i++)
+			for (int i = 0; arrShowFields != null && i <= arrShowFields.GetUpperBound(0); i++)
 			{
 				bcSrcData= new System.Web.UI.WebControls.BoundColumn();
 				bcSrcData.HeaderText = arrShowFields[i];

@@ -427,7 +427,7 @@ namespace brametra.BaseInfo.SaleInfo
 			Session["Copy"]=null;
 			string[] arr_ShowFields=(string[])Session["ShowFields"];
 			
-			for(int i=0;i<=arr_ShowFields.GetUpperBound(0);i++)
+			for(int i=0;arr_ShowFields!=null && i<=arr_ShowFields.GetUpperBound(0);i++)
 			{
 				boundcol=new BoundColumn();
 				boundcol.HeaderText=arr_ShowFields[i];

@@ -312,7 +312,7 @@ namespace brametra.BaseInfo.SaleInfo
 			BoundColumn myColumn;
 			
 			string[] ShowFields=(string[])Session["ShowFields"];
-			for (int i=0;i<=ShowFields.GetUpperBound(0);i++)
+			for (int i=0;ShowFields!=null && i<=ShowFields.GetUpperBound(0);i++)
 			{
 				myColumn=new BoundColumn();
 				myColumn.HeaderText=ShowFields[i];
