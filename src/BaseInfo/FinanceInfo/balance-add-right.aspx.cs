@@ -96,7 +96,13 @@ namespace brametra.BaseInfo.FinanceInfo
 			try
 			{
 				myReader1 = sqlSelectCommand1.ExecuteReader();
-				myReader1.Read();
+				if(!myReader1.Read())
+				{
+					myReader1.Close();
+					sqlConnection1.Close();
+					JSUtil.Alert(this, new ZenberiaDataBase().Info(1508));
+					return;
+				}
 			}
 			catch
 			{

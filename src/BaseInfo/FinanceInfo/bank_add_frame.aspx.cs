@@ -143,7 +143,13 @@ namespace brametra.BaseInfo.FinanceInfo
 			try
 			{
 				myread = objcmd.ExecuteReader();
-				myread.Read();
+				if(!myread.Read())
+				{
+					myread.Close();
+					sqlConnection1.Close();
+					JSUtil.Alert(this,db.Info(1508));
+					return;
+				}
 			}
 			catch
 			{

@@ -82,7 +82,13 @@ namespace brametra.BaseInfo.FinanceInfo
 			try
 			{
 				myread = objcmd.ExecuteReader();
-				myread.Read();
+				if(!myread.Read())
+				{
+					myread.Close();
+					sqlConnection1.Close();
+					JSUtil.Alert(this,new ZenberiaDataBase().Info(1508));
+					return;
+				}
 			}
 			catch
 			{

@@ -143,7 +143,13 @@ namespace brametra.BaseInfo.FinanceInfo
 			try 
 			{
 				myReader = aCommand.ExecuteReader();
-				myReader.Read();
+				if(!myReader.Read())
+				{
+					myReader.Close();
+					sqlConnection1.Close();
+					JSUtil.Alert(this, hexiedb.Info(1508));
+					return;
+				}
 			}
 			catch (Exception e) 
 			{

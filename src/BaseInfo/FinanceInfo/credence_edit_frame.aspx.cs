@@ -103,7 +103,13 @@ namespace brametra.BaseInfo.FinanceInfo
 			try
 			{
 				sqlReader0=dbs0.ExecuteReader();				
-				sqlReader0.Read();
+				if(!sqlReader0.Read())
+				{
+					sqlReader0.Close();
+					sqlConnection1.Close();
+					JSUtil.Alert(this,new ZenberiaDataBase().Info(1508));
+					return;
+				}
 			}catch(Exception e2)
 			{
 				JSUtil.Alert(this,new ZenberiaDataBase().Info(1508)+e2.Message);

@@ -144,7 +144,13 @@ namespace brametra.BaseInfo.FinanceInfo
 			try
 			{
 			   reader = mycommand.ExecuteReader();
-			   reader.Read();
+			   if(!reader.Read())
+			   {
+			      reader.Close();
+			      sqlConnection1.Close();
+			      JSUtil.Alert(this, db.Info(1508));
+			      return;
+			   }
 			}
 			catch
 			{
