@@ -335,6 +335,31 @@ public class CorporationInfoTests
 		Assert.DoesNotContain("备注", header);
 	}
 
+	/// <summary>销售费用维护 with 费用项目编号 moved behind 费用项目名称 in 显示字段设置: two rows picked (the second
+	/// with Ctrl) are both deleted.</summary>
+	[Fact]
+	public void Sale_fees_picked_together_are_deleted_when_the_key_is_not_the_first_column()
+	{
+		string k1 = Unique("D"), k2 = Unique("D");
+		fx.Execute("INSERT INTO 销售订单_销售费用 (费用项目编号, 费用项目名称) VALUES (@a, N'装卸费'), (@b, N'仓储费')", ("@a", k1), ("@b", k2));
+		var j = Open(fx.Login(), "销售信息", Sale + "salefee.aspx");
+		var f = OpenDialog(j.Top, "btnSetup", "salefee_setup_dialog.aspx").Form();
+		f.SelectMany("lstShow", "费用项目名称");
+		Assert.True(Returned(f.Click("btnUp").Form().Toolbar("Toolbar1", "btnSave")));
+		j.Main = j.Main.Form().Submit();
+		foreach (var (k, ctrl) in new[] { (k1, "false"), (k2, "true") })
+		{
+			var g = j.Main.Form();
+			g["DataGridPro1_iMouseClickedRowIndex"] = RowIndex(j.Main, "费用项目编号", k).ToString();
+			g["DataGridPro1_bCtrl"] = ctrl;
+			g["DataGridPro1_bShift"] = "false";
+			j.Main = g.Submit();
+		}
+		j.Top = j.Top.Form().Submit();
+		ConfirmDelete(j, "salefee_top");
+		Assert.Equal(0, fx.Scalar<int>("SELECT COUNT(*) FROM 销售订单_销售费用 WHERE 费用项目编号 IN (@a, @b)", ("@a", k1), ("@b", k2)));
+	}
+
 	/// <summary>企业信息维护: the one company row edited through the dialog; a bad postcode is refused.</summary>
 	[Fact]
 	public void Company_information_edit()

@@ -369,6 +369,18 @@ public class FinanceInfoTests
 		Assert.Equal(8.6, fx.Scalar<double>("SELECT 汇率值 FROM 基础信息_货币汇率 WHERE 货币名称 = @k", ("@k", name)));
 	}
 
+	/// <summary>货币种类维护 修改: the dialog shows the stored 折算方式, so a save that leaves it alone keeps it.</summary>
+	[Fact]
+	public void Editing_a_currency_keeps_its_conversion_method()
+	{
+		string name = Unique("港币");
+		fx.Execute("INSERT INTO 基础信息_货币种类 (货币名称, 货币符号, 折算方式, 汇率位数, 最大误差) VALUES (@n, N'HK$', N'False', 4, 0.01)", ("@n", name));
+		var j = Open(fx.Login(), "moneyclass");
+		Edit(j, "货币名称", name, "moneyclass_edit_dialog.aspx", f => f["txtMoneyBit"] = "5");
+		Assert.Equal("5", Value("基础信息_货币种类", "汇率位数", "货币名称", name));
+		Assert.Equal("False", Value("基础信息_货币种类", "折算方式", "货币名称", name));
+	}
+
 	[Fact]
 	public void Help_without_a_help_page_says_so_instead_of_failing()
 	{

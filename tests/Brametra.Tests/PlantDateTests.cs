@@ -267,6 +267,16 @@ public class PlantDateTests
 		Assert.Equal(7, Rows(ticked.Form().Submit(), "DataGridPro1").Count);
 	}
 
+	/// <summary>A postback of the list once session and login have lapsed goes to the login notice, not an error.</summary>
+	[Fact]
+	public void A_postback_after_the_session_lapsed_goes_to_the_login_notice()
+	{
+		var j = Open(fx.Login());
+		var r = fx.NewBrowser().Post(j.Main.Url, j.Main.Form().Fields);
+		Assert.Equal(200, r.Status);
+		Assert.Contains("PleaseLogin.aspx", r.Url.AbsolutePath);
+	}
+
 	[Fact]
 	public void Print_hands_the_table_of_the_shown_tab_to_the_page_script()
 	{
