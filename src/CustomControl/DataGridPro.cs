@@ -424,11 +424,6 @@ namespace brametra.CustomControl
 		/// </summary>
 		private void DataGridPro_Load(object sender, EventArgs e)
 		{
-			// DataGridEX 的脚本以同一个键 "ClientScript" 注册，只有第一个表格的脚本会输出；其余表格另行注册。
-			if (Context.Items["DataGridEX.ClientScript"] == null)
-				Context.Items["DataGridEX.ClientScript"] = this.UniqueID;
-			else if ((string)Context.Items["DataGridEX.ClientScript"] != this.UniqueID)
-				Page.RegisterClientScriptBlock(this.UniqueID + "_ClientScript", szClientScript);
 			Page.RegisterClientScriptBlock(this.UniqueID + "_DataGridPro", ClientScript());
 			theDataGrid.Attributes["onclick"] = this.ClientID + "_OnClick(event)";
 			theDataGrid.Attributes["ondblclick"] = this.ClientID + "_OnDblClick(event)";
