@@ -304,7 +304,7 @@ namespace brametra.BaseInfo.SoftwareInfo
 			iSelectedItemIndex=DataGridPro1.GetNextSelectedItemIndex();
 			while(iSelectedItemIndex!=-1)
 			{
-				strResValue+=","+((TableRow)DataGridPro1.theDataGrid.Items[iSelectedItemIndex]).Cells[0].Text.Trim();
+				strResValue+=","+((TableRow)DataGridPro1.theDataGrid.Items[iSelectedItemIndex]).Cells[iKeyFieldCellIndex].Text.Trim();
 				iSelectedItemIndex=DataGridPro1.GetNextSelectedItemIndex();	
 			}
 			Session.Add("DataGridSelection",strResValue);

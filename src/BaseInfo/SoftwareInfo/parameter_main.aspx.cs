@@ -63,7 +63,7 @@ namespace brametra.BaseInfo.SoftwareInfo
 			
 			while ((rowIndex=DataGridPro1.GetNextSelectedItemIndex())!=-1)
 			{
-				selectedRowKeyValue=selectedRowKeyValue+","+DataGridPro1.theDataGrid.Items[rowIndex].Cells[0].Text;
+				selectedRowKeyValue=selectedRowKeyValue+","+DataGridPro1.theDataGrid.Items[rowIndex].Cells[col].Text;
 			}
 			Session.Add("DataGridSelection",selectedRowKeyValue);
 			//激活父窗体刷新按钮的方法

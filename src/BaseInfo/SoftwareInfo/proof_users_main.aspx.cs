@@ -155,7 +155,7 @@ namespace brametra.BaseInfo.SoftwareInfo
             int NextSelection = DataGridPro1.GetNextSelectedItemIndex();
             while (NextSelection != -1)
             {
-                strResult = strResult + "," + ((TableRow)DataGridPro1.theDataGrid.Items[NextSelection]).Cells[0].Text.Trim();
+                strResult = strResult + "," + ((TableRow)DataGridPro1.theDataGrid.Items[NextSelection]).Cells[colCount].Text.Trim();
                 NextSelection = DataGridPro1.GetNextSelectedItemIndex();
             }
 
