@@ -86,8 +86,8 @@ namespace brametra.BaseInfo.UserManage
 				{
 					if(!Toolbar1.Items[0].Enabled)
 						UIUtil.EnableToolbarButton(Toolbar1,"确定",true);
-					txtFilterClause.Text+=ddlLogic.SelectedItem.Value+ddlField.SelectedItem.Value+ddlOperator.SelectedItem.Value;
-					txtFilterClause.Text+="'"+sValue+"' \n";
+					ViewState["FilterClause"]=Convert.ToString(ViewState["FilterClause"])+ddlLogic.SelectedItem.Value+ddlField.SelectedItem.Value+ddlOperator.SelectedItem.Value+"'"+sValue+"' \n";
+					txtFilterClause.Text=(string)ViewState["FilterClause"];
 					if(ddlLogic.SelectedIndex==0)
 					{
 						ddlLogic.SelectedIndex=1;
@@ -108,8 +108,8 @@ namespace brametra.BaseInfo.UserManage
 					}
 					if(!Toolbar1.Items[0].Enabled)
 						UIUtil.EnableToolbarButton(Toolbar1,"确定",true);
-					txtFilterClause.Text+=ddlLogic.SelectedItem.Value+ddlField.SelectedItem.Text+ddlOperator.SelectedItem.Text;
-					txtFilterClause.Text+=sValue+" \n";
+					ViewState["FilterClause"]=Convert.ToString(ViewState["FilterClause"])+ddlLogic.SelectedItem.Value+ddlField.SelectedItem.Text+ddlOperator.SelectedItem.Text+sValue+" \n";
+					txtFilterClause.Text=(string)ViewState["FilterClause"];
 					if(ddlLogic.SelectedIndex==0)
 					{
 						ddlLogic.SelectedIndex=1;
@@ -141,6 +141,7 @@ namespace brametra.BaseInfo.UserManage
 				UIUtil.EnableToolbarButton(Toolbar1,"确定",false);
 				ddlLogic.Enabled=false;
 				txtFilterClause.Text="";
+				ViewState["FilterClause"]="";
 			}
 			else if(sender.ToString()=="ToolbarButton - btnOK")
 			{
@@ -150,7 +151,7 @@ namespace brametra.BaseInfo.UserManage
                 						"  ON a.部门编号 = b.部门编号  INNER JOIN 基础信息_用户口令  as c "+
                 						"  on c.用户帐号=a.用户帐号 "+
                     					"  INNER JOIN  基础信息_岗位编号 as d ON c.岗位编号 = d.岗位编号 "+ 
-                						" where "+txtFilterClause.Text;
+                						" where "+Convert.ToString(ViewState["FilterClause"]);
 				
 				sqlConnection1.Open();
 				SqlDataReader myReader;
@@ -168,7 +169,7 @@ namespace brametra.BaseInfo.UserManage
 				sqlConnection1.Close();
 				
 				Session.Add("Event","Filter");
-				Session.Add("EventArg",txtFilterClause.Text);
+				Session.Add("EventArg",Convert.ToString(ViewState["FilterClause"]));
 				JSUtil.ExecuteBlock(this,"window.returnValue=\"SubmitForm\";");
 				JSUtil.CloseWindow(this);
 			}
