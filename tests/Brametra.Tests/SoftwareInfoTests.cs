@@ -264,6 +264,25 @@ public class SoftwareInfoTests
 		Assert.Equal(1, fx.Scalar<int>("SELECT COUNT(*) FROM 系统数据_单据编号 WHERE 组别 = @g AND 前缀 = N'BB'", ("@g", kind)));
 	}
 
+	/// <summary>单据用户 of a new prefix: 增加 and 保存 with the account left empty closes the dialog with no user.</summary>
+	[Fact]
+	public void Autonumber_prefix_users_save_with_the_new_account_left_empty()
+	{
+		var kind = Unique("K");
+		var j = OpenKind(fx.Login(), kind);
+		AddRow(j);
+		var f = j.Main.Form();
+		f["txt1"] = "DD";
+		var button = j.Main.Document.QuerySelectorAll("input[type=submit]").Select(e => e.GetAttribute("name")).Last(n => n.EndsWith("btn"));
+		var dialog = f.Click(button).Get("proof_users_dialog.aspx");
+		var top = dialog.Frame("frame_top").Form().Toolbar("Toolbar1", "btnAdd");
+		var main = PostTo(dialog.Frame("frame_main"), "OnblurID=false");
+		Assert.Contains("name=\"userID\"", main.Html);
+		top.Form().Toolbar("Toolbar1", "btnSave");
+		main = PostTo(main, "OnblurID=false");
+		Assert.True(Returned(main), string.Join(" | ", main.Alerts) + main.Text);
+	}
+
 	[Fact]
 	public void Autonumber_edit_changes_the_range_and_refuses_an_end_below_the_current_number()
 	{

@@ -342,6 +342,43 @@ public class UserManageTests
 		Assert.Equal(0, fx.Scalar<int>("SELECT COUNT(*) FROM 基础信息_软件菜单 WHERE 菜单编号 = @i", ("@i", id)));
 	}
 
+	/// <summary>修改 with another 顺序: the menus between the old and the new place move by one, so no two share it.</summary>
+	[Fact]
+	public void Menu_edit_to_an_earlier_place_moves_the_siblings_down()
+	{
+		var b = fx.Login();
+		var name = Unique("菜单");
+		int order = fx.Scalar<int>("SELECT COUNT(*) FROM 基础信息_软件菜单 WHERE 组别 = 2") + 1;
+		fx.Execute(@"INSERT INTO 基础信息_软件菜单 (组别, 菜单名称, 顺序, 开关, 层次, 文件名称, 图片名称, 图标名称, 窗口大小)
+			VALUES (2, @n, @o, 1, 2, N'', N'', N'', N'')", ("@n", name), ("@o", order));
+		int parent = fx.Scalar<int>("SELECT 菜单编号 FROM 基础信息_软件菜单 WHERE 菜单名称 = @n", ("@n", name));
+		foreach (var (child, o) in new[] { ("A", 1), ("B", 2), ("C", 3) })
+			fx.Execute(@"INSERT INTO 基础信息_软件菜单 (组别, 菜单名称, 顺序, 开关, 层次, 文件名称, 图片名称, 图标名称, 窗口大小)
+				VALUES (@p, @n, @o, 1, 3, N'BaseInfo/UserManage/x.aspx', N'', N'', N'')", ("@p", parent), ("@n", name + child), ("@o", o));
+		int c = fx.Scalar<int>("SELECT 菜单编号 FROM 基础信息_软件菜单 WHERE 菜单名称 = @n", ("@n", name + "C"));
+		try
+		{
+			var entry = OpenEntry(b, "sys_menu.aspx");
+			var top = entry.Frame("frame_top");
+			entry.Frame("frame_left").Get("sys_menu_main.aspx?MenuID=" + c);
+			top = top.Form().Submit();
+			var r = top.Form().Toolbar("Toolbar1", "btnEdit");
+			var edit = r.Get("sys_menu_edit_frame.aspx");
+			r.Form().Toolbar("Toolbar2", "btnEditSave");
+			var ef = edit.Form();
+			ef.Select("ddlOrder", "1");
+			edit = ef.Submit();
+			Assert.True(edit.Alerts.Count == 0, string.Join(" | ", edit.Alerts));
+			var orders = fx.Query("SELECT 菜单名称, 顺序 FROM 基础信息_软件菜单 WHERE 组别 = @p", ("@p", parent)).Rows.Cast<System.Data.DataRow>()
+				.ToDictionary(row => row[0].ToString().Substring(name.Length), row => Convert.ToInt32(row[1]));
+			Assert.Equal(new Dictionary<string, int> { ["A"] = 2, ["B"] = 3, ["C"] = 1 }, orders);
+		}
+		finally
+		{
+			fx.Execute("DELETE FROM 基础信息_软件菜单 WHERE 组别 = @p OR 菜单编号 = @p", ("@p", parent));
+		}
+	}
+
 	[Fact]
 	public void Message_add_edit_and_delete()
 	{
