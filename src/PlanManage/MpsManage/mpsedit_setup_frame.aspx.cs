@@ -114,6 +114,8 @@ namespace brametra.PlanManage.MpsManage {
                     //将排序条件存入Session对象
                     if (ddlOrder.SelectedItem.Value != "null") {
                            Session.Add("OrderField", ddlOrder.SelectedItem.Value);
+                    } else {
+                           Session.Remove("OrderField");
                     }
 
                     //通知父窗口该对话框已关闭，且需要对顶部和表格重新进行初始化

@@ -120,6 +120,10 @@ namespace brametra.PlanManage.MpsManage
 				{
 					Session.Add("OrderField",ddlOrder.SelectedItem.Value);
 				}
+				else
+				{
+					Session.Remove("OrderField");
+				}
 
 				Session.Add("Event","ShowAll");
 				JSUtil.ExecuteBlock(this,"window.returnValue=\"SubmitForm\"");

@@ -147,6 +147,8 @@ namespace brametra.ProductData.BillOfMaterials
 				Session.Add("ShowFields", new_show_fields);
 				if (ddlOrder.SelectedItem.Value != "null")
 					Session.Add("OrderField", ddlOrder.SelectedItem.Value);
+				else
+					Session.Remove("OrderField");
 
 				Session.Add("Event", "ShowAll");
 				JSUtil.ExecuteBlock(this, "window.returnValue=\"SubmitForm\"");

@@ -198,6 +198,10 @@ namespace brametra.ProductData.FeaturesOption
 				{
 					Session.Add("OrderField",ddlOrder.SelectedItem.Value);
 				}
+				else
+				{
+					Session.Remove("OrderField");
+				}
 				Session.Add("Event","ShowAll");
                 JSUtil.ExecuteBlock(this,"window.returnValue=\"SubmitForm\"");
                 JSUtil.CloseWindow(this);

@@ -168,6 +168,10 @@ namespace brametra.ProductData.StandardCost
 				{
 					Session.Add("OrderField", ddlOrder.SelectedItem.Value);
 				}
+				else
+				{
+					Session.Remove("OrderField");
+				}
 
 				Session.Add("Event", "ShowAll");
 

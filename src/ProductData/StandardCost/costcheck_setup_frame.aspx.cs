@@ -140,6 +140,10 @@ namespace brametra.ProductData.StandardCost
     {
      Session.Add("OrderField",ddlOrder.SelectedItem.Value);
     }
+    else
+    {
+     Session.Remove("OrderField");
+    }
     
     //in setup success will browse all record
     Session.Add("Event","ShowAll");

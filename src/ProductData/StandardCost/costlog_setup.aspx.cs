@@ -176,6 +176,10 @@ namespace brametra.ProductData.StandardCost
 				{
 					Session.Add("OrderField",ddlOrder.SelectedItem.Value);
 				}
+				else
+				{
+					Session.Remove("OrderField");
+				}
 				Session.Add("Event","ShowAll");
 				JSUtil.ExecuteBlock(this,"window.returnValue=\"SubmitForm\"");		
 				JSUtil.CloseWindow(this);

@@ -192,6 +192,10 @@ namespace brametra.ProductData.StandardCost
 				{					
 					Session.Add("OrderField", ddlOrder.SelectedItem.Value);
 				}
+				else
+				{
+					Session.Remove("OrderField");
+				}
 				
 				Session.Add("Event", "ShowAll");
 			

@@ -139,6 +139,10 @@ namespace brametra.ProductData.StandardRouting
 				{
 					Session.Add("OrderField", ddlOrder.SelectedItem.Value);
 				}
+				else
+				{
+					Session.Remove("OrderField");
+				}
 				Session.Add("Event", "ShowAll");
 				// The returned value tells the opener to post the main frame, which then runs
 				// ShowAll.
