@@ -36,11 +36,14 @@ namespace brametra.Print
 			// the Session slot has been cleared.
 			if( ViewState["reportSourceKey"] == null )
 			{	
+				// Without a report in Session there is nothing to output.
+				if( Session["reportSource"] == null )
+					return;
 				cacheKeyName = System.Guid.NewGuid().ToString(); 
 				ViewState["reportSourceKey"] = cacheKeyName; 
-				// If Session["reportSource"] is null here, the cache assignment fails and later
-				// requests of this page have no report to read.
-				Cache[cacheKeyName] = Session["reportSource"]; 
+				// The entry expires once the page is left alone as long as a session would be.
+				Cache.Insert(cacheKeyName, Session["reportSource"], null,
+					System.Web.Caching.Cache.NoAbsoluteExpiration, TimeSpan.FromMinutes(Session.Timeout));
 				Response.Cache.SetExpires( DateTime.MaxValue );
 				Response.Cache.SetValidUntilExpires( true );
 
@@ -49,9 +52,10 @@ namespace brametra.Print
 			}
 
 			cacheKeyName = (string)ViewState["reportSourceKey"];
-			// The cast yields null if the cache entry has been evicted; every later use of source
-			// then depends on the entry still being present.
+			// The cast yields null if the cache entry has expired or been evicted.
 			source = (ReportDocument)Cache[cacheKeyName];
+			if( source == null )
+				return;
 
 			//设置数据库的登录信息
 			GlobalUtil.SetDatabaseLogonInfo( source );
@@ -82,6 +86,8 @@ namespace brametra.Print
 
 		private void btnGenerateFile_Click(object sender, System.EventArgs e)
 		{
+			if( source == null )
+				return;
 			//输出参数设置
 			source.ExportOptions.ExportDestinationType = ExportDestinationType.DiskFile;
 			DiskFileDestinationOptions objDiskOpts = new DiskFileDestinationOptions();
