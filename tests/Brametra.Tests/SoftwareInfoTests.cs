@@ -264,6 +264,18 @@ public class SoftwareInfoTests
 		Assert.Equal(1, fx.Scalar<int>("SELECT COUNT(*) FROM 系统数据_单据编号 WHERE 组别 = @g AND 前缀 = N'BB'", ("@g", kind)));
 	}
 
+	/// <summary>A description with double quotes (英寸) keeps them when the input row is drawn again after a blur.</summary>
+	[Fact]
+	public void Autonumber_description_with_quotes_is_saved_whole()
+	{
+		var kind = Unique("K");
+		var j = OpenKind(fx.Login(), kind);
+		AddRow(j);
+		j.Main = PostTo(j.Main, "Onblur=true", g => { g["txt1"] = "EE"; g["txt2"] = "1"; g["txt3"] = "99"; g["txt4"] = "3\"钢管"; });
+		SaveRow(j, g => { });
+		Assert.Equal("3\"钢管", fx.Scalar<string>("SELECT 说明 FROM 系统数据_单据编号 WHERE 组别 = @g AND 前缀 = N'EE'", ("@g", kind)));
+	}
+
 	/// <summary>单据用户 of a new prefix: 增加 and 保存 with the account left empty closes the dialog with no user.</summary>
 	[Fact]
 	public void Autonumber_prefix_users_save_with_the_new_account_left_empty()
