@@ -77,7 +77,7 @@ namespace brametra.CommonUtility.FlsUtility
 
 		private void InitializeControls()
 		{
-			Label_TableName.Text = "表名: " + szTableName;
+			Label_TableName.Text = "表名: " + Server.HtmlEncode(szTableName);
 
 			string[][] arrFieldList = theDBCenter.GetAllFieldsNamesTypesFromTable(QuotedTableName());
             for (int i = 0; i < arrFieldList.GetLength(0); i++)
