@@ -742,7 +742,7 @@ namespace brametra.PlanManage.BomPlan
 		{
 			// Dates not after today are returned unchanged; later dates not present in the factory
 			// calendar step back one day at a time until a calendar day is found.
-			if(NeedDate.ToShortDateString().CompareTo(DateTime.Today.ToShortDateString())<=0)
+			if(NeedDate.Date.CompareTo(DateTime.Today)<=0)
 			{
 				return NeedDate;
 			}
