@@ -68,7 +68,7 @@ namespace brametra.CommonUtility.BelvodexClass
 			_mpsok = System.Convert.ToString(Row["MPS件"]);
 			_rounded = System.Convert.ToString(Row["切除尾数"]);
 			_minqty = System.Convert.ToDecimal(Row["最小订货量"]);
-			_mutqty = System.Convert.ToDecimal(Row["供应倍数"]);
+			_mutqty = System.Convert.ToDecimal(Row["供应倍数"]) == 0 ? 1 : System.Convert.ToDecimal(Row["供应倍数"]);
 			_varbase = System.Convert.ToInt32(Row["变动基数"]);
 			_duration = System.Convert.ToInt32(Row["变动提前期"]);
 			_lead = System.Convert.ToInt32(Row["固定提前期"]);

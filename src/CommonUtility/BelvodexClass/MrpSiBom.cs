@@ -76,7 +76,7 @@ namespace brametra.CommonUtility.BelvodexClass
 			_mpsok=Convert.ToString(Row["MPS件"]);
 			_rounded=Convert.ToString(Row["切除尾数"]);
 			_minqty=(typeof(System.DBNull)==Row["最小订货量"].GetType())?1:Convert.ToDouble(Row["最小订货量"]);
-			_mutqty=(typeof(System.DBNull)==Row["供应倍数"].GetType())?1:Convert.ToDouble(Row["供应倍数"]);
+			_mutqty=(typeof(System.DBNull)==Row["供应倍数"].GetType()||Convert.ToDouble(Row["供应倍数"])==0)?1:Convert.ToDouble(Row["供应倍数"]);
 			_varbase=(typeof(System.DBNull)==Row["变动基数"].GetType()||Row["变动基数"].Equals(0))?1:Convert.ToInt32(Row["变动基数"]);
 			_duration=(typeof(System.DBNull)==Row["变动提前期"].GetType())?0:Convert.ToInt32(Row["变动提前期"]);
 			_lead=(typeof(System.DBNull)==Row["固定提前期"].GetType())?0:Convert.ToInt32(Row["固定提前期"]);
