@@ -333,11 +333,15 @@ namespace brametra.ProductData.StandardCost
 			decimal sumManufactureTemp =  new decimal(0);
 
 			DataRow[] theRows = table.Select(contentStr);
+			// An item used twice in one structure is expanded twice: only its last expansion, the
+			// one rolled up first, counts.
+			int firstRow = Math.Max(0, theRows.Length - theDataSet.Tables["结构文件"].Select(contentStr).Length);
 			// This row is never added to the table and only carries the three sums. If the item
 			// has no lines, the sums are 0.
 			DataRow theRow = table.NewRow();
-			foreach(DataRow Row in theRows)
+			for(int k = firstRow; k < theRows.Length; k++)
 			{
+				DataRow Row = theRows[k];
 				sumMaterialTemp = sumMaterialTemp + Convert.ToDecimal(Row["当前材料累计"])*Convert.ToDecimal(Row["构成数量"]);
 				sumLabourTemp = sumLabourTemp + Convert.ToDecimal(Row["当前人工累计"])*Convert.ToDecimal(Row["构成数量"]);
 				sumManufactureTemp = sumManufactureTemp + Convert.ToDecimal(Row["当前制造累计"])*Convert.ToDecimal(Row["构成数量"]);
