@@ -200,4 +200,18 @@ public class PickerTests
 		Assert.True(refused.Form().Click("Button_OK").HasScript("window.returnValue = \"" + Where + "\""));
 		Assert.True(refused.Form().Click("Button_Cancel").HasScript("window.returnValue = \"\""));
 	}
+
+	[Fact]
+	public void The_filter_dialog_compares_a_chosen_NULL_with_IS()
+	{
+		string code = Key("N");
+		fx.Execute("INSERT INTO 基础信息_总账分类 (总帐分类, 类别) VALUES (@c, 'N')", ("@c", code));
+		var f = fx.Login().Get("CommonUtility/FlsUtility/Common_Filter.aspx?szTableName=" + Uri.EscapeDataString("基础信息_总账分类")).Form();
+		f.Select("DropDownList_FieldName", "说明");
+		f.Select("DropDownList_Condition", "=");
+		f["TextBox_Content"] = "NULL";
+		string where = f.Click("Button_Insert").Form()["TextBox_Answer"];
+		Assert.Equal("[基础信息_总账分类].说明 IS NULL", where);
+		Assert.Equal(1, fx.Scalar<int>("SELECT COUNT(*) FROM 基础信息_总账分类 WHERE 总帐分类 = @c AND " + where, ("@c", code)));
+	}
 }

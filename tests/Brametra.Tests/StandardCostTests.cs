@@ -184,6 +184,28 @@ public class StandardCostTests
 		Assert.Equal(1m + 0.5m, Cost("SCS-P", "当前人工累计"));
 	}
 
+	[Fact]
+	public void Sum_cost_counts_a_sub_assembly_used_twice_in_one_structure_once()
+	{
+		// SCD-S is a part of SCD-P and again of SCD-Q, which is a part of SCD-P too
+		Item("SCD-P", "M", 3);
+		Item("SCD-Q", "M", 2);
+		Item("SCD-S", "M", 1);
+		Item("SCD-C", "P", 4);
+		foreach (var (no, level) in new[] { ("SCD-Q", 1), ("SCD-S", 2), ("SCD-C", 3) })
+			fx.Execute("UPDATE 物料档案_基本档案 SET 低位代码 = @l WHERE 物料编号 = @n", ("@n", no), ("@l", level));
+		foreach (var (parent, child) in new[] { ("SCD-P", "SCD-S"), ("SCD-P", "SCD-Q"), ("SCD-Q", "SCD-S"), ("SCD-S", "SCD-C") })
+			fx.Execute("INSERT INTO 产品结构_结构文件 (父项编号, 子项编号, 构成数量, 使用数量) VALUES (@p, @c, 1, 1)", ("@p", parent), ("@c", child));
+		var f = Frame(fx.Login(), "sumcost.aspx").Form();
+		f["txtStart"] = "SCD-C";
+		f["txtEnd"] = "SCD-S";
+		Assert.Contains("累计完毕！", f.Toolbar("Toolbar1", "btnSum").Form().Submit().Alerts);
+
+		Assert.Equal(1m + 4, Cost("SCD-S", "当前材料累计"));
+		Assert.Equal(2m + 5, Cost("SCD-Q", "当前材料累计"));
+		Assert.Equal(3m + 5 + 7, Cost("SCD-P", "当前材料累计"));
+	}
+
 	/// <summary>The cell under <paramref name="header"/> in the grid row whose <paramref name="key"/> is <paramref name="item"/>.</summary>
 	static string Cell(Page grid, string header, string item, string key = "物料编号")
 	{
