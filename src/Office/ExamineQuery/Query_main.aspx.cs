@@ -62,7 +62,8 @@ namespace brametra.Office.ExamineQuery
 					
 					case"Print":
 						string selectedSQ="";
-						for(int i=0;i<DataGridPro1.SelectedItemCount;i++)
+						int iSelectedCount = DataGridPro1.SelectedItemCount;
+						for(int i=0;i<iSelectedCount;i++)
 						{
 							selectedSQ+=",";
 							selectedSQ+=((TableRow)DataGridPro1.theDataGrid.Items[DataGridPro1.GetFirstSelectedItemIndex()]).Cells[0].Text;

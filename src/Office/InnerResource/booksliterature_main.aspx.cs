@@ -79,7 +79,8 @@ namespace brametra.Office.InnerResource
 		private void DeleteData()
 		{
 			string sbooksID;
-			for (int i=0; i<DataGridPro1.SelectedItemCount; i++)
+			int iSelectedCount = DataGridPro1.SelectedItemCount;
+			for (int i=0; i<iSelectedCount; i++)
 			{
 				sbooksID=((TableRow)(DataGridPro1.theDataGrid.Items[DataGridPro1.GetFirstSelectedItemIndex()])).Cells[0].Text;
 

@@ -75,7 +75,8 @@ namespace brametra.Office.SignificantInfo
 			string BylawNO ;
 			int i ;
 
-			for (i=0; i < DataGridPro1.SelectedItemCount; i++)             
+			int iSelectedCount = DataGridPro1.SelectedItemCount;
+			for (i=0; i < iSelectedCount; i++)             
 			{
 				BylawNO = DataGridPro1.theDataGrid.Items[DataGridPro1.GetFirstSelectedItemIndex()].Cells[0].Text ;
 				DeleteDataSingle(BylawNO) ;

@@ -69,7 +69,8 @@ namespace brametra.Office.SignificantInfo
 		}
 		private void DeleteData()
 		{
-			for(int i = 0;i < DataGridPro1.SelectedItemCount;i++)
+			int iSelectedCount = DataGridPro1.SelectedItemCount;
+			for(int i = 0;i < iSelectedCount;i++)
 			{
 				string iEventNO = ((TableRow)DataGridPro1.theDataGrid.Items[DataGridPro1.GetFirstSelectedItemIndex()]).Cells[0].Text;
 				DeleteDataSingle(iEventNO);

@@ -110,7 +110,8 @@ namespace brametra.Office.assistant.File
 		private void DeleteData()
 		{
 			string sFile;
-			for(int k=0; k<DataGridPro1.SelectedItemCount;k++)
+			int iSelectedCount = DataGridPro1.SelectedItemCount;
+			for(int k=0; k<iSelectedCount;k++)
 			{
 				sFile = DataGridPro1.theDataGrid.Items[DataGridPro1.GetFirstSelectedItemIndex()].Cells[0].Text;
                 string sAttachNO;
