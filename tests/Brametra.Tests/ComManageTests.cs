@@ -405,6 +405,68 @@ public class ComManageTests
 		Assert.Contains(r1, j.Main.Text);
 	}
 
+	/// <summary>A row of the 考勤管理 list <paramref name="kind"/> chosen (the top frame gets its buttons through ?Event=kind), then
+	/// the top's <paramref name="button"/>, whose script posts the list to ?Event=<paramref name="ev"/>.</summary>
+	static Page AttendStep(Browser b, string kind, string column, string key, string button, string ev)
+	{
+		var entry = OpenEntry(b, Group, "Office/ComManage/attend.aspx");
+		var top = entry.Get("attend_top.aspx?action=" + kind);
+		var main = entry.Get("attend_main_" + kind + ".aspx");
+		var f = main.Form();
+		f["DataGridPro1_iMouseClickedRowIndex"] = RowIndex(main, column, key).ToString();
+		f["DataGridPro1_bCtrl"] = "false";
+		f["DataGridPro1_bShift"] = "false";
+		main = f.Submit();
+		Assert.True(main.HasScript("attend_top.aspx?Event=" + kind), string.Join("\n", main.Scripts));
+		top = b.Post(new Uri(top.Url, "attend_top.aspx?Event=" + kind), top.Form().Fields);
+		var r = b.Post(new Uri(top.Url, "attend_top.aspx"), ToolbarFields(top, "Toolbar1", button).Select(kv => new KeyValuePair<string, string>(kv.Name, kv.Value))
+			.Concat(top.Form().Fields.Where(kv => kv.Key != "__EVENTTARGET" && kv.Key != "__EVENTARGUMENT")));
+		string next = "attend_main_" + kind + ".aspx?Event=" + ev;
+		Assert.True(r.HasScript(next), string.Join("\n", r.Scripts));
+		return b.Post(new Uri(main.Url, next), main.Form().Fields);
+	}
+
+	/// <summary>考勤管理 / 请假登记 and 外出登记: 批准 tells the applicant (the message goes to his account, not to the list's first
+	/// name); an out record back from its trip (filed as 考勤登记 of Office/assistant files it) is deleted, the other stays.</summary>
+	[Fact]
+	public void Leave_decision_reaches_the_applicant_and_an_out_record_is_deleted()
+	{
+		string user = Key("u"), name = Key("员工"), leave = Key("事假"), o1 = Key("拜访"), o2 = Key("送货");
+		Department("85");
+		fx.Execute("INSERT INTO 基础信息_员工编号 (员工编号, 用户帐号, 员工姓名, 部门编号) VALUES (@u, @u, @n, N'85')", ("@u", user), ("@n", name));
+		fx.Execute("INSERT INTO 协同办公_考勤登记 (用户帐号, 请示领导帐号, 处理事宜, 开始日期, 结束日期, 状态, 批示标记, 考勤登记类型) VALUES (@u, N'admin', @a, @d, @d, '1', '0', '2')",
+			("@u", user), ("@a", leave), ("@d", DateTime.Today.AddDays(3)));
+		fx.Execute("INSERT INTO 协同办公_考勤登记 (用户帐号, 请示领导帐号, 处理事宜, 开始日期, 批示标记, 外出欲出发时间, 外出欲归来时间, 考勤登记类型, 状态) VALUES " +
+			"(@u, N'admin', @a, GETDATE(), '0', '2026-12-18 09:00', '2026-12-18 11:30', '1', '2'), (@u, N'admin', @b, GETDATE(), '0', '2026-12-19 09:00', '2026-12-19 11:30', '1', '2')",
+			("@u", user), ("@a", o1), ("@b", o2));
+		var b = fx.Login();
+		Assert.Equal(200, AttendStep(b, "leave", "销假原因", leave, "btnSanction", "Sanction").Status);
+		Assert.Equal(1, fx.Scalar<int>("SELECT COUNT(*) FROM 协同办公_短信息表 WHERE 接受者 = @u AND 短信内容 = N'请假已批准'", ("@u", user)));
+
+		var list = AttendStep(b, "out", "外出原因", o1, "btnDelete", "delete");
+		Assert.True(list.Status == 200, list.Text);
+		Assert.Equal(0, fx.Scalar<int>("SELECT COUNT(*) FROM 协同办公_考勤登记 WHERE 处理事宜 = @r", ("@r", o1)));
+		Assert.Equal(1, fx.Scalar<int>("SELECT COUNT(*) FROM 协同办公_考勤登记 WHERE 处理事宜 = @r", ("@r", o2)));
+		Assert.Contains(o2, list.Text);
+	}
+
+	/// <summary>工作流程办理: the delete the top frame confirms (flowWork_main.aspx?strNumber=, the record's number seventh)
+	/// removes a card only for a user who has a step in it; another user's request leaves it.</summary>
+	[Fact]
+	public void Work_card_is_deleted_only_by_a_user_of_its_steps()
+	{
+		string card = Key("差旅报销"), user = Key("u");
+		fx.Execute("INSERT INTO 基础信息_用户口令 (用户帐号, 用户口令, 岗位编号, 开关) VALUES (@u, @u, N'01', 1)", ("@u", user));
+		fx.Execute("INSERT INTO 协同办公_流程汇总 (文件记录名称, 流程编号) VALUES (@c, 1)", ("@c", card));
+		int file = fx.Scalar<int>("SELECT 文件记录编号 FROM 协同办公_流程汇总 WHERE 文件记录名称 = @c", ("@c", card));
+		fx.Execute("INSERT INTO 协同办公_流程步骤 (文件记录编号, 步骤编号, 用户帐号, 步骤创建时间, 流程状态) VALUES (@f, 1, N'admin', GETDATE(), N'未接收')", ("@f", file.ToString()));
+		string delete = "flowWork_main.aspx?strNumber=" + Uri.EscapeDataString(card + ",自由流程,否,,1,未接收," + file + ",1,");
+		Assert.Equal(200, Open(fx.Login(user, user), Group, "Office/ComManage/flowWork.aspx").Main.Get(delete).Status);
+		Assert.Equal(1, fx.Scalar<int>("SELECT COUNT(*) FROM 协同办公_流程汇总 WHERE 文件记录名称 = @c", ("@c", card)));
+		Assert.Equal(200, Open(fx.Login(), Group, "Office/ComManage/flowWork.aspx").Main.Get(delete).Status);
+		Assert.Equal(0, fx.Scalar<int>("SELECT COUNT(*) FROM 协同办公_流程汇总 WHERE 文件记录名称 = @c", ("@c", card)));
+	}
+
 	/// <summary>车辆状态管: two states added in carState.htm (a duplicate 状态型号 refused); 车辆状态管理 lists them.</summary>
 	[Fact]
 	public void Vehicle_states_are_added_and_listed()

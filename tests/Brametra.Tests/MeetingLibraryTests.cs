@@ -193,6 +193,26 @@ public class MeetingLibraryTests
 		Assert.Equal(1, fx.Scalar<int>("SELECT COUNT(*) FROM 协同办公_会议室表 WHERE 会议室编号 = @r", ("@r", r2)));
 	}
 
+	/// <summary>会议室管理: two rooms chosen together (the second with Ctrl) both go with one 删除.</summary>
+	[Fact]
+	public void Meeting_rooms_chosen_together_are_all_deleted()
+	{
+		string r1 = Key("R"), r2 = Key("R");
+		fx.Execute("INSERT INTO 协同办公_会议室表 (会议室编号, 名称) VALUES (@a, @a), (@b, @b)", ("@a", r1), ("@b", r2));
+		var j = new Job { Entry = OpenEntry(fx.Login(), "日常办公", "Office/ComManage/boardroom.aspx") };
+		j.Top = j.Entry.Frame("frame_top");
+		j.Main = j.Entry.Frame("frame_main");
+		Pick(j, r1, "Boardroom_top.aspx?action=EnableEdit,EnableDelete,EnableQuery");
+		var f = j.Main.Form();
+		f["DataGridPro1_iMouseClickedRowIndex"] = RowIndex(j.Main, "编号", r2).ToString();
+		f["DataGridPro1_bCtrl"] = "true";
+		f["DataGridPro1_bShift"] = "false";
+		j.Main = Post(f.Submit(), "Boardroom_main.aspx?action=LogicalDelete");
+		Assert.True(j.Main.HasScript("Boardroom_main.aspx?action=Delete"), string.Join("\n", j.Main.Scripts));
+		Post(j.Main, "Boardroom_main.aspx?action=Delete");
+		Assert.Equal(0, fx.Scalar<int>("SELECT COUNT(*) FROM 协同办公_会议室表 WHERE 会议室编号 IN (@a, @b)", ("@a", r1), ("@b", r2)));
+	}
+
 	/// <summary>会议管理 / 会议登记: three meetings registered in one dialog (one without a name refused; after 继续 a
 	/// second in an internal room, then one held outside), the last one's subject changed through 修改, the first
 	/// deleted after the confirm.</summary>
