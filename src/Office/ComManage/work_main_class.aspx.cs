@@ -107,6 +107,8 @@ namespace brametra.Office.ComManage
 		
 		private void ShowFilterResult()
 		{
+			if (Session["EventArg"] == null)
+				return;
 			strShowFields = new string[]{"类别编号","类别名称"};
 			SqlCommand command= new SqlCommand();
 			command.Connection=sqlConnection1;
@@ -147,6 +149,8 @@ namespace brametra.Office.ComManage
 		
 		private void ShowSearchResult()
 		{
+			if (Session["EventArg"] == null)
+				return;
 			strShowFields = new string[]{"类别编号","类别名称"};
 			SqlCommand command= new SqlCommand();
 			command.Connection=sqlConnection1;

@@ -149,6 +149,8 @@ namespace brametra.Office.ComManage
 		/// </summary>
 	private void ShowFilterResult()
 		{
+			if (Session["EventArg"] == null)
+				return;
 			//获取显示列的名称
 			strShowFields = new string[5];
 			strShowFields[0] = "采购入库单号 as 采购单";
@@ -193,6 +195,8 @@ namespace brametra.Office.ComManage
 		/// </summary>
 		private void ShowSearchResult()
 		{
+			if (Session["EventArg"] == null)
+				return;
 			//获取显示列的名称
 			strShowFields = new string[5];
 			strShowFields[0] = "采购入库单号 as 采购单";

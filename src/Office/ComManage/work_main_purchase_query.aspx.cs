@@ -68,6 +68,8 @@ namespace brametra.Office.ComManage
 
 		private void ShowFilterResult()
 		{
+			if (Session["EventArg"] == null)
+				return;
 			ListH();
 
 			strShowFields = new string[6];
@@ -135,6 +137,8 @@ namespace brametra.Office.ComManage
 		
 		private void ShowSearchResult()
 		{
+			if (Session["EventArg"] == null)
+				return;
 			ListH();
 
 			strShowFields = new string[6];

@@ -45,6 +45,8 @@ namespace brametra.Office.ComManage
 		}
 		private void ShowFilterResult()
 		{
+			if (Session["EventArg"] == null)
+				return;
 			// 列名
 			strShowFields = new string[8];
 			strShowFields[0]=	"用品名称";
@@ -103,6 +105,8 @@ namespace brametra.Office.ComManage
 		}	
 		private void ShowSearchResult()
 		{
+			if (Session["EventArg"] == null)
+				return;
 			strShowFields = new string[8];
 			strShowFields[0]=	"用品名称";
 			strShowFields[1]=	"类别名称";
