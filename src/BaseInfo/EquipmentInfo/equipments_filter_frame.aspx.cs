@@ -26,6 +26,7 @@ namespace brametra.BaseInfo.EquipmentInfo
 
 		private void Page_Load(object sender, System.EventArgs e)
 		{
+			txtFilterClause.Text = Convert.ToString(ViewState["FilterClause"]);
 			if(Session["uid"] == null || Session["uid"].ToString() == "")
 			{
 				Response.Redirect(Request.ApplicationPath + "/PleaseLogin.aspx"); 
@@ -92,6 +93,7 @@ namespace brametra.BaseInfo.EquipmentInfo
 						txtFilterClause.Text +=strField+"\n";
 					else
 						txtFilterClause.Text +="'"+strField+"' \n";
+					ViewState["FilterClause"] = txtFilterClause.Text;
 
 					//自动把筛选逻辑变为AND
 					if (ddlLogic.SelectedIndex == 0)
@@ -125,6 +127,7 @@ namespace brametra.BaseInfo.EquipmentInfo
 			else if((sender.ToString()=="ToolbarButton - btnClear"))
 			{
 				txtFilterClause.Text = "";
+				ViewState["FilterClause"] = "";
 				//禁用清除按钮
 				Toolbar1.Items[0].Enabled=false;
 				//自动把筛选逻辑变为无

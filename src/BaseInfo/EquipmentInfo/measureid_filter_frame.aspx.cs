@@ -22,6 +22,7 @@ namespace brametra.BaseInfo.EquipmentInfo
 
 		private void Page_Load(object sender, System.EventArgs e)
 		{
+			this.txtFilterClause.Text=Convert.ToString(ViewState["FilterClause"]);
 			if(Session["uid"] == null || Session["uid"].ToString() == "")
 			{
 				Response.Redirect(Request.ApplicationPath+"/PleaseLogin.aspx");
@@ -97,6 +98,7 @@ namespace brametra.BaseInfo.EquipmentInfo
 				}
 				this.txtFilterClause.Text+=this.ddlLogic.SelectedItem.Value.ToString()+this.ddlField.SelectedItem.Value.ToString()					//合成筛选条件
 					+this.ddlOperator.SelectedItem.Value.ToString()+"'"+strFieldValue+"' "+"\n";
+				ViewState["FilterClause"]=this.txtFilterClause.Text;
 				if(this.ddlLogic.SelectedIndex==0)
 				{
 					this.ddlLogic.SelectedIndex=1;
@@ -127,6 +129,7 @@ namespace brametra.BaseInfo.EquipmentInfo
 			if(sender.ToString()=="ToolbarButton - btnClear")		//清除
 			{
 				this.txtFilterClause.Text="";
+				ViewState["FilterClause"]="";
 				this.Toolbar1.Items[0].Enabled=false;
 				this.ddlLogic.SelectedIndex=0;
 				return;

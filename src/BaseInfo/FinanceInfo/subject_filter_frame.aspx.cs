@@ -26,6 +26,7 @@ namespace brametra.BaseInfo.FinanceInfo
 
 		private void Page_Load(object sender, System.EventArgs e)
 		{
+			txtFilterClause.Text = Convert.ToString(ViewState["FilterClause"]);
 			if(Session["uid"] == null || Session["uid"].ToString() == "")
 			{
 				Response.Redirect(Request.ApplicationPath + "/PleaseLogin.aspx");
@@ -100,6 +101,7 @@ namespace brametra.BaseInfo.FinanceInfo
 					txtFilterClause.Text += ddlLogic.SelectedItem.Value;
 					txtFilterClause.Text += ddlField.SelectedItem.Text + ddlOperator.SelectedItem.Value;
 					txtFilterClause.Text += "'" + str + "' \n";
+					ViewState["FilterClause"] = txtFilterClause.Text;
 
 					//改变ddlLogic 从"(空)"改变为"并且
 					if(ddlLogic.SelectedIndex == 0)
@@ -137,6 +139,7 @@ namespace brametra.BaseInfo.FinanceInfo
 			if(sender.ToString() == "ToolbarButton - btnClear")
 			{
 				txtFilterClause.Text = "";
+				ViewState["FilterClause"] = "";
 				Toolbar1.Items[0].Enabled = false;
 				ddlLogic.SelectedIndex = 0;
 				return;

@@ -28,6 +28,7 @@ namespace brametra.BaseInfo.ManufactureInfo
 
 		private void Page_Load(object sender, System.EventArgs e)
 		{
+			txtFilterClause.Text = Convert.ToString(ViewState["FilterClause"]);
 			if(Session["uid"]==null || Session["uid"].ToString()=="")
 			{
 				Response.Redirect(Request.ApplicationPath+"/PleaseLogin.aspx");
@@ -99,6 +100,7 @@ namespace brametra.BaseInfo.ManufactureInfo
 				//添加过滤语句			
 				txtFilterClause.Text = txtFilterClause.Text + ddlLogic.SelectedItem.Value + ddlField.SelectedItem.Text + ddlOperator.SelectedItem.Value;
 				txtFilterClause.Text = txtFilterClause.Text + "'" + strFilterValue + "' \n";
+				ViewState["FilterClause"] = txtFilterClause.Text;
 				if(ddlLogic.SelectedIndex==0)
 				{
 					ddlLogic.SelectedIndex=1;
@@ -127,6 +129,7 @@ namespace brametra.BaseInfo.ManufactureInfo
 			else if(sender.ToString() == "ToolbarButton - btnClear")
 			{
 				txtFilterClause.Text="";
+				ViewState["FilterClause"] = "";
 				Toolbar1.Items[0].Enabled=false;
 				ddlLogic.SelectedIndex=0;
 			}

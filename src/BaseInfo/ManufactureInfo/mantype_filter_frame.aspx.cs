@@ -27,6 +27,7 @@ namespace brametra.BaseInfo.ManufactureInfo
 
 		private void Page_Load(object sender, System.EventArgs e)
 		{
+			txtFilterClause.Text=Convert.ToString(ViewState["FilterClause"]);
 			// 在此处放置用户代码以初始化页面
 			if (Session["uid"]==null || Session["uid"].ToString() == "")
 			{
@@ -134,6 +135,7 @@ namespace brametra.BaseInfo.ManufactureInfo
 					Toolbar1.Items[0].Enabled = true;
 				txtFilterClause.Text+=ddlLogic.SelectedItem.Value + s2 + ddlOperator.SelectedItem.Value;
 				txtFilterClause.Text+="'" + s + "' \n";
+				ViewState["FilterClause"]=txtFilterClause.Text;
 				if (ddlLogic.SelectedIndex==0) ddlLogic.SelectedIndex = 1;
 				#endregion
 				return;
@@ -161,6 +163,7 @@ namespace brametra.BaseInfo.ManufactureInfo
 			if (sender.ToString()=="ToolbarButton - btnClear")
 			{
 				txtFilterClause.Text = "";
+				ViewState["FilterClause"]="";
 				Toolbar1.Items[0].Enabled = false;
 				ddlLogic.SelectedIndex = 0;
 				return;

@@ -25,6 +25,7 @@ namespace brametra.BaseInfo.ProductInfo
 
 		private void Page_Load(object sender, System.EventArgs e)
 		{
+			this.txtFilterClause.Text = Convert.ToString(ViewState["FilterClause"]);
 			if ( Session["uid"]==null || Session["uid"].ToString() == "")
 			{
 				Response.Redirect(Request.ApplicationPath + "/PleaseLogin.aspx");
@@ -88,6 +89,7 @@ namespace brametra.BaseInfo.ProductInfo
 						+ this.ddlField.SelectedItem.Text
 						+ this.ddlOperator.SelectedItem.Value;
 					this.txtFilterClause.Text += "'" + strFilterValue + "' " + "\n";
+					ViewState["FilterClause"] = this.txtFilterClause.Text;
 					if (this.ddlLogic.SelectedIndex == 0)//添加第一个约束项
 						this.ddlLogic.SelectedIndex = 1;
 				}
@@ -120,6 +122,7 @@ namespace brametra.BaseInfo.ProductInfo
 			if (sender.ToString() == "ToolbarButton - btnClear")
 			{
 				this.txtFilterClause.Text = "";
+				ViewState["FilterClause"] = "";
 				this.Toolbar1.Items[0].Enabled = false;
 				this.ddlLogic.SelectedIndex = 0;
 				return;

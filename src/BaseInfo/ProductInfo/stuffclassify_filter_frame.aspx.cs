@@ -21,6 +21,7 @@ namespace brametra.BaseInfo.ProductInfo
 
 		private void Page_Load(object sender, System.EventArgs e)
 		{
+			this.txtFilterClause.Text=Convert.ToString(ViewState["FilterClause"]);
 			// 在此处放置用户代码以初始化页面
 			if (Session["uid"]==null||Session["uid"].ToString()=="") 
 			{
@@ -86,6 +87,7 @@ namespace brametra.BaseInfo.ProductInfo
 						if (Toolbar1.Items[0].Enabled==false) Toolbar1.Items[0].Enabled=true;
 						this.txtFilterClause.Text+=this.ddlLogic.SelectedItem.Value+this.ddlField.SelectedItem.Text+this.ddlOperator.SelectedItem.Value;
 						this.txtFilterClause.Text+="'"+str1+"' \n";
+						ViewState["FilterClause"]=this.txtFilterClause.Text;
 						if (this.ddlLogic.SelectedIndex==0) this.ddlLogic.SelectedIndex=1;
 						break;
 				}
@@ -114,6 +116,7 @@ namespace brametra.BaseInfo.ProductInfo
 			if (sender.ToString()=="ToolbarButton - btnClear")
 			{
 				this.txtFilterClause.Text="";
+				ViewState["FilterClause"]="";
 				Toolbar1.Items[0].Enabled=false;
 				this.ddlLogic.SelectedIndex=0;
 				return;

@@ -22,6 +22,7 @@ namespace brametra.BaseInfo.ProductInfo
 
 		private void Page_Load(object sender, System.EventArgs e)
 		{
+			txtFilterClause.Text = Convert.ToString(ViewState["FilterClause"]);
 			// Session maintainence
 			if (Session["uid"] == null || Session["uid"].ToString() == "")
 			{
@@ -92,6 +93,7 @@ namespace brametra.BaseInfo.ProductInfo
 				//Append sub-filter string
 				txtFilterClause.Text += ddlLogic.SelectedItem.Value + ddlField.SelectedItem.Text + ddlOperator.SelectedItem.Value;
 				txtFilterClause.Text += "'" + filter + "' \n";
+				ViewState["FilterClause"] = txtFilterClause.Text;
 				if (ddlLogic.SelectedIndex == 0)
 					ddlLogic.SelectedIndex = 1;
 			}
@@ -117,6 +119,7 @@ namespace brametra.BaseInfo.ProductInfo
 			else if (sender.ToString() == "ToolbarButton - btnClear")
 			{
 				txtFilterClause.Text = "";
+				ViewState["FilterClause"] = "";
 				Toolbar1.Items[0].Enabled = false;
 				ddlLogic.SelectedIndex = 0;
 			}

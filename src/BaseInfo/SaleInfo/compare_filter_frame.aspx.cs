@@ -25,6 +25,7 @@ namespace brametra.BaseInfo.SaleInfo
 
 		private void Page_Load(object sender, System.EventArgs e)
 		{
+			txtFilterClause.Text=Convert.ToString(ViewState["FilterClause"]);
 			// 在此处放置用户代码以初始化页面
 			if(Session["uid"] == null || Session["uid"].ToString()=="")
 			{
@@ -109,6 +110,7 @@ namespace brametra.BaseInfo.SaleInfo
 				txtFilterClause.Text=txtFilterClause.Text + ddlLogic.SelectedItem.Value + 
 					ddlField.SelectedItem.Text + ddlOperator.SelectedItem.Value;
 				txtFilterClause.Text=txtFilterClause.Text+"'"+fPara+"' \n";
+				ViewState["FilterClause"]=txtFilterClause.Text;
 				// After the first condition, the logic list moves off entry 0 so later conditions
 				// get a joining word.
 				if(ddlLogic.SelectedIndex==0) ddlLogic.SelectedIndex=1;
@@ -140,6 +142,7 @@ namespace brametra.BaseInfo.SaleInfo
 			else if(sender.ToString()=="ToolbarButton - btnClear")
 			{
 				txtFilterClause.Text="";
+				ViewState["FilterClause"]="";
 				Toolbar1.Items[0].Enabled=false;
 				ddlLogic.SelectedIndex=0;
 				return;

@@ -24,6 +24,7 @@ namespace brametra.BaseInfo.SoftwareInfo
 
 		private void Page_Load(object sender, System.EventArgs e)
 		{
+			txtFilterClause.Text = Convert.ToString(ViewState["FilterClause"]);
 			// 检查用户登录合法性
 			if (Session["uid"] == null || Session["uid"].ToString() == "")
 			{
@@ -97,6 +98,7 @@ namespace brametra.BaseInfo.SoftwareInfo
 				
 					txtFilterClause.Text += ddlLogic.SelectedItem.Value + ddlField.SelectedItem.Text + ddlOperator.SelectedItem.Value;
 					txtFilterClause.Text += "'" + strFilterValue + "' \n";
+					ViewState["FilterClause"] = txtFilterClause.Text;
 
 					if (ddlLogic.SelectedIndex == 0)
 						ddlLogic.SelectedIndex = 1;
@@ -136,6 +138,7 @@ namespace brametra.BaseInfo.SoftwareInfo
 			if (sender.ToString() == "ToolbarButton - btnClear")
 			{
 				txtFilterClause.Text = "";
+				ViewState["FilterClause"] = "";
 
 				Toolbar1.Items[0].Enabled = false;
 

@@ -23,6 +23,7 @@ namespace brametra.BaseInfo.UserManage
 
 		void Page_Load(object sender, System.EventArgs e)
 		{		
+			this.txtFilterClause.Text=Convert.ToString(ViewState["FilterClause"]);
 			if ((Session["uid"]==null)||(Session["uid"].ToString()==""))
 			{
 				Response.Redirect(Request.ApplicationPath+"/PleaseLogin.aspx");
@@ -94,6 +95,7 @@ namespace brametra.BaseInfo.UserManage
 						}
 						this.txtFilterClause.Text+=this.ddlLogic.SelectedItem.Value+this.ddlField.SelectedItem.Text+this.ddlOperator.SelectedItem.Value;
 						this.txtFilterClause.Text+="'"+tempValue+"' \n";
+						ViewState["FilterClause"]=this.txtFilterClause.Text;
 						if (this.ddlLogic.SelectedIndex==0) 
 						{ 
 							this.ddlLogic.SelectedIndex=1;
@@ -130,6 +132,7 @@ namespace brametra.BaseInfo.UserManage
 			if (sender.ToString()=="ToolbarButton - btnClear")
 			{
 				this.txtFilterClause.Text="";
+				ViewState["FilterClause"]="";
 				this.Toolbar1.Items[0].Enabled=false;
 				this.ddlLogic.SelectedIndex=0;
 				return;

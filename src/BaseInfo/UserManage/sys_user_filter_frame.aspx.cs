@@ -24,6 +24,7 @@ namespace brametra.BaseInfo.UserManage
 		#region 页面加载
 		private void Page_Load(object sender, System.EventArgs e)
 		{
+			txtFilterClause.Text = Convert.ToString(ViewState["FilterClause"]);
 			// 在此处放置使用代码以初始化页面
 			if(Session["uid"] == null || Session["uid"].ToString() == "")
 			{
@@ -97,6 +98,7 @@ namespace brametra.BaseInfo.UserManage
 					txtFilterClause.Text += ddlField.SelectedItem.Value;
 					txtFilterClause.Text += ddlOperator.SelectedItem.Value;
 					txtFilterClause.Text += "'" + FilterValue + "' \n";
+					ViewState["FilterClause"] = txtFilterClause.Text;
 					//设置筛选选项的列表框第一项为"表达式"
 					if(ddlLogic.SelectedIndex == 0)
 						ddlLogic.SelectedIndex = 1; 
@@ -121,6 +123,7 @@ namespace brametra.BaseInfo.UserManage
 					txtFilterClause.Text += ddlField.SelectedItem.Text;
 					txtFilterClause.Text += ddlOperator.SelectedItem.Value;
 					txtFilterClause.Text += FilterValue + " \n";
+					ViewState["FilterClause"] = txtFilterClause.Text;
 					//设置筛选选项的列表框第一项为"表达式"
 					if(ddlLogic.SelectedIndex == 0)
 						ddlLogic.SelectedIndex = 1; 
@@ -148,6 +151,7 @@ namespace brametra.BaseInfo.UserManage
 			else if(sender.ToString() == "ToolbarButton - btnClear")
 			{
 				txtFilterClause.Text = "";
+				ViewState["FilterClause"] = "";
 			}
 			else if(sender.ToString() == "ToolbarButton - btnOK")
 			{
