@@ -18,6 +18,7 @@ namespace brametra.ProductData.BillOfMaterials
 	
 		private void Page_Load(object sender, System.EventArgs e)
 		{
+			txtFilterClause.Text=Convert.ToString(ViewState["FilterClause"]);
 			// Put user code to initialize the page here
 			if (Session["uid"]==null || Session["uid"].ToString()=="")
 			{
@@ -88,6 +89,7 @@ namespace brametra.ProductData.BillOfMaterials
 					}
 					txtFilterClause.Text+=ddlLogic.SelectedItem.Value+ddlField.SelectedItem.Text+ddlOperator.SelectedItem.Value;
 					txtFilterClause.Text+="'" + strsvalue + "' \n";	
+					ViewState["FilterClause"]=txtFilterClause.Text;
 					if (ddlLogic.SelectedIndex==0)
 					{
 						ddlLogic.SelectedIndex=1;
@@ -116,6 +118,7 @@ namespace brametra.ProductData.BillOfMaterials
 			else if (sender.ToString()=="ToolbarButton - btnClear")
 			{
 				txtFilterClause.Text="";
+				ViewState["FilterClause"]="";
 				Toolbar1.Items[0].Enabled=false;
 				ddlLogic.SelectedIndex=0;
 			}

@@ -27,6 +27,7 @@ namespace brametra.ProductData.BillOfMaterials
 
 		private void Page_Load(object sender, System.EventArgs e)
 		{
+			txtFilterClause.Text = Convert.ToString(ViewState["FilterClause"]);
 			// An empty uid counts the same as a missing one and sends the user to the login page.
 			if (Session["uid"] == null || Session["uid"].ToString() == "")
 			{
@@ -114,6 +115,7 @@ namespace brametra.ProductData.BillOfMaterials
 				txtFilterClause.Text += ddlLogic.SelectedItem.Value
 					+ ddlField.SelectedItem.Text + ddlOperator.SelectedItem.Value;
 				txtFilterClause.Text += "'" + strValue + "' \n";
+				ViewState["FilterClause"] = txtFilterClause.Text;
 				// After the first clause the logic choice moves past the first entry so later
 				// clauses get a joining word.
 				if (ddlLogic.SelectedIndex == 0)
@@ -146,6 +148,7 @@ namespace brametra.ProductData.BillOfMaterials
 			else if (sender.ToString() == "ToolbarButton - btnClear")
 			{
 				txtFilterClause.Text = "";
+				ViewState["FilterClause"] = "";
 				Toolbar1.Items[0].Enabled = false;
 				ddlLogic.SelectedIndex = 0;
 			}

@@ -23,6 +23,7 @@ namespace brametra.ProductData.BillOfMaterials
 
      private void Page_Load(object sender, System.EventArgs e)
             {
+             txtFilterClause.Text=Convert.ToString(ViewState["FilterClause"]);
              // 在此处放置用户代码以初始化页面
              if(Session["uid"]==null||Session["uid"].ToString()=="")
                {
@@ -84,6 +85,7 @@ namespace brametra.ProductData.BillOfMaterials
                         {
                          txtFilterClause.Text+=this.ddlLogic.SelectedItem.Value+" 选择选项=0  \n";   
                         }
+                        ViewState["FilterClause"]=txtFilterClause.Text;
                           if(this.ddlLogic.SelectedIndex==0)ddlLogic.SelectedIndex=1;
                      return;
                     }
@@ -97,6 +99,7 @@ namespace brametra.ProductData.BillOfMaterials
                         {
                          txtFilterClause.Text+=this.ddlLogic.SelectedItem.Value+" 质量控制点=0  \n";   
                         }
+                        ViewState["FilterClause"]=txtFilterClause.Text;
                           if(this.ddlLogic.SelectedIndex==0)ddlLogic.SelectedIndex=1;
                      return;
                     }
@@ -117,6 +120,7 @@ namespace brametra.ProductData.BillOfMaterials
                          {
                           txtFilterClause.Text+="'"+strValueArg+"' \n";
                          }
+                        ViewState["FilterClause"]=txtFilterClause.Text;
                      if(this.ddlLogic.SelectedIndex==0)ddlLogic.SelectedIndex=1;
                      return;
                     }
@@ -144,6 +148,7 @@ namespace brametra.ProductData.BillOfMaterials
            if(sender.ToString()=="ToolbarButton - btnClear")
                 {
                  txtFilterClause.Text="";
+                 ViewState["FilterClause"]="";
                  Toolbar1.Items[0].Enabled=false;
                  ddlLogic.SelectedIndex=0;
                 }

@@ -20,6 +20,7 @@ namespace brametra.ProductData.BillOfMaterials
 
 		private void Page_Load(object sender, System.EventArgs e)
 		{
+			this.txtFilterClause.Text=Convert.ToString(ViewState["FilterClause"]);
 			// 在此处放置使用代码以初始化页面
 			if (Session["uid"]==null || Session["uid"].ToString()=="")
 			{
@@ -95,6 +96,7 @@ namespace brametra.ProductData.BillOfMaterials
                         +this.ddlField.SelectedItem.Value
 						+this.ddlOperator.SelectedItem.Value;
 					this.txtFilterClause.Text=this.txtFilterClause.Text+"'"+theStr+"' \n";
+					ViewState["FilterClause"]=this.txtFilterClause.Text;
 					if (this.ddlLogic.SelectedIndex==0)
 					{
 						this.ddlLogic.SelectedIndex=1;
@@ -129,6 +131,7 @@ namespace brametra.ProductData.BillOfMaterials
             if (sender.ToString() == "ToolbarButton - btnClear")
 			{
 				this.txtFilterClause.Text="";
+				ViewState["FilterClause"]="";
 				this.Toolbar1.Items[0].Enabled=false;
 				this.ddlLogic.SelectedIndex=0;
 				return;

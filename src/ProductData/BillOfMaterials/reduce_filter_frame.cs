@@ -27,6 +27,7 @@ namespace brametra.ProductData.BillOfMaterials
 		protected System.Web.UI.WebControls.TextBox txtFilterClause;
 		private void Page_Load(object sender, System.EventArgs e)
 		{
+			txtFilterClause.Text=Convert.ToString(ViewState["FilterClause"]);
 			// 在此处放置用户代码以初始化页面
 			if(Session["uid"]==null || Session["uid"].ToString()=="")
 			{
@@ -89,6 +90,7 @@ namespace brametra.ProductData.BillOfMaterials
 				}
 				txtFilterClause.Text=txtFilterClause.Text+ddlLogic.SelectedItem.Value+ddlField.SelectedItem.Text+ddlOperator.SelectedItem.Value;
 				txtFilterClause.Text=txtFilterClause.Text+"'"+textValue+"' \n";
+				ViewState["FilterClause"]=txtFilterClause.Text;
 				if(ddlLogic.SelectedIndex==0)
 				{
 					ddlLogic.SelectedIndex=1;
@@ -117,6 +119,7 @@ namespace brametra.ProductData.BillOfMaterials
 			else if(sender.ToString()=="ToolbarButton - btnClear")
 			{
 				txtFilterClause.Text="";
+				ViewState["FilterClause"]="";
 				Toolbar1.Items[0].Enabled=false;
 				ddlLogic.SelectedIndex=0;
 			}

@@ -25,6 +25,7 @@ protected System.Data.SqlClient.SqlConnection sqlConnection1 = new System.Data.S
 		
 		private void Page_Load(object sender, System.EventArgs e)
 		{
+		    txtFilterClause.Text = Convert.ToString(ViewState["FilterClause"]);
            	// 在此处放置用户代码以初始化页面
 		    if (Session["uid"] == null || Session["uid"].ToString() == "")
 			{	
@@ -114,6 +115,7 @@ protected System.Data.SqlClient.SqlConnection sqlConnection1 = new System.Data.S
 				// Each clause ends with a newline; the expression is later passed to
 				// DataTable.Select as is.
 				txtFilterClause.Text += "'" + strFilterPara + "' \n";
+				ViewState["FilterClause"] = txtFilterClause.Text;
 
 				// The first clause gets logic index 0; after that the default moves to index 1 so
 				// further clauses are joined.
@@ -155,6 +157,7 @@ protected System.Data.SqlClient.SqlConnection sqlConnection1 = new System.Data.S
 			if ( sender.ToString() == "ToolbarButton - btnClear") //清除
 			{
 				txtFilterClause.Text = "";
+				ViewState["FilterClause"] = "";
 				Toolbar1.Items[0].Enabled =false ;
 				ddlLogic.SelectedIndex = 0 ;
 				return;

@@ -24,6 +24,7 @@ namespace brametra.ProductData.FeaturesOption
 
 		private void Page_Load(object sender, System.EventArgs e)
 		{
+			txtFilterClause.Text = Convert.ToString(ViewState["FilterClause"]);
 			if(Session["uid"]==null || Session["uid"].ToString()=="")
 			{
 				Response.Redirect(Request.ApplicationPath + "/PleaseLogin.aspx");
@@ -96,6 +97,7 @@ namespace brametra.ProductData.FeaturesOption
 					//构造筛选语句
 					txtFilterClause.Text += ddlLogic.SelectedItem.Value+ddlField.SelectedItem.Text+ddlOperator.SelectedItem.Value;
 					txtFilterClause.Text += "'"+strFilterValue+"' \n";
+					ViewState["FilterClause"] = txtFilterClause.Text;
 
 					if (ddlLogic.SelectedIndex==0)
 					{
@@ -127,6 +129,7 @@ namespace brametra.ProductData.FeaturesOption
 			else if(sender.ToString()=="ToolbarButton - btnClear")
 			{
 				txtFilterClause.Text = "";
+				ViewState["FilterClause"] = "";
 				Toolbar1.Items[0].Enabled = false;
 				ddlLogic.SelectedIndex = 0;
 			}

@@ -28,6 +28,7 @@ namespace brametra.ProductData.FeaturesOption
 
 		private void Page_Load(object sender, System.EventArgs e)
 		{
+           txtFilterClause.Text = Convert.ToString(ViewState["FilterClause"]);
            if (Session["uid"]==null||Session["uid"].ToString()=="")
 			{
 				Response.Redirect(Request.ApplicationPath+"/PleaseLogin.aspx");
@@ -115,6 +116,7 @@ namespace brametra.ProductData.FeaturesOption
                             
 					txtFilterClause.Text = txtFilterClause.Text + ddlLogic.SelectedItem.Value+ddlField.SelectedItem.Text + ddlOperator.SelectedItem.Value;
 					txtFilterClause.Text = txtFilterClause.Text  + "'"+ strValueTemp + "'" +" \n" ;
+					ViewState["FilterClause"] = txtFilterClause.Text;
 					//加入逻辑后Index自动为"and"
 					if(ddlLogic.SelectedIndex==0)
 					{
@@ -144,6 +146,7 @@ namespace brametra.ProductData.FeaturesOption
 			else if(sender.ToString()=="ToolbarButton - btnClear")//清除
 			{
 				txtFilterClause.Text = "";
+				ViewState["FilterClause"] = "";
 				Toolbar1.Items[0].Enabled=false;
 				//加入逻辑后Index自动为"and"
 				ddlLogic.SelectedIndex=0;

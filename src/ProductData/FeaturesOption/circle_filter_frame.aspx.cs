@@ -29,6 +29,7 @@ namespace brametra.ProductData.FeaturesOption
 
         private void Page_Load(object sender, System.EventArgs e)
 		{
+            txtFilterClause.Text = Convert.ToString(ViewState["FilterClause"]);
             if (Session["uid"]==null || Session["uid"].ToString()=="")
             {
                 Response.Redirect(Request.ApplicationPath + "/PleaseLogin.aspx");
@@ -91,6 +92,7 @@ namespace brametra.ProductData.FeaturesOption
 				txtFilterClause.Text= txtFilterClause.Text + this.ddlLogic.SelectedItem.Value
 					+ this.ddlField.SelectedItem.Text + this.ddlOperator.SelectedItem.Value;
 				txtFilterClause.Text = txtFilterClause.Text + "'" + sTemp +"' \n";
+				ViewState["FilterClause"] = txtFilterClause.Text;
 
 				if(ddlLogic.SelectedIndex==0){ ddlLogic.SelectedIndex=1;}
 				return;
@@ -113,6 +115,7 @@ namespace brametra.ProductData.FeaturesOption
 			}
 			if(sender.ToString()=="ToolbarButton - btnClear"){
 				txtFilterClause.Text ="";
+				ViewState["FilterClause"] = "";
 				Toolbar1.Items[0].Enabled=false;
 				ddlLogic.SelectedIndex=0;
 				return;

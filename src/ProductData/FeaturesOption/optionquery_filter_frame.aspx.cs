@@ -32,6 +32,7 @@ namespace brametra.ProductData.FeaturesOption
 	
 		private void Page_Load(object sender, System.EventArgs e)
 		{
+			txtFilterClause.Text = Convert.ToString(ViewState["FilterClause"]);
 			// 在此处放置用户代码以初始化页面
 			if( (Session["uid"] == null) || (Session["uid"].ToString()=="") )
 			{//帐户为空，未登录，跳转到登录页
@@ -110,6 +111,7 @@ namespace brametra.ProductData.FeaturesOption
 					txtFilterClause.Text += ddlOperator.SelectedItem.Value;
 					//筛选值
 					txtFilterClause.Text += "'" + one + "' \n";
+					ViewState["FilterClause"] = txtFilterClause.Text;
 
 					if(ddlLogic.SelectedIndex == 0)
 						ddlLogic.SelectedIndex = 1;
@@ -139,6 +141,7 @@ namespace brametra.ProductData.FeaturesOption
 			else if(sender.ToString() == "ToolbarButton - btnClear")
 			{//清除筛选语句
 				txtFilterClause.Text = "";
+				ViewState["FilterClause"] = "";
 				Toolbar1.Items[0].Enabled = false;
 				ddlLogic.SelectedIndex = 0;
 			}

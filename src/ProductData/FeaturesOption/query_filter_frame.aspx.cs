@@ -27,6 +27,7 @@ namespace brametra.ProductData.FeaturesOption
 
 		private void Page_Load(object sender, System.EventArgs e)
 		{
+			txtFilterClause.Text = Convert.ToString(ViewState["FilterClause"]);
 			if(Session["uid"]==null || Session["uid"].ToString() == "")
 			{
 				Response.Redirect(Request.ApplicationPath + "/PleaseLogin.aspx");
@@ -111,6 +112,7 @@ namespace brametra.ProductData.FeaturesOption
 						}
 						txtFilterClause.Text += ddlLogic.SelectedItem.Value + ddlField.SelectedItem.Text + ddlOperator.SelectedItem.Value;
 						txtFilterClause.Text += @"'" + filterValue + "' \n";
+						ViewState["FilterClause"] = txtFilterClause.Text;
 						if(ddlLogic.SelectedIndex == 0)
 						{
 							ddlLogic.SelectedIndex = 1;
@@ -144,6 +146,7 @@ namespace brametra.ProductData.FeaturesOption
 			if(sender.ToString() == "ToolbarButton - btnClear")
 			{
 				txtFilterClause.Text = "";
+				ViewState["FilterClause"] = "";
 				Toolbar1.Items[0].Enabled = false;
 				ddlLogic.SelectedIndex = 0;
 				return;

@@ -26,6 +26,7 @@ namespace brametra.ProductData.Item
 		protected System.Data.SqlClient.SqlConnection sqlConnection1 = new System.Data.SqlClient.SqlConnection();
 		private void Page_Load(object sender, System.EventArgs e)
 		{
+			txtFilterClause.Text=Convert.ToString(ViewState["FilterClause"]);
 			sqlConnection1.ConnectionString =System.Configuration.ConfigurationSettings.AppSettings["BrametraSqlConnectionString"];
 			if(Session["uid"]==null || Session["uid"].ToString()=="")
 			{
@@ -131,6 +132,7 @@ namespace brametra.ProductData.Item
 				{
 					txtFilterClause.Text +=temp;
 				}
+				ViewState["FilterClause"]=txtFilterClause.Text;
 
 				if(ddlLogic.SelectedIndex==0)
 				{
@@ -161,6 +163,7 @@ namespace brametra.ProductData.Item
 			if(sender.ToString()=="ToolbarButton - btnClear")
 			{
 				txtFilterClause.Text="";
+				ViewState["FilterClause"]="";
 				Toolbar1.Items[0].Enabled=false;
 				UIUtil.EnableToolbarButton(Toolbar1,"确定",false);
 				ddlLogic.SelectedIndex=0;

@@ -26,6 +26,7 @@ namespace brametra.ProductData.Item
 
 		private void Page_Load(object sender, System.EventArgs e)
 		{
+			txtFilterClause.Text=Convert.ToString(ViewState["FilterClause"]);
 			sqlConnection1.ConnectionString=System.Configuration.ConfigurationSettings.AppSettings["BrametraSqlConnectionString"];
 	
 
@@ -117,6 +118,7 @@ namespace brametra.ProductData.Item
 					txtFilterClause.Text+="'"+strValue+"' \n";
 				else
 					txtFilterClause.Text+=strValue;
+				ViewState["FilterClause"]=txtFilterClause.Text;
 
 				if(this.ddlLogic.SelectedIndex==0)
 					ddlLogic.SelectedIndex=1;
@@ -144,6 +146,7 @@ namespace brametra.ProductData.Item
 			else if(sender.ToString()=="ToolbarButton - btnClear")
 			{
 				txtFilterClause.Text="";
+				ViewState["FilterClause"]="";
 				UIUtil.EnableToolbarButton(Toolbar1,"确定",false);
 				Toolbar1.Items[0].Enabled=false;
 				ddlLogic.SelectedIndex=0;

@@ -22,6 +22,7 @@ namespace brametra.ProductData.Item
         protected System.Data.SqlClient.SqlConnection sqlConnection1 = new System.Data.SqlClient.SqlConnection(System.Configuration.ConfigurationSettings.AppSettings["BrametraSqlConnectionString"]);
 
         private void Page_Load(object sender, System.EventArgs e) {
+            txtFilterClause.Text=Convert.ToString(ViewState["FilterClause"]);
             if (Session["uid"] == null || Session["uid"].ToString() == "") {
                 Response.Redirect(Request.ApplicationPath + "/PleaseLogin.aspx");
                 Response.End();
@@ -97,6 +98,7 @@ namespace brametra.ProductData.Item
                     txtFilterClause.Text +="'" + theValueString + "' \n";
 				else
 					txtFilterClause.Text +=theValueString;
+                ViewState["FilterClause"]=txtFilterClause.Text;
 				
                 if (ddlLogic.SelectedIndex == 0) ddlLogic.SelectedIndex =1;
             }
@@ -124,6 +126,7 @@ namespace brametra.ProductData.Item
 
             if (sender.ToString() == "ToolbarButton - btnClear") {
                 txtFilterClause.Text="";
+                ViewState["FilterClause"]="";
                 Toolbar1.Items[0].Enabled=false;
                 ddlLogic.SelectedIndex=0;
             }

@@ -30,6 +30,7 @@ namespace brametra.ProductData.StandardCost
 
     private void Page_Load(object sender, System.EventArgs e)
   {
+   txtFilterClause.Text = Convert.ToString(ViewState["FilterClause"]);
    // 在此处放置用户代码以初始化页面
    if(Session["uid"]==null||Session["uid"].ToString()=="")
    {
@@ -106,6 +107,7 @@ namespace brametra.ProductData.StandardCost
 	   // line uses the blank logic item at index 0.
 	   txtFilterClause.Text += ddlLogic.SelectedItem.Value + ddlField.SelectedItem.Text + ddlOperator.SelectedItem.Value;
      txtFilterClause.Text += "'" + filter + "' " + "\n";
+	   ViewState["FilterClause"] = txtFilterClause.Text;
 
      //把逻辑运算符选择项定位为AND
      if (ddlLogic.SelectedIndex==0)
@@ -147,6 +149,7 @@ namespace brametra.ProductData.StandardCost
     //清除筛选字串
 
     txtFilterClause.Text="";
+    ViewState["FilterClause"] = "";
 
     //禁用筛选工具栏按钮
     this.Toolbar1.Items[0].Enabled = false;

@@ -23,6 +23,7 @@ namespace brametra.ProductData.StandardCost {
 
 		  private void Page_Load(object sender, System.EventArgs e)
 		  {
+        this.txtFilterClause.Text = Convert.ToString(ViewState["FilterClause"]);
         // Put user code to initialize the page here
         if (Session["uid"] == null || Session["uid"].ToString() == "")
         {
@@ -110,6 +111,7 @@ namespace brametra.ProductData.StandardCost {
             Toolbar1.Items[0].Enabled = true;
           this.txtFilterClause.Text = this.txtFilterClause.Text + this.ddlLogic.SelectedItem.Value + this.ddlField.SelectedItem.Text + this.ddlOperator.SelectedItem.Value;
 					this.txtFilterClause.Text = this.txtFilterClause.Text + "'" + strFilterValue + "'" + " \n";
+          ViewState["FilterClause"] = this.txtFilterClause.Text;
 
           if (this.ddlLogic.SelectedIndex == 0)
             this.ddlLogic.SelectedIndex = 1;
@@ -142,6 +144,7 @@ namespace brametra.ProductData.StandardCost {
       if (sender.ToString() == "ToolbarButton - btnClear")
       {
         this.txtFilterClause.Text = "";
+        ViewState["FilterClause"] = "";
         Toolbar1.Items[0].Enabled = false;
         this.ddlLogic.SelectedIndex = 0;
         return;

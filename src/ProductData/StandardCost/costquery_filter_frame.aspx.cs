@@ -28,6 +28,7 @@ namespace brametra.ProductData.StandardCost
 
 		private void Page_Load(object sender, System.EventArgs e)
 		{
+			txtFilterClause.Text = Convert.ToString(ViewState["FilterClause"]);
 			if(Session["uid"]==null || Session["uid"].ToString()=="")
 			{
 				Response.Redirect(Request.ApplicationPath + "/PleaseLogin.aspx");
@@ -117,6 +118,7 @@ namespace brametra.ProductData.StandardCost
 					txtFilterClause.Text +=	ddlLogic.SelectedItem.Value + 
 						ddlField.SelectedItem.Text + ddlOperator.SelectedItem.Value;
 					txtFilterClause.Text += "'" + strFilter + "' \n";
+					ViewState["FilterClause"] = txtFilterClause.Text;
 					if(ddlLogic.SelectedIndex == 0)
 						ddlLogic.SelectedIndex = 1;	
 				}
@@ -146,6 +148,7 @@ namespace brametra.ProductData.StandardCost
 			if (sender.ToString()=="ToolbarButton - btnClear")
 			{
 				txtFilterClause.Text="";
+				ViewState["FilterClause"] = "";
 				this.Toolbar1.Items[0].Enabled = false;
 				ddlLogic.SelectedIndex=0;
 				return;

@@ -26,6 +26,7 @@ namespace brametra.ProductData.StandardCost
 
 		private void Page_Load(object sender, System.EventArgs e)
 		{
+			txtFilterClause.Text = Convert.ToString(ViewState["FilterClause"]);
 			//对于所有 Toolbar 的页面，这段代码必须出现。
 			if (Session["uid"] == null || Session["uid"].ToString() == "")
 			{
@@ -123,6 +124,7 @@ namespace brametra.ProductData.StandardCost
                     }
                     txtFilterClause.Text += ddlLogic.SelectedItem.Value + ddlField.SelectedItem.Text + ddlOperator.SelectedItem.Value;
                     txtFilterClause.Text += "'" + strValue + "' \n";
+                    ViewState["FilterClause"] = txtFilterClause.Text;
                     if (ddlLogic.SelectedIndex == 0)
                     {
                         ddlLogic.SelectedIndex = 1;
@@ -153,6 +155,7 @@ namespace brametra.ProductData.StandardCost
 			if (sender.ToString() == "ToolbarButton - btnClear")
 			{
 				txtFilterClause.Text = "";
+				ViewState["FilterClause"] = "";
 				Toolbar1.Items[0].Enabled = false;
                 ddlLogic.SelectedIndex = 0;
 				return;

@@ -19,6 +19,7 @@ protected Microsoft.Web.UI.WebControls.Toolbar Toolbar1;
 
 		private void Page_Load(object sender, System.EventArgs e)
 		{
+            this.txtFilterClause.Text = Convert.ToString(ViewState["FilterClause"]);
             if (Session["uid"] == null || Session["uid"].ToString().Equals(""))
             {
                 Response.Redirect(Request.ApplicationPath + "/PleaseLogin.aspx");
@@ -107,6 +108,7 @@ protected Microsoft.Web.UI.WebControls.Toolbar Toolbar1;
 						this.Toolbar1.Items[0].Enabled = true;
 					txtFilterClause.Text +=ddlLogic.SelectedItem.Value+ddlField.SelectedItem.Text+ddlOperator.SelectedItem.Value;
 					txtFilterClause.Text +="'"+strfilter+"' \n";
+					ViewState["FilterClause"] = this.txtFilterClause.Text;
 					if(this.ddlLogic.SelectedIndex==0)
 						this.ddlLogic.SelectedIndex=1;
 				}
@@ -135,6 +137,7 @@ protected Microsoft.Web.UI.WebControls.Toolbar Toolbar1;
 			if(sender.ToString()=="ToolbarButton - btnClear")
 			{
 				this.txtFilterClause.Text="";
+				ViewState["FilterClause"] = "";
 				this.Toolbar1.Items[0].Enabled = false;
 				this.ddlLogic.SelectedIndex=0;
 				return;

@@ -29,6 +29,7 @@ namespace brametra.ProductData.StandardRouting
 
         private void Page_Load(object sender, System.EventArgs e)
         {
+            this.txtFilterClause.Text = Convert.ToString(ViewState["FilterClause"]);
             if (Session["uid"] == null || Session["uid"].ToString() == "")
             {
                 Response.Redirect(Request.ApplicationPath + "/PleaseLogin.aspx");
@@ -108,6 +109,7 @@ namespace brametra.ProductData.StandardRouting
                     }
 
                     this.txtFilterClause.Text = this.txtFilterClause.Text + ddlLogic.SelectedItem.Value + ddlField.SelectedItem.Text + ddlOperator.SelectedItem.Value + "'" + String_FilterItemValue + "' \n";
+                    ViewState["FilterClause"] = this.txtFilterClause.Text;
 
 
                     if (ddlLogic.SelectedIndex == 0) ddlLogic.SelectedIndex = 1;
@@ -142,6 +144,7 @@ namespace brametra.ProductData.StandardRouting
             if (sender.ToString() == "ToolbarButton - btnClear")
             {
                 txtFilterClause.Text = "";
+                ViewState["FilterClause"] = "";
 
                 this.Toolbar1.Items[0].Enabled = false;
                 ddlLogic.SelectedIndex = 0;

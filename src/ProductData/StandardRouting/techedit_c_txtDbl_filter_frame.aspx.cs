@@ -27,6 +27,7 @@ namespace brametra.ProductData.StandardRouting
 	
 		private void Page_Load(object sender, System.EventArgs e)
 		{
+			txtFilterClause.Text=Convert.ToString(ViewState["FilterClause"]);
 			//在此处放置用户代码以初始化页面
 			if(Session["uid"]==null || Session["uid"].ToString()=="")
 			{
@@ -100,6 +101,7 @@ namespace brametra.ProductData.StandardRouting
 					}
 					txtFilterClause.Text+=ddlLogic.SelectedItem.Value+ddlField.SelectedItem.Value+ddlOperator.SelectedItem.Value;
 					txtFilterClause.Text+="'"+strP+"' \n";
+					ViewState["FilterClause"]=txtFilterClause.Text;
 					if(ddlLogic.SelectedIndex==0)
 						ddlLogic.SelectedIndex=1;
 					return;
@@ -134,6 +136,7 @@ namespace brametra.ProductData.StandardRouting
 			else if(sender.ToString()=="ToolbarButton - btnClear")     //清除
 			{
 				txtFilterClause.Text="";
+				ViewState["FilterClause"]="";
 
 				Toolbar1.Items[0].Enabled=false;
 				ddlLogic.SelectedIndex=0;

@@ -29,6 +29,7 @@ namespace brametra.ProductData.StandardRouting
 
 		private void Page_Load (object sender, EventArgs e)
 		{
+			txtFilterClause.Text = Convert.ToString(ViewState["FilterClause"]);
 			// 在此处放置向页面添加的用户代码
 			if ((Session["uid"]==null)||(Session["uid"].ToString() == ""))//显然没有登录,
 			{
@@ -102,6 +103,7 @@ namespace brametra.ProductData.StandardRouting
 					//组织筛选语句
 					txtFilterClause.Text +=ddlLogic.SelectedItem.Value+ddlField.SelectedItem.Value+ddlOperator.SelectedItem.Value;
 					txtFilterClause.Text +="'"+vr_filterValue + "' \n";
+					ViewState["FilterClause"] = txtFilterClause.Text;
 					
 					if (ddlLogic.SelectedIndex==0)
 					{
@@ -139,6 +141,7 @@ namespace brametra.ProductData.StandardRouting
 			if (sender.ToString()=="ToolbarButton - btnClear")
 			{
 				txtFilterClause.Text="";
+				ViewState["FilterClause"] = "";
 				Toolbar1.Items[0].Enabled=false;
 				ddlLogic.SelectedIndex=0;
 			}//end if 

@@ -30,6 +30,7 @@ namespace brametra.ProductData.StandardRouting
 
 		private void Page_Load(object sender, System.EventArgs e)
 		{
+				txtFilterClause.Text = Convert.ToString(ViewState["FilterClause"]);
 				if(Session["uid"] == null || Session["uid"].ToString() == "")
 				{	
 					Response.Redirect(Request.ApplicationPath + "/PleaseLogin.aspx");
@@ -100,6 +101,7 @@ namespace brametra.ProductData.StandardRouting
 					    txtFilterClause.Text += strFilterValue + "\n";  //写数字不用加引号
                     else
                         txtFilterClause.Text += "'" + strFilterValue + "' \n";  //写字符串要加单引号
+                    ViewState["FilterClause"] = txtFilterClause.Text;
 
 
 					if(ddlLogic.SelectedIndex==0)
@@ -128,6 +130,7 @@ namespace brametra.ProductData.StandardRouting
 			else if(sender.ToString()=="ToolbarButton - btnClear") //清空
 			{
 				txtFilterClause.Text="";
+				ViewState["FilterClause"] = "";
 				Toolbar1.Items[0].Enabled = false;
 				ddlLogic.SelectedIndex=0;
 			}

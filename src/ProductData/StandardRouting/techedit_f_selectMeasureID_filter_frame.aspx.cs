@@ -22,6 +22,7 @@ namespace brametra.ProductData.StandardRouting
 
 		private void Page_Load(object sender, System.EventArgs e)
 		{
+			this.txtFilterClause.Text = Convert.ToString(ViewState["FilterClause"]);
 			if (Session["uid"]==null || Session["uid"].ToString()=="")
 			{
 				Response.Redirect(Request.ApplicationPath+"/PleaseLogin.aspx");
@@ -80,6 +81,7 @@ namespace brametra.ProductData.StandardRouting
 						this.Toolbar1.Items[0].Enabled = true;
 					this.txtFilterClause.Text += this.ddlLogic.SelectedItem.Value + this.ddlField.SelectedItem.Value + this.ddlOperator.SelectedItem.Value ;
 					this.txtFilterClause.Text += "'"+strFilterValue+"' \n" ;
+					ViewState["FilterClause"] = this.txtFilterClause.Text;
 					if( this.ddlLogic.SelectedIndex==0)
 						this.ddlLogic.SelectedIndex=1;
 				}
@@ -108,6 +110,7 @@ namespace brametra.ProductData.StandardRouting
 			if( sender.ToString() == "ToolbarButton - btnClear")
 			{
 				this.txtFilterClause.Text ="";
+				ViewState["FilterClause"] = "";
 				this.Toolbar1.Items[0].Enabled=false;
 				this.ddlLogic.SelectedIndex =0;
 				return;

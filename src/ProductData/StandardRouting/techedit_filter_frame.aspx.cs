@@ -27,6 +27,7 @@ namespace brametra.ProductData.StandardRouting
 
 			private void Page_Load(object sender, System.EventArgs e)
 		{
+			txtFilterClause.Text = Convert.ToString(ViewState["FilterClause"]);
 			// Put user code to initialize the page here
 			if(Session["uid"]==null||Session["uid"].ToString()=="")
 			{
@@ -99,6 +100,7 @@ namespace brametra.ProductData.StandardRouting
                     {
                         txtFilterClause.Text += ddlLogic.SelectedItem.Value + " 选择选项=0  \n";
                     }
+                    ViewState["FilterClause"] = txtFilterClause.Text;
                     if (ddlLogic.SelectedIndex == 0)
                     {
                         ddlLogic.SelectedIndex = 1;
@@ -118,6 +120,7 @@ namespace brametra.ProductData.StandardRouting
                     {
                         txtFilterClause.Text += ddlLogic.SelectedItem.Value + " 质量控制点=0  \n";
                     }
+                    ViewState["FilterClause"] = txtFilterClause.Text;
                     if (ddlLogic.SelectedIndex == 0)
                     {
                         ddlLogic.SelectedIndex = 1;
@@ -148,6 +151,7 @@ namespace brametra.ProductData.StandardRouting
                     {
                         txtFilterClause.Text += "'" + FltValue + "' \n";
                     }
+                    ViewState["FilterClause"] = txtFilterClause.Text;
                     if (ddlLogic.SelectedIndex == 0)
                     {
                         ddlLogic.SelectedIndex = 1;
@@ -185,6 +189,7 @@ namespace brametra.ProductData.StandardRouting
 			if(sender.ToString()=="ToolbarButton - btnClear") 
 			{
 				txtFilterClause.Text="";
+				ViewState["FilterClause"] = "";
                 //将清空按钮设为不可用
 				Toolbar1.Items[0].Enabled=false;
 				ddlLogic.SelectedIndex = 0;

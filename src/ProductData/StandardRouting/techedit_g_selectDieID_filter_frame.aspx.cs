@@ -26,6 +26,7 @@ namespace brametra.ProductData.StandardRouting
 
 		private void Page_Load(object sender, System.EventArgs e)
 		{
+			txtFilterClause.Text = Convert.ToString(ViewState["FilterClause"]);
 			if( Session["uid"] == null || Session["uid"].ToString()=="" )
 			{
 				Response.Redirect(Request.ApplicationPath+"/PleaseLogin.aspx");
@@ -96,6 +97,7 @@ namespace brametra.ProductData.StandardRouting
 
 					txtFilterClause.Text += ddlLogic.SelectedItem.Value + ddlField.SelectedItem.Value + ddlOperator.SelectedItem.Value;
 					txtFilterClause.Text += "'" + szValue + "' \n";
+					ViewState["FilterClause"] = txtFilterClause.Text;
 
 					if(ddlLogic.SelectedIndex == 0)
 					{
@@ -125,6 +127,7 @@ namespace brametra.ProductData.StandardRouting
 			if(sender.ToString()=="ToolbarButton - btnClear")
 			{
 				txtFilterClause.Text = "";
+				ViewState["FilterClause"] = "";
 				Toolbar1.Items[0].Enabled = false;
 				ddlLogic.SelectedIndex = 0;
 				return;

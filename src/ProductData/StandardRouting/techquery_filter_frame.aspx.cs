@@ -27,6 +27,7 @@ namespace brametra.ProductData.StandardRouting
 	
 		private void Page_Load(object sender, System.EventArgs e)
 		{
+			txtFilterClause.Text=Convert.ToString(ViewState["FilterClause"]);
 			if((Session["uid"] == null) ||(Session["uid"].ToString() == ""))
 			{
 				Response.Redirect(Request.ApplicationPath+"/PleaseLogin.aspx");
@@ -93,6 +94,7 @@ namespace brametra.ProductData.StandardRouting
 					}
 					txtFilterClause.Text+=ddlLogic.SelectedItem.Value+ddlField.SelectedItem.Value+ddlOperator.SelectedItem.Value;
 					txtFilterClause.Text+="'"+tFliterVale+"' \n";
+					ViewState["FilterClause"]=txtFilterClause.Text;
 					if(ddlLogic.SelectedIndex==0)
 					{
 						ddlLogic.SelectedIndex=1;
@@ -124,6 +126,7 @@ namespace brametra.ProductData.StandardRouting
 			else if( sender.ToString()=="ToolbarButton - btnClear" ) //【清空】按钮
 			{
 				txtFilterClause.Text="";
+				ViewState["FilterClause"]="";
 				Toolbar1.Items[0].Enabled=false;
 				ddlLogic.SelectedIndex=0;
 			}

@@ -29,6 +29,7 @@ namespace brametra.ProductData.StandardRouting
 
         private void Page_Load(object sender, System.EventArgs e)
         {
+            this.txtFilterClause.Text = Convert.ToString(ViewState["FilterClause"]);
             if (Session["uid"] == null || Session["uid"].ToString() == "")
             {
                 Response.Redirect(Request.ApplicationPath + "/PleaseLogin.aspx");
@@ -117,6 +118,7 @@ namespace brametra.ProductData.StandardRouting
                     {
                         this.txtFilterClause.Text = this.txtFilterClause.Text + "'" + String_FilterItemValue + "' \n";
                     }
+                    ViewState["FilterClause"] = this.txtFilterClause.Text;
 
                     //对多条筛选条件，自动将第一个AND或OR变为空
                     if (ddlLogic.SelectedIndex == 0) ddlLogic.SelectedIndex = 1;
@@ -153,6 +155,7 @@ namespace brametra.ProductData.StandardRouting
             if (sender.ToString() == "ToolbarButton - btnClear")
             {
                 txtFilterClause.Text = "";
+                ViewState["FilterClause"] = "";
 
                 this.Toolbar1.Items[0].Enabled = false;
                 ddlLogic.SelectedIndex = 0;
