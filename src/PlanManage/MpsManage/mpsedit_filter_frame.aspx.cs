@@ -27,6 +27,7 @@ namespace brametra.PlanManage.MpsManage
 		
 		private void Page_Load(object sender, System.EventArgs e)
 		{
+			txtFilterClause.Text = Convert.ToString(ViewState["FilterClause"]);
 			//登录验证
 			if(Session["uid"] == null || Session["uid"].ToString()=="" )
 			{
@@ -153,6 +154,7 @@ namespace brametra.PlanManage.MpsManage
 					txtFilterClause.Text += ddlLogic.SelectedItem.Value + ddlField.SelectedItem.Text
 						+ ddlOperator.SelectedItem.Value;
 					txtFilterClause.Text += "'" + fldvalue + "' \n";
+					ViewState["FilterClause"] = txtFilterClause.Text;
 
 					if(ddlLogic.SelectedIndex == 0)
 					{
@@ -189,6 +191,7 @@ namespace brametra.PlanManage.MpsManage
 			if(sender.ToString() == "ToolbarButton - btnClear")
 			{
 				txtFilterClause.Text = "";
+				ViewState["FilterClause"] = "";
 				Toolbar1.Items[0].Enabled = false;
 				ddlLogic.SelectedIndex = 0;
 				return;

@@ -39,6 +39,7 @@ namespace brametra.Production.Order
 		#region " 页面载入中初始化界面需要的数据 "
 		private void Page_Load(object sender, System.EventArgs e)
 		{
+			txtFilterClause.Text=Convert.ToString(ViewState["FilterClause"]);
 			if( Session["uid"]==null || Session["uid"].ToString()=="" )
 			{
 				Response.Redirect(Request.ApplicationPath +"/PleaseLogin.aspx");
@@ -103,6 +104,7 @@ namespace brametra.Production.Order
 				txtFilterClause.Text=txtFilterClause.Text+ddlLogic.SelectedItem.Value
 					+ddlField.SelectedItem.Text+ddlOperator.SelectedItem.Value;
 				txtFilterClause.Text=txtFilterClause.Text +"'"+theValueToFilter + "' \n";
+				ViewState["FilterClause"]=txtFilterClause.Text;
 				if(ddlLogic.SelectedIndex==0)
 				{
 					ddlLogic.SelectedIndex=1;
@@ -132,6 +134,7 @@ namespace brametra.Production.Order
 			else if(sender.ToString()=="ToolbarButton - btnClear") 
 			{
 					txtFilterClause.Text="";
+					ViewState["FilterClause"]="";
 					Toolbar1.Items[0].Enabled=false;
 					ddlLogic.SelectedIndex=0;
 					return ;

@@ -27,6 +27,7 @@ namespace brametra.Production.OrderPrint
 		 
 		private void Page_Load(object sender, System.EventArgs e)
 		{
+			txtFilterClause.Text = Convert.ToString(ViewState["FilterClause"]);
 			if(Session["uid"]==null || Session["uid"].ToString()=="")
 			{
 				Response.Redirect(Request.ApplicationPath + "/PleaseLogin.aspx");
@@ -94,6 +95,7 @@ namespace brametra.Production.OrderPrint
 				txtFilterClause.Text += ddlLogic.SelectedItem.Value + ddlField.SelectedItem.Text
 					+ ddlOperator.SelectedItem.Value;
 				txtFilterClause.Text += "'" + strValue + "' \n";     
+				ViewState["FilterClause"] = txtFilterClause.Text;
 			
 				if(ddlLogic.SelectedIndex==0) 
 				{  
@@ -122,6 +124,7 @@ namespace brametra.Production.OrderPrint
 			else if(sender.ToString()== "ToolbarButton - btnClear")
 			{
 				txtFilterClause.Text = "";
+				ViewState["FilterClause"] = "";
 				Toolbar1.Items[0].Enabled=false;
 				ddlLogic.SelectedIndex=0;
 			}
