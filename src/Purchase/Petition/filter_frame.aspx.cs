@@ -23,6 +23,7 @@ namespace brametra.Purchase.Petition
 	
 		private void Page_Load(object sender, System.EventArgs e)
 		{
+            this.txtFilterClause.Text=Convert.ToString(ViewState["FilterClause"]);
             if (Session["uid"]==null || Session["uid"].ToString()=="")
 			{
 				Response.Redirect (Request.ApplicationPath+"/PleaseLogin.aspx");
@@ -76,6 +77,7 @@ this.Load += new System.EventHandler(this.Page_Load);
 						Toolbar1.Items[0].Enabled=true;
 					this.txtFilterClause.Text+=this.ddlLogic.SelectedItem.Value + this.ddlField.SelectedItem.Value+this.ddlOperator.SelectedItem.Value;
 					this.txtFilterClause.Text+="'"+ sSearchValue + "' \n";
+					ViewState["FilterClause"]=this.txtFilterClause.Text;
 					if(this.ddlLogic.SelectedIndex==0)
 						this.ddlLogic.SelectedIndex=1;
 				}
@@ -102,6 +104,7 @@ this.Load += new System.EventHandler(this.Page_Load);
 			if (sender.ToString()=="ToolbarButton - btnClear")
 			{
 				this.txtFilterClause.Text="";
+				ViewState["FilterClause"]="";
 				Toolbar1.Items[0].Enabled=false;
 				this.ddlLogic.SelectedIndex=0;
 			}//清除

@@ -32,6 +32,7 @@ namespace brametra.Purchase.Petition
 
 		private void Page_Load(object sender, System.EventArgs e)
 		{
+			txtFilterClause.Text=Convert.ToString(ViewState["FilterClause"]);
 			if (Session["uid"]==null || Session["uid"].ToString()=="")
 			{
 				Response.Redirect(Request.ApplicationPath+"/PleaseLogin.aspx");
@@ -90,6 +91,7 @@ namespace brametra.Purchase.Petition
 					txtFilterClause.Text+=ddlLogic.SelectedItem.Value + ddlField.SelectedItem.Value + ddlOperator.SelectedItem.Value;
 					txtFilterClause.Text+="'" + strFilter + "' \n";
 					if (ddlField.SelectedItem.Text=="编码级次"){txtFilterClause.Text+="\'%"+strFilter+" \n";}
+					ViewState["FilterClause"]=txtFilterClause.Text;
 					if (ddlLogic.SelectedIndex==0){ddlLogic.SelectedIndex=1;}
 				}
 				
@@ -116,6 +118,7 @@ namespace brametra.Purchase.Petition
 			else if (sender.ToString()=="ToolbarButton - btnClear")
 			{
      				txtFilterClause.Text="";
+     				ViewState["FilterClause"]="";
 				Toolbar1.Items[0].Enabled=false;
 				ddlLogic.SelectedIndex=0;
 			}

@@ -31,6 +31,7 @@ namespace brametra.Purchase.Petition
 
 		private void Page_Load(object sender, System.EventArgs e)
 		{
+			txtFilterClause.Text=Convert.ToString(ViewState["FilterClause"]);
 			if (Session["uid"]==null || Session["uid"].ToString()=="")
 			{
 				Response.Redirect(Request.ApplicationPath+"/PleaseLogin.aspx");
@@ -88,6 +89,7 @@ namespace brametra.Purchase.Petition
 					if (Toolbar1.Items[0].Enabled==false){Toolbar1.Items[0].Enabled=true;}
 					txtFilterClause.Text+=ddlLogic.SelectedItem.Value + ddlField.SelectedItem.Value + ddlOperator.SelectedItem.Value;
 					txtFilterClause.Text+="'" + strFilter + "' \n";
+					ViewState["FilterClause"]=txtFilterClause.Text;
 					if (ddlLogic.SelectedIndex==0){ddlLogic.SelectedIndex=1;}
 				}
 				
@@ -114,6 +116,7 @@ namespace brametra.Purchase.Petition
 			else if (sender.ToString()=="ToolbarButton - btnClear")
 			{
      				txtFilterClause.Text="";
+     				ViewState["FilterClause"]="";
 				Toolbar1.Items[0].Enabled=false;
 				ddlLogic.SelectedIndex=0;
 			}
