@@ -27,6 +27,7 @@ namespace brametra.Quality.Productiontask
 		protected Microsoft.Web.UI.WebControls.Toolbar Toolbar1; 
 		private void Page_Load(object sender, System.EventArgs e)
 		{
+			this.txtFilterClause.Text=Convert.ToString(ViewState["FilterClause"]);
 			// 在此处放置用户代码以初始化页面
 			if(Session["uid"]==null || Session["uid"].ToString()=="")
 			{
@@ -117,6 +118,7 @@ namespace brametra.Quality.Productiontask
 					"仓储库存_业务主表." + this.ddlField.SelectedItem.Value + this.ddlOperator.SelectedItem.Value ;
 
 				this.txtFilterClause.Text=this.txtFilterClause.Text + "'" + valueToFilter + "' \n" ;	
+				ViewState["FilterClause"]=this.txtFilterClause.Text;
 										
 				//后续的连接符选择默认为And。
 				if(this.ddlLogic.SelectedIndex==0)
@@ -149,6 +151,7 @@ namespace brametra.Quality.Productiontask
 				UIUtil.EnableToolbarButton(Toolbar1,"确定",false );
 				this.ddlLogic.Enabled=false;
 				this.txtFilterClause.Text="";
+				ViewState["FilterClause"]="";
 
 			}
 			else if(sender.ToString()=="ToolbarButton - btnOK")

@@ -22,6 +22,7 @@ namespace brametra.Quality.Purchasetask {
 	
 		private void Page_Load(object sender, System.EventArgs e)
 		{
+			txtFilterClause.Text = Convert.ToString(ViewState["FilterClause"]);
 			// 在此处放置用户代码以初始化页面
 			// 检查session（“uid”）如果没有LOGIN用户在 登入 重新登入 
 			if (Session["uid"]==null||Session["uid"].ToString()=="")
@@ -123,6 +124,7 @@ namespace brametra.Quality.Purchasetask {
 				){
 					txtFilterClause.Text = txtFilterClause.Text + "  " + strFilterValue + "   \n";
 				}
+				ViewState["FilterClause"] = txtFilterClause.Text;
 
 
 				if(ddlLogic.SelectedIndex == 0){//使第一个不能为空 第一个总是开始的，则后面的都用and 或者 or
@@ -156,6 +158,7 @@ namespace brametra.Quality.Purchasetask {
 			if(sender.ToString() == "ToolbarButton - btnClear"){
 		
 					txtFilterClause.Text = "";//清除后筛选语句区为空
+					ViewState["FilterClause"] = "";
 					Toolbar1.Items[0].Enabled = false;//筛选工具条上的确定按钮不可用
 					ddlLogic.SelectedIndex = 0;//下拉框也回复最初状态
 			

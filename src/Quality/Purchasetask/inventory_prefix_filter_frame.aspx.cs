@@ -22,6 +22,7 @@ namespace brametra.Quality.Purchasetask
 	
 		private void Page_Load(object sender, System.EventArgs e)
 		{
+			txtFilterClause.Text = Convert.ToString(ViewState["FilterClause"]);
 			if(Session["uid"]==null||Session["uid"].ToString()=="")
 			{
 				Response.Redirect(Request.ApplicationPath+"/PleaseLogin.aspx");
@@ -114,6 +115,7 @@ namespace brametra.Quality.Purchasetask
                 {
                     txtFilterClause.Text +=  "  "+ strInsert  +  "   \n";
                 }//数值型无需加上引号
+                ViewState["FilterClause"] = txtFilterClause.Text;
                 //以上是用下拉框选择器选择的内容，并且这些已经被转成字符串，在这是将这些字符串相加做sql筛选条件
          
 				if(ddlLogic.SelectedIndex==0)
@@ -156,6 +158,7 @@ namespace brametra.Quality.Purchasetask
                 ddlLogic.Enabled=false;
                 UIUtil.EnableToolbarButton(Toolbar1,"确定",false);//设置按钮不能用
 				txtFilterClause.Text = "";
+				ViewState["FilterClause"] = "";
                 return;
 			}//按下清除键
 

@@ -21,6 +21,7 @@ namespace brametra.Quality.Purchasetask
 
         private void Page_Load(object sender, System.EventArgs e)
         {
+            txtFilterClause.Text = Convert.ToString(ViewState["FilterClause"]);
             if(Session["uid"]==null || Session["uid"].ToString()=="")
             {
                 Response.Redirect(Request.ApplicationPath + "/PleaseLogin.aspx");
@@ -108,6 +109,7 @@ namespace brametra.Quality.Purchasetask
                     txtFilterClause.Text += "'" + eArg + "' \n" ;
                 else if(ddlField.SelectedItem.Text=="行号")
                     txtFilterClause.Text += "  "+ eArg + "   \n" ;
+                ViewState["FilterClause"] = txtFilterClause.Text;
 
                 if(ddlLogic.SelectedIndex==0)
                     ddlLogic.SelectedIndex=1;
@@ -145,6 +147,7 @@ namespace brametra.Quality.Purchasetask
             if (sender.ToString()=="ToolbarButton - btnClear")
             {
                 txtFilterClause.Text="";
+                ViewState["FilterClause"] = "";
                 Toolbar1.Items[0].Enabled = false ;
                 ddlLogic.SelectedIndex=0;
                 return;

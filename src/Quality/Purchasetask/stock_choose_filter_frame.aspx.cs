@@ -39,6 +39,7 @@ namespace brametra.Quality.Purchasetask
         ///</summary>	
 		private void Page_Load(object sender, System.EventArgs e)
 		{
+			txtFilterClause.Text=Convert.ToString(ViewState["FilterClause"]);
 			//Check session whether exists.
 			if(Session["uid"] == null || Session["uid"].ToString()=="") 
 			{
@@ -132,6 +133,7 @@ namespace brametra.Quality.Purchasetask
 				{						
 					txtFilterClause.Text+="  "+strFilterValue+"   \n";
 				}
+				ViewState["FilterClause"]=txtFilterClause.Text;
 				if(ddlLogic.SelectedIndex==0)
 				{
 					ddlLogic.SelectedIndex=1;
@@ -160,6 +162,7 @@ namespace brametra.Quality.Purchasetask
 			else if(sender.ToString()=="ToolbarButton - btnClear")
 			{
 				txtFilterClause.Text="";
+				ViewState["FilterClause"]="";
 				Toolbar1.Items[0].Enabled=false; //撤销
 				ddlLogic.SelectedIndex=0; //逻辑设置置空
 			}

@@ -24,6 +24,7 @@ namespace brametra.Quality.Standard
 		#region 窗体初始化
 		private void Page_Load(object sender, System.EventArgs e)
 		{
+			txtFilterClause.Text = Convert.ToString(ViewState["FilterClause"]);
 			//1.检查用户是否登录
 			if ((Session["uid"]==null)||(Session["uid"].ToString()==""))
 			{
@@ -106,6 +107,7 @@ namespace brametra.Quality.Standard
 				{
 					txtFilterClause.Text += "  " + strValue + "   \n";
 				}
+				ViewState["FilterClause"] = txtFilterClause.Text;
 				if (ddlLogic.SelectedIndex == 0) 
 				{
 					ddlLogic.SelectedIndex = 1;
@@ -134,6 +136,7 @@ namespace brametra.Quality.Standard
 			else if (sender.ToString()=="ToolbarButton - btnClear")
 			{
 				txtFilterClause.Text = "";
+				ViewState["FilterClause"] = "";
 				Toolbar1.Items[0].Enabled =false;
 				ddlLogic.SelectedIndex = 0;
 			}

@@ -21,6 +21,7 @@ namespace brametra.Quality.Standard
 	
 		private void Page_Load(object sender, System.EventArgs e)
 		{
+			txtFilterClause.Text=Convert.ToString(ViewState["FilterClause"]);
 			if(Session["uid"]==null || Session["uid"].ToString()=="")
 			{
 				Response.Redirect(Request.ApplicationPath+"/PleaseLogin.aspx");
@@ -102,6 +103,7 @@ namespace brametra.Quality.Standard
                     txtFilterClause.Text += "  " + val + "   \n";
 
                 }
+                ViewState["FilterClause"]=txtFilterClause.Text;
 
 				if(ddlLogic.SelectedIndex==0)
 				{
@@ -134,6 +136,7 @@ namespace brametra.Quality.Standard
 			if(sender.ToString()=="ToolbarButton - btnClear")
 			{
 				txtFilterClause.Text="";
+				ViewState["FilterClause"]="";
 				Toolbar1.Items[0].Enabled=false;
 				ddlLogic.SelectedIndex=0;
 				return;

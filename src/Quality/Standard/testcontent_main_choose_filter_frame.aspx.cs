@@ -26,6 +26,7 @@ namespace brametra.Quality.Standard
 	
 		private void Page_Load(object sender, System.EventArgs e)
 		{
+			txtFilterClause.Text=Convert.ToString(ViewState["FilterClause"]);
 			if(Session["uid"]==null || Session["uid"].ToString()=="")
 			{
 				Response.Redirect(Request.ApplicationPath+"/PleaseLogin.aspx");
@@ -97,6 +98,7 @@ namespace brametra.Quality.Standard
 					Toolbar1.Items[0].Enabled=true;
 				txtFilterClause.Text+=ddlLogic.SelectedItem.Value+ddlField.SelectedItem.Text+ddlOperator.SelectedItem.Value;
 				txtFilterClause.Text+="'"+strValue+"' \n";
+				ViewState["FilterClause"]=txtFilterClause.Text;
 
 				if(ddlLogic.SelectedIndex==0)
 					ddlLogic.SelectedIndex=1;	
@@ -125,6 +127,7 @@ namespace brametra.Quality.Standard
 			if(sender.ToString()=="ToolbarButton - btnClear")
 			{
 				txtFilterClause.Text="";
+				ViewState["FilterClause"]="";
 				Toolbar1.Items[0].Enabled=false;
 				ddlLogic.SelectedIndex=0;			
 			}

@@ -23,6 +23,7 @@ namespace brametra.Quality.Standard
 
 		private void Page_Load(object sender, System.EventArgs e)
 		{
+			txtFilterClause.Text = Convert.ToString(ViewState["FilterClause"]);
 			//判断用户是否已经登录
 			if(Session["uid"]==null || Session["uid"].ToString()=="")
 			{
@@ -89,6 +90,7 @@ namespace brametra.Quality.Standard
 				}
 				txtFilterClause.Text = txtFilterClause.Text + ddlLogic.SelectedItem.Value + ddlField.SelectedItem.Text + ddlOperator.SelectedItem.Value;
 				txtFilterClause.Text = txtFilterClause.Text + "'"+strAdd+"' \n";
+				ViewState["FilterClause"] = txtFilterClause.Text;
 				if(ddlLogic.SelectedIndex == 0)
 				{
 					ddlLogic.SelectedIndex = 1;
@@ -122,6 +124,7 @@ namespace brametra.Quality.Standard
 			if (sender.ToString() == "ToolbarButton - btnClear") //清除
 			{
 				txtFilterClause.Text ="";
+				ViewState["FilterClause"] = "";
 				Toolbar1.Items[0].Enabled=false;
 				ddlLogic.SelectedIndex = 0;
 			}
