@@ -27,6 +27,7 @@ namespace brametra.SalesOrder.Order
 
 		private void Page_Load(object sender, System.EventArgs e)
 		{
+			txtFilterClause.Text = Convert.ToString(ViewState["FilterClause"]);
 			if(Session["uid"]==null || Session["uid"].ToString() == "")
 			{
 				Response.Redirect(Request.ApplicationPath + "/PleaseLogin.aspx");
@@ -126,6 +127,7 @@ namespace brametra.SalesOrder.Order
 				// value, one per line.
 				txtFilterClause.Text += ddlLogic.SelectedItem.Value + ddlField.SelectedItem.Text + ddlOperator.SelectedItem.Value;
 				txtFilterClause.Text += "'" + strFilter + "' \n";
+				ViewState["FilterClause"] = txtFilterClause.Text;
 
 				// After the first condition the logic list moves off index 0, so later conditions
 				// are joined with the second entry.
@@ -162,6 +164,7 @@ namespace brametra.SalesOrder.Order
 			else if(sender.ToString() == "ToolbarButton - btnClear")
 			{
 				txtFilterClause.Text = "";
+				ViewState["FilterClause"] = "";
 				Toolbar1.Items[0].Enabled = false;
 				// Resetting to index 0 means the next first condition gets no joining word in
 				// front of it.

@@ -38,6 +38,7 @@ namespace brametra.SalesOrder.Order
 		/// </summary>
 		private void Page_Load(object sender, System.EventArgs e)
 		{
+            txtFilterClause.Text=Convert.ToString(ViewState["FilterClause"]);
             if (Session["uid"] == null || Session["uid"].ToString() == "")
             {
                 Response.Redirect(Request.ApplicationPath + "/PleaseLogin.aspx");
@@ -143,6 +144,7 @@ namespace brametra.SalesOrder.Order
 				// index 0, and index 1 is selected afterward for the clauses that follow.
 				txtFilterClause.Text+=ddlLogic.SelectedItem.Value+ddlField.SelectedItem.Text+ddlOperator.SelectedItem.Value;
 				txtFilterClause.Text+="'"+strValue+"' \n";
+				ViewState["FilterClause"]=txtFilterClause.Text;
 				if(ddlLogic.SelectedIndex==0)
 				{
 					ddlLogic.SelectedIndex=1;
@@ -177,6 +179,7 @@ namespace brametra.SalesOrder.Order
 			if(sender.ToString()=="ToolbarButton - btnClear")
 			{
 				txtFilterClause.Text="";
+				ViewState["FilterClause"]="";
 				Toolbar1.Items[0].Enabled=false;
 				ddlLogic.SelectedIndex=0;
 				return;

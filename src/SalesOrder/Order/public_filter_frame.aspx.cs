@@ -51,6 +51,7 @@ namespace brametra.SalesOrder.Order
 
 		private void Page_Load(object sender, System.EventArgs e)
 		{
+			this.txtFilterClause.Text=Convert.ToString(ViewState["FilterClause"]);
 			if(Session["uid"]==null|| Session["uid"].ToString()=="")
 			{
 				Response.Redirect(Request.ApplicationPath+"/PleaseLogin.aspx");
@@ -94,6 +95,7 @@ namespace brametra.SalesOrder.Order
 				//添加筛选条件子句到txtFilterClause							
 				this.txtFilterClause.Text+=ddlLogic.SelectedItem.Value+ddlField.SelectedItem.Text+ddlOperator.SelectedItem.Value;
 				this.txtFilterClause.Text+="'"+szFilterValue+"' \n";
+				ViewState["FilterClause"]=this.txtFilterClause.Text;
 				if (ddlLogic.SelectedIndex==0)
 				{
 					ddlLogic.SelectedIndex=1;
@@ -126,6 +128,7 @@ namespace brametra.SalesOrder.Order
 			{
 				//清除筛选字符串
 				txtFilterClause.Text="";
+				ViewState["FilterClause"]="";
 				Toolbar1.Items[0].Enabled=false;
 				ddlLogic.SelectedIndex=0;
 			}

@@ -27,6 +27,7 @@ namespace brametra.SalesOrder.Order
 
 		private void Page_Load(object sender, System.EventArgs e)
 		{
+			this.txtFilterClause.Text=Convert.ToString(ViewState["FilterClause"]);
 			//登陆处理
 			if((Session["uid"]==null) || (Session["uid"].ToString()==""))
 			{
@@ -124,6 +125,7 @@ namespace brametra.SalesOrder.Order
 
 				txtFilterClause.Text+=ddlLogic.SelectedItem.Value+ddlField.SelectedItem.Text+ddlOperator.SelectedItem.Value;
 				txtFilterClause.Text+="'"+strFilterValue+"' \n";
+				ViewState["FilterClause"]=this.txtFilterClause.Text;
 
 				// The first condition uses logic item 0; after it, the logic list moves to item 1
 				// so each later condition is joined to the ones before.
@@ -158,6 +160,7 @@ namespace brametra.SalesOrder.Order
 			else if (sender.ToString()=="ToolbarButton - btnClear")
 			{
 				this.txtFilterClause.Text="";
+				ViewState["FilterClause"]="";
 
 				this.Toolbar1.Items[0].Enabled=false;
 

@@ -33,6 +33,7 @@ namespace brametra.SalesOrder.Price
 		/// </summary>
 		private void Page_Load(object sender, System.EventArgs e)
 		{
+			this.txtFilterClause.Text = Convert.ToString(ViewState["FilterClause"]);
 			// 在此处放置用户代码以初始化页面
 			if(Session["uid"] == null || Session["uid"].ToString() == "")
 			{
@@ -124,6 +125,7 @@ namespace brametra.SalesOrder.Price
 				// and the index then moves to 1, so later clauses carry a connector such as AND.
 				this.txtFilterClause.Text += this.ddlLogic.SelectedItem.Value + this.ddlField.SelectedItem.Text + this.ddlOperator.SelectedItem.Value;
 				this.txtFilterClause.Text += "'" + strFilterValue + "' \n";	
+				ViewState["FilterClause"] = this.txtFilterClause.Text;
 			
 				if(this.ddlLogic.SelectedIndex == 0)
 					ddlLogic.SelectedIndex = 1;			
@@ -154,6 +156,7 @@ namespace brametra.SalesOrder.Price
 			if(sender.ToString() == "ToolbarButton - btnClear")
 			{
 				this.txtFilterClause.Text = "";
+				ViewState["FilterClause"] = "";
 				this.Toolbar1.Items[0].Enabled = false;
 				this.ddlLogic.SelectedIndex = 0;	
 			}

@@ -25,6 +25,7 @@ namespace brametra.SalesOrder.Price
 		protected SqlConnection sqlConnection1=new SqlConnection(ConfigurationSettings.AppSettings["BrametraSqlConnectionString"]);
 		private void Page_Load(object sender, System.EventArgs e)
 		{
+			txtFilterClause.Text=Convert.ToString(ViewState["FilterClause"]);
 			int i;
 			ToolbarButton oToolbarButton;
 			DataTable tbl=new DataTable();
@@ -109,6 +110,7 @@ namespace brametra.SalesOrder.Price
 				txtFilterClause.Text+=ddlLogic.SelectedItem.Value+ddlField.SelectedItem.Text
 					+ddlOperator.SelectedItem.Value;
 				txtFilterClause.Text+="'"+szFieldValue+"' \n";
+				ViewState["FilterClause"]=txtFilterClause.Text;
 				if (ddlLogic.SelectedIndex==0)
 					ddlLogic.SelectedIndex=1;
 				return;
@@ -137,6 +139,7 @@ namespace brametra.SalesOrder.Price
 			if (sender.ToString()=="ToolbarButton - btnClear")//清 除
 			{
 				txtFilterClause.Text="";
+				ViewState["FilterClause"]="";
 				Toolbar1.Items[0].Enabled=false;
 				ddlLogic.SelectedIndex=0;
 				return;

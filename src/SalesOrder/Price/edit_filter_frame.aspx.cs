@@ -28,6 +28,7 @@ namespace brametra.SalesOrder.Price //销售订单的模块
 
         private void Page_Load(object sender, System.EventArgs e)
         {
+            txtFilterClause.Text = Convert.ToString(ViewState["FilterClause"]);
             if (Session["uid"] == null || Session["uid"].ToString() == "")//如果用户没有登陆
             {
                 Response.Redirect(Request.ApplicationPath + "/PleaseLogin.aspx");
@@ -126,6 +127,7 @@ namespace brametra.SalesOrder.Price //销售订单的模块
                 }
                 txtFilterClause.Text += ddlLogic.SelectedItem.Value + ddlField.SelectedItem.Text + ddlOperator.SelectedItem.Value;
                 txtFilterClause.Text += "'" + strFilterValue + "' \n";
+                ViewState["FilterClause"] = txtFilterClause.Text;
                 // The first condition uses the blank logic entry at index 0, and every later one
                 // is joined with the connector at index 1.
                 if (ddlLogic.SelectedIndex == 0)
@@ -159,6 +161,7 @@ namespace brametra.SalesOrder.Price //销售订单的模块
             if (sender.ToString() == "ToolbarButton - btnClear")
             {
                 txtFilterClause.Text = "";
+                ViewState["FilterClause"] = "";
                 Toolbar1.Items[0].Enabled = false;
                 ddlLogic.SelectedIndex = 0;
                 return;

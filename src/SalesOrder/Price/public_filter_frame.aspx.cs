@@ -29,6 +29,7 @@ namespace brametra.SalesOrder.Price
 
 		private void Page_Load(object sender, System.EventArgs e)
 		{
+            txtFilterClause.Text = Convert.ToString(ViewState["FilterClause"]);
             if ((Session["uid"] == null) || (Session["uid"].ToString() == ""))
             {
                 Response.Redirect(Request.ApplicationPath + "/PleaseLogin.aspx");
@@ -99,6 +100,7 @@ namespace brametra.SalesOrder.Price
                 txtFilterClause.Text += ddlLogic.SelectedItem.Value + ddlField.SelectedItem.Text + ddlOperator.SelectedItem.Value ;
 				
 				txtFilterClause.Text += "'" + value + "' \n" ;
+                ViewState["FilterClause"] = txtFilterClause.Text;
 
                 if (ddlLogic.SelectedIndex == 0)
                 {
@@ -131,6 +133,7 @@ namespace brametra.SalesOrder.Price
 			else if ( strSender == "ToolbarButton - btnClear" )
 			{
 				txtFilterClause.Text = "" ; 
+				ViewState["FilterClause"] = "";
 				Toolbar1.Items[0].Enabled = false ;
 				ddlLogic.SelectedIndex = 0 ; 
 			}

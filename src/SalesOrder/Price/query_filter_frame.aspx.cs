@@ -21,6 +21,7 @@ namespace brametra.SalesOrder.Price
 
 		private void Page_Load(object sender, System.EventArgs e)
 		{
+			txtFilterClause.Text = Convert.ToString(ViewState["FilterClause"]);
 			// 在此处放置用户代码以初始化页面
 			if(Session["uid"]==null || Session["uid"].ToString()=="")
 			{
@@ -115,6 +116,7 @@ namespace brametra.SalesOrder.Price
 				
 				txtFilterClause.Text = txtFilterClause.Text + ddlLogic.SelectedItem.Value + ddlField.SelectedItem.Text + ddlOperator.SelectedItem.Value;
 				txtFilterClause.Text = txtFilterClause.Text + "'" + strTemp + "' \n";
+				ViewState["FilterClause"] = txtFilterClause.Text;
 
 				if(ddlLogic.SelectedIndex==0)
 				{
@@ -151,6 +153,7 @@ namespace brametra.SalesOrder.Price
 			if(sender.ToString()=="ToolbarButton - btnClear")
 			{
 				txtFilterClause.Text="";
+				ViewState["FilterClause"] = "";
 				Toolbar1.Items[0].Enabled=false;
 				ddlLogic.SelectedIndex=0;
 				return;

@@ -26,6 +26,7 @@ namespace brametra.SalesOrder.Price
         
 		private void Page_Load(object sender, System.EventArgs e)
 		{
+			txtFilterClause.Text = Convert.ToString(ViewState["FilterClause"]);
 			if(Session["uid"] == null || Session["uid"].ToString() == "")
 			{
 				Response.Redirect(Request.ApplicationPath + "/PleaseLogin.aspx");
@@ -125,6 +126,7 @@ namespace brametra.SalesOrder.Price
 				// match the table's column names for Select to accept the clause.
 				txtFilterClause.Text += ddlLogic.SelectedItem.Value + ddlField.SelectedItem.Text + ddlOperator.SelectedItem.Value;
 				txtFilterClause.Text += "'" + FilterValue + "' \n";
+				ViewState["FilterClause"] = txtFilterClause.Text;
 				// After the first condition the connector moves off index 0, so every later
 				// condition is joined with the connector at index 1.
 				if(ddlLogic.SelectedIndex == 0)
@@ -165,6 +167,7 @@ namespace brametra.SalesOrder.Price
 			else if(sender.ToString() == "ToolbarButton - btnClear")
 			{
 				txtFilterClause.Text="";
+				ViewState["FilterClause"] = "";
 
 				// Clearing puts the connector back to index 0, so the next condition starts a
 				// fresh clause.

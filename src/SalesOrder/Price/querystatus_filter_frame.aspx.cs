@@ -28,6 +28,7 @@ namespace brametra.SalesOrder.Price
 
 		private void Page_Load(object sender, System.EventArgs e)
 		{
+			this.txtFilterClause.Text=Convert.ToString(ViewState["FilterClause"]);
 			if((Session["uid"]==null) ||  (Session["uid"].ToString() == ""))
 			{
 				Response.Redirect(Request.ApplicationPath + "/PleaseLogin.aspx");
@@ -111,6 +112,7 @@ namespace brametra.SalesOrder.Price
 					}
 					this.txtFilterClause.Text=this.txtFilterClause.Text+this.ddlLogic.SelectedItem.Value+this.ddlField.SelectedItem.Text+this.ddlOperator.SelectedItem.Value;
 					this.txtFilterClause.Text=this.txtFilterClause.Text+"'"+filterItem+"' \n";
+					ViewState["FilterClause"]=this.txtFilterClause.Text;
 					if(ddlLogic.SelectedIndex==0)
 						ddlLogic.SelectedIndex=1;
 				}
@@ -139,6 +141,7 @@ namespace brametra.SalesOrder.Price
 			else if(sender.ToString()=="ToolbarButton - btnClear")
 			{
 				this.txtFilterClause.Text="";
+				ViewState["FilterClause"]="";
 				this.Toolbar1.Items[0].Enabled=false;
 				this.ddlLogic.SelectedIndex=0;
 			}

@@ -29,6 +29,7 @@ namespace brametra.SalesOrder.Price
 		/// </summary>
 		private void Page_Load(object sender, System.EventArgs e)
 		{
+			txtFilterClause.Text = Convert.ToString(ViewState["FilterClause"]);
 			// 如果没有登录，重定向浏览器到PleaseLogin.aspx页面
 			if ((Session["uid"]==null) || (Session["uid"].ToString()==""))
 			{
@@ -133,6 +134,7 @@ namespace brametra.SalesOrder.Price
 										ddlOperator.SelectedItem.Value ;
 				
 				txtFilterClause.Text += @"'" + strSearch + "'"+ " \n";
+				ViewState["FilterClause"] = txtFilterClause.Text;
 				
 				if(ddlLogic.SelectedIndex==0)
 				{
@@ -168,6 +170,7 @@ namespace brametra.SalesOrder.Price
 			else if(sender.ToString()=="ToolbarButton - btnClear")
 			{
 				txtFilterClause.Text="";
+				ViewState["FilterClause"] = "";
 				Toolbar1.Items[0].Enabled=false;
 				ddlLogic.SelectedIndex=0;
 			}
