@@ -23,6 +23,7 @@ namespace brametra.inventory.Adjust
 	
 		private void Page_Load(object sender, System.EventArgs e)
 		{
+			txtFilterClause.Text = Convert.ToString(ViewState["FilterClause"]);
 			if(Session["uid"] == null || Session["uid"].ToString()=="")
 			{
 				Response.Redirect(Request.ApplicationPath +"/PleaseLogin.aspx");
@@ -81,6 +82,7 @@ namespace brametra.inventory.Adjust
 
 				txtFilterClause.Text = txtFilterClause.Text + ddlLogic.SelectedItem.Value + ddlField.SelectedItem.Value + ddlOperator.SelectedItem.Value;
 				txtFilterClause.Text = txtFilterClause.Text+ "'" + strTemp + "' \n";
+				ViewState["FilterClause"] = txtFilterClause.Text;
 									
 				if (ddlLogic.SelectedIndex == 0)
 				{
@@ -105,6 +107,7 @@ namespace brametra.inventory.Adjust
 					}
 					txtFilterClause.Text = txtFilterClause.Text + ddlLogic.SelectedItem.Value +ddlField.SelectedItem.Text + ddlOperator.SelectedItem.Text;
 					txtFilterClause.Text = txtFilterClause.Text + strTemp + " \n";
+					ViewState["FilterClause"] = txtFilterClause.Text;
 
 					if (ddlLogic.SelectedIndex == 0)
 					{
@@ -139,6 +142,7 @@ namespace brametra.inventory.Adjust
 				ddlLogic.SelectedIndex = 0;
 				UIUtil.EnableToolbarButton(Toolbar1,"确定",false);
 				txtFilterClause.Text = "";
+				ViewState["FilterClause"] = "";
 				return;
 			}
 			

@@ -24,6 +24,7 @@ namespace brametra.inventory.Adjust
 
 		private void Page_Load(object sender, System.EventArgs e)
 		{
+			txtFilterClause.Text=Convert.ToString(ViewState["FilterClause"]);
 			// 在此处放置用户代码以初始化页面
 			if ( (Session["uid"]==null) ||(Session["uid"].ToString()==""))
 			{
@@ -77,6 +78,7 @@ namespace brametra.inventory.Adjust
 					UIUtil.EnableToolbarButton(Toolbar1,"确定",true);
 				txtFilterClause.Text+=ddlLogic.SelectedItem.Value+ddlField.SelectedItem.Value+ddlOperator.SelectedItem.Value;
 				txtFilterClause.Text+="'"+strValue+"' \n";
+				ViewState["FilterClause"]=txtFilterClause.Text;
 				if (ddlLogic.SelectedIndex==0)
 				{
 					ddlLogic.SelectedIndex=1;
@@ -99,6 +101,7 @@ namespace brametra.inventory.Adjust
 						UIUtil.EnableToolbarButton(Toolbar1,"确定",true);
 					txtFilterClause.Text+=ddlLogic.SelectedItem.Value+ddlField.SelectedItem.Text+ddlOperator.SelectedItem.Text;
 					txtFilterClause.Text+=strValue+" \n";
+					ViewState["FilterClause"]=txtFilterClause.Text;
 					if (ddlLogic.SelectedIndex==0)
 					{
 						ddlLogic.SelectedIndex=1;
@@ -135,6 +138,7 @@ namespace brametra.inventory.Adjust
 				ddlLogic.SelectedIndex=0;
 				UIUtil.EnableToolbarButton(Toolbar1,"确定",false);
 				txtFilterClause.Text="";
+				ViewState["FilterClause"]="";
 				return;
 			}
 			if (sender.ToString()=="ToolbarButton - btnOK") //确定

@@ -27,6 +27,7 @@ namespace brametra.inventory.Adjust
 
 		private void Page_Load(object sender, System.EventArgs e)
 		{
+			this.txtFilterClause.Text = Convert.ToString(ViewState["FilterClause"]);
 			// 在此处放置用户代码以初始化页面
 			if (Session["uid"] == null || Session["uid"].ToString() == "")
 			{
@@ -94,6 +95,7 @@ namespace brametra.inventory.Adjust
 				this.txtFilterClause.Text = this.txtFilterClause.Text + ddlLogic.SelectedItem.Value + ddlField.SelectedItem.Value + ddlOperator.SelectedItem.Value; //避免与borrow_main的字段状态不一致所以不使用Text
 
 				this.txtFilterClause.Text = this.txtFilterClause.Text + "'" + strFilterValue + "' " + "\n";
+				ViewState["FilterClause"] = this.txtFilterClause.Text;
 
 				if (this.ddlLogic.SelectedIndex == 0)
 				{
@@ -120,6 +122,7 @@ namespace brametra.inventory.Adjust
 					this.txtFilterClause.Text = this.txtFilterClause.Text + ddlLogic.SelectedItem.Value + ddlField.SelectedItem.Text + ddlOperator.SelectedItem.Text;
 
 					this.txtFilterClause.Text = this.txtFilterClause.Text + strFilterValue + " \n";
+					ViewState["FilterClause"] = this.txtFilterClause.Text;
 
 					if (this.ddlLogic.SelectedIndex == 0)
 					{
@@ -158,6 +161,7 @@ namespace brametra.inventory.Adjust
 				this.ddlLogic.SelectedIndex = 0;
 				UIUtil.EnableToolbarButton(Toolbar1,"确定",false);
 				txtFilterClause.Text = "";
+				ViewState["FilterClause"] = "";
 				return;
 			}
 

@@ -25,6 +25,7 @@ namespace brametra.inventory.Adjust
 
 		private void Page_Load(object sender, System.EventArgs e)
 		{
+			txtFilterClause.Text = Convert.ToString(ViewState["FilterClause"]);
 			//验证是否已经登陆
 			if (Session["uid"]==null || Session["uid"].ToString()=="")
 			{
@@ -95,6 +96,7 @@ namespace brametra.inventory.Adjust
 
 				txtFilterClause.Text += ddlLogic.SelectedItem.Value + ddlField.SelectedItem.Value + ddlOperator.SelectedItem.Value;
 				txtFilterClause.Text +=  "'" + strFilterValue + "' \n";
+				ViewState["FilterClause"] = txtFilterClause.Text;
 				if(ddlLogic.SelectedIndex==0)
 				{
 					ddlLogic.SelectedIndex=1;
@@ -118,6 +120,7 @@ namespace brametra.inventory.Adjust
 					}
 					txtFilterClause.Text += ddlLogic.SelectedItem.Value + ddlField.SelectedItem.Text + ddlOperator.SelectedItem.Text;
 					txtFilterClause.Text +=  strFilterValue + " \n";
+					ViewState["FilterClause"] = txtFilterClause.Text;
 					if(ddlLogic.SelectedIndex==0)
 					{
 						ddlLogic.SelectedIndex=1;
@@ -153,6 +156,7 @@ namespace brametra.inventory.Adjust
 				ddlLogic.SelectedIndex=0;
 				UIUtil.EnableToolbarButton(Toolbar1,"确定",false);
 				txtFilterClause.Text="";
+				ViewState["FilterClause"] = "";
 			}
 
 			//确定

@@ -23,6 +23,7 @@ namespace brametra.inventory.Adjust {
 		protected System.Web.UI.WebControls.DropDownList ddlLogic;
 		
 		private void Page_Load(object sender, System.EventArgs e) {
+			this.txtFilterClause.Text = Convert.ToString(ViewState["FilterClause"]);
 			//如果没登录,就跳转到未登录提示页面
 			if(Session["uid"]==null || Session["uid"].ToString()=="")
 			{
@@ -86,6 +87,7 @@ namespace brametra.inventory.Adjust {
 				//设条件
 				this.txtFilterClause.Text +=  this.ddlLogic.SelectedItem.Value + this.ddlField.SelectedItem.Value + this.ddlOperator.SelectedItem.Value;
 				this.txtFilterClause.Text +="'" + strFilterValue +"' \n";
+				ViewState["FilterClause"] = this.txtFilterClause.Text;
 				//加逻辑运算符
 				if(this.ddlLogic.SelectedIndex==0)
 					this.ddlLogic.SelectedIndex = 1;
@@ -109,6 +111,7 @@ namespace brametra.inventory.Adjust {
 					//设条件
 					this.txtFilterClause.Text  +=  this.ddlLogic.SelectedItem.Value + this.ddlField.SelectedItem.Text + this.ddlOperator.SelectedItem.Text;
 					this.txtFilterClause.Text  += strFilterValue +" \n";
+					ViewState["FilterClause"] = this.txtFilterClause.Text;
 					//加逻辑运算符
 					if(this.ddlLogic.SelectedIndex==0)
 						this.ddlLogic.SelectedIndex = 1;
@@ -143,6 +146,7 @@ namespace brametra.inventory.Adjust {
 				this.ddlLogic.SelectedIndex = 0;
 				UIUtil.EnableToolbarButton(this.Toolbar1 , "确定" , false);
 				this.txtFilterClause.Text = "";
+				ViewState["FilterClause"] = "";
 				return;
 			}
 			//确定

@@ -24,6 +24,7 @@ namespace brametra.inventory.Adjust
 
 		private void Page_Load(object sender, System.EventArgs e)
 		{
+			txtFilterClause.Text = Convert.ToString(ViewState["FilterClause"]);
 			if ((Session["uid"] == null) || (Session["uid"].ToString()==""))
 			{
 				Response.Redirect(Request.ApplicationPath + "/PleaseLogin.aspx");
@@ -89,6 +90,7 @@ namespace brametra.inventory.Adjust
 				txtFilterClause.Text = txtFilterClause.Text + ddlLogic.SelectedItem.Value + ddlField.SelectedItem.Value+ddlOperator.SelectedItem.Value;
 
 				txtFilterClause.Text = txtFilterClause.Text + "'" + strFilterValue + "' \n";
+				ViewState["FilterClause"] = txtFilterClause.Text;
 
 				if (ddlLogic.SelectedIndex == 0)
 				{
@@ -118,6 +120,7 @@ namespace brametra.inventory.Adjust
 					txtFilterClause.Text = txtFilterClause.Text + ddlLogic.SelectedItem.Value + ddlField.SelectedItem.Text+ddlOperator.SelectedItem.Text;
 
 					txtFilterClause.Text = txtFilterClause.Text + strFilterValue + " \n";
+					ViewState["FilterClause"] = txtFilterClause.Text;
 					
 					if (ddlLogic.SelectedIndex == 0)
 					{
@@ -160,6 +163,7 @@ namespace brametra.inventory.Adjust
 				UIUtil.EnableToolbarButton(Toolbar1,"确定",false);
 
 				txtFilterClause.Text = "";
+				ViewState["FilterClause"] = "";
 
 				return;
 			}

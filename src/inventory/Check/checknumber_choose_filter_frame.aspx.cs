@@ -30,6 +30,7 @@ namespace brametra.inventory.Check
 
 		private void Page_Load(object sender, System.EventArgs e)
 		{
+			txtFilterClause.Text = Convert.ToString(ViewState["FilterClause"]);
 			#region 连接数据数据库并判断权限
 			if (Session["uid"] == null || Session["uid"].ToString() == "")
 			{
@@ -119,6 +120,7 @@ namespace brametra.inventory.Check
                 {
                     txtFilterClause.Text = txtFilterClause.Text + "'" + strCheckValue + "' \n";
                 }
+                ViewState["FilterClause"] = txtFilterClause.Text;
 
                 if (ddlLogic.SelectedIndex == 0)
                 {
@@ -142,6 +144,7 @@ namespace brametra.inventory.Check
                     }
                     txtFilterClause.Text = txtFilterClause.Text + ddlLogic.SelectedItem.Value + ddlField.SelectedItem.Text + ddlOperator.SelectedItem.Text;
                     txtFilterClause.Text = txtFilterClause.Text + strCheckValue + " \n";
+                    ViewState["FilterClause"] = txtFilterClause.Text;
                     if (ddlLogic.SelectedIndex == 0)
                     {
                         ddlLogic.SelectedIndex = 1;
@@ -182,6 +185,7 @@ namespace brametra.inventory.Check
                 UIUtil.EnableToolbarButton(Toolbar1, "确定", false);
                 ddlLogic.Enabled = false;
                 this.txtFilterClause.Text = "";
+                ViewState["FilterClause"] = "";
                 return;
             }
             #endregion

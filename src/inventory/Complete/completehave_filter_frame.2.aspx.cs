@@ -29,6 +29,7 @@ namespace brametra.inventory.Complete
 
 		private void Page_Load(object sender, System.EventArgs e)
 		{
+            txtFilterClause.Text = Convert.ToString(ViewState["FilterClause"]);
             if(Session["uid"]==null || Session["uid"].ToString()=="")
             {
                 Response.Redirect(Request.ApplicationPath + "/PleaseLogin.aspx");
@@ -75,6 +76,7 @@ namespace brametra.inventory.Complete
                 if (!Toolbar1.Items[0].Enabled) UIUtil.EnableToolbarButton(Toolbar1,"确定",true);
                 txtFilterClause.Text += ddlLogic.SelectedItem.Value + ddlField.SelectedItem.Value + ddlOperator.SelectedItem.Value;
                 txtFilterClause.Text += "'" + strFilterValue + "' \n";
+                ViewState["FilterClause"] = txtFilterClause.Text;
                 if (ddlLogic.SelectedIndex == 0) ddlLogic.SelectedIndex = 1;
                 if (ddlField.SelectedItem.Text == "开关")
                 {
@@ -91,6 +93,7 @@ namespace brametra.inventory.Complete
                     if (!Toolbar1.Items[0].Enabled) UIUtil.EnableToolbarButton(Toolbar1,"确定",true);
                     txtFilterClause.Text += ddlLogic.SelectedItem.Value + ddlField.SelectedItem.Text + ddlOperator.SelectedItem.Text;
                     txtFilterClause.Text += strFilterValue + " \n";
+                    ViewState["FilterClause"] = txtFilterClause.Text;
                     if (ddlLogic.SelectedIndex == 0) ddlLogic.SelectedIndex = 1;
                 }
             }
@@ -119,6 +122,7 @@ namespace brametra.inventory.Complete
                 ddlLogic.SelectedIndex = 0;
                 UIUtil.EnableToolbarButton(Toolbar1,"确定",false);
                 txtFilterClause.Text = "";
+                ViewState["FilterClause"] = "";
             }
             if (sender.ToString() == "ToolbarButton - btnOK")
             {

@@ -21,6 +21,7 @@ namespace brametra.inventory.Complete
 
 		private void Page_Load(object sender, System.EventArgs e)
 		{
+			this.txtFilterClause.Text = Convert.ToString(ViewState["FilterClause"]);
 			if(Session["uid"]==null || Session["uid"].ToString()=="" )
 			{
 				Response.Redirect(Request.ApplicationPath + "/PleaseLogin.aspx");
@@ -98,6 +99,7 @@ namespace brametra.inventory.Complete
 
 				this.txtFilterClause.Text = this.txtFilterClause.Text + ddlLogic.SelectedItem.Value + ddlField.SelectedItem.Value + this.ddlOperator.SelectedItem.Value;
 				this.txtFilterClause.Text = this.txtFilterClause.Text + "'" + strFilterValue + "' \n";
+				ViewState["FilterClause"] = this.txtFilterClause.Text;
 					
 				//如果逻辑运算符没有操作过则设为后一个选项
 				if (this.ddlLogic.SelectedIndex == 0)
@@ -128,6 +130,7 @@ namespace brametra.inventory.Complete
 
 					this.txtFilterClause.Text = this.txtFilterClause.Text + ddlLogic.SelectedItem.Value + ddlField.SelectedItem.Text + this.ddlOperator.SelectedItem.Text;
 					this.txtFilterClause.Text = this.txtFilterClause.Text + strFilterValue +" \n";
+					ViewState["FilterClause"] = this.txtFilterClause.Text;
 					
 					//如果逻辑运算符没有操作过则设为后一个选项
 					if (this.ddlLogic.SelectedIndex == 0)
@@ -169,6 +172,7 @@ namespace brametra.inventory.Complete
 				//清空过滤语句
 				UIUtil.EnableToolbarButton(Toolbar1,"确定",false);
 				this.txtFilterClause.Text = "";
+				ViewState["FilterClause"] = "";
 
 				return;
 			}

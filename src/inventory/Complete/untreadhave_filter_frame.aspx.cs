@@ -24,6 +24,7 @@ namespace brametra.inventory.Complete
 	
 		private void Page_Load(object sender, System.EventArgs e)
 		{
+			txtFilterClause.Text=Convert.ToString(ViewState["FilterClause"]);
 			if(Session["uid"]==null || Session["uid"].ToString()=="")
 			{			    
 				Response.Redirect(Request.ApplicationPath + "/PleaseLogin.aspx");
@@ -84,6 +85,7 @@ namespace brametra.inventory.Complete
 
                 txtFilterClause.Text+=ddlLogic.SelectedItem.Value + ddlField.SelectedItem.Value + ddlOperator.SelectedItem.Value ; 
                 txtFilterClause.Text+="'" + s + "' \n" ; 
+                ViewState["FilterClause"]=txtFilterClause.Text;
                 if(ddlLogic.SelectedIndex==0)
                 {
                     ddlLogic.SelectedIndex=1;
@@ -108,6 +110,7 @@ namespace brametra.inventory.Complete
                     }
                     txtFilterClause.Text+=ddlLogic.SelectedItem.Value + ddlField.SelectedItem.Text + ddlOperator.SelectedItem.Text ; 
                     txtFilterClause.Text+=s + " \n" ; 
+                    ViewState["FilterClause"]=txtFilterClause.Text;
                     if(ddlLogic.SelectedIndex==0)
                     {
                         ddlLogic.SelectedIndex=1;
@@ -138,6 +141,7 @@ namespace brametra.inventory.Complete
 				ddlLogic.SelectedIndex=0;
 				UIUtil.EnableToolbarButton(Toolbar1,"确定",false); 
 				txtFilterClause.Text="";
+				ViewState["FilterClause"]="";
 			}
 			else if(sender.ToString()=="ToolbarButton - btnOK")	//确定
 			{

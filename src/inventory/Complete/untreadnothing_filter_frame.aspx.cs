@@ -28,6 +28,7 @@ namespace brametra.inventory.Complete
 
 		private void Page_Load(object sender, System.EventArgs e)
 		{
+			txtFilterClause.Text = Convert.ToString(ViewState["FilterClause"]);
 			if(Session["uid"] == null || Session["uid"].ToString() == "")
 			{
 				Response.Redirect(Request.ApplicationPath+"/PleaseLogin.aspx");
@@ -90,6 +91,7 @@ namespace brametra.inventory.Complete
 				//条件 ChargesMembers='1234' 则是value 与item的组合
 				txtFilterClause.Text += ddlLogic.SelectedItem.Value + ddlField.SelectedItem.Value
 					+ ddlOperator.SelectedItem.Value + "'" + strFilterValue +"' \n";
+				ViewState["FilterClause"] = txtFilterClause.Text;
 				if(ddlLogic.SelectedIndex == 0)
 				{
 					ddlLogic.SelectedIndex = 1;
@@ -113,6 +115,7 @@ namespace brametra.inventory.Complete
 						//构造出筛选语句
 						txtFilterClause.Text += ddlLogic.SelectedItem.Value + ddlField.SelectedItem.Text
 							+ ddlOperator.SelectedItem.Text + strFilterValue +" \n";
+						ViewState["FilterClause"] = txtFilterClause.Text;
 						if(ddlLogic.SelectedIndex == 0)
 						{
 							ddlLogic.SelectedIndex = 1;
@@ -150,6 +153,7 @@ namespace brametra.inventory.Complete
 				//如果清除筛选条件的话
 				UIUtil.EnableToolbarButton(Toolbar1,"确定",false);
 				txtFilterClause.Text = "";
+				ViewState["FilterClause"] = "";
 			}
 			if(sender.ToString() == "ToolbarButton - btnOK")
 			{

@@ -24,6 +24,7 @@ namespace brametra.inventory.Production
 	
 		private void Page_Load(object sender, System.EventArgs e)
 		{
+			txtFilterClause.Text = Convert.ToString(ViewState["FilterClause"]);
 			// 在此处放置用户代码以初始化页面
 
 			#region 检查用户是否已登录，如没有登录则跳转到登录画面
@@ -87,6 +88,7 @@ namespace brametra.inventory.Production
 				txtFilterClause.Text = txtFilterClause.Text + ddlLogic.SelectedItem.Value + ddlField.SelectedItem.Value +
 					   ddlOperator.SelectedItem.Value;
 				txtFilterClause.Text = txtFilterClause.Text + "'" + filterValue + "' \n";
+				ViewState["FilterClause"] = txtFilterClause.Text;
 
 				if( ddlLogic.SelectedIndex == 0 )
 					ddlLogic.SelectedIndex = 1;
@@ -111,6 +113,7 @@ namespace brametra.inventory.Production
 					txtFilterClause.Text = txtFilterClause.Text + ddlLogic.SelectedItem.Value + ddlField.SelectedItem.Text +
 						ddlOperator.SelectedItem.Text;
 					txtFilterClause.Text = txtFilterClause.Text + filterValue + " \n";
+					ViewState["FilterClause"] = txtFilterClause.Text;
 
 					if( ddlLogic.SelectedIndex == 0 )
 						ddlLogic.SelectedIndex = 1;
@@ -140,6 +143,7 @@ namespace brametra.inventory.Production
 				this.ddlLogic.SelectedIndex=0;
 				UIUtil.EnableToolbarButton(Toolbar1,"确定",false);
 				txtFilterClause.Text="";
+				ViewState["FilterClause"] = "";
 			}
 			else if(sender.ToString()=="ToolbarButton - btnOK")
 			{

@@ -30,6 +30,7 @@ namespace brametra.inventory.Production
 		#region private void Page_Load(object sender, System.EventArgs e)
 		private void Page_Load(object sender, System.EventArgs e)
 		{
+			txtFilterClause.Text=Convert.ToString(ViewState["FilterClause"]);
 			if (Session["uid"]==null || Session["uid"].ToString()=="")
 			{
 				Response.Redirect(Request.ApplicationPath + "/PleaseLogin.aspx");
@@ -97,6 +98,7 @@ namespace brametra.inventory.Production
 
 				txtFilterClause.Text+=ddlLogic.SelectedItem.Value+ddlField.SelectedItem.Value+ddlOperator.SelectedItem.Value;
 				txtFilterClause.Text+="'" + strTmp + "' \n";
+				ViewState["FilterClause"]=txtFilterClause.Text;
 
 				if (ddlLogic.SelectedIndex==0) 
 				{
@@ -124,6 +126,7 @@ namespace brametra.inventory.Production
 
 					txtFilterClause.Text+=ddlLogic.SelectedItem.Value+ddlField.SelectedItem.Text+ddlOperator.SelectedItem.Text;
 					txtFilterClause.Text+=strTmp + " \n";
+					ViewState["FilterClause"]=txtFilterClause.Text;
 
 					if (ddlLogic.SelectedIndex==0) 
 					{
@@ -160,6 +163,7 @@ namespace brametra.inventory.Production
 				ddlLogic.SelectedIndex=0;
 				UIUtil.EnableToolbarButton(Toolbar1,"确定",false);
 				txtFilterClause.Text="";
+				ViewState["FilterClause"]="";
 				return;
 			}
 

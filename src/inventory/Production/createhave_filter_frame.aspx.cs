@@ -24,6 +24,7 @@ namespace brametra.inventory.Production
 	
 		private void Page_Load(object sender, System.EventArgs e)
 		{
+			txtFilterClause.Text = Convert.ToString(ViewState["FilterClause"]);
 			if ( Session["uid"] == null || Session["uid"].ToString() == "" )
 			{
 				Response.Redirect(Request.ApplicationPath + "/PleaseLogin.aspx");
@@ -86,6 +87,7 @@ namespace brametra.inventory.Production
 				txtFilterClause.Text = txtFilterClause.Text + ddlLogic.SelectedItem.Value + ddlField.SelectedItem.Value
 					+ ddlOperator.SelectedItem.Value  ;
 				txtFilterClause.Text = txtFilterClause.Text +  "'" + strFilterValue + "' \n";
+				ViewState["FilterClause"] = txtFilterClause.Text;
 
 				if (ddlLogic.SelectedIndex == 0)
 					ddlLogic.SelectedIndex = 1;
@@ -113,6 +115,7 @@ namespace brametra.inventory.Production
 					txtFilterClause.Text = txtFilterClause.Text + ddlLogic.SelectedItem.Value + ddlField.SelectedItem.Text
 						+ ddlOperator.SelectedItem.Text;
 					txtFilterClause.Text = txtFilterClause.Text + strFilterValue + " \n";
+					ViewState["FilterClause"] = txtFilterClause.Text;
 
 					if (ddlLogic.SelectedIndex == 0)
 						ddlLogic.SelectedIndex = 1;
@@ -154,6 +157,7 @@ namespace brametra.inventory.Production
 				ddlLogic.SelectedIndex = 0;
 				UIUtil.EnableToolbarButton(Toolbar1,"确定",false);
 				txtFilterClause.Text = "";	
+				ViewState["FilterClause"] = "";
 				return;
 			}
 			

@@ -26,6 +26,7 @@ namespace brametra.inventory.Production
 	
 		private void Page_Load(object sender, System.EventArgs e)
 		{
+			txtFilterClause.Text=Convert.ToString(ViewState["FilterClause"]);
 			if(Session["uid"] == null || Session["uid"].ToString() == "")
 			{
 				Response.Redirect(Request.ApplicationPath + "/PleaseLogin.aspx");
@@ -72,6 +73,7 @@ namespace brametra.inventory.Production
 				txtFilterClause.Text+=ddlLogic.SelectedItem.Value
 					+ ddlField.SelectedItem.Value + ddlOperator.SelectedItem.Value;
 				txtFilterClause.Text+="'" + strVal + "' \n";
+				ViewState["FilterClause"]=txtFilterClause.Text;
 				if(ddlLogic.SelectedIndex==0)
 					ddlLogic.SelectedIndex=1;
               
@@ -92,6 +94,7 @@ namespace brametra.inventory.Production
 					txtFilterClause.Text+=ddlLogic.SelectedItem.Value
 						+ ddlField.SelectedItem.Text + ddlOperator.SelectedItem.Text;
 					txtFilterClause.Text+=strVal + " \n";
+					ViewState["FilterClause"]=txtFilterClause.Text;
 					if(ddlLogic.SelectedIndex==0)
 						ddlLogic.SelectedIndex=1;
 				}
@@ -122,6 +125,7 @@ namespace brametra.inventory.Production
 				ddlLogic.SelectedIndex=0;
 				UIUtil.EnableToolbarButton(Toolbar1, "确定", false);
 				txtFilterClause.Text="";
+				ViewState["FilterClause"]="";
 				return;
 			}
 			if(sender.ToString() == "ToolbarButton - btnOK")

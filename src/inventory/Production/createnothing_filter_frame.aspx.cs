@@ -29,6 +29,7 @@ namespace brametra.inventory.Production
 	
 		private void Page_Load(object sender, System.EventArgs e)
 		{
+			txtFilterClause.Text=Convert.ToString(ViewState["FilterClause"]);
 			// 在此处放置用户代码以初始化页面
 			if(Session["uid"]==null||Session["uid"].ToString()=="")
 			{
@@ -72,6 +73,7 @@ namespace brametra.inventory.Production
 
 				txtFilterClause.Text+=ddlLogic.SelectedItem.Value+ddlField.SelectedItem.Value+ddlOperator.SelectedItem.Value;
 				txtFilterClause.Text+="'"+strfiltervalue+"' \n";
+				ViewState["FilterClause"]=txtFilterClause.Text;
 				if(ddlLogic.SelectedIndex==0)ddlLogic.SelectedIndex=1;
 				if(ddlField.SelectedItem.Text=="开关")
 				{
@@ -89,6 +91,7 @@ namespace brametra.inventory.Production
 						UIUtil.EnableToolbarButton(Toolbar1,"确定",true);
 					txtFilterClause.Text+=ddlLogic.SelectedItem.Value+ddlField.SelectedItem.Text+ddlOperator.SelectedItem.Text;
 					txtFilterClause.Text+=strfiltervalue+" \n";
+					ViewState["FilterClause"]=txtFilterClause.Text;
 					if(ddlLogic.SelectedIndex==0)ddlLogic.SelectedIndex=1;
 				}
 				return;
@@ -117,6 +120,7 @@ namespace brametra.inventory.Production
 				ddlLogic.SelectedIndex=0;
 				UIUtil.EnableToolbarButton(Toolbar1,"确定",false);
 				txtFilterClause.Text="";
+				ViewState["FilterClause"]="";
 				return;
 			}
 			if(sender.ToString()=="ToolbarButton - btnOK")

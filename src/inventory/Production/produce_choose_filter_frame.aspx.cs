@@ -20,6 +20,7 @@ namespace brametra.inventory.Production
 
 
         private void Page_Load(object sender, System.EventArgs e) {
+            txtFilterClause.Text = Convert.ToString(ViewState["FilterClause"]);
             // 在此处放置用户代码以初始化页面
             if (Session["uid"] == null || Session["uid"].ToString() == "") {
                 Response.Redirect(Request.ApplicationPath + "/PleaseLogin.aspx");
@@ -89,6 +90,7 @@ namespace brametra.inventory.Production
                 }
                 txtFilterClause.Text += this.ddlLogic.SelectedItem.Value + this.ddlField.SelectedItem.Value + this.ddlOperator.SelectedItem.Value;
                 txtFilterClause.Text += "'" + FilterValue + "' \n";
+                ViewState["FilterClause"] = txtFilterClause.Text;
                 if (ddlLogic.SelectedIndex == 0) {
                     ddlLogic.SelectedIndex = 1;
                 }
@@ -110,6 +112,7 @@ namespace brametra.inventory.Production
                     }
                     txtFilterClause.Text += this.ddlLogic.SelectedItem.Value + this.ddlField.SelectedItem.Text + this.ddlOperator.SelectedItem.Text;
                     txtFilterClause.Text += FilterValue + " \n";
+                    ViewState["FilterClause"] = txtFilterClause.Text;
                     if (ddlLogic.SelectedIndex == 0) {
                         ddlLogic.SelectedIndex = 1;
                     }
@@ -138,6 +141,7 @@ namespace brametra.inventory.Production
                 ddlLogic.SelectedIndex = 0;
                 UIUtil.EnableToolbarButton(Toolbar1, "确定", false);
                 txtFilterClause.Text = "";
+                ViewState["FilterClause"] = "";
                 return;
 
             } else if (sender.ToString() == "ToolbarButton - btnOK") {

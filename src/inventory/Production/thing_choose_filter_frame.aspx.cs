@@ -21,6 +21,7 @@ namespace brametra.inventory.Production
 
 		private void Page_Load(object sender, System.EventArgs e)
 		{
+			txtFilterClause.Text=Convert.ToString(ViewState["FilterClause"]);
 			if(Session["uid"]==null||Session["uid"].ToString()=="")
 			{
 				Response.Redirect(Request.ApplicationPath+"/PleaseLogin.aspx");
@@ -93,6 +94,7 @@ namespace brametra.inventory.Production
 					+ddlOperator.SelectedItem.Value;
 
 				txtFilterClause.Text=txtFilterClause.Text+"'"+strToAdd+"' "+"\n";
+				ViewState["FilterClause"]=txtFilterClause.Text;
 				if(ddlLogic.SelectedIndex==0)
 				{
 					ddlLogic.SelectedIndex=1;
@@ -119,6 +121,7 @@ namespace brametra.inventory.Production
 						+ddlOperator.SelectedItem.Text;
 
 					txtFilterClause.Text=txtFilterClause.Text+strToAdd+" "+"\n";
+					ViewState["FilterClause"]=txtFilterClause.Text;
 					if(ddlLogic.SelectedIndex==0)
 					{
 						ddlLogic.SelectedIndex=1;
@@ -153,6 +156,7 @@ namespace brametra.inventory.Production
 				ddlLogic.SelectedIndex=0;
 				UIUtil.EnableToolbarButton(Toolbar1,"确定",false);
 				txtFilterClause.Text="";
+				ViewState["FilterClause"]="";
 			}
 			if(sender.ToString()=="ToolbarButton - btnOK")
 			{

@@ -26,6 +26,7 @@ namespace brametra.inventory.Production
 	
 		private void Page_Load(object sender, System.EventArgs e)
 		{
+			txtFilterClause.Text = Convert.ToString(ViewState["FilterClause"]);
 			if(Session["uid"] == null || Session["uid"].ToString() == "")
 			{
 				Response.Redirect(Request.ApplicationPath + "/PleaseLogin.aspx");
@@ -115,6 +116,7 @@ namespace brametra.inventory.Production
 				txtFilterClause.Text +=  ddlOperator.SelectedItem.Value;
 				//添加筛选值
 				txtFilterClause.Text += "'" + txt + "' \n";
+				ViewState["FilterClause"] = txtFilterClause.Text;
 				//如果是第一次点击，下一次执行并操作
 				if(ddlLogic.SelectedIndex == 0) ddlLogic.SelectedIndex=1;
 				
@@ -144,6 +146,7 @@ namespace brametra.inventory.Production
 					txtFilterClause.Text +=  ddlOperator.SelectedItem.Text;
 					//添加筛选值
 					txtFilterClause.Text += txt + " \n";
+					ViewState["FilterClause"] = txtFilterClause.Text;
 					//如果是第一次点击，下一次执行并操作
 					if(ddlLogic.SelectedIndex == 0) ddlLogic.SelectedIndex=1;
 				}
@@ -174,6 +177,7 @@ namespace brametra.inventory.Production
 				//清空当前筛选字符串
 				UIUtil.EnableToolbarButton(Toolbar1,"确定",false);
 				txtFilterClause.Text="";
+				ViewState["FilterClause"] = "";
 			}
 			//确定
 			else if(sender.ToString() == "ToolbarButton - btnOK" )

@@ -28,6 +28,7 @@ namespace brametra.inventory.Purchase
 	
 		private void Page_Load(object sender, System.EventArgs e)
 		{
+			txtFilterClause.Text = Convert.ToString(ViewState["FilterClause"]);
 			if (Session["uid"]==null || Session["uid"].ToString()=="")
 			{			
 				Response.Redirect(Request.ApplicationPath + "/PleaseLogin.aspx");
@@ -90,6 +91,7 @@ namespace brametra.inventory.Purchase
 				} 
 				txtFilterClause.Text += ddlLogic.SelectedItem.Value+ ddlField.SelectedItem.Value + ddlOperator.SelectedItem.Value;
 				txtFilterClause.Text += "'" + strFieldValue + "' \n";                                                                                
+				ViewState["FilterClause"] = txtFilterClause.Text;
 				if (ddlLogic.SelectedIndex==0)
 				    ddlLogic.SelectedIndex=1;				
 				//先当成字符型处理，如果是开关的话就当整数强制转换.
@@ -112,6 +114,7 @@ namespace brametra.inventory.Purchase
 					}
 					txtFilterClause.Text += ddlLogic.SelectedItem.Value+ ddlField.SelectedItem.Text + ddlOperator.SelectedItem.Text;
 					txtFilterClause.Text += strFieldValue + " \n";
+					ViewState["FilterClause"] = txtFilterClause.Text;
 					if (ddlLogic.SelectedIndex==0)
 						ddlLogic.SelectedIndex=1;
 
@@ -144,6 +147,7 @@ namespace brametra.inventory.Purchase
 				ddlLogic.SelectedIndex=0;
 				UIUtil.EnableToolbarButton(Toolbar1, "确定",false);
 				txtFilterClause.Text="";
+				ViewState["FilterClause"] = "";
 				return;
 			}
 			if (sender.ToString()=="ToolbarButton - btnOK")	// 确定

@@ -25,6 +25,7 @@ namespace brametra.inventory.Purchase
 		protected System.Web.UI.WebControls.DropDownList ddlLogic;
 		private void Page_Load(object sender, System.EventArgs e)
 		{
+			this.txtFilterClause.Text = Convert.ToString(ViewState["FilterClause"]);
 			if(Session["uid"]==null || Session["uid"].ToString()=="")
 			{
 				Response.Redirect(Request.ApplicationPath+"/PleaseLogin.aspx");
@@ -82,6 +83,7 @@ namespace brametra.inventory.Purchase
 
 				txtFilterClause.Text +=ddlLogic.SelectedItem .Value +ddlField.SelectedItem .Value +ddlOperator.SelectedItem .Value ;
 				txtFilterClause.Text +="'"+filter_value+"' \n";
+				ViewState["FilterClause"] = this.txtFilterClause.Text;
 				if(ddlLogic.SelectedIndex ==0)
 					ddlLogic.SelectedIndex =1;
 
@@ -104,6 +106,7 @@ namespace brametra.inventory.Purchase
 
 					txtFilterClause.Text +=ddlLogic.SelectedItem .Value +ddlField.SelectedItem .Text +ddlOperator.SelectedItem .Text ;				
 					txtFilterClause.Text +=filter_value+" \n";
+					ViewState["FilterClause"] = this.txtFilterClause.Text;
 					if(ddlLogic.SelectedIndex ==0)
 						ddlLogic.SelectedIndex =1;
 				}
@@ -133,6 +136,7 @@ namespace brametra.inventory.Purchase
 				ddlLogic.SelectedIndex =0;
 				UIUtil.EnableToolbarButton(Toolbar1,"确定",false);
 				this.txtFilterClause.Text="";
+				ViewState["FilterClause"] = "";
 			}
 			else if(sender.ToString ()=="ToolbarButton - btnOK")
 			{

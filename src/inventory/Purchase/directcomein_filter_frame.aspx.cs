@@ -23,6 +23,7 @@ namespace brametra.inventory.Purchase
 	
 		private void Page_Load(object sender, System.EventArgs e)
 		{
+			txtFilterClause.Text=Convert.ToString(ViewState["FilterClause"]);
 
 			if(Session["uid"]==null || Session["uid"].ToString()=="")
 			{
@@ -82,6 +83,7 @@ namespace brametra.inventory.Purchase
 
 				txtFilterClause.Text=txtFilterClause.Text + ddlLogic.SelectedItem.Value + ddlField.SelectedItem.Value + ddlOperator.SelectedItem.Value;
 				txtFilterClause.Text=txtFilterClause.Text + "'" + strFilterValue + "' \n";
+				ViewState["FilterClause"]=txtFilterClause.Text;
 						
 				if(ddlLogic.SelectedIndex==0)
 					ddlLogic.SelectedIndex=1;
@@ -105,6 +107,7 @@ namespace brametra.inventory.Purchase
 					}
 					txtFilterClause.Text=txtFilterClause.Text + ddlLogic.SelectedItem.Value + ddlField.SelectedItem.Text + ddlOperator.SelectedItem.Text;
 					txtFilterClause.Text=txtFilterClause.Text + strFilterValue + " \n";
+					ViewState["FilterClause"]=txtFilterClause.Text;
 						
 					if(ddlLogic.SelectedIndex==0)
 						ddlLogic.SelectedIndex=1;
@@ -139,6 +142,7 @@ namespace brametra.inventory.Purchase
 				UIUtil.EnableToolbarButton(Toolbar1,"确定",false);
 				ddlLogic.Enabled=false;
 				txtFilterClause.Text="";
+				ViewState["FilterClause"]="";
 			}
 
 			if(sender.ToString()=="ToolbarButton - btnOK")

@@ -25,6 +25,7 @@ namespace brametra.inventory.Purchase
 
 		private void Page_Load(object sender, System.EventArgs e)
 		{
+			this.txtFilterClause.Text = Convert.ToString(ViewState["FilterClause"]);
 			// 在此处放置用户代码以初始化页面
 		
 			if (Session["uid"]==null || Session["uid"].ToString()=="")
@@ -89,6 +90,7 @@ namespace brametra.inventory.Purchase
 				}
 				this.txtFilterClause.Text =this.txtFilterClause.Text+this.ddlLogic.SelectedItem.Value+this.ddlField.SelectedItem.Value+this.ddlOperator.SelectedItem.Value;
 				this.txtFilterClause.Text=this.txtFilterClause.Text+"'"+strUserValue+"' \n";
+				ViewState["FilterClause"] = this.txtFilterClause.Text;
 				if(this.ddlLogic.SelectedIndex ==0)this.ddlLogic.SelectedIndex =1;
 
 				if(this.ddlField.SelectedItem.Text=="开关")
@@ -109,6 +111,7 @@ namespace brametra.inventory.Purchase
 					}
 					this.txtFilterClause.Text =this.txtFilterClause.Text +this.ddlLogic.SelectedItem.Value+ this.ddlField.SelectedItem.Text+this.ddlOperator.SelectedItem.Text;
 					this.txtFilterClause.Text =this.txtFilterClause.Text+strUserValue+" \n";
+					ViewState["FilterClause"] = this.txtFilterClause.Text;
 					if(this.ddlLogic.SelectedIndex ==0)this.ddlLogic.SelectedIndex =1;
 
 				}
@@ -141,6 +144,7 @@ namespace brametra.inventory.Purchase
 				this.ddlLogic.Enabled=false;
 				UIUtil.EnableToolbarButton(this.Toolbar1,"确定",false);
 				this.txtFilterClause.Text ="";
+				ViewState["FilterClause"] = "";
 			}	
 			///确定
           	if (sender.ToString()=="ToolbarButton - btnOK")

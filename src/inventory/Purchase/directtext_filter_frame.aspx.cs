@@ -24,6 +24,7 @@ namespace brametra.inventory.Purchase
 
 		private void Page_Load(object sender, System.EventArgs e)
 		{
+			txtFilterClause.Text=Convert.ToString(ViewState["FilterClause"]);
 			if(Session["uid"]==null || Session["uid"].ToString()=="")
 			{
 				Response.Redirect(Request.ApplicationPath + "/PleaseLogin.aspx");
@@ -79,6 +80,7 @@ namespace brametra.inventory.Purchase
 				txtFilterClause.Text +=ddlLogic.SelectedItem.Value+ddlField.SelectedItem.Value+ddlOperator.SelectedItem.Value;
 					
 				txtFilterClause.Text+="'"+strFilterValue+"' \n";
+				ViewState["FilterClause"]=txtFilterClause.Text;
 				if(ddlLogic.SelectedIndex==0)
 				{
 					ddlLogic.SelectedIndex=1;
@@ -102,6 +104,7 @@ namespace brametra.inventory.Purchase
 						txtFilterClause.Text +=ddlLogic.SelectedItem.Value+ddlField.SelectedItem.Text+ddlOperator.SelectedItem.Text;
 					
 						txtFilterClause.Text+=strFilterValue+" \n";
+						ViewState["FilterClause"]=txtFilterClause.Text;
 						if(ddlLogic.SelectedIndex==0)
 						{
 							ddlLogic.SelectedIndex=1;
@@ -134,6 +137,7 @@ namespace brametra.inventory.Purchase
 				UIUtil.EnableToolbarButton(Toolbar1,"确定",false);
 				ddlLogic.Enabled=false;
 				txtFilterClause.Text="";
+				ViewState["FilterClause"]="";
 			}
 			if (sender.ToString()=="ToolbarButton - btnOK")
 			{

@@ -23,6 +23,7 @@ namespace brametra.inventory.Purchase
 
 		private void Page_Load(object sender, System.EventArgs e)
 		{						
+			txtFilterClause.Text = Convert.ToString(ViewState["FilterClause"]);
 			if(Session["uid"]==null||Session["uid"].ToString()=="")
 			{	
 				Response.Redirect(Request.ApplicationPath+"/PleaseLogin.aspx");
@@ -84,6 +85,7 @@ namespace brametra.inventory.Purchase
 							+ ddlField.SelectedItem.Value
 							+ ddlOperator.SelectedItem.Value;
 				txtFilterClause.Text += "'"+strToFilterClause+"' \n";
+				ViewState["FilterClause"] = txtFilterClause.Text;
 
 				if(ddlLogic.SelectedIndex==0)
 					ddlLogic.SelectedIndex=1;
@@ -110,6 +112,7 @@ namespace brametra.inventory.Purchase
 						+ ddlField.SelectedItem.Text
 						+ ddlOperator.SelectedItem.Text;
 					txtFilterClause.Text += strToFilterClause + " \n" ;
+					ViewState["FilterClause"] = txtFilterClause.Text;
 	
 					if(ddlLogic.SelectedIndex==0)
 						ddlLogic.SelectedIndex=1;
@@ -146,6 +149,7 @@ namespace brametra.inventory.Purchase
 				this.ddlLogic.Enabled=false;
 
 				txtFilterClause.Text="";
+				ViewState["FilterClause"] = "";
 			}//end of if evidencefilter_clear
 			//filter
 			if(sender.ToString()=="ToolbarButton - btnOK")

@@ -21,6 +21,7 @@ namespace brametra.inventory.Purchase
 
 		private void Page_Load(object sender, System.EventArgs e)
 		{			
+			txtFilterClause.Text = Convert.ToString(ViewState["FilterClause"]);
 			if(Session["uid"]==null || Session["uid"].ToString()=="")
 			{
 				Response.Redirect(Request .ApplicationPath +"/PleaseLogin.aspx");
@@ -85,6 +86,7 @@ namespace brametra.inventory.Purchase
 				//生成条件语句
 				txtFilterClause .Text +=ddlLogic .SelectedItem .Value + ddlField .SelectedItem .Value+ddlOperator .SelectedItem .Value;
 				txtFilterClause .Text +="'" + strFieldValue  +"' \n";
+				ViewState["FilterClause"] = txtFilterClause.Text;
 				
 				if(ddlLogic .SelectedIndex==0)
 					ddlLogic .SelectedIndex =1;
@@ -111,6 +113,7 @@ namespace brametra.inventory.Purchase
 					//生成条件语句
 					txtFilterClause .Text +=ddlLogic .SelectedItem .Value + ddlField .SelectedItem .Text+ddlOperator .SelectedItem .Text;
 					txtFilterClause .Text +=strFieldValue  +" \n";
+					ViewState["FilterClause"] = txtFilterClause.Text;
 					
 					if(ddlLogic .SelectedIndex==0)
 						ddlLogic .SelectedIndex =1;
@@ -153,6 +156,7 @@ namespace brametra.inventory.Purchase
 				UIUtil .EnableToolbarButton(Toolbar1,"确定",false);
 				ddlLogic .Enabled =false;				
 				txtFilterClause .Text ="";
+				ViewState["FilterClause"] = "";
 			}
 
 			    

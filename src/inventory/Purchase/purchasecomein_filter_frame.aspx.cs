@@ -27,6 +27,7 @@ namespace brametra.inventory.Purchase
 
 		private void Page_Load(object sender, System.EventArgs e)
 		{
+			txtFilterClause.Text=Convert.ToString(ViewState["FilterClause"]);
 			if(Session["uid"] == null || Session["uid"].ToString() == "")
 			{
 				Response.Redirect( Request.ApplicationPath + "/PleaseLogin.aspx" );
@@ -93,6 +94,7 @@ namespace brametra.inventory.Purchase
  
 				//判断是否使选择己绑定字段
 				txtFilterClause.Text=txtFilterClause.Text + "'" + strFilter + "' \n";
+				ViewState["FilterClause"]=txtFilterClause.Text;
 				if(ddlLogic.SelectedIndex==0) ddlLogic.SelectedIndex=1; //取消“空”
 
 				//若筛选字段列的内容为己绑定到字典库的字段，则进行不同的筛选值得处理
@@ -114,6 +116,7 @@ namespace brametra.inventory.Purchase
 					//写入筛选表达字符串
 					txtFilterClause.Text=txtFilterClause.Text + ddlLogic.SelectedItem.Value + ddlField.SelectedItem.Text + ddlOperator.SelectedItem.Text;
 					txtFilterClause.Text=txtFilterClause.Text + strFilter + " \n";
+					ViewState["FilterClause"]=txtFilterClause.Text;
 					if(ddlLogic.SelectedIndex==0) ddlLogic.SelectedIndex=1; //取消“空”
 				}
 				return;
@@ -146,6 +149,7 @@ namespace brametra.inventory.Purchase
 				UIUtil.EnableToolbarButton(Toolbar1,"确定",false);//使确认按钮不可用
 				ddlLogic.Enabled=false;//然后设置逻辑条件为不可用
 				txtFilterClause.Text="";//清空显示筛选条件的文本框
+				ViewState["FilterClause"]="";
 				return; //清除
 			}
 			//确认按钮：先校验筛选字符串，再通知父窗体

@@ -24,6 +24,7 @@ namespace brametra.inventory.Purchase
 		
 		private void Page_Load(object sender, EventArgs e)
 		{
+			txtFilterClause.Text=Convert.ToString(ViewState["FilterClause"]);
 			//判读用户是否已经登陆
 			if (Session["uid"]==null || Session["uid"].ToString()=="")
 			{
@@ -102,6 +103,7 @@ namespace brametra.inventory.Purchase
 				txtFilterClause.Text+=ddlField.SelectedItem.Value;
 				txtFilterClause.Text+=ddlOperator.SelectedItem.Value;
 				txtFilterClause.Text+="'"+strValue+"' \n";
+				ViewState["FilterClause"]=txtFilterClause.Text;
 				if(ddlLogic.SelectedIndex==0)
 				{
 					ddlLogic.SelectedIndex=1;
@@ -135,6 +137,7 @@ namespace brametra.inventory.Purchase
 					txtFilterClause.Text+=ddlField.SelectedItem.Text;
 					txtFilterClause.Text+=ddlOperator.SelectedItem.Text;
 					txtFilterClause.Text+=strValue+" \n";
+					ViewState["FilterClause"]=txtFilterClause.Text;
 					if(ddlLogic.SelectedIndex==0)
 					{
 						ddlLogic.SelectedIndex=1;
@@ -167,6 +170,7 @@ namespace brametra.inventory.Purchase
 				UIUtil.EnableToolbarButton(Toolbar1,"确定",false);
 				ddlLogic.Enabled=false;
 				txtFilterClause.Text="";
+				ViewState["FilterClause"]="";
 			}
 			if(sender.ToString()=="ToolbarButton - btnOK")
 			{

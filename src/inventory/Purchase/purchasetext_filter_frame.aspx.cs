@@ -33,6 +33,7 @@ namespace brametra.inventory.Purchase
 
 		private void Page_Load(object sender, System.EventArgs e)
 		{
+			txtFilterClause.Text=Convert.ToString(ViewState["FilterClause"]);
 			//如果没有验证
 			if(Session["uid"]==null||Session["uid"].ToString()=="")
 			{
@@ -109,6 +110,7 @@ namespace brametra.inventory.Purchase
 					ddlField.SelectedItem.Value.ToString()+
 					ddlOperator.SelectedItem.Value.ToString();
 				txtFilterClause.Text=txtFilterClause.Text+"'"+filterValue+"' \n";
+				ViewState["FilterClause"]=txtFilterClause.Text;
 
 
 
@@ -145,6 +147,7 @@ namespace brametra.inventory.Purchase
 						ddlField.SelectedItem.Text+
 						ddlOperator.SelectedItem.Text;
 					txtFilterClause.Text=txtFilterClause.Text+filterValue+" \n";
+					ViewState["FilterClause"]=txtFilterClause.Text;
 
 					//修改逻辑选项
 					if(ddlLogic.SelectedIndex==0)
@@ -187,6 +190,7 @@ namespace brametra.inventory.Purchase
 				ddlLogic.Enabled=false;
 				//情况文本框
 				txtFilterClause.Text="";
+				ViewState["FilterClause"]="";
 			}
 			
 

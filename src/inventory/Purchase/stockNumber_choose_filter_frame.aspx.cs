@@ -51,6 +51,7 @@ namespace brametra.inventory.Purchase
 
 		private void Page_Load(object sender, System.EventArgs e)
 		{
+			this.txtFilterClause.Text = Convert.ToString(ViewState["FilterClause"]);
 			//判断用户登录状态
 			if (Session["uid"]==null || Session["uid"].ToString()=="") 
 			{
@@ -123,6 +124,7 @@ namespace brametra.inventory.Purchase
 					txtFilterClause.Text += "  " + vStrFilterValue + "   \n";
 				else
 					txtFilterClause.Text += "'" + vStrFilterValue + "' \n";
+				ViewState["FilterClause"] = this.txtFilterClause.Text;
 				if (ddlLogic.SelectedIndex == 0)
 					ddlLogic.SelectedIndex = 1;
 				//处理开关选项
@@ -147,6 +149,7 @@ namespace brametra.inventory.Purchase
 						ddlField.SelectedItem.Text +
 						ddlOperator.SelectedItem.Text;
 					this.txtFilterClause.Text = this.txtFilterClause.Text + vStrFilterValue + " \n";
+					ViewState["FilterClause"] = this.txtFilterClause.Text;
 					if (ddlLogic.SelectedIndex == 0)
 						ddlLogic.SelectedIndex = 1;
 				}
@@ -180,6 +183,7 @@ namespace brametra.inventory.Purchase
 				UIUtil.EnableToolbarButton(this.Toolbar1,"确定",false);
 				ddlLogic.Enabled = false;
 				txtFilterClause.Text = "";
+				ViewState["FilterClause"] = "";
 				return;
 			}
 			//确定按钮

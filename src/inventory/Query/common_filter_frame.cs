@@ -33,6 +33,7 @@ namespace brametra.inventory.Query
 
 		private void Page_Load(object sender, System.EventArgs e)
 		{
+			txtFilterClause.Text = Convert.ToString(ViewState["FilterClause"]);
 			if (Session["uid"]==null || Session["uid"].ToString() == "")
 			{
 				Response.Redirect(Request.ApplicationPath + "/PleaseLogin.aspx");
@@ -107,6 +108,7 @@ namespace brametra.inventory.Query
 
 				txtFilterClause.Text = txtFilterClause.Text + ddlLogic.SelectedItem.Value + ddlField.SelectedItem.Value + ddlOperator.SelectedItem.Value ;
 				txtFilterClause.Text = txtFilterClause.Text + "'" + txtValue + "' \n" ;
+				ViewState["FilterClause"] = txtFilterClause.Text;
 
 				if (ddlLogic.SelectedIndex == 0)
 					ddlLogic.SelectedIndex = 1 ;
@@ -139,6 +141,7 @@ namespace brametra.inventory.Query
 				ddlLogic.SelectedIndex = 0 ;
 				UIUtil.EnableToolbarButton(Toolbar1,"确定",false);
 				txtFilterClause.Text = "" ;
+				ViewState["FilterClause"] = "";
 				return;
 			}
 			

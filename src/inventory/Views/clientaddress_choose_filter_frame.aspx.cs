@@ -19,6 +19,7 @@ namespace brametra.inventory.Views {
 		protected System.Web.UI.WebControls.DropDownList ddlLogic;
 		
 		private void Page_Load(object sender, System.EventArgs e) {
+			this.txtFilterClause.Text = Convert.ToString(ViewState["FilterClause"]);
 			//如果没登录,就跳转到未登录提示页面
 			if(Session["uid"]==null || Session["uid"].ToString()=="")
 			{
@@ -82,6 +83,7 @@ namespace brametra.inventory.Views {
 				//设条件
 				this.txtFilterClause.Text +=  this.ddlLogic.SelectedItem.Value + this.ddlField.SelectedItem.Value + this.ddlOperator.SelectedItem.Value;
 				this.txtFilterClause.Text +="'" + strFilterValue +"' \n";
+				ViewState["FilterClause"] = this.txtFilterClause.Text;
 				//加逻辑运算符
 				if(this.ddlLogic.SelectedIndex==0)
 					this.ddlLogic.SelectedIndex = 1;
@@ -105,6 +107,7 @@ namespace brametra.inventory.Views {
 					//设条件
 					this.txtFilterClause.Text  +=  this.ddlLogic.SelectedItem.Value + this.ddlField.SelectedItem.Text + this.ddlOperator.SelectedItem.Text;
 					this.txtFilterClause.Text  += strFilterValue +" \n";
+					ViewState["FilterClause"] = this.txtFilterClause.Text;
 					//加逻辑运算符
 					if(this.ddlLogic.SelectedIndex==0)
 						this.ddlLogic.SelectedIndex = 1;
@@ -139,6 +142,7 @@ namespace brametra.inventory.Views {
 				this.ddlLogic.SelectedIndex = 0;
 				UIUtil.EnableToolbarButton(this.Toolbar1 , "确定" , false);
 				this.txtFilterClause.Text = "";
+				ViewState["FilterClause"] = "";
 				return;
 			}
 			//确定

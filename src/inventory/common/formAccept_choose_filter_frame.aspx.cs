@@ -22,6 +22,7 @@ namespace brametra.inventory.common
 		
 		private void Page_Load(object sender, System.EventArgs e)
 		{
+			txtFilterClause.Text = Convert.ToString(ViewState["FilterClause"]);
 		
 
 			if (Session["uid"] == null || Session["uid"].ToString() == "")
@@ -110,6 +111,7 @@ namespace brametra.inventory.common
 				{
 					txtFilterClause.Text  += "'" + strValue + "' \n";
 				}
+				ViewState["FilterClause"] = txtFilterClause.Text;
 					
 
 				if (ddlLogic.SelectedIndex == 0)
@@ -136,6 +138,7 @@ namespace brametra.inventory.common
 
 					txtFilterClause.Text  += ddlLogic.SelectedItem.Value + ddlField.SelectedItem.Text + ddlOperator.SelectedItem.Text;
 					txtFilterClause.Text  += strValue + " \n";
+					ViewState["FilterClause"] = txtFilterClause.Text;
 
 					if (ddlLogic.SelectedIndex == 0)
 					{
@@ -176,6 +179,7 @@ namespace brametra.inventory.common
 				ddlLogic.Enabled = false; 
 				UIUtil.EnableToolbarButton (Toolbar1,"确定",false);
 				txtFilterClause.Text = "";
+				ViewState["FilterClause"] = "";
 				return;
 			}
 

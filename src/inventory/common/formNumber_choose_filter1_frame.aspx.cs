@@ -24,6 +24,7 @@ namespace brametra.inventory.common
 		
 		private void Page_Load(object sender, System.EventArgs e)
 		{
+			txtFilterClause.Text = Convert.ToString(ViewState["FilterClause"]);
 			if (Session["uid"] == null || Session["uid"].ToString() == "")
 			{	
 				Response.Redirect (Request.ApplicationPath + "/PleaseLogin.aspx");
@@ -98,6 +99,7 @@ namespace brametra.inventory.common
 
 				txtFilterClause.Text  += ddlLogic.SelectedItem.Value + ddlField.SelectedItem.Value + ddlOperator.SelectedItem.Value;
 				txtFilterClause.Text  += "'" + strValue + "' \n";
+				ViewState["FilterClause"] = txtFilterClause.Text;
 
 				if (ddlLogic.SelectedIndex == 0)
 				{
@@ -133,6 +135,7 @@ namespace brametra.inventory.common
 				ddlLogic.Enabled = false; 
 				UIUtil.EnableToolbarButton (Toolbar1,"确定",false);
 				txtFilterClause.Text = "";
+				ViewState["FilterClause"] = "";
 				return;
 			}
 

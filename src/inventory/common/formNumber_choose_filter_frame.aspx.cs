@@ -28,6 +28,7 @@ namespace brametra.inventory.common
 
 		private void Page_Load(object sender, System.EventArgs e)
 		{
+			txtFilterClause.Text = Convert.ToString(ViewState["FilterClause"]);
 			#region 防止非法用户
             if(Session["uid"] == null || Session["uid"].ToString() == "")
             {
@@ -105,6 +106,7 @@ namespace brametra.inventory.common
 				}
 				txtFilterClause.Text += ddlLogic.SelectedItem.Value + ddlField.SelectedItem.Value + ddlOperator.SelectedItem.Value;
 				txtFilterClause.Text += "'" + filterValue + "' \n";                 
+				ViewState["FilterClause"] = txtFilterClause.Text;
 				if(ddlLogic.SelectedIndex == 0)
 				{
 					ddlLogic.SelectedIndex = 1;
@@ -129,6 +131,7 @@ namespace brametra.inventory.common
 					}
 					txtFilterClause.Text += ddlLogic.SelectedItem.Value + ddlField.SelectedItem.Text + ddlOperator.SelectedItem.Text;
 					txtFilterClause.Text += filterValue + " \n";
+					ViewState["FilterClause"] = txtFilterClause.Text;
 					if(ddlLogic.SelectedIndex == 0)
 					{
 						ddlLogic.SelectedIndex = 1;
@@ -162,6 +165,7 @@ namespace brametra.inventory.common
 				UIUtil.EnableToolbarButton(Toolbar1,"确定",false);
 				ddlLogic.Enabled = false;
 				txtFilterClause.Text = "";
+				ViewState["FilterClause"] = "";
 				return;
 			}
 			if(sender.ToString() == "ToolbarButton - btnOK")

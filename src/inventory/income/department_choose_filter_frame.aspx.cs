@@ -27,6 +27,7 @@ namespace brametra.inventory.income
 	
         private void Page_Load(object sender, System.EventArgs e)
         {
+            txtFilterClause.Text = Convert.ToString(ViewState["FilterClause"]);
             if (Session["uid"] == null || Session["uid"].ToString() == "")
             {
                 Response.Redirect(Request.ApplicationPath + "/PleaseLogin.aspx");
@@ -113,6 +114,7 @@ namespace brametra.inventory.income
                 }
                 txtFilterClause.Text += ddlLogic.SelectedItem.Value + ddlField.SelectedItem.Value + ddlOperator.SelectedItem.Value;
                 txtFilterClause.Text += "'" + szValue + "' \n";
+                ViewState["FilterClause"] = txtFilterClause.Text;
                 if(ddlLogic.SelectedIndex == 0)
                 {
                     ddlLogic.SelectedIndex = 1;
@@ -136,6 +138,7 @@ namespace brametra.inventory.income
                     }
                     txtFilterClause.Text += ddlLogic.SelectedItem.Value + ddlField.SelectedItem.Text + ddlOperator.SelectedItem.Text;
                     txtFilterClause.Text += szValue + " \n";
+                    ViewState["FilterClause"] = txtFilterClause.Text;
                     if(ddlLogic.SelectedIndex == 0)
                     {
                         ddlLogic.SelectedIndex = 1;
@@ -173,6 +176,7 @@ namespace brametra.inventory.income
                 UIUtil.EnableToolbarButton(Toolbar1,"确定",false);
                 ddlLogic.Enabled = false;
                 txtFilterClause.Text = "";
+                ViewState["FilterClause"] = "";
                 return;
             }
 

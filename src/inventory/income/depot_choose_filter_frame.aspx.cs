@@ -24,6 +24,7 @@ namespace brametra.inventory.income
 	
 		private void Page_Load(object sender, System.EventArgs e)
 		{
+			txtFilterClause.Text = Convert.ToString(ViewState["FilterClause"]);
 			if(Session["uid"]==null||Session["uid"].ToString()=="")
 			{
 				Response.Redirect(Request.ApplicationPath+"/PleaseLogin.aspx");
@@ -96,6 +97,7 @@ namespace brametra.inventory.income
 				}
 				txtFilterClause.Text = txtFilterClause.Text + ddlLogic.SelectedItem.Value + ddlField.SelectedItem.Value + ddlOperator.SelectedItem.Value;
 				txtFilterClause.Text = txtFilterClause.Text + "'" + strFilter + "' \n";
+				ViewState["FilterClause"] = txtFilterClause.Text;
 				if(ddlLogic.SelectedIndex == 0)
 				{
 					ddlLogic.SelectedIndex = 1;
@@ -118,6 +120,7 @@ namespace brametra.inventory.income
 					}					
 					txtFilterClause.Text = txtFilterClause.Text + ddlLogic.SelectedItem.Value + ddlField.SelectedItem.Text + ddlOperator.SelectedItem.Text;
 					txtFilterClause.Text = txtFilterClause.Text + strFilter + " \n";
+					ViewState["FilterClause"] = txtFilterClause.Text;
 					if(ddlLogic.SelectedIndex == 0)
 					{
 						ddlLogic.SelectedIndex = 1;
@@ -152,6 +155,7 @@ namespace brametra.inventory.income
 				UIUtil.EnableToolbarButton(Toolbar1,"确定",false);
 				ddlLogic.Enabled = false;
 				txtFilterClause.Text = "";
+				ViewState["FilterClause"] = "";
 			} 
 			else
 				if(sender.ToString()== "ToolbarButton - btnOK") 

@@ -23,6 +23,7 @@ namespace brametra.inventory.other
 
 		private void Page_Load(object sender, System.EventArgs e)
 		{
+			txtFilterClause.Text = Convert.ToString(ViewState["FilterClause"]);
 			if(( Session["uid"] == null) || (Session["uid"].ToString()== "" ))
 			{	
 				Response.Redirect(Request.ApplicationPath + "/PleaseLogin.aspx");
@@ -110,6 +111,7 @@ namespace brametra.inventory.other
 				txtFilterClause.Text += ddlLogic.SelectedItem.Value +  ddlField.SelectedItem.Value  +
 					ddlOperator.SelectedItem.Value; 	
 				txtFilterClause.Text +=  "'" + strInValue +"' \n";
+				ViewState["FilterClause"] = txtFilterClause.Text;
 				//  如果逻辑关系为开始项，就设置成下一个元素
 				if(ddlLogic.SelectedIndex==0)
 				{
@@ -137,6 +139,7 @@ namespace brametra.inventory.other
 					txtFilterClause.Text += ddlLogic.SelectedItem.Value +  ddlField.SelectedItem.Text  +
 						ddlOperator.SelectedItem.Text; 	
 					txtFilterClause.Text +=  strInValue +" \n";
+					ViewState["FilterClause"] = txtFilterClause.Text;
 					if(ddlLogic.SelectedIndex==0)
 					{
 						ddlLogic.SelectedIndex = 1;
@@ -171,6 +174,7 @@ namespace brametra.inventory.other
 				ddlLogic.Enabled = false;
 				UIUtil.EnableToolbarButton(Toolbar1,"确定",false);
 				txtFilterClause.Text  ="";
+				ViewState["FilterClause"] = "";
 			}
 			//单击确定处理
 			else if(sender.ToString()=="ToolbarButton - btnOK")

@@ -27,6 +27,7 @@ namespace brametra.inventory.recoil
 	
 		private void Page_Load(object sender, System.EventArgs e)
 		{
+			txtFilterClause.Text = Convert.ToString(ViewState["FilterClause"]);
 			if( Session["uid"] == null || Session["uid"].ToString() == "" )
 			{
 				Response.Redirect( Request.ApplicationPath + "/PleaseLogin.aspx" );
@@ -86,6 +87,7 @@ namespace brametra.inventory.recoil
 					ddlField.SelectedItem.Value +   // 字段
 					ddlOperator.SelectedItem.Value; // 操作符
 				txtFilterClause.Text += "'" + strValue + "' \n";	// 值
+				ViewState["FilterClause"] = txtFilterClause.Text;
 				if( ddlLogic.SelectedIndex == 0 )
 				{
 					ddlLogic.SelectedIndex = 1;
@@ -110,6 +112,7 @@ namespace brametra.inventory.recoil
 						ddlField.SelectedItem.Text + 
 						ddlOperator.SelectedItem.Text;
 					txtFilterClause.Text += strValue + " \n";	// 值
+					ViewState["FilterClause"] = txtFilterClause.Text;
 					if( ddlLogic.SelectedIndex == 0 )
 					{
 						ddlLogic.SelectedIndex = 1;
@@ -144,6 +147,7 @@ namespace brametra.inventory.recoil
 				ddlLogic.SelectedIndex = 0;
 				UIUtil.EnableToolbarButton( Toolbar1, "确定", false );
 				txtFilterClause.Text = "";
+				ViewState["FilterClause"] = "";
 				return;
 			}
 			if( sender.ToString() == "ToolbarButton - btnOK" )

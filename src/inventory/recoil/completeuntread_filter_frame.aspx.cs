@@ -76,6 +76,7 @@ namespace brametra.inventory.recoil
         /// <param name="e"></param>
         private void Page_Load(object sender, System.EventArgs e)
         {
+            txtFilterClause.Text = Convert.ToString(ViewState["FilterClause"]);
             if (Session["uid"] == null || Session["uid"].ToString() == "")
             {
                 Response.Redirect(Request.ApplicationPath + "/PleaseLogin.aspx");
@@ -139,6 +140,7 @@ namespace brametra.inventory.recoil
                 }
                 txtFilterClause.Text += ddlLogic.SelectedItem.Value + ddlField.SelectedItem.Value+ddlOperator.SelectedItem.Value;
                 txtFilterClause.Text += "'" + strValue + "' \n";
+                ViewState["FilterClause"] = txtFilterClause.Text;
                 if (ddlLogic.SelectedIndex == 0)
                 {
                     ddlLogic.SelectedIndex = 1;
@@ -161,6 +163,7 @@ namespace brametra.inventory.recoil
                     }
                     txtFilterClause.Text += ddlLogic.SelectedItem.Value + ddlField.SelectedItem.Text+ddlOperator.SelectedItem.Text;
                     txtFilterClause.Text += strValue + " \n";
+                    ViewState["FilterClause"] = txtFilterClause.Text;
                     if (ddlLogic.SelectedIndex == 0)
                     {
                         ddlLogic.SelectedIndex = 1;
@@ -191,6 +194,7 @@ namespace brametra.inventory.recoil
                 ddlLogic.SelectedIndex = 0;
                 UIUtil.EnableToolbarButton(Toolbar1, "确定", false);
                 txtFilterClause.Text = "";
+                ViewState["FilterClause"] = "";
             }
             if (sender.ToString() == "ToolbarButton - btnOK")
             {
