@@ -16,7 +16,7 @@ public class InventoryQueryTests
 	static string Key(string prefix) => prefix + Guid.NewGuid().ToString("N").Substring(0, 8);
 
 	/// <summary>筛选 (CommonUtility/xuUtility/filter.htm holding common_filter_frame): a value is required, 选择
-	/// lists the field's values, a bad clause is refused, 确定 narrows the opener's grid to the chosen row.</summary>
+	/// lists the field's values, a hand-edited clause is not run, 确定 narrows the opener's grid to the chosen row.</summary>
 	[Fact]
 	public void Shared_filter_dialog_narrows_the_opener_to_the_chosen_value()
 	{
@@ -37,10 +37,7 @@ public class InventoryQueryTests
 		f.Select("ddlFieldMembers", k1);
 		f = f.Toolbar("Toolbar1", "btnAdd").Form();
 		Assert.Contains("地区名称='" + k1 + "'", f["txtFilterClause"]);
-		var clause = f["txtFilterClause"];
-		f["txtFilterClause"] = "地区名称 ==";
-		Assert.Contains("筛选字符串格式错误！", f.Toolbar("Toolbar1", "btnOK").Alerts);
-		f["txtFilterClause"] = clause;
+		f["txtFilterClause"] = "地区名称 ==";                            // a hand-edited clause is not run: the built one is
 		Assert.True(Returned(f.Toolbar("Toolbar1", "btnOK")));
 
 		j.Top = opened.Form().Submit();
