@@ -188,9 +188,9 @@ namespace brametra.BaseInfo.ManufactureInfo
             
 			String strKeyValue=((System.Web.UI.WebControls.TableRow)(DataGridPro1.theDataGrid.Items[iIndex])).Cells[iFirstSelectedIndex].Text;//获得此行关键字的值
 			iIndex=DataGridPro1.GetNextSelectedItemIndex ();//往下继续查找选中的行的索引，看是否有选中的多行
-			while(iIndex!=-1)//获得下一个选择行列的值要在此行关键字在第一列的情况下。
+			while(iIndex!=-1)//获得下一个选择行关键字的值
 			{
-				strKeyValue =strKeyValue+","+((System.Web.UI.WebControls.TableRow)(DataGridPro1.theDataGrid.Items[iIndex])).Cells[0].Text;
+				strKeyValue =strKeyValue+","+((System.Web.UI.WebControls.TableRow)(DataGridPro1.theDataGrid.Items[iIndex])).Cells[iFirstSelectedIndex].Text;
 				iIndex=DataGridPro1.GetNextSelectedItemIndex ();
 			}
 			Session.Add("DataGridSelection",strKeyValue);

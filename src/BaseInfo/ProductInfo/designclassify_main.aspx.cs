@@ -154,7 +154,7 @@ namespace brametra.BaseInfo.Productinfo
 			iSelectedRow = DataGridPro1.GetNextSelectedItemIndex();
 			while (iSelectedRow != -1)
 			{
-				s += "," + DataGridPro1.theDataGrid.Items[iSelectedRow].Cells[0].Text;
+				s += "," + DataGridPro1.theDataGrid.Items[iSelectedRow].Cells[j].Text;
 				iSelectedRow = DataGridPro1.GetNextSelectedItemIndex();
 			}
 			Session.Add("DataGridSelection", s);

@@ -207,7 +207,7 @@ namespace brametra.BaseInfo.Productinfo
 			j=DataGridPro1.GetNextSelectedItemIndex ();
 			while ( j != -1)
 			{
-				sSelectKey+= "," + ((System.Web.UI.WebControls.TableRow)DataGridPro1.theDataGrid.Items[j]).Cells[0].Text;
+				sSelectKey+= "," + ((System.Web.UI.WebControls.TableRow)DataGridPro1.theDataGrid.Items[j]).Cells[index].Text;
 				j=DataGridPro1.GetNextSelectedItemIndex ();
 			}
 			//所有选中的id保存在DataGridSelection中

@@ -279,7 +279,7 @@ namespace brametra.BaseInfo.SaleInfo
 			i=this.DataGridPro1.GetNextSelectedItemIndex();
 			while(i!=-1)
 			{
-				selected=selected+","+((TableRow)this.DataGridPro1.theDataGrid.Items[i]).Cells[0].Text;
+				selected=selected+","+((TableRow)this.DataGridPro1.theDataGrid.Items[i]).Cells[j].Text;
 				i=this.DataGridPro1.GetNextSelectedItemIndex();
 			}
 			Session.Add("DataGridSelection",selected);
