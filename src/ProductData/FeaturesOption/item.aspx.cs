@@ -18,15 +18,11 @@ namespace brametra.ProductData.FeaturesOption
 	public class Item : System.Web.UI.Page
 	{
 		private SqlConnection sqlConnection1 = new SqlConnection(ConfigurationSettings.AppSettings["BrametraSqlConnectionString"]);
-		/// <summary>
-		/// Being static, this is shared by all users and requests until the save branch clears it.
-		/// </summary>
-		private static string strChecked = null;
+		private string strChecked = null;
 		protected brametra.CustomControl.DataGridPro DataGridPro1;
 
 		/// <summary>
-		/// This runs on every load, so the checked codes are added again on each postback until the
-		/// save branch clears them.
+		/// Collects the codes ticked in the grid this request posted.
 		/// </summary>
 		private void AttatchCheckBoxEvent()
 		{
