@@ -223,9 +223,8 @@ namespace brametra.ProductData.BillOfMaterials
             DataTable dtbl = new DataTable();
             for (int i = 0; i < dtList.Columns.Count; i++)
             {
-                // Every new column gets the type of the DataColumn object and not of its data, and
-                // each value below is copied as a string.
-                dtbl.Columns.Add(new DataColumn(dtList.Columns[i].ColumnName,dtList.Columns[i].GetType()));
+                // Every new column is text, as each value below is copied as a string.
+                dtbl.Columns.Add(new DataColumn(dtList.Columns[i].ColumnName,typeof(string)));
             }
             for (int i = 0; i <= rows.GetUpperBound(0); i++)
             {

@@ -186,9 +186,8 @@ namespace brametra.SalesOrder.Order
 
 			for(int i=0;i<tblResult.Columns.Count;i++)
 			{
-				// Every new column gets the type of the column object itself, not its data type,
-				// and values are copied as strings.
-				tblResultData.Columns.Add(new DataColumn(tblResult.Columns[i].ColumnName, tblResult.Columns[i].GetType()));
+				// Every new column is text, as the values are copied as strings.
+				tblResultData.Columns.Add(new DataColumn(tblResult.Columns[i].ColumnName, typeof(string)));
 			}
 
 			for(int i=0;i<=drResult.GetUpperBound(0);i++)

@@ -169,7 +169,7 @@ namespace brametra.SalesOrder.Order
 			//为datatable定义结构
 			for(i=0;i<tblShowBom.Columns.Count;i++)
 			{
-				tblFilterResult.Columns.Add(new DataColumn(tblShowBom.Columns[i].ColumnName,tblShowBom.Columns[i].GetType()));
+				tblFilterResult.Columns.Add(new DataColumn(tblShowBom.Columns[i].ColumnName,typeof(string)));
 			}
 
 			//把筛选结果插入datatable中

@@ -191,7 +191,7 @@ namespace brametra.SalesOrder.Order
 			DataTable tblTemp=new DataTable();
 			for(int i=0;i<tblShowBom.Columns.Count;i++)
 			{
-				tblTemp.Columns.Add(new DataColumn(tblShowBom.Columns[i].ColumnName,tblShowBom.Columns[i].GetType()));
+				tblTemp.Columns.Add(new DataColumn(tblShowBom.Columns[i].ColumnName,typeof(string)));
 			}
 			for(int i=0;i<=rowsFilter.GetUpperBound(0);i++)
 			{
