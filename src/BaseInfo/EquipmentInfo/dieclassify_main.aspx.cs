@@ -344,7 +344,7 @@ namespace brametra.BaseInfo.EquipmentInfo
 				}
 				// A sibling shares the parent prefix, so the prefix is the selected code cut to
 				// the previous level's total. For a top-level code this gives an empty string.
-				this.TextBox1.Text=Request.QueryString["DieID"].ToString().Substring(0,arrEncodeRule[CurrentLength-1][1]);
+				this.TextBox1.Text=Request.QueryString["DieID"].ToString().Substring(0,CurrentLength>0 ? arrEncodeRule[CurrentLength-1][1] : 0);
 			}
 			if(this.DropDownList1.SelectedItem.Text=="添加下级分类")
 			{

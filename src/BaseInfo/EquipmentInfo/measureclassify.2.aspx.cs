@@ -315,7 +315,7 @@ namespace brametra.BaseInfo.EquipmentInfo {
                     }
                 }
 
-                TextBox1.Text = Request.QueryString["MeasureID"].ToString().Substring(0,this.arrEncodeRule[mFLJC-1][1]);
+                TextBox1.Text = Request.QueryString["MeasureID"].ToString().Substring(0,mFLJC>0 ? this.arrEncodeRule[mFLJC-1][1] : 0);
 			}
 			if (DropDownList1.SelectedItem.Text == "添加下级分类")
 				TextBox1.Text = Request.QueryString["MeasureID"].ToString();
