@@ -154,6 +154,7 @@ namespace brametra.BaseInfo.EquipmentInfo
 											if(ssssText[loop]>'Z' || ssssText[loop]<'A')
 											{
                                                 JSUtil.Alert(this,"输入的分类编号类型(不在0-9,a-z,A-Z范围)有误，请重新输入！");
+												Session.Remove("Event");
 												return;
 											}
 								if(this.TextBox2.Text=="")

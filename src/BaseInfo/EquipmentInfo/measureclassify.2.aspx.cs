@@ -136,6 +136,7 @@ namespace brametra.BaseInfo.EquipmentInfo {
 							for (int i = 0; i < str1.Length; i++) {
 								if ((str1[i] > 'z' || str1[i] < 'a') && (str1[i] > '9' || str1[i] < '0') && (str1[i] > 'Z' || str1[i] < 'A')) { 
 									JSUtil.Alert(this,"输入的分类编号类型(不在0-9,a-z,A-Z范围)有误，请重新输入！");
+									Session.Remove("Event");
 									return;
 								}
 							}
