@@ -195,6 +195,67 @@ public class ManufactureInfoTests
 		Assert.Equal(0, fx.Scalar<int>("SELECT COUNT(*) FROM 仓储库存_仓库编号 WHERE 仓库编号 = @s", ("@s", a)));
 	}
 
+	/// <summary>仓库编号's dialogs keep what is chosen and typed: the department list keeps its first
+	/// department, 负责人's chooser filters its staff, 电话 and 备注 are saved on add and on edit, and the edit
+	/// frame shows the stored 计价方式 among all four.</summary>
+	[Fact]
+	public void Warehouse_dialogs_keep_every_field()
+	{
+		var dept = Department();
+		var j = Open(fx.Login(), "stockid.aspx");
+		var a = Unique("W");
+
+		var frame = OpenDialog(j.Top, "btnAdd", "stockid_add_dialog.aspx");
+		var first = fx.Scalar<string>("SELECT TOP 1 部门编号 FROM 基础信息_部门编号 ORDER BY 部门编号");
+		Assert.Contains(frame.Form().Options("ddlAffiliatedDepartment"), o => o.Text.StartsWith(first + " , "));
+		var chooser = frame.Get("employeechoose_dialog.aspx");
+		var top = chooser.Frame("frame_top");
+		var main = chooser.Frame("frame_main");
+		var filter = OpenDialog(top, "btnFilter", "employeechoose_filter_dialog.aspx").Form();
+		filter.Select("ddlField", "员工姓名");
+		filter["txtFilterValue"] = "员" + dept.Employee;
+		Assert.True(Returned(filter.Toolbar("Toolbar1", "btnAdd").Form().Toolbar("Toolbar1", "btnOK")));
+		Assert.True(top.Form().Submit().HasScript("employeechoose_main"));
+		main = main.Form().Submit();
+		Assert.Equal(200, main.Status);
+		Assert.True(RowIndex(main, "员工编号", dept.Employee) >= 0, main.Text);
+
+		Save(frame, f => { f["txtStockID"] = a; f["txtStockName"] = "备件库"; f["txtTelephone"] = "0571-1234"; f["txtRemark"] = "二楼"; });
+		j.Main = j.Main.Form().Submit();
+		Assert.Equal("0571-1234 二楼", string.Join(" ", fx.Query("SELECT 电话, 备注 FROM 仓储库存_仓库编号 WHERE 仓库编号 = @s", ("@s", a)).Rows[0].ItemArray));
+
+		fx.Execute("UPDATE 仓储库存_仓库编号 SET 计价方式 = N'先进先出' WHERE 仓库编号 = @s", ("@s", a));
+		var edit = Edit(j, "stockid", "仓库编号", a, f => { f["txtTelephone"] = "0571-5678"; f["txtRemark"] = "三楼"; });
+		Assert.Equal("0571-5678 三楼", string.Join(" ", fx.Query("SELECT 电话, 备注 FROM 仓储库存_仓库编号 WHERE 仓库编号 = @s", ("@s", a)).Rows[0].ItemArray));
+		var modes = edit.Form().Options("ddlPriceMode");
+		Assert.Equal(new[] { "全月平均", "移动平均", "先进先出", "计划价" }, modes.Select(o => o.Text));
+		Assert.Equal("先进先出", modes.Single(o => o.Selected).Text);
+	}
+
+	/// <summary>With 仓库编号 moved after 仓库名称 by 显示设置, two rows picked together (the second with Ctrl)
+	/// are both deleted.</summary>
+	[Fact]
+	public void Warehouses_picked_together_are_deleted_with_the_key_not_first()
+	{
+		var j = Open(fx.Login(), "stockid.aspx");
+		var keys = new[] { Unique("W"), Unique("W") };
+		foreach (var k in keys)
+			Add(j, "stockid", f => { f["txtStockID"] = k; f["txtStockName"] = "库" + k; });
+		var setup = OpenDialog(j.Top, "btnSetup", "../SaleInfo/salefee_setup_dialog.aspx").Form();
+		setup.SelectMany("lstShow", "仓库编号");
+		Assert.True(Returned(setup.Click("btnDown").Form().Toolbar("Toolbar1", "btnSave")));
+		j.Main = j.Main.Form().Submit();
+		SelectRow(j, "仓库编号", keys[0]);
+		var f = j.Main.Form();
+		f["DataGridPro1_iMouseClickedRowIndex"] = RowIndex(j.Main, "仓库编号", keys[1]).ToString();
+		f["DataGridPro1_bCtrl"] = "true";
+		f["DataGridPro1_bShift"] = "false";
+		j.Main = f.Submit();
+		j.Top = j.Top.Form().Submit();
+		ConfirmDelete(j, "stockid_top");
+		Assert.Equal(0, fx.Scalar<int>("SELECT COUNT(*) FROM 仓储库存_仓库编号 WHERE 仓库编号 IN (@a, @c)", ("@a", keys[0]), ("@c", keys[1])));
+	}
+
 	[Fact]
 	public void Work_centre_add_edit_delete()
 	{
@@ -327,6 +388,19 @@ public class ManufactureInfoTests
 		Assert.Equal(0, fx.Scalar<int>("SELECT COUNT(*) FROM 仓储库存_收发类型 WHERE 类型编号 = 'R101'"));
 		Assert.True(fx.Scalar<bool>("SELECT 末级标志 FROM 仓储库存_收发类型 WHERE 类型编号 = 'R1'"));
 		Assert.DoesNotContain("R101", t.Left.Text);
+	}
+
+	/// <summary>The tree is drawn whatever order the rows come in (SQL Server gives them in the order of
+	/// the random 自动编号): here a child is stored before its parent.</summary>
+	[Fact]
+	public void Dispatch_type_tree_draws_a_child_stored_before_its_parent()
+	{
+		fx.Execute("DELETE FROM 仓储库存_收发类型 WHERE 类型编号 LIKE 'Q%'");
+		fx.Execute("INSERT INTO 仓储库存_收发类型 (类型编号, 类型名称, 收发标志, 末级标志, 编码级次) VALUES (N'Q101', N'调拨入库', 1, 1, 2)");
+		fx.Execute("INSERT INTO 仓储库存_收发类型 (类型编号, 类型名称, 收发标志, 末级标志, 编码级次) VALUES (N'Q1', N'调拨', 1, 0, 1)");
+		var t = OpenTree();
+		Assert.Contains("Q101 调拨入库", t.Left.Text);
+		fx.Execute("DELETE FROM 仓储库存_收发类型 WHERE 类型编号 LIKE 'Q%'");
 	}
 
 	/// <summary>删除 of a tree node: the confirm posts the top frame to ?Event=Delete, which submits the

@@ -206,6 +206,18 @@ public class ProductInfoTests
 			.Cast<System.Data.DataRow>().Select(r => r[0].ToString()).ToArray());
 	}
 
+	/// <summary>The tree is drawn whatever order the rows come in (SQL Server gives them in the order of
+	/// the random 自动编号): here a child is stored before its parent.</summary>
+	[Fact]
+	public void Item_category_tree_draws_a_child_stored_before_its_parent()
+	{
+		fx.Execute("DELETE FROM 物料档案_物料分类 WHERE 分类编号 LIKE 'L%'");
+		fx.Execute("INSERT INTO 物料档案_物料分类 (分类编号, 分类名称, 末级标志, 编号级次) VALUES (N'L101', N'螺栓', 1, 2)");
+		fx.Execute("INSERT INTO 物料档案_物料分类 (分类编号, 分类名称, 末级标志, 编号级次) VALUES (N'L1', N'标准件', 0, 1)");
+		Assert.Contains("L101 螺栓", OpenTree("itemclassify").Left.Text);
+		fx.Execute("DELETE FROM 物料档案_物料分类 WHERE 分类编号 LIKE 'L%'");
+	}
+
 	[Fact]
 	public void Operation_category_tree_add_edit_delete()
 	{
