@@ -282,6 +282,28 @@ public class ManufactureInfoTests
 		Assert.Equal(0, fx.Scalar<int>("SELECT COUNT(*) FROM 基础信息_工作中心 WHERE 工作中心编号 = @w", ("@w", a)));
 	}
 
+	/// <summary>工作中心's edit saved again after the database refused a rate: the second save goes through
+	/// with the department chosen.</summary>
+	[Fact]
+	public void Work_centre_edit_saves_after_a_refused_rate()
+	{
+		var dept = Department();
+		var j = Open(fx.Login(), "workcenter.aspx");
+		var a = Unique("C");
+		Add(j, "workcenter", f =>
+		{
+			f["txtWorkCenterID"] = a; f["txtWorkCenterName"] = "喷漆"; f.Select("ddlAffiliatedDepartment", dept.Dept + " , " + dept.Name);
+			f["txtManpowerFeeRatio"] = "1"; f["txtMakeFeeRatio"] = "1"; f["txtMaxManhour"] = "8"; f["txtRatingManhour"] = "8"; f["txtMaxMachinehour"] = "8"; f["txtRatingMachinehour"] = "8";
+		});
+		SelectRow(j, "工作中心编号", a);
+		var f = OpenDialog(j.Top, "btnEdit", "workcenter_edit_dialog.aspx").Form();
+		f["txtManpowerFeeRatio"] = "abc";
+		var refused = f.Toolbar("Toolbar1", "btnSave");
+		Assert.Contains(refused.Alerts, x => x.Contains("更新数据库出错"));
+		Save(refused, x => x["txtManpowerFeeRatio"] = "3");
+		Assert.Equal(new object[] { dept.Dept, 3.0 }, fx.Query("SELECT 所属部门, 人工费用费率 FROM 基础信息_工作中心 WHERE 工作中心编号 = @w", ("@w", a)).Rows[0].ItemArray);
+	}
+
 	// ---------------------------------------------------------------- 收发类型维护 (tree; codes by the rule of parameter 122, "22")
 
 	class Tree
