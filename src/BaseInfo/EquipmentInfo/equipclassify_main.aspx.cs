@@ -155,6 +155,7 @@ namespace brametra.BaseInfo.EquipmentInfo
 											if(abc[i]>'Z' || abc[i]<'A')
 											{
 												JSUtil.Alert(this,"输入的分类编号类型(不在0-9,a-z,A-Z范围)有误，请重新输入！");
+												Session.Remove("Event");
 												return;
 											}
 										}
@@ -358,7 +359,7 @@ namespace brametra.BaseInfo.EquipmentInfo
 				}
 				// A sibling starts from the parent's prefix, the code cut to the previous level's
 				// total length.
-				TextBox1.Text=Request.QueryString["EquipID"].ToString().Substring(0,arrEncodeRule[nodelength-1][1]);
+				TextBox1.Text=Request.QueryString["EquipID"].ToString().Substring(0,nodelength>0 ? arrEncodeRule[nodelength-1][1] : 0);
 			}
 			if(DropDownList1.SelectedItem.Text=="添加下级分类")
 			{

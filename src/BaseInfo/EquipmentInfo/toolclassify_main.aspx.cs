@@ -161,6 +161,7 @@ namespace brametra.BaseInfo.EquipmentInfo
                                 if(!((strToolNO[i]<='z'&&strToolNO[i]>='a')||(strToolNO[i]<='9'&&strToolNO[i]>='0')||(strToolNO[i]<='Z'&&strToolNO[i]>='A')))
                                 {
                                     JSUtil.Alert(this,"输入的分类编号类型(不在0-9,a-z,A-Z范围)有误，请重新输入！");
+                                    Session.Remove("Event");
                                     return;
                                 }
                             }
@@ -372,7 +373,7 @@ namespace brametra.BaseInfo.EquipmentInfo
                     }
                 }
 
-                TextBox1.Text=Request.QueryString["ToolID"].ToString().Substring(0,arrEncodeRule[nFalag-1][1]);
+                TextBox1.Text=Request.QueryString["ToolID"].ToString().Substring(0,nFalag>0 ? arrEncodeRule[nFalag-1][1] : 0);
             }
             if(DropDownList1.SelectedItem.Text=="添加下级分类")
             {
