@@ -335,6 +335,31 @@ public class CorporationInfoTests
 		Assert.DoesNotContain("备注", header);
 	}
 
+	/// <summary>销售费用维护 with 费用项目编号 moved behind 费用项目名称 in 显示字段设置: two rows picked (the second
+	/// with Ctrl) are both deleted.</summary>
+	[Fact]
+	public void Sale_fees_picked_together_are_deleted_when_the_key_is_not_the_first_column()
+	{
+		string k1 = Unique("D"), k2 = Unique("D");
+		fx.Execute("INSERT INTO 销售订单_销售费用 (费用项目编号, 费用项目名称) VALUES (@a, N'装卸费'), (@b, N'仓储费')", ("@a", k1), ("@b", k2));
+		var j = Open(fx.Login(), "销售信息", Sale + "salefee.aspx");
+		var f = OpenDialog(j.Top, "btnSetup", "salefee_setup_dialog.aspx").Form();
+		f.SelectMany("lstShow", "费用项目名称");
+		Assert.True(Returned(f.Click("btnUp").Form().Toolbar("Toolbar1", "btnSave")));
+		j.Main = j.Main.Form().Submit();
+		foreach (var (k, ctrl) in new[] { (k1, "false"), (k2, "true") })
+		{
+			var g = j.Main.Form();
+			g["DataGridPro1_iMouseClickedRowIndex"] = RowIndex(j.Main, "费用项目编号", k).ToString();
+			g["DataGridPro1_bCtrl"] = ctrl;
+			g["DataGridPro1_bShift"] = "false";
+			j.Main = g.Submit();
+		}
+		j.Top = j.Top.Form().Submit();
+		ConfirmDelete(j, "salefee_top");
+		Assert.Equal(0, fx.Scalar<int>("SELECT COUNT(*) FROM 销售订单_销售费用 WHERE 费用项目编号 IN (@a, @b)", ("@a", k1), ("@b", k2)));
+	}
+
 	/// <summary>企业信息维护: the one company row edited through the dialog; a bad postcode is refused.</summary>
 	[Fact]
 	public void Company_information_edit()
@@ -387,6 +412,57 @@ public class CorporationInfoTests
 		{
 			fx.Execute("UPDATE 系统数据_业务控制 SET 批次更新 = 'Y', 现有量控制 = 'Y' WHERE 业务编号 = N'OBS'");
 		}
+	}
+
+	/// <summary>The class and department trees read their rows in any order: a child added before its parent
+	/// still shows (the database returns it first).</summary>
+	[Theory]
+	[InlineData("clientclass.aspx", "基础信息_客户分类", "分类编号", "分类名称")]
+	[InlineData("client.aspx", "基础信息_客户分类", "分类编号", "分类名称")]
+	[InlineData("providerclass.aspx", "基础信息_供应商分类", "分类编号", "分类名称")]
+	[InlineData("provider.aspx", "基础信息_供应商分类", "分类编号", "分类名称")]
+	[InlineData("unit.aspx", "基础信息_部门编号", "部门编号", "部门名称")]
+	public void Tree_shows_a_child_added_before_its_parent(string entry, string table, string code, string name)
+	{
+		string insert = "INSERT INTO " + table + " (" + code + ", " + name + ") VALUES (@c, @n)";
+		fx.Execute("DELETE FROM " + table + " WHERE " + code + " LIKE N'93%'");
+		fx.Execute(insert, ("@c", "9301"), ("@n", "先加子类"));
+		fx.Execute(insert, ("@c", "93"), ("@n", "后加父类"));
+		try
+		{
+			var left = OpenCorp(fx.Login(), entry).Entry.Frame("frame_left");
+			Assert.Equal(200, left.Status);
+			Assert.Contains("9301 先加子类", left.Text);
+		}
+		finally
+		{
+			fx.Execute("DELETE FROM " + table + " WHERE " + code + " LIKE N'93%'");
+		}
+	}
+
+	/// <summary>供应商档案 显示字段设置 saved unchanged: the grid shows each column once.</summary>
+	[Fact]
+	public void Supplier_column_setup_shows_each_column_once()
+	{
+		var j = OpenCorp(fx.Login(), "provider.aspx");
+		var ok = OpenDialog(j.Top, "btnSetup", "provider_setup_dialog.aspx").Form().Toolbar("Toolbar1", "btnSave");
+		Assert.True(Returned(ok), string.Join("\n", ok.Scripts) + string.Join(" | ", ok.Alerts));
+		j.Main = j.Main.Form().Submit();
+		var header = j.Main.Document.QuerySelectorAll("tr").First(r => r.TextContent.Contains("供应商简称"));
+		Assert.Equal(1, header.Children.Count(c => c.TextContent.Trim() == "供应商名称"));
+	}
+
+	/// <summary>入库业务控制: a row chosen, then 输出 (which posts the grid back): 修改 still opens the chosen row.</summary>
+	[Fact]
+	public void Inventory_business_stays_chosen_after_output()
+	{
+		var j = OpenCorp(fx.Login(), "inventory.aspx");
+		SelectRow(j, "业务说明", "报废");
+		j.Top = j.Top.Form().Toolbar("Toolbar1", "btnOutput");
+		j.Main = j.Main.Form().Submit();
+		Assert.Contains("sSrc=Output.aspx", j.Main.Html);
+		var r = j.Top.Form().Toolbar("Toolbar1", "btnEdit");
+		Assert.True(r.HasScript("inventory_edit.aspx"), string.Join("\n", r.Scripts));
 	}
 
 	/// <summary>The lists a customer or supplier is edited with (other modules' data, not served here yet).</summary>

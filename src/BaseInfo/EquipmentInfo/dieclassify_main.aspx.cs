@@ -115,7 +115,7 @@ namespace brametra.BaseInfo.EquipmentInfo
 						this.TextBox2.Text="";
 						DropDownList1.Items.Clear();
 						DropDownList1.Items.Add("请您选择分类");
-						
+						Session["IsEdit"]="no";
 						this.GetEncodeRule_FLBH();
 						if(Request.QueryString["DieID"].ToString()=="")
 						{
@@ -154,6 +154,7 @@ namespace brametra.BaseInfo.EquipmentInfo
 											if(ssssText[loop]>'Z' || ssssText[loop]<'A')
 											{
                                                 JSUtil.Alert(this,"输入的分类编号类型(不在0-9,a-z,A-Z范围)有误，请重新输入！");
+												Session.Remove("Event");
 												return;
 											}
 								if(this.TextBox2.Text=="")
@@ -344,7 +345,7 @@ namespace brametra.BaseInfo.EquipmentInfo
 				}
 				// A sibling shares the parent prefix, so the prefix is the selected code cut to
 				// the previous level's total. For a top-level code this gives an empty string.
-				this.TextBox1.Text=Request.QueryString["DieID"].ToString().Substring(0,arrEncodeRule[CurrentLength-1][1]);
+				this.TextBox1.Text=Request.QueryString["DieID"].ToString().Substring(0,CurrentLength>0 ? arrEncodeRule[CurrentLength-1][1] : 0);
 			}
 			if(this.DropDownList1.SelectedItem.Text=="添加下级分类")
 			{

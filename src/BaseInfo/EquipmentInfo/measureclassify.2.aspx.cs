@@ -102,6 +102,7 @@ namespace brametra.BaseInfo.EquipmentInfo {
 						TextBox2.Text = "";
                         DropDownList1.Items.Clear();
 						DropDownList1.Items.Add("请您选择分类");
+                        Session["IsEdit"] = "no";
                         GetEncodeRule_FLBH();
                         
 						if (Request.QueryString["MeasureID"].ToString() == "") {
@@ -135,6 +136,7 @@ namespace brametra.BaseInfo.EquipmentInfo {
 							for (int i = 0; i < str1.Length; i++) {
 								if ((str1[i] > 'z' || str1[i] < 'a') && (str1[i] > '9' || str1[i] < '0') && (str1[i] > 'Z' || str1[i] < 'A')) { 
 									JSUtil.Alert(this,"输入的分类编号类型(不在0-9,a-z,A-Z范围)有误，请重新输入！");
+									Session.Remove("Event");
 									return;
 								}
 							}
@@ -314,7 +316,7 @@ namespace brametra.BaseInfo.EquipmentInfo {
                     }
                 }
 
-                TextBox1.Text = Request.QueryString["MeasureID"].ToString().Substring(0,this.arrEncodeRule[mFLJC-1][1]);
+                TextBox1.Text = Request.QueryString["MeasureID"].ToString().Substring(0,mFLJC>0 ? this.arrEncodeRule[mFLJC-1][1] : 0);
 			}
 			if (DropDownList1.SelectedItem.Text == "添加下级分类")
 				TextBox1.Text = Request.QueryString["MeasureID"].ToString();

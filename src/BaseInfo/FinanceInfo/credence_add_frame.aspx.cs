@@ -143,7 +143,13 @@ namespace brametra.BaseInfo.FinanceInfo
 			try 
 			{
 				myReader = aCommand.ExecuteReader();
-				myReader.Read();
+				if(!myReader.Read())
+				{
+					myReader.Close();
+					sqlConnection1.Close();
+					JSUtil.Alert(this, hexiedb.Info(1508));
+					return;
+				}
 			}
 			catch (Exception e) 
 			{
@@ -204,6 +210,8 @@ namespace brametra.BaseInfo.FinanceInfo
 				return -1;
 			}
 			myReader.Close();
+			SqlTransaction tran = sqlConnection1.BeginTransaction();
+			aCommand.Transaction = tran;
 
 			SQLString = "insert into 基础信息_凭证类别主表(凭证类别字,凭证类别排序号,凭证类别名称,限制方式) " +
 				"values (@Word,@ID,@Name,@Limit)" ;
@@ -301,6 +309,8 @@ namespace brametra.BaseInfo.FinanceInfo
 				myReader.Close();
 			}
 
+			tran.Commit();
+			aCommand.Transaction = null;
 			aCommand.CommandText = "select 自动编号 from 基础信息_凭证类别主表 where 凭证类别字 = @Word";
 			myReader = aCommand.ExecuteReader();
 			if ( myReader.Read() ) 

@@ -121,6 +121,7 @@ namespace brametra.BaseInfo.SaleInfo
 			catch
 			{
 				JSUtil.Alert(this, "筛选字符串格式错误！");
+				sqlConnection1.Close();
 				return;
 			}
 			ShowDataGrid(dreader);
@@ -219,7 +220,7 @@ namespace brametra.BaseInfo.SaleInfo
 			
 			string[] arrShowFields = (string[])Session["ShowFields"];
 			System.Web.UI.WebControls.BoundColumn bcSrcData;
-			for (int i = 0; i <= arrShowFields.GetUpperBound(0); i++)
+			for (int i = 0; arrShowFields != null && i <= arrShowFields.GetUpperBound(0); i++)
 			{
 				bcSrcData= new System.Web.UI.WebControls.BoundColumn();
 				bcSrcData.HeaderText = arrShowFields[i];
@@ -246,7 +247,7 @@ namespace brametra.BaseInfo.SaleInfo
 
 			while (iRow != -1)
 			{
-				strSelection += "," + DataGridPro1.theDataGrid.Items[iRow].Cells[0].Text;
+				strSelection += "," + DataGridPro1.theDataGrid.Items[iRow].Cells[iField].Text;
 				iRow = DataGridPro1.GetNextSelectedItemIndex();
 			}
 			Session.Add("DataGridSelection", strSelection);
