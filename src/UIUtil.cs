@@ -28,6 +28,24 @@ namespace brametra
 			}
 			return -1;
 		}
+
+		/// <summary>
+		/// The frame hosts' page source, cleaned; "" for a source that names a scheme or starts with two
+		/// slashes, so that only this site's pages are framed.
+		/// </summary>
+		public static string LocalFrameSrc(string src)
+		{
+			if(src == null) return "";
+			string s = src.Replace("\t", "").Replace("\r", "").Replace("\n", "");
+			int i = 0;
+			while(i < s.Length && s[i] <= ' ') i++;
+			s = s.Substring(i);
+			if(s.Length >= 2 && (s[0] == '/' || s[0] == '\\') && (s[1] == '/' || s[1] == '\\')) return "";
+			int colon = s.IndexOf(':');
+			int sep = s.IndexOfAny(new char[] { '/', '\\', '?', '#' });
+			if(colon >= 0 && (sep < 0 || colon < sep)) return "";
+			return s;
+		}
 		
 		public static  int GetIndex(System.Web.UI.WebControls.ListItemCollection collection, string text)
 		{

@@ -53,8 +53,8 @@ namespace brametra.CommonUtility.comInterface
 				HTMLStr+="</HEAD>";
 
 				HTMLStr+="<frameset rows=\"29,*\" runat=\"server\">"; 
-				HTMLStr+="<frame name='frame_top' scrolling='no' src=\"" + HttpUtility.HtmlAttributeEncode(LocalSrc(arr_szSources[0]) + "?" + arr_szQueryPara[0] + "=" + Server.UrlEncode(arr_szQueryPara[1]))+"\">";
-                HTMLStr+="<frame name=\"frame_main\" scrolling=\"no\"  src=\"" + HttpUtility.HtmlAttributeEncode(LocalSrc(arr_szSources[1]) + "?" + arr_szQueryPara[0] + "=" + Server.UrlEncode(arr_szQueryPara[1]))+"\">";
+				HTMLStr+="<frame name='frame_top' scrolling='no' src=\"" + HttpUtility.HtmlAttributeEncode(UIUtil.LocalFrameSrc(arr_szSources[0]) + "?" + arr_szQueryPara[0] + "=" + Server.UrlEncode(arr_szQueryPara[1]))+"\">";
+                HTMLStr+="<frame name=\"frame_main\" scrolling=\"no\"  src=\"" + HttpUtility.HtmlAttributeEncode(UIUtil.LocalFrameSrc(arr_szSources[1]) + "?" + arr_szQueryPara[0] + "=" + Server.UrlEncode(arr_szQueryPara[1]))+"\">";
 				
 				HTMLStr+="<noframes>";
                 HTMLStr+="<p id=\"p1\">";
@@ -66,20 +66,6 @@ namespace brametra.CommonUtility.comInterface
 				
 				Response.Write(HTMLStr);
 			}
-		}
-
-		private static string LocalSrc(string src)
-		{
-			if(src == null) return "";
-			string s = src.Replace("\t", "").Replace("\r", "").Replace("\n", "");
-			int i = 0;
-			while(i < s.Length && s[i] <= ' ') i++;
-			s = s.Substring(i);
-			if(s.Length >= 2 && (s[0] == '/' || s[0] == '\\') && (s[1] == '/' || s[1] == '\\')) return "";
-			int colon = s.IndexOf(':');
-			int sep = s.IndexOfAny(new char[] { '/', '\\', '?', '#' });
-			if(colon >= 0 && (sep < 0 || colon < sep)) return "";
-			return s;
 		}
 		#endregion
 	}

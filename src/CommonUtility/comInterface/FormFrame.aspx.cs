@@ -61,11 +61,11 @@ namespace brametra.CommonUtility.comInterface
 				if(Request["QueryPara"] != null)
 				{
 					//与窗体外其他网页的连接用TAG形式输入（可能存在多个frame）
-					HTMLStr+="<frame name=\"frame_main\"  scrolling=\"no\" src=\"" + Server.HtmlEncode(SafeSrc(Request["sSrc"]) + "?" + arr_szQueryPara[0] + "=" + Server.UrlEncode(arr_szQueryPara[1])) + "\">";
+					HTMLStr+="<frame name=\"frame_main\"  scrolling=\"no\" src=\"" + Server.HtmlEncode(UIUtil.LocalFrameSrc(Request["sSrc"]) + "?" + arr_szQueryPara[0] + "=" + Server.UrlEncode(arr_szQueryPara[1])) + "\">";
 				}
 				else
 				{
-	                HTMLStr+="<frame name=\"main\" src=\"" + Server.HtmlEncode(SafeSrc(Request["sSrc"])) + "\">";
+	                HTMLStr+="<frame name=\"main\" src=\"" + Server.HtmlEncode(UIUtil.LocalFrameSrc(Request["sSrc"])) + "\">";
 				}
 
 				HTMLStr+="<noframes>";
@@ -77,20 +77,6 @@ namespace brametra.CommonUtility.comInterface
 				HTMLStr+="</HTML>";
 				Response.Write(HTMLStr);
 			}
-		}
-
-		private string SafeSrc(string src)
-		{
-			if(src == null) return "";
-			string s = src.Replace("\t", "").Replace("\r", "").Replace("\n", "");
-			int i = 0;
-			while(i < s.Length && s[i] <= ' ') i++;
-			s = s.Substring(i);
-			if(s.Length >= 2 && (s[0] == '/' || s[0] == '\\') && (s[1] == '/' || s[1] == '\\')) return "";
-			int colon = s.IndexOf(':');
-			int sep = s.IndexOfAny(new char[] { '/', '\\', '?', '#' });
-			if(colon >= 0 && (sep < 0 || colon < sep)) return "";
-			return s;
 		}
 		#endregion
 	}

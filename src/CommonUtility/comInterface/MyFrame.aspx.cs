@@ -51,7 +51,7 @@ namespace brametra.CommonUtility.comInterface
 			HTMLStr+="<frameset cols=\"*\" runat=\"server\">"; 
 	
 			//与窗体外其他网页的连接用TAG形式输入（可能存在多个frame）
-			string sSrc = LocalSrc(Request["sSrc"]);
+			string sSrc = UIUtil.LocalFrameSrc(Request["sSrc"]);
 			HTMLStr+="<frame name=\"frame_main\"  scrolling=\"no\" src=\"" + Server.HtmlEncode(sSrc + "?" + arr_szQueryPara[0] + "=" + Server.UrlEncode(arr_szQueryPara[1])) + "\">";
   
 			HTMLStr+="<noframes>";
@@ -62,20 +62,6 @@ namespace brametra.CommonUtility.comInterface
 			HTMLStr+="</frameset>";
 			HTMLStr+="</HTML>";
 			Response.Write(HTMLStr);
-		}
-
-		private static string LocalSrc(string src)
-		{
-			if(src == null) return "";
-			string s = src.Replace("\t", "").Replace("\r", "").Replace("\n", "");
-			int i = 0;
-			while(i < s.Length && s[i] <= ' ') i++;
-			s = s.Substring(i);
-			if(s.Length >= 2 && (s[0] == '/' || s[0] == '\\') && (s[1] == '/' || s[1] == '\\')) return "";
-			int colon = s.IndexOf(':');
-			int sep = s.IndexOfAny(new char[] { '/', '\\', '?', '#' });
-			if(colon >= 0 && (sep < 0 || colon < sep)) return "";
-			return s;
 		}
 		#endregion
 	

@@ -51,7 +51,7 @@ namespace brametra.CommonUtility.comInterface
 				HTMLStr+="</HEAD>";
 
 				HTMLStr+="<frameset cols=\"*\"  runat=\"server\">"; 
-	            HTMLStr+="<frame name=\"main\" scrolling=\"no\" src=\"" + LocalFrameSrc(Request["sSrc"])+"\">";
+	            HTMLStr+="<frame name=\"main\" scrolling=\"no\" src=\"" + HttpUtility.HtmlAttributeEncode(UIUtil.LocalFrameSrc(Request["sSrc"]))+"\">";
 
 				HTMLStr+="<noframes>";
                 HTMLStr+="<p id=\"p1\">";
@@ -63,20 +63,6 @@ namespace brametra.CommonUtility.comInterface
 				
 				Response.Write(HTMLStr);
 			}
-		}
-
-		private static string LocalFrameSrc(string src)
-		{
-			if(src == null) return "";
-			string s = src.Replace("\t", "").Replace("\r", "").Replace("\n", "");
-			int i = 0;
-			while(i < s.Length && s[i] <= ' ') i++;
-			s = s.Substring(i);
-			if(s.Length >= 2 && (s[0] == '/' || s[0] == '\\') && (s[1] == '/' || s[1] == '\\')) return "";
-			int colon = s.IndexOf(':');
-			int sep = s.IndexOfAny(new char[] { '/', '\\', '?', '#' });
-			if(colon >= 0 && (sep < 0 || colon < sep)) return "";
-			return HttpUtility.HtmlAttributeEncode(s);
 		}
 		#endregion
 	}

@@ -33,10 +33,10 @@ namespace brametra.Office.ExamineApprove
 				strHTML += "<frameset rows=\"29,*\" runat=\"server\" border=\"1\" frameSpacing=\"0\" frameBorder=\"1\">";
 				
 				string k = strHTML;
-				strHTML = k + "<frame name='frame_top' scrolling='no' frameBorder=\"1\" src=\"" + Server.HtmlEncode(LocalSrc(strPageSrc[0]) + "?"+strLeftQuery[0]+"="+ Server.UrlEncode(strLeftQuery[1])) 
+				strHTML = k + "<frame name='frame_top' scrolling='no' frameBorder=\"1\" src=\"" + Server.HtmlEncode(UIUtil.LocalFrameSrc(strPageSrc[0]) + "?"+strLeftQuery[0]+"="+ Server.UrlEncode(strLeftQuery[1])) 
 					+ "\">";
 				k = strHTML;
-				strHTML = k + "<frame name=\"frame_main\"   src=\"" + Server.HtmlEncode(LocalSrc(strPageSrc[1]) +"?"+strLeftQuery[0]+"="+ Server.UrlEncode(strLeftQuery[1])) +"\">";
+				strHTML = k + "<frame name=\"frame_main\"   src=\"" + Server.HtmlEncode(UIUtil.LocalFrameSrc(strPageSrc[1]) +"?"+strLeftQuery[0]+"="+ Server.UrlEncode(strLeftQuery[1])) +"\">";
 				strHTML += "<noframes>";
 				strHTML += "<p id=\"p1\">";
 				strHTML += "此 HTML 框架集显示多个 Web 页。若要查看此框架集，请使用支持 HTML 4.0 及更高版本的 Web 浏览器。" ;
@@ -48,21 +48,6 @@ namespace brametra.Office.ExamineApprove
 				//将字符串strHTML输出到浏览器缓冲区
 				Response.Write(strHTML);
 			}
-		}
-
-		// "" for a source that names a scheme or starts with two slashes: only this site's pages are framed.
-		private static string LocalSrc(string src)
-		{
-			if(src == null) return "";
-			string s = src.Replace("\t", "").Replace("\r", "").Replace("\n", "");
-			int i = 0;
-			while(i < s.Length && s[i] <= ' ') i++;
-			s = s.Substring(i);
-			if(s.Length >= 2 && (s[0] == '/' || s[0] == '\\') && (s[1] == '/' || s[1] == '\\')) return "";
-			int colon = s.IndexOf(':');
-			int sep = s.IndexOfAny(new char[] { '/', '\\', '?', '#' });
-			if(colon >= 0 && (sep < 0 || colon < sep)) return "";
-			return s;
 		}
 
 

@@ -27,7 +27,7 @@ namespace brametra.Office.SignificantInfo
 				str += @"<meta content=""http://schemas.microsoft.com/intellisense/ie5"" name=""vs_targetSchema"">";
 				str += "</HEAD>";
 				str += "<frameset cols=\"*\" runat=\"server\">";
-				str += "<frame name=\"main\" src=\""+Server.HtmlEncode(LocalSrc(Request["sSrc"]))+"\">";
+				str += "<frame name=\"main\" src=\""+Server.HtmlEncode(UIUtil.LocalFrameSrc(Request["sSrc"]))+"\">";
 				str += "<noframes>";
 				str += "<p id=\"p1\">";
 				str += "此 HTML 框架集显示多个 Web 页。若要查看此框架集，请使用支持 HTML 4.0 及更高版本的 Web 浏览器。";
@@ -37,21 +37,6 @@ namespace brametra.Office.SignificantInfo
 				str += "</HTML>";
 				Response.Write(str);
 			}
-		}
-
-		// "" for a source that names a scheme or starts with two slashes: only this site's pages are framed.
-		private static string LocalSrc(string src)
-		{
-			if(src == null) return "";
-			string s = src.Replace("\t", "").Replace("\r", "").Replace("\n", "");
-			int i = 0;
-			while(i < s.Length && s[i] <= ' ') i++;
-			s = s.Substring(i);
-			if(s.Length >= 2 && (s[0] == '/' || s[0] == '\\') && (s[1] == '/' || s[1] == '\\')) return "";
-			int colon = s.IndexOf(':');
-			int sep = s.IndexOfAny(new char[] { '/', '\\', '?', '#' });
-			if(colon >= 0 && (sep < 0 || colon < sep)) return "";
-			return s;
 		}
 		#region Web Form Designer generated code
 		override protected void OnInit(EventArgs e)

@@ -31,7 +31,7 @@ namespace brametra.Office.assistant.File
 			str +="<meta content=\"http://schemas.microsoft.com/intellisense/ie5\" name=\"vs_targetSchema\">";
 			str +="</HEAD>";
 			str +="<frameset cols=\"*\" runat=\"server\">";
-			str+="<frame name=\"frame_main\"  scrolling=\"no\" src=\""+Server.HtmlEncode(LocalSrc(Request["sSrc"])+"?"+sTemp[0]+"="+Server.UrlEncode(sTemp[1]))+"\">";
+			str+="<frame name=\"frame_main\"  scrolling=\"no\" src=\""+Server.HtmlEncode(UIUtil.LocalFrameSrc(Request["sSrc"])+"?"+sTemp[0]+"="+Server.UrlEncode(sTemp[1]))+"\">";
 			str +="<noframes>";
 			str +="<p id=\"p1\">";
 			str +="此 HTML 框架集显示多个 Web 页。若要查看此框架集，请使用支持 HTML 4.0 及更高版本的 Web 浏览器。";
@@ -40,21 +40,6 @@ namespace brametra.Office.assistant.File
 			str +="</frameset>";
 			str +="</HTML>";
 			Response.Write(str);
-		}
-
-		// "" for a source that names a scheme or starts with two slashes: only this site's pages are framed.
-		private static string LocalSrc(string src)
-		{
-			if(src == null) return "";
-			string s = src.Replace("\t", "").Replace("\r", "").Replace("\n", "");
-			int i = 0;
-			while(i < s.Length && s[i] <= ' ') i++;
-			s = s.Substring(i);
-			if(s.Length >= 2 && (s[0] == '/' || s[0] == '\\') && (s[1] == '/' || s[1] == '\\')) return "";
-			int colon = s.IndexOf(':');
-			int sep = s.IndexOfAny(new char[] { '/', '\\', '?', '#' });
-			if(colon >= 0 && (sep < 0 || colon < sep)) return "";
-			return s;
 		}
 
 		override protected void OnInit(EventArgs e)
