@@ -184,7 +184,7 @@ namespace brametra.Office.ComManage
 			db1.ExecuteSelectCommand(SqlComm,"协同办公_用品类别");
 			Tablewang=db1.theDataSet.Tables["协同办公_用品类别"];
 			if(Tablewang.Rows.Count<1)	return;
-			DropDownList1.SelectedIndex=System.Convert.ToInt16(Tablewang.Rows[0][0].ToString())-1;
+			DropDownList1.SelectedIndex=DropDownList1.Items.IndexOf(DropDownList1.Items.FindByText(((string[])Session["Selection"])[1].ToString()));
 			TextBox1.Text=((string[])Session["Selection"])[6].ToString();
 		}
 
