@@ -116,8 +116,8 @@ namespace brametra.Office.ComManage
 			DBZenberia dbhe=new DBZenberia();
 			dbhe.ExecuteSelectCommand(strSql,"协同办公_用品采购主表");
 			this.TableC=dbhe.theDataSet.Tables["协同办公_用品采购主表"];
-			if(this.TableC.Rows.Count>1)
-				DataGridPro1.theDataGrid.Items[i].Cells[4].Text=this.TableC.Rows.Count.ToString();
+			if(this.TableC.Rows.Count>0 && Convert.ToInt32(this.TableC.Rows[0][0])>0)
+				DataGridPro1.theDataGrid.Items[i].Cells[4].Text=this.TableC.Rows[0][0].ToString();
 
 			}
 		}
