@@ -74,7 +74,7 @@ namespace brametra.Office.ComManage
 			str1 += "  from 协同办公_用品库存  ";
 			if(TableCount < 1)
 			{
-				str1 = "select top 0  " + strShowFields[0];
+				str1 = "select distinct " + strShowFields[0];
 				for(int i=1;i<=strShowFields.GetUpperBound(0);i++)
 				{
 					str1 = str1 + "," + strShowFields[i];
@@ -96,14 +96,14 @@ namespace brametra.Office.ComManage
 				{
 					int j = 0,k = 0;
 					str1 += " where  (";
-					for(int i=0; i<TableCount - 1; i++)
+					for(int i=0; i<DTable.Rows.Count - TableCount - 1; i++)
 					{
 						for(j = k; j<DTable.Rows.Count; j++)
 						{
 							if(DTable.Rows[j][0].ToString() != "0" && DTable.Rows[j][0] != null)
 							{
 								str1 += String.Format(" 用品编号 ='{0}'  " , DTable.Rows[j][0].ToString().Replace("'","''"));
-								k = j;
+								k = j + 1;
 								break;
 							}
 						}
