@@ -38,7 +38,7 @@ namespace brametra.Office.Communion.Email
 			f_datatable			=	EmailData.GetEmailInfo(Email_ID);
 			Lbesender.Text		=	f_datatable.Rows[0]["发信人"].ToString();
 			Lbereceiver.Text	=	f_datatable.Rows[0]["收信人"].ToString();
-			Lbesubject.Text		=	f_datatable.Rows[0]["邮件主题"].ToString();
+			Lbesubject.Text		=	Server.HtmlEncode(f_datatable.Rows[0]["邮件主题"].ToString());
 			txtContent.Text		=	"  "+f_datatable.Rows[0]["邮件内容"].ToString();
 
 			//附件
@@ -48,14 +48,14 @@ namespace brametra.Office.Communion.Email
 				divAnnex.InnerHtml=
 					"<a href='#'  onclick='javascript:window.open(\"EmailAnnex.aspx?EmailNO="+Email_ID
 					+"&Count=1\");'>  &nbsp;&nbsp;"
-					+ f_datatable.Rows[0]["附件名1"].ToString()
+					+ Server.HtmlEncode(f_datatable.Rows[0]["附件名1"].ToString())
 					+ "</a>";
 			}
 			if( (f_datatable.Rows[0]["附件名2"].ToString())!="" )
 			{
 				divAnnex.InnerHtml+=
 					"<br><a href='#'  onclick='javascript:window.open(\"EmailAnnex.aspx?EmailNO="+Email_ID+"&Count=2\");'>  &nbsp;&nbsp;"
-					+ f_datatable.Rows[0]["附件名2"].ToString()
+					+ Server.HtmlEncode(f_datatable.Rows[0]["附件名2"].ToString())
 					+ "</a>";
 			}
 			if( (f_datatable.Rows[0]["附件名3"].ToString())!="" )
@@ -63,7 +63,7 @@ namespace brametra.Office.Communion.Email
 				divAnnex.InnerHtml+=
 					"<br><a href='#'  onclick='javascript:window.open(\"EmailAnnex.aspx?EmailNO="+Email_ID
 					+"&Count=3\");'>  &nbsp;&nbsp;"
-					+ f_datatable.Rows[0]["附件名3"].ToString()
+					+ Server.HtmlEncode(f_datatable.Rows[0]["附件名3"].ToString())
 					+ "</a>";
 			}
 
