@@ -136,6 +136,11 @@ namespace brametra.Office.Communion.Email
         /// </summary>
 		private bool SendEmail()
 		{
+			if (DataGridPro1.GetFirstSelectedItemIndex() == -1)
+			{
+				JSUtil.Alert(this,"Sorry,you don't select item,please try again!");
+				return false;
+			}
 			if (DataGridPro1.theDataGrid.Items[DataGridPro1.GetFirstSelectedItemIndex()].Cells[1].Text == "&nbsp;" || DataGridPro1.theDataGrid.Items[DataGridPro1.GetFirstSelectedItemIndex()].Cells[1].Text== "")
 			{
 				JSUtil.Alert(this,"无法发送邮件。\n\n您没有填写邮件收件人。");
