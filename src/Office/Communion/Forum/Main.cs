@@ -224,7 +224,7 @@ namespace brametra.Office.Communion.Forum
 			
 			if(m_strCondition.Length > 0)
 			{
-				filter += " AND " + m_strCondition;
+				filter += " AND (" + m_strCondition + ")";
 			}
 
 			filter += ") ORDER BY 发表时间 DESC";
@@ -259,6 +259,15 @@ namespace brametra.Office.Communion.Forum
 			Session["title"] = null;
 			Session["content"] = null;
 
+			if(m_bWriteNew && !ForumAuthentication.Authenticate((string)Session["uid"], m_nForumNO, null, ForumAuthority.Write))
+				return;
+			if(!m_bWriteNew)
+			{
+				string author = GetAuthorOf(m_nArticleNO.ToString());
+				if(author == null || !ForumAuthentication.Authenticate((string)Session["uid"], m_nForumNO, author, ForumAuthority.Reply))
+					return;
+			}
+
 			string strCommand;
 			if(m_bWriteNew)
 			{
@@ -281,6 +290,10 @@ namespace brametra.Office.Communion.Forum
 		{
 			string content = (string)GlobalUtil.StoreSessionVariable(this, "content");
 			
+			string author = GetAuthorOf(m_nArticleNO.ToString());
+			if(author == null || !ForumAuthentication.Authenticate((string)Session["uid"], m_nForumNO, author, ForumAuthority.Edit))
+				return;
+			
 			string strCommand = string.Format("UPDATE [协同办公_版面文章] SET 内容 = N'{0}' WHERE (编号 = {1}) AND (版面编号 = {2})", 
 			    EscapeSqlText(content), 
 			    m_nArticleNO, 
@@ -302,10 +315,29 @@ namespace brametra.Office.Communion.Forum
 				articleNO = ((TableRow)(m_dataGrid.theDataGrid.Items[itemIndex])).Cells[0].Text;
 			}
 			
+			string author = GetAuthorOf(articleNO);
+			if(author == null || !ForumAuthentication.Authenticate((string)Session["uid"], m_nForumNO, author, ForumAuthority.Delete))
+				return;
+			
 			//删除文章
 			string strCommand = String.Format("DELETE FROM [协同办公_版面文章] WHERE (编号 = {0})",
 				articleNO);
 			m_database.ExecuteDeleteCommand(strCommand);
+		}
+		
+		private string GetAuthorOf(string articleNO)
+		{
+			string filter = "SELECT 作者帐号 FROM [协同办公_版面文章] WHERE (版面编号 = " + m_nForumNO.ToString() + " AND 编号=" + articleNO + ")";
+			DataTable dataTable = m_database.theDataSet.Tables["RelatedArticle"];
+			if(dataTable != null)
+			{
+				dataTable.Clear();
+			}
+			m_database.ExecuteSelectCommand(filter, "RelatedArticle");
+			DataRowCollection rows = m_database.theDataSet.Tables["RelatedArticle"].Rows;
+			if(rows.Count == 0)
+				return null;
+			return rows[0]["作者帐号"] as string;
 		}
 		
 		private static string EscapeSqlText(string text)
