@@ -131,8 +131,15 @@ namespace brametra.Office.Communion.Forum
 				DataTable dtArticle = m_dataSet.Tables["ForumArticle"];
 
 				// 显示文章
-				DisplayArticle((string)dtArticle.Rows[0]["标题"],(string)dtArticle.Rows[0]["作者"],
-					(DateTime)dtArticle.Rows[0]["发表时间"],(string)dtArticle.Rows[0]["内容"]);
+				if(dtArticle.Rows.Count > 0)
+				{
+					DisplayArticle((string)dtArticle.Rows[0]["标题"],(string)dtArticle.Rows[0]["作者"],
+						(DateTime)dtArticle.Rows[0]["发表时间"],(string)dtArticle.Rows[0]["内容"]);
+				}
+				else
+				{
+					m_label.Text += "<HR COLOR=BLUE>文章不存在";
+				}
 
 				// 如果为主题模式，获得相关文章
 				if(m_bThemeMode)
