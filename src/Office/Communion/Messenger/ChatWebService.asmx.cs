@@ -73,33 +73,39 @@ namespace brametra.Office.Communion.Messenger
 			System.Data.DataTable dtTemp = theDTUser;
 			System.Data.DataRow[] drFind;
 			System.Data.DataRow dr;
-			drFind = dtTemp.Select("用户 = '"+userID+"'");
-			if( drFind.Length > 0 )
+			lock( theDTUser )
 			{
-				dr = drFind[0];
-				dr["请求时间"] = System.DateTime.Now;
-				if( dr["状态"].ToString() == "offline" )		// currently get message
+				drFind = dtTemp.Select("用户 = '"+userID+"'");
+				if( drFind.Length > 0 )
 				{
+					dr = drFind[0];
+					dr["请求时间"] = System.DateTime.Now;
+					if( dr["状态"].ToString() == "offline" )		// currently get message
+					{
+						dr["状态"] = "online";
+					}
+				}
+				else
+				{
+					dr = dtTemp.NewRow();
+					dr["用户"] = userID;
 					dr["状态"] = "online";
+					dr["请求时间"] = System.DateTime.Now;
+					dtTemp.Rows.Add(dr);
 				}
 			}
-			else
-			{
-				dr = dtTemp.NewRow();
-				dr["用户"] = userID;
-				dr["状态"] = "online";
-				dr["请求时间"] = System.DateTime.Now;
-				dtTemp.Rows.Add(dr);
-			}
 
-			dtTemp = theDTContact.Clone();
-
-			foreach( System.Data.DataRow drFetch in theDTContact.Select(" 用户 = '"+userID+"'") )
+			lock( theDTContact )
 			{
-				object [] objs = drFetch.ItemArray;
-				dr = dtTemp.NewRow();
-				dr.ItemArray = objs;
-				dtTemp.Rows.Add(dr);
+				dtTemp = theDTContact.Clone();
+
+				foreach( System.Data.DataRow drFetch in theDTContact.Select(" 用户 = '"+userID+"'") )
+				{
+					object [] objs = drFetch.ItemArray;
+					dr = dtTemp.NewRow();
+					dr.ItemArray = objs;
+					dtTemp.Rows.Add(dr);
+				}
 			}
 
 			ContactInfo [] info = new ContactInfo[dtTemp.Rows.Count];
@@ -107,11 +113,14 @@ namespace brametra.Office.Communion.Messenger
 			{
 				info[i].name = (string)dtTemp.Rows[i]["联系人"];
 				info[i].state = "offline";
-				for( int j = 0; j < theDTUser.Rows.Count; j ++ )
+				lock( theDTUser )
 				{
-					if( theDTUser.Rows[j]["用户"].ToString() == info[i].name )
+					for( int j = 0; j < theDTUser.Rows.Count; j ++ )
 					{
-						info[i].state = (string)theDTUser.Rows[j]["状态"];
+						if( theDTUser.Rows[j]["用户"].ToString() == info[i].name )
+						{
+							info[i].state = (string)theDTUser.Rows[j]["状态"];
+						}
 					}
 				}
 				info[i].relation = (string)dtTemp.Rows[i]["关系"];
@@ -126,10 +135,13 @@ namespace brametra.Office.Communion.Messenger
 		{
 			System.Data.DataTable dtTemp = theDTUser;
 			System.Data.DataRow[] drFind;
-			drFind = dtTemp.Select(" 用户 = '"+userID+"'");
-			if( drFind.Length > 0 )
+			lock( theDTUser )
 			{
-				(drFind[0])["状态"] = state;
+				drFind = dtTemp.Select(" 用户 = '"+userID+"'");
+				if( drFind.Length > 0 )
+				{
+					(drFind[0])["状态"] = state;
+				}
 			}
 		}
 
@@ -201,10 +213,13 @@ namespace brametra.Office.Communion.Messenger
 			m_database.ExecuteDeleteCommand(sqlCommandString);
 
 			System.Data.DataTable dtTemp = theDTContact;
-			System.Data.DataRow[] drFindTarget = dtTemp.Select(" 用户 = '"+userID+"' and 联系人 = '"+contactID+"'");
-			if( drFindTarget.Length > 0 )
+			lock( theDTContact )
 			{
-				dtTemp.Rows.Remove(drFindTarget[0]);
+				System.Data.DataRow[] drFindTarget = dtTemp.Select(" 用户 = '"+userID+"' and 联系人 = '"+contactID+"'");
+				if( drFindTarget.Length > 0 )
+				{
+					dtTemp.Rows.Remove(drFindTarget[0]);
+				}
 			}
 		}
 
@@ -222,10 +237,13 @@ namespace brametra.Office.Communion.Messenger
 			m_database.ExecuteModifyCommand(sqlCommandString);
 
 			System.Data.DataTable dtTemp = theDTContact;
-			System.Data.DataRow[] drs = dtTemp.Select(" 用户 = '"+userID+"' and 联系人 = '"+contactID+"'");
-			if( drs.Length > 0 )
+			lock( theDTContact )
 			{
-				drs[0]["关系"] = relation;
+				System.Data.DataRow[] drs = dtTemp.Select(" 用户 = '"+userID+"' and 联系人 = '"+contactID+"'");
+				if( drs.Length > 0 )
+				{
+					drs[0]["关系"] = relation;
+				}
 			}
 		}
 		
@@ -233,21 +251,27 @@ namespace brametra.Office.Communion.Messenger
 		public void AddContact( string userID, string contactID, string relation )
 		{
 			System.Data.DataTable dtTemp = theDTContact;
-			System.Data.DataRow dr = dtTemp.NewRow();
-			dr["用户"] = userID;
-			dr["联系人"] = contactID;
-			dr["关系"] = relation;
-			dtTemp.Rows.Add(dr);
+			lock( theDTContact )
+			{
+				System.Data.DataRow dr = dtTemp.NewRow();
+				dr["用户"] = userID;
+				dr["联系人"] = contactID;
+				dr["关系"] = relation;
+				dtTemp.Rows.Add(dr);
+			}
 		}
 
 		public static void MomentlyState()
 		{
-			for( int i = 0; i < theDTUser.Rows.Count; i ++ )
+			lock( theDTUser )
 			{
-				System.TimeSpan tsBetween = System.DateTime.Now - (System.DateTime)theDTUser.Rows[i]["请求时间"];
-				if( tsBetween.TotalSeconds > ( 3 * 5 ) )
+				for( int i = 0; i < theDTUser.Rows.Count; i ++ )
 				{
-					theDTUser.Rows[i]["状态"] = "offline";
+					System.TimeSpan tsBetween = System.DateTime.Now - (System.DateTime)theDTUser.Rows[i]["请求时间"];
+					if( tsBetween.TotalSeconds > ( 3 * 5 ) )
+					{
+						theDTUser.Rows[i]["状态"] = "offline";
+					}
 				}
 			}
 		}
