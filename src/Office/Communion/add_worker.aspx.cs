@@ -115,6 +115,7 @@ namespace brametra.Office.Communion
 			DTable=db.theDataSet.Tables["部门编号_员工编号"];
 			if(DTable!=null)
 			{
+				HiddenListBox3.Items.Clear();
 				while(ListBox2.Items.Count>0)
 				{
 					ListBox2.Items.Remove(ListBox2.Items[0].ToString());
