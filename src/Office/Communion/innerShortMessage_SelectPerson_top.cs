@@ -94,7 +94,7 @@ namespace brametra.Office.Communion
 					_btnFilter.ImageUrl="../../images/filter.png";
 					Session.Add("Event","ShowAll");
 
-					JSUtil.SubmitForm(this,"parent.frames[\"frame_top\"].innerShortMessage_SelectPerson_top");
+					JSUtil.SubmitForm(this,"parent.frames[\"frame_main\"].innerShortMessage_SelectPerson_main");
 					return ;
 				}
 				
