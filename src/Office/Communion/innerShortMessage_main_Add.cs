@@ -16,6 +16,7 @@ namespace brametra.Office.Communion
 		protected System.Data.SqlClient.SqlConnection sqlConnection1 = new  System.Data.SqlClient.SqlConnection(System.Configuration.ConfigurationSettings.AppSettings["BrametraSqlConnectionString"]);
 		protected System.Web.UI.HtmlControls.HtmlTextArea TEXTAREA1;
 		protected System.Web.UI.HtmlControls.HtmlTextArea TEXTAREA2;
+		private bool saveOk = false;
 
 		private void Page_Load(object sender, System.EventArgs e)
 		{
@@ -54,7 +55,8 @@ namespace brametra.Office.Communion
 						Session.Remove("Event");
 						addSave();
 						//回收件箱目录
-						JSUtil.ExecuteBlock(this,"parent.frames[\"frame_main\"].location=\"innerShortMessage_main.aspx\"");
+						if(saveOk)
+							JSUtil.ExecuteBlock(this,"parent.frames[\"frame_main\"].location=\"innerShortMessage_main.aspx\"");
 						break;
 					default :
 						break;
@@ -147,6 +149,7 @@ namespace brametra.Office.Communion
 			
 			}
 			this.sqlConnection1.Close();
+			saveOk = true;
 
 		}
 
