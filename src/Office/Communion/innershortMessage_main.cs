@@ -43,16 +43,15 @@ namespace brametra.Office.Communion
 		{
 			if (ViewState["RowNumID"]!=null)
 			{
-				string strNumber=(string)ViewState["RowNumID"];
 				ViewState["RowNumID"]=null;
-				string [] a=strNumber.Split(new Char[]{','});
+				DataRow row=((DataTable)ViewState["DTable"]).Rows[(int)ViewState["RowIndex"]];
 				SqlCommand myCommand1 = new SqlCommand();
 				myCommand1.CommandText =" delete from 协同办公_短信息表 where 短信类型=@type  and   发送者=@sender  and  短信内容=@content  and  发送时间=@time  and  提醒否=@remind and 接受者=@receiver ";
-				myCommand1.Parameters.Add(new SqlParameter("@type",a[0]));
-				myCommand1.Parameters.Add(new SqlParameter("@sender",a[1]));
-				myCommand1.Parameters.Add(new SqlParameter("@content",a[2]));
-				myCommand1.Parameters.Add(new SqlParameter("@time",a[3]));
-				myCommand1.Parameters.Add(new SqlParameter("@remind",a[4]));
+				myCommand1.Parameters.Add(new SqlParameter("@type",row[0]));
+				myCommand1.Parameters.Add(new SqlParameter("@sender",row[1]));
+				myCommand1.Parameters.Add(new SqlParameter("@content",row[2]));
+				myCommand1.Parameters.Add(new SqlParameter("@time",row[3]));
+				myCommand1.Parameters.Add(new SqlParameter("@remind",row[4]));
 				myCommand1.Parameters.Add(new SqlParameter("@receiver",Convert.ToString(Session["uid"])));
 				myCommand1.Connection=sqlConnection1;
 				sqlConnection1.Open();
@@ -138,6 +137,7 @@ namespace brametra.Office.Communion
 				strNumber+=DTable.Rows[iMouseClickedRowIndex][i]+",";
 			}
 			ViewState["RowNumID"]=strNumber;
+			ViewState["RowIndex"]=iMouseClickedRowIndex;
 			JSUtil.ExecuteBlock(this,"parent.frames[\"frame_top\"].location=\"innerShortMessage_top.aspx?strNumber="+Server.UrlEncode(strNumber)+"\"");
 
 		}
