@@ -84,7 +84,7 @@ namespace brametra.Office.Communion
 					string [] a=(string [])ViewState["RowInfo"];
 					ViewState.Remove("RowInfo");
 
-					string strNumber=a[1]+",Request";
+					string strNumber=HttpUtility.UrlEncode(a[1])+",Request";
 					JSUtil.ExecuteBlock(this,"parent.frames[\"frame_main\"].location=\"innerShortMessage_main_Add.aspx?strNumber="+strNumber+"\"");
 				}
 
