@@ -60,10 +60,10 @@ namespace brametra.Office.ExamineApprove
         //更新数据
         private void UpdateData()
         {
-            // The row is matched by category name, not by number, and the name box is not written
-            // back. Two categories sharing a name would both be updated. Single quotes are doubled
-            // so the text stays inside its SQL literal.
-            string sSql = String.Format("UPDATE 协同办公_事务类别 SET 说明='{0}',登记人='{1}' WHERE 类别名称='{2}'", txtClassDescription.Text.Replace("'", "''"), txtDengjiren.Text.Replace("'", "''"), txtClassName.Text.Replace("'", "''"));
+            // The row is matched by the category number kept in view state. A system category keeps
+            // its name (the box is read-only; the code looks such categories up by name). Single
+            // quotes are doubled so the text stays inside its SQL literal.
+            string sSql = String.Format("UPDATE 协同办公_事务类别 SET 说明='{0}',登记人='{1}' WHERE 类别编号={2}", txtClassDescription.Text.Replace("'", "''"), txtDengjiren.Text.Replace("'", "''"), Int32.Parse(ViewState["AffairNO"].ToString()));
             f_database.ExecuteModifyCommand(sSql);
 
         }
