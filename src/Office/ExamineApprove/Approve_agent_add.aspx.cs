@@ -30,8 +30,8 @@ namespace brametra.Office.ExamineApprove
 
                 //添加事务类别的下拉列表
                 DataTable DT = GetAffairClass();
-                // Lists only categories that have no delegate row yet, so each category can be
-                // delegated at most once across all users. The text and the value are both the
+                // Lists only categories that have no delegate row yet for the current user, so each
+                // user can delegate a category at most once. The text and the value are both the
                 // category name.
                 for (int i = 0; i < DT.Rows.Count; i++)
 				{
@@ -48,7 +48,8 @@ namespace brametra.Office.ExamineApprove
         {
             string sSql = "SELECT 类别名称 FROM 协同办公_事务类别"
                 +"  WHERE "
-                + " 协同办公_事务类别.类别编号 not in(SELECT 申请类别 FROM 协同办公_审批代理人)";
+                + " 协同办公_事务类别.类别编号 not in(SELECT 申请类别 FROM 协同办公_审批代理人 WHERE 员工编号='"
+                + Convert.ToString(Session["uid"]).Replace("'", "''") + "')";
             f_database.ExecuteSelectCommand(sSql, "someone");
             return f_database.theDataSet.Tables["someone"];
         }
