@@ -152,7 +152,7 @@ namespace brametra.Office.ExamineApprove
 		private Boolean IsTJFinish()
 		{
 		
-			String sql="SELECT * FROM 协同办公_审批建立 WHERE 申请序号={0} AND 流程编号={1} AND 审批标志<>'0' AND 审批序号<>{2}";
+			String sql="SELECT * FROM 协同办公_审批建立 WHERE 申请序号={0} AND 流程编号={1} AND 审批标志='0' AND 审批序号<>{2}";
 			sql=String.Format(sql,int.Parse(ViewState["sqxh"].ToString()),LCBH,int.Parse(ViewState["spxh"].ToString()));
 			int result=f_database.ExecuteSelectCommand(sql,"IsTJFinish");
 			
@@ -200,8 +200,7 @@ namespace brametra.Office.ExamineApprove
 			{	
 				if(IsTJFinish())  //最后一个会签
 					AffairSubmit();
-				else
-					AffairCancel();  //其他人会签
+				//其他会签人: 只记下自己的处理信息, 其余会签人仍待审批
 			}
 			else if(myYes=="终止" || myYes=="退回")
 				AffairCancel();
@@ -236,8 +235,8 @@ namespace brametra.Office.ExamineApprove
 				//更新表协同办公_事务申请
 				str="UPDATE 协同办公_事务申请 SET 审批否='"+ BZ+"' WHERE 申请序号="+int.Parse(ViewState["sqxh"].ToString());
 				f_database.ExecuteModifyCommand(str);
-				//将同级审批会签人删除
-				str="DELETE FROM 协同办公_审批建立 WHERE 流程编号="+LCBH+" AND 申请序号="+int.Parse(ViewState["sqxh"].ToString())+" AND 审批序号<>"+int.Parse(ViewState["spxh"].ToString());
+				//将同级未审批的会签人删除
+				str="DELETE FROM 协同办公_审批建立 WHERE 流程编号="+LCBH+" AND 申请序号="+int.Parse(ViewState["sqxh"].ToString())+" AND 审批序号<>"+int.Parse(ViewState["spxh"].ToString())+" AND 审批标志='0'";
 				f_database.ExecuteDeleteCommand(str);
 
 				//将下一步的审批人写入表协同办公_审批建立（提交时才有下一步）
@@ -258,7 +257,10 @@ namespace brametra.Office.ExamineApprove
 					//将代理人找出
 					String strAgent="SELECT 代理人编号 FROM 协同办公_审批代理人 WHERE 申请类别={0} AND 员工编号='{1}'";
 					strAgent=String.Format(strAgent,LBBH,dt.Rows[i][0].ToString());
+					if(f_database.theDataSet.Tables["SPDLR"]!=null)
+						f_database.theDataSet.Tables["SPDLR"].Clear();
 					int result2=f_database.ExecuteSelectCommand(strAgent,"SPDLR");
+					myDLR=null;
 					if(result2>0)
 						myDLR=f_database.theDataSet.Tables["SPDLR"].Rows[0][0].ToString();
 					
@@ -298,7 +300,10 @@ namespace brametra.Office.ExamineApprove
 				//将代理人找出
 				String strAgent="SELECT 代理人编号 FROM 协同办公_审批代理人 WHERE 申请类别={0} AND 员工编号='{1}'";
 				strAgent=String.Format(strAgent,LBBH,dt.Rows[i][0].ToString());
+				if(f_database.theDataSet.Tables["SPDLR"]!=null)
+					f_database.theDataSet.Tables["SPDLR"].Clear();
 				int result2=f_database.ExecuteSelectCommand(strAgent,"SPDLR");
+				myDLR=null;
 				if(result2>0)
 					myDLR=f_database.theDataSet.Tables["SPDLR"].Rows[0][0].ToString();
 					
