@@ -230,7 +230,7 @@ namespace brametra.Office.ExamineApprove
 			sMyTable += "                经办人\n";
 			sMyTable += "              </th>\n";
 			sMyTable += "              <td align=\"left\" valign=\"middle\" colspan=\"4\">\n";
-			sMyTable += "               " + jbr+"\n";
+			sMyTable += "               " + HttpUtility.HtmlEncode(jbr)+"\n";
 			sMyTable += "              </td>";
 			sMyTable += "            </tr>";
 
@@ -242,7 +242,7 @@ namespace brametra.Office.ExamineApprove
 			sMyTable += "            </tr>\n";
 			sMyTable += "            <tr style=\"HEIGHT:3.0cm\">\n";
 			sMyTable += "              <td align=\"left\" valign=\"middle\" colspan=\"4\">\n";
-			sMyTable += "               " + hdsy+"\n";
+			sMyTable += "               " + HttpUtility.HtmlEncode(hdsy)+"\n";
 			sMyTable += "              </td>";
 			sMyTable += "            </tr>";
 
@@ -305,16 +305,16 @@ namespace brametra.Office.ExamineApprove
 
 			sMyTable += "                     <tr style=\"height:1.8cm;\">";
 			sMyTable += "                       <td align=\"center\" width=\"80\" style=\"border-style:solid;border-left-width:0px;border-top-width:0px;\">\n";
-			sMyTable += "                           " + psr +"\n";
+			sMyTable += "                           " + HttpUtility.HtmlEncode(psr) +"\n";
 			sMyTable += "                       </td>";
 			sMyTable += "                       <td align=\"center\" width=\"80\" style=\"border-style:solid;border-left-width:0px;border-top-width:0px;\">\n";
-			sMyTable += "                           " + dlpsr+"\n";
+			sMyTable += "                           " + HttpUtility.HtmlEncode(dlpsr)+"\n";
 			sMyTable += "                       </td>";
 			sMyTable += "                       <td align=\"center\" width=\"120\" nowrap  style=\"border-style:solid;border-left-width:0px;border-top-width:0px;\">\n";
 			sMyTable += "                           " +spsj+"\n";
 			sMyTable += "                       </td>";
 			sMyTable += "                       <td align=\"center\" class=\"sp\">\n";
-			sMyTable += "                           " +spyj+"\n";
+			sMyTable += "                           " +HttpUtility.HtmlEncode(spyj)+"\n";
 			sMyTable += "                       </td>";
 			sMyTable += "                       <td align=\"center\" width=\"60\" style=\"border-style:solid;border-right-width:0px;border-top-width:0px;border-left-width:0px;\">\n";
 			if(sp_table.Rows[iRow][4]==System.DBNull.Value)
