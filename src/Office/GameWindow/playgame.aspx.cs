@@ -20,11 +20,12 @@ namespace brametra.Office.GameWindow
 			if (Request["sGameName"]!=null)
 			{
 				GameData.staticFileName = Request["sGameName"];
+				Session["sGameName"] = Request["sGameName"];
 				LoadGame();
 			}
 			if (Request["action"] != null && Request["action"] == "fullscreen")
 			{
-				string sBlock = String.Format("window.open('{0}','_blank','height='+ (window.screen.availHeight -30) +',width='+(window.screen.availWidth-10)+'status=0,toolbar=no,menubar=no,location=no,scrollbars=yes,resizable=yes')\n","../game/"+GameData.staticFileName);
+				string sBlock = String.Format("window.open('{0}','_blank','height='+ (window.screen.availHeight -30) +',width='+(window.screen.availWidth-10)+'status=0,toolbar=no,menubar=no,location=no,scrollbars=yes,resizable=yes')\n","../game/"+JsEscape((string)Session["sGameName"]));
 				JSUtil.ExecuteStartup(this,sBlock);				
 			}			
 		}
@@ -33,11 +34,24 @@ namespace brametra.Office.GameWindow
 			string strTemp = "";
 			strTemp += "<div align=\"center\">\n";
 			strTemp += "<object classid=\"clsid:D27CDB6E-AE6D-11cf-96B8-444553540000\" width=\"500\" height=\"400\">\n";
-			strTemp += string.Format("<param name=movie value=\"../game/{0}\">\n" , GameData.staticFileName);
+			strTemp += string.Format("<param name=movie value=\"../game/{0}\">\n" , Server.HtmlEncode((string)Session["sGameName"]));
 			strTemp += "<param name=quality value=high>\n";
 			strTemp += "</object>\n";
 			strTemp += "</div>\n";
 			Response.Write(strTemp);
+		}
+		private static string JsEscape(string s)
+		{
+			if (s == null) return "";
+			System.Text.StringBuilder sb = new System.Text.StringBuilder();
+			foreach (char c in s)
+			{
+				if (c == '\\' || c == '\'' || c == '"' || c < 0x20 || c == '<' || c == '>' || c == '&')
+					sb.AppendFormat("\\u{0:x4}", (int)c);
+				else
+					sb.Append(c);
+			}
+			return sb.ToString();
 		}
 		protected override object SaveViewState()
 		{
