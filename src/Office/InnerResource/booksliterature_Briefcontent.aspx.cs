@@ -42,9 +42,9 @@ namespace brametra.Office.InnerResource
 				{
 					return;
 				}
-				LbeBookName.Text = DT.Rows[0]["书名"].ToString();
+				LbeBookName.Text = HttpUtility.HtmlEncode(DT.Rows[0]["书名"].ToString());
 				TxtContent.Text = (DT.Rows[0]["内容简介"].ToString() == "" ? "此图书没有内容简介" : DT.Rows[0]["内容简介"].ToString() );
-				LbeAuthor.Text = "作者： " + DT.Rows[0]["作者"].ToString();
+				LbeAuthor.Text = "作者： " + HttpUtility.HtmlEncode(DT.Rows[0]["作者"].ToString());
 			}
 		}
 
