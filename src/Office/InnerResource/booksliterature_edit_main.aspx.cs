@@ -164,9 +164,9 @@ namespace brametra.Office.InnerResource
 		private int EditBooks()
 		{   
 			string sql=String.Format("DELETE  FROM 协同办公_图书明细 WHERE 图书编号={0}",int.Parse(ViewState["Bookid"].ToString()));
-			ff_database.ExecuteModifyCommand(sql);
-			sql="SELECT 图书编号 FROM 协同办公_图书明细 WHERE 书名='{0}' AND 作者='{1}' AND 出版社='{2}' AND 出版日期='{3}'";
-			sql=String.Format(sql,txtBookName.Text.Trim().Replace("'","''"),txtAuthor.Text.Trim().Replace("'","''"),txtPublicHouse.Text.Trim().Replace("'","''"),f_date);
+			string xDeleteSql=sql;
+			sql="SELECT 图书编号 FROM 协同办公_图书明细 WHERE 书名='{0}' AND 作者='{1}' AND 出版社='{2}' AND 出版日期='{3}' AND 图书编号<>{4}";
+			sql=String.Format(sql,txtBookName.Text.Trim().Replace("'","''"),txtAuthor.Text.Trim().Replace("'","''"),txtPublicHouse.Text.Trim().Replace("'","''"),f_date,int.Parse(ViewState["Bookid"].ToString()));
 			if(ff_database.ExecuteSelectCommand(sql,"result")>0)
 			{
 				JSUtil.Alert(this,"[图书]已经存在，请重新输入！");
@@ -174,14 +174,7 @@ namespace brametra.Office.InnerResource
 			}
 			ff_database.theDataSet.Tables["result"].Clear();
             
-			int xBookID=1;
-			ff_database.ExecuteSelectCommand("select top 1 * from 协同办公_图书明细 order by 图书编号 desc","bookid");
-			DataTable xTable=ff_database.theDataSet.Tables["bookid"];	
-			if(xTable.Rows.Count>0)
-			{
-				xBookID=int.Parse(xTable.Rows[0]["图书编号"].ToString());
-				xBookID++; //新书的固定值
-			}
+			int xBookID=int.Parse(ViewState["Bookid"].ToString()); //沿用原图书编号
 
 			//取得类别编号
 			sql=" SELECT 协同办公_图书类别.类别编号 ";
@@ -189,13 +182,14 @@ namespace brametra.Office.InnerResource
 			sql+=String.Format(" WHERE 协同办公_图书类别.类别名称 ='{0}'",txtClassName.Text.Trim().Replace("'","''"));
 
 			ff_database.ExecuteSelectCommand(sql,"classid");
-			xTable=ff_database.theDataSet.Tables["classid"];	
+			DataTable xTable=ff_database.theDataSet.Tables["classid"];	
 			int xBookClassID=int.Parse(xTable.Rows[0]["类别编号"].ToString());
 
 			sql="INSERT INTO  协同办公_图书明细(图书编号,类别编号,书名,作者,出版社,出版日期,ISBN号,所属部门,存放地点,备注,内容简介,借阅状态,借阅范围,借阅人,价格,数量) VALUES ({0},{1},N'{2}',N'{3}',N'{4}','{5}',N'{6}',N'{7}',N'{8}','{9}','{10}',N'{11}',N'{12}',N'{13}',{14},{15})";
 			sql=String.Format(sql,xBookID,xBookClassID,txtBookName.Text.Trim().Replace("'","''"),txtAuthor.Text.Trim().Replace("'","''"),txtPublicHouse.Text.Trim().Replace("'","''"),f_date,txtISBN.Text.Trim().Replace("'","''"),txtDepartment.Text.Trim().Replace("'","''"),txtPlace.Text.Trim().Replace("'","''"),txtRemark.Text.Trim().Replace("'","''"),txtBriefContent.Text.Trim().Replace("'","''"),ddlBorrowState.SelectedIndex,ddlBorrowRange.SelectedItem.Text,txtBorrowMan.Text.Trim().Replace("'","''"),(txtPrice.Text.Trim()=="")?0:float.Parse(txtPrice.Text.Trim()),(txtNum.Text.Trim()=="")?0:float.Parse(txtNum.Text.Trim()));
 			try
 			{   
+				sql="SET XACT_ABORT ON; BEGIN TRAN; "+xDeleteSql+"; "+sql+"; COMMIT TRAN;";
 				ff_database.ExecuteInsertCommand(sql);
 				DBUtil.WriteLog(Session["uid"].ToString(), Request.UserHostAddress,String.Format("增加[协同办公_图书明细]，图书名称='{0}'",txtBookName.Text));
 			}
