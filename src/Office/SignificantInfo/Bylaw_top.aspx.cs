@@ -138,7 +138,7 @@ namespace brametra.Office.SignificantInfo
 				{
 					theButton.Text = "搜索";
 					theButton.ImageUrl = "../../images/search.png" ;					
-					Session.Add("Bylaw","ShowAll") ;					
+					Session["Event"] = "ShowAll" ;					
 					JSUtil.SubmitForm(this,"parent.frames['frame_main'].Bylaw_main") ;
 				}
 			}
@@ -164,7 +164,7 @@ namespace brametra.Office.SignificantInfo
 				{
 					theButton.Text = "筛选";
 					theButton.ImageUrl = "../../images/filter.png" ;
-					Session.Add("Bylaw","ShowAll") ;
+					Session["Event"] = "ShowAll" ;
 					JSUtil.SubmitForm(this,"parent.frames['frame_main'].Bylaw_main") ;
 				}
 			}			
