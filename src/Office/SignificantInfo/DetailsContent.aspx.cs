@@ -37,10 +37,10 @@ namespace brametra.Office.SignificantInfo
 
 			if (theDataTable != null)
 			{
-				lbeSubject.Text = "<center>" + theDataTable.Rows[0]["主题"].ToString() + "<center>";
-				LbeTime.Text = theDataTable.Rows[0]["发生时间"].ToString();
-				LbeWriter.Text = theDataTable.Rows[0]["记录人"].ToString();
-				LbeContent.Text = "   " + theDataTable.Rows[0]["内容"].ToString();
+				lbeSubject.Text = "<center>" + HttpUtility.HtmlEncode(theDataTable.Rows[0]["主题"].ToString()) + "<center>";
+				LbeTime.Text = HttpUtility.HtmlEncode(theDataTable.Rows[0]["发生时间"].ToString());
+				LbeWriter.Text = HttpUtility.HtmlEncode(theDataTable.Rows[0]["记录人"].ToString());
+				LbeContent.Text = "   " + HttpUtility.HtmlEncode(theDataTable.Rows[0]["内容"].ToString());
 				switch(theDataTable.Rows[0]["密级程度"].ToString())
 				{
 					case "1":
