@@ -45,6 +45,7 @@ namespace brametra.Office.SignificantInfo
 					txtTime.Text = theDataTable.Rows[0]["发生时间"].ToString();
 					txtWriter.Text = theDataTable.Rows[0]["记录人"].ToString();
 					txtContent.Text = theDataTable.Rows[0]["内容"].ToString();
+					txtRemark.Text = theDataTable.Rows[0]["备注"].ToString();
 					ddlGrade.SelectedIndex = int.Parse(theDataTable.Rows[0]["密级程度"].ToString()) - 1;
 				}
 			}
