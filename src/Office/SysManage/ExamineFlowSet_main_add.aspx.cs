@@ -32,7 +32,8 @@ namespace brametra.Office.SysManage
 			//判断是否后否携带参数而且作出相应的改变
 			if(Request.QueryString["strNumber"] != null)
 			{
-				DropDownLoader(Request.QueryString["strNumber"].ToString());
+				if(!IsPostBack)
+					DropDownLoader(Request.QueryString["strNumber"].ToString());
 				this.ViewState["Number"]= Request.QueryString["strNumber"];
 			}
 
