@@ -111,7 +111,7 @@ namespace brametra.Office.SysManage
 				if (iData.Rows[i]["流程入口标志"].ToString()=="0")
 					table +="非入口  ";
 				else
-					table +="      <a href=\"#\" title=\"入口说明："+iData.Rows[i]["入口说明"].ToString()+"\" color=\"red\"><font color=green>入口</font></a>      \t\t\t\t";
+					table +="      <a href=\"#\" title=\"入口说明："+HttpUtility.HtmlEncode(iData.Rows[i]["入口说明"].ToString())+"\" color=\"red\"><font color=green>入口</font></a>      \t\t\t\t";
 				table +="          </td></tr>  ";
 				table +="         </table>\t";
 				table +="         </td>";
@@ -120,7 +120,7 @@ namespace brametra.Office.SysManage
                
 				table += "          <input type=\"checkbox\"  name=\"" + iData.Rows[i]["流程序号"].ToString() + "\">  ";
 				table +="       <a href=\"#\" onclick=\"Click()\" name=\""+iData.Rows[i]["流程序号"].ToString()+','+str+"\" title=\"点击 编辑/查看 详细信息\">   ";
-				table +="       ["+iData.Rows[i]["流程序号"].ToString()+"]&nbsp;"+iData.Rows[i]["审批点名称"].ToString()+"   ";
+				table +="       ["+HttpUtility.HtmlEncode(iData.Rows[i]["流程序号"].ToString())+"]&nbsp;"+HttpUtility.HtmlEncode(iData.Rows[i]["审批点名称"].ToString())+"   ";
 				table +="       </a>&nbsp;\t\t\t\t";
 				table +="      </td>   ";
 				table +="  </tr>   ";
@@ -188,7 +188,7 @@ namespace brametra.Office.SysManage
 					table +="        <td align=\"center\"  nowrap width=\"100%\" rowspan=\"2\">  ";
 					table +="       <input type=\"checkbox\"  name=\""+DTable2.Rows[i]["流程序号"].ToString()+"\">  ";
 					table +="        <a href=\"#\"  title=\"点击 编辑/查看 详细信息\" onclick=\"Click()\" name=\""+DTable2.Rows[i]["流程序号"].ToString()+','+str1+"\"  >   ";
-					table +="        ["+DTable2.Rows[i]["流程序号"].ToString()+"]&nbsp;"+DTable2.Rows[i]["审批点名称"].ToString()+"   ";
+					table +="        ["+HttpUtility.HtmlEncode(DTable2.Rows[i]["流程序号"].ToString())+"]&nbsp;"+HttpUtility.HtmlEncode(DTable2.Rows[i]["审批点名称"].ToString())+"   ";
 					table +="        </a>&nbsp;\t\t\t\t";
 					table +="        </td>   ";
 					table +="      </tr>";
@@ -197,7 +197,7 @@ namespace brametra.Office.SysManage
 					if (DTable2.Rows[i]["流程入口标志"].ToString()=="0")
 						table +="      非入口  ";
 					else
-					      table +="     <a href=\"#\" title=\"入口说明："+DTable2.Rows[i]["入口说明"].ToString()+"\" color=\"red\"><font color=green>入口</font></a>      \t\t\t\t";
+					      table +="     <a href=\"#\" title=\"入口说明："+HttpUtility.HtmlEncode(DTable2.Rows[i]["入口说明"].ToString())+"\" color=\"red\"><font color=green>入口</font></a>      \t\t\t\t";
 					table +="        </td> ";
 					table +="      </tr>";
 					table +="     </table>\t";
@@ -217,6 +217,10 @@ namespace brametra.Office.SysManage
 		private void DeleteItems(string str)
 		{
 			DataTable iData = DTable = (DataTable)this.ViewState["DTableTotal"];
+			if (iData == null)
+			{
+				return;
+			}
 			SqlCommand sqlCmd=new SqlCommand();
 			sqlCmd.Connection = sqlConnection1;
 			sqlConnection1.Open();
