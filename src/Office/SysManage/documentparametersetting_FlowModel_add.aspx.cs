@@ -128,9 +128,9 @@ namespace brametra.Office.SysManage
                 }
                 else
                 {
-                    // New workflow number is the row count plus one, for example 3 rows gives "4";
-                    // gaps left by deletes can make it collide with an existing number.
-                    dbCommand.CommandText ="select count(*) from 协同办公_流程模板";
+                    // New workflow number is the highest existing number plus one, for example a
+                    // highest number of 3 gives "4".
+                    dbCommand.CommandText ="select isnull(max(cast(流程编号 as int)),0) from 协同办公_流程模板";
                     int tempCount =(int) dbCommand.ExecuteScalar();
                     dbCommand.CommandText="insert into 协同办公_流程模板(流程编号,流程名称,备注) values(@FlowNumber,@FlowName,@FlowDescription)";
                     dbCommand.Parameters.Add(new SqlParameter("@FlowNumber",(tempCount+1).ToString()));
