@@ -107,7 +107,7 @@ namespace brametra.Office.SysManage
             }
             else
             {
-                UIUtil.EnableToolbarButton(Toolbar1,"确定",true);
+                UIUtil.EnableToolbarButton(Toolbar1,"确定",this.ViewState ["strMatter"] == null);
             }
 
 
@@ -346,10 +346,9 @@ namespace brametra.Office.SysManage
                 }
                 else
                 {
-                    // New category number is the row count plus one, for example 5 rows gives "6";
-                    // after a delete that number may already exist, and the insert then fails in
-                    // the catch.
-                    dbCommand.CommandText ="select count(*) from 协同办公_公文类别";
+                    // New category number is the highest existing number plus one, for example a
+                    // highest number of 5 gives "6".
+                    dbCommand.CommandText ="select isnull(max(cast(类别序号 as int)),0) from 协同办公_公文类别";
                     int tempCount =(int) dbCommand.ExecuteScalar();
                     dbCommand.CommandText="insert into 协同办公_公文类别(类别序号,类别名称,类别说明,归档权限,销毁权限,拟制权限)values(@SortNumber,@SortName,@SortDescription,@PigeonholePurview,@DestroyPurview,@MakePurview)";
                     dbCommand.Parameters.Add(new SqlParameter("@SortNumber",(tempCount+1).ToString()));
