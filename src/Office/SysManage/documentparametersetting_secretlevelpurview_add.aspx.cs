@@ -300,8 +300,8 @@ namespace brametra.Office.SysManage
                 }
                 else//新增加的
                 {
-                    sqlcommand1.CommandText = "select count(*) from 协同办公_密级权限";
-                    int maxcount = (Int32)sqlcommand1.ExecuteScalar();//取得当前数量		
+                    sqlcommand1.CommandText = "select isnull(max(cast(密级序号 as int)),0) from 协同办公_密级权限";
+                    int maxcount = (Int32)sqlcommand1.ExecuteScalar();//取得当前最大序号		
                     sqlcommand1.CommandText = "insert into 协同办公_密级权限(密级序号,密级级别,密级名称,阅读内容权限,查看标题权限,密级说明)values(@ID,@Level,@Name,@ContentPurview,@TitlePurview,@Description)";
                     sqlcommand1.Parameters.Add("@ID", (maxcount + 1).ToString());
                     sqlcommand1.Parameters.Add("@Level", int.Parse(DropDownList1.SelectedItem.Text.Trim()));
