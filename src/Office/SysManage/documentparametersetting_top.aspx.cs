@@ -22,6 +22,7 @@ namespace brametra.Office.SysManage
 		private void DealWithSecretLevelSetting()
 		{
 			ToolbarSecret.Visible = true;
+			ToolbarLogManagement.Visible = false;
 			ToolbarDocumentModel.Visible = false;
 			ToolbarFlowModel.Visible = false;
 			ToolbarDocumentSort.Visible = false;
@@ -49,6 +50,7 @@ namespace brametra.Office.SysManage
 		private void DealWithDocumentModelSetting()
 		{
 			ToolbarDocumentModel.Visible = true;
+			ToolbarLogManagement.Visible = false;
 			ToolbarSecret.Visible = false;
 			ToolbarFlowModel.Visible = false;
 			ToolbarDocumentSort.Visible = false;
@@ -76,6 +78,7 @@ namespace brametra.Office.SysManage
 		private void DealWithFlowModelSetting()
 		{
 			ToolbarFlowModel.Visible = true;
+			ToolbarLogManagement.Visible = false;
 			ToolbarSecret.Visible = false;
 			ToolbarDocumentModel.Visible = false;			
 			ToolbarDocumentSort.Visible = false;
@@ -103,6 +106,7 @@ namespace brametra.Office.SysManage
 		private void DealWithDocumentSortSetting()
 		{
 			ToolbarDocumentSort.Visible = true;
+			ToolbarLogManagement.Visible = false;
 			ToolbarSecret.Visible = false;
 			ToolbarDocumentModel.Visible = false;			
 			ToolbarFlowModel.Visible = false;
@@ -156,6 +160,7 @@ namespace brametra.Office.SysManage
 		private void DealWithTransactionDefineSetting()
 		{
 			ToolbarTransactionDefine.Visible = true;
+			ToolbarLogManagement.Visible = false;
 			ToolbarSecret.Visible = false;
 			ToolbarDocumentModel.Visible = false;			
 			ToolbarFlowModel.Visible = false;
