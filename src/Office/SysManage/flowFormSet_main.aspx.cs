@@ -128,6 +128,8 @@ namespace brametra.Office.SysManage
 			System.Data.SqlClient.SqlCommand cmd = new SqlCommand();
 			cmd.Connection = sqlConnection1;
 			sqlConnection1.Open();
+			SqlTransaction tran = sqlConnection1.BeginTransaction();
+			cmd.Transaction = tran;
       string FlowCardID=(string)ViewState["FlowCardID"];
         //生成更新源数据
 				string sql = "select 流程卡号,流程卡名,表单打印模块名称 "+
@@ -148,6 +150,7 @@ namespace brametra.Office.SysManage
 				catch(Exception e)
 				{
           JSUtil.Alert(this ,e.Message.ToString()); 
+					tran.Rollback();
 					sqlConnection1.Close();
 					return;
 				}  
@@ -167,10 +170,12 @@ namespace brametra.Office.SysManage
             catch(Exception e)
             {
               JSUtil.Alert(this,e.Message.ToString());
+              tran.Rollback();
               sqlConnection1.Close();
-              break;
+              return;
             }       
         }
+        tran.Commit();
         sqlConnection1.Close();
     }
 		private void InputTable(System.Data.DataTable DT)
@@ -213,7 +218,6 @@ namespace brametra.Office.SysManage
       DTable = (System.Data.DataTable)ViewState["DTable"];
       DBZenberia zenberia=new DBZenberia();   
 
-      sqlConnection1.Open();
       for(int i=0;i<DTable.Rows.Count;i++)
       {
         for(int j=0;j<DataGridPro1.theDataGrid.Columns.Count;j++)
@@ -264,6 +268,7 @@ namespace brametra.Office.SysManage
       if(DataGridPro1.SelectedItemCount == 0)                         //选择的行数
       {
         Session.Remove("DataGridSelection");
+        ViewState.Remove("RowNumID");
         return ;
       }			
       if(index==0)
