@@ -109,6 +109,8 @@ namespace brametra.Office.SysManage
 			cmd.Connection = sqlConnection1;
 			sqlConnection1 .Open(); 
       string FlowCardID=(string)ViewState["FlowCardID"];
+      SqlTransaction trans = sqlConnection1.BeginTransaction();
+      cmd.Transaction = trans;
 
       //生成更新源数据
 			//更新相应数据
@@ -130,6 +132,7 @@ namespace brametra.Office.SysManage
                     catch (Exception e)
                     {
                         JSUtil.Alert(this, e.Message.ToString());
+                        trans.Rollback();
                         sqlConnection1.Close();
                         return;
                     }
@@ -155,11 +158,13 @@ namespace brametra.Office.SysManage
 							catch(Exception e)
 							{
 								JSUtil.Alert(this,e.Message.ToString());
+								trans.Rollback();
 								sqlConnection1.Close();
 								return;              
 							}      
             }
 
+            trans.Commit();
             sqlConnection1.Close();
     }   
     private void DataGridPro_DelRow(string str)//删除列表某有行
