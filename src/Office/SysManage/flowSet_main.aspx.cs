@@ -219,7 +219,7 @@ namespace brametra.Office.SysManage
 					}
 					m_sqlCommand.Parameters.Clear();
 
-					string sql = " select 流程编号 from 协同办公_流程名称 where 流程名称='" + DTable.Rows[i]["流程名称"].ToString().Replace("'", "''")+ "' and 有附件否='" + DTable.Rows[i]["有附件否"].ToString().Replace("'", "''")+ "' and 流程类型='" + DTable.Rows[i]["流程类型"].ToString().Replace("'", "''") + "'  ";
+					string sql = " select 流程编号 from 协同办公_流程名称 where 流程名称='" + DTable.Rows[i]["流程名称"].ToString().Replace("'", "''")+ "' and 有附件否='" + DTable.Rows[i]["有附件否"].ToString().Replace("'", "''")+ "' and 流程类型='" + DTable.Rows[i]["流程类型"].ToString().Replace("'", "''") + "' order by 流程编号 desc ";
 
 					if(thisDB.theDataSet.Tables["流程名称12"]!=null) 
 					{
@@ -607,6 +607,10 @@ namespace brametra.Office.SysManage
 							string sql="";
 							sql=" select 协同办公_流程汇总.流程编号   from 协同办公_流程汇总  ";
 							sql=sql+" where 协同办公_流程汇总.流程编号=" + DTable.Rows[i]["流程编号"].ToString() + " ";
+							if(thisDB.theDataSet.Tables["流程汇总"]!=null)
+							{
+								thisDB.theDataSet.Tables["流程汇总"].Clear();
+							}
 							thisDB.ExecuteSelectCommand(sql, "流程汇总");  
 
 							DTable2 = thisDB.theDataSet.Tables["流程汇总"];
