@@ -112,8 +112,8 @@ namespace brametra.Office.SysManage
 							try
 							{
 							Save_Table();
-							// oldDTable is set to the new table just before the save, so the
-							// deletes use the current step numbers rather than the ones loaded.
+							// The deletes clear every step of the flow, so steps cut from the
+							// table do not stay beside the new ones.
 							this.ViewState["oldDTable"] = this.ViewState["DTable"];
 							Insert_button4_database((System.Data.DataTable)this.ViewState["DTable"],(System.Data.DataTable)this.ViewState["oldDTable"] );
 							JSUtil.CloseWindow(this);
@@ -165,7 +165,7 @@ namespace brametra.Office.SysManage
 
 		/// <summary>
 		/// Deletes every old step of the flow, then inserts the new ones, on one connection and
-		/// with no transaction; a failure partway shows an alert and leaves the steps half written.
+		/// in one transaction; a failure rolls back and is rethrown to the caller.
 		/// </summary>
 		private void Insert_button4_database(System.Data.DataTable newDTable,System.Data.DataTable oldDTable)
 		{		
@@ -181,10 +181,12 @@ namespace brametra.Office.SysManage
 			SqlCommand DBCommand = new SqlCommand();
 			DBCommand.Connection = sqlConnection1;
 			sqlConnection1.Open();
+			SqlTransaction trans = sqlConnection1.BeginTransaction();
+			DBCommand.Transaction = trans;
 
 			for(int j = 0 ; j < oldDTable.Rows.Count ; j++)
 			{
-				DBCommand.CommandText = "delete from 协同办公_步骤名称  where 流程编号=@FlowID   and  步骤编号=@StepID ";
+				DBCommand.CommandText = "delete from 协同办公_步骤名称  where 流程编号=@FlowID ";
 				DBCommand.Parameters.Clear();
 				DBCommand.Parameters.Add(new SqlParameter("@FlowID", values[1]));
 				DBCommand.Parameters.Add(new SqlParameter("@StepID", oldDTable.Rows[j]["步骤编号"]));
@@ -192,11 +194,11 @@ namespace brametra.Office.SysManage
 				{
 					DBCommand.ExecuteNonQuery();
 				}
-				catch(Exception mysl)
+				catch(Exception)
 				{
-					JSUtil.Alert(this,mysl.Message.ToString());
+					trans.Rollback();
 					sqlConnection1.Close();
-					return;
+					throw;
 				}
 			}
 			
@@ -218,14 +220,15 @@ namespace brametra.Office.SysManage
 				{
 					DBCommand.ExecuteNonQuery();
 				}
-				catch(Exception mysl)
+				catch(Exception)
 				{
-					JSUtil.Alert(this,mysl.Message.ToString());
+					trans.Rollback();
 					sqlConnection1.Close();
-					return;
+					throw;
 				}
 			}
 
+			trans.Commit();
 			sqlConnection1.Close();
 		}
 
