@@ -41,6 +41,19 @@ namespace brametra.Office.assistant.File
 		}
 		#endregion
 
+		private static string JsEscape(string s)
+		{
+			System.Text.StringBuilder sb = new System.Text.StringBuilder();
+			foreach(char c in s)
+			{
+				if(c == '\\' || c == '\'' || c == '"' || c == '<' || c == '>' || c == '&' || c < ' ' || c == '\u2028' || c == '\u2029')
+					sb.Append("\\u" + ((int)c).ToString("x4"));
+				else
+					sb.Append(c);
+			}
+			return sb.ToString();
+		}
+
 		private void f_toolbar1_ButtonClick(object sender, System.EventArgs e)
 		{
 			Microsoft.Web.UI.WebControls.ToolbarButton tb = (Microsoft.Web.UI.WebControls.ToolbarButton)sender;
@@ -59,7 +72,7 @@ namespace brametra.Office.assistant.File
 				}
 
 				this.f_Data.InsertNewFolder(this.txtFolderName.Text,Session["uid"].ToString());
-				JSUtil.ExecuteBlock(this,string.Format("window.returnValue='{0}'",this.txtFolderName.Text));
+				JSUtil.ExecuteBlock(this,string.Format("window.returnValue='{0}'",JsEscape(this.txtFolderName.Text)));
 				JSUtil.CloseWindow(this);
 			}
 
