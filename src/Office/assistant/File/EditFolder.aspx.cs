@@ -42,6 +42,19 @@ namespace brametra.Office.assistant.File
 			this.f_database.ExecuteModifyCommand(f_strSQL);
 		}
 
+		private static string EscapeJs(string s)
+		{
+			System.Text.StringBuilder sb = new System.Text.StringBuilder();
+			foreach(char c in s)
+			{
+				if(c < 0x20 || c == '\'' || c == '"' || c == '\\' || c == '<' || c == '>' || c == '&' || c == '\u2028' || c == '\u2029')
+					sb.Append("\\u" + ((int)c).ToString("x4"));
+				else
+					sb.Append(c);
+			}
+			return sb.ToString();
+		}
+
 		override protected void OnInit(EventArgs e)
 		{
 			// CODEGEN: 该调用是 ASP.NET Web 窗体设计器所必需的。
@@ -71,7 +84,7 @@ namespace brametra.Office.assistant.File
 					return;
 				}
 				this.UpdateFolder();
-				JSUtil.ExecuteBlock(this,string.Format("window.returnValue='{0}'",this.txtFolderName.Text));
+				JSUtil.ExecuteBlock(this,string.Format("window.returnValue='{0}'",EscapeJs(this.txtFolderName.Text)));
 				JSUtil.CloseWindow(this);
 			}
 
