@@ -89,9 +89,11 @@ namespace brametra.Office.assistant.File
 				if(DT.Rows[i][0].ToString() != "")
 				{
 					PhysicalDeleteFile(DT.Rows[i][0].ToString());
+					LogisticDeleteFile(DT.Rows[i][0].ToString());
 				}
-				LogisticDeleteFile(DT.Rows[i][0].ToString());
 			}
+			string sqlNoAttach = string.Format("DELETE FROM 协同办公_文件内容 WHERE 分类编号={0} AND (附件编号 IS NULL OR 附件编号='')",FolderNO);
+			f_database.ExecuteDeleteCommand(sqlNoAttach);
 		}
 		public void LogisticDeleteFile(string sAttachNO)
 		{
