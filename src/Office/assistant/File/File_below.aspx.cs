@@ -46,8 +46,8 @@ namespace brametra.Office.assistant.File
 				}
 				str+="  [右击下载]";
 
-				this.lbeAttach.Text = "<a target='_blank' title='请点击右键下载' href=/brametra/Office/AttachFolder/"
-					+dt.Rows[0]["附件编号"].ToString()+"/"+dt.Rows[0]["附件名称"].ToString()+">"+str+"</a>";
+				this.lbeAttach.Text = "<a target='_blank' title='请点击右键下载' href=\"" + HttpUtility.HtmlAttributeEncode(HttpUtility.UrlPathEncode("/brametra/Office/AttachFolder/"
+					+dt.Rows[0]["附件编号"].ToString()+"/"+dt.Rows[0]["附件名称"].ToString()))+"\">"+HttpUtility.HtmlEncode(str)+"</a>";
 				this.lbeAttach.Visible = true;
 			}
 			else
