@@ -77,6 +77,11 @@ namespace brametra.Office.assistant.File
 			switch(itemclicked.Text)
 			{
 				case "新建":
+					if(ViewState["FolderNO"] == null)
+					{
+						JSUtil.Alert(this,"请先选择文件夹！");
+						break;
+					}
 					f_open.OpenDialog(this,"Edit.aspx?sTitle=" + Server.UrlEncode("新建文件") + "&sSrc=NewFilePage.aspx&QueryPara=FolderNO=" + ViewState["FolderNO"].ToString(),380,260,"parent.frames['frame_main'].document.forms[0]");
 					break;
 				case "修改":
