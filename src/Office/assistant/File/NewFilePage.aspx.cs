@@ -87,7 +87,7 @@ namespace brametra.Office.assistant.File
 			string guidPath = guid.ToString().Replace("-","_");
 			string strFolder = Server.MapPath(Request.ApplicationPath)+"/Office/AttachFolder/" + guidPath;
 			System.IO.Directory.CreateDirectory(strFolder);
-			f_filename = inputAttach.PostedFile.FileName.Substring(inputAttach.PostedFile.FileName.LastIndexOf("\\")+1);
+			f_filename = System.IO.Path.GetFileName(inputAttach.PostedFile.FileName);
 			f_filename = f_filename.Trim();
 			string[] sName = f_filename.Split(' ');
 			string strAttachName = "";
@@ -106,6 +106,14 @@ namespace brametra.Office.assistant.File
 		#region 判断上传附件是否超出限制
 		private bool IspectAttachData()
 		{
+			string attachName = System.IO.Path.GetFileName(inputAttach.PostedFile.FileName).Trim().TrimEnd('.',' ');
+			string attachExt = System.IO.Path.GetExtension(attachName).ToLower();
+			string[] blockedExts = {".aspx",".asp",".ascx",".ashx",".asmx",".asa",".asax",".axd",".cdx",".cer",".config",".cs",".vb",".cshtml",".vbhtml",".svc",".soap",".rem",".shtml",".shtm",".stm",".idc",".htr",".php"};
+			if(attachName.IndexOf(':') >= 0 || Array.IndexOf(blockedExts,attachExt) >= 0)
+			{
+				JSUtil.Alert(this,"系统不允许上传此类型的文件！");
+				return false;
+			}
 			int inputAttachLength = inputAttach.PostedFile.ContentLength;
 			int iFileUploadMaxLength = int.Parse(System.Configuration.ConfigurationSettings.AppSettings["FileUploadMaxLength"].ToString());
 			if(inputAttachLength > iFileUploadMaxLength)
