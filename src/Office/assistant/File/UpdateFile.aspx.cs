@@ -73,7 +73,7 @@ namespace brametra.Office.assistant.File
 			// 查询语句
 			string UpdateString = "";
 			//获取上传文件名称（只取系统纯名）
-			string inputFileName = inputAttach.PostedFile.FileName.Substring(inputAttach.PostedFile.FileName.LastIndexOf("\\") + 1);
+			string inputFileName = System.IO.Path.GetFileName(inputAttach.PostedFile.FileName);
 			//去除文件名首尾空格
 			inputFileName = inputFileName.Trim();
 
@@ -121,6 +121,15 @@ namespace brametra.Office.assistant.File
 				return false;
 			}
 
+			string pureName = System.IO.Path.GetFileName(inputAttach.PostedFile.FileName).Trim().TrimEnd('.',' ');
+			string ext = System.IO.Path.GetExtension(pureName).ToLower();
+			string[] deniedExt = {".aspx",".asp",".asa",".asax",".ascx",".ashx",".asmx",".axd",".cer",".cdx",".config",".cs",".vb",".svc",".soap",".rem",".shtml",".shtm",".stm",".idc",".htr"};
+			if (pureName.IndexOf(':') >= 0 || Array.IndexOf(deniedExt, ext) >= 0)
+			{
+				JSUtil.Alert(this,"系统不允许上传此类型的文件！");
+				return false;
+			}
+
 			return true;
 		}
 
@@ -140,7 +149,7 @@ namespace brametra.Office.assistant.File
 					reName = reName.Substring(0,20) + "...";
 				} 
 
-				AttachLink.Text = "<a target='_blank' href=/brametra/Office/AttachFolder/"+ aftable.Rows[0]["附件编号"].ToString()+"/"+ aftable.Rows[0]["附件名称"].ToString() +">" + reName +"</a>";
+				AttachLink.Text = "<a target='_blank' href=\"/brametra/Office/AttachFolder/"+ Server.HtmlEncode(aftable.Rows[0]["附件编号"].ToString())+"/"+ Server.HtmlEncode(Server.UrlPathEncode(aftable.Rows[0]["附件名称"].ToString())) +"\">" + Server.HtmlEncode(reName) +"</a>";
 
 				txtAttachBrief.Text = aftable.Rows[0]["附件说明"].ToString();
 
