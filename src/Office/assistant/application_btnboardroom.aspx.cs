@@ -411,9 +411,12 @@ namespace brametra.Office.assistant
 				}
 			}
 
-			txtStartTime.Text = DTable1.Rows[0]["起始时间"].ToString();
-			txtEndTime.Text = DTable1.Rows[0]["结束时间"].ToString();
-			Remark.Text = DTable1.Rows[0]["备注"].ToString();
+			if(DTable1.Rows.Count >=1)
+			{
+				txtStartTime.Text = DTable1.Rows[0]["起始时间"].ToString();
+				txtEndTime.Text = DTable1.Rows[0]["结束时间"].ToString();
+				Remark.Text = DTable1.Rows[0]["备注"].ToString();
+			}
 			for(int i=0;i<DTable1.Rows.Count;i++)
 			{
 				strSql=string.Format("select * from 协同办公_会议室表 where 会议室编号='{0}' order by 会议室编号",
