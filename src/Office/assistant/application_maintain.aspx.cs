@@ -128,9 +128,9 @@ namespace brametra.Office.assistant
                 {
                     this.ViewState["File3"] = this.File3.PostedFile.FileName.Substring(File3.PostedFile.FileName.LastIndexOf("\\") + 1);
                 }
-				if( File1.PostedFile.FileName != ""
-					|| File2.PostedFile.FileName != ""
-					|| File3.PostedFile.FileName != "")
+				if( (File1.PostedFile != null && File1.PostedFile.FileName != "")
+					|| (File2.PostedFile != null && File2.PostedFile.FileName != "")
+					|| (File3.PostedFile != null && File3.PostedFile.FileName != ""))
 				{
 					this.B_SaveAttach();							
 				}	
@@ -423,14 +423,14 @@ namespace brametra.Office.assistant
 
             //进行插入操作
             SqlStre = " insert into 协同办公_车辆维修申请 (消息编号,申请序号,车辆序号,车号,报修日期,修理项目,维修费用,鉴定意见,鉴定人,鉴定日期,检测意见,检测人,检测日期) values ";
-            SqlStre += string.Format("({0},{1},{2},'{3}','{4}','{5}',{6},'{7}','{8}','{9}','{10}','{11}','{12}')",
+            SqlStre += string.Format("({0},{1},{2},'{3}','{4}','{5}','{6}','{7}','{8}','{9}','{10}','{11}','{12}')",
                 int.Parse(this.ViewState["消息编号"].ToString()),
                 int.Parse(this.ViewState["申请序号"].ToString()),
                 int.Parse(this.ViewState["车辆序号"].ToString()),
                 SqlText(this.DropDownList1.Items[this.DropDownList1.SelectedIndex].Text),
                 SqlText(this.txtReportDate.Text),
                 SqlText(this.txtRepair.Text),
-                int.Parse(this.txtRepairMoney.Text),
+                SqlText(this.txtRepairMoney.Text),
                 SqlText(this.txtAppraisalNotion.Text),
                 SqlText(this.txtAppriasal.Text),
                 SqlText(this.txtAppraisalDate.Text),
@@ -673,7 +673,7 @@ namespace brametra.Office.assistant
 						(FindControl("B_wang" + (i + 1).ToString()) as Label).Visible=true;
 						(FindControl("FuJian"+(i+1).ToString()) as Label).Visible=false;
 						(FindControl("B_wang"+(i+1).ToString()) as Label).Text = 
-							"<a  target ='_blank' title='请点击右键下载' href =/brametra/Office/AttachFolder/" + Fujian + "/" + Fujian1 + ">" + "已有附件"+(i+1)+"</a>";
+							"<a  target ='_blank' title='请点击右键下载' href=\"/brametra/Office/AttachFolder/" + Server.HtmlEncode(Fujian + "/" + Fujian1) + "\">" + "已有附件"+(i+1)+"</a>";
 						(FindControl("txtAnnex"+(i+1).ToString()) as TextBox).Text = DTable1.Rows[i]["说明"].ToString();
 						(FindControl("txtAnnex"+(i+1).ToString()) as TextBox).ReadOnly = true;						
 					}
@@ -749,7 +749,7 @@ namespace brametra.Office.assistant
 			if(this.txtNumber.Text ==  "1")
 			{
 				//判断显示的控件
-				if(!File1.Visible || File1.PostedFile == null)
+				if(!File1.Visible || File1.PostedFile == null || this.ViewState["File1"] == null)
 				{
 					return;
 				}
@@ -760,6 +760,7 @@ namespace brametra.Office.assistant
                 if (filelength > filemaxlength)
                 {
                     JSUtil.Alert(this, "您添加的附件太大");					
+                    return;
                 }
 				SaveAttach(File1,txtAnnex1,this.ViewState["File1"].ToString());
 				return;
@@ -772,9 +773,10 @@ namespace brametra.Office.assistant
 				if(filelength > filemaxlength)
 				{
 					JSUtil.Alert(this,"您添加的附件太大");
+					return;
 				}
-				SaveAttach(File1,txtAnnex1,this.ViewState["File1"].ToString());
-				SaveAttach(File2,txtAnnex2,this.ViewState["File2"].ToString());
+				SaveAttach(File1,txtAnnex1,(string)this.ViewState["File1"]);
+				SaveAttach(File2,txtAnnex2,(string)this.ViewState["File2"]);
 				return;
 			}
 			else if(this.txtNumber.Text == "3")
@@ -785,22 +787,38 @@ namespace brametra.Office.assistant
 				if(filelength > filemaxlength)
 				{
 					JSUtil.Alert(this,"您添加的附件太大");
+					return;
 				}
-				SaveAttach(File1,txtAnnex1,this.ViewState["File1"].ToString());
-				SaveAttach(File2,txtAnnex2,this.ViewState["File2"].ToString());
-				SaveAttach(File3,txtAnnex3,this.ViewState["File3"].ToString());
+				SaveAttach(File1,txtAnnex1,(string)this.ViewState["File1"]);
+				SaveAttach(File2,txtAnnex2,(string)this.ViewState["File2"]);
+				SaveAttach(File3,txtAnnex3,(string)this.ViewState["File3"]);
 			}
 		}
 
+		private static readonly string[] BlockedExtensions = { ".aspx", ".asp", ".ascx", ".ashx", ".asmx", ".asa", ".asax", ".axd", ".cer", ".cdx", ".config", ".cs", ".vb", ".cshtml", ".vbhtml", ".master", ".rem", ".soap", ".svc", ".shtml", ".shtm", ".stm", ".php", ".jsp" };
+
 		private void SaveAttach(HtmlInputFile inputFile,TextBox inputBox,string ss)
 		{
+			//未选择新文件的不保存
+			if(ss == null)
+			{
+				return;
+			}
+			//不允许保存服务器可执行的文件类型
+			string safeName = System.IO.Path.GetFileName(ss).Trim().TrimEnd('.', ' ');
+			if (safeName.IndexOf(':') >= 0
+				|| Array.IndexOf(BlockedExtensions, System.IO.Path.GetExtension(safeName).ToLower()) >= 0)
+			{
+				JSUtil.Alert(this, "不允许上传该类型的附件");
+				return;
+			}
 			//生成附件的目录
 			string strGUID = System.Guid.NewGuid().ToString().Replace("-","_");
 			string Path = "\\" + "brametra" + "\\" + "Office" + "\\" + "AttachFolder" + "\\" +strGUID + ""	;
 			Directory.CreateDirectory( Path );
 
 			//获得文件名
-			string FileName = ss;
+			string FileName = System.IO.Path.GetFileName(ss);
 			FileName = FileName.Trim();
 			string[] ww = FileName.Split(' ');
 			string aa = "";
