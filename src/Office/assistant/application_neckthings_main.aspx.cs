@@ -102,6 +102,7 @@ namespace brametra.Office.assistant
 					case "btnEditDel":   //删除表格表格行
 						if(1<DataGridPro1.theDataGrid.Items.Count)
 						{
+							DataGridPro_ToTable();   //将表格转换数据集
 							Delete_below();
 							DataGridPro_DeleteRow();
 							ShowAll(txtSelection.Text);
@@ -116,7 +117,11 @@ namespace brametra.Office.assistant
 						break;
 					case "AddSave": //点击添加表格保存到数据表W		
 						DataGridPro_ToTable();   //将表格转换数据集
-						InsertInto();
+						if (!InsertInto())
+						{
+							DataGridPro_Text();      //将表格显示内容加上边框
+							break;
+						}
 
 						//刷新top框架中的隐藏值
 						string ss = ((string[])Session["txtValue"])[0].ToString();
@@ -126,6 +131,11 @@ namespace brametra.Office.assistant
 						break;
 					case "EditSave":  //点击修改后保存表格到数据表W
 						DataGridPro_ToTable();   //将表格转换数据集
+						if (!ItemsExist())
+						{
+							DataGridPro_Text();      //将表格显示内容加上边框
+							break;
+						}
 						UpdateSet();
 
 						//刷新top框架中的隐藏值	
@@ -157,6 +167,23 @@ namespace brametra.Office.assistant
 			}
 		}
 		
+		//检查表格中的用品名称是否都在库存中
+		private bool ItemsExist()
+		{
+			for (int i=0;i<DataGridPro1.theDataGrid.Items.Count;i++)
+			{
+				string sql="select * from 协同办公_用品库存 where 用品名称='"+SqlStr(theDTable.Rows[i][1].ToString())+"'";
+				DBZenberia dbK=new DBZenberia();
+				dbK.ExecuteSelectCommand(sql,"协同办公_用品库存");
+				if(1>dbK.theDataSet.Tables["协同办公_用品库存"].Rows.Count)
+				{
+					JSUtil.Alert(this,"用品名称不存在！");
+					return false;
+				}
+			}
+			return true;
+		}
+
 		//转义SQL字符串中的单引号
 		private string SqlStr(string s)
 		{
@@ -188,7 +215,7 @@ namespace brametra.Office.assistant
 		{
 			//点击编辑后删除数据表
 			string strsql="delete from 协同办公_用品申请 where 申请序号='"+SqlStr(Session["Selection"].ToString())+"'";
-			strsql=strsql +" and 明细编号='"+ SqlStr(Session["SelectionW"].ToString()) +"'";
+			strsql=strsql +" and 明细编号='"+ SqlStr(((string[])Session["SelectionW"])[0]) +"'";
 			DBZenberia db=new DBZenberia();	
 			db.ExecuteSelectCommand(strsql,"协同办公_用品申请");			
 		}
@@ -339,6 +366,11 @@ namespace brametra.Office.assistant
 		//点击 "添加"按钮 - 保存表格数据
 		private bool InsertInto()
 		{
+
+			if (!ItemsExist())
+			{
+				return false;
+			}
 
 			//插入......
 			string sql="";
