@@ -305,7 +305,9 @@ namespace brametra.Office.assistant
                         "parent.frames[\"frame_main\"].bus",
                         "bus.aspx?Event=delete");
 				}
-				else if(TextBox2.Text.ToString()=="btnboardroom")
+				else if(TextBox2.Text.ToString()=="btnboardroom" || TextBox2.Text.ToString()=="takein" ||
+					TextBox2.Text.ToString()=="document" || TextBox2.Text.ToString()=="money" ||
+					TextBox2.Text.ToString()=="reimbursement")
 				{
 					JSUtil.SubmitForm(this,
                         "parent.frames[\"frame_main\"].bus",
