@@ -237,7 +237,7 @@ namespace brametra.Office.assistant
 			strCmd = strCmd + "  from  " + "协同办公_事务申请,协同办公_事务类别 ";
 			strCmd = strCmd + string.Format(@"where (填报人='{0}' or 申请人='{0}')", Session["uid"].ToString(),Session["uid"].ToString());
 			strCmd = strCmd + " and 协同办公_事务申请.类别=协同办公_事务类别.类别编号  ";
-			strCmd = strCmd + string.Format(" and 类别名称='{0}'",ViewState["用品名称"].ToString().Replace("'","''"));
+			strCmd = strCmd + string.Format(" and 类别名称='{0}'",Convert.ToString(ViewState["用品名称"]).Replace("'","''"));
 			strCmd = strCmd + "  and 审批否 ='0' and 登记否<>'Y'";
 			DBZenberia db=new DBZenberia();
 			
@@ -254,7 +254,7 @@ namespace brametra.Office.assistant
 			{
 				string  strCmd;
 				strCmd= " select 员工姓名,部门编号 from 基础信息_员工编号 ";
-				strCmd = strCmd + string.Format(" where 用户帐号 ='{0}'",Session["uid"].ToString());
+				strCmd = strCmd + string.Format(" where 用户帐号 ='{0}'",((TableRow)DataGridPro1.theDataGrid.Items[i]).Cells[2].Text.Replace("'","''"));
 				DBZenberia dj=new DBZenberia();
 				dj.ExecuteSelectCommand(strCmd,"基础信息_员工编号");
 				DTable = dj.theDataSet.Tables["基础信息_员工编号"];
@@ -296,7 +296,7 @@ namespace brametra.Office.assistant
 			cmd.CommandText = cmd.CommandText + string.Format(@"where (填报人='{0}' or 申请人='{0}')", Session["uid"].ToString(),Session["uid"].ToString());
 			cmd.CommandText = cmd.CommandText + " and 协同办公_事务申请.类别=协同办公_事务类别.类别编号  ";
 			cmd.CommandText = cmd.CommandText + string.Format(" and 类别名称='{0}'",ViewState["用品名称"].ToString().Replace("'","''"));
-			cmd.CommandText = cmd.CommandText + "  and 审批否 ='N' and 登记否<>'Y' ";
+			cmd.CommandText = cmd.CommandText + "  and 审批否 ='0' and 登记否<>'Y' ";
 			cmd.CommandText = cmd.CommandText + " and   " + Session["EventArg"].ToString();
 
 			string strCmdFind = cmd.CommandText;
@@ -353,7 +353,7 @@ namespace brametra.Office.assistant
 			cmd.CommandText = cmd.CommandText + string.Format(@"where (填报人='{0}' or 申请人='{0}')", Session["uid"].ToString(),Session["uid"].ToString());
 			cmd.CommandText = cmd.CommandText + " and 协同办公_事务申请.类别=协同办公_事务类别.类别编号  ";
 			cmd.CommandText = cmd.CommandText + string.Format(" and 类别名称='{0}'",ViewState["用品名称"].ToString().Replace("'","''"));
-			cmd.CommandText = cmd.CommandText + "  and 审批否 ='N' and 登记否<>'Y' ";
+			cmd.CommandText = cmd.CommandText + "  and 审批否 ='0' and 登记否<>'Y' ";
 			cmd.CommandText = cmd.CommandText + " and ( 申请序号 like '%" + strSearch +"%' or ";
 			cmd.CommandText = cmd.CommandText + " 类别名称 like '%" + strSearch +"%' or ";
 			cmd.CommandText = cmd.CommandText + " 填报人 like '%" + strSearch +"%' or ";
