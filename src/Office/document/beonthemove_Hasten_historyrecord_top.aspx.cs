@@ -43,6 +43,12 @@ namespace brametra.Office.document
 				switch(Session["Event"].ToString())
 				{				
 					case "Delete":
+						if(ViewState["SelectionNumber"] == null)
+						{
+							JSUtil.Alert(this,"请先选择要删除的催办记录");
+							Session["Event"] = "ShowAll";
+							break;
+						}
 						DeleteHistoryRecord(ViewState["SelectionNumber"].ToString());
 						Session["Event"] = "ShowAll";
 						JSUtil.SubmitForm(this,"parent.frames[\"frame_main\"].beonthemove_Hasten_historyrecord_main");
