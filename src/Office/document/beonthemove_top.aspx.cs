@@ -443,6 +443,12 @@ namespace brametra.Office.document
 						Session["Event"] = "ShowAll";
 						JSUtil.SubmitForm(this,"parent.frames[\"frame_main\"].beonthemove_main_workout");
 						break;
+
+					case "EnregisterDelete":
+						DeleteWorkOutRecord(this.ViewState["SelectionNumber"].ToString());
+						Session["Event"] = "ShowAll";
+						JSUtil.SubmitForm(this,"parent.frames[\"frame_main\"].beonthemove_main_enregister");
+						break;
 				}
 			}		
 
