@@ -115,7 +115,10 @@ namespace brametra.Office.publicInfo
 
 				if(int.Parse(mmm)<0)
 				{
-					ddd = (int.Parse(ddd)-1).ToString();
+					if(ddd!="")
+					{
+						ddd = (int.Parse(ddd)-1).ToString();
+					}
 					mmm = (int.Parse(mmm)+60).ToString();
 				}
 
@@ -159,6 +162,10 @@ namespace brametra.Office.publicInfo
 				PriceCmd+=" select  top 1 普快,普快卧铺 ";
 				}
 			}
+			if(PriceCmd=="")
+			{
+				return;
+			}
 			PriceCmd+="  FROM  协同办公_类别价格";
 			if(Session["DMeter"]==null)
 			{
@@ -169,6 +176,10 @@ namespace brametra.Office.publicInfo
 			theDB.ExecuteSelectCommand(PriceCmd,"仓储库存_平均成本");
 			theDTableda.Clear();
 			theDTableda=theDB.theDataSet.Tables["仓储库存_平均成本"];
+			if(theDTableda==null || theDTableda.Rows.Count==0)
+			{
+				return;
+			}
 
 			string str1=theDTableda.Rows[0][0].ToString();					//去卧同价
 			this.TextBox4.Text=str1.Substring(0,str1.IndexOf(","));		//无卧价格
