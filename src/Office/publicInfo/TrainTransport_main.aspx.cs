@@ -318,8 +318,12 @@ namespace brametra.Office.publicInfo
 				}
 				else
 				{
-					// Train-number search formats only the first row; it assumes the query
-					// returned at least one row, otherwise Items[0] throws.
+					// Train-number search formats only the first row; an empty result is left
+					// as it is.
+					if(DataGridPro1.theDataGrid.Items.Count==0)
+					{
+						return;
+					}
 					strSQl=((TableRow)DataGridPro1.theDataGrid.Items[0]).Cells[1].Text;
 					if(((TableRow)DataGridPro1.theDataGrid.Items[0]).Cells[1].Text.ToString().IndexOf(".")==-1)
 					{
