@@ -37,10 +37,22 @@ namespace brametra
             sContent+="<META HTTP-EQUIV=\"Content-Type\" CONTENT=\"text/html; charset=gb2312\">\n";
             sContent+="</HEAD>\n";
             sContent+="<frameset cols=\"*\" runat=\"server\">\n";
-            sContent+="<frame name=\"main\" src=\""+HttpUtility.HtmlAttributeEncode(UnquoteSrc(Request["szSrc"]))+"\">\n";
+            sContent+="<frame name=\"main\" src=\""+HttpUtility.HtmlAttributeEncode(SafeSrc(UnquoteSrc(Request["szSrc"])))+"\">\n";
             sContent+="</frameset>\n";
             sContent+="</HTML>\n";
             Response.Write(sContent);
+        }
+
+        private string SafeSrc(string sSrc)
+        {
+            Uri uri;
+            if (sSrc != null && Uri.TryCreate(Request.Url, sSrc.Trim(), out uri)
+                && (uri.Scheme == Uri.UriSchemeHttp || uri.Scheme == Uri.UriSchemeHttps)
+                && string.Equals(uri.Host, Request.Url.Host, StringComparison.OrdinalIgnoreCase))
+            {
+                return uri.AbsoluteUri;
+            }
+            return "";
         }
 
         private static string UnquoteSrc(string sSrc)
