@@ -164,7 +164,7 @@ namespace brametra.PlanManage.BomPlan
             if (sender.ToString() == "ToolbarButton - btnPrint")
             {
                 CrystalDecisions.CrystalReports.Engine.ReportDocument ReportDocument = new CrystalDecisions.CrystalReports.Engine.ReportDocument();
-                ReportDocument.Load(this.Request.ApplicationPath + "/PlanManage/BomPlan/CrystalReport1.rpt");
+                ReportDocument.Load(Server.MapPath(this.Request.ApplicationPath + "/PlanManage/BomPlan/CrystalReport1.rpt"));
                 if (RadioButtonList1.SelectedItem.Text.Equals("物料编号"))
                 {
                     // The range is appended to the formula already stored in the report file.
