@@ -58,14 +58,19 @@ namespace brametra.PlanManage.BomPlan
         #region 填充网格
         private void BindData()
         {
-            SqlConnection MyConnection = new SqlConnection(ConfigurationSettings.AppSettings["BrametraSqlConnectionString"]);
+            using (SqlConnection MyConnection = new SqlConnection(ConfigurationSettings.AppSettings["BrametraSqlConnectionString"]))
+            {
             MyConnection.Open();
             SqlCommand cmd = new SqlCommand("SELECT DISTINCT 预测单号 FROM 计划管理_供需主表 ORDER BY 预测单号", MyConnection);
 
             // CloseConnection closes the connection when the grid's reader is closed. DISTINCT
             // gives one row per forecast number, in sorted order.
-            this.DataGridPro1.DataSource = cmd.ExecuteReader(CommandBehavior.CloseConnection);
-            this.DataGridPro1.DataBind();	
+            using (SqlDataReader reader = cmd.ExecuteReader(CommandBehavior.CloseConnection))
+            {
+                this.DataGridPro1.DataSource = reader;
+                this.DataGridPro1.DataBind();
+            }
+            }
         }
         #endregion
 
