@@ -486,7 +486,9 @@ namespace brametra.PlanManage.BomPlan
 							//************添加预出货日、仓库编号、低位代码、计划员、类型等等*****************
 							DataRow[] nRow = theDataSet.Tables["物料档案_控制档案"].Select("物料编号='" + DR["物料编号"].ToString().Trim() + "'");
 							// A child part with no row in the control table leaves nRow empty, and
-							// this line throws.
+							// that child line is skipped.
+							if (nRow.Length == 0)
+								continue;
 							string TQ = nRow[0]["MRP提前期"].ToString();
 							DR["预出货日"] =DateWork(System.Convert.ToDateTime(DR["预完工日"]).AddDays(-double.Parse(TQ)));
 							DR["仓库编号"] = nRow[0]["缺省仓库"];
@@ -574,7 +576,9 @@ namespace brametra.PlanManage.BomPlan
 			DataRelation DR_Source_Parent = this.theDataSet.Relations.Add("R3",theDataSet.Tables["物料档案_控制档案"].Columns["物料编号"],theDataSet.Tables["计划管理_预测销售"].Columns["物料编号"],false);							
 			foreach (DataRow Row in this.theDataSet.Tables["计划管理_预测销售"].Rows)
 			{
-				RecursionLLC(0,Row["产品配制"].ToString(),Row.GetParentRow(DR_Source_Parent),DR_Parent,DR_Child);
+				DataRow pRow = Row.GetParentRow(DR_Source_Parent);
+				if (pRow != null)
+					RecursionLLC(0,Row["产品配制"].ToString(),pRow,DR_Parent,DR_Child);
 			}
 			//需求时间概念（主生产计划时间就定义为需求时间）
 			//剔除不同构成置层码为-1 物料数据行（剔除多余物料）
@@ -586,9 +590,13 @@ namespace brametra.PlanManage.BomPlan
 			//对该表的数据操作已经结束，保存
 			theDataSet.Tables["产品结构_结构文件"].AcceptChanges();
 			DataRow[] dRows = theDataSet.Tables["物料档案_控制档案"].Select("低层码<>-1","低层码 ASC");
-			// If no part has a low-level code, the method returns here without writing anything to
-			// the Application slot, so the page keeps polling.
-			if (dRows==null||dRows.Length<=0) return;
+			// If no part has a low-level code, the method writes a failure result to the
+			// Application slot and returns here.
+			if (dRows==null||dRows.Length<=0)
+			{
+				Application[uiReturnValueKey.ToString()]="false\n没有可计算的资料！";
+				return;
+			}
 			int MaxLevel = System.Convert.ToInt32(dRows[dRows.Length-1]["低层码"]);
 			// Levels are processed from 0 upward, so a part's demand has taken in every parent's
 			// explosion before the part itself is netted.
