@@ -980,7 +980,7 @@ namespace brametra.PlanManage.BomPlan
 				// Kc - Xq
 				double kc = System.Convert.ToDouble(Row["现有量"])-System.Convert.ToDouble(Row1["数量"]);
 				// if >= 0 供过于求 then 库存-需求为实际库存。 需求为0 ，说明本需求全部由现有库存满足
-				if(kc>0)
+				if(kc>=0)
 				{
 					Row["现有量"] = System.Math.Round(kc,4);
 					Row1["数量"]=0;
@@ -1014,9 +1014,9 @@ namespace brametra.PlanManage.BomPlan
 					Row1["预出货日"]=DateWork(KgDate).ToShortDateString();
 					// 计算子项需求
 					ArrayList tmpAL = (ArrayList)theStructHashtable[Mater];
-					// A material with no structure rows stops the loop here, so its later demand
-					// rows keep their gross quantity and original dates.
-					if(tmpAL==null)break;
+					// A material with no structure rows has no child demand to explode, so the
+					// loop moves on to its next demand row.
+					if(tmpAL==null)continue;
 					// 计算子项需求
 					for(int j=0;j<tmpAL.Count;j++)
 					{
