@@ -525,9 +525,10 @@ namespace brametra.PlanManage.MpsCount
 				catch
 				{
 				}
-				// This call has no effect; the exception text is discarded. The helpers have
-				// already shown their own alerts, and a bare throw produces no message of its own.
-				ex.ToString();
+				// The connection is closed and the failure is passed on to the caller. A failed
+				// read has already shown its error.
+				theSqlConnection.Close();
+				throw;
 			}
 			theSqlConnection.Close();
 
@@ -764,7 +765,7 @@ namespace brametra.PlanManage.MpsCount
 				// The item code and today's date are placed straight into the filter text, so a
 				// code containing a single quote breaks the expression. Type '6' demand is kept
 				// only from today on; every other type is kept whatever its date.
-				DataRow[] rows = (theDataSet.Tables["预测需求"]).Select(string.Format("物料编号='{0}' and (令单形态<>'6' OR (令单形态='6' AND 供需日期>='#{1}#'))", row["物料编号"].ToString(), DateTime.Today.ToShortDateString()));
+				DataRow[] rows = (theDataSet.Tables["预测需求"]).Select(string.Format("物料编号='{0}' and (令单形态<>'6' OR (令单形态='6' AND 供需日期>=#{1}#))", row["物料编号"].ToString(), DateTime.Today.ToString("yyyy-MM-dd")));
 				foreach (DataRow newRow in rows)
 				{
 					dTable.Rows.Add(newRow.ItemArray);
@@ -1334,9 +1335,16 @@ namespace brametra.PlanManage.MpsCount
 				// form "ToolbarButton - " followed by the button id.
 				case "ToolbarButton - btnCalculate":
 				{
-					// The three steps run in order whatever happens. A failed PrepareSpread does
-					// not stop Main or SaveData, and the success message is always shown.
-					PrepareSpread();
+					// A failed PrepareSpread stops the run before Main and SaveData.
+					try
+					{
+						PrepareSpread();
+					}
+					catch
+					{
+						JSUtil.Alert(this, "展开不成功!\n");
+						break;
+					}
 					Main();
 					SaveData();
 
