@@ -212,7 +212,7 @@ namespace brametra.PlanManage.MpsCount
                     report = new CrystalDecisions.CrystalReports.Engine.ReportDocument();
 					// The report is loaded from a path under the application root, not from the
 					// CrystalReport1 wrapper class.
-					report.Load(base.Request.ApplicationPath + "/PlanManage/MpsCount/CrystalReport1.rpt");
+					report.Load(Server.MapPath(base.Request.ApplicationPath + "/PlanManage/MpsCount/CrystalReport1.rpt"));
 					
 					switch (this.rdlChoose.SelectedItem.Text)
 					{
