@@ -167,7 +167,7 @@ namespace  brametra.PlanManage.MpsCount
 			{
 				case "ToolbarButton - btnConfirm":
 					report = new CrystalDecisions.CrystalReports.Engine.ReportDocument();
-					report.Load(base.Request.ApplicationPath + "/PlanManage/MpsCount/CrystalReport2.rpt");
+					report.Load(Server.MapPath("~/PlanManage/MpsCount/CrystalReport2.rpt"));
 
 					switch (this.RadioButtonList1.SelectedItem.Text)
 					{
