@@ -134,8 +134,8 @@ namespace brametra.PlanManage.MpsCount
 			myCommand.CommandText ="SELECT DISTINCT 计划管理_供需展开.预测单号 FROM 计划管理_供需展开 INNER JOIN 物料档案_控制档案 ON 计划管理_供需展开.物料编号 = 物料档案_控制档案.物料编号 INNER JOIN 物料档案_基本档案 ON 物料档案_控制档案.物料编号 = 物料档案_基本档案.物料编号 WHERE (物料档案_控制档案.计划方法='MPS') AND (计划管理_供需展开.令单形态 <> '6' OR 计划管理_供需展开.备注 IS NULL OR 计划管理_供需展开.备注 <> 'MRP' OR 计划管理_供需展开.净需求量 <> 0 ) AND (物料档案_控制档案.需求运算 is not null AND 物料档案_控制档案.需求运算 <> 'N' ) AND (计划管理_供需展开.令单形态 <> '6' OR (计划管理_供需展开.令单形态 = '6' and 计划管理_供需展开.供需日期 >= convert(datetime,convert(char(12),getdate(),101))) ) AND (计划管理_供需展开.预测单号 BETWEEN @startno AND @endno) ";
 
 		    
-			// The alert shows the error; a failed ExecuteReader leaves the opened connection
-			// unclosed by this method.
+			// The alert shows the error; the opened connection is closed when this method
+			// finishes, whether or not ExecuteReader succeeds.
 			try
 			{
 				DataGridPro1.DataSource=myCommand.ExecuteReader(System.Data.CommandBehavior.CloseConnection);
@@ -144,6 +144,10 @@ namespace brametra.PlanManage.MpsCount
 			catch(Exception err)
 			{
 				JSUtil.Alert(this, "取数据不成功!\n"+err.ToString());
+			}
+			finally
+			{
+				myConnection.Close();
 			}
 		}
 	
@@ -175,6 +179,10 @@ namespace brametra.PlanManage.MpsCount
 			catch(Exception err)
 			{
 				JSUtil.Alert(this, "取数据不成功!\n"+err.ToString());
+			}
+			finally
+			{
+				myConnection.Close();
 			}
 		}
 		#endregion
