@@ -79,6 +79,8 @@ namespace brametra.PlanManage.MpsCount
 						}
 						DisplayTxt2(_sessionvalue[1]);
 						BindDataGridPro2(_sessionvalue[1]);
+						DataGridPro1.Visible=false;
+						DataGridPro2.Visible=true;
 					break;
 	
 				}
