@@ -245,6 +245,8 @@ namespace brametra.PlanManage.MpsCount
 				case "ToolbarButton - btnConfirm":
 				{					
 					string[] lsRet = new String[3];					
+					if (!CheckInputDate())
+						break;
 					lsRet[0] = rdlChoose.SelectedItem.Text;
 					lsRet[1] = txtStart.Text.Trim();
 					lsRet[2] = txtEnd.Text.Trim();					
