@@ -31,8 +31,8 @@ namespace brametra.PlanManage.MpsManage
 		protected System.Web.UI.WebControls.DropDownList DropDownList1;
 
 		/// <summary>
-		/// One connection per page instance. CheckContent and InitDdl each open it and do not close
-		/// it.
+		/// One connection per page instance. CheckContent and InitDdl each open it and close it
+		/// when done.
 		/// </summary>
 		SqlConnection sqlConnection1 = new SqlConnection(System.Configuration.ConfigurationSettings.AppSettings["BrametraSqlConnectionString"]);
 		protected System.Web.UI.WebControls.DropDownList ddlDate;
@@ -171,6 +171,8 @@ namespace brametra.PlanManage.MpsManage
 			myCommand.Parameters.Add("@id",SqlDbType.NVarChar);
 			myCommand.Parameters["@id"].Value = this.txtStartId.Text.Trim();
 			this.sqlConnection1.Open();
+			try
+			{
 			dr = myCommand.ExecuteReader();
 			if(!dr.Read())
 			{
@@ -207,6 +209,11 @@ namespace brametra.PlanManage.MpsManage
 			{
 				dr.Close();
 			}
+			}
+			finally
+			{
+				this.sqlConnection1.Close();
+			}
 			Hashtable htCondition = new Hashtable(6);
 			htCondition["StartId"] = txtStartId.Text.Trim();
 			htCondition["EndID"] = this.txtEndId.Text.Trim();
@@ -232,6 +239,9 @@ namespace brametra.PlanManage.MpsManage
 			
 			myCommand.CommandText = "SELECT DISTINCT 上次MPS计算时间  FROM 物料档案_控制档案 WHERE 上次MPS计算时间 IS NOT NULL";
 			this.sqlConnection1.Open();
+			int i = 1;
+			try
+			{
 			try
 			{
 				dr = myCommand.ExecuteReader();
@@ -246,7 +256,7 @@ namespace brametra.PlanManage.MpsManage
 			this.ddlDate.Items.Add("请选择");
 			this.ddlDate.Items[0].Value = "";
 
-			int i = 1;
+			i = 1;
 			while(dr.Read())
 			{
 				theDate = Convert.ToDateTime(dr["上次MPS计算时间"]);
@@ -257,6 +267,11 @@ namespace brametra.PlanManage.MpsManage
 			}
 
 			dr.Close();
+			}
+			finally
+			{
+				this.sqlConnection1.Close();
+			}
 			// i is still 1 when no dates were read. The placeholder then says there is nothing to
 			// choose.
 			if(i == 1)
