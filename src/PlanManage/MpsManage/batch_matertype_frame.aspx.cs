@@ -166,6 +166,8 @@ namespace brametra.PlanManage.MpsManage {
 			// already, so a child read before its parent, or a length matching no level, is
 			// dropped.
 			iDepth=GetDepthofMine(newNode)-1;
+			if(iDepth<0)
+				return;
 			szParentID=newNode.NodeData.Substring(0,arrEncodeRule[iDepth][1]);
 			FindNodeByID(TreeView.Nodes[0],szParentID,ref theParentNode);
 			if(theParentNode!=null)
