@@ -202,7 +202,7 @@ namespace brametra.PlanManage.MpsManage{
 			try
 			{
 				// The relation has no constraint. GetParentRow returns null for a control row with
-				// no quantity row, and indexing that null row throws.
+				// no quantity row, and such a control row is skipped.
 				theDataSet.Relations.Add("Rls",theDataSet.Tables["物料档案_数量档案"].Columns["物料编号"],theDataSet.Tables["物料档案_控制档案"].Columns["物料编号"],false);
 			}
 			catch
@@ -213,7 +213,9 @@ namespace brametra.PlanManage.MpsManage{
 	
 			foreach(DataRow theRow in theDataSet.Tables["物料档案_控制档案"].Rows)
 			{
-				theRow.GetParentRow("Rls")["安全库存"]=Convert.ToDecimal(this.txtSafe.Text);
+				DataRow theParentRow=theRow.GetParentRow("Rls");
+				if(theParentRow!=null)
+					theParentRow["安全库存"]=Convert.ToDecimal(this.txtSafe.Text);
 			}
 				
 			SqlBuilder= new SqlCommandBuilder(theSqlDataAdapter);
