@@ -203,7 +203,7 @@ namespace brametra.PlanManage.MpsManage {
 			// depends on.
 			DataGridPro1.theDataGrid.Columns.AddAt(0, checkCol);
 
-			if(!IsPostBack){
+			if(!IsPostBack || Session["ShowFields"]==null){
 				Session.Remove("DataGridSelection");
 				Session.Remove("AllFields");
 				Session.Remove("ShowFields");
