@@ -1007,10 +1007,16 @@ namespace brametra.PlanManage.MpsManage
 				}
 			}
 
-			// The source rows are cleared once copied. Only "车间任务单" is used afterwards, so later
-			// lookups do not mix parent work orders with this material's own.
+			// The copied parent work orders and the structure rows are removed once copied, so
+			// later lookups do not mix parent work orders with this material's own.
+			foreach (DataRow drP in theDataSet.Tables["产品结构_结构文件"].Rows) 
+			{
+				foreach(DataRow drC in drP.GetChildRows("rlsID"))
+				{
+					theDataSet.Tables["生产控制_车间任务"].Rows.Remove(drC);
+				}
+			}
 			theDataSet.Tables["产品结构_结构文件"].Clear();
-			theDataSet.Tables["生产控制_车间任务"].Clear();
 		}
 
 		/// <summary>
