@@ -44,7 +44,7 @@ namespace brametra.PlanManage.MpsManage
                 JSUtil.Alert(this, "本网页没有得到物料编号，可能是没有点击记录行。请重新开始");
                 return;
             }
-            if (this.Session["mpsMaterID"] != null)
+            if ((this.Session["mpsMaterID"] != null)&&(this.ViewState["mpsMaterID"] == null))
             {
                 // The ID is copied into ViewState so later postbacks still find it after the
                 // session value changes or is dropped.
