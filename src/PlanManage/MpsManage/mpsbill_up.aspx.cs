@@ -50,7 +50,7 @@ namespace brametra.PlanManage.MpsManage
 
 		private void Page_Load(object sender, System.EventArgs e)
 		{
-			if ( (! IsPostBack) && (Session ["mpsMaterID"] == null))
+			if ( (ViewState ["mpsMaterID"] == null) && (Session ["mpsMaterID"] == null))
 			{
 				JSUtil.Alert(this, "本网页没有得到物料编号，可能是没有点击记录行。请重新开始");
 				return ;
