@@ -143,12 +143,17 @@ namespace brametra.PlanManage.MpsManage
 			try
 			{
 				// A DBNull on-hand value makes Convert throw InvalidCastException. If the item has
-				// no quantity row, indexing [0] throws instead and is not caught here.
+				// no quantity row, indexing [0] throws IndexOutOfRangeException, which is reported too.
 				dLib = System.Convert.ToDecimal(theDataSet.Tables["物料档案_数量档案"].Select(mudFilter)[0]["现有数量"]);
 			}
 			catch(System.InvalidCastException)
 			{
 				brametra.JSUtil.Alert(this,RowID["物料编号"].ToString()+"[现有数量]为空,是例外.请和系统.管理员联系.");
+				return -1;
+			}
+			catch(System.IndexOutOfRangeException)
+			{
+				brametra.JSUtil.Alert(this,RowID["物料编号"].ToString()+"[物料档案_数量档案]无记录,是例外.请和系统管理员联系.");
 				return -1;
 			}
 			//DataTable
@@ -219,7 +224,15 @@ namespace brametra.PlanManage.MpsManage
 			bool bIncPs=RowID["考虑安全库存"].ToString().ToLower().Equals("true");	
 			if (bIncPs)
 			{
-				dsrc = System.Convert.ToDecimal(theDataSet.Tables["物料档案_数量档案"].Select(mudFilter)[0]["安全库存"]);	
+				try
+				{
+					dsrc = System.Convert.ToDecimal(theDataSet.Tables["物料档案_数量档案"].Select(mudFilter)[0]["安全库存"]);
+				}
+				catch(System.InvalidCastException)
+				{
+					brametra.JSUtil.Alert(this,RowID["物料编号"].ToString()+"[安全库存]为空,是例外.请和系统管理员联系.");
+					return -1;
+				}
 			}
 		
 			
@@ -613,7 +626,7 @@ namespace brametra.PlanManage.MpsManage
 		{
 			decimal dRun = new decimal(0);
 			decimal dRest = new decimal(0);
-			for(int i=iDTF+1;i<=iPTF;i++)
+			for(int i=iDTF+1;i<=iPTF+1;i++)
 			{
 				dRun = System.Convert.ToDecimal(myTa.Rows[i-1]["未含订单"]);
 				//是否有剩余订单
@@ -659,7 +672,7 @@ namespace brametra.PlanManage.MpsManage
 			decimal dRest = new decimal(0);
 			for(int i=iDTF+1;i<=iPTF;i++)
 			{
-				dRun = System.Convert.ToDecimal(myTa.Rows[i-1]["未含订单"]);
+				dRun = System.Convert.ToDecimal(myTa.Rows[i]["未含订单"]);
 				//是否有剩余订单
 				if(dRun != 0)
 				{
@@ -712,7 +725,7 @@ namespace brametra.PlanManage.MpsManage
 		{
 			//计划管理_MPS预测
 			theSqlSelectCommand.CommandText ="select 物料编号,需求数量,需求日期 FROM 计划管理_MPS预测 "
-				+ "WHERE 需求日期 LIKE "+ "'% "+ DateTime.Today.Year +"%' ORDER BY 物料编号" ;
+				+ "WHERE (需求日期 LIKE "+ "'% "+ DateTime.Today.Year +"%' OR 需求日期 LIKE '% "+ (DateTime.Today.Year+1) +"%') ORDER BY 物料编号" ;
 			try
 			{
 				theSqlDataAdapter.Fill(theDataSet,"计划管理_MPS预测");
@@ -929,6 +942,8 @@ namespace brametra.PlanManage.MpsManage
 			theSqlConnection.Open();
 			try
 			{
+			try
+			{
 				theSqlDataAdapter.Fill(theDataSet,"计划管理_主生产计划");
 				theDataSet.Tables["计划管理_主生产计划"].PrimaryKey = new DataColumn[2] {theDataSet.Tables["计划管理_主生产计划"].Columns["物料编号"],theDataSet.Tables["计划管理_主生产计划"].Columns["需求日期"]};
 			}
@@ -1006,6 +1021,13 @@ namespace brametra.PlanManage.MpsManage
 			
 			theSqlConnection.Close();
 			return 0;
+			}
+			finally
+			{
+				if(dreader!=null && !dreader.IsClosed)
+					dreader.Close();
+				theSqlConnection.Close();
+			}
 
 		}
 		#endregion
