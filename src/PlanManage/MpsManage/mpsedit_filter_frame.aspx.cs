@@ -92,6 +92,8 @@ namespace brametra.PlanManage.MpsManage
 			String[] strarry;
 			
 			strarry = (String[])Session["AllFields"];
+			if(strarry == null)
+				return;
 
 			System.Web.UI.WebControls.ListItem litem =new System.Web.UI.WebControls.ListItem();
 
@@ -143,7 +145,7 @@ namespace brametra.PlanManage.MpsManage
 
                     if(ddlOperator.SelectedItem.Text == "包含")
 					{
-						fldvalue = "%" + FormatSpecialString(fldvalue)+"%";
+						fldvalue = "%" + FormatSpecialString(fldvalue.Replace("''","'")).Replace("'","''")+"%";
 					}
 					
 					if(!(Toolbar1.Items[0] as ToolbarButton).Enabled)
