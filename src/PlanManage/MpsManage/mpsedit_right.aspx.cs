@@ -47,7 +47,9 @@ namespace brametra.PlanManage.MpsManage
 				return;
 			}
 
-			ShowAll();		
+			string sEvent = Session["Event"] == null ? "" : Session["Event"].ToString();
+			if(sEvent != "ShowAll" && sEvent != "Search" && sEvent != "Filter")
+				ShowAll();
 			
 			//根据不同的event执行不同的操作
 			if(Session["Event"] != null)
@@ -274,6 +276,7 @@ namespace brametra.PlanManage.MpsManage
 			theDataSet.Tables["物料档案_控制档案"].Clear();
 			theDataSet.Tables["计划管理_主生产计划"].Clear();
 			theDataSet.Tables["物料档案_基本档案"].Clear();
+			dtErrMaterial.AcceptChanges();
 			theDataSet.Tables.Add(dtErrMaterial);
 		}
 		//显示搜索结果
@@ -527,6 +530,8 @@ namespace brametra.PlanManage.MpsManage
 			{
 				s_ShowFields = new String[] {"物料编号","物料名称","物料规格","物料序号","物料分类"}; //设定网格中的字段
 			}
+			if(s_ShowFields == null)
+				s_ShowFields = new String[] {"物料编号","物料名称","物料规格","物料序号","物料分类"}; //设定网格中的字段
 			// Bound columns are added in code and are not kept across postbacks, so they are
 			// rebuilt on every request during Init, before Load binds the data.
 			for(int i=0;i<s_ShowFields.Length;i++)
@@ -577,7 +582,7 @@ namespace brametra.PlanManage.MpsManage
 			sb.Replace("&", "[&]");
 			sb.Replace("|", "[|]");
 			sb.Replace("^", "[^]");
-			sb.Replace("'", "[']");
+			sb.Replace("'", "''");
 			sb.Replace("\"", "[\"]");
 			// These patterns match a literal backslash followed by a letter, not a control
 			// character, and run after backslash has already been bracketed.
