@@ -116,8 +116,11 @@ namespace brametra.PlanManage.MpsManage {
             SqlParameter parameter = cmd.Parameters.Add("@UserName", SqlDbType.NVarChar, 18);
             parameter.Value = Session["uid"].ToString();
             try{
-                DataGridPro1.DataSource = cmd.ExecuteReader(CommandBehavior.SequentialAccess);
+                SqlDataReader reader = cmd.ExecuteReader(CommandBehavior.SequentialAccess);
+                DataGridPro1.DataSource = reader;
                 DataGridPro1.DataBind();
+                reader.Close();
+                this.theSqlConnection.Close();
             }
             catch (Exception ex){
                 this.theSqlConnection.Close();
