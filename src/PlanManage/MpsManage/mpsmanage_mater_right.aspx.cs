@@ -90,7 +90,7 @@ namespace brametra.PlanManage.MpsManage
 		
 			// A search request from the search dialog rebuilds the grid on every load while
 			// "Event" stays "Search", because this page never clears that value.
-			if(Session["Event"] != null && Session["Event"].Equals("Search"))
+			if(IsPostBack && Session["Event"] != null && Session["Event"].Equals("Search"))
 			{
 				try{
 					ShowAll();
@@ -219,6 +219,7 @@ namespace brametra.PlanManage.MpsManage
 				if(theCheckBox.Checked)
 				{
 					aID = DataGridPro1.theDataGrid.Items[i].Cells[1].Text;
+					theCheckBox.Checked = false;
 					// When several boxes are checked, only the last checked row is kept.
 					Session.Add("materID",aID);			
 				}
