@@ -50,8 +50,11 @@ namespace brametra.PlanManage.MpsManage
 			}
 
 			// Copied to ViewState so the item loaded on first view is the one saved on postback.
-			ViewState.Add("mpsMaterID", Session["mpsMaterID"].ToString());
-			Label10.Text = Session["mpsMaterID"].ToString();
+			if(ViewState["mpsMaterID"] == null)
+			{
+				ViewState.Add("mpsMaterID", Session["mpsMaterID"].ToString());
+			}
+			Label10.Text = ViewState["mpsMaterID"].ToString();
 			Label10.ForeColor = Color.Red;
 			Label10.Font.Bold = true;
 			Label10.ToolTip = "您当前选中的物料编号是：" + Label10.Text.ToString();
@@ -147,12 +150,20 @@ namespace brametra.PlanManage.MpsManage
 				this.txtMax.Text = theData["最大订货量"].ToString();
 				this.txtMin.Text = theData["最小订货量"].ToString();
 			
-				((ListControl)ddlOver).Items.FindByValue(theData["超过时界算法"].ToString().Trim()).Selected = true;
+				ListItem overItem = ((ListControl)ddlOver).Items.FindByValue(theData["超过时界算法"].ToString().Trim());
+				if(overItem != null)
+				{
+					overItem.Selected = true;
+				}
 				// Column 3 is 车间订单消耗, read by position, so the SELECT column order must not
 				// change.
 				this.chkForecast.Checked = theData[3].ToString().ToUpper().Equals("TRUE");
 				this.chkSafe.Checked = theData["考虑安全库存"].ToString().ToUpper().Equals("TRUE");
-				((ListControl)ddlMethod).Items.FindByValue(theData["消耗算法"].ToString().Trim()).Selected = true;
+				ListItem methodItem = ((ListControl)ddlMethod).Items.FindByValue(theData["消耗算法"].ToString().Trim());
+				if(methodItem != null)
+				{
+					methodItem.Selected = true;
+				}
 
 				this.txtPre.Text = theData["MRP提前期"].ToString();
 				this.txtPlan.Text =	theData["计划时界"].ToString();
