@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Configuration;
+using System.Globalization;
 using System.Data;
 using System.Data.SqlClient;
 using System.Web;
@@ -221,11 +222,11 @@ namespace brametra.PlanManage.MpsManage
 		{
 			for(int i=1;i<model_dltMenu.Controls.Count;i++)
 			{
-				// Projected stock for week i is previous stock plus previous receipt plus this
+				// Projected stock for week i is previous stock plus this week's receipt plus this
 				// week's MPS minus this week's gross. Example: 50 + 20 + 0 - 80 = -10. Row 0 is
 				// the starting stock set by SetPRIOR, so the loop starts at 1.
 				decimal availNumber=decimal.Parse(((TextBox)model_dltMenu.Controls[i-1].FindControl("m_txtAvailue")).Text) + 
-					decimal.Parse(((TextBox)model_dltMenu.Controls[i-1].FindControl("m_txtReceipt")).Text) +
+					decimal.Parse(((TextBox)model_dltMenu.Controls[i].FindControl("m_txtReceipt")).Text) +
 					decimal.Parse(((TextBox)model_dltMenu.Controls[i].FindControl("m_txtMPS")).Text)-
 					decimal.Parse(((TextBox)model_dltMenu.Controls[i].FindControl("m_txtGross")).Text);
 
@@ -261,10 +262,10 @@ namespace brametra.PlanManage.MpsManage
 					if(orderBase!=0)
 					{
 						// The order of the limits matters. The minimum is applied first, the
-						// result is then rounded down to a whole multiple of the order base, and
+						// result is then rounded up to a whole multiple of the order base, and
 						// the maximum is applied last. Example: need 130, minimum 50, base 40
-						// gives Floor(130/40)*40 = 120, then a maximum of 100 cuts it to 100.
-						mpsNo = decimal.Floor(mpsNo/orderBase) * orderBase;
+						// gives Ceiling(130/40)*40 = 160, then a maximum of 100 cuts it to 100.
+						mpsNo = decimal.Ceiling(mpsNo/orderBase) * orderBase;
 					}
 
 					if(mpsNo>maxOrder)
@@ -280,7 +281,7 @@ namespace brametra.PlanManage.MpsManage
 					for(int j=1;j<model_dltMenu.Controls.Count;j++)
 					{
 						decimal availNumber1=decimal.Parse(((TextBox)model_dltMenu.Controls[j-1].FindControl("m_txtAvailue")).Text) + 
-							decimal.Parse(((TextBox)model_dltMenu.Controls[j-1].FindControl("m_txtReceipt")).Text) +
+							decimal.Parse(((TextBox)model_dltMenu.Controls[j].FindControl("m_txtReceipt")).Text) +
 							decimal.Parse(((TextBox)model_dltMenu.Controls[j].FindControl("m_txtMPS")).Text)-
 							decimal.Parse(((TextBox)model_dltMenu.Controls[j].FindControl("m_txtGross")).Text);
 
@@ -466,7 +467,7 @@ namespace brametra.PlanManage.MpsManage
 							{
 								resultTable.Rows[i]["未包含的订单"] = 0;
 								resultTable.Rows[i]["计算的需求"]   = Convert.ToDecimal(resultTable.Rows[i]["包含的订单"])+Convert.ToDecimal(resultTable.Rows[i]["未包含的订单"])+ Convert.ToDecimal(resultTable.Rows[i]["未消耗的预测"]);
-								j["未消耗的预测"]                  = Convert.ToDecimal(j["未消耗的预测"])- Convert.ToDecimal(resultTable.Rows[i]["包含的订单"]);
+								j["未消耗的预测"]                  = Convert.ToDecimal(j["未消耗的预测"])- noUse;
 								j["计算的需求"]                    = Convert.ToDecimal(j["包含的订单"])+Convert.ToDecimal(j["未包含的订单"])+ Convert.ToDecimal(j["未消耗的预测"]);
 								break;
 							}
@@ -565,7 +566,7 @@ namespace brametra.PlanManage.MpsManage
 							{
 								resultTable.Rows[i]["未包含的订单"] = 0;
 								resultTable.Rows[i]["计算的需求"]   = Convert.ToDecimal(resultTable.Rows[i]["包含的订单"])+Convert.ToDecimal(resultTable.Rows[i]["未包含的订单"])+ Convert.ToDecimal(resultTable.Rows[i]["未消耗的预测"]);
-								j["未消耗的预测"]                  = Convert.ToDecimal(j["未消耗的预测"])- Convert.ToDecimal(resultTable.Rows[i]["包含的订单"]);
+								j["未消耗的预测"]                  = Convert.ToDecimal(j["未消耗的预测"])- noUse;
 								j["计算的需求"]                    = Convert.ToDecimal(j["包含的订单"])+Convert.ToDecimal(j["未包含的订单"])+ Convert.ToDecimal(j["未消耗的预测"]);
 								break;
 							}
@@ -912,6 +913,7 @@ namespace brametra.PlanManage.MpsManage
 					for(int j=i+1;j<i+lotFixTime && j<model_dltMenu.Controls.Count;j++)
 					{
 						tempdata=tempdata+System.Convert.ToDecimal(((TextBox)model_dltMenu.Controls[j].FindControl("m_txtMPS")).Text);
+						((TextBox)model_dltMenu.Controls[j].FindControl("m_txtMPS")).Text="0";
 					}
 					((TextBox)model_dltMenu.Controls[i].FindControl("m_txtMPS")).Text=System.Convert.ToString(System.Convert.ToDecimal(((TextBox)model_dltMenu.Controls[i].FindControl("m_txtMPS")).Text)+tempdata);
 					i=i+lotFixTime-1;
@@ -1051,8 +1053,8 @@ namespace brametra.PlanManage.MpsManage
 			{ 
 				string thisfilter;
 
-				thisfilter="Convert(预发日期,'System.String') >= '"+ timeStart.ToShortDateString()+"'";
-				thisfilter=thisfilter+ "  and Convert(预发日期,'System.String') <= '" +timeEnd.ToShortDateString()+"'";
+				thisfilter="预发日期 >= #"+ timeStart.ToString("MM/dd/yyyy",CultureInfo.InvariantCulture)+"#";
+				thisfilter=thisfilter+ "  and 预发日期 < #" +timeEnd.AddDays(1).ToString("MM/dd/yyyy",CultureInfo.InvariantCulture)+"#";
 
 				DataRow[] dr;
 
@@ -1084,8 +1086,8 @@ namespace brametra.PlanManage.MpsManage
 				{ 
 					string thisfilter;
 
-					thisfilter="Convert(计划开工日期,'System.String') >= '"+ timeStart.ToShortDateString()+"'";
-					thisfilter=thisfilter+ "  and Convert(计划开工日期,'System.String') <= '" +timeEnd.ToShortDateString()+"'";
+					thisfilter="计划开工日期 >= #"+ timeStart.ToString("MM/dd/yyyy",CultureInfo.InvariantCulture)+"#";
+					thisfilter=thisfilter+ "  and 计划开工日期 < #" +timeEnd.AddDays(1).ToString("MM/dd/yyyy",CultureInfo.InvariantCulture)+"#";
 
 					DataRow[] dr;
 
@@ -1102,13 +1104,14 @@ namespace brametra.PlanManage.MpsManage
 		private decimal dReceiptNumber(DateTime timeStart,DateTime timeEnd)
 		{
 
-			// Receipts are summed from the status 3 task orders whose planned start falls in the
-			// week.
+			// Receipts are summed from the status 3 task orders of this item whose planned start
+			// falls in the week.
 			if(theDataSet.Tables["生产控制_车间任务单"]!=null && theDataSet.Tables["生产控制_车间任务单"].Rows.Count>0)
 			{
 				string thisfilter;
 				decimal preNumber=0;
 				thisfilter="计划开工日期 >= '"+ timeStart.ToShortDateString()+"' and 计划开工日期 <= '"+timeEnd.ToShortDateString()+"'";
+				thisfilter=thisfilter+" and 物料编号 = '"+ViewState["mpsMaterID"].ToString().Trim().Replace("'","''")+"'";
 
 				DataRow[] dr;
 				dr=theDataSet.Tables["生产控制_车间任务单"].Select(thisfilter,"计划开工日期");
