@@ -363,6 +363,7 @@ namespace brametra.PlanManage.MpsManage
 				if(Session["ShowFields"]==null)
 				{
 					JSUtil.Alert(this,"连SESSION都不能保存，计算机出现大问题");
+					return;
 				}
 			}
 			// Columns are added in Init on every request because columns added in code are not
