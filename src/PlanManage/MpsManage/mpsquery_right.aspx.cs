@@ -308,7 +308,7 @@ namespace brametra.PlanManage.MpsManage
 			strNew.Replace("&","[&]");
 			strNew.Replace("|","[|]");
 			strNew.Replace("^","[^]");
-			strNew.Replace("'","[']");
+			strNew.Replace("'","''");
 			strNew.Replace("\"","[\"]");
 			strNew.Replace("\\n","[\\n]");
 			strNew.Replace("\\t","[\\t]");
