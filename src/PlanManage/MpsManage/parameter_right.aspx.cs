@@ -267,7 +267,10 @@ namespace brametra.PlanManage.MpsManage
 
             // The log is written only when the control record changed at least one row.
             if (result <= 0)
+            {
+                sqlConnection1.Close();
                 return;
+            }
 
             // Single quotes are doubled so the item number stays inside the string literal.
             sqlCommand1.CommandText = "select 自动编号 from 物料档案_控制档案 where 物料编号='" + ViewState["DataGridSelection"].ToString().Trim().Replace("'","''") + "'";
