@@ -22,7 +22,7 @@ namespace brametra.PlanManage.MpsParameter
 				// The command travels to the frame03 page through the session, then that frame's
 				// form is submitted so it acts on it.
 				Session.Add("EventArgs_item01", "Delete");
-				JSUtil.ExecuteBlock(this, "time01.action=\"item01.aspx\"");
+				JSUtil.ExecuteBlock(this, "item01.action=\"item01.aspx\"");
 				JSUtil.SubmitForm(this, "top.frames['frame03'].item03");
 			}
 		}
