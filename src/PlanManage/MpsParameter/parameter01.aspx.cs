@@ -208,6 +208,7 @@ namespace brametra.PlanManage.MpsParameter
 			catch(Exception e)
 			{
 				JSUtil.Alert(this, "取数据不成功\n" + e.ToString());
+				theSqlConnection.Close();
 				return;
 			}
 			if(dr.Read())
@@ -227,6 +228,7 @@ namespace brametra.PlanManage.MpsParameter
 				
 			}
 			dr.Close();
+			theSqlConnection.Close();
 		}
 		
 		private void Save()
