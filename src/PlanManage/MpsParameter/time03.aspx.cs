@@ -164,6 +164,7 @@ namespace brametra.PlanManage.MpsParameter
 
 					case "Deletetime03":
 					{
+						Session["EventArgs_time01"] =null;
 						if(!DeleteData())
 						{
 							return;
