@@ -113,7 +113,7 @@ namespace brametra.PlanManage.MpsPrint
 					// This opens a parenthesized group that the checked supply types extend with "
 					// or" terms. The closing parenthesis comes at the start of the part range text
 					// further down.
-					myReportDocument.DataDefinition.RecordSelectionFormula+="AND ( not IsNull({物料档案_基本档案.购制}) ";
+					myReportDocument.DataDefinition.RecordSelectionFormula+="AND ( IsNull({物料档案_基本档案.购制}) ";
 					// FindByValue returns null when the list has no item with that value, so the
 					// null test has to come before Selected.
 					if (CheckBoxList1.Items.FindByValue("成品")!=null && CheckBoxList1.Items.FindByValue("成品").Selected)
