@@ -389,7 +389,7 @@ namespace brametra.PlanManage.MpsPrint
 						// The report is only loaded if the print table was filled. It is handed to
 						// the common print page through the session.
 						CrystalDecisions.CrystalReports.Engine.ReportDocument rd = new CrystalDecisions.CrystalReports.Engine.ReportDocument();
-						rd.Load(Request.ApplicationPath + "/PlanManage/MpsPrint/CrystalReport3.rpt");
+						rd.Load(Server.MapPath(Request.ApplicationPath + "/PlanManage/MpsPrint/CrystalReport3.rpt"));
 						Session["reportSource"] = rd;
 
 						Response.Redirect(UIUtil.GetCommonPagePath(Request)+"/Print/Default.htm");
