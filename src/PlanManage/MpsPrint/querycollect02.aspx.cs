@@ -161,6 +161,7 @@ namespace brametra.PlanManage.MpsPrint
 							txtType.Text = "成品";
 							break ; 
 						case "S" :
+						case "W" :
 							txtType.Text = "委外";
 							break ; 
 						case "M" :
