@@ -101,6 +101,10 @@ namespace brametra.PlanManage.MpsPrint
 				JSUtil.Alert(this,"取数据不成功!\n" + ex.ToString());
 				return;
 			}
+			finally
+			{
+				myConnection.Close();
+			}
 			SelectDataByTable(table);
 			DataGridPro1.DataSource = table;
 			DataGridPro1.DataBind();
