@@ -119,6 +119,8 @@ namespace brametra.PlanManage.MpsPrint
 				string flag;
 				if(((bool)this.ViewState["isTbcodeChanged"]) == true )
 				{
+					DeleteData(txtStartdate.Text);
+					txtStartdate.Text = GetStartDate(txtTbcode.Text);
 					flag = "Y";
 				}
 				else if(((bool)this.ViewState["isPartChanged"]) == true)
