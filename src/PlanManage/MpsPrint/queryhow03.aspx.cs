@@ -84,6 +84,8 @@ namespace brametra.PlanManage.MpsPrint
 			SqlCommand myCommand = 
 				new SqlCommand(null,myConnection);
 			myConnection.Open();
+			try
+			{
 			myAdapter.SelectCommand = myCommand;
 			myCommand.CommandText = "[pr_queryhow01]";
 			myCommand.CommandType = CommandType.StoredProcedure;
@@ -101,6 +103,11 @@ namespace brametra.PlanManage.MpsPrint
 			myCommand.Parameters["@v_qty"].Value = System.Decimal.Parse(qty);
 			myCommand.Parameters["@v_flag"].Value = flag;
 			myAdapter.Fill(table);
+			}
+			finally
+			{
+				myConnection.Close();
+			}
 			// Turns per-period accatp into a running total from row 1 on; values 3, 2, 5 become 3,
 			// 5, 10. This must run before the rename, which changes the column name.
 			for(int i=1;i<table.Rows.Count;i++)
