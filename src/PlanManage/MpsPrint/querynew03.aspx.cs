@@ -149,9 +149,8 @@ namespace brametra.PlanManage.MpsPrint
 				" AND (物料档案_控制档案.需求运算 <> 'N') "+
 				" AND (物料档案_基本档案.物料编号 BETWEEN @startpart AND @endpart) AND (物料档案_基本档案.购制 IN (@type1,@type2, @type3, @type4)) ";
 
-			// The date filter hangs off Status[4], the conflict box, not index 5, the box that
-			// unlocks the date field.
-			if(Status[4,1].Equals("true"))
+			// The date filter hangs off Status[5], the box that unlocks the date field.
+			if(Status[5,1].Equals("true"))
 			{
 				Cmd.Parameters.Add("@date",System.Data.SqlDbType.NVarChar,10);
 				Cmd.Parameters["@date"].Value=date;
