@@ -599,6 +599,7 @@ namespace brametra.PlanManage.MpsSource
 				JSUtil.Alert(this, "删除不成功!\n"+evtArgs.ToString());
 				return false;
 			}
+			myConnection.Close();
 			Session.Add("Version_create03",this.txtVersion.Text);
 			JSUtil.SubmitForm(this, "top.frames['frame02'].create02");	
 			VirtualBind();
