@@ -99,6 +99,7 @@ namespace brametra.PlanManage.MpsSource
 			tmpcol1.HeaderText="物料编号";
 			tmpcol1.ItemTemplate=new BoxColumn("物料编号");
 			DataGridPro1.theDataGrid.Columns.Add(tmpcol1);
+			DataGridPro1.theDataGrid.ItemDataBound += new System.Web.UI.WebControls.DataGridItemEventHandler(this.DataGridPro1_ItemDataBound);
 		}
 
 		private void DataGridPro1_ItemDataBound(object sender, System.Web.UI.WebControls.DataGridItemEventArgs e)
