@@ -190,10 +190,10 @@ namespace brametra.PlanManage.MpsSource
             SqlCommand myCommand = new SqlCommand(null,myConnection);
             myConnection.Open();
              
-			// nvarchar(9) here, while query03 sends a single material number as nvarchar(20);
-			// longer material numbers are cut only in this range.
-			myCommand.Parameters.Add("@startpart",SqlDbType.NVarChar,9);
-			myCommand.Parameters.Add("@endpart",SqlDbType.NVarChar,9);
+			// nvarchar sized from each value here, while query03 sends a single material number
+			// as nvarchar(20); the bounds are passed whole.
+			myCommand.Parameters.Add("@startpart",SqlDbType.NVarChar);
+			myCommand.Parameters.Add("@endpart",SqlDbType.NVarChar);
 			myCommand.Parameters["@startpart"].Value=startpart;
 			myCommand.Parameters["@endpart"].Value=endpart;
 			 
