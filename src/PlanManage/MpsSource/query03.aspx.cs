@@ -165,6 +165,7 @@ namespace brametra.PlanManage.MpsSource
 				JSUtil.Alert(this,"取数据不成功!\n"+ex.ToString());
 			}
 			
+			myConnection.Close();
             // Delivered quantity is computed as stock quantity minus returns, e.g. 80 shipped with
             // 5 returned gives 75.
             dt.Columns.Add("已交数量",System.Type.GetType("System.Single"),"库存数量 - 退货数量");
@@ -225,6 +226,7 @@ namespace brametra.PlanManage.MpsSource
 			{
 				JSUtil.Alert(this,"取数据不成功!\n"+ex.ToString());
 			}
+			myConnection.Close();
 			dt.Columns.Add("已交数量",System.Type.GetType("System.Single"),"库存数量 - 退货数量");
 			dt.Columns.Add("未交数量",System.Type.GetType("System.Single"),"销售订单数量 - 库存数量 + 退货数量");
 
@@ -279,6 +281,7 @@ namespace brametra.PlanManage.MpsSource
 			{
 				JSUtil.Alert(this,"取数据不成功!\n"+ex.ToString());
 			}
+			myConnection.Close();
 			dt.Columns.Add("已交数量",System.Type.GetType("System.Single"),"库存数量 - 退货数量");
 			dt.Columns.Add("未交数量",System.Type.GetType("System.Single"),"销售订单数量 - 库存数量 + 退货数量");
 
