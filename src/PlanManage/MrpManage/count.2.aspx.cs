@@ -280,45 +280,53 @@ namespace brametra.PlanManage.MrpManage
 			// The first procedure signals missing planning data with '0001'. The later ones signal
 			// bad supply or demand data with '0002'. Any other returned value lets preparation
 			// continue.
-			if(this.ExecCommandByStore("[pr_mrp20100_inv10100]").Equals("0001"))
+			if("0001".Equals(this.ExecCommandByStore("[pr_mrp20100_inv10100]")))
 			{
 				JSUtil.Alert(this, "无规划资料!");
+				theSqlConnection.Close();
 				return false;
 			}
 			
-			if(this.ExecCommandByStore("[pr_mrp20100_mom10200]").Equals("0002"))
+			if("0002".Equals(this.ExecCommandByStore("[pr_mrp20100_mom10200]")))
 			{
 				JSUtil.Alert(this, "供需资料错误!");
+				theSqlConnection.Close();
 				return false;
 			}			
-			if(this.ExecCommandByStore("[pr_mrp20100_pur10110]").Equals("0002"))
+			if("0002".Equals(this.ExecCommandByStore("[pr_mrp20100_pur10110]")))
 			{
 				JSUtil.Alert(this, "供需资料错误!");
+				theSqlConnection.Close();
 				return false;
 			}			
-			if(this.ExecCommandByStore("[pr_mrp20100_sub10100]").Equals("0002"))
+			if("0002".Equals(this.ExecCommandByStore("[pr_mrp20100_sub10100]")))
 			{
 				JSUtil.Alert(this, "供需资料错误!");
+				theSqlConnection.Close();
 				return false;
 			}
-			if(this.ExecOrd20111().Equals("0002"))
+			if("0002".Equals(this.ExecOrd20111()))
 			{
 				JSUtil.Alert(this, "供需资料错误!");
+				theSqlConnection.Close();
 				return false;
 			}
-			if(this.ExecCommandByStore("[pr_mrp20100_mom10320]").Equals("0002"))
+			if("0002".Equals(this.ExecCommandByStore("[pr_mrp20100_mom10320]")))
 			{
 				JSUtil.Alert(this, "供需资料错误!");
+				theSqlConnection.Close();
 				return false;
 			}			
-			if(this.ExecMps20100().Equals("0002"))
+			if("0002".Equals(this.ExecMps20100()))
 			{
 				JSUtil.Alert(this, "供需资料错误!");
+				theSqlConnection.Close();
 				return false;
 			}			
-			if(this.ExecMps10110().Equals("0002"))
+			if("0002".Equals(this.ExecMps10110()))
 			{
 				JSUtil.Alert(this, "供需资料错误!");
+				theSqlConnection.Close();
 				return false;
 			}			
 
@@ -374,9 +382,10 @@ namespace brametra.PlanManage.MrpManage
 
 			strSql=null;
 
-			if(this.ExecCommandByStore("[pr_mrp20100_bom10101]").Equals("0002"))
+			if("0002".Equals(this.ExecCommandByStore("[pr_mrp20100_bom10101]")))
 			{
 				JSUtil.Alert(this, "供需资料错误!");
+				theSqlConnection.Close();
 				return false;
 			}
 			strSql = "SELECT 父项编号, 子项编号, 产品配制, 使用数量, 生效日期, 失效日期, 结构批量 FROM 产品结构_结构计算 ";
@@ -409,7 +418,7 @@ namespace brametra.PlanManage.MrpManage
 
 				DataRow[] rows;
 				//预测需求复制
-				rows=theDataSet.Tables["预测需求"].Select(String.Format("物料编号='{0}' and (令单形态<>'6' OR (令单形态='6' AND 供需日期>='#{1}#'))",dStrPart["物料编号"].ToString(),DateTime.Today.ToShortDateString()));
+				rows=theDataSet.Tables["预测需求"].Select(String.Format("物料编号='{0}' and (令单形态<>'6' OR (令单形态='6' AND 供需日期>=#{1}#))",dStrPart["物料编号"].ToString(),DateTime.Today.ToShortDateString()));
 				foreach(DataRow dtempDem in rows)
 				{
 					tbdemand.Rows.Add(dtempDem.ItemArray);
