@@ -84,7 +84,7 @@ namespace brametra.PlanManage.MrpManage
 				// The report is left in Session under "reportSource" and the print page reads it
 				// after the redirect; nothing here closes or disposes it.
 				ReportDocument cryRpt = new ReportDocument();
-				cryRpt.Load(Request.ApplicationPath+@"/PlanManage/MrpManage/CrystalReport2.rpt");
+				cryRpt.Load(Server.MapPath(Request.ApplicationPath+@"/PlanManage/MrpManage/CrystalReport2.rpt"));
 				Session["reportSource"]=cryRpt;
 				// Response.Redirect ends the request by default, so the return after it is not
 				// reached.
