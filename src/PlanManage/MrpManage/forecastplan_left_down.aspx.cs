@@ -19,8 +19,11 @@ namespace brametra.PlanManage.MrpManage
 		
 		private void Page_Load(object sender, System.EventArgs e)
 		{
-			// This sets a fixed material ID on every load, so the null check below always passes.
-			Session.Add("mrpForecastID","20010-90010");
+			// This sets a fixed material ID only when none has been selected, so the null check below always passes.
+			if(Session["mrpForecastID"]==null)
+			{
+				Session.Add("mrpForecastID","20010-90010");
+			}
 			// 在此处放置用户代码以初始化页面
 			if(Session["mrpForecastID"]!=null)
 			{
