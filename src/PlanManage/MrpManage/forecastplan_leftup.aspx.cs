@@ -156,6 +156,8 @@ namespace brametra.PlanManage.MrpManage
 				txtType.Text=null;
 				JSUtil.Alert(this,"没有此物料,请重新输入");
 			}
+			dr.Close();
+			theSqlConnection.Close();
 		}
 	}
 }
