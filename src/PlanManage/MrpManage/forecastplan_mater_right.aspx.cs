@@ -54,6 +54,7 @@ namespace brametra.PlanManage.MrpManage
 				try
 				{
 					ShowAll();
+					Session.Remove("Event");
 				}
 				catch(Exception ecp)
 				{
@@ -302,9 +303,9 @@ namespace brametra.PlanManage.MrpManage
 			sb.Replace("&","[&]");
 			sb.Replace("|","[|]");
 			sb.Replace("^","[^]");
-			// Wrapping the single quote in brackets keeps it from closing the quoted pattern in
+			// Doubling the single quote keeps it from closing the quoted pattern in
 			// the filter.
-			sb.Replace("'","[']");
+			sb.Replace("'","''");
 			sb.Replace("\"","[\"]");
 			
 			// These match the two-character text backslash followed by n, t or r, not control
