@@ -547,9 +547,9 @@ namespace brametra.PlanManage.MrpManage
 
 			int iRecordsDeleted	= 0;
 			// Released rows (状态 = 3) are never deleted, even when selected. Each selected id adds
-			// "预测编号 = @ForecastIdN OR", and the closing "预测编号 IS NULL" ends the last OR. For two
+			// "预测编号 = @ForecastIdN OR", and the closing "1 = 0" ends the last OR. For two
 			// ids the text is: ... WHERE 状态 <> 3 AND ( 预测编号 = @ForecastId0 OR 预测编号 = @ForecastId1
-			// OR 预测编号 IS NULL).
+			// OR 1 = 0).
 			string strCommand = "DELETE FROM 计划管理_MRP预测 WHERE   状态 <> 3  AND (   ";
 			this.theSqlDeleteCommand.Parameters.Clear();
 			for(int i =0;i< ((string[])this.ViewState["mrpForecastSelection"]).Length;i++) 
@@ -560,7 +560,7 @@ namespace brametra.PlanManage.MrpManage
 				// empty id.
 				this.theSqlDeleteCommand.Parameters.Add(new SqlParameter("@ForecastId"+i.ToString(), strSelected == null ? "" : strSelected));
 			}
-			strCommand += " 预测编号 IS NULL";
+			strCommand += " 1 = 0";
 			this.theSqlDeleteCommand.CommandText = strCommand+")";
 			try
 			{
