@@ -164,15 +164,15 @@ namespace brametra.PlanManage.MrpManage {
 		}
 
 		private void DataGridPro1_ItemDataBound(object sender, DataGridItemEventArgs e) {
-			switch(((TableRow)e.Item).Cells[7].Text.Trim()) {
+			switch(((TableRow)e.Item).Cells[8].Text.Trim()) {
 				case "1":
-					((TableRow)e.Item).Cells[7].Text="未确定";
+					((TableRow)e.Item).Cells[8].Text="未确定";
 					break;
 				case "2":
-					((TableRow)e.Item).Cells[7].Text="确定";
+					((TableRow)e.Item).Cells[8].Text="确定";
 					break;
 				case "3":
-					((TableRow)e.Item).Cells[7].Text="下达";
+					((TableRow)e.Item).Cells[8].Text="下达";
 					break;
 			}
 		}
