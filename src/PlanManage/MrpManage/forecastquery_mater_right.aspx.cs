@@ -97,9 +97,9 @@ namespace brametra.PlanManage.MrpManage
 				}
 			}
 
-			// The search flag is not removed here, so every load rebinds the grid while it stays
-			// set.
-			if(Session["forecastqueryEvent"]!=null && Session["forecastqueryEvent"].Equals("Search"))
+			// The search flag is not removed here, so every postback rebinds the grid while it
+			// stays set.
+			if(Page.IsPostBack && Session["forecastqueryEvent"]!=null && Session["forecastqueryEvent"].Equals("Search"))
 			{
 				try
 				{					
@@ -257,8 +257,8 @@ namespace brametra.PlanManage.MrpManage
 		}
 
 		/// <summary>
-		/// Every checked row overwrites the same key, so with several boxes checked the last one in
-		/// grid order wins.
+		/// A checked row's code goes to the session key and its box is cleared, so the row ticked
+		/// last is the one that counts, whatever its place in the grid.
 		/// </summary>
 		private void CheckBoxEventClick()
 		{
@@ -272,6 +272,7 @@ namespace brametra.PlanManage.MrpManage
 					// inserted at index 0.
 					string strID=((TableRow)DataGridPro1.theDataGrid.Items[i]).Cells[1].Text;
 					Session.Add("forecastquery_materID",strID);
+					theCheckBox.Checked=false;
 				}
 			}
 		}
@@ -304,7 +305,7 @@ namespace brametra.PlanManage.MrpManage
 			s.Replace("&","[&]");
 			s.Replace("|","[|]");
 			s.Replace("^","[^]");
-			s.Replace("'","[']");
+			s.Replace("'","''");
 			s.Replace("\"","[\"]");
 			s.Replace("\\n","[\\n]");
 			s.Replace("\\t","[\\t]");
