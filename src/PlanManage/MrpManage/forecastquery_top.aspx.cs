@@ -259,7 +259,7 @@ namespace brametra.PlanManage.MrpManage
             // only marks them, and the enumeration stays valid.
             foreach(DataRow theRow in theDataSet.Tables["计划管理_MRP预测"].Rows)
             {
-                if( !this.BlurCompare(txtConfect.Text.TrimEnd(','), theRow["产品配制"].ToString()) )
+                if( txtConfect.Text.TrimEnd(',').Trim()!="" && !this.BlurCompare(txtConfect.Text.TrimEnd(','), theRow["产品配制"].ToString()) )
                 {
                     theRow.Delete();
                 }
@@ -271,21 +271,21 @@ namespace brametra.PlanManage.MrpManage
         }
 
         /// <summary>
-        /// Status codes 1 to 3 are shown as labels in Cells[5], and any other value is left as it
+        /// Status codes 1 to 3 are shown as labels in Cells[7], and any other value is left as it
         /// is.
         /// </summary>
         private void DataGridPro1_ItemDataBound(object sender,System.Web.UI.WebControls.DataGridItemEventArgs e)
         {
-            switch(e.Item.Cells[5].Text.Trim())
+            switch(e.Item.Cells[7].Text.Trim())
             {
                 case "1":
-                    e.Item.Cells[5].Text="未确定";
+                    e.Item.Cells[7].Text="未确定";
                     break;
                 case "2":
-                    e.Item.Cells[5].Text="确定";
+                    e.Item.Cells[7].Text="确定";
                     break;
                 case "3":
-                    e.Item.Cells[5].Text="下达";
+                    e.Item.Cells[7].Text="下达";
                     break;
                 default:
                     break;
