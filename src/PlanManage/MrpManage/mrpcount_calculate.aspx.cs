@@ -255,6 +255,7 @@ namespace brametra.PlanManage.MrpManage
 					LLC += 1;
 					/*--根据上一级的计算重新给散列表元素赋值并保存父级节点--*/			
 					Data["需求日期"] = NewRow["需求日期"].ToString();
+					string strParentNeed = Data["需求数量"].ToString();
 					// The netted quantity becomes the demand passed to the next level down.
 					Data["需求数量"] = NewRow["毛需求"].ToString();
 					if (ItemRow.GetParentRow(cR).GetChildRows(pR).Length > 0)
@@ -262,7 +263,7 @@ namespace brametra.PlanManage.MrpManage
 						/*----如得到ItemRow有下级，递归调用自身函数----*/
 						RecursionLLC(LLC,Data,Table,ItemRow.GetParentRow(cR),pR,cR);
 						/*-------恢复上级计算的物料需求量-------*/
-						Data["需求数量"] = System.Convert.ToString(System.Convert.ToDecimal(NewRow["毛需求"]) / System.Convert.ToDecimal(ItemRow["构成数量"]));
+						Data["需求数量"] = strParentNeed;
 						Data["需求日期"] = System.Convert.ToDateTime(NewRow["需求日期"]).AddDays(System.Convert.ToDouble(ItemRow["MRP提前期"])).ToShortDateString();
 						LLC -= 1;
 					}
@@ -270,7 +271,7 @@ namespace brametra.PlanManage.MrpManage
 					else
 					{
 						/*-------恢复上级计算的物料需求量-------*/
-						Data["需求数量"] = System.Convert.ToString(System.Convert.ToDecimal(NewRow["毛需求"]) / System.Convert.ToDecimal(ItemRow["构成数量"]));
+						Data["需求数量"] = strParentNeed;
 						Data["需求日期"] = System.Convert.ToDateTime(NewRow["需求日期"]).AddDays(System.Convert.ToDouble(ItemRow["MRP提前期"])).ToShortDateString();
 						LLC -= 1;
 					}
