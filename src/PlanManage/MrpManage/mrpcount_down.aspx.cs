@@ -361,9 +361,9 @@ namespace brametra.PlanManage.MrpManage
 						{
 							JSUtil.Alert(this,"数据不一致,请和系统管理员联系\n[物料档案_控制档案]不存在行\n" + newrow["物料编号"].ToString());
 						}
-						// The child's own configuration string is used to filter the next level
+						// The product's configuration string is used to filter the next level
 						// down.
-						MrpCalculate(r.GetParentRow(cRls),r["产品配制"].ToString(),System.Convert.ToDecimal(newrow["需求数量"]),System.Convert.ToDateTime(newrow["开工日期"]),Table,pRls,cRls);
+						MrpCalculate(r.GetParentRow(cRls),strConfect,System.Convert.ToDecimal(newrow["需求数量"]),System.Convert.ToDateTime(newrow["开工日期"]),Table,pRls,cRls);
 					}
 				}
 			}
