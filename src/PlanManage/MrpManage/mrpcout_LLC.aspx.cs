@@ -299,10 +299,9 @@ namespace brametra.PlanManage.MrpManage
 
             foreach (DataRow Row in myRows)
 			{
-				// strFilter is null at first, so the first row always passes. The stored value is
-				// trimmed but the field is not, so a parent code with trailing spaces never equals
-				// it and gets a self row for every child.
-				if(!Row["父项编号"].Equals(strFilter))
+				// strFilter is null at first, so the first row always passes. The field is trimmed
+				// like the stored value, so trailing spaces do not split one parent.
+				if(!Row["父项编号"].ToString().Trim().Equals(strFilter))
 				{
 					strFilter=Row["父项编号"].ToString().Trim();
 					newRow=theDataSet.Tables["产品结构_结构文件"].NewRow();
