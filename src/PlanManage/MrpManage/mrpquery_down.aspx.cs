@@ -127,12 +127,25 @@ namespace brametra.PlanManage.MrpManage
 				JSUtil.Alert(this,"Sorry ,Please try again");
 				return;
 			}
-			myConnection.Open();//打开数据库连接
-			//为Command准备序列
-			myCommand.CommandText = SqlCommandText;
-			// CloseConnection closes the connection when the reader is closed.
-			DataGridPro1.DataSource = myCommand.ExecuteReader(CommandBehavior.CloseConnection);
-            DataGridPro1.DataBind();
+			SqlDataReader myReader = null;
+			try
+			{
+				myConnection.Open();//打开数据库连接
+				//为Command准备序列
+				myCommand.CommandText = SqlCommandText;
+				// CloseConnection closes the connection when the reader is closed.
+				myReader = myCommand.ExecuteReader(CommandBehavior.CloseConnection);
+				DataGridPro1.DataSource = myReader;
+				DataGridPro1.DataBind();
+			}
+			finally
+			{
+				if (myReader != null)
+				{
+					myReader.Close();
+				}
+				myConnection.Close();
+			}
 		}
 		#endregion
        
