@@ -142,7 +142,7 @@ namespace brametra.PlanManage.MrpManage
                 // '' bound.
                 case "ToolbarButton - btnPrint":
                     CrystalDecisions.CrystalReports.Engine.ReportDocument reportsource=new CrystalDecisions.CrystalReports.Engine.ReportDocument();
-                    reportsource.Load(Request.ApplicationPath+"/PlanManage/MrpManage/CrystalReport1.rpt");
+                    reportsource.Load(Server.MapPath(Request.ApplicationPath+"/PlanManage/MrpManage/CrystalReport1.rpt"));
                     if(this.RadioButtonList1.SelectedItem.Text.Equals("物料编号"))
                     {
                         reportsource.DataDefinition.RecordSelectionFormula=reportsource.DataDefinition.RecordSelectionFormula+"{计划管理_供需展开.物料编号}>='"+this.txtStart.Text.Trim().Replace("'","''")+"' AND {计划管理_供需展开.物料编号}<='"+this.txtEnd.Text.Trim().Replace("'","''")+"'";
