@@ -117,8 +117,12 @@ namespace brametra.PlanManage.MrpManage
                         }
                     }
                     sWhere=sWhere.TrimEnd('O','R');
+                    if (sWhere.Length > 0)
+                    {
+                        sWhere = "(" + sWhere + ") AND";
+                    }
                     // Only rows whose MPS件 is 'N' are printed.
-                    sWhere=sWhere+" AND {计划管理_供需展开.MPS件}='N' ";
+                    sWhere=sWhere+" {计划管理_供需展开.MPS件}='N' ";
                     if (CheckBox1.Checked == true)
                     {
                         try
@@ -142,7 +146,7 @@ namespace brametra.PlanManage.MrpManage
                     // The report is passed to the shared print page through Session, the same way
                     // print01 does it.
                     CrystalDecisions.CrystalReports.Engine.ReportDocument reportsource2 = new CrystalDecisions.CrystalReports.Engine.ReportDocument();
-                    reportsource2.Load(Request.ApplicationPath + "/PlanManage/MrpManage/CrystalReport5.rpt");
+                    reportsource2.Load(Server.MapPath(Request.ApplicationPath + "/PlanManage/MrpManage/CrystalReport5.rpt"));
                     reportsource2.DataDefinition.RecordSelectionFormula = reportsource2.DataDefinition.RecordSelectionFormula + sWhere;
                     Session["reportSource"] = reportsource2;
                     Response.Redirect(UIUtil.GetCommonPagePath(Request)+"/Print/Default.htm");
