@@ -134,7 +134,7 @@ namespace brametra.PlanManage.MrpManage
 				//用rpt			
 				//先编写rpt,再打印	
 				CrystalDecisions.CrystalReports.Engine.ReportDocument rpt = new ReportDocument();
-				rpt.Load(Request.ApplicationPath + "/PlanManage/MrpManage/CrystalReport5.rpt");
+				rpt.Load(Server.MapPath(Request.ApplicationPath + "/PlanManage/MrpManage/CrystalReport5.rpt"));
 				// The filter is appended to whatever selection formula the report file already
 				// holds.
 				rpt.DataDefinition.RecordSelectionFormula += sql0 ;
