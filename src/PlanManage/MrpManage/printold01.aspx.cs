@@ -124,7 +124,7 @@ namespace brametra.PlanManage.MrpManage
 				//用rpt
 				//先编写rpt,再打印
 				CrystalDecisions.CrystalReports.Engine.ReportDocument rpt = new ReportDocument();
-				rpt.Load(Request.ApplicationPath + "/PlanManage/MrpManage/CrystalReport4.rpt");
+				rpt.Load(Server.MapPath(Request.ApplicationPath + "/PlanManage/MrpManage/CrystalReport4.rpt"));
 				CrystalDecisions.CrystalReports.Engine.DataDefinition EE=rpt.DataDefinition;
 				string sql=EE.RecordSelectionFormula;
 				// The existing formula is prefixed as is, with no joining operator. Empty boxes
