@@ -118,7 +118,7 @@ namespace brametra.PlanManage.MrpManage
 											 OR a.备注 <> 'MRP' 
 											 OR a.净需求量 <> 0  ) 
 											 AND ( a.令单形态 <> '6' 
-											 OR a.令单形态 = '7')) 
+											 OR a.令单形态 = '6')) 
 											 ORDER BY a.预测单号 ASC ";
 
 			SqlCommand cmd =new SqlCommand(sTextSQL,conn);
