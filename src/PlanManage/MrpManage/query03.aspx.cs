@@ -290,8 +290,10 @@ namespace brametra.PlanManage.MrpManage
 			foreach(DataRow dr in dtset.Rows)
 			{
 				//审核日期
-				date1 = System.DateTime.Parse(dr["审核日期"].ToString());
-				date2 = System.DateTime.Parse(dr["重规划日"].ToString());
+				date1 = dr["审核日期"].GetType() == typeof(System.DBNull)
+					? new System.DateTime(1900,1,1) : System.DateTime.Parse(dr["审核日期"].ToString());
+				date2 = dr["重规划日"].GetType() == typeof(System.DBNull)
+					? new System.DateTime(1900,1,1) : System.DateTime.Parse(dr["重规划日"].ToString());
 				//余量
 				dec1 = decimal.Parse(dr["令单余量"].ToString());
 				//重规划量
