@@ -209,9 +209,10 @@ namespace brametra.PlanManage.MrpManage
 			theSqlSelectCommand.CommandText = strSql;
 			SqlDataReader myReader =theSqlSelectCommand.ExecuteReader();
 
-			// The freeze date is only read when CheckBox1 is checked. Otherwise DateValue stays
-			// DateTime.MinValue, so the date-window test in BindData can never match.
-			if(this.CheckBox1.Checked)
+			// The freeze date is read when CheckBox1 is checked or the second exception rule is
+			// selected. Otherwise DateValue stays DateTime.MinValue, so the date-window test in
+			// BindData can never match.
+			if(this.CheckBox1.Checked || this.CheckBoxList2.Items[1].Selected)
 			{
 				if(myReader.Read())
 				{
@@ -222,12 +223,16 @@ namespace brametra.PlanManage.MrpManage
 					}
 					catch(Exception systemex)
 					{
+						myReader.Close();
+						this.theSqlConnection.Close();
 						JSUtil.Alert(this, "取数据不成功\n"+systemex.ToString());
 						return(-1);
 					}
 				}
 				else
 				{
+					myReader.Close();
+					this.theSqlConnection.Close();
 					JSUtil.Alert(this, "取数据不成功\n");
 					return(-1);
 				}
@@ -235,6 +240,7 @@ namespace brametra.PlanManage.MrpManage
 			}
 		
 			myReader.Close();
+			this.theSqlConnection.Close();
 			// The first table holds the distinct materials in the range. Its supply-type
 			// parameters come from the checked boxes, so with nothing checked every slot is "N".
 			strSql = "SELECT DISTINCT a.物料编号, a.物料名称, a.购制 AS 供应形态 FROM 物料档案_基本档案 a INNER JOIN 计划管理_供需展开 b ON a.物料编号 = b.物料编号 INNER JOIN 物料档案_控制档案 ON b.物料编号 = 物料档案_控制档案.物料编号 WHERE (a.购制 IN (@Supply0, @Supply1, @Supply2, @Supply3)) AND (b.令单形态 IN ('0', '1', '2', '3', '4')) AND (物料档案_控制档案.计划方法 <> 'MPS') AND (a.物料编号 BETWEEN @Start AND @End)";
