@@ -130,8 +130,9 @@ namespace brametra.PlanManage.MrpManage
 			try
 			{
 				// The connection is opened by hand. Fill leaves an open connection open, so it
-				// stays open after a successful fill.
+				// is closed here after a successful fill.
 				theSqlDataAdapter.Fill(theDataTable);
+				theSqlConnection.Close();
 			}
 			catch(Exception systemex)
 			{
