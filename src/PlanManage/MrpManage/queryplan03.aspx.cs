@@ -111,10 +111,10 @@ namespace brametra.PlanManage.MrpManage
 			SqlConnection sqlConnection = new SqlConnection(ConfigurationSettings.AppSettings["BrametraSqlConnectionString"]);
 			sqlConnection.Open();
 
-			// The left join with 销售订单_订单子表 matches on material only, so one plan line can pair
-			// with several order lines; DISTINCT collapses only rows that are identical in every
-			// column.
-			string sqlSelect="SELECT DISTINCT a.预测单号, COALESCE (b.行号, a.预测行号) AS 行号, a.物料编号,a.预开工日 AS 审核日期, a.预完工日 AS 需求日期, a.建议计划量, a.修改计划量, c.物料名称,c.低位代码 FROM 计划管理_供需主表 a LEFT OUTER JOIN  销售订单_订单子表 b ON a.物料编号 = b.物料编号 INNER JOIN  物料档案_基本档案 c ON a.物料编号 = c.物料编号 where a.预测单号=@ForecastNo ";
+			// The left join with 销售订单_订单子表 matches on order number and line number, so each plan
+			// line pairs with at most its own order line; DISTINCT collapses only rows that are
+			// identical in every column.
+			string sqlSelect="SELECT DISTINCT a.预测单号, COALESCE (b.行号, a.预测行号) AS 行号, a.物料编号,a.预开工日 AS 审核日期, a.预完工日 AS 需求日期, a.建议计划量, a.修改计划量, c.物料名称,c.低位代码 FROM 计划管理_供需主表 a LEFT OUTER JOIN  销售订单_订单子表 b ON a.预测单号 = b.销售订单号 AND a.预测行号 = b.行号 INNER JOIN  物料档案_基本档案 c ON a.物料编号 = c.物料编号 where a.预测单号=@ForecastNo ";
 			if(ViewState["queryplan03_type"]!=null)
 			{
 				switch(ViewState["queryplan03_type"].ToString())
