@@ -342,6 +342,7 @@ namespace brametra.PlanManage.MrpManage
 				" FROM 计划管理_MRP准备 " + 
                 " INNER JOIN " + 
                 " 计划管理_MRP预测 ON 计划管理_MRP准备.物料编号 = 计划管理_MRP预测.物料编号 " +
+                " AND 计划管理_MRP准备.需求来源 = 计划管理_MRP预测.预测编号 " +
                 " INNER JOIN " +
                 " 物料档案_基本档案 ON 计划管理_MRP预测.物料编号 COLLATE Chinese_PRC_CS_AS = 物料档案_基本档案.物料编号 " +
 				" WHERE (计划管理_MRP准备.物料编号 IS NOT NULL) ";
