@@ -76,7 +76,7 @@ namespace brametra.PlanManage.MrpPreparative
 					JSUtil.Alert(this,"指定范围内无异常库存");
 				}
 			}
-			if(!IsPostBack)
+			else if(!IsPostBack)
 			{
 				// On the first visit the grid shows only empty headers. The query runs only when
 				// it is asked for.
