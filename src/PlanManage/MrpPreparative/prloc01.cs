@@ -72,6 +72,10 @@ namespace brametra.PlanManage.MrpPreparative
             // postbacks.
             this.DataGridPro1.OnDblClick += new DataGridPro.dlgtDblClickEventHandler(this.DblClicking);
             this.DataGridPro1.functionSelectedIndexChangedEventHandler += new DataGridPro.delegateSelectedIndexChangedEventHandler(this.DataGridPro1_OnSelectionChanged);
+            if (!base.IsPostBack)
+            {
+                base.Session.Remove("prloc02prlocid");
+            }
             this.Bind();
         }
 
@@ -100,8 +104,12 @@ namespace brametra.PlanManage.MrpPreparative
             }
             else if (sender.ToString() == "ToolbarButton - btnConfirm")
             {
-                // Confirm returns whatever the last single click stored; with no row clicked the
-                // session key may be absent or stale.
+                // Confirm returns the last row clicked in this dialog; with no row clicked it
+                // does nothing.
+                if (base.Session["prloc02prlocid"] == null)
+                {
+                    return;
+                }
                 JSUtil.ExecuteBlock(this, "window.returnValue=\"SubmitForm\";");
                 JSUtil.CloseWindow(this);
             }
