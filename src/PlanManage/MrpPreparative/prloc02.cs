@@ -24,9 +24,10 @@ namespace brametra.PlanManage.MrpPreparative
             SqlConnection activeConnection = new SqlConnection(ConfigurationSettings.AppSettings["BrametraSqlConnectionString"]);
             activeConnection.Open();
             SqlCommand command = new SqlCommand("SELECT 仓库编号, 仓库名称 FROM 仓储库存_仓库编号", activeConnection);
-            // The reader is assigned but DataBind is never called here, and closing the connection
+            // The reader is bound before the connection is closed, since closing the connection
             // also ends the reader.
             this.DataGridPro1.DataSource = command.ExecuteReader(CommandBehavior.CloseConnection);
+            this.DataGridPro1.DataBind();
             activeConnection.Close();
         }
 
