@@ -103,7 +103,7 @@ namespace brametra.PlanManage.MrpPreparative
             {
                 // The where clause repeats the old values, so the update touches zero rows when
                 // the record changed since it was loaded; the alert then shows 0 rows.
-                string format = " update 计划管理_排程参数 set 需求来源=@p0, 冻结天数=@p1, 截止天数=@p2, 冻结日期=@p3, 截止日期=@p4  where 关键字=@p5 and  需求来源=@p6 and 冻结天数=@p7 and 截止天数=@p8 and 冻结日期=@p9 and 截止日期=@p10";
+                string format = " update 计划管理_排程参数 set 需求来源=@p0, 冻结天数=@p1, 截止天数=@p2, 冻结日期=@p3, 截止日期=@p4  where 关键字=@p5 and  (需求来源=@p6 or (需求来源 is null and @p6='')) and 冻结天数=@p7 and 截止天数=@p8 and 冻结日期=@p9 and 截止日期=@p10";
                 this.theSqlConnection.Open();
                 SqlCommand command = new SqlCommand(null, this.theSqlConnection);
                 command.CommandTimeout = 600;
