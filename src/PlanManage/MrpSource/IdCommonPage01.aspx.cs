@@ -64,9 +64,17 @@ namespace brametra.PlanManage.MrpSource
 			strSql="SELECT 销售订单号, 单据日期, 客户编号, 客户单号, 预出日期, 状态 FROM 销售订单_订单主表 WHERE (状态 IN ('OP', 'SH')) AND (SUBSTRING(销售类型, 1, 1) = '0')";
 			SqlCommand myCommand=new SqlCommand(strSql,_con);
 			// CloseConnection ties the connection's lifetime to the reader, so the connection is
-			// released when the grid has finished reading.
-			DataGridPro1.DataSource=myCommand.ExecuteReader(CommandBehavior.CloseConnection);
-			DataGridPro1.DataBind();
+			// released when the reader is closed after binding.
+			SqlDataReader dr=myCommand.ExecuteReader(CommandBehavior.CloseConnection);
+			try
+			{
+				DataGridPro1.DataSource=dr;
+				DataGridPro1.DataBind();
+			}
+			finally
+			{
+				dr.Close();
+			}
 
 		}
 	
