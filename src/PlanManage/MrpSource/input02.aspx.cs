@@ -79,7 +79,7 @@ namespace brametra.PlanManage.MrpSource
                 if(Request["iHiddenMouseDblClickedColumnIndex"].Equals("4"))
                 {//双击产品配制
                     int  index=int.Parse(htRC["Row"].ToString());
-                    string val=((TextBox)(((TableRow)DataGridPro1.theDataGrid.Items[index]).Cells[4].Controls[0])).Text.Trim();
+                    string val=((TextBox)(((TableRow)DataGridPro1.theDataGrid.Items[index]).Cells[1].Controls[0])).Text.Trim();
                     
                     // MaterInfo refills the "物料信息" table. Rows[0] is read only after it returns
                     // something other than -1, which means at least one row was found.
@@ -128,10 +128,18 @@ namespace brametra.PlanManage.MrpSource
                     {
                         Session.Add("strProduct",strProduct);
 
+                        // The configuration dialog answers into the column-4 cell of this row.
+                        Hashtable htRC=(Hashtable)this.ViewState["RowColumn"];
+                        htRC["Column"]="4";
+                        this.ViewState["RowColumn"]=htRC;
+
                         JSUtil.OpenDialog(this,"../../ProductData/BillOfMaterials/chooseitem.dialog.aspx",500,330,"top.frames['frame01'].input01"); 
+                        Session["ChooseMaterNo"]=null;
+                        return;
                     }
                 }
-                // Both the Session value and the saved cell are cleared, so the value is applied
+                // The Session value is cleared, and the saved cell too unless a configuration
+                // dialog was opened above, so the value is applied
                 // once and is not reapplied on the next postback.
                 Session["ChooseMaterNo"]=null;
                 this.ViewState["RowColumn"]=null; 
@@ -243,8 +251,7 @@ namespace brametra.PlanManage.MrpSource
             }
 
             // Toolbar commands come from the frame00 page through Session. Each case removes the
-            // key first, so a refresh does not repeat the command. DeleteData is the exception and
-            // leaves the key in place.
+            // key first, so a refresh does not repeat the command.
             if(Session["input00_EventArgs"] != null) 
             {   
                 switch(Session["input00_EventArgs"].ToString())
@@ -428,6 +435,8 @@ namespace brametra.PlanManage.MrpSource
                     }
                     case "DeleteData":
                     {
+                        Session.Remove("input00_EventArgs");
+
                         // The grid is reloaded with the deleted number, which now returns no rows,
                         // before the number box is cleared.
                         if(this.DeleteData(txtPreNo.Text.Trim())!=-1)
@@ -727,9 +736,9 @@ namespace brametra.PlanManage.MrpSource
 
         /// <summary>
         /// Saves every grid row in one transaction. CheckInputData runs first over all rows, so one
-        /// bad row stops the save before anything is written. For each row, the requirement is
-        /// deleted and inserted again, and the forecast row is updated only while its status is
-        /// 'N', with its edit count increased by one.
+        /// bad row stops the save before anything is written. For each row, the forecast row is
+        /// updated only while its status is 'N', with its edit count increased by one, or inserted
+        /// if it is new; only then is the requirement deleted and inserted again.
         /// </summary>
         private int SaveEdit()
         {
@@ -779,16 +788,22 @@ namespace brametra.PlanManage.MrpSource
                     AddNullableParameter(theSqlInsertCommand,"@TotalCount",TotalCount);
                     AddNullableParameter(theSqlInsertCommand,"@ProductConf",sProductConf);
 
+                    // A row no longer in status 'N' is left as it is, requirement included. A row
+                    // not yet in the forecast table is inserted with status 'N'.
+                    theSqlInsertCommand.CommandText="UPDATE 计划管理_预测销售 SET 物料编号 =@No, 产品配制=@ProductConf,完工日期=@Date, 供应日期=@Date2, 数量=@TotalCount, 修改次数=修改次数+1 WHERE  预测单号=@PreNo AND 行号=@RowNo AND 状态= 'N'";
+                    if(theSqlInsertCommand.ExecuteNonQuery()==0)
+                    {
+                        theSqlInsertCommand.CommandText="INSERT INTO 计划管理_预测销售 (行号, 物料编号, 数量, 完工日期, 供应日期, 预测单号, 状态, 产品配制) SELECT @RowNo, @No, @TotalCount, @Date, @Date2, @PreNo, 'N', @ProductConf WHERE NOT EXISTS (SELECT * FROM 计划管理_预测销售 WHERE 预测单号=@PreNo AND 行号=@RowNo)";
+                        if(theSqlInsertCommand.ExecuteNonQuery()==0) continue;
+                    }
+
                     // The requirement is replaced rather than updated, so a changed material or
                     // date is written in full.
                     theSqlInsertCommand.CommandText="DELETE FROM 计划管理_供需展开 WHERE (预测单号 =@PreNo) AND (预测行号 =@RowNo)";
                     theSqlInsertCommand.ExecuteNonQuery();
 
                     theSqlInsertCommand.CommandText="INSERT INTO [dbo].[计划管理_供需展开] (物料编号, 供需日期, 优先级别, 令单形态, 审核单号, 审核行号, 预测单号, 预测行号, MPS件, 净需求量,产品配制) VALUES(@No, @Date, 0, '6', '*********', 0, @PreNo, @RowNo, @Production, @TotalCount,@ProductConf)";
-                    theSqlInsertCommand.ExecuteNonQuery();			
-
-                    theSqlInsertCommand.CommandText="UPDATE 计划管理_预测销售 SET 物料编号 =@No, 产品配制=@ProductConf,完工日期=@Date, 供应日期=@Date2, 数量=@TotalCount, 修改次数=修改次数+1 WHERE  预测单号=@PreNo AND 行号=@RowNo AND 状态= 'N'";
-                    theSqlInsertCommand.ExecuteNonQuery();						
+                    theSqlInsertCommand.ExecuteNonQuery();
                 }
 
 
