@@ -117,7 +117,7 @@ namespace brametra.PlanManage.MrpSource
 			if (sender.ToString() == "ToolbarButton - btnPrint")
 			{
 				ReportDocument report=new ReportDocument();
-				report.Load(Request.ApplicationPath + "/PlanManage/MrpSource/CrystalReport1.rpt");
+				report.Load(Server.MapPath(Request.ApplicationPath + "/PlanManage/MrpSource/CrystalReport1.rpt"));
 				ParameterValues pvoPreId = new ParameterValues();
 				ParameterRangeValue pvrPreid=new ParameterRangeValue();
 				// The report's range parameter takes the box text as entered; an empty end is
