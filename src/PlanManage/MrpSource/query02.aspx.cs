@@ -91,16 +91,26 @@ namespace brametra.PlanManage.MrpSource
 			}
 			strSelect = strSelect + "ORDER BY 预测单号";
 			SqlCommand theCommand = new SqlCommand(strSelect,theConnection);	
+			SqlDataReader theReader = null;
 
 			try
 			{
 				// CloseConnection makes the connection close together with the reader once binding
 				// is done.
-				DataGridPro1.DataSource = theCommand.ExecuteReader(CommandBehavior.CloseConnection); 
+				theReader = theCommand.ExecuteReader(CommandBehavior.CloseConnection);
+				DataGridPro1.DataSource = theReader; 
 				DataGridPro1.DataBind();
 			}
 			catch
 			{
+			}
+			finally
+			{
+				if (theReader != null)
+				{
+					theReader.Close();
+				}
+				theConnection.Close();
 			}
 		}
 
