@@ -103,6 +103,10 @@ namespace brametra.PlanManage.MrpSource
 			{
 				return;
 			}
+			finally
+			{
+				theConnection.Close();
+			}
 			//显示过滤行条件
 			RowFilter = String.Format("预测单号 = '{0}'",RowFilter);
 			//如果有筛选条件，执行筛选条件
