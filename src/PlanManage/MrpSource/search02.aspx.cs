@@ -117,14 +117,23 @@ namespace brametra.PlanManage.MrpSource
 			}
 
 			SqlConnection	myConn		= new SqlConnection(System.Configuration.ConfigurationSettings.AppSettings["BrametraSqlConnectionString"]);
-			myConn.Open();
-			SqlCommand		myCmd		= new SqlCommand(sSQLOK,myConn);
-			myCmd.Parameters.Add(new SqlParameter("@Start", (object)(Ranaile[0] == null ? "" : Ranaile[0])));
-			myCmd.Parameters.Add(new SqlParameter("@End", (object)(Ranaile[1] == null ? "" : Ranaile[1])));
-			// The reader and its connection are never closed here; the grid consumes the reader
-			// during DataBind.
-			DataGridPro1.DataSource		= myCmd.ExecuteReader(CommandBehavior.SequentialAccess);;
-			DataGridPro1.DataBind();
+			try
+			{
+				myConn.Open();
+				SqlCommand		myCmd		= new SqlCommand(sSQLOK,myConn);
+				myCmd.Parameters.Add(new SqlParameter("@Start", (object)(Ranaile[0] == null ? "" : Ranaile[0])));
+				myCmd.Parameters.Add(new SqlParameter("@End", (object)(Ranaile[1] == null ? "" : Ranaile[1])));
+				// The grid consumes the reader during DataBind; the reader and its connection are
+				// closed afterwards.
+				SqlDataReader	myReader	= myCmd.ExecuteReader(CommandBehavior.SequentialAccess);
+				DataGridPro1.DataSource		= myReader;
+				DataGridPro1.DataBind();
+				myReader.Close();
+			}
+			finally
+			{
+				myConn.Close();
+			}
 		}
 
 		private void DataGridPro1_OnSelectionChanged(ref DataGrid theDataGrid,bool[] arr_bSelection,int iMouseClickedRowIndex)
