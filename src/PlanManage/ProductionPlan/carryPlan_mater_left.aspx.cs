@@ -60,7 +60,7 @@ namespace brametra.PlanManage.ProductionPlan
 
 			// This runs on every request, so the root link is set again after postbacks as well as
 			// on first load.
-			TreeView.Nodes[0].NavigateUrl= "carryPlan_mater_right.aspx?materID=" + TreeView.Nodes[0].ID.ToString();
+			TreeView.Nodes[0].NavigateUrl= "carryPlan_mater_right.aspx?materID=" + TreeView.Nodes[0].ID;
 		}
 
 		#region Web 窗体设计器生成的代码
