@@ -124,7 +124,8 @@ namespace brametra.Print
 					break;
 			}
 
-			objDiskOpts.DiskFileName = GetOutputDestFilePath(strfmt); 
+			string strVirtualFilePath = GetOutputDestFilePath(strfmt);
+			objDiskOpts.DiskFileName = Server.MapPath( strVirtualFilePath ); 
 			//注意:对于html文件而言此步必须执行.需要为html的内嵌图片生成的路径
 			if( strfmt == "htm" )
 			{
@@ -140,7 +141,7 @@ namespace brametra.Print
 
 			}
 			source.Export();
-			lblOutputFile.Text = "<a rel='右键单击可将文件下载保存' href=" + objDiskOpts.DiskFileName + ">&nbsp&nbsp&nbsp&nbsp&nbsp&nbsp请点击下载...</a>";
+			lblOutputFile.Text = "<a rel='右键单击可将文件下载保存' href=" + strVirtualFilePath + ">&nbsp&nbsp&nbsp&nbsp&nbsp&nbsp请点击下载...</a>";
 
 		}
 
@@ -153,7 +154,7 @@ namespace brametra.Print
 		{
 			// The path is built from the application's virtual path, so the same string serves as
 			// the download link below.
-			string FileNamePath=Request.ApplicationPath + "/DataTransformService/_DB/";
+			string FileNamePath=Request.ApplicationPath.TrimEnd('/') + "/DataTransformService/_DB/";
 
 			// The counter is read and incremented under the application lock so two concurrent
 			// exports never receive the same number.
