@@ -338,9 +338,10 @@ namespace brametra.ProductData.BillOfMaterials
 					Session.Add("EndBomID", TextBox2.Text.ToString().Trim());
 				}
 
-				// Bounds are compared as ordinal strings, so "ALL" against a material number is
-				// compared by its letters; e.g. "A100" is greater than "A099".
-				if ( Session["BeginBomID"].ToString().CompareTo(Session["EndBomID"].ToString()) > 0)
+				// Bounds are compared as strings only when neither is "ALL"; e.g. "A100" is
+				// greater than "A099".
+				if ( Session["BeginBomID"].ToString() != "ALL" && Session["EndBomID"].ToString() != "ALL"
+					&& Session["BeginBomID"].ToString().CompareTo(Session["EndBomID"].ToString()) > 0)
 				{
 					JSUtil.Alert(this, "开始物料编号不能大于结束物料编号！");
 					return ;
