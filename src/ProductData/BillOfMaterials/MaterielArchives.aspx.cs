@@ -25,6 +25,8 @@ namespace brametra.ProductData.BillOfMaterials
 			theCmd.CommandText="select * from 物料档案_基本档案 where 物料编号=@code";
 			theCmd.Parameters.Add(new System.Data.SqlClient.SqlParameter("@code",thestrs));
 			sqlConnection1.Open();
+			try
+			{
 			System.Data.SqlClient.SqlDataReader theDr=theCmd.ExecuteReader();
 			int t=1;
 			string n="";
@@ -39,7 +41,11 @@ namespace brametra.ProductData.BillOfMaterials
 				}
 			}
 			theDr.Close();
+			}
+			finally
+			{
 			sqlConnection1.Close();
+			}
 			
 		}
 		private void LoadData2(string thestrs)
@@ -49,6 +55,8 @@ namespace brametra.ProductData.BillOfMaterials
 			theCmd.CommandText="select * from 物料档案_成本档案  where 物料编号=@code";
 			theCmd.Parameters.Add(new System.Data.SqlClient.SqlParameter("@code",thestrs));
 			sqlConnection1.Open();
+			try
+			{
 			System.Data.SqlClient.SqlDataReader theDr=theCmd.ExecuteReader();
 			int t=1;
 			string n="";
@@ -63,7 +71,11 @@ namespace brametra.ProductData.BillOfMaterials
 				}
 			}
 			theDr.Close();
+			}
+			finally
+			{
 			sqlConnection1.Close();
+			}
 			
 		}
 		private void LoadData3(string thestrs)
@@ -74,6 +86,8 @@ namespace brametra.ProductData.BillOfMaterials
 			theCmd.CommandText="select * from 物料档案_控制档案 where  物料编号=@code";
 			theCmd.Parameters.Add(new System.Data.SqlClient.SqlParameter("@code",thestrs));
 			sqlConnection1.Open();
+			try
+			{
 			System.Data.SqlClient.SqlDataReader theDr=theCmd.ExecuteReader();
 			int t=1;
 			string n="";
@@ -88,7 +102,11 @@ namespace brametra.ProductData.BillOfMaterials
 				}
 			}
 			theDr.Close();
-			sqlConnection1.Close();	
+			}
+			finally
+			{
+			sqlConnection1.Close();
+			}
 		}
 		private void LoadData4(string thestrs)
 		{
@@ -97,6 +115,8 @@ namespace brametra.ProductData.BillOfMaterials
 			theCmd.CommandText="select * from 物料档案_设计档案 where  物料编号=@code";
 			theCmd.Parameters.Add(new System.Data.SqlClient.SqlParameter("@code",thestrs));
 			sqlConnection1.Open();
+			try
+			{
 			System.Data.SqlClient.SqlDataReader theDr=theCmd.ExecuteReader();
 			int t=1;
 			string n="";
@@ -111,7 +131,11 @@ namespace brametra.ProductData.BillOfMaterials
 				}
 			}
 			theDr.Close();
+			}
+			finally
+			{
 			sqlConnection1.Close();
+			}
 			
 		}
 		private void LoadData5(string thestrs)
@@ -121,6 +145,8 @@ namespace brametra.ProductData.BillOfMaterials
 			theCmd.CommandText="select * from 物料档案_数量档案 where 物料编号=@code";
 			theCmd.Parameters.Add(new System.Data.SqlClient.SqlParameter("@code",thestrs));
 			sqlConnection1.Open();
+			try
+			{
 			System.Data.SqlClient.SqlDataReader theDr=theCmd.ExecuteReader();
 			int t=1;
 			string n="";
@@ -135,7 +161,11 @@ namespace brametra.ProductData.BillOfMaterials
 				}
 			}
 			theDr.Close();
+			}
+			finally
+			{
 			sqlConnection1.Close();
+			}
 			
 		}
 
