@@ -95,6 +95,7 @@ namespace brametra.ProductData.BillOfMaterials
         /// Holds the item numbers that pass the active filters. It is filled by UpdateQueryResult.
         /// </summary>
         protected Hashtable hashUpdate = new Hashtable();
+        private Hashtable hashPath = new Hashtable();
         /// <summary>
         /// A comma-separated option list for matrix or pre-configured products. When it is
         /// non-null, the walk uses the ByChooseItem variants.
@@ -544,7 +545,7 @@ namespace brametra.ProductData.BillOfMaterials
             }
             if ((this.txtBomType.Text.Trim() != ""))
             {
-                if ((this.InspectBom(this.txtBomType.Text.ToString().Trim(), "BomType") != -1))
+                if ((this.InspectBom(this.txtBomType.Text.ToString().Trim().Split(new char[] { '.' })[0], "BomType") != -1))
                 {
                     string[] typeParts = this.txtBomType.Text.ToString().Trim().Split(new char[] { '.' });
                     if ((typeParts.Length != 0))
@@ -626,17 +627,17 @@ namespace brametra.ProductData.BillOfMaterials
             string[] items = strItem.ToString().Split(separators);
             separators = new char[1] { ',' };
             string[] productItems = this.strProductItem.ToString().Split(separators);
-            for (int i = 0; (i < items.GetUpperBound(0)); i++)
+            for (int i = 0; (i <= items.GetUpperBound(0)); i++)
             {
                 bool match = false;
-                for (int j = 0; (j < productItems.GetUpperBound(0)); j++)
+                for (int j = 0; (j <= productItems.GetUpperBound(0)); j++)
                 {
-                    if ((productItems[j].ToString().CompareTo(items[i].ToString().Trim()) == 0))
+                    if (((items[i].ToString().Trim() != "") && (productItems[j].ToString().CompareTo(items[i].ToString().Trim()) == 0)))
                     {
                         match = true;
                     }
                 }
-                found = match;
+                found = (found || match);
             }
             return found;
         }
@@ -720,9 +721,15 @@ namespace brametra.ProductData.BillOfMaterials
                         {
                             this.strShowBom = (this.strShowBom + childID + ",*,");
                         }
-                        // This recursion has no visited set, so a structure loop keeps recursing.
+                        // The items on the current path are tracked, so a structure loop throws.
                         // QueryBom turns any exception here into the nesting message.
+                        if (this.hashPath.ContainsKey(childID))
+                        {
+                            throw new InvalidOperationException();
+                        }
+                        this.hashPath.Add(childID, null);
                         this.QueryChildItem(childID);
+                        this.hashPath.Remove(childID);
                     }
                     i++;
                 }
