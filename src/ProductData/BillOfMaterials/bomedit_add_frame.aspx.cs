@@ -64,13 +64,13 @@ namespace brametra.ProductData.BillOfMaterials
 				TextBox1.Attributes.Add("OnDblClick", "dblClick();");
 				TextBox1.Attributes.Add("OnBlur", "blur();");
 			}
-			// Any nonempty code gets the simple alert. The Save check below runs only when the box
-			// is empty.
+			// Any nonempty code gets the simple alert. The Save check below runs whenever a pending
+			// add is present.
 			if(TextBox1.Text.Trim()!="")
 			{
 				JSUtil.Alert(this,"ok");
 			}
-			else if(Session["Save"]!=null && Session["Save"].ToString()=="Add")
+			if(Session["Save"]!=null && Session["Save"].ToString()=="Add")
 			{
 				//检查不同的文本框输入合法性
 				if(TextBox1.Text.Trim()=="")
