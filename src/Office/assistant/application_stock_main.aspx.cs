@@ -159,7 +159,7 @@ namespace brametra.Office.assistant
 		{
 			String strSQLx;
 			strSQLx="delete from 协同办公_采购申请明细表 where 申请序号="+"'" + SqlText(Session["Selection"].ToString()) + "'";
-			strSQLx=strSQLx+" and 明细编号="+"'" + SqlText(Session["SelectionW"].ToString()) + "'";
+			strSQLx=strSQLx+" and 明细编号="+"'" + SqlText(((string[])Session["SelectionW"])[0]) + "'";
 			DBZenberia OOA=new DBZenberia();
 			OOA.ExecuteSelectCommand(strSQLx,"协同办公_用品申请");
 		}
