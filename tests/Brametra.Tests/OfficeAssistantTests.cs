@@ -241,6 +241,34 @@ public class OfficeAssistantTests
 		Assert.Equal(25.5, fx.Scalar<double>("SELECT 单价 FROM 协同办公_采购申请明细表 WHERE 品名规格 = @a", ("@a", paper)));
 	}
 
+	/// <summary>办公用品领用: an application whose line names an item not in stock is refused before anything is
+	/// written.</summary>
+	[Fact]
+	public void SuppliesApplicationWithAnUnknownItemWritesNothing()
+	{
+		string reason = Key("领用");
+		fx.Execute("DELETE FROM 协同办公_审批流程 WHERE 入口序号 IN (SELECT 入口序号 FROM 协同办公_审批流程入口 WHERE 审请类别 = '1');" +
+			"DELETE FROM 协同办公_审批流程入口 WHERE 审请类别 = '1';" +
+			"INSERT INTO 协同办公_审批流程入口 (审请类别, 流程名称) VALUES ('1', @n)", ("@n", reason));
+		int e = fx.Scalar<int>("SELECT 入口序号 FROM 协同办公_审批流程入口 WHERE 流程名称 = @n", ("@n", reason));
+		fx.Execute("INSERT INTO 协同办公_审批流程 (入口序号, 事件流程编号, 事件不同意流程编号, 流程入口标志, 审批点名称, 审批职位, 审批权限, 部门审批标志, 同级流转标志) " +
+			"VALUES (@e, N'0', N'0', 1, N'经理审批', N'基础信息_岗位编号.岗位编号=\"01\"', 1, 0, 1)", ("@e", e));
+		var b = fx.Login();
+		var top = OpenEntry(b, Group, "Office/assistant/application.aspx").Frame("frame_top").Get("application_top.aspx?action=neckthings");
+		var dlg = top.Get("application_neckthings.aspx?Event=btnAdd");
+		var head = dlg.Frame("frame_top");
+		var main = dlg.Frame("frame_main");
+		var lf = b.Post(new Uri(main.Url, "application_neckthings_main.aspx?Event=btnAddAdd"), main.Form().Fields).Form();
+		lf["Row0Column1"] = Key("无此用品");
+		lf["Row0Column4"] = "3";
+		var hf = head.Form();
+		hf["txtResult"] = reason;
+		head = b.Post(new Uri(head.Url, "application_neckthings_top.aspx?Event=AddSave"), hf.Fields);
+		var saved = b.Post(new Uri(head.Url, "application_neckthings_main.aspx?Event=AddSave"), lf.Fields);
+		Assert.Contains("用品名称不存在！", saved.Alerts);
+		Assert.Equal(0, fx.Scalar<int>("SELECT COUNT(*) FROM 协同办公_事务申请 WHERE 申请事由 = @r", ("@r", reason)));
+	}
+
 	/// <summary>考勤登记: 上班/下班登记 writes the day's next registration (up to the shifts set); 外出 without a
 	/// reason is refused, with one it is written for the chosen leader; 请假 is written from its dialog.</summary>
 	[Fact]
@@ -316,7 +344,7 @@ public class OfficeAssistantTests
 
 	/// <summary>公文办理 / 公文登记: 登记 opens the form; a document without a title is refused; one is saved (办理类别 1,
 	/// 收文登记 SK), one is sent by 办理 into the first 办理工作 for the registering user; both are listed under 公文登记,
-	/// the sent one (overdue) under 公文办理 and 公文催办.</summary>
+	/// the sent one (overdue) under 公文办理 and 公文催办; 删除 deletes the saved one.</summary>
 	[Fact]
 	public void RegisteredDocumentIsSavedAndSent()
 	{
@@ -352,6 +380,15 @@ public class OfficeAssistantTests
 		Assert.Contains(t2, list.Text);
 		Assert.Contains(t2, j.Main.Get("beonthemove_main_transaction.aspx").Text);
 		Assert.Contains(t2, j.Main.Get("beonthemove_main_Hasten.aspx").Text);
+
+		// 删除 the first registration: confirmed, it is gone with its time limit
+		int n1 = fx.Scalar<int>("SELECT 公文序号 FROM 协同办公_公文时限 WHERE 公文标题 = @t", ("@t", t1));
+		top = top.Browser.Post(new Uri(top.Url, "beonthemove_top.aspx?SelectionNumber=" + n1), top.Form().Fields);
+		var r = top.Form().Toolbar("ToolbarEnregister", "btnEnregisterDelete");
+		Assert.True(r.HasScript("beonthemove_top.aspx?Event=EnregisterDelete"));
+		r.Browser.Post(new Uri(r.Url, "beonthemove_top.aspx?Event=EnregisterDelete"), r.Form().Fields);
+		Assert.Equal(0, fx.Scalar<int>("SELECT COUNT(*) FROM 协同办公_公文时限 WHERE 公文序号 = @n", ("@n", n1)));
+		Assert.DoesNotContain(t1, list.Form().Submit().Text);
 	}
 
 	/// <summary>公文办理 / 公文催办: an overdue document (written through SqlClient: no page of the first commit sends a
