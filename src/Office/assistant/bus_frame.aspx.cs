@@ -368,7 +368,7 @@ namespace brametra.Office.assistant
                    
 					((Label)Page.FindControl("B_wang"+(i+1).ToString())).Visible=true;
 					((Label)Page.FindControl("Fujian"+(i+1).ToString())).Visible=false;
-                    ((Label)Page.FindControl("B_wang" + (i + 1).ToString())).Text = "<a  target ='_blank' title='请点击右键下载' href =/brametra/Office/AttachFolder/"+wang1+"/"+ wang4 +">已有附件" + (i + 1) + "</a>";
+                    ((Label)Page.FindControl("B_wang" + (i + 1).ToString())).Text = "<a  target ='_blank' title='请点击右键下载' href=\"/brametra/Office/AttachFolder/" + Server.HtmlEncode(wang1 + "/" + wang4) + "\">已有附件" + (i + 1) + "</a>";
 					((TextBox)Page.FindControl("TextBox"+(i+1).ToString())).Text=DTable1.Rows[i]["说明"].ToString();
 					((TextBox)Page.FindControl("TextBox"+(i+1).ToString())).ReadOnly=true;
 				}
@@ -693,6 +693,8 @@ namespace brametra.Office.assistant
 		}
 		#endregion
 		#region 附件处理
+		private static readonly string[] BlockedExtensions = { ".aspx", ".asp", ".ascx", ".ashx", ".asmx", ".asa", ".asax", ".axd", ".cer", ".cdx", ".config", ".cs", ".vb", ".cshtml", ".vbhtml", ".master", ".rem", ".soap", ".svc", ".shtml", ".shtm", ".stm", ".php", ".jsp" };
+
         private void SaveAttach(HtmlInputFile inputFile,TextBox inputBox,string ss)
 		{
             String s = System.Guid.NewGuid().ToString().Replace("-", "_");
@@ -707,6 +709,11 @@ namespace brametra.Office.assistant
 					aaa=aaa+"_"+aa[i];
 				}
 				ss2=aaa.Remove(0,1);
+				if(ss2.IndexOf(':')>=0 || Array.IndexOf(BlockedExtensions,System.IO.Path.GetExtension(ss2.TrimEnd('.')).ToLower())>=0)
+				{
+					JSUtil.Alert(this,"不允许上传该类型的附件");
+					return;
+				}
 				string baseDir=System.IO.Path.GetFullPath(uid).TrimEnd(System.IO.Path.DirectorySeparatorChar)+System.IO.Path.DirectorySeparatorChar;
 				string target=System.IO.Path.GetFullPath(uid+"\\"+ss2);
 				if(!target.StartsWith(baseDir,StringComparison.OrdinalIgnoreCase) || target.Length==baseDir.Length)
