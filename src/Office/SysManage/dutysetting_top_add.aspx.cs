@@ -149,7 +149,7 @@ namespace brametra.Office.SysManage
 			}
 			else
 			{
-				dbCommand.CommandText = "select count(*) from 协同办公_排班设置";
+				dbCommand.CommandText = "select isnull(max(cast(排班设置编号 as int)),0) from 协同办公_排班设置";
 				strNumber = (Convert.ToInt32(dbCommand.ExecuteScalar()) + 1).ToString();
 				dbCommand.CommandText = "insert into 协同办公_排班设置(排班设置编号,排班名称,上下班登记类型1,上下班登记类型2,上下班登记类型3,上下班登记类型4,上下班登记类型5,上下班登记类型6,上下班规定时间1,上下班规定时间2,上下班规定时间3,上下班规定时间4,上下班规定时间5,上下班规定时间6) values(@ID,@Name,@Type1,@Type2,@Type3,@Type4,@Type5,@Type6,@Time1,@Time2,@Time3,@Time4,@Time5,@Time6)";
 			}
