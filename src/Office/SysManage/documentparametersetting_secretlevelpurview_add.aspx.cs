@@ -120,7 +120,7 @@ namespace brametra.Office.SysManage
 			else
 			{
 				//初始化工具栏按钮状态
-				UIUtil.EnableToolbarButton(Toolbar1,"确定",true);
+				UIUtil.EnableToolbarButton(Toolbar1,"确定",ViewState["strMatter"] == null);
 			}
 			//响应编辑栏的消息向主窗体传递值
 			if( Session["Event"]!= null )
