@@ -73,9 +73,9 @@ public class MeetingLibraryTests
 		Assert.Equal(0, fx.Scalar<int>("SELECT COUNT(*) FROM 协同办公_图书类别 WHERE 类别名称 = @n", ("@n", c3)));
 	}
 
-	/// <summary>图书明细管理: two books added in one dialog (the second with a borrower), listed with their
-	/// category and borrow state; a wrong price and an unknown category are refused; 修改 marks a book lent;
-	/// 删除 removes it.</summary>
+	/// <summary>图书明细管理: two books added in one dialog (the first later with a borrower), listed with their
+	/// category and borrow state; a wrong price and an unknown category are refused; 修改 marks a book lent
+	/// and keeps its number; 删除 removes it.</summary>
 	[Fact]
 	public void Books_are_added_edited_lent_and_deleted()
 	{
@@ -112,23 +112,24 @@ public class MeetingLibraryTests
 		Assert.Contains(cls, j.Main.Text);
 		Assert.Contains("未借出", j.Main.Text);
 
-		Pick(j, b2);
+		int id = fx.Scalar<int>("SELECT 图书编号 FROM 协同办公_图书明细 WHERE 书名 = @n", ("@n", b1));
+		Pick(j, b1);
 		j.Top.Form().Toolbar("Toolbar1", "btnEdit");
 		j.Main = j.Main.Form().Submit();
 		Assert.True(j.Main.HasScript("booksliterature_edit.aspx"), string.Join("\n", j.Main.Scripts));
 		var e = j.Main.Get("booksliterature_edit.aspx").Frame("frame_dialog");
-		Assert.Equal(b2, e.Form()["txtBookName"]);
+		Assert.Equal(b1, e.Form()["txtBookName"]);
 		SaveDialog(e, fill: g => { g.Select("ddlBorrowState", "已借出"); g["txtBorrowMan"] = who; });
-		Assert.Equal("1", fx.Scalar<string>("SELECT 借阅状态 FROM 协同办公_图书明细 WHERE 书名 = @n AND 借阅人 = @w", ("@n", b2), ("@w", who)));
+		Assert.Equal("1", fx.Scalar<string>("SELECT 借阅状态 FROM 协同办公_图书明细 WHERE 图书编号 = @i AND 书名 = @n AND 借阅人 = @w", ("@i", id), ("@n", b1), ("@w", who)));
 
 		j.Main = j.Main.Form().Submit();
-		Pick(j, b1);
+		Pick(j, b2);
 		j.Top.Form().Toolbar("Toolbar1", "btnDelete");
 		j.Main = j.Main.Form().Submit();
 		Assert.True(j.Main.HasScript("booksliterature_main.aspx?action=Delete"), string.Join("\n", j.Main.Scripts));
 		j.Main = j.Main.Browser.Post(new Uri(j.Main.Url, "booksliterature_main.aspx?action=Delete"), j.Main.Form().Fields);
-		Assert.Equal(0, fx.Scalar<int>("SELECT COUNT(*) FROM 协同办公_图书明细 WHERE 书名 = @n", ("@n", b1)));
-		Assert.Equal(1, fx.Scalar<int>("SELECT COUNT(*) FROM 协同办公_图书明细 WHERE 书名 = @n", ("@n", b2)));
+		Assert.Equal(0, fx.Scalar<int>("SELECT COUNT(*) FROM 协同办公_图书明细 WHERE 书名 = @n", ("@n", b2)));
+		Assert.Equal(1, fx.Scalar<int>("SELECT COUNT(*) FROM 协同办公_图书明细 WHERE 书名 = @n", ("@n", b1)));
 	}
 
 	/// <summary>会议室管理: two rooms added in one dialog (a capacity that is no number refused), one renamed;

@@ -203,7 +203,7 @@ public class OfficeSysManageTests
 	}
 
 	/// <summary>重大事件: two events written through 新建 (a bad date refused) with their secrecy grades, one
-	/// changed through 修改, the list showing the grade, and deleted.</summary>
+	/// changed through 修改 (its remark kept), the list showing the grade, and deleted.</summary>
 	[Fact]
 	public void Events_are_added_edited_and_deleted()
 	{
@@ -222,6 +222,7 @@ public class OfficeSysManageTests
 			f["txtSubject"] = subject;
 			f["txtTime"] = "2026-3-1";
 			f["txtContent"] = "经过";
+			f["txtRemark"] = "备注" + subject;
 			f.Select("ddlGrade", grade);
 			var saved = f.Toolbar("Toolbar1", "btnSave");
 			Assert.True(saved.Alerts.Count == 0, string.Join(" | ", saved.Alerts));
@@ -247,6 +248,7 @@ public class OfficeSysManageTests
 		ef["txtSubject"] = s1 + "改";
 		Assert.True(ef.Toolbar("Toolbar1", "btnSave").HasScript("window.returnValue='Event_main.aspx?action=ShowAll'"));
 		Assert.Equal(1, fx.Scalar<int>("SELECT COUNT(*) FROM 协同办公_重大事件 WHERE 主题 = @s", ("@s", s1 + "改")));
+		Assert.Equal("备注" + s1, fx.Scalar<string>("SELECT 备注 FROM 协同办公_重大事件 WHERE 主题 = @s", ("@s", s1 + "改")));
 
 		Assert.True(j.Top.Form().Toolbar("f_toolbar", "btnDelete").HasScript("frame_main"));
 		j.Main = j.Main.Form().Submit();
@@ -504,11 +506,13 @@ public class OfficeSysManageTests
 	}
 
 	/// <summary>公文参数设置 / 公文类别: 增加 opens the dialog; an account that does not exist is refused, then the
-	/// category is saved with admin's rights and the grid lists it.</summary>
+	/// category is saved with admin's rights, numbered after the highest number, and the grid lists it.</summary>
 	[Fact]
 	public void Document_sorts_are_added()
 	{
 		string name = Key("公文");
+		int gap = fx.Scalar<int>("SELECT COUNT(*) FROM 协同办公_公文类别") + 2;        // as after a delete
+		fx.Execute("INSERT INTO 协同办公_公文类别 (类别序号, 类别名称) VALUES (@i, @n)", ("@i", gap), ("@n", Key("公文")));
 		var j = Open(fx.Login(), "办公系统设置", "Office/SysManage/documentparametersetting.aspx");
 		var d = Dialog(j.Top, "ToolbarDocumentSort", "btnDocumentSortAdd", "documentparametersetting_documentsort_add_dialog.htm").Form();
 		d["txtSortName"] = name;
@@ -520,6 +524,7 @@ public class OfficeSysManageTests
 		r = d.Toolbar("Toolbar1", "btnOK");
 		Assert.True(Returned(r), string.Join(" | ", r.Alerts));
 		Assert.Equal(1, fx.Scalar<int>("SELECT COUNT(*) FROM 协同办公_公文类别 WHERE 类别名称 = @n AND 拟制权限 = N'admin'", ("@n", name)));
+		Assert.Equal(gap + 1, fx.Scalar<int>("SELECT 类别序号 FROM 协同办公_公文类别 WHERE 类别名称 = @n", ("@n", name)));
 		Assert.Contains(name, j.Main.Form().Submit().Text);
 	}
 
