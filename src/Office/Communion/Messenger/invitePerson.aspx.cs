@@ -26,7 +26,11 @@ namespace brametra.office.Communion.Messenger
 			if (!Page.IsPostBack)
 			{
 				// 删除“离线”用户
-				System.Data.DataTable dt = brametra.Office.Communion.Messenger.ChatWebService.theDTUser.Copy();
+				System.Data.DataTable dt;
+				lock( brametra.Office.Communion.Messenger.ChatWebService.theDTUser )
+				{
+					dt = brametra.Office.Communion.Messenger.ChatWebService.theDTUser.Copy();
+				}
 				for( int i = 0; i < dt.Rows.Count; i ++ )
 				{
 					if( dt.Rows[i]["状态"].ToString() != "online" )
