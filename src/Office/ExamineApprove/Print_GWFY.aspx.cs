@@ -57,25 +57,25 @@ namespace brametra.Office.ExamineApprove
 		{
 			sMyTable=sMyTable+"             <tr>"+"\n";
 			sMyTable=sMyTable+"                  <td align=\"center\"  nowrap class=\"TableLine2\">"+"\n";
-			sMyTable=sMyTable+"                        "+sInfo[0]+"\n";
+			sMyTable=sMyTable+"                        "+HttpUtility.HtmlEncode(sInfo[0])+"\n";
 			sMyTable=sMyTable+"                  </td>"+"\n";
 			sMyTable=sMyTable+"                  <td align=\"center\"  nowrap class=\"TableLine2\">"+"\n";
-			sMyTable=sMyTable+"                        "+sInfo[1]+"\n";
+			sMyTable=sMyTable+"                        "+HttpUtility.HtmlEncode(sInfo[1])+"\n";
 			sMyTable=sMyTable+"                  </td>"+"\n";
 			sMyTable=sMyTable+"                  <td align=\"center\"  nowrap class=\"TableLine2\">"+"\n";
-			sMyTable=sMyTable+"                        "+sInfo[2]+"\n";
+			sMyTable=sMyTable+"                        "+HttpUtility.HtmlEncode(sInfo[2])+"\n";
 			sMyTable=sMyTable+"                  </td>"+"\n";
 			sMyTable=sMyTable+"                  <td align=\"center\"  nowrap class=\"TableLine2\">"+"\n";
-			sMyTable=sMyTable+"                        "+sInfo[3]+"\n";
+			sMyTable=sMyTable+"                        "+HttpUtility.HtmlEncode(sInfo[3])+"\n";
 			sMyTable=sMyTable+"                  </td>"+"\n";
 			sMyTable=sMyTable+"                  <td align=\"center\"  nowrap class=\"TableLine2\">"+"\n";
-			sMyTable=sMyTable+"                        "+sInfo[4]+"\n";
+			sMyTable=sMyTable+"                        "+HttpUtility.HtmlEncode(sInfo[4])+"\n";
 			sMyTable=sMyTable+"                  </td>"+"\n";
 			sMyTable=sMyTable+"                  <td align=\"center\"  nowrap class=\"TableLine2\">"+"\n";
-			sMyTable=sMyTable+"                        "+sInfo[5]+"\n";
+			sMyTable=sMyTable+"                        "+HttpUtility.HtmlEncode(sInfo[5])+"\n";
 			sMyTable=sMyTable+"                  </td>"+"\n";
 			sMyTable=sMyTable+"                  <td align=\"center\"  nowrap class=\"TableLine3\">"+"\n";
-			sMyTable=sMyTable+"                        "+sInfo[6]+"\n";
+			sMyTable=sMyTable+"                        "+HttpUtility.HtmlEncode(sInfo[6])+"\n";
 			sMyTable=sMyTable+"                  </td>"+"\n";
 			sMyTable=sMyTable+"             </tr>"+"\n";
 		}
