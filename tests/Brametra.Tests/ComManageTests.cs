@@ -111,6 +111,22 @@ public class ComManageTests
 		Assert.Contains("报警设置", entry.Get("work_main_store.aspx").Text);    // 入库记录 reads the item's 库存报警 10 as a number
 	}
 
+	/// <summary>办公用品管理 / 入库记录: two items whose approved, not yet registered 办公用品领用 requests exceed their stock alarm
+	/// are both listed.</summary>
+	[Fact]
+	public void Supplies_over_their_alarm_are_listed()
+	{
+		string k = Key("报");
+		fx.Execute("INSERT INTO 协同办公_用品库存 (用品名称, 类别编号, 库存报警, 入库数量, 仓库数量) VALUES (@k + 'A', N'1', 1, 9, 9), (@k + 'B', N'1', 1, 9, 9);" +
+			"INSERT INTO 协同办公_事务申请 (申请人, 类别, 申请事由, 审批否, 登记否) VALUES (N'admin', N'1', @k, N'Y', N'N');" +
+			"INSERT INTO 协同办公_用品申请 (申请序号, 用品编号, 申请数量) SELECT a.申请序号, CAST(s.用品编号 AS nvarchar(20)), 5 FROM 协同办公_事务申请 a, 协同办公_用品库存 s " +
+			"WHERE a.申请事由 = @k AND s.用品名称 LIKE @k + '%'", ("@k", k));
+		var list = OpenEntry(fx.Login(), Group, "Office/ComManage/work.aspx").Get("work_main_store.aspx");
+		Assert.True(list.Status == 200, list.Text);
+		Assert.Contains(k + "A", list.Text);
+		Assert.Contains(k + "B", list.Text);
+	}
+
 	/// <summary>办公用品管理 / 部门领用: a double click on the department's row of this month opens the registration of its
 	/// supply application with five values, the fifth the item (用品编号). No page writes 协同办公_用品预算 or 协同办公_用品事务,
 	/// so the budget, the application and its registration are written here.</summary>

@@ -60,6 +60,23 @@ public class CommunionTests
 		Assert.Equal(2, fx.Scalar<int>("SELECT COUNT(*) FROM 协同办公_短信息表 WHERE 短信内容 = @t AND 发送者 = 'admin'", ("@t", text)));
 	}
 
+	/// <summary>内部短信息: a message whose text holds a comma, picked in the inbox, is removed by 删除.</summary>
+	[Fact]
+	public void ShortMessageWithACommaIsDeleted()
+	{
+		var text = "你好, 明天见 " + Guid.NewGuid().ToString("N").Substring(0, 8);
+		fx.Execute("INSERT INTO 协同办公_短信息表 (发送时间, 短信类型, 发送者, 接受者, 短信内容, 提醒否) VALUES (N'2026-12-01 09:00:00', N'0', N'guest49', N'admin', @t, N'N')", ("@t", text));
+		var j = Jobs.Open(fx.Login(), Group, "Office/Communion/innerShortMessage.aspx");
+		var f = j.Main.Form();
+		f["DataGridPro1_iMouseClickedRowIndex"] = Jobs.RowIndex(j.Main, "短信内容", text).ToString();
+		var picked = f.Submit();
+		Assert.True(picked.HasScript("innerShortMessage_top.aspx?strNumber="), string.Join("\n", picked.Scripts));
+		Assert.True(j.Top.Form().Toolbar("Toolbar1", "btnDelete").HasScript("innerShortMessage_main"));
+		var after = picked.Form().Submit();
+		Assert.Empty(after.Alerts);
+		Assert.Equal(0, fx.Scalar<int>("SELECT COUNT(*) FROM 协同办公_短信息表 WHERE 短信内容 = @t", ("@t", text)));
+	}
+
 	/// <summary>内部邮件: 创建邮件 opens 写邮件; 发送 to two receivers writes one mail each; without a subject it refuses.</summary>
 	[Fact]
 	public void EmailIsSentToEachReceiver()

@@ -217,6 +217,28 @@ public class ExamineApproveTests
 		Assert.Equal(0, fx.Scalar<int>("SELECT COUNT(*) FROM 协同办公_审批建立 WHERE 申请序号 = @s AND 审批标志 = N'0'", ("@s", sq)));
 	}
 
+	/// <summary>事务审批 at a countersigned step (同级流转标志 0) of two approvers: the first one's 同意 leaves the
+	/// other's entry waiting and the application open; the second one's 同意 closes it, both opinions kept.</summary>
+	[Fact]
+	public void A_countersigned_step_waits_for_each_approver()
+	{
+		string user = Key("u"), reason = Key("事由");
+		fx.Execute("INSERT INTO 基础信息_用户口令 (用户帐号, 用户口令, 岗位编号, 开关) VALUES (@u, @u, N'01', 1);" +
+			"INSERT INTO 基础信息_员工编号 (员工编号, 用户帐号, 员工姓名, 部门编号) VALUES (@u, @u, @u, N'01')", ("@u", user));
+		var a = Application(reason, true);
+		fx.Execute("UPDATE 协同办公_审批流程 SET 同级流转标志 = 0 WHERE 流程序号 = (SELECT CAST(流程编号 AS int) FROM 协同办公_审批建立 WHERE 审批序号 = @s);" +
+			"INSERT INTO 协同办公_审批建立 (申请序号, 流程编号, 入口序号, 审批人, 同级流转标志, 事件流程编号, 审批标志) " +
+			"SELECT 申请序号, 流程编号, 入口序号, @u, 0, 事件流程编号, N'0' FROM 协同办公_审批建立 WHERE 审批序号 = @s", ("@s", a.Sp), ("@u", user));
+
+		Handle(fx.Login(), a.Sq, reason, "同意");
+		Assert.Equal("0", fx.Scalar<string>("SELECT 审批否 FROM 协同办公_事务申请 WHERE 申请序号 = @s", ("@s", a.Sq)));
+		Assert.Equal(1, fx.Scalar<int>("SELECT COUNT(*) FROM 协同办公_审批建立 WHERE 申请序号 = @s AND 审批人 = @u AND 审批标志 = N'0'", ("@s", a.Sq), ("@u", user)));
+
+		Handle(fx.Login(user, user), a.Sq, reason, "同意");
+		Assert.Equal("Y", fx.Scalar<string>("SELECT 审批否 FROM 协同办公_事务申请 WHERE 申请序号 = @s", ("@s", a.Sq)));
+		Assert.Equal(2, fx.Scalar<int>("SELECT COUNT(*) FROM 协同办公_审批建立 WHERE 申请序号 = @s AND 审批标志 = N'Y'", ("@s", a.Sq)));
+	}
+
 	/// <summary>事务申请 / 车辆维修 filed by admin for the car, the flow (流程序号,入口序号) picked in 选择流程; its 申请序号.</summary>
 	int FileRepair(Browser admin, string car, string reason, string flow)
 	{
