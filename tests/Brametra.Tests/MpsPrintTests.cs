@@ -76,7 +76,7 @@ public class MpsPrintTests
 		var preview = f.Toolbar("Toolbar1", "btnPrint");
 		Assert.EndsWith("/CommonPage/Print/Default.htm", preview.Url.AbsolutePath);
 		var shown = preview.Frame("main").Text;
-		Assert.Contains("/brametra/PlanManage/MpsPrint/CrystalReport1.rpt", shown);
+		Assert.Contains(Path.Combine(fx.RepoRoot, "src/PlanManage/MpsPrint/CrystalReport1.rpt"), shown);
 		Assert.Contains(item, shown);
 		var staged = fx.Query("SELECT 令单号码 FROM 计划管理_逾期订单 WHERE 物料编号 = @n ORDER BY 令单号码", ("@n", item));
 		Assert.Equal(new[] { made, bought }.OrderBy(x => x, StringComparer.Ordinal), staged.Rows.Cast<System.Data.DataRow>().Select(r => (string)r[0]));
@@ -99,7 +99,7 @@ public class MpsPrintTests
 		f["txtStartPart"] = item;
 		f["txtEndPart"] = item;
 		var preview = f.Toolbar("Toolbar1", "btnPrint");
-		Assert.Contains("/brametra/PlanManage/MpsPrint/CrystalReport4.rpt", preview.Frame("main").Text);
+		Assert.Contains(Path.Combine(fx.RepoRoot, "src/PlanManage/MpsPrint/CrystalReport4.rpt"), preview.Frame("main").Text);
 		var staged = fx.Query("SELECT 销售单号, 订单原量, 消抵数量, 预测数量 FROM 计划管理_预测消抵 WHERE 物料编号 = @n ORDER BY 预出日期", ("@n", item));
 		Assert.Equal(new[] { first + " 6 6 10", second + " 8 4 10" },
 			staged.Rows.Cast<System.Data.DataRow>().Select(r => $"{r[0]} {Convert.ToInt32(r[1])} {Convert.ToInt32(r[2])} {Convert.ToInt32(r[3])}"));
@@ -175,7 +175,7 @@ public class MpsPrintTests
 		Assert.Contains("输入值无效!", f.Toolbar("Toolbar1", "btnPrint").Html);
 		f["txtStartSeq"] = "1";
 		f["txtEndSeq"] = "1";
-		Assert.Contains("/brametra/PlanManage/MpsPrint/CrystalReport3.rpt", f.Toolbar("Toolbar1", "btnPrint").Frame("main").Text);
+		Assert.Contains(Path.Combine(fx.RepoRoot, "src/PlanManage/MpsPrint/CrystalReport3.rpt"), f.Toolbar("Toolbar1", "btnPrint").Frame("main").Text);
 		// 库存 5 and the purchase (4, earlier) meet the first order; the production order gives 4 to the second
 		var staged = fx.Query("SELECT 审核号码, 数量 FROM 计划管理_供需追溯 WHERE 令单号码 = @o", ("@o", made));
 		Assert.Equal(new[] { second + " 4" }, staged.Rows.Cast<System.Data.DataRow>().Select(r => $"{r[0]} {Convert.ToInt32(r[1])}"));
@@ -282,7 +282,7 @@ public class MpsPrintTests
 		f["txtEndPart"] = "NP-Z";
 		f.Check("CheckBoxList1$2", false);
 		var shown = f.Toolbar("Toolbar1", "btnPrint").Frame("main").Text;
-		Assert.Contains("/brametra/PlanManage/MpsPrint/CrystalReport2.rpt", shown);
+		Assert.Contains(Path.Combine(fx.RepoRoot, "src/PlanManage/MpsPrint/CrystalReport2.rpt"), shown);
 		Assert.Contains("{物料档案_基本档案.购制}='M'", shown);
 		Assert.DoesNotContain("{物料档案_基本档案.购制}='P'", shown);
 		Assert.Contains("{物料档案_基本档案.物料编号}<= 'NP-Z'", shown);
@@ -295,7 +295,7 @@ public class MpsPrintTests
 		f["txtStartPart"] = "FP-A";
 		f["txtEndPart"] = "FP'Z";
 		var shown = f.Toolbar("Toolbar1", "btnPrint").Frame("main").Text;
-		Assert.Contains("/brametra/PlanManage/MpsPrint/CrystalReport5.rpt", shown);
+		Assert.Contains(Path.Combine(fx.RepoRoot, "src/PlanManage/MpsPrint/CrystalReport5.rpt"), shown);
 		Assert.Contains("{计划管理_供需展开.物料编号} <= 'FP''Z'", shown);
 	}
 }

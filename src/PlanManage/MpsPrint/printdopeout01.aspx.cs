@@ -243,7 +243,7 @@ namespace brametra.PlanManage.MpsPrint
 					CrystalDecisions.CrystalReports.Engine.ReportDocument crystalrpt = new CrystalDecisions.CrystalReports.Engine.ReportDocument();
 					// The report is loaded from a path built from the application path, so the
 					// .rpt file must be deployed under PlanManage/MpsPrint.
-					crystalrpt.Load(Request.ApplicationPath+"/PlanManage/MpsPrint/CrystalReport4.rpt");
+					crystalrpt.Load(Server.MapPath(Request.ApplicationPath+"/PlanManage/MpsPrint/CrystalReport4.rpt"));
 					Session["reportSource"]=crystalrpt; 
 					Response.Redirect(UIUtil.GetCommonPagePath(Request)+"/Print/Default.htm");
 					break;

@@ -108,7 +108,7 @@ namespace brametra.PlanManage.MpsPrint
 			{
 				case "ToolbarButton - btnPrint":
 					ReportDocument myReportDocument =new ReportDocument();
-					myReportDocument.Load(Request.ApplicationPath+"/PlanManage/MpsPrint/CrystalReport5.rpt"); 
+					myReportDocument.Load(Server.MapPath(Request.ApplicationPath+"/PlanManage/MpsPrint/CrystalReport5.rpt")); 
 					// The range is added with a leading " and" onto the formula saved in the
 					// report file. Quotes are doubled so a code holding a quote stays inside the
 					// literal, e.g. A'1 becomes 'A''1'.

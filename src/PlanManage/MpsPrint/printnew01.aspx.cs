@@ -108,7 +108,7 @@ namespace brametra.PlanManage.MpsPrint
 			{
 				case "ToolbarButton - btnPrint":
 					ReportDocument myReportDocument =new ReportDocument();
-					myReportDocument.Load( Request.ApplicationPath+"/PlanManage/MpsPrint/CrystalReport2.rpt"); 
+					myReportDocument.Load( Server.MapPath(Request.ApplicationPath+"/PlanManage/MpsPrint/CrystalReport2.rpt")); 
 					
 					// This opens a parenthesized group that the checked supply types extend with "
 					// or" terms. The closing parenthesis comes at the start of the part range text

@@ -240,7 +240,7 @@ namespace brametra.PlanManage.MpsPrint
 					// succeeded.
 					if (SelectData()==0) return;
 					ReportDocument myReportDocument =new ReportDocument();
-					myReportDocument.Load( Request.ApplicationPath+"/PlanManage/MpsPrint/CrystalReport1.rpt"); 
+					myReportDocument.Load( Server.MapPath(Request.ApplicationPath+"/PlanManage/MpsPrint/CrystalReport1.rpt")); 
 
 					// The part range is passed as a single range value to the report's 物料编号范围
 					// parameter, not as formula text.
