@@ -70,6 +70,8 @@ namespace brametra.PlanManage.MpsCount
 						}						 
 						DisplayTxt1(_sessionvalue[1]);
 						BindDataGridPro1(_sessionvalue[1]);
+						DataGridPro1.Visible=true;
+						DataGridPro2.Visible=false;
 					break;
 					case "物料编号":
 						if(_sessionvalue[1]==null || _sessionvalue[1].Equals(""))
@@ -370,8 +372,8 @@ namespace brametra.PlanManage.MpsCount
 				this.TextBox3.Text = _sqldatareader["现存量"].ToString();
 				this.TextBox4.Text = _sqldatareader["供需政策"].ToString();
 				// The codes are replaced in sequence. The Chinese replacements contain none of the
-				// letters P, C, M or S, so later replaces do not alter earlier output.
-				this.TextBox5.Text = _sqldatareader["购制"].ToString().Replace("P","采购").Replace("C","成品").Replace("M","自制").Replace("S","委外");
+				// letters P, C, M, S or W, so later replaces do not alter earlier output.
+				this.TextBox5.Text = _sqldatareader["购制"].ToString().Replace("P","采购").Replace("C","成品").Replace("M","自制").Replace("S","委外").Replace("W","委外");
 			}
 			
 			_sqlconnection.Close();
@@ -646,13 +648,14 @@ namespace brametra.PlanManage.MpsCount
 				}
 				
 				
-				// Codes other than P, S, M and C are shown as stored.
+				// Codes other than P, S, W, M and C are shown as stored.
 				switch(row["购制"].ToString().Trim())
 				{
 					case "P":
 						row["购制"] = "采购";
 						break;
 					case "S":
+					case "W":
 						row["购制"] = "委外";
 						break;
 					case "M":
