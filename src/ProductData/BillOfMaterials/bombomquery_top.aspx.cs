@@ -759,7 +759,13 @@ namespace brametra.ProductData.BillOfMaterials
                         {
                             this.strShowBom = (this.strShowBom + parentID + ",*,");
                         }
+                        if (this.hashPath.ContainsKey(parentID))
+                        {
+                            throw new InvalidOperationException();
+                        }
+                        this.hashPath.Add(parentID, null);
                         this.QueryParentItem(parentID);
+                        this.hashPath.Remove(parentID);
                     }
                     i++;
                 }
@@ -793,7 +799,13 @@ namespace brametra.ProductData.BillOfMaterials
                             {
                                 this.strShowBom = (this.strShowBom + childID + ",*,");
                             }
+                            if (this.hashPath.ContainsKey(childID))
+                            {
+                                throw new InvalidOperationException();
+                            }
+                            this.hashPath.Add(childID, null);
                             this.QueryChildItemByChooseItem(childID);
+                            this.hashPath.Remove(childID);
                         }
                     }
                     i++;
@@ -823,7 +835,13 @@ namespace brametra.ProductData.BillOfMaterials
                             {
                                 this.strShowBom = (this.strShowBom + parentID + ",*,");
                             }
+                            if (this.hashPath.ContainsKey(parentID))
+                            {
+                                throw new InvalidOperationException();
+                            }
+                            this.hashPath.Add(parentID, null);
                             this.QueryParentItemByChooseItem(parentID);
+                            this.hashPath.Remove(parentID);
                         }
                     }
                     i++;
