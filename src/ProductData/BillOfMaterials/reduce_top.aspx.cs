@@ -159,11 +159,11 @@ namespace brametra.ProductData.BillOfMaterials
 
 			if(this.txtBomType.Text.Trim() != "")
 			{
-				if(InspectBom(this.txtBomType.Text.ToString().Trim(), "BomType") != -1)
+				if(InspectBom(this.txtBomType.Text.ToString().Trim().Split('.')[0], "BomType") != -1)
 				{
 					string strTemp = this.txtBomType.Text.ToString().Trim();
 					// Only the part before the first "." is compared. Example: "01.Parts" filters
-					// on 物料分类='01', although the check above uses the full text.
+					// on 物料分类='01', as the check above does.
 					string[] strArray = strTemp.Split('.');
 					if(strArray.Length != 0)
 					{
@@ -355,17 +355,17 @@ namespace brametra.ProductData.BillOfMaterials
 			string sqlpro = this.strProductItem.ToString();
 			string[] strArray2 = sqlpro.Split(',');
 
-			for(int i = 0;i < strArray1.GetUpperBound(0);i++)
+			for(int i = 0;i <= strArray1.GetUpperBound(0);i++)
 			{
 				bool bExists = false;
-				for(int j = 0;j < strArray2.GetUpperBound(0);j++)
+				for(int j = 0;j <= strArray2.GetUpperBound(0);j++)
 				{
-					if(strArray2[j].ToString().CompareTo(strArray1[i].ToString().Trim()) == 0)
+					if(strArray1[i].ToString().Trim() != "" && strArray2[j].ToString().CompareTo(strArray1[i].ToString().Trim()) == 0)
 					{
 						bExists = true;
 					}
 				}
-				bitem = bExists;
+				bitem = bitem || bExists;
 			}
 
 			return bitem;
@@ -1158,7 +1158,7 @@ namespace brametra.ProductData.BillOfMaterials
 				}
 
 				//检查物料编号区间
-				if(this.strBeginBomID.CompareTo(this.strEndBomID) > 0)
+				if(this.strBeginBomID != "ALL" && this.strEndBomID != "ALL" && this.strBeginBomID.CompareTo(this.strEndBomID) > 0)
 				{
 					JSUtil.Alert(this,"开始物料编号不能大于结束物料编号！");
 					return;

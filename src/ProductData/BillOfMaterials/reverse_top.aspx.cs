@@ -196,7 +196,7 @@ namespace brametra.ProductData.BillOfMaterials
 
 			if(this.txtBomType.Text.Trim() != "")
 			{
-				if(InspectBom(this.txtBomType.Text.ToString().Trim(),"BomType") != -1)
+				if(InspectBom(this.txtBomType.Text.ToString().Trim().Split('.')[0],"BomType") != -1)
 				{
 					strArr = this.txtBomType.Text.ToString().Trim().Split('.');
 
@@ -337,19 +337,19 @@ namespace brametra.ProductData.BillOfMaterials
 			strBuffer = this.strProductItem.ToString();
 			string[] strProductItem = strBuffer.Split(',');
 
-			for(int i = 0; i < strBeyondItem.GetUpperBound(0);i++)
+			for(int i = 0; i <= strBeyondItem.GetUpperBound(0);i++)
 			{
 				bool bCompare = false;
 
-				for(int j = 0;j < strProductItem.GetUpperBound(0);j++)
+				for(int j = 0;j <= strProductItem.GetUpperBound(0);j++)
 				{
-					if(strProductItem[j].ToString().CompareTo(strBeyondItem[i].ToString().Trim()) == 0)
+					if(strBeyondItem[i].ToString().Trim() != "" && strProductItem[j].ToString().CompareTo(strBeyondItem[i].ToString().Trim()) == 0)
 					{
 						bCompare = true;
 					}
 				}
 				
-				bInfo = bCompare;
+				bInfo = bInfo || bCompare;
 			}
 
 			return bInfo;
@@ -1168,7 +1168,8 @@ namespace brametra.ProductData.BillOfMaterials
 				}
 
 				//检测开始物料编号与结束物料编号，开始物料编号要比结束物料编号小
-				if(this.ViewState["strBeginBomID"].ToString().CompareTo(this.ViewState["strEndBomID"].ToString()) > 0)
+				if(this.ViewState["strBeginBomID"].ToString() != "ALL" && this.ViewState["strEndBomID"].ToString() != "ALL"
+					&& this.ViewState["strBeginBomID"].ToString().CompareTo(this.ViewState["strEndBomID"].ToString()) > 0)
 				{
 					JSUtil.Alert(this,"开始物料编号不能大于结束物料编号！");
 					return ;
