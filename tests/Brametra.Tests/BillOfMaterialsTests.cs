@@ -214,6 +214,22 @@ public class BillOfMaterialsTests
 	}
 
 	[Fact]
+	public void Bomquery_reports_a_loop_in_the_structure_below_and_above()
+	{
+		Tree("BLA");
+		Codes("BLA");
+		Link("BLAC1", "BLA", 1);
+		var b = fx.Login();
+		foreach (var (from, way) in new[] { ("BLA", "RadioButton1"), ("BLAC1", "RadioButton2") })
+		{
+			var f = Jobs.OpenEntry(b, Group, Dir + "bomquery.aspx").Frame("frame_top").Form();
+			f["TextBox1"] = from;
+			f.Check("way", true, way);
+			Assert.Contains("产品结构中有结构嵌套，请先进行结构嵌套检查！", f.Toolbar("Toolbar1", "btnQuery").Form().Submit().Alerts);
+		}
+	}
+
+	[Fact]
 	public void Query_CharacterOption_lists_the_configurable_products_of_an_option()
 	{
 		fx.Execute("DELETE FROM 特征选项_选项编号 WHERE 选项编号 = 'Z8'");
