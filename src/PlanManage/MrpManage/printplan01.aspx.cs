@@ -159,7 +159,7 @@ namespace brametra.PlanManage.MrpManage
 				//先编写rpt,再打印
 			    string sqlTemp;	
 				CrystalDecisions.CrystalReports.Engine.ReportDocument rpt = new ReportDocument();
-				rpt.Load(Request.ApplicationPath + "/PlanManage/MrpManage/CrystalReport3.rpt");
+				rpt.Load(Server.MapPath(Request.ApplicationPath + "/PlanManage/MrpManage/CrystalReport3.rpt"));
 
 				// Both branches build the same order-type clause and differ only in the range
 				// field.
