@@ -154,7 +154,7 @@ namespace brametra.PlanManage.MrpManage {
 
 			// 配制
 			foreach(DataRow dr in theDataSet.Tables["计划管理_MRP预测"].Rows) {
-				if(!BlurCompare(htParam["Confect"].ToString().Trim().Trim(new char[] {','}), dr["产品配制"].ToString())) {
+				if(htParam["Confect"].ToString().Trim().Trim(new char[] {','}).Trim()!="" && !BlurCompare(htParam["Confect"].ToString().Trim().Trim(new char[] {','}), dr["产品配制"].ToString())) {
 					dr.Delete();
 				}
 			}
