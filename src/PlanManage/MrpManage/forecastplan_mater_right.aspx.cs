@@ -218,9 +218,10 @@ namespace brametra.PlanManage.MrpManage
 					str[1] = ((DataGridItem)DataGridPro1.theDataGrid.Items[rowIndex]).Cells[2].Text ;
 					str[2] = ((DataGridItem)DataGridPro1.theDataGrid.Items[rowIndex]).Cells[5].Text ;
 
-					// The same array is stored for each ticked row, so the last ticked row in grid
-					// order is the one that counts.
+					// The box is cleared once read, so the row ticked last is the one that counts,
+					// whatever its place in the grid.
 					Session.Add("MrpChooseID",str);
+					theCheckBox.Checked=false;
 				}
 			}
 		}
