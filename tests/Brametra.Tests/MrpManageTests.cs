@@ -108,6 +108,24 @@ public class MrpManageTests
 	}
 
 	[Fact]
+	public void Forecast_query_without_a_configuration_lists_a_configured_line_with_its_status_named()
+	{
+		string item = Code("MRQ"), no = Random.Shared.Next(100000, 999998).ToString();
+		SeedItem(item, "M");
+		fx.Execute("INSERT INTO 计划管理_MRP预测 (预测编号, 行号, 物料编号, 产品配制, 需求数量, 需求日期, 制单人, 制单日期, 状态) VALUES (@f, 1, @p, N'红色', 5, @d, N'admin', @d, '1')",
+			("@f", no), ("@p", item), ("@d", DateTime.Today.AddDays(5)));
+		var query = Jobs.OpenEntry(fx.Login(), Group, Dir + "forecastquery.aspx");
+		var main = query.Frame("frame_main").Form();
+		var q = query.Frame("frame_top").Form();
+		q["txtStartID"] = item;
+		q["txtEndID"] = item;
+		q["txtEndDate"] = DateTime.Today.AddDays(10).ToString("yyyy-MM-dd");
+		Assert.True(q.Toolbar("Toolbar1", "btnDisp").HasScript("frame_main"));
+		var row = main.Submit().Table("DataGridPro1_theDataGrid").Single(r => r.Contains(no));
+		Assert.Equal(("红色", "未确定"), (row[3], row[8]));
+	}
+
+	[Fact]
 	public void Mrp_explosion_nets_the_forecast_against_stock_and_passes_the_planned_order_down_the_bill()
 	{
 		string parent = Code("MRB"), child = Code("MRC");
@@ -209,7 +227,8 @@ public class MrpManageTests
 	{
 		Assert.EndsWith("/CommonPage/Print/Default.htm", r.Url.AbsolutePath);
 		var shown = r.Frame("main").Text;
-		Assert.Contains("/brametra/PlanManage/MrpManage/" + report, shown);
+		// the report engine gets the report's file on disk, not its web address
+		Assert.Contains("/src/PlanManage/MrpManage/" + report, shown);
 		return shown;
 	}
 
