@@ -372,6 +372,28 @@ public class MrpManageTests
 	}
 
 	[Fact]
+	public void Planned_orders_follow_the_product_s_configuration_below_an_unconfigured_level()
+	{
+		// P (红色) -> C, a line of no configuration, 2 each -> G, a line for 红色 only, 3 each: 5 P need 30 G
+		string p = Code("MRP"), c = Code("MRU"), g = Code("MRG"), forecast = Random.Shared.Next(100000, 999998).ToString();
+		SeedItem(p, "M");
+		SeedItem(c, "M");
+		SeedItem(g, "P");
+		foreach (var (parent, child, qty, config) in new[] { (p, c, 2, ""), (c, g, 3, "红色") })
+			fx.Execute("INSERT INTO 产品结构_结构文件 (父项编号, 子项编号, 构成数量, 使用数量, 结构状态, 产品配制) VALUES (@p, @c, @q, @q, 'A', @f)", ("@p", parent), ("@c", child), ("@q", qty), ("@f", config));
+		fx.Execute("INSERT INTO 计划管理_MRP预测 (预测编号, 行号, 物料编号, 产品配制, 需求数量, 需求日期, 状态) VALUES (@f, 1, @p, N'红色', 5, @d, '2')", ("@f", forecast), ("@p", p), ("@d", DateTime.Today.AddDays(30)));
+		fx.Execute("INSERT INTO 计划管理_MRP准备 (准备编号, 行号, 需求来源, 物料编号, 需求数量, 需求日期, 备注, 产品配制) VALUES (@f, 1, @f, @p, 5, @d, N'预测', N'红色')", ("@f", forecast), ("@p", p), ("@d", DateTime.Today.AddDays(30)));
+
+		var count = Jobs.OpenEntry(fx.Login(), Group, Dir + "mrpcount.aspx");
+		var mid = count.Frame("frame_mid").Form();
+		var down = count.Frame("frame_down").Form();
+		count.Frame("frame_top").Form().Toolbar("Toolbar1", "btnCalculate");
+		mid.Submit();
+		Assert.Contains("[计划管理_计划订单]导入数据成功\n", down.Submit().Alerts);
+		Assert.Equal(30m, fx.Scalar<decimal>("SELECT SUM(需求数量) FROM 计划管理_计划订单 WHERE 物料编号 = @g", ("@g", g)));
+	}
+
+	[Fact]
 	public void Plan_edit_adds_an_MRP_line_that_the_requirements_query_lists()
 	{
 		string item = Code("MRE");
