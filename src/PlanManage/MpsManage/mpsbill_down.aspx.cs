@@ -45,7 +45,7 @@ namespace brametra.PlanManage.MpsManage
 				JSUtil.Alert(this,"本网页没有得到物料编号，可能是没有点击记录行。请重新开始");
 				return;
 			}
-			if (Session["mpsMaterID"] != null) 
+			if (Session["mpsMaterID"] != null && ViewState["mpsMaterID"] == null) 
 			{
 				ViewState.Add("mpsMaterID",Session["mpsMaterID"].ToString());
 			}

@@ -56,11 +56,10 @@ namespace brametra.PlanManage.MpsManage
 				return ;
 			}
 
-			if (Session ["mpsMaterID"] != null )
+			if ((Session ["mpsMaterID"] != null) && (ViewState ["mpsMaterID"] == null))
 			{
-				// Copying the id into ViewState lets later postbacks still find it after the
-				// session entry is cleared or expires; on a postback with no session entry the
-				// ViewState value from the first load is used.
+				// Copying the id into ViewState on the first load lets later postbacks keep that
+				// item after the session entry is cleared, expires or names another item.
 				ViewState.Add("mpsMaterID",Session ["mpsMaterID"].ToString());
 			}
 			// 显示物料编号

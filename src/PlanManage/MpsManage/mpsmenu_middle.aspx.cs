@@ -37,7 +37,7 @@ namespace brametra.PlanManage.MpsManage
 			PrepareSqlOperation();
 
 			#region 当传递查询条件的Session失效时
-			if(Session["mpsMaterID"] != null)
+			if(Session["mpsMaterID"] != null && this.ViewState["mpsMaterID"] == null)
 			{
 				this.ViewState.Add("mpsMaterID", Session["mpsMaterID"].ToString());
 			}

@@ -31,7 +31,7 @@ namespace brametra.PlanManage.MpsManage
 
 			this.PrepareSqlOperation();//初试化sql操作
 
-			if(Session["mpsMaterID"]!=null)
+			if(Session["mpsMaterID"]!=null && this.ViewState["mpsMaterID"]==null)
 			{
 				this.ViewState.Add("mpsMaterID",Session["mpsMaterID"].ToString());
 			}
