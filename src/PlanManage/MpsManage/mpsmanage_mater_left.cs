@@ -180,9 +180,13 @@ namespace brametra.PlanManage.MpsManage
 				return;
 			}
 
-			// GetDepthofMine returns -1 for a code whose length matches no level, which makes
-			// nParentDepth -2 and the index below throw.
+			// GetDepthofMine returns -1 for a code whose length matches no level; such a node is
+			// dropped.
 			nParentDepth = GetDepthofMine(newNode) - 1;
+			if (nParentDepth < 0)
+			{
+				return;
+			}
 			sParentID = newNode.NodeData.Substring(0, arrEncodeRule[nParentDepth][1]);
 			FindNodeByID(TreeView.Nodes[0], sParentID, ref theParentNode);
 			if (theParentNode != null)

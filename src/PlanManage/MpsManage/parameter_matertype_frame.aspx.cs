@@ -179,6 +179,8 @@ namespace brametra.PlanManage.MpsManage
 			}
 			
 			iDepth=GetDepthofMine(newNode)-1;
+			if(iDepth<0)
+				return;
 
 			// 求出父节点的ID
 			szParentNodeID   = newNode.NodeData.Substring(0,arrEncodeRule[iDepth][1]);

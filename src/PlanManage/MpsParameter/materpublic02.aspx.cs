@@ -202,6 +202,8 @@ namespace brametra.PlanManage.MpsParameter
 			// length is the parent code prefix. With totals 2, 5, 7 the code "1234567" has parent
 			// "12345".
 			int theDepth_of_newNode	= GetDepthofMine(newNode)-1;//返回该结点的级次
+			if(theDepth_of_newNode<0)
+				return;
 			itemCode	=	newNode.NodeData.Substring(0,arrEncodeRule[theDepth_of_newNode][1]);//它的父层分类的编码
 
 			Microsoft.Web.UI.WebControls.TreeNode theAnswer=null;
