@@ -126,6 +126,27 @@ public class MpsTests
 	}
 
 	[Fact]
+	public void Work_sheet_counts_the_item_s_released_work_orders_as_planned_receipts()
+	{
+		string item = Code("MR");
+		SeedItem(item, "MPS");
+		fx.Execute("INSERT INTO 生产控制_车间任务 (物料编号, 状态, 计划开工日期, 计划生产数量, 计划完工日期) VALUES (@n, '3', @s, 25, @e)", ("@n", item), ("@s", DateTime.Today), ("@e", DateTime.Today.AddDays(14)));
+		var entry = Jobs.OpenEntry(fx.Login(), "主生产计划", "PlanManage/MpsManage/mpsedit.aspx");
+		var left = entry.Frame("edit_left").Form();
+		left["txtID"] = item;
+		Assert.True(left.PostBack("txtID").HasScript("edit_right"));
+		var listed = entry.Frame("edit_right").Form().Submit();
+		var rf = listed.Form();
+		rf["DataGridPro1_iMouseClickedRowIndex"] = Jobs.RowIndex(listed, "物料编号", item).ToString();
+		rf["DataGridPro1_bCtrl"] = "false";
+		rf["DataGridPro1_bShift"] = "false";
+		Assert.True(rf.Submit().HasScript("mpsedit_top"));
+		var down = entry.Frame("edit_top").Form().Submit().Form().Toolbar("Toolbar1", "btnBill").Get("mpsbill.aspx").Frame("bill_down");
+		var plans = down.Form().Fields.Where(f => f.Key.EndsWith("txtPlan")).Select(f => decimal.Parse(f.Value)).ToList();
+		Assert.Equal(25m, plans.Sum());
+	}
+
+	[Fact]
 	public void Item_parameters_are_saved_for_the_picked_item_and_a_planning_fence_inside_the_demand_fence_is_refused()
 	{
 		string a = Code("MP"), z = Code("MP");
@@ -200,8 +221,10 @@ public class MpsTests
 		Assert.Equal(1000m, fx.Scalar<decimal>("SELECT 最大订货量 FROM 物料档案_控制档案 WHERE 物料编号 = @n", ("@n", other)));
 	}
 
-	[Fact]
-	public void Mps_calculation_plans_the_forecast_weeks_of_every_mps_item()
+	[Theory]
+	[InlineData(false)]
+	[InlineData(true)]
+	public void Mps_calculation_plans_the_forecast_weeks_of_every_mps_item(bool nextYear)
 	{
 		string item = Code("MC");
 		SeedItem(item, "MPS");
@@ -217,6 +240,9 @@ public class MpsTests
 			超过时界算法 = CASE WHEN 超过时界算法 IN (N'取预测值', N'与消耗算法相同') THEN 超过时界算法 ELSE N'取预测值' END
 			WHERE 计划方法 = 'MPS'");
 		var monday = DateTime.Today.AddDays(7 - ((int)DateTime.Today.DayOfWeek + 6) % 7);
+		// the 52 weeks run into next year: a forecast of next year's first week counts as well
+		if (nextYear)
+			monday = new DateTime(DateTime.Today.Year + 1, 1, 1).AddDays((8 - (int)new DateTime(DateTime.Today.Year + 1, 1, 1).DayOfWeek) % 7);
 		fx.Execute("INSERT INTO 计划管理_MPS预测 (物料编号, 需求数量, 需求日期) VALUES (@n, 40, @d)", ("@n", item), ("@d", monday));
 		var entry = Jobs.OpenEntry(fx.Login(), "主生产计划", "PlanManage/MpsManage/mpscount.aspx");
 		Assert.True(entry.Frame("frame_top").Form().Toolbar("Toolbar1", "btnReCulculate").HasScript("mpscount_display"));
