@@ -133,10 +133,14 @@ namespace brametra.PlanManage.MpsManage
 				chkSafe.Checked = (myReader ["考虑安全库存"].ToString().ToLower().Trim().Equals("true"));
 				chkSO.Checked = (myReader ["车间订单消耗"].ToString().ToLower().Trim().Equals("true"));
 
-				// FindByValue returns null when the stored value is not among the list items,
-				// which would make this line throw.
-				ddlOver.Items.FindByValue(myReader ["超过时界算法"].ToString().Trim()).Selected = true;
-				ddlUse.Items.FindByValue(myReader ["消耗算法"].ToString().Trim()).Selected = true;
+				// FindByValue returns null when the stored value is not among the list items; the
+				// list then keeps its selection.
+				ListItem overItem = ddlOver.Items.FindByValue(myReader ["超过时界算法"].ToString().Trim());
+				if (overItem != null)
+					overItem.Selected = true;
+				ListItem useItem = ddlUse.Items.FindByValue(myReader ["消耗算法"].ToString().Trim());
+				if (useItem != null)
+					useItem.Selected = true;
 			}
 			myReader.Close ();
 			
