@@ -147,6 +147,34 @@ public class MpsTests
 	}
 
 	[Fact]
+	public void Work_sheet_saves_its_own_item_after_another_item_s_sheet_was_opened()
+	{
+		string a = Code("MK"), z = Code("MK");
+		SeedItem(a, "MPS");
+		SeedItem(z, "MPS");
+		var entry = Jobs.OpenEntry(fx.Login(), "主生产计划", "PlanManage/MpsManage/mpsedit.aspx");
+		Page Sheet(string item)
+		{
+			var left = entry.Frame("edit_left").Form();
+			left["txtID"] = item;
+			Assert.True(left.PostBack("txtID").HasScript("edit_right"));
+			var listed = entry.Frame("edit_right").Form().Submit();
+			var rf = listed.Form();
+			rf["DataGridPro1_iMouseClickedRowIndex"] = Jobs.RowIndex(listed, "物料编号", item).ToString();
+			rf["DataGridPro1_bCtrl"] = "false";
+			rf["DataGridPro1_bShift"] = "false";
+			Assert.True(rf.Submit().HasScript("mpsedit_top"));
+			return entry.Frame("edit_top").Form().Submit().Form().Toolbar("Toolbar1", "btnBill").Get("mpsbill.aspx").Frame("bill_up");
+		}
+		var first = Sheet(a).Form();
+		Assert.Equal(z, Sheet(z).Form()["txtID"]);
+		first["txtMax"] = "600";
+		Assert.Equal(a, first.Submit().Form()["txtID"]);
+		Assert.Equal(600m, fx.Scalar<decimal>("SELECT 最大订货量 FROM 物料档案_控制档案 WHERE 物料编号 = @n", ("@n", a)));
+		Assert.Equal(1000m, fx.Scalar<decimal>("SELECT 最大订货量 FROM 物料档案_控制档案 WHERE 物料编号 = @n", ("@n", z)));
+	}
+
+	[Fact]
 	public void Item_parameters_are_saved_for_the_picked_item_and_a_planning_fence_inside_the_demand_fence_is_refused()
 	{
 		string a = Code("MP"), z = Code("MP");
