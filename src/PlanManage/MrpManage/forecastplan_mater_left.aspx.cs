@@ -189,8 +189,10 @@ namespace brametra.PlanManage.MrpManage
 				// The parent's level is one above the node's own, and the parent's ID is the
 				// code's prefix of that level's total length. For example, with "224", the code
 				// "0102" has the parent "01". A code whose length matches no level gets a depth of
-				// -2 and causes an index error.
+				// -2 and is dropped.
 				depth=GetDepthofMine(newNode)-1;//找新节点的父节点的级次
+				if(depth<0)
+					return;
 				matchID=newNode.NodeData.Substring(0,arrEncodeRule[depth][1]);//父节点的ID
 				FindNodeByID(TreeView.Nodes[0],matchID,ref MyParentNote);//找父节点
 				if(MyParentNote!=null)

@@ -147,6 +147,7 @@ namespace brametra.PlanManage.MrpManage {
 			}
 			//确定其深度
 			intI = GetDepthofMine(newNode) - 1;
+			if (intI < 0) return;
 			//获取上级节点编号
 			szID = newNode.NodeData.Substring(0, arrEncodeRule[intI][1]);
 			//有上级节点
