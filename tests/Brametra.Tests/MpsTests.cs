@@ -63,7 +63,7 @@ public class MpsTests
 		var preview = f.Toolbar("Toolbar1", "btnConfirm");
 		Assert.EndsWith("/CommonPage/Print/Default.htm", preview.Url.AbsolutePath);
 		var shown = preview.Frame("main").Text;
-		Assert.Contains("/brametra/PlanManage/MpsCount/CrystalReport2.rpt", shown);
+		Assert.Contains(Path.Combine(fx.RepoRoot, "src/PlanManage/MpsCount/CrystalReport2.rpt"), shown);
 		Assert.Contains("({计划管理_供需主表.物料编号}>='A-1' and {计划管理_供需主表.物料编号}<='Z-9') and ( {计划管理_供需主表.类型}='6')", shown);
 	}
 
@@ -524,7 +524,7 @@ public class MpsTests
 		var preview = f.Toolbar("Toolbar1", "btnConfirm");
 		Assert.EndsWith("/CommonPage/Print/Default.htm", preview.Url.AbsolutePath);
 		var shown = preview.Frame("main").Text;
-		Assert.Contains("/brametra/PlanManage/MpsCount/CrystalReport1.rpt", shown);
+		Assert.Contains(Path.Combine(fx.RepoRoot, "src/PlanManage/MpsCount/CrystalReport1.rpt"), shown);
 		Assert.Contains(" and ({计划管理_供需展开.预测单号}>='SO-A' and {计划管理_供需展开.预测单号}<='SO-K')", shown);
 	}
 

@@ -248,7 +248,7 @@ public class MrpManageTests
 		f["txtStartPart"] = "P1";
 		f["txtEndPart"] = "P9";
 		var future = f.Toolbar("Toolbar1", "btnPrint").Frame("main").Text;
-		Assert.Contains("/brametra/PlanManage/MpsPrint/CrystalReport5.rpt", future);
+		Assert.Contains(Path.Combine(fx.RepoRoot, "src/PlanManage/MpsPrint/CrystalReport5.rpt"), future);
 		Assert.Contains("{计划管理_供需展开.物料编号} >= 'P1' and {计划管理_供需展开.物料编号} <= 'P9'", future);
 
 		f = Jobs.OpenEntry(b, Group, Dir + "printold.aspx").Frame("frame_main").Form();
