@@ -155,7 +155,7 @@ namespace brametra.Production.MaterielPrint
 
 			ReportDocument theRD = new ReportDocument();
 
-			theRD.Load(Request.ApplicationPath + "/Production/MaterielPrint/printorderB.rpt");
+			theRD.Load(Server.MapPath(Request.ApplicationPath + "/Production/MaterielPrint/printorderB.rpt"));
 
 			string strFormula = "";
 
@@ -250,7 +250,7 @@ namespace brametra.Production.MaterielPrint
 			}
 
 			ReportDocument theRD = new ReportDocument();
-			theRD.Load(Request.ApplicationPath + "/Production/MaterielPrint/printorder.rpt");
+			theRD.Load(Server.MapPath(Request.ApplicationPath + "/Production/MaterielPrint/printorder.rpt"));
 
 			string strFormula = "";			
 			strFormula += string.Format(" (  {0} = '{1}' ) and ",

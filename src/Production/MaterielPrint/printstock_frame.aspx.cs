@@ -394,7 +394,7 @@ namespace brametra.Production.MaterielPrint
 				}
 
 				ReportDocument rpt=new ReportDocument();
-                rpt.Load(Request.ApplicationPath + "/Production/MaterielPrint/printstock1.rpt");
+                rpt.Load(Server.MapPath(Request.ApplicationPath + "/Production/MaterielPrint/printstock1.rpt"));
                 
 				// Order numbers go into single-quoted formula strings, so their quotes are
 				// doubled. The seq values are read but never used in the formula.

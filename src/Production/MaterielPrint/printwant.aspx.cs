@@ -166,7 +166,7 @@ namespace brametra.Production.MaterielPrint
             }
             //	添加报表
             ReportDocument rpt = new ReportDocument();
-            rpt.Load(Request.ApplicationPath + "/Production/MaterielPrint/printwantB.rpt");
+            rpt.Load(Server.MapPath(Request.ApplicationPath + "/Production/MaterielPrint/printwantB.rpt"));
              string selectionformula_string = "";
             // This builds a range over (order, line) pairs: order above the start, or equal to the
             // start with line >= start line. The end is bounded the same way. For example, start
@@ -257,7 +257,7 @@ namespace brametra.Production.MaterielPrint
             }
             //	添加报表
             ReportDocument rpt = new ReportDocument();
-            rpt.Load(Request.ApplicationPath + "/Production/MaterielPrint/printwant_CR1.rpt");
+            rpt.Load(Server.MapPath(Request.ApplicationPath + "/Production/MaterielPrint/printwant_CR1.rpt"));
             string selectionformula_string="";
             // Single-order mode covers every line of the order with type C or M and status not 0.
             // Unlike range mode, it has no remaining-quantity filter.

@@ -705,7 +705,7 @@ namespace brametra.Production.OrderPrint
 					CrystalDecisions.CrystalReports.Engine.ReportDocument();
 				if(TextBox3.Text.Trim()=="生产订单号")
 				{
-					myName.Load(Request.ApplicationPath +"/Production/OrderPrint/printcomplete1.rpt");
+					myName.Load(Server.MapPath(Request.ApplicationPath +"/Production/OrderPrint/printcomplete1.rpt"));
 					// The radio item text picks the state filter. Unclosed means state is not 9
 					// and not 0, and closed means state = 9. If neither text matches, no selection
 					// formula is set.
@@ -741,7 +741,7 @@ namespace brametra.Production.OrderPrint
 				}
 				if(TextBox3.Text.Trim()=="销售订单号码")
 				{
-					myName.Load(Request.ApplicationPath +"/Production/OrderPrint/printcomplete2.rpt");
+					myName.Load(Server.MapPath(Request.ApplicationPath +"/Production/OrderPrint/printcomplete2.rpt"));
 					if(RadioButtonList1.SelectedItem.Text=="未关闭")
 					{
 						string strend=TextBox1.Text.Trim();
@@ -771,7 +771,7 @@ namespace brametra.Production.OrderPrint
 				}
 				if(TextBox3.Text.Trim()=="物料编号")
 				{
-					myName.Load(Request.ApplicationPath +"/Production/OrderPrint/printcomplete3.rpt");
+					myName.Load(Server.MapPath(Request.ApplicationPath +"/Production/OrderPrint/printcomplete3.rpt"));
 					if(RadioButtonList1.SelectedItem.Text=="未关闭")
 					{
 						string strend=TextBox1.Text.Trim();
@@ -801,7 +801,7 @@ namespace brametra.Production.OrderPrint
 				}
 				if(TextBox3.Text.Trim()=="预完工日")
 				{
-					myName.Load(Request.ApplicationPath +"/Production/OrderPrint/printcomplete4.rpt");
+					myName.Load(Server.MapPath(Request.ApplicationPath +"/Production/OrderPrint/printcomplete4.rpt"));
 					if(RadioButtonList1.SelectedItem.Text=="未关闭")
 					{
 						string strend=TextBox1.Text.Trim();
@@ -833,7 +833,7 @@ namespace brametra.Production.OrderPrint
 				}
 				if(TextBox3.Text.Trim()=="生产部门")
 				{
-					myName.Load(Request.ApplicationPath +"/Production/OrderPrint/printcomplete5.rpt");
+					myName.Load(Server.MapPath(Request.ApplicationPath +"/Production/OrderPrint/printcomplete5.rpt"));
 					if(RadioButtonList1.SelectedItem.Text=="未关闭")
 					{
 						string strend=TextBox1.Text.Trim();

@@ -525,7 +525,7 @@ namespace brametra.Production.OrderPrint
 				// locked-assembly table. The four branches cover which start values are empty.
 				if (RadioButtonList1.SelectedItem.Text=="销售订单号码") //销售订单号查询
 				{
-					nyReportDocument.Load(Request.ApplicationPath + "/Production/OrderPrint/printlock1.rpt");
+					nyReportDocument.Load(Server.MapPath(Request.ApplicationPath + "/Production/OrderPrint/printlock1.rpt"));
 					// 取出参数的数据
 					string first1=FormulaText(TextBox1.Text.Trim());
 					string second1=FormulaText(TextBox2.Text.Trim());
@@ -553,7 +553,7 @@ namespace brametra.Production.OrderPrint
 
 				if (RadioButtonList1.SelectedItem.Text=="物料编号") //物料编号查
 				{
-					nyReportDocument.Load(Request.ApplicationPath + "/Production/OrderPrint/printlock2.rpt");
+					nyReportDocument.Load(Server.MapPath(Request.ApplicationPath + "/Production/OrderPrint/printlock2.rpt"));
 					// 取出参数的数据
 					string first1=FormulaText(TextBox1.Text.Trim());
 					string second1=FormulaText(TextBox2.Text.Trim());
@@ -579,7 +579,7 @@ namespace brametra.Production.OrderPrint
 
 	  			if (RadioButtonList1.SelectedItem.Text=="生产订单号码")//生产订单号码查
 				{
-					nyReportDocument.Load(Request.ApplicationPath + "/Production/OrderPrint/printlock3.rpt");
+					nyReportDocument.Load(Server.MapPath(Request.ApplicationPath + "/Production/OrderPrint/printlock3.rpt"));
 					// 取出参数的数据
 					string first1=FormulaText(TextBox1.Text.Trim());
 					string second1=FormulaText(TextBox2.Text.Trim());

@@ -502,7 +502,7 @@ namespace brametra.Production.OrderPrint
 						JSUtil.ExecuteStartup(this,"window.document.all.txtSale2.focus();");
 						return;
 					}
-					rptReport.Load(Request.ApplicationPath+"/Production/OrderPrint/printnoorder1.rpt");
+					rptReport.Load(Server.MapPath(Request.ApplicationPath+"/Production/OrderPrint/printnoorder1.rpt"));
 					// Single quotes are doubled because the values go into a Crystal formula
 					// string literal. With no start only an upper bound is used; the end is
 					// required.
@@ -525,7 +525,7 @@ namespace brametra.Production.OrderPrint
 						JSUtil.ExecuteStartup(this,"window.document.all.txtStuff2.focus();");
 						return;
 					}
-					rptReport.Load(Request.ApplicationPath+"/Production/OrderPrint/printnoorder2.rpt");
+					rptReport.Load(Server.MapPath(Request.ApplicationPath+"/Production/OrderPrint/printnoorder2.rpt"));
 					string strbegin=txtStuff1.Text.Trim().Replace("'","''");
 					string strend=txtStuff2.Text.Trim().Replace("'","''");
 					if(strbegin!="")
@@ -545,7 +545,7 @@ namespace brametra.Production.OrderPrint
 						JSUtil.ExecuteStartup(this,"window.document.all.txtNo2.focus();");
 						return;
 					}
-					rptReport.Load(Request.ApplicationPath+"/Production/OrderPrint/printnoorder3.rpt");
+					rptReport.Load(Server.MapPath(Request.ApplicationPath+"/Production/OrderPrint/printnoorder3.rpt"));
 					string strbegin=txtNo1.Text.Trim().Replace("'","''");
 					string strend=txtNo2.Text.Trim().Replace("'","''");
 					if(strbegin!="")

@@ -335,7 +335,7 @@ namespace brametra.Production.OrderPrint
 
 				ReportDocument myReport=new ReportDocument();
 				
-				myReport.Load(Request.ApplicationPath + "/Production/OrderPrint/printorder1.rpt");
+				myReport.Load(Server.MapPath(Request.ApplicationPath + "/Production/OrderPrint/printorder1.rpt"));
 				
 				#region 报表选择挑件
 				string no_1 = this.txtno1.Text.Trim().Replace("'", "''");

@@ -619,7 +619,7 @@ namespace brametra.Production.OrderPrint
 				else
 				{
 					ReportDocument reportDocument=new ReportDocument();//实例化打印的对象
-					reportDocument.Load(Request.ApplicationPath + "/Production/OrderPrint/printyesorder1.rpt");
+					reportDocument.Load(Server.MapPath(Request.ApplicationPath + "/Production/OrderPrint/printyesorder1.rpt"));
 					string strno1=txtno1.Text.Trim();
 					string strno2=txtno2.Text.Trim();
 					string strdate1=txtDate1.Text.Trim();

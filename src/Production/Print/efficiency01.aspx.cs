@@ -300,7 +300,7 @@ namespace brametra.Production.Print
                     
                     //------------Crystal Report处理-------------Begin
                     ReportDocument doc = new ReportDocument();
-                    doc.Load(Request.ApplicationPath + "/Production/Print/CrystalReport6.rpt");
+                    doc.Load(Server.MapPath(Request.ApplicationPath + "/Production/Print/CrystalReport6.rpt"));
 
                     // The inputs go straight into the formula. Quotes are doubled so that a quote
                     // typed by the user cannot end the string literal. The work-center bounds

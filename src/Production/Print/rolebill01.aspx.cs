@@ -166,7 +166,7 @@ namespace brametra.Production.Print
 					strStartId = this.txtStartId.Text.Replace("'","''");
 					strEndId = this.txtEndId.Text.Replace("'","''");
 					reportDocument = new ReportDocument();
-					reportDocument.Load(Request.ApplicationPath + "/Production/Print/CrystalReport1.rpt");
+					reportDocument.Load(Server.MapPath(Request.ApplicationPath + "/Production/Print/CrystalReport1.rpt"));
 					reportDocument.DataDefinition.RecordSelectionFormula =
 						" {生产控制_工序完工.单据日期}>= CDate('"+ strStartDate +"') "+
 						"AND {生产控制_工序完工.单据日期}<=CDate('"+ strEndDate +"') "+

@@ -134,7 +134,7 @@ namespace brametra.Production.Print
 					if(!IsInteger(strStartSeq) || !IsInteger(strEndSeq))return;
 			
 					reportDocument = new ReportDocument();
-					reportDocument.Load(Request.ApplicationPath + "/Production/Print/CrystalReport4.rpt");
+					reportDocument.Load(Server.MapPath(Request.ApplicationPath + "/Production/Print/CrystalReport4.rpt"));
 					reportDocument.DataDefinition.RecordSelectionFormula =
 						" {生产控制_任务工序.是否完工}<> 'Y' "+
 						"AND {生产控制_任务工序.预计开工日}> CDate('"+ strEndDate +"') "+

@@ -168,7 +168,7 @@ namespace brametra.Production.Print
 					strStartId = this.txtStartId.Text.Replace("'","''");
 					strEndId = this.txtEndId.Text.Replace("'","''");
 					reportDocument = new ReportDocument();
-					reportDocument.Load(Request.ApplicationPath + "/Production/Print/CrystalReport3.rpt");
+					reportDocument.Load(Server.MapPath(Request.ApplicationPath + "/Production/Print/CrystalReport3.rpt"));
 					reportDocument.DataDefinition.RecordSelectionFormula =
 						" {生产控制_工序不良.单据日期}>= CDate('"+ strStartDate +"') "+
 						"AND {生产控制_工序不良.单据日期}<=CDate('"+ strEndDate +"') "+

@@ -163,7 +163,7 @@ namespace brametra.Purchase.Money
     strDate1=this.txtDate1.Text.ToString().Trim()=="" ? "1800-1-1" : this.txtDate1.Text.ToString().Trim();
     
     ReportDocument myRep= new ReportDocument();
-    myRep.Load(this.Request.ApplicationPath+"/Purchase/Money/printprintreceivables.rpt");     
+    myRep.Load(Server.MapPath(this.Request.ApplicationPath+"/Purchase/Money/printprintreceivables.rpt"));     
 
     string strWhere;
     strWhere="({仓储库存_调整主表.业务编号}='6301' OR {仓储库存_调整主表.业务编号}='6302' OR {仓储库存_调整主表.业务编号}='6303') AND {采购进货_订单子表.采购类型}<>'F' ";

@@ -300,7 +300,7 @@ namespace brametra.Purchase.Print
 				}
 
 				ReportDocument crp = new ReportDocument();
-				crp.Load(Request.ApplicationPath + "/Purchase/Print/printvaryorder.rpt");
+				crp.Load(Server.MapPath(Request.ApplicationPath + "/Purchase/Print/printvaryorder.rpt"));
 				
 				string resultstring = "{采购进货_订单子表.采购订单号}='" + ((string)arraylist1[0]).ToString() + "' AND {采购进货_订单子表.采购订单行号}=" + ((string)arraylist2[0]).ToString();
 				for (int i=1; i<arraylist1.Count;i++)

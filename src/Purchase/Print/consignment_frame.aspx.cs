@@ -409,7 +409,7 @@ namespace brametra.Purchase.Print
 				if (DropDownList1.SelectedIndex.Equals(0))
 				{
 					ReportDocument repDoc=new ReportDocument();
-					repDoc.Load(Request.ApplicationPath + "/Purchase/Print/printconsignment.rpt");
+					repDoc.Load(Server.MapPath(Request.ApplicationPath + "/Purchase/Print/printconsignment.rpt"));
 					string rptSelectFormula= "{采购进货_订单子表.物料编号}>='"+FormulaText(txtMaterialNum1.Text.ToString().Trim()) +"' AND {采购进货_订单子表.物料编号}<='"+FormulaText(txtMaterialNum2.Text.ToString().Trim())+"'";
 					if (CheckBox1.Checked.Equals(false))
 					{
@@ -423,7 +423,7 @@ namespace brametra.Purchase.Print
 				else if (DropDownList1.SelectedIndex.Equals(2))
 				{
 					ReportDocument repDoc=new ReportDocument();
-					repDoc.Load(Request.ApplicationPath + "/Purchase/Print/printconsignment.rpt");
+					repDoc.Load(Server.MapPath(Request.ApplicationPath + "/Purchase/Print/printconsignment.rpt"));
 					string rptSelectFormula= "{采购进货_订单子表.采购订单号}>='"+FormulaText(txtOrderNum1.Text.ToString().Trim()) +"' AND {采购进货_订单子表.采购订单号}<='"+FormulaText(txtOrderNum2.Text.ToString().Trim())+"'";
 					if (CheckBox1.Checked.Equals(false))
 					{
@@ -437,7 +437,7 @@ namespace brametra.Purchase.Print
 				else if (DropDownList1.SelectedIndex.Equals(1))
 				{
 					ReportDocument repDoc=new ReportDocument();
-					repDoc.Load(Request.ApplicationPath + "/Purchase/Print/printconsignment.rpt");
+					repDoc.Load(Server.MapPath(Request.ApplicationPath + "/Purchase/Print/printconsignment.rpt"));
 					string rptSelectFormula= "{采购进货_订单子表.销售订单号}>='"+FormulaText(txtSalesOrderNum1.Text.ToString().Trim()) +"' AND {采购进货_订单子表.销售订单号}<='"+FormulaText(txtSalesOrderNum2.Text.ToString().Trim())+"'";
 					if (CheckBox1.Checked.Equals(false))
 					{
@@ -451,7 +451,7 @@ namespace brametra.Purchase.Print
 				else if (DropDownList1.SelectedIndex.Equals(3))
 				{
 					ReportDocument repDoc=new ReportDocument();
-					repDoc.Load(Request.ApplicationPath + "/Purchase/Print/printconsignment.rpt");
+					repDoc.Load(Server.MapPath(Request.ApplicationPath + "/Purchase/Print/printconsignment.rpt"));
 					string rptSelectFormula= "{采购进货_订单子表.供应商}>='"+FormulaText(txtProvider1.Text.ToString().Trim()) +"' AND {采购进货_订单子表.供应商}<='"+FormulaText(txtProvider2.Text.ToString().Trim())+"'";
 					if (CheckBox1.Checked.Equals(false))
 					{
@@ -466,7 +466,7 @@ namespace brametra.Purchase.Print
 				{
 					string tempDate =(txtDate1.Text.ToString().Trim() == ""? "1800-1-1" : txtDate1.Text.ToString().Trim());
 					ReportDocument repDoc=new ReportDocument();
-					repDoc.Load(Request.ApplicationPath + "/Purchase/Print/printconsignment.rpt");
+					repDoc.Load(Server.MapPath(Request.ApplicationPath + "/Purchase/Print/printconsignment.rpt"));
 					string rptSelectFormula= "{采购进货_订单子表.预交日期}>=#"+ tempDate.Replace("#","")+"# AND {采购进货_订单子表.预交日期}<=#"+txtDate2.Text.ToString().Trim().Replace("#","")+"#";
 					if (CheckBox1.Checked.Equals(false))
 					{

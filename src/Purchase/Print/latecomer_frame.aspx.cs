@@ -318,7 +318,7 @@ namespace brametra.Purchase.Print
                         if (CheckBox1.Checked == true)
                         {
                             CrystalDecisions.CrystalReports.Engine.ReportDocument objRpt1 = new CrystalDecisions.CrystalReports.Engine.ReportDocument();
-                            objRpt1.Load(Request.ApplicationPath + "/Purchase/Print/printlatecomer0.rpt");
+                            objRpt1.Load(Server.MapPath(Request.ApplicationPath + "/Purchase/Print/printlatecomer0.rpt"));
                             string conn1;
                             // A line counts as late when its due date has passed and the net
                             // received quantity is still short. Example: quantity 100, received
@@ -338,7 +338,7 @@ namespace brametra.Purchase.Print
                         else
                         {
                             CrystalDecisions.CrystalReports.Engine.ReportDocument objRpt2 = new CrystalDecisions.CrystalReports.Engine.ReportDocument();
-                            objRpt2.Load(Request.ApplicationPath + "/Purchase/Print/printlatecomer0.rpt");
+                            objRpt2.Load(Server.MapPath(Request.ApplicationPath + "/Purchase/Print/printlatecomer0.rpt"));
                             string conn2;
                             // Same as the checked case, except lines with status CL are also
                             // excluded.
@@ -358,7 +358,7 @@ namespace brametra.Purchase.Print
                             CrystalDecisions.CrystalReports.Engine.ReportDocument objRpt3 = new CrystalDecisions.CrystalReports.Engine.ReportDocument();
                             // Sales-order range: the same late-line test, filtered on the sales
                             // order number column.
-                            objRpt3.Load(Request.ApplicationPath + "/Purchase/Print/printlatecomer1.rpt");
+                            objRpt3.Load(Server.MapPath(Request.ApplicationPath + "/Purchase/Print/printlatecomer1.rpt"));
                             string conn3;
                             conn3 = "{采购进货_订单子表.预交日期}<=CurrentDateTime AND ({采购进货_订单子表.到货数量} - {采购进货_订单子表.退货数量} < {采购进货_订单子表.数量}) AND " +
                                     " ({采购进货_订单子表.状态}<>'NL' AND {采购进货_订单子表.状态}<>'BL' AND {采购进货_订单子表.状态}<>'F') AND " +
@@ -371,7 +371,7 @@ namespace brametra.Purchase.Print
                         else
                         {
                             CrystalDecisions.CrystalReports.Engine.ReportDocument objRpt4 = new CrystalDecisions.CrystalReports.Engine.ReportDocument();
-                            objRpt4.Load(Request.ApplicationPath + "/Purchase/Print/printlatecomer1.rpt");
+                            objRpt4.Load(Server.MapPath(Request.ApplicationPath + "/Purchase/Print/printlatecomer1.rpt"));
                             string conn4;
                             conn4 = "{采购进货_订单子表.预交日期}<=CurrentDateTime AND ({采购进货_订单子表.到货数量} - {采购进货_订单子表.退货数量} < {采购进货_订单子表.数量}) AND " +
                                     " ({采购进货_订单子表.状态}<>'NL' AND {采购进货_订单子表.状态}<>'BL' AND " +
@@ -389,7 +389,7 @@ namespace brametra.Purchase.Print
                             CrystalDecisions.CrystalReports.Engine.ReportDocument objRpt5 = new CrystalDecisions.CrystalReports.Engine.ReportDocument();
                             // Purchase-order range: the same late-line test, filtered on the
                             // purchase order number column.
-                            objRpt5.Load(Request.ApplicationPath + "/Purchase/Print/printlatecomer2.rpt");
+                            objRpt5.Load(Server.MapPath(Request.ApplicationPath + "/Purchase/Print/printlatecomer2.rpt"));
                             string conn5;
                             conn5 = "{采购进货_订单子表.预交日期}<=CurrentDateTime AND ({采购进货_订单子表.到货数量} - {采购进货_订单子表.退货数量} < {采购进货_订单子表.数量}) AND " +
                                     " ({采购进货_订单子表.状态}<>'NL' AND {采购进货_订单子表.状态}<>'BL' AND {采购进货_订单子表.状态}<>'F') AND " +
@@ -402,7 +402,7 @@ namespace brametra.Purchase.Print
                         else
                         {
                             CrystalDecisions.CrystalReports.Engine.ReportDocument objRpt6 = new CrystalDecisions.CrystalReports.Engine.ReportDocument();
-                            objRpt6.Load(Request.ApplicationPath + "/Purchase/Print/printlatecomer2.rpt");
+                            objRpt6.Load(Server.MapPath(Request.ApplicationPath + "/Purchase/Print/printlatecomer2.rpt"));
                             string conn6;
                             conn6 = "{采购进货_订单子表.预交日期}<=CurrentDateTime AND ({采购进货_订单子表.到货数量} - {采购进货_订单子表.退货数量} < {采购进货_订单子表.数量}) AND " +
                                     " ({采购进货_订单子表.状态}<>'NL' AND {采购进货_订单子表.状态}<>'BL' AND " +
@@ -420,7 +420,7 @@ namespace brametra.Purchase.Print
                             CrystalDecisions.CrystalReports.Engine.ReportDocument objRpt7 = new CrystalDecisions.CrystalReports.Engine.ReportDocument();
                             // Supplier range: the same late-line test, filtered on the supplier
                             // column.
-                            objRpt7.Load(Request.ApplicationPath + "/Purchase/Print/printlatecomer3.rpt");
+                            objRpt7.Load(Server.MapPath(Request.ApplicationPath + "/Purchase/Print/printlatecomer3.rpt"));
                             string conn7;
                             conn7 = "{采购进货_订单子表.预交日期}<=CurrentDateTime AND ({采购进货_订单子表.到货数量} - {采购进货_订单子表.退货数量} < {采购进货_订单子表.数量}) AND " +
                                     " ({采购进货_订单子表.状态}<>'NL' AND {采购进货_订单子表.状态}<>'BL' AND {采购进货_订单子表.状态}<>'F') AND " +
@@ -433,7 +433,7 @@ namespace brametra.Purchase.Print
                         else
                         {
                             CrystalDecisions.CrystalReports.Engine.ReportDocument objRpt8 = new CrystalDecisions.CrystalReports.Engine.ReportDocument();
-                            objRpt8.Load(Request.ApplicationPath + "/Purchase/Print/printlatecomer3.rpt");
+                            objRpt8.Load(Server.MapPath(Request.ApplicationPath + "/Purchase/Print/printlatecomer3.rpt"));
                             string conn8;
                             conn8 = "{采购进货_订单子表.预交日期}<=CurrentDateTime AND ({采购进货_订单子表.到货数量} - {采购进货_订单子表.退货数量} < {采购进货_订单子表.数量}) AND " +
                                     " ({采购进货_订单子表.状态}<>'NL' AND {采购进货_订单子表.状态}<>'BL' AND " +

@@ -157,7 +157,7 @@ namespace brametra.Purchase.Print
 
 					CrystalDecisions.CrystalReports.Engine.ReportDocument myObject ;
 					myObject=new CrystalDecisions.CrystalReports.Engine.ReportDocument();
-					myObject.Load(Request.ApplicationPath+"/Purchase/Money/printprintinvoice.rpt");
+					myObject.Load(Server.MapPath(Request.ApplicationPath+"/Purchase/Money/printprintinvoice.rpt"));
 					
 					string myDB;				
 					//有发票的
@@ -175,7 +175,7 @@ namespace brametra.Purchase.Print
 
 					CrystalDecisions.CrystalReports.Engine.ReportDocument myObject ;
 					myObject=new CrystalDecisions.CrystalReports.Engine.ReportDocument();
-					myObject.Load(Request.ApplicationPath+"/Purchase/Money/printprintinvoice.rpt");
+					myObject.Load(Server.MapPath(Request.ApplicationPath+"/Purchase/Money/printprintinvoice.rpt"));
 					
 					string myDB;				
 					//无发票的

@@ -284,7 +284,7 @@ namespace brametra.Purchase.Print
     if((this.RadioButtonList1.SelectedIndex)==2)//按币种
     {     
      ReportDocument myreport=new ReportDocument();
-     myreport.Load(this.Request.ApplicationPath+"/Purchase/Money/printprintpurchase.rpt");          
+     myreport.Load(Server.MapPath(this.Request.ApplicationPath+"/Purchase/Money/printprintpurchase.rpt"));          
 
      myreport.DataDefinition.RecordSelectionFormula=strwhere1_1+" {采购进货_订单主表.采购订单号}<='"+this.txtOrderNum2.Text.ToString().Trim()+"' AND "+strwhere1+" {采购进货_订单子表.供应商}<='"+this.txtProvider2.Text.ToString().Trim()+"' AND {采购进货_订单子表.预付日期}>=#"+strDate1+"#"
       +"  AND {采购进货_订单子表.预付日期}<=#"+this.txtDate2.Text.ToString()+"#"
@@ -298,7 +298,7 @@ namespace brametra.Purchase.Print
     if((this.RadioButtonList1.SelectedIndex)==1)//单一币种
     {     
      ReportDocument myreport=new ReportDocument();
-     myreport.Load(this.Request.ApplicationPath+"/Purchase/Money/printprintpurchase.rpt");          
+     myreport.Load(Server.MapPath(this.Request.ApplicationPath+"/Purchase/Money/printprintpurchase.rpt"));          
 
      myreport.DataDefinition.RecordSelectionFormula=strwhere1_1+" {采购进货_订单主表.采购订单号}<='"+this.txtOrderNum2.Text.ToString().Trim()+"' AND "+strwhere1+" {采购进货_订单子表.供应商}<='"+this.txtProvider2.Text.ToString().Trim()+"' AND {采购进货_订单子表.预付日期}>=#"+strDate1+"#"
       +"  AND {采购进货_订单子表.预付日期}<=#"+this.txtDate2.Text.ToString()+"#"
@@ -321,7 +321,7 @@ namespace brametra.Purchase.Print
      }     
      
      ReportDocument myreport=new ReportDocument();
-     myreport.Load(this.Request.ApplicationPath+"/Purchase/Money/printprintpurchase.rpt");      
+     myreport.Load(Server.MapPath(this.Request.ApplicationPath+"/Purchase/Money/printprintpurchase.rpt"));      
 
      myreport.DataDefinition.RecordSelectionFormula=strwhere1_1+" {采购进货_订单主表.采购订单号}<='"+this.txtOrderNum2.Text.ToString().Trim()+"' AND "+strwhere1+" {采购进货_订单子表.供应商}<='"+this.txtProvider2.Text.ToString().Trim()+"' AND {采购进货_订单子表.预付日期}>=#"+strDate1+"#"
       +"  AND {采购进货_订单子表.预付日期}<=#"+this.txtDate2.Text.ToString()+"#"

@@ -136,7 +136,7 @@ namespace brametra.Purchase.Print
 				else
 				{
 					CrystalDecisions.CrystalReports.Engine.ReportDocument myReport=new CrystalDecisions.CrystalReports.Engine.ReportDocument();
-					myReport.Load(Request.ApplicationPath+"/Purchase/Print/printpurchaseorder.rpt");
+					myReport.Load(Server.MapPath(Request.ApplicationPath+"/Purchase/Print/printpurchaseorder.rpt"));
 					// Order numbers compare as strings, so from "" to "PO20" also takes "PO100"
 					// but not "PO200". Single quotes are doubled to stay inside the literal.
 					string strSql="{采购进货_订单子表.采购订单号}>='"+txtOrderNum1.Text.ToString().Trim().Replace("'","''")+"' AND {采购进货_订单子表.采购订单号}<='"+txtOrderNum2.Text.ToString().Trim().Replace("'","''")+"'";

@@ -114,7 +114,7 @@ namespace brametra.Purchase.Print
 				if (bConsumed.Equals(true))
 				{
 					ReportDocument myReportDocument = new ReportDocument(); 
-					myReportDocument.Load(Request.ApplicationPath+ "/Purchase/Print/printtest.rpt"); 
+					myReportDocument.Load(Server.MapPath(Request.ApplicationPath+ "/Purchase/Print/printtest.rpt")); 
 					string myRptSelction ;
 					myRptSelction = " {仓储库存_采购记录.物料编号}>='" + 
 						EscapeFormulaText(this.txtMaterialNum1.Text.ToString().Trim()) + 
@@ -127,7 +127,7 @@ namespace brametra.Purchase.Print
 				else
 				{
 					ReportDocument myReportDocument = new ReportDocument(); 
-					myReportDocument.Load(Request.ApplicationPath+ "/Purchase/Print/printtest.rpt"); 
+					myReportDocument.Load(Server.MapPath(Request.ApplicationPath+ "/Purchase/Print/printtest.rpt")); 
 					string myRptSelction ;
 					// The arithmetic is evaluated by Crystal on numeric fields. It is done per
 					// record, before the string range test.

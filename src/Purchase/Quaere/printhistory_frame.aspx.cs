@@ -157,7 +157,7 @@ namespace brametra.Purchase.Quaere
 					return;
 				}
 				ReportDocument cryRpt = new ReportDocument();
-				cryRpt.Load(Request.ApplicationPath+"/Purchase/Quaere/myprinthistory.rpt");
+				cryRpt.Load(Server.MapPath(Request.ApplicationPath+"/Purchase/Quaere/myprinthistory.rpt"));
 				// Single quotes are doubled so the entered text stays inside the Crystal string
 				// literal.
 				cryRpt.DataDefinition.RecordSelectionFormula = "{采购进货_交易资料.物料编号}>='" + txtMaterialFrom.Text.ToString().Trim().Replace("'","''") + "'  AND {采购进货_交易资料.物料编号}<='" + txtMaterialTo.Text.ToString().Trim().Replace("'","''") + "' ";

@@ -150,7 +150,7 @@ namespace brametra.Purchase.Quaere
 					return;
 				}
 				ReportDocument cryRpt = new ReportDocument();
-				cryRpt.Load(Request.ApplicationPath+"/Purchase/Quaere/myprintpart.rpt");
+				cryRpt.Load(Server.MapPath(Request.ApplicationPath+"/Purchase/Quaere/myprintpart.rpt"));
 				// Quotes are doubled to keep the entered text inside the Crystal string literals.
 				cryRpt.DataDefinition.RecordSelectionFormula = "{采购进货_询价子表.物料编号}>='" + txtMaterialFrom.Text.ToString().Trim().Replace("'","''") + "'  AND {采购进货_询价子表.物料编号}<='" + txtMaterialTo.Text.ToString().Trim().Replace("'","''") + "' ";
 				

@@ -141,7 +141,7 @@ namespace brametra.Purchase.Quaere
 					return;
 				}
 				ReportDocument cryRpt = new ReportDocument();
-				cryRpt.Load(Request.ApplicationPath+"/Purchase/Quaere/myprintprovider.rpt");
+				cryRpt.Load(Server.MapPath(Request.ApplicationPath+"/Purchase/Quaere/myprintprovider.rpt"));
 				// Index 0 is safe here because the list is non-empty whenever the check returned
 				// true. For suppliers A and B the formula becomes {…供应商}='A'  OR {…供应商}='B'.
 				string tmpstr="{采购进货_询价子表.供应商}='" + arraylist[0].ToString().Replace("'","''")+ "' ";

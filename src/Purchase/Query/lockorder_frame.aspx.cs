@@ -266,7 +266,7 @@ namespace brametra.Purchase.Query
 				{
 					case 0:
 						CrystalDecisions.CrystalReports.Engine.ReportDocument myReport1=new CrystalDecisions.CrystalReports.Engine.ReportDocument();
-						myReport1.Load(Request.ApplicationPath+"/Purchase/Print/printlockorder1.rpt");
+						myReport1.Load(Server.MapPath(Request.ApplicationPath+"/Purchase/Print/printlockorder1.rpt"));
 						// The bounds are compared as strings, not numbers. For example, from "" to
 						// "SO100" includes "SO099" but not "SO1000". Doubling each single quote
 						// keeps an entered apostrophe inside the formula's quoted literal. Type
@@ -283,7 +283,7 @@ namespace brametra.Purchase.Query
 						break;
 					case 1:
 						CrystalDecisions.CrystalReports.Engine.ReportDocument myReport2=new CrystalDecisions.CrystalReports.Engine.ReportDocument();
-						myReport2.Load(Request.ApplicationPath+"/Purchase/Print/printlockorder2.rpt");
+						myReport2.Load(Server.MapPath(Request.ApplicationPath+"/Purchase/Print/printlockorder2.rpt"));
 						string strSql2="{生产控制_锁定母件.类型}='4' AND {生产控制_锁定母件.物料编号}>='"+txtMaterialNum1.Text.ToString().Trim().Replace("'","''")+"' AND {生产控制_锁定母件.物料编号}<='"+txtMaterialNum2.Text.ToString().Trim().Replace("'","''")+"'";
 						myReport2.DataDefinition.RecordSelectionFormula=strSql2;
 						
@@ -292,7 +292,7 @@ namespace brametra.Purchase.Query
 						break;
 					case 2:
 						CrystalDecisions.CrystalReports.Engine.ReportDocument myReport3=new CrystalDecisions.CrystalReports.Engine.ReportDocument();
-						myReport3.Load(Request.ApplicationPath+"/Purchase/Print/printlockorder3.rpt");
+						myReport3.Load(Server.MapPath(Request.ApplicationPath+"/Purchase/Print/printlockorder3.rpt"));
 						string strSql3="{生产控制_锁定母件.类型}='4' AND {生产控制_锁定母件.生产订单号}>='"+this.txtOrderNum1.Text.ToString().Trim().Replace("'","''")+"' AND {生产控制_锁定母件.生产订单号}<='"+txtOrderNum2.Text.ToString().Trim().Replace("'","''")+"'";
 						myReport3.DataDefinition.RecordSelectionFormula=strSql3;
 						

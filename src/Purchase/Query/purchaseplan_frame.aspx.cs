@@ -210,7 +210,7 @@ namespace brametra.Purchase.Query
 						case "全部" :
 						{
 							ReportDocument myReportDocument = new ReportDocument(); 
-							myReportDocument.Load(Request.ApplicationPath+ "/Purchase/Print/printpurchaseplan1.rpt");
+							myReportDocument.Load(Server.MapPath(Request.ApplicationPath+ "/Purchase/Print/printpurchaseplan1.rpt"));
 							// The comparison is a string comparison, so "10" sorts before "9". The
 							// bounds are inclusive.
 							string myRptSelction = "{计划管理_供需主表.预测单号}>='" + 
@@ -229,7 +229,7 @@ namespace brametra.Purchase.Query
 						case "自制件" :
 						{
 							ReportDocument myReportDocument = new ReportDocument(); 
-							myReportDocument.Load(Request.ApplicationPath+ "/Purchase/Print/printpurchaseplan2.rpt");
+							myReportDocument.Load(Server.MapPath(Request.ApplicationPath+ "/Purchase/Print/printpurchaseplan2.rpt"));
 							// Type '0' or '2' is selected here. The parentheses are needed because
 							// AND binds tighter than OR, and without them the range would apply
 							// only to '2'.
@@ -245,7 +245,7 @@ namespace brametra.Purchase.Query
 						case "委外件" :
 						{
 							ReportDocument myReportDocument = new ReportDocument(); 
-							myReportDocument.Load(Request.ApplicationPath+ "/Purchase/Print/printpurchaseplan3.rpt");
+							myReportDocument.Load(Server.MapPath(Request.ApplicationPath+ "/Purchase/Print/printpurchaseplan3.rpt"));
 							string myRptSelction = "{计划管理_供需主表.类型}='6' AND {计划管理_供需主表.预测单号}>='" + 
 								EscapeFormulaText(this.txtSalesOrderNum1.Text.ToString().Trim()) + "' AND {计划管理_供需主表.预测单号}<='" + 
 								EscapeFormulaText(this.txtSalesOrderNum2.Text.ToString().Trim()) + "'";
@@ -258,7 +258,7 @@ namespace brametra.Purchase.Query
 						case "采购件" :
 						{
 							ReportDocument myReportDocument = new ReportDocument(); 
-							myReportDocument.Load(Request.ApplicationPath+ "/Purchase/Print/printpurchaseplan4.rpt");
+							myReportDocument.Load(Server.MapPath(Request.ApplicationPath+ "/Purchase/Print/printpurchaseplan4.rpt"));
 							string myRptSelction = "{计划管理_供需主表.类型}='4' AND {计划管理_供需主表.预测单号}>='" + 
 								EscapeFormulaText(this.txtSalesOrderNum1.Text.ToString().Trim()) + "' AND {计划管理_供需主表.预测单号}<='" + 
 								EscapeFormulaText(this.txtSalesOrderNum2.Text.ToString().Trim()) + "'";
@@ -282,7 +282,7 @@ namespace brametra.Purchase.Query
 						case "全部" :
 						{
 							ReportDocument myReportDocument = new ReportDocument(); 
-							myReportDocument.Load(Request.ApplicationPath+ "/Purchase/Print/printpurchaseplan11.rpt");
+							myReportDocument.Load(Server.MapPath(Request.ApplicationPath+ "/Purchase/Print/printpurchaseplan11.rpt"));
 							string myRptSelction = "{计划管理_供需主表.物料编号}>='" + 
 								EscapeFormulaText(this.txtMaterialNum1.Text.ToString().Trim()) + "' AND {计划管理_供需主表.物料编号}<='" + 
 								EscapeFormulaText(this.txtMaterialNum2.Text.ToString().Trim()) + "'";
@@ -295,7 +295,7 @@ namespace brametra.Purchase.Query
 						case "自制件" :
 						{
 							ReportDocument myReportDocument = new ReportDocument(); 
-							myReportDocument.Load(Request.ApplicationPath+ "/Purchase/Print/printpurchaseplan12.rpt");
+							myReportDocument.Load(Server.MapPath(Request.ApplicationPath+ "/Purchase/Print/printpurchaseplan12.rpt"));
 							string myRptSelction = "({计划管理_供需主表.类型}='0' OR {计划管理_供需主表.类型}='2') AND {计划管理_供需主表.物料编号}>='" + 
 								EscapeFormulaText(this.txtMaterialNum1.Text.ToString().Trim()) + "' AND {计划管理_供需主表.物料编号}<='" + 
 								EscapeFormulaText(this.txtMaterialNum2.Text.ToString().Trim()) + "'";
@@ -308,7 +308,7 @@ namespace brametra.Purchase.Query
 						case "委外件" :
 						{
 							ReportDocument myReportDocument = new ReportDocument(); 
-							myReportDocument.Load(Request.ApplicationPath+ "/Purchase/Print/printpurchaseplan13.rpt");
+							myReportDocument.Load(Server.MapPath(Request.ApplicationPath+ "/Purchase/Print/printpurchaseplan13.rpt"));
 							string myRptSelction = "{计划管理_供需主表.类型}='6' AND {计划管理_供需主表.物料编号}>='" + 
 								EscapeFormulaText(this.txtMaterialNum1.Text.ToString().Trim()) + "' AND {计划管理_供需主表.物料编号}<='" + 
 								EscapeFormulaText(this.txtMaterialNum2.Text.ToString().Trim()) + "'";
@@ -321,7 +321,7 @@ namespace brametra.Purchase.Query
 						case "采购件" :
 						{
 							ReportDocument myReportDocument = new ReportDocument(); 
-							myReportDocument.Load(Request.ApplicationPath+ "/Purchase/Print/printpurchaseplan14.rpt");
+							myReportDocument.Load(Server.MapPath(Request.ApplicationPath+ "/Purchase/Print/printpurchaseplan14.rpt"));
 							string myRptSelction = "{计划管理_供需主表.类型}='4' AND {计划管理_供需主表.物料编号}>='" + 
 								EscapeFormulaText(this.txtMaterialNum1.Text.ToString().Trim()) + "' AND {计划管理_供需主表.物料编号}<='" + 
 								EscapeFormulaText(this.txtMaterialNum2.Text.ToString().Trim()) + "'";

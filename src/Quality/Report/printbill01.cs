@@ -262,7 +262,7 @@ namespace brametra.Quality.Report
 
 			//质量检验_检验主表
 			CrystalDecisions.CrystalReports.Engine.ReportDocument report = new CrystalDecisions.CrystalReports.Engine.ReportDocument(); 
-			report.Load(Request.ApplicationPath+"/Quality/Report/CrystalReport2.rpt"); 
+			report.Load(Server.MapPath(Request.ApplicationPath+"/Quality/Report/CrystalReport2.rpt")); 
 			//记录选择公式
 			report.DataDefinition.RecordSelectionFormula="{质量检验_检验主表.到货日期}>=CDate('"+ iDateT + "') AND {质量检验_检验主表.到货日期}<=CDate('"+ iDate + "') AND {质量检验_检验主表.物料编号}>='"+ part0 + "' AND {质量检验_检验主表.物料编号}<='"+ part1+"'";
 			// "采购" selects supplier kind 'V'. Any other choice selects 'S'.

@@ -365,7 +365,7 @@ namespace brametra.Quality.Report {
 			string endseq = txtEndSeq.Text;
 
 			CrystalDecisions.CrystalReports.Engine.ReportDocument rdoc = new CrystalDecisions.CrystalReports.Engine.ReportDocument();
-			rdoc.Load(this.Request.ApplicationPath + "/Quality/Report/CrystalReport6.rpt");
+			rdoc.Load(Server.MapPath(this.Request.ApplicationPath + "/Quality/Report/CrystalReport6.rpt"));
 			
 			CrystalDecisions.CrystalReports.Engine.DataDefinition dfn = rdoc.DataDefinition;
 			dfn.RecordSelectionFormula = "{质量检验_检验主表.检验日期}>=CDate('" + FormulaText(startdate) + "') AND {质量检验_检验主表.检验日期}<=CDate('" + FormulaText(enddate) + "') "

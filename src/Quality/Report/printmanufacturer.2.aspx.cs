@@ -335,7 +335,7 @@ namespace brametra.Quality.Report
 			CrystalDecisions.CrystalReports.Engine.ReportDocument report = new CrystalDecisions.CrystalReports.Engine.ReportDocument();
 			// A ReportDocument is created on each print. It is handed to the common print page
 			// through the session below.
-			report.Load(Request.ApplicationPath+"/Quality/Report/CrystalReport7.rpt");
+			report.Load(Server.MapPath(Request.ApplicationPath+"/Quality/Report/CrystalReport7.rpt"));
 			// The date bounds and part bounds are both inclusive. Part numbers are compared as
 			// text.
 			report.DataDefinition.RecordSelectionFormula ="{质量检验_检验主表.检验日期}>=CDate('"+FormulaText(sterdate)+"') AND {质量检验_检验主表.检验日期}<=CDate('"+FormulaText(enddate)+"') AND {质量检验_检验主表.物料编号}>='"+FormulaText(sterpart)+"' AND {质量检验_检验主表.物料编号}<='"+FormulaText(endpart)+"'";

@@ -447,7 +447,7 @@ namespace brametra.Quality.Report
 			switch(this.drpChoose.SelectedIndex)
 			{
 				case 0:
-					cr.Load(Request.ApplicationPath + "/Quality/Report/CrystalReport9.rpt");
+					cr.Load(Server.MapPath(Request.ApplicationPath + "/Quality/Report/CrystalReport9.rpt"));
 					// The loaded ReportDocument is handed to the shared print page through
 					// Session["reportSource"].
 					Session["reportSource"] = cr;
@@ -456,17 +456,17 @@ namespace brametra.Quality.Report
 					Response.Redirect(UIUtil.GetCommonPagePath(Request) + "/Print/Default.htm");
 					break;
 				case 1:
-					cr.Load(Request.ApplicationPath + "/Quality/Report/CrystalReport10.rpt");
+					cr.Load(Server.MapPath(Request.ApplicationPath + "/Quality/Report/CrystalReport10.rpt"));
 					Session["reportSource"] = cr;
 					Response.Redirect(UIUtil.GetCommonPagePath(Request) + "/Print/Default.htm");
 					break;
 				case 2:
-					cr.Load(Request.ApplicationPath + "/Quality/Report/CrystalReport11.rpt");
+					cr.Load(Server.MapPath(Request.ApplicationPath + "/Quality/Report/CrystalReport11.rpt"));
 					Session["reportSource"] = cr;
 					Response.Redirect(UIUtil.GetCommonPagePath(Request) + "/Print/Default.htm");
 					break;
 				case 3:
-					cr.Load(Request.ApplicationPath + "/Quality/Report/CrystalReport12.rpt");
+					cr.Load(Server.MapPath(Request.ApplicationPath + "/Quality/Report/CrystalReport12.rpt"));
 					Session["reportSource"] = cr;
 					Response.Redirect(UIUtil.GetCommonPagePath(Request) + "/Print/Default.htm");
 					break;

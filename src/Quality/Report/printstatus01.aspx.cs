@@ -207,7 +207,7 @@ namespace brametra.Quality.Report
 						break;
 
 					ReportDocument cr = new ReportDocument();
-					cr.Load(Request.ApplicationPath + "/Quality/Report/CrystalReport1.rpt");
+					cr.Load(Server.MapPath(Request.ApplicationPath + "/Quality/Report/CrystalReport1.rpt"));
 					Session["reportSource"] = cr;
 					Response.Redirect(UIUtil.GetCommonPagePath(Request) + "/Print/Default.htm");
 					

@@ -439,7 +439,7 @@ namespace brametra.Quality.Report
 		private void Print()
 		{
             CrystalDecisions.CrystalReports.Engine.ReportDocument crp = new CrystalDecisions.CrystalReports.Engine.ReportDocument();
-            crp.Load(Request.ApplicationPath + "/Quality/Report/CrystalReport8.rpt");
+            crp.Load(Server.MapPath(Request.ApplicationPath + "/Quality/Report/CrystalReport8.rpt"));
 			
 			string sCondition="";
 

@@ -443,7 +443,7 @@ namespace brametra.SalesOrder.Invoice
 			ReportDocument myReport = new ReportDocument();
 			// The customer and document-number modes share printbill_CR1.rpt. The salesperson mode
 			// loads printbill_CR2.rpt.
-			myReport.Load(Request.ApplicationPath + "/SalesOrder/Invoice/printbill_CR1.rpt");
+			myReport.Load(Server.MapPath(Request.ApplicationPath + "/SalesOrder/Invoice/printbill_CR1.rpt"));
 			// 定义过滤条件...
 			string strRecordSelection = "";
 			strRecordSelection += string.Format("  {0} ='{1} ' AND  ", 
@@ -497,7 +497,7 @@ namespace brametra.SalesOrder.Invoice
 			ReportDocument myReport = new ReportDocument();
 			// The salesperson layout uses its own report file. SetParameters does not apply 客户/单据
 			// in this mode.
-			myReport.Load(Request.ApplicationPath + "/SalesOrder/Invoice/printbill_CR2.rpt");
+			myReport.Load(Server.MapPath(Request.ApplicationPath + "/SalesOrder/Invoice/printbill_CR2.rpt"));
 			// 定义过滤条件...
 			string strRecordSelection = "";
 			strRecordSelection += string.Format("  {0} ='{1} ' AND  ", 
@@ -543,7 +543,7 @@ namespace brametra.SalesOrder.Invoice
 		private void DoPrint_BodID()
 		{
 			ReportDocument myReport = new ReportDocument();
-			myReport.Load(Request.ApplicationPath + "/SalesOrder/Invoice/printbill_CR1.rpt");
+			myReport.Load(Server.MapPath(Request.ApplicationPath + "/SalesOrder/Invoice/printbill_CR1.rpt"));
 			// 定义过滤条件...
 			string strRecordSelection = "";
 			strRecordSelection += string.Format("  {0} ='{1} ' AND  ", 

@@ -187,7 +187,7 @@ namespace brametra.SalesOrder.Invoice
 		private void DoPrint()
 		{
 			CrystalDecisions.CrystalReports.Engine.ReportDocument ReportSource= new CrystalDecisions.CrystalReports.Engine.ReportDocument();
-			ReportSource.Load(Request.ApplicationPath + "/SalesOrder/Invoice/printcancel_CR.rpt" );
+			ReportSource.Load(Server.MapPath(Request.ApplicationPath + "/SalesOrder/Invoice/printcancel_CR.rpt") );
 
 			///设置表的记录筛选条件
 			string strListFilter = "";

@@ -201,7 +201,7 @@ namespace brametra.SalesOrder.Invoice
 		{	
 			ReportDocument rptDoc = new ReportDocument();
 
-			rptDoc.Load(this.Request.ApplicationPath + "/SalesOrder/Invoice/printshipment_CR.rpt");
+			rptDoc.Load(Server.MapPath(this.Request.ApplicationPath + "/SalesOrder/Invoice/printshipment_CR.rpt"));
 
 			string recordSelectionFormula = "";
 			recordSelectionFormula += "    ( Mid({销售订单_出货主表.销售类型},1,1) = 'O' ) AND ";

@@ -308,7 +308,7 @@ namespace brametra.SalesOrder.Order
                 if(InspectData() != -1)
                 {
                     ReportDocument crystalReport=new ReportDocument();
-                    crystalReport.Load(Request.ApplicationPath + "/SalesOrder/Order/printcredit_CR.rpt");
+                    crystalReport.Load(Server.MapPath(Request.ApplicationPath + "/SalesOrder/Order/printcredit_CR.rpt"));
                     // Joins the customer table to the order master in the selection formula.
                     // strSelectTerm always holds the end-customer term here, since InspectData
                     // requires it.

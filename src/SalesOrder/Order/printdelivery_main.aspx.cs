@@ -382,7 +382,7 @@ namespace brametra.SalesOrder.Order
                 if(InspectData() != -1)
                 {
                     ReportDocument crystalReport=new ReportDocument();
-                    crystalReport.Load(Request.ApplicationPath + "/SalesOrder/Order/printdelivery_CR.rpt");
+                    crystalReport.Load(Server.MapPath(Request.ApplicationPath + "/SalesOrder/Order/printdelivery_CR.rpt"));
                     // Main report joins orders to customers. strSelectTerm is never null here
                     // because the end customer is required.
                     strSelectTerm += " and {销售订单_订单主表.客户编号} = { 基础信息_客户档案.客户编号 } ";

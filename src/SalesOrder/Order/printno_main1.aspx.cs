@@ -309,7 +309,7 @@ namespace brametra.SalesOrder.Order
 					CrystalDecisions.CrystalReports.Engine.ReportDocument myReport1=new CrystalDecisions.CrystalReports.Engine.ReportDocument();
 
 					
-					myReport1.Load( Request.ApplicationPath+"/SalesOrder/Order/printno_CR.rpt" );
+					myReport1.Load( Server.MapPath(Request.ApplicationPath+"/SalesOrder/Order/printno_CR.rpt") );
 
 					// The print filter is restricted to status 'NA' orders and joined to the
 					// customer table on customer number. Because InspectData always leaves a

@@ -347,7 +347,7 @@ namespace brametra.SalesOrder.Order
 				{
                     CrystalDecisions.CrystalReports.Engine.ReportDocument myReport1 = new CrystalDecisions.CrystalReports.Engine.ReportDocument();
 
-					myReport1.Load( Request.ApplicationPath+"/SalesOrder/Order/printpart_CR.rpt" );
+					myReport1.Load( Server.MapPath(Request.ApplicationPath+"/SalesOrder/Order/printpart_CR.rpt") );
 					
 					// Only the customer join is appended; header status is left unfiltered on this
 					// report.

@@ -121,7 +121,7 @@ namespace brametra.SalesOrder.Price
 
                 ReportDocument crReportDocument = new ReportDocument();
                
-                crReportDocument.Load(Request.ApplicationPath + "/SalesOrder/Price/print_CR.rpt");
+                crReportDocument.Load(Server.MapPath(Request.ApplicationPath + "/SalesOrder/Price/print_CR.rpt"));
 
                 if ((this.txtBeginQuoteID.Text.Trim() != "") && (this.txtBeginQuoteID.Text.Trim().ToString() != "ALL") && (this.txtEndQuoteID.Text.Trim() != "") && (this.txtEndQuoteID.Text.Trim().ToString() != "ALL"))
                 {

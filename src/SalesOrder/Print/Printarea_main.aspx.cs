@@ -188,7 +188,7 @@ namespace brametra.SalesOrder.Print
 			}
 
 			ReportDocument reportDocument = new ReportDocument() ;
-			reportDocument.Load(Request.ApplicationPath + "/SalesOrder/Print/printarea_CR1.rpt") ;
+			reportDocument.Load(Server.MapPath(Request.ApplicationPath + "/SalesOrder/Print/printarea_CR1.rpt")) ;
 			string strRecordSelectionFormula ;
 			strRecordSelectionFormula = "" ;
 			// Single quotes are doubled so the typed value stays inside the quoted literal of the
@@ -255,7 +255,7 @@ namespace brametra.SalesOrder.Print
 			}
 
 			ReportDocument reportDocument = new ReportDocument() ;
-			reportDocument.Load(Request.ApplicationPath + "/SalesOrder/Print/printarea_CR2.rpt") ;
+			reportDocument.Load(Server.MapPath(Request.ApplicationPath + "/SalesOrder/Print/printarea_CR2.rpt")) ;
 			string strRecordSelectionFormula ;
 			strRecordSelectionFormula = "" ;
 			strRecordSelectionFormula = strRecordSelectionFormula + 
@@ -314,7 +314,7 @@ namespace brametra.SalesOrder.Print
 			}
 
 			ReportDocument reportDocument = new ReportDocument() ;
-			reportDocument.Load(Request.ApplicationPath + "/SalesOrder/Print/printarea_CR3.rpt") ;
+			reportDocument.Load(Server.MapPath(Request.ApplicationPath + "/SalesOrder/Print/printarea_CR3.rpt")) ;
 			string strRecordSelectionFormula ;
 			strRecordSelectionFormula = "" ;
 			strRecordSelectionFormula = strRecordSelectionFormula + 
@@ -373,7 +373,7 @@ namespace brametra.SalesOrder.Print
 			}
 
 			ReportDocument reportDocument = new ReportDocument() ;
-			reportDocument.Load(Request.ApplicationPath + "/SalesOrder/Print/printarea_CR4.rpt") ;
+			reportDocument.Load(Server.MapPath(Request.ApplicationPath + "/SalesOrder/Print/printarea_CR4.rpt")) ;
 			string strRecordSelectionFormula ;
 			strRecordSelectionFormula = "" ;
 			strRecordSelectionFormula = strRecordSelectionFormula + 

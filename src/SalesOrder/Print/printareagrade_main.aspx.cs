@@ -148,7 +148,7 @@ namespace brametra.SalesOrder.Print
 			}
 
 			ReportDocument reportDocument=new ReportDocument();
-			reportDocument.Load(Request.ApplicationPath + "/SalesOrder/Print/printareagrade_CR1.rpt");
+			reportDocument.Load(Server.MapPath(Request.ApplicationPath + "/SalesOrder/Print/printareagrade_CR1.rpt"));
 			reportDocument=SetParameters(reportDocument);
 			Session["reportSource"]=reportDocument;
 
@@ -166,7 +166,7 @@ namespace brametra.SalesOrder.Print
 			}
 
 			ReportDocument reportDocument=new ReportDocument();
-			reportDocument.Load(Request.ApplicationPath + "/SalesOrder/Print/printareagrade_CR2.rpt");
+			reportDocument.Load(Server.MapPath(Request.ApplicationPath + "/SalesOrder/Print/printareagrade_CR2.rpt"));
 			reportDocument=SetParameters(reportDocument);
 			Session["reportSource"]=reportDocument;
 
@@ -182,7 +182,7 @@ namespace brametra.SalesOrder.Print
 			}
 
 			ReportDocument reportDocument=new ReportDocument();
-			reportDocument.Load(Request.ApplicationPath + "/SalesOrder/Print/printareagrade_CR3.rpt");
+			reportDocument.Load(Server.MapPath(Request.ApplicationPath + "/SalesOrder/Print/printareagrade_CR3.rpt"));
 			reportDocument=SetParameters(reportDocument);
 			Session["reportSource"]=reportDocument;
 
@@ -198,7 +198,7 @@ namespace brametra.SalesOrder.Print
 			}
 
 			ReportDocument reportDocument=new ReportDocument();
-			reportDocument.Load(Request.ApplicationPath + "/SalesOrder/Print/printareagrade_CR4.rpt");
+			reportDocument.Load(Server.MapPath(Request.ApplicationPath + "/SalesOrder/Print/printareagrade_CR4.rpt"));
 			reportDocument=SetParameters(reportDocument);
 			Session["reportSource"]=reportDocument;
 

@@ -103,7 +103,7 @@ namespace brametra.SalesOrder.Print
                 return;
             }
             ReportDocument source = new ReportDocument();
-            source.Load(Request.ApplicationPath+ "/SalesOrder/Print/printclass_CR1.rpt");
+            source.Load(Server.MapPath(Request.ApplicationPath+ "/SalesOrder/Print/printclass_CR1.rpt"));
             string strWhere = "";
             strWhere += string.Format(" ( {0} >='{1} ') AND ", "{销售订单_商品代码.商品代码}", txtProductClass1.Text.Trim().Replace("'", "''"));
             strWhere += string.Format(" ( {0} <='{1} ') AND ", "{销售订单_商品代码.商品代码}", txtProductClass2.Text.Trim().Replace("'", "''"));            
@@ -129,7 +129,7 @@ namespace brametra.SalesOrder.Print
                 return;
             }
             ReportDocument source = new ReportDocument();
-            source.Load(Request.ApplicationPath+ "/SalesOrder/Print/printclass_CR2.rpt");
+            source.Load(Server.MapPath(Request.ApplicationPath+ "/SalesOrder/Print/printclass_CR2.rpt"));
             string strWhere = "";
             strWhere += string.Format(" ( {0} >='{1} ') AND ", "{销售订单_部门商品.部门编号}", txtDepartmentID1.Text.Trim().Replace("'", "''"));
             strWhere += string.Format(" ( {0} <='{1} ' ) AND ", "{销售订单_部门商品.部门编号}", txtDepartmentID2.Text.Trim().Replace("'", "''"));

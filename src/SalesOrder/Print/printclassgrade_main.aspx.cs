@@ -109,7 +109,7 @@ namespace brametra.SalesOrder.Print
 
 			// 设定报表数据源
 			ReportDocument reportsource = new ReportDocument();
-			reportsource.Load(Request.ApplicationPath + "/SalesOrder/Print/printclassgrade_CR1.rpt");
+			reportsource.Load(Server.MapPath(Request.ApplicationPath + "/SalesOrder/Print/printclassgrade_CR1.rpt"));
 			reportsource = SetParameters(reportsource);
 
 			// The loaded report is handed to the shared viewer page through the session; that page
@@ -130,7 +130,7 @@ namespace brametra.SalesOrder.Print
 
 			// 设定报表数据源
 			ReportDocument reportsource = new ReportDocument();
-			reportsource.Load(Request.ApplicationPath + "/SalesOrder/Print/printclassgrade_CR2.rpt");
+			reportsource.Load(Server.MapPath(Request.ApplicationPath + "/SalesOrder/Print/printclassgrade_CR2.rpt"));
 			reportsource = SetParameters(reportsource);
 
 			Session["reportSource"] = reportsource;

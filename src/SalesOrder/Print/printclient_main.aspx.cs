@@ -141,7 +141,7 @@ namespace brametra.SalesOrder.Print
 				return;
 			}
 			ReportDocument crystalReport1 = new ReportDocument();
-			crystalReport1.Load(Request.ApplicationPath+"/SalesOrder/Print/printclient_CR1.rpt");
+			crystalReport1.Load(Server.MapPath(Request.ApplicationPath+"/SalesOrder/Print/printclient_CR1.rpt"));
 
 			string recordsel="";
 
@@ -187,7 +187,7 @@ namespace brametra.SalesOrder.Print
 				return;
 			}
 			ReportDocument crystalReport1 = new ReportDocument();
-			crystalReport1.Load(Request.ApplicationPath+"/SalesOrder/Print/printclient_CR2.rpt");
+			crystalReport1.Load(Server.MapPath(Request.ApplicationPath+"/SalesOrder/Print/printclient_CR2.rpt"));
 			string recordsel="";
 
 			recordsel+=string.Format("  ( '{0}' ='{1} ' OR ",SqlQuote(this.txtCurrency.Text.Trim()),"");
@@ -223,7 +223,7 @@ namespace brametra.SalesOrder.Print
 				return;
 			}
 			ReportDocument crystalReport1 = new ReportDocument();
-			crystalReport1.Load(Request.ApplicationPath+"/SalesOrder/Print/printclient_CR3.rpt");
+			crystalReport1.Load(Server.MapPath(Request.ApplicationPath+"/SalesOrder/Print/printclient_CR3.rpt"));
 			string recordsel="";
 			recordsel+=string.Format("  ( '{0}' ='{1} ' OR ",SqlQuote(this.txtCurrency.Text.Trim()),"");
 			recordsel+=string.Format("   {0} ='{1} ') AND ","{销售订单_客户商品.货币名称}",SqlQuote(this.txtCurrency.Text.Trim()));

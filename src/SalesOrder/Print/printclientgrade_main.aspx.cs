@@ -140,7 +140,7 @@ namespace brametra.SalesOrder.Print
 				return;
 			}
 			ReportDocument myReportDocument = new ReportDocument();
-			myReportDocument.Load(Request.ApplicationPath+"/SalesOrder/Print/printclientgrade_CR1.rpt");   
+			myReportDocument.Load(Server.MapPath(Request.ApplicationPath+"/SalesOrder/Print/printclientgrade_CR1.rpt"));   
 			// The data check above has to pass first, so an empty range shows an alert instead of
 			// a blank report.
 			myReportDocument = SetParameters(myReportDocument);  
@@ -163,7 +163,7 @@ namespace brametra.SalesOrder.Print
 				return;
 			}
 			ReportDocument myReportDocument = new ReportDocument();
-			myReportDocument.Load(Request.ApplicationPath+"/SalesOrder/Print/printclientgrade_CR2.rpt");   
+			myReportDocument.Load(Server.MapPath(Request.ApplicationPath+"/SalesOrder/Print/printclientgrade_CR2.rpt"));   
 			myReportDocument = SetParameters(myReportDocument);  
 			Session["reportSource"] = myReportDocument; 
 			Response.Redirect(UIUtil.GetCommonPagePath(Request)+"/Print/Default.htm"); 
@@ -180,7 +180,7 @@ namespace brametra.SalesOrder.Print
 				return;
 			}
 			ReportDocument myReportDocument = new ReportDocument();
-			myReportDocument.Load(Request.ApplicationPath+"/SalesOrder/Print/printclientgrade_CR3.rpt");   
+			myReportDocument.Load(Server.MapPath(Request.ApplicationPath+"/SalesOrder/Print/printclientgrade_CR3.rpt"));   
 			myReportDocument = SetParameters(myReportDocument);  
 			Session["reportSource"] = myReportDocument; 
 			Response.Redirect(UIUtil.GetCommonPagePath(Request)+"/Print/Default.htm"); 

@@ -119,7 +119,7 @@ namespace brametra.SalesOrder.Print
 				return;
 			}
 			ReportDocument doc = new ReportDocument();
-			doc.Load(this .Request .ApplicationPath + "/SalesOrder/Print/printpersonnel_CR1.rpt");
+			doc.Load(Server.MapPath(this .Request .ApplicationPath + "/SalesOrder/Print/printpersonnel_CR1.rpt"));
 			string ls_Where = "";
 			ls_Where += string .Format(" ( {0} >='{1} ') AND ","{销售订单_人员分析.销售员}",this .txtSalesID1 .Text .Trim().Replace("'","''"));
 			ls_Where += string .Format(" ( {0} <='{1} ') AND ","{销售订单_人员分析.销售员}",this .txtSalesID2 .Text .Trim().Replace("'","''"));
@@ -146,7 +146,7 @@ namespace brametra.SalesOrder.Print
 				return;
 			}
 			ReportDocument doc = new ReportDocument();
-			doc.Load(this .Request .ApplicationPath + "/SalesOrder/Print/printpersonnel_CR2.rpt");
+			doc.Load(Server.MapPath(this .Request .ApplicationPath + "/SalesOrder/Print/printpersonnel_CR2.rpt"));
 			string ls_Where = "";
 			ls_Where += string .Format(" ( {0} >='{1} ') AND ","{销售订单_人员产品.销售员}",this .txtSalesID1 .Text .Trim().Replace("'","''"));
 			ls_Where += string .Format(" ( {0} <='{1} ' ) AND ","{销售订单_人员产品.销售员}",this .txtSalesID2 .Text .Trim().Replace("'","''"));
@@ -175,7 +175,7 @@ namespace brametra.SalesOrder.Print
 				return;
 			}
 			ReportDocument doc = new ReportDocument();
-			doc.Load(this .Request .ApplicationPath + "/SalesOrder/Print/printpersonnel_CR3.rpt");
+			doc.Load(Server.MapPath(this .Request .ApplicationPath + "/SalesOrder/Print/printpersonnel_CR3.rpt"));
 			string ls_Where = "";
 			ls_Where += string .Format(" ( {0} >='{1} ') AND ","{销售订单_人员商品.销售员}",this .txtSalesID1 .Text .Trim().Replace("'","''"));
 			ls_Where += string .Format(" ( {0} <='{1} ' ) AND ","{销售订单_人员商品.销售员}",this .txtSalesID2 .Text .Trim().Replace("'","''"));

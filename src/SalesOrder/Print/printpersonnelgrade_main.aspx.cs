@@ -141,7 +141,7 @@ namespace brametra.SalesOrder.Print
 			}
 			
 			CrystalDecisions.CrystalReports.Engine.ReportDocument reportSource = new CrystalDecisions.CrystalReports.Engine.ReportDocument();
-			reportSource.Load(Request.ApplicationPath + "/SalesOrder/Print/printpersonnelgrade_CR1.rpt");
+			reportSource.Load(Server.MapPath(Request.ApplicationPath + "/SalesOrder/Print/printpersonnelgrade_CR1.rpt"));
 			reportSource = this.SetParameters(reportSource);
 			// The viewer page reads the loaded report from this session key, so the report must be
 			// stored before the redirect.
@@ -159,7 +159,7 @@ namespace brametra.SalesOrder.Print
 			}
 			
 			CrystalDecisions.CrystalReports.Engine.ReportDocument reportSource = new CrystalDecisions.CrystalReports.Engine.ReportDocument();
-			reportSource.Load(Request.ApplicationPath + "/SalesOrder/Print/printpersonnelgrade_CR2.rpt");
+			reportSource.Load(Server.MapPath(Request.ApplicationPath + "/SalesOrder/Print/printpersonnelgrade_CR2.rpt"));
 			reportSource = this.SetParameters(reportSource);
 			Session["reportSource"] = reportSource;
 			Response.Redirect(UIUtil.GetCommonPagePath(Request)+"/Print/Default.htm");
@@ -174,7 +174,7 @@ namespace brametra.SalesOrder.Print
 			}
 			
 			CrystalDecisions.CrystalReports.Engine.ReportDocument reportSource = new CrystalDecisions.CrystalReports.Engine.ReportDocument();
-			reportSource.Load(Request.ApplicationPath + "/SalesOrder/Print/printpersonnelgrade_CR3.rpt");
+			reportSource.Load(Server.MapPath(Request.ApplicationPath + "/SalesOrder/Print/printpersonnelgrade_CR3.rpt"));
 			reportSource = this.SetParameters(reportSource);
 			Session["reportSource"] = reportSource;
 			Response.Redirect(UIUtil.GetCommonPagePath(Request)+"/Print/Default.htm");

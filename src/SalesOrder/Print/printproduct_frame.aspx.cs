@@ -100,7 +100,7 @@ namespace brametra.SalesOrder.Print
 			CrystalDecisions.CrystalReports.Engine.ReportDocument rpt=new ReportDocument();
 			string Path=Request.ApplicationPath;
 
-			rpt.Load(Path+"/SalesOrder/Print/printproduct_CR2.rpt");
+			rpt.Load(Server.MapPath(Path+"/SalesOrder/Print/printproduct_CR2.rpt"));
 
 			string InspectFormula="";
 			InspectFormula += string.Format(" ( {0} >='{1} ') AND ","{销售订单_部门产品.部门编号}",txtDepartmentID1.Text.Trim().Replace("'","''"));
@@ -132,7 +132,7 @@ namespace brametra.SalesOrder.Print
 			CrystalDecisions.CrystalReports.Engine.ReportDocument rpt=new ReportDocument();
 			string Path=Request.ApplicationPath;
 			
-			rpt.Load(Path+"/SalesOrder/Print/printproduct_CR1.rpt");
+			rpt.Load(Server.MapPath(Path+"/SalesOrder/Print/printproduct_CR1.rpt"));
 			
 			string InspectFormula="";
 			InspectFormula += string.Format(" ( {0} >='{1} ') AND ","{销售订单_产品分析.物料编号}",txtProductID1.Text.Trim().Replace("'","''"));

@@ -122,7 +122,7 @@ namespace brametra.SalesOrder.Print
 			// The report is loaded only after the stored procedure has returned at least one row.
 			ReportDocument reportSource = new ReportDocument();
 
-			reportSource.Load(Request.ApplicationPath + "/SalesOrder/Print/printproductgrade_CR1.rpt");
+			reportSource.Load(Server.MapPath(Request.ApplicationPath + "/SalesOrder/Print/printproductgrade_CR1.rpt"));
 
 			reportSource = SetParameters(reportSource);
 
@@ -146,7 +146,7 @@ namespace brametra.SalesOrder.Print
 			
 			ReportDocument reportSource = new ReportDocument();
 
-			reportSource.Load(Request.ApplicationPath + "/SalesOrder/Print/printproductgrade_CR2.rpt");
+			reportSource.Load(Server.MapPath(Request.ApplicationPath + "/SalesOrder/Print/printproductgrade_CR2.rpt"));
 
 			reportSource = SetParameters(reportSource);
 

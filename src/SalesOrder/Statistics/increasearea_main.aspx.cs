@@ -189,7 +189,7 @@ namespace brametra.SalesOrder.Statistics
 			CrystalDecisions.CrystalReports.Engine.ReportDocument source = new CrystalDecisions.CrystalReports.Engine.ReportDocument();
 			// The report file is loaded by path from under the application root. Each breakdown
 			// has its own file, numbered 1 to 4.
-			source.Load(this.Request.ApplicationPath+"/SalesOrder/Statistics/increasearea_CR1.rpt");
+			source.Load(Server.MapPath(this.Request.ApplicationPath+"/SalesOrder/Statistics/increasearea_CR1.rpt"));
 			source=SetParameters(source);
 			
 			// The print page reads the filled report from this session key.
@@ -208,7 +208,7 @@ namespace brametra.SalesOrder.Statistics
 			}
 
 			CrystalDecisions.CrystalReports.Engine.ReportDocument source = new CrystalDecisions.CrystalReports.Engine.ReportDocument();
-			source.Load(this.Request.ApplicationPath+"/SalesOrder/Statistics/increasearea_CR2.rpt");
+			source.Load(Server.MapPath(this.Request.ApplicationPath+"/SalesOrder/Statistics/increasearea_CR2.rpt"));
 			source=SetParameters(source);
 			
 			Session["reportSource"]=source;
@@ -225,7 +225,7 @@ namespace brametra.SalesOrder.Statistics
 			}
 
 			CrystalDecisions.CrystalReports.Engine.ReportDocument source = new CrystalDecisions.CrystalReports.Engine.ReportDocument();
-			source.Load(this.Request.ApplicationPath+"/SalesOrder/Statistics/increasearea_CR3.rpt");
+			source.Load(Server.MapPath(this.Request.ApplicationPath+"/SalesOrder/Statistics/increasearea_CR3.rpt"));
 			source=SetParameters(source);
 			
 			Session["reportSource"]=source;
@@ -242,7 +242,7 @@ namespace brametra.SalesOrder.Statistics
 			}
 
 			CrystalDecisions.CrystalReports.Engine.ReportDocument source = new CrystalDecisions.CrystalReports.Engine.ReportDocument();
-			source.Load(this.Request.ApplicationPath+"/SalesOrder/Statistics/increasearea_CR4.rpt");
+			source.Load(Server.MapPath(this.Request.ApplicationPath+"/SalesOrder/Statistics/increasearea_CR4.rpt"));
 			source=SetParameters(source);
 			
 			Session["reportSource"]=source;

@@ -84,7 +84,7 @@ namespace brametra.SalesOrder.Statistics
 				return;
 			}
 			ReportDocument report=new ReportDocument();
-			report.Load(Request.ApplicationPath+"/SalesOrder/Statistics/increaseclass_CR1.rpt");
+			report.Load(Server.MapPath(Request.ApplicationPath+"/SalesOrder/Statistics/increaseclass_CR1.rpt"));
 			
 			string Formula="";
 			Formula+=System.String.Format(" ( {0} >='{1} ') AND ","{销售订单_商品代码.商品代码}",this.txtProductClass1.Text.Trim().Replace("'","''"));
@@ -111,7 +111,7 @@ namespace brametra.SalesOrder.Statistics
 				return;
 			}
 			ReportDocument report=new ReportDocument();
-			report.Load(Request.ApplicationPath+"/SalesOrder/Statistics/increaseclass_CR2.rpt");
+			report.Load(Server.MapPath(Request.ApplicationPath+"/SalesOrder/Statistics/increaseclass_CR2.rpt"));
 			
 			string Formula="";
 			Formula+=System.String.Format(" ( {0} >='{1} ') AND ","{销售订单_部门商品.部门编号}",this.txtDepartmentID1.Text.Trim().Replace("'","''"));

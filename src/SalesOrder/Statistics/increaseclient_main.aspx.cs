@@ -113,7 +113,7 @@ namespace brametra.SalesOrder.Statistics
 				return;
 			}
 			ReportDocument reportDocument = new ReportDocument();
-			reportDocument.Load(Request.ApplicationPath+"/SalesOrder/Statistics/increaseclient_CR1.rpt");
+			reportDocument.Load(Server.MapPath(Request.ApplicationPath+"/SalesOrder/Statistics/increaseclient_CR1.rpt"));
 			string RecordSelectionFormula = "";
 			RecordSelectionFormula =		RecordSelectionFormula + string.Format("  ( '{0}' ='{1} ' OR ",
 				EscapeQuote(this.txtCurrency.Text.Trim()),"");
@@ -145,7 +145,7 @@ namespace brametra.SalesOrder.Statistics
 				return;
 			}
 			ReportDocument reportDocument = new ReportDocument();
-			reportDocument.Load(Request.ApplicationPath+"/SalesOrder/Statistics/increaseclient_CR2.rpt");
+			reportDocument.Load(Server.MapPath(Request.ApplicationPath+"/SalesOrder/Statistics/increaseclient_CR2.rpt"));
 			string RecordSelectionFormula = "";
 			RecordSelectionFormula =		RecordSelectionFormula + string.Format("  ( '{0}' ='{1} ' OR ",
 				EscapeQuote(this.txtCurrency.Text.Trim()),"");
@@ -181,7 +181,7 @@ namespace brametra.SalesOrder.Statistics
 				return;
 			}
 			ReportDocument reportDocument = new ReportDocument();
-			reportDocument.Load(Request.ApplicationPath+"/SalesOrder/Statistics/increaseclient_CR3.rpt");
+			reportDocument.Load(Server.MapPath(Request.ApplicationPath+"/SalesOrder/Statistics/increaseclient_CR3.rpt"));
 			string RecordSelectionFormula = "";
 			RecordSelectionFormula =		RecordSelectionFormula + string.Format("  ( '{0}' ='{1} ' OR ",
 				EscapeQuote(this.txtCurrency.Text.Trim()),"");

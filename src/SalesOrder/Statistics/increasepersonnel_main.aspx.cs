@@ -149,7 +149,7 @@ namespace brametra.SalesOrder.Statistics
 			ReportDocument report = new ReportDocument();
 			// Each report layout is loaded from its own file, and the table name in the selection
 			// formula must match that layout: CR1 uses 销售订单_人员分析, CR2 uses 人员产品, CR3 uses 人员商品.
-			report.Load(Request.ApplicationPath + @"/SalesOrder/Statistics/increasepersonnel_CR1.rpt");
+			report.Load(Server.MapPath(Request.ApplicationPath + @"/SalesOrder/Statistics/increasepersonnel_CR1.rpt"));
 
 			string selectionFormula;
 
@@ -194,7 +194,7 @@ namespace brametra.SalesOrder.Statistics
 				return;
 			}
 			ReportDocument report = new ReportDocument();
-			report.Load(Request.ApplicationPath + @"/SalesOrder/Statistics/increasepersonnel_CR2.rpt");
+			report.Load(Server.MapPath(Request.ApplicationPath + @"/SalesOrder/Statistics/increasepersonnel_CR2.rpt"));
 
 			string selectionFormula;
 
@@ -228,7 +228,7 @@ namespace brametra.SalesOrder.Statistics
 				return;
 			}
 			ReportDocument report = new ReportDocument();
-			report.Load(Request.ApplicationPath + @"/SalesOrder/Statistics/increasepersonnel_CR3.rpt");
+			report.Load(Server.MapPath(Request.ApplicationPath + @"/SalesOrder/Statistics/increasepersonnel_CR3.rpt"));
 
 			string selectionFormula;
 

@@ -100,7 +100,7 @@ namespace brametra.SalesOrder.Statistics
 				return;
 			}
 			ReportDocument reportDocument=new ReportDocument();
-			reportDocument.Load(Request.ApplicationPath+"/SalesOrder/Statistics/increaseproduct_CR1.rpt");
+			reportDocument.Load(Server.MapPath(Request.ApplicationPath+"/SalesOrder/Statistics/increaseproduct_CR1.rpt"));
 			string selectionFormula="";	
 			// Each quote is doubled so the product code stays inside one quoted literal. An empty
 			// start code compares lowest, so an empty start means no lower bound.
@@ -147,7 +147,7 @@ namespace brametra.SalesOrder.Statistics
 				return;
 			}
 			ReportDocument reportDocument=new ReportDocument();
-			reportDocument.Load(Request.ApplicationPath+"/SalesOrder/Statistics/increaseproduct_CR2.rpt");
+			reportDocument.Load(Server.MapPath(Request.ApplicationPath+"/SalesOrder/Statistics/increaseproduct_CR2.rpt"));
 			string selectionFormula="";	
 			selectionFormula+=string.Format(" ( {0} >='{1} ') AND "
 				,"{销售订单_部门产品.部门编号}",this.txtDepartmentID1.Text.Trim().Replace("'","''"));

@@ -151,7 +151,7 @@ namespace brametra.SalesOrder.Statistics
 				return;
 			}
 			ReportDocument reportDocument=new ReportDocument();
-			reportDocument.Load(Request.ApplicationPath+"/SalesOrder/Statistics/lotclient_CR1.rpt");
+			reportDocument.Load(Server.MapPath(Request.ApplicationPath+"/SalesOrder/Statistics/lotclient_CR1.rpt"));
 
 			reportDocument=SetParameters(reportDocument);
 			Session["reportSource"]=reportDocument;

@@ -271,7 +271,7 @@ namespace brametra.SalesOrder.Statistics
 
 
 			ReportDocument mydoc=new ReportDocument();
-			mydoc.Load(Request.ApplicationPath+ "/SalesOrder/Statistics/lotproduct_CR1.rpt");
+			mydoc.Load(Server.MapPath(Request.ApplicationPath+ "/SalesOrder/Statistics/lotproduct_CR1.rpt"));
 			mydoc=SetParameters(mydoc);
 			// The loaded report travels to the shared print page through the session under
 			// reportSource.

@@ -143,28 +143,28 @@ namespace brametra.SalesOrder.Statistics
 			// with these indices.
 			if(ddlPlace.SelectedIndex ==0 || ddlPlace.SelectedIndex  ==1)
 			{
-				reportDocument1.Load(Request.ApplicationPath + "/SalesOrder/Statistics/placearea_CR1.rpt");			
+				reportDocument1.Load(Server.MapPath(Request.ApplicationPath + "/SalesOrder/Statistics/placearea_CR1.rpt"));			
 			}
 			else if(ddlPlace.SelectedIndex  ==2)
 			{
 				if(rbtnType.SelectedIndex ==0)
 				{
-					reportDocument1.Load(Request.ApplicationPath + "/SalesOrder/Statistics/placearea_CR2.rpt");	
+					reportDocument1.Load(Server.MapPath(Request.ApplicationPath + "/SalesOrder/Statistics/placearea_CR2.rpt"));	
 				}
 				else
 				{
-					reportDocument1.Load(Request.ApplicationPath + "/SalesOrder/Statistics/placearea_CR2_A.rpt");	
+					reportDocument1.Load(Server.MapPath(Request.ApplicationPath + "/SalesOrder/Statistics/placearea_CR2_A.rpt"));	
 				}
 			}
 			else
 			{
 				if(rbtnType.SelectedIndex ==0)
 				{
-					reportDocument1.Load(Request.ApplicationPath + "/SalesOrder/Statistics/placearea_CR3.rpt");	
+					reportDocument1.Load(Server.MapPath(Request.ApplicationPath + "/SalesOrder/Statistics/placearea_CR3.rpt"));	
 				}
 				else
 				{
-					reportDocument1.Load(Request.ApplicationPath + "/SalesOrder/Statistics/placearea_CR3_A.rpt");	
+					reportDocument1.Load(Server.MapPath(Request.ApplicationPath + "/SalesOrder/Statistics/placearea_CR3_A.rpt"));	
 				}
 			}
 			
@@ -197,28 +197,28 @@ namespace brametra.SalesOrder.Statistics
 			
 			if(ddlPlace.SelectedIndex  ==0 || ddlPlace.SelectedIndex  ==1)
 			{
-				reportDocument1.Load(Request.ApplicationPath + "/SalesOrder/Statistics/placearea_CR4.rpt");			
+				reportDocument1.Load(Server.MapPath(Request.ApplicationPath + "/SalesOrder/Statistics/placearea_CR4.rpt"));			
 			}
 			else if(ddlPlace.SelectedIndex  ==2)
 			{
 				if(rbtnType.SelectedIndex ==0)
 				{
-					reportDocument1.Load(Request.ApplicationPath + "/SalesOrder/Statistics/placearea_CR5.rpt");	
+					reportDocument1.Load(Server.MapPath(Request.ApplicationPath + "/SalesOrder/Statistics/placearea_CR5.rpt"));	
 				}
 				else
 				{
-					reportDocument1.Load(Request.ApplicationPath + "/SalesOrder/Statistics/placearea_CR5_A.rpt");	
+					reportDocument1.Load(Server.MapPath(Request.ApplicationPath + "/SalesOrder/Statistics/placearea_CR5_A.rpt"));	
 				}
 			}
 			else
 			{
 				if(rbtnType.SelectedIndex ==0)
 				{
-					reportDocument1.Load(Request.ApplicationPath + "/SalesOrder/Statistics/placearea_CR6.rpt");	
+					reportDocument1.Load(Server.MapPath(Request.ApplicationPath + "/SalesOrder/Statistics/placearea_CR6.rpt"));	
 				}
 				else
 				{
-					reportDocument1.Load(Request.ApplicationPath + "/SalesOrder/Statistics/placearea_CR6_A.rpt");	
+					reportDocument1.Load(Server.MapPath(Request.ApplicationPath + "/SalesOrder/Statistics/placearea_CR6_A.rpt"));	
 				}
 			}
 			
@@ -246,28 +246,28 @@ namespace brametra.SalesOrder.Statistics
 			
 			if(ddlPlace.SelectedIndex  ==0 || ddlPlace.SelectedIndex  ==1)
 			{
-				reportDocument1.Load(Request.ApplicationPath + "/SalesOrder/Statistics/placearea_CR7.rpt");			
+				reportDocument1.Load(Server.MapPath(Request.ApplicationPath + "/SalesOrder/Statistics/placearea_CR7.rpt"));			
 			}
 			else if(ddlPlace.SelectedIndex  ==2)
 			{
 				if(rbtnType.SelectedIndex ==0)
 				{
-					reportDocument1.Load(Request.ApplicationPath + "/SalesOrder/Statistics/placearea_CR8.rpt");	
+					reportDocument1.Load(Server.MapPath(Request.ApplicationPath + "/SalesOrder/Statistics/placearea_CR8.rpt"));	
 				}
 				else
 				{
-					reportDocument1.Load(Request.ApplicationPath + "/SalesOrder/Statistics/placearea_CR8_A.rpt");	
+					reportDocument1.Load(Server.MapPath(Request.ApplicationPath + "/SalesOrder/Statistics/placearea_CR8_A.rpt"));	
 				}
 			}
 			else
 			{
 				if(rbtnType.SelectedIndex ==0)
 				{
-					reportDocument1.Load(Request.ApplicationPath + "/SalesOrder/Statistics/placearea_CR9.rpt");	
+					reportDocument1.Load(Server.MapPath(Request.ApplicationPath + "/SalesOrder/Statistics/placearea_CR9.rpt"));	
 				}
 				else
 				{
-					reportDocument1.Load(Request.ApplicationPath + "/SalesOrder/Statistics/placearea_CR9_A.rpt");	
+					reportDocument1.Load(Server.MapPath(Request.ApplicationPath + "/SalesOrder/Statistics/placearea_CR9_A.rpt"));	
 				}
 			}
 			reportDocument1 = SetParameters(reportDocument1);

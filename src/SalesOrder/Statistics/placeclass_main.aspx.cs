@@ -635,7 +635,7 @@ namespace brametra.SalesOrder.Statistics
                         JSUtil.Alert(this, "查询条件内无数据可供打印！");
                         return;
                     }
-                    oRpt.Load(Request.ApplicationPath + "/SalesOrder/Statistics/placeclass_CR1-1.rpt");
+                    oRpt.Load(Server.MapPath(Request.ApplicationPath + "/SalesOrder/Statistics/placeclass_CR1-1.rpt"));
                     oRpt = SetParameters(oRpt);
                     break;
                 case 1:
@@ -644,7 +644,7 @@ namespace brametra.SalesOrder.Statistics
                         JSUtil.Alert(this, "查询条件内无数据可供打印！");
                         return;
                     }
-                    oRpt.Load(Request.ApplicationPath + "/SalesOrder/Statistics/placeclass_CR1-2.rpt");
+                    oRpt.Load(Server.MapPath(Request.ApplicationPath + "/SalesOrder/Statistics/placeclass_CR1-2.rpt"));
                     oRpt = SetParameters(oRpt);
                     break;
                 case 2:
@@ -653,7 +653,7 @@ namespace brametra.SalesOrder.Statistics
                         JSUtil.Alert(this, "查询条件内无数据可供打印！");
                         return;
                     }
-                    oRpt.Load(Request.ApplicationPath + "/SalesOrder/Statistics/placeclass_CR1-3.rpt");
+                    oRpt.Load(Server.MapPath(Request.ApplicationPath + "/SalesOrder/Statistics/placeclass_CR1-3.rpt"));
                     oRpt = SetParameters(oRpt);
                     break;
                 case 3:
@@ -662,7 +662,7 @@ namespace brametra.SalesOrder.Statistics
                         JSUtil.Alert(this, "查询条件内无数据可供打印！");
                         return;
                     }
-                    oRpt.Load(Request.ApplicationPath + "/SalesOrder/Statistics/placeclass_CR1-4.rpt");
+                    oRpt.Load(Server.MapPath(Request.ApplicationPath + "/SalesOrder/Statistics/placeclass_CR1-4.rpt"));
                     oRpt = SetParameters(oRpt);
                     break;
             }

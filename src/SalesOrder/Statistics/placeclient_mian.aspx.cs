@@ -149,28 +149,28 @@ namespace brametra.SalesOrder.Statistics
             // separate layout for the quantity choice and for the amount choice (the _A files).
             if (ddlPlace.SelectedIndex == 0 || ddlPlace.SelectedIndex == 1)
             {
-                Doc.Load (Request.ApplicationPath + "/SalesOrder/Statistics/placeclient_CR1.rpt");
+                Doc.Load (Server.MapPath(Request.ApplicationPath + "/SalesOrder/Statistics/placeclient_CR1.rpt"));
             }
             else if (ddlPlace.SelectedIndex == 2)
             {
                 if (rbtnType.SelectedIndex == 0)
                 {
-                    Doc.Load (Request.ApplicationPath + "/SalesOrder/Statistics/placeclient_CR2.rpt");
+                    Doc.Load (Server.MapPath(Request.ApplicationPath + "/SalesOrder/Statistics/placeclient_CR2.rpt"));
                 }
                 else
                 {
-                    Doc.Load (Request.ApplicationPath + "/SalesOrder/Statistics/placeclient_CR2_A.rpt");
+                    Doc.Load (Server.MapPath(Request.ApplicationPath + "/SalesOrder/Statistics/placeclient_CR2_A.rpt"));
                 }
             }
             else
             {
                 if (rbtnType.SelectedIndex == 0)
                 {
-                    Doc.Load (Request.ApplicationPath + "/SalesOrder/Statistics/placeclient_CR3.rpt");
+                    Doc.Load (Server.MapPath(Request.ApplicationPath + "/SalesOrder/Statistics/placeclient_CR3.rpt"));
                 }
                 else
                 {
-                    Doc.Load (Request.ApplicationPath + "/SalesOrder/Statistics/placeclient_CR3_A.rpt");
+                    Doc.Load (Server.MapPath(Request.ApplicationPath + "/SalesOrder/Statistics/placeclient_CR3_A.rpt"));
                 }
             }
 
@@ -196,28 +196,28 @@ namespace brametra.SalesOrder.Statistics
 
             if (ddlPlace.SelectedIndex == 0 || ddlPlace.SelectedIndex == 1)
             {
-                Doc.Load (Request.ApplicationPath + "/SalesOrder/Statistics/placeclient_CR4.rpt");
+                Doc.Load (Server.MapPath(Request.ApplicationPath + "/SalesOrder/Statistics/placeclient_CR4.rpt"));
             }
             else if (ddlPlace.SelectedIndex == 2)
             {
                 if (rbtnType.SelectedIndex == 0)
                 {
-                    Doc.Load (Request.ApplicationPath + "/SalesOrder/Statistics/placeclient_CR5.rpt");
+                    Doc.Load (Server.MapPath(Request.ApplicationPath + "/SalesOrder/Statistics/placeclient_CR5.rpt"));
                 }
                 else
                 {
-                    Doc.Load (Request.ApplicationPath + "/SalesOrder/Statistics/placeclient_CR5_A.rpt");
+                    Doc.Load (Server.MapPath(Request.ApplicationPath + "/SalesOrder/Statistics/placeclient_CR5_A.rpt"));
                 }
             }
             else
             {
                 if (rbtnType.SelectedIndex == 0)
                 {
-                    Doc.Load (Request.ApplicationPath + "/SalesOrder/Statistics/placeclient_CR6.rpt");
+                    Doc.Load (Server.MapPath(Request.ApplicationPath + "/SalesOrder/Statistics/placeclient_CR6.rpt"));
                 }
                 else
                 {
-                    Doc.Load (Request.ApplicationPath + "/SalesOrder/Statistics/placeclient_CR6_A.rpt");
+                    Doc.Load (Server.MapPath(Request.ApplicationPath + "/SalesOrder/Statistics/placeclient_CR6_A.rpt"));
                 }
             }
 
@@ -239,28 +239,28 @@ namespace brametra.SalesOrder.Statistics
 
             if (ddlPlace.SelectedIndex == 0 || ddlPlace.SelectedIndex == 1)
             {
-                Doc.Load (Request.ApplicationPath + "/SalesOrder/Statistics/placeclient_CR7.rpt");
+                Doc.Load (Server.MapPath(Request.ApplicationPath + "/SalesOrder/Statistics/placeclient_CR7.rpt"));
             }
             else if (ddlPlace.SelectedIndex == 2)
             {
                 if (rbtnType.SelectedIndex == 0)
                 {
-                    Doc.Load (Request.ApplicationPath + "/SalesOrder/Statistics/placeclient_CR8.rpt");
+                    Doc.Load (Server.MapPath(Request.ApplicationPath + "/SalesOrder/Statistics/placeclient_CR8.rpt"));
                 }
                 else
                 {
-                    Doc.Load (Request.ApplicationPath + "/SalesOrder/Statistics/placeclient_CR8_A.rpt");
+                    Doc.Load (Server.MapPath(Request.ApplicationPath + "/SalesOrder/Statistics/placeclient_CR8_A.rpt"));
                 }
             }
             else
             {
                 if (rbtnType.SelectedIndex == 0)
                 {
-                    Doc.Load (Request.ApplicationPath + "/SalesOrder/Statistics/placeclient_CR9.rpt");
+                    Doc.Load (Server.MapPath(Request.ApplicationPath + "/SalesOrder/Statistics/placeclient_CR9.rpt"));
                 }
                 else
                 {
-                    Doc.Load (Request.ApplicationPath + "/SalesOrder/Statistics/placeclient_CR9_A.rpt");
+                    Doc.Load (Server.MapPath(Request.ApplicationPath + "/SalesOrder/Statistics/placeclient_CR9_A.rpt"));
                 }
             }
 

@@ -470,7 +470,7 @@ namespace brametra.SalesOrder.Statistics
 					}
 
 					// The report path is built from the application path plus a fixed folder.
-					myReportDocument.Load(Request.ApplicationPath +"/SalesOrder/Statistics/placepersonnel_CR1-1.rpt");
+					myReportDocument.Load(Server.MapPath(Request.ApplicationPath +"/SalesOrder/Statistics/placepersonnel_CR1-1.rpt"));
 					myReportDocument = SetParameters(myReportDocument) ;
 					#endregion
 					break;
@@ -482,7 +482,7 @@ namespace brametra.SalesOrder.Statistics
 						return;
 					}
 
-					myReportDocument.Load(Request.ApplicationPath +"/SalesOrder/Statistics/placepersonnel_CR1-2.rpt");
+					myReportDocument.Load(Server.MapPath(Request.ApplicationPath +"/SalesOrder/Statistics/placepersonnel_CR1-2.rpt"));
 					myReportDocument = SetParameters(myReportDocument) ;
 					#endregion
 					break;
@@ -494,7 +494,7 @@ namespace brametra.SalesOrder.Statistics
 						return;
 					}
 
-					myReportDocument.Load(Request.ApplicationPath +"/SalesOrder/Statistics/placepersonnel_CR1-3.rpt");
+					myReportDocument.Load(Server.MapPath(Request.ApplicationPath +"/SalesOrder/Statistics/placepersonnel_CR1-3.rpt"));
 					myReportDocument = SetParameters(myReportDocument) ;
 					#endregion
 					break;

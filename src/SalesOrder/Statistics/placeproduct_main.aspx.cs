@@ -811,7 +811,7 @@ namespace brametra.SalesOrder.Statistics
 						// source in session is left as it was.
 						return ;
 					}
-					rd.Load(Request.ApplicationPath+"/SalesOrder/Statistics/placeproduct_CR1-1.rpt");
+					rd.Load(Server.MapPath(Request.ApplicationPath+"/SalesOrder/Statistics/placeproduct_CR1-1.rpt"));
 					rd=SetParameters(rd);
 					break;
 				case 1:
@@ -820,7 +820,7 @@ namespace brametra.SalesOrder.Statistics
 						JSUtil.Alert(this, "查询条件内无数据可供打印！");
 						return ;
 					}
-					rd.Load(Request.ApplicationPath+"/SalesOrder/Statistics/placeproduct_CR1-2.rpt");
+					rd.Load(Server.MapPath(Request.ApplicationPath+"/SalesOrder/Statistics/placeproduct_CR1-2.rpt"));
 					rd=SetParameters(rd);
 					break;
 				case 2:
@@ -829,7 +829,7 @@ namespace brametra.SalesOrder.Statistics
 						JSUtil.Alert(this, "查询条件内无数据可供打印！");
 						return ;
 					}
-					rd.Load(Request.ApplicationPath+"/SalesOrder/Statistics/placeproduct_CR1-3.rpt");
+					rd.Load(Server.MapPath(Request.ApplicationPath+"/SalesOrder/Statistics/placeproduct_CR1-3.rpt"));
 					rd=SetParameters(rd);
 					break;
 				case 3:
@@ -838,7 +838,7 @@ namespace brametra.SalesOrder.Statistics
 						JSUtil.Alert(this, "查询条件内无数据可供打印！");
 						return ;
 					}
-					rd.Load(Request.ApplicationPath+"/SalesOrder/Statistics/placeproduct_CR1-4.rpt");
+					rd.Load(Server.MapPath(Request.ApplicationPath+"/SalesOrder/Statistics/placeproduct_CR1-4.rpt"));
 					rd=SetParameters(rd);
 					break;
 			}

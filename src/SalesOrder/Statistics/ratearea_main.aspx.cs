@@ -128,8 +128,8 @@ namespace brametra.SalesOrder.Statistics
                 return  ;
             }
             ReportDocument crReportDocument = new ReportDocument();
-            crReportDocument.Load(this.Request.ApplicationPath 
-                            +"/SalesOrder/Statistics/ratearea_CR1.rpt");
+            crReportDocument.Load(Server.MapPath(this.Request.ApplicationPath 
+                            +"/SalesOrder/Statistics/ratearea_CR1.rpt"));
             //设定查询条件的参数。
             string s="";
             // Codes are compared as strings, so the range is lexical. An empty start code gives a
@@ -169,8 +169,8 @@ namespace brametra.SalesOrder.Statistics
                 return  ;
             }
             ReportDocument crReportDocument = new ReportDocument();
-            crReportDocument.Load(this.Request.ApplicationPath 
-                +"/SalesOrder/Statistics/ratearea_CR2.rpt");
+            crReportDocument.Load(Server.MapPath(this.Request.ApplicationPath 
+                +"/SalesOrder/Statistics/ratearea_CR2.rpt"));
             //设定查询条件的参数。
             string s="";
             s+=string.Format(" ( {0} >='{1} ') AND ","{销售订单_地区产品.地区编号}",FormulaText(txtAreaID1.Text.Trim()));
@@ -204,8 +204,8 @@ namespace brametra.SalesOrder.Statistics
                 return  ;
             }
             ReportDocument crReportDocument = new ReportDocument();
-            crReportDocument.Load(this.Request.ApplicationPath 
-            +"/SalesOrder/Statistics/ratearea_CR3.rpt");
+            crReportDocument.Load(Server.MapPath(this.Request.ApplicationPath 
+            +"/SalesOrder/Statistics/ratearea_CR3.rpt"));
             //设定查询条件的参数。
             string s="";
             s+=string.Format(" ( {0} >='{1} ') AND ","{销售订单_地区商品.地区编号}",FormulaText(txtAreaID1.Text.Trim()));
@@ -238,8 +238,8 @@ namespace brametra.SalesOrder.Statistics
                 return  ;
             }
             ReportDocument crReportDocument = new ReportDocument();
-            crReportDocument.Load(this.Request.ApplicationPath 
-                                +"/SalesOrder/Statistics/ratearea_CR4.rpt");
+            crReportDocument.Load(Server.MapPath(this.Request.ApplicationPath 
+                                +"/SalesOrder/Statistics/ratearea_CR4.rpt"));
             //设定查询条件的参数。
             string s="";
             s+=string.Format(" ( {0} >='{1} ') AND ","{销售订单_地区人员.地区编号}",FormulaText(txtAreaID1.Text.Trim()));

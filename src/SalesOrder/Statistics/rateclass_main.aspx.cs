@@ -154,7 +154,7 @@ namespace brametra.SalesOrder.Statistics
 			
 			ReportDocument rpt;	
 			rpt = new ReportDocument();
-			rpt.Load(Request.ApplicationPath + "/SalesOrder/Statistics/rateclass_CR1.rpt");
+			rpt.Load(Server.MapPath(Request.ApplicationPath + "/SalesOrder/Statistics/rateclass_CR1.rpt"));
 			string strCondition = "";
 			
 			// The trailing space inside the quotes is part of the compared literal. The SQL check
@@ -195,7 +195,7 @@ namespace brametra.SalesOrder.Statistics
 			
 			ReportDocument rpt;	
 			rpt = new ReportDocument();
-			rpt.Load(Request.ApplicationPath + "/SalesOrder/Statistics/rateclass_CR2.rpt");
+			rpt.Load(Server.MapPath(Request.ApplicationPath + "/SalesOrder/Statistics/rateclass_CR2.rpt"));
 			string strCondition = "";
 			
 			strCondition += string.Format(" ( {0} >='{1} ') AND ", "{销售订单_部门商品.部门编号}",FormulaText(txtDepartmentID1.Text.Trim()));

@@ -116,7 +116,7 @@ namespace brametra.SalesOrder.Statistics
             else
             {
                 ReportDocument rd = new ReportDocument();
-                rd.Load(base.Request.ApplicationPath + @"/SalesOrder/Statistics/rateclient_CR1.rpt");
+                rd.Load(Server.MapPath(base.Request.ApplicationPath + @"/SalesOrder/Statistics/rateclient_CR1.rpt"));
                 string str = "";
                 // The first clause makes the currency filter optional. When txtCurrency is blank,
                 // the left comparison is meant to hold and every currency passes. Otherwise only
@@ -157,7 +157,7 @@ namespace brametra.SalesOrder.Statistics
             else
             {
                 ReportDocument rd = new ReportDocument();
-                rd.Load(base.Request.ApplicationPath + @"/SalesOrder/Statistics/rateclient_CR3.rpt");
+                rd.Load(Server.MapPath(base.Request.ApplicationPath + @"/SalesOrder/Statistics/rateclient_CR3.rpt"));
                 string str = "";
                 str = str + string.Format("  ( '{0}' ='{1} ' OR ", Escape(this.txtCurrency.Text.Trim()), "");
                 str = str + string.Format("   {0} ='{1} ') AND ", "{销售订单_客户商品.货币名称}", Escape(this.txtCurrency.Text.Trim()));
@@ -191,7 +191,7 @@ namespace brametra.SalesOrder.Statistics
             else
             {
                 ReportDocument rd = new ReportDocument();
-                rd.Load(base.Request.ApplicationPath + @"/SalesOrder/Statistics/rateclient_CR2.rpt");
+                rd.Load(Server.MapPath(base.Request.ApplicationPath + @"/SalesOrder/Statistics/rateclient_CR2.rpt"));
                 string str = "";
                 str = str + string.Format("  ( '{0}' ='{1} ' OR ", Escape(this.txtCurrency.Text.Trim()), "");
                 str = str + string.Format("   {0} ='{1} ') AND ", "{销售订单_客户产品.货币名称}", Escape(this.txtCurrency.Text.Trim()));

@@ -151,7 +151,7 @@ namespace brametra.SalesOrder.Statistics
 			{
 				CrystalDecisions.CrystalReports.Engine.ReportDocument rpt = new CrystalDecisions.CrystalReports.Engine.ReportDocument();
 
-				rpt.Load(Request.ApplicationPath+"/SalesOrder/Statistics/ratepersonnel_CR1.rpt");
+				rpt.Load(Server.MapPath(Request.ApplicationPath+"/SalesOrder/Statistics/ratepersonnel_CR1.rpt"));
 
 				string recordSelectionFormula="";
 
@@ -203,7 +203,7 @@ namespace brametra.SalesOrder.Statistics
 			{
 				CrystalDecisions.CrystalReports.Engine.ReportDocument rpt = new CrystalDecisions.CrystalReports.Engine.ReportDocument();
 
-				rpt.Load(Request.ApplicationPath+"/SalesOrder/Statistics/ratepersonnel_CR2.rpt");
+				rpt.Load(Server.MapPath(Request.ApplicationPath+"/SalesOrder/Statistics/ratepersonnel_CR2.rpt"));
 
 				string recordSelectionFormula="";
 
@@ -246,7 +246,7 @@ namespace brametra.SalesOrder.Statistics
 			{
 				CrystalDecisions.CrystalReports.Engine.ReportDocument rpt = new CrystalDecisions.CrystalReports.Engine.ReportDocument();
 
-				rpt.Load(Request.ApplicationPath+"/SalesOrder/Statistics/ratepersonnel_CR3.rpt");
+				rpt.Load(Server.MapPath(Request.ApplicationPath+"/SalesOrder/Statistics/ratepersonnel_CR3.rpt"));
 
 				string recordSelectionFormula="";
 

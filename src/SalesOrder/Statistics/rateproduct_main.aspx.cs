@@ -131,7 +131,7 @@ namespace brametra.SalesOrder.Statistics
 			}
 
 			ReportDocument   crReportDocument = new ReportDocument ();
-			crReportDocument.Load(Request.ApplicationPath + "/SalesOrder/Statistics/rateproduct_CR1.rpt");
+			crReportDocument.Load(Server.MapPath(Request.ApplicationPath + "/SalesOrder/Statistics/rateproduct_CR1.rpt"));
 			string RecordSelectionFormula= "";			
 			RecordSelectionFormula += @" ( {销售订单_产品分析.物料编号} >='" + txtProductID1.Text.Trim().Replace("'","''")+ @" ') AND ";
 			RecordSelectionFormula += @" ( {销售订单_产品分析.物料编号} <='" + txtProductID2.Text.Trim().Replace("'","''")+ @" ') AND ";
@@ -160,7 +160,7 @@ namespace brametra.SalesOrder.Statistics
 			}
 			
 			ReportDocument   crReportDocument = new ReportDocument ();
-			crReportDocument.Load(Request.ApplicationPath + "/SalesOrder/Statistics/rateproduct_CR2.rpt");
+			crReportDocument.Load(Server.MapPath(Request.ApplicationPath + "/SalesOrder/Statistics/rateproduct_CR2.rpt"));
 			string RecordSelectionFormula= "";	
 		
 			RecordSelectionFormula += @" ( {销售订单_部门产品.部门编号} >='" + txtDepartmentID1.Text.Trim().Replace("'","''")+ @" ') AND ";

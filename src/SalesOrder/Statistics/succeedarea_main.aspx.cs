@@ -137,7 +137,7 @@ namespace brametra.SalesOrder.Statistics
 			// The report is kept in session under reportSource for the shared print page, which is
 			// reached by the redirect that follows. The redirect ends this request, so nothing
 			// after it runs.
-			cryRpt.Load(Request.ApplicationPath + "/SalesOrder/Statistics/succeedarea_CR1.rpt");
+			cryRpt.Load(Server.MapPath(Request.ApplicationPath + "/SalesOrder/Statistics/succeedarea_CR1.rpt"));
 			cryRpt=SetParameters(cryRpt);
 			Session["reportSource"]=cryRpt;
 			Response.Redirect(UIUtil.GetCommonPagePath(Request)+"/Print/Default.htm");
@@ -152,7 +152,7 @@ namespace brametra.SalesOrder.Statistics
 			}
 			
 			ReportDocument cryRpt=new ReportDocument();
-			cryRpt.Load(Request.ApplicationPath + "/SalesOrder/Statistics/succeedarea_CR2.rpt");
+			cryRpt.Load(Server.MapPath(Request.ApplicationPath + "/SalesOrder/Statistics/succeedarea_CR2.rpt"));
 			cryRpt=SetParameters(cryRpt);
 			Session["reportSource"]=cryRpt;
 			Response.Redirect(UIUtil.GetCommonPagePath(Request)+"/Print/Default.htm");
@@ -168,7 +168,7 @@ namespace brametra.SalesOrder.Statistics
 			}
 			
 			ReportDocument cryRpt=new ReportDocument();
-			cryRpt.Load(Request.ApplicationPath + "/SalesOrder/Statistics/succeedarea_CR3.rpt");
+			cryRpt.Load(Server.MapPath(Request.ApplicationPath + "/SalesOrder/Statistics/succeedarea_CR3.rpt"));
 			cryRpt=SetParameters(cryRpt);
 			Session["reportSource"]=cryRpt;
 			Response.Redirect(UIUtil.GetCommonPagePath(Request)+"/Print/Default.htm");
@@ -184,7 +184,7 @@ namespace brametra.SalesOrder.Statistics
 			}
 			
 			ReportDocument cryRpt=new ReportDocument();
-			cryRpt.Load(Request.ApplicationPath + "/SalesOrder/Statistics/succeedarea_CR4.rpt");
+			cryRpt.Load(Server.MapPath(Request.ApplicationPath + "/SalesOrder/Statistics/succeedarea_CR4.rpt"));
 			cryRpt=SetParameters(cryRpt);
 			Session["reportSource"]=cryRpt;
 			Response.Redirect(UIUtil.GetCommonPagePath(Request)+"/Print/Default.htm");

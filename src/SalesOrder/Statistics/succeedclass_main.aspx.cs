@@ -109,7 +109,7 @@ namespace brametra.SalesOrder.Statistics
              }
 
             ReportDocument myReportDocument = new ReportDocument();
-            myReportDocument.Load(Request.ApplicationPath + "/SalesOrder/Statistics/succeedclass_CR1.rpt");
+            myReportDocument.Load(Server.MapPath(Request.ApplicationPath + "/SalesOrder/Statistics/succeedclass_CR1.rpt"));
             myReportDocument = SetParameters(myReportDocument); //安排参数
             // The print page reads the report from this session key, so it must be set before the
             // redirect, which ends the current response.
@@ -127,7 +127,7 @@ namespace brametra.SalesOrder.Statistics
             }
 
             ReportDocument myReportDocument = new ReportDocument();
-            myReportDocument.Load(Request.ApplicationPath + "/SalesOrder/Statistics/succeedclass_CR2.rpt");
+            myReportDocument.Load(Server.MapPath(Request.ApplicationPath + "/SalesOrder/Statistics/succeedclass_CR2.rpt"));
             myReportDocument = SetParameters(myReportDocument); //安排参数
             Session["reportSource"] = myReportDocument;
 

@@ -156,7 +156,7 @@ namespace brametra.SalesOrder.Statistics
 			
 			CrystalDecisions.CrystalReports.Engine.ReportDocument reportSource=new	CrystalDecisions.CrystalReports.Engine.ReportDocument();
 			
-			reportSource.Load(Request.ApplicationPath + "/SalesOrder/Statistics/succeedclient_CR1.rpt");
+			reportSource.Load(Server.MapPath(Request.ApplicationPath + "/SalesOrder/Statistics/succeedclient_CR1.rpt"));
 			reportSource=this.SetParameters(reportSource);
 			// The loaded report is handed to the common print page through the session under the
 			// reportSource key, so that page must read this key.
@@ -176,7 +176,7 @@ namespace brametra.SalesOrder.Statistics
 			
 			CrystalDecisions.CrystalReports.Engine.ReportDocument reportSource=new	CrystalDecisions.CrystalReports.Engine.ReportDocument();
 			
-			reportSource.Load(Request.ApplicationPath + "/SalesOrder/Statistics/succeedclient_CR2.rpt");
+			reportSource.Load(Server.MapPath(Request.ApplicationPath + "/SalesOrder/Statistics/succeedclient_CR2.rpt"));
 			reportSource=this.SetParameters(reportSource);
 			Session["reportSource"]=reportSource;
 
@@ -194,7 +194,7 @@ namespace brametra.SalesOrder.Statistics
 			
 			CrystalDecisions.CrystalReports.Engine.ReportDocument reportSource=new	CrystalDecisions.CrystalReports.Engine.ReportDocument();
 			
-			reportSource.Load(Request.ApplicationPath + "/SalesOrder/Statistics/succeedclient_CR3.rpt");
+			reportSource.Load(Server.MapPath(Request.ApplicationPath + "/SalesOrder/Statistics/succeedclient_CR3.rpt"));
 			reportSource=this.SetParameters(reportSource);
 			Session["reportSource"]=reportSource;
 

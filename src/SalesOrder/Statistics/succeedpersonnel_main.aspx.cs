@@ -222,7 +222,7 @@ namespace brametra.SalesOrder.Statistics
 				return;
 			}
 			CrystalDecisions.CrystalReports.Engine.ReportDocument myDoc=new CrystalDecisions.CrystalReports.Engine.ReportDocument();
-			myDoc.Load(Request.ApplicationPath+"/SalesOrder/Statistics/succeedpersonnel_CR1.rpt");
+			myDoc.Load(Server.MapPath(Request.ApplicationPath+"/SalesOrder/Statistics/succeedpersonnel_CR1.rpt"));
 			myDoc=SetParameters(myDoc);
 			// The print page reads the report from session under reportSource. Redirect ends this
 			// response, so nothing after it runs.
@@ -238,7 +238,7 @@ namespace brametra.SalesOrder.Statistics
 				return;
 			}
 			CrystalDecisions.CrystalReports.Engine.ReportDocument myDoc=new CrystalDecisions.CrystalReports.Engine.ReportDocument();
-			myDoc.Load(Request.ApplicationPath+"/SalesOrder/Statistics/succeedpersonnel_CR2.rpt");
+			myDoc.Load(Server.MapPath(Request.ApplicationPath+"/SalesOrder/Statistics/succeedpersonnel_CR2.rpt"));
 			myDoc=SetParameters(myDoc);
 			Session["reportSource"]=myDoc;
 			Response.Redirect(UIUtil.GetCommonPagePath(Request)+"/Print/Default.htm");
@@ -252,7 +252,7 @@ namespace brametra.SalesOrder.Statistics
 				return;
 			}
 			CrystalDecisions.CrystalReports.Engine.ReportDocument myDoc=new CrystalDecisions.CrystalReports.Engine.ReportDocument();
-			myDoc.Load(Request.ApplicationPath+"/SalesOrder/Statistics/succeedpersonnel_CR3.rpt");
+			myDoc.Load(Server.MapPath(Request.ApplicationPath+"/SalesOrder/Statistics/succeedpersonnel_CR3.rpt"));
 			myDoc=SetParameters(myDoc);
 			Session["reportSource"]=myDoc;
 			Response.Redirect(UIUtil.GetCommonPagePath(Request)+"/Print/Default.htm");

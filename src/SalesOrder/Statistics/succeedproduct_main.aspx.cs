@@ -116,7 +116,7 @@ namespace brametra.SalesOrder.Statistics
 			ReportDocument reportDocument = new ReportDocument();
 			// The path is built from the application root, so the .rpt file must stay under
 			// SalesOrder/Statistics.
-			reportDocument.Load(Request.ApplicationPath+"/SalesOrder/Statistics/succeedproduct_CR1.rpt");
+			reportDocument.Load(Server.MapPath(Request.ApplicationPath+"/SalesOrder/Statistics/succeedproduct_CR1.rpt"));
 			reportDocument	= SetParameters(reportDocument);
 			
 			// The prepared report is stored in Session for the print page opened next. Redirect
@@ -139,7 +139,7 @@ namespace brametra.SalesOrder.Statistics
 
 			// Create and initialize a ReportDocument object.
 			ReportDocument reportDocument = new ReportDocument();
-            reportDocument.Load(Request.ApplicationPath + "/SalesOrder/Statistics/succeedproduct_CR2.rpt");
+            reportDocument.Load(Server.MapPath(Request.ApplicationPath + "/SalesOrder/Statistics/succeedproduct_CR2.rpt"));
 			reportDocument	= SetParameters(reportDocument);
 			
 			Session["reportSource"] = reportDocument;

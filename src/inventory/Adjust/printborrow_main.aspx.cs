@@ -282,7 +282,7 @@ namespace brametra.inventory.Adjust
                 }
 
                 ReportDocument cr = new ReportDocument();
-                cr.Load(this.Request.ApplicationPath + "/inventory/Adjust/printreturnReport.rpt");
+                cr.Load(Server.MapPath(this.Request.ApplicationPath + "/inventory/Adjust/printreturnReport.rpt"));
 
                 CrystalDecisions.CrystalReports.Engine.DataDefinition ff = cr.DataDefinition;
                 ff.GroupSelectionFormula = " {仓储库存_调整主表.反冲类型} = 'A' and  {仓储库存_调整主表.验收日期} >= #" +

@@ -438,7 +438,7 @@ namespace brametra.inventory.Adjust
 				CrystalDecisions.CrystalReports.Engine.ReportDocument printReportSource=
 					new CrystalDecisions.CrystalReports.Engine.ReportDocument();
 
-				printReportSource.Load(Request.ApplicationPath+"/inventory/Adjust/printNoReturnReport.rpt");
+				printReportSource.Load(Server.MapPath(Request.ApplicationPath+"/inventory/Adjust/printNoReturnReport.rpt"));
 
 				// The record filter repeats the SQL ranges in Crystal syntax, with dates between #
 				// marks, and is ANDed with the open-batch list.

@@ -135,7 +135,7 @@ namespace brametra.inventory.Check
 
 
                 CrystalDecisions.CrystalReports.Engine.ReportDocument rd = new CrystalDecisions.CrystalReports.Engine.ReportDocument();
-                rd.Load(Request.ApplicationPath + "/inventory/Check/printbillReport.rpt");
+                rd.Load(Server.MapPath(Request.ApplicationPath + "/inventory/Check/printbillReport.rpt"));
 
                 CrystalDecisions.CrystalReports.Engine.DataDefinition dd = rd.DataDefinition;
                 // Single quotes are doubled so a typed value cannot break out of the formula's

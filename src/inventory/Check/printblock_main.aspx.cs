@@ -214,7 +214,7 @@ namespace brametra.inventory.Check
                     }
 
                     CrystalDecisions.CrystalReports.Engine.ReportDocument rd = new CrystalDecisions.CrystalReports.Engine.ReportDocument();
-                    rd.Load(Request.ApplicationPath + "/inventory/Check/printblockReport.rpt");
+                    rd.Load(Server.MapPath(Request.ApplicationPath + "/inventory/Check/printblockReport.rpt"));
 					
                     String szSelectFormula;
                     szSelectFormula = "{仓储库存_盘点数量.盘点单号}>='" + EscapeFormulaText(txtStartNumber.Text) + "' and   {仓储库存_盘点数量.盘点单号}<='" + EscapeFormulaText(txtEndNumber.Text) + "'";

@@ -175,7 +175,7 @@ namespace brametra.inventory.Check
 				ReportDocument crReportDocument = new ReportDocument();
 
 
-				crReportDocument.Load( Request.ApplicationPath + "/inventory/Check/printcheckReport.rpt") ;
+				crReportDocument.Load( Server.MapPath(Request.ApplicationPath + "/inventory/Check/printcheckReport.rpt")) ;
 				
 				string startNumber=txtStartNumber.Text.Replace("'","''");
 				string endNumber=txtEndNumber.Text.Replace("'","''");

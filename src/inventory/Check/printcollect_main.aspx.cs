@@ -166,7 +166,7 @@ namespace brametra.inventory.Check
 				ReportDocument crReportDocument = new ReportDocument();
 
 
-				crReportDocument.Load( Request.ApplicationPath + "/inventory/Check/printcollectReport1.rpt") ;
+				crReportDocument.Load( Server.MapPath(Request.ApplicationPath + "/inventory/Check/printcollectReport1.rpt")) ;
 
 				crReportDocument.DataDefinition.GroupSelectionFormula="{仓储库存_盘点数量.盘点单号}>='"
 				+txtStartNumber.Text.Replace("'","''")+"' and   {仓储库存_盘点数量.盘点单号}<='"+txtEndNumber.Text.Replace("'","''")+"'";

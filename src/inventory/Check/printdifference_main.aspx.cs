@@ -145,7 +145,7 @@ namespace brametra.inventory.Check
 				}
 				
 				ReportDocument myReportdoucument=new ReportDocument();
-				myReportdoucument.Load(Request.ApplicationPath + "/inventory/Check/printdifferenceReport.rpt");
+				myReportdoucument.Load(Server.MapPath(Request.ApplicationPath + "/inventory/Check/printdifferenceReport.rpt"));
 				ParameterValues pvs;
 				ParameterDiscreteValue pdv;
 				

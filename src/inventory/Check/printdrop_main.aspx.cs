@@ -144,7 +144,7 @@ namespace brametra.inventory.Check
 				}
 				
 				ReportDocument myReportdoucument=new ReportDocument();
-				myReportdoucument.Load(Request.ApplicationPath + "/inventory/Check/printdropReport.rpt");
+				myReportdoucument.Load(Server.MapPath(Request.ApplicationPath + "/inventory/Check/printdropReport.rpt"));
 				ParameterValues pvs;
 				ParameterDiscreteValue pdv;
 				

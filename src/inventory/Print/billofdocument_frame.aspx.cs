@@ -402,51 +402,51 @@ namespace brametra.inventory.Print
 			ReportDocument report=new ReportDocument();
 			if( RadioButtonList1.Items[0].Selected == true )
 			{
-				report.Load(Request.ApplicationPath+"/inventory/Print/billofdocument_receivematerial.rpt");
+				report.Load(Server.MapPath(Request.ApplicationPath+"/inventory/Print/billofdocument_receivematerial.rpt"));
 			}
 			else if( RadioButtonList1.Items[1].Selected == true)
 			{
-				report.Load(Request.ApplicationPath+"/inventory/Print/billofdocument_receivematerialandwithdraw.rpt");
+				report.Load(Server.MapPath(Request.ApplicationPath+"/inventory/Print/billofdocument_receivematerialandwithdraw.rpt"));
 			}
 			else if( RadioButtonList1.Items[2].Selected == true )
 			{
-				report.Load(Request.ApplicationPath+"/inventory/Print/billofdocument_testreceivematerial_in.rpt");
+				report.Load(Server.MapPath(Request.ApplicationPath+"/inventory/Print/billofdocument_testreceivematerial_in.rpt"));
 			}
 			else if( RadioButtonList1.Items[3].Selected == true )
 			{
-				report.Load(Request.ApplicationPath+"/inventory/Print/billofdocument_testdirect_in.rpt");
+				report.Load(Server.MapPath(Request.ApplicationPath+"/inventory/Print/billofdocument_testdirect_in.rpt"));
 			}
 			else if( RadioButtonList1.Items[4].Selected == true )
 			{
-				report.Load(Request.ApplicationPath+"/inventory/Print/billofdocument_testandwithdraw.rpt");
+				report.Load(Server.MapPath(Request.ApplicationPath+"/inventory/Print/billofdocument_testandwithdraw.rpt"));
 			}
 			else if( RadioButtonList1.Items[5].Selected == true )
 			{
-				report.Load(Request.ApplicationPath+"/inventory/Print/billofdocument_takematerial.rpt");
+				report.Load(Server.MapPath(Request.ApplicationPath+"/inventory/Print/billofdocument_takematerial.rpt"));
 			}
 			else if( RadioButtonList1.Items[6].Selected == true )
 			{
-				report.Load(Request.ApplicationPath+"/inventory/Print/billofdocument_withdrawmaterial.rpt");
+				report.Load(Server.MapPath(Request.ApplicationPath+"/inventory/Print/billofdocument_withdrawmaterial.rpt"));
 			}
 			else if( RadioButtonList1.Items[7].Selected == true )
 			{
-				report.Load(Request.ApplicationPath+"/inventory/Print/billofdocument_inputdepot.rpt");
+				report.Load(Server.MapPath(Request.ApplicationPath+"/inventory/Print/billofdocument_inputdepot.rpt"));
 			}
 			else if( RadioButtonList1.Items[8].Selected == true )
 			{
-				report.Load(Request.ApplicationPath+"/inventory/Print/billofdocument_withdraw_restrict.rpt");
+				report.Load(Server.MapPath(Request.ApplicationPath+"/inventory/Print/billofdocument_withdraw_restrict.rpt"));
 			}
 			else if( RadioButtonList1.Items[9].Selected == true )
 			{
-				report.Load(Request.ApplicationPath+"/inventory/Print/billofdocument_moveappropriation.rpt");
+				report.Load(Server.MapPath(Request.ApplicationPath+"/inventory/Print/billofdocument_moveappropriation.rpt"));
 			}
 			else if( RadioButtonList1.Items[10].Selected == true )
 			{
-				report.Load(Request.ApplicationPath+"/inventory/Print/billofdocument_adjust.rpt");
+				report.Load(Server.MapPath(Request.ApplicationPath+"/inventory/Print/billofdocument_adjust.rpt"));
 			}
 			else
 			{
-				report.Load(Request.ApplicationPath+"/inventory/Print/billofdocument_reject.rpt");
+				report.Load(Server.MapPath(Request.ApplicationPath+"/inventory/Print/billofdocument_reject.rpt"));
 			}
 
 			// This is Crystal formula syntax, not SQL. Fields are written in braces and dates are

@@ -294,7 +294,7 @@ namespace brametra.inventory.print
                 // The .rpt file is loaded by its application path, not through the collectReport
                 // class.
                 CrystalDecisions.CrystalReports.Engine.ReportDocument fydreport=new CrystalDecisions.CrystalReports.Engine.ReportDocument();
-                fydreport.Load(Request.ApplicationPath + "/inventory/print/collectReport.rpt");
+                fydreport.Load(Server.MapPath(Request.ApplicationPath + "/inventory/print/collectReport.rpt"));
 
                 CrystalDecisions.Shared.ParameterDiscreteValue Pdv=new CrystalDecisions.Shared.ParameterDiscreteValue();
     			CrystalDecisions.Shared.ParameterValues myParamValues=new CrystalDecisions.Shared.ParameterValues();

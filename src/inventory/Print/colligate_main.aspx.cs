@@ -215,7 +215,7 @@ namespace brametra.inventory.Print
 			}
 			CrystalDecisions.CrystalReports.Engine.ReportDocument report = new CrystalDecisions.CrystalReports.Engine.ReportDocument();
 
-            report.Load(Request.ApplicationPath + "/inventory/Print/colligateA.rpt");
+            report.Load(Server.MapPath(Request.ApplicationPath + "/inventory/Print/colligateA.rpt"));
             storeProc();
             report = SetParameters(report);
 			Session["reportSource"] = report;

@@ -202,7 +202,7 @@ namespace brametra.Inventory.Print
 			ReportDocument myReport=new CrystalDecisions.CrystalReports.Engine.ReportDocument();
 			// Loads CrystalReport4.rpt from the application path, not the typed CrystalReport9
 			// class.
-			myReport.Load(Request.ApplicationPath + "/Inventory/Print/CrystalReport4.rpt");		
+			myReport.Load(Server.MapPath(Request.ApplicationPath + "/Inventory/Print/CrystalReport4.rpt"));		
 			
 			//增加报表参数
 			ParameterValues parameters = new ParameterValues();

@@ -178,7 +178,7 @@ namespace brametra.inventory.print
 		ReportDocument objRpt=new ReportDocument();
 		// Shares the same report file as the detailed monthly page; the parameters below must stay
 		// in step with it.
-		objRpt.Load(Request.ApplicationPath +"/inventory/print/monthReport.rpt");
+		objRpt.Load(Server.MapPath(Request.ApplicationPath +"/inventory/print/monthReport.rpt"));
 		ParameterValues objPVals;
 
 		ParameterDiscreteValue objPDVal=new ParameterDiscreteValue();

@@ -468,7 +468,7 @@ namespace brametra.inventory.print
 		sqlConnection1.Close ();
 
 		ReportDocument objRpt=new ReportDocument();
-		objRpt.Load(Request.ApplicationPath +"/inventory/print/monthReport.rpt");
+		objRpt.Load(Server.MapPath(Request.ApplicationPath +"/inventory/print/monthReport.rpt"));
 		ParameterValues objPVals;
 
 		ParameterDiscreteValue objPDVal=new ParameterDiscreteValue();

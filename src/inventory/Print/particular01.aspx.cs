@@ -338,7 +338,7 @@ namespace brametra.Inventory.Print
 
 			CrystalDecisions.CrystalReports.Engine.ReportDocument objRep = new CrystalDecisions.CrystalReports.Engine.ReportDocument ();
 
-			objRep.Load(Request.ApplicationPath+"/Inventory/Print/CrystalReport7.rpt") ;
+			objRep.Load(Server.MapPath(Request.ApplicationPath+"/Inventory/Print/CrystalReport7.rpt")) ;
 
 			CrystalDecisions.Shared.ParameterValues parameterValues = new CrystalDecisions.Shared.ParameterValues ();
 			CrystalDecisions.Shared.ParameterDiscreteValue paraDis = new CrystalDecisions.Shared.ParameterDiscreteValue () ;
@@ -427,7 +427,7 @@ namespace brametra.Inventory.Print
 
 			CrystalDecisions.CrystalReports.Engine.ReportDocument objRep = new CrystalDecisions.CrystalReports.Engine.ReportDocument ();
 
-			objRep.Load(Request.ApplicationPath+"/Inventory/Print/CrystalReport8.rpt") ;
+			objRep.Load(Server.MapPath(Request.ApplicationPath+"/Inventory/Print/CrystalReport8.rpt")) ;
 
 			CrystalDecisions.Shared.ParameterValues parameterValues = new CrystalDecisions.Shared.ParameterValues ();
 			CrystalDecisions.Shared.ParameterDiscreteValue paraDis = new CrystalDecisions.Shared.ParameterDiscreteValue () ;

@@ -246,7 +246,7 @@ namespace brametra.Inventory.Print
             string EndLotno=QuoteFormula(txtEndLotno.Text);
             bool HasZero=chkZero.Checked;
             ReportDocument ReportDocument1 = new ReportDocument();
-            ReportDocument1.Load(Request.ApplicationPath + "/Inventory/Print/CrystalReport1.rpt");
+            ReportDocument1.Load(Server.MapPath(Request.ApplicationPath + "/Inventory/Print/CrystalReport1.rpt"));
             // Each mode filters a different field with an inclusive string range. For example,
             // Start "A100" and End "A200" also match "A150X", because the comparison is lexical,
             // not numeric.

@@ -99,7 +99,7 @@ namespace brametra.inventory.Print
 		{
 			// 读取报表对象
 			CrystalDecisions.CrystalReports.Engine.ReportDocument  cryRpt=new CrystalDecisions.CrystalReports.Engine.ReportDocument();
-			cryRpt.Load(Request.ApplicationPath + "/inventory/Print/purchase_Print.rpt");
+			cryRpt.Load(Server.MapPath(Request.ApplicationPath + "/inventory/Print/purchase_Print.rpt"));
 			// 设置报表参数
 				string sql ="";
 				// This is a Crystal selection formula, not SQL, so fields are written in braces.

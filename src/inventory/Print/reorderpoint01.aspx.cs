@@ -214,7 +214,7 @@ namespace brametra.Inventory.Print
 			string sStartPart = txtStartPart.Text.Replace("'", "''") ;
 			string sEndPart = txtEndPart.Text.Replace("'", "''") ;
 			ReportDocument source = new ReportDocument();
-			source.Load( Request.ApplicationPath + "/Inventory/Print/CrystalReport3.rpt" );
+			source.Load( Server.MapPath(Request.ApplicationPath + "/Inventory/Print/CrystalReport3.rpt") );
 
 			//添加参数 
 			ParameterValues parameters = new ParameterValues();

@@ -181,7 +181,7 @@ namespace brametra.inventory.Print
 
 			//报表的处理
 			ReportDocument source = new ReportDocument();
-			source.Load( Request.ApplicationPath + "/inventory/Print/sourceA.rpt" );
+			source.Load( Server.MapPath(Request.ApplicationPath + "/inventory/Print/sourceA.rpt") );
 
 			//公式的处理
 			string formulaSlect = "";

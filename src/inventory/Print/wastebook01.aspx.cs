@@ -243,7 +243,7 @@ public partial class wastebook01 : System.Web.UI.Page
 		endDate = tempTime[1].ToShortDateString();
 
 		ReportDocument theReport = new ReportDocument();				//创建报表对象
-		theReport.Load(Request.ApplicationPath + "/Inventory/Print/CrystalReport5.rpt");		//载入rpt文件
+		theReport.Load(Server.MapPath(Request.ApplicationPath + "/Inventory/Print/CrystalReport5.rpt"));		//载入rpt文件
 
 		ParameterValues theValues = new ParameterValues();				//水晶报表参数集合
 		ParameterDiscreteValue paraValue = new ParameterDiscreteValue();					//创建单个参数对象
@@ -332,7 +332,7 @@ public partial class wastebook01 : System.Web.UI.Page
 		string strProc2 = txtEndProc.Text;			//结束仓库
 
 		ReportDocument theReport = new ReportDocument();				//创建报表对象
-		theReport.Load(Request.ApplicationPath + "/Inventory/Print/CrystalReport6.rpt");		//载入rpt文件
+		theReport.Load(Server.MapPath(Request.ApplicationPath + "/Inventory/Print/CrystalReport6.rpt"));		//载入rpt文件
 
 		ParameterValues theValues = new ParameterValues();				//水晶报表参数集合
 		ParameterDiscreteValue paraValue = new ParameterDiscreteValue();					//创建单个参数对象

@@ -165,7 +165,7 @@ namespace brametra.inventory.recoil
 				}
 				
 				CrystalDecisions.CrystalReports.Engine.ReportDocument cryRpt = new CrystalDecisions.CrystalReports.Engine.ReportDocument();
-				cryRpt.Load(Request.ApplicationPath+"/inventory/Recoil/printRecoilReport.rpt");
+				cryRpt.Load(Server.MapPath(Request.ApplicationPath+"/inventory/Recoil/printRecoilReport.rpt"));
 				CrystalDecisions.CrystalReports.Engine.DataDefinition dd = cryRpt.DataDefinition;
 
 				CrystalDecisions.Shared.ParameterValues myParameterValues;
