@@ -176,7 +176,7 @@ public class InventoryCheckTests
 		var preview = f.Toolbar("Toolbar1", "btnOK");
 		Assert.EndsWith("/CommonPage/Print/Default.htm", preview.Url.AbsolutePath);
 		var shown = preview.Frame("main").Text;
-		Assert.True(shown.Contains("/brametra/inventory/Check/" + report), shown);
+		Assert.True(shown.Contains(Path.Combine(fx.RepoRoot, "src/inventory/Check/" + report)), shown);
 		Assert.Contains("{仓储库存_盘点数量.盘点单号}>='CHK000001'", shown);
 		Assert.Contains("{仓储库存_盘点数量.盘点单号}<='CHK000009'", shown);
 		Assert.Contains("[盘点单号： CHK000001 -- CHK000009]", shown);
@@ -193,7 +193,7 @@ public class InventoryCheckTests
 		f["txtMonth"] = "4";
 		var preview = f.Toolbar("Toolbar1", "btnOK");
 		var shown = preview.Frame("main").Text;
-		Assert.Contains("/brametra/inventory/Check/printcollectReport1.rpt", shown);
+		Assert.Contains(Path.Combine(fx.RepoRoot, "src/inventory/Check/printcollectReport1.rpt"), shown);
 		Assert.Contains("year({仓储库存_盘点数量.盘点日期}) = 2036", shown);
 		Assert.Contains("month({仓储库存_盘点数量.盘点日期}) = 4", shown);
 	}
@@ -207,7 +207,7 @@ public class InventoryCheckTests
 		Assert.Contains("盘点编号不能为空！", f.Toolbar("Toolbar1", "btnOK").Alerts);
 		f["txtEndNumber"] = "CHK000009";
 		var shown = f.Toolbar("Toolbar1", "btnOK").Frame("main").Text;
-		Assert.Contains("/brametra/inventory/Check/printblockReport.rpt", shown);
+		Assert.Contains(Path.Combine(fx.RepoRoot, "src/inventory/Check/printblockReport.rpt"), shown);
 		Assert.Contains("{仓储库存_盘点数量.仓库编号}>='A' and {仓储库存_盘点数量.仓库编号}<='Z'", shown);
 
 		var kind = Main(Check, Dir + "printblock.aspx");

@@ -134,7 +134,7 @@ public class InventoryQueryTests
 		var preview = f.Toolbar("Toolbar1", "btnOK");
 		Assert.EndsWith("/CommonPage/Print/Default.htm", preview.Url.AbsolutePath);
 		var shown = preview.Frame("main").Text;
-		Assert.Contains("/brametra/inventory/print/monthReport.rpt", shown);
+		Assert.Contains(Path.Combine(fx.RepoRoot, "src/inventory/print/monthReport.rpt"), shown);
 		Assert.Contains("[交易年月： 2036/8]", shown);
 		Assert.Contains("系统管理员", shown);
 	}
@@ -155,7 +155,7 @@ public class InventoryQueryTests
 		var preview = f.Toolbar("Toolbar1", "btnPrint");
 		Assert.EndsWith("/CommonPage/Print/Default.htm", preview.Url.AbsolutePath);
 		var shown = preview.Frame("main").Text;
-		Assert.Contains("/brametra/Inventory/Print/" + report, shown);
+		Assert.Contains(Path.Combine(fx.RepoRoot, "src/Inventory/Print/" + report), shown);
 		Assert.Contains(formula, shown);
 	}
 
@@ -204,7 +204,7 @@ public class InventoryQueryTests
 		var preview = f.Toolbar("Toolbar1", "btnPrint");
 		Assert.EndsWith("/CommonPage/Print/Default.htm", preview.Url.AbsolutePath);
 		var shown = preview.Frame("main").Text;
-		Assert.Contains("/brametra/Inventory/Print/" + report, shown);
+		Assert.Contains(Path.Combine(fx.RepoRoot, "src/Inventory/Print/" + report), shown);
 		Assert.Contains("{仓储库存_调整子表.物料编号} >= 'A' AND {仓储库存_调整子表.物料编号} <= 'Z'", shown);
 		Assert.Contains(period, shown);
 	}
@@ -229,7 +229,7 @@ public class InventoryQueryTests
 		var preview = f.Toolbar("Toolbar1", "btnOK");
 		Assert.EndsWith("/CommonPage/Print/Default.htm", preview.Url.AbsolutePath);
 		var shown = preview.Frame("main").Text;
-		Assert.Contains("/brametra/inventory/print/collectReport.rpt", shown);
+		Assert.Contains(Path.Combine(fx.RepoRoot, "src/inventory/print/collectReport.rpt"), shown);
 		Assert.Contains("[物料编号： " + k + " -- " + k + "9]", shown);
 	}
 
@@ -356,7 +356,7 @@ public class InventoryQueryTests
 
 		f["txtEndNumber"] = k + "9";
 		var shown = f.Toolbar("Toolbar1", "btnOK").Frame("main").Text;
-		Assert.Contains("/brametra/inventory/print/monthReport.rpt", shown);
+		Assert.Contains(Path.Combine(fx.RepoRoot, "src/inventory/print/monthReport.rpt"), shown);
 		Assert.Contains("[物料编号： " + k + " -- " + k + "9] [仓库编号： MW -- MW9] [交易年月： 2032/7]", shown);
 
 		f.Select("DropDownList1", "不分仓库");
@@ -392,7 +392,7 @@ public class InventoryQueryTests
 		var preview = f.Toolbar("Toolbar1", "btnOk");
 		Assert.EndsWith("/CommonPage/Print/Default.htm", preview.Url.AbsolutePath);
 		var shown = preview.Frame("main").Text;
-		Assert.Contains("/brametra/inventory/Print/colligateA.rpt", shown);
+		Assert.Contains(Path.Combine(fx.RepoRoot, "src/inventory/Print/colligateA.rpt"), shown);
 		Assert.Contains("[单据年月2031/5]", shown);
 	}
 
@@ -425,7 +425,7 @@ public class InventoryQueryTests
 		var preview = f.Toolbar("Toolbar1", "btnOK");
 		Assert.EndsWith("/CommonPage/Print/Default.htm", preview.Url.AbsolutePath);
 		var shown = preview.Frame("main").Text;
-		Assert.Contains("/brametra/inventory/Print/billofdocument_adjust.rpt", shown);
+		Assert.Contains(Path.Combine(fx.RepoRoot, "src/inventory/Print/billofdocument_adjust.rpt"), shown);
 		Assert.Contains("{仓储库存_业务子表.单据编号} <='" + k + "9 ')", shown);
 		Assert.Contains("({仓储库存_业务子表.业务编号} = 'ADJI' )", shown);
 	}
@@ -452,7 +452,7 @@ public class InventoryQueryTests
 		var preview = f.Toolbar("Toolbar1", "btnOK");
 		Assert.EndsWith("/CommonPage/Print/Default.htm", preview.Url.AbsolutePath);
 		var shown = preview.Frame("main").Text;
-		Assert.Contains("/brametra/inventory/Print/purchase_Print.rpt", shown);
+		Assert.Contains(Path.Combine(fx.RepoRoot, "src/inventory/Print/purchase_Print.rpt"), shown);
 		Assert.Contains("2029/2 至 2029/3", shown);
 		Assert.Contains("{仓储库存_期初物料.物料编号} <='" + k + "9 ')", shown);
 	}
@@ -477,7 +477,7 @@ public class InventoryQueryTests
 		var preview = f.Toolbar("Toolbar1", "btnOk");
 		Assert.EndsWith("/CommonPage/Print/Default.htm", preview.Url.AbsolutePath);
 		var shown = preview.Frame("main").Text;
-		Assert.Contains("/brametra/inventory/Print/sourceA.rpt", shown);
+		Assert.Contains(Path.Combine(fx.RepoRoot, "src/inventory/Print/sourceA.rpt"), shown);
 		Assert.Contains("[物料编号： " + item + "][批号：" + lot + "]", shown);
 
 		var track = OpenEntry(b, "库存报表", "inventory/Print/track.aspx");

@@ -106,7 +106,7 @@ public class PurchaseMoneyTests
 		var preview = byItem.Toolbar("Toolbar1", "btnQuery");
 		Assert.EndsWith("/CommonPage/Print/Default.htm", preview.Url.AbsolutePath);
 		var shown = preview.Frame("main").Text;
-		Assert.Contains("/brametra/Purchase/Quaere/myprintpart.rpt", shown);
+		Assert.Contains(Path.Combine(fx.RepoRoot, "src/Purchase/Quaere/myprintpart.rpt"), shown);
 		Assert.Contains("{采购进货_询价子表.物料编号}>='" + item + "'", shown);
 		var bySupplier = Jobs.OpenEntry(b, "询价管理", "Purchase/Quaere/printprovider.aspx").Frame("frame_main").Form();
 		bySupplier["txtProviderFrom"] = v1; bySupplier["txtProviderTo"] = v1;

@@ -120,7 +120,7 @@ public class PurchaseQueryTests
 		var preview = f.Toolbar("Toolbar1", "btnOK");
 		Assert.EndsWith("/CommonPage/Print/Default.htm", preview.Url.AbsolutePath);
 		var shown = preview.Frame("main").Text;
-		Assert.Contains("/brametra/Purchase/Print/printlockorder2.rpt", shown);
+		Assert.Contains(Path.Combine(fx.RepoRoot, "src/Purchase/Print/printlockorder2.rpt"), shown);
 		Assert.Contains("{生产控制_锁定母件.物料编号}>='LQ31-A'", shown);
 	}
 
@@ -177,7 +177,7 @@ public class PurchaseQueryTests
 		f["txtMaterialNum2"] = "PQ31-Z";
 		var preview = f.Toolbar("Toolbar1", "btnOK");
 		var shown = preview.Frame("main").Text;
-		Assert.Contains("/brametra/Purchase/Print/printpurchaseplan13.rpt", shown);
+		Assert.Contains(Path.Combine(fx.RepoRoot, "src/Purchase/Print/printpurchaseplan13.rpt"), shown);
 		Assert.Contains("{计划管理_供需主表.类型}='6'", shown);
 		Assert.Contains("{计划管理_供需主表.物料编号}<='PQ31-Z'", shown);
 	}

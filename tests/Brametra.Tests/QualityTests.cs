@@ -51,7 +51,7 @@ public class QualityTests
 		});
 		Assert.EndsWith("/CommonPage/Print/Default.htm", preview.Url.AbsolutePath);
 		var shown = preview.Frame("main").Text;
-		Assert.Contains("/brametra/Quality/Report/" + report, shown);
+		Assert.Contains(Path.Combine(fx.RepoRoot, "src/Quality/Report/" + report), shown);
 		Assert.Contains(part, shown);
 		Assert.Contains("{质量检验_检验主表.厂商类别} in ('V')", shown, StringComparison.OrdinalIgnoreCase);
 	}
@@ -78,7 +78,7 @@ public class QualityTests
 			f["txtStartVendor"] = v1; f["txtEndVendor"] = v2;
 			f.Select("drpChoose", "按数量合格率");
 		});
-		Assert.Contains("/brametra/Quality/Report/CrystalReport10.rpt", preview.Frame("main").Text);
+		Assert.Contains(Path.Combine(fx.RepoRoot, "src/Quality/Report/CrystalReport10.rpt"), preview.Frame("main").Text);
 		Assert.Equal(2, fx.Scalar<int>("SELECT COUNT(*) FROM 质量检验_厂商排名 WHERE 排名方式 = '02' AND 厂商编号 IN (@a, @b)", ("@a", v1), ("@b", v2)));
 		Assert.Equal(140.0 / 150, fx.Scalar<double>("SELECT 排名值 FROM 质量检验_厂商排名 WHERE 排名方式 = '02' AND 厂商编号 = @a", ("@a", v1)), 6);
 		Assert.Equal(1, fx.Scalar<int>("SELECT 合格批数 FROM 质量检验_厂商排名 WHERE 排名方式 = '02' AND 厂商编号 = @a", ("@a", v1)));
@@ -104,7 +104,7 @@ public class QualityTests
 		Assert.EndsWith("/printstatus01.aspx", Print(form, Tick).Url.AbsolutePath);
 		fx.Execute("INSERT INTO 仓储库存_业务主表 (业务编号, 单据编号, 单据日期, 状态) VALUES (N'6101', @n, @d, N'1')", ("@n", Key("R")), ("@d", day));
 		var preview = Print(form, Tick);
-		Assert.Contains("/brametra/Quality/Report/CrystalReport1.rpt", preview.Frame("main").Text);
+		Assert.Contains(Path.Combine(fx.RepoRoot, "src/Quality/Report/CrystalReport1.rpt"), preview.Frame("main").Text);
 	}
 
 	[Fact]

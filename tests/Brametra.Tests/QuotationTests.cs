@@ -334,7 +334,7 @@ public class QuotationTests
 		var preview = f.Submit();
 		Assert.EndsWith("/CommonPage/Print/Default.htm", preview.Url.AbsolutePath);
 		var shown = preview.Frame("main").Text;
-		Assert.Contains("/brametra/SalesOrder/Price/print_CR.rpt", shown);
+		Assert.Contains(Path.Combine(fx.RepoRoot, "src/SalesOrder/Price/print_CR.rpt"), shown);
 		Assert.Contains("{ 销售订单_报价主表.报价单号} >= '" + no + "'", shown);
 	}
 

@@ -99,7 +99,7 @@ public class RoleDatePrintTests
 		var report = preview.Frame("main");
 		var shown = report.Text;
 		Assert.Contains("CrystalReport4.rpt", shown);
-		Assert.Contains("/brametra/Production/Print/CrystalReport4.rpt", shown);
+		Assert.Contains(Path.Combine(fx.RepoRoot, "src/Production/Print/CrystalReport4.rpt"), shown);
 		Assert.Contains(" {生产控制_任务工序.是否完工}<> 'Y' AND {生产控制_任务工序.预计开工日}> CDate('2026/5/1') " +
 			"AND {生产控制_任务工序.生产订单号}>='" + a + "' AND {生产控制_任务工序.生产订单行号}>=1 " +
 			"AND {生产控制_任务工序.生产订单号}<='" + z + "' AND {生产控制_任务工序.生产订单行号}<=3", shown);

@@ -77,7 +77,7 @@ public class SalesResultTests
 		var preview = f.Toolbar("Toolbar1", "btnOK");
 		Assert.EndsWith("/CommonPage/Print/Default.htm", preview.Url.AbsolutePath);
 		var shown = preview.Frame("main").Text;
-		Assert.Contains("/brametra/SalesOrder/Print/printarea_CR1.rpt", shown);
+		Assert.Contains(Path.Combine(fx.RepoRoot, "src/SalesOrder/Print/printarea_CR1.rpt"), shown);
 		Assert.Contains("{销售订单_地区分析.地区编号} <='" + k + "2 '", shown);
 
 		// 打印地区业绩 asks XS_Print_printareagrade for the rows of the same range first
@@ -91,7 +91,7 @@ public class SalesResultTests
 		f["txtMonth2"] = "12";
 		preview = f.Toolbar("Toolbar1", "btnOK");
 		Assert.EndsWith("/CommonPage/Print/Default.htm", preview.Url.AbsolutePath);
-		Assert.Contains("/brametra/SalesOrder/Print/printareagrade_CR1.rpt", preview.Frame("main").Text);
+		Assert.Contains(Path.Combine(fx.RepoRoot, "src/SalesOrder/Print/printareagrade_CR1.rpt"), preview.Frame("main").Text);
 	}
 	[Fact]
 	public void Department_results_list_search_and_pick_a_department()
@@ -133,7 +133,7 @@ public class SalesResultTests
 		f["txtMonth2"] = "12";
 		var preview = f.Toolbar("Toolbar1", "btnOK");
 		Assert.True(preview.Url.AbsolutePath.EndsWith("/CommonPage/Print/Default.htm"), string.Join(" | ", preview.Alerts));
-		Assert.Contains("/brametra/SalesOrder/Print/" + report, preview.Frame("main").Text);
+		Assert.Contains(Path.Combine(fx.RepoRoot, "src/SalesOrder/Print/" + report), preview.Frame("main").Text);
 	}
 
 	// The other report choices: the choice posts back and opens its second range; 确定 without the end of that
@@ -180,7 +180,7 @@ public class SalesResultTests
 			f[box2 + "1"] = k + "1";
 		var preview = f.Toolbar("Toolbar1", "btnOK");
 		Assert.True(preview.Url.AbsolutePath.EndsWith("/CommonPage/Print/Default.htm"), string.Join(" | ", preview.Alerts));
-		Assert.Contains("/brametra/SalesOrder/Print/" + report, preview.Frame("main").Text);
+		Assert.Contains(Path.Combine(fx.RepoRoot, "src/SalesOrder/Print/" + report), preview.Frame("main").Text);
 	}
 
 	// A grade review lists the year and key pairs of its table, shows the picked one in the main frame, refuses
@@ -285,7 +285,7 @@ public class SalesResultTests
 		f["txtMonth2"] = "12";
 		var preview = f.Toolbar("Toolbar1", "btnOK");
 		Assert.True(preview.Url.AbsolutePath.EndsWith("/CommonPage/Print/Default.htm"), string.Join(" | ", preview.Alerts));
-		Assert.Contains("/brametra/SalesOrder/Print/" + report, preview.Frame("main").Text);
+		Assert.Contains(Path.Combine(fx.RepoRoot, "src/SalesOrder/Print/" + report), preview.Frame("main").Text);
 	}
 
 	// 保存 of a new area/product pair: a pair the year already holds is refused; a new one is handed to the month

@@ -160,7 +160,7 @@ public class ShopFloorQueryTests
 		var preview = form.Toolbar("Toolbar1", "btnOk");
 		Assert.EndsWith("/CommonPage/Print/Default.htm", preview.Url.AbsolutePath);
 		var shown = preview.Frame("main").Text;
-		Assert.Contains("/brametra/Production/MaterielPrint/printwant_CR1.rpt", shown);
+		Assert.Contains(Path.Combine(fx.RepoRoot, "src/Production/MaterielPrint/printwant_CR1.rpt"), shown);
 		Assert.Contains("{生产控制_已审订单.生产订单号} = 'CQC01'", shown);
 	}
 
@@ -264,7 +264,7 @@ public class ShopFloorQueryTests
 		form["txtDate2"] = "2031-4-30";
 		var preview = form.Toolbar("Toolbar1", "btnPrint");
 		var shown = preview.Frame("main").Text;
-		Assert.Contains("/brametra/Production/MaterielPrint/printstock1.rpt", shown);
+		Assert.Contains(Path.Combine(fx.RepoRoot, "src/Production/MaterielPrint/printstock1.rpt"), shown);
 		Assert.Contains("{生产控制_已审订单.生产订单号} >= 'CQE01' AND {生产控制_已审订单.生产订单号} <= 'CQE01' AND {生产控制_已审订单.预开工日} <= #2031-04-30#", shown);
 	}
 
@@ -329,7 +329,7 @@ public class ShopFloorQueryTests
 		form = r.Form("printorder_frame");
 		form["txtStartProductID"] = "CQF01";
 		var shown = form.Toolbar("Toolbar1", "btnOk").Frame("main").Text;
-		Assert.Contains("/brametra/Production/MaterielPrint/printorder.rpt", shown);
+		Assert.Contains(Path.Combine(fx.RepoRoot, "src/Production/MaterielPrint/printorder.rpt"), shown);
 		Assert.Contains("{生产控制_已审订单.生产订单号} = 'CQF01'", shown);
 	}
 	[Fact]
