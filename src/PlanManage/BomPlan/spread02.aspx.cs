@@ -431,7 +431,7 @@ namespace brametra.PlanManage.BomPlan
 			{
 				//与可用量进行比较
 				onHandNum =System.Convert.ToDouble(Row["现有量"]) - System.Convert.ToDouble(CurrentRow["数量"]);
-				if (onHandNum>0)
+				if (onHandNum>=0)
 				{
 					Row["现有量"]=onHandNum;
 					CurrentRow.Delete();

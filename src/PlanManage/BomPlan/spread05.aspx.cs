@@ -58,7 +58,7 @@ namespace brametra.PlanManage.BomPlan
 		protected System.Collections.Hashtable thePositionHashtable=new Hashtable();//(物料编号,物料编号在物料档案_控制档案中的位置)
 		protected System.Collections.Hashtable theStructHashtable=new Hashtable();//(物料编号,子项集合)
 		/// <summary>
-		/// Set by LLCById when the structure loops back; checked there to stop the walk.
+		/// Set by LLCById when the structure loops back; checked there to stop the walk and in MainPro to stop the plan.
 		/// </summary>
 		protected bool bCyc =false;//有无成环指标
 		protected string strCycId=null;//出现成环 的物料编号
@@ -466,7 +466,7 @@ namespace brametra.PlanManage.BomPlan
 				// Worked case: stock 130, demand 100 gives 30 left; the line is fully covered, so
 				// it is deleted and not exploded.
 				NumRequire =Convert.ToDouble(Row["现有量"])-Convert.ToDouble(row["数量"]);
-				if(NumRequire>0)
+				if(NumRequire>=0)
 				{
 					Row["现有量"] = System.Math.Round(NumRequire,4);
 					row.Delete();
@@ -576,6 +576,11 @@ namespace brametra.PlanManage.BomPlan
                     LLCById(OrderMaID, 0);
 				}
 			}
+			if(bCyc)
+			{
+				JSUtil.Alert(this,"产品结构出现成环：" + strCycId);
+				return -1;
+			}
             // The structure table is reloaded here after the level walk, and RowByMater then
             // rebuilds the child map as row indexes.
             if (StructionTable() == -1) { return -1; }//离散物料需求表
@@ -627,6 +632,7 @@ namespace brametra.PlanManage.BomPlan
 			{
 				theDataSet.Tables["物料档案_控制档案"].Rows[thePosition]["低位码"] = LLC;
 				theDataSet.Tables["物料档案_控制档案"].Rows[thePosition]["重复位"] = 'Y';
+				if(LLC > iLevel) iLevel = LLC;
 			}
 			else
 				//原先的低位码高于当前的值，无须查询子项

@@ -604,6 +604,11 @@ namespace brametra.PlanManage.BomPlan
 					LLCById(Mark,0);
 				}
 			}
+			if(bCyc)
+			{
+				JSUtil.Alert(this,"产品结构出现成环：" + strCycId);
+				return -1;
+			}
 
 			if(StructionTable()==-1)return -1;
 			if(GetCalendar()==-1)return -1;
