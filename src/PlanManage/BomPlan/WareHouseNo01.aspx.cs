@@ -58,10 +58,10 @@ namespace brametra.PlanManage.BomPlan
             dataCommand = new SqlCommand("dbo.WareHouseId", dataConn);
             dataCommand.CommandType = CommandType.StoredProcedure;
 
-            // CloseConnection closes the connection once the reader is closed, so the grid's data
-            // binding owns releasing it.
+            // The grid does not close the reader, so the connection is closed after binding.
             this.DataGridPro1.DataSource = dataCommand.ExecuteReader(CommandBehavior.CloseConnection);
             DataGridPro1.DataBind();
+            dataConn.Close();
         }
         #endregion
         #region 双击

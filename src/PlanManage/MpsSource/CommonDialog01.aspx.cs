@@ -64,10 +64,10 @@ namespace brametra.PlanManage.MpsSource {
 			// Only orders whose sales type begins with '0' are listed.
 			string strSQLCommand="SELECT 销售订单号, 单据日期, 客户编号, 客户单号, 预出日期, 状态 FROM 销售订单_订单主表 WHERE (SUBSTRING(销售类型, 1, 1) = '0')";
 			SqlCommand myCommand = new SqlCommand(strSQLCommand, sqlConnection1);
-			// CloseConnection makes the connection close when the grid closes the reader after
-			// binding.
+			// The grid does not close the reader, so the connection is closed after binding.
 			DataGridPro1.DataSource = myCommand.ExecuteReader(CommandBehavior.CloseConnection); //执行数据填充并关闭连接
 			DataGridPro1.DataBind(); 
+			sqlConnection1.Close();
 		}
 		
 		/// <summary>
