@@ -355,6 +355,37 @@ public class MrpTests
 	}
 
 	[Fact]
+	public void Forecast_entry_opens_the_configuration_choice_for_the_item_of_a_double_clicked_configuration_cell()
+	{
+		fx.Execute("DELETE FROM 物料档案_设计档案 WHERE 物料编号 = 'MRQ-C'");
+		fx.Execute("DELETE FROM 物料档案_数量档案 WHERE 物料编号 = 'MRQ-C'");
+		Item("MRQ-C", "配置成品", 3);
+		fx.Execute("INSERT INTO 物料档案_数量档案 (物料编号, 销售单位, 库存单位) VALUES ('MRQ-C', '台', '台')");
+		fx.Execute("INSERT INTO 物料档案_设计档案 (物料编号, 产品系列) VALUES ('MRQ-C', 'MRSER')");
+		Forecast("MRE000005", ("MRQ-C", 2, new DateTime(2031, 6, 1)));
+		try
+		{
+			var b = fx.Login();
+			var entry = Jobs.OpenEntry(b, "MRP来源", "PlanManage/MrpSource/input.aspx");
+			var grid = Frame(entry, "frame02");
+			var f = grid.Form();
+			f["txtPreNo"] = "MRE000005";
+			Frame(entry, "frame00").Form().Toolbar("Toolbar1", "btnEdit");
+			grid = f.Submit();
+			var dbl = grid.Form();
+			dbl["iHiddenMouseDblClickedRowIndex"] = "0";
+			dbl["iHiddenMouseDblClickedColumnIndex"] = PostedColumn(grid, 3);
+			Assert.True(dbl.Submit().HasScript("chooseitem.dialog.aspx"));
+		}
+		finally
+		{
+			fx.Execute("DELETE FROM 计划管理_预测销售 WHERE 预测单号 = 'MRE000005'");
+			fx.Execute("DELETE FROM 计划管理_供需展开 WHERE 预测单号 = 'MRE000005'");
+			fx.Execute("DELETE FROM 物料档案_设计档案 WHERE 物料编号 = 'MRQ-C'");
+		}
+	}
+
+	[Fact]
 	public void Closing_and_reopening_forecast_lines_takes_their_demand_out_and_back()
 	{
 		Forecast("MRC000001", ("MRQ-1", 5, new DateTime(2031, 6, 1)), ("MRQ-2", 8, new DateTime(2031, 7, 1)));
@@ -444,7 +475,7 @@ public class MrpTests
 		var preview = f.Toolbar("Toolbar1", "btnPrint");
 		Assert.EndsWith("/CommonPage/Print/Default.htm", preview.Url.AbsolutePath);
 		var shown = preview.Frame("main").Text;
-		Assert.Contains("/brametra/PlanManage/MrpSource/CrystalReport1.rpt", shown);
+		Assert.Contains("/src/PlanManage/MrpSource/CrystalReport1.rpt", shown);  // the mapped file, not the URL
 		Assert.Contains("预测单号范围", shown);
 		Assert.Contains("MRP000001 .. MRP000009", shown);
 	}
@@ -522,6 +553,48 @@ public class MrpTests
 		Assert.Equal(new DateTime(2031, 5, 30), Convert.ToDateTime(plan.Rows[0]["预开工日"]));
 		Assert.Equal("MRQ-2", plan.Rows[1]["物料编号"].ToString().Trim());
 		Assert.Equal(8m, Convert.ToDecimal(plan.Rows[1]["建议计划量"]));              // two for each
+	}
+
+	[Fact]
+	public void BOM_spread_nets_every_demand_line_of_a_bought_part_and_orders_nothing_for_one_the_stock_covers()
+	{
+		Forecast("MRB000002", ("MRL-1", 3, new DateTime(2032, 3, 2)), ("MRL-1", 4, new DateTime(2032, 3, 3)), ("MRL-1", 5, new DateTime(2032, 3, 4)));
+		fx.Execute("DELETE FROM 物料档案_基本档案 WHERE 物料编号 = 'MRL-1'");
+		fx.Execute("DELETE FROM 物料档案_控制档案 WHERE 物料编号 = 'MRL-1'");
+		fx.Execute("INSERT INTO 物料档案_基本档案 (物料编号, 物料名称, 物料规格, 购制, 缺省仓库) VALUES ('MRL-1', '外购件', '', 'P', 'MRW1')");
+		fx.Execute("INSERT INTO 物料档案_控制档案 (物料编号, 计划方法, MRP提前期, 最小订货量, 使用状态) VALUES ('MRL-1', 'MRP', 0, 10, 1)");
+		fx.Execute("DELETE FROM 计划管理_供需主表 WHERE 预测单号 = 'MRB000002'");
+		fx.Execute("DELETE FROM 仓储库存_物料数量 WHERE 物料编号 = 'MRL-1'");
+		fx.Execute("INSERT INTO 仓储库存_物料数量 (物料编号, 仓库编号, 现有数量) VALUES ('MRL-1', 'MRW1', 3)");
+		for (var day = new DateTime(2032, 3, 2); day <= new DateTime(2032, 3, 4); day = day.AddDays(1))
+			if (fx.Scalar<int>("SELECT COUNT(*) FROM 基础信息_工厂日历 WHERE 公历日期 = @d", ("@d", day)) == 0)
+				fx.Execute("INSERT INTO 基础信息_工厂日历 (公历日期, 是否休息) VALUES (@d, 0)", ("@d", day));
+		var b = fx.Login();
+		var entry = Jobs.OpenEntry(b, "BOM计划", "PlanManage/BomPlan/spread.aspx");
+		var criteria = Frame(entry, "frame01");
+		var f = criteria.Form();
+		f.Check("radChoose", true, "部分");
+		criteria = f.PostBack("radChoose");
+		f = criteria.Form();
+		f["txtDateStart"] = "2032-3-2";
+		f["txtDateEnd"] = "2032-3-4";
+		criteria = f.Toolbar("Toolbar1", "btnDisp");
+		var list = Frame(entry, "frame06").Form().Submit();
+		var calc = list.Form();
+		var rows = list.Document.QuerySelectorAll("tr").Select(r => r.Children.Select(c => c.TextContent.Trim()).ToArray())
+			.SkipWhile(r => !r.Contains("销售订单号")).Skip(1).ToList();
+		for (int i = 0; i < rows.Count; i++)
+			if (rows[i].Contains("MRB000002"))
+				calc.Check("DataGridPro1$theDataGrid$ctl" + (i + 1).ToString("00") + "$ckSet");
+		criteria.Form().Toolbar("Toolbar1", "btnCalculate");
+		calc.Submit();
+		Assert.Contains("展开完毕！", criteria.Form().Submit().Alerts);
+
+		// the 3 in stock cover line 1; line 2 takes the minimum order of 10, whose 6 left over cover line 3
+		var plan = fx.Query("SELECT 预测行号, 建议计划量 FROM 计划管理_供需主表 WHERE 预测单号 = 'MRB000002'");
+		Assert.Single(plan.Rows);
+		Assert.Equal(2, Convert.ToInt32(plan.Rows[0]["预测行号"]));
+		Assert.Equal(10m, Convert.ToDecimal(plan.Rows[0]["建议计划量"]));
 	}
 
 	[Fact]
