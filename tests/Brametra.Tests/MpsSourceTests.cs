@@ -284,9 +284,9 @@ public class MpsSourceTests
 	[Fact]
 	public void Forecast_query_lists_the_open_order_lines_of_the_chosen_item()
 	{
-		// the range dialog's codes go to the list as nvarchar(9)
+		// the range dialog's codes go to the list whole: an item code longer than nine characters is listed
 		string key = Guid.NewGuid().ToString("N").Substring(0, 7).ToUpperInvariant();
-		string item = "MQ" + key, customer = "QC" + key, order = "QO" + key;
+		string item = "MQ" + key + "-01", customer = "QC" + key, order = "QO" + key;
 		Item(item, "查询件", "M", 0, "MPS");
 		fx.Execute("INSERT INTO 基础信息_客户档案 (客户编号, 客户名称, 客户简称) VALUES (@c, N'预测查询客户', N'查询客户')", ("@c", customer));
 		foreach (var (line, qty, shipped) in new[] { (1, 30, 12), (2, 8, 0) })
