@@ -179,9 +179,10 @@ namespace brametra.PlanManage.MrpSource
 			}
 
 			// The parent code is this code's prefix of the length one level up: with rule "233",
-			// "12345" has parent "12". A length matching no level gives -1 - 1 = -2, which fails
-			// as an array index.
+			// "12345" has parent "12". A length matching no level gives -1 - 1 = -2, and the
+			// node is dropped.
 			theDepth = GetDepthofMine(newNode)-1;
+			if(theDepth<0) return;
 			theParent = newNode.NodeData.Substring(0,arrEncodeRule[theDepth][1]);
 
 			FindNodeByID(this.TreeView.Nodes[0],theParent,ref tempTn);			// 得到ID为theParent的节点

@@ -186,6 +186,7 @@ namespace brametra.PlanManage.ProductionPlan
 
 			//计算深度
 			int myDepth = GetDepthofMine(newNode)-1; //已经添加到树对象中的节点的ID长度必然小于新节点的ID长度
+			if (myDepth < 0) return;
 			theParentId = newNode.NodeData.Substring(0, arrEncodeRule[myDepth][1]);  //父节点的ID,为本结点左侧的arrEncodeRule[myDepth][1]位
 
 			//由于父节点ID确定了，深度确定了
