@@ -218,6 +218,8 @@ public class MpsPrintTests
 	{
 		fx.Execute("IF NOT EXISTS (SELECT * FROM 计划管理_计划参数 WHERE 关键字 = '1') INSERT INTO 计划管理_计划参数 (关键字, 上次计划, 冻结天数, 截止天数, 截止日期, 预测版本, 编码) VALUES ('1', 0, 0, 365, @d, '1', '')", ("@d", DateTime.Today.AddYears(1)));
 		fx.Execute("IF NOT EXISTS (SELECT * FROM 计划管理_排程参数 WHERE 关键字 = '2') INSERT INTO 计划管理_排程参数 (关键字, 上次计划) VALUES ('2', 0)");
+		for (var d = DateTime.Today; d < DateTime.Today.AddDays(60); d = d.AddDays(1))
+			fx.Execute("IF NOT EXISTS (SELECT * FROM 基础信息_工厂日历 WHERE 公历日期 = @d) INSERT INTO 基础信息_工厂日历 (公历日期, 是否休息) VALUES (@d, 0)", ("@d", d));
 		// an approved order of 5 nothing needs (the run re-plans it by -5: to cancel), one of 5 of which a sales
 		// order needs 3 (re-planned by -2)
 		string unused = Code("NC"), used = unused + "U";
@@ -250,6 +252,8 @@ public class MpsPrintTests
 	{
 		fx.Execute("IF NOT EXISTS (SELECT * FROM 计划管理_计划参数 WHERE 关键字 = '1') INSERT INTO 计划管理_计划参数 (关键字, 上次计划, 冻结天数, 截止天数, 截止日期, 预测版本, 编码) VALUES ('1', 0, 0, 365, @d, '1', '')", ("@d", DateTime.Today.AddYears(1)));
 		fx.Execute("IF NOT EXISTS (SELECT * FROM 计划管理_排程参数 WHERE 关键字 = '2') INSERT INTO 计划管理_排程参数 (关键字, 上次计划) VALUES ('2', 0)");
+		for (var d = DateTime.Today; d < DateTime.Today.AddDays(60); d = d.AddDays(1))
+			fx.Execute("IF NOT EXISTS (SELECT * FROM 基础信息_工厂日历 WHERE 公历日期 = @d) INSERT INTO 基础信息_工厂日历 (公历日期, 是否休息) VALUES (@d, 0)", ("@d", d));
 		// an MPS item with an overdue production order and a sales order the run plans for
 		string item = Code("NR"), made = Code("M").Substring(0, 9), order = Code("S").Substring(0, 9);
 		fx.Execute("INSERT INTO 物料档案_基本档案 (物料编号, 物料名称, 物料规格, 库存, 购制, 计划员) VALUES (@n, N'新计划件', '', 'R', 'M', N'001')", ("@n", item));
