@@ -76,7 +76,7 @@ public class MpsPrintTests
 		var preview = f.Toolbar("Toolbar1", "btnPrint");
 		Assert.EndsWith("/CommonPage/Print/Default.htm", preview.Url.AbsolutePath);
 		var shown = preview.Frame("main").Text;
-		Assert.Contains("/brametra/PlanManage/MpsPrint/CrystalReport1.rpt", shown);
+		Assert.Contains(Path.Combine(fx.RepoRoot, "src/PlanManage/MpsPrint/CrystalReport1.rpt"), shown);
 		Assert.Contains(item, shown);
 		var staged = fx.Query("SELECT 令单号码 FROM 计划管理_逾期订单 WHERE 物料编号 = @n ORDER BY 令单号码", ("@n", item));
 		Assert.Equal(new[] { made, bought }.OrderBy(x => x, StringComparer.Ordinal), staged.Rows.Cast<System.Data.DataRow>().Select(r => (string)r[0]));
@@ -99,7 +99,7 @@ public class MpsPrintTests
 		f["txtStartPart"] = item;
 		f["txtEndPart"] = item;
 		var preview = f.Toolbar("Toolbar1", "btnPrint");
-		Assert.Contains("/brametra/PlanManage/MpsPrint/CrystalReport4.rpt", preview.Frame("main").Text);
+		Assert.Contains(Path.Combine(fx.RepoRoot, "src/PlanManage/MpsPrint/CrystalReport4.rpt"), preview.Frame("main").Text);
 		var staged = fx.Query("SELECT 销售单号, 订单原量, 消抵数量, 预测数量 FROM 计划管理_预测消抵 WHERE 物料编号 = @n ORDER BY 预出日期", ("@n", item));
 		Assert.Equal(new[] { first + " 6 6 10", second + " 8 4 10" },
 			staged.Rows.Cast<System.Data.DataRow>().Select(r => $"{r[0]} {Convert.ToInt32(r[1])} {Convert.ToInt32(r[2])} {Convert.ToInt32(r[3])}"));
@@ -175,7 +175,7 @@ public class MpsPrintTests
 		Assert.Contains("输入值无效!", f.Toolbar("Toolbar1", "btnPrint").Html);
 		f["txtStartSeq"] = "1";
 		f["txtEndSeq"] = "1";
-		Assert.Contains("/brametra/PlanManage/MpsPrint/CrystalReport3.rpt", f.Toolbar("Toolbar1", "btnPrint").Frame("main").Text);
+		Assert.Contains(Path.Combine(fx.RepoRoot, "src/PlanManage/MpsPrint/CrystalReport3.rpt"), f.Toolbar("Toolbar1", "btnPrint").Frame("main").Text);
 		// 库存 5 and the purchase (4, earlier) meet the first order; the production order gives 4 to the second
 		var staged = fx.Query("SELECT 审核号码, 数量 FROM 计划管理_供需追溯 WHERE 令单号码 = @o", ("@o", made));
 		Assert.Equal(new[] { second + " 4" }, staged.Rows.Cast<System.Data.DataRow>().Select(r => $"{r[0]} {Convert.ToInt32(r[1])}"));
@@ -218,6 +218,8 @@ public class MpsPrintTests
 	{
 		fx.Execute("IF NOT EXISTS (SELECT * FROM 计划管理_计划参数 WHERE 关键字 = '1') INSERT INTO 计划管理_计划参数 (关键字, 上次计划, 冻结天数, 截止天数, 截止日期, 预测版本, 编码) VALUES ('1', 0, 0, 365, @d, '1', '')", ("@d", DateTime.Today.AddYears(1)));
 		fx.Execute("IF NOT EXISTS (SELECT * FROM 计划管理_排程参数 WHERE 关键字 = '2') INSERT INTO 计划管理_排程参数 (关键字, 上次计划) VALUES ('2', 0)");
+		for (var d = DateTime.Today; d < DateTime.Today.AddDays(60); d = d.AddDays(1))
+			fx.Execute("IF NOT EXISTS (SELECT * FROM 基础信息_工厂日历 WHERE 公历日期 = @d) INSERT INTO 基础信息_工厂日历 (公历日期, 是否休息) VALUES (@d, 0)", ("@d", d));
 		// an approved order of 5 nothing needs (the run re-plans it by -5: to cancel), one of 5 of which a sales
 		// order needs 3 (re-planned by -2)
 		string unused = Code("NC"), used = unused + "U";
@@ -250,6 +252,8 @@ public class MpsPrintTests
 	{
 		fx.Execute("IF NOT EXISTS (SELECT * FROM 计划管理_计划参数 WHERE 关键字 = '1') INSERT INTO 计划管理_计划参数 (关键字, 上次计划, 冻结天数, 截止天数, 截止日期, 预测版本, 编码) VALUES ('1', 0, 0, 365, @d, '1', '')", ("@d", DateTime.Today.AddYears(1)));
 		fx.Execute("IF NOT EXISTS (SELECT * FROM 计划管理_排程参数 WHERE 关键字 = '2') INSERT INTO 计划管理_排程参数 (关键字, 上次计划) VALUES ('2', 0)");
+		for (var d = DateTime.Today; d < DateTime.Today.AddDays(60); d = d.AddDays(1))
+			fx.Execute("IF NOT EXISTS (SELECT * FROM 基础信息_工厂日历 WHERE 公历日期 = @d) INSERT INTO 基础信息_工厂日历 (公历日期, 是否休息) VALUES (@d, 0)", ("@d", d));
 		// an MPS item with an overdue production order and a sales order the run plans for
 		string item = Code("NR"), made = Code("M").Substring(0, 9), order = Code("S").Substring(0, 9);
 		fx.Execute("INSERT INTO 物料档案_基本档案 (物料编号, 物料名称, 物料规格, 库存, 购制, 计划员) VALUES (@n, N'新计划件', '', 'R', 'M', N'001')", ("@n", item));
@@ -282,7 +286,7 @@ public class MpsPrintTests
 		f["txtEndPart"] = "NP-Z";
 		f.Check("CheckBoxList1$2", false);
 		var shown = f.Toolbar("Toolbar1", "btnPrint").Frame("main").Text;
-		Assert.Contains("/brametra/PlanManage/MpsPrint/CrystalReport2.rpt", shown);
+		Assert.Contains(Path.Combine(fx.RepoRoot, "src/PlanManage/MpsPrint/CrystalReport2.rpt"), shown);
 		Assert.Contains("{物料档案_基本档案.购制}='M'", shown);
 		Assert.DoesNotContain("{物料档案_基本档案.购制}='P'", shown);
 		Assert.Contains("{物料档案_基本档案.物料编号}<= 'NP-Z'", shown);
@@ -295,7 +299,7 @@ public class MpsPrintTests
 		f["txtStartPart"] = "FP-A";
 		f["txtEndPart"] = "FP'Z";
 		var shown = f.Toolbar("Toolbar1", "btnPrint").Frame("main").Text;
-		Assert.Contains("/brametra/PlanManage/MpsPrint/CrystalReport5.rpt", shown);
+		Assert.Contains(Path.Combine(fx.RepoRoot, "src/PlanManage/MpsPrint/CrystalReport5.rpt"), shown);
 		Assert.Contains("{计划管理_供需展开.物料编号} <= 'FP''Z'", shown);
 	}
 }

@@ -108,6 +108,24 @@ public class MrpManageTests
 	}
 
 	[Fact]
+	public void Forecast_query_without_a_configuration_lists_a_configured_line_with_its_status_named()
+	{
+		string item = Code("MRQ"), no = Random.Shared.Next(100000, 999998).ToString();
+		SeedItem(item, "M");
+		fx.Execute("INSERT INTO 计划管理_MRP预测 (预测编号, 行号, 物料编号, 产品配制, 需求数量, 需求日期, 制单人, 制单日期, 状态) VALUES (@f, 1, @p, N'红色', 5, @d, N'admin', @d, '1')",
+			("@f", no), ("@p", item), ("@d", DateTime.Today.AddDays(5)));
+		var query = Jobs.OpenEntry(fx.Login(), Group, Dir + "forecastquery.aspx");
+		var main = query.Frame("frame_main").Form();
+		var q = query.Frame("frame_top").Form();
+		q["txtStartID"] = item;
+		q["txtEndID"] = item;
+		q["txtEndDate"] = DateTime.Today.AddDays(10).ToString("yyyy-MM-dd");
+		Assert.True(q.Toolbar("Toolbar1", "btnDisp").HasScript("frame_main"));
+		var row = main.Submit().Table("DataGridPro1_theDataGrid").Single(r => r.Contains(no));
+		Assert.Equal(("红色", "未确定"), (row[3], row[8]));
+	}
+
+	[Fact]
 	public void Mrp_explosion_nets_the_forecast_against_stock_and_passes_the_planned_order_down_the_bill()
 	{
 		string parent = Code("MRB"), child = Code("MRC");
@@ -209,7 +227,8 @@ public class MrpManageTests
 	{
 		Assert.EndsWith("/CommonPage/Print/Default.htm", r.Url.AbsolutePath);
 		var shown = r.Frame("main").Text;
-		Assert.Contains("/brametra/PlanManage/MrpManage/" + report, shown);
+		// the report engine gets the report's file on disk, not its web address
+		Assert.Contains("/src/PlanManage/MrpManage/" + report, shown);
 		return shown;
 	}
 
@@ -229,7 +248,7 @@ public class MrpManageTests
 		f["txtStartPart"] = "P1";
 		f["txtEndPart"] = "P9";
 		var future = f.Toolbar("Toolbar1", "btnPrint").Frame("main").Text;
-		Assert.Contains("/brametra/PlanManage/MpsPrint/CrystalReport5.rpt", future);
+		Assert.Contains(Path.Combine(fx.RepoRoot, "src/PlanManage/MpsPrint/CrystalReport5.rpt"), future);
 		Assert.Contains("{计划管理_供需展开.物料编号} >= 'P1' and {计划管理_供需展开.物料编号} <= 'P9'", future);
 
 		f = Jobs.OpenEntry(b, Group, Dir + "printold.aspx").Frame("frame_main").Form();
@@ -350,6 +369,28 @@ public class MrpManageTests
 		var done = down.Submit();
 		Assert.True(done.Alerts.Contains("[计划管理_计划订单]导入数据成功\n"), string.Join(" | ", done.Alerts));
 		Assert.Equal(14m, fx.Scalar<decimal>("SELECT SUM(需求数量) FROM 计划管理_计划订单 WHERE 物料编号 = @c", ("@c", child)));
+	}
+
+	[Fact]
+	public void Planned_orders_follow_the_product_s_configuration_below_an_unconfigured_level()
+	{
+		// P (红色) -> C, a line of no configuration, 2 each -> G, a line for 红色 only, 3 each: 5 P need 30 G
+		string p = Code("MRP"), c = Code("MRU"), g = Code("MRG"), forecast = Random.Shared.Next(100000, 999998).ToString();
+		SeedItem(p, "M");
+		SeedItem(c, "M");
+		SeedItem(g, "P");
+		foreach (var (parent, child, qty, config) in new[] { (p, c, 2, ""), (c, g, 3, "红色") })
+			fx.Execute("INSERT INTO 产品结构_结构文件 (父项编号, 子项编号, 构成数量, 使用数量, 结构状态, 产品配制) VALUES (@p, @c, @q, @q, 'A', @f)", ("@p", parent), ("@c", child), ("@q", qty), ("@f", config));
+		fx.Execute("INSERT INTO 计划管理_MRP预测 (预测编号, 行号, 物料编号, 产品配制, 需求数量, 需求日期, 状态) VALUES (@f, 1, @p, N'红色', 5, @d, '2')", ("@f", forecast), ("@p", p), ("@d", DateTime.Today.AddDays(30)));
+		fx.Execute("INSERT INTO 计划管理_MRP准备 (准备编号, 行号, 需求来源, 物料编号, 需求数量, 需求日期, 备注, 产品配制) VALUES (@f, 1, @f, @p, 5, @d, N'预测', N'红色')", ("@f", forecast), ("@p", p), ("@d", DateTime.Today.AddDays(30)));
+
+		var count = Jobs.OpenEntry(fx.Login(), Group, Dir + "mrpcount.aspx");
+		var mid = count.Frame("frame_mid").Form();
+		var down = count.Frame("frame_down").Form();
+		count.Frame("frame_top").Form().Toolbar("Toolbar1", "btnCalculate");
+		mid.Submit();
+		Assert.Contains("[计划管理_计划订单]导入数据成功\n", down.Submit().Alerts);
+		Assert.Equal(30m, fx.Scalar<decimal>("SELECT SUM(需求数量) FROM 计划管理_计划订单 WHERE 物料编号 = @g", ("@g", g)));
 	}
 
 	[Fact]

@@ -50,17 +50,16 @@ namespace brametra.PlanManage.MpsManage
 
 		private void Page_Load(object sender, System.EventArgs e)
 		{
-			if ( (! IsPostBack) && (Session ["mpsMaterID"] == null))
+			if ( (ViewState ["mpsMaterID"] == null) && (Session ["mpsMaterID"] == null))
 			{
 				JSUtil.Alert(this, "本网页没有得到物料编号，可能是没有点击记录行。请重新开始");
 				return ;
 			}
 
-			if (Session ["mpsMaterID"] != null )
+			if ((Session ["mpsMaterID"] != null) && (ViewState ["mpsMaterID"] == null))
 			{
-				// Copying the id into ViewState lets later postbacks still find it after the
-				// session entry is cleared or expires; on a postback with no session entry the
-				// ViewState value from the first load is used.
+				// Copying the id into ViewState on the first load lets later postbacks keep that
+				// item after the session entry is cleared, expires or names another item.
 				ViewState.Add("mpsMaterID",Session ["mpsMaterID"].ToString());
 			}
 			// 显示物料编号
@@ -134,10 +133,14 @@ namespace brametra.PlanManage.MpsManage
 				chkSafe.Checked = (myReader ["考虑安全库存"].ToString().ToLower().Trim().Equals("true"));
 				chkSO.Checked = (myReader ["车间订单消耗"].ToString().ToLower().Trim().Equals("true"));
 
-				// FindByValue returns null when the stored value is not among the list items,
-				// which would make this line throw.
-				ddlOver.Items.FindByValue(myReader ["超过时界算法"].ToString().Trim()).Selected = true;
-				ddlUse.Items.FindByValue(myReader ["消耗算法"].ToString().Trim()).Selected = true;
+				// FindByValue returns null when the stored value is not among the list items; the
+				// list then keeps its selection.
+				ListItem overItem = ddlOver.Items.FindByValue(myReader ["超过时界算法"].ToString().Trim());
+				if (overItem != null)
+					overItem.Selected = true;
+				ListItem useItem = ddlUse.Items.FindByValue(myReader ["消耗算法"].ToString().Trim());
+				if (useItem != null)
+					useItem.Selected = true;
 			}
 			myReader.Close ();
 			

@@ -54,6 +54,7 @@ namespace brametra.PlanManage.MrpManage
 				try
 				{
 					ShowAll();
+					Session.Remove("Event");
 				}
 				catch(Exception ecp)
 				{
@@ -217,9 +218,10 @@ namespace brametra.PlanManage.MrpManage
 					str[1] = ((DataGridItem)DataGridPro1.theDataGrid.Items[rowIndex]).Cells[2].Text ;
 					str[2] = ((DataGridItem)DataGridPro1.theDataGrid.Items[rowIndex]).Cells[5].Text ;
 
-					// The same array is stored for each ticked row, so the last ticked row in grid
-					// order is the one that counts.
+					// The box is cleared once read, so the row ticked last is the one that counts,
+					// whatever its place in the grid.
 					Session.Add("MrpChooseID",str);
+					theCheckBox.Checked=false;
 				}
 			}
 		}
@@ -302,9 +304,9 @@ namespace brametra.PlanManage.MrpManage
 			sb.Replace("&","[&]");
 			sb.Replace("|","[|]");
 			sb.Replace("^","[^]");
-			// Wrapping the single quote in brackets keeps it from closing the quoted pattern in
+			// Doubling the single quote keeps it from closing the quoted pattern in
 			// the filter.
-			sb.Replace("'","[']");
+			sb.Replace("'","''");
 			sb.Replace("\"","[\"]");
 			
 			// These match the two-character text backslash followed by n, t or r, not control
