@@ -270,7 +270,12 @@ public class MpsTests
 		var monday = DateTime.Today.AddDays(7 - ((int)DateTime.Today.DayOfWeek + 6) % 7);
 		// the 52 weeks run into next year: a forecast of next year's first week counts as well
 		if (nextYear)
+		{
 			monday = new DateTime(DateTime.Today.Year + 1, 1, 1).AddDays((8 - (int)new DateTime(DateTime.Today.Year + 1, 1, 1).DayOfWeek) % 7);
+			// in the first days of January no week of next year is inside the run yet
+			if (monday > DateTime.Today.AddDays(51 * 7))
+				return;
+		}
 		fx.Execute("INSERT INTO 计划管理_MPS预测 (物料编号, 需求数量, 需求日期) VALUES (@n, 40, @d)", ("@n", item), ("@d", monday));
 		var entry = Jobs.OpenEntry(fx.Login(), "主生产计划", "PlanManage/MpsManage/mpscount.aspx");
 		Assert.True(entry.Frame("frame_top").Form().Toolbar("Toolbar1", "btnReCulculate").HasScript("mpscount_display"));
