@@ -47,6 +47,18 @@ namespace brametra
 			return s;
 		}
 		
+		private static readonly string[] ServerRunExtensions = { ".aspx", ".asp", ".ascx", ".ashx", ".asmx", ".asa", ".asax", ".axd", ".cdx", ".cer", ".config", ".cs", ".vb", ".cshtml", ".vbhtml", ".master", ".svc", ".soap", ".rem", ".shtml", ".shtm", ".stm", ".idc", ".htr", ".php", ".jsp" };
+
+		/// <summary>
+		/// True for an uploaded file name that a web server would run (by its extension) or that names a
+		/// drive or stream (a colon): such attachments are not saved.
+		/// </summary>
+		public static bool IsServerRunFile(string fileName)
+		{
+			string name = System.IO.Path.GetFileName(fileName).Trim().TrimEnd('.', ' ');
+			return name.IndexOf(':') >= 0 || Array.IndexOf(ServerRunExtensions, System.IO.Path.GetExtension(name).ToLower()) >= 0;
+		}
+
 		public static  int GetIndex(System.Web.UI.WebControls.ListItemCollection collection, string text)
 		{
 			for(int i=0; i<collection.Count; i++)

@@ -795,8 +795,6 @@ namespace brametra.Office.assistant
 			}
 		}
 
-		private static readonly string[] BlockedExtensions = { ".aspx", ".asp", ".ascx", ".ashx", ".asmx", ".asa", ".asax", ".axd", ".cer", ".cdx", ".config", ".cs", ".vb", ".cshtml", ".vbhtml", ".master", ".rem", ".soap", ".svc", ".shtml", ".shtm", ".stm", ".php", ".jsp" };
-
 		private void SaveAttach(HtmlInputFile inputFile,TextBox inputBox,string ss)
 		{
 			//未选择新文件的不保存
@@ -805,9 +803,7 @@ namespace brametra.Office.assistant
 				return;
 			}
 			//不允许保存服务器可执行的文件类型
-			string safeName = System.IO.Path.GetFileName(ss).Trim().TrimEnd('.', ' ');
-			if (safeName.IndexOf(':') >= 0
-				|| Array.IndexOf(BlockedExtensions, System.IO.Path.GetExtension(safeName).ToLower()) >= 0)
+			if (UIUtil.IsServerRunFile(ss))
 			{
 				JSUtil.Alert(this, "不允许上传该类型的附件");
 				return;

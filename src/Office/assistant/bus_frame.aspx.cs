@@ -693,8 +693,6 @@ namespace brametra.Office.assistant
 		}
 		#endregion
 		#region 附件处理
-		private static readonly string[] BlockedExtensions = { ".aspx", ".asp", ".ascx", ".ashx", ".asmx", ".asa", ".asax", ".axd", ".cer", ".cdx", ".config", ".cs", ".vb", ".cshtml", ".vbhtml", ".master", ".rem", ".soap", ".svc", ".shtml", ".shtm", ".stm", ".php", ".jsp" };
-
         private void SaveAttach(HtmlInputFile inputFile,TextBox inputBox,string ss)
 		{
             String s = System.Guid.NewGuid().ToString().Replace("-", "_");
@@ -709,7 +707,7 @@ namespace brametra.Office.assistant
 					aaa=aaa+"_"+aa[i];
 				}
 				ss2=aaa.Remove(0,1);
-				if(ss2.IndexOf(':')>=0 || Array.IndexOf(BlockedExtensions,System.IO.Path.GetExtension(ss2.TrimEnd('.')).ToLower())>=0)
+				if(UIUtil.IsServerRunFile(ss2))
 				{
 					JSUtil.Alert(this,"不允许上传该类型的附件");
 					return;

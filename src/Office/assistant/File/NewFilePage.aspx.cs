@@ -106,10 +106,7 @@ namespace brametra.Office.assistant.File
 		#region 判断上传附件是否超出限制
 		private bool IspectAttachData()
 		{
-			string attachName = System.IO.Path.GetFileName(inputAttach.PostedFile.FileName).Trim().TrimEnd('.',' ');
-			string attachExt = System.IO.Path.GetExtension(attachName).ToLower();
-			string[] blockedExts = {".aspx",".asp",".ascx",".ashx",".asmx",".asa",".asax",".axd",".cdx",".cer",".config",".cs",".vb",".cshtml",".vbhtml",".svc",".soap",".rem",".shtml",".shtm",".stm",".idc",".htr",".php"};
-			if(attachName.IndexOf(':') >= 0 || Array.IndexOf(blockedExts,attachExt) >= 0)
+			if(UIUtil.IsServerRunFile(inputAttach.PostedFile.FileName))
 			{
 				JSUtil.Alert(this,"系统不允许上传此类型的文件！");
 				return false;

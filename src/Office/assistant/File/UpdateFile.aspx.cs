@@ -121,10 +121,7 @@ namespace brametra.Office.assistant.File
 				return false;
 			}
 
-			string pureName = System.IO.Path.GetFileName(inputAttach.PostedFile.FileName).Trim().TrimEnd('.',' ');
-			string ext = System.IO.Path.GetExtension(pureName).ToLower();
-			string[] deniedExt = {".aspx",".asp",".asa",".asax",".ascx",".ashx",".asmx",".axd",".cer",".cdx",".config",".cs",".vb",".svc",".soap",".rem",".shtml",".shtm",".stm",".idc",".htr"};
-			if (pureName.IndexOf(':') >= 0 || Array.IndexOf(deniedExt, ext) >= 0)
+			if (UIUtil.IsServerRunFile(inputAttach.PostedFile.FileName))
 			{
 				JSUtil.Alert(this,"系统不允许上传此类型的文件！");
 				return false;
