@@ -49,11 +49,17 @@ namespace brametra.ProductData.BillOfMaterials
 			sqlCommand1.Parameters.Add(new SqlParameter("@BomID", Session["BomID"].ToString()));
 
 			sqlConnection1.Open();
-			sqlDataAdapter1.Fill(dataSet11);
-			dataView1 = dataSet11.Tables[0].DefaultView;
-			DataGridPro1.DataSource  = dataView1;
-			DataGridPro1.DataBind () ;
-			sqlConnection1.Close();
+			try
+			{
+				sqlDataAdapter1.Fill(dataSet11);
+				dataView1 = dataSet11.Tables[0].DefaultView;
+				DataGridPro1.DataSource  = dataView1;
+				DataGridPro1.DataBind () ;
+			}
+			finally
+			{
+				sqlConnection1.Close();
+			}
 			
 		}
 		#endregion
@@ -180,6 +186,8 @@ namespace brametra.ProductData.BillOfMaterials
 			}
 
 			arrField = (string []) Session["ShowFields"];
+			if (arrField == null)
+				return;
 			for (int i = 0; i <= arrField.GetUpperBound(0); i ++)
 			{
 				System.Web.UI.WebControls.BoundColumn column = new BoundColumn ();
