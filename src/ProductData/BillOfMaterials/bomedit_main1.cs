@@ -195,9 +195,8 @@ namespace brametra.ProductData.BillOfMaterials
 			SqlDataReader exesqlcmd=sqlcmd.ExecuteReader();
 			if (exesqlcmd.Read())
 			{
-				// GetBoolean throws if the field is NULL, so a row with no value for this flag
-				// fails here instead of reading as false.
-				if (exesqlcmd.GetBoolean(0))
+				// A row with no value for this flag reads as false.
+				if (!exesqlcmd.IsDBNull(0) && exesqlcmd.GetBoolean(0))
 				{
 					flag=true;
 				}
@@ -646,7 +645,7 @@ namespace brametra.ProductData.BillOfMaterials
 				Session["Event"]=null;
 				Session["DblClickmain2"]=null;
 			}
-			if (!IsPostBack)
+			if (!IsPostBack || Session["ShowFields1"]==null)
 			{
 				Session.Remove("DataGridSelection1");
 					
@@ -720,7 +719,7 @@ namespace brametra.ProductData.BillOfMaterials
 		{	
 			// On the first load a fresh stack is stored in ViewState, so the history lasts only as
 			// long as this page's postbacks.
-			if (!this.IsPostBack)
+			if (!this.IsPostBack || ViewState["historystack"]==null)
 			{
 				Stack m_history=new Stack();
 				ViewState["historystack"]=m_history;
