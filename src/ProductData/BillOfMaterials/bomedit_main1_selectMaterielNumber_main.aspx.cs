@@ -230,6 +230,7 @@ namespace brametra.ProductData.BillOfMaterials
 			catch
 			{
 				JSUtil.Alert(this,"筛选字符串格式错误！");
+				this.sqlConnection1.Close();
 				return;
 			}
 			this.ShowDataGrid(myReader);
@@ -295,6 +296,7 @@ namespace brametra.ProductData.BillOfMaterials
 			}
 
 			string[] ShowFields = (string[])Session["ShowFields_txtDbl"];
+			if (ShowFields != null)
 			for (int i=0 ;i<=ShowFields.GetUpperBound(0);i++)
 			{
 				BoundColumn BoundColumn_Sub = new BoundColumn();
