@@ -77,11 +77,13 @@ namespace brametra.ProductData.BillOfMaterials
 			// length. For widths 2,2,3 a code of length 7 has depth 3 and a parent prefix of
 			// length 4.
 			int myDEPTH= GetDepthofMine(node)-1;
+			if(myDEPTH<1) return;
 				//父结点所在的级次，计数从根开始
 			nodeTempID = node.ID.Substring(0,arrEncodeRule[myDEPTH][1]);
 			// The parent must already be in the tree when the child arrives. If no node has the
 			// prefix, MyParent stays null.
 			FindNodeByID(TreeView1.Nodes[0], nodeTempID,ref MyParent);
+			if(MyParent==null) return;
 			MyParent.Nodes.Add(node);
 			
 		}
