@@ -43,6 +43,7 @@ namespace brametra.ProductData.BillOfMaterials
 			DataTable tblBomFormat = new DataTable();
 			tblBomFormat = (DataTable)Session["tblShowBom"];
 			
+			if (!IsPostBack)
 			for (int i=0; i<tblBomFormat.Columns.Count; i++)
 			{
 				// Captions are used as field names, so they must match the column names for the
