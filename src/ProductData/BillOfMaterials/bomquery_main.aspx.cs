@@ -269,7 +269,7 @@ namespace brametra.ProductData.BillOfMaterials
 			DataTable tblShow = new DataTable();
 			for (int j=0; j<tblTemp.Columns.Count; j++)
 			{
-				tblShow.Columns.Add(new DataColumn(tblTemp.Columns[j].ColumnName, tblTemp.Columns[j].GetType()));
+				tblShow.Columns.Add(new DataColumn(tblTemp.Columns[j].ColumnName, typeof(string)));
 			}
 
 			for (int i=0; i<=dr.GetUpperBound(0); i++)
