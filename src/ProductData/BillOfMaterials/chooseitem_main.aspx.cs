@@ -145,6 +145,8 @@ namespace brametra.ProductData.BillOfMaterials
 					strSet=strSet+","+dbRead2[0].ToString();				
 				}
 			}
+			dbRead2.Close();
+			sqlConnection2.Close();
 			return strSet;
 		}
 		#endregion
@@ -168,6 +170,8 @@ namespace brametra.ProductData.BillOfMaterials
 				strOptionName=dbRead3[0].ToString();
 
 			}
+			dbRead3.Close();
+			sqlConnection1.Close();
 			return strOptionName;
 		}
 		#endregion
@@ -350,9 +354,12 @@ namespace brametra.ProductData.BillOfMaterials
 				{
 					string strItems=null;
 					tblItem=(System.Data.DataTable)Session["tblItem"];
-					// An existing but empty table makes Rows[0] throw.
-					string[] strTest=tblItem.Rows[0][2].ToString().Split(',');
-					strItems=strTest[0];
+					// An existing but empty table saves no items.
+					if(tblItem.Rows.Count>0)
+					{
+						string[] strTest=tblItem.Rows[0][2].ToString().Split(',');
+						strItems=strTest[0];
+					}
 					for(int i=1;i<tblItem.Rows.Count;i++)
 					{
 						string[] strTest2=tblItem.Rows[i][2].ToString().Split(',');
@@ -390,7 +397,7 @@ namespace brametra.ProductData.BillOfMaterials
 
 						// Required options of the deleted one are removed too, matched against the
 						// bare stored code.
-						string strTempMust=NeedMust(Session["Delete"].ToString());
+						string strTempMust=NeedMust(Session["Delete"].ToString().Split(',')[0].Trim());
 						if(strTempMust!=null)
 						{
 							string []TempMust=strTempMust.Split(',');
@@ -445,7 +452,7 @@ namespace brametra.ProductData.BillOfMaterials
 				if(Request.QueryString["ItemID"]!=null)
 				{
 					Session.Add("ChooseItemID",Request.QueryString["ItemID"].ToString().Trim());
-					Session.Add("ChooseItemName",Request.QueryString["ItemName"].ToString().Trim());
+					Session.Add("ChooseItemName",Server.HtmlEncode(Request.QueryString["ItemName"].ToString().Trim()));
 					ShowAll();
 				}
 				else
