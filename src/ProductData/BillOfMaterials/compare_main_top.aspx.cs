@@ -23,10 +23,10 @@ namespace brametra.ProductData.BillOfMaterials
 		protected brametra.CustomControl.DataGridPro DataGridPro1;
 		protected System.Web.UI.WebControls.Button Button1;
 		/// <summary>
-		/// Static, so this list is shared by every request and every user of the page and is never
-		/// cleared here; each call of Get_Public_Used appends to it.
+		/// Belongs to one page instance, so each request has its own list; each call of
+		/// Get_Public_Used appends to it.
 		/// </summary>
-		private static ArrayList arrList_Public = new ArrayList ();		//定义为静态变量，防止返回物料档案时不能计算。
+		private ArrayList arrList_Public = new ArrayList ();		//存放本次比较的公用物料。
 
 		System.Data .SqlClient .SqlConnection  sqlConnection1 = new System.Data .SqlClient .SqlConnection (System.Configuration .ConfigurationSettings .AppSettings ["BrametraSqlConnectionString"]);
 
@@ -56,12 +56,20 @@ namespace brametra.ProductData.BillOfMaterials
 
 		/// <summary>
 		/// Walks the parts tree breadth first: arrList_MaterielA doubles as the queue and the
-		/// result, and iCountA is the read position. Each call adds the children of one part, then
-		/// recurses on the next unread entry, so recursion depth grows with the total number of
-		/// parts, not with tree depth.
+		/// result, and iCountA is the read position. Each pass of the loop adds the children of one
+		/// part, then moves on to the next unread entry, so no call stack builds up.
 		/// </summary>
 		private void Reduce_materielA (string strMaterielA)
 		{
+			string strRootA = strMaterielA;
+			ArrayList arrParentA = new ArrayList ();	//每个条目的父项位置，-1 表示根
+			for (int p = 0; p < this.arrList_MaterielA.Count; p++)
+			{
+				arrParentA.Add (-1);
+			}
+			int iParentA = -1;
+			while (strMaterielA != null)
+			{
 			
 		     //首先获取子项部件
 			SqlCommand SqlComm3=new SqlCommand();
@@ -75,6 +83,7 @@ namespace brametra.ProductData.BillOfMaterials
 			while(dr1.Read()) 
 			{
 				this.arrList_MaterielA.Add (dr1[0].ToString ().Trim ());
+				arrParentA.Add (iParentA);
 			}
 			dr1.Close ();
 
@@ -82,16 +91,22 @@ namespace brametra.ProductData.BillOfMaterials
 
 
 			// Stops once iCountA reaches the end of the list. A part that appears under several
-			// parents is queued and expanded once per appearance, and a cycle in the structure
-			// table would never end.
+			// parents is queued and expanded once per appearance; an entry that repeats one of
+			// its own ancestors is not expanded again.
+			strMaterielA = null;
 			if(this.arrList_MaterielA.Count!=0)
 			{
-				if (this.iCountA < this.arrList_MaterielA.Count)
+				while (strMaterielA == null && this.iCountA < this.arrList_MaterielA.Count)
 				{
-					// iCountA is incremented before the recursive call runs, so every entry is
+					// iCountA is incremented before the next pass runs, so every entry is
 					// read exactly once, in insertion order.
-					this.Reduce_materielA (this.arrList_MaterielA [iCountA ++].ToString ().Trim ());
+					iParentA = this.iCountA ++;
+					if (!RepeatsAncestor (this.arrList_MaterielA, arrParentA, iParentA, strRootA))
+					{
+						strMaterielA = this.arrList_MaterielA [iParentA].ToString ().Trim ();
+					}
 				}
+			}
 			}
 
 		}
@@ -102,6 +117,15 @@ namespace brametra.ProductData.BillOfMaterials
 		/// </summary>
 		private void Reduce_materielB (string strMaterielB)
 		{
+			string strRootB = strMaterielB;
+			ArrayList arrParentB = new ArrayList ();	//每个条目的父项位置，-1 表示根
+			for (int p = 0; p < this.arrList_MaterielB.Count; p++)
+			{
+				arrParentB.Add (-1);
+			}
+			int iParentB = -1;
+			while (strMaterielB != null)
+			{
 			
 		     //首先获取子项部件
 			SqlCommand SqlComm4=new SqlCommand();
@@ -116,22 +140,50 @@ namespace brametra.ProductData.BillOfMaterials
 			while(dr2.Read ()) 
 			{
 				this.arrList_MaterielB.Add (dr2[0].ToString ().Trim ());
+				arrParentB.Add (iParentB);
 			}
 			dr2.Close ();
 
 			this.sqlConnection2.Close ();
 
+			strMaterielB = null;
 			if(this.arrList_MaterielB.Count!=0)
 			{
-				if (this.iCountB < this.arrList_MaterielB.Count)
+				while (strMaterielB == null && this.iCountB < this.arrList_MaterielB.Count)
 				{
-					this.Reduce_materielB (this.arrList_MaterielB [iCountB ++].ToString ().Trim ());
+					iParentB = this.iCountB ++;
+					if (!RepeatsAncestor (this.arrList_MaterielB, arrParentB, iParentB, strRootB))
+					{
+						strMaterielB = this.arrList_MaterielB [iParentB].ToString ().Trim ();
+					}
 				}
+			}
 			}
 
 		}
 
 		#endregion
+
+		/// <summary>
+		/// True when the entry at index repeats the root or one of its own ancestors, which means
+		/// the structure table loops back on itself there.
+		/// </summary>
+		private static bool RepeatsAncestor (ArrayList arrList, ArrayList arrParent, int index, string strRoot)
+		{
+			string strPart = arrList [index].ToString ().Trim ();
+			if (strPart == strRoot.Trim ())
+			{
+				return true;
+			}
+			for (int p = (int) arrParent [index]; p >= 0; p = (int) arrParent [p])
+			{
+				if (arrList [p].ToString ().Trim () == strPart)
+				{
+					return true;
+				}
+			}
+			return false;
+		}
 
 		#region 获得两种物料共用的公用物料的方法
 
