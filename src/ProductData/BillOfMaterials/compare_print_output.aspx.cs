@@ -50,12 +50,14 @@ namespace brametra.ProductData.BillOfMaterials
 		#region 计算物料A,B的每层物料的集合         
 
 		/// <summary>
-		/// Breadth-first expansion, the same as on compare_main_top: children are appended and the
-		/// next unread entry is expanded recursively. A repeated part is expanded again, and a
-		/// cycle would never end.
+		/// Breadth-first expansion: children not yet listed are appended and the next unread
+		/// entry is expanded in turn. A repeated part is listed and expanded only once, so a
+		/// cycle ends.
 		/// </summary>
 		private void Reduce_materielA (string strMaterielA)
 		{
+			while (strMaterielA != null)
+			{
 			
 		     //首先获取子项部件
 			SqlCommand SqlComm3=new SqlCommand();
@@ -68,25 +70,33 @@ namespace brametra.ProductData.BillOfMaterials
 			
 			while(dr1.Read()) 
 			{
-				this.arrListA.Add (dr1[0].ToString ().Trim ());
+				string strChildA = dr1[0].ToString ().Trim ();
+				if (!this.arrListA.Contains (strChildA))
+				{
+					this.arrListA.Add (strChildA);
+				}
 			}
 			dr1.Close ();
 
 			this.sqlConnection1.Close ();
 
 
+			strMaterielA = null;
 			if(this.arrListA.Count!=0)
 			{
 				if (this.iLenghtA < this.arrListA.Count)
 				{
-					this.Reduce_materielA (this.arrListA [iLenghtA ++].ToString ().Trim ());
+					strMaterielA = this.arrListA [iLenghtA ++].ToString ().Trim ();
 				}
+			}
 			}
 
 		}
 		
 		private void Reduce_materielB (string strMaterielB)
 		{
+			while (strMaterielB != null)
+			{
 			
 		     //首先获取子项部件
 			SqlCommand SqlComm4=new SqlCommand();
@@ -100,18 +110,24 @@ namespace brametra.ProductData.BillOfMaterials
 			
 			while(dr2.Read ()) 
 			{
-				this.arrListB.Add (dr2[0].ToString ().Trim ());
+				string strChildB = dr2[0].ToString ().Trim ();
+				if (!this.arrListB.Contains (strChildB))
+				{
+					this.arrListB.Add (strChildB);
+				}
 			}
 			dr2.Close ();
 
 			this.sqlConnection2.Close ();
 
+			strMaterielB = null;
 			if(this.arrListB.Count!=0)
 			{
 				if (this.iLenghtB < this.arrListB.Count)
 				{
-					this.Reduce_materielB (this.arrListB [iLenghtB ++].ToString ().Trim ());
+					strMaterielB = this.arrListB [iLenghtB ++].ToString ().Trim ();
 				}
+			}
 			}
 
 		}
