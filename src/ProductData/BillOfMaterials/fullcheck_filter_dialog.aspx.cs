@@ -76,6 +76,7 @@ namespace brametra.ProductData.BillOfMaterials
 		{    
 			
 			this.Toolbar1.ButtonClick += new System.EventHandler(this.Toolbar1_ButtonClick);
+			this.ddlField.SelectedIndexChanged += new System.EventHandler(this.ddlField_SelectedIndexChanged);
 
 			this.ID = "fullcheck_filter_frame";
 			this.Load += new System.EventHandler(this.Page_Load);
@@ -100,7 +101,7 @@ namespace brametra.ProductData.BillOfMaterials
 				if(this.txtFilterValue.Visible)
 					strComplete = this.txtFilterValue.Text.Trim();
 				else
-					strComplete = ddlFieldMembers.SelectedItem.Value;
+					strComplete = ddlFieldMembers.SelectedItem == null ? "" : ddlFieldMembers.SelectedItem.Value;
 				if(strComplete == "")
 				{
 					JSUtil.Alert(this, "筛选值为空！");
