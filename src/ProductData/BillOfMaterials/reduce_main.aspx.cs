@@ -91,6 +91,7 @@ namespace brametra.ProductData.BillOfMaterials
 					DataGridPro1.DataBind();
 					return;
 				}
+				return;
 			}
 			// Three connections are held open because each reader is closed before the next
 			// command runs, yet the parent/child and child-name lookups still use their own
