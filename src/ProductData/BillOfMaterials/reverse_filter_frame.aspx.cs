@@ -56,6 +56,7 @@ protected System.Data.SqlClient.SqlConnection sqlConnection1 = new System.Data.S
 			Toolbar1.ButtonClick += new EventHandler( this.Toolbar1_ButtonClick );
 			this.ID  = "reverse_filter_frame" ;
 			this.Load += new System.EventHandler(this.Page_Load);
+			this.ddlField.SelectedIndexChanged += new System.EventHandler(this.ddlField_SelectedIndexChanged);
 
 		}
 		#endregion
@@ -81,7 +82,7 @@ protected System.Data.SqlClient.SqlConnection sqlConnection1 = new System.Data.S
 				}
 				else
 				{
-					strFilterPara = ddlFieldMembers.SelectedItem.Value ;
+					strFilterPara = ddlFieldMembers.SelectedItem == null ? "" : ddlFieldMembers.SelectedItem.Value ;
 				}
 
 				
