@@ -18,8 +18,8 @@ namespace brametra.ProductData.FeaturesOption
 
         /// <summary>
         /// This field is static, so it is shared by every request and every user of the
-        /// application, not kept per page or per session. A "center" request sets it to false, and
-        /// it becomes true again only when CheckID comes back.
+        /// application. The per-user state is kept in Session["blScript"] instead: a "center"
+        /// request sets it, and it is removed again only when CheckID comes back.
         /// </summary>
         protected static bool blScript = true;
         protected System.Web.UI.WebControls.Label Label1;
@@ -111,12 +111,12 @@ namespace brametra.ProductData.FeaturesOption
             }
             if (Request["center"] == "true")
             {
-                blScript = false;
+                Session["blScript"] = false;
                 JSUtil.ExecuteStartup(this, "document.all.center.value=\"false\"");
                 JSUtil.OpenDialog(this, "Item_dialog.aspx", 460, 340, "productdefine_main");
             }
 
-            if (Session["Event"] == null && blScript)
+            if (Session["Event"] == null && Session["blScript"] == null)
             {
                 if (Request.QueryString["PdefineID"] != null)
                 {
@@ -264,7 +264,7 @@ namespace brametra.ProductData.FeaturesOption
                 int iLengtht = Session["CheckID"].ToString().Length - 1;
                 string tStri = Session["CheckID"].ToString().Remove(iLengtht, 1);
                 TextBox2.Text = tStri.ToString().Trim();
-                blScript = true;
+                Session.Remove("blScript");
                 Session.Remove("CheckID");
             }
             if (Session["Event"] != null)
@@ -676,11 +676,12 @@ namespace brametra.ProductData.FeaturesOption
                     Request.QueryString["PdefineID"].ToString().Substring(0, arrEncodeRule[iTemp - 1][1]);
                 Session.Add("Exchange", "OK");
             }
-            // arrEncodeRule is not reloaded in this branch. It relies on the field still holding
-            // the rule on this page instance, and if it does not, the Length - 3 lookup throws.
+            // arrEncodeRule is reloaded in this branch, so it does not rely on the field already
+            // holding the rule on this page instance.
             if (DropDownList1.SelectedItem.Text == "添加下级分类")
             {
                 Session.Remove("CDitem");
+                GetEncodeRule_FLBH();
                 if (Request.QueryString["PdefineID"].ToString().Trim().Length == arrEncodeRule[arrEncodeRule.Length - 3][1])
                 {
                     Label2.Text = "特征名称：";
