@@ -76,7 +76,7 @@ namespace brametra.ProductData.FeaturesOption
 				}
 				else
 				{
-					strFilterValue = ddlFieldMembers.SelectedItem.Value;
+					strFilterValue = ddlFieldMembers.SelectedItem == null ? "" : ddlFieldMembers.SelectedItem.Value;
 				}
 				if(strFilterValue == "")
 				{
