@@ -36,8 +36,8 @@ namespace brametra.ProductData.FeaturesOption
 
         private void ShowError_TZ()
         {
-            strTZID.Clear();
-            strTZID.TrimToSize();
+            ArrayList strTZID = new ArrayList();
+            base.Session["strTZID"] = strTZID;
             this.GetEncodeRule_FLBH();
             string str = null;
             string str2 = null;
@@ -229,6 +229,12 @@ namespace brametra.ProductData.FeaturesOption
             this.dt.Columns.Add(new DataColumn("选项编号", typeof(string)));
             this.dt.Columns.Add(new DataColumn("选项名称", typeof(string)));
             this.dt.Columns.Add(new DataColumn("错误原因", typeof(string)));
+            ArrayList strTZID = base.Session["strTZID"] as ArrayList;
+            if ((strTZID == null) || (strTZID.Count == 0))
+            {
+                this.ShowDataGrid();
+                return;
+            }
             for (int i = 1; i < strTZID.Count; i++)
             {
                 str = str + "  or  选项编号='" + strTZID[i].ToString() + "'";
@@ -381,6 +387,8 @@ namespace brametra.ProductData.FeaturesOption
                     reader.Close();
                     this.sqlConnection1.Close();
                     int count = list.Count;
+                    ArrayList strTZID = new ArrayList();
+                    base.Session["strTZID"] = strTZID;
                     if (count != 0)
                     {
                         this.dt.Columns.Add(new DataColumn("选项编号", typeof(string)));
@@ -429,6 +437,7 @@ namespace brametra.ProductData.FeaturesOption
                                 this.sqlConnection2.Close();
                                 if (!flag)
                                 {
+                                    strTZID.Add(reader2[0].ToString());
                                     this.dr = this.dt.NewRow();
                                     this.dr[0] = reader2[0].ToString();
                                     this.dr[1] = reader2[1].ToString();
