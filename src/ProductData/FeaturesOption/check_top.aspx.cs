@@ -77,24 +77,24 @@ namespace brametra.ProductData.FeaturesOption
 
 			if(Request["TransTB1"]=="true")
 			{
-				flag = 1;
+				Session["CheckFlag"] = 1;
 				JSUtil.ExecuteStartup(this,"document.all.TransTB1.value=\"false\"");
 				JSUtil.OpenDialog(this,"check_search_dialog.aspx",450,350,"check_top");
 			}
 			if(Request["TransTB2"]=="true")
 			{
-				flag = 2;
+				Session["CheckFlag"] = 2;
 				JSUtil.ExecuteStartup(this,"document.all.TransTB2.value=\"false\"");
 				JSUtil.OpenDialog(this,"check_search_dialog.aspx",450,350,"check_top");
 			}
 			if(Session["CheckID"]!=null)
 			{
-				if(flag == 1)
+				if(object.Equals(Session["CheckFlag"], 1))
 					TextBox1.Text = Session["CheckID"].ToString().Trim();
 				else
 					TextBox2.Text = Session["CheckID"].ToString().Trim();
 				Session.Remove("CheckID");
-				flag = 0;
+				Session.Remove("CheckFlag");
 			}
 
 			if(Request.QueryString["Event"]!=null){
