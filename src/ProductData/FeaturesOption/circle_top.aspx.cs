@@ -84,20 +84,20 @@ namespace brametra.ProductData.FeaturesOption
 			}
 			if (Request["TransTB1"]=="true")
 			{
-				flag = 1;
+				Session["circle_top_flag"] = 1;
 				JSUtil.ExecuteStartup(this,"document.all.TransTB1.value=\"false\"");
 				JSUtil.OpenDialog((System.Web.UI.Page)this,"circle_search_dialog.aspx",450,350,"circle_top");
 			}
 			if (Request["TransTB2"]=="true")
 			{
-				flag = 2;
+				Session["circle_top_flag"] = 2;
 				JSUtil.ExecuteStartup(this,"document.all.TransTB2.value=\"false\"");
 				JSUtil.OpenDialog((System.Web.UI.Page)this,"circle_search_dialog.aspx",450,350,"circle_top");
 
 			}
 			if(Session["CheckID"]!=null)
 			{
-				if (flag ==1)
+				if (Session["circle_top_flag"] != null && (int)Session["circle_top_flag"] == 1)
 				{
 					TextBox1.Text=Session["CheckID"].ToString().Trim();
 				}
@@ -106,7 +106,7 @@ namespace brametra.ProductData.FeaturesOption
 					TextBox2.Text=Session["CheckID"].ToString().Trim();
 				}
 				Session.Remove("CheckID");
-				flag = 0;         
+				Session.Remove("circle_top_flag");
 			}	
 
 			//工具条的处理如果没登陆，不能操作工具条
