@@ -87,10 +87,14 @@ namespace brametra.ProductData.FeaturesOption
 			{
 				string nodeindex=Request["Expand"];
 							
-				// The expand index has the form "0", "0.3" or "0.3.1", so its length tells the
-				// depth: 1 is the root, 3 or 4 a child of the root, 5 or 6 a grandchild, and 7 or
-				// more anything deeper.
-				int nodelevel=nodeindex.Length;
+				// The expand index has the form "0", "0.3" or "0.3.1", so its number of parts tells
+				// the depth: 1 is the root, 3 a child of the root, 5 a grandchild, and 7 anything
+				// deeper.
+				int nodelevel=nodeindex.Split('.').Length*2-1;
+				if(nodelevel>7)
+				{
+					nodelevel=7;
+				}
 
 				// The rule array is not kept in view state, so it is rebuilt on every expand
 				// postback.
@@ -270,8 +274,8 @@ namespace brametra.ProductData.FeaturesOption
 				JSUtil.Alert(this,"数据源出错~！");
 			}
 
-			// Codes as long as the first level go straight under the given root.
-			if(newNode.ID.ToString().Length==this.arrEncodeRule[1][1])
+			// Codes as long as the top loaded level go straight under the given root.
+			if(newNode.ID.ToString().Length==this.arrEncodeRule[this.arrEncodeRule.Length-3][1])
 			{
 				theRoot.Nodes.Add(newNode);
 				return;
