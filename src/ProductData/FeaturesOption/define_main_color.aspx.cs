@@ -153,6 +153,11 @@ namespace brametra.ProductData.FeaturesOption
 		private void ShowSelected()
 		{
 		    GetEncodeRule_FLBH();
+            if (Request.QueryString["PdefineID"] == null || Request.QueryString["PdefineID"].ToString().Trim().Length 
+                != arrEncodeRule[arrEncodeRule.Length - 1][1])
+            {
+                return;
+            }
             if (Session["ShowFields"] == null)
 			{
 				JSUtil.Alert(this, "显示字段为空！");
