@@ -774,6 +774,7 @@ namespace brametra.ProductData.FeaturesOption
 				DataGridPro1.Align = CustomControl.DataGridPro.GridAlign.Full;
 			}
 			string[] ShowFields1 = (string[])Session["ShowFields"];
+			if(ShowFields1 != null)
 			for(int i = 0;i <= ShowFields1.GetUpperBound(0);i++)
 			{
 				System.Web.UI.WebControls.BoundColumn myBoundColumn = new System.Web.UI.WebControls.BoundColumn();
