@@ -16,9 +16,8 @@ namespace brametra.ProductData.FeaturesOption
 	public class optionquery_middle : System.Web.UI.Page
 	{
         /// <summary>
-        /// Static, so the value is shared by every request and session in the application; it
-        /// records which text box the next dialog result belongs to (1 to 4), and 0 means none is
-        /// pending.
+        /// Not read by this page; Page_Load keeps which text box the next dialog result belongs
+        /// to (1 to 4, 0 when none is pending) in the user's session.
         /// </summary>
         protected static int flag=0;
         protected System.Web.UI.WebControls.Label Label2;
@@ -32,6 +31,7 @@ namespace brametra.ProductData.FeaturesOption
 
 		private void Page_Load(object sender, System.EventArgs e)
 		{
+            int flag = Session["optionquery_middle_flag"] == null ? 0 : (int)Session["optionquery_middle_flag"];
 		
 			// 在此处放置用户代码以初始化页面
             if(!IsPostBack)
@@ -204,6 +204,7 @@ namespace brametra.ProductData.FeaturesOption
                 }
             }
  
+            Session["optionquery_middle_flag"] = flag;
         }
 		#region Web 窗体设计器生成的代码
 		override protected void OnInit(EventArgs e)
