@@ -330,14 +330,19 @@ namespace brametra.ProductData.FeaturesOption
 				// the next round.
 				Session.Add("Event","Print");
 				JSUtil.SubmitForm(this,"parent.frames[\"frame_main\"].query_main1");
-				// Assumes both buttons exist; a button hidden by permissions gives null here and
-				// the cast fails.
+				// A button hidden by permissions gives null here and is skipped.
 				ToolbarButton btn = UIUtil.GetToolbarButtonByID(Toolbar1,"btnFilter");
-				((ToolbarLabel)btn).Text="筛选";
-				((ToolbarLabel)btn).ImageUrl="../../images/filter.png";
+				if (btn!=null)
+				{
+					((ToolbarLabel)btn).Text="筛选";
+					((ToolbarLabel)btn).ImageUrl="../../images/filter.png";
+				}
 				btn = UIUtil.GetToolbarButtonByID(Toolbar1,"btnSearch");
-				((ToolbarLabel)btn).Text="搜索";
-				((ToolbarLabel)btn).ImageUrl="../../images/search.png";
+				if (btn!=null)
+				{
+					((ToolbarLabel)btn).Text="搜索";
+					((ToolbarLabel)btn).ImageUrl="../../images/search.png";
+				}
 				return;
 			}	
 			//=========================================
