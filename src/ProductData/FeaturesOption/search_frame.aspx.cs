@@ -26,9 +26,9 @@ namespace brametra.ProductData.FeaturesOption
 
 			if (Session["uid"]==null || (Session["uid"].ToString()=="")) 
 			{
-				// This redirect path is relative to the current folder, unlike the other pages,
+				// This redirect path is resolved from the application root, like the other pages,
 				// which use ApplicationPath.
-				Response.Redirect("PleaseLogin.aspx");
+				Response.Redirect(ResolveUrl("~/PleaseLogin.aspx"));
 				Response.End();
 			}
 		}
