@@ -193,7 +193,7 @@ namespace brametra.ProductData.FeaturesOption
 					strdispfields[i]=lstShow.Items[i].Text;
 				}
 				Session.Add("ShowFields",strdispfields);
-				// Choosing no sort leaves any earlier OrderField in the session unchanged.
+				// Choosing no sort removes any earlier OrderField from the session.
 				if ( ddlOrder.SelectedItem.Value!="null" )
 				{
 					Session.Add("OrderField",ddlOrder.SelectedItem.Value);
