@@ -17,7 +17,7 @@ namespace brametra.ProductData.FeaturesOption
 	public class productdefine_left : System.Web.UI.Page
 	{
 		protected Microsoft.Web.UI.WebControls.TreeView TreeView1;
-		protected static string strParameter=null;
+		protected string strParameter=null;
 		private SqlConnection sqlConnection1=new SqlConnection(System.Configuration.ConfigurationSettings.AppSettings["BrametraSqlConnectionString"]);
 		private SqlConnection sqlConnection2=new SqlConnection(System.Configuration.ConfigurationSettings.AppSettings["BrametraSqlConnectionString"]);
 		private SqlConnection sqlConnection3=new SqlConnection(System.Configuration.ConfigurationSettings.AppSettings["BrametraSqlConnectionString"]);
@@ -142,7 +142,7 @@ namespace brametra.ProductData.FeaturesOption
 				if(tag==1 || tag==0)
 				{
 					// The new row always starts with leaf flag 0. EndSign, which runs after
-					// AddNode, sets the real leaf flags from the tree.
+					// AddNode, sets the real leaf flags from the table.
 					sqlCommand1.CommandText=string.Format("insert into 特征选项_选项编号(选项编号,选项名称,默认关系,备注,编号级次,末级标志) values (@OptionID,@OptionName,{0},@ReMark,{1},0)",tag,iEncode);					
 				}
 				else
@@ -231,9 +231,8 @@ namespace brametra.ProductData.FeaturesOption
 		#region 末级标志
 
 		/// <summary>
-		/// This sets the leaf flag (末级标志) to 1 for every childless node in the loaded tree and to 0
-		/// for all other rows. It only sees nodes that have been loaded into the tree, so
-		/// unexpanded branches count as leaves.
+		/// This sets the leaf flag (末级标志) to 1 for every option without child codes in the table
+		/// and to 0 for all other rows.
 		/// </summary>
 		private void EndSign()
 
@@ -245,11 +244,10 @@ namespace brametra.ProductData.FeaturesOption
 			sqlCommand1.Connection=sqlConnection1;
 			sqlConnection1.Open();	
 			Ransack(TreeView1.Nodes[0],ref strnodesid,ref strnodesid000);	
-			// The leading 选项编号='' term lets the appended " or ..." list start cleanly. Likewise,
-			// 选项编号<>'' anchors the " and ..." list in the next statement.
-			sqlCommand1.CommandText=string.Format("update 特征选项_选项编号 set 末级标志=1 where 选项编号='' {0}",strnodesid);
+			// A row is a leaf when no other row has its code as a longer prefix.
+			sqlCommand1.CommandText="update a set 末级标志=1 from 特征选项_选项编号 a where not exists(select b.自动编号 from 特征选项_选项编号 b where b.选项编号 like a.选项编号+'_%')";
 			sqlCommand1.ExecuteNonQuery();
-			sqlCommand1.CommandText=string.Format("update 特征选项_选项编号 set 末级标志=0 where 选项编号<>'' {0} ",strnodesid000);
+			sqlCommand1.CommandText="update a set 末级标志=0 from 特征选项_选项编号 a where exists(select b.自动编号 from 特征选项_选项编号 b where b.选项编号 like a.选项编号+'_%')";
 			sqlCommand1.ExecuteNonQuery();
 			sqlConnection1.Close();	
 		}
@@ -408,13 +406,13 @@ namespace brametra.ProductData.FeaturesOption
 			}
 
 			// The client script (ExpandAdd) fills "Expand" with the expanded node's index. The
-			// index length gives the depth, for example "0.0" has length 3 and "0.0.0" has length
-			// 5. The field is cleared afterwards so a later postback does not expand the node
+			// number of index parts gives the depth, mapped as 1, 3, 5, 7, for example "0.0" gives 3
+			// and "0.0.0" gives 5. The field is cleared afterwards so a later postback does not expand the node
 			// again.
 			if(Request["Expand"]!=null && Request["Expand"]!="")
 			{
 				String nodeindex=Request["Expand"];
-				int nodelevel=nodeindex.Length;
+				int nodelevel=nodeindex.Split('.').Length*2-1;
 				
 				GetEncodeRule_FLBH();
 				ViewState.Remove("nodelevel");
@@ -441,7 +439,7 @@ namespace brametra.ProductData.FeaturesOption
 				switch(Session["Event"].ToString())
 				{
 					case "Addtion":
-						// strParameter is static, so it is shared by all requests. It is set just
+						// strParameter belongs to this request. It is set just
 						// before use and reset to null afterwards.
 						strParameter=Session["IsAdd"].ToString().Trim();
 						Session.Remove("IsAdd");
@@ -672,10 +670,11 @@ namespace brametra.ProductData.FeaturesOption
 			int k=GetDepthofMine(newNode)-1;
 			FatherID=newNode.ID.Substring(0,arrEncodeRule[k][1]);
 			Microsoft.Web.UI.WebControls.TreeNode FNode=null;
-			// FNode stays null if the parent is not in the loaded tree, so the parent branch must
-			// already be loaded.
+			// FNode stays null if the parent is not in the loaded tree; the new node then shows
+			// when that branch is expanded.
 			FindNodeByID(TreeView1.Nodes[0],FatherID,ref FNode);
-			FNode.Nodes.Add(newNode);
+			if(FNode!=null)
+				FNode.Nodes.Add(newNode);
 			
 		}
 		#endregion
