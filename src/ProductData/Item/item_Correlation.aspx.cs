@@ -179,7 +179,7 @@ namespace brametra.ProductData.Item
                     TextBox tbClient = (TextBox)(((TableRow)this.DataGridPro1.theDataGrid.Items[i]).Cells[4].Controls[1]);
                     tbClient.Text = DT.Rows[i][5].ToString();
                     string filename = Path.GetFileName(tbClient.Text);
-                    ((TableRow)this.DataGridPro1.theDataGrid.Items[i]).Cells[6].Text = "<a href=item_correlation.aspx?fileName=" + filename + "&logID=" +((TableRow)this.DataGridPro1.theDataGrid.Items[i]).Cells[5].Text+">" + filename + "</a>";
+                    ((TableRow)this.DataGridPro1.theDataGrid.Items[i]).Cells[6].Text = "<a href=\"item_correlation.aspx?fileName=" + HttpUtility.HtmlAttributeEncode(HttpUtility.UrlEncode(filename)) + "&logID=" +((TableRow)this.DataGridPro1.theDataGrid.Items[i]).Cells[5].Text+"\">" + HttpUtility.HtmlEncode(filename) + "</a>";
                 }
             }
 		}
