@@ -18,7 +18,7 @@ namespace brametra.ProductData.Item
 		protected System.Web.UI.WebControls.DropDownList ddlField;
 		protected System.Web.UI.WebControls.DropDownList ddlLogic;
 		protected System.Web.UI.WebControls.TextBox txtFilterValue;
-		static protected string strID="";
+		protected string strID="";
 		protected System.Web.UI.WebControls.DropDownList ddlFieldMembers;
 		protected System.Web.UI.WebControls.TextBox txtFilterClause;
 		protected Microsoft.Web.UI.WebControls.Toolbar Toolbar1;
@@ -55,6 +55,11 @@ namespace brametra.ProductData.Item
 					li=new ListItem(strs[i],strs[i]);
 					ddlField.Items.Add(li);
 				}
+				ViewState["strID"]=strID;
+			}
+			else
+			{
+				strID=(string)ViewState["strID"];
 			}
 		}
 
