@@ -17,8 +17,8 @@ namespace brametra.ProductData.Item
 	{
 		protected System.Data.SqlClient.SqlConnection sqlConnection1 = new System.Data.SqlClient.SqlConnection(System.Configuration.ConfigurationSettings.AppSettings["BrametraSqlConnectionString"]);
 		protected brametra.CustomControl.DataGridPro DataGridPro1;
-		static protected string strID;
-		static protected ArrayList StrAL;
+		protected string strID;
+		protected ArrayList StrAL;
 
 		private void Page_Load(object sender, System.EventArgs e)
 		{
@@ -26,6 +26,11 @@ namespace brametra.ProductData.Item
 			{
 				Response.Redirect(Request.ApplicationPath+"/PleaseLogin.aspx");
 				Response.End();
+			}
+			if (this.Page.IsPostBack)
+			{
+				strID=(string)ViewState["strID"];
+				StrAL=(ArrayList)ViewState["StrAL"];
 			}
 			DataGridPro1.functionSelectedIndexChangedEventHandler+=new DataGridPro.delegateSelectedIndexChangedEventHandler(DataGridPro1_OnSelectionChanged);
 
@@ -68,6 +73,8 @@ namespace brametra.ProductData.Item
 						break;
 				}
 			}
+			ViewState["strID"]=strID;
+			ViewState["StrAL"]=StrAL;
 		}
 
 		private void ShowFilterResult()
