@@ -69,6 +69,7 @@ namespace brametra.ProductData.Item
 		/// </summary>
 		void FillOrderField()
 		{
+			string sel=ddlOrder.SelectedItem!=null ? ddlOrder.SelectedItem.Value : (Session["OrderField"]==null ? "null" : Session["OrderField"].ToString());
 			ddlOrder.Items.Clear();
 			ListItem theItem=new ListItem("不排序","null");
 			ddlOrder.Items.Add(theItem);
@@ -79,6 +80,9 @@ namespace brametra.ProductData.Item
 					ddlOrder.Items.Add(x.Text);
 				}
 			}
+			ListItem found=ddlOrder.Items.FindByValue(sel);
+			if(found!=null)
+				found.Selected=true;
 		}
 
 		private void btnAdd_Click(object sender, System.EventArgs e)
