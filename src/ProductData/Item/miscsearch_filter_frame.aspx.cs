@@ -62,12 +62,6 @@ namespace brametra.ProductData.Item
                 }
 
                 theValueString=theValueString.Replace("'","''");
-
-                if ((ddlOperator.SelectedItem.Text == "包含") && (theDBCenter.GetTableFieldType(ddlField.SelectedItem.Text,"物料档案_基本档案") != Type.GetType("System.String")))
-				{
-                    JSUtil.Alert(this,"包含只能为字符串型");
-                     return;
-				}
 				
                 string[] tableName=(string[])Session["tableName"];
                 string findTablename="";
@@ -80,6 +74,12 @@ namespace brametra.ProductData.Item
                     findTablename="物料档案_基本档案";
 					
                 Type theFieldType=theDBCenter.GetTableFieldType(ddlField.SelectedItem.Text,findTablename);
+
+                if ((ddlOperator.SelectedItem.Text == "包含") && (theFieldType != Type.GetType("System.String")))
+				{
+                    JSUtil.Alert(this,"包含只能为字符串型");
+                     return;
+				}
 					
                 // 计算是否为包含，如果计算为包含，则将前后加"%";
                 if ((ddlOperator.SelectedItem.Text == "包含") && (theFieldType == Type.GetType("System.String")))
