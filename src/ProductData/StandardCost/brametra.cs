@@ -6,7 +6,7 @@ protected RadioButtonList RadioButtonList1;protected Microsoft.Web.UI.WebControl
 protected System.Web.UI.WebControls.Label Label3;protected System.Web.UI.WebControls.CheckBox chkSign;protected System.Web.UI.WebControls.CheckBox chkMuilty;protected System.Web.UI.WebControls.CheckBox chkNow;
 protected System.Web.UI.WebControls.CheckBox chkPlan;SqlConnection sqlConnection1=new SqlConnection(System.Configuration.ConfigurationSettings.AppSettings["BrametraSqlConnectionString"
 ]);protected brametra.CustomControl.DialogDblMaxMin DialogDblMaxMin1;void Page_Load(object sender,EventArgs e){if(Request.QueryString["Event"]!=null){Session.Add("Event",Request.QueryString["Event"]);JSUtil.ExecuteBlock(this,
-"differencecost_top.action=\"differencecost_top.aspx\"");} if(!IsPostBack){UIUtil.AdjustToolbar(Toolbar1,Session["uid"].ToString(),"377");if(Session["nMenuNO"]!=null){string strResult
+"reducecost_topnew.action=\"reducecost_topnew.aspx\"");} if(!IsPostBack){UIUtil.AdjustToolbar(Toolbar1,Session["uid"].ToString(),"377");if(Session["nMenuNO"]!=null){string strResult
 =DBUtil.GetMenuDialogSize(Session["nMenuNO"].ToString());if(strResult!=null){string[] strArray=strResult.Split(new char[]{','}); if(strArray.GetUpperBound(0)== 2 && strArray[2].ToLower
 ()=="max"){this.DialogDblMaxMin1.IsDialogMax = true;this.DialogDblMaxMin1.DialogLeft = -1;this.DialogDblMaxMin1.DialogTop = -1;try{this.DialogDblMaxMin1.DialogWidth = Int32.Parse(strArray[
 0]);}catch{}try{DialogDblMaxMin1.DialogHeight = Int32.Parse(strArray[1]);}catch{}}}}} if(null!=Session["Event"]){switch(Session["Event"].ToString()){case "Search":ToolbarButton btnSearch =
