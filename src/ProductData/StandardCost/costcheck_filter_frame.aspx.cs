@@ -89,12 +89,12 @@ namespace brametra.ProductData.StandardCost
     {
 
      //格式化字符串
-     filter = filter.Replace("'","''");
      if(ddlOperator.SelectedItem.Text=="包含")
      {
       //对特殊筛选值进行格式化处理
       filter = "%" + FormatSpecialString(filter) + "%";
      }
+     filter = filter.Replace("'","''");
 
      //以下语句是当按“编辑”或“删除”按钮后重新允许筛选
  
@@ -190,6 +190,10 @@ namespace brametra.ProductData.StandardCost
   {
    //从session中取得fieldArray,手动添加入下拉列表
    string[] ss =(string[]) Session["AllFields"];
+   if(ss==null)
+   {
+    return;
+   }
    // A fresh ListItem is made for each field so the items added to the list are never the same
    // object.
    ListItem li=new ListItem();
