@@ -225,7 +225,7 @@ namespace brametra.ProductData.StandardCost
             Filter = Filter + " or Convert(物料分类,'System.String') like '%" + Condition + "%' ";
             Filter = Filter + " or Convert(物料序号,'System.String') like '%" + Condition + "%' ";
 
-            if (this.BaseTable(Request["materID"].ToString()) == -1)
+            if (this.BaseTable(Request["materID"]) == -1)
             {
                 return -1;
             }
@@ -249,7 +249,7 @@ namespace brametra.ProductData.StandardCost
             {
                 Filter = Session["EventArg"].ToString();
             }
-            if (this.BaseTable(Request["materID"].ToString()) == -1)
+            if (this.BaseTable(Request["materID"]) == -1)
             {
                 this.theDataSet.Tables["基本档案"].Clear();
                 return -1;
@@ -342,7 +342,7 @@ namespace brametra.ProductData.StandardCost
             sb.Replace("&", "[&]");
             sb.Replace("|", "[|]");
             sb.Replace("^", "[^]");
-            sb.Replace("'", "[']");
+            sb.Replace("'", "''");
             sb.Replace("\"", "[\"]");
             sb.Replace("\\n", "[\\n]");
             sb.Replace("\\t", "[\\t]");
