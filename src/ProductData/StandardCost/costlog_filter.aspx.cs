@@ -60,6 +60,8 @@ namespace brametra.ProductData.StandardCost {
     private void DropDownlist_Init(DropDownList ddlField)
     {
       string[] theFields = (string[])Session["AllFields"];
+      if (theFields == null)
+        return;
       ListItem theListItem = new ListItem();
       for (int i = 0; i < theFields.Length; i++)
       {
@@ -104,9 +106,9 @@ namespace brametra.ProductData.StandardCost {
 
 				if (InStrArray(ddlField.SelectedItem.Text,(string[])Session["AllFields"]))
 				{
-					strFilterValue = strFilterValue.Replace("'", "''");
 					if (ddlOperator.SelectedItem.Text == "包含")
 						strFilterValue = "%" + FormatSpecialString(strFilterValue) + "%";
+					strFilterValue = strFilterValue.Replace("'", "''");
           if (Toolbar1.Items[0].Enabled == false)
             Toolbar1.Items[0].Enabled = true;
           this.txtFilterClause.Text = this.txtFilterClause.Text + this.ddlLogic.SelectedItem.Value + this.ddlField.SelectedItem.Text + this.ddlOperator.SelectedItem.Value;
