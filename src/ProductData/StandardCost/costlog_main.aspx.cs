@@ -353,7 +353,7 @@ namespace brametra.ProductData.StandardCost {
       sb.Replace("|","[|]");
       sb.Replace("^","[^]");
 
-      sb.Replace("'","[']");
+      sb.Replace("'","''");
       sb.Replace("\"","[\"]");
 
       sb.Replace("\\n","[\\n]");
