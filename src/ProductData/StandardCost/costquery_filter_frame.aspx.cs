@@ -63,6 +63,8 @@ namespace brametra.ProductData.StandardCost
 		private void DropDownlist_Init(DropDownList ddlField)
 		{			
 			string[] stra=(string[])Session["AllFields"];
+			if(stra==null)
+				return;
 			ListItem li=new ListItem();
 			for(int i=0;i<stra.Length;i++)
 			{
