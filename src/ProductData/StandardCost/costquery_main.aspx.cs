@@ -197,10 +197,13 @@ namespace brametra.ProductData.StandardCost
             
 			// These are expression columns, so DataTable computes them. A null part makes that
 			// total null, and nothing is stored in the database.
+			if (!theDataSet.Tables["成本主表"].Columns.Contains("当前成本增值合计"))
+			{
 			theDataSet.Tables["成本主表"].Columns.Add("当前成本增值合计",typeof(double),"当前人工增值 + 当前制造增值 + 当前材料增值");
 			theDataSet.Tables["成本主表"].Columns.Add("计划成本增值合计",typeof(double),"计划人工增值 + 计划制造增值 + 计划材料增值");
 			theDataSet.Tables["成本主表"].Columns.Add("当前成本累计合计",typeof(double),"当前人工累计 + 当前制造累计 + 当前材料累计");
 			theDataSet.Tables["成本主表"].Columns.Add("计划成本累计合计",typeof(double),"计划人工累计 + 计划制造累计 + 计划材料累计");
+			}
 
 			// The copy keeps the computed columns. The shared DataSet is cleared so the next Fill
 			// does not append rows twice.
@@ -395,6 +398,8 @@ namespace brametra.ProductData.StandardCost
 			// ShowFields must already be in Session. On a postback it is the value set by an
 			// earlier load or by other pages.
 			string[] FieldGroup = (string[])Session["ShowFields"];
+			if (FieldGroup == null)
+				return;
 			for (int i = 0; i<= FieldGroup.GetUpperBound(0); i++)
 			{
 				BoundColumn myColumn = new BoundColumn();
