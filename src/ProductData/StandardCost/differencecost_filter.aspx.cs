@@ -63,6 +63,10 @@ namespace brametra.ProductData.StandardCost
 		private void DropDownlist_Init(DropDownList ddlField)
 		{
 			string[] strArrayAllFields = (string[])Session["AllFields"];
+			if (strArrayAllFields == null)
+			{
+				return;
+			}
 			ListItem cd = new ListItem();
 			for (int i = 0; i < strArrayAllFields.Length; i++)
 			{
@@ -113,11 +117,11 @@ namespace brametra.ProductData.StandardCost
                 }
                 if (InStrArray(ddlField.SelectedItem.Text, (string[])Session["AllFields"]))   //若选择了数据框中的可输入的字段,则添加字段
                 {
-                    strValue = strValue.Replace("'", "''");
                     if (ddlOperator.SelectedItem.Text == "包含")
                     {
                         strValue = "%" + FormatSpecialString(strValue) + "%";
                     }
+                    strValue = strValue.Replace("'", "''");
                     if (!Toolbar1.Items[0].Enabled)
                     {
                         Toolbar1.Items[0].Enabled = true;
