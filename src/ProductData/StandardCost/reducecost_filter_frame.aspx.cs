@@ -52,6 +52,8 @@ protected Microsoft.Web.UI.WebControls.Toolbar Toolbar1;
 		private void reducecost_filter_frame_Init(object sender, System.EventArgs e)
 		{
 			// 在此处放置初始化页的用户代码
+			if (Session["uid"] == null || Session["uid"].ToString().Equals(""))
+				return;
 			DropDownlist_Init(ddlField);
 		}
 		private void DropDownlist_Init(System.Web.UI.WebControls.DropDownList ddlField)
