@@ -355,10 +355,10 @@ namespace brametra.ProductData.StandardCost
 										// Example: a leaf with weight 6 and 当前材料增值 1.5 shows 9.
 										// Its labour and manufacturing are cleared, so they add
 										// nothing to the subtotal.
-										Table.Rows[i]["当前材料增值"] = Convert.ToDecimal(Table.Rows[i]["权数"]) * Convert.ToDecimal(Table.Rows[i]["当前材料增值"]);
+										Table.Rows[i]["当前材料增值"] = Convert.ToDecimal(Table.Rows[i]["权数"]) * DecimalOrZero(Table.Rows[i]["当前材料增值"]);
 										Table.Rows[i]["当前人工增值"]		= System.DBNull.Value;
 										Table.Rows[i]["当前制造增值"]		= System.DBNull.Value;
-										Table.Rows[i]["计划材料增值"] = Convert.ToDecimal(Table.Rows[i]["权数"]) * Convert.ToDecimal(Table.Rows[i]["计划材料增值"]);
+										Table.Rows[i]["计划材料增值"] = Convert.ToDecimal(Table.Rows[i]["权数"]) * DecimalOrZero(Table.Rows[i]["计划材料增值"]);
 										Table.Rows[i]["计划人工增值"]		= System.DBNull.Value;
 										Table.Rows[i]["计划制造增值"]		= System.DBNull.Value;
 							decCurrentMaterial += Convert.ToDecimal(Table.Rows[i]["当前材料增值"]);
@@ -368,11 +368,11 @@ namespace brametra.ProductData.StandardCost
 									else
 									{
 										Table.Rows[i]["当前材料增值"]		= System.DBNull.Value;
-										Table.Rows[i]["当前人工增值"] = Convert.ToDecimal(Table.Rows[i]["权数"]) * Convert.ToDecimal(Table.Rows[i]["当前人工增值"]);
-										Table.Rows[i]["当前制造增值"] = Convert.ToDecimal(Table.Rows[i]["权数"]) * Convert.ToDecimal(Table.Rows[i]["当前制造增值"]);
+										Table.Rows[i]["当前人工增值"] = Convert.ToDecimal(Table.Rows[i]["权数"]) * DecimalOrZero(Table.Rows[i]["当前人工增值"]);
+										Table.Rows[i]["当前制造增值"] = Convert.ToDecimal(Table.Rows[i]["权数"]) * DecimalOrZero(Table.Rows[i]["当前制造增值"]);
 										Table.Rows[i]["计划材料增值"]		= System.DBNull.Value;
-										Table.Rows[i]["计划人工增值"] = Convert.ToDecimal(Table.Rows[i]["权数"]) * Convert.ToDecimal(Table.Rows[i]["计划人工增值"]);
-										Table.Rows[i]["计划制造增值"] = Convert.ToDecimal(Table.Rows[i]["权数"]) * Convert.ToDecimal(Table.Rows[i]["计划制造增值"]);
+										Table.Rows[i]["计划人工增值"] = Convert.ToDecimal(Table.Rows[i]["权数"]) * DecimalOrZero(Table.Rows[i]["计划人工增值"]);
+										Table.Rows[i]["计划制造增值"] = Convert.ToDecimal(Table.Rows[i]["权数"]) * DecimalOrZero(Table.Rows[i]["计划制造增值"]);
 							decCurrentLabor += Convert.ToDecimal(Table.Rows[i]["当前人工增值"]);
 							decPlanLabor += Convert.ToDecimal(Table.Rows[i]["计划人工增值"]);
 							decCurrentManufacture += Convert.ToDecimal(Table.Rows[i]["当前制造增值"]);
@@ -922,18 +922,18 @@ namespace brametra.ProductData.StandardCost
 							newdr2["物料规格"] = dr2.GetParentRow(thecRlsCost)["物料规格"];
 							// Example: a component with 当前材料增值 2.5 used 4 times gives 10. Both
 							// sums and 累计 are scaled the same way.
-							newdr2["当前材料增值"] = Convert.ToDecimal(dr2.GetParentRow(thecRlsCost)["当前材料增值"]) * Convert.ToDecimal(dr2["构成数量"]);
-							newdr2["当前人工增值"] = Convert.ToDecimal(dr2.GetParentRow(thecRlsCost)["当前人工增值"]) * Convert.ToDecimal(dr2["构成数量"]);
-							newdr2["当前制造增值"] = Convert.ToDecimal(dr2.GetParentRow(thecRlsCost)["当前制造增值"]) * Convert.ToDecimal(dr2["构成数量"]);
-							newdr2["计划材料增值"] = Convert.ToDecimal(dr2.GetParentRow(thecRlsCost)["计划材料增值"]) * Convert.ToDecimal(dr2["构成数量"]);
-							newdr2["计划人工增值"] = Convert.ToDecimal(dr2.GetParentRow(thecRlsCost)["计划人工增值"]) * Convert.ToDecimal(dr2["构成数量"]);
-							newdr2["计划制造增值"] = Convert.ToDecimal(dr2.GetParentRow(thecRlsCost)["计划制造增值"]) * Convert.ToDecimal(dr2["构成数量"]);
-							newdr2["当前材料累计"] = Convert.ToDecimal(dr2.GetParentRow(thecRlsCost)["当前材料累计"]) * Convert.ToDecimal(dr2["构成数量"]);
-							newdr2["当前人工累计"] = Convert.ToDecimal(dr2.GetParentRow(thecRlsCost)["当前人工累计"]) * Convert.ToDecimal(dr2["构成数量"]);
-							newdr2["当前制造累计"] = Convert.ToDecimal(dr2.GetParentRow(thecRlsCost)["当前制造累计"]) * Convert.ToDecimal(dr2["构成数量"]);
-							newdr2["计划材料累计"] = Convert.ToDecimal(dr2.GetParentRow(thecRlsCost)["计划材料累计"]) * Convert.ToDecimal(dr2["构成数量"]);
-							newdr2["计划人工累计"] = Convert.ToDecimal(dr2.GetParentRow(thecRlsCost)["计划人工累计"]) * Convert.ToDecimal(dr2["构成数量"]);
-							newdr2["计划制造累计"] = Convert.ToDecimal(dr2.GetParentRow(thecRlsCost)["计划制造累计"]) * Convert.ToDecimal(dr2["构成数量"]);
+							newdr2["当前材料增值"] = DecimalOrZero(dr2.GetParentRow(thecRlsCost)["当前材料增值"]) * Convert.ToDecimal(dr2["构成数量"]);
+							newdr2["当前人工增值"] = DecimalOrZero(dr2.GetParentRow(thecRlsCost)["当前人工增值"]) * Convert.ToDecimal(dr2["构成数量"]);
+							newdr2["当前制造增值"] = DecimalOrZero(dr2.GetParentRow(thecRlsCost)["当前制造增值"]) * Convert.ToDecimal(dr2["构成数量"]);
+							newdr2["计划材料增值"] = DecimalOrZero(dr2.GetParentRow(thecRlsCost)["计划材料增值"]) * Convert.ToDecimal(dr2["构成数量"]);
+							newdr2["计划人工增值"] = DecimalOrZero(dr2.GetParentRow(thecRlsCost)["计划人工增值"]) * Convert.ToDecimal(dr2["构成数量"]);
+							newdr2["计划制造增值"] = DecimalOrZero(dr2.GetParentRow(thecRlsCost)["计划制造增值"]) * Convert.ToDecimal(dr2["构成数量"]);
+							newdr2["当前材料累计"] = DecimalOrZero(dr2.GetParentRow(thecRlsCost)["当前材料累计"]) * Convert.ToDecimal(dr2["构成数量"]);
+							newdr2["当前人工累计"] = DecimalOrZero(dr2.GetParentRow(thecRlsCost)["当前人工累计"]) * Convert.ToDecimal(dr2["构成数量"]);
+							newdr2["当前制造累计"] = DecimalOrZero(dr2.GetParentRow(thecRlsCost)["当前制造累计"]) * Convert.ToDecimal(dr2["构成数量"]);
+							newdr2["计划材料累计"] = DecimalOrZero(dr2.GetParentRow(thecRlsCost)["计划材料累计"]) * Convert.ToDecimal(dr2["构成数量"]);
+							newdr2["计划人工累计"] = DecimalOrZero(dr2.GetParentRow(thecRlsCost)["计划人工累计"]) * Convert.ToDecimal(dr2["构成数量"]);
+							newdr2["计划制造累计"] = DecimalOrZero(dr2.GetParentRow(thecRlsCost)["计划制造累计"]) * Convert.ToDecimal(dr2["构成数量"]);
 
 							decCurrentMater = decCurrentMater + Convert.ToDecimal(newdr2["当前材料增值"]);
 							decCurrentLabor = decCurrentLabor + Convert.ToDecimal(newdr2["当前人工增值"]);
@@ -989,8 +989,16 @@ namespace brametra.ProductData.StandardCost
 
 
 		/// <summary>
+		/// A null cost value counts as 0.
+		/// </summary>
+		private decimal DecimalOrZero(object value)
+		{
+			return Convert.IsDBNull(value) ? 0 : Convert.ToDecimal(value);
+		}
+
+		/// <summary>
 		/// Escapes user text for a DataView LIKE pattern by wrapping special characters in
-		/// brackets.
+		/// brackets and doubling single quotes.
 		/// </summary>
 		protected string FormatSpecialString(string SpecialString)
 		{
@@ -1024,7 +1032,7 @@ namespace brametra.ProductData.StandardCost
 			strb.Replace("|","[|]");
 			strb.Replace("^","[^]");
 
-			strb.Replace("'","[']");
+			strb.Replace("'","''");
 			strb.Replace("\"","[\"]");
 
 			strb.Replace("\\n","[\\n]");
