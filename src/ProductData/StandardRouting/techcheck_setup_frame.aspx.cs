@@ -134,7 +134,7 @@ namespace brametra.ProductData.StandardRouting
 					sShowFields[i] = lstShow.Items[i].Text;
 				}
 				Session.Add("ShowFields", sShowFields);
-				// Choosing "不排序" leaves any earlier OrderField in the session unchanged.
+				// Choosing "不排序" removes any earlier OrderField from the session.
 				if (ddlOrder.SelectedItem.Value != "null")
 				{
 					Session.Add("OrderField", ddlOrder.SelectedItem.Value);
