@@ -428,6 +428,7 @@ namespace brametra.ProductData.StandardRouting
 				{
 					case "Delete111":
 						Delete();
+						Session["Event111"]=null;
 						JSUtil.SubmitForm((System.Web.UI.Page )this,"parent.frames[\"frame_d\"].techedit_d");
 						break;
 				}
