@@ -108,6 +108,8 @@ namespace brametra.ProductData.StandardRouting
 			SqlDataReader dr1 = sqlCommand1.ExecuteReader();
 			if(dr1.Read())
 			{
+				dr1.Close();
+				sqlConnection2.Close();
 				return true;
 			}
 			dr1.Close();
@@ -233,7 +235,10 @@ namespace brametra.ProductData.StandardRouting
 			sqlCommand.Connection=sqlConnection1;
 			sqlConnection1.Open();
 			if(GetGX()=="")
+			{
+				sqlConnection1.Close();
 				return;
+			}
 
 			sqlCommand.CommandText=string.Format("delete  from 工艺路线_工序工具 where "+GetGX().ToString().Remove(0,2));
 			try
