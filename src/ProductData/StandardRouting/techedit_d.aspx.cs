@@ -14,12 +14,23 @@ namespace brametra.ProductData.StandardRouting
     {
         protected DataGridPro DataGridPro1;
         protected DataGridPro DataGridPro2;
-        private static int eee = 0;
+        private static int eee
+        {
+            get
+            {
+                object v = System.Web.HttpContext.Current.Session["techedit_d_eee"];
+                return (v == null) ? 0 : (int) v;
+            }
+            set
+            {
+                System.Web.HttpContext.Current.Session["techedit_d_eee"] = value;
+            }
+        }
         private SqlConnection sqlConnection1 = new SqlConnection(ConfigurationSettings.AppSettings["BrametraSqlConnectionString"]);
 
         private void DataGridPro1_ItemDataBound(object sender, DataGridItemEventArgs e)
         {
-            if ((e.Item.ItemIndex != -1) && (((TableRow) e.Item).Cells[0].Text != "&nbsp;") && (((TableRow) e.Item).Cells.Count > 2))
+            if ((e.Item.ItemIndex != -1) && (((TableRow) e.Item).Cells[0].Text != "&nbsp;") && (((TableRow) e.Item).Cells.Count > 2) && (Session["CtxtEntered"] != null))
             {
                 ((WebControl) ((TableRow) e.Item).Cells[1]).ToolTip = this.GetGXnum_name(Session["CtxtEntered"].ToString().Trim(), ((TableRow) e.Item).Cells[0].Text.ToString().Trim());
             }
@@ -392,10 +403,17 @@ namespace brametra.ProductData.StandardRouting
             }
             else if (((Session["Event"] != null) && (Session["Event"].ToString() == "Add")) && ((Session["SaveContinue"] != null) && (Session["SaveContinue"].ToString() == "true")))
             {
-                this.SaveAdd();
-                Session["SaveContinue"] = null;
-                Session.Add("savecontinue", "hello");
-                JSUtil.SubmitForm(this, "parent.frames[\"frame_e\"].techedit_e");
+                if (this.SaveAdd())
+                {
+                    Session["SaveContinue"] = null;
+                    Session.Add("savecontinue", "hello");
+                    JSUtil.SubmitForm(this, "parent.frames[\"frame_e\"].techedit_e");
+                }
+                else
+                {
+                    Session["SaveContinue"] = null;
+                    JSUtil.SubmitForm(this, "parent.frames[\"frame_d\"].techedit_d");
+                }
                 eee = 0;
             }
             else if (((Session["Event"] != null) && (Session["Event"].ToString() == "Edit")) && ((Session["SaveExit"] != null) && (Session["SaveExit"].ToString() == "true")))
@@ -773,7 +791,7 @@ namespace brametra.ProductData.StandardRouting
                         }
                         else
                         {
-                            ((TableRow) DataGridPro1.theDataGrid.Items[curIndex]).Cells[i].Text = string.Format("<INPUT style=\"FONT-SIZE: 9pt;COLOR: blue; BORDER-TOP-STYLE: none; BORDER-BOTTOM: blue 1px solid; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none;\" type=\"text\" value=\"{0}\" name=\"yyy{1}\">", base.Request.Form["yyy" + i.ToString()].ToString().Trim(), i.ToString());
+                            ((TableRow) DataGridPro1.theDataGrid.Items[curIndex]).Cells[i].Text = string.Format("<INPUT style=\"FONT-SIZE: 9pt;COLOR: blue; BORDER-TOP-STYLE: none; BORDER-BOTTOM: blue 1px solid; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none;\" type=\"text\" value=\"{0}\" name=\"yyy{1}\">", base.Server.HtmlEncode(base.Request.Form["yyy" + i.ToString()].ToString().Trim()), i.ToString());
                         }
                     }
                     else if (strArray[i] == "选择选项")
