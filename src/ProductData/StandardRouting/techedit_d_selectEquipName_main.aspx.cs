@@ -274,6 +274,7 @@ namespace brametra.ProductData.StandardRouting
 			}
 
 			string[] arr_ShowFields=(string[])Session["ShowFields_Equip"];
+			if (arr_ShowFields!=null)
 			for (int i=0;i<=arr_ShowFields.GetUpperBound(0);i++)
 			{
                 System.Web.UI.WebControls.BoundColumn column=new BoundColumn();
