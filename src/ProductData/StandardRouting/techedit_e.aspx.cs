@@ -23,7 +23,11 @@ namespace brametra.ProductData.StandardRouting
 		// 定义与数据库连接的对象实例
 		SqlConnection sqlConnection1 = new SqlConnection(System.Configuration.ConfigurationSettings.AppSettings["BrametraSqlConnectionString"]);
 		SqlConnection sqlConnection2 = new SqlConnection(System.Configuration.ConfigurationSettings.AppSettings["BrametraSqlConnectionString"]);
-		static private int editendrow = 0;
+		private int editendrow
+		{
+			get { return Session["techedit_e_editendrow"] == null ? 0 : (int)Session["techedit_e_editendrow"]; }
+			set { Session["techedit_e_editendrow"] = value; }
+		}
 
 		/// <summary>
 		/// 该方法功能是修改时显示相应资料
@@ -156,13 +160,13 @@ namespace brametra.ProductData.StandardRouting
 					if(clo == 0)
 					{
 						// 将其赋值为文本框类型
-						DataGridPro1.theDataGrid.Items[line].Cells[clo].Text ="<INPUT style=\"FONT-SIZE: 9pt;COLOR: blue; BORDER-TOP-STYLE: none; BORDER-BOTTOM: blue 1px solid; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none;\" type=\"text\" value=\""+DataGridPro1.theDataGrid.Items[line].Cells[clo].Text+"\" name=\"eee"+line.ToString()+"0\">";
+						DataGridPro1.theDataGrid.Items[line].Cells[clo].Text ="<INPUT style=\"FONT-SIZE: 9pt;COLOR: blue; BORDER-TOP-STYLE: none; BORDER-BOTTOM: blue 1px solid; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none;\" type=\"text\" value=\""+HttpUtility.HtmlAttributeEncode(DataGridPro1.theDataGrid.Items[line].Cells[clo].Text)+"\" name=\"eee"+line.ToString()+"0\">";
 					}
 
 					// 对第二列赋值
 					if(clo == 1)
 					{
-						DataGridPro1.theDataGrid.Items[line].Cells[clo].Text ="<INPUT style=\"FONT-SIZE: 9pt;COLOR: blue; BORDER-TOP-STYLE: none; BORDER-BOTTOM: blue 1px solid; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none;\" type=\"text\" value=\""+DataGridPro1.theDataGrid.Items[line].Cells[clo].Text+"\" name=\"eee"+line.ToString()+"1\" title=\"双击选择工具编号\">";
+						DataGridPro1.theDataGrid.Items[line].Cells[clo].Text ="<INPUT style=\"FONT-SIZE: 9pt;COLOR: blue; BORDER-TOP-STYLE: none; BORDER-BOTTOM: blue 1px solid; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none;\" type=\"text\" value=\""+HttpUtility.HtmlAttributeEncode(DataGridPro1.theDataGrid.Items[line].Cells[clo].Text)+"\" name=\"eee"+line.ToString()+"1\" title=\"双击选择工具编号\">";
 						DataGridPro1.theDataGrid.Items[line].Cells[clo].Attributes.Add("OnDblClick","SelectToolID()");
 					}
 
@@ -571,6 +575,8 @@ namespace brametra.ProductData.StandardRouting
 			SqlCommand cmd = new SqlCommand();
 			cmd.Connection = sqlConnection1;
 			sqlConnection1.Open();
+			SqlTransaction tran = sqlConnection1.BeginTransaction();
+			cmd.Transaction = tran;
 
 			cmd.CommandText = "delete 工艺路线_工序工具 where  相关工序=@RelatedProcess ";
 			cmd.Parameters.AddWithValue("@RelatedProcess", GetGX() ?? "");
@@ -583,6 +589,7 @@ namespace brametra.ProductData.StandardRouting
 			catch(Exception exp)
 			{
 				JSUtil.Alert(this,"更新数据库出错，请重新再试！"+exp.Message);
+				tran.Rollback();
 				sqlConnection1.Close();
 				return;
 			}
@@ -607,12 +614,14 @@ namespace brametra.ProductData.StandardRouting
 					catch(Exception exp)
 					{
 						JSUtil.Alert(this,"更新数据库出错，请重新再试！"+exp.Message);
+						tran.Rollback();
 						sqlConnection1.Close();
 						return;
 					}
 				}
 			}// 增加工序信息结束
 
+			tran.Commit();
 			editendrow = 0;
 			sqlConnection1.Close();
 		}
