@@ -19,10 +19,10 @@ namespace brametra.ProductData.StandardRouting
 	{
 
 		/// <summary>
-		/// Static, so this count is shared by every session and request in the application; it
+		/// Restored from the session on each request, so each user keeps their own count; it
 		/// holds the row count from the last fEdit and bounds the loops in EditCheck and EditinF.
 		/// </summary>
-		private static int editendrow=0;
+		private int editendrow=0;
 		/// <summary>
 		/// sqlConnection1 is opened and closed by many helpers in turn; a helper that opens it
 		/// while another holds it open would throw, so each helper closes it before returning.
@@ -380,14 +380,15 @@ namespace brametra.ProductData.StandardRouting
 			// Recorded so that EditCheck and EditinF, on a later postback, know how many rows to
 			// read back.
 			editendrow=DataGridPro1.theDataGrid.Items.Count;
+			Session["techedit_f_editendrow"]=editendrow;
 			for(int j=0;j<DataGridPro1.theDataGrid.Items.Count;j++)
 				for(int k=0;k<4;k++)
 				{
 					if(k==0)   
-                        ((TableRow)DataGridPro1.theDataGrid.Items[j]).Cells[k].Text="<INPUT style=\"FONT-SIZE: 9pt;COLOR: blue; BORDER-TOP-STYLE: none; BORDER-BOTTOM: blue 1px solid; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none;\" type=\"text\" value=\""+((TableRow)DataGridPro1.theDataGrid.Items[j]).Cells[k].Text+"\" name=\"" + string.Format("fff{0}0",j.ToString()) +"\">";
+                        ((TableRow)DataGridPro1.theDataGrid.Items[j]).Cells[k].Text="<INPUT style=\"FONT-SIZE: 9pt;COLOR: blue; BORDER-TOP-STYLE: none; BORDER-BOTTOM: blue 1px solid; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none;\" type=\"text\" value=\""+HttpUtility.HtmlEncode(HttpUtility.HtmlDecode(((TableRow)DataGridPro1.theDataGrid.Items[j]).Cells[k].Text))+"\" name=\"" + string.Format("fff{0}0",j.ToString()) +"\">";
 					if(k==1)
 					{   
-                        ((TableRow)DataGridPro1.theDataGrid.Items[j]).Cells[k].Text="<INPUT style=\"FONT-SIZE: 9pt;COLOR: blue; BORDER-TOP-STYLE: none; BORDER-BOTTOM: blue 1px solid; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none;\" type=\"text\" value=\""+((TableRow)DataGridPro1.theDataGrid.Items[j]).Cells[k].Text+"\" name=\"" + string.Format("fff{0}1",j.ToString()) +"\" title=\"双击选择量具编号\">";
+                        ((TableRow)DataGridPro1.theDataGrid.Items[j]).Cells[k].Text="<INPUT style=\"FONT-SIZE: 9pt;COLOR: blue; BORDER-TOP-STYLE: none; BORDER-BOTTOM: blue 1px solid; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none;\" type=\"text\" value=\""+HttpUtility.HtmlEncode(HttpUtility.HtmlDecode(((TableRow)DataGridPro1.theDataGrid.Items[j]).Cells[k].Text))+"\" name=\"" + string.Format("fff{0}1",j.ToString()) +"\" title=\"双击选择量具编号\">";
 						((TableRow)DataGridPro1.theDataGrid.Items[j]).Cells[k].Attributes.Add("OnDblClick","SelectMeasureID()");
 					}
 					// Name and spec keep their bound text and are only shaded.
@@ -498,6 +499,8 @@ namespace brametra.ProductData.StandardRouting
             System.Data.SqlClient.SqlCommand mycom356=new System.Data.SqlClient.SqlCommand(); 
 			mycom356.Connection=sqlConnection1;
 			sqlConnection1.Open();
+			SqlTransaction tran=sqlConnection1.BeginTransaction();
+			mycom356.Transaction=tran;
 			//删除操作
             mycom356.CommandText="delete 工艺路线_工序量具 where  相关工序=@Process " ;		
 			// Runs on sqlConnection2 while sqlConnection1 is already open.
@@ -513,6 +516,7 @@ namespace brametra.ProductData.StandardRouting
 			catch (Exception oSqlException) 
 			{
 				JSUtil.Alert(this,"更新数据库出错，请重新再试！"+oSqlException.Message);
+				tran.Rollback();
 				sqlConnection1.Close();
 				// If the delete fails, nothing is inserted and the old rows stay.
 				return;
@@ -537,17 +541,20 @@ namespace brametra.ProductData.StandardRouting
 						}
 						catch (Exception oSqlException) 
 						{
-							// The delete has already run, so a failure here leaves the process
-							// with only the rows inserted so far.
+							// The delete and inserts run in one transaction, so a failure here
+							// rolls back and the old rows stay.
 							JSUtil.Alert(this,"更新数据库出错，请重新再试！"+oSqlException.Message);
+							tran.Rollback();
 							sqlConnection1.Close();
 							return;
 						}
 					}
 				}	
 			}
+			tran.Commit();
 			// Cleared so a later edit save without a fresh fEdit reads no rows.
 			editendrow=0;
+			Session["techedit_f_editendrow"]=0;
 			sqlConnection1.Close();
 		}
 		#endregion--自定义函数
@@ -570,6 +577,7 @@ namespace brametra.ProductData.StandardRouting
                 Response.End();
                 return;
             }
+            if(Session["techedit_f_editendrow"]!=null) editendrow=(int)Session["techedit_f_editendrow"];
       			if (Page.IsPostBack )
 			{
 				// The session flags are checked in a fixed order and each branch returns, so only
@@ -701,7 +709,7 @@ namespace brametra.ProductData.StandardRouting
             DataGridPro1.Align=CustomControl.DataGridPro.GridAlign.Full;
 			string[] eltf2=(string[])Session["ShowFields_f"];
 			// GetUpperBound(0) is the last index, so the loop covers all 4 entries.
-			for (int j=0;j<=(eltf2.GetUpperBound(0));j++)
+			for (int j=0;eltf2!=null && j<=(eltf2.GetUpperBound(0));j++)
 			{
 				BoundColumn gridCol=new BoundColumn();
 				gridCol.HeaderText=eltf2[j];
