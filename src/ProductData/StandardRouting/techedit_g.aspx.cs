@@ -323,7 +323,7 @@ namespace brametra.ProductData.StandardRouting
 					DataGridPro1.DataSource=stdView;
 					this.DataGridPro1.DataBind();
 
-					editendrow=DataGridPro1.theDataGrid.Items.Count; 
+					Session["techedit_g_editendrow"]=DataGridPro1.theDataGrid.Items.Count; 
 					for(int j=0;j<DataGridPro1.theDataGrid.Items.Count; j=j+1)
 					{
 						for(int k=0;k<4;k=k+1)
@@ -331,13 +331,13 @@ namespace brametra.ProductData.StandardRouting
 							if(k==0)
 							{
 								string aa=((TableRow)DataGridPro1.theDataGrid.Items[j]).Cells[k].Text;
-								string a1="<INPUT style=\"FONT-SIZE: 9pt;COLOR: blue; BORDER-TOP-STYLE: none; BORDER-BOTTOM: blue 1px solid; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none;\" type=\"text\" value=\""+aa+"\" name=\"ggg"+j.ToString()+"0"+"\""+">" ;
+								string a1="<INPUT style=\"FONT-SIZE: 9pt;COLOR: blue; BORDER-TOP-STYLE: none; BORDER-BOTTOM: blue 1px solid; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none;\" type=\"text\" value=\""+(aa=="&nbsp;" ? "" : HttpUtility.HtmlEncode(aa))+"\" name=\"ggg"+j.ToString()+"0"+"\""+">" ;
 								((TableRow)DataGridPro1.theDataGrid.Items[j]).Cells[k].Text=a1;  
 							}
 							if(k==1)
 							{
 								string aa=((TableRow)DataGridPro1.theDataGrid.Items[j]).Cells[k].Text;
-								string a1="<INPUT style=\"FONT-SIZE: 9pt;COLOR: blue; BORDER-TOP-STYLE: none; BORDER-BOTTOM: blue 1px solid; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none;\" type=\"text\" value=\""+aa+"\" name=\"ggg"+j.ToString()+"1"+"\" "+"title=\"双击选择模具编号\""+">" ;
+								string a1="<INPUT style=\"FONT-SIZE: 9pt;COLOR: blue; BORDER-TOP-STYLE: none; BORDER-BOTTOM: blue 1px solid; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none;\" type=\"text\" value=\""+(aa=="&nbsp;" ? "" : HttpUtility.HtmlEncode(aa))+"\" name=\"ggg"+j.ToString()+"1"+"\" "+"title=\"双击选择模具编号\""+">" ;
 								((TableRow)DataGridPro1.theDataGrid.Items[j]).Cells[k].Text=a1;    
 								((TableRow)DataGridPro1.theDataGrid.Items[j]).Cells[k].Attributes.Add("OnDblClick","SelectDieID()");
 							}
@@ -356,7 +356,8 @@ namespace brametra.ProductData.StandardRouting
 		private bool EditCheck()
 		{
             int i=0;
-            for(int j=0; j<editendrow ;j=j+1)
+            int rows=Session["techedit_g_editendrow"]==null ? 0 : Convert.ToInt32(Session["techedit_g_editendrow"]);
+            for(int j=0; j<rows ;j=j+1)
 			{	 
 				if(Request.Form["ggg"+j.ToString()+"0"]!= null)
 				{
@@ -440,16 +441,20 @@ namespace brametra.ProductData.StandardRouting
 			SqlCommand.CommandText=sqlUpdateCmd; 
 			string gx0=GetGX();
 			SqlCommand.Parameters.Add(new SqlParameter("@RelatedProcess",gx0==null ? "" : gx0));
+			SqlTransaction tran=sqlConnection1.BeginTransaction();
+			SqlCommand.Transaction=tran;
 			try
 			{ 
 				SqlCommand.ExecuteNonQuery();} 
 			catch(Exception ee)
 			{ 
 				JSUtil.Alert(this,"更新数据库出错，请重新再试！"+ee.Message); 
+				tran.Rollback();
 				sqlConnection1.Close();
 				return;
 			} 
-			for(int ee=0;ee<editendrow;ee=ee+1)
+			int rows=Session["techedit_g_editendrow"]==null ? 0 : Convert.ToInt32(Session["techedit_g_editendrow"]);
+			for(int ee=0;ee<rows;ee=ee+1)
 			{ 
 				if(Request.Form["ggg"+ee.ToString()+"0"]==null || Request.Form["ggg"+ee.ToString()+"0"].ToString().Trim()=="")
 					continue;
@@ -469,16 +474,17 @@ namespace brametra.ProductData.StandardRouting
 					catch(Exception ee1)
 					{
 						JSUtil.Alert(this,"更新数据库出错，请重新再试！"+ee1.Message); 
+						tran.Rollback();
 						sqlConnection1.Close();
 						return;
 					}
 				} 
 			}
-			editendrow=0; 
+			tran.Commit();
+			Session["techedit_g_editendrow"]=0; 
 			sqlConnection1.Close(); 
 		}
 		#region Web 窗体设计器生成的代码
-		private static int  editendrow=0;
         protected override void OnInit(EventArgs e)
         {
             //
