@@ -82,7 +82,8 @@ namespace brametra.ProductData.StandardRouting
 				}
 
 				if(ddlField.SelectedItem.Text == "模具编号" || ddlField.SelectedItem.Text == "模具名称" 
-					|| ddlField.SelectedItem.Text == "模具规格" || ddlField.SelectedItem.Text == "模具分类")
+					|| ddlField.SelectedItem.Text == "模具规格" || ddlField.SelectedItem.Text == "模具分类"
+					|| ddlField.SelectedItem.Text == "备注")
 				{
 					szValue = szValue.Replace("'", "''");
 					if(ddlOperator.SelectedItem.Text == "包含")
@@ -105,6 +106,8 @@ namespace brametra.ProductData.StandardRouting
 					}
 					return;
 				}
+				JSUtil.Alert(this, "不支持按该字段筛选!");
+				return;
 			}
 			if(sender.ToString()=="ToolbarButton - btnChoose")
 			{
