@@ -6,6 +6,7 @@ using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
 using System.Configuration;
 using System.Data.SqlClient;
+using System.Globalization;
 
 using brametra;
 using Microsoft.Web.UI.WebControls;
@@ -96,6 +97,13 @@ namespace brametra.ProductData.StandardRouting
 
                     //处理筛选值汇总的特殊字符，如“'”
                     String_FilterItemValue = String_FilterItemValue.Replace("'", "''");
+                    decimal Decimal_FilterItemValue;
+                    if (((ddlField.SelectedItem.Text == "人工费用费率") || (ddlField.SelectedItem.Text == "制造费用费率"))
+                        && !decimal.TryParse(String_FilterItemValue, NumberStyles.Float, CultureInfo.InvariantCulture, out Decimal_FilterItemValue))
+                    {
+                        JSUtil.Alert(this, "筛选字段的值必须为数值!");
+                        return;
+                    }
                     if (ddlOperator.SelectedItem.Text == "包含")
                     {
                         String_FilterItemValue = "%" + String_FilterItemValue + "%";
