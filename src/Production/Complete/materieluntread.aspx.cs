@@ -122,7 +122,7 @@ namespace brametra.Production.Complete
 		#endregion
 		
 		/// <summary>
-		/// Returns false only when no row matches str1 as the detail-table 业务编号 and str2 as the
+		/// Returns false only when no row matches str1 as the detail-table 单据编号 and str2 as the
 		/// header 业务编号, and str1 equals the trimmed start or end field; that field is then cleared.
 		/// When no row is found and neither field matches, it still returns true.
 		/// </summary>
@@ -134,7 +134,7 @@ namespace brametra.Production.Complete
 				+"      仓储库存_业务子表 ";
 			// The detail and header tables are joined on both 业务编号 and 单据编号, since 单据编号 is matched
 			// only together with 业务编号.
-			Command.CommandText += " WHERE ( 仓储库存_业务子表.业务编号 = 仓储库存_业务主表.业务编号 ) and  ( 仓储库存_业务子表.业务编号=@str1 and ";       
+			Command.CommandText += " WHERE ( 仓储库存_业务子表.业务编号 = 仓储库存_业务主表.业务编号 ) and  ( 仓储库存_业务子表.单据编号=@str1 and ";       
 			Command.CommandText += " ( 仓储库存_业务子表.单据编号 = 仓储库存_业务主表.单据编号 )  ";
 	 		Command.CommandText += " and   ( 仓储库存_业务主表.业务编号 = @str2 ) and     ( 仓储库存_业务主表.有无订单 in ( 'R' ) ) and   "; 
 			Command.CommandText += " ( 仓储库存_业务主表.状态 in ( 'OP','CL' ) ) and ( 仓储库存_业务主表.反冲类型 = 'N' ) and "; 
@@ -146,6 +146,8 @@ namespace brametra.Production.Complete
 			SqlDataReader DataRead = Command.ExecuteReader() ;
 			if(DataRead.Read() == false) 
 			{ 
+				DataRead.Close();
+				sqlConnection1.Close();
 				if(bgProduceID.Text.Trim() == str1 )
 				{
 					bgProduceID.Text ="";
@@ -534,7 +536,7 @@ public class MyFirst
 			if ( PrefixCheck() == true )
 			{
 			 
-				return _strOddNumber;
+				return "";
 			}
 			else
 			{
