@@ -159,7 +159,7 @@ namespace brametra.Production.Complete
 					DTable.Clear();
 				}
 				DTable=sqlDB.theDataSet.Tables["仓储库存_业务子表"];
-				this.ViewState["DTable"]=DTable;
+				this.ViewState["DTables"]=DTable;
 				DataGridShow(DTable);
 		}
 
@@ -227,7 +227,8 @@ namespace brametra.Production.Complete
 				// in the same order and count; a grid with more items than table rows throws here.
 				DTable.Rows[i]["仓库代号"]=Request.Form["Name" + i.ToString() + "Row8"];
 				DTable.Rows[i]["领料量"]=Request.Form["Name" + i.ToString() + "Row9"];				
-				DTable.Rows[i]["辅助量"]=Convert.ToDouble(Request.Form["Name" + i.ToString() + "Row10"]);
+				string fzl=Request.Form["Name" + i.ToString() + "Row10"];
+				DTable.Rows[i]["辅助量"]=Convert.ToDouble(fzl==null||fzl.Trim()==""?null:fzl);
 			}
 			this.ViewState["DTables"]=DTable;
 		}
