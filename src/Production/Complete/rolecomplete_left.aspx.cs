@@ -28,7 +28,7 @@ namespace brametra.Production.Complete
 				ShowEditLock_M();
 				// This rewrites the form action so that later postbacks no longer carry
 				// strNumber=true.
-				JSUtil.ExecuteBlock(this,"window.document.ordermateriel_left.action=\"ordermateriel_left.aspx?strNumber=null\";");
+				JSUtil.ExecuteBlock(this,"window.document.forms[0].action=\"rolecomplete_left.aspx?strNumber=null\";");
 				return;
 			}
 			else
@@ -82,8 +82,8 @@ namespace brametra.Production.Complete
 				if(Request.QueryString["TJ"].Split(',')[1]=="")
 				{
 					sqlCommand1.CommandText = " SELECT DISTINCT  生产控制_工序不良.单据编号 ,  生产控制_工序不良.单据日期   " ;
-					sqlCommand1.CommandText += " FROM 生产控制_工序不良        WHERE  ( 生产控制_工序不良.单据编号 <= @ToNumber )  ORDER BY 生产控制_工序不良.单据编号         ASC  " ;	
-					sqlCommand1.Parameters.Add(new SqlParameter("@ToNumber", Request.QueryString["TJ"].Split(',')[1]));
+					sqlCommand1.CommandText += " FROM 生产控制_工序不良        WHERE  ( 生产控制_工序不良.单据编号 >= @FromNumber )  ORDER BY 生产控制_工序不良.单据编号         ASC  " ;	
+					sqlCommand1.Parameters.Add(new SqlParameter("@FromNumber", Request.QueryString["TJ"].Split(',')[0]));
 
 				}
 
