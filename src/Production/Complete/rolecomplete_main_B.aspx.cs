@@ -254,7 +254,7 @@ namespace brametra.Production.Complete
 						#endregion
 					case "delete":
 					{
-						Session.Remove("delete");
+						Session.Remove("Event");
 						//如果视图中的DataGrid绑定的view_DataGrid为空，则不需进行操作
 
 						if (ViewState["DTables"]!=null)
