@@ -31,7 +31,7 @@ namespace brametra.Production.Complete
 							return;
 						tb_btn.Text = "全部";
 						tb_btn.ImageUrl = "../../images/all.png";
-						JSUtil.SubmitForm(this , "parent.frames['frame_main'].rolecomplete_chooseOrderer_frame");
+						JSUtil.SubmitForm(this , "parent.frames['frame_main'].roleexception_chooseOrderer_frame");
 						break;
 				}
 			}
