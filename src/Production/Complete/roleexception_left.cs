@@ -77,13 +77,13 @@ namespace brametra.Production.Complete
 			SqlCommand scommand = new SqlCommand();
 			if(Request.QueryString["TJ"] != null)
 			{
-				// TJ must contain a comma, or index 1 throws. The test checks the end value while
-				// only the start is left out, so an empty end yields "<= ''" and normally no rows.
+				// TJ must contain a comma, or index 1 throws. An empty end value filters by the
+				// start value only.
 				if(Request.QueryString["TJ"].Split(',')[1] =="")
 				{
 					scommand.CommandText  = "  SELECT DISTINCT  生产控制_工序完工.单据编号 ,           生产控制_工序完工.单据日期  " ;
-					scommand.CommandText += " FROM    生产控制_工序完工      WHERE  ( 生产控制_工序完工.单据编号 <= @TJEnd )   ORDER BY  生产控制_工序完工.单据编号         ASC    ";
-					scommand.Parameters.Add(new SqlParameter("@TJEnd", Request.QueryString["TJ"].Split(',')[1]));
+					scommand.CommandText += " FROM    生产控制_工序完工      WHERE  ( 生产控制_工序完工.单据编号 >= @TJStart )   ORDER BY  生产控制_工序完工.单据编号         ASC    ";
+					scommand.Parameters.Add(new SqlParameter("@TJStart", Request.QueryString["TJ"].Split(',')[0]));
 				}
 				else
 				{
