@@ -143,14 +143,18 @@ namespace brametra.Production.Complete
                         
 						// Reloads the grid from the database after saving, so it shows the stored
 						// values.
-						DataGridPro_Init(((string[])ViewState["senderNum"])[0]); //保存完成后对数据表数据重新绑定
 						ViewState.Remove("DTables");
 						ViewState.Remove("OldTableRowNum");
+						DataGridPro_Init(((string[])ViewState["senderNum"])[0]); //保存完成后对数据表数据重新绑定
+						// After 增加, senderNum holds the order and line, not the document: that
+						// reload finds no line, and an empty table must not be edited and saved.
+						if(DTable.Rows.Count==0)
+							ViewState.Remove("DTables");
 
 						break;
 						
 					case "delete":  ////删除动作
-						Session.Remove("delete");
+						Session.Remove("Event");
 						
 						if(isAllready()==false)
 						{
@@ -198,14 +202,24 @@ namespace brametra.Production.Complete
 			{
 				SqlCommand cmd=new SqlCommand();
 				cmd.Connection=this.sqlConnection1;
+				int count;
 				sqlConnection1.Open();	
-				cmd.CommandText=" select count ( *) from 生产控制_工序完工 where 单据编号 =@Number and 主工序否 ='Y' ";
-				cmd.Parameters.Add("@Number",((string[])ViewState["senderNum"])[0].ToString());
-				SqlDataReader dr=cmd.ExecuteReader();
-				dr.Read();
+				try
+				{
+					cmd.CommandText=" select count ( *) from 生产控制_工序完工 where 单据编号 =@Number and 主工序否 ='Y' ";
+					cmd.Parameters.Add("@Number",((string[])ViewState["senderNum"])[0].ToString());
+					SqlDataReader dr=cmd.ExecuteReader();
+					dr.Read();
+					count=dr.GetInt32(0);
+					dr.Close();
+				}
+				finally
+				{
+					sqlConnection1.Close();
+				}
 
 				// A count of zero means no main operation is finished yet, so editing is allowed.
-				if(dr.GetInt32(0)<0 || dr.GetInt32(0)==0)
+				if(count<0 || count==0)
 				{
 					return true;
 				}
@@ -239,7 +253,7 @@ namespace brametra.Production.Complete
 			{
 				DTable.Rows[i]["数量"]=Request.Form["Name"+i.ToString()+"Row7"];
 				DTable.Rows[i]["工时"]=Request.Form["Name"+i.ToString()+"Row8"];
-				DTable.Rows[i]["完工否"]=Request.Form["Name"+i.ToString()+"Row6"];				
+				DTable.Rows[i]["完工否"]=Request.Form["Name"+i.ToString()+"Row6"]!=null?"Y":"N";				
 			}
 			ViewState["DTables"]=DTable;
 		}
