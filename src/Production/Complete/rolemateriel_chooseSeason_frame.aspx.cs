@@ -79,9 +79,8 @@ namespace brametra.Production.Complete
 			SqlCommand sqlCmd = new SqlCommand() ;			
 			sqlCmd.CommandText = " SELECT  基础信息_原因码表.原因码 ,           基础信息_原因码表.说明    " ;
 			sqlCmd.CommandText +=" FROM 基础信息_原因码表  " ;
-			// Filters on 生产订单号, which is not among the selected reason-code columns; the query
-			// succeeds only if that column exists in the table.
-			sqlCmd.CommandText +=  " WHERE 生产订单号 like '%' + @EventArg + '%'"  +" ORDER BY 基础信息_原因码表.原因码          ASC";
+			// Filters on the reason code column of the reason-code table.
+			sqlCmd.CommandText +=  " WHERE 基础信息_原因码表.原因码 like '%' + @EventArg + '%'"  +" ORDER BY 基础信息_原因码表.原因码          ASC";
 			// Throws if Session["EventArg"] is missing.
 			sqlCmd.Parameters.Add( new SqlParameter( "@EventArg" , Session["EventArg"].ToString() ) ) ;
 			sqlCmd.Connection = sqlconnection1 ;
