@@ -246,17 +246,15 @@ namespace brametra.Production.Complete
 						JSUtil.SubmitForm(this,"parent.frames['frame_top'].rolemateriel_top");
 
 
-					    DataGridPro_Init(((string[])ViewState["senderNum"])[0]);
-
-
 						ViewState.Remove("DTables");
 						ViewState.Remove("OldTableRowNum");
 
+					    DataGridPro_Init(((string[])ViewState["senderNum"])[0]);
+
 						break;
 					case "delete":
-						// The key removed here is "delete", not "Event", so the Event entry stays
-						// in Session.
-						Session.Remove("delete");
+						// The Event entry is removed first, so the delete command runs once.
+						Session.Remove("Event");
 						// frame_main_T receives the current lines as DTable_old so it can delete
 						// them.
 						Session["DTable_old"] = (System.Data.DataTable)this.ViewState["DTables"];
@@ -319,7 +317,7 @@ namespace brametra.Production.Complete
 					DTable.Rows[i]["仓库代号"] = Request.Form["Name"+i.ToString()+"Row3"];
 				
 					DTable.Rows[i]["领料量"] = Request.Form["Name"+i.ToString()+"Row7"];
-					DTable.Rows[i]["辅助量"] = Convert.ToDouble(Request.Form["Name"+i.ToString()+"Row8"]);
+					DTable.Rows[i]["辅助量"] = string.IsNullOrEmpty(Request.Form["Name"+i.ToString()+"Row8"]) ? (object)DBNull.Value : Convert.ToDouble(Request.Form["Name"+i.ToString()+"Row8"]);
 										
 				}
 				ViewState["DTables"] = DTable;
@@ -414,7 +412,7 @@ namespace brametra.Production.Complete
 				
 				if("Name"+i.ToString()+"Row8"==str1)
 				{
-					DTable.Rows[i]["辅助量"]=str2;
+					DTable.Rows[i]["辅助量"]=string.IsNullOrEmpty(str2) ? (object)DBNull.Value : str2;
 					DataGridShow(DTable);
 					edit_DataGrid(DTable);
 				}
@@ -457,6 +455,9 @@ namespace brametra.Production.Complete
 						if(!sqlDataReader1.Read())
 						{
 							JSUtil.Alert(this,"There aren't nothing in 物料档案_数量档案");
+							sqlDataReader1.Close();
+							sqlConnection1.Close();
+							return;
 						}
 						
 						DTable.Rows[i]["物料编号"]=Shit[0];
@@ -499,6 +500,7 @@ namespace brametra.Production.Complete
 	
 						DataGridShow(DTable);	
 						edit_DataGrid(DTable);
+						sqlConnection1.Close();
 						return;
 					}
 				}// end for
@@ -581,12 +583,12 @@ namespace brametra.Production.Complete
 			}
 
 			DTable.Rows.Add(DTable.NewRow());
-			// Cells are set by position, not by name, so these indexes depend on the column order
-			// of the query that loaded the table.
-			DTable.Rows[i][1]="";
-			DTable.Rows[i][3] = "";
-			DTable.Rows[i][7] = 0;
-			DTable.Rows[i][8] = 0;
+			// Cells are set by column name, so they do not depend on the column order of the
+			// query that loaded the table.
+			DTable.Rows[i]["物料编号"]="";
+			DTable.Rows[i]["仓库代号"] = "";
+			DTable.Rows[i]["领料量"] = 0;
+			DTable.Rows[i]["辅助量"] = 0;
 
 
 			DataGridShow(DTable);
