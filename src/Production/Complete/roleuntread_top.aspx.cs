@@ -52,9 +52,9 @@ namespace brametra.Production.Complete
 						ViewState.Remove("btn_Event");
 						break;
 					case "Add_Event":
-						// This removes the "Add_Event" key, not "Event", so the "Event" value
-						// stays in the session.
-						Session.Remove("Add_Event");
+						// Removed after use so the add marker is set only once per request from
+						// another frame.
+						Session.Remove("Event");
 						ViewState.Add("Add_Event","bg_add");
 						break;
 				}
