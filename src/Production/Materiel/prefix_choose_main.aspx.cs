@@ -130,7 +130,7 @@ namespace brametra.Production.Materiel
 			{
 				return ;
 			}
-			DataTable theSearchTable=(DataTable)ViewState["tblShowBom"];
+			DataTable theSearchTable=((DataTable)ViewState["tblShowBom"]).Copy();
 			string SearchValue=null;
 			bool bTrue=false;
 
