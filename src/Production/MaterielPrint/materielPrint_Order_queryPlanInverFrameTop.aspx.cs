@@ -58,7 +58,7 @@ namespace brametra.Production.MaterielPrint
 		/// </summary>
 		private void EventDealWith() 
  {
-	 if(Session["thingNumber"]!=null){
+	 if(Session["thingNumber"]!=null&&this.ViewState["KindCommon"]!=null){
 		 switch(this.ViewState["KindCommon"].ToString())
 		 {
 			 case "起始单号":
