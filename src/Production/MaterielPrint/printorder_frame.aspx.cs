@@ -285,8 +285,8 @@ namespace brametra.Production.MaterielPrint
 
 
 			PrintInfo.Add(parameterDiscreteValue0);
-			// One PrintInfo collection is reused, so each later parameter is applied with all
-			// values added before it still in the collection.
+			// PrintInfo is replaced before each later parameter, so each is applied with its own
+			// value only.
 			source.DataDefinition.ParameterFields["打印者"].ApplyCurrentValues(PrintInfo);
 
 			ParameterDiscreteValue parameterDiscreteValue = new ParameterDiscreteValue();
@@ -303,6 +303,7 @@ namespace brametra.Production.MaterielPrint
 			}
 
 
+			PrintInfo = new ParameterValues();
 			PrintInfo.Add(parameterDiscreteValue);
 			source.DataDefinition.ParameterFields["打印范围"].ApplyCurrentValues(PrintInfo);
 
@@ -318,16 +319,19 @@ namespace brametra.Production.MaterielPrint
 				// Columns: 0 material, 1 name, 2 unit price, 3 standard qty, 4 standard cost, 5
 				// actual qty, 6 actual cost, 7 variance.
 				parameterDiscreteValue2.Value = sum(4);
+				PrintInfo = new ParameterValues();
 				PrintInfo.Add(parameterDiscreteValue2);
 				source.DataDefinition.ParameterFields["标准成本总计"].ApplyCurrentValues(PrintInfo);
 
 				ParameterDiscreteValue parameterDiscreteValue3 = new ParameterDiscreteValue();
 				parameterDiscreteValue3.Value = sum(6);
+				PrintInfo = new ParameterValues();
 				PrintInfo.Add(parameterDiscreteValue3);
 				source.DataDefinition.ParameterFields["实际成本总计"].ApplyCurrentValues(PrintInfo);
 
 				ParameterDiscreteValue parameterDiscreteValue4 = new ParameterDiscreteValue();
 				parameterDiscreteValue4.Value = sum(7);
+				PrintInfo = new ParameterValues();
 				PrintInfo.Add(parameterDiscreteValue4);
 				source.DataDefinition.ParameterFields["差异成本总计"].ApplyCurrentValues(PrintInfo);
 			}
@@ -336,18 +340,27 @@ namespace brametra.Production.MaterielPrint
 		}
 
 		/// <summary>
-		/// Adds column k of theDTable as integers; an empty table gives 0. Each cell must hold
-		/// integer text.
+		/// Adds column k of theDTable; an empty table gives 0.
 		/// </summary>
-		private int sum(int k)
+		private decimal sum(int k)
 		{
-			int sum=0;			
+			decimal sum=0;			
 			for(int i=0;i<this.theDTable.Rows.Count;i++)
 			{
-				sum = sum + int.Parse(this.theDTable.Rows[i][k].ToString());
+				sum = sum + CellDecimal(this.theDTable.Rows[i][k]);
 			}
 
 			return sum;
+		}
+
+		/// <summary>
+		/// Reads a cell as a decimal; null, DBNull and empty text give 0.
+		/// </summary>
+		private static decimal CellDecimal(object value)
+		{
+			if(value == null || value == DBNull.Value || value.ToString().Trim() == "")
+				return 0;
+			return Convert.ToDecimal(value);
 		}
 
 		private void ShowAll()
@@ -357,12 +370,13 @@ namespace brametra.Production.MaterielPrint
 			findSQL  = "Select Distinct 生产控制_限额领料.子项编号 as 领用物料编号 ,";
 			findSQL += " 物料名称=(select  物料档案_基本档案.物料名称 from 物料档案_基本档案  where  生产控制_限额领料.子项编号 = 物料档案_基本档案.物料编号),";
 			// Price and cost columns start at 0 and are filled per row by DataGridPro_TOtable.
-			findSQL += "单价=0,";
+			findSQL += "单价=0.0,";
 			findSQL += "生产控制_限额领料.应领数量 as 标准用量 ,";
-			findSQL += "标准成本=0,";
+			findSQL += "标准成本=0.0,";
 			findSQL += "生产控制_限额领料.已领数量 as 实际用量 , ";
-			findSQL += "实际成本=0,";
-			findSQL += "差异成本=0";
+			findSQL += "实际成本=0.0,";
+			findSQL += "差异成本=0.0,";
+			findSQL += "生产控制_限额领料.生产订单号 as 领料订单号 ,生产控制_限额领料.生产订单行号 as 领料行号";
 			findSQL += "  FROM 物料档案_基本档案 inv10100_a , ";
 			findSQL += "生产控制_已审订单 ,           生产控制_限额领料 ,";
 			findSQL += "物料档案_基本档案 inv10100_b,物料档案_成本档案 ";
@@ -424,19 +438,19 @@ namespace brametra.Production.MaterielPrint
 					// first matching row is read.
 					if(this.theDTable1.Rows[0][1].ToString() == "P")
 					{
-						this.theDTable.Rows[i][2] = this.theDTable1.Rows[0][2];
+						this.theDTable.Rows[i][2] = CellDecimal(this.theDTable1.Rows[0][2]);
 					}
 					else
 					{
-						this.theDTable.Rows[i][2] = this.theDTable1.Rows[0][0];
+						this.theDTable.Rows[i][2] = CellDecimal(this.theDTable1.Rows[0][0]);
 					}
 				
 					// Standard cost = standard qty × price, actual cost = actual qty × price,
 					// variance = standard − actual. Example: qty 10 and 12 at price 3 give 30, 36
 					// and −6.
-					this.theDTable.Rows[i][4] = (int.Parse(this.theDTable.Rows[i][3].ToString()) * int.Parse(this.theDTable.Rows[i][2].ToString())).ToString();
-					this.theDTable.Rows[i][6] = (int.Parse(this.theDTable.Rows[i][5].ToString()) * int.Parse(this.theDTable.Rows[i][2].ToString())).ToString();
-					this.theDTable.Rows[i][7] = (int.Parse(this.theDTable.Rows[i][4].ToString()) - int.Parse(this.theDTable.Rows[i][6].ToString())).ToString();
+					this.theDTable.Rows[i][4] = (CellDecimal(this.theDTable.Rows[i][3]) * CellDecimal(this.theDTable.Rows[i][2])).ToString();
+					this.theDTable.Rows[i][6] = (CellDecimal(this.theDTable.Rows[i][5]) * CellDecimal(this.theDTable.Rows[i][2])).ToString();
+					this.theDTable.Rows[i][7] = (CellDecimal(this.theDTable.Rows[i][4]) - CellDecimal(this.theDTable.Rows[i][6])).ToString();
 				}	
 						
 			}
