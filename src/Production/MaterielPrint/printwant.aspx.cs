@@ -95,7 +95,7 @@ namespace brametra.Production.MaterielPrint
             // The dialog leaves [order, line] in Session["thingNumber"]. ViewState["KindCommon"]
             // is set when the dialog opens and records which end asked for it. Both are cleared
             // once the value is consumed.
-            if (Session["thingNumber"] != null)
+            if (Session["thingNumber"] != null && ViewState["KindCommon"] != null)
             {
                 switch (ViewState["KindCommon"].ToString())
                 {
@@ -264,7 +264,7 @@ namespace brametra.Production.MaterielPrint
             selectionformula_string += string.Format(" ( {0} = '{1}' ) AND  ", "{生产控制_已审订单.生产订单号}", EscapeFormula(txtStartProductID.Text.Trim()));
             selectionformula_string += string.Format(" ({0} = '{1}' OR  ", "{生产控制_已审订单.类型}", "C");
             selectionformula_string += string.Format(" {0} = '{1}') AND  ", "{生产控制_已审订单.类型}", "M");
-            selectionformula_string += string.Format("{0} <> {1}  ", "{ 生产控制_已审订单.状态}", 0);
+            selectionformula_string += string.Format("{0} <> {1}  ", "{生产控制_已审订单.状态}", 0);
             rpt.DataDefinition.RecordSelectionFormula = selectionformula_string;
             rpt = SetParameters(rpt);
             //	保存参数
@@ -314,10 +314,11 @@ namespace brametra.Production.MaterielPrint
                     break;
 
             }
-            // The same ParameterValues collection already holds the user value when the range is
-            // added, so the range parameter receives both values.
-            pvC.Add(CurRangeC);
-            source.DataDefinition.ParameterFields["打印范围"].ApplyCurrentValues(pvC);
+            // The range goes into its own ParameterValues collection, so the range parameter
+            // receives only the range value.
+            CrystalDecisions.Shared.ParameterValues pvR = new CrystalDecisions.Shared.ParameterValues();
+            pvR.Add(CurRangeC);
+            source.DataDefinition.ParameterFields["打印范围"].ApplyCurrentValues(pvR);
             return source;
         }
 
