@@ -71,13 +71,12 @@ namespace brametra.Production.MaterielPrint {
 						sqlCommand1.CommandText+= ","+strs[i];
 					}
 				}
-				// Only the match on strs[0] is inside the AND chain; the per-column ORs appended
-				// below are joined at top level, so those rows skip the type and status filters.
-				sqlCommand1.CommandText +="  from 生产控制_已审订单 where " +strs[0]+" like '%' + @EventArg + '%'";
+				// The match on strs[0] and the per-column ORs appended below are grouped in
+				// parentheses, so the type and status filters apply to all of them.
+				sqlCommand1.CommandText +="  from 生产控制_已审订单 where ( " +strs[0]+" like '%' + @EventArg + '%'";
 				// Session["EventArg"] must be set before a search is raised; ToString on a missing
 				// value throws.
 				sqlCommand1.Parameters.Add(new System.Data.SqlClient.SqlParameter("@EventArg", Session["EventArg"].ToString()));
-				sqlCommand1.CommandText +=" and ( 生产控制_已审订单.生产订单号 >= rtrim(ltrim('')) + '%' or          ( 生产控制_已审订单.生产订单号 like rtrim(ltrim('')) + '%') ) and          (生产控制_已审订单.类型 = 'P'or ( 生产控制_已审订单.类型 = 'M') or ( 生产控制_已审订单.类型 = 'W') or          ( 生产控制_已审订单.类型 = 'C') ) and          ( 生产控制_已审订单.状态 <> '0' )  ";
 				
 				if (Session["txtproductionSeq"]!= null && Session["txtproductionSeq"].ToString() == "txtproductionSeq")
 				{
@@ -86,6 +85,7 @@ namespace brametra.Production.MaterielPrint {
 						sqlCommand1.CommandText+= "  or "+strs[i]+" like '%' + @EventArg + '%'";
 					}
 				}
+				sqlCommand1.CommandText +=" ) and ( 生产控制_已审订单.生产订单号 >= rtrim(ltrim('')) + '%' or          ( 生产控制_已审订单.生产订单号 like rtrim(ltrim('')) + '%') ) and          (生产控制_已审订单.类型 = 'P'or ( 生产控制_已审订单.类型 = 'M') or ( 生产控制_已审订单.类型 = 'W') or          ( 生产控制_已审订单.类型 = 'C') ) and          ( 生产控制_已审订单.状态 <> '0' )  ";
 				// The reader is bound while the connection is open; an exception before Close
 				// leaves the connection open.
 				sqlConnection1.Open();
