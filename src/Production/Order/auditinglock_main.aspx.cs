@@ -228,6 +228,8 @@ namespace brametra.Production.Order
 					cmd.CommandText=cmd.CommandText+"  SELECT  "+sz_sccpmc1;
 					
 					cmd.CommandText=cmd.CommandText+"  FROM 生产控制_锁定母件  WHERE 生产订单号=@orderNo AND 行号=@lineNo";
+					SqlTransaction tran=sqlConnection1.BeginTransaction();
+					cmd.Transaction=tran;
 					
 					try
 					{
@@ -236,6 +238,7 @@ namespace brametra.Production.Order
 					catch (Exception ex)
 					{
 						JSUtil.Alert(this,"更新数据库出错，请重新再试！"+ex.Message);
+						tran.Rollback();
 						sqlConnection1.Close();
 						return;
 					}
@@ -247,6 +250,7 @@ namespace brametra.Production.Order
 					catch(Exception ex)
 					{
 						JSUtil.Alert(this,"删除(生产控制_锁定母件)数据库出错，请重新再试！"+ex.Message);
+						tran.Rollback();
 						sqlConnection1.Close();
 						return;
 					}
@@ -258,6 +262,7 @@ namespace brametra.Production.Order
 					catch(Exception ex)
 					{
 						JSUtil.Alert(this,"删除(生产控制_锁定子件)数据库出错，请重新再试！"+ex.Message);
+						tran.Rollback();
 						sqlConnection1.Close();
 						return;
 					}
@@ -269,9 +274,11 @@ namespace brametra.Production.Order
 					catch(Exception ex)
 					{
 						JSUtil.Alert(this,"更新（计划管理_供需展开）数据库出错，请重新再试！"+ex.Message);
+						tran.Rollback();
 						sqlConnection1.Close();
 						return;
 					}
+					tran.Commit();
 				}
 
 			}
