@@ -81,7 +81,7 @@ namespace brametra.Production.Order
 			{
 				return;
 			}
-			DataTable myDT=(DataTable)this.ViewState["tblShowBom"];
+			DataTable myDT=((DataTable)this.ViewState["tblShowBom"]).Copy();
 			string szTmp=null;
 			bool bFlag=false;
 			
