@@ -140,6 +140,9 @@ namespace brametra.Production.Order
 				}
 			}
 
+			reader.Close();
+			sqlConnection2.Close();
+
 			return(must);
 		}
 
@@ -164,6 +167,9 @@ namespace brametra.Production.Order
 			{
 				strName=reader[0].ToString();		//编号是第一列（字段）
 			}
+
+			reader.Close();
+			sqlConnection1.Close();
 
 			return(strName);
 		}		
@@ -329,7 +335,7 @@ namespace brametra.Production.Order
 					System.Data.DataTable tbl=(DataTable)Session["tblItem"];	//已保存的选项
 					// Only the option numbers before each first comma are kept, joined with
 					// commas, e.g. rows "A1 , X" and "B2" give "A1,B2".
-					string[] ss=tbl.Rows[0][2].ToString().Split(',');	
+					string[] ss=tbl.Rows.Count==0 ? new string[]{""} : tbl.Rows[0][2].ToString().Split(',');	
 					str=ss[0];
 					for(int i=1;i<tbl.Rows.Count;i++)
 					{
@@ -362,7 +368,7 @@ namespace brametra.Production.Order
 						}
 					}
 					//从数据表中删除所有必要关系中的选项，
-					string must=NeedMust(Session["Delete"].ToString());
+					string must=NeedMust(Session["Delete"].ToString().Split(',')[0].Trim());
 					if(must!=null)
 					{
 						string[] ss=must.Split(',');		//为实现二机选项与特征中间加一个空格
