@@ -631,6 +631,7 @@ namespace brametra.Production.Order
 					}
 					case "ShowByExitAddRow":
 					{
+						ViewState.Remove("strAddRowEdit");
 						GetDataByQuoteID(ViewState["strRemarkQuoteID"].ToString());
 						Session.Remove("Event");
 						break;
@@ -742,16 +743,19 @@ namespace brametra.Production.Order
 			sqlConnection1.Close();
 			sqlConnection1.Open();
 
+			System.Data.SqlClient.SqlTransaction tran = sqlConnection1.BeginTransaction();
+			cmdData.Transaction = tran;
+
 			cmdData.CommandText = "delete  基础信息_单据备注   where  单据种类='QUO'  and  组群码='******'  and   单据号=@BillID  ";
 			cmdData.Parameters.Add(new SqlParameter("@BillID", strBillID));
 
 			try
 			{
 				cmdData.ExecuteNonQuery();
-				DBUtil.WriteLog(Session["uid"].ToString(), Request.UserHostAddress, 285, null, "备注资料删除成功！");
 			}
 			catch(Exception e)
 			{
+				tran.Rollback();
 				JSUtil.Alert(this , ("备注资料删除出错！" + e.Message) ); 
 
 				sqlConnection1.Close();
@@ -838,6 +842,7 @@ namespace brametra.Production.Order
 					catch(Exception e)
 					{
 						JSUtil.Alert(this , ("更新数据库出错，请重新再试！" + e.Message) ); 
+						tran.Rollback();
 						sqlConnection1.Close();
 						return -1;
 					}
@@ -845,6 +850,9 @@ namespace brametra.Production.Order
 					ll++;
 				}
 			}
+
+			tran.Commit();
+			DBUtil.WriteLog(Session["uid"].ToString(), Request.UserHostAddress, 285, null, "备注资料删除成功！");
 
 			sqlConnection1.Close();
 
@@ -881,6 +889,11 @@ namespace brametra.Production.Order
 				}
 			}
 
+			if(iSelection == -1)
+			{
+				return;
+			}
+
 			for(int i = 0 ;i < DataGridPro1.theDataGrid.Columns.Count; i++)
 			{
 				if(DataGridPro1.theDataGrid.Columns[i].HeaderText.ToString() == "行序" )
@@ -888,7 +901,7 @@ namespace brametra.Production.Order
 					DataGridPro1.theDataGrid.Items[iSelection].Cells[i].Text =
 						string.Format("<INPUT  style=\" BORDER-RIGHT: white 0pt solid; BORDER-TOP: white 0pt solid; BORDER-LEFT: white 0pt solid; BORDER-BOTTOM: white 0pt solid;  FONT-SIZE: 9pt ; WIDTH: 63px;\" type=\"text\"  name=\"text{0}\"   value=\"{1}\">"
                         ,i.ToString()
-						,DataGridPro1.theDataGrid.Items[iSelection].Cells[i].Text.ToString()
+						,HttpUtility.HtmlEncode(HttpUtility.HtmlDecode(DataGridPro1.theDataGrid.Items[iSelection].Cells[i].Text.ToString()))
 						);
 				}
 				else if(DataGridPro1.theDataGrid.Columns[i].HeaderText.ToString() == "标题")
@@ -896,7 +909,7 @@ namespace brametra.Production.Order
 					DataGridPro1.theDataGrid.Items[iSelection].Cells[i].Text =
 						string.Format("<INPUT  style=\" BORDER-RIGHT: white 0pt solid; BORDER-TOP: white 0pt solid; BORDER-LEFT: white 0pt solid; BORDER-BOTTOM: white 0pt solid;  FONT-SIZE: 9pt ; WIDTH: 146px;\" type=\"text\"  name=\"text{0}\"   value=\"{1}\">"
                         ,i.ToString()
-						,DataGridPro1.theDataGrid.Items[iSelection].Cells[i].Text.ToString()
+						,HttpUtility.HtmlEncode(HttpUtility.HtmlDecode(DataGridPro1.theDataGrid.Items[iSelection].Cells[i].Text.ToString()))
 						);
 				}
 				else if(DataGridPro1.theDataGrid.Columns[i].HeaderText.ToString() == "备注")
@@ -904,7 +917,7 @@ namespace brametra.Production.Order
 					DataGridPro1.theDataGrid.Items[iSelection].Cells[i].Text =
 						string.Format("<INPUT  style=\" BORDER-RIGHT: white 0pt solid; BORDER-TOP: white 0pt solid; BORDER-LEFT: white 0pt solid; BORDER-BOTTOM: white 0pt solid;  FONT-SIZE: 9pt ; WIDTH: 290px;\" type=\"text\"  name=\"text{0}\"   value=\"{1}\">"
                         ,i.ToString()
-						,DataGridPro1.theDataGrid.Items[iSelection].Cells[i].Text.ToString()
+						,HttpUtility.HtmlEncode(HttpUtility.HtmlDecode(DataGridPro1.theDataGrid.Items[iSelection].Cells[i].Text.ToString()))
 						);
 				}
 			}
