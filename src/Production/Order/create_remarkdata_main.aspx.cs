@@ -31,7 +31,8 @@ namespace brametra.Production.Order
 			//读取表格数据 
 			sqlConnection1.Close();
 			sqlConnection1.Open();
-			sqlCQuery.CommandText = string.Format("SELECT   行号 AS 行序, 标题, 备注  FROM   基础信息_备注子表  WHERE   组群码={0}",strGroupCode);
+			sqlCQuery.CommandText = "SELECT   行号 AS 行序, 标题, 备注  FROM   基础信息_备注子表  WHERE   组群码=@GroupCode";
+			sqlCQuery.Parameters.Add(new SqlParameter("@GroupCode",(object)strGroupCode));
 				
 			sqlDAQuery.Fill(dsTemp);
 				
@@ -120,7 +121,7 @@ namespace brametra.Production.Order
 				for(int i=0;i<dt.Rows.Count;i++)
 				{
 					idIndex=idIndex+1;
-					dt.Rows[i][0]=idIndex;
+					dt.Rows[i]["行号"]=idIndex;
 				}
 			}
 			DataGridPro1.DataSource = dt;
