@@ -276,10 +276,37 @@ namespace brametra.Production.Order
 				SDMJsql+=",原因码=@reason";
 
 			//计算含税价及金额
+			try
+			{
+				if(this.txtprice.Text.Trim()!="")
+					decimal.Parse(this.txtprice.Text.Trim());
+				if(this.txtqty.Text.Trim()!="")
+					decimal.Parse(this.txtqty.Text.Trim());
+			}
+			catch(FormatException)
+			{
+				JSUtil.Alert(this,"单价或数量格式错误！");
+				return;
+			}
+			if(this.ViewState["COUNT_TAX"]==null && this.txtqty.Text.Trim()!="")
+			{
+				bool bQtyOk=true;
+				int iQty=0;
+				try
+				{
+					iQty=int.Parse(this.txtqty.Text.Trim());
+				}
+				catch(FormatException)
+				{
+					bQtyOk=false;
+				}
+				if(bQtyOk)
+					JSCount(iQty);
+			}
 			if(this.txtprice.Text.Trim()!="")
 			{
-				// COUNT_TAX exists only when the quantity box was blurred during this edit and the
-				// stored price was not blank, as set in JSCount. Without it, tax is taken as zero.
+				// COUNT_TAX is set in JSCount, on leaving the quantity box or at save above, when
+				// the stored price was not blank. Without it, tax is taken as zero.
 				if(this.ViewState["COUNT_TAX"]!=null)
 				{
 					string[] strCOUNT_TAX_array;
@@ -288,15 +315,15 @@ namespace brametra.Production.Order
 					// with tax, 8 review number, 9 review line. Index 2 is a percentage, such as
 					// 17.
 					strCOUNT_TAX_array=((string)this.ViewState["COUNT_TAX"]).Split(',');
-					if(strCOUNT_TAX_array[2] !="0")
+					if(strCOUNT_TAX_array[2] !="0" && strCOUNT_TAX_array[2] !="")
 					{
 
 						if(this.txtqty.Text.Trim() !="")
 						{
-							SDMJsql+=",含税单价='"+System.Convert.ToString(float.Parse(this.txtprice.Text.Trim())*(float.Parse(((string)this.ViewState["COUNT_TAX"]).Split(',')[2])/100+1))+"'";
-							SDMJsql+=",金额合计='"+System.Convert.ToString(float.Parse(this.txtprice.Text.Trim())*(float.Parse(this.txtqty.Text.Trim())))+"'";
-							SDMJsql+=",价税合计='"+System.Convert.ToString(float.Parse(this.txtprice.Text.Trim())*(float.Parse(((string)this.ViewState["COUNT_TAX"]).Split(',')[2])/100+1)*(float.Parse(this.txtqty.Text.Trim())))+"'";
-							SDMJsql+=",税额='"+System.Convert.ToString((float.Parse(((string)this.ViewState["COUNT_TAX"]).Split(',')[2])/100)*(float.Parse(this.txtprice.Text.Trim())*(float.Parse(this.txtqty.Text.Trim()))))+"'";
+							SDMJsql+=",含税单价='"+System.Convert.ToString(decimal.Parse(this.txtprice.Text.Trim())*(decimal.Parse(((string)this.ViewState["COUNT_TAX"]).Split(',')[2])/100+1))+"'";
+							SDMJsql+=",金额合计='"+System.Convert.ToString(decimal.Parse(this.txtprice.Text.Trim())*(decimal.Parse(this.txtqty.Text.Trim())))+"'";
+							SDMJsql+=",价税合计='"+System.Convert.ToString(decimal.Parse(this.txtprice.Text.Trim())*(decimal.Parse(((string)this.ViewState["COUNT_TAX"]).Split(',')[2])/100+1)*(decimal.Parse(this.txtqty.Text.Trim())))+"'";
+							SDMJsql+=",税额='"+System.Convert.ToString((decimal.Parse(((string)this.ViewState["COUNT_TAX"]).Split(',')[2])/100)*(decimal.Parse(this.txtprice.Text.Trim())*(decimal.Parse(this.txtqty.Text.Trim()))))+"'";
 						}
 						else
 						{
@@ -306,21 +333,21 @@ namespace brametra.Production.Order
 							SDMJsql+=",价税合计='0'";
 							SDMJsql+=",税额='0'";
 
-							SDMJsql+=",含税单价='"+System.Convert.ToString(float.Parse(this.txtprice.Text.Trim())*(float.Parse(((string)this.ViewState["COUNT_TAX"]).Split(',')[2])/100+1))+"'";
+							SDMJsql+=",含税单价='"+System.Convert.ToString(decimal.Parse(this.txtprice.Text.Trim())*(decimal.Parse(((string)this.ViewState["COUNT_TAX"]).Split(',')[2])/100+1))+"'";
 						}
 					}
 					else
 					{
 						if(this.txtqty.Text.Trim() !="")
 						{
-							SDMJsql+=",含税单价='"+System.Convert.ToString(float.Parse(this.txtprice.Text.Trim()))+"'";
+							SDMJsql+=",含税单价='"+System.Convert.ToString(decimal.Parse(this.txtprice.Text.Trim()))+"'";
 							SDMJsql+=",税额='0'";
-							SDMJsql+=",金额合计='"+System.Convert.ToString(float.Parse(this.txtprice.Text.Trim())*(float.Parse(this.txtqty.Text.Trim())))+"'";
-							SDMJsql+=",价税合计='"+System.Convert.ToString(float.Parse(this.txtprice.Text.Trim())*(float.Parse(this.txtqty.Text.Trim())))+"'";
+							SDMJsql+=",金额合计='"+System.Convert.ToString(decimal.Parse(this.txtprice.Text.Trim())*(decimal.Parse(this.txtqty.Text.Trim())))+"'";
+							SDMJsql+=",价税合计='"+System.Convert.ToString(decimal.Parse(this.txtprice.Text.Trim())*(decimal.Parse(this.txtqty.Text.Trim())))+"'";
 						}
 						else
 						{
-							SDMJsql+=",含税单价='"+System.Convert.ToString(float.Parse(this.txtprice.Text.Trim()))+"'";
+							SDMJsql+=",含税单价='"+System.Convert.ToString(decimal.Parse(this.txtprice.Text.Trim()))+"'";
 							SDMJsql+=",税额='0'";
 							SDMJsql+=",金额合计='0'";
 							SDMJsql+=",价税合计='0'";
@@ -331,14 +358,14 @@ namespace brametra.Production.Order
 				{
 					if(this.txtqty.Text.Trim() !="")
 					{
-						SDMJsql+=",含税单价='"+System.Convert.ToString(float.Parse(this.txtprice.Text.Trim()))+"'";
+						SDMJsql+=",含税单价='"+System.Convert.ToString(decimal.Parse(this.txtprice.Text.Trim()))+"'";
 						SDMJsql+=",税额='0'";
-						SDMJsql+=",金额合计='"+System.Convert.ToString(float.Parse(this.txtprice.Text.Trim())*(float.Parse(this.txtqty.Text.Trim())))+"'";
-						SDMJsql+=",价税合计='"+System.Convert.ToString(float.Parse(this.txtprice.Text.Trim())*(float.Parse(this.txtqty.Text.Trim())))+"'";
+						SDMJsql+=",金额合计='"+System.Convert.ToString(decimal.Parse(this.txtprice.Text.Trim())*(decimal.Parse(this.txtqty.Text.Trim())))+"'";
+						SDMJsql+=",价税合计='"+System.Convert.ToString(decimal.Parse(this.txtprice.Text.Trim())*(decimal.Parse(this.txtqty.Text.Trim())))+"'";
 					}
 					else
 					{
-						SDMJsql+=",含税单价='"+System.Convert.ToString(float.Parse(this.txtprice.Text.Trim()))+"'";
+						SDMJsql+=",含税单价='"+System.Convert.ToString(decimal.Parse(this.txtprice.Text.Trim()))+"'";
 						SDMJsql+=",税额='0'";
 						SDMJsql+=",金额合计='0'";
 						SDMJsql+=",价税合计='0'";
@@ -407,11 +434,11 @@ namespace brametra.Production.Order
 					// New plan change qty = (old production qty - new qty) + old plan change qty.
 					// Example: old 100, new 80, plan 20 gives 40, so the freed quantity goes back
 					// to the plan.
-					DBCommand.CommandText="UPDATE 计划管理_供需主表 SET 修改计划量='"+Convert.ToString((int.Parse((((string)this.ViewState["COUNT_TAX"]).Split(',')[1]))-int.Parse(this.txtqty.Text.Trim()))+int.Parse(((string)this.ViewState["COUNT_TAX"]).Split(',')[0]))+"' WHERE 计划管理_供需主表.预测单号=@saleno AND 计划管理_供需主表.预测行号=@saleseq AND 计划管理_供需主表.审核单号=@checkno AND 计划管理_供需主表.审核行号=@checkseq AND 计划管理_供需主表.物料编号=@part";
+					DBCommand.CommandText="UPDATE 计划管理_供需主表 SET 修改计划量='"+Convert.ToString((decimal.Parse((((string)this.ViewState["COUNT_TAX"]).Split(',')[1]))-decimal.Parse(this.txtqty.Text.Trim()))+decimal.Parse(((string)this.ViewState["COUNT_TAX"]).Split(',')[0]))+"' WHERE 计划管理_供需主表.预测单号=@saleno AND 计划管理_供需主表.预测行号=@saleseq AND 计划管理_供需主表.审核单号=@checkno AND 计划管理_供需主表.审核行号=@checkseq AND 计划管理_供需主表.物料编号=@part";
 					DBCommand.Parameters.Add(new SqlParameter("@saleno",this.txtSaleno.Text.Trim()));
 					DBCommand.Parameters.Add(new SqlParameter("@saleseq",this.txtSaleseq.Text.Trim()));
 					// The review number and line come from COUNT_TAX, so they reflect the row as
-					// read when the quantity was blurred.
+					// read when the snapshot was taken.
 					DBCommand.Parameters.Add(new SqlParameter("@checkno",((string)this.ViewState["COUNT_TAX"]).Split(',')[8]));
 					DBCommand.Parameters.Add(new SqlParameter("@checkseq",((string)this.ViewState["COUNT_TAX"]).Split(',')[9]));
 					DBCommand.Parameters.Add(new SqlParameter("@part",this.txtpart.Text.Trim()));
@@ -726,8 +753,18 @@ namespace brametra.Production.Order
 
 			if(this.txtqty.Text != "" && Blur=="txtqty")
 			{
-				// The quantity must be a whole number here, or int.Parse throws.
-				JSCount(int.Parse(this.txtqty.Text.Trim()));
+				// The quantity must be a whole number here, or it is not counted.
+				int iQty;
+				try
+				{
+					iQty=int.Parse(this.txtqty.Text.Trim());
+				}
+				catch(FormatException)
+				{
+					JSUtil.Alert(this,"数量必须为整数！");
+					return;
+				}
+				JSCount(iQty);
 				return;
 			}
 		}
@@ -751,7 +788,7 @@ namespace brametra.Production.Order
 			DBReader=DBCommand.ExecuteReader();
 			if(DBReader.Read())
 			{
-				if((int.Parse(DBReader[0].ToString().Trim())+int.Parse(DBReader[1].ToString().Trim()))<iCount)
+				if((decimal.Parse(DBReader[0].ToString().Trim())+decimal.Parse(DBReader[1].ToString().Trim()))<iCount)
 				{
 					JSUtil.Alert(this,"制造数量超过计划量！");
 				}
