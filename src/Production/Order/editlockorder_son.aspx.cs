@@ -42,7 +42,8 @@ namespace brametra.Production.Order
 				{
 					if(b==8||b==9)//日期
 					{
-						(this.DataGridPro1.theDataGrid.Items[a]).Cells[b].Text = DateTime.Parse((this.DataGridPro1.theDataGrid.Items[a]).Cells[b].Text.Trim()).ToShortDateString();
+						if((this.DataGridPro1.theDataGrid.Items[a]).Cells[b].Text.Trim() != "" && (this.DataGridPro1.theDataGrid.Items[a]).Cells[b].Text.Trim() != "&nbsp;")
+							(this.DataGridPro1.theDataGrid.Items[a]).Cells[b].Text = DateTime.Parse((this.DataGridPro1.theDataGrid.Items[a]).Cells[b].Text.Trim()).ToShortDateString();
 					}
 				}
 			}
