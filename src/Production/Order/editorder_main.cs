@@ -411,6 +411,10 @@ namespace brametra.Production.Order
 						}
 						JSUtil.Alert(this,"数据库出错"+e.Message); 
 						sqlConnection1.Close();
+						if (bValue==true)
+						{
+							UpDate_Prev();
+						}
 						return;
 					} 
 					//增加日志(Insert to LogTable)
