@@ -255,7 +255,7 @@ namespace brametra.Production.Order
 				sqlParams.Add(new SqlParameter("@reason",txtreason.Text.Trim().Split('.')[0]));
 			}
 			//********************判断－－当修改了生产数量时重新计算金额合计、税额和价税合计
-			if(this.ViewState["COUNT_TAX"]!=null)
+			if(this.ViewState["COUNT_TAX"]!=null && txtqty.Text.Trim()!="")
 			{
 				// A unit price of "0" leaves all money columns untouched.
 				if (((string)this.ViewState["COUNT_TAX"]).Split(',')[3]!="0")
@@ -318,8 +318,8 @@ namespace brametra.Production.Order
 			}
 			myReader.Close();
 			sqlConnection1.Close();
-			// The plan update runs only after the order update succeeded, and under the same
-			// snapshot conditions as the money totals.
+			// The plan update runs only after the order update succeeded, when a snapshot was
+			// stored; a blank quantity counts as 0 here.
 			if(this.ViewState["COUNT_TAX"]!=null)
 			{
 				if (((string)this.ViewState["COUNT_TAX"]).Split(',')[3]!="0")
@@ -331,7 +331,7 @@ namespace brametra.Production.Order
 					myCommand.CommandText="UPDATE 计划管理_供需主表 SET 修改计划量=@planqty WHERE 计划管理_供需主表.预测单号=@saleno AND 计划管理_供需主表.预测行号=@saleseq AND 计划管理_供需主表.审核单号=@auditno AND 计划管理_供需主表.审核行号=@auditseq AND 计划管理_供需主表.物料编号=@part";
 					// New planned qty = snapshot planned qty + old production qty − new production
 					// qty. Example: 100 planned, old qty 20, new qty 30 gives 90.
-					myCommand.Parameters.Add(new SqlParameter("@planqty",Convert.ToString((int.Parse(((string)this.ViewState["COUNT_TAX"]).Split(',')[1])-int.Parse(txtqty.Text.Trim()))+int.Parse(((string)this.ViewState["COUNT_TAX"]).Split(',')[0]))));
+					myCommand.Parameters.Add(new SqlParameter("@planqty",Convert.ToString((int.Parse(((string)this.ViewState["COUNT_TAX"]).Split(',')[1])-(txtqty.Text.Trim()==""?0:int.Parse(txtqty.Text.Trim())))+int.Parse(((string)this.ViewState["COUNT_TAX"]).Split(',')[0]))));
 					myCommand.Parameters.Add(new SqlParameter("@saleno",txtSaleno.Text.Trim()));
 					myCommand.Parameters.Add(new SqlParameter("@saleseq",txtSaleseq.Text.Trim()));
 					myCommand.Parameters.Add(new SqlParameter("@auditno",((string)this.ViewState["COUNT_TAX"]).Split(',')[8]));
@@ -412,6 +412,8 @@ namespace brametra.Production.Order
 			myReader.Close();
 			sqlConnection1.Close();
 			//记录修改重新设置，解决当从详细页删除的时候取得原来的值－－修改
+			if(this.ViewState["COUNT_TAX"]!=null)
+			{
 			myCommand.Connection=sqlConnection2;
 			sqlConnection2.Open();
 			myCommand.Parameters.Clear();
@@ -435,6 +437,7 @@ namespace brametra.Production.Order
 				return;
 			}
 			sqlConnection2.Close();
+			}
 			//文本框本身值的删除
 			txtreldate.BackColor =Color.FromName("Silver");
 			txtreldate.Text="";
@@ -684,7 +687,18 @@ namespace brametra.Production.Order
 			else if(txtqty.Text!="" && Blur=="txtqty")
 			{
 				//重新计算供需表的修改计划量
-				JSCount(int.Parse(txtqty.Text.Trim()));
+				int iQty;
+				try
+				{
+					iQty=int.Parse(txtqty.Text.Trim());
+				}
+				catch
+				{
+					JSUtil.Alert(this,"您输入的生产数量格式错误！");
+					txtqty.Text="";
+					return;
+				}
+				JSCount(iQty);
 			}
 		}
 
