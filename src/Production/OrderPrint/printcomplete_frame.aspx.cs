@@ -96,16 +96,17 @@ namespace brametra.Production.OrderPrint
 									{
 										JSUtil.Alert(this,"起始 生产订单号码 应小于 结束 生产订单号码");
 										TextBox1.Text = "";
-										// This early return skips Session.Remove, so ProductionID
-										// stays in the session and is handled again on the next
-										// plain postback. The department branch behaves the same
-										// way.
+										// The picker value is removed before this early return,
+										// so it is not handled again on the next plain postback.
+										// The department branch behaves the same way.
+										Session.Remove("ProductionID");
 										return;
 									}
 									else if((int) ViewState["Production"]==2)
 									{
 										JSUtil.Alert(this,"结束 生产订单号码 应大于 起始 生产订单号码");
 										TextBox2.Text = "";
+										Session.Remove("ProductionID");
 										return;
 									}
 								}
@@ -233,12 +234,14 @@ namespace brametra.Production.OrderPrint
 								{
 									JSUtil.Alert(this,"起始 生产部门 应小于 结束 生产部门");
 									TextBox1.Text = "";
+									Session.Remove("ArrDepartment");
 									return;
 								}
 								else if((int) ViewState["Dept"]==2)
 								{
 									JSUtil.Alert(this,"结束 生产部门 应大于 起始 生产部门");
 									TextBox2.Text = "";
+									Session.Remove("ArrDepartment");
 									return;
 								}
 							}
