@@ -86,20 +86,21 @@ namespace brametra.Production.OrderPrint
 							{
 								JSUtil.Alert(this,"起始 生产订单号码 应小于 结束 生产订单号码");
 								TextBox1.Text="";
+								Session.Remove("ProductionID");
 								return;
 							}
 							if ((int)ViewState["Production"]== 2)
 							{
 								JSUtil.Alert(this,"结束 生产订单号码 应大于 起始 生产订单号码");
 								TextBox2.Text="";
+								Session.Remove("ProductionID");
 								return;
 							}
 						}
 					}
 				}
 				// The session value is removed so that a later postback does not copy the same
-				// selection again. A failed range check returns before this line, so the value
-				// stays in session.
+				// selection again. A failed range check removes it before it returns early.
 				Session.Remove("ProductionID");
 			}
 			else if(Session["BomID"]!=null)//返回双击TextBox弹出窗口来的信息  物料编号
