@@ -42,7 +42,7 @@ namespace brametra.Production.OrderPrint
 				}
 				if(((ToolbarLabel)btn).Text == "搜索")	
 				{
-					JSUtil.OpenDialog(this,"../../BaseInfo/UserManage/sys_user_search_dialog.aspx",240,180,"public_top");
+					JSUtil.OpenDialog(this,"public_search_dialog.aspx",240,180,"public_top");
 					JSUtil.SubmitForm(this,"public_top");
 				}
 				else
