@@ -59,6 +59,8 @@ namespace brametra.Production.OrderPrint
 						dcom.CommandText = "select distinct  生产部门 from 生产控制_已审订单 where (状态='9') and (类型='C' or 类型='M')  and 生产部门<=@FW2 order by 生产部门 ASC";
 				}
 			}
+			if(dcom.CommandText.Length == 0)
+				return;
 			// Prefixing "" turns a missing query value into an empty string, so both parameters
 			// always get a value even when the query text ignores one of them.
 			dcom.Parameters.Add("@FW1", "" + Request.QueryString["FW1"]);
