@@ -93,6 +93,7 @@ namespace brametra.Production.OrderPrint
 						{
 							this.TextBox2.Text = ((string[])Session["ProductionID"])[0];
 						}
+						this.Session.Remove("ProductionID");
 						//判断如果起始和结束值都不为空的话，判断是否起始值比结束值大
 						if(this.TextBox1.Text.Trim() != "" && this.TextBox2.Text.Trim() != "" && String.Compare(this.TextBox1.Text.Trim(), this.TextBox2.Text.Trim()) > 0)
 						{
@@ -103,8 +104,8 @@ namespace brametra.Production.OrderPrint
 								// earlier stays in place.
 								JSUtil.Alert(this, "起始 生产订单号码 应小于 结束 生产订单号码");
 								TextBox1.Text = "";
-								// This return leaves ProductionID in session, so the next postback
-								// that has no query flag runs this branch again.
+								// ProductionID was already removed from session above, so the next
+								// postback that has no query flag does not run this branch again.
 								return;
 							}
 							else if((int)this.ViewState["Production"] == 2)
@@ -247,6 +248,7 @@ namespace brametra.Production.OrderPrint
 					{
 						this.TextBox2.Text = ((string[])Session["ArrDepartment"])[0];
 					}
+					this.Session.Remove("ArrDepartment");
 					//判断如果起始和结束值都不为空的话，判断是否起始值比结束值大
 					if(this.TextBox1.Text.Trim() != "" && this.TextBox2.Text.Trim() != "" && String.Compare(this.TextBox1.Text.Trim(), this.TextBox2.Text.Trim()) > 0)
 					{
@@ -254,8 +256,8 @@ namespace brametra.Production.OrderPrint
 						{
 							JSUtil.Alert(this, "起始 生产部门 应小于 结束 生产部门");
 							TextBox1.Text = "";
-							// As in the production order branch, this return skips removing
-							// ArrDepartment from session.
+							// As in the production order branch, ArrDepartment was already
+							// removed from session above.
 							return;
 						}
 						else if((int)this.ViewState["Dept"] == 2)
