@@ -73,14 +73,16 @@ namespace brametra.Production.OrderPrint
 								{
 									JSUtil.Alert(this,"起始 生产订单号码 应小于 结束 生产订单号码");	
 									TextBox1.Text="";
-									// This return skips Session.Remove, so ProductionID stays in
-									// session and the check runs again on the next plain postback.
+									// ProductionID is removed before this return so the check does
+									// not run again on the next plain postback.
+									Session.Remove("ProductionID");
 									return;
 								}
 								else if((int)ViewState["Production"]==2)
 								{
 									JSUtil.Alert(this,"结束 生产订单号码 应大于 起始 生产订单号码");	
 									TextBox2.Text="";
+									Session.Remove("ProductionID");
 									return;
 								}
 							
