@@ -46,10 +46,16 @@ namespace brametra.Production.OrderPrint
 			}
 			myCommand.Connection = sqlConnection1; 
 			sqlConnection1.Open();
-			SqlDataReader myReader1 = myCommand.ExecuteReader() ;					
-			ShowDataGrid(myReader1);
-			myReader1.Close();
-			sqlConnection1.Close();		
+			try
+			{
+				SqlDataReader myReader1 = myCommand.ExecuteReader() ;					
+				ShowDataGrid(myReader1);
+				myReader1.Close();
+			}
+			finally
+			{
+				sqlConnection1.Close();		
+			}
 		
 		}
 		/// <summary>
