@@ -43,10 +43,10 @@ namespace brametra.Production.Working
             }
             // Session["ProductionID"] and Session["RowID"] are filled by the selection grid when a
             // row is double-clicked.
-            if (Session["ProductionID"] != null)
+            if (Session["ProductionID"] != null && ViewState["no"] != null)
             {
-                // The ViewState "no" value is boxed as int by OnDBClick; if it is missing, this
-                // cast throws.
+                // The ViewState "no" value is boxed as int by OnDBClick; it is only read when
+                // present.
                 if ((int)ViewState["no"] == 1 || (int)ViewState["no"] == 2)
                 {
                   if ((int)ViewState["no"] == 1)
