@@ -45,7 +45,7 @@ namespace brametra.Production.Working
 			if (Session["strRow4"] != null) 
 			{
 				string [] strRow4 = (string [])Session["strRow4"];
-				Session.Remove("strRow3");
+				Session.Remove("strRow4");
 				this.TextBox8.Text = strRow4[0];
 			}
 
