@@ -252,6 +252,11 @@ namespace brametra.Production.Working
 						//找出物料名称 单位
 						DTable.Rows[i]["物料名称"]= myReader.GetValue(0).ToString();
 						DTable.Rows[i]["物料单位"]= myReader.GetValue(1);
+						//重新给批次赋值.
+						DTable.Rows[i]["批次编号"]=Request.Form["Name"+i.ToString()+"Row3"];
+						//重新作用DataGrid
+						DataGridShow(DTable);
+						edit_DataGrid(DTable);
 						// 批次管理 decides whether the batch cell becomes an editable input or a
 						// read-only placeholder. GetBoolean throws if that column is NULL.
 						if(myReader.GetBoolean(2)==true)
@@ -270,11 +275,6 @@ namespace brametra.Production.Working
 							DataGridPro1.theDataGrid.Items[i].Cells[3].Text=string.Format("<INPUT name=\"{0}\" style=\"BORDER-TOP-STYLE: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BORDER-BOTTOM-STYLE: none; WIDTH: 100%; HEIGHT: 15px; BACKGROUND-COLOR:lightyellow\" value=\"**********\" type=\"text\"  readonly >",
 								"Name"+i.ToString()+"Row3");
 						}
-						//重新给批次赋值.
-						DTable.Rows[i]["批次编号"]=Request.Form["Name"+i.ToString()+"Row3"];
-						//重新作用DataGrid
-						DataGridShow(DTable);
-						edit_DataGrid(DTable);
 						myReader.Close();
 						sqlConnection1.Close();
 						return;
@@ -364,6 +364,8 @@ namespace brametra.Production.Working
 						//找出物料名称 单位
 						DTable.Rows[i]["物料名称"]= myReader.GetValue(0).ToString();
 						DTable.Rows[i]["物料单位"]= myReader.GetValue(1);
+						//重新给批次赋值.
+						DTable.Rows[i]["批次编号"]=Request.Form["Name"+i.ToString()+"Row3"];
 						// DataGridShow rebinds and replaces cell contents, so edit_DataGrid must
 						// follow every call to restore the input boxes.
 						DataGridShow(DTable);
@@ -384,11 +386,6 @@ namespace brametra.Production.Working
 							DataGridPro1.theDataGrid.Items[i].Cells[3].Text=string.Format("<INPUT name=\"{0}\" style=\"BORDER-TOP-STYLE: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BORDER-BOTTOM-STYLE: none; WIDTH: 100%; HEIGHT: 15px; BACKGROUND-COLOR:lightyellow\" value=\"**********\" type=\"text\"  readonly >",
 								"Name"+i.ToString()+"Row3");
 						}
-						//重新给批次赋值.
-						DTable.Rows[i]["批次编号"]=Request.Form["Name"+i.ToString()+"Row3"];
-						//重新作用DataGrid
-						DataGridShow(DTable);
-						edit_DataGrid(DTable);
 						myReader.Close();
 						sqlConnection1.Close();
 						// An unset cell holds DBNull, whose ToString() is empty. The empty-string
@@ -415,6 +412,7 @@ namespace brametra.Production.Working
 					}
 					else
 					{
+						DTable.Rows[i]["仓库编号"]= Request.Form[str1];
 						myReader.Close();
 						sqlConnection1.Close();
 						if(DTable.Rows[i]["子项编号"]!=null && DTable.Rows[i]["仓库编号"]!=null && DTable.Rows[i]["子项编号"].ToString()!="" && DTable.Rows[i]["仓库编号"].ToString()!="")
@@ -501,6 +499,15 @@ namespace brametra.Production.Working
 						DTable.Rows[i]["批次编号"]=Request.Form["Name"+i.ToString()+"Row3"].ToString();
 					}
 				}
+			}
+			else
+			{
+				DTable = new DataTable();
+				foreach(DataGridColumn col in DataGridPro1.theDataGrid.Columns)
+				{
+					DTable.Columns.Add(((BoundColumn)col).DataField);
+				}
+				this.ViewState["DTable"]=DTable;
 			}
 			
 			this.ViewState.Add("old_rows",DTable.Rows.Count);
