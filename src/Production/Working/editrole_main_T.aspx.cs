@@ -214,7 +214,7 @@ namespace brametra.Production.Working
 			string strNumber =null;
 			strNumber = strNumber+TextBox1.Text+","+TextBox2.Text;
 
-			JSUtil.ExecuteBlock(this,"parent.frames[\"frame_main_B\"].location='editrole_main_B.aspx?strNumber="+strNumber+"'");
+			JSUtil.ExecuteBlock(this,"parent.frames[\"frame_main_B\"].location='editrole_main_B.aspx?strNumber="+HttpUtility.UrlEncode(strNumber, Request.ContentEncoding).Replace("'","%27")+"'");
 
 		}
 
