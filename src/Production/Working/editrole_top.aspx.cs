@@ -226,6 +226,7 @@ namespace brametra.Production.Working
 				// Saving ends edit mode in the bottom frame and brings back the browse toolbar.
 				Session.Remove("Event");
 				Session.Add("Event","end_edit");
+				this.ViewState.Remove("btn_Event");
 				JSUtil.SubmitForm(this,"parent.frames['frame_main_B'].editrole_main_B");
 				Toolbar1.Visible=true;
 				Toolbar2.Visible=false;//按钮条不可见
