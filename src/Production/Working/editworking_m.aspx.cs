@@ -55,7 +55,7 @@ namespace brametra.Production.Working
 				{
 					case "Query_to_m":
 					{		
-						Session.Remove("Query_to_m");
+						Session.Remove("Event");
 						if(OnBlur(TextBox1.Text.ToString()))
 						{	
 							string strNum=EncodeQueryValue(TextBox1.Text.ToString())+","+EncodeQueryValue(TextBox2.Text.ToString());
