@@ -81,27 +81,27 @@ namespace brametra.Purchase.Money
                         case 12:
                         case 13:
                             ((TableRow)DataGridPro1.theDataGrid.Items[bbb]).Cells[ccc].Text =
-                                string.Format("<INPUT onfocus=\"event.srcElement.select();\" style='{0}' type=\"text\" value=\"{1}\" name=\"yyy{2}_{3}\" onblur=\"mycomputeonblur();\">", MyStyle1, ((TableRow)DataGridPro1.theDataGrid.Items[bbb]).Cells[ccc].Text, bbb, ccc);
+                                string.Format("<INPUT onfocus=\"event.srcElement.select();\" style='{0}' type=\"text\" value=\"{1}\" name=\"yyy{2}_{3}\" onblur=\"mycomputeonblur();\">", MyStyle1, HttpUtility.HtmlEncode(HttpUtility.HtmlDecode(((TableRow)DataGridPro1.theDataGrid.Items[bbb]).Cells[ccc].Text)), bbb, ccc);
                             break;
                         case 14:
                             ((TableRow)DataGridPro1.theDataGrid.Items[bbb]).Cells[ccc].Text =
-                                string.Format("<INPUT onfocus=\"event.srcElement.select();\" style='{0}' type=\"text\" value=\"{1}\" name=\"yyy{2}_{3}\" ondblclick=\"selectReasoninMain2();\"  onblur=\"reasononblur();\" title=\"双击选择\">", MyStyle2, ((TableRow)DataGridPro1.theDataGrid.Items[bbb]).Cells[ccc].Text, bbb, ccc);
+                                string.Format("<INPUT onfocus=\"event.srcElement.select();\" style='{0}' type=\"text\" value=\"{1}\" name=\"yyy{2}_{3}\" ondblclick=\"selectReasoninMain2();\"  onblur=\"reasononblur();\" title=\"双击选择\">", MyStyle2, HttpUtility.HtmlEncode(HttpUtility.HtmlDecode(((TableRow)DataGridPro1.theDataGrid.Items[bbb]).Cells[ccc].Text)), bbb, ccc);
                             break;
                         case 15:
                             ((TableRow)DataGridPro1.theDataGrid.Items[bbb]).Cells[ccc].Text =
-                                string.Format("<INPUT onfocus=\"event.srcElement.select();\" style='{0}' type=\"text\" value=\"{1}\" maxLength='10' name=\"yyy{2}_{3}\">", MyStyle1, ((TableRow)DataGridPro1.theDataGrid.Items[bbb]).Cells[ccc].Text, bbb, ccc);
+                                string.Format("<INPUT onfocus=\"event.srcElement.select();\" style='{0}' type=\"text\" value=\"{1}\" maxLength='10' name=\"yyy{2}_{3}\">", MyStyle1, HttpUtility.HtmlEncode(HttpUtility.HtmlDecode(((TableRow)DataGridPro1.theDataGrid.Items[bbb]).Cells[ccc].Text)), bbb, ccc);
                             break;
                         case 16:
                             ((TableRow)DataGridPro1.theDataGrid.Items[bbb]).Cells[ccc].Text =
-                                string.Format("<INPUT onfocus=\"event.srcElement.select();\" style='{0}' type=\"text\" value=\"{1}\" name=\"yyy{2}_{3}\" ondblclick=\"selectDateinMain2();\"  onblur=\"dateonblur();\" title=\"双击选择\">", MyStyle2, ((TableRow)DataGridPro1.theDataGrid.Items[bbb]).Cells[ccc].Text, bbb, ccc);
+                                string.Format("<INPUT onfocus=\"event.srcElement.select();\" style='{0}' type=\"text\" value=\"{1}\" name=\"yyy{2}_{3}\" ondblclick=\"selectDateinMain2();\"  onblur=\"dateonblur();\" title=\"双击选择\">", MyStyle2, HttpUtility.HtmlEncode(HttpUtility.HtmlDecode(((TableRow)DataGridPro1.theDataGrid.Items[bbb]).Cells[ccc].Text)), bbb, ccc);
                             break;
                         case 17:
                             ((TableRow)DataGridPro1.theDataGrid.Items[bbb]).Cells[ccc].Text =
-                                string.Format("<INPUT onfocus=\"event.srcElement.select();\" style='{0}' type=\"text\" value=\"{1}\" name=\"yyy{2}_{3}\" ondblclick=\"selectRateinMain2();\"  onblur=\"rateonblur();\" title=\"双击选择\">", MyStyle2, ((TableRow)DataGridPro1.theDataGrid.Items[bbb]).Cells[ccc].Text, bbb, ccc);
+                                string.Format("<INPUT onfocus=\"event.srcElement.select();\" style='{0}' type=\"text\" value=\"{1}\" name=\"yyy{2}_{3}\" ondblclick=\"selectRateinMain2();\"  onblur=\"rateonblur();\" title=\"双击选择\">", MyStyle2, HttpUtility.HtmlEncode(HttpUtility.HtmlDecode(((TableRow)DataGridPro1.theDataGrid.Items[bbb]).Cells[ccc].Text)), bbb, ccc);
                             break;
                         default:
                             ((TableRow)DataGridPro1.theDataGrid.Items[bbb]).Cells[ccc].Text =
-                                string.Format("<INPUT onfocus=\"event.srcElement.select();\" style='{0}' type=\"text\" value=\"{1}\"  readOnly  name=\"yyy{2}_{3}\" >", MyStyle3, ((TableRow)DataGridPro1.theDataGrid.Items[bbb]).Cells[ccc].Text, bbb, ccc);
+                                string.Format("<INPUT onfocus=\"event.srcElement.select();\" style='{0}' type=\"text\" value=\"{1}\"  readOnly  name=\"yyy{2}_{3}\" >", MyStyle3, HttpUtility.HtmlEncode(HttpUtility.HtmlDecode(((TableRow)DataGridPro1.theDataGrid.Items[bbb]).Cells[ccc].Text)), bbb, ccc);
                             break;
 
                     }
@@ -197,11 +197,11 @@ namespace brametra.Purchase.Money
                             break;
                         case 16:
                             ((TableRow)DataGridPro1.theDataGrid.Items[bbb]).Cells[ccc].Text =
-                                string.Format("<INPUT onfocus=\"event.srcElement.select();\" style='{0}' type=\"text\" value=\"{1}\" name=\"yyy{2}_{3}\" ondblclick=\"selectDateinMain2();\"  onblur=\"dateonblur();\" title=\"双击选择\">", MyStyle2, "", bbb, ccc);
+                                string.Format("<INPUT onfocus=\"event.srcElement.select();\" style='{0}' type=\"text\" value=\"{1}\" name=\"yyy{2}_{3}\" ondblclick=\"selectDateinMain2();\"  onblur=\"dateonblur();\" title=\"双击选择\">", MyStyle2, DateTime.Now.ToShortDateString(), bbb, ccc);
                             break;
                         case 17:
                             ((TableRow)DataGridPro1.theDataGrid.Items[bbb]).Cells[ccc].Text =
-                                string.Format("<INPUT onfocus=\"event.srcElement.select();\" style='{0}' type=\"text\" value=\"{1}\" name=\"yyy{2}_{3}\" ondblclick=\"selectRateinMain2();\"  onblur=\"rateonblur();\" title=\"双击选择\">", MyStyle2, DateTime.Now.ToShortDateString(), bbb, ccc);
+                                string.Format("<INPUT onfocus=\"event.srcElement.select();\" style='{0}' type=\"text\" value=\"{1}\" name=\"yyy{2}_{3}\" ondblclick=\"selectRateinMain2();\"  onblur=\"rateonblur();\" title=\"双击选择\">", MyStyle2, "", bbb, ccc);
                             break;
                         default:
                             ((TableRow)DataGridPro1.theDataGrid.Items[bbb]).Cells[ccc].Text =
