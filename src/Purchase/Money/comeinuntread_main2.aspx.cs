@@ -126,22 +126,22 @@ namespace brametra.Purchase.Money
 						case 10:
 						case 12:
 						case 13:
-							((TableRow)DataGridPro1 .theDataGrid .Items[i]).Cells [j].Text = String.Format ("<INPUT onfocus=\"event.srcElement.select();\" style='{0}' type=\"text\" value=\"{1}\" name=\"yyy{2}_{3}\" onblur=\"mycomputeonblur();\">",MyStyle1,((TableRow)DataGridPro1 .theDataGrid .Items[i]).Cells [j].Text,i,j);
+							((TableRow)DataGridPro1 .theDataGrid .Items[i]).Cells [j].Text = String.Format ("<INPUT onfocus=\"event.srcElement.select();\" style='{0}' type=\"text\" value=\"{1}\" name=\"yyy{2}_{3}\" onblur=\"mycomputeonblur();\">",MyStyle1,EncodeCell(((TableRow)DataGridPro1 .theDataGrid .Items[i]).Cells [j].Text),i,j);
 							break;
 						case 14:
-							((TableRow)DataGridPro1 .theDataGrid .Items[i]).Cells [j].Text = String.Format ("<INPUT onfocus=\"event.srcElement.select();\" style='{0}' type=\"text\" value=\"{1}\" name=\"yyy{2}_{3}\" ondblclick=\"selectReasoninMain2();\"  onblur=\"reasononblur();\" title=\"双击选择\">",MyStyle2,((TableRow)DataGridPro1 .theDataGrid .Items[i]).Cells [j].Text,i,j);
+							((TableRow)DataGridPro1 .theDataGrid .Items[i]).Cells [j].Text = String.Format ("<INPUT onfocus=\"event.srcElement.select();\" style='{0}' type=\"text\" value=\"{1}\" name=\"yyy{2}_{3}\" ondblclick=\"selectReasoninMain2();\"  onblur=\"reasononblur();\" title=\"双击选择\">",MyStyle2,EncodeCell(((TableRow)DataGridPro1 .theDataGrid .Items[i]).Cells [j].Text),i,j);
 							break;
 						case 15:
-							((TableRow)DataGridPro1 .theDataGrid .Items[i]).Cells [j].Text = String.Format ("<INPUT onfocus=\"event.srcElement.select();\" style='{0}' type=\"text\" value=\"{1}\" maxLength='10' name=\"yyy{2}_{3}\">",MyStyle1,((TableRow)DataGridPro1 .theDataGrid .Items[i]).Cells [j].Text,i,j);
+							((TableRow)DataGridPro1 .theDataGrid .Items[i]).Cells [j].Text = String.Format ("<INPUT onfocus=\"event.srcElement.select();\" style='{0}' type=\"text\" value=\"{1}\" maxLength='10' name=\"yyy{2}_{3}\">",MyStyle1,EncodeCell(((TableRow)DataGridPro1 .theDataGrid .Items[i]).Cells [j].Text),i,j);
 							break;
 						case 16:
-							((TableRow)DataGridPro1 .theDataGrid .Items[i]).Cells [j].Text = String.Format ("<INPUT onfocus=\"event.srcElement.select();\" style='{0}' type=\"text\" value=\"{1}\" name=\"yyy{2}_{3}\" ondblclick=\"selectDateinMain2();\"  onblur=\"dateonblur();\" title=\"双击选择\">",MyStyle2,((TableRow)DataGridPro1 .theDataGrid .Items[i]).Cells [j].Text,i,j);
+							((TableRow)DataGridPro1 .theDataGrid .Items[i]).Cells [j].Text = String.Format ("<INPUT onfocus=\"event.srcElement.select();\" style='{0}' type=\"text\" value=\"{1}\" name=\"yyy{2}_{3}\" ondblclick=\"selectDateinMain2();\"  onblur=\"dateonblur();\" title=\"双击选择\">",MyStyle2,EncodeCell(((TableRow)DataGridPro1 .theDataGrid .Items[i]).Cells [j].Text),i,j);
 							break;
 						case 17:
-							((TableRow)DataGridPro1 .theDataGrid .Items[i]).Cells [j].Text = String.Format ("<INPUT onfocus=\"event.srcElement.select();\" style='{0}' type=\"text\" value=\"{1}\" name=\"yyy{2}_{3}\" ondblclick=\"selectRateinMain2();\"  onblur=\"rateonblur();\" title=\"双击选择\">",MyStyle2,((TableRow)DataGridPro1 .theDataGrid .Items[i]).Cells [j].Text,i,j);
+							((TableRow)DataGridPro1 .theDataGrid .Items[i]).Cells [j].Text = String.Format ("<INPUT onfocus=\"event.srcElement.select();\" style='{0}' type=\"text\" value=\"{1}\" name=\"yyy{2}_{3}\" ondblclick=\"selectRateinMain2();\"  onblur=\"rateonblur();\" title=\"双击选择\">",MyStyle2,EncodeCell(((TableRow)DataGridPro1 .theDataGrid .Items[i]).Cells [j].Text),i,j);
 							break;
 						default:
-							((TableRow)DataGridPro1 .theDataGrid .Items[i]).Cells [j].Text = String.Format ("<INPUT onfocus=\"event.srcElement.select();\" style='{0}' type=\"text\" value=\"{1}\"  readOnly  name=\"yyy{2}_{3}\" >",MyStyle3,((TableRow)DataGridPro1 .theDataGrid .Items[i]).Cells [j].Text,i,j);
+							((TableRow)DataGridPro1 .theDataGrid .Items[i]).Cells [j].Text = String.Format ("<INPUT onfocus=\"event.srcElement.select();\" style='{0}' type=\"text\" value=\"{1}\"  readOnly  name=\"yyy{2}_{3}\" >",MyStyle3,EncodeCell(((TableRow)DataGridPro1 .theDataGrid .Items[i]).Cells [j].Text),i,j);
 							break;
 					}
 
@@ -261,10 +261,10 @@ namespace brametra.Purchase.Money
 								((TableRow)DataGridPro1 .theDataGrid .Items[i]).Cells [j].Text = String.Format ("<INPUT onfocus=\"event.srcElement.select();\" style='{0}' type=\"text\" value=\"{1}\" maxLength='10' name=\"yyy{2}_{3}\">",MyStyle1,"",i,j);
 								break;
 							case 16:
-								((TableRow)DataGridPro1 .theDataGrid .Items[i]).Cells [j].Text = String.Format ("<INPUT onfocus=\"event.srcElement.select();\" style='{0}' type=\"text\" value=\"{1}\" name=\"yyy{2}_{3}\" ondblclick=\"selectDateinMain2();\"  onblur=\"dateonblur();\" title=\"双击选择\">",MyStyle2,"",i,j);
+								((TableRow)DataGridPro1 .theDataGrid .Items[i]).Cells [j].Text = String.Format ("<INPUT onfocus=\"event.srcElement.select();\" style='{0}' type=\"text\" value=\"{1}\" name=\"yyy{2}_{3}\" ondblclick=\"selectDateinMain2();\"  onblur=\"dateonblur();\" title=\"双击选择\">",MyStyle2,DateTime.Now .ToShortDateString (),i,j);
 								break;
 							case 17:
-								((TableRow)DataGridPro1 .theDataGrid .Items[i]).Cells [j].Text = String.Format ("<INPUT onfocus=\"event.srcElement.select();\" style='{0}' type=\"text\" value=\"{1}\" name=\"yyy{2}_{3}\" ondblclick=\"selectRateinMain2();\"  onblur=\"rateonblur();\" title=\"双击选择\">",MyStyle2,DateTime.Now .ToShortDateString (),i,j);
+								((TableRow)DataGridPro1 .theDataGrid .Items[i]).Cells [j].Text = String.Format ("<INPUT onfocus=\"event.srcElement.select();\" style='{0}' type=\"text\" value=\"{1}\" name=\"yyy{2}_{3}\" ondblclick=\"selectRateinMain2();\"  onblur=\"rateonblur();\" title=\"双击选择\">",MyStyle2,"",i,j);
 								break;
 							default:
 								((TableRow)DataGridPro1 .theDataGrid .Items[i]).Cells [j].Text = String.Format ("<INPUT  readOnly  onfocus=\"event.srcElement.select();\" style='{0}' type=\"text\" value=\"{1}\" name=\"yyy{2}_{3}\" >",MyStyle3,0,i,j);
@@ -484,6 +484,11 @@ namespace brametra.Purchase.Money
 			sqlConnection1.Close ();			
 
 			return tempbool;
+		}
+
+		private String EncodeCell(String s)
+		{
+			return s=="&nbsp;" ? s : HttpUtility.HtmlEncode(s);
 		}
 
 		private Boolean HaveDate(String strs1)
