@@ -218,7 +218,7 @@ namespace brametra.Purchase.Money
 			// 设置连接
 			sqlCommand1.Connection = sqlConnection1;
 			// 参数化 strsCommand
-			sqlCommand1.CommandText = String.Format("select 卖出汇率 from 基础信息_日期汇率 where ( ( datediff ( day , 汇率日期 , '{0}' ) =0 ) or ( convert ( char ( 08 ) , 汇率日期 , 112 ) ='20991231' ) and ( datediff ( day , 汇率日期 , '{1}' ) <> 0 ) ) and ( 外币名称 =@currency )", System.DateTime.Now.ToString(), System.DateTime.Now.ToString());
+			sqlCommand1.CommandText = String.Format("select 卖出汇率 from 基础信息_日期汇率 where ( ( datediff ( day , 汇率日期 , '{0}' ) =0 ) or ( convert ( char ( 08 ) , 汇率日期 , 112 ) ='20991231' ) and ( datediff ( day , 汇率日期 , '{1}' ) <> 0 ) ) and ( 外币名称 =@currency ) order by 汇率日期", System.DateTime.Now.ToString(), System.DateTime.Now.ToString());
 			sqlCommand1.Parameters.Add("@currency", SqlDbType.NVarChar).Value = strs1;
 			//
 			sqlConnection1.Open();
