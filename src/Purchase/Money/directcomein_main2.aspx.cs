@@ -104,39 +104,40 @@ namespace brametra.Purchase.Money
 					{
 						((WebControl)DataGridPro1.theDataGrid.Items[i].Cells[j]).BackColor=System.Drawing.Color.LightBlue;
 					}
+					string cellText=HttpUtility.HtmlEncode(HttpUtility.HtmlDecode(DataGridPro1.theDataGrid.Items[i].Cells[j].Text));
 					switch(j)
 					{
 						case 8:
-							DataGridPro1.theDataGrid.Items[i].Cells[j].Text=string.Format(@"<INPUT onfocus=""event.srcElement.select();"" style='{0}' type=""text"" value=""{1}"" name=""yyy{2}_{3}"" onblur=""mycomputeonblur();"">",MyStyle1,DataGridPro1.theDataGrid.Items[i].Cells[j].Text,i,j);
+							DataGridPro1.theDataGrid.Items[i].Cells[j].Text=string.Format(@"<INPUT onfocus=""event.srcElement.select();"" style='{0}' type=""text"" value=""{1}"" name=""yyy{2}_{3}"" onblur=""mycomputeonblur();"">",MyStyle1,cellText,i,j);
 							break;
 						case 9:
-							DataGridPro1.theDataGrid.Items[i].Cells[j].Text=string.Format(@"<INPUT onfocus=""event.srcElement.select();"" style='{0}' type=""text"" value=""{1}"" name=""yyy{2}_{3}"" onblur=""mycomputeonblur();"">",MyStyle1,DataGridPro1.theDataGrid.Items[i].Cells[j].Text,i,j);
+							DataGridPro1.theDataGrid.Items[i].Cells[j].Text=string.Format(@"<INPUT onfocus=""event.srcElement.select();"" style='{0}' type=""text"" value=""{1}"" name=""yyy{2}_{3}"" onblur=""mycomputeonblur();"">",MyStyle1,cellText,i,j);
 							break;
 						case 10:
-							DataGridPro1.theDataGrid.Items[i].Cells[j].Text=string.Format(@"<INPUT onfocus=""event.srcElement.select();"" style='{0}' type=""text"" value=""{1}"" name=""yyy{2}_{3}"" onblur=""mycomputeonblur();"">",MyStyle1,DataGridPro1.theDataGrid.Items[i].Cells[j].Text,i,j);
+							DataGridPro1.theDataGrid.Items[i].Cells[j].Text=string.Format(@"<INPUT onfocus=""event.srcElement.select();"" style='{0}' type=""text"" value=""{1}"" name=""yyy{2}_{3}"" onblur=""mycomputeonblur();"">",MyStyle1,cellText,i,j);
 							break;
 						case 12:
-							DataGridPro1.theDataGrid.Items[i].Cells[j].Text=string.Format(@"<INPUT onfocus=""event.srcElement.select();"" style='{0}' type=""text"" value=""{1}"" name=""yyy{2}_{3}"" onblur=""mycomputeonblur();"">",MyStyle1,DataGridPro1.theDataGrid.Items[i].Cells[j].Text,i,j);
+							DataGridPro1.theDataGrid.Items[i].Cells[j].Text=string.Format(@"<INPUT onfocus=""event.srcElement.select();"" style='{0}' type=""text"" value=""{1}"" name=""yyy{2}_{3}"" onblur=""mycomputeonblur();"">",MyStyle1,cellText,i,j);
 							break;
 						case 13:
-							DataGridPro1.theDataGrid.Items[i].Cells[j].Text=string.Format(@"<INPUT onfocus=""event.srcElement.select();"" style='{0}' type=""text"" value=""{1}"" name=""yyy{2}_{3}"" onblur=""mycomputeonblur();"">",MyStyle1,DataGridPro1.theDataGrid.Items[i].Cells[j].Text,i,j);
+							DataGridPro1.theDataGrid.Items[i].Cells[j].Text=string.Format(@"<INPUT onfocus=""event.srcElement.select();"" style='{0}' type=""text"" value=""{1}"" name=""yyy{2}_{3}"" onblur=""mycomputeonblur();"">",MyStyle1,cellText,i,j);
 							break;
 						case 14:
-							DataGridPro1.theDataGrid.Items[i].Cells[j].Text=string.Format(@"<INPUT onfocus=""event.srcElement.select();"" style='{0}' type=""text"" value=""{1}"" name=""yyy{2}_{3}"" ondblclick=""selectReasoninMain2();""  onblur=""reasononblur();"" title=""双击选择"">",MyStyle2,DataGridPro1.theDataGrid.Items[i].Cells[j].Text,i,j);
+							DataGridPro1.theDataGrid.Items[i].Cells[j].Text=string.Format(@"<INPUT onfocus=""event.srcElement.select();"" style='{0}' type=""text"" value=""{1}"" name=""yyy{2}_{3}"" ondblclick=""selectReasoninMain2();""  onblur=""reasononblur();"" title=""双击选择"">",MyStyle2,cellText,i,j);
 							break;
 						case 15:
-							DataGridPro1.theDataGrid.Items[i].Cells[j].Text=string.Format(@"<INPUT onfocus=""event.srcElement.select();"" style='{0}' type=""text"" value=""{1}"" maxLength='10' name=""yyy{2}_{3}"">",MyStyle1,DataGridPro1.theDataGrid.Items[i].Cells[j].Text,i,j);
+							DataGridPro1.theDataGrid.Items[i].Cells[j].Text=string.Format(@"<INPUT onfocus=""event.srcElement.select();"" style='{0}' type=""text"" value=""{1}"" maxLength='10' name=""yyy{2}_{3}"">",MyStyle1,cellText,i,j);
 							break;
 						case 16:
-							DataGridPro1.theDataGrid.Items[i].Cells[j].Text=string.Format(@"<INPUT onfocus=""event.srcElement.select();"" style='{0}' type=""text"" value=""{1}"" name=""yyy{2}_{3}"" ondblclick=""selectDateinMain2();""  onblur=""dateonblur();"" title=""双击选择"">",MyStyle2,DataGridPro1.theDataGrid.Items[i].Cells[j].Text,i,j);
+							DataGridPro1.theDataGrid.Items[i].Cells[j].Text=string.Format(@"<INPUT onfocus=""event.srcElement.select();"" style='{0}' type=""text"" value=""{1}"" name=""yyy{2}_{3}"" ondblclick=""selectDateinMain2();""  onblur=""dateonblur();"" title=""双击选择"">",MyStyle2,cellText,i,j);
 							break;
 						case 17:
-							DataGridPro1.theDataGrid.Items[i].Cells[j].Text=string.Format(@"<INPUT onfocus=""event.srcElement.select();"" style='{0}' type=""text"" value=""{1}"" name=""yyy{2}_{3}"" ondblclick=""selectRateinMain2();""  onblur=""rateonblur();"" title=""双击选择"">",MyStyle2,DataGridPro1.theDataGrid.Items[i].Cells[j].Text,i,j);
+							DataGridPro1.theDataGrid.Items[i].Cells[j].Text=string.Format(@"<INPUT onfocus=""event.srcElement.select();"" style='{0}' type=""text"" value=""{1}"" name=""yyy{2}_{3}"" ondblclick=""selectRateinMain2();""  onblur=""rateonblur();"" title=""双击选择"">",MyStyle2,cellText,i,j);
 							break;
 						default:
 							// Columns 7 and 11 reach this default branch and are rendered
 							// read-only.
-							DataGridPro1.theDataGrid.Items[i].Cells[j].Text=string.Format(@"<INPUT onfocus=""event.srcElement.select();"" style='{0}' type=""text"" value=""{1}""  readOnly  name=""yyy{2}_{3}"" >",MyStyle3,DataGridPro1.theDataGrid.Items[i].Cells[j].Text,i,j);
+							DataGridPro1.theDataGrid.Items[i].Cells[j].Text=string.Format(@"<INPUT onfocus=""event.srcElement.select();"" style='{0}' type=""text"" value=""{1}""  readOnly  name=""yyy{2}_{3}"" >",MyStyle3,cellText,i,j);
 							break;
 					}
 				}
