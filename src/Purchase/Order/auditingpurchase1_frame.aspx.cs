@@ -116,7 +116,7 @@ namespace brametra.Purchase.Order
 			{
 				JSUtil.Alert(this,exc.ToString());
 			}
-			switch (myCommand.Parameters["ReturnValue"].Value.ToString())
+			switch (Convert.ToString(myCommand.Parameters["ReturnValue"].Value))
 			{
 				case "99998":
 					JSUtil.Alert(this,"无处理数据！");
