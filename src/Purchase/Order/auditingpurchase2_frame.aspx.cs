@@ -115,6 +115,8 @@ namespace brametra.Purchase.Order
 			catch(Exception exc)
 			{
 				JSUtil.Alert(this,exc.ToString());
+				myCommand.Connection.Close();
+				return;
 			}
 			switch (myCommand.Parameters["ReturnValue"].Value.ToString())
 			{
