@@ -109,6 +109,8 @@ namespace brametra.Purchase.Order
 			cmd.Connection=sqlConnection1;
 			cmd.Parameters.Add("@orderno",SqlDbType.NVarChar).Value = strs1;
 			sqlConnection1.Open();
+			SqlTransaction tran = sqlConnection1.BeginTransaction();
+			cmd.Transaction = tran;
 			//  订单从表
 			cmd.CommandText="delete from 采购进货_订单子表 where 采购订单号=@orderno";
 			try
@@ -118,6 +120,7 @@ namespace brametra.Purchase.Order
 			catch (Exception e1)
 			{
 				JSUtil.Alert(this,"更新数据库出错，请重新再试！" + e1.Message);
+				tran.Rollback();
 				sqlConnection1.Close();
 				return false;				
 			}
@@ -126,11 +129,13 @@ namespace brametra.Purchase.Order
 			try
 			{
 				cmd.ExecuteNonQuery();
+				tran.Commit();
 				DBUtil.WriteLog(Session["uid"].ToString(),Request.UserHostAddress,186,null,string.Format("采购订单删除成功！（{0}）",strs1));
 			}
 			catch (Exception e1)
 			{
 				JSUtil.Alert(this,"更新数据库出错，请重新再试！" + e1.Message);
+				if (tran.Connection != null) tran.Rollback();
 				sqlConnection1.Close();
 				return false;				
 			}
