@@ -70,7 +70,7 @@ namespace brametra.Purchase.Order
 			}
 			
 						
-			if (Session["mySelectedAdjustNo"] != null)
+			if (Session["mySelectedAdjustNo"] != null && this.ViewState["KindCommon"] != null)
 			{
 				switch(this.ViewState["KindCommon"].ToString())
 					{
