@@ -132,19 +132,18 @@ namespace brametra.Purchase.Order
 			mycmd.CommandType= CommandType.StoredProcedure;
 			mycmd.CommandTimeout = 360;
 			mycmd.Parameters.Add("@date1",SqlDbType.SmallDateTime);
-			// An empty date or one on or before 1800-1-1 is sent as 1800-1-1; the procedure
-			// receives this as its lower bound value, e.g. "1799-5-1" becomes 1800-1-1.
+			// An empty date or one on or before 1900-1-1 is sent as 1900-1-1; the procedure
+			// receives this as its lower bound value, e.g. "1799-5-1" becomes 1900-1-1.
 			if (txtdate1.Text.ToString().Equals(""))
 			{
-				mycmd.Parameters["@date1"].Value = "1800-1-1";
+				mycmd.Parameters["@date1"].Value = "1900-1-1";
 			}
 			else
 			{
-				// DateTime.Parse throws here on unparseable text; the blur check runs only on a
-				// separate postback.
-				if (DateTime.Parse(txtdate1.Text.ToString()).CompareTo(DateTime.Parse("1800-1-1"))<=0)
+				// Button1_Click has checked the dates with HaveDate before this runs.
+				if (DateTime.Parse(txtdate1.Text.ToString()).CompareTo(DateTime.Parse("1900-1-1"))<=0)
 				{
-					mycmd.Parameters["@date1"].Value = "1800-1-1"; 
+					mycmd.Parameters["@date1"].Value = "1900-1-1"; 
 				}
 				else
 				{
@@ -262,6 +261,14 @@ namespace brametra.Purchase.Order
 				strscript =strscript + "</script>";
 					
 				RegisterStartupScript("txtdate2"+DateTime.Now.ToString(), strscript);
+				return;
+			}
+			if (!txtdate1.Text.ToString().Equals("") && HaveDate(txtdate1.Text.ToString()).Equals(false))
+			{
+				return;
+			}
+			if (HaveDate(txtdate2.Text.ToString()).Equals(false))
+			{
 				return;
 			}
 			if (HaveData().Equals(false))
