@@ -224,16 +224,18 @@ namespace brametra.Purchase.Order
 			objCommand.Connection.Open();
 			try
 			{
-				// An exception is shown as an alert and not rethrown, so the return value below
-				// may be null; ToString() then throws.
+				// An exception is shown as an alert and not rethrown; the connection is then closed
+				// and the return value is not read.
 				objCommand.ExecuteNonQuery();
 			}
 			catch(Exception err) 
 			{
 				JSUtil.Alert(this,err.ToString());
+				objCommand.Connection.Close();
+				return;
 			}
 	
-			switch(objCommand.Parameters["ReturnValue"].Value.ToString())
+			switch(Convert.ToString(objCommand.Parameters["ReturnValue"].Value))
 			{
 				case "99998":
 					JSUtil.Alert(this,"无处理数据！");
@@ -248,7 +250,7 @@ namespace brametra.Purchase.Order
 					break;
 			}
 	
-			// Not reached if the switch throws, which leaves the connection open.
+			// Closed here once the return value has been reported.
 			objCommand.Connection.Close();
 
 		}
@@ -319,6 +321,11 @@ namespace brametra.Purchase.Order
 					return;
 				}
 
+
+				if((!txtDate1.Text.ToString().Equals("") && !HaveDate(txtDate1.Text.ToString())) || !HaveDate(txtDate2.Text.ToString()))
+				{
+					return;
+				}
 
 				DealData();
 				return;
