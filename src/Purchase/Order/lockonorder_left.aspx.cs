@@ -114,6 +114,8 @@ namespace brametra.Purchase.Order
 			//---连接数据库
 			Command.Connection = sqlConnection1;
 			sqlConnection1.Open();
+			SqlTransaction tran = sqlConnection1.BeginTransaction();
+			Command.Transaction = tran;
 
 			// Lines are deleted before the header that shares the order number. If this statement
 			// fails, the header is left as it was and false is returned.
@@ -126,27 +128,35 @@ namespace brametra.Purchase.Order
 			catch(System.Exception err)
 			{
 				JSUtil.Alert(this, "更新数据库出错，请重新再试！"+err.Message);
+				tran.Rollback();
 				sqlConnection1.Close();
 				return false;
 			}
 
 			// Reuses the command and its @orderno parameter, so only the text changes. If this
-			// step fails, the lines deleted above stay deleted, because there is no transaction.
+			// step fails, the transaction is rolled back, so the lines stay.
 			Command.CommandText ="delete from 采购进货_订单主表 where 采购订单号=@orderno";
 			try
 			{
 				Command.ExecuteNonQuery();
-					
-				// The log entry is written only after the header delete succeeds. An exception
-				// raised while logging is caught below and turns the whole call into false, even
-				// though both deletes have already run.
-				DBUtil.WriteLog(Session["uid"].ToString(),Request.UserHostAddress,Convert.ToInt32("186"),null,string.Format("采购订单删除成功！（{0}）",strs1));
+				tran.Commit();
 			}
 			catch(System.Exception err)
 			{
 				JSUtil.Alert(this, "更新数据库出错，请重新再试！"+err.Message);
+				if(tran.Connection != null) tran.Rollback();
 				sqlConnection1.Close();
 				return false;
+			}
+
+			// The log entry is written only after both deletes are committed. An exception
+			// raised while logging does not change the result of the completed delete.
+			try
+			{
+				DBUtil.WriteLog(Session["uid"].ToString(),Request.UserHostAddress,Convert.ToInt32("186"),null,string.Format("采购订单删除成功！（{0}）",strs1));
+			}
+			catch(System.Exception)
+			{
 			}
 
 			sqlConnection1.Close();
