@@ -98,6 +98,8 @@ namespace brametra.Purchase.Order
 			SqlCommand sqlCommand = new SqlCommand();
 			sqlCommand.Connection = sqlConnection1;
 			sqlConnection1.Open();
+			SqlTransaction sqlTransaction = sqlConnection1.BeginTransaction();
+			sqlCommand.Transaction = sqlTransaction;
 
 			sqlCommand.Parameters.Add("@orderno", SqlDbType.NVarChar).Value = strs1;
 			sqlCommand.CommandText = "delete from 采购进货_订单子表 where 采购订单号=@orderno";
@@ -108,6 +110,7 @@ namespace brametra.Purchase.Order
 			catch(Exception ax)
 			{
 				JSUtil.Alert(this,"更新数据库出错，请重新再试！" + ax.Message);
+				sqlTransaction.Rollback();
 				sqlConnection1.Close();
 				return false;
 			}
@@ -116,6 +119,7 @@ namespace brametra.Purchase.Order
 			try
 			{
 				sqlCommand.ExecuteNonQuery();
+				sqlTransaction.Commit();
 
 				DBUtil.WriteLog(Session["uid"].ToString(),Request.UserHostAddress,186,null,string.Format("采购订单删除成功！（{0}）",strs1));
 
@@ -123,6 +127,8 @@ namespace brametra.Purchase.Order
 			catch(Exception ax)
 			{
 				JSUtil.Alert(this,"更新数据库出错，请重新再试！" + ax.Message);
+				if(sqlTransaction.Connection != null)
+					sqlTransaction.Rollback();
 				sqlConnection1.Close();
 				return false;
 			}
