@@ -84,6 +84,8 @@ namespace brametra.Purchase.Order
 			cmdDelDetail.Connection=sqlConnection1;
 			cmdDelDetail.Parameters.Add("@ordernum",System.Data.SqlDbType.NVarChar).Value=strs1;
 			sqlConnection1.Open();
+			System.Data.SqlClient.SqlTransaction tranDel = sqlConnection1.BeginTransaction();
+			cmdDelDetail.Transaction=tranDel;
 			//删除订单子表
 			cmdDelDetail.CommandText="delete from 采购进货_订单子表 where 采购订单号=@ordernum";
 			try
@@ -92,6 +94,7 @@ namespace brametra.Purchase.Order
 			}
 			catch(Exception e1)
 			{
+				tranDel.Rollback();
 				JSUtil.Alert(this, "更新数据库出错，请重新再试！"+e1.Message);
 				sqlConnection1.Close();
 				return false;
@@ -103,9 +106,11 @@ namespace brametra.Purchase.Order
 				cmdDelDetail.ExecuteNonQuery();
 				//记入log
 				brametra.DBUtil.WriteLog(Session["uid"].ToString(),Request.UserHostAddress,186,null,"采购订单删除成功！（"+strs1+"）");
+				tranDel.Commit();
 			}
 			catch(Exception e)
 			{
+				tranDel.Rollback();
 				JSUtil.Alert(this,"更新数据库出错，请重新再试！"+e.Message);
 				sqlConnection1.Close();
 				return false;
