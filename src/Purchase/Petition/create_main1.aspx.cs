@@ -418,9 +418,13 @@ namespace brametra.Purchase.Petition
 			try
 			{
 				// Person and department are stored as the code before the first '.', since the
-				// boxes show "code.name". With no '.', Substring throws and the value stays empty,
-				// and the department is then skipped too because it comes second in the same try.
+				// boxes show "code.name". With no '.', Substring throws and that value stays empty.
 				thestockperson=txtStockPerson.Text.ToString().Trim().Substring(0,txtStockPerson.Text.ToString().Trim().IndexOf('.'));
+			}
+			catch
+			{}
+			try
+			{
 				thedepartmentnum=txtDepartmentCode.Text.ToString().Trim().Substring(0,txtDepartmentCode.Text.ToString().Trim().IndexOf('.'));
 			}
 			catch
@@ -521,6 +525,11 @@ namespace brametra.Purchase.Petition
 			try
 			{
 				thestockperson=txtStockPerson.Text.ToString().Trim().Substring(0,txtStockPerson.Text.ToString().Trim().IndexOf('.'));
+			}
+			catch
+			{}
+			try
+			{
 				thedepartmentnum=txtDepartmentCode.Text.ToString().Trim().Substring(0,txtDepartmentCode.Text.ToString().Trim().IndexOf('.'));
 			}
 			catch
