@@ -175,7 +175,7 @@ namespace brametra.SalesOrder.Order
 			//初始化生成dtNew
 			for (int i=0 ; i<dt.Columns.Count ; i++)
 			{
-				dtNew.Columns.Add(new System.Data.DataColumn(dt.Columns[i].ColumnName, ((System.Object)(dt.Columns[i])).GetType()));
+				dtNew.Columns.Add(new System.Data.DataColumn(dt.Columns[i].ColumnName, typeof(string)));
 			}
 
 			//把过滤后的行给dtNew

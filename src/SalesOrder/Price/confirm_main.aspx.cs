@@ -153,7 +153,7 @@ namespace brametra.SalesOrder.Price
 			
 			for (int j=0;j<tblShow.Columns.Count;j++)
 			{
-				tblResult.Columns.Add(new DataColumn(tblShow.Columns[j].ColumnName, tblShow.Columns[j].GetType()));
+				tblResult.Columns.Add(new DataColumn(tblShow.Columns[j].ColumnName, typeof(string)));
 			}
 			for (int i=0;i<=tblFilterResult.GetUpperBound(0);i++)
 			{
