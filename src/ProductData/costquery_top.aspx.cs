@@ -28,7 +28,7 @@ namespace brametra.ProductData
 			//对于所有 Toolbar 的页面，这段代码必须出现。
 			if (Session["uid"] == null || Session["uid"].ToString() == "")
 			{
-				Response.Redirect("PleaseLogin.aspx");
+				Response.Redirect(Request.ApplicationPath + "/PleaseLogin.aspx");
 				Response.End();
 			}
 			

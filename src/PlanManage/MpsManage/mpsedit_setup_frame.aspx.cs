@@ -31,7 +31,7 @@ namespace brametra.PlanManage.MpsManage {
             //检查用户是否登录
             if (Session["uid"] == null || Session["uid"].ToString() == "") {
                 //转向警告界面
-                Response.Redirect("PleaseLogin.aspx");
+                Response.Redirect(Request.ApplicationPath + "/PleaseLogin.aspx");
                 Response.End();
             }
 

@@ -35,7 +35,7 @@ namespace brametra.PlanManage.MpsManage
 			//开始编写代码//
 			if(Session["uid"]==null || Session["uid"].ToString()=="")
 			{
-				Response.Redirect("PleaseLogin.aspx");
+				Response.Redirect(Request.ApplicationPath + "/PleaseLogin.aspx");
 				Response.End();
 			}
 			
