@@ -83,7 +83,7 @@ namespace brametra.Production.MaterielPrint
 		/// </summary>
 		private void EventDealWith()
 		{
-			if(Session["thingNumber"]!=null)//如果从弹出的窗口选择后返回，取出选择的具体内容赋值给文本框
+			if(Session["thingNumber"]!=null && this.ViewState["KindCommon"]!=null)//如果从弹出的窗口选择后返回，取出选择的具体内容赋值给文本框
 			{															
 				// KindCommon must still be set from the request that opened the dialog; both it
 				// and thingNumber are cleared so a choice is applied once.
