@@ -84,11 +84,11 @@ namespace brametra.Production.OrderPrint
 						{
 							txtDate4.Text=Session["mySelectedData"].ToString();
 						}
-						if(this.txtDate2.Text.Trim()!=""&&this.txtDate1.Text.Trim()!="")
+						if(this.txtDate2.Text.Trim()!=""&&this.txtDate1.Text.Trim()!=""&&int.Parse(ViewState["Date"].ToString())<=2)
 						{
 							DBDate();
 						}
-						if(this.txtDate3.Text.Trim()!=""&&this.txtDate4.Text.Trim()!="")
+						if(this.txtDate3.Text.Trim()!=""&&this.txtDate4.Text.Trim()!=""&&int.Parse(ViewState["Date"].ToString())>=3)
 						{
 							DBDate();
 						}
