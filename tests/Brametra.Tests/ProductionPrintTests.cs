@@ -232,6 +232,73 @@ public class ProductionPrintTests
 		Assert.Contains("锁定件", lines.Text);
 	}
 
+	[Fact]
+	public void Reviewed_orders_take_a_start_date_picked_while_only_the_completion_dates_are_filled()
+	{
+		var form = Entry(fx.Login(), Orders, "Production/OrderPrint/printyesorder.aspx");
+		var f = form.Form();
+		f["txtDate3"] = "2031-1-1"; f["txtDate4"] = "2031-7-31";
+		var opened = PostTo(f, "printyesorder_frame.aspx?db=true&txtdb=txtDate1");
+		Assert.True(opened.HasScript("../Order/SelectStockData_dialog.aspx"), string.Join("\n", opened.Scripts));
+		var cal = opened.Get("../Order/SelectStockData_dialog.aspx").Frame("main");
+		cal.Form().PostBack("Calendar1", (new DateTime(2031, 2, 1) - new DateTime(2000, 1, 1)).Days.ToString());
+		var back = PostTo(opened.Form(), "printyesorder_frame.aspx?db=false");
+		Assert.Equal(200, back.Status);
+		Assert.Contains("2031", back.Form()["txtDate1"]);
+		Assert.Equal("2031-7-31", back.Form()["txtDate4"]);
+	}
+
+	// ---------------------------------------------------------------- 领料打印查询
+
+	[Fact]
+	public void Limited_issue_range_print_totals_the_fractional_costs_of_every_order_line()
+	{
+		string k = Key(), a = k + "A", z = k + "B", part = "P" + k;
+		fx.Execute("INSERT INTO 物料档案_基本档案 (物料编号, 物料名称, 物料规格) VALUES (@m, N'垫片', N'')", ("@m", part));
+		fx.Execute("INSERT INTO 物料档案_成本档案 (物料编号, 平均成本, 计划成本) VALUES (@m, 2.5, 2.5)", ("@m", part));
+		foreach (var o in new[] { a, z })
+		{
+			Reviewed(o, 1, "6");
+			fx.Execute("INSERT INTO 生产控制_限额领料 (子项编号, 生产订单号, 生产订单行号, 应领数量, 已领数量) VALUES (@m, @o, 1, 6, 4)", ("@m", part), ("@o", o));
+		}
+		var form = Entry(fx.Login(), "领料打印查询", "Production/MaterielPrint/printorder.aspx").Form("printorder_frame");
+		form.Select("ddlPrint", "顺序，分项打印");
+		form = form.PostBack("ddlPrint").Form("printorder_frame");
+		form["txtStartProductID"] = a; form["txtStartSeqID"] = "1";
+		form["txtEndProductID"] = z; form["txtEndSeqID"] = "1";
+		var shown = Shown(form.Toolbar("Toolbar1", "btnOk"));
+		Assert.Contains("printorderB.rpt", shown);
+		// 2 lines x 6 at 2.5 = 30, 2 x 4 at 2.5 = 20
+		Assert.Matches("标准成本总计30(\\.0+)?参数", shown);
+		Assert.Matches("实际成本总计20(\\.0+)?参数", shown);
+		Assert.Matches("差异成本总计10(\\.0+)?($|参数)", shown);
+	}
+
+	[Fact]
+	public void Requirement_print_opens_after_a_pick_left_by_a_closed_picker()
+	{
+		string a = Key();
+		Reviewed(a, 1, "6");
+		var b = fx.Login();
+		Page Want() => Entry(b, "领料打印查询", "Production/MaterielPrint/printwant.aspx");
+		Page Open(Page form)
+		{
+			var f = form.Form("printwant_frame");
+			f["HiddenCommon"] = "起始单号";
+			var opened = f.Submit();
+			Assert.True(opened.HasScript("querywant_choose.aspx"), string.Join("\n", opened.Scripts));
+			var list = opened.Get("querywant_choose.aspx").Frame("frame_main");
+			Assert.True(Jobs.Returned(DblClick(list, Jobs.RowIndex(list, "生产订单号", a))));
+			return opened;
+		}
+		// picked, but the page never posts back (its window was closed): the pick stays in the session
+		Open(Want());
+		var form = Want();
+		Assert.Equal("", form.Form("printwant_frame")["txtStartProductID"]);
+		var back = Open(form).Form("printwant_frame").Submit();
+		Assert.Equal(a, back.Form("printwant_frame")["txtStartProductID"]);
+	}
+
 	// ---------------------------------------------------------------- 生产报表
 
 	[Fact]
