@@ -439,6 +439,7 @@ namespace brametra.ProductData.StandardRouting
 				{
 					case "Delete222":
 						this.DeletePart ();
+						Session["Event222"]=null;
 						JSUtil.SubmitForm((System.Web.UI.Page )this,"parent.frames[\"frame_d\"].techedit_d");
 						break;
 				}
