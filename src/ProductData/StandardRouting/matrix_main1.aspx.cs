@@ -196,9 +196,11 @@ namespace brametra.ProductData.StandardRouting
 				{
 					if(child.Checked==true)
 					{
-						// Text is the ID, a space, then the name. A full 12-character leaf ID plus
-						// the space is 13 characters, so removing them leaves the option name.
-						strs = strs + "," + child.Text.ToString().Trim().Remove(0,13);	
+						// Text is the ID, a space, then the name. Everything after the first space
+						// is the option name.
+						string text = child.Text.ToString().Trim();
+						int sp = text.IndexOf(' ');
+						strs = strs + "," + (sp < 0 ? "" : text.Substring(sp + 1).Trim());	
 						
 					}
 				}				
