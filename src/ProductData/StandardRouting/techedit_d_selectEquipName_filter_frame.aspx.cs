@@ -91,7 +91,7 @@ namespace brametra.ProductData.StandardRouting
 				}//end if
 
 				//对生产设备编号 生产设备名称 生产设备规格 设备分类 检查单引号
-				if ((ddlField.SelectedItem.Text=="生产设备编号") || (ddlField.SelectedItem.Text=="生产设备名称") || (ddlField.SelectedItem.Text=="生产设备规格") ||(ddlField.SelectedItem.Text=="设备分类")) 
+				if ((ddlField.SelectedItem.Text=="生产设备编号") || (ddlField.SelectedItem.Text=="生产设备名称") || (ddlField.SelectedItem.Text=="生产设备规格") ||(ddlField.SelectedItem.Text=="设备分类") || (ddlField.SelectedItem.Text=="备注")) 
 				{
                     vr_filterValue=vr_filterValue.Replace("'","''");	
 					if (ddlOperator.SelectedItem.Text=="包含") 
