@@ -72,7 +72,7 @@ namespace brametra.ProductData.StandardRouting
 					JSUtil.Alert(this,"筛选字段的值不能为空!");
 					return;
 				}
-				if(this.ddlField.SelectedItem.Text  == "量具编号"  ||this.ddlField.SelectedItem.Text  == "量具名称"  || this.ddlField.SelectedItem.Text == "量具规格" ||this.ddlField.SelectedItem.Text == "量具分类" )
+				if(this.ddlField.SelectedItem.Text  == "量具编号"  ||this.ddlField.SelectedItem.Text  == "量具名称"  || this.ddlField.SelectedItem.Text == "量具规格" ||this.ddlField.SelectedItem.Text == "量具分类" ||this.ddlField.SelectedItem.Text == "备注" )
 				{
 					strFilterValue = strFilterValue.Replace("'","''");
 					if(this.ddlOperator.SelectedItem.Text == "包含" )
