@@ -87,6 +87,13 @@ namespace brametra.ProductData.StandardRouting
 				if(ddlField.SelectedItem.Text=="工作中心编号" || ddlField.SelectedItem.Text=="工作中心名称" || ddlField.SelectedItem.Text=="所属部门" || ddlField.SelectedItem.Text=="人工费用费率" || ddlField.SelectedItem.Text=="制造费用费率" || ddlField.SelectedItem.Text=="备注")
 				{
 					strFilterValue=strFilterValue.Replace("'","''");
+					decimal decFilterValue;
+					if((ddlField.SelectedItem.Text=="制造费用费率" || ddlField.SelectedItem.Text=="人工费用费率")
+						&& !decimal.TryParse(strFilterValue, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out decFilterValue))
+					{
+						JSUtil.Alert(this,"筛选字段的值必须为数值!");
+						return;
+					}
 					if(ddlOperator.SelectedItem.Text=="包含")
 						strFilterValue="%" + strFilterValue + "%";
 					if( !Toolbar1.Items[0].Enabled )
