@@ -671,7 +671,7 @@ namespace brametra.ProductData.StandardRouting
                                 }
                                 else
                                 {
-                                    ((TableRow) DataGridPro1.theDataGrid.Items[curIndex]).Cells[i].Text = string.Format("<INPUT style=\"FONT-SIZE: 9pt;COLOR: blue; BORDER-TOP-STYLE: none; BORDER-BOTTOM: blue 1px solid; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none;\" type=\"text\" value=\"{0}\" name=\"yyy{1}\" title=\"双击选择生产设备编号\">", base.Request.Form["yyy" + i.ToString()].ToString().Trim(), i.ToString());
+                                    ((TableRow) DataGridPro1.theDataGrid.Items[curIndex]).Cells[i].Text = string.Format("<INPUT style=\"FONT-SIZE: 9pt;COLOR: blue; BORDER-TOP-STYLE: none; BORDER-BOTTOM: blue 1px solid; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none;\" type=\"text\" value=\"{0}\" name=\"yyy{1}\" title=\"双击选择生产设备编号\">", base.Server.HtmlEncode(base.Request.Form["yyy" + i.ToString()].ToString().Trim()), i.ToString());
                                 }
                                 ((WebControl) ((TableRow) DataGridPro1.theDataGrid.Items[curIndex]).Cells[i]).Attributes.Add("OnDblClick", "SelectEquipNum()");
                             }
@@ -683,7 +683,7 @@ namespace brametra.ProductData.StandardRouting
                                 }
                                 else
                                 {
-                                    ((TableRow) DataGridPro1.theDataGrid.Items[curIndex]).Cells[i].Text = string.Format("<INPUT style=\"FONT-SIZE: 9pt;COLOR: blue; BORDER-TOP-STYLE: none; BORDER-BOTTOM: blue 1px solid; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none;\" type=\"text\" value=\"{0}\" name=\"yyy{1}\" title=\"双击选择工作中心编号\">", base.Request.Form["yyy" + i.ToString()].ToString().Trim(), i.ToString());
+                                    ((TableRow) DataGridPro1.theDataGrid.Items[curIndex]).Cells[i].Text = string.Format("<INPUT style=\"FONT-SIZE: 9pt;COLOR: blue; BORDER-TOP-STYLE: none; BORDER-BOTTOM: blue 1px solid; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none;\" type=\"text\" value=\"{0}\" name=\"yyy{1}\" title=\"双击选择工作中心编号\">", base.Server.HtmlEncode(base.Request.Form["yyy" + i.ToString()].ToString().Trim()), i.ToString());
                                 }
                                 ((WebControl) ((TableRow) DataGridPro1.theDataGrid.Items[curIndex]).Cells[i]).Attributes.Add("OnDblClick", "SelectWPNum()");
                             }
@@ -762,7 +762,7 @@ namespace brametra.ProductData.StandardRouting
                             }
                             else
                             {
-                                ((TableRow) DataGridPro1.theDataGrid.Items[curIndex]).Cells[i].Text = string.Format("<INPUT style=\"FONT-SIZE: 9pt;COLOR: blue; BORDER-TOP-STYLE: none; BORDER-BOTTOM: blue 1px solid; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none;\" type=\"text\" value=\"{0}\" name=\"yyy{1}\" title=\"双击选择工作中心编号\">", base.Request.Form["yyy" + i.ToString()].ToString().Trim(), i.ToString());
+                                ((TableRow) DataGridPro1.theDataGrid.Items[curIndex]).Cells[i].Text = string.Format("<INPUT style=\"FONT-SIZE: 9pt;COLOR: blue; BORDER-TOP-STYLE: none; BORDER-BOTTOM: blue 1px solid; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none;\" type=\"text\" value=\"{0}\" name=\"yyy{1}\" title=\"双击选择工作中心编号\">", base.Server.HtmlEncode(base.Request.Form["yyy" + i.ToString()].ToString().Trim()), i.ToString());
                             }
                             ((WebControl) ((TableRow) DataGridPro1.theDataGrid.Items[curIndex]).Cells[i]).Attributes.Add("OnDblClick", "SelectWPNum()");
                         }
@@ -774,7 +774,7 @@ namespace brametra.ProductData.StandardRouting
                             }
                             else
                             {
-                                ((TableRow) DataGridPro1.theDataGrid.Items[curIndex]).Cells[i].Text = string.Format("<INPUT style=\"FONT-SIZE: 9pt;COLOR: blue; BORDER-TOP-STYLE: none; BORDER-BOTTOM: blue 1px solid; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none;\" type=\"text\" value=\"{0}\" name=\"yyy{1}\" title=\"双击选择生产设备编号\">", base.Request.Form["yyy" + i.ToString()].ToString().Trim(), i.ToString());
+                                ((TableRow) DataGridPro1.theDataGrid.Items[curIndex]).Cells[i].Text = string.Format("<INPUT style=\"FONT-SIZE: 9pt;COLOR: blue; BORDER-TOP-STYLE: none; BORDER-BOTTOM: blue 1px solid; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none;\" type=\"text\" value=\"{0}\" name=\"yyy{1}\" title=\"双击选择生产设备编号\">", base.Server.HtmlEncode(base.Request.Form["yyy" + i.ToString()].ToString().Trim()), i.ToString());
                             }
                             ((WebControl) ((TableRow) DataGridPro1.theDataGrid.Items[curIndex]).Cells[i]).Attributes.Add("OnDblClick", "SelectEquipNum()");
                         }
@@ -920,7 +920,7 @@ namespace brametra.ProductData.StandardRouting
                             }
                             else
                             {
-                                ((TableRow) DataGridPro1.theDataGrid.Items[i]).Cells[j].Text = string.Format("<INPUT style=\"FONT-SIZE: 9pt;COLOR: blue; BORDER-TOP-STYLE: none; BORDER-BOTTOM: blue 1px solid; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none;\" type=\"text\" value=\"{0}\" name=\"xxx{1}\" title=\"双击选择工作中心编号\">", base.Request.Form["xxx" + j.ToString()].ToString().Trim(), j.ToString());
+                                ((TableRow) DataGridPro1.theDataGrid.Items[i]).Cells[j].Text = string.Format("<INPUT style=\"FONT-SIZE: 9pt;COLOR: blue; BORDER-TOP-STYLE: none; BORDER-BOTTOM: blue 1px solid; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none;\" type=\"text\" value=\"{0}\" name=\"xxx{1}\" title=\"双击选择工作中心编号\">", base.Server.HtmlEncode(base.Request.Form["xxx" + j.ToString()].ToString().Trim()), j.ToString());
                             }
                             ((WebControl) ((TableRow) DataGridPro1.theDataGrid.Items[i]).Cells[j]).Attributes.Add("OnDblClick", "SelectWPNum()");
                         }
@@ -932,13 +932,13 @@ namespace brametra.ProductData.StandardRouting
                             }
                             else
                             {
-                                ((TableRow) DataGridPro1.theDataGrid.Items[i]).Cells[j].Text = string.Format("<INPUT style=\"FONT-SIZE: 9pt;COLOR: blue; BORDER-TOP-STYLE: none; BORDER-BOTTOM: blue 1px solid; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none;\" type=\"text\" value=\"{0}\" name=\"xxx{1}\" title=\"双击选择生产设备编号\">", base.Request.Form["xxx" + j.ToString()].ToString().Trim(), j.ToString());
+                                ((TableRow) DataGridPro1.theDataGrid.Items[i]).Cells[j].Text = string.Format("<INPUT style=\"FONT-SIZE: 9pt;COLOR: blue; BORDER-TOP-STYLE: none; BORDER-BOTTOM: blue 1px solid; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none;\" type=\"text\" value=\"{0}\" name=\"xxx{1}\" title=\"双击选择生产设备编号\">", base.Server.HtmlEncode(base.Request.Form["xxx" + j.ToString()].ToString().Trim()), j.ToString());
                             }
                             ((WebControl) ((TableRow) DataGridPro1.theDataGrid.Items[i]).Cells[j]).Attributes.Add("OnDblClick", "SelectEquipNum()");
                         }
                         else
                         {
-                            ((TableRow) DataGridPro1.theDataGrid.Items[i]).Cells[j].Text = string.Format("<INPUT  style=\"FONT-SIZE: 9pt;COLOR: blue; BORDER-TOP-STYLE: none; BORDER-BOTTOM: blue 1px solid; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none;\" type=\"text\" value=\"{0}\" name=\"xxx{1}\">", base.Request.Form["xxx" + j.ToString()].ToString().Trim(), j.ToString());
+                            ((TableRow) DataGridPro1.theDataGrid.Items[i]).Cells[j].Text = string.Format("<INPUT  style=\"FONT-SIZE: 9pt;COLOR: blue; BORDER-TOP-STYLE: none; BORDER-BOTTOM: blue 1px solid; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none;\" type=\"text\" value=\"{0}\" name=\"xxx{1}\">", base.Server.HtmlEncode(base.Request.Form["xxx" + j.ToString()].ToString().Trim()), j.ToString());
                         }
                     }
                 }
