@@ -34,12 +34,12 @@ public class StandardRoutingTests
 
 	/// <summary>工艺路线维护 from the menu, its frames loaded, an item chosen in frame_c (typed, then
 	/// Enter); frame_c then submits frame_d, which lists the item's operations.</summary>
-	class Routing { public Page A, C, D, E, F; }
+	class Routing { public Page A, C, D, E, F, G; }
 
 	Routing OpenRouting(Browser b, string item)
 	{
 		var entry = Jobs.OpenEntry(b, Group, Dir + "techedit.aspx");
-		var r = new Routing { A = entry.Frame("frame_a"), C = entry.Frame("frame_c"), D = entry.Frame("frame_d"), E = entry.Frame("frame_e"), F = entry.Frame("frame_f") };
+		var r = new Routing { A = entry.Frame("frame_a"), C = entry.Frame("frame_c"), D = entry.Frame("frame_d"), E = entry.Frame("frame_e"), F = entry.Frame("frame_f"), G = entry.Frame("frame_g") };
 		Assert.Equal(200, r.A.Status);
 		var f = r.C.Form();
 		f["txtMaterielNumber"] = item;
@@ -212,6 +212,62 @@ public class StandardRoutingTests
 		var saved = f.Submit();
 		Assert.True(saved.Alerts.Count == 0, string.Join(" | ", saved.Alerts));
 		Assert.Equal(5, fx.Scalar<int>("SELECT 配备人数 FROM 工艺路线_工艺文件 WHERE 物料编号 = 'RT-400' AND 工序号 = 10"));
+	}
+
+	/// <summary>The row of operation 10 chosen in frame_d, then 修改: frame_c makes frame_d show the
+	/// input row and frames e, f and g the tool, gauge and die rows of the operation.</summary>
+	static void StartEdit(Routing t)
+	{
+		var f = t.D.Form();
+		f["DataGridPro1_iMouseClickedRowIndex"] = Jobs.RowIndex(t.D, "工序号", "10").ToString();
+		f["DataGridPro1_bCtrl"] = "false";
+		f["DataGridPro1_bShift"] = "false";
+		t.D = f.Submit();
+		t.C = t.C.Form().Submit();
+		t.A = t.A.Form().Submit();
+		Assert.True(t.A.Form().Toolbar("Toolbar1", "btnEdit").HasScript("techedit_c"));
+		t.C = t.C.Form().Submit();
+		t.D = t.D.Form().Submit();
+		t.E = t.E.Form().Submit();
+		t.F = t.F.Form().Submit();
+		t.G = t.G.Form().Submit();
+		t.A = t.A.Form().Submit();
+	}
+
+	[Fact]
+	public void Routing_edit_keeps_the_tools_gauges_and_dies_of_the_operation()
+	{
+		fx.Execute("DELETE FROM 工艺路线_工具编号 WHERE 工具编号 = 'RTE-T'");
+		fx.Execute("DELETE FROM 工艺路线_量具编号 WHERE 量具编号 = 'RTE-G'");
+		fx.Execute("DELETE FROM 工艺路线_模具编号 WHERE 模具编号 = 'RTE-D'");
+		fx.Execute("INSERT INTO 工艺路线_工具编号 (工具编号, 工具名称, 工具规格) VALUES ('RTE-T', N'车刀', '')");
+		fx.Execute("INSERT INTO 工艺路线_量具编号 (量具编号, 量具名称, 量具规格) VALUES ('RTE-G', N'卡规', '')");
+		fx.Execute("INSERT INTO 工艺路线_模具编号 (模具编号, 模具名称, 模具规格) VALUES ('RTE-D', N'冲模', '')");
+		SeedRouting("RTE-1", "M");
+		SeedRouting("RTE-2", "M");
+		var op = fx.Scalar<Guid>("SELECT 自动编号 FROM 工艺路线_工艺文件 WHERE 物料编号 = 'RTE-1'");
+		fx.Execute("INSERT INTO 工艺路线_工序工具 (工具编号, 相关工序, 顺序编号) VALUES ('RTE-T', @g, 1)", ("@g", op));
+		fx.Execute("INSERT INTO 工艺路线_工序量具 (量具编号, 相关工序, 顺序编号) VALUES ('RTE-G', @g, 1)", ("@g", op));
+		fx.Execute("INSERT INTO 工艺路线_工序模具 (模具编号, 相关工序, 顺序编号) VALUES ('RTE-D', @g, 1)", ("@g", op));
+
+		// one user edits operation 10 of RTE-1, another opens operation 10 of RTE-2, which has none
+		var t = OpenRouting(fx.Login(), "RTE-1");
+		StartEdit(t);
+		Assert.Equal("RTE-D", t.G.Form()["ggg01"]);
+		StartEdit(OpenRouting(fx.Login(), "RTE-2"));
+
+		// 保存退出: frame_d saves the operation, then e, f and g their rows, each submitting the next
+		var f = t.D.Form();
+		f["xxx7"] = "3";
+		Assert.True(t.A.Form().Toolbar("Toolbar2", "btnSaveExit").HasScript("techedit_d"));
+		Assert.True(f.Submit().HasScript("techedit_e"));
+		Assert.True(t.E.Form().Submit().HasScript("techedit_f"));
+		Assert.True(t.F.Form().Submit().HasScript("techedit_g"));
+		t.G.Form().Submit();
+		Assert.Equal(3, fx.Scalar<int>("SELECT 配备人数 FROM 工艺路线_工艺文件 WHERE 物料编号 = 'RTE-1'"));
+		Assert.Equal(1, fx.Scalar<int>("SELECT COUNT(*) FROM 工艺路线_工序工具 WHERE 相关工序 = @g", ("@g", op)));
+		Assert.Equal(1, fx.Scalar<int>("SELECT COUNT(*) FROM 工艺路线_工序量具 WHERE 相关工序 = @g", ("@g", op)));
+		Assert.Equal(1, fx.Scalar<int>("SELECT COUNT(*) FROM 工艺路线_工序模具 WHERE 相关工序 = @g", ("@g", op)));
 	}
 
 	[Fact]
