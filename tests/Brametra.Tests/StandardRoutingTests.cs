@@ -141,8 +141,13 @@ public class StandardRoutingTests
 		var c = t.C.Form().Submit();
 		Assert.True(c.HasScript("techedit_c.aspx?Del111=OK"), string.Join("\n", c.Scripts));
 		Assert.Equal(1, Operations("RT-300"));
-		PostTo(c.Form(), "techedit_c.aspx?Del111=OK");
+		c = PostTo(c.Form(), "techedit_c.aspx?Del111=OK");
 		Assert.Equal(0, Operations("RT-300"));
+
+		// a new operation, then frame_c posted again (its action still carries Del111): nothing more is deleted
+		fx.Execute("INSERT INTO 工艺路线_工艺文件 (物料编号, 工序号, 工序类型, 工序名称) VALUES ('RT-300', 20, 'M', N'铣削')");
+		c.Form().Submit();
+		Assert.Equal(1, Operations("RT-300"));
 	}
 
 	[Fact]
