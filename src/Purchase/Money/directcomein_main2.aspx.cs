@@ -249,12 +249,10 @@ namespace brametra.Purchase.Money
 								DataGridPro1.theDataGrid.Items[i].Cells[j].Text=string.Format(@"<INPUT onfocus=""event.srcElement.select();"" style='{0}' type=""text"" value=""{1}"" maxLength='10' name=""yyy{2}_{3}"">",MyStyle1,"",i,j);
 								break;
 							case 16:
-								DataGridPro1.theDataGrid.Items[i].Cells[j].Text=string.Format(@"<INPUT onfocus=""event.srcElement.select();"" style='{0}' type=""text"" value=""{1}"" name=""yyy{2}_{3}"" ondblclick=""selectDateinMain2();""  onblur=""dateonblur();"" title=""双击选择"">",MyStyle2,"",i,j);
+								DataGridPro1.theDataGrid.Items[i].Cells[j].Text=string.Format(@"<INPUT onfocus=""event.srcElement.select();"" style='{0}' type=""text"" value=""{1}"" name=""yyy{2}_{3}"" ondblclick=""selectDateinMain2();""  onblur=""dateonblur();"" title=""双击选择"">",MyStyle2,System.DateTime.Now.ToShortDateString(),i,j);
 								break;
 							case 17:
-								// When nothing was posted, the rate box starts with today's short
-								// date string.
-								DataGridPro1.theDataGrid.Items[i].Cells[j].Text=string.Format(@"<INPUT onfocus=""event.srcElement.select();"" style='{0}' type=""text"" value=""{1}"" name=""yyy{2}_{3}"" ondblclick=""selectRateinMain2();""  onblur=""rateonblur();"" title=""双击选择"">",MyStyle2,System.DateTime.Now.ToShortDateString(),i,j);
+								DataGridPro1.theDataGrid.Items[i].Cells[j].Text=string.Format(@"<INPUT onfocus=""event.srcElement.select();"" style='{0}' type=""text"" value=""{1}"" name=""yyy{2}_{3}"" ondblclick=""selectRateinMain2();""  onblur=""rateonblur();"" title=""双击选择"">",MyStyle2,"",i,j);
 								break;
 							default:
 								DataGridPro1.theDataGrid.Items[i].Cells[j].Text=string.Format(@"<INPUT  readOnly  onfocus=""event.srcElement.select();"" style='{0}' type=""text"" value=""{1}"" name=""yyy{2}_{3}"" >",MyStyle3,0,i,j);
