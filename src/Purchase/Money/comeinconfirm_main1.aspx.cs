@@ -165,7 +165,7 @@ namespace brametra.Purchase.Money
 			
 			SqlCommand sqlCmd =new SqlCommand();
 			sqlCmd.Connection = sqlConnection1;
-			sqlCmd.CommandText = "select 卖出汇率 from 基础信息_日期汇率 where ( ( datediff ( day , 汇率日期 , @date1 ) =0 ) or ( convert ( char ( 08 ) , 汇率日期 , 112 ) ='20991231' ) and ( datediff ( day , 汇率日期 , @date2 ) <> 0 ) ) and ( 外币名称 =@currency )";
+			sqlCmd.CommandText = "select 卖出汇率 from 基础信息_日期汇率 where ( ( datediff ( day , 汇率日期 , @date1 ) =0 ) or ( convert ( char ( 08 ) , 汇率日期 , 112 ) ='20991231' ) and ( datediff ( day , 汇率日期 , @date2 ) <> 0 ) ) and ( 外币名称 =@currency ) order by 汇率日期";
 			sqlCmd.Parameters.Add("@date1",SqlDbType.NVarChar).Value = System.DateTime.Now.ToString();
 			sqlCmd.Parameters.Add("@date2",SqlDbType.NVarChar).Value = System.DateTime.Now.ToString();
 			sqlCmd.Parameters.Add("@currency",SqlDbType.NVarChar).Value = strs1;
