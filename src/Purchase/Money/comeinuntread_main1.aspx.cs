@@ -191,9 +191,9 @@ namespace brametra.Purchase.Money
 			myselectCommand = new System.Data.SqlClient.SqlCommand();
 			myselectCommand.Connection = myConn;
 			// The query takes the selling rate for the currency dated today. It can also take a
-			// row dated 20991231 when that row is not itself today. Only the first row read is
-			// used, and an empty string is returned if none match.
-			myselectCommand.CommandText = string.Format("select 卖出汇率 from 基础信息_日期汇率 where ( ( datediff ( day , 汇率日期 , '{0}' ) =0 ) or ( convert ( char ( 08 ) , 汇率日期 , 112 ) ='20991231' ) and ( datediff ( day , 汇率日期 , '{1}' ) <> 0 ) ) and ( 外币名称 =@currency )",System.DateTime.Now.ToString(),System.DateTime.Now.ToString());
+			// row dated 20991231 when that row is not itself today; today's row comes first. Only
+			// the first row read is used, and an empty string is returned if none match.
+			myselectCommand.CommandText = string.Format("select 卖出汇率 from 基础信息_日期汇率 where ( ( datediff ( day , 汇率日期 , '{0}' ) =0 ) or ( convert ( char ( 08 ) , 汇率日期 , 112 ) ='20991231' ) and ( datediff ( day , 汇率日期 , '{1}' ) <> 0 ) ) and ( 外币名称 =@currency ) order by 汇率日期",System.DateTime.Now.ToString(),System.DateTime.Now.ToString());
 			myselectCommand.Parameters.Add(new System.Data.SqlClient.SqlParameter("@currency", strs1));
 			myConn.Open();
 			myreader = myselectCommand.ExecuteReader();
