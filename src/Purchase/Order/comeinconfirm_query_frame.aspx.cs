@@ -68,11 +68,9 @@ namespace brametra.Purchase.Order
 			// A selection made in the picker dialog arrives in Session; it is written into
 			// whichever box ViewState says was double-clicked, then both keys are cleared so it is
 			// applied once.
-			if(Session["mySelectedAdjustNo"]!=null)
+			if(Session["mySelectedAdjustNo"]!=null && this.ViewState["KindCommon"]!=null)
 			{
 				Session["comeinconfirm"] = null;
-				// Assumes KindCommon was set when the dialog opened; if the session key exists
-				// without it, ToString throws.
 				c=this.ViewState["KindCommon"].ToString();
 				switch(c)
 				{
