@@ -81,10 +81,9 @@ namespace brametra.Purchase.Order
 			// A number chosen in the dialog arrives through the session. KindCommon, kept in
 			// ViewState from the opening postback, says which box gets it, and both are cleared so
 			// it is used once.
-			if(Session["mySelectedAdjustNo"] != null)
+			if(Session["mySelectedAdjustNo"] != null && this.ViewState["KindCommon"] != null)
 			{
 				Session["comeinuntread"]=null;
-				// This throws if a selection is waiting but KindCommon was never set on this page.
 				switch(this.ViewState["KindCommon"].ToString())
 				{
 					case "起始单号":
