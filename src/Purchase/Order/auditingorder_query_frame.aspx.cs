@@ -73,7 +73,7 @@ namespace brametra.Purchase.Order
 				this.txtOrdernumTo.Attributes.Add("OnDblClick","return DataGridPro_OnDblClick('结束单号')");
 				this.txtOrdernumFrom.Attributes.Add("OnDblClick","return DataGridPro_OnDblClick('起始单号')");
 			}
-			if(Session["strDepartmentID"]!=null)
+			if(Session["strDepartmentID"]!=null && ViewState["KindCommon"]!=null)
 			{
 				switch(ViewState["KindCommon"].ToString())
 				{
