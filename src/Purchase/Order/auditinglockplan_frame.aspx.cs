@@ -292,6 +292,10 @@ namespace brametra.Purchase.Order
 					RegisterStartupScript("txtDate2"+DateTime.Now.ToString(),strs);
 					return;
 				}
+				if((!txtDate1.Text.ToString().Equals("") && !HaveDate(txtDate1.Text.ToString())) || !HaveDate(txtDate2.Text.ToString()))
+				{
+					return;
+				}
 				DealData();
 			}
 			if(sender.ToString()=="ToolbarButton - btnHelp")
