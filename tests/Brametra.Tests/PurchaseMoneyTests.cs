@@ -283,6 +283,14 @@ public class PurchaseMoneyTests
 		f["txtCurrency"] = "XX" + currency;
 		main1 = Post(main1, "?haveCurrency=true");
 		Assert.Contains("无此币别的资料, 请先检查！", main1.Alerts);
+		// where the currency has a rate for today besides the default one, today's is taken
+		fx.Execute("INSERT INTO 基础信息_货币种类 (货币名称, 是否本币) VALUES (@m, 'N')", ("@m", "T" + currency));
+		fx.Execute("INSERT INTO 基础信息_日期汇率 (外币名称, 汇率日期, 卖出汇率) VALUES (@m, '2099-12-31', 7.5)", ("@m", "T" + currency));
+		fx.Execute("INSERT INTO 基础信息_日期汇率 (外币名称, 汇率日期, 卖出汇率) VALUES (@m, @d, 6.5)", ("@m", "T" + currency), ("@d", DateTime.Today.ToString("yyyy-MM-dd")));
+		f = main1.Form();
+		f["txtCurrency"] = "T" + currency;
+		main1 = b.Post(new Uri(main1.Url, family + "_main1.aspx?haveCurrency=true"), f.Fields);
+		Assert.Equal("6.5", Value(main1, "txtRate"));
 		f = main1.Form();
 		f["txtCurrency"] = currency;
 		main1 = b.Post(new Uri(main1.Url, family + "_main1.aspx?haveCurrency=true"), f.Fields);
