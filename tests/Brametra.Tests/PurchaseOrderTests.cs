@@ -102,6 +102,11 @@ public class PurchaseOrderTests
 		Assert.Contains("处理成功！", r.Alerts);
 		Assert.Equal("NA", State("P29L02"));
 
+		// a mistyped date is refused with an alert and changes nothing
+		foreach (var job in new[] { "lockofforder.aspx", "auditinglockorder.aspx" })
+			Assert.Contains("输入的日期有误！", RangeDialog(b, job, f => { f["txtOrderNum1"] = "P29L01"; f["txtOrderNum2"] = "P29L03"; f["txtDate1"] = "2031-05-3x"; f["txtDate2"] = "2031-05-31"; }).Alerts);
+		Assert.Equal("LK", State("P29L01"));
+
 		// 锁定订单审核: only the locked one becomes open; a date range before its input day holds nothing
 		r = RangeDialog(b, "auditinglockorder.aspx", f => { f["txtOrderNum1"] = "P29L01"; f["txtOrderNum2"] = "P29L03"; f["txtDate2"] = "2031-04-30"; });
 		Assert.Contains("无处理数据！", r.Alerts);
@@ -217,6 +222,14 @@ public class PurchaseOrderTests
 		var entry = Jobs.OpenEntry(b, Group, Dir + job + ".aspx");
 		var left = entry.Frame("frame_left");
 		var top = entry.Frame("frame_top");
+		if (job == "editpurchase1")
+		{
+			// 查询 with the lower date left empty (allowed) keeps the line in the list
+			var qf = top.Form().Toolbar("Toolbar1", "btnQuery").Get("editpurchase1_query.aspx").Frame("frame_main").Form();
+			qf["txtBuyer2"] = "admin"; qf["txtdate2"] = "2031-12-31";
+			Assert.True(Jobs.Returned(qf.Click("Button1")));
+			left = left.Form().Submit();
+		}
 		var lf = left.Form();
 		lf["DataGridPro1_iMouseClickedRowIndex"] = Jobs.RowIndex(left, "物料编号", part).ToString();
 		lf["DataGridPro1_bCtrl"] = "false"; lf["DataGridPro1_bShift"] = "false";
