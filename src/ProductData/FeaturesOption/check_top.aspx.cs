@@ -238,12 +238,16 @@ namespace brametra.ProductData.FeaturesOption
 				JSUtil.SubmitForm(this,"parent.frames[\"frame_main\"].check_middle");
 
 				ToolbarButton tb1=UIUtil.GetToolbarButtonByID(Toolbar1,"btnFilter");
+				if(tb1!=null){
 				tb1.Text="筛选";
 				tb1.ImageUrl="../../images/filter.png";
+				}
 
 				ToolbarButton tb2=UIUtil.GetToolbarButtonByID(Toolbar1,"btnSearch");
+				if(tb2!=null){
 				tb2.Text="搜索";
 				tb2.ImageUrl="../../images/search.png";
+				}
 				return;
 			}
 
