@@ -292,11 +292,17 @@ namespace brametra.ProductData.FeaturesOption
 				JSUtil.SubmitForm((System.Web.UI.Page)this, "parent.frames[\"frame_main\"].circle_main");
 				//重置过滤和搜索
 			Microsoft.Web.UI.WebControls.ToolbarButton btnFilter1 =  UIUtil.GetToolbarButtonByID(this.Toolbar1,"btnFilter");
+				if (btnFilter1!=null)
+				{
 				btnFilter1.Text="筛选";
 				btnFilter1.ImageUrl="../../images/filter.png";
+				}
 			Microsoft.Web.UI.WebControls.ToolbarButton btnSearch1 =  UIUtil.GetToolbarButtonByID(this.Toolbar1,"btnSearch");
+				if (btnSearch1!=null)
+				{
 				btnSearch1.Text="搜索";   
 				btnSearch1.ImageUrl="../../images/search.png";
+				}
 			}
 				//使用帮助
 			else if(sender.ToString()=="ToolbarButton - btnHelp")
