@@ -659,7 +659,7 @@ namespace brametra.ProductData.FeaturesOption
 				JSUtil.Alert(this,"数据源出错~！");
 			}
 			//第一层结点的插入
-			if(newNode.ID.ToString().Length==arrEncodeRule[1][1])
+			if(newNode.ID.ToString().Length==arrEncodeRule[arrEncodeRule.Length-3][1])
 			{
 				theRoot.Nodes.Add(newNode);
 				return;
