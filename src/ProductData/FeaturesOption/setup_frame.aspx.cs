@@ -33,6 +33,7 @@ namespace brametra.ProductData.FeaturesOption
 		/// </summary>
 		private void FillOrderField()
 		{
+			string sel = ddlOrder.SelectedItem!=null ? ddlOrder.SelectedItem.Value : "null";
 			ddlOrder.Items.Clear();
 			// Value "null" marks the no-sort choice; saving skips storing an order field when it
 			// is selected.
@@ -47,6 +48,11 @@ namespace brametra.ProductData.FeaturesOption
 				{
 					ddlOrder.Items.Add(li1.Text);
 				}
+			}
+			ListItem found = ddlOrder.Items.FindByValue(sel);
+			if (found!=null)
+			{
+				found.Selected = true;
 			}
 		}
 
