@@ -76,6 +76,7 @@ namespace brametra.ProductData.Item
 
 		private void FillOrderField()
 		{
+			string sel=ddlOrder.SelectedItem!=null ? ddlOrder.SelectedItem.Value : (Session["OrderFieldAGGGGGGGG"]==null ? "null" : Session["OrderFieldAGGGGGGGG"].ToString());
 			ddlOrder.Items.Clear();
 
 			ListItem li=new ListItem("不排序","null");
@@ -88,7 +89,9 @@ namespace brametra.ProductData.Item
 				if(strIDList.IndexOf("{*"+li1.Text+"*}")==-1)
 					ddlOrder.Items.Add(li1.Text);		
 			}
-            
+			ListItem found=ddlOrder.Items.FindByValue(sel);
+			if(found!=null)
+				found.Selected=true;
 		}
 		private void btnAdd_Click(object sender, System.EventArgs e)
 		{
