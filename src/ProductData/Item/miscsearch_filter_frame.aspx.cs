@@ -152,7 +152,7 @@ namespace brametra.ProductData.Item
                 if (ifFind !=1)
                     sqlCommand1.CommandText+= ",物料档案_基本档案 ";
 
-                if ((Session["SqlWhereIF"].ToString()).IndexOf(" 计划方法='") !=-1 )
+                if ((Session["SqlWhereIF"] != null) && (Session["SqlWhereIF"].ToString()).IndexOf(" 计划方法='") !=-1 )
 				{
                     for(int i=0;i<=tableName.GetUpperBound(0);i++)
                         if (tableName[i]=="物料档案_控制档案")
@@ -215,7 +215,7 @@ namespace brametra.ProductData.Item
             if (ifFind !=1)
                 sqlCommand1.CommandText+= ",物料档案_基本档案 ";
 				
-            if ((Session["SqlWhereIF"].ToString()).IndexOf(" 计划方法='") !=-1 )
+            if ((Session["SqlWhereIF"] != null) && (Session["SqlWhereIF"].ToString()).IndexOf(" 计划方法='") !=-1 )
 			{
 				for(int i=0;i<=tableName.GetUpperBound(0);i++)
 					if (tableName[i]=="物料档案_控制档案")
