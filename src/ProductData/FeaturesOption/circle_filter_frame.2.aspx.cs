@@ -93,7 +93,7 @@ namespace brametra.ProductData.FeaturesOption
 					}
 					else
 					{
-						strValueTemp = ddlFieldMembers.SelectedItem.Value;
+						strValueTemp = ddlFieldMembers.SelectedItem == null ? "" : ddlFieldMembers.SelectedItem.Value;
 					}
 				}
 				if(strValueTemp=="")
