@@ -73,7 +73,7 @@ namespace brametra.ProductData.FeaturesOption
 				}
 				else 
 				{
-					sTemp = this.ddlFieldMembers.SelectedItem.Value ;
+					sTemp = this.ddlFieldMembers.SelectedItem == null ? "" : this.ddlFieldMembers.SelectedItem.Value ;
 				}
 
 				if(sTemp==""){
