@@ -83,7 +83,7 @@ namespace brametra.ProductData.FeaturesOption
 				}
 				else
 				{//筛选值来自选项
-					one = ddlFieldMembers.SelectedItem.Value;
+					one = ddlFieldMembers.SelectedItem == null ? "" : ddlFieldMembers.SelectedItem.Value;
 				}
 
 				if(one == "")
