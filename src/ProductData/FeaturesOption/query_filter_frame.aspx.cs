@@ -91,7 +91,7 @@ namespace brametra.ProductData.FeaturesOption
 				}
 				else
 				{
-					filterValue = ddlFieldMembers.SelectedItem.Value;
+					filterValue = ddlFieldMembers.SelectedItem == null ? "" : ddlFieldMembers.SelectedItem.Value;
 				}
 				if(filterValue == "")
 				{
