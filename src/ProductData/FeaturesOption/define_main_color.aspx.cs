@@ -16,7 +16,6 @@ namespace brametra.ProductData.FeaturesOption
 	public class define_main_color : System.Web.UI.Page
 	{
 
-		private static string strwmk = null;
 
 		protected brametra.CustomControl.DataGridPro DataGridPro1;
 		protected int[][] arrEncodeRule;
@@ -603,11 +602,11 @@ namespace brametra.ProductData.FeaturesOption
 			//当当前列表改变后，填充关系页面跟随变动；
 			if(Request.QueryString["PdefineID"] != null)
 			{
-				if (strwmk != Request.QueryString["PdefineID"].ToString())
+				if ((string)Session["strwmk"] != Request.QueryString["PdefineID"].ToString())
 				{
 					JSUtil.SubmitForm(this, "parent.frames[\"frame_top\"].define_top");//填充关系；
 				}
-				strwmk = Request.QueryString["PdefineID"].ToString();
+				Session["strwmk"] = Request.QueryString["PdefineID"].ToString();
 			}
 		    Add_Name();//在列表前增加编码对应的名称；
 		}
