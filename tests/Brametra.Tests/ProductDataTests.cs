@@ -238,6 +238,12 @@ public class ProductDataTests
 		r = DefineOption(b, p + "000001", "添加同级分类", p + "2", "电压");
 		Assert.NotEmpty(r.Alerts);
 		Assert.Null(OptionName(p + "2"));
+
+		// another product added with this one's branch not expanded leaves its leaf flags right
+		fx.Execute("DELETE FROM 特征选项_选项编号 WHERE 选项编号 LIKE 'QZ%'");
+		Assert.Empty(DefineOption(b, "", "添加下级分类", "QZ", "发电机").Alerts);
+		Assert.False(fx.Scalar<bool>("SELECT 末级标志 FROM 特征选项_选项编号 WHERE 选项编号 = @c", ("@c", p)));
+		Assert.True(fx.Scalar<bool>("SELECT 末级标志 FROM 特征选项_选项编号 WHERE 选项编号 = @c", ("@c", p + "0000010002")));
 	}
 
 	/// <summary>A product with one feature and the given options, through 产品特征定义.</summary>
