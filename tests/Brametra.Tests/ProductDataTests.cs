@@ -398,6 +398,24 @@ public class ProductDataTests
 		Assert.Contains("此产品特征下无选项！", main.Text);
 		Assert.True(Jobs.RowIndex(main, "选项编号", x + "1000001") < 0);
 
+		// 筛选 after the range check narrows the ones the check found
+		var entry = Jobs.OpenEntry(b, "特征选项", OptDir + "check.aspx");
+		var top = entry.Frame("frame_top").Form();
+		top["TextBox1"] = x + "1";
+		top["TextBox2"] = x + "3";
+		var t = top.Toolbar("Toolbar1", "btnCheck");
+		main = entry.Frame("frame_main").Form().Submit();
+		var opened = t.Form().Toolbar("Toolbar1", "btnFilter");
+		Assert.True(opened.HasScript("check_filter_dialog.aspx"), string.Join("\n", opened.Scripts));
+		var f = opened.Get("check_filter_dialog.aspx").Frame("frame_dialog").Form();
+		f.Select("ddlOperator", "包含");
+		f["txtFilterValue"] = x + "3";
+		f = f.Toolbar("Toolbar1", "btnAdd").Form();
+		Assert.True(Jobs.Returned(f.Toolbar("Toolbar1", "btnOK")));
+		main = main.Form().Submit();
+		Assert.True(Jobs.RowIndex(main, "选项编号", x + "3000001") >= 0, main.Text);
+		Assert.True(Jobs.RowIndex(main, "选项编号", x + "2") < 0);
+
 		// a range the wrong way round is refused
 		main = RunRange(b, "check.aspx", "btnCheck", x + "3", x + "1");
 		Assert.Contains("查询范围出错，请双击文本框选择。", main.Alerts);
