@@ -574,7 +574,7 @@ namespace brametra.inventory.Purchase
                         on (采购进货_订单子表.货币名称=基础信息_日期汇率.外币名称)  
                         and (datepart(year,基础信息_日期汇率.汇率日期)='{0}' and datepart(month,基础信息_日期汇率.汇率日期)='{1}' and datepart(day,基础信息_日期汇率.汇率日期)='{2}' 
                         or  convert(char(8),基础信息_日期汇率.汇率日期,112) ='20991231' )
-                         where 采购进货_订单子表.采购订单号=@orderNo and   采购进货_订单子表.采购订单行号={3} ",
+                         where 采购进货_订单子表.采购订单号=@orderNo and   采购进货_订单子表.采购订单行号={3}  order by 基础信息_日期汇率.汇率日期",
                          DateTime.Now.Year.ToString(), DateTime.Now.Month.ToString(), DateTime.Now.Day.ToString(), DTable.Rows[j]["行号"].ToString());
                     cmd.Parameters.Clear();
                     cmd.Parameters.AddWithValue("@orderNo", DTable.Rows[j]["采购订单号"].ToString());

@@ -612,7 +612,7 @@ namespace brametra.inventory.Purchase
                         " on (采购进货_订单子表.货币名称=基础信息_日期汇率.外币名称) "+
                         " and (datepart(year,基础信息_日期汇率.汇率日期)=@year and datepart(month,基础信息_日期汇率.汇率日期)=@month and datepart(day,基础信息_日期汇率.汇率日期)=@day or " +   
                         " convert(char(8),基础信息_日期汇率.汇率日期,112) ='20991231' ) "+
-                        " where  采购进货_订单子表.采购订单号=@orderNumber and   采购进货_订单子表.采购订单行号=@orderLine ";
+                        " where  采购进货_订单子表.采购订单号=@orderNumber and   采购进货_订单子表.采购订单行号=@orderLine  order by 基础信息_日期汇率.汇率日期";
                     sqlCommand1.Parameters.Clear();
                     sqlCommand1.Parameters.AddWithValue("@year",System.DateTime.Now.Year.ToString());
                     sqlCommand1.Parameters.AddWithValue("@month",System.DateTime.Now.Month.ToString());

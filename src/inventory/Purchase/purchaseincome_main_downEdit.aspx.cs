@@ -580,7 +580,7 @@ namespace brametra.inventory.Purchase
 			// 将供应商档案中的发票联式，税别，货币名称填充
 			SqlDataReader aSqlDataReader;
 			string[] str=new string[5]{"","","","",""};
-			theSqlCommand1.CommandText="SELECT 基础信息_供应商档案.发票联式, 基础信息_供应商档案.税别, 基础信息_供应商档案.货币名称, 基础信息_供应商档案.付款条件,  基础信息_日期汇率.卖出汇率  FROM 基础信息_供应商档案 LEFT OUTER JOIN 基础信息_日期汇率 ON   (基础信息_供应商档案.货币名称 = 基础信息_日期汇率.外币名称  and (datepart(year,基础信息_日期汇率.汇率日期)='"+System.DateTime.Now.Year.ToString()+"' and datepart(month,基础信息_日期汇率.汇率日期)='"+System.DateTime.Now.Month.ToString()+"' and datepart(day,基础信息_日期汇率.汇率日期)='"+System.DateTime.Now.Day.ToString()+"' or  convert(char(8),基础信息_日期汇率.汇率日期,112) ='20991231' ))   where 供应商编号=@p0";
+			theSqlCommand1.CommandText="SELECT 基础信息_供应商档案.发票联式, 基础信息_供应商档案.税别, 基础信息_供应商档案.货币名称, 基础信息_供应商档案.付款条件,  基础信息_日期汇率.卖出汇率  FROM 基础信息_供应商档案 LEFT OUTER JOIN 基础信息_日期汇率 ON   (基础信息_供应商档案.货币名称 = 基础信息_日期汇率.外币名称  and (datepart(year,基础信息_日期汇率.汇率日期)='"+System.DateTime.Now.Year.ToString()+"' and datepart(month,基础信息_日期汇率.汇率日期)='"+System.DateTime.Now.Month.ToString()+"' and datepart(day,基础信息_日期汇率.汇率日期)='"+System.DateTime.Now.Day.ToString()+"' or  convert(char(8),基础信息_日期汇率.汇率日期,112) ='20991231' ))   where 供应商编号=@p0 order by 基础信息_日期汇率.汇率日期";
 			theSqlCommand1.Parameters.Clear();
 			AddParameter(theSqlCommand1,"@p0",strHeader[3]);
 			aSqlDataReader=theSqlCommand1.ExecuteReader();
