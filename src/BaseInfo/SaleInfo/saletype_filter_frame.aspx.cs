@@ -53,6 +53,7 @@ namespace brametra.BaseInfo.SaleInfo
 		private void InitializeComponent()
 		{    
 			this.Toolbar1.ButtonClick += new System.EventHandler(this.Toolbar1_ButtonClick);
+			this.ddlField.SelectedIndexChanged += new System.EventHandler(this.ddlField_SelectedIndexChanged);
 			this.Load += new System.EventHandler(this.Page_Load);
 
 		}

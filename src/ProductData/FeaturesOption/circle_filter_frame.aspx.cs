@@ -52,6 +52,7 @@ namespace brametra.ProductData.FeaturesOption
 		private void InitializeComponent()
 		{    
 			this.Toolbar1.ButtonClick += new System.EventHandler(this.Toolbar1_ButtonClick);
+			this.ddlField.SelectedIndexChanged += new System.EventHandler(this.ddlField_SelectedIndexChanged);
 			this.ID = "circle_filter_frame";
 			this.Load += new System.EventHandler(this.Page_Load);
 		}

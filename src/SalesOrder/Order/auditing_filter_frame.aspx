@@ -13,7 +13,7 @@
 		<form id="auditing_filter_frame" method="post" runat="server">
 			<asp:TextBox id="TextBox2" runat="server"></asp:TextBox>
 			<asp:DropDownList id="ddlLogic" runat="server"></asp:DropDownList>
-			<asp:DropDownList id="ddlField" runat="server"></asp:DropDownList>
+			<asp:DropDownList id="ddlField" runat="server" AutoPostBack="True"></asp:DropDownList>
 			<asp:DropDownList id="ddlOperator" runat="server"></asp:DropDownList>
 			<asp:DropDownList id="ddlFieldMembers" runat="server"></asp:DropDownList>
 			<asp:TextBox id="txtFilterValue" runat="server"></asp:TextBox>

@@ -77,6 +77,7 @@ namespace brametra.SalesOrder.Order
 		private void InitializeComponent()
 		{    
 			this.Toolbar1.ButtonClick += new System.EventHandler(this.Toolbar1_ButtonClick);
+			this.ddlField.SelectedIndexChanged += new System.EventHandler(this.ddlField_SelectedIndexChanged);
 			this.ID="auditing_filter_frame";
 			this.Load += new System.EventHandler(this.Page_Load);
 		}
