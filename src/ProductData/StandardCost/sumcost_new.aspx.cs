@@ -51,9 +51,9 @@ namespace brametra.ProductData.StandardCost
                 // Culculate has to finish before ReplaceCostWithChild, because that method copies
                 // the totals from 成本主表 into the database and then clears the DataSet.
                 Culculate(txtStart.Text.ToString().Trim(),txtEnd.Text.ToString().Trim(), theDataSet.Tables["成本主表"]);
-                this.ReplaceCostWithChild();
+                bool saved = this.ReplaceCostWithChild();
 				lblDisplay.Text = null;
-                JSUtil.Alert(this, "累计完毕！");				
+                if (saved) JSUtil.Alert(this, "累计完毕！");				
 			}		
 		}
 		#endregion
@@ -252,10 +252,9 @@ namespace brametra.ProductData.StandardCost
 				}
 				catch (NullReferenceException)
 				{
-                    // A child with no cost row stops the remaining siblings of this parent, and
-                    // those lines are left out of the roll-up.
+                    // A child with no cost row is left out; its siblings are still rolled up.
                     JSUtil.Alert(this,Row["子项编号"].ToString()+"   [成本主表]中没有此行");
-					return;
+					continue;
 				}
 				theRow["计算过否"] = false;
 				table.Rows.Add(theRow);
@@ -402,7 +401,7 @@ namespace brametra.ProductData.StandardCost
 
 		#region 替换成本值
 		//用[成本主表]的[当前材料累计][当前人工累计][当前制造累计]值替换数据库[计划成本_成本主表]中的值
-		private void ReplaceCostWithChild()
+		private bool ReplaceCostWithChild()
 		{
 			theDataSet.Tables["结构文件"].Clear();
 			theDataSet.Tables["my"].Clear();
@@ -429,21 +428,21 @@ namespace brametra.ProductData.StandardCost
 			}
 			try 
 			{
-				// A failed update is dropped without telling the user, and the page still shows
-				// the completion alert.
 				myCommand.Update(anotherDataSet,"计划成本_成本主表");
                 DBUtil.WriteLog(Session["uid"].ToString(), Request.UserHostAddress, 83, null, "建立累计成本成功！");
 			}
-			catch 
+			catch (Exception Err)
 			{
+				JSUtil.Alert(this, "兄弟！对不起，累计成本保存失败，请和系统管理员联系：" + Err.Message.ToString());
 				theDataSet.Clear();
 				anotherDataSet.Clear();
 				nwindConn.Close();
-				return;
+				return false;
 			}
 			theDataSet.Clear();
 			anotherDataSet.Clear();
 			nwindConn.Close();
+			return true;
 		}
 
 		//按物料编号查找记录行
