@@ -305,16 +305,16 @@ namespace brametra.ProductData.StandardCost
                 else if (Convert.ToString(table.Rows[i]["子项编号"]).Trim().CompareTo(startID.Trim()) >= 0 && Convert.ToString(table.Rows[i]["子项编号"]).Trim().CompareTo(endID.Trim()) <=0 )
                 {
                     DataRow theCostRow = ChilRowsCost(table.Rows[i], table);
-                    table.Rows[i]["当前材料累计"] = Convert.ToDecimal(theCostRow["当前材料累计"]) + Convert.ToDecimal(table.Rows[i]["当前材料增值"]);
-                    table.Rows[i]["当前人工累计"] = Convert.ToDecimal(theCostRow["当前人工累计"]) + Convert.ToDecimal(table.Rows[i]["当前人工增值"]);
-                    table.Rows[i]["当前制造累计"] = Convert.ToDecimal(theCostRow["当前制造累计"]) + Convert.ToDecimal(table.Rows[i]["当前制造增值"]);
+                    table.Rows[i]["当前材料累计"] = Convert.ToDecimal(theCostRow["当前材料累计"]) + DecimalOrZero(table.Rows[i]["当前材料增值"]);
+                    table.Rows[i]["当前人工累计"] = Convert.ToDecimal(theCostRow["当前人工累计"]) + DecimalOrZero(table.Rows[i]["当前人工增值"]);
+                    table.Rows[i]["当前制造累计"] = Convert.ToDecimal(theCostRow["当前制造累计"]) + DecimalOrZero(table.Rows[i]["当前制造增值"]);
                 }
                 else
                 {
                     DataRow theCostRow = ChilRowsCost(table.Rows[i], table);
-                    table.Rows[i]["当前材料累计"] = Convert.ToDecimal(theCostRow["当前材料累计"]) + Convert.ToDecimal(table.Rows[i]["上次材料增值"]);
-                    table.Rows[i]["当前人工累计"] = Convert.ToDecimal(theCostRow["当前人工累计"]) + Convert.ToDecimal(table.Rows[i]["上次人工增值"]);
-                    table.Rows[i]["当前制造累计"] = Convert.ToDecimal(theCostRow["当前制造累计"]) + Convert.ToDecimal(table.Rows[i]["上次制造增值"]);
+                    table.Rows[i]["当前材料累计"] = Convert.ToDecimal(theCostRow["当前材料累计"]) + DecimalOrZero(table.Rows[i]["上次材料增值"]);
+                    table.Rows[i]["当前人工累计"] = Convert.ToDecimal(theCostRow["当前人工累计"]) + DecimalOrZero(table.Rows[i]["上次人工增值"]);
+                    table.Rows[i]["当前制造累计"] = Convert.ToDecimal(theCostRow["当前制造累计"]) + DecimalOrZero(table.Rows[i]["上次制造增值"]);
                 }
 			}
 		}
@@ -341,15 +341,21 @@ namespace brametra.ProductData.StandardCost
 			for(int k = firstRow; k < theRows.Length; k++)
 			{
 				DataRow Row = theRows[k];
-				sumMaterialTemp = sumMaterialTemp + Convert.ToDecimal(Row["当前材料累计"])*Convert.ToDecimal(Row["构成数量"]);
-				sumLabourTemp = sumLabourTemp + Convert.ToDecimal(Row["当前人工累计"])*Convert.ToDecimal(Row["构成数量"]);
-				sumManufactureTemp = sumManufactureTemp + Convert.ToDecimal(Row["当前制造累计"])*Convert.ToDecimal(Row["构成数量"]);
+				sumMaterialTemp = sumMaterialTemp + DecimalOrZero(Row["当前材料累计"])*Convert.ToDecimal(Row["构成数量"]);
+				sumLabourTemp = sumLabourTemp + DecimalOrZero(Row["当前人工累计"])*Convert.ToDecimal(Row["构成数量"]);
+				sumManufactureTemp = sumManufactureTemp + DecimalOrZero(Row["当前制造累计"])*Convert.ToDecimal(Row["构成数量"]);
 			}
 			theRow["物料编号"] = row["物料编号"];
 			theRow["当前材料累计"] = sumMaterialTemp ;
 			theRow["当前人工累计"] = sumLabourTemp ;
 			theRow["当前制造累计"] = sumManufactureTemp ;
 			return theRow;
+		}
+
+		//空的成本值按0计
+		private decimal DecimalOrZero(object value)
+		{
+			return Convert.IsDBNull(value) ? 0 : Convert.ToDecimal(value);
 		}
 		#endregion
 
