@@ -206,6 +206,29 @@ public class StandardCostTests
 		Assert.Equal(3m + 5 + 7, Cost("SCD-P", "当前材料累计"));
 	}
 
+	[Fact]
+	public void Sum_cost_rolls_up_the_siblings_of_a_component_without_cost_row()
+	{
+		Item("SCX-P", "M", 2);
+		Item("SCX-C2", "P", 4);
+		fx.Execute("DELETE FROM 计划成本_成本主表 WHERE 物料编号 = 'SCX-C1'");
+		fx.Execute("UPDATE 物料档案_基本档案 SET 低位代码 = 1 WHERE 物料编号 = 'SCX-C2'");
+		// a cost value left empty counts as 0
+		fx.Execute("UPDATE 计划成本_成本主表 SET 当前人工增值 = NULL, 当前人工累计 = NULL WHERE 物料编号 = 'SCX-C2'");
+		// the part without cost row comes first, its sibling after it
+		foreach (var child in new[] { "SCX-C1", "SCX-C2" })
+			fx.Execute("INSERT INTO 产品结构_结构文件 (父项编号, 子项编号, 构成数量, 使用数量) VALUES ('SCX-P', @c, 1, 1)", ("@c", child));
+		var f = Frame(fx.Login(), "sumcost.aspx").Form();
+		f["txtStart"] = "SCX-C1";
+		f["txtEnd"] = "SCX-P";
+		var r = f.Toolbar("Toolbar1", "btnSum").Form().Submit();
+
+		Assert.Contains(r.Alerts, a => a.Contains("SCX-C1") && a.Contains("[成本主表]中没有此行"));
+		Assert.Contains("累计完毕！", r.Alerts);
+		Assert.Equal(2m + 4, Cost("SCX-P", "当前材料累计"));
+		Assert.Equal(0m, Cost("SCX-P", "当前人工累计"));
+	}
+
 	/// <summary>The cell under <paramref name="header"/> in the grid row whose <paramref name="key"/> is <paramref name="item"/>.</summary>
 	static string Cell(Page grid, string header, string item, string key = "物料编号")
 	{
@@ -371,6 +394,29 @@ public class StandardCostTests
 		Assert.Equal(8m, decimal.Parse(Cell(r, "当前材料增值", "SCR-C1", "子项编号")));
 		Assert.Equal(1m, decimal.Parse(Cell(r, "当前材料增值", "SCR-C2", "子项编号")));
 		Assert.Contains("合计：SCR-P", r.Text);
+	}
+
+	[Fact]
+	public void Roll_up_counts_a_component_without_cost_values_as_zero()
+	{
+		Item("SCZ-P", "M", 2);
+		Item("SCZ-C1", "P", 4);
+		Item("SCZ-C2", "P", 1);
+		fx.Execute("UPDATE 计划成本_成本主表 SET 当前材料增值 = NULL, 计划材料增值 = NULL WHERE 物料编号 = 'SCZ-C2'");
+		foreach (var child in new[] { "SCZ-C1", "SCZ-C2" })
+			fx.Execute("INSERT INTO 产品结构_结构文件 (父项编号, 子项编号, 构成数量, 使用数量) VALUES ('SCZ-P', @c, 2, 2)", ("@c", child));
+		var page = Jobs.OpenEntry(fx.Login(), Group, Dir + "reducecost.aspx");
+		var main = page.Frame("frame_main");
+		var top = page.Frame("frame_top").Form();
+		top["txtStart"] = "SCZ-P";
+		top["txtEnd"] = "SCZ-P";
+		Assert.True(top.Toolbar("Toolbar1", "btnFind").HasScript("reducecost_mainnew"));
+		var r = main.Form().Submit();
+
+		Assert.Equal(200, r.Status);
+		Assert.Equal(8m, decimal.Parse(Cell(r, "当前材料增值", "SCZ-C1", "子项编号")));
+		Assert.Equal(0m, decimal.Parse(Cell(r, "当前材料增值", "SCZ-C2", "子项编号")));
+		Assert.Equal(8m, decimal.Parse(Cell(r, "当前材料增值", "合计：SCZ-P", "子项编号")));
 	}
 
 	[Fact]
