@@ -356,6 +356,8 @@ namespace brametra.ProductData.StandardCost
    }
 
    string[] all = (string[])Session["ShowFields"];
+   if(all==null)
+    return;
    BoundColumn col;
    // 添加动态列表头
    for(int i = 0; i <= all.GetUpperBound(0); i ++)
