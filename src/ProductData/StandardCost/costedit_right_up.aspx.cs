@@ -304,6 +304,8 @@ namespace brametra.ProductData.StandardCost
                 DataGridPro1.Align = DataGridPro.GridAlign.Full;
             }
             string[] newshowfields = (string[])Session["ShowFields"];
+            if (newshowfields == null)
+                return;
             for (int i = 0; i <= newshowfields.GetUpperBound(0); i++)
             {
                 BoundColumn newcol1 = new BoundColumn();
