@@ -313,6 +313,8 @@ namespace brametra.ProductData.StandardCost {
       }
 
       string [] theShowFields2 = (string[])Session["ShowFields"];
+      if (theShowFields2 == null)
+        return;
       for (int i = 0; i <= theShowFields2.GetUpperBound(0); i++)
       {
         BoundColumn col = new BoundColumn();
