@@ -291,6 +291,11 @@ namespace brametra.Purchase.Print
 					return;
 				}
 
+				if((!txtEditDate1.Text.ToString().Equals("") && !HaveDate(txtEditDate1.Text.ToString())) || !HaveDate(txtEditDate2.Text.ToString()))
+				{
+					return;
+				}
+
 				ArrayList arraylist1 = new ArrayList();
 				ArrayList arraylist2 = new ArrayList();
 				if (HaveData(ref arraylist1, ref arraylist2).Equals(false))
