@@ -6,6 +6,7 @@ using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
 using System.Data.SqlClient;
 using System.Configuration;
+using System.Globalization;
 
 namespace brametra.BaseInfo.EquipmentInfo
 {
@@ -76,6 +77,13 @@ namespace brametra.BaseInfo.EquipmentInfo
 				if (strField == "")
 				{
 					JSUtil.Alert(this,"筛选字段的值不能为空!");					
+					return;
+				}
+				decimal decFieldValue;
+				if (((ddlField.SelectedItem.Text == "制造费用费率") || (ddlField.SelectedItem.Text == "人工费用费率"))
+					&& !decimal.TryParse(strField, NumberStyles.Float, CultureInfo.InvariantCulture, out decFieldValue))
+				{
+					JSUtil.Alert(this,"筛选字段的值必须为数值!");
 					return;
 				}
 				if (ddlField.SelectedItem.Text=="生产设备编号"||ddlField.SelectedItem.Text=="生产设备名称"||ddlField.SelectedItem.Text=="生产设备规格"
