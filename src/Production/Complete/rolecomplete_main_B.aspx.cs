@@ -241,12 +241,16 @@ namespace brametra.Production.Complete
 						JSUtil.SubmitForm(this,"parent.frames['frame_top'].rolecomplete_top");
 
 
+						ViewState.Remove("DTables");
+						ViewState.Remove("OldTableRowNum");
+
 						// This needs senderNum from an earlier strNumber request; if it is absent,
 						// indexing the null array throws.
 						DataGridPro_Init(((string[])ViewState["senderNum"])[0]);
-
-						ViewState.Remove("DTables");
-						ViewState.Remove("OldTableRowNum");
+						// After 增加, senderNum holds the order and line, not the document: that
+						// reload finds no line, and an empty table must not be edited and saved.
+						if(DTable.Rows.Count==0)
+							ViewState.Remove("DTables");
   
 						break;
 					}
