@@ -26,7 +26,7 @@ namespace brametra.Production.Complete
 				&& Request.QueryString["strNumber"]=="true")
 			{
 				ShowEditLock_M();
-				JSUtil.ExecuteBlock(this , "window.document.ordermateriel_left.action=\"roleexception_left.aspx?strNumber=null\";");
+				JSUtil.ExecuteBlock(this , "window.document.roleexception_left.action=\"roleexception_left.aspx?strNumber=null\";");
 			}
 			else if(!Page.IsPostBack)
 			{
