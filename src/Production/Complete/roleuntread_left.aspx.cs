@@ -31,7 +31,7 @@ namespace brametra.Production.Complete
                 ShowEditLock_M();
                 // After a load with strNumber=true the form action is rewritten to strNumber=null,
                 // so the next postback takes the normal path instead of this early return.
-                JSUtil.ExecuteBlock(this, "window.document.rolemateriel_left.action=\"rolemateriel_left.aspx?strNumber=null\";");
+                JSUtil.ExecuteBlock(this, "window.document.roleuntread_left.action=\"roleuntread_left.aspx?strNumber=null\";");
                 return;
             }
             else
