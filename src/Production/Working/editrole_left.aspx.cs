@@ -96,7 +96,7 @@ namespace brametra.Production.Working
 			if(Request.QueryString["strNumber"]!=null && Request.QueryString["strNumber"]=="true")
 			{
 				ShowEditLock_M();
-				JSUtil.ExecuteBlock(this,"window.document.editorder_left.action=\"editorder_left.aspx?strNumber=null\";");
+				JSUtil.ExecuteBlock(this,"window.document.editrole_left.action=\"editrole_left.aspx?strNumber=null\";");
 			}
 			// Both branches fill the grid, so it is rebound on every request, including postbacks.
 			if(!IsPostBack)
