@@ -704,6 +704,41 @@ public class ShopFloorQueryTests
 	}
 
 	[Fact]
+	public void Operation_completion_slip_can_be_changed_again_after_a_save()
+	{
+		SeedReleased("CQR-105", 5);
+		fx.Execute("DELETE FROM 生产控制_工序不良 WHERE 单据编号 = 'CQF0002'");
+		fx.Execute(@"INSERT INTO 生产控制_工序不良 (单据编号, 单据日期, 单据行号, 生产订单号, 生产订单行号, 物料编号, 工序名称, 工序号, 数量, 原因码, 创建人, 创建日期)
+			VALUES ('CQF0002', '2031-4-2', 1, 'CQR-105', 1, @i, 'CQ20', 20, 1, '', 'admin', '2031-4-2')", ("@i", Item));
+		var b = fx.Login();
+		var entry = Jobs.OpenEntry(b, "工序完工领料", "Production/Complete/rolecomplete.aspx");
+		// the slip picked in the left list: the head reads it and the lines frame loads its lines
+		var head = entry.Frame("frame_main_T").Get("rolecomplete_main_T.aspx?strNumber=CQF0002,2031-4-2,");
+		var headPlain = new Uri(head.Url, "rolecomplete_main_T.aspx?strNumber=null");
+		var lines = head.Get("rolecomplete_main_B.aspx?strNumber=CQF0002");
+		var plain = new Uri(lines.Url, "rolecomplete_main_B.aspx?db=false&strNumber=null");
+		var top = entry.Frame("frame_top");
+		foreach (var qty in new[] { "3", "4" })
+		{
+			// 修改 → the lines turn into inputs, then 保存 → head (Save) → lines (end_Save) → top
+			top = top.Form("rolecomplete_top").Toolbar("Toolbar1", "btnEdit1");
+			lines = b.Post(plain, lines.Form("rolecomplete_main_B").Fields);
+			Assert.True(lines.Form("rolecomplete_main_B").Has("Name0Row4"), lines.Html);
+			head = b.Post(headPlain, head.Form("rolecomplete_main_T").Fields);
+			top = top.Form("rolecomplete_top").Submit();
+			var f = lines.Form("rolecomplete_main_B");
+			f["Name0Row4"] = qty;
+			top = top.Form("rolecomplete_top").Toolbar("Toolbar2", "btnSave2");
+			lines = b.Post(plain, f.Fields);
+			head = b.Post(headPlain, head.Form("rolecomplete_main_T").Fields);
+			Assert.Empty(head.Alerts);
+			lines = lines.Form("rolecomplete_main_B").Submit();
+			top = top.Form("rolecomplete_top").Submit();
+			Assert.Equal(decimal.Parse(qty), fx.Scalar<decimal>("SELECT 数量 FROM 生产控制_工序不良 WHERE 单据编号 = 'CQF0002' AND 工序名称 = 'CQ20'"));
+		}
+	}
+
+	[Fact]
 	public void Requisition_entry_numbers_and_saves_open_requisitions_the_issue_by_requisition_picks()
 	{
 		fx.Execute("DELETE FROM 仓储库存_申请主表 WHERE 申请单号 LIKE 'CQA%'");
