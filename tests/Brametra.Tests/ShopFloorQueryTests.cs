@@ -739,6 +739,52 @@ public class ShopFloorQueryTests
 	}
 
 	[Fact]
+	public void Operation_issue_slip_takes_an_empty_auxiliary_quantity_and_can_be_changed_again_after_a_save()
+	{
+		SeedReleased("CQR-106", 5);
+		fx.Execute("DELETE FROM 仓储库存_业务子表 WHERE 单据编号 = 'CQL0002'");
+		fx.Execute("DELETE FROM 仓储库存_业务主表 WHERE 单据编号 = 'CQL0002'");
+		fx.Execute("INSERT INTO 仓储库存_业务主表 (业务编号, 状态, 单据编号, 单据日期, 有无订单, 反冲类型, 采购订单号) VALUES ('8101', 'OP', 'CQL0002', '2031-4-2', 'R', 'N', 'CQR-106')");
+		fx.Execute(@"INSERT INTO 仓储库存_业务子表 (业务编号, 单据编号, 行号, 物料编号, 库存单位, 调入仓库, 数量, 辅助量, 采购订单号, 采购订单行号, 工序名称)
+			VALUES ('8101', 'CQL0002', 1, 'CQC-1', '件', 'CQ1', 1, 0, 'CQR-106', 1, 'CQ10')");
+		var b = fx.Login();
+		var entry = Jobs.OpenEntry(b, "工序完工领料", "Production/Complete/rolemateriel.aspx");
+		// the slip picked in the left list: the head reads it and sends the lines frame its lines
+		var head = entry.Frame("frame_main_T").Get("rolemateriel_main_T.aspx?strNumber=CQL0002,2031-4-2,OP,");
+		var headPlain = new Uri(head.Url, "rolemateriel_main_T.aspx?strNumber=null");
+		var url = System.Text.RegularExpressions.Regex.Match(string.Join("\n", head.Scripts), "rolemateriel_main_B\\.aspx\\?strNumber=[^']*");
+		Assert.True(url.Success, head.Html);
+		var lines = head.Get(url.Value);
+		var plain = new Uri(lines.Url, "rolemateriel_main_B.aspx?strNumber=null");
+		var top = entry.Frame("frame_top");
+		foreach (var qty in new[] { "3", "4" })
+		{
+			// 修改 → the lines turn into inputs; the auxiliary quantity is cleared; 保存 → head (Save) → lines (end_Save) → top
+			top = top.Form("rolemateriel_top").Toolbar("Toolbar1", "btnEdit1");
+			lines = b.Post(plain, lines.Form("rolemateriel_main_B").Fields);
+			Assert.True(lines.Form("rolemateriel_main_B").Has("Name0Row8"), lines.Html);
+			top = top.Form("rolemateriel_top").Submit();
+			head = b.Post(headPlain, head.Form("rolemateriel_main_T").Fields);
+			var f = lines.Form("rolemateriel_main_B");
+			f["Name0Row8"] = "";
+			f["Hidden1"] = "Name0Row8";                   // the cleared box posts its change (cg=true)
+			lines = b.Post(new Uri(lines.Url, "rolemateriel_main_B.aspx?cg=true&txt="), f.Fields);
+			Assert.Equal(200, lines.Status);
+			f = lines.Form("rolemateriel_main_B");
+			f["Name0Row7"] = qty;
+			f["Name0Row8"] = "";
+			top = top.Form("rolemateriel_top").Toolbar("Toolbar2", "btnSave2");
+			lines = b.Post(plain, f.Fields);
+			Assert.Equal(200, lines.Status);
+			head = b.Post(headPlain, head.Form("rolemateriel_main_T").Fields);
+			Assert.Empty(head.Alerts);
+			lines = lines.Form("rolemateriel_main_B").Submit();
+			top = top.Form("rolemateriel_top").Submit();
+			Assert.Equal(decimal.Parse(qty), fx.Scalar<decimal>("SELECT 数量 FROM 仓储库存_业务子表 WHERE 业务编号 = '8101' AND 单据编号 = 'CQL0002' AND 物料编号 = 'CQC-1'"));
+		}
+	}
+
+	[Fact]
 	public void Requisition_entry_numbers_and_saves_open_requisitions_the_issue_by_requisition_picks()
 	{
 		fx.Execute("DELETE FROM 仓储库存_申请主表 WHERE 申请单号 LIKE 'CQA%'");
