@@ -92,7 +92,7 @@ namespace brametra.SalesOrder.Invoice
 			}
 			else
 			{
-				System.Data.DataTable tblBom = (System.Data.DataTable)this.ViewState["tblShowBom"];				
+				System.Data.DataTable tblBom = ((System.Data.DataTable)this.ViewState["tblShowBom"]).Copy();				
 				string strSearch = null;
 				bool blnKeepRow = false;
 				if (Session["EventArg"] != null)

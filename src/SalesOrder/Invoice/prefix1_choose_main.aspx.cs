@@ -135,7 +135,7 @@ namespace brametra.SalesOrder.Invoice
       if(ViewState["tblShowBom"] == null)
         return;
 
-      DataTable dt = (DataTable)ViewState["tblShowBom"];
+      DataTable dt = ((DataTable)ViewState["tblShowBom"]).Copy();
 
       string strSearchKey = null;
       bool bIsValid = false;

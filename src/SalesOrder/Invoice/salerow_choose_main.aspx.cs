@@ -83,7 +83,7 @@ namespace brametra.SalesOrder.Invoice
 		{
 			if (this.ViewState["tblShowBom"] == null)
 				return;
-			DataTable tblMask = (DataTable)this.ViewState["tblShowBom"];//整个表格
+			DataTable tblMask = ((DataTable)this.ViewState["tblShowBom"]).Copy();//整个表格
 			string sAgr = null;//查找的字符串
 			bool bFind = false;//布尔
 			if (Session["EventArg"] != null)

@@ -143,7 +143,7 @@ namespace brametra.SalesOrder.Invoice
 			if(ViewState["tblShowBom"]==null)
 				return;
 			// 提取清单内容
-			DataTable dtSearch = (DataTable)ViewState["tblShowBom"];
+			DataTable dtSearch = ((DataTable)ViewState["tblShowBom"]).Copy();
 			
 			string strSearchKey = null;
 			bool bExist = false; // 匹配之后的标记状态

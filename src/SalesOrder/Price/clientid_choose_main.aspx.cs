@@ -92,7 +92,7 @@ namespace brametra.SalesOrder.Price
 				return;
 
 			DataTable  myTable;
-			myTable=(DataTable)this.ViewState["tblShowBom"];
+			myTable=((DataTable)this.ViewState["tblShowBom"]).Copy();
 
 			string szFilterValue=null;
 			if (Session["EventArg"]!=null)
