@@ -77,7 +77,7 @@ namespace brametra.BaseInfo.EquipmentInfo
 					}
 					else
 					{
-						szFilterValue=ddlFieldMembers.SelectedItem.Value;
+						szFilterValue=ddlFieldMembers.SelectedItem == null ? "" : ddlFieldMembers.SelectedItem.Value;
 					}
 
 					//1.判断txtFilterValue是否有值

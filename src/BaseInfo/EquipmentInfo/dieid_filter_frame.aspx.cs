@@ -81,7 +81,7 @@ namespace brametra.BaseInfo.EquipmentInfo
 				if(txtFilterValue.Visible)
 					strValue = txtFilterValue.Text.Trim();
 				else
-					strValue = ddlFieldMembers.SelectedItem.Value;
+					strValue = ddlFieldMembers.SelectedItem == null ? "" : ddlFieldMembers.SelectedItem.Value;
 				if( strValue == "")
 				{
 					JSUtil.Alert(this,"筛选字段的值不能为空!");

@@ -72,7 +72,7 @@ namespace brametra.BaseInfo.EquipmentInfo
 				if (txtFilterValue.Visible)
 					strField = txtFilterValue.Text.Trim();
 				else
-					strField = ddlFieldMembers.SelectedItem.Value;
+					strField = ddlFieldMembers.SelectedItem == null ? "" : ddlFieldMembers.SelectedItem.Value;
 				
 				if (strField == "")
 				{

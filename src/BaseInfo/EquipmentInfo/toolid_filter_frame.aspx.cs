@@ -71,7 +71,7 @@ namespace brametra.BaseInfo.EquipmentInfo
 				}
 				else
 				{
-					strFieldValue=ddlFieldMembers.SelectedItem.Value;
+					strFieldValue=ddlFieldMembers.SelectedItem == null ? "" : ddlFieldMembers.SelectedItem.Value;
 				}
 				if(strFieldValue=="")
 				{

@@ -85,7 +85,7 @@ namespace brametra.BaseInfo.FinanceInfo
 				}
 				else
 				{
-					DataMember = this.ddlFieldMembers.SelectedItem.Value;
+					DataMember = this.ddlFieldMembers.SelectedItem == null ? "" : this.ddlFieldMembers.SelectedItem.Value;
 				}
 
 				if (DataMember == "")

@@ -73,7 +73,7 @@ namespace brametra.BaseInfo.FinanceInfo
 				if(this.txtFilterValue.Visible)
 					sTempStr=txtFilterValue.Text.Trim();
 				else
-					sTempStr=ddlFieldMembers.SelectedItem.Value;
+					sTempStr=ddlFieldMembers.SelectedItem == null ? "" : ddlFieldMembers.SelectedItem.Value;
 
 				if(sTempStr=="")
 				{

@@ -89,7 +89,7 @@ namespace brametra.BaseInfo.FinanceInfo
 				}
 				else
 				{
-					fieldValue = ddlFieldMembers.SelectedItem.Value;
+					fieldValue = ddlFieldMembers.SelectedItem == null ? "" : ddlFieldMembers.SelectedItem.Value;
 				}
 
 				//文本框内为空

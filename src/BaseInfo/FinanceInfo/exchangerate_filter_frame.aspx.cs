@@ -67,7 +67,7 @@ namespace brametra.BaseInfo.FinanceInfo
 				if(txtFilterValue.Visible)
 					text = txtFilterValue.Text.Trim();
 				else
-					text = ddlFieldMembers.SelectedItem.Value;
+					text = ddlFieldMembers.SelectedItem == null ? "" : ddlFieldMembers.SelectedItem.Value;
 			
 				if (!ddlLogic.Enabled)
 					ddlLogic.Enabled = true;

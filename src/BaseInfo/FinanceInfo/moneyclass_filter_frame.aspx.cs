@@ -75,7 +75,7 @@ namespace brametra.BaseInfo.FinanceInfo
 				}
 				else
 				{
-					g = ddlFieldMembers.SelectedItem.Value;
+					g = ddlFieldMembers.SelectedItem == null ? "" : ddlFieldMembers.SelectedItem.Value;
 				}
 				if (g == "")
 				{

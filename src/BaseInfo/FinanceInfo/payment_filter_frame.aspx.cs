@@ -75,7 +75,7 @@ namespace brametra.BaseInfo.FinanceInfo
 				}
 				else
 				{
-					strValue=ddlFieldMembers.SelectedItem.Value;
+					strValue=ddlFieldMembers.SelectedItem == null ? "" : ddlFieldMembers.SelectedItem.Value;
 				}
 
 				if(strValue=="")

@@ -74,7 +74,7 @@ namespace brametra.BaseInfo.FinanceInfo
 				}
 				else
 				{
-					str = ddlFieldMembers.SelectedItem.Value;
+					str = ddlFieldMembers.SelectedItem == null ? "" : ddlFieldMembers.SelectedItem.Value;
 				}
 				if(str == "")
 				{

@@ -91,7 +91,7 @@ namespace brametra.BaseInfo.ManufactureInfo
 				}
 				else
 				{
-					szFilterValue=ddlFieldMembers.SelectedItem.Value;
+					szFilterValue=ddlFieldMembers.SelectedItem == null ? "" : ddlFieldMembers.SelectedItem.Value;
 				}
 				//检测
 

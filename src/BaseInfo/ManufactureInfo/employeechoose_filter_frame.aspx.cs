@@ -83,7 +83,7 @@ namespace brametra.BaseInfo.ManufactureInfo
 				}
 				else
 				{
-					strFilterValue=ddlFieldMembers.SelectedItem.Value;
+					strFilterValue=ddlFieldMembers.SelectedItem == null ? "" : ddlFieldMembers.SelectedItem.Value;
 				}
 				if(strFilterValue=="")
 				{

@@ -72,7 +72,7 @@ namespace brametra.BaseInfo.ManufactureInfo
 				if (txtFilterValue.Visible) 
 					s = txtFilterValue.Text.Trim();
 				else
-					s = ddlFieldMembers.SelectedItem.Value;
+					s = ddlFieldMembers.SelectedItem == null ? "" : ddlFieldMembers.SelectedItem.Value;
 
 				if (s=="") 
 				{ 

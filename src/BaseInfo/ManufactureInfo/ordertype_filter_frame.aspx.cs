@@ -72,7 +72,7 @@ namespace brametra.BaseInfo.ManufactureInfo
 				if(txtFilterValue.Visible == true)
 					strValue = txtFilterValue.Text.Trim();
 				else
-					strValue = this.ddlFieldMembers.SelectedItem.Value ;
+					strValue = this.ddlFieldMembers.SelectedItem == null ? "" : this.ddlFieldMembers.SelectedItem.Value;
 				if(strValue == "")
 				{
 					JSUtil.Alert(this,"筛选值不能为空！");

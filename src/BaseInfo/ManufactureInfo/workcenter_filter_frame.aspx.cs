@@ -106,7 +106,7 @@ namespace brametra.BaseInfo.ManufactureInfo
                 }
                 else
                 {
-                    text = this.ddlFieldMembers.SelectedItem.Value;
+                    text = this.ddlFieldMembers.SelectedItem == null ? "" : this.ddlFieldMembers.SelectedItem.Value;
                 }
                 if (text == "")
                 {

@@ -70,7 +70,7 @@ namespace brametra.BaseInfo.ProductInfo
 				if (this.txtFilterValue.Visible)
 					strFilterValue = this.txtFilterValue.Text.Trim();
 				else
-					strFilterValue = this.ddlFieldMembers.SelectedItem.Value;
+					strFilterValue = this.ddlFieldMembers.SelectedItem == null ? "" : this.ddlFieldMembers.SelectedItem.Value;
 				if ( strFilterValue == "")
 				{
 					JSUtil.Alert(this, new ZenberiaDataBase().Info(1511));

@@ -71,7 +71,7 @@ namespace brametra.BaseInfo.ProductInfo
 				if(txtFilterValue.Visible)
 					l_str1=txtFilterValue.Text.Trim();
 				else
-					l_str1=ddlFieldMembers.SelectedItem.Value;
+					l_str1=ddlFieldMembers.SelectedItem == null ? "" : ddlFieldMembers.SelectedItem.Value;
 				
 				if(l_str1=="")
 				{

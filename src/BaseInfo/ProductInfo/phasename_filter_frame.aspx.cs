@@ -79,7 +79,7 @@ namespace brametra.BaseInfo.ProductInfo
 				}
 				else
 				{
-					sAddValue = this.ddlFieldMembers.SelectedItem.Value;
+					sAddValue = this.ddlFieldMembers.SelectedItem == null ? "" : this.ddlFieldMembers.SelectedItem.Value;
 				}				
 				if(sAddValue=="")
 				{

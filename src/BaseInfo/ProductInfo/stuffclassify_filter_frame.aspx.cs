@@ -69,7 +69,7 @@ namespace brametra.BaseInfo.ProductInfo
 				}
 				else
 				{
-					str1=ddlFieldMembers.SelectedItem.Value;
+					str1=ddlFieldMembers.SelectedItem == null ? "" : ddlFieldMembers.SelectedItem.Value;
 				}
 				if (str1=="")
 				{

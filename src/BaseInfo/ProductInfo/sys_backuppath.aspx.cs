@@ -67,7 +67,7 @@ namespace brametra.BaseInfo.ProductInfo
 				if (txtFilterValue.Visible)
 					filter = txtFilterValue.Text.Trim();
 				else
-					filter = ddlFieldMembers.SelectedItem.Value;
+					filter = ddlFieldMembers.SelectedItem == null ? "" : ddlFieldMembers.SelectedItem.Value;
 
 				if (filter == "")
 				{

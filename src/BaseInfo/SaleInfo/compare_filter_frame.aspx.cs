@@ -84,7 +84,7 @@ namespace brametra.BaseInfo.SaleInfo
 				}
 				else
 				{
-					fPara=ddlFieldMembers.SelectedItem.Value;
+					fPara=ddlFieldMembers.SelectedItem == null ? "" : ddlFieldMembers.SelectedItem.Value;
 				}
 				if(fPara=="")
 				{

@@ -68,7 +68,7 @@ namespace brametra.BaseInfo.SaleInfo
 
 				//取筛选值
 				if (txtFilterValue.Visible) filter_lc = txtFilterValue.Text.Trim();
-				else filter_lc = ddlFieldMembers.SelectedItem.Value;
+				else filter_lc = ddlFieldMembers.SelectedItem == null ? "" : ddlFieldMembers.SelectedItem.Value;
 
 				if (filter_lc == "")
 				{

@@ -66,7 +66,7 @@ namespace brametra.BaseInfo.SaleInfo
 				if (txtFilterValue.Visible == true)
 					strValue = txtFilterValue.Text.Trim();
 				else
-					strValue = ddlFieldMembers.SelectedItem.Value;
+					strValue = ddlFieldMembers.SelectedItem == null ? "" : ddlFieldMembers.SelectedItem.Value;
 				if (strValue == "")
 				{
 					JSUtil.Alert(this, "筛选值为空！");

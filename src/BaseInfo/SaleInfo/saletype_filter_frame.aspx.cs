@@ -73,7 +73,7 @@ namespace brametra.BaseInfo.SaleInfo
 				if(this.txtFilterValue.Visible)
 					filterValue=this.txtFilterValue.Text.Trim();
 				else
-					filterValue=this.ddlFieldMembers.SelectedItem.Value;
+					filterValue=this.ddlFieldMembers.SelectedItem == null ? "" : this.ddlFieldMembers.SelectedItem.Value;
 				if(filterValue=="")
 				{
 					JSUtil.Alert(this,"筛选值为空！");

@@ -70,7 +70,7 @@ namespace brametra.BaseInfo.SaleInfo
 				if(txtFilterValue.Visible==true)   
 					strFilterValue=txtFilterValue.Text.Trim();
 				else
-					strFilterValue=ddlFieldMembers.SelectedItem.Value;
+					strFilterValue=ddlFieldMembers.SelectedItem == null ? "" : ddlFieldMembers.SelectedItem.Value;
 
 				if(strFilterValue=="")
 				{

@@ -74,7 +74,7 @@ namespace brametra.BaseInfo.SoftwareInfo
 				if (txtFilterValue.Visible)
 					strFilterValue = txtFilterValue.Text.Trim();
 				else
-					strFilterValue = ddlFieldMembers.SelectedItem.Value;
+					strFilterValue = ddlFieldMembers.SelectedItem == null ? "" : ddlFieldMembers.SelectedItem.Value;
 
 				if (strFilterValue == "")
 				{

@@ -77,7 +77,7 @@ namespace brametra.BaseInfo.SoftwareInfo
 				}
 				else
 				{
-					strFilterValue = ddlFieldMembers.SelectedItem.Value;
+					strFilterValue = ddlFieldMembers.SelectedItem == null ? "" : ddlFieldMembers.SelectedItem.Value;
 				}
 				
 

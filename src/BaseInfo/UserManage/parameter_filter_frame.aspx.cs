@@ -83,7 +83,7 @@ namespace brametra.BaseInfo.UserManage
                         colValue = "0";
                 }
                 else
-                    colValue = ddlFieldMembers.SelectedItem.Value;
+                    colValue = ddlFieldMembers.SelectedItem == null ? "" : ddlFieldMembers.SelectedItem.Value;
 				if (colValue=="")
 				{
 					JSUtil.Alert(this,"筛选值为空！");

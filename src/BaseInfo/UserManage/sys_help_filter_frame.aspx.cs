@@ -72,7 +72,7 @@ namespace brametra.BaseInfo.UserManage
 				if(txtFilterValue.Visible)
 					sFilterValue = txtFilterValue.Text.Trim();
 				else
-					sFilterValue = ddlFieldMembers.SelectedItem.Value;
+					sFilterValue = ddlFieldMembers.SelectedItem == null ? "" : ddlFieldMembers.SelectedItem.Value;
 				if(sFilterValue == "")
 				{
 					JSUtil.Alert(this,new ZenberiaDataBase().Info(1410));

@@ -70,7 +70,7 @@ namespace brametra.BaseInfo.UserManage
 				}
 				else
 				{
-					tempValue=this.ddlFieldMembers.SelectedItem.Value;
+					tempValue=this.ddlFieldMembers.SelectedItem == null ? "" : this.ddlFieldMembers.SelectedItem.Value;
 				}
 				if (tempValue=="")
 				{

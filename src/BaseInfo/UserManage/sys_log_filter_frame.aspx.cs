@@ -115,7 +115,7 @@ namespace brametra.BaseInfo.UserManage
 				}
 				else
 				{
-					strFilterValue = ddlFieldMembers.SelectedItem.Value;
+					strFilterValue = ddlFieldMembers.SelectedItem == null ? "" : ddlFieldMembers.SelectedItem.Value;
 				}
 				if (strFilterValue == "")
 				{

@@ -122,7 +122,7 @@ namespace brametra.BaseInfo.UserManage
 				}
 				else
 				{
-					value = ddlFieldMembers.SelectedItem.Value;
+					value = ddlFieldMembers.SelectedItem == null ? "" : ddlFieldMembers.SelectedItem.Value;
 				}
 
 				if(value == "")

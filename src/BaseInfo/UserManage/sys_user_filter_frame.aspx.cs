@@ -71,7 +71,7 @@ namespace brametra.BaseInfo.UserManage
 				if(txtFilterValue.Visible == true)
 					FilterValue = txtFilterValue.Text.Trim();
 				else
-					FilterValue = ddlFieldMembers.SelectedItem.Value;
+					FilterValue = ddlFieldMembers.SelectedItem == null ? "" : ddlFieldMembers.SelectedItem.Value;
 				if(FilterValue == "")
 				{
 					ZenberiaDataBase hexDataBase = new ZenberiaDataBase();

@@ -72,7 +72,7 @@ namespace brametra.BaseInfo.UserManage
 				}
 				else
 				{
-					sValue=ddlFieldMembers.SelectedItem.Value;
+					sValue=ddlFieldMembers.SelectedItem == null ? "" : ddlFieldMembers.SelectedItem.Value;
 				}
 				if(sValue=="")
 				{

@@ -80,7 +80,7 @@ namespace brametra.Office.ComManage
                 }
                 else
                 {
-                    val = ddlFieldMembers.SelectedItem.Value;
+                    val = ddlFieldMembers.SelectedItem == null ? "" : ddlFieldMembers.SelectedItem.Value;
                 }
 
                 if (val == "")

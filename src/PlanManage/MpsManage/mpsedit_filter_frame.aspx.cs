@@ -125,7 +125,7 @@ namespace brametra.PlanManage.MpsManage
 				}
 				else
 				{
-					fldvalue = ddlFieldMembers.SelectedItem.Value;
+					fldvalue = ddlFieldMembers.SelectedItem == null ? "" : ddlFieldMembers.SelectedItem.Value;
 				}
 
 				if(fldvalue == "")

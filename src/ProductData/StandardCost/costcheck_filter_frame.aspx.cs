@@ -74,7 +74,7 @@ namespace brametra.ProductData.StandardCost
     }
     else
     {
-     filter = ddlFieldMembers.SelectedItem.Value;
+     filter = ddlFieldMembers.SelectedItem == null ? "" : ddlFieldMembers.SelectedItem.Value;
     }
 
     if(filter=="")

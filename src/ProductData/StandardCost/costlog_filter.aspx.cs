@@ -97,7 +97,7 @@ namespace brametra.ProductData.StandardCost {
         if (txtFilterValue.Visible == true)
           strFilterValue = txtFilterValue.Text.Trim();
         else
-          strFilterValue = ddlFieldMembers.SelectedItem.Value;
+          strFilterValue = ddlFieldMembers.SelectedItem == null ? "" : ddlFieldMembers.SelectedItem.Value;
         if (strFilterValue == "")
         {
           JSUtil.Alert(this,"筛选值为空,请重新选择！");

@@ -99,7 +99,7 @@ namespace brametra.ProductData.StandardCost
 				if(txtFilterValue.Visible)
 					strFilter = txtFilterValue.Text.Trim();
 				else
-					strFilter = ddlFieldMembers.SelectedItem.Value;
+					strFilter = ddlFieldMembers.SelectedItem == null ? "" : ddlFieldMembers.SelectedItem.Value;
 			
 				if(strFilter == "")
 				{

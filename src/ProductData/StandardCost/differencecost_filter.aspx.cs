@@ -108,7 +108,7 @@ namespace brametra.ProductData.StandardCost
 				}
 				else
 				{
-					strValue = ddlFieldMembers.SelectedItem.Value;
+					strValue = ddlFieldMembers.SelectedItem == null ? "" : ddlFieldMembers.SelectedItem.Value;
 				}
                 if (strValue == "")
                 {

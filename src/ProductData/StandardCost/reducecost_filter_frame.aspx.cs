@@ -95,7 +95,7 @@ protected Microsoft.Web.UI.WebControls.Toolbar Toolbar1;
 				if(txtFilterValue.Visible==true)
 					strfilter=txtFilterValue.Text.Trim();
 				else
-					strfilter=ddlFieldMembers.SelectedItem.Value;
+					strfilter=ddlFieldMembers.SelectedItem == null ? "" : ddlFieldMembers.SelectedItem.Value;
 				if(strfilter=="")
 				{
 					JSUtil.Alert(this,"请重新选择字段！");

@@ -77,7 +77,7 @@ namespace brametra.ProductData.StandardRouting
                 }
                 else
                 {
-                    String_FilterItemValue = ddlFieldMembers.SelectedItem.Value;
+                    String_FilterItemValue = ddlFieldMembers.SelectedItem == null ? "" : ddlFieldMembers.SelectedItem.Value;
                 }
 
                 if (String_FilterItemValue == "")

@@ -78,7 +78,7 @@ namespace brametra.ProductData.StandardRouting
 				}
 				else
 				{
-					strP=this.ddlFieldMembers.SelectedItem.Value;
+					strP=this.ddlFieldMembers.SelectedItem == null ? "" : this.ddlFieldMembers.SelectedItem.Value;
 
 				}
 				if(strP=="")

@@ -81,7 +81,7 @@ namespace brametra.ProductData.StandardRouting
 				}
 				else
 				{
-					vr_filterValue=ddlFieldMembers.SelectedItem.Value;
+					vr_filterValue=ddlFieldMembers.SelectedItem == null ? "" : ddlFieldMembers.SelectedItem.Value;
 				}
 
 				if (vr_filterValue=="")

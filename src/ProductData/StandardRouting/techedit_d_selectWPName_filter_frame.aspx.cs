@@ -78,7 +78,7 @@ namespace brametra.ProductData.StandardRouting
 				if(txtFilterValue.Visible)
 					strFilterValue=txtFilterValue.Text.Trim();
 				else
-					strFilterValue=ddlFieldMembers.SelectedItem.Value;
+					strFilterValue=ddlFieldMembers.SelectedItem == null ? "" : ddlFieldMembers.SelectedItem.Value;
 				if(strFilterValue=="")
 				{
 					JSUtil.Alert(this,"筛选字段的值不能为空!");

@@ -66,7 +66,7 @@ namespace brametra.ProductData.StandardRouting
 				if( this.txtFilterValue.Visible ==true)
 					strFilterValue = txtFilterValue.Text.Trim();
 				else
-					strFilterValue = this.ddlFieldMembers.SelectedItem.Value;
+					strFilterValue = this.ddlFieldMembers.SelectedItem == null ? "" : this.ddlFieldMembers.SelectedItem.Value;
 				if( strFilterValue ==""  )
 				{
 					JSUtil.Alert(this,"筛选字段的值不能为空!");

@@ -79,7 +79,7 @@ namespace brametra.ProductData.StandardRouting
                 }
                 else
                 {
-                    FltValue = ddlFieldMembers.SelectedItem.Value;
+                    FltValue = ddlFieldMembers.SelectedItem == null ? "" : ddlFieldMembers.SelectedItem.Value;
                 }
                 //筛选字段的值不能为空
                 if (FltValue == "")

@@ -72,7 +72,7 @@ namespace brametra.ProductData.StandardRouting
 				}
 				else
 				{
-					szValue = ddlFieldMembers.SelectedItem.Value;
+					szValue = ddlFieldMembers.SelectedItem == null ? "" : ddlFieldMembers.SelectedItem.Value;
 				}
 
 				if(szValue == "")

@@ -69,7 +69,7 @@ namespace brametra.ProductData.StandardRouting
 				if( txtFilterValue.Visible==true )
 					tFliterVale=txtFilterValue.Text.Trim();
 				else
-					tFliterVale=ddlFieldMembers.SelectedItem.Value;
+					tFliterVale=ddlFieldMembers.SelectedItem == null ? "" : ddlFieldMembers.SelectedItem.Value;
 								
 				if( tFliterVale=="" )
 				{

@@ -80,7 +80,7 @@ namespace brametra.Production.OrderPrint
 				}
 				else
 				{
-					strValue=ddlFieldMembers.SelectedItem.Value;
+					strValue=ddlFieldMembers.SelectedItem == null ? "" : ddlFieldMembers.SelectedItem.Value;
 				}
 				if (strValue=="")
 				{

@@ -61,7 +61,7 @@ this.Load += new System.EventHandler(this.Page_Load);
 				}
 				else
 				{
-					sSearchValue=this.ddlFieldMembers.SelectedItem.Value;
+					sSearchValue=this.ddlFieldMembers.SelectedItem == null ? "" : this.ddlFieldMembers.SelectedItem.Value;
 				}
 				if(sSearchValue=="")
 				{

@@ -78,7 +78,7 @@ namespace brametra.Purchase.Petition
 				}
 				else
 				{
-					strFilter=ddlFieldMembers.SelectedItem.Value;
+					strFilter=ddlFieldMembers.SelectedItem == null ? "" : ddlFieldMembers.SelectedItem.Value;
 				}
 				
 				if (strFilter=="")

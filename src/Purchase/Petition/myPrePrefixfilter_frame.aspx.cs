@@ -72,7 +72,7 @@ namespace brametra.Purchase.Petition
 			}
 			else if (sender.ToString()=="ToolbarButton - btnAdd")
 			{
-				if (txtFilterValue.Visible){strFilter=txtFilterValue.Text.Trim();}else{strFilter=ddlFieldMembers.SelectedItem.Value;}
+				if (txtFilterValue.Visible){strFilter=txtFilterValue.Text.Trim();}else{strFilter=ddlFieldMembers.SelectedItem == null ? "" : ddlFieldMembers.SelectedItem.Value;}
 				if (strFilter=="")
 				{
 					JSUtil.Alert(this , "筛选字段的值不能为空!");	

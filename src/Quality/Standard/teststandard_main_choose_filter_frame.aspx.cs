@@ -72,7 +72,7 @@ namespace brametra.Quality.Standard
 				}
 				else
 				{
-					strAdd= ddlFieldMembers.SelectedItem.Value;
+					strAdd= ddlFieldMembers.SelectedItem == null ? "" : ddlFieldMembers.SelectedItem.Value;
 				}
 				if(strAdd =="")
 				{

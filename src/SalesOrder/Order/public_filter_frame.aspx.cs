@@ -76,7 +76,7 @@ namespace brametra.SalesOrder.Order
 				}
 				else
 				{
-					szFilterValue=ddlFieldMembers.SelectedItem.Value;
+					szFilterValue=ddlFieldMembers.SelectedItem == null ? "" : ddlFieldMembers.SelectedItem.Value;
 				}
 				if (szFilterValue=="")
 				{	

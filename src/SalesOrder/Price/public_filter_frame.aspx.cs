@@ -77,7 +77,7 @@ namespace brametra.SalesOrder.Price
 				if ( txtFilterValue.Visible == true )
 					value = txtFilterValue.Text.Trim() ;
 				else
-					value = ddlFieldMembers.SelectedItem.Value;
+					value = ddlFieldMembers.SelectedItem == null ? "" : ddlFieldMembers.SelectedItem.Value;
 
 				if ( value == "" ) 
 				{

@@ -61,7 +61,7 @@ namespace brametra.inventory.Adjust
 				}
 				else
 				{
-					strTemp = ddlFieldMembers.SelectedItem.Value;
+					strTemp = ddlFieldMembers.SelectedItem == null ? "" : ddlFieldMembers.SelectedItem.Value;
 				}
 				
 				if (strTemp == "")

@@ -63,7 +63,7 @@ namespace brametra.inventory.Adjust
 				if (txtFilterValue.Visible)
 					strValue=txtFilterValue.Text.Trim();
 				else
-					strValue=ddlFieldMembers.SelectedItem.Value;
+					strValue=ddlFieldMembers.SelectedItem == null ? "" : ddlFieldMembers.SelectedItem.Value;
 				if (strValue=="")
 				{
 					JSUtil.Alert(this,"筛选值不能为空！");

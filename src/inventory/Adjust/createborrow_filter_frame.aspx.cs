@@ -72,7 +72,7 @@ namespace brametra.inventory.Adjust
 				}
 				else
 				{
-					strFilterValue = this.ddlFieldMembers.SelectedItem.Value;
+					strFilterValue = this.ddlFieldMembers.SelectedItem == null ? "" : this.ddlFieldMembers.SelectedItem.Value;
 				}
 
 				if (strFilterValue == "")

@@ -69,7 +69,7 @@ namespace brametra.inventory.Adjust {
 				if(this.txtFilterValue.Visible)
 					strFilterValue = this.txtFilterValue.Text.Trim();
 				else
-					strFilterValue = this.ddlFieldMembers.SelectedItem.Value;
+					strFilterValue = this.ddlFieldMembers.SelectedItem == null ? "" : this.ddlFieldMembers.SelectedItem.Value;
 				//筛选值不能为空
 				if ( strFilterValue == "")
 				{

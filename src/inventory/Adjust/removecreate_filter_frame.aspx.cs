@@ -68,7 +68,7 @@ namespace brametra.inventory.Adjust
 				}
 				else
 				{
-					strFilterValue = ddlFieldMembers.SelectedItem.Value;
+					strFilterValue = ddlFieldMembers.SelectedItem == null ? "" : ddlFieldMembers.SelectedItem.Value;
 				}
 
 				if (strFilterValue=="")

@@ -75,7 +75,7 @@ namespace brametra.inventory.Check
                 }
                 else
                 {
-                    strCheckValue = ddlFieldMembers.SelectedItem.Value;
+                    strCheckValue = ddlFieldMembers.SelectedItem == null ? "" : ddlFieldMembers.SelectedItem.Value;
                 }
                 if (strCheckValue == "")
                 {

@@ -65,7 +65,7 @@ namespace brametra.inventory.Complete
                 ddlLogic.Enabled = true;
                 string strFilterValue;
                 if (txtFilterValue.Visible) strFilterValue = txtFilterValue.Text.Trim();
-                else strFilterValue = ddlFieldMembers.SelectedItem.Value;
+                else strFilterValue = ddlFieldMembers.SelectedItem == null ? "" : ddlFieldMembers.SelectedItem.Value;
                 if (strFilterValue == "")
                 {
                     JSUtil.Alert(this,"筛选值不能为空！");

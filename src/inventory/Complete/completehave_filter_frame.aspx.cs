@@ -74,7 +74,7 @@ namespace brametra.inventory.Complete
 				else
 				{
 
-					strFilterValue = ddlFieldMembers.SelectedItem.Value;
+					strFilterValue = ddlFieldMembers.SelectedItem == null ? "" : ddlFieldMembers.SelectedItem.Value;
 
 				}
 				if (strFilterValue=="")

@@ -63,7 +63,7 @@ namespace brametra.inventory.Complete
 				}
 				else
 				{
-					s=ddlFieldMembers.SelectedItem.Value;
+					s=ddlFieldMembers.SelectedItem == null ? "" : ddlFieldMembers.SelectedItem.Value;
 				}
 				if(s=="")
 				{

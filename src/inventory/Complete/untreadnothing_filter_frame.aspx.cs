@@ -69,7 +69,7 @@ namespace brametra.inventory.Complete
 				else
 				{  
 					//ddlFieldMembers.Visible 为true判断
-					strFilterValue = ddlFieldMembers.SelectedItem.Value;
+					strFilterValue = ddlFieldMembers.SelectedItem == null ? "" : ddlFieldMembers.SelectedItem.Value;
 				}
 				if(strFilterValue == "")
 				{

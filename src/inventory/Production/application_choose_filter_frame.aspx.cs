@@ -66,7 +66,7 @@ namespace brametra.inventory.Production
 				if( txtFilterValue.Visible )
 					filterValue = txtFilterValue.Text.Trim();
 				else
-					filterValue = ddlFieldMembers.SelectedItem.Value;
+					filterValue = ddlFieldMembers.SelectedItem == null ? "" : ddlFieldMembers.SelectedItem.Value;
 
 				if( filterValue == "" )
 				{

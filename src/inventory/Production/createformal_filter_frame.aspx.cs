@@ -75,7 +75,7 @@ namespace brametra.inventory.Production
 				}
 				else
 				{
-					strTmp=ddlFieldMembers.SelectedItem.Value;
+					strTmp=ddlFieldMembers.SelectedItem == null ? "" : ddlFieldMembers.SelectedItem.Value;
 				}
 
 				if (strTmp=="")

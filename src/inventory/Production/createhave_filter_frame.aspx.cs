@@ -65,7 +65,7 @@ namespace brametra.inventory.Production
 				}
 				else
 				{
-					strFilterValue = ddlFieldMembers.SelectedItem.Value;					
+					strFilterValue = ddlFieldMembers.SelectedItem == null ? "" : ddlFieldMembers.SelectedItem.Value;					
 				}
 				//如果值为空，返回前台提示“筛选值不能为空！”
 				if (strFilterValue == "")

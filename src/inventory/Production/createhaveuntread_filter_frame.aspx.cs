@@ -59,7 +59,7 @@ namespace brametra.inventory.Production
 				if(txtFilterValue.Visible)
 					strVal=txtFilterValue.Text.Trim();
 				else
-					strVal=ddlFieldMembers.SelectedItem.Value;
+					strVal=ddlFieldMembers.SelectedItem == null ? "" : ddlFieldMembers.SelectedItem.Value;
 				if(strVal=="")
 				{
 					JSUtil.Alert(this, "筛选值不能为空！");

@@ -61,7 +61,7 @@ namespace brametra.inventory.Production
 			{
 				ddlLogic.Enabled=true;
 				string strfiltervalue;
-				if(this.txtFilterValue.Visible)strfiltervalue=txtFilterValue.Text.Trim();else strfiltervalue=ddlFieldMembers.SelectedItem.Value;
+				if(this.txtFilterValue.Visible)strfiltervalue=txtFilterValue.Text.Trim();else strfiltervalue=ddlFieldMembers.SelectedItem == null ? "" : ddlFieldMembers.SelectedItem.Value;
 				if(strfiltervalue==""){
 					JSUtil.Alert(this, "筛选值不能为空！");
 					return;

@@ -72,7 +72,7 @@ namespace brametra.inventory.Production
                 if (txtFilterValue.Visible == true) {
                     FilterValue = txtFilterValue.Text.Trim();
                 } else {
-                    FilterValue = ddlFieldMembers.SelectedItem.Value;
+                    FilterValue = ddlFieldMembers.SelectedItem == null ? "" : ddlFieldMembers.SelectedItem.Value;
                 }
 
                 if (FilterValue == "") {

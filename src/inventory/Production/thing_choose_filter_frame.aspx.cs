@@ -71,7 +71,7 @@ namespace brametra.inventory.Production
 				if(txtFilterValue.Visible)
 					strToAdd=txtFilterValue.Text.Trim();
 				else
-					strToAdd=ddlFieldMembers.SelectedItem.Value;
+					strToAdd=ddlFieldMembers.SelectedItem == null ? "" : ddlFieldMembers.SelectedItem.Value;
 				
 				if(strToAdd=="")
 				{

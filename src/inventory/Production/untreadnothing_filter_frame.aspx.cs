@@ -88,7 +88,7 @@ namespace brametra.inventory.Production
 				}
 				else
 				{
-					txt = ddlFieldMembers.SelectedItem.Value ;
+					txt = ddlFieldMembers.SelectedItem == null ? "" : ddlFieldMembers.SelectedItem.Value;
 				}
 				
 				if(txt == "")

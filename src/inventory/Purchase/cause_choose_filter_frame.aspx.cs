@@ -68,7 +68,7 @@ namespace brametra.inventory.Purchase
 				}
 				else
 				{
-					strFieldValue= ddlFieldMembers.SelectedItem.Value;
+					strFieldValue= ddlFieldMembers.SelectedItem == null ? "" : ddlFieldMembers.SelectedItem.Value;
 				}													
 				if (strFieldValue=="")
 				{

@@ -64,7 +64,7 @@ namespace brametra.inventory.Purchase
 				if(txtFilterValue.Visible)
 					strFilterValue=txtFilterValue.Text.Trim();
 				else
-                    strFilterValue=ddlFieldMembers.SelectedItem.Value;
+                    strFilterValue=ddlFieldMembers.SelectedItem == null ? "" : ddlFieldMembers.SelectedItem.Value;
 
 				if(strFilterValue=="")
 				{

@@ -72,7 +72,7 @@ namespace brametra.inventory.Purchase
 				}
 				else
 				{
-					strUserValue=this.ddlFieldMembers.SelectedItem.Value;
+					strUserValue=this.ddlFieldMembers.SelectedItem == null ? "" : this.ddlFieldMembers.SelectedItem.Value;
 				}
 				if(strUserValue=="")
 				{

@@ -61,7 +61,7 @@ namespace brametra.inventory.Purchase
 				}
 				else
 				{
-					strFilterValue=ddlFieldMembers.SelectedItem.Value;
+					strFilterValue=ddlFieldMembers.SelectedItem == null ? "" : ddlFieldMembers.SelectedItem.Value;
 				}
 				if(strFilterValue=="")
 				{

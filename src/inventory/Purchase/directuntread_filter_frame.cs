@@ -62,7 +62,7 @@ namespace brametra.inventory.Purchase
 				}
 				else
 				{
-					strToFilterClause = ddlFieldMembers.SelectedItem.Value;
+					strToFilterClause = ddlFieldMembers.SelectedItem == null ? "" : ddlFieldMembers.SelectedItem.Value;
 				}
 				if(strToFilterClause=="")
 				{

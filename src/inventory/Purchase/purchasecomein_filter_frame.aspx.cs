@@ -72,7 +72,7 @@ namespace brametra.inventory.Purchase
 				}
 				else
 				{
-					strFilter=ddlFieldMembers.SelectedItem.Value;
+					strFilter=ddlFieldMembers.SelectedItem == null ? "" : ddlFieldMembers.SelectedItem.Value;
 				}
 				//判断是否填了筛选值
 				if(strFilter=="") 

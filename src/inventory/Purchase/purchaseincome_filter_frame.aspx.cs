@@ -72,7 +72,7 @@ namespace brametra.inventory.Purchase
 				}
 				else
 				{
-					strValue=ddlFieldMembers.SelectedItem.Value;
+					strValue=ddlFieldMembers.SelectedItem == null ? "" : ddlFieldMembers.SelectedItem.Value;
 				}
 
 				if(strValue=="")

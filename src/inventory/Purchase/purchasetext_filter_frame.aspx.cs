@@ -84,7 +84,7 @@ namespace brametra.inventory.Purchase
 				}
 				else
 				{
-					filterValue=ddlFieldMembers.SelectedItem.Value.ToString();
+					filterValue=ddlFieldMembers.SelectedItem == null ? "" : ddlFieldMembers.SelectedItem.Value.ToString();
 				}
 				//如果为空
 				if(filterValue=="")

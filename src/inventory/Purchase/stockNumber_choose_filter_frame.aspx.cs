@@ -93,7 +93,7 @@ namespace brametra.inventory.Purchase
 				if (txtFilterValue.Visible)
 					vStrFilterValue = txtFilterValue.Text.Trim();
 				else
-					vStrFilterValue = ddlFieldMembers.SelectedItem.Value;
+					vStrFilterValue = ddlFieldMembers.SelectedItem == null ? "" : ddlFieldMembers.SelectedItem.Value;
 				if (vStrFilterValue == "") 
 				{
 					JSUtil.Alert(this,"筛选值不能为空！");

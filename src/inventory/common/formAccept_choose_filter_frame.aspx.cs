@@ -82,7 +82,7 @@ namespace brametra.inventory.common
 				}
 				else
 				{
-					strValue = ddlFieldMembers.SelectedItem.Value;
+					strValue = ddlFieldMembers.SelectedItem == null ? "" : ddlFieldMembers.SelectedItem.Value;
 				}
 
 				if (strValue == "" )

@@ -94,7 +94,7 @@ namespace brametra.inventory.income
                 }
                 else
                 {
-                    szValue = ddlFieldMembers.SelectedItem.Value;
+                    szValue = ddlFieldMembers.SelectedItem == null ? "" : ddlFieldMembers.SelectedItem.Value;
                 }
                 if(szValue == "")
                 {

@@ -80,7 +80,7 @@ namespace brametra.inventory.income
 				if(txtFilterValue.Visible)
 					strFilter = txtFilterValue.Text.Trim();
 				else
-					strFilter = ddlFieldMembers.SelectedItem.Value;
+					strFilter = ddlFieldMembers.SelectedItem == null ? "" : ddlFieldMembers.SelectedItem.Value;
 				if(strFilter == "")
 				{
 					JSUtil.Alert(this,"筛选值不能为空！");

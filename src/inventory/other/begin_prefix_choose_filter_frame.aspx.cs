@@ -86,7 +86,7 @@ namespace brametra.inventory.other
 				}
 				else
 				{
-					strInValue = ddlFieldMembers.SelectedItem.Value;
+					strInValue = ddlFieldMembers.SelectedItem == null ? "" : ddlFieldMembers.SelectedItem.Value;
 				}
 				if(strInValue  =="")
 				{

@@ -120,7 +120,7 @@ namespace brametra.inventory.recoil
                 }
                 else
                 {
-                    strValue = ddlFieldMembers.SelectedItem.Value;
+                    strValue = ddlFieldMembers.SelectedItem == null ? "" : ddlFieldMembers.SelectedItem.Value;
                 }
 
                 if (strValue == "")
