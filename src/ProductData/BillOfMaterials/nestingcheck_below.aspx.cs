@@ -147,19 +147,15 @@ namespace brametra.ProductData.BillOfMaterials
 			sqlConnection1.Open();
 			sqlAdapter.SelectCommand = sqlConnection2;
 			sqlAdapter.Fill(dataSet1,"Table1");
+			sqlConnection1.Close();
 			tblError = dataSet1.Tables["Table1"];
 			this.DataGridPro1.DataSource = tblError;
 			this.DataGridPro1.DataBind();
-			// Only the first result is kept in ViewState and Session; later runs on the same page
-			// state leave the stored table as it was.
-			if(this.ViewState["tblError"]==null)
-			{
-				this.ViewState.Add("tblError",tblError);		
-			}
+			// The latest result is kept in ViewState and Session, replacing any earlier one.
+			this.ViewState["tblError"] = tblError;		
 
 			//暂存DataTable,以便向导使用
-			if(Session["tblErrorBom"] == null)
-				Session.Add("tblErrorBom",tblError);		
+			Session["tblErrorBom"] = tblError;		
 		}
 		#endregion
 
@@ -492,7 +488,7 @@ namespace brametra.ProductData.BillOfMaterials
 			//设置DataGridPro1的行有显示列；
 			string[] strShowFields = (string[])Session["ShowFields"];
 			//显示数据列
-			for(int i = 0;i <= strShowFields.GetUpperBound(0);i++)
+			for(int i = 0;strShowFields != null && i <= strShowFields.GetUpperBound(0);i++)
 			{
 				//	创建数据表列
 				BoundColumn  myBoundColumn = new BoundColumn();
