@@ -69,6 +69,7 @@ namespace brametra.ProductData.BillOfMaterials
 		private void InitializeComponent()
 		{    
 			Toolbar1.ButtonClick += new System.EventHandler(this.Toolbar1_ButtonClick);
+			this.ddlField.SelectedIndexChanged += new System.EventHandler(this.ddlField_SelectedIndexChanged);
 			this.ID = "bomquery_filter_frame";
 			this.Load += new System.EventHandler(this.Page_Load);
 
@@ -89,7 +90,7 @@ namespace brametra.ProductData.BillOfMaterials
 				if (txtFilterValue.Visible)
 					strValue = txtFilterValue.Text.Trim();
 				else
-					strValue = ddlFieldMembers.SelectedItem.Value;
+					strValue = ddlFieldMembers.SelectedItem == null ? "" : ddlFieldMembers.SelectedItem.Value;
 
 				if (strValue == "")
 				{
