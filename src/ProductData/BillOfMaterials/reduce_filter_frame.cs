@@ -53,6 +53,7 @@ namespace brametra.ProductData.BillOfMaterials
 		private void InitializeComponent()
 		{    
 			this.Toolbar1.ButtonClick += new EventHandler(this.Toolbar1_ButtonClick);
+			this.ddlField.SelectedIndexChanged += new System.EventHandler(this.ddlField_SelectedIndexChanged);
 					
 					this.ID="reduce_filter_frame";
 					this.Load += new System.EventHandler(this.Page_Load);
@@ -72,7 +73,7 @@ namespace brametra.ProductData.BillOfMaterials
 				if(txtFilterValue.Visible)
 					textValue=txtFilterValue.Text.Trim();
 				else
-					textValue=ddlFieldMembers.SelectedItem.Value;
+					textValue=ddlFieldMembers.SelectedItem == null ? "" : ddlFieldMembers.SelectedItem.Value;
 				if(textValue=="")
 				{
 					JSUtil.Alert(this,"筛选值为空！");
