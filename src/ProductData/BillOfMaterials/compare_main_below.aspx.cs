@@ -34,10 +34,16 @@ namespace brametra.ProductData.BillOfMaterials
 		/// <summary>
 		/// Collects every descendant of the product B into arrList_MaterielB breadth-first: the
 		/// list is the queue and iCountB is its read position. A part in several branches is added
-		/// once per occurrence, and a cycle in the structure never ends.
+		/// once per occurrence; an entry that repeats one of its own ancestors is not expanded, so
+		/// a cycle in the structure ends.
 		/// </summary>
 		private void Reduce_MaterielB(string strMateriel)
 		{
+			string strRoot=strMateriel;
+			ArrayList arrParent=new ArrayList();	//每个条目的父项位置，-1 表示根
+			int iParent=-1;
+			while(strMateriel!=null)
+			{
 			SqlCommand cmd=new SqlCommand();
 			cmd.CommandText="SELECT  子项编号 FROM	产品结构_结构文件  WHERE  父项编号=@ParentNo";
 			cmd.Parameters.Add(new SqlParameter("@ParentNo",strMateriel));
@@ -47,14 +53,18 @@ namespace brametra.ProductData.BillOfMaterials
 			while(dr.Read())
 			{
 				arrList_MaterielB.Add(dr[0].ToString().Trim()) ;
+				arrParent.Add(iParent);
 			}
 			dr.Close();
 			sqlConnection2.Close();
-			if(arrList_MaterielB.Count!=0 && iCountB<arrList_MaterielB.Count)
+			strMateriel=null;
+			while(strMateriel==null && iCountB<arrList_MaterielB.Count)
 			{
-				// Only one recursive call per level, so depth grows with the total number of
-				// parts, not the tree depth.
-				Reduce_MaterielB(arrList_MaterielB[iCountB++].ToString().Trim());
+				// An entry that repeats one of its own ancestors is listed but not expanded again.
+				iParent=iCountB++;
+				if(!RepeatsAncestor(arrList_MaterielB,arrParent,iParent,strRoot))
+					strMateriel=arrList_MaterielB[iParent].ToString().Trim();
+			}
 			}
 
 		}
@@ -64,6 +74,11 @@ namespace brametra.ProductData.BillOfMaterials
 		/// </summary>
 		private void Reduce_MaterielA(string strMateriel)
 		{
+			string strRoot=strMateriel;
+			ArrayList arrParent=new ArrayList();	//每个条目的父项位置，-1 表示根
+			int iParent=-1;
+			while(strMateriel!=null)
+			{
 			SqlCommand cmd=new SqlCommand();
 			cmd.CommandText="SELECT  子项编号 FROM	产品结构_结构文件  WHERE  父项编号=@ParentNo";
 			cmd.Parameters.Add(new SqlParameter("@ParentNo",strMateriel));
@@ -73,12 +88,18 @@ namespace brametra.ProductData.BillOfMaterials
 			while(dr.Read())
 			{
 				arrList_MaterielA.Add(dr[0].ToString().Trim()) ;
+				arrParent.Add(iParent);
 			}
 			dr.Close();
 			sqlConnection1.Close();
-			if(arrList_MaterielA.Count!=0 && iCountA<arrList_MaterielA.Count)
+			strMateriel=null;
+			while(strMateriel==null && iCountA<arrList_MaterielA.Count)
 			{
-				Reduce_MaterielA(arrList_MaterielA[iCountA++].ToString().Trim());
+				// An entry that repeats one of its own ancestors is listed but not expanded again.
+				iParent=iCountA++;
+				if(!RepeatsAncestor(arrList_MaterielA,arrParent,iParent,strRoot))
+					strMateriel=arrList_MaterielA[iParent].ToString().Trim();
+			}
 			}
 		}
 		/// <summary>
@@ -142,6 +163,22 @@ namespace brametra.ProductData.BillOfMaterials
 			Session.Add("dt_main_below",dt_list);
 			dv=new DataView(dt_list);
 			ShowDataGrid();
+		}
+		/// <summary>
+		/// True when the entry at index repeats the root or one of its own ancestors, which means
+		/// the structure table loops back on itself there.
+		/// </summary>
+		private static bool RepeatsAncestor(ArrayList arrList,ArrayList arrParent,int index,string strRoot)
+		{
+			string strPart=arrList[index].ToString().Trim();
+			if(strPart==strRoot.Trim())
+				return true;
+			for(int p=(int)arrParent[index];p>=0;p=(int)arrParent[p])
+			{
+				if(arrList[p].ToString().Trim()==strPart)
+					return true;
+			}
+			return false;
 		}
 		private void Show_Commissioner(string strMaterielA,string strMaterielB)
 		{
