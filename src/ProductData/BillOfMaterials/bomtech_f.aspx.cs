@@ -72,7 +72,7 @@ namespace brametra.ProductData.BillOfMaterials
               }
 		 DataGridPro1.Align=DataGridPro.GridAlign.Full;
 		 string[] strs1 =(string[])Session["ShowFields_f"];
-         for(int i=0;i<=strs1.GetUpperBound(0);i++)
+         for(int i=0;strs1!=null && i<=strs1.GetUpperBound(0);i++)
               {
                BoundColumn bc=new BoundColumn();
                bc.HeaderText=strs1[i];
