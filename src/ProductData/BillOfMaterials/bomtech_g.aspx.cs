@@ -114,7 +114,7 @@ namespace brametra.ProductData.BillOfMaterials
 			// The column list is rebuilt on every Init, postbacks included, because columns added
 			// in code are not restored from view state.
 			string[]  szShowColumns =(string[]) Session["ShowFields_g"];
-			for(int i=0;i<=szShowColumns.GetUpperBound(0);i++)
+			for(int i=0;szShowColumns!=null && i<=szShowColumns.GetUpperBound(0);i++)
 			{					
 				BoundColumn bc_temp= new BoundColumn();
 				bc_temp.HeaderText = szShowColumns[i];				
