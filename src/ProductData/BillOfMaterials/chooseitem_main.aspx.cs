@@ -508,7 +508,7 @@ namespace brametra.ProductData.BillOfMaterials
 
 			// Same names as the tblItem columns, so the bound columns map one to one.
 			string[]  szShowColumns =(string[]) Session["ShowFields"];
-			for(int i=0;i<=szShowColumns.GetUpperBound(0);i++)
+			for(int i=0;szShowColumns!=null && i<=szShowColumns.GetUpperBound(0);i++)
 			{					
 				BoundColumn bc_temp= new BoundColumn();
 				bc_temp.HeaderText = szShowColumns[i];				
