@@ -264,7 +264,7 @@ namespace brametra.ProductData.BillOfMaterials
 			string[] arrShowField;
 			arrShowField=(string[])Session["ShowFields"];
 
-			for (int i=0;i<=arrShowField.GetUpperBound(0);i++)
+			for (int i=0;arrShowField!=null && i<=arrShowField.GetUpperBound(0);i++)
 			{
 				col1=new BoundColumn();
 				col1.HeaderText=arrShowField[i];
