@@ -292,7 +292,7 @@ namespace brametra.ProductData.BillOfMaterials
 			}
 			DataGridPro1.bAllowSelection=false;
 			string[] sshow=(string[])Session["ShowFields"];
-			for (int i=0;i<=sshow.GetUpperBound(0);i++)
+			for (int i=0;sshow!=null && i<=sshow.GetUpperBound(0);i++)
 			{
 				BoundColumn boundColumn=new BoundColumn();
 				boundColumn.HeaderText=sshow[i];
