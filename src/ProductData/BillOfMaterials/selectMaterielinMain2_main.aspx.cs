@@ -251,7 +251,7 @@ namespace brametra.ProductData.BillOfMaterials
 			}
 			string[] showFieldsArray=(string[] )Session["ShowFields_txtDbl"];
 			//绑定属性表格配置
-			for (int i=0;i<=showFieldsArray.GetUpperBound(0);i++)
+			for (int i=0;showFieldsArray!=null && i<=showFieldsArray.GetUpperBound(0);i++)
 			{
 				BoundColumn bCol=new BoundColumn();
 				bCol.HeaderText=showFieldsArray[i];
