@@ -772,8 +772,8 @@ namespace brametra.ProductData.BillOfMaterials
 			}
 		}
 		/// <summary>
-		/// Returns 1 only when the item's matrix-parent flag is true. A missing item returns -1,
-		/// and a NULL flag makes GetBoolean throw.
+		/// Returns 1 only when the item's matrix-parent flag is true. A missing item or a NULL flag
+		/// returns -1.
 		/// </summary>
 		private int IsMatrix(string strTemp)
 		{
@@ -787,7 +787,7 @@ namespace brametra.ProductData.BillOfMaterials
 			SqlDataReader reader=cmd.ExecuteReader();
 			if(reader.Read())
 			{
-				if(reader.GetBoolean(0))
+				if(!reader.IsDBNull(0) && reader.GetBoolean(0))
 					iResult= 1 ;
 				else
 					iResult= -1 ;
