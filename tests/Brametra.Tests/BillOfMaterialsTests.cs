@@ -230,6 +230,26 @@ public class BillOfMaterialsTests
 	}
 
 	[Fact]
+	public void Bomquery_filter_keeps_the_rows_of_the_item_named()
+	{
+		Tree("BFQ");
+		Codes("BFQ");
+		var f = Jobs.OpenEntry(fx.Login(), Group, Dir + "bomquery.aspx").Frame("frame_top").Form();
+		f["TextBox1"] = "BFQ";
+		var top = f.Toolbar("Toolbar1", "btnQuery").Form().Submit();
+		var list = top.Get("bomquery_main.aspx");
+		// the list puts 筛选 on in the top frame, which it submits
+		var d = Jobs.OpenDialog(top.Form().Submit(), "btnFilter", "bomquery_filter_dialog.aspx").Form();
+		d.Select("ddlField", "物料编号");
+		d["txtFilterValue"] = "BFQS";
+		d = d.Toolbar("Toolbar1", "btnAdd").Form();
+		Assert.True(Jobs.Returned(d.Toolbar("Toolbar1", "btnOK")));
+		var rows = list.Form().Submit().Table("DataGridPro1_theDataGrid");
+		Assert.Contains(rows, x => x.Contains("BFQS") && x.Contains("BFQC1"));
+		Assert.DoesNotContain(rows, x => x.Contains("BFQ"));
+	}
+
+	[Fact]
 	public void Query_CharacterOption_lists_the_configurable_products_of_an_option()
 	{
 		fx.Execute("DELETE FROM 特征选项_选项编号 WHERE 选项编号 = 'Z8'");
@@ -279,6 +299,25 @@ public class BillOfMaterialsTests
 		rows = r.Get("compare_main_middle.aspx").Table("DataGridPro1_theDataGrid");
 		Assert.Contains(rows, x => x.Contains("BCX"));
 		Assert.DoesNotContain(rows, x => x.Contains("BCY") || x.Contains("BCW"));
+	}
+
+	[Fact]
+	public void Compare_ends_on_a_loop_in_the_structure()
+	{
+		Item("BKA", "产品甲");
+		Item("BKB", "产品乙");
+		Item("BKX", "部件X");
+		Item("BKY", "部件Y");
+		Link("BKA", "BKX", 1); Link("BKX", "BKY", 1); Link("BKY", "BKX", 1);
+		Link("BKB", "BKY", 1);
+		var j = Open(fx.Login(), "compare.aspx");
+		var f = j.Top.Form();
+		f["TextBox1"] = "BKA";
+		f["TextBox2"] = "BKB";
+		Assert.True(f.Toolbar("Toolbar1", "btnCompare").HasScript("compare_main_top"));
+		var rows = j.Main.Form().Submit().Table("DataGridPro1_theDataGrid");
+		Assert.Contains(rows, x => x.Contains("BKX"));
+		Assert.Contains(rows, x => x.Contains("BKY"));
 	}
 
 	[Fact]
