@@ -30,6 +30,8 @@ namespace brametra.ProductData.BillOfMaterials
 		protected bool bF = false;
 		protected System.Collections.Hashtable hashProduct = new System.Collections.Hashtable();
 		protected System.Collections.Hashtable hashUpdate = new System.Collections.Hashtable();
+		//正在分解的各级父项，子项已在其中时结构循环嵌套，不再向下分解
+		private System.Collections.ArrayList arPath = new System.Collections.ArrayList();
 		protected string strProductItem = null;
 		protected System.Web.UI.WebControls.TextBox TextBox1;
 		protected System.Web.UI.WebControls.TextBox TextBox2;
@@ -415,6 +417,7 @@ namespace brametra.ProductData.BillOfMaterials
 
 			if(drChild.Length != 0)
 			{
+				arPath.Add(strBomID);
 				int iNum = drChild.Length;
 				for(int j = 0;j < iNum;j++)
 				{
@@ -437,8 +440,10 @@ namespace brametra.ProductData.BillOfMaterials
 					{
 						strTemp = strTemp + strChildID + ",*,";
 					}
-					AnalyzeOneByMuch(strChildID);
+					if(!arPath.Contains(strChildID))
+						AnalyzeOneByMuch(strChildID);
 				}
+				arPath.RemoveAt(arPath.Count - 1);
 			}
 		}
 		#endregion
@@ -456,6 +461,7 @@ namespace brametra.ProductData.BillOfMaterials
 			arChild = (ArrayList)this.hashProduct[strBomID];
 			if(arChild != null)
 			{
+				arPath.Add(strBomID);
 				int iNum = arChild.Count;
 				for(int j = 0;j < iNum;j++)
 				{
@@ -465,8 +471,10 @@ namespace brametra.ProductData.BillOfMaterials
 					{
 						strTemp = strTemp + strChildID + ",*,";
 					}
-					AnalyzeByMuch(strChildID);
+					if(!arPath.Contains(strChildID))
+						AnalyzeByMuch(strChildID);
 				}
+				arPath.RemoveAt(arPath.Count - 1);
 			}
 		}
 		#endregion
