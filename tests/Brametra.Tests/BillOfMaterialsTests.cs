@@ -194,6 +194,18 @@ public class BillOfMaterialsTests
 	}
 
 	[Fact]
+	public void Reduce_ends_on_a_loop_in_the_structure()
+	{
+		Tree("BDL");
+		Codes("BDL");
+		Link("BDLC1", "BDLS", 1);
+		var rows = Run(fx.Login(), "reduce.aspx", "btnAnalyze", "reduce_main.aspx", "BDL", "BDL").Table("DataGridPro1_theDataGrid");
+		// 物料编号 and 子项编号: the loop is shown once round
+		Assert.Contains(rows, r => r.Length > 4 && r[1] == "BDLS" && r[4] == "BDLC1");
+		Assert.Contains(rows, r => r.Length > 4 && r[1] == "BDLC1" && r[4] == "BDLS");
+	}
+
+	[Fact]
 	public void Bomquery_shows_the_levels_below_a_product_and_above_a_part()
 	{
 		Tree("BQA");
