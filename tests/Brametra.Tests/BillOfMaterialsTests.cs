@@ -31,6 +31,9 @@ public class BillOfMaterialsTests
 	void Link(string parent, string child, decimal qty) =>
 		fx.Execute("INSERT INTO 产品结构_结构文件 (父项编号, 子项编号, 构成数量, 使用数量, 生效日期, 失效日期) VALUES (@p, @c, @q, @q, '2001-01-01', '2029-01-01')", ("@p", parent), ("@c", child), ("@q", qty));
 
+	void Unlink(string parent, string child) =>
+		fx.Execute("DELETE FROM 产品结构_结构文件 WHERE 父项编号 = @p AND 子项编号 = @c", ("@p", parent), ("@c", child));
+
 	/// <summary>P is made of S (x2) and C2 (x3); S of C1 (x4) and C2 (x1).</summary>
 	void Tree(string p)
 	{
@@ -199,10 +202,14 @@ public class BillOfMaterialsTests
 		Tree("BDL");
 		Codes("BDL");
 		Link("BDLC1", "BDLS", 1);
-		var rows = Run(fx.Login(), "reduce.aspx", "btnAnalyze", "reduce_main.aspx", "BDL", "BDL").Table("DataGridPro1_theDataGrid");
-		// 物料编号 and 子项编号: the loop is shown once round
-		Assert.Contains(rows, r => r.Length > 4 && r[1] == "BDLS" && r[4] == "BDLC1");
-		Assert.Contains(rows, r => r.Length > 4 && r[1] == "BDLC1" && r[4] == "BDLS");
+		try
+		{
+			var rows = Run(fx.Login(), "reduce.aspx", "btnAnalyze", "reduce_main.aspx", "BDL", "BDL").Table("DataGridPro1_theDataGrid");
+			// 物料编号 and 子项编号: the loop is shown once round
+			Assert.Contains(rows, r => r.Length > 4 && r[1] == "BDLS" && r[4] == "BDLC1");
+			Assert.Contains(rows, r => r.Length > 4 && r[1] == "BDLC1" && r[4] == "BDLS");
+		}
+		finally { Unlink("BDLC1", "BDLS"); }   // 低位码重置 refuses while any loop is stored
 	}
 
 	[Fact]
@@ -322,14 +329,18 @@ public class BillOfMaterialsTests
 		Item("BKY", "部件Y");
 		Link("BKA", "BKX", 1); Link("BKX", "BKY", 1); Link("BKY", "BKX", 1);
 		Link("BKB", "BKY", 1);
-		var j = Open(fx.Login(), "compare.aspx");
-		var f = j.Top.Form();
-		f["TextBox1"] = "BKA";
-		f["TextBox2"] = "BKB";
-		Assert.True(f.Toolbar("Toolbar1", "btnCompare").HasScript("compare_main_top"));
-		var rows = j.Main.Form().Submit().Table("DataGridPro1_theDataGrid");
-		Assert.Contains(rows, x => x.Contains("BKX"));
-		Assert.Contains(rows, x => x.Contains("BKY"));
+		try
+		{
+			var j = Open(fx.Login(), "compare.aspx");
+			var f = j.Top.Form();
+			f["TextBox1"] = "BKA";
+			f["TextBox2"] = "BKB";
+			Assert.True(f.Toolbar("Toolbar1", "btnCompare").HasScript("compare_main_top"));
+			var rows = j.Main.Form().Submit().Table("DataGridPro1_theDataGrid");
+			Assert.Contains(rows, x => x.Contains("BKX"));
+			Assert.Contains(rows, x => x.Contains("BKY"));
+		}
+		finally { Unlink("BKY", "BKX"); }
 	}
 
 	[Fact]
