@@ -65,7 +65,7 @@ namespace brametra.ProductData.BillOfMaterials
 				}
 				else
 				{
-					strsvalue=ddlFieldMembers.SelectedItem.Value;
+					strsvalue=ddlFieldMembers.SelectedItem == null ? "" : ddlFieldMembers.SelectedItem.Value;
 				}
 				if (strsvalue=="")
 				{

@@ -68,7 +68,7 @@ namespace brametra.ProductData.BillOfMaterials
                  if(txtFilterValue.Visible==true)
                         {strValueArg=txtFilterValue.Text.Trim();}
                  else        
-                        {strValueArg=this.ddlFieldMembers.SelectedItem.Value;}
+                        {strValueArg=this.ddlFieldMembers.SelectedItem == null ? "" : this.ddlFieldMembers.SelectedItem.Value;}
 
                  if(strValueArg=="")
                   {

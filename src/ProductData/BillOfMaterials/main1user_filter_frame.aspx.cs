@@ -71,7 +71,7 @@ namespace brametra.ProductData.BillOfMaterials
 				}
 				else
 				{
-                    theStr = this.ddlFieldMembers.SelectedItem.Value;
+                    theStr = this.ddlFieldMembers.SelectedItem == null ? "" : this.ddlFieldMembers.SelectedItem.Value;
 				}
 				if (theStr=="")
 				{

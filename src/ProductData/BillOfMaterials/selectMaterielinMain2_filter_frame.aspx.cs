@@ -69,7 +69,7 @@ namespace brametra.ProductData.BillOfMaterials
 				String strFilterClauseValue;
 
 				if (txtFilterValue.Visible==true) strFilterClauseValue=txtFilterValue.Text.Trim();
-				else strFilterClauseValue=ddlFieldMembers.SelectedItem.Value;
+				else strFilterClauseValue=ddlFieldMembers.SelectedItem == null ? "" : ddlFieldMembers.SelectedItem.Value;
 
 				if (strFilterClauseValue=="")
 				{
