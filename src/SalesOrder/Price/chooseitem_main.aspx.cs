@@ -334,10 +334,13 @@ namespace brametra.SalesOrder.Price
                     DataTable myTable = (DataTable)Session["tblItem"];
 
                     string[] strAryTemp;
-                    // Assumes at least one row; the saved value is the option codes joined by
-                    // commas in list order.
-                    strAryTemp = myTable.Rows[0][2].ToString().Split(',');
-                    strItemStored = strAryTemp[0];
+                    // The saved value is the option codes joined by commas in list order; an empty
+                    // table saves no items.
+                    if (myTable.Rows.Count > 0)
+                    {
+                        strAryTemp = myTable.Rows[0][2].ToString().Split(',');
+                        strItemStored = strAryTemp[0];
+                    }
                     for (int i = 1; i < myTable.Rows.Count; i++)
                     {
                         strAryTemp = myTable.Rows[i][2].ToString().Split(',');
@@ -379,7 +382,7 @@ namespace brametra.SalesOrder.Price
                     //将其必选关系删除
                     string strNeed;
                     // Required companions of the deleted option are removed as well.
-                    strNeed = this.NeedMust(Session["Delete"].ToString());
+                    strNeed = this.NeedMust(Session["Delete"].ToString().Split(',')[0].Trim());
                     if (strNeed != null)
                     {
                         int i, j;
