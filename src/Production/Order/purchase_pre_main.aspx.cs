@@ -144,7 +144,7 @@ namespace brametra.Production.Order
 		{
 			if (this.ViewState["tblShowBom"] == null)
 				return ;
-			DataTable dt             = (DataTable)this.ViewState["tblShowBom"];
+			DataTable dt             = ((DataTable)this.ViewState["tblShowBom"]).Copy();
 			DataTable dt1            = dt;
 			string SearchCriterion   = null;
 			bool   bFind             = false;
