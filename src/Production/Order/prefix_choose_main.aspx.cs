@@ -199,7 +199,7 @@ namespace brametra.Production.Order
 		{
 			if(ViewState["tblShowBom"]==null) return;
 
-			DataTable tblBomExp=(DataTable)ViewState["tblShowBom"];
+			DataTable tblBomExp=((DataTable)ViewState["tblShowBom"]).Copy();
 			string strConfidition=null;
 			bool boolInclude=false;
 			if(Session["EventArg"]!=null)
