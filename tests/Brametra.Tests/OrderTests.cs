@@ -113,6 +113,16 @@ public class OrderTests
 		var found = j.Main.Form().Submit();
 		Assert.Contains("外协订单前缀", found.Text);
 		Assert.DoesNotContain("采购订单默认前缀", found.Text);
+
+		// a second search looks in the whole list again, not in the rows the first one kept
+		r = j.Top.Form().Toolbar("Toolbar1", "btnSearch");
+		search = b.Get("Production/Order/search_dialog.aspx").Frame("main").Form();
+		search["txtSearch"] = "默认";
+		Assert.True(Jobs.Returned(search.Toolbar("Toolbar1", "btnOK")));
+		r.Form().Submit();
+		found = found.Form().Submit();
+		Assert.Contains("采购订单默认前缀", found.Text);
+		Assert.DoesNotContain("外协订单前缀", found.Text);
 	}
 
 	[Fact]
@@ -540,6 +550,7 @@ public class OrderTests
 			fx.Execute(@"INSERT INTO 生产控制_锁定母件 (生产订单号, 行号, 类型, 物料编号, 生产数量, 库存单位, 预开工日, 预完工日, 状态, 共同状态, 销售订单号, 销售订单行号, 审核单号, 审核行号, 生产部门, 原因码, 预入仓库, 领料仓库)
 				VALUES (@n, 1, 'M', 'ORD-L1', 3, '件', '2031-6-1', '2031-6-9', '6', 'N', 'ORL02', 1, 'ORL02', 1, '98', 'ORR1', 'OR1', 'OR1')", ("@n", no));
 		}
+		fx.Execute("UPDATE 生产控制_锁定母件 SET 单价 = 10, 税率 = 17 WHERE 生产订单号 = 'ORM02'");
 		var b = fx.Login();
 		var entry = Jobs.OpenEntry(b, Group, "Production/Order/editlockorder.aspx");
 		var top = entry.Frame("frame_top");
@@ -565,6 +576,9 @@ public class OrderTests
 		top.Form().Toolbar("Toolbar1", "btnSave1");
 		Assert.Empty(f.Submit().Alerts);
 		Assert.Equal(5m, fx.Scalar<decimal>("SELECT 生产数量 FROM 生产控制_锁定母件 WHERE 生产订单号 = 'ORM02'"));
+		// the quantity box was never left, yet the saved totals carry the order's 17% tax
+		Assert.Equal(8.5m, fx.Scalar<decimal>("SELECT 税额 FROM 生产控制_锁定母件 WHERE 生产订单号 = 'ORM02'"));
+		Assert.Equal(58.5m, fx.Scalar<decimal>("SELECT 价税合计 FROM 生产控制_锁定母件 WHERE 生产订单号 = 'ORM02'"));
 		Assert.Equal(3m, fx.Scalar<decimal>("SELECT 生产数量 FROM 生产控制_锁定母件 WHERE 生产订单号 = 'ORM01'"));
 	}
 
