@@ -89,6 +89,34 @@ public class PurchasePetitionTests
 		}
 
 	[Fact]
+	public void A_requester_typed_without_its_name_keeps_the_department()
+	{
+		SeedItem("PT29-3");
+		var b = fx.Login();
+		var entry = Jobs.OpenEntry(b, Group, Dir + "creat.aspx");
+		var top = entry.Frame("frame_top");
+		var main1 = entry.Frame("frame_main1");
+		var main2 = entry.Frame("frame_main2");
+		top.Form().Toolbar("Toolbar1", "btnAdd");
+		main1 = main1.Form().Submit();
+		main2 = main2.Form().Submit();
+		var no = main1.Document.GetElementById("txtStockNum").GetAttribute("value");
+		var f1 = Blur(main1, "txtDepartmentCode", "01", "haveDepartmentCode").Form();
+		f1["txtStockPerson"] = "001";	// typed, the box not yet left: no "code.name"
+		top.Form().Toolbar("Toolbar1", "btnAddChild");
+		main2 = main2.Form().Submit();
+		var f2 = main2.Form();
+		f2["yyy01"] = "PT29-3";
+		f2 = f2.Page.Browser.Post(new Uri(main2.Url, "create_main2.aspx?OnBlur=yyy01"), f2.Fields).Form();
+		f2["yyy04"] = "2";
+		top.Form().Toolbar("Toolbar1", "btnSave");
+		var checkedLines = f2.Submit();
+		Assert.True(f1.Submit().HasScript("create_main2"));
+		checkedLines.Form().Submit();
+		Assert.Equal("01", fx.Scalar<string>("SELECT 部门编号 FROM 采购进货_请购主表 WHERE 请购单号 = @n", ("@n", no)).Trim());
+	}
+
+	[Fact]
 	public void Unknown_department_and_material_are_refused()
 	{
 		var b = fx.Login();
