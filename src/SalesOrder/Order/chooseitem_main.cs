@@ -256,8 +256,12 @@ namespace brametra.SalesOrder.Order
 				{
 					string item = null;
 					DataTable tb1 =(DataTable)Session["tblItem"];
-					string[] strterm=tb1.Rows[0][2].ToString().Split(',');
-					item=strterm[0];
+					string[] strterm;
+					if(tb1.Rows.Count>0)
+					{
+						strterm=tb1.Rows[0][2].ToString().Split(',');
+						item=strterm[0];
+					}
 					for(int i=1;i<tb1.Rows.Count;i++)
 					{
 						strterm=tb1.Rows[i][2].ToString().Split(',');
@@ -288,7 +292,7 @@ namespace brametra.SalesOrder.Order
 								tblItem.Rows.RemoveAt(i);
 							}
 						}
-						string r=NeedMust(Session["Delete"].ToString());
+						string r=NeedMust(Session["Delete"].ToString().Split(',')[0].Trim());
 						if(r!=null)
 						{
 							string[] rel=r.Split(',');
