@@ -31,6 +31,9 @@ public class BillOfMaterialsTests
 	void Link(string parent, string child, decimal qty) =>
 		fx.Execute("INSERT INTO 产品结构_结构文件 (父项编号, 子项编号, 构成数量, 使用数量, 生效日期, 失效日期) VALUES (@p, @c, @q, @q, '2001-01-01', '2029-01-01')", ("@p", parent), ("@c", child), ("@q", qty));
 
+	void Unlink(string parent, string child) =>
+		fx.Execute("DELETE FROM 产品结构_结构文件 WHERE 父项编号 = @p AND 子项编号 = @c", ("@p", parent), ("@c", child));
+
 	/// <summary>P is made of S (x2) and C2 (x3); S of C1 (x4) and C2 (x1).</summary>
 	void Tree(string p)
 	{
@@ -194,6 +197,22 @@ public class BillOfMaterialsTests
 	}
 
 	[Fact]
+	public void Reduce_ends_on_a_loop_in_the_structure()
+	{
+		Tree("BDL");
+		Codes("BDL");
+		Link("BDLC1", "BDLS", 1);
+		try
+		{
+			var rows = Run(fx.Login(), "reduce.aspx", "btnAnalyze", "reduce_main.aspx", "BDL", "BDL").Table("DataGridPro1_theDataGrid");
+			// 物料编号 and 子项编号: the loop is shown once round
+			Assert.Contains(rows, r => r.Length > 4 && r[1] == "BDLS" && r[4] == "BDLC1");
+			Assert.Contains(rows, r => r.Length > 4 && r[1] == "BDLC1" && r[4] == "BDLS");
+		}
+		finally { Unlink("BDLC1", "BDLS"); }   // 低位码重置 refuses while any loop is stored
+	}
+
+	[Fact]
 	public void Bomquery_shows_the_levels_below_a_product_and_above_a_part()
 	{
 		Tree("BQA");
@@ -227,6 +246,26 @@ public class BillOfMaterialsTests
 			f.Check("way", true, way);
 			Assert.Contains("产品结构中有结构嵌套，请先进行结构嵌套检查！", f.Toolbar("Toolbar1", "btnQuery").Form().Submit().Alerts);
 		}
+	}
+
+	[Fact]
+	public void Bomquery_filter_keeps_the_rows_of_the_item_named()
+	{
+		Tree("BFQ");
+		Codes("BFQ");
+		var f = Jobs.OpenEntry(fx.Login(), Group, Dir + "bomquery.aspx").Frame("frame_top").Form();
+		f["TextBox1"] = "BFQ";
+		var top = f.Toolbar("Toolbar1", "btnQuery").Form().Submit();
+		var list = top.Get("bomquery_main.aspx");
+		// the list puts 筛选 on in the top frame, which it submits
+		var d = Jobs.OpenDialog(top.Form().Submit(), "btnFilter", "bomquery_filter_dialog.aspx").Form();
+		d.Select("ddlField", "物料编号");
+		d["txtFilterValue"] = "BFQS";
+		d = d.Toolbar("Toolbar1", "btnAdd").Form();
+		Assert.True(Jobs.Returned(d.Toolbar("Toolbar1", "btnOK")));
+		var rows = list.Form().Submit().Table("DataGridPro1_theDataGrid");
+		Assert.Contains(rows, x => x.Contains("BFQS") && x.Contains("BFQC1"));
+		Assert.DoesNotContain(rows, x => x.Contains("BFQ"));
 	}
 
 	[Fact]
@@ -279,6 +318,29 @@ public class BillOfMaterialsTests
 		rows = r.Get("compare_main_middle.aspx").Table("DataGridPro1_theDataGrid");
 		Assert.Contains(rows, x => x.Contains("BCX"));
 		Assert.DoesNotContain(rows, x => x.Contains("BCY") || x.Contains("BCW"));
+	}
+
+	[Fact]
+	public void Compare_ends_on_a_loop_in_the_structure()
+	{
+		Item("BKA", "产品甲");
+		Item("BKB", "产品乙");
+		Item("BKX", "部件X");
+		Item("BKY", "部件Y");
+		Link("BKA", "BKX", 1); Link("BKX", "BKY", 1); Link("BKY", "BKX", 1);
+		Link("BKB", "BKY", 1);
+		try
+		{
+			var j = Open(fx.Login(), "compare.aspx");
+			var f = j.Top.Form();
+			f["TextBox1"] = "BKA";
+			f["TextBox2"] = "BKB";
+			Assert.True(f.Toolbar("Toolbar1", "btnCompare").HasScript("compare_main_top"));
+			var rows = j.Main.Form().Submit().Table("DataGridPro1_theDataGrid");
+			Assert.Contains(rows, x => x.Contains("BKX"));
+			Assert.Contains(rows, x => x.Contains("BKY"));
+		}
+		finally { Unlink("BKY", "BKX"); }
 	}
 
 	[Fact]

@@ -238,6 +238,12 @@ public class ProductDataTests
 		r = DefineOption(b, p + "000001", "添加同级分类", p + "2", "电压");
 		Assert.NotEmpty(r.Alerts);
 		Assert.Null(OptionName(p + "2"));
+
+		// another product added with this one's branch not expanded leaves its leaf flags right
+		fx.Execute("DELETE FROM 特征选项_选项编号 WHERE 选项编号 LIKE 'QZ%'");
+		Assert.Empty(DefineOption(b, "", "添加下级分类", "QZ", "发电机").Alerts);
+		Assert.False(fx.Scalar<bool>("SELECT 末级标志 FROM 特征选项_选项编号 WHERE 选项编号 = @c", ("@c", p)));
+		Assert.True(fx.Scalar<bool>("SELECT 末级标志 FROM 特征选项_选项编号 WHERE 选项编号 = @c", ("@c", p + "0000010002")));
 	}
 
 	/// <summary>A product with one feature and the given options, through 产品特征定义.</summary>
@@ -391,6 +397,24 @@ public class ProductDataTests
 		Assert.True(Jobs.RowIndex(main, "选项编号", x + "3000001") >= 0);
 		Assert.Contains("此产品特征下无选项！", main.Text);
 		Assert.True(Jobs.RowIndex(main, "选项编号", x + "1000001") < 0);
+
+		// 筛选 after the range check narrows the ones the check found
+		var entry = Jobs.OpenEntry(b, "特征选项", OptDir + "check.aspx");
+		var top = entry.Frame("frame_top").Form();
+		top["TextBox1"] = x + "1";
+		top["TextBox2"] = x + "3";
+		var t = top.Toolbar("Toolbar1", "btnCheck");
+		main = entry.Frame("frame_main").Form().Submit();
+		var opened = t.Form().Toolbar("Toolbar1", "btnFilter");
+		Assert.True(opened.HasScript("check_filter_dialog.aspx"), string.Join("\n", opened.Scripts));
+		var f = opened.Get("check_filter_dialog.aspx").Frame("frame_dialog").Form();
+		f.Select("ddlOperator", "包含");
+		f["txtFilterValue"] = x + "3";
+		f = f.Toolbar("Toolbar1", "btnAdd").Form();
+		Assert.True(Jobs.Returned(f.Toolbar("Toolbar1", "btnOK")));
+		main = main.Form().Submit();
+		Assert.True(Jobs.RowIndex(main, "选项编号", x + "3000001") >= 0, main.Text);
+		Assert.True(Jobs.RowIndex(main, "选项编号", x + "2") < 0);
 
 		// a range the wrong way round is refused
 		main = RunRange(b, "check.aspx", "btnCheck", x + "3", x + "1");

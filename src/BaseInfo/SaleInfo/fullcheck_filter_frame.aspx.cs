@@ -49,6 +49,7 @@ namespace brametra.BaseInfo.SaleInfo
 		private void InitializeComponent()
 		{    
 			this.Toolbar1.ButtonClick += new System.EventHandler(this.Toolbar1_ButtonClick);
+			this.ddlField.SelectedIndexChanged += new System.EventHandler(this.ddlField_SelectedIndexChanged);
 			this.ID = "fullcheck_filter_frame";
 			this.Load += new System.EventHandler(this.Page_Load);
 
@@ -67,7 +68,7 @@ namespace brametra.BaseInfo.SaleInfo
 
 				//取筛选值
 				if (txtFilterValue.Visible) filter_lc = txtFilterValue.Text.Trim();
-				else filter_lc = ddlFieldMembers.SelectedItem.Value;
+				else filter_lc = ddlFieldMembers.SelectedItem == null ? "" : ddlFieldMembers.SelectedItem.Value;
 
 				if (filter_lc == "")
 				{

@@ -53,6 +53,7 @@ namespace brametra.BaseInfo.SaleInfo
 		private void InitializeComponent()
 		{    
 			this.Toolbar1.ButtonClick += new System.EventHandler(this.Toolbar1_ButtonClick);
+			this.ddlField.SelectedIndexChanged += new System.EventHandler(this.ddlField_SelectedIndexChanged);
 			this.Load += new System.EventHandler(this.Page_Load);
 
 		}
@@ -72,7 +73,7 @@ namespace brametra.BaseInfo.SaleInfo
 				if(this.txtFilterValue.Visible)
 					filterValue=this.txtFilterValue.Text.Trim();
 				else
-					filterValue=this.ddlFieldMembers.SelectedItem.Value;
+					filterValue=this.ddlFieldMembers.SelectedItem == null ? "" : this.ddlFieldMembers.SelectedItem.Value;
 				if(filterValue=="")
 				{
 					JSUtil.Alert(this,"筛选值为空！");

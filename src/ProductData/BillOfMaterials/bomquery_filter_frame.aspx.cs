@@ -43,6 +43,7 @@ namespace brametra.ProductData.BillOfMaterials
 			DataTable tblBomFormat = new DataTable();
 			tblBomFormat = (DataTable)Session["tblShowBom"];
 			
+			if (!IsPostBack)
 			for (int i=0; i<tblBomFormat.Columns.Count; i++)
 			{
 				// Captions are used as field names, so they must match the column names for the
@@ -68,6 +69,7 @@ namespace brametra.ProductData.BillOfMaterials
 		private void InitializeComponent()
 		{    
 			Toolbar1.ButtonClick += new System.EventHandler(this.Toolbar1_ButtonClick);
+			this.ddlField.SelectedIndexChanged += new System.EventHandler(this.ddlField_SelectedIndexChanged);
 			this.ID = "bomquery_filter_frame";
 			this.Load += new System.EventHandler(this.Page_Load);
 
@@ -88,7 +90,7 @@ namespace brametra.ProductData.BillOfMaterials
 				if (txtFilterValue.Visible)
 					strValue = txtFilterValue.Text.Trim();
 				else
-					strValue = ddlFieldMembers.SelectedItem.Value;
+					strValue = ddlFieldMembers.SelectedItem == null ? "" : ddlFieldMembers.SelectedItem.Value;
 
 				if (strValue == "")
 				{

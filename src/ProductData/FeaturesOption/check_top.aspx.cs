@@ -77,24 +77,24 @@ namespace brametra.ProductData.FeaturesOption
 
 			if(Request["TransTB1"]=="true")
 			{
-				flag = 1;
+				Session["CheckFlag"] = 1;
 				JSUtil.ExecuteStartup(this,"document.all.TransTB1.value=\"false\"");
 				JSUtil.OpenDialog(this,"check_search_dialog.aspx",450,350,"check_top");
 			}
 			if(Request["TransTB2"]=="true")
 			{
-				flag = 2;
+				Session["CheckFlag"] = 2;
 				JSUtil.ExecuteStartup(this,"document.all.TransTB2.value=\"false\"");
 				JSUtil.OpenDialog(this,"check_search_dialog.aspx",450,350,"check_top");
 			}
 			if(Session["CheckID"]!=null)
 			{
-				if(flag == 1)
+				if(object.Equals(Session["CheckFlag"], 1))
 					TextBox1.Text = Session["CheckID"].ToString().Trim();
 				else
 					TextBox2.Text = Session["CheckID"].ToString().Trim();
 				Session.Remove("CheckID");
-				flag = 0;
+				Session.Remove("CheckFlag");
 			}
 
 			if(Request.QueryString["Event"]!=null){
@@ -238,12 +238,16 @@ namespace brametra.ProductData.FeaturesOption
 				JSUtil.SubmitForm(this,"parent.frames[\"frame_main\"].check_middle");
 
 				ToolbarButton tb1=UIUtil.GetToolbarButtonByID(Toolbar1,"btnFilter");
+				if(tb1!=null){
 				tb1.Text="筛选";
 				tb1.ImageUrl="../../images/filter.png";
+				}
 
 				ToolbarButton tb2=UIUtil.GetToolbarButtonByID(Toolbar1,"btnSearch");
+				if(tb2!=null){
 				tb2.Text="搜索";
 				tb2.ImageUrl="../../images/search.png";
+				}
 				return;
 			}
 

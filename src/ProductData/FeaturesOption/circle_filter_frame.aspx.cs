@@ -52,6 +52,7 @@ namespace brametra.ProductData.FeaturesOption
 		private void InitializeComponent()
 		{    
 			this.Toolbar1.ButtonClick += new System.EventHandler(this.Toolbar1_ButtonClick);
+			this.ddlField.SelectedIndexChanged += new System.EventHandler(this.ddlField_SelectedIndexChanged);
 			this.ID = "circle_filter_frame";
 			this.Load += new System.EventHandler(this.Page_Load);
 		}
@@ -73,7 +74,7 @@ namespace brametra.ProductData.FeaturesOption
 				}
 				else 
 				{
-					sTemp = this.ddlFieldMembers.SelectedItem.Value ;
+					sTemp = this.ddlFieldMembers.SelectedItem == null ? "" : this.ddlFieldMembers.SelectedItem.Value ;
 				}
 
 				if(sTemp==""){

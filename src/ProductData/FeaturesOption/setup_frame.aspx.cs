@@ -33,6 +33,7 @@ namespace brametra.ProductData.FeaturesOption
 		/// </summary>
 		private void FillOrderField()
 		{
+			string sel = ddlOrder.SelectedItem!=null ? ddlOrder.SelectedItem.Value : "null";
 			ddlOrder.Items.Clear();
 			// Value "null" marks the no-sort choice; saving skips storing an order field when it
 			// is selected.
@@ -47,6 +48,11 @@ namespace brametra.ProductData.FeaturesOption
 				{
 					ddlOrder.Items.Add(li1.Text);
 				}
+			}
+			ListItem found = ddlOrder.Items.FindByValue(sel);
+			if (found!=null)
+			{
+				found.Selected = true;
 			}
 		}
 
@@ -193,7 +199,7 @@ namespace brametra.ProductData.FeaturesOption
 					strdispfields[i]=lstShow.Items[i].Text;
 				}
 				Session.Add("ShowFields",strdispfields);
-				// Choosing no sort leaves any earlier OrderField in the session unchanged.
+				// Choosing no sort removes any earlier OrderField from the session.
 				if ( ddlOrder.SelectedItem.Value!="null" )
 				{
 					Session.Add("OrderField",ddlOrder.SelectedItem.Value);

@@ -60,6 +60,8 @@ namespace brametra.ProductData.StandardCost {
     private void DropDownlist_Init(DropDownList ddlField)
     {
       string[] theFields = (string[])Session["AllFields"];
+      if (theFields == null)
+        return;
       ListItem theListItem = new ListItem();
       for (int i = 0; i < theFields.Length; i++)
       {
@@ -95,7 +97,7 @@ namespace brametra.ProductData.StandardCost {
         if (txtFilterValue.Visible == true)
           strFilterValue = txtFilterValue.Text.Trim();
         else
-          strFilterValue = ddlFieldMembers.SelectedItem.Value;
+          strFilterValue = ddlFieldMembers.SelectedItem == null ? "" : ddlFieldMembers.SelectedItem.Value;
         if (strFilterValue == "")
         {
           JSUtil.Alert(this,"筛选值为空,请重新选择！");
@@ -104,9 +106,9 @@ namespace brametra.ProductData.StandardCost {
 
 				if (InStrArray(ddlField.SelectedItem.Text,(string[])Session["AllFields"]))
 				{
-					strFilterValue = strFilterValue.Replace("'", "''");
 					if (ddlOperator.SelectedItem.Text == "包含")
 						strFilterValue = "%" + FormatSpecialString(strFilterValue) + "%";
+					strFilterValue = strFilterValue.Replace("'", "''");
           if (Toolbar1.Items[0].Enabled == false)
             Toolbar1.Items[0].Enabled = true;
           this.txtFilterClause.Text = this.txtFilterClause.Text + this.ddlLogic.SelectedItem.Value + this.ddlField.SelectedItem.Text + this.ddlOperator.SelectedItem.Value;

@@ -52,6 +52,8 @@ protected Microsoft.Web.UI.WebControls.Toolbar Toolbar1;
 		private void reducecost_filter_frame_Init(object sender, System.EventArgs e)
 		{
 			// 在此处放置初始化页的用户代码
+			if (Session["uid"] == null || Session["uid"].ToString().Equals(""))
+				return;
 			DropDownlist_Init(ddlField);
 		}
 		private void DropDownlist_Init(System.Web.UI.WebControls.DropDownList ddlField)
@@ -93,7 +95,7 @@ protected Microsoft.Web.UI.WebControls.Toolbar Toolbar1;
 				if(txtFilterValue.Visible==true)
 					strfilter=txtFilterValue.Text.Trim();
 				else
-					strfilter=ddlFieldMembers.SelectedItem.Value;
+					strfilter=ddlFieldMembers.SelectedItem == null ? "" : ddlFieldMembers.SelectedItem.Value;
 				if(strfilter=="")
 				{
 					JSUtil.Alert(this,"请重新选择字段！");

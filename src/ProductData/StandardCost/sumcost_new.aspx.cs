@@ -51,9 +51,9 @@ namespace brametra.ProductData.StandardCost
                 // Culculate has to finish before ReplaceCostWithChild, because that method copies
                 // the totals from 成本主表 into the database and then clears the DataSet.
                 Culculate(txtStart.Text.ToString().Trim(),txtEnd.Text.ToString().Trim(), theDataSet.Tables["成本主表"]);
-                this.ReplaceCostWithChild();
+                bool saved = this.ReplaceCostWithChild();
 				lblDisplay.Text = null;
-                JSUtil.Alert(this, "累计完毕！");				
+                if (saved) JSUtil.Alert(this, "累计完毕！");				
 			}		
 		}
 		#endregion
@@ -252,10 +252,9 @@ namespace brametra.ProductData.StandardCost
 				}
 				catch (NullReferenceException)
 				{
-                    // A child with no cost row stops the remaining siblings of this parent, and
-                    // those lines are left out of the roll-up.
+                    // A child with no cost row is left out; its siblings are still rolled up.
                     JSUtil.Alert(this,Row["子项编号"].ToString()+"   [成本主表]中没有此行");
-					return;
+					continue;
 				}
 				theRow["计算过否"] = false;
 				table.Rows.Add(theRow);
@@ -306,16 +305,16 @@ namespace brametra.ProductData.StandardCost
                 else if (Convert.ToString(table.Rows[i]["子项编号"]).Trim().CompareTo(startID.Trim()) >= 0 && Convert.ToString(table.Rows[i]["子项编号"]).Trim().CompareTo(endID.Trim()) <=0 )
                 {
                     DataRow theCostRow = ChilRowsCost(table.Rows[i], table);
-                    table.Rows[i]["当前材料累计"] = Convert.ToDecimal(theCostRow["当前材料累计"]) + Convert.ToDecimal(table.Rows[i]["当前材料增值"]);
-                    table.Rows[i]["当前人工累计"] = Convert.ToDecimal(theCostRow["当前人工累计"]) + Convert.ToDecimal(table.Rows[i]["当前人工增值"]);
-                    table.Rows[i]["当前制造累计"] = Convert.ToDecimal(theCostRow["当前制造累计"]) + Convert.ToDecimal(table.Rows[i]["当前制造增值"]);
+                    table.Rows[i]["当前材料累计"] = Convert.ToDecimal(theCostRow["当前材料累计"]) + DecimalOrZero(table.Rows[i]["当前材料增值"]);
+                    table.Rows[i]["当前人工累计"] = Convert.ToDecimal(theCostRow["当前人工累计"]) + DecimalOrZero(table.Rows[i]["当前人工增值"]);
+                    table.Rows[i]["当前制造累计"] = Convert.ToDecimal(theCostRow["当前制造累计"]) + DecimalOrZero(table.Rows[i]["当前制造增值"]);
                 }
                 else
                 {
                     DataRow theCostRow = ChilRowsCost(table.Rows[i], table);
-                    table.Rows[i]["当前材料累计"] = Convert.ToDecimal(theCostRow["当前材料累计"]) + Convert.ToDecimal(table.Rows[i]["上次材料增值"]);
-                    table.Rows[i]["当前人工累计"] = Convert.ToDecimal(theCostRow["当前人工累计"]) + Convert.ToDecimal(table.Rows[i]["上次人工增值"]);
-                    table.Rows[i]["当前制造累计"] = Convert.ToDecimal(theCostRow["当前制造累计"]) + Convert.ToDecimal(table.Rows[i]["上次制造增值"]);
+                    table.Rows[i]["当前材料累计"] = Convert.ToDecimal(theCostRow["当前材料累计"]) + DecimalOrZero(table.Rows[i]["上次材料增值"]);
+                    table.Rows[i]["当前人工累计"] = Convert.ToDecimal(theCostRow["当前人工累计"]) + DecimalOrZero(table.Rows[i]["上次人工增值"]);
+                    table.Rows[i]["当前制造累计"] = Convert.ToDecimal(theCostRow["当前制造累计"]) + DecimalOrZero(table.Rows[i]["上次制造增值"]);
                 }
 			}
 		}
@@ -342,15 +341,21 @@ namespace brametra.ProductData.StandardCost
 			for(int k = firstRow; k < theRows.Length; k++)
 			{
 				DataRow Row = theRows[k];
-				sumMaterialTemp = sumMaterialTemp + Convert.ToDecimal(Row["当前材料累计"])*Convert.ToDecimal(Row["构成数量"]);
-				sumLabourTemp = sumLabourTemp + Convert.ToDecimal(Row["当前人工累计"])*Convert.ToDecimal(Row["构成数量"]);
-				sumManufactureTemp = sumManufactureTemp + Convert.ToDecimal(Row["当前制造累计"])*Convert.ToDecimal(Row["构成数量"]);
+				sumMaterialTemp = sumMaterialTemp + DecimalOrZero(Row["当前材料累计"])*Convert.ToDecimal(Row["构成数量"]);
+				sumLabourTemp = sumLabourTemp + DecimalOrZero(Row["当前人工累计"])*Convert.ToDecimal(Row["构成数量"]);
+				sumManufactureTemp = sumManufactureTemp + DecimalOrZero(Row["当前制造累计"])*Convert.ToDecimal(Row["构成数量"]);
 			}
 			theRow["物料编号"] = row["物料编号"];
 			theRow["当前材料累计"] = sumMaterialTemp ;
 			theRow["当前人工累计"] = sumLabourTemp ;
 			theRow["当前制造累计"] = sumManufactureTemp ;
 			return theRow;
+		}
+
+		//空的成本值按0计
+		private decimal DecimalOrZero(object value)
+		{
+			return Convert.IsDBNull(value) ? 0 : Convert.ToDecimal(value);
 		}
 		#endregion
 
@@ -402,7 +407,7 @@ namespace brametra.ProductData.StandardCost
 
 		#region 替换成本值
 		//用[成本主表]的[当前材料累计][当前人工累计][当前制造累计]值替换数据库[计划成本_成本主表]中的值
-		private void ReplaceCostWithChild()
+		private bool ReplaceCostWithChild()
 		{
 			theDataSet.Tables["结构文件"].Clear();
 			theDataSet.Tables["my"].Clear();
@@ -429,21 +434,21 @@ namespace brametra.ProductData.StandardCost
 			}
 			try 
 			{
-				// A failed update is dropped without telling the user, and the page still shows
-				// the completion alert.
 				myCommand.Update(anotherDataSet,"计划成本_成本主表");
                 DBUtil.WriteLog(Session["uid"].ToString(), Request.UserHostAddress, 83, null, "建立累计成本成功！");
 			}
-			catch 
+			catch (Exception Err)
 			{
+				JSUtil.Alert(this, "兄弟！对不起，累计成本保存失败，请和系统管理员联系：" + Err.Message.ToString());
 				theDataSet.Clear();
 				anotherDataSet.Clear();
 				nwindConn.Close();
-				return;
+				return false;
 			}
 			theDataSet.Clear();
 			anotherDataSet.Clear();
 			nwindConn.Close();
+			return true;
 		}
 
 		//按物料编号查找记录行

@@ -52,6 +52,7 @@ namespace brametra.Production.OrderPrint
 		private void InitializeComponent()
 		{    
 			this.Toolbar1.ButtonClick += new System.EventHandler(this.Toolbar1_ButtonClick);
+			this.ddlField.SelectedIndexChanged += new System.EventHandler(this.ddlField_SelectedIndexChanged);
 			
 			
 			
@@ -79,7 +80,7 @@ namespace brametra.Production.OrderPrint
 				}
 				else
 				{
-					strValue=ddlFieldMembers.SelectedItem.Value;
+					strValue=ddlFieldMembers.SelectedItem == null ? "" : ddlFieldMembers.SelectedItem.Value;
 				}
 				if (strValue=="")
 				{
