@@ -123,7 +123,7 @@ namespace brametra.SalesOrder.Invoice
 		}
 
 		/// <summary>
-		/// Filters the table saved in ViewState to rows where any column contains the search text
+		/// Filters a copy of the table saved in ViewState to rows where any column contains the search text
 		/// from Session["EventArg"].
 		/// </summary>
 		private void ShowSearchResult()
