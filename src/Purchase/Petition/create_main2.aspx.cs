@@ -228,18 +228,18 @@ namespace brametra.Purchase.Petition
 					{
 						case 1:
 							DataGridPro1.theDataGrid.Items[i].Cells[j].Text=string.Format("<INPUT onfocus=\"event.srcElement.select();\" style=\"FONT-SIZE: 9pt;WIDTH: 100%; POSITION: static; HEIGHT: 100%;COLOR: blue; BORDER-RIGHT: white 1px solid; BORDER-TOP: white 1px solid; BORDER-LEFT: white 1px solid; BORDER-BOTTOM: white 1px solid;\" type=\"text\" value=\"{0}\" name=\"yyy{1}{2}\" ondblclick=\"selectMaterielinMain2();\"  onblur=\"OnBlur();\" title=\"双击选择\">",
-								DataGridPro1.theDataGrid.Items[i].Cells[j].Text.ToString().Trim(),i.ToString(),j.ToString());break;
+								HttpUtility.HtmlAttributeEncode(HttpUtility.HtmlDecode(DataGridPro1.theDataGrid.Items[i].Cells[j].Text.ToString()).Trim()),i.ToString(),j.ToString());break;
 						case 4:
 							DataGridPro1.theDataGrid.Items[i].Cells[j].Text=string.Format("<INPUT onfocus=\"event.srcElement.select();\" style=\"FONT-SIZE: 9pt;WIDTH: 100%; POSITION: static; HEIGHT: 100%;COLOR: blue; BORDER-RIGHT: white 1px solid; BORDER-TOP: white 1px solid; BORDER-LEFT: white 1px solid; BORDER-BOTTOM: white 1px solid;\" type=\"text\" value=\"{0}\" name=\"yyy{1}{2}\" onblur=\"numonblur();\">",
-								DataGridPro1.theDataGrid.Items[i].Cells[j].Text.ToString().Trim(),i.ToString(),j.ToString());break;
+								HttpUtility.HtmlAttributeEncode(HttpUtility.HtmlDecode(DataGridPro1.theDataGrid.Items[i].Cells[j].Text.ToString()).Trim()),i.ToString(),j.ToString());break;
 						case 5:
 							DataGridPro1.theDataGrid.Items[i].Cells[j].Text=string.Format("<INPUT onfocus=\"event.srcElement.select();\" style=\"FONT-SIZE: 9pt;WIDTH: 100%; POSITION: static; HEIGHT: 100%;COLOR: blue; BORDER-RIGHT: white 1px solid; BORDER-TOP: white 1px solid; BORDER-LEFT: white 1px solid; BORDER-BOTTOM: white 1px solid;\" type=\"text\" value=\"{0}\" name=\"yyy{1}{2}\" ondblclick=\"selectDatainMain2();\"  onblur=\"dataonblur();\" title=\"双击选择\">",
-								DataGridPro1.theDataGrid.Items[i].Cells[j].Text.ToString().Trim(),i.ToString(),j.ToString());break;
+								HttpUtility.HtmlAttributeEncode(HttpUtility.HtmlDecode(DataGridPro1.theDataGrid.Items[i].Cells[j].Text.ToString()).Trim()),i.ToString(),j.ToString());break;
 						case 6:
 							DataGridPro1.theDataGrid.Items[i].Cells[j].Text=string.Format("<INPUT onfocus=\"event.srcElement.select();\" style=\"FONT-SIZE: 9pt;WIDTH: 100%; POSITION: static; HEIGHT: 100%;COLOR: blue; BORDER-RIGHT: white 1px solid; BORDER-TOP: white 1px solid; BORDER-LEFT: white 1px solid; BORDER-BOTTOM: white 1px solid;\" type=\"text\" value=\"{0}\" name=\"yyy{1}{2}\" ondblclick=\"selectReasoninMain2();\"  onblur=\"reasononblur();\" title=\"双击选择\">", 
-								DataGridPro1.theDataGrid.Items[i].Cells[j].Text.ToString().Trim(),i.ToString(),j.ToString());break;
+								HttpUtility.HtmlAttributeEncode(HttpUtility.HtmlDecode(DataGridPro1.theDataGrid.Items[i].Cells[j].Text.ToString()).Trim()),i.ToString(),j.ToString());break;
 
-						default :DataGridPro1.theDataGrid.Items[i].Cells[j].Text=string.Format("<INPUT onfocus=\"event.srcElement.select();\" maxLength=\"50\" style=\"FONT-SIZE: 9pt;WIDTH: 100%; POSITION: static; HEIGHT: 100%;COLOR: blue; BORDER-RIGHT: white 1px solid; BORDER-TOP: white 1px solid; BORDER-LEFT: white 1px solid; BORDER-BOTTOM: white 1px solid;\" type=\"text\" value=\"{0} \" name=\"yyy{1}{2}\">",DataGridPro1.theDataGrid.Items[i].Cells[j].Text.ToString().Trim(),i.ToString(),j.ToString());break;
+						default :DataGridPro1.theDataGrid.Items[i].Cells[j].Text=string.Format("<INPUT onfocus=\"event.srcElement.select();\" maxLength=\"50\" style=\"FONT-SIZE: 9pt;WIDTH: 100%; POSITION: static; HEIGHT: 100%;COLOR: blue; BORDER-RIGHT: white 1px solid; BORDER-TOP: white 1px solid; BORDER-LEFT: white 1px solid; BORDER-BOTTOM: white 1px solid;\" type=\"text\" value=\"{0} \" name=\"yyy{1}{2}\">",HttpUtility.HtmlAttributeEncode(HttpUtility.HtmlDecode(DataGridPro1.theDataGrid.Items[i].Cells[j].Text.ToString()).Trim()),i.ToString(),j.ToString());break;
 					}
 					
 					
