@@ -90,7 +90,6 @@ namespace brametra.Purchase.Petition
 					if (Toolbar1.Items[0].Enabled==false){Toolbar1.Items[0].Enabled=true;}
 					txtFilterClause.Text+=ddlLogic.SelectedItem.Value + ddlField.SelectedItem.Value + ddlOperator.SelectedItem.Value;
 					txtFilterClause.Text+="'" + strFilter + "' \n";
-					if (ddlField.SelectedItem.Text=="编码级次"){txtFilterClause.Text+="\'%"+strFilter+" \n";}
 					ViewState["FilterClause"]=txtFilterClause.Text;
 					if (ddlLogic.SelectedIndex==0){ddlLogic.SelectedIndex=1;}
 				}
