@@ -78,15 +78,15 @@ namespace brametra.Purchase.Petition
                     }
                     else if (j == 0)
                     {
-                        this.DataGridPro1.theDataGrid.Items[i].Cells[j].Text = string.Format("<INPUT onfocus=\"event.srcElement.select();\" style=\"FONT-SIZE: 9pt;WIDTH: 100%; POSITION: static; HEIGHT: 100%;COLOR: blue; BORDER-RIGHT: white 1px solid; BORDER-TOP: white 1px solid; BORDER-LEFT: white 1px solid; BORDER-BOTTOM: white 1px solid;\" type=\"text\" value=\"{0}\" name=\"yyy{1}{2}\" ondblclick=\"selectManufacturer();\"  onblur=\"OnBlur();\" title=\"双击选择\">", this.DataGridPro1.theDataGrid.Items[i].Cells[j].Text.ToString().Trim(), i.ToString(), j.ToString());
+                        this.DataGridPro1.theDataGrid.Items[i].Cells[j].Text = string.Format("<INPUT onfocus=\"event.srcElement.select();\" style=\"FONT-SIZE: 9pt;WIDTH: 100%; POSITION: static; HEIGHT: 100%;COLOR: blue; BORDER-RIGHT: white 1px solid; BORDER-TOP: white 1px solid; BORDER-LEFT: white 1px solid; BORDER-BOTTOM: white 1px solid;\" type=\"text\" value=\"{0}\" name=\"yyy{1}{2}\" ondblclick=\"selectManufacturer();\"  onblur=\"OnBlur();\" title=\"双击选择\">", System.Web.HttpUtility.HtmlAttributeEncode(System.Web.HttpUtility.HtmlDecode(this.DataGridPro1.theDataGrid.Items[i].Cells[j].Text.ToString()).Trim()), i.ToString(), j.ToString());
                     }
                     else if (j == 2)
                     {
-                        this.DataGridPro1.theDataGrid.Items[i].Cells[j].Text = string.Format("<INPUT onfocus=\"event.srcElement.select();\" style=\"FONT-SIZE: 9pt;WIDTH: 100%; POSITION: static; HEIGHT: 100%;COLOR: blue; BORDER-RIGHT: white 1px solid; BORDER-TOP: white 1px solid; BORDER-LEFT: white 1px solid; BORDER-BOTTOM: white 1px solid;\"  disabled  type=\"text\" value=\"{0}\" name=\"yyy{1}{2}\" onblur=\"numonblur();\">", this.DataGridPro1.theDataGrid.Items[i].Cells[j].Text.ToString().Trim(), i.ToString(), j.ToString());
+                        this.DataGridPro1.theDataGrid.Items[i].Cells[j].Text = string.Format("<INPUT onfocus=\"event.srcElement.select();\" style=\"FONT-SIZE: 9pt;WIDTH: 100%; POSITION: static; HEIGHT: 100%;COLOR: blue; BORDER-RIGHT: white 1px solid; BORDER-TOP: white 1px solid; BORDER-LEFT: white 1px solid; BORDER-BOTTOM: white 1px solid;\"  disabled  type=\"text\" value=\"{0}\" name=\"yyy{1}{2}\" onblur=\"numonblur();\">", System.Web.HttpUtility.HtmlAttributeEncode(System.Web.HttpUtility.HtmlDecode(this.DataGridPro1.theDataGrid.Items[i].Cells[j].Text.ToString()).Trim()), i.ToString(), j.ToString());
                     }
                     else if (j == 3)
                     {
-                        this.DataGridPro1.theDataGrid.Items[i].Cells[j].Text = string.Format("<INPUT onfocus=\"event.srcElement.select();\" style=\"FONT-SIZE: 9pt;WIDTH: 100%; POSITION: static; HEIGHT: 100%;COLOR: blue; BORDER-RIGHT: white 1px solid; BORDER-TOP: white 1px solid; BORDER-LEFT: white 1px solid; BORDER-BOTTOM: white 1px solid;\" type=\"text\" value=\"{0}\" name=\"yyy{1}{2}\" onblur=\"numonblur();\">", this.DataGridPro1.theDataGrid.Items[i].Cells[j].Text.ToString().Trim(), i.ToString(), j.ToString());
+                        this.DataGridPro1.theDataGrid.Items[i].Cells[j].Text = string.Format("<INPUT onfocus=\"event.srcElement.select();\" style=\"FONT-SIZE: 9pt;WIDTH: 100%; POSITION: static; HEIGHT: 100%;COLOR: blue; BORDER-RIGHT: white 1px solid; BORDER-TOP: white 1px solid; BORDER-LEFT: white 1px solid; BORDER-BOTTOM: white 1px solid;\" type=\"text\" value=\"{0}\" name=\"yyy{1}{2}\" onblur=\"numonblur();\">", System.Web.HttpUtility.HtmlAttributeEncode(System.Web.HttpUtility.HtmlDecode(this.DataGridPro1.theDataGrid.Items[i].Cells[j].Text.ToString()).Trim()), i.ToString(), j.ToString());
                     }
                 }
                 this.DataGridPro1.theDataGrid.Items[i].Height = System.Web.UI.WebControls.Unit.Parse("19");
@@ -227,7 +227,16 @@ namespace brametra.Purchase.Petition
             {
                 if ((Request.Form[string.Format("yyy{0}0", i.ToString())] != null && Request.Form[string.Format("yyy{0}0", i.ToString())].ToString().Trim() != "") && (Request.Form[string.Format("yyy{0}3", i.ToString())] != null && Request.Form[string.Format("yyy{0}3", i.ToString())].ToString().Trim() != ""))
                 {
-                    temp = temp + float.Parse(Request.Form[string.Format("yyy{0}3", i.ToString())].ToString().Trim());
+                    try
+                    {
+                        temp = temp + float.Parse(Request.Form[string.Format("yyy{0}3", i.ToString())].ToString().Trim());
+                    }
+                    catch (System.FormatException)
+                    {
+                    }
+                    catch (System.OverflowException)
+                    {
+                    }
                 }
             }
             return temp;
@@ -386,7 +395,18 @@ namespace brametra.Purchase.Petition
             {
                 if ((Request.Form[string.Format("yyy{0}0", j.ToString())] != null) && ((Request.Form[string.Format("yyy{0}0", j.ToString())].ToString().Trim()) != ""))
                 {
-                    tempfloat = tempfloat + float.Parse(Request.Form[string.Format("yyy{0}3", j.ToString())].ToString().Trim());
+                    try
+                    {
+                        tempfloat = tempfloat + float.Parse(Request.Form[string.Format("yyy{0}3", j.ToString())].ToString().Trim());
+                    }
+                    catch (System.FormatException)
+                    {
+                        return false;
+                    }
+                    catch (System.OverflowException)
+                    {
+                        return false;
+                    }
                     flag = true;
                 }
             }
