@@ -569,15 +569,19 @@ namespace brametra.Purchase.Quaere {
 			//立即税费计算
 			if (Request.QueryString["priceonblur"] != null) {
 				double d1 = 0;
-				switch (Request.QueryString["priceonblur"].ToString()) {
-					case "x10":
-						d1 = double.Parse(x10.Text) * (1 + double.Parse(x3.Text) / 100);
-						x11.Text = d1.ToString();
-						break;
-					case "x11":
-						d1 = double.Parse(x11.Text) / (1 + double.Parse(x3.Text) / 100);
-						x10.Text = d1.ToString();
-						break;
+				try {
+					switch (Request.QueryString["priceonblur"].ToString()) {
+						case "x10":
+							d1 = double.Parse(x10.Text) * (1 + double.Parse(x3.Text) / 100);
+							x11.Text = d1.ToString();
+							break;
+						case "x11":
+							d1 = double.Parse(x11.Text) / (1 + double.Parse(x3.Text) / 100);
+							x10.Text = d1.ToString();
+							break;
+					}
+				}
+				catch (FormatException) {
 				}
 			}
 
@@ -593,8 +597,12 @@ namespace brametra.Purchase.Quaere {
 				}
 				else {
 					if (x10.Text.ToString() == "") return;
-					d2 = double.Parse(x10.Text) * (1 + double.Parse(x3.Text) / 100);
-					x11.Text = d2.ToString();
+					try {
+						d2 = double.Parse(x10.Text) * (1 + double.Parse(x3.Text) / 100);
+						x11.Text = d2.ToString();
+					}
+					catch (FormatException) {
+					}
 				}
 			}
 
