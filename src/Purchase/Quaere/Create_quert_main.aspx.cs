@@ -40,22 +40,22 @@ namespace brametra.Purchase.Quaere {
 				if(ViewState["KindCommon"]!=null){
 					switch(ViewState["KindCommon"].ToString()){
 						case "起始供应商编号":
-							txtStartProvider.Text=Session["mySelectedProvider"].ToString();
+							if(Session["mySelectedProvider"]!=null) txtStartProvider.Text=Session["mySelectedProvider"].ToString();
 							ViewState["KindCommon"]=null;
 							Session["mySelectedProvider"]=null;
 							break;
 						case "结束供应商编号":
-							txtEndProvider.Text=Session["mySelectedProvider"].ToString();
+							if(Session["mySelectedProvider"]!=null) txtEndProvider.Text=Session["mySelectedProvider"].ToString();
 							ViewState["KindCommon"]=null;
 							Session["mySelectedProvider"]=null;
 							break;
 						case "起始物料编号":
-							txtStartGoods.Text=Session["thingNumber"].ToString();
+							if(Session["thingNumber"]!=null) txtStartGoods.Text=Session["thingNumber"].ToString();
 							ViewState["KindCommon"]=null;
 							Session["thingNumber"]=null;
 							break;
 						case "结束物料编号":
-							txtEndGoods.Text=Session["thingNumber"].ToString();
+							if(Session["thingNumber"]!=null) txtEndGoods.Text=Session["thingNumber"].ToString();
 							ViewState["KindCommon"]=null;
 							Session["thingNumber"]=null;
 							break;
