@@ -75,8 +75,8 @@ namespace brametra.Purchase.Query
 			int iFirstSelectedItemIndex = this.DataGridPro1.GetFirstSelectedItemIndex();
 			// Cell 0 is the material number column set up in Init.
 			string szFirstSelectedItem = this.DataGridPro1.GetCellValue(this.DataGridPro1.theDataGrid.Items[iFirstSelectedItemIndex].Cells[0]);
-			// The key is written unescaped into the action URL as leftkey.
-			JSUtil.ExecuteStartup(this,string.Format("parent.frames[\"frame_main\"].plan11_main.action=\"plan11_main.aspx?leftkey={0}\";",szFirstSelectedItem));
+			// The key is URL-encoded into the action URL as leftkey.
+			JSUtil.ExecuteStartup(this,string.Format("parent.frames[\"frame_main\"].plan11_main.action=\"plan11_main.aspx?leftkey={0}\";",Server.UrlEncode(szFirstSelectedItem)));
 			JSUtil.SubmitForm(this,"parent.frames[\"frame_main\"].plan11_main");
 		}
 
