@@ -45,7 +45,10 @@ namespace brametra.Purchase.Query
 
 			myCommand.Connection.Open();	
 			
-			SqlDataReader myReader=myCommand.ExecuteReader();
+			SqlDataReader myReader=null;
+			try
+			{
+			myReader=myCommand.ExecuteReader();
 			
 			DataGridPro1.DataSource=myReader;	
 			DataGridPro1.DataBind();
@@ -53,7 +56,12 @@ namespace brametra.Purchase.Query
 			// The reader is closed before the connection that carries it.
 			myReader.Close();	
 	
-			myCommand.Connection.Close();
+			}
+			finally
+			{
+				if(myReader!=null) myReader.Close();
+				myCommand.Connection.Close();
+			}
 		}
 
 		//回车执行查询
