@@ -52,14 +52,22 @@ namespace brametra.Purchase.Query
 			}
 
 
-			// The reader is bound while the connection is open and closed before it; if
-			// ExecuteReader or DataBind throws, neither Close runs.
+			// The reader is bound while the connection is open and closed before it; both are
+			// closed even if ExecuteReader or DataBind throws.
 			sqlConnection1.Open();
-			System.Data.SqlClient.SqlDataReader myDataReader = oSqlCmd.ExecuteReader();
-			this.DataGridPro1.DataSource = myDataReader;
-			this.DataGridPro1.DataBind();
-			myDataReader.Close();
-			sqlConnection1.Close();
+			System.Data.SqlClient.SqlDataReader myDataReader = null;
+			try
+			{
+				myDataReader = oSqlCmd.ExecuteReader();
+				this.DataGridPro1.DataSource = myDataReader;
+				this.DataGridPro1.DataBind();
+			}
+			finally
+			{
+				if(myDataReader != null)
+					myDataReader.Close();
+				sqlConnection1.Close();
+			}
 		}
 
 
