@@ -91,9 +91,8 @@ namespace brametra.Quality.Productiontask
 			{
 				cmd.CommandText = cmd.CommandText +"  or " + strs[i] + " like '%'+@eventArg+'%'";			
 			}
-			// Here the responsible column must equal the employee number exactly, unlike the
-			// comma-list match in ShowAll.
-			cmd.CommandText =cmd.CommandText+ ") and   负责人 in (select top 1 员工编号 from 基础信息_员工编号 where  用户帐号=@uid)";
+			// The responsible column is matched as a comma list, the same way as in ShowAll.
+			cmd.CommandText =cmd.CommandText+ ") and (','+负责人+',' like  '%,'+(select top 1 员工编号 from 基础信息_员工编号 where  用户帐号=@uid)+',%')";
 			cmd.Parameters.Add(new SqlParameter("@eventArg",Session["EventArg"].ToString()));
 			cmd.Parameters.Add(new SqlParameter("@uid",Session["uid"].ToString()));
 			// Errors are swallowed, leaving the grid empty, and the connection is still closed.
