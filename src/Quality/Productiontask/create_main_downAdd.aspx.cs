@@ -471,6 +471,7 @@ namespace brametra.Quality.Productiontask
 			strMatter=(string[])(Session["strMatter"]);
 			
 			sqlConnection1.Open();
+			myCommand.Transaction=this.sqlConnection1.BeginTransaction();
 			//修改当前编号。
 			if(strMatter[0]!="")
 			{
@@ -482,6 +483,7 @@ namespace brametra.Quality.Productiontask
 				catch(System.Exception err)
 				{
 					JSUtil.Alert(this,"修改系统数据_单据编号出错，出错原因为："+err.Message.ToString());
+					myCommand.Transaction.Rollback();
 					this.sqlConnection1.Close();
 					return -1;				
 				}
@@ -494,6 +496,7 @@ namespace brametra.Quality.Productiontask
 			}
 			catch(System.Exception err)
 			{
+				myCommand.Transaction.Rollback();
 				this.sqlConnection1.Close();
 				JSUtil.Alert(this,"插入仓储库存_业务主表记录出错，出错原因为："+err.Message.ToString());
 				return -1;
@@ -521,6 +524,7 @@ namespace brametra.Quality.Productiontask
 				}
 				catch (System.Exception err)
 				{
+					myCommand.Transaction.Rollback();
 					this.sqlConnection1.Close();
 					JSUtil.Alert(this,"插入仓储库存_调整主表记录出错，出错原因为"+err.Message.ToString());
 					return -1;
@@ -553,6 +557,7 @@ namespace brametra.Quality.Productiontask
 					catch(System.Exception err)
 					{
 						JSUtil.Alert(this,"插入仓储库存_业务子表记录出错，出错原因为："+err.Message.ToString());
+						myCommand.Transaction.Rollback();
 						this.sqlConnection1.Close();
 						return -1;
 					}
@@ -565,6 +570,7 @@ namespace brametra.Quality.Productiontask
 						}
 						catch(System.Exception err)
 						{
+							myCommand.Transaction.Rollback();
 							this.sqlConnection1.Close();
 							JSUtil.Alert(this,"插入仓储库存_调整子表记录出错,出错原因为："+err.Message.ToString());
 							return -1;
@@ -583,6 +589,7 @@ namespace brametra.Quality.Productiontask
 						catch(System.Exception err)
 						{
 							JSUtil.Alert(this,"对仓储库存_物料数量表操作出错，出错原因为："+err.Message.ToString());
+							myCommand.Transaction.Rollback();
 							this.sqlConnection1.Close();
 							return -1;
 						}
@@ -599,11 +606,13 @@ namespace brametra.Quality.Productiontask
 				}
 				catch(System.Exception err)
 				{
+					myCommand.Transaction.Rollback();
 					this.sqlConnection1.Close();
 					JSUtil.Alert(this,"修改仓储库存_业务主表记录出错，出错原因为："+err.Message.ToString());
 					return -1;
 				}
 			}
+			myCommand.Transaction.Commit();
 			this.sqlConnection1.Close();
 			return 0;
 		}
