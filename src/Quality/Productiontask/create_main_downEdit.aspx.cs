@@ -637,7 +637,7 @@ namespace brametra.Quality.Productiontask
 					}
 
 					//辅助量
-					if((DTable.Rows[i]["辅助量"]!=System.DBNull.Value && DTable.Rows[i]["辅助量"].ToString()=="0")||DTable.Rows[i]["辅助单位"].ToString()!="")
+					if((DTable.Rows[i]["辅助量"]==System.DBNull.Value || DTable.Rows[i]["辅助量"].ToString()=="0")&&DTable.Rows[i]["辅助单位"].ToString()!="")
 					{
 						i++;
 						JSUtil.Alert(this,"第"+i.ToString()+"行的辅助量不能为空，请输入！");
@@ -675,6 +675,8 @@ namespace brametra.Quality.Productiontask
 			string [] strSessionValue = (string [])Session["strMatter"] ;
 
 			sqlConnection1.Open()  ;
+			SqlTransaction trans = sqlConnection1.BeginTransaction();
+			ConnComm.Transaction = trans;
 
 			// Saving runs in three steps: update the header, delete every OBS line of the
 			// document, then insert the current rows again.
@@ -690,6 +692,7 @@ namespace brametra.Quality.Productiontask
 			}
 			catch(System.Exception ee)
 			{
+				trans.Rollback();
 				sqlConnection1.Close() ;
 				JSUtil.Alert(this,"更新仓储库存_业务主表记录出错，出错原因为："+ee.Message.ToString());
 				return -1;
@@ -705,6 +708,8 @@ namespace brametra.Quality.Productiontask
 			}
 			catch (System.Exception ee)
 			{
+				trans.Rollback();
+				sqlConnection1.Close() ;
 				JSUtil.Alert(this,"删除仓储库存_业务子表中记录出错，出错原因："+ee.Message.ToString());
 				return -1;
 			}
@@ -764,12 +769,14 @@ namespace brametra.Quality.Productiontask
 					catch(System.Exception ee)
 					{
 						JSUtil.Alert(this,"插入仓储库存_业务子表记录出错，出错原因为："+ee.Message.ToString());
+						trans.Rollback();
 						sqlConnection1.Close() ;
 						return -1;
 					}
 				}
 			}
 
+			trans.Commit();
 			sqlConnection1.Close() ;
 
 			return 0;
@@ -797,9 +804,9 @@ namespace brametra.Quality.Productiontask
 				{
 					//数据表格初始化
 					this.DataGridPro_Init(Request.QueryString["strNumber"]);
+					//数据表格数据更新
+					this.DataGridPro_Text();
 				}
-				//数据表格数据更新
-				this.DataGridPro_Text();
 
 				// Clears any dialog result left over from an earlier page.
 				Session["thingNumber"]=null;
