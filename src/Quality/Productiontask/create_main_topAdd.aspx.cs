@@ -155,6 +155,11 @@ namespace brametra.Quality.Productiontask
             //--------------------开始判断出错完毕-------------------//
             //判断所输入的报废单号是否已被占用
             ExistOddNumber(txtPrefix.Text);
+            DBZenberia checkData = new DBZenberia();
+            if (checkData.ExecuteSelectCommand("Select  单据编号 from 仓储库存_业务主表 where  业务编号='OBS' and 单据编号='" + txtScrapOddNumber.Text.Replace("'", "''") + "'", "仓储库存_业务主表") > 0)
+            {
+                return -1;
+            }
             string[] strSqlArray = new string[3];
 			strSqlArray[0] = txtPrefix.Text;
 			strSqlArray[1] = txtScrapOddNumber.Text;
