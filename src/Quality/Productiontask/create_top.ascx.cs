@@ -127,8 +127,8 @@ namespace brametra.Quality.Productiontask
 		}
 
 		/// <summary>
-		/// Deletes the detail rows first and then the header, in one batch split by a newline. The
-		/// header goes only while its status is 'OP'.
+		/// Deletes the detail rows first and then the header, in one batch split by a newline. Both
+		/// go only while the header's status is 'OP'.
 		/// </summary>
 		private void Delete(string strID)
 		{
@@ -138,6 +138,8 @@ namespace brametra.Quality.Productiontask
 			strSql=
 				"Delete from 仓储库存_业务子表 where  业务编号='OBS' and  单据编号='"
 				+ ViewState["SelectionNumber"].ToString().Replace("'","''")+"'"
+				+ " and exists (select 1 from 仓储库存_业务主表 where 状态='OP' and  业务编号='OBS' and  单据编号='"
+				+ ViewState["SelectionNumber"].ToString().Replace("'","''")+"')"
 				+"\n"   //关键字"\n"解释为下一行
 				+ "Delete from 仓储库存_业务主表 where 状态='OP' and  业务编号='OBS' and  单据编号='"
 				+ ViewState["SelectionNumber"].ToString().Replace("'","''")+"'"
