@@ -94,6 +94,11 @@ namespace brametra.Quality.Purchasetask {
 					JSUtil.Alert(this,"筛选值不能为空！");
 					return;
 				}
+				int intFilterValue;
+				if(ddlField.SelectedItem.Text == "行号" && !int.TryParse(strFilterValue, out intFilterValue)){
+					JSUtil.Alert(this,"筛选值必须为数值！");
+					return;
+				}
 				
 				//单引号问题
 				strFilterValue = strFilterValue.Replace("'","''");
@@ -113,7 +118,9 @@ namespace brametra.Quality.Purchasetask {
 
 				//如果字段是字符串类型则加单引号
 				if((ddlField.SelectedItem.Text == "检验单号")||
-					(ddlField.SelectedItem.Text == "检验日期"))
+					(ddlField.SelectedItem.Text == "检验日期")||
+					(ddlField.SelectedItem.Text == "判定结果")||
+					(ddlField.SelectedItem.Text == "状态"))
 				{
 					//执行语句
 					txtFilterClause.Text = txtFilterClause.Text + "'" + strFilterValue + "' \n";
