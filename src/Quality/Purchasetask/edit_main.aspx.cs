@@ -93,7 +93,7 @@ namespace brametra.Quality.Purchasetask
 			{
 				for (int rowindex=0; rowindex<DataGridPro1.theDataGrid.Items.Count-1; rowindex++)
 				{                        
-					if (DataGridPro1.theDataGrid.Items[rowindex].Cells[colindex].Text!=null & DataGridPro1.theDataGrid.Items[rowindex].Cells[colindex].Text != "") 
+					if (DataGridPro1.theDataGrid.Items[rowindex].Cells[colindex].Text!=null & DataGridPro1.theDataGrid.Items[rowindex].Cells[colindex].Text != "" & DataGridPro1.theDataGrid.Items[rowindex].Cells[colindex].Text != "&nbsp;") 
 					{
 						DataGridPro1.theDataGrid.Items[rowindex].Cells[colindex].Style.Add("TEXT-ALIGN", "right");
 						Temp=Convert.ToSingle(DataGridPro1.theDataGrid.Items[rowindex].Cells[colindex].Text);
@@ -126,7 +126,7 @@ namespace brametra.Quality.Purchasetask
 				strCmdTxt = strCmdTxt+" and (质量检验_检验主表.检验单号>'"+SqlQuote(PostValue[2]) +"'"+" or "+"(质量检验_检验主表.检验单号='"+SqlQuote(PostValue[2]) + "'" +" and ("+"质量检验_检验主表.行号>='"+SqlQuote(PostValue[4])+"')))";
 
 			if (PostValue[5]==null||PostValue[5].ToString()=="")
-				strCmdTxt = strCmdTxt+" and (质量检验_检验主表.检验单号<'"+SqlQuote(PostValue[3]) +"'"+" or "+"(质量检验_检验主表.检验单号='" + SqlQuote(PostValue[3]) + "'" +" and ("+"质量检验_检验主表.行号<=0"+")))";
+				strCmdTxt = strCmdTxt+" and (质量检验_检验主表.检验单号<'"+SqlQuote(PostValue[3]) +"'"+" or "+"(质量检验_检验主表.检验单号='" + SqlQuote(PostValue[3]) + "'" +" and ("+"质量检验_检验主表.行号>=0"+")))";
 			else
 				strCmdTxt = strCmdTxt+" and (质量检验_检验主表.检验单号<'"+SqlQuote(PostValue[3]) +"'"+" or "+"(质量检验_检验主表.检验单号='"+SqlQuote(PostValue[3]) + "'" +" and ("+"质量检验_检验主表.行号<='"+SqlQuote(PostValue[5])+"')))";
 
