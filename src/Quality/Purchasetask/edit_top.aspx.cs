@@ -267,8 +267,10 @@ namespace brametra.Quality.Purchasetask
 			if (sender.ToString()=="ToolbarButton - btnQuery")
 			{
 
-				WillPostValues();
 				Session.Add("Event","Query");
+				WillPostValues();
+				if (Session["Event"]==null)
+					return ;
 				this.ViewState["stringTemp"]="EditDataBase";		
 				this.ViewState["EditState"]=null;
 				this.ViewState["strTemp"]=null;
