@@ -198,10 +198,10 @@ namespace brametra.Quality.Purchasetask
             SqlCommand tcmd = new SqlCommand();
             tcmd.Connection = sqlConnection1;
             tcmd.CommandText = "SELECT distinct 仓储库存_调整子表." + ddlField.SelectedItem.Text + "" ;
-            tcmd.CommandText += " from 仓储库存_调整子表  where " ;
+            tcmd.CommandText += " from 仓储库存_调整子表 " ;
 
             if(ViewState["strWhere"].ToString()!="")
-                tcmd.CommandText += ViewState["strWhere"].ToString() ;
+                tcmd.CommandText += " where " + ViewState["strWhere"].ToString() ;
 
             tcmd.CommandText += " order by 仓储库存_调整子表." + ddlField.SelectedItem.Text ;
 
