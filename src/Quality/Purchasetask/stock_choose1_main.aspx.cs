@@ -112,9 +112,9 @@ namespace brametra.Quality.Purchasetask
 
 
 
-            dcmd.CommandText += " from 仓储库存_调整子表  where " ;
+            dcmd.CommandText += " from 仓储库存_调整子表  where 1=1 " ;
             if(strWhere!="")
-                dcmd.CommandText += strWhere ;
+                dcmd.CommandText += " and " + strWhere ;
 
 
             sqlConnection1.Open();
@@ -141,9 +141,9 @@ namespace brametra.Quality.Purchasetask
 
 
 
-            dcmd.CommandText += " from 仓储库存_调整子表  where " ;
+            dcmd.CommandText += " from 仓储库存_调整子表  where 1=1 " ;
             if(strWhere!="")
-                dcmd.CommandText += strWhere ;
+                dcmd.CommandText += " and " + strWhere ;
 
 
 
@@ -185,10 +185,10 @@ namespace brametra.Quality.Purchasetask
 
             dcmd.CommandText = "SELECT distinct 仓储库存_调整子表.单据编号,仓储库存_调整子表.行号,仓储库存_调整子表.物料编号,仓储库存_调整子表.采购订单号 as 委外单号,仓储库存_调整子表.采购订单行号 as 行号1";
 
-            dcmd.CommandText += " from 仓储库存_调整子表  where " ;
+            dcmd.CommandText += " from 仓储库存_调整子表  where 1=1 " ;
 
             if (strWhere!="")
-                dcmd.CommandText += strWhere ;
+                dcmd.CommandText += " and " + strWhere ;
 
             dcmd.CommandText += "  and 仓储库存_调整子表. " + Session["EventArg"].ToString();
 
