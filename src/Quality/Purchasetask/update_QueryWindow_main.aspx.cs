@@ -43,7 +43,7 @@ namespace brametra.Quality.Purchasetask
 				txtEndOddnumber.Attributes.Add("OnDblClick", @"return DataGridPro_OnDblClick('结束检验单号')");
 			}
 			//HiddenCommon 为此页面的隐藏域控件，用来触发双击事件
-			if(Session["Oddnumber"] != null || Session["Date"]!= null )
+			if(ViewState["KindCommon"] != null && Session["Oddnumber"] != null)
 			{
 				switch(ViewState["KindCommon"].ToString ())
 				{
