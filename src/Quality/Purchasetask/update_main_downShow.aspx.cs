@@ -44,7 +44,9 @@ namespace brametra.Quality.Purchasetask
 			strSQL=strSQL+" from 质量检验_检验子表";
 			DBZenberia MyDB=new DBZenberia(); 
 			MyDB.ExecuteSelectCommand(strSQL,"质量检验_检验子表");
-			ShowDataGrid(MyDB.theDataSet.Tables["质量检验_检验子表"]);
+			DTable=MyDB.theDataSet.Tables["质量检验_检验子表"];
+			ShowDataGrid(DTable);
+			ViewState["DTable"]=DTable;
 		}
 		private void DataGridPro_Init(string strID)	
 		{
