@@ -90,6 +90,10 @@ namespace brametra.Quality.Standard
 					this.ViewState["Name"+i.ToString()+"Row2"] = this.ViewState["Name"+(i+1).ToString()+"Row2"];
 				}
 			}
+			if(b)
+			{
+				this.ViewState["Name"+DTable.Rows.Count.ToString()+"Row2"] = null;
+			}
 		}
 
 		/// <summary>
