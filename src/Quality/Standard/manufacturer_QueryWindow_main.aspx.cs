@@ -43,7 +43,7 @@ namespace brametra.Quality.Standard
 			//3.根据选择的返回文本框
 			if (Session["manufacturer"]!=null)
 			{
-				switch (ViewState["KindCommon"].ToString())
+				switch (Convert.ToString(ViewState["KindCommon"]))
 				{
 					case "起始厂商" :
 						txtStartManufacturer.Text = (string) Session["manufacturer"];
@@ -143,7 +143,7 @@ namespace brametra.Quality.Standard
 				}
 
 				cmd.CommandText ="select  质量检验_厂商检验.厂商类别, 质量检验_厂商检验.厂商编号,质量检验_厂商检验.物料编号,质量检验_厂商检验.检验状态,物料档案_基本档案.物料名称 " +
-					" FROM 质量检验_厂商检验,物料档案_基本档案 ";
+					" FROM 质量检验_厂商检验,物料档案_基本档案 WHERE " + strWhere;
 				
 				sqlConnection1.Open();
 				try
