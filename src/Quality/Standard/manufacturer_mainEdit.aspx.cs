@@ -115,7 +115,7 @@ namespace brametra.Quality.Standard
 						}
 						if(j==5)
 						{
-							DataGridPro1.theDataGrid.Items[i].Cells[j].Text = string.Format("<INPUT name=\"{0}\" style=\"BORDER-TOP-STYLE: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BORDER-BOTTOM-STYLE: none; WIDTH: 100%; HEIGHT: 15px; BACKGROUND-COLOR:light; FONT_SIZE:9pt; \" value=\"{1}\"  type=\"text\" OnFocus=\"return  DataGridPro_OnFocus_1('{2}')\">",strname,DTable.Rows[i]["检验状态"].ToString()=="" ? "免检" : DTable.Rows[i]["检验状态"].ToString().ToUpper().Replace("Y","应检").Replace("N","免检"),strname);
+							DataGridPro1.theDataGrid.Items[i].Cells[j].Text = string.Format("<INPUT name=\"{0}\" style=\"BORDER-TOP-STYLE: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BORDER-BOTTOM-STYLE: none; WIDTH: 100%; HEIGHT: 15px; BACKGROUND-COLOR:light; FONT_SIZE:9pt; \" value=\"{1}\"  type=\"text\" OnFocus=\"return  DataGridPro_OnFocus_1('{2}')\">",strname,HttpUtility.HtmlEncode(DTable.Rows[i]["检验状态"].ToString()=="" ? "免检" : DTable.Rows[i]["检验状态"].ToString().ToUpper().Replace("Y","应检").Replace("N","免检")),strname);
 														
 						}
 
