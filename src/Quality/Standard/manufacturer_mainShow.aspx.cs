@@ -85,6 +85,7 @@ namespace brametra.Quality.Standard
 
 			if(n < 1 )
 			{
+				DataGridPro_Init();
 				return;
 			}
 			
