@@ -96,6 +96,7 @@ namespace brametra.Quality.Standard
 			
 			if(see<1)
 			{
+				DataGridPro_Init();
 				return;
 			}
 			DTable=db.theDataSet.Tables["物料档案_基本档案"];
