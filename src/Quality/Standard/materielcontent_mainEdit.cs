@@ -174,6 +174,8 @@ namespace brametra.Quality.Standard
 			}
 
 			//插入主表数据
+			SqlTransaction tran=sqlConnection1.BeginTransaction();
+			thiscommand.Transaction=tran;
 			thiscommand.CommandText="Delete  from  质量检验_物料检验  where   物料编号=@MaterielNumber";
 			thiscommand.Parameters.Clear();
 			thiscommand.Parameters.Add(new SqlParameter("@MaterielNumber",txtmaterielNumber.Text.Trim()));
@@ -198,11 +200,13 @@ namespace brametra.Quality.Standard
 			}
 			catch(Exception ex)
 			{
+				tran.Rollback();
 				sqlConnection1.Close();
 				JSUtil.Alert(this, "保存质量检验_物料检验记录出错，出错原因为：" + ex.Message.ToString());
 				return -1;
 			}
 
+			tran.Commit();
 			sqlConnection1.Close();
 
 			return 0;
