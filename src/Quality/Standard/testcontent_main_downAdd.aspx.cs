@@ -29,6 +29,7 @@ namespace brametra.Quality.Standard
 		protected DataGridPro DataGridPro1;
 		protected string[] strShowFileds;
 		protected DataTable DTable;
+		private string[] strCopiedRowNumbers;
 		#endregion
 		/// <summary>
 		///显示DataGridPro1
@@ -112,6 +113,8 @@ namespace brametra.Quality.Standard
 					this.ViewState["Name"+i.ToString()+"Row2"] = this.ViewState["Name"+(i+1).ToString()+"Row2"];
 				}
 			}
+			if ( bDelete == true )
+				this.ViewState["Name"+DTable.Rows.Count.ToString()+"Row2"] = null;
 		}
 
         /// <summary>
@@ -199,6 +202,9 @@ namespace brametra.Quality.Standard
 			aDBZenberia.ExecuteSelectCommand(strSQLgrid1,"质量检验_内容主表");
 			DTable = aDBZenberia.theDataSet.Tables["质量检验_内容主表"];
 			
+			strCopiedRowNumbers = new string[DTable.Rows.Count];
+			for ( int k = 0; k < DTable.Rows.Count; k++ )
+				strCopiedRowNumbers[k] = DTable.Rows[k]["分类行号（明细）"].ToString();
 			//显示DataGrid的内容
 			this.ShowDataGrid(DTable);
 			//必需保留保留新生成的DataTable
@@ -229,7 +235,7 @@ namespace brametra.Quality.Standard
 					"  检验内容编号='{0}' and" +
 					"  主表行号='{1}'",
 					SqlQuote(DTable.Rows[j]["检验内容编号"].ToString()),
-					SqlQuote(DTable.Rows[j]["分类行号（明细）"].ToString()));
+					SqlQuote(strCopiedRowNumbers[j]));
 				
 				// Each row gets its own table name so that the DataSet keeps a separate table per
 				// row.
@@ -294,6 +300,8 @@ namespace brametra.Quality.Standard
 				}
 			}
 
+			SqlTransaction trans = sqlConnection1.BeginTransaction();
+			SqlNoQuery.Transaction = trans;
 			// An empty content number saves nothing and reports failure with no alert.
 			if( strModify[0] != "" )
 			{
@@ -312,6 +320,7 @@ namespace brametra.Quality.Standard
 					}
 					catch(Exception ex)
 					{
+						trans.Rollback();
 						sqlConnection1.Close();
 						JSUtil.Alert(this,"保存质量检验_检验内容记录出错，出错原因为："+ ex.Message.ToString());
 						return -1;
@@ -343,6 +352,7 @@ namespace brametra.Quality.Standard
 						}
 						catch(Exception ex)
 						{
+							trans.Rollback();
 							sqlConnection1.Close();
 							JSUtil.Alert(this,"保存质量检验_内容主表记录出错，出错原因为："+ ex.Message.ToString());
 							return -1;
@@ -391,6 +401,7 @@ namespace brametra.Quality.Standard
 								}
 								catch(Exception ex)
 								{
+									trans.Rollback();
 									sqlConnection1.Close();
 									JSUtil.Alert(this,"保存质量检验_内容子表记录出错，出错原因为："+ ex.Message.ToString());
 									return -1;
@@ -405,10 +416,12 @@ namespace brametra.Quality.Standard
 			}
 			else
 			{
+				trans.Rollback();
 				sqlConnection1.Close();	
 				return -1;
 			}
 
+			trans.Commit();
 			sqlConnection1.Close();	
 			return 0;
 		}
