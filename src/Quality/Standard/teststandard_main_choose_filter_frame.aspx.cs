@@ -183,7 +183,11 @@ namespace brametra.Quality.Standard
 			ddlFieldMembers.Items.Clear();
 			while(reader.Read())
 			{
-				ddlFieldMembers.Items.Add(reader[0].ToString());
+				string strMember = reader[ddlField.SelectedItem.Text].ToString();
+				if(ddlFieldMembers.Items.FindByText(strMember) == null)
+				{
+					ddlFieldMembers.Items.Add(strMember);
+				}
 			}
 			reader.Close();
 			sqlConnection1.Close();
