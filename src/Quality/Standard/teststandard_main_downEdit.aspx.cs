@@ -216,7 +216,6 @@ namespace brametra.Quality.Standard
 			string[] strMatter=(string[])Session["strMatter"];
 
             sqlConnection1.Close();
-            sqlConnection1.Open();
 
             if (strMatter[0] != "" && strMatter[1]!= "")
             {
@@ -276,10 +275,14 @@ namespace brametra.Quality.Standard
 
                 }
 
+                sqlConnection1.Open();
+                SqlTransaction tran = sqlConnection1.BeginTransaction();
+                cmd.Transaction = tran;
+
                 //update0
                 cmd.CommandText = "update  质量检验_抽样主表 set 合格质量水平=@level where  检验水平编号=@code and 行号=@row";
-                // The update, the delete and the inserts run as separate statements with no
-                // transaction, so a failure partway leaves the earlier steps applied.
+                // The update, the delete and the inserts run in one transaction, so a failure
+                // partway rolls back the earlier steps.
                 cmd.Parameters.Clear();
                 cmd.Parameters.AddWithValue("@level", strMatter[1] ?? "");
                 cmd.Parameters.AddWithValue("@code", strMatter[0] ?? "");
@@ -291,6 +294,7 @@ namespace brametra.Quality.Standard
                 }
                 catch (Exception er)
                 {
+                    tran.Rollback();
                     sqlConnection1.Close();
                     JSUtil.Alert(this, "修改质量检验_抽样主表中记录出错，出错原因为：" + er.Message.ToString());
                     return -1;
@@ -307,6 +311,8 @@ namespace brametra.Quality.Standard
                 }
                 catch (Exception erw)
                 {
+                    tran.Rollback();
+                    sqlConnection1.Close();
                     JSUtil.Alert(this, "删除质量检验_内容子表中记录出错，出错原因：" + erw.Message.ToString());
                     return -1;
                 }
@@ -332,12 +338,14 @@ namespace brametra.Quality.Standard
                         }
                         catch (Exception erl)
                         {
+                            tran.Rollback();
                             sqlConnection1.Close();
                             JSUtil.Alert(this, "保存质量检验_抽样子表记录出错，出错原因为：" + erl.Message.ToString());
                             return -1;
                         }
                     }
                 }
+                tran.Commit();
             }
             else
             {
