@@ -71,7 +71,7 @@ namespace brametra.Quality.Standard
 			//--------------------------------------
 			dlCmd.CommandText = "select count ( *) from 质量检验_抽样主表 where  检验水平编号 =@TestLevelNumber and 合格质量水平 =@ACQualityLevel";
 			dlCmd.Parameters.AddWithValue("@ACQualityLevel",this.txtACQualityLevel.Text.ToString());
-			if(Convert.ToInt32(dlCmd.ExecuteScalar())>1)
+			if(Convert.ToInt32(dlCmd.ExecuteScalar())>0)
 			{
 				this.sqlConnection1.Close();
 				this.txtACQualityLevel.Text ="";
@@ -226,7 +226,7 @@ namespace brametra.Quality.Standard
 			{
 				dlCmd.CommandText = "select count ( *) from 质量检验_抽样主表 where  检验水平编号 =@TestLevelNumber and 合格质量水平 =@ACQualityLevel";
 				dlCmd.Parameters.AddWithValue("@ACQualityLevel",this.txtACQualityLevel.Text.ToString());
-				if(Convert.ToInt32(dlCmd.ExecuteScalar())>1)
+				if(Convert.ToInt32(dlCmd.ExecuteScalar())>0)
 				{
 					this.sqlConnection1.Close();
 					this.txtACQualityLevel.Text ="";
@@ -281,7 +281,7 @@ namespace brametra.Quality.Standard
 			dlCmd.CommandText = "select count ( *) from 质量检验_抽样主表 where  检验水平编号 =@TestLevelNumber and 合格质量水平 =@ACQualityLevel";
 			dlCmd.Parameters.AddWithValue("@TestLevelNumber",this.txtTestLevelNumber.Text.ToString());
 			dlCmd.Parameters.AddWithValue("@ACQualityLevel",this.txtACQualityLevel.Text.ToString());
-			if(Convert.ToInt32(dlCmd.ExecuteScalar())>1)
+			if(Convert.ToInt32(dlCmd.ExecuteScalar())>0)
 			{
 				this.sqlConnection1.Close();
 				this.txtACQualityLevel.Text ="";
