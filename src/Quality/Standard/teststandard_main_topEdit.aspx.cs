@@ -86,10 +86,12 @@ namespace brametra.Quality.Standard
 			
 
 				//--------------------------------------
-				dlCmd.CommandText = "select count ( *) from 质量检验_抽样主表 where  检验水平编号 =@TestLevelNumber and 合格质量水平 =@ACQualityLevel";
+				dlCmd.CommandText = "select count ( *) from 质量检验_抽样主表 where  检验水平编号 =@TestLevelNumber and 合格质量水平 =@ACQualityLevel and not (检验水平编号 =@OldTestLevelNumber and 行号 =@RowNumber)";
 				dlCmd.Parameters.AddWithValue("@TestLevelNumber",this.txtTestLevelNumber.Text.ToString());
 				dlCmd.Parameters.AddWithValue("@ACQualityLevel",this.txtACQualityLevel.Text.ToString());
-				if(Convert.ToInt32(dlCmd.ExecuteScalar())>1)
+				dlCmd.Parameters.AddWithValue("@OldTestLevelNumber",DTable.Rows[0]["检验水平编号"]);
+				dlCmd.Parameters.AddWithValue("@RowNumber",DTable.Rows[0]["行号"]);
+				if(Convert.ToInt32(dlCmd.ExecuteScalar())>0)
 				{
 					this.sqlConnection1.Close();
 					this.txtACQualityLevel.Text ="";
@@ -186,6 +188,8 @@ namespace brametra.Quality.Standard
 
 		private void txtACQualityLevel_TextChanged(object sender, System.EventArgs e)
 		{
+			if(ViewState["DTable"]==null) return;
+			DTable = (DataTable)ViewState["DTable"];
 			System.Data.SqlClient.SqlCommand dlCmd= new SqlCommand();//定义创建命令对象
 			dlCmd.Connection = this.sqlConnection1;//指定命令对象的联接
 			this.sqlConnection1.Open();//打开联接
@@ -218,10 +222,12 @@ namespace brametra.Quality.Standard
 			
 
 				//--------------------------------------
-				dlCmd.CommandText = "select count ( *) from 质量检验_抽样主表 where  检验水平编号 =@TestLevelNumber and 合格质量水平 =@ACQualityLevel";
+				dlCmd.CommandText = "select count ( *) from 质量检验_抽样主表 where  检验水平编号 =@TestLevelNumber and 合格质量水平 =@ACQualityLevel and not (检验水平编号 =@OldTestLevelNumber and 行号 =@RowNumber)";
 				dlCmd.Parameters.AddWithValue("@TestLevelNumber",this.txtTestLevelNumber.Text.ToString());
 				dlCmd.Parameters.AddWithValue("@ACQualityLevel",this.txtACQualityLevel.Text.ToString());
-				if(Convert.ToInt32(dlCmd.ExecuteScalar())>1)
+				dlCmd.Parameters.AddWithValue("@OldTestLevelNumber",DTable.Rows[0]["检验水平编号"]);
+				dlCmd.Parameters.AddWithValue("@RowNumber",DTable.Rows[0]["行号"]);
+				if(Convert.ToInt32(dlCmd.ExecuteScalar())>0)
 				{
 					this.sqlConnection1.Close();
 					this.txtACQualityLevel.Text ="";
