@@ -85,11 +85,12 @@ namespace brametra.QualityTestSystem.GoodsTestExercise
 			//过滤数据子库中未审核的数据
 			cmd.CommandText+=	" not exists (select 1 from 仓储库存_业务子表 where 仓储库存_业务子表.业务编号 = '6301' and 仓储库存_业务子表.采购订单号=仓储库存_调整子表.单据编号 and 仓储库存_业务子表.采购订单行号=仓储库存_调整子表.行号 )";
 
-			cmd.CommandText+="and (仓储库存_调整子表."+strs[0]+" like '%"+Session["EventArg"].ToString()+"%' ";
+			cmd.CommandText+="and (仓储库存_调整子表."+strs[0]+" like '%'+@EventArg+'%' ";
+			cmd.Parameters.Add(new System.Data.SqlClient.SqlParameter("@EventArg", Session["EventArg"].ToString()));
 			
 			for(int j=1;j<=strs.GetUpperBound(0);j++)
 			{
-				cmd.CommandText+="or 仓储库存_调整子表."+strs[j]+" like '%"+Session["EventArg"].ToString()+"%' ";
+				cmd.CommandText+="or 仓储库存_调整子表."+strs[j]+" like '%'+@EventArg+'%' ";
 			}
 
 			cmd.CommandText+=")";
