@@ -112,7 +112,7 @@ namespace brametra.SalesOrder.Carry {
 
 				
 			}
-			if(Session["CheckBox2"]!=null && Session["CheckBox2"].ToString()=="CheckBox2")
+			else if(Session["CheckBox2"]!=null && Session["CheckBox2"].ToString()=="CheckBox2")
 			{
 					aCommand.CommandText=aCommand.CommandText+
 					"  from 销售订单_出货主表"+
@@ -125,6 +125,13 @@ namespace brametra.SalesOrder.Carry {
 					" order by 出货单号";
 				Session["CheckBox2"]=null;
 
+			}
+			else
+			{
+				aCommand.CommandText=aCommand.CommandText+
+					"  from 销售订单_出货主表"+
+					"  WHERE (销售订单_出货主表.单据日期=  @txtDate)"+
+					"  order by 出货单号";
 			}
 
 			aCommand.Parameters.Add("@txtDate",Session["txtDate"].ToString());
