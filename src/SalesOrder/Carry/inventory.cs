@@ -50,9 +50,9 @@ namespace brametra.SalesOrder.Carry
 
 			// Return leg of the picker round trip. The dialog leaves a value in
 			// Session["thingNumber"] or Session["Date"], and ViewState["KindCommon"] says which
-			// box opened it. KindCommon must be set whenever either session key is non-null, or
-			// ToString throws.
-			if(Session["thingNumber"] != null || Session["Date"] != null) 
+			// box opened it. Without KindCommon, or without the key its box reads, this is no
+			// return and a double-click below is handled instead.
+			if(ViewState["KindCommon"] != null && Session[ViewState["KindCommon"].ToString().EndsWith("日期") ? "Date" : "thingNumber"] != null) 
 			{	switch(ViewState["KindCommon"].ToString())
 				{
 					case "起始单号":
