@@ -242,7 +242,7 @@ namespace brametra.SalesOrder.Carry
 		private void DataGridPro1_OnDblClick(ref DataGrid theDataGrid,int iMouseDblClickedRowIndex,int iMouseDblClickedColumnIndex)
 		{
 			string out_str;
-			int index=DataGridPro1.GetFirstSelectedItemIndex();
+			int index=iMouseDblClickedRowIndex;
 
 			// Both branches read column 0, whatever the document kind.
 			if(((Session["ButtonList"]==null)?"":Session["ButtonList"].ToString())=="txtSale"  )
