@@ -74,10 +74,10 @@ namespace brametra.SalesOrder.Carry
 
             // A value left in Session by the date or document dialog means this postback is the
             // return from that dialog, and ViewState["KindCommon"] says which box opened it.
-            if (((Session["thingNumber"] != null) || (Session["Date"] != null)))
+            if ((ViewState["KindCommon"] != null) && (Session[ViewState["KindCommon"].ToString().EndsWith("日期") ? "Date" : "thingNumber"] != null))
             {
                 // ViewState["KindCommon"] is only set when a dialog is opened, so a thingNumber or
-                // Date left in Session by another page makes this ToString throw.
+                // Date left in Session by another page is not used until a dialog is opened here.
                 switch (ViewState["KindCommon"].ToString())
                 {
                     case "起始单号":
