@@ -75,10 +75,10 @@ namespace brametra.SalesOrder.Carry
             Session.Add("statistics", "statistics");
             // A value left in Session by a dialog means this postback returns from it;
             // ViewState["KindCommon"] names the box that opened it.
-            if (((Session["thingNumber"] != null) || (Session["Date"] != null)))
+            if ((ViewState["KindCommon"] != null) && (Session[ViewState["KindCommon"].ToString().EndsWith("日期") ? "Date" : "thingNumber"] != null))
             {
                 // KindCommon is only set when a dialog is opened here, so a Session value set
-                // elsewhere makes this ToString throw.
+                // elsewhere is not applied to this page.
                 switch (ViewState["KindCommon"].ToString())
                 {
                     case "起始单号":
