@@ -529,8 +529,7 @@ namespace brametra.SalesOrder.Invoice
 				}
 				else if (DataGridPro1.theDataGrid.Columns[i].HeaderText.ToString ()=="含税单价" &&  Request["text16"].ToString() !="" )
 				{
-					// Unlike the tax column, this branch unboxes "fCess" without a null check. The
-					// rate must therefore be set before a unit price is entered.
+					// As in the tax column, a missing "fCess" is treated as a rate of 0.
 					if (bFlag)
 					{
 						((TableRow)DataGridPro1.theDataGrid.Items[k]).Cells[i].Text=string.Format("<INPUT  style=\"  BORDER-RIGHT: white 0pt solid; BORDER-TOP: white 0pt solid; BORDER-LEFT: white 0pt solid; BORDER-BOTTOM: white 0pt solid;   FONT-SIZE: 9pt ; WIDTH: 100%;\" type=\"text\" onmousedown=\"Blur()\"  name=\"text{0}\"  >",i.ToString());
@@ -538,7 +537,7 @@ namespace brametra.SalesOrder.Invoice
 					else
 					{
 						// With a rate of 13, the multiplier is 1.13.
-						float lCess=1+ (float)this.ViewState["fCess"]/100;
+						float lCess=1+ (this.ViewState["fCess"]==null? 0 : (float)this.ViewState["fCess"])/100;
 						// Tax-inclusive unit price is the unit price times (1 + rate/100). For
 						// example, 45 × 1.13 = 50.85.
 						float lRate=float.Parse(Request.Form["text16"].ToString().Trim())*lCess;
@@ -560,8 +559,8 @@ namespace brametra.SalesOrder.Invoice
 					}
 					else
 					{
-						// "fCess" is unboxed without a null check here too.
-						float lRateCess=1+(float)this.ViewState["fCess"]/100;
+						// A missing "fCess" is treated as a rate of 0 here too.
+						float lRateCess=1+(this.ViewState["fCess"]==null? 0 : (float)this.ViewState["fCess"])/100;
 						// Gross total is quantity × unit price × (1 + rate/100). For example, 10 ×
 						// 45 × 1.13 = 508.5, which equals the amount plus the tax.
 						float lTotal=float.Parse(Request.Form["text15"].ToString().Trim())*float.Parse(Request.Form["text16"].ToString())*lRateCess;
