@@ -172,7 +172,7 @@ namespace brametra.SalesOrder.Invoice
                 return;
             }
 
-            DataTable dtSource = (DataTable) this.ViewState["tblShowBom"];
+            DataTable dtSource = ((DataTable) this.ViewState["tblShowBom"]).Copy();
 
             String strTerm = null;
 
@@ -206,8 +206,8 @@ namespace brametra.SalesOrder.Invoice
 
                 if (!bIsExist)
                 {
-                    // This changes the cached table in ViewState, so one search narrows the rows
-                    // that later searches start from.
+                    // This changes only the working copy, so the cached table in ViewState keeps
+                    // all rows for later searches.
                     dtSource.Rows.RemoveAt(nRow);
                     nRow--;
                 }
