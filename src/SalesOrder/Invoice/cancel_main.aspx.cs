@@ -837,7 +837,8 @@ namespace brametra.SalesOrder.Invoice
 			// Restores the text box from the drop-down so the chosen invoice type is the one
 			// SaveData maps to a code.
 			txtInvoiceType.Visible = true;
-			txtInvoiceType.Text = ddlInvoiceType.SelectedItem.Text;
+			if (ddlInvoiceType.Visible)
+				txtInvoiceType.Text = ddlInvoiceType.SelectedItem.Text;
 			ddlInvoiceType.Visible = false;
 
 			return true;
@@ -934,7 +935,7 @@ namespace brametra.SalesOrder.Invoice
             {
                 if (IVUtil.InspectSalesOrderID(txtSaleOrderID.Text))
                 {
-                    SetValueByOrderOrClientID(txtSaleOrderID.Text,txtClientID.Text);
+                    SetValueByOrderOrClientID(txtSaleOrderID.Text,GNUtil.GetPrePrefix(txtClientID.Text.Trim()));
                 }
                 else
                 {
@@ -951,7 +952,7 @@ namespace brametra.SalesOrder.Invoice
 			{
                 if (IVUtil.InspectClientID(GNUtil.GetPrePrefix(txtClientID.Text.Trim())))
 				{	//设定此窗体的客户编号变化时其它属性的变化，如出货单
-					SetValueByOrderOrClientID(txtSaleOrderID.Text,txtClientID.Text);
+					SetValueByOrderOrClientID(txtSaleOrderID.Text,GNUtil.GetPrePrefix(txtClientID.Text.Trim()));
 
 					Session["strWhere"] = txtClientID.Text.Trim();
 				}
