@@ -64,7 +64,7 @@ namespace brametra.SalesOrder.Invoice
 		{
 			System.Data.SqlClient.SqlCommand ShowCommand = new System.Data.SqlClient.SqlCommand();
 			ShowCommand.Connection = this.sqlConnection1;
-			ShowCommand.CommandText = " select 出货单号 AS 退货单号,单据日期 AS 退货日期, 客户编号, 退出单号 AS 出货单号,状态 from  销售订单_出货主表  where (( 交易格式='2' and substring(销售类型,1,1) = 'O') and (退出单号 like @EventArg or 单据日期 like @EventArg or 客户编号 like @EventArg or 退出单号 like @EventArg  or 状态 like @EventArg)) ";
+			ShowCommand.CommandText = " select 出货单号 AS 退货单号,单据日期 AS 退货日期, 客户编号, 退出单号 AS 出货单号,状态 from  销售订单_出货主表  where (( 交易格式='2' and substring(销售类型,1,1) = 'O') and (出货单号 like @EventArg or 单据日期 like @EventArg or 客户编号 like @EventArg or 退出单号 like @EventArg  or 状态 like @EventArg)) ";
 			// The text is wrapped in % for LIKE; the % and _ characters typed by the user still
 			// act as wildcards.
 			ShowCommand.Parameters.Add("@EventArg", System.Data.SqlDbType.NVarChar).Value = "%" + Session["EventArg"].ToString() + "%";
