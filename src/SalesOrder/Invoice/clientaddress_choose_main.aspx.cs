@@ -16,9 +16,9 @@ namespace brametra.SalesOrder.Invoice
 		protected brametra.CustomControl.DataGridPro DataGridPro1;
 
 		/// <summary>
-		/// Loads the addresses of the customer in Session["ClientID"] and then removes that key, so
-		/// a second ShowAll without a new ID leaves the grid unchanged. The table is kept in view
-		/// state for later local searches.
+		/// Loads the addresses of the customer in Session["ClientID"] and then removes that key; the
+		/// ID is kept in view state, so a later ShowAll without a new ID reloads the same customer.
+		/// The table is kept in view state for later local searches.
 		/// </summary>
 		private void ShowAll()        
 		{
@@ -33,10 +33,18 @@ namespace brametra.SalesOrder.Invoice
 			System.Data.DataSet myds = new System.Data.DataSet();
 			if(Session["ClientID"] == null)
 			{
-				return;
+				if(this.ViewState["ClientID"] == null)
+				{
+					return;
+				}
+				s_ClientID = this.ViewState["ClientID"].ToString();
 			}
-			s_ClientID = Session["ClientID"].ToString();
-			Session.Remove("ClientID");
+			else
+			{
+				s_ClientID = Session["ClientID"].ToString();
+				Session.Remove("ClientID");
+			}
+			this.ViewState["ClientID"] = s_ClientID;
 			//查询数据库表字段准备
 			arrStrTemp = new string[2];
 			arrStrTemp[0]="地址编号";
