@@ -101,9 +101,12 @@ namespace brametra.SalesOrder.Invoice
 				JSUtil.Alert(this,ex.Message);
 				return;
 			}
-			// When nothing matches, the grid keeps whatever it had before.
+			// When nothing matches, the grid is reset to the empty template.
 			if(RecordCount<1)
+			{
+				DataGridPro_Init();
 				return;
+			}
 			DataTable dtemp = theData.theDataSet.Tables["销售订单_出货主表"];
 			ShowDataGrid(dtemp);
 		}
