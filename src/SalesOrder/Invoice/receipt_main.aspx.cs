@@ -108,7 +108,9 @@ namespace brametra.SalesOrder.Invoice
 
 		private bool InspectStatus()
 		{
-			// Row 0's checkbox stands for the grid's edit state; with no rows Items[0] throws.
+			// Row 0's checkbox stands for the grid's edit state; with no rows there is nothing to save.
+			if(DataGridPro1.theDataGrid.Items.Count == 0)
+				return false;
 			CheckBox ckSet = (CheckBox)DataGridPro1.theDataGrid.Items[0].Cells[4].Controls[0];
 			if(!ckSet.Enabled)
 			{
