@@ -592,8 +592,8 @@ namespace brametra.SalesOrder.Invoice
 					else
 					{
 						// For example, a rate of 17 gives a factor of 1.17, so a net price of 180
-						// becomes a gross price of 210.6. This needs fCess in ViewState.
-						float f_100 = (float)1 + (float)ViewState["fCess"]/100;
+						// becomes a gross price of 210.6. With no stored rate the factor is 1.
+						float f_100 = (float)1 + (ViewState["fCess"]== null ? 0 : (float)ViewState["fCess"])/100;
 						float f = float.Parse(Request.Form["text16"].ToString().Trim())*f_100;
 						DataGridPro1.theDataGrid.Items[rowCount].Cells[j].Text ="<INPUT  style=\"  BORDER-RIGHT: white 0pt solid; BORDER-TOP: white 0pt solid; BORDER-LEFT: white 0pt solid; BORDER-BOTTOM: white 0pt solid;   FONT-SIZE: 9pt  ; WIDTH: 100%;\" type=\"text\" onmousedown=\"Blur()\"  name=\"text"+j.ToString()+"\" value=\""+f.ToString()+"\" >";
 					}
@@ -614,7 +614,7 @@ namespace brametra.SalesOrder.Invoice
 					{
 						// For example, with text15 = 3, text16 = 180 and a rate of 17, the line
 						// total is 3 * 180 * 1.17 = 631.8. This matches amount plus tax.
-						float f_100 = 1 + (float)ViewState["fCess"]/100;
+						float f_100 = 1 + (ViewState["fCess"]== null ? 0 : (float)ViewState["fCess"])/100;
 						float f = float.Parse(Request.Form["text15"].ToString().Trim())*float.Parse(Request.Form["text16"].ToString())*f_100;
 						DataGridPro1.theDataGrid.Items[rowCount].Cells[j].Text ="<INPUT  style=\"  BORDER-RIGHT: white 0pt solid; BORDER-TOP: white 0pt solid; BORDER-LEFT: white 0pt solid; BORDER-BOTTOM: white 0pt solid;   FONT-SIZE: 9pt  ; WIDTH: 100%;\" type=\"text\" onmousedown=\"Blur()\"  name=\"text"+j.ToString()+"\" value=\""+f.ToString()+"\" >";
 					}
