@@ -525,7 +525,8 @@ namespace brametra.SalesOrder.Invoice
 					// The list price is stored as text into a Single column and converted by the
 					// DataRow. An item with no cost record gives null, which leaves the cell
 					// empty.
-					dt.Rows[j]["定价"]=GetPriceByBomID(dt.Rows[j][4].ToString().Trim(),"SalePrice");
+					string strSalePrice=GetPriceByBomID(dt.Rows[j][4].ToString().Trim(),"SalePrice");
+					dt.Rows[j]["定价"]=string.IsNullOrEmpty(strSalePrice) ? (object)DBNull.Value : strSalePrice;
 				}
 				DataGridPro1.DataSource=dt;
 				DataGridPro1.DataBind();
