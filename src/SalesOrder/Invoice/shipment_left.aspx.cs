@@ -59,19 +59,23 @@ namespace brametra.SalesOrder.Invoice
 					}
 				}
 			}
-			// An empty result leaves any earlier dtShow in ViewState, which the code after a
-			// delete reads as the first remaining shipment.
+			// An empty result clears any earlier dtShow from ViewState, so the code after a
+			// delete finds no remaining shipment to select.
 			if ((dt!=null)&&(dt.Rows.Count!=0))
 			{
 				ViewState.Add("dtShow",dt);
+			}
+			else
+			{
+				ViewState.Remove("dtShow");
 			}
 			DataGridPro1.DataSource = dt;
 			DataGridPro1.DataBind();
 		}
 
 		/// <summary>
-		/// Deletes the shipment's lines before its header. If the second delete fails, the lines
-		/// are already gone and -1 is returned.
+		/// Deletes the shipment's lines before its header in one transaction. If either delete
+		/// fails, nothing is removed and -1 is returned.
 		/// </summary>
 		private int DeleteShipment(string strShipmentID)
 		{
@@ -79,6 +83,8 @@ namespace brametra.SalesOrder.Invoice
 			cmd.Connection = sqlConnection1;
 			sqlConnection1.Close();
 			sqlConnection1.Open();
+			SqlTransaction tran = sqlConnection1.BeginTransaction();
+			cmd.Transaction = tran;
 			// The one parameter serves both statements, because CommandText changes but the
 			// parameter collection does not.
 			cmd.Parameters.Add(new SqlParameter("@ShipmentID", strShipmentID));
@@ -91,6 +97,7 @@ namespace brametra.SalesOrder.Invoice
 			catch(Exception err)
 			{
 				JSUtil.Alert(this,"更新数据库出错，请重新再试！" + err.Message);
+				tran.Rollback();
 				sqlConnection1.Close();
 				return -1;
 			}
@@ -99,11 +106,13 @@ namespace brametra.SalesOrder.Invoice
 			try
 			{
 				cmd.ExecuteNonQuery();
+				tran.Commit();
                 DBUtil.WriteLog(Session["uid"].ToString(), Request.UserHostAddress, 277, null, "出货单删除成功！");
 			}
 			catch(Exception err)
 			{
 				JSUtil.Alert(this,"更新数据库出错，请重新再试！" + err.Message);
+				tran.Rollback();
 				sqlConnection1.Close();
 				return -1;
 			}
