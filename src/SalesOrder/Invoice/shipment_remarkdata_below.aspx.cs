@@ -361,6 +361,8 @@ namespace brametra.SalesOrder.Invoice
 			this.ViewState.Add("strBillID", strBillID);
 			sqlConnection1.Close();
 			sqlConnection1.Open();
+			SqlTransaction sqltrans = sqlConnection1.BeginTransaction();
+			sqlcmd.Transaction = sqltrans;
 
 			sqlcmd.CommandText = @"delete  基础信息_单据备注   where  单据种类='SHP'  and  组群码='******'  and   单据号=@BillID  ";
 			sqlcmd.Parameters.Add(new SqlParameter("@BillID", strBillID));
@@ -373,6 +375,7 @@ namespace brametra.SalesOrder.Invoice
 			catch (System.Exception e_2)
 			{
 				JSUtil.Alert(this, "备注资料删除出错！" + e_2.Message);
+				sqltrans.Rollback();
 				sqlConnection1.Close();
 				return -1;
 			}
@@ -443,6 +446,7 @@ namespace brametra.SalesOrder.Invoice
 					catch (System.Exception e_3)
 					{
 						JSUtil.Alert(this, "更新数据库出错，请重新再试！" + e_3.Message);
+						sqltrans.Rollback();
 						sqlConnection1.Close();
 						return -1;
 					}
@@ -453,6 +457,7 @@ namespace brametra.SalesOrder.Invoice
 
 
 
+			sqltrans.Commit();
 			DBUtil.WriteLog(Session["uid"].ToString(), Request.UserHostAddress, 407, null, "删除出货记录项成功！");
 			sqlConnection1.Close();
 			return 0;
