@@ -25,7 +25,8 @@ namespace brametra.SalesOrder.Invoice
 			theSqlDataAdapter.SelectCommand = sqlCommand1;
 			sqlConnection1.Close();
 			sqlConnection1.Open();
-			sqlCommand1.CommandText = string.Format(@"SELECT   行号 AS 行序, 标题, 备注  FROM   基础信息_备注子表  WHERE   组群码={0}",strGroupCode);
+			sqlCommand1.CommandText = @"SELECT   行号 AS 行序, 标题, 备注  FROM   基础信息_备注子表  WHERE   组群码=@GroupCode";
+			sqlCommand1.Parameters.Add(new SqlParameter("@GroupCode", strGroupCode));
 			theSqlDataAdapter.Fill(dstmp);		
 				
 			if ((dstmp.Tables[0] != null) && (dstmp.Tables[0].Rows.Count != 0))
