@@ -19,7 +19,7 @@ namespace brametra.SalesOrder.Object
 		protected System.Web.UI.WebControls.TextBox SelectSecondData;
 		protected System.Web.UI.WebControls.TextBox SelectThirdData;
 		/// <summary>
-		/// The connection is opened only by Delete, and is closed only when that delete succeeds.
+		/// The connection is opened only by Delete, and is closed before Delete returns.
 		/// </summary>
 		private System.Data.SqlClient.SqlConnection sqlConnection1=new System.Data.SqlClient.SqlConnection(System.Configuration.ConfigurationSettings.AppSettings["BrametraSqlConnectionString"]);
 		protected brametra.CustomControl.DataGridPro DataGridPro1;
@@ -107,7 +107,8 @@ namespace brametra.SalesOrder.Object
 			}
 			catch(Exception e)
 			{
-                // On failure the method returns before Close, so the connection stays open.
+                // On failure the connection is closed before the method returns.
+                sqlConnection1.Close();
                 JSUtil.Alert(this,"删除记录出错，请重试！" + e.Message);
 				return false;
 			}
