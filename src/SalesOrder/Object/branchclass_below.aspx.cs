@@ -403,13 +403,13 @@ namespace brametra.SalesOrder.Object
 		private void DataGridPro_TOtable()
 		{
 			theDTable.Clear();
-			// Columns are replaced with typed ones (int, float, float) so that the posted text
+			// Columns are replaced with typed ones (int, decimal, decimal) so that the posted text
 			// converts on assignment; a value that fails to convert is dropped by the empty catch
 			// and the cell stays DBNull.
 			theDTable.Columns.Clear();
 			theDTable.Columns.Add(new System.Data.DataColumn("月份",typeof(int)));
-			theDTable.Columns.Add(new System.Data.DataColumn("数量",typeof(float)));       
-			theDTable.Columns.Add(new System.Data.DataColumn("金额",typeof(float)));
+			theDTable.Columns.Add(new System.Data.DataColumn("数量",typeof(decimal)));       
+			theDTable.Columns.Add(new System.Data.DataColumn("金额",typeof(decimal)));
 
 			//为theDTable增加空行
 			for(int i=DataGridPro1.theDataGrid.Items.Count-1,name0=0;name0<i;name0++)
@@ -431,7 +431,7 @@ namespace brametra.SalesOrder.Object
 						// The month is set only when a value was posted, so a row with both fields
 						// blank keeps a DBNull month and both data cells stay DBNull.
 						theDTable.Rows[i][0]=i+1;
-						theDTable.Rows[i][1]=Convert.ToSingle(Request.Form[str].ToString());
+						theDTable.Rows[i][1]=Convert.ToDecimal(Request.Form[str].ToString());
 					}
 					catch
 					{
@@ -443,7 +443,7 @@ namespace brametra.SalesOrder.Object
 					try
 					{
 						theDTable.Rows[i][0]=i+1;
-						theDTable.Rows[i][2]=Convert.ToSingle(Request.Form[str].ToString());
+						theDTable.Rows[i][2]=Convert.ToDecimal(Request.Form[str].ToString());
 					}
 					catch
 					{
@@ -456,8 +456,8 @@ namespace brametra.SalesOrder.Object
 		private bool SaveAddRecord()
 		{
 
-			float num=0;
-			float money=0;
+			decimal num=0;
+			decimal money=0;
 		    Int32 strYear=2002;
 			string strDepartmentID="";
 			string strProductClass="";
@@ -500,11 +500,11 @@ namespace brametra.SalesOrder.Object
 					{
 						if(columnIndex==1)
 						{
-							num=Convert.ToSingle(theDTable.Rows[monthIndex][columnIndex].ToString());
+							num=Convert.ToDecimal(theDTable.Rows[monthIndex][columnIndex].ToString());
 						}
 						else
 						{
-							money=Convert.ToSingle(theDTable.Rows[monthIndex][columnIndex].ToString());
+							money=Convert.ToDecimal(theDTable.Rows[monthIndex][columnIndex].ToString());
 						}
 					}
 					else
@@ -556,8 +556,8 @@ namespace brametra.SalesOrder.Object
 		/// </summary>
 		private bool SaveEditRecord()
 		{
-			float num=0;
-			float money=0;
+			decimal num=0;
+			decimal money=0;
 			int strYear=2002;
 			string strDepartmentID="";
 			string strProductClass="";
@@ -594,11 +594,11 @@ namespace brametra.SalesOrder.Object
 					{
 						if(table==1)
 						{
-							num=Convert.ToSingle(theDTable.Rows[month][table].ToString());
+							num=Convert.ToDecimal(theDTable.Rows[month][table].ToString());
 						}
 						else
 						{
-							money=Convert.ToSingle(theDTable.Rows[month][table].ToString());
+							money=Convert.ToDecimal(theDTable.Rows[month][table].ToString());
 						}
 					}
 					else
@@ -678,11 +678,10 @@ namespace brametra.SalesOrder.Object
 
 		#region 是否对记录进行过修改
 		/// <summary>
-		/// Returns false when a row matches all four keys and both values exactly; the floats are
-		/// formatted into the SQL text, so rounding of float-to-string can make an unchanged value
-		/// look edited.
+		/// Returns false when a row matches all four keys and both values exactly; the values are
+		/// formatted into the SQL text as typed.
 		/// </summary>
-		private bool IsEditedRecord(int iYear,int iMonth,string strDepartmentID,string strProductClass,float nNum,float nMoney)
+		private bool IsEditedRecord(int iYear,int iMonth,string strDepartmentID,string strProductClass,decimal nNum,decimal nMoney)
 		{
 			bool IsEdited=true;
 			//所选记录是否发生更改
