@@ -127,6 +127,7 @@ namespace brametra.SalesOrder.Object
 			catch(Exception Ex)
 			{
 				JSUtil.Alert(this,"删除记录出错，请重试！" + Ex.Message);
+				sqlConnection1.Close();
                
 				return false;
 			}
