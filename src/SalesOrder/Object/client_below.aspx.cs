@@ -443,11 +443,11 @@ namespace brametra.SalesOrder.Object {
             theDTable.Clear();
 
             // The schema is rebuilt with numeric types so posted text is stored as Int32 and
-            // Single values.
+            // Decimal values.
             theDTable.Columns.Clear();
             theDTable.Columns.Add(new DataColumn("月份", typeof(System.Int32)));
-            theDTable.Columns.Add(new DataColumn("数量", typeof(System.Single)));
-            theDTable.Columns.Add(new DataColumn("金额", typeof(System.Single)));
+            theDTable.Columns.Add(new DataColumn("数量", typeof(System.Decimal)));
+            theDTable.Columns.Add(new DataColumn("金额", typeof(System.Decimal)));
 
 
 
@@ -466,14 +466,14 @@ namespace brametra.SalesOrder.Object {
                         theDTable.Rows[j][0] = j + 1;
                         // A value that does not convert is dropped silently, leaving that cell
                         // DBNull as if it were empty.
-                        theDTable.Rows[j][1] = Convert.ToSingle(Request.Form["Row" + j.ToString() + "Column1"].ToString());
+                        theDTable.Rows[j][1] = Convert.ToDecimal(Request.Form["Row" + j.ToString() + "Column1"].ToString());
                     } catch {
                     }
                 }
                 if (Request.Form["Row" + j.ToString() + "Column2"] != "" && Request.Form["Row" + j.ToString() + "Column2"] != null) {
                     try {
                         theDTable.Rows[j][0] = j + 1;
-                        theDTable.Rows[j][2] = Convert.ToSingle(Request.Form["Row" + j.ToString() + "Column2"].ToString());
+                        theDTable.Rows[j][2] = Convert.ToDecimal(Request.Form["Row" + j.ToString() + "Column2"].ToString());
                     } catch {
                     }
                 }
@@ -482,8 +482,8 @@ namespace brametra.SalesOrder.Object {
         }
 
         private bool  SaveAddRecord() {
-            float nNum = 0;
-            float nMoney = 0;
+            decimal nNum = 0;
+            decimal nMoney = 0;
             float nYear = 2002;
             string strClientID = "";
             string strCurrency = "";
@@ -520,9 +520,9 @@ namespace brametra.SalesOrder.Object {
                 for (int j = 1; j < 3; j++) {
                     if (theDTable.Rows[i][j] != System.DBNull.Value) {
                         if (j == 1) {
-                            nNum = Convert.ToSingle(theDTable.Rows[i][j].ToString());
+                            nNum = Convert.ToDecimal(theDTable.Rows[i][j].ToString());
                         } else {
-                            nMoney = Convert.ToSingle(theDTable.Rows[i][j].ToString());
+                            nMoney = Convert.ToDecimal(theDTable.Rows[i][j].ToString());
                         }
                     } else {
                         nCountNumnull++;
@@ -551,8 +551,8 @@ namespace brametra.SalesOrder.Object {
             return true;
         }
         private bool SaveEditRecord() {
-            float nNum = 0;
-            float nMoney = 0;
+            decimal nNum = 0;
+            decimal nMoney = 0;
             int nYear = 2002;
             string strClientID = "";
             string strCurrency = "";
@@ -584,9 +584,9 @@ namespace brametra.SalesOrder.Object {
                 for (int j = 1; j < 3; j++) {
                     if (theDTable.Rows[i][j] != System.DBNull.Value) {
                         if (j == 1) {
-                            nNum = Convert.ToSingle(theDTable.Rows[i][j].ToString());
+                            nNum = Convert.ToDecimal(theDTable.Rows[i][j].ToString());
                         } else {
-                            nMoney = Convert.ToSingle(theDTable.Rows[i][j].ToString());
+                            nMoney = Convert.ToDecimal(theDTable.Rows[i][j].ToString());
                         }
                     } else {
                         nCountNumnull++;
@@ -629,7 +629,7 @@ namespace brametra.SalesOrder.Object {
         /// <summary>
         /// Returns true when no row holds exactly these values, which also counts as edited.
         /// </summary>
-        private bool IsEditedRecord(int iYear, int iMonth, string strClientID, string strCurrency, float nNum, float nMoney) {
+        private bool IsEditedRecord(int iYear, int iMonth, string strClientID, string strCurrency, decimal nNum, decimal nMoney) {
             bool IsEdited=true;
 
             string strTempMark = "select *  from   销售订单_客户货币   where 年={0} and 月={1} and   客户编号='{2}' and  货币名称='{3}' and 预计销售数量={4} and 预计销售金额={5} ";
