@@ -125,7 +125,7 @@ namespace brametra.SalesOrder.Object
 			myCommand.Parameters.Add(new SqlParameter("@Year",SelectFirstData.Text));
 			myCommand.Parameters.Add(new SqlParameter("@SalesID",SelectSecondData.Text));
 			myCommand.Parameters.Add(new SqlParameter("@ProductClass",SelectThirdData.Text));
-			// On an exception the method returns before Close, so the connection stays open.
+			// The connection is closed in finally, also when the method returns on an exception.
 			try
 			{
 				myCommand.ExecuteNonQuery();		
@@ -135,6 +135,10 @@ namespace brametra.SalesOrder.Object
 			{
 				JSUtil.Alert(this,"删除记录出错，请重试！" + error.Message);
 				return false;
+			}
+			finally
+			{
+				this.sqlConnection1.Close();
 			}
 			this.sqlConnection1.Close();
 			return true;
