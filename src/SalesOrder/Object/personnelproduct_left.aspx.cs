@@ -110,7 +110,8 @@ namespace brametra.SalesOrder.Object
 			catch(System.Exception e)
 			{
 				JSUtil.Alert(this,"删除记录出错！"+e.Message);
-				// Returning here skips Close, so the connection is left open on failure.
+				// The connection is closed before returning on failure.
+				sqlConnection1.Close();
 				return false ;
 			}
 			sqlConnection1.Close();
