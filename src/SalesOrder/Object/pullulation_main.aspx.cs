@@ -62,12 +62,19 @@ namespace brametra.SalesOrder.Object
 			cmdTemp.Parameters["@v_type"].Value = char.Parse(iTemp.ToString());
 
 			cmdTemp.Parameters.Add("@v_year",SqlDbType.SmallInt);
-			// Year and rate are converted to Int16; text that is not a number in that range throws
-			// before the call.
-			cmdTemp.Parameters["@v_year"].Value = Convert.ToInt16(txtYear.Text);
-
+			// Year and rate are converted to Int16; text that is not a number in that range shows
+			// a message instead of the call.
 			cmdTemp.Parameters.Add("@v_rate",SqlDbType.SmallInt);
-			cmdTemp.Parameters["@v_rate"].Value = Convert.ToInt16(txtRate.Text);
+			try
+			{
+				cmdTemp.Parameters["@v_year"].Value = Convert.ToInt16(txtYear.Text);
+				cmdTemp.Parameters["@v_rate"].Value = Convert.ToInt16(txtRate.Text);
+			}
+			catch(Exception ee)
+			{
+				JSUtil.Alert(this,ee.Message.ToString()+"\n请检查设定年度与成长率！");
+				return;
+			}
 
 			int iReturnValue;
 			cmdTemp.Parameters.Add("ReturnValue",SqlDbType.Int);
