@@ -232,8 +232,8 @@ namespace brametra.SalesOrder.Order
 				// The status is always shown as not yet audited, whatever the 状态 column holds,
 				// because this page lists pending orders only.
 				txtState.Text = "NA.未审核";
-				// Convert.ToDateTime throws on an empty date, so both date columns must be filled
-				// for the page to load.
+				// Convert.ToDateTime throws on an empty date, so the document date must be filled
+				// for the page to load; an empty planned date leaves its box blank.
 				txtInputDate.Text = Convert.ToDateTime(theDetailsTable.Rows[0]["单据日期"].ToString().Trim()).ToShortDateString();
 				txtClientDocNum.Text = theDetailsTable.Rows[0]["客户单号"].ToString().Trim();
 				
@@ -241,7 +241,8 @@ namespace brametra.SalesOrder.Order
 				txtAgio.Text = theDetailsTable.Rows[0]["折扣率"].ToString().Trim();
 				txtUpperLimit.Text = theDetailsTable.Rows[0]["允出上限"].ToString().Trim();
 				txtLowerLimit.Text = theDetailsTable.Rows[0]["允出下限"].ToString().Trim();
-				txtPrepDate.Text = Convert.ToDateTime(theDetailsTable.Rows[0]["预出日期"].ToString().Trim()).ToShortDateString();
+				if(theDetailsTable.Rows[0]["预出日期"].ToString().Trim()!="")
+					txtPrepDate.Text = Convert.ToDateTime(theDetailsTable.Rows[0]["预出日期"].ToString().Trim()).ToShortDateString();
 				txtRemark.Text = theDetailsTable.Rows[0]["备注"].ToString().Trim();
 				
 				// Each coded field is shown as "code.name" and skipped when empty, so a blank code
