@@ -26,12 +26,13 @@ namespace brametra.SalesOrder.Order
 			DataSet dstemp = new DataSet();
 			cmd.Connection=this.sqlConnection1;
 			dataAdapter.SelectCommand=cmd;
-			if(Session["ClientID"]==null)
+			if(Session["ClientID"]==null && this.ViewState["ClientID"]==null)
 			{
 				return;
 			}
-			strClientID=Session["ClientID"].ToString();
+			strClientID=Session["ClientID"]!=null ? Session["ClientID"].ToString() : this.ViewState["ClientID"].ToString();
 			Session.Remove("ClientID");
+			this.ViewState["ClientID"]=strClientID;
 			string[] strShowFields={"地址编号","地址"};
 			cmd.CommandText="select "+strShowFields[0];
 			for(int i=1;i<=strShowFields.GetUpperBound(0);i++)
