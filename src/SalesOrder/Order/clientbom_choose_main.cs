@@ -20,12 +20,16 @@ namespace brametra.SalesOrder.Order
 		private void ShowAll()
 		{
 			string strSelect=null;
-			if(Session["strSelectTerm"]==null)
+			if(Session["strSelectTerm"]!=null)
+			{
+				this.ViewState["strSelectTerm"]=Session["strSelectTerm"].ToString();
+				Session.Remove("strSelectTerm");
+			}
+			if(this.ViewState["strSelectTerm"]==null)
 			{
 				return;
 			}
-			strSelect=Session["strSelectTerm"].ToString();
-			Session.Remove("strSelectTerm");
+			strSelect=this.ViewState["strSelectTerm"].ToString();
 			SqlDataAdapter sqlda = new SqlDataAdapter();
 			SqlCommand sqlcmd = new SqlCommand();
 			DataSet sqlds = new DataSet();
