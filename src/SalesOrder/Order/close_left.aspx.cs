@@ -218,8 +218,8 @@ namespace brametra.SalesOrder.Order
         }
 
         /// <summary>
-        /// Closes the header first, then all its lines, on one command; if the line update fails,
-        /// the header is already closed.
+        /// Closes the header first, then all its lines, on one command in one transaction; if the
+        /// line update fails, the header update is rolled back.
         /// </summary>
         int CloseSaleOrder(string strSaleOrderID)
         {
@@ -235,6 +235,8 @@ namespace brametra.SalesOrder.Order
 
             sqlConnection1.Close();
             sqlConnection1.Open();
+            SqlTransaction tran = sqlConnection1.BeginTransaction();
+            cmd.Transaction = tran;
             cmd.CommandText = string.Format(" update   销售订单_订单主表    set  {0}     where  销售订单号=@SaleOrderID", strValue);
             cmd.Parameters.Add(new SqlParameter("@ModifyDate", strDate));
             cmd.Parameters.Add(new SqlParameter("@ModifyUser", Session["uid"].ToString()));
@@ -250,6 +252,7 @@ namespace brametra.SalesOrder.Order
             catch(Exception exc)
             {
                 JSUtil.Alert(this,"更新数据库出错，请重新再试！"+exc.Message);            
+                tran.Rollback();
                 sqlConnection1.Close();
                 return -1;
 
@@ -265,10 +268,12 @@ namespace brametra.SalesOrder.Order
             catch(Exception exc)
             {
                 JSUtil.Alert(this,"更新数据库出错，请重新再试！"+exc.Message);            
+                tran.Rollback();
                 sqlConnection1.Close();
                 return -1;
 
             }
+            tran.Commit();
             sqlConnection1.Close();
             return 0;
         }
