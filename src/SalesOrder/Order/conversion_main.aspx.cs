@@ -164,6 +164,8 @@ namespace brametra.SalesOrder.Order
 			{
 				this.sqlConnection1.Close();
 				this.sqlConnection1.Open();
+				SqlTransaction trans = this.sqlConnection1.BeginTransaction();
+				comm.Transaction = trans;
 				for(int j=0;j<subtable.Rows.Count;j++)
 				{
 					flags = false;
@@ -218,6 +220,7 @@ namespace brametra.SalesOrder.Order
 						}
 						catch(Exception e)
 						{
+							trans.Rollback();
 							JSUtil.Alert(this,"更新数据库出错，请重新再试！" + e.Message);
 							this.sqlConnection1.Close();
 							return -1;
@@ -230,11 +233,27 @@ namespace brametra.SalesOrder.Order
 						{	comm.ExecuteNonQuery();	}
 						catch(Exception e)
 						{
+							trans.Rollback();
 							JSUtil.Alert(this,"更新数据库出错，请重新再试！" + e.Message);
 							this.sqlConnection1.Close();
 							return -1;
 						}
 					}
+				}
+				comm.Parameters.Clear();
+				comm.Parameters.Add(new SqlParameter("@SaleOrderID",strSaleOrderID));
+				comm.CommandText = "update   销售订单_订单主表   set  销售分析='Y'  where   销售订单号=@SaleOrderID";
+				try
+				{
+					comm.ExecuteNonQuery();
+					trans.Commit();
+				}
+				catch(Exception e)
+				{
+					trans.Rollback();
+					JSUtil.Alert(this,"更新数据出错！" + e.Message.ToString());
+					this.sqlConnection1.Close();
+					return -1;
 				}
 				this.sqlConnection1.Close();
 				return 0;
