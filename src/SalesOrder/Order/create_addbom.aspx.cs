@@ -198,6 +198,14 @@ namespace brametra.SalesOrder.Order {
 			return strBomName;
 		}
 
+		private float GetMinPrice(String strBomID){
+			String strMinPrice=GetBomNameByBomID(strBomID,"MinPrice");
+			if(strMinPrice==null || strMinPrice==""){
+				return 0;
+			}
+			return float.Parse(strMinPrice);
+		}
+
 		private void GetFocus(){
 
 			String strJavaScript =null;
@@ -257,7 +265,7 @@ namespace brametra.SalesOrder.Order {
 				}else if(DataGridPro1.theDataGrid.Columns[j].HeaderText.ToString()=="物料编号") {
 					if(Session["BomID"]!=null){
 						ViewState.Add("BomID",Session["BomID"].ToString());
-						((TableRow)DataGridPro1.theDataGrid .Items[i]).Cells[j].Text=String.Format("<INPUT  style=\" BORDER-RIGHT: white 0pt solid; BORDER-TOP: white 0pt solid; BORDER-LEFT: white 0pt solid; BORDER-BOTTOM: white 0pt solid; BACKGROUND-COLOR: lightsteelblue;  FONT-SIZE: 9pt ; WIDTH: 100%; \" type=\"text\" ondblclick=\"dblclick()\"     name=\"text{0}\"  value=\"{1}\" >",j.ToString(),Session["BomID"].ToString());
+						((TableRow)DataGridPro1.theDataGrid .Items[i]).Cells[j].Text=String.Format("<INPUT  style=\" BORDER-RIGHT: white 0pt solid; BORDER-TOP: white 0pt solid; BORDER-LEFT: white 0pt solid; BORDER-BOTTOM: white 0pt solid; BACKGROUND-COLOR: lightsteelblue;  FONT-SIZE: 9pt ; WIDTH: 100%; \" type=\"text\" ondblclick=\"dblclick()\"     name=\"text{0}\"  value=\"{1}\" >",j.ToString(),HttpUtility.HtmlEncode(Session["BomID"].ToString()));
 					}else{
 						if(Request.Form[String.Format("text{0}",j.ToString())].ToString() !=""){
 							if(!InspectBomID(Request.Form[String.Format("text{0}",j.ToString())].ToString().Trim())){
@@ -265,7 +273,7 @@ namespace brametra.SalesOrder.Order {
 								((TableRow)DataGridPro1.theDataGrid .Items[i]).Cells[j].Text=String.Format("<INPUT  style=\" BORDER-RIGHT: white 0pt solid; BORDER-TOP: white 0pt solid; BORDER-LEFT: white 0pt solid; BORDER-BOTTOM: white 0pt solid; BACKGROUND-COLOR: lightsteelblue;   FONT-SIZE: 9pt  ; WIDTH: 100%;;\" type=\"text\" ondblclick=\"dblclick()\"   name=\"text{0}\" >",j.ToString());
 							}else{
 								ViewState.Add("BomID",Request.Form[String.Format("text{0}",j.ToString())].ToString().Trim());
-								((TableRow)DataGridPro1.theDataGrid .Items[i]).Cells[j].Text=String.Format("<INPUT  style=\" BORDER-RIGHT: white 0pt solid; BORDER-TOP: white 0pt solid; BORDER-LEFT: white 0pt solid; BORDER-BOTTOM: white 0pt solid;  BACKGROUND-COLOR: lightsteelblue;     FONT-SIZE: 9pt  ;   WIDTH: 100%;\" type=\"text\" ondblclick=\"dblclick()\"     name=\"text{0}\"  value=\"{1}\">",j.ToString(),Request.Form[String.Format("text{0}",j.ToString())].ToString());
+								((TableRow)DataGridPro1.theDataGrid .Items[i]).Cells[j].Text=String.Format("<INPUT  style=\" BORDER-RIGHT: white 0pt solid; BORDER-TOP: white 0pt solid; BORDER-LEFT: white 0pt solid; BORDER-BOTTOM: white 0pt solid;  BACKGROUND-COLOR: lightsteelblue;     FONT-SIZE: 9pt  ;   WIDTH: 100%;\" type=\"text\" ondblclick=\"dblclick()\"     name=\"text{0}\"  value=\"{1}\">",j.ToString(),HttpUtility.HtmlEncode(Request.Form[String.Format("text{0}",j.ToString())].ToString()));
 							}
 						}else{
 							((TableRow)DataGridPro1.theDataGrid .Items[i]).Cells[j].Text=String.Format("<INPUT  style=\" BORDER-RIGHT: white 0pt solid; BORDER-TOP: white 0pt solid; BORDER-LEFT: white 0pt solid; BORDER-BOTTOM: white 0pt solid;  BACKGROUND-COLOR: lightsteelblue;   FONT-SIZE: 9pt  ; WIDTH: 100%;\" type=\"text\" ondblclick=\"dblclick()\"   name=\"text{0}\" >",j.ToString());
@@ -273,12 +281,12 @@ namespace brametra.SalesOrder.Order {
 					}
 				}else if(DataGridPro1.theDataGrid.Columns[j].HeaderText.ToString()=="客户物料编号") {
 					if(Session["strClientBomID"]!=null){
-						((TableRow)DataGridPro1.theDataGrid .Items[i]).Cells[j].Text=String.Format("<INPUT  style=\" BORDER-RIGHT: white 0pt solid; BORDER-TOP: white 0pt solid; BORDER-LEFT: white 0pt solid; BORDER-BOTTOM: white 0pt solid;  BACKGROUND-COLOR: lightsteelblue;      FONT-SIZE: 9pt  ; WIDTH: 100%;\" type=\"text\"      ondblclick=\"dblclick3()\"  name=\"text{0}\"  value=\"{1}\" >",j.ToString(),Session["strClientBomID"].ToString().Trim());   
+						((TableRow)DataGridPro1.theDataGrid .Items[i]).Cells[j].Text=String.Format("<INPUT  style=\" BORDER-RIGHT: white 0pt solid; BORDER-TOP: white 0pt solid; BORDER-LEFT: white 0pt solid; BORDER-BOTTOM: white 0pt solid;  BACKGROUND-COLOR: lightsteelblue;      FONT-SIZE: 9pt  ; WIDTH: 100%;\" type=\"text\"      ondblclick=\"dblclick3()\"  name=\"text{0}\"  value=\"{1}\" >",j.ToString(),HttpUtility.HtmlEncode(Session["strClientBomID"].ToString().Trim()));   
 						Session.Remove("strClientBomID");
 					}else{
                         if (Request.Form[String.Format("text{0}", j.ToString())].ToString().Trim() != "")
                         {
-                            ((TableRow)DataGridPro1.theDataGrid.Items[i]).Cells[j].Text = String.Format("<INPUT  style=\" BORDER-RIGHT: white 0pt solid; BORDER-TOP: white 0pt solid; BORDER-LEFT: white 0pt solid; BORDER-BOTTOM: white 0pt solid;  BACKGROUND-COLOR: lightsteelblue;      FONT-SIZE: 9pt  ; WIDTH: 100%;\" type=\"text\"    ondblclick=\"dblclick3()\"   name=\"text{0}\"  value=\"{1}\" >", j.ToString(), Request.Form[String.Format("text{0}", j.ToString())].ToString());  
+                            ((TableRow)DataGridPro1.theDataGrid.Items[i]).Cells[j].Text = String.Format("<INPUT  style=\" BORDER-RIGHT: white 0pt solid; BORDER-TOP: white 0pt solid; BORDER-LEFT: white 0pt solid; BORDER-BOTTOM: white 0pt solid;  BACKGROUND-COLOR: lightsteelblue;      FONT-SIZE: 9pt  ; WIDTH: 100%;\" type=\"text\"    ondblclick=\"dblclick3()\"   name=\"text{0}\"  value=\"{1}\" >", j.ToString(), HttpUtility.HtmlEncode(Request.Form[String.Format("text{0}", j.ToString())].ToString()));  
 						}else{
 							((TableRow)DataGridPro1.theDataGrid .Items[i]).Cells[j].Text=String.Format("<INPUT  style=\" BORDER-RIGHT: white 0pt solid; BORDER-TOP: white 0pt solid; BORDER-LEFT: white 0pt solid; BORDER-BOTTOM: white 0pt solid;  BACKGROUND-COLOR: lightsteelblue;      FONT-SIZE: 9pt  ; WIDTH: 100%;\" type=\"text\"    ondblclick=\"dblclick3()\"   name=\"text{0}\"  >",j.ToString());  
 						}
@@ -301,17 +309,17 @@ namespace brametra.SalesOrder.Order {
 					if(Session["strStockID"]!=null){
 						String strStockID=Session["strStockID"].ToString().Trim();
 						Session.Remove("strStockID");
-						((TableRow)DataGridPro1.theDataGrid .Items[i]).Cells[j].Text=String.Format("<INPUT  style=\"  BORDER-RIGHT: white 0pt solid; BORDER-TOP: white 0pt solid; BORDER-LEFT: white 0pt solid; BORDER-BOTTOM: white 0pt solid;     BACKGROUND-COLOR: lightsteelblue;     FONT-SIZE: 9pt  ; WIDTH: 100%; \" type=\"text\"  ondblclick=\"dblclick5()\"  name=\"text{0}\"  value=\"{1}\"  >",j.ToString(),strStockID);
+						((TableRow)DataGridPro1.theDataGrid .Items[i]).Cells[j].Text=String.Format("<INPUT  style=\"  BORDER-RIGHT: white 0pt solid; BORDER-TOP: white 0pt solid; BORDER-LEFT: white 0pt solid; BORDER-BOTTOM: white 0pt solid;     BACKGROUND-COLOR: lightsteelblue;     FONT-SIZE: 9pt  ; WIDTH: 100%; \" type=\"text\"  ondblclick=\"dblclick5()\"  name=\"text{0}\"  value=\"{1}\"  >",j.ToString(),HttpUtility.HtmlEncode(strStockID));
 					}else{
 						if(Request.Form[String.Format("text{0}",j.ToString())].ToString().Trim() !=""){
-							((TableRow)DataGridPro1.theDataGrid .Items[i]).Cells[j].Text=String.Format("<INPUT  style=\"  BORDER-RIGHT: white 0pt solid; BORDER-TOP: white 0pt solid; BORDER-LEFT: white 0pt solid; BORDER-BOTTOM: white 0pt solid;  BACKGROUND-COLOR: lightsteelblue;   FONT-SIZE: 9pt  ; WIDTH: 100%; \" type=\"text\"  ondblclick=\"dblclick5()\"  name=\"text{0}\"  value=\"{1}\"  >",j.ToString(),Request.Form[String.Format("text{0}",j.ToString())].ToString().Trim()); 
+							((TableRow)DataGridPro1.theDataGrid .Items[i]).Cells[j].Text=String.Format("<INPUT  style=\"  BORDER-RIGHT: white 0pt solid; BORDER-TOP: white 0pt solid; BORDER-LEFT: white 0pt solid; BORDER-BOTTOM: white 0pt solid;  BACKGROUND-COLOR: lightsteelblue;   FONT-SIZE: 9pt  ; WIDTH: 100%; \" type=\"text\"  ondblclick=\"dblclick5()\"  name=\"text{0}\"  value=\"{1}\"  >",j.ToString(),HttpUtility.HtmlEncode(Request.Form[String.Format("text{0}",j.ToString())].ToString().Trim())); 
 						}else{
 							((TableRow)DataGridPro1.theDataGrid .Items[i]).Cells[j].Text=String.Format("<INPUT  style=\"  BORDER-RIGHT: white 0pt solid; BORDER-TOP: white 0pt solid; BORDER-LEFT: white 0pt solid; BORDER-BOTTOM: white 0pt solid;  BACKGROUND-COLOR: lightsteelblue;   FONT-SIZE: 9pt  ; WIDTH: 100%; \" type=\"text\"  ondblclick=\"dblclick5()\"  name=\"text{0}\" >",j.ToString());  
 						}
 					}	
 				}else if(DataGridPro1.theDataGrid.Columns[j].HeaderText.ToString()=="单位") {
 					if(Session["strUnit"]!=null){
-						((TableRow)DataGridPro1.theDataGrid .Items[i]).Cells[j].Text=String.Format("<INPUT  style=\" BORDER-RIGHT: white 0pt solid; BORDER-TOP: white 0pt solid; BORDER-LEFT: white 0pt solid; BORDER-BOTTOM: white 0pt solid; BACKGROUND-COLOR: lightsteelblue;   FONT-SIZE: 9pt  ; WIDTH: 100%; \" type=\"text\"   ondblclick=\"dblclick1()\"   name=\"text{0}\" value=\"{1}\" >",j.ToString(),Session["strUnit"].ToString());
+						((TableRow)DataGridPro1.theDataGrid .Items[i]).Cells[j].Text=String.Format("<INPUT  style=\" BORDER-RIGHT: white 0pt solid; BORDER-TOP: white 0pt solid; BORDER-LEFT: white 0pt solid; BORDER-BOTTOM: white 0pt solid; BACKGROUND-COLOR: lightsteelblue;   FONT-SIZE: 9pt  ; WIDTH: 100%; \" type=\"text\"   ondblclick=\"dblclick1()\"   name=\"text{0}\" value=\"{1}\" >",j.ToString(),HttpUtility.HtmlEncode(Session["strUnit"].ToString()));
 						ViewState.Add("strUnit",Session["strUnit"].ToString());
 						Session.Remove("strUnit");
 					}else {
@@ -323,7 +331,7 @@ namespace brametra.SalesOrder.Order {
 							strUnits=ViewState["strUnit"].ToString();
 						}
 
-						((TableRow)DataGridPro1.theDataGrid .Items[i]).Cells[j].Text=String.Format("<INPUT  style=\" BORDER-RIGHT: white 0pt solid; BORDER-TOP: white 0pt solid; BORDER-LEFT: white 0pt solid; BORDER-BOTTOM: white 0pt solid; BACKGROUND-COLOR: lightsteelblue;     FONT-SIZE: 9pt  ; WIDTH: 100%; \" type=\"text\"   ondblclick=\"dblclick1()\"   name=\"text{0}\" value=\"{1}\" >",j.ToString(),strUnits);
+						((TableRow)DataGridPro1.theDataGrid .Items[i]).Cells[j].Text=String.Format("<INPUT  style=\" BORDER-RIGHT: white 0pt solid; BORDER-TOP: white 0pt solid; BORDER-LEFT: white 0pt solid; BORDER-BOTTOM: white 0pt solid; BACKGROUND-COLOR: lightsteelblue;     FONT-SIZE: 9pt  ; WIDTH: 100%; \" type=\"text\"   ondblclick=\"dblclick1()\"   name=\"text{0}\" value=\"{1}\" >",j.ToString(),HttpUtility.HtmlEncode(strUnits));
 					}
 				}else if(DataGridPro1.theDataGrid.Columns[j].HeaderText.ToString()=="定价") {
 					if(Request.Form[String.Format("text{0}",j-6)].ToString() !=""){
@@ -358,7 +366,7 @@ namespace brametra.SalesOrder.Order {
 							((TableRow)DataGridPro1.theDataGrid .Items[i]).Cells[j].Text=String.Format("<INPUT  style=\" BORDER-RIGHT: white 0pt solid; BORDER-TOP: white 0pt solid; BORDER-LEFT: white 0pt solid; BORDER-BOTTOM: white 0pt solid;   FONT-SIZE: 9pt ; WIDTH: 100%;\" type=\"text\"  onblur=\"Blur()\"    name=\"text{0}\">",j.ToString());
 							isValue=true;
 						}else if(ViewState["BomID"]!=null){
-							float strTemp =float.Parse(GetBomNameByBomID(ViewState["BomID"].ToString(),"MinPrice"));
+							float strTemp =GetMinPrice(ViewState["BomID"].ToString());
 							if(float.Parse(Request.Form[String.Format("text{0}",j.ToString())].ToString().Trim())<strTemp){
 								JSUtil.Alert(this," 物料的不含税单价不允许小于其最低售价！");
 								((TableRow)DataGridPro1.theDataGrid .Items[i]).Cells[j].Text=String.Format("<INPUT  style=\"  BORDER-RIGHT: white 0pt solid; BORDER-TOP: white 0pt solid; BORDER-LEFT: white 0pt solid; BORDER-BOTTOM: white 0pt solid;  FONT-SIZE: 9pt ; WIDTH: 100%;\" type=\"text\"  onblur=\"Blur()\"    name=\"text{0}\"  >",j.ToString());
@@ -394,11 +402,11 @@ namespace brametra.SalesOrder.Order {
 				}else if(DataGridPro1.theDataGrid.Columns[j].HeaderText.ToString()=="产品配制") {
 
 					if(Session["strProductItem"]!=null){
-						((TableRow)DataGridPro1.theDataGrid .Items[i]).Cells[j].Text=String.Format("<INPUT  style=\" BORDER-RIGHT: white 0pt solid; BORDER-TOP: white 0pt solid; BORDER-LEFT: white 0pt solid; BORDER-BOTTOM: white 0pt solid;  BACKGROUND-COLOR: lightsteelblue;      FONT-SIZE: 9pt  ; WIDTH: 100%;\" type=\"text\"   readOnly   ondblclick=\"dblclick4()\"  name=\"text{0}\"  value=\"{1}\" >",j.ToString(),Session["strProductItem"].ToString().Trim()); 
+						((TableRow)DataGridPro1.theDataGrid .Items[i]).Cells[j].Text=String.Format("<INPUT  style=\" BORDER-RIGHT: white 0pt solid; BORDER-TOP: white 0pt solid; BORDER-LEFT: white 0pt solid; BORDER-BOTTOM: white 0pt solid;  BACKGROUND-COLOR: lightsteelblue;      FONT-SIZE: 9pt  ; WIDTH: 100%;\" type=\"text\"   readOnly   ondblclick=\"dblclick4()\"  name=\"text{0}\"  value=\"{1}\" >",j.ToString(),HttpUtility.HtmlEncode(Session["strProductItem"].ToString().Trim())); 
 						Session.Remove("strProductItem");
 					}else{
 						if(Request.Form[String.Format("text{0}",j.ToString())].ToString() !=""){
-							((TableRow)DataGridPro1.theDataGrid .Items[i]).Cells[j].Text =String.Format("<INPUT  style=\" BORDER-RIGHT: white 0pt solid; BORDER-TOP: white 0pt solid; BORDER-LEFT: white 0pt solid; BORDER-BOTTOM: white 0pt solid;  BACKGROUND-COLOR: lightsteelblue;      FONT-SIZE: 9pt  ; WIDTH: 100%;\" type=\"text\"  readOnly   ondblclick=\"dblclick4()\"   name=\"text{0}\"  value=\"{1}\" >",j.ToString(),Request.Form[String.Format("text{0}",j.ToString())].ToString());   
+							((TableRow)DataGridPro1.theDataGrid .Items[i]).Cells[j].Text =String.Format("<INPUT  style=\" BORDER-RIGHT: white 0pt solid; BORDER-TOP: white 0pt solid; BORDER-LEFT: white 0pt solid; BORDER-BOTTOM: white 0pt solid;  BACKGROUND-COLOR: lightsteelblue;      FONT-SIZE: 9pt  ; WIDTH: 100%;\" type=\"text\"  readOnly   ondblclick=\"dblclick4()\"   name=\"text{0}\"  value=\"{1}\" >",j.ToString(),HttpUtility.HtmlEncode(Request.Form[String.Format("text{0}",j.ToString())].ToString()));   
 						}else{
 							((TableRow)DataGridPro1.theDataGrid .Items[i]).Cells[j].Text=String.Format("<INPUT  style=\" BORDER-RIGHT: white 0pt solid; BORDER-TOP: white 0pt solid; BORDER-LEFT: white 0pt solid; BORDER-BOTTOM: white 0pt solid;  BACKGROUND-COLOR: lightsteelblue;      FONT-SIZE: 9pt  ; WIDTH: 100%;\" type=\"text\"  readOnly   ondblclick=\"dblclick4()\"   name=\"text{0}\"  >",j.ToString());    
 						}	
@@ -472,23 +480,23 @@ namespace brametra.SalesOrder.Order {
 					}
 				}else if(DataGridPro1.theDataGrid.Columns[j].HeaderText.ToString()=="原因码") {
 					if(Session["strReasonCode"]!=null){
-						((TableRow)DataGridPro1.theDataGrid .Items[i]).Cells[j].Text=String.Format("<INPUT  style=\"  BORDER-RIGHT: white 0pt solid; BORDER-TOP: white 0pt solid; BORDER-LEFT: white 0pt solid; BORDER-BOTTOM: white 0pt solid;  BACKGROUND-COLOR: lightsteelblue;  FONT-SIZE: 9pt  ; WIDTH: 100%; \" type=\"text\"  ondblclick=\"dblclick6()\"  name=\"text{0}\"  value=\"{1}\"  >",j.ToString(),Session["strReasonCode"].ToString());
+						((TableRow)DataGridPro1.theDataGrid .Items[i]).Cells[j].Text=String.Format("<INPUT  style=\"  BORDER-RIGHT: white 0pt solid; BORDER-TOP: white 0pt solid; BORDER-LEFT: white 0pt solid; BORDER-BOTTOM: white 0pt solid;  BACKGROUND-COLOR: lightsteelblue;  FONT-SIZE: 9pt  ; WIDTH: 100%; \" type=\"text\"  ondblclick=\"dblclick6()\"  name=\"text{0}\"  value=\"{1}\"  >",j.ToString(),HttpUtility.HtmlEncode(Session["strReasonCode"].ToString()));
 						Session.Remove("strReasonCode");
 					}else{
 						if(Request.Form[String.Format("text{0}",j.ToString())].ToString().Trim() !="" ){
-							((TableRow)DataGridPro1.theDataGrid .Items[i]).Cells[j].Text=String.Format("<INPUT  style=\"  BORDER-RIGHT: white 0pt solid; BORDER-TOP: white 0pt solid; BORDER-LEFT: white 0pt solid; BORDER-BOTTOM: white 0pt solid;  BACKGROUND-COLOR: lightsteelblue;  FONT-SIZE: 9pt  ; WIDTH: 100%; \" type=\"text\"  ondblclick=\"dblclick6()\"  name=\"text{0}\"  value=\"{1}\"  >",j.ToString(),Request.Form[String.Format("text{0}",j.ToString())].ToString().Trim()) ;
+							((TableRow)DataGridPro1.theDataGrid .Items[i]).Cells[j].Text=String.Format("<INPUT  style=\"  BORDER-RIGHT: white 0pt solid; BORDER-TOP: white 0pt solid; BORDER-LEFT: white 0pt solid; BORDER-BOTTOM: white 0pt solid;  BACKGROUND-COLOR: lightsteelblue;  FONT-SIZE: 9pt  ; WIDTH: 100%; \" type=\"text\"  ondblclick=\"dblclick6()\"  name=\"text{0}\"  value=\"{1}\"  >",j.ToString(),HttpUtility.HtmlEncode(Request.Form[String.Format("text{0}",j.ToString())].ToString().Trim())) ;
 						}else{ 
 							((TableRow)DataGridPro1.theDataGrid .Items[i]).Cells[j].Text=String.Format("<INPUT  style=\"  BORDER-RIGHT: white 0pt solid; BORDER-TOP: white 0pt solid; BORDER-LEFT: white 0pt solid; BORDER-BOTTOM: white 0pt solid;  BACKGROUND-COLOR: lightsteelblue;   FONT-SIZE: 9pt  ; WIDTH: 100%; \" type=\"text\"  ondblclick=\"dblclick6()\"  name=\"text{0}\" >",j.ToString());
 						} 
 					}
 				}else if(DataGridPro1.theDataGrid.Columns[j].HeaderText.ToString()=="预完工日") {
 					if(Session["ChooseDateTime"]!=null){
-						((TableRow)DataGridPro1.theDataGrid .Items[i]).Cells[j].Text=String.Format("<INPUT  style=\" BORDER-RIGHT: white 0pt solid; BORDER-TOP: white 0pt solid; BORDER-LEFT: white 0pt solid; BORDER-BOTTOM: white 0pt solid;   BACKGROUND-COLOR: lightsteelblue;   FONT-SIZE: 9pt ; WIDTH: 100%;\"   type=\"text\"   readOnly  ondblclick=\"dblClickDate()\"  name=\"text{0}\"  value=\"{1}\" >",j.ToString(),Session["ChooseDateTime"].ToString()); 
+						((TableRow)DataGridPro1.theDataGrid .Items[i]).Cells[j].Text=String.Format("<INPUT  style=\" BORDER-RIGHT: white 0pt solid; BORDER-TOP: white 0pt solid; BORDER-LEFT: white 0pt solid; BORDER-BOTTOM: white 0pt solid;   BACKGROUND-COLOR: lightsteelblue;   FONT-SIZE: 9pt ; WIDTH: 100%;\"   type=\"text\"   readOnly  ondblclick=\"dblClickDate()\"  name=\"text{0}\"  value=\"{1}\" >",j.ToString(),HttpUtility.HtmlEncode(Session["ChooseDateTime"].ToString())); 
 							Session.Remove("ChooseDateTime");
 
 					}else{
 						if(Request.Form[String.Format("text{0}",j.ToString())].ToString().Trim()!="" ){
-							((TableRow)DataGridPro1.theDataGrid .Items[i]).Cells[j].Text=String.Format("<INPUT  style=\" BORDER-RIGHT: white 0pt solid; BORDER-TOP: white 0pt solid; BORDER-LEFT: white 0pt solid; BORDER-BOTTOM: white 0pt solid;  BACKGROUND-COLOR: lightsteelblue;  FONT-SIZE: 9pt ; WIDTH: 100%;\"   type=\"text\"   readOnly  ondblclick=\"dblClickDate()\"  name=\"text{0}\"  value=\"{1}\" >",j.ToString(),Request.Form[String.Format("text{0}",j.ToString())].ToString().Trim()) ;
+							((TableRow)DataGridPro1.theDataGrid .Items[i]).Cells[j].Text=String.Format("<INPUT  style=\" BORDER-RIGHT: white 0pt solid; BORDER-TOP: white 0pt solid; BORDER-LEFT: white 0pt solid; BORDER-BOTTOM: white 0pt solid;  BACKGROUND-COLOR: lightsteelblue;  FONT-SIZE: 9pt ; WIDTH: 100%;\"   type=\"text\"   readOnly  ondblclick=\"dblClickDate()\"  name=\"text{0}\"  value=\"{1}\" >",j.ToString(),HttpUtility.HtmlEncode(Request.Form[String.Format("text{0}",j.ToString())].ToString().Trim())) ;
 						}else{
 							((TableRow)DataGridPro1.theDataGrid .Items[i]).Cells[j].Text=String.Format("<INPUT  style=\" BORDER-RIGHT: white 0pt solid; BORDER-TOP: white 0pt solid; BORDER-LEFT: white 0pt solid; BORDER-BOTTOM: white 0pt solid;  BACKGROUND-COLOR: lightsteelblue;    FONT-SIZE: 9pt ; WIDTH: 100%;\"   type=\"text\"   readOnly  ondblclick=\"dblClickDate()\"  name=\"text{0}\"  >",j.ToString());
 						}
@@ -497,11 +505,11 @@ namespace brametra.SalesOrder.Order {
 					
 				}else if(DataGridPro1.theDataGrid.Columns[j].HeaderText.ToString()=="预出货日") {
 					if(Session["ChooseDateTime1"]!=null){
-						((TableRow)DataGridPro1.theDataGrid .Items[i]).Cells[j].Text=String.Format("<INPUT  style=\" BORDER-RIGHT: white 0pt solid; BORDER-TOP: white 0pt solid; BORDER-LEFT: white 0pt solid; BORDER-BOTTOM: white 0pt solid;  BACKGROUND-COLOR: lightsteelblue;   FONT-SIZE: 9pt ; WIDTH: 100%;\"   type=\"text\"   readOnly  ondblclick=\"dblClickDate1()\"  name=\"text{0}\"  value=\"{1}\" >",j.ToString(),Session["ChooseDateTime1"].ToString()); 
+						((TableRow)DataGridPro1.theDataGrid .Items[i]).Cells[j].Text=String.Format("<INPUT  style=\" BORDER-RIGHT: white 0pt solid; BORDER-TOP: white 0pt solid; BORDER-LEFT: white 0pt solid; BORDER-BOTTOM: white 0pt solid;  BACKGROUND-COLOR: lightsteelblue;   FONT-SIZE: 9pt ; WIDTH: 100%;\"   type=\"text\"   readOnly  ondblclick=\"dblClickDate1()\"  name=\"text{0}\"  value=\"{1}\" >",j.ToString(),HttpUtility.HtmlEncode(Session["ChooseDateTime1"].ToString())); 
 						Session.Remove("ChooseDateTime1");
 					}else{
 						if(Request.Form[String.Format("text{0}",j.ToString())].ToString().Trim() !=""){
-							((TableRow)DataGridPro1.theDataGrid .Items[i]).Cells[j].Text=String.Format("<INPUT  style=\" BORDER-RIGHT: white 0pt solid; BORDER-TOP: white 0pt solid; BORDER-LEFT: white 0pt solid; BORDER-BOTTOM: white 0pt solid;  BACKGROUND-COLOR: lightsteelblue;  FONT-SIZE: 9pt ; WIDTH: 100%;\"   type=\"text\"   readOnly  ondblclick=\"dblClickDate1()\"  name=\"text{0}\"  value=\"{1}\" >",j.ToString(),Request.Form[String.Format("text{0}",j.ToString())].ToString().Trim()) ;
+							((TableRow)DataGridPro1.theDataGrid .Items[i]).Cells[j].Text=String.Format("<INPUT  style=\" BORDER-RIGHT: white 0pt solid; BORDER-TOP: white 0pt solid; BORDER-LEFT: white 0pt solid; BORDER-BOTTOM: white 0pt solid;  BACKGROUND-COLOR: lightsteelblue;  FONT-SIZE: 9pt ; WIDTH: 100%;\"   type=\"text\"   readOnly  ondblclick=\"dblClickDate1()\"  name=\"text{0}\"  value=\"{1}\" >",j.ToString(),HttpUtility.HtmlEncode(Request.Form[String.Format("text{0}",j.ToString())].ToString().Trim())) ;
 						}else{
 							((TableRow)DataGridPro1.theDataGrid .Items[i]).Cells[j].Text=String.Format("<INPUT  style=\" BORDER-RIGHT: white 0pt solid; BORDER-TOP: white 0pt solid; BORDER-LEFT: white 0pt solid; BORDER-BOTTOM: white 0pt solid;  BACKGROUND-COLOR: lightsteelblue;  FONT-SIZE: 9pt ; WIDTH: 100%;\"   type=\"text\"   readOnly  ondblclick=\"dblClickDate1()\"  name=\"text{0}\"  >",j.ToString());
 						}
@@ -511,7 +519,7 @@ namespace brametra.SalesOrder.Order {
 					((TableRow)DataGridPro1.theDataGrid .Items[i]).Cells[j].Text=String.Format("<INPUT  style=\" BORDER-RIGHT: white 0pt solid; BORDER-TOP: white 0pt solid; BORDER-LEFT: white 0pt solid; BORDER-BOTTOM: white 0pt solid;   FONT-SIZE: 9pt ; WIDTH: 100%;\"   type=\"text\"   readOnly  name=\"text{0}\"  value=\"{1}\">",j.ToString(),strTemp);
 				}else if(DataGridPro1.theDataGrid.Columns[j].HeaderText.ToString()=="备注") {
 					if(Request.Form[String.Format("text{0}",j.ToString())].ToString().Trim() !=""){
-						((TableRow)DataGridPro1.theDataGrid .Items[i]).Cells[j].Text=String.Format("<INPUT  style=\" BORDER-RIGHT: white 0pt solid; BORDER-TOP: white 0pt solid; BORDER-LEFT: white 0pt solid; BORDER-BOTTOM: white 0pt solid;   FONT-SIZE: 9pt ; WIDTH: 100%;\"   type=\"text\"  maxLength=\"16\"   name=\"text{0}\"  value=\"{1}\">",j.ToString(),Request.Form[String.Format("text{0}",j.ToString())].ToString().Trim());
+						((TableRow)DataGridPro1.theDataGrid .Items[i]).Cells[j].Text=String.Format("<INPUT  style=\" BORDER-RIGHT: white 0pt solid; BORDER-TOP: white 0pt solid; BORDER-LEFT: white 0pt solid; BORDER-BOTTOM: white 0pt solid;   FONT-SIZE: 9pt ; WIDTH: 100%;\"   type=\"text\"  maxLength=\"16\"   name=\"text{0}\"  value=\"{1}\">",j.ToString(),HttpUtility.HtmlEncode(Request.Form[String.Format("text{0}",j.ToString())].ToString().Trim()));
 					}else{
 						((TableRow)DataGridPro1.theDataGrid .Items[i]).Cells[j].Text=String.Format("<INPUT  style=\" BORDER-RIGHT: white 0pt solid; BORDER-TOP: white 0pt solid; BORDER-LEFT: white 0pt solid; BORDER-BOTTOM: white 0pt solid;   FONT-SIZE: 9pt ; WIDTH: 100%;\"   type=\"text\"  maxLength=\"16\"    name=\"text{0}\">",j.ToString());
 					}
@@ -618,7 +626,8 @@ namespace brametra.SalesOrder.Order {
 								GetDT.Rows[i-1]["单位"]=GetBomNameByBomID(strBomCode,"Unit") ;
 							}
 						}else if(DataGridPro1.theDataGrid.Columns[j].HeaderText.ToString()=="定价") {
-							GetDT.Rows[i-1]["定价"]=GetBomNameByBomID(ViewState["BomID"].ToString() ,"Price") ;
+							String strPrice=GetBomNameByBomID(strBomCode ,"Price");
+							GetDT.Rows[i-1]["定价"]=strPrice==null || strPrice=="" ? (object)DBNull.Value : strPrice ;
 						}else if(DataGridPro1.theDataGrid.Columns[j].HeaderText.ToString()=="数量") {
 							if(Request.Form[String.Format("text{0}",j.ToString())].ToString()==""){
 								JSUtil.Alert(this,"数量不允许为空！");
@@ -642,7 +651,7 @@ namespace brametra.SalesOrder.Order {
 								isValue=true;
 								break;
 							}
-							if(float.Parse(Request.Form[String.Format("text{0}",j.ToString())].ToString())<float.Parse(GetBomNameByBomID(ViewState["BomID"].ToString(),"MinPrice"))){
+							if(float.Parse(Request.Form[String.Format("text{0}",j.ToString())].ToString())<GetMinPrice(strBomCode)){
 								JSUtil.Alert(this,"物料的不含税单价不能小于其最低售价！");
 								isValue=true;
 								break;
