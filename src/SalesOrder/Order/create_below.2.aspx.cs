@@ -72,6 +72,8 @@ namespace brametra.SalesOrder.Order
 					{
 						// ViewState.Add overwrites an existing key, so BomID always holds the
 						// latest accepted material code. The unit-price check reads it.
+						if(ViewState["BomID"]==null || ViewState["BomID"].ToString()!=Session["BomID"].ToString())
+							ViewState.Remove("strUnit");
 						ViewState.Add("BomID",Session["BomID"].ToString());
 						DataGridPro1.theDataGrid.Items[intRow].Cells[i].Text=string.Format(@"<INPUT  style="" BORDER-RIGHT: white 0pt solid; BORDER-TOP: white 0pt solid; BORDER-LEFT: white 0pt solid; BORDER-BOTTOM: white 0pt solid; BACKGROUND-COLOR: lightsteelblue;  FONT-SIZE: 9pt ; WIDTH: 100%; "" type=""text"" ondblclick=""dblclick()""     name=""text{0}""  value=""{1}"" >",i.ToString(),HttpUtility.HtmlEncode(Session["BomID"].ToString()));
 					}
@@ -87,6 +89,8 @@ namespace brametra.SalesOrder.Order
 						}
 						else
 						{
+							if(ViewState["BomID"]==null || ViewState["BomID"].ToString()!=Request.Form[string.Format(@"text{0}",i.ToString())].ToString().Trim())
+								ViewState.Remove("strUnit");
 							ViewState.Add("BomID",Request.Form[string.Format(@"text{0}",i.ToString())].ToString().Trim());
 							DataGridPro1.theDataGrid.Items[intRow].Cells[i].Text=string.Format(@"<INPUT  style="" BORDER-RIGHT: white 0pt solid; BORDER-TOP: white 0pt solid; BORDER-LEFT: white 0pt solid; BORDER-BOTTOM: white 0pt solid;  BACKGROUND-COLOR: lightsteelblue;     FONT-SIZE: 9pt  ;   WIDTH: 100%;"" type=""text"" ondblclick=""dblclick()""     name=""text{0}""  value=""{1}"">",i.ToString(),HttpUtility.HtmlEncode(Request.Form[string.Format(@"text{0}",i.ToString())].ToString()));
 						}
@@ -116,12 +120,12 @@ namespace brametra.SalesOrder.Order
 					}
 				}
 					
-				else if(DataGridPro1.theDataGrid.Columns[i].HeaderText.ToString()=="物料名称" && Request.Form[string.Format(@"text{0}",i-2)].ToString()!="")
+				else if(DataGridPro1.theDataGrid.Columns[i].HeaderText.ToString()=="物料名称" && (Session["BomID"]!=null || Request.Form[string.Format(@"text{0}",i-2)].ToString()!=""))
 				{
 					
 					// The name and spec lookups use offsets from the material-code column (i-2,
-					// i-3). They run only when that field was posted non-empty.
-					string ChBomName=GetBomNameByBomID(Request.Form[string.Format(@"text{0}",i-2)].ToString().Trim(),"BomName");
+					// i-3). They run only when a material was picked or that field was posted non-empty.
+					string ChBomName=GetBomNameByBomID(CurrentBomID(i-2),"BomName");
 					DataGridPro1.theDataGrid.Items[intRow].Cells[i].Text=string.Format(@"<INPUT  style=""   BORDER-RIGHT: white 0pt solid; BORDER-TOP: white 0pt solid; BORDER-LEFT: white 0pt solid; BORDER-BOTTOM: white 0pt solid;  FONT-SIZE: 9pt  ; WIDTH: 100%; "" type=""text""  onmousedown=""Blur()""  name=""text{0}"" value=""{1}"" title=""{2}"">",i.ToString(),HttpUtility.HtmlEncode(ChBomName),HttpUtility.HtmlEncode(ChBomName));
 		
 				}
@@ -129,9 +133,9 @@ namespace brametra.SalesOrder.Order
 				{
 					DataGridPro1.theDataGrid.Items[intRow].Cells[i].Text=string.Format(@"<INPUT  style=""  BORDER-RIGHT: white 0pt solid; BORDER-TOP: white 0pt solid; BORDER-LEFT: white 0pt solid; BORDER-BOTTOM: white 0pt solid;   FONT-SIZE: 9pt  ; WIDTH: 100%; "" type=""text""  onmousedown=""Blur()""  name=""text{0}""  >",i.ToString());
 				}
-				else if(DataGridPro1.theDataGrid.Columns[i].HeaderText.ToString()=="物料规格" && Request.Form[string.Format(@"text{0}",i-3)].ToString()!="")
+				else if(DataGridPro1.theDataGrid.Columns[i].HeaderText.ToString()=="物料规格" && (Session["BomID"]!=null || Request.Form[string.Format(@"text{0}",i-3)].ToString()!=""))
 				{
-					string Spec=GetBomNameByBomID(Request.Form[string.Format(@"text{0}",i-3)].ToString().Trim(),"BomSpec");
+					string Spec=GetBomNameByBomID(CurrentBomID(i-3),"BomSpec");
 					DataGridPro1.theDataGrid.Items[intRow].Cells[i].Text=string.Format(@"<INPUT  style=""   BORDER-RIGHT: white 0pt solid; BORDER-TOP: white 0pt solid; BORDER-LEFT: white 0pt solid; BORDER-BOTTOM: white 0pt solid;  FONT-SIZE: 9pt  ; WIDTH: 100%; "" type=""text""  onmousedown=""Blur()""  name=""text{0}"" value=""{1}"" title=""{2}"">",i.ToString(),HttpUtility.HtmlEncode(Spec),HttpUtility.HtmlEncode(Spec));
 					
 				}
@@ -169,10 +173,10 @@ namespace brametra.SalesOrder.Order
 				{
 					string ChBomName=null;
 					// Once a unit is cached in ViewState it is reused on later postbacks. The
-					// material's own unit is looked up only the first time.
+					// material's own unit is looked up when no unit is cached for the current material.
 					if(ViewState["strUnit"]==null)
 					{
-						ChBomName=GetBomNameByBomID(Request.Form[string.Format(@"text{0}",i-5)].ToString().Trim(),"Unit");
+						ChBomName=GetBomNameByBomID(CurrentBomID(i-5),"Unit");
 						ViewState.Add("strUnit",ChBomName);
 					}
 					else
@@ -181,14 +185,14 @@ namespace brametra.SalesOrder.Order
 					}
 					DataGridPro1.theDataGrid.Items[intRow].Cells[i].Text=string.Format(@"<INPUT  style="" BORDER-RIGHT: white 0pt solid; BORDER-TOP: white 0pt solid; BORDER-LEFT: white 0pt solid; BORDER-BOTTOM: white 0pt solid; BACKGROUND-COLOR: lightsteelblue;     FONT-SIZE: 9pt  ; WIDTH: 100%; "" type=""text""   ondblclick=""dblclick1()""   name=""text{0}"" value=""{1}"" >",i.ToString(),HttpUtility.HtmlEncode(ChBomName));					
 				}
-				else if(DataGridPro1.theDataGrid.Columns[i].HeaderText.ToString()=="定价" && Request.Form[string.Format(@"text{0}",i-6)].ToString()!="")
+				else if(DataGridPro1.theDataGrid.Columns[i].HeaderText.ToString()=="定价" && (Session["BomID"]!=null || Request.Form[string.Format(@"text{0}",i-6)].ToString()!=""))
 				{
 					string strPrice=null;
 
 					// The list price is looked up again on each postback and cached for the
 					// default unit price. The field is rendered disabled, so the browser does not
 					// post it back.
-					strPrice=GetBomNameByBomID(Request.Form[string.Format(@"text{0}",i-6)].ToString().Trim(),"Price");
+					strPrice=GetBomNameByBomID(CurrentBomID(i-6),"Price");
 					ViewState.Add("strPrice",strPrice);
 					DataGridPro1.theDataGrid.Items[intRow].Cells[i].Text=string.Format(@"<INPUT  style="" BORDER-RIGHT: white 0pt solid; BORDER-TOP: white 0pt solid; BORDER-LEFT: white 0pt solid; BORDER-BOTTOM: white 0pt solid;   FONT-SIZE: 9pt  ; WIDTH: 100%; "" type=""text""  disabled   name=""text{0}"" value=""{1}"" >",i.ToString(),HttpUtility.HtmlEncode(strPrice));					
 				}
@@ -512,6 +516,13 @@ namespace brametra.SalesOrder.Order
 			// The popup material code is dropped only after every column has used it in this pass.
 			if(Session["BomID"]!=null)
 				Session.Remove("BomID");
+		}
+
+		private string CurrentBomID(int col)
+		{
+			if(Session["BomID"]!=null)
+				return Session["BomID"].ToString().Trim();
+			return Request.Form[string.Format(@"text{0}",col)].ToString().Trim();
 		}
 	}
 }
