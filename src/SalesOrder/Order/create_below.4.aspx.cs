@@ -108,12 +108,12 @@ namespace brametra.SalesOrder.Order
 				}
 				else if(DataGridPro1.theDataGrid.Columns[i].HeaderText.ToString()=="物料名称")
 				{
-					// The item code is read from the field two columns to the left. Specification,
+					// The item code is the pop-up pick if any, else the field two columns to the left. Specification,
 					// unit and list price use offsets 3, 5 and 6 from their own columns, so these
 					// columns must keep their relative order.
-					if(Request.Form[String.Format(@"text{0}",(i-2).ToString())].ToString() != "")	
+					if(GetRowBomID(i-2) != "")	
 					{//物料编号不为空
-						string strBomName=HttpUtility.HtmlAttributeEncode(GetBomNameByBomID(Request.Form[String.Format(@"text{0}",(i-2).ToString())].ToString().Trim(),"BomName"));
+						string strBomName=HttpUtility.HtmlAttributeEncode(GetBomNameByBomID(GetRowBomID(i-2),"BomName"));
 						((TableRow)DataGridPro1.theDataGrid.Items[rowindex]).Cells[i].Text=String.Format("<INPUT  style=\"   BORDER-RIGHT: white 0pt solid; BORDER-TOP: white 0pt solid; BORDER-LEFT: white 0pt solid; BORDER-BOTTOM: white 0pt solid;  FONT-SIZE: 9pt  ; WIDTH: 100%; \" type=\"text\"  onmousedown=\"Blur()\"  name=\"text{0}\" value=\"{1}\" title=\"{2}\">",i.ToString(),strBomName,strBomName);
 					}
 					else
@@ -124,9 +124,9 @@ namespace brametra.SalesOrder.Order
 				}
 				else if(DataGridPro1.theDataGrid.Columns[i].HeaderText.ToString()=="物料规格")
 				{
-					if(Request.Form[String.Format(@"text{0}",(i-3).ToString())].ToString() != "")
+					if(GetRowBomID(i-3) != "")
 					{
-						string strBomStandard=HttpUtility.HtmlAttributeEncode(GetBomNameByBomID(Request.Form[String.Format(@"text{0}",(i-3).ToString())].ToString().Trim(),"BomSpec"));
+						string strBomStandard=HttpUtility.HtmlAttributeEncode(GetBomNameByBomID(GetRowBomID(i-3),"BomSpec"));
 						((TableRow)DataGridPro1.theDataGrid.Items[rowindex]).Cells[i].Text=String.Format("<INPUT  style=\"   BORDER-RIGHT: white 0pt solid; BORDER-TOP: white 0pt solid; BORDER-LEFT: white 0pt solid; BORDER-BOTTOM: white 0pt solid;  FONT-SIZE: 9pt  ; WIDTH: 100%; \" type=\"text\"  onmousedown=\"Blur()\"  name=\"text{0}\" value=\"{1}\" title=\"{2}\">",i.ToString(),strBomStandard,strBomStandard);
 					}
 					else
@@ -163,18 +163,20 @@ namespace brametra.SalesOrder.Order
 						// The picked unit is cached so later postbacks keep showing it after the
 						// Session entry is removed.
 						this.ViewState.Add("strUnit",Session["strUnit"].ToString());
+						this.ViewState.Add("strUnitBomID",GetRowBomID(i-5));
 						Session.Remove("strUnit");
 					}
 					else
 					{
 						string strUnit=null;
-						// The unit is looked up once and cached in ViewState. A later change of
-						// item code does not refresh it unless the unit pop-up supplies a new
-						// value.
-						if(this.ViewState["strUnit"]==null)
+						// The unit is cached in ViewState together with its item code. A change of
+						// item code looks it up again.
+						string strUnitBomID=GetRowBomID(i-5);
+						if(this.ViewState["strUnit"]==null || strUnitBomID!=(string)this.ViewState["strUnitBomID"])
 						{
-							strUnit=GetBomNameByBomID(Request.Form[String.Format(@"text{0}",(i-5).ToString())].ToString().Trim(),"Unit");
+							strUnit=GetBomNameByBomID(strUnitBomID,"Unit");
 							this.ViewState.Add("strUnit",strUnit);
+							this.ViewState.Add("strUnitBomID",strUnitBomID);
 						}
 						else
 						{
@@ -188,11 +190,11 @@ namespace brametra.SalesOrder.Order
 				{
 					// The list price is written into a disabled input unencoded, and disabled
 					// inputs are not posted back.
-					if(Request.Form[String.Format(@"text{0}",(i-6).ToString())].ToString() != "")
+					if(GetRowBomID(i-6) != "")
 					{
 						// The list price is cached for the default unit price computed in the
 						// unit-price column.
-						string strPrice=GetBomNameByBomID(Request.Form[String.Format(@"text{0}",(i-6).ToString())].ToString().Trim(),"Price");
+						string strPrice=GetBomNameByBomID(GetRowBomID(i-6),"Price");
 						this.ViewState.Add("strPrice",strPrice);
 						((TableRow)DataGridPro1.theDataGrid.Items[rowindex]).Cells[i].Text=String.Format("<INPUT  style=\" BORDER-RIGHT: white 0pt solid; BORDER-TOP: white 0pt solid; BORDER-LEFT: white 0pt solid; BORDER-BOTTOM: white 0pt solid;   FONT-SIZE: 9pt  ; WIDTH: 100%; \" type=\"text\"  disabled   name=\"text{0}\" value=\"{1}\" >",i.ToString(),strPrice);
 					}
@@ -533,6 +535,13 @@ namespace brametra.SalesOrder.Order
 				Session.Remove("BomID");	
 			}
 
+		}
+
+		private string GetRowBomID(int col)
+		{
+			if(Session["BomID"]!=null)
+				return Session["BomID"].ToString().Trim();
+			return Request.Form[String.Format(@"text{0}",col.ToString())].ToString().Trim();
 		}
 		#endregion
 	}
