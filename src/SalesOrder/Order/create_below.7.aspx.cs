@@ -26,6 +26,7 @@ namespace brametra.SalesOrder.Order
 			string strBomID = null;
 			string strStockFlag = null;
 			int iRow = Int32.Parse(ViewState["iSelection"].ToString().Trim()) + 1;
+			float fCessRate = float.Parse(ViewState["fCess"].ToString());
 			strFields = null;
 			SqlCommand dbCommand = new SqlCommand();
 
@@ -197,7 +198,7 @@ namespace brametra.SalesOrder.Order
 							break;
 						}
 						#region 检测物料的不含税单价不能小于物料的最低售价
-						if(float.Parse(Request.Form[string.Format("text{0}",i.ToString())].ToString()) < float.Parse(GetBomNameByBomID(ViewState["BomID"].ToString(),"MinPrice")))
+						if(float.Parse(Request.Form[string.Format("text{0}",i.ToString())].ToString()) < float.Parse(GetBomNameByBomID(strBomID,"MinPrice")))
 						{
 							JSUtil.Alert(this,"物料的不含税单价不能小于其最低售价！");
 							bInspect = true;
@@ -240,6 +241,7 @@ namespace brametra.SalesOrder.Order
 
 							float fTemp = float.Parse(Request.Form[string.Format("text{0}",i.ToString())].ToString().Trim());
 							strFields +=  string.Format(", 税率= {0}",fTemp);
+							fCessRate = fTemp;
 						}
 					}
 
@@ -309,19 +311,19 @@ namespace brametra.SalesOrder.Order
 					if(DataGridPro1.theDataGrid.Columns[i].HeaderText.ToString() == "税额")
 					{
 						strFields += ", 税额= " + (float.Parse(Request.Form["text10"].ToString())*
-							float.Parse(Request.Form["text11"].ToString())*(float.Parse(ViewState["fCess"].ToString())/100));
+							float.Parse(Request.Form["text11"].ToString())*(fCessRate/100));
 					}
 
 					if(DataGridPro1.theDataGrid.Columns[i].HeaderText.ToString() == "含税单价")
 					{
-						float fPriceTemp = 1+((float)ViewState["fCess"]/100);
+						float fPriceTemp = 1+(fCessRate/100);
 						float fPriceTemp1 = float.Parse(Request.Form["text11"].ToString().Trim())*fPriceTemp;
 						strFields += ", 含税单价= " + fPriceTemp1;
 					}
 
 					if(DataGridPro1.theDataGrid.Columns[i].HeaderText.ToString() == "价税合计")
 					{
-						float fPriceTemp = 1+((float)ViewState["fCess"]/100);
+						float fPriceTemp = 1+(fCessRate/100);
 						float fPriceTemp1 = float.Parse(Request.Form["text11"].ToString().Trim())*
 											float.Parse(Request.Form["text10"].ToString())*fPriceTemp;
 						strFields += ", 价税合计= " + fPriceTemp1;
@@ -338,7 +340,7 @@ namespace brametra.SalesOrder.Order
 
 					if(DataGridPro1.theDataGrid.Columns[i].HeaderText.ToString() == "预出货日")
 					{
-						DateTime dtTemp = Convert.ToDateTime(Request.Form[string.Format("text{0}",(i - 1).ToString())].ToString().Trim());
+						DateTime dtTemp = Request.Form[string.Format("text{0}",(i - 1).ToString())].ToString().Trim() == "" ? DateTime.MinValue : Convert.ToDateTime(Request.Form[string.Format("text{0}",(i - 1).ToString())].ToString().Trim());
 						DateTime dtTemp1 = Convert.ToDateTime(Request.Form[string.Format("text{0}",i.ToString())].ToString().Trim());
 						if(dtTemp > dtTemp1)
 						{
