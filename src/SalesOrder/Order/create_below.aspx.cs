@@ -440,7 +440,8 @@ namespace brametra.SalesOrder.Order
                     // Column index 2 is 物料编号, the third entry of strFieldName; reordering
                     // strFieldName would make this price lookup, InspectRepeatBomID and
                     // InspectRepeatBomIDByEdit read the wrong column.
-                    myTable.Rows[i]["定价"] = GetPriceByBomID(myTable.Rows[i][2].ToString().Trim(), "SalePrice");
+                    string strSalePrice = GetPriceByBomID(myTable.Rows[i][2].ToString().Trim(), "SalePrice");
+                    myTable.Rows[i]["定价"] = strSalePrice == null || strSalePrice == "" ? (object)DBNull.Value : strSalePrice;
                 }
                 DataGridPro1.DataSource = myTable;
                 DataGridPro1.DataBind();
