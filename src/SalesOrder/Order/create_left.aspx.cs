@@ -80,8 +80,8 @@ namespace brametra.SalesOrder.Order
 		
 		
 		/// <summary>
-		/// Removes line items before the header. Each delete commits on its own, so if the second
-		/// fails the line items are already gone. Returns -1 on error, otherwise 0.
+		/// Removes line items before the header. Both deletes run in one transaction, so if the second
+		/// fails the line items are kept. Returns -1 on error, otherwise 0.
 		/// </summary>
 		private int DeleteSaleOrder(string strSaleOrderID)
 		{
@@ -93,6 +93,8 @@ namespace brametra.SalesOrder.Order
 			// earlier call.
 			sqlConnection1.Close();
 			sqlConnection1.Open();
+			SqlTransaction trans=sqlConnection1.BeginTransaction();
+			cmd.Transaction=trans;
 
 			//先删除销售订单_订单子表
 			cmd.CommandText="delete  销售订单_订单子表  where  销售订单号=@SaleOrderID";
@@ -104,6 +106,7 @@ namespace brametra.SalesOrder.Order
 			catch(Exception e)
 			{
 				JSUtil.Alert(this,"更新数据库出错，请重新再试！" + e.Message);
+				trans.Rollback();
 				sqlConnection1.Close();
 				return -1;
 			}
@@ -118,10 +121,12 @@ namespace brametra.SalesOrder.Order
 			catch(Exception e)
 			{
 				JSUtil.Alert(this,"更新数据库出错，请重新再试！" + e.Message);
+				trans.Rollback();
 				sqlConnection1.Close();
 				return -1;
 			}
 
+			trans.Commit();
 			sqlConnection1.Close();
 			return 0;
 		}
