@@ -623,16 +623,16 @@ namespace brametra.SalesOrder.Order
                 switch (strCessID)
                 {
                     case "2":
-                        ddlInvoiceType.SelectedItem.Text = "二联";
+                        ddlInvoiceType.SelectedIndex = ddlInvoiceType.Items.IndexOf(ddlInvoiceType.Items.FindByText("二联"));
                         break;
                     case "3":
-                        ddlInvoiceType.SelectedItem.Text = "三联";
+                        ddlInvoiceType.SelectedIndex = ddlInvoiceType.Items.IndexOf(ddlInvoiceType.Items.FindByText("三联"));
                         break;
                     case "4":
-                        ddlInvoiceType.SelectedItem.Text = "三联式收银机";
+                        ddlInvoiceType.SelectedIndex = ddlInvoiceType.Items.IndexOf(ddlInvoiceType.Items.FindByText("三联式收银机"));
                         break;
                     case "5":
-                        ddlInvoiceType.SelectedItem.Text = "收据";
+                        ddlInvoiceType.SelectedIndex = ddlInvoiceType.Items.IndexOf(ddlInvoiceType.Items.FindByText("收据"));
                         break;
                 }
             }
@@ -1243,11 +1243,36 @@ namespace brametra.SalesOrder.Order
         }
         #endregion
 
+        #region 删除销售订单
+        //删除未完整保存的销售订单（主表与子表）
+        private void DeleteSaleOrder(string strSaleOrderID)
+        {
+            SqlCommand objSqlCmd = new SqlCommand();
+            objSqlCmd.Connection = sqlConnection1;
+            sqlConnection1.Close();
+            sqlConnection1.Open();
+            objSqlCmd.CommandText = "delete from  销售订单_订单子表  where  销售订单号=@SaleOrderID; delete from  销售订单_订单主表  where  销售订单号=@SaleOrderID";
+            objSqlCmd.Parameters.Add(new SqlParameter("@SaleOrderID", strSaleOrderID));
+            try
+            {
+                objSqlCmd.ExecuteNonQuery();
+            }
+            finally
+            {
+                sqlConnection1.Close();
+            }
+        }
+        #endregion
+
         #region 检测税率，并得到其编号
         //根据输入的税率值，得到其对应的编号
         private bool InspectCess(string strCess, ref string strCessID)
         {
             bool bInspectCess = false;
+            if (!Inspect(strCess))
+            {
+                return false;
+            }
             float fCess = float.Parse(strCess);
             //定义数据库连接对象objSqlCmd和返回记录对象objReader，用来检得到编号
             //连接与数据库Brametra
@@ -2587,6 +2612,11 @@ namespace brametra.SalesOrder.Order
                 ViewState.Add("strSaleOrderID", txtSaleOrderID.Text.ToString().Trim());
                 if (InspectData() && AddSaleOrderID() != -1)
                 {
+                    if (AddRecord() == -1)
+                    {
+                        DeleteSaleOrder(txtSaleOrderID.Text.ToString().Trim());
+                        return;
+                    }
                     Session.Add("SaveSucceed", "yes");
                     Session.Add("strSaleOrderID", txtSaleOrderID.Text.ToString().Trim());
                     Log();
@@ -2594,7 +2624,6 @@ namespace brametra.SalesOrder.Order
                     {
                         AddCurrentID();
                     }
-                    AddRecord();
                     JSUtil.SubmitForm(this, "parent.frames[\"frame_top\"].create_top");
                 }
                 return;
