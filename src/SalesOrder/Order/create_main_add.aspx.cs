@@ -236,7 +236,10 @@ namespace brametra.SalesOrder.Order
 				txtAgio.Text=dt_main.Rows[0]["折扣率"].ToString().Trim();			
 				txtUpperLimit.Text=dt_main.Rows[0]["允出上限"].ToString().Trim();			
 				txtLowerLimit.Text=dt_main.Rows[0]["允出下限"].ToString().Trim();			
-				txtPrepDate.Text=System.Convert.ToDateTime(dt_main.Rows[0]["预出日期"].ToString().Trim()).ToShortDateString();			
+				if(dt_main.Rows[0]["预出日期"].ToString().Trim()!="")
+				{
+					txtPrepDate.Text=System.Convert.ToDateTime(dt_main.Rows[0]["预出日期"].ToString().Trim()).ToShortDateString();			
+				}
 				txtRemark.Text=dt_main.Rows[0]["备注"].ToString().Trim();			
 				// Coded fields are shown as "code.name", e.g. "W01.Main store". An empty code
 				// leaves the box as it was. A code whose lookup finds nothing shows as "W01."
@@ -301,21 +304,20 @@ namespace brametra.SalesOrder.Order
 					string  m=dt_main.Rows[0]["发票联式"].ToString().Trim();
 					if(m=="2")
 					{
-						// This overwrites the caption of whichever item is currently selected; it
-						// does not change which item is selected.
-						ddlInvoiceType.SelectedItem.Text="二联";
+						// This selects the item whose caption matches the code.
+						ddlInvoiceType.SelectedIndex=ddlInvoiceType.Items.IndexOf(ddlInvoiceType.Items.FindByText("二联"));
 					}
 					else if(m=="3")
 					{
-						ddlInvoiceType.SelectedItem.Text="三联";
+						ddlInvoiceType.SelectedIndex=ddlInvoiceType.Items.IndexOf(ddlInvoiceType.Items.FindByText("三联"));
 					}
 					else if(m=="4")
 					{
-						ddlInvoiceType.SelectedItem.Text="三联式收银机";
+						ddlInvoiceType.SelectedIndex=ddlInvoiceType.Items.IndexOf(ddlInvoiceType.Items.FindByText("三联式收银机"));
 					}
 					else if(m=="5")
 					{
-						ddlInvoiceType.SelectedItem.Text="收据";
+						ddlInvoiceType.SelectedIndex=ddlInvoiceType.Items.IndexOf(ddlInvoiceType.Items.FindByText("收据"));
 					}
 
 				}
