@@ -447,16 +447,19 @@ namespace brametra.SalesOrder.Order
 			//更新数据库
 			sqlCommand1.CommandText="delete  基础信息_单据备注   where  单据种类='ORD'  and  组群码='******'  and   单据号=@BillID  ";
 			sqlCommand1.Parameters.Add(new SqlParameter("@BillID",strBillID));
+			SqlTransaction tran = sqlConnection1.BeginTransaction();
+			sqlCommand1.Transaction = tran;
 			try
 			{
-				// The bulk delete is committed before the re-inserts. If a later insert fails, the
-				// rows inserted before it stay and the rest are gone from the table.
+				// The bulk delete and the re-inserts share one transaction. If a later insert fails,
+				// the delete and the earlier inserts are rolled back together.
 				sqlCommand1.ExecuteNonQuery();
 				DBUtil.WriteLog(Session["uid"].ToString(),Request.UserHostAddress,272,null,"备注资料删除成功！");
 			}
 			catch(System.Exception exp)
 			{
 				JSUtil.Alert(this, "备注资料删除出错！" + exp.Message);
+				tran.Rollback();
 				sqlConnection1.Close();
 				return -1;
 			}
@@ -531,12 +534,14 @@ namespace brametra.SalesOrder.Order
 					catch(System.Exception exp)
 					{
 						JSUtil.Alert(this,"更新数据库出错，请重新再试！" + exp.Message);
+						tran.Rollback();
 						sqlConnection1.Close();
 						return -1;
 					}
 					n++;
 				}
 			}
+			tran.Commit();
 			// This log entry is written even when no rows remained to re-insert.
 			DBUtil.WriteLog(Session["uid"].ToString(),Request.UserHostAddress,407,null,"删除销售订单记录项成功！");
 			sqlConnection1.Close();
@@ -569,6 +574,10 @@ namespace brametra.SalesOrder.Order
 					ViewState.Add("iSelection",iSelected);
 					break;
 				}
+			}
+			if(iSelected == -1)
+			{
+				return;
 			}
 			//输出编辑行内容
 			for(int n=0;n<DataGridPro1.theDataGrid.Columns.Count;n++)
