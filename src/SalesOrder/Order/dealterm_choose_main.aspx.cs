@@ -75,7 +75,7 @@ namespace brametra.SalesOrder.Order
       {
         return;
       }
-      DataTable dt = (DataTable) this.ViewState["tblShowBom"];
+      DataTable dt = ((DataTable) this.ViewState["tblShowBom"]).Copy();
       string strTemp = null;
       bool bExist = false;
       if (Session["EventArg"] != null)
