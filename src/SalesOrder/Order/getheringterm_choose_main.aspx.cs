@@ -96,7 +96,7 @@ namespace brametra.SalesOrder.Order
 			if(this.ViewState["tblShowBom"] == null)
 				return;
 
-			DataTable myDT = (DataTable)this.ViewState["tblShowBom"];
+			DataTable myDT = ((DataTable)this.ViewState["tblShowBom"]).Copy();
 
 			//提取搜索内容
 			//Extract search content
