@@ -108,6 +108,10 @@ namespace brametra.SalesOrder.Order
 		}
 		private void ShowSearchResult()
 		{
+			if (ViewState["strSelectTerm"] == null)
+			{
+				return ;
+			}
 		
 			SqlCommand cmd=new SqlCommand();
 			cmd.Connection=sqlConnection1;
@@ -147,6 +151,10 @@ namespace brametra.SalesOrder.Order
 		}
 		private void ShowFilterResult()
 		{			
+			if (ViewState["strSelectTerm"] == null)
+			{
+				return ;
+			}
 			SqlCommand cmd=new SqlCommand();
 			cmd.Connection=sqlConnection1;
 			SqlDataReader dr;
