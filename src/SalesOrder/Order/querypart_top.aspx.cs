@@ -104,6 +104,8 @@ namespace brametra.SalesOrder.Order
 					JSUtil.Alert(this," 您输入的起始预计出货日有误！");
 					return -1;
 				}
+				if(strQueryTerm!=null)
+					strQueryTerm+=" and ";
 				strQueryTerm=strQueryTerm+" 预出货日>= '"+this.SqlDate(txtBeginDate.Text.ToString().Trim())+"'";
 							
 			}
