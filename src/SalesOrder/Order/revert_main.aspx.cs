@@ -344,7 +344,7 @@ namespace brametra.SalesOrder.Order
 			{
 				txtSaleOrderID.Text =dtblMaster.Rows[0]["销售订单号"].ToString().Trim();
 				// Convert.ToDateTime throws on an empty or null date column, so a header row
-				// without these dates fails the page.
+				// without a document date fails the page.
 				txtInputDate.Text         =System.Convert.ToDateTime(dtblMaster.Rows[0]["单据日期"].ToString().Trim()).ToShortDateString();
 				txtClientDocNum.Text  =dtblMaster.Rows[0]["客户单号"].ToString().Trim();		
 				txtExchange_rate.Text      =dtblMaster.Rows[0]["汇率"].ToString().Trim();
@@ -352,7 +352,7 @@ namespace brametra.SalesOrder.Order
 				txtAgio.Text               =dtblMaster.Rows[0]["折扣率"].ToString().Trim();
 				txtUpperLimit.Text         =dtblMaster.Rows[0]["允出上限"].ToString().Trim();
 				txtLowerLimit.Text         =dtblMaster.Rows[0]["允出下限"].ToString().Trim();
-				txtPrepDate.Text           =System.Convert.ToDateTime(dtblMaster.Rows[0]["预出日期"].ToString().Trim()).ToShortDateString();
+				txtPrepDate.Text           =dtblMaster.Rows[0]["预出日期"].ToString().Trim()=="" ? "" : System.Convert.ToDateTime(dtblMaster.Rows[0]["预出日期"].ToString().Trim()).ToShortDateString();
 				txtRemark.Text             =dtblMaster.Rows[0]["备注"].ToString().Trim();
 
 
