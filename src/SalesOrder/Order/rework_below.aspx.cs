@@ -75,6 +75,16 @@ namespace brametra.SalesOrder.Order
 						sqlConnection1.Close();
 						return strReturn;
 				}
+				//根据物料编号返回最低售价，无最低售价时返回0
+				private float GetMinPriceByBomID(string strBomID)
+				{
+						string strMinPrice=GetBomNameByBomID(strBomID,"MinPrice");
+						if(strMinPrice==null||strMinPrice=="")
+						{
+								return 0;
+						}
+						return float.Parse(strMinPrice);
+				}
 				//根据物料编号返回相应数据信息
 				private string GetPriceByBomID(string strBomID,string strFlag)
 				{
@@ -637,7 +647,7 @@ namespace brametra.SalesOrder.Order
 												//物料的不含税单价必须大于其最小售价
 												else if(ViewState["BomID"]!=null)
 												{
-														float fMinPrice=float.Parse(GetBomNameByBomID(ViewState["BomID"].ToString(),"MinPrice"));
+														float fMinPrice=GetMinPriceByBomID(ViewState["BomID"].ToString());
 														if(float.Parse(Request.Form[String.Format("text{0}",(i.ToString()))].ToString().Trim())<fMinPrice)
 														{
 																JSUtil.Alert(this," 物料的不含税单价不允许小于其最低售价！");
@@ -1106,7 +1116,7 @@ namespace brametra.SalesOrder.Order
 												//物料的不含税单价必须大于其最小售价
 												else if(ViewState["BomID"]!=null)
 												{
-														float fMinPrice=float.Parse(GetBomNameByBomID(ViewState["BomID"].ToString(),"MinPrice"));
+														float fMinPrice=GetMinPriceByBomID(ViewState["BomID"].ToString());
 														if(float.Parse(Request.Form[String.Format("text{0}",k.ToString())].ToString().Trim())<fMinPrice)
 														{
 																JSUtil.Alert(this," 物料的不含税单价不允许小于其最低售价！");
@@ -1488,7 +1498,8 @@ namespace brametra.SalesOrder.Order
 										//定价采用参考售价
 										else if(DataGridPro1.theDataGrid.Columns[i].HeaderText.ToString()=="定价")
 										{
-												dtTable.Rows[iTotRow-1]["定价"]=GetBomNameByBomID(ViewState["BomID"].ToString(),"Price");
+												string strPrice=GetBomNameByBomID(ViewState["BomID"].ToString(),"Price");
+												dtTable.Rows[iTotRow-1]["定价"]=strPrice==null||strPrice==""?(object)DBNull.Value:strPrice;
 										}
 										//数量不可为空且必须是数字
 										else if(DataGridPro1.theDataGrid.Columns[i].HeaderText.ToString()=="数量")
@@ -1523,7 +1534,7 @@ namespace brametra.SalesOrder.Order
 														break;
 												}
 												//物料的不含税单价必须大于其最小售价
-												else if(float.Parse(Request.Form[String.Format("text{0}",(i.ToString()))].ToString())<float.Parse(GetBomNameByBomID(ViewState["BomID"].ToString(),"MinPrice")))
+												else if(float.Parse(Request.Form[String.Format("text{0}",(i.ToString()))].ToString())<GetMinPriceByBomID(ViewState["BomID"].ToString()))
 												{
 														JSUtil.Alert(this,"物料的不含税单价不能小于其最低售价！");
 														bReturn=true;
@@ -1980,7 +1991,7 @@ namespace brametra.SalesOrder.Order
 						}
 						bool bInspect=false;
 						string strBomID=ViewState["BomID"].ToString().Trim();
-						int count = int.Parse(ViewState["iSelection"].ToString().Trim())+1;
+						int count = int.Parse(((DataTable)ViewState["dtOrder"]).Rows[int.Parse(ViewState["iSelection"].ToString().Trim())]["行号"].ToString().Trim());
 						string strShipDate=null;
 
 						strFields=" 修改次数=修改次数+1 ";
@@ -2092,7 +2103,7 @@ namespace brametra.SalesOrder.Order
 														break;
 												}
 												//物料的不含税单价必须大于其最小售价
-												else if(float.Parse(Request.Form[String.Format("text{0}",(k.ToString()))].ToString())<float.Parse(GetBomNameByBomID(ViewState["BomID"].ToString(),"MinPrice")))
+												else if(float.Parse(Request.Form[String.Format("text{0}",(k.ToString()))].ToString())<GetMinPriceByBomID(ViewState["BomID"].ToString()))
 												{
 														JSUtil.Alert(this,"物料的不含税单价不能小于其最低售价！");
 														bInspect=true;
