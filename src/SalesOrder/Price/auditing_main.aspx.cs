@@ -130,7 +130,7 @@ namespace brametra.SalesOrder.Price
 			if(this.ViewState["tblShowBom"]==null)
 				return;
 
-			DataTable dtShowBomSearch = (DataTable)this.ViewState["tblShowBom"];
+			DataTable dtShowBomSearch = ((DataTable)this.ViewState["tblShowBom"]).Copy();
 			string strToSearch=null;
 			bool bIsToDelete=false;
 			
