@@ -470,7 +470,7 @@ namespace brametra.SalesOrder.Price
 
 		/// <summary>
 		/// Copies the quotation header and lines into a new sales order, returning -1 if either
-		/// part is missing, no warehouse was set, or the header insert fails.
+		/// part is missing, no warehouse was set, or the header or a line insert fails.
 		/// </summary>
 		private int Conversion(string strQuoteID,string strSaleOrderID)
 		{
@@ -704,7 +704,10 @@ namespace brametra.SalesOrder.Price
 				}
 
 				//往销售订单子档中添加记录
-				InsertToChild(strFields,strValues);
+				if(InsertToChild(strFields,strValues)==-1)
+				{
+					return -1;
+				}
 			}
 			return 0;
 		}
