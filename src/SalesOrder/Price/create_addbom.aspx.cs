@@ -718,7 +718,7 @@ namespace brametra.SalesOrder.Price
 							bFlag=true;
 							break;																													
 						}
-						else if(float.Parse(Request.Form[string.Format("text{0}",iColumn.ToString())].ToString())<float.Parse(GetBomNameByBomID(ViewState["BomID"].ToString(),"MinPrice")))
+						else if((GetBomNameByBomID(ViewState["BomID"].ToString(),"MinPrice")+"")!="" && float.Parse(Request.Form[string.Format("text{0}",iColumn.ToString())].ToString())<float.Parse(GetBomNameByBomID(ViewState["BomID"].ToString(),"MinPrice")))
 						{
 							JSUtil.Alert(this,"报价单价不能小于最低售价！");
 							bFlag=true;
