@@ -1591,7 +1591,7 @@ namespace brametra.SalesOrder.Price
 		{
 			if(e.Item.ItemType == ListItemType.Item)
 			{
-				((TableRow)e.Item).Cells[1].Text = ((TableRow)e.Item).Cells[1].Text.ToLower().Replace("style=\"", " style=\" COLOR: blue; " );
+				((TableRow)e.Item).Cells[1].Text = ((TableRow)e.Item).Cells[1].Text.Replace("style=\"", " style=\" COLOR: blue; " );
 				((TableRow)e.Item).Cells[7].Text = ((TableRow)e.Item).Cells[7].Text.ToLower().Replace("style=\"", " style=\" COLOR: blue; " );
 				((TableRow)e.Item).Cells[8].Text = ((TableRow)e.Item).Cells[8].Text.ToLower().Replace("style=\"", " style=\" COLOR: blue; " );
 			}
