@@ -250,6 +250,7 @@ namespace brametra.SalesOrder.Price
 			dtQuoteItem=ds.Tables["报价子表"];
 			if(dtQuoteItem==null || dtQuoteItem.Rows.Count==0)   //是否有子项
 			{
+				sqlConnection1.Close();
 				return -1;
 			}
 
