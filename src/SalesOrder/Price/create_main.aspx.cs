@@ -759,6 +759,8 @@ namespace brametra.SalesOrder.Price
 					strFields = strFields + ", 有效日期= '" + txtAvailaDate.Text.Trim().ToString()+"'";
 				}
 			}
+			else
+				strFields = strFields + ", 有效日期= NULL";
 
 			if(txtUrgeDate.Text.Trim()!="")
 			{
@@ -779,6 +781,8 @@ namespace brametra.SalesOrder.Price
 					strFields = strFields + ", 跟催日期= '" + txtUrgeDate.Text.ToString().Trim()+"'";
 				}
 			}
+			else
+				strFields = strFields + ", 跟催日期= NULL";
 
 
 			if(txtDeptID.Text.Trim()!="")
@@ -791,6 +795,8 @@ namespace brametra.SalesOrder.Price
 				}
 				strFields= strFields +", 部门编号='" + SqlQuote(strDeptID[0])+"'";
 			}
+			else
+				strFields= strFields +", 部门编号= NULL";
 			
 
 			if(txtLucreName.Text.Trim()!="")
@@ -811,6 +817,8 @@ namespace brametra.SalesOrder.Price
 					txtExchange_rate.Text=fExchange_Rate.ToString();
 				}
 			}
+			else
+				strFields = strFields + ", 货币名称= NULL";
 			if(txtSaleMan.Text.Trim()!="")
 			{
 				string[] strSaleMan=txtSaleMan.Text.ToString().Split((char)'.'); 
@@ -821,6 +829,8 @@ namespace brametra.SalesOrder.Price
 				}
 				strFields = strFields + ", 销售员= '" + SqlQuote(strSaleMan[0])+"'";
 			}
+			else
+				strFields = strFields + ", 销售员= NULL";
 			if(txtExchange_rate.Text.Trim()!="")
 			{
 				if(!Inspect(txtExchange_rate.Text.Trim()))
@@ -830,10 +840,14 @@ namespace brametra.SalesOrder.Price
 				}
 				strFields=strFields+ ", 汇率= '"+SqlQuote(txtExchange_rate.Text.ToString().Trim())+"'";
 			}
+			else
+				strFields=strFields+ ", 汇率= NULL";
 			if(txtRemark.Text.Trim()!="")
 			{
 				strFields = strFields +", 备注= '" + SqlQuote(txtRemark.Text.ToString().Trim())+"'";
 			}
+			else
+				strFields = strFields +", 备注= NULL";
 			return true;
 		}
 
