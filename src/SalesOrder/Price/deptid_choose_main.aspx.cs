@@ -94,7 +94,7 @@ namespace brametra.SalesOrder.Price //销售订单的模块
             {
                 return;
             }
-            DataTable dt = (DataTable)this.ViewState["tblShowBom"];
+            DataTable dt = ((DataTable)this.ViewState["tblShowBom"]).Copy();
 
             //读session的值
             string strSearchItem = null;
