@@ -144,8 +144,12 @@ namespace brametra.SalesOrder.Price //销售订单的模块
             {
                 strSearchItem = Session["EventArg"].ToString();
                 // The argument is removed after it is read, so a repeat search without a new one
-                // passes null to IndexOf, which throws.
+                // leaves the grid as it is.
                 Session.Remove("EventArg");
+            }
+            else
+            {
+                return;
             }
 
 			//查找指定的项目
