@@ -521,8 +521,8 @@ namespace brametra.SalesOrder.Price
 			}
 
 			int maxRow=GetMaxRowID(ViewState["strCurrentUrgeDate"].ToString(),ViewState["strQuoteIDBelow"].ToString());
-			int row=maxRow;
-			for(int j=maxRow+1;j<tempTable.Rows.Count ;j++)
+			int row=maxRow<0?0:maxRow;
+			for(int j=row;j<tempTable.Rows.Count ;j++)
 			{
 				row=row+1;
 				tempTable.Rows[j][0]=row;
