@@ -216,6 +216,10 @@ namespace brametra.SalesOrder.Price
 				{
 					this.ViewState.Add("strNewUrgeDate", txtNextUrgeDate.Text.ToString().Trim());
 				}
+				else
+				{
+					this.ViewState.Remove("strNewUrgeDate");
+				}
 			}
 			else
 			{
