@@ -124,7 +124,7 @@ namespace brametra.SalesOrder.Price
 		{
 			if(this.ViewState["tblShowBom"] == null)
 				return;
-			System.Data.DataTable tblShowBom = (System.Data.DataTable)this.ViewState["tblShowBom"];
+			System.Data.DataTable tblShowBom = ((System.Data.DataTable)this.ViewState["tblShowBom"]).Copy();
 			string strFilter = null;	
 			bool bFind = false;
 			if(Session["EventArg"] != null)
