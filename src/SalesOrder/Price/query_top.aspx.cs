@@ -227,6 +227,7 @@ namespace brametra.SalesOrder.Price
         //strStatusChoose中设定不显示值
         private void InsCheckBox()
         {
+            strStatusChoose = null;
 
             if (!CheckBox1.Checked)
             {
