@@ -1251,6 +1251,12 @@ namespace brametra.SalesOrder.Price
 					}
 					else if(DataGridPro1.theDataGrid.Columns[i].HeaderText.ToString() == "折扣率" && Request.Form[string.Format(@"text{0}",i.ToString())].ToString() != "")
 					{
+						if(!InspectData(Request.Form[string.Format(@"text{0}",i.ToString())].ToString().Trim()))
+						{
+							JSUtil.Alert(this,"您输入的折扣率有误！");
+							bFind = true ;
+							break ;
+						}
 						dtSale.Rows[iRow-1]["折扣率"] = float.Parse(Request.Form[string.Format(@"text{0}",i.ToString())].ToString()) ;
 					}
 					else if(DataGridPro1.theDataGrid.Columns[i].HeaderText.ToString() == "折扣率")
@@ -1437,7 +1443,8 @@ namespace brametra.SalesOrder.Price
 			dtSale.Columns.Add(dc);
 			for(int i=0;i<dtSale.Rows.Count;i++)
 			{
-				dtSale.Rows[i]["定价"] = GetPriceByBomID(dtSale.Rows[i][1].ToString().Trim(),"SalePrice");
+				string strSalePrice = GetPriceByBomID(dtSale.Rows[i][1].ToString().Trim(),"SalePrice");
+				dtSale.Rows[i]["定价"] = (strSalePrice == null || strSalePrice == "") ? (object)DBNull.Value : strSalePrice;
 			}
 			
 			DataGridPro1.DataSource = dtSale ;
@@ -1705,7 +1712,7 @@ namespace brametra.SalesOrder.Price
 		{
 			if (e.Item.ItemType==ListItemType.Item)
 			{
-				e.Item.Cells[1].Text =e.Item.Cells[1].Text.ToLower(). Replace("style=\"", " style=\" COLOR: blue; ");
+				e.Item.Cells[1].Text =System.Text.RegularExpressions.Regex.Replace(e.Item.Cells[1].Text, "style=\"", " style=\" COLOR: blue; ", System.Text.RegularExpressions.RegexOptions.IgnoreCase);
 				e.Item.Cells[7].Text =e.Item.Cells[7].Text.ToLower(). Replace("style=\"", " style=\" COLOR: blue; ");
 				e.Item.Cells[8].Text =e.Item.Cells[8].Text.ToLower(). Replace("style=\"", " style=\" COLOR: blue; ");
 			}
