@@ -85,14 +85,14 @@ namespace brametra.SalesOrder.Price
 		}
 		#region 对DataGrid搜索
 		/// <summary>
-		/// Filters the cached table in place: a row stays if any of its columns contains the search
+		/// Filters a copy of the cached table: a row stays if any of its columns contains the search
 		/// text.
 		/// </summary>
 		private void ShowSearchResult()
 		{
 			if(this.ViewState["tblShowBom"]==null)
 				return;
-			DataTable tb=(DataTable)this.ViewState["tblShowBom"];
+			DataTable tb=((DataTable)this.ViewState["tblShowBom"]).Copy();
 
 			string strFilterString1=null;	// 字符串1
 			bool bFlag;
