@@ -39,7 +39,14 @@ namespace brametra.SalesOrder.Price
 
 			sqlConnection1.Close();
 			sqlConnection1.Open();
-			sqlSelectCommand1.Fill(myDataSet);		
+			try
+			{
+				sqlSelectCommand1.Fill(myDataSet);
+			}
+			finally
+			{
+				sqlConnection1.Close();
+			}
 			DataGridPro1.DataSource=myDataSet.Tables[0];
  			DataGridPro1.DataBind();
 
