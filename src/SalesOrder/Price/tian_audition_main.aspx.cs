@@ -174,6 +174,9 @@ namespace brametra.SalesOrder.Price
 				string szValue=null;
 				System.Data.SqlClient.SqlCommand sqlCommand2 =new System.Data.SqlClient.SqlCommand();
 				sqlCommand2.Connection=this.sqlConnection1;
+				sqlConnection1.Close();
+				sqlConnection1.Open();
+				sqlCommand2.Transaction=sqlConnection1.BeginTransaction();
 				//生成sql语句
 				for ( int i=0; i<dtInfo.Rows.Count; i++)//行
 				{
@@ -209,8 +212,6 @@ namespace brametra.SalesOrder.Price
 						}
 						sqlCommand2.Parameters.Add(new SqlParameter("@p" + j,dtInfo.Rows[i][j].ToString().Trim()));
 					} //列 for(int j=0;j<dtInfo.Columns.Count;j++) //列
-					sqlConnection1.Close();
-					sqlConnection1.Open();
                     sqlCommand2.CommandText=string.Format(" insert into  销售订单_报价合并 ({0}) values({1})",szFieldName,szValue);
 					try
 					{
@@ -218,11 +219,24 @@ namespace brametra.SalesOrder.Price
 					}
 					catch(Exception e)
 					{
+						try
+						{
+							sqlCommand2.Transaction.Rollback();
+							sqlCommand2.Transaction=null;
+							sqlCommand2.Parameters.Clear();
+							sqlCommand2.CommandText="update   销售订单_报价主表   set  状态=1   where   报价单号=@QuoteID";
+							sqlCommand2.Parameters.Add(new SqlParameter("@QuoteID",strQuoteID==null ? "" : strQuoteID));
+							sqlCommand2.ExecuteNonQuery();
+						}
+						catch(Exception)
+						{
+						}
 						JSUtil.Alert(this," 更新数据库出错，请重新再试！" + e.Message);
 						sqlConnection1.Close();
 						return;
 					}
 			} //行for ( int i=0; i<dtInfo.Rows.Count; i++)
+			sqlCommand2.Transaction.Commit();
 			sqlConnection1.Close();
 		} 
 
