@@ -661,12 +661,13 @@ namespace brametra.SalesOrder.Print
 			else
 				PrintParameterDiscreteValue.Value = "" ;
               
-			// The same ParameterValues collection is reused for the range parameter further down,
-			// so it already holds the job title when the range value is added.
+			// A new ParameterValues collection is used for the range parameter further down,
+			// so it holds only the range value when that value is added.
 			PrintParameters.Add(PrintParameterDiscreteValue) ;
 			source.DataDefinition.ParameterFields["打印者"].ApplyCurrentValues(PrintParameters);
 
 			// 打印范围
+			PrintParameters = new CrystalDecisions.Shared.ParameterValues() ;
 			PrintParameterDiscreteValue = new CrystalDecisions.Shared.ParameterDiscreteValue() ;
 			int iDoType ;
 			iDoType = ddlPrint.SelectedIndex ;
@@ -748,8 +749,22 @@ namespace brametra.SalesOrder.Print
 				}
 			}
 
-			// Only the end year and month are validated. The start year and month are parsed later
-			// without checks, so non-numeric start values throw there.
+			// The end year and month are required. The start year and month may be empty, but a
+			// value that is entered must be a valid year or month.
+			if (txtYear1.Text != "" && ! IVUtil.InspectYear(txtYear1.Text.ToString().Trim()))
+			{
+				JSUtil.Alert(this, "年份输入错误！");
+				JAUtil.Select(this, "document.all.txtYear1") ;
+				return false ;
+			}
+
+			if (txtMonth1.Text != "" && ! IVUtil.InspectMonth(txtMonth1.Text.ToString().Trim()))
+			{
+				JSUtil.Alert(this, "月份输入错误！");
+				JAUtil.Select(this, "document.all.txtMonth1") ;
+				return false ;
+			}
+
 			if (txtYear2.Text.ToString().Trim() == "")
 			{
 				JSUtil.Alert(this, "结束年份不能为空！");
