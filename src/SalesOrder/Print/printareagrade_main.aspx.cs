@@ -522,6 +522,7 @@ namespace brametra.SalesOrder.Print
 					break;
 			}
 
+			pvs.Clear();
 			pvs.Add(dpvPrintRange);
 			source.DataDefinition.ParameterFields["PrintRange"].ApplyCurrentValues(pvs);
 
@@ -529,8 +530,10 @@ namespace brametra.SalesOrder.Print
 			ParameterDiscreteValue dpvAreaID2=new ParameterDiscreteValue();
 			dpvAreaID1.Value=txtAreaID1.Text;
 			dpvAreaID2.Value=txtAreaID2.Text;
+			pvs.Clear();
 			pvs.Add(dpvAreaID1);
 			source.DataDefinition.ParameterFields["@a_startid"].ApplyCurrentValues(pvs);
+			pvs.Clear();
 			pvs.Add(dpvAreaID2);
 			source.DataDefinition.ParameterFields["@a_endid"].ApplyCurrentValues(pvs);
 
@@ -542,8 +545,10 @@ namespace brametra.SalesOrder.Print
 				ParameterDiscreteValue dpvProductID2=new ParameterDiscreteValue();
 				dpvProductID1.Value=txtProductID1.Text;
 				dpvProductID2.Value=txtProductID2.Text;
+				pvs.Clear();
 				pvs.Add(dpvProductID1);
 				source.DataDefinition.ParameterFields["@a_startid_product"].ApplyCurrentValues(pvs);
+				pvs.Clear();
 				pvs.Add(dpvProductID2);
 				source.DataDefinition.ParameterFields["@a_endid_product"].ApplyCurrentValues(pvs);
 			}
@@ -553,8 +558,10 @@ namespace brametra.SalesOrder.Print
 				ParameterDiscreteValue dpvProductClass2=new ParameterDiscreteValue();
 				dpvProductClass1.Value=txtProductClass1.Text;
 				dpvProductClass2.Value=txtProductClass2.Text;
+				pvs.Clear();
 				pvs.Add(dpvProductClass1);
 				source.DataDefinition.ParameterFields["@a_startid_productclass"].ApplyCurrentValues(pvs);
+				pvs.Clear();
 				pvs.Add(dpvProductClass2);
 				source.DataDefinition.ParameterFields["@a_endid_productclass"].ApplyCurrentValues(pvs);
 			}
@@ -564,8 +571,10 @@ namespace brametra.SalesOrder.Print
 				ParameterDiscreteValue dpvSalesID2=new ParameterDiscreteValue();
 				dpvSalesID1.Value=txtSalesID1.Text;
 				dpvSalesID2.Value=txtSalesID2.Text;
+				pvs.Clear();
 				pvs.Add(dpvSalesID1);
 				source.DataDefinition.ParameterFields["@a_startid_sales"].ApplyCurrentValues(pvs);
+				pvs.Clear();
 				pvs.Add(dpvSalesID2);
 				source.DataDefinition.ParameterFields["@a_endid_sales"].ApplyCurrentValues(pvs);
 			}
@@ -586,10 +595,13 @@ namespace brametra.SalesOrder.Print
 			dpvEndYear.Value=int.Parse(txtYear2.Text);
 			pvs1.Add(dpvStartMonth);
 			source.DataDefinition.ParameterFields["@a_startmonth"].ApplyCurrentValues(pvs1);
+			pvs1.Clear();
 			pvs1.Add(dpvEndMonth);
 			source.DataDefinition.ParameterFields["@a_endmonth"].ApplyCurrentValues(pvs1);
+			pvs1.Clear();
 			pvs1.Add(dpvStartYear);
 			source.DataDefinition.ParameterFields["@a_startyear"].ApplyCurrentValues(pvs1);
+			pvs1.Clear();
 			pvs1.Add(dpvEndYear);
 			source.DataDefinition.ParameterFields["@a_endyear"].ApplyCurrentValues(pvs1);
 				
@@ -667,6 +679,20 @@ namespace brametra.SalesOrder.Print
 			{
 				JSUtil.Alert(this,"月份输入错误！");
 				JAUtil.Select(this,"document.all.txtMonth2");
+				return false;
+			}
+
+			if (txtYear1.Text != "" && !IVUtil.InspectYear(txtYear1.Text.ToString().Trim()))
+			{
+				JSUtil.Alert(this,"年份输入错误！");
+				JAUtil.Select(this,"document.all.txtYear1");
+				return false;
+			}
+
+			if (txtMonth1.Text != "" && !IVUtil.InspectMonth(txtMonth1.Text.ToString().Trim()))
+			{
+				JSUtil.Alert(this,"月份输入错误！");
+				JAUtil.Select(this,"document.all.txtMonth1");
 				return false;
 			}
 
