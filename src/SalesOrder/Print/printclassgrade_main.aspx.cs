@@ -184,8 +184,8 @@ namespace brametra.SalesOrder.Print
 			}
 
 			#endregion
-			// parameterValues is shared, so it still holds the Printer value here;
-			// ApplyCurrentValues is given that value together with the range caption.
+			// A fresh collection starts here, so ApplyCurrentValues is given only the range caption.
+			parameterValues = new ParameterValues(); 
 			parameterValues.Add(parameterDiscreteValue); 
 			source.DataDefinition.ParameterFields["PrintRange"].ApplyCurrentValues(parameterValues); 
 
@@ -195,11 +195,12 @@ namespace brametra.SalesOrder.Print
 			#region 产品类别//2、3
 			parameterDiscreteValue_Start.Value = this.txtProductClass1.Text;
 			parameterDiscreteValue_End.Value = this.txtProductClass2.Text;
-			// The collection keeps growing: @a_startid receives the earlier values plus its own,
-			// and @a_endid receives everything so far. Reusing it this way makes each parameter's
-			// values depend on the order of these calls.
+			// The collection is cleared before each Add, so each parameter receives only its own
+			// value.
+			parameterValues.Clear();
 			parameterValues.Add(parameterDiscreteValue_Start); 
 			source.DataDefinition.ParameterFields["@a_startid"].ApplyCurrentValues(parameterValues); 
+			parameterValues.Clear();
 			parameterValues.Add(parameterDiscreteValue_End); 
 			source.DataDefinition.ParameterFields["@a_endid"].ApplyCurrentValues(parameterValues); 
 			#endregion
@@ -211,8 +212,10 @@ namespace brametra.SalesOrder.Print
 				parameterDiscreteValue_End = new ParameterDiscreteValue(); 
 				parameterDiscreteValue_Start.Value = this.txtDepartmentID1.Text;
 				parameterDiscreteValue_End.Value = this.txtDepartmentID2.Text;
+				parameterValues.Clear();
 				parameterValues.Add(parameterDiscreteValue_Start); 
 				source.DataDefinition.ParameterFields["@a_startid_dep"].ApplyCurrentValues(parameterValues); 
+				parameterValues.Clear();
 				parameterValues.Add(parameterDiscreteValue_End); 
 				source.DataDefinition.ParameterFields["@a_endid_dep"].ApplyCurrentValues(parameterValues); 
 			}
@@ -220,7 +223,7 @@ namespace brametra.SalesOrder.Print
 
 			#region 月份,年份//6、7、8、9
 			// A fresh collection starts here, so the date parameters do not carry the category or
-			// department values. Inside this block the values still accumulate in call order.
+			// department values; it is cleared again before each date value.
 			parameterValues = new ParameterValues(); 
 			ParameterDiscreteValue parameterDiscreteValue_month_Start = new ParameterDiscreteValue(); 
 			ParameterDiscreteValue parameterDiscreteValue_month_End = new ParameterDiscreteValue(); 
@@ -236,10 +239,13 @@ namespace brametra.SalesOrder.Print
 			parameterDiscreteValue_year_End.Value = int.Parse(this.txtYear2.Text);		
 			parameterValues.Add(parameterDiscreteValue_month_Start); 
 			source.DataDefinition.ParameterFields["@a_startmonth"].ApplyCurrentValues(parameterValues); 
+			parameterValues.Clear();
 			parameterValues.Add(parameterDiscreteValue_month_End); 
 			source.DataDefinition.ParameterFields["@a_endmonth"].ApplyCurrentValues(parameterValues); 
+			parameterValues.Clear();
 			parameterValues.Add(parameterDiscreteValue_year_Start); 
 			source.DataDefinition.ParameterFields["@a_startyear"].ApplyCurrentValues(parameterValues); 
+			parameterValues.Clear();
 			parameterValues.Add(parameterDiscreteValue_year_End); 
 			source.DataDefinition.ParameterFields["@a_endyear"].ApplyCurrentValues(parameterValues);
 			#endregion
@@ -381,6 +387,18 @@ namespace brametra.SalesOrder.Print
 			}
 			#endregion 
 			#region 时间
+			if (txtYear1.Text != "" && !IVUtil.InspectYear(txtYear1.Text.ToString().Trim()))
+			{
+				JSUtil.Alert(this,"年份输入错误！");
+				JAUtil.Select(this,"document.all.txtYear1");
+				return false;
+			}
+			if (txtMonth1.Text != "" && !IVUtil.InspectMonth(txtMonth1.Text.ToString().Trim()))
+			{
+				JSUtil.Alert(this,"月份输入错误！");
+				JAUtil.Select(this,"document.all.txtMonth1");
+				return false;
+			}
 			if (txtYear2.Text.ToString().Trim() =="")
 			{
 				JSUtil.Alert(this,"结束年份不能为空！");
