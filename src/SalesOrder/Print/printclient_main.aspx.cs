@@ -412,6 +412,7 @@ namespace brametra.SalesOrder.Print
 						"[币别： "+(this.txtCurrency.Text==""?"ALL":this.txtCurrency.Text)+"]";
 					break;
 			}
+			paras=new ParameterValues();
 			paras.Add(paraV);
 			source.DataDefinition.ParameterFields["打印范围"].ApplyCurrentValues(paras);
 			return source;
@@ -472,6 +473,20 @@ namespace brametra.SalesOrder.Print
 			{
 				JSUtil.Alert(this,"月份输入错误！");	
 				JAUtil.Select(this,"document.all.txtMonth2");
+				return false;
+			}
+			this.txtYear1.Text=this.txtYear1.Text.Trim();
+			if (this.txtYear1.Text!="" && !IVUtil.InspectYear(this.txtYear1.Text))
+			{
+				JSUtil.Alert(this,"年份输入错误！");	
+				JAUtil.Select(this,"document.all.txtYear1");
+				return false;
+			}
+			this.txtMonth1.Text=this.txtMonth1.Text.Trim();
+			if (this.txtMonth1.Text!="" && !IVUtil.InspectMonth(this.txtMonth1.Text))
+			{
+				JSUtil.Alert(this,"月份输入错误！");	
+				JAUtil.Select(this,"document.all.txtMonth1");
 				return false;
 			}
 			return true;
