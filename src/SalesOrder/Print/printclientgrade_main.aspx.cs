@@ -376,8 +376,8 @@ namespace brametra.SalesOrder.Print
 		private ReportDocument SetParameters(ReportDocument source)
 		{
 			
-			// MyParameterValues keeps growing and is reused for every field. ApplyCurrentValues
-			// receives all values added so far, so the order of the Add calls must not change.
+			// MyParameterValues is renewed before each field, so ApplyCurrentValues receives only
+			// that field's value.
 			ParameterValues MyParameterValues = new ParameterValues();
 			ParameterDiscreteValue MyParameterDiscreteValue = new ParameterDiscreteValue();
 			// The user's job title is looked up for the Printer field. Single quotes in the user
@@ -398,6 +398,7 @@ namespace brametra.SalesOrder.Print
 			source.DataDefinition.ParameterFields["Printer"].ApplyCurrentValues(MyParameterValues);
 			ParameterDiscreteValue MyParameterDiscreteValue3 = new ParameterDiscreteValue();
 			MyParameterDiscreteValue3.Value=txtCurrency.Text;
+			MyParameterValues = new ParameterValues();
 			MyParameterValues.Add(MyParameterDiscreteValue3);
 			source.DataDefinition.ParameterFields["@a_currency"].ApplyCurrentValues(MyParameterValues);
 
@@ -422,6 +423,7 @@ namespace brametra.SalesOrder.Print
 						"]["+"年/月： "+txtYear1.Text+"/"+txtMonth1.Text+"--"+txtYear2.Text+"/"+txtMonth2.Text+"]";
 					break;
 			}
+			MyParameterValues = new ParameterValues();
 			MyParameterValues.Add(MyParameterDiscreteValue);
 			source.DataDefinition.ParameterFields["PrintRange"].ApplyCurrentValues(MyParameterValues);
 			
@@ -429,8 +431,10 @@ namespace brametra.SalesOrder.Print
 			ParameterDiscreteValue MyParameterDiscreteValue2 = new ParameterDiscreteValue();
 			MyParameterDiscreteValue1.Value=txtClientID1.Text;
 			MyParameterDiscreteValue2.Value=txtClientID2.Text;
+			MyParameterValues = new ParameterValues();
 			MyParameterValues.Add(MyParameterDiscreteValue1);
 			source.DataDefinition.ParameterFields["@a_startid"].ApplyCurrentValues(MyParameterValues);
+			MyParameterValues = new ParameterValues();
 			MyParameterValues.Add(MyParameterDiscreteValue2);
 			source.DataDefinition.ParameterFields["@a_endid"].ApplyCurrentValues(MyParameterValues);
 			if(ddlPrint.SelectedIndex==1)
@@ -439,8 +443,10 @@ namespace brametra.SalesOrder.Print
 				ParameterDiscreteValue MyParameterDiscreteValue_2 = new ParameterDiscreteValue();
 				MyParameterDiscreteValue_1.Value=txtProductID1.Text;
 				MyParameterDiscreteValue_2.Value=txtProductID2.Text;
+				MyParameterValues = new ParameterValues();
 				MyParameterValues.Add(MyParameterDiscreteValue_1);
 				source.DataDefinition.ParameterFields["@a_startid_product"].ApplyCurrentValues(MyParameterValues);
+				MyParameterValues = new ParameterValues();
 				MyParameterValues.Add(MyParameterDiscreteValue_2);
 				source.DataDefinition.ParameterFields["@a_endid_product"].ApplyCurrentValues(MyParameterValues);
 			}
@@ -450,8 +456,10 @@ namespace brametra.SalesOrder.Print
 				ParameterDiscreteValue MyParameterDiscreteValue_4 = new ParameterDiscreteValue();
 				MyParameterDiscreteValue_3.Value=txtProductClass1.Text;
 				MyParameterDiscreteValue_4.Value=txtProductClass2.Text;
+				MyParameterValues = new ParameterValues();
 				MyParameterValues.Add(MyParameterDiscreteValue_3);
 				source.DataDefinition.ParameterFields["@a_startid_productclass"].ApplyCurrentValues(MyParameterValues);
+				MyParameterValues = new ParameterValues();
 				MyParameterValues.Add(MyParameterDiscreteValue_4);
 				source.DataDefinition.ParameterFields["@a_endid_productclass"].ApplyCurrentValues(MyParameterValues);
 			}
@@ -469,10 +477,13 @@ namespace brametra.SalesOrder.Print
 			MyParameterDiscreteValue_8.Value=int.Parse(txtYear2.Text);
 			MyParameterValues1.Add(MyParameterDiscreteValue_5);
 			source.DataDefinition.ParameterFields["@a_startmonth"].ApplyCurrentValues(MyParameterValues1);
+			MyParameterValues1 = new ParameterValues();
 			MyParameterValues1.Add(MyParameterDiscreteValue_6);
 			source.DataDefinition.ParameterFields["@a_endmonth"].ApplyCurrentValues(MyParameterValues1);
+			MyParameterValues1 = new ParameterValues();
 			MyParameterValues1.Add(MyParameterDiscreteValue_7);
 			source.DataDefinition.ParameterFields["@a_startyear"].ApplyCurrentValues(MyParameterValues1);
+			MyParameterValues1 = new ParameterValues();
 			MyParameterValues1.Add(MyParameterDiscreteValue_8);
 			source.DataDefinition.ParameterFields["@a_endyear"].ApplyCurrentValues(MyParameterValues1); 
 			return source;
