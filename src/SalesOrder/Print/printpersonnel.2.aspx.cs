@@ -316,6 +316,7 @@ namespace brametra.SalesOrder.Print
 			source.DataDefinition.ParameterFields["打印者"].ApplyCurrentValues(theParameters);
 			// 设置打印范围
 			theDiscreteValues=new ParameterDiscreteValue();
+			theParameters = new ParameterValues();
 			int li_Type = ddlPrint .SelectedIndex;
 			switch(li_Type)
 			{
@@ -385,6 +386,18 @@ namespace brametra.SalesOrder.Print
 			{
 				JSUtil.Alert(this,"月份输入错误！");
 				JAUtil .Select(this,"document.all.txtMonth2");
+				return false;
+			}
+			if(this.txtYear1.Text != "" && IVUtil .InspectYear(this.txtYear1.Text.ToString().Trim())==false)
+			{
+				JSUtil.Alert(this,"年份输入错误！");
+				JAUtil .Select(this,"document.all.txtYear1");
+				return false;
+			}
+			if(this.txtMonth1.Text != "" && IVUtil .InspectMonth(this.txtMonth1.Text.ToString().Trim())==false)
+			{
+				JSUtil.Alert(this,"月份输入错误！");
+				JAUtil .Select(this,"document.all.txtMonth1");
 				return false;
 			}
 			return true;
