@@ -426,6 +426,7 @@ namespace brametra.SalesOrder.Print
 			source.DataDefinition.ParameterFields["Printer"].ApplyCurrentValues(paraValues); 
 
 			//打印范围
+			paraValues.Clear();
 			paraDiscreteValue = new CrystalDecisions.Shared.ParameterDiscreteValue();
 
 			// The caption uses the raw text. Blank start fields show as blank, not as 1 or 1900.
@@ -494,6 +495,7 @@ namespace brametra.SalesOrder.Print
 			
 			paraValues.Add(paraDiscreteValue);   
 			source.DataDefinition.ParameterFields["PrintRange"].ApplyCurrentValues(paraValues);
+			paraValues.Clear();
 
 			
 			
@@ -502,11 +504,13 @@ namespace brametra.SalesOrder.Print
 			paraDiscreteValue.Value = this.txtSalesID1.Text;
 			paraValues.Add(paraDiscreteValue);
 			source.DataDefinition.ParameterFields["@a_startid"].ApplyCurrentValues(paraValues);
+			paraValues.Clear();
 
 			paraDiscreteValue = new CrystalDecisions.Shared.ParameterDiscreteValue();
 			paraDiscreteValue.Value = this.txtSalesID2.Text;
 			paraValues.Add(paraDiscreteValue);
 			source.DataDefinition.ParameterFields["@a_endid"].ApplyCurrentValues(paraValues);
+			paraValues.Clear();
 
 			// Only the chosen report type gets its product or category parameters.
 			if(this.ddlPrint.SelectedIndex == 1)
@@ -515,6 +519,7 @@ namespace brametra.SalesOrder.Print
 				paraDiscreteValue.Value = this.txtProductID1.Text;
 				paraValues.Add(paraDiscreteValue);
 				source.DataDefinition.ParameterFields["@a_startid_product"].ApplyCurrentValues(paraValues);
+				paraValues.Clear();
 
 				paraDiscreteValue = new CrystalDecisions.Shared.ParameterDiscreteValue();
 				paraDiscreteValue.Value = this.txtProductID2.Text;
@@ -528,6 +533,7 @@ namespace brametra.SalesOrder.Print
 				paraDiscreteValue.Value = this.txtProductClass1.Text;
 				paraValues.Add(paraDiscreteValue);
 				source.DataDefinition.ParameterFields["@a_startid_productclass"].ApplyCurrentValues(paraValues);
+				paraValues.Clear();
 
 				paraDiscreteValue = new CrystalDecisions.Shared.ParameterDiscreteValue();
 				paraDiscreteValue.Value = this.txtProductClass2.Text;
@@ -548,10 +554,13 @@ namespace brametra.SalesOrder.Print
 			sv4.Value = int.Parse(this.txtYear2.Text);
 			paraValues.Add(sv1);
 			source.DataDefinition.ParameterFields["@a_startmonth"].ApplyCurrentValues(paraValues);
+			paraValues.Clear();
 			paraValues.Add(sv2);
 			source.DataDefinition.ParameterFields["@a_endmonth"].ApplyCurrentValues(paraValues);
+			paraValues.Clear();
 			paraValues.Add(sv3);
 			source.DataDefinition.ParameterFields["@a_startyear"].ApplyCurrentValues(paraValues);
+			paraValues.Clear();
 			paraValues.Add(sv4);
 			source.DataDefinition.ParameterFields["@a_endyear"].ApplyCurrentValues(paraValues);
 			return source;
@@ -616,6 +625,18 @@ namespace brametra.SalesOrder.Print
 			{
 				JSUtil.Alert(this , "月份输入错误！");
 				JAUtil.Select(this,"document.all.txtMonth2");
+				return false;
+			}
+			if (this.txtYear1.Text != "" && !IVUtil.InspectYear(this.txtYear1.Text.ToString().Trim()))
+			{
+				JSUtil.Alert(this , "年份输入错误！");
+				JAUtil.Select(this,"document.all.txtYear1");
+				return false;
+			}
+			if (this.txtMonth1.Text != "" && !IVUtil.InspectMonth(this.txtMonth1.Text.ToString().Trim()))
+			{
+				JSUtil.Alert(this , "月份输入错误！");
+				JAUtil.Select(this,"document.all.txtMonth1");
 				return false;
 			}
 			return true;
