@@ -202,20 +202,23 @@ namespace brametra.SalesOrder.Print
 				default:
 					break;
 			}
-			// discreteValues is reused and only ever grows, so each parameter is given the whole
-			// list built so far, not just its own value.
+			// discreteValues is created afresh for each parameter, so each parameter is given
+			// only its own value.
+			discreteValues = new ParameterValues();
 			discreteValues.Add(discreteValue1);
 			source.DataDefinition.ParameterFields["PrintRange"].ApplyCurrentValues(discreteValues);
 
 			//设置开始产品编号
 			ParameterDiscreteValue discreteValue2 = new ParameterDiscreteValue();
 			discreteValue2.Value = txtProductID1.Text;
+			discreteValues = new ParameterValues();
 			discreteValues.Add(discreteValue2);
 			source.DataDefinition.ParameterFields["@a_startid"].ApplyCurrentValues(discreteValues);
 
 			//设置结束产品编号
 			ParameterDiscreteValue discreteValue3 = new ParameterDiscreteValue();
 			discreteValue3.Value = txtProductID2.Text;
+			discreteValues = new ParameterValues();
 			discreteValues.Add(discreteValue3);
 			source.DataDefinition.ParameterFields["@a_endid"].ApplyCurrentValues(discreteValues);
 
@@ -226,12 +229,14 @@ namespace brametra.SalesOrder.Print
 				//设置开始部门编号
 				ParameterDiscreteValue discreteValue4 = new ParameterDiscreteValue();
 				discreteValue4.Value = txtDepartmentID1.Text;
+				discreteValues = new ParameterValues();
 				discreteValues.Add(discreteValue4);
 				source.DataDefinition.ParameterFields["@a_startid_dep"].ApplyCurrentValues(discreteValues);
 
 				//设置结束部门编号
 				ParameterDiscreteValue discreteValue5 = new ParameterDiscreteValue();
 				discreteValue5.Value = txtDepartmentID2.Text;
+				discreteValues = new ParameterValues();
 				discreteValues.Add(discreteValue5);
 				source.DataDefinition.ParameterFields["@a_endid_dep"].ApplyCurrentValues(discreteValues);
 			}
@@ -244,24 +249,25 @@ namespace brametra.SalesOrder.Print
 			ParameterDiscreteValue discreteValue13 = new ParameterDiscreteValue();
 			// A blank start month becomes 1 and a blank start year 1900, the same defaults
 			// HaveProductData and HaveBranchData send, so the report covers the same rows the
-			// check found. int.Parse throws on non-numeric start values, which InspectData does
-			// not check.
+			// check found. InspectData has already checked any non-blank start values.
 			discreteValue10.Value = txtMonth1.Text==""?1:int.Parse(txtMonth1.Text);
 			discreteValue11.Value = int.Parse(txtMonth2.Text);
 			discreteValue12.Value = txtYear1.Text==""?1900:int.Parse(txtYear1.Text);
 			discreteValue13.Value = int.Parse(txtYear2.Text);
 
-			// discreteValues1 also grows with each Add: @a_startmonth gets one value, @a_endmonth
-			// two, and @a_endyear all four.
+			// discreteValues1 is created afresh for each parameter, so each gets only its own value.
 			discreteValues1.Add(discreteValue10);
 			source.DataDefinition.ParameterFields["@a_startmonth"].ApplyCurrentValues(discreteValues1);
 
+			discreteValues1 = new ParameterValues();
 			discreteValues1.Add(discreteValue11);
 			source.DataDefinition.ParameterFields["@a_endmonth"].ApplyCurrentValues(discreteValues1);
 
+			discreteValues1 = new ParameterValues();
 			discreteValues1.Add(discreteValue12);
 			source.DataDefinition.ParameterFields["@a_startyear"].ApplyCurrentValues(discreteValues1);
 
+			discreteValues1 = new ParameterValues();
 			discreteValues1.Add(discreteValue13);
 			source.DataDefinition.ParameterFields["@a_endyear"].ApplyCurrentValues(discreteValues1);
 
@@ -494,6 +500,19 @@ namespace brametra.SalesOrder.Print
 			{
 				JSUtil.Alert(this,"月份输入错误！");
 				JAUtil.Select(this,"document.all.txtMonth2");
+				return false;
+			}
+			//校核开始年月输入格式
+			if(txtYear1.Text != "" && (txtYear1.Text.Trim()=="" || !IVUtil.InspectYear(txtYear1.Text.Trim())))
+			{
+				JSUtil.Alert(this,"年份输入错误！");
+				JAUtil.Select(this,"document.all.txtYear1");
+				return false;
+			}
+			if(txtMonth1.Text != "" && (txtMonth1.Text.Trim()=="" || !IVUtil.InspectMonth(txtMonth1.Text.Trim())))
+			{
+				JSUtil.Alert(this,"月份输入错误！");
+				JAUtil.Select(this,"document.all.txtMonth1");
 				return false;
 			}
 			return true;//输入数据正确
