@@ -20,8 +20,8 @@ namespace brametra.SalesOrder.Result
 	public class clientproductgrade_left : System.Web.UI.Page
 	{
 		/// <summary>
-		/// Each page request gets its own connection; only Delete opens it, and on a failed delete
-		/// it is left open.
+		/// Each page request gets its own connection; only Delete opens it, and it closes it again
+		/// whether or not the delete succeeds.
 		/// </summary>
 		SqlConnection sqlConnection1 = new SqlConnection(System.Configuration.ConfigurationSettings.AppSettings["BrametraSqlConnectionString"]);
 		
@@ -124,6 +124,7 @@ namespace brametra.SalesOrder.Result
 			{
 				// On failure the user sees the error text and the grid is not reloaded.
 				JSUtil.Alert(this,"删除记录出错，请重试！" + er.Message );
+				sqlConnection1.Close(); //关闭连结
 				return false;
 			}
 			sqlConnection1.Close(); //关闭连结
