@@ -50,6 +50,12 @@ namespace brametra.SalesOrder.Result
         /// <param name="e"></param>
         private void Page_Load(object sender, System.EventArgs e)
         {
+            if (Session["uid"] == null || Session["uid"].ToString() == "")
+            {
+                Response.Redirect(Request.ApplicationPath + "/PleaseLogin.aspx");
+                Response.End();
+                return;
+            }
             if (!IsPostBack)
             {
                 ShowAll();
