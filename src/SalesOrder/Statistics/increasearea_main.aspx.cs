@@ -502,8 +502,8 @@ namespace brametra.SalesOrder.Statistics
 			//设置常用打印参数			
 			CrystalDecisions.Shared.ParameterValues myParameterValues=new CrystalDecisions.Shared.ParameterValues();
 			// Fills the report's parameter fields from the form and returns the same document.
-			// myParameterValues is shared, and each value is added to it before
-			// ApplyCurrentValues, so every field receives the whole collection built up so far.
+			// myParameterValues is renewed after each ApplyCurrentValues, so every field
+			// receives only its own value.
 			CrystalDecisions.Shared.ParameterDiscreteValue aParameterDiscreteValue=new CrystalDecisions.Shared.ParameterDiscreteValue();
 
 			//打印者
@@ -522,6 +522,7 @@ namespace brametra.SalesOrder.Statistics
 			}
 			myParameterValues.Add(aParameterDiscreteValue);
 			source.DataDefinition.ParameterFields["打印者"].ApplyCurrentValues(myParameterValues);
+			myParameterValues=new CrystalDecisions.Shared.ParameterValues();
 
 			//年度
 			CrystalDecisions.Shared.ParameterDiscreteValue parameterDiscreteValuex=new CrystalDecisions.Shared.ParameterDiscreteValue();
@@ -533,6 +534,7 @@ namespace brametra.SalesOrder.Statistics
 				);
 			myParameterValues.Add(parameterDiscreteValuex);						
 			source.DataDefinition.ParameterFields["Year"].ApplyCurrentValues(myParameterValues);
+			myParameterValues=new CrystalDecisions.Shared.ParameterValues();
 
 			//打印范围
 			aParameterDiscreteValue=new CrystalDecisions.Shared.ParameterDiscreteValue();
@@ -563,6 +565,7 @@ namespace brametra.SalesOrder.Statistics
 			}
 			myParameterValues.Add(aParameterDiscreteValue);
 			source.DataDefinition.ParameterFields["打印范围"].ApplyCurrentValues(myParameterValues);
+			myParameterValues=new CrystalDecisions.Shared.ParameterValues();
 
 			//参数
 			CrystalDecisions.Shared.ParameterDiscreteValue parameterDiscreteValue1=new CrystalDecisions.Shared.ParameterDiscreteValue();
@@ -571,8 +574,10 @@ namespace brametra.SalesOrder.Statistics
 			parameterDiscreteValue2.Value=this.txtAreaID2.Text;
             myParameterValues.Add(parameterDiscreteValue1);
 			source.DataDefinition.ParameterFields["@a_startid"].ApplyCurrentValues(myParameterValues);
+			myParameterValues=new CrystalDecisions.Shared.ParameterValues();
 			myParameterValues.Add(parameterDiscreteValue2);            
 			source.DataDefinition.ParameterFields["@a_endid"].ApplyCurrentValues(myParameterValues);
+			myParameterValues=new CrystalDecisions.Shared.ParameterValues();
 
 			// Only the fields for the chosen breakdown are set. The other range parameters are not
 			// touched, because each report file contains only its own fields.
@@ -584,6 +589,7 @@ namespace brametra.SalesOrder.Statistics
 				aParameterDiscreteValue2.Value=this.txtProductID2.Text;
 				myParameterValues.Add(aParameterDiscreteValue1);
 				source.DataDefinition.ParameterFields["@a_startid_product"].ApplyCurrentValues(myParameterValues);
+				myParameterValues=new CrystalDecisions.Shared.ParameterValues();
 				myParameterValues.Add(aParameterDiscreteValue2);            
 				source.DataDefinition.ParameterFields["@a_endid_product"].ApplyCurrentValues(myParameterValues);
 			}
@@ -597,6 +603,7 @@ namespace brametra.SalesOrder.Statistics
 					aParameterDiscreteValue2.Value=this.txtProductClass2.Text;
 					myParameterValues.Add(aParameterDiscreteValue1);
 					source.DataDefinition.ParameterFields["@a_startid_productclass"].ApplyCurrentValues(myParameterValues);
+					myParameterValues=new CrystalDecisions.Shared.ParameterValues();
 					myParameterValues.Add(aParameterDiscreteValue2);            
 					source.DataDefinition.ParameterFields["@a_endid_productclass"].ApplyCurrentValues(myParameterValues);
 				}
@@ -610,6 +617,7 @@ namespace brametra.SalesOrder.Statistics
 						aParameterDiscreteValue2.Value=this.txtSalesID2.Text;
 						myParameterValues.Add(aParameterDiscreteValue1);
 						source.DataDefinition.ParameterFields["@a_startid_sales"].ApplyCurrentValues(myParameterValues);
+						myParameterValues=new CrystalDecisions.Shared.ParameterValues();
 						myParameterValues.Add(aParameterDiscreteValue2);            
 						source.DataDefinition.ParameterFields["@a_endid_sales"].ApplyCurrentValues(myParameterValues);
 					}
@@ -629,8 +637,10 @@ namespace brametra.SalesOrder.Statistics
 			
 			thisParameterValues.Add(aParameterDiscreteValue01);
 			source.DataDefinition.ParameterFields["@a_startmonth"].ApplyCurrentValues(thisParameterValues);
+			thisParameterValues=new CrystalDecisions.Shared.ParameterValues();
 			thisParameterValues.Add(aParameterDiscreteValue02);            
 			source.DataDefinition.ParameterFields["@a_endmonth"].ApplyCurrentValues(thisParameterValues);
+			thisParameterValues=new CrystalDecisions.Shared.ParameterValues();
 			thisParameterValues.Add(aParameterDiscreteValue03);            
 			source.DataDefinition.ParameterFields["@a_year"].ApplyCurrentValues(thisParameterValues);
 			
@@ -689,8 +699,8 @@ namespace brametra.SalesOrder.Statistics
 					}
 				}
 			}
-			// The end month must be filled in and must pass IVUtil.InspectMonth. The start month
-			// is not checked here.
+			// The end month must be filled in and must pass IVUtil.InspectMonth. A given start
+			// month must pass it too, and a given year IVUtil.InspectYear.
 			if(txtMonth2.Text.ToString().Trim()=="")
 			{
 				JSUtil.Alert(this,"结束月份不能为空！");
@@ -701,6 +711,18 @@ namespace brametra.SalesOrder.Statistics
 			{
 				JSUtil.Alert(this,"月份输入错误！");
 				JAUtil.Select(this,"document.all.txtMonth2");
+				return false;
+			}
+			if(txtMonth1.Text!="" && !IVUtil.InspectMonth(txtMonth1.Text.ToString().Trim()))
+			{
+				JSUtil.Alert(this,"月份输入错误！");
+				JAUtil.Select(this,"document.all.txtMonth1");
+				return false;
+			}
+			if(txtYear1.Text!="" && !IVUtil.InspectYear(txtYear1.Text.ToString().Trim()))
+			{
+				JSUtil.Alert(this,"年度输入错误！");
+				JAUtil.Select(this,"document.all.txtYear1");
 				return false;
 			}						
 
