@@ -61,6 +61,11 @@ namespace CrystalDecisions.Shared
 			return list.Add(value);
 		}
 
+		public void Clear()
+		{
+			list.Clear();
+		}
+
 		public IEnumerator GetEnumerator()
 		{
 			return list.GetEnumerator();
