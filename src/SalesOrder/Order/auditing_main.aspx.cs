@@ -130,7 +130,7 @@ namespace brametra.SalesOrder.Order
 				return;
 
 			DataTable tblResult = new DataTable();
-			tblResult = (DataTable)this.ViewState["tblShowBom"];
+			tblResult = ((DataTable)this.ViewState["tblShowBom"]).Copy();
 
 			string strFilter = null;
 
