@@ -111,9 +111,9 @@ namespace brametra.SalesOrder.Order
 			if(ViewState["tblShowBom"]==null)
 				return;
 
-			// Rows are removed from the ViewState table itself, so repeated searches keep
-			// narrowing the same set until ShowAll reloads it.
-			DataTable tblShowBom = (DataTable)ViewState["tblShowBom"];
+			// Rows are removed from a copy, so the ViewState table keeps every row for later
+			// searches and filters.
+			DataTable tblShowBom = ((DataTable)ViewState["tblShowBom"]).Copy();
 			String strEvent = null;
 			bool bFind = false;
 			int i,j;
