@@ -144,7 +144,7 @@ namespace brametra.SalesOrder.Order
 			if(this.ViewState["tblShowBom"]==null) 
 				return;
 
-			DataTable tblShowBom = (DataTable)this.ViewState["tblShowBom"];
+			DataTable tblShowBom = ((DataTable)this.ViewState["tblShowBom"]).Copy();
 
 			string strSearch=null;
 			bool bFind=false;
