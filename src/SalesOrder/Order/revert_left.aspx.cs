@@ -119,7 +119,7 @@ namespace brametra.SalesOrder.Order
 				return;
 			}
 
-			DataTable dt=(DataTable)this.ViewState["tblShowBom"];
+			DataTable dt=((DataTable)this.ViewState["tblShowBom"]).Copy();
 
 			string strSearchKey=null;
 			bool bMatch=false;
