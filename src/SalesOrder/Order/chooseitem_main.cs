@@ -97,6 +97,8 @@ namespace brametra.SalesOrder.Order
 					re=re+","+sq[0].ToString();
 				}
 			}
+			sq.Close();
+			sqlConnection2.Close();
 			return re;//两个选项共选返回共选的
 		}
 
@@ -111,6 +113,8 @@ namespace brametra.SalesOrder.Order
 			cmd.Parameters.Add(new SqlParameter("@Item",strItem));
 			SqlDataReader sq=cmd.ExecuteReader();
 			if(sq.Read()){re=sq[0].ToString();}
+			sq.Close();
+			sqlConnection1.Close();
 			return re;
 		}
 		private void ShowAll()
