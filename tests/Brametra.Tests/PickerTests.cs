@@ -214,4 +214,68 @@ public class PickerTests
 		Assert.Equal("[基础信息_总账分类].说明 IS NULL", where);
 		Assert.Equal(1, fx.Scalar<int>("SELECT COUNT(*) FROM 基础信息_总账分类 WHERE 总帐分类 = @c AND " + where, ("@c", code)));
 	}
+
+	/// <summary>销售订单审核: 搜索 finds one order, then 筛选 (its dialog lists the orders' columns) picks another by
+	/// number: the filter runs over every listed order, not only over the ones the search found.</summary>
+	[Fact]
+	public void The_order_approval_list_filters_all_orders_after_a_search()
+	{
+		string c = Key("K"), o1 = Key("SA"), o2 = Key("SA");
+		fx.Execute("INSERT INTO 基础信息_客户档案 (客户编号, 客户名称, 客户简称) VALUES (@c, N'审核客户', N'审')", ("@c", c));
+		foreach (var o in new[] { o1, o2 })
+			fx.Execute("INSERT INTO 销售订单_订单主表 (销售订单号, 状态, 客户编号, 单据日期) VALUES (@o, 'NA', @c, '2031-3-1')", ("@o", o), ("@c", c));
+		var j = Jobs.Open(fx.Login(), "销售订单", "SalesOrder/Order/auditing.aspx");
+		Assert.True(Jobs.RowIndex(j.Main, "销售订单号", o2) >= 0, j.Main.Text);
+
+		var sf = Jobs.OpenDialog(j.Top, "btnSearch", "../../BaseInfo/SaleInfo/salefee_search_dialog.aspx").Form();
+		sf["txtSearch"] = o1;
+		Assert.True(Jobs.Returned(sf.Toolbar("Toolbar1", "btnOK")));
+		j.Top = j.Top.Form().Submit();
+		j.Main = j.Main.Form().Submit();
+		Assert.True(Jobs.RowIndex(j.Main, "销售订单号", o1) >= 0 && Jobs.RowIndex(j.Main, "销售订单号", o2) < 0, j.Main.Text);
+
+		j.Top.Form().Toolbar("Toolbar1", "btnFilter");   // the grid hands its table to the top frame, which opens the dialog
+		j.Main = j.Main.Form().Submit();
+		j.Top = j.Top.Form().Submit();
+		Assert.True(j.Top.HasScript("auditing_filter_dialog.aspx"), string.Join("\n", j.Top.Scripts));
+		var f = j.Top.Get("auditing_filter_dialog.aspx").Frame("frame_main").Form();
+		f.Select("ddlField", "销售订单号");
+		f["txtFilterValue"] = o2;
+		f = f.Toolbar("Toolbar1", "btnAdd").Form();
+		Assert.Contains("销售订单号='" + o2 + "'", f["txtFilterClause"]);
+		Assert.True(Jobs.Returned(f.Toolbar("Toolbar1", "btnOK")));
+		j.Top = j.Top.Form().Submit();
+		j.Main = j.Main.Form().Submit();
+		Assert.True(Jobs.RowIndex(j.Main, "销售订单号", o2) >= 0 && Jobs.RowIndex(j.Main, "销售订单号", o1) < 0, j.Main.Text);
+	}
+
+	/// <summary>销售订单录入's address picker, opened by a double-click on 发票地址 once the customer is typed in:
+	/// 搜索 narrows the customer's addresses, 全部 lists them all again.</summary>
+	[Fact]
+	public void The_order_address_picker_lists_every_address_again_after_a_search()
+	{
+		string c = Key("K");
+		fx.Execute("INSERT INTO 基础信息_客户档案 (客户编号, 客户名称, 客户简称) VALUES (@c, N'地址客户', N'址')", ("@c", c));
+		fx.Execute("INSERT INTO 基础信息_客户地址 (地址编号, 客户编号, 地址) VALUES ('A1', @c, N'上海'), ('A2', @c, N'北京')", ("@c", c));
+		var b = fx.Login();
+		var j = Jobs.Open(b, "销售订单", "SalesOrder/Order/create.aspx");
+		j.Top.Form().Toolbar("Toolbar1", "btnAdd");
+		var f = j.Main.Form().Submit().Form();
+		f["txtClientID"] = c;
+		f["Dbl_InvoiceAddress"] = "true";
+		var opened = f.Submit();
+		Assert.True(opened.HasScript("clientaddress_choose.aspx"), string.Join("\n", opened.Scripts));
+		var p = OpenChooser(b, "SalesOrder/Order/clientaddress_choose.aspx");
+		Assert.True(Jobs.RowIndex(p.Main, "地址", "北京") >= 0, p.Main.Text);
+
+		var sf = Jobs.OpenDialog(p.Top, "btnSearch", "../../BaseInfo/SaleInfo/salefee_search_dialog.aspx").Form();
+		sf["txtSearch"] = "上海";
+		Assert.True(Jobs.Returned(sf.Toolbar("Toolbar1", "btnOK")));
+		p.Top = p.Top.Form().Submit();
+		p.Main = p.Main.Form().Submit();
+		Assert.True(Jobs.RowIndex(p.Main, "地址", "上海") >= 0 && Jobs.RowIndex(p.Main, "地址", "北京") < 0, p.Main.Text);
+		p.Top = p.Top.Form().Toolbar("Toolbar1", "btnSearch");   // 全部
+		p.Main = p.Main.Form().Submit();
+		Assert.True(Jobs.RowIndex(p.Main, "地址", "上海") >= 0 && Jobs.RowIndex(p.Main, "地址", "北京") >= 0, p.Main.Text);
+	}
 }
