@@ -54,14 +54,17 @@ namespace brametra.SalesOrder.Order
 
 			mycommand.CommandText=mycommand.CommandText + " FROM   销售订单_订单子表   A   INNER JOIN    基础信息_客户档案 B ON A.客户编号 = B.客户编号 INNER JOIN  物料档案_基本档案 C ON A.物料编号 = C.物料编号   ";
 			// Without a stored term the whole join is returned, with no where clause and no
-			// ordering.
+			// ordering. The query's term is kept in ViewState, so 全部 after a search or filter
+			// lists the queried lines again.
 			if(Session["strQueryTerm"] != null)
-			{  
-				mycommand.CommandText = mycommand.CommandText + " where "+Session["strQueryTerm"].ToString().Trim();
-				mycommand.CommandText +=" ORDER  BY  A.预出货日  ";
-				// The term is consumed once, so a later ShowAll event without a new query runs
-				// unfiltered.
+			{
+				ViewState["strQueryTerm"]=Session["strQueryTerm"].ToString();
 				Session.Remove("strQueryTerm");
+			}
+			if(ViewState["strQueryTerm"] != null)
+			{  
+				mycommand.CommandText = mycommand.CommandText + " where "+ViewState["strQueryTerm"].ToString().Trim();
+				mycommand.CommandText +=" ORDER  BY  A.预出货日  ";
 			}
 
 			da1.Fill(ds);
@@ -223,6 +226,7 @@ namespace brametra.SalesOrder.Order
 			if (Session["strQuery"] != null)
 			{
 				Session.Remove("strQuery");
+				ViewState.Remove("strQueryTerm");
 				ShowAll();
 				return;
 			}

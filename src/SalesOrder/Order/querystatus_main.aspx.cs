@@ -82,9 +82,11 @@ namespace brametra.SalesOrder.Order
 			
 			if(Session["strQueryTerm"]!=null)
 			{
-				MyCommand.CommandText=MyCommand.CommandText+" where "+Session["strQueryTerm"].ToString().Trim();
+				this.ViewState["strQueryTerm"]=Session["strQueryTerm"].ToString();
 				Session.Remove("strQueryTerm");
 			}
+			if(this.ViewState["strQueryTerm"]!=null)
+				MyCommand.CommandText=MyCommand.CommandText+" where "+this.ViewState["strQueryTerm"].ToString().Trim();
 
 
 			DataSet MyDataSet1=new DataSet();
@@ -251,6 +253,7 @@ namespace brametra.SalesOrder.Order
 			if(Session["strQuery"]!=null) // page_load事件是先于toolbar_buttonclick执行
 			{
 				Session.Remove("strQuery");
+				this.ViewState.Remove("strQueryTerm");
 				ShowAll();
 				return;
 			}
