@@ -146,6 +146,16 @@ namespace brametra.Purchase.Print
    return sb.ToString();
   }
 
+  private static string FormulaStr(string s)
+  {
+   return s.Replace("'","''");
+  }
+
+  private static string FormulaDate(string s)
+  {
+   return s.Replace("#","");
+  }
+
   private bool HaveMoney(string strs1)
   {
    bool bl=false;
@@ -271,12 +281,12 @@ namespace brametra.Purchase.Print
     string strwhere1_1="";
     if(this.txtProvider1.Text.ToString().Trim()!="")
     {
-     strwhere1=" {采购进货_订单子表.供应商}>='"+this.txtProvider1.Text.ToString().Trim()+"' AND ";
+     strwhere1=" {采购进货_订单子表.供应商}>='"+FormulaStr(this.txtProvider1.Text.ToString().Trim())+"' AND ";
     }
     
     if(this.txtOrderNum1.Text.ToString().Trim()!="")
     {
-     strwhere1_1=" {采购进货_订单主表.采购订单号}>='"+this.txtOrderNum1.Text.ToString().Trim()+"' AND ";
+     strwhere1_1=" {采购进货_订单主表.采购订单号}>='"+FormulaStr(this.txtOrderNum1.Text.ToString().Trim())+"' AND ";
     }
     string strDate1;
     strDate1=this.txtDate1.Text.ToString().Trim()=="" ? "1800-1-1" : this.txtDate1.Text.ToString().Trim();
@@ -286,8 +296,8 @@ namespace brametra.Purchase.Print
      ReportDocument myreport=new ReportDocument();
      myreport.Load(Server.MapPath(this.Request.ApplicationPath+"/Purchase/Money/printprintpurchase.rpt"));          
 
-     myreport.DataDefinition.RecordSelectionFormula=strwhere1_1+" {采购进货_订单主表.采购订单号}<='"+this.txtOrderNum2.Text.ToString().Trim()+"' AND "+strwhere1+" {采购进货_订单子表.供应商}<='"+this.txtProvider2.Text.ToString().Trim()+"' AND {采购进货_订单子表.预付日期}>=#"+strDate1+"#"
-      +"  AND {采购进货_订单子表.预付日期}<=#"+this.txtDate2.Text.ToString()+"#"
+     myreport.DataDefinition.RecordSelectionFormula=strwhere1_1+" {采购进货_订单主表.采购订单号}<='"+FormulaStr(this.txtOrderNum2.Text.ToString().Trim())+"' AND "+strwhere1+" {采购进货_订单子表.供应商}<='"+FormulaStr(this.txtProvider2.Text.ToString().Trim())+"' AND {采购进货_订单子表.预付日期}>=#"+FormulaDate(strDate1)+"#"
+      +"  AND {采购进货_订单子表.预付日期}<=#"+FormulaDate(this.txtDate2.Text.ToString())+"#"
       +"  AND ({采购进货_订单子表.状态}='OP' OR {采购进货_订单子表.状态}='IN') AND {采购进货_订单子表.采购类型}<>'F'";
 
      this.Session["reportSource"]=myreport;
@@ -300,10 +310,10 @@ namespace brametra.Purchase.Print
      ReportDocument myreport=new ReportDocument();
      myreport.Load(Server.MapPath(this.Request.ApplicationPath+"/Purchase/Money/printprintpurchase.rpt"));          
 
-     myreport.DataDefinition.RecordSelectionFormula=strwhere1_1+" {采购进货_订单主表.采购订单号}<='"+this.txtOrderNum2.Text.ToString().Trim()+"' AND "+strwhere1+" {采购进货_订单子表.供应商}<='"+this.txtProvider2.Text.ToString().Trim()+"' AND {采购进货_订单子表.预付日期}>=#"+strDate1+"#"
-      +"  AND {采购进货_订单子表.预付日期}<=#"+this.txtDate2.Text.ToString()+"#"
+     myreport.DataDefinition.RecordSelectionFormula=strwhere1_1+" {采购进货_订单主表.采购订单号}<='"+FormulaStr(this.txtOrderNum2.Text.ToString().Trim())+"' AND "+strwhere1+" {采购进货_订单子表.供应商}<='"+FormulaStr(this.txtProvider2.Text.ToString().Trim())+"' AND {采购进货_订单子表.预付日期}>=#"+FormulaDate(strDate1)+"#"
+      +"  AND {采购进货_订单子表.预付日期}<=#"+FormulaDate(this.txtDate2.Text.ToString())+"#"
       +"  AND ({采购进货_订单子表.状态}='OP' OR {采购进货_订单子表.状态}='IN') AND {采购进货_订单子表.采购类型}<>'F'"
-      +"AND {采购进货_订单主表.货币名称}='"+this.txtCurrency.Text.ToString().Trim()+"'";
+      +"AND {采购进货_订单主表.货币名称}='"+FormulaStr(this.txtCurrency.Text.ToString().Trim())+"'";
 
      this.Session["reportSource"]=myreport;
      
@@ -323,8 +333,8 @@ namespace brametra.Purchase.Print
      ReportDocument myreport=new ReportDocument();
      myreport.Load(Server.MapPath(this.Request.ApplicationPath+"/Purchase/Money/printprintpurchase.rpt"));      
 
-     myreport.DataDefinition.RecordSelectionFormula=strwhere1_1+" {采购进货_订单主表.采购订单号}<='"+this.txtOrderNum2.Text.ToString().Trim()+"' AND "+strwhere1+" {采购进货_订单子表.供应商}<='"+this.txtProvider2.Text.ToString().Trim()+"' AND {采购进货_订单子表.预付日期}>=#"+strDate1+"#"
-      +"  AND {采购进货_订单子表.预付日期}<=#"+this.txtDate2.Text.ToString()+"#"
+     myreport.DataDefinition.RecordSelectionFormula=strwhere1_1+" {采购进货_订单主表.采购订单号}<='"+FormulaStr(this.txtOrderNum2.Text.ToString().Trim())+"' AND "+strwhere1+" {采购进货_订单子表.供应商}<='"+FormulaStr(this.txtProvider2.Text.ToString().Trim())+"' AND {采购进货_订单子表.预付日期}>=#"+FormulaDate(strDate1)+"#"
+      +"  AND {采购进货_订单子表.预付日期}<=#"+FormulaDate(this.txtDate2.Text.ToString())+"#"
       +"  AND ({采购进货_订单子表.状态}='OP' OR {采购进货_订单子表.状态}='IN') AND {采购进货_订单子表.采购类型}<>'F'"
       +strwheremoney;
 
