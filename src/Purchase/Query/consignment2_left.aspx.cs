@@ -85,7 +85,7 @@ namespace brametra.Purchase.Query
 			
 			// The type comes from ViewState because the session copy is cleared on the first load,
 			// before any row can be clicked.
-			JSUtil.ExecuteStartup(this, string.Format("parent.frames[\"frame_main\"].consignment2_main.action=\"consignment2_main.aspx?leftkey={0}&type={1}\";", strLeftKey,this.ViewState["mytype"].ToString()));
+			JSUtil.ExecuteStartup(this, string.Format("parent.frames[\"frame_main\"].consignment2_main.action=\"consignment2_main.aspx?leftkey={0}&type={1}\";", Server.UrlEncode(strLeftKey),this.ViewState["mytype"].ToString()));
 			JSUtil.SubmitForm(this, "parent.frames[\"frame_main\"].consignment2_main");
 		}
 

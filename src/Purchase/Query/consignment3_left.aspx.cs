@@ -84,7 +84,7 @@ namespace brametra.Purchase.Query
 			
 			// The type is read from ViewState because the session copy is gone after the first
 			// load.
-			JSUtil.ExecuteStartup(this, string.Format("parent.frames[\"frame_main\"].consignment3_main.action=\"consignment3_main.aspx?leftkey={0}&type={1}\";", strLeftKey,this.ViewState["mytype"].ToString()));
+			JSUtil.ExecuteStartup(this, string.Format("parent.frames[\"frame_main\"].consignment3_main.action=\"consignment3_main.aspx?leftkey={0}&type={1}\";", Server.UrlEncode(strLeftKey),this.ViewState["mytype"].ToString()));
 			JSUtil.SubmitForm(this, "parent.frames[\"frame_main\"].consignment3_main");
 		}
 

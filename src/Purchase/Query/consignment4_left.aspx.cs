@@ -81,7 +81,7 @@ namespace brametra.Purchase.Query
 			strLeftKey=DataGridPro1.GetCellValue(DataGridPro1.theDataGrid.Items[index].Cells[0]);
 			
 			// The type comes from ViewState because the session copy is cleared on the first load.
-			JSUtil.ExecuteStartup(this, string.Format("parent.frames[\"frame_main\"].consignment4_main.action=\"consignment4_main.aspx?leftkey={0}&type={1}\";", strLeftKey,this.ViewState["mytype"].ToString()));
+			JSUtil.ExecuteStartup(this, string.Format("parent.frames[\"frame_main\"].consignment4_main.action=\"consignment4_main.aspx?leftkey={0}&type={1}\";", Server.UrlEncode(strLeftKey),this.ViewState["mytype"].ToString()));
 			JSUtil.SubmitForm(this, "parent.frames[\"frame_main\"].consignment4_main");
 		}
 

@@ -63,7 +63,7 @@ namespace brametra.Purchase.Query
 			info1=DataGridPro1.GetCellValue(DataGridPro1.theDataGrid.Items[iFirstSelectedRow].Cells[0]);
 			// The type is read from ViewState because the session copy is cleared on the first
 			// load, and later postbacks such as a row click still need it.
-			JSUtil.ExecuteStartup(this,string.Format("parent.frames[\"frame_main\"].consignment5_main.action=\"consignment5_main.aspx?leftkey={0}&type={1}\";",info1,ViewState["mytype"].ToString()));
+			JSUtil.ExecuteStartup(this,string.Format("parent.frames[\"frame_main\"].consignment5_main.action=\"consignment5_main.aspx?leftkey={0}&type={1}\";",Server.UrlEncode(info1),ViewState["mytype"].ToString()));
 			// The main frame's form action is set before it is submitted, so the key and type
 			// travel in its query string.
 			JSUtil.SubmitForm(this,"parent.frames[\"frame_main\"].consignment5_main");

@@ -68,7 +68,7 @@ namespace brametra.Purchase.Query
 				myDocno=DataGridPro1.GetCellValue(DataGridPro1.theDataGrid.Items[iCount].Cells[0]);
 			// Points the main frame's form at lock2_main.aspx with the picked number as "leftkey".
 			// This must run before SubmitForm, or the form would post to its old action.
-			JSUtil.ExecuteStartup(this,string.Format("parent.frames[\"frame_main\"].lock2_main.action=\"lock2_main.aspx?leftkey={0}\";",myDocno));
+			JSUtil.ExecuteStartup(this,string.Format("parent.frames[\"frame_main\"].lock2_main.action=\"lock2_main.aspx?leftkey={0}\";",Server.UrlEncode(myDocno)));
 			// Submits that form so the main frame reloads and shows the lines for the picked
 			// number.
 			JSUtil.SubmitForm(this,"parent.frames[\"frame_main\"].lock2_main");

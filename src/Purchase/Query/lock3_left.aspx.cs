@@ -67,7 +67,7 @@ namespace brametra.Purchase.Query
 			myDocno=DataGridPro1.GetCellValue(DataGridPro1.theDataGrid.Items[iCount].Cells[0]);
 			// The form action must be set before the submit below, or the form would post to its
 			// old action.
-			JSUtil.ExecuteStartup(this,string.Format("parent.frames[\"frame_main\"].lock3_main.action=\"lock3_main.aspx?leftkey={0}\";",myDocno));
+			JSUtil.ExecuteStartup(this,string.Format("parent.frames[\"frame_main\"].lock3_main.action=\"lock3_main.aspx?leftkey={0}\";",Server.UrlEncode(myDocno)));
 			JSUtil.SubmitForm(this,"parent.frames[\"frame_main\"].lock3_main");
 		}
 		#endregion

@@ -58,7 +58,7 @@ namespace brametra.Purchase.Query
 			int iFirstSelectedRow = DataGridPro1.GetFirstSelectedItemIndex();
 			info1=DataGridPro1.GetCellValue(DataGridPro1.theDataGrid.Items[iFirstSelectedRow].Cells[0]);
 			// Only the first selected row's first cell is passed on as the key.
-			JSUtil.ExecuteStartup(this,string.Format("parent.frames[\"frame_main\"].lock1_main.action=\"lock1_main.aspx?leftkey={0}\";",info1));
+			JSUtil.ExecuteStartup(this,string.Format("parent.frames[\"frame_main\"].lock1_main.action=\"lock1_main.aspx?leftkey={0}\";",Server.UrlEncode(info1)));
 			JSUtil.SubmitForm(this,"parent.frames[\"frame_main\"].lock1_main");
 		}
 		private void Page_Load(object sender, System.EventArgs e)

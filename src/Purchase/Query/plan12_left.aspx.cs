@@ -73,7 +73,7 @@ namespace brametra.Purchase.Query
 			int iFirstSelectedItemIndex = this.DataGridPro1.GetFirstSelectedItemIndex();
 			// Column 0 holds the material number.
 			string szFirstSelectedItem = this.DataGridPro1.GetCellValue(this.DataGridPro1.theDataGrid.Items[iFirstSelectedItemIndex].Cells[0]);
-			JSUtil.ExecuteStartup(this,string.Format("parent.frames[\"frame_main\"].plan12_main.action=\"plan12_main.aspx?leftkey={0}\";",szFirstSelectedItem));
+			JSUtil.ExecuteStartup(this,string.Format("parent.frames[\"frame_main\"].plan12_main.action=\"plan12_main.aspx?leftkey={0}\";",Server.UrlEncode(szFirstSelectedItem)));
 			JSUtil.SubmitForm(this,"parent.frames[\"frame_main\"].plan12_main");
 		}
 

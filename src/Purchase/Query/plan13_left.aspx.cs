@@ -74,8 +74,8 @@ namespace brametra.Purchase.Query
 			int iFirstSelectedItemIndex = this.DataGridPro1.GetFirstSelectedItemIndex();
 			// Column 0 is the material number.
 			string szFirstSelectedItem = this.DataGridPro1.GetCellValue(this.DataGridPro1.theDataGrid.Items[iFirstSelectedItemIndex].Cells[0]);
-			// The key goes into the action URL unescaped.
-			JSUtil.ExecuteStartup(this,string.Format("parent.frames[\"frame_main\"].plan13_main.action=\"plan13_main.aspx?leftkey={0}\";",szFirstSelectedItem));
+			// The key is URL-encoded into the action URL as leftkey.
+			JSUtil.ExecuteStartup(this,string.Format("parent.frames[\"frame_main\"].plan13_main.action=\"plan13_main.aspx?leftkey={0}\";",Server.UrlEncode(szFirstSelectedItem)));
 			JSUtil.SubmitForm(this,"parent.frames[\"frame_main\"].plan13_main");
 		}
 

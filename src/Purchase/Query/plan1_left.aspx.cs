@@ -88,7 +88,7 @@ namespace brametra.Purchase.Query
 			string szFirstSelectedItem = this.DataGridPro1.GetCellValue(this.DataGridPro1.theDataGrid.Items[iFirstSelectedItemIndex].Cells[0]);
 			// The key is put into the main frame form's action as leftkey, then that form is
 			// submitted, so the main page reloads on the key.
-			JSUtil.ExecuteStartup(this,string.Format("parent.frames[\"frame_main\"].plan1_main.action=\"plan1_main.aspx?leftkey={0}\";",szFirstSelectedItem));
+			JSUtil.ExecuteStartup(this,string.Format("parent.frames[\"frame_main\"].plan1_main.action=\"plan1_main.aspx?leftkey={0}\";",Server.UrlEncode(szFirstSelectedItem)));
 			JSUtil.SubmitForm(this,"parent.frames[\"frame_main\"].plan1_main");
 		}
 

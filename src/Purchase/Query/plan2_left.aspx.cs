@@ -87,7 +87,7 @@ namespace brametra.Purchase.Query
 			int nFirstSelectedItemIndex = DataGridPro1.GetFirstSelectedItemIndex();
 			strKey = DataGridPro1.GetCellValue(DataGridPro1.theDataGrid.Items[nFirstSelectedItemIndex].Cells[0]);
 			//刷新右框架中的内容
-			JSUtil.ExecuteStartup(this,String.Format("parent.frames[\"frame_main\"].plan2_main.action=\"plan2_main.aspx?leftkey={0}\";",strKey));
+			JSUtil.ExecuteStartup(this,String.Format("parent.frames[\"frame_main\"].plan2_main.action=\"plan2_main.aspx?leftkey={0}\";",Server.UrlEncode(strKey)));
 			// The form action is set with leftkey and the form is then submitted, so the main page
 			// reloads through its leftkey branch.
 			JSUtil.SubmitForm(this,"parent.frames[\"frame_main\"].plan2_main");	
