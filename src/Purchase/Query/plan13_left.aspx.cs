@@ -51,13 +51,21 @@ namespace brametra.Purchase.Query
 			}
 
 
-			// If binding throws, the reader and connection are left open.
+			// The reader and connection are closed even if ExecuteReader or DataBind throws.
 			sqlConnection1.Open();
-			System.Data.SqlClient.SqlDataReader myDataReader = oSqlCmd.ExecuteReader();
-			this.DataGridPro1.DataSource = myDataReader;
-			this.DataGridPro1.DataBind();
-			myDataReader.Close();
-			sqlConnection1.Close();
+			System.Data.SqlClient.SqlDataReader myDataReader = null;
+			try
+			{
+				myDataReader = oSqlCmd.ExecuteReader();
+				this.DataGridPro1.DataSource = myDataReader;
+				this.DataGridPro1.DataBind();
+			}
+			finally
+			{
+				if(myDataReader != null)
+					myDataReader.Close();
+				sqlConnection1.Close();
+			}
 		}
 
 
