@@ -205,4 +205,60 @@ public class PurchaseQueryTests
 		Assert.Contains("Q31T01", row);
 		Assert.Contains("S31T1", row);
 	}
+
+	[Fact]
+	public void Plan_of_a_material_whose_code_holds_an_ampersand_shows_its_lines()
+	{
+		fx.Execute("DELETE FROM 计划管理_供需主表 WHERE 预测单号 = 'S31A1'");
+		fx.Execute("INSERT INTO 计划管理_供需主表 (预测单号, 预测行号, 物料编号, 类型, 建议计划量, 供需日期, 预开工日, 预完工日) VALUES ('S31A1', 1, 'AQ31&B', '4', 10, '2031-06-01', '2031-05-20', '2031-06-01')");
+		var f = Jobs.OpenEntry(fx.Login(), Group, Dir + "plan.aspx").Frame("frame_main").Form();
+		f.Check("RadioButtonList1", true, "1");
+		f = f.PostBack("RadioButtonList1$1").Form();
+		f["txtMaterialNum1"] = "AQ31&B";
+		f["txtMaterialNum2"] = "AQ31&B";
+		var view = f.Toolbar("Toolbar1", "btnOK");
+		Assert.EndsWith("/plan11.aspx", view.Url.AbsolutePath);
+		// the row click hands the code to the main frame in its action URL: the & must not cut it short
+		var main = Pick(view.Frame("frame_left"), view.Frame("frame_main"), "物料编号", "AQ31&B");
+		Assert.Contains("S31A1", main.Text);
+	}
+
+	// 采购报表 and 询价管理 cases of the Purchase/Print and Purchase/Quaere mends
+
+	[Fact]
+	public void Print_purchases_of_a_supplier_code_with_a_quote_keeps_the_formula_whole()
+	{
+		var f = Jobs.OpenEntry(fx.Login(), "采购报表", "Purchase/Print/printpurchase.aspx").Frame("frame_main").Form();
+		f["txtProvider1"] = "O'31";
+		f["txtProvider2"] = "O'31";
+		f["txtOrderNum2"] = "ZZ";
+		f["txtDate2"] = "2031-12-31";
+		var shown = f.Toolbar("Toolbar1", "btnOK").Frame("main").Text;
+		Assert.Contains("{采购进货_订单子表.供应商}>='O''31'", shown);
+		Assert.Contains("{采购进货_订单子表.供应商}<='O''31'", shown);
+	}
+
+	[Fact]
+	public void An_enquiry_price_that_is_no_number_leaves_the_form_standing()
+	{
+		if (fx.Scalar<int>("SELECT COUNT(*) FROM 基础信息_税率编号 WHERE 税率 = 17") == 0)
+			fx.Execute("INSERT INTO 基础信息_税率编号 (税率编号, 税率) VALUES ('Q17', 17)");
+		var j = Jobs.Open(fx.Login(), "询价管理", "Purchase/Quaere/creat.aspx");
+		j.Top.Form().Toolbar("Toolbar1", "btnAdd");
+		var main = j.Entry.Frame("frame_main").Form().Submit();
+		var f = main.Form();
+		f["x3"] = "17";
+		// leaving the price box, then the rate box: a price that is no number leaves the page standing
+		f["x10"] = "12a";
+		foreach (var blur in new[] { "priceonblur=x10", "rateonblur=true" })
+		{
+			var r = main.Browser.Post(new Uri(main.Url, "create_main.aspx?" + blur), f.Fields);
+			Assert.True(r.Status == 200, blur + "\n" + r.Text);
+			Assert.Equal("12a", r.Form()["x10"]);
+			f = r.Form();
+		}
+		// a number gets its tax price
+		f["x10"] = "10";
+		Assert.Equal("11.7", main.Browser.Post(new Uri(main.Url, "create_main.aspx?priceonblur=x10"), f.Fields).Form()["x11"]);
+	}
 }
