@@ -86,9 +86,9 @@ namespace brametra.Quality.Standard
 				txtCopiedContentNumber.Attributes.Add("ondblclick", "return  TextBox_onDblClick('被拷贝检验内容编号');");
 			}
 			// The choose dialog returns its selection in Session "thingNumber". ViewState
-			// "KindCommon" records which field asked for it, so it must have been set when the
-			// dialog was opened.
-			if(Session["thingNumber"]!=null)
+			// "KindCommon" records which field asked for it; without it the value was left by
+			// another page's picker and is not used.
+			if(Session["thingNumber"]!=null && this.ViewState["KindCommon"]!=null)
 			{
 				switch(this.ViewState["KindCommon"].ToString())
 				{

@@ -40,7 +40,7 @@ namespace brametra.Quality.Standard
 			}
 
 
-			if(Session["manufacturer"]!=null)
+			if(Session["manufacturer"]!=null && ViewState["KindCommon"]!=null)
 			{	
 				switch(ViewState["KindCommon"].ToString())
 				{

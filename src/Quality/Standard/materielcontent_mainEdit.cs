@@ -242,7 +242,7 @@ namespace brametra.Quality.Standard
 				}
 			}
 			//将所选内容返回到相应控件中去
-			if(Session["thingNumber"]!=null)
+			if(Session["thingNumber"]!=null && ViewState["KindCommon"]!=null)
 			{
 				switch(ViewState["KindCommon"].ToString())
 				{

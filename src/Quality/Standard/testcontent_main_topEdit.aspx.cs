@@ -95,10 +95,8 @@ namespace brametra.Quality.Standard
 			}
 			// A picker result in Session["thingNumber"] is handled before any new HiddenCommon
 			// request, and ViewState["KindCommon"] says which box it fills.
-			if (Session["thingNumber"]!=null && Session["thingNumber"]!="")
+			if (Session["thingNumber"]!=null && Session["thingNumber"]!="" && this.ViewState["KindCommon"]!=null)
 			{
-				// ViewState["KindCommon"] must have been set by the HiddenCommon branch below; if
-				// it is null, ToString throws.
 				switch (this.ViewState["KindCommon"].ToString())
 				{
 					case "被拷贝检验内容编号":	

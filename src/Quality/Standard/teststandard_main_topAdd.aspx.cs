@@ -111,7 +111,7 @@ namespace brametra.Quality.Standard
 			
 			#region 处理代码信息返回
 
-			if(Session["thingNumber"]!=null)
+			if(Session["thingNumber"]!=null && ViewState["KindCommon"]!=null)
 			{			
 				string s;
 				s=ViewState["KindCommon"].ToString();
