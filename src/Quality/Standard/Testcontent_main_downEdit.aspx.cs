@@ -199,8 +199,8 @@ namespace brametra.Quality.Standard
 		/// Saves in this order: update the header, delete all sub-items, delete all main items,
 		/// then reinsert from DTable and the per-row ViewState tables. Nothing is written unless
 		/// strKey[0] (the entry number from Session "strMatter") is non-empty. Any empty content
-		/// row stops the save before the first write. Each statement runs on its own, so a failure
-		/// partway leaves the earlier deletes in place.
+		/// row stops the save before the first write. The statements run in one transaction, so a
+		/// failure partway rolls back the earlier deletes.
 		/// </summary>
 		private int EditSave()
 		{
@@ -222,6 +222,8 @@ namespace brametra.Quality.Standard
 				}
 			}
 			
+			SqlTransaction tran = sqlConnection1.BeginTransaction();
+			sqlCommand1.Transaction = tran;
 			// strKey holds the entry number, its description and the copied entry number, as set
 			// by the add page.
 			if(strKey[0] != "")
@@ -237,6 +239,7 @@ namespace brametra.Quality.Standard
 				}
 				catch(Exception w_e)
 				{			
+					tran.Rollback();
 					sqlConnection1.Close();
 					JSUtil.Alert(this, "修改质量检验_检验内容中记录出错，出错原因为：" + w_e.Message.ToString());
 					return -1;
@@ -252,6 +255,7 @@ namespace brametra.Quality.Standard
 				}
 				catch(Exception w_e)
 				{			
+					tran.Rollback();
 					sqlConnection1.Close();
 					JSUtil.Alert(this, "删除质量检验_内容子表中记录出错，出错原因：" + w_e.Message.ToString());
 					return -1;
@@ -266,6 +270,7 @@ namespace brametra.Quality.Standard
 				}
 				catch(Exception w_e)
 				{			
+					tran.Rollback();
 					sqlConnection1.Close();
 					JSUtil.Alert(this, "删除质量检验_内容主表中记录出错，出错原因：" + w_e.Message.ToString());
 					return -1;			
@@ -287,6 +292,7 @@ namespace brametra.Quality.Standard
 						}
 						catch(Exception w_e)
 						{			
+							tran.Rollback();
 							sqlConnection1.Close();
 							JSUtil.Alert(this, "保存质量检验_内容主表记录出错，出错原因为：" + w_e.Message.ToString());
 							return -1;
@@ -312,6 +318,7 @@ namespace brametra.Quality.Standard
 								}
 								catch(Exception w_e)
 								{			
+									tran.Rollback();
 									sqlConnection1.Close();
 									JSUtil.Alert(this, "保存质量检验_内容子表记录出错，出错原因为：" + w_e.Message.ToString());
 									return -1;
@@ -321,6 +328,7 @@ namespace brametra.Quality.Standard
 					}
 				}
 			}			
+			tran.Commit();
 			sqlConnection1.Close();
 			return 0;			
 		}
