@@ -16,6 +16,7 @@ namespace brametra.Quality.Standard
 		protected brametra.CustomControl.DataGridPro DataGridPro1; 
 		protected string[] strShowFileds;
 		protected System.Data.DataTable DTable;  //保存修改前的主记录
+		private string[] strStoredRowNumbers;
 		protected System.Data.SqlClient.SqlConnection sqlConnection1 = new SqlConnection(System.Configuration.ConfigurationSettings.AppSettings["BrametraSqlConnectionString"]);
 
 		private void ShowDataGrid(System.Data.DataTable DT)
@@ -59,6 +60,9 @@ namespace brametra.Quality.Standard
 			DBZenberia thispage= new DBZenberia();
 			thispage.ExecuteSelectCommand(strSQL,"质量检验_内容主表");
 			DTable =thispage.theDataSet.Tables["质量检验_内容主表"];
+			strStoredRowNumbers = new string[DTable.Rows.Count];
+			for(int i=0; i<DTable.Rows.Count; i++)
+				strStoredRowNumbers[i] = DTable.Rows[i]["分类行号（明细）"].ToString();
 			ShowDataGrid(DTable);
 			this.ViewState["DTable"] = DTable;
 		}
@@ -157,6 +161,9 @@ namespace brametra.Quality.Standard
 			DBZenberia thispage= new DBZenberia();
 			thispage.ExecuteSelectCommand(strSQL,"质量检验_内容主表");
 			DTable =thispage.theDataSet.Tables["质量检验_内容主表"];
+			strStoredRowNumbers = new string[DTable.Rows.Count];
+			for(int i=0; i<DTable.Rows.Count; i++)
+				strStoredRowNumbers[i] = DTable.Rows[i]["分类行号（明细）"].ToString();
 			ShowDataGrid(DTable);
 			this.ViewState["DTable"] = DTable;
 			Session["CopiedDTable"] = DTable;
@@ -173,7 +180,7 @@ namespace brametra.Quality.Standard
 			System.Data.DataTable dt;
 			for(int i=0; i<this.DTable.Rows.Count; i++)
 			{
-				strSQL = String.Format("select 分类行号 as '分类行号（明细）',说明 ,行号,检验内容编号,主表行号  from   质量检验_内容子表  where  检验内容编号='{0}' and  主表行号='{1}'",DTable.Rows[i]["检验内容编号"].ToString().Replace("'", "''"), DTable.Rows[i]["分类行号（明细）"].ToString().Replace("'", "''"));
+				strSQL = String.Format("select 分类行号 as '分类行号（明细）',说明 ,行号,检验内容编号,主表行号  from   质量检验_内容子表  where  检验内容编号='{0}' and  主表行号='{1}'",DTable.Rows[i]["检验内容编号"].ToString().Replace("'", "''"), strStoredRowNumbers[i].Replace("'", "''"));
 				pub_db.ExecuteSelectCommand(strSQL, "质量检验_内容子表" + i.ToString());
 				dt = pub_db.theDataSet.Tables["质量检验_内容子表" + i.ToString()];
 				this.ViewState["Name"+i.ToString()+"Row2"] = dt;
