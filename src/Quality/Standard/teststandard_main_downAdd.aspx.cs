@@ -215,7 +215,6 @@ namespace brametra.Quality.Standard
 			string[] selectMaters = (string[])Session["strMatter"];
 			// Closing before opening resets a connection that was left open.
 			sqlConnection1.Close();
-			sqlConnection1.Open();
 			// Both the level and the quality selection from the session are required. Without
 			// them, nothing is saved.
 			if(selectMaters[0]!="" && selectMaters[1]!="")
@@ -283,6 +282,9 @@ namespace brametra.Quality.Standard
 					}
 				}
 				
+				sqlConnection1.Open();
+				SqlTransaction tran = sqlConnection1.BeginTransaction();
+				mycommand.Transaction = tran;
 				// The header row number is computed as max(行号)+1 inside the same insert; the first
 				// standard of an empty table gets 1.
 				mycommand.CommandText= "insert into 质量检验_抽样主表(检验水平编号,合格质量水平,行号)"
@@ -297,6 +299,7 @@ namespace brametra.Quality.Standard
 				}
 				catch(Exception myerr)
 				{
+					tran.Rollback();
 					sqlConnection1.Close();
 					JSUtil.Alert(this,"保存质量检验_抽样主表记录出错，出错原因为：" + myerr.Message.ToString());
 					return -1;
@@ -338,12 +341,14 @@ namespace brametra.Quality.Standard
 						}
 						catch(Exception myerr)
 						{
+							tran.Rollback();
 							sqlConnection1.Close();
 							JSUtil.Alert(this,"保存质量检验_抽样子表记录出错，出错原因为：" + myerr.Message.ToString());
 							return -1;
 						}
 					}
 				}//i
+				tran.Commit();
 			}
 			else
 			{
