@@ -277,6 +277,37 @@ public class QualityTests
 		Assert.Equal("外观", down.Form()["Name1Row1"]);
 	}
 
+	/// <summary>修改 of a content code opens the top frame on the code (as a click in the list does), 删行 of its
+	/// first row, 增行, the new row typed, 保存: the new row saves without the sub-items of the row that moved up.</summary>
+	[Fact]
+	public void A_row_added_after_a_delete_in_the_edit_saves_no_sub_items_of_another_row()
+	{
+		string k = Key("F");
+		fx.Execute("INSERT INTO 质量检验_检验内容 (检验内容编号, 说明) VALUES (@k, N'来料检验内容')", ("@k", k));
+		fx.Execute("INSERT INTO 质量检验_内容主表 (检验内容编号, 分类行号, 行号, 说明) VALUES (@k, 1, 1, N'尺寸'), (@k, 2, 2, N'外观')", ("@k", k));
+		fx.Execute("INSERT INTO 质量检验_内容子表 (检验内容编号, 主表行号, 分类行号, 行号, 说明) VALUES (@k, 1, 1, 1, N'长度'), (@k, 2, 1, 1, N'颜色')", ("@k", k));
+		var b = fx.Login();
+		var c = OpenStd(b, "testcontent");
+		var top = b.Post(new Uri(c.Top.Url, "testcontent_top.aspx?SelectionNumber=" + k), c.Top.Form().Fields);
+		top = top.Form().Toolbar("Toolbar1", "btnEdit");
+		var head = top.Get("testcontent_main_topEdit.aspx?strNumber=" + k);
+		var down = top.Get("testcontent_main_downEdit.aspx?strNumber=" + k);
+		top.Form().Toolbar("ToolbarEdit", "btnEditDelRow");
+		var d = down.Form();
+		d["HiddenCommonLocation"] = "Name0Row0";
+		down = d.Submit();
+		top.Form().Toolbar("ToolbarEdit", "btnEditAddRow");
+		down = down.Form().Submit();
+		top.Form().Toolbar("ToolbarEdit", "btnEditSave");
+		Assert.True(head.Form().Submit().HasScript("testcontent_main_downEdit"));
+		d = down.Form();
+		d["Name1Row1"] = "硬度";
+		Assert.Empty(d.Submit().Alerts);
+		Assert.Equal("硬度", fx.Scalar<string>("SELECT 说明 FROM 质量检验_内容主表 WHERE 检验内容编号 = @k AND 行号 = 2", ("@k", k)));
+		Assert.Equal(1, fx.Scalar<int>("SELECT COUNT(*) FROM 质量检验_内容子表 WHERE 检验内容编号 = @k", ("@k", k)));
+		Assert.Equal("颜色", fx.Scalar<string>("SELECT 说明 FROM 质量检验_内容子表 WHERE 检验内容编号 = @k AND 主表行号 = 1", ("@k", k)));
+	}
+
 	/// <summary>A level of its own (质量检验_检验水平 has no page served: src/Standard belongs to no issue yet).</summary>
 	string Level()
 	{
@@ -319,6 +350,55 @@ public class QualityTests
 		Assert.Contains("输入数据格式错误，已被清空！", typed.Typed);
 		Assert.Contains("至少应输入一行完整的明细后才可保存！", bad.Alerts);
 		Assert.Equal(0, fx.Scalar<int>("SELECT COUNT(*) FROM 质量检验_抽样主表 WHERE 检验水平编号 = @l", ("@l", l)));
+	}
+
+	/// <summary>修改 of the standard of <paramref name="level"/> and header row <paramref name="row"/> to the AQL
+	/// typed, 保存: the answer of the header page when it refuses, else of the grid page.</summary>
+	Page EditStandard(string level, int row, string aql)
+	{
+		var b = fx.Login();
+		var c = OpenStd(b, "teststandard");
+		string sel = Uri.EscapeDataString(level + "①" + row);
+		var top = b.Post(new Uri(c.Top.Url, "teststandard_top.aspx?SelectionNumber=" + sel), c.Top.Form().Fields);
+		top = top.Form().Toolbar("Toolbar1", "btnEdit");
+		var head = top.Get("teststandard_main_topEdit.aspx?strNumber=" + sel);
+		var down = top.Get("teststandard_main_downEdit.aspx?strNumber=" + sel);
+		top.Form().Toolbar("ToolbarEdit", "btnEditSave");
+		var t = head.Form();
+		t["txtACQualityLevel"] = aql;
+		var answer = t.Submit();
+		return answer.HasScript("teststandard_main_downEdit") ? down.Form().Submit() : answer;
+	}
+
+	[Fact]
+	public void A_level_and_AQL_that_a_standard_has_are_refused_for_a_new_standard_and_for_another_one()
+	{
+		string l = Level();
+		Assert.Empty(Add(OpenStd(fx.Login(), "teststandard"), StandardHeader(l, "0.65"), new[] { "2", "8", "2", "0", "1" }).Alerts);
+		Assert.Empty(Add(OpenStd(fx.Login(), "teststandard"), StandardHeader(l, "1.5"), new[] { "2", "8", "2", "0", "1" }).Alerts);
+		Assert.Contains("资料重复，请重新输入！", Add(OpenStd(fx.Login(), "teststandard"), StandardHeader(l, "0.65"), new[] { "9", "15", "3", "0", "1" }).Alerts);
+		Assert.Equal(1, fx.Scalar<int>("SELECT COUNT(*) FROM 质量检验_抽样主表 WHERE 检验水平编号 = @l AND 合格质量水平 = '0.65'", ("@l", l)));
+
+		int r = fx.Scalar<int>("SELECT 行号 FROM 质量检验_抽样主表 WHERE 检验水平编号 = @l AND 合格质量水平 = '1.5'", ("@l", l));
+		Assert.Contains("资料重复，请重新输入！", EditStandard(l, r, "0.65").Alerts);
+		Assert.Empty(EditStandard(l, r, "1.5").Alerts);      // its own level and AQL
+		Assert.Equal("1.5", fx.Scalar<string>("SELECT 合格质量水平 FROM 质量检验_抽样主表 WHERE 行号 = @r", ("@r", r)));
+		Assert.Equal(1, fx.Scalar<int>("SELECT COUNT(*) FROM 质量检验_抽样子表 WHERE 主表行号 = @r", ("@r", r)));
+	}
+
+	/// <summary>A day picked in the date picker for another page that was not posted leaves Session["Date"]:
+	/// 生成检验单号 still opens, and a double-click on its date box still opens the picker.</summary>
+	[Fact]
+	public void The_inspection_number_form_opens_with_a_day_left_by_the_date_picker()
+	{
+		var b = fx.Login();
+		var cal = b.Get("BaseInfo/CorporationInfo/calendardate_dialog.aspx").Frame("frame_dialog");
+		Assert.True(Jobs.Returned(cal.Form().PostBack("Calendar1", (new DateTime(2026, 3, 7) - new DateTime(2000, 1, 1)).Days.ToString())));
+		var main = Jobs.OpenEntry(b, "检验作业", "QualityTestSystem/GoodsTestExercise/MakeTestOdd.aspx").Frame("main");
+		Assert.Equal(200, main.Status);
+		var f = main.Form();
+		f["HiddenCommon"] = "起始收料日期";
+		Assert.True(f.Submit().HasScript("calendardate_dialog.aspx"));
 	}
 
 	/// <summary>A material of its own, in a class of its own, that the quality pickers list (购制 P, 库存 R, MPS).</summary>
