@@ -411,9 +411,8 @@ namespace brametra.SalesOrder.Invoice
 						else if(DataGridPro1.theDataGrid.Columns[j].HeaderText.ToString()=="含税单价")
 						{
 							// Gross unit price = net price × (1 + rate/100), e.g. 20 × 1.13 =
-							// 22.6. Unlike the tax amount branch, this casts ViewState["fCess"] to
-							// float without a null check, so it throws if no rate was stored.
-							float num=1f+(float)ViewState["fCess"]/100f;
+							// 22.6. As in the tax amount branch, no stored rate counts as 0.
+							float num=1f+(ViewState["fCess"]==null ? 0f : (float)ViewState["fCess"])/100f;
 							float money=float.Parse(Request.Form["text16"].ToString().Trim())*num;
 							dt.Rows[count-1]["含税单价"]=money;
 
@@ -422,7 +421,7 @@ namespace brametra.SalesOrder.Invoice
 						{
 							// Total = net price × quantity × (1 + rate/100), e.g. 20 × 10 × 1.13 =
 							// 226.
-							float number=1f+(float)ViewState["fCess"]/100f;
+							float number=1f+(ViewState["fCess"]==null ? 0f : (float)ViewState["fCess"])/100f;
 							float totalDue=float.Parse(Request.Form["text16"].ToString().Trim())* float.Parse(Request.Form["text15"].ToString())*number;
 							dt.Rows[count-1]["价税合计"]=totalDue;
 
