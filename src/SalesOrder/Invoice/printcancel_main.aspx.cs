@@ -238,8 +238,8 @@ namespace brametra.SalesOrder.Invoice
 			///打印范围
 			discretevalue = new CrystalDecisions.Shared.ParameterDiscreteValue();
 			discretevalue.Value="[退货日期： "+txtDate1.Text+" --  "+txtDate2.Text+"]    [退货单号： "+txtCancelID1.Text+" --  "+txtCancelID2.Text+"]";
-			// The same collection still holds the 打印者 value, so 打印范围 receives both values in that
-			// order.
+			// A fresh collection, so 打印范围 receives only its own value.
+			pvCollection = new CrystalDecisions.Shared.ParameterValues();
 			pvCollection.Add(discretevalue);
 			source.DataDefinition.ParameterFields["打印范围"].ApplyCurrentValues(pvCollection);
 
