@@ -296,8 +296,8 @@ namespace brametra.SalesOrder.Invoice
 
 			///打印范围
 			discretevalue = new CrystalDecisions.Shared.ParameterDiscreteValue();
-			// As in the other pages, 打印范围 is applied from a collection that still holds the 打印者
-			// value.
+			// A fresh collection, so 打印范围 receives only its own value.
+			pvCollection = new CrystalDecisions.Shared.ParameterValues();
 			discretevalue.Value="[客户编号： "+txtClientID1.Text+" --  "+txtClientID2.Text+"]"+"    [出货单号： "+txtShipmentID1.Text+" --  "+txtShipmentID2.Text+"]";
 			pvCollection.Add(discretevalue);
 			source.DataDefinition.ParameterFields["打印范围"].ApplyCurrentValues(pvCollection);
