@@ -508,4 +508,52 @@ public class SalesInvoiceTests
 		var form = Jobs.OpenEntry(fx.Login(), Invoice, "SalesOrder/Invoice/printpursue.aspx").Frame("frame_main");
 		Assert.Equal("RPI1", SalesResultTests.Pick(form, "txtProductID", "RPI1", "R8").Form()["txtProductID"]);
 	}
+
+	/// <summary>退货单号选择's 搜索 finds a return by its own number (the first column).</summary>
+	[Fact]
+	public void The_return_number_picker_searches_by_return_number()
+	{
+		Seed("SIS01", "2", "OP", "2032-11-2");
+		Seed("SIS02", "2", "OP", "2032-11-2");
+		var picker = fx.Login().Get("SalesOrder/Invoice/cancelid_choose.aspx");
+		var top = picker.Frame("frame_top");
+		var opened = top.Form().Toolbar("Toolbar1", "btnSearch");
+		var sf = opened.Get("../../BaseInfo/UserManage/sys_user_search_dialog.aspx").Frame("frame_dialog").Form();
+		sf["txtSearch"] = "SIS02";
+		Assert.True(Jobs.Returned(sf.Toolbar("Toolbar1", "btnOK")));
+		Assert.True(opened.Form().Submit().HasScript("cancelid_choose_main"));
+		var main = picker.Frame("frame_main").Form().Submit();
+		Assert.True(Jobs.RowIndex(main, "退货单号", "SIS02") >= 0, main.Text);
+		Assert.Equal(-1, Jobs.RowIndex(main, "退货单号", "SIS01"));
+	}
+
+	/// <summary>签回维护's 保存 before any query (an empty list) saves nothing and does not fail.</summary>
+	[Fact]
+	public void Sign_back_save_with_an_empty_list_does_nothing()
+	{
+		var b = fx.Login();
+		var j = Jobs.Open(b, Invoice, "SalesOrder/Invoice/receipt.aspx");
+		var main = b.Post(new Uri(j.Main.Url, "receipt_main.aspx?Event=Save"), j.Main.Form().Fields);
+		Assert.Equal(200, main.Status);
+	}
+
+	/// <summary>出货单录入's lines frame shows a shipment whose item has a cost record without a list price.</summary>
+	[Fact]
+	public void A_shipment_line_without_list_price_is_shown()
+	{
+		Seed("SIZ01", "1", "OP", "2032-12-5");
+		fx.Execute("DELETE FROM 物料档案_成本档案 WHERE 物料编号 IN ('SII-1', 'SII-2')");
+		fx.Execute("INSERT INTO 物料档案_成本档案 (物料编号, 参考售价, 最低售价) VALUES ('SII-1', NULL, 8), ('SII-2', 12, 8)");
+		var b = fx.Login();
+		var entry = Jobs.OpenEntry(b, Invoice, "SalesOrder/Invoice/shipment.aspx");
+		var left = entry.Frame("frame_left");
+		var f = left.Form();
+		f["DataGridPro1_iMouseClickedRowIndex"] = Jobs.RowIndex(left, "出货单号", "SIZ01").ToString();
+		f["DataGridPro1_bCtrl"] = "false";
+		f["DataGridPro1_bShift"] = "false";
+		Assert.True(f.Submit().HasScript("shipment_below.aspx"));
+		var below = b.Get(new Uri(entry.Url, "shipment_below.aspx"));
+		Assert.Equal(200, below.Status);
+		Assert.Contains("SII-1", below.Text);
+	}
 }
