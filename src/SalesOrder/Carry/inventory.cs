@@ -117,9 +117,10 @@ namespace brametra.SalesOrder.Carry
 							Session["ButtonList"] = "txtBack";
 						}
 						// The chooser compares this key with "statistics". The literal "null" does
-						// not match, so the open-status (OP) query is used unless "payable" is
-						// set.
+						// not match, and a "payable" left by 结转应收 is cleared, so the
+						// open-status (OP) query is used.
 						Session.Add("statistics","null");
+						Session["payable"] = null;
 						JSUtil.OpenDialog(this,"inventory_choose.aspx",380,520,"inventory");
 						ViewState["KindCommon"] = "起始单号";
 						break;
@@ -135,6 +136,7 @@ namespace brametra.SalesOrder.Carry
 							Session["ButtonList"] = "txtBack";
 						}
 						Session.Add("statistics","null");
+						Session["payable"] = null;
 						JSUtil.OpenDialog(this,"inventory_choose.aspx",380,520,"inventory");
 						ViewState["KindCommon"] = "结束单号";
 						break;

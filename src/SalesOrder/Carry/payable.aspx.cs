@@ -143,6 +143,7 @@ namespace brametra.SalesOrder.Carry
                             // Session.Add overwrites, so this replaces any "statistics" value left
                             // by the statistics page before the shared picker opens.
                             Session.Add("statistics", "null");
+                            Session.Add("payable", "payable");
                             JSUtil.OpenDialog(this, "inventory_choose.aspx", 380, 520, "payable");
                             ViewState["KindCommon"] = "起始单号";
 
@@ -157,6 +158,7 @@ namespace brametra.SalesOrder.Carry
                                 Session["ButtonList"] = "txtBack";
                             }
                             Session.Add("statistics", "null");
+                            Session.Add("payable", "payable");
                             JSUtil.OpenDialog(this, "inventory_choose.aspx", 380, 520, "payable");
                             ViewState["KindCommon"] = "结束单号";
                             break;

@@ -132,6 +132,7 @@ namespace brametra.SalesOrder.Carry
                             {
                                 Session["ButtonList"] = "txtBack";
                             }
+                            Session["payable"] = null;
                             JSUtil.OpenDialog(this, "inventory_choose.aspx", 380, 520, "statistics");
                             ViewState["KindCommon"] = "起始单号";
                             
@@ -145,6 +146,7 @@ namespace brametra.SalesOrder.Carry
                             {
                                 Session["ButtonList"] = "txtBack";
                             }
+                            Session["payable"] = null;
                             JSUtil.OpenDialog(this, "inventory_choose.aspx", 380, 520, "statistics");
                             ViewState["KindCommon"] = "结束单号";
                             break;
