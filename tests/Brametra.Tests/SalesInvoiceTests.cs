@@ -556,4 +556,20 @@ public class SalesInvoiceTests
 		Assert.Equal(200, below.Status);
 		Assert.Contains("SII-1", below.Text);
 	}
+
+	/// <summary>出货/退货结转库存's number picker lists the open shipments also after 结转应收 was closed without 退出.</summary>
+	[Fact]
+	public void The_stock_carry_picker_lists_open_shipments_after_the_receivables_page()
+	{
+		Seed("SIM01", "1", "OP", "2032-4-2");
+		var b = fx.Login();
+		foreach (var entry in new[] { "payable.aspx", "inventory.aspx" })
+		{
+			var f = Jobs.OpenEntry(b, Carry, "SalesOrder/Carry/" + entry).Form();
+			f["HiddenCommon"] = "起始单号";
+			Assert.True(f.Submit().HasScript("inventory_choose.aspx"));
+		}
+		var list = b.Get("SalesOrder/Carry/inventory_choose_main.aspx");
+		Assert.True(Jobs.RowIndex(list, "出货单号", "SIM01") >= 0, list.Text);
+	}
 }
