@@ -11,6 +11,6 @@
 	</HEAD>
 	<frameset id="frame_outside" rows="40,*" frameSpacing="0" frameBorder="0">
 		<frame id="frame_top" name="frame_top" src="shipment_remarkdata_top.aspx" frameSpacing="0" frameBorder="0" scrolling="auto">
-		<frame id="frame_main" name="frame_main" src="shipment_remarkdata_main.aspx" frameSpacing="0" frameBorder="0" scrolling="auto">
+		<frame id="frame_main" name="frame_main" src="shipment_remarkdata_below.aspx" frameSpacing="0" frameBorder="0" scrolling="auto">
 	</frameset>
 </HTML>
