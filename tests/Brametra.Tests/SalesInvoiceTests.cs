@@ -572,4 +572,26 @@ public class SalesInvoiceTests
 		var list = b.Get("SalesOrder/Carry/inventory_choose_main.aspx");
 		Assert.True(Jobs.RowIndex(list, "出货单号", "SIM01") >= 0, list.Text);
 	}
+
+	/// <summary>A day picked in the calendar whose page went away stays in Session["Date"]: the carry pages open, and
+	/// after their number picker was closed without a choice a double-click on a date box still opens the calendar.</summary>
+	[Fact]
+	public void The_carry_pages_work_with_a_picked_day_left_over()
+	{
+		var b = fx.Login();
+		foreach (var entry in new[] { "inventory.aspx", "payable.aspx", "statistics.aspx" })
+		{
+			var cal = b.Get("BaseInfo/CorporationInfo/calendardate_dialog.aspx").Frame("frame_dialog");
+			Assert.True(Jobs.Returned(cal.Form().PostBack("Calendar1", (new DateTime(2032, 4, 3) - new DateTime(2000, 1, 1)).Days.ToString())));
+			var page = Jobs.OpenEntry(b, Carry, "SalesOrder/Carry/" + entry);
+			Assert.Equal(200, page.Status);
+			foreach (var (box, dialog) in new[] { ("起始单号", "inventory_choose.aspx"), ("起始日期", "calendardate_dialog.aspx") })
+			{
+				var f = page.Form();
+				f["HiddenCommon"] = box;
+				page = f.Submit();
+				Assert.True(page.HasScript(dialog), entry + " " + box + "\n" + page.Text);
+			}
+		}
+	}
 }
