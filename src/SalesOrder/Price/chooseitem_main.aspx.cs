@@ -126,6 +126,8 @@ namespace brametra.SalesOrder.Price
                     OneItem = OneItem + ',' + myReader[0].ToString();
                 }
             }
+            myReader.Close();
+            sqlConnection2.Close();
             return OneItem;
         }
 
@@ -147,6 +149,8 @@ namespace brametra.SalesOrder.Price
             {
                 strName = myReader[0].ToString();
             }
+            myReader.Close();
+            sqlConnection1.Close();
             return strName;
         }
 
@@ -330,12 +334,12 @@ namespace brametra.SalesOrder.Price
                 //保存操作
                 if (Session["tblItem"] != null)
                 {
-                    string strItemStored = null;//保存项
+                    string strItemStored = "";//保存项
                     DataTable myTable = (DataTable)Session["tblItem"];
 
                     string[] strAryTemp;
                     // The saved value is the option codes joined by commas in list order; an empty
-                    // table saves no items.
+                    // list saves an empty value.
                     if (myTable.Rows.Count > 0)
                     {
                         strAryTemp = myTable.Rows[0][2].ToString().Split(',');
@@ -435,7 +439,7 @@ namespace brametra.SalesOrder.Price
                 if (Request.QueryString["ItemID"] != null)
                 {
                     Session.Add("ChooseItemID", Request.QueryString["ItemID"].ToString().Trim());
-                    Session.Add("ChooseItemName", Request.QueryString["ItemName"].ToString().Trim());
+                    Session.Add("ChooseItemName", Server.HtmlEncode(Request.QueryString["ItemName"].ToString().Trim()));
                     this.ShowAll();
                 }
                 else
