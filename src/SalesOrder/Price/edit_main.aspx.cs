@@ -135,7 +135,7 @@ namespace brametra.SalesOrder.Price //销售订单的模块
 				return;
 			}
 			//原来的数据
-			DataTable dt=(DataTable)this.ViewState["tblShowBom"];
+			DataTable dt=((DataTable)this.ViewState["tblShowBom"]).Copy();
 
 			//读session的值
 			string strSearchItem=null;
