@@ -1149,7 +1149,7 @@ namespace brametra.SalesOrder.Price
 							break;
 						}
 						//检查报价单价是否低于最低售价
-						if(float.Parse(Request.Form[string.Format("text{0}",i.ToString())].ToString())< float.Parse(GetBomNameByBomID(ViewState["BomID"].ToString(),"MinPrice")))
+						if((GetBomNameByBomID(ViewState["BomID"].ToString(),"MinPrice")+"")!="" && float.Parse(Request.Form[string.Format("text{0}",i.ToString())].ToString())< float.Parse(GetBomNameByBomID(ViewState["BomID"].ToString(),"MinPrice")))
 						{
 							JSUtil.Alert(this,"报价单价不能小于最低售价！");
 							bCancelFlag = true;

@@ -1205,7 +1205,7 @@ namespace brametra.SalesOrder.Price
 							bFind = true ;
 							break ;
 						}
-						if(float.Parse(Request.Form[string.Format(@"text{0}",i.ToString())].ToString()) < float.Parse(GetBomNameByBomID(this.ViewState["BomID"].ToString(),"MinPrice")) )
+						if((GetBomNameByBomID(this.ViewState["BomID"].ToString(),"MinPrice")+"")!="" && float.Parse(Request.Form[string.Format(@"text{0}",i.ToString())].ToString()) < float.Parse(GetBomNameByBomID(this.ViewState["BomID"].ToString(),"MinPrice")) )
 						{
 							JSUtil.Alert(this,"报价单价不能小于最低售价！");
 							bFind = true ;
