@@ -97,6 +97,22 @@ public class QuotationTests
 		Assert.Equal(0, fx.Scalar<int>("SELECT COUNT(*) FROM 销售订单_报价主表 WHERE 客户编号 = 'QKC'"));
 	}
 
+	/// <summary>An item whose cost record has no lowest price is quoted at any price.</summary>
+	[Fact]
+	public void Create_quotes_an_item_without_a_lowest_price()
+	{
+		Seed("QKG");
+		if (fx.Scalar<int>("SELECT COUNT(*) FROM 物料档案_基本档案 WHERE 物料编号 = 'QI4'") == 0)
+		{
+			fx.Execute("INSERT INTO 物料档案_基本档案 (物料编号, 物料名称, 物料规格, 库存, 购制) VALUES ('QI4', '电机', 'M-4', 'S', 'M')");
+			fx.Execute("INSERT INTO 物料档案_数量档案 (物料编号, 销售单位) VALUES ('QI4', '台')");
+			fx.Execute("INSERT INTO 物料档案_成本档案 (物料编号, 参考售价) VALUES ('QI4', 60)");
+		}
+		var (no, lines) = Create(fx.Login(), "QKG", ("QI4", "2", "50"));
+		Assert.True(no != null, lines.Text);
+		Assert.Equal(100.0, fx.Scalar<double>("SELECT 报价金额 FROM 销售订单_报价子表 WHERE 报价单号 = @n AND 物料编号 = 'QI4'", ("@n", no)));
+	}
+
 	/// <summary>A quotation's row picked in a list frame, then the top frame's button that JSUtil.Confirm
 	/// asks about, answered yes (the top posts to <paramref name="confirmUrl"/>, then submits the list).</summary>
 	static Job PickAndConfirm(Job j, string no, string button, string confirmUrl, string header = "报价单号")
