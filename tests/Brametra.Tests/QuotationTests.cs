@@ -113,6 +113,31 @@ public class QuotationTests
 		Assert.Equal(100.0, fx.Scalar<double>("SELECT 报价金额 FROM 销售订单_报价子表 WHERE 报价单号 = @n AND 物料编号 = 'QI4'", ("@n", no)));
 	}
 
+	/// <summary>报价单录入's 修改: a remark cleared in the header is cleared in the quotation.</summary>
+	[Fact]
+	public void Create_edit_clears_the_remark()
+	{
+		Seed("QKH");
+		var b = fx.Login();
+		var (no, _) = Create(b, "QKH", ("QI1", "1", "100"));
+		fx.Execute("UPDATE 销售订单_报价主表 SET 备注 = '旧备注' WHERE 报价单号 = @n", ("@n", no));
+		var entry = Jobs.OpenEntry(b, "销售报价", "SalesOrder/Price/create.aspx");
+		var left = entry.Frame("frame_left");
+		var lf = left.Form();
+		lf["DataGridPro1_iMouseClickedRowIndex"] = Jobs.RowIndex(left, "报价单号", no).ToString();
+		lf.Submit();
+		var top = entry.Get("create_top.aspx").Form().Submit();
+		var main = entry.Get("create_main.aspx");
+		Assert.Equal("旧备注", main.Form()["txtRemark"]);
+		top = top.Form().Toolbar("Toolbar1", "btnEdit");
+		main = main.Form().Submit();
+		var mf = main.Form();
+		mf["txtRemark"] = "";
+		top.Form().Toolbar("Toolbar3", "btnSaveEdit");
+		main = mf.Submit();
+		Assert.Equal(1, fx.Scalar<int>("SELECT COUNT(*) FROM 销售订单_报价主表 WHERE 报价单号 = @n AND 备注 IS NULL AND 客户编号 = 'QKH'", ("@n", no)));
+	}
+
 	/// <summary>A quotation's row picked in a list frame, then the top frame's button that JSUtil.Confirm
 	/// asks about, answered yes (the top posts to <paramref name="confirmUrl"/>, then submits the list).</summary>
 	static Job PickAndConfirm(Job j, string no, string button, string confirmUrl, string header = "报价单号")
