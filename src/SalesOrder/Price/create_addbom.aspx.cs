@@ -340,7 +340,8 @@ namespace brametra.SalesOrder.Price
 						}
 						else if(ViewState["BomID"]!=null)
 						{
-							float fMinPrice = float.Parse(GetBomNameByBomID(ViewState["BomID"].ToString(),"MinPrice"));
+							string strMinPrice = GetBomNameByBomID(ViewState["BomID"].ToString(),"MinPrice") + "";
+							float fMinPrice = strMinPrice == "" ? 0F : float.Parse(strMinPrice);
 							if(float.Parse(Request.Form[string.Format("text{0}",iRowCount.ToString())].ToString().Trim())<fMinPrice)
 							{
 								JSUtil.Alert(this," 此物料的报价单价不允许小于其最低售价！");

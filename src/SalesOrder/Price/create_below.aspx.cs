@@ -341,7 +341,8 @@ namespace brametra.SalesOrder.Price
 								//检查是否低于最低售价
 							else
 							{
-								float fPrice = float.Parse(GetBomNameByBomID(ViewState["BomID"].ToString(),"MinPrice"));
+								string strMinPrice = GetBomNameByBomID(ViewState["BomID"].ToString(),"MinPrice") + "";
+								float fPrice = strMinPrice == "" ? 0F : float.Parse(strMinPrice);
 								if(float.Parse(Request.Form[string.Format("text{0}",i.ToString())].ToString().Trim()) < fPrice)
 								{
 									JSUtil.Alert(this,"此物料的报价单价不允许小于其最低售价！");
@@ -590,7 +591,8 @@ namespace brametra.SalesOrder.Price
 							//检查报价单价是否小于最低售价
 						else
 						{
-							float fMinPrice = float.Parse(GetBomNameByBomID(ViewState["BomID"].ToString(),"MinPrice"));
+							string strMinPrice = GetBomNameByBomID(ViewState["BomID"].ToString(),"MinPrice") + "";
+							float fMinPrice = strMinPrice == "" ? 0F : float.Parse(strMinPrice);
 							if(float.Parse(Request.Form[string.Format("text{0}",i.ToString())].ToString().Trim()) < fMinPrice)
 							{
 								JSUtil.Alert(this,"此物料的报价单价不允许小于其最低售价！");

@@ -345,7 +345,8 @@ namespace brametra.SalesOrder.Price
 						}
 						else
 						{
-							float fMinPrice = float.Parse(GetBomNameByBomID(this.ViewState["BomID"].ToString(),"MinPrice"));
+							string strMinPrice = GetBomNameByBomID(this.ViewState["BomID"].ToString(),"MinPrice") + "";
+							float fMinPrice = strMinPrice == "" ? 0F : float.Parse(strMinPrice);
 
 							if(float.Parse(Request.Form[string.Format(@"text{0}",i.ToString())].ToString().Trim()) < fMinPrice)
 							{
@@ -615,7 +616,7 @@ namespace brametra.SalesOrder.Price
 					if(this.ViewState["strPrice"] != null && Request.Form[string.Format(@"text{0}",i.ToString())].ToString() == "")
 					{
 						float fPrice = float.Parse(this.ViewState["strPrice"].ToString()) * ((float)this.ViewState["fAgio"]/100F);
-						if(fPrice >= float.Parse(GetPriceByBomID(this.ViewState["BomID"].ToString(),"MinPrice")))
+						if((GetPriceByBomID(this.ViewState["BomID"].ToString(),"MinPrice")+"") == "" || fPrice >= float.Parse(GetPriceByBomID(this.ViewState["BomID"].ToString(),"MinPrice")))
 						{
 							DataGridPro1.theDataGrid.Items[iSelection].Cells[i].Text = 
 								string.Format(@"<INPUT  style=""  BORDER-RIGHT: white 0pt solid; BORDER-TOP: white 0pt solid; BORDER-LEFT: white 0pt solid; BORDER-BOTTOM: white 0pt solid;  FONT-SIZE: 9pt ; WIDTH: 100%; "" type=""text"" onblur=""Blur()""    name=""text{0}"" value=""{1}"">", i.ToString(),fPrice.ToString());
@@ -638,7 +639,8 @@ namespace brametra.SalesOrder.Price
 						}
 						else
 						{
-							float fMinPrice = float.Parse(GetBomNameByBomID(this.ViewState["BomID"].ToString(),"MinPrice"));
+							string strMinPrice = GetBomNameByBomID(this.ViewState["BomID"].ToString(),"MinPrice") + "";
+							float fMinPrice = strMinPrice == "" ? 0F : float.Parse(strMinPrice);
 
 							if(float.Parse(Request.Form[string.Format(@"text{0}",i.ToString())].ToString().Trim()) < fMinPrice)
 							{
