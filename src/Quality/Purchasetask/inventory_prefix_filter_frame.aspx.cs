@@ -97,6 +97,12 @@ namespace brametra.Quality.Purchasetask
                     JSUtil.Alert(this,"筛选值不能为空！");
                     return;
                 }
+                int intInsert;
+                if((ddlField.SelectedItem.Text=="当前编号"||ddlField.SelectedItem.Text=="结束编号") && !int.TryParse(strInsert, out intInsert))
+                {
+                    JSUtil.Alert(this,"筛选值必须为数值！");
+                    return;
+                }
                 strInsert=strInsert.Replace("'","''");
                 if(ddlOperator.SelectedItem.Text=="包含")
                 {

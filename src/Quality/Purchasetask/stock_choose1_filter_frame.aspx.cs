@@ -93,6 +93,12 @@ namespace brametra.Quality.Purchasetask
                     JSUtil.Alert(this,"筛选值不能为空！");
                     return;
                 }
+                int intArg;
+                if(ddlField.SelectedItem.Text=="行号" && !int.TryParse(eArg, out intArg))
+                {
+                    JSUtil.Alert(this,"筛选值必须为数值！");
+                    return;
+                }
 
                 eArg = eArg.Replace("'","''");
                 if(ddlOperator.SelectedItem.Text=="包含")

@@ -116,6 +116,12 @@ namespace brametra.Quality.Purchasetask
 					JSUtil.Alert(this, "筛选值不能为空！");
 					return;
 				}
+				int intFilterValue;
+				if((ddlField.SelectedItem.Text=="行号" || ddlField.SelectedItem.Text=="采购订单行号") && !int.TryParse(strFilterValue, out intFilterValue))
+				{
+					JSUtil.Alert(this, "筛选值必须为数值！");
+					return;
+				}
 				strFilterValue=strFilterValue.Replace("'","''");
 				if(ddlOperator.SelectedItem.Text=="包含")
 					strFilterValue="%"+strFilterValue+"%";
