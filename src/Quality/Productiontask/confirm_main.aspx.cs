@@ -45,10 +45,10 @@ namespace brametra.Quality.Productiontask
 			// A dialog left its result in session; ViewState["KindCommon"] says which field asked,
 			// so the value lands in that box and both markers are cleared to stop it being applied
 			// twice.
-			if (Session["Oddnumber"] != null || Session["Date"] !=null )  
+			if (ViewState["KindCommon"] != null && (Session["Oddnumber"] != null || Session["Date"] !=null))
 			{
-				// KindCommon must have been set by the dialog-opening branch below, otherwise
-				// ToString throws on null.
+				// KindCommon is set by the dialog-opening branch below; a value left by another
+				// page's dialog is not taken.
 				switch( ViewState["KindCommon"].ToString())
 				{
 					case "起始单据单号":

@@ -642,7 +642,7 @@ namespace brametra.Quality.Productiontask
 				}
 			}
 			
-			if(Session["thingNumber"]!=null || Session["manufacturer"]!=null)
+			if(this.ViewState["KindCommon"]!=null && (Session["thingNumber"]!=null || Session["manufacturer"]!=null))
 			{
 				switch(this.ViewState["KindCommon"].ToString().Substring(this.ViewState["KindCommon"].ToString().Length-4,4))
 				{

@@ -827,7 +827,7 @@ namespace brametra.Quality.Productiontask
 
 			
 			//添加新记录
-			if(Session["thingNumber"]!=null||Session["manufacturer"]!=null)
+			if(this.ViewState["KindCommon"]!=null && (Session["thingNumber"]!=null||Session["manufacturer"]!=null))
 			{
 				// The last four characters of the stored field name, e.g. "Row3", tell which
 				// column the dialog result belongs to.

@@ -248,7 +248,7 @@ namespace brametra.Quality.Purchasetask
 				DataGridPro_TOtable();
 				DataGridPro_Text();
 			}   
-			if(Session["thingNumber"]!=null)
+			if(Session["thingNumber"]!=null && ViewState["KindCommon"]!=null)
 			{
 				switch(ViewState["KindCommon"].ToString().Substring(ViewState["KindCommon"].ToString().Length-4,4))
 				{
