@@ -604,6 +604,93 @@ public class InspectionTests
 	}
 
 	[Fact]
+	public void A_production_inspection_line_with_an_auxiliary_unit_is_edited_and_a_taken_number_is_refused()
+	{
+		string no = Key("S"), item = Key("QX"), w = Key("W");
+		fx.Execute("INSERT INTO 仓储库存_仓库编号 (仓库编号, 仓库名称, 负责人) VALUES (@w, N'检验库', N'001')", ("@w", w));
+		fx.Execute("INSERT INTO 物料档案_基本档案 (物料编号, 物料名称, 库存, 购制, 缺省仓库) VALUES (@m, N'箱装件', 'S', 'M', @w)", ("@m", item), ("@w", w));
+		fx.Execute("INSERT INTO 物料档案_数量档案 (物料编号, 库存单位, 辅助单位) VALUES (@m, N'PCS', N'BOX')", ("@m", item));
+		fx.Execute("INSERT INTO 物料档案_控制档案 (物料编号, 使用状态) VALUES (@m, 1)", ("@m", item));
+		fx.Execute("INSERT INTO 仓储库存_物料数量 (物料编号, 仓库编号, 批次编号, 现有数量) VALUES (@m, @w, N'**********', 10)", ("@m", item), ("@w", w));
+		fx.Execute("INSERT INTO 仓储库存_业务主表 (业务编号, 单据编号, 单据日期, 状态, 有无订单) VALUES ('OBS', @n, '2026-04-01', 'OP', 'R')", ("@n", no));
+		fx.Execute("INSERT INTO 仓储库存_业务子表 (业务编号, 单据编号, 行号, 物料编号, 库存单位, 调入仓库, 批次编号, 数量, 辅助量) VALUES ('OBS', @n, 1, @m, N'PCS', @w, N'**********', 2, 1)", ("@n", no), ("@m", item), ("@w", w));
+
+		var entry = Jobs.OpenEntry(fx.Login(), "检验作业", "Quality/Productiontask/create.aspx");
+		Page top = entry.Frame("frame_top"), left = entry.Frame("frame_left");
+		top = top.Form().Toolbar("Toolbar1", "btnFilter");
+		var filter = top.Get("create_filter_dialog.aspx").Frame("main").Form();
+		filter["txtFilterValue"] = no;
+		filter = filter.Toolbar("Toolbar1", "btnAdd").Form();
+		Assert.True(Jobs.Returned(filter.Toolbar("Toolbar1", "btnOK")));
+		top = top.Form().Submit();
+		left = left.Form().Submit();
+		var l = left.Form();
+		l["DataGridPro1_iMouseClickedRowIndex"] = Jobs.RowIndex(left, "报废单号", no).ToString(); l["DataGridPro1_bCtrl"] = "false"; l["DataGridPro1_bShift"] = "false";
+		left = l.Submit();
+		top = top.Browser.Post(new Uri(top.Url, Script(left, "create_top.action=\"([^\"]*SelectionNumber=[^\"]*)\"")), top.Form().Fields);
+
+		// 修改 of a line whose item has an auxiliary unit and quantity saves it
+		top = top.Form().Toolbar("Toolbar1", "btnEdit");
+		var head = top.Get(Script(top, "frame_main_top\"\\].location=\"([^\"]*)\""));
+		var f = top.Get(Script(top, "frame_main_down\"\\].location=\"([^\"]*)\"")).Form();
+		f["Name0Row6"] = "3"; f["HiddenCommonLocation"] = "Name0Row6";
+		var lines = f.Submit();
+		top = top.Form().Toolbar("ToolbarEdit", "btnEditSave");
+		Assert.True(head.Form().Submit().HasScript("create_main_downEdit"));
+		Assert.Empty(lines.Form().Submit().Alerts);
+		Assert.Equal(3.0, fx.Scalar<double>("SELECT 数量 FROM 仓储库存_业务子表 WHERE 业务编号 = 'OBS' AND 单据编号 = @n", ("@n", no)));
+
+		// a new slip under the taken number typed by hand, without a prefix, goes no further than the header
+		top = top.Form().Submit().Form().Toolbar("Toolbar1", "btnAdd");
+		head = top.Get(Script(top, "frame_main_top\"\\].location=\"([^\"]*)\""));
+		top = top.Form().Toolbar("ToolbarAdd", "btnAddSave");
+		var h = head.Form();
+		h["txtPrefix"] = ""; h["txtScrapOddNumber"] = no; h["txtScrapDate"] = "2026/6/1";
+		var r = h.Submit();
+		Assert.Contains("您所输入的报废单号已被使用，请重新输入新单号！", r.Alerts);
+		Assert.False(r.HasScript("create_main_downAdd"));
+	}
+
+	/// <summary>检验资料修改 (edit.aspx): a query to an end inspection without an end line takes all of its
+	/// lines, empty quantities included; a refused query leaves nothing to 修改.</summary>
+	[Fact]
+	public void The_inspection_edit_query_takes_the_whole_end_inspection_and_a_refused_query_runs_nothing()
+	{
+		string no = Key("E");
+		fx.Execute("INSERT INTO 质量检验_检验主表 (检验单号, 行号, 厂商类别, 物料编号, 检验日期, 状态, 到货数量, 应检数量) VALUES (@n, 1, 'V', N'QE1', '2026-03-03', '3', 5, 5), (@n, 2, 'V', N'QE1', '2026-03-03', '3', 4, 4)", ("@n", no));
+		var j = Jobs.Open(fx.Login(), "检验作业", "Quality/Purchasetask/edit.aspx");
+		var q = j.Top.Form();
+		q["txtEndOddnumber"] = no; q["txtEndDate"] = "";
+		var top = q.Toolbar("Toolbar1", "btnQuery");
+		Assert.Contains("结束检验日期栏必须填入！", top.Alerts);
+		Assert.Contains("此时没有记录需要修改", top.Form().Toolbar("Toolbar1", "btnEdit").Alerts);
+
+		q = top.Form();
+		q["txtStartOddnumber"] = no; q["txtEndOddnumber"] = no; q["txtEndDate"] = "2099/12/31";
+		top = q.Toolbar("Toolbar1", "btnQuery");
+		var main = top.Browser.Post(new Uri(j.Main.Url, Script(top, "edit_main.action=\"([^\"]*)\"")), j.Main.Form().Fields);
+		Assert.Equal(200, main.Status);
+		Assert.Equal(2, main.Text.Split(no).Length - 1);
+	}
+
+	/// <summary>A day picked in the date picker that no page took back (Session["Date"] left over) does not
+	/// stop 检验结果录入's query window: it opens, and a double-click still opens the inspection picker.</summary>
+	[Fact]
+	public void A_date_left_by_another_picker_does_not_stop_the_inspection_query_window()
+	{
+		var b = fx.Login();
+		var cal = b.Get("BaseInfo/CorporationInfo/calendardate_dialog.aspx").Frame("frame_dialog");
+		Assert.True(Jobs.Returned(cal.Form().PostBack("Calendar1", (new DateTime(2026, 3, 7) - new DateTime(2000, 1, 1)).Days.ToString())));
+		var entry = Jobs.OpenEntry(b, "检验作业", "Quality/Purchasetask/update.aspx");
+		Assert.True(entry.Frame("frame_top").Form().Toolbar("Toolbar1", "btnQuery").HasScript("update_QueryWindow.aspx"));
+		var q = entry.Get("update_QueryWindow.aspx").Frame("main");
+		Assert.Equal(200, q.Status);
+		var f = q.Form();
+		f["HiddenCommon"] = "起始检验单号";
+		Assert.True(f.Submit().HasScript("edit_choose.aspx"));
+	}
+
+	[Fact]
 	public void A_batch_managed_line_of_a_production_inspection_takes_its_batch_from_the_batch_picker()
 	{
 		string item = Key("QC"), w = Key("W"), batch = Key("B");
