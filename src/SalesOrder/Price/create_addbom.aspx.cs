@@ -684,7 +684,8 @@ namespace brametra.SalesOrder.Price
 					}
 					else if(dtSale.Columns[iColumn].Caption.ToString()=="定价")//定价
 					{
-						dtSale.Rows[iRow-1][iColumn]=GetBomNameByBomID(ViewState["BomID"].ToString(),"Price");
+						string strPrice=GetBomNameByBomID(ViewState["BomID"].ToString(),"Price")+"";
+						dtSale.Rows[iRow-1][iColumn]=strPrice=="" ? (object)DBNull.Value : strPrice;
 					}
 					else if(dtSale.Columns[iColumn].Caption.ToString()=="报价数量")//报价数量
 					{
