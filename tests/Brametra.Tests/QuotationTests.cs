@@ -107,10 +107,14 @@ public class QuotationTests
 			fx.Execute("INSERT INTO 物料档案_基本档案 (物料编号, 物料名称, 物料规格, 库存, 购制) VALUES ('QI4', '电机', 'M-4', 'S', 'M')");
 			fx.Execute("INSERT INTO 物料档案_数量档案 (物料编号, 销售单位) VALUES ('QI4', '台')");
 			fx.Execute("INSERT INTO 物料档案_成本档案 (物料编号, 参考售价) VALUES ('QI4', 60)");
+			fx.Execute("INSERT INTO 物料档案_基本档案 (物料编号, 物料名称, 物料规格, 库存, 购制) VALUES ('QI5', '电缆', 'C-5', 'S', 'M')");
+			fx.Execute("INSERT INTO 物料档案_数量档案 (物料编号, 销售单位) VALUES ('QI5', '米')");
 		}
-		var (no, lines) = Create(fx.Login(), "QKG", ("QI4", "2", "50"));
+		// QI5 has no cost row at all
+		var (no, lines) = Create(fx.Login(), "QKG", ("QI4", "2", "50"), ("QI5", "1", "30"));
 		Assert.True(no != null, lines.Text);
 		Assert.Equal(100.0, fx.Scalar<double>("SELECT 报价金额 FROM 销售订单_报价子表 WHERE 报价单号 = @n AND 物料编号 = 'QI4'", ("@n", no)));
+		Assert.Equal(30.0, fx.Scalar<double>("SELECT 报价金额 FROM 销售订单_报价子表 WHERE 报价单号 = @n AND 物料编号 = 'QI5'", ("@n", no)));
 	}
 
 	/// <summary>报价单录入's 修改: a remark cleared in the header is cleared in the quotation.</summary>

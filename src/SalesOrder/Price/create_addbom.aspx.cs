@@ -538,7 +538,8 @@ namespace brametra.SalesOrder.Price
 					else if(ViewState["BomID"]!=null)
 					{
 						float fFirst=(100-float.Parse(ViewState["fAgio"].ToString()))/100;
-						float fSecond=float.Parse(GetBomNameByBomID(ViewState["BomID"].ToString(),"Price"));
+						string strPrice=GetBomNameByBomID(ViewState["BomID"].ToString(),"Price")+"";
+						float fSecond=strPrice=="" ? 0F : float.Parse(strPrice);
 						float fResult=float.Parse(Request.Form["text7"].ToString().Trim())*fSecond*fFirst;
 						DataGridPro1.theDataGrid.Items[iRowCountDataGrid].Cells[iRowCount].Text=@"<INPUT  style="+@""""+" BORDER-RIGHT: white 0pt solid; BORDER-TOP: white 0pt solid; BORDER-LEFT: white 0pt solid; BORDER-BOTTOM: white 0pt solid;   FONT-SIZE: 9pt  ; WIDTH: 100%;"+@"""" +" type="+@"""" +"text"+@"""" +" onmousedown="+@"""" +"Blur()" +@""""+" "+
 							@" name="+@""""+"text{0}"+@""""+" value="+@""""+"{1}"+@""""+" >";
@@ -801,7 +802,8 @@ namespace brametra.SalesOrder.Price
 					else if(dtSale.Columns[iColumn].Caption.ToString()=="折扣金额")//折扣金额
 					{
 						float fFirst=(100-float.Parse(ViewState["fAgio"].ToString()))/100;
-						float fSecond=float.Parse(GetBomNameByBomID(ViewState["BomID"].ToString(),"Price"));
+						string strPrice=GetBomNameByBomID(ViewState["BomID"].ToString(),"Price")+"";
+						float fSecond=strPrice=="" ? 0F : float.Parse(strPrice);
 						float fResult=float.Parse(Request.Form["text7"].ToString().Trim())*fSecond*fFirst;
 						dtSale.Rows[iRow-1][iColumn]=fResult;
 					}
