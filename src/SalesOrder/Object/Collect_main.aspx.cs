@@ -50,7 +50,15 @@ namespace brametra.SalesOrder.Object
 			sql.Parameters["@v_type"].Value = char.Parse(i.ToString());
 
 			sql.Parameters.Add("@v_year",SqlDbType.SmallInt);
-			sql.Parameters["@v_year"].Value = Convert.ToInt16(txtYear.Text);
+			try
+			{
+				sql.Parameters["@v_year"].Value = Convert.ToInt16(txtYear.Text);
+			}
+			catch(Exception ex)
+			{
+				JSUtil.Alert(this, ex.Message.ToString()+"\n请检查年度！");
+				return ;
+			}
 			
 			sql.Parameters.Add("ReturnValue",SqlDbType.Int);
 			sql.Parameters["ReturnValue"].Direction = ParameterDirection.ReturnValue;
