@@ -178,6 +178,7 @@ namespace brametra.SalesOrder.Print
                     paraValue.Value = "[部门编号： " + txtDepartmentID1.Text + "--" + txtDepartmentID2.Text + "][产品类别： " + txtProductClass1.Text + "--" + txtProductClass2.Text + "][年/月： " + txtYear1.Text + "/" + txtMonth1.Text + "-- " + txtYear2.Text + "/" + txtMonth2.Text + "]";
                     break;
             }
+            paraValues = new ParameterValues();
             paraValues.Add(paraValue);
             source.DataDefinition.ParameterFields["打印范围"].ApplyCurrentValues(paraValues);
 
@@ -295,6 +296,18 @@ namespace brametra.SalesOrder.Print
             {
                 JSUtil.Alert(this, "月份输入错误！");
                 JAUtil.Select(this, "document.all.txtMonth2");
+                return false;
+            }
+            if (txtYear1.Text != "" && !IVUtil.InspectYear(txtYear1.Text.Trim()))
+            {
+                JSUtil.Alert(this, "年份输入错误！");
+                JAUtil.Select(this, "document.all.txtYear1");
+                return false;
+            }
+            if (txtMonth1.Text != "" && !IVUtil.InspectMonth(txtMonth1.Text.Trim()))
+            {
+                JSUtil.Alert(this, "月份输入错误！");
+                JAUtil.Select(this, "document.all.txtMonth1");
                 return false;
             }
             return true;
