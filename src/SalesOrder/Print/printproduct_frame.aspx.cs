@@ -180,6 +180,7 @@ namespace brametra.SalesOrder.Print
 					break;
 			}
 			
+			cparam_DiscreteRange1=new ParameterValues();
 			cparam_DiscreteRange1.Add(cparam_Discrete_Value2);
 			source.DataDefinition.ParameterFields["打印范围"].ApplyCurrentValues(cparam_DiscreteRange1);
 			#endregion
@@ -309,6 +310,18 @@ namespace brametra.SalesOrder.Print
 			{
 				JSUtil.Alert(this,"月份输入错误！");
 				JAUtil.Select(this,"document.all.txtMonth2");				
+				return false;
+			}
+			if(txtYear1.Text!="" && !IVUtil.InspectYear(txtYear1.Text.Trim()))
+			{
+				JSUtil.Alert(this,"年份输入错误！");
+				JAUtil.Select(this,"document.all.txtYear1");
+				return false;
+			}
+			if(txtMonth1.Text!="" && !IVUtil.InspectMonth(txtMonth1.Text.Trim()))
+			{
+				JSUtil.Alert(this,"月份输入错误！");
+				JAUtil.Select(this,"document.all.txtMonth1");
 				return false;
 			}
 			
