@@ -153,6 +153,7 @@ namespace brametra.SalesOrder.Statistics
 			
 			CrystalDecisions.Shared.ParameterDiscreteValue discreteValue2 = new CrystalDecisions.Shared.ParameterDiscreteValue();
 			discreteValue2.Value=(this.txtYear1.Text=="")?int.Parse(System.DateTime.Today.ToShortDateString().Substring(0,4)):int.Parse(this.txtYear1.Text.Trim());
+			values=new CrystalDecisions.Shared.ParameterValues();
 			values.Add(discreteValue2);
 			source.DataDefinition.ParameterFields["Year"].ApplyCurrentValues(values);
             
@@ -167,6 +168,7 @@ namespace brametra.SalesOrder.Statistics
 					discreteValue.Value="[部门编号： "+txtDepartmentID1.Text+"--"+txtDepartmentID2.Text+"][产品类别： "+txtProductClass1.Text+"--"+txtProductClass2.Text+"][年度："+(this.txtYear1.Text==""?DateTime.Now.Year.ToString():this.txtYear1.Text)+"][月份："+ (this.txtMonth1.Text==""? "1": this.txtMonth1.Text)+"--/"+this.txtMonth2.Text+"]";
 					break;
 			}
+			values=new CrystalDecisions.Shared.ParameterValues();
 			values.Add(discreteValue);
 			source.DataDefinition.ParameterFields["打印范围"].ApplyCurrentValues(values);
 
@@ -262,6 +264,18 @@ namespace brametra.SalesOrder.Statistics
 					JAUtil.Select(this,"document.all.txtMonth2");
 					return false;
 				}
+			}
+			if(txtMonth1.Text!="" && !IVUtil.InspectMonth(txtMonth1.Text.Trim()))
+			{
+				JSUtil.Alert(this,"月份输入错误！");
+				JAUtil.Select(this,"document.all.txtMonth1");
+				return false;
+			}
+			if(txtYear1.Text!="" && !IVUtil.InspectYear(txtYear1.Text.Trim()))
+			{
+				JSUtil.Alert(this,"年度输入错误！");
+				JAUtil.Select(this,"document.all.txtYear1");
+				return false;
 			}
 			return true;
 		}		
