@@ -32,6 +32,12 @@ namespace brametra.SalesOrder.Result
 		private void Page_Load(object sender, System.EventArgs e)
 		{
 			// 在此处放置用户代码以初始化页面
+			if (Session["uid"] == null || Session["uid"].ToString() == "")
+			{
+				Response.Redirect(Request.ApplicationPath + "/PleaseLogin.aspx");
+				Response.End();
+				return;
+			}
 			if( !IsPostBack) 
 			{
 				ShowAll();
