@@ -116,6 +116,7 @@ namespace brametra.SalesOrder.Object
 			catch ( Exception e )
 			{
 				JSUtil.Alert(this,"删除记录出错，请重试！" + e.Message );
+				sqlConnection1.Close();
 				return false;
 			}
 			

@@ -138,6 +138,7 @@ namespace brametra.SalesOrder.Result
 			catch(Exception s)
 			{
 				JSUtil.Alert(this,"删除记录出错，请重试！" + s.Message.ToString());
+				sqlConnection1.Close();
 				return false;
 			}
 			

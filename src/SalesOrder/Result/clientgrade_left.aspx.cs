@@ -124,6 +124,7 @@ namespace brametra.SalesOrder.Result
 			catch(System.Exception ee)
 			{
 				JSUtil.Alert(this,"删除记录出错，请重试！"+ee.Message);
+				sqlConnection1.Close();
 				return false;
 			}
 			sqlConnection1.Close();

@@ -90,8 +90,8 @@ namespace brametra.SalesOrder.Result
 			
 		/// <summary>
 		/// Deletes every row for the selected year and salesperson, taken from SelectFirstData and
-		/// SelectSecondData. Returns false and shows an alert if the command fails; in that case
-		/// the connection stays open.
+		/// SelectSecondData. Returns false and shows an alert if the command fails, after closing
+		/// the connection.
 		/// </summary>
 		private bool Delete () 
 		{
@@ -110,6 +110,7 @@ namespace brametra.SalesOrder.Result
 			catch (Exception Err) 				
 			{
 				JSUtil .Alert (this ,"删除记录出错，请重试！" + Err .Message) ; 
+				sqlConnection1 .Close () ; 
 				return false ; 
 			}
 			sqlConnection1 .Close () ; 

@@ -119,6 +119,7 @@ namespace brametra.SalesOrder.Result
             catch (Exception ex)
             {
                 JSUtil.Alert(this, "删除记录出错，请重试！" + ex.Message);
+                sqlConnection1.Close();
                 return false;
             }
             sqlConnection1.Close();
