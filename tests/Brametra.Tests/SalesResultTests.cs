@@ -234,6 +234,56 @@ public class SalesResultTests
 		Assert.Contains(" 输入有误！", j.Main.Browser.Post(new Uri(j.Main.Url, job + "_main.aspx?Event=AddSave"), main.Form().Fields).Alerts);
 	}
 
+	// A grade frame's Delete posted once the session has gone (another browser) goes to PleaseLogin and deletes nothing.
+	[Theory]
+	[InlineData("productGrade", "销售订单_产品分析", "物料编号", "产品编号")]
+	[InlineData("branchclassgrade", "销售订单_部门商品", "部门编号,商品代码", "产品类别:")]
+	public void A_grade_delete_without_a_session_goes_to_login_and_keeps_the_pair(string job, string table, string keys, string header)
+	{
+		string k = "L" + Guid.NewGuid().ToString("N").Substring(0, 5).ToUpperInvariant();
+		fx.Execute("INSERT INTO " + table + " (年, " + keys + ") VALUES (2025, @k" + (keys.Contains(',') ? ", @o" : "") + ")", ("@k", k), ("@o", "Y" + k));
+		if (job == "productGrade")
+			fx.Execute("INSERT INTO 物料档案_基本档案 (物料编号, 物料名称, 购制) VALUES (@k, N'业绩产品', 'M')", ("@k", k));
+		var left = Jobs.Open(fx.Login(), "销售业绩", "SalesOrder/Result/" + job + ".aspx").Entry.Frame("frame_left");
+		var pick = left.Form();
+		pick["DataGridPro1_iMouseClickedRowIndex"] = Jobs.RowIndex(left, header, keys.Contains(',') ? "Y" + k : k).ToString();
+		pick["DataGridPro1_bCtrl"] = "false";
+		pick["DataGridPro1_bShift"] = "false";
+		left = pick.Submit();
+		var r = fx.NewBrowser().Post(new Uri(left.Url, job + "_left.aspx?Event=Delete"), left.Form().Fields);
+		Assert.Contains("PleaseLogin", r.Url.AbsolutePath);
+		Assert.Equal(1, fx.Scalar<int>("SELECT COUNT(*) FROM " + table + " WHERE 年 = 2025 AND " + keys.Split(',')[0] + " = @k", ("@k", k)));
+	}
+
+	// A start year typed with its unit ("2025年") is refused with the page's alert, as a wrong end year is, instead of
+	// breaking the print where the start is parsed.
+	[Theory]
+	[InlineData("printarea.aspx", "txtAreaID2")]
+	[InlineData("printareagrade.aspx", "txtAreaID2")]
+	[InlineData("printclass.aspx", "txtProductClass2")]
+	[InlineData("printclassgrade.aspx", "txtProductClass2")]
+	[InlineData("printclient.aspx", "txtClientID2")]
+	[InlineData("printclientgrade.aspx", "txtClientID2")]
+	[InlineData("printpersonnel.aspx", "txtSalesID2")]
+	[InlineData("printpersonnelgrade.aspx", "txtSalesID2")]
+	[InlineData("printproduct.aspx", "txtProductID2")]
+	[InlineData("printproductgrade.aspx", "txtProductID2")]
+	public void A_print_refuses_a_start_year_that_is_not_a_number(string entry, string endBox)
+	{
+		var page = Jobs.OpenEntry(fx.Login(), "销售报表", "SalesOrder/Print/" + entry).Frame("frame_main");
+		if (page.Frames.Any(x => x.Name == "frame_main"))
+			page = page.Frame("frame_main");
+		var f = page.Form();
+		f[endBox] = "Z";
+		f["txtYear1"] = "2025年";
+		f["txtMonth1"] = "1";
+		f["txtYear2"] = "2025";
+		f["txtMonth2"] = "12";
+		var r = f.Toolbar("Toolbar1", "btnOK");
+		Assert.Equal(200, r.Status);
+		Assert.Contains("年份输入错误！", r.Alerts);
+	}
+
 	// The statistics prints count the target rows of keys known to their master tables before they open the report.
 	static readonly Dictionary<string, string> Known = new()
 	{

@@ -47,6 +47,17 @@ public class SalesStatisticsTests
 		Assert.Contains(report, r.Frame("main").Text);
 	}
 
+	/// <summary>A year typed with its unit ("2031年") is refused with the page's alert instead of breaking the print.</summary>
+	[Theory]
+	[InlineData("increasearea.aspx", "txtAreaID2")]
+	[InlineData("increaseclass.aspx", "txtProductClass2")]
+	public void A_growth_print_refuses_a_year_that_is_not_a_number(string entry, string endBox)
+	{
+		var r = Print(entry, (endBox, "Z"), ("txtYear1", "2031年"), ("txtMonth1", "1"), ("txtMonth2", "12"));
+		Assert.Equal(200, r.Status);
+		Assert.Contains("年度输入错误！", r.Alerts);
+	}
+
 	[Fact]
 	public void Sales_volume_by_product_prints_the_seeded_range_through_the_preview()
 	{

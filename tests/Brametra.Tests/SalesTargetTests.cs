@@ -75,6 +75,13 @@ public class SalesTargetTests
 		Assert.Contains("无处理数据！", Run(p, "pullulation_main", "2", "2038", "10").Alerts);
 	}
 
+	[Fact]
+	public void Collect_and_pullulation_refuse_a_year_that_is_not_a_number()
+	{
+		Assert.Contains("请检查年度！", string.Join(" | ", Run(Open("Collect.aspx"), "collect_main", "1", "2041年").Alerts));
+		Assert.Contains("请检查设定年度与成长率！", string.Join(" | ", Run(Open("pullulation.aspx"), "pullulation_main", "1", "2044", "10%").Alerts));
+	}
+
 	/// <summary>Posts a frame's form to its page with an Event, as the toolbar's script does.</summary>
 	static Page Event(Page frame, string form, string query, Action<Form> fill = null)
 	{
@@ -153,6 +160,27 @@ public class SalesTargetTests
 		Assert.True(saved.HasScript(p + "_below.aspx?Event=AddSave"), string.Join("\n", saved.Alerts) + saved.Text);
 		Event(below, p + "_below", "?Event=AddSave", f => { f["Row1Column1"] = "7"; f["Row1Column2"] = "700"; });
 		Assert.Equal(700.0, fx.Scalar<double>("SELECT SUM(预计销售金额) FROM " + table + " WHERE 年 = @y AND 月 = 2", ("@y", year)));
+	}
+
+	/// <summary>A month's amount of eight digits or with cents is stored as typed.</summary>
+	[Theory]
+	[InlineData("client.aspx", "client", "txtClientID=STK;txtCurrency=人民币", "销售订单_客户货币", 2065, "23456789")]
+	[InlineData("branchclass.aspx", "branchclass", "txtDepartmentID=96;txtProductClass=STCL", "销售订单_部门商品", 2066, "1234.56")]
+	public void Target_amounts_are_stored_as_typed(string entryPage, string p, string keys, string table, int year, string amount)
+	{
+		SeedBase();
+		fx.Execute("DELETE FROM " + table + " WHERE 年 = @y", ("@y", year));
+		var entry = Jobs.OpenEntry(fx.Login(), "销售目标", "SalesOrder/Object/" + entryPage);
+		var below = Event(entry.Frame("frame_below"), p + "_below", "?Event=Add");
+		var main = Event(entry.Frame("frame_main"), p + "_main", "?Event=Add");
+		Event(main, p + "_main", "?Event=AddSave", f =>
+		{
+			foreach (var kv in keys.Split(';'))
+				f[kv.Split('=')[0]] = kv.Split('=')[1];
+			f["txtYear"] = year.ToString();
+		});
+		Event(below, p + "_below", "?Event=AddSave", f => { f["Row0Column1"] = "1"; f["Row0Column2"] = amount; });
+		Assert.Equal(double.Parse(amount), fx.Scalar<double>("SELECT 预计销售金额 FROM " + table + " WHERE 年 = @y AND 月 = 1", ("@y", year)));
 	}
 
 	/// <summary>销售收集 over a shipment and a return (交易格式 '2') of one month: sales and returns apart, so 销售增长
