@@ -322,6 +322,7 @@ namespace brametra.SalesOrder.Statistics
 
 			ParameterDiscreteValue pdv1 = new ParameterDiscreteValue();
 			pdv1.Value = (this.txtYear1.Text=="")?int.Parse(DateTime.Today.ToShortDateString().Substring(0,4)):int.Parse(txtYear1.Text.Trim());
+			ParaValues.Clear();
 			ParaValues.Add(pdv1);
 			source.DataDefinition.ParameterFields["Year"].ApplyCurrentValues(ParaValues);
 
@@ -346,6 +347,7 @@ namespace brametra.SalesOrder.Statistics
 						"][月份："+(txtMonth1.Text==""?"1":this.txtMonth1.Text)+"--/"+this.txtMonth2.Text+"]";
 					break;
 			}
+			ParaValues.Clear();
 			ParaValues.Add(pdv);
 			source.DataDefinition.ParameterFields["打印范围"].ApplyCurrentValues(ParaValues);
 

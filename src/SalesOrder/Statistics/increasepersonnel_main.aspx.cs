@@ -383,9 +383,8 @@ namespace brametra.SalesOrder.Statistics
 			else
 				cdv.Value = "";
 
-			// The same ParameterValues object is reused, so every later Add appends to it. By the
-			// time "打印范围" is applied, cpv holds three values, and each ApplyCurrentValues call
-			// gets all values added so far.
+			// The same ParameterValues object is reused; it is cleared before each later Add, so
+			// each ApplyCurrentValues call gets only its own value.
 			cpv.Add(cdv);
 			source.DataDefinition.ParameterFields["打印者"].ApplyCurrentValues(cpv);
 
@@ -394,6 +393,7 @@ namespace brametra.SalesOrder.Statistics
 			// The value is boxed as int, while "打印者" and "打印范围" are strings. The report's Year
 			// parameter must accept a number.
 			cdv.Value = (txtYear1.Text == "") ? DateTime.Today.Year:int.Parse(txtYear1.Text.Trim());
+			cpv.Clear();
 			cpv.Add(cdv);
 			source.DataDefinition.ParameterFields["Year"].ApplyCurrentValues(cpv);
 
@@ -416,6 +416,7 @@ namespace brametra.SalesOrder.Statistics
 					break;
 			}
 
+			cpv.Clear();
 			cpv.Add(cdv);
 
 			source.DataDefinition.ParameterFields["打印范围"].ApplyCurrentValues(cpv);

@@ -294,6 +294,7 @@ namespace brametra.SalesOrder.Statistics
 			//传递Year
 			ParameterDiscreteValue theYear=new ParameterDiscreteValue();
 			theYear.Value=(this.txtYear1.Text=="")?int.Parse(DateTime.Today.ToShortDateString().Substring(0,4)):int.Parse(this.txtYear1.Text.Trim());
+			aParameterValues.Clear();
 			aParameterValues.Add(theYear);
 			source.DataDefinition.ParameterFields["Year"].ApplyCurrentValues(aParameterValues);
 
@@ -319,6 +320,7 @@ namespace brametra.SalesOrder.Statistics
 				default:
 					break;
 			}
+			aParameterValues.Clear();
 			aParameterValues.Add(thePrintParam);
 			source.DataDefinition.ParameterFields["打印范围"].ApplyCurrentValues(aParameterValues);
 

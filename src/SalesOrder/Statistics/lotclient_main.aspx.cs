@@ -91,6 +91,7 @@ namespace brametra.SalesOrder.Statistics
 			ParameterDiscreteValue thePrintParam=new ParameterDiscreteValue();
 			thePrintParam.Value="[产品编号： "+this.txtProduce1.Text+"--"+this.txtProduce2.Text+"][年度： "+this.txtYear1.Text+"--"
 				+this.txtYear2.Text+"]";
+			aParameterValues.Clear();
 			aParameterValues.Add(thePrintParam);
 			source.DataDefinition.ParameterFields["打印范围"].ApplyCurrentValues(aParameterValues);
 
@@ -107,10 +108,13 @@ namespace brametra.SalesOrder.Statistics
 			ParameterValues t = new ParameterValues();
 			t.Add(theBeginYear);
 			source.DataDefinition.ParameterFields["@v_beginYear"].ApplyCurrentValues(t);
+			t.Clear();
 			t.Add(theEndYear);
 			source.DataDefinition.ParameterFields["@v_endYear"].ApplyCurrentValues(t);
+			t.Clear();
 			t.Add(theBeginProduce);
 			source.DataDefinition.ParameterFields["@v_beginProduce"].ApplyCurrentValues(t);
+			t.Clear();
 			t.Add(theEndProduce);
 			source.DataDefinition.ParameterFields["@v_endProduce"].ApplyCurrentValues(t);
 

@@ -117,6 +117,7 @@ namespace brametra.SalesOrder.Statistics
 			// currency box shows as ALL.
 			mydiscrete.Value="[客户编号： "+txtCustom1.Text+"--"+txtCustom2.Text+"][年度： "+txtYear1.Text+"--"+txtYear2.Text+"][币别: "+ls_type+"]";
 		
+			myValues.Clear();
 			myValues.Add(mydiscrete);
 			source.DataDefinition.ParameterFields["打印范围"].ApplyCurrentValues(myValues);
 
@@ -136,20 +137,22 @@ namespace brametra.SalesOrder.Statistics
 			v_customNum2.Value=txtCustom2.Text;
 			v_type.Value=ls_type;
 
+			myValues.Clear();
 			myValues.Add(v_type);
-			// @v_type is applied from myValues, which already holds the job title and the range
-			// text, so it receives three values with the currency code last.
+			// myValues is cleared first, so @v_type receives only the currency code.
 			source.DataDefinition.ParameterFields["@v_type"].ApplyCurrentValues(myValues);
 
-			// source1 is never cleared: each later parameter gets every value added so far, so
-			// @v_endYear gets both years and @v_customNum2 gets all four values.
+			// source1 is cleared before each later Add, so each parameter gets only its own value.
 			ParameterValues source1 = new ParameterValues();
 			source1.Add(v_year1);
 			source.DataDefinition.ParameterFields["@v_beginYear"].ApplyCurrentValues(source1);
+			source1.Clear();
 			source1.Add(v_year2);
 			source.DataDefinition.ParameterFields["@v_endYear"].ApplyCurrentValues(source1);
+			source1.Clear();
 			source1.Add(v_customNum1);
 			source.DataDefinition.ParameterFields["@v_customNum1"].ApplyCurrentValues(source1);
+			source1.Clear();
 			source1.Add(v_customNum2);
 			source.DataDefinition.ParameterFields["@v_customNum2"].ApplyCurrentValues(source1);
 			return source;

@@ -595,6 +595,7 @@ namespace brametra.SalesOrder.Statistics
 			// A+item B".
 			myParameterDiscreteValue.Value = ddlPlace.SelectedItem.Text +"+"+ rbtnType.SelectedItem.Text ;
 			
+			myParameterValues.Clear();
 			myParameterValues.Add(myParameterDiscreteValue);
 			source.DataDefinition.ParameterFields["排名方式+种类选择"].ApplyCurrentValues(myParameterValues);
 
@@ -606,6 +607,7 @@ namespace brametra.SalesOrder.Statistics
 			placeManner ++ ;
 			myParameter_place.Value = placeManner.ToString();
 			
+			myParameterValues.Clear();
 			myParameterValues.Add(myParameter_place);
 			source.DataDefinition.ParameterFields["@place_manner"].ApplyCurrentValues(myParameterValues);
 
@@ -615,6 +617,7 @@ namespace brametra.SalesOrder.Statistics
 			chooseType ++ ;
 			myParameter_type.Value = chooseType.ToString();
 			
+			myParameterValues.Clear();
 			myParameterValues.Add(myParameter_type);
 			source.DataDefinition.ParameterFields["@choose_type"].ApplyCurrentValues(myParameterValues);
 
@@ -645,6 +648,7 @@ namespace brametra.SalesOrder.Statistics
 					break;
 			}
 			
+			myParameterValues.Clear();
 			myParameterValues.Add(myParameterDiscreteValue);
 			source.DataDefinition.ParameterFields["打印范围"].ApplyCurrentValues(myParameterValues);
 
@@ -655,8 +659,10 @@ namespace brametra.SalesOrder.Statistics
 			a_startid.Value = txtAreaID1.Text ;
 			a_endid.Value = txtAreaID2.Text ;
 			
+			myParameterValues.Clear();
 			myParameterValues.Add(a_startid);
 			source.DataDefinition.ParameterFields["@a_startid"].ApplyCurrentValues(myParameterValues);
+			myParameterValues.Clear();
 			myParameterValues.Add(a_endid);
 			source.DataDefinition.ParameterFields["@a_endid"].ApplyCurrentValues(myParameterValues);
 
@@ -670,8 +676,10 @@ namespace brametra.SalesOrder.Statistics
 				a_startid_product.Value = txtProductID1.Text ;
 				a_endid_product.Value = txtProductID2.Text ;
 			
+				myParameterValues.Clear();
 				myParameterValues.Add(a_startid_product);
 				source.DataDefinition.ParameterFields["@a_startid_product"].ApplyCurrentValues(myParameterValues);
+				myParameterValues.Clear();
 				myParameterValues.Add(a_endid_product);
 				source.DataDefinition.ParameterFields["@a_endid_product"].ApplyCurrentValues(myParameterValues);
 			}
@@ -683,8 +691,10 @@ namespace brametra.SalesOrder.Statistics
 				a_startid_productclass.Value = txtProductClass1.Text ;
 				a_endid_productclass.Value = txtProductClass2.Text ;
 			
+				myParameterValues.Clear();
 				myParameterValues.Add(a_startid_productclass);
 				source.DataDefinition.ParameterFields["@a_startid_productclass"].ApplyCurrentValues(myParameterValues);
+				myParameterValues.Clear();
 				myParameterValues.Add(a_endid_productclass);
 				source.DataDefinition.ParameterFields["@a_endid_productclass"].ApplyCurrentValues(myParameterValues);
 			}
@@ -705,10 +715,13 @@ namespace brametra.SalesOrder.Statistics
 
 			myParameterValues3.Add(StartMonth);
 			source.DataDefinition.ParameterFields["@a_startmonth"].ApplyCurrentValues(myParameterValues3);
+			myParameterValues3.Clear();
 			myParameterValues3.Add(EndMonth);
 			source.DataDefinition.ParameterFields["@a_endmonth"].ApplyCurrentValues(myParameterValues3);
+			myParameterValues3.Clear();
 			myParameterValues3.Add(StartYear);
 			source.DataDefinition.ParameterFields["@a_startyear"].ApplyCurrentValues(myParameterValues3);
+			myParameterValues3.Clear();
 			myParameterValues3.Add(EndYear);
 			source.DataDefinition.ParameterFields["@a_endyear"].ApplyCurrentValues(myParameterValues3);
 

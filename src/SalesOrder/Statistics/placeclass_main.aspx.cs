@@ -123,6 +123,7 @@ namespace brametra.SalesOrder.Statistics
             source.DataDefinition.ParameterFields["打印者"].ApplyCurrentValues(parameterValues1);
             ParameterDiscreteValue parameterDiscreteValueRange = new ParameterDiscreteValue();
             parameterDiscreteValueRange.Value = "[产品类别： " + this.txtProduce1.Text + "--" + this.txtProduce2.Text + "][年/月： " + this.txtYear1.Text + "/" + this.txtMonth1.Text + "--" + this.txtYear2.Text + "/" + this.txtMonth2.Text + "]";
+            parameterValues1.Clear();
             parameterValues1.Add(parameterDiscreteValueRange);
             source.DataDefinition.ParameterFields["打印范围"].ApplyCurrentValues(parameterValues1);
 
@@ -133,6 +134,7 @@ namespace brametra.SalesOrder.Statistics
             source.DataDefinition.ParameterFields["@Produce1"].ApplyCurrentValues(parameterValues1);
             ParameterDiscreteValue parameterDiscreteValue3 = new ParameterDiscreteValue();
             parameterDiscreteValue3.Value = txtProduce2.Text;
+            parameterValues1.Clear();
             parameterValues1.Add(parameterDiscreteValue3);
             source.DataDefinition.ParameterFields["@Produce2"].ApplyCurrentValues(parameterValues1);
             // The grouping index decides which range parameters the report gets. Index 0 sets no
@@ -142,20 +144,24 @@ namespace brametra.SalesOrder.Statistics
                 case 1:
                     ParameterDiscreteValue parameterDiscreteValue4 = new ParameterDiscreteValue();
                     parameterDiscreteValue4.Value = this.txtYewu1.Text;
+                    parameterValues1.Clear();
                     parameterValues1.Add(parameterDiscreteValue4);
                     source.DataDefinition.ParameterFields["@Saler1"].ApplyCurrentValues(parameterValues1);
                     ParameterDiscreteValue parameterDiscreteValue5 = new ParameterDiscreteValue();
                     parameterDiscreteValue5.Value = this.txtYewu2.Text;
+                    parameterValues1.Clear();
                     parameterValues1.Add(parameterDiscreteValue5);
                     source.DataDefinition.ParameterFields["@Saler2"].ApplyCurrentValues(parameterValues1);
                     break;
                 case 2:
                     ParameterDiscreteValue parameterDiscreteValue6 = new ParameterDiscreteValue();
                     parameterDiscreteValue6.Value = this.txtYewu1.Text;
+                    parameterValues1.Clear();
                     parameterValues1.Add(parameterDiscreteValue6);
                     source.DataDefinition.ParameterFields["@Saler1"].ApplyCurrentValues(parameterValues1);
                     ParameterDiscreteValue parameterDiscreteValue7 = new ParameterDiscreteValue();
                     parameterDiscreteValue7.Value = this.txtYewu2.Text;
+                    parameterValues1.Clear();
                     parameterValues1.Add(parameterDiscreteValue7);
                     source.DataDefinition.ParameterFields["@Saler2"].ApplyCurrentValues(parameterValues1);
                     ParameterDiscreteValue parameterDiscreteValue8 = new ParameterDiscreteValue();
@@ -169,16 +175,19 @@ namespace brametra.SalesOrder.Statistics
                     {
                         parameterDiscreteValue8.Value = this.txtMoney.Text;
                     }
+                    parameterValues1.Clear();
                     parameterValues1.Add(parameterDiscreteValue8);
                     source.DataDefinition.ParameterFields["@Money"].ApplyCurrentValues(parameterValues1);
                     break;
                 case 3:
                     ParameterDiscreteValue parameterDiscreteValue9 = new ParameterDiscreteValue();
                     parameterDiscreteValue9.Value = this.txtYewu1.Text;
+                    parameterValues1.Clear();
                     parameterValues1.Add(parameterDiscreteValue9);
                     source.DataDefinition.ParameterFields["@Saler1"].ApplyCurrentValues(parameterValues1);
                     ParameterDiscreteValue parameterDiscreteValue10 = new ParameterDiscreteValue();
                     parameterDiscreteValue10.Value = this.txtYewu2.Text;
+                    parameterValues1.Clear();
                     parameterValues1.Add(parameterDiscreteValue10);
                     source.DataDefinition.ParameterFields["@Saler2"].ApplyCurrentValues(parameterValues1);
                     break;
@@ -190,24 +199,28 @@ namespace brametra.SalesOrder.Statistics
                 case 0:
                     ParameterDiscreteValue parameterDiscreteValue11 = new ParameterDiscreteValue();
                     parameterDiscreteValue11.Value = "依" + this.DropDownList2.SelectedItem.Text + "+" + this.RadioButtonList1.SelectedItem.Text;
+                    parameterValues1.Clear();
                     parameterValues1.Add(parameterDiscreteValue11);
                     source.DataDefinition.ParameterFields["依法排序"].ApplyCurrentValues(parameterValues1);
                     break;
                 case 1:
                     ParameterDiscreteValue parameterDiscreteValue12 = new ParameterDiscreteValue();
                     parameterDiscreteValue12.Value = "依" + this.DropDownList2.SelectedItem.Text + "+" + this.RadioButtonList1.SelectedItem.Text;
+                    parameterValues1.Clear();
                     parameterValues1.Add(parameterDiscreteValue12);
                     source.DataDefinition.ParameterFields["依法排序"].ApplyCurrentValues(parameterValues1);
                     break;
                 case 2:
                     ParameterDiscreteValue parameterDiscreteValue13 = new ParameterDiscreteValue();
                     parameterDiscreteValue13.Value = "依" + this.DropDownList2.SelectedItem.Text + "+" + this.RadioButtonList1.SelectedItem.Text;
+                    parameterValues1.Clear();
                     parameterValues1.Add(parameterDiscreteValue13);
                     source.DataDefinition.ParameterFields["依法排序"].ApplyCurrentValues(parameterValues1);
                     break;
                 case 3:
                     ParameterDiscreteValue parameterDiscreteValue14 = new ParameterDiscreteValue();
                     parameterDiscreteValue14.Value = "依" + this.DropDownList2.SelectedItem.Text + "+" + this.RadioButtonList1.SelectedItem.Text;
+                    parameterValues1.Clear();
                     parameterValues1.Add(parameterDiscreteValue14);
                     source.DataDefinition.ParameterFields["依法排序"].ApplyCurrentValues(parameterValues1);
                     break;
@@ -224,16 +237,19 @@ namespace brametra.SalesOrder.Statistics
             // End year and end month come straight from the text boxes. InspectData has already
             // required them and checked their format before this runs.
             parameterDiscreteValue16.Value = (object)this.txtYear2.Text;
+            parameterValues2.Clear();
             parameterValues2.Add(parameterDiscreteValue16);
             source.DataDefinition.ParameterFields["@endYear"].ApplyCurrentValues(parameterValues2);
             ParameterDiscreteValue parameterDiscreteValue17 = new ParameterDiscreteValue();
             // Same default as @beginMonth in the HaveData methods: an empty start month means
             // January.
             parameterDiscreteValue17.Value = this.txtMonth1.Text == "" ? (object)1 : (object)int.Parse(this.txtMonth1.Text);
+            parameterValues2.Clear();
             parameterValues2.Add(parameterDiscreteValue17);
             source.DataDefinition.ParameterFields["@beginMonth"].ApplyCurrentValues(parameterValues2);
             ParameterDiscreteValue parameterDiscreteValue18 = new ParameterDiscreteValue();
             parameterDiscreteValue18.Value = (object)this.txtMonth2.Text;
+            parameterValues2.Clear();
             parameterValues2.Add(parameterDiscreteValue18);
             source.DataDefinition.ParameterFields["@endMonth"].ApplyCurrentValues(parameterValues2);
             ParameterValues parameterValues3 = new ParameterValues();
@@ -248,6 +264,7 @@ namespace brametra.SalesOrder.Statistics
             // (index 2) sends 3. The stored procedures in the HaveData methods compute it the same
             // way, so the data check and the report sort by the same rule.
             parameterDiscreteValue20.Value = (object)(Convert.ToInt32(this.DropDownList2.SelectedIndex) + 1);
+            parameterValues3.Clear();
             parameterValues3.Add(parameterDiscreteValue20);
             source.DataDefinition.ParameterFields["@Order"].ApplyCurrentValues(parameterValues3);
             return source;

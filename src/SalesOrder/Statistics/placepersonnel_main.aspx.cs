@@ -109,6 +109,7 @@ namespace brametra.SalesOrder.Statistics
 				"/" +
 				txtMonth2.Text +
 				"]" ;
+			pValues.Clear();
 			pValues.Add (pDiscreteValue1);
 			source.DataDefinition.ParameterFields["打印范围"].ApplyCurrentValues (pValues);
 			#endregion
@@ -122,6 +123,7 @@ namespace brametra.SalesOrder.Statistics
 
 			CrystalDecisions.Shared.ParameterDiscreteValue dvProduce2 = new ParameterDiscreteValue ();
 			dvProduce2.Value =txtProduce2.Text;
+			myParameterValues.Clear();
 			myParameterValues.Add (dvProduce2);
 			source.DataDefinition.ParameterFields["@Produce2"].ApplyCurrentValues (myParameterValues);
 	
@@ -133,10 +135,12 @@ namespace brametra.SalesOrder.Statistics
 					#region 产品编号
 					CrystalDecisions.Shared.ParameterDiscreteValue dvYewu1 = new ParameterDiscreteValue ();
 					dvYewu1.Value =txtYewu1.Text;
+					myParameterValues.Clear();
 					myParameterValues.Add (dvYewu1);
 					source.DataDefinition.ParameterFields["@Saler1"].ApplyCurrentValues (myParameterValues);
 					CrystalDecisions.Shared.ParameterDiscreteValue dvYewu2 = new ParameterDiscreteValue ();
 					dvYewu2.Value =txtYewu2.Text;
+					myParameterValues.Clear();
 					myParameterValues.Add (dvYewu2);
 					source.DataDefinition.ParameterFields["@Saler2"].ApplyCurrentValues (myParameterValues);
 					#endregion
@@ -145,10 +149,12 @@ namespace brametra.SalesOrder.Statistics
 					#region 产品类别
 					CrystalDecisions.Shared.ParameterDiscreteValue dvYewu11 = new ParameterDiscreteValue ();
 					dvYewu11.Value =txtYewu1.Text;
+					myParameterValues.Clear();
 					myParameterValues.Add (dvYewu11);
 					source.DataDefinition.ParameterFields["@Saler1"].ApplyCurrentValues (myParameterValues);
 					CrystalDecisions.Shared.ParameterDiscreteValue dvYewu21 = new ParameterDiscreteValue ();
 					dvYewu21.Value =txtYewu2.Text;
+					myParameterValues.Clear();
 					myParameterValues.Add (dvYewu21);
 					source.DataDefinition.ParameterFields["@Saler2"].ApplyCurrentValues (myParameterValues);
 					#endregion
@@ -165,6 +171,7 @@ namespace brametra.SalesOrder.Statistics
 					#region 0 升序
 					CrystalDecisions.Shared.ParameterDiscreteValue dvDropDownList2 = new ParameterDiscreteValue ();
 					dvDropDownList2.Value ="依" + DropDownList2.SelectedItem.Text + "+" + RadioButtonList1.SelectedItem.Text;
+					myParameterValues.Clear();
 					myParameterValues.Add (dvDropDownList2);
 					source.DataDefinition.ParameterFields["依法排序"].ApplyCurrentValues (myParameterValues);
 					#endregion
@@ -173,6 +180,7 @@ namespace brametra.SalesOrder.Statistics
 					#region 1 降序
 					CrystalDecisions.Shared.ParameterDiscreteValue dvDropDownList21 = new ParameterDiscreteValue ();
 					dvDropDownList21.Value ="依" + DropDownList2.SelectedItem.Text + "+" + RadioButtonList1.SelectedItem.Text;
+					myParameterValues.Clear();
 					myParameterValues.Add (dvDropDownList21);
 					source.DataDefinition.ParameterFields["依法排序"].ApplyCurrentValues (myParameterValues);
 					#endregion
@@ -181,6 +189,7 @@ namespace brametra.SalesOrder.Statistics
 					#region 2 合计
 					CrystalDecisions.Shared.ParameterDiscreteValue dvDropDownList22 = new ParameterDiscreteValue ();
 					dvDropDownList22.Value ="依" + DropDownList2.SelectedItem.Text + "+" + RadioButtonList1.SelectedItem.Text;
+					myParameterValues.Clear();
 					myParameterValues.Add (dvDropDownList22);
 					source.DataDefinition.ParameterFields["依法排序"].ApplyCurrentValues (myParameterValues);
 					#endregion
@@ -189,6 +198,7 @@ namespace brametra.SalesOrder.Statistics
 					#region 3 平均值
 					CrystalDecisions.Shared.ParameterDiscreteValue dvDropDownList23 = new ParameterDiscreteValue ();
 					dvDropDownList23.Value ="依" + DropDownList2.SelectedItem.Text + "+" + RadioButtonList1.SelectedItem.Text;
+					myParameterValues.Clear();
 					myParameterValues.Add (dvDropDownList23);
 					source.DataDefinition.ParameterFields["依法排序"].ApplyCurrentValues (myParameterValues);
 					#endregion
@@ -206,16 +216,19 @@ namespace brametra.SalesOrder.Statistics
 
 			CrystalDecisions.Shared.ParameterDiscreteValue dvdvendDate = new ParameterDiscreteValue ();
 			dvdvendDate.Value =txtYear2.Text;
+			dateTimeParameterValues.Clear();
 			dateTimeParameterValues.Add (dvdvendDate);
 			source.DataDefinition.ParameterFields["@endYear"].ApplyCurrentValues (dateTimeParameterValues);
 
 			CrystalDecisions.Shared.ParameterDiscreteValue dvbeginMonth = new ParameterDiscreteValue ();
 			dvbeginMonth.Value =txtMonth1.Text==""?1:int.Parse(txtMonth1.Text);
+			dateTimeParameterValues.Clear();
 			dateTimeParameterValues.Add (dvbeginMonth);
 			source.DataDefinition.ParameterFields["@beginMonth"].ApplyCurrentValues (dateTimeParameterValues);
 
 			CrystalDecisions.Shared.ParameterDiscreteValue dvendMonth = new ParameterDiscreteValue ();
 			dvendMonth.Value =txtMonth2.Text;
+			dateTimeParameterValues.Clear();
 			dateTimeParameterValues.Add (dvendMonth);
 			source.DataDefinition.ParameterFields["@endMonth"].ApplyCurrentValues (dateTimeParameterValues);
 
@@ -231,6 +244,7 @@ namespace brametra.SalesOrder.Statistics
 			// The stored procedures expect a one-based order code. Sort index 0 is sent as 1, and
 			// index 3 as 4.
 			dvDropDownList2Order.Value = Convert.ToInt32(DropDownList2.SelectedIndex)+1;
+			myNewParameterValues.Clear();
 			myNewParameterValues.Add (dvDropDownList2Order);
 			source.DataDefinition.ParameterFields["@Order"].ApplyCurrentValues (myNewParameterValues);
 			#endregion

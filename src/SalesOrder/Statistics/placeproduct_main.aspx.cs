@@ -199,6 +199,7 @@ namespace brametra.SalesOrder.Statistics
 			// for example "2005/--2006/3", even though the query uses the 1900 and 1 defaults.
 			ParameterDiscreteValue2.Value="[物料编号： " + txtProduce1.Text + "--" + txtProduce2.Text +
 				"][年/月： " + txtYear1.Text + "/" + txtMonth1.Text + "--" + txtYear2.Text + "/" + txtMonth2.Text + "]";
+			ParameterValues1.Clear();
 			ParameterValues1.Add(ParameterDiscreteValue2);
 			source.DataDefinition.ParameterFields["打印范围"].ApplyCurrentValues(ParameterValues1);
 
@@ -213,6 +214,7 @@ namespace brametra.SalesOrder.Statistics
 			
 			ParameterDiscreteValue ParameterDiscreteValue17 = new ParameterDiscreteValue();
 			ParameterDiscreteValue17.Value = this.txtProduce2.Text;
+			ParameterValues2.Clear();
 			ParameterValues2.Add(ParameterDiscreteValue17);
 			source.DataDefinition.ParameterFields["@Produce2"].ApplyCurrentValues(ParameterValues2);
 			
@@ -224,34 +226,41 @@ namespace brametra.SalesOrder.Statistics
 				case 1:
 					ParameterDiscreteValue ParameterDiscreteValue18 = new ParameterDiscreteValue();
 					ParameterDiscreteValue18.Value = this.txtYewu1.Text;
+					ParameterValues2.Clear();
 					ParameterValues2.Add(ParameterDiscreteValue18);
 					source.DataDefinition.ParameterFields["@Saler1"].ApplyCurrentValues(ParameterValues2);				
 					ParameterDiscreteValue ParameterDiscreteValue19 = new ParameterDiscreteValue();
 					ParameterDiscreteValue19.Value = this.txtYewu2.Text;
+					ParameterValues2.Clear();
 					ParameterValues2.Add(ParameterDiscreteValue19);
 					source.DataDefinition.ParameterFields["@Saler2"].ApplyCurrentValues(ParameterValues2);
 					break;
 				case 2:
 					ParameterDiscreteValue ParameterDiscreteValue20 = new ParameterDiscreteValue();
 					ParameterDiscreteValue20.Value = this.txtYewu1.Text;
+					ParameterValues2.Clear();
 					ParameterValues2.Add(ParameterDiscreteValue20);
 					source.DataDefinition.ParameterFields["@Saler1"].ApplyCurrentValues(ParameterValues2);				
 					ParameterDiscreteValue ParameterDiscreteValue21 = new ParameterDiscreteValue();
 					ParameterDiscreteValue21.Value = this.txtYewu2.Text;
+					ParameterValues2.Clear();
 					ParameterValues2.Add(ParameterDiscreteValue21);
 					source.DataDefinition.ParameterFields["@Saler2"].ApplyCurrentValues(ParameterValues2);	
 					ParameterDiscreteValue ParameterDiscreteValue22 = new ParameterDiscreteValue();
 					ParameterDiscreteValue22.Value = this.txtMoney.Text;
+					ParameterValues2.Clear();
 					ParameterValues2.Add(ParameterDiscreteValue22);
 					source.DataDefinition.ParameterFields["@Money"].ApplyCurrentValues(ParameterValues2);		
 					break;
 				case 3:
 					ParameterDiscreteValue ParameterDiscreteValue23 = new ParameterDiscreteValue();
 					ParameterDiscreteValue23.Value = this.txtYewu1.Text;
+					ParameterValues2.Clear();
 					ParameterValues2.Add(ParameterDiscreteValue23);
 					source.DataDefinition.ParameterFields["@Saler1"].ApplyCurrentValues(ParameterValues2);				
 					ParameterDiscreteValue ParameterDiscreteValue24 = new ParameterDiscreteValue();
 					ParameterDiscreteValue24.Value = this.txtYewu2.Text;
+					ParameterValues2.Clear();
 					ParameterValues2.Add(ParameterDiscreteValue24);
 					source.DataDefinition.ParameterFields["@Saler2"].ApplyCurrentValues(ParameterValues2);
 					break;
@@ -263,24 +272,28 @@ namespace brametra.SalesOrder.Statistics
 				case 0:
 					ParameterDiscreteValue ParameterDiscreteValue25 = new ParameterDiscreteValue();
 					ParameterDiscreteValue25.Value = "依" + this.DropDownList2.SelectedItem.Text + "+" + this.RadioButtonList1.SelectedItem.Text;
+					ParameterValues2.Clear();
 					ParameterValues2.Add(ParameterDiscreteValue25);
 					source.DataDefinition.ParameterFields["依法排序"].ApplyCurrentValues(ParameterValues2);	
 					break;
 				case 1:
 					ParameterDiscreteValue ParameterDiscreteValue26 = new ParameterDiscreteValue();
 					ParameterDiscreteValue26.Value = "依" + this.DropDownList2.SelectedItem.Text + "+" + this.RadioButtonList1.SelectedItem.Text;
+					ParameterValues2.Clear();
 					ParameterValues2.Add(ParameterDiscreteValue26);
 					source.DataDefinition.ParameterFields["依法排序"].ApplyCurrentValues(ParameterValues2);	
 					break;
 				case 2:
 					ParameterDiscreteValue ParameterDiscreteValue27 = new ParameterDiscreteValue();
 					ParameterDiscreteValue27.Value = "依" + this.DropDownList2.SelectedItem.Text + "+" + this.RadioButtonList1.SelectedItem.Text;
+					ParameterValues2.Clear();
 					ParameterValues2.Add(ParameterDiscreteValue27);
 					source.DataDefinition.ParameterFields["依法排序"].ApplyCurrentValues(ParameterValues2);	
 					break;
 				case 3:
 					ParameterDiscreteValue ParameterDiscreteValue28 = new ParameterDiscreteValue();
 					ParameterDiscreteValue28.Value = "依" + this.DropDownList2.SelectedItem.Text +  "+"  + this.RadioButtonList1.SelectedItem.Text;
+					ParameterValues2.Clear();
 					ParameterValues2.Add(ParameterDiscreteValue28);
 					source.DataDefinition.ParameterFields["依法排序"].ApplyCurrentValues(ParameterValues2);	
 					break;
@@ -302,16 +315,19 @@ namespace brametra.SalesOrder.Statistics
 			// The end year and end month are passed as text here, but as integers in the HaveData
 			// checks. InspectData has already confirmed they are present and valid.
 			ParameterDiscreteValue30.Value = this.txtYear2.Text;
+			ParameterValues3.Clear();
 			ParameterValues3.Add(ParameterDiscreteValue30);
 			source.DataDefinition.ParameterFields["@endYear"].ApplyCurrentValues(ParameterValues3);
 
 			ParameterDiscreteValue ParameterDiscreteValue31 = new ParameterDiscreteValue();
 			ParameterDiscreteValue31.Value = (txtMonth1.Text=="")?1:int.Parse(this.txtMonth1.Text);
+			ParameterValues3.Clear();
 			ParameterValues3.Add(ParameterDiscreteValue31);
 			source.DataDefinition.ParameterFields["@beginMonth"].ApplyCurrentValues(ParameterValues3);
 
 			ParameterDiscreteValue ParameterDiscreteValue32 = new ParameterDiscreteValue();
 			ParameterDiscreteValue32.Value = this.txtMonth2.Text;
+			ParameterValues3.Clear();
 			ParameterValues3.Add(ParameterDiscreteValue32);
 			source.DataDefinition.ParameterFields["@endMonth"].ApplyCurrentValues(ParameterValues3);
 
@@ -325,6 +341,7 @@ namespace brametra.SalesOrder.Statistics
 			// The list index is 0-based, while the procedure's order code is 1-based. For example,
 			// the first sort item (index 0) is sent as 1.
 			ParameterDiscreteValue34.Value = Convert.ToInt32(this.DropDownList2.SelectedIndex)+1;
+			ParameterValues4.Clear();
 			ParameterValues4.Add(ParameterDiscreteValue34);
 			source.DataDefinition.ParameterFields["@Order"].ApplyCurrentValues(ParameterValues4);
 

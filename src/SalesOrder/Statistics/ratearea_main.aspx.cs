@@ -467,6 +467,7 @@ namespace brametra.SalesOrder.Statistics
                     break;
             }
 
+            pvs.Clear();
             pvs.Add(pdVal_2);
             source.DataDefinition.ParameterFields["打印范围"].ApplyCurrentValues(pvs);
             return source ;

@@ -253,8 +253,9 @@ namespace brametra.SalesOrder.Statistics
 					break;
 				
 			}
-			// paraValues still holds the printer value, so this parameter receives two values,
-			// with the range text second.
+			// paraValues is cleared of the printer value, so this parameter receives only the
+			// range text.
+			paraValues.Clear();
 			paraValues.Add(discreteValue);
 			source.DataDefinition.ParameterFields["打印范围"].ApplyCurrentValues(paraValues);
 			return source; 

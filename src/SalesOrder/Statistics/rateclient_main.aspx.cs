@@ -479,9 +479,9 @@ namespace brametra.SalesOrder.Statistics
             }
             currentParameterValues.Add(discreteVal);
             source.DataDefinition.ParameterFields["打印者"].ApplyCurrentValues(currentParameterValues);
-            // The same ParameterValues collection is reused, so the caption is added after the
-            // post name rather than replacing it. A fresh discrete value is needed so the first
-            // parameter's value is not changed.
+            // The same ParameterValues collection is reused and cleared before the caption is
+            // added. A fresh discrete value is needed so the first parameter's value is not
+            // changed.
             discreteVal = new ParameterDiscreteValue();
             object[] scope;
             switch (this.ddlPrint.SelectedIndex)
@@ -503,6 +503,7 @@ namespace brametra.SalesOrder.Statistics
                     discreteVal.Value = string.Concat(scope);
                     break;
             }
+            currentParameterValues.Clear();
             currentParameterValues.Add(discreteVal);
             source.DataDefinition.ParameterFields["打印范围"].ApplyCurrentValues(currentParameterValues);
             return source;

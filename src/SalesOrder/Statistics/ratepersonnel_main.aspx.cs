@@ -452,6 +452,7 @@ namespace brametra.SalesOrder.Statistics
 					break;
 			}
 
+			currentParameterValues.Clear();
 			currentParameterValues.Add(myParameterDiscreteValue);
 			source.DataDefinition.ParameterFields["打印范围"].ApplyCurrentValues(currentParameterValues);
 

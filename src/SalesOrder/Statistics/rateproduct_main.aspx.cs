@@ -202,6 +202,7 @@ namespace brametra.SalesOrder.Statistics
 					Parameter.Value = "["+"部门编号： "+txtDepartmentID1.Text+"--" + txtDepartmentID2.Text+"][产品编号： "+txtProductID1.Text+"--" + txtProductID2.Text+ "][年/月： "+txtYear1.Text+"/"+txtMonth1.Text+"--" + txtYear2.Text+"/"+txtMonth2.Text+"]";
 					break;			
 			}
+			m_CrParameterValues.Clear();
 			m_CrParameterValues.Add(Parameter);
 			source.DataDefinition.ParameterFields["打印范围"].ApplyCurrentValues(m_CrParameterValues);
 		

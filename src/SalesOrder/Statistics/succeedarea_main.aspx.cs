@@ -495,6 +495,7 @@ namespace brametra.SalesOrder.Statistics
 			int intIndex=RadioButtonList1.SelectedIndex;
 			intIndex++;
 			paramType.Value=intIndex.ToString();
+			paramValues.Clear();
 			paramValues.Add(paramType);
 			source.DataDefinition.ParameterFields["@a_type"].ApplyCurrentValues(paramValues);
 
@@ -526,6 +527,7 @@ namespace brametra.SalesOrder.Statistics
 					break;
 			}
 
+			paramValues.Clear();
 			paramValues.Add(paramAreaID);
 			source.DataDefinition.ParameterFields["打印范围"].ApplyCurrentValues(paramValues);
 
@@ -537,8 +539,10 @@ namespace brametra.SalesOrder.Statistics
 			paramStartAreaID.Value =txtAreaID1.Text;
 			paramEndAreaID.Value =txtAreaID2.Text;
 
+			paramValues.Clear();
 			paramValues.Add(paramStartAreaID);
 			source.DataDefinition.ParameterFields["@a_startid"].ApplyCurrentValues(paramValues);
+			paramValues.Clear();
 			paramValues.Add(paramEndAreaID);
 			source.DataDefinition.ParameterFields["@a_endid"].ApplyCurrentValues(paramValues);
 
@@ -552,8 +556,10 @@ namespace brametra.SalesOrder.Statistics
 				paramStartProductID.Value =txtProductID1.Text ;
 				paramEndProductID.Value =txtProductID2.Text ;
 
+				paramValues.Clear();
 				paramValues.Add(paramStartProductID);
 				source.DataDefinition.ParameterFields["@a_startid_product"].ApplyCurrentValues(paramValues);
+				paramValues.Clear();
 				paramValues.Add(paramEndProductID);
 				source.DataDefinition.ParameterFields["@a_endid_product"].ApplyCurrentValues(paramValues);
 			}
@@ -566,8 +572,10 @@ namespace brametra.SalesOrder.Statistics
 				paramStartProductClass.Value =txtProductClass1.Text ;
 				paramEndProductClass.Value =txtProductClass2.Text ;
 
+				paramValues.Clear();
 				paramValues.Add(paramStartProductClass);
 				source.DataDefinition.ParameterFields["@a_startid_productclass"].ApplyCurrentValues(paramValues);
+				paramValues.Clear();
 				paramValues.Add(paramEndProductClass);
 				source.DataDefinition.ParameterFields["@a_endid_productclass"].ApplyCurrentValues(paramValues);
 			}
@@ -580,8 +588,10 @@ namespace brametra.SalesOrder.Statistics
 				paramStartSalesID.Value =txtSalesID1.Text ;
 				paramEndSalesID.Value =txtSalesID2.Text ;
 
+				paramValues.Clear();
 				paramValues.Add(paramStartSalesID);
 				source.DataDefinition.ParameterFields["@a_startid_sales"].ApplyCurrentValues(paramValues);
+				paramValues.Clear();
 				paramValues.Add(paramEndSalesID);
 				source.DataDefinition.ParameterFields["@a_endid_sales"].ApplyCurrentValues(paramValues);
 			}
@@ -603,10 +613,13 @@ namespace brametra.SalesOrder.Statistics
 
 			paramValuesMonthYear.Add(paramStartMonth);
 			source.DataDefinition.ParameterFields["@a_startmonth"].ApplyCurrentValues(paramValuesMonthYear);
+			paramValuesMonthYear.Clear();
 			paramValuesMonthYear.Add(paramEndMonth);
 			source.DataDefinition.ParameterFields["@a_endmonth"].ApplyCurrentValues(paramValuesMonthYear);
+			paramValuesMonthYear.Clear();
 			paramValuesMonthYear.Add(paramStartYear);
 			source.DataDefinition.ParameterFields["@a_startyear"].ApplyCurrentValues(paramValuesMonthYear);
+			paramValuesMonthYear.Clear();
 			paramValuesMonthYear.Add(paramEndYear);
 			source.DataDefinition.ParameterFields["@a_endyear"].ApplyCurrentValues(paramValuesMonthYear);
 

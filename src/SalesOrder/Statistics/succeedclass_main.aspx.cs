@@ -135,8 +135,8 @@ namespace brametra.SalesOrder.Statistics
 		}
 
         /// <summary>
-        /// Values are added to one shared ParameterValues list before each ApplyCurrentValues, so
-        /// every field receives the list built up so far, not just its own value.
+        /// Values are added to a shared ParameterValues list, cleared before each later Add, so
+        /// every field receives just its own value.
         /// </summary>
         private ReportDocument SetParameters(ReportDocument source)
         {
@@ -164,6 +164,7 @@ namespace brametra.SalesOrder.Statistics
             int type=RadioButtonList1.SelectedIndex;
             type++;
             myDiscreteValue_type.Value = type.ToString();
+            myValues.Clear();
             myValues.Add(myDiscreteValue_type);
             source.DataDefinition.ParameterFields["@a_type"].ApplyCurrentValues(myValues);
 
@@ -185,6 +186,7 @@ namespace brametra.SalesOrder.Statistics
 					"][年/月： "+txtYear1.Text+"/"+txtMonth1.Text+
                     "-- " + txtYear2.Text + "/" + txtMonth2.Text + "]";
 			}
+            myValues.Clear();
             myValues.Add(myDiscreteValue);
             source.DataDefinition.ParameterFields["打印范围"].ApplyCurrentValues(myValues);
 
@@ -196,8 +198,10 @@ namespace brametra.SalesOrder.Statistics
 			myDiscreteValue1.Value= txtProductClass1.Text;
 			myDiscreteValue2.Value= txtProductClass2.Text;
 			
+			myValues.Clear();
 			myValues.Add(myDiscreteValue1);
 			source.DataDefinition.ParameterFields["@a_startid"].ApplyCurrentValues(myValues) ;
+			myValues.Clear();
 			myValues.Add(myDiscreteValue2);
 			source.DataDefinition.ParameterFields["@a_endid"].ApplyCurrentValues(myValues) ;
 
@@ -208,8 +212,10 @@ namespace brametra.SalesOrder.Statistics
 				CrystalDecisions.Shared.ParameterDiscreteValue myDiscreteValue2_dep = new CrystalDecisions.Shared.ParameterDiscreteValue();
 				myDiscreteValue1_dep.Value=txtDepartmentID1.Text;
 				myDiscreteValue2_dep.Value=txtDepartmentID2.Text;
+				myValues.Clear();
 				myValues.Add(myDiscreteValue1_dep);
 				source.DataDefinition.ParameterFields["@a_startid_dep"].ApplyCurrentValues(myValues) ;
+				myValues.Clear();
 				myValues.Add(myDiscreteValue2_dep);
 				source.DataDefinition.ParameterFields["@a_endid_dep"].ApplyCurrentValues(myValues) ;
 			}
@@ -231,10 +237,13 @@ namespace brametra.SalesOrder.Statistics
 
 			myValues2.Add(myDiscreteValue1_month);
 			source.DataDefinition.ParameterFields["@a_startmonth"].ApplyCurrentValues(myValues2) ;
+			myValues2.Clear();
 			myValues2.Add(myDiscreteValue2_month);
 			source.DataDefinition.ParameterFields["@a_endmonth"].ApplyCurrentValues(myValues2) ;
+			myValues2.Clear();
 			myValues2.Add(myDiscreteValue1_year);
 			source.DataDefinition.ParameterFields["@a_startyear"].ApplyCurrentValues(myValues2) ;
+			myValues2.Clear();
 			myValues2.Add(myDiscreteValue2_year);
 			source.DataDefinition.ParameterFields["@a_endyear"].ApplyCurrentValues(myValues2) ;
 

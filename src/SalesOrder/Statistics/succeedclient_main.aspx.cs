@@ -474,6 +474,7 @@ namespace brametra.SalesOrder.Statistics
 			int i=this.RadioButtonList1.SelectedIndex;
 			i++;
 			discreteValue_type.Value=i.ToString();
+			param.Clear();
 			param.Add(discreteValue_type);
 			source.DataDefinition.ParameterFields["@a_type"].ApplyCurrentValues(param);
 			#endregion
@@ -481,6 +482,7 @@ namespace brametra.SalesOrder.Statistics
 			#region 传递参数@a_currency
 			CrystalDecisions.Shared.ParameterDiscreteValue discreteValue_currency=new CrystalDecisions.Shared.ParameterDiscreteValue();
 			discreteValue_currency.Value=txtCurrency.Text;
+			param.Clear();
 			param.Add(discreteValue_currency);
 			source.DataDefinition.ParameterFields["@a_currency"].ApplyCurrentValues(param);
 			#endregion
@@ -511,6 +513,7 @@ namespace brametra.SalesOrder.Statistics
 				default:
 					break;
 			}
+			param.Clear();
 			param.Add(discreteValue);
 			source.DataDefinition.ParameterFields["打印范围"].ApplyCurrentValues(param);
 			#endregion
@@ -522,8 +525,10 @@ namespace brametra.SalesOrder.Statistics
 
 			discreteValue_startid.Value=this.txtClientID1.Text;
 			discreteValue_endid.Value=this.txtClientID2.Text;
+			param.Clear();
 			param.Add(discreteValue_startid);
 			source.DataDefinition.ParameterFields["@a_startid"].ApplyCurrentValues(param);
+			param.Clear();
 			param.Add(discreteValue_endid);
 			source.DataDefinition.ParameterFields["@a_endid"].ApplyCurrentValues(param);
 
@@ -536,8 +541,10 @@ namespace brametra.SalesOrder.Statistics
 				CrystalDecisions.Shared.ParameterDiscreteValue discreteValue_endid_product=new CrystalDecisions.Shared.ParameterDiscreteValue();
 				discreteValue_startid_product.Value=this.txtProductID1.Text;
 				discreteValue_endid_product.Value=this.txtProductID2.Text;
+				param.Clear();
 				param.Add(discreteValue_startid_product);
 				source.DataDefinition.ParameterFields["@a_startid_product"].ApplyCurrentValues(param);
+				param.Clear();
 				param.Add(discreteValue_endid_product);
 				source.DataDefinition.ParameterFields["@a_endid_product"].ApplyCurrentValues(param);
 			}
@@ -547,8 +554,10 @@ namespace brametra.SalesOrder.Statistics
 				CrystalDecisions.Shared.ParameterDiscreteValue discreteValue_endid_productclass=new CrystalDecisions.Shared.ParameterDiscreteValue();
 				discreteValue_startid_productclass.Value=this.txtProductClass1.Text;
 				discreteValue_endid_productclass.Value=this.txtProductClass2.Text;
+				param.Clear();
 				param.Add(discreteValue_startid_productclass);
 				source.DataDefinition.ParameterFields["@a_startid_productclass"].ApplyCurrentValues(param);
+				param.Clear();
 				param.Add(discreteValue_endid_productclass);
 				source.DataDefinition.ParameterFields["@a_endid_productclass"].ApplyCurrentValues(param);
 			}
@@ -569,10 +578,13 @@ namespace brametra.SalesOrder.Statistics
 
 			valueMonth.Add(discreteValue_startmonth);
 			source.DataDefinition.ParameterFields["@a_startmonth"].ApplyCurrentValues(valueMonth);
+			valueMonth.Clear();
 			valueMonth.Add(discreteValue_endmonth);
 			source.DataDefinition.ParameterFields["@a_endmonth"].ApplyCurrentValues(valueMonth);
+			valueMonth.Clear();
 			valueMonth.Add(discreteValue_startyear);
 			source.DataDefinition.ParameterFields["@a_startyear"].ApplyCurrentValues(valueMonth);
+			valueMonth.Clear();
 			valueMonth.Add(discreteValue_endyear);
 			source.DataDefinition.ParameterFields["@a_endyear"].ApplyCurrentValues(valueMonth);
 			#endregion

@@ -463,9 +463,9 @@ namespace brametra.SalesOrder.Statistics
 			}			
 			else
 				dis.Value="";
-			// mypvs is shared and keeps growing. Each ApplyCurrentValues call passes every value
-			// added so far, not only the newest one. The year and month parameters use a separate
-			// collection, mypvs1, that grows the same way.
+			// mypvs is shared and cleared before each later Add, so each ApplyCurrentValues call
+			// passes only the newest value. The year and month parameters use a separate
+			// collection, mypvs1, handled the same way.
 			mypvs.Add(dis);
 			source.DataDefinition.ParameterFields["打印者"].ApplyCurrentValues(mypvs);
 			#endregion
@@ -474,6 +474,7 @@ namespace brametra.SalesOrder.Statistics
 			int intselect=this.RadioButtonList1.SelectedIndex;
 			intselect+=1;
 			disa.Value=intselect.ToString();
+			mypvs.Clear();
 			mypvs.Add(disa);
 			source.DataDefinition.ParameterFields["@a_type"].ApplyCurrentValues(mypvs);	
 			#endregion
@@ -498,6 +499,7 @@ namespace brametra.SalesOrder.Statistics
 						"[年/月： "+this.txtYear1.Text+"/"+this.txtMonth1.Text+"--"+this.txtYear2.Text+"/"+this.txtMonth2.Text+"]";						
 					break;
 			}
+			mypvs.Clear();
 			mypvs.Add(dis);
 			source.DataDefinition.ParameterFields["打印范围"].ApplyCurrentValues(mypvs);
 			#endregion
@@ -506,8 +508,10 @@ namespace brametra.SalesOrder.Statistics
 			CrystalDecisions.Shared.ParameterDiscreteValue dis2=new CrystalDecisions.Shared.ParameterDiscreteValue();
 			dis1.Value=this.txtSalesID1.Text;
 			dis2.Value=this.txtSalesID2.Text;
+			mypvs.Clear();
 			mypvs.Add(dis1);
 			source.DataDefinition.ParameterFields["@a_startid"].ApplyCurrentValues(mypvs);	
+			mypvs.Clear();
 			mypvs.Add(dis2);
 			source.DataDefinition.ParameterFields["@a_endid"].ApplyCurrentValues(mypvs);			
 			#endregion
@@ -520,8 +524,10 @@ namespace brametra.SalesOrder.Statistics
 				CrystalDecisions.Shared.ParameterDiscreteValue dis4=new CrystalDecisions.Shared.ParameterDiscreteValue();
 				dis3.Value=this.txtProductID1.Text;
 				dis4.Value=this.txtProductID2.Text;
+				mypvs.Clear();
 				mypvs.Add(dis3);
 				source.DataDefinition.ParameterFields["@a_startid_product"].ApplyCurrentValues(mypvs);	
+				mypvs.Clear();
 				mypvs.Add(dis4);
 				source.DataDefinition.ParameterFields["@a_endid_product"].ApplyCurrentValues(mypvs);			
 			}
@@ -531,8 +537,10 @@ namespace brametra.SalesOrder.Statistics
 				CrystalDecisions.Shared.ParameterDiscreteValue dis6=new CrystalDecisions.Shared.ParameterDiscreteValue();
 				dis5.Value=this.txtProductClass1.Text;
 				dis6.Value=this.txtProductClass2.Text;
+				mypvs.Clear();
 				mypvs.Add(dis5);
 				source.DataDefinition.ParameterFields["@a_startid_productclass"].ApplyCurrentValues(mypvs);	
+				mypvs.Clear();
 				mypvs.Add(dis6);
 				source.DataDefinition.ParameterFields["@a_endid_productclass"].ApplyCurrentValues(mypvs);			
 			}
@@ -558,10 +566,13 @@ namespace brametra.SalesOrder.Statistics
 			dis6d.Value=int.Parse(txtYear2.Text);									
 			mypvs1.Add(dis3a);
 			source.DataDefinition.ParameterFields["@a_startmonth"].ApplyCurrentValues(mypvs1);	
+			mypvs1.Clear();
 			mypvs1.Add(dis4b);
 			source.DataDefinition.ParameterFields["@a_endmonth"].ApplyCurrentValues(mypvs1);	
+			mypvs1.Clear();
 			mypvs1.Add(dis5c);
 			source.DataDefinition.ParameterFields["@a_startyear"].ApplyCurrentValues(mypvs1);	
+			mypvs1.Clear();
 			mypvs1.Add(dis6d);
 			source.DataDefinition.ParameterFields["@a_endyear"].ApplyCurrentValues(mypvs1);	
 			#endregion

@@ -148,9 +148,9 @@ namespace brametra.SalesOrder.Statistics
 		}
 		private ReportDocument SetParameters(ReportDocument source)			// Set parameter
 		{
-			// One ParameterValues collection is reused for all the id and description fields, and
-			// every Add makes it grow. Each ApplyCurrentValues call therefore receives all the
-			// values added so far.
+			// One ParameterValues collection is reused for all the id and description fields; it
+			// is cleared before each later Add, so each ApplyCurrentValues call receives only its
+			// own value.
 			ParameterValues currentParameterValues = new ParameterValues();
 
 			ParameterDiscreteValue dvUserName = new ParameterDiscreteValue();
@@ -177,6 +177,7 @@ namespace brametra.SalesOrder.Statistics
 			int rbb = this.RadioButtonList1.SelectedIndex;
 			rbb=rbb+1;
 			dvPrivatePrint.Value = rbb.ToString();
+			currentParameterValues.Clear();
 			currentParameterValues.Add(dvPrivatePrint); 
 			source.DataDefinition.ParameterFields["@a_type"].ApplyCurrentValues(currentParameterValues);
 
@@ -196,6 +197,7 @@ namespace brametra.SalesOrder.Statistics
                     break;
 			 
 			}
+			currentParameterValues.Clear();
 			currentParameterValues.Add(dsPrintDesc);
 			source.DataDefinition.ParameterFields["打印范围"].ApplyCurrentValues(currentParameterValues); 
 
@@ -204,9 +206,11 @@ namespace brametra.SalesOrder.Statistics
 				dsStartID.Value = txtProductID1.Text;
 				dsEndID.Value = txtProductID2.Text;
 
+				currentParameterValues.Clear();
 				currentParameterValues.Add(dsStartID);
 				source.DataDefinition.ParameterFields["@a_startid"].ApplyCurrentValues(currentParameterValues);
 
+				currentParameterValues.Clear();
 				currentParameterValues.Add(dsEndID);
 				source.DataDefinition.ParameterFields["@a_endid"].ApplyCurrentValues(currentParameterValues);
 			// The department range is only sent for the per-department report, which is the only
@@ -219,9 +223,11 @@ namespace brametra.SalesOrder.Statistics
 					paramStartID.Value = txtDepartmentID1.Text;
 					paramEndID.Value = txtDepartmentID2.Text;
 
+					currentParameterValues.Clear();
 					currentParameterValues.Add(paramStartID);
 					source.DataDefinition.ParameterFields["@a_startid_dep"].ApplyCurrentValues(currentParameterValues);
 
+					currentParameterValues.Clear();
 					currentParameterValues.Add(paramEndID);
 					source.DataDefinition.ParameterFields["@a_endid_dep"].ApplyCurrentValues(currentParameterValues);
 			}
@@ -244,12 +250,15 @@ namespace brametra.SalesOrder.Statistics
 			currentFormulaValues.Add(paramStartMonth);
 			source.DataDefinition.ParameterFields["@a_startmonth"].ApplyCurrentValues(currentFormulaValues);
 
+			currentFormulaValues.Clear();
 			currentFormulaValues.Add(paramEndMonth);
 			source.DataDefinition.ParameterFields["@a_endmonth"].ApplyCurrentValues(currentFormulaValues);
 
+			currentFormulaValues.Clear();
 			currentFormulaValues.Add(paramStartYear);
 			source.DataDefinition.ParameterFields["@a_startyear"].ApplyCurrentValues(currentFormulaValues);
 
+			currentFormulaValues.Clear();
 			currentFormulaValues.Add(paramEndYear);
 			source.DataDefinition.ParameterFields["@a_endyear"].ApplyCurrentValues(currentFormulaValues);
 
