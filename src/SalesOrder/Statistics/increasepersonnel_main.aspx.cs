@@ -159,11 +159,11 @@ namespace brametra.SalesOrder.Statistics
 			// the same way, which keeps the existence check and the printed rows in step.
 			selectionFormula += string.Format(" ( {0} >='{1} ') AND ", "{销售订单_人员分析.销售员}",txtSalesID1.Text.Trim().Replace("'", "''"));
 			selectionFormula += string.Format(" ( {0} <='{1} ') AND ", "{销售订单_人员分析.销售员}",txtSalesID2.Text.Trim().Replace("'", "''"));
-			// An empty year means the current year. Any other text goes through int.Parse, so a
-			// non-numeric year throws here, because InspectData does not check the year.
+			// An empty year means the current year. Any other text goes through int.Parse, after
+			// InspectData has checked it with IVUtil.InspectYear.
 			selectionFormula += string.Format(" ( {0} = {1} ) AND ", "{销售订单_人员分析.年}",(txtYear1.Text == "") ? (DateTime.Now.Year).ToString():int.Parse(txtYear1.Text.Trim()).ToString());
-			// An empty start month means 1. InspectData has already checked txtMonth2 with
-			// IVUtil.InspectMonth, but txtMonth1 is parsed here without any check.
+			// An empty start month means 1. InspectData has already checked txtMonth2 and a
+			// given txtMonth1 with IVUtil.InspectMonth.
 			selectionFormula += string.Format(" ( {0} >={1} AND {2} <={3}) AND ", "{销售订单_人员分析.月}",(txtMonth1.Text == "")?1:int.Parse(txtMonth1.Text.Trim()),"{销售订单_人员分析.月}",int.Parse(txtMonth2.Text.Trim()));
 			// IIF/IsNull turns a null sales or return figure into 0. A row is kept when net
 			// quantity or net amount is non-zero, for example sold 5 and returned 5 with amounts
@@ -475,6 +475,18 @@ namespace brametra.SalesOrder.Statistics
 				return false;			
 			}
 
+			if(txtYear1.Text!="" && !IVUtil.InspectYear(txtYear1.Text.Trim()))
+			{
+				JSUtil.Alert(this,"年度输入错误！");
+				JAUtil.Select(this,"document.all.txtYear1");
+				return false;
+			}
+			if(txtMonth1.Text!="" && !IVUtil.InspectMonth(txtMonth1.Text.Trim()))
+			{
+				JSUtil.Alert(this,"月份输入错误！");
+				JAUtil.Select(this,"document.all.txtMonth1");
+				return false;
+			}
 			return true;		
 		}
 		/// <summary>

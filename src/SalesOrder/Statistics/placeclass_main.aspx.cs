@@ -310,6 +310,18 @@ namespace brametra.SalesOrder.Statistics
 				return false;
 			}       
             
+			if(txtYear1.Text!="" && !IVUtil.InspectYear(txtYear1.Text.Trim()))
+			{
+				JSUtil.Alert(this,"年份输入错误！");
+				JAUtil.Select(this,"document.all.txtYear1");
+				return false;
+			}
+			if(txtMonth1.Text!="" && !IVUtil.InspectMonth(txtMonth1.Text.Trim()))
+			{
+				JSUtil.Alert(this,"月份输入错误！");
+				JAUtil.Select(this,"document.all.txtMonth1");
+				return false;
+			}
 		 return true;
 		}
 		/// <summary>
@@ -342,8 +354,8 @@ namespace brametra.SalesOrder.Statistics
             }
             else
             {
-                // int.Parse throws on text that is not a number. Only a blank start month is
-                // replaced with a default; the start fields are not format-checked in InspectData.
+                // Only a blank start month is replaced with a default; a given one has passed
+                // IVUtil.InspectMonth in InspectData.
                 objCommand.Parameters["@beginMonth"].Value =int.Parse(txtMonth1.Text);
             }
             

@@ -541,6 +541,18 @@ namespace brametra.SalesOrder.Statistics
                 JAUtil.Select(this,"document.all.txtMonth2");			
                 return false;
             }                    
+            if(txtYear1.Text!="" && !IVUtil.InspectYear(txtYear1.Text.Trim()))
+            {
+                JSUtil.Alert(this,"年份输入错误！");
+                JAUtil.Select(this,"document.all.txtYear1");
+                return false;
+            }
+            if(txtMonth1.Text!="" && !IVUtil.InspectMonth(txtMonth1.Text.Trim()))
+            {
+                JSUtil.Alert(this,"月份输入错误！");
+                JAUtil.Select(this,"document.all.txtMonth1");
+                return false;
+            }
             return true;
         }
         /// <summary>

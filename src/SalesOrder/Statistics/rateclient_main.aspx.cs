@@ -406,8 +406,7 @@ namespace brametra.SalesOrder.Statistics
             }
             // Checks the year and month format only after the empty check. The int.Parse calls on
             // txtYear2 and txtMonth2 in the filter builders depend on these checks having passed.
-            // The start year and month are not validated here, so a non-numeric start value throws
-            // FormatException later in int.Parse.
+            // A given start year and month are checked the same way further down.
             if (!IVUtil.InspectYear(this.txtYear2.Text.ToString().Trim()))
             {
                 JSUtil.Alert(this, "年份输入错误！");
@@ -424,6 +423,18 @@ namespace brametra.SalesOrder.Statistics
             {
                 JSUtil.Alert(this, "月份输入错误！");
                 JAUtil.Select(this, "document.all.txtMonth2");
+                return false;
+            }
+            if(txtYear1.Text!="" && !IVUtil.InspectYear(txtYear1.Text.Trim()))
+            {
+                JSUtil.Alert(this,"年份输入错误！");
+                JAUtil.Select(this,"document.all.txtYear1");
+                return false;
+            }
+            if(txtMonth1.Text!="" && !IVUtil.InspectMonth(txtMonth1.Text.Trim()))
+            {
+                JSUtil.Alert(this,"月份输入错误！");
+                JAUtil.Select(this,"document.all.txtMonth1");
                 return false;
             }
             return true;

@@ -241,8 +241,7 @@ namespace brametra.SalesOrder.Statistics
 			}
 			else
 			{
-				// Start month and start year are not checked by InspectData, so a non-numeric
-				// entry makes int.Parse throw here.
+				// A given start month and start year have passed InspectData's checks.
 				commandShow.Parameters["@a_startmonth"].Value=int.Parse(txtMonth1.Text);
 			}
 			commandShow.Parameters.Add("@a_endmonth",System.Data.SqlDbType.SmallInt);
@@ -665,6 +664,18 @@ namespace brametra.SalesOrder.Statistics
 			}
 			#endregion
 
+			if(txtYear1.Text!="" && !IVUtil.InspectYear(txtYear1.Text.Trim()))
+			{
+				JSUtil.Alert(this,"年份输入错误！");
+				JAUtil.Select(this,"document.all.txtYear1");
+				return false;
+			}
+			if(txtMonth1.Text!="" && !IVUtil.InspectMonth(txtMonth1.Text.Trim()))
+			{
+				JSUtil.Alert(this,"月份输入错误！");
+				JAUtil.Select(this,"document.all.txtMonth1");
+				return false;
+			}
 			return true;
 		}
 		#endregion

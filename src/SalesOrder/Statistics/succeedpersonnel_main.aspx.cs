@@ -582,7 +582,8 @@ namespace brametra.SalesOrder.Statistics
 		/// <summary>
 		/// Checks the end salesperson number, the end product or class number for the chosen
 		/// report, and the end year and month. It alerts and focuses the first failing box and
-		/// returns false. Start values and start-to-end order are not checked.
+		/// returns false. A given start year or month must be valid too; start-to-end order is not
+		/// checked.
 		/// </summary>
 		private bool InspectData()
 		{
@@ -643,6 +644,18 @@ namespace brametra.SalesOrder.Statistics
 				return false;
 			}
 			#endregion
+			if(txtYear1.Text!="" && !IVUtil.InspectYear(txtYear1.Text.Trim()))
+			{
+				JSUtil.Alert(this,"年份输入错误！");
+				JAUtil.Select(this,"document.all.txtYear1");
+				return false;
+			}
+			if(txtMonth1.Text!="" && !IVUtil.InspectMonth(txtMonth1.Text.Trim()))
+			{
+				JSUtil.Alert(this,"月份输入错误！");
+				JAUtil.Select(this,"document.all.txtMonth1");
+				return false;
+			}
 			return true;
 		}
 		#region 屏蔽产品编号/类别
