@@ -346,8 +346,8 @@ namespace brametra.SalesOrder.Object
 			theDTable.Clear();
 			theDTable.Columns.Clear();
 			theDTable.Columns.Add(new System.Data.DataColumn("月份",typeof(int)));
-			theDTable.Columns.Add(new System.Data.DataColumn("数量",typeof(float)));
-			theDTable.Columns.Add(new System.Data.DataColumn("金额",typeof(float)));
+			theDTable.Columns.Add(new System.Data.DataColumn("数量",typeof(decimal)));
+			theDTable.Columns.Add(new System.Data.DataColumn("金额",typeof(decimal)));
 
 			//分配空间
 			int RowMax;
@@ -364,7 +364,7 @@ namespace brametra.SalesOrder.Object
 					try
 					{
 						theDTable.Rows[i][0]=i+1;  //月份
-						theDTable.Rows[i][1]=Convert.ToSingle(Request.Form["Row"+i.ToString()+"Column1"].ToString()); //数量
+						theDTable.Rows[i][1]=Convert.ToDecimal(Request.Form["Row"+i.ToString()+"Column1"].ToString()); //数量
 					}
 					catch{};
 				}
@@ -375,7 +375,7 @@ namespace brametra.SalesOrder.Object
 					try
 					{
 						theDTable.Rows[i][0]=i+1; //月份
-						theDTable.Rows[i][2]=Convert.ToSingle(Request.Form["Row"+i.ToString()+"Column2"].ToString());//金额
+						theDTable.Rows[i][2]=Convert.ToDecimal(Request.Form["Row"+i.ToString()+"Column2"].ToString());//金额
 					}
 					catch{};
 				}
@@ -391,8 +391,8 @@ namespace brametra.SalesOrder.Object
 		///</summary>	
 		private bool SaveAddRecord()
 		{
-			float GetNum=0;
-			float GetMoney=0;
+			decimal GetNum=0;
+			decimal GetMoney=0;
 			float iyear=2002;
 			string strAreaID="";
 			string strNewUser="admin";
@@ -426,11 +426,11 @@ namespace brametra.SalesOrder.Object
 					{
 						if (j==1)
 						{
-							GetNum=Convert.ToSingle(theDTable.Rows[i][j].ToString());
+							GetNum=Convert.ToDecimal(theDTable.Rows[i][j].ToString());
 						}
 						else
 						{
-							GetMoney=Convert.ToSingle(theDTable.Rows[i][j].ToString());
+							GetMoney=Convert.ToDecimal(theDTable.Rows[i][j].ToString());
 						}
 					}
 					else
@@ -477,8 +477,8 @@ namespace brametra.SalesOrder.Object
 		///</summary>	
 		private bool SaveEditRecord()
 		{
-			float GetNum=0;
-			float GetMoney=0;
+			decimal GetNum=0;
+			decimal GetMoney=0;
 			int iyear=2002;
 			string strAreaID="";
 			string strNewUser="admin";
@@ -513,11 +513,11 @@ namespace brametra.SalesOrder.Object
 					{
 						if (j==1)
 						{
-							GetNum=Convert.ToSingle(theDTable.Rows[i][j].ToString());
+							GetNum=Convert.ToDecimal(theDTable.Rows[i][j].ToString());
 						}
 						else
 						{
-							GetMoney=Convert.ToSingle(theDTable.Rows[i][j].ToString());
+							GetMoney=Convert.ToDecimal(theDTable.Rows[i][j].ToString());
 						}
 					}
 					else
@@ -617,7 +617,7 @@ namespace brametra.SalesOrder.Object
 		///<summary>
 		///重复的记录是否有编辑
 		///</summary>	
-		private bool IsEditedRecord(int iYear,int iMonth,string strAreaID,float nNum,float nMoney)
+		private bool IsEditedRecord(int iYear,int iMonth,string strAreaID,decimal nNum,decimal nMoney)
 		{
 			bool bEdited=true;
 			string strSelect=String.Format("select *  "+

@@ -346,8 +346,8 @@ namespace brametra.SalesOrder.Object
 			theDTable.Clear();			
 			theDTable.Columns.Clear();			
 			theDTable.Columns.Add(new DataColumn("月份",typeof(int)));
-			theDTable.Columns.Add(new DataColumn("数量",typeof(float)));
-			theDTable.Columns.Add(new DataColumn("金额",typeof(float)));		   
+			theDTable.Columns.Add(new DataColumn("数量",typeof(decimal)));
+			theDTable.Columns.Add(new DataColumn("金额",typeof(decimal)));		   
 
 			for (int j=DataGridPro1.theDataGrid.Items.Count-1,i=0;i<j;i++)
 			{
@@ -360,7 +360,7 @@ namespace brametra.SalesOrder.Object
 					try
 					{
 						theDTable.Rows[i][0]=i+1;
-						theDTable.Rows[i][1]=Convert.ToSingle(Request.Form["Row"+i.ToString()+"Column1"].ToString()); 
+						theDTable.Rows[i][1]=Convert.ToDecimal(Request.Form["Row"+i.ToString()+"Column1"].ToString()); 
 					}
 					catch
 					{}
@@ -370,7 +370,7 @@ namespace brametra.SalesOrder.Object
 					try
 					{
 						theDTable.Rows[i][0]=i+1;
-						theDTable.Rows[i][2]=Convert.ToSingle(Request.Form["Row"+i.ToString()+"Column2"].ToString()); 
+						theDTable.Rows[i][2]=Convert.ToDecimal(Request.Form["Row"+i.ToString()+"Column2"].ToString()); 
 					}
 					catch
 					{}
@@ -386,8 +386,8 @@ namespace brametra.SalesOrder.Object
 		
 		private bool SaveAddRecord()
 		{
-			float iQty=0;
-			float dbMoney=0;
+			decimal iQty=0;
+			decimal dbMoney=0;
 			float		iYear=2002;
 			string strAreaID="";
 			string		strProductClass="";
@@ -419,11 +419,11 @@ namespace brametra.SalesOrder.Object
 					{
 						if (j==1)
 						{
-							iQty=Convert.ToSingle(theDTable.Rows[i][j].ToString());							
+							iQty=Convert.ToDecimal(theDTable.Rows[i][j].ToString());							
 						}
 						else
 						{
-							dbMoney=Convert.ToSingle(theDTable.Rows[i][j].ToString());
+							dbMoney=Convert.ToDecimal(theDTable.Rows[i][j].ToString());
 						}
 					}
 					else
@@ -471,8 +471,8 @@ namespace brametra.SalesOrder.Object
 		/// </summary>
 		private bool SaveEditRecord()
 		{
-			float iQty=0;
-			float dbMoney=0;
+			decimal iQty=0;
+			decimal dbMoney=0;
 			int iYear=2002;
 			string strAreaID="";
 			string strProductClass="";
@@ -509,11 +509,11 @@ namespace brametra.SalesOrder.Object
 					{
 						if (j==1)
 						{
-							iQty=Convert.ToSingle(theDTable.Rows[i][j].ToString());							
+							iQty=Convert.ToDecimal(theDTable.Rows[i][j].ToString());							
 						}
 						else
 						{
-							dbMoney=Convert.ToSingle(theDTable.Rows[i][j].ToString());
+							dbMoney=Convert.ToDecimal(theDTable.Rows[i][j].ToString());
 						}
 					}
 					else
@@ -590,7 +590,7 @@ namespace brametra.SalesOrder.Object
 		/// <summary>
 		/// 判断数据是否与数据库中的数据不同
 		/// </summary>
-		private bool IsEditedRecord(int iYear,int iMonth,string strAreaID,string strProductClass,float nNum,float nMoney)
+		private bool IsEditedRecord(int iYear,int iMonth,string strAreaID,string strProductClass,decimal nNum,decimal nMoney)
 		{
 			bool bEdit=true;
 			string strSql="select *  from   销售订单_地区商品   where 年={0} and 月={1} and   地区编号='{2}' " +

@@ -304,8 +304,8 @@ namespace brametra.SalesOrder.Object {
 			theDTable.Clear();
 			theDTable.Columns.Clear();
 			theDTable.Columns.Add(new DataColumn("月份",typeof(int)));
-			theDTable.Columns.Add(new DataColumn("数量",typeof(System.Single)));
-			theDTable.Columns.Add(new DataColumn("金额",typeof(System.Single)));
+			theDTable.Columns.Add(new DataColumn("数量",typeof(decimal)));
+			theDTable.Columns.Add(new DataColumn("金额",typeof(decimal)));
 			int nCount=DataGridPro1.theDataGrid.Items.Count-1;
 			for(int i=0;i<nCount;i++)
 			{
@@ -319,7 +319,7 @@ namespace brametra.SalesOrder.Object {
 					try
 					{
 						theDTable.Rows[i][0]=i+1;
-						theDTable.Rows[i][1]=Convert.ToSingle(Request.Form["Row"+i.ToString()+"Column1"].ToString());
+						theDTable.Rows[i][1]=Convert.ToDecimal(Request.Form["Row"+i.ToString()+"Column1"].ToString());
 					} 
 					catch
 					{
@@ -331,7 +331,7 @@ namespace brametra.SalesOrder.Object {
 					try
 					{
 						theDTable.Rows[i][0]=i+1;
-						theDTable.Rows[i][2]=Convert.ToSingle(Request.Form["Row"+i.ToString()+"Column2"].ToString());
+						theDTable.Rows[i][2]=Convert.ToDecimal(Request.Form["Row"+i.ToString()+"Column2"].ToString());
 					} 
 					catch
 					{
@@ -343,7 +343,7 @@ namespace brametra.SalesOrder.Object {
 		// 增加记录保存
 		private bool SaveAddRecord()
 		{
-			float nNum=0.0F,nMoney=0.0F;
+			decimal nNum=0,nMoney=0;
 			float iYear=2002;
 			string strAreaID="",strSalesID="";
 			string theUserID="admin";
@@ -372,8 +372,8 @@ namespace brametra.SalesOrder.Object {
 			for(int i=0;i<12;i++)
 			{
 				nCount=0;
-				nNum=0.0F;
-				nMoney=0.0F;
+				nNum=0;
+				nMoney=0;
 				for(int j=1;j<3;j++)
 				{
 					// 读取DataTable中月的每一行数据
@@ -381,11 +381,11 @@ namespace brametra.SalesOrder.Object {
 					{
 						if(j==1)
 						{
-							nNum=Convert.ToSingle(theDTable.Rows[i][j].ToString());
+							nNum=Convert.ToDecimal(theDTable.Rows[i][j].ToString());
 						}
 						else
 						{
-							nMoney=Convert.ToSingle(theDTable.Rows[i][j].ToString());
+							nMoney=Convert.ToDecimal(theDTable.Rows[i][j].ToString());
 						}
 					}
 					else 
@@ -418,7 +418,7 @@ namespace brametra.SalesOrder.Object {
 		// 修改记录保存
 		private bool SaveEditRecord()
 		{
-			float nNum=0.0F,nMoney=0.0F;
+			decimal nNum=0,nMoney=0;
 			int iYear=2002;
 			string strAreaID="",strSalesID="";
 			string theUserID="admin";
@@ -444,19 +444,19 @@ namespace brametra.SalesOrder.Object {
 			for(int i=0;i<12;i++)
 			{
 				nCount=0;
-				nNum=0.0F;
-				nMoney=0.0F;
+				nNum=0;
+				nMoney=0;
 				for(int j=1;j<3;j++)
 				{
 					if(theDTable.Rows[i][j]!=System.DBNull.Value) 
 					{
 						if(j==1)
 						{
-							nNum=Convert.ToSingle(theDTable.Rows[i][j].ToString());
+							nNum=Convert.ToDecimal(theDTable.Rows[i][j].ToString());
 						}
 						else
 						{
-							nMoney=Convert.ToSingle(theDTable.Rows[i][j].ToString());
+							nMoney=Convert.ToDecimal(theDTable.Rows[i][j].ToString());
 						}
 					} 
 					else 
@@ -510,7 +510,7 @@ namespace brametra.SalesOrder.Object {
 		}
 
 		// 检查是否修改记录
-		private bool IsEditedRecord(int iYear, int iMonth, string strAreaID , string strSalesID , float nNum , float nMoney)                  
+		private bool IsEditedRecord(int iYear, int iMonth, string strAreaID , string strSalesID , decimal nNum , decimal nMoney)                  
 		{
 			bool blnFlag=true;
 			string strSqlCommand=string.Format(@"select *  from   销售订单_地区人员   where 年={0} and 月={1} and   地区编号='{2}' and  销售员='{3}' and 预计销售数量={4} and 预计销售金额={5} ",

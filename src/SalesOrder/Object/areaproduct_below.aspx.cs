@@ -378,8 +378,8 @@ namespace brametra.SalesOrder.Object
 			theDTable.Clear();
 			theDTable.Columns.Clear();
 			theDTable.Columns.Add(new DataColumn("月份", typeof(int)));
-			theDTable.Columns.Add(new DataColumn("数量", typeof(float)));
-			theDTable.Columns.Add(new DataColumn("金额", typeof(float)));
+			theDTable.Columns.Add(new DataColumn("数量", typeof(decimal)));
+			theDTable.Columns.Add(new DataColumn("金额", typeof(decimal)));
 
 			// The grid's last item is the subtotal row, so this builds one row fewer than the grid
 			// shows; with 13 items that gives 12 month rows, matching the 12 the save loops read.
@@ -401,7 +401,7 @@ namespace brametra.SalesOrder.Object
 						// The month number is set only when at least one value parses, so an
 						// untouched row keeps a null month.
 						theDTable.Rows[m][0] = m + 1;
-						theDTable.Rows[m][1] = Convert.ToSingle(Request.Form["Row" + m.ToString() + "Column1"].ToString());
+						theDTable.Rows[m][1] = Convert.ToDecimal(Request.Form["Row" + m.ToString() + "Column1"].ToString());
 					}
 					catch
 					{
@@ -412,7 +412,7 @@ namespace brametra.SalesOrder.Object
 					try
 					{
 						theDTable.Rows[m][0] = m + 1;
-						theDTable.Rows[m][2] = Convert.ToSingle(Request.Form["Row" + m.ToString() + "Column2"].ToString());
+						theDTable.Rows[m][2] = Convert.ToDecimal(Request.Form["Row" + m.ToString() + "Column2"].ToString());
 					}
 					catch
 					{
@@ -430,8 +430,8 @@ namespace brametra.SalesOrder.Object
 		/// <returns></returns>
 		private bool SaveAddRecord()
 		{
-			float nNum = 0.0f;
-			float nMoney = 0.0f;
+			decimal nNum = 0;
+			decimal nMoney = 0;
 			// Used only when the session holds no selection, and then the method returns before
 			// using it.
 			float iYear = 2002;
@@ -468,8 +468,8 @@ namespace brametra.SalesOrder.Object
 			for (int q = 0; q < 12; q++)
 			{
 				ble = 0;
-				nNum = 0.0f;
-				nMoney = 0.0f;
+				nNum = 0;
+				nMoney = 0;
 
 				for (int n = 1; n < 3; n++)
 				{
@@ -479,11 +479,11 @@ namespace brametra.SalesOrder.Object
 
 						if (n == 1)
 						{
-							nNum = Convert.ToSingle(theDTable.Rows[q][n].ToString());
+							nNum = Convert.ToDecimal(theDTable.Rows[q][n].ToString());
 						}
 						else
 						{
-							nMoney = Convert.ToSingle(theDTable.Rows[q][n].ToString());
+							nMoney = Convert.ToDecimal(theDTable.Rows[q][n].ToString());
 						}
 
 					}
@@ -525,8 +525,8 @@ namespace brametra.SalesOrder.Object
 		/// <returns></returns>
 		private bool SaveEditRecord()
 		{
-			float nNum = 0.0f;
-			float nMoney = 0.0f;
+			decimal nNum = 0;
+			decimal nMoney = 0;
 			int iYear = 2002;
 			string strAreaID = "";
 			string strProductID = "";
@@ -560,8 +560,8 @@ namespace brametra.SalesOrder.Object
 			{
 				int bla1 = 0;
 
-				nNum = 0.0f;
-				nMoney = 0.0f;
+				nNum = 0;
+				nMoney = 0;
 
 				for (int n = 1; n < 3; n++)
 				{
@@ -569,11 +569,11 @@ namespace brametra.SalesOrder.Object
 					{
 						if (n == 1)
 						{
-							nNum = Convert.ToSingle(theDTable.Rows[q][n].ToString());
+							nNum = Convert.ToDecimal(theDTable.Rows[q][n].ToString());
 						}
 						else
 						{
-							nMoney = Convert.ToSingle(theDTable.Rows[q][n].ToString());
+							nMoney = Convert.ToDecimal(theDTable.Rows[q][n].ToString());
 						}
 					}
 					else
@@ -637,7 +637,7 @@ namespace brametra.SalesOrder.Object
 
 
 
-		private bool IsEditedRecord(int iYear, int iMonth, string strAreaID, string strProductID, float nNum, float nMoney)
+		private bool IsEditedRecord(int iYear, int iMonth, string strAreaID, string strProductID, decimal nNum, decimal nMoney)
 		{
 			bool bIsEdit = true;
 

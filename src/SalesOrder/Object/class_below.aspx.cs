@@ -398,8 +398,8 @@ namespace brametra.SalesOrder.Object
             theDTable.Columns.Clear();
 
             theDTable.Columns.Add(new DataColumn("月份", typeof(int)));
-            theDTable.Columns.Add(new DataColumn("数量", typeof(float)));
-            theDTable.Columns.Add(new DataColumn("金额", typeof(float)));
+            theDTable.Columns.Add(new DataColumn("数量", typeof(decimal)));
+            theDTable.Columns.Add(new DataColumn("金额", typeof(decimal)));
            
             for (int i = DataGridPro1.theDataGrid.Items.Count - 1, j = 0; j < i; j++)
             {
@@ -415,7 +415,7 @@ namespace brametra.SalesOrder.Object
                         // The month number is set only when a value was posted for that row. A row
                         // left fully blank keeps a null month.
                         theDTable.Rows[i][0] = i + 1;
-                        theDTable.Rows[i][1] = Convert.ToSingle(Request.Form["Row" + i.ToString() + "Column1"].ToString());
+                        theDTable.Rows[i][1] = Convert.ToDecimal(Request.Form["Row" + i.ToString() + "Column1"].ToString());
                     }
                     catch
                     {
@@ -427,7 +427,7 @@ namespace brametra.SalesOrder.Object
                     try
                     {
                         theDTable.Rows[i][0] = i + 1;
-                        theDTable.Rows[i][2] = Convert.ToSingle(Request.Form["Row" + i.ToString() + "Column2"].ToString());
+                        theDTable.Rows[i][2] = Convert.ToDecimal(Request.Form["Row" + i.ToString() + "Column2"].ToString());
                     }
                     catch
                     {
@@ -442,8 +442,8 @@ namespace brametra.SalesOrder.Object
         /// </summary>
         private bool SaveAddRecord()
         {
-             float nNum = 0;
-             float nMoney=0;
+             decimal nNum = 0;
+             decimal nMoney=0;
             int iYear = 2002;
             string strProductClass = "";
             string CreateName = "admin";
@@ -479,11 +479,11 @@ namespace brametra.SalesOrder.Object
                     {
                         if (j == 1)
                         {
-                            nNum = Convert.ToSingle(theDTable.Rows[i][j].ToString());
+                            nNum = Convert.ToDecimal(theDTable.Rows[i][j].ToString());
                         }
                         else
                         {
-                            nMoney = Convert.ToSingle(theDTable.Rows[i][j].ToString());
+                            nMoney = Convert.ToDecimal(theDTable.Rows[i][j].ToString());
                         }
                     }
                     else
@@ -532,8 +532,8 @@ namespace brametra.SalesOrder.Object
         private bool SaveEditRecord()
         {
 
-            float nNum = 0;
-            float nMoney = 0;
+            decimal nNum = 0;
+            decimal nMoney = 0;
             int iYear = 2002;
             string strProductClass = "";
             string CreateName = "admin";
@@ -567,11 +567,11 @@ namespace brametra.SalesOrder.Object
                     {
                         if (j == 1)
                         {
-                            nNum = Convert.ToSingle(theDTable.Rows[i][j].ToString());
+                            nNum = Convert.ToDecimal(theDTable.Rows[i][j].ToString());
                         }
                         else
                         {
-                            nMoney = Convert.ToSingle(theDTable.Rows[i][j].ToString());
+                            nMoney = Convert.ToDecimal(theDTable.Rows[i][j].ToString());
                         }
                     }
                     else
@@ -652,10 +652,9 @@ namespace brametra.SalesOrder.Object
         
         /// <summary>
         /// Returns true when no stored row has exactly these quantity and amount values, which
-        /// means the month was changed. The floats are written into the SQL as text, so the match
-        /// depends on how they format.
+        /// means the month was changed. The values are written into the SQL as text, as typed.
         /// </summary>
-        private bool IsEditedRecord(int iYear, int iMonth, string strProductClass, float nNum, float nMoney)
+        private bool IsEditedRecord(int iYear, int iMonth, string strProductClass, decimal nNum, decimal nMoney)
         {
             bool bRet = true;
             string strCommand = string.Format("select *  from   销售订单_商品代码   where 年={0} and 月={1} and   商品代码='{2}' and 预计销售数量={3} and 预计销售金额={4} ", iYear, iMonth, SqlText(strProductClass), nNum, nMoney);

@@ -404,11 +404,11 @@ namespace brametra.SalesOrder.Object {
             theDTable.Clear();
 
             // The schema is rebuilt with numeric types so posted text is stored as Int32 and
-            // Single values.
+            // Decimal values.
             theDTable.Columns.Clear();
             theDTable.Columns.Add(new DataColumn("月份", typeof(System.Int32)));
-            theDTable.Columns.Add(new DataColumn("数量", typeof(System.Single)));
-            theDTable.Columns.Add(new DataColumn("金额", typeof(System.Single)));
+            theDTable.Columns.Add(new DataColumn("数量", typeof(decimal)));
+            theDTable.Columns.Add(new DataColumn("金额", typeof(decimal)));
 
 
 
@@ -427,14 +427,14 @@ namespace brametra.SalesOrder.Object {
                         theDTable.Rows[j][0] = j + 1;
                         // A value that does not convert is dropped silently, leaving that cell
                         // DBNull as if it were empty.
-                        theDTable.Rows[j][1] = Convert.ToSingle(Request.Form["Row" + j.ToString() + "Column1"].ToString());
+                        theDTable.Rows[j][1] = Convert.ToDecimal(Request.Form["Row" + j.ToString() + "Column1"].ToString());
                     } catch {
                     }
                 }
                 if (Request.Form["Row" + j.ToString() + "Column2"] != "" && Request.Form["Row" + j.ToString() + "Column2"] != null) {
                     try {
                         theDTable.Rows[j][0] = j + 1;
-                        theDTable.Rows[j][2] = Convert.ToSingle(Request.Form["Row" + j.ToString() + "Column2"].ToString());
+                        theDTable.Rows[j][2] = Convert.ToDecimal(Request.Form["Row" + j.ToString() + "Column2"].ToString());
                     } catch {
                     }
                 }
@@ -443,8 +443,8 @@ namespace brametra.SalesOrder.Object {
         }
 
         private bool  SaveAddRecord() {
-            float nNum = 0;
-            float nMoney = 0;
+            decimal nNum = 0;
+            decimal nMoney = 0;
             float nYear = 2002;
             string strClientID = "";
             string strCurrency = "";
@@ -484,9 +484,9 @@ namespace brametra.SalesOrder.Object {
                 for (int j = 1; j < 3; j++) {
                     if (theDTable.Rows[i][j] != System.DBNull.Value) {
                         if (j == 1) {
-                            nNum = Convert.ToSingle(theDTable.Rows[i][j].ToString());
+                            nNum = Convert.ToDecimal(theDTable.Rows[i][j].ToString());
                         } else {
-                            nMoney = Convert.ToSingle(theDTable.Rows[i][j].ToString());
+                            nMoney = Convert.ToDecimal(theDTable.Rows[i][j].ToString());
                         }
                     } else {
                         nCountNumnull++;
@@ -515,8 +515,8 @@ namespace brametra.SalesOrder.Object {
             return true;
         }
         private bool SaveEditRecord() {
-            float nNum = 0;
-            float nMoney = 0;
+            decimal nNum = 0;
+            decimal nMoney = 0;
             int nYear = 2002;
             string strClientID = "";
             string strCurrency = "";
@@ -551,9 +551,9 @@ namespace brametra.SalesOrder.Object {
                 for (int j = 1; j < 3; j++) {
                     if (theDTable.Rows[i][j] != System.DBNull.Value) {
                         if (j == 1) {
-                            nNum = Convert.ToSingle(theDTable.Rows[i][j].ToString());
+                            nNum = Convert.ToDecimal(theDTable.Rows[i][j].ToString());
                         } else {
-                            nMoney = Convert.ToSingle(theDTable.Rows[i][j].ToString());
+                            nMoney = Convert.ToDecimal(theDTable.Rows[i][j].ToString());
                         }
                     } else {
                         nCountNumnull++;
@@ -598,7 +598,7 @@ namespace brametra.SalesOrder.Object {
         /// <summary>
         /// The numbers of one month on the command reused for the twelve months.
         /// </summary>
-        private static void SetMonth(SqlCommand myCommand, float nYear, int nMonth, float nNum, float nMoney, int nCount) {
+        private static void SetMonth(SqlCommand myCommand, float nYear, int nMonth, decimal nNum, decimal nMoney, int nCount) {
             object[] values = new object[] { (int)nYear, nMonth, nNum, nMoney, System.DateTime.Today, nCount };
             string[] names = new string[] { "@year", "@month", "@num", "@money", "@today", "@count" };
             for (int i = 0; i < names.Length; i++) {
@@ -618,7 +618,7 @@ namespace brametra.SalesOrder.Object {
                 int.Parse(strTemp[0]), 0, strTemp[1], strTemp[2], strTemp[3], 0, 0);
         }
 
-        private System.Data.DataTable Select(string strSql, int iYear, int iMonth, string strClientID, string strProductID, string strCurrency, float nNum, float nMoney) {
+        private System.Data.DataTable Select(string strSql, int iYear, int iMonth, string strClientID, string strProductID, string strCurrency, decimal nNum, decimal nMoney) {
             SqlDataAdapter myAdapter = new SqlDataAdapter(strSql, sqlConnection1);
             myAdapter.SelectCommand.Parameters.Add(new SqlParameter("@year", iYear));
             myAdapter.SelectCommand.Parameters.Add(new SqlParameter("@month", iMonth));
@@ -635,7 +635,7 @@ namespace brametra.SalesOrder.Object {
         /// <summary>
         /// Returns true when no row holds exactly these values, which also counts as edited.
         /// </summary>
-        private bool IsEditedRecord(int iYear, int iMonth, string strClientID, string strProductID, string strCurrency, float nNum, float nMoney) {
+        private bool IsEditedRecord(int iYear, int iMonth, string strClientID, string strProductID, string strCurrency, decimal nNum, decimal nMoney) {
             return Select("select *  from   销售订单_客户产品   where 年=@year and 月=@month and 客户编号=@client and 物料编号=@key and 货币名称=@currency and 预计销售数量=@num and 预计销售金额=@money",
                 iYear, iMonth, strClientID, strProductID, strCurrency, nNum, nMoney).Rows.Count < 1;
         }

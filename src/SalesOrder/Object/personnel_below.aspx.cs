@@ -312,8 +312,8 @@ namespace brametra.SalesOrder.Object
 			theDTable.Clear();
 			theDTable.Columns.Clear();
 			theDTable.Columns.Add(new System.Data.DataColumn("月份",typeof(int)  ) );
-			theDTable.Columns.Add(new System.Data.DataColumn("数量",typeof(System.Single)  ) );
-			theDTable.Columns.Add(new System.Data.DataColumn("金额",typeof(System.Single)  ) );
+			theDTable.Columns.Add(new System.Data.DataColumn("数量",typeof(decimal)  ) );
+			theDTable.Columns.Add(new System.Data.DataColumn("金额",typeof(decimal)  ) );
 			for(int i = DataGridPro1.theDataGrid.Items.Count-1; i >0;i--)
 			{
 				theDTable.Rows.Add(theDTable.NewRow());
@@ -325,7 +325,7 @@ namespace brametra.SalesOrder.Object
 					try
 					{
 						theDTable.Rows[i][0]=i+1;
-						theDTable.Rows[i][1]=System.Convert.ToSingle(Request.Form["Row"+i.ToString()+"Column1"].ToString());							   
+						theDTable.Rows[i][1]=System.Convert.ToDecimal(Request.Form["Row"+i.ToString()+"Column1"].ToString());							   
 					
 					}
 					catch{} 
@@ -336,7 +336,7 @@ namespace brametra.SalesOrder.Object
 					try
 					{
 						theDTable.Rows[i][0]=i+1;
-						theDTable.Rows[i][2]=System.Convert.ToSingle(Request.Form["Row"+i.ToString()+"Column2"].ToString());							   
+						theDTable.Rows[i][2]=System.Convert.ToDecimal(Request.Form["Row"+i.ToString()+"Column2"].ToString());							   
 					
 					}
 					catch{}					
@@ -348,8 +348,8 @@ namespace brametra.SalesOrder.Object
 		//添加的保存，即当单击提交表单时，把数据添加到数据库中
 		private bool SaveAddRecord()
 		{
-			float nNumber=0;
-			float nMoney=0;
+			decimal nNumber=0;
+			decimal nMoney=0;
 			int iYear=2002;
 			string strxsy="";
 			string strUser="admin";		
@@ -381,11 +381,11 @@ namespace brametra.SalesOrder.Object
 					{
 						if(j==1)
 						{
-							nNumber=System.Convert.ToSingle(theDTable.Rows[i][j].ToString());	
+							nNumber=System.Convert.ToDecimal(theDTable.Rows[i][j].ToString());	
 						}
 						else
 						{
-							nMoney=System.Convert.ToSingle(theDTable.Rows[i][j].ToString());								
+							nMoney=System.Convert.ToDecimal(theDTable.Rows[i][j].ToString());								
 						}
 					}
 					else
@@ -416,8 +416,8 @@ namespace brametra.SalesOrder.Object
 		//修改保存，当点击提交表单时，把修改好的记录添加到数据库中
 		private bool SaveEditRecord()
 		{
-			float nNumber=0;
-			float nMoney=0;
+			decimal nNumber=0;
+			decimal nMoney=0;
 			int iYear=2002;
 			string strxsy="";
 			string strUser="admin";
@@ -449,11 +449,11 @@ namespace brametra.SalesOrder.Object
 					{
 						if(j==1)
 						{
-							nNumber=System.Convert.ToSingle(theDTable.Rows[i][j].ToString());	
+							nNumber=System.Convert.ToDecimal(theDTable.Rows[i][j].ToString());	
 						}
 						else 
 						{
-							nMoney=System.Convert.ToSingle(theDTable.Rows[i][j].ToString());								
+							nMoney=System.Convert.ToDecimal(theDTable.Rows[i][j].ToString());								
 						}
 					}
 					else
@@ -505,7 +505,7 @@ namespace brametra.SalesOrder.Object
 			return true;
 		}
 		//检验该记录是否已修改
-		private bool IsEditedRecord(int iYear,int iMonth,string strSalesID,float nNum,float nMoney)
+		private bool IsEditedRecord(int iYear,int iMonth,string strSalesID,decimal nNum,decimal nMoney)
 		{
 			bool b=true;
 			  

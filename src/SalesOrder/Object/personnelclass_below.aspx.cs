@@ -372,8 +372,8 @@ namespace brametra.SalesOrder.Object
 			theDTable.Clear();
 			theDTable.Columns.Clear();
 			theDTable.Columns.Add(new DataColumn("月份",			typeof(int)));
-			theDTable.Columns.Add(new DataColumn("数量",			typeof(float)));
-			theDTable.Columns.Add(new DataColumn("金额",			typeof(float)));			
+			theDTable.Columns.Add(new DataColumn("数量",			typeof(decimal)));
+			theDTable.Columns.Add(new DataColumn("金额",			typeof(decimal)));			
 							
 			//固定行应在该页面生成的时已生成相应表记录为空行；即数据集已建立
 			for(int j=DataGridPro1.theDataGrid.Items.Count-1,i=0;i<j;i++)
@@ -394,7 +394,7 @@ namespace brametra.SalesOrder.Object
 						// The month is set only when at least one of the two fields was posted. A
 						// row with both fields empty keeps a DBNull month.
 						theDTable.Rows[i][0]=i+1;
-						theDTable.Rows[i][1]=System.Convert.ToSingle(Request.Form["Row"+ i.ToString() + "Column1"].ToString());	
+						theDTable.Rows[i][1]=System.Convert.ToDecimal(Request.Form["Row"+ i.ToString() + "Column1"].ToString());	
 					}
 					catch
 					{
@@ -405,7 +405,7 @@ namespace brametra.SalesOrder.Object
 					try
 					{
 						theDTable.Rows[i][0]=i+1;
-						theDTable.Rows[i][2]=System.Convert.ToSingle(Request.Form["Row"+ i.ToString() + "Column2"].ToString());
+						theDTable.Rows[i][2]=System.Convert.ToDecimal(Request.Form["Row"+ i.ToString() + "Column2"].ToString());
 					}
 					catch
 					{
@@ -420,8 +420,8 @@ namespace brametra.SalesOrder.Object
 		//添加人员数据
 		private bool SaveAddRecord()
 		{
-			float nNum=0;
-			float nMoney=0;			
+			decimal nNum=0;
+			decimal nMoney=0;			
 			int iYear=2002;
 			string strSalesID="";
 			string strProductClass="";
@@ -469,11 +469,11 @@ namespace brametra.SalesOrder.Object
 					{					
 						if(j==1)
 						{
-							nNum=System.Convert.ToSingle(theDTable.Rows[i][j].ToString());
+							nNum=System.Convert.ToDecimal(theDTable.Rows[i][j].ToString());
 						}
 						else
 						{
-							nMoney=System.Convert.ToSingle(theDTable.Rows[i][j].ToString());
+							nMoney=System.Convert.ToDecimal(theDTable.Rows[i][j].ToString());
 						}
 					}
 					else
@@ -522,8 +522,8 @@ namespace brametra.SalesOrder.Object
 		//编辑修改界面
 		private bool SaveEditRecord()
 		{
-			float nNum=0;
-			float nMoney=0;			
+			decimal nNum=0;
+			decimal nMoney=0;			
 			int iYear=2002;
 			string strSalesID="";
 			string strProductClass="";
@@ -565,11 +565,11 @@ namespace brametra.SalesOrder.Object
 					{					
 						if(j==1)
 						{
-							nNum=System.Convert.ToSingle(theDTable.Rows[i][j].ToString());
+							nNum=System.Convert.ToDecimal(theDTable.Rows[i][j].ToString());
 						}
 						else
 						{
-							nMoney=System.Convert.ToSingle(theDTable.Rows[i][j].ToString());
+							nMoney=System.Convert.ToDecimal(theDTable.Rows[i][j].ToString());
 						}
 					}
 					else
@@ -647,11 +647,11 @@ namespace brametra.SalesOrder.Object
 			return true;	
 		}
 		//判断是否已编辑过
-		private bool IsEditedRecord(int iYear,int iMonth,string strSalesID,string strProductClass,float nNum,float nMoney)
+		private bool IsEditedRecord(int iYear,int iMonth,string strSalesID,string strProductClass,decimal nNum,decimal nMoney)
 		{
 			bool isRecord=true;			
 			string strSQL;
-			// The float values are formatted straight into the SQL. An exact-match comparison can
+			// The decimal values are formatted straight into the SQL. An exact-match comparison can
 			// therefore report a change when the stored value is the same but its text form
 			// differs.
 			strSQL=String.Format("select  *  from   销售订单_人员商品   where 年={0} and 月={1} and 销售员='{2}' and  商品代码='{3}' and 预计销售数量={4} and 预计销售金额={5}",iYear,iMonth,SqlQuote(strSalesID),SqlQuote(strProductClass),nNum,nMoney);

@@ -390,8 +390,8 @@ namespace brametra.SalesOrder.Object
 			theDTable.Clear();
 			theDTable.Columns.Clear();
 			theDTable.Columns.Add(new DataColumn("月份", Type.GetType("System.Int32")));	
-			theDTable.Columns.Add(new DataColumn("数量", Type.GetType("System.Single")));
-			theDTable.Columns.Add(new DataColumn("金额", Type.GetType("System.Single")));
+			theDTable.Columns.Add(new DataColumn("数量", Type.GetType("System.Decimal")));
+			theDTable.Columns.Add(new DataColumn("金额", Type.GetType("System.Decimal")));
 			// The last grid row is the subtotal row, so it is left out. Rows rebuilt here line up
 			// one-to-one with the Row{i}Column{j} inputs posted back, and row i is taken as month
 			// i+1.
@@ -408,7 +408,7 @@ namespace brametra.SalesOrder.Object
 					try
 					{
 						theDTable.Rows[i][0]=i+1; 
-						theDTable.Rows[i][1]= Convert.ToSingle(Request.Form["Row" + i.ToString() + "Column1"].ToString());
+						theDTable.Rows[i][1]= Convert.ToDecimal(Request.Form["Row" + i.ToString() + "Column1"].ToString());
 					}
 					catch
 					{}
@@ -418,7 +418,7 @@ namespace brametra.SalesOrder.Object
 					try
 					{
 						theDTable.Rows[i][0]=i+1; 
-						theDTable.Rows[i][2]= Convert.ToSingle(Request.Form["Row" + i.ToString() + "Column2"].ToString());
+						theDTable.Rows[i][2]= Convert.ToDecimal(Request.Form["Row" + i.ToString() + "Column2"].ToString());
 					}
 					catch
 					{}
@@ -431,8 +431,8 @@ namespace brametra.SalesOrder.Object
 		/// <returns>是否成功录入</returns>
 		private bool SaveAddRecord()
 		{
-			float nTemp=0;	
-			float nTemp1=0;
+			decimal nTemp=0;	
+			decimal nTemp1=0;
 			// These defaults are only used as placeholders. The method returns false when
 			// Session["txtValue"] is missing.
 			int iYear=2002;
@@ -471,9 +471,9 @@ namespace brametra.SalesOrder.Object
 					if(theDTable.Rows[i][j]!=System.DBNull.Value )
 					{
 						if(j==1)
-							nTemp=Convert.ToSingle(theDTable.Rows[i][j].ToString());	
+							nTemp=Convert.ToDecimal(theDTable.Rows[i][j].ToString());	
 						else
-							nTemp1=Convert.ToSingle(theDTable.Rows[i][j].ToString());	
+							nTemp1=Convert.ToDecimal(theDTable.Rows[i][j].ToString());	
 
 					}
 					else
@@ -512,8 +512,8 @@ namespace brametra.SalesOrder.Object
 		/// <returns>是否成功录入</returns>
 		private bool SaveEditRecord()
 		{
-			float nTemp=0;
-			float nTemp1=0;
+			decimal nTemp=0;
+			decimal nTemp1=0;
 			int iYear=2002;
 			string strSalesID="";
 			string strProductID="";
@@ -549,9 +549,9 @@ namespace brametra.SalesOrder.Object
 					if(theDTable.Rows[i][j]!=System.DBNull.Value )
 					{
 						if(j==1)
-							nTemp=Convert.ToSingle(theDTable.Rows[i][j].ToString());	
+							nTemp=Convert.ToDecimal(theDTable.Rows[i][j].ToString());	
 						else
-							nTemp1=Convert.ToSingle(theDTable.Rows[i][j].ToString());	
+							nTemp1=Convert.ToDecimal(theDTable.Rows[i][j].ToString());	
 
 					}
 					else
@@ -618,7 +618,7 @@ namespace brametra.SalesOrder.Object
 		/// <param name="nNum">数量</param>
 		/// <param name="nMoney">金额</param>
 		/// <returns>与数据库中的记录不一致时返回true</returns>
-		private bool IsEditedRecord(int iYear,int iMonth,string strSalesID,string strProductID,float nNum,float nMoney)
+		private bool IsEditedRecord(int iYear,int iMonth,string strSalesID,string strProductID,decimal nNum,decimal nMoney)
 		{
 			// The query matches on the stored quantity and amount as well as the key. When no row
 			// matches, the values differ from the database and the method returns true. When they

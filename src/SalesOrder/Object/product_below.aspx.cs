@@ -343,8 +343,8 @@ namespace brametra.SalesOrder.Object
 			theDTable.Clear();
 			theDTable.Columns.Clear();
 			theDTable.Columns.Add(new DataColumn("月份",typeof(int)));
-			theDTable.Columns.Add(new DataColumn("数量",typeof(float)));
-			theDTable.Columns.Add(new DataColumn("金额",typeof(float)));
+			theDTable.Columns.Add(new DataColumn("数量",typeof(decimal)));
+			theDTable.Columns.Add(new DataColumn("金额",typeof(decimal)));
 			int maxdTableRows=DataGridPro1.theDataGrid.Items.Count-1;
 			for(int i=0;i<maxdTableRows;i++)
 			{
@@ -357,7 +357,7 @@ namespace brametra.SalesOrder.Object
 					try
 					{
 						theDTable.Rows[i][0]=i+1;
-						theDTable.Rows[i][1]=Convert.ToSingle(Request.Form["Row"+i.ToString()+"Column1"].ToString());
+						theDTable.Rows[i][1]=Convert.ToDecimal(Request.Form["Row"+i.ToString()+"Column1"].ToString());
 					}
 					catch
 					{
@@ -368,7 +368,7 @@ namespace brametra.SalesOrder.Object
 					try
 					{
 						theDTable.Rows[i][0]=i+1;
-						theDTable.Rows[i][2]=Convert.ToSingle(Request.Form["Row"+i.ToString()+"Column2"].ToString());
+						theDTable.Rows[i][2]=Convert.ToDecimal(Request.Form["Row"+i.ToString()+"Column2"].ToString());
 					}
 					catch
 					{
@@ -383,7 +383,7 @@ namespace brametra.SalesOrder.Object
 		private bool SaveAddRecord()
 		{
 			
-			float nA=0,nB=0,nYear=2002;
+			decimal nA=0,nB=0,nYear=2002;
 			string strProductID="";
 			string strConnectionUID="admin";
 			int iEditCount=0;
@@ -412,9 +412,9 @@ namespace brametra.SalesOrder.Object
 					if(theDTable.Rows[i][j]!=DBNull.Value)
 					{
 						if(j==1)
-							nA=Convert.ToSingle(theDTable.Rows[i][j].ToString());
+							nA=Convert.ToDecimal(theDTable.Rows[i][j].ToString());
 						else
-							nB=Convert.ToSingle(theDTable.Rows[i][j].ToString());
+							nB=Convert.ToDecimal(theDTable.Rows[i][j].ToString());
 					}
 					else
 					{
@@ -455,7 +455,7 @@ namespace brametra.SalesOrder.Object
 		private bool SaveEditRecord()
 		{
 			
-			float nA=0,nB=0;
+			decimal nA=0,nB=0;
 			int nYear=2002;
 			string strProductID="";
 			string strConnectionUID="admin";
@@ -487,9 +487,9 @@ namespace brametra.SalesOrder.Object
 					{
 						
 						if(j==1)
-							nA=Convert.ToSingle(theDTable.Rows[i][j].ToString());
+							nA=Convert.ToDecimal(theDTable.Rows[i][j].ToString());
 						else
-							nB=Convert.ToSingle(theDTable.Rows[i][j].ToString());
+							nB=Convert.ToDecimal(theDTable.Rows[i][j].ToString());
 					}
 					else
 					{
@@ -560,7 +560,7 @@ namespace brametra.SalesOrder.Object
 
 		//检查该记录是否发生过改变
 		private bool IsEditedRecord(int iYear,int iMonth,
-			string strProductID,float nNum,float nMoney)
+			string strProductID,decimal nNum,decimal nMoney)
 		{
 			bool IsEdited=true;
 			string strSql=string.Format("select *  from   销售订单_产品分析   where 年={0} and 月={1} and   物料编号='{2}' and 预计销售数量={3} and 预计销售金额={4} ",iYear,iMonth,SqlQuote(strProductID),nNum,nMoney);
