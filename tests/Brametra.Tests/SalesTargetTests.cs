@@ -162,10 +162,21 @@ public class SalesTargetTests
 		Assert.Equal(700.0, fx.Scalar<double>("SELECT SUM(预计销售金额) FROM " + table + " WHERE 年 = @y AND 月 = 2", ("@y", year)));
 	}
 
-	/// <summary>A month's amount of eight digits or with cents is stored as typed.</summary>
+	/// <summary>A month's amount of eight digits or with cents, after a whole one, is stored as typed.</summary>
 	[Theory]
 	[InlineData("client.aspx", "client", "txtClientID=STK;txtCurrency=人民币", "销售订单_客户货币", 2065, "23456789")]
 	[InlineData("branchclass.aspx", "branchclass", "txtDepartmentID=96;txtProductClass=STCL", "销售订单_部门商品", 2066, "1234.56")]
+	[InlineData("areaclass.aspx", "areaclass", "txtAreaID=95;txtProductClass=STCL", "销售订单_地区商品", 2073, "1234.56")]
+	[InlineData("areapersonnel.aspx", "areapersonnel", "txtAreaID=95;txtSalesID=STS", "销售订单_地区人员", 2074, "23456789")]
+	[InlineData("areaproduct.aspx", "areaproduct", "txtAreaID=95;txtProductID=STI", "销售订单_地区产品", 2075, "23456789")]
+	[InlineData("class.aspx", "class", "txtProductClass=STCL", "销售订单_商品代码", 2076, "23456789")]
+	[InlineData("clientclass.aspx", "clientclass", "txtClientID=STK;txtProductClass=STCL;txtCurrency=人民币", "销售订单_客户商品", 2077, "1234.56")]
+	[InlineData("clientproduct.aspx", "clientproduct", "txtClientID=STK;txtProductID=STI;txtCurrency=人民币", "销售订单_客户产品", 2078, "23456789")]
+	[InlineData("personnel.aspx", "personnel", "txtSalesID=STS", "销售订单_人员分析", 2079, "23456789")]
+	[InlineData("personnelclass.aspx", "personnelclass", "txtSalesID=STS;txtProductClass=STCL", "销售订单_人员商品", 2080, "23456789")]
+	[InlineData("personnelproduct.aspx", "personnelproduct", "txtSalesID=STS;txtProductID=STI", "销售订单_人员产品", 2081, "23456789")]
+	[InlineData("product.aspx", "product", "txtProductID=STI", "销售订单_产品分析", 2082, "23456789")]
+	[InlineData("area.aspx", "area", "txtAreaID=95", "销售订单_地区分析", 2083, "1234.56")]
 	public void Target_amounts_are_stored_as_typed(string entryPage, string p, string keys, string table, int year, string amount)
 	{
 		SeedBase();
@@ -179,8 +190,8 @@ public class SalesTargetTests
 				f[kv.Split('=')[0]] = kv.Split('=')[1];
 			f["txtYear"] = year.ToString();
 		});
-		Event(below, p + "_below", "?Event=AddSave", f => { f["Row0Column1"] = "1"; f["Row0Column2"] = amount; });
-		Assert.Equal(double.Parse(amount), fx.Scalar<double>("SELECT 预计销售金额 FROM " + table + " WHERE 年 = @y AND 月 = 1", ("@y", year)));
+		Event(below, p + "_below", "?Event=AddSave", f => { f["Row0Column1"] = "1"; f["Row0Column2"] = "7"; f["Row1Column1"] = "1"; f["Row1Column2"] = amount; });
+		Assert.Equal(double.Parse(amount), fx.Scalar<double>("SELECT 预计销售金额 FROM " + table + " WHERE 年 = @y AND 月 = 2", ("@y", year)));
 	}
 
 	/// <summary>销售收集 over a shipment and a return (交易格式 '2') of one month: sales and returns apart, so 销售增长
