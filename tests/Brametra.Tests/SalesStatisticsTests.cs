@@ -47,15 +47,32 @@ public class SalesStatisticsTests
 		Assert.Contains(report, r.Frame("main").Text);
 	}
 
-	/// <summary>A year typed with its unit ("2031年") is refused with the page's alert instead of breaking the print.</summary>
+	/// <summary>A start year typed with its unit ("2031年") is refused with the page's alert instead of breaking the print.</summary>
 	[Theory]
-	[InlineData("increasearea.aspx", "txtAreaID2")]
-	[InlineData("increaseclass.aspx", "txtProductClass2")]
-	public void A_growth_print_refuses_a_year_that_is_not_a_number(string entry, string endBox)
+	[InlineData("increasearea.aspx", "txtAreaID2", "年度输入错误！")]
+	[InlineData("increaseclass.aspx", "txtProductClass2", "年度输入错误！")]
+	[InlineData("increaseclient.aspx", "txtClientID2", "年度输入错误！")]
+	[InlineData("increasepersonnel.aspx", "txtSalesID2", "年度输入错误！")]
+	[InlineData("increaseproduct.aspx", "txtProductID2", "年度输入错误！")]
+	[InlineData("placearea.aspx", "txtAreaID2", "年份输入错误！")]
+	[InlineData("placeclass.aspx", "txtProduce2", "年份输入错误！")]
+	[InlineData("placepersonnel.aspx", "txtProduce2", "年份输入错误！")]
+	[InlineData("placeproduct.aspx", "txtProduce2", "年份输入错误！")]
+	[InlineData("ratearea.aspx", "txtAreaID2", "年份输入错误！")]
+	[InlineData("rateclass.aspx", "txtProductClass2", "年份输入错误！")]
+	[InlineData("rateclient.aspx", "txtClientID2", "年份输入错误！")]
+	[InlineData("ratepersonnel.aspx", "txtSalesID2", "年份输入错误！")]
+	[InlineData("rateproduct.aspx", "txtProductID2", "年份输入错误！")]
+	[InlineData("succeedarea.aspx", "txtAreaID2", "年份输入错误！")]
+	[InlineData("succeedclass.aspx", "txtProductClass2", "年份输入错误！")]
+	[InlineData("succeedclient.aspx", "txtClientID2", "年份输入错误！")]
+	[InlineData("succeedpersonnel.aspx", "txtSalesID2", "年份输入错误！")]
+	[InlineData("succeedproduct.aspx", "txtProductID2", "年份输入错误！")]
+	public void A_print_refuses_a_start_year_that_is_not_a_number(string entry, string endBox, string refusal)
 	{
-		var r = Print(entry, (endBox, "Z"), ("txtYear1", "2031年"), ("txtMonth1", "1"), ("txtMonth2", "12"));
+		var r = Print(entry, (endBox, "Z"), ("txtYear1", "2031年"), ("txtMonth1", "1"), ("txtYear2", "2031"), ("txtMonth2", "12"));
 		Assert.Equal(200, r.Status);
-		Assert.Contains("年度输入错误！", r.Alerts);
+		Assert.Contains(refusal, r.Alerts);
 	}
 
 	[Fact]
