@@ -439,7 +439,8 @@ namespace brametra.SalesOrder.Order
 								{
 										dataTableBom.Rows[i]["状态"]="OP.已审核";
 								}
-								dataTableBom.Rows[i]["定价"]=GetPriceByBomID(dataTableBom.Rows[i][2].ToString().Trim(),"SalePrice");
+								string strSalePrice=GetPriceByBomID(dataTableBom.Rows[i][2].ToString().Trim(),"SalePrice");
+								dataTableBom.Rows[i]["定价"]=strSalePrice==null||strSalePrice==""?(object)DBNull.Value:strSalePrice;
 						}
 						//将修改DATATABLE后的DATAGRID重新绑定
 						DataGridPro1.DataSource= dataTableBom;
