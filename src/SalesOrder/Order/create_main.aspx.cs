@@ -566,7 +566,7 @@ namespace brametra.SalesOrder.Order
             txtAgio.Text = dtSaleOrderMain.Rows[0]["折扣率"].ToString().Trim();
             txtUpperLimit.Text = dtSaleOrderMain.Rows[0]["允出上限"].ToString().Trim();
             txtLowerLimit.Text = dtSaleOrderMain.Rows[0]["允出下限"].ToString().Trim();
-            txtPrepDate.Text = Convert.ToDateTime(dtSaleOrderMain.Rows[0]["预出日期"].ToString().Trim()).ToShortDateString();
+            txtPrepDate.Text = dtSaleOrderMain.Rows[0]["预出日期"].ToString().Trim() == "" ? "" : Convert.ToDateTime(dtSaleOrderMain.Rows[0]["预出日期"].ToString().Trim()).ToShortDateString();
             txtRemark.Text = dtSaleOrderMain.Rows[0]["备注"].ToString().Trim();
             if (dtSaleOrderMain.Rows[0]["预出仓库"].ToString() != "")
             {
