@@ -306,6 +306,165 @@ public class SalesOrderTests
 		Assert.Equal(180.0, fx.Scalar<double>("SELECT 金额 FROM 销售订单_订单子表 WHERE 销售订单号 = 'SOG01' AND 行号 = 3"));
 	}
 
+	/// <summary>Item SOI-9 with no row in 物料档案_成本档案 (no reference or lowest price).</summary>
+	void SeedItemWithoutCosts()
+	{
+		SeedBase();
+		if (fx.Scalar<int>("SELECT COUNT(*) FROM 物料档案_基本档案 WHERE 物料编号 = 'SOI-9'") > 0)
+			return;
+		fx.Execute("INSERT INTO 物料档案_基本档案 (物料编号, 物料名称, 物料规格, 库存) VALUES ('SOI-9', '无成本物料', '', 'S')");
+		fx.Execute("INSERT INTO 物料档案_数量档案 (物料编号, 销售单位) VALUES ('SOI-9', '个')");
+	}
+
+	[Fact]
+	public void An_order_without_a_planned_date_and_with_an_item_without_costs_opens_for_entry_approval_change_and_revert()
+	{
+		SeedItemWithoutCosts();
+		SeedOrder("SOH01", "NA");
+		SeedOrder("SOH02", "OP");
+		fx.Execute("UPDATE 销售订单_订单主表 SET 预出日期 = NULL WHERE 销售订单号 IN ('SOH01', 'SOH02')");
+		fx.Execute("UPDATE 销售订单_订单子表 SET 物料编号 = 'SOI-9' WHERE 销售订单号 IN ('SOH01', 'SOH02') AND 行号 = 1");
+		fx.Execute("UPDATE 销售订单_订单子表 SET 状态 = 'CL' WHERE 销售订单号 = 'SOH02' AND 行号 = 2");
+		var b = fx.Login();
+
+		// 订单维护: header and lines of the picked order
+		var entry = Jobs.OpenEntry(b, Group, Dir + "create.aspx");
+		ClickRow(entry.Frame("frame_left"), "销售订单号", "SOH01");
+		var page = b.Get(new Uri(entry.Url, "create_main.aspx"));
+		Assert.True(page.Status == 200 && page.Html.Contains("SOH01"), page.Text);
+		page = b.Get(new Uri(entry.Url, "create_below.aspx"));
+		Assert.True(page.Status == 200 && Jobs.RowIndex(page, "物料编号", "SOI-9") >= 0, page.Text);
+
+		// 订单审核: a double click on the order shows its header
+		var j = Jobs.Open(b, Group, Dir + "auditing.aspx");
+		var f = j.Main.Form();
+		f["DataGridPro1_iMouseClickedRowIndex"] = f["DataGridPro1_iMouseDblClickedRowIndex"] = Jobs.RowIndex(j.Main, "销售订单号", "SOH01").ToString();
+		f["DataGridPro1_iMouseDblClickedColumnIndex"] = "0";
+		Assert.True(f.Submit().HasScript("auditing_saleordershow.aspx"));
+		page = b.Get(new Uri(j.Main.Url, "auditing_saleordershow_main.aspx"));
+		Assert.True(page.Status == 200 && page.Html.Contains("SOH01"), page.Text);
+
+		// 订单变更 lists the open line; 订单反结 shows the header of the order with a closed line
+		entry = Jobs.OpenEntry(b, Group, Dir + "rework.aspx");
+		ClickRow(entry.Frame("frame_left"), "销售订单号", "SOH02");
+		page = b.Get(new Uri(entry.Url, "rework_below.aspx"));
+		Assert.True(page.Status == 200 && Jobs.RowIndex(page, "物料编号", "SOI-9") >= 0, page.Text);
+		entry = Jobs.OpenEntry(b, Group, Dir + "revert.aspx");
+		ClickRow(entry.Frame("frame_left"), "销售订单号", "SOH02");
+		page = b.Get(new Uri(entry.Url, "revert_main.aspx"));
+		Assert.True(page.Status == 200 && page.Html.Contains("SOH02"), page.Text);
+	}
+
+	[Fact]
+	public void Change_the_open_line_of_an_order_whose_first_line_is_closed_and_add_an_item_without_costs()
+	{
+		SeedItemWithoutCosts();
+		SeedOrder("SOJ01", "OP");
+		fx.Execute("UPDATE 销售订单_订单子表 SET 状态 = 'CL' WHERE 销售订单号 = 'SOJ01' AND 行号 = 1");
+		fx.Execute("UPDATE 销售订单_订单子表 SET 折扣率 = 100 WHERE 销售订单号 = 'SOJ01'");   // as the line frame writes it
+		var b = fx.Login();
+		var entry = Jobs.OpenEntry(b, Group, Dir + "rework.aspx");
+		var top = entry.Frame("frame_top");
+		ClickRow(entry.Frame("frame_left"), "销售订单号", "SOJ01");
+		top = top.Form().Submit();
+		var main = b.Get(new Uri(entry.Url, "rework_main.aspx"));
+		var below = b.Get(new Uri(entry.Url, "rework_below.aspx"));
+
+		// 修改 line 2 (the only open one): its quantity goes to line 2, closed line 1 stays as it was
+		below = ClickRow(below, "物料编号", "SOI-2");
+		top = top.Form().Submit().Form().Toolbar("Toolbar1", "btnEdit");
+		below = below.Form().Submit();
+		var g = below.Form();
+		Assert.Equal("4", g["text10"]);
+		g["text10"] = "9";
+		top.Form().Toolbar("Toolbar2", "btnSaveEditRow");
+		below = g.Submit();
+		Assert.True(below.Alerts.Count == 0, string.Join(" ", below.Alerts));
+		Assert.Equal(9.0, fx.Scalar<double>("SELECT 数量 FROM 销售订单_订单子表 WHERE 销售订单号 = 'SOJ01' AND 行号 = 2"));
+		Assert.Equal(5.0, fx.Scalar<double>("SELECT 数量 FROM 销售订单_订单子表 WHERE 销售订单号 = 'SOJ01' AND 行号 = 1"));
+
+		// 增加 a line of an item without costs, at a typed price
+		entry = Jobs.OpenEntry(b, Group, Dir + "rework.aspx");
+		top = entry.Frame("frame_top");
+		ClickRow(entry.Frame("frame_left"), "销售订单号", "SOJ01");
+		top = top.Form().Submit();
+		main = b.Get(new Uri(entry.Url, "rework_main.aspx"));
+		below = b.Get(new Uri(entry.Url, "rework_below.aspx"));
+		top = top.Form().Toolbar("Toolbar1", "btnAdd");
+		main = main.Form().Submit();
+		below = below.Form().Submit();
+		g = below.Form();
+		g["text2"] = "SOI-9";
+		g["text10"] = "2";
+		below = g.Submit();
+		g = below.Form();
+		g["text11"] = "3";
+		top.Form().Toolbar("Toolbar3", "btnSaveAddRow");
+		below = g.Submit();
+		Assert.Equal(200, below.Status);
+		Assert.Equal(6.0, fx.Scalar<double>("SELECT 金额 FROM 销售订单_订单子表 WHERE 销售订单号 = 'SOJ01' AND 物料编号 = 'SOI-9'"));
+	}
+
+	[Fact]
+	public void Enter_an_order_of_an_item_without_costs_at_a_typed_price()
+	{
+		SeedItemWithoutCosts();
+		var b = fx.Login();
+		var entry = Jobs.OpenEntry(b, Group, Dir + "create.aspx");
+		var top = entry.Frame("frame_top").Form().Toolbar("Toolbar1", "btnAdd");
+		var main = b.Get(new Uri(entry.Url, "create_main.aspx"));
+		var addbom = b.Get(new Uri(entry.Url, "create_addbom.aspx"));
+		string no = main.Form()["txtSaleOrderID"];
+		fx.Execute("DELETE FROM 销售订单_订单主表 WHERE 销售订单号 = @n", ("@n", no));
+		fx.Execute("DELETE FROM 销售订单_订单子表 WHERE 销售订单号 = @n", ("@n", no));
+		var f = main.Form();
+		f["txtClientID"] = "SOC1";
+		f["txtDepot"] = "SOW";
+		f["txtPrepDate"] = "2031/3/20";
+		f["txtInvoiceAddress"] = "A1";
+		main = f.Submit();
+
+		top.Form().Toolbar("Toolbar2", "btnAddRow");
+		main = main.Form().Submit();
+		addbom = addbom.Form().Submit();
+		var g = addbom.Form();
+		g["text2"] = "SOI-9";
+		g["text10"] = "2";
+		g["text11"] = "3";
+		addbom = g.Submit();
+		top.Form().Toolbar("Toolbar2", "btnSaveAdd");
+		main = main.Form().Submit();
+		addbom = addbom.Form().Submit();
+		Assert.True(addbom.HasScript("create_main"), string.Join("\n", addbom.Alerts) + addbom.Text);
+		main = main.Form().Submit();
+		Assert.Equal(6.0, fx.Scalar<double>("SELECT 金额 FROM 销售订单_订单子表 WHERE 销售订单号 = @n AND 物料编号 = 'SOI-9'", ("@n", no)));
+	}
+
+	[Fact]
+	public void An_order_with_a_three_part_invoice_keeps_it_when_its_header_is_changed()
+	{
+		SeedOrder("SOK01", "NA");
+		fx.Execute("UPDATE 销售订单_订单主表 SET 发票联式 = '3' WHERE 销售订单号 = 'SOK01'");
+		var b = fx.Login();
+		var entry = Jobs.OpenEntry(b, Group, Dir + "create.aspx");
+		var top = entry.Frame("frame_top");
+		ClickRow(entry.Frame("frame_left"), "销售订单号", "SOK01");
+		top = top.Form().Submit();
+		var main = b.Get(new Uri(entry.Url, "create_main.aspx"));
+		Assert.Equal("3", main.Form()["ddlInvoiceType"]);
+
+		// 修改, a new remark, 保存
+		top = top.Form().Toolbar("Toolbar1", "btnEdit");
+		main = main.Form().Submit();
+		var f = main.Form();
+		f["txtRemark"] = "改备注";
+		top.Form().Toolbar("Toolbar3", "btnSaveEdit");
+		main = f.Submit();
+		Assert.True(main.Alerts.Count == 0, string.Join(" ", main.Alerts));
+		Assert.Equal("改备注", fx.Scalar<string>("SELECT 备注 FROM 销售订单_订单主表 WHERE 销售订单号 = 'SOK01'").Trim());
+		Assert.Equal("3", fx.Scalar<string>("SELECT 发票联式 FROM 销售订单_订单主表 WHERE 销售订单号 = 'SOK01'").Trim());
+	}
+
 	// ---------------------------------------------------------------- posting shipments (出货/退货结转库存)
 
 	static string Key(string p) => p + Guid.NewGuid().ToString("N").Substring(0, 8).ToUpperInvariant();
