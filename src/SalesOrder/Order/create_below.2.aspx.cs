@@ -243,7 +243,8 @@ namespace brametra.SalesOrder.Order
 							// The minimum price is looked up fresh for the current BomID and
 							// compared against the typed unit price. A lower price is rejected,
 							// the field is cleared, and blnError blocks the derived amounts.
-							float fPrice=float.Parse(GetBomNameByBomID(ViewState["BomID"].ToString(),"MinPrice"));
+							string strMinPrice=GetBomNameByBomID(ViewState["BomID"].ToString(),"MinPrice");
+							float fPrice=strMinPrice==null||strMinPrice==""?0:float.Parse(strMinPrice);
 							if(float.Parse(Request.Form[string.Format(@"text{0}",i.ToString())].ToString().Trim())<fPrice)
 							{
 								JSUtil.Alert(this," 物料的不含税单价不允许小于其最低售价！");

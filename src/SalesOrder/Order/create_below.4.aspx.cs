@@ -248,7 +248,8 @@ namespace brametra.SalesOrder.Order
 						else if(this.ViewState["BomID"]!=null)
 						{
 							//判断是否低于最低售价
-							float lPrice=float.Parse(GetBomNameByBomID(this.ViewState["BomID"].ToString(),"MinPrice"));
+							string strMinPrice=GetBomNameByBomID(this.ViewState["BomID"].ToString(),"MinPrice");
+							float lPrice=strMinPrice==null||strMinPrice==""?0:float.Parse(strMinPrice);
 							// The minimum price is looked up again from the item code kept in
 							// ViewState. A price equal to the minimum is accepted; only a strictly
 							// lower price is rejected and flagged.

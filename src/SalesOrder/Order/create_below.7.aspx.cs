@@ -198,7 +198,8 @@ namespace brametra.SalesOrder.Order
 							break;
 						}
 						#region 检测物料的不含税单价不能小于物料的最低售价
-						if(float.Parse(Request.Form[string.Format("text{0}",i.ToString())].ToString()) < float.Parse(GetBomNameByBomID(strBomID,"MinPrice")))
+						string strMinPrice=GetBomNameByBomID(strBomID,"MinPrice");
+						if(float.Parse(Request.Form[string.Format("text{0}",i.ToString())].ToString()) < (strMinPrice==null||strMinPrice==""?0:float.Parse(strMinPrice)))
 						{
 							JSUtil.Alert(this,"物料的不含税单价不能小于其最低售价！");
 							bInspect = true;
