@@ -177,6 +177,7 @@ public class SalesTargetTests
 	[InlineData("personnelproduct.aspx", "personnelproduct", "txtSalesID=STS;txtProductID=STI", "销售订单_人员产品", 2081, "23456789")]
 	[InlineData("product.aspx", "product", "txtProductID=STI", "销售订单_产品分析", 2082, "23456789")]
 	[InlineData("area.aspx", "area", "txtAreaID=95", "销售订单_地区分析", 2083, "1234.56")]
+	[InlineData("Branch.aspx", "branch", "txtDepartmentID=96;txtProductID=STI", "销售订单_部门产品", 2084, "23456789")]
 	public void Target_amounts_are_stored_as_typed(string entryPage, string p, string keys, string table, int year, string amount)
 	{
 		SeedBase();

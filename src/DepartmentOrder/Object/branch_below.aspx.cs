@@ -362,8 +362,8 @@ namespace brametra.DepartmentOrder.Object
 			theDTable.Clear();
 			theDTable.Columns.Clear();
 			theDTable.Columns.Add(new DataColumn("月份", typeof(System.Int32) ) );
-			theDTable.Columns.Add(new DataColumn("数量", typeof(System.Single)));
-			theDTable.Columns.Add(new DataColumn("金额", typeof(System.Single)));
+			theDTable.Columns.Add(new DataColumn("数量", typeof(System.Decimal)));
+			theDTable.Columns.Add(new DataColumn("金额", typeof(System.Decimal)));
 			for(int iCount=DataGridPro1.theDataGrid.Items.Count-1,i=0;i<iCount;i++)
 			{
 				theDTable.Rows.Add(theDTable.NewRow());
@@ -375,7 +375,7 @@ namespace brametra.DepartmentOrder.Object
 					try
 					{
 						theDTable.Rows[i][0]=i+1;
-						theDTable.Rows[i][1]=Convert.ToSingle(Request.Form["Row"+i.ToString()+"Column1"].ToString());
+						theDTable.Rows[i][1]=Convert.ToDecimal(Request.Form["Row"+i.ToString()+"Column1"].ToString());
 					}
 					catch
 					{}
@@ -385,7 +385,7 @@ namespace brametra.DepartmentOrder.Object
 					try
 					{
 						theDTable.Rows[i][0]=i+1;
-						theDTable.Rows[i][2]=Convert.ToSingle(Request.Form["Row"+i.ToString()+"Column2"].ToString());
+						theDTable.Rows[i][2]=Convert.ToDecimal(Request.Form["Row"+i.ToString()+"Column2"].ToString());
 					}
 					catch
 					{}
@@ -402,8 +402,8 @@ namespace brametra.DepartmentOrder.Object
 		/// </summary>
 		private bool SaveAddRecord()
 		{ 
-			float nNum=0;
-			float nAmt=0;
+			decimal nNum=0;
+			decimal nAmt=0;
 			float iYear=2002;
 			string strDepartmentID="";
 			string strProductID="";
@@ -435,9 +435,9 @@ namespace brametra.DepartmentOrder.Object
 					if(theDTable.Rows[i][j]!=System.DBNull.Value)
 					{
 						if(j==1)
-							nNum =Convert.ToSingle(  theDTable.Rows[i][j].ToString());
+							nNum =Convert.ToDecimal(  theDTable.Rows[i][j].ToString());
 						else
-							nAmt =Convert.ToSingle(  theDTable.Rows[i][j].ToString());
+							nAmt =Convert.ToDecimal(  theDTable.Rows[i][j].ToString());
 					}
 					else
 						iInputCount++;
@@ -483,8 +483,8 @@ namespace brametra.DepartmentOrder.Object
 		/// </summary>
 		private bool SaveEditRecord()
 		{ 
-			float nNum=0;
-			float nAmt=0;
+			decimal nNum=0;
+			decimal nAmt=0;
 			int iYear=2002;
 			string strDepartmentID="";
 			string strProductID="";
@@ -517,9 +517,9 @@ namespace brametra.DepartmentOrder.Object
 					if(theDTable.Rows[i][j]!=System.DBNull.Value)
 					{
 						if(j==1)
-							nNum =Convert.ToSingle(  theDTable.Rows[i][j].ToString());
+							nNum =Convert.ToDecimal(  theDTable.Rows[i][j].ToString());
 						else
-							nAmt =Convert.ToSingle(  theDTable.Rows[i][j].ToString());
+							nAmt =Convert.ToDecimal(  theDTable.Rows[i][j].ToString());
 					}
 					else
 						iInputCount++;
@@ -593,7 +593,7 @@ namespace brametra.DepartmentOrder.Object
 		/// </summary>
 		/// <param name="strProductID"></param>
 		/// <returns></returns>
-		private bool IsEditedRecord(int iYear,int iMonth,string strDepartmentID,string strProductID ,float nNum ,float nMoney)
+		private bool IsEditedRecord(int iYear,int iMonth,string strDepartmentID,string strProductID ,decimal nNum ,decimal nMoney)
 		{
 			bool bIsEditedRecord=true;
 			string strSQL="select *  from   销售订单_部门产品   where 年={0} and 月={1} and   部门编号='{2}' "+
