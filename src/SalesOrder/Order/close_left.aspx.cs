@@ -131,7 +131,7 @@ namespace brametra.SalesOrder.Order
             }
 
             
-            DataTable dtTmp = (DataTable)ViewState["tblShowBom"];
+            DataTable dtTmp = ((DataTable)ViewState["tblShowBom"]).Copy();
             string strValue=null;
 			bool bFound=false;
 
