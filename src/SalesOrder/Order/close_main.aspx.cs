@@ -253,7 +253,7 @@ namespace brametra.SalesOrder.Order
 				txtAgio.Text=theDataTable.Rows[0]["折扣率"].ToString().Trim();
 				txtUpperLimit.Text=theDataTable.Rows[0]["允出上限"].ToString().Trim();
 				txtLowerLimit.Text=theDataTable.Rows[0]["允出下限"].ToString().Trim();
-				txtPrepDate.Text=Convert.ToDateTime(theDataTable.Rows[0]["预出日期"].ToString().Trim()).ToShortDateString();
+				txtPrepDate.Text=theDataTable.Rows[0]["预出日期"].ToString().Trim()=="" ? "" : Convert.ToDateTime(theDataTable.Rows[0]["预出日期"].ToString().Trim()).ToShortDateString();
 				txtRemark.Text=theDataTable.Rows[0]["备注"].ToString().Trim();
 
 				// Coded fields are shown as "code.name"; an empty code skips the lookup and leaves

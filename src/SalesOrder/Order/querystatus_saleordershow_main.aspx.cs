@@ -264,7 +264,7 @@ namespace brametra.SalesOrder.Order
 			//允出下限
 			txtLowerLimit.Text = dtMain.Rows[0]["允出下限"].ToString().Trim();
 			//预出日期
-			this.txtPrepDate.Text = Convert.ToDateTime(dtMain.Rows[0]["预出日期"].ToString().Trim()).ToShortDateString();
+			this.txtPrepDate.Text = dtMain.Rows[0]["预出日期"].ToString().Trim() == "" ? "" : Convert.ToDateTime(dtMain.Rows[0]["预出日期"].ToString().Trim()).ToShortDateString();
 			//备注
 			this.txtRemark.Text = dtMain.Rows[0]["备注"].ToString().Trim();
 			//预出仓库编号
