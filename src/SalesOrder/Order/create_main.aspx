@@ -48,7 +48,6 @@
 	</HEAD>
 	<body leftMargin="0" topMargin="0" MS_POSITIONING="FlowLayout">
 		<form id="create_main" method="post" runat="server">
-			<input type="hidden" name="Dbl_InvoiceAddress" value="false"> <input type="hidden" name="Dbl_GoodsAddress" value="false">
 			<TABLE id="tblMain" cellSpacing="1" cellPadding="1" border="0" style="FONT-SIZE: 9pt">
 				<TR><TD noWrap align="right">预设前缀</TD><TD><asp:TextBox id="txtPrefix" runat="server"></asp:TextBox></TD><TD noWrap align="right">销售订单号</TD><TD><asp:TextBox id="txtSaleOrderID" runat="server"></asp:TextBox></TD><TD noWrap align="right">输入日期</TD><TD><asp:TextBox id="txtInputDate" runat="server"></asp:TextBox></TD><TD noWrap align="right">状态</TD><TD><asp:TextBox id="txtState" runat="server"></asp:TextBox></TD></TR>
 				<TR><TD noWrap align="right">客户编号</TD><TD><asp:TextBox id="txtClientID" runat="server"></asp:TextBox></TD><TD noWrap align="right">客户单号</TD><TD><asp:TextBox id="txtClientDocNum" runat="server"></asp:TextBox></TD><TD noWrap align="right">预出日期</TD><TD><asp:TextBox id="txtPrepDate" runat="server"></asp:TextBox></TD><TD noWrap align="right">预出仓库</TD><TD><asp:TextBox id="txtDepot" runat="server"></asp:TextBox></TD></TR>
