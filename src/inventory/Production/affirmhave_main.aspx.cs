@@ -54,10 +54,10 @@ namespace brametra.inventory.Production
 				txtEndDate.Attributes.Add("OnDblClick", "return TextBoxCommon_OnDblClick('结束日期')");
 			}
 			// A dialog opened on an earlier postback leaves its pick in Session["thingNumber"] or
-			// Session["Date"], and ViewState["KindCommon"] records which text box asked for it. If
-			// either session value is set while KindCommon is null, the ToString call below
-			// throws.
-			if (Session["thingNumber"] != null || Session["Date"] != null)
+			// Session["Date"], and ViewState["KindCommon"] records which text box asked for it. A
+			// value left without KindCommon, or in the key its box does not read, is not taken
+			// for a return.
+			if (ViewState["KindCommon"] != null && Session[ViewState["KindCommon"].ToString().EndsWith("日期") ? "Date" : "thingNumber"] != null)
 			{
 				switch (this.ViewState["KindCommon"].ToString())
 				{

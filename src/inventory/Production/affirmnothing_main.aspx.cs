@@ -54,7 +54,7 @@ namespace brametra.inventory.Production
 			}
 			// Department picks also return through Session["thingNumber"], so KindCommon alone
 			// decides whether a value goes into a number box or a department box.
-			if (Session["thingNumber"] != null || Session["Date"] != null)
+			if (ViewState["KindCommon"] != null && Session[ViewState["KindCommon"].ToString().EndsWith("日期") ? "Date" : "thingNumber"] != null)
 			{
 				switch (this.ViewState["KindCommon"].ToString())
 				{

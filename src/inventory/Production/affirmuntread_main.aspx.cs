@@ -54,7 +54,7 @@ namespace brametra.inventory.Production
 				txtDepartmentEnd.Attributes.Add("OnDblClick","return TextBoxCommon_OnDblClick('结束部门')");
 			}
 
-			if(Session["thingNumber"]!=null||Session["Date"]!=null)
+			if(ViewState["KindCommon"]!=null && Session[ViewState["KindCommon"].ToString().EndsWith("日期") ? "Date" : "thingNumber"]!=null)
 			{
 				switch(ViewState["KindCommon"].ToString())
 				{

@@ -57,10 +57,10 @@ namespace brametra.inventory.Production
 
 
 			//获得从setform传过来回来的值（利用Session）
-			if (Session["thingNumber"] !=null || Session["Date"] !=null)
+			if (ViewState["KindCommon"]!=null && Session[ViewState["KindCommon"].ToString().EndsWith("日期") ? "Date" : "thingNumber"]!=null)
 			{
-				// Reached only after a dialog round trip, so ViewState["KindCommon"] is expected
-				// to be set; if it is null here, ToString throws.
+				// Reached only after a dialog round trip, so ViewState["KindCommon"] is set and
+				// its box's session key holds the value.
 				switch (this.ViewState["KindCommon"].ToString())
 				{
 					case "前缀":

@@ -46,11 +46,11 @@ namespace brametra.inventory.Production
 
 			// This is the return from a picker dialog. The dialog leaves its value in Session, and
 			// ViewState says which field opened it.
-			if(Session["thingNumber"]!=null||Session["Date"] !=null )
+			if(ViewState["KindCommon"]!=null && Session[ViewState["KindCommon"].ToString().EndsWith("日期") ? "Date" : "thingNumber"]!=null)
 			{
 
-				// KindCommon is set only when a dialog is opened. A Session value without it would
-				// fail here.
+				// KindCommon is set only when a dialog is opened; a Session value left without it
+				// is not taken for a return.
 				switch(ViewState["KindCommon"].ToString() )
 				{
 					case "前缀":

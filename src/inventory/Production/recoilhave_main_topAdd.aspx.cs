@@ -82,7 +82,7 @@ namespace brametra.inventory.Production
 			// A picker dialog has returned. It leaves its result in Session, and
 			// ViewState["KindCommon"] records which field opened it. Each case clears both so the
 			// value is applied once.
-			if(Session["thingNumber"]!=null || Session["Date"]!=null)//选择项事件发生
+			if(ViewState["KindCommon"]!=null && Session[ViewState["KindCommon"].ToString().EndsWith("日期") ? "Date" : "thingNumber"]!=null)//选择项事件发生
 			{
 				switch(ViewState["KindCommon"].ToString())
 				{
