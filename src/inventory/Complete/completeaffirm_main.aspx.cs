@@ -44,7 +44,7 @@ namespace brametra.inventory.Complete
 
 			}
 
-			if( Session["thingNumber"]!=null ||Session["Date"] != null)
+			if(ViewState["KindCommon"] != null && Session[ViewState["KindCommon"].ToString().EndsWith("日期") ? "Date" : "thingNumber"] != null)
 			{
 				switch ( ViewState["KindCommon"].ToString())
 					{

@@ -47,7 +47,7 @@ namespace brametra.inventory.Complete
 			}
 		
 			//返回的数据
-			if(Session["thingNumber"]!=null || Session["Date"] !=null)
+			if(ViewState["KindCommon"]!=null && Session[ViewState["KindCommon"].ToString().EndsWith("日期") ? "Date" : "thingNumber"]!=null)
 			{
 				// ViewState["KindCommon"] records which dialog was opened on the previous request,
 				// so the value returned in Session is routed to the right box.

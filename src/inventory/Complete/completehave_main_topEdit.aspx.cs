@@ -47,7 +47,7 @@ namespace brametra.inventory.Complete
 			}
 		
 			//返回的数据
-			if(Session["thingNumber"]!=null || Session["Date"] !=null)
+			if(ViewState["KindCommon"]!=null && Session[ViewState["KindCommon"].ToString().EndsWith("日期") ? "Date" : "thingNumber"]!=null)
 			{
 				// Routes the date returned by the calendar dialog; ViewState was set when the
 				// dialog was opened.

@@ -56,7 +56,7 @@ namespace brametra.inventory.Complete
             // This is the second step of a lookup. The dialog has returned its choice in Session,
             // and ViewState["KindCommon"] records which box asked for it. Each branch clears both
             // values so the choice is applied only once.
-            if (Session["thingNumber"] != null || Session["Date"] != null)
+            if (ViewState["KindCommon"] != null && Session[ViewState["KindCommon"].ToString().EndsWith("日期") ? "Date" : "thingNumber"] != null)
             {
                 switch (this.ViewState["KindCommon"].ToString())
                 {

@@ -51,7 +51,7 @@ namespace brametra.inventory.Complete
 			
 			// The lookup result comes back through Session and ViewState, as on the add page. Both
 			// values are cleared after use.
-			if(Session["thingNumber"]!=null || Session["Date"]!=null)
+			if(ViewState["KindCommon"]!=null && Session[ViewState["KindCommon"].ToString().EndsWith("日期") ? "Date" : "thingNumber"]!=null)
 			{
               switch(this.ViewState["KindCommon"].ToString())
 					{

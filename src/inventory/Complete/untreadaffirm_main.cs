@@ -40,7 +40,7 @@ public class untreadaffirm_main : System.Web.UI.Page
             txtEndDate.Attributes.Add("OnDblClick", "return DataGridPro_OnDblClick('结束日期')");
         }
 
-        if (Session["thingNumber"] != null || Session["Date"] != null)
+        if (ViewState["KindCommon"] != null && Session[ViewState["KindCommon"].ToString().EndsWith("日期") ? "Date" : "thingNumber"] != null)
         {
             switch (ViewState["KindCommon"].ToString())
             {

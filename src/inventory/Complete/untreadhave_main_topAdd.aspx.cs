@@ -58,7 +58,7 @@ namespace brametra.inventory.Complete
 			}
 
 			// 通过Session来获得返回值,
-			if(Session["thingNumber"]!=null || Session["Date"]!=null)
+			if(ViewState["KindCommon"]!=null && Session[ViewState["KindCommon"].ToString().EndsWith("日期") ? "Date" : "thingNumber"]!=null)
 			{
 				switch(ViewState["KindCommon"].ToString())  //返回赋值区分类型
 				{

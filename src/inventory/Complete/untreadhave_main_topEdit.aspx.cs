@@ -52,7 +52,7 @@ namespace brametra.inventory.Complete
 			}
 
 			// 通过Session来获得返回值
-			if(Session["thingNumber"]!=null || Session["Date"]!=null)
+			if(ViewState["KindCommon"]!=null && Session[ViewState["KindCommon"].ToString().EndsWith("日期") ? "Date" : "thingNumber"]!=null)
 			{
 				// A date picked in the dialog arrives through Session. Both it and the kind marker
 				// are cleared after use so the date is applied once.

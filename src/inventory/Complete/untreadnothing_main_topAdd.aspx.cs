@@ -49,7 +49,7 @@ namespace brametra.inventory.Complete
 			}
 
 			//对话框返回控制
-			if (Session["thingNumber"] != null || Session["Date"] != null)
+			if (ViewState["KindCommon"] != null && Session[ViewState["KindCommon"].ToString().EndsWith("日期") ? "Date" : "thingNumber"] != null)
 			{
 				switch (this.ViewState["KindCommon"].ToString())
 				{

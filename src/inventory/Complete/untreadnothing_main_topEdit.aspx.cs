@@ -46,10 +46,10 @@ namespace brametra.inventory.Complete
 			}
 
 			//对话框返回控制
-			if (Session["thingNumber"] != null || Session["Date"] != null)
+			if (ViewState["KindCommon"] != null && Session[ViewState["KindCommon"].ToString().EndsWith("日期") ? "Date" : "thingNumber"] != null)
 			{
-				// ViewState["KindCommon"] must have been set when the dialog was opened. If it is
-				// null, ToString throws.
+				// ViewState["KindCommon"] was set when the dialog was opened; the test above
+				// skips a value left without it.
 				switch (this.ViewState["KindCommon"].ToString())
 				{
 					case "初期日期":
