@@ -46,7 +46,7 @@ namespace brametra.inventory.Adjust
 				txtEndDate.Attributes.Add("OnDblClick","return TextBoxCommon_OnDblClick('结束日期')");
 			}
 			/*多选*/
-			if (Session["thingNumber"] != null || Session["Date"] != null) //成品属性框回发
+			if (ViewState["KindCommon"] != null && Session[ViewState["KindCommon"].ToString().EndsWith("日期") ? "Date" : "thingNumber"] != null) //成品属性框回发
 			{   
 				switch(((string)this.ViewState["KindCommon"]))
 				{   

@@ -44,9 +44,9 @@ namespace brametra.inventory.Adjust
 			// Set on every request because this object is rebuilt with each page instance.
 			autoNo.whether=true;
 			// A dialog opened on an earlier request has left its result in session;
-			// ViewState["KindCommon"] says which field it belongs to and must have been set when
-			// the dialog opened.
-			if(Session["thingNumber"]!=null||Session["Date"]!=null)
+			// ViewState["KindCommon"] says which field it belongs to. A value left by another
+			// page's dialog, without KindCommon or in the other key, is not taken for it.
+			if(ViewState["KindCommon"]!=null && Session[ViewState["KindCommon"].ToString().EndsWith("日期") ? "Date" : "thingNumber"]!=null)
 			{
 				switch(ViewState["KindCommon"].ToString())
 				{

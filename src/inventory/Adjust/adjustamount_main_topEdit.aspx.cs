@@ -42,7 +42,7 @@ namespace brametra.inventory.Adjust
 				}
 
 			}
-			if(Session["thingNumber"]!=null||Session["Date"]!=null)
+			if(ViewState["KindCommon"]!=null && Session[ViewState["KindCommon"].ToString().EndsWith("日期") ? "Date" : "thingNumber"]!=null)
 			{
 				// Only the date dialog is handled; a session value for another kind falls through.
 				switch(ViewState["KindCommon"].ToString())

@@ -40,7 +40,7 @@ namespace brametra.inventory.Adjust
 
 			autoNo.whether=true;
 
-			if( Session["thingNumber"]!=null || Session["Date"]!=null)
+			if(ViewState["KindCommon"]!=null && Session[ViewState["KindCommon"].ToString().EndsWith("日期") ? "Date" : "thingNumber"]!=null)
 			{
 				switch(ViewState["KindCommon"].ToString())
 				{

@@ -44,7 +44,7 @@ namespace brametra.inventory.Adjust
 				txtEndDate.Attributes.Add("OnDblClick","return TextBoxCommon_OnDblClick('结束日期')");
 			}
 			//Common双击后子窗口选择特殊编号
-			if(Session["thingNumber"] != null ||Session["Date"] != null)
+			if(ViewState["KindCommon"] != null && Session[ViewState["KindCommon"].ToString().EndsWith("日期") ? "Date" : "thingNumber"] != null)
 			{
 				switch(this.ViewState["KindCommon"].ToString())
 				{

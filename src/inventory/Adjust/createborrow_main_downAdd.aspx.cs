@@ -49,7 +49,7 @@ namespace brametra.inventory.Adjust
 			// in Session["thingNumber"] or Session["Date"], and ViewState["KindCommon"] still
 			// holds the cell that opened it. Both are cleared afterwards so the same value is not
 			// written in again on a later postback.
-			if(Session["thingNumber"] != null || Session["Date"] != null)
+			if(ViewState["KindCommon"] != null && Session[ViewState["KindCommon"].ToString().EndsWith("Row9") ? "Date" : "thingNumber"] != null)
 			{		
 				// The last four characters of the cell name choose the branch. "ow10" is the tail
 				// of "NameNRow10", because a five-character tail would never equal the

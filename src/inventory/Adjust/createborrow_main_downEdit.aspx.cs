@@ -49,7 +49,7 @@ namespace brametra.inventory.Adjust
 				}
 
 			}
-			if(Session["thingNumber"]!=null||Session["Date"]!=null)
+			if(ViewState["KindCommon"]!=null && Session[ViewState["KindCommon"].ToString().EndsWith("Row9") ? "Date" : "thingNumber"]!=null)
 			{
 				switch(ViewState["KindCommon"].ToString().Substring(ViewState["KindCommon"].ToString().Length-4,4))
 				{

@@ -63,7 +63,7 @@ namespace brametra.inventory.Adjust
 			// Second half of a dialog round trip: the dialog leaves its pick in Session and
 			// ViewState["KindCommon"] names the field it belongs to. Each case clears both so that
 			// the value is used only once.
-			if (Session["thingNumber"]!=null  || Session["Date"]!=null)
+			if (ViewState["KindCommon"]!=null && Session[ViewState["KindCommon"].ToString().EndsWith("日期") || ViewState["KindCommon"].ToString()=="预归还日" ? "Date" : "thingNumber"]!=null)
 			{
 				switch(this.ViewState["KindCommon"].ToString())
 				{

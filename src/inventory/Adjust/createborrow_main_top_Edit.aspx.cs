@@ -90,7 +90,7 @@ namespace brametra.inventory.Adjust
 			// A dialog has written its result into Session. ViewState "KindCommon" records which
 			// field opened it, so the result goes back into the right box. The key and the Session
 			// slot are cleared together so the value is applied only once.
-			if(Session["thingNumber"]!=null ||  Session["Date"]!=null)
+			if(ViewState["KindCommon"]!=null && Session[ViewState["KindCommon"].ToString().EndsWith("日期") || ViewState["KindCommon"].ToString()=="预归还日" ? "Date" : "thingNumber"]!=null)
 			{
 				switch (this.ViewState["KindCommon"].ToString())
 				{

@@ -41,7 +41,7 @@ namespace brametra.inventory.Adjust
 				this.DataGridPro_Text();
 			}
 
-			if(Session["thingNumber"]!=null||Session["Date"]!=null)
+			if(ViewState["KindCommon"]!=null && Session["thingNumber"]!=null)
 			{
 				// Only the last four characters of the stored field name are compared, so
 				// "Name12Row3" and "Name2Row3" both reach the batch case. The full name is passed

@@ -65,7 +65,7 @@ namespace brametra.inventory.Adjust
 					this.DataGridPro_Text();
 				}
 			}
-			if(Session["thingNumber"]!=null || Session["Date"]!=null)
+			if(ViewState["KindCommon"]!=null && Session["thingNumber"]!=null)
 			{
 				switch(ViewState["KindCommon"].ToString().Substring(ViewState["KindCommon"].ToString().Length-4,4))
 				{

@@ -56,8 +56,8 @@ namespace brametra.inventory.Adjust
 				ControlInit();	
 			}	
 			
-			//判断是否有Session["thingNumber"]或Session["Date"]。如果有，则说明是从对话框中带回的值，不执行else代码。
-			if(Session["thingNumber"] !=null ||Session["Date"] !=null)
+			//判断ViewState["KindCommon"]所指的框读取的Session["thingNumber"]或Session["Date"]是否有值。如果有，则说明是从对话框中带回的值，不执行else代码。
+			if(ViewState["KindCommon"]!=null && Session[ViewState["KindCommon"].ToString().EndsWith("日期") ? "Date" : "thingNumber"]!=null)
 			{
 				switch(this.ViewState["KindCommon"].ToString())
 				{

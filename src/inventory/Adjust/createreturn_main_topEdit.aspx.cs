@@ -61,7 +61,7 @@ namespace brametra.inventory.Adjust
 				}
 			}
 			//如果放回来的是新值
-			if (Session["thingNumber"]!=null || Session["Date"]!=null )
+			if (ViewState["KindCommon"]!=null && Session[ViewState["KindCommon"].ToString().EndsWith("日期") ? "Date" : "thingNumber"]!=null)
 			{
 				//得到需要的数据填入
 				switch(this.ViewState["KindCommon"].ToString()) 

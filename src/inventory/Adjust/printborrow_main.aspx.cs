@@ -49,7 +49,7 @@ namespace brametra.inventory.Adjust
                 txtEndGroup.Attributes.Add("OnDblClick", "return TextBoxCommon_OnDblClick('结束一组数据')");
             }
 
-            if (Session["thingNumber"] != null || Session["Date"] != null)
+            if (ViewState["KindCommon"] != null && Session[ViewState["KindCommon"].ToString().EndsWith("日期") ? "Date" : "thingNumber"] != null)
             {
                 switch (ViewState["KindCommon"].ToString())
                 {

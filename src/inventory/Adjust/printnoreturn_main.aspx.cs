@@ -62,11 +62,11 @@ namespace brametra.inventory.Adjust
 			}
 
 			//2）物料选择回发
-			if(Session["thingNumber"]!=null || Session["Date"]!=null)
+			if(ViewState["KindCommon"]!=null && Session[ViewState["KindCommon"].ToString().EndsWith("日期") ? "Date" : "thingNumber"]!=null)
 			{
 				// A value in session means a picker dialog has just returned.
-				// ViewState["KindCommon"] records which box asked for it. If it is null here,
-				// ToString throws.
+				// ViewState["KindCommon"] records which box asked for it; the test above makes
+				// sure it is set.
 				switch(ViewState["KindCommon"].ToString())
 				{
 					case "起始物料":

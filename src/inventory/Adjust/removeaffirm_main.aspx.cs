@@ -53,7 +53,7 @@ namespace brametra.inventory.Adjust
                 txtEndDate.Attributes.Add("OnDblClick","return TextBoxCommon_OnDblClick('结束日期')");		
             }
             //dlg返回后状态值恢复
-            if(Session["thingNumber"]!=null||Session["Date"]!=null)
+            if(ViewState["KindCommon"]!=null && Session[ViewState["KindCommon"].ToString().EndsWith("日期") ? "Date" : "thingNumber"]!=null)
             {
                 switch (this.ViewState["KindCommon"].ToString())
                 {

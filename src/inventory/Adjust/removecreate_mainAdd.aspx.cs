@@ -52,9 +52,9 @@ namespace brametra.inventory.Adjust
 				ControlInit();
 			}
 			// A dialog opened on an earlier request has written its result into Session;
-			// ViewState["KindCommon"] names which box it belongs to, so it must have been set when
-			// the dialog was opened or this ToString throws.
-			if(Session["thingNumber"]!=null || Session["Date"]!=null)
+			// ViewState["KindCommon"] names which box it belongs to; a value left
+			// without it, or in the key its box does not read, is not taken for a return.
+			if(ViewState["KindCommon"]!=null && Session[ViewState["KindCommon"].ToString().EndsWith("日期") ? "Date" : "thingNumber"]!=null)
 			{
 					switch(this.ViewState["KindCommon"].ToString())
 				{

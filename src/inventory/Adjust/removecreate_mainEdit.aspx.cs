@@ -53,10 +53,10 @@ namespace brametra.inventory.Adjust
 					}
 				}
 			}
-			if(Session["thingNumber"]!=null || Session["Date"]!=null)
+			if(ViewState["KindCommon"]!=null && Session[ViewState["KindCommon"].ToString().EndsWith("日期") ? "Date" : "thingNumber"]!=null)
 			{
-					// ViewState["KindCommon"] must have been set when the dialog was opened, or
-					// this ToString throws.
+					// ViewState["KindCommon"] was set when the dialog was opened; the test above
+					// skips a value left without it.
 					switch(this.ViewState["KindCommon"].ToString())
 				{
 					case "初期日期":
