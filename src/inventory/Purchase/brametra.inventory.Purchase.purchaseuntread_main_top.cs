@@ -44,12 +44,10 @@ namespace brametra.inventory.Purchase
 			}
 
 
-			// Either value in Session means a dialog has returned; ViewState names which field it
-			// was opened for.
-			if ( Session["thingNumber"]!=null || Session["Date"]!=null)            //对话框自动回车时，弹出对应小窗口的回车
+			// A value in the Session key read by the field that ViewState names means its
+			// dialog has returned.
+			if (ViewState["KindCommon"]!=null && Session[ViewState["KindCommon"].ToString().EndsWith("日期") ? "Date" : "thingNumber"]!=null)            //对话框自动回车时，弹出对应小窗口的回车
 			{
-				// Throws if a session value is set while KindCommon is null, such as a value left
-				// from another page.
 				switch (ViewState["KindCommon"].ToString())
 				{
 					case "前缀":

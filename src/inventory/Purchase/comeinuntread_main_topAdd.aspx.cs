@@ -45,7 +45,7 @@ namespace brametra.inventory.Purchase
 			}
 			
 			//处理提交请求
-			if(Session["thingNumber"]!=null || Session["Date"]!=null )
+			if(ViewState["KindCommon"]!=null && Session[ViewState["KindCommon"].ToString().EndsWith("日期") ? "Date" : "thingNumber"]!=null)
 			{
 				// Reached only after a dialog has put its result in the session; KindCommon, set
 				// when that dialog opened, says which field the result belongs to.

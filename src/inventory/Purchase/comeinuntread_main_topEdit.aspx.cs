@@ -49,7 +49,7 @@ namespace brametra.inventory.Purchase
 			}
 			
 			//处理提交请求
-			if(Session["thingNumber"]!=null || Session["Date"]!=null )
+			if(ViewState["KindCommon"]!=null && Session[ViewState["KindCommon"].ToString().EndsWith("日期") ? "Date" : "thingNumber"]!=null)
 			{
 				// Entered on either session key, yet only the date case is handled; a pending
 				// thingNumber leaves the switch taking no action.

@@ -49,10 +49,10 @@ namespace brametra.inventory.Purchase
 			// A dialog opened on an earlier request leaves its result in session;
 			// ViewState["KindCommon"] records which box asked, so the value goes to the right
 			// field and both markers are then cleared.
-			if (Session["thingNumber"] != null||Session["Date"] != null)
+			if (ViewState["KindCommon"] != null && Session[ViewState["KindCommon"].ToString().EndsWith("日期") ? "Date" : "thingNumber"] != null)
 			{
-				// ViewState["KindCommon"] must be set whenever thingNumber or Date is in session,
-				// or ToString() here throws.
+				// The test above makes sure ViewState["KindCommon"] is set and its box's key
+				// holds the value.
 				switch(this.ViewState["KindCommon"].ToString())//首先激发dblcheck函数进入if，然后点word自定义按钮进入这里，显示信息
 				{
 					case "前缀":

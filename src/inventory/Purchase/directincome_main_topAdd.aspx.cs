@@ -49,10 +49,10 @@ namespace brametra.inventory.Purchase
 			}
 			
 			//从弹出框接受返回值
-			if( this.Session["thingNumber"] != null || this.Session["Date"] != null)
+			if(this.ViewState["KindCommon"] != null && this.Session[this.ViewState["KindCommon"].ToString().EndsWith("日期") ? "Date" : "thingNumber"] != null)
 			{
 				// ViewState holds the dialog that was opened, so a value returned through Session
-				// is put into the matching text box; if KindCommon is missing, ToString throws.
+				// is put into the matching text box.
 				switch( ViewState["KindCommon"].ToString() )
                 {
                     case "前缀":

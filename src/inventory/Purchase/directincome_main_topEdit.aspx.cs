@@ -51,7 +51,7 @@ namespace brametra.inventory.Purchase
 			}
 			
 			//从弹出框接受返回值
-			if( this.Session["thingNumber"] != null || this.Session["Date"] != null)
+			if(this.ViewState["KindCommon"] != null && this.Session[this.ViewState["KindCommon"].ToString().EndsWith("日期") ? "Date" : "thingNumber"] != null)
 			{
 				// A returned dialog value is applied to the field named in ViewState; there is no
 				// prefix case on this page.

@@ -55,7 +55,7 @@ namespace brametra.inventory.Purchase
 			
 			//已经执行打开请求
 			//判断请求是否被执行过
-			if( Session["thingNumber"]!=null ||Session["Date"]!=null )
+			if(ViewState["KindCommon"]!=null && Session[ViewState["KindCommon"].ToString().EndsWith("日期") ? "Date" : "thingNumber"]!=null)
 			{
 				//返回以后执行某代码块
 				switch(ViewState["KindCommon"].ToString())

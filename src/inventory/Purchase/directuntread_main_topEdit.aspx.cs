@@ -47,10 +47,10 @@ namespace brametra.inventory.Purchase
             }
             // Dialog results come back through session just as on the add page; only the date and
             // supplier dialogs exist here, since the number and prefix cannot be changed.
-            if (Session["thingNumber"] != null || Session["Date"] != null)
+            if (ViewState["KindCommon"] != null && Session[ViewState["KindCommon"].ToString().EndsWith("日期") ? "Date" : "thingNumber"] != null)
             {
-                // ViewState["KindCommon"] must be set whenever thingNumber or Date is in session,
-                // or ToString() here throws.
+                // The test above makes sure ViewState["KindCommon"] is set and its box's key
+                // holds the value.
                 switch (this.ViewState["KindCommon"].ToString())
                 {
                     case "初期日期":

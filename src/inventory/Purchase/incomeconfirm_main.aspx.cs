@@ -43,7 +43,7 @@ namespace brametra.inventory.Purchase
 
 			}
 			
-			if (Session["thingNumber"]!=null || Session["Date"]!=null)              //这是用户从Dialog传回数据
+			if (ViewState["KindCommon"]!=null && Session[ViewState["KindCommon"].ToString().EndsWith("日期") ? "Date" : "thingNumber"]!=null)              //这是用户从Dialog传回数据
 			{
 				switch (ViewState["KindCommon"].ToString())                      //用保存的数据区分是哪个事件传回的数据
 				{

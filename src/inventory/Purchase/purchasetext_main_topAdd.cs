@@ -41,7 +41,7 @@ namespace brametra.inventory.Purchase
 			}
 
 			//公共方面的操作返回
-			if(Session["thingNumber"]!=null || Session["Date"]!=null)
+			if(ViewState["KindCommon"]!=null && Session[ViewState["KindCommon"].ToString().EndsWith("日期") ? "Date" : "thingNumber"]!=null)
 			{
 				// Session carries the value chosen in a dialog back to this page, and ViewState
 				// remembers which field opened the dialog; both are cleared after use so the value

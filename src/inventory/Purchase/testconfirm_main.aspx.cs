@@ -46,7 +46,7 @@ namespace brametra.inventory.Purchase
 				this.txtStartDate.Attributes.Add("OnDblClick","return DataGridPro_OnDblClick('起始日期')"); 
 				this.txtEndDate.Attributes.Add("OnDblClick","return DataGridPro_OnDblClick('结束日期')");   
 			} 
-			if(Session["thingNumber"] != null || Session["Date"]!=null) 
+			if(ViewState["KindCommon"] != null && Session[ViewState["KindCommon"].ToString().EndsWith("日期") ? "Date" : "thingNumber"] != null) 
 			{ 
 				switch( this.ViewState["KindCommon"].ToString()) 
 				{ 

@@ -41,7 +41,7 @@ namespace brametra.inventory.Purchase
 
 		
 	
-			if(Session["thingNumber"] != null || Session["Date"]!=null)
+			if(ViewState["KindCommon"] != null && Session[ViewState["KindCommon"].ToString().EndsWith("日期") ? "Date" : "thingNumber"] != null)
 			{
 				switch(ViewState["KindCommon"].ToString()) 
 				{
