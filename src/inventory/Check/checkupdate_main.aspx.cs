@@ -51,7 +51,7 @@ namespace brametra.inventory.Check
 				txtDepot.BackColor = Color.Silver;
 			}
 
-			if(Session["thingNumber"]!=null || Session["Date"]!=null )
+			if(ViewState["KindCommon"]!=null && Session[ViewState["KindCommon"].ToString().EndsWith("日期") ? "Date" : "thingNumber"]!=null)
 			{
 				switch(this.ViewState["KindCommon"].ToString())
 				{

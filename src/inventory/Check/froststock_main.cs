@@ -51,9 +51,9 @@ namespace brametra.inventory.Check
                     this.txtNumber.Text = this.autoNo.FirstNumber();
                     this.txtPrefix.Text = this.autoNo.Prefix;
                 }
-                // Unlike the category page, this test does not also require a ViewState marker, so
-                // ViewState["KindCommon"] must be set whenever these session keys are.
-                if ((Session["thingNumber"] != null) || (Session["Date"] != null))
+                // Like the category page, this test also requires the ViewState marker, so a value
+                // left by another page's dialog is not taken for a return.
+                if (ViewState["KindCommon"] != null && Session["thingNumber"] != null)
                 {
                     string str = this.ViewState["KindCommon"].ToString();
                     if (str == "前缀")

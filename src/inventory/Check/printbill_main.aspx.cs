@@ -64,7 +64,7 @@ namespace brametra.inventory.Check
             String szCurrentKind;
             // When a picker returns, the method ends early so that the HiddenCommon handling below
             // does not open a new dialog.
-            if (Session["thingNumber"] != null || Session["Date"] != null)            //选择页面返回
+            if (Session["thingNumber"] != null)            //选择页面返回
             {
                 if (ViewState["KindCommon"] != null)
                 {

@@ -82,7 +82,7 @@ namespace brametra.inventory.Check
             // Set when a picker's return was handled, so that the HiddenCommon value still posted
             // on this request does not reopen a dialog.
             bool bKindReturned = false;
-            if (Session["thingNumber"] != null || Session["Date"] != null)            //选择页面返回
+            if (Session["thingNumber"] != null)            //选择页面返回
             {
                 if (ViewState["KindCommon"] != null)
                 {

@@ -48,7 +48,7 @@ namespace brametra.inventory.Check
 			}
 			
 			bool handled=false;
-			if(Session["thingNumber"]!=null ||Session["Date"]!=null)
+			if(Session["thingNumber"]!=null)
 			{	
 				if(ViewState["KindCommon"]!=null)
 				{

@@ -51,7 +51,7 @@ namespace brametra.inventory.Check
 				txtYear.Text=DateTime.Now.Year.ToString();
 				txtMonth.Text=DateTime.Now.Month.ToString();
 			}
-			if(Session["thingNumber"]!=null ||Session["Date"]!=null)
+			if(Session["thingNumber"]!=null)
 			{	
 				if(ViewState["KindCommon"]!=null)
 				{

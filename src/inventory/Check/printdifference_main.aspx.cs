@@ -67,7 +67,7 @@ namespace brametra.inventory.Check
 			string ss;
 			// Values chosen in a picker dialog come back through Session["thingNumber"];
 			// ViewState["KindCommon"] records which box asked for them.
-			if(Session["thingNumber"]!=null || Session["Date"]!=null)  //一般查询本页后传送过来的值
+			if(Session["thingNumber"]!=null)  //一般查询本页后传送过来的值
 			{
 				if(ViewState["KindCommon"]!=null)
 				{

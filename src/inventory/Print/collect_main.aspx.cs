@@ -50,7 +50,7 @@ namespace brametra.inventory.print
        }
        // A picker dialog has returned a value through Session; the page posted back after the
        // dialog closed, and ViewState says which box asked for it.
-       if (Session["thingNumber"] != null||Session["Date"]!=null)//如果从物料公共选择页面返回了物料名称
+       if (ViewState["KindCommon"] != null && Session[ViewState["KindCommon"].ToString().EndsWith("日期") ? "Date" : "thingNumber"] != null)//如果从物料公共选择页面返回了物料名称
             {   
                        if (ViewState["KindCommon"] != null)//物料选择对话框
                     {

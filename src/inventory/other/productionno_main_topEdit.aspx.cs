@@ -56,7 +56,7 @@ namespace brametra.inventory.other
 			// Second half of the dialog round trip: KindCommon names the field whose dialog was
 			// opened on the previous postback, and the dialog leaves its result in Session.
 			// Clearing both afterwards stops the value being applied again on the next postback.
-			if((Session["thingNumber"] != null || Session["Date"] != null) && ViewState["KindCommon"] != null)
+			if(ViewState["KindCommon"] != null && Session[ViewState["KindCommon"].ToString().EndsWith("日期") ? "Date" : "thingNumber"] != null)
 			{
 				switch(ViewState["KindCommon"].ToString())
 				{

@@ -61,7 +61,7 @@ namespace brametra.inventory.other
 				this.txtHaveDate.Attributes.Add("OnDblClick","return TextBoxCommon_OnDblClick('有效日期')");			
 			}
 
-			if (Session["thingNumber"] != null ||Session["Date"] != null)
+			if (ViewState["KindCommon"] != null && Session[ViewState["KindCommon"].ToString().EndsWith("日期") ? "Date" : "thingNumber"] != null)
 			{
 				if (ViewState["KindCommon"] != null)
 				{

@@ -70,7 +70,7 @@ namespace brametra.inventory.recoil
 			}
 
 
-			if(this.Session["thingNumber"] !=null || this.Session["Date"] !=null)
+			if(this.ViewState["KindCommon"] !=null && this.Session[this.ViewState["KindCommon"].ToString()=="期间范围" ? "Date" : "thingNumber"] !=null)
 			{	//赋值
 				switch(this.ViewState["KindCommon"].ToString())
 				{

@@ -79,7 +79,7 @@ namespace brametra.inventory.recoil
 				txtStartDate.Attributes.Add( "OnDblClick", "return DataGridPro_OnDblClick('起始日期')" );
 				txtEndDate.Attributes.Add( "OnDblClick", "return DataGridPro_OnDblClick('结束日期')" );
 			}
-			if ( Session["thingNumber"] != null || Session["Date"]!=null)  //物料编号
+			if (ViewState["KindCommon"] != null && Session[ViewState["KindCommon"].ToString().EndsWith("日期") ? "Date" : "thingNumber"] != null)  //物料编号
 			{
 				switch ( ((string)ViewState["KindCommon"]) )
 				{

@@ -47,7 +47,7 @@ namespace brametra.inventory.recoil
             }
             // A dialog has returned a value through Session. KindCommon in ViewState records which
             // box opened it.
-            if (Session["thingNumber"] != null || Session["Date"] != null)		 //返回选择结果的双击回调函数
+            if (ViewState["KindCommon"] != null && Session[ViewState["KindCommon"].ToString().EndsWith("日期") ? "Date" : "thingNumber"] != null)		 //返回选择结果的双击回调函数
             {
                 switch (this.ViewState["KindCommon"].ToString())
                 {

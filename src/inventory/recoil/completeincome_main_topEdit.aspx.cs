@@ -46,7 +46,7 @@ namespace brametra.inventory.recoil
 			}
 			// Handles a value returned by a dialog, in the same way as the add page, keyed by
 			// KindCommon.
-			if (Session["thingNumber"] != null||Session["Date"]!=null )		//返回选择结果的双击回调函数
+			if (ViewState["KindCommon"] != null && Session[ViewState["KindCommon"].ToString().EndsWith("日期") ? "Date" : "thingNumber"] != null)		//返回选择结果的双击回调函数
 			{
 				switch(this.ViewState["KindCommon"].ToString())
 				{

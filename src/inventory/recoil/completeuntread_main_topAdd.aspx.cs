@@ -48,7 +48,7 @@ namespace brametra.inventory.recoil
 			}
 			// A picker dialog has returned a value through Session; ViewState["KindCommon"] says
 			// which field it belongs to. Each case clears both so the value is applied only once.
-			if ((Session["thingNumber"]!=null)|(Session["Date"]!=null)) {
+			if (ViewState["KindCommon"]!=null && Session[ViewState["KindCommon"].ToString().EndsWith("日期") ? "Date" : "thingNumber"]!=null) {
 				switch(this.ViewState["KindCommon"].ToString()) {
 					case "前缀":  //取得附加条件后的前缀
 						txtPrefix.Text=Session["thingNumber"].ToString();

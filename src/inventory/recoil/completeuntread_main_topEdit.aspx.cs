@@ -50,7 +50,7 @@ namespace brametra.inventory.recoil
 					Control_Init(Request.QueryString["strNumber"]);
 				}	
 			}
-			if ((Session["thingNumber"]!=null)|(Session["Date"]!=null)) {
+			if (ViewState["KindCommon"]!=null && Session[ViewState["KindCommon"].ToString().EndsWith("日期") ? "Date" : "thingNumber"]!=null) {
 				switch(this.ViewState["KindCommon"].ToString()) {
 					case "单据日期":
 						txtDate.Text=Session["Date"].ToString();

@@ -34,7 +34,7 @@ namespace brametra.inventory.recoil
 				this.txtEndDepot.Attributes.Add("OnDblClick","TextBoxCommon_OnDblClick('结束仓库编号')");
 			}
 
-			if((Session["thingNumber"]!= null)||(Session["Date"]!= null))
+			if(Session["thingNumber"]!= null)
 			{
 				
 				if(this.ViewState["KindCommon"]!= null)
