@@ -82,6 +82,12 @@ namespace brametra.Quality.Standard
 					JSUtil.Alert(this,"筛选值不能为空！");
 					return;
 				}
+				decimal decValue;
+				if(ddlField.SelectedItem.Text=="状态" && !decimal.TryParse(val,System.Globalization.NumberStyles.Float,System.Globalization.CultureInfo.InvariantCulture,out decValue))
+				{
+					JSUtil.Alert(this,"筛选值必须为数值！");
+					return;
+				}
 
 				val=val.Replace("'","''");
 
