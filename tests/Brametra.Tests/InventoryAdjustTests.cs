@@ -468,4 +468,31 @@ public class InventoryAdjustTests
 		Assert.Contains("PAX2", list);
 		Assert.DoesNotContain("PAX1", list);
 	}
+
+	[Fact]
+	public void The_add_pages_open_with_a_picked_day_left_over()
+	{
+		var b = fx.Login();
+		foreach (var (entry, head, box) in new[] { ("adjustamount.aspx", "adjustamount_main_topAdd", "单据日期"), ("createborrow.aspx", "createborrow_main_topAdd", "预归还日") })
+		{
+			// a day picked in a calendar whose page did not take it stays in the session
+			var cal = b.Get("BaseInfo/CorporationInfo/calendardate_dialog.aspx").Frame("frame_dialog");
+			Assert.True(Jobs.Returned(cal.Form().PostBack("Calendar1", (new DateTime(2032, 4, 3) - new DateTime(2000, 1, 1)).Days.ToString())));
+			var entryPage = Jobs.OpenEntry(b, Group, Dir + entry);
+			entryPage.Frame("frame_top").Form().Toolbar("Toolbar1", "btnAdd");
+			var page = entryPage.Get(head + ".aspx");
+			Assert.Equal(200, page.Status);
+			foreach (var (kind, dialog) in new[] { ("前缀", "begin_prefix_choose_dialog.aspx"), (box, "calendardate_dialog.aspx") })
+			{
+				var f = page.Form();
+				f["HiddenCommon"] = kind;
+				page = f.Submit();
+				Assert.True(page.HasScript(dialog), head + " " + kind + "\n" + page.Text);
+			}
+			// the day picked now reaches the box that opened the calendar
+			cal = page.Get("../../BaseInfo/CorporationInfo/calendardate_dialog.aspx").Frame("frame_dialog");
+			Assert.True(Jobs.Returned(cal.Form().PostBack("Calendar1", (new DateTime(2032, 5, 6) - new DateTime(2000, 1, 1)).Days.ToString())));
+			Assert.Contains("2032", page.Form().Submit().Html);
+		}
+	}
 }
