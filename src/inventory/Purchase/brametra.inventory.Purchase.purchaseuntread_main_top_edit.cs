@@ -45,10 +45,9 @@ namespace brametra.inventory.Purchase
 
 
 			// Only the date dialog exists on this page, so only Session["Date"] signals a returned
-			// value.
-			if ( Session["Date"]!=null )            //对话框自动回车时，弹出对应小窗口的回车
+			// value, and only with KindCommon set by it.
+			if (ViewState["KindCommon"]!=null && Session["Date"]!=null)            //对话框自动回车时，弹出对应小窗口的回车
 			{
-				// Throws if Session["Date"] is set while KindCommon is null.
 				switch (ViewState["KindCommon"].ToString())
 				{
 						case "初期日期":

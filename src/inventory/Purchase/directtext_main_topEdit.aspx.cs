@@ -46,7 +46,7 @@ namespace brametra.inventory.Purchase
 			}
 
             //处理ScriptManager返回---------------
-            if(Session["Date"]!=null)
+            if(this.ViewState["KindCommon"]!=null && Session["Date"]!=null)
             {
                 switch (this.ViewState["KindCommon"].ToString())
                 {  
