@@ -49,7 +49,7 @@ namespace brametra.QualityTestSystem.GoodsTestExercise
 				txtStartDate.Attributes.Add("OnDblClick","return DataGridPro_OnDblClick('起始收料日期')");
 				txtEndDate.Attributes.Add("OnDblClick","return DataGridPro_OnDblClick('结束收料日期')");
 			}
-			if(this.ViewState["KindCommon"]!=null&&(Session["Oddnumber"]!=null||Session["Date"]!=null))
+			if(this.ViewState["KindCommon"]!=null&&Session[this.ViewState["KindCommon"].ToString().EndsWith("日期")?"Date":"Oddnumber"]!=null)
 			{
 				switch(this.ViewState["KindCommon"].ToString())
 				{
