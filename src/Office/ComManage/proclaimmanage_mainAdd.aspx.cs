@@ -239,7 +239,7 @@ namespace brametra.Office.ComManage
 			}
 			
 			//如果发布范围对话框或日历对话框有返回值
-			if(Session["thingNumber"]!=null || Session["Date"]!=null)
+			if(this.ViewState["KindCommon"]!=null && Session[this.ViewState["KindCommon"].ToString().EndsWith("日期") ? "Date" : "thingNumber"]!=null)
 			switch(this.ViewState["KindCommon"].ToString())
 			{
 				case"发布范围":

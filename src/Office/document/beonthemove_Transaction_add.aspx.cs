@@ -281,8 +281,8 @@ namespace brametra.Office.document
 
 			// This branch runs on the postback after a picker dialog closes. The dialog leaves its
 			// result in Session["Date"] or Session["thingNumber"], and ViewState["KindCommon"]
-			// records which field asked for it. The branch runs only when KindCommon is set.
-			if(this.ViewState["KindCommon"]!=null && (Session["Date"]!=null||Session["thingNumber"]!=null))
+			// records which field asked for it. The branch runs only when KindCommon is set and the key its box reads holds a value.
+			if(this.ViewState["KindCommon"]!=null && Session[this.ViewState["KindCommon"].ToString().EndsWith("日期") ? "Date" : "thingNumber"]!=null)
 			{
 				switch(this.ViewState["KindCommon"].ToString())
 				{

@@ -156,7 +156,7 @@ namespace brametra.Office.document
 				this.InitddlSort();
 				this.txtChoosePerson.Attributes.Add("OnDblClick","return TextBoxes_OnDblClick('选择人员')");
 			}
-			if(Session["Date"]!=null||Session["thingNumber"]!=null)
+			if(this.ViewState["KindCommon"]!=null && Session["thingNumber"]!=null)
 			{
 				switch(this.ViewState["KindCommon"].ToString())
 				{
