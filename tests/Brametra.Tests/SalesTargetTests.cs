@@ -75,6 +75,13 @@ public class SalesTargetTests
 		Assert.Contains("无处理数据！", Run(p, "pullulation_main", "2", "2038", "10").Alerts);
 	}
 
+	[Fact]
+	public void Collect_and_pullulation_refuse_a_year_that_is_not_a_number()
+	{
+		Assert.Contains("请检查年度！", string.Join(" | ", Run(Open("Collect.aspx"), "collect_main", "1", "2041年").Alerts));
+		Assert.Contains("请检查设定年度与成长率！", string.Join(" | ", Run(Open("pullulation.aspx"), "pullulation_main", "1", "2044", "10%").Alerts));
+	}
+
 	/// <summary>Posts a frame's form to its page with an Event, as the toolbar's script does.</summary>
 	static Page Event(Page frame, string form, string query, Action<Form> fill = null)
 	{
@@ -153,6 +160,39 @@ public class SalesTargetTests
 		Assert.True(saved.HasScript(p + "_below.aspx?Event=AddSave"), string.Join("\n", saved.Alerts) + saved.Text);
 		Event(below, p + "_below", "?Event=AddSave", f => { f["Row1Column1"] = "7"; f["Row1Column2"] = "700"; });
 		Assert.Equal(700.0, fx.Scalar<double>("SELECT SUM(预计销售金额) FROM " + table + " WHERE 年 = @y AND 月 = 2", ("@y", year)));
+	}
+
+	/// <summary>A month's amount of eight digits or with cents, after a whole one, is stored as typed.</summary>
+	[Theory]
+	[InlineData("client.aspx", "client", "txtClientID=STK;txtCurrency=人民币", "销售订单_客户货币", 2065, "23456789")]
+	[InlineData("branchclass.aspx", "branchclass", "txtDepartmentID=96;txtProductClass=STCL", "销售订单_部门商品", 2066, "1234.56")]
+	[InlineData("areaclass.aspx", "areaclass", "txtAreaID=95;txtProductClass=STCL", "销售订单_地区商品", 2073, "1234.56")]
+	[InlineData("areapersonnel.aspx", "areapersonnel", "txtAreaID=95;txtSalesID=STS", "销售订单_地区人员", 2074, "23456789")]
+	[InlineData("areaproduct.aspx", "areaproduct", "txtAreaID=95;txtProductID=STI", "销售订单_地区产品", 2075, "23456789")]
+	[InlineData("class.aspx", "class", "txtProductClass=STCL", "销售订单_商品代码", 2076, "23456789")]
+	[InlineData("clientclass.aspx", "clientclass", "txtClientID=STK;txtProductClass=STCL;txtCurrency=人民币", "销售订单_客户商品", 2077, "1234.56")]
+	[InlineData("clientproduct.aspx", "clientproduct", "txtClientID=STK;txtProductID=STI;txtCurrency=人民币", "销售订单_客户产品", 2078, "23456789")]
+	[InlineData("personnel.aspx", "personnel", "txtSalesID=STS", "销售订单_人员分析", 2079, "23456789")]
+	[InlineData("personnelclass.aspx", "personnelclass", "txtSalesID=STS;txtProductClass=STCL", "销售订单_人员商品", 2080, "23456789")]
+	[InlineData("personnelproduct.aspx", "personnelproduct", "txtSalesID=STS;txtProductID=STI", "销售订单_人员产品", 2081, "23456789")]
+	[InlineData("product.aspx", "product", "txtProductID=STI", "销售订单_产品分析", 2082, "23456789")]
+	[InlineData("area.aspx", "area", "txtAreaID=95", "销售订单_地区分析", 2083, "1234.56")]
+	[InlineData("Branch.aspx", "branch", "txtDepartmentID=96;txtProductID=STI", "销售订单_部门产品", 2084, "23456789")]
+	public void Target_amounts_are_stored_as_typed(string entryPage, string p, string keys, string table, int year, string amount)
+	{
+		SeedBase();
+		fx.Execute("DELETE FROM " + table + " WHERE 年 = @y", ("@y", year));
+		var entry = Jobs.OpenEntry(fx.Login(), "销售目标", "SalesOrder/Object/" + entryPage);
+		var below = Event(entry.Frame("frame_below"), p + "_below", "?Event=Add");
+		var main = Event(entry.Frame("frame_main"), p + "_main", "?Event=Add");
+		Event(main, p + "_main", "?Event=AddSave", f =>
+		{
+			foreach (var kv in keys.Split(';'))
+				f[kv.Split('=')[0]] = kv.Split('=')[1];
+			f["txtYear"] = year.ToString();
+		});
+		Event(below, p + "_below", "?Event=AddSave", f => { f["Row0Column1"] = "1"; f["Row0Column2"] = "7"; f["Row1Column1"] = "1"; f["Row1Column2"] = amount; });
+		Assert.Equal(double.Parse(amount), fx.Scalar<double>("SELECT 预计销售金额 FROM " + table + " WHERE 年 = @y AND 月 = 2", ("@y", year)));
 	}
 
 	/// <summary>销售收集 over a shipment and a return (交易格式 '2') of one month: sales and returns apart, so 销售增长

@@ -52,14 +52,22 @@ namespace brametra.Purchase.Query
 			}
 
 
-			// The reader is bound while the connection is open and closed before it; if
-			// ExecuteReader or DataBind throws, neither Close runs.
+			// The reader is bound while the connection is open and closed before it; both are
+			// closed even if ExecuteReader or DataBind throws.
 			sqlConnection1.Open();
-			System.Data.SqlClient.SqlDataReader myDataReader = oSqlCmd.ExecuteReader();
-			this.DataGridPro1.DataSource = myDataReader;
-			this.DataGridPro1.DataBind();
-			myDataReader.Close();
-			sqlConnection1.Close();
+			System.Data.SqlClient.SqlDataReader myDataReader = null;
+			try
+			{
+				myDataReader = oSqlCmd.ExecuteReader();
+				this.DataGridPro1.DataSource = myDataReader;
+				this.DataGridPro1.DataBind();
+			}
+			finally
+			{
+				if(myDataReader != null)
+					myDataReader.Close();
+				sqlConnection1.Close();
+			}
 		}
 
 
@@ -80,7 +88,7 @@ namespace brametra.Purchase.Query
 			string szFirstSelectedItem = this.DataGridPro1.GetCellValue(this.DataGridPro1.theDataGrid.Items[iFirstSelectedItemIndex].Cells[0]);
 			// The key is put into the main frame form's action as leftkey, then that form is
 			// submitted, so the main page reloads on the key.
-			JSUtil.ExecuteStartup(this,string.Format("parent.frames[\"frame_main\"].plan1_main.action=\"plan1_main.aspx?leftkey={0}\";",szFirstSelectedItem));
+			JSUtil.ExecuteStartup(this,string.Format("parent.frames[\"frame_main\"].plan1_main.action=\"plan1_main.aspx?leftkey={0}\";",Server.UrlEncode(szFirstSelectedItem)));
 			JSUtil.SubmitForm(this,"parent.frames[\"frame_main\"].plan1_main");
 		}
 

@@ -173,7 +173,7 @@ namespace brametra.Quality.Purchasetask
 				txtEndDate.Attributes.Add("OnDblClick","return DataGridPro_OnDblClick('结束检验日期')");
 			}
 
-			if (Session["Oddnumber"]!=null ||Session["Date"]!=null)
+			if (this.ViewState["KindCommon"]!=null && (Session["Oddnumber"]!=null ||Session["Date"]!=null))
 			{
 				switch(this.ViewState["KindCommon"].ToString())
 				{
@@ -267,8 +267,10 @@ namespace brametra.Quality.Purchasetask
 			if (sender.ToString()=="ToolbarButton - btnQuery")
 			{
 
-				WillPostValues();
 				Session.Add("Event","Query");
+				WillPostValues();
+				if (Session["Event"]==null)
+					return ;
 				this.ViewState["stringTemp"]="EditDataBase";		
 				this.ViewState["EditState"]=null;
 				this.ViewState["strTemp"]=null;

@@ -93,6 +93,12 @@ namespace brametra.Quality.Purchasetask
                     JSUtil.Alert(this,"筛选值不能为空！");
                     return;
                 }
+                int intArg;
+                if(ddlField.SelectedItem.Text=="行号" && !int.TryParse(eArg, out intArg))
+                {
+                    JSUtil.Alert(this,"筛选值必须为数值！");
+                    return;
+                }
 
                 eArg = eArg.Replace("'","''");
                 if(ddlOperator.SelectedItem.Text=="包含")
@@ -198,10 +204,10 @@ namespace brametra.Quality.Purchasetask
             SqlCommand tcmd = new SqlCommand();
             tcmd.Connection = sqlConnection1;
             tcmd.CommandText = "SELECT distinct 仓储库存_调整子表." + ddlField.SelectedItem.Text + "" ;
-            tcmd.CommandText += " from 仓储库存_调整子表  where " ;
+            tcmd.CommandText += " from 仓储库存_调整子表 " ;
 
             if(ViewState["strWhere"].ToString()!="")
-                tcmd.CommandText += ViewState["strWhere"].ToString() ;
+                tcmd.CommandText += " where " + ViewState["strWhere"].ToString() ;
 
             tcmd.CommandText += " order by 仓储库存_调整子表." + ddlField.SelectedItem.Text ;
 

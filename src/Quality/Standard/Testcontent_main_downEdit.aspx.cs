@@ -16,6 +16,7 @@ namespace brametra.Quality.Standard
 		protected brametra.CustomControl.DataGridPro DataGridPro1; 
 		protected string[] strShowFileds;
 		protected System.Data.DataTable DTable;  //保存修改前的主记录
+		private string[] strStoredRowNumbers;
 		protected System.Data.SqlClient.SqlConnection sqlConnection1 = new SqlConnection(System.Configuration.ConfigurationSettings.AppSettings["BrametraSqlConnectionString"]);
 
 		private void ShowDataGrid(System.Data.DataTable DT)
@@ -59,6 +60,9 @@ namespace brametra.Quality.Standard
 			DBZenberia thispage= new DBZenberia();
 			thispage.ExecuteSelectCommand(strSQL,"质量检验_内容主表");
 			DTable =thispage.theDataSet.Tables["质量检验_内容主表"];
+			strStoredRowNumbers = new string[DTable.Rows.Count];
+			for(int i=0; i<DTable.Rows.Count; i++)
+				strStoredRowNumbers[i] = DTable.Rows[i]["分类行号（明细）"].ToString();
 			ShowDataGrid(DTable);
 			this.ViewState["DTable"] = DTable;
 		}
@@ -89,6 +93,10 @@ namespace brametra.Quality.Standard
 				{
 					this.ViewState["Name"+i.ToString()+"Row2"] = this.ViewState["Name"+(i+1).ToString()+"Row2"];
 				}
+			}
+			if(b)
+			{
+				this.ViewState["Name"+DTable.Rows.Count.ToString()+"Row2"] = null;
 			}
 		}
 
@@ -153,6 +161,9 @@ namespace brametra.Quality.Standard
 			DBZenberia thispage= new DBZenberia();
 			thispage.ExecuteSelectCommand(strSQL,"质量检验_内容主表");
 			DTable =thispage.theDataSet.Tables["质量检验_内容主表"];
+			strStoredRowNumbers = new string[DTable.Rows.Count];
+			for(int i=0; i<DTable.Rows.Count; i++)
+				strStoredRowNumbers[i] = DTable.Rows[i]["分类行号（明细）"].ToString();
 			ShowDataGrid(DTable);
 			this.ViewState["DTable"] = DTable;
 			Session["CopiedDTable"] = DTable;
@@ -169,7 +180,7 @@ namespace brametra.Quality.Standard
 			System.Data.DataTable dt;
 			for(int i=0; i<this.DTable.Rows.Count; i++)
 			{
-				strSQL = String.Format("select 分类行号 as '分类行号（明细）',说明 ,行号,检验内容编号,主表行号  from   质量检验_内容子表  where  检验内容编号='{0}' and  主表行号='{1}'",DTable.Rows[i]["检验内容编号"].ToString().Replace("'", "''"), DTable.Rows[i]["分类行号（明细）"].ToString().Replace("'", "''"));
+				strSQL = String.Format("select 分类行号 as '分类行号（明细）',说明 ,行号,检验内容编号,主表行号  from   质量检验_内容子表  where  检验内容编号='{0}' and  主表行号='{1}'",DTable.Rows[i]["检验内容编号"].ToString().Replace("'", "''"), strStoredRowNumbers[i].Replace("'", "''"));
 				pub_db.ExecuteSelectCommand(strSQL, "质量检验_内容子表" + i.ToString());
 				dt = pub_db.theDataSet.Tables["质量检验_内容子表" + i.ToString()];
 				this.ViewState["Name"+i.ToString()+"Row2"] = dt;
@@ -195,8 +206,8 @@ namespace brametra.Quality.Standard
 		/// Saves in this order: update the header, delete all sub-items, delete all main items,
 		/// then reinsert from DTable and the per-row ViewState tables. Nothing is written unless
 		/// strKey[0] (the entry number from Session "strMatter") is non-empty. Any empty content
-		/// row stops the save before the first write. Each statement runs on its own, so a failure
-		/// partway leaves the earlier deletes in place.
+		/// row stops the save before the first write. The statements run in one transaction, so a
+		/// failure partway rolls back the earlier deletes.
 		/// </summary>
 		private int EditSave()
 		{
@@ -218,6 +229,8 @@ namespace brametra.Quality.Standard
 				}
 			}
 			
+			SqlTransaction tran = sqlConnection1.BeginTransaction();
+			sqlCommand1.Transaction = tran;
 			// strKey holds the entry number, its description and the copied entry number, as set
 			// by the add page.
 			if(strKey[0] != "")
@@ -233,6 +246,7 @@ namespace brametra.Quality.Standard
 				}
 				catch(Exception w_e)
 				{			
+					tran.Rollback();
 					sqlConnection1.Close();
 					JSUtil.Alert(this, "修改质量检验_检验内容中记录出错，出错原因为：" + w_e.Message.ToString());
 					return -1;
@@ -248,6 +262,7 @@ namespace brametra.Quality.Standard
 				}
 				catch(Exception w_e)
 				{			
+					tran.Rollback();
 					sqlConnection1.Close();
 					JSUtil.Alert(this, "删除质量检验_内容子表中记录出错，出错原因：" + w_e.Message.ToString());
 					return -1;
@@ -262,6 +277,7 @@ namespace brametra.Quality.Standard
 				}
 				catch(Exception w_e)
 				{			
+					tran.Rollback();
 					sqlConnection1.Close();
 					JSUtil.Alert(this, "删除质量检验_内容主表中记录出错，出错原因：" + w_e.Message.ToString());
 					return -1;			
@@ -283,6 +299,7 @@ namespace brametra.Quality.Standard
 						}
 						catch(Exception w_e)
 						{			
+							tran.Rollback();
 							sqlConnection1.Close();
 							JSUtil.Alert(this, "保存质量检验_内容主表记录出错，出错原因为：" + w_e.Message.ToString());
 							return -1;
@@ -308,6 +325,7 @@ namespace brametra.Quality.Standard
 								}
 								catch(Exception w_e)
 								{			
+									tran.Rollback();
 									sqlConnection1.Close();
 									JSUtil.Alert(this, "保存质量检验_内容子表记录出错，出错原因为：" + w_e.Message.ToString());
 									return -1;
@@ -317,6 +335,7 @@ namespace brametra.Quality.Standard
 					}
 				}
 			}			
+			tran.Commit();
 			sqlConnection1.Close();
 			return 0;			
 		}

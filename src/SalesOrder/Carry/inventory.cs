@@ -50,9 +50,9 @@ namespace brametra.SalesOrder.Carry
 
 			// Return leg of the picker round trip. The dialog leaves a value in
 			// Session["thingNumber"] or Session["Date"], and ViewState["KindCommon"] says which
-			// box opened it. KindCommon must be set whenever either session key is non-null, or
-			// ToString throws.
-			if(Session["thingNumber"] != null || Session["Date"] != null) 
+			// box opened it. Without KindCommon, or without the key its box reads, this is no
+			// return and a double-click below is handled instead.
+			if(ViewState["KindCommon"] != null && Session[ViewState["KindCommon"].ToString().EndsWith("日期") ? "Date" : "thingNumber"] != null) 
 			{	switch(ViewState["KindCommon"].ToString())
 				{
 					case "起始单号":
@@ -117,9 +117,10 @@ namespace brametra.SalesOrder.Carry
 							Session["ButtonList"] = "txtBack";
 						}
 						// The chooser compares this key with "statistics". The literal "null" does
-						// not match, so the open-status (OP) query is used unless "payable" is
-						// set.
+						// not match, and a "payable" left by 结转应收 is cleared, so the
+						// open-status (OP) query is used.
 						Session.Add("statistics","null");
+						Session["payable"] = null;
 						JSUtil.OpenDialog(this,"inventory_choose.aspx",380,520,"inventory");
 						ViewState["KindCommon"] = "起始单号";
 						break;
@@ -135,6 +136,7 @@ namespace brametra.SalesOrder.Carry
 							Session["ButtonList"] = "txtBack";
 						}
 						Session.Add("statistics","null");
+						Session["payable"] = null;
 						JSUtil.OpenDialog(this,"inventory_choose.aspx",380,520,"inventory");
 						ViewState["KindCommon"] = "结束单号";
 						break;

@@ -74,10 +74,10 @@ namespace brametra.SalesOrder.Carry
 
             // A value left in Session by the date or document dialog means this postback is the
             // return from that dialog, and ViewState["KindCommon"] says which box opened it.
-            if (((Session["thingNumber"] != null) || (Session["Date"] != null)))
+            if ((ViewState["KindCommon"] != null) && (Session[ViewState["KindCommon"].ToString().EndsWith("日期") ? "Date" : "thingNumber"] != null))
             {
                 // ViewState["KindCommon"] is only set when a dialog is opened, so a thingNumber or
-                // Date left in Session by another page makes this ToString throw.
+                // Date left in Session by another page is not used until a dialog is opened here.
                 switch (ViewState["KindCommon"].ToString())
                 {
                     case "起始单号":
@@ -143,6 +143,7 @@ namespace brametra.SalesOrder.Carry
                             // Session.Add overwrites, so this replaces any "statistics" value left
                             // by the statistics page before the shared picker opens.
                             Session.Add("statistics", "null");
+                            Session.Add("payable", "payable");
                             JSUtil.OpenDialog(this, "inventory_choose.aspx", 380, 520, "payable");
                             ViewState["KindCommon"] = "起始单号";
 
@@ -157,6 +158,7 @@ namespace brametra.SalesOrder.Carry
                                 Session["ButtonList"] = "txtBack";
                             }
                             Session.Add("statistics", "null");
+                            Session.Add("payable", "payable");
                             JSUtil.OpenDialog(this, "inventory_choose.aspx", 380, 520, "payable");
                             ViewState["KindCommon"] = "结束单号";
                             break;

@@ -340,7 +340,8 @@ namespace brametra.SalesOrder.Price
 						}
 						else if(ViewState["BomID"]!=null)
 						{
-							float fMinPrice = float.Parse(GetBomNameByBomID(ViewState["BomID"].ToString(),"MinPrice"));
+							string strMinPrice = GetBomNameByBomID(ViewState["BomID"].ToString(),"MinPrice") + "";
+							float fMinPrice = strMinPrice == "" ? 0F : float.Parse(strMinPrice);
 							if(float.Parse(Request.Form[string.Format("text{0}",iRowCount.ToString())].ToString().Trim())<fMinPrice)
 							{
 								JSUtil.Alert(this," 此物料的报价单价不允许小于其最低售价！");
@@ -537,7 +538,8 @@ namespace brametra.SalesOrder.Price
 					else if(ViewState["BomID"]!=null)
 					{
 						float fFirst=(100-float.Parse(ViewState["fAgio"].ToString()))/100;
-						float fSecond=float.Parse(GetBomNameByBomID(ViewState["BomID"].ToString(),"Price"));
+						string strPrice=GetBomNameByBomID(ViewState["BomID"].ToString(),"Price")+"";
+						float fSecond=strPrice=="" ? 0F : float.Parse(strPrice);
 						float fResult=float.Parse(Request.Form["text7"].ToString().Trim())*fSecond*fFirst;
 						DataGridPro1.theDataGrid.Items[iRowCountDataGrid].Cells[iRowCount].Text=@"<INPUT  style="+@""""+" BORDER-RIGHT: white 0pt solid; BORDER-TOP: white 0pt solid; BORDER-LEFT: white 0pt solid; BORDER-BOTTOM: white 0pt solid;   FONT-SIZE: 9pt  ; WIDTH: 100%;"+@"""" +" type="+@"""" +"text"+@"""" +" onmousedown="+@"""" +"Blur()" +@""""+" "+
 							@" name="+@""""+"text{0}"+@""""+" value="+@""""+"{1}"+@""""+" >";
@@ -683,7 +685,8 @@ namespace brametra.SalesOrder.Price
 					}
 					else if(dtSale.Columns[iColumn].Caption.ToString()=="定价")//定价
 					{
-						dtSale.Rows[iRow-1][iColumn]=GetBomNameByBomID(ViewState["BomID"].ToString(),"Price");
+						string strPrice=GetBomNameByBomID(ViewState["BomID"].ToString(),"Price")+"";
+						dtSale.Rows[iRow-1][iColumn]=strPrice=="" ? (object)DBNull.Value : strPrice;
 					}
 					else if(dtSale.Columns[iColumn].Caption.ToString()=="报价数量")//报价数量
 					{
@@ -718,7 +721,7 @@ namespace brametra.SalesOrder.Price
 							bFlag=true;
 							break;																													
 						}
-						else if(float.Parse(Request.Form[string.Format("text{0}",iColumn.ToString())].ToString())<float.Parse(GetBomNameByBomID(ViewState["BomID"].ToString(),"MinPrice")))
+						else if((GetBomNameByBomID(ViewState["BomID"].ToString(),"MinPrice")+"")!="" && float.Parse(Request.Form[string.Format("text{0}",iColumn.ToString())].ToString())<float.Parse(GetBomNameByBomID(ViewState["BomID"].ToString(),"MinPrice")))
 						{
 							JSUtil.Alert(this,"报价单价不能小于最低售价！");
 							bFlag=true;
@@ -799,7 +802,8 @@ namespace brametra.SalesOrder.Price
 					else if(dtSale.Columns[iColumn].Caption.ToString()=="折扣金额")//折扣金额
 					{
 						float fFirst=(100-float.Parse(ViewState["fAgio"].ToString()))/100;
-						float fSecond=float.Parse(GetBomNameByBomID(ViewState["BomID"].ToString(),"Price"));
+						string strPrice=GetBomNameByBomID(ViewState["BomID"].ToString(),"Price")+"";
+						float fSecond=strPrice=="" ? 0F : float.Parse(strPrice);
 						float fResult=float.Parse(Request.Form["text7"].ToString().Trim())*fSecond*fFirst;
 						dtSale.Rows[iRow-1][iColumn]=fResult;
 					}

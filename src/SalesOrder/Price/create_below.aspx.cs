@@ -341,7 +341,8 @@ namespace brametra.SalesOrder.Price
 								//检查是否低于最低售价
 							else
 							{
-								float fPrice = float.Parse(GetBomNameByBomID(ViewState["BomID"].ToString(),"MinPrice"));
+								string strMinPrice = GetBomNameByBomID(ViewState["BomID"].ToString(),"MinPrice") + "";
+								float fPrice = strMinPrice == "" ? 0F : float.Parse(strMinPrice);
 								if(float.Parse(Request.Form[string.Format("text{0}",i.ToString())].ToString().Trim()) < fPrice)
 								{
 									JSUtil.Alert(this,"此物料的报价单价不允许小于其最低售价！");
@@ -590,7 +591,8 @@ namespace brametra.SalesOrder.Price
 							//检查报价单价是否小于最低售价
 						else
 						{
-							float fMinPrice = float.Parse(GetBomNameByBomID(ViewState["BomID"].ToString(),"MinPrice"));
+							string strMinPrice = GetBomNameByBomID(ViewState["BomID"].ToString(),"MinPrice") + "";
+							float fMinPrice = strMinPrice == "" ? 0F : float.Parse(strMinPrice);
 							if(float.Parse(Request.Form[string.Format("text{0}",i.ToString())].ToString().Trim()) < fMinPrice)
 							{
 								JSUtil.Alert(this,"此物料的报价单价不允许小于其最低售价！");
@@ -1149,7 +1151,7 @@ namespace brametra.SalesOrder.Price
 							break;
 						}
 						//检查报价单价是否低于最低售价
-						if(float.Parse(Request.Form[string.Format("text{0}",i.ToString())].ToString())< float.Parse(GetBomNameByBomID(ViewState["BomID"].ToString(),"MinPrice")))
+						if((GetBomNameByBomID(ViewState["BomID"].ToString(),"MinPrice")+"")!="" && float.Parse(Request.Form[string.Format("text{0}",i.ToString())].ToString())< float.Parse(GetBomNameByBomID(ViewState["BomID"].ToString(),"MinPrice")))
 						{
 							JSUtil.Alert(this,"报价单价不能小于最低售价！");
 							bCancelFlag = true;
@@ -1591,7 +1593,7 @@ namespace brametra.SalesOrder.Price
 		{
 			if(e.Item.ItemType == ListItemType.Item)
 			{
-				((TableRow)e.Item).Cells[1].Text = ((TableRow)e.Item).Cells[1].Text.ToLower().Replace("style=\"", " style=\" COLOR: blue; " );
+				((TableRow)e.Item).Cells[1].Text = ((TableRow)e.Item).Cells[1].Text.Replace("style=\"", " style=\" COLOR: blue; " );
 				((TableRow)e.Item).Cells[7].Text = ((TableRow)e.Item).Cells[7].Text.ToLower().Replace("style=\"", " style=\" COLOR: blue; " );
 				((TableRow)e.Item).Cells[8].Text = ((TableRow)e.Item).Cells[8].Text.ToLower().Replace("style=\"", " style=\" COLOR: blue; " );
 			}

@@ -135,7 +135,7 @@ namespace brametra.SalesOrder.Price //销售订单的模块
 				return;
 			}
 			//原来的数据
-			DataTable dt=(DataTable)this.ViewState["tblShowBom"];
+			DataTable dt=((DataTable)this.ViewState["tblShowBom"]).Copy();
 
 			//读session的值
 			string strSearchItem=null;
@@ -144,8 +144,12 @@ namespace brametra.SalesOrder.Price //销售订单的模块
             {
                 strSearchItem = Session["EventArg"].ToString();
                 // The argument is removed after it is read, so a repeat search without a new one
-                // passes null to IndexOf, which throws.
+                // leaves the grid as it is.
                 Session.Remove("EventArg");
+            }
+            else
+            {
+                return;
             }
 
 			//查找指定的项目

@@ -345,7 +345,8 @@ namespace brametra.SalesOrder.Price
 						}
 						else
 						{
-							float fMinPrice = float.Parse(GetBomNameByBomID(this.ViewState["BomID"].ToString(),"MinPrice"));
+							string strMinPrice = GetBomNameByBomID(this.ViewState["BomID"].ToString(),"MinPrice") + "";
+							float fMinPrice = strMinPrice == "" ? 0F : float.Parse(strMinPrice);
 
 							if(float.Parse(Request.Form[string.Format(@"text{0}",i.ToString())].ToString().Trim()) < fMinPrice)
 							{
@@ -615,7 +616,7 @@ namespace brametra.SalesOrder.Price
 					if(this.ViewState["strPrice"] != null && Request.Form[string.Format(@"text{0}",i.ToString())].ToString() == "")
 					{
 						float fPrice = float.Parse(this.ViewState["strPrice"].ToString()) * ((float)this.ViewState["fAgio"]/100F);
-						if(fPrice >= float.Parse(GetPriceByBomID(this.ViewState["BomID"].ToString(),"MinPrice")))
+						if((GetPriceByBomID(this.ViewState["BomID"].ToString(),"MinPrice")+"") == "" || fPrice >= float.Parse(GetPriceByBomID(this.ViewState["BomID"].ToString(),"MinPrice")))
 						{
 							DataGridPro1.theDataGrid.Items[iSelection].Cells[i].Text = 
 								string.Format(@"<INPUT  style=""  BORDER-RIGHT: white 0pt solid; BORDER-TOP: white 0pt solid; BORDER-LEFT: white 0pt solid; BORDER-BOTTOM: white 0pt solid;  FONT-SIZE: 9pt ; WIDTH: 100%; "" type=""text"" onblur=""Blur()""    name=""text{0}"" value=""{1}"">", i.ToString(),fPrice.ToString());
@@ -638,7 +639,8 @@ namespace brametra.SalesOrder.Price
 						}
 						else
 						{
-							float fMinPrice = float.Parse(GetBomNameByBomID(this.ViewState["BomID"].ToString(),"MinPrice"));
+							string strMinPrice = GetBomNameByBomID(this.ViewState["BomID"].ToString(),"MinPrice") + "";
+							float fMinPrice = strMinPrice == "" ? 0F : float.Parse(strMinPrice);
 
 							if(float.Parse(Request.Form[string.Format(@"text{0}",i.ToString())].ToString().Trim()) < fMinPrice)
 							{
@@ -1205,7 +1207,7 @@ namespace brametra.SalesOrder.Price
 							bFind = true ;
 							break ;
 						}
-						if(float.Parse(Request.Form[string.Format(@"text{0}",i.ToString())].ToString()) < float.Parse(GetBomNameByBomID(this.ViewState["BomID"].ToString(),"MinPrice")) )
+						if((GetBomNameByBomID(this.ViewState["BomID"].ToString(),"MinPrice")+"")!="" && float.Parse(Request.Form[string.Format(@"text{0}",i.ToString())].ToString()) < float.Parse(GetBomNameByBomID(this.ViewState["BomID"].ToString(),"MinPrice")) )
 						{
 							JSUtil.Alert(this,"报价单价不能小于最低售价！");
 							bFind = true ;
@@ -1251,6 +1253,12 @@ namespace brametra.SalesOrder.Price
 					}
 					else if(DataGridPro1.theDataGrid.Columns[i].HeaderText.ToString() == "折扣率" && Request.Form[string.Format(@"text{0}",i.ToString())].ToString() != "")
 					{
+						if(!InspectData(Request.Form[string.Format(@"text{0}",i.ToString())].ToString().Trim()))
+						{
+							JSUtil.Alert(this,"您输入的折扣率有误！");
+							bFind = true ;
+							break ;
+						}
 						dtSale.Rows[iRow-1]["折扣率"] = float.Parse(Request.Form[string.Format(@"text{0}",i.ToString())].ToString()) ;
 					}
 					else if(DataGridPro1.theDataGrid.Columns[i].HeaderText.ToString() == "折扣率")
@@ -1437,7 +1445,8 @@ namespace brametra.SalesOrder.Price
 			dtSale.Columns.Add(dc);
 			for(int i=0;i<dtSale.Rows.Count;i++)
 			{
-				dtSale.Rows[i]["定价"] = GetPriceByBomID(dtSale.Rows[i][1].ToString().Trim(),"SalePrice");
+				string strSalePrice = GetPriceByBomID(dtSale.Rows[i][1].ToString().Trim(),"SalePrice");
+				dtSale.Rows[i]["定价"] = (strSalePrice == null || strSalePrice == "") ? (object)DBNull.Value : strSalePrice;
 			}
 			
 			DataGridPro1.DataSource = dtSale ;
@@ -1705,7 +1714,7 @@ namespace brametra.SalesOrder.Price
 		{
 			if (e.Item.ItemType==ListItemType.Item)
 			{
-				e.Item.Cells[1].Text =e.Item.Cells[1].Text.ToLower(). Replace("style=\"", " style=\" COLOR: blue; ");
+				e.Item.Cells[1].Text =System.Text.RegularExpressions.Regex.Replace(e.Item.Cells[1].Text, "style=\"", " style=\" COLOR: blue; ", System.Text.RegularExpressions.RegexOptions.IgnoreCase);
 				e.Item.Cells[7].Text =e.Item.Cells[7].Text.ToLower(). Replace("style=\"", " style=\" COLOR: blue; ");
 				e.Item.Cells[8].Text =e.Item.Cells[8].Text.ToLower(). Replace("style=\"", " style=\" COLOR: blue; ");
 			}

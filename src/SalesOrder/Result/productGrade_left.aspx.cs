@@ -50,6 +50,12 @@ namespace brametra.SalesOrder.Result
         /// <param name="e"></param>
         private void Page_Load(object sender, System.EventArgs e)
         {
+            if (Session["uid"] == null || Session["uid"].ToString() == "")
+            {
+                Response.Redirect(Request.ApplicationPath + "/PleaseLogin.aspx");
+                Response.End();
+                return;
+            }
             if (!IsPostBack)
             {
                 ShowAll();
@@ -113,6 +119,7 @@ namespace brametra.SalesOrder.Result
             catch (Exception ex)
             {
                 JSUtil.Alert(this, "删除记录出错，请重试！" + ex.Message);
+                sqlConnection1.Close();
                 return false;
             }
             sqlConnection1.Close();

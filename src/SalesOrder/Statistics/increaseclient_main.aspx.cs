@@ -322,6 +322,7 @@ namespace brametra.SalesOrder.Statistics
 
 			ParameterDiscreteValue pdv1 = new ParameterDiscreteValue();
 			pdv1.Value = (this.txtYear1.Text=="")?int.Parse(DateTime.Today.ToShortDateString().Substring(0,4)):int.Parse(txtYear1.Text.Trim());
+			ParaValues.Clear();
 			ParaValues.Add(pdv1);
 			source.DataDefinition.ParameterFields["Year"].ApplyCurrentValues(ParaValues);
 
@@ -346,6 +347,7 @@ namespace brametra.SalesOrder.Statistics
 						"][月份："+(txtMonth1.Text==""?"1":this.txtMonth1.Text)+"--/"+this.txtMonth2.Text+"]";
 					break;
 			}
+			ParaValues.Clear();
 			ParaValues.Add(pdv);
 			source.DataDefinition.ParameterFields["打印范围"].ApplyCurrentValues(ParaValues);
 
@@ -390,6 +392,18 @@ namespace brametra.SalesOrder.Statistics
 			{
 				JSUtil.Alert(this,"月份输入错误！");
 				JAUtil.Select(this,"document.all.txtMonth2");
+				return false;
+			}
+			if(txtYear1.Text!="" && !IVUtil.InspectYear(txtYear1.Text.Trim()))
+			{
+				JSUtil.Alert(this,"年度输入错误！");
+				JAUtil.Select(this,"document.all.txtYear1");
+				return false;
+			}
+			if(txtMonth1.Text!="" && !IVUtil.InspectMonth(txtMonth1.Text.Trim()))
+			{
+				JSUtil.Alert(this,"月份输入错误！");
+				JAUtil.Select(this,"document.all.txtMonth1");
 				return false;
 			}
 			return true;

@@ -294,6 +294,7 @@ namespace brametra.SalesOrder.Statistics
 			//传递Year
 			ParameterDiscreteValue theYear=new ParameterDiscreteValue();
 			theYear.Value=(this.txtYear1.Text=="")?int.Parse(DateTime.Today.ToShortDateString().Substring(0,4)):int.Parse(this.txtYear1.Text.Trim());
+			aParameterValues.Clear();
 			aParameterValues.Add(theYear);
 			source.DataDefinition.ParameterFields["Year"].ApplyCurrentValues(aParameterValues);
 
@@ -319,6 +320,7 @@ namespace brametra.SalesOrder.Statistics
 				default:
 					break;
 			}
+			aParameterValues.Clear();
 			aParameterValues.Add(thePrintParam);
 			source.DataDefinition.ParameterFields["打印范围"].ApplyCurrentValues(aParameterValues);
 
@@ -377,6 +379,18 @@ namespace brametra.SalesOrder.Statistics
 			{
 				JSUtil.Alert(this,"月份输入错误！");
 				JAUtil.Select(this, "document.all.txtMonth2");
+				return false;
+			}
+			if(txtYear1.Text!="" && !IVUtil.InspectYear(txtYear1.Text.Trim()))
+			{
+				JSUtil.Alert(this,"年度输入错误！");
+				JAUtil.Select(this,"document.all.txtYear1");
+				return false;
+			}
+			if(txtMonth1.Text!="" && !IVUtil.InspectMonth(txtMonth1.Text.Trim()))
+			{
+				JSUtil.Alert(this,"月份输入错误！");
+				JAUtil.Select(this,"document.all.txtMonth1");
 				return false;
 			}
 			return true;

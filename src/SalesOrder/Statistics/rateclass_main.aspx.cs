@@ -253,8 +253,9 @@ namespace brametra.SalesOrder.Statistics
 					break;
 				
 			}
-			// paraValues still holds the printer value, so this parameter receives two values,
-			// with the range text second.
+			// paraValues is cleared of the printer value, so this parameter receives only the
+			// range text.
+			paraValues.Clear();
 			paraValues.Add(discreteValue);
 			source.DataDefinition.ParameterFields["打印范围"].ApplyCurrentValues(paraValues);
 			return source; 
@@ -396,6 +397,18 @@ namespace brametra.SalesOrder.Statistics
 			{
 				JSUtil.Alert(this,"月份输入错误！" );
 				JAUtil.Select(this,"document.all.txtMonth2");
+				return false;
+			}
+			if(txtYear1.Text!="" && !IVUtil.InspectYear(txtYear1.Text.Trim()))
+			{
+				JSUtil.Alert(this,"年份输入错误！");
+				JAUtil.Select(this,"document.all.txtYear1");
+				return false;
+			}
+			if(txtMonth1.Text!="" && !IVUtil.InspectMonth(txtMonth1.Text.Trim()))
+			{
+				JSUtil.Alert(this,"月份输入错误！");
+				JAUtil.Select(this,"document.all.txtMonth1");
 				return false;
 			}
 			return true;
