@@ -193,8 +193,8 @@ namespace brametra.SalesOrder.Statistics
 				,this.txtYear1.Text==""?int.Parse(DateTime.Today.ToShortDateString().Substring(0,4)):int.Parse(this.txtYear1.Text.Trim()));
 			strQuery+=string.Format(" ( 销售订单_产品分析.月 >={0} AND 销售订单_产品分析.月 <={1}) AND "
 				,this.txtMonth1.Text==""?1:int.Parse(this.txtMonth1.Text.Trim()),int.Parse(this.txtMonth2.Text.Trim()));
-			strQuery+="  ((销售订单_产品分析.销售数量-销售订单_产品分析.销退数量 <> 0 ) OR ";
-			strQuery+="  (销售订单_产品分析.销售金额-销售订单_产品分析.销退金额 <> 0 )) ";
+			strQuery+="  ((COALESCE(销售订单_产品分析.销售数量,0)-COALESCE(销售订单_产品分析.销退数量,0) <> 0 ) OR ";
+			strQuery+="  (COALESCE(销售订单_产品分析.销售金额,0)-COALESCE(销售订单_产品分析.销退金额,0) <> 0 )) ";
 			DBZenberia aDB=new DBZenberia();
 			int iRecordsAffected=0;
 			// Any database error is caught and treated as "no data", so the user sees the no-data
@@ -241,8 +241,8 @@ namespace brametra.SalesOrder.Statistics
 				,this.txtYear1.Text==""?int.Parse(DateTime.Today.ToShortDateString().Substring(0,4)):int.Parse(this.txtYear1.Text.Trim()));
 			strQuery+=string.Format(" ( 销售订单_部门产品.月 >={0} AND 销售订单_部门产品.月 <={1}) AND "
 				,this.txtMonth1.Text==""?1:int.Parse(this.txtMonth1.Text.Trim()),int.Parse(this.txtMonth2.Text.Trim()));
-			strQuery+="  ((销售订单_部门产品.销售数量-销售订单_部门产品.销退数量 <> 0 ) OR ";
-			strQuery+="  (销售订单_部门产品.销售金额-销售订单_部门产品.销退金额 <> 0 )) ";
+			strQuery+="  ((COALESCE(销售订单_部门产品.销售数量,0)-COALESCE(销售订单_部门产品.销退数量,0) <> 0 ) OR ";
+			strQuery+="  (COALESCE(销售订单_部门产品.销售金额,0)-COALESCE(销售订单_部门产品.销退金额,0) <> 0 )) ";
 			DBZenberia aDB=new DBZenberia();
 			int iRecordsAffected=0;
 			try
