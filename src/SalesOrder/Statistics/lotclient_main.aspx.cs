@@ -124,7 +124,7 @@ namespace brametra.SalesOrder.Statistics
 		
 		#region 产品编号_DblClick
 		/// <summary>
-		/// Assumes the product picker has left BomID in session whenever clickedid is present. The
+		/// Fills the box from BomID in session when clickedid is present and BomID is set. The
 		/// value is removed after use so it fills the box only once.
 		/// </summary>
 		private void Text_OnDlbClick()
@@ -133,7 +133,10 @@ namespace brametra.SalesOrder.Statistics
 			{
 				//displaying BomID
 				TextBox txtClickedID=(TextBox)this.Page.FindControl(Request.QueryString["clickedid"].ToString());
-				txtClickedID.Text=Session["BomID"].ToString().Trim();
+				if(Session["BomID"]!=null)
+				{
+					txtClickedID.Text=Session["BomID"].ToString().Trim();
+				}
 				Session.Remove("BomID");
 				JSUtil.ExecuteBlock(this,"lotclient_main.action=\"lotclient_main.aspx\"");
 			}
