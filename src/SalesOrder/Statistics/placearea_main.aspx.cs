@@ -731,8 +731,8 @@ namespace brametra.SalesOrder.Statistics
 		//检查数据
 		private bool InspectData()
 		{
-			// Only the end area code and the end month are required. A blank start value is passed
-			// through as typed.
+			// Only the end area code, the end month and the end year are required. A blank start
+			// value is passed through as typed.
 			if (txtAreaID2.Text.ToString().Trim()=="")
 			{
 				JSUtil.Alert(this,"结束地区编号不能为空！");
