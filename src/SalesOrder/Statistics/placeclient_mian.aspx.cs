@@ -679,6 +679,20 @@ namespace brametra.SalesOrder.Statistics
                 return false;
             }
 
+            if (txtYear1.Text.ToString() != "" && !IVUtil.InspectYear (txtYear1.Text.ToString().Trim()))
+            {
+                JSUtil.Alert (this, "年份输入错误！");
+                JAUtil.Select(this, "document.all.txtYear1");
+                return false;
+            }
+
+            if (txtMonth1.Text.ToString() != "" && !IVUtil.InspectMonth (txtMonth1.Text.ToString().Trim()))
+            {
+                JSUtil.Alert (this, "月份输入错误！");
+                JAUtil.Select(this, "document.all.txtMonth1");
+                return false;
+            }
+
             return true;
         }
 
