@@ -143,6 +143,7 @@ namespace brametra.Standard
 						JSUtil.ExecuteBlock(this, "parent.frames[\"frame_top\"].levelnumber_top.action=\"levelnumber_top.aspx?strTemp=SaveIntoDataBase\"");
 						JSUtil.SubmitForm(this, "parent.frames[\"frame_top\"].levelnumber_top");
 						DataGrid_EditText();
+						this.sqlConnection1.Close();
 						return true;
 					}
 					cmd.CommandText="update 质量检验_检验水平 set  说明=@desc where 检验水平编号=@code";
@@ -177,17 +178,47 @@ namespace brametra.Standard
 					JSUtil.ExecuteBlock(this, "parent.frames[\"frame_top\"].levelnumber_top.action=\"levelnumber_top.aspx?strTemp=SaveIntoDataBase\"");
 					JSUtil.SubmitForm(this, "parent.frames[\"frame_top\"].levelnumber_top");
 					DataGridPro_Text();
+					this.sqlConnection1.Close();
 
 					return true;
 				}
 
 				if(DT.Rows[i]["检验水平编号"].ToString().Trim()!="")
 				{
+					if(DT.Rows[i]["检验水平编号"].ToString().Length>6)
+					{
+						JSUtil.Alert(this,"检验水平编号字段不能大于6");
+						JSUtil.ExecuteBlock(this, "parent.frames[\"frame_top\"].levelnumber_top.action=\"levelnumber_top.aspx?strTemp=SaveIntoDataBase\"");
+						JSUtil.SubmitForm(this, "parent.frames[\"frame_top\"].levelnumber_top");
+						DataGridPro_Text();
+						this.sqlConnection1.Close();
+						return true;
+					}
+					if(DT.Rows[i]["说明"].ToString().Length>20)
+					{
+						JSUtil.Alert(this,"说明字段不能大于20");
+						JSUtil.ExecuteBlock(this, "parent.frames[\"frame_top\"].levelnumber_top.action=\"levelnumber_top.aspx?strTemp=SaveIntoDataBase\"");
+						JSUtil.SubmitForm(this, "parent.frames[\"frame_top\"].levelnumber_top");
+						DataGridPro_Text();
+						this.sqlConnection1.Close();
+						return true;
+					}
 					cmd.CommandText="select count(*) from  质量检验_检验水平  where   检验水平编号=@code";
 					cmd.Parameters.Clear();
 					cmd.Parameters.Add(new SqlParameter("@code",DT.Rows[i]["检验水平编号"].ToString()));
-					if((int)cmd.ExecuteScalar()>0)
+					int nCount=0;
+					try
 					{
+						nCount=(int)cmd.ExecuteScalar();
+					}
+					catch
+					{
+						this.sqlConnection1.Close();
+						throw;
+					}
+					if(nCount>0)
+					{
+						this.sqlConnection1.Close();
 						JSUtil.Alert(this,string.Format("第{0}行检验水平编号重复！",i+1));	
 					
 						JSUtil.ExecuteBlock(this, "parent.frames[\"frame_top\"].levelnumber_top.action=\"levelnumber_top.aspx?strTemp=SaveIntoDataBase\"");
@@ -210,6 +241,7 @@ namespace brametra.Standard
 								JSUtil.ExecuteBlock(this, "parent.frames[\"frame_top\"].levelnumber_top.action=\"levelnumber_top.aspx?strTemp=SaveIntoDataBase\"");
 								JSUtil.SubmitForm(this, "parent.frames[\"frame_top\"].levelnumber_top");
 								DataGridPro_Text();
+								this.sqlConnection1.Close();
 
 								return true;
 							}
@@ -230,6 +262,7 @@ namespace brametra.Standard
 					if(TATemp>6)
 					{
 						JSUtil.Alert(this,"检验水平编号字段不能大于6");
+						this.sqlConnection1.Close();
 						return true;
 					}
 
@@ -237,6 +270,7 @@ namespace brametra.Standard
 					if(TATemp>20)
 					{
 						JSUtil.Alert(this,"说明字段不能大于20");
+						this.sqlConnection1.Close();
 						return true;
 					}
 					cmd.CommandText="insert into 质量检验_检验水平(检验水平编号,说明) values (@code,@desc) ";
