@@ -449,6 +449,7 @@ namespace brametra.inventory.Adjust
 					catch
 					{
 						JSUtil.Alert (this, "第"+Convert.ToString(i+1)+"行调整数量类型出错，请重新输入！");
+						theDTable.Rows[i]["调整数量"]=System.DBNull.Value;
 					}
 				}
 				else
@@ -677,8 +678,8 @@ namespace brametra.inventory.Adjust
 		}
 		private int AddSave()//保存
 		{
-			// The statements below run without a transaction. A failure part way through leaves
-			// the earlier statements committed.
+			// The statements below run in one transaction. A failure part way through rolls back
+			// the earlier statements.
 			if(IFDataFull())
 				return -1;
 			SqlCommand theCommand=new SqlCommand();
@@ -689,6 +690,8 @@ namespace brametra.inventory.Adjust
 			strMatter=(string[])Session["strMatter"];
 			sqlConnection1.Open();			
 
+			SqlTransaction theTrans=sqlConnection1.BeginTransaction();
+			theCommand.Transaction=theTrans;
 			// An empty prefix skips the increment of the bill-number counter.
 			if(strMatter[0]!="")
 			{
@@ -703,6 +706,7 @@ namespace brametra.inventory.Adjust
 				catch(Exception ex)
 				{
 					JSUtil.Alert(this,"修改系统数据_单据编号出错，出错原因为："+ex.Message.ToString());
+					theTrans.Rollback();
 					sqlConnection1.Close();
 					return -1;
 				}
@@ -723,6 +727,7 @@ namespace brametra.inventory.Adjust
 			}
 			catch (Exception ex)
 			{
+				theTrans.Rollback();
 				sqlConnection1.Close();
 				JSUtil.Alert(this,"插入仓储库存_业务主表记录出错，出错原因为："+ex.Message.ToString());
 				return -1;
@@ -768,6 +773,7 @@ namespace brametra.inventory.Adjust
 					catch (Exception ex)
 					{
 						JSUtil.Alert(this,"插入仓储库存_业务子表记录出错，出错原因为："+ex.Message.ToString());
+						theTrans.Rollback();
 						sqlConnection1.Close();
 						return -1;
 					}
@@ -786,11 +792,13 @@ namespace brametra.inventory.Adjust
 				}
 				catch(Exception ex)
 				{
+					theTrans.Rollback();
 					sqlConnection1.Close();
 					JSUtil.Alert(this,"修改仓储库存_业务主表记录出错，出错原因为："+ex.Message.ToString());
 					return -1;
 				}
 			}
+			theTrans.Commit();
 			sqlConnection1.Close();
 			return 0;
 		}
