@@ -300,8 +300,11 @@ namespace brametra.inventory.Adjust
 							DataTable HBBH=dbhxs.theDataSet.Tables["物料档案_基本档案_物料编号"];
 							theDTable.Rows[i]["库存单位"]=HBBH.Rows[0]["库存单位"];
 							// Picking a material overwrites the row's warehouse with the
-							// material's default warehouse.
+							// material's default warehouse, left empty if the user is not responsible for it.
 							theDTable.Rows[i]["仓库编号"]=HBBH.Rows[0]["缺省仓库"];
+							strSQL="Select top 1 仓库编号 from 仓储库存_仓库编号  where 仓库编号='" + SqlText(theDTable.Rows[i]["仓库编号"].ToString())+ "' and (','+负责人+',' like  '%,'+(select top 1 员工编号 from 基础信息_员工编号 where  用户帐号='" + SqlText(Session["uid"].ToString()) + "')+',%')";
+							if(theDTable.Rows[i]["仓库编号"].ToString()!="" && dbhxs.ExecuteSelectCommand(strSQL,"仓储库存_仓库编号_缺省仓库")<1)
+							{theDTable.Rows[i]["仓库编号"]="";}
 							theDTable.Rows[i]["辅助单位"]=HBBH.Rows[0]["辅助单位"];
 						}
 						//判断批次和数量档案
@@ -616,14 +619,14 @@ namespace brametra.inventory.Adjust
 		//插入数据库使用,数据为主控件,子控件要循环插入
 		private int EditSave()
 		{	
-			// The header update, the line delete and the inserts run as separate commands with no
-			// transaction. If an insert fails, the lines already deleted and inserted stay as they
-			// are.
+			// The header update, the line delete and the inserts run in one transaction. If an
+			// insert fails, the delete and the inserts already done are rolled back.
 			if(IFDataFull()){return -1;}
 			SqlCommand sqlCommand = new SqlCommand();
 			sqlCommand.Connection = this.sqlConnection1;
 			string[] strMatter=(string[])Session["strMatter"];
 			sqlConnection1.Open();
+			sqlCommand.Transaction=sqlConnection1.BeginTransaction();
 			sqlCommand.CommandText="update   仓储库存_业务主表   set  单据日期=@billDate,修改日期=@modifyDate,修改人=@modifier  where   业务编号='ADJI' and  单据编号=@billNumber";
 			sqlCommand.Parameters.Add(new SqlParameter("@billDate",strMatter[2]==null?"":strMatter[2]));
 			sqlCommand.Parameters.Add(new SqlParameter("@modifyDate",DateTime.Now.ToString()));
@@ -635,6 +638,7 @@ namespace brametra.inventory.Adjust
 			}
 			catch (Exception ee)
 			{
+				sqlCommand.Transaction.Rollback();
 				sqlConnection1.Close();
 				JSUtil.Alert(this,"插入仓储库存_业务主表记录出错，出错原因为：" + ee.Message.ToString());
 				return -1;
@@ -650,6 +654,7 @@ namespace brametra.inventory.Adjust
 			}
 			catch(Exception ee)
 			{
+				sqlCommand.Transaction.Rollback();
 				sqlConnection1.Close();
 				JSUtil.Alert(this,"删除仓储库存_业务子表出错，出错原因：" + ee.Message.ToString());
 				return -1;
@@ -681,12 +686,14 @@ namespace brametra.inventory.Adjust
 					catch(Exception ee)
 					{
 						JSUtil.Alert(this,"插入仓储库存_业务子表记录出错，出错原因为：" + ee.Message.ToString());
+						sqlCommand.Transaction.Rollback();
 						sqlConnection1.Close();
 						return -1;
 					}
 					j++;
 				}
 			}
+			sqlCommand.Transaction.Commit();
 			sqlConnection1.Close();
 			return 0;
 		}
