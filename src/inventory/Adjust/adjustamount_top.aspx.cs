@@ -122,6 +122,7 @@ namespace brametra.inventory.Adjust
 					"Delete"
 					+ " from 仓储库存_业务子表"
 					+ " where  业务编号='ADJI'  and  单据编号='"+strID+"'"
+					+ " and exists (select 1 from 仓储库存_业务主表 where 状态='OP' and 业务编号='ADJI' and 单据编号='"+strID+"')"
 					+"\n"
 
 					+"Delete"
