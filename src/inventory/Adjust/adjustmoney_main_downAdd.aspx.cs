@@ -323,11 +323,11 @@ namespace brametra.inventory.Adjust
 				if(Request.Form["Name"+ h.ToString()+"Row4"]!="")
 				{ 
 					try
-					{theDTable.Rows[h]["调整金额"]=System.Convert.ToSingle(Request.Form["Name"+ h.ToString()+"Row4"]);
-					if( theDTable.Rows[h]["调整金额"].ToString()=="0"){theDTable.Rows[h]["调整金额"]=DBNull.Value;}
+					{theDTable.Rows[h]["调整金额"]=System.Convert.ToDecimal(Request.Form["Name"+ h.ToString()+"Row4"]);
+					if( System.Convert.ToDecimal(theDTable.Rows[h]["调整金额"])==0){theDTable.Rows[h]["调整金额"]=DBNull.Value;}
 					}
 					catch
-					{JSUtil.Alert(this,"第"+System.Convert.ToString(h+1)+"行调整金额类型出错，请重新输入！");}
+					{theDTable.Rows[h]["调整金额"]=DBNull.Value;JSUtil.Alert(this,"第"+System.Convert.ToString(h+1)+"行调整金额类型出错，请重新输入！");}
 				}
 				else
 				{
@@ -493,6 +493,8 @@ namespace brametra.inventory.Adjust
 			sqlCommand1.Connection=sqlConnection1;
 			string[] str=(string[])Session["strMatter"];
 			sqlConnection1.Open();
+			SqlTransaction sqlTrans=sqlConnection1.BeginTransaction();
+			sqlCommand1.Transaction=sqlTrans;
 			int intRows;
 			
 			
@@ -504,6 +506,7 @@ namespace brametra.inventory.Adjust
 				catch(System.Exception error)
 				{
 				    JSUtil.Alert(this,"修改系统数据_单据编号出错，出错原因为："+error.Message.ToString());
+                    sqlTrans.Rollback();
                     sqlConnection1.Close();
 					return -1;
 				}
@@ -516,6 +519,7 @@ namespace brametra.inventory.Adjust
 			try{sqlCommand1.ExecuteNonQuery();}
 			catch(System.Exception error)
 			{
+			     sqlTrans.Rollback();
 			     sqlConnection1.Close();
 				JSUtil.Alert(this,"插入仓储库存_业务主表记录出错，出错原因为："+error.Message.ToString());
 				return -1;
@@ -535,6 +539,7 @@ namespace brametra.inventory.Adjust
 				catch(System.Exception error)
 				{
 					JSUtil.Alert(this,"插入仓储库存_调整子表记录出错，出错原因为："+error.Message.ToString());		
+					sqlTrans.Rollback();
 					sqlConnection1.Close();
 					return -1;
 				}
@@ -548,6 +553,7 @@ namespace brametra.inventory.Adjust
 					catch(System.Exception error)
 					{
 						JSUtil.Alert(this,"插入仓储库存_物料数量表记录出错，出错原因为："+error.Message.ToString());
+						sqlTrans.Rollback();
 						sqlConnection1.Close();
 						return -1;
 					}
@@ -556,6 +562,7 @@ namespace brametra.inventory.Adjust
 				intRows=intRows+1;
 				}
 			}
+			sqlTrans.Commit();
 
           
 
