@@ -67,8 +67,8 @@ namespace brametra.inventory.Adjust
 				{
 					case "EditSave":
 						Session["Event"]=null;
-						// EditSave always returns 0 in the shown code, so the lower frame always
-						// switches back to the read-only page after a save.
+						// EditSave returns -1 when a line fails to update, so the lower frame only
+						// switches back to the read-only page after a successful save.
 						if(EditSave()!=-1)//执行成功，返回信息页
 						{
 							JSUtil.ExecuteBlock(this,"parent.frames[\"frame_main_down\"].location=\"adjustprice_main_downShow.aspx?strNumber=" + Server.UrlEncode(ViewState["strNumber"].ToString()) + "\"");
@@ -179,7 +179,7 @@ namespace brametra.inventory.Adjust
 						// Zero is stored as DBNull, which is the same as a blank input, so a value
 						// of 0 is never treated as a change. If the text cannot be converted, the
 						// previous value is kept and the user gets a message naming the row.
-						theDTable.Rows[i]["单价1"]=Convert.ToSingle(Request.Form["Name"+i.ToString()+"Row6"]);
+						theDTable.Rows[i]["单价1"]=Convert.ToDouble(Request.Form["Name"+i.ToString()+"Row6"]);
 						if(theDTable.Rows[i]["单价1"].ToString()=="0")
 						{
 							theDTable.Rows[i]["单价1"]=System.DBNull.Value;
@@ -198,7 +198,7 @@ namespace brametra.inventory.Adjust
 				{
 					try
 					{
-						theDTable.Rows[i]["金额1"]=Convert.ToSingle(Request.Form["Name"+i.ToString()+"Row7"]);
+						theDTable.Rows[i]["金额1"]=Convert.ToDouble(Request.Form["Name"+i.ToString()+"Row7"]);
 						if(theDTable.Rows[i]["金额1"].ToString()=="0")
 						{
 							theDTable.Rows[i]["金额1"]=System.DBNull.Value;
@@ -240,6 +240,7 @@ namespace brametra.inventory.Adjust
 		/// <returns></returns>
 		private int EditSave()
 		{		
+			int result=0;
 			SqlCommand myCommand=new SqlCommand();
 			myCommand.Connection=sqlConnection1;
 			sqlConnection1.Open();
@@ -276,18 +277,21 @@ namespace brametra.inventory.Adjust
 				{
 					try
 					{
-						// A failure on one line is swallowed, so the remaining lines are still
+						// A failure on one line is recorded, so the remaining lines are still
 						// updated.
 						myCommand.ExecuteNonQuery();
 					}
 					catch
-					{}
+					{
+						result=-1;
+						JSUtil.Alert(this,"第"+Convert.ToString(i+1)+"行保存出错，请重新输入！");
+					}
 				}
 			}
 
 			sqlConnection1.Close();
 
-			return 0;
+			return result;
 		}
 
 
