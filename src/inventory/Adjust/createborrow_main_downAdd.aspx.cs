@@ -892,12 +892,14 @@ namespace brametra.inventory.Adjust
 			SqlDataReader		MyReader ;
 			string[]			strMatter = (string[])Session["strMatter"];	
 			sqlConnection1.Open();												//打开数据据连接
+			SqlTransaction		trans = sqlConnection1.BeginTransaction();
+			afmCommand.Transaction = trans;
 			
 			//此时该系统只用到了前缀，在设计阶段应该用前缀作为主编号（编码）
 			if(strMatter[0] != "")
 			{
 				// The number counter is bumped before any document rows are written. A later
-				// failure returns without rolling this back, because no transaction is used.
+				// failure rolls this back together with the rest of the transaction.
 				afmCommand.CommandText = string.Format("update 系统数据_单据编号 set  当前编号=当前编号+1 where  组别='TFOA' and  级数='2' and 前缀='{0}'",SqlText(strMatter[0]));
 				try
 				{
@@ -906,6 +908,7 @@ namespace brametra.inventory.Adjust
 				catch(System.Exception e)
 				{
 					JSUtil.Alert(this,"修改系统数据_单据编号出错，出错原因为：" + e.Message.ToString());
+					trans.Rollback();
 					sqlConnection1.Close();
 					return -1;
 				}
@@ -928,6 +931,7 @@ namespace brametra.inventory.Adjust
 			}
 			catch(System.Exception e)
 			{
+				trans.Rollback();
 				sqlConnection1.Close();
 				JSUtil.Alert(this,"插入仓储库存_业务主表记录出错，出错原因为：" + e.Message.ToString());
 				return -1;
@@ -988,6 +992,7 @@ namespace brametra.inventory.Adjust
 					catch(System.Exception e)
 					{
 						JSUtil.Alert(this,"插入仓储库存_业务子表记录出错，出错原因为：" + e.Message.ToString());
+						trans.Rollback();
 						sqlConnection1.Close();
 						return -1;
 					}
@@ -1007,11 +1012,13 @@ namespace brametra.inventory.Adjust
 				}
 				catch(System.Exception e)
 				{
+					trans.Rollback();
 					sqlConnection1.Close();
 					JSUtil.Alert(this,"修改仓储库存_业务主表记录出错，出错原因为：" + e.Message.ToString());
 					return -1;
 				}
 			}
+			trans.Commit();
 			sqlConnection1.Close();										//关闭数据库连接
 			return 0;
 		}
