@@ -718,6 +718,8 @@ namespace brametra.inventory.Adjust
 			Mycommand.Connection=sqlConnection1;
 			string[] strMatter=(string[])Session["strMatter"];
 			sqlConnection1.Open();
+			SqlTransaction trans=sqlConnection1.BeginTransaction();
+			Mycommand.Transaction=trans;
 			Mycommand.CommandText=string.Format("update   仓储库存_业务主表  set  单据日期='{0}',业务单位='{1}',有无订单='{2}',修改日期='{3}',修改人='{4}',调入仓库='{5}',调出仓库='{6}'  where   业务编号='TFO'  and  单据编号='{7}'", 
 				SqlEscape(strMatter[2]),SqlEscape(strMatter[4]),SqlEscape(strMatter[3]),DateTime.Now.ToString(),SqlEscape(Session["uid"].ToString()),SqlEscape(strMatter[5]),SqlEscape(strMatter[6]),SqlEscape(strMatter[1]));
 			Mycommand.CommandText=Mycommand.CommandText+string.Format("update   仓储库存_业务主表  set  单据日期='{0}',业务单位='{1}',有无订单='{2}',修改日期='{3}',修改人='{4}',调入仓库='{5}',调出仓库='{6}'  where   业务编号='TFI'  and  单据编号='{7}'", 
@@ -728,6 +730,7 @@ namespace brametra.inventory.Adjust
 			}
 			catch(Exception e1)
 			{
+				try{trans.Rollback();}catch{}
 				sqlConnection1.Close();
 				JSUtil.Alert(this,"修改仓储库存_业务主表记录出错，出错原因为："+e1.Message.ToString());
 				return -1;
@@ -739,6 +742,7 @@ namespace brametra.inventory.Adjust
 			}
 			catch(Exception e2)
 			{
+				try{trans.Rollback();}catch{}
 				sqlConnection1.Close();
 				JSUtil.Alert(this,"删除仓储库存_业务子表出错，出错原因："+e2.Message.ToString());
 				return -1;
@@ -783,12 +787,14 @@ namespace brametra.inventory.Adjust
 					catch(Exception e1)
 					{
 						JSUtil.Alert(this,"修改仓储库存_业务子表记录出错，出错原因为："+e1.Message.ToString());
+						try{trans.Rollback();}catch{}
 						sqlConnection1.Close();
 						return -1;
 					}
 					lineNumber++;
 				}
 			}
+			trans.Commit();
 			sqlConnection1.Close();
 			return 0;
 
