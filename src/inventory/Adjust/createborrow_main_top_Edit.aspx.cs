@@ -265,9 +265,10 @@ namespace brametra.inventory.Adjust
 				txtState.Text="CL.已改库存";
 			}
 			txtEmployee.Text=dt.Rows[0]["采购员"].ToString()+"."+dt.Rows[0]["采购员名"].ToString();
-			// Both date boxes are filled from the document date.
+			// The return date box uses the stored return date when there is one, otherwise the
+			// document date.
 			DateTime Temp=(DateTime)dt.Rows[0]["单据日期"];
-			txtReturnDate.Text=Temp.ToShortDateString();
+			txtReturnDate.Text=(dt.Rows[0]["回执日期"]==DBNull.Value)?Temp.ToShortDateString():System.Convert.ToDateTime(dt.Rows[0]["回执日期"]).ToShortDateString();
 			txtDate.Text=Temp.ToShortDateString();
 		}		
 		
