@@ -125,9 +125,10 @@ namespace brametra.inventory.Adjust
 				txtState.Text="CL.已改库存";
 			}
 			txtEmployee.Text=dt.Rows[0]["采购员"].ToString()+"."+dt.Rows[0]["采购员名"].ToString();
-			// Both date boxes show the document date.
+			// The date boxes show the document date and the return date.
 			DateTime Temp=(DateTime)dt.Rows[0]["单据日期"];
-			txtReturnDate.Text=Temp.ToShortDateString();
+			object objReturn=dt.Rows[0]["回执日期"];
+			txtReturnDate.Text=(objReturn is DateTime)?((DateTime)objReturn).ToShortDateString():"";
 			txtDate.Text=Temp.ToShortDateString();
 		}		
 
