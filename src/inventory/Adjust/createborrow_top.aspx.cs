@@ -99,7 +99,7 @@ namespace brametra.inventory.Adjust
 		{
 			DBZenberia thedb = new DBZenberia();
 			string strSafeID = strID.Replace("'","''");
-			string strSQL = "Delete from 仓储库存_业务子表 where ( 业务编号='TFO' or 业务编号='TFI' ) and  单据编号='" + strSafeID + "'\nDelete from 仓储库存_业务主表 where 状态='OP' and  业务编号='TFO'  and  单据编号='" + strSafeID + "'";
+			string strSQL = "Delete from 仓储库存_业务子表 where ( 业务编号='TFO' or 业务编号='TFI' ) and  单据编号='" + strSafeID + "' and exists (select 1 from 仓储库存_业务主表 where 状态='OP' and  业务编号='TFO'  and  单据编号='" + strSafeID + "')\nDelete from 仓储库存_业务主表 where 状态='OP' and  业务编号='TFO'  and  单据编号='" + strSafeID + "'";
 			try
 			{
 				thedb.ExecuteDeleteCommand(strSQL);	
