@@ -102,7 +102,8 @@ namespace brametra.inventory.Adjust
 			DBZenberia dbhexie = new DBZenberia();
 			string strDel;
 
-			strDel="Delete from 仓储库存_业务子表 where ( 业务编号='TFO' or 业务编号='TFI' ) and  单据编号='"+SqlText(strID)+"'\n"+
+			strDel="Delete from 仓储库存_业务子表 where ( 业务编号='TFO' or 业务编号='TFI' ) and  单据编号='"+SqlText(strID)+"'"+
+				" and exists (Select 1 from 仓储库存_业务主表 where 状态='OP' and  业务编号='TFO'  and  单据编号='"+SqlText(strID)+"')\n"+
 				"Delete from 仓储库存_业务主表 where 状态='OP' and  业务编号='TFO'  and  单据编号='"+SqlText(strID)+"'";
 
 			try
