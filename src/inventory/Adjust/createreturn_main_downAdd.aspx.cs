@@ -515,7 +515,7 @@ namespace brametra.inventory.Adjust
 				}
 				theDTable.Rows[Row]["原因码"]= Request.Form["Name"+Row.ToString()+"Row9"];
 				if(Request["HiddenCommonLocation"]!=null)
-					if(Request["HiddenCommonLocation"].ToString()=="Name"+Row.ToString()+"Row1"||	Request["HiddenCommonLocation"].ToString()=="Name"+Row.ToString()+"Row3"||Request["HiddenCommonLocation"].ToString()=="Name"+Row.ToString()+"Row4"||Request["HiddenCommonLocation"].ToString()=="Name"+Row.ToString()+"Row6"||Request["HiddenCommonLocation"].ToString()=="Name"+Row.ToString()+"Row10")
+					if(Request["HiddenCommonLocation"].ToString()=="Name"+Row.ToString()+"Row1"||	Request["HiddenCommonLocation"].ToString()=="Name"+Row.ToString()+"Row3"||Request["HiddenCommonLocation"].ToString()=="Name"+Row.ToString()+"Row4"||Request["HiddenCommonLocation"].ToString()=="Name"+Row.ToString()+"Row6"||Request["HiddenCommonLocation"].ToString()=="Name"+Row.ToString()+"Row9")
 				{
 					this.DataGridPro_NumberToValue(Request["HiddenCommonLocation"].ToString());
 				}
@@ -799,6 +799,8 @@ namespace brametra.inventory.Adjust
 			SqlDataReader thedata;
 			string []strMatter=(string[])Session["strMatter"];
 			this.sqlConnection1.Open();
+			SqlTransaction trans=this.sqlConnection1.BeginTransaction();
+			Command.Transaction=trans;
 			//号码加1
 			if(strMatter[0]!="")
 			{
@@ -809,6 +811,7 @@ namespace brametra.inventory.Adjust
 				catch(Exception Error)
 				{
 					JSUtil.Alert(this,"修改系统数据_单据编号出错，出错原因为："+Error.Message.ToString());
+					trans.Rollback();
 					sqlConnection1.Close();
 					return -1;
 				}
@@ -844,6 +847,7 @@ namespace brametra.inventory.Adjust
 			try{Command.ExecuteNonQuery();}
 			catch (Exception Error)
 			{
+				trans.Rollback();
 				sqlConnection1.Close();
 				JSUtil.Alert(this,"插入仓储库存_业务主表记录出错，出错原因为："+Error.Message.ToString());
 				return -1;
@@ -916,6 +920,7 @@ namespace brametra.inventory.Adjust
 					catch(Exception Error)
 					{
 						JSUtil.Alert(this,"插入仓储库存_业务子表记录出错，出错原因为："+Error.Message.ToString());
+						trans.Rollback();
 						sqlConnection1.Close();
 						return -1;
 					}
@@ -933,11 +938,13 @@ namespace brametra.inventory.Adjust
 				try{Command.ExecuteNonQuery();}
 				catch(Exception Error)
 				{
+					trans.Rollback();
 					sqlConnection1.Close();
 					JSUtil.Alert(this,"修改仓储库存_业务主表记录出错，出错原因为："+Error.Message.ToString());
 					return -1;
 				}
 			}
+			trans.Commit();
 			sqlConnection1.Close();
 			return 0;
 		}
