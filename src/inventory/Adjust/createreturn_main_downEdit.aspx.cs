@@ -569,7 +569,7 @@ namespace brametra.inventory.Adjust
 			//一旦初始化后，检查调是否有表头地区，订单类型
 			if(theDTable.Rows.Count>0)
 			{
-				JSUtil.ExecuteStartup(this,"document.createreturn_main_downEdit.HiddenDepot.value='"+theDTable.Rows[0]["调出仓库"].ToString()+"';document.createreturn_main_downEdit.HiddenKind.value='"+theDTable.Rows[0]["有无订单"].ToString().Trim()+"'  ;document.createreturn_main_downEdit.HiddenKindArg.value='"+theDTable.Rows[0]["业务单位"].ToString().Trim()+"'");
+				JSUtil.ExecuteStartup(this,"document.createreturn_main_downEdit.HiddenDepot.value='"+JsQuote(theDTable.Rows[0]["调出仓库"].ToString())+"';document.createreturn_main_downEdit.HiddenKind.value='"+JsQuote(theDTable.Rows[0]["有无订单"].ToString().Trim())+"'  ;document.createreturn_main_downEdit.HiddenKindArg.value='"+JsQuote(theDTable.Rows[0]["业务单位"].ToString().Trim())+"'");
 				if(theDTable.Rows[0]["有无订单"].ToString()=="D")
 				{
 					ViewState["HiddenKind"]=theDTable.Rows[0]["有无订单"].ToString();
@@ -585,6 +585,10 @@ namespace brametra.inventory.Adjust
 			}
 			DataGridPro1.DataSource=DT;
 			DataGridPro1.DataBind();
+		}
+		private static string JsQuote(string value)
+		{
+			return value==null?"":value.Replace("\\","\\\\").Replace("'","\\'").Replace("\"","\\\"").Replace("\r","\\r").Replace("\n","\\n").Replace("<","\\x3c").Replace(">","\\x3e");
 		}
 		private static string SqlQuote(string value)
 		{
@@ -638,6 +642,8 @@ namespace brametra.inventory.Adjust
 			string[] strReturn=(string[])Session["strMatter"];			
 			//主表开始
 			sqlConnection1.Open();
+			SqlTransaction myTrans=sqlConnection1.BeginTransaction();
+			myCommand.Transaction=myTrans;
 			myCommand.CommandText="update   仓储库存_业务主表  set  单据日期=@BillDate,业务单位=@Unit,有无订单=@OrderKind,修改日期=@ModifyDate,修改人=@Modifier,调出仓库=@DepotOut,调入仓库=@DepotIn  where   业务编号='TFO'  and  单据编号=@Number";
 			myCommand.CommandText+=" update   仓储库存_业务主表  set  单据日期=@BillDate,业务单位=@Unit,有无订单=@OrderKind,修改日期=@ModifyDate,修改人=@Modifier,调出仓库=@DepotIn,调入仓库=@DepotOut  where   业务编号='TFI'  and  单据编号=@Number";
 			AddParameter(myCommand,"@BillDate",strReturn[2]);
@@ -654,6 +660,7 @@ namespace brametra.inventory.Adjust
 			}
 			catch(Exception e)
 			{
+				myTrans.Rollback();
 				sqlConnection1.Close();
 				JSUtil.Alert(this,"修改仓储库存_业务主表记录出错，出错原因为："+e.Message.ToString());
 				return -1;
@@ -666,6 +673,7 @@ namespace brametra.inventory.Adjust
 			}
 			catch(Exception e)
 			{
+				myTrans.Rollback();
 				sqlConnection1.Close();
 				JSUtil.Alert(this,"删除仓储库存_业务子表出错，出错原因："+e.Message.ToString());
 				return -1;
@@ -699,12 +707,14 @@ namespace brametra.inventory.Adjust
 					catch(Exception e)
 					{
 						JSUtil.Alert(this,"修改仓储库存_业务子表记录出错，出错原因为："+e.Message.ToString());
+						myTrans.Rollback();
 						sqlConnection1.Close();
 						return -1;
 					}
 					j++;
 				}
 			}
+			myTrans.Commit();
 			// 关闭数据库连接
 			sqlConnection1.Close();
 			return 0;
