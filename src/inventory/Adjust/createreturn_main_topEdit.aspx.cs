@@ -323,6 +323,7 @@ namespace brametra.inventory.Adjust
 			strCode=strCode.IndexOf(".")==-1?strCode:strCode.Substring(0,strCode.IndexOf("."));
 			strMatter[6]=strCode;	
 			strCode=this.txtEmployee.Text;
+			strCode=strCode.IndexOf(".")==-1?strCode:strCode.Substring(0,strCode.IndexOf("."));
 			strMatter[7]=strCode;	
 
 			Session["strMatter"]=strMatter;
