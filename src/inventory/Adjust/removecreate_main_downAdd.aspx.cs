@@ -469,6 +469,8 @@ namespace brametra.inventory.Adjust
 			
 			string[] strMatter = (string[])Session["strMatter"];
 			sqlConnection1.Open();
+			SqlTransaction theTrans = sqlConnection1.BeginTransaction();
+			dcmAdd.Transaction = theTrans;
 
 			if (strMatter[0] != ""){
 				dcmAdd.CommandText = string.Format("update 系统数据_单据编号 set  当前编号=当前编号+1 where  组别='TFO' and  级数='2' and 前缀='{0}'",SqlText(strMatter[0]));
@@ -477,6 +479,7 @@ namespace brametra.inventory.Adjust
 				}
 				catch(Exception ex){
 					JSUtil.Alert(this,"修改系统数据_单据编号出错，出错原因为：" + ex.Message.ToString());
+					theTrans.Rollback();
 					sqlConnection1.Close();				
 					return -1;
 				}
@@ -488,6 +491,7 @@ namespace brametra.inventory.Adjust
 				dcmAdd.ExecuteNonQuery();
 			}
 			catch(Exception ex){
+				theTrans.Rollback();
 				sqlConnection1.Close();
 				JSUtil.Alert(this,"插入仓储库存_业务主表记录出错，出错原因为：" +  ex.Message.ToString());
 				return -1;
@@ -511,6 +515,7 @@ namespace brametra.inventory.Adjust
 					}
 					catch(Exception ex){
 						JSUtil.Alert(this,"插入仓储库存_业务子表记录出错，出错原因为：" +  ex.Message.ToString());
+						theTrans.Rollback();
 						sqlConnection1.Close();
 						return -1;
 					}
@@ -525,11 +530,13 @@ namespace brametra.inventory.Adjust
 					dcmAdd.ExecuteNonQuery();
 				}
 				catch(Exception ex){
+					theTrans.Rollback();
 					sqlConnection1.Close();
 					JSUtil.Alert(this,"修改仓储库存_业务主表记录出错，出错原因为：" +  ex.Message.ToString());
 					return -1;
 				}
 			}
+			theTrans.Commit();
 			sqlConnection1.Close();
 
 			return 0;
