@@ -108,7 +108,7 @@ namespace brametra.inventory.Adjust
 			DBZenberia dbexecutedelete = new DBZenberia();
 			string strCmdText;
 			string strSafeID = strID == null ? "" : strID.Replace("'","''");
-			strCmdText="Delete from 仓储库存_业务子表 where  业务编号='TFO'  and  单据编号='"+strSafeID+"'"
+			strCmdText="Delete from 仓储库存_业务子表 where  业务编号='TFO'  and  单据编号='"+strSafeID+"' and exists (select 1 from 仓储库存_业务主表 where 状态='OP' and  业务编号='TFO'  and  单据编号='"+strSafeID+"')"
                 +"\nDelete from 仓储库存_业务主表 where 状态='OP' and  业务编号='TFO'  and  单据编号='"+strSafeID+"'";
 			try
 			{
