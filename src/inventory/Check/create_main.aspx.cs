@@ -106,9 +106,9 @@ namespace brametra.inventory.Check
 			string strSql="";
 			for(int i=0;i<theDTable.Rows.Count;i++)
 			{
-				strSql+=string.Format("   update  仓储库存_盘点数量"+"  set 盘点数量={0},盘点日期='{1}' where  盘点单号='{2}'",
+				strSql+=string.Format("   update  仓储库存_盘点数量"+"  set 盘点数量={0},盘点日期={1} where  盘点单号='{2}'",
 					theDTable.Rows[i]["盘点数量"].ToString()==""?"null":theDTable.Rows[i]["盘点数量"].ToString() , 
-					theDTable.Rows[i]["盘点日期"].ToString(),
+					theDTable.Rows[i]["盘点日期"].ToString()==""?"null":"'"+theDTable.Rows[i]["盘点日期"].ToString()+"'",
 					theDTable.Rows[i]["盘点单号"].ToString().Replace("'","''"));
 			}
 			if(strSql!="")
@@ -207,10 +207,15 @@ namespace brametra.inventory.Check
 					{
 						DataGridPro1.theDataGrid.Items[i].Cells[j].Text = string.Format("<INPUT name=\"{0}\" style=\"BORDER-TOP-STYLE: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BORDER-BOTTOM-STYLE: none; WIDTH: 100%; HEIGHT: 15px; TEXT-ALIGN: right\" value=\"{1}\"  type=\"text\" onblur=\"DataGridPro_onblur('{2}')\">",inputName,theDTable.Rows[i]["盘点数量"].ToString(),inputName);
 					}
-					mydatetime = (DateTime) theDTable.Rows[i]["盘点日期"];
+					string strDate = "";
+					if(theDTable.Rows[i]["盘点日期"] != System.DBNull.Value)
+					{
+						mydatetime = (DateTime) theDTable.Rows[i]["盘点日期"];
+						strDate = mydatetime.ToShortDateString();
+					}
 					if(j==5)
 					{
-						DataGridPro1.theDataGrid.Items[i].Cells[j].Text = string.Format("<INPUT name=\"{0}\" style=\"BORDER-TOP-STYLE: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BORDER-BOTTOM-STYLE: none; WIDTH: 100%; HEIGHT: 15px; TEXT-ALIGN: center; BACKGROUND-COLOR:lightyellow;\" value=\"{1}\"  type=\"text\"  onchange=\"DataGridPro_onchange('')\"    OnDblClick=\"return DataGridPro_OnDblClick('{2}')\" >",inputName,mydatetime.ToShortDateString(),inputName);
+						DataGridPro1.theDataGrid.Items[i].Cells[j].Text = string.Format("<INPUT name=\"{0}\" style=\"BORDER-TOP-STYLE: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BORDER-BOTTOM-STYLE: none; WIDTH: 100%; HEIGHT: 15px; TEXT-ALIGN: center; BACKGROUND-COLOR:lightyellow;\" value=\"{1}\"  type=\"text\"  onchange=\"DataGridPro_onchange('')\"    OnDblClick=\"return DataGridPro_OnDblClick('{2}')\" >",inputName,strDate,inputName);
 					}
 				}
 			}
