@@ -72,8 +72,11 @@ namespace brametra.inventory.Check
                     {
                         // A prefix picked in the dialog goes through the same check as a typed
                         // one, so the document number is rebuilt from it.
-                        this.txtPrefix.Text = Session["thingNumber"].ToString();
-                        this.txtPrefix_TextChanged(null, null);
+                        if (Session["thingNumber"] != null)
+                        {
+                            this.txtPrefix.Text = Session["thingNumber"].ToString();
+                            this.txtPrefix_TextChanged(null, null);
+                        }
                         this.ViewState["KindCommon"] = null;
                         Session["thingNumber"] = null;
                     }
