@@ -16,7 +16,7 @@ namespace brametra.inventory.Check
 
 		private void Page_Load(object sender, System.EventArgs e)
 		{
-			if(!Page.IsPostBack)
+			if(!Page.IsPostBack && Session["count"]!=null)
 			{
 				JSUtil.ExecuteClientScriptOnWindowLoad(this,"btn_onclick("+Session["count"].ToString()+")");				
 				Session["count"]=null;
