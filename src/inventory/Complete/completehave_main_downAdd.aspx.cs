@@ -614,6 +614,8 @@ namespace brametra.inventory.Complete
 			string[] theMatter=(string[])Session["strMatter"];
 					
 			sqlConnection1.Open();
+			System.Data.SqlClient.SqlTransaction objTrans=sqlConnection1.BeginTransaction();
+			objCommand.Transaction=objTrans;
 			//修改单据编号
 			if(theMatter[0]!="")
 			{
@@ -625,6 +627,7 @@ namespace brametra.inventory.Complete
 				catch(Exception exp)
 				{
 					JSUtil.Alert(this,"修改系统数据_单据编号出错，出错原因为：" + exp.Message.ToString());
+					objTrans.Rollback();
 					sqlConnection1.Close();
 					return -1;
 				}
@@ -639,6 +642,7 @@ namespace brametra.inventory.Complete
 			}
 			catch(Exception exp)
 			{
+				objTrans.Rollback();
 				sqlConnection1.Close();
 				JSUtil.Alert(this,"插入仓储库存_业务主表记录出错，出错原因为：" + exp.Message.ToString());
 				return -1;
@@ -669,6 +673,7 @@ namespace brametra.inventory.Complete
 					catch(Exception exp)
 					{
 						JSUtil.Alert(this,"插入仓储库存_业务子表记录出错，出错原因为：" + exp.Message.ToString());
+						objTrans.Rollback();
 						sqlConnection1.Close();
 						return -1;
 					}
@@ -689,6 +694,7 @@ namespace brametra.inventory.Complete
 					catch(Exception exp)
 					{
 						JSUtil.Alert(this,"对表操作失败！失败原因：" + exp.Message.ToString());
+						objTrans.Rollback();
 						sqlConnection1.Close();
 						return -1;
 					}
@@ -708,12 +714,14 @@ namespace brametra.inventory.Complete
 				}
 				catch(Exception exp)
 				{
+					objTrans.Rollback();
 					sqlConnection1.Close();
 					JSUtil.Alert(this,"修改仓储库存_业务主表记录出错，出错原因为：" + exp.Message.ToString());
 					return -1;
 				}
 			}
 					
+			objTrans.Commit();
 			sqlConnection1.Close();
 			return 0;
 		}
