@@ -618,6 +618,8 @@ namespace brametra.inventory.Complete
 			tmpCmd.Connection=this.sqlConnection1;
 			string[] strEmbody=(string[])Session["strMatter"];
 			this.sqlConnection1.Open();
+			SqlTransaction tmpTrans=this.sqlConnection1.BeginTransaction();
+			tmpCmd.Transaction=tmpTrans;
 			#region 修改 仓储库存_业务主表
 			tmpCmd.CommandText=string.Format("update   仓储库存_业务主表  set  单据日期='{0}',业务单位='{1}',修改日期='{2}',修改人='{3}' where 业务编号='7101'  and  单据编号='{4}'",SqlQuote(strEmbody[2]),SqlQuote(strEmbody[3]),DateTime.Now.ToString(),SqlQuote(Session["uid"].ToString()),SqlQuote(strEmbody[1]));
 			try
@@ -626,12 +628,28 @@ namespace brametra.inventory.Complete
 			}
 			catch(Exception e)
 			{
+				tmpTrans.Rollback();
 				this.sqlConnection1.Close();
 				JSUtil.Alert(this,"修改仓储库存_业务主表记录出错，出错原因为："+e.Message.ToString());
 				return -1;			
 			}
 			#endregion
 			#region 删除原来仓储库存_业务子表的数据
+			//本单原有的入库数量先从订单的到货数量中减去（明细先删后插）
+			tmpCmd.CommandText="update 仓储库存_表变数量 set 到货数量=coalesce(到货数量,0)-(select sum(s.数量) from 仓储库存_业务子表 s where s.业务编号='7101' and s.单据编号=@p0 and s.采购订单号=仓储库存_表变数量.单据编号 and s.采购订单行号=仓储库存_表变数量.单据行号) where 数据表名='生产控制_已审订单' and exists (select * from 仓储库存_业务子表 s where s.业务编号='7101' and s.单据编号=@p0 and s.采购订单号=仓储库存_表变数量.单据编号 and s.采购订单行号=仓储库存_表变数量.单据行号)";
+			tmpCmd.Parameters.Add(new SqlParameter("@p0",strEmbody[1]));
+			try
+			{
+				tmpCmd.ExecuteNonQuery();
+				tmpCmd.Parameters.Clear();
+			}
+			catch(Exception e)
+			{
+				tmpTrans.Rollback();
+				this.sqlConnection1.Close();
+				JSUtil.Alert(this,"对表操作失败！失败原因："+e.Message.ToString());
+				return -1;
+			}
 			tmpCmd.CommandText="delete  from   仓储库存_业务子表 where  业务编号='7101' and  单据编号='"+SqlQuote(strEmbody[1])+"'";
 			try
 			{
@@ -639,6 +657,7 @@ namespace brametra.inventory.Complete
 			}
 			catch(Exception e)
 			{
+				tmpTrans.Rollback();
 				this.sqlConnection1.Close();
 				JSUtil.Alert(this,"删除仓储库存_业务子表出错，出错原因："+e.Message.ToString());
 				return -1;
@@ -660,6 +679,7 @@ namespace brametra.inventory.Complete
 					catch(Exception e)
 					{
 						JSUtil.Alert(this,"修改仓储库存_业务子表记录出错，出错原因为："+e.Message.ToString());
+						tmpTrans.Rollback();
 						this.sqlConnection1.Close();
 						return -1;			
 					}
@@ -683,6 +703,7 @@ namespace brametra.inventory.Complete
 					catch(Exception e)
 					{
 						JSUtil.Alert(this,"对表操作失败！失败原因："+e.Message.ToString());					
+						tmpTrans.Rollback();
 						this.sqlConnection1.Close();
 						return -1;			
 					}
@@ -690,6 +711,7 @@ namespace brametra.inventory.Complete
 					i_row=i_row+1;
 				}
 			}
+			tmpTrans.Commit();
 			this.sqlConnection1.Close();
 			return 0;
 		}
