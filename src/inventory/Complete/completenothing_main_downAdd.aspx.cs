@@ -227,6 +227,7 @@ namespace brametra.inventory.Complete
                     // The placeholder batch from the dialog is stored as empty, so a batch must be
                     // entered.
                     theDTable.Rows[h]["批号"] = (strNumber == "**********") ? "" : strNumber;
+                    DataGridPro_NumberToValue(strLocation);
                 }
             }
             DataGridPro_Text();
@@ -710,6 +711,8 @@ namespace brametra.inventory.Complete
             
             //*************************打开连接******************//////
             sqlConnection1.Open();
+            System.Data.SqlClient.SqlTransaction sqlTrans = sqlConnection1.BeginTransaction();
+            myComm.Transaction = sqlTrans;
 
             //***********修改 单据编号_单据编号*****************////////////
 			if(ss[0]!="")
@@ -724,6 +727,7 @@ namespace brametra.inventory.Complete
 				catch(System.Exception err)
 				{
 					JSUtil.Alert(this,"修改系统数据_单据编号出错，出错原因为："+ err.Message.ToString());
+					sqlTrans.Rollback();
 					sqlConnection1.Close();
 					return -1;
 				}
@@ -744,6 +748,7 @@ namespace brametra.inventory.Complete
             }
             catch (System.Exception err)
             {
+                sqlTrans.Rollback();
                 sqlConnection1.Close();
                 JSUtil.Alert(this, "插入仓储库存_业务主表记录出错，出错原因为：" + err.Message.ToString());
                 return -1;
@@ -793,6 +798,7 @@ namespace brametra.inventory.Complete
                     catch (System.Exception err)
                     {
                         JSUtil.Alert(this, "插入仓储库存_业务子表记录出错，出错原因为：" + err.Message.ToString());
+                        sqlTrans.Rollback();
                         sqlConnection1.Close();
                         return -1;
                     }
@@ -812,11 +818,13 @@ namespace brametra.inventory.Complete
                 }
                 catch (System.Exception err)
                 {
+                    sqlTrans.Rollback();
                     sqlConnection1.Close();
                     JSUtil.Alert(this, "修改仓储库存_业务主表记录出错，出错原因为：" + err.Message.ToString());
                     return -1;
                 }
             }
+            sqlTrans.Commit();
             sqlConnection1.Close();
             return 0;
 		}
