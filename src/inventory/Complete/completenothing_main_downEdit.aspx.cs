@@ -399,7 +399,7 @@ namespace brametra.inventory.Complete
 						}
 					}
 					catch
-					{JSUtil.Alert(this,"第"+System.Convert.ToString(i+1)+"行入库数量类型出错，请重新输入！"); }
+					{theDTable.Rows[i]["入库数量"]=System.DBNull.Value; JSUtil.Alert(this,"第"+System.Convert.ToString(i+1)+"行入库数量类型出错，请重新输入！"); }
 				}
 				else
 				{theDTable.Rows[i]["入库数量"]=System.DBNull.Value;}
@@ -596,8 +596,8 @@ namespace brametra.inventory.Complete
 		protected System.Data.SqlClient.SqlConnection sqlConnection1 =new System.Data.SqlClient.SqlConnection(System.Configuration.ConfigurationSettings.AppSettings["BrametraSqlConnectionString"]);
 		/// <summary>
 		/// Rewrites the receipt: it updates the header, deletes all lines of this receipt, then
-		/// inserts the current lines. The steps are not in one transaction, so a failed insert
-		/// leaves the lines deleted by the earlier step.
+		/// inserts the current lines. The steps run in one transaction, so a failed step leaves
+		/// the receipt as it was.
 		/// </summary>
 		private int EditSave()
 		{
@@ -609,6 +609,8 @@ namespace brametra.inventory.Complete
 			// the business unit.
 			string[] strValue=(string[])Session["strMatter"] ;
 			sqlConnection1.Open();
+			System.Data.SqlClient.SqlTransaction myTrans=sqlConnection1.BeginTransaction();
+			myCommand.Transaction=myTrans;
 			myCommand.CommandText="update   仓储库存_业务主表  set  单据日期=@p0,业务单位=@p1,修改日期=@p2,修改人=@p3 where 业务编号='7101'  and  单据编号=@p4";
 			myCommand.Parameters.Add(new System.Data.SqlClient.SqlParameter("@p0",strValue[2]));
 			myCommand.Parameters.Add(new System.Data.SqlClient.SqlParameter("@p1",strValue[3]));
@@ -619,6 +621,7 @@ namespace brametra.inventory.Complete
 			{ myCommand.ExecuteNonQuery();}
 			catch (System.Exception e)
 			{
+				myTrans.Rollback();
 				sqlConnection1.Close();
 				JSUtil.Alert(this,"修改仓储库存_业务主表记录出错，出错原因为：" + e.Message.ToString());
 				return -1;
@@ -630,6 +633,7 @@ namespace brametra.inventory.Complete
 			{ myCommand.ExecuteNonQuery();}
 			catch (System.Exception e)
 			{
+				myTrans.Rollback();
 				sqlConnection1.Close();
 				JSUtil.Alert(this,"删除仓储库存_业务子表出错，出错原因：" + e.Message.ToString());
 				return -1;
@@ -664,12 +668,14 @@ namespace brametra.inventory.Complete
 					catch (System.Exception e)
 					{
 						JSUtil.Alert(this,"插入仓储库存_业务子表记录出错，出错原因为：" + e.Message.ToString());
+						myTrans.Rollback();
 						sqlConnection1.Close();
 						return -1;
 					}
 					i++;
 				}
 			}
+			myTrans.Commit();
 			sqlConnection1.Close();
 			return 0;
 		}
