@@ -105,7 +105,7 @@ public class completenothing_top : System.Web.UI.Page
     private void Delete(string strID)
     {
         DBZenberia db = new DBZenberia();
-        String strDelCommand = "Delete from 仓储库存_业务子表 where  业务编号='7101' and  单据编号='" + strID.Replace("'", "''") + "'\nDelete from 仓储库存_业务主表 where 状态='OP' and  业务编号='7101' and  单据编号='" + strID.Replace("'", "''") + "'";
+        String strDelCommand = "Delete from 仓储库存_业务子表 where  业务编号='7101' and  单据编号='" + strID.Replace("'", "''") + "' and exists (select 1 from 仓储库存_业务主表 where 状态='OP' and  业务编号='7101' and  单据编号='" + strID.Replace("'", "''") + "')\nDelete from 仓储库存_业务主表 where 状态='OP' and  业务编号='7101' and  单据编号='" + strID.Replace("'", "''") + "'";
         try
         {
             db.ExecuteDeleteCommand(strDelCommand);
