@@ -774,13 +774,15 @@ namespace brametra.inventory.Complete
             myCommand.Connection = this.sqlConnection1;
             string[] strMatter = (string[])Session["strMatter"];
             sqlConnection1.Open();
+            SqlTransaction myTrans = sqlConnection1.BeginTransaction();
+            myCommand.Transaction = myTrans;
             // An empty prefix means no document number is generated, so the number counter is left
             // as it is.
             if (strMatter[0] != "")
             {
-                // The counter is raised before the inserts and is not rolled back if a later step
-                // fails. These statements run without a transaction, so a failure partway leaves
-                // the earlier rows in place.
+                // The counter is raised before the inserts and is rolled back if a later step
+                // fails. These statements run in one transaction, so a failure partway leaves
+                // nothing in place.
                 myCommand.CommandText = "update 系统数据_单据编号 set  当前编号=当前编号+1 where  组别='7102' and  级数='2' and 前缀=@prefix";
                 myCommand.Parameters.AddWithValue("@prefix", strMatter[0]);
                 try
@@ -790,6 +792,7 @@ namespace brametra.inventory.Complete
                 catch (Exception E)
                 {
                     JSUtil.Alert(this, "修改系统数据_单据编号出错，出错原因为：" + E.Message.ToString());
+                    myTrans.Rollback();
                     sqlConnection1.Close();
                     return -1;
                 }
@@ -810,6 +813,7 @@ namespace brametra.inventory.Complete
             }
             catch (Exception E)
             {
+                myTrans.Rollback();
                 sqlConnection1.Close();
                 JSUtil.Alert(this, "插入仓储库存_业务主表记录出错，出错原因为：" + E.Message.ToString());
                 return -1;
@@ -855,6 +859,7 @@ namespace brametra.inventory.Complete
                     catch (Exception E)
                     {
                         JSUtil.Alert(this, "插入仓储库存_业务子表记录出错，出错原因为：" + E.Message.ToString());
+                        myTrans.Rollback();
                         sqlConnection1.Close();
                         return -1;
                     }
@@ -879,6 +884,7 @@ namespace brametra.inventory.Complete
                     catch (Exception E)
                     {
                         JSUtil.Alert(this, "对表操作失败！失败原因：" + E.Message.ToString());
+                        myTrans.Rollback();
                         sqlConnection1.Close();
                         return -1;
                     }
@@ -896,11 +902,13 @@ namespace brametra.inventory.Complete
                 }
                 catch (Exception E)
                 {
+                    myTrans.Rollback();
                     sqlConnection1.Close();
                     JSUtil.Alert(this, "修改仓储库存_业务主表记录出错，出错原因为：" + E.Message.ToString());
                     return -1;
                 }
             }
+              myTrans.Commit();
               sqlConnection1.Close();
             return 0;
         }
