@@ -707,6 +707,8 @@ namespace brametra.inventory.Complete
             sqlCmd.Connection = sqlConnection1;
             string[] theStr = (string[])Session["strMatter"];
             sqlConnection1.Open();
+            SqlTransaction sqlTran = sqlConnection1.BeginTransaction();
+            sqlCmd.Transaction = sqlTran;
             // 修改单据主表
             sqlCmd.CommandText = string.Format("update   仓储库存_业务主表  set   单据日期='{0}',业务单位='{1}',修改日期='{2}',修改人='{3}'  where   业务编号='7102' and   单据编号='{4}'", SqlText(theStr[2]), SqlText(theStr[3]), System.DateTime.Now.ToString(), SqlText(Session["uid"].ToString()), SqlText(theStr[1]));
             try
@@ -715,19 +717,26 @@ namespace brametra.inventory.Complete
             }
             catch (Exception ex)
             {
+                sqlTran.Rollback();
                 sqlConnection1.Close();
                 JSUtil.Alert(this, "修改仓储库存_业务主表记录出错，出错原因为：" + ex.Message.ToString());
                 return -1;
             }
 
             //修改明细表,先将原来的删除,再增加
-            sqlCmd.CommandText = "delete  from   仓储库存_业务子表    where  业务编号='7102'  and  单据编号='" + SqlText(theStr[1]) + "'";
+            //本单原有的退制数量先从订单的退货数量中减去
+            sqlCmd.CommandText = "update 仓储库存_表变数量 set 退货数量=coalesce(退货数量,0)-(select sum(s.数量) from 仓储库存_业务子表 s where s.业务编号='7102' and s.单据编号=@p0 and s.采购订单号=仓储库存_表变数量.单据编号 and s.采购订单行号=仓储库存_表变数量.单据行号) where 数据表名='生产控制_已审订单' and exists (select * from 仓储库存_业务子表 s where s.业务编号='7102' and s.单据编号=@p0 and s.采购订单号=仓储库存_表变数量.单据编号 and s.采购订单行号=仓储库存_表变数量.单据行号)";
+            sqlCmd.Parameters.Add(new SqlParameter("@p0", theStr[1]));
             try
             {
+                sqlCmd.ExecuteNonQuery();
+                sqlCmd.Parameters.Clear();
+                sqlCmd.CommandText = "delete  from   仓储库存_业务子表    where  业务编号='7102'  and  单据编号='" + SqlText(theStr[1]) + "'";
                 sqlCmd.ExecuteNonQuery();
             }
             catch (Exception ex)
             {
+                sqlTran.Rollback();
                 sqlConnection1.Close();
                 JSUtil.Alert(this, "对仓储库存_业务子表操作失败，失败原因：" + ex.Message.ToString());
                 return -1;
@@ -746,6 +755,7 @@ namespace brametra.inventory.Complete
                     catch (Exception ex)
                     {
                         JSUtil.Alert(this, "修改仓储库存_业务子表记录出错，出错原因为：" + ex.Message.ToString());
+                        sqlTran.Rollback();
                         sqlConnection1.Close();
                         return -1;
                     }
@@ -767,12 +777,14 @@ namespace brametra.inventory.Complete
                     catch (Exception ex)
                     {
                         JSUtil.Alert(this, "对表操作失败！失败原因：" + ex.Message.ToString());
+                        sqlTran.Rollback();
                         sqlConnection1.Close();
                         return -1;
                     }
                     j++;
                 }
             }
+            sqlTran.Commit();
             sqlConnection1.Close();
             return 0;
         }
