@@ -724,9 +724,8 @@ namespace brametra.inventory.Complete
         }
 
         /// <summary>
-        /// Returns -1 on a failed validation or SQL error and 0 on success. The steps are not in a
-        /// transaction, so a failure part way through leaves the earlier statements in the
-        /// database.
+        /// Returns -1 on a failed validation or SQL error and 0 on success. The steps run in one
+        /// transaction, so a failure part way through rolls back the earlier statements.
         /// </summary>
         private int AddSave()
         {
@@ -742,6 +741,8 @@ namespace brametra.inventory.Complete
 
             string[] data = (string[])Session["strMatter"];
             sqlConnection1.Open();
+            System.Data.SqlClient.SqlTransaction theSTrans = sqlConnection1.BeginTransaction();
+            theSComm.Transaction = theSTrans;
             //取出编号流水码并更新
             if (data[0] != "")
             {
@@ -755,6 +756,7 @@ namespace brametra.inventory.Complete
                 catch (Exception SE) //错误处理
                 {
                     JSUtil.Alert(this, "修改系统数据_单据编号出错，出错原因为：" + SE.Message.ToString());
+                    theSTrans.Rollback();
                     sqlConnection1.Close();
                     return -1;
                 }
@@ -775,6 +777,7 @@ namespace brametra.inventory.Complete
             }
             catch (Exception SE) //错误处理
             {
+                theSTrans.Rollback();
                 sqlConnection1.Close();
                 JSUtil.Alert(this, "插入仓储库存_业务主表记录出错，出错原因为：" + SE.Message.ToString());
                 return -1;
@@ -824,6 +827,7 @@ namespace brametra.inventory.Complete
                     catch (Exception SE) //错误处理
                     {
                         JSUtil.Alert(this, "插入仓储库存_业务子表记录出错，出错原因为：" + SE.Message.ToString());
+                        theSTrans.Rollback();
                         sqlConnection1.Close();
                         return -1;
                     }
@@ -841,11 +845,13 @@ namespace brametra.inventory.Complete
                 }
                 catch (Exception SE)//错误处理
                 {
+                    theSTrans.Rollback();
                     sqlConnection1.Close();
                     JSUtil.Alert(this, "修改仓储库存_业务主表记录出错，出错原因为：" + SE.Message.ToString());
                     return -1;
                 }
             }
+            theSTrans.Commit();
             sqlConnection1.Close();//关闭连接
             return 0;
         }
