@@ -672,6 +672,7 @@ namespace brametra.inventory.Complete
 			String[] strMatter = (string[])Session["strMatter"];
 
 			sqlConnection1.Open();
+			objCmd.Transaction = sqlConnection1.BeginTransaction();
 			objCmd.CommandText=string.Format("update   仓储库存_业务主表  set  单据日期='{0}', 业务单位='{1}',修改日期='{2}',修改人='{3}'  where 业务编号='7102'  and   单据编号='{4}' ",SqlText(strMatter[2]),SqlText(strMatter[3]),System.DateTime.Now.ToString(),SqlText(Session["uid"].ToString()),SqlText(strMatter[1]));
 			try
 			{
@@ -679,6 +680,7 @@ namespace brametra.inventory.Complete
 			}
 			catch(Exception e)
 			{
+				objCmd.Transaction.Rollback();
 				this.sqlConnection1.Close();
 				JSUtil.Alert(this,"插入仓储库存_业务主表记录出错，出错原因为：" + e.Message.ToString());
 				return -1;
@@ -690,6 +692,7 @@ namespace brametra.inventory.Complete
 			}
 			catch(Exception e)
 			{
+				objCmd.Transaction.Rollback();
 				this.sqlConnection1.Close();
 				JSUtil.Alert(this,"对仓储库存_业务子表操作失败，失败原因：" + e.Message.ToString());
 				return -1;
@@ -708,6 +711,7 @@ namespace brametra.inventory.Complete
 					catch(Exception e)
 					{
 						JSUtil.Alert(this,"插入仓储库存_业务子表记录出错，出错原因为：" + e.Message.ToString());
+						objCmd.Transaction.Rollback();
 						this.sqlConnection1.Close();
 						return -1;
 					}
@@ -715,6 +719,7 @@ namespace brametra.inventory.Complete
 				}
 
 			}
+			objCmd.Transaction.Commit();
 			sqlConnection1.Close();
 
 			return 0;
