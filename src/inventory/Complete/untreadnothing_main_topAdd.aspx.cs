@@ -234,6 +234,7 @@ namespace brametra.inventory.Complete
 			if(DT.Rows.Count<=0)
 			{
 				this.txtPrefix.Text="";
+				this.txtNumber.Text="";
 				this.txtNumber.ReadOnly = false;
 				txtNumber.BackColor = Color.White;
 				JSUtil.Alert(this,"此前缀不存在或者被禁用，请重新输入！");
