@@ -169,8 +169,8 @@ namespace brametra.inventory.Complete
 		}
 
 		/// <summary>
-		/// Deletes the detail rows first and then the header row, in one batch. The header is
-		/// removed only while its status is 'OP'. Quotes are doubled so the bill number stays
+		/// Deletes the detail rows first and then the header row, in one batch. Both are
+		/// removed only while the header status is 'OP'. Quotes are doubled so the bill number stays
 		/// inside its SQL literal.
 		/// </summary>
 		private void Delete(string strID)
@@ -179,6 +179,7 @@ namespace brametra.inventory.Complete
 			string sqlString ;
 
 			sqlString="Delete from 仓储库存_业务子表 where  业务编号='7102' and  单据编号='"+strID.Replace("'","''")+"'"
+				+" and exists (select 1 from 仓储库存_业务主表 where 状态='OP' and  业务编号='7102' and  单据编号='"+strID.Replace("'","''")+"')"
 				+"\nDelete from 仓储库存_业务主表 where 状态='OP' and  业务编号='7102' and  单据编号='"+strID.Replace("'","''")+"'" ;
 
 
