@@ -426,7 +426,8 @@ public class InventoryQueryTests
 		Assert.EndsWith("/CommonPage/Print/Default.htm", preview.Url.AbsolutePath);
 		var shown = preview.Frame("main").Text;
 		Assert.Contains(Path.Combine(fx.RepoRoot, "src/inventory/Print/billofdocument_adjust.rpt"), shown);
-		Assert.Contains("{仓储库存_业务子表.单据编号} <='" + k + "9 ')", shown);
+		Assert.Contains("{仓储库存_业务子表.单据编号} >='" + k + "')", shown);
+		Assert.Contains("{仓储库存_业务子表.单据编号} <='" + k + "9')", shown);
 		Assert.Contains("({仓储库存_业务子表.业务编号} = 'ADJI' )", shown);
 	}
 

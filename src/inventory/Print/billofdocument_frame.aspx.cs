@@ -454,8 +454,8 @@ namespace brametra.inventory.Print
 			// may show a different set of rows than the one that was counted.
 			string strAccessCmd="";
 			
-			strAccessCmd+=String.Format(" ( {0} >='{1} ') AND ","{仓储库存_业务子表.单据编号}",txtStartOddnumber.Text.Trim().Replace("'","''"));
-			strAccessCmd+=String.Format(" ( {0} <='{1} ') AND ","{仓储库存_业务子表.单据编号}",txtEndOddnumber.Text.Trim().Replace("'","''"));
+			strAccessCmd+=String.Format(" ( {0} >='{1}') AND ","{仓储库存_业务子表.单据编号}",txtStartOddnumber.Text.Trim().Replace("'","''"));
+			strAccessCmd+=String.Format(" ( {0} <='{1}') AND ","{仓储库存_业务子表.单据编号}",txtEndOddnumber.Text.Trim().Replace("'","''"));
 			// Uses the same 1900-1-1 default as the check query when the start date is empty.
 			strAccessCmd+=String.Format(" ( {0} >=#{1}# ) AND ","{仓储库存_业务主表.单据日期}",this.txtStartDate.Text.Trim()==""?"1900-1-1":this.txtStartDate.Text.Trim());
 			strAccessCmd+=String.Format(" ( {0} <=#{1}# ) AND ","{仓储库存_业务主表.单据日期}",txtEndDate.Text.Trim());
@@ -544,6 +544,7 @@ namespace brametra.inventory.Print
 			// Uses the raw box text, so the printed range shows exactly what was typed, including
 			// an empty start value. It does not show the 1900-1-1 default used in the queries.
 			seconddiscretevalue.Value="[单据编号： "+this.txtStartOddnumber.Text+"   --   "+this.txtEndOddnumber.Text+"][单据日期： "+this.txtStartDate.Text+"   --   "+this.txtEndDate.Text+"]";
+			parametervalues=new ParameterValues();
 			parametervalues.Add(seconddiscretevalue);
 			source.DataDefinition.ParameterFields["打印范围"].ApplyCurrentValues(parametervalues);
 
