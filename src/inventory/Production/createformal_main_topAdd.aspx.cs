@@ -309,6 +309,7 @@ namespace brametra.inventory.Production
 			{	
 				// Clearing the prefix makes the number a manual entry again.
 				txtPrefix.Text="";
+				txtNumber.Text="";
 				txtNumber.ReadOnly=false;
 				txtNumber.BackColor=System.Drawing.Color.White;
 				JSUtil.Alert(this,"此前缀不存在或者被禁用，请重新输入！");
