@@ -504,6 +504,7 @@ namespace brametra.inventory.Production
 					catch
 					{
 						JSUtil.Alert(this,"第"+Convert.ToString(i+1)+"行领料数量类型出错，请重新输入！");
+						theDTable.Rows[i]["领料数量"] = System.DBNull.Value;
 					}
 				}
 				else
@@ -766,6 +767,8 @@ namespace brametra.inventory.Production
 
 			SqlDataReader myReader ;
 			sqlConnection1.Open();
+			SqlTransaction myTrans = sqlConnection1.BeginTransaction();
+			myCommand.Transaction = myTrans;
 
 			int iID=1;
 			string[] strSave=(string[])Session["strMatter"];
@@ -785,6 +788,7 @@ namespace brametra.inventory.Production
 				catch(Exception myerr)
 				{
 					JSUtil.Alert(this,"修改系统数据_单据编号出错，出错原因为：" + myerr.Message.ToString());
+					myTrans.Rollback();
 					sqlConnection1.Close();
 					return -1;
 				}
@@ -795,14 +799,15 @@ namespace brametra.inventory.Production
 			// batch update flag is "Y".
 			myCommand.CommandText = string.Format(@"insert into 仓储库存_业务主表(业务编号,单据编号,单据日期,业务单位,状态,有无订单,创建日期,创建人,修改日期,修改人) values ('8101','{0}','{1}','{2}','OP','S','{3}','{4}','{5}','{6}')"
 				,SqlQuote(strSave[1]),SqlQuote(strSave[2]),SqlQuote(strSave[3]),DateTime.Now.ToString(),SqlQuote(Session["uid"].ToString()),DateTime.Now.ToString(),SqlQuote(Session["uid"].ToString()));
-			// The statements run one by one without a transaction, so an error after this point
-			// leaves the rows already written in place.
+			// The statements run in one transaction, so an error after this point rolls back the
+			// rows already written.
 			try
 			{
 				myCommand.ExecuteNonQuery();
 			}
 			catch(Exception err)
 			{
+				myTrans.Rollback();
 				sqlConnection1.Close();
 				JSUtil.Alert(this,"插入仓储库存_业务主表记录出错，出错原因为：" + err.Message.ToString());
 
@@ -850,6 +855,7 @@ namespace brametra.inventory.Production
 					catch(Exception err)
 					{
 						JSUtil.Alert(this,"插入仓储库存_业务子表记录出错，出错原因为：" + err.Message.ToString());
+						myTrans.Rollback();
 						sqlConnection1.Close();
 						return -1;
 					} 
@@ -868,11 +874,13 @@ namespace brametra.inventory.Production
 				}
 				catch(Exception err)
 				{
+					myTrans.Rollback();
 					sqlConnection1.Close();
 					JSUtil.Alert(this,"修改仓储库存_业务主表记录出错，出错原因为：" + err.Message.ToString());
 					return -1;
 				}
 			}
+			myTrans.Commit();
 			sqlConnection1.Close();
 
 			return 0;
