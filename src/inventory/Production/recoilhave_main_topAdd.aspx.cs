@@ -198,6 +198,7 @@ namespace brametra.inventory.Production
             if (da.ExecuteSelectCommand(SqlSelect, "生产控制_已审订单") < 1)
             {
                 txtProduceRow.Text = "";
+                ViewState["strProduce"] = null;
                 JSUtil.Alert(this, "无此生产订单号，请重新输入！");
                 return;
             }
