@@ -404,6 +404,7 @@ namespace brametra.inventory.Production
 					catch
 					{
 						JSUtil.Alert(this, "第"+Convert.ToString(i+1)+"行退料数量类型出错，请重新输入！");
+						theDTable.Rows[i]["退料数量"]=System.DBNull.Value;
 					}
 				}
 				else
@@ -624,6 +625,8 @@ namespace brametra.inventory.Production
             string[] strhiden;
             strhiden = (string[])Session["strMatter"];
             sqlConnection1.Open();
+            SqlTransaction transaction = sqlConnection1.BeginTransaction();
+            sqlCommand.Transaction = transaction;
             bool batchUpdate;//批次细化操作 
             int i, lineNumber;
             if (strhiden[0] != "")
@@ -637,6 +640,7 @@ namespace brametra.inventory.Production
                 catch (Exception r)
                 {
                     JSUtil.Alert(this,"修改系统数据_单据编号出错，出错原因为：" + r .Message.ToString());
+                    transaction.Rollback();
                     sqlConnection1.Close();
                     return -1;
                 }
@@ -648,6 +652,7 @@ namespace brametra.inventory.Production
             }
             catch (Exception c)
             {
+                transaction.Rollback();
                 sqlConnection1.Close();
                 JSUtil.Alert(this,"插入仓储库存_业务主表记录出错，出错原因为：" + c.Message.ToString());
                 return -1;
@@ -674,6 +679,7 @@ namespace brametra.inventory.Production
                     catch (Exception d)
                     {
                         JSUtil.Alert(this,"插入仓储库存_业务子表记录出错，出错原因为：" + d.Message.ToString());
+                        transaction.Rollback();
                         sqlConnection1.Close();
                         return -1;
                     }
@@ -692,12 +698,14 @@ namespace brametra.inventory.Production
                 }
                 catch (Exception e)
                 {
+                    transaction.Rollback();
                     sqlConnection1.Close();
                     JSUtil.Alert(this,"修改仓储库存_业务主表记录出错，出错原因为：" + e.Message.ToString());
                     return -1;
                 }
             }
 			
+            transaction.Commit();
             sqlConnection1.Close();
             return 0;
         }
