@@ -734,8 +734,8 @@ namespace brametra.inventory.Production
 		}
 		/// <summary>
 		/// Returns -1 on validation or database failure and 0 on success. The header is updated,
-		/// all existing lines of the slip are deleted and the lines are reinserted. No transaction
-		/// spans these steps, so a failure partway leaves the earlier steps applied.
+		/// all existing lines of the slip are deleted and the lines are reinserted. One transaction
+		/// spans these steps, so a failure partway rolls back the earlier steps.
 		/// </summary>
 		private int EditSave()
 		{
@@ -750,6 +750,8 @@ namespace brametra.inventory.Production
 			//修改主文件
 			string[] strMatter=(string[])Session["strMatter"];
 			this.sqlConnection1.Open();
+			SqlTransaction myTrans=this.sqlConnection1.BeginTransaction();
+			myCommand.Transaction=myTrans;
             myCommand.CommandText = string.Format("update  仓储库存_业务主表 set  单据日期='{0}',业务单位='{1}',修改日期='{2}',修改人='{3}' where  业务编号='8102' and  单据编号='{4}'", SqlText(strMatter[2]), SqlText(strMatter[3]), System.DateTime.Now.ToString(), SqlText(Session["uid"].ToString()), SqlText(strMatter[1]));
 			try
 			{
@@ -757,6 +759,7 @@ namespace brametra.inventory.Production
 			}
 			catch(Exception ex)
 			{
+				myTrans.Rollback();
 				this.sqlConnection1.Close();
 				JSUtil.Alert(this,"插入仓储库存_业务主表记录出错，出错原因为：" + ex.Message.ToString()); 
 				return -1;
@@ -768,6 +771,8 @@ namespace brametra.inventory.Production
 			}
 			catch(Exception ex)
 			{
+				myTrans.Rollback();
+				this.sqlConnection1.Close();
 				JSUtil.Alert(this,"删除仓储库存_业务子表中记录出错，出错原因：" + ex.Message.ToString()); 
 				return -1;
 			}
@@ -805,12 +810,14 @@ namespace brametra.inventory.Production
 					catch(Exception ex)
 					{
 						JSUtil.Alert(this,"插入仓储库存_业务子表记录出错，出错原因为：" + ex.Message.ToString()); 
+						myTrans.Rollback();
 						this.sqlConnection1.Close();
 						return -1;
 					}
 					j++;
 				}
 			}
+			myTrans.Commit();
 			this.sqlConnection1.Close();
 			return 0;
 			
