@@ -187,7 +187,9 @@ namespace brametra.inventory.Purchase
 			ListItem li;
 			for(int i=0;i<dTable.Rows .Count;i++)
 			{
-				if(ddlField.SelectedIndex !=2)
+				if(ddlField.SelectedIndex ==1 && dTable.Rows [i][0] is DateTime)
+					li=new ListItem (dTable.Rows [i][0].ToString (),((DateTime)dTable.Rows [i][0]).ToString ("yyyy-MM-dd HH:mm:ss"));
+				else if(ddlField.SelectedIndex !=2)
 					li=new ListItem (dTable.Rows [i][0].ToString (),dTable.Rows [i][0].ToString ());
 				else
 					li=new ListItem (dTable.Rows [i][0].ToString ().Replace("OP","未改库存").Replace("CL","已改库存"),dTable.Rows [i][0].ToString ());
