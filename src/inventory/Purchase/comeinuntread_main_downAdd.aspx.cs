@@ -140,6 +140,11 @@ namespace brametra.inventory.Purchase
             return strValue == null ? null : strValue.Replace("'", "''");
         }
 
+        private static string JsText(string strValue)
+        {
+            return strValue.Replace("\\", "\\\\").Replace("'", "\\'").Replace("\"", "\\\"").Replace("\r", "\\r").Replace("\n", "\\n").Replace("<", "\\x3c").Replace(">", "\\x3e");
+        }
+
         private void DataGridPro_DelRow(string strLocation)
         {
             DTable = (DataTable)ViewState["DTable"];
@@ -288,7 +293,7 @@ namespace brametra.inventory.Purchase
                         return;
                     }
                     // The supplier code and name are pushed into the header frame as "code.name".
-                    JSUtil.ExecuteBlock(this, "parent.frames[\"frame_main_top\"].comeinuntread_main_topAdd.txtManufacturer.value='" + DataTableTemp.Rows[0]["供应商"].ToString() + "." + DataTableTemp.Rows[0]["供应商名称"].ToString() + "'");
+                    JSUtil.ExecuteBlock(this, "parent.frames[\"frame_main_top\"].comeinuntread_main_topAdd.txtManufacturer.value='" + JsText(DataTableTemp.Rows[0]["供应商"].ToString() + "." + DataTableTemp.Rows[0]["供应商名称"].ToString()) + "'");
 
                     ViewState["provider"] = DataTableTemp.Rows[0]["供应商"].ToString();
 
@@ -520,8 +525,8 @@ namespace brametra.inventory.Purchase
 
             // The order of the save steps is: bump the document counter when there is a prefix,
             // insert the header, insert each filled row and add its quantity to 退货数量, then
-            // optionally close the document. The steps run without a transaction, so a failure
-            // partway through leaves the earlier steps in place.
+            // optionally close the document. The steps run in one transaction, so a failure
+            // partway through leaves none of the earlier steps in place.
             if (IFDataFull()) return -1;
 
             string[] strstock = new string[2];
@@ -536,6 +541,7 @@ namespace brametra.inventory.Purchase
             strMatter = (string[])Session["strMatter"];
 
             sqlConnection1.Open();
+            sqlcmd.Transaction = sqlConnection1.BeginTransaction();
 
             // When the prefix is empty, the counter is not advanced and strMatter[1] is used as
             // the document number as given.
@@ -549,6 +555,7 @@ namespace brametra.inventory.Purchase
                 catch (System.Exception f)
                 {
                     JSUtil.Alert(this, "修改系统数据_单据编号出错，出错原因为：" + f.Message.ToString());
+                    sqlcmd.Transaction.Rollback();
                     sqlConnection1.Close();
                     return -1;
                 }
@@ -561,6 +568,7 @@ namespace brametra.inventory.Purchase
             }
             catch (System.Exception f)
             {
+                sqlcmd.Transaction.Rollback();
                 sqlConnection1.Close();
                 JSUtil.Alert(this, "插入仓储库存_业务主表记录出错，出错原因为：" + f.Message.ToString());
                 return -1;
@@ -613,6 +621,7 @@ namespace brametra.inventory.Purchase
                     catch (System.Exception f)
                     {
                         JSUtil.Alert(this, "插入仓储库存_业务子表记录出错，出错原因为：" + f.Message.ToString());
+                        sqlcmd.Transaction.Rollback();
                         sqlConnection1.Close();
                         return -1;
                     }
@@ -625,6 +634,7 @@ namespace brametra.inventory.Purchase
                     }
                     catch (System.Exception f)
                     {
+                        sqlcmd.Transaction.Rollback();
                         sqlConnection1.Close();
                         JSUtil.Alert(this, "更新仓储库存_表变数量表出错，出错原因为：" + f.Message.ToString());
                         return -1;
@@ -643,11 +653,13 @@ namespace brametra.inventory.Purchase
                 }
                 catch (System.Exception f)
                 {
+                    sqlcmd.Transaction.Rollback();
                     sqlConnection1.Close();
                     JSUtil.Alert(this, "修改仓储库存_业务主表记录出错，出错原因为：" + f.Message.ToString());
                     return -1;
                 }
             }
+            sqlcmd.Transaction.Commit();
             sqlConnection1.Close();
             return 0;
 
