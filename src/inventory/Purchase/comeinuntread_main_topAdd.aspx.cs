@@ -253,6 +253,7 @@ namespace brametra.inventory.Purchase
 			if(DT.Rows.Count<=0)
 			{
 				this.txtPrefix.Text="";
+				this.txtNumber.Text="";
 				this.txtNumber.ReadOnly =false;
 				this.txtNumber.BackColor=System.Drawing.Color.White; 
 				JSUtil.Alert(this,"此前缀不存在或者被禁用，请重新输入！");
