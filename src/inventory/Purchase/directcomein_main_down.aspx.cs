@@ -577,6 +577,8 @@ namespace brametra.inventory.Purchase
 			mm.Connection=sqlConnection1;
 			string[] strMatter=(string[])Session["strMatter"];
 			sqlConnection1.Open();
+			SqlTransaction tran=sqlConnection1.BeginTransaction();
+			mm.Transaction=tran;
 			// An empty prefix means the number was not taken from the counter, so the counter is
 			// not advanced.
 			if(strMatter[0]!="")
@@ -589,6 +591,7 @@ namespace brametra.inventory.Purchase
 				catch(Exception e)
 				{
 					JSUtil.Alert(this,"修改系统数据_单据编号出错，出错原因为："+e.Message.ToString());     
+					tran.Rollback();
 					sqlConnection1.Close();
 					return -1;
 				}
@@ -611,6 +614,7 @@ namespace brametra.inventory.Purchase
 			}
 			catch(Exception e)
 			{
+				tran.Rollback();
 				sqlConnection1.Close();
 				JSUtil.Alert(this,"插入仓储库存_业务主表记录出错，出错原因为："+e.Message.ToString());     
 				return -1;
@@ -632,10 +636,13 @@ namespace brametra.inventory.Purchase
 				if(DTable.Rows[i]["物料编号"].ToString()!="")
 				{
 					//查看采购单位
+					strProduct[0]="";
+					strProduct[1]="";
+					strISJS="";
 					mm.CommandText="Select 采购单位,coalesce(采购库存比,1) from 物料档案_数量档案 where  物料编号='"+SqlQuote(DTable.Rows[i]["物料编号"].ToString())+"'";
 					sqlReturnRead=mm.ExecuteReader();
-					// strProduct and strISJS are declared outside the loop, so an item with no row
-					// here keeps the values from the previous line.
+					// strProduct and strISJS are cleared for each line, so an item with no row
+					// here gets empty values.
 					if(sqlReturnRead.Read())
 					{
 						strProduct[0]=sqlReturnRead[0].ToString();
@@ -674,8 +681,8 @@ namespace brametra.inventory.Purchase
 						SqlQuote(DTable.Rows[i]["原因码"].ToString()),
 						DTable.Rows[i]["行号"].ToString()==""?"null":DTable.Rows[i]["行号"].ToString()
 						);
-					// Each statement commits on its own, so a failure here leaves the header, the
-					// counter change and earlier lines already written.
+					// All statements run in one transaction; a failure rolls back
+					// the header, the counter change and earlier lines.
 					try
 					{
 						mm.ExecuteNonQuery();
@@ -683,6 +690,7 @@ namespace brametra.inventory.Purchase
 					catch(Exception e)
 					{
 						JSUtil.Alert(this,"插入仓储库存_业务子表记录出错，出错原因为："+e.Message.ToString() );     
+						tran.Rollback();
 						sqlConnection1.Close();
 						return -1;
 					}
@@ -709,11 +717,13 @@ namespace brametra.inventory.Purchase
 				}
 				catch(Exception e)
 				{
+					tran.Rollback();
 					sqlConnection1.Close();
 					JSUtil.Alert(this,"修改仓储库存_业务主表记录出错，出错原因为："+e.Message.ToString());     
 					return -1; 
 				}
 			}
+			tran.Commit();
 			sqlConnection1.Close();
 			return 0;
 		}
