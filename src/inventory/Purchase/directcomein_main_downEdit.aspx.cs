@@ -504,6 +504,8 @@ namespace brametra.inventory.Purchase
 				HBMC=DBReader[0].ToString();
 			}
 			DBReader.Close();
+			System.Data.SqlClient.SqlTransaction sqlTran=sqlConnection1.BeginTransaction();
+			sqlComm.Transaction=sqlTran;
 			sqlComm.CommandText=string.Format("update  仓储库存_业务主表 set  单据日期='{0}',业务单位='{1}',修改日期='{2}',修改人='{3}' where  业务编号='6101' and  单据编号='{4}'",SqlEscape(str[2]),SqlEscape(str[3]),System.DateTime.Now.ToString(),SqlEscape(Session["uid"].ToString()),SqlEscape(str[1]));
 			try
 			{
@@ -511,6 +513,7 @@ namespace brametra.inventory.Purchase
 			}
 			catch(Exception Err)
 			{
+				sqlTran.Rollback();
 				sqlConnection1.Close();
 				JSUtil.Alert(this,"修改仓储库存_业务主表记录出错，出错原因为："+Err.Message.ToString());
 				return -1;
@@ -526,6 +529,8 @@ namespace brametra.inventory.Purchase
 			catch(Exception Err)
 			{
 				JSUtil.Alert(this,"删除仓储库存_业务子表中记录出错，出错原因："+Err.Message.ToString());
+				sqlTran.Rollback();
+				sqlConnection1.Close();
 				return -1;
 			}
 			int iRow=1;
@@ -546,8 +551,8 @@ namespace brametra.inventory.Purchase
 					{
 						p[1]="1";
 					}
-					// If the item has no inspection record, IFJC keeps the value from the previous
-					// row.
+					// If the item has no inspection record, IFJC stays empty.
+					IFJC="";
 					sqlComm.CommandText="select  是否检验  from  质量检验_物料检验 where 物料编号='"+SqlEscape(DTable.Rows[i]["物料编号"].ToString())+"'";
 					DBReader=sqlComm.ExecuteReader();
 					if(DBReader.Read())
@@ -565,6 +570,7 @@ namespace brametra.inventory.Purchase
 					catch(Exception Err)
 					{
 						JSUtil.Alert(this,"插入仓储库存_业务子表记录出错，出错原因为："+Err.Message.ToString());
+						sqlTran.Rollback();
 						sqlConnection1.Close();
 						return -1;
 					}
@@ -582,6 +588,7 @@ namespace brametra.inventory.Purchase
 					iRow++;
 				}
 			}
+			sqlTran.Commit();
 			sqlConnection1.Close();
 			return 0;
 		}
