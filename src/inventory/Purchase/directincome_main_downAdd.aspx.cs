@@ -588,6 +588,8 @@ namespace brametra.inventory.Purchase
             cmd.Connection = sqlConnection1;
             string[] strMatter = (string[])Session["strMatter"];
             sqlConnection1.Open();
+            SqlTransaction tran = sqlConnection1.BeginTransaction();
+            cmd.Transaction = tran;
             //保存主表和子表到数据,完成后关闭数据库连接
             if (strMatter[0] != "")
             {
@@ -596,6 +598,7 @@ namespace brametra.inventory.Purchase
                 catch (System.Exception error)
                 {
                     JSUtil.Alert(this, "修改系统数据_单据编号出错，出错原因为：" + error.Message.ToString());
+                    tran.Rollback();
                     sqlConnection1.Close();
                     return (-1);
                 }
@@ -606,6 +609,7 @@ namespace brametra.inventory.Purchase
             try { cmd.ExecuteNonQuery(); }
             catch (System.Exception error)
             {
+                tran.Rollback();
                 sqlConnection1.Close();
                 JSUtil.Alert(this, "插入仓储库存_业务主表记录出错，出错原因为：" + error.Message.ToString());
                 return (-1);
@@ -673,6 +677,7 @@ namespace brametra.inventory.Purchase
                     catch (System.Exception error)
                     {
                         JSUtil.Alert(this, "插入仓储库存_业务子表记录出错，出错原因为：" + error.Message.ToString());
+                        tran.Rollback();
                         sqlConnection1.Close();
                         return (-1);
                     }
@@ -687,12 +692,14 @@ namespace brametra.inventory.Purchase
                 try { cmd.ExecuteNonQuery(); }
                 catch (System.Exception error)
                 {
+                    tran.Rollback();
                     sqlConnection1.Close();
                     JSUtil.Alert(this, "修改仓储库存_业务主表记录出错，出错原因为：" + error.Message.ToString());
                     return (-1);
                 }
             }
             //关闭连接
+            tran.Commit();
             sqlConnection1.Close();
             return (0);
         }
