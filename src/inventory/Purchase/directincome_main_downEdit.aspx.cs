@@ -58,9 +58,13 @@ namespace brametra.inventory.Purchase
 			{
 				if (Request.QueryString["strNumber"]!=null && Request.QueryString["strNumber"]!="")
 				{
-					// The grid is loaded only when a receipt number is given. Without one, DTable
-					// stays null on the first request, and DataGridPro_Text reads DTable.
+					// The grid is loaded with the lines of the given receipt. Without a receipt
+					// number an empty grid is loaded, so DataGridPro_Text always has a DTable.
 					DataGridPro_Init(Request.QueryString["strNumber"]);
+				}
+				else
+				{
+					DataGridPro_Init("");
 				}
 				
 				DataGridPro_Text();
@@ -433,6 +437,7 @@ namespace brametra.inventory.Purchase
 					catch	
 					{
 						JSUtil.Alert(this, "第" + System.Convert.ToString(i+1) + "行验收数量类型出错，请重新输入！");
+						DTable.Rows[i]["验收数量"]=System.DBNull.Value;
 					}
 				}
 				else
@@ -671,6 +676,8 @@ namespace brametra.inventory.Purchase
 			myCommand.Connection = sqlConnection1;
 			string[] strMatter=(string[])Session["strMatter"];
 			sqlConnection1.Open();
+			SqlTransaction myTrans = sqlConnection1.BeginTransaction();
+			myCommand.Transaction = myTrans;
 			//修改仓储库存_业务主表表中的记录
 			myCommand.CommandText = string.Format( @"update  仓储库存_业务主表 set  单据日期='{0}',业务单位='{1}',修改日期='{2}',修改人='{3}' where 业务编号='6302' and 单据编号='{4}'",SqlText(strMatter[2]),SqlText(strMatter[3]),System.DateTime.Now.ToString(),SqlText(Session["uid"].ToString()),SqlText(strMatter[1]));
 			try
@@ -679,6 +686,7 @@ namespace brametra.inventory.Purchase
 			}
 			catch (Exception e1)
 			{
+				myTrans.Rollback();
 				sqlConnection1.Close(); 
 				JSUtil.Alert(this, "修改仓储库存_业务主表记录出错，出错原因为：" +  e1.Message.ToString());
 				return -1;
@@ -692,6 +700,8 @@ namespace brametra.inventory.Purchase
 			}
 			catch (Exception e2)
 			{
+				myTrans.Rollback();
+				sqlConnection1.Close();
 				JSUtil.Alert(this, "删除仓储库存_业务子表中记录出错，出错原因：" +  e2.Message.ToString());
 				return -1;
 			}
@@ -749,12 +759,14 @@ namespace brametra.inventory.Purchase
 					catch (Exception e3)
 					{
 						JSUtil.Alert(this, "修改仓储库存_业务子表记录出错，出错原因为：" +  e3.Message.ToString());
+						myTrans.Rollback();
 						sqlConnection1.Close(); 
 						return -1;
 					}
 					addition++;
 				}
 			}
+			myTrans.Commit();
 			sqlConnection1.Close(); 
 			return 0;
 		}
