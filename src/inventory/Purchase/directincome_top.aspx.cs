@@ -85,7 +85,7 @@ namespace brametra.inventory.Purchase
 		private void Delete(string strID)
 		{	
 			DBZenberia db=new DBZenberia();
-			string StrSql="Delete from 仓储库存_业务子表 where "+ 
+			string StrSql="Delete from 仓储库存_业务子表 where 单据编号 in (select 单据编号 from 仓储库存_业务主表 where 状态='OP' and 业务编号='6302') and "+ 
 							" 业务编号='"+"6302"+"' and "+ 
 							" 单据编号='"+ViewState["SelectionNumber"].ToString().Replace("'","''")+"'\n"+	
 							"Delete from 仓储库存_业务主表 where 状态='OP' and "+ 
