@@ -303,6 +303,7 @@ namespace brametra.inventory.Purchase
 
 					if(MyD.theDataSet.Tables["仓储库存_采购记录"].Rows.Count<1)
 					{
+						DTable.Rows[i]["收料单号"]="";
 						DTable.Rows[i]["行号"]=System.DBNull.Value;
 						i++;
 						JSUtil.Alert(this, "第"+i.ToString()+"行输入的收料单号不存在，请重新输入！");
@@ -392,8 +393,8 @@ namespace brametra.inventory.Purchase
 					//辅助单位
 					DTable.Rows[i]["辅助单位"]=dt.Rows[0]["辅助单位"];
 
-					JSUtil.ExecuteBlock(this,"parent.frames[\"frame_main_top\"].directtext_main_topAdd.txtManufacturer.value='"+dt.Rows[0]["供应商"].ToString()
-						+"."+dt.Rows[0]["供应商名称"].ToString()+"'");
+					JSUtil.ExecuteBlock(this,"parent.frames[\"frame_main_top\"].directtext_main_topAdd.txtManufacturer.value='"+JsQuote(dt.Rows[0]["供应商"].ToString()
+						+"."+dt.Rows[0]["供应商名称"].ToString())+"'");
 
 					// The supplier and currency of the latest accepted line become the reference
 					// for checking later rows.
@@ -531,6 +532,7 @@ namespace brametra.inventory.Purchase
 					}
 					catch
 					{
+						DTable.Rows[i]["验收数量"]=System.DBNull.Value;
 						JSUtil.Alert(this, "第"+System.Convert.ToString(i+1)+"行验收数量类型出错，请重新输入！");
 					}			
 				}
@@ -811,6 +813,15 @@ namespace brametra.inventory.Purchase
 			return strValue==null ? "" : strValue.Replace("'","''");
 		}
 
+		/// <summary>
+		/// 把字符串转义后用于JS单引号字符串
+		/// </summary>
+		private static string JsQuote(string strValue)
+		{
+			return strValue==null ? "" : strValue.Replace("\\","\\\\").Replace("'","\\'").Replace("\"","\\\"")
+				.Replace("\r","\\r").Replace("\n","\\n").Replace("<","\\x3c").Replace(">","\\x3e");
+		}
+
 		private int AddSave()
 		{
 			//先判断DataTable是不是空，是则写脚本弹出信息，不空则进行数据库操作
@@ -828,10 +839,11 @@ namespace brametra.inventory.Purchase
 
 
 			sqlConnection1.Open();
+			myCommand.Transaction=sqlConnection1.BeginTransaction();
 
             // Advances the document counter for the numbering prefix; an empty prefix skips it.
-            // None of these statements share a transaction, so a later failure leaves earlier
-            // writes in place.
+            // These statements share one transaction, so a failure before the commit leaves no
+            // earlier writes in place.
             if (thingNumber[0] != "")
             {
                 myCommand.CommandText = string.Format("update 系统数据_单据编号 set  当前编号=当前编号+1 where  组别='6301' and  级数='2' and 前缀='{0}'", SqlQuote(thingNumber[0]));
@@ -844,6 +856,7 @@ namespace brametra.inventory.Purchase
                 {
                     JSUtil.Alert(this, "修改系统数据_单据编号出错，出错原因为：" + e.Message.ToString());
                     //关闭SQL Server的连接
+                    myCommand.Transaction.Rollback();
                     this.sqlConnection1.Close();
 
                     return -1;
@@ -860,6 +873,7 @@ namespace brametra.inventory.Purchase
 			catch(System.Exception e)
 			{
 				//关闭SQL Server的连接
+				myCommand.Transaction.Rollback();
 				this.sqlConnection1.Close();
 
 				JSUtil.Alert(this, "插入仓储库存_业务主表记录出错，出错原因为："+e.Message.ToString());
@@ -895,12 +909,12 @@ namespace brametra.inventory.Purchase
 			thisdatareader.Close();
 
 
-			// Line numbers of the saved document run 1, 2, 3 only over rows that have an item, so
-			// blank grid rows leave no gaps.
+			// Line numbers of the saved document run 1, 2, 3 only over rows that have an item and a
+			// receipt number, so blank grid rows leave no gaps.
 			int i=1;
 			for(int j=0; j<DTable.Rows.Count; j++)
 			{ 
-				if(DTable.Rows[j]["物料编号"].ToString()!="")
+				if(DTable.Rows[j]["物料编号"].ToString()!="" && DTable.Rows[j]["收料单号"].ToString()!="")
 				{
 					//查询是否采购单位和库存单位是否为同一步单位
 					myCommand.CommandText="Select 采购单位,coalesce(采购库存比,1) from 物料档案_数量档案 where  物料编号='"+SqlQuote(DTable.Rows[j]["物料编号"].ToString())  +"'";			
@@ -953,6 +967,7 @@ namespace brametra.inventory.Purchase
 						JSUtil.Alert(this, "插入仓储库存_业务子表记录出错，出错原因为："+e.Message.ToString());
 
 						//关闭SQL Server的连接
+						myCommand.Transaction.Rollback();
 						this.sqlConnection1.Close();
 						return -1;
 					}
@@ -961,8 +976,8 @@ namespace brametra.inventory.Purchase
 					myCommand.CommandText=string.Format("update 仓储库存_表变数量 set  验收数量=coalesce(验收数量,0)+{0} where  "+
 						"数据表名='仓储库存_采购记录'and  单据编号='{1}' and 单据行号={2}",DTable.Rows[j]["验收数量"].ToString(),SqlQuote(DTable.Rows[j]["收料单号"].ToString()),DTable.Rows[j]["行号"].ToString());
 
-					// A failure here only alerts and the save continues, so a line can be stored
-					// without its accepted quantity being added to the totals.
+					// A failure here stops the save, so no line is stored without its accepted
+					// quantity being added to the totals.
 					try
 					{
 						myCommand.ExecuteNonQuery();
@@ -970,6 +985,11 @@ namespace brametra.inventory.Purchase
 					catch(System.Exception e)
 					{
 						JSUtil.Alert(this, "更新仓储库存_表变数量表出错，出错原因为："+e.Message.ToString());
+
+						//关闭SQL Server的连接
+						myCommand.Transaction.Rollback();
+						this.sqlConnection1.Close();
+						return -1;
 					}
 
 
@@ -992,6 +1012,7 @@ namespace brametra.inventory.Purchase
 				catch(System.Exception e)
 				{
 					//关闭SQL Server的连接
+					myCommand.Transaction.Rollback();
 					this.sqlConnection1.Close();
 
 					JSUtil.Alert(this, "修改仓储库存_业务主表记录出错，出错原因为："+e.Message.ToString());
@@ -1000,6 +1021,8 @@ namespace brametra.inventory.Purchase
 			}
 
 
+
+			myCommand.Transaction.Commit();
 
 			//关闭SQL Server的连接
 			this.sqlConnection1.Close();
