@@ -492,6 +492,8 @@ namespace brametra.inventory.Purchase
 
 			string [] str= (string [])Session["strMatter"];
 			sqlConnection1.Open () ;
+			SqlTransaction theTrans = sqlConnection1.BeginTransaction ();
+			theCommand.Transaction = theTrans;
 
 			theCommand.CommandText = string.Format ("update  仓储库存_业务主表 set  单据日期='{0}',业务单位='{1}',修改日期='{2}',修改人='{3}' where 业务编号='6301' and  单据编号='{4}'" ,SqlText(str[2]),SqlText(str[3]),DateTime.Now.ToString (),SqlText(Session["uid"].ToString ()),SqlText(str[1]));
 			try{
@@ -502,6 +504,7 @@ namespace brametra.inventory.Purchase
 				theCommand.ExecuteNonQuery ();
 				theCommand.Parameters.Clear();
 			}catch(Exception theEX){
+				theTrans.Rollback ();
 				sqlConnection1.Close ();
 				JSUtil.Alert (this,"更新仓储库存_业务主表记录出错，出错原因为：" + theEX.Message.ToString());
 				return -1;
@@ -524,6 +527,7 @@ namespace brametra.inventory.Purchase
 			try{
 				theCommand.ExecuteNonQuery();
 			}catch(Exception theEx1){
+				theTrans.Rollback ();
 				sqlConnection1.Close ();
 				JSUtil.Alert (this,"删除仓储库存_业务子表中记录出错，出错原因：" + theEx1.Message.ToString ());
 				return -1;
@@ -555,6 +559,7 @@ namespace brametra.inventory.Purchase
 						theCommand.ExecuteNonQuery ();
 					}catch(Exception  theEx2){
 						JSUtil.Alert (this,"更新仓储库存_业务子表记录出错，出错原因为：" + theEx2.Message.ToString ());
+						theTrans.Rollback ();
 						sqlConnection1.Close ();
 						return -1;
 					}
@@ -569,6 +574,7 @@ namespace brametra.inventory.Purchase
 					j ++ ;
 				}
 			}
+			theTrans.Commit ();
 			sqlConnection1.Close ();
 			return 0;
 		}
