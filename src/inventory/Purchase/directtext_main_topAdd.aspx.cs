@@ -164,6 +164,8 @@ namespace brametra.inventory.Purchase
 
 			//检查编号合理性，是否己被占用
 			ExistNumber(txtPrefix.Text);  
+			if(txtNumber.Text=="")
+				return -1;
 			string [] strMatter=new string[6];
 			strMatter[0]=txtPrefix.Text;
 			strMatter[1]=txtNumber.Text;
