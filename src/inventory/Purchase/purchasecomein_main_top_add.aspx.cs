@@ -153,6 +153,10 @@ namespace brametra.inventory.Purchase
 
 			//唯一性确认
 			this.ExistNumber(this.txtPrefix.Text);
+			if(this.txtNumber.Text == "")
+			{
+				return -1;
+			}
 			
 			//保存数据
 			Session["strMatter"] = new string[4]{this.txtPrefix.Text.ToString(),this.txtNumber.Text.ToString(),this.txtDate.Text.ToString(),this.txtManufacturer.Text.IndexOf(".")==-1?this.txtManufacturer.Text:this.txtManufacturer.Text.Substring(0,this.txtManufacturer.Text.IndexOf("."))};
