@@ -123,7 +123,8 @@ namespace brametra.inventory.Purchase
 			//创建Command对象
 			DBZenberia aDBZenberia=new DBZenberia();
 			string strDelCommand="Delete from 仓储库存_业务子表 where  业务编号='6101' and  单据编号='"+ViewState["SelectionNumber"].ToString().Replace("'","''")+
-				"'"+"\n"+"Delete from 仓储库存_业务主表 where 状态='OP' and  业务编号='6101' and  单据编号='"+ViewState["SelectionNumber"].ToString().Replace("'","''")+"'";
+				"' and exists (select 1 from 仓储库存_业务主表 where 状态='OP' and  业务编号='6101' and  单据编号='"+ViewState["SelectionNumber"].ToString().Replace("'","''")+"')"+
+				"\n"+"Delete from 仓储库存_业务主表 where 状态='OP' and  业务编号='6101' and  单据编号='"+ViewState["SelectionNumber"].ToString().Replace("'","''")+"'";
 
 
 			try
