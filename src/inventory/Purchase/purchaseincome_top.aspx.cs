@@ -128,7 +128,7 @@ namespace brametra.inventory.Purchase
 		{
 			DBZenberia theDBZenberia=new DBZenberia();
 			string theCommandString;
-			theCommandString="Delete from 仓储库存_业务子表 where  业务编号='6302' and  单据编号='"+ViewState["SelectionNumber"].ToString().Replace("'","''")+"'"+
+			theCommandString="Delete from 仓储库存_业务子表 where  业务编号='6302' and  单据编号 in (select 单据编号 from 仓储库存_业务主表 where 状态='OP' and  业务编号='6302' and  单据编号='"+ViewState["SelectionNumber"].ToString().Replace("'","''")+"')"+
 							 "\n"+"Delete from 仓储库存_业务主表 where 状态='OP' and  业务编号='6302' and  单据编号='"+ViewState["SelectionNumber"].ToString().Replace("'","''")+"'";
 			try
 			{
