@@ -270,10 +270,9 @@ namespace brametra.SalesOrder.Statistics
 			// give the same year.
 			strSQL += string.Format(" ( 销售订单_人员分析.年 ={0} ) AND ", (txtYear1.Text == "") ? DateTime.Today.Year:int.Parse(txtYear1.Text.Trim()));
 			strSQL += string.Format(" ( 销售订单_人员分析.月 >={0} AND 销售订单_人员分析.月 <={1}) AND ", (txtMonth1.Text == "")?1:int.Parse(txtMonth1.Text.Trim()),int.Parse(txtMonth2.Text.Trim()));
-			// This SQL has no null guard, unlike the Crystal formula. A null quantity or amount
-			// makes its subtraction null, so only the other branch can keep that row.
-			strSQL += "  ((销售订单_人员分析.销售数量-销售订单_人员分析.销退数量 <> 0 ) OR ";			
-			strSQL += "  (销售订单_人员分析.销售金额-销售订单_人员分析.销退金额 <> 0 )) ";			
+			// Like the Crystal formula, this SQL treats a null quantity or amount as 0.
+			strSQL += "  ((ISNULL(销售订单_人员分析.销售数量,0)-ISNULL(销售订单_人员分析.销退数量,0) <> 0 ) OR ";			
+			strSQL += "  (ISNULL(销售订单_人员分析.销售金额,0)-ISNULL(销售订单_人员分析.销退金额,0) <> 0 )) ";			
 
 			DBZenberia dZenberia = new DBZenberia();
 			int rc = 0;
@@ -309,8 +308,8 @@ namespace brametra.SalesOrder.Statistics
 			strSQL += string.Format(" ( 销售订单_人员产品.物料编号 <='{0} ') AND ", txtProductID2.Text.Trim().Replace("'", "''"));
 			strSQL += string.Format(" ( 销售订单_人员产品.年 ={0} ) AND ", (txtYear1.Text == "") ? DateTime.Today.Year:int.Parse(txtYear1.Text.Trim()));
 			strSQL += string.Format(" ( 销售订单_人员产品.月 >={0} AND 销售订单_人员产品.月 <={1}) AND ", (txtMonth1.Text == "")?1:int.Parse(txtMonth1.Text.Trim()),int.Parse(txtMonth2.Text.Trim()));
-			strSQL += "  ((销售订单_人员产品.销售数量-销售订单_人员产品.销退数量 <> 0 ) OR ";			
-			strSQL += "  (销售订单_人员产品.销售金额-销售订单_人员产品.销退金额 <> 0 )) ";			
+			strSQL += "  ((ISNULL(销售订单_人员产品.销售数量,0)-ISNULL(销售订单_人员产品.销退数量,0) <> 0 ) OR ";			
+			strSQL += "  (ISNULL(销售订单_人员产品.销售金额,0)-ISNULL(销售订单_人员产品.销退金额,0) <> 0 )) ";			
 
 			DBZenberia dZenberia = new DBZenberia();
 			int rc = 0;
@@ -343,8 +342,8 @@ namespace brametra.SalesOrder.Statistics
 			strSQL += string.Format(" ( 销售订单_人员商品.商品代码 <='{0} ') AND ", txtProductClass2.Text.Trim().Replace("'", "''"));
 			strSQL += string.Format(" ( 销售订单_人员商品.年 ={0} ) AND ", (txtYear1.Text == "") ? DateTime.Today.Year:int.Parse(txtYear1.Text.Trim()));
 			strSQL += string.Format(" ( 销售订单_人员商品.月 >={0} AND 销售订单_人员商品.月 <={1}) AND ", (txtMonth1.Text == "")?1:int.Parse(txtMonth1.Text.Trim()),int.Parse(txtMonth2.Text.Trim()));
-			strSQL += "  ((销售订单_人员商品.销售数量-销售订单_人员商品.销退数量 <> 0 ) OR ";			
-			strSQL += "  (销售订单_人员商品.销售金额-销售订单_人员商品.销退金额 <> 0 )) ";			
+			strSQL += "  ((ISNULL(销售订单_人员商品.销售数量,0)-ISNULL(销售订单_人员商品.销退数量,0) <> 0 ) OR ";			
+			strSQL += "  (ISNULL(销售订单_人员商品.销售金额,0)-ISNULL(销售订单_人员商品.销退金额,0) <> 0 )) ";			
 
 			DBZenberia dZenberia = new DBZenberia();
 			int rc = 0;
