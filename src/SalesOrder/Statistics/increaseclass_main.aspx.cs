@@ -189,8 +189,8 @@ namespace brametra.SalesOrder.Statistics
 				int.Parse(System.DateTime.Today.ToShortDateString().Substring(0,4)):int.Parse(this.txtYear1.Text.Trim()));
 			sql+=System.String.Format(" ( 销售订单_部门商品.月 >={0} AND 销售订单_部门商品.月 <={1}) AND ",
 				this.txtMonth1.Text==""? 1 : int.Parse(this.txtMonth1.Text.Trim()),int.Parse(this.txtMonth2.Text.Trim()));
-			sql+="  ((销售订单_部门商品.销售数量-销售订单_部门商品.销退数量 <> 0 ) OR ";	
-			sql+="  (销售订单_部门商品.销售金额-销售订单_部门商品.销退金额 <> 0 )) ";
+			sql+="  ((ISNULL(销售订单_部门商品.销售数量,0)-ISNULL(销售订单_部门商品.销退数量,0) <> 0 ) OR ";	
+			sql+="  (ISNULL(销售订单_部门商品.销售金额,0)-ISNULL(销售订单_部门商品.销退金额,0) <> 0 )) ";
 			
 			DBZenberia db=new DBZenberia();
 			int ireturn=0;
@@ -217,8 +217,8 @@ namespace brametra.SalesOrder.Statistics
 				int.Parse(System.DateTime.Today.ToShortDateString().Substring(0,4)):int.Parse(this.txtYear1.Text.Trim()));
 			sql+=System.String.Format(" ( 销售订单_商品代码.月 >={0} AND 销售订单_商品代码.月 <={1}) AND ",
 				this.txtMonth1.Text==""? 1 : int.Parse(this.txtMonth1.Text.Trim()),int.Parse(this.txtMonth2.Text.Trim()));
-			sql+="  ((销售订单_商品代码.销售数量-销售订单_商品代码.销退数量 <> 0 ) OR ";	
-			sql+="  (销售订单_商品代码.销售金额-销售订单_商品代码.销退金额 <> 0 )) ";
+			sql+="  ((ISNULL(销售订单_商品代码.销售数量,0)-ISNULL(销售订单_商品代码.销退数量,0) <> 0 ) OR ";	
+			sql+="  (ISNULL(销售订单_商品代码.销售金额,0)-ISNULL(销售订单_商品代码.销退金额,0) <> 0 )) ";
 
 			DBZenberia db=new DBZenberia();
 			int ireturn=0;

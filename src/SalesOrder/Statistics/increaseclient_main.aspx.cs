@@ -221,8 +221,8 @@ namespace brametra.SalesOrder.Statistics
 			selectCmd = selectCmd + string.Format(" ( 销售订单_客户货币.年 ={0} ) AND ",(txtYear1.Text=="")?int.Parse(DateTime.Today.ToShortDateString().Substring(0,4)):int.Parse(txtYear1.Text.Trim()) );
 			selectCmd = selectCmd + string.Format(" ( 销售订单_客户货币.月 >={0} AND 销售订单_客户货币.月 <={1}) AND ",
 				(this.txtMonth1.Text=="")?1:int.Parse(this.txtMonth1.Text.Trim()),int.Parse(txtMonth2.Text.Trim()));
-			selectCmd = selectCmd + "  ((销售订单_客户货币.销售数量-销售订单_客户货币.销退数量 <> 0 ) OR ";
-			selectCmd = selectCmd + "  (销售订单_客户货币.销售金额-销售订单_客户货币.销退金额 <> 0 )) ";
+			selectCmd = selectCmd + "  ((ISNULL(销售订单_客户货币.销售数量,0)-ISNULL(销售订单_客户货币.销退数量,0) <> 0 ) OR ";
+			selectCmd = selectCmd + "  (ISNULL(销售订单_客户货币.销售金额,0)-ISNULL(销售订单_客户货币.销退金额,0) <> 0 )) ";
 			DBZenberia objDB = new DBZenberia();
 			int I = 0;
 			try
@@ -253,8 +253,8 @@ namespace brametra.SalesOrder.Statistics
 			selectCmd = selectCmd + string.Format(" ( 销售订单_客户产品.年 ={0} ) AND ",(txtYear1.Text=="")?int.Parse(DateTime.Today.ToShortDateString().Substring(0,4)):int.Parse(txtYear1.Text.Trim()) );
 			selectCmd = selectCmd + string.Format(" ( 销售订单_客户产品.月 >={0} AND 销售订单_客户产品.月 <={1}) AND ",
 				(this.txtMonth1.Text=="")?1:int.Parse(this.txtMonth1.Text.Trim()),int.Parse(txtMonth2.Text.Trim()));
-			selectCmd = selectCmd + "  ((销售订单_客户产品.销售数量-销售订单_客户产品.销退数量 <> 0 ) OR ";
-			selectCmd = selectCmd + "  (销售订单_客户产品.销售金额-销售订单_客户产品.销退金额 <> 0 )) ";
+			selectCmd = selectCmd + "  ((ISNULL(销售订单_客户产品.销售数量,0)-ISNULL(销售订单_客户产品.销退数量,0) <> 0 ) OR ";
+			selectCmd = selectCmd + "  (ISNULL(销售订单_客户产品.销售金额,0)-ISNULL(销售订单_客户产品.销退金额,0) <> 0 )) ";
 			DBZenberia objDB = new DBZenberia();
 			int I = 0;
 			try
@@ -285,8 +285,8 @@ namespace brametra.SalesOrder.Statistics
 			selectCmd = selectCmd + string.Format(" ( 销售订单_客户商品.年 ={0} ) AND ",(txtYear1.Text=="")?int.Parse(DateTime.Today.ToShortDateString().Substring(0,4)):int.Parse(txtYear1.Text.Trim()) );
 			selectCmd = selectCmd + string.Format(" ( 销售订单_客户商品.月 >={0} AND 销售订单_客户商品.月 <={1}) AND ",
 				(this.txtMonth1.Text=="")?1:int.Parse(this.txtMonth1.Text.Trim()),int.Parse(txtMonth2.Text.Trim()));
-			selectCmd = selectCmd + "  ((销售订单_客户商品.销售数量-销售订单_客户商品.销退数量 <> 0 ) OR ";
-			selectCmd = selectCmd + "  (销售订单_客户商品.销售金额-销售订单_客户商品.销退金额 <> 0 )) ";
+			selectCmd = selectCmd + "  ((ISNULL(销售订单_客户商品.销售数量,0)-ISNULL(销售订单_客户商品.销退数量,0) <> 0 ) OR ";
+			selectCmd = selectCmd + "  (ISNULL(销售订单_客户商品.销售金额,0)-ISNULL(销售订单_客户商品.销退金额,0) <> 0 )) ";
 			DBZenberia objDB = new DBZenberia();
 			int I = 0;
 			try
