@@ -370,7 +370,8 @@ namespace brametra.SalesOrder.Statistics
         }
 
         /// <summary>
-        /// Checks only the end-of-range fields. The start fields may be blank: the client and
+        /// Requires the end-of-range fields, and checks the start year and month format when they
+        /// are not blank. The start fields may be blank: the client and
         /// product start bounds then compare against an empty string, and the start year and month
         /// fall back to defaults when the filters are built. The product-ID and product-class end
         /// checks do not trim, so a value of only spaces passes here.

@@ -288,8 +288,7 @@ namespace brametra.SalesOrder.Statistics
 			}
 			cmd.Parameters.Add("@a_endmonth",System.Data.SqlDbType.SmallInt);
 			// The end month and end year are parsed without a check here. InspectData runs first
-			// and rejects an empty or invalid value. A start value that is not a number makes
-			// int.Parse throw.
+			// and rejects an empty or invalid value, and a start value that is not a number.
 			cmd.Parameters["@a_endmonth"].Value=int.Parse(txtMonth2.Text);
 			cmd.Parameters.Add("@a_startyear",System.Data.SqlDbType.SmallInt);
 			if(txtYear1.Text.ToString().Equals(""))

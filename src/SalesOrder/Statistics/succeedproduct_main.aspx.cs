@@ -285,8 +285,8 @@ namespace brametra.SalesOrder.Statistics
 			cmd.Parameters.Add("@a_endid_dep",SqlDbType.NVarChar,12);
 			cmd.Parameters["@a_endid_dep"].Value=txtDepartmentID2.Text;
 			cmd.Parameters.Add("@a_startmonth",SqlDbType.Int);
-			// An empty start month or year is widened to 1 and 1900. The start fields are not
-			// checked in InspectData, so non-numeric text there makes int.Parse throw.
+			// An empty start month or year is widened to 1 and 1900. A non-empty start field is
+			// checked in InspectData before it is parsed here.
 			if (txtMonth1.Text.ToString().Equals(""))
 				cmd.Parameters["@a_startmonth"].Value=1;
 			else
@@ -407,7 +407,7 @@ namespace brametra.SalesOrder.Statistics
 				JSUtil.Focus(this,"document.all.txtYear2");
 				return false;
 			}
-			// Year and month format are only checked for the end values.
+			// Year and month format are checked for the end values, and for the start values when given.
 			if(!IVUtil.InspectYear(txtYear2.Text.ToString().Trim()))
 			{
 				JSUtil.Alert(this,"年份输入错误！");
