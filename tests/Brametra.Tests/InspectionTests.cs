@@ -488,6 +488,26 @@ public class InspectionTests
 	}
 
 	[Fact]
+	public void Inspection_levels_are_not_saved_in_part_when_a_later_code_is_too_long()
+	{
+		string a = Key("L").Substring(0, 6);
+		var j = Jobs.Open(fx.Login(), "检验作业", "Standard/levelnumber.aspx");
+		var top = j.Top;
+		var main = j.Main;
+		void Step(string button, params (string Name, string Value)[] cells)
+		{
+			top = top.Form().Toolbar("Toolbar1", button);
+			var f = main.Form();
+			foreach (var (n, v) in cells) f[n] = v;
+			main = f.Submit();
+		}
+		Step("btnAdd"); Step("btnAdd", ("Name0Row0", a), ("Name0Row1", "一般"));
+		Step("btnSave", ("Name1Row0", a + "X"), ("Name1Row1", "过长"));
+		Assert.Contains("检验水平编号字段不能大于6", main.Alerts);
+		Assert.Equal(0, fx.Scalar<int>("SELECT COUNT(*) FROM 质量检验_检验水平 WHERE 检验水平编号 = @a", ("@a", a)));
+	}
+
+	[Fact]
 	public void A_production_inspection_is_not_saved_without_its_number_or_its_lines()
 	{
 		var entry = Jobs.OpenEntry(fx.Login(), "检验作业", "Quality/Productiontask/create.aspx");

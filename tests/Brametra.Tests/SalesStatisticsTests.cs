@@ -55,6 +55,7 @@ public class SalesStatisticsTests
 	[InlineData("increasepersonnel.aspx", "txtSalesID2", "年度输入错误！")]
 	[InlineData("increaseproduct.aspx", "txtProductID2", "年度输入错误！")]
 	[InlineData("placearea.aspx", "txtAreaID2", "年份输入错误！")]
+	[InlineData("placeclient.aspx", "txtClientID2", "年份输入错误！")]
 	[InlineData("placeclass.aspx", "txtProduce2", "年份输入错误！")]
 	[InlineData("placepersonnel.aspx", "txtProduce2", "年份输入错误！")]
 	[InlineData("placeproduct.aspx", "txtProduce2", "年份输入错误！")]
@@ -169,6 +170,20 @@ public class SalesStatisticsTests
 		var values = new List<(string, string)> { (box + "1", a), (box + "2", z), ("txtMonth1", "1"), ("txtMonth2", "12") };
 		values.AddRange(years.Select(v => (v.Split('=')[0], v.Split('=')[1])));
 		Previewed(Print(entry, values.ToArray()), entry.Replace(".aspx", "_CR1.rpt"));
+	}
+
+	/// <summary>A sale with no returns recorded (销退数量/销退金额 null) is data, as the report's formula counts it.</summary>
+	[Theory]
+	[InlineData("increaseproduct.aspx", "销售订单_产品分析", "物料编号", "物料档案_基本档案 (物料编号, 物料名称)", "txtProductID")]
+	[InlineData("increasepersonnel.aspx", "销售订单_人员分析", "销售员", "基础信息_员工编号 (员工编号, 其它编号, 员工姓名)", "txtSalesID")]
+	[InlineData("increaseclient.aspx", "销售订单_客户货币", "客户编号", "基础信息_客户档案 (客户编号, 客户名称)", "txtClientID")]
+	[InlineData("increaseclass.aspx", "销售订单_商品代码", "商品代码", "物料档案_设计分类 (设计分类, 备注)", "txtProductClass")]
+	public void A_sale_without_recorded_returns_prints(string entry, string table, string key, string master, string box)
+	{
+		var k = Key();
+		fx.Execute("INSERT INTO " + table + " (年, " + key + ", 月, 销售数量, 销售金额) VALUES (2031, @k, 3, 5, 100)", ("@k", k));
+		fx.Execute("INSERT INTO " + master + " VALUES (@k" + string.Concat(Enumerable.Repeat(", @k", master.Count(c => c == ','))) + ")", ("@k", k));
+		Previewed(Print(entry, (box + "1", k), (box + "2", k), ("txtMonth1", "1"), ("txtMonth2", "12"), ("txtYear1", "2031")), entry.Replace(".aspx", "_CR1.rpt"));
 	}
 
 	/// <summary>目标达成 (地区)'s area box: its double-click picks an area and hands it back.</summary>
