@@ -60,9 +60,9 @@ namespace brametra.inventory.Print
 			}
 			// A value in Session means a picker dialog has just returned. KindCommon, saved when
 			// the dialog was opened, says which box the value belongs to. Each case clears both
-			// the key and the Session value so the next postback does not copy it again. If
-			// KindCommon is null, no case matches and the Session value is left as it is.
-			if (Session["Oddnumber"]!=null||Session["Date"]!=null)
+			// the key and the Session value so the next postback does not copy it again. A value
+			// left by another page's picker, with no KindCommon here, is not taken for a return.
+			if (this.ViewState["KindCommon"]!=null && Session[this.ViewState["KindCommon"].ToString().EndsWith("日期") ? "Date" : "Oddnumber"]!=null)
 			{
 				switch((String)this.ViewState["KindCommon"])
 				{
