@@ -73,10 +73,10 @@ namespace brametra.inventory.Print
 		/// </summary>
 		void EventDealWith()
 		{			
-			if (Session["thingNumber"] != null)
+			if (this.ViewState["KindCommon"] != null && Session["thingNumber"] != null)
 			{
-				// If thingNumber is set while KindCommon is null, ToString throws here. An unknown
-				// kind falls through and leaves both values in place.
+				// A number left by another page's picker, with no KindCommon here, is not taken
+				// for a return. An unknown kind falls through and leaves both values in place.
 				switch(this.ViewState["KindCommon"].ToString())
 				{
                     case "起始单号":
@@ -216,7 +216,8 @@ namespace brametra.inventory.Print
 			CrystalDecisions.CrystalReports.Engine.ReportDocument report = new CrystalDecisions.CrystalReports.Engine.ReportDocument();
 
             report.Load(Server.MapPath(Request.ApplicationPath + "/inventory/Print/colligateA.rpt"));
-            storeProc();
+            if (!storeProc())
+                return;
             report = SetParameters(report);
 			Session["reportSource"] = report;
 			Response.Redirect(UIUtil.GetCommonPagePath(Request) + "/Print/Default.htm");
@@ -225,9 +226,9 @@ namespace brametra.inventory.Print
 		/// <summary>
 		/// Calls pr_WBprintMoneyReport for the chosen cost type, item range and month. Inputs are
 		/// cut to the parameter sizes: item codes to 9 characters, year and month to 4. A failure
-		/// shows an alert but does not stop the redirect to the report.
+		/// shows an alert and returns false, so the print stops before the redirect to the report.
 		/// </summary>
-		void storeProc()
+		bool storeProc()
 		{
 			SqlCommand myCommand = new SqlCommand();
 			myCommand.Connection = this.sqlConnection1;
@@ -270,10 +271,11 @@ namespace brametra.inventory.Print
 			{
 				JSUtil.Alert(this,"操作失败！ "+ex.Message.ToString());
 				sqlConnection1.Close();
-				return;
+				return false;
 			}
 			JSUtil.Alert(this,"操作成功！");
 			sqlConnection1.Close();
+			return true;
 		}
 		/// <summary>
 		/// Fills the report parameters. 打印者 gets the post name of the logged-in user, or "" if none
@@ -298,16 +300,18 @@ namespace brametra.inventory.Print
 			
 			
 			pramaValue.Add(p1);
-			// pramaValue keeps growing. 打印者 gets one value, 打印范围 gets two and 单据年月 gets three.
-			// This relies on each report field using its own value the way it expects.
+			// pramaValue is renewed for each field, so 打印者, 打印范围 and 单据年月 each get only
+			// their own value.
 			source.DataDefinition.ParameterFields["打印者"].ApplyCurrentValues(pramaValue);
 			ParameterDiscreteValue p2 = new ParameterDiscreteValue();
 			p2.Value = "[起始 生产订单号： " + txtStartProductID.Text + "][结束 生产订单号： " + txtEndProductID.Text +"]";
+			pramaValue = new ParameterValues();
 			pramaValue.Add(p2);
 			source.DataDefinition.ParameterFields["打印范围"].ApplyCurrentValues(pramaValue);
 			
 			ParameterDiscreteValue p4 = new ParameterDiscreteValue();
 			p4.Value ="[单据年月"+ txtYear.Text +'/'+ txtMonth.Text+"]";
+			pramaValue = new ParameterValues();
 			pramaValue.Add(p4);
 			source.DataDefinition.ParameterFields["单据年月"].ApplyCurrentValues(pramaValue);
             
