@@ -58,10 +58,10 @@ namespace brametra.inventory.Print
 		private void EventDealWith()
 		{
 			//事件分发----处理返回
-			if(Session["thingNumber"]!= null)         //检查是否返回值
+			if(ViewState["KindCommon"]!=null && Session["thingNumber"]!= null)         //检查是否返回值
 			{
-				// Throws if Session holds a result while KindCommon is null, so the two must
-				// always be set and cleared together.
+				// A number left by another page's picker, with no KindCommon here, is not taken
+				// for a return.
 				switch(ViewState["KindCommon"].ToString())
 				{
 					case "起始单号":
@@ -223,8 +223,8 @@ namespace brametra.inventory.Print
 			//打印范围的处理
 			ParameterDiscreteValue parameterDiscreteValueX = new ParameterDiscreteValue();
 			parameterDiscreteValueX.Value ="[物料编号： "+ txtMaterielID.Text+"]"+"[批号："+txtLotNo.Text+"]" ;
-			// The second value is added to the same collection, so 打印范围 is applied with both
-			// values in it, the role name first.
+			// A new collection, so 打印范围 is applied with the range text only.
+			parameters = new ParameterValues();
 			parameters.Add(parameterDiscreteValueX);
 			source.DataDefinition.ParameterFields["打印范围"].ApplyCurrentValues(parameters);
 
