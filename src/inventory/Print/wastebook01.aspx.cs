@@ -250,37 +250,43 @@ public partial class wastebook01 : System.Web.UI.Page
 			
 		//循环赋值
 		paraValue.Value = CompanyInfo();				//公司信息
-		// One ParameterValues collection is reused and the same discrete value object is added
-		// each time. The collection therefore grows by one entry per parameter, and every entry is
-		// the same object.
+		// One ParameterValues collection is reused; it is emptied before each later add, so every
+		// parameter receives only its own value.
 		theValues.Add(paraValue);
 		theReport.DataDefinition.ParameterFields["companyinfo"].ApplyCurrentValues(theValues);
 			
 		paraValue.Value = rdlChoose.SelectedItem.Text;	//汇总种类
+		theValues.Clear();
 		theValues.Add(paraValue);
 		theReport.DataDefinition.ParameterFields["title"].ApplyCurrentValues(theValues);
 
 		paraValue.Value = Session["uid"] == null ? "" : Session["uid"].ToString();	//打印人
+		theValues.Clear();
 		theValues.Add(paraValue);
 		theReport.DataDefinition.ParameterFields["printer"].ApplyCurrentValues(theValues);
 			
 		paraValue.Value = txtStartPart.Text;						//开始物料编号
+		theValues.Clear();
 		theValues.Add(paraValue);
 		theReport.DataDefinition.ParameterFields["partstart"].ApplyCurrentValues(theValues);
 
 		paraValue.Value = txtEndPart.Text;							//结束物料编号
+		theValues.Clear();
 		theValues.Add(paraValue);
 		theReport.DataDefinition.ParameterFields["partend"].ApplyCurrentValues(theValues);
 
 		paraValue.Value = txtStartProc.Text;						//开始仓库编号
+		theValues.Clear();
 		theValues.Add(paraValue);
 		theReport.DataDefinition.ParameterFields["procstart"].ApplyCurrentValues(theValues);
 
 		paraValue.Value = txtEndProc.Text;							//结束仓库编号
+		theValues.Clear();
 		theValues.Add(paraValue);
 		theReport.DataDefinition.ParameterFields["procend"].ApplyCurrentValues(theValues);
 
 		paraValue.Value = txtYear.Text + " - " + txtMonth.Text ;	//年月
+		theValues.Clear();
 		theValues.Add(paraValue);
 		theReport.DataDefinition.ParameterFields["date"].ApplyCurrentValues(theValues);
 					
@@ -343,30 +349,37 @@ public partial class wastebook01 : System.Web.UI.Page
 		theReport.DataDefinition.ParameterFields["companyinfo"].ApplyCurrentValues(theValues);
 
 		paraValue.Value = rdlChoose.SelectedItem.Text;	//汇总种类
+		theValues.Clear();
 		theValues.Add(paraValue);
 		theReport.DataDefinition.ParameterFields["title"].ApplyCurrentValues(theValues);
 
 		paraValue.Value = Session["uid"] == null ? "" : Session["uid"].ToString();	//打印人
+		theValues.Clear();
 		theValues.Add(paraValue);
 		theReport.DataDefinition.ParameterFields["printer"].ApplyCurrentValues(theValues);
 			
 		paraValue.Value = txtStartPart.Text;						//开始物料编号
+		theValues.Clear();
 		theValues.Add(paraValue);
 		theReport.DataDefinition.ParameterFields["partstart"].ApplyCurrentValues(theValues);
 
 		paraValue.Value = txtEndPart.Text;							//结束物料编号
+		theValues.Clear();
 		theValues.Add(paraValue);
 		theReport.DataDefinition.ParameterFields["partend"].ApplyCurrentValues(theValues);
 
 		paraValue.Value = txtStartProc.Text;						//开始仓库编号
+		theValues.Clear();
 		theValues.Add(paraValue);
 		theReport.DataDefinition.ParameterFields["procstart"].ApplyCurrentValues(theValues);
 
 		paraValue.Value = txtEndProc.Text;							//结束仓库编号
+		theValues.Clear();
 		theValues.Add(paraValue);
 		theReport.DataDefinition.ParameterFields["procend"].ApplyCurrentValues(theValues);
 
 		paraValue.Value = txtYear.Text + " - " + txtMonth.Text ;	//年月
+		theValues.Clear();
 		theValues.Add(paraValue);
 		theReport.DataDefinition.ParameterFields["date"].ApplyCurrentValues(theValues);
 					
