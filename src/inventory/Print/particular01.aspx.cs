@@ -345,40 +345,48 @@ namespace brametra.Inventory.Print
 
 			paraDis.Value = CompanyInfo();
 			parameterValues.Add (paraDis );
-			// Each value is set on paraDis and added to parameterValues before ApplyCurrentValues
-			// for the named field. The names must match the parameter fields defined in the .rpt
-			// file.
+			// Each value is set on paraDis and added to the emptied parameterValues before
+			// ApplyCurrentValues for the named field, so every field gets only its own value. The
+			// names must match the parameter fields defined in the .rpt file.
 			objRep.DataDefinition.ParameterFields["companyinfo"].ApplyCurrentValues (parameterValues) ;
 
 			paraDis.Value = this.rdlChoose.SelectedItem.Text ;
+			parameterValues.Clear ();
 			parameterValues.Add (paraDis );
 			objRep.DataDefinition.ParameterFields["title"].ApplyCurrentValues (parameterValues) ;
 
 			paraDis.Value = (Session ["uid"]==null ? "" : Session["uid"].ToString ()) ;
+			parameterValues.Clear ();
 			parameterValues.Add (paraDis ) ;
 			objRep.DataDefinition.ParameterFields["printer"].ApplyCurrentValues (parameterValues) ;
 
 			paraDis.Value = txtStartPart.Text;
+			parameterValues.Clear ();
 			parameterValues.Add (paraDis );
 			objRep.DataDefinition.ParameterFields["partstart"].ApplyCurrentValues (parameterValues) ;
 
 			paraDis.Value = this.txtEndPart.Text;
+			parameterValues.Clear ();
 			parameterValues.Add (paraDis );
 			objRep.DataDefinition.ParameterFields["partend"].ApplyCurrentValues (parameterValues) ;
 
 			paraDis.Value = this.txtStartProc.Text;
+			parameterValues.Clear ();
 			parameterValues.Add (paraDis );
 			objRep.DataDefinition.ParameterFields["procstart"].ApplyCurrentValues (parameterValues) ;
 
 			paraDis.Value = this.txtEndProc.Text;
+			parameterValues.Clear ();
 			parameterValues.Add (paraDis );
 			objRep.DataDefinition.ParameterFields["procend"].ApplyCurrentValues (parameterValues) ;
 			
 			paraDis.Value = this.txtStartDate.Text;
+			parameterValues.Clear ();
 			parameterValues.Add (paraDis );
 			objRep.DataDefinition.ParameterFields["datestart"].ApplyCurrentValues (parameterValues) ;
 
 			paraDis.Value = this.txtEndDate.Text;
+			parameterValues.Clear ();
 			parameterValues.Add (paraDis );
 			objRep.DataDefinition.ParameterFields["dateend"].ApplyCurrentValues (parameterValues) ;
 
@@ -437,34 +445,42 @@ namespace brametra.Inventory.Print
 			objRep.DataDefinition.ParameterFields["companyinfo"].ApplyCurrentValues (parameterValues) ;
 
 			paraDis.Value = this.rdlChoose.SelectedItem.Text ;
+			parameterValues.Clear ();
 			parameterValues.Add (paraDis );
 			objRep.DataDefinition.ParameterFields["title"].ApplyCurrentValues (parameterValues) ;
 
 			paraDis.Value = (Session ["uid"]==null ? "" : Session["uid"].ToString ()) ;
+			parameterValues.Clear ();
 			parameterValues.Add (paraDis ) ;
 			objRep.DataDefinition.ParameterFields["printer"].ApplyCurrentValues (parameterValues) ;
 
 			paraDis.Value = txtStartPart.Text;
+			parameterValues.Clear ();
 			parameterValues.Add (paraDis );
 			objRep.DataDefinition.ParameterFields["partstart"].ApplyCurrentValues (parameterValues) ;
 
 			paraDis.Value = this.txtEndPart.Text;
+			parameterValues.Clear ();
 			parameterValues.Add (paraDis );
 			objRep.DataDefinition.ParameterFields["partend"].ApplyCurrentValues (parameterValues) ;
 
 			paraDis.Value = this.txtStartProc.Text;
+			parameterValues.Clear ();
 			parameterValues.Add (paraDis );
 			objRep.DataDefinition.ParameterFields["procstart"].ApplyCurrentValues (parameterValues) ;
 
 			paraDis.Value = this.txtEndProc.Text;
+			parameterValues.Clear ();
 			parameterValues.Add (paraDis );
 			objRep.DataDefinition.ParameterFields["procend"].ApplyCurrentValues (parameterValues) ;
 			
 			paraDis.Value = this.txtStartDate.Text;
+			parameterValues.Clear ();
 			parameterValues.Add (paraDis );
 			objRep.DataDefinition.ParameterFields["datestart"].ApplyCurrentValues (parameterValues) ;
 
 			paraDis.Value = this.txtEndDate.Text;
+			parameterValues.Clear ();
 			parameterValues.Add (paraDis );
 			objRep.DataDefinition.ParameterFields["dateend"].ApplyCurrentValues (parameterValues) ;
 
