@@ -215,9 +215,8 @@ namespace brametra.Inventory.Print
 
 			//--户名
 			discreteValueDevice.Value = (Session["uid"] == null) ? "" : Session["uid"].ToString();
-			// The same ParameterValues and discrete value objects are reused, so by this call the
-			// collection holds two entries, both pointing at the value object now set to the user
-			// id.
+			// The same ParameterValues is emptied first, so userid gets only the user id.
+			parameters.Clear();
 			parameters.Add(discreteValueDevice);
 			myReport.DataDefinition.ParameterFields["userid"].ApplyCurrentValues(parameters);
 			
