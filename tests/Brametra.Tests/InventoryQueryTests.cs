@@ -455,7 +455,8 @@ public class InventoryQueryTests
 		var shown = preview.Frame("main").Text;
 		Assert.Contains(Path.Combine(fx.RepoRoot, "src/inventory/Print/purchase_Print.rpt"), shown);
 		Assert.Contains("2029/2 至 2029/3", shown);
-		Assert.Contains("{仓储库存_期初物料.物料编号} <='" + k + "9 ')", shown);
+		Assert.Contains("{仓储库存_期初物料.物料编号} >='" + k + "')", shown);
+		Assert.Contains("{仓储库存_期初物料.物料编号} <='" + k + "9')", shown);
 	}
 
 	/// <summary>批号来源报表: an empty lot is refused, and so is a lot without remarks; a lot with its receipt

@@ -107,8 +107,8 @@ namespace brametra.inventory.Print
 				// unquoted as numbers. An empty year becomes the current year, and empty months
 				// become 1 and 12.
 				sql+=string.Format(" ( {0} ={1}  ) AND ","{物料档案_基本档案.物料编号}","{仓储库存_期初物料.物料编号}");
-				sql+=string.Format(" ( {0} >='{1} ') AND ","{仓储库存_期初物料.物料编号}",txtStartMaterielNumber.Text.Trim().Replace("'","''"));
-				sql+=string.Format(" ( {0} <='{1} ') AND ","{仓储库存_期初物料.物料编号}",txtEndMaterielNumber.Text.Trim().Replace("'","''"));
+				sql+=string.Format(" ( {0} >='{1}') AND ","{仓储库存_期初物料.物料编号}",txtStartMaterielNumber.Text.Trim().Replace("'","''"));
+				sql+=string.Format(" ( {0} <='{1}') AND ","{仓储库存_期初物料.物料编号}",txtEndMaterielNumber.Text.Trim().Replace("'","''"));
 				sql+=string.Format(" ( {0} ={1}  ) AND ","{仓储库存_期初物料.年}",txtYear.Text.Trim()==""?int.Parse(DateTime.Now.Year.ToString()):int.Parse(txtYear.Text.Trim()));
 				sql+=string.Format(" ( {0} >={1} ) AND ","{仓储库存_期初物料.月}",txtMonth1.Text.Trim()==""?short.Parse("1"):short.Parse(txtMonth1.Text.Trim()));
 				sql+=string.Format(" ( {0} <={1} ) AND ","{仓储库存_期初物料.月}",txtMonth2.Text.Trim()==""?short.Parse("12"):short.Parse(txtMonth2.Text.Trim()));
@@ -140,8 +140,8 @@ namespace brametra.inventory.Print
 			paramValus.Add(paramValue);
 			source.DataDefinition.ParameterFields["打印者"].ApplyCurrentValues(paramValus); 
 
-			// paramValus is not recreated here, so 打印范围 receives the post-name value as well as
-			// the range text. The collection is recreated before 年月.
+			// The collection is recreated before 打印范围 and before 年月, so each gets only its own value.
+			paramValus = new CrystalDecisions.Shared.ParameterValues();
 			paramValue = new CrystalDecisions.Shared.ParameterDiscreteValue();
 			paramValue.Value="["+"物料编号： "+txtStartMaterielNumber.Text+"     --      "+txtEndMaterielNumber.Text+"]";
 			paramValus.Add(paramValue);
