@@ -46,12 +46,12 @@ namespace brametra.inventory.Print
 				txtEndMaterielNumber.Attributes.Add("OnDblClick","return TextBox_OnDblClick('结束物料编号')");
 			}
 
-			if (Session["manufacturer"]!=null)
+			if (ViewState["KindCommon"]!=null && Session["manufacturer"]!=null)
 			{
 				// The picker dialog returns its choice through Session["manufacturer"], and
 				// ViewState["KindCommon"] records which box asked for it. Both are cleared after
-				// use so the value is applied only once. If Session["manufacturer"] is set but
-				// KindCommon was never stored, ToString throws.
+				// use so the value is applied only once. A value left by another page's picker,
+				// with no KindCommon here, is not taken for a return.
 				switch (this.ViewState["KindCommon"].ToString())
 				{
 					case  "起始物料编号":
