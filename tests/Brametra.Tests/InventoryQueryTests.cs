@@ -366,13 +366,14 @@ public class InventoryQueryTests
 		Assert.Contains("[物料编号： " + k + " -- " + k + "9] [交易年月： 2032/7]", shown);
 	}
 
-	/// <summary>综合报表: an empty end item is refused, and so is a range without movements in the month; a range
-	/// with adjustments and a month row hands colligateA.rpt with the period to the preview.</summary>
+	/// <summary>综合报表: an empty end item is refused, and so is a range without movements in the month, and one
+	/// that pr_WBprintMoneyReport refuses (it takes 9 characters of an item); a range with adjustments and a month
+	/// row hands colligateA.rpt with the period to the preview.</summary>
 	[Fact]
 	public void Comprehensive_report_prints_the_moved_items_of_a_month()
 	{
-		string k = Key("CG"), doc = Key("CD");
-		foreach (var i in new[] { k + "1", k + "2" })
+		string k = Key("CG").Substring(0, 8), doc = Key("CD");
+		foreach (var i in new[] { k + "1", k + "2", k + "30" })
 		{
 			fx.Execute("INSERT INTO 物料档案_基本档案 (物料编号, 物料名称, 购制) VALUES (@i, @i, 'P')", ("@i", i));
 			fx.Execute("INSERT INTO 物料档案_数量档案 (物料编号) VALUES (@i)", ("@i", i));
@@ -380,15 +381,17 @@ public class InventoryQueryTests
 			fx.Execute("INSERT INTO 仓储库存_期初物料 (物料编号, 年, 月, 期初数量) VALUES (@i, 2031, 5, 1)", ("@i", i));
 		}
 		fx.Execute("INSERT INTO 仓储库存_调整主表 (业务编号, 单据编号, 验收日期) VALUES ('ADJI', @d, '2031-05-06')", ("@d", doc));
-		fx.Execute("INSERT INTO 仓储库存_调整子表 (业务编号, 单据编号, 行号, 物料编号, 调入仓库, 数量) VALUES ('ADJI', @d, 1, @a, 'W1', 1), ('ADJI', @d, 2, @b, 'W1', 2)",
-			("@d", doc), ("@a", k + "1"), ("@b", k + "2"));
+		fx.Execute("INSERT INTO 仓储库存_调整子表 (业务编号, 单据编号, 行号, 物料编号, 调入仓库, 数量) VALUES ('ADJI', @d, 1, @a, 'W1', 1), ('ADJI', @d, 2, @b, 'W1', 2), ('ADJI', @d, 3, @c, 'W1', 3)",
+			("@d", doc), ("@a", k + "1"), ("@b", k + "2"), ("@c", k + "30"));
 		var f = OpenEntry(fx.Login(), "库存报表", "inventory/Print/colligate.aspx").Frame("main").Form();
 		f["txtStartProductID"] = k; f["txtYear"] = "2031"; f["txtMonth"] = "5";
 		Assert.Contains("结束产品编号不能为空！", f.Toolbar("Toolbar1", "btnOk").Alerts);
 		f["txtEndProductID"] = k + "0";
 		Assert.Contains("查询条件内无数据可供打印！", f.Toolbar("Toolbar1", "btnOk").Alerts);
+		f["txtStartProductID"] = k + "30"; f["txtEndProductID"] = k + "30";
+		Assert.Contains(f.Toolbar("Toolbar1", "btnOk").Alerts, a => a.StartsWith("操作失败！"));
 
-		f["txtEndProductID"] = k + "9";
+		f["txtStartProductID"] = k; f["txtEndProductID"] = k + "9";
 		var preview = f.Toolbar("Toolbar1", "btnOk");
 		Assert.EndsWith("/CommonPage/Print/Default.htm", preview.Url.AbsolutePath);
 		var shown = preview.Frame("main").Text;
@@ -484,6 +487,18 @@ public class InventoryQueryTests
 
 		var track = OpenEntry(b, "库存报表", "inventory/Print/track.aspx");
 		Assert.Equal(200, track.Get("track_choose.aspx").Status);
+	}
+
+	/// <summary>综合报表, 批号来源报表 and 采购入库报表 open while an item picked on another page's picker is still in the
+	/// session (they answered 500).</summary>
+	[Fact]
+	public void Range_prints_open_after_another_pages_picker_returned()
+	{
+		var b = fx.Login();
+		Assert.True(Returned(b.Get("inventory/Purchase/goodsNumberA_choose_top.aspx?SelectionNumber=X1").Form().Toolbar("Toolbar1", "btnOK")));
+		Assert.True(Returned(b.Get("Quality/Standard/manufacturer_QueryWindow_basic_choose_top.aspx?SelectionNumber=X1").Form().Toolbar("Toolbar1", "btnOK")));
+		foreach (var entry in new[] { "colligate.aspx", "source.aspx", "purchase.aspx" })
+			Assert.Equal(200, OpenEntry(b, "库存报表", "inventory/Print/" + entry).Frame("main").Status);
 	}
 
 	/// <summary>库存状况查询 按仓库: choosing it opens the item and warehouse range dialog (its item box opens the
