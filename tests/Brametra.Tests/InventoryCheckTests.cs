@@ -138,6 +138,39 @@ public class InventoryCheckTests
 		Assert.Contains("没有数据处理！", f.Toolbar("Toolbar1", "btnOK").Alerts);
 	}
 
+	/// <summary>按类冻结: the prefix dialog closed without a pick while a day picked in another page's calendar is left in the session.</summary>
+	[Fact]
+	public void FreezeClass_prefix_dialog_closed_with_a_day_left_over()
+	{
+		var b = fx.Login();
+		var cal = b.Get("BaseInfo/CorporationInfo/calendardate_dialog.aspx").Frame("frame_dialog");
+		Assert.True(Jobs.Returned(cal.Form().PostBack("Calendar1", (new DateTime(2032, 4, 3) - new DateTime(2000, 1, 1)).Days.ToString())));
+		var f = Jobs.OpenEntry(b, Check, Dir + "frostclass.aspx").Frame("main").Form();
+		f["HiddenCommon"] = "前缀";
+		var opened = f.Submit();
+		Assert.True(opened.HasScript("begin_prefix_choose_dialog.aspx"), string.Join("\n", opened.Scripts));
+		var back = opened.Form().Submit();
+		Assert.True(back.Status == 200, back.Text);
+		Assert.Equal("CHK", back.Form()["txtPrefix"]);
+	}
+
+	/// <summary>盘点数量录入: a count date emptied in the grid stays empty on the next postback (double-click on another date).</summary>
+	[Fact]
+	public void Count_grid_takes_an_emptied_count_date()
+	{
+		Seed("CKD1", "", ("CKD-1", 5), ("CKD-2", 3));
+		Assert.Contains("操作成功！", FreezeDepot("CKD1").Alerts);
+		var first = fx.Scalar<string>("SELECT MIN(盘点单号) FROM 仓储库存_盘点数量 WHERE 仓库编号 = 'CKD1'");
+		var grid = Jobs.Open(fx.Login(), Check, Dir + "create.aspx").Entry.Get("create_main.aspx?strNumber=" + first + "&Event=Edit");
+		int row = Jobs.RowIndex(grid, "物料编号", "CKD-1");
+		var f = grid.Form();
+		f["Name" + row + "Row5"] = "";
+		f["HiddenCommon"] = "Name" + (1 - row) + "Row5";
+		var r = f.Submit();
+		Assert.True(r.HasScript("calendardate_dialog.aspx"), r.Status + "\n" + r.Text);
+		Assert.Equal("", r.Form()["Name" + row + "Row5"]);
+	}
+
 	/// <summary>盘点更新's warehouse picker (double-click on 仓库编号): its toolbar frame binds its onload without the IE-only
 	/// script form (a syntax error elsewhere), and the ticked warehouse comes back into the box.</summary>
 	[Fact]
@@ -219,6 +252,7 @@ public class InventoryCheckTests
 		var r = cards.Toolbar("Toolbar1", "btnOK");
 		Assert.EndsWith("printblockReportA.aspx", r.Url.AbsolutePath);
 		Assert.True(r.HasScript("btn_onclick(3)"), string.Join("\n", r.Scripts));
+		Assert.Equal(200, r.Get("printblockReportA.aspx").Status); // 刷新: the count was taken
 	}
 
 	const string Complete = "完工入库";
