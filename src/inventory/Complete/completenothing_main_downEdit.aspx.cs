@@ -191,6 +191,7 @@ namespace brametra.inventory.Complete
 					// The item-without-batch marker coming back from the batch dialog is stored as
 					// an empty batch number.
 					theDTable.Rows[i]["批号"]=strNumber=="**********"?"":strNumber;
+					DataGridPro_NumberToValue(strLocation);
 				}
 			}
 			DataGridPro_Text ();
