@@ -210,6 +210,7 @@ namespace brametra.inventory.Complete
 				if("Name" + intsCount.ToString() + "Row6" == strLocation)
 				{
 					theDTable.Rows[intsCount]["批号"] = (strNumber=="**********"?"":strNumber);
+					DataGridPro_NumberToValue(strLocation);
 				}
 			}
 			DataGridPro_Text();
