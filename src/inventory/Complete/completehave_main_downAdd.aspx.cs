@@ -361,6 +361,7 @@ namespace brametra.inventory.Complete
 					}
 					catch
 					{
+						theDTable.Rows[i]["入库数量"]=System.DBNull.Value;
 						JSUtil.Alert(this,"第"+Convert.ToString(i+1)+"行入库数量类型出错，请重新输入！");
 					}
 					if(theDTable.Rows[i]["未交数量"].ToString()=="" ||
