@@ -464,6 +464,7 @@ namespace brametra.inventory.Complete
                     }
 					catch
 					{
+						theDTable.Rows[h]["入库数量"] = System.DBNull.Value;
 						JSUtil.Alert(this,"第" + System.Convert.ToString(h+1) + "行入库数量类型出错，请重新输入！");
 					}
 				}
