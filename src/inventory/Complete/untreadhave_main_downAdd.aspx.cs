@@ -493,6 +493,7 @@ namespace brametra.inventory.Complete
                     }
                     catch
                     {
+                        theDTable.Rows[intNi]["退制数量"] = DBNull.Value;
                         JSUtil.Alert(this, "第" + System.Convert.ToString(intNi + 1) + "行退制数量类型出错，请重新输入！");
                     }
                     // The return quantity may not go above the received quantity, that is received
