@@ -484,6 +484,7 @@ namespace brametra.inventory.Complete
                     }
                     catch
                     {
+                        theDTable.Rows[i]["退制数量"] = System.DBNull.Value;
                         JSUtil.Alert(this, "第" + System.Convert.ToString(i + 1) + "行退制数量类型出错，请重新输入！");
                     }
                     if (theDTable.Rows[i]["入库数量"].ToString() == "" || (theDTable.Rows[i]["退制数量"].ToString() != "" && (double)theDTable.Rows[i]["退制数量"] > (double)theDTable.Rows[i]["入库数量"]))
