@@ -495,6 +495,7 @@ namespace brametra.inventory.Complete
                     }
                     catch
                     {
+                        theDTable.Rows[j]["退制数量"] = System.DBNull.Value;
                         JSUtil.Alert(this, "第" + Convert.ToString(j + 1) + "行退制数量类型出错，请重新输入！");
                     }
                 }
