@@ -463,6 +463,7 @@ namespace brametra.inventory.Complete
 					}
 					catch
 					{
+						theDTable.Rows[intsCount]["退制数量"] = System.DBNull.Value;
 						JSUtil.Alert(this,"第" + System.Convert.ToString(intsCount + 1) + "行退制数量类型出错，请重新输入！");
 					}
 				}
