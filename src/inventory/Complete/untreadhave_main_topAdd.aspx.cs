@@ -230,6 +230,7 @@ namespace brametra.inventory.Complete
 				if(dt.Rows.Count <1)
 				{
 					txtPrefix.Text = "";
+					txtNumber.Text = "";
                     txtNumber.ReadOnly = false;
 					txtNumber.BackColor = Color.White ;
 					JSUtil.Alert(this,"此前缀不存在或者被禁用，请重新输入！");
