@@ -259,9 +259,10 @@ namespace brametra.inventory.Complete
 			if(DT.Rows.Count<=0)
 			{
                 
-				// An unknown or disabled prefix is cleared, and the number box is unlocked for
+				// An unknown or disabled prefix and its number are cleared, and the number box is unlocked for
 				// manual entry.
 				txtPrefix.Text="";
+				txtNumber.Text="";
 				txtNumber.ReadOnly=false;
 				txtNumber.BackColor=System.Drawing.Color.White;
                 JSUtil.Alert(this, "此前缀不存在或者被禁用，请重新输入！");
