@@ -129,7 +129,7 @@ namespace brametra.inventory.Complete
         {
             DBZenberia  mydb = new DBZenberia();
             strID = strID.Replace("'", "''");
-            string sql = "Delete from 仓储库存_业务子表 where  业务编号='7101' and  单据编号='" + strID + "'";
+            string sql = "Delete from 仓储库存_业务子表 where  业务编号='7101' and  单据编号='" + strID + "' and exists (select 1 from 仓储库存_业务主表 where 状态='OP' and  业务编号='7101' and  单据编号='" + strID + "')";
 
             sql+="\nDelete from 仓储库存_业务主表 where 状态='OP' and  业务编号='7101' and  单据编号='" + strID + "'";
             
