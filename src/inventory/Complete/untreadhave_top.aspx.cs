@@ -105,6 +105,7 @@ namespace brametra.inventory.Complete
 			DBZenberia db = new DBZenberia();  
 			string strSafeID = strID.Replace("'","''");
 			strSQL="Delete from 仓储库存_业务子表 where  业务编号='7102' and  单据编号='"+strSafeID+"'" +
+				" and exists (select 1 from 仓储库存_业务主表 where 状态='OP' and  业务编号='7102' and  单据编号='"+strSafeID+"')" +
 				"\n"   
 				+"Delete from 仓储库存_业务主表 where 状态='OP' and  业务编号='7102' and  单据编号='"+strSafeID+"'";
 			 try
