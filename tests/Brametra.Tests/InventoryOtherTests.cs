@@ -455,4 +455,99 @@ public class InventoryOtherTests
 		top = top.Browser.Post(new Uri(top.Url, "goodsNumber_choose_top.aspx?SelectionNumber=GPX-2"), top.Form().Fields);
 		Assert.True(Jobs.Returned(top.Form().Toolbar("Toolbar1", "btnOK")));
 	}
+
+	const string Complete = "完工入库";
+
+	/// <summary>An open document of 完工入库 (7101) or 完工退回 (7102) against order line CMO-1/1 with one line of
+	/// <paramref name="qty"/>, and the order line's counts as that document's save left them. Written through
+	/// SqlClient: the add pages are InventoryCheckTests' part.</summary>
+	void CompleteDoc(string code, string doc, string state, double qty)
+	{
+		fx.Execute("DELETE FROM 仓储库存_仓库编号 WHERE 仓库编号 = 'CMW'");
+		fx.Execute("INSERT INTO 仓储库存_仓库编号 (仓库编号, 仓库名称, 负责人, 所属部门) VALUES ('CMW', '完工仓', '001', '01')");
+		fx.Execute("DELETE FROM 生产控制_已审订单 WHERE 生产订单号 = 'CMO-1'");
+		fx.Execute("INSERT INTO 生产控制_已审订单 (生产订单号, 行号, 生产数量, 物料编号, 状态, 生产部门, 库存单位, 预入仓库) VALUES ('CMO-1', 1, 10, 'CMX-1', 'OP', '01', '个', 'CMW')");
+		fx.Execute("DELETE FROM 仓储库存_表变数量 WHERE 单据编号 = 'CMO-1'");
+		fx.Execute("INSERT INTO 仓储库存_表变数量 (数据表名, 单据编号, 单据行号, 到货数量, 到货数量1, 退货数量) VALUES ('生产控制_已审订单', 'CMO-1', 1, @a, 10, @r)",
+			("@a", code == "7101" ? qty : 10), ("@r", code == "7102" ? qty : 0));
+		fx.Execute("DELETE FROM 仓储库存_业务子表 WHERE 业务编号 = @c AND 单据编号 = @d", ("@c", code), ("@d", doc));
+		fx.Execute("DELETE FROM 仓储库存_业务主表 WHERE 业务编号 = @c AND 单据编号 = @d", ("@c", code), ("@d", doc));
+		fx.Execute("INSERT INTO 仓储库存_业务主表 (业务编号, 单据编号, 单据日期, 业务单位, 状态, 有无订单) VALUES (@c, @d, '2042-05-01', '01', @s, 'R')", ("@c", code), ("@d", doc), ("@s", state));
+		fx.Execute("INSERT INTO 仓储库存_业务子表 (业务编号, 单据编号, 行号, 采购订单号, 采购订单行号, 物料编号, 库存单位, 调入仓库, 批次编号, 数量, 采购数量) VALUES (@c, @d, 1, 'CMO-1', 1, 'CMX-1', '个', 'CMW', '**********', @q, @q)",
+			("@c", code), ("@d", doc), ("@q", qty));
+	}
+
+	/// <summary>
+	/// 完工入库/完工退回 (有订单) 修改 → 保存 deletes the document's lines and writes them again: the order line's
+	/// 到货数量 (退货数量) counts the document once, unchanged or changed; a quantity that is no number stops the save.
+	/// </summary>
+	[Theory]
+	[InlineData("completehave", "7101", "Row10", "到货数量")]
+	[InlineData("untreadhave", "7102", "Row9", "退货数量")]
+	public void CompletionWithOrder_EditSave_CountsTheDocumentOnceOnTheOrderLine(string page, string code, string cell, string count)
+	{
+		string doc = "CE" + code;
+		CompleteDoc(code, doc, "OP", 4);
+		var entry = Jobs.OpenEntry(fx.Login(), Complete, "inventory/Complete/" + page + ".aspx");
+		foreach (var qty in new[] { "4", "6", "6x" })
+		{
+			var top = entry.Get(page + "_top.aspx?SelectionNumber=" + doc).Form().Toolbar("Toolbar1", "btnEdit");
+			var head = entry.Get(page + "_main_topEdit.aspx?strNumber=" + doc);
+			var lines = entry.Get(page + "_main_downEdit.aspx?strNumber=" + doc).Form();
+			lines["Name0" + cell] = qty;
+			top.Form().Toolbar("ToolbarEdit", "btnEditSave");
+			Assert.True(head.Form().Submit().HasScript("frame_main_down"));
+			var r = lines.Submit();
+			Assert.Equal(qty == "6x", r.Alerts.Count > 0);
+			Assert.Equal(qty != "6x", r.HasScript("_main_topShow.aspx"));
+			Assert.Equal(qty == "4" ? 4.0 : 6.0, fx.Scalar<double>("SELECT " + count + " FROM 仓储库存_表变数量 WHERE 数据表名 = '生产控制_已审订单' AND 单据编号 = 'CMO-1'"));
+		}
+	}
+
+	/// <summary>删除 confirmed on a document that 完工入库确认/退回确认 posted meanwhile leaves it whole, lines and all.</summary>
+	[Theory]
+	[InlineData("completenothing", "7101")]
+	[InlineData("completehave", "7101")]
+	[InlineData("untreadnothing", "7102")]
+	[InlineData("untreadhave", "7102")]
+	public void CompletionDelete_LeavesADocumentPostedMeanwhileWhole(string page, string code)
+	{
+		string doc = "CD" + page.Substring(0, 4) + code;
+		CompleteDoc(code, doc, "CL", 1);
+		var entry = Jobs.OpenEntry(fx.Login(), Complete, "inventory/Complete/" + page + ".aspx");
+		var top = entry.Get(page + "_top.aspx?SelectionNumber=" + doc);
+		Assert.Equal(200, top.Browser.Post(new Uri(top.Url, page + "_top.aspx?Event=Delete"), top.Form().Fields).Status);
+		Assert.Equal(1, fx.Scalar<int>("SELECT COUNT(*) FROM 仓储库存_业务主表 WHERE 业务编号 = @c AND 单据编号 = @d", ("@c", code), ("@d", doc)));
+		Assert.Equal(1, fx.Scalar<int>("SELECT COUNT(*) FROM 仓储库存_业务子表 WHERE 业务编号 = @c AND 单据编号 = @d", ("@c", code), ("@d", doc)));
+	}
+
+	/// <summary>增加 → 保存 with the offered number taken meanwhile while its prefix was disabled: the number is
+	/// cleared and the save stops, instead of a second document under that number.</summary>
+	[Theory]
+	[InlineData("completenothing", "7101")]
+	[InlineData("completehave", "7101")]
+	[InlineData("untreadnothing", "7102")]
+	[InlineData("untreadhave", "7102")]
+	public void CompletionAdd_ATakenNumberOfADisabledPrefixStopsTheSave(string page, string code)
+	{
+		var entry = Jobs.OpenEntry(fx.Login(), Complete, "inventory/Complete/" + page + ".aspx");
+		var top = entry.Frame("frame_top").Form().Toolbar("Toolbar1", "btnAdd");
+		var head = entry.Get(page + "_main_topAdd.aspx").Form();
+		string doc = head["txtNumber"];
+		fx.Execute("INSERT INTO 仓储库存_业务主表 (业务编号, 单据编号, 单据日期, 业务单位, 状态, 有无订单) VALUES (@c, @d, '2042-05-01', '01', 'OP', 'S')", ("@c", code), ("@d", doc));
+		fx.Execute("UPDATE 系统数据_单据编号 SET 禁用 = 'Y' WHERE 组别 = @c AND 级数 = 2 AND 前缀 = @c", ("@c", code));
+		try
+		{
+			top.Form().Toolbar("ToolbarAdd", "btnAddSave");
+			head["txtManufacturer"] = "01";
+			var r = head.Submit();
+			Assert.Contains("此前缀不存在或者被禁用，请重新输入！", r.Alerts);
+			Assert.False(r.HasScript("frame_main_down"), string.Join("\n", r.Scripts));
+		}
+		finally
+		{
+			fx.Execute("UPDATE 系统数据_单据编号 SET 禁用 = 'N' WHERE 组别 = @c AND 级数 = 2 AND 前缀 = @c", ("@c", code));
+			fx.Execute("DELETE FROM 仓储库存_业务主表 WHERE 业务编号 = @c AND 单据编号 = @d", ("@c", code), ("@d", doc));
+		}
+	}
 }
