@@ -540,7 +540,7 @@ namespace brametra.inventory.Complete
             strShowFileds[5] = "仓储库存_业务子表.调入仓库 as  仓库编号";
             strShowFileds[6] = "仓储库存_业务子表.批次编号  as   批号";
             strShowFileds[7] = "生产控制_已审订单.生产数量 as  制造数量";
-            strShowFileds[8] = "coalesce(仓储库存_表变数量.到货数量1,0) - coalesce(仓储库存_表变数量.退货数量,0)  as  入库数量";
+            strShowFileds[8] = "coalesce(仓储库存_表变数量.到货数量1,0) - coalesce(仓储库存_表变数量.退货数量,0) + coalesce(仓储库存_业务子表.数量,0)  as  入库数量";
             strShowFileds[9] = "仓储库存_业务子表.数量  as  退制数量";
             strShowFileds[10] = "物料档案_数量档案.辅助单位";
             strShowFileds[11] = "仓储库存_业务子表.辅助量 as  辅助量";
