@@ -489,7 +489,7 @@ public class InventoryOtherTests
 		string doc = "CE" + code;
 		CompleteDoc(code, doc, "OP", 4);
 		var entry = Jobs.OpenEntry(fx.Login(), Complete, "inventory/Complete/" + page + ".aspx");
-		foreach (var qty in new[] { "4", "6", "6x" })
+		foreach (var qty in new[] { "4", "6", "6", "6x" })
 		{
 			var top = entry.Get(page + "_top.aspx?SelectionNumber=" + doc).Form().Toolbar("Toolbar1", "btnEdit");
 			var head = entry.Get(page + "_main_topEdit.aspx?strNumber=" + doc);
