@@ -44,11 +44,11 @@ namespace brametra.inventory.Production
 				}
 			}
 			// This is the return from the date dialog, which left the chosen date in Session.
-			if(Session["Date"] !=null )
+			if(ViewState["KindCommon"]!=null && Session["Date"] !=null )
 			{
 
 				// KindCommon is set only when the dialog is opened. A Session date without it
-				// would fail here.
+				// is not taken for a return.
 				switch(ViewState["KindCommon"].ToString() )
 				{
 
