@@ -211,6 +211,7 @@ namespace brametra.inventory.Production
 			{
 				//显示在TextBox
 				txtPrefix.Text="";
+				txtNumber.Text="";
 				txtNumber.ReadOnly=false;
 				txtNumber.BackColor=Color.White;
 				JSUtil.Alert(this,"此前缀不存在或者被禁用，请重新输入！"); 
