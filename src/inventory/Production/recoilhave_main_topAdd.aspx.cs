@@ -340,6 +340,7 @@ or 系统数据_单据编号.结束编号 is null ) and 系统数据_单据编�
 			if(dt.Rows.Count<=0)
 			{
 				txtPrefix.Text = "";
+				txtNumber.Text = "";
 				txtNumber.ReadOnly = false;
 				txtNumber.BackColor = Color.White;
 				JSUtil.Alert(this,"此前缀不存在或者被禁用，请重新输入！");
