@@ -117,28 +117,20 @@ namespace brametra.inventory.Production
                   生产控制_批次编号.销售订单号=生产控制_已审订单.销售订单号 and 生产控制_批次编号.销售订单行号=生产控制_已审订单.销售订单行号 and 生产控制_批次编号.生产订单号=生产控制_已审订单.生产订单号 
                     and 生产控制_批次编号.生产订单行号=生产控制_已审订单.行号 and 仓储库存_业务子表.采购订单号=生产控制_已审订单.生产订单号 
                     and 仓储库存_业务子表.采购订单行号=生产控制_已审订单.行号 and  
-                   仓储库存_业务子表.业务编号='8102' and    仓储库存_业务子表.单据编号='{0}'";
+                   仓储库存_业务子表.业务编号='8102' and    仓储库存_业务子表.单据编号='{0}' and 
+                   exists(select 1 from 仓储库存_业务主表 m where m.状态='OP' and m.业务编号='8102' and m.单据编号='{0}')";
 
            string strSQLupdatepro = string.Format(updatestrprosql, strID);
 
-			try
-			{
-				db.ExecuteDeleteCommand(strSQLupdatepro);
-			}
-			catch(Exception ex)
-			{
-				JSUtil.Alert(this, " 修改生产控制_批次编号表出错，出错原因为：" + ex.Message.ToString());
-				return;
-			}
-
 			string strSQLDel = @"Delete from 仓储库存_业务子表 where  业务编号='8102' and  单据编号='" + strID + 
-				@"'
+				@"' and exists(select 1 from 仓储库存_业务主表 m where m.状态='OP' and m.业务编号='8102' and m.单据编号='" + strID +
+				@"')
 Delete from 仓储库存_业务主表 where 状态='OP' and  业务编号='8102' and  单据编号='" + 
 				strID + @"'";
 			//执行SQL语句
 			try
 			{
-				db.ExecuteDeleteCommand(strSQLDel);
+				db.ExecuteDeleteCommand("SET XACT_ABORT ON BEGIN TRAN " + strSQLupdatepro + " " + strSQLDel + " COMMIT TRAN");
 			}
 			catch(Exception ex)
 			{
