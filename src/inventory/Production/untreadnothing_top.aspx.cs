@@ -120,7 +120,7 @@ namespace brametra.inventory.Production
 			string strSQL = 
 					"Delete from 仓储库存_业务子表 where " + 
 					" 业务编号='8102' and " +
-					" 单据编号='" + this.ViewState["SelectionNumber"].ToString().Replace("'","''") + "'\n" +  //删除主记录
+					" 单据编号='" + this.ViewState["SelectionNumber"].ToString().Replace("'","''") + "' and exists(select 1 from 仓储库存_业务主表 m where m.状态='OP' and m.业务编号='8102' and m.单据编号='" + this.ViewState["SelectionNumber"].ToString().Replace("'","''") + "')\n" +  //删除主记录
 					"Delete from 仓储库存_业务主表 where 状态='OP' and " +
 					" 业务编号='8102' and " +
 					" 单据编号='" + this.ViewState["SelectionNumber"].ToString().Replace("'","''") + "'";
