@@ -75,10 +75,9 @@ namespace brametra.inventory.Production
 			DBZenberia dbZenberia=new DBZenberia();
 
 			//如果该记录状态部分OP(锁定状态)，则该记录不能被删除；如果是OP则直接删除记录
-			string strCmd="Delete from 仓储库存_业务子表 where  业务编号='8101' and  单据编号='" + this.ViewState["SelectionNumber"].ToString().Replace("'","''") + "'\nDelete from 仓储库存_业务主表 where 状态='OP' and  业务编号='8101' and  单据编号='" + this.ViewState["SelectionNumber"].ToString().Replace("'","''") + "'" ;
+			string strCmd="Delete from 仓储库存_业务子表 where  业务编号='8101' and  单据编号='" + this.ViewState["SelectionNumber"].ToString().Replace("'","''") + "' and exists(select 1 from 仓储库存_业务主表 m where m.状态='OP' and m.业务编号='8101' and m.单据编号='" + this.ViewState["SelectionNumber"].ToString().Replace("'","''") + "')\nDelete from 仓储库存_业务主表 where 状态='OP' and  业务编号='8101' and  单据编号='" + this.ViewState["SelectionNumber"].ToString().Replace("'","''") + "'" ;
 
-			// The detail rows are deleted whatever the state, but the header only while in state
-			// 'OP', so a non-OP slip loses its rows yet keeps its header.
+			// The detail rows and the header are deleted only while the slip is in state 'OP'.
 			try
 			{
 				dbZenberia.ExecuteDeleteCommand(strCmd);
