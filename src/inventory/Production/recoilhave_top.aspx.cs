@@ -88,7 +88,7 @@ namespace brametra.inventory.Production
 		{
 			DBZenberia	theDBZenberia=new DBZenberia();
 			string strSelectionNumber=this.ViewState["SelectionNumber"].ToString().Replace("'","''");
-			string strSQLDelete="Delete from 仓储库存_业务子表 where  业务编号='8101' and  单据编号='"+strSelectionNumber+"'"+"\n"+"Delete from 仓储库存_业务主表 where 状态='OP' and  业务编号='8101' and  单据编号='"+strSelectionNumber+"'" ;
+			string strSQLDelete="Delete from 仓储库存_业务子表 where  业务编号='8101' and  单据编号='"+strSelectionNumber+"' and exists(select 1 from 仓储库存_业务主表 m where m.状态='OP' and m.业务编号='8101' and m.单据编号='"+strSelectionNumber+"')"+"\n"+"Delete from 仓储库存_业务主表 where 状态='OP' and  业务编号='8101' and  单据编号='"+strSelectionNumber+"'" ;
 			try
 			{
 
