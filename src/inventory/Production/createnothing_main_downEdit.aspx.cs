@@ -512,6 +512,7 @@ namespace brametra.inventory.Production
 					catch
 					{
 						JSUtil.Alert(this,"第"+Convert.ToString(i+1)+"行领料数量类型出错，请重新输入！");			
+						theDTable.Rows[i]["领料数量"] = System.DBNull.Value;
 					}
 				else
 					theDTable.Rows[i]["领料数量"] =System.DBNull.Value;
