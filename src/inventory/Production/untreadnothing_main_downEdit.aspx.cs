@@ -477,6 +477,7 @@ namespace brametra.inventory.Production
 					catch
 					{
 						JSUtil.Alert(this,"第"+Convert.ToString(i+1)+"行退料数量类型出错，请重新输入！");
+						theDTable.Rows[i]["退料数量"]=System.DBNull.Value;
 					}
 				}
 				else
