@@ -444,6 +444,39 @@ public class InventoryProductionTests
 		Assert.Contains("操作成功！", f.Toolbar("Toolbar1", "btnOK").Alerts);
 		Assert.Equal("CL", Status("8101", number));
 		Assert.Equal(6.0, Stock("CHX-2", "CH1"));
+
+		// a 删除 of the slip that arrives once it is confirmed leaves its lines and the issued quantities alone
+		var stale = home.Get("createhave_top.aspx?SelectionNumber=" + number);
+		Assert.Equal(200, stale.Browser.Post(new Uri(stale.Url, "createhave_top.aspx?Event=Delete"), stale.Form().Fields).Status);
+		Assert.Equal(2, fx.Scalar<int>("SELECT COUNT(*) FROM 仓储库存_业务子表 WHERE 业务编号 = '8101' AND 单据编号 = @n", ("@n", number)));
+		Assert.Equal((2.0, 4.0), (Issued("CHX-MO", "CHX-1"), Issued("CHX-MO", "CHX-2")));
+	}
+
+	/// <summary>保存 on 退料单(有订单) 增加 when the shown number was taken meanwhile and the prefix's range ends on the
+	/// next number: the prefix and the number are emptied and the save stops.</summary>
+	[Fact]
+	public void CreateHaveUntread_AddSave_OnATakenNumberWhenThePrefixRunsOut_Stops()
+	{
+		const string Counter = "FROM 系统数据_单据编号 WHERE 组别 = '8102' AND 级数 = '2' AND 前缀 = '8102'";
+		object current = fx.Scalar<object>("SELECT 当前编号 " + Counter), end = fx.Scalar<object>("SELECT 结束编号 " + Counter);
+		var home = Jobs.OpenEntry(fx.Login(), Issues, "inventory/Production/createhaveuntread.aspx");
+		var top = home.Frame("frame_top").Form().Toolbar("Toolbar1", "btnAdd");
+		var head = home.Get("createhaveuntread_main_topAdd.aspx");
+		string number = head.Form()["txtNumber"];
+		try
+		{
+			Doc("8102", number, "R", "", "HU1", null);
+			fx.Execute("UPDATE 系统数据_单据编号 SET 结束编号 = 当前编号 + 1 " + Counter.Substring(Counter.IndexOf("WHERE")));
+			top.Form().Toolbar("ToolbarAdd", "btnAddSave");
+			var r = head.Form().Submit();
+			Assert.Contains("此前缀不存在或者被禁用，请重新输入！", r.Alerts);
+			Assert.False(r.HasScript("createhaveuntread_main_downAdd"), string.Join("\n", r.Scripts));
+		}
+		finally
+		{
+			fx.Execute("UPDATE 系统数据_单据编号 SET 当前编号 = @c, 结束编号 = @e " + Counter.Substring(Counter.IndexOf("WHERE")), ("@c", current), ("@e", end ?? DBNull.Value));
+			fx.Execute("DELETE FROM 仓储库存_业务主表 WHERE 业务编号 = '8102' AND 单据编号 = @n", ("@n", number));
+		}
 	}
 
 	[Fact]
