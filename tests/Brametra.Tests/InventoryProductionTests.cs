@@ -335,6 +335,26 @@ public class InventoryProductionTests
 		f["txtDepartmentEnd"] = "UN";
 		Assert.Contains("操作成功！", f.Toolbar("Toolbar1", "btnOK").Alerts);
 		Assert.Equal((8.0, 7.0), (Stock("CNX-1", "CN1"), Stock("CNX-2", "CN1")));
+
+		// a quantity taken earlier and changed to text at 保存 stops the save
+		var home = Jobs.OpenEntry(fx.Login(), Issues, "inventory/Production/createnothing.aspx");
+		var top = home.Frame("frame_top").Form().Toolbar("Toolbar1", "btnAdd");
+		var head = home.Get("createnothing_main_topAdd.aspx");
+		string second = head.Form()["txtNumber"];
+		var down = home.Get("createnothing_main_downAdd.aspx").Form();
+		foreach (var (col, value) in new[] { ("1", "CNX-1"), ("7", "2") })
+		{
+			down["Name0Row" + col] = value;
+			down["HiddenCommonLocation"] = "Name0Row" + col;
+			down = down.Submit().Form();
+		}
+		down["Name0Row7"] = "二";
+		top.Form().Toolbar("ToolbarAdd", "btnAddSave");
+		f = head.Form();
+		f["txtManufacturer"] = "UN";
+		Assert.Empty(f.Submit().Alerts);
+		Assert.Contains("第1行领料数量类型出错，请重新输入！", down.Submit().Alerts);
+		Assert.Equal(0, fx.Scalar<int>("SELECT COUNT(*) FROM 仓储库存_业务主表 WHERE 业务编号 = '8101' AND 单据编号 = @n", ("@n", second)));
 	}
 
 	[Fact]
