@@ -876,6 +876,8 @@ namespace brametra.inventory.Production
 			cmdUpdate.Connection=sqlConnection1;
 			string[] strMatter=(string[])Session["strMatter"];
 			sqlConnection1.Open();
+			SqlTransaction myTrans=sqlConnection1.BeginTransaction();
+			cmdUpdate.Transaction=myTrans;
 			if(strMatter[0]!="")
 			{
 				cmdUpdate.CommandText="update 系统数据_单据编号 set  当前编号=当前编号+1 where  组别='8101' and  级数='2' and 前缀=@p0";
@@ -886,6 +888,7 @@ namespace brametra.inventory.Production
 				}
 				catch(Exception theError)
 				{
+					myTrans.Rollback();
 					sqlConnection1.Close();
 					JSUtil.Alert(this,"修改系统数据_单据编号出错，出错原因为："+theError.Message.ToString());
 					return -1;
@@ -899,6 +902,7 @@ namespace brametra.inventory.Production
 			}
 			catch(Exception theError)
 			{
+				myTrans.Rollback();
 				sqlConnection1.Close();
 				JSUtil.Alert(this,"插入仓储库存_业务主表记录出错，出错原因为："+theError.Message.ToString());
 				return -1;
@@ -921,6 +925,7 @@ namespace brametra.inventory.Production
 				catch(Exception theError)
 				{
 					JSUtil.Alert(this,"插入仓储库存_业务子表记录出错，出错原因为："+theError.Message.ToString());
+					myTrans.Rollback();
 					sqlConnection1.Close();
 					return -1;
 				}
@@ -941,11 +946,13 @@ namespace brametra.inventory.Production
 				catch(Exception theError)
 				{
 					JSUtil.Alert(this,"对生产控制_批次编号表操作失败！失败原因："+theError.Message.ToString());
+					myTrans.Rollback();
 					sqlConnection1.Close();
 					return -1;
 				}
 				iLength++;
 			}
+			myTrans.Commit();
 			sqlConnection1.Close();
 			return 0;
 		}
