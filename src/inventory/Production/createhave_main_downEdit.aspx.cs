@@ -866,6 +866,8 @@ namespace brametra.inventory.Production
 		
 		
 			sqlConnection1.Open();
+			SqlTransaction myTrans=sqlConnection1.BeginTransaction();
+			cmdUpdate.Transaction=myTrans;
 
 
 			///   修改仓储库存_业务主表 数据
@@ -876,6 +878,7 @@ namespace brametra.inventory.Production
 			}
 			catch(Exception theError)
 			{
+				myTrans.Rollback();
 				this.sqlConnection1.Close();
 				JSUtil.Alert(this,"插入仓储库存_业务主表记录出错，出错原因为："+theError.Message.ToString());
 				return -1;
@@ -897,6 +900,7 @@ namespace brametra.inventory.Production
 			catch(Exception theError)
 			{
                 JSUtil.Alert(this,"对生产控制_批次编号表操作失败！失败原因："+theError.ToString());
+				myTrans.Rollback();
 				this.sqlConnection1.Close();
 				return -1;
 
@@ -913,6 +917,7 @@ namespace brametra.inventory.Production
 			catch(Exception theError)
 			{
 				JSUtil.Alert(this,"删除仓储库存_业务子表中记录出错，出错原因："+theError.Message.ToString());
+				myTrans.Rollback();
 				this.sqlConnection1.Close();
 			    return -1;
 			}
@@ -949,6 +954,7 @@ namespace brametra.inventory.Production
 					catch(Exception theError)
 					{
 						JSUtil.Alert(this,"插入仓储库存_业务子表记录出错，出错原因为："+theError.Message.ToString());
+						myTrans.Rollback();
 						this.sqlConnection1.Close();
 						return -1;
 
@@ -996,6 +1002,7 @@ namespace brametra.inventory.Production
 					{
                        
 						JSUtil.Alert(this,"对生产控制_批次编号表操作失败！失败原因："+theError.ToString());
+						myTrans.Rollback();
 						this.sqlConnection1.Close();
 						return -1;
 
@@ -1007,6 +1014,7 @@ namespace brametra.inventory.Production
 
 
 
+			myTrans.Commit();
 			sqlConnection1.Close();
 			return 0;
 		}
