@@ -736,6 +736,8 @@ namespace brametra.inventory.Production
 			TheCommand.Connection=sqlConnection1;
 			string[] strMatter=(string[])Session["strMatter"];
 			sqlConnection1.Open();
+			System.Data.SqlClient.SqlTransaction myTrans=sqlConnection1.BeginTransaction();
+			TheCommand.Transaction=myTrans;
 			if(strMatter[0]!="")
 			{
 				TheCommand.CommandText="update 系统数据_单据编号 set  当前编号=当前编号+1 where  组别='8102' and  级数='2' and 前缀=@p0";
@@ -746,6 +748,7 @@ namespace brametra.inventory.Production
 				}
 				catch (Exception ex)
 				{
+					myTrans.Rollback();
 					sqlConnection1.Close();
 					JSUtil.Alert(this,"修改系统数据_单据编号出错，出错原因为："+ex.Message.ToString());
 					return -1;
@@ -764,6 +767,7 @@ namespace brametra.inventory.Production
 			}
 			catch (Exception ex)
 			{
+				myTrans.Rollback();
 				sqlConnection1.Close();
 				JSUtil.Alert(this,"插入仓储库存_业务主表记录出错，出错原因为："+ex.Message.ToString());
 				return -1;
@@ -795,6 +799,7 @@ namespace brametra.inventory.Production
 				catch(Exception ex)
 				{
 					JSUtil.Alert(this,"插入仓储库存_业务子表记录出错，出错原因为："+ex.Message.ToString());
+					myTrans.Rollback();
 					sqlConnection1.Close();
 					return -1;
 				}
@@ -809,11 +814,13 @@ namespace brametra.inventory.Production
 				catch (Exception ex)
 				{
 					JSUtil.Alert(this,"修改生产控制_批次编号表出错，出错原因为："+ex.Message.ToString());
+					myTrans.Rollback();
 					sqlConnection1.Close();
 					return -1;
 				}
 				Number=Number+1;
 			}
+			myTrans.Commit();
 			sqlConnection1.Close();
 			return 0;
 		}
