@@ -722,7 +722,7 @@ namespace brametra.inventory.Production
 		/// <summary>
 		/// Rewrites the slip: updates the header, adds this slip's old quantities back to the
 		/// issued totals, deletes the old lines, then inserts each new line and subtracts its
-		/// quantity. No transaction is used, so a failure midway leaves the earlier steps applied.
+		/// quantity. One transaction spans the steps, so a failure midway rolls back the earlier ones.
 		/// </summary>
 		private int EditSave()
 		{
@@ -735,6 +735,8 @@ namespace brametra.inventory.Production
 			TheCommand.Connection=sqlConnection1;
 			string[] strMatter=(string[])Session["strMatter"];
 			sqlConnection1.Open();
+			System.Data.SqlClient.SqlTransaction myTrans=sqlConnection1.BeginTransaction();
+			TheCommand.Transaction=myTrans;
 			//修改总表
 			TheCommand.CommandText=string.Format("update  仓储库存_业务主表 set  单据日期='{0}',业务单位='{1}',修改日期='{2}',修改人='{3}' where  业务编号='8102' and  单据编号='{4}'",SqlText(strMatter[2]),SqlText(strMatter[3]),DateTime.Now.ToString(),SqlText(Session["uid"].ToString()),SqlText(strMatter[1]));
 			try
@@ -743,6 +745,7 @@ namespace brametra.inventory.Production
 			}
 			catch (Exception ex)
 			{
+				myTrans.Rollback();
 				sqlConnection1.Close();
 				JSUtil.Alert(this,"修改仓储库存_业务主表记录出错，出错原因为："+ex.Message.ToString());
 				return -1;
@@ -758,6 +761,7 @@ namespace brametra.inventory.Production
 			catch (Exception ex)
 			{
 				JSUtil.Alert(this,"修改生产控制_批次编号表出错，出错原因为："+ex.Message.ToString());
+				myTrans.Rollback();
 				sqlConnection1.Close();
 				return -1;
 			}
@@ -771,6 +775,7 @@ namespace brametra.inventory.Production
 			catch (Exception ex)
 			{
 				JSUtil.Alert(this,"删除仓储库存_业务子表中记录出错，出错原因："+ex.Message.ToString());
+				myTrans.Rollback();
 				sqlConnection1.Close();
 				return -1;
 			}
@@ -805,6 +810,7 @@ namespace brametra.inventory.Production
 					catch(Exception ex)
 					{
 						JSUtil.Alert(this,"修改仓储库存_业务子表记录出错，出错原因为："+ex.Message.ToString());
+						myTrans.Rollback();
 						sqlConnection1.Close();
 						return -1;
 					}
@@ -818,12 +824,14 @@ namespace brametra.inventory.Production
 					catch (Exception ex)
 					{
 						JSUtil.Alert(this,"修改生产控制_批次编号表出错，出错原因为："+ex.Message.ToString());
+						myTrans.Rollback();
 						sqlConnection1.Close();
 						return -1;
 					}
 					Number=Number+1;
 				}
 			}
+			myTrans.Commit();
 			sqlConnection1.Close();
 			return 0;
 		}
