@@ -735,8 +735,10 @@ namespace brametra.inventory.Production
 			string[] strTemp=(string[])Session["strMatter"]; 
 
 			sqlConnection1.Open();
-			// The header is updated first, then the old lines are deleted and rewritten. Each
-			// statement runs on its own, with no transaction.
+			SqlTransaction myTrans=sqlConnection1.BeginTransaction();
+			myCommand.Transaction=myTrans;
+			// The header is updated first, then the old lines are deleted and rewritten, all in
+			// one transaction.
 			myCommand.CommandText=string.Format("update  仓储库存_业务主表 set  单据日期='{0}',业务单位='{1}',修改日期='{2}',修改人='{3}' where  业务编号='8101' and  单据编号='{4}'",SqlText(strTemp[2]),SqlText(strTemp[3]),System.DateTime.Now.ToString(),SqlText(Session["uid"].ToString()),SqlText(strTemp[1]));
 			try
 			{
@@ -744,6 +746,7 @@ namespace brametra.inventory.Production
 			}
 			catch(Exception e)
 			{
+				myTrans.Rollback();
 				sqlConnection1.Close();
 				JSUtil.Alert(this, "插入仓储库存_业务主表记录出错，出错原因为："+e.Message.ToString());
 				return -1;
@@ -756,6 +759,7 @@ namespace brametra.inventory.Production
 			}
 			catch(Exception e)
 			{
+				myTrans.Rollback();
 				sqlConnection1.Close();
 				JSUtil.Alert(this, "删除仓储库存_业务子表中记录出错，出错原因："+e.Message.ToString());
 				return -1;
@@ -777,12 +781,14 @@ namespace brametra.inventory.Production
 					catch(Exception e)
 					{
 						JSUtil.Alert(this, "插入仓储库存_业务子表记录出错，出错原因为："+e.Message.ToString());
+						myTrans.Rollback();
 						sqlConnection1.Close();
 						return -1;
 					}
 					j++;
 				}
 			}
+			myTrans.Commit();
 			sqlConnection1.Close();
 			return 0;
 		}
