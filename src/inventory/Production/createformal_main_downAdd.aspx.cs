@@ -770,6 +770,8 @@ namespace brametra.inventory.Production
 
 			SqlDataReader myReader ;
 			sqlConnection1.Open();
+			SqlTransaction myTrans=sqlConnection1.BeginTransaction();
+			myCommand.Transaction=myTrans;
 
 			int iID=1;
 			string[] strSave=(string[])Session["strMatter"];
@@ -789,6 +791,7 @@ namespace brametra.inventory.Production
 				catch(Exception myerr)
 				{
 					JSUtil.Alert(this,"修改系统数据_单据编号出错，出错原因为：" + myerr.Message.ToString());
+					myTrans.Rollback();
 					sqlConnection1.Close();
 					return -1;
 				}
@@ -805,12 +808,13 @@ namespace brametra.inventory.Production
 			myCommand.Parameters.Add(new SqlParameter("@p2",strSave[3]));
 			myCommand.Parameters.Add(new SqlParameter("@p3",DateTime.Now.ToString()));
 			myCommand.Parameters.Add(new SqlParameter("@p4",Session["uid"].ToString()));
-			// The statements run one by one without a transaction, so an error after this point
-			// leaves the rows already written in place.
+			// The statements run in one transaction, so an error after this point rolls back the
+			// rows already written.
 			try
 			{
 				if(myCommand.ExecuteNonQuery()<1)
 				{
+					myTrans.Rollback();
 					sqlConnection1.Close();
 					JSUtil.Alert(this,"此申请单号不存在或已改库存，请重新输入！");
 					return -1;
@@ -818,6 +822,7 @@ namespace brametra.inventory.Production
 			}
 			catch(Exception err)
 			{
+				myTrans.Rollback();
 				sqlConnection1.Close();
 				JSUtil.Alert(this,"插入仓储库存_业务主表记录出错，出错原因为：" + err.Message.ToString());
 
@@ -866,6 +871,7 @@ namespace brametra.inventory.Production
 					catch(Exception err)
 					{
 						JSUtil.Alert(this,"插入仓储库存_业务子表记录出错，出错原因为：" + err.Message.ToString());
+						myTrans.Rollback();
 						sqlConnection1.Close();
 						return -1;
 					} 
@@ -884,11 +890,13 @@ namespace brametra.inventory.Production
 				}
 				catch(Exception err)
 				{
+					myTrans.Rollback();
 					sqlConnection1.Close();
 					JSUtil.Alert(this,"修改仓储库存_业务主表记录出错，出错原因为：" + err.Message.ToString());
 					return -1;
 				}
 			}
+			myTrans.Commit();
 			sqlConnection1.Close();
 
 			return 0;
