@@ -197,6 +197,8 @@ namespace brametra.inventory.Production
 			SqlCommand cmdUpdate=new SqlCommand();
 			cmdUpdate.Connection=sqlConnection1;
 			sqlConnection1.Open();
+			SqlTransaction myTrans=sqlConnection1.BeginTransaction();
+			cmdUpdate.Transaction=myTrans;
 			if(strMatter[0]!="")
 			{
 				cmdUpdate.CommandText="update 系统数据_单据编号 set  当前编号=当前编号+1 where  组别='8101' and  级数='2' and 前缀=@p0";
@@ -207,6 +209,7 @@ namespace brametra.inventory.Production
 				}
 				catch(Exception theError)
 				{
+					myTrans.Rollback();
 					sqlConnection1.Close();
 					JSUtil.Alert(this,"修改系统数据_单据编号出错，出错原因为："+theError.Message.ToString());
 					return -1;
@@ -220,6 +223,7 @@ namespace brametra.inventory.Production
 			}
 			catch(Exception theError)
 			{
+				myTrans.Rollback();
 				sqlConnection1.Close();
 				JSUtil.Alert(this,"插入仓储库存_业务主表记录出错，出错原因为："+theError.Message.ToString());
 				return -1;
@@ -248,6 +252,7 @@ namespace brametra.inventory.Production
 				catch(Exception theError)
 				{
 					JSUtil.Alert(this,"插入仓储库存_业务子表记录出错，出错原因为："+theError.Message.ToString());
+					myTrans.Rollback();
 					sqlConnection1.Close();
 					return -1;
 				}
@@ -268,11 +273,13 @@ namespace brametra.inventory.Production
 				catch(Exception theError)
 				{
 					JSUtil.Alert(this,"对生产控制_批次编号表操作失败！失败原因："+theError.Message.ToString());
+					myTrans.Rollback();
 					sqlConnection1.Close();
 					return -1;
 				}
 				iLength++;
 			}
+			myTrans.Commit();
 			sqlConnection1.Close();
 			return 0;
 		}
