@@ -472,6 +472,27 @@ public class InventoryProductionTests
 		Assert.Equal((2.0, 4.0), (Issued("CHX-MO", "CHX-1"), Issued("CHX-MO", "CHX-2")));
 	}
 
+	[Fact]
+	public void EditHeads_OpenWithAPickedDayLeftOver_AndTakeTheDayTheirCalendarPicks()
+	{
+		var b = fx.Login();
+		foreach (var doc in new[] { "createhave", "createhaveuntread", "createnothing", "untreadnothing" })
+		{
+			// a day picked in a calendar whose page did not take it stays in the session
+			var cal = b.Get("BaseInfo/CorporationInfo/calendardate_dialog.aspx").Frame("frame_dialog");
+			Assert.True(Jobs.Returned(cal.Form().PostBack("Calendar1", (new DateTime(2032, 4, 3) - new DateTime(2000, 1, 1)).Days.ToString())));
+			var page = b.Get("inventory/Production/" + doc + "_main_topEdit.aspx");
+			Assert.Equal(200, page.Status);
+			var f = page.Form();
+			f["HiddenCommon"] = "初期日期";
+			page = f.Submit();
+			Assert.True(page.HasScript("calendardate_dialog.aspx"), doc + "\n" + page.Text);
+			cal = page.Get("../../BaseInfo/CorporationInfo/calendardate_dialog.aspx").Frame("frame_dialog");
+			Assert.True(Jobs.Returned(cal.Form().PostBack("Calendar1", (new DateTime(2032, 5, 6) - new DateTime(2000, 1, 1)).Days.ToString())));
+			Assert.Contains("2032", page.Form().Submit().Form()["txtDate"]);
+		}
+	}
+
 	/// <summary>保存 on 退料单(有订单) 增加 when the shown number was taken meanwhile and the prefix's range ends on the
 	/// next number: the prefix and the number are emptied and the save stops.</summary>
 	[Fact]
