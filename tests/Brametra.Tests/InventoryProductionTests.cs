@@ -660,6 +660,14 @@ public class InventoryProductionTests
 		var r = head.Submit();
 		Assert.Contains("无此生产订单号，请重新输入！", r.Alerts);
 		head = r.Form();
+		// the same line typed again is looked up again at 保存
+		head["txtProduceRow"] = "1";
+		head["HiddenCommon"] = "";
+		home.Frame("frame_top").Form().Toolbar("Toolbar1", "btnAdd").Form().Toolbar("ToolbarAdd", "btnAddSave");
+		r = head.Submit();
+		Assert.Contains("无此生产订单号，请重新输入！", r.Alerts);
+		home.Frame("frame_top");
+		head = r.Form();
 		head["txtProduce"] = "RHX-MO";
 		head["txtProduceRow"] = "1";
 		head["HiddenCommon"] = "生产订单号改变";
