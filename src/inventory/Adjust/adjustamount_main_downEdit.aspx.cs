@@ -424,9 +424,9 @@ namespace brametra.inventory.Adjust
 					}
 					catch
 					{
-						// When the value cannot be parsed, the old value is kept and only an alert
-						// is shown.
+						// When the value cannot be parsed, the value is cleared and an alert is shown.
 						JSUtil.Alert(this,"第" + Convert.ToString(i+1) + "行调整数量类型出错，请重新输入！");
+						theDTable.Rows[i]["调整数量"]=System.DBNull.Value;
 					}
 				}
 				else

@@ -178,7 +178,7 @@ namespace brametra.inventory.Adjust
 					{
 						// Zero is stored as DBNull, which is the same as a blank input, so a value
 						// of 0 is never treated as a change. If the text cannot be converted, the
-						// previous value is kept and the user gets a message naming the row.
+						// value is cleared and the user gets a message naming the row.
 						theDTable.Rows[i]["单价1"]=Convert.ToDouble(Request.Form["Name"+i.ToString()+"Row6"]);
 						if(theDTable.Rows[i]["单价1"].ToString()=="0")
 						{
@@ -188,6 +188,7 @@ namespace brametra.inventory.Adjust
 					catch
 					{
 						JSUtil.Alert(this,"第"+Convert.ToString(i+1)+"行单价类型出错，请重新输入！");
+						theDTable.Rows[i]["单价1"]=System.DBNull.Value;
 					}		
 				}
 				else
@@ -207,6 +208,7 @@ namespace brametra.inventory.Adjust
 					catch
 					{
 						JSUtil.Alert(this,"第"+Convert.ToString(i+1)+"行金额类型出错，请重新输入！");
+						theDTable.Rows[i]["金额1"]=System.DBNull.Value;
 					}		
 				}
 				else

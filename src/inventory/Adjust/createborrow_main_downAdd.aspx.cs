@@ -535,6 +535,7 @@ namespace brametra.inventory.Adjust
 					catch
 					{
 						JSUtil.Alert(this,"第" + Convert.ToString(i+1) + "行数量类型出错，请重新输入！");
+						theDTable.Rows[i]["数量"]=System.DBNull.Value;
 					}
 				}
 				else{theDTable.Rows[i]["数量"]=System.DBNull.Value;}

@@ -452,6 +452,7 @@ namespace brametra.inventory.Adjust
 					catch
 					{
 						JSUtil.Alert(this,"第"+Convert.ToString(i+1)+"行数量类型出错，请重新输入！");
+						theDTable.Rows[i]["数量"]=DBNull.Value;
 					}
 				}
 				else

@@ -493,6 +493,7 @@ namespace brametra.inventory.Adjust
 					catch
 					{
 						JSUtil.Alert(this,"第"+Convert.ToString(Row+1)+"行数量类型出错，请重新输入！");
+						theDTable.Rows[Row]["数量"]=System.DBNull.Value;
 					}
 				}
 				else

@@ -437,7 +437,7 @@ namespace brametra.inventory.Adjust
 						theDTable.Rows[i]["数量"]=Convert.ToSingle(Request.Form["Name"+i.ToString()+"Row6"]);
 						if(theDTable.Rows[i]["数量"].ToString()=="0") theDTable.Rows[i]["数量"]=System.DBNull.Value;
 					}
-					catch{JSUtil.Alert(this,"第"+Convert.ToString(i+1)+"行数量类型出错，请重新输入！");}
+					catch{theDTable.Rows[i]["数量"]=System.DBNull.Value;JSUtil.Alert(this,"第"+Convert.ToString(i+1)+"行数量类型出错，请重新输入！");}
 				}
 				else
 				{

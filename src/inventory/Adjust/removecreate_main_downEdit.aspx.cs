@@ -313,6 +313,7 @@ namespace brametra.inventory.Adjust
 					}
 					catch{
 						JSUtil.Alert(this,"第"+ System.Convert.ToString(i+1) +"行调拨数量类型出错，请重新输入！");
+						theDTable.Rows[i]["调拨数量"] = DBNull.Value;
 					}
 				}
 				else{
