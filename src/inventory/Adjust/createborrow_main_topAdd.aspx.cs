@@ -339,8 +339,7 @@ namespace brametra.inventory.Adjust
 			strMatter[6]=strTemp;	
 			//借用员
 			strTemp=this.txtEmployee.Text;			
-			// Unlike the other codes, the borrower is stored with its ".name" suffix still
-			// attached.
+			strTemp=strTemp.IndexOf(".")==-1?strTemp:strTemp.Substring(0,strTemp.IndexOf(".",0));
 			strMatter[7]=strTemp;	
 			//回执日期
 			strMatter[8]=this.txtReturnDate.Text;

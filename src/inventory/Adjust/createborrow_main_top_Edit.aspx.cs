@@ -347,9 +347,8 @@ namespace brametra.inventory.Adjust
 			strTemp=txtInDepot.Text;
 			strTemp=(strTemp.IndexOf(".")==-1)?strTemp:strTemp.Substring(0, strTemp.IndexOf(".")) ;
 			Temp[6]=strTemp;
-			// The employee value is stored as shown, including its ".name" suffix, unlike the
-			// code-only slots above.
 			strTemp=txtEmployee.Text;
+			strTemp=(strTemp.IndexOf(".")==-1)?strTemp:strTemp.Substring(0, strTemp.IndexOf(".")) ;
 			Temp[7]=strTemp;
 			Temp[8]=txtReturnDate.Text;
 			Session["strMatter"]=Temp;

@@ -321,6 +321,7 @@ namespace brametra.inventory.Adjust
 			strBack=strBack.IndexOf(".")==-1?strBack:strBack.Substring(0,strBack.IndexOf("."));
 			strAdd[6]=strBack;
 			strBack =txtEmployee.Text;
+			strBack=strBack.IndexOf(".")==-1?strBack:strBack.Substring(0,strBack.IndexOf("."));
 			strAdd[7]=strBack;
 		
 			Session["strMatter"]=strAdd;
