@@ -652,12 +652,16 @@ namespace brametra.inventory.Adjust
 			ViewState["theDTable"]=theDTable;
 			if(theDTable.Rows.Count>0)
 			{
-				JSUtil.ExecuteStartup(this,"document.createborrow_main_downEdit.HiddenDepot.value='"+theDTable.Rows[0]["调出仓库"].ToString()+"';document.createborrow_main_downEdit.HiddenKind.value='"+theDTable.Rows[0]["有无订单"].ToString().Trim()+"'  ;document.createborrow_main_downEdit.HiddenKindArg.value='"+theDTable.Rows[0]["业务单位"].ToString().Trim()+"'");
+				JSUtil.ExecuteStartup(this,"document.createborrow_main_downEdit.HiddenDepot.value='"+JsQuote(theDTable.Rows[0]["调出仓库"].ToString())+"';document.createborrow_main_downEdit.HiddenKind.value='"+JsQuote(theDTable.Rows[0]["有无订单"].ToString().Trim())+"'  ;document.createborrow_main_downEdit.HiddenKindArg.value='"+JsQuote(theDTable.Rows[0]["业务单位"].ToString().Trim())+"'");
 				if(theDTable.Rows[0]["有无订单"].ToString()=="D")
 				{
 					ViewState["HiddenKind"]=theDTable.Rows[0]["有无订单"].ToString();
 				}
 			}
+		}
+		private static string JsQuote(string value)
+		{
+			return value==null?"":value.Replace("\\","\\\\").Replace("'","\\'").Replace("\"","\\\"").Replace("\r","\\r").Replace("\n","\\n").Replace("<","\\x3c").Replace(">","\\x3e");
 		}
 
 		private void ShowDataGrid(DataTable DT)
