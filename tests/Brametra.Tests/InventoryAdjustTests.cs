@@ -123,6 +123,16 @@ public class InventoryAdjustTests
 		Assert.Empty(d.Head.Form().Submit().Alerts);
 		Assert.Contains("第1行调整数量类型出错，请重新输入！", d.Lines.Submit().Alerts);
 
+		// a quantity that is no number, typed over one already taken, is refused and not saved as the earlier one
+		d = Add("adjustamount.aspx", "adjustamount_main_topAdd", "adjustamount_main_downAdd");
+		Line(d, 0, (1, "AJX-1"), (2, "AJ1"), (5, "5"));
+		d.Lines = d.Lines.Submit().Form();
+		d.Lines["Name0Row5"] = "x";
+		d.Top = d.Top.Form().Toolbar("ToolbarAdd", "btnAddSave");
+		Assert.Empty(d.Head.Form().Submit().Alerts);
+		Assert.Contains("第1行调整数量类型出错，请重新输入！", d.Lines.Submit().Alerts);
+		Assert.Equal(0, fx.Scalar<int>("SELECT COUNT(*) FROM 仓储库存_业务子表 WHERE 业务编号 = 'ADJI' AND 单据编号 = @n", ("@n", d.Head.Form()["txtNumber"])));
+
 		string number = Adjust("AJ1", ("AJX-1", "5"), ("AJX-2", "-2"));
 		Assert.Equal("OP", fx.Scalar<string>("SELECT 状态 FROM 仓储库存_业务主表 WHERE 业务编号 = 'ADJI' AND 单据编号 = @n", ("@n", number)));
 		var rows = fx.Query("SELECT 物料编号, 数量, 调入仓库 FROM 仓储库存_业务子表 WHERE 业务编号 = 'ADJI' AND 单据编号 = @n ORDER BY 行号", ("@n", number));
@@ -302,6 +312,12 @@ public class InventoryAdjustTests
 		var head = fx.Query("SELECT 业务单位, 有无订单, 反冲类型, 状态 FROM 仓储库存_业务主表 WHERE 业务编号 = 'TFO' AND 单据编号 = @n", ("@n", number));
 		Assert.Equal(("BWX-C", "C", "A", "OP"), ((string)head.Rows[0][0], (string)head.Rows[0][1], (string)head.Rows[0][2], (string)head.Rows[0][3]));
 
+		// 修改 shows each stored warehouse in its own box, and the stored return date
+		fx.Execute("UPDATE 仓储库存_业务子表 SET 回执日期 = '2032-05-06' WHERE 单据编号 = @n", ("@n", number));
+		var edit = Jobs.OpenEntry(fx.Login(), Group, Dir + "createborrow.aspx").Get("createborrow_main_topEdit.aspx?strNumber=" + number).Form();
+		Assert.Equal(("BW1.", "BW2."), (edit["txtOutDepot"].Substring(0, 4), edit["txtInDepot"].Substring(0, 4)));
+		Assert.Contains("2032", edit["txtReturnDate"]);
+
 		var f = Jobs.OpenEntry(fx.Login(), Group, Dir + "affirm.aspx").Frame("main").Form();
 		f["txtStartNumber"] = number;
 		f["txtEndNumber"] = number;
@@ -361,6 +377,11 @@ public class InventoryAdjustTests
 		d.Lines["HiddenKindArg"] = "RWX-C";
 		Line(d, 0, (1, "RWX-1"), (6, "2"));
 		Line(d, 1, (1, "RWX-2"), (6, "4"));
+		d.Lines["Name1Row9"] = "RWX-NO";
+		d.Lines["HiddenCommonLocation"] = "Name1Row9";
+		var bad = d.Lines.Submit();
+		Assert.Contains("第 2 行的原因码错误！", bad.Alerts);
+		d.Lines = bad.Form();
 		d.Top = d.Top.Form().Toolbar("ToolbarAdd", "btnAddSave");
 		var h = d.Head.Form();
 		h["txtGroup"] = "RWX-C";
