@@ -302,9 +302,12 @@ namespace brametra.inventory.Adjust
 					theDTable1=theConnection2.theDataSet.Tables["物料档案_基本档案_物料编号"];
 					
 					theDTable.Rows[i]["库存单位"]=theDTable1.Rows[0]["库存单位"];
-					// Picking an item replaces the warehouse with the item's default warehouse.
-					// Any warehouse already typed on the row is lost.
+					// Picking an item replaces the warehouse with the item's default warehouse, left
+					// empty if the user is not responsible for it. Any warehouse already typed on the row is lost.
 					theDTable.Rows[i]["仓库编号"]=theDTable1.Rows[0]["缺省仓库"];
+					strSql="Select top 1 仓库编号 from 仓储库存_仓库编号  where 仓库编号='"+SqlText(theDTable.Rows[i]["仓库编号"].ToString())+"' and (','+负责人+',' like  '%,'+(select top 1 员工编号 from 基础信息_员工编号 where  用户帐号='"+SqlText(Session["uid"].ToString())+"')+',%')";
+					if(theDTable.Rows[i]["仓库编号"].ToString()!="" && theConnection2.ExecuteSelectCommand(strSql,"仓储库存_仓库编号_缺省仓库")<1)
+					{theDTable.Rows[i]["仓库编号"]="";}
 					theDTable.Rows[i]["辅助单位"]=theDTable1.Rows[0]["辅助单位"];
 					strSql="Select 批次管理,辅助量控制  from  物料档案_控制档案 where   物料编号='"+SqlText(theDTable.Rows[i]["物料编号"].ToString())+"'";
 					theConnection2.ExecuteSelectCommand(strSql,"物料档案_控制档案_批次管理_辅助量控制");

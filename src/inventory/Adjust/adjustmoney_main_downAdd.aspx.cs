@@ -257,6 +257,9 @@ namespace brametra.inventory.Adjust
     		    System.Data.DataTable theDTableDemo=theDB.theDataSet.Tables["物料档案_基本档案_物料编号"];
                 theDTable.Rows[n]["库存单位"] = theDTableDemo.Rows[0]["库存单位"];
                 theDTable.Rows[n]["仓库编号"] = theDTableDemo.Rows[0]["缺省仓库"];
+                sqlstr="Select top 1 仓库编号 from 仓储库存_仓库编号  where 仓库编号='"+SqlQuote(theDTable.Rows[n]["仓库编号"].ToString())+"' and (','+负责人+',' like  '%,'+(select top 1 员工编号 from 基础信息_员工编号 where  用户帐号='"+SqlQuote(Session["uid"].ToString())+"')+',%')";
+                if(theDTable.Rows[n]["仓库编号"].ToString()!="" && theDB.ExecuteSelectCommand(sqlstr,"仓储库存_仓库编号_缺省仓库")<1)
+                {theDTable.Rows[n]["仓库编号"]="";}
     			
     		}
     		
