@@ -69,7 +69,6 @@
 	<body leftMargin="0" topMargin="0" MS_POSITIONING="FlowLayout">
 		<form id="createreturn_main_downAdd" method="post" runat="server">
 			<uc1:DataGridPro id="DataGridPro1" runat="server"></uc1:DataGridPro>
-			<INPUT type="hidden" name="HiddenCommon"> <INPUT type="hidden" name="HiddenCommonLocation">
 		</form>
 	</body>
 </HTML>
