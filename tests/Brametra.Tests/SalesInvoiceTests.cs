@@ -255,6 +255,8 @@ public class SalesInvoiceTests
 		var shown = preview.Frame("main").Text;
 		Assert.Contains(report, shown);
 		Assert.Contains(fields.Split(' ')[1].Split('=')[1], shown);
+		// the typed values go into the selection formula as they are, with no padding space (a padded start left the start out)
+		Assert.All(fields.Split(' '), kv => Assert.DoesNotContain(kv.Split('=')[1] + " '", shown));
 	}
 
 	[Fact]

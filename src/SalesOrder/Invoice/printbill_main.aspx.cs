@@ -446,13 +446,13 @@ namespace brametra.SalesOrder.Invoice
 			myReport.Load(Server.MapPath(Request.ApplicationPath + "/SalesOrder/Invoice/printbill_CR1.rpt"));
 			// 定义过滤条件...
 			string strRecordSelection = "";
-			strRecordSelection += string.Format("  {0} ='{1} ' AND  ", 
+			strRecordSelection += string.Format("  {0} ='{1}' AND  ", 
 				"{销售订单_出货主表.交易格式}",
 				FormulaText(this.ViewState["strBodClass"].ToString()));					   
-			strRecordSelection += string.Format("  {0} >='{1} ' AND  ", 
+			strRecordSelection += string.Format("  {0} >='{1}' AND  ", 
 				"{销售订单_出货主表.客户编号}",
 				FormulaText(this.txtClientID1.Text.Trim()));					   
-			strRecordSelection += string.Format("  {0} <='{1} ' AND  ", 
+			strRecordSelection += string.Format("  {0} <='{1}' AND  ", 
 				"{销售订单_出货主表.客户编号}",
 				FormulaText(this.txtClientID2.Text.Trim()));					   
 			strRecordSelection += string.Format("  {0} >=  #{1}#  AND ", 
@@ -463,16 +463,16 @@ namespace brametra.SalesOrder.Invoice
 				Convert.ToDateTime(this.txtDateTo.Text));					   
 			// Here statuscl comes first and statusop second, the reverse of the SQL check. Inside
 			// an OR the order does not change the result.
-			strRecordSelection += string.Format(" ({0} ='{1} '  OR ", 
+			strRecordSelection += string.Format(" ({0} ='{1}'  OR ", 
 				"{销售订单_出货主表.状态}",
 				FormulaText(this.ViewState["statuscl"].ToString()));					   
-			strRecordSelection += string.Format("  {0} ='{1} ' ) AND ", 
+			strRecordSelection += string.Format("  {0} ='{1}' ) AND ", 
 				"{销售订单_出货主表.状态}",
 				FormulaText(this.ViewState["statusop"].ToString()));					   
-			strRecordSelection += string.Format("  {0} ='{1} '  AND ", 
+			strRecordSelection += string.Format("  {0} ='{1}'  AND ", 
 				"{销售订单_出货主表.货币名称}",
 				FormulaText(this.ViewState["strCurrency"].ToString()));					   
-			strRecordSelection += string.Format("  {0} ='{1} '   ", 
+			strRecordSelection += string.Format("  {0} ='{1}'   ", 
 				"{销售订单_出货主表.创建人}",
 				FormulaText(Session["uid"].ToString()));					   
 
@@ -500,13 +500,13 @@ namespace brametra.SalesOrder.Invoice
 			myReport.Load(Server.MapPath(Request.ApplicationPath + "/SalesOrder/Invoice/printbill_CR2.rpt"));
 			// 定义过滤条件...
 			string strRecordSelection = "";
-			strRecordSelection += string.Format("  {0} ='{1} ' AND  ", 
+			strRecordSelection += string.Format("  {0} ='{1}' AND  ", 
 				"{销售订单_出货主表.交易格式}",
 				FormulaText(this.ViewState["strBodClass"].ToString()));					   
-			strRecordSelection += string.Format("  {0} >='{1} ' AND  ", 
+			strRecordSelection += string.Format("  {0} >='{1}' AND  ", 
 				"{销售订单_出货主表.业务员}",
 				FormulaText(this.txtSalesID1.Text.Trim()));					   
-			strRecordSelection += string.Format("  {0} <='{1} ' AND  ", 
+			strRecordSelection += string.Format("  {0} <='{1}' AND  ", 
 				"{销售订单_出货主表.业务员}",
 				FormulaText(this.txtSalesID2.Text.Trim()));					   
 			strRecordSelection += string.Format("  {0} >=  #{1}#  AND ", 
@@ -515,16 +515,16 @@ namespace brametra.SalesOrder.Invoice
 			strRecordSelection += string.Format("  {0} <=  #{1}#  AND ", 
 				"{销售订单_出货主表.单据日期}",
 				Convert.ToDateTime(this.txtDateTo.Text));					   
-			strRecordSelection += string.Format(" ({0} ='{1} '  OR ", 
+			strRecordSelection += string.Format(" ({0} ='{1}'  OR ", 
 				"{销售订单_出货主表.状态}",
 				FormulaText(this.ViewState["statuscl"].ToString()));					   
-			strRecordSelection += string.Format("  {0} ='{1} ' ) AND ", 
+			strRecordSelection += string.Format("  {0} ='{1}' ) AND ", 
 				"{销售订单_出货主表.状态}",
 				FormulaText(this.ViewState["statusop"].ToString()));					   
-			strRecordSelection += string.Format("  {0} ='{1} '  AND ", 
+			strRecordSelection += string.Format("  {0} ='{1}'  AND ", 
 				"{销售订单_出货主表.货币名称}",
 				FormulaText(this.ViewState["strCurrency"].ToString()));					   
-			strRecordSelection += string.Format("  {0} ='{1} '   ", 
+			strRecordSelection += string.Format("  {0} ='{1}'   ", 
 				"{销售订单_出货主表.创建人}",
 				FormulaText(Session["uid"].ToString()));					   
 
@@ -546,13 +546,13 @@ namespace brametra.SalesOrder.Invoice
 			myReport.Load(Server.MapPath(Request.ApplicationPath + "/SalesOrder/Invoice/printbill_CR1.rpt"));
 			// 定义过滤条件...
 			string strRecordSelection = "";
-			strRecordSelection += string.Format("  {0} ='{1} ' AND  ", 
+			strRecordSelection += string.Format("  {0} ='{1}' AND  ", 
 				"{销售订单_出货主表.交易格式}",
 				FormulaText(this.ViewState["strBodClass"].ToString()));					   
-			strRecordSelection += string.Format("  {0} >='{1} ' AND  ", 
+			strRecordSelection += string.Format("  {0} >='{1}' AND  ", 
 				"{销售订单_出货主表.出货单号}",
 				FormulaText(this.txtBodID1.Text.Trim()));					   
-			strRecordSelection += string.Format("  {0} <='{1} ' AND  ", 
+			strRecordSelection += string.Format("  {0} <='{1}' AND  ", 
 				"{销售订单_出货主表.出货单号}",
 				FormulaText(this.txtBodID2.Text.Trim()));					   
 			strRecordSelection += string.Format("  {0} >=  #{1}#  AND ", 
@@ -561,16 +561,16 @@ namespace brametra.SalesOrder.Invoice
 			strRecordSelection += string.Format("  {0} <=  #{1}#  AND ", 
 				"{销售订单_出货主表.单据日期}",
 				Convert.ToDateTime(this.txtDateTo.Text));					   
-			strRecordSelection += string.Format(" ({0} ='{1} '  OR ", 
+			strRecordSelection += string.Format(" ({0} ='{1}'  OR ", 
 				"{销售订单_出货主表.状态}",
 				FormulaText(this.ViewState["statuscl"].ToString()));					   
-			strRecordSelection += string.Format("  {0} ='{1} ' ) AND ", 
+			strRecordSelection += string.Format("  {0} ='{1}' ) AND ", 
 				"{销售订单_出货主表.状态}",
 				FormulaText(this.ViewState["statusop"].ToString()));					   
-			strRecordSelection += string.Format("  {0} ='{1} '  AND ", 
+			strRecordSelection += string.Format("  {0} ='{1}'  AND ", 
 				"{销售订单_出货主表.货币名称}",
 				FormulaText(this.ViewState["strCurrency"].ToString()));					   
-			strRecordSelection += string.Format("  {0} ='{1} '   ", 
+			strRecordSelection += string.Format("  {0} ='{1}'   ", 
 				"{销售订单_出货主表.创建人}",
 				FormulaText(Session["uid"].ToString()));					   
 

@@ -197,9 +197,9 @@ namespace brametra.SalesOrder.Invoice
 			// whereas the SQL check compares against ''.
 			strListFilter += string.Format(" ( {0} >= #{1} #) AND ","{销售订单_出货主表.单据日期}",txtDate1.Text==""?"1900-1-1":txtDate1.Text.Trim());
 			strListFilter += string.Format(" ( {0} <= #{1} #) AND ","{销售订单_出货主表.单据日期}",txtDate2.Text.Trim());
-			strListFilter += string.Format(" ( {0} >='{1} ') AND ","{销售订单_出货主表.出货单号}",FormulaQuote(txtCancelID1.Text.Trim()));
-			strListFilter += string.Format(" ( {0} <='{1} ') AND ","{销售订单_出货主表.出货单号}",FormulaQuote(txtCancelID2.Text.Trim()));
-			strListFilter += string.Format(" ( {0} ='{1} ')  ","{销售订单_出货主表.创建人}",FormulaQuote(Session["uid"].ToString()));
+			strListFilter += string.Format(" ( {0} >='{1}') AND ","{销售订单_出货主表.出货单号}",FormulaQuote(txtCancelID1.Text.Trim()));
+			strListFilter += string.Format(" ( {0} <='{1}') AND ","{销售订单_出货主表.出货单号}",FormulaQuote(txtCancelID2.Text.Trim()));
+			strListFilter += string.Format(" ( {0} ='{1}')  ","{销售订单_出货主表.创建人}",FormulaQuote(Session["uid"].ToString()));
 
 			// The selection formula is applied when the viewer runs the report, not here.
 			ReportSource.DataDefinition.RecordSelectionFormula = strListFilter;

@@ -255,12 +255,12 @@ namespace brametra.SalesOrder.Invoice
 			// sorts below "0" pass the check yet are left out of the report.
 			strListFilter += string.Format(" ( {0} >= '{1}' ) AND ","{销售订单_出货主表.客户编号}",FormulaQuote(txtClientID1.Text==""?"0":txtClientID1.Text.Trim()));
 			strListFilter += string.Format(" ( {0} <= '{1}' ) AND ","{销售订单_出货主表.客户编号}",FormulaQuote(txtClientID2.Text.Trim()));
-			strListFilter += string.Format(" ( {0} >='{1} ') AND ","{销售订单_出货主表.出货单号}",FormulaQuote(txtShipmentID1.Text.Trim()));
-			strListFilter += string.Format(" ( {0} <='{1} ') AND ","{销售订单_出货主表.出货单号}",FormulaQuote(txtShipmentID2.Text.Trim()));	
-			strListFilter += string.Format(" ({0} ='{1} '  OR ","{销售订单_出货主表.状态}",FormulaQuote(this.ViewState["statuscl"].ToString()));
-			strListFilter += string.Format("  {0} ='{1} ' ) AND ","{销售订单_出货主表.状态}",FormulaQuote(this.ViewState["statusop"].ToString()));
-			strListFilter += string.Format(" ({0} ='{1} ' ) AND ","{销售订单_出货主表.货币名称}",FormulaQuote(this.ViewState["strCurrency"].ToString()));
-			strListFilter += string.Format(" ( {0} ='{1} ')  ","{销售订单_出货主表.创建人}",FormulaQuote(Session["uid"].ToString()));
+			strListFilter += string.Format(" ( {0} >='{1}') AND ","{销售订单_出货主表.出货单号}",FormulaQuote(txtShipmentID1.Text.Trim()));
+			strListFilter += string.Format(" ( {0} <='{1}') AND ","{销售订单_出货主表.出货单号}",FormulaQuote(txtShipmentID2.Text.Trim()));	
+			strListFilter += string.Format(" ({0} ='{1}'  OR ","{销售订单_出货主表.状态}",FormulaQuote(this.ViewState["statuscl"].ToString()));
+			strListFilter += string.Format("  {0} ='{1}' ) AND ","{销售订单_出货主表.状态}",FormulaQuote(this.ViewState["statusop"].ToString()));
+			strListFilter += string.Format(" ({0} ='{1}' ) AND ","{销售订单_出货主表.货币名称}",FormulaQuote(this.ViewState["strCurrency"].ToString()));
+			strListFilter += string.Format(" ( {0} ='{1}')  ","{销售订单_出货主表.创建人}",FormulaQuote(Session["uid"].ToString()));
 
 
 			ReportSource.DataDefinition.RecordSelectionFormula = strListFilter;

@@ -123,8 +123,8 @@ namespace brametra.SalesOrder.Invoice
 			// The report applies only the sales-type, product and batch terms; the joins live in
 			// the report itself.
 			strListFilter += "    ( Mid({销售订单_出货主表.销售类型},1,1) = 'O' ) AND ";
-			strListFilter += string.Format(" ( {0} ='{1} ') AND ","{仓储库存_批号备注主表.物料编号}",FormulaQuote(txtProductID.Text.Trim()));
-			strListFilter += string.Format(" ( {0} ='{1} ')  ","{仓储库存_批号备注主表.批次编号}",FormulaQuote(txtBatchID.Text.Trim()));
+			strListFilter += string.Format(" ( {0} ='{1}') AND ","{仓储库存_批号备注主表.物料编号}",FormulaQuote(txtProductID.Text.Trim()));
+			strListFilter += string.Format(" ( {0} ='{1}')  ","{仓储库存_批号备注主表.批次编号}",FormulaQuote(txtBatchID.Text.Trim()));
 		
 			ReportSource.DataDefinition.RecordSelectionFormula = strListFilter;
 			ReportSource = SetParameters(ReportSource);

@@ -210,9 +210,9 @@ namespace brametra.SalesOrder.Invoice
 			// #...# as Crystal date literals.
 			recordSelectionFormula += string.Format(" ( {0} >= #{1} #) AND ","{销售订单_出货主表.单据日期}",this.txtDate1.Text==""?"1900-1-1":this.txtDate1.Text.Trim() ); 	
 			recordSelectionFormula += string.Format(" ( {0} <= #{1} #) AND ","{销售订单_出货主表.单据日期}", this.txtDate2.Text.Trim() ); 	
-			recordSelectionFormula += string.Format(" ( {0} >='{1} ') AND ","{销售订单_出货主表.出货单号}",this.txtShipmentID1.Text.Trim().Replace("'", "''")); 	
-			recordSelectionFormula += string.Format(" ( {0} <='{1} ') AND ","{销售订单_出货主表.出货单号}", this.txtShipmentID2.Text.Trim().Replace("'", "''") ); 	
-			recordSelectionFormula += string.Format(" ( {0} ='{1} ')  " ,"{销售订单_出货主表.创建人}", this.Session["uid"].ToString().Replace("'", "''")); 
+			recordSelectionFormula += string.Format(" ( {0} >='{1}') AND ","{销售订单_出货主表.出货单号}",this.txtShipmentID1.Text.Trim().Replace("'", "''")); 	
+			recordSelectionFormula += string.Format(" ( {0} <='{1}') AND ","{销售订单_出货主表.出货单号}", this.txtShipmentID2.Text.Trim().Replace("'", "''") ); 	
+			recordSelectionFormula += string.Format(" ( {0} ='{1}')  " ,"{销售订单_出货主表.创建人}", this.Session["uid"].ToString().Replace("'", "''")); 
 
 			rptDoc.DataDefinition.RecordSelectionFormula = recordSelectionFormula;
 			rptDoc = SetParameters(rptDoc);
