@@ -78,7 +78,8 @@ public class SalesResultTests
 		Assert.EndsWith("/CommonPage/Print/Default.htm", preview.Url.AbsolutePath);
 		var shown = preview.Frame("main").Text;
 		Assert.Contains(Path.Combine(fx.RepoRoot, "src/SalesOrder/Print/printarea_CR1.rpt"), shown);
-		Assert.Contains("{销售订单_地区分析.地区编号} <='" + k + "2 '", shown);
+		Assert.Contains("{销售订单_地区分析.地区编号} >='" + k + "1')", shown);
+		Assert.Contains("{销售订单_地区分析.地区编号} <='" + k + "2')", shown);
 
 		// 打印地区业绩 asks XS_Print_printareagrade for the rows of the same range first
 		form = Jobs.OpenEntry(fx.Login(), "销售报表", "SalesOrder/Print/printareagrade.aspx").Frame("frame_main");

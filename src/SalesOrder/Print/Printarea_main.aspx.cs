@@ -192,12 +192,12 @@ namespace brametra.SalesOrder.Print
 			string strRecordSelectionFormula ;
 			strRecordSelectionFormula = "" ;
 			// Single quotes are doubled so the typed value stays inside the quoted literal of the
-			// formula. The trailing space inside the quotes is part of the compared string.
+			// formula.
 			strRecordSelectionFormula = strRecordSelectionFormula + 
-				string.Format(" ( {0} >='{1} ') AND ", "{销售订单_地区分析.地区编号}", 
+				string.Format(" ( {0} >='{1}') AND ", "{销售订单_地区分析.地区编号}", 
 				txtAreaID1.Text.Trim().Replace("'", "''")) ;
 			strRecordSelectionFormula = strRecordSelectionFormula + 
-				string.Format(" ( {0} <='{1} ') AND ", "{销售订单_地区分析.地区编号}", 
+				string.Format(" ( {0} <='{1}') AND ", "{销售订单_地区分析.地区编号}", 
 				txtAreaID2.Text.Trim().Replace("'", "''")) ;
 			// Rows in a later year than the start year pass outright; rows in the start year
 			// itself pass only from the start month on. For start 2003/5 the clause reads ((year >
@@ -259,16 +259,16 @@ namespace brametra.SalesOrder.Print
 			string strRecordSelectionFormula ;
 			strRecordSelectionFormula = "" ;
 			strRecordSelectionFormula = strRecordSelectionFormula + 
-				string.Format(" ( {0} >='{1} ') AND ", "{销售订单_地区产品.地区编号}", 
+				string.Format(" ( {0} >='{1}') AND ", "{销售订单_地区产品.地区编号}", 
 				txtAreaID1.Text.Trim().Replace("'", "''")) ;
 			strRecordSelectionFormula = strRecordSelectionFormula + 
-				string.Format(" ( {0} <='{1} ') AND ", "{销售订单_地区产品.地区编号}", 
+				string.Format(" ( {0} <='{1}') AND ", "{销售订单_地区产品.地区编号}", 
 				txtAreaID2.Text.Trim().Replace("'", "''")) ;
 			strRecordSelectionFormula = strRecordSelectionFormula + 
-				string.Format(" ( {0} >='{1} ') AND ", "{销售订单_地区产品.物料编号}", 
+				string.Format(" ( {0} >='{1}') AND ", "{销售订单_地区产品.物料编号}", 
 				txtProductID1.Text.Trim().Replace("'", "''")) ;
 			strRecordSelectionFormula = strRecordSelectionFormula + 
-				string.Format(" ( {0} <='{1} ') AND ", "{销售订单_地区产品.物料编号}", 
+				string.Format(" ( {0} <='{1}') AND ", "{销售订单_地区产品.物料编号}", 
 				txtProductID2.Text.Trim().Replace("'", "''")) ;
 			strRecordSelectionFormula = strRecordSelectionFormula + 
 				string.Format(" (( {0} > {1} ) OR ", 
@@ -318,16 +318,16 @@ namespace brametra.SalesOrder.Print
 			string strRecordSelectionFormula ;
 			strRecordSelectionFormula = "" ;
 			strRecordSelectionFormula = strRecordSelectionFormula + 
-				string.Format(" ( {0} >='{1} ') AND ", "{销售订单_地区商品.地区编号}", 
+				string.Format(" ( {0} >='{1}') AND ", "{销售订单_地区商品.地区编号}", 
 				txtAreaID1.Text.Trim().Replace("'", "''")) ;
 			strRecordSelectionFormula = strRecordSelectionFormula + 
-				string.Format(" ( {0} <='{1} ') AND ", "{销售订单_地区商品.地区编号}", 
+				string.Format(" ( {0} <='{1}') AND ", "{销售订单_地区商品.地区编号}", 
 				txtAreaID2.Text.Trim().Replace("'", "''")) ;
 			strRecordSelectionFormula = strRecordSelectionFormula + 
-				string.Format(" ( {0} >='{1} ') AND ", "{销售订单_地区商品.商品代码}", 
+				string.Format(" ( {0} >='{1}') AND ", "{销售订单_地区商品.商品代码}", 
 				txtProductClass1.Text.Trim().Replace("'", "''")) ;
 			strRecordSelectionFormula = strRecordSelectionFormula + 
-				string.Format(" ( {0} <='{1} ') AND ", "{销售订单_地区商品.商品代码}", 
+				string.Format(" ( {0} <='{1}') AND ", "{销售订单_地区商品.商品代码}", 
 				txtProductClass2.Text.Trim().Replace("'", "''")) ;
 			strRecordSelectionFormula = strRecordSelectionFormula + 
 				string.Format(" (( {0} > {1} ) OR ", 
@@ -377,16 +377,16 @@ namespace brametra.SalesOrder.Print
 			string strRecordSelectionFormula ;
 			strRecordSelectionFormula = "" ;
 			strRecordSelectionFormula = strRecordSelectionFormula + 
-				string.Format(" ( {0} >='{1} ') AND ", "{销售订单_地区人员.地区编号}", 
+				string.Format(" ( {0} >='{1}') AND ", "{销售订单_地区人员.地区编号}", 
 				txtAreaID1.Text.Trim().Replace("'", "''")) ;
 			strRecordSelectionFormula = strRecordSelectionFormula + 
-				string.Format(" ( {0} <='{1} ') AND ", "{销售订单_地区人员.地区编号}", 
+				string.Format(" ( {0} <='{1}') AND ", "{销售订单_地区人员.地区编号}", 
 				txtAreaID2.Text.Trim().Replace("'", "''")) ;
 			strRecordSelectionFormula = strRecordSelectionFormula + 
-				string.Format(" ( {0} >='{1} ') AND ", "{销售订单_地区人员.销售员}", 
+				string.Format(" ( {0} >='{1}') AND ", "{销售订单_地区人员.销售员}", 
 				txtSalesID1.Text.Trim().Replace("'", "''")) ;
 			strRecordSelectionFormula = strRecordSelectionFormula + 
-				string.Format(" ( {0} <='{1} ') AND ", "{销售订单_地区人员.销售员}", 
+				string.Format(" ( {0} <='{1}') AND ", "{销售订单_地区人员.销售员}", 
 				txtSalesID2.Text.Trim().Replace("'", "''")) ;
 			strRecordSelectionFormula = strRecordSelectionFormula + 
 				string.Format(" (( {0} > {1} ) OR ", 

@@ -105,8 +105,8 @@ namespace brametra.SalesOrder.Print
             ReportDocument source = new ReportDocument();
             source.Load(Server.MapPath(Request.ApplicationPath+ "/SalesOrder/Print/printclass_CR1.rpt"));
             string strWhere = "";
-            strWhere += string.Format(" ( {0} >='{1} ') AND ", "{销售订单_商品代码.商品代码}", txtProductClass1.Text.Trim().Replace("'", "''"));
-            strWhere += string.Format(" ( {0} <='{1} ') AND ", "{销售订单_商品代码.商品代码}", txtProductClass2.Text.Trim().Replace("'", "''"));            
+            strWhere += string.Format(" ( {0} >='{1}') AND ", "{销售订单_商品代码.商品代码}", txtProductClass1.Text.Trim().Replace("'", "''"));
+            strWhere += string.Format(" ( {0} <='{1}') AND ", "{销售订单_商品代码.商品代码}", txtProductClass2.Text.Trim().Replace("'", "''"));            
             strWhere += string.Format(" (( {0} > {1} ) OR ", "{销售订单_商品代码.年}", (txtYear1.Text == "" ? 1900 : int.Parse(txtYear1.Text.Trim())));
             strWhere += string.Format(" ( {0} ={1} AND {2} >={3})) AND ", "{销售订单_商品代码.年}", (txtYear1.Text == "" ? 1900 : int.Parse(txtYear1.Text.Trim())), "{销售订单_商品代码.月}", (txtMonth1.Text == "" ? 1 : int.Parse(txtMonth1.Text.Trim())));
             strWhere += string.Format(" (( {0} < {1} ) OR ", "{销售订单_商品代码.年}", int.Parse(txtYear2.Text.Trim()));
@@ -131,10 +131,10 @@ namespace brametra.SalesOrder.Print
             ReportDocument source = new ReportDocument();
             source.Load(Server.MapPath(Request.ApplicationPath+ "/SalesOrder/Print/printclass_CR2.rpt"));
             string strWhere = "";
-            strWhere += string.Format(" ( {0} >='{1} ') AND ", "{销售订单_部门商品.部门编号}", txtDepartmentID1.Text.Trim().Replace("'", "''"));
-            strWhere += string.Format(" ( {0} <='{1} ' ) AND ", "{销售订单_部门商品.部门编号}", txtDepartmentID2.Text.Trim().Replace("'", "''"));
-            strWhere += string.Format(" ( {0} >='{1} ') AND ", "{销售订单_部门商品.商品代码}", txtProductClass1.Text.Trim().Replace("'", "''"));
-            strWhere += string.Format(" ( {0} <='{1} ') AND ", "{销售订单_部门商品.商品代码}", txtProductClass2.Text.Trim().Replace("'", "''"));
+            strWhere += string.Format(" ( {0} >='{1}') AND ", "{销售订单_部门商品.部门编号}", txtDepartmentID1.Text.Trim().Replace("'", "''"));
+            strWhere += string.Format(" ( {0} <='{1}' ) AND ", "{销售订单_部门商品.部门编号}", txtDepartmentID2.Text.Trim().Replace("'", "''"));
+            strWhere += string.Format(" ( {0} >='{1}') AND ", "{销售订单_部门商品.商品代码}", txtProductClass1.Text.Trim().Replace("'", "''"));
+            strWhere += string.Format(" ( {0} <='{1}') AND ", "{销售订单_部门商品.商品代码}", txtProductClass2.Text.Trim().Replace("'", "''"));
             strWhere += string.Format(" (( {0} > {1} ) OR ", "{销售订单_部门商品.年}", (txtYear1.Text == "" ? 1900 : int.Parse(txtYear1.Text.Trim())));
             strWhere += string.Format(" ( {0} ={1} AND {2} >={3})) AND ", "{销售订单_部门商品.年}", (txtYear1.Text == "" ? 1900 : int.Parse(txtYear1.Text.Trim())), "{销售订单_部门商品.月}", (txtMonth1.Text == "" ? 1 : int.Parse(txtMonth1.Text.Trim())));
             strWhere += string.Format(" (( {0} < {1} ) OR ", "{销售订单_部门商品.年}", int.Parse(txtYear2.Text.Trim()));

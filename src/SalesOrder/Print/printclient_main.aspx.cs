@@ -145,16 +145,15 @@ namespace brametra.SalesOrder.Print
 
 			string recordsel="";
 
-			// With a blank currency box the left test compares an empty literal with a single
-			// space. Under SQL Server this counts as equal because trailing spaces are ignored, so
-			// every currency passes. Otherwise only the named currency matches.
-			recordsel+=string.Format("  ( '{0}' ='{1} ' OR ",SqlQuote(this.txtCurrency.Text.Trim()),"");
-			recordsel+=string.Format("   {0} ='{1} ') AND ","{销售订单_客户货币.货币名称}",SqlQuote(this.txtCurrency.Text.Trim()));
+			// With a blank currency box the left test compares two empty literals, so every
+			// currency passes. Otherwise only the named currency matches.
+			recordsel+=string.Format("  ( '{0}' ='{1}' OR ",SqlQuote(this.txtCurrency.Text.Trim()),"");
+			recordsel+=string.Format("   {0} ='{1}') AND ","{销售订单_客户货币.货币名称}",SqlQuote(this.txtCurrency.Text.Trim()));
 			
 			// Customer IDs are compared as strings, so the range is lexical. For example, "10"
 			// sorts before "9".
-			recordsel+=string.Format(" ( {0} >='{1} ') AND ","{销售订单_客户货币.客户编号}",SqlQuote(this.txtClientID1.Text.Trim()));
-			recordsel+=string.Format(" ( {0} <='{1} ') AND ","{销售订单_客户货币.客户编号}",SqlQuote(this.txtClientID2.Text.Trim()));
+			recordsel+=string.Format(" ( {0} >='{1}') AND ","{销售订单_客户货币.客户编号}",SqlQuote(this.txtClientID1.Text.Trim()));
+			recordsel+=string.Format(" ( {0} <='{1}') AND ","{销售订单_客户货币.客户编号}",SqlQuote(this.txtClientID2.Text.Trim()));
 			
 			// The period is compared as a year/month pair. A blank start year becomes 1900 and a
 			// blank start month becomes 1. With 2010/3 to 2011/2, the rows kept are 2010 months 3
@@ -190,14 +189,14 @@ namespace brametra.SalesOrder.Print
 			crystalReport1.Load(Server.MapPath(Request.ApplicationPath+"/SalesOrder/Print/printclient_CR2.rpt"));
 			string recordsel="";
 
-			recordsel+=string.Format("  ( '{0}' ='{1} ' OR ",SqlQuote(this.txtCurrency.Text.Trim()),"");
-			recordsel+=string.Format("   {0} ='{1} ') AND ","{销售订单_客户产品.货币名称}",SqlQuote(this.txtCurrency.Text.Trim()));
+			recordsel+=string.Format("  ( '{0}' ='{1}' OR ",SqlQuote(this.txtCurrency.Text.Trim()),"");
+			recordsel+=string.Format("   {0} ='{1}') AND ","{销售订单_客户产品.货币名称}",SqlQuote(this.txtCurrency.Text.Trim()));
 			
-			recordsel+=string.Format(" ( {0} >='{1} ') AND ","{销售订单_客户产品.客户编号}",SqlQuote(this.txtClientID1.Text.Trim()));
-			recordsel+=string.Format(" ( {0} <='{1} ') AND ","{销售订单_客户产品.客户编号}",SqlQuote(this.txtClientID2.Text.Trim()));
+			recordsel+=string.Format(" ( {0} >='{1}') AND ","{销售订单_客户产品.客户编号}",SqlQuote(this.txtClientID1.Text.Trim()));
+			recordsel+=string.Format(" ( {0} <='{1}') AND ","{销售订单_客户产品.客户编号}",SqlQuote(this.txtClientID2.Text.Trim()));
 			
-			recordsel+=string.Format(" ( {0} >='{1} ') AND ","{销售订单_客户产品.物料编号}",SqlQuote(this.txtProductID1.Text.Trim()));
-			recordsel+=string.Format(" ( {0} <='{1} ') AND ","{销售订单_客户产品.物料编号}",SqlQuote(this.txtProductID2.Text.Trim()));
+			recordsel+=string.Format(" ( {0} >='{1}') AND ","{销售订单_客户产品.物料编号}",SqlQuote(this.txtProductID1.Text.Trim()));
+			recordsel+=string.Format(" ( {0} <='{1}') AND ","{销售订单_客户产品.物料编号}",SqlQuote(this.txtProductID2.Text.Trim()));
 			
 			recordsel+=string.Format(" (( {0} > {1} ) OR ","{销售订单_客户产品.年}",txtYear1.Text==""?1900:int.Parse(txtYear1.Text.Trim()));
 			recordsel+=string.Format(" ( {0} ={1} AND {2} >={3})) AND ","{销售订单_客户产品.年}",txtYear1.Text==""?1900:int.Parse(txtYear1.Text.Trim()),"{销售订单_客户产品.月}",txtMonth1.Text==""?1:int.Parse(txtMonth1.Text.Trim()));
@@ -225,14 +224,14 @@ namespace brametra.SalesOrder.Print
 			ReportDocument crystalReport1 = new ReportDocument();
 			crystalReport1.Load(Server.MapPath(Request.ApplicationPath+"/SalesOrder/Print/printclient_CR3.rpt"));
 			string recordsel="";
-			recordsel+=string.Format("  ( '{0}' ='{1} ' OR ",SqlQuote(this.txtCurrency.Text.Trim()),"");
-			recordsel+=string.Format("   {0} ='{1} ') AND ","{销售订单_客户商品.货币名称}",SqlQuote(this.txtCurrency.Text.Trim()));
+			recordsel+=string.Format("  ( '{0}' ='{1}' OR ",SqlQuote(this.txtCurrency.Text.Trim()),"");
+			recordsel+=string.Format("   {0} ='{1}') AND ","{销售订单_客户商品.货币名称}",SqlQuote(this.txtCurrency.Text.Trim()));
 			
-			recordsel+=string.Format(" ( {0} >='{1} ') AND ","{销售订单_客户商品.客户编号}",SqlQuote(this.txtClientID1.Text.Trim()));
-			recordsel+=string.Format(" ( {0} <='{1} ') AND ","{销售订单_客户商品.客户编号}",SqlQuote(this.txtClientID2.Text.Trim()));
+			recordsel+=string.Format(" ( {0} >='{1}') AND ","{销售订单_客户商品.客户编号}",SqlQuote(this.txtClientID1.Text.Trim()));
+			recordsel+=string.Format(" ( {0} <='{1}') AND ","{销售订单_客户商品.客户编号}",SqlQuote(this.txtClientID2.Text.Trim()));
 			
-			recordsel+=string.Format(" ( {0} >='{1} ') AND ","{销售订单_客户商品.商品代码}",SqlQuote(this.txtProductClass1.Text.Trim()));
-			recordsel+=string.Format(" ( {0} <='{1} ') AND ","{销售订单_客户商品.商品代码}",SqlQuote(this.txtProductClass2.Text.Trim()));
+			recordsel+=string.Format(" ( {0} >='{1}') AND ","{销售订单_客户商品.商品代码}",SqlQuote(this.txtProductClass1.Text.Trim()));
+			recordsel+=string.Format(" ( {0} <='{1}') AND ","{销售订单_客户商品.商品代码}",SqlQuote(this.txtProductClass2.Text.Trim()));
 			
 			recordsel+=string.Format(" (( {0} > {1} ) OR ","{销售订单_客户商品.年}",txtYear1.Text==""?1900:int.Parse(txtYear1.Text.Trim()));
 			recordsel+=string.Format(" ( {0} ={1} AND {2} >={3})) AND ","{销售订单_客户商品.年}",txtYear1.Text==""?1900:int.Parse(txtYear1.Text.Trim()),"{销售订单_客户商品.月}",txtMonth1.Text==""?1:int.Parse(txtMonth1.Text.Trim()));

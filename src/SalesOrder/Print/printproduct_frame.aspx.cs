@@ -103,10 +103,10 @@ namespace brametra.SalesOrder.Print
 			rpt.Load(Server.MapPath(Path+"/SalesOrder/Print/printproduct_CR2.rpt"));
 
 			string InspectFormula="";
-			InspectFormula += string.Format(" ( {0} >='{1} ') AND ","{销售订单_部门产品.部门编号}",txtDepartmentID1.Text.Trim().Replace("'","''"));
-			InspectFormula += string.Format(" ( {0} <='{1} ' ) AND ","{销售订单_部门产品.部门编号}",txtDepartmentID2.Text.Trim().Replace("'","''"));
-			InspectFormula += string.Format(" ( {0} >='{1} ') AND ","{销售订单_部门产品.物料编号}",txtProductID1.Text.Trim().Replace("'","''"));
-			InspectFormula += string.Format(" ( {0} <='{1} ') AND ","{销售订单_部门产品.物料编号}",txtProductID2.Text.Trim().Replace("'","''"));
+			InspectFormula += string.Format(" ( {0} >='{1}') AND ","{销售订单_部门产品.部门编号}",txtDepartmentID1.Text.Trim().Replace("'","''"));
+			InspectFormula += string.Format(" ( {0} <='{1}' ) AND ","{销售订单_部门产品.部门编号}",txtDepartmentID2.Text.Trim().Replace("'","''"));
+			InspectFormula += string.Format(" ( {0} >='{1}') AND ","{销售订单_部门产品.物料编号}",txtProductID1.Text.Trim().Replace("'","''"));
+			InspectFormula += string.Format(" ( {0} <='{1}') AND ","{销售订单_部门产品.物料编号}",txtProductID2.Text.Trim().Replace("'","''"));
 			InspectFormula += string.Format(" (( {0} > {1} ) OR ","{销售订单_部门产品.年}",txtYear1.Text==""?1900:int.Parse(txtYear1.Text.Trim()));
 			InspectFormula += string.Format(" ( {0} ={1} AND {2} >={3})) AND ","{销售订单_部门产品.年}",txtYear1.Text==""?1900:int.Parse(txtYear1.Text.Trim()),"{销售订单_部门产品.月}",txtMonth1.Text==""?1:int.Parse(txtMonth1.Text.Trim()));
 
@@ -135,8 +135,8 @@ namespace brametra.SalesOrder.Print
 			rpt.Load(Server.MapPath(Path+"/SalesOrder/Print/printproduct_CR1.rpt"));
 			
 			string InspectFormula="";
-			InspectFormula += string.Format(" ( {0} >='{1} ') AND ","{销售订单_产品分析.物料编号}",txtProductID1.Text.Trim().Replace("'","''"));
-			InspectFormula += string.Format(" ( {0} <='{1} ') AND ","{销售订单_产品分析.物料编号}",txtProductID2.Text.Trim().Replace("'","''"));
+			InspectFormula += string.Format(" ( {0} >='{1}') AND ","{销售订单_产品分析.物料编号}",txtProductID1.Text.Trim().Replace("'","''"));
+			InspectFormula += string.Format(" ( {0} <='{1}') AND ","{销售订单_产品分析.物料编号}",txtProductID2.Text.Trim().Replace("'","''"));
 			InspectFormula += string.Format(" (( {0} > {1} ) OR ","{销售订单_产品分析.年}",txtYear1.Text==""?1900:int.Parse(txtYear1.Text.Trim()));
 			InspectFormula += string.Format(" ( {0} ={1} AND {2} >={3})) AND ","{销售订单_产品分析.年}",txtYear1.Text==""?1900:int.Parse(txtYear1.Text.Trim()),"{销售订单_产品分析.月}",txtMonth1.Text==""?1:int.Parse(txtMonth1.Text.Trim()));
 
