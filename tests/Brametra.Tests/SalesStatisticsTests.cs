@@ -41,10 +41,12 @@ public class SalesStatisticsTests
 		return (a, z);
 	}
 
-	static void Previewed(Page r, string report)
+	static string Previewed(Page r, string report)
 	{
 		Assert.True(r.Url.AbsolutePath.EndsWith("/CommonPage/Print/Default.htm"), r.Url + " " + string.Join(" / ", r.Alerts));
-		Assert.Contains(report, r.Frame("main").Text);
+		var shown = r.Frame("main").Text;
+		Assert.Contains(report, shown);
+		return shown;
 	}
 
 	/// <summary>A start year typed with its unit ("2031年") is refused with the page's alert instead of breaking the print.</summary>
@@ -169,7 +171,9 @@ public class SalesStatisticsTests
 				fx.Execute("INSERT INTO " + master + " VALUES (@k" + string.Concat(Enumerable.Repeat(", @k", master.Count(c => c == ','))) + ")", ("@k", k));
 		var values = new List<(string, string)> { (box + "1", a), (box + "2", z), ("txtMonth1", "1"), ("txtMonth2", "12") };
 		values.AddRange(years.Select(v => (v.Split('=')[0], v.Split('=')[1])));
-		Previewed(Print(entry, values.ToArray()), entry.Replace(".aspx", "_CR1.rpt"));
+		var shown = Previewed(Print(entry, values.ToArray()), entry.Replace(".aspx", "_CR1.rpt"));
+		// the start key goes into the selection formula with no padding space (a padded start left the start out)
+		Assert.DoesNotContain(a + " '", shown);
 	}
 
 	/// <summary>A sale with no returns recorded (销退数量/销退金额 null) is data, as the report's formula counts it.</summary>

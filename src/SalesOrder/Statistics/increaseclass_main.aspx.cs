@@ -87,8 +87,8 @@ namespace brametra.SalesOrder.Statistics
 			report.Load(Server.MapPath(Request.ApplicationPath+"/SalesOrder/Statistics/increaseclass_CR1.rpt"));
 			
 			string Formula="";
-			Formula+=System.String.Format(" ( {0} >='{1} ') AND ","{销售订单_商品代码.商品代码}",this.txtProductClass1.Text.Trim().Replace("'","''"));
-			Formula+=System.String.Format(" ( {0} <='{1} ') AND ","{销售订单_商品代码.商品代码}",this.txtProductClass2.Text.Trim().Replace("'","''"));
+			Formula+=System.String.Format(" ( {0} >='{1}') AND ","{销售订单_商品代码.商品代码}",this.txtProductClass1.Text.Trim().Replace("'","''"));
+			Formula+=System.String.Format(" ( {0} <='{1}') AND ","{销售订单_商品代码.商品代码}",this.txtProductClass2.Text.Trim().Replace("'","''"));
 			Formula+=System.String.Format(" ( {0} = {1} ) AND ","{销售订单_商品代码.年}",this.txtYear1.Text==""?DateTime.Now.Year:int.Parse(this.txtYear1.Text.Trim()));
 			Formula+=System.String.Format(" ( {0} >={1} AND {2} <={3}) AND ","{销售订单_商品代码.月}",
 				this.txtMonth1.Text==""? 1 : int.Parse(this.txtMonth1.Text.Trim()),"{销售订单_商品代码.月}",
@@ -114,10 +114,10 @@ namespace brametra.SalesOrder.Statistics
 			report.Load(Server.MapPath(Request.ApplicationPath+"/SalesOrder/Statistics/increaseclass_CR2.rpt"));
 			
 			string Formula="";
-			Formula+=System.String.Format(" ( {0} >='{1} ') AND ","{销售订单_部门商品.部门编号}",this.txtDepartmentID1.Text.Trim().Replace("'","''"));
-			Formula+=System.String.Format(" ( {0} <='{1} ') AND ","{销售订单_部门商品.部门编号}",this.txtDepartmentID2.Text.Trim().Replace("'","''"));
-			Formula+=System.String.Format(" ( {0} >='{1} ') AND ","{销售订单_部门商品.商品代码}",this.txtProductClass1.Text.Trim().Replace("'","''"));
-			Formula+=System.String.Format(" ( {0} <='{1} ') AND ","{销售订单_部门商品.商品代码}",this.txtProductClass2.Text.Trim().Replace("'","''"));
+			Formula+=System.String.Format(" ( {0} >='{1}') AND ","{销售订单_部门商品.部门编号}",this.txtDepartmentID1.Text.Trim().Replace("'","''"));
+			Formula+=System.String.Format(" ( {0} <='{1}') AND ","{销售订单_部门商品.部门编号}",this.txtDepartmentID2.Text.Trim().Replace("'","''"));
+			Formula+=System.String.Format(" ( {0} >='{1}') AND ","{销售订单_部门商品.商品代码}",this.txtProductClass1.Text.Trim().Replace("'","''"));
+			Formula+=System.String.Format(" ( {0} <='{1}') AND ","{销售订单_部门商品.商品代码}",this.txtProductClass2.Text.Trim().Replace("'","''"));
 			Formula+=System.String.Format(" ( {0} = {1} ) AND ","{销售订单_部门商品.年}",this.txtYear1.Text==""?DateTime.Now.Year:int.Parse(this.txtYear1.Text.Trim()));
 			Formula+=System.String.Format(" ( {0} >={1} AND {2} <={3}) AND ","{销售订单_部门商品.月}",
 				this.txtMonth1.Text==""? 1 : int.Parse(this.txtMonth1.Text.Trim()),"{销售订单_部门商品.月}",

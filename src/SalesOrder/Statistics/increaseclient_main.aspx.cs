@@ -115,13 +115,13 @@ namespace brametra.SalesOrder.Statistics
 			ReportDocument reportDocument = new ReportDocument();
 			reportDocument.Load(Server.MapPath(Request.ApplicationPath+"/SalesOrder/Statistics/increaseclient_CR1.rpt"));
 			string RecordSelectionFormula = "";
-			RecordSelectionFormula =		RecordSelectionFormula + string.Format("  ( '{0}' ='{1} ' OR ",
+			RecordSelectionFormula =		RecordSelectionFormula + string.Format("  ( '{0}' ='{1}' OR ",
 				EscapeQuote(this.txtCurrency.Text.Trim()),"");
-			RecordSelectionFormula =		RecordSelectionFormula + string.Format("   {0} ='{1} ') AND ",
+			RecordSelectionFormula =		RecordSelectionFormula + string.Format("   {0} ='{1}') AND ",
 				"{销售订单_客户货币.货币名称}",EscapeQuote(this.txtCurrency.Text.Trim()));
-			RecordSelectionFormula =		RecordSelectionFormula + string.Format(" ( {0} >='{1} ') AND ",
+			RecordSelectionFormula =		RecordSelectionFormula + string.Format(" ( {0} >='{1}') AND ",
 				"{销售订单_客户货币.客户编号}",EscapeQuote(this.txtClientID1.Text.Trim()));
-			RecordSelectionFormula =		RecordSelectionFormula + string.Format(" ( {0} <='{1} ') AND ",
+			RecordSelectionFormula =		RecordSelectionFormula + string.Format(" ( {0} <='{1}') AND ",
 				"{销售订单_客户货币.客户编号}",EscapeQuote(this.txtClientID2.Text.Trim()));
 			RecordSelectionFormula =		RecordSelectionFormula + string.Format(" ( {0} = {1} ) AND ",
 				"{销售订单_客户货币.年}",(this.txtYear1.Text=="")?DateTime.Now.Year:int.Parse(txtYear1.Text.Trim()));
@@ -147,17 +147,17 @@ namespace brametra.SalesOrder.Statistics
 			ReportDocument reportDocument = new ReportDocument();
 			reportDocument.Load(Server.MapPath(Request.ApplicationPath+"/SalesOrder/Statistics/increaseclient_CR2.rpt"));
 			string RecordSelectionFormula = "";
-			RecordSelectionFormula =		RecordSelectionFormula + string.Format("  ( '{0}' ='{1} ' OR ",
+			RecordSelectionFormula =		RecordSelectionFormula + string.Format("  ( '{0}' ='{1}' OR ",
 				EscapeQuote(this.txtCurrency.Text.Trim()),"");
-			RecordSelectionFormula =		RecordSelectionFormula + string.Format("   {0} ='{1} ') AND ",
+			RecordSelectionFormula =		RecordSelectionFormula + string.Format("   {0} ='{1}') AND ",
 				"{销售订单_客户产品.货币名称}",EscapeQuote(this.txtCurrency.Text.Trim()));
-			RecordSelectionFormula =		RecordSelectionFormula + string.Format(" ( {0} >='{1} ') AND ",
+			RecordSelectionFormula =		RecordSelectionFormula + string.Format(" ( {0} >='{1}') AND ",
 				"{销售订单_客户产品.客户编号}",EscapeQuote(this.txtClientID1.Text.Trim()));
-			RecordSelectionFormula =		RecordSelectionFormula + string.Format(" ( {0} <='{1} ') AND ",
+			RecordSelectionFormula =		RecordSelectionFormula + string.Format(" ( {0} <='{1}') AND ",
 				"{销售订单_客户产品.客户编号}",EscapeQuote(this.txtClientID2.Text.Trim()));
-			RecordSelectionFormula =		RecordSelectionFormula + string.Format(" ( {0} >='{1} ') AND ",
+			RecordSelectionFormula =		RecordSelectionFormula + string.Format(" ( {0} >='{1}') AND ",
 				"{销售订单_客户产品.物料编号}",EscapeQuote(this.txtProductID1.Text.Trim()));
-			RecordSelectionFormula =		RecordSelectionFormula + string.Format(" ( {0} <='{1} ') AND ",
+			RecordSelectionFormula =		RecordSelectionFormula + string.Format(" ( {0} <='{1}') AND ",
 				"{销售订单_客户产品.物料编号}",EscapeQuote(this.txtProductID2.Text.Trim()));
 			RecordSelectionFormula =		RecordSelectionFormula + string.Format(" ( {0} = {1} ) AND ",
 				"{销售订单_客户产品.年}",(this.txtYear1.Text=="")?DateTime.Now.Year:int.Parse(txtYear1.Text.Trim()));
@@ -183,17 +183,17 @@ namespace brametra.SalesOrder.Statistics
 			ReportDocument reportDocument = new ReportDocument();
 			reportDocument.Load(Server.MapPath(Request.ApplicationPath+"/SalesOrder/Statistics/increaseclient_CR3.rpt"));
 			string RecordSelectionFormula = "";
-			RecordSelectionFormula =		RecordSelectionFormula + string.Format("  ( '{0}' ='{1} ' OR ",
+			RecordSelectionFormula =		RecordSelectionFormula + string.Format("  ( '{0}' ='{1}' OR ",
 				EscapeQuote(this.txtCurrency.Text.Trim()),"");
-			RecordSelectionFormula =		RecordSelectionFormula + string.Format("   {0} ='{1} ') AND ",
+			RecordSelectionFormula =		RecordSelectionFormula + string.Format("   {0} ='{1}') AND ",
 				"{销售订单_客户商品.货币名称}",EscapeQuote(this.txtCurrency.Text.Trim()));
-			RecordSelectionFormula =		RecordSelectionFormula + string.Format(" ( {0} >='{1} ') AND ",
+			RecordSelectionFormula =		RecordSelectionFormula + string.Format(" ( {0} >='{1}') AND ",
 				"{销售订单_客户商品.客户编号}",EscapeQuote(this.txtClientID1.Text.Trim()));
-			RecordSelectionFormula =		RecordSelectionFormula + string.Format(" ( {0} <='{1} ') AND ",
+			RecordSelectionFormula =		RecordSelectionFormula + string.Format(" ( {0} <='{1}') AND ",
 				"{销售订单_客户商品.客户编号}",EscapeQuote(this.txtClientID2.Text.Trim()));
-			RecordSelectionFormula =		RecordSelectionFormula + string.Format(" ( {0} >='{1} ') AND ",
+			RecordSelectionFormula =		RecordSelectionFormula + string.Format(" ( {0} >='{1}') AND ",
 				"{销售订单_客户商品.商品代码}",EscapeQuote(this.txtProductClass1.Text.Trim()));
-			RecordSelectionFormula =		RecordSelectionFormula + string.Format(" ( {0} <='{1} ') AND ",
+			RecordSelectionFormula =		RecordSelectionFormula + string.Format(" ( {0} <='{1}') AND ",
 				"{销售订单_客户商品.商品代码}",EscapeQuote(this.txtProductClass2.Text.Trim()));
 			RecordSelectionFormula =		RecordSelectionFormula + string.Format(" ( {0} = {1} ) AND ",
 				"{销售订单_客户商品.年}",(this.txtYear1.Text=="")?DateTime.Now.Year:int.Parse(txtYear1.Text.Trim()));

@@ -154,11 +154,8 @@ namespace brametra.SalesOrder.Statistics
 			string selectionFormula;
 
 			selectionFormula = "";
-			// The quoted value keeps a trailing space, as in '{1} '. Crystal compares strings, so
-			// the lower bound becomes the trimmed text plus a space. HaveSalesData pads its SQL
-			// the same way, which keeps the existence check and the printed rows in step.
-			selectionFormula += string.Format(" ( {0} >='{1} ') AND ", "{销售订单_人员分析.销售员}",txtSalesID1.Text.Trim().Replace("'", "''"));
-			selectionFormula += string.Format(" ( {0} <='{1} ') AND ", "{销售订单_人员分析.销售员}",txtSalesID2.Text.Trim().Replace("'", "''"));
+			selectionFormula += string.Format(" ( {0} >='{1}') AND ", "{销售订单_人员分析.销售员}",txtSalesID1.Text.Trim().Replace("'", "''"));
+			selectionFormula += string.Format(" ( {0} <='{1}') AND ", "{销售订单_人员分析.销售员}",txtSalesID2.Text.Trim().Replace("'", "''"));
 			// An empty year means the current year. Any other text goes through int.Parse, after
 			// InspectData has checked it with IVUtil.InspectYear.
 			selectionFormula += string.Format(" ( {0} = {1} ) AND ", "{销售订单_人员分析.年}",(txtYear1.Text == "") ? (DateTime.Now.Year).ToString():int.Parse(txtYear1.Text.Trim()).ToString());
@@ -199,12 +196,12 @@ namespace brametra.SalesOrder.Statistics
 			string selectionFormula;
 
 			selectionFormula = "";
-			selectionFormula += string.Format(" ( {0} >='{1} ') AND ", "{销售订单_人员产品.销售员}",txtSalesID1.Text.Trim().Replace("'", "''"));
-			selectionFormula += string.Format(" ( {0} <='{1} ') AND ", "{销售订单_人员产品.销售员}",txtSalesID2.Text.Trim().Replace("'", "''"));
+			selectionFormula += string.Format(" ( {0} >='{1}') AND ", "{销售订单_人员产品.销售员}",txtSalesID1.Text.Trim().Replace("'", "''"));
+			selectionFormula += string.Format(" ( {0} <='{1}') AND ", "{销售订单_人员产品.销售员}",txtSalesID2.Text.Trim().Replace("'", "''"));
 			// Product-number bounds are added only for this layout. The product fields stay
 			// visible in salesperson mode, but that mode never reads them.
-			selectionFormula += string.Format(" ( {0} >='{1} ') AND ", "{销售订单_人员产品.物料编号}",txtProductID1.Text.Trim().Replace("'", "''"));
-			selectionFormula += string.Format(" ( {0} <='{1} ') AND ", "{销售订单_人员产品.物料编号}",txtProductID2.Text.Trim().Replace("'", "''"));
+			selectionFormula += string.Format(" ( {0} >='{1}') AND ", "{销售订单_人员产品.物料编号}",txtProductID1.Text.Trim().Replace("'", "''"));
+			selectionFormula += string.Format(" ( {0} <='{1}') AND ", "{销售订单_人员产品.物料编号}",txtProductID2.Text.Trim().Replace("'", "''"));
 			selectionFormula += string.Format(" ( {0} = {1} ) AND ", "{销售订单_人员产品.年}",(txtYear1.Text == "") ? (DateTime.Now.Year).ToString():int.Parse(txtYear1.Text.Trim()).ToString());
 			selectionFormula += string.Format(" ( {0} >={1} AND {2} <={3}) AND ", "{销售订单_人员产品.月}",(txtMonth1.Text == "")?1:int.Parse(txtMonth1.Text.Trim()),"{销售订单_人员产品.月}",int.Parse(txtMonth2.Text.Trim()));
 			selectionFormula += " ( ((IIF (IsNull ({销售订单_人员产品.销售数量}),0 ,{销售订单_人员产品.销售数量}) )-(IIF (IsNull ({销售订单_人员产品.销退数量}),0 ,{销售订单_人员产品.销退数量}))<> 0 )  OR ";			
@@ -233,12 +230,12 @@ namespace brametra.SalesOrder.Statistics
 			string selectionFormula;
 
 			selectionFormula = "";
-			selectionFormula += string.Format(" ( {0} >='{1} ') AND ", "{销售订单_人员商品.销售员}",txtSalesID1.Text.Trim().Replace("'", "''"));
-			selectionFormula += string.Format(" ( {0} <='{1} ') AND ", "{销售订单_人员商品.销售员}",txtSalesID2.Text.Trim().Replace("'", "''"));
+			selectionFormula += string.Format(" ( {0} >='{1}') AND ", "{销售订单_人员商品.销售员}",txtSalesID1.Text.Trim().Replace("'", "''"));
+			selectionFormula += string.Format(" ( {0} <='{1}') AND ", "{销售订单_人员商品.销售员}",txtSalesID2.Text.Trim().Replace("'", "''"));
 			// In product-class mode the class range is compared against 商品代码.
 			// HaveSalesProductClass uses the same column in its SQL.
-			selectionFormula += string.Format(" ( {0} >='{1} ') AND ", "{销售订单_人员商品.商品代码}",txtProductClass1.Text.Trim().Replace("'", "''"));
-			selectionFormula += string.Format(" ( {0} <='{1} ') AND ", "{销售订单_人员商品.商品代码}",txtProductClass2.Text.Trim().Replace("'", "''"));
+			selectionFormula += string.Format(" ( {0} >='{1}') AND ", "{销售订单_人员商品.商品代码}",txtProductClass1.Text.Trim().Replace("'", "''"));
+			selectionFormula += string.Format(" ( {0} <='{1}') AND ", "{销售订单_人员商品.商品代码}",txtProductClass2.Text.Trim().Replace("'", "''"));
 			selectionFormula += string.Format(" ( {0} = {1} ) AND ", "{销售订单_人员商品.年}",(txtYear1.Text == "") ? (DateTime.Now.Year).ToString():int.Parse(txtYear1.Text.Trim()).ToString());
 			selectionFormula += string.Format(" ( {0} >={1} AND {2} <={3}) AND ", "{销售订单_人员商品.月}",(txtMonth1.Text == "")?1:int.Parse(txtMonth1.Text.Trim()),"{销售订单_人员商品.月}",int.Parse(txtMonth2.Text.Trim()));
 			selectionFormula += " ( ((IIF (IsNull ({销售订单_人员商品.销售数量}),0 ,{销售订单_人员商品.销售数量}) )-(IIF (IsNull ({销售订单_人员商品.销退数量}),0 ,{销售订单_人员商品.销退数量}))<> 0 )  OR ";			
@@ -431,8 +428,7 @@ namespace brametra.SalesOrder.Statistics
 		/// <returns></returns>
 		private bool InspectData()
 		{		
-			// Only the end bounds are required. Empty start bounds turn into '' plus a space in
-			// the range filters.
+			// Only the end bounds are required. An empty start bound leaves the range open below.
 			if (txtSalesID2.Text.ToString().Trim() == "")
 			{
 				JSUtil.Alert(this,"结束业务员编号不能为空！");			

@@ -104,9 +104,9 @@ namespace brametra.SalesOrder.Statistics
 			string selectionFormula="";	
 			// Each quote is doubled so the product code stays inside one quoted literal. An empty
 			// start code compares lowest, so an empty start means no lower bound.
-			selectionFormula+=string.Format(" ( {0} >='{1} ') AND "
+			selectionFormula+=string.Format(" ( {0} >='{1}') AND "
 				,"{销售订单_产品分析.物料编号}",this.txtProductID1.Text.Trim().Replace("'","''"));
-			selectionFormula+=string.Format(" ( {0} <='{1} ') AND "
+			selectionFormula+=string.Format(" ( {0} <='{1}') AND "
 				,"{销售订单_产品分析.物料编号}",this.txtProductID2.Text.Trim().Replace("'","''"));
 
 			// An empty year means the current year. For example, an empty box in 2024 gives
@@ -149,13 +149,13 @@ namespace brametra.SalesOrder.Statistics
 			ReportDocument reportDocument=new ReportDocument();
 			reportDocument.Load(Server.MapPath(Request.ApplicationPath+"/SalesOrder/Statistics/increaseproduct_CR2.rpt"));
 			string selectionFormula="";	
-			selectionFormula+=string.Format(" ( {0} >='{1} ') AND "
+			selectionFormula+=string.Format(" ( {0} >='{1}') AND "
 				,"{销售订单_部门产品.部门编号}",this.txtDepartmentID1.Text.Trim().Replace("'","''"));
-			selectionFormula+=string.Format(" ( {0} <='{1} ') AND "
+			selectionFormula+=string.Format(" ( {0} <='{1}') AND "
 				,"{销售订单_部门产品.部门编号}",this.txtDepartmentID2.Text.Trim().Replace("'","''"));
-			selectionFormula+=string.Format(" ( {0} >='{1} ') AND "
+			selectionFormula+=string.Format(" ( {0} >='{1}') AND "
 				,"{销售订单_部门产品.物料编号}",this.txtProductID1.Text.Trim().Replace("'","''"));
-			selectionFormula+=string.Format(" ( {0} <='{1} ') AND "
+			selectionFormula+=string.Format(" ( {0} <='{1}') AND "
 				,"{销售订单_部门产品.物料编号}",this.txtProductID2.Text.Trim().Replace("'","''"));
 			
 			selectionFormula+=string.Format(" ( {0} = {1} ) AND "

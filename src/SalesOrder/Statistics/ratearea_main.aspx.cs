@@ -134,8 +134,8 @@ namespace brametra.SalesOrder.Statistics
             string s="";
             // Codes are compared as strings, so the range is lexical. An empty start code gives a
             // lower bound that every code passes.
-            s+=string.Format(" ( {0} >='{1} ') AND ","{销售订单_地区分析.地区编号}",FormulaText(txtAreaID1.Text.Trim()));
-            s+=string.Format(" ( {0} <='{1} ') AND ","{销售订单_地区分析.地区编号}",FormulaText(txtAreaID2.Text.Trim()));
+            s+=string.Format(" ( {0} >='{1}') AND ","{销售订单_地区分析.地区编号}",FormulaText(txtAreaID1.Text.Trim()));
+            s+=string.Format(" ( {0} <='{1}') AND ","{销售订单_地区分析.地区编号}",FormulaText(txtAreaID2.Text.Trim()));
             // The start bound is built as (year > Y1) OR (year = Y1 AND month >= M1). For example,
             // Y1=2003 and M1=5 keep 2004/1 and 2003/5 but drop 2003/4. An empty start year becomes
             // 1900 and an empty start month becomes 1.
@@ -173,10 +173,10 @@ namespace brametra.SalesOrder.Statistics
                 +"/SalesOrder/Statistics/ratearea_CR2.rpt"));
             //设定查询条件的参数。
             string s="";
-            s+=string.Format(" ( {0} >='{1} ') AND ","{销售订单_地区产品.地区编号}",FormulaText(txtAreaID1.Text.Trim()));
-            s+=string.Format(" ( {0} <='{1} ') AND ","{销售订单_地区产品.地区编号}",FormulaText(txtAreaID2.Text.Trim()));
-            s+=string.Format(" ( {0} >='{1} ') AND ","{销售订单_地区产品.物料编号}",FormulaText(txtProductID1.Text.Trim()));
-            s+=string.Format(" ( {0} <='{1} ') AND ","{销售订单_地区产品.物料编号}",FormulaText(txtProductID2.Text.Trim()));
+            s+=string.Format(" ( {0} >='{1}') AND ","{销售订单_地区产品.地区编号}",FormulaText(txtAreaID1.Text.Trim()));
+            s+=string.Format(" ( {0} <='{1}') AND ","{销售订单_地区产品.地区编号}",FormulaText(txtAreaID2.Text.Trim()));
+            s+=string.Format(" ( {0} >='{1}') AND ","{销售订单_地区产品.物料编号}",FormulaText(txtProductID1.Text.Trim()));
+            s+=string.Format(" ( {0} <='{1}') AND ","{销售订单_地区产品.物料编号}",FormulaText(txtProductID2.Text.Trim()));
             s+=string.Format(" (( {0} > {1} ) OR ","{销售订单_地区产品.年}",
                              (txtYear1.Text==""?1900:int.Parse(txtYear1.Text.Trim()) ));        
             s+=string.Format(" ( {0} ={1} AND {2} >={3})) AND ","{销售订单_地区产品.年}",
@@ -208,10 +208,10 @@ namespace brametra.SalesOrder.Statistics
             +"/SalesOrder/Statistics/ratearea_CR3.rpt"));
             //设定查询条件的参数。
             string s="";
-            s+=string.Format(" ( {0} >='{1} ') AND ","{销售订单_地区商品.地区编号}",FormulaText(txtAreaID1.Text.Trim()));
-            s+=string.Format(" ( {0} <='{1} ') AND ","{销售订单_地区商品.地区编号}",FormulaText(txtAreaID2.Text.Trim()));
-            s+=string.Format(" ( {0} >='{1} ') AND ","{销售订单_地区商品.商品代码}",FormulaText(txtProductClass1.Text.Trim()));
-            s+=string.Format(" ( {0} <='{1} ') AND ","{销售订单_地区商品.商品代码}",FormulaText(txtProductClass2.Text.Trim()));
+            s+=string.Format(" ( {0} >='{1}') AND ","{销售订单_地区商品.地区编号}",FormulaText(txtAreaID1.Text.Trim()));
+            s+=string.Format(" ( {0} <='{1}') AND ","{销售订单_地区商品.地区编号}",FormulaText(txtAreaID2.Text.Trim()));
+            s+=string.Format(" ( {0} >='{1}') AND ","{销售订单_地区商品.商品代码}",FormulaText(txtProductClass1.Text.Trim()));
+            s+=string.Format(" ( {0} <='{1}') AND ","{销售订单_地区商品.商品代码}",FormulaText(txtProductClass2.Text.Trim()));
             s+=string.Format(" (( {0} > {1} ) OR ","{销售订单_地区商品.年}",
                              (txtYear1.Text==""?1900:int.Parse(txtYear1.Text.Trim()) ));        
             s+=string.Format(" ( {0} ={1} AND {2} >={3})) AND ","{销售订单_地区商品.年}",
@@ -242,10 +242,10 @@ namespace brametra.SalesOrder.Statistics
                                 +"/SalesOrder/Statistics/ratearea_CR4.rpt"));
             //设定查询条件的参数。
             string s="";
-            s+=string.Format(" ( {0} >='{1} ') AND ","{销售订单_地区人员.地区编号}",FormulaText(txtAreaID1.Text.Trim()));
-            s+=string.Format(" ( {0} <='{1} ') AND ","{销售订单_地区人员.地区编号}",FormulaText(txtAreaID2.Text.Trim()));
-            s+=string.Format(" ( {0} >='{1} ') AND ","{销售订单_地区人员.销售员}",FormulaText(txtSalesID1.Text.Trim()));
-            s+=string.Format(" ( {0} <='{1} ') AND ","{销售订单_地区人员.销售员}",FormulaText(txtSalesID2.Text.Trim()));
+            s+=string.Format(" ( {0} >='{1}') AND ","{销售订单_地区人员.地区编号}",FormulaText(txtAreaID1.Text.Trim()));
+            s+=string.Format(" ( {0} <='{1}') AND ","{销售订单_地区人员.地区编号}",FormulaText(txtAreaID2.Text.Trim()));
+            s+=string.Format(" ( {0} >='{1}') AND ","{销售订单_地区人员.销售员}",FormulaText(txtSalesID1.Text.Trim()));
+            s+=string.Format(" ( {0} <='{1}') AND ","{销售订单_地区人员.销售员}",FormulaText(txtSalesID2.Text.Trim()));
             s+=string.Format(" (( {0} > {1} ) OR ","{销售订单_地区人员.年}",
                 (txtYear1.Text==""?1900:int.Parse(txtYear1.Text.Trim()) ));        
             s+=string.Format(" ( {0} ={1} AND {2} >={3})) AND ","{销售订单_地区人员.年}",

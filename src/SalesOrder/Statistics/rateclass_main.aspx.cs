@@ -157,11 +157,8 @@ namespace brametra.SalesOrder.Statistics
 			rpt.Load(Server.MapPath(Request.ApplicationPath + "/SalesOrder/Statistics/rateclass_CR1.rpt"));
 			string strCondition = "";
 			
-			// The trailing space inside the quotes is part of the compared literal. The SQL check
-			// in HaveProductClassData uses the same padding, which keeps the two range tests
-			// alike.
-			strCondition += string.Format(" ( {0} >='{1} ') AND ", "{销售订单_商品代码.商品代码}",FormulaText(txtProductClass1.Text.Trim()));
-			strCondition += string.Format(" ( {0} <='{1} ') AND ", "{销售订单_商品代码.商品代码}",FormulaText(txtProductClass2.Text.Trim()));
+			strCondition += string.Format(" ( {0} >='{1}') AND ", "{销售订单_商品代码.商品代码}",FormulaText(txtProductClass1.Text.Trim()));
+			strCondition += string.Format(" ( {0} <='{1}') AND ", "{销售订单_商品代码.商品代码}",FormulaText(txtProductClass2.Text.Trim()));
 			// The start of the year/month range is an inclusive bound made from year and month. A
 			// blank start year becomes 1900 and a blank start month becomes 1. Example: a start of
 			// 2005/3 keeps any year after 2005, or 2005 with month 3 or later.
@@ -198,10 +195,10 @@ namespace brametra.SalesOrder.Statistics
 			rpt.Load(Server.MapPath(Request.ApplicationPath + "/SalesOrder/Statistics/rateclass_CR2.rpt"));
 			string strCondition = "";
 			
-			strCondition += string.Format(" ( {0} >='{1} ') AND ", "{销售订单_部门商品.部门编号}",FormulaText(txtDepartmentID1.Text.Trim()));
-			strCondition += string.Format(" ( {0} <='{1} ') AND ", "{销售订单_部门商品.部门编号}",FormulaText(txtDepartmentID2.Text.Trim()));
-			strCondition += string.Format(" ( {0} >='{1} ') AND ", "{销售订单_部门商品.商品代码}",FormulaText(txtProductClass1.Text.Trim()));
-			strCondition += string.Format(" ( {0} <='{1} ') AND ", "{销售订单_部门商品.商品代码}",FormulaText(txtProductClass2.Text.Trim()));
+			strCondition += string.Format(" ( {0} >='{1}') AND ", "{销售订单_部门商品.部门编号}",FormulaText(txtDepartmentID1.Text.Trim()));
+			strCondition += string.Format(" ( {0} <='{1}') AND ", "{销售订单_部门商品.部门编号}",FormulaText(txtDepartmentID2.Text.Trim()));
+			strCondition += string.Format(" ( {0} >='{1}') AND ", "{销售订单_部门商品.商品代码}",FormulaText(txtProductClass1.Text.Trim()));
+			strCondition += string.Format(" ( {0} <='{1}') AND ", "{销售订单_部门商品.商品代码}",FormulaText(txtProductClass2.Text.Trim()));
 			strCondition += string.Format(" (( {0} > {1} ) OR ", "{销售订单_部门商品.年}",txtYear1.Text==""?1900:int.Parse(txtYear1.Text.Trim())) ;
 			strCondition += string.Format(" ( {0} ={1} AND {2} >={3})) AND ","{销售订单_部门商品.年}",txtYear1.Text==""?1900:int.Parse(txtYear1.Text.Trim()),"{销售订单_部门商品.月}",txtMonth1.Text==""?1:int.Parse(txtMonth1.Text.Trim()));
 			strCondition += string.Format(" (( {0} < {1} ) OR ", "{销售订单_部门商品.年}",int.Parse(txtYear2.Text.Trim())) ;

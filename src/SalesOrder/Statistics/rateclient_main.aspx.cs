@@ -121,10 +121,10 @@ namespace brametra.SalesOrder.Statistics
                 // The first clause makes the currency filter optional. When txtCurrency is blank,
                 // the left comparison is meant to hold and every currency passes. Otherwise only
                 // rows whose currency name equals the input pass.
-                str = str + string.Format("  ( '{0}' ='{1} ' OR ", Escape(this.txtCurrency.Text.Trim()), "");
-                str = str + string.Format("   {0} ='{1} ') AND ", "{销售订单_客户货币.货币名称}", Escape(this.txtCurrency.Text.Trim()));
-                str = str + string.Format(" ( {0} >='{1} ') AND ", "{销售订单_客户货币.客户编号}", Escape(this.txtClientID1.Text.Trim()));
-                str = str + string.Format(" ( {0} <='{1} ') AND ", "{销售订单_客户货币.客户编号}", Escape(this.txtClientID2.Text.Trim()));
+                str = str + string.Format("  ( '{0}' ='{1}' OR ", Escape(this.txtCurrency.Text.Trim()), "");
+                str = str + string.Format("   {0} ='{1}') AND ", "{销售订单_客户货币.货币名称}", Escape(this.txtCurrency.Text.Trim()));
+                str = str + string.Format(" ( {0} >='{1}') AND ", "{销售订单_客户货币.客户编号}", Escape(this.txtClientID1.Text.Trim()));
+                str = str + string.Format(" ( {0} <='{1}') AND ", "{销售订单_客户货币.客户编号}", Escape(this.txtClientID2.Text.Trim()));
                 // The year is rendered unquoted as a number, and the month likewise. The client
                 // bounds are quoted strings, so client IDs compare as text, not by numeric value.
                 str = str + string.Format(" (( {0} > {1} ) OR ", "{销售订单_客户货币.年}", (this.txtYear1.Text == "") ? 0x76c : int.Parse(this.txtYear1.Text.Trim()));
@@ -159,12 +159,12 @@ namespace brametra.SalesOrder.Statistics
                 ReportDocument rd = new ReportDocument();
                 rd.Load(Server.MapPath(base.Request.ApplicationPath + @"/SalesOrder/Statistics/rateclient_CR3.rpt"));
                 string str = "";
-                str = str + string.Format("  ( '{0}' ='{1} ' OR ", Escape(this.txtCurrency.Text.Trim()), "");
-                str = str + string.Format("   {0} ='{1} ') AND ", "{销售订单_客户商品.货币名称}", Escape(this.txtCurrency.Text.Trim()));
-                str = str + string.Format(" ( {0} >='{1} ') AND ", "{销售订单_客户商品.客户编号}", Escape(this.txtClientID1.Text.Trim()));
-                str = str + string.Format(" ( {0} <='{1} ') AND ", "{销售订单_客户商品.客户编号}", Escape(this.txtClientID2.Text.Trim()));
-                str = str + string.Format(" ( {0} >='{1} ') AND ", "{销售订单_客户商品.商品代码}", Escape(this.txtProductClass1.Text.Trim()));
-                str = str + string.Format(" ( {0} <='{1} ') AND ", "{销售订单_客户商品.商品代码}", Escape(this.txtProductClass2.Text.Trim()));
+                str = str + string.Format("  ( '{0}' ='{1}' OR ", Escape(this.txtCurrency.Text.Trim()), "");
+                str = str + string.Format("   {0} ='{1}') AND ", "{销售订单_客户商品.货币名称}", Escape(this.txtCurrency.Text.Trim()));
+                str = str + string.Format(" ( {0} >='{1}') AND ", "{销售订单_客户商品.客户编号}", Escape(this.txtClientID1.Text.Trim()));
+                str = str + string.Format(" ( {0} <='{1}') AND ", "{销售订单_客户商品.客户编号}", Escape(this.txtClientID2.Text.Trim()));
+                str = str + string.Format(" ( {0} >='{1}') AND ", "{销售订单_客户商品.商品代码}", Escape(this.txtProductClass1.Text.Trim()));
+                str = str + string.Format(" ( {0} <='{1}') AND ", "{销售订单_客户商品.商品代码}", Escape(this.txtProductClass2.Text.Trim()));
                 str = str + string.Format(" (( {0} > {1} ) OR ", "{销售订单_客户商品.年}", (this.txtYear1.Text == "") ? 0x76c : int.Parse(this.txtYear1.Text.Trim()));
                 str = str + string.Format(" ( {0} ={1} AND {2} >={3})) AND ", "{销售订单_客户商品.年}", (this.txtYear1.Text == "") ? 0x76c : int.Parse(this.txtYear1.Text.Trim()), "{销售订单_客户商品.月}", (this.txtMonth1.Text == "") ? 1 : int.Parse(this.txtMonth1.Text.Trim()));
                 str = str + string.Format(" (( {0} < {1} ) OR ", "{销售订单_客户商品.年}", int.Parse(this.txtYear2.Text.Trim()));
@@ -193,12 +193,12 @@ namespace brametra.SalesOrder.Statistics
                 ReportDocument rd = new ReportDocument();
                 rd.Load(Server.MapPath(base.Request.ApplicationPath + @"/SalesOrder/Statistics/rateclient_CR2.rpt"));
                 string str = "";
-                str = str + string.Format("  ( '{0}' ='{1} ' OR ", Escape(this.txtCurrency.Text.Trim()), "");
-                str = str + string.Format("   {0} ='{1} ') AND ", "{销售订单_客户产品.货币名称}", Escape(this.txtCurrency.Text.Trim()));
-                str = str + string.Format(" ( {0} >='{1} ') AND ", "{销售订单_客户产品.客户编号}", Escape(this.txtClientID1.Text.Trim()));
-                str = str + string.Format(" ( {0} <='{1} ') AND ", "{销售订单_客户产品.客户编号}", Escape(this.txtClientID2.Text.Trim()));
-                str = str + string.Format(" ( {0} >='{1} ') AND ", "{销售订单_客户产品.物料编号}", Escape(this.txtProductID1.Text.Trim()));
-                str = str + string.Format(" ( {0} <='{1} ') AND ", "{销售订单_客户产品.物料编号}", Escape(this.txtProductID2.Text.Trim()));
+                str = str + string.Format("  ( '{0}' ='{1}' OR ", Escape(this.txtCurrency.Text.Trim()), "");
+                str = str + string.Format("   {0} ='{1}') AND ", "{销售订单_客户产品.货币名称}", Escape(this.txtCurrency.Text.Trim()));
+                str = str + string.Format(" ( {0} >='{1}') AND ", "{销售订单_客户产品.客户编号}", Escape(this.txtClientID1.Text.Trim()));
+                str = str + string.Format(" ( {0} <='{1}') AND ", "{销售订单_客户产品.客户编号}", Escape(this.txtClientID2.Text.Trim()));
+                str = str + string.Format(" ( {0} >='{1}') AND ", "{销售订单_客户产品.物料编号}", Escape(this.txtProductID1.Text.Trim()));
+                str = str + string.Format(" ( {0} <='{1}') AND ", "{销售订单_客户产品.物料编号}", Escape(this.txtProductID2.Text.Trim()));
                 str = str + string.Format(" (( {0} > {1} ) OR ", "{销售订单_客户产品.年}", (this.txtYear1.Text == "") ? 0x76c : int.Parse(this.txtYear1.Text.Trim()));
                 str = str + string.Format(" ( {0} ={1} AND {2} >={3})) AND ", "{销售订单_客户产品.年}", (this.txtYear1.Text == "") ? 0x76c : int.Parse(this.txtYear1.Text.Trim()), "{销售订单_客户产品.月}", (this.txtMonth1.Text == "") ? 1 : int.Parse(this.txtMonth1.Text.Trim()));
                 str = str + string.Format(" (( {0} < {1} ) OR ", "{销售订单_客户产品.年}", int.Parse(this.txtYear2.Text.Trim()));

@@ -157,8 +157,8 @@ namespace brametra.SalesOrder.Statistics
 
 				// Quotes inside user text are doubled by FormulaEscape, so they cannot end the
 				// string literal in the formula.
-				recordSelectionFormula += string.Format(" ( {0} >='{1} ') AND ", "{销售订单_人员分析.销售员}",FormulaEscape(txtSalesID1.Text.Trim()));
-				recordSelectionFormula += string.Format(" ( {0} <='{1} ') AND ", "{销售订单_人员分析.销售员}",FormulaEscape(txtSalesID2.Text.Trim()));
+				recordSelectionFormula += string.Format(" ( {0} >='{1}') AND ", "{销售订单_人员分析.销售员}",FormulaEscape(txtSalesID1.Text.Trim()));
+				recordSelectionFormula += string.Format(" ( {0} <='{1}') AND ", "{销售订单_人员分析.销售员}",FormulaEscape(txtSalesID2.Text.Trim()));
 				// The period is compared as a (year, month) pair. For 2003/11 to 2004/2 the filter
 				// becomes (年>2003 OR 年=2003 AND 月>=11) AND (年<2004 OR 年=2004 AND 月<=2). An empty
 				// start year means 1900, and an empty start month means 1.
@@ -207,10 +207,10 @@ namespace brametra.SalesOrder.Statistics
 
 				string recordSelectionFormula="";
 
-				recordSelectionFormula += string.Format(" ( {0} >='{1} ') AND ", "{销售订单_人员产品.销售员}",FormulaEscape(txtSalesID1.Text.Trim()));
-				recordSelectionFormula += string.Format(" ( {0} <='{1} ') AND ", "{销售订单_人员产品.销售员}",FormulaEscape(txtSalesID2.Text.Trim()));
-				recordSelectionFormula += string.Format(" ( {0} >='{1} ') AND ", "{销售订单_人员产品.物料编号}",FormulaEscape(txtProductID1.Text.Trim()));
-				recordSelectionFormula += string.Format(" ( {0} <='{1} ') AND ", "{销售订单_人员产品.物料编号}",FormulaEscape(txtProductID2.Text.Trim()));
+				recordSelectionFormula += string.Format(" ( {0} >='{1}') AND ", "{销售订单_人员产品.销售员}",FormulaEscape(txtSalesID1.Text.Trim()));
+				recordSelectionFormula += string.Format(" ( {0} <='{1}') AND ", "{销售订单_人员产品.销售员}",FormulaEscape(txtSalesID2.Text.Trim()));
+				recordSelectionFormula += string.Format(" ( {0} >='{1}') AND ", "{销售订单_人员产品.物料编号}",FormulaEscape(txtProductID1.Text.Trim()));
+				recordSelectionFormula += string.Format(" ( {0} <='{1}') AND ", "{销售订单_人员产品.物料编号}",FormulaEscape(txtProductID2.Text.Trim()));
 
 				recordSelectionFormula += string.Format(" (( {0} > {1} ) OR ", "{销售订单_人员产品.年}",			(txtYear1.Text==""? 1900 : int.Parse(txtYear1.Text.Trim())));
 				recordSelectionFormula += string.Format(" ( {0} ={1} AND {2} >={3})) AND ", "{销售订单_人员产品.年}",(txtYear1.Text==""? 1900 : int.Parse(txtYear1.Text.Trim())),"{销售订单_人员产品.月}",(txtMonth1.Text==""? 1 : int.Parse(txtMonth1.Text.Trim())));
@@ -250,10 +250,10 @@ namespace brametra.SalesOrder.Statistics
 
 				string recordSelectionFormula="";
 
-				recordSelectionFormula += string.Format(" ( {0} >='{1} ') AND ", "{销售订单_人员商品.销售员}",FormulaEscape(txtSalesID1.Text.Trim()));
-				recordSelectionFormula += string.Format(" ( {0} <='{1} ') AND ", "{销售订单_人员商品.销售员}",FormulaEscape(txtSalesID2.Text.Trim()));
-				recordSelectionFormula += string.Format(" ( {0} >='{1} ') AND ", "{销售订单_人员商品.商品代码}",FormulaEscape(txtProductClass1.Text.Trim()));
-				recordSelectionFormula += string.Format(" ( {0} <='{1} ') AND ", "{销售订单_人员商品.商品代码}",FormulaEscape(txtProductClass2.Text.Trim()));
+				recordSelectionFormula += string.Format(" ( {0} >='{1}') AND ", "{销售订单_人员商品.销售员}",FormulaEscape(txtSalesID1.Text.Trim()));
+				recordSelectionFormula += string.Format(" ( {0} <='{1}') AND ", "{销售订单_人员商品.销售员}",FormulaEscape(txtSalesID2.Text.Trim()));
+				recordSelectionFormula += string.Format(" ( {0} >='{1}') AND ", "{销售订单_人员商品.商品代码}",FormulaEscape(txtProductClass1.Text.Trim()));
+				recordSelectionFormula += string.Format(" ( {0} <='{1}') AND ", "{销售订单_人员商品.商品代码}",FormulaEscape(txtProductClass2.Text.Trim()));
 
 				recordSelectionFormula += string.Format(" (( {0} > {1} ) OR ", "{销售订单_人员商品.年}",			(txtYear1.Text==""? 1900 : int.Parse(txtYear1.Text.Trim())));
 				recordSelectionFormula += string.Format(" ( {0} ={1} AND {2} >={3})) AND ", "{销售订单_人员商品.年}",(txtYear1.Text==""? 1900 : int.Parse(txtYear1.Text.Trim())),"{销售订单_人员商品.月}",(txtMonth1.Text==""? 1 : int.Parse(txtMonth1.Text.Trim())));

@@ -133,8 +133,8 @@ namespace brametra.SalesOrder.Statistics
 			ReportDocument   crReportDocument = new ReportDocument ();
 			crReportDocument.Load(Server.MapPath(Request.ApplicationPath + "/SalesOrder/Statistics/rateproduct_CR1.rpt"));
 			string RecordSelectionFormula= "";			
-			RecordSelectionFormula += @" ( {销售订单_产品分析.物料编号} >='" + txtProductID1.Text.Trim().Replace("'","''")+ @" ') AND ";
-			RecordSelectionFormula += @" ( {销售订单_产品分析.物料编号} <='" + txtProductID2.Text.Trim().Replace("'","''")+ @" ') AND ";
+			RecordSelectionFormula += @" ( {销售订单_产品分析.物料编号} >='" + txtProductID1.Text.Trim().Replace("'","''")+ @"') AND ";
+			RecordSelectionFormula += @" ( {销售订单_产品分析.物料编号} <='" + txtProductID2.Text.Trim().Replace("'","''")+ @"') AND ";
 			RecordSelectionFormula += @" (( {销售订单_产品分析.年} > " + (txtYear1.Text=="" ? 1900:int.Parse(txtYear1.Text.Trim()))+ @" ) OR ";
 			RecordSelectionFormula += @" ( {销售订单_产品分析.年} =" + (txtYear1.Text=="" ? 1900:int.Parse(txtYear1.Text.Trim()))+ @" AND {销售订单_产品分析.月} >="+(txtMonth1.Text=="" ? 1:int.Parse(txtMonth1.Text.Trim()))+@")) AND ";
 			RecordSelectionFormula += @" (( {销售订单_产品分析.年} < " + int.Parse(txtYear2.Text.Trim())+ @" ) OR ";
@@ -163,10 +163,10 @@ namespace brametra.SalesOrder.Statistics
 			crReportDocument.Load(Server.MapPath(Request.ApplicationPath + "/SalesOrder/Statistics/rateproduct_CR2.rpt"));
 			string RecordSelectionFormula= "";	
 		
-			RecordSelectionFormula += @" ( {销售订单_部门产品.部门编号} >='" + txtDepartmentID1.Text.Trim().Replace("'","''")+ @" ') AND ";
-			RecordSelectionFormula += @" ( {销售订单_部门产品.部门编号} <='" + txtDepartmentID2.Text.Trim().Replace("'","''")+ @" ') AND ";
-			RecordSelectionFormula += @" ( {销售订单_部门产品.物料编号} >='" + txtProductID1.Text.Trim().Replace("'","''")+ @" ') AND ";
-			RecordSelectionFormula += @" ( {销售订单_部门产品.物料编号} <='" + txtProductID2.Text.Trim().Replace("'","''")+ @" ') AND ";
+			RecordSelectionFormula += @" ( {销售订单_部门产品.部门编号} >='" + txtDepartmentID1.Text.Trim().Replace("'","''")+ @"') AND ";
+			RecordSelectionFormula += @" ( {销售订单_部门产品.部门编号} <='" + txtDepartmentID2.Text.Trim().Replace("'","''")+ @"') AND ";
+			RecordSelectionFormula += @" ( {销售订单_部门产品.物料编号} >='" + txtProductID1.Text.Trim().Replace("'","''")+ @"') AND ";
+			RecordSelectionFormula += @" ( {销售订单_部门产品.物料编号} <='" + txtProductID2.Text.Trim().Replace("'","''")+ @"') AND ";
 			RecordSelectionFormula += @" (( {销售订单_部门产品.年} > " + (txtYear1.Text=="" ? 1900:int.Parse(txtYear1.Text.Trim()))+ @" ) OR ";
 			RecordSelectionFormula += @" ( {销售订单_部门产品.年} =" + (txtYear1.Text=="" ? 1900:int.Parse(txtYear1.Text.Trim()))+ @" AND {销售订单_部门产品.月} >="+(txtMonth1.Text=="" ? 1:int.Parse(txtMonth1.Text.Trim()))+@")) AND ";
 			RecordSelectionFormula += @" (( {销售订单_部门产品.年} < " + int.Parse(txtYear2.Text.Trim())+ @" ) OR ";
