@@ -153,7 +153,7 @@ namespace brametra.inventory.Purchase
 					JSUtil.Alert(this,"范围出错，结束单据编号不能小于起始单据编号！");
 					return;
 				}
-				if(txtEndDate.Text.CompareTo(txtStartDate.Text) <0)
+				if(txtStartDate.Text.Trim()!="" && Convert.ToDateTime(txtEndDate.Text) < Convert.ToDateTime(txtStartDate.Text))
 				{
 					JSUtil.Alert(this,"范围出错，结束单据日期不能小于起始单据日期！");
 					return;
