@@ -144,7 +144,7 @@ namespace brametra.inventory.Purchase
 				return -1;
 			}
 			// ExistNumber may replace a number already taken with the next free one, or clear it
-			// when there is no prefix; the empty check after it catches the cleared case.
+			// when there is no usable prefix; the empty check after it catches the cleared case.
 			ExistNumber(txtPrefix.Text.Trim());
 			if(txtNumber.Text == "")
 			{
@@ -196,7 +196,7 @@ namespace brametra.inventory.Purchase
 		private void FirstNumber(string strPrefix)
 		{
 			//系统数据_单据编号组别为6101(供应商直入),级数为2,父前缀为空
-			string strSelect = "select     系统数据_单据编号.组别,系统数据_单据编号.级数,系统数据_单据编号.前缀,系统数据_单据编号.当前编号 from 系统数据_单据编号,系统数据_单据用户  where (系统数据_单据编号.当前编号<系统数据_单据编号.结束编号 or 系统数据_单据编号.结束编号 is null ) and   系统数据_单据编号.组别='"+"6101"+"' and  系统数据_单据编号.级数='"+"2"+"'  and 系统数据_单据编号.前缀=系统数据_单据用户.前缀  and 系统数据_单据用户.用户帐号='"+Session["uid"].ToString().Replace("'", "''")+"'";
+			string strSelect = "select     系统数据_单据编号.组别,系统数据_单据编号.级数,系统数据_单据编号.前缀,系统数据_单据编号.当前编号 from 系统数据_单据编号,系统数据_单据用户  where (系统数据_单据编号.当前编号<系统数据_单据编号.结束编号 or 系统数据_单据编号.结束编号 is null ) and   系统数据_单据编号.组别='"+"6101"+"' and  系统数据_单据编号.级数='"+"2"+"' and 系统数据_单据编号.禁用='N'  and 系统数据_单据编号.前缀=系统数据_单据用户.前缀  and 系统数据_单据用户.用户帐号='"+Session["uid"].ToString().Replace("'", "''")+"'";
 			if (strPrefix != "")//如果此时传入的前缀不为空则增加此条件
 			{
 				strSelect = strSelect +"  and  系统数据_单据用户.前缀='"+strPrefix.Replace("'", "''")+"'";
@@ -227,6 +227,7 @@ namespace brametra.inventory.Purchase
 			if(dt.Rows.Count<=0)
 			{
 				txtPrefix.Text = "";
+				txtNumber.Text = "";
 				txtNumber.ReadOnly = false;
 				txtNumber.BackColor = Color.White;
 				JSUtil.Alert(this,"此前缀不存在或者被禁用，请重新输入！");
