@@ -179,7 +179,7 @@ namespace brametra.inventory.Purchase
 		/// </summary>
 		private void FirstNumber(string strPrefix)
 		{
-			string strSqlCommand="select     系统数据_单据编号.组别,系统数据_单据编号.级数,系统数据_单据编号.前缀,系统数据_单据编号.当前编号 from 系统数据_单据编号,系统数据_单据用户  where (系统数据_单据编号.当前编号<系统数据_单据编号.结束编号 or 系统数据_单据编号.结束编号 is null ) and   系统数据_单据编号.组别='6303' and  系统数据_单据编号.级数='2'  and 系统数据_单据编号.前缀=系统数据_单据用户.前缀  and 系统数据_单据用户.用户帐号='"+Session["uid"].ToString().Replace("'","''")+"'";
+			string strSqlCommand="select     系统数据_单据编号.组别,系统数据_单据编号.级数,系统数据_单据编号.前缀,系统数据_单据编号.当前编号 from 系统数据_单据编号,系统数据_单据用户  where (系统数据_单据编号.当前编号<系统数据_单据编号.结束编号 or 系统数据_单据编号.结束编号 is null ) and   系统数据_单据编号.组别='6303' and  系统数据_单据编号.级数='2' and 系统数据_单据编号.禁用='N'  and 系统数据_单据编号.前缀=系统数据_单据用户.前缀  and 系统数据_单据用户.用户帐号='"+Session["uid"].ToString().Replace("'","''")+"'";
 
 			if(strPrefix!="")
 			{
@@ -211,6 +211,7 @@ namespace brametra.inventory.Purchase
 			if(DT.Rows.Count <=0 )
 			{
 				txtPrefix.Text="" ;
+				txtNumber.Text="" ;
 				txtNumber.ReadOnly=false ;
 				txtNumber.BackColor=Color.White;
 				JSUtil.Alert(this, "此前缀不存在或者被禁用，请重新输入！");

@@ -167,7 +167,7 @@ namespace brametra.inventory.Purchase
 		//单据编号的初始化
 		private void FirstNumber(string strPrefix)
 		{
-			string str = @"select     系统数据_单据编号.组别,系统数据_单据编号.级数,系统数据_单据编号.前缀,系统数据_单据编号.当前编号 from 系统数据_单据编号,系统数据_单据用户  where (系统数据_单据编号.当前编号<系统数据_单据编号.结束编号 or 系统数据_单据编号.结束编号 is null ) and   系统数据_单据编号.组别='6101' and  系统数据_单据编号.级数='2'  and 系统数据_单据编号.前缀=系统数据_单据用户.前缀  and 系统数据_单据用户.用户帐号='"+Session["uid"].ToString().Replace("'","''")+"'";
+			string str = @"select     系统数据_单据编号.组别,系统数据_单据编号.级数,系统数据_单据编号.前缀,系统数据_单据编号.当前编号 from 系统数据_单据编号,系统数据_单据用户  where (系统数据_单据编号.当前编号<系统数据_单据编号.结束编号 or 系统数据_单据编号.结束编号 is null ) and   系统数据_单据编号.组别='6101' and  系统数据_单据编号.级数='2' and 系统数据_单据编号.禁用='N'  and 系统数据_单据编号.前缀=系统数据_单据用户.前缀  and 系统数据_单据用户.用户帐号='"+Session["uid"].ToString().Replace("'","''")+"'";
 			if (strPrefix!="") {str=str+"  and  系统数据_单据用户.前缀='"+strPrefix.Replace("'","''")+"'";}			
 			DBZenberia mydb=new DBZenberia();
 			mydb.ExecuteSelectCommand(str,"系统数据_单据编号");
@@ -216,6 +216,7 @@ namespace brametra.inventory.Purchase
 			{
 				//没有让此前缀字段清空
 				this.txtPrefix.Text="";
+				this.txtNumber.Text="";
 				this.txtNumber.ReadOnly=false;
 				this.txtNumber.BackColor=System.Drawing.Color.White;
 				JSUtil.Alert(this,"此前缀不存在或者被禁用，请重新输入！");

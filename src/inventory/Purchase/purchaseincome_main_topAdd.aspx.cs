@@ -154,7 +154,7 @@ namespace brametra.inventory.Purchase
             // or draw a new number.
             ExistNumber(txtPrefix.Text.Trim());
 
-            // Empty when ExistNumber rejected a hand-typed number that was already in use.
+            // Empty when ExistNumber found the number already in use and no new one was drawn.
             if (txtNumber.Text == "")
             {
                 return -1;
@@ -223,12 +223,13 @@ namespace brametra.inventory.Purchase
         //得到第一个单据编号
         private void FirstNumber(string strPrefix)
         {
-            // Only prefixes of group 6302, level 2, that are not yet used up (current below end,
+            // Only enabled prefixes of group 6302, level 2, that are not yet used up (current below end,
             // or no end) and are granted to the signed-in user.
             string mySelect = @"select     系统数据_单据编号.组别,系统数据_单据编号.级数,系统数据_单据编号.前缀,系统数据_单据编号.当前编号 
                                    from 系统数据_单据编号,系统数据_单据用户 
                                    where (系统数据_单据编号.当前编号<系统数据_单据编号.结束编号 or 系统数据_单据编号.结束编号 is null )
                                    and   系统数据_单据编号.组别='6302' and  系统数据_单据编号.级数='2' 
+                                   and   系统数据_单据编号.禁用='N'
                                    and   系统数据_单据编号.前缀=系统数据_单据用户.前缀
                                    and   系统数据_单据用户.用户帐号='"+Session["uid"].ToString().Replace("'", "''")+"'";
             if(strPrefix!="")
@@ -266,6 +267,7 @@ namespace brametra.inventory.Purchase
             if (dt.Rows.Count <= 0)
             {
                 txtPrefix.Text = "";
+                txtNumber.Text = "";
                 txtNumber.ReadOnly = false;
                 txtNumber.BackColor = Color.White;//颜色为白色
                 JSUtil.Alert(this, "此前缀不存在或者被禁用，请重新输入！");
