@@ -285,7 +285,7 @@ namespace brametra.inventory.Purchase
 
                     JSUtil.ExecuteBlock(this, "parent.frames[\"" + "frame_main_top"
                         + "\"].purchasecomein_main_topAdd.txtManufacturer.value='"
-                        + thedataTable.Rows[0]["供应商"].ToString() + "." + thedataTable.Rows[0]["供应商名称"].ToString() + "'");
+                        + JsEscape(thedataTable.Rows[0]["供应商"].ToString() + "." + thedataTable.Rows[0]["供应商名称"].ToString()) + "'");
                     this.ViewState["provider"] = thedataTable.Rows[0]["供应商"].ToString();
                     this.ViewState["strMoney"] = thedataTable.Rows[0]["货币名称"].ToString();
                     DTable.Rows[i]["物料编号"] = thedataTable.Rows[0]["物料编号"];
@@ -547,6 +547,8 @@ namespace brametra.inventory.Purchase
             string[] strMatter = (string[])Session["strMatter"];
 
             sqlConnection1.Open();
+            SqlTransaction tran = sqlConnection1.BeginTransaction();
+            cmd.Transaction = tran;
             if (strMatter[0] != "")
             {
                 cmd.CommandText = "update 系统数据_单据编号 set  当前编号=当前编号+1 where  组别='6101' and  级数='2' and 前缀=@prefix";
@@ -559,6 +561,7 @@ namespace brametra.inventory.Purchase
                 catch (Exception exp)
                 {
                     JSUtil.Alert(this, "修改系统数据_单据编号出错，出错原因为：" + exp.Message.ToString());
+                    tran.Rollback();
                     sqlConnection1.Close();
                     return -1;
                 }
@@ -604,6 +607,7 @@ namespace brametra.inventory.Purchase
             }
             catch (Exception exp)
             {
+                tran.Rollback();
                 sqlConnection1.Close();
                 JSUtil.Alert(this, "插入仓储库存_业务主表记录出错，出错原因为：" + exp.Message.ToString());
                 return -1;
@@ -643,6 +647,7 @@ namespace brametra.inventory.Purchase
                         strAry[1] = "1";//转换系数
                     }
                     cmd.CommandText = "select  是否检验  from  质量检验_物料检验 where 物料编号=@material";
+                    IfCheck = "";
                     sdr = cmd.ExecuteReader();
                     if (sdr.Read())
                     {
@@ -673,6 +678,7 @@ namespace brametra.inventory.Purchase
                     catch (Exception exp)
                     {
                         JSUtil.Alert(this, "插入仓储库存_业务子表记录出错，出错原因为：" + exp.Message.ToString());
+                        tran.Rollback();
                         sqlConnection1.Close();
                         return -1;
                     }
@@ -710,6 +716,7 @@ namespace brametra.inventory.Purchase
                         catch (Exception exp)
                         {
                             JSUtil.Alert(this, "插入仓储库存_表变数量记录出错,出错原因为：" + exp.Message.ToString());
+                            tran.Rollback();
                             sqlConnection1.Close();
                             return -1;
                         }
@@ -737,14 +744,23 @@ namespace brametra.inventory.Purchase
                 }
                 catch (Exception exp)
                 {
+                    tran.Rollback();
                     sqlConnection1.Close();
                     JSUtil.Alert(this, "修改仓储库存_业务主表记录出错，出错原因为：" + exp.Message.ToString());
                     return -1;
                 }
             }
 
+            tran.Commit();
             sqlConnection1.Close();
             return 0;
+        }
+
+        //转换为可放入脚本单引号字符串中的文本
+        private static string JsEscape(string s)
+        {
+            return s.Replace("\\", "\\\\").Replace("'", "\\'").Replace("\"", "\\\"")
+                .Replace("\r", "\\r").Replace("\n", "\\n").Replace("<", "\\x3c").Replace(">", "\\x3e");
         }
 
         #region Web 窗体设计器生成的代码
