@@ -312,7 +312,7 @@ namespace brametra.inventory.Purchase
                         return;
                     }
                     // The supplier code and name are pushed into the header frame as "code.name".
-                    JSUtil.ExecuteBlock(this, "parent.frames[\"frame_main_top\"].comeinuntread_main_topEdit.txtManufacturer.value='" + DataTableTemp.Rows[0]["供应商"].ToString() + "." + DataTableTemp.Rows[0]["供应商名称"].ToString() + "'");
+                    JSUtil.ExecuteBlock(this, "parent.frames[\"frame_main_top\"].comeinuntread_main_topEdit.txtManufacturer.value='" + JsText(DataTableTemp.Rows[0]["供应商"].ToString() + "." + DataTableTemp.Rows[0]["供应商名称"].ToString()) + "'");
 
                     ViewState["provider"] = DataTableTemp.Rows[0]["供应商"].ToString();
 
@@ -648,6 +648,12 @@ namespace brametra.inventory.Purchase
             sqlConnection1.Close();
             return 0;
         }
+
+        private static string JsText(string strValue)
+        {
+            return strValue.Replace("\\","\\\\").Replace("'","\\'").Replace("\"","\\\"").Replace("\r","\\r").Replace("\n","\\n").Replace("<","\\x3c").Replace(">","\\x3e");
+        }
+
         #region Web 窗体设计器生成的代码
         protected override void OnInit(EventArgs e)
         {

@@ -220,7 +220,7 @@ namespace brametra.inventory.Purchase
 					DTable.Rows[i]["单位"] = theTable.Rows[0]["采购单位"];
 					DTable.Rows[i]["在检量"] = theTable.Rows[0]["在检量"];
 					DTable.Rows[i]["辅助单位"] = theTable.Rows[0]["辅助单位"];
-					JSUtil.ExecuteBlock (this,"parent.frames[\"frame_main_top\"].directtext_main_topEdit.txtManufacturer.value='" + theTable.Rows[0]["供应商"].ToString()+ "." + theTable.Rows[0]["供应商名称"].ToString()+ "'");
+					JSUtil.ExecuteBlock (this,"parent.frames[\"frame_main_top\"].directtext_main_topEdit.txtManufacturer.value='" + JsText(theTable.Rows[0]["供应商"].ToString()+ "." + theTable.Rows[0]["供应商名称"].ToString())+ "'");
 					ViewState["provider"] = theTable.Rows[0]["供应商"].ToString();
 					ViewState["strMoney"] = theTable.Rows[0]["货币名称"].ToString();
 							
@@ -582,6 +582,11 @@ namespace brametra.inventory.Purchase
 		#endregion
 
 		#region Web Form 设计器生成的代码
+		private static string JsText(string strValue)
+		{
+			return strValue.Replace("\\","\\\\").Replace("'","\\'").Replace("\"","\\\"").Replace("\r","\\r").Replace("\n","\\n").Replace("<","\\x3c").Replace(">","\\x3e");
+		}
+
 		override protected void OnInit(EventArgs e){
 			//
 			// CODEGEN: 该调用是 ASP.NET Web 窗体设计器所必需的。

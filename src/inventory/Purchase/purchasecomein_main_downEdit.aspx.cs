@@ -309,7 +309,7 @@ namespace brametra.inventory.Purchase
                     // The supplier code and name are pushed into the header frame's supplier box
                     // as "code.name".
                     JSUtil.ExecuteBlock(this,
-                        "parent.frames[\"frame_main_top\"].purchasecomein_main_topEdit.txtManufacturer.value='"+dt1.Rows[0]["供应商"].ToString()+"."+dt1.Rows[0]["供应商名称"].ToString()+"'");
+                        "parent.frames[\"frame_main_top\"].purchasecomein_main_topEdit.txtManufacturer.value='"+JsText(dt1.Rows[0]["供应商"].ToString()+"."+dt1.Rows[0]["供应商名称"].ToString())+"'");
                     // These become the reference values for the next row. They are only written
                     // after the row has passed both checks.
                     this.ViewState["provider"]=dt1.Rows[0]["供应商"].ToString();
@@ -889,6 +889,11 @@ namespace brametra.inventory.Purchase
                
             }
 		}                     
+
+        private static string JsText(string strValue)
+        {
+            return strValue.Replace("\\","\\\\").Replace("'","\\'").Replace("\"","\\\"").Replace("\r","\\r").Replace("\n","\\n").Replace("<","\\x3c").Replace(">","\\x3e");
+        }
 
         #region Web 窗体设计器生成的代码
         override protected void OnInit(EventArgs e)

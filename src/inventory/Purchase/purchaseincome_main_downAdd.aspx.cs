@@ -281,7 +281,7 @@ namespace brametra.inventory.Purchase
 					{
 						// The supplier code and name, joined by a dot, are pushed into the top
 						// frame's manufacturer box.
-						JSUtil.ExecuteBlock(this,"parent.frames[\"frame_main_top\"].purchaseincome_main_topAdd.txtManufacturer.value='" + DT1.Rows[0]["供应商"].ToString() + "." + DT1.Rows[0]["供应商名称"].ToString() + "'");
+						JSUtil.ExecuteBlock(this,"parent.frames[\"frame_main_top\"].purchaseincome_main_topAdd.txtManufacturer.value='" + JsText(DT1.Rows[0]["供应商"].ToString() + "." + DT1.Rows[0]["供应商名称"].ToString()) + "'");
 						ViewState["provider"] = DT1.Rows[0]["供应商"].ToString();
 						ViewState["strMoney"] = DT1.Rows[0]["货币名称"].ToString();
 					}
@@ -798,6 +798,11 @@ namespace brametra.inventory.Purchase
 			// Single quotes are doubled, so O'Neil becomes O''Neil. A null value is returned as
 			// null.
 			return strValue == null ? strValue : strValue.Replace("'","''");
+		}
+
+		private static string JsText(string strValue)
+		{
+			return strValue.Replace("\\","\\\\").Replace("'","\\'").Replace("\"","\\\"").Replace("\r","\\r").Replace("\n","\\n").Replace("<","\\x3c").Replace(">","\\x3e");
 		}
 
 		#region Web 窗体设计器生成的代码

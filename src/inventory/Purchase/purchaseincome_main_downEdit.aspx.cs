@@ -260,7 +260,7 @@ namespace brametra.inventory.Purchase
 						}
 					}
 					
-					JSUtil.ExecuteBlock (this,"parent.frames[\"frame_main_top\"].purchaseincome_main_topEdit.txtManufacturer.value='"+DT.Rows[0]["供应商"].ToString()+"."+DT.Rows[0]["供应商名称"].ToString()+"'");
+					JSUtil.ExecuteBlock (this,"parent.frames[\"frame_main_top\"].purchaseincome_main_topEdit.txtManufacturer.value='"+JsText(DT.Rows[0]["供应商"].ToString()+"."+DT.Rows[0]["供应商名称"].ToString())+"'");
 					ViewState["provider"]=DT.Rows[0]["供应商"].ToString();
 					ViewState["strMoney"]=DT.Rows[0]["货币名称"].ToString();
 					DTable.Rows[i]["物料编号"]=DT.Rows[0]["物料编号"];
@@ -706,6 +706,11 @@ namespace brametra.inventory.Purchase
 			return objValue==null?"":objValue.ToString().Replace("'","''");
 		}
 		#endregion
+
+		private static string JsText(string strValue)
+		{
+			return strValue.Replace("\\","\\\\").Replace("'","\\'").Replace("\"","\\\"").Replace("\r","\\r").Replace("\n","\\n").Replace("<","\\x3c").Replace(">","\\x3e");
+		}
 
 		#region Web 窗体设计器生成的代码
 

@@ -318,7 +318,7 @@ namespace brametra.inventory.Purchase
 					DTable.Rows[i]["辅助单位"]=DT.Rows[0]["辅助单位"];
 					// The top frame's supplier box shows "code.name" taken from the accepted
 					// receipt.
-					JSUtil.ExecuteBlock(this ,"parent.frames[\"frame_main_top\"].purchasetext_main_topAdd.txtManufacturer.value='"+DT.Rows[0]["供应商"].ToString()+"."+DT.Rows[0]["供应商名称"].ToString()+"'");
+					JSUtil.ExecuteBlock(this ,"parent.frames[\"frame_main_top\"].purchasetext_main_topAdd.txtManufacturer.value='"+JsText(DT.Rows[0]["供应商"].ToString()+"."+DT.Rows[0]["供应商名称"].ToString())+"'");
 					ViewState["provider"]=DT.Rows[0]["供应商"].ToString();
 					ViewState["strMoney"]=DT.Rows[0]["货币名称"].ToString();
 					//批次管理
@@ -761,6 +761,11 @@ namespace brametra.inventory.Purchase
 			return 0;
 		}
 		#endregion
+
+		private static string JsText(string strValue)
+		{
+			return strValue.Replace("\\","\\\\").Replace("'","\\'").Replace("\"","\\\"").Replace("\r","\\r").Replace("\n","\\n").Replace("<","\\x3c").Replace(">","\\x3e");
+		}
 
 		override protected void OnInit(EventArgs e)
 		{

@@ -141,6 +141,11 @@ namespace brametra.inventory.Purchase
 			JSUtil.ExecuteBlock(this,"document.all.HiddenCommon.value=\"\";\n document.all.HiddenCommonLocation.value=\"\";");
 		}
 		
+		private static string JsText(string strValue)
+		{
+			return strValue.Replace("\\","\\\\").Replace("'","\\'").Replace("\"","\\\"").Replace("\r","\\r").Replace("\n","\\n").Replace("<","\\x3c").Replace(">","\\x3e");
+		}
+
 		private void DataGridPro_DelRow(string strLocation)//DG删行
 		{
 			DTable = (DataTable)ViewState["DTable"];
@@ -308,7 +313,7 @@ namespace brametra.inventory.Purchase
 					DTable.Rows[i]["单位"]=DTablePro.Rows[0]["采购单位"];
 					DTable.Rows[i]["在检量"]=DTablePro.Rows[0]["在检量"];//2007.09.22添加
 					DTable.Rows[i]["辅助单位"]=DTablePro.Rows[0]["辅助单位"];
-                    JSUtil.ExecuteBlock(this, "parent.frames[\"frame_main_top\"].purchasetext_main_topEdit.txtManufacturer.value='" + DTablePro.Rows[0]["供应商"].ToString() + "." + DTablePro.Rows[0]["供应商名称"].ToString() + "'");
+                    JSUtil.ExecuteBlock(this, "parent.frames[\"frame_main_top\"].purchasetext_main_topEdit.txtManufacturer.value='" + JsText(DTablePro.Rows[0]["供应商"].ToString() + "." + DTablePro.Rows[0]["供应商名称"].ToString()) + "'");
 					ViewState["provider"] = DTablePro.Rows[0]["供应商"].ToString() ;
 					ViewState["strMoney"] = DTablePro.Rows[0]["货币名称"].ToString() ;
 

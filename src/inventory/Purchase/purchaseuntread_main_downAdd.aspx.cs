@@ -137,6 +137,11 @@ namespace brametra.inventory.Purchase
 
 		#region DataGridPro
 
+		private static string JsText(string strValue)
+		{
+			return strValue.Replace("\\","\\\\").Replace("'","\\'").Replace("\"","\\\"").Replace("\r","\\r").Replace("\n","\\n").Replace("<","\\x3c").Replace(">","\\x3e");
+		}
+
 		private void DataGridPro_DelRow(string strLocation)
 		{
 			DTable=(DataTable)this.ViewState["DTable"];
@@ -274,7 +279,7 @@ namespace brametra.inventory.Purchase
 
 			
 						//绑定provider、money
-						JSUtil.ExecuteBlock(this,"parent.frames[\"frame_main_top\"].purchaseuntread_main_topAdd.txtManufacturer.value='"+dataBuf.Rows[0]["供应商"].ToString()+"."+dataBuf.Rows[0]["供应商名称"].ToString()+"'");
+						JSUtil.ExecuteBlock(this,"parent.frames[\"frame_main_top\"].purchaseuntread_main_topAdd.txtManufacturer.value='"+JsText(dataBuf.Rows[0]["供应商"].ToString()+"."+dataBuf.Rows[0]["供应商名称"].ToString())+"'");
 						this.ViewState["provider"]=dataBuf.Rows[0]["供应商"].ToString();
 						this.ViewState["strMoney"]=dataBuf.Rows[0]["货币名称"].ToString();
 						//绑定物料编号,数量,单位，仓库编号

@@ -163,6 +163,11 @@ namespace brametra.inventory.Purchase
 			return value == null ? "" : value.Replace("'", "''");
 		}
 
+		private static string JsText(string strValue)
+		{
+			return strValue.Replace("\\","\\\\").Replace("'","\\'").Replace("\"","\\\"").Replace("\r","\\r").Replace("\n","\\n").Replace("<","\\x3c").Replace(">","\\x3e");
+		}
+
 		/// <summary>
 		/// 功能 删除DataGridPro1的指定行
 		/// 参数 strLocation：要删除的行的位置
@@ -312,7 +317,7 @@ namespace brametra.inventory.Purchase
 						return;
 					}				
 						
-					JSUtil.ExecuteBlock(this,"parent.frames[\"frame_main_top\"].purchaseuntread_main_topEdit.txtManufacturer.value='"+dtab.Rows[0]["供应商"].ToString()+"."+dtab.Rows[0]["供应商名称"].ToString()+"'");
+					JSUtil.ExecuteBlock(this,"parent.frames[\"frame_main_top\"].purchaseuntread_main_topEdit.txtManufacturer.value='"+JsText(dtab.Rows[0]["供应商"].ToString()+"."+dtab.Rows[0]["供应商名称"].ToString())+"'");
 					ViewState["provider"]=dtab.Rows[0]["供应商"].ToString();
 					ViewState["strMoney"]=dtab.Rows[0]["货币名称"].ToString();
 					DTable.Rows[i]["物料编号"]=dtab.Rows[0]["物料编号"];				
