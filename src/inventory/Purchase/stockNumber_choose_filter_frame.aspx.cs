@@ -230,7 +230,7 @@ namespace brametra.inventory.Purchase
 			ddlFieldMembers.Items.Clear();
 			for (int i=0;i<DataTable.Rows.Count;i++) 
 			{
-				ListItem lt = new ListItem(DataTable.Rows[i][0].ToString(),DataTable.Rows[i][0].ToString());
+				ListItem lt = new ListItem(DataTable.Rows[i][0].ToString(),DataTable.Rows[i][0] is DateTime ? ((DateTime)DataTable.Rows[i][0]).ToString("yyyy-MM-dd HH:mm:ss") : DataTable.Rows[i][0].ToString());
 				ddlFieldMembers.Items.Add(lt);
 			}
 		}
