@@ -201,14 +201,14 @@ public class InventoryPurchaseTests
 	}
 
 	/// <summary>The confirm page (frame "main" of the entry): 确定 over a number and date range.</summary>
-	Page Confirm(string entry, string start, string end, string endDate, string kind = null)
+	Page Confirm(string entry, string start, string end, string endDate, string kind = null, string startDate = "")
 	{
 		var f = Jobs.OpenEntry(fx.Login(), Group, Dir + entry).Frame("main").Form();
 		if (kind != null)
 			f.Check("RadioButtonList1", true, kind);
 		f["txtStartNumber"] = start;
 		f["txtEndNumber"] = end;
-		f["txtStartDate"] = "";
+		f["txtStartDate"] = startDate;
 		f["txtEndDate"] = endDate;
 		return f.Toolbar("Toolbar1", "btnOK");
 	}
@@ -761,6 +761,10 @@ public class InventoryPurchaseTests
 		Assert.Equal(200, r.Browser.Post(new Uri(r.Url, "directcomein_top.aspx?Event=Delete"), r.Form().Fields).Status);
 		Assert.Equal(0, fx.Scalar<int>("SELECT COUNT(*) FROM 仓储库存_业务主表 WHERE 业务编号 = '6101' AND 单据编号 = @n", ("@n", open)));
 		Assert.Equal(1, fx.Scalar<int>("SELECT COUNT(*) FROM 仓储库存_业务主表 WHERE 业务编号 = '6101' AND 单据编号 = @n", ("@n", closed)));
+		// A delete posted for the closed receipt keeps its lines along with its header.
+		top = entry.Get("directcomein_top.aspx?SelectionNumber=" + closed);
+		Assert.Equal(200, top.Browser.Post(new Uri(top.Url, "directcomein_top.aspx?Event=Delete"), top.Form().Fields).Status);
+		Assert.Equal(1, fx.Scalar<int>("SELECT COUNT(*) FROM 仓储库存_业务子表 WHERE 业务编号 = '6101' AND 单据编号 = @n", ("@n", closed)));
 	}
 
 	[Fact]
@@ -778,5 +782,71 @@ public class InventoryPurchaseTests
 		Jobs.SelectRow(j, "原因码", "CRX1");
 		Assert.True(Jobs.Returned(j.Top.Form().Toolbar("Toolbar1", "btn_Confirm")));
 		Assert.Equal("CRX1", r.Form().Submit().Form()["Name0Row7"]);
+	}
+
+	/// <summary>The confirm pages take a date range from a one-digit to a two-digit month (compared as text,
+	/// 2020-10-1 came before 2020-2-1 and the range was refused).</summary>
+	[Theory]
+	[InlineData("incomeconfirm.aspx", "S")]
+	[InlineData("untreadconfirm.aspx", null)]
+	[InlineData("testuntread.aspx", "R")]
+	public void Confirm_TakesADateRangeFromAOneDigitToATwoDigitMonth(string entry, string kind)
+	{
+		var alerts = Confirm(entry, "DRX1", "DRX2", "2020-10-1", kind, "2020-2-1").Alerts;
+		Assert.DoesNotContain("范围出错，结束单据日期不能小于起始单据日期！", alerts);
+		Assert.Contains("没有数据处理！", alerts);
+	}
+
+	/// <summary>A receipt line whose item has no inspection record is not marked for inspection after a line
+	/// whose item is (it took the previous line's flag), in 直接收料 and 采购收料.</summary>
+	[Fact]
+	public void Receipts_LineWithoutAnInspectionRecord_DoesNotTakeThePreviousLinesFlag()
+	{
+		Seed("IFX-S", "IF1", "IFX-1", "IFX-2");
+		fx.Execute("DELETE FROM 质量检验_物料检验 WHERE 物料编号 IN ('IFX-1', 'IFX-2')");
+		fx.Execute("INSERT INTO 质量检验_物料检验 (物料编号, 是否检验) VALUES ('IFX-1', 'Y')");
+		Order("IFX-PO1", "IFX-S", "IF1", "IFX-1", "IFX-2");
+		foreach (var n in new[] { Receive("IFX-S", "IF1", ("IFX-1", "1"), ("IFX-2", "1")), ReceiveOrder("IFX-PO1", "IFX-S", (1, "1"), (2, "1")) })
+			Assert.Equal("", fx.Scalar<string>("SELECT ISNULL(是否检验, '') FROM 仓储库存_业务子表 WHERE 业务编号 = '6101' AND 单据编号 = @n AND 行号 = 2", ("@n", n)));
+	}
+
+	/// <summary>A supplier name with a quote reaches the header's supplier box as it is (it ended the script's string).</summary>
+	[Fact]
+	public void PurchaseComeIn_HandsASupplierNameWithAQuoteToTheHeader()
+	{
+		Seed("QTX-S", "QT1", "QTX-1");
+		fx.Execute("UPDATE 基础信息_供应商档案 SET 供应商名称 = 'O''Hara 贸易' WHERE 供应商编号 = 'QTX-S'");
+		Order("QTX-PO1", "QTX-S", "QT1", "QTX-1");
+		var d = Add("purchasecomein.aspx", "purchasecomein_main_topAdd", "purchasecomein_main_downAdd");
+		d.Lines["Name0Row1"] = "QTX-PO1";
+		d.Lines["Name0Row2"] = "1";
+		d.Lines["HiddenCommonLocation"] = "Name0Row2";
+		var r = d.Lines.Submit();
+		Assert.True(r.HasScript("txtManufacturer.value='QTX-S.O\\'Hara 贸易'"), string.Join("\n", r.Scripts));
+	}
+
+	/// <summary>直接收料's 保存 when the drawn number was taken meanwhile and its prefix has been disabled: the number
+	/// goes with the prefix and nothing is saved (the taken number was saved again); a new receipt no longer
+	/// starts from the disabled prefix.</summary>
+	[Fact]
+	public void DirectComeIn_TakenNumberOfADisabledPrefix_IsNotSavedAgain()
+	{
+		Seed("PFX-S", "PF1", "PFX-1");
+		var d = Add("directcomein.aspx", "directcomein_main_top", "directcomein_main_down");
+		string prefix = d.Head.Form()["txtPrefix"];
+		Assert.Equal(d.Head.Form()["txtNumber"], Receive("PFX-S", "PF1", ("PFX-1", "1")));
+		fx.Execute("UPDATE 系统数据_单据编号 SET 禁用 = 'Y' WHERE 组别 = '6101' AND 级数 = '2' AND 前缀 = @p", ("@p", prefix));
+		try
+		{
+			Line(d, 0, null, (1, "PFX-1"), (4, "个"), (5, "PF1"), (6, "2"));
+			d.Top = d.Top.Form().Toolbar("ToolbarAdd", "btnAddSave");
+			var h = d.Head.Form();
+			h["txtManufacturer"] = "PFX-S";
+			var r = h.Submit();
+			Assert.Contains("此前缀不存在或者被禁用，请重新输入！", r.Alerts);
+			Assert.False(r.HasScript("frame_main_down"), string.Join("\n", r.Scripts));
+			Assert.Equal("", Add("directcomein.aspx", "directcomein_main_top", "directcomein_main_down").Head.Form()["txtPrefix"]);
+		}
+		finally { fx.Execute("UPDATE 系统数据_单据编号 SET 禁用 = 'N' WHERE 组别 = '6101' AND 级数 = '2' AND 前缀 = @p", ("@p", prefix)); }
 	}
 }
