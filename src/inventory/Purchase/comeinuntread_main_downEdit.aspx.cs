@@ -399,6 +399,7 @@ namespace brametra.inventory.Purchase
                     catch
                     {
                         JSUtil.Alert(this, "你输入的第" + Convert.ToString(i + 1) + "行退料数量类型出错，请重新输入！");
+                        DTable.Rows[i]["退料数量"] = System.DBNull.Value;
                     }
                 }
                 else

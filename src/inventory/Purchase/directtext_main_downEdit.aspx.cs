@@ -297,6 +297,7 @@ namespace brametra.inventory.Purchase
 						}
 					}catch{
 						JSUtil.Alert (this,"第" + Convert.ToString(intI+ 1) + "行验收数量类型出错，请重新输入！");
+						DTable.Rows[intI]["验收数量"] = System.DBNull.Value;
 					}
 				}else{
 					DTable.Rows[intI]["验收数量"] = DBNull.Value;

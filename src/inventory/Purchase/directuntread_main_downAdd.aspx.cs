@@ -377,6 +377,7 @@ namespace brametra.inventory.Purchase
 					catch
 					{
 						JSUtil.Alert(this,"你输入的数量类型出错，请重新输入！");
+						DTable.Rows[i]["数量"]=System.DBNull.Value;
 					}
 				}
 				else

@@ -401,6 +401,7 @@ namespace brametra.inventory.Purchase
                     catch
                     {
                         JSUtil.Alert(this,"第" + Convert.ToString(i+1) + "行输入的数量类型出错，请重新输入！");	
+                        this.DTable.Rows[i]["收料数量"]=System.DBNull.Value;
                     }
                 }
                 else

@@ -406,6 +406,7 @@ namespace brametra.inventory.Purchase
 					catch
 					{
 						JSUtil.Alert(this,"第" + Convert.ToString(i+1) + "行验收数量类型出错，请重新输入！");
+						DTable.Rows[i]["验收数量"] = System.DBNull.Value;
 					}
 				}
 				else

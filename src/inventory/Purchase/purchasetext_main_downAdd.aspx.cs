@@ -422,7 +422,7 @@ namespace brametra.inventory.Purchase
 				JSUtil.Alert(this ,"第 "+Convert.ToString(i+1)+" 行验收数量不能大于在检量，请重新输入！");}
 				}
 				catch
-				{JSUtil.Alert(this ,"第"+Convert.ToString(i+1)+"行验收数量类型出错，请重新输入！");}
+				{JSUtil.Alert(this ,"第"+Convert.ToString(i+1)+"行验收数量类型出错，请重新输入！");DTable.Rows[i]["验收数量"]=System.DBNull.Value;}
 				}
 				else
 				{DTable.Rows[i]["验收数量"]=System.DBNull.Value;}

@@ -468,6 +468,7 @@ namespace brametra.inventory.Purchase
 					catch
 					{
 						JSUtil.Alert(this,"第"+System.Convert.ToString(rowNumber+1)+"行验退数量类型出错，请重新输入！");
+						DTable.Rows[rowNumber]["验退数量"]=System.DBNull.Value;
 					}
 				}
 				else

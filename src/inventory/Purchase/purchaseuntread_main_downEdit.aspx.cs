@@ -486,6 +486,7 @@ namespace brametra.inventory.Purchase
 					catch
 					{
 						JSUtil.Alert(this,"第"+Convert.ToString(i+1)+"行验退数量类型出错，请重新输入！");
+						DTable.Rows[i]["验退数量"]=System.DBNull.Value;
 					}
 				}
 				else
