@@ -849,4 +849,22 @@ public class InventoryPurchaseTests
 		}
 		finally { fx.Execute("UPDATE 系统数据_单据编号 SET 禁用 = 'N' WHERE 组别 = '6101' AND 级数 = '2' AND 前缀 = @p", ("@p", prefix)); }
 	}
+
+	/// <summary>直接收料检验's 修改 with an accepted quantity that is no number stops the save (it saved the line's old quantity).</summary>
+	[Fact]
+	public void DirectTest_Edit_StopsOnAQuantityThatIsNoNumber()
+	{
+		Seed("NNX-S", "NN1", "NNX-1");
+		string number = Inspect("directtest.aspx", "directtext", "NNX-S", Receive("NNX-S", "NN1", ("NNX-1", "5")), (1, "2"));
+		OpenTop("directtest.aspx", out var entry);
+		var top = entry.Get("directtext_top.aspx?SelectionNumber=" + number).Form().Toolbar("Toolbar1", "btnEdit");
+		var head = entry.Get("directtext_main_topEdit.aspx?strNumber=" + number);
+		var lines = entry.Get("directtext_main_downEdit.aspx?strNumber=" + number).Form();
+		lines["Name0Row8"] = "x";
+		top.Form().Toolbar("ToolbarEdit", "btnEditSave");
+		Assert.True(head.Form().Submit().HasScript("frame_main_down"));
+		var r = lines.Submit();
+		Assert.Contains("第1行验收数量类型出错，请重新输入！", r.Alerts);
+		Assert.False(r.HasScript("directtext_main_downShow.aspx"), string.Join("\n", r.Scripts));
+	}
 }
