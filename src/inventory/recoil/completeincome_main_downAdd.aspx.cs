@@ -451,6 +451,7 @@ namespace brametra.inventory.recoil
 					}
 					catch
 					{
+						theDTable.Rows[i]["入库数量"]=System.DBNull.Value;
 						JSUtil.Alert(this,"第"+Convert.ToString(i+1)+"行入库数量类型出错，请重新输入！");
 					}
 					

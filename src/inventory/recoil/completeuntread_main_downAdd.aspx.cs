@@ -391,6 +391,7 @@ namespace brametra.inventory.recoil
                     }
                     catch
                     {
+                        theDTable.Rows[i]["退制数量"] = DBNull.Value;
                         JSUtil.Alert(this, "第" + Convert.ToString(i + 1) + "行退制数量类型出错，请重新输入！");
                     }
                     // The return quantity is cleared when the planned quantity is unknown or is

@@ -335,6 +335,7 @@ namespace brametra.inventory.recoil {
                             theDTable.Rows[i]["退制数量"] = System.DBNull.Value;
                     }
                     catch {
+                        theDTable.Rows[i]["退制数量"] = System.DBNull.Value;
                         JSUtil.Alert(this, "第" + Convert.ToString((i + 1)) + "行退制数量类型出错，请重新输入！");
                     }
                     // && binds tighter than ||, so an empty manufactured quantity always clears
