@@ -139,7 +139,7 @@ namespace brametra.inventory.recoil
         {
             DBZenberia dbe = new DBZenberia();
             strID = strID.Replace("'", "''");
-            string strClause = "Delete from 仓储库存_业务子表 where  业务编号='7101'  and  单据编号='"+strID+"'\nDelete from 仓储库存_业务主表 where 状态='OP' and  业务编号='7101' and  单据编号='" + strID + "'";
+            string strClause = "Delete from 仓储库存_业务子表 where  业务编号='7101'  and  单据编号='"+strID+"' and exists (select 1 from 仓储库存_业务主表 where 状态='OP' and  业务编号='7101' and  单据编号='" + strID + "')\nDelete from 仓储库存_业务主表 where 状态='OP' and  业务编号='7101' and  单据编号='" + strID + "'";
             try
             {
                 dbe.ExecuteDeleteCommand(strClause);

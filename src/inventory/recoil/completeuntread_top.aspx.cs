@@ -136,14 +136,14 @@ namespace brametra.inventory.recoil
 		}
 		/// <summary>
 		/// Deletes the detail rows first, then the header, both in one batch. Only an open ('OP')
-		/// header is removed; detail rows are matched on business code and number only.
+		/// header is removed, and detail rows only while that header is open.
 		/// </summary>
 		private void Delete(string strID)
 		{
 			DBZenberia dbOpe = new DBZenberia();
 			// Single quotes are doubled because the number is placed inside a SQL string literal.
 			string strSafeID = strID.Replace("'", "''");
-			string strDelete ="Delete from 仓储库存_业务子表 where  业务编号='7102'  and  单据编号='"+strSafeID+"'\nDelete from 仓储库存_业务主表 where 状态='OP' and  业务编号='7102' and  单据编号='"+strSafeID+"'";
+			string strDelete ="Delete from 仓储库存_业务子表 where  业务编号='7102'  and  单据编号='"+strSafeID+"' and exists (select 1 from 仓储库存_业务主表 where 状态='OP' and  业务编号='7102' and  单据编号='"+strSafeID+"')\nDelete from 仓储库存_业务主表 where 状态='OP' and  业务编号='7102' and  单据编号='"+strSafeID+"'";
 			try
 			{
 				dbOpe.ExecuteDeleteCommand(strDelete );
