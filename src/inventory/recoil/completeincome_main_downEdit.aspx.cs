@@ -375,7 +375,7 @@ namespace brametra.inventory.recoil
 			strShowFileds[6]="仓储库存_业务子表.调入仓库 as  仓库编号";
 			strShowFileds[7]="仓储库存_业务子表.批次编号  as   批号";
 			strShowFileds[8]="生产控制_已审订单.生产数量 as  制造数量";
-			strShowFileds[9]="coalesce(生产控制_已审订单.生产数量,0)-coalesce(仓储库存_表变数量.到货数量,0)+coalesce(仓储库存_表变数量.退货数量1,0)  as    未交数量";
+			strShowFileds[9]="coalesce(仓储库存_业务子表.数量,0)+ coalesce(生产控制_已审订单.生产数量,0)-coalesce(仓储库存_表变数量.到货数量,0)+coalesce(仓储库存_表变数量.退货数量1,0)  as    未交数量";
 			strShowFileds[10]="仓储库存_业务子表.数量  as  入库数量";
 			strShowFileds[11]="物料档案_数量档案.辅助单位";
 			strShowFileds[12]="仓储库存_业务子表.辅助量 as  辅助量";
@@ -548,6 +548,16 @@ namespace brametra.inventory.recoil
 				return -1;
 			}
 
+			//本单原有的入库数量先从订单的到货数量中减去（明细先删后插）
+			SCommand.CommandText="update 仓储库存_表变数量 set 到货数量=coalesce(到货数量,0)-(select sum(s.数量) from 仓储库存_业务子表 s where s.业务编号='7101' and s.单据编号=@p0 and s.采购订单号=仓储库存_表变数量.单据编号 and s.采购订单行号=仓储库存_表变数量.单据行号) where 数据表名='生产控制_已审订单' and exists (select * from 仓储库存_业务子表 s where s.业务编号='7101' and s.单据编号=@p0 and s.采购订单号=仓储库存_表变数量.单据编号 and s.采购订单行号=仓储库存_表变数量.单据行号)";
+			SCommand.Parameters.Add(new System.Data.SqlClient.SqlParameter("@p0",strMatter[1]));
+			try{SCommand.ExecuteNonQuery();SCommand.Parameters.Clear();}
+			catch(Exception e)
+			{
+				sqlConnection1.Close();
+				JSUtil.Alert(this,"对表操作失败！失败原因："+e.Message.ToString());
+				return -1;
+			}
 			//删除原记录
 			SCommand.CommandText="delete  from   仓储库存_业务子表 where  业务编号='7101' and  单据编号='"+SqlText(strMatter[1])+"'";
 			try{SCommand.ExecuteNonQuery();}

@@ -561,9 +561,13 @@ namespace brametra.inventory.recoil {
                 JSUtil.Alert(this, "插入仓储库存_业务主表记录出错，出错原因为：" + ee.Message.ToString());
                 return -1;
             }
-            //删除业务子表记录
-            theSqlCommand.CommandText = "delete  from   仓储库存_业务子表    where  业务编号='7102'  and  单据编号='" + SqlText(strMatter[1]) + "'";
+            //删除业务子表记录（本单原有的退制数量先从订单的退货数量中减去）
+            theSqlCommand.CommandText = "update 仓储库存_表变数量 set 退货数量=coalesce(退货数量,0)-(select sum(s.数量) from 仓储库存_业务子表 s where s.业务编号='7102' and s.单据编号=@p0 and s.采购订单号=仓储库存_表变数量.单据编号 and s.采购订单行号=仓储库存_表变数量.单据行号) where 数据表名='生产控制_已审订单' and exists (select * from 仓储库存_业务子表 s where s.业务编号='7102' and s.单据编号=@p0 and s.采购订单号=仓储库存_表变数量.单据编号 and s.采购订单行号=仓储库存_表变数量.单据行号)";
+            theSqlCommand.Parameters.Add(new SqlParameter("@p0", strMatter[1]));
             try {
+                theSqlCommand.ExecuteNonQuery();
+                theSqlCommand.Parameters.Clear();
+                theSqlCommand.CommandText = "delete  from   仓储库存_业务子表    where  业务编号='7102'  and  单据编号='" + SqlText(strMatter[1]) + "'";
                 theSqlCommand.ExecuteNonQuery();
             }
             catch (System.Exception ee) {
