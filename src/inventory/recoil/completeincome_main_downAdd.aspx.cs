@@ -754,9 +754,11 @@ namespace brametra.inventory.recoil
 			
 			//修改系统单号表
 			string[] AddNumber=(string[])Session["strMatter"]; 
-			// The steps below run one after another on one connection with no transaction; each
-			// failure closes the connection and returns -1.
+			// The steps below run one after another on one connection in one transaction; each
+			// failure rolls it back, closes the connection and returns -1.
 			sqlConnection1.Open();
+			System.Data.SqlClient.SqlTransaction theTrans=sqlConnection1.BeginTransaction();
+			theCommand.Transaction=theTrans;
 			// The number counter is raised only when the session gives a prefix, at position 0 of
 			// the session array.
 			if(AddNumber[0]!="")
@@ -771,6 +773,7 @@ namespace brametra.inventory.recoil
 				catch(Exception Exc)
 				{
 					JSUtil.Alert(this,"修改系统数据_单据编号出错，出错原因为："+Exc.Message.ToString());
+					theTrans.Rollback();
 					sqlConnection1.Close();
 					return -1;
 				}
@@ -788,6 +791,7 @@ namespace brametra.inventory.recoil
 			}
 			catch(Exception Exc)
 			{
+				theTrans.Rollback();
 				sqlConnection1.Close();
 				
 				JSUtil.Alert(this,"插入仓储库存_业务主表记录出错，出错原因为："+Exc.Message.ToString());
@@ -834,6 +838,7 @@ namespace brametra.inventory.recoil
 					catch(Exception Exc)
 					{
 						JSUtil.Alert(this,"插入仓储库存_业务子表记录出错，出错原因为："+Exc.Message.ToString());
+						theTrans.Rollback();
 						sqlConnection1.Close();
 						return -1;
 					}
@@ -866,6 +871,7 @@ namespace brametra.inventory.recoil
 					catch(Exception Exc)
 					{
 						JSUtil.Alert(this,"对表操作失败！失败原因："+Exc.Message.ToString());
+						theTrans.Rollback();
 						sqlConnection1.Close();
 						
 						return -1;
@@ -888,6 +894,7 @@ namespace brametra.inventory.recoil
 				}
 				catch(Exception Exc)
 				{
+					theTrans.Rollback();
 					sqlConnection1.Close();
 					
 					JSUtil.Alert(this,"修改仓储库存_业务主表记录出错，出错原因为："+Exc.Message.ToString());
@@ -895,6 +902,7 @@ namespace brametra.inventory.recoil
 				}
 			}
 
+			theTrans.Commit();
 			sqlConnection1.Close(); 
 			return 0;
 		}

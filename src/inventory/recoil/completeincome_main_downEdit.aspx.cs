@@ -539,10 +539,13 @@ namespace brametra.inventory.recoil
 			SCommand.Connection=sqlConnection1;
 			string[] strMatter=(string[])Session["strMatter"];
 			sqlConnection1.Open();
+			System.Data.SqlClient.SqlTransaction STrans=sqlConnection1.BeginTransaction();
+			SCommand.Transaction=STrans;
 			SCommand.CommandText=string.Format("update  仓储库存_业务主表 set  单据日期='{0}',业务单位='{1}',原因码='{2}'  where 业务编号='7101' and  单据编号='{3}'",SqlText(strMatter[2]),SqlText(strMatter[4]),SqlText(strMatter[3]),SqlText(strMatter[1]));
 			try{SCommand.ExecuteNonQuery();}
 			catch(Exception e)
 			{
+				STrans.Rollback();
 				sqlConnection1.Close();
 				JSUtil.Alert(this,"修改仓储库存_业务主表记录出错，出错原因为："+e.Message.ToString());
 				return -1;
@@ -554,6 +557,7 @@ namespace brametra.inventory.recoil
 			try{SCommand.ExecuteNonQuery();SCommand.Parameters.Clear();}
 			catch(Exception e)
 			{
+				STrans.Rollback();
 				sqlConnection1.Close();
 				JSUtil.Alert(this,"对表操作失败！失败原因："+e.Message.ToString());
 				return -1;
@@ -563,6 +567,7 @@ namespace brametra.inventory.recoil
 			try{SCommand.ExecuteNonQuery();}
 			catch(Exception e)
 			{
+				STrans.Rollback();
 				sqlConnection1.Close();
 				JSUtil.Alert(this,"删除仓储库存_业务子表出错，出错原因："+e.Message.ToString());
 				return -1;
@@ -579,6 +584,7 @@ namespace brametra.inventory.recoil
 					catch(Exception e)
 					{
 						JSUtil.Alert(this,"修改仓储库存_业务子表记录出错，出错原因为："+e.Message.ToString());
+						STrans.Rollback();
 						sqlConnection1.Close();
 						return -1;
 					}
@@ -601,6 +607,7 @@ namespace brametra.inventory.recoil
 					catch(Exception e)
 					{
 						JSUtil.Alert(this,"对表操作失败！失败原因："+e.Message.ToString());
+						STrans.Rollback();
 						sqlConnection1.Close();
 						return -1;
 					}
@@ -608,6 +615,7 @@ namespace brametra.inventory.recoil
 					H+=1;
 				}
 			}//循环体结束
+			STrans.Commit();
 			sqlConnection1.Close();
 			return 0;
 		}

@@ -657,6 +657,8 @@ namespace brametra.inventory.recoil
             string[] me = (string[])Session["strMatter"];
 
             this.sqlConnection1.Open();
+            SqlTransaction theTrans = this.sqlConnection1.BeginTransaction();
+            theCommand.Transaction = theTrans;
             //首先修改单据编号表中的当前编号
             if (me[0] != "")//单号里可能存在前缀
             {
@@ -668,6 +670,7 @@ namespace brametra.inventory.recoil
                 catch (Exception myException)
                 {
                     JSUtil.Alert(this, "修改系统数据_单据编号出错，出错原因为：" + myException.Message.ToString());
+                    theTrans.Rollback();
                     this.sqlConnection1.Close();
                     return -1;
                 }
@@ -681,6 +684,7 @@ namespace brametra.inventory.recoil
             }
             catch (Exception myException)
             {
+                theTrans.Rollback();
                 this.sqlConnection1.Close();
                 JSUtil.Alert(this, "插入仓储库存_业务主表记录出错，出错原因为：" + myException.Message.ToString());
                 return -1;
@@ -717,6 +721,7 @@ namespace brametra.inventory.recoil
                     catch (Exception myException)
                     {
                         JSUtil.Alert(this, "插入仓储库存_业务子表记录出错，出错原因为：" + myException.Message.ToString());
+                        theTrans.Rollback();
                         this.sqlConnection1.Close();
                         return -1;
                     }
@@ -742,6 +747,7 @@ namespace brametra.inventory.recoil
                     catch (Exception myException)
                     {
                         JSUtil.Alert(this, "对表操作失败！失败原因：" + myException.Message.ToString());
+                        theTrans.Rollback();
                         this.sqlConnection1.Close();
                         return -1;
                     }
@@ -757,11 +763,13 @@ namespace brametra.inventory.recoil
                 }
                 catch (Exception myException)
                 { 
+                    theTrans.Rollback();
                     this.sqlConnection1.Close();
                     JSUtil.Alert(this, "修改仓储库存_业务主表记录出错，出错原因为：" + myException.Message.ToString());
                     return -1;
                 }
             }
+            theTrans.Commit();
             this.sqlConnection1.Close();
             return 0;
         }

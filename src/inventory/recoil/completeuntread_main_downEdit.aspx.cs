@@ -551,12 +551,15 @@ namespace brametra.inventory.recoil {
 
             string[] strMatter = (string[])this.Session["strMatter"];
             this.sqlConnection1.Open();
+            SqlTransaction theSqlTrans = this.sqlConnection1.BeginTransaction();
+            theSqlCommand.Transaction = theSqlTrans;
             //更改业务主表
             theSqlCommand.CommandText = string.Format("update  仓储库存_业务主表  set  单据日期='{0}', 业务单位='{1}',原因码='{2}',创建人='{3}',修改日期='{4}'   where  业务编号='7102'  and  单据编号='{5}'", SqlText(strMatter[2]), SqlText(strMatter[4]), SqlText(strMatter[3]), SqlText(this.Session["uid"].ToString()), System.DateTime.Now.ToString(), SqlText(strMatter[1]));
             try {
                 theSqlCommand.ExecuteNonQuery();
             }
             catch (System.Exception ee) {
+                theSqlTrans.Rollback();
                 this.sqlConnection1.Close();
                 JSUtil.Alert(this, "插入仓储库存_业务主表记录出错，出错原因为：" + ee.Message.ToString());
                 return -1;
@@ -571,6 +574,7 @@ namespace brametra.inventory.recoil {
                 theSqlCommand.ExecuteNonQuery();
             }
             catch (System.Exception ee) {
+                theSqlTrans.Rollback();
                 this.sqlConnection1.Close();
                 JSUtil.Alert(this, "对仓储库存_业务子表操作失败，失败原因：" + ee.Message.ToString());
                 return -1;
@@ -587,6 +591,7 @@ namespace brametra.inventory.recoil {
                     }
                     catch (System.Exception ee) {
                         JSUtil.Alert(this, "插入仓储库存_业务子表记录出错，出错原因为：" + ee.Message.ToString());
+                        theSqlTrans.Rollback();
                         this.sqlConnection1.Close();
                         return -1;
                     }
@@ -602,6 +607,7 @@ namespace brametra.inventory.recoil {
                     }
                     catch (System.Exception ee) {
                         JSUtil.Alert(this, "对表操作失败！失败原因：" + ee.Message.ToString());
+                        theSqlTrans.Rollback();
                         this.sqlConnection1.Close();
                         return -1;
                     }
@@ -610,6 +616,7 @@ namespace brametra.inventory.recoil {
                 }
             }
 
+            theSqlTrans.Commit();
             this.sqlConnection1.Close();
             return 0;
         }
