@@ -247,6 +247,86 @@ public class InventoryProductionTests
 		Assert.Contains("PPX-P", line.Page.Html);
 	}
 
+	/// <summary>完工入库/完工退回 增加: a quantity typed over an earlier one as no number, saved in the same postback, stops
+	/// the save instead of saving the earlier quantity.</summary>
+	[Theory]
+	[InlineData("completeincome", "7101", 10, "入库")]
+	[InlineData("completeuntread", "7102", 9, "退制")]
+	public void CompleteAdd_AQuantityRetypedAsNoNumberStopsTheSave(string entry, string code, int qty, string what)
+	{
+		Seed("CT1", "1", ("CTX-P", 0));
+		Order("CTX-MO", "CTX-P", "CT1");
+		var home = Jobs.OpenEntry(fx.Login(), Recoil, "inventory/recoil/" + entry + ".aspx");
+		var top = home.Frame("frame_top").Form().Toolbar("Toolbar1", "btnAdd");
+		var head = home.Get(entry + "_main_topAdd.aspx").Form();
+		var down = home.Get(entry + "_main_downAdd.aspx").Form();
+		(down["Name0Row1"], down["Name0Row2"], down["HiddenCommonLocation"]) = ("CTX-MO", "1", "Name0Row2");
+		down = down.Submit().Form();
+		down["Name0Row" + qty] = "4";
+		top = top.Form().Toolbar("ToolbarAdd", "btnAddAddRow");
+		down = down.Submit().Form();
+		down["Name0Row" + qty] = "4x";
+		top.Form().Toolbar("ToolbarAdd", "btnAddSave");
+		head["txtManufacturer"] = "CI";
+		Assert.True(head.Submit().HasScript("frame_main_down"));
+		Assert.Contains("第1行" + what + "数量类型出错，请重新输入！", down.Submit().Alerts);
+		Assert.Equal(0, fx.Scalar<int>("SELECT COUNT(*) FROM 仓储库存_业务主表 WHERE 业务编号 = @c AND 单据编号 = @n", ("@c", code), ("@n", head["txtNumber"])));
+	}
+
+	/// <summary>An open or confirmed 完工入库 (7101) or 完工退回 (7102) of 4 against order line CTX-MO/1, and the order
+	/// line's 到货数量 or 退货数量 as its save left them.</summary>
+	void CompleteDoc(string code, string doc, string state)
+	{
+		Seed("CT1", "1", ("CTX-P", 0));
+		Order("CTX-MO", "CTX-P", "CT1");
+		fx.Execute("INSERT INTO 仓储库存_表变数量 (数据表名, 单据编号, 单据行号, 到货数量, 退货数量) VALUES ('生产控制_已审订单', 'CTX-MO', 1, @a, @r)",
+			("@a", code == "7101" ? 4 : 10), ("@r", code == "7102" ? 4 : 0));
+		Doc(code, doc, "R", "CI", "CT1", "B");
+		fx.Execute("UPDATE 仓储库存_业务主表 SET 状态 = @s WHERE 业务编号 = @c AND 单据编号 = @d", ("@s", state), ("@c", code), ("@d", doc));
+		fx.Execute("INSERT INTO 仓储库存_业务子表 (业务编号, 单据编号, 行号, 采购订单号, 采购订单行号, 物料编号, 库存单位, 调入仓库, 批次编号, 数量) VALUES (@c, @d, 1, 'CTX-MO', 1, 'CTX-P', '个', 'CT1', @b, 4)",
+			("@c", code), ("@d", doc), ("@b", NoBatch));
+	}
+
+	/// <summary>完工入库/完工退回 修改 → 保存 deletes the document's lines and writes them again: the order line's 到货数量
+	/// (退货数量) counts the document once, unchanged (8 of 10 received) or changed; a quantity that is no number stops
+	/// the save.</summary>
+	[Theory]
+	[InlineData("completeincome", "7101", "Row10", "到货数量")]
+	[InlineData("completeuntread", "7102", "Row9", "退货数量")]
+	public void CompleteEdit_CountsTheDocumentOnceOnTheOrderLine(string entry, string code, string cell, string count)
+	{
+		string doc = "CTE" + code;
+		CompleteDoc(code, doc, "OP");
+		var home = Jobs.OpenEntry(fx.Login(), Recoil, "inventory/recoil/" + entry + ".aspx");
+		foreach (var qty in new[] { "8", "8", "6", "6x" })
+		{
+			var top = home.Get(entry + "_top.aspx?SelectionNumber=" + doc).Form().Toolbar("Toolbar1", "btnEdit");
+			var head = home.Get(entry + "_main_topEdit.aspx?strNumber=" + doc);
+			var lines = home.Get(entry + "_main_downEdit.aspx?strNumber=" + doc).Form();
+			lines["Name0" + cell] = qty;
+			top.Form().Toolbar("ToolbarEdit", "btnEditSave");
+			Assert.True(head.Form().Submit().HasScript("frame_main_down"));
+			var r = lines.Submit();
+			Assert.Equal(qty == "6x", r.Alerts.Count > 0);
+			Assert.Equal(qty != "6x", r.HasScript("_main_topShow.aspx"));
+			Assert.Equal(qty == "8" ? 8.0 : 6.0, fx.Scalar<double>("SELECT " + count + " FROM 仓储库存_表变数量 WHERE 数据表名 = '生产控制_已审订单' AND 单据编号 = 'CTX-MO'"));
+		}
+	}
+
+	/// <summary>删除 confirmed on a document that 完工确认 posted meanwhile leaves it whole, lines and all.</summary>
+	[Theory]
+	[InlineData("completeincome", "7101")]
+	[InlineData("completeuntread", "7102")]
+	public void CompleteDelete_LeavesADocumentConfirmedMeanwhileWhole(string entry, string code)
+	{
+		string doc = "CTD" + code;
+		CompleteDoc(code, doc, "CL");
+		var home = Jobs.OpenEntry(fx.Login(), Recoil, "inventory/recoil/" + entry + ".aspx");
+		var top = home.Get(entry + "_top.aspx?SelectionNumber=" + doc);
+		Assert.Equal(200, top.Browser.Post(new Uri(top.Url, entry + "_top.aspx?Event=Delete"), top.Form().Fields).Status);
+		Assert.Equal(1, fx.Scalar<int>("SELECT COUNT(*) FROM 仓储库存_业务子表 WHERE 业务编号 = @c AND 单据编号 = @d", ("@c", code), ("@d", doc)));
+	}
+
 	[Fact]
 	public void CreateHaveUntread_ListsReturns_DeletesAnOpenOne_AndRefusesToEditAClosedOne()
 	{
