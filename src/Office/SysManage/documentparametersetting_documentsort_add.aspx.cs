@@ -119,11 +119,9 @@ namespace brametra.Office.SysManage
             }
             // Session["thingNumber"] holds the accounts picked in the employee dialog, and
             // ViewState["KindCommon"], set when the dialog opened, says which box receives them.
-            if (Session["thingNumber"] !=null)
+            if (this.ViewState ["KindCommon"] !=null && Session["thingNumber"] !=null)
             {
                 string [] strRValue = (string[]) Session["thingNumber"];
-                    // This throws if KindCommon is null, meaning accounts arrived in Session
-                    // without this page having opened the picker.
                     switch (this.ViewState ["KindCommon"].ToString ())
                     {
                         case "归档权限":

@@ -132,7 +132,7 @@ namespace brametra.Office.SysManage
 			//响应选择员工编号返回值
 			string[] matter;
 			
-			if (Session["thingNumber"] != null)
+			if (ViewState["KindCommon"] != null && Session["thingNumber"] != null)
 			{
 				matter = (string []) Session["thingNumber"];                
 				switch(ViewState["KindCommon"].ToString())

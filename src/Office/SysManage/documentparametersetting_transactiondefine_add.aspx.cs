@@ -105,7 +105,7 @@ namespace brametra.Office.SysManage
 			}
 
 
-			if(Session["thingNumber"]!=null)
+			if(this.ViewState["KindCommon"]!=null && Session["thingNumber"]!=null)
 			{
 				string[] str1;
 				string str2="";
