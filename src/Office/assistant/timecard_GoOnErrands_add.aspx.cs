@@ -39,7 +39,7 @@ namespace brametra.Office.assistant
 				
 
 			}
-			if(Session["Date"]==null)
+			if(Session["Date"]==null || ViewState["KindCommon"]==null)
 			{
 				if (Request["HiddenCommon"]!=null && Request["HiddenCommon"] !="")
 				{

@@ -81,7 +81,7 @@ namespace brametra.Office.assistant
                 this.InitddlAskLeader();
 			}
 			//處理選擇值后的返回內容 
-			if(Session["Date"]!=null)
+			if(this.ViewState["KindCommon"]!=null && Session["Date"]!=null)
 			{
 				switch(this.ViewState["KindCommon"].ToString())
 				{
