@@ -141,7 +141,7 @@ namespace brametra.Office.document
 				  this.txtTimeLimit.Attributes.Add("OnDblClick","return TextBoxes_OnDblClick('办理时限')");
 				 }
 		 
-				if(Session["Date"]!=null)
+				if(this.ViewState["KindCommon"]!=null && Session["Date"]!=null)
 				{
 					switch(this.ViewState["KindCommon"].ToString())
 					{

@@ -37,7 +37,7 @@ namespace brametra.Office.document
 				}
 				txtFigure.Attributes.Add("OnDblClick","return TextBoxes_OnDblClick('附送')");
 			}	
-			if(Session["thingNumber"] != null)
+			if(ViewState["KindCommon"] != null && Session["thingNumber"] != null)
 			{
 				string[] strNumber = (string[] ) Session["thingNumber"];
 				switch(ViewState["KindCommon"].ToString())
