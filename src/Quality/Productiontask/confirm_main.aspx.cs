@@ -45,7 +45,7 @@ namespace brametra.Quality.Productiontask
 			// A dialog left its result in session; ViewState["KindCommon"] says which field asked,
 			// so the value lands in that box and both markers are cleared to stop it being applied
 			// twice.
-			if (ViewState["KindCommon"] != null && (Session["Oddnumber"] != null || Session["Date"] !=null))
+			if (ViewState["KindCommon"] != null && Session[ViewState["KindCommon"].ToString().EndsWith("日期") ? "Date" : "Oddnumber"] != null)
 			{
 				// KindCommon is set by the dialog-opening branch below; a value left by another
 				// page's dialog is not taken.

@@ -635,14 +635,14 @@ namespace brametra.Quality.Productiontask
 			}
 			else
 			{
-				if(Session["thingNumber"]==null)
+				if(Session["thingNumber"]==null || this.ViewState["KindCommon"]==null)
 				{
 					DataGridPro_TOtable();
 					DataGridPro_Text();
 				}
 			}
 			
-			if(this.ViewState["KindCommon"]!=null && (Session["thingNumber"]!=null || Session["manufacturer"]!=null))
+			if(this.ViewState["KindCommon"]!=null && Session[this.ViewState["KindCommon"].ToString().EndsWith("Row1") ? "manufacturer" : "thingNumber"]!=null)
 			{
 				switch(this.ViewState["KindCommon"].ToString().Substring(this.ViewState["KindCommon"].ToString().Length-4,4))
 				{

@@ -815,7 +815,7 @@ namespace brametra.Quality.Productiontask
 			{
 				// A non-null thingNumber means a dialog has just returned a value, and the form is
 				// not read back on that round.
-				if(Session["thingNumber"]==null)
+				if(Session["thingNumber"]==null || this.ViewState["KindCommon"]==null)
 				{
 					//数据表格更新至table
 					this.DataGridPro_TOtable();
@@ -827,7 +827,7 @@ namespace brametra.Quality.Productiontask
 
 			
 			//添加新记录
-			if(this.ViewState["KindCommon"]!=null && (Session["thingNumber"]!=null||Session["manufacturer"]!=null))
+			if(this.ViewState["KindCommon"]!=null && Session[this.ViewState["KindCommon"].ToString().EndsWith("Row1") ? "manufacturer" : "thingNumber"]!=null)
 			{
 				// The last four characters of the stored field name, e.g. "Row3", tell which
 				// column the dialog result belongs to.

@@ -209,7 +209,7 @@ namespace brametra.Quality.Productiontask
             // A dialog has returned a value through the session. ViewState["KindCommon"] records
             // which dialog was opened, and both that entry and the session value are cleared once
             // used.
-            if (this.ViewState["KindCommon"] != null && !(Session["thingNumber"] == null && Session["Date"] == null))
+            if (this.ViewState["KindCommon"] != null && Session[this.ViewState["KindCommon"].ToString().EndsWith("日期") ? "Date" : "thingNumber"] != null)
             {
                 switch (this.ViewState["KindCommon"].ToString())
                 {

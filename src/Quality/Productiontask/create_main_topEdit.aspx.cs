@@ -96,7 +96,7 @@ namespace brametra.Quality.Productiontask
             #region ---1.处理回传于本页的控件-------------
             // Only the date dialog returns a value here; ViewState["KindCommon"] is set when the
             // dialog is opened, so a value left by another page's dialog is not taken.
-            if (this.ViewState["KindCommon"] != null && !(Session["thingNumber"] == null && Session["Date"] == null))
+            if (this.ViewState["KindCommon"] != null && Session["Date"] != null)
             {
                 switch (this.ViewState["KindCommon"].ToString())
                 {
