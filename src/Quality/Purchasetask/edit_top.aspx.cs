@@ -173,7 +173,7 @@ namespace brametra.Quality.Purchasetask
 				txtEndDate.Attributes.Add("OnDblClick","return DataGridPro_OnDblClick('结束检验日期')");
 			}
 
-			if (this.ViewState["KindCommon"]!=null && (Session["Oddnumber"]!=null ||Session["Date"]!=null))
+			if (this.ViewState["KindCommon"]!=null && Session[this.ViewState["KindCommon"].ToString().EndsWith("日期") ? "Date" : "Oddnumber"]!=null)
 			{
 				switch(this.ViewState["KindCommon"].ToString())
 				{

@@ -50,7 +50,7 @@ namespace brametra.Quality.Purchasetask
                 txtQuitPrefix.Attributes.Add("OnDblClick","return DataGridPro_OnDblClick('收退单前缀')");
 
             }
-            if(ViewState["KindCommon"]!=null && ((Session["Oddnumber"]!=null)||(Session["Date"]!=null)||(Session["thingNumber"]!=null)))
+            if(ViewState["KindCommon"]!=null && Session[ViewState["KindCommon"].ToString().EndsWith("日期") ? "Date" : ViewState["KindCommon"].ToString().EndsWith("前缀") ? "thingNumber" : "Oddnumber"]!=null)
             {
                 switch(ViewState["KindCommon"].ToString())
                 {

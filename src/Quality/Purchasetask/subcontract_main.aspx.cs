@@ -55,7 +55,7 @@ namespace brametra.Quality.Purchasetask
 				this.txtRecivePrefix.Attributes.Add("OnDblClick","return DataGridPro_OnDblClick('验收单前缀')");
 				this.txtQuitPrefix.Attributes.Add("OnDblClick","return DataGridPro_OnDblClick('收退单前缀')");
 			}
-			if (this.ViewState["KindCommon"]!=null && (Session["Oddnumber"]!=null || Session["Date"]!=null || Session["thingNumber"]!=null))
+			if (this.ViewState["KindCommon"]!=null && Session[this.ViewState["KindCommon"].ToString().EndsWith("日期") ? "Date" : this.ViewState["KindCommon"].ToString().EndsWith("前缀") ? "thingNumber" : "Oddnumber"]!=null)
 			{
 				string sQuery=this.ViewState["KindCommon"].ToString();
 				switch(sQuery)
