@@ -41,7 +41,7 @@ namespace brametra.Quality.Standard
 			}
 
 			//3.根据选择的返回文本框
-			if (Session["manufacturer"]!=null)
+			if (ViewState["KindCommon"]!=null && Session["manufacturer"]!=null)
 			{
 				switch (Convert.ToString(ViewState["KindCommon"]))
 				{

@@ -477,13 +477,13 @@ namespace brametra.Quality.Standard
 			}
 			else
 			{
-				if(Session["manufacturer"]==null)
+				if(Session["manufacturer"]==null || this.ViewState["KindCommon"]==null)
 				{
 					DataGridPro_TOtable();
 					DataGridPro_Text();
 				}
 			}
-			if(Session["manufacturer"]!=null)
+			if(this.ViewState["KindCommon"]!=null && Session["manufacturer"]!=null)
 			{
 				//物料档案
 				switch (this.ViewState["KindCommon"].ToString().Substring(this.ViewState["KindCommon"].ToString().Length-4,4))
