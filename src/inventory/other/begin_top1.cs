@@ -36,7 +36,7 @@ namespace brametra.inventory.other
 				txtDepot.Attributes.Add("ondblclick","return  TextBoxCommon_onDblClick('仓库编号');");
 			}
 
-			if(Session["thingNumber"]!=null)
+			if(this.ViewState["KindCommon"]!=null && Session["thingNumber"]!=null)
 			{
 				switch(this.ViewState["KindCommon"].ToString())
 				{
