@@ -90,7 +90,7 @@ namespace brametra.inventory.recoil
 				this.txtEndDate.Text = dt.AddMonths(1).AddDays(-1).ToShortDateString();
 			}
 			//接收thingnumber
-			if (Session["thingNumber"]!=null)
+			if (this.ViewState["KindCommon"]!=null && Session["thingNumber"]!=null)
 			{
 				// The dialog stores its pick in Session["thingNumber"]; KindCommon, set when the
 				// dialog was opened, says which box receives it. Both are cleared so the value is

@@ -84,7 +84,7 @@ namespace brametra.inventory.recoil
 				this.txtEndDate.Text = dt.AddMonths(1).AddDays(-1).ToShortDateString();
 			}
 			//接收thingnumber
-			if (Session["thingNumber"]!=null)
+			if (this.ViewState["KindCommon"]!=null && Session["thingNumber"]!=null)
 			{
 				// The dialog's pick arrives in Session["thingNumber"]; KindCommon names the target
 				// box. Both are cleared so the value is applied once.

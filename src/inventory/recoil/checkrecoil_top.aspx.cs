@@ -45,7 +45,7 @@ namespace brametra.inventory.recoil
 				Session["strWhere"]=null;
 			}
 			
-			if ( Session["thingNumber"] != null )  //物料编号
+			if ( ViewState["KindCommon"] != null && Session["thingNumber"] != null )  //物料编号
 			{
 				switch ( ((string)ViewState["KindCommon"]) )
 				{

@@ -49,7 +49,7 @@ namespace brametra.inventory.recoil
 			{
 				// When no dialog result is waiting, the values typed into the grid are copied back
 				// into the table before any event is handled.
-				if(Session["thingNumber"]==null)
+				if(Session["thingNumber"]==null || this.ViewState["KindCommon"]==null)
 				{
 					DataGridPro_TOtable();
 					DataGridPro_Text();
@@ -57,7 +57,7 @@ namespace brametra.inventory.recoil
 			}
 
 			//选择返回值填写
-			if(Session["thingNumber"]!=null)
+			if(this.ViewState["KindCommon"]!=null && Session["thingNumber"]!=null)
 			{				
 			
 				// The last four characters of the control name, such as "Row1" from "Name3Row1",

@@ -38,7 +38,7 @@ namespace brametra.inventory.recoil
 			}
 			else									//二次以后访问
 			{
-				if (Session["thingNumber"]==null)		//如果没有从所选方式得到单据号（从选单得到单据号保存）
+				if (Session["thingNumber"]==null || ViewState["KindCommon"]==null)		//如果没有从所选方式得到单据号（从选单得到单据号保存）
 				{
 					DataGridPro_TOtable();				//得到表中数据。
 					DataGridPro_Text();					//EditGridPro需要的文本。
@@ -48,7 +48,7 @@ namespace brametra.inventory.recoil
 			//数据库操作处理部分:
 			DBZenberia dbh=null;
 			//选择生产订单
-			if (Session["thingNumber"]!=null)							//从选单得到单据号，在此保存。
+			if (ViewState["KindCommon"]!=null && Session["thingNumber"]!=null)							//从选单得到单据号，在此保存。
 			{
 					switch (ViewState["KindCommon"].ToString().Substring(ViewState["KindCommon"].ToString().Length-4,4))		//调用列表单元
 					{

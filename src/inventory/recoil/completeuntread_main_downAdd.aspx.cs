@@ -42,7 +42,7 @@ namespace brametra.inventory.recoil
                 // Clears any dialog result left over from another page that shares the session.
                 Session["thingNumber"] = null;
             }
-            else if (Session["thingNumber"] == null)
+            else if (Session["thingNumber"] == null || this.ViewState["KindCommon"] == null)
             {
                 DataGridPro_TOtable();
                 DataGridPro_Text();
@@ -51,7 +51,7 @@ namespace brametra.inventory.recoil
             // A value in Session["thingNumber"] means a selection dialog opened on an earlier
             // request has returned. ViewState["KindCommon"] still names the field that opened it,
             // and both are cleared once the value is placed.
-            if (Session["thingNumber"] != null)
+            if (this.ViewState["KindCommon"] != null && Session["thingNumber"] != null)
             {
                 // The last four characters of the stored field name pick the column: "Row1" is the
                 // order field and "Row5" the warehouse field. A name shorter than four characters

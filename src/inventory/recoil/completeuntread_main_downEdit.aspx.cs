@@ -47,14 +47,14 @@ namespace brametra.inventory.recoil {
             else {
                 // While a pick result is pending, the posted form values are not merged into the
                 // table. The pick is written into the table kept in ViewState further down.
-                if (this.Session["thingNumber"] == null) {
+                if (this.Session["thingNumber"] == null || this.ViewState["KindCommon"] == null) {
                     DataGridPro_TOtable();//将从表格控件里的数据添加到表型数据
                     DataGridPro_Text();//将表中的信息显示的DataGrid控件上
                 }
             }
             #endregion
             #region 如果Session["thingNumber"]里面有临时的信息，根据保存在this.ViewState["KindCommon"]的行列位置确定执行哪个函数保存Session["thingNumber"]的信息
-            if (this.Session["thingNumber"] != null) {
+            if (this.ViewState["KindCommon"] != null && this.Session["thingNumber"] != null) {
                 // The last four characters of the field name ("Name3Row1" gives "Row1") pick the
                 // column the pending pick came from. Only columns 1 and 5 open a pick dialog, so
                 // only those two suffixes are handled.

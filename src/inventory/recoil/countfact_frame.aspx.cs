@@ -107,9 +107,8 @@ namespace brametra.inventory.recoil
 
 			#region 字段返还
 			// A value picked in the dialog comes back through session; KindCommon records which
-			// field asked for it. This assumes KindCommon is still set whenever thingNumber is
-			// present.
-			if(Session["thingNumber"] != null)
+			// field asked for it; a value left by another page's dialog is not taken.
+			if(this.ViewState["KindCommon"] != null && Session["thingNumber"] != null)
 			{
 				switch(this.ViewState["KindCommon"].ToString())
 				{
