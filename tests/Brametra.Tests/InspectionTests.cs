@@ -710,6 +710,29 @@ public class InspectionTests
 		Assert.True(f.Submit().HasScript("edit_choose.aspx"));
 	}
 
+	/// <summary>A number picker of a 检验作业 form closed without a pick, with a day left in the session by another
+	/// page's calendar: the form's next postback answers, and its own calendar opens.</summary>
+	[Theory]
+	[InlineData("Quality/Purchasetask/inventory.aspx", "main", "起始检验单号", "起始收料日期")]
+	[InlineData("Quality/Purchasetask/subcontract.aspx", "main", "结束检验单号", "结束收料日期")]
+	[InlineData("Quality/Purchasetask/edit.aspx", "frame_top", "起始检验单号", "起始检验日期")]
+	[InlineData("Quality/Productiontask/confirm.aspx", "main", "起始单据单号", "起始单据日期")]
+	public void A_number_picker_closed_unpicked_with_a_day_left_over_does_not_break_the_form(string entry, string frame, string number, string day)
+	{
+		var b = fx.Login();
+		var cal = b.Get("BaseInfo/CorporationInfo/calendardate_dialog.aspx").Frame("frame_dialog");
+		Assert.True(Jobs.Returned(cal.Form().PostBack("Calendar1", (new DateTime(2026, 3, 7) - new DateTime(2000, 1, 1)).Days.ToString())));
+		var f = Jobs.OpenEntry(b, "检验作业", entry).Frame(frame).Form();
+		f["HiddenCommon"] = number;
+		var opened = f.Submit();
+		Assert.Equal(200, opened.Status);
+		f = opened.Form();
+		f["HiddenCommon"] = day;
+		var again = f.Submit();
+		Assert.Equal(200, again.Status);
+		Assert.True(again.HasScript("calendardate_dialog.aspx"), string.Join("\n", again.Scripts));
+	}
+
 	[Fact]
 	public void A_batch_managed_line_of_a_production_inspection_takes_its_batch_from_the_batch_picker()
 	{
