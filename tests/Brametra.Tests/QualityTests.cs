@@ -518,6 +518,43 @@ public class QualityTests
 		Assert.Equal("Y", fx.Scalar<string>("SELECT 检验状态 FROM 质量检验_厂商检验 WHERE 厂商类别 = 'V' AND 厂商编号 = @v AND 物料编号 = @m", ("@v", v), ("@m", m)));
 	}
 
+	/// <summary>A supplier picked for a page that did not take it back (Session["manufacturer"] left over) does not
+	/// break 厂商检验: the add grid keeps its typed row on a postback and its picker opens, and so does the query
+	/// window's.</summary>
+	[Fact]
+	public void A_supplier_left_by_another_picker_does_not_break_the_supplier_rules()
+	{
+		string v = Supplier();
+		var b = fx.Login();
+		void Leave()
+		{
+			var picker = b.Get(Std_ + "manufacturer_QueryWindow_ven_choose.aspx");
+			var lf = picker.Frame("frame_main").Form();
+			lf["DataGridPro1_iMouseClickedRowIndex"] = Jobs.RowIndex(picker.Frame("frame_main"), "供应商编号", v).ToString();
+			lf["DataGridPro1_bCtrl"] = lf["DataGridPro1_bShift"] = "false";
+			var sel = lf.Submit().Scripts.Select(x => System.Text.RegularExpressions.Regex.Match(x, "SelectionNumber=([^\"]+)\"")).First(x => x.Success);
+			var ptop = b.Post(new Uri(picker.Frame("frame_top").Url, "manufacturer_QueryWindow_ven_choose_top.aspx?SelectionNumber=" + sel.Groups[1].Value), picker.Frame("frame_top").Form().Fields);
+			Assert.True(Jobs.Returned(ptop.Form().Toolbar("Toolbar1", "btnOK")));
+		}
+		var e = Jobs.OpenEntry(b, "质量标准", Std_ + "manufacturer.aspx");
+		var main = e.Frame("frame_top").Form().Toolbar("Toolbar1", "btnAdd").Get("manufacturer_mainAdd.aspx");
+		Leave();
+		var f = main.Form();
+		f["Name0Row1"] = "供应商";
+		f["Name0Row2"] = v;
+		main = f.Submit();
+		Assert.Equal(200, main.Status);
+		Assert.Equal(v, main.Form()["Name0Row2"]);
+		f = main.Form();
+		f["HiddenCommon"] = "Name0Row2";
+		Assert.True(f.Submit().HasScript("manufacturer_QueryWindow_ven_choose.aspx"));
+
+		Leave();
+		f = e.Get("manufacturer_QueryWindow.aspx").Frame("main").Form();
+		f["HiddenCommon"] = "起始厂商";
+		Assert.True(f.Submit().HasScript("manufacturer_QueryWindow_ven_choose.aspx"));
+	}
+
 	static string Script(Page p, string pattern)
 	{
 		var m = System.Text.RegularExpressions.Regex.Match(string.Join("\n", p.Scripts), pattern);
