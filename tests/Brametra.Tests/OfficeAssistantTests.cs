@@ -391,6 +391,32 @@ public class OfficeAssistantTests
 		Assert.DoesNotContain(t1, list.Form().Submit().Text);
 	}
 
+	/// <summary>A day and a user picked for a page that did not take them back (Session["Date"] and
+	/// Session["thingNumber"] left over) do not break 请假/出差申请, 公文登记 or 公文催办: each opens and its own picker opens.</summary>
+	[Fact]
+	public void The_forms_open_with_a_day_and_a_user_left_by_another_picker()
+	{
+		var b = fx.Login();
+		var cal = b.Get("BaseInfo/CorporationInfo/calendardate_dialog.aspx").Frame("frame_dialog");
+		Assert.True(Returned(cal.Form().PostBack("Calendar1", (new DateTime(2026, 3, 7) - new DateTime(2000, 1, 1)).Days.ToString())));
+		var pick = b.Get("CommonUtility/ygUtility/employeenumber.aspx");
+		var pf = pick.Form();
+		pf.Check(pick.Document.GetElementById(pick.Document.QuerySelectorAll("label").First(l => l.TextContent.Contains("（admin）")).GetAttribute("for")).GetAttribute("name"));
+		Assert.True(Returned(pf.Click("btnOK")));
+		foreach (var (page, box, dialog) in new[] {
+			("Office/assistant/timecard_leave_add.aspx", "请假起始日期", "calendardate_dialog.aspx"),
+			("Office/assistant/timecard_GoOnErrands_add.aspx", "出差欲归日期", "calendardate_dialog.aspx"),
+			("Office/document/beonthemove_enregister_add.aspx", "办理时限", "calendardate_dialog.aspx"),
+			("Office/document/beonthemove_hasten_transaction.aspx", "附送", "employeenumber.htm") })
+		{
+			var form = b.Get(page);
+			Assert.Equal(200, form.Status);
+			var f = form.Form();
+			f["HiddenCommon"] = box;
+			Assert.True(f.Submit().HasScript(dialog), page);
+		}
+	}
+
 	/// <summary>公文办理 / 公文催办: an overdue document (written through SqlClient: no page of the first commit sends a
 	/// draft into 办理) is listed; 附送 picks a user (ygUtility/employeenumber; none picked is refused); 催办 without a
 	/// notice form is refused, by short message it notifies the handler and the copy (附送), and records the urging;
