@@ -618,6 +618,29 @@ public class OfficeSysManageTests
 		return r.Get(htm).Frame("main");
 	}
 
+	/// <summary>A user picked for a page that did not take it back (Session["thingNumber"] left over) does not break
+	/// 公文参数设置's 公文类别, 办理工作定义 and 密级权限 dialogs: each opens and its own picker opens.</summary>
+	[Fact]
+	public void The_dialogs_open_with_a_user_left_by_another_picker()
+	{
+		var b = fx.Login();
+		var pick = b.Get("CommonUtility/ygUtility/employeenumber.aspx");
+		var pf = pick.Form();
+		pf.Check(pick.Document.GetElementById(pick.Document.QuerySelectorAll("label").First(l => l.TextContent.Contains("（admin）")).GetAttribute("for")).GetAttribute("name"));
+		Assert.True(Returned(pf.Click("btnOK")));
+		foreach (var (page, box, dialog) in new[] {
+			("documentparametersetting_documentsort_add.aspx", "归档权限", "employeenumber.htm"),
+			("documentparametersetting_transactiondefine_add.aspx", "前提工作", "PreconditionWork.htm"),
+			("documentparametersetting_secretlevelpurview_add.aspx", "阅读内容权限", "employeenumber.htm") })
+		{
+			var form = b.Get("Office/SysManage/" + page);
+			Assert.Equal(200, form.Status);
+			var f = form.Form();
+			f["HiddenCommon"] = box;
+			Assert.True(f.Submit().HasScript(dialog), page);
+		}
+	}
+
 	/// <summary>公文参数设置's other panes, each from the left tree: 办理工作定义 (an odd number refused; the second
 	/// work picks the first as 前提工作 in its dialog), 公文模板 under a 公文类别, 流程模板, 密级权限, 日志管理.</summary>
 	[Fact]
