@@ -353,6 +353,43 @@ public class InventoryOtherTests
 	/// 搜索 narrows the list to the warehouses the user keeps that match, an empty search is refused, and
 	/// ticking a warehouse hands it back to the page.
 	/// </summary>
+	/// <summary>A pick left in Session["thingNumber"] by a page that did not take it back does not break 期初设置 or the
+	/// 倒冲 pages: each opens (the completion lines post back) and its own picker opens.</summary>
+	[Fact]
+	public void Pickers_OpenWithAPickLeftByAnotherPage()
+	{
+		var b = fx.Login();
+		void Leave()
+		{
+			var pick = b.Get("CommonUtility/ygUtility/employeenumber.aspx");
+			var pf = pick.Form();
+			pf.Check(pick.Document.GetElementById(pick.Document.QuerySelectorAll("label").First(l => l.TextContent.Contains("（admin）")).GetAttribute("for")).GetAttribute("name"));
+			Assert.True(Jobs.Returned(pf.Click("btnOK")));
+		}
+		Leave();
+		foreach (var (group, entry, frame) in new[] { (Group, Dir + "begin.aspx", "frame_top"), ("倒冲", "inventory/recoil/countrecoil.aspx", "main"),
+			("倒冲", "inventory/recoil/counttheory.aspx", "main"), ("倒冲", "inventory/recoil/countfact.aspx", "main"), ("倒冲", "inventory/recoil/checkrecoil.aspx", "frame_top") })
+		{
+			var page = Jobs.OpenEntry(b, group, entry).Frame(frame);
+			Assert.Equal(200, page.Status);
+			var f = page.Form();
+			f["HiddenCommon"] = "仓库编号";
+			Assert.True(f.Submit().HasScript("depot_choose_dialog.aspx"), entry);
+		}
+		foreach (var entry in new[] { "completeincome", "completeuntread" })
+		{
+			var home = Jobs.OpenEntry(b, "倒冲", "inventory/recoil/" + entry + ".aspx");
+			home.Frame("frame_top").Form().Toolbar("Toolbar1", "btnAdd");
+			var down = home.Get(entry + "_main_downAdd.aspx");
+			Leave();
+			down = down.Form().Submit();
+			Assert.Equal(200, down.Status);
+			var f = down.Form();
+			f["HiddenCommon"] = "Name0Row1";
+			Assert.True(f.Submit().HasScript("produce_choose.aspx"), entry);
+		}
+	}
+
 	[Fact]
 	public void DepotPicker_SearchesAndHandsBackAWarehouse()
 	{
