@@ -311,6 +311,7 @@ namespace brametra.inventory.Production
 				"or 系统数据_单据编号.结束编号 is null ) " +
 				"and   系统数据_单据编号.组别='8101' " +
 				"and  系统数据_单据编号.级数='2' " +
+				"and 系统数据_单据编号.禁用='N' " +
 				"and 系统数据_单据编号.前缀=系统数据_单据用户.前缀 " +
 				"and 系统数据_单据用户.用户帐号='" + Session["uid"].ToString().Replace("'", "''") + "'";
 			if(strPrefix!="")
