@@ -174,7 +174,7 @@ namespace brametra.inventory.Complete
 		{
 			// Only prefixes in group 7101, level 2 that are assigned to the user and are not
 			// exhausted (current number below end number, or no end number).
-			string strSQL="select     系统数据_单据编号.组别,系统数据_单据编号.级数,系统数据_单据编号.前缀,系统数据_单据编号.当前编号 from 系统数据_单据编号,系统数据_单据用户  where (系统数据_单据编号.当前编号<系统数据_单据编号.结束编号 or 系统数据_单据编号.结束编号 is null ) and   系统数据_单据编号.组别='7101' and  系统数据_单据编号.级数='2'  and 系统数据_单据编号.前缀=系统数据_单据用户.前缀  and 系统数据_单据用户.用户帐号='" + Session["uid"].ToString().Replace("'","''") + "'";
+			string strSQL="select     系统数据_单据编号.组别,系统数据_单据编号.级数,系统数据_单据编号.前缀,系统数据_单据编号.当前编号 from 系统数据_单据编号,系统数据_单据用户  where (系统数据_单据编号.当前编号<系统数据_单据编号.结束编号 or 系统数据_单据编号.结束编号 is null ) and   系统数据_单据编号.组别='7101' and  系统数据_单据编号.级数='2' and 系统数据_单据编号.禁用='N'  and 系统数据_单据编号.前缀=系统数据_单据用户.前缀  and 系统数据_单据用户.用户帐号='" + Session["uid"].ToString().Replace("'","''") + "'";
 			if(strPrefix!="")
 			{
 				strSQL=strSQL+"  and  系统数据_单据用户.前缀='" + strPrefix.Replace("'","''") + "'";

@@ -222,7 +222,7 @@ namespace brametra.inventory.Complete
            
             // It selects number series of group 7101, level 2, that are mapped to the current user
             // and not yet at their end number. An open end number (null) counts as unlimited.
-            string strSQL = "select     系统数据_单据编号.组别,系统数据_单据编号.级数,系统数据_单据编号.前缀,系统数据_单据编号.当前编号 from 系统数据_单据编号,系统数据_单据用户  where (系统数据_单据编号.当前编号<系统数据_单据编号.结束编号 or 系统数据_单据编号.结束编号 is null ) and   系统数据_单据编号.组别='7101' and  系统数据_单据编号.级数='2'  and 系统数据_单据编号.前缀=系统数据_单据用户.前缀  and 系统数据_单据用户.用户帐号='" + Session["uid"].ToString().Replace("'", "''") + "'";
+            string strSQL = "select     系统数据_单据编号.组别,系统数据_单据编号.级数,系统数据_单据编号.前缀,系统数据_单据编号.当前编号 from 系统数据_单据编号,系统数据_单据用户  where (系统数据_单据编号.当前编号<系统数据_单据编号.结束编号 or 系统数据_单据编号.结束编号 is null ) and   系统数据_单据编号.组别='7101' and  系统数据_单据编号.级数='2' and 系统数据_单据编号.禁用='N'  and 系统数据_单据编号.前缀=系统数据_单据用户.前缀  and 系统数据_单据用户.用户帐号='" + Session["uid"].ToString().Replace("'", "''") + "'";
             if(strPrefix!="")
                 strSQL = strSQL + "  and  系统数据_单据用户.前缀='"+strPrefix.Replace("'", "''")+"'";
 			
@@ -249,7 +249,7 @@ namespace brametra.inventory.Complete
         ///</sammary>
         void PrefixCheck(string strPrefix)
         {
-            // Unlike FirstNumber, this also requires 禁用='N'. It does not check whether the user is
+            // Like FirstNumber, this requires 禁用='N'; unlike it, it does not check whether the user is
             // mapped to the prefix.
             string strSQL = "select     组别,级数,前缀,当前编号 from 系统数据_单据编号  where  (系统数据_单据编号.当前编号<系统数据_单据编号.结束编号 or 系统数据_单据编号.结束编号 is null ) and 系统数据_单据编号.组别='7101' and  系统数据_单据编号.级数='2' and 前缀='"+ strPrefix.Replace("'", "''") + "' and  禁用='N'";
 			DBZenberia myDB =new DBZenberia();
