@@ -35,11 +35,11 @@ namespace brametra.Quality.Productiontask
         //默认前缀的判断
         private void IsDefaultPrefix()
         {
-            // Finds an OBS level-2 prefix assigned to the current user whose current number is
-            // still below its end number, or which has no end number.
+            // Finds an enabled OBS level-2 prefix assigned to the current user whose current number
+            // is still below its end number, or which has no end number.
             string sqlStr = "select  系统数据_单据编号.组别,系统数据_单据编号.级数,系统数据_单据编号.前缀,系统数据_单据编号.当前编号 from 系统数据_单据编号,系统数据_单据用户 ";
             sqlStr += " where (系统数据_单据编号.当前编号<系统数据_单据编号.结束编号 or 系统数据_单据编号.结束编号 is null ) and ";
-            sqlStr += "  系统数据_单据编号.组别='OBS' and  系统数据_单据编号.级数='2' ";
+            sqlStr += "  系统数据_单据编号.组别='OBS' and  系统数据_单据编号.级数='2' and 系统数据_单据编号.禁用='N' ";
             sqlStr += " and 系统数据_单据编号.前缀=系统数据_单据用户.前缀 ";
             sqlStr += " and 系统数据_单据用户.用户帐号='" + Session["uid"].ToString().Replace("'", "''") + "'";
             DBZenberia theData = new DBZenberia();
@@ -82,11 +82,12 @@ namespace brametra.Quality.Productiontask
             DBZenberia theData = new DBZenberia();
             theData.ExecuteSelectCommand(sqlStr, "系统数据_单据编号");
             DataTable DT = theData.theDataSet.Tables["系统数据_单据编号"];
-            // An unknown or disabled prefix clears the prefix box and unlocks the number box for
-            // manual entry.
+            // An unknown or disabled prefix clears the prefix box and the number, and unlocks the number
+            // box for manual entry.
             if (DT.Rows.Count <= 0)
             {
                 txtPrefix.Text = "";
+                txtScrapOddNumber.Text = "";
                 this.txtScrapOddNumber.ReadOnly = false;
                 txtScrapOddNumber.BackColor = Color.White;
                 JSUtil.Alert(this, "此前缀不存在或者被禁用，请重新输入！");
