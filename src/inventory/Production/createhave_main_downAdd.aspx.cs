@@ -24,6 +24,11 @@ namespace brametra.inventory.Production
 		{
 			return strValue==null?"":strValue.Replace("'","''");
 		}
+
+		private static string JsText(string strValue)
+		{
+			return strValue.Replace("\\","\\\\").Replace("'","\\'").Replace("\"","\\\"").Replace("\r","\\r").Replace("\n","\\n").Replace("<","\\x3c").Replace(">","\\x3e");
+		}
 	
 		private void Page_Load(object sender, System.EventArgs e)
 		{
@@ -277,7 +282,7 @@ namespace brametra.inventory.Production
 						if(myhx.ExecuteSelectCommand(strSql,"生产控制_已审订单")>0)
 						{
                             theDTable.Rows[i]["物料编号"]="";
-							JSUtil.ExecuteBlock(this,"parent.frames[\"frame_main_top\"].createhave_main_topAdd.txtManufacturer.value='"+myhx.theDataSet.Tables["生产控制_已审订单"].Rows[0]["生产部门"].ToString()+"'");
+							JSUtil.ExecuteBlock(this,"parent.frames[\"frame_main_top\"].createhave_main_topAdd.txtManufacturer.value='"+JsText(myhx.theDataSet.Tables["生产控制_已审订单"].Rows[0]["生产部门"].ToString())+"'");
 
 						}
 						else

@@ -13,6 +13,11 @@ namespace brametra.inventory.Production
 			return strValue==null?"":strValue.Replace("'","''");
 		}
 
+		private static string JsText(string strValue)
+		{
+			return strValue.Replace("\\","\\\\").Replace("'","\\'").Replace("\"","\\\"").Replace("\r","\\r").Replace("\n","\\n").Replace("<","\\x3c").Replace(">","\\x3e");
+		}
+
 		private void Page_Load(object sender, System.EventArgs e)
 		{	
 			//如果此frame刷新，跳向登录界面
@@ -269,7 +274,7 @@ namespace brametra.inventory.Production
 							// cannot stay on the row; the order's production department is pushed
 							// into the top frame.
 							theDTable.Rows[i]["物料编号"]="";
-							JSUtil.ExecuteBlock(this,"parent.frames[\"frame_main_top\"].createhaveuntread_main_topEdit.txtManufacturer.value='"+TheDB.theDataSet.Tables["生产控制_已审订单"].Rows[0]["生产部门"].ToString()+"'");
+							JSUtil.ExecuteBlock(this,"parent.frames[\"frame_main_top\"].createhaveuntread_main_topEdit.txtManufacturer.value='"+JsText(TheDB.theDataSet.Tables["生产控制_已审订单"].Rows[0]["生产部门"].ToString())+"'");
 						}
 						else 
 						{
