@@ -30,6 +30,11 @@ namespace brametra.inventory.Complete
 			return strValue==null?"":strValue.Replace("'","''");
 		}
 
+		private static string JsText(string strValue)
+		{
+			return strValue.Replace("\\","\\\\").Replace("'","\\'").Replace("\"","\\\"").Replace("\r","\\r").Replace("\n","\\n").Replace("<","\\x3c").Replace(">","\\x3e");
+		}
+
 		private void Page_Load(object sender, System.EventArgs e)
 		{
 			// 在此处放置用户代码以初始化页面
@@ -254,7 +259,7 @@ namespace brametra.inventory.Complete
 							theDTable.Rows[i]["未交数量"]=dt.Rows[0]["未交数量"];
 							theDTable.Rows[i]["辅助单位"]=dt.Rows[0]["辅助单位"];
 
-							JSUtil.ExecuteBlock(this,"parent.frames[\"frame_main_top\"].completehave_main_topAdd.txtManufacturer.value='"+dbonline.theDataSet.Tables["生产控制_已审订单"].Rows[0]["生产部门"].ToString()+"'");
+							JSUtil.ExecuteBlock(this,"parent.frames[\"frame_main_top\"].completehave_main_topAdd.txtManufacturer.value='"+JsText(dbonline.theDataSet.Tables["生产控制_已审订单"].Rows[0]["生产部门"].ToString())+"'");
 							strSql="Select 批次管理,辅助量控制  from  物料档案_控制档案 where   物料编号='" +SqlEscape(theDTable.Rows[i]["物料编号"].ToString())+"'";
 							dbonline.ExecuteSelectCommand(strSql,"物料档案_控制档案_批次管理_辅助量控制");
 							dt=dbonline.theDataSet.Tables["物料档案_控制档案_批次管理_辅助量控制"];

@@ -21,6 +21,11 @@ namespace brametra.inventory.Complete
 		protected string[] strShowFileds;
 		protected DataTable theDTable;
 
+		private static string JsText(string strValue)
+		{
+			return strValue.Replace("\\","\\\\").Replace("'","\\'").Replace("\"","\\\"").Replace("\r","\\r").Replace("\n","\\n").Replace("<","\\x3c").Replace(">","\\x3e");
+		}
+
 		private void Page_Load(object sender, System.EventArgs e)
 		{
 			if (Session["uid"] == null || Session["uid"].ToString()=="")
@@ -238,7 +243,7 @@ namespace brametra.inventory.Complete
 							theDTable.Rows[i]["制造数量"]=dtemp.Rows[0]["生产数量"];
 							theDTable.Rows[i]["未交数量"]=dtemp.Rows[0]["未交数量"];
 							theDTable.Rows[i]["辅助单位"]=dtemp.Rows[0]["辅助单位"];
-							JSUtil.ExecuteBlock(this,"parent.frames[\"frame_main_top\"].completehave_main_topEdit.txtManufacturer.value='"+dbhexie.theDataSet.Tables["生产控制_已审订单"].Rows[0]["生产部门"].ToString()+"'");
+							JSUtil.ExecuteBlock(this,"parent.frames[\"frame_main_top\"].completehave_main_topEdit.txtManufacturer.value='"+JsText(dbhexie.theDataSet.Tables["生产控制_已审订单"].Rows[0]["生产部门"].ToString())+"'");
 							strCommon="Select 批次管理,辅助量控制  from  物料档案_控制档案 where   物料编号='"+SqlQuote(theDTable.Rows[i]["物料编号"].ToString())+"'";
 							dbhexie.ExecuteSelectCommand(strCommon,"物料档案_控制档案_批次管理_辅助量控制");
 							dtemp=dbhexie.theDataSet.Tables["物料档案_控制档案_批次管理_辅助量控制"];

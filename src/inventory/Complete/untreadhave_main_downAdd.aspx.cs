@@ -163,6 +163,11 @@ namespace brametra.inventory.Complete
             return strValue == null ? "" : strValue.Replace("'", "''");
         }
 
+        private static string JsText(string strValue)
+        {
+            return strValue.Replace("\\","\\\\").Replace("'","\\'").Replace("\"","\\\"").Replace("\r","\\r").Replace("\n","\\n").Replace("<","\\x3c").Replace(">","\\x3e");
+        }
+
         #region 数据录入控件处理
         ///<summary>
         ///DataGrid删除行
@@ -267,7 +272,7 @@ namespace brametra.inventory.Complete
                             theDTable.Rows[intNi]["制造数量"] = indt.Rows[0]["生产数量"];
                             theDTable.Rows[intNi]["入库数量"] = indt.Rows[0]["入库数量"];
                             theDTable.Rows[intNi]["辅助单位"] = indt.Rows[0]["辅助单位"];
-                            JSUtil.ExecuteBlock(this, "parent.frames[\"frame_main_top\"].untreadhave_main_topAdd.txtManufacturer.value='" + dbh.theDataSet.Tables["生产控制_已审订单"].Rows[0]["生产部门"].ToString() + "'");
+                            JSUtil.ExecuteBlock(this, "parent.frames[\"frame_main_top\"].untreadhave_main_topAdd.txtManufacturer.value='" + JsText(dbh.theDataSet.Tables["生产控制_已审订单"].Rows[0]["生产部门"].ToString()) + "'");
 
                             strSql = "Select 批次管理,辅助量控制  from  物料档案_控制档案 where   物料编号='" + SqlText(theDTable.Rows[intNi]["物料编号"].ToString()) + "'";
                             dbh.ExecuteSelectCommand(strSql, "物料档案_控制档案_批次管理_辅助量控制");

@@ -298,7 +298,7 @@ namespace brametra.inventory.Complete
                             theDTable.Rows[i]["入库数量"] = mydt.Rows[0]["入库数量"];
                             theDTable.Rows[i]["辅助单位"] = mydt.Rows[0]["辅助单位"];
 
-                            JSUtil.ExecuteBlock(this, "parent.frames[\"frame_main_top\"].untreadhave_main_topEdit.txtManufacturer.value='" + dbhexie.theDataSet.Tables["生产控制_已审订单"].Rows[0]["生产部门"].ToString() + "'");
+                            JSUtil.ExecuteBlock(this, "parent.frames[\"frame_main_top\"].untreadhave_main_topEdit.txtManufacturer.value='" + JsText(dbhexie.theDataSet.Tables["生产控制_已审订单"].Rows[0]["生产部门"].ToString()) + "'");
 
                             strSql = "Select 批次管理,辅助量控制  from  物料档案_控制档案 where   物料编号='" + SqlText(theDTable.Rows[i]["物料编号"].ToString()) + "'";
                             dbhexie.ExecuteSelectCommand(strSql, "物料档案_控制档案_批次管理_辅助量控制");
@@ -796,6 +796,11 @@ namespace brametra.inventory.Complete
         private static string SqlText(string value)
         {
             return value == null ? null : value.Replace("'", "''");
+        }
+
+        private static string JsText(string strValue)
+        {
+            return strValue.Replace("\\","\\\\").Replace("'","\\'").Replace("\"","\\\"").Replace("\r","\\r").Replace("\n","\\n").Replace("<","\\x3c").Replace(">","\\x3e");
         }
         #endregion
 
