@@ -175,6 +175,7 @@ namespace brametra.Quality.Productiontask
 					{
 						JSUtil.Alert(this,@"第"+System.Convert.ToString(i+1)+@"行输入的数量类型出错，请重新输入！");
 						JSUtil.ExecuteStartup(this,@"window.setTimeout(""document.all['Name"+i.ToString()+@"Row6'].focus();document.all['Name"+i.ToString()+@"Row6'].select()"",1000)");
+						DTable.Rows[i]["报废数量"]=System.DBNull.Value;
 					}
 				}
 				else
@@ -191,6 +192,7 @@ namespace brametra.Quality.Productiontask
 					{
 						JSUtil.Alert(this,"第"+System.Convert.ToString(i+1)+"行输入的数量类型出错，请重新输入！");
 						JSUtil.ExecuteStartup(this,@"window.setTimeout(""document.all['Name"+i.ToString()+@"Row8'].focus() ;document.all['Name"+i.ToString()+@"Row8'].select()"",1000)");
+						DTable.Rows[i]["辅助量"]=System.DBNull.Value;
 					}
 				}
 				else

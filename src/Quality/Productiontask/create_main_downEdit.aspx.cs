@@ -236,10 +236,11 @@ namespace brametra.Quality.Productiontask
 					}
 					catch
 					{
-						// If parsing fails, the previous quantity stays in the row and the field
-						// is refocused after one second.
+						// If parsing fails, the quantity is cleared so the save stops on it, and
+						// the field is refocused after one second.
 						JSUtil.Alert(this,"第"+Convert.ToString(i+1)+"行输入的数量类型出错，请重新输入！") ;
 						JSUtil.ExecuteStartup(this,"window.setTimeout(\"document.all['Name"+i.ToString()+"Row6'].focus();document.all['Name"+i.ToString()+"Row6'].select()\",1000)");
+						DTable.Rows[i]["报废数量"]=System.DBNull.Value;
 					}
 				}
 				else
@@ -258,6 +259,7 @@ namespace brametra.Quality.Productiontask
 					{
 						JSUtil.Alert(this,"第"+Convert.ToString(i+1)+"行输入的数量类型出错，请重新输入！") ;
 						JSUtil.ExecuteStartup(this,"window.setTimeout(\"document.all['Name"+i.ToString()+"Row8'].focus() ;document.all['Name"+i.ToString()+"Row8'].select()\",1000)");
+						DTable.Rows[i]["辅助量"]=System.DBNull.Value;
 					}
 				}
 				else
