@@ -600,6 +600,40 @@ public class InventoryProductionTests
 		}
 	}
 
+	/// <summary>增加 offers no prefix of the document's group that is disabled (the first one was offered all the same).</summary>
+	[Theory]
+	[InlineData("createhave", "8101")]
+	[InlineData("createnothing", "8101")]
+	[InlineData("createformal", "8101")]
+	[InlineData("recoilhave", "8101")]
+	[InlineData("createhaveuntread", "8102")]
+	[InlineData("untreadnothing", "8102")]
+	public void AddHeads_OfferNoDisabledPrefix(string doc, string group)
+	{
+		fx.Execute("UPDATE 系统数据_单据编号 SET 禁用 = 'Y' WHERE 组别 = @g AND 级数 = '2'", ("@g", group));
+		try { Assert.Equal("", fx.Login().Get("inventory/Production/" + doc + "_main_topAdd.aspx").Form()["txtPrefix"]); }
+		finally { fx.Execute("UPDATE 系统数据_单据编号 SET 禁用 = 'N' WHERE 组别 = @g AND 级数 = '2'", ("@g", group)); }
+	}
+
+	/// <summary>An order line whose department has a quote reaches the header's department box as it is (it ended
+	/// the script's string), in 领料单(有订单) and 退料单(有订单).</summary>
+	[Theory]
+	[InlineData("createhave")]
+	[InlineData("createhaveuntread")]
+	public void WithOrder_HandsADepartmentWithAQuoteToTheHeader(string doc)
+	{
+		OrderLimits("QDX-MO", "QD1", "QDX");
+		fx.Execute("UPDATE 生产控制_已审订单 SET 生产部门 = 'O''Hara' WHERE 生产订单号 = 'QDX-MO'");
+		var home = Jobs.OpenEntry(fx.Login(), Issues, "inventory/Production/" + doc + ".aspx");
+		home.Frame("frame_top").Form().Toolbar("Toolbar1", "btnAdd");
+		var down = home.Get(doc + "_main_downAdd.aspx").Form();
+		down["Name0Row1"] = "QDX-MO";
+		down["Name0Row2"] = "1";
+		down["HiddenCommonLocation"] = "Name0Row1";
+		var r = down.Submit();
+		Assert.True(r.HasScript("txtManufacturer.value='O\\'Hara'"), string.Join("\n", r.Scripts));
+	}
+
 	[Fact]
 	public void CreateHaveUntread_ReturnsTwoItemsOfAnOrder_ThenTheyAreConfirmed()
 	{
