@@ -541,6 +541,38 @@ public class InventoryOtherTests
 		}
 	}
 
+	/// <summary>增加 offers no prefix of the document's group that is disabled (the first one was offered all the same).</summary>
+	[Theory]
+	[InlineData("completenothing", "7101")]
+	[InlineData("completehave", "7101")]
+	[InlineData("untreadnothing", "7102")]
+	[InlineData("untreadhave", "7102")]
+	public void CompletionAdd_OffersNoDisabledPrefix(string page, string code)
+	{
+		fx.Execute("UPDATE 系统数据_单据编号 SET 禁用 = 'Y' WHERE 组别 = @c AND 级数 = 2", ("@c", code));
+		try { Assert.Equal("", fx.Login().Get("inventory/Complete/" + page + "_main_topAdd.aspx").Form()["txtPrefix"]); }
+		finally { fx.Execute("UPDATE 系统数据_单据编号 SET 禁用 = 'N' WHERE 组别 = @c AND 级数 = 2", ("@c", code)); }
+	}
+
+	/// <summary>An order line whose department has a quote reaches the header's department box as it is (it ended
+	/// the script's string).</summary>
+	[Theory]
+	[InlineData("completehave")]
+	[InlineData("untreadhave")]
+	public void CompletionWithOrder_HandsADepartmentWithAQuoteToTheHeader(string page)
+	{
+		fx.Execute("DELETE FROM 生产控制_已审订单 WHERE 生产订单号 = 'CQO-1'");
+		fx.Execute("INSERT INTO 生产控制_已审订单 (生产订单号, 行号, 生产数量, 物料编号, 状态, 生产部门, 库存单位) VALUES ('CQO-1', 1, 10, 'CMX-1', 'OP', 'O''Hara', '个')");
+		var entry = Jobs.OpenEntry(fx.Login(), Complete, "inventory/Complete/" + page + ".aspx");
+		entry.Frame("frame_top").Form().Toolbar("Toolbar1", "btnAdd");
+		var lines = entry.Get(page + "_main_downAdd.aspx").Form();
+		lines["Name0Row1"] = "CQO-1";
+		lines["Name0Row2"] = "1";
+		lines["HiddenCommonLocation"] = "Name0Row1";
+		var r = lines.Submit();
+		Assert.True(r.HasScript("txtManufacturer.value='O\\'Hara'"), string.Join("\n", r.Scripts));
+	}
+
 	/// <summary>删除 confirmed on a document that 完工入库确认/退回确认 posted meanwhile leaves it whole, lines and all.</summary>
 	[Theory]
 	[InlineData("completenothing", "7101")]
