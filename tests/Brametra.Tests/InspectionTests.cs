@@ -671,6 +671,68 @@ public class InspectionTests
 		Assert.False(r.HasScript("create_main_downAdd"));
 	}
 
+	/// <summary>A disabled 报废单 prefix is not offered for a new slip, and 保存 on a number taken meanwhile under a
+	/// prefix disabled meanwhile clears the number with the prefix.</summary>
+	[Fact]
+	public void A_disabled_prefix_is_not_offered_for_a_production_inspection()
+	{
+		Page Add(out Page head)
+		{
+			var top = Jobs.OpenEntry(fx.Login(), "检验作业", "Quality/Productiontask/create.aspx").Frame("frame_top").Form().Toolbar("Toolbar1", "btnAdd");
+			head = top.Get(Script(top, "frame_main_top\"\\].location=\"([^\"]*)\""));
+			return top;
+		}
+		var top = Add(out var head);
+		string no = head.Form()["txtScrapOddNumber"];
+		fx.Execute("INSERT INTO 仓储库存_业务主表 (业务编号, 单据编号, 单据日期, 状态, 有无订单) VALUES ('OBS', @n, '2026-04-01', 'OP', 'R')", ("@n", no));
+		fx.Execute("UPDATE 系统数据_单据编号 SET 禁用 = 'Y' WHERE 组别 = 'OBS' AND 级数 = '2'");
+		try
+		{
+			top.Form().Toolbar("ToolbarAdd", "btnAddSave");
+			var r = head.Form().Submit();
+			Assert.Contains("此前缀不存在或者被禁用，请重新输入！", r.Alerts);
+			Assert.Equal("", r.Form()["txtScrapOddNumber"]);
+			Add(out head);
+			Assert.Equal("", head.Form()["txtPrefix"]);
+		}
+		finally
+		{
+			fx.Execute("UPDATE 系统数据_单据编号 SET 禁用 = 'N' WHERE 组别 = 'OBS' AND 级数 = '2'");
+			fx.Execute("DELETE FROM 仓储库存_业务主表 WHERE 业务编号 = 'OBS' AND 单据编号 = @n", ("@n", no));
+		}
+	}
+
+	/// <summary>保存 of a new slip whose line quantity was changed to no number stops (it saved the line's previous
+	/// quantity).</summary>
+	[Fact]
+	public void A_production_inspection_line_whose_quantity_is_no_number_is_not_saved()
+	{
+		string item = Key("QN"), w = Key("W");
+		fx.Execute("INSERT INTO 仓储库存_仓库编号 (仓库编号, 仓库名称, 负责人) VALUES (@w, N'检验库', N'001')", ("@w", w));
+		fx.Execute("INSERT INTO 物料档案_基本档案 (物料编号, 物料名称, 库存, 购制, 缺省仓库) VALUES (@m, N'检验件', 'S', 'M', @w)", ("@m", item), ("@w", w));
+		fx.Execute("INSERT INTO 物料档案_数量档案 (物料编号, 库存单位) VALUES (@m, N'PCS')", ("@m", item));
+		fx.Execute("INSERT INTO 物料档案_控制档案 (物料编号, 使用状态) VALUES (@m, 1)", ("@m", item));
+		fx.Execute("INSERT INTO 仓储库存_平均成本 (仓库编号, 物料编号, 现有量) VALUES (@w, @m, 10)", ("@m", item), ("@w", w));
+		fx.Execute("INSERT INTO 仓储库存_物料数量 (物料编号, 仓库编号, 批次编号, 现有数量) VALUES (@m, @w, N'**********', 10)", ("@m", item), ("@w", w));
+		var top = Jobs.OpenEntry(fx.Login(), "检验作业", "Quality/Productiontask/create.aspx").Frame("frame_top").Form().Toolbar("Toolbar1", "btnAdd");
+		var head = top.Get(Script(top, "frame_main_top\"\\].location=\"([^\"]*)\""));
+		var lines = top.Get(Script(top, "frame_main_down\"\\].location=\"([^\"]*)\""));
+		string no = head.Form()["txtScrapOddNumber"];
+		foreach (var (name, value) in new[] { ("Name0Row1", item), ("Name0Row6", "3") })
+		{
+			var f = lines.Form();
+			f[name] = value; f["HiddenCommonLocation"] = name; f["HiddenCommon"] = "";
+			lines = f.Submit();
+		}
+		var l = lines.Form();
+		l["Name0Row6"] = "3x"; l["HiddenCommonLocation"] = ""; l["HiddenCommon"] = "";
+		top.Form().Toolbar("ToolbarAdd", "btnAddSave");
+		Assert.True(head.Form().Submit().HasScript("create_main_downAdd"));
+		var r = l.Submit();
+		Assert.Contains("第1行输入的数量类型出错，请重新输入！", r.Alerts);
+		Assert.Equal(0, fx.Scalar<int>("SELECT COUNT(*) FROM 仓储库存_业务主表 WHERE 业务编号 = 'OBS' AND 单据编号 = @n", ("@n", no)));
+	}
+
 	/// <summary>检验资料修改 (edit.aspx): a query to an end inspection without an end line takes all of its
 	/// lines, empty quantities included; a refused query leaves nothing to 修改.</summary>
 	[Fact]
