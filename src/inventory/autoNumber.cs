@@ -62,7 +62,7 @@ namespace brametra.inventory
 		{
 			//如果组参数不存在
 			if(this._strGroup == "")return "";
-			string strSql = "select     系统数据_单据编号.组别,系统数据_单据编号.级数,系统数据_单据编号.前缀,系统数据_单据编号.当前编号 from 系统数据_单据编号,系统数据_单据用户  where (系统数据_单据编号.当前编号<系统数据_单据编号.结束编号 or 系统数据_单据编号.结束编号 is null ) and   系统数据_单据编号.组别='"+SqlEscape(this._strGroup)+"' and  系统数据_单据编号.级数='2'  and 系统数据_单据编号.前缀=系统数据_单据用户.前缀  and 系统数据_单据用户.用户帐号='"+SqlEscape(this._strUserNumber)+"'";
+			string strSql = "select     系统数据_单据编号.组别,系统数据_单据编号.级数,系统数据_单据编号.前缀,系统数据_单据编号.当前编号 from 系统数据_单据编号,系统数据_单据用户  where (系统数据_单据编号.当前编号<系统数据_单据编号.结束编号 or 系统数据_单据编号.结束编号 is null ) and   系统数据_单据编号.组别='"+SqlEscape(this._strGroup)+"' and  系统数据_单据编号.级数='2' and 系统数据_单据编号.禁用='N'  and 系统数据_单据编号.前缀=系统数据_单据用户.前缀  and 系统数据_单据用户.用户帐号='"+SqlEscape(this._strUserNumber)+"'";
 			DBZenberia db = new DBZenberia();
 			db.ExecuteSelectCommand(strSql,"系统数据_单据编号");
 			DataTable dt= db.theDataSet.Tables["系统数据_单据编号"];

@@ -113,6 +113,15 @@ public class InventoryAdjustTests
 		return number;
 	}
 
+	/// <summary>数量调整单 增加 offers no disabled prefix (autoNumber's first prefix came from all of the user's prefixes).</summary>
+	[Fact]
+	public void AdjustAmount_Add_OffersNoDisabledPrefix()
+	{
+		fx.Execute("UPDATE 系统数据_单据编号 SET 禁用 = 'Y' WHERE 组别 = 'ADJI' AND 级数 = '2'");
+		try { Assert.Equal("", fx.Login().Get(Dir + "adjustamount_main_topAdd.aspx").Form()["txtPrefix"]); }
+		finally { fx.Execute("UPDATE 系统数据_单据编号 SET 禁用 = 'N' WHERE 组别 = 'ADJI' AND 级数 = '2'"); }
+	}
+
 	[Fact]
 	public void AdjustAmount_StoresTwoLines_AndRefusesAQuantityThatIsNoNumber()
 	{

@@ -177,7 +177,7 @@ namespace brametra.Production.Materiel
 		private void FirstNumber(string strPrefix)
 		{
 			SqlCommand cmd=new SqlCommand("SELECT 系统数据_单据编号.前缀, 系统数据_单据编号.当前编号 FROM 系统数据_单据编号, 系统数据_单据用户 "+
-				"WHERE (系统数据_单据编号.当前编号 < 系统数据_单据编号.结束编号 or 系统数据_单据编号.结束编号 is null) and 系统数据_单据编号.组别 = '8100' and 系统数据_单据编号.级数 = '2' "+
+				"WHERE (系统数据_单据编号.当前编号 < 系统数据_单据编号.结束编号 or 系统数据_单据编号.结束编号 is null) and 系统数据_单据编号.组别 = '8100' and 系统数据_单据编号.级数 = '2' and 系统数据_单据编号.禁用 = 'N' "+
 				"and 系统数据_单据用户.组别 = '8100' and 系统数据_单据编号.前缀 = 系统数据_单据用户.前缀 and 系统数据_单据用户.用户帐号 = @uid and (@prefix = '' or 系统数据_单据编号.前缀 = @prefix)",sqlConnection1);
 			cmd.Parameters.AddWithValue("@uid",Session["uid"].ToString());
 			cmd.Parameters.AddWithValue("@prefix",strPrefix);
