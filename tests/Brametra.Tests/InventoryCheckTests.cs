@@ -426,4 +426,24 @@ public class InventoryCheckTests
 		Assert.Equal(15.0, fx.Scalar<double>("SELECT SUM(现有数量) FROM 仓储库存_物料数量 WHERE 物料编号 = 'CPH-2' AND 仓库编号 = 'CPH1'"));
 		Assert.Equal(3.0, fx.Scalar<double>("SELECT 现有数量 FROM 物料档案_数量档案 WHERE 物料编号 = 'CPH-1'"));
 	}
+
+	/// <summary>A number left in the session by another window's picker while the lines frame of 增加 is open: the
+	/// lines' next postback keeps what was typed (the page read it as its own picker's return and failed, 500).</summary>
+	[Theory]
+	[InlineData("completehave")]
+	[InlineData("untreadnothing")]
+	public void Lines_PostBackWithAPickLeftByAnotherWindow(string doc)
+	{
+		var home = Jobs.OpenEntry(fx.Login(), Complete, CDir + doc + ".aspx");
+		Assert.True(home.Frame("frame_top").Form().Toolbar("Toolbar1", "btnAdd").HasScript(doc + "_main_downAdd.aspx"), doc);
+		var down = home.Get(doc + "_main_downAdd.aspx").Form();
+		var pick = home.Browser.Get("CommonUtility/ygUtility/employeenumber.aspx");
+		var pf = pick.Form();
+		pf.Check(pick.Document.GetElementById(pick.Document.QuerySelectorAll("label").First(l => l.TextContent.Contains("（admin）")).GetAttribute("for")).GetAttribute("name"));
+		Assert.True(Jobs.Returned(pf.Click("btnOK")));
+		down["Name0Row1"] = "LEFTPICK";
+		var r = down.Submit();
+		Assert.Equal(200, r.Status);
+		Assert.Contains("LEFTPICK", r.Html);
+	}
 }

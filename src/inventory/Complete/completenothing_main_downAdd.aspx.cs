@@ -29,7 +29,7 @@ namespace brametra.inventory.Complete
                 // The posted form is read into the table only when no dialog result is pending.
                 // When a result arrives, DataGridPro_InsertNumber reloads the table from ViewState
                 // instead.
-                if (Session["thingNumber"] == null)
+                if (Session["thingNumber"] == null || ViewState["KindCommon"] == null)
                 {
                     DataGridPro_TOtable();
                     DataGridPro_Text();
@@ -39,7 +39,7 @@ namespace brametra.inventory.Complete
             // A selection dialog leaves its choice in Session["thingNumber"].
             // ViewState["KindCommon"] remembers which cell opened that dialog, so the value goes
             // back into the same row and column.
-            if (Session["thingNumber"] != null)
+            if (ViewState["KindCommon"] != null && Session["thingNumber"] != null)
             {
                 //*****处理选择所退物料编号后的事件*****//
                 switch (ViewState["KindCommon"].ToString().Substring(ViewState["KindCommon"].ToString().Length - 4, 4))

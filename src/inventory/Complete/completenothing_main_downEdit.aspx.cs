@@ -28,7 +28,7 @@ namespace brametra.inventory.Complete
 			}
 			else
 			{
-				if(Session["thingNumber"]==null)
+				if(Session["thingNumber"]==null || this.ViewState["KindCommon"]==null)
 				{
 					DataGridPro_TOtable();
 					DataGridPro_Text();
@@ -36,7 +36,7 @@ namespace brametra.inventory.Complete
 			}
 			// A value returned by a dialog is applied here. KindCommon is read without a null
 			// check, so it must still hold the field that opened the dialog on an earlier request.
-			if (Session["thingNumber"] != null)
+			if (this.ViewState["KindCommon"] != null && Session["thingNumber"] != null)
 			{
 				// The last four characters of the field name pick the column, so "Name3Row10" ends
 				// in "ow10". Rows 1, 5, 6 and 10 are the columns that open a chooser dialog.

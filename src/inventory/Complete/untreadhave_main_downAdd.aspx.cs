@@ -32,7 +32,7 @@ namespace brametra.inventory.Complete
             }
             else
             {
-                if (Session["thingNumber"] == null)//如果点选择了，就说明回传过来了
+                if (Session["thingNumber"] == null || this.ViewState["KindCommon"] == null)//如果点选择了，就说明回传过来了
                 {
                     DataGridPro_TOtable();//从表单中恢复数据（网格中文本框是动态生成）
                     DataGridPro_Text();
@@ -40,7 +40,7 @@ namespace brametra.inventory.Complete
             }
             // A value returned from a pick dialog arrives through Session["thingNumber"]. It is
             // cleared after use so that the same value is not inserted again on the next postback.
-            if (Session["thingNumber"] != null)
+            if (this.ViewState["KindCommon"] != null && Session["thingNumber"] != null)
             {
                 // The selector that opened the dialog is kept in ViewState as "Name{row}Row{col}";
                 // its last four characters pick the column. "Row12" ends in "ow12", so that case

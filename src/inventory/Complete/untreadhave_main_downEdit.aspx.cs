@@ -41,7 +41,7 @@ namespace brametra.inventory.Complete
 			}
             else
             {
-                if ( Session["thingNumber"] == null)
+                if ( Session["thingNumber"] == null || this.ViewState["KindCommon"] == null)
                 {
                     DataGridPro_TOtable();
                     DataGridPro_Text();
@@ -49,7 +49,7 @@ namespace brametra.inventory.Complete
 
             }
            
-            if (Session["thingNumber"] != null)
+            if (this.ViewState["KindCommon"] != null && Session["thingNumber"] != null)
             {
                 switch (this.ViewState["KindCommon"].ToString().Substring(this.ViewState["KindCommon"].ToString().Length - 4, 4))
                 {

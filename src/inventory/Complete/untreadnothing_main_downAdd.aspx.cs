@@ -37,14 +37,14 @@ namespace brametra.inventory.Complete
             }
             else//如果是回传的话
             {
-                if (Session["thingNumber"] == null)
+                if (Session["thingNumber"] == null || this.ViewState["KindCommon"] == null)
                 {
                     DataGridPro_TOtable();
                     DataGridPro_Text();
                 }
             }
 
-            if (Session["thingNumber"] != null)
+            if (this.ViewState["KindCommon"] != null && Session["thingNumber"] != null)
             {
                 // The lookup dialog's result comes back through Session["thingNumber"], and
                 // ViewState["KindCommon"] holds the cell that opened it. The last four characters

@@ -39,7 +39,7 @@ namespace brametra.inventory.Complete
 			}
 			else
 			{
-				if(Session["thingNumber"] == null)
+				if(Session["thingNumber"] == null || this.ViewState["KindCommon"] == null)
 				{
 					DataGridPro_TOtable();
 					DataGridPro_Text();
@@ -47,7 +47,7 @@ namespace brametra.inventory.Complete
 			}
 			
 			//已打开窗口的处理
-			if(Session["thingNumber"] != null)
+			if(this.ViewState["KindCommon"] != null && Session["thingNumber"] != null)
 			{ 
 				switch(this.ViewState["KindCommon"].ToString().Substring(this.ViewState["KindCommon"].ToString().Length-4,4))
 				{ 
