@@ -42,12 +42,12 @@ namespace brametra.inventory.Production
 
 				Session["thingNumber"] =null;
 			}
-			else if (Session["thingNumber"] == null)
+			else if (Session["thingNumber"] == null || ViewState["KindCommon"] == null)
 			{
 				DataGridPro_TOtable();
 				DataGridPro_Text();
 			}
-			if (Session["thingNumber"] != null)
+			if (ViewState["KindCommon"] != null && Session["thingNumber"] != null)
 			{
 				// The switch keys on the last four characters of the field name, so "Name3Row10"
 				// ends in "ow10" while "Name3Row1" ends in "Row1". The longer suffix has to be

@@ -53,7 +53,7 @@ namespace brametra.inventory.Production
 			}
 			else
 			{
-                if(Session["thingNumber"]==null)
+                if(Session["thingNumber"]==null || ViewState["KindCommon"]==null)
 				{
                    DataGridPro_TOtable();
 
@@ -64,7 +64,7 @@ namespace brametra.inventory.Production
 
 			//////////////////////////////////////////////////////////
 
-			if(Session["thingNumber"]!=null)
+			if(ViewState["KindCommon"]!=null && Session["thingNumber"]!=null)
 			{
 				switch(ViewState["KindCommon"].ToString().Substring(ViewState["KindCommon"].ToString().Length-4,4))
 				{

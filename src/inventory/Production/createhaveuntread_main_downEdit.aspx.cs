@@ -39,7 +39,7 @@ namespace brametra.inventory.Production
 			}
 			else
 			{
-				if (Session["thingNumber"]==null)
+				if (Session["thingNumber"]==null || this.ViewState["KindCommon"]==null)
 				{
 					DataGridPro_TOtable();
 					DataGridPro_Text();
@@ -48,7 +48,7 @@ namespace brametra.inventory.Production
 			// A chooser dialog has written its pick into Session["thingNumber"]; the cell it
 			// belongs to was remembered in ViewState["KindCommon"] when the dialog opened, and
 			// both are cleared once the value is placed.
-			if (Session["thingNumber"]!=null)
+			if (this.ViewState["KindCommon"]!=null && Session["thingNumber"]!=null)
 			{
 				// The last four characters of the cell id pick the dialog result; "ow10" is the
 				// tail of a two-digit column id such as "Name0Row10", since a four-character slice

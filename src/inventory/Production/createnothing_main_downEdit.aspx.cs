@@ -38,14 +38,14 @@ namespace brametra.inventory.Production
 				// The grid is rebuilt from the posted form only when no dialog result is waiting.
 				// On a dialog return the ViewState table is used as it stands, so the chosen value
 				// is not overwritten by stale form input.
-				if(Session["thingNumber"]==null)
+				if(Session["thingNumber"]==null || ViewState["KindCommon"]==null)
 				{
 					DataGridPro_TOtable();
 					DataGridPro_Text();
 				}
 			}
 			//从物料选择返回
-			if(Session["thingNumber"]!=null)
+			if(ViewState["KindCommon"]!=null && Session["thingNumber"]!=null)
 			{
 				// Dispatch on the last four characters of the field id. "Name3Row1" gives "Row1",
 				// while "Name3Row10" gives "ow10", so the reason-code column is matched by "ow10".

@@ -56,7 +56,7 @@ namespace brametra.inventory.Production
 				// On a postback, the form values are copied back into the table only when no
 				// picker result is waiting. Otherwise the table kept in ViewState is used as is,
 				// and the chosen value is then written into it below.
-				if(Session["thingNumber"]==null)
+				if(Session["thingNumber"]==null || this.ViewState["KindCommon"]==null)
 				{
 					this.DataGridPro_TOtable();
 					this.DataGridPro_Text();
@@ -66,7 +66,7 @@ namespace brametra.inventory.Production
 			
 			//===================================
 			//处理客户端传来的单据号或员工编号
-			if(Session["thingNumber"]!=null)
+			if(this.ViewState["KindCommon"]!=null && Session["thingNumber"]!=null)
 			{//按选项卡处理内容
 				// The last four characters of the stored field name pick the picker that was
 				// opened. The code field of row n is "Name{n}Row10", so its suffix is "ow10", not
