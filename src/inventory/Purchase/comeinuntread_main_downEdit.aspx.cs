@@ -39,7 +39,7 @@ namespace brametra.inventory.Purchase
                 DataGridPro_Text();
                 Session["thingNumber"] = null;
             }
-            else if (Session["thingNumber"] == null)
+            else if (Session["thingNumber"] == null || ViewState["KindCommon"] == null)
             {
                 // The grid is rebuilt from the posted form only when no dialog result is pending.
                 // When a dialog result is pending, DataGridPro_InsertNumber reloads the table from
@@ -50,7 +50,7 @@ namespace brametra.inventory.Purchase
             }
             UIUtil.ResetDataGridColumnWidth(DataGridPro1, 97);
 
-            if (Session["thingNumber"] != null)
+            if (ViewState["KindCommon"] != null && Session["thingNumber"] != null)
             {
                 string strKind = ViewState["KindCommon"].ToString();
                 // The last four characters of the stored cell id pick the column: "Row1" is the

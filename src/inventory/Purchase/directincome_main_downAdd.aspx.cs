@@ -31,7 +31,7 @@ namespace brametra.inventory.Purchase
                 Session["thingNumber"] = null;
             }
             else
-                if (Session["thingNumber"] == null)
+                if (Session["thingNumber"] == null || this.ViewState["KindCommon"] == null)
                 {
                     DataGridPro_TOtable();
                     DataGridPro_Text();
@@ -41,7 +41,7 @@ namespace brametra.inventory.Purchase
             // A value in Session["thingNumber"] means a picker dialog has returned;
             // ViewState["KindCommon"] must still hold the cell name stored when that dialog was
             // opened, or the switch fails on null.
-            if (Session["thingNumber"] != null)
+            if (this.ViewState["KindCommon"] != null && Session["thingNumber"] != null)
             {
                 // The last four characters of the stored cell name pick the column, so
                 // "Name3Row10" ends in "ow10"; comparing "Row1" alone would never match a Row10

@@ -72,7 +72,7 @@ namespace brametra.inventory.Purchase
 				// treat a stale number as a pick for this grid.
 				Session["thingNumber"]=null;//清空（重要）
 			}
-			else if (Session["thingNumber"]==null) //变更后显示数据
+			else if (Session["thingNumber"]==null || this.ViewState["KindCommon"]==null) //变更后显示数据
 			{
 				// On a normal postback the typed values are copied into DTable first and then
 				// rendered again. This is skipped while a selection dialog is returning a value,
@@ -83,7 +83,7 @@ namespace brametra.inventory.Purchase
 			#endregion
 			#region 从选择页面取得编号并填入相应控件
 
-            if (Session["thingNumber"]!=null)
+            if (this.ViewState["KindCommon"]!=null && Session["thingNumber"]!=null)
             {
                 // KindCommon holds the cell name of the lookup that opened the dialog, for example
                 // "Name3Row10". Its last four characters pick the column, which is why Row10 is

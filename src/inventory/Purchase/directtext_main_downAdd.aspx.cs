@@ -35,7 +35,7 @@ namespace brametra.inventory.Purchase
 				Session["thingNumber"]=null;
 			}
 			else
-				if(Session["thingNumber"]==null)
+				if(Session["thingNumber"]==null || ViewState["KindCommon"]==null)
 			{
 				DataGridPro_TOtable();
 				DataGridPro_Text();
@@ -46,7 +46,7 @@ namespace brametra.inventory.Purchase
 			// A dialog result in Session["thingNumber"] is applied before any grid event so the
 			// returned value lands in the row recorded in ViewState["KindCommon"] on the earlier
 			// postback.
-			if(Session["thingNumber"]!=null)
+			if(ViewState["KindCommon"]!=null && Session["thingNumber"]!=null)
 			{
 				// The last four characters of the cell id pick the action: "Row1" is the
 				// receipt-number cell, "ow11" is the reason-code cell (its id ends in "Row11", and

@@ -46,13 +46,13 @@ namespace brametra.inventory.Purchase
 			{
 				// When a dialog result is waiting, the posted form is not read back.
 				// DataGridPro_InsertNumber then works on the ViewState table instead.
-				if(Session["thingNumber"]==null)
+				if(Session["thingNumber"]==null || this.ViewState["KindCommon"]==null)
 				{
 					DataGridPro_TOtable();
 					DataGridPro_Text();
 				}
 			}
-			if(Session["thingNumber"]!=null)
+			if(this.ViewState["KindCommon"]!=null && Session["thingNumber"]!=null)
 			{
 				// Cell ids look like "Name<row>Row<col>", so the last four characters give the
 				// column. For example, "Name12Row5" gives "Row5". This holds only while the column

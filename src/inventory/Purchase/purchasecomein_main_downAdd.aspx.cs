@@ -39,7 +39,7 @@ namespace brametra.inventory.Purchase
             }
             else
             {
-                if (Session["thingNumber"] == null)
+                if (Session["thingNumber"] == null || this.ViewState["KindCommon"] == null)
                 {
                     DataGridPro_TOtable();
                     DataGridPro_Text();
@@ -48,7 +48,7 @@ namespace brametra.inventory.Purchase
             }
 
             #region 共用窗口信息返回
-            if (Session["thingNumber"] != null)
+            if (this.ViewState["KindCommon"] != null && Session["thingNumber"] != null)
             {
                 switch (this.ViewState["KindCommon"].ToString().Substring(
                     this.ViewState["KindCommon"].ToString().Length - 4, 4))

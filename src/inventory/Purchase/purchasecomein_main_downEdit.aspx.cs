@@ -40,12 +40,12 @@ namespace brametra.inventory.Purchase
                 // insert it into this grid.
                 Session["thingNumber"] = null;
             }
-            else if (Session["thingNumber"] == null)
+            else if (Session["thingNumber"] == null || this.ViewState["KindCommon"] == null)
             {
                 this.DataGridPro_TOtable();
                 this.DataGridPro_Text();
             }
-            if (Session["thingNumber"] !=null)
+            if (this.ViewState["KindCommon"] !=null && Session["thingNumber"] !=null)
             {
                 // The last four characters of the cell name ("Row1" or "Row8") decide which column
                 // gets the value picked in the dialog. KindCommon was stored when the dialog was

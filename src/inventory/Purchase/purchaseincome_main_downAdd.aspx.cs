@@ -35,14 +35,14 @@ namespace brametra.inventory.Purchase
 				// applied to this fresh grid.
 				Session["thingNumber"] = null;
 			}
-			else if(Session["thingNumber"] == null)		//选择代码返回时
+			else if(Session["thingNumber"] == null || ViewState["KindCommon"] == null)		//选择代码返回时
 			{
 				DataGridPro_TOtable();
 				DataGridPro_Text();
 			}
 			// A non-null thingNumber means a dialog has returned. KindCommon holds the cell id
 			// saved when that dialog was opened.
-			if(Session["thingNumber"] != null)			//弹出选择功能退回时
+			if(ViewState["KindCommon"] != null && Session["thingNumber"] != null)			//弹出选择功能退回时
 			{
 				// The switch keys are the last four characters of the cell id. For "Name3Row12"
 				// that gives "ow12", because "Row12" is five characters long. "Name3Row1" gives

@@ -42,7 +42,7 @@ namespace brametra.inventory.Purchase
 			}
 			else
 			{	
-				if(Session["thingNumber"]==null)
+				if(Session["thingNumber"]==null || ViewState["KindCommon"]==null)
 				{
 					DataGridPro_TOtable();
 					DataGridPro_Text();
@@ -51,7 +51,7 @@ namespace brametra.inventory.Purchase
 
 			
 //操作相应表格的选择对话框
-			if(Session["thingNumber"]!=null)
+			if(ViewState["KindCommon"]!=null && Session["thingNumber"]!=null)
 			{
 				switch(ViewState["KindCommon"].ToString().Substring(ViewState["KindCommon"].ToString().Length-4,4))
 				{	

@@ -43,7 +43,7 @@ namespace brametra.inventory.Purchase
 				// first load.
 				Session["thingNumber"]=null;
 			}
-			else if (Session["thingNumber"]==null)
+			else if (Session["thingNumber"]==null || ViewState["KindCommon"]==null)
 			{
 				// On an ordinary postback with no dialog value, the typed values are first stored
 				// into the table and the grid is then rebuilt.
@@ -54,7 +54,7 @@ namespace brametra.inventory.Purchase
 			// (5) 后台接收datatable中来自directEdit页面的传回值
 			//***********************************************************************
 			#region "后台接收datatable中来自directEdit页面的传回值"
-			if (Session["thingNumber"]!=null ) 
+			if (ViewState["KindCommon"]!=null && Session["thingNumber"]!=null ) 
 			{
 				// The last four characters of the cell name pick the column, so "Name0Row1" gives
 				// "Row1" and "Name0Row11" gives "ow11". A plain "Row11" can never match here

@@ -46,7 +46,7 @@ namespace brametra.inventory.Purchase
 			}
 			else//从对话框返回后
 			{
-				if (Session["thingNumber"] == null)
+				if (Session["thingNumber"] == null || ViewState["KindCommon"] == null)
 				{//从dtable赋值到dg
                     DataGridPro_TOtable();
 					DataGridPro_Text();
@@ -54,7 +54,7 @@ namespace brametra.inventory.Purchase
 			}
 
 			//从对话框返回后
-			if(Session["thingNumber"] != null)
+			if(ViewState["KindCommon"] != null && Session["thingNumber"] != null)
 			{//赋值到数据表
 				switch (ViewState["KindCommon"].ToString().Substring(ViewState["KindCommon"].ToString().Length - 4, 4))//Name##Row##
 				{

@@ -37,14 +37,14 @@ namespace brametra.inventory.Purchase
 				DataGridPro_Text();
 				Session["thingNumber"]=null;
 			}
-			else if (Session["thingNumber"]==null)
+			else if (Session["thingNumber"]==null || this.ViewState["KindCommon"]==null)
 			{
 				DataGridPro_TOtable();
 				DataGridPro_Text();
 			}
 
 			//DataGridPro选择返回值
-			if (Session["thingNumber"]!=null)
+			if (this.ViewState["KindCommon"]!=null && Session["thingNumber"]!=null)
 			{
 				switch(this.ViewState["KindCommon"].ToString().Substring(this.ViewState["KindCommon"].ToString().Length-4,4))
 				{

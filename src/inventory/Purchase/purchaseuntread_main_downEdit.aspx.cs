@@ -43,14 +43,14 @@ namespace brametra.inventory.Purchase
 			}
 			else
 			{					
-				if(Session["thingNumber"] == null)
+				if(Session["thingNumber"] == null || ViewState["KindCommon"] == null)
 				{
 					DataGridPro_TOtable();
 					DataGridPro_Text();
 				}
 				
 			}
-			if(Session["thingNumber"] != null)
+			if(ViewState["KindCommon"] != null && Session["thingNumber"] != null)
 			{
 				switch(ViewState["KindCommon"].ToString().Substring(ViewState["KindCommon"].ToString().Length-4,4))
 				{
