@@ -525,4 +525,25 @@ public class InventoryAdjustTests
 			Assert.Contains("2032", page.Form().Submit().Html);
 		}
 	}
+
+	/// <summary>A number left in the session by another window's picker while the lines frame of 增加 is open: the
+	/// lines' next postback keeps what was typed (the page read it as its own picker's return and failed, 500).</summary>
+	[Theory]
+	[InlineData("adjustamount")]
+	[InlineData("adjustmoney")]
+	[InlineData("removecreate")]
+	public void Lines_PostBackWithAPickLeftByAnotherWindow(string doc)
+	{
+		var home = Jobs.OpenEntry(fx.Login(), Group, Dir + doc + ".aspx");
+		Assert.True(home.Frame("frame_top").Form().Toolbar("Toolbar1", "btnAdd").HasScript(doc + "_main_downAdd.aspx"), doc);
+		var down = home.Get(doc + "_main_downAdd.aspx").Form();
+		var pick = home.Browser.Get("CommonUtility/ygUtility/employeenumber.aspx");
+		var pf = pick.Form();
+		pf.Check(pick.Document.GetElementById(pick.Document.QuerySelectorAll("label").First(l => l.TextContent.Contains("（admin）")).GetAttribute("for")).GetAttribute("name"));
+		Assert.True(Jobs.Returned(pf.Click("btnOK")));
+		down["Name0Row1"] = "LEFTPICK";
+		var r = down.Submit();
+		Assert.Equal(200, r.Status);
+		Assert.Contains("LEFTPICK", r.Html);
+	}
 }

@@ -36,7 +36,7 @@ namespace brametra.inventory.Adjust
 			}
 			else 
 			{
-				if(Session["thingNumber"]==null)
+				if(Session["thingNumber"]==null || ViewState["KindCommon"]==null)
 				{
 					DataGridPro_TOtable();
 					DataGridPro_Text();
@@ -46,7 +46,7 @@ namespace brametra.inventory.Adjust
 			// A lookup dialog has left its choice in Session. ViewState["KindCommon"] holds the
 			// cell that opened the dialog, so the value goes back into that cell. Both values are
 			// then cleared so the next postback does not apply them again.
-			if(Session["thingNumber"]!=null)//返回值不为空
+			if(ViewState["KindCommon"]!=null && Session["thingNumber"]!=null)//返回值不为空
 			{
 				
 				// The last four characters of the cell name pick the column. For example,

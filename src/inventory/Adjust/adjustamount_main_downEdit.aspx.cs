@@ -48,14 +48,14 @@ namespace brametra.inventory.Adjust
 			{
 					// A postback caused by a returning dialog skips copying the form into the
 					// table, so the dialog value is applied to the stored table instead.
-					if(Session["thingNumber"]==null)//如果不是编辑状态下的回传状态，则需把界面数据传到内存表中
+					if(Session["thingNumber"]==null || ViewState["KindCommon"]==null)//如果不是编辑状态下的回传状态，则需把界面数据传到内存表中
 					{
 						DataGridPro_TOtable();
 						DataGridPro_Text();//这里是如果界面数据被恢复现场后,把其初始化，也可以理解为「刷新」
 					}
 			}
 			//从其它页面返回时,得到Session["thingNumber"]的值，每次使用后请清空其值
-			if(Session["thingNumber"]!=null)
+			if(ViewState["KindCommon"]!=null && Session["thingNumber"]!=null)
 			{
 				// The last four characters of the stored control name (for example "Name3Row2"
 				// ends in "Row2") pick which column the returned dialog value belongs to. This

@@ -62,7 +62,7 @@ namespace brametra.inventory.Adjust
 				//如果是回发，用户有交互
 				else
 				{
-				   if(Session["thingNumber"]==null) //这句代表所有的与用户交互都没有第三方（如子窗体、财务当前时间），所以TOtable应放在else里（如果是回发，且无第三方）
+				   if(Session["thingNumber"]==null || ViewState["KindCommon"]==null) //这句代表所有的与用户交互都没有第三方（如子窗体、财务当前时间），所以TOtable应放在else里（如果是回发，且无第三方）
 				    {
 					    DataGridPro_TOtable();//将用户提交的表格转入私有表theDTable
 					    DataGridPro_Text();//转入DataGridPro1
@@ -71,7 +71,7 @@ namespace brametra.inventory.Adjust
 
 
 				//如果有子窗体返回的值
-				if( Session["thingNumber"]!=null)
+				if( ViewState["KindCommon"]!=null && Session["thingNumber"]!=null)
 				{   
 					switch (ViewState["KindCommon"].ToString().Substring(ViewState["KindCommon"].ToString().Length-4,4))
 					{

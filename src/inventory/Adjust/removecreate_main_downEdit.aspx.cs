@@ -36,12 +36,12 @@ namespace brametra.inventory.Adjust
 				DataGridPro_Text();
 				Session["thingNumber"] = null;				
 			}
-			else if (Session["thingNumber"]==null){ 
+			else if (Session["thingNumber"]==null || ViewState["KindCommon"]==null){ 
 				DataGridPro_TOtable();
 				DataGridPro_Text();
 			}
 
-			if ((Session["thingNumber"]!=null)){		
+			if ((ViewState["KindCommon"]!=null && Session["thingNumber"]!=null)){		
         switch(ViewState["KindCommon"].ToString().Substring(ViewState["KindCommon"].ToString().Length-4,4))
         {
           case "Row1":
