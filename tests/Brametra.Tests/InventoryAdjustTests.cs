@@ -532,6 +532,8 @@ public class InventoryAdjustTests
 	[InlineData("adjustamount")]
 	[InlineData("adjustmoney")]
 	[InlineData("removecreate")]
+	[InlineData("createborrow")]
+	[InlineData("createreturn")]
 	public void Lines_PostBackWithAPickLeftByAnotherWindow(string doc)
 	{
 		var home = Jobs.OpenEntry(fx.Login(), Group, Dir + doc + ".aspx");

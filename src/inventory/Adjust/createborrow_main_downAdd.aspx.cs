@@ -38,7 +38,7 @@ namespace brametra.inventory.Adjust
 				// A dialog result is pending, so the posted text boxes are not read into theDTable
 				// here. DataGridPro_InsertNumber reloads the table from ViewState and renders it
 				// after writing the chosen value.
-				if(Session["thingNumber"]==null)
+				if(Session["thingNumber"]==null || ViewState["KindCommon"]==null)
 				{
 					DataGridPro_TOtable();									//把页面文本框的值放到theDTable(ViewState)中
 					DataGridPro_Text();										//从theDTable(数据源)中取值，再放到页面表格中

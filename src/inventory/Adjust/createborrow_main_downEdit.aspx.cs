@@ -42,7 +42,7 @@ namespace brametra.inventory.Adjust
 			}
 			else
 			{
-				if(Session["thingNumber"]==null)
+				if(Session["thingNumber"]==null || ViewState["KindCommon"]==null)
 				{
 					DataGridPro_TOtable();
 					DataGridPro_Text();

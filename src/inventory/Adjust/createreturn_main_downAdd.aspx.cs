@@ -35,7 +35,7 @@ namespace brametra.inventory.Adjust
 				// cannot fire on first load.
 				Session["thingNumber"]=null;
 			}
-			else if (Session["thingNumber"]==null)
+			else if (Session["thingNumber"]==null || ViewState["KindCommon"]==null)
 			{
 				this.DataGridPro_TOtable();
 				this.DataGridPro_Text();

@@ -59,7 +59,7 @@ namespace brametra.inventory.Adjust
 			}
 			else
 			{
-				if(Session["thingNumber"]==null)
+				if(Session["thingNumber"]==null || ViewState["KindCommon"]==null)
 				{
 					this.DataGridPro_TOtable();
 					this.DataGridPro_Text();
