@@ -874,6 +874,7 @@ public class InventoryPurchaseTests
 	[InlineData("purchasecomein")]
 	[InlineData("directincome")]
 	[InlineData("comeinuntread")]
+	[InlineData("directuntread")]
 	public void Lines_PostBackWithAPickLeftByAnotherWindow(string doc)
 	{
 		var home = Jobs.OpenEntry(fx.Login(), Group, Dir + doc + ".aspx");

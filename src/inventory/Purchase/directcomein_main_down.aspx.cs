@@ -37,7 +37,7 @@ namespace brametra.inventory.Purchase
 				Session["thingNumber"] = null;							
 			}
 				//下边的判断条件用于判断是否解决了回传数据的问题
-			else if(Session["thingNumber"]==null)
+			else if(Session["thingNumber"]==null || ViewState["KindCommon"]==null)
 			{
 				DataGridPro_TOtable();
 				DataGridPro_Text();
