@@ -113,6 +113,15 @@ public class InventoryAdjustTests
 		return number;
 	}
 
+	/// <summary>数量调整单 增加 offers no disabled prefix (autoNumber's first prefix came from all of the user's prefixes).</summary>
+	[Fact]
+	public void AdjustAmount_Add_OffersNoDisabledPrefix()
+	{
+		fx.Execute("UPDATE 系统数据_单据编号 SET 禁用 = 'Y' WHERE 组别 = 'ADJI' AND 级数 = '2'");
+		try { Assert.Equal("", fx.Login().Get(Dir + "adjustamount_main_topAdd.aspx").Form()["txtPrefix"]); }
+		finally { fx.Execute("UPDATE 系统数据_单据编号 SET 禁用 = 'N' WHERE 组别 = 'ADJI' AND 级数 = '2'"); }
+	}
+
 	[Fact]
 	public void AdjustAmount_StoresTwoLines_AndRefusesAQuantityThatIsNoNumber()
 	{
@@ -122,6 +131,16 @@ public class InventoryAdjustTests
 		d.Top = d.Top.Form().Toolbar("ToolbarAdd", "btnAddSave");
 		Assert.Empty(d.Head.Form().Submit().Alerts);
 		Assert.Contains("第1行调整数量类型出错，请重新输入！", d.Lines.Submit().Alerts);
+
+		// a quantity that is no number, typed over one already taken, is refused and not saved as the earlier one
+		d = Add("adjustamount.aspx", "adjustamount_main_topAdd", "adjustamount_main_downAdd");
+		Line(d, 0, (1, "AJX-1"), (2, "AJ1"), (5, "5"));
+		d.Lines = d.Lines.Submit().Form();
+		d.Lines["Name0Row5"] = "x";
+		d.Top = d.Top.Form().Toolbar("ToolbarAdd", "btnAddSave");
+		Assert.Empty(d.Head.Form().Submit().Alerts);
+		Assert.Contains("第1行调整数量类型出错，请重新输入！", d.Lines.Submit().Alerts);
+		Assert.Equal(0, fx.Scalar<int>("SELECT COUNT(*) FROM 仓储库存_业务子表 WHERE 业务编号 = 'ADJI' AND 单据编号 = @n", ("@n", d.Head.Form()["txtNumber"])));
 
 		string number = Adjust("AJ1", ("AJX-1", "5"), ("AJX-2", "-2"));
 		Assert.Equal("OP", fx.Scalar<string>("SELECT 状态 FROM 仓储库存_业务主表 WHERE 业务编号 = 'ADJI' AND 单据编号 = @n", ("@n", number)));
@@ -302,6 +321,12 @@ public class InventoryAdjustTests
 		var head = fx.Query("SELECT 业务单位, 有无订单, 反冲类型, 状态 FROM 仓储库存_业务主表 WHERE 业务编号 = 'TFO' AND 单据编号 = @n", ("@n", number));
 		Assert.Equal(("BWX-C", "C", "A", "OP"), ((string)head.Rows[0][0], (string)head.Rows[0][1], (string)head.Rows[0][2], (string)head.Rows[0][3]));
 
+		// 修改 shows each stored warehouse in its own box, and the stored return date
+		fx.Execute("UPDATE 仓储库存_业务子表 SET 回执日期 = '2032-05-06' WHERE 单据编号 = @n", ("@n", number));
+		var edit = Jobs.OpenEntry(fx.Login(), Group, Dir + "createborrow.aspx").Get("createborrow_main_topEdit.aspx?strNumber=" + number).Form();
+		Assert.Equal(("BW1.", "BW2."), (edit["txtOutDepot"].Substring(0, 4), edit["txtInDepot"].Substring(0, 4)));
+		Assert.Contains("2032", edit["txtReturnDate"]);
+
 		var f = Jobs.OpenEntry(fx.Login(), Group, Dir + "affirm.aspx").Frame("main").Form();
 		f["txtStartNumber"] = number;
 		f["txtEndNumber"] = number;
@@ -361,6 +386,11 @@ public class InventoryAdjustTests
 		d.Lines["HiddenKindArg"] = "RWX-C";
 		Line(d, 0, (1, "RWX-1"), (6, "2"));
 		Line(d, 1, (1, "RWX-2"), (6, "4"));
+		d.Lines["Name1Row9"] = "RWX-NO";
+		d.Lines["HiddenCommonLocation"] = "Name1Row9";
+		var bad = d.Lines.Submit();
+		Assert.Contains("第 2 行的原因码错误！", bad.Alerts);
+		d.Lines = bad.Form();
 		d.Top = d.Top.Form().Toolbar("ToolbarAdd", "btnAddSave");
 		var h = d.Head.Form();
 		h["txtGroup"] = "RWX-C";
@@ -494,5 +524,28 @@ public class InventoryAdjustTests
 			Assert.True(Jobs.Returned(cal.Form().PostBack("Calendar1", (new DateTime(2032, 5, 6) - new DateTime(2000, 1, 1)).Days.ToString())));
 			Assert.Contains("2032", page.Form().Submit().Html);
 		}
+	}
+
+	/// <summary>A number left in the session by another window's picker while the lines frame of 增加 is open: the
+	/// lines' next postback keeps what was typed (the page read it as its own picker's return and failed, 500).</summary>
+	[Theory]
+	[InlineData("adjustamount")]
+	[InlineData("adjustmoney")]
+	[InlineData("removecreate")]
+	[InlineData("createborrow")]
+	[InlineData("createreturn")]
+	public void Lines_PostBackWithAPickLeftByAnotherWindow(string doc)
+	{
+		var home = Jobs.OpenEntry(fx.Login(), Group, Dir + doc + ".aspx");
+		Assert.True(home.Frame("frame_top").Form().Toolbar("Toolbar1", "btnAdd").HasScript(doc + "_main_downAdd.aspx"), doc);
+		var down = home.Get(doc + "_main_downAdd.aspx").Form();
+		var pick = home.Browser.Get("CommonUtility/ygUtility/employeenumber.aspx");
+		var pf = pick.Form();
+		pf.Check(pick.Document.GetElementById(pick.Document.QuerySelectorAll("label").First(l => l.TextContent.Contains("（admin）")).GetAttribute("for")).GetAttribute("name"));
+		Assert.True(Jobs.Returned(pf.Click("btnOK")));
+		down["Name0Row1"] = "LEFTPICK";
+		var r = down.Submit();
+		Assert.Equal(200, r.Status);
+		Assert.Contains("LEFTPICK", r.Html);
 	}
 }

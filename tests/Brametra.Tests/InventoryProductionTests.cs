@@ -247,6 +247,86 @@ public class InventoryProductionTests
 		Assert.Contains("PPX-P", line.Page.Html);
 	}
 
+	/// <summary>完工入库/完工退回 增加: a quantity typed over an earlier one as no number, saved in the same postback, stops
+	/// the save instead of saving the earlier quantity.</summary>
+	[Theory]
+	[InlineData("completeincome", "7101", 10, "入库")]
+	[InlineData("completeuntread", "7102", 9, "退制")]
+	public void CompleteAdd_AQuantityRetypedAsNoNumberStopsTheSave(string entry, string code, int qty, string what)
+	{
+		Seed("CT1", "1", ("CTX-P", 0));
+		Order("CTX-MO", "CTX-P", "CT1");
+		var home = Jobs.OpenEntry(fx.Login(), Recoil, "inventory/recoil/" + entry + ".aspx");
+		var top = home.Frame("frame_top").Form().Toolbar("Toolbar1", "btnAdd");
+		var head = home.Get(entry + "_main_topAdd.aspx").Form();
+		var down = home.Get(entry + "_main_downAdd.aspx").Form();
+		(down["Name0Row1"], down["Name0Row2"], down["HiddenCommonLocation"]) = ("CTX-MO", "1", "Name0Row2");
+		down = down.Submit().Form();
+		down["Name0Row" + qty] = "4";
+		top = top.Form().Toolbar("ToolbarAdd", "btnAddAddRow");
+		down = down.Submit().Form();
+		down["Name0Row" + qty] = "4x";
+		top.Form().Toolbar("ToolbarAdd", "btnAddSave");
+		head["txtManufacturer"] = "CI";
+		Assert.True(head.Submit().HasScript("frame_main_down"));
+		Assert.Contains("第1行" + what + "数量类型出错，请重新输入！", down.Submit().Alerts);
+		Assert.Equal(0, fx.Scalar<int>("SELECT COUNT(*) FROM 仓储库存_业务主表 WHERE 业务编号 = @c AND 单据编号 = @n", ("@c", code), ("@n", head["txtNumber"])));
+	}
+
+	/// <summary>An open or confirmed 完工入库 (7101) or 完工退回 (7102) of 4 against order line CTX-MO/1, and the order
+	/// line's 到货数量 or 退货数量 as its save left them.</summary>
+	void CompleteDoc(string code, string doc, string state)
+	{
+		Seed("CT1", "1", ("CTX-P", 0));
+		Order("CTX-MO", "CTX-P", "CT1");
+		fx.Execute("INSERT INTO 仓储库存_表变数量 (数据表名, 单据编号, 单据行号, 到货数量, 退货数量) VALUES ('生产控制_已审订单', 'CTX-MO', 1, @a, @r)",
+			("@a", code == "7101" ? 4 : 10), ("@r", code == "7102" ? 4 : 0));
+		Doc(code, doc, "R", "CI", "CT1", "B");
+		fx.Execute("UPDATE 仓储库存_业务主表 SET 状态 = @s WHERE 业务编号 = @c AND 单据编号 = @d", ("@s", state), ("@c", code), ("@d", doc));
+		fx.Execute("INSERT INTO 仓储库存_业务子表 (业务编号, 单据编号, 行号, 采购订单号, 采购订单行号, 物料编号, 库存单位, 调入仓库, 批次编号, 数量) VALUES (@c, @d, 1, 'CTX-MO', 1, 'CTX-P', '个', 'CT1', @b, 4)",
+			("@c", code), ("@d", doc), ("@b", NoBatch));
+	}
+
+	/// <summary>完工入库/完工退回 修改 → 保存 deletes the document's lines and writes them again: the order line's 到货数量
+	/// (退货数量) counts the document once, unchanged (8 of 10 received) or changed; a quantity that is no number stops
+	/// the save.</summary>
+	[Theory]
+	[InlineData("completeincome", "7101", "Row10", "到货数量")]
+	[InlineData("completeuntread", "7102", "Row9", "退货数量")]
+	public void CompleteEdit_CountsTheDocumentOnceOnTheOrderLine(string entry, string code, string cell, string count)
+	{
+		string doc = "CTE" + code;
+		CompleteDoc(code, doc, "OP");
+		var home = Jobs.OpenEntry(fx.Login(), Recoil, "inventory/recoil/" + entry + ".aspx");
+		foreach (var qty in new[] { "8", "8", "6", "6x" })
+		{
+			var top = home.Get(entry + "_top.aspx?SelectionNumber=" + doc).Form().Toolbar("Toolbar1", "btnEdit");
+			var head = home.Get(entry + "_main_topEdit.aspx?strNumber=" + doc);
+			var lines = home.Get(entry + "_main_downEdit.aspx?strNumber=" + doc).Form();
+			lines["Name0" + cell] = qty;
+			top.Form().Toolbar("ToolbarEdit", "btnEditSave");
+			Assert.True(head.Form().Submit().HasScript("frame_main_down"));
+			var r = lines.Submit();
+			Assert.Equal(qty == "6x", r.Alerts.Count > 0);
+			Assert.Equal(qty != "6x", r.HasScript("_main_topShow.aspx"));
+			Assert.Equal(qty == "8" ? 8.0 : 6.0, fx.Scalar<double>("SELECT " + count + " FROM 仓储库存_表变数量 WHERE 数据表名 = '生产控制_已审订单' AND 单据编号 = 'CTX-MO'"));
+		}
+	}
+
+	/// <summary>删除 confirmed on a document that 完工确认 posted meanwhile leaves it whole, lines and all.</summary>
+	[Theory]
+	[InlineData("completeincome", "7101")]
+	[InlineData("completeuntread", "7102")]
+	public void CompleteDelete_LeavesADocumentConfirmedMeanwhileWhole(string entry, string code)
+	{
+		string doc = "CTD" + code;
+		CompleteDoc(code, doc, "CL");
+		var home = Jobs.OpenEntry(fx.Login(), Recoil, "inventory/recoil/" + entry + ".aspx");
+		var top = home.Get(entry + "_top.aspx?SelectionNumber=" + doc);
+		Assert.Equal(200, top.Browser.Post(new Uri(top.Url, entry + "_top.aspx?Event=Delete"), top.Form().Fields).Status);
+		Assert.Equal(1, fx.Scalar<int>("SELECT COUNT(*) FROM 仓储库存_业务子表 WHERE 业务编号 = @c AND 单据编号 = @d", ("@c", code), ("@d", doc)));
+	}
+
 	[Fact]
 	public void CreateHaveUntread_ListsReturns_DeletesAnOpenOne_AndRefusesToEditAClosedOne()
 	{
@@ -335,6 +415,26 @@ public class InventoryProductionTests
 		f["txtDepartmentEnd"] = "UN";
 		Assert.Contains("操作成功！", f.Toolbar("Toolbar1", "btnOK").Alerts);
 		Assert.Equal((8.0, 7.0), (Stock("CNX-1", "CN1"), Stock("CNX-2", "CN1")));
+
+		// a quantity taken earlier and changed to text at 保存 stops the save
+		var home = Jobs.OpenEntry(fx.Login(), Issues, "inventory/Production/createnothing.aspx");
+		var top = home.Frame("frame_top").Form().Toolbar("Toolbar1", "btnAdd");
+		var head = home.Get("createnothing_main_topAdd.aspx");
+		string second = head.Form()["txtNumber"];
+		var down = home.Get("createnothing_main_downAdd.aspx").Form();
+		foreach (var (col, value) in new[] { ("1", "CNX-1"), ("7", "2") })
+		{
+			down["Name0Row" + col] = value;
+			down["HiddenCommonLocation"] = "Name0Row" + col;
+			down = down.Submit().Form();
+		}
+		down["Name0Row7"] = "二";
+		top.Form().Toolbar("ToolbarAdd", "btnAddSave");
+		f = head.Form();
+		f["txtManufacturer"] = "UN";
+		Assert.Empty(f.Submit().Alerts);
+		Assert.Contains("第1行领料数量类型出错，请重新输入！", down.Submit().Alerts);
+		Assert.Equal(0, fx.Scalar<int>("SELECT COUNT(*) FROM 仓储库存_业务主表 WHERE 业务编号 = '8101' AND 单据编号 = @n", ("@n", second)));
 	}
 
 	[Fact]
@@ -444,6 +544,94 @@ public class InventoryProductionTests
 		Assert.Contains("操作成功！", f.Toolbar("Toolbar1", "btnOK").Alerts);
 		Assert.Equal("CL", Status("8101", number));
 		Assert.Equal(6.0, Stock("CHX-2", "CH1"));
+
+		// a 删除 of the slip that arrives once it is confirmed leaves its lines and the issued quantities alone
+		var stale = home.Get("createhave_top.aspx?SelectionNumber=" + number);
+		Assert.Equal(200, stale.Browser.Post(new Uri(stale.Url, "createhave_top.aspx?Event=Delete"), stale.Form().Fields).Status);
+		Assert.Equal(2, fx.Scalar<int>("SELECT COUNT(*) FROM 仓储库存_业务子表 WHERE 业务编号 = '8101' AND 单据编号 = @n", ("@n", number)));
+		Assert.Equal((2.0, 4.0), (Issued("CHX-MO", "CHX-1"), Issued("CHX-MO", "CHX-2")));
+	}
+
+	[Fact]
+	public void EditHeads_OpenWithAPickedDayLeftOver_AndTakeTheDayTheirCalendarPicks()
+	{
+		var b = fx.Login();
+		foreach (var doc in new[] { "createhave", "createhaveuntread", "createnothing", "untreadnothing" })
+		{
+			// a day picked in a calendar whose page did not take it stays in the session
+			var cal = b.Get("BaseInfo/CorporationInfo/calendardate_dialog.aspx").Frame("frame_dialog");
+			Assert.True(Jobs.Returned(cal.Form().PostBack("Calendar1", (new DateTime(2032, 4, 3) - new DateTime(2000, 1, 1)).Days.ToString())));
+			var page = b.Get("inventory/Production/" + doc + "_main_topEdit.aspx");
+			Assert.Equal(200, page.Status);
+			var f = page.Form();
+			f["HiddenCommon"] = "初期日期";
+			page = f.Submit();
+			Assert.True(page.HasScript("calendardate_dialog.aspx"), doc + "\n" + page.Text);
+			cal = page.Get("../../BaseInfo/CorporationInfo/calendardate_dialog.aspx").Frame("frame_dialog");
+			Assert.True(Jobs.Returned(cal.Form().PostBack("Calendar1", (new DateTime(2032, 5, 6) - new DateTime(2000, 1, 1)).Days.ToString())));
+			Assert.Contains("2032", page.Form().Submit().Form()["txtDate"]);
+		}
+	}
+
+	/// <summary>保存 on 退料单(有订单) 增加 when the shown number was taken meanwhile and the prefix's range ends on the
+	/// next number: the prefix and the number are emptied and the save stops.</summary>
+	[Fact]
+	public void CreateHaveUntread_AddSave_OnATakenNumberWhenThePrefixRunsOut_Stops()
+	{
+		const string Counter = "FROM 系统数据_单据编号 WHERE 组别 = '8102' AND 级数 = '2' AND 前缀 = '8102'";
+		object current = fx.Scalar<object>("SELECT 当前编号 " + Counter), end = fx.Scalar<object>("SELECT 结束编号 " + Counter);
+		var home = Jobs.OpenEntry(fx.Login(), Issues, "inventory/Production/createhaveuntread.aspx");
+		var top = home.Frame("frame_top").Form().Toolbar("Toolbar1", "btnAdd");
+		var head = home.Get("createhaveuntread_main_topAdd.aspx");
+		string number = head.Form()["txtNumber"];
+		try
+		{
+			Doc("8102", number, "R", "", "HU1", null);
+			fx.Execute("UPDATE 系统数据_单据编号 SET 结束编号 = 当前编号 + 1 " + Counter.Substring(Counter.IndexOf("WHERE")));
+			top.Form().Toolbar("ToolbarAdd", "btnAddSave");
+			var r = head.Form().Submit();
+			Assert.Contains("此前缀不存在或者被禁用，请重新输入！", r.Alerts);
+			Assert.False(r.HasScript("createhaveuntread_main_downAdd"), string.Join("\n", r.Scripts));
+		}
+		finally
+		{
+			fx.Execute("UPDATE 系统数据_单据编号 SET 当前编号 = @c, 结束编号 = @e " + Counter.Substring(Counter.IndexOf("WHERE")), ("@c", current), ("@e", end ?? DBNull.Value));
+			fx.Execute("DELETE FROM 仓储库存_业务主表 WHERE 业务编号 = '8102' AND 单据编号 = @n", ("@n", number));
+		}
+	}
+
+	/// <summary>增加 offers no prefix of the document's group that is disabled (the first one was offered all the same).</summary>
+	[Theory]
+	[InlineData("createhave", "8101")]
+	[InlineData("createnothing", "8101")]
+	[InlineData("createformal", "8101")]
+	[InlineData("recoilhave", "8101")]
+	[InlineData("createhaveuntread", "8102")]
+	[InlineData("untreadnothing", "8102")]
+	public void AddHeads_OfferNoDisabledPrefix(string doc, string group)
+	{
+		fx.Execute("UPDATE 系统数据_单据编号 SET 禁用 = 'Y' WHERE 组别 = @g AND 级数 = '2'", ("@g", group));
+		try { Assert.Equal("", fx.Login().Get("inventory/Production/" + doc + "_main_topAdd.aspx").Form()["txtPrefix"]); }
+		finally { fx.Execute("UPDATE 系统数据_单据编号 SET 禁用 = 'N' WHERE 组别 = @g AND 级数 = '2'", ("@g", group)); }
+	}
+
+	/// <summary>An order line whose department has a quote reaches the header's department box as it is (it ended
+	/// the script's string), in 领料单(有订单) and 退料单(有订单).</summary>
+	[Theory]
+	[InlineData("createhave")]
+	[InlineData("createhaveuntread")]
+	public void WithOrder_HandsADepartmentWithAQuoteToTheHeader(string doc)
+	{
+		OrderLimits("QDX-MO", "QD1", "QDX");
+		fx.Execute("UPDATE 生产控制_已审订单 SET 生产部门 = 'O''Hara' WHERE 生产订单号 = 'QDX-MO'");
+		var home = Jobs.OpenEntry(fx.Login(), Issues, "inventory/Production/" + doc + ".aspx");
+		home.Frame("frame_top").Form().Toolbar("Toolbar1", "btnAdd");
+		var down = home.Get(doc + "_main_downAdd.aspx").Form();
+		down["Name0Row1"] = "QDX-MO";
+		down["Name0Row2"] = "1";
+		down["HiddenCommonLocation"] = "Name0Row1";
+		var r = down.Submit();
+		Assert.True(r.HasScript("txtManufacturer.value='O\\'Hara'"), string.Join("\n", r.Scripts));
 	}
 
 	[Fact]
@@ -586,6 +774,14 @@ public class InventoryProductionTests
 		var r = head.Submit();
 		Assert.Contains("无此生产订单号，请重新输入！", r.Alerts);
 		head = r.Form();
+		// the same line typed again is looked up again at 保存
+		head["txtProduceRow"] = "1";
+		head["HiddenCommon"] = "";
+		home.Frame("frame_top").Form().Toolbar("Toolbar1", "btnAdd").Form().Toolbar("ToolbarAdd", "btnAddSave");
+		r = head.Submit();
+		Assert.Contains("无此生产订单号，请重新输入！", r.Alerts);
+		home.Frame("frame_top");
+		head = r.Form();
 		head["txtProduce"] = "RHX-MO";
 		head["txtProduceRow"] = "1";
 		head["HiddenCommon"] = "生产订单号改变";
@@ -703,5 +899,26 @@ public class InventoryProductionTests
 		Assert.Contains("printRecoilReport.rpt", shown);
 		Assert.Contains("{仓储库存_开工数量.年} = 2031", shown);
 		Assert.Contains("[仓库编号： RA --  RZ]", shown);
+	}
+
+	/// <summary>A number left in the session by another window's picker while the lines frame of 增加 is open: the
+	/// lines' next postback keeps what was typed (the page read it as its own picker's return and failed, 500).</summary>
+	[Theory]
+	[InlineData("createformal")]
+	[InlineData("createhave")]
+	[InlineData("untreadnothing")]
+	public void Lines_PostBackWithAPickLeftByAnotherWindow(string doc)
+	{
+		var home = Jobs.OpenEntry(fx.Login(), Issues, "inventory/Production/" + doc + ".aspx");
+		Assert.True(home.Frame("frame_top").Form().Toolbar("Toolbar1", "btnAdd").HasScript(doc + "_main_downAdd.aspx"), doc);
+		var down = home.Get(doc + "_main_downAdd.aspx").Form();
+		var pick = home.Browser.Get("CommonUtility/ygUtility/employeenumber.aspx");
+		var pf = pick.Form();
+		pf.Check(pick.Document.GetElementById(pick.Document.QuerySelectorAll("label").First(l => l.TextContent.Contains("（admin）")).GetAttribute("for")).GetAttribute("name"));
+		Assert.True(Jobs.Returned(pf.Click("btnOK")));
+		down["Name0Row1"] = "LEFTPICK";
+		var r = down.Submit();
+		Assert.Equal(200, r.Status);
+		Assert.Contains("LEFTPICK", r.Html);
 	}
 }

@@ -201,14 +201,14 @@ public class InventoryPurchaseTests
 	}
 
 	/// <summary>The confirm page (frame "main" of the entry): 确定 over a number and date range.</summary>
-	Page Confirm(string entry, string start, string end, string endDate, string kind = null)
+	Page Confirm(string entry, string start, string end, string endDate, string kind = null, string startDate = "")
 	{
 		var f = Jobs.OpenEntry(fx.Login(), Group, Dir + entry).Frame("main").Form();
 		if (kind != null)
 			f.Check("RadioButtonList1", true, kind);
 		f["txtStartNumber"] = start;
 		f["txtEndNumber"] = end;
-		f["txtStartDate"] = "";
+		f["txtStartDate"] = startDate;
 		f["txtEndDate"] = endDate;
 		return f.Toolbar("Toolbar1", "btnOK");
 	}
@@ -761,6 +761,10 @@ public class InventoryPurchaseTests
 		Assert.Equal(200, r.Browser.Post(new Uri(r.Url, "directcomein_top.aspx?Event=Delete"), r.Form().Fields).Status);
 		Assert.Equal(0, fx.Scalar<int>("SELECT COUNT(*) FROM 仓储库存_业务主表 WHERE 业务编号 = '6101' AND 单据编号 = @n", ("@n", open)));
 		Assert.Equal(1, fx.Scalar<int>("SELECT COUNT(*) FROM 仓储库存_业务主表 WHERE 业务编号 = '6101' AND 单据编号 = @n", ("@n", closed)));
+		// A delete posted for the closed receipt keeps its lines along with its header.
+		top = entry.Get("directcomein_top.aspx?SelectionNumber=" + closed);
+		Assert.Equal(200, top.Browser.Post(new Uri(top.Url, "directcomein_top.aspx?Event=Delete"), top.Form().Fields).Status);
+		Assert.Equal(1, fx.Scalar<int>("SELECT COUNT(*) FROM 仓储库存_业务子表 WHERE 业务编号 = '6101' AND 单据编号 = @n", ("@n", closed)));
 	}
 
 	[Fact]
@@ -778,5 +782,111 @@ public class InventoryPurchaseTests
 		Jobs.SelectRow(j, "原因码", "CRX1");
 		Assert.True(Jobs.Returned(j.Top.Form().Toolbar("Toolbar1", "btn_Confirm")));
 		Assert.Equal("CRX1", r.Form().Submit().Form()["Name0Row7"]);
+	}
+
+	/// <summary>The confirm pages take a date range from a one-digit to a two-digit month (compared as text,
+	/// 2020-10-1 came before 2020-2-1 and the range was refused).</summary>
+	[Theory]
+	[InlineData("incomeconfirm.aspx", "S")]
+	[InlineData("untreadconfirm.aspx", null)]
+	[InlineData("testuntread.aspx", "R")]
+	public void Confirm_TakesADateRangeFromAOneDigitToATwoDigitMonth(string entry, string kind)
+	{
+		var alerts = Confirm(entry, "DRX1", "DRX2", "2020-10-1", kind, "2020-2-1").Alerts;
+		Assert.DoesNotContain("范围出错，结束单据日期不能小于起始单据日期！", alerts);
+		Assert.Contains("没有数据处理！", alerts);
+	}
+
+	/// <summary>A receipt line whose item has no inspection record is not marked for inspection after a line
+	/// whose item is (it took the previous line's flag), in 直接收料 and 采购收料.</summary>
+	[Fact]
+	public void Receipts_LineWithoutAnInspectionRecord_DoesNotTakeThePreviousLinesFlag()
+	{
+		Seed("IFX-S", "IF1", "IFX-1", "IFX-2");
+		fx.Execute("DELETE FROM 质量检验_物料检验 WHERE 物料编号 IN ('IFX-1', 'IFX-2')");
+		fx.Execute("INSERT INTO 质量检验_物料检验 (物料编号, 是否检验) VALUES ('IFX-1', 'Y')");
+		Order("IFX-PO1", "IFX-S", "IF1", "IFX-1", "IFX-2");
+		foreach (var n in new[] { Receive("IFX-S", "IF1", ("IFX-1", "1"), ("IFX-2", "1")), ReceiveOrder("IFX-PO1", "IFX-S", (1, "1"), (2, "1")) })
+			Assert.Equal("", fx.Scalar<string>("SELECT ISNULL(是否检验, '') FROM 仓储库存_业务子表 WHERE 业务编号 = '6101' AND 单据编号 = @n AND 行号 = 2", ("@n", n)));
+	}
+
+	/// <summary>A supplier name with a quote reaches the header's supplier box as it is (it ended the script's string).</summary>
+	[Fact]
+	public void PurchaseComeIn_HandsASupplierNameWithAQuoteToTheHeader()
+	{
+		Seed("QTX-S", "QT1", "QTX-1");
+		fx.Execute("UPDATE 基础信息_供应商档案 SET 供应商名称 = 'O''Hara 贸易' WHERE 供应商编号 = 'QTX-S'");
+		Order("QTX-PO1", "QTX-S", "QT1", "QTX-1");
+		var d = Add("purchasecomein.aspx", "purchasecomein_main_topAdd", "purchasecomein_main_downAdd");
+		d.Lines["Name0Row1"] = "QTX-PO1";
+		d.Lines["Name0Row2"] = "1";
+		d.Lines["HiddenCommonLocation"] = "Name0Row2";
+		var r = d.Lines.Submit();
+		Assert.True(r.HasScript("txtManufacturer.value='QTX-S.O\\'Hara 贸易'"), string.Join("\n", r.Scripts));
+	}
+
+	/// <summary>直接收料's 保存 when the drawn number was taken meanwhile and its prefix has been disabled: the number
+	/// goes with the prefix and nothing is saved (the taken number was saved again); a new receipt no longer
+	/// starts from the disabled prefix.</summary>
+	[Fact]
+	public void DirectComeIn_TakenNumberOfADisabledPrefix_IsNotSavedAgain()
+	{
+		Seed("PFX-S", "PF1", "PFX-1");
+		var d = Add("directcomein.aspx", "directcomein_main_top", "directcomein_main_down");
+		string prefix = d.Head.Form()["txtPrefix"];
+		Assert.Equal(d.Head.Form()["txtNumber"], Receive("PFX-S", "PF1", ("PFX-1", "1")));
+		fx.Execute("UPDATE 系统数据_单据编号 SET 禁用 = 'Y' WHERE 组别 = '6101' AND 级数 = '2' AND 前缀 = @p", ("@p", prefix));
+		try
+		{
+			Line(d, 0, null, (1, "PFX-1"), (4, "个"), (5, "PF1"), (6, "2"));
+			d.Top = d.Top.Form().Toolbar("ToolbarAdd", "btnAddSave");
+			var h = d.Head.Form();
+			h["txtManufacturer"] = "PFX-S";
+			var r = h.Submit();
+			Assert.Contains("此前缀不存在或者被禁用，请重新输入！", r.Alerts);
+			Assert.False(r.HasScript("frame_main_down"), string.Join("\n", r.Scripts));
+			Assert.Equal("", Add("directcomein.aspx", "directcomein_main_top", "directcomein_main_down").Head.Form()["txtPrefix"]);
+		}
+		finally { fx.Execute("UPDATE 系统数据_单据编号 SET 禁用 = 'N' WHERE 组别 = '6101' AND 级数 = '2' AND 前缀 = @p", ("@p", prefix)); }
+	}
+
+	/// <summary>直接收料检验's 修改 with an accepted quantity that is no number stops the save (it saved the line's old quantity).</summary>
+	[Fact]
+	public void DirectTest_Edit_StopsOnAQuantityThatIsNoNumber()
+	{
+		Seed("NNX-S", "NN1", "NNX-1");
+		string number = Inspect("directtest.aspx", "directtext", "NNX-S", Receive("NNX-S", "NN1", ("NNX-1", "5")), (1, "2"));
+		OpenTop("directtest.aspx", out var entry);
+		var top = entry.Get("directtext_top.aspx?SelectionNumber=" + number).Form().Toolbar("Toolbar1", "btnEdit");
+		var head = entry.Get("directtext_main_topEdit.aspx?strNumber=" + number);
+		var lines = entry.Get("directtext_main_downEdit.aspx?strNumber=" + number).Form();
+		lines["Name0Row8"] = "x";
+		top.Form().Toolbar("ToolbarEdit", "btnEditSave");
+		Assert.True(head.Form().Submit().HasScript("frame_main_down"));
+		var r = lines.Submit();
+		Assert.Contains("第1行验收数量类型出错，请重新输入！", r.Alerts);
+		Assert.False(r.HasScript("directtext_main_downShow.aspx"), string.Join("\n", r.Scripts));
+	}
+
+	/// <summary>A number left in the session by another window's picker while the lines frame of 增加 is open: the
+	/// lines' next postback keeps what was typed (the page read it as its own picker's return and failed, 500).</summary>
+	[Theory]
+	[InlineData("purchasecomein")]
+	[InlineData("directincome")]
+	[InlineData("comeinuntread")]
+	[InlineData("directuntread")]
+	public void Lines_PostBackWithAPickLeftByAnotherWindow(string doc)
+	{
+		var home = Jobs.OpenEntry(fx.Login(), Group, Dir + doc + ".aspx");
+		Assert.True(home.Frame("frame_top").Form().Toolbar("Toolbar1", "btnAdd").HasScript(doc + "_main_downAdd.aspx"), doc);
+		var down = home.Get(doc + "_main_downAdd.aspx").Form();
+		var pick = home.Browser.Get("CommonUtility/ygUtility/employeenumber.aspx");
+		var pf = pick.Form();
+		pf.Check(pick.Document.GetElementById(pick.Document.QuerySelectorAll("label").First(l => l.TextContent.Contains("（admin）")).GetAttribute("for")).GetAttribute("name"));
+		Assert.True(Jobs.Returned(pf.Click("btnOK")));
+		down["Name0Row1"] = "LEFTPICK";
+		var r = down.Submit();
+		Assert.Equal(200, r.Status);
+		Assert.Contains("LEFTPICK", r.Html);
 	}
 }

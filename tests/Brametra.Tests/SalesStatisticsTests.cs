@@ -41,10 +41,12 @@ public class SalesStatisticsTests
 		return (a, z);
 	}
 
-	static void Previewed(Page r, string report)
+	static string Previewed(Page r, string report)
 	{
 		Assert.True(r.Url.AbsolutePath.EndsWith("/CommonPage/Print/Default.htm"), r.Url + " " + string.Join(" / ", r.Alerts));
-		Assert.Contains(report, r.Frame("main").Text);
+		var shown = r.Frame("main").Text;
+		Assert.Contains(report, shown);
+		return shown;
 	}
 
 	/// <summary>A start year typed with its unit ("2031年") is refused with the page's alert instead of breaking the print.</summary>
@@ -55,6 +57,7 @@ public class SalesStatisticsTests
 	[InlineData("increasepersonnel.aspx", "txtSalesID2", "年度输入错误！")]
 	[InlineData("increaseproduct.aspx", "txtProductID2", "年度输入错误！")]
 	[InlineData("placearea.aspx", "txtAreaID2", "年份输入错误！")]
+	[InlineData("placeclient.aspx", "txtClientID2", "年份输入错误！")]
 	[InlineData("placeclass.aspx", "txtProduce2", "年份输入错误！")]
 	[InlineData("placepersonnel.aspx", "txtProduce2", "年份输入错误！")]
 	[InlineData("placeproduct.aspx", "txtProduce2", "年份输入错误！")]
@@ -168,7 +171,23 @@ public class SalesStatisticsTests
 				fx.Execute("INSERT INTO " + master + " VALUES (@k" + string.Concat(Enumerable.Repeat(", @k", master.Count(c => c == ','))) + ")", ("@k", k));
 		var values = new List<(string, string)> { (box + "1", a), (box + "2", z), ("txtMonth1", "1"), ("txtMonth2", "12") };
 		values.AddRange(years.Select(v => (v.Split('=')[0], v.Split('=')[1])));
-		Previewed(Print(entry, values.ToArray()), entry.Replace(".aspx", "_CR1.rpt"));
+		var shown = Previewed(Print(entry, values.ToArray()), entry.Replace(".aspx", "_CR1.rpt"));
+		// the start key goes into the selection formula with no padding space (a padded start left the start out)
+		Assert.DoesNotContain(a + " '", shown);
+	}
+
+	/// <summary>A sale with no returns recorded (销退数量/销退金额 null) is data, as the report's formula counts it.</summary>
+	[Theory]
+	[InlineData("increaseproduct.aspx", "销售订单_产品分析", "物料编号", "物料档案_基本档案 (物料编号, 物料名称)", "txtProductID")]
+	[InlineData("increasepersonnel.aspx", "销售订单_人员分析", "销售员", "基础信息_员工编号 (员工编号, 其它编号, 员工姓名)", "txtSalesID")]
+	[InlineData("increaseclient.aspx", "销售订单_客户货币", "客户编号", "基础信息_客户档案 (客户编号, 客户名称)", "txtClientID")]
+	[InlineData("increaseclass.aspx", "销售订单_商品代码", "商品代码", "物料档案_设计分类 (设计分类, 备注)", "txtProductClass")]
+	public void A_sale_without_recorded_returns_prints(string entry, string table, string key, string master, string box)
+	{
+		var k = Key();
+		fx.Execute("INSERT INTO " + table + " (年, " + key + ", 月, 销售数量, 销售金额) VALUES (2031, @k, 3, 5, 100)", ("@k", k));
+		fx.Execute("INSERT INTO " + master + " VALUES (@k" + string.Concat(Enumerable.Repeat(", @k", master.Count(c => c == ','))) + ")", ("@k", k));
+		Previewed(Print(entry, (box + "1", k), (box + "2", k), ("txtMonth1", "1"), ("txtMonth2", "12"), ("txtYear1", "2031")), entry.Replace(".aspx", "_CR1.rpt"));
 	}
 
 	/// <summary>目标达成 (地区)'s area box: its double-click picks an area and hands it back.</summary>

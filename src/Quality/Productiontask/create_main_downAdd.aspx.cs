@@ -175,6 +175,7 @@ namespace brametra.Quality.Productiontask
 					{
 						JSUtil.Alert(this,@"第"+System.Convert.ToString(i+1)+@"行输入的数量类型出错，请重新输入！");
 						JSUtil.ExecuteStartup(this,@"window.setTimeout(""document.all['Name"+i.ToString()+@"Row6'].focus();document.all['Name"+i.ToString()+@"Row6'].select()"",1000)");
+						DTable.Rows[i]["报废数量"]=System.DBNull.Value;
 					}
 				}
 				else
@@ -191,6 +192,7 @@ namespace brametra.Quality.Productiontask
 					{
 						JSUtil.Alert(this,"第"+System.Convert.ToString(i+1)+"行输入的数量类型出错，请重新输入！");
 						JSUtil.ExecuteStartup(this,@"window.setTimeout(""document.all['Name"+i.ToString()+@"Row8'].focus() ;document.all['Name"+i.ToString()+@"Row8'].select()"",1000)");
+						DTable.Rows[i]["辅助量"]=System.DBNull.Value;
 					}
 				}
 				else
@@ -635,14 +637,14 @@ namespace brametra.Quality.Productiontask
 			}
 			else
 			{
-				if(Session["thingNumber"]==null)
+				if(Session["thingNumber"]==null || this.ViewState["KindCommon"]==null)
 				{
 					DataGridPro_TOtable();
 					DataGridPro_Text();
 				}
 			}
 			
-			if(this.ViewState["KindCommon"]!=null && (Session["thingNumber"]!=null || Session["manufacturer"]!=null))
+			if(this.ViewState["KindCommon"]!=null && Session[this.ViewState["KindCommon"].ToString().EndsWith("Row1") ? "manufacturer" : "thingNumber"]!=null)
 			{
 				switch(this.ViewState["KindCommon"].ToString().Substring(this.ViewState["KindCommon"].ToString().Length-4,4))
 				{

@@ -87,8 +87,8 @@ namespace brametra.SalesOrder.Statistics
 			report.Load(Server.MapPath(Request.ApplicationPath+"/SalesOrder/Statistics/increaseclass_CR1.rpt"));
 			
 			string Formula="";
-			Formula+=System.String.Format(" ( {0} >='{1} ') AND ","{销售订单_商品代码.商品代码}",this.txtProductClass1.Text.Trim().Replace("'","''"));
-			Formula+=System.String.Format(" ( {0} <='{1} ') AND ","{销售订单_商品代码.商品代码}",this.txtProductClass2.Text.Trim().Replace("'","''"));
+			Formula+=System.String.Format(" ( {0} >='{1}') AND ","{销售订单_商品代码.商品代码}",this.txtProductClass1.Text.Trim().Replace("'","''"));
+			Formula+=System.String.Format(" ( {0} <='{1}') AND ","{销售订单_商品代码.商品代码}",this.txtProductClass2.Text.Trim().Replace("'","''"));
 			Formula+=System.String.Format(" ( {0} = {1} ) AND ","{销售订单_商品代码.年}",this.txtYear1.Text==""?DateTime.Now.Year:int.Parse(this.txtYear1.Text.Trim()));
 			Formula+=System.String.Format(" ( {0} >={1} AND {2} <={3}) AND ","{销售订单_商品代码.月}",
 				this.txtMonth1.Text==""? 1 : int.Parse(this.txtMonth1.Text.Trim()),"{销售订单_商品代码.月}",
@@ -114,10 +114,10 @@ namespace brametra.SalesOrder.Statistics
 			report.Load(Server.MapPath(Request.ApplicationPath+"/SalesOrder/Statistics/increaseclass_CR2.rpt"));
 			
 			string Formula="";
-			Formula+=System.String.Format(" ( {0} >='{1} ') AND ","{销售订单_部门商品.部门编号}",this.txtDepartmentID1.Text.Trim().Replace("'","''"));
-			Formula+=System.String.Format(" ( {0} <='{1} ') AND ","{销售订单_部门商品.部门编号}",this.txtDepartmentID2.Text.Trim().Replace("'","''"));
-			Formula+=System.String.Format(" ( {0} >='{1} ') AND ","{销售订单_部门商品.商品代码}",this.txtProductClass1.Text.Trim().Replace("'","''"));
-			Formula+=System.String.Format(" ( {0} <='{1} ') AND ","{销售订单_部门商品.商品代码}",this.txtProductClass2.Text.Trim().Replace("'","''"));
+			Formula+=System.String.Format(" ( {0} >='{1}') AND ","{销售订单_部门商品.部门编号}",this.txtDepartmentID1.Text.Trim().Replace("'","''"));
+			Formula+=System.String.Format(" ( {0} <='{1}') AND ","{销售订单_部门商品.部门编号}",this.txtDepartmentID2.Text.Trim().Replace("'","''"));
+			Formula+=System.String.Format(" ( {0} >='{1}') AND ","{销售订单_部门商品.商品代码}",this.txtProductClass1.Text.Trim().Replace("'","''"));
+			Formula+=System.String.Format(" ( {0} <='{1}') AND ","{销售订单_部门商品.商品代码}",this.txtProductClass2.Text.Trim().Replace("'","''"));
 			Formula+=System.String.Format(" ( {0} = {1} ) AND ","{销售订单_部门商品.年}",this.txtYear1.Text==""?DateTime.Now.Year:int.Parse(this.txtYear1.Text.Trim()));
 			Formula+=System.String.Format(" ( {0} >={1} AND {2} <={3}) AND ","{销售订单_部门商品.月}",
 				this.txtMonth1.Text==""? 1 : int.Parse(this.txtMonth1.Text.Trim()),"{销售订单_部门商品.月}",
@@ -189,8 +189,8 @@ namespace brametra.SalesOrder.Statistics
 				int.Parse(System.DateTime.Today.ToShortDateString().Substring(0,4)):int.Parse(this.txtYear1.Text.Trim()));
 			sql+=System.String.Format(" ( 销售订单_部门商品.月 >={0} AND 销售订单_部门商品.月 <={1}) AND ",
 				this.txtMonth1.Text==""? 1 : int.Parse(this.txtMonth1.Text.Trim()),int.Parse(this.txtMonth2.Text.Trim()));
-			sql+="  ((销售订单_部门商品.销售数量-销售订单_部门商品.销退数量 <> 0 ) OR ";	
-			sql+="  (销售订单_部门商品.销售金额-销售订单_部门商品.销退金额 <> 0 )) ";
+			sql+="  ((ISNULL(销售订单_部门商品.销售数量,0)-ISNULL(销售订单_部门商品.销退数量,0) <> 0 ) OR ";	
+			sql+="  (ISNULL(销售订单_部门商品.销售金额,0)-ISNULL(销售订单_部门商品.销退金额,0) <> 0 )) ";
 			
 			DBZenberia db=new DBZenberia();
 			int ireturn=0;
@@ -217,8 +217,8 @@ namespace brametra.SalesOrder.Statistics
 				int.Parse(System.DateTime.Today.ToShortDateString().Substring(0,4)):int.Parse(this.txtYear1.Text.Trim()));
 			sql+=System.String.Format(" ( 销售订单_商品代码.月 >={0} AND 销售订单_商品代码.月 <={1}) AND ",
 				this.txtMonth1.Text==""? 1 : int.Parse(this.txtMonth1.Text.Trim()),int.Parse(this.txtMonth2.Text.Trim()));
-			sql+="  ((销售订单_商品代码.销售数量-销售订单_商品代码.销退数量 <> 0 ) OR ";	
-			sql+="  (销售订单_商品代码.销售金额-销售订单_商品代码.销退金额 <> 0 )) ";
+			sql+="  ((ISNULL(销售订单_商品代码.销售数量,0)-ISNULL(销售订单_商品代码.销退数量,0) <> 0 ) OR ";	
+			sql+="  (ISNULL(销售订单_商品代码.销售金额,0)-ISNULL(销售订单_商品代码.销退金额,0) <> 0 )) ";
 
 			DBZenberia db=new DBZenberia();
 			int ireturn=0;

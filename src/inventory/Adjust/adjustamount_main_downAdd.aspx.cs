@@ -36,7 +36,7 @@ namespace brametra.inventory.Adjust
 			}
 			else 
 			{
-				if(Session["thingNumber"]==null)
+				if(Session["thingNumber"]==null || ViewState["KindCommon"]==null)
 				{
 					DataGridPro_TOtable();
 					DataGridPro_Text();
@@ -46,7 +46,7 @@ namespace brametra.inventory.Adjust
 			// A lookup dialog has left its choice in Session. ViewState["KindCommon"] holds the
 			// cell that opened the dialog, so the value goes back into that cell. Both values are
 			// then cleared so the next postback does not apply them again.
-			if(Session["thingNumber"]!=null)//返回值不为空
+			if(ViewState["KindCommon"]!=null && Session["thingNumber"]!=null)//返回值不为空
 			{
 				
 				// The last four characters of the cell name pick the column. For example,
@@ -302,9 +302,12 @@ namespace brametra.inventory.Adjust
 					theDTable1=theConnection2.theDataSet.Tables["物料档案_基本档案_物料编号"];
 					
 					theDTable.Rows[i]["库存单位"]=theDTable1.Rows[0]["库存单位"];
-					// Picking an item replaces the warehouse with the item's default warehouse.
-					// Any warehouse already typed on the row is lost.
+					// Picking an item replaces the warehouse with the item's default warehouse, left
+					// empty if the user is not responsible for it. Any warehouse already typed on the row is lost.
 					theDTable.Rows[i]["仓库编号"]=theDTable1.Rows[0]["缺省仓库"];
+					strSql="Select top 1 仓库编号 from 仓储库存_仓库编号  where 仓库编号='"+SqlText(theDTable.Rows[i]["仓库编号"].ToString())+"' and (','+负责人+',' like  '%,'+(select top 1 员工编号 from 基础信息_员工编号 where  用户帐号='"+SqlText(Session["uid"].ToString())+"')+',%')";
+					if(theDTable.Rows[i]["仓库编号"].ToString()!="" && theConnection2.ExecuteSelectCommand(strSql,"仓储库存_仓库编号_缺省仓库")<1)
+					{theDTable.Rows[i]["仓库编号"]="";}
 					theDTable.Rows[i]["辅助单位"]=theDTable1.Rows[0]["辅助单位"];
 					strSql="Select 批次管理,辅助量控制  from  物料档案_控制档案 where   物料编号='"+SqlText(theDTable.Rows[i]["物料编号"].ToString())+"'";
 					theConnection2.ExecuteSelectCommand(strSql,"物料档案_控制档案_批次管理_辅助量控制");
@@ -449,6 +452,7 @@ namespace brametra.inventory.Adjust
 					catch
 					{
 						JSUtil.Alert (this, "第"+Convert.ToString(i+1)+"行调整数量类型出错，请重新输入！");
+						theDTable.Rows[i]["调整数量"]=System.DBNull.Value;
 					}
 				}
 				else
@@ -677,8 +681,8 @@ namespace brametra.inventory.Adjust
 		}
 		private int AddSave()//保存
 		{
-			// The statements below run without a transaction. A failure part way through leaves
-			// the earlier statements committed.
+			// The statements below run in one transaction. A failure part way through rolls back
+			// the earlier statements.
 			if(IFDataFull())
 				return -1;
 			SqlCommand theCommand=new SqlCommand();
@@ -689,6 +693,8 @@ namespace brametra.inventory.Adjust
 			strMatter=(string[])Session["strMatter"];
 			sqlConnection1.Open();			
 
+			SqlTransaction theTrans=sqlConnection1.BeginTransaction();
+			theCommand.Transaction=theTrans;
 			// An empty prefix skips the increment of the bill-number counter.
 			if(strMatter[0]!="")
 			{
@@ -703,6 +709,7 @@ namespace brametra.inventory.Adjust
 				catch(Exception ex)
 				{
 					JSUtil.Alert(this,"修改系统数据_单据编号出错，出错原因为："+ex.Message.ToString());
+					theTrans.Rollback();
 					sqlConnection1.Close();
 					return -1;
 				}
@@ -723,6 +730,7 @@ namespace brametra.inventory.Adjust
 			}
 			catch (Exception ex)
 			{
+				theTrans.Rollback();
 				sqlConnection1.Close();
 				JSUtil.Alert(this,"插入仓储库存_业务主表记录出错，出错原因为："+ex.Message.ToString());
 				return -1;
@@ -768,6 +776,7 @@ namespace brametra.inventory.Adjust
 					catch (Exception ex)
 					{
 						JSUtil.Alert(this,"插入仓储库存_业务子表记录出错，出错原因为："+ex.Message.ToString());
+						theTrans.Rollback();
 						sqlConnection1.Close();
 						return -1;
 					}
@@ -786,11 +795,13 @@ namespace brametra.inventory.Adjust
 				}
 				catch(Exception ex)
 				{
+					theTrans.Rollback();
 					sqlConnection1.Close();
 					JSUtil.Alert(this,"修改仓储库存_业务主表记录出错，出错原因为："+ex.Message.ToString());
 					return -1;
 				}
 			}
+			theTrans.Commit();
 			sqlConnection1.Close();
 			return 0;
 		}

@@ -62,7 +62,7 @@ namespace brametra.inventory.Adjust
 				//如果是回发，用户有交互
 				else
 				{
-				   if(Session["thingNumber"]==null) //这句代表所有的与用户交互都没有第三方（如子窗体、财务当前时间），所以TOtable应放在else里（如果是回发，且无第三方）
+				   if(Session["thingNumber"]==null || ViewState["KindCommon"]==null) //这句代表所有的与用户交互都没有第三方（如子窗体、财务当前时间），所以TOtable应放在else里（如果是回发，且无第三方）
 				    {
 					    DataGridPro_TOtable();//将用户提交的表格转入私有表theDTable
 					    DataGridPro_Text();//转入DataGridPro1
@@ -71,7 +71,7 @@ namespace brametra.inventory.Adjust
 
 
 				//如果有子窗体返回的值
-				if( Session["thingNumber"]!=null)
+				if( ViewState["KindCommon"]!=null && Session["thingNumber"]!=null)
 				{   
 					switch (ViewState["KindCommon"].ToString().Substring(ViewState["KindCommon"].ToString().Length-4,4))
 					{
@@ -257,6 +257,9 @@ namespace brametra.inventory.Adjust
     		    System.Data.DataTable theDTableDemo=theDB.theDataSet.Tables["物料档案_基本档案_物料编号"];
                 theDTable.Rows[n]["库存单位"] = theDTableDemo.Rows[0]["库存单位"];
                 theDTable.Rows[n]["仓库编号"] = theDTableDemo.Rows[0]["缺省仓库"];
+                sqlstr="Select top 1 仓库编号 from 仓储库存_仓库编号  where 仓库编号='"+SqlQuote(theDTable.Rows[n]["仓库编号"].ToString())+"' and (','+负责人+',' like  '%,'+(select top 1 员工编号 from 基础信息_员工编号 where  用户帐号='"+SqlQuote(Session["uid"].ToString())+"')+',%')";
+                if(theDTable.Rows[n]["仓库编号"].ToString()!="" && theDB.ExecuteSelectCommand(sqlstr,"仓储库存_仓库编号_缺省仓库")<1)
+                {theDTable.Rows[n]["仓库编号"]="";}
     			
     		}
     		
@@ -323,11 +326,11 @@ namespace brametra.inventory.Adjust
 				if(Request.Form["Name"+ h.ToString()+"Row4"]!="")
 				{ 
 					try
-					{theDTable.Rows[h]["调整金额"]=System.Convert.ToSingle(Request.Form["Name"+ h.ToString()+"Row4"]);
-					if( theDTable.Rows[h]["调整金额"].ToString()=="0"){theDTable.Rows[h]["调整金额"]=DBNull.Value;}
+					{theDTable.Rows[h]["调整金额"]=System.Convert.ToDecimal(Request.Form["Name"+ h.ToString()+"Row4"]);
+					if( System.Convert.ToDecimal(theDTable.Rows[h]["调整金额"])==0){theDTable.Rows[h]["调整金额"]=DBNull.Value;}
 					}
 					catch
-					{JSUtil.Alert(this,"第"+System.Convert.ToString(h+1)+"行调整金额类型出错，请重新输入！");}
+					{theDTable.Rows[h]["调整金额"]=DBNull.Value;JSUtil.Alert(this,"第"+System.Convert.ToString(h+1)+"行调整金额类型出错，请重新输入！");}
 				}
 				else
 				{
@@ -493,6 +496,8 @@ namespace brametra.inventory.Adjust
 			sqlCommand1.Connection=sqlConnection1;
 			string[] str=(string[])Session["strMatter"];
 			sqlConnection1.Open();
+			SqlTransaction sqlTrans=sqlConnection1.BeginTransaction();
+			sqlCommand1.Transaction=sqlTrans;
 			int intRows;
 			
 			
@@ -504,6 +509,7 @@ namespace brametra.inventory.Adjust
 				catch(System.Exception error)
 				{
 				    JSUtil.Alert(this,"修改系统数据_单据编号出错，出错原因为："+error.Message.ToString());
+                    sqlTrans.Rollback();
                     sqlConnection1.Close();
 					return -1;
 				}
@@ -516,6 +522,7 @@ namespace brametra.inventory.Adjust
 			try{sqlCommand1.ExecuteNonQuery();}
 			catch(System.Exception error)
 			{
+			     sqlTrans.Rollback();
 			     sqlConnection1.Close();
 				JSUtil.Alert(this,"插入仓储库存_业务主表记录出错，出错原因为："+error.Message.ToString());
 				return -1;
@@ -535,6 +542,7 @@ namespace brametra.inventory.Adjust
 				catch(System.Exception error)
 				{
 					JSUtil.Alert(this,"插入仓储库存_调整子表记录出错，出错原因为："+error.Message.ToString());		
+					sqlTrans.Rollback();
 					sqlConnection1.Close();
 					return -1;
 				}
@@ -548,6 +556,7 @@ namespace brametra.inventory.Adjust
 					catch(System.Exception error)
 					{
 						JSUtil.Alert(this,"插入仓储库存_物料数量表记录出错，出错原因为："+error.Message.ToString());
+						sqlTrans.Rollback();
 						sqlConnection1.Close();
 						return -1;
 					}
@@ -556,6 +565,7 @@ namespace brametra.inventory.Adjust
 				intRows=intRows+1;
 				}
 			}
+			sqlTrans.Commit();
 
           
 

@@ -38,7 +38,7 @@ namespace brametra.inventory.Adjust
 				// A dialog result is pending, so the posted text boxes are not read into theDTable
 				// here. DataGridPro_InsertNumber reloads the table from ViewState and renders it
 				// after writing the chosen value.
-				if(Session["thingNumber"]==null)
+				if(Session["thingNumber"]==null || ViewState["KindCommon"]==null)
 				{
 					DataGridPro_TOtable();									//把页面文本框的值放到theDTable(ViewState)中
 					DataGridPro_Text();										//从theDTable(数据源)中取值，再放到页面表格中
@@ -535,6 +535,7 @@ namespace brametra.inventory.Adjust
 					catch
 					{
 						JSUtil.Alert(this,"第" + Convert.ToString(i+1) + "行数量类型出错，请重新输入！");
+						theDTable.Rows[i]["数量"]=System.DBNull.Value;
 					}
 				}
 				else{theDTable.Rows[i]["数量"]=System.DBNull.Value;}
@@ -892,12 +893,14 @@ namespace brametra.inventory.Adjust
 			SqlDataReader		MyReader ;
 			string[]			strMatter = (string[])Session["strMatter"];	
 			sqlConnection1.Open();												//打开数据据连接
+			SqlTransaction		trans = sqlConnection1.BeginTransaction();
+			afmCommand.Transaction = trans;
 			
 			//此时该系统只用到了前缀，在设计阶段应该用前缀作为主编号（编码）
 			if(strMatter[0] != "")
 			{
 				// The number counter is bumped before any document rows are written. A later
-				// failure returns without rolling this back, because no transaction is used.
+				// failure rolls this back together with the rest of the transaction.
 				afmCommand.CommandText = string.Format("update 系统数据_单据编号 set  当前编号=当前编号+1 where  组别='TFOA' and  级数='2' and 前缀='{0}'",SqlText(strMatter[0]));
 				try
 				{
@@ -906,6 +909,7 @@ namespace brametra.inventory.Adjust
 				catch(System.Exception e)
 				{
 					JSUtil.Alert(this,"修改系统数据_单据编号出错，出错原因为：" + e.Message.ToString());
+					trans.Rollback();
 					sqlConnection1.Close();
 					return -1;
 				}
@@ -928,6 +932,7 @@ namespace brametra.inventory.Adjust
 			}
 			catch(System.Exception e)
 			{
+				trans.Rollback();
 				sqlConnection1.Close();
 				JSUtil.Alert(this,"插入仓储库存_业务主表记录出错，出错原因为：" + e.Message.ToString());
 				return -1;
@@ -988,6 +993,7 @@ namespace brametra.inventory.Adjust
 					catch(System.Exception e)
 					{
 						JSUtil.Alert(this,"插入仓储库存_业务子表记录出错，出错原因为：" + e.Message.ToString());
+						trans.Rollback();
 						sqlConnection1.Close();
 						return -1;
 					}
@@ -1007,11 +1013,13 @@ namespace brametra.inventory.Adjust
 				}
 				catch(System.Exception e)
 				{
+					trans.Rollback();
 					sqlConnection1.Close();
 					JSUtil.Alert(this,"修改仓储库存_业务主表记录出错，出错原因为：" + e.Message.ToString());
 					return -1;
 				}
 			}
+			trans.Commit();
 			sqlConnection1.Close();										//关闭数据库连接
 			return 0;
 		}

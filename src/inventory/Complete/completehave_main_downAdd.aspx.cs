@@ -30,6 +30,11 @@ namespace brametra.inventory.Complete
 			return strValue==null?"":strValue.Replace("'","''");
 		}
 
+		private static string JsText(string strValue)
+		{
+			return strValue.Replace("\\","\\\\").Replace("'","\\'").Replace("\"","\\\"").Replace("\r","\\r").Replace("\n","\\n").Replace("<","\\x3c").Replace(">","\\x3e");
+		}
+
 		private void Page_Load(object sender, System.EventArgs e)
 		{
 			// 在此处放置用户代码以初始化页面
@@ -47,14 +52,14 @@ namespace brametra.inventory.Complete
 				Session["thingNumber"]=null;
 			}
 				
-			else if(Session["thingNumber"] == null)
+			else if(Session["thingNumber"] == null || ViewState["KindCommon"] == null)
 			{
 				DataGridPro_TOtable();
 				DataGridPro_Text();
 			}
 
 							
-			if(Session["thingNumber"] != null)
+			if(ViewState["KindCommon"] != null && Session["thingNumber"] != null)
 			{
 				switch(ViewState["KindCommon"].ToString().Substring(ViewState["KindCommon"].ToString().Length-4,4))
 				{
@@ -254,7 +259,7 @@ namespace brametra.inventory.Complete
 							theDTable.Rows[i]["未交数量"]=dt.Rows[0]["未交数量"];
 							theDTable.Rows[i]["辅助单位"]=dt.Rows[0]["辅助单位"];
 
-							JSUtil.ExecuteBlock(this,"parent.frames[\"frame_main_top\"].completehave_main_topAdd.txtManufacturer.value='"+dbonline.theDataSet.Tables["生产控制_已审订单"].Rows[0]["生产部门"].ToString()+"'");
+							JSUtil.ExecuteBlock(this,"parent.frames[\"frame_main_top\"].completehave_main_topAdd.txtManufacturer.value='"+JsText(dbonline.theDataSet.Tables["生产控制_已审订单"].Rows[0]["生产部门"].ToString())+"'");
 							strSql="Select 批次管理,辅助量控制  from  物料档案_控制档案 where   物料编号='" +SqlEscape(theDTable.Rows[i]["物料编号"].ToString())+"'";
 							dbonline.ExecuteSelectCommand(strSql,"物料档案_控制档案_批次管理_辅助量控制");
 							dt=dbonline.theDataSet.Tables["物料档案_控制档案_批次管理_辅助量控制"];
@@ -361,6 +366,7 @@ namespace brametra.inventory.Complete
 					}
 					catch
 					{
+						theDTable.Rows[i]["入库数量"]=System.DBNull.Value;
 						JSUtil.Alert(this,"第"+Convert.ToString(i+1)+"行入库数量类型出错，请重新输入！");
 					}
 					if(theDTable.Rows[i]["未交数量"].ToString()=="" ||
@@ -614,6 +620,8 @@ namespace brametra.inventory.Complete
 			string[] theMatter=(string[])Session["strMatter"];
 					
 			sqlConnection1.Open();
+			System.Data.SqlClient.SqlTransaction objTrans=sqlConnection1.BeginTransaction();
+			objCommand.Transaction=objTrans;
 			//修改单据编号
 			if(theMatter[0]!="")
 			{
@@ -625,6 +633,7 @@ namespace brametra.inventory.Complete
 				catch(Exception exp)
 				{
 					JSUtil.Alert(this,"修改系统数据_单据编号出错，出错原因为：" + exp.Message.ToString());
+					objTrans.Rollback();
 					sqlConnection1.Close();
 					return -1;
 				}
@@ -639,6 +648,7 @@ namespace brametra.inventory.Complete
 			}
 			catch(Exception exp)
 			{
+				objTrans.Rollback();
 				sqlConnection1.Close();
 				JSUtil.Alert(this,"插入仓储库存_业务主表记录出错，出错原因为：" + exp.Message.ToString());
 				return -1;
@@ -669,6 +679,7 @@ namespace brametra.inventory.Complete
 					catch(Exception exp)
 					{
 						JSUtil.Alert(this,"插入仓储库存_业务子表记录出错，出错原因为：" + exp.Message.ToString());
+						objTrans.Rollback();
 						sqlConnection1.Close();
 						return -1;
 					}
@@ -689,6 +700,7 @@ namespace brametra.inventory.Complete
 					catch(Exception exp)
 					{
 						JSUtil.Alert(this,"对表操作失败！失败原因：" + exp.Message.ToString());
+						objTrans.Rollback();
 						sqlConnection1.Close();
 						return -1;
 					}
@@ -708,12 +720,14 @@ namespace brametra.inventory.Complete
 				}
 				catch(Exception exp)
 				{
+					objTrans.Rollback();
 					sqlConnection1.Close();
 					JSUtil.Alert(this,"修改仓储库存_业务主表记录出错，出错原因为：" + exp.Message.ToString());
 					return -1;
 				}
 			}
 					
+			objTrans.Commit();
 			sqlConnection1.Close();
 			return 0;
 		}

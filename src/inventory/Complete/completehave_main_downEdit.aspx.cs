@@ -21,6 +21,11 @@ namespace brametra.inventory.Complete
 		protected string[] strShowFileds;
 		protected DataTable theDTable;
 
+		private static string JsText(string strValue)
+		{
+			return strValue.Replace("\\","\\\\").Replace("'","\\'").Replace("\"","\\\"").Replace("\r","\\r").Replace("\n","\\n").Replace("<","\\x3c").Replace(">","\\x3e");
+		}
+
 		private void Page_Load(object sender, System.EventArgs e)
 		{
 			if (Session["uid"] == null || Session["uid"].ToString()=="")
@@ -40,7 +45,7 @@ namespace brametra.inventory.Complete
 			}
 			else
 			{
-				if(Session["thingNumber"]==null)
+				if(Session["thingNumber"]==null || this.ViewState["KindCommon"]==null)
 				{
 					DataGridPro_TOtable();
 					DataGridPro_Text();
@@ -49,7 +54,7 @@ namespace brametra.inventory.Complete
 			}
 			#region 添加编号
 
-			if(Session["thingNumber"]!=null)
+			if(this.ViewState["KindCommon"]!=null && Session["thingNumber"]!=null)
 			{
 				switch (this.ViewState["KindCommon"].ToString().Substring(this.ViewState["KindCommon"].ToString().Length-4,4))
 				{
@@ -238,7 +243,7 @@ namespace brametra.inventory.Complete
 							theDTable.Rows[i]["制造数量"]=dtemp.Rows[0]["生产数量"];
 							theDTable.Rows[i]["未交数量"]=dtemp.Rows[0]["未交数量"];
 							theDTable.Rows[i]["辅助单位"]=dtemp.Rows[0]["辅助单位"];
-							JSUtil.ExecuteBlock(this,"parent.frames[\"frame_main_top\"].completehave_main_topEdit.txtManufacturer.value='"+dbhexie.theDataSet.Tables["生产控制_已审订单"].Rows[0]["生产部门"].ToString()+"'");
+							JSUtil.ExecuteBlock(this,"parent.frames[\"frame_main_top\"].completehave_main_topEdit.txtManufacturer.value='"+JsText(dbhexie.theDataSet.Tables["生产控制_已审订单"].Rows[0]["生产部门"].ToString())+"'");
 							strCommon="Select 批次管理,辅助量控制  from  物料档案_控制档案 where   物料编号='"+SqlQuote(theDTable.Rows[i]["物料编号"].ToString())+"'";
 							dbhexie.ExecuteSelectCommand(strCommon,"物料档案_控制档案_批次管理_辅助量控制");
 							dtemp=dbhexie.theDataSet.Tables["物料档案_控制档案_批次管理_辅助量控制"];
@@ -358,6 +363,7 @@ namespace brametra.inventory.Complete
 					}
 					catch
 					{
+						theDTable.Rows[i]["入库数量"]=System.DBNull.Value;
 						JSUtil.Alert(this,"第"+Convert.ToString(i+1)+"行入库数量类型出错，请重新输入！");
 					}
 					if(theDTable.Rows[i]["未交数量"].ToString()==""||theDTable.Rows[i]["入库数量"].ToString()!=""&&(double)theDTable.Rows[i]["入库数量"]>(double)theDTable.Rows[i]["未交数量"])
@@ -618,6 +624,8 @@ namespace brametra.inventory.Complete
 			tmpCmd.Connection=this.sqlConnection1;
 			string[] strEmbody=(string[])Session["strMatter"];
 			this.sqlConnection1.Open();
+			SqlTransaction tmpTrans=this.sqlConnection1.BeginTransaction();
+			tmpCmd.Transaction=tmpTrans;
 			#region 修改 仓储库存_业务主表
 			tmpCmd.CommandText=string.Format("update   仓储库存_业务主表  set  单据日期='{0}',业务单位='{1}',修改日期='{2}',修改人='{3}' where 业务编号='7101'  and  单据编号='{4}'",SqlQuote(strEmbody[2]),SqlQuote(strEmbody[3]),DateTime.Now.ToString(),SqlQuote(Session["uid"].ToString()),SqlQuote(strEmbody[1]));
 			try
@@ -626,12 +634,28 @@ namespace brametra.inventory.Complete
 			}
 			catch(Exception e)
 			{
+				tmpTrans.Rollback();
 				this.sqlConnection1.Close();
 				JSUtil.Alert(this,"修改仓储库存_业务主表记录出错，出错原因为："+e.Message.ToString());
 				return -1;			
 			}
 			#endregion
 			#region 删除原来仓储库存_业务子表的数据
+			//本单原有的入库数量先从订单的到货数量中减去（明细先删后插）
+			tmpCmd.CommandText="update 仓储库存_表变数量 set 到货数量=coalesce(到货数量,0)-(select sum(s.数量) from 仓储库存_业务子表 s where s.业务编号='7101' and s.单据编号=@p0 and s.采购订单号=仓储库存_表变数量.单据编号 and s.采购订单行号=仓储库存_表变数量.单据行号) where 数据表名='生产控制_已审订单' and exists (select * from 仓储库存_业务子表 s where s.业务编号='7101' and s.单据编号=@p0 and s.采购订单号=仓储库存_表变数量.单据编号 and s.采购订单行号=仓储库存_表变数量.单据行号)";
+			tmpCmd.Parameters.Add(new SqlParameter("@p0",strEmbody[1]));
+			try
+			{
+				tmpCmd.ExecuteNonQuery();
+				tmpCmd.Parameters.Clear();
+			}
+			catch(Exception e)
+			{
+				tmpTrans.Rollback();
+				this.sqlConnection1.Close();
+				JSUtil.Alert(this,"对表操作失败！失败原因："+e.Message.ToString());
+				return -1;
+			}
 			tmpCmd.CommandText="delete  from   仓储库存_业务子表 where  业务编号='7101' and  单据编号='"+SqlQuote(strEmbody[1])+"'";
 			try
 			{
@@ -639,6 +663,7 @@ namespace brametra.inventory.Complete
 			}
 			catch(Exception e)
 			{
+				tmpTrans.Rollback();
 				this.sqlConnection1.Close();
 				JSUtil.Alert(this,"删除仓储库存_业务子表出错，出错原因："+e.Message.ToString());
 				return -1;
@@ -660,6 +685,7 @@ namespace brametra.inventory.Complete
 					catch(Exception e)
 					{
 						JSUtil.Alert(this,"修改仓储库存_业务子表记录出错，出错原因为："+e.Message.ToString());
+						tmpTrans.Rollback();
 						this.sqlConnection1.Close();
 						return -1;			
 					}
@@ -683,6 +709,7 @@ namespace brametra.inventory.Complete
 					catch(Exception e)
 					{
 						JSUtil.Alert(this,"对表操作失败！失败原因："+e.Message.ToString());					
+						tmpTrans.Rollback();
 						this.sqlConnection1.Close();
 						return -1;			
 					}
@@ -690,6 +717,7 @@ namespace brametra.inventory.Complete
 					i_row=i_row+1;
 				}
 			}
+			tmpTrans.Commit();
 			this.sqlConnection1.Close();
 			return 0;
 		}

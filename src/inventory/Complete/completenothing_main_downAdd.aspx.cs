@@ -29,7 +29,7 @@ namespace brametra.inventory.Complete
                 // The posted form is read into the table only when no dialog result is pending.
                 // When a result arrives, DataGridPro_InsertNumber reloads the table from ViewState
                 // instead.
-                if (Session["thingNumber"] == null)
+                if (Session["thingNumber"] == null || ViewState["KindCommon"] == null)
                 {
                     DataGridPro_TOtable();
                     DataGridPro_Text();
@@ -39,7 +39,7 @@ namespace brametra.inventory.Complete
             // A selection dialog leaves its choice in Session["thingNumber"].
             // ViewState["KindCommon"] remembers which cell opened that dialog, so the value goes
             // back into the same row and column.
-            if (Session["thingNumber"] != null)
+            if (ViewState["KindCommon"] != null && Session["thingNumber"] != null)
             {
                 //*****处理选择所退物料编号后的事件*****//
                 switch (ViewState["KindCommon"].ToString().Substring(ViewState["KindCommon"].ToString().Length - 4, 4))
@@ -227,6 +227,7 @@ namespace brametra.inventory.Complete
                     // The placeholder batch from the dialog is stored as empty, so a batch must be
                     // entered.
                     theDTable.Rows[h]["批号"] = (strNumber == "**********") ? "" : strNumber;
+                    DataGridPro_NumberToValue(strLocation);
                 }
             }
             DataGridPro_Text();
@@ -463,6 +464,7 @@ namespace brametra.inventory.Complete
                     }
 					catch
 					{
+						theDTable.Rows[h]["入库数量"] = System.DBNull.Value;
 						JSUtil.Alert(this,"第" + System.Convert.ToString(h+1) + "行入库数量类型出错，请重新输入！");
 					}
 				}
@@ -710,6 +712,8 @@ namespace brametra.inventory.Complete
             
             //*************************打开连接******************//////
             sqlConnection1.Open();
+            System.Data.SqlClient.SqlTransaction sqlTrans = sqlConnection1.BeginTransaction();
+            myComm.Transaction = sqlTrans;
 
             //***********修改 单据编号_单据编号*****************////////////
 			if(ss[0]!="")
@@ -724,6 +728,7 @@ namespace brametra.inventory.Complete
 				catch(System.Exception err)
 				{
 					JSUtil.Alert(this,"修改系统数据_单据编号出错，出错原因为："+ err.Message.ToString());
+					sqlTrans.Rollback();
 					sqlConnection1.Close();
 					return -1;
 				}
@@ -744,6 +749,7 @@ namespace brametra.inventory.Complete
             }
             catch (System.Exception err)
             {
+                sqlTrans.Rollback();
                 sqlConnection1.Close();
                 JSUtil.Alert(this, "插入仓储库存_业务主表记录出错，出错原因为：" + err.Message.ToString());
                 return -1;
@@ -793,6 +799,7 @@ namespace brametra.inventory.Complete
                     catch (System.Exception err)
                     {
                         JSUtil.Alert(this, "插入仓储库存_业务子表记录出错，出错原因为：" + err.Message.ToString());
+                        sqlTrans.Rollback();
                         sqlConnection1.Close();
                         return -1;
                     }
@@ -812,11 +819,13 @@ namespace brametra.inventory.Complete
                 }
                 catch (System.Exception err)
                 {
+                    sqlTrans.Rollback();
                     sqlConnection1.Close();
                     JSUtil.Alert(this, "修改仓储库存_业务主表记录出错，出错原因为：" + err.Message.ToString());
                     return -1;
                 }
             }
+            sqlTrans.Commit();
             sqlConnection1.Close();
             return 0;
 		}

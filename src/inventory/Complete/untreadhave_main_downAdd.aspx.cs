@@ -32,7 +32,7 @@ namespace brametra.inventory.Complete
             }
             else
             {
-                if (Session["thingNumber"] == null)//如果点选择了，就说明回传过来了
+                if (Session["thingNumber"] == null || this.ViewState["KindCommon"] == null)//如果点选择了，就说明回传过来了
                 {
                     DataGridPro_TOtable();//从表单中恢复数据（网格中文本框是动态生成）
                     DataGridPro_Text();
@@ -40,7 +40,7 @@ namespace brametra.inventory.Complete
             }
             // A value returned from a pick dialog arrives through Session["thingNumber"]. It is
             // cleared after use so that the same value is not inserted again on the next postback.
-            if (Session["thingNumber"] != null)
+            if (this.ViewState["KindCommon"] != null && Session["thingNumber"] != null)
             {
                 // The selector that opened the dialog is kept in ViewState as "Name{row}Row{col}";
                 // its last four characters pick the column. "Row12" ends in "ow12", so that case
@@ -163,6 +163,11 @@ namespace brametra.inventory.Complete
             return strValue == null ? "" : strValue.Replace("'", "''");
         }
 
+        private static string JsText(string strValue)
+        {
+            return strValue.Replace("\\","\\\\").Replace("'","\\'").Replace("\"","\\\"").Replace("\r","\\r").Replace("\n","\\n").Replace("<","\\x3c").Replace(">","\\x3e");
+        }
+
         #region 数据录入控件处理
         ///<summary>
         ///DataGrid删除行
@@ -267,7 +272,7 @@ namespace brametra.inventory.Complete
                             theDTable.Rows[intNi]["制造数量"] = indt.Rows[0]["生产数量"];
                             theDTable.Rows[intNi]["入库数量"] = indt.Rows[0]["入库数量"];
                             theDTable.Rows[intNi]["辅助单位"] = indt.Rows[0]["辅助单位"];
-                            JSUtil.ExecuteBlock(this, "parent.frames[\"frame_main_top\"].untreadhave_main_topAdd.txtManufacturer.value='" + dbh.theDataSet.Tables["生产控制_已审订单"].Rows[0]["生产部门"].ToString() + "'");
+                            JSUtil.ExecuteBlock(this, "parent.frames[\"frame_main_top\"].untreadhave_main_topAdd.txtManufacturer.value='" + JsText(dbh.theDataSet.Tables["生产控制_已审订单"].Rows[0]["生产部门"].ToString()) + "'");
 
                             strSql = "Select 批次管理,辅助量控制  from  物料档案_控制档案 where   物料编号='" + SqlText(theDTable.Rows[intNi]["物料编号"].ToString()) + "'";
                             dbh.ExecuteSelectCommand(strSql, "物料档案_控制档案_批次管理_辅助量控制");
@@ -493,6 +498,7 @@ namespace brametra.inventory.Complete
                     }
                     catch
                     {
+                        theDTable.Rows[intNi]["退制数量"] = DBNull.Value;
                         JSUtil.Alert(this, "第" + System.Convert.ToString(intNi + 1) + "行退制数量类型出错，请重新输入！");
                     }
                     // The return quantity may not go above the received quantity, that is received
@@ -774,13 +780,15 @@ namespace brametra.inventory.Complete
             myCommand.Connection = this.sqlConnection1;
             string[] strMatter = (string[])Session["strMatter"];
             sqlConnection1.Open();
+            SqlTransaction myTrans = sqlConnection1.BeginTransaction();
+            myCommand.Transaction = myTrans;
             // An empty prefix means no document number is generated, so the number counter is left
             // as it is.
             if (strMatter[0] != "")
             {
-                // The counter is raised before the inserts and is not rolled back if a later step
-                // fails. These statements run without a transaction, so a failure partway leaves
-                // the earlier rows in place.
+                // The counter is raised before the inserts and is rolled back if a later step
+                // fails. These statements run in one transaction, so a failure partway leaves
+                // nothing in place.
                 myCommand.CommandText = "update 系统数据_单据编号 set  当前编号=当前编号+1 where  组别='7102' and  级数='2' and 前缀=@prefix";
                 myCommand.Parameters.AddWithValue("@prefix", strMatter[0]);
                 try
@@ -790,6 +798,7 @@ namespace brametra.inventory.Complete
                 catch (Exception E)
                 {
                     JSUtil.Alert(this, "修改系统数据_单据编号出错，出错原因为：" + E.Message.ToString());
+                    myTrans.Rollback();
                     sqlConnection1.Close();
                     return -1;
                 }
@@ -810,6 +819,7 @@ namespace brametra.inventory.Complete
             }
             catch (Exception E)
             {
+                myTrans.Rollback();
                 sqlConnection1.Close();
                 JSUtil.Alert(this, "插入仓储库存_业务主表记录出错，出错原因为：" + E.Message.ToString());
                 return -1;
@@ -855,6 +865,7 @@ namespace brametra.inventory.Complete
                     catch (Exception E)
                     {
                         JSUtil.Alert(this, "插入仓储库存_业务子表记录出错，出错原因为：" + E.Message.ToString());
+                        myTrans.Rollback();
                         sqlConnection1.Close();
                         return -1;
                     }
@@ -879,6 +890,7 @@ namespace brametra.inventory.Complete
                     catch (Exception E)
                     {
                         JSUtil.Alert(this, "对表操作失败！失败原因：" + E.Message.ToString());
+                        myTrans.Rollback();
                         sqlConnection1.Close();
                         return -1;
                     }
@@ -896,11 +908,13 @@ namespace brametra.inventory.Complete
                 }
                 catch (Exception E)
                 {
+                    myTrans.Rollback();
                     sqlConnection1.Close();
                     JSUtil.Alert(this, "修改仓储库存_业务主表记录出错，出错原因为：" + E.Message.ToString());
                     return -1;
                 }
             }
+              myTrans.Commit();
               sqlConnection1.Close();
             return 0;
         }

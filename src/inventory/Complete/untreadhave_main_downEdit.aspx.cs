@@ -41,7 +41,7 @@ namespace brametra.inventory.Complete
 			}
             else
             {
-                if ( Session["thingNumber"] == null)
+                if ( Session["thingNumber"] == null || this.ViewState["KindCommon"] == null)
                 {
                     DataGridPro_TOtable();
                     DataGridPro_Text();
@@ -49,7 +49,7 @@ namespace brametra.inventory.Complete
 
             }
            
-            if (Session["thingNumber"] != null)
+            if (this.ViewState["KindCommon"] != null && Session["thingNumber"] != null)
             {
                 switch (this.ViewState["KindCommon"].ToString().Substring(this.ViewState["KindCommon"].ToString().Length - 4, 4))
                 {
@@ -298,7 +298,7 @@ namespace brametra.inventory.Complete
                             theDTable.Rows[i]["入库数量"] = mydt.Rows[0]["入库数量"];
                             theDTable.Rows[i]["辅助单位"] = mydt.Rows[0]["辅助单位"];
 
-                            JSUtil.ExecuteBlock(this, "parent.frames[\"frame_main_top\"].untreadhave_main_topEdit.txtManufacturer.value='" + dbhexie.theDataSet.Tables["生产控制_已审订单"].Rows[0]["生产部门"].ToString() + "'");
+                            JSUtil.ExecuteBlock(this, "parent.frames[\"frame_main_top\"].untreadhave_main_topEdit.txtManufacturer.value='" + JsText(dbhexie.theDataSet.Tables["生产控制_已审订单"].Rows[0]["生产部门"].ToString()) + "'");
 
                             strSql = "Select 批次管理,辅助量控制  from  物料档案_控制档案 where   物料编号='" + SqlText(theDTable.Rows[i]["物料编号"].ToString()) + "'";
                             dbhexie.ExecuteSelectCommand(strSql, "物料档案_控制档案_批次管理_辅助量控制");
@@ -484,6 +484,7 @@ namespace brametra.inventory.Complete
                     }
                     catch
                     {
+                        theDTable.Rows[i]["退制数量"] = System.DBNull.Value;
                         JSUtil.Alert(this, "第" + System.Convert.ToString(i + 1) + "行退制数量类型出错，请重新输入！");
                     }
                     if (theDTable.Rows[i]["入库数量"].ToString() == "" || (theDTable.Rows[i]["退制数量"].ToString() != "" && (double)theDTable.Rows[i]["退制数量"] > (double)theDTable.Rows[i]["入库数量"]))
@@ -539,7 +540,7 @@ namespace brametra.inventory.Complete
             strShowFileds[5] = "仓储库存_业务子表.调入仓库 as  仓库编号";
             strShowFileds[6] = "仓储库存_业务子表.批次编号  as   批号";
             strShowFileds[7] = "生产控制_已审订单.生产数量 as  制造数量";
-            strShowFileds[8] = "coalesce(仓储库存_表变数量.到货数量1,0) - coalesce(仓储库存_表变数量.退货数量,0)  as  入库数量";
+            strShowFileds[8] = "coalesce(仓储库存_表变数量.到货数量1,0) - coalesce(仓储库存_表变数量.退货数量,0) + coalesce(仓储库存_业务子表.数量,0)  as  入库数量";
             strShowFileds[9] = "仓储库存_业务子表.数量  as  退制数量";
             strShowFileds[10] = "物料档案_数量档案.辅助单位";
             strShowFileds[11] = "仓储库存_业务子表.辅助量 as  辅助量";
@@ -707,6 +708,8 @@ namespace brametra.inventory.Complete
             sqlCmd.Connection = sqlConnection1;
             string[] theStr = (string[])Session["strMatter"];
             sqlConnection1.Open();
+            SqlTransaction sqlTran = sqlConnection1.BeginTransaction();
+            sqlCmd.Transaction = sqlTran;
             // 修改单据主表
             sqlCmd.CommandText = string.Format("update   仓储库存_业务主表  set   单据日期='{0}',业务单位='{1}',修改日期='{2}',修改人='{3}'  where   业务编号='7102' and   单据编号='{4}'", SqlText(theStr[2]), SqlText(theStr[3]), System.DateTime.Now.ToString(), SqlText(Session["uid"].ToString()), SqlText(theStr[1]));
             try
@@ -715,19 +718,26 @@ namespace brametra.inventory.Complete
             }
             catch (Exception ex)
             {
+                sqlTran.Rollback();
                 sqlConnection1.Close();
                 JSUtil.Alert(this, "修改仓储库存_业务主表记录出错，出错原因为：" + ex.Message.ToString());
                 return -1;
             }
 
             //修改明细表,先将原来的删除,再增加
-            sqlCmd.CommandText = "delete  from   仓储库存_业务子表    where  业务编号='7102'  and  单据编号='" + SqlText(theStr[1]) + "'";
+            //本单原有的退制数量先从订单的退货数量中减去
+            sqlCmd.CommandText = "update 仓储库存_表变数量 set 退货数量=coalesce(退货数量,0)-(select sum(s.数量) from 仓储库存_业务子表 s where s.业务编号='7102' and s.单据编号=@p0 and s.采购订单号=仓储库存_表变数量.单据编号 and s.采购订单行号=仓储库存_表变数量.单据行号) where 数据表名='生产控制_已审订单' and exists (select * from 仓储库存_业务子表 s where s.业务编号='7102' and s.单据编号=@p0 and s.采购订单号=仓储库存_表变数量.单据编号 and s.采购订单行号=仓储库存_表变数量.单据行号)";
+            sqlCmd.Parameters.Add(new SqlParameter("@p0", theStr[1]));
             try
             {
+                sqlCmd.ExecuteNonQuery();
+                sqlCmd.Parameters.Clear();
+                sqlCmd.CommandText = "delete  from   仓储库存_业务子表    where  业务编号='7102'  and  单据编号='" + SqlText(theStr[1]) + "'";
                 sqlCmd.ExecuteNonQuery();
             }
             catch (Exception ex)
             {
+                sqlTran.Rollback();
                 sqlConnection1.Close();
                 JSUtil.Alert(this, "对仓储库存_业务子表操作失败，失败原因：" + ex.Message.ToString());
                 return -1;
@@ -746,6 +756,7 @@ namespace brametra.inventory.Complete
                     catch (Exception ex)
                     {
                         JSUtil.Alert(this, "修改仓储库存_业务子表记录出错，出错原因为：" + ex.Message.ToString());
+                        sqlTran.Rollback();
                         sqlConnection1.Close();
                         return -1;
                     }
@@ -767,12 +778,14 @@ namespace brametra.inventory.Complete
                     catch (Exception ex)
                     {
                         JSUtil.Alert(this, "对表操作失败！失败原因：" + ex.Message.ToString());
+                        sqlTran.Rollback();
                         sqlConnection1.Close();
                         return -1;
                     }
                     j++;
                 }
             }
+            sqlTran.Commit();
             sqlConnection1.Close();
             return 0;
         }
@@ -783,6 +796,11 @@ namespace brametra.inventory.Complete
         private static string SqlText(string value)
         {
             return value == null ? null : value.Replace("'", "''");
+        }
+
+        private static string JsText(string strValue)
+        {
+            return strValue.Replace("\\","\\\\").Replace("'","\\'").Replace("\"","\\\"").Replace("\r","\\r").Replace("\n","\\n").Replace("<","\\x3c").Replace(">","\\x3e");
         }
         #endregion
 

@@ -39,7 +39,7 @@ namespace brametra.inventory.Complete
 			}
 			else
 			{
-				if(Session["thingNumber"] == null)
+				if(Session["thingNumber"] == null || this.ViewState["KindCommon"] == null)
 				{
 					DataGridPro_TOtable();
 					DataGridPro_Text();
@@ -47,7 +47,7 @@ namespace brametra.inventory.Complete
 			}
 			
 			//已打开窗口的处理
-			if(Session["thingNumber"] != null)
+			if(this.ViewState["KindCommon"] != null && Session["thingNumber"] != null)
 			{ 
 				switch(this.ViewState["KindCommon"].ToString().Substring(this.ViewState["KindCommon"].ToString().Length-4,4))
 				{ 
@@ -210,6 +210,7 @@ namespace brametra.inventory.Complete
 				if("Name" + intsCount.ToString() + "Row6" == strLocation)
 				{
 					theDTable.Rows[intsCount]["批号"] = (strNumber=="**********"?"":strNumber);
+					DataGridPro_NumberToValue(strLocation);
 				}
 			}
 			DataGridPro_Text();
@@ -462,6 +463,7 @@ namespace brametra.inventory.Complete
 					}
 					catch
 					{
+						theDTable.Rows[intsCount]["退制数量"] = System.DBNull.Value;
 						JSUtil.Alert(this,"第" + System.Convert.ToString(intsCount + 1) + "行退制数量类型出错，请重新输入！");
 					}
 				}
@@ -672,6 +674,7 @@ namespace brametra.inventory.Complete
 			String[] strMatter = (string[])Session["strMatter"];
 
 			sqlConnection1.Open();
+			objCmd.Transaction = sqlConnection1.BeginTransaction();
 			objCmd.CommandText=string.Format("update   仓储库存_业务主表  set  单据日期='{0}', 业务单位='{1}',修改日期='{2}',修改人='{3}'  where 业务编号='7102'  and   单据编号='{4}' ",SqlText(strMatter[2]),SqlText(strMatter[3]),System.DateTime.Now.ToString(),SqlText(Session["uid"].ToString()),SqlText(strMatter[1]));
 			try
 			{
@@ -679,6 +682,7 @@ namespace brametra.inventory.Complete
 			}
 			catch(Exception e)
 			{
+				objCmd.Transaction.Rollback();
 				this.sqlConnection1.Close();
 				JSUtil.Alert(this,"插入仓储库存_业务主表记录出错，出错原因为：" + e.Message.ToString());
 				return -1;
@@ -690,6 +694,7 @@ namespace brametra.inventory.Complete
 			}
 			catch(Exception e)
 			{
+				objCmd.Transaction.Rollback();
 				this.sqlConnection1.Close();
 				JSUtil.Alert(this,"对仓储库存_业务子表操作失败，失败原因：" + e.Message.ToString());
 				return -1;
@@ -708,6 +713,7 @@ namespace brametra.inventory.Complete
 					catch(Exception e)
 					{
 						JSUtil.Alert(this,"插入仓储库存_业务子表记录出错，出错原因为：" + e.Message.ToString());
+						objCmd.Transaction.Rollback();
 						this.sqlConnection1.Close();
 						return -1;
 					}
@@ -715,6 +721,7 @@ namespace brametra.inventory.Complete
 				}
 
 			}
+			objCmd.Transaction.Commit();
 			sqlConnection1.Close();
 
 			return 0;

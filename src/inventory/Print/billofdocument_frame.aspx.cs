@@ -60,9 +60,9 @@ namespace brametra.inventory.Print
 			}
 			// A value in Session means a picker dialog has just returned. KindCommon, saved when
 			// the dialog was opened, says which box the value belongs to. Each case clears both
-			// the key and the Session value so the next postback does not copy it again. If
-			// KindCommon is null, no case matches and the Session value is left as it is.
-			if (Session["Oddnumber"]!=null||Session["Date"]!=null)
+			// the key and the Session value so the next postback does not copy it again. A value
+			// left by another page's picker, with no KindCommon here, is not taken for a return.
+			if (this.ViewState["KindCommon"]!=null && Session[this.ViewState["KindCommon"].ToString().EndsWith("日期") ? "Date" : "Oddnumber"]!=null)
 			{
 				switch((String)this.ViewState["KindCommon"])
 				{
@@ -454,8 +454,8 @@ namespace brametra.inventory.Print
 			// may show a different set of rows than the one that was counted.
 			string strAccessCmd="";
 			
-			strAccessCmd+=String.Format(" ( {0} >='{1} ') AND ","{仓储库存_业务子表.单据编号}",txtStartOddnumber.Text.Trim().Replace("'","''"));
-			strAccessCmd+=String.Format(" ( {0} <='{1} ') AND ","{仓储库存_业务子表.单据编号}",txtEndOddnumber.Text.Trim().Replace("'","''"));
+			strAccessCmd+=String.Format(" ( {0} >='{1}') AND ","{仓储库存_业务子表.单据编号}",txtStartOddnumber.Text.Trim().Replace("'","''"));
+			strAccessCmd+=String.Format(" ( {0} <='{1}') AND ","{仓储库存_业务子表.单据编号}",txtEndOddnumber.Text.Trim().Replace("'","''"));
 			// Uses the same 1900-1-1 default as the check query when the start date is empty.
 			strAccessCmd+=String.Format(" ( {0} >=#{1}# ) AND ","{仓储库存_业务主表.单据日期}",this.txtStartDate.Text.Trim()==""?"1900-1-1":this.txtStartDate.Text.Trim());
 			strAccessCmd+=String.Format(" ( {0} <=#{1}# ) AND ","{仓储库存_业务主表.单据日期}",txtEndDate.Text.Trim());
@@ -544,6 +544,7 @@ namespace brametra.inventory.Print
 			// Uses the raw box text, so the printed range shows exactly what was typed, including
 			// an empty start value. It does not show the 1900-1-1 default used in the queries.
 			seconddiscretevalue.Value="[单据编号： "+this.txtStartOddnumber.Text+"   --   "+this.txtEndOddnumber.Text+"][单据日期： "+this.txtStartDate.Text+"   --   "+this.txtEndDate.Text+"]";
+			parametervalues=new ParameterValues();
 			parametervalues.Add(seconddiscretevalue);
 			source.DataDefinition.ParameterFields["打印范围"].ApplyCurrentValues(parametervalues);
 

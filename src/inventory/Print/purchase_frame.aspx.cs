@@ -46,12 +46,12 @@ namespace brametra.inventory.Print
 				txtEndMaterielNumber.Attributes.Add("OnDblClick","return TextBox_OnDblClick('结束物料编号')");
 			}
 
-			if (Session["manufacturer"]!=null)
+			if (ViewState["KindCommon"]!=null && Session["manufacturer"]!=null)
 			{
 				// The picker dialog returns its choice through Session["manufacturer"], and
 				// ViewState["KindCommon"] records which box asked for it. Both are cleared after
-				// use so the value is applied only once. If Session["manufacturer"] is set but
-				// KindCommon was never stored, ToString throws.
+				// use so the value is applied only once. A value left by another page's picker,
+				// with no KindCommon here, is not taken for a return.
 				switch (this.ViewState["KindCommon"].ToString())
 				{
 					case  "起始物料编号":
@@ -107,8 +107,8 @@ namespace brametra.inventory.Print
 				// unquoted as numbers. An empty year becomes the current year, and empty months
 				// become 1 and 12.
 				sql+=string.Format(" ( {0} ={1}  ) AND ","{物料档案_基本档案.物料编号}","{仓储库存_期初物料.物料编号}");
-				sql+=string.Format(" ( {0} >='{1} ') AND ","{仓储库存_期初物料.物料编号}",txtStartMaterielNumber.Text.Trim().Replace("'","''"));
-				sql+=string.Format(" ( {0} <='{1} ') AND ","{仓储库存_期初物料.物料编号}",txtEndMaterielNumber.Text.Trim().Replace("'","''"));
+				sql+=string.Format(" ( {0} >='{1}') AND ","{仓储库存_期初物料.物料编号}",txtStartMaterielNumber.Text.Trim().Replace("'","''"));
+				sql+=string.Format(" ( {0} <='{1}') AND ","{仓储库存_期初物料.物料编号}",txtEndMaterielNumber.Text.Trim().Replace("'","''"));
 				sql+=string.Format(" ( {0} ={1}  ) AND ","{仓储库存_期初物料.年}",txtYear.Text.Trim()==""?int.Parse(DateTime.Now.Year.ToString()):int.Parse(txtYear.Text.Trim()));
 				sql+=string.Format(" ( {0} >={1} ) AND ","{仓储库存_期初物料.月}",txtMonth1.Text.Trim()==""?short.Parse("1"):short.Parse(txtMonth1.Text.Trim()));
 				sql+=string.Format(" ( {0} <={1} ) AND ","{仓储库存_期初物料.月}",txtMonth2.Text.Trim()==""?short.Parse("12"):short.Parse(txtMonth2.Text.Trim()));
@@ -140,8 +140,8 @@ namespace brametra.inventory.Print
 			paramValus.Add(paramValue);
 			source.DataDefinition.ParameterFields["打印者"].ApplyCurrentValues(paramValus); 
 
-			// paramValus is not recreated here, so 打印范围 receives the post-name value as well as
-			// the range text. The collection is recreated before 年月.
+			// The collection is recreated before 打印范围 and before 年月, so each gets only its own value.
+			paramValus = new CrystalDecisions.Shared.ParameterValues();
 			paramValue = new CrystalDecisions.Shared.ParameterDiscreteValue();
 			paramValue.Value="["+"物料编号： "+txtStartMaterielNumber.Text+"     --      "+txtEndMaterielNumber.Text+"]";
 			paramValus.Add(paramValue);

@@ -24,6 +24,11 @@ namespace brametra.inventory.Production
 		{
 			return strValue==null?"":strValue.Replace("'","''");
 		}
+
+		private static string JsText(string strValue)
+		{
+			return strValue.Replace("\\","\\\\").Replace("'","\\'").Replace("\"","\\\"").Replace("\r","\\r").Replace("\n","\\n").Replace("<","\\x3c").Replace(">","\\x3e");
+		}
 	
 		private void Page_Load(object sender, System.EventArgs e)
 		{
@@ -50,7 +55,7 @@ namespace brametra.inventory.Production
 			}
 			else
 			{
-                if(Session["thingNumber"]==null)
+                if(Session["thingNumber"]==null || ViewState["KindCommon"]==null)
 				{
                    DataGridPro_TOtable();
 
@@ -61,7 +66,7 @@ namespace brametra.inventory.Production
 
 			//////////////////////////////////////////////////////////
 
-			if(Session["thingNumber"]!=null)
+			if(ViewState["KindCommon"]!=null && Session["thingNumber"]!=null)
 			{
 				switch(ViewState["KindCommon"].ToString().Substring(ViewState["KindCommon"].ToString().Length-4,4))
 				{
@@ -277,7 +282,7 @@ namespace brametra.inventory.Production
 						if(myhx.ExecuteSelectCommand(strSql,"生产控制_已审订单")>0)
 						{
                             theDTable.Rows[i]["物料编号"]="";
-							JSUtil.ExecuteBlock(this,"parent.frames[\"frame_main_top\"].createhave_main_topAdd.txtManufacturer.value='"+myhx.theDataSet.Tables["生产控制_已审订单"].Rows[0]["生产部门"].ToString()+"'");
+							JSUtil.ExecuteBlock(this,"parent.frames[\"frame_main_top\"].createhave_main_topAdd.txtManufacturer.value='"+JsText(myhx.theDataSet.Tables["生产控制_已审订单"].Rows[0]["生产部门"].ToString())+"'");
 
 						}
 						else
@@ -513,6 +518,7 @@ namespace brametra.inventory.Production
 					catch
 					{
 						JSUtil.Alert(this,"第"+Convert.ToString(i+1)+"行领料数量类型出错，请重新输入！");
+						theDTable.Rows[i]["领料数量"]=System.DBNull.Value;
 					}
 				}
 				else
@@ -875,6 +881,8 @@ namespace brametra.inventory.Production
 			cmdUpdate.Connection=sqlConnection1;
 			string[] strMatter=(string[])Session["strMatter"];
 			sqlConnection1.Open();
+			SqlTransaction myTrans=sqlConnection1.BeginTransaction();
+			cmdUpdate.Transaction=myTrans;
 			if(strMatter[0]!="")
 			{
 				cmdUpdate.CommandText="update 系统数据_单据编号 set  当前编号=当前编号+1 where  组别='8101' and  级数='2' and 前缀=@p0";
@@ -885,6 +893,7 @@ namespace brametra.inventory.Production
 				}
 				catch(Exception theError)
 				{
+					myTrans.Rollback();
 					sqlConnection1.Close();
 					JSUtil.Alert(this,"修改系统数据_单据编号出错，出错原因为："+theError.Message.ToString());
 					return -1;
@@ -898,6 +907,7 @@ namespace brametra.inventory.Production
 			}
 			catch(Exception theError)
 			{
+				myTrans.Rollback();
 				sqlConnection1.Close();
 				JSUtil.Alert(this,"插入仓储库存_业务主表记录出错，出错原因为："+theError.Message.ToString());
 				return -1;
@@ -920,6 +930,7 @@ namespace brametra.inventory.Production
 				catch(Exception theError)
 				{
 					JSUtil.Alert(this,"插入仓储库存_业务子表记录出错，出错原因为："+theError.Message.ToString());
+					myTrans.Rollback();
 					sqlConnection1.Close();
 					return -1;
 				}
@@ -940,11 +951,13 @@ namespace brametra.inventory.Production
 				catch(Exception theError)
 				{
 					JSUtil.Alert(this,"对生产控制_批次编号表操作失败！失败原因："+theError.Message.ToString());
+					myTrans.Rollback();
 					sqlConnection1.Close();
 					return -1;
 				}
 				iLength++;
 			}
+			myTrans.Commit();
 			sqlConnection1.Close();
 			return 0;
 		}

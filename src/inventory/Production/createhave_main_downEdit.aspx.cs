@@ -21,6 +21,11 @@ namespace brametra.inventory.Production
 		{
 			return strValue==null?"":strValue.Replace("'","''");
 		}
+
+		private static string JsText(string strValue)
+		{
+			return strValue.Replace("\\","\\\\").Replace("'","\\'").Replace("\"","\\\"").Replace("\r","\\r").Replace("\n","\\n").Replace("<","\\x3c").Replace(">","\\x3e");
+		}
 	
 		private void Page_Load(object sender, System.EventArgs e)
 		{
@@ -48,7 +53,7 @@ namespace brametra.inventory.Production
 			}
 			else
 			{
-                if(Session["thingNumber"]==null)
+                if(Session["thingNumber"]==null || ViewState["KindCommon"]==null)
 				{
                    DataGridPro_TOtable();
 
@@ -59,7 +64,7 @@ namespace brametra.inventory.Production
 
 			//////////////////////////////////////////////////////////
 
-			if(Session["thingNumber"]!=null)
+			if(ViewState["KindCommon"]!=null && Session["thingNumber"]!=null)
 			{
 				switch(ViewState["KindCommon"].ToString().Substring(ViewState["KindCommon"].ToString().Length-4,4))
 				{
@@ -275,7 +280,7 @@ namespace brametra.inventory.Production
 						if(myhx.ExecuteSelectCommand(strSql,"生产控制_已审订单")>0)
 						{
                             theDTable.Rows[i]["物料编号"]="";
-							JSUtil.ExecuteBlock(this,"parent.frames[\"frame_main_top\"].createhave_main_topEdit.txtManufacturer.value='"+myhx.theDataSet.Tables["生产控制_已审订单"].Rows[0]["生产部门"].ToString()+"'");
+							JSUtil.ExecuteBlock(this,"parent.frames[\"frame_main_top\"].createhave_main_topEdit.txtManufacturer.value='"+JsText(myhx.theDataSet.Tables["生产控制_已审订单"].Rows[0]["生产部门"].ToString())+"'");
 
 						}
 						else
@@ -511,6 +516,7 @@ namespace brametra.inventory.Production
 					catch
 					{
 						JSUtil.Alert(this,"第"+Convert.ToString(i+1)+"行领料数量类型出错，请重新输入！");
+						theDTable.Rows[i]["领料数量"]=System.DBNull.Value;
 					}
 				}
 				else
@@ -865,6 +871,8 @@ namespace brametra.inventory.Production
 		
 		
 			sqlConnection1.Open();
+			SqlTransaction myTrans=sqlConnection1.BeginTransaction();
+			cmdUpdate.Transaction=myTrans;
 
 
 			///   修改仓储库存_业务主表 数据
@@ -875,6 +883,7 @@ namespace brametra.inventory.Production
 			}
 			catch(Exception theError)
 			{
+				myTrans.Rollback();
 				this.sqlConnection1.Close();
 				JSUtil.Alert(this,"插入仓储库存_业务主表记录出错，出错原因为："+theError.Message.ToString());
 				return -1;
@@ -896,6 +905,7 @@ namespace brametra.inventory.Production
 			catch(Exception theError)
 			{
                 JSUtil.Alert(this,"对生产控制_批次编号表操作失败！失败原因："+theError.ToString());
+				myTrans.Rollback();
 				this.sqlConnection1.Close();
 				return -1;
 
@@ -912,6 +922,7 @@ namespace brametra.inventory.Production
 			catch(Exception theError)
 			{
 				JSUtil.Alert(this,"删除仓储库存_业务子表中记录出错，出错原因："+theError.Message.ToString());
+				myTrans.Rollback();
 				this.sqlConnection1.Close();
 			    return -1;
 			}
@@ -948,6 +959,7 @@ namespace brametra.inventory.Production
 					catch(Exception theError)
 					{
 						JSUtil.Alert(this,"插入仓储库存_业务子表记录出错，出错原因为："+theError.Message.ToString());
+						myTrans.Rollback();
 						this.sqlConnection1.Close();
 						return -1;
 
@@ -995,6 +1007,7 @@ namespace brametra.inventory.Production
 					{
                        
 						JSUtil.Alert(this,"对生产控制_批次编号表操作失败！失败原因："+theError.ToString());
+						myTrans.Rollback();
 						this.sqlConnection1.Close();
 						return -1;
 
@@ -1006,6 +1019,7 @@ namespace brametra.inventory.Production
 
 
 
+			myTrans.Commit();
 			sqlConnection1.Close();
 			return 0;
 		}

@@ -16,6 +16,11 @@ namespace brametra.inventory.Production
 			return strValue==null?"":strValue.Replace("'","''");
 		}
 
+		private static string JsText(string strValue)
+		{
+			return strValue.Replace("\\","\\\\").Replace("'","\\'").Replace("\"","\\\"").Replace("\r","\\r").Replace("\n","\\n").Replace("<","\\x3c").Replace(">","\\x3e");
+		}
+
 		private void Page_Load(object sender, System.EventArgs e)
 		{	
 			//如果此frame刷新，跳向登录界面
@@ -36,7 +41,7 @@ namespace brametra.inventory.Production
 			}
 			else
 			{
-				if (Session["thingNumber"]==null)
+				if (Session["thingNumber"]==null || this.ViewState["KindCommon"]==null)
 				{
 					DataGridPro_TOtable();
 					DataGridPro_Text();
@@ -45,7 +50,7 @@ namespace brametra.inventory.Production
 			// A chooser dialog has written its pick into Session["thingNumber"]; the cell it
 			// belongs to was remembered in ViewState["KindCommon"] when the dialog opened, and
 			// both are cleared once the value is placed.
-			if (Session["thingNumber"]!=null)
+			if (this.ViewState["KindCommon"]!=null && Session["thingNumber"]!=null)
 			{
 				// The last four characters of the cell id pick the dialog result; "ow10" is the
 				// tail of a two-digit column id such as "Name0Row10", since a four-character slice
@@ -271,7 +276,7 @@ namespace brametra.inventory.Production
 							// cannot stay on the row; the order's production department is pushed
 							// into the top frame.
 							theDTable.Rows[i]["物料编号"]="";
-							JSUtil.ExecuteBlock(this,"parent.frames[\"frame_main_top\"].createhaveuntread_main_topAdd.txtManufacturer.value='"+TheDB.theDataSet.Tables["生产控制_已审订单"].Rows[0]["生产部门"].ToString()+"'");
+							JSUtil.ExecuteBlock(this,"parent.frames[\"frame_main_top\"].createhaveuntread_main_topAdd.txtManufacturer.value='"+JsText(TheDB.theDataSet.Tables["生产控制_已审订单"].Rows[0]["生产部门"].ToString())+"'");
 						}
 						else 
 						{
@@ -467,6 +472,7 @@ namespace brametra.inventory.Production
 					catch
 					{
 						JSUtil.Alert(this,"第"+Convert.ToString(i+1)+"行退料数量类型出错，请重新输入！");
+						theDTable.Rows[i]["退料数量"]=Convert.DBNull;
 					}
 					// The return quantity may not exceed the quantity already issued; with no
 					// issued quantity known any entry is refused.
@@ -735,6 +741,8 @@ namespace brametra.inventory.Production
 			TheCommand.Connection=sqlConnection1;
 			string[] strMatter=(string[])Session["strMatter"];
 			sqlConnection1.Open();
+			System.Data.SqlClient.SqlTransaction myTrans=sqlConnection1.BeginTransaction();
+			TheCommand.Transaction=myTrans;
 			if(strMatter[0]!="")
 			{
 				TheCommand.CommandText="update 系统数据_单据编号 set  当前编号=当前编号+1 where  组别='8102' and  级数='2' and 前缀=@p0";
@@ -745,6 +753,7 @@ namespace brametra.inventory.Production
 				}
 				catch (Exception ex)
 				{
+					myTrans.Rollback();
 					sqlConnection1.Close();
 					JSUtil.Alert(this,"修改系统数据_单据编号出错，出错原因为："+ex.Message.ToString());
 					return -1;
@@ -763,6 +772,7 @@ namespace brametra.inventory.Production
 			}
 			catch (Exception ex)
 			{
+				myTrans.Rollback();
 				sqlConnection1.Close();
 				JSUtil.Alert(this,"插入仓储库存_业务主表记录出错，出错原因为："+ex.Message.ToString());
 				return -1;
@@ -794,6 +804,7 @@ namespace brametra.inventory.Production
 				catch(Exception ex)
 				{
 					JSUtil.Alert(this,"插入仓储库存_业务子表记录出错，出错原因为："+ex.Message.ToString());
+					myTrans.Rollback();
 					sqlConnection1.Close();
 					return -1;
 				}
@@ -808,11 +819,13 @@ namespace brametra.inventory.Production
 				catch (Exception ex)
 				{
 					JSUtil.Alert(this,"修改生产控制_批次编号表出错，出错原因为："+ex.Message.ToString());
+					myTrans.Rollback();
 					sqlConnection1.Close();
 					return -1;
 				}
 				Number=Number+1;
 			}
+			myTrans.Commit();
 			sqlConnection1.Close();
 			return 0;
 		}

@@ -13,6 +13,11 @@ namespace brametra.inventory.Production
 			return strValue==null?"":strValue.Replace("'","''");
 		}
 
+		private static string JsText(string strValue)
+		{
+			return strValue.Replace("\\","\\\\").Replace("'","\\'").Replace("\"","\\\"").Replace("\r","\\r").Replace("\n","\\n").Replace("<","\\x3c").Replace(">","\\x3e");
+		}
+
 		private void Page_Load(object sender, System.EventArgs e)
 		{	
 			//如果此frame刷新，跳向登录界面
@@ -34,7 +39,7 @@ namespace brametra.inventory.Production
 			}
 			else
 			{
-				if (Session["thingNumber"]==null)
+				if (Session["thingNumber"]==null || this.ViewState["KindCommon"]==null)
 				{
 					DataGridPro_TOtable();
 					DataGridPro_Text();
@@ -43,7 +48,7 @@ namespace brametra.inventory.Production
 			// A chooser dialog has written its pick into Session["thingNumber"]; the cell it
 			// belongs to was remembered in ViewState["KindCommon"] when the dialog opened, and
 			// both are cleared once the value is placed.
-			if (Session["thingNumber"]!=null)
+			if (this.ViewState["KindCommon"]!=null && Session["thingNumber"]!=null)
 			{
 				// The last four characters of the cell id pick the dialog result; "ow10" is the
 				// tail of a two-digit column id such as "Name0Row10", since a four-character slice
@@ -269,7 +274,7 @@ namespace brametra.inventory.Production
 							// cannot stay on the row; the order's production department is pushed
 							// into the top frame.
 							theDTable.Rows[i]["物料编号"]="";
-							JSUtil.ExecuteBlock(this,"parent.frames[\"frame_main_top\"].createhaveuntread_main_topEdit.txtManufacturer.value='"+TheDB.theDataSet.Tables["生产控制_已审订单"].Rows[0]["生产部门"].ToString()+"'");
+							JSUtil.ExecuteBlock(this,"parent.frames[\"frame_main_top\"].createhaveuntread_main_topEdit.txtManufacturer.value='"+JsText(TheDB.theDataSet.Tables["生产控制_已审订单"].Rows[0]["生产部门"].ToString())+"'");
 						}
 						else 
 						{
@@ -465,6 +470,7 @@ namespace brametra.inventory.Production
 					catch
 					{
 						JSUtil.Alert(this,"第"+Convert.ToString(i+1)+"行退料数量类型出错，请重新输入！");
+						theDTable.Rows[i]["退料数量"]=Convert.DBNull;
 					}
 					// The return quantity may not exceed the quantity already issued; with no
 					// issued quantity known any entry is refused.
@@ -721,7 +727,7 @@ namespace brametra.inventory.Production
 		/// <summary>
 		/// Rewrites the slip: updates the header, adds this slip's old quantities back to the
 		/// issued totals, deletes the old lines, then inserts each new line and subtracts its
-		/// quantity. No transaction is used, so a failure midway leaves the earlier steps applied.
+		/// quantity. One transaction spans the steps, so a failure midway rolls back the earlier ones.
 		/// </summary>
 		private int EditSave()
 		{
@@ -734,6 +740,8 @@ namespace brametra.inventory.Production
 			TheCommand.Connection=sqlConnection1;
 			string[] strMatter=(string[])Session["strMatter"];
 			sqlConnection1.Open();
+			System.Data.SqlClient.SqlTransaction myTrans=sqlConnection1.BeginTransaction();
+			TheCommand.Transaction=myTrans;
 			//修改总表
 			TheCommand.CommandText=string.Format("update  仓储库存_业务主表 set  单据日期='{0}',业务单位='{1}',修改日期='{2}',修改人='{3}' where  业务编号='8102' and  单据编号='{4}'",SqlText(strMatter[2]),SqlText(strMatter[3]),DateTime.Now.ToString(),SqlText(Session["uid"].ToString()),SqlText(strMatter[1]));
 			try
@@ -742,6 +750,7 @@ namespace brametra.inventory.Production
 			}
 			catch (Exception ex)
 			{
+				myTrans.Rollback();
 				sqlConnection1.Close();
 				JSUtil.Alert(this,"修改仓储库存_业务主表记录出错，出错原因为："+ex.Message.ToString());
 				return -1;
@@ -757,6 +766,7 @@ namespace brametra.inventory.Production
 			catch (Exception ex)
 			{
 				JSUtil.Alert(this,"修改生产控制_批次编号表出错，出错原因为："+ex.Message.ToString());
+				myTrans.Rollback();
 				sqlConnection1.Close();
 				return -1;
 			}
@@ -770,6 +780,7 @@ namespace brametra.inventory.Production
 			catch (Exception ex)
 			{
 				JSUtil.Alert(this,"删除仓储库存_业务子表中记录出错，出错原因："+ex.Message.ToString());
+				myTrans.Rollback();
 				sqlConnection1.Close();
 				return -1;
 			}
@@ -804,6 +815,7 @@ namespace brametra.inventory.Production
 					catch(Exception ex)
 					{
 						JSUtil.Alert(this,"修改仓储库存_业务子表记录出错，出错原因为："+ex.Message.ToString());
+						myTrans.Rollback();
 						sqlConnection1.Close();
 						return -1;
 					}
@@ -817,12 +829,14 @@ namespace brametra.inventory.Production
 					catch (Exception ex)
 					{
 						JSUtil.Alert(this,"修改生产控制_批次编号表出错，出错原因为："+ex.Message.ToString());
+						myTrans.Rollback();
 						sqlConnection1.Close();
 						return -1;
 					}
 					Number=Number+1;
 				}
 			}
+			myTrans.Commit();
 			sqlConnection1.Close();
 			return 0;
 		}

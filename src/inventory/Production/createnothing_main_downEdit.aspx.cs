@@ -38,14 +38,14 @@ namespace brametra.inventory.Production
 				// The grid is rebuilt from the posted form only when no dialog result is waiting.
 				// On a dialog return the ViewState table is used as it stands, so the chosen value
 				// is not overwritten by stale form input.
-				if(Session["thingNumber"]==null)
+				if(Session["thingNumber"]==null || ViewState["KindCommon"]==null)
 				{
 					DataGridPro_TOtable();
 					DataGridPro_Text();
 				}
 			}
 			//从物料选择返回
-			if(Session["thingNumber"]!=null)
+			if(ViewState["KindCommon"]!=null && Session["thingNumber"]!=null)
 			{
 				// Dispatch on the last four characters of the field id. "Name3Row1" gives "Row1",
 				// while "Name3Row10" gives "ow10", so the reason-code column is matched by "ow10".
@@ -512,6 +512,7 @@ namespace brametra.inventory.Production
 					catch
 					{
 						JSUtil.Alert(this,"第"+Convert.ToString(i+1)+"行领料数量类型出错，请重新输入！");			
+						theDTable.Rows[i]["领料数量"] = System.DBNull.Value;
 					}
 				else
 					theDTable.Rows[i]["领料数量"] =System.DBNull.Value;
@@ -734,8 +735,10 @@ namespace brametra.inventory.Production
 			string[] strTemp=(string[])Session["strMatter"]; 
 
 			sqlConnection1.Open();
-			// The header is updated first, then the old lines are deleted and rewritten. Each
-			// statement runs on its own, with no transaction.
+			SqlTransaction myTrans=sqlConnection1.BeginTransaction();
+			myCommand.Transaction=myTrans;
+			// The header is updated first, then the old lines are deleted and rewritten, all in
+			// one transaction.
 			myCommand.CommandText=string.Format("update  仓储库存_业务主表 set  单据日期='{0}',业务单位='{1}',修改日期='{2}',修改人='{3}' where  业务编号='8101' and  单据编号='{4}'",SqlText(strTemp[2]),SqlText(strTemp[3]),System.DateTime.Now.ToString(),SqlText(Session["uid"].ToString()),SqlText(strTemp[1]));
 			try
 			{
@@ -743,6 +746,7 @@ namespace brametra.inventory.Production
 			}
 			catch(Exception e)
 			{
+				myTrans.Rollback();
 				sqlConnection1.Close();
 				JSUtil.Alert(this, "插入仓储库存_业务主表记录出错，出错原因为："+e.Message.ToString());
 				return -1;
@@ -755,6 +759,7 @@ namespace brametra.inventory.Production
 			}
 			catch(Exception e)
 			{
+				myTrans.Rollback();
 				sqlConnection1.Close();
 				JSUtil.Alert(this, "删除仓储库存_业务子表中记录出错，出错原因："+e.Message.ToString());
 				return -1;
@@ -776,12 +781,14 @@ namespace brametra.inventory.Production
 					catch(Exception e)
 					{
 						JSUtil.Alert(this, "插入仓储库存_业务子表记录出错，出错原因为："+e.Message.ToString());
+						myTrans.Rollback();
 						sqlConnection1.Close();
 						return -1;
 					}
 					j++;
 				}
 			}
+			myTrans.Commit();
 			sqlConnection1.Close();
 			return 0;
 		}

@@ -198,6 +198,7 @@ namespace brametra.inventory.Production
             if (da.ExecuteSelectCommand(SqlSelect, "生产控制_已审订单") < 1)
             {
                 txtProduceRow.Text = "";
+                ViewState["strProduce"] = null;
                 JSUtil.Alert(this, "无此生产订单号，请重新输入！");
                 return;
             }
@@ -310,6 +311,7 @@ namespace brametra.inventory.Production
 				"or 系统数据_单据编号.结束编号 is null ) " +
 				"and   系统数据_单据编号.组别='8101' " +
 				"and  系统数据_单据编号.级数='2' " +
+				"and 系统数据_单据编号.禁用='N' " +
 				"and 系统数据_单据编号.前缀=系统数据_单据用户.前缀 " +
 				"and 系统数据_单据用户.用户帐号='" + Session["uid"].ToString().Replace("'", "''") + "'";
 			if(strPrefix!="")
@@ -339,6 +341,7 @@ or 系统数据_单据编号.结束编号 is null ) and 系统数据_单据编�
 			if(dt.Rows.Count<=0)
 			{
 				txtPrefix.Text = "";
+				txtNumber.Text = "";
 				txtNumber.ReadOnly = false;
 				txtNumber.BackColor = Color.White;
 				JSUtil.Alert(this,"此前缀不存在或者被禁用，请重新输入！");

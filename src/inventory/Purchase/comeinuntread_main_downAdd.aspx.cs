@@ -38,7 +38,7 @@ namespace brametra.inventory.Purchase
                 DataGridPro_Text();
                 Session["thingNumber"] = null;
             }
-            else if (Session["thingNumber"] == null)
+            else if (Session["thingNumber"] == null || ViewState["KindCommon"] == null)
             {
                 // The grid is rebuilt from the posted form only when no dialog result is pending.
                 // When a dialog result is pending, DataGridPro_InsertNumber reloads the table from
@@ -49,7 +49,7 @@ namespace brametra.inventory.Purchase
             }
             UIUtil.ResetDataGridColumnWidth(DataGridPro1, 97);
 
-            if (Session["thingNumber"] != null)
+            if (ViewState["KindCommon"] != null && Session["thingNumber"] != null)
             {
                 string strKind = ViewState["KindCommon"].ToString();
                 // The last four characters of the stored cell id pick the column: "Row1" is the
@@ -138,6 +138,11 @@ namespace brametra.inventory.Purchase
         private static string SqlText(string strValue)
         {
             return strValue == null ? null : strValue.Replace("'", "''");
+        }
+
+        private static string JsText(string strValue)
+        {
+            return strValue.Replace("\\", "\\\\").Replace("'", "\\'").Replace("\"", "\\\"").Replace("\r", "\\r").Replace("\n", "\\n").Replace("<", "\\x3c").Replace(">", "\\x3e");
         }
 
         private void DataGridPro_DelRow(string strLocation)
@@ -288,7 +293,7 @@ namespace brametra.inventory.Purchase
                         return;
                     }
                     // The supplier code and name are pushed into the header frame as "code.name".
-                    JSUtil.ExecuteBlock(this, "parent.frames[\"frame_main_top\"].comeinuntread_main_topAdd.txtManufacturer.value='" + DataTableTemp.Rows[0]["供应商"].ToString() + "." + DataTableTemp.Rows[0]["供应商名称"].ToString() + "'");
+                    JSUtil.ExecuteBlock(this, "parent.frames[\"frame_main_top\"].comeinuntread_main_topAdd.txtManufacturer.value='" + JsText(DataTableTemp.Rows[0]["供应商"].ToString() + "." + DataTableTemp.Rows[0]["供应商名称"].ToString()) + "'");
 
                     ViewState["provider"] = DataTableTemp.Rows[0]["供应商"].ToString();
 
@@ -376,6 +381,7 @@ namespace brametra.inventory.Purchase
                     catch
                     {
                         JSUtil.Alert(this, "你输入的第" + Convert.ToString(i + 1) + "行退料数量类型出错，请重新输入！");
+                        DTable.Rows[i]["退料数量"] = System.DBNull.Value;
                     }
                 }
                 else
@@ -520,8 +526,8 @@ namespace brametra.inventory.Purchase
 
             // The order of the save steps is: bump the document counter when there is a prefix,
             // insert the header, insert each filled row and add its quantity to 退货数量, then
-            // optionally close the document. The steps run without a transaction, so a failure
-            // partway through leaves the earlier steps in place.
+            // optionally close the document. The steps run in one transaction, so a failure
+            // partway through leaves none of the earlier steps in place.
             if (IFDataFull()) return -1;
 
             string[] strstock = new string[2];
@@ -536,6 +542,7 @@ namespace brametra.inventory.Purchase
             strMatter = (string[])Session["strMatter"];
 
             sqlConnection1.Open();
+            sqlcmd.Transaction = sqlConnection1.BeginTransaction();
 
             // When the prefix is empty, the counter is not advanced and strMatter[1] is used as
             // the document number as given.
@@ -549,6 +556,7 @@ namespace brametra.inventory.Purchase
                 catch (System.Exception f)
                 {
                     JSUtil.Alert(this, "修改系统数据_单据编号出错，出错原因为：" + f.Message.ToString());
+                    sqlcmd.Transaction.Rollback();
                     sqlConnection1.Close();
                     return -1;
                 }
@@ -561,6 +569,7 @@ namespace brametra.inventory.Purchase
             }
             catch (System.Exception f)
             {
+                sqlcmd.Transaction.Rollback();
                 sqlConnection1.Close();
                 JSUtil.Alert(this, "插入仓储库存_业务主表记录出错，出错原因为：" + f.Message.ToString());
                 return -1;
@@ -613,6 +622,7 @@ namespace brametra.inventory.Purchase
                     catch (System.Exception f)
                     {
                         JSUtil.Alert(this, "插入仓储库存_业务子表记录出错，出错原因为：" + f.Message.ToString());
+                        sqlcmd.Transaction.Rollback();
                         sqlConnection1.Close();
                         return -1;
                     }
@@ -625,6 +635,7 @@ namespace brametra.inventory.Purchase
                     }
                     catch (System.Exception f)
                     {
+                        sqlcmd.Transaction.Rollback();
                         sqlConnection1.Close();
                         JSUtil.Alert(this, "更新仓储库存_表变数量表出错，出错原因为：" + f.Message.ToString());
                         return -1;
@@ -643,11 +654,13 @@ namespace brametra.inventory.Purchase
                 }
                 catch (System.Exception f)
                 {
+                    sqlcmd.Transaction.Rollback();
                     sqlConnection1.Close();
                     JSUtil.Alert(this, "修改仓储库存_业务主表记录出错，出错原因为：" + f.Message.ToString());
                     return -1;
                 }
             }
+            sqlcmd.Transaction.Commit();
             sqlConnection1.Close();
             return 0;
 

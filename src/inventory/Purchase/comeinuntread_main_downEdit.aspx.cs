@@ -39,7 +39,7 @@ namespace brametra.inventory.Purchase
                 DataGridPro_Text();
                 Session["thingNumber"] = null;
             }
-            else if (Session["thingNumber"] == null)
+            else if (Session["thingNumber"] == null || ViewState["KindCommon"] == null)
             {
                 // The grid is rebuilt from the posted form only when no dialog result is pending.
                 // When a dialog result is pending, DataGridPro_InsertNumber reloads the table from
@@ -50,7 +50,7 @@ namespace brametra.inventory.Purchase
             }
             UIUtil.ResetDataGridColumnWidth(DataGridPro1, 97);
 
-            if (Session["thingNumber"] != null)
+            if (ViewState["KindCommon"] != null && Session["thingNumber"] != null)
             {
                 string strKind = ViewState["KindCommon"].ToString();
                 // The last four characters of the stored cell id pick the column: "Row1" is the
@@ -312,7 +312,7 @@ namespace brametra.inventory.Purchase
                         return;
                     }
                     // The supplier code and name are pushed into the header frame as "code.name".
-                    JSUtil.ExecuteBlock(this, "parent.frames[\"frame_main_top\"].comeinuntread_main_topEdit.txtManufacturer.value='" + DataTableTemp.Rows[0]["供应商"].ToString() + "." + DataTableTemp.Rows[0]["供应商名称"].ToString() + "'");
+                    JSUtil.ExecuteBlock(this, "parent.frames[\"frame_main_top\"].comeinuntread_main_topEdit.txtManufacturer.value='" + JsText(DataTableTemp.Rows[0]["供应商"].ToString() + "." + DataTableTemp.Rows[0]["供应商名称"].ToString()) + "'");
 
                     ViewState["provider"] = DataTableTemp.Rows[0]["供应商"].ToString();
 
@@ -399,6 +399,7 @@ namespace brametra.inventory.Purchase
                     catch
                     {
                         JSUtil.Alert(this, "你输入的第" + Convert.ToString(i + 1) + "行退料数量类型出错，请重新输入！");
+                        DTable.Rows[i]["退料数量"] = System.DBNull.Value;
                     }
                 }
                 else
@@ -648,6 +649,12 @@ namespace brametra.inventory.Purchase
             sqlConnection1.Close();
             return 0;
         }
+
+        private static string JsText(string strValue)
+        {
+            return strValue.Replace("\\","\\\\").Replace("'","\\'").Replace("\"","\\\"").Replace("\r","\\r").Replace("\n","\\n").Replace("<","\\x3c").Replace(">","\\x3e");
+        }
+
         #region Web 窗体设计器生成的代码
         protected override void OnInit(EventArgs e)
         {

@@ -31,7 +31,7 @@ namespace brametra.inventory.Purchase
                 Session["thingNumber"] = null;
             }
             else
-                if (Session["thingNumber"] == null)
+                if (Session["thingNumber"] == null || this.ViewState["KindCommon"] == null)
                 {
                     DataGridPro_TOtable();
                     DataGridPro_Text();
@@ -41,7 +41,7 @@ namespace brametra.inventory.Purchase
             // A value in Session["thingNumber"] means a picker dialog has returned;
             // ViewState["KindCommon"] must still hold the cell name stored when that dialog was
             // opened, or the switch fails on null.
-            if (Session["thingNumber"] != null)
+            if (this.ViewState["KindCommon"] != null && Session["thingNumber"] != null)
             {
                 // The last four characters of the stored cell name pick the column, so
                 // "Name3Row10" ends in "ow10"; comparing "Row1" alone would never match a Row10
@@ -366,6 +366,7 @@ namespace brametra.inventory.Purchase
                     catch
                     {
                         JSUtil.Alert(this, "第" + Convert.ToString(i + 1) + "行验收数量类型出错，请重新输入！");
+                        DTable.Rows[i]["验收数量"] = System.DBNull.Value;
                     }
                 }
                 else
@@ -588,6 +589,8 @@ namespace brametra.inventory.Purchase
             cmd.Connection = sqlConnection1;
             string[] strMatter = (string[])Session["strMatter"];
             sqlConnection1.Open();
+            SqlTransaction tran = sqlConnection1.BeginTransaction();
+            cmd.Transaction = tran;
             //保存主表和子表到数据,完成后关闭数据库连接
             if (strMatter[0] != "")
             {
@@ -596,6 +599,7 @@ namespace brametra.inventory.Purchase
                 catch (System.Exception error)
                 {
                     JSUtil.Alert(this, "修改系统数据_单据编号出错，出错原因为：" + error.Message.ToString());
+                    tran.Rollback();
                     sqlConnection1.Close();
                     return (-1);
                 }
@@ -606,6 +610,7 @@ namespace brametra.inventory.Purchase
             try { cmd.ExecuteNonQuery(); }
             catch (System.Exception error)
             {
+                tran.Rollback();
                 sqlConnection1.Close();
                 JSUtil.Alert(this, "插入仓储库存_业务主表记录出错，出错原因为：" + error.Message.ToString());
                 return (-1);
@@ -673,6 +678,7 @@ namespace brametra.inventory.Purchase
                     catch (System.Exception error)
                     {
                         JSUtil.Alert(this, "插入仓储库存_业务子表记录出错，出错原因为：" + error.Message.ToString());
+                        tran.Rollback();
                         sqlConnection1.Close();
                         return (-1);
                     }
@@ -687,12 +693,14 @@ namespace brametra.inventory.Purchase
                 try { cmd.ExecuteNonQuery(); }
                 catch (System.Exception error)
                 {
+                    tran.Rollback();
                     sqlConnection1.Close();
                     JSUtil.Alert(this, "修改仓储库存_业务主表记录出错，出错原因为：" + error.Message.ToString());
                     return (-1);
                 }
             }
             //关闭连接
+            tran.Commit();
             sqlConnection1.Close();
             return (0);
         }

@@ -34,12 +34,12 @@ namespace brametra.inventory.Purchase
 				}
 				DataGridPro_Text ();
 				Session["thingNumber"] = null;
-			}else if(Session["thingNumber"] == null){
+			}else if(Session["thingNumber"] == null || ViewState["KindCommon"] == null){
 				DataGridPro_TOtable ();
 				DataGridPro_Text ();
 			}
 
-			if (Session["thingNumber"] != null ){				
+			if (ViewState["KindCommon"] != null && Session["thingNumber"] != null ){				
 				switch (ViewState["KindCommon"].ToString().Substring (ViewState["KindCommon"].ToString().Length-4 ,4)){
 					case "Row1":
 						DataGridPro_InsertNumber (ViewState["KindCommon"].ToString() ,Session["thingNumber"].ToString());
@@ -220,7 +220,7 @@ namespace brametra.inventory.Purchase
 					DTable.Rows[i]["单位"] = theTable.Rows[0]["采购单位"];
 					DTable.Rows[i]["在检量"] = theTable.Rows[0]["在检量"];
 					DTable.Rows[i]["辅助单位"] = theTable.Rows[0]["辅助单位"];
-					JSUtil.ExecuteBlock (this,"parent.frames[\"frame_main_top\"].directtext_main_topEdit.txtManufacturer.value='" + theTable.Rows[0]["供应商"].ToString()+ "." + theTable.Rows[0]["供应商名称"].ToString()+ "'");
+					JSUtil.ExecuteBlock (this,"parent.frames[\"frame_main_top\"].directtext_main_topEdit.txtManufacturer.value='" + JsText(theTable.Rows[0]["供应商"].ToString()+ "." + theTable.Rows[0]["供应商名称"].ToString())+ "'");
 					ViewState["provider"] = theTable.Rows[0]["供应商"].ToString();
 					ViewState["strMoney"] = theTable.Rows[0]["货币名称"].ToString();
 							
@@ -297,6 +297,7 @@ namespace brametra.inventory.Purchase
 						}
 					}catch{
 						JSUtil.Alert (this,"第" + Convert.ToString(intI+ 1) + "行验收数量类型出错，请重新输入！");
+						DTable.Rows[intI]["验收数量"] = System.DBNull.Value;
 					}
 				}else{
 					DTable.Rows[intI]["验收数量"] = DBNull.Value;
@@ -492,6 +493,8 @@ namespace brametra.inventory.Purchase
 
 			string [] str= (string [])Session["strMatter"];
 			sqlConnection1.Open () ;
+			SqlTransaction theTrans = sqlConnection1.BeginTransaction ();
+			theCommand.Transaction = theTrans;
 
 			theCommand.CommandText = string.Format ("update  仓储库存_业务主表 set  单据日期='{0}',业务单位='{1}',修改日期='{2}',修改人='{3}' where 业务编号='6301' and  单据编号='{4}'" ,SqlText(str[2]),SqlText(str[3]),DateTime.Now.ToString (),SqlText(Session["uid"].ToString ()),SqlText(str[1]));
 			try{
@@ -502,6 +505,7 @@ namespace brametra.inventory.Purchase
 				theCommand.ExecuteNonQuery ();
 				theCommand.Parameters.Clear();
 			}catch(Exception theEX){
+				theTrans.Rollback ();
 				sqlConnection1.Close ();
 				JSUtil.Alert (this,"更新仓储库存_业务主表记录出错，出错原因为：" + theEX.Message.ToString());
 				return -1;
@@ -524,6 +528,7 @@ namespace brametra.inventory.Purchase
 			try{
 				theCommand.ExecuteNonQuery();
 			}catch(Exception theEx1){
+				theTrans.Rollback ();
 				sqlConnection1.Close ();
 				JSUtil.Alert (this,"删除仓储库存_业务子表中记录出错，出错原因：" + theEx1.Message.ToString ());
 				return -1;
@@ -555,6 +560,7 @@ namespace brametra.inventory.Purchase
 						theCommand.ExecuteNonQuery ();
 					}catch(Exception  theEx2){
 						JSUtil.Alert (this,"更新仓储库存_业务子表记录出错，出错原因为：" + theEx2.Message.ToString ());
+						theTrans.Rollback ();
 						sqlConnection1.Close ();
 						return -1;
 					}
@@ -569,6 +575,7 @@ namespace brametra.inventory.Purchase
 					j ++ ;
 				}
 			}
+			theTrans.Commit ();
 			sqlConnection1.Close ();
 			return 0;
 		}
@@ -576,6 +583,11 @@ namespace brametra.inventory.Purchase
 		#endregion
 
 		#region Web Form 设计器生成的代码
+		private static string JsText(string strValue)
+		{
+			return strValue.Replace("\\","\\\\").Replace("'","\\'").Replace("\"","\\\"").Replace("\r","\\r").Replace("\n","\\n").Replace("<","\\x3c").Replace(">","\\x3e");
+		}
+
 		override protected void OnInit(EventArgs e){
 			//
 			// CODEGEN: 该调用是 ASP.NET Web 窗体设计器所必需的。

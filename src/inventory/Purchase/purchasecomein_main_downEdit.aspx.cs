@@ -40,12 +40,12 @@ namespace brametra.inventory.Purchase
                 // insert it into this grid.
                 Session["thingNumber"] = null;
             }
-            else if (Session["thingNumber"] == null)
+            else if (Session["thingNumber"] == null || this.ViewState["KindCommon"] == null)
             {
                 this.DataGridPro_TOtable();
                 this.DataGridPro_Text();
             }
-            if (Session["thingNumber"] !=null)
+            if (this.ViewState["KindCommon"] !=null && Session["thingNumber"] !=null)
             {
                 // The last four characters of the cell name ("Row1" or "Row8") decide which column
                 // gets the value picked in the dialog. KindCommon was stored when the dialog was
@@ -309,7 +309,7 @@ namespace brametra.inventory.Purchase
                     // The supplier code and name are pushed into the header frame's supplier box
                     // as "code.name".
                     JSUtil.ExecuteBlock(this,
-                        "parent.frames[\"frame_main_top\"].purchasecomein_main_topEdit.txtManufacturer.value='"+dt1.Rows[0]["供应商"].ToString()+"."+dt1.Rows[0]["供应商名称"].ToString()+"'");
+                        "parent.frames[\"frame_main_top\"].purchasecomein_main_topEdit.txtManufacturer.value='"+JsText(dt1.Rows[0]["供应商"].ToString()+"."+dt1.Rows[0]["供应商名称"].ToString())+"'");
                     // These become the reference values for the next row. They are only written
                     // after the row has passed both checks.
                     this.ViewState["provider"]=dt1.Rows[0]["供应商"].ToString();
@@ -401,6 +401,7 @@ namespace brametra.inventory.Purchase
                     catch
                     {
                         JSUtil.Alert(this,"第" + Convert.ToString(i+1) + "行输入的数量类型出错，请重新输入！");	
+                        this.DTable.Rows[i]["收料数量"]=System.DBNull.Value;
                     }
                 }
                 else
@@ -889,6 +890,11 @@ namespace brametra.inventory.Purchase
                
             }
 		}                     
+
+        private static string JsText(string strValue)
+        {
+            return strValue.Replace("\\","\\\\").Replace("'","\\'").Replace("\"","\\\"").Replace("\r","\\r").Replace("\n","\\n").Replace("<","\\x3c").Replace(">","\\x3e");
+        }
 
         #region Web 窗体设计器生成的代码
         override protected void OnInit(EventArgs e)

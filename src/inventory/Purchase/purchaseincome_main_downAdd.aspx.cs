@@ -35,14 +35,14 @@ namespace brametra.inventory.Purchase
 				// applied to this fresh grid.
 				Session["thingNumber"] = null;
 			}
-			else if(Session["thingNumber"] == null)		//选择代码返回时
+			else if(Session["thingNumber"] == null || ViewState["KindCommon"] == null)		//选择代码返回时
 			{
 				DataGridPro_TOtable();
 				DataGridPro_Text();
 			}
 			// A non-null thingNumber means a dialog has returned. KindCommon holds the cell id
 			// saved when that dialog was opened.
-			if(Session["thingNumber"] != null)			//弹出选择功能退回时
+			if(ViewState["KindCommon"] != null && Session["thingNumber"] != null)			//弹出选择功能退回时
 			{
 				// The switch keys are the last four characters of the cell id. For "Name3Row12"
 				// that gives "ow12", because "Row12" is five characters long. "Name3Row1" gives
@@ -281,7 +281,7 @@ namespace brametra.inventory.Purchase
 					{
 						// The supplier code and name, joined by a dot, are pushed into the top
 						// frame's manufacturer box.
-						JSUtil.ExecuteBlock(this,"parent.frames[\"frame_main_top\"].purchaseincome_main_topAdd.txtManufacturer.value='" + DT1.Rows[0]["供应商"].ToString() + "." + DT1.Rows[0]["供应商名称"].ToString() + "'");
+						JSUtil.ExecuteBlock(this,"parent.frames[\"frame_main_top\"].purchaseincome_main_topAdd.txtManufacturer.value='" + JsText(DT1.Rows[0]["供应商"].ToString() + "." + DT1.Rows[0]["供应商名称"].ToString()) + "'");
 						ViewState["provider"] = DT1.Rows[0]["供应商"].ToString();
 						ViewState["strMoney"] = DT1.Rows[0]["货币名称"].ToString();
 					}
@@ -406,6 +406,7 @@ namespace brametra.inventory.Purchase
 					catch
 					{
 						JSUtil.Alert(this,"第" + Convert.ToString(i+1) + "行验收数量类型出错，请重新输入！");
+						DTable.Rows[i]["验收数量"] = System.DBNull.Value;
 					}
 				}
 				else
@@ -798,6 +799,11 @@ namespace brametra.inventory.Purchase
 			// Single quotes are doubled, so O'Neil becomes O''Neil. A null value is returned as
 			// null.
 			return strValue == null ? strValue : strValue.Replace("'","''");
+		}
+
+		private static string JsText(string strValue)
+		{
+			return strValue.Replace("\\","\\\\").Replace("'","\\'").Replace("\"","\\\"").Replace("\r","\\r").Replace("\n","\\n").Replace("<","\\x3c").Replace(">","\\x3e");
 		}
 
 		#region Web 窗体设计器生成的代码

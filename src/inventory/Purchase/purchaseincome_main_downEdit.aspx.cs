@@ -42,7 +42,7 @@ namespace brametra.inventory.Purchase
 			}
 			else
 			{	
-				if(Session["thingNumber"]==null)
+				if(Session["thingNumber"]==null || ViewState["KindCommon"]==null)
 				{
 					DataGridPro_TOtable();
 					DataGridPro_Text();
@@ -51,7 +51,7 @@ namespace brametra.inventory.Purchase
 
 			
 //操作相应表格的选择对话框
-			if(Session["thingNumber"]!=null)
+			if(ViewState["KindCommon"]!=null && Session["thingNumber"]!=null)
 			{
 				switch(ViewState["KindCommon"].ToString().Substring(ViewState["KindCommon"].ToString().Length-4,4))
 				{	
@@ -260,7 +260,7 @@ namespace brametra.inventory.Purchase
 						}
 					}
 					
-					JSUtil.ExecuteBlock (this,"parent.frames[\"frame_main_top\"].purchaseincome_main_topEdit.txtManufacturer.value='"+DT.Rows[0]["供应商"].ToString()+"."+DT.Rows[0]["供应商名称"].ToString()+"'");
+					JSUtil.ExecuteBlock (this,"parent.frames[\"frame_main_top\"].purchaseincome_main_topEdit.txtManufacturer.value='"+JsText(DT.Rows[0]["供应商"].ToString()+"."+DT.Rows[0]["供应商名称"].ToString())+"'");
 					ViewState["provider"]=DT.Rows[0]["供应商"].ToString();
 					ViewState["strMoney"]=DT.Rows[0]["货币名称"].ToString();
 					DTable.Rows[i]["物料编号"]=DT.Rows[0]["物料编号"];
@@ -363,6 +363,7 @@ namespace brametra.inventory.Purchase
 					catch
 					{
 						JSUtil.Alert(this,"第"+Convert.ToString(i+1)+"行验收数量类型出错，请重新输入！");
+						DTable.Rows[i]["验收数量"]=System.DBNull.Value;
 					}
 				}
 				else DTable.Rows[i]["验收数量"]=System.DBNull.Value;
@@ -706,6 +707,11 @@ namespace brametra.inventory.Purchase
 			return objValue==null?"":objValue.ToString().Replace("'","''");
 		}
 		#endregion
+
+		private static string JsText(string strValue)
+		{
+			return strValue.Replace("\\","\\\\").Replace("'","\\'").Replace("\"","\\\"").Replace("\r","\\r").Replace("\n","\\n").Replace("<","\\x3c").Replace(">","\\x3e");
+		}
 
 		#region Web 窗体设计器生成的代码
 

@@ -43,7 +43,7 @@ namespace brametra.inventory.Purchase
 				// first load.
 				Session["thingNumber"]=null;
 			}
-			else if (Session["thingNumber"]==null)
+			else if (Session["thingNumber"]==null || ViewState["KindCommon"]==null)
 			{
 				// On an ordinary postback with no dialog value, the typed values are first stored
 				// into the table and the grid is then rebuilt.
@@ -54,7 +54,7 @@ namespace brametra.inventory.Purchase
 			// (5) 后台接收datatable中来自directEdit页面的传回值
 			//***********************************************************************
 			#region "后台接收datatable中来自directEdit页面的传回值"
-			if (Session["thingNumber"]!=null ) 
+			if (ViewState["KindCommon"]!=null && Session["thingNumber"]!=null ) 
 			{
 				// The last four characters of the cell name pick the column, so "Name0Row1" gives
 				// "Row1" and "Name0Row11" gives "ow11". A plain "Row11" can never match here
@@ -318,7 +318,7 @@ namespace brametra.inventory.Purchase
 					DTable.Rows[i]["辅助单位"]=DT.Rows[0]["辅助单位"];
 					// The top frame's supplier box shows "code.name" taken from the accepted
 					// receipt.
-					JSUtil.ExecuteBlock(this ,"parent.frames[\"frame_main_top\"].purchasetext_main_topAdd.txtManufacturer.value='"+DT.Rows[0]["供应商"].ToString()+"."+DT.Rows[0]["供应商名称"].ToString()+"'");
+					JSUtil.ExecuteBlock(this ,"parent.frames[\"frame_main_top\"].purchasetext_main_topAdd.txtManufacturer.value='"+JsText(DT.Rows[0]["供应商"].ToString()+"."+DT.Rows[0]["供应商名称"].ToString())+"'");
 					ViewState["provider"]=DT.Rows[0]["供应商"].ToString();
 					ViewState["strMoney"]=DT.Rows[0]["货币名称"].ToString();
 					//批次管理
@@ -422,7 +422,7 @@ namespace brametra.inventory.Purchase
 				JSUtil.Alert(this ,"第 "+Convert.ToString(i+1)+" 行验收数量不能大于在检量，请重新输入！");}
 				}
 				catch
-				{JSUtil.Alert(this ,"第"+Convert.ToString(i+1)+"行验收数量类型出错，请重新输入！");}
+				{JSUtil.Alert(this ,"第"+Convert.ToString(i+1)+"行验收数量类型出错，请重新输入！");DTable.Rows[i]["验收数量"]=System.DBNull.Value;}
 				}
 				else
 				{DTable.Rows[i]["验收数量"]=System.DBNull.Value;}
@@ -761,6 +761,11 @@ namespace brametra.inventory.Purchase
 			return 0;
 		}
 		#endregion
+
+		private static string JsText(string strValue)
+		{
+			return strValue.Replace("\\","\\\\").Replace("'","\\'").Replace("\"","\\\"").Replace("\r","\\r").Replace("\n","\\n").Replace("<","\\x3c").Replace(">","\\x3e");
+		}
 
 		override protected void OnInit(EventArgs e)
 		{

@@ -37,14 +37,14 @@ namespace brametra.inventory.Purchase
 				DataGridPro_Text();
 				Session["thingNumber"]=null;
 			}
-			else if (Session["thingNumber"]==null)
+			else if (Session["thingNumber"]==null || this.ViewState["KindCommon"]==null)
 			{
 				DataGridPro_TOtable();
 				DataGridPro_Text();
 			}
 
 			//DataGridPro选择返回值
-			if (Session["thingNumber"]!=null)
+			if (this.ViewState["KindCommon"]!=null && Session["thingNumber"]!=null)
 			{
 				switch(this.ViewState["KindCommon"].ToString().Substring(this.ViewState["KindCommon"].ToString().Length-4,4))
 				{
@@ -136,6 +136,11 @@ namespace brametra.inventory.Purchase
 		}
 
 		#region DataGridPro
+
+		private static string JsText(string strValue)
+		{
+			return strValue.Replace("\\","\\\\").Replace("'","\\'").Replace("\"","\\\"").Replace("\r","\\r").Replace("\n","\\n").Replace("<","\\x3c").Replace(">","\\x3e");
+		}
 
 		private void DataGridPro_DelRow(string strLocation)
 		{
@@ -274,7 +279,7 @@ namespace brametra.inventory.Purchase
 
 			
 						//绑定provider、money
-						JSUtil.ExecuteBlock(this,"parent.frames[\"frame_main_top\"].purchaseuntread_main_topAdd.txtManufacturer.value='"+dataBuf.Rows[0]["供应商"].ToString()+"."+dataBuf.Rows[0]["供应商名称"].ToString()+"'");
+						JSUtil.ExecuteBlock(this,"parent.frames[\"frame_main_top\"].purchaseuntread_main_topAdd.txtManufacturer.value='"+JsText(dataBuf.Rows[0]["供应商"].ToString()+"."+dataBuf.Rows[0]["供应商名称"].ToString())+"'");
 						this.ViewState["provider"]=dataBuf.Rows[0]["供应商"].ToString();
 						this.ViewState["strMoney"]=dataBuf.Rows[0]["货币名称"].ToString();
 						//绑定物料编号,数量,单位，仓库编号
@@ -463,6 +468,7 @@ namespace brametra.inventory.Purchase
 					catch
 					{
 						JSUtil.Alert(this,"第"+System.Convert.ToString(rowNumber+1)+"行验退数量类型出错，请重新输入！");
+						DTable.Rows[rowNumber]["验退数量"]=System.DBNull.Value;
 					}
 				}
 				else

@@ -43,14 +43,14 @@ namespace brametra.inventory.Purchase
 			}
 			else
 			{					
-				if(Session["thingNumber"] == null)
+				if(Session["thingNumber"] == null || ViewState["KindCommon"] == null)
 				{
 					DataGridPro_TOtable();
 					DataGridPro_Text();
 				}
 				
 			}
-			if(Session["thingNumber"] != null)
+			if(ViewState["KindCommon"] != null && Session["thingNumber"] != null)
 			{
 				switch(ViewState["KindCommon"].ToString().Substring(ViewState["KindCommon"].ToString().Length-4,4))
 				{
@@ -161,6 +161,11 @@ namespace brametra.inventory.Purchase
 		private static string SqlQuote(string value)
 		{
 			return value == null ? "" : value.Replace("'", "''");
+		}
+
+		private static string JsText(string strValue)
+		{
+			return strValue.Replace("\\","\\\\").Replace("'","\\'").Replace("\"","\\\"").Replace("\r","\\r").Replace("\n","\\n").Replace("<","\\x3c").Replace(">","\\x3e");
 		}
 
 		/// <summary>
@@ -312,7 +317,7 @@ namespace brametra.inventory.Purchase
 						return;
 					}				
 						
-					JSUtil.ExecuteBlock(this,"parent.frames[\"frame_main_top\"].purchaseuntread_main_topEdit.txtManufacturer.value='"+dtab.Rows[0]["供应商"].ToString()+"."+dtab.Rows[0]["供应商名称"].ToString()+"'");
+					JSUtil.ExecuteBlock(this,"parent.frames[\"frame_main_top\"].purchaseuntread_main_topEdit.txtManufacturer.value='"+JsText(dtab.Rows[0]["供应商"].ToString()+"."+dtab.Rows[0]["供应商名称"].ToString())+"'");
 					ViewState["provider"]=dtab.Rows[0]["供应商"].ToString();
 					ViewState["strMoney"]=dtab.Rows[0]["货币名称"].ToString();
 					DTable.Rows[i]["物料编号"]=dtab.Rows[0]["物料编号"];				
@@ -481,6 +486,7 @@ namespace brametra.inventory.Purchase
 					catch
 					{
 						JSUtil.Alert(this,"第"+Convert.ToString(i+1)+"行验退数量类型出错，请重新输入！");
+						DTable.Rows[i]["验退数量"]=System.DBNull.Value;
 					}
 				}
 				else

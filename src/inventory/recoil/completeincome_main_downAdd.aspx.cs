@@ -49,7 +49,7 @@ namespace brametra.inventory.recoil
 			{
 				// When no dialog result is waiting, the values typed into the grid are copied back
 				// into the table before any event is handled.
-				if(Session["thingNumber"]==null)
+				if(Session["thingNumber"]==null || this.ViewState["KindCommon"]==null)
 				{
 					DataGridPro_TOtable();
 					DataGridPro_Text();
@@ -57,7 +57,7 @@ namespace brametra.inventory.recoil
 			}
 
 			//选择返回值填写
-			if(Session["thingNumber"]!=null)
+			if(this.ViewState["KindCommon"]!=null && Session["thingNumber"]!=null)
 			{				
 			
 				// The last four characters of the control name, such as "Row1" from "Name3Row1",
@@ -451,6 +451,7 @@ namespace brametra.inventory.recoil
 					}
 					catch
 					{
+						theDTable.Rows[i]["入库数量"]=System.DBNull.Value;
 						JSUtil.Alert(this,"第"+Convert.ToString(i+1)+"行入库数量类型出错，请重新输入！");
 					}
 					
@@ -753,9 +754,11 @@ namespace brametra.inventory.recoil
 			
 			//修改系统单号表
 			string[] AddNumber=(string[])Session["strMatter"]; 
-			// The steps below run one after another on one connection with no transaction; each
-			// failure closes the connection and returns -1.
+			// The steps below run one after another on one connection in one transaction; each
+			// failure rolls it back, closes the connection and returns -1.
 			sqlConnection1.Open();
+			System.Data.SqlClient.SqlTransaction theTrans=sqlConnection1.BeginTransaction();
+			theCommand.Transaction=theTrans;
 			// The number counter is raised only when the session gives a prefix, at position 0 of
 			// the session array.
 			if(AddNumber[0]!="")
@@ -770,6 +773,7 @@ namespace brametra.inventory.recoil
 				catch(Exception Exc)
 				{
 					JSUtil.Alert(this,"修改系统数据_单据编号出错，出错原因为："+Exc.Message.ToString());
+					theTrans.Rollback();
 					sqlConnection1.Close();
 					return -1;
 				}
@@ -787,6 +791,7 @@ namespace brametra.inventory.recoil
 			}
 			catch(Exception Exc)
 			{
+				theTrans.Rollback();
 				sqlConnection1.Close();
 				
 				JSUtil.Alert(this,"插入仓储库存_业务主表记录出错，出错原因为："+Exc.Message.ToString());
@@ -833,6 +838,7 @@ namespace brametra.inventory.recoil
 					catch(Exception Exc)
 					{
 						JSUtil.Alert(this,"插入仓储库存_业务子表记录出错，出错原因为："+Exc.Message.ToString());
+						theTrans.Rollback();
 						sqlConnection1.Close();
 						return -1;
 					}
@@ -865,6 +871,7 @@ namespace brametra.inventory.recoil
 					catch(Exception Exc)
 					{
 						JSUtil.Alert(this,"对表操作失败！失败原因："+Exc.Message.ToString());
+						theTrans.Rollback();
 						sqlConnection1.Close();
 						
 						return -1;
@@ -887,6 +894,7 @@ namespace brametra.inventory.recoil
 				}
 				catch(Exception Exc)
 				{
+					theTrans.Rollback();
 					sqlConnection1.Close();
 					
 					JSUtil.Alert(this,"修改仓储库存_业务主表记录出错，出错原因为："+Exc.Message.ToString());
@@ -894,6 +902,7 @@ namespace brametra.inventory.recoil
 				}
 			}
 
+			theTrans.Commit();
 			sqlConnection1.Close(); 
 			return 0;
 		}

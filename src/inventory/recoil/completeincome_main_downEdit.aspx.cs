@@ -38,7 +38,7 @@ namespace brametra.inventory.recoil
 			}
 			else									//二次以后访问
 			{
-				if (Session["thingNumber"]==null)		//如果没有从所选方式得到单据号（从选单得到单据号保存）
+				if (Session["thingNumber"]==null || ViewState["KindCommon"]==null)		//如果没有从所选方式得到单据号（从选单得到单据号保存）
 				{
 					DataGridPro_TOtable();				//得到表中数据。
 					DataGridPro_Text();					//EditGridPro需要的文本。
@@ -48,7 +48,7 @@ namespace brametra.inventory.recoil
 			//数据库操作处理部分:
 			DBZenberia dbh=null;
 			//选择生产订单
-			if (Session["thingNumber"]!=null)							//从选单得到单据号，在此保存。
+			if (ViewState["KindCommon"]!=null && Session["thingNumber"]!=null)							//从选单得到单据号，在此保存。
 			{
 					switch (ViewState["KindCommon"].ToString().Substring(ViewState["KindCommon"].ToString().Length-4,4))		//调用列表单元
 					{
@@ -330,6 +330,7 @@ namespace brametra.inventory.recoil
 					}
 					catch
 					{
+						theDTable.Rows[i]["入库数量"]=System.DBNull.Value;
 						JSUtil.Alert(this,"第"+Convert.ToString(i+1)+"行入库数量类型出错，请重新输入！");
 					}
 					if (theDTable.Rows[i]["未交数量"].ToString()=="" || (theDTable.Rows[i]["入库数量"].ToString()!="" && (double)theDTable.Rows[i]["入库数量"] >(double)theDTable.Rows[i]["未交数量"]) )
@@ -374,7 +375,7 @@ namespace brametra.inventory.recoil
 			strShowFileds[6]="仓储库存_业务子表.调入仓库 as  仓库编号";
 			strShowFileds[7]="仓储库存_业务子表.批次编号  as   批号";
 			strShowFileds[8]="生产控制_已审订单.生产数量 as  制造数量";
-			strShowFileds[9]="coalesce(生产控制_已审订单.生产数量,0)-coalesce(仓储库存_表变数量.到货数量,0)+coalesce(仓储库存_表变数量.退货数量1,0)  as    未交数量";
+			strShowFileds[9]="coalesce(仓储库存_业务子表.数量,0)+ coalesce(生产控制_已审订单.生产数量,0)-coalesce(仓储库存_表变数量.到货数量,0)+coalesce(仓储库存_表变数量.退货数量1,0)  as    未交数量";
 			strShowFileds[10]="仓储库存_业务子表.数量  as  入库数量";
 			strShowFileds[11]="物料档案_数量档案.辅助单位";
 			strShowFileds[12]="仓储库存_业务子表.辅助量 as  辅助量";
@@ -538,20 +539,35 @@ namespace brametra.inventory.recoil
 			SCommand.Connection=sqlConnection1;
 			string[] strMatter=(string[])Session["strMatter"];
 			sqlConnection1.Open();
+			System.Data.SqlClient.SqlTransaction STrans=sqlConnection1.BeginTransaction();
+			SCommand.Transaction=STrans;
 			SCommand.CommandText=string.Format("update  仓储库存_业务主表 set  单据日期='{0}',业务单位='{1}',原因码='{2}'  where 业务编号='7101' and  单据编号='{3}'",SqlText(strMatter[2]),SqlText(strMatter[4]),SqlText(strMatter[3]),SqlText(strMatter[1]));
 			try{SCommand.ExecuteNonQuery();}
 			catch(Exception e)
 			{
+				STrans.Rollback();
 				sqlConnection1.Close();
 				JSUtil.Alert(this,"修改仓储库存_业务主表记录出错，出错原因为："+e.Message.ToString());
 				return -1;
 			}
 
+			//本单原有的入库数量先从订单的到货数量中减去（明细先删后插）
+			SCommand.CommandText="update 仓储库存_表变数量 set 到货数量=coalesce(到货数量,0)-(select sum(s.数量) from 仓储库存_业务子表 s where s.业务编号='7101' and s.单据编号=@p0 and s.采购订单号=仓储库存_表变数量.单据编号 and s.采购订单行号=仓储库存_表变数量.单据行号) where 数据表名='生产控制_已审订单' and exists (select * from 仓储库存_业务子表 s where s.业务编号='7101' and s.单据编号=@p0 and s.采购订单号=仓储库存_表变数量.单据编号 and s.采购订单行号=仓储库存_表变数量.单据行号)";
+			SCommand.Parameters.Add(new System.Data.SqlClient.SqlParameter("@p0",strMatter[1]));
+			try{SCommand.ExecuteNonQuery();SCommand.Parameters.Clear();}
+			catch(Exception e)
+			{
+				STrans.Rollback();
+				sqlConnection1.Close();
+				JSUtil.Alert(this,"对表操作失败！失败原因："+e.Message.ToString());
+				return -1;
+			}
 			//删除原记录
 			SCommand.CommandText="delete  from   仓储库存_业务子表 where  业务编号='7101' and  单据编号='"+SqlText(strMatter[1])+"'";
 			try{SCommand.ExecuteNonQuery();}
 			catch(Exception e)
 			{
+				STrans.Rollback();
 				sqlConnection1.Close();
 				JSUtil.Alert(this,"删除仓储库存_业务子表出错，出错原因："+e.Message.ToString());
 				return -1;
@@ -568,6 +584,7 @@ namespace brametra.inventory.recoil
 					catch(Exception e)
 					{
 						JSUtil.Alert(this,"修改仓储库存_业务子表记录出错，出错原因为："+e.Message.ToString());
+						STrans.Rollback();
 						sqlConnection1.Close();
 						return -1;
 					}
@@ -590,6 +607,7 @@ namespace brametra.inventory.recoil
 					catch(Exception e)
 					{
 						JSUtil.Alert(this,"对表操作失败！失败原因："+e.Message.ToString());
+						STrans.Rollback();
 						sqlConnection1.Close();
 						return -1;
 					}
@@ -597,6 +615,7 @@ namespace brametra.inventory.recoil
 					H+=1;
 				}
 			}//循环体结束
+			STrans.Commit();
 			sqlConnection1.Close();
 			return 0;
 		}

@@ -42,7 +42,7 @@ namespace brametra.inventory.recoil
                 // Clears any dialog result left over from another page that shares the session.
                 Session["thingNumber"] = null;
             }
-            else if (Session["thingNumber"] == null)
+            else if (Session["thingNumber"] == null || this.ViewState["KindCommon"] == null)
             {
                 DataGridPro_TOtable();
                 DataGridPro_Text();
@@ -51,7 +51,7 @@ namespace brametra.inventory.recoil
             // A value in Session["thingNumber"] means a selection dialog opened on an earlier
             // request has returned. ViewState["KindCommon"] still names the field that opened it,
             // and both are cleared once the value is placed.
-            if (Session["thingNumber"] != null)
+            if (this.ViewState["KindCommon"] != null && Session["thingNumber"] != null)
             {
                 // The last four characters of the stored field name pick the column: "Row1" is the
                 // order field and "Row5" the warehouse field. A name shorter than four characters
@@ -391,6 +391,7 @@ namespace brametra.inventory.recoil
                     }
                     catch
                     {
+                        theDTable.Rows[i]["退制数量"] = DBNull.Value;
                         JSUtil.Alert(this, "第" + Convert.ToString(i + 1) + "行退制数量类型出错，请重新输入！");
                     }
                     // The return quantity is cleared when the planned quantity is unknown or is
@@ -656,6 +657,8 @@ namespace brametra.inventory.recoil
             string[] me = (string[])Session["strMatter"];
 
             this.sqlConnection1.Open();
+            SqlTransaction theTrans = this.sqlConnection1.BeginTransaction();
+            theCommand.Transaction = theTrans;
             //首先修改单据编号表中的当前编号
             if (me[0] != "")//单号里可能存在前缀
             {
@@ -667,6 +670,7 @@ namespace brametra.inventory.recoil
                 catch (Exception myException)
                 {
                     JSUtil.Alert(this, "修改系统数据_单据编号出错，出错原因为：" + myException.Message.ToString());
+                    theTrans.Rollback();
                     this.sqlConnection1.Close();
                     return -1;
                 }
@@ -680,6 +684,7 @@ namespace brametra.inventory.recoil
             }
             catch (Exception myException)
             {
+                theTrans.Rollback();
                 this.sqlConnection1.Close();
                 JSUtil.Alert(this, "插入仓储库存_业务主表记录出错，出错原因为：" + myException.Message.ToString());
                 return -1;
@@ -716,6 +721,7 @@ namespace brametra.inventory.recoil
                     catch (Exception myException)
                     {
                         JSUtil.Alert(this, "插入仓储库存_业务子表记录出错，出错原因为：" + myException.Message.ToString());
+                        theTrans.Rollback();
                         this.sqlConnection1.Close();
                         return -1;
                     }
@@ -741,6 +747,7 @@ namespace brametra.inventory.recoil
                     catch (Exception myException)
                     {
                         JSUtil.Alert(this, "对表操作失败！失败原因：" + myException.Message.ToString());
+                        theTrans.Rollback();
                         this.sqlConnection1.Close();
                         return -1;
                     }
@@ -756,11 +763,13 @@ namespace brametra.inventory.recoil
                 }
                 catch (Exception myException)
                 { 
+                    theTrans.Rollback();
                     this.sqlConnection1.Close();
                     JSUtil.Alert(this, "修改仓储库存_业务主表记录出错，出错原因为：" + myException.Message.ToString());
                     return -1;
                 }
             }
+            theTrans.Commit();
             this.sqlConnection1.Close();
             return 0;
         }

@@ -47,14 +47,14 @@ namespace brametra.inventory.recoil {
             else {
                 // While a pick result is pending, the posted form values are not merged into the
                 // table. The pick is written into the table kept in ViewState further down.
-                if (this.Session["thingNumber"] == null) {
+                if (this.Session["thingNumber"] == null || this.ViewState["KindCommon"] == null) {
                     DataGridPro_TOtable();//将从表格控件里的数据添加到表型数据
                     DataGridPro_Text();//将表中的信息显示的DataGrid控件上
                 }
             }
             #endregion
             #region 如果Session["thingNumber"]里面有临时的信息，根据保存在this.ViewState["KindCommon"]的行列位置确定执行哪个函数保存Session["thingNumber"]的信息
-            if (this.Session["thingNumber"] != null) {
+            if (this.ViewState["KindCommon"] != null && this.Session["thingNumber"] != null) {
                 // The last four characters of the field name ("Name3Row1" gives "Row1") pick the
                 // column the pending pick came from. Only columns 1 and 5 open a pick dialog, so
                 // only those two suffixes are handled.
@@ -335,6 +335,7 @@ namespace brametra.inventory.recoil {
                             theDTable.Rows[i]["退制数量"] = System.DBNull.Value;
                     }
                     catch {
+                        theDTable.Rows[i]["退制数量"] = System.DBNull.Value;
                         JSUtil.Alert(this, "第" + Convert.ToString((i + 1)) + "行退制数量类型出错，请重新输入！");
                     }
                     // && binds tighter than ||, so an empty manufactured quantity always clears
@@ -550,22 +551,30 @@ namespace brametra.inventory.recoil {
 
             string[] strMatter = (string[])this.Session["strMatter"];
             this.sqlConnection1.Open();
+            SqlTransaction theSqlTrans = this.sqlConnection1.BeginTransaction();
+            theSqlCommand.Transaction = theSqlTrans;
             //更改业务主表
             theSqlCommand.CommandText = string.Format("update  仓储库存_业务主表  set  单据日期='{0}', 业务单位='{1}',原因码='{2}',创建人='{3}',修改日期='{4}'   where  业务编号='7102'  and  单据编号='{5}'", SqlText(strMatter[2]), SqlText(strMatter[4]), SqlText(strMatter[3]), SqlText(this.Session["uid"].ToString()), System.DateTime.Now.ToString(), SqlText(strMatter[1]));
             try {
                 theSqlCommand.ExecuteNonQuery();
             }
             catch (System.Exception ee) {
+                theSqlTrans.Rollback();
                 this.sqlConnection1.Close();
                 JSUtil.Alert(this, "插入仓储库存_业务主表记录出错，出错原因为：" + ee.Message.ToString());
                 return -1;
             }
-            //删除业务子表记录
-            theSqlCommand.CommandText = "delete  from   仓储库存_业务子表    where  业务编号='7102'  and  单据编号='" + SqlText(strMatter[1]) + "'";
+            //删除业务子表记录（本单原有的退制数量先从订单的退货数量中减去）
+            theSqlCommand.CommandText = "update 仓储库存_表变数量 set 退货数量=coalesce(退货数量,0)-(select sum(s.数量) from 仓储库存_业务子表 s where s.业务编号='7102' and s.单据编号=@p0 and s.采购订单号=仓储库存_表变数量.单据编号 and s.采购订单行号=仓储库存_表变数量.单据行号) where 数据表名='生产控制_已审订单' and exists (select * from 仓储库存_业务子表 s where s.业务编号='7102' and s.单据编号=@p0 and s.采购订单号=仓储库存_表变数量.单据编号 and s.采购订单行号=仓储库存_表变数量.单据行号)";
+            theSqlCommand.Parameters.Add(new SqlParameter("@p0", strMatter[1]));
             try {
+                theSqlCommand.ExecuteNonQuery();
+                theSqlCommand.Parameters.Clear();
+                theSqlCommand.CommandText = "delete  from   仓储库存_业务子表    where  业务编号='7102'  and  单据编号='" + SqlText(strMatter[1]) + "'";
                 theSqlCommand.ExecuteNonQuery();
             }
             catch (System.Exception ee) {
+                theSqlTrans.Rollback();
                 this.sqlConnection1.Close();
                 JSUtil.Alert(this, "对仓储库存_业务子表操作失败，失败原因：" + ee.Message.ToString());
                 return -1;
@@ -582,6 +591,7 @@ namespace brametra.inventory.recoil {
                     }
                     catch (System.Exception ee) {
                         JSUtil.Alert(this, "插入仓储库存_业务子表记录出错，出错原因为：" + ee.Message.ToString());
+                        theSqlTrans.Rollback();
                         this.sqlConnection1.Close();
                         return -1;
                     }
@@ -597,6 +607,7 @@ namespace brametra.inventory.recoil {
                     }
                     catch (System.Exception ee) {
                         JSUtil.Alert(this, "对表操作失败！失败原因：" + ee.Message.ToString());
+                        theSqlTrans.Rollback();
                         this.sqlConnection1.Close();
                         return -1;
                     }
@@ -605,6 +616,7 @@ namespace brametra.inventory.recoil {
                 }
             }
 
+            theSqlTrans.Commit();
             this.sqlConnection1.Close();
             return 0;
         }
