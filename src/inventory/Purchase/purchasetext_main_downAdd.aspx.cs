@@ -528,7 +528,7 @@ namespace brametra.inventory.Purchase
 						DataGridPro1.theDataGrid.Items[i].Cells[j].Text=
 							string.Format("<INPUT name=\"{0}\" style=\"BORDER-TOP-STYLE: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BORDER-BOTTOM-STYLE: none; WIDTH: 100%; HEIGHT: 15px; BACKGROUND-COLOR:lightyellow;\" value=\"{1}\"  type=\"text\" title=\"双击选择\"  onchange=\"return DataGridPro_onchange('{2}')\"   OnDblClick=\"return DataGridPro_OnDblClick('{3}')\"   OnFocus=\"return  DataGridPro_OnFocus('{4}')\">",
 								strCellLocation,
-								DTable.Rows[i][j].ToString(),
+								Server.HtmlEncode(DTable.Rows[i][j].ToString()),
 								strCellLocation,strCellLocation,strCellLocation);
 					}
 					if (j==2)
@@ -544,7 +544,7 @@ namespace brametra.inventory.Purchase
 						DataGridPro1.theDataGrid.Items[i].Cells[j].Text=
 							string.Format("<INPUT name=\"{0}\" style=\"BORDER-TOP-STYLE: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BORDER-BOTTOM-STYLE: none; WIDTH: 100%; HEIGHT: 15px; BACKGROUND-COLOR:lightyellow;\" value=\"{1}\"  type=\"text\" title=\"双击选择\"  onchange=\"return DataGridPro_onchange('{2}')\"   OnDblClick=\"return DataGridPro_OnDblClick('{3}')\"  OnFocus=\"return  DataGridPro_OnFocus('{4}')\">",
 								strCellLocation,
-								DTable.Rows[i][j].ToString(),
+								Server.HtmlEncode(DTable.Rows[i][j].ToString()),
 								strCellLocation,strCellLocation,strCellLocation);
 					}
 					if (j==7) 
@@ -552,7 +552,7 @@ namespace brametra.inventory.Purchase
 						if (DTable.Rows[i]["批号"]==System.DBNull.Value || DTable.Rows[i]["批号"].ToString()=="**********") 
 						{DataGridPro1.theDataGrid.Items[i].Cells[j].Text=string.Format("<INPUT name=\"{0}\"    style=\"BORDER-TOP-STYLE: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BORDER-BOTTOM-STYLE: none; WIDTH: 100%; HEIGHT: 15px\"  readonly value=\"{1}\"   type=\"text\">",strCellLocation,"**********");}											
 						else
-						{DataGridPro1.theDataGrid.Items[i].Cells[j].Text=string.Format("<INPUT name=\"{0}\"    style=\"BORDER-TOP-STYLE: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BORDER-BOTTOM-STYLE: none; WIDTH: 100%; HEIGHT: 15px\"  value=\"{1}\"  type=\"text\">",strCellLocation,DTable.Rows[i][j].ToString());}									
+						{DataGridPro1.theDataGrid.Items[i].Cells[j].Text=string.Format("<INPUT name=\"{0}\"    style=\"BORDER-TOP-STYLE: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BORDER-BOTTOM-STYLE: none; WIDTH: 100%; HEIGHT: 15px\"  value=\"{1}\"  type=\"text\">",strCellLocation,Server.HtmlEncode(DTable.Rows[i][j].ToString()));}									
 					}
 					if (j==8) 
 					{
@@ -574,7 +574,7 @@ namespace brametra.inventory.Purchase
 						DataGridPro1.theDataGrid.Items[i].Cells[j].Text=
 							string.Format("<INPUT name=\"{0}\" style=\"BORDER-TOP-STYLE: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BORDER-BOTTOM-STYLE: none; WIDTH: 100%; HEIGHT: 15px; BACKGROUND-COLOR:lightyellow;\" value=\"{1}\"  type=\"text\"   onchange=\"return DataGridPro_onchange('{2}')\"  title=\"双击选择\" OnDblClick=\"return DataGridPro_OnDblClick('{3}')\"  OnFocus=\"return  DataGridPro_OnFocus('{4}')\">",
 								strCellLocation,
-								DTable.Rows[i][j].ToString(),
+								Server.HtmlEncode(DTable.Rows[i][j].ToString()),
 								strCellLocation,strCellLocation,strCellLocation);
 					}
 				}
@@ -639,6 +639,8 @@ namespace brametra.inventory.Purchase
 			sqlCommand1.Connection=sqlConnection1;
 			string[] strMatter=(string [])Session["strMatter"];			
 			sqlConnection1.Open();
+			SqlTransaction sqlTransaction=sqlConnection1.BeginTransaction();
+			sqlCommand1.Transaction=sqlTransaction;
 			//更新系统数据_单据编号表
 			if (strMatter[0]!="")
 			{
@@ -650,6 +652,7 @@ namespace brametra.inventory.Purchase
 				catch( Exception ex )
 				{
 					JSUtil.Alert(this ,"修改系统数据_单据编号出错，出错原因为："+ ex.Message.ToString());
+					sqlTransaction.Rollback();
 					sqlConnection1.Close();
 					return -1;
 				}
@@ -660,6 +663,7 @@ namespace brametra.inventory.Purchase
 			{sqlCommand1.ExecuteNonQuery();}
 			catch( Exception ex )
 			{
+				sqlTransaction.Rollback();
 				sqlConnection1.Close();
 				JSUtil.Alert(this ,"插入仓储库存_业务主表记录出错，出错原因为："+ ex.Message.ToString());
 				return -1;
@@ -726,6 +730,7 @@ namespace brametra.inventory.Purchase
 					catch( Exception ex )
 					{
 						JSUtil.Alert(this ,"插入仓储库存_业务子表记录出错，出错原因为："+ ex.Message.ToString());
+						sqlTransaction.Rollback();
 						sqlConnection1.Close();
 						return -1;
 					}				
@@ -735,9 +740,11 @@ namespace brametra.inventory.Purchase
 					{sqlCommand1.ExecuteNonQuery();}
 					catch( Exception ex )
 					{
-						// A failure here only shows an alert: the loop goes on and the save still
-						// reports success.
+						// A failure here stops the save and rolls back all of its changes.
+						sqlTransaction.Rollback();
+						sqlConnection1.Close();
 						JSUtil.Alert(this ,"更新仓储库存_表变数量表出错，出错原因为："+ ex.Message.ToString());						
+						return -1;
 					}
 					intLine++;
 				}			
@@ -752,11 +759,13 @@ namespace brametra.inventory.Purchase
 					{sqlCommand1.ExecuteNonQuery();}
 					catch( Exception ex )
 					{
+						sqlTransaction.Rollback();
 						sqlConnection1.Close();
 						JSUtil.Alert(this ,"修改仓储库存_业务主表记录出错，出错原因为："+ ex.Message.ToString());
 						return -1;
 					}			
 			}
+			sqlTransaction.Commit();
 			sqlConnection1.Close();
 			return 0;
 		}
