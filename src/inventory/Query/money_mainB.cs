@@ -38,7 +38,7 @@ namespace brametra.inventory.Query
 			}
 	
 			if ( ! this.Page.IsPostBack && Request.QueryString["Show"] != null 
-				&& Request.QueryString["Show"] == "Yes" )
+				&& Request.QueryString["Show"] == "Yes" && Session["strWhere"] != null )
 			{
 				ShowContent(Session["strWhere"].ToString());
 				Session["strWhere"] = null ;
