@@ -186,6 +186,8 @@ namespace brametra.inventory.Query
 				
 				// The order is item, warehouse, year, month, which is the index order
 				// operation_main reads.
+				if(check_Where() == "")
+					return;
 				string[] strMatter = new string[4]{txtGoods.Text,txtDepot.Text,txtYear.Text,txtMonth.Text};
 				Session["strMatter"] = strMatter; 
 				JSUtil.ExecuteBlock(this,"parent.frames[\"frame_main\"].location = \"operation_main.aspx\"");
