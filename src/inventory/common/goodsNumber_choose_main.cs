@@ -69,6 +69,13 @@ namespace brametra.inventory.common
 			this.DataGridPro1.functionSelectedIndexChangedEventHandler += new brametra.CustomControl.DataGridPro.delegateSelectedIndexChangedEventHandler(this.DataGridPro1_OnSelectionChanged);
 			this.DataGridPro1.OnDblClick += new brametra.CustomControl.DataGridPro.dlgtDblClickEventHandler(this.DataGridPro1_OnDblClick);
 
+			//回发时查询条件从服务器端保存的值恢复，不使用提交上来的隐藏字段内容。
+			if(Page.IsPostBack)
+			{
+				HiddenWhere.Value = Convert.ToString(ViewState["HiddenWhere"]);
+				HiddenGroup.Value = Convert.ToString(ViewState["HiddenGroup"]);
+			}
+
 			if(!Page.IsPostBack)
 			{
 				//读取Session variables来设置查询条件。
@@ -109,6 +116,9 @@ namespace brametra.inventory.common
 				JSUtil.ExecuteBlock(this, "parent.frames[\"frame_main\"].goodsNumber_choose_main.action=\"goodsNumber_choose_main.aspx\"");
 			}
 			
+			ViewState["HiddenWhere"] = HiddenWhere.Value;
+			ViewState["HiddenGroup"] = HiddenGroup.Value;
+
 			//检测是否触发了菜单事件
 			if(Session["Event"] != null)
 			{
