@@ -172,10 +172,9 @@ namespace brametra.inventory.other
 
 			mySqlCommandSave.Parameters["@v_year"].Value=myyear;
 			mySqlCommandSave.Parameters["@v_month"].Value=mymonth;
-			// The goods boxes are not read here. The procedure always receives the full range,
-			// whatever the user picked.
-			mySqlCommandSave.Parameters["@v_startpart"].Value="";
-			mySqlCommandSave.Parameters["@v_endpart"].Value="zzzzzzzzzzzzzzzz";
+			// The goods boxes give the range. An empty box leaves that end of the range open.
+			mySqlCommandSave.Parameters["@v_startpart"].Value=txtStartGoods.Text.Trim();
+			mySqlCommandSave.Parameters["@v_endpart"].Value=(txtEndGoods.Text.Trim()!="") ? txtEndGoods.Text.Trim() : "zzzzzzzzzzzzzzzz";
 
 			sqlConnection1.Open() ;
 			try
