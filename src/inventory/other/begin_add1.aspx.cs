@@ -96,6 +96,7 @@ namespace brametra.inventory.other
 							DT.Rows[0][n]=theFloatCellValue ;
 						}
 						catch{
+							DT.Rows[0][n]=System.DBNull.Value;
 							JSUtil.Alert(this,"你输入的数据类型无效，请检查后再操作！");
 							bBadValue=true;
 						}
@@ -288,7 +289,7 @@ namespace brametra.inventory.other
 			if(myint1==1)
 			{
 				theCommand.CommandText="update   仓储库存_物料数量 set 现有数量=@Quantity,辅助数量=@AuxQuantity where 物料编号=@MatterNumber and 批次编号=@BatchNumber and 仓库编号=@Depot";
-				theCommand.Parameters.Add(new SqlParameter("@Quantity",NullIfEmpty(DT.Rows[0]["现有数量"])));
+				theCommand.Parameters.Add(new SqlParameter("@Quantity",NullIfEmpty(DT.Rows[0]["期初数量"])));
 				theCommand.Parameters.Add(new SqlParameter("@AuxQuantity",NullIfEmpty(DT.Rows[0]["辅助数量"])));
 			}
 			else
