@@ -164,7 +164,7 @@ namespace brametra.inventory.other
 						"style=\"BORDER-TOP-STYLE: none; BORDER-RIGHT-STYLE: none; "+
 						"BORDER-LEFT-STYLE: none; BORDER-BOTTOM-STYLE: none; WIDTH: 120px; HEIGHT: 15px\" value=\"{1}\"  readOnly type=\"text\"  "+
 						"Onblur=\"return  DataGridPro_Onblur('{2}')\" OnFocus=\"return  DataGridPro_OnFocus('{3}')\">",
-						strControl ,DT.Rows[0][j].ToString() ,strControl, strControl);
+						strControl ,HttpUtility.HtmlEncode(DT.Rows[0][j].ToString()) ,strControl, strControl);
 				}
 				if(j==1)
 				{
@@ -175,7 +175,7 @@ namespace brametra.inventory.other
 							"style=\"BORDER-TOP-STYLE: none; BORDER-RIGHT-STYLE: none; "+
 								"BORDER-LEFT-STYLE: none; BORDER-BOTTOM-STYLE: none; WIDTH: 120px; HEIGHT: 15px\" value=\"{1}\"  readOnly type=\"text\"  "+
 								"Onblur=\"return  DataGridPro_Onblur('{2}')\" OnFocus=\"return  DataGridPro_OnFocus('{3}')\">",
-								strControl ,DT.Rows[0][j].ToString() ,strControl, strControl);
+								strControl ,HttpUtility.HtmlEncode(DT.Rows[0][j].ToString()) ,strControl, strControl);
 					}
 					else 
 					{
@@ -184,7 +184,7 @@ namespace brametra.inventory.other
 							"style=\"BORDER-TOP-STYLE: none; BORDER-RIGHT-STYLE: none; "+
 								"BORDER-LEFT-STYLE: none; BORDER-BOTTOM-STYLE: none; WIDTH: 120px; HEIGHT: 15px\" value=\"{1}\" readOnly  type=\"text\"  "+
 								"Onblur=\"return  DataGridPro_Onblur('{2}')\" OnFocus=\"return  DataGridPro_OnFocus('{3}')\">",
-								strControl ,DT.Rows[0][j].ToString() ,strControl, strControl);
+								strControl ,HttpUtility.HtmlEncode(DT.Rows[0][j].ToString()) ,strControl, strControl);
 					}
 				}
 				if(j<5 && j>1)                                                                       
@@ -195,7 +195,7 @@ namespace brametra.inventory.other
 						"style=\"BORDER-TOP-STYLE: none; BORDER-RIGHT-STYLE: none; "+
 						"BORDER-LEFT-STYLE: none; BORDER-BOTTOM-STYLE: none; BACKGROUND-COLOR: gainsboro; WIDTH: 80px; HEIGHT: 15px\" value=\"{1}\"  type=\"text\"  "+
 						"Onblur=\"return  DataGridPro_Onblur('{2}')\" OnFocus=\"return  DataGridPro_OnFocus('{3}')\">",
-						strControl ,DT.Rows[0][j].ToString(),strControl, strControl);
+						strControl ,HttpUtility.HtmlEncode(DT.Rows[0][j].ToString()),strControl, strControl);
 				}
 				if(ViewState["辅助量控制"]!=null && ViewState["辅助量控制"].ToString()=="是")
 				{}
@@ -207,7 +207,7 @@ namespace brametra.inventory.other
 						string.Format("<INPUT name=\"{0}\"    "+
 						"style=\"BORDER-TOP-STYLE: none; BORDER-RIGHT-STYLE: none; "+
 						"BORDER-LEFT-STYLE: none; BORDER-BOTTOM-STYLE: none; WIDTH: 80px; HEIGHT: 15px\" "+
-						" value=\"{1}\"   "+"readOnly type=\"text\">",strControl ,DT.Rows[0][j].ToString());
+						" value=\"{1}\"   "+"readOnly type=\"text\">",strControl ,HttpUtility.HtmlEncode(DT.Rows[0][j].ToString()));
 					}
 				}
 
@@ -217,7 +217,7 @@ namespace brametra.inventory.other
 						string.Format("<INPUT name=\"{0}\"    "+
 						"style=\"BORDER-TOP-STYLE: none; BORDER-RIGHT-STYLE: none; "+
 						"BORDER-LEFT-STYLE: none; BORDER-BOTTOM-STYLE: none; WIDTH: 80px; HEIGHT: 15px\" "+
-						" value=\"{1}\"   "+"readOnly type=\"text\">",strControl ,DT.Rows[0][j].ToString());
+						" value=\"{1}\"   "+"readOnly type=\"text\">",strControl ,HttpUtility.HtmlEncode(DT.Rows[0][j].ToString()));
 				}
 			}
 		}
@@ -241,6 +241,8 @@ namespace brametra.inventory.other
 			sqlConnection1.Open();	
 
 			//***************处理仓储库存_物料数量表**************
+				SqlTransaction tran = sqlConnection1.BeginTransaction();
+				sqlCommand1.Transaction = tran;
 				sqlCommand1.CommandText = "update   仓储库存_物料数量 "+
                 "set 现有数量=@quantity,辅助数量=@auxQuantity where 物料编号=@number and 批次编号=@batch and 仓库编号=@depot";
 				sqlCommand1.Parameters.Add(new SqlParameter("@quantity", (DT.Rows[0]["期初数量"].ToString() =="" ? (object)System.DBNull.Value:DT.Rows[0]["期初数量"])));
@@ -258,6 +260,7 @@ namespace brametra.inventory.other
 				catch(System.Exception e)
 				{
 					JSUtil.Alert(this, "对仓储库存_物料数量表操作出错，出错原因为：" + e.Message.ToString());
+					tran.Rollback();
 					sqlConnection1.Close();
 					return -1;
 				}
@@ -280,10 +283,12 @@ namespace brametra.inventory.other
 			catch(System.Exception e)
 			{
 				JSUtil.Alert(this, "更新仓储库存_期初设置表出错，出错原因为：" + e.Message.ToString());
+				tran.Rollback();
 				sqlConnection1.Close();
 				return -1;
 			}
 		
+				tran.Commit();
 				sqlConnection1.Close();
 				return 0;
 		}
