@@ -147,11 +147,11 @@ namespace brametra.inventory.other
 					}
 					if ( j == 1) //标题
 					{
-						DataGridPro1.theDataGrid.Items[i].Cells[j].Text = string.Format("<INPUT name=\"{0}\" style=\"BORDER-TOP-STYLE: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BORDER-BOTTOM-STYLE: none; WIDTH: 100%; HEIGHT: 15px;\" value=\"{1}\"  type=\"text\" >", strLocation, theDTable.Rows[i][j].ToString());
+						DataGridPro1.theDataGrid.Items[i].Cells[j].Text = string.Format("<INPUT name=\"{0}\" style=\"BORDER-TOP-STYLE: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BORDER-BOTTOM-STYLE: none; WIDTH: 100%; HEIGHT: 15px;\" value=\"{1}\"  type=\"text\" >", strLocation, HttpUtility.HtmlEncode(theDTable.Rows[i][j].ToString()));
 					}
 					if (j == 2)	//说明
 					{
-						DataGridPro1.theDataGrid.Items[i].Cells[j].Text = string.Format("<INPUT name=\"{0}\" style=\"BORDER-TOP-STYLE: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BORDER-BOTTOM-STYLE: none; WIDTH: 100%; HEIGHT: 15px; \" value=\"{1}\"  type=\"text\" >", strLocation, theDTable.Rows[i][j].ToString());
+						DataGridPro1.theDataGrid.Items[i].Cells[j].Text = string.Format("<INPUT name=\"{0}\" style=\"BORDER-TOP-STYLE: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BORDER-BOTTOM-STYLE: none; WIDTH: 100%; HEIGHT: 15px; \" value=\"{1}\"  type=\"text\" >", strLocation, HttpUtility.HtmlEncode(theDTable.Rows[i][j].ToString()));
 					}
 				}
 			}
