@@ -54,8 +54,8 @@ namespace brametra.inventory.other
 								 and  a.系统编号 = 'INV' 
 								 and  a.年度 = {0} and  b.年度 = {1} and a.月份 = {2} and b.月份 = {3} ";
 
-				strSql = string.Format(strSql,start.Year.ToString(),start.Month.ToString(),
-					start.AddMonths(1+numMonth).AddDays(-1).Year.ToString(),start.AddMonths(numMonth).AddDays(-1).Month.ToString());
+				strSql = string.Format(strSql,start.Year.ToString(),start.AddMonths(1+numMonth).AddDays(-1).Year.ToString(),
+					start.Month.ToString(),start.AddMonths(1+numMonth).AddDays(-1).Month.ToString());
 			
 				if(db.ExecuteSelectCommand(strSql,"系统数据_业务控制1") > 0)
 				{
