@@ -72,12 +72,32 @@ namespace brametra.inventory.other
 			short month = 0;
 
 			if(txtYear.Text.Trim() != "")
-				year = Int32.Parse(txtYear.Text);
+			{
+				try
+				{
+					year = Int32.Parse(txtYear.Text);
+				}
+				catch
+				{
+					JSUtil.Alert(this,"年份类型出错！");
+					return;
+				}
+			}
 			else
 				year = System.DateTime.Now.Year;
 
 			if(txtMonth.Text.Trim() != "")
-				month = Int16.Parse(txtMonth.Text);
+			{
+				try
+				{
+					month = Int16.Parse(txtMonth.Text);
+				}
+				catch
+				{
+					JSUtil.Alert(this,"月份类型出错！");
+					return;
+				}
+			}
 			else
 				month = (Int16)(System.DateTime.Now.Month);
 
