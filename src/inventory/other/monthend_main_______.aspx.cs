@@ -156,8 +156,8 @@ namespace brametra.inventory.other
 			cmd.Parameters["@ReturnValue"].Direction = System.Data.ParameterDirection.ReturnValue;
 			cmd.Parameters["@v_year"].Value = year;
 			cmd.Parameters["@v_month"].Value = month;
-			cmd.Parameters["@v_startpart"].Value = "";
-			cmd.Parameters["@v_endpart"].Value = "zzzzzzzzzzzzzzzz";
+			cmd.Parameters["@v_startpart"].Value = txtStartGoods.Text.Trim();
+			cmd.Parameters["@v_endpart"].Value = txtEndGoods.Text.Trim() != "" ? txtEndGoods.Text.Trim() : "zzzzzzzzzzzzzzzz";
 
 			this.sqlConnection1.Open();
 			try
