@@ -29,6 +29,14 @@ namespace brametra.inventory.recoil
 		/// <returns>错误解发标志，TRUE=致命错，FALSE=无错；</returns>
 		private bool DealWithPeriod()
 		{
+			try
+			{
+				Convert.ToDateTime(this.txtPeriod.Text);
+			}
+			catch
+			{
+				return true;
+			}
 			DBZenberia dbhx=new DBZenberia();
 			string strSQL="select " +
 				"年度 ," +
