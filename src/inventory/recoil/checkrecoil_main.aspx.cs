@@ -39,10 +39,12 @@ namespace brametra.inventory.recoil
 					case "Save":
 						DataGridPro_ToTable();
 						EditSave();
+						Session["Event"] = null;
 						break;
 					case "Cancel":      
 						theDTable=(DataTable)ViewState["theDTable"];
 						ShowDataGrid(theDTable);
+						Session["Event"] = null;
 						break;
 				} 
 			}   
