@@ -151,8 +151,8 @@ namespace brametra.inventory.recoil
 				
 				string strWhere = "  年="+txtYear.Text;
 				strWhere=strWhere+"  and  月="+txtMonth.Text;
-				strWhere=strWhere+"  and  仓库编号 >'"+txtDepot.Text.Replace("'","''")+"'";
-				strWhere=strWhere+" and  物料编号 >'"+txtThing.Text.Replace("'","''")+"'";
+				strWhere=strWhere+"  and  仓库编号 >='"+txtDepot.Text.Replace("'","''")+"'";
+				strWhere=strWhere+" and  物料编号 >='"+txtThing.Text.Replace("'","''")+"'";
 				
 
 				JSUtil.ExecuteBlock( this, "parent.frames[\"frame_main\"].document.all.strWhere.value=\"" + 
@@ -202,8 +202,8 @@ namespace brametra.inventory.recoil
 				
 				string strWhere = "  年="+txtYear.Text;
 				strWhere=strWhere+"  and  月="+txtMonth.Text;
-				strWhere=strWhere+"  and  仓库编号 >'"+txtDepot.Text.Replace("'","''")+"'";
-				strWhere=strWhere+" and  物料编号 >'"+txtThing.Text.Replace("'","''")+"'";
+				strWhere=strWhere+"  and  仓库编号 >='"+txtDepot.Text.Replace("'","''")+"'";
+				strWhere=strWhere+" and  物料编号 >='"+txtThing.Text.Replace("'","''")+"'";
 				Session.Add("strWhere",strWhere);
 				JSUtil.ExecuteBlock( this, "parent.frames[\"frame_main\"].document.all.strWhere.value=\"" + 
 					 strWhere + "\";  parent.frames[\"frame_main\"].document.forms[0].submit()" );
