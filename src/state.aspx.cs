@@ -15,7 +15,7 @@ namespace brametra
 		private void Page_Load(object sender, System.EventArgs e)
 		{
 			// 在此处放置用户代码以初始化页面
-			Hidden1.Value=Session["uid"].ToString();
+			Hidden1.Value=Convert.ToString(Session["uid"]);
 		}
 
 		#region Web Form Designer generated code

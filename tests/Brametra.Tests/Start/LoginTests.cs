@@ -52,7 +52,7 @@ public class LoginTests
 		Assert.Contains("帐号或口令不正确，请重新输入！", page.Alerts);
 		Assert.Equal(fx.AdminAccount, page.Form()["txtUserID"]);
 		// not logged in: state.aspx has no user to show
-		Assert.NotEqual(200, b.Get("state.aspx").Status);
+		Assert.Equal("", b.Get("state.aspx").Form()["Hidden1"]);
 	}
 
 	[Fact]
