@@ -35,7 +35,7 @@ namespace brametra.inventory.Query
 				return;
 			}
 
-			if(!Page.IsPostBack && Request.QueryString["Show"]!=null &&  Request.QueryString["Show"]=="Yes")
+			if(!Page.IsPostBack && Request.QueryString["Show"]!=null &&  Request.QueryString["Show"]=="Yes" && Session["strWhere"]!=null)
 			{
 				this.ShowContent(Session["strWhere"].ToString());
 				Session["strWhere"]=null;
