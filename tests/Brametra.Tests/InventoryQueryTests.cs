@@ -557,4 +557,52 @@ public class InventoryQueryTests
 		Assert.True(Returned(d.Toolbar("Toolbar1", "btnOK")));
 		Assert.Equal(200, OpenEntry(b, "库存查询", "inventory/Query/circs.aspx").Frame("frame_left").Status);
 	}
+
+	/// <summary>数量查询 / 金额查询: a result frame reloaded after it showed its query (the filter is taken from the
+	/// session once) comes back empty, 按账套 and 按仓库 alike (it answered 500).</summary>
+	[Theory]
+	[InlineData("number", "数量")]
+	[InlineData("money", "金额")]
+	public void Period_query_result_reloaded_after_its_run_comes_back_empty(string page, string what)
+	{
+		string item = Key("Q");
+		fx.Execute("INSERT INTO 仓储库存_期初物料 (物料编号, 年, 月, 期初" + what + ", " + what + "1) VALUES (@i, 2039, 5, 11, 7)", ("@i", item));
+		var j = Open(fx.Login(), "库存查询", "inventory/Query/" + page + ".aspx");
+		var f = j.Top.Form();
+		f["txtGoods"] = item; f["txtYear"] = "2039"; f["txtMonth"] = "5";
+		Assert.True(f.Toolbar("Toolbar1", "btnQuery").HasScript(page + "_mainA.aspx?Show=Yes"));
+		Assert.Equal("7", j.Main.Get(page + "_mainA.aspx?Show=Yes").Form()["TextBox1"]);
+		foreach (var main in new[] { "_mainA", "_mainB" })
+		{
+			var again = j.Main.Get(page + main + ".aspx?Show=Yes");
+			Assert.Equal(200, again.Status);
+			Assert.Equal("", again.Form()["TextBox1"]);
+		}
+	}
+
+	/// <summary>物料流水账明细查询 查询: the button checks the boxes as a changed warehouse does; a year that is not a
+	/// number and a month out of range are refused instead of handed to the list (a December of year "20x" answered 500).</summary>
+	[Fact]
+	public void Movement_history_query_button_refuses_a_bad_year_or_month()
+	{
+		string item = Key("M"), depot = Key("D").Substring(0, 6);
+		fx.Execute("INSERT INTO 仓储库存_仓库编号 (仓库编号, 仓库名称) VALUES (@d, @d)", ("@d", depot));
+		fx.Execute("INSERT INTO 物料档案_基本档案 (物料编号, 物料名称) VALUES (@i, N'流水物料')", ("@i", item));
+		var j = Open(fx.Login(), "库存查询", "inventory/Query/operation.aspx");
+		var f = j.Top.Form();
+		f["txtGoods"] = item; f["txtDepot"] = depot;
+		f = f.Submit().Form();
+		f["txtYear"] = "20x"; f["txtMonth"] = "12";
+		var r = f.Toolbar("Toolbar1", "btnQuery");
+		Assert.Contains("年份类型出错！", r.Alerts);
+		Assert.False(r.HasScript("operation_main.aspx"), string.Join("\n", r.Scripts));
+		f = r.Form();
+		f["txtYear"] = "2035"; f["txtMonth"] = "13";
+		r = f.Toolbar("Toolbar1", "btnQuery");
+		Assert.Contains("月份不正确！", r.Alerts);
+		Assert.False(r.HasScript("operation_main.aspx"), string.Join("\n", r.Scripts));
+		f = r.Form();
+		f["txtMonth"] = "12";
+		Assert.True(f.Toolbar("Toolbar1", "btnQuery").HasScript("operation_main.aspx"));
+	}
 }
