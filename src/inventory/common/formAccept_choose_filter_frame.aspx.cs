@@ -53,7 +53,7 @@ namespace brametra.inventory.common
 				{
 					ListItem li;
 					if (i==5)
-						li = new ListItem(astrField[i],"convert(char(19)," + astrField[i] + ",20)");
+						li = new ListItem(astrField[i],"convert(char(19),仓储库存_采购记录." + astrField[i] + ",20)");
 					else
 						li = new ListItem(astrField[i],astrField[i]);		
 				ddlField.Items.Add (li);
@@ -101,7 +101,7 @@ namespace brametra.inventory.common
 				if (!Toolbar1.Items[0].Enabled)
 					UIUtil.EnableToolbarButton (Toolbar1,"确定",true);
 
-				txtFilterClause.Text  += ddlLogic.SelectedItem.Value + "   仓储库存_采购记录." + ddlField.SelectedItem.Value + ddlOperator.SelectedItem.Value;
+				txtFilterClause.Text  += ddlLogic.SelectedItem.Value + (ddlField.SelectedIndex == 5 ? "   " : "   仓储库存_采购记录.") + ddlField.SelectedItem.Value + ddlOperator.SelectedItem.Value;
 
 				if (ddlField.SelectedItem.Value == "单据行号" || ddlField.SelectedItem.Value =="采购单行号")
 				{
