@@ -278,4 +278,32 @@ public class PickerTests
 		p.Main = p.Main.Form().Submit();
 		Assert.True(Jobs.RowIndex(p.Main, "地址", "上海") >= 0 && Jobs.RowIndex(p.Main, "地址", "北京") >= 0, p.Main.Text);
 	}
+
+	/// <summary>The receipt picker of the inspections (inventory/Purchase/formAccept_choose.aspx): 筛选 on 到货日期
+	/// builds a clause the list can run and narrows the receipt lines to the later receipt.</summary>
+	[Fact]
+	public void The_receipt_picker_filters_its_lines_by_arrival_date()
+	{
+		string early = Key("FD"), late = Key("FD");
+		foreach (var (n, day) in new[] { (early, "2031-06-01"), (late, "2031-06-20") })
+		{
+			fx.Execute("INSERT INTO 仓储库存_业务主表 (业务编号, 单据编号, 单据日期, 业务单位, 状态, 有无订单) VALUES ('6101', @n, @t, 'FD-S', 'CL', 'S')", ("@n", n), ("@t", day));
+			fx.Execute("INSERT INTO 仓储库存_业务子表 (业务编号, 单据编号, 行号, 物料编号, 库存单位, 调入仓库, 数量, 采购数量) VALUES ('6101', @n, 1, 'FD-1', '个', 'FD1', 2, 2)", ("@n", n));
+			fx.Execute("INSERT INTO 仓储库存_表变数量 (数据表名, 单据编号, 单据行号, 数量, 到货数量) VALUES ('仓储库存_采购记录', @n, 1, 2, 2)", ("@n", n));
+		}
+		var picker = fx.Login().Get("inventory/Purchase/formAccept_choose.aspx");
+		Page top = picker.Frame("frame_top"), main = picker.Frame("frame_main");
+		Assert.True(Jobs.RowIndex(main, "收料单号", early) >= 0 && Jobs.RowIndex(main, "收料单号", late) >= 0, main.Text);
+
+		var f = Jobs.OpenDialog(top, "btnFilter", "formAccept_choose_filter_dialog.aspx").Form();
+		f.Select("ddlField", "到货日期");
+		f.Select("ddlOperator", ">=");
+		f["txtFilterValue"] = "2031-06-10";
+		var added = f.Toolbar("Toolbar1", "btnAdd");
+		var ok = added.Form().Toolbar("Toolbar1", "btnOK");
+		Assert.True(Jobs.Returned(ok), string.Join("\n", ok.Alerts) + "\n" + added.Form()["txtFilterClause"]);
+		top = top.Form().Submit();
+		main = main.Form().Submit();
+		Assert.True(Jobs.RowIndex(main, "收料单号", late) >= 0 && Jobs.RowIndex(main, "收料单号", early) < 0, main.Text);
+	}
 }
