@@ -107,6 +107,7 @@ namespace brametra.inventory.other
 						}
 						catch
 						{
+							DT.Rows[0][j] = System.DBNull.Value;
 							JSUtil.Alert(this, "你输入的数据类型出错，请检查后再操作！");
 							bBadValue=true;
 						}
