@@ -284,6 +284,8 @@ namespace brametra.inventory.other
 
 			theCommand.CommandText="select count(*) from 仓储库存_物料数量 where 物料编号=@MatterNumber and 批次编号=@BatchNumber and 仓库编号=@Depot";
 			int myint1= (int)theCommand.ExecuteScalar( );
+			SqlTransaction tran = sqlConnection1.BeginTransaction();
+			theCommand.Transaction = tran;
 
 
 			if(myint1==1)
@@ -308,6 +310,7 @@ namespace brametra.inventory.other
 			catch(Exception e)
 			{
 				JSUtil.Alert(this,"对仓储库存_物料数量表操作出错，出错原因为："+ e.Message.ToString());
+				tran.Rollback();
 				sqlConnection1.Close();
 				return -1;
 			}
@@ -323,9 +326,11 @@ namespace brametra.inventory.other
 			catch(Exception e)
 			{
 				JSUtil.Alert(this,"插入仓储库存_期初设置表出错，出错原因为："+ e.Message.ToString());
+				tran.Rollback();
 				sqlConnection1.Close();
 				return -1;
 			}
+			tran.Commit();
 			sqlConnection1.Close();
 			return 0;                  					
 		}
