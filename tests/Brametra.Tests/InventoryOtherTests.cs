@@ -180,6 +180,127 @@ public class InventoryOtherTests
 		}
 	}
 
+	/// <summary>平均成本计算 and 月结 按物料 (the main frames averagecost_mainB and monthend_mainB): the items chosen as
+	/// start and end bound the run; an item outside them is left alone.</summary>
+	[Fact]
+	public void AverageCostAndMonthEnd_ByItem_KeepToTheChosenRange()
+	{
+		fx.Execute("DELETE FROM 仓储库存_期初物料 WHERE 年 = 2061");
+		fx.Execute("INSERT INTO 仓储库存_期初物料 (物料编号, 年, 月, 期初数量, 期初金额, 数量1, 金额1) VALUES ('ACR-1', 2061, 3, 10, 100, 10, 300)");
+		fx.Execute("INSERT INTO 仓储库存_期初物料 (物料编号, 年, 月, 期初数量, 期初金额) VALUES ('ACR-2', 2061, 3, 5, 50)");
+		var j = Jobs.Open(fx.Login(), Group, Dir + "averagecost.aspx");
+		j.Main = j.Entry.Get("averagecost_mainB.aspx");
+		var r = Execute(j, f => { f["txtYear"] = "2061"; f["txtMonth"] = "3"; f["txtStartGoods"] = "ACR-2"; f["txtEndGoods"] = "ACR-2"; });
+		Assert.Contains("操作成功！", r.Alerts);
+		Assert.Equal(10.0, fx.Scalar<double>("SELECT 平均成本 FROM 仓储库存_期初物料 WHERE 物料编号 = 'ACR-2' AND 年 = 2061"));
+		Assert.Equal(0, fx.Scalar<int>("SELECT COUNT(*) FROM 仓储库存_期初物料 WHERE 物料编号 = 'ACR-1' AND 年 = 2061 AND 平均成本 IS NOT NULL"));
+
+		var saved = Mcl();
+		try
+		{
+			SetMcl((2062, 5, 0));
+			fx.Execute("DELETE FROM 仓储库存_物料数量 WHERE 物料编号 LIKE 'MER-%'");
+			fx.Execute("DELETE FROM 仓储库存_期初物料 WHERE 年 = 2062");
+			fx.Execute("DELETE FROM 仓储库存_期初仓库 WHERE 年 = 2062");
+			fx.Execute("INSERT INTO 仓储库存_物料数量 (物料编号, 仓库编号, 批次编号, 现有数量) VALUES ('MER-1', 'ME1', '', 4)");
+			fx.Execute("INSERT INTO 仓储库存_物料数量 (物料编号, 仓库编号, 批次编号, 现有数量) VALUES ('MER-2', 'ME1', '', 3)");
+			j = Jobs.Open(fx.Login(), Group, Dir + "monthend.aspx");
+			j.Main = j.Entry.Get("monthend_mainB.aspx");
+			r = Execute(j, f => { f["txtYear"] = "2062"; f["txtMonth"] = "6"; f["txtStartGoods"] = "MER-2"; f["txtEndGoods"] = "MER-2"; });
+			Assert.Contains("操作成功！", r.Alerts);
+			Assert.Equal(3.0, fx.Scalar<double>("SELECT 期初数量 FROM 仓储库存_期初物料 WHERE 物料编号 = 'MER-2' AND 年 = 2062 AND 月 = 7"));
+			Assert.Equal(0, fx.Scalar<int>("SELECT COUNT(*) FROM 仓储库存_期初物料 WHERE 物料编号 = 'MER-1' AND 年 = 2062"));
+		}
+		finally
+		{
+			SetMcl(saved);
+			fx.Execute("DELETE FROM 仓储库存_物料数量 WHERE 物料编号 LIKE 'MER-%'");
+		}
+	}
+
+	/// <summary>月结's year and month that are no number are refused with the page's alert, and nothing runs.</summary>
+	[Fact]
+	public void MonthEnd_RefusesAYearOrMonthThatIsNoNumber()
+	{
+		var j = Jobs.Open(fx.Login(), Group, Dir + "monthend.aspx");
+		var r = Execute(j, f => { f["txtYear"] = "2O62"; f["txtMonth"] = "6"; });
+		Assert.Contains("年份类型出错！", r.Alerts);
+		r = Execute(j, f => { f["txtYear"] = "2062"; f["txtMonth"] = "6月"; });
+		Assert.Contains("月份类型出错！", r.Alerts);
+		// the event is spent: the next load of the page runs nothing
+		Assert.Empty(j.Entry.Get("monthend_mainA.aspx").Alerts);
+	}
+
+	/// <summary>交易控制期间设定 shows the control period's dates from the 'INV' system periods: from the start of the
+	/// month after the last closed one to the end of the last month the period takes in.</summary>
+	[Fact]
+	public void EditCourse_ShowsTheDatesOfTheSystemPeriods()
+	{
+		var saved = Mcl();
+		try
+		{
+			fx.Execute("DELETE FROM 系统数据_系统期间 WHERE 系统编号 = 'INV' AND 年度 = 2063");
+			fx.Execute("INSERT INTO 系统数据_系统期间 (系统编号, 年度, 月份, 开始日期, 结束日期) VALUES ('INV', 2063, 2, '2063-01-26', '2063-02-25'), ('INV', 2063, 3, '2063-02-26', '2063-03-25')");
+			SetMcl((2063, 1, 1));
+			var main = Jobs.OpenEntry(fx.Login(), Group, Dir + "editcourse.aspx").Frame("frame_main").Form();
+			Assert.Equal(new DateTime(2063, 1, 26), DateTime.Parse(main["txtDateStart"]));
+			Assert.Equal(new DateTime(2063, 3, 25), DateTime.Parse(main["txtDateEnd"]));
+		}
+		finally
+		{
+			SetMcl(saved);
+			fx.Execute("DELETE FROM 系统数据_系统期间 WHERE 系统编号 = 'INV' AND 年度 = 2063");
+		}
+	}
+
+	/// <summary>期初设置 增加 for an item, lot and warehouse that already have a stock row: the stock is set to the opening
+	/// quantity (as on a new row and on 修改), not emptied.</summary>
+	[Fact]
+	public void Begin_AddOnAnExistingStockRowSetsTheStock()
+	{
+		SeedDepot("BG2", "BGY-1");
+		fx.Execute("DELETE FROM 仓储库存_期初设置 WHERE 仓库编号 = 'BG2'");
+		fx.Execute("DELETE FROM 仓储库存_物料数量 WHERE 仓库编号 = 'BG2'");
+		fx.Execute("INSERT INTO 仓储库存_物料数量 (物料编号, 仓库编号, 批次编号, 现有数量) VALUES ('BGY-1', 'BG2', '**********', 7)");
+		var j = Jobs.Open(fx.Login(), Group, Dir + "begin.aspx");
+		var t = j.Top.Form();
+		t["txtDepot"] = "BG2";
+		t["txtYear"] = "2042";
+		t["txtMonth"] = "1";
+		j.Top = t.Toolbar("Toolbar1", "btnAdd");
+		var add = j.Entry.Get("begin_add.aspx").Form();
+		add["name0"] = "BGY-1";
+		add = add.Submit().Form();
+		add["name2"] = "5";
+		add["name4"] = "50";
+		j.Top = j.Top.Form().Toolbar("ToolbarAdd", "btnAddSave");
+		var r = add.Submit();
+		Assert.Empty(r.Alerts);
+		Assert.Equal(5.0, fx.Scalar<double>("SELECT 期初数量 FROM 仓储库存_期初设置 WHERE 仓库编号 = 'BG2' AND 物料编号 = 'BGY-1'"));
+		Assert.Equal(5.0, fx.Scalar<double>("SELECT 现有数量 FROM 仓储库存_物料数量 WHERE 仓库编号 = 'BG2' AND 物料编号 = 'BGY-1'"));
+	}
+
+	/// <summary>采购批号备注: a remark title with quotation marks comes back whole when the lot's remarks are edited again.</summary>
+	[Fact]
+	public void LotRemarks_ShowATitleWithQuotesWholeInTheEditGrid()
+	{
+		string doc = "LRQ-1";
+		string key = doc + "①2①LRX-1①B2";
+		var (j, top, down) = EditLot("purchaseno", "P", doc, key);
+		j.Top.Form().Toolbar("ToolbarEdit", "btnEditAddRow");
+		down = down.Form().Submit();
+		var d = down.Form();
+		d["Name0Row1"] = "存放\"A\"区"; d["Name1Row1"] = "阴凉干燥处";
+		var t = top.Form();
+		t["txtHaveDate"] = "2042-09-30";
+		j.Top = j.Top.Form().Toolbar("ToolbarEdit", "btnEditSave");
+		Assert.Empty(t.Submit().Alerts);
+		Assert.Empty(d.Submit().Alerts);
+		Assert.Equal("存放\"A\"区", fx.Scalar<string>("SELECT 标题 FROM 仓储库存_批号备注子表 WHERE 验收单号 = @d AND 行号 = 1", ("@d", doc)));
+		var again = j.Entry.Get("purchaseno_main_downEdit.aspx?strNumber=" + System.Net.WebUtility.UrlEncode(key));
+		Assert.Equal("存放\"A\"区", again.Form()["Name0Row1"]);
+	}
+
 	[Fact]
 	public void Begin_EntersOpeningStockOfTwoItems_AndRefusesAnUnknownItem()
 	{
