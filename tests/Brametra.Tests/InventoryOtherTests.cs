@@ -290,7 +290,7 @@ public class InventoryOtherTests
 		j.Top.Form().Toolbar("ToolbarEdit", "btnEditAddRow");
 		down = down.Form().Submit();
 		var d = down.Form();
-		d["Name0Row1"] = "存放\"A\"区"; d["Name1Row1"] = "阴凉干燥处";
+		d["Name0Row1"] = "存放\"A\"区"; d["Name0Row2"] = "阴凉干燥处";
 		var t = top.Form();
 		t["txtHaveDate"] = "2042-09-30";
 		j.Top = j.Top.Form().Toolbar("ToolbarEdit", "btnEditSave");
