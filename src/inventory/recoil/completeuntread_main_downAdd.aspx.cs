@@ -150,6 +150,14 @@ namespace brametra.inventory.recoil
         }
 
         /// <summary>
+        /// 转义放入客户端脚本字符串中的值
+        /// </summary>
+        private static string JsText(string strValue)
+        {
+            return strValue.Replace("\\","\\\\").Replace("'","\\'").Replace("\"","\\\"").Replace("\r","\\r").Replace("\n","\\n").Replace("<","\\x3c").Replace(">","\\x3e");
+        }
+
+        /// <summary>
         /// 删除选中行
         /// </summary>
         /// <param name="strLocation">获取删除行</param>
@@ -267,7 +275,7 @@ namespace brametra.inventory.recoil
 
                             // The production department is written into the header frame's field
                             // through client script.
-                            JSUtil.ExecuteBlock(this, "parent.frames[\"frame_main_top\"].completeuntread_main_topAdd.txtManufacturer.value='" + theDB.theDataSet.Tables["生产控制_已审订单"].Rows[0]["生产部门"].ToString() + "'");
+                            JSUtil.ExecuteBlock(this, "parent.frames[\"frame_main_top\"].completeuntread_main_topAdd.txtManufacturer.value='" + JsText(theDB.theDataSet.Tables["生产控制_已审订单"].Rows[0]["生产部门"].ToString()) + "'");
 
                             strSelect = "Select 批次管理,辅助量控制  from  物料档案_控制档案 where   物料编号='" + SqlEscape(theDTable.Rows[i]["物料编号"].ToString()) + "'";
                             theDB.ExecuteSelectCommand(strSelect, "物料档案_控制档案_批次管理_辅助量控制");
