@@ -291,7 +291,7 @@ namespace brametra.inventory.recoil
 							theDTable.Rows[i]["制造数量"]=theQueryTable.Rows[0]["生产数量"];
 							theDTable.Rows[i]["未交数量"]=theQueryTable.Rows[0]["未交数量"];
 							theDTable.Rows[i]["辅助单位"]=theQueryTable.Rows[0]["辅助单位"];
-                            JSUtil.ExecuteBlock(this, "parent.frames[\"frame_main_top\"].completeincome_main_topAdd.txtManufacturer.value='" + theQueryDB.theDataSet.Tables["生产控制_已审订单"].Rows[0]["生产部门"].ToString() + "'");
+                            JSUtil.ExecuteBlock(this, "parent.frames[\"frame_main_top\"].completeincome_main_topAdd.txtManufacturer.value='" + JsText(theQueryDB.theDataSet.Tables["生产控制_已审订单"].Rows[0]["生产部门"].ToString()) + "'");
 							
 							//如果批次和辅助控制
 							strQuery="Select 批次管理,辅助量控制  from  物料档案_控制档案 where   物料编号='"+SqlText(theDTable.Rows[i]["物料编号"].ToString())+"'";
@@ -718,6 +718,12 @@ namespace brametra.inventory.recoil
 			}
 
 			return flag;
+		}
+
+		//放入客户端脚本字符串中的值的转义
+		private static string JsText(string strValue)
+		{
+			return strValue.Replace("\\","\\\\").Replace("'","\\'").Replace("\"","\\\"").Replace("\r","\\r").Replace("\n","\\n").Replace("<","\\x3c").Replace(">","\\x3e");
 		}
 
 		//SQL语句中字符串值的单引号转义
