@@ -221,7 +221,7 @@ namespace brametra.inventory.recoil
 							theDTable.Rows[iCount]["未交数量"]	= dt.Rows[0]["未交数量"];
 							theDTable.Rows[iCount]["辅助单位"]	= dt.Rows[0]["辅助单位"];
 							//生产部门照填到表头中
-							JSUtil.ExecuteBlock(this,"parent.frames[\"frame_main_top\"].completeincome_main_topEdit.txtManufacturer.value='"+dbh.theDataSet.Tables["生产控制_已审订单"].Rows[0]["生产部门"].ToString()+"'");//同步表头变化
+							JSUtil.ExecuteBlock(this,"parent.frames[\"frame_main_top\"].completeincome_main_topEdit.txtManufacturer.value='"+JsText(dbh.theDataSet.Tables["生产控制_已审订单"].Rows[0]["生产部门"].ToString())+"'");//同步表头变化
 							//检测批次管理和辅助量控制.
 							strSql ="Select 批次管理,辅助量控制  from  物料档案_控制档案 where   物料编号='"+theDTable.Rows[iCount]["物料编号"].ToString()+"'";
 							dbh.ExecuteSelectCommand(strSql,"物料档案_控制档案_批次管理_辅助量控制");
@@ -521,6 +521,12 @@ namespace brametra.inventory.recoil
                 JSUtil.Alert(this,"明细列表不能为空，请输入！");				//全部为空。
 			}
 			return Cancel;
+		}
+
+		//转义放入客户端脚本字符串中的值
+		private static string JsText(string strValue)
+		{
+			return strValue.Replace("\\","\\\\").Replace("'","\\'").Replace("\"","\\\"").Replace("\r","\\r").Replace("\n","\\n").Replace("<","\\x3c").Replace(">","\\x3e");
 		}
 
 		//转义SQL字符串中的单引号
