@@ -228,7 +228,7 @@ namespace brametra.inventory.recoil {
                             theDTable.Rows[i]["辅助单位"] = theSUDTable.Rows[0]["辅助单位"];
 
                             //同时写表态控件的属性
-                            JSUtil.ExecuteBlock(this, "parent.frames[\"frame_main_top\"].completeuntread_main_topEdit.txtManufacturer.value='" + theDBZenberia.theDataSet.Tables["生产控制_已审订单"].Rows[0]["生产部门"].ToString() + "'");
+                            JSUtil.ExecuteBlock(this, "parent.frames[\"frame_main_top\"].completeuntread_main_topEdit.txtManufacturer.value='" + JsText(theDBZenberia.theDataSet.Tables["生产控制_已审订单"].Rows[0]["生产部门"].ToString()) + "'");
                             #region 判断批次管理，辅助量管理是否启用
                             sqlString = "Select 批次管理,辅助量控制  from  物料档案_控制档案 where   物料编号='" + SqlText(this.theDTable.Rows[i]["物料编号"].ToString()) + "'";
                             theDBZenberia.ExecuteSelectCommand(sqlString, "物料档案_控制档案_批次管理_辅助量控制");
@@ -619,6 +619,13 @@ namespace brametra.inventory.recoil {
             theSqlTrans.Commit();
             this.sqlConnection1.Close();
             return 0;
+        }
+
+        /// <summary>
+        /// 转义放入客户端脚本字符串中的值
+        /// </summary>
+        private static string JsText(string strValue) {
+            return strValue.Replace("\\","\\\\").Replace("'","\\'").Replace("\"","\\\"").Replace("\r","\\r").Replace("\n","\\n").Replace("<","\\x3c").Replace(">","\\x3e");
         }
 
         /// <summary>
