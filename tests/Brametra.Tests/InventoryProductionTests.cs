@@ -313,6 +313,25 @@ public class InventoryProductionTests
 		}
 	}
 
+	/// <summary>完工入库/完工退回 增加 and 修改: an order line whose department has a quote reaches the header's
+	/// department box as it is (it ended the script's string).</summary>
+	[Theory]
+	[InlineData("completeincome", "7101", "Add")]
+	[InlineData("completeincome", "7101", "Edit")]
+	[InlineData("completeuntread", "7102", "Add")]
+	[InlineData("completeuntread", "7102", "Edit")]
+	public void Complete_HandsADepartmentWithAQuoteToTheHeader(string entry, string code, string page)
+	{
+		string doc = "CTQ" + code;
+		CompleteDoc(code, doc, "OP");
+		fx.Execute("UPDATE 生产控制_已审订单 SET 生产部门 = 'O''Hara' WHERE 生产订单号 = 'CTX-MO'");
+		var home = Jobs.OpenEntry(fx.Login(), Recoil, "inventory/recoil/" + entry + ".aspx");
+		var down = home.Get(entry + "_main_down" + page + ".aspx" + (page == "Edit" ? "?strNumber=" + doc : "")).Form();
+		(down["Name0Row1"], down["Name0Row2"], down["HiddenCommonLocation"]) = ("CTX-MO", "1", "Name0Row2");
+		var r = down.Submit();
+		Assert.True(r.HasScript("txtManufacturer.value='O\\'Hara'"), string.Join("\n", r.Scripts));
+	}
+
 	/// <summary>删除 confirmed on a document that 完工确认 posted meanwhile leaves it whole, lines and all.</summary>
 	[Theory]
 	[InlineData("completeincome", "7101")]
