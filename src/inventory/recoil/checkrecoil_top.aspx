@@ -42,7 +42,7 @@
 					<TD><asp:TextBox id="txtDepot" runat="server" Width="100px" ToolTip="双击选择"></asp:TextBox></TD>
 					<TD noWrap><asp:Label id="Label5" runat="server">物料编号：</asp:Label></TD>
 					<TD><asp:TextBox id="txtThing" runat="server" Width="120px" ToolTip="双击选择"></asp:TextBox></TD>
-					<TD noWrap><asp:Label id="Label3" runat="server">（列出编号大于所填的仓库和物料）</asp:Label></TD>
+					<TD noWrap><asp:Label id="Label3" runat="server">（列出编号大于或等于所填的仓库和物料）</asp:Label></TD>
 				</TR>
 			</TABLE>
 		</form>
