@@ -35,6 +35,16 @@ namespace brametra.SalesOrder.Order
 			return strBillID;
 		}
 
+		/// <summary>
+		/// The grid renders an empty cell as "&amp;nbsp;". That text is passed through unchanged so
+		/// it is not encoded a second time into "&amp;amp;nbsp;".
+		/// </summary>
+		private string EncodeCellText(string strText)
+		{
+			if (strText == "&nbsp;") {return strText;}
+			return HttpUtility.HtmlEncode(strText);
+		}
+
 		//根据销售订单编号查询记录项备注资料
 		private void GetDataBySaleOrderID(string strSaleOrderID)
 		{
@@ -596,14 +606,14 @@ namespace brametra.SalesOrder.Order
 					((TableRow)DataGridPro1.theDataGrid.Items[iSelected]).Cells[n].Text = string.Format(@"<INPUT  style="+"\""
 						+" BORDER-RIGHT: white 0pt solid; BORDER-TOP: white 0pt solid; BORDER-LEFT: white 0pt solid; BORDER-BOTTOM: white 0pt solid;"
 						+"  FONT-SIZE: 9pt ; WIDTH: 146px;"+"\""+" type=\"text\"  name=\"text{0}\"   value=\"{1}\">",
-						n.ToString(),((TableRow)DataGridPro1.theDataGrid.Items[iSelected]).Cells[n].Text.ToString());
+						n.ToString(),EncodeCellText(((TableRow)DataGridPro1.theDataGrid.Items[iSelected]).Cells[n].Text.ToString()));
 				}
 				else if(DataGridPro1.theDataGrid.Columns[n].HeaderText.ToString()=="备注")
 				{
 					((TableRow)DataGridPro1.theDataGrid.Items[iSelected]).Cells[n].Text = string.Format(@"<INPUT  style="+"\""
 						+" BORDER-RIGHT: white 0pt solid; BORDER-TOP: white 0pt solid; BORDER-LEFT: white 0pt solid; BORDER-BOTTOM: white 0pt solid;"
 						+"  FONT-SIZE: 9pt ; WIDTH: 290px;\" type=\"text\"  name=\"text{0}\"   value=\"{1}\">",
-						n.ToString(),((TableRow)DataGridPro1.theDataGrid.Items[iSelected]).Cells[n].Text.ToString());
+						n.ToString(),EncodeCellText(((TableRow)DataGridPro1.theDataGrid.Items[iSelected]).Cells[n].Text.ToString()));
 				}
 			}
 		}
