@@ -37,6 +37,16 @@ namespace brametra.SalesOrder.Order
 						return strValue.Replace("'","''");
 				}
 
+				//单元格文字放入输入框的value前编码；空单元格的&nbsp;原样保留
+				private static string EncodeCellText(string strText)
+				{
+						if(strText=="&nbsp;")
+						{
+								return strText;
+						}
+						return HttpUtility.HtmlEncode(strText);
+				}
+
 				//根据物料编号返回相应数据信息
 				private string GetBomNameByBomID(string strBomID,string strFlag)
 				{
@@ -539,7 +549,7 @@ namespace brametra.SalesOrder.Order
 								//物料名称不可选
 								else if(DataGridPro1.theDataGrid.Columns[i].HeaderText.ToString()=="物料名称"&&Request.Form[String.Format("text{0}",(i-2).ToString())].ToString()!="")
 								{
-										string strBomName=GetBomNameByBomID(Request.Form[String.Format("text{0}",(i-2).ToString())].ToString().Trim(),"BomName");
+										string strBomName=HttpUtility.HtmlEncode(GetBomNameByBomID(Request.Form[String.Format("text{0}",(i-2).ToString())].ToString().Trim(),"BomName"));
 										((TableRow)( DataGridPro1.theDataGrid.Items[n])).Cells[i].Text=String.Format("<INPUT  style=\"   BORDER-RIGHT: white 0pt solid; BORDER-TOP: white 0pt solid; BORDER-LEFT: white 0pt solid; BORDER-BOTTOM: white 0pt solid;  FONT-SIZE: 9pt  ; WIDTH: 100%; \" type=\"text\"  onmousedown=\"Blur()\"  name=\"text{0}\" value=\"{1}\" title=\"{2}\">",(i.ToString()),strBomName,strBomName);
 								}
 								else if(DataGridPro1.theDataGrid.Columns[i].HeaderText.ToString()=="物料名称")
@@ -549,7 +559,7 @@ namespace brametra.SalesOrder.Order
 								//物料规格不可选
 								else if(DataGridPro1.theDataGrid.Columns[i].HeaderText.ToString()=="物料规格"&&Request.Form[String.Format("text{0}",(i-3).ToString())].ToString()!="")
 								{
-										string strBomSpec = GetBomNameByBomID(Request.Form[String.Format("text{0}",(i-3).ToString())].ToString().Trim(),"BomSpec"); 
+										string strBomSpec = HttpUtility.HtmlEncode(GetBomNameByBomID(Request.Form[String.Format("text{0}",(i-3).ToString())].ToString().Trim(),"BomSpec")); 
 										((TableRow)( DataGridPro1.theDataGrid.Items[n])).Cells[i].Text=String.Format("<INPUT  style=\"   BORDER-RIGHT: white 0pt solid; BORDER-TOP: white 0pt solid; BORDER-LEFT: white 0pt solid; BORDER-BOTTOM: white 0pt solid;  FONT-SIZE: 9pt  ; WIDTH: 100%; \" type=\"text\"  onmousedown=\"Blur()\"  name=\"text{0}\" value=\"{1}\" title=\"{2}\">",(i.ToString()),strBomSpec,strBomSpec);
 								}
 								else if(DataGridPro1.theDataGrid.Columns[i].HeaderText.ToString()=="物料规格")
@@ -1008,7 +1018,7 @@ namespace brametra.SalesOrder.Order
 								//物料名称不可编辑
 								else if(DataGridPro1.theDataGrid.Columns[k].HeaderText.ToString()=="物料名称"&&ViewState["BomID"]!=null)
 								{
-										string strBomName=GetBomNameByBomID(ViewState["BomID"].ToString().Trim(),"BomName"); 
+										string strBomName=HttpUtility.HtmlEncode(GetBomNameByBomID(ViewState["BomID"].ToString().Trim(),"BomName")); 
 										((TableRow)( DataGridPro1.theDataGrid.Items[i])).Cells[k].Text=String.Format("<INPUT  style=\"   BORDER-RIGHT: white 0pt solid; BORDER-TOP: white 0pt solid; BORDER-LEFT: white 0pt solid; BORDER-BOTTOM: white 0pt solid;  FONT-SIZE: 9pt  ; WIDTH: 100%; \" type=\"text\"  onmousedown=\"Blur()\"  name=\"text{0}\" value=\"{1}\" title=\"{2}\">",(k.ToString()),strBomName,strBomName);
 								}
 								else if(DataGridPro1.theDataGrid.Columns[k].HeaderText.ToString()=="物料名称")
@@ -1018,7 +1028,7 @@ namespace brametra.SalesOrder.Order
 								//物料规格不可编辑
 								else if(DataGridPro1.theDataGrid.Columns[k].HeaderText.ToString()=="物料规格"&&ViewState["BomID"]!=null)
 								{
-										string strBomSpec = GetBomNameByBomID(ViewState["BomID"].ToString().Trim(),"BomSpec"); 
+										string strBomSpec = HttpUtility.HtmlEncode(GetBomNameByBomID(ViewState["BomID"].ToString().Trim(),"BomSpec")); 
 										((TableRow)( DataGridPro1.theDataGrid.Items[i])).Cells[k].Text=String.Format("<INPUT  style=\"   BORDER-RIGHT: white 0pt solid; BORDER-TOP: white 0pt solid; BORDER-LEFT: white 0pt solid; BORDER-BOTTOM: white 0pt solid;  FONT-SIZE: 9pt  ; WIDTH: 100%; \" type=\"text\"  onmousedown=\"Blur()\"  name=\"text{0}\" value=\"{1}\" title=\"{2}\">",(k.ToString()),strBomSpec,strBomSpec);
 								}
 								else if(DataGridPro1.theDataGrid.Columns[k].HeaderText.ToString()=="物料规格")
@@ -1890,17 +1900,17 @@ namespace brametra.SalesOrder.Order
 								//客户物料编号可选
 								else if(strHeader=="客户物料编号")
 								{
-										cell.Text=String.Format("<INPUT  style=\" BORDER-RIGHT: white 0pt solid; BORDER-TOP: white 0pt solid; BORDER-LEFT: white 0pt solid; BORDER-BOTTOM: white 0pt solid; BACKGROUND-COLOR: lightsteelblue;  FONT-SIZE: 9pt  ; WIDTH: 100%;\" type=\"text\"   ondblclick=\"dblclick3()\"   name=\"text{0}\"  value=\"{1}\" >",i.ToString(),strCell);
+										cell.Text=String.Format("<INPUT  style=\" BORDER-RIGHT: white 0pt solid; BORDER-TOP: white 0pt solid; BORDER-LEFT: white 0pt solid; BORDER-BOTTOM: white 0pt solid; BACKGROUND-COLOR: lightsteelblue;  FONT-SIZE: 9pt  ; WIDTH: 100%;\" type=\"text\"   ondblclick=\"dblclick3()\"   name=\"text{0}\"  value=\"{1}\" >",i.ToString(),EncodeCellText(strCell));
 								}
 								//物料名称不可编辑
 								else if(strHeader=="物料名称")
 								{
-										cell.Text=String.Format("<INPUT  style=\" BORDER-RIGHT: white 0pt solid; BORDER-TOP: white 0pt solid; BORDER-LEFT: white 0pt solid; BORDER-BOTTOM: white 0pt solid;    FONT-SIZE: 9pt  ; WIDTH: 100%;\" type=\"text\"  onmousedown=\"Blur()\"  name=\"text{0}\"  value=\"{1}\">",i.ToString(),strCell);
+										cell.Text=String.Format("<INPUT  style=\" BORDER-RIGHT: white 0pt solid; BORDER-TOP: white 0pt solid; BORDER-LEFT: white 0pt solid; BORDER-BOTTOM: white 0pt solid;    FONT-SIZE: 9pt  ; WIDTH: 100%;\" type=\"text\"  onmousedown=\"Blur()\"  name=\"text{0}\"  value=\"{1}\">",i.ToString(),EncodeCellText(strCell));
 								}
 								//物料规格不可编辑
 								else if(strHeader=="物料规格")
 								{
-										cell.Text=String.Format("<INPUT  style=\" BORDER-RIGHT: white 0pt solid; BORDER-TOP: white 0pt solid; BORDER-LEFT: white 0pt solid; BORDER-BOTTOM: white 0pt solid;    FONT-SIZE: 9pt  ; WIDTH: 100%;\" type=\"text\"  onmousedown=\"Blur()\"  name=\"text{0}\"  value=\"{1}\" >",i.ToString(),strCell);
+										cell.Text=String.Format("<INPUT  style=\" BORDER-RIGHT: white 0pt solid; BORDER-TOP: white 0pt solid; BORDER-LEFT: white 0pt solid; BORDER-BOTTOM: white 0pt solid;    FONT-SIZE: 9pt  ; WIDTH: 100%;\" type=\"text\"  onmousedown=\"Blur()\"  name=\"text{0}\"  value=\"{1}\" >",i.ToString(),EncodeCellText(strCell));
 								}
 								//预出仓库可选
 								else if(strHeader=="预出仓库")
@@ -1973,7 +1983,7 @@ namespace brametra.SalesOrder.Order
 								//可以为空
 								else if(strHeader=="备注")
 								{
-										cell.Text=String.Format("<INPUT  style=\" BORDER-RIGHT: white 0pt solid; BORDER-TOP: white 0pt solid; BORDER-LEFT: white 0pt solid; BORDER-BOTTOM: white 0pt solid;   FONT-SIZE: 9pt ; WIDTH: 100%;\"   type=\"text\"   maxLength=\"16\"  name=\"text{0}\" value=\"{1}\">",i.ToString(),strCell);
+										cell.Text=String.Format("<INPUT  style=\" BORDER-RIGHT: white 0pt solid; BORDER-TOP: white 0pt solid; BORDER-LEFT: white 0pt solid; BORDER-BOTTOM: white 0pt solid;   FONT-SIZE: 9pt ; WIDTH: 100%;\"   type=\"text\"   maxLength=\"16\"  name=\"text{0}\" value=\"{1}\">",i.ToString(),EncodeCellText(strCell));
 								}
 								//其余为计算所得，不可输入
 								else
