@@ -293,14 +293,14 @@ namespace brametra.SalesOrder.Order {
 					}
 				}else if(DataGridPro1.theDataGrid.Columns[j].HeaderText.ToString()=="物料名称") {
 					if(Request.Form[String.Format("text{0}",j-2)].ToString() !=""){
-						String strBomName=GetBomNameByBomID(Request.Form[String.Format("text{0}",j-2)].ToString().Trim() ,"BomName");
+						String strBomName=HttpUtility.HtmlEncode(GetBomNameByBomID(Request.Form[String.Format("text{0}",j-2)].ToString().Trim() ,"BomName"));
 						((TableRow)DataGridPro1.theDataGrid .Items[i]).Cells[j].Text=String.Format("<INPUT  style=\"   BORDER-RIGHT: white 0pt solid; BORDER-TOP: white 0pt solid; BORDER-LEFT: white 0pt solid; BORDER-BOTTOM: white 0pt solid;  FONT-SIZE: 9pt  ; WIDTH: 100%; \" type=\"text\"  onmousedown=\"Blur()\"  name=\"text{0}\" value=\"{1}\" title=\"{2}\">",j.ToString(),strBomName,strBomName);
 					}else{
 						((TableRow)DataGridPro1.theDataGrid .Items[i]).Cells[j].Text=String.Format("<INPUT  style=\"  BORDER-RIGHT: white 0pt solid; BORDER-TOP: white 0pt solid; BORDER-LEFT: white 0pt solid; BORDER-BOTTOM: white 0pt solid;   FONT-SIZE: 9pt  ; WIDTH: 100%; \" type=\"text\"  onmousedown=\"Blur()\"  name=\"text{0}\"  >",j.ToString());
 					}
 				}else if(DataGridPro1.theDataGrid.Columns[j].HeaderText.ToString()=="物料规格") {
 					if(Request.Form[String.Format("text{0}",j-3)].ToString() !=""){
-						String strBomSpec=GetBomNameByBomID(Request.Form[String.Format("text{0}",j-3)].ToString().Trim() ,"BomSpec");
+						String strBomSpec=HttpUtility.HtmlEncode(GetBomNameByBomID(Request.Form[String.Format("text{0}",j-3)].ToString().Trim() ,"BomSpec"));
 						((TableRow)DataGridPro1.theDataGrid .Items[i]).Cells[j].Text=String.Format("<INPUT  style=\"   BORDER-RIGHT: white 0pt solid; BORDER-TOP: white 0pt solid; BORDER-LEFT: white 0pt solid; BORDER-BOTTOM: white 0pt solid;  FONT-SIZE: 9pt  ; WIDTH: 100%; \" type=\"text\"  onmousedown=\"Blur()\"  name=\"text{0}\" value=\"{1}\" title=\"{2}\">",j.ToString(),strBomSpec,strBomSpec);
 					}else{
 						((TableRow)DataGridPro1.theDataGrid .Items[i]).Cells[j].Text=String.Format("<INPUT  style=\"  BORDER-RIGHT: white 0pt solid; BORDER-TOP: white 0pt solid; BORDER-LEFT: white 0pt solid; BORDER-BOTTOM: white 0pt solid;   FONT-SIZE: 9pt  ; WIDTH: 100%; \" type=\"text\"  onmousedown=\"Blur()\"  name=\"text{0}\"  >",j.ToString());
