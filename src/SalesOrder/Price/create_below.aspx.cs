@@ -251,7 +251,7 @@ namespace brametra.SalesOrder.Price
 				}
 				else if(( DataGridPro1.theDataGrid.Columns[i].HeaderText.ToString() == "物料名称") && (Request.Form[string.Format("text{0}",i-1)] != null) && (Request.Form[string.Format("text{0}",i-1)].ToString() != ""))
 				{
-					string strName = GetBomNameByBomID(Request.Form[string.Format("text{0}",i-1)].ToString().Trim(),"BomName");
+					string strName = HttpUtility.HtmlEncode(GetBomNameByBomID(Request.Form[string.Format("text{0}",i-1)].ToString().Trim(),"BomName"));
 					((TableRow)DataGridPro1.theDataGrid.Items[iRow]).Cells[i].Text = string.Format("<INPUT  style=\"   BORDER-RIGHT: white 0pt solid; BORDER-TOP: white 0pt solid; BORDER-LEFT: white 0pt solid; BORDER-BOTTOM: white 0pt solid;  FONT-SIZE: 9pt  ; WIDTH: 100%; \" type=\"text\"  onmousedown=\"Blur()\"  name=\"text{0}\" value=\"{1}\" title=\"{2}\">",i.ToString(),strName,strName);
 				}
 				else if(DataGridPro1.theDataGrid.Columns[i].HeaderText.ToString() == "物料名称")
@@ -261,7 +261,7 @@ namespace brametra.SalesOrder.Price
 
 				else if(( DataGridPro1.theDataGrid.Columns[i].HeaderText.ToString() == "物料规格") && (Request.Form[string.Format("text{0}",i-2)] != null) && (Request.Form[string.Format("text{0}",i-2)].ToString() != ""))
 				{
-					string strName = GetBomNameByBomID(Request.Form[string.Format("text{0}",i-2)].ToString().Trim(),"BomSpec");
+					string strName = HttpUtility.HtmlEncode(GetBomNameByBomID(Request.Form[string.Format("text{0}",i-2)].ToString().Trim(),"BomSpec"));
 					((TableRow)DataGridPro1.theDataGrid.Items[iRow]).Cells[i].Text = string.Format("<INPUT  style=\"   BORDER-RIGHT: white 0pt solid; BORDER-TOP: white 0pt solid; BORDER-LEFT: white 0pt solid; BORDER-BOTTOM: white 0pt solid;  FONT-SIZE: 9pt  ; WIDTH: 100%; \" type=\"text\"  onmousedown=\"Blur()\"  name=\"text{0}\" value=\"{1}\" title=\"{2}\">",i.ToString(),strName,strName);
 				}
 				else if(DataGridPro1.theDataGrid.Columns[i].HeaderText.ToString() == "物料规格")
