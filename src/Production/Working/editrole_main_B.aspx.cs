@@ -1216,7 +1216,7 @@ namespace brametra.Production.Working
 							
 							if(j==2)
 							{
-								DataGridPro1.theDataGrid.Items[i].Cells[j].Text = string.Format("<INPUT name=\"{0}\" style=\"BORDER-TOP-STYLE: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BORDER-BOTTOM-STYLE: none; WIDTH: 100%; HEIGHT: 15px; BACKGROUND-COLOR:lightyellow\" value=\"{1}\" type=\"text\"  onkeydown=\"MyOnKeyDown()\" onkeyup=\"MyOnKeyUp()\"  OnFocus=\"return  DataGridPro_OnFocus('{2}')\" onblur=\"Blur('{3}',this)\" onchange=\"Chang('{4}',this)\">",strName,DTable.Rows[i]["工序代号"].ToString(),strName,strName,strName);
+								DataGridPro1.theDataGrid.Items[i].Cells[j].Text = string.Format("<INPUT name=\"{0}\" style=\"BORDER-TOP-STYLE: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BORDER-BOTTOM-STYLE: none; WIDTH: 100%; HEIGHT: 15px; BACKGROUND-COLOR:lightyellow\" value=\"{1}\" type=\"text\"  onkeydown=\"MyOnKeyDown()\" onkeyup=\"MyOnKeyUp()\"  OnFocus=\"return  DataGridPro_OnFocus('{2}')\" onblur=\"Blur('{3}',this)\" onchange=\"Chang('{4}',this)\">",strName,HttpUtility.HtmlEncode(DTable.Rows[i]["工序代号"].ToString()),strName,strName,strName);
 							}
 							strName="";
 						}
