@@ -663,6 +663,8 @@ namespace brametra.inventory.Purchase
 
 			//编辑时 
 			sqlConnection1.Open();
+			SqlTransaction sqlTransaction=sqlConnection1.BeginTransaction();
+			sqlCommand1.Transaction=sqlTransaction;
 			//检查是否成功 
 			sqlCommand1.CommandText = string.Format("update  仓储库存_业务主表 set  单据日期='{0}',业务单位='{1}',修改日期='{2}',修改人='{3}' where 业务编号='6301' and  单据编号='{4}'",SqlText(strMatter[2]),SqlText(strMatter[3]),System.DateTime.Now.ToString(),SqlText(Session["uid"]),SqlText(strMatter[1]));
 			try 
@@ -676,6 +678,7 @@ namespace brametra.inventory.Purchase
 			}
 			catch(Exception ep)
 			{
+				sqlTransaction.Rollback();
 				sqlConnection1.Close();
 				JSUtil.Alert(this, "更新仓储库存_业务主表记录出错，出错原因为：" + ep.Message.ToString());
 				return -1;
@@ -689,6 +692,7 @@ namespace brametra.inventory.Purchase
 			}
 			catch(Exception ep)
 			{
+				sqlTransaction.Rollback();
 				sqlConnection1.Close();
 				JSUtil.Alert(this, "删除仓储库存_业务子表中记录出错，出错原因：" + ep.Message.ToString());
 				return -1;
@@ -744,6 +748,7 @@ namespace brametra.inventory.Purchase
 					catch(Exception ep)
 					{
 						JSUtil.Alert(this, "更新仓储库存_业务子表记录出错，出错原因为：" + ep.Message.ToString());
+						sqlTransaction.Rollback();
 						sqlConnection1.Close();//如果不关闭返回-1进不了#else，保持连接状态下编辑不成功，一直有单号被占用的状态
 						return -1;
 					}
@@ -754,11 +759,15 @@ namespace brametra.inventory.Purchase
 					}
 					catch(Exception ep)
 					{
+						sqlTransaction.Rollback();
+						sqlConnection1.Close();
 						JSUtil.Alert(this, "更新仓储库存_表变数量表出错，出错原因为：" + ep.Message.ToString());
+						return -1;
 					}
 					recordNumber++ ;
 				}//最后一个条件结束
 			}
+			sqlTransaction.Commit();
 			sqlConnection1.Close();
 			return 0;
 		}
