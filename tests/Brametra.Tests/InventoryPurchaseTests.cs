@@ -889,4 +889,43 @@ public class InventoryPurchaseTests
 		Assert.Equal(200, r.Status);
 		Assert.Contains("LEFTPICK", r.Html);
 	}
+
+	/// <summary>采购检验's lines keep a batch number with a double quote across a postback (the value was written
+	/// into the cell's value attribute as it was, and came back cut at the quote).</summary>
+	[Fact]
+	public void PurchaseTest_Lines_KeepABatchNumberWithAQuote()
+	{
+		Seed("BQX-S", "BQ1", "BQX-1");
+		fx.Execute("UPDATE 物料档案_控制档案 SET 批次管理 = 1 WHERE 物料编号 = 'BQX-1'");
+		Order("BQX-PO1", "BQX-S", "BQ1", "BQX-1");
+		string receipt = ReceiveOrder("BQX-PO1", "BQX-S", (1, "5"));
+		var d = Add("purchasetest.aspx", "purchasetext_main_topAdd", "purchasetext_main_downAdd");
+		Line(d, 0, "2", (1, receipt), (2, "1"));
+		d.Lines["Name0Row7"] = "B\"7";
+		d.Lines = d.Lines.Submit().Form();
+		Assert.Equal("B\"7", d.Lines["Name0Row7"]);
+	}
+
+	/// <summary>采购检验's 保存 that fails on a line leaves nothing behind: no header, the number counter and the
+	/// receipt's 验收数量 as they were (the counter and header stayed committed). The line fails here because the
+	/// supplier's payment term has a quote, which the line's insert does not double.</summary>
+	[Fact]
+	public void PurchaseTest_SaveFailingOnALine_LeavesNoHalfDocument()
+	{
+		Seed("TRX-S", "TR1", "TRX-1");
+		Order("TRX-PO1", "TRX-S", "TR1", "TRX-1");
+		string receipt = ReceiveOrder("TRX-PO1", "TRX-S", (1, "5"));
+		fx.Execute("UPDATE 基础信息_供应商档案 SET 付款条件 = '月结''30''天' WHERE 供应商编号 = 'TRX-S'");
+		int Counter() => fx.Scalar<int>("SELECT SUM(当前编号) FROM 系统数据_单据编号 WHERE 组别 = '6301' AND 级数 = '2'");
+		int before = Counter();
+		var d = Add("purchasetest.aspx", "purchasetext_main_topAdd", "purchasetext_main_downAdd");
+		string number = d.Head.Form()["txtNumber"];
+		Line(d, 0, "2", (1, receipt), (2, "1"));
+		d.Lines["Name0Row8"] = "3";
+		var r = Save(d, h => h["txtManufacturer"] = "TRX-S");
+		Assert.Contains(r.Alerts, a => a.StartsWith("插入仓储库存_业务子表记录出错"));
+		Assert.Equal(0, fx.Scalar<int>("SELECT COUNT(*) FROM 仓储库存_业务主表 WHERE 业务编号 = '6301' AND 单据编号 = @n", ("@n", number)));
+		Assert.Equal(before, Counter());
+		Assert.Equal(0.0, fx.Scalar<double>("SELECT ISNULL(验收数量, 0) FROM 仓储库存_表变数量 WHERE 数据表名 = '仓储库存_采购记录' AND 单据编号 = @n AND 单据行号 = 1", ("@n", receipt)));
+	}
 }
