@@ -154,7 +154,7 @@ namespace brametra
 			string []rgszImageUrlMember;
 			string []rgszDialogSizeMember;
  
-			string []rgszTextTable=db.GetSubMenuForCurUser(nParentMenuID,Session["uid"].ToString(),out nNodeNumber,
+			string []rgszTextTable=db.GetSubMenuForCurUser(nParentMenuID,Convert.ToString(Session["uid"]),out nNodeNumber,
 				out rgnMenuID,out rgszTextMember,out rgszNavigateUrlMember,
 				out rgszImageUrlMember,out rgszDialogSizeMember);
 
