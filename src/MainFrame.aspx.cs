@@ -183,7 +183,7 @@ namespace brametra
             string[] rgszImageUrlMember;
             string[] rgszDialogSizeMember;
             string[] rgszTextTable = db.GetSubMenuForCurUser(
-                nParentMenuID, Session["uid"].ToString(),
+                nParentMenuID, Convert.ToString(Session["uid"]),
                 out nImageNumber,
                 out rgnMenuID, out rgszNavigateUrlMember,
                 out rgszImageUrlMember, out rgszDialogSizeMember);
