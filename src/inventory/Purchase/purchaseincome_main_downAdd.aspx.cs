@@ -636,11 +636,12 @@ namespace brametra.inventory.Purchase
 			//修改单据编号
 			//数据库连接打开
 			sqlConnection1.Open();
+			SqlTransaction sqlTransaction=sqlConnection1.BeginTransaction();
+			mycom.Transaction=sqlTransaction;
 			// An empty prefix skips the counter update.
 			if (AddRow[0] != "")
 			{
-				// The document-number counter is advanced before the header row is written. A
-				// failure later in this method does not undo it.
+				// The document-number counter is advanced before the header row is written.
 				mycom.CommandText=String.Format("update 系统数据_单据编号 set  当前编号=当前编号+1 where  组别='6302' and  级数='2' and 前缀='{0}'",SqlText(AddRow[0]));
 				try
 				{
@@ -649,6 +650,7 @@ namespace brametra.inventory.Purchase
 				catch(System.Exception ers)
 				{
 					JSUtil.Alert(this,"修改系统数据_单据编号出错，出错原因为：" + ers.Message.ToString());
+					sqlTransaction.Rollback();
 					sqlConnection1.Close();
 					return -1;
 				}
@@ -661,6 +663,7 @@ namespace brametra.inventory.Purchase
 			}
 			catch(System.Exception ers)
 			{
+				sqlTransaction.Rollback();
 				sqlConnection1.Close();
 				JSUtil.Alert(this,"插入仓储库存_业务主表记录出错，出错原因为：" + ers.Message.ToString());
 				return -1;
@@ -730,6 +733,7 @@ namespace brametra.inventory.Purchase
 					catch(System.Exception ere)
 					{
 						JSUtil.Alert(this,"插入仓储库存_业务子表记录出错，出错原因为：" + ere.Message.ToString());
+						sqlTransaction.Rollback();
 						sqlConnection1.Close();
 						return -1;
 					}
@@ -748,9 +752,10 @@ namespace brametra.inventory.Purchase
 						}
 						catch(System.Exception ere)
 						{
-							// A failed update only raises an alert. The loop goes on and the save
-							// still reports success.
 							JSUtil.Alert(this,"更新仓储库存_表变数量表出错，出错原因为：" + ere.Message.ToString());
+							sqlTransaction.Rollback();
+							sqlConnection1.Close();
+							return -1;
 						}
 					}
 					else
@@ -766,6 +771,7 @@ namespace brametra.inventory.Purchase
 						catch(System.Exception ere)
 						{
 							JSUtil.Alert(this,"插入仓储库存_表变数量记录出错,出错原因为：" + ere.Message.ToString());
+							sqlTransaction.Rollback();
 							sqlConnection1.Close();
 							return -1;
 						}
@@ -785,11 +791,13 @@ namespace brametra.inventory.Purchase
 				}
 				catch(System.Exception ers)
 				{
+					sqlTransaction.Rollback();
 					sqlConnection1.Close();
 					JSUtil.Alert(this,"修改仓储库存_业务主表记录出错，出错原因为：" + ers.Message.ToString());
 					return -1;
 				}
 			}
+			sqlTransaction.Commit();
 			sqlConnection1.Close();
 			return 0;
 		}
