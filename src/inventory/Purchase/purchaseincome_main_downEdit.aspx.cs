@@ -569,6 +569,8 @@ namespace brametra.inventory.Purchase
 			SqlCommand theSqlCommand1=new SqlCommand();//不能使用using,因为此then使用在EditSave函数中所有的过程中
 			theSqlCommand1.Connection=sqlConnection1;
 			sqlConnection1.Open();
+			SqlTransaction sqlTransaction=sqlConnection1.BeginTransaction();
+			theSqlCommand1.Transaction=sqlTransaction;
 			theSqlCommand1.CommandText="update  仓储库存_业务主表 set  单据日期=@p0,业务单位=@p1,修改日期=@p2,修改人=@p3 where 业务编号='6302' and 单据编号=@p4";
 			theSqlCommand1.Parameters.Clear();
 			AddParameter(theSqlCommand1,"@p0",strHeader[2]);
@@ -577,7 +579,7 @@ namespace brametra.inventory.Purchase
 			AddParameter(theSqlCommand1,"@p3",Session["uid"].ToString());
 			AddParameter(theSqlCommand1,"@p4",strHeader[1]);
 			try{theSqlCommand1.ExecuteNonQuery();}
-			catch(Exception error){sqlConnection1.Close(); JSUtil.Alert(this,"更新仓储库存_业务主表记录出错，出错原因为："+error.Message.ToString());return -1;}
+			catch(Exception error){sqlTransaction.Rollback();sqlConnection1.Close(); JSUtil.Alert(this,"更新仓储库存_业务主表记录出错，出错原因为："+error.Message.ToString());return -1;}
 			// 将供应商档案中的发票联式，税别，货币名称填充
 			SqlDataReader aSqlDataReader;
 			string[] str=new string[5]{"","","","",""};
@@ -601,7 +603,7 @@ namespace brametra.inventory.Purchase
 			AddParameter(theSqlCommand1,"@p0",strHeader[1]);
 		
 			try{theSqlCommand1.ExecuteNonQuery();}
-			catch(Exception error){sqlConnection1.Close();JSUtil.Alert(this,"删除仓储库存_业务子表中记录出错，出错原因："+error.Message.ToString());return -1;}
+			catch(Exception error){sqlTransaction.Rollback();sqlConnection1.Close();JSUtil.Alert(this,"删除仓储库存_业务子表中记录出错，出错原因："+error.Message.ToString());return -1;}
 			int iIdentity=1;//iIdentity作为顺序号使用
 			for(int i=0;i<DTable.Rows.Count;i++)
 			{
@@ -650,7 +652,7 @@ namespace brametra.inventory.Purchase
 					}
 					catch(Exception error)
 					{
-						JSUtil.Alert(this,"更新仓储库存_业务子表记录出错，出错原因为："+error.Message.ToString());sqlConnection1.Close();return -1;
+						JSUtil.Alert(this,"更新仓储库存_业务子表记录出错，出错原因为："+error.Message.ToString());sqlTransaction.Rollback();sqlConnection1.Close();return -1;
 					}
 					//------------------------update  表变数量表
 					theSqlCommand1.CommandText="select  数据表名 from 仓储库存_表变数量 where   数据表名='采购进货_订单子表'and  单据编号=@p0 and 单据行号=@p1";
@@ -668,7 +670,7 @@ namespace brametra.inventory.Purchase
 							theSqlCommand1.ExecuteNonQuery();
 						}
 						catch(Exception error)
-						{JSUtil.Alert(this,"更新仓储库存_表变数量表出错，出错原因为："+error.Message.ToString());}
+						{JSUtil.Alert(this,"更新仓储库存_表变数量表出错，出错原因为："+error.Message.ToString());sqlTransaction.Rollback();sqlConnection1.Close();return -1;}
 					}
 					else
 					{
@@ -681,13 +683,14 @@ namespace brametra.inventory.Purchase
 						}
 						catch(Exception error)
 						{
-							JSUtil.Alert(this,"更新仓储库存_表变数量记录出错,出错原因为："+error.Message.ToString());sqlConnection1.Close();return -1;
+							JSUtil.Alert(this,"更新仓储库存_表变数量记录出错,出错原因为："+error.Message.ToString());sqlTransaction.Rollback();sqlConnection1.Close();return -1;
 						}
 					}
 					
 					iIdentity++;
 				}
 			}
+			sqlTransaction.Commit();
 			sqlConnection1.Close();
 			return 0;
 		}
