@@ -724,6 +724,8 @@ namespace brametra.inventory.Purchase
 
 			//更新单据编号
 			sqlConnection1.Open();
+			SqlTransaction sqlTransaction=sqlConnection1.BeginTransaction();
+			Command.Transaction=sqlTransaction;
 			if (strMatter[0]!="")
 			{
 				Command.CommandText="update 系统数据_单据编号 set  当前编号=当前编号+1 where  组别='6303' and  级数='2' and 前缀=@prefix";
@@ -737,6 +739,7 @@ namespace brametra.inventory.Purchase
 				catch(Exception Err) 
 				{
 					JSUtil.Alert(this,"修改系统数据_单据编号出错，出错原因为："+Err.Message.ToString());
+					sqlTransaction.Rollback();
 					sqlConnection1.Close();
 					return -1;
 				}
@@ -758,6 +761,7 @@ namespace brametra.inventory.Purchase
 			}
 			catch(Exception Err) 
 			{
+				sqlTransaction.Rollback();
 				sqlConnection1.Close();
 				JSUtil.Alert(this,"插入仓储库存_业务主表记录出错，出错原因为："+Err.Message.ToString());
 				return -1;
@@ -847,6 +851,7 @@ namespace brametra.inventory.Purchase
 					catch(Exception Err) 
 					{
 						JSUtil.Alert(this,"插入仓储库存_业务子表记录出错，出错原因为："+Err.Message.ToString());
+						sqlTransaction.Rollback();
 						sqlConnection1.Close();
 						return -1;
 					}
@@ -864,6 +869,9 @@ namespace brametra.inventory.Purchase
 					catch(Exception Err) 
 					{
 						JSUtil.Alert(this,"更新仓储库存_表变数量表出错，出错原因为："+Err.Message.ToString());
+						sqlTransaction.Rollback();
+						sqlConnection1.Close();
+						return -1;
 					}
 					rowNumber++;
 				}
@@ -880,12 +888,14 @@ namespace brametra.inventory.Purchase
 				}
 				catch(Exception Err) 
 				{
+					sqlTransaction.Rollback();
 					sqlConnection1.Close();
 					JSUtil.Alert(this,"修改仓储库存_业务主表记录出错，出错原因为："+Err.Message.ToString());
 					return -1;
 				}
 			}
 			
+			sqlTransaction.Commit();
 			sqlConnection1.Close();
 			return 0;
 		}
