@@ -735,6 +735,8 @@ namespace brametra.inventory.Purchase
 			tempsqlcommand.Connection=sqlConnection1;
 			SqlDataReader aldr;
 			sqlConnection1.Open();
+			SqlTransaction sqlTransaction=sqlConnection1.BeginTransaction();
+			tempsqlcommand.Transaction=sqlTransaction;
 			strUpdate="update  仓储库存_业务主表 set  单据日期='{0}',业务单位='{1}',修改日期='{2}',修改人='{3}' where 业务编号='6303' and  单据编号='{4}'";
 			tempsqlcommand.CommandText=string.Format(strUpdate,SqlQuote(tempevent[2]),SqlQuote(tempevent[3]),System.DateTime.Now.ToString(),SqlQuote(Session["uid"].ToString()),SqlQuote(tempevent[1]));
 			try
@@ -743,6 +745,7 @@ namespace brametra.inventory.Purchase
 			}
 			catch(System.Exception Msg)
 			{
+				sqlTransaction.Rollback();
 				sqlConnection1.Close();
 				JSUtil.Alert(this,"插入仓储库存_业务主表记录出错，出错原因为："+Msg.Message.ToString());
 				return -1;
@@ -755,6 +758,7 @@ namespace brametra.inventory.Purchase
 			}
 			catch(System.Exception Msg)
 			{
+				sqlTransaction.Rollback();
 				sqlConnection1.Close();
 				JSUtil.Alert(this,"删除仓储库存_业务子表中记录出错，出错原因："+Msg.Message.ToString());
 				return -1;
@@ -822,6 +826,7 @@ namespace brametra.inventory.Purchase
 					catch(System.Exception Msg)
 					{
 						JSUtil.Alert(this,"插入仓储库存_业务子表记录出错，出错原因为："+Msg.Message.ToString());
+						sqlTransaction.Rollback();
 						sqlConnection1.Close();
 						return -1;
 					}
@@ -836,11 +841,15 @@ namespace brametra.inventory.Purchase
 					catch(System.Exception Msg)
 					{
 						JSUtil.Alert(this,"更新仓储库存_表变数量表出错，出错原因为："+Msg.Message.ToString());
+						sqlTransaction.Rollback();
+						sqlConnection1.Close();
+						return -1;
 					}
 					irownumber+=1;
 				}
 			}
 		
+			sqlTransaction.Commit();
 			sqlConnection1.Close();
 			return 0;
 		}
