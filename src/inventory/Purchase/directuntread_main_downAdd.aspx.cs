@@ -579,6 +579,8 @@ namespace brametra.inventory.Purchase
 			mm.Connection=sqlConnection1;
 			string[] strMatter=(string[])Session["strMatter"];
 			sqlConnection1.Open();
+			SqlTransaction sqlTransaction=sqlConnection1.BeginTransaction();
+			mm.Transaction=sqlTransaction;
 			// An empty prefix means the number was not taken from the counter, so the counter is
 			// not advanced.
 			if(strMatter[0]!="")
@@ -591,6 +593,7 @@ namespace brametra.inventory.Purchase
 				catch(Exception e)
 				{
 					JSUtil.Alert(this,"修改系统数据_单据编号出错，出错原因为："+e.Message.ToString());     
+					sqlTransaction.Rollback();
 					sqlConnection1.Close();
 					return -1;
 				}
@@ -613,6 +616,7 @@ namespace brametra.inventory.Purchase
 			}
 			catch(Exception e)
 			{
+				sqlTransaction.Rollback();
 				sqlConnection1.Close();
 				JSUtil.Alert(this,"插入仓储库存_业务主表记录出错，出错原因为："+e.Message.ToString());     
 				return -1;
@@ -676,8 +680,7 @@ namespace brametra.inventory.Purchase
 						SqlQuote(DTable.Rows[i]["原因码"].ToString()),
 						DTable.Rows[i]["行号"].ToString()==""?"null":DTable.Rows[i]["行号"].ToString()
 						);
-					// Each statement commits on its own, so a failure here leaves the header, the
-					// counter change and earlier lines already written.
+					// A failure here rolls back the header, the counter change and earlier lines.
 					try
 					{
 						mm.ExecuteNonQuery();
@@ -685,6 +688,7 @@ namespace brametra.inventory.Purchase
 					catch(Exception e)
 					{
 						JSUtil.Alert(this,"插入仓储库存_业务子表记录出错，出错原因为："+e.Message.ToString() );     
+						sqlTransaction.Rollback();
 						sqlConnection1.Close();
 						return -1;
 					}
@@ -704,11 +708,13 @@ namespace brametra.inventory.Purchase
 				}
 				catch(Exception e)
 				{
+					sqlTransaction.Rollback();
 					sqlConnection1.Close();
 					JSUtil.Alert(this,"修改仓储库存_业务主表记录出错，出错原因为："+e.Message.ToString());     
 					return -1; 
 				}
 			}
+			sqlTransaction.Commit();
 			sqlConnection1.Close();
 			return 0;
 		}
