@@ -498,6 +498,8 @@ namespace brametra.inventory.Purchase
 			// date, and 3 the supplier.
 			string[] str=(string[])Session["strMatter"];
 			sqlConnection1.Open();
+			System.Data.SqlClient.SqlTransaction sqlTransaction=sqlConnection1.BeginTransaction();
+			sqlComm.Transaction=sqlTransaction;
 			string HBMC="";
 			sqlComm.CommandText="Select  货币名称 from  基础信息_供应商档案  where 供应商编号='"+SqlEscape(str[3])+"'";
 			System.Data.SqlClient.SqlDataReader DBReader=sqlComm.ExecuteReader();
@@ -513,6 +515,7 @@ namespace brametra.inventory.Purchase
 			}
 			catch(Exception Err)
 			{
+				sqlTransaction.Rollback();
 				sqlConnection1.Close();
 				JSUtil.Alert(this,"修改仓储库存_业务主表记录出错，出错原因为："+Err.Message.ToString());
 				return -1;
@@ -527,6 +530,8 @@ namespace brametra.inventory.Purchase
 			}
 			catch(Exception Err)
 			{
+				sqlTransaction.Rollback();
+				sqlConnection1.Close();
 				JSUtil.Alert(this,"删除仓储库存_业务子表中记录出错，出错原因："+Err.Message.ToString());
 				return -1;
 			}
@@ -567,12 +572,14 @@ namespace brametra.inventory.Purchase
 					catch(Exception Err)
 					{
 						JSUtil.Alert(this,"插入仓储库存_业务子表记录出错，出错原因为："+Err.Message.ToString());
+						sqlTransaction.Rollback();
 						sqlConnection1.Close();
 						return -1;
 					}
 					iRow++;
 				}
 			}
+			sqlTransaction.Commit();
 			sqlConnection1.Close();
 			return 0;
 		}
