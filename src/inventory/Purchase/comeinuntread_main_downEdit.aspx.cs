@@ -587,6 +587,8 @@ namespace brametra.inventory.Purchase
 
             DataTable DTOld = Select("select 采购订单号,采购订单行号,采购数量 from 仓储库存_业务子表 where 业务编号='6102' and 单据编号=@p0", strMatter[1]);
             sqlConnection1.Open();
+            SqlTransaction sqlTransaction=sqlConnection1.BeginTransaction();
+            sqlcmd.Transaction=sqlTransaction;
             try
             {
                 for (int i = 0; i < DTOld.Rows.Count; i++)
@@ -601,6 +603,7 @@ namespace brametra.inventory.Purchase
             }
             catch (System.Exception f)
             {
+                sqlTransaction.Rollback();
                 sqlConnection1.Close();
                 JSUtil.Alert(this, "修改仓储库存_业务主表记录出错，出错原因为：" + f.Message.ToString());
                 return -1;
@@ -640,12 +643,14 @@ namespace brametra.inventory.Purchase
                     catch (System.Exception f)
                     {
                         JSUtil.Alert(this, "插入仓储库存_业务子表记录出错，出错原因为：" + f.Message.ToString());
+                        sqlTransaction.Rollback();
                         sqlConnection1.Close();
                         return -1;
                     }
                     iRestrictions = iRestrictions + 1;
                 }
             }
+            sqlTransaction.Commit();
             sqlConnection1.Close();
             return 0;
         }
