@@ -597,6 +597,8 @@ namespace brametra.inventory.Purchase
             SqlDataReader dr; 
             string[] strID=(string[])Session["strMatter"];
             this.sqlConnection1.Open();
+            SqlTransaction sqlTransaction=sqlConnection1.BeginTransaction();
+            sqlCommand1.Transaction=sqlTransaction;
             string strMoney="";
             string  strExchangeNum="";
             // The currency and exchange rate come only from the first row with an order number,
@@ -650,6 +652,7 @@ namespace brametra.inventory.Purchase
             }
             catch(Exception sqlEx)
             {
+                sqlTransaction.Rollback();
                 this.sqlConnection1.Close();
                 JSUtil.Alert(this,"修改仓储库存_业务主表记录出错，出错原因为："+sqlEx.Message.ToString());
                 return -1;
@@ -670,6 +673,8 @@ namespace brametra.inventory.Purchase
             }
             catch(Exception sqlEx)
             {
+                sqlTransaction.Rollback();
+                this.sqlConnection1.Close();
                 JSUtil.Alert(this,"删除仓储库存_业务子表中记录出错，出错原因："+sqlEx.Message.ToString());
                 return -1;
             }
@@ -755,6 +760,7 @@ namespace brametra.inventory.Purchase
                     catch(Exception sqlEx)
                     {
                         JSUtil.Alert(this,"插入仓储库存_业务子表记录出错，出错原因为："+sqlEx.Message.ToString());
+                        sqlTransaction.Rollback();
                         this.sqlConnection1.Close();
                         return -1;
                     }					              
@@ -796,6 +802,9 @@ namespace brametra.inventory.Purchase
                         catch(Exception sqlEx)
                         {
                             JSUtil.Alert(this,"更新仓储库存_表变数量表出错，出错原因为："+sqlEx.Message.ToString());
+                            sqlTransaction.Rollback();
+                            this.sqlConnection1.Close();
+                            return -1;
                         }
                     }
                     else
@@ -817,6 +826,7 @@ namespace brametra.inventory.Purchase
                         catch(Exception sqlEx)
                         {
                             JSUtil.Alert(this,"插入仓储库存_表变数量记录出错,出错原因为："+sqlEx.Message.ToString());
+                            sqlTransaction.Rollback();
                             this.sqlConnection1.Close();
                             return -1;
                         }
@@ -860,6 +870,7 @@ namespace brametra.inventory.Purchase
                     }
                     catch(Exception sqlEx)
                     {
+                        sqlTransaction.Rollback();
                         this.sqlConnection1.Close();
                         JSUtil.Alert(this,"修改仓储库存_业务主表记录出错，出错原因为："+sqlEx.Message.ToString());
                         return -1;
@@ -870,6 +881,7 @@ namespace brametra.inventory.Purchase
                     dr.Close();///非批次更新时商品在途量要求等入入库验收时再更新，这里不作处理  2006-12-13
                 }
             }
+            sqlTransaction.Commit();
             sqlConnection1.Close();
             return 0;
         }        
