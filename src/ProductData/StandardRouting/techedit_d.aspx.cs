@@ -251,21 +251,31 @@ namespace brametra.ProductData.StandardRouting
                         if (strArray[j] == "工作中心编号")
                         {
                             ((WebControl) ((TableRow) DataGridPro1.theDataGrid.Items[i]).Cells[j]).Attributes.Add("OnDblClick", "SelectWPNum()");
-                            ((TableRow) DataGridPro1.theDataGrid.Items[i]).Cells[j].Text = string.Format("<INPUT  style=\"FONT-SIZE: 9pt;COLOR: blue; BORDER-TOP-STYLE: none; BORDER-BOTTOM: blue 1px solid; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none;\" type=\"text\" value=\"{0}\" name=\"xxx{1}\" title=\"双击选择工作中心编号\">", ((TableRow) DataGridPro1.theDataGrid.Items[i]).Cells[j].Text.ToString(), j.ToString());
+                            ((TableRow) DataGridPro1.theDataGrid.Items[i]).Cells[j].Text = string.Format("<INPUT  style=\"FONT-SIZE: 9pt;COLOR: blue; BORDER-TOP-STYLE: none; BORDER-BOTTOM: blue 1px solid; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none;\" type=\"text\" value=\"{0}\" name=\"xxx{1}\" title=\"双击选择工作中心编号\">", EncodeCellText(((TableRow) DataGridPro1.theDataGrid.Items[i]).Cells[j].Text.ToString()), j.ToString());
                             continue;
                         }
                         if (strArray[j] == "生产设备编号")
                         {
                             ((WebControl) ((TableRow) DataGridPro1.theDataGrid.Items[i]).Cells[j]).Attributes.Add("OnDblClick", "SelectEquipNum()");
-                            ((TableRow) DataGridPro1.theDataGrid.Items[i]).Cells[j].Text = string.Format("<INPUT  style=\"FONT-SIZE: 9pt;COLOR: blue; BORDER-TOP-STYLE: none; BORDER-BOTTOM: blue 1px solid; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none;\" type=\"text\" value=\"{0}\" name=\"xxx{1}\" title=\"双击选择生产设备编号\">", ((TableRow) DataGridPro1.theDataGrid.Items[i]).Cells[j].Text.ToString(), j.ToString());
+                            ((TableRow) DataGridPro1.theDataGrid.Items[i]).Cells[j].Text = string.Format("<INPUT  style=\"FONT-SIZE: 9pt;COLOR: blue; BORDER-TOP-STYLE: none; BORDER-BOTTOM: blue 1px solid; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none;\" type=\"text\" value=\"{0}\" name=\"xxx{1}\" title=\"双击选择生产设备编号\">", EncodeCellText(((TableRow) DataGridPro1.theDataGrid.Items[i]).Cells[j].Text.ToString()), j.ToString());
                             continue;
                         }
-                        ((TableRow) DataGridPro1.theDataGrid.Items[i]).Cells[j].Text = string.Format("<INPUT  style=\"FONT-SIZE: 9pt;COLOR: blue; BORDER-TOP-STYLE: none; BORDER-BOTTOM: blue 1px solid; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none;\" type=\"text\" value=\"{0}\" name=\"xxx{1}\">", ((TableRow) DataGridPro1.theDataGrid.Items[i]).Cells[j].Text.ToString(), j.ToString());
+                        ((TableRow) DataGridPro1.theDataGrid.Items[i]).Cells[j].Text = string.Format("<INPUT  style=\"FONT-SIZE: 9pt;COLOR: blue; BORDER-TOP-STYLE: none; BORDER-BOTTOM: blue 1px solid; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none;\" type=\"text\" value=\"{0}\" name=\"xxx{1}\">", EncodeCellText(((TableRow) DataGridPro1.theDataGrid.Items[i]).Cells[j].Text.ToString()), j.ToString());
                     }
                 }
             }
             Session.Add("EditArg", Session["EditRow"].ToString());
             Session["EditRow"] = null;
+        }
+
+        // 单元格文字放入输入框的value前编码；空单元格的&nbsp;原样保留
+        private string EncodeCellText(string strText)
+        {
+            if (strText == "&nbsp;")
+            {
+                return strText;
+            }
+            return base.Server.HtmlEncode(strText);
         }
 
         private string GetGXnum_name(string thestrsM, string thestrsGX)
@@ -667,7 +677,7 @@ namespace brametra.ProductData.StandardRouting
                             {
                                 if (Session["SelectEquip"] != null)
                                 {
-                                    ((TableRow) DataGridPro1.theDataGrid.Items[curIndex]).Cells[i].Text = string.Format("<INPUT style=\"FONT-SIZE: 9pt;COLOR: blue; BORDER-TOP-STYLE: none; BORDER-BOTTOM: blue 1px solid; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none;\" type=\"text\" value=\"{0}\" name=\"yyy{1}\" title=\"双击选择生产设备编号\">", Session["SelectEquip"].ToString(), i.ToString());
+                                    ((TableRow) DataGridPro1.theDataGrid.Items[curIndex]).Cells[i].Text = string.Format("<INPUT style=\"FONT-SIZE: 9pt;COLOR: blue; BORDER-TOP-STYLE: none; BORDER-BOTTOM: blue 1px solid; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none;\" type=\"text\" value=\"{0}\" name=\"yyy{1}\" title=\"双击选择生产设备编号\">", base.Server.HtmlEncode(Session["SelectEquip"].ToString()), i.ToString());
                                 }
                                 else
                                 {
@@ -679,7 +689,7 @@ namespace brametra.ProductData.StandardRouting
                             {
                                 if (Session["SelectDep"] != null)
                                 {
-                                    ((TableRow) DataGridPro1.theDataGrid.Items[curIndex]).Cells[i].Text = string.Format("<INPUT style=\"FONT-SIZE: 9pt;COLOR: blue; BORDER-TOP-STYLE: none; BORDER-BOTTOM: blue 1px solid; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none;\" type=\"text\" value=\"{0}\" name=\"yyy{1}\" title=\"双击选择工作中心编号\">", Session["SelectDep"].ToString(), i.ToString());
+                                    ((TableRow) DataGridPro1.theDataGrid.Items[curIndex]).Cells[i].Text = string.Format("<INPUT style=\"FONT-SIZE: 9pt;COLOR: blue; BORDER-TOP-STYLE: none; BORDER-BOTTOM: blue 1px solid; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none;\" type=\"text\" value=\"{0}\" name=\"yyy{1}\" title=\"双击选择工作中心编号\">", base.Server.HtmlEncode(Session["SelectDep"].ToString()), i.ToString());
                                 }
                                 else
                                 {
@@ -691,7 +701,7 @@ namespace brametra.ProductData.StandardRouting
                             {
                                 if (Session["ProductConfigure"] != null)
                                 {
-                                    ((TableRow) DataGridPro1.theDataGrid.Items[curIndex]).Cells[i].Text = string.Format("<INPUT style=\"FONT-SIZE: 9pt;COLOR: blue; BORDER-TOP-STYLE: none; BORDER-BOTTOM: blue 1px solid; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none;\" type=\"text\" value=\"{0}\" name=\"yyy{1}\" >", Session["ProductConfigure"].ToString(), i.ToString());
+                                    ((TableRow) DataGridPro1.theDataGrid.Items[curIndex]).Cells[i].Text = string.Format("<INPUT style=\"FONT-SIZE: 9pt;COLOR: blue; BORDER-TOP-STYLE: none; BORDER-BOTTOM: blue 1px solid; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none;\" type=\"text\" value=\"{0}\" name=\"yyy{1}\" >", base.Server.HtmlEncode(Session["ProductConfigure"].ToString()), i.ToString());
                                 }
                                 else
                                 {
@@ -758,7 +768,7 @@ namespace brametra.ProductData.StandardRouting
                         {
                             if (Session["SelectDep"] != null)
                             {
-                                ((TableRow) DataGridPro1.theDataGrid.Items[curIndex]).Cells[i].Text = string.Format("<INPUT style=\"FONT-SIZE: 9pt;COLOR: blue; BORDER-TOP-STYLE: none; BORDER-BOTTOM: blue 1px solid; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none;\" type=\"text\" value=\"{0}\" name=\"yyy{1}\" title=\"双击选择工作中心编号\">", Session["SelectDep"].ToString(), i.ToString());
+                                ((TableRow) DataGridPro1.theDataGrid.Items[curIndex]).Cells[i].Text = string.Format("<INPUT style=\"FONT-SIZE: 9pt;COLOR: blue; BORDER-TOP-STYLE: none; BORDER-BOTTOM: blue 1px solid; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none;\" type=\"text\" value=\"{0}\" name=\"yyy{1}\" title=\"双击选择工作中心编号\">", base.Server.HtmlEncode(Session["SelectDep"].ToString()), i.ToString());
                             }
                             else
                             {
@@ -770,7 +780,7 @@ namespace brametra.ProductData.StandardRouting
                         {
                             if (Session["SelectEquip"] != null)
                             {
-                                ((TableRow) DataGridPro1.theDataGrid.Items[curIndex]).Cells[i].Text = string.Format("<INPUT style=\"FONT-SIZE: 9pt;COLOR: blue; BORDER-TOP-STYLE: none; BORDER-BOTTOM: blue 1px solid; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none;\" type=\"text\" value=\"{0}\" name=\"yyy{1}\" title=\"双击选择生产设备编号\">", Session["SelectEquip"].ToString(), i.ToString());
+                                ((TableRow) DataGridPro1.theDataGrid.Items[curIndex]).Cells[i].Text = string.Format("<INPUT style=\"FONT-SIZE: 9pt;COLOR: blue; BORDER-TOP-STYLE: none; BORDER-BOTTOM: blue 1px solid; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none;\" type=\"text\" value=\"{0}\" name=\"yyy{1}\" title=\"双击选择生产设备编号\">", base.Server.HtmlEncode(Session["SelectEquip"].ToString()), i.ToString());
                             }
                             else
                             {
@@ -782,7 +792,7 @@ namespace brametra.ProductData.StandardRouting
                         {
                             if (Session["ProductConfigure"] != null)
                             {
-                                ((TableRow) DataGridPro1.theDataGrid.Items[curIndex]).Cells[i].Text = string.Format("<INPUT style=\"FONT-SIZE: 9pt;COLOR: blue; BORDER-TOP-STYLE: none; BORDER-BOTTOM: blue 1px solid; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none;\" type=\"text\" value=\"{0}\" name=\"yyy{1}\" >", Session["ProductConfigure"].ToString(), i.ToString());
+                                ((TableRow) DataGridPro1.theDataGrid.Items[curIndex]).Cells[i].Text = string.Format("<INPUT style=\"FONT-SIZE: 9pt;COLOR: blue; BORDER-TOP-STYLE: none; BORDER-BOTTOM: blue 1px solid; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none;\" type=\"text\" value=\"{0}\" name=\"yyy{1}\" >", base.Server.HtmlEncode(Session["ProductConfigure"].ToString()), i.ToString());
                             }
                             else
                             {
@@ -807,7 +817,7 @@ namespace brametra.ProductData.StandardRouting
                     {
                         if (Session["ProductConfigure"] != null)
                         {
-                            ((TableRow) DataGridPro1.theDataGrid.Items[curIndex]).Cells[i].Text = string.Format("<INPUT style=\"FONT-SIZE: 9pt;COLOR: blue; BORDER-TOP-STYLE: none; BORDER-BOTTOM: blue 1px solid; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none;\" type=\"text\" value=\"{0}\" name=\"yyy{1}\" >", Session["ProductConfigure"].ToString(), i.ToString());
+                            ((TableRow) DataGridPro1.theDataGrid.Items[curIndex]).Cells[i].Text = string.Format("<INPUT style=\"FONT-SIZE: 9pt;COLOR: blue; BORDER-TOP-STYLE: none; BORDER-BOTTOM: blue 1px solid; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none;\" type=\"text\" value=\"{0}\" name=\"yyy{1}\" >", base.Server.HtmlEncode(Session["ProductConfigure"].ToString()), i.ToString());
                         }
                         else
                         {
@@ -916,7 +926,7 @@ namespace brametra.ProductData.StandardRouting
                         {
                             if (Session["SelectDep"] != null)
                             {
-                                ((TableRow) DataGridPro1.theDataGrid.Items[i]).Cells[j].Text = string.Format("<INPUT style=\"FONT-SIZE: 9pt;COLOR: blue; BORDER-TOP-STYLE: none; BORDER-BOTTOM: blue 1px solid; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none;\" type=\"text\" value=\"{0}\" name=\"xxx{1}\" title=\"双击选择工作中心编号\">", Session["SelectDep"].ToString(), j.ToString());
+                                ((TableRow) DataGridPro1.theDataGrid.Items[i]).Cells[j].Text = string.Format("<INPUT style=\"FONT-SIZE: 9pt;COLOR: blue; BORDER-TOP-STYLE: none; BORDER-BOTTOM: blue 1px solid; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none;\" type=\"text\" value=\"{0}\" name=\"xxx{1}\" title=\"双击选择工作中心编号\">", base.Server.HtmlEncode(Session["SelectDep"].ToString()), j.ToString());
                             }
                             else
                             {
@@ -928,7 +938,7 @@ namespace brametra.ProductData.StandardRouting
                         {
                             if (Session["SelectEquip"] != null)
                             {
-                                ((TableRow) DataGridPro1.theDataGrid.Items[i]).Cells[j].Text = string.Format("<INPUT style=\"FONT-SIZE: 9pt;COLOR: blue; BORDER-TOP-STYLE: none; BORDER-BOTTOM: blue 1px solid; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none;\" type=\"text\" value=\"{0}\" name=\"xxx{1}\" title=\"双击选择生产设备编号\">", Session["SelectEquip"].ToString(), j.ToString());
+                                ((TableRow) DataGridPro1.theDataGrid.Items[i]).Cells[j].Text = string.Format("<INPUT style=\"FONT-SIZE: 9pt;COLOR: blue; BORDER-TOP-STYLE: none; BORDER-BOTTOM: blue 1px solid; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none;\" type=\"text\" value=\"{0}\" name=\"xxx{1}\" title=\"双击选择生产设备编号\">", base.Server.HtmlEncode(Session["SelectEquip"].ToString()), j.ToString());
                             }
                             else
                             {
