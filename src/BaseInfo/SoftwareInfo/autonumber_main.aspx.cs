@@ -27,6 +27,16 @@ namespace brametra.BaseInfo.SoftwareInfo
 			return new SqlParameter(name,value==null ? "" : value);
 		}
 
+		// 单元格文字放入输入框的value前编码；空单元格的&nbsp;原样保留
+		private static string EncodeCellText(string strText)
+		{
+			if(strText=="&nbsp;")
+			{
+				return strText;
+			}
+			return HttpUtility.HtmlEncode(strText);
+		}
+
 		/// <summary>
 		/// 禁用设置 缺省设置 按钮 click  事件触发的 函数
 		/// </summary>
@@ -255,7 +265,7 @@ namespace brametra.BaseInfo.SoftwareInfo
                         ((TableRow)(DataGridPro1.theDataGrid.Items[i])).Cells[2].Text = 
                             string.Format("<INPUT style=\"FONT-SIZE: 9pt; WIDTH: 70px; HEIGHT: 14pt; BORDER-TOP-STYLE: none; BORDER-BOTTOM: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BACKGROUND-COLOR: #99ccff\" type=\"text\" value=\"{0}\" name=\"t3\"  onblur=\"Onblur3();\">",((TableRow)DataGridPro1.theDataGrid.Items[i]).Cells[2].Text);
                         ((TableRow)(DataGridPro1.theDataGrid.Items[i])).Cells[3].Text = 
-                            string.Format("<INPUT style=\"FONT-SIZE: 9pt; WIDTH: 225px; HEIGHT: 14pt; BORDER-TOP-STYLE: none; BORDER-BOTTOM: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BACKGROUND-COLOR: #99ccff\" type=\"text\" value=\"{0}\" name=\"t4\">",((TableRow)DataGridPro1.theDataGrid.Items[i]).Cells[3].Text);
+                            string.Format("<INPUT style=\"FONT-SIZE: 9pt; WIDTH: 225px; HEIGHT: 14pt; BORDER-TOP-STYLE: none; BORDER-BOTTOM: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BACKGROUND-COLOR: #99ccff\" type=\"text\" value=\"{0}\" name=\"t4\">",EncodeCellText(((TableRow)DataGridPro1.theDataGrid.Items[i]).Cells[3].Text));
                         CheckBox chkbox = (CheckBox)(((TableRow)DataGridPro1.theDataGrid.Items[i]).Cells[4].Controls[0]);
                         chkbox.Enabled = true;
                         chkbox = (CheckBox)(((TableRow)DataGridPro1.theDataGrid.Items[i]).Cells[5].Controls[0]);
