@@ -655,13 +655,13 @@ namespace brametra.Production.Order
 			}
 			if (Session["ArrDepartment"]!=null)
 			{
-				DataGridPro1.theDataGrid.Items[(int)this.ViewState["HS"]].Cells[6].Text=string.Format("<INPUT style=\"FONT-SIZE: 9pt; WIDTH: 100%;  HEIGHT: 100%; BORDER-TOP-STYLE: none; BORDER-BOTTOM: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BACKGROUND-COLOR: LightYellow\" type=\"text\" value=\"{0}\" name=\"dept{1}\" onblur=\"deptblur({2});\" ondblclick=\"deptdbClick({3});\" title=\"双击选择。\">",((string[])Session["ArrDepartment"])[0]+"."+((string[])Session["ArrDepartment"])[1],(int)this.ViewState["HS"],(int)this.ViewState["HS"],(int)this.ViewState["HS"]); 
+				DataGridPro1.theDataGrid.Items[(int)this.ViewState["HS"]].Cells[6].Text=string.Format("<INPUT style=\"FONT-SIZE: 9pt; WIDTH: 100%;  HEIGHT: 100%; BORDER-TOP-STYLE: none; BORDER-BOTTOM: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BACKGROUND-COLOR: LightYellow\" type=\"text\" value=\"{0}\" name=\"dept{1}\" onblur=\"deptblur({2});\" ondblclick=\"deptdbClick({3});\" title=\"双击选择。\">",HttpUtility.HtmlEncode(((string[])Session["ArrDepartment"])[0]+"."+((string[])Session["ArrDepartment"])[1]),(int)this.ViewState["HS"],(int)this.ViewState["HS"],(int)this.ViewState["HS"]); 
 				Session.Remove("ArrDepartment");
 				return; 
 			} 
 			if (Session["ArrStoreHouse"]!=null)
 			{
-				DataGridPro1.theDataGrid.Items[(int)this.ViewState["HS"]].Cells[7].Text=string.Format("<INPUT style=\"FONT-SIZE: 9pt; WIDTH: 100%;  HEIGHT: 100%; BORDER-TOP-STYLE: none; BORDER-BOTTOM: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BACKGROUND-COLOR: LightYellow\" type=\"text\" value=\"{0}\" name=\"alcloc{1}\" onblur=\"alclocblur({2});\" ondblclick=\"alclocdbClick({3});\" title=\"双击选择。\">",((string[])Session["ArrStoreHouse"])[0]+"."+((string[])Session["ArrStoreHouse"])[1],(int)this.ViewState["HS"],(int)this.ViewState["HS"],(int)this.ViewState["HS"]); 
+				DataGridPro1.theDataGrid.Items[(int)this.ViewState["HS"]].Cells[7].Text=string.Format("<INPUT style=\"FONT-SIZE: 9pt; WIDTH: 100%;  HEIGHT: 100%; BORDER-TOP-STYLE: none; BORDER-BOTTOM: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BACKGROUND-COLOR: LightYellow\" type=\"text\" value=\"{0}\" name=\"alcloc{1}\" onblur=\"alclocblur({2});\" ondblclick=\"alclocdbClick({3});\" title=\"双击选择。\">",HttpUtility.HtmlEncode(((string[])Session["ArrStoreHouse"])[0]+"."+((string[])Session["ArrStoreHouse"])[1]),(int)this.ViewState["HS"],(int)this.ViewState["HS"],(int)this.ViewState["HS"]); 
 				Session.Remove("ArrStoreHouse");
 				return; 
 			} 
@@ -1192,7 +1192,7 @@ namespace brametra.Production.Order
 
 			if(dr.Read())
 			{
-				DataGridPro1.theDataGrid.Items[(int)this.ViewState["HS"]].Cells[7].Text=string.Format("<INPUT style=\"FONT-SIZE: 9pt; WIDTH: 100%;  HEIGHT: 100%; BORDER-TOP-STYLE: none; BORDER-BOTTOM: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BACKGROUND-COLOR: LightYellow\" type=\"text\" value=\"{0}\" name=\"alcloc{1}\" onblur=\"alclocblur({2});\" ondblclick=\"alclocdbClick({3});\" title=\"双击选择。\">",dr[0].ToString().Trim()+"."+dr[1].ToString().Trim(),(int)this.ViewState["HS"],(int)this.ViewState["HS"],(int)this.ViewState["HS"]); 
+				DataGridPro1.theDataGrid.Items[(int)this.ViewState["HS"]].Cells[7].Text=string.Format("<INPUT style=\"FONT-SIZE: 9pt; WIDTH: 100%;  HEIGHT: 100%; BORDER-TOP-STYLE: none; BORDER-BOTTOM: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BACKGROUND-COLOR: LightYellow\" type=\"text\" value=\"{0}\" name=\"alcloc{1}\" onblur=\"alclocblur({2});\" ondblclick=\"alclocdbClick({3});\" title=\"双击选择。\">",HttpUtility.HtmlEncode(dr[0].ToString().Trim()+"."+dr[1].ToString().Trim()),(int)this.ViewState["HS"],(int)this.ViewState["HS"],(int)this.ViewState["HS"]); 
 			}
 			else
 			{
@@ -1216,7 +1216,7 @@ namespace brametra.Production.Order
 
 			if(dr.Read())
 			{
-				DataGridPro1.theDataGrid.Items[(int)this.ViewState["HS"]].Cells[6].Text=string.Format("<INPUT style=\"FONT-SIZE: 9pt; WIDTH: 100%;  HEIGHT: 100%; BORDER-TOP-STYLE: none; BORDER-BOTTOM: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BACKGROUND-COLOR: LightYellow\" type=\"text\" value=\"{0}\" name=\"dept{1}\" onblur=\"deptblur({2});\" ondblclick=\"deptdbClick({3});\" title=\"双击选择。\">",dr[0].ToString().Trim()+"."+dr[1].ToString().Trim(),(int)this.ViewState["HS"],(int)this.ViewState["HS"],(int)this.ViewState["HS"]);
+				DataGridPro1.theDataGrid.Items[(int)this.ViewState["HS"]].Cells[6].Text=string.Format("<INPUT style=\"FONT-SIZE: 9pt; WIDTH: 100%;  HEIGHT: 100%; BORDER-TOP-STYLE: none; BORDER-BOTTOM: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BACKGROUND-COLOR: LightYellow\" type=\"text\" value=\"{0}\" name=\"dept{1}\" onblur=\"deptblur({2});\" ondblclick=\"deptdbClick({3});\" title=\"双击选择。\">",HttpUtility.HtmlEncode(dr[0].ToString().Trim()+"."+dr[1].ToString().Trim()),(int)this.ViewState["HS"],(int)this.ViewState["HS"],(int)this.ViewState["HS"]);
 			}
 			else
 			{
