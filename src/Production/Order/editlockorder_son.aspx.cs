@@ -395,6 +395,16 @@ namespace brametra.Production.Order
 			this.ViewState.Remove("SelectedRowIndex");
 			this.ViewState.Add("SelectedRowIndex",index);
 		}
+		//单元格文字放入输入框的value前编码；空单元格的&nbsp;原样保留
+		private static string EncodeCellText(string strText)
+		{
+			if(strText=="&nbsp;")
+			{
+				return strText;
+			}
+			return HttpUtility.HtmlEncode(strText);
+		}
+
 		private void Page_Load(object sender, System.EventArgs e)
 		{			
 			//自定义控件中为是否允许多选行？
@@ -444,7 +454,7 @@ namespace brametra.Production.Order
 			{
 				System.Web.UI.WebControls.TableCell myTableCell ;
 				myTableCell = ((TableRow)DataGridPro1.theDataGrid.Items[(int)this.ViewState["row"]]).Cells[6];
-				myTableCell.Text = String.Format("<INPUT style=\"FONT-SIZE: 9pt; WIDTH: 100%;  HEIGHT: 100%; BORDER-TOP-STYLE: none; BORDER-BOTTOM: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BACKGROUND-COLOR: LightYellow\" type=\"text\" value=\"{0}\" name=\"alcloc{1}\" onblur=\"isBlur({2});\" ondblclick=\"dbClick({3});\" title=\"双击选择。\">",((string[])Session["ArrStoreHouse"])[0],(int)this.ViewState["row"],(int)this.ViewState["row"],(int)this.ViewState["row"]);
+				myTableCell.Text = String.Format("<INPUT style=\"FONT-SIZE: 9pt; WIDTH: 100%;  HEIGHT: 100%; BORDER-TOP-STYLE: none; BORDER-BOTTOM: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BACKGROUND-COLOR: LightYellow\" type=\"text\" value=\"{0}\" name=\"alcloc{1}\" onblur=\"isBlur({2});\" ondblclick=\"dbClick({3});\" title=\"双击选择。\">",HttpUtility.HtmlEncode(((string[])Session["ArrStoreHouse"])[0]),(int)this.ViewState["row"],(int)this.ViewState["row"],(int)this.ViewState["row"]);
 				((DataTable)this.ViewState["DT"]).Rows[(int)this.ViewState["row"]][6] = ((string[])Session["ArrStoreHouse"])[0];
 				Session.Remove("ArrStoreHouse");
 				return;
@@ -484,7 +494,7 @@ namespace brametra.Production.Order
 
 				System.Web.UI.WebControls.TableCell myTableCell ;
 				myTableCell = ((TableRow)DataGridPro1.theDataGrid.Items[(int)this.ViewState["row"]]).Cells[0];
-				myTableCell.Text = String.Format("<INPUT style=\"FONT-SIZE: 9pt; WIDTH: 100%;  HEIGHT: 100%; BORDER-TOP-STYLE: none; BORDER-BOTTOM: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BACKGROUND-COLOR: LightYellow\" type=\"text\" value=\"{0}\" name=\"stuffno{1}\" onblur=\"isBlur({2});\" ondblclick=\"dbClick({3});\" title=\"双击选择。\">",((string[])Session["stuffclassify"])[0],(int)this.ViewState["row"],(int)this.ViewState["row"],(int)this.ViewState["row"]);
+				myTableCell.Text = String.Format("<INPUT style=\"FONT-SIZE: 9pt; WIDTH: 100%;  HEIGHT: 100%; BORDER-TOP-STYLE: none; BORDER-BOTTOM: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BACKGROUND-COLOR: LightYellow\" type=\"text\" value=\"{0}\" name=\"stuffno{1}\" onblur=\"isBlur({2});\" ondblclick=\"dbClick({3});\" title=\"双击选择。\">",HttpUtility.HtmlEncode(((string[])Session["stuffclassify"])[0]),(int)this.ViewState["row"],(int)this.ViewState["row"],(int)this.ViewState["row"]);
 				((TableRow)DataGridPro1.theDataGrid.Items[(int)this.ViewState["row"]]).Cells[1].Text = ((string[])Session["stuffclassify"])[1];
 				((TableRow)DataGridPro1.theDataGrid.Items[(int)this.ViewState["row"]]).Cells[2].Text = ((string[])Session["stuffclassify"])[2];
 
@@ -493,7 +503,7 @@ namespace brametra.Production.Order
 				((DataTable)this.ViewState["DT"]).Rows[(int)this.ViewState["row"]][2] = ((string[])Session["stuffclassify"])[2];
 
 				myTableCell = ((TableRow)DataGridPro1.theDataGrid.Items[(int)this.ViewState["row"]]).Cells[6];
-				myTableCell.Text = String.Format("<INPUT style=\"FONT-SIZE: 9pt; WIDTH: 100%;  HEIGHT: 100%; BORDER-TOP-STYLE: none; BORDER-BOTTOM: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BACKGROUND-COLOR: LightYellow\" type=\"text\" value=\"{0}\" name=\"alcloc{1}\" onblur=\"isBlur({2});\" ondblclick=\"dbClick({3});\" title=\"双击选择。\">",((string[])Session["stuffclassify"])[3],(int)this.ViewState["row"],(int)this.ViewState["row"],(int)this.ViewState["row"]);
+				myTableCell.Text = String.Format("<INPUT style=\"FONT-SIZE: 9pt; WIDTH: 100%;  HEIGHT: 100%; BORDER-TOP-STYLE: none; BORDER-BOTTOM: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BACKGROUND-COLOR: LightYellow\" type=\"text\" value=\"{0}\" name=\"alcloc{1}\" onblur=\"isBlur({2});\" ondblclick=\"dbClick({3});\" title=\"双击选择。\">",HttpUtility.HtmlEncode(((string[])Session["stuffclassify"])[3]),(int)this.ViewState["row"],(int)this.ViewState["row"],(int)this.ViewState["row"]);
 				((DataTable)this.ViewState["DT"]).Rows[(int)this.ViewState["row"]][6] = ((string[])Session["stuffclassify"])[3];
 
 				Session.Remove("stuffclassify");
@@ -814,7 +824,7 @@ namespace brametra.Production.Order
 			{
 				System.Web.UI.WebControls.TableCell myTableCell ;
 				myTableCell = ((TableRow)DataGridPro1.theDataGrid.Items[(int)this.ViewState["row"]]).Cells[6];
-				myTableCell.Text = String.Format("<INPUT style=\"FONT-SIZE: 9pt; WIDTH: 100%;  HEIGHT: 100%; BORDER-TOP-STYLE: none; BORDER-BOTTOM: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BACKGROUND-COLOR: LightYellow\" type=\"text\" value=\"{0}\" name=\"alcloc{1}\" onblur=\"isBlur({2});\" ondblclick=\"dbClick({3});\" title=\"双击选择。\">",dreader[0].ToString().Trim(),(int)this.ViewState["row"],(int)this.ViewState["row"],(int)this.ViewState["row"]);
+				myTableCell.Text = String.Format("<INPUT style=\"FONT-SIZE: 9pt; WIDTH: 100%;  HEIGHT: 100%; BORDER-TOP-STYLE: none; BORDER-BOTTOM: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BACKGROUND-COLOR: LightYellow\" type=\"text\" value=\"{0}\" name=\"alcloc{1}\" onblur=\"isBlur({2});\" ondblclick=\"dbClick({3});\" title=\"双击选择。\">",HttpUtility.HtmlEncode(dreader[0].ToString().Trim()),(int)this.ViewState["row"],(int)this.ViewState["row"],(int)this.ViewState["row"]);
 				((DataTable)this.ViewState["DT"]).Rows[(int)this.ViewState["row"]][6] = dreader[0].ToString();
 			}
 			else
@@ -890,7 +900,7 @@ namespace brametra.Production.Order
 			{
 				System.Web.UI.WebControls.TableCell myTableCell ;
 				myTableCell = ((TableRow)DataGridPro1.theDataGrid.Items[(int)this.ViewState["row"]]).Cells[0];
-				myTableCell.Text = String.Format("<INPUT style=\"FONT-SIZE: 9pt; WIDTH: 100%;  HEIGHT: 100%; BORDER-TOP-STYLE: none; BORDER-BOTTOM: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BACKGROUND-COLOR: LightYellow\" type=\"text\" value=\"{0}\" name=\"stuffno{1}\" onblur=\"isBlur({2});\" ondblclick=\"dbClick({3});\" title=\"双击选择。\">",dreader[0].ToString().Trim(),(int)this.ViewState["row"],(int)this.ViewState["row"],(int)this.ViewState["row"]);
+				myTableCell.Text = String.Format("<INPUT style=\"FONT-SIZE: 9pt; WIDTH: 100%;  HEIGHT: 100%; BORDER-TOP-STYLE: none; BORDER-BOTTOM: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BACKGROUND-COLOR: LightYellow\" type=\"text\" value=\"{0}\" name=\"stuffno{1}\" onblur=\"isBlur({2});\" ondblclick=\"dbClick({3});\" title=\"双击选择。\">",HttpUtility.HtmlEncode(dreader[0].ToString().Trim()),(int)this.ViewState["row"],(int)this.ViewState["row"],(int)this.ViewState["row"]);
 				((System.Web.UI.WebControls.TableRow)DataGridPro1.theDataGrid.Items[(int)this.ViewState["row"]]).Cells[1].Text = dreader[1].ToString().Trim();
 				((System.Web.UI.WebControls.TableRow)DataGridPro1.theDataGrid.Items[(int)this.ViewState["row"]]).Cells[2].Text = dreader[2].ToString().Trim();
 
@@ -899,7 +909,7 @@ namespace brametra.Production.Order
 				((DataTable)this.ViewState["DT"]).Rows[(int)this.ViewState["row"]][2] = dreader[2].ToString().Trim();
 
 				myTableCell = ((TableRow)DataGridPro1.theDataGrid.Items[(int)this.ViewState["row"]]).Cells[6];
-				myTableCell.Text = String.Format("<INPUT style=\"FONT-SIZE: 9pt; WIDTH: 100%;  HEIGHT: 100%; BORDER-TOP-STYLE: none; BORDER-BOTTOM: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BACKGROUND-COLOR: LightYellow\" type=\"text\" value=\"{0}\" name=\"alcloc{1}\" onblur=\"isBlur({2});\" ondblclick=\"dbClick({3});\" title=\"双击选择。\">",dreader[3].ToString().Trim(),(int)this.ViewState["row"],(int)this.ViewState["row"],(int)this.ViewState["row"]);
+				myTableCell.Text = String.Format("<INPUT style=\"FONT-SIZE: 9pt; WIDTH: 100%;  HEIGHT: 100%; BORDER-TOP-STYLE: none; BORDER-BOTTOM: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BACKGROUND-COLOR: LightYellow\" type=\"text\" value=\"{0}\" name=\"alcloc{1}\" onblur=\"isBlur({2});\" ondblclick=\"dbClick({3});\" title=\"双击选择。\">",HttpUtility.HtmlEncode(dreader[3].ToString().Trim()),(int)this.ViewState["row"],(int)this.ViewState["row"],(int)this.ViewState["row"]);
 				((DataTable)this.ViewState["DT"]).Rows[(int)this.ViewState["row"]][6] = dreader[3].ToString().Trim();
 			}
 			else
@@ -932,7 +942,7 @@ namespace brametra.Production.Order
 				{
 					TableCell myTableCell;
 					myTableCell = ((TableRow)DataGridPro1.theDataGrid.Items[i]).Cells[0];
-					myTableCell.Text = String.Format("<INPUT style=\"FONT-SIZE: 9pt; WIDTH: 100%;  HEIGHT: 100%; BORDER-TOP-STYLE: none; BORDER-BOTTOM: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BACKGROUND-COLOR: LightYellow\" type=\"text\" value=\"{0}\" name=\"stuffno{1}\" onblur=\"isBlur({2});\" ondblclick=\"dbClick({3});\" title=\"双击选择。\">",((TableRow)DataGridPro1.theDataGrid.Items[i]).Cells[0].Text.Trim(),i,i,i);
+					myTableCell.Text = String.Format("<INPUT style=\"FONT-SIZE: 9pt; WIDTH: 100%;  HEIGHT: 100%; BORDER-TOP-STYLE: none; BORDER-BOTTOM: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BACKGROUND-COLOR: LightYellow\" type=\"text\" value=\"{0}\" name=\"stuffno{1}\" onblur=\"isBlur({2});\" ondblclick=\"dbClick({3});\" title=\"双击选择。\">",EncodeCellText(((TableRow)DataGridPro1.theDataGrid.Items[i]).Cells[0].Text.Trim()),i,i,i);
 				}
 				//bound 标准单耗
 				if(((TableRow)DataGridPro1.theDataGrid.Items[i]).Cells[3].Text.Trim().IndexOf("<INPUT",0) < 0)
@@ -961,7 +971,7 @@ namespace brametra.Production.Order
 				{
 					TableCell myTableCell;
 					myTableCell = ((TableRow)DataGridPro1.theDataGrid.Items[i]).Cells[6];
-					myTableCell.Text = String.Format("<INPUT style=\"FONT-SIZE: 9pt; WIDTH: 100%;  HEIGHT: 100%; BORDER-TOP-STYLE: none; BORDER-BOTTOM: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BACKGROUND-COLOR: LightYellow\" type=\"text\" value=\"{0}\" name=\"alcloc{1}\" onblur=\"isBlur({2});\" ondblclick=\"dbClick({3});\" title=\"双击选择。\">",((TableRow)DataGridPro1.theDataGrid.Items[i]).Cells[6].Text.Trim(),i,i,i);
+					myTableCell.Text = String.Format("<INPUT style=\"FONT-SIZE: 9pt; WIDTH: 100%;  HEIGHT: 100%; BORDER-TOP-STYLE: none; BORDER-BOTTOM: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BACKGROUND-COLOR: LightYellow\" type=\"text\" value=\"{0}\" name=\"alcloc{1}\" onblur=\"isBlur({2});\" ondblclick=\"dbClick({3});\" title=\"双击选择。\">",EncodeCellText(((TableRow)DataGridPro1.theDataGrid.Items[i]).Cells[6].Text.Trim()),i,i,i);
 				}
 				//bound App count
 				if(((TableRow)DataGridPro1.theDataGrid.Items[i]).Cells[7].Text.Trim().IndexOf("<INPUT",0) < 0)
