@@ -597,6 +597,12 @@ namespace brametra.inventory.Purchase
 			}
 			aSqlDataReader.Close();
 				
+			//本单原有的验收数量（存为采购数量）先从订单的到货数量中减去（明细先删后插）
+			theSqlCommand1.CommandText="update 仓储库存_表变数量 set 到货数量=coalesce(到货数量,0)-(select sum(s.采购数量) from 仓储库存_业务子表 s where s.业务编号='6302' and s.单据编号=@p0 and s.采购订单号=仓储库存_表变数量.单据编号 and s.采购订单行号=仓储库存_表变数量.单据行号) where 数据表名='采购进货_订单子表' and exists (select * from 仓储库存_业务子表 s where s.业务编号='6302' and s.单据编号=@p0 and s.采购订单号=仓储库存_表变数量.单据编号 and s.采购订单行号=仓储库存_表变数量.单据行号)";
+			theSqlCommand1.Parameters.Clear();
+			AddParameter(theSqlCommand1,"@p0",strHeader[1]);
+			try{theSqlCommand1.ExecuteNonQuery();}
+			catch(Exception error){sqlTransaction.Rollback();sqlConnection1.Close();JSUtil.Alert(this,"更新仓储库存_表变数量表出错，出错原因为："+error.Message.ToString());return -1;}
 			//------------先删除仓储库存_业务子表中的相关条目
 			theSqlCommand1.CommandText="Delete  from 仓储库存_业务子表 where   业务编号='6302' and  单据编号=@p0";//删除仓储库存_业务子表的内容
 			theSqlCommand1.Parameters.Clear();
