@@ -750,6 +750,21 @@ namespace brametra.inventory.Purchase
 				JSUtil.Alert(this,"插入仓储库存_业务主表记录出错，出错原因为："+Msg.Message.ToString());
 				return -1;
 			}
+			//本单原有的验退数量（存为采购数量）先从订单的在检数量中减去（明细先删后插）
+			tempsqlcommand.CommandText="update 仓储库存_表变数量 set 在检数量=coalesce(在检数量,0)-(select sum(s.采购数量) from 仓储库存_业务子表 s where s.业务编号='6303' and s.单据编号=@p0 and s.采购订单号=仓储库存_表变数量.单据编号 and s.采购订单行号=仓储库存_表变数量.单据行号) where 数据表名='采购进货_订单子表' and exists (select * from 仓储库存_业务子表 s where s.业务编号='6303' and s.单据编号=@p0 and s.采购订单号=仓储库存_表变数量.单据编号 and s.采购订单行号=仓储库存_表变数量.单据行号)";
+			tempsqlcommand.Parameters.Add(new SqlParameter("@p0",tempevent[1]));
+			try
+			{
+				tempsqlcommand.ExecuteNonQuery();
+				tempsqlcommand.Parameters.Clear();
+			}
+			catch(System.Exception Msg)
+			{
+				sqlTransaction.Rollback();
+				sqlConnection1.Close();
+				JSUtil.Alert(this,"更新仓储库存_表变数量表出错，出错原因为："+Msg.Message.ToString());
+				return -1;
+			}
 			//删除原始数据;
 			tempsqlcommand.CommandText=string.Format("Delete  from 仓储库存_业务子表 where   业务编号='6303' and  单据编号='{0}'",SqlQuote(tempevent[1]));
 			try
