@@ -581,8 +581,8 @@ namespace brametra.inventory.Purchase
         }
         /// <summary>
         /// Returns -1 on failure, after an alert, and 0 on success. It rewrites the bill header,
-        /// deletes all its lines and reinserts the filled rows. Each inserted row adds its received
-        /// quantity to the order line's arrived total.
+        /// deletes all its lines and reinserts the filled rows. The old lines' received quantities come
+        /// off the order lines' arrived totals, and each inserted row adds its own.
         /// </summary>
         private int EditSave()
         {//编辑保存
@@ -655,6 +655,22 @@ namespace brametra.inventory.Purchase
                 sqlTransaction.Rollback();
                 this.sqlConnection1.Close();
                 JSUtil.Alert(this,"修改仓储库存_业务主表记录出错，出错原因为："+sqlEx.Message.ToString());
+                return -1;
+            }
+            // The bill's old received quantities (stored as 采购数量) come off the order lines' arrived
+            // totals first, as the lines are deleted and reinserted below.
+            sqlCommand1.CommandText="update 仓储库存_表变数量 set 到货数量=coalesce(到货数量,0)-(select sum(s.采购数量) from 仓储库存_业务子表 s where s.业务编号='6101' and s.单据编号=@billNumber and s.采购订单号=仓储库存_表变数量.单据编号 and s.采购订单行号=仓储库存_表变数量.单据行号) where 数据表名='采购进货_订单子表' and exists (select * from 仓储库存_业务子表 s where s.业务编号='6101' and s.单据编号=@billNumber and s.采购订单号=仓储库存_表变数量.单据编号 and s.采购订单行号=仓储库存_表变数量.单据行号)";
+            sqlCommand1.Parameters.Clear();
+            sqlCommand1.Parameters.AddWithValue("@billNumber",strID[1] ?? "");
+            try
+            {
+                sqlCommand1.ExecuteNonQuery();
+            }
+            catch(Exception sqlEx)
+            {
+                sqlTransaction.Rollback();
+                this.sqlConnection1.Close();
+                JSUtil.Alert(this,"更新仓储库存_表变数量表出错，出错原因为："+sqlEx.Message.ToString());
                 return -1;
             }
             // All lines of the bill are deleted and then reinserted, so the line numbers (j) are
