@@ -605,6 +605,51 @@ public class InventoryPurchaseTests
 		Assert.Contains("PIX-2", entry.Get("purchaseincome_main_downShow.aspx?strNumber=" + number).Html);
 	}
 
+	/// <summary>采购入库, 采购收料 and 采购退货: 修改 → 保存 takes the document's old lines off the order lines' 到货数量
+	/// (在检数量 for a return) before adding the grid's; it added them again (5 and 6, line 1 made 7, left 12 and 12).
+	/// Saving the document unchanged is accepted and changes nothing.</summary>
+	[Theory]
+	[InlineData("purchaseincome.aspx", "purchaseincome", "PQX", "到货数量")]
+	[InlineData("purchasecomein.aspx", "purchasecomein", "PRX", "到货数量")]
+	[InlineData("purchaseuntread.aspx", "purchaseuntread", "PSX", "在检数量")]
+	public void OrderDocument_Edit_CountsItsLinesOnceOnTheOrder(string page, string prefix, string key, string column)
+	{
+		Seed(key + "-S", key + "1", key + "-1", key + "-2");
+		Order(key + "-PO1", key + "-S", key + "1", key + "-1", key + "-2");
+		if (prefix == "purchaseuntread")
+			fx.Execute("INSERT INTO 仓储库存_表变数量 (数据表名, 单据编号, 单据行号, 验收数量1) VALUES ('采购进货_订单子表', @n, 1, 10), ('采购进货_订单子表', @n, 2, 20)", ("@n", key + "-PO1"));
+		string qty = prefix == "purchaseuntread" ? "Row8" : "Row9";
+		// 采购收料 is posted on saving under the seeded 批次更新 'Y' and so closed to 修改; under 'N' it stays open
+		string posted = prefix == "purchasecomein" ? "6101" : "";
+		fx.Execute("UPDATE 系统数据_业务控制 SET 批次更新 = 'N' WHERE 业务编号 = @c", ("@c", posted));
+		try
+		{
+			var d = Add(page, prefix + "_main_topAdd", prefix + "_main_downAdd");
+			string number = d.Head.Form()["txtNumber"];
+			Line(d, 0, "2", (1, key + "-PO1"), (2, "1"));
+			d.Lines["Name0" + qty] = "5";
+			Line(d, 1, "2", (1, key + "-PO1"), (2, "2"));
+			d.Lines["Name1" + qty] = "6";
+			Assert.Empty(Save(d, h => h["txtManufacturer"] = key + "-S").Alerts);
+			double OnOrder(int line) => fx.Scalar<double>("SELECT ISNULL(" + column + ", 0) FROM 仓储库存_表变数量 WHERE 数据表名 = '采购进货_订单子表' AND 单据编号 = @n AND 单据行号 = @l", ("@n", key + "-PO1"), ("@l", line));
+
+			OpenTop(page, out var entry);
+			foreach (var first in new[] { "5", "7" })
+			{
+				var top = entry.Get(prefix + "_top.aspx?SelectionNumber=" + number).Form().Toolbar("Toolbar1", "btnEdit");
+				var head = entry.Get(prefix + "_main_topEdit.aspx?strNumber=" + number);
+				var lines = entry.Get(prefix + "_main_downEdit.aspx?strNumber=" + number).Form();
+				lines["Name0" + qty] = first;
+				top.Form().Toolbar("ToolbarEdit", "btnEditSave");
+				Assert.True(head.Form().Submit().HasScript("frame_main_down"));
+				Assert.Empty(lines.Submit().Alerts);
+				Assert.Equal(double.Parse(first), OnOrder(1));
+				Assert.Equal(6.0, OnOrder(2));
+			}
+		}
+		finally { fx.Execute("UPDATE 系统数据_业务控制 SET 批次更新 = 'Y' WHERE 业务编号 = @c", ("@c", posted)); }
+	}
+
 	[Fact]
 	public void DirectUntread_ReturnsTwoItems_AndRefusesAnUnknownItem()
 	{
