@@ -605,6 +605,51 @@ public class InventoryPurchaseTests
 		Assert.Contains("PIX-2", entry.Get("purchaseincome_main_downShow.aspx?strNumber=" + number).Html);
 	}
 
+	/// <summary>采购入库, 采购收料 and 采购退货: 修改 → 保存 takes the document's old lines off the order lines' 到货数量
+	/// (在检数量 for a return) before adding the grid's; it added them again (5 and 6, line 1 made 7, left 12 and 12).
+	/// Saving the document unchanged is accepted and changes nothing.</summary>
+	[Theory]
+	[InlineData("purchaseincome.aspx", "purchaseincome", "PQX", "到货数量")]
+	[InlineData("purchasecomein.aspx", "purchasecomein", "PRX", "到货数量")]
+	[InlineData("purchaseuntread.aspx", "purchaseuntread", "PSX", "在检数量")]
+	public void OrderDocument_Edit_CountsItsLinesOnceOnTheOrder(string page, string prefix, string key, string column)
+	{
+		Seed(key + "-S", key + "1", key + "-1", key + "-2");
+		Order(key + "-PO1", key + "-S", key + "1", key + "-1", key + "-2");
+		if (prefix == "purchaseuntread")
+			fx.Execute("INSERT INTO 仓储库存_表变数量 (数据表名, 单据编号, 单据行号, 验收数量1) VALUES ('采购进货_订单子表', @n, 1, 10), ('采购进货_订单子表', @n, 2, 20)", ("@n", key + "-PO1"));
+		string qty = prefix == "purchaseuntread" ? "Row8" : "Row9";
+		// 采购收料 is posted on saving under the seeded 批次更新 'Y' and so closed to 修改; under 'N' it stays open
+		string posted = prefix == "purchasecomein" ? "6101" : "";
+		fx.Execute("UPDATE 系统数据_业务控制 SET 批次更新 = 'N' WHERE 业务编号 = @c", ("@c", posted));
+		try
+		{
+			var d = Add(page, prefix + "_main_topAdd", prefix + "_main_downAdd");
+			string number = d.Head.Form()["txtNumber"];
+			Line(d, 0, "2", (1, key + "-PO1"), (2, "1"));
+			d.Lines["Name0" + qty] = "5";
+			Line(d, 1, "2", (1, key + "-PO1"), (2, "2"));
+			d.Lines["Name1" + qty] = "6";
+			Assert.Empty(Save(d, h => h["txtManufacturer"] = key + "-S").Alerts);
+			double OnOrder(int line) => fx.Scalar<double>("SELECT ISNULL(" + column + ", 0) FROM 仓储库存_表变数量 WHERE 数据表名 = '采购进货_订单子表' AND 单据编号 = @n AND 单据行号 = @l", ("@n", key + "-PO1"), ("@l", line));
+
+			OpenTop(page, out var entry);
+			foreach (var first in new[] { "5", "7" })
+			{
+				var top = entry.Get(prefix + "_top.aspx?SelectionNumber=" + number).Form().Toolbar("Toolbar1", "btnEdit");
+				var head = entry.Get(prefix + "_main_topEdit.aspx?strNumber=" + number);
+				var lines = entry.Get(prefix + "_main_downEdit.aspx?strNumber=" + number).Form();
+				lines["Name0" + qty] = first;
+				top.Form().Toolbar("ToolbarEdit", "btnEditSave");
+				Assert.True(head.Form().Submit().HasScript("frame_main_down"));
+				Assert.Empty(lines.Submit().Alerts);
+				Assert.Equal(double.Parse(first), OnOrder(1));
+				Assert.Equal(6.0, OnOrder(2));
+			}
+		}
+		finally { fx.Execute("UPDATE 系统数据_业务控制 SET 批次更新 = 'Y' WHERE 业务编号 = @c", ("@c", posted)); }
+	}
+
 	[Fact]
 	public void DirectUntread_ReturnsTwoItems_AndRefusesAnUnknownItem()
 	{
@@ -888,5 +933,44 @@ public class InventoryPurchaseTests
 		var r = down.Submit();
 		Assert.Equal(200, r.Status);
 		Assert.Contains("LEFTPICK", r.Html);
+	}
+
+	/// <summary>采购检验's lines keep a batch number with a double quote across a postback (the value was written
+	/// into the cell's value attribute as it was, and came back cut at the quote).</summary>
+	[Fact]
+	public void PurchaseTest_Lines_KeepABatchNumberWithAQuote()
+	{
+		Seed("BQX-S", "BQ1", "BQX-1");
+		fx.Execute("UPDATE 物料档案_控制档案 SET 批次管理 = 1 WHERE 物料编号 = 'BQX-1'");
+		Order("BQX-PO1", "BQX-S", "BQ1", "BQX-1");
+		string receipt = ReceiveOrder("BQX-PO1", "BQX-S", (1, "5"));
+		var d = Add("purchasetest.aspx", "purchasetext_main_topAdd", "purchasetext_main_downAdd");
+		Line(d, 0, "2", (1, receipt), (2, "1"));
+		d.Lines["Name0Row7"] = "B\"7";
+		d.Lines = d.Lines.Submit().Form();
+		Assert.Equal("B\"7", d.Lines["Name0Row7"]);
+	}
+
+	/// <summary>采购检验's 保存 that fails on a line leaves nothing behind: no header, the number counter and the
+	/// receipt's 验收数量 as they were (the counter and header stayed committed). The line fails here because the
+	/// supplier's payment term has a quote, which the line's insert does not double.</summary>
+	[Fact]
+	public void PurchaseTest_SaveFailingOnALine_LeavesNoHalfDocument()
+	{
+		Seed("TRX-S", "TR1", "TRX-1");
+		Order("TRX-PO1", "TRX-S", "TR1", "TRX-1");
+		string receipt = ReceiveOrder("TRX-PO1", "TRX-S", (1, "5"));
+		fx.Execute("UPDATE 基础信息_供应商档案 SET 付款条件 = '月结''30''天' WHERE 供应商编号 = 'TRX-S'");
+		int Counter() => fx.Scalar<int>("SELECT SUM(当前编号) FROM 系统数据_单据编号 WHERE 组别 = '6301' AND 级数 = '2'");
+		int before = Counter();
+		var d = Add("purchasetest.aspx", "purchasetext_main_topAdd", "purchasetext_main_downAdd");
+		string number = d.Head.Form()["txtNumber"];
+		Line(d, 0, "2", (1, receipt), (2, "1"));
+		d.Lines["Name0Row8"] = "3";
+		var r = Save(d, h => h["txtManufacturer"] = "TRX-S");
+		Assert.Contains(r.Alerts, a => a.StartsWith("插入仓储库存_业务子表记录出错"));
+		Assert.Equal(0, fx.Scalar<int>("SELECT COUNT(*) FROM 仓储库存_业务主表 WHERE 业务编号 = '6301' AND 单据编号 = @n", ("@n", number)));
+		Assert.Equal(before, Counter());
+		Assert.Equal(0.0, fx.Scalar<double>("SELECT ISNULL(验收数量, 0) FROM 仓储库存_表变数量 WHERE 数据表名 = '仓储库存_采购记录' AND 单据编号 = @n AND 单据行号 = 1", ("@n", receipt)));
 	}
 }

@@ -581,8 +581,8 @@ namespace brametra.inventory.Purchase
         }
         /// <summary>
         /// Returns -1 on failure, after an alert, and 0 on success. It rewrites the bill header,
-        /// deletes all its lines and reinserts the filled rows. Each inserted row adds its received
-        /// quantity to the order line's arrived total.
+        /// deletes all its lines and reinserts the filled rows. The old lines' received quantities come
+        /// off the order lines' arrived totals, and each inserted row adds its own.
         /// </summary>
         private int EditSave()
         {//编辑保存
@@ -597,6 +597,8 @@ namespace brametra.inventory.Purchase
             SqlDataReader dr; 
             string[] strID=(string[])Session["strMatter"];
             this.sqlConnection1.Open();
+            SqlTransaction sqlTransaction=sqlConnection1.BeginTransaction();
+            sqlCommand1.Transaction=sqlTransaction;
             string strMoney="";
             string  strExchangeNum="";
             // The currency and exchange rate come only from the first row with an order number,
@@ -650,8 +652,25 @@ namespace brametra.inventory.Purchase
             }
             catch(Exception sqlEx)
             {
+                sqlTransaction.Rollback();
                 this.sqlConnection1.Close();
                 JSUtil.Alert(this,"修改仓储库存_业务主表记录出错，出错原因为："+sqlEx.Message.ToString());
+                return -1;
+            }
+            // The bill's old received quantities (stored as 采购数量) come off the order lines' arrived
+            // totals first, as the lines are deleted and reinserted below.
+            sqlCommand1.CommandText="update 仓储库存_表变数量 set 到货数量=coalesce(到货数量,0)-(select sum(s.采购数量) from 仓储库存_业务子表 s where s.业务编号='6101' and s.单据编号=@billNumber and s.采购订单号=仓储库存_表变数量.单据编号 and s.采购订单行号=仓储库存_表变数量.单据行号) where 数据表名='采购进货_订单子表' and exists (select * from 仓储库存_业务子表 s where s.业务编号='6101' and s.单据编号=@billNumber and s.采购订单号=仓储库存_表变数量.单据编号 and s.采购订单行号=仓储库存_表变数量.单据行号)";
+            sqlCommand1.Parameters.Clear();
+            sqlCommand1.Parameters.AddWithValue("@billNumber",strID[1] ?? "");
+            try
+            {
+                sqlCommand1.ExecuteNonQuery();
+            }
+            catch(Exception sqlEx)
+            {
+                sqlTransaction.Rollback();
+                this.sqlConnection1.Close();
+                JSUtil.Alert(this,"更新仓储库存_表变数量表出错，出错原因为："+sqlEx.Message.ToString());
                 return -1;
             }
             // All lines of the bill are deleted and then reinserted, so the line numbers (j) are
@@ -670,6 +689,8 @@ namespace brametra.inventory.Purchase
             }
             catch(Exception sqlEx)
             {
+                sqlTransaction.Rollback();
+                this.sqlConnection1.Close();
                 JSUtil.Alert(this,"删除仓储库存_业务子表中记录出错，出错原因："+sqlEx.Message.ToString());
                 return -1;
             }
@@ -755,6 +776,7 @@ namespace brametra.inventory.Purchase
                     catch(Exception sqlEx)
                     {
                         JSUtil.Alert(this,"插入仓储库存_业务子表记录出错，出错原因为："+sqlEx.Message.ToString());
+                        sqlTransaction.Rollback();
                         this.sqlConnection1.Close();
                         return -1;
                     }					              
@@ -796,6 +818,9 @@ namespace brametra.inventory.Purchase
                         catch(Exception sqlEx)
                         {
                             JSUtil.Alert(this,"更新仓储库存_表变数量表出错，出错原因为："+sqlEx.Message.ToString());
+                            sqlTransaction.Rollback();
+                            this.sqlConnection1.Close();
+                            return -1;
                         }
                     }
                     else
@@ -817,6 +842,7 @@ namespace brametra.inventory.Purchase
                         catch(Exception sqlEx)
                         {
                             JSUtil.Alert(this,"插入仓储库存_表变数量记录出错,出错原因为："+sqlEx.Message.ToString());
+                            sqlTransaction.Rollback();
                             this.sqlConnection1.Close();
                             return -1;
                         }
@@ -860,6 +886,7 @@ namespace brametra.inventory.Purchase
                     }
                     catch(Exception sqlEx)
                     {
+                        sqlTransaction.Rollback();
                         this.sqlConnection1.Close();
                         JSUtil.Alert(this,"修改仓储库存_业务主表记录出错，出错原因为："+sqlEx.Message.ToString());
                         return -1;
@@ -870,6 +897,7 @@ namespace brametra.inventory.Purchase
                     dr.Close();///非批次更新时商品在途量要求等入入库验收时再更新，这里不作处理  2006-12-13
                 }
             }
+            sqlTransaction.Commit();
             sqlConnection1.Close();
             return 0;
         }        

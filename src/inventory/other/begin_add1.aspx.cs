@@ -96,6 +96,7 @@ namespace brametra.inventory.other
 							DT.Rows[0][n]=theFloatCellValue ;
 						}
 						catch{
+							DT.Rows[0][n]=System.DBNull.Value;
 							JSUtil.Alert(this,"你输入的数据类型无效，请检查后再操作！");
 							bBadValue=true;
 						}
@@ -283,12 +284,14 @@ namespace brametra.inventory.other
 
 			theCommand.CommandText="select count(*) from 仓储库存_物料数量 where 物料编号=@MatterNumber and 批次编号=@BatchNumber and 仓库编号=@Depot";
 			int myint1= (int)theCommand.ExecuteScalar( );
+			SqlTransaction tran = sqlConnection1.BeginTransaction();
+			theCommand.Transaction = tran;
 
 
 			if(myint1==1)
 			{
 				theCommand.CommandText="update   仓储库存_物料数量 set 现有数量=@Quantity,辅助数量=@AuxQuantity where 物料编号=@MatterNumber and 批次编号=@BatchNumber and 仓库编号=@Depot";
-				theCommand.Parameters.Add(new SqlParameter("@Quantity",NullIfEmpty(DT.Rows[0]["现有数量"])));
+				theCommand.Parameters.Add(new SqlParameter("@Quantity",NullIfEmpty(DT.Rows[0]["期初数量"])));
 				theCommand.Parameters.Add(new SqlParameter("@AuxQuantity",NullIfEmpty(DT.Rows[0]["辅助数量"])));
 			}
 			else
@@ -307,6 +310,7 @@ namespace brametra.inventory.other
 			catch(Exception e)
 			{
 				JSUtil.Alert(this,"对仓储库存_物料数量表操作出错，出错原因为："+ e.Message.ToString());
+				tran.Rollback();
 				sqlConnection1.Close();
 				return -1;
 			}
@@ -322,9 +326,11 @@ namespace brametra.inventory.other
 			catch(Exception e)
 			{
 				JSUtil.Alert(this,"插入仓储库存_期初设置表出错，出错原因为："+ e.Message.ToString());
+				tran.Rollback();
 				sqlConnection1.Close();
 				return -1;
 			}
+			tran.Commit();
 			sqlConnection1.Close();
 			return 0;                  					
 		}
