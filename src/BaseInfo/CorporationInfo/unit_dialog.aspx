@@ -1,4 +1,4 @@
-<%@ Page language="c#" Codebehind="providerclass_dialog.2.aspx.cs" AutoEventWireup="false" Inherits="brametra.BaseInfo.CorporationInfo.unit_dialog" %>
+<%@ Page language="c#" Codebehind="unit_dialog.aspx.cs" AutoEventWireup="false" Inherits="brametra.BaseInfo.CorporationInfo.unit_dialog" %>
 <!DOCTYPE HTML PUBLIC "-//W3C//DTD HTML 4.0 Frameset//EN" >
 <HTML>
 	<HEAD>

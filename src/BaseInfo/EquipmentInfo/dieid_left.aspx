@@ -1,4 +1,4 @@
-<%@ Page language="c#" Codebehind="dieid.2.aspx.cs" AutoEventWireup="false" Inherits="brametra.BaseInfo.EquipmentInfo.dieid_left" %>
+<%@ Page language="c#" Codebehind="dieid_left.aspx.cs" AutoEventWireup="false" Inherits="brametra.BaseInfo.EquipmentInfo.dieid_left" %>
 <%@ Register TagPrefix="iewc" Namespace="Microsoft.Web.UI.WebControls" Assembly="Microsoft.Web.UI.WebControls" %>
 <!DOCTYPE HTML PUBLIC "-//W3C//DTD HTML 4.0 Transitional//EN" >
 <HTML>

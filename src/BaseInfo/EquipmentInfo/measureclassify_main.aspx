@@ -1,4 +1,4 @@
-<%@ Page language="c#" Codebehind="measureclassify.2.aspx.cs" AutoEventWireup="false" Inherits="brametra.BaseInfo.EquipmentInfo.measureclassify_main" %>
+<%@ Page language="c#" Codebehind="measureclassify_main.aspx.cs" AutoEventWireup="false" Inherits="brametra.BaseInfo.EquipmentInfo.measureclassify_main" %>
 <!DOCTYPE HTML PUBLIC "-//W3C//DTD HTML 4.0 Transitional//EN" >
 <HTML>
 	<HEAD>

@@ -1,4 +1,4 @@
-<%@ Page language="c#" Codebehind="count.2.aspx.cs" AutoEventWireup="false" Inherits="brametra.PlanManage.MrpManage.count08" %>
+<%@ Page language="c#" Codebehind="count08.aspx.cs" AutoEventWireup="false" Inherits="brametra.PlanManage.MrpManage.count08" %>
 <%@ Register TagPrefix="iewc" Namespace="Microsoft.Web.UI.WebControls" Assembly="Microsoft.Web.UI.WebControls" %>
 <!DOCTYPE HTML PUBLIC "-//W3C//DTD HTML 4.0 Transitional//EN" >
 <HTML>

@@ -1,4 +1,4 @@
-<%@ Page language="c#" Codebehind="Abnormity01.2.aspx.cs" AutoEventWireup="false" Inherits="brametra.PlanManage.MrpPreparative.abnormity02" %>
+<%@ Page language="c#" Codebehind="abnormity02.aspx.cs" AutoEventWireup="false" Inherits="brametra.PlanManage.MrpPreparative.abnormity02" %>
 <%@ Register TagPrefix="uc1" TagName="DataGridPro" Src="~/CustomControl/DataGridPro.ascx" %>
 <!DOCTYPE HTML PUBLIC "-//W3C//DTD HTML 4.0 Transitional//EN" >
 <HTML>

@@ -1,4 +1,4 @@
-<%@ Page language="c#" Codebehind="circle_filter_dialog.2.aspx.cs" AutoEventWireup="false" Inherits="brametra.ProductData.FeaturesOption.define_filter_dialog" %>
+<%@ Page language="c#" Codebehind="define.aspx.cs" AutoEventWireup="false" Inherits="brametra.ProductData.FeaturesOption.define_filter_dialog" %>
 <!DOCTYPE HTML PUBLIC "-//W3C//DTD HTML 4.0 Frameset//EN" >
 <HTML>
 	<HEAD>

@@ -1,4 +1,4 @@
-<%@ Page language="c#" Codebehind="printpersonnel.2.aspx.cs" AutoEventWireup="false" Inherits="brametra.SalesOrder.Print.printpersonnel_main" %>
+<%@ Page language="c#" Codebehind="printpersonnel_main.aspx.cs" AutoEventWireup="false" Inherits="brametra.SalesOrder.Print.printpersonnel_main" %>
 <%@ Register TagPrefix="iewc" Namespace="Microsoft.Web.UI.WebControls" Assembly="Microsoft.Web.UI.WebControls" %>
 <!DOCTYPE HTML PUBLIC "-//W3C//DTD HTML 4.0 Transitional//EN" >
 <HTML>

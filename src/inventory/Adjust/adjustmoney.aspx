@@ -1,4 +1,4 @@
-<%@ Page language="c#" Codebehind="adjustamount.2.aspx.cs" AutoEventWireup="false" Inherits="brametra.inventory.Adjust.adjustmoney" %>
+<%@ Page language="c#" Codebehind="adjustmoney.aspx.cs" AutoEventWireup="false" Inherits="brametra.inventory.Adjust.adjustmoney" %>
 <!DOCTYPE HTML PUBLIC "-//W3C//DTD HTML 4.0 Frameset//EN" >
 <HTML>
 	<HEAD>

@@ -1,4 +1,4 @@
-<%@ Page language="c#" Codebehind="adjustamount_left.2.aspx.cs" AutoEventWireup="false" Inherits="brametra.inventory.Adjust.adjustmoney_left" %>
+<%@ Page language="c#" Codebehind="adjustmoney_left.aspx.cs" AutoEventWireup="false" Inherits="brametra.inventory.Adjust.adjustmoney_left" %>
 <%@ Register TagPrefix="uc1" TagName="DataGridPro" Src="~/CustomControl/DataGridPro.ascx" %>
 <!DOCTYPE HTML PUBLIC "-//W3C//DTD HTML 4.0 Transitional//EN" >
 <HTML>

@@ -1,4 +1,4 @@
-<%@ Page language="c#" Codebehind="completehave.2.aspx.cs" AutoEventWireup="false" Inherits="brametra.inventory.Complete.completenothing" %>
+<%@ Page language="c#" Codebehind="completenothing.aspx.cs" AutoEventWireup="false" Inherits="brametra.inventory.Complete.completenothing" %>
 <!DOCTYPE HTML PUBLIC "-//W3C//DTD HTML 4.0 Frameset//EN" >
 <HTML>
 	<HEAD>
