@@ -1,4 +1,4 @@
-<%@ Page language="c#" Codebehind="reworkplan_main.aspx.cs" AutoEventWireup="false" Inherits="brametra.Production.Order.reworkplan" %>
+<%@ Page language="c#" Codebehind="reworkplan.aspx.cs" AutoEventWireup="false" Inherits="brametra.Production.Order.reworkplan" %>
 <!DOCTYPE HTML PUBLIC "-//W3C//DTD HTML 4.0 Frameset//EN" >
 <HTML>
 	<HEAD>

@@ -1,4 +1,4 @@
-<%@ Page language="c#" Codebehind="Boardroom_query_mian.aspx.cs" AutoEventWireup="false" Inherits="brametra.Office.ComManage.Conference.Boardroom_query" %>
+<%@ Page language="c#" Codebehind="Boardroom_query.aspx.cs" AutoEventWireup="false" Inherits="brametra.Office.ComManage.Conference.Boardroom_query" %>
 <%@ Register TagPrefix="uc1" TagName="DataGridPro" Src="~/CustomControl/DataGridPro.ascx" %>
 <!DOCTYPE HTML PUBLIC "-//W3C//DTD HTML 4.0 Transitional//EN" >
 <HTML>
