@@ -1,4 +1,4 @@
-<%@ Page language="c#" Codebehind="reworkplan_main.2.aspx.cs" AutoEventWireup="false" Inherits="brametra.Production.Order.reworkplan_main" %>
+<%@ Page language="c#" Codebehind="reworkplan_main.aspx.cs" AutoEventWireup="false" Inherits="brametra.Production.Order.reworkplan_main" %>
 <!DOCTYPE HTML PUBLIC "-//W3C//DTD HTML 4.0 Transitional//EN" >
 <HTML>
 	<HEAD>

@@ -1,4 +1,4 @@
-<%@ Page language="c#" Codebehind="reworkplan_top.2.aspx.cs" AutoEventWireup="false" Inherits="brametra.Production.Order.reworkplan_top" %>
+<%@ Page language="c#" Codebehind="reworkplan_top.aspx.cs" AutoEventWireup="false" Inherits="brametra.Production.Order.reworkplan_top" %>
 <%@ Register TagPrefix="iewc" Namespace="Microsoft.Web.UI.WebControls" Assembly="Microsoft.Web.UI.WebControls" %>
 <!DOCTYPE HTML PUBLIC "-//W3C//DTD HTML 4.0 Transitional//EN" >
 <HTML>

@@ -1,4 +1,4 @@
-<%@ Page language="c#" Codebehind="depot_choose_main.2.aspx.cs" AutoEventWireup="false" Inherits="brametra.inventory.income.depot_choose_main" %>
+<%@ Page language="c#" Codebehind="depot_choose_main.aspx.cs" AutoEventWireup="false" Inherits="brametra.inventory.income.depot_choose_main" %>
 <%@ Register TagPrefix="uc1" TagName="DataGridPro" Src="~/CustomControl/DataGridPro.ascx" %>
 <!DOCTYPE HTML PUBLIC "-//W3C//DTD HTML 4.0 Transitional//EN" >
 <HTML>

@@ -1,4 +1,4 @@
-<%@ Page language="c#" Codebehind="Boardroom_query_mian.2.aspx.cs" AutoEventWireup="false" Inherits="brametra.Office.ComManage.Conference.Boardroom_query_mian" %>
+<%@ Page language="c#" Codebehind="Boardroom_query_mian.aspx.cs" AutoEventWireup="false" Inherits="brametra.Office.ComManage.Conference.Boardroom_query_mian" %>
 <%@ Register TagPrefix="iewc" Namespace="Microsoft.Web.UI.WebControls" Assembly="Microsoft.Web.UI.WebControls" %>
 <!DOCTYPE HTML PUBLIC "-//W3C//DTD HTML 4.0 Transitional//EN" >
 <HTML>
