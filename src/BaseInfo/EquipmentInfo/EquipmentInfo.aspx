@@ -1,4 +1,4 @@
-<%@ Page language="c#" Codebehind="EquipmentInfo.aspx.cs.cs" AutoEventWireup="false" Inherits="brametra.BaseInfo.EquipmentInfo.EquipmentInfo" %>
+<%@ Page language="c#" Codebehind="EquipmentInfo.aspx.cs" AutoEventWireup="false" Inherits="brametra.BaseInfo.EquipmentInfo.EquipmentInfo" %>
 <!DOCTYPE HTML PUBLIC "-//W3C//DTD HTML 4.0 Transitional//EN" >
 <HTML>
 	<HEAD>

@@ -1,4 +1,4 @@
-<%@ Page language="c#" Codebehind="equipments.aspx.cs.cs" AutoEventWireup="false" Inherits="brametra.BaseInfo.EquipmentInfo.equipments" %>
+<%@ Page language="c#" Codebehind="equipments.aspx.cs" AutoEventWireup="false" Inherits="brametra.BaseInfo.EquipmentInfo.equipments" %>
 <!DOCTYPE HTML PUBLIC "-//W3C//DTD HTML 4.0 Frameset//EN" >
 <HTML>
 	<HEAD>

@@ -1,4 +1,4 @@
-<%@ Page language="c#" Codebehind="equipments_add_dialog.aspx.cs.cs" AutoEventWireup="false" Inherits="brametra.BaseInfo.EquipmentInfo.equipments_add_dialog" %>
+<%@ Page language="c#" Codebehind="equipments_add_dialog.aspx.cs" AutoEventWireup="false" Inherits="brametra.BaseInfo.EquipmentInfo.equipments_add_dialog" %>
 <!DOCTYPE HTML PUBLIC "-//W3C//DTD HTML 4.0 Frameset//EN" >
 <HTML>
 	<HEAD>
