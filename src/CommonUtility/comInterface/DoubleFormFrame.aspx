@@ -1,1 +1,1 @@
-<%@ Page language="c#" Codebehind="DoubleFormFrame.aspx.aspx.cs" AutoEventWireup="false" Inherits="brametra.CommonUtility.comInterface.DoubleFormFrame" %>
+<%@ Page language="c#" Codebehind="DoubleFormFrame.aspx.cs" AutoEventWireup="false" Inherits="brametra.CommonUtility.comInterface.DoubleFormFrame" %>

@@ -1,4 +1,4 @@
-<%@ Page language="c#" Codebehind="attend_left.aspx_1_.cs" AutoEventWireup="false" Inherits="brametra.Office.ComManage.attend_left" %>
+<%@ Page language="c#" Codebehind="attend_left.aspx.cs" AutoEventWireup="false" Inherits="brametra.Office.ComManage.attend_left" %>
 <%@ Register TagPrefix="iewc" Namespace="Microsoft.Web.UI.WebControls" Assembly="Microsoft.Web.UI.WebControls" %>
 <!DOCTYPE HTML PUBLIC "-//W3C//DTD HTML 4.0 Transitional//EN" >
 <HTML>

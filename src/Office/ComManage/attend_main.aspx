@@ -1,4 +1,4 @@
-<%@ Page language="c#" Codebehind="attend_main.aspx_1_.cs" AutoEventWireup="false" Inherits="brametra.Office.ComManage.attend_main" %>
+<%@ Page language="c#" Codebehind="attend_main.aspx.cs" AutoEventWireup="false" Inherits="brametra.Office.ComManage.attend_main" %>
 <%@ Register TagPrefix="uc1" TagName="DataGridPro" Src="~/CustomControl/DataGridPro.ascx" %>
 <!DOCTYPE HTML PUBLIC "-//W3C//DTD HTML 4.0 Transitional//EN" >
 <HTML>

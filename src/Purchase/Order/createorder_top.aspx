@@ -1,4 +1,4 @@
-<%@ Page language="c#" Codebehind="createorder.cs.aspx.cs" AutoEventWireup="false" Inherits="brametra.Purchase.Order.createorder_top" %>
+<%@ Page language="c#" Codebehind="createorder_top.aspx.cs" AutoEventWireup="false" Inherits="brametra.Purchase.Order.createorder_top" %>
 <%@ Register TagPrefix="iewc" Namespace="Microsoft.Web.UI.WebControls" Assembly="Microsoft.Web.UI.WebControls" %>
 <!DOCTYPE HTML PUBLIC "-//W3C//DTD HTML 4.0 Transitional//EN" >
 <HTML>

@@ -1,4 +1,4 @@
-<%@ Page language="c#" Codebehind="editorder.cs.aspx.cs" AutoEventWireup="false" Inherits="brametra.Purchase.Order.editorder" %>
+<%@ Page language="c#" Codebehind="editorder.aspx.cs" AutoEventWireup="false" Inherits="brametra.Purchase.Order.editorder" %>
 <!DOCTYPE HTML PUBLIC "-//W3C//DTD HTML 4.0 Frameset//EN" >
 <HTML>
 	<HEAD>

@@ -1,4 +1,4 @@
-<%@ Page language="c#" Codebehind="editorder.cs_hidden.aspx.cs" AutoEventWireup="false" Inherits="brametra.Purchase.Order.editorder_hidden" %>
+<%@ Page language="c#" Codebehind="editorder_hidden.aspx.cs" AutoEventWireup="false" Inherits="brametra.Purchase.Order.editorder_hidden" %>
 <!DOCTYPE HTML PUBLIC "-//W3C//DTD HTML 4.0 Transitional//EN" >
 <HTML>
 	<HEAD>

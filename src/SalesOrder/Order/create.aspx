@@ -1,4 +1,4 @@
-<%@ Page language="c#" Codebehind="DELIVERY.CS.CS" AutoEventWireup="false" Inherits="brametra.SalesOrder.Order.create" %>
+<%@ Page language="c#" Codebehind="create.aspx.cs" AutoEventWireup="false" Inherits="brametra.SalesOrder.Order.create" %>
 <!DOCTYPE HTML PUBLIC "-//W3C//DTD HTML 4.0 Frameset//EN" >
 <HTML>
 	<HEAD>
