@@ -1,4 +1,4 @@
-<%@ Page language="c#" Codebehind="brametra.inventory.Purchase.purchaseuntread_main_top.cs" AutoEventWireup="false" Inherits="brametra.inventory.Purchase.purchaseuntread_main_topAdd" %>
+<%@ Page language="c#" Codebehind="purchaseuntread_main_topAdd.aspx.cs" AutoEventWireup="false" Inherits="brametra.inventory.Purchase.purchaseuntread_main_topAdd" %>
 <!DOCTYPE HTML PUBLIC "-//W3C//DTD HTML 4.0 Transitional//EN" >
 <HTML>
 	<HEAD>

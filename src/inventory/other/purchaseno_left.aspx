@@ -1,4 +1,4 @@
-<%@ Page language="c#" Codebehind="brametra.inventory.other.purchaseno_left.aspx.cs" AutoEventWireup="false" Inherits="brametra.inventory.other.purchaseno_left" %>
+<%@ Page language="c#" Codebehind="purchaseno_left.aspx.cs" AutoEventWireup="false" Inherits="brametra.inventory.other.purchaseno_left" %>
 <%@ Register TagPrefix="iewc" Namespace="Microsoft.Web.UI.WebControls" Assembly="Microsoft.Web.UI.WebControls" %>
 <%@ Register TagPrefix="uc2" TagName="DataGridPro" Src="~/CustomControl/DataGridPro.ascx" %>
 <!DOCTYPE HTML PUBLIC "-//W3C//DTD HTML 4.0 Transitional//EN" >

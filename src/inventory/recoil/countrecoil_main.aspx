@@ -1,4 +1,4 @@
-<%@ Page language="c#" Codebehind="brametra.inventory.recoil.countrecoil_main.cs" AutoEventWireup="false" Inherits="brametra.inventory.recoil.countrecoil_main" %>
+<%@ Page language="c#" Codebehind="countrecoil_main.aspx.cs" AutoEventWireup="false" Inherits="brametra.inventory.recoil.countrecoil_main" %>
 <%@ Register TagPrefix="iewc" Namespace="Microsoft.Web.UI.WebControls" Assembly="Microsoft.Web.UI.WebControls" %>
 <!DOCTYPE HTML PUBLIC "-//W3C//DTD HTML 4.0 Transitional//EN" >
 <HTML>

@@ -1,4 +1,4 @@
-<%@ Page language="c#" Codebehind="brametra.inventory.recoil.counttheory.cs" AutoEventWireup="false" Inherits="brametra.inventory.recoil.counttheory" %>
+<%@ Page language="c#" Codebehind="counttheory.aspx.cs" AutoEventWireup="false" Inherits="brametra.inventory.recoil.counttheory" %>
 <!DOCTYPE HTML PUBLIC "-//W3C//DTD HTML 4.0 Frameset//EN" >
 <HTML>
 	<HEAD>

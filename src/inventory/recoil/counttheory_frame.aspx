@@ -1,4 +1,4 @@
-<%@ Page language="c#" Codebehind="brametra.inventory.recoil.counttheory_frame.cs" AutoEventWireup="false" Inherits="brametra.inventory.recoil.counttheory_frame" %>
+<%@ Page language="c#" Codebehind="counttheory_frame.aspx.cs" AutoEventWireup="false" Inherits="brametra.inventory.recoil.counttheory_frame" %>
 <%@ Register TagPrefix="iewc" Namespace="Microsoft.Web.UI.WebControls" Assembly="Microsoft.Web.UI.WebControls" %>
 <!DOCTYPE HTML PUBLIC "-//W3C//DTD HTML 4.0 Transitional//EN" >
 <HTML>

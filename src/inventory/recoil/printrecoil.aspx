@@ -1,4 +1,4 @@
-<%@ Page language="c#" Codebehind="brametra.inventory.recoil.printrecoil.cs" AutoEventWireup="false" Inherits="brametra.inventory.recoil.printrecoil" %>
+<%@ Page language="c#" Codebehind="printrecoil.aspx.cs" AutoEventWireup="false" Inherits="brametra.inventory.recoil.printrecoil" %>
 <!DOCTYPE HTML PUBLIC "-//W3C//DTD HTML 4.0 Frameset//EN" >
 <HTML>
 	<HEAD>
