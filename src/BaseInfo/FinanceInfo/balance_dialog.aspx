@@ -1,4 +1,4 @@
-<%@ Page language="c#" Codebehind="balance-dialog.aspx.cs" AutoEventWireup="false" Inherits="brametra.BaseInfo.FinanceInfo.balance_dialog" %>
+<%@ Page language="c#" Codebehind="balance_dialog.aspx.cs" AutoEventWireup="false" Inherits="brametra.BaseInfo.FinanceInfo.balance_dialog" %>
 <!DOCTYPE HTML PUBLIC "-//W3C//DTD HTML 4.0 Frameset//EN" >
 <HTML>
 	<HEAD>

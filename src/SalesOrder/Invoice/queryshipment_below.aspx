@@ -1,4 +1,4 @@
-<%@ Page language="c#" Codebehind="queryshipment-below.aspx.cs" AutoEventWireup="false" Inherits="brametra.SalesOrder.Invoice.queryshipment_below" %>
+<%@ Page language="c#" Codebehind="queryshipment_below.aspx.cs" AutoEventWireup="false" Inherits="brametra.SalesOrder.Invoice.queryshipment_below" %>
 <%@ Register TagPrefix="uc1" TagName="DataGridPro" Src="~/CustomControl/DataGridPro.ascx" %>
 <!DOCTYPE HTML PUBLIC "-//W3C//DTD HTML 4.0 Transitional//EN" >
 <HTML>
