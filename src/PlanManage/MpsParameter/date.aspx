@@ -10,9 +10,9 @@
 		<meta content="http://schemas.microsoft.com/intellisense/ie5" name="vs_targetSchema">
 	</HEAD>
 	<frameset id="frame_outside" rows="40,*" frameSpacing="0" frameBorder="0">
-		<frame id="frame01" name="frame01" src="_____top.aspx" frameSpacing="0" frameBorder="0" scrolling="auto">
+		<frame id="frame01" name="frame01" src="date01.aspx" frameSpacing="0" frameBorder="0" scrolling="auto">
 		<frameset id="frame_inside" cols="220,*" frameSpacing="0" frameBorder="1">
-			<frame id="frame02" name="frame02" src="_____left.aspx" frameSpacing="0" frameBorder="0" scrolling="auto">
+			<frame id="frame02" name="frame02" src="date02.aspx" frameSpacing="0" frameBorder="0" scrolling="auto">
 			<frame id="frame03" name="frame03" src="date03.aspx" frameSpacing="0" frameBorder="0" scrolling="auto">
 		</frameset>
 	</frameset>

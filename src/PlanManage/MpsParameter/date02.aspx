@@ -1,4 +1,4 @@
-<%@ Page language="c#" Codebehind="_____left.aspx.cs" AutoEventWireup="false" Inherits="brametra.PlanManage.MpsParameter.date02" %>
+<%@ Page language="c#" Codebehind="date02.aspx.cs" AutoEventWireup="false" Inherits="brametra.PlanManage.MpsParameter.date02" %>
 <%@ Register TagPrefix="uc1" TagName="DataGridPro" Src="~/CustomControl/DataGridPro.ascx" %>
 <!DOCTYPE HTML PUBLIC "-//W3C//DTD HTML 4.0 Transitional//EN" >
 <HTML>
