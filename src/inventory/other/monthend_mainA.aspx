@@ -1,4 +1,4 @@
-<%@ Page language="c#" Codebehind="monthend_main.aspx.cs" AutoEventWireup="false" Inherits="brametra.inventory.other.monthend_mainA" %>
+<%@ Page language="c#" Codebehind="monthend_mainA.aspx.cs" AutoEventWireup="false" Inherits="brametra.inventory.other.monthend_mainA" %>
 <!DOCTYPE HTML PUBLIC "-//W3C//DTD HTML 4.0 Transitional//EN" >
 <HTML>
 	<HEAD>

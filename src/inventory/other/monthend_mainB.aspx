@@ -1,4 +1,4 @@
-<%@ Page language="c#" Codebehind="monthend_main_______.aspx.cs" AutoEventWireup="false" Inherits="brametra.inventory.other.monthend_mainB" %>
+<%@ Page language="c#" Codebehind="monthend_mainB.aspx.cs" AutoEventWireup="false" Inherits="brametra.inventory.other.monthend_mainB" %>
 <!DOCTYPE HTML PUBLIC "-//W3C//DTD HTML 4.0 Transitional//EN" >
 <HTML>
 	<HEAD>
