@@ -1,4 +1,4 @@
-<%@ Page language="c#" Codebehind="clientclass_edit_dlg.aspx.cs" AutoEventWireup="false" Inherits="brametra.BaseInfo.CorporationInfo.info_edit_dialog" %>
+<%@ Page language="c#" Codebehind="info_edit_dialog.aspx.cs" AutoEventWireup="false" Inherits="brametra.BaseInfo.CorporationInfo.info_edit_dialog" %>
 <!DOCTYPE HTML PUBLIC "-//W3C//DTD HTML 4.0 Frameset//EN" >
 <HTML>
 	<HEAD>

@@ -1,4 +1,4 @@
-<%@ Page language="c#" Codebehind="PleaseLogin_BaseInfo_EquipmentInfo_measureid.aspx.cs" AutoEventWireup="false" Inherits="brametra.BaseInfo.EquipmentInfo.PleaseLogin" %>
+<%@ Page language="c#" Codebehind="PleaseLogin.aspx.cs" AutoEventWireup="false" Inherits="brametra.BaseInfo.EquipmentInfo.PleaseLogin" %>
 <!DOCTYPE HTML PUBLIC "-//W3C//DTD HTML 4.0 Transitional//EN" >
 <HTML>
 	<HEAD>

@@ -1,4 +1,4 @@
-<%@ Page language="c#" Codebehind="search_dialog.aspx.cs" AutoEventWireup="false" Inherits="brametra.BaseInfo.EquipmentInfo.measureid_search_dialog" %>
+<%@ Page language="c#" Codebehind="measureid_search_dialog.aspx.cs" AutoEventWireup="false" Inherits="brametra.BaseInfo.EquipmentInfo.measureid_search_dialog" %>
 <!DOCTYPE HTML PUBLIC "-//W3C//DTD HTML 4.0 Frameset//EN" >
 <HTML>
 	<HEAD>

@@ -1,4 +1,4 @@
-<%@ Page language="c#" Codebehind="BaseInfo_EquipmentInfo_toolclassify_add_frame.aspx.cs" AutoEventWireup="false" Inherits="brametra.BaseInfo.EquipmentInfo.toolclassify_add_frame" %>
+<%@ Page language="c#" Codebehind="toolclassify_add_frame.aspx.cs" AutoEventWireup="false" Inherits="brametra.BaseInfo.EquipmentInfo.toolclassify_add_frame" %>
 <%@ Register TagPrefix="iewc" Namespace="Microsoft.Web.UI.WebControls" Assembly="Microsoft.Web.UI.WebControls" %>
 <!DOCTYPE HTML PUBLIC "-//W3C//DTD HTML 4.0 Transitional//EN" >
 <HTML>

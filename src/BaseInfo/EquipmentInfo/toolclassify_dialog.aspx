@@ -1,4 +1,4 @@
-<%@ Page language="c#" Codebehind="BaseInfo_EquipmentInfo_toolclassify_dialog.aspx.cs" AutoEventWireup="false" Inherits="brametra.BaseInfo.EquipmentInfo.toolclassify_dialog" %>
+<%@ Page language="c#" Codebehind="toolclassify_dialog.aspx.cs" AutoEventWireup="false" Inherits="brametra.BaseInfo.EquipmentInfo.toolclassify_dialog" %>
 <!DOCTYPE HTML PUBLIC "-//W3C//DTD HTML 4.0 Frameset//EN" >
 <HTML>
 	<HEAD>

@@ -1,4 +1,4 @@
-<%@ Page language="c#" Codebehind="BaseInfo_EquipmentInfo_toolclassify_filter_dialog.aspx.cs" AutoEventWireup="false" Inherits="brametra.BaseInfo.EquipmentInfo.toolclassify_filter_dialog" %>
+<%@ Page language="c#" Codebehind="toolclassify_filter_dialog.aspx.cs" AutoEventWireup="false" Inherits="brametra.BaseInfo.EquipmentInfo.toolclassify_filter_dialog" %>
 <!DOCTYPE HTML PUBLIC "-//W3C//DTD HTML 4.0 Frameset//EN" >
 <HTML>
 	<HEAD>

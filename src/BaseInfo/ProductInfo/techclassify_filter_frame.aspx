@@ -1,4 +1,4 @@
-<%@ Page language="c#" Codebehind="sys_backuppath.aspx.cs" AutoEventWireup="false" Inherits="brametra.BaseInfo.ProductInfo.techclassify_filter_frame" %>
+<%@ Page language="c#" Codebehind="techclassify_filter_frame.aspx.cs" AutoEventWireup="false" Inherits="brametra.BaseInfo.ProductInfo.techclassify_filter_frame" %>
 <%@ Register TagPrefix="iewc" Namespace="Microsoft.Web.UI.WebControls" Assembly="Microsoft.Web.UI.WebControls" %>
 <!DOCTYPE HTML PUBLIC "-//W3C//DTD HTML 4.0 Transitional//EN" >
 <HTML>

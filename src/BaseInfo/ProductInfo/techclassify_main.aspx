@@ -1,4 +1,4 @@
-<%@ Page language="c#" Codebehind="sys_backuppath_main.aspx.cs" AutoEventWireup="false" Inherits="brametra.BaseInfo.Productinfo.techclassify_main" %>
+<%@ Page language="c#" Codebehind="techclassify_main.aspx.cs" AutoEventWireup="false" Inherits="brametra.BaseInfo.Productinfo.techclassify_main" %>
 <%@ Register TagPrefix="uc1" TagName="DataGridPro" Src="~/CustomControl/DataGridPro.ascx" %>
 <!DOCTYPE HTML PUBLIC "-//W3C//DTD HTML 4.0 Transitional//EN" >
 <HTML>

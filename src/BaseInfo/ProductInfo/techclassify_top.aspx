@@ -1,4 +1,4 @@
-<%@ Page language="c#" Codebehind="sys_backuppath_top.aspx.cs" AutoEventWireup="false" Inherits="brametra.BaseInfo.ProductInfo.techclassify_top" %>
+<%@ Page language="c#" Codebehind="techclassify_top.aspx.cs" AutoEventWireup="false" Inherits="brametra.BaseInfo.ProductInfo.techclassify_top" %>
 <%@ Register TagPrefix="iewc" Namespace="Microsoft.Web.UI.WebControls" Assembly="Microsoft.Web.UI.WebControls" %>
 <%@ Register TagPrefix="uc1" TagName="DialogDblMaxMin" Src="~/CustomControl/DialogDblMaxMin.ascx" %>
 <!DOCTYPE HTML PUBLIC "-//W3C//DTD HTML 4.0 Transitional//EN" >

@@ -1,4 +1,4 @@
-<%@ Page language="c#" Codebehind="sys_backuppath_main.aspx.cs" AutoEventWireup="false" Inherits="brametra.BaseInfo.SaleInfo.salefee" %>
+<%@ Page language="c#" Codebehind="salefee.aspx.cs" AutoEventWireup="false" Inherits="brametra.BaseInfo.SaleInfo.salefee" %>
 <!DOCTYPE HTML PUBLIC "-//W3C//DTD HTML 4.0 Frameset//EN" >
 <HTML>
 	<HEAD>

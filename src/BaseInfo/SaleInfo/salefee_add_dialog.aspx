@@ -1,4 +1,4 @@
-<%@ Page language="c#" Codebehind="sys_backuppath_add_dialog.aspx.cs" AutoEventWireup="false" Inherits="brametra.BaseInfo.SaleInfo.salefee_add_dialog" %>
+<%@ Page language="c#" Codebehind="salefee_add_dialog.aspx.cs" AutoEventWireup="false" Inherits="brametra.BaseInfo.SaleInfo.salefee_add_dialog" %>
 <!DOCTYPE HTML PUBLIC "-//W3C//DTD HTML 4.0 Frameset//EN" >
 <HTML>
 	<HEAD>
