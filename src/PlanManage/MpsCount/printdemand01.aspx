@@ -1,4 +1,4 @@
-<%@ Page language="c#" Codebehind="printdemand.aspx.cs" AutoEventWireup="false" Inherits="brametra.PlanManage.MpsCount.printdemand01" %>
+<%@ Page language="c#" Codebehind="printdemand01.aspx.cs" AutoEventWireup="false" Inherits="brametra.PlanManage.MpsCount.printdemand01" %>
 <%@ Register TagPrefix="iewc" Namespace="Microsoft.Web.UI.WebControls" Assembly="Microsoft.Web.UI.WebControls" %>
 <!DOCTYPE HTML PUBLIC "-//W3C//DTD HTML 4.0 Transitional//EN" >
 <HTML>

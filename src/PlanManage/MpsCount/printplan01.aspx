@@ -1,4 +1,4 @@
-<%@ Page language="c#" Codebehind="printplan.aspx.cs" AutoEventWireup="false" Inherits="brametra.PlanManage.MpsCount.printplan01" %>
+<%@ Page language="c#" Codebehind="printplan01.aspx.cs" AutoEventWireup="false" Inherits="brametra.PlanManage.MpsCount.printplan01" %>
 <%@ Register TagPrefix="iewc" Namespace="Microsoft.Web.UI.WebControls" Assembly="Microsoft.Web.UI.WebControls" %>
 <!DOCTYPE HTML PUBLIC "-//W3C//DTD HTML 4.0 Transitional//EN" >
 <HTML>

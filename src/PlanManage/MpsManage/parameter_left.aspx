@@ -1,4 +1,4 @@
-<%@ Page language="c#" Codebehind="parameter.aspx.cs" AutoEventWireup="false" Inherits="brametra.PlanManage.MpsManage.parameter_left" %>
+<%@ Page language="c#" Codebehind="parameter_left.aspx.cs" AutoEventWireup="false" Inherits="brametra.PlanManage.MpsManage.parameter_left" %>
 <%@ Register TagPrefix="uc1" TagName="DataGridPro" Src="~/CustomControl/DataGridPro.ascx" %>
 <!DOCTYPE HTML PUBLIC "-//W3C//DTD HTML 4.0 Transitional//EN" >
 <HTML>
