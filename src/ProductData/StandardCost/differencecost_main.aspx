@@ -1,4 +1,4 @@
-<%@ Page language="c#" Codebehind="WebForm1_main.aspx.cs" AutoEventWireup="false" Inherits="brametra.ProductData.StandardCost.differencecost_main" %>
+<%@ Page language="c#" Codebehind="differencecost_main.aspx.cs" AutoEventWireup="false" Inherits="brametra.ProductData.StandardCost.differencecost_main" %>
 <%@ Register TagPrefix="uc1" TagName="DataGridPro" Src="~/CustomControl/DataGridPro.ascx" %>
 <!DOCTYPE HTML PUBLIC "-//W3C//DTD HTML 4.0 Transitional//EN" >
 <HTML>

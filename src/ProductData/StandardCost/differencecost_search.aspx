@@ -1,4 +1,4 @@
-<%@ Page language="c#" Codebehind="WebForm1_search.aspx.cs" AutoEventWireup="false" Inherits="brametra.ProductData.StandardCost.differencecost_search" %>
+<%@ Page language="c#" Codebehind="differencecost_search.aspx.cs" AutoEventWireup="false" Inherits="brametra.ProductData.StandardCost.differencecost_search" %>
 <%@ Register TagPrefix="iewc" Namespace="Microsoft.Web.UI.WebControls" Assembly="Microsoft.Web.UI.WebControls" %>
 <!DOCTYPE HTML PUBLIC "-//W3C//DTD HTML 4.0 Transitional//EN" >
 <HTML>

@@ -1,4 +1,4 @@
-<%@ Page language="c#" Codebehind="WebForm1_search_dialog.aspx.cs" AutoEventWireup="false" Inherits="brametra.ProductData.StandardCost.differencecost_search_dialog" %>
+<%@ Page language="c#" Codebehind="differencecost_search_dialog.aspx.cs" AutoEventWireup="false" Inherits="brametra.ProductData.StandardCost.differencecost_search_dialog" %>
 <!DOCTYPE HTML PUBLIC "-//W3C//DTD HTML 4.0 Frameset//EN" >
 <HTML>
 	<HEAD>

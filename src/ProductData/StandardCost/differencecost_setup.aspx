@@ -1,4 +1,4 @@
-<%@ Page language="c#" Codebehind="WebForm1_setup.aspx.cs" AutoEventWireup="false" Inherits="brametra.ProductData.StandardCost.differencecost_setup" %>
+<%@ Page language="c#" Codebehind="differencecost_setup.aspx.cs" AutoEventWireup="false" Inherits="brametra.ProductData.StandardCost.differencecost_setup" %>
 <%@ Register TagPrefix="iewc" Namespace="Microsoft.Web.UI.WebControls" Assembly="Microsoft.Web.UI.WebControls" %>
 <!DOCTYPE HTML PUBLIC "-//W3C//DTD HTML 4.0 Transitional//EN" >
 <HTML>

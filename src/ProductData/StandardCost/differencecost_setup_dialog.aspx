@@ -1,4 +1,4 @@
-<%@ Page language="c#" Codebehind="WebForm1_setup_dialog.aspx.cs" AutoEventWireup="false" Inherits="brametra.ProductData.StandardCost.differencecost_setup_dialog" %>
+<%@ Page language="c#" Codebehind="differencecost_setup_dialog.aspx.cs" AutoEventWireup="false" Inherits="brametra.ProductData.StandardCost.differencecost_setup_dialog" %>
 <!DOCTYPE HTML PUBLIC "-//W3C//DTD HTML 4.0 Frameset//EN" >
 <HTML>
 	<HEAD>

@@ -1,4 +1,4 @@
-<%@ Page language="c#" Codebehind="techedit.aspx.cs" AutoEventWireup="false" Inherits="brametra.ProductData.StandardRouting.techedit_a" %>
+<%@ Page language="c#" Codebehind="techedit_a.aspx.cs" AutoEventWireup="false" Inherits="brametra.ProductData.StandardRouting.techedit_a" %>
 <%@ Register TagPrefix="iewc" Namespace="Microsoft.Web.UI.WebControls" Assembly="Microsoft.Web.UI.WebControls" %>
 <%@ Register TagPrefix="uc1" TagName="DialogDblMaxMin" Src="~/CustomControl/DialogDblMaxMin.ascx" %>
 <!DOCTYPE HTML PUBLIC "-//W3C//DTD HTML 4.0 Transitional//EN" >
