@@ -1,4 +1,4 @@
-<%@ Page language="c#" Codebehind="materielPrint_Order_queryPlanInverFrame.aspx.cs" AutoEventWireup="false" Inherits="brametra.Production.MaterielPrint.querywant_mainA" %>
+<%@ Page language="c#" Codebehind="querywant_mainA.aspx.cs" AutoEventWireup="false" Inherits="brametra.Production.MaterielPrint.querywant_mainA" %>
 <%@ Register TagPrefix="uc1" TagName="DataGridPro" Src="~/CustomControl/DataGridPro.ascx" %>
 <!DOCTYPE HTML PUBLIC "-//W3C//DTD HTML 4.0 Transitional//EN" >
 <HTML>

@@ -1,4 +1,4 @@
-<%@ Page language="c#" Codebehind="materielPrint_Order_queryPlanInverFrameTop.aspx.cs" AutoEventWireup="false" Inherits="brametra.Production.MaterielPrint.querywant_top" %>
+<%@ Page language="c#" Codebehind="querywant_top.aspx.cs" AutoEventWireup="false" Inherits="brametra.Production.MaterielPrint.querywant_top" %>
 <%@ Register TagPrefix="iewc" Namespace="Microsoft.Web.UI.WebControls" Assembly="Microsoft.Web.UI.WebControls" %>
 <!DOCTYPE HTML PUBLIC "-//W3C//DTD HTML 4.0 Transitional//EN" >
 <HTML>

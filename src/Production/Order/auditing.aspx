@@ -1,4 +1,4 @@
-<%@ Page language="c#" Codebehind="Production_Order_orderPlanAuditing.aspx.cs" AutoEventWireup="false" Inherits="brametra.Production.Order.auditing" %>
+<%@ Page language="c#" Codebehind="auditing.aspx.cs" AutoEventWireup="false" Inherits="brametra.Production.Order.auditing" %>
 <!DOCTYPE HTML PUBLIC "-//W3C//DTD HTML 4.0 Frameset//EN" >
 <HTML>
 	<HEAD>
