@@ -1,4 +1,4 @@
-<%@ Page language="c#" Codebehind="printprintpurchase.aspx.cs" AutoEventWireup="false" Inherits="brametra.Purchase.Money.printreceivables" %>
+<%@ Page language="c#" Codebehind="printreceivables.aspx.cs" AutoEventWireup="false" Inherits="brametra.Purchase.Money.printreceivables" %>
 <!DOCTYPE HTML PUBLIC "-//W3C//DTD HTML 4.0 Frameset//EN" >
 <HTML>
 	<HEAD>

@@ -1,4 +1,4 @@
-<%@ Page language="c#" Codebehind="lock_lock.aspx.cs" AutoEventWireup="false" Inherits="brametra.Purchase.Query._lock" %>
+<%@ Page language="c#" Codebehind="lock.aspx.cs" AutoEventWireup="false" Inherits="brametra.Purchase.Query._lock" %>
 <!DOCTYPE HTML PUBLIC "-//W3C//DTD HTML 4.0 Frameset//EN" >
 <HTML>
 	<HEAD>

@@ -1,4 +1,4 @@
-<%@ Page language="c#" Codebehind="lock_lock1.aspx.cs" AutoEventWireup="false" Inherits="brametra.Purchase.Query.lock1" %>
+<%@ Page language="c#" Codebehind="lock1.aspx.cs" AutoEventWireup="false" Inherits="brametra.Purchase.Query.lock1" %>
 <!DOCTYPE HTML PUBLIC "-//W3C//DTD HTML 4.0 Frameset//EN" >
 <HTML>
 	<HEAD>

@@ -1,4 +1,4 @@
-<%@ Page language="c#" Codebehind="lock_lock1_main.aspx.cs" AutoEventWireup="false" Inherits="brametra.Purchase.Query.lock1_main" %>
+<%@ Page language="c#" Codebehind="lock1_main.aspx.cs" AutoEventWireup="false" Inherits="brametra.Purchase.Query.lock1_main" %>
 <%@ Register TagPrefix="uc1" TagName="DataGridPro" Src="~/CustomControl/DataGridPro.ascx" %>
 <!DOCTYPE HTML PUBLIC "-//W3C//DTD HTML 4.0 Transitional//EN" >
 <HTML>

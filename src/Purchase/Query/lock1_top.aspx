@@ -1,4 +1,4 @@
-<%@ Page language="c#" Codebehind="lock_lock1_top.aspx.cs" AutoEventWireup="false" Inherits="brametra.Purchase.Query.lock1_top" %>
+<%@ Page language="c#" Codebehind="lock1_top.aspx.cs" AutoEventWireup="false" Inherits="brametra.Purchase.Query.lock1_top" %>
 <%@ Register TagPrefix="iewc" Namespace="Microsoft.Web.UI.WebControls" Assembly="Microsoft.Web.UI.WebControls" %>
 <!DOCTYPE HTML PUBLIC "-//W3C//DTD HTML 4.0 Transitional//EN" >
 <HTML>

@@ -1,4 +1,4 @@
-<%@ Page language="c#" Codebehind="lock_lock2.aspx.cs" AutoEventWireup="false" Inherits="brametra.Purchase.Query.lock2" %>
+<%@ Page language="c#" Codebehind="lock2.aspx.cs" AutoEventWireup="false" Inherits="brametra.Purchase.Query.lock2" %>
 <!DOCTYPE HTML PUBLIC "-//W3C//DTD HTML 4.0 Frameset//EN" >
 <HTML>
 	<HEAD>

@@ -1,4 +1,4 @@
-<%@ Page language="c#" Codebehind="_lockorder.aspx.cs" AutoEventWireup="false" Inherits="brametra.Purchase.Query._lockorder" %>
+<%@ Page language="c#" Codebehind="lockorder.aspx.cs" AutoEventWireup="false" Inherits="brametra.Purchase.Query._lockorder" %>
 <!DOCTYPE HTML PUBLIC "-//W3C//DTD HTML 4.0 Frameset//EN" >
 <HTML>
 	<HEAD>
