@@ -1,4 +1,4 @@
-<%@ Page language="c#" Codebehind="create_reason_choose_main.ascx.cs" AutoEventWireup="false" Inherits="brametra.Quality.Productiontask.create_reason_choose_main" %>
+<%@ Page language="c#" Codebehind="create_reason_choose_main.aspx.cs" AutoEventWireup="false" Inherits="brametra.Quality.Productiontask.create_reason_choose_main" %>
 <%@ Register TagPrefix="uc1" TagName="DataGridPro" Src="~/CustomControl/DataGridPro.ascx" %>
 <!DOCTYPE HTML PUBLIC "-//W3C//DTD HTML 4.0 Transitional//EN" >
 <HTML>

@@ -1,4 +1,4 @@
-<%@ Page language="c#" Codebehind="create.ascx.cs" AutoEventWireup="false" Inherits="brametra.Quality.Purchasetask.create" %>
+<%@ Page language="c#" Codebehind="create.aspx.cs" AutoEventWireup="false" Inherits="brametra.Quality.Purchasetask.create" %>
 <!DOCTYPE HTML PUBLIC "-//W3C//DTD HTML 4.0 Transitional//EN" >
 <HTML>
 	<HEAD>

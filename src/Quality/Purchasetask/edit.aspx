@@ -1,4 +1,4 @@
-<%@ Page language="c#" Codebehind="edit.ascx.cs" AutoEventWireup="false" Inherits="brametra.Quality.Purchasetask.edit" %>
+<%@ Page language="c#" Codebehind="edit.aspx.cs" AutoEventWireup="false" Inherits="brametra.Quality.Purchasetask.edit" %>
 <!DOCTYPE HTML PUBLIC "-//W3C//DTD HTML 4.0 Frameset//EN" >
 <HTML>
 	<HEAD>

@@ -1,4 +1,4 @@
-<%@ Page language="c#" Codebehind="edit_choose.ascx.cs" AutoEventWireup="false" Inherits="brametra.Quality.Purchasetask.edit_choose" %>
+<%@ Page language="c#" Codebehind="edit_choose.aspx.cs" AutoEventWireup="false" Inherits="brametra.Quality.Purchasetask.edit_choose" %>
 <!DOCTYPE HTML PUBLIC "-//W3C//DTD HTML 4.0 Frameset//EN" >
 <HTML>
 	<HEAD>

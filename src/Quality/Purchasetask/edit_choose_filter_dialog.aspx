@@ -1,4 +1,4 @@
-<%@ Page language="c#" Codebehind="edit_choose_filter_dialog.ascx.cs" AutoEventWireup="false" Inherits="brametra.Quality.Purchasetask.edit_choose_filter_dialog" %>
+<%@ Page language="c#" Codebehind="edit_choose_filter_dialog.aspx.cs" AutoEventWireup="false" Inherits="brametra.Quality.Purchasetask.edit_choose_filter_dialog" %>
 <!DOCTYPE HTML PUBLIC "-//W3C//DTD HTML 4.0 Frameset//EN" >
 <HTML>
 	<HEAD>

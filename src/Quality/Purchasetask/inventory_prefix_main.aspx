@@ -1,4 +1,4 @@
-<%@ Page language="c#" Codebehind="t_inventory_prefix.aspx.cs" AutoEventWireup="false" Inherits="brametra.Quality.Purchasetask.inventory_prefix_main" %>
+<%@ Page language="c#" Codebehind="inventory_prefix_main.aspx.cs" AutoEventWireup="false" Inherits="brametra.Quality.Purchasetask.inventory_prefix_main" %>
 <%@ Register TagPrefix="uc1" TagName="DataGridPro" Src="~/CustomControl/DataGridPro.ascx" %>
 <!DOCTYPE HTML PUBLIC "-//W3C//DTD HTML 4.0 Transitional//EN" >
 <HTML>

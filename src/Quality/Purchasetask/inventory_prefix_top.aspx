@@ -1,4 +1,4 @@
-<%@ Page language="c#" Codebehind="t_inventory_prefix_top.aspx.cs" AutoEventWireup="false" Inherits="brametra.Quality.Purchasetask.inventory_prefix_top" %>
+<%@ Page language="c#" Codebehind="inventory_prefix_top.aspx.cs" AutoEventWireup="false" Inherits="brametra.Quality.Purchasetask.inventory_prefix_top" %>
 <%@ Register TagPrefix="iewc" Namespace="Microsoft.Web.UI.WebControls" Assembly="Microsoft.Web.UI.WebControls" %>
 <!DOCTYPE HTML PUBLIC "-//W3C//DTD HTML 4.0 Transitional//EN" >
 <HTML>

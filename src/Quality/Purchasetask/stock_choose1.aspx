@@ -1,4 +1,4 @@
-<%@ Page language="c#" Codebehind="input_dialog.aspx.cs" AutoEventWireup="false" Inherits="brametra.Quality.Purchasetask.stock_choose1" %>
+<%@ Page language="c#" Codebehind="stock_choose1.aspx.cs" AutoEventWireup="false" Inherits="brametra.Quality.Purchasetask.stock_choose1" %>
 <!DOCTYPE HTML PUBLIC "-//W3C//DTD HTML 4.0 Frameset//EN" >
 <HTML>
 	<HEAD>

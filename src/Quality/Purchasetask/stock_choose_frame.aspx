@@ -1,4 +1,4 @@
-<%@ Page language="c#" Codebehind="input_frame.aspx.cs" AutoEventWireup="false" Inherits="brametra.Quality.Purchasetask.stock_choose_frame" %>
+<%@ Page language="c#" Codebehind="stock_choose_frame.aspx.cs" AutoEventWireup="false" Inherits="brametra.Quality.Purchasetask.stock_choose_frame" %>
 <%@ Register TagPrefix="iewc" Namespace="Microsoft.Web.UI.WebControls" Assembly="Microsoft.Web.UI.WebControls" %>
 <!DOCTYPE HTML PUBLIC "-//W3C//DTD HTML 4.0 Transitional//EN" >
 <HTML>

@@ -1,4 +1,4 @@
-<%@ Page language="c#" Codebehind="material_QueryWindow.aspx.cs" AutoEventWireup="false" Inherits="brametra.Quality.Standard.materielcontent_QueryWindow" %>
+<%@ Page language="c#" Codebehind="materielcontent_QueryWindow.aspx.cs" AutoEventWireup="false" Inherits="brametra.Quality.Standard.materielcontent_QueryWindow" %>
 <!DOCTYPE HTML PUBLIC "-//W3C//DTD HTML 4.0 Frameset//EN" >
 <HTML>
 	<HEAD>

@@ -1,4 +1,4 @@
-<%@ Page language="c#" Codebehind="input_top.aspx.cs" AutoEventWireup="false" Inherits="brametra.QualityTestSystem.GoodsTestExercise.stock_choose_top" %>
+<%@ Page language="c#" Codebehind="stock_choose_top.aspx.cs" AutoEventWireup="false" Inherits="brametra.QualityTestSystem.GoodsTestExercise.stock_choose_top" %>
 <%@ Register TagPrefix="iewc" Namespace="Microsoft.Web.UI.WebControls" Assembly="Microsoft.Web.UI.WebControls" %>
 <!DOCTYPE HTML PUBLIC "-//W3C//DTD HTML 4.0 Transitional//EN" >
 <HTML>
