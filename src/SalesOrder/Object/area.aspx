@@ -1,4 +1,4 @@
-<%@ Page language="c#" Codebehind="demoobject.aspx.cs" AutoEventWireup="false" Inherits="brametra.SalesOrder.Object.area" %>
+<%@ Page language="c#" Codebehind="area.aspx.cs" AutoEventWireup="false" Inherits="brametra.SalesOrder.Object.area" %>
 <!DOCTYPE HTML PUBLIC "-//W3C//DTD HTML 4.0 Frameset//EN" >
 <HTML>
 	<HEAD>

@@ -1,4 +1,4 @@
-<%@ Page language="c#" Codebehind="branchclass.aspx.cs" AutoEventWireup="false" Inherits="brametra.SalesOrder.Object._class" %>
+<%@ Page language="c#" Codebehind="class.aspx.cs" AutoEventWireup="false" Inherits="brametra.SalesOrder.Object._class" %>
 <!DOCTYPE HTML PUBLIC "-//W3C//DTD HTML 4.0 Frameset//EN" >
 <HTML>
 	<HEAD>

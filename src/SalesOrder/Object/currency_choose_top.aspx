@@ -1,4 +1,4 @@
-<%@ Page language="c#" Codebehind="currency_choose_top.ascx.cs" AutoEventWireup="false" Inherits="brametra.SalesOrder.Object.currency_choose_top" %>
+<%@ Page language="c#" Codebehind="currency_choose_top.aspx.cs" AutoEventWireup="false" Inherits="brametra.SalesOrder.Object.currency_choose_top" %>
 <%@ Register TagPrefix="iewc" Namespace="Microsoft.Web.UI.WebControls" Assembly="Microsoft.Web.UI.WebControls" %>
 <!DOCTYPE HTML PUBLIC "-//W3C//DTD HTML 4.0 Transitional//EN" >
 <HTML>

@@ -1,4 +1,4 @@
-<%@ Page language="c#" Codebehind="create_remarkdatabyCustomer_main.aspx.cs" AutoEventWireup="false" Inherits="brametra.SalesOrder.Order.create_remarkdata_main" %>
+<%@ Page language="c#" Codebehind="create_remarkdata_main.aspx.cs" AutoEventWireup="false" Inherits="brametra.SalesOrder.Order.create_remarkdata_main" %>
 <%@ Register TagPrefix="uc1" TagName="DataGridPro" Src="~/CustomControl/DataGridPro.ascx" %>
 <!DOCTYPE HTML PUBLIC "-//W3C//DTD HTML 4.0 Transitional//EN" >
 <HTML>

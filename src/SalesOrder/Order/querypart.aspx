@@ -1,4 +1,4 @@
-<%@ Page language="c#" Codebehind="public.aspx.cs" AutoEventWireup="false" Inherits="brametra.SalesOrder.Order.querypart" %>
+<%@ Page language="c#" Codebehind="querypart.aspx.cs" AutoEventWireup="false" Inherits="brametra.SalesOrder.Order.querypart" %>
 <!DOCTYPE HTML PUBLIC "-//W3C//DTD HTML 4.0 Frameset//EN" >
 <HTML>
 	<HEAD>

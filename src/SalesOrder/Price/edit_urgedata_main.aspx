@@ -1,4 +1,4 @@
-<%@ Page language="c#" Codebehind="edit_urgedate.aspx.cs" AutoEventWireup="false" Inherits="brametra.SalesOrder.Price.edit_urgedata_main" %>
+<%@ Page language="c#" Codebehind="edit_urgedata_main.aspx.cs" AutoEventWireup="false" Inherits="brametra.SalesOrder.Price.edit_urgedata_main" %>
 <!DOCTYPE HTML PUBLIC "-//W3C//DTD HTML 4.0 Transitional//EN" >
 <HTML>
 	<HEAD>

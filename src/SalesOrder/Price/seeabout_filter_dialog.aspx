@@ -1,4 +1,4 @@
-<%@ Page language="c#" Codebehind="seeabout_search_dialog.aspx.cs" AutoEventWireup="false" Inherits="brametra.SalesOrder.Price.seeabout_filter_dialog" %>
+<%@ Page language="c#" Codebehind="seeabout_filter_dialog.aspx.cs" AutoEventWireup="false" Inherits="brametra.SalesOrder.Price.seeabout_filter_dialog" %>
 <!DOCTYPE HTML PUBLIC "-//W3C//DTD HTML 4.0 Frameset//EN" >
 <HTML>
 	<HEAD>

@@ -1,4 +1,4 @@
-<%@ Page language="c#" Codebehind="personnelgrade.aspx.cs" AutoEventWireup="false" Inherits="brametra.SalesOrder.Result.personnelgrade_left" %>
+<%@ Page language="c#" Codebehind="personnelgrade_left.aspx.cs" AutoEventWireup="false" Inherits="brametra.SalesOrder.Result.personnelgrade_left" %>
 <%@ Register TagPrefix="uc1" TagName="DataGridPro" Src="~/CustomControl/DataGridPro.ascx" %>
 <!DOCTYPE HTML PUBLIC "-//W3C//DTD HTML 4.0 Transitional//EN" >
 <HTML>
