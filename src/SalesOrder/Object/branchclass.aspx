@@ -1,4 +1,4 @@
-<%@ Page language="c#" Codebehind="braRclass.aspx.cs" AutoEventWireup="false" Inherits="brametra.SalesOrder.Object.branchclass" %>
+<%@ Page language="c#" Codebehind="branchclass.aspx.cs" AutoEventWireup="false" Inherits="brametra.SalesOrder.Object.branchclass" %>
 <!DOCTYPE HTML PUBLIC "-//W3C//DTD HTML 4.0 Frameset//EN" >
 <HTML>
 	<HEAD>
