@@ -1,4 +1,4 @@
-<%@ Page language="c#" Codebehind="createborrow_main_top_Edit.aspx.cs" AutoEventWireup="false" Inherits="brametra.inventory.Adjust.createborrow_main_topEdit" %>
+<%@ Page language="c#" Codebehind="createborrow_main_topEdit.aspx.cs" AutoEventWireup="false" Inherits="brametra.inventory.Adjust.createborrow_main_topEdit" %>
 <!DOCTYPE HTML PUBLIC "-//W3C//DTD HTML 4.0 Transitional//EN" >
 <HTML>
 	<HEAD>

@@ -1,4 +1,4 @@
-<%@ Page language="c#" Codebehind="removecreate_mainAdd.aspx.cs" AutoEventWireup="false" Inherits="brametra.inventory.Adjust.removecreate_main_topAdd" %>
+<%@ Page language="c#" Codebehind="removecreate_main_topAdd.aspx.cs" AutoEventWireup="false" Inherits="brametra.inventory.Adjust.removecreate_main_topAdd" %>
 <!DOCTYPE HTML PUBLIC "-//W3C//DTD HTML 4.0 Transitional//EN" >
 <HTML>
 	<HEAD>

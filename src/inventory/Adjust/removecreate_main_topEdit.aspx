@@ -1,4 +1,4 @@
-<%@ Page language="c#" Codebehind="removecreate_mainEdit.aspx.cs" AutoEventWireup="false" Inherits="brametra.inventory.Adjust.removecreate_main_topEdit" %>
+<%@ Page language="c#" Codebehind="removecreate_main_topEdit.aspx.cs" AutoEventWireup="false" Inherits="brametra.inventory.Adjust.removecreate_main_topEdit" %>
 <!DOCTYPE HTML PUBLIC "-//W3C//DTD HTML 4.0 Transitional//EN" >
 <HTML>
 	<HEAD>

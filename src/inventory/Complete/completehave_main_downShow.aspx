@@ -1,4 +1,4 @@
-<%@ Page language="c#" Codebehind="completehave_main_down.aspx.cs" AutoEventWireup="false" Inherits="brametra.inventory.Complete.completehave_main_downShow" %>
+<%@ Page language="c#" Codebehind="completehave_main_downShow.aspx.cs" AutoEventWireup="false" Inherits="brametra.inventory.Complete.completehave_main_downShow" %>
 <%@ Register TagPrefix="uc1" TagName="DataGridPro" Src="~/CustomControl/DataGridPro.ascx" %>
 <!DOCTYPE HTML PUBLIC "-//W3C//DTD HTML 4.0 Transitional//EN" >
 <HTML>

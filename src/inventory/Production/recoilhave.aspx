@@ -1,4 +1,4 @@
-<%@ Page language="c#" Codebehind="recoil.aspx.cs" AutoEventWireup="false" Inherits="brametra.inventory.Production.recoilhave" %>
+<%@ Page language="c#" Codebehind="recoilhave.aspx.cs" AutoEventWireup="false" Inherits="brametra.inventory.Production.recoilhave" %>
 <!DOCTYPE HTML PUBLIC "-//W3C//DTD HTML 4.0 Frameset//EN" >
 <HTML>
 	<HEAD>

@@ -1,4 +1,4 @@
-<%@ Page language="c#" Codebehind="doPurchasePlan_choose_dialog_xls.aspx.cs" AutoEventWireup="false" Inherits="brametra.inventory.Purchase.groupNumber_choose_dialog" %>
+<%@ Page language="c#" Codebehind="groupNumber_choose_dialog.aspx.cs" AutoEventWireup="false" Inherits="brametra.inventory.Purchase.groupNumber_choose_dialog" %>
 <!DOCTYPE HTML PUBLIC "-//W3C//DTD HTML 4.0 Frameset//EN" >
 <HTML>
 	<HEAD>

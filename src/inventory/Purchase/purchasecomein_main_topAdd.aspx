@@ -1,4 +1,4 @@
-<%@ Page language="c#" Codebehind="purchasecomein_main_top_add.aspx.cs" AutoEventWireup="false" Inherits="brametra.inventory.Purchase.purchasecomein_main_topAdd" %>
+<%@ Page language="c#" Codebehind="purchasecomein_main_topAdd.aspx.cs" AutoEventWireup="false" Inherits="brametra.inventory.Purchase.purchasecomein_main_topAdd" %>
 <!DOCTYPE HTML PUBLIC "-//W3C//DTD HTML 4.0 Transitional//EN" >
 <HTML>
 	<HEAD>

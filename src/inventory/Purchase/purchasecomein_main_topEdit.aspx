@@ -1,4 +1,4 @@
-<%@ Page language="c#" Codebehind="purchasecomein_main_top_edit.aspx.cs" AutoEventWireup="false" Inherits="brametra.inventory.Purchase.purchasecomein_main_topEdit" %>
+<%@ Page language="c#" Codebehind="purchasecomein_main_topEdit.aspx.cs" AutoEventWireup="false" Inherits="brametra.inventory.Purchase.purchasecomein_main_topEdit" %>
 <!DOCTYPE HTML PUBLIC "-//W3C//DTD HTML 4.0 Transitional//EN" >
 <HTML>
 	<HEAD>

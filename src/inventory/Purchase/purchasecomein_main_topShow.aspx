@@ -1,4 +1,4 @@
-<%@ Page language="c#" Codebehind="purchasecomein_main_top_show.aspx.cs" AutoEventWireup="false" Inherits="brametra.inventory.Purchase.purchasecomein_main_topShow" %>
+<%@ Page language="c#" Codebehind="purchasecomein_main_topShow.aspx.cs" AutoEventWireup="false" Inherits="brametra.inventory.Purchase.purchasecomein_main_topShow" %>
 <!DOCTYPE HTML PUBLIC "-//W3C//DTD HTML 4.0 Transitional//EN" >
 <HTML>
 	<HEAD>

@@ -1,4 +1,4 @@
-<%@ Page language="c#" Codebehind="circs_left.aspx.cs" AutoEventWireup="false" Inherits="brametra.inventory.Query.circs_leftA" %>
+<%@ Page language="c#" Codebehind="circs_leftA.aspx.cs" AutoEventWireup="false" Inherits="brametra.inventory.Query.circs_leftA" %>
 <%@ Register TagPrefix="uc1" TagName="DataGridPro" Src="~/CustomControl/DataGridPro.ascx" %>
 <!DOCTYPE HTML PUBLIC "-//W3C//DTD HTML 4.0 Transitional//EN" >
 <HTML>

@@ -1,4 +1,4 @@
-<%@ Page language="c#" Codebehind="formNumber_choose_filter_frame.aspx.cs" AutoEventWireup="false" Inherits="brametra.inventory.common.goodsNumber_choose_filter_frame" %>
+<%@ Page language="c#" Codebehind="goodsNumber_choose_filter_frame.aspx.cs" AutoEventWireup="false" Inherits="brametra.inventory.common.goodsNumber_choose_filter_frame" %>
 <%@ Register TagPrefix="iewc" Namespace="Microsoft.Web.UI.WebControls" Assembly="Microsoft.Web.UI.WebControls" %>
 <!DOCTYPE HTML PUBLIC "-//W3C//DTD HTML 4.0 Transitional//EN" >
 <HTML>

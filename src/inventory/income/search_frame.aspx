@@ -1,4 +1,4 @@
-<%@ Page language="c#" Codebehind="search.aspx.cs" AutoEventWireup="false" Inherits="brametra.inventory.income.search_Frame" %>
+<%@ Page language="c#" Codebehind="search_frame.aspx.cs" AutoEventWireup="false" Inherits="brametra.inventory.income.search_Frame" %>
 <%@ Register TagPrefix="iewc" Namespace="Microsoft.Web.UI.WebControls" Assembly="Microsoft.Web.UI.WebControls" %>
 <!DOCTYPE HTML PUBLIC "-//W3C//DTD HTML 4.0 Transitional//EN" >
 <HTML>
