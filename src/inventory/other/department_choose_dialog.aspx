@@ -1,4 +1,4 @@
-<%@ Page language="c#" Codebehind="../income/department_choose_dialog.2.aspx.cs" AutoEventWireup="false" Inherits="brametra.inventory.income.department_choose_dialog" %>
+<%@ Page language="c#" Codebehind="../income/department_choose_dialog.aspx.cs" AutoEventWireup="false" Inherits="brametra.inventory.income.department_choose_dialog" %>
 <!DOCTYPE HTML PUBLIC "-//W3C//DTD HTML 4.0 Frameset//EN" >
 <HTML>
 	<HEAD>
