@@ -1,7 +1,7 @@
 -- Office/ComManage and Office/ComManage/carInfoManage (协同办公 / 日常办公): the menu rows of the entry pages
 -- and the first position's right to them. The code names no menu numbers for these pages (310, which
 -- DayPlan_New_main and work_main_purchase_manage_add_main log under, is a log number shared by both):
--- 5500-5599 are theirs (issue 47), in one group under 1009 协同办公 (db/30_data.sql). The vehicle pages'
+-- 5500-5599 are theirs, in one group under 1009 协同办公 (db/30_data.sql). The vehicle pages'
 -- toolbar (top1) takes the menu caption as nCarNO and switches on it, so each of its seven captions is a
 -- row of its own opening the frame page carInfoManage.aspx (which hands MenuName on to top1 as nCarNO).
 

@@ -1,6 +1,6 @@
 -- Office/Communion (论坛、内部邮件、内部短信息、工作日志、即时信息) and Office/GameWindow (娱乐休闲):
 -- the menu rows of the entry pages and the first position's right to them. The code names no menu numbers
--- for these pages: 5700-5799 are theirs (issue 49), in one group under 1009 协同办公 (db/30_data.sql).
+-- for these pages: 5700-5799 are theirs, in one group under 1009 协同办公 (db/30_data.sql).
 
 SET IDENTITY_INSERT 基础信息_软件菜单 ON
 GO

@@ -1,6 +1,6 @@
 -- Office/ExamineApprove, Office/ExamineQuery (协同办公 / 事务审批): the menu rows of the entry pages and the
--- first position's right to them. The code names no menu numbers for these pages: 5900-5999 are theirs
--- (issue 51), in the group 5900 under 1009 协同办公 (db/30_data.sql). The approval flows the jobs run through
+-- first position's right to them. The code names no menu numbers for these pages: 5900-5999 are theirs,
+-- in the group 5900 under 1009 协同办公 (db/30_data.sql). The approval flows the jobs run through
 -- are set up by 审批流程设置 (db/40_Office_SysManage.sql).
 
 -- The system affair categories (系统标志 1; numbers up to 20 are reserved for them, AffairClass_add numbers

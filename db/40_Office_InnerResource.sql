@@ -1,5 +1,5 @@
 -- Office/InnerResource (协同办公 / 内部资源): the menu rows of the entry pages and the first position's right
--- to them. The code names no menu numbers for these pages: 5600-5699 are theirs (issue 48), in one group under
+-- to them. The code names no menu numbers for these pages: 5600-5699 are theirs, in one group under
 -- 1009 协同办公 (db/30_data.sql). Office/ComManage/Meeting and Conference are opened from 日常办公 (5503
 -- 会议室管理, 5507 会议管理, db/40_Office_ComManage.sql).
 

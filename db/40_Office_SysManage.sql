@@ -1,6 +1,6 @@
 -- Office/SysManage, Office/publicInfo, Office/SignificantInfo (协同办公 / 办公系统设置、公共信息、重要信息):
 -- the menu rows of the entry pages and the first position's right to them. The code names no menu numbers
--- for these pages: 5400-5449 are theirs (issue 46), in three groups under 1009 协同办公 (db/30_data.sql).
+-- for these pages: 5400-5449 are theirs, in three groups under 1009 协同办公 (db/30_data.sql).
 
 SET IDENTITY_INSERT 基础信息_软件菜单 ON
 GO

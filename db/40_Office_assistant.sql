@@ -1,6 +1,6 @@
 -- Office/assistant, Office/assistant/File, Office/document (协同办公 / 个人办公): the menu rows of the entry pages
--- and the first position's right to them. The code names no menu numbers for these pages: 5800-5899 are theirs
--- (issue 50), in the group 5800 under 1009 协同办公 (db/30_data.sql). 考勤登记 stands as timecard.htm, the name
+-- and the first position's right to them. The code names no menu numbers for these pages: 5800-5899 are theirs,
+-- in the group 5800 under 1009 协同办公 (db/30_data.sql). 考勤登记 stands as timecard.htm, the name
 -- todaywork looks its menu row up by and opens.
 
 SET IDENTITY_INSERT 基础信息_软件菜单 ON

@@ -1,6 +1,6 @@
 -- Production/OrderPrint (生产控制 / 生产订单打印): the menu rows of the folder's entry pages and the first
 -- position's right to them: the group 3500 under 生产控制 1004 (db/30_data.sql) and its pages 3501-3507
--- (the code names no menu numbers; issue 27 gives the folder 3500-3599).
+-- (the code names no menu numbers; 3500-3599 are the Production print folders').
 -- The jobs print printorder1, printyesorder1, printnoorder1-3, printlock1-3 and printcomplete1-5.rpt and
 -- list 生产控制_已审订单, 生产控制_未审订单 and 生产控制_锁定母件: all in db/10_schema.sql.
 

@@ -1,6 +1,6 @@
 -- Production/Print (生产控制 / 生产报表): the menu rows of the folder's entry pages and the first
 -- position's right to them: the group 3520 under 生产控制 1004 (db/30_data.sql) and its pages 3521-3526
--- (the code names no menu numbers; issue 27 gives the folder 3500-3599).
+-- (the code names no menu numbers; 3500-3599 are the Production print folders').
 -- The jobs print CrystalReport1/3/4/6.rpt over 生产控制_工序完工, 生产控制_工序不良 and 生产控制_任务工序
 -- and pick from 生产控制_已审订单, 生产控制_工序外协 and 工艺路线_工序隶属: all in db/10_schema.sql.
 
