@@ -1,6 +1,6 @@
 -- Brametra database: tables.
--- Every table and column the program reads or writes (evidence: shared/evidence/tables.tsv,
--- column_types.tsv, sql_statements.tsv and the casts in the code-behind). Plain T-SQL for
+-- Every table and column the program reads or writes (as its SQL statements, the parameters it
+-- binds and the casts in the code-behind show them). Plain T-SQL for
 -- SQL Server; the stand-in in stubs/SqlServer loads it too. Batches end with GO.
 --
 -- Conventions
