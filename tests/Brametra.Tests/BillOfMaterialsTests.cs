@@ -4,7 +4,7 @@ namespace Brametra.Tests;
 
 /// <summary>
 /// ProductData/BillOfMaterials (产品数据 / 产品结构): maintaining, querying, exploding, comparing and
-/// checking bills of material. The items (物料档案, issue 17's pages) are written through SqlClient;
+/// checking bills of material. The items (物料档案, ProductData/Item's pages) are written through SqlClient;
 /// each test uses item numbers of its own.
 /// </summary>
 [Collection("brametra")]

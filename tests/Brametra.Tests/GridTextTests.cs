@@ -3,7 +3,7 @@ using Xunit;
 namespace Brametra.Tests;
 
 /// <summary>
-/// Grid cells that echo a user's text into an input's value (issue 99): a text with a double quote comes
+/// Grid cells that echo a user's text into an input's value: a text with a double quote comes
 /// back whole after the round trip, and is stored whole. Orders and remarks are written through SqlClient
 /// (keys GT*).
 /// </summary>

@@ -223,7 +223,7 @@ public class PurchaseQueryTests
 		Assert.Contains("S31A1", main.Text);
 	}
 
-	// 采购报表 and 询价管理 cases of the Purchase/Print and Purchase/Quaere mends
+	// 采购报表 (Purchase/Print) and 询价管理 (Purchase/Quaere) cases
 
 	[Fact]
 	public void Print_purchases_of_a_supplier_code_with_a_quote_keeps_the_formula_whole()
