@@ -17,10 +17,10 @@ namespace brametra.Office.assistant
 		protected string[] w_Flow;
 		private void Page_Load(object sender, System.EventArgs e)
 		{
-            if (c.cb==null)
+            if (SwitchCaseTables.ApplicationMaintainFrame==null)
             {
                 // Builds the event-name-to-case table only once and shares it through the static
-                // c.cb; unknown names look up to null and Page_Load returns without rendering.
+                // SwitchCaseTables.ApplicationMaintainFrame; unknown names look up to null and Page_Load returns without rendering.
                 Hashtable cb1 = new Hashtable(20, 0.5f);
                 cb1.Add("用车", 0);
                 cb1.Add("车辆维修", 1);
@@ -34,7 +34,7 @@ namespace brametra.Office.assistant
                 // "btnOk" is not a request type: it maps to case 9, which stores the chosen
                 // workflow instead of listing paths.
                 cb1.Add("btnOk", 9);
-                c.cb = cb1;
+                SwitchCaseTables.ApplicationMaintainFrame = cb1;
             }
             Toolbar1.Attributes.Add("onbuttonclick","toolbar_onbuttonclick()");
             // Session["wang"] is one-shot: it is cleared after use, so a later load without it
@@ -50,7 +50,7 @@ namespace brametra.Office.assistant
                 string sEvent = Request.QueryString["Event"].ToString();
                 // The lookup is by exact, case-sensitive key; a request type missing from the
                 // table produces no output and no error.
-                object oEvent = c.cb[sEvent];
+                object oEvent = SwitchCaseTables.ApplicationMaintainFrame[sEvent];
                 if (oEvent == null) return;
                 switch ((int)oEvent)
                 {

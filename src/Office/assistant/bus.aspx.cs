@@ -25,7 +25,7 @@ namespace brametra.Office.assistant
 		private void Page_Load(object sender, System.EventArgs e)
 		{
 			// 在此处放置用户代码以初始化页面
-			if(c.ce == null)
+			if(SwitchCaseTables.Bus == null)
 			{
 				//初始化哈希表;
       
@@ -44,7 +44,7 @@ namespace brametra.Office.assistant
 				ht.Add("Search",11);
 				ht.Add("ShowAll",12);
 				ht.Add("btnEdit",13);
-				c.ce=ht;
+				SwitchCaseTables.Bus=ht;
 			}
 
 			//注册DataGridPro内置事件处理方法
@@ -72,7 +72,7 @@ namespace brametra.Office.assistant
 			if(Request.QueryString["Event"]!=null)
 			{
 				string strEvent = Request.QueryString["Event"].ToString();
-				switch(c.ce[strEvent]==null?-1:(int)c.ce[strEvent])
+				switch(SwitchCaseTables.Bus[strEvent]==null?-1:(int)SwitchCaseTables.Bus[strEvent])
 				{
 					case 0://用车
 						ViewState["用品名称"] = (Request.QueryString["Event"]).ToString();

@@ -368,9 +368,9 @@ namespace brametra.ProductData.StandardRouting
 		/// </summary>
 		private void Page_Load(object sender, System.EventArgs e)
 		{
-			// c.cp is filled once with toolbar names and their indices if it is null; later loads
+			// SwitchCaseTables.TecheditC is filled once with toolbar names and their indices if it is null; later loads
 			// reuse it.
-			if(c.cp==(Hashtable)null)
+			if(SwitchCaseTables.TecheditC==(Hashtable)null)
 			{
 				Hashtable ht=new Hashtable(20,0.5f);
 				ht.Add("Search",0);
@@ -383,7 +383,7 @@ namespace brametra.ProductData.StandardRouting
 				ht.Add("Output",7);
 				ht.Add("Delete",8);
 				ht.Add("DeletePart"	,9 );
-				c.cp=ht;
+				SwitchCaseTables.TecheditC=ht;
 			}
 
 			this.txtMaterielNumber.Attributes.Add("OnDblClick","txtDblClick()");

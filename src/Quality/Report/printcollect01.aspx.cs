@@ -88,9 +88,9 @@ namespace brametra.Quality.Report {
 		#endregion
 
 		private void Action() {
-			// The key-to-step table is built once and kept in c.cv, shared by every request that
+			// The key-to-step table is built once and kept in SwitchCaseTables.PrintCollect01, shared by every request that
 			// reaches this code after the first.
-			if (c.cv == null) {
+			if (SwitchCaseTables.PrintCollect01 == null) {
 				// Even numbers open a lookup dialog for a field; the next odd number reads that
 				// dialog's result back into the field.
 				System.Collections.Hashtable ht = new System.Collections.Hashtable(32,0.5f);
@@ -113,7 +113,7 @@ namespace brametra.Quality.Report {
 				ht.Add("StartVendor",13);
 				ht.Add("txtEndVendor",14);
 				ht.Add("EndVendor",15);
-				c.cv = ht;
+				SwitchCaseTables.PrintCollect01 = ht;
 			}
 
 			txtStartIqcno.Attributes.Add("ondblclick","txtDblClick(this)");
@@ -144,12 +144,12 @@ namespace brametra.Quality.Report {
 			string hiddenValue = Hidden1.Value;
 			// An empty or unknown hidden value means no lookup is pending, so nothing is opened or
 			// filled.
-			if (hiddenValue == null || c.cv[hiddenValue] == null)
+			if (hiddenValue == null || SwitchCaseTables.PrintCollect01[hiddenValue] == null)
 				return;
 
 			// Each pair works in two steps: the even case puts the matching odd key in Hidden1 and
 			// opens the dialog, so the following postback lands on the odd case.
-			switch((int)c.cv[hiddenValue]) {
+			switch((int)SwitchCaseTables.PrintCollect01[hiddenValue]) {
 				case 0:
 					Hidden1.Value = "StartIqcno";
 					// Index 0 of rdlType selects vendor type V, any other index selects S; the

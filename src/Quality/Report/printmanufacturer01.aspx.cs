@@ -83,9 +83,9 @@ namespace brametra.Quality.Report
 		private void Action()
 		{
 			//程序启动时，使hash初始化
-			if(c.cx==null)
+			if(SwitchCaseTables.PrintManufacturer01==null)
 			{
-				// The table is built only while c.cx is null, so later requests reuse it. Each
+				// The table is built only while SwitchCaseTables.PrintManufacturer01 is null, so later requests reuse it. Each
 				// even value is a textbox name that opens a chooser. The odd value after it is the
 				// key that reads that chooser's result back.
 				System.Collections.Hashtable table=new System.Collections.Hashtable(32,0.5f);
@@ -110,7 +110,7 @@ namespace brametra.Quality.Report
 				table.Add("EndVendor",15);
 				// Every key used in the switch below must be added above. Adding the same key
 				// twice makes Hashtable.Add throw.
-				c.cx=table;
+				SwitchCaseTables.PrintManufacturer01=table;
 			}
 
 			txtStartIqcno.Attributes.Add("ondblclick","txtDblClick(this)");
@@ -136,9 +136,9 @@ namespace brametra.Quality.Report
 			string rtn=this.Hidden1.Value;
 			// An empty or unknown Hidden1 value means no chooser step is pending, so the switch is
 			// skipped.
-			if(rtn==null || c.cx[rtn]==null)
+			if(rtn==null || SwitchCaseTables.PrintManufacturer01[rtn]==null)
 				return;
-			switch((int)c.cx[rtn])
+			switch((int)SwitchCaseTables.PrintManufacturer01[rtn])
 			{
 
 				case 0:

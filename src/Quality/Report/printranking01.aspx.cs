@@ -78,9 +78,9 @@ namespace brametra.Quality.Report
 
 		private void Action()
 		{
-			// The lookup table is built only when c.cy is null and then reused on later requests,
+			// The lookup table is built only when SwitchCaseTables.PrintRanking01 is null and then reused on later requests,
 			// so any new key added here must also get its own case in the switch below.
-			if(c.cy==null)
+			if(SwitchCaseTables.PrintRanking01==null)
 			{
 				// There are 16 fixed entries, each mapping a string from Hidden1 to a switch case
 				// number.
@@ -105,7 +105,7 @@ namespace brametra.Quality.Report
 				ht.Add("txtEndVendor",14);
 				ht.Add("EndVendor",15);
 
-				c.cy=ht;
+				SwitchCaseTables.PrintRanking01=ht;
 			}
 
 			//增加事件
@@ -133,7 +133,7 @@ namespace brametra.Quality.Report
 			// posts its own id, such as "txtStartPart", which opens the dialog. On the next
 			// postback it carries the bare name, such as "StartPart", which reads the picked value
 			// back. Any other value falls through and nothing happens.
-			object index=this.Hidden1.Value==null ? null : c.cy[this.Hidden1.Value];
+			object index=this.Hidden1.Value==null ? null : SwitchCaseTables.PrintRanking01[this.Hidden1.Value];
 			if(index==null)return;
 
             // Even keys (0, 2, … 14) open a picker and odd keys (1, 3, … 15) read its result. Each

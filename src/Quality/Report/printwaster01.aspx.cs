@@ -140,7 +140,7 @@ namespace brametra.Quality.Report
 		{
 			// The name-to-code table lives in a shared static and is built once, by the first
 			// request that finds it null.
-			if(  global::c.cz==null)
+			if(  global::SwitchCaseTables.PrintWaster01==null)
 			{
 				// Each "txt..." key opens a dialog (even code); the bare name without "txt"
 				// collects its result (the next odd code).
@@ -175,7 +175,7 @@ namespace brametra.Quality.Report
 
 				t.Add("txtEndVendor",18);
 				t.Add("EndVendor",19);
-				 global::c.cz = t;
+				 global::SwitchCaseTables.PrintWaster01 = t;
 			}//endif
 
 			// The client txtDblClick script presumably puts the box id into Hidden1 and posts
@@ -214,8 +214,8 @@ namespace brametra.Quality.Report
 			string action=Hidden1.Value;
 			// An empty or unknown action leaves the page unchanged; a null key is never used to
 			// index the table.
-			if (action==null || global::c.cz[action]==null) return;
-			switch( (int)( global::c.cz[action]))
+			if (action==null || global::SwitchCaseTables.PrintWaster01[action]==null) return;
+			switch( (int)( global::SwitchCaseTables.PrintWaster01[action]))
 			{
 				// Stores the follow-up name before the dialog opens, so the postback after it
 				// closes runs case 1 and reads the result.
