@@ -106,7 +106,7 @@ namespace brametra.ProductData.StandardRouting
 			}
 		}
 
-		private void XXX()
+		private void ShowCheckResult()
 		{
 			string[] sFields = (string[])Session["ShowFields"];
 			ii = 0;
@@ -145,7 +145,7 @@ namespace brametra.ProductData.StandardRouting
 
 		private void Output()
 		{
-			// The grid must already be bound by ShowAll, which XXX runs first.
+			// The grid must already be bound by ShowAll, which ShowCheckResult runs first.
 			DataTable dtOutput = DataGridPro1.GenSourceTable();
 			dtOutput.TableName = "工艺完整性检查";
 			Session["dtOutputSrc"] = dtOutput;
@@ -205,20 +205,20 @@ namespace brametra.ProductData.StandardRouting
 						Session["Event"] = null;
 						break;
 					case "Check":
-						XXX();
+						ShowCheckResult();
 						// The type filter is cleared after each use, so the next check defaults to
 						// all three types.
 						Session["GXtypes_check"] = null;
 						Session["Event"] = null;
 						break;
 					case "Output":
-						XXX();
+						ShowCheckResult();
 						this.Output();
 						Session["GXtypes_check"] = null;
 						Session["Event"] = null;
 						break;
 					case "Print":
-						XXX();
+						ShowCheckResult();
 						this.Print(DataGridPro1.theDataGrid);
 						Session["GXtypes_check"] = null;
 						Session["Event"] = null;
