@@ -10,7 +10,7 @@ namespace brametra
 		/// <summary>
 		/// 文本框、按钮对照表（Quality/Report/printbill01 首次使用时建立）
 		/// </summary>
-		public static System.Collections.Hashtable ct;
+		public static System.Collections.Hashtable PrintBill01Cases;
 		
 		public BelvodexTypical()
 		{

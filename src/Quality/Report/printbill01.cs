@@ -97,7 +97,7 @@ namespace brametra.Quality.Report
 		{
 			// The name-to-case table is static and shared, so it is built only once for all
 			// requests.
-			if(BelvodexTypical.ct==null)//建立文本框，按钮对照表;
+			if(BelvodexTypical.PrintBill01Cases==null)//建立文本框，按钮对照表;
 			{
 				Hashtable h =new Hashtable(20,0.5f);
 				h.Add("txtStartPart",0);
@@ -110,7 +110,7 @@ namespace brametra.Quality.Report
 				h.Add("EndDate",7);
 				h.Add("txtVendor",8);
 				h.Add("Vendor",9);
-				BelvodexTypical.ct=h;
+				BelvodexTypical.PrintBill01Cases=h;
 			}
 			//日期 厂商
 			txtStartDate.Attributes.Add("ondblclick","txtDblClick(this)");
@@ -123,7 +123,7 @@ namespace brametra.Quality.Report
 			txtVendor.Style.Add("FILTER","progid:DXImageTransform.Microsoft.dropshadow(OffX=5, OffY=5, Color='gray', Positive='true')"); 
 			object index=null;
 			if(Hidden1.Value!=null)
-				index=BelvodexTypical.ct[Hidden1.Value];
+				index=BelvodexTypical.PrintBill01Cases[Hidden1.Value];
 			// An empty or unknown Hidden1 value finds no entry, so nothing more happens.
 			if(index==null)
 				return;
