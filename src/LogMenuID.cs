@@ -40,7 +40,7 @@ namespace brametra
 	}
 
 	/// <summary>
-	/// 表名（SalesOrder/Invoice/invoice_main）
+	/// 表名（SalesOrder/Invoice/invoice_main，SalesOrder/Object/class_below、class_left）
 	/// </summary>
 	public class TableName
 	{

@@ -509,7 +509,7 @@ namespace brametra.SalesOrder.Object
                     try
                     {
                         cmd.ExecuteNonQuery();
-                        DBUtil.WriteLog(Session["uid"].ToString(), Request.UserHostAddress, 308, null, "增加表“销售订单_商品代码”中记录成功！");
+                        DBUtil.WriteLog(Session["uid"].ToString(), Request.UserHostAddress, TableName.销售订单_商品代码, null, "增加表“销售订单_商品代码”中记录成功！");
                     }
                     catch (Exception e)
                     {
@@ -630,7 +630,7 @@ namespace brametra.SalesOrder.Object
                         try
                         {
                             cmd.ExecuteNonQuery();
-                            DBUtil.WriteLog(Session["uid"].ToString(), Request.UserHostAddress, 308, null, "修改表“销售订单_商品代码”中记录成功！");
+                            DBUtil.WriteLog(Session["uid"].ToString(), Request.UserHostAddress, TableName.销售订单_商品代码, null, "修改表“销售订单_商品代码”中记录成功！");
                         }
                         catch (Exception e)
                         {

@@ -121,7 +121,7 @@ namespace brametra.SalesOrder.Object
 			{
 				sqlCommand1.ExecuteNonQuery();
 
-				DBUtil.WriteLog(Session["uid"].ToString(),Request.UserHostAddress,308,null,"删除表“销售订单_商品代码”中记录成功！");
+				DBUtil.WriteLog(Session["uid"].ToString(),Request.UserHostAddress,TableName.销售订单_商品代码,null,"删除表“销售订单_商品代码”中记录成功！");
 
 			}
 			catch(Exception Ex)
