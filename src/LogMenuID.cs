@@ -28,7 +28,7 @@ namespace brametra
 	}
 
 	/// <summary>
-	/// 日志表名（DepartmentOrder/Object/branch_below）
+	/// 日志表名（DepartmentOrder/Object/branch_below，SalesOrder/Object/branch_left）
 	/// </summary>
 	public class BrametraDBLog
 	{

@@ -107,7 +107,7 @@ namespace brametra.SalesOrder.Object
 				command.ExecuteNonQuery();
 				// The log is written inside the try, so a failure to write it is reported as a
 				// failed delete.
-				DBUtil.WriteLog(Session["uid"].ToString(),Request.UserHostAddress,309, null,"删除表“销售订单_部门产品”中记录成功！");
+				DBUtil.WriteLog(Session["uid"].ToString(),Request.UserHostAddress,BrametraDBLog.LogTableName.DepartmentProducTableName, null,"删除表“销售订单_部门产品”中记录成功！");
 			}
 			catch(System.Exception exp)
 			{
