@@ -107,7 +107,7 @@ namespace brametra.inventory.Purchase
 			Session["EventArg"]=null;
 			this.ViewState["RowNumber"]=iRowIndex;
 			int intIndex=UIUtil.GetIndex(DataGridPro1.theDataGrid.Columns,strShowFileds[0]);
-			string strNumber=((TableRow) DataGridPro1.theDataGrid.Items[iRowIndex]).Cells[intIndex].Text ;
+			string strNumber=DataGridPro1.theDataGrid.Items[iRowIndex].Cells[intIndex].Text ;
 			JSUtil.ExecuteBlock(this,"parent.frames[\"frame_main_top\"].location=\"purchaseincome_main_topShow.aspx?strNumber="+Server.UrlEncode(strNumber)+"\"");
 			JSUtil.ExecuteBlock(this,"parent.frames[\"frame_main_down\"].location=\"purchaseincome_main_downShow.aspx?strNumber="+Server.UrlEncode(strNumber)+"\"");
 			JSUtil.ExecuteBlock(this,"parent.frames[\"frame_top\"].purchaseincome_top.action=\"purchaseincome_top.aspx?SelectionNumber="+Server.UrlEncode(strNumber)+"\";\n"
@@ -116,7 +116,7 @@ namespace brametra.inventory.Purchase
 
 		private void DataGridPro1_ItemDataBound(object sender, DataGridItemEventArgs e)
 		{
-			TableCell tableCell=((TableRow)e.Item).Cells[2];
+			TableCell tableCell=e.Item.Cells[2];
 			if (tableCell.Text.Trim()=="OP") tableCell.Text="未改库存";
 			if (tableCell.Text.Trim()=="CL") tableCell.Text="已改库存";
 		}
