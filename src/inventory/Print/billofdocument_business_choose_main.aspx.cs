@@ -122,7 +122,7 @@ namespace brametra.inventory.Print
 
 		private void DataGridPro1_ItemDataBound(object sender, System.Web.UI.WebControls.DataGridItemEventArgs e)
 		{
-			TableCell yhtemp= ((TableRow) e.Item).Cells[3];
+			TableCell yhtemp= e.Item.Cells[3];
 			if (yhtemp.Text.Trim().ToUpper() == "OP")
 			{
 				yhtemp.Text = "N";
@@ -182,7 +182,7 @@ namespace brametra.inventory.Print
 			}
 			for (int i =0 ;i< DataGridPro1.theDataGrid.Items.Count;i++) 
 			{
-				((WebControl )((TableRow)DataGridPro1.theDataGrid.Items[i]).Cells[3]).Style.Add("TEXT-ALIGN","center");
+				DataGridPro1.theDataGrid.Items[i].Cells[3].Style.Add("TEXT-ALIGN","center");
 			}
 
 
