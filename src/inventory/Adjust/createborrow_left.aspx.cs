@@ -120,7 +120,7 @@ namespace brametra.inventory.Adjust
 
 			int Index = UIUtil.GetIndex(DataGridPro1.theDataGrid.Columns, strShowFileds[0]);
 
-			string strNumber = ((TableRow) DataGridPro1.theDataGrid.Items[i]).Cells[Index].Text;
+			string strNumber = DataGridPro1.theDataGrid.Items[i].Cells[Index].Text;
 			JSUtil.ExecuteBlock(this,"parent.frames[\"frame_main_top\"].location=\"createborrow_main_topShow.aspx?strNumber="+Server.UrlEncode(strNumber)+"\"");
 			JSUtil.ExecuteBlock(this,"parent.frames[\"frame_main_down\"].location=\"createborrow_main_downShow.aspx?strNumber="+Server.UrlEncode(strNumber)+"\"");
 			JSUtil.ExecuteBlock(this,"parent.frames[\"frame_top\"].createborrow_top.action=\"createborrow_top.aspx?SelectionNumber="+Server.UrlEncode(strNumber)+"\";\n parent.frames[\"frame_top\"].createborrow_top.submit();");
@@ -128,7 +128,7 @@ namespace brametra.inventory.Adjust
 
 		private void DataGridPro1_ItemDataBound(object sender, System.Web.UI.WebControls.DataGridItemEventArgs e)
 		{
-			TableCell tc = ((TableRow) e.Item).Cells[2];
+			TableCell tc = e.Item.Cells[2];
 			if (tc.Text.Trim() == "OP")
 			{
 				tc.Text = "未改库存";
