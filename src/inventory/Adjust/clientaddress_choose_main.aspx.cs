@@ -146,7 +146,7 @@ namespace brametra.inventory.Adjust
 				return;
 			}
 
-			string strNumber = ((TableRow) DataGridPro1.theDataGrid.Items[intIndex]).Cells[0].Text;
+			string strNumber = DataGridPro1.theDataGrid.Items[intIndex].Cells[0].Text;
 			Session.Add("Selection", strNumber);
 
 			JSUtil.SubmitForm(this,"parent.frames[\"frame_top\"].clientaddress_choose_top");
@@ -157,7 +157,7 @@ namespace brametra.inventory.Adjust
 		{
 			int intIndex = DataGridPro1.GetFirstSelectedItemIndex();
 
-			Session.Add("thingNumber", ((TableRow) DataGridPro1.theDataGrid.Items[intIndex]).Cells[0].Text);
+			Session.Add("thingNumber", DataGridPro1.theDataGrid.Items[intIndex].Cells[0].Text);
 			JSUtil.ExecuteBlock(this, "window.returnValue=\"SubmitForm\"");		
 			JSUtil.CloseWindow(this);
 		}
