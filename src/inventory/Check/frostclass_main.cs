@@ -67,8 +67,8 @@ namespace brametra.inventory.Check
                 // the reopen branch would run again.
                 if ((((Session["thingNumber"] != null) || (Session["Date"] != null)) || (Session["MatterNumber"] != null)) && (this.ViewState["KindCommon"] != null))
                 {
-                    string strA = this.ViewState["KindCommon"].ToString();
-                    if (strA == "前缀")
+                    string kindCommon = this.ViewState["KindCommon"].ToString();
+                    if (kindCommon == "前缀")
                     {
                         // A prefix picked in the dialog goes through the same check as a typed
                         // one, so the document number is rebuilt from it.
@@ -80,7 +80,7 @@ namespace brametra.inventory.Check
                         this.ViewState["KindCommon"] = null;
                         Session["thingNumber"] = null;
                     }
-                    else if (strA == "开始物料编号")
+                    else if (kindCommon == "开始物料编号")
                     {
                         if (Session["thingNumber"] != null)
                         {
@@ -88,10 +88,10 @@ namespace brametra.inventory.Check
                         }
                         if (Session["MatterNumber"] != null)
                         {
-                            string str2 = Session["MatterNumber"].ToString();
+                            string matterNumber = Session["MatterNumber"].ToString();
                             // A material number is cut at its first dot, e.g. "1001.02" becomes
                             // "1001".
-                            this.txtStartNumber.Text = (str2.IndexOf(".") == -1) ? str2 : str2.Substring(0, str2.IndexOf("."));
+                            this.txtStartNumber.Text = (matterNumber.IndexOf(".") == -1) ? matterNumber : matterNumber.Substring(0, matterNumber.IndexOf("."));
                         }
                         // Both session keys and the ViewState marker are cleared so a later
                         // postback does not refill the field.
@@ -99,7 +99,7 @@ namespace brametra.inventory.Check
                         this.ViewState["KindCommon"] = null;
                         Session["thingNumber"] = null;
                     }
-                    else if (strA == "结束物料编号")
+                    else if (kindCommon == "结束物料编号")
                     {
                         if (Session["thingNumber"] != null)
                         {
@@ -107,8 +107,8 @@ namespace brametra.inventory.Check
                         }
                         if (Session["MatterNumber"] != null)
                         {
-                            string str3 = Session["MatterNumber"].ToString();
-                            this.txtEndNumber.Text = (str3.IndexOf(".") == -1) ? str3 : str3.Substring(0, str3.IndexOf("."));
+                            string matterNumber = Session["MatterNumber"].ToString();
+                            this.txtEndNumber.Text = (matterNumber.IndexOf(".") == -1) ? matterNumber : matterNumber.Substring(0, matterNumber.IndexOf("."));
                         }
                         Session["MatterNumber"] = null;
                         this.ViewState["KindCommon"] = null;
@@ -119,14 +119,14 @@ namespace brametra.inventory.Check
                 {
                     // HiddenCommon carries the label passed to TextBoxCommon_OnDblClick, telling
                     // which box was double-clicked.
-                    string str4 = this.Request["HiddenCommon"];
-                    if (str4 == "前缀")
+                    string hiddenCommon = this.Request["HiddenCommon"];
+                    if (hiddenCommon == "前缀")
                     {
                         this.ViewState["KindCommon"] = "前缀";
                         Session["Group"] = "CHK";
                         JSUtil.OpenDialog(this, "../other/begin_prefix_choose_dialog.aspx", 250, 500, "frostclass_main");
                     }
-                    else if ((str4 == "结束物料编号") || (str4 == "开始物料编号"))
+                    else if ((hiddenCommon == "结束物料编号") || (hiddenCommon == "开始物料编号"))
                     {
                         // The lookup dialog follows the range type: material numbers, categories
                         // or product codes, in that item order.
