@@ -30,11 +30,11 @@ namespace brametra.Purchase.Order
 		{
 			//动作:checkbox脚本准备
 			
-			((WebControl)this.txtMaterialNum1).Attributes.Add("OnDblClick","SelectMateriel()");
-			((WebControl)this.txtMaterialNum2).Attributes.Add("OnDblClick","SelectMateriel()");
+			this.txtMaterialNum1.Attributes.Add("OnDblClick","SelectMateriel()");
+			this.txtMaterialNum2.Attributes.Add("OnDblClick","SelectMateriel()");
 		
-			((WebControl)this.txtMaterialNum1).Attributes.Add("onfocus","myfocus()");
-			((WebControl)this.txtMaterialNum2).Attributes.Add("onfocus","myfocus()");
+			this.txtMaterialNum1.Attributes.Add("onfocus","myfocus()");
+			this.txtMaterialNum2.Attributes.Add("onfocus","myfocus()");
 		}
 		private void myEvent()
 		{
@@ -43,7 +43,7 @@ namespace brametra.Purchase.Order
 			if(Session["mySelectedMaterielInMain2"]!=null&&Session["mySelectedMaterielNameInMain2"]!=null)
 			{
 				((TextBox)(this.Page.FindControl(Request.QueryString["clickedid"].ToString()))).Text=Session["mySelectedMaterielInMain2"].ToString().Trim();
-				((WebControl)(TextBox)this.Page.FindControl(Request.QueryString["clickedid"].ToString())).ToolTip=Session["mySelectedMaterielNameInMain2"].ToString().Trim();
+				((TextBox)this.Page.FindControl(Request.QueryString["clickedid"].ToString())).ToolTip=Session["mySelectedMaterielNameInMain2"].ToString().Trim();
 	
 				Session["mySelectedMaterielInMain2"]=null;
 				Session["mySelectedMaterielNameInMain2"]=null;
