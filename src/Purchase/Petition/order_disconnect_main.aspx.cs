@@ -162,14 +162,14 @@ namespace brametra.Purchase.Petition
         private void DblClickorBlur()
         {
             int i = 0;
-            string str0 = "";
+            string inputName = "";
             if ((this.Session["mySelectedProvider"] != null) && (this.Session["mySelectedProviderShort"] != null) && (Request.QueryString["clickedid_selectedManufacturer"] != null))
             {
                 i = 0;
                 for (; i < this.DataGridPro1.theDataGrid.Items.Count; i++)
                 {
-                    str0 = "yyy" + i.ToString() + "0";
-                    if (str0 == Request.QueryString["clickedid_selectedManufacturer"].ToString())
+                    inputName = "yyy" + i.ToString() + "0";
+                    if (inputName == Request.QueryString["clickedid_selectedManufacturer"].ToString())
                     {
                         this.DataGridPro1.theDataGrid.Items[i].Cells[0].Text = string.Format("<INPUT onfocus=\"event.srcElement.select();\" style=\"FONT-SIZE: 9pt;WIDTH: 100%; POSITION: static; HEIGHT: 100%;COLOR: blue; BORDER-RIGHT: white 1px solid; BORDER-TOP: white 1px solid; BORDER-LEFT: white 1px solid; BORDER-BOTTOM: white 1px solid;\" type=\"text\" value=\"{0}\" name=\"yyy{1}0\" ondblclick=\"selectManufacturer();\"  onblur=\"OnBlur();\" title=\"双击选择\">", System.Web.HttpUtility.HtmlAttributeEncode(this.Session["mySelectedProvider"].ToString()), i.ToString());
                         this.DataGridPro1.theDataGrid.Items[i].Cells[1].Text = this.Session["mySelectedProviderShort"].ToString().Trim();
@@ -184,8 +184,8 @@ namespace brametra.Purchase.Petition
                 i = 0;
                 for (; i < this.DataGridPro1.theDataGrid.Items.Count; i++)
                 {
-                    str0 = "yyy" + i.ToString() + "0";
-                    if (str0 == Request.QueryString["OnBlur"].ToString())
+                    inputName = "yyy" + i.ToString() + "0";
+                    if (inputName == Request.QueryString["OnBlur"].ToString())
                     {
                         if (this.HaveManufacturer(Request.Form[string.Format("yyy{0}0", i.ToString())].ToString()).Equals(false))
                         {
@@ -195,8 +195,7 @@ namespace brametra.Purchase.Petition
                             return;
                         }
                         this.DataGridPro1.theDataGrid.Items[i].Cells[0].Text = string.Format("<INPUT onfocus=\"event.srcElement.select();\" style=\"FONT-SIZE: 9pt;WIDTH: 100%; POSITION: static; HEIGHT: 100%;COLOR: blue; BORDER-RIGHT: white 1px solid; BORDER-TOP: white 1px solid; BORDER-LEFT: white 1px solid; BORDER-BOTTOM: white 1px solid;\" type=\"text\" value=\"{0}\" name=\"yyy{1}0\" ondblclick=\"selectManufacturer();\"  onblur=\"OnBlur();\" title=\"双击选择\">", System.Web.HttpUtility.HtmlAttributeEncode(Request.Form[string.Format("yyy{0}0", i.ToString())].ToString()), i.ToString());
-                        string tempstr = Request.Form[string.Format("yyy{0}0", i.ToString())].ToString();
-                        this.DataGridPro1.theDataGrid.Items[i].Cells[1].Text = this.GetManufacturerShort(tempstr);
+                        this.DataGridPro1.theDataGrid.Items[i].Cells[1].Text = this.GetManufacturerShort(Request.Form[string.Format("yyy{0}0", i.ToString())].ToString());
                         return;
                     }
                 }
@@ -206,8 +205,8 @@ namespace brametra.Purchase.Petition
                 i = 0;
                 for (; i < this.DataGridPro1.theDataGrid.Items.Count; i++)
                 {
-                    str0 = "yyy" + i.ToString() + "3";
-                    if (str0 == Request.QueryString["numonblur"].ToString())
+                    inputName = "yyy" + i.ToString() + "3";
+                    if (inputName == Request.QueryString["numonblur"].ToString())
                     {
                         if (this.HaveNum(Request.Form[string.Format("yyy{0}3", i.ToString())].ToString()).Equals(false))
                         {
@@ -315,7 +314,7 @@ namespace brametra.Purchase.Petition
         private bool HaveNum(string strs1)
         {
             System.CharEnumerator charstr = strs1.GetEnumerator();
-            bool flag = true;
+            bool isNumber = true;
             while (charstr.MoveNext())
             {
                 if ((charstr.Current.CompareTo('9') <= 0) && (charstr.Current.CompareTo('0') >= 0))
@@ -336,15 +335,15 @@ namespace brametra.Purchase.Petition
                 else
                 {
                     brametra.JSUtil.Alert(this, "您所输入的请购数量有误！");
-                    flag = false;
+                    isNumber = false;
                     break;
                 }
             }
-            return flag;
+            return isNumber;
         }
         private bool HaveManufacturer(string strs1)
         {
-            bool flag = false;
+            bool isFound = false;
             System.Data.SqlClient.SqlDataReader dreader = null;
             System.Data.SqlClient.SqlCommand dcmd = new System.Data.SqlClient.SqlCommand();
             dcmd.Connection = this.sqlConnection1;
@@ -354,11 +353,11 @@ namespace brametra.Purchase.Petition
             dreader = dcmd.ExecuteReader();
             if (dreader.Read())
             {
-                flag = true;
+                isFound = true;
             }
             dreader.Close();
             this.sqlConnection1.Close();
-            return flag;
+            return isFound;
         }
         private string GetManufacturerShort(string strs1)
         {
@@ -389,7 +388,7 @@ namespace brametra.Purchase.Petition
         }
         private bool SaveManufacturer_check()
         {
-            bool flag = false;
+            bool hasSupplier = false;
             float tempfloat = 0;
             for (int j = 0; j < this.DataGridPro1.theDataGrid.Items.Count; j++)
             {
@@ -407,10 +406,10 @@ namespace brametra.Purchase.Petition
                     {
                         return false;
                     }
-                    flag = true;
+                    hasSupplier = true;
                 }
             }
-            if (flag.Equals(false))
+            if (hasSupplier.Equals(false))
             {
                 return false;
             }
