@@ -34,7 +34,7 @@ namespace brametra.Office.ComManage
 
 			nFirstIndex=DataGridPro1.GetFirstSelectedItemIndex();
 
-			strWhere=((TableRow) DataGridPro1.theDataGrid.Items[nFirstIndex]).Cells[0].Text.Trim() ;
+			strWhere=DataGridPro1.theDataGrid.Items[nFirstIndex].Cells[0].Text.Trim() ;
 
 			Session.Add("strWhere",strWhere);//主键加入全局变量中，以便后面可以调用
 
@@ -99,11 +99,11 @@ namespace brametra.Office.ComManage
 			int PrimaryKeyIndex=UIUtil.GetIndex(DataGridPro1.theDataGrid.Columns,"序号");
 
 			iTmp=DataGridPro1.GetFirstSelectedItemIndex();
-			DataGridSelectionTmp[0]=DataGridPro1.GetCellValue(((TableRow) DataGridPro1.theDataGrid.Items[iTmp]).Cells[PrimaryKeyIndex]);
+			DataGridSelectionTmp[0]=DataGridPro1.GetCellValue(DataGridPro1.theDataGrid.Items[iTmp].Cells[PrimaryKeyIndex]);
 			for(iTmp=1;iTmp<=DataGridSelectionTmp.GetUpperBound(0);iTmp++)
 			{
 				indexTmp=DataGridPro1.GetNextSelectedItemIndex();
-				DataGridSelectionTmp[iTmp]=DataGridPro1.GetCellValue(((TableRow) DataGridPro1.theDataGrid.Items[indexTmp]).Cells[PrimaryKeyIndex]);
+				DataGridSelectionTmp[iTmp]=DataGridPro1.GetCellValue(DataGridPro1.theDataGrid.Items[indexTmp].Cells[PrimaryKeyIndex]);
 			}
 
 			Session.Add("DataGridSelection",DataGridSelectionTmp);//加入到全局变量中，以便后面删除，文科修改记录
@@ -114,7 +114,7 @@ namespace brametra.Office.ComManage
 		private void DataGridPro1_ItemDataBound(object sender, System.Web.UI.WebControls.DataGridItemEventArgs e)
 		{
 			
-			TableCell tc =((TableRow)e.Item).Cells[3];
+			TableCell tc =e.Item.Cells[3];
 			if(tc.Text.Trim()=="ALL_DEPT")
 			{
 					tc.Text="所有部门";
@@ -159,21 +159,21 @@ namespace brametra.Office.ComManage
 			//下面是设定DataGrid showfield单元格的格式
 			for(int i=0;i<DataGridPro1.theDataGrid.Items.Count;i++)
 			{
-				((TableRow)DataGridPro1.theDataGrid.Items[i]).Cells[0].Style.Add("TEXT-ALIGN","center");
-				((TableRow)DataGridPro1.theDataGrid.Items[i]).Cells[7].Style.Add("TEXT-ALIGN","center");
-				((TableRow)DataGridPro1.theDataGrid.Items[i]).Cells[0].BackColor=Color.LightSkyBlue;
-				((TableRow)DataGridPro1.theDataGrid.Items[i]).Cells[5].Text=DateTime.Parse(((TableRow)DataGridPro1.theDataGrid.Items[i]).Cells[5].Text.ToString()).ToShortDateString(); 
+				DataGridPro1.theDataGrid.Items[i].Cells[0].Style.Add("TEXT-ALIGN","center");
+				DataGridPro1.theDataGrid.Items[i].Cells[7].Style.Add("TEXT-ALIGN","center");
+				DataGridPro1.theDataGrid.Items[i].Cells[0].BackColor=Color.LightSkyBlue;
+				DataGridPro1.theDataGrid.Items[i].Cells[5].Text=DateTime.Parse(DataGridPro1.theDataGrid.Items[i].Cells[5].Text.ToString()).ToShortDateString(); 
 
-			    if(((TableRow)DataGridPro1.theDataGrid.Items[i]).Cells[6].Text!="&nbsp;" && ((TableRow)DataGridPro1.theDataGrid.Items[i]).Cells[6].Text!=null)
+			    if(DataGridPro1.theDataGrid.Items[i].Cells[6].Text!="&nbsp;" && DataGridPro1.theDataGrid.Items[i].Cells[6].Text!=null)
 				{
-			      ((TableRow)DataGridPro1.theDataGrid.Items[i]).Cells[6].Text=DateTime.Parse(((TableRow)DataGridPro1.theDataGrid.Items[i]).Cells[6].Text.ToString()).ToShortDateString(); 
+			      DataGridPro1.theDataGrid.Items[i].Cells[6].Text=DateTime.Parse(DataGridPro1.theDataGrid.Items[i].Cells[6].Text.ToString()).ToShortDateString(); 
 				}
-				if(((TableRow)DataGridPro1.theDataGrid.Items[i]).Cells[7].Text=="待生效")
-					((TableRow)DataGridPro1.theDataGrid.Items[i]).Cells[7].ForeColor=Color.Black;
-				if(((TableRow)DataGridPro1.theDataGrid.Items[i]).Cells[7].Text=="生效")
-					((TableRow)DataGridPro1.theDataGrid.Items[i]).Cells[7].ForeColor=Color.MediumBlue;
-				if(((TableRow)DataGridPro1.theDataGrid.Items[i]).Cells[7].Text=="终止")
-					((TableRow)DataGridPro1.theDataGrid.Items[i]).Cells[7].ForeColor=Color.Red;
+				if(DataGridPro1.theDataGrid.Items[i].Cells[7].Text=="待生效")
+					DataGridPro1.theDataGrid.Items[i].Cells[7].ForeColor=Color.Black;
+				if(DataGridPro1.theDataGrid.Items[i].Cells[7].Text=="生效")
+					DataGridPro1.theDataGrid.Items[i].Cells[7].ForeColor=Color.MediumBlue;
+				if(DataGridPro1.theDataGrid.Items[i].Cells[7].Text=="终止")
+					DataGridPro1.theDataGrid.Items[i].Cells[7].ForeColor=Color.Red;
 			}
 		}
 
