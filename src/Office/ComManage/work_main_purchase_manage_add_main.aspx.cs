@@ -543,25 +543,25 @@ namespace brametra.Office.ComManage
 						// The line number shown is always the position plus one, whatever value is
 						// stored.
 						case 0:
-							((TableCell)((TableRow)DataGridPro1.theDataGrid.Items[i]).Cells[j]).Text =  
+							DataGridPro1.theDataGrid.Items[i].Cells[j].Text =  
 								string.Format("<INPUT name=\"{0}\"  readOnly=\"true\" style=\"BORDER-TOP-STYLE: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BORDER-BOTTOM-STYLE: none; WIDTH: 100%; HEIGHT: 15px;  BACKGROUND-COLOR:lightblue; TEXT-ALIGN: center;\" value=\"{1}\"  type=\"text\" title=\"采购序号\" onblur=\"return Rows_onblur('{2}')\" onclick=\"return Rows_onclick('{3}')\" >",strID,iGm.ToString(),strID,strID) ; 
 							break;
 						case 1:
-							((TableRow)DataGridPro1.theDataGrid.Items[i]).Cells[j].BackColor =Color.LightYellow;
-							((TableRow)DataGridPro1.theDataGrid.Items[i]).Cells[j].Text =  
+							DataGridPro1.theDataGrid.Items[i].Cells[j].BackColor =Color.LightYellow;
+							DataGridPro1.theDataGrid.Items[i].Cells[j].Text =  
 								string.Format("<INPUT name=\"{0}\" style=\"BORDER-TOP-STYLE: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BORDER-BOTTOM-STYLE: none; WIDTH: 100%; HEIGHT: 15px;BACKGROUND-COLOR:lightyellow;TEXT-ALIGN: center;\" value=\"{1}\"   type=\"text\" title=\"用品名称\" OnDblClick=\"return DataGridPro_OnDblClick('{2}')\" >",strID,HttpUtility.HtmlEncode(theDTable.Rows[i][j].ToString()),strID) ; 
 							break ;
 						case 2:
-							((TableRow)DataGridPro1.theDataGrid.Items[i]).Cells[j].Text =  
+							DataGridPro1.theDataGrid.Items[i].Cells[j].Text =  
 								string.Format("<INPUT name=\"{0}\" style=\"BORDER-TOP-STYLE: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BORDER-BOTTOM-STYLE: none; WIDTH: 100%; HEIGHT: 15px; BACKGROUND-COLOR:White;\" value=\"{1}\"  type=\"text\" title=\"数量\" onkeydown=\"return MyOnKeyDown()\" onkeyup=\"return MyOnKeyUp()\" >",strID,HttpUtility.HtmlEncode(theDTable.Rows[i][j].ToString())) ; 
 							break ;
 						case 3:
-							((TableRow)DataGridPro1.theDataGrid.Items[i]).Cells[j].Text =  
+							DataGridPro1.theDataGrid.Items[i].Cells[j].Text =  
 								string.Format("<INPUT name=\"{0}\" style=\"BORDER-TOP-STYLE: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BORDER-BOTTOM-STYLE: none; WIDTH: 100%; HEIGHT: 15px; BACKGROUND-COLOR:White;\" value=\"{1}\"  type=\"text\" onkeydown=\"return MyOnKeyDown()\" onkeyup=\"return MyOnKeyUp()\" title=\"单价\" >",strID,HttpUtility.HtmlEncode(theDTable.Rows[i][j].ToString())) ; 
 							break ;
 						case 4:
-							((TableRow)DataGridPro1.theDataGrid.Items[i]).Cells[j].BackColor =Color.LightYellow;
-							((TableRow)DataGridPro1.theDataGrid.Items[i]).Cells[j].Text =  
+							DataGridPro1.theDataGrid.Items[i].Cells[j].BackColor =Color.LightYellow;
+							DataGridPro1.theDataGrid.Items[i].Cells[j].Text =  
 								string.Format("<INPUT name=\"{0}\" style=\"BORDER-TOP-STYLE: none; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none; BORDER-BOTTOM-STYLE: none; WIDTH: 100%; HEIGHT: 15px; BACKGROUND-COLOR:lightyellow;\" value=\"{1}\"  type=\"text\" onkeydown=\"return MyOnKeyDown()\" onkeyup=\"return MyOnKeyUp()\" title=\"采购日期\" OnDblClick=\"return Date_OnDblClick('{2}')\">",strID,HttpUtility.HtmlEncode(theDTable.Rows[i][j].ToString()),strID) ; 
 							break;
 
@@ -765,8 +765,8 @@ namespace brametra.Office.ComManage
 			{
 				for(int j=0; j< DataGridPro1.theDataGrid.Columns.Count; j++)
 				{
-					((TableRow)DataGridPro1.theDataGrid.Items[i]).Cells[j].Style.Add("TEXT-ALIGN","center") ;
-					((TableRow)DataGridPro1.theDataGrid.Items[i]).Cells[j].Style.Add("CURSOR","hand") ;
+					DataGridPro1.theDataGrid.Items[i].Cells[j].Style.Add("TEXT-ALIGN","center") ;
+					DataGridPro1.theDataGrid.Items[i].Cells[j].Style.Add("CURSOR","hand") ;
 
 				}
 			}
@@ -784,10 +784,10 @@ namespace brametra.Office.ComManage
 				JSUtil.SubmitForm(this,"parent.frames[\"frame_top\"].work_main_purchase_manage_add_top");
 				return ;
 			}
-			arr_Args[0] = ((TableRow)DataGridPro1.theDataGrid.Items[iFirstSelectedItemIndex]).Cells[0].Text;
-			arr_Args[1] = ((TableRow)DataGridPro1.theDataGrid.Items[iFirstSelectedItemIndex]).Cells[1].Text;
-			arr_Args[2] = ((TableRow)DataGridPro1.theDataGrid.Items[iFirstSelectedItemIndex]).Cells[2].Text;
-			arr_Args[3] = ((TableRow)DataGridPro1.theDataGrid.Items[iFirstSelectedItemIndex]).Cells[3].Text;
+			arr_Args[0] = DataGridPro1.theDataGrid.Items[iFirstSelectedItemIndex].Cells[0].Text;
+			arr_Args[1] = DataGridPro1.theDataGrid.Items[iFirstSelectedItemIndex].Cells[1].Text;
+			arr_Args[2] = DataGridPro1.theDataGrid.Items[iFirstSelectedItemIndex].Cells[2].Text;
+			arr_Args[3] = DataGridPro1.theDataGrid.Items[iFirstSelectedItemIndex].Cells[3].Text;
 			SelectFirstData.Text=arr_Args[0];
 			// The selected line's cell texts are kept in session for DeleteAll and for the top
 			// frame.
