@@ -99,21 +99,21 @@ namespace brametra.Office.SysManage
     /// <summary>
     /// 删除选中的工作流卡及其打印选项
     /// </summary>
-    private void DataGridPro_DelRow(int str)//删除列表某有行
+    private void DataGridPro_DelRow(int rowIndex)//删除列表某有行
     {
       DBZenberia H = new DBZenberia();
       //从 viewstate传过来
       DTable = (System.Data.DataTable)ViewState["DTable"];               
       //获得相应的行的字段
 
-      string str4 = "  select 流程卡号 from  协同办公_工作流卡  where 流程卡名='" + DTable.Rows[str]["流程卡名"].ToString().Replace("'", "''") + "'   and  表单打印模块名称='" + DTable.Rows[str]["表单打印模块名称"].ToString().Replace("'", "''") + "'  ";
+      string str4 = "  select 流程卡号 from  协同办公_工作流卡  where 流程卡名='" + DTable.Rows[rowIndex]["流程卡名"].ToString().Replace("'", "''") + "'   and  表单打印模块名称='" + DTable.Rows[rowIndex]["表单打印模块名称"].ToString().Replace("'", "''") + "'  ";
       H.ExecuteSelectCommand(str4, "协同办公_工作流卡");
       DataTable DT = H.theDataSet.Tables["协同办公_工作流卡"];
-      int uu=(int)DT.Rows[0][0];
-      string str5 = "delete from 协同办公_打印选项  where 流程卡号=" +uu+ " ";
+      int cardNumber=(int)DT.Rows[0][0];
+      string str5 = "delete from 协同办公_打印选项  where 流程卡号=" +cardNumber+ " ";
       H.ExecuteSelectCommand(str5, "_流程名称");
       //生成更新源数据
-      string str3 = " delete from  协同办公_工作流卡 where  流程卡号="+uu+"";
+      string str3 = " delete from  协同办公_工作流卡 where  流程卡号="+cardNumber+"";
       H.ExecuteSelectCommand(str3, "_流程名称");
     }
     private void end_edit()
