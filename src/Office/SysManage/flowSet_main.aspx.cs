@@ -453,11 +453,11 @@ namespace brametra.Office.SysManage
 			edit_DataGrid();
 		}
 
-		private void DataGridPro_DelRow(int str)
+		private void DataGridPro_DelRow(int rowIndex)
 		{
 			DTable = (DataTable)ViewState["DTable"];
 
-			if (DTable == null || DTable.Rows.Count==0 || str==-1)
+			if (DTable == null || DTable.Rows.Count==0 || rowIndex==-1)
 			{
 				return;
 			}
@@ -466,7 +466,7 @@ namespace brametra.Office.SysManage
 			m_sqlCommand.Connection = sqlConnection1;
 			sqlConnection1.Open();
 
-			m_sqlCommand.CommandText = " select * from 协同办公_流程汇总 where  流程编号=" + DTable.Rows[str]["流程编号"]+" " ;
+			m_sqlCommand.CommandText = " select * from 协同办公_流程汇总 where  流程编号=" + DTable.Rows[rowIndex]["流程编号"]+" " ;
 
 
 			SqlDataReader objTmpReader = m_sqlCommand.ExecuteReader(); 
@@ -478,7 +478,7 @@ namespace brametra.Office.SysManage
 			}
 			objTmpReader.Close();			
 
-			m_sqlCommand.CommandText = "delete from  协同办公_步骤名称 where  流程编号=" + DTable.Rows[str]["流程编号"] + "";
+			m_sqlCommand.CommandText = "delete from  协同办公_步骤名称 where  流程编号=" + DTable.Rows[rowIndex]["流程编号"] + "";
 			try
 			{
 				m_sqlCommand.ExecuteNonQuery();
@@ -490,7 +490,7 @@ namespace brametra.Office.SysManage
 				return;
 			}
 
-			m_sqlCommand.CommandText = " delete from 协同办公_流程名称  where 流程编号=" + DTable.Rows[str]["流程编号"]+ " ";
+			m_sqlCommand.CommandText = " delete from 协同办公_流程名称  where 流程编号=" + DTable.Rows[rowIndex]["流程编号"]+ " ";
 			try
 			{
 				m_sqlCommand.ExecuteNonQuery();
