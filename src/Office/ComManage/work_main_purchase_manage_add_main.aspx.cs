@@ -245,7 +245,7 @@ namespace brametra.Office.ComManage
 				{
 					// Indexes the stored rows by grid position j, so a grid with more lines than
 					// stored rows goes past the end of DTable.
-					int str0 =int.Parse(DTable.Rows[j][0].ToString().Trim());
+					int storedLineNumber =int.Parse(DTable.Rows[j][0].ToString().Trim());
 
 					string sqlProc = " SELECT  采购序号" ;
 						sqlProc+= "  FROM  协同办公_用品采购子表 " ;
@@ -273,7 +273,7 @@ namespace brametra.Office.ComManage
 						DBZenberia DB1 = new DBZenberia();
 						DB1.ExecuteSelectCommand(sql,"协同办公_用品库存");
 						DTable1 = DB1.theDataSet.Tables["协同办公_用品库存"] ;	
-						// The update names the order number and the stored line number (str0) of this
+						// The update names the order number and the stored line number (storedLineNumber) of this
 						// grid line, so only that line is written.
 						CMD.Parameters.Clear();
 						CMD.CommandText = "Update  协同办公_用品采购子表 set 采购序号=@p0,用品编号=@p1,数量=@p2,单价=@p3,采购日期=@p4" ;
@@ -284,7 +284,7 @@ namespace brametra.Office.ComManage
 						CMD.Parameters.Add(new SqlParameter("@p4",theDTable.Rows[j][4].ToString()));
 						CMD.CommandText += " where 采购入库单号=@p5 and 采购序号=@p6 " ;
 						CMD.Parameters.Add(new SqlParameter("@p5",((string[])Session["strValue"])[0].ToString()));
-						CMD.Parameters.Add(new SqlParameter("@p6",str0));
+						CMD.Parameters.Add(new SqlParameter("@p6",storedLineNumber));
 					}
 
 				}
@@ -368,10 +368,10 @@ namespace brametra.Office.ComManage
 			{
 				return false ;
 			}
-			string str0 ="";
+			string orderNumber ="";
 			if(Session["strValue"] != null)
 			{
-				str0 = ((string[])Session["strValue"])[0].ToString() ;
+				orderNumber = ((string[])Session["strValue"])[0].ToString() ;
 			}
 			else
 			{
@@ -399,22 +399,22 @@ namespace brametra.Office.ComManage
 					return false ;
 				}
 
-				string str1 = theDTable.Rows[j][0].ToString() ;
-				string str2 = DTable.Rows[0][0].ToString() ;
+				string lineNumber = theDTable.Rows[j][0].ToString() ;
+				string itemNumber = DTable.Rows[0][0].ToString() ;
 				// Quantity must parse as a whole number and unit price as a number (单价 is float);
 				// any other text throws here, outside the try block.
-				int str3 =  int.Parse(theDTable.Rows[j][2].ToString()) ;
-				double str4 =  double.Parse(theDTable.Rows[j][3].ToString()) ;
-				string str5 = theDTable.Rows[j][4].ToString() ;
+				int quantity =  int.Parse(theDTable.Rows[j][2].ToString()) ;
+				double unitPrice =  double.Parse(theDTable.Rows[j][3].ToString()) ;
+				string purchaseDate = theDTable.Rows[j][4].ToString() ;
 	
 				CMD.Parameters.Clear();
 				CMD.CommandText = "insert into 协同办公_用品采购子表 (采购入库单号,采购序号,用品编号,数量,单价,采购日期) values (@p0,@p1,@p2,@p3,@p4,@p5)" ;
-				CMD.Parameters.Add(new SqlParameter("@p0",str0));
-				CMD.Parameters.Add(new SqlParameter("@p1",str1));
-				CMD.Parameters.Add(new SqlParameter("@p2",str2));
-				CMD.Parameters.Add(new SqlParameter("@p3",(object)str3));
-				CMD.Parameters.Add(new SqlParameter("@p4",(object)str4));
-				CMD.Parameters.Add(new SqlParameter("@p5",str5));
+				CMD.Parameters.Add(new SqlParameter("@p0",orderNumber));
+				CMD.Parameters.Add(new SqlParameter("@p1",lineNumber));
+				CMD.Parameters.Add(new SqlParameter("@p2",itemNumber));
+				CMD.Parameters.Add(new SqlParameter("@p3",(object)quantity));
+				CMD.Parameters.Add(new SqlParameter("@p4",(object)unitPrice));
+				CMD.Parameters.Add(new SqlParameter("@p5",purchaseDate));
 
 				try
 				{
@@ -447,18 +447,18 @@ namespace brametra.Office.ComManage
 				return false ;
 			}
 
-			string str0 = "";
-			string str1 = "";
-			string str2 = "";
-			string str3 = "";
+			string remark = "";
+			string orderNumber = "";
+			string registerDate = "";
+			string handler = "";
 			if(Session["strValue"] != null)
 			{
 				// The session array order is [0] number, [1] handler, [2] date, [3] remark; the
 				// insert column order differs, so the indices are mapped one by one.
-				str1 = ((string[])Session["strValue"])[0].ToString() ;
-				str3 = ((string[])Session["strValue"])[1].ToString() ;
-				str2 = ((string[])Session["strValue"])[2].ToString() ;
-				str0 = ((string[])Session["strValue"])[3].ToString() ;
+				orderNumber = ((string[])Session["strValue"])[0].ToString() ;
+				handler = ((string[])Session["strValue"])[1].ToString() ;
+				registerDate = ((string[])Session["strValue"])[2].ToString() ;
+				remark = ((string[])Session["strValue"])[3].ToString() ;
 			}
 			else
 				return false ;
@@ -467,10 +467,10 @@ namespace brametra.Office.ComManage
 			CMD.Connection = sqlConnection1 ;
 			sqlConnection1.Open() ;
 			CMD.CommandText = "insert into 协同办公_用品采购主表 (采购入库单号,经办人,备注说明,登记日期) values (@p0,@p1,@p2,@p3)" ;
-			CMD.Parameters.Add(new SqlParameter("@p0",str1));
-			CMD.Parameters.Add(new SqlParameter("@p1",str3));
-			CMD.Parameters.Add(new SqlParameter("@p2",str0));
-			CMD.Parameters.Add(new SqlParameter("@p3",str2));
+			CMD.Parameters.Add(new SqlParameter("@p0",orderNumber));
+			CMD.Parameters.Add(new SqlParameter("@p1",handler));
+			CMD.Parameters.Add(new SqlParameter("@p2",remark));
+			CMD.Parameters.Add(new SqlParameter("@p3",registerDate));
 
 			try
 			{
