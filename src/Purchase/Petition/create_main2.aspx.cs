@@ -803,39 +803,39 @@ namespace brametra.Purchase.Petition
 					string value="";
 					GetMaterielArchivesInfo(DataGridPro1.theDataGrid.Items[i].Cells[1].Text.ToString().Trim(),ref field,ref value);
 
-					string str1 = DataGridPro1.theDataGrid.Items[i].Cells[1].Text.ToString().Trim();
-					string str3 = DataGridPro1.theDataGrid.Items[i].Cells[3].Text.ToString().Trim();
-					string str4 = DataGridPro1.theDataGrid.Items[i].Cells[4].Text.ToString().Trim();
-					string str5 = DataGridPro1.theDataGrid.Items[i].Cells[5].Text.ToString().Trim();
-					string str6 = DataGridPro1.theDataGrid.Items[i].Cells[6].Text.ToString().Trim();
-					string str8 = DataGridPro1.theDataGrid.Items[i].Cells[8].Text.ToString().Trim();
+					string materielNumber = DataGridPro1.theDataGrid.Items[i].Cells[1].Text.ToString().Trim();
+					string unit = DataGridPro1.theDataGrid.Items[i].Cells[3].Text.ToString().Trim();
+					string quantity = DataGridPro1.theDataGrid.Items[i].Cells[4].Text.ToString().Trim();
+					string needDate = DataGridPro1.theDataGrid.Items[i].Cells[5].Text.ToString().Trim();
+					string reasonCode = DataGridPro1.theDataGrid.Items[i].Cells[6].Text.ToString().Trim();
+					string remark = DataGridPro1.theDataGrid.Items[i].Cells[8].Text.ToString().Trim();
 
 					cmd.Parameters.Clear();
 					cmd.Parameters.AddWithValue("@stocknum",stocknum);
 					cmd.Parameters.AddWithValue("@deed",iDeed.ToString());
-					cmd.Parameters.AddWithValue("@materiel",str1);
-					cmd.Parameters.AddWithValue("@unit",str3);
-					cmd.Parameters.AddWithValue("@num",str4);
-					cmd.Parameters.AddWithValue("@date",str5);
-					cmd.Parameters.AddWithValue("@reason",str6);
-					cmd.Parameters.AddWithValue("@remark",str8);
+					cmd.Parameters.AddWithValue("@materiel",materielNumber);
+					cmd.Parameters.AddWithValue("@unit",unit);
+					cmd.Parameters.AddWithValue("@num",quantity);
+					cmd.Parameters.AddWithValue("@date",needDate);
+					cmd.Parameters.AddWithValue("@reason",reasonCode);
+					cmd.Parameters.AddWithValue("@remark",remark);
 
 					cmd.CommandText=string.Format("insert into 采购进货_请购子表(请购单号,行号,物料编号,单位,请购数量,需求日期,原因码,备注{0})  values(@stocknum,@deed,@materiel,@unit,@num,@date,@reason,@remark{1})",
 			         		field,value);
 
-					if(str5=="")
+					if(needDate=="")
 					{
 						cmd.CommandText=string.Format("insert into 采购进货_请购子表(请购单号,行号,物料编号,单位,请购数量,原因码,备注{0}) values(@stocknum,@deed,@materiel,@unit,@num,@reason,@remark{1})",
 							field,value);
 					}
 
-					if(str6=="")
+					if(reasonCode=="")
 					{
 						cmd.CommandText=string.Format("insert into 采购进货_请购子表(请购单号,行号,物料编号,单位,请购数量,需求日期,备注{0}) values(@stocknum,@deed,@materiel,@unit,@num,@date,@remark{1})",
 							field,value);
 					}
 
-					if(str5==""&&str6=="")
+					if(needDate==""&&reasonCode=="")
 					{
 						cmd.CommandText=string.Format("insert into 采购进货_请购子表(请购单号,行号,物料编号,单位,请购数量,备注{0}) values(@stocknum,@deed,@materiel,@unit,@num,@remark{1})",
 							field,value);
