@@ -356,16 +356,16 @@ namespace brametra.Purchase.Money
 
 		private bool EditTable()
 		{
-			string myRelation = txtPayment.Text.ToString().Trim();
-			string myRelationName = txtCurrency.Text.ToString().Trim();
-			string myRelationID = txtRate.Text.ToString().Trim();
-			object myRelationRate = myRelationID;
+			string payment = txtPayment.Text.ToString().Trim();
+			string currency = txtCurrency.Text.ToString().Trim();
+			string rateText = txtRate.Text.ToString().Trim();
+			object rate = rateText;
 			// An empty rate is written as NULL instead of an empty string.
-			if (myRelationID == "")
-				myRelationRate = DBNull.Value;
+			if (rateText == "")
+				rate = DBNull.Value;
 			// Position 0 is stored as "2", 1 as "3" and 2 as "4". The list order must stay aligned
 			// with the switch in Observer.
-			int myRelationTableID = DropDownList1.SelectedIndex + 2;
+			int invoiceCode = DropDownList1.SelectedIndex + 2;
 			string myNum = txtCheck_AcceptNum.Text.ToString().Trim();
 			System.Data.SqlClient.SqlConnection myConn = this.sqlConnection1;
 			System.Data.SqlClient.SqlCommand myselectCommand;
@@ -374,10 +374,10 @@ namespace brametra.Purchase.Money
 			// Only rows with business number 6303 and the given document number are updated. A
 			// document number with no match changes nothing and still returns true.
 			myselectCommand.CommandText = "UPDATE 仓储库存_调整子表 SET 付款条件 = @payment, 货币名称 = @currency, 汇率 = @rate, 发票联式 = @invoice WHERE (仓储库存_调整子表.业务编号 = '6303') AND (单据编号 = @docno)";
-			myselectCommand.Parameters.Add(new System.Data.SqlClient.SqlParameter("@payment", myRelation));
-			myselectCommand.Parameters.Add(new System.Data.SqlClient.SqlParameter("@currency", myRelationName));
-			myselectCommand.Parameters.Add(new System.Data.SqlClient.SqlParameter("@rate", myRelationRate));
-			myselectCommand.Parameters.Add(new System.Data.SqlClient.SqlParameter("@invoice", myRelationTableID.ToString()));
+			myselectCommand.Parameters.Add(new System.Data.SqlClient.SqlParameter("@payment", payment));
+			myselectCommand.Parameters.Add(new System.Data.SqlClient.SqlParameter("@currency", currency));
+			myselectCommand.Parameters.Add(new System.Data.SqlClient.SqlParameter("@rate", rate));
+			myselectCommand.Parameters.Add(new System.Data.SqlClient.SqlParameter("@invoice", invoiceCode.ToString()));
 			myselectCommand.Parameters.Add(new System.Data.SqlClient.SqlParameter("@docno", myNum));
 			myConn.Open();
 			try
