@@ -41,7 +41,7 @@ namespace SqlServerStandIn
 
 	public sealed class Translator
 	{
-		sealed class X
+		sealed class Translated
 		{
 			public string Sql;
 			public TType T;
@@ -193,7 +193,7 @@ namespace SqlServerStandIn
 				var parts = new List<string>();
 				for (int i = 0; i < cols.Count; i++)
 				{
-					var x = new X { Sql = "\"_c" + (i + 1) + "\"", T = outCols[i].Type };
+					var x = new Translated { Sql = "\"_c" + (i + 1) + "\"", T = outCols[i].Type };
 					parts.Add(Store(x, cols[i].Type));
 				}
 				foreach (var m in missing) parts.Add(DefaultOf(m));
@@ -244,11 +244,11 @@ namespace SqlServerStandIn
 				{
 					// SET @v = expr, or SET @v = column = expr: the variable takes the value of the last row updated
 					var vt = host.VarType(sc.Var) ?? throw Err(137, "Must declare the scalar variable \"" + sc.Var + "\".");
-					X rx;
+					Translated rx;
 					if (sc.Column != null)
 					{
 						var c2 = ti.Find(sc.Column.Column) ?? throw Err(207, "Invalid column name '" + sc.Column.Column + "'.");
-						rx = new X { Sql = Sql.Quote(c2.Name), T = c2.Type };
+						rx = new Translated { Sql = Sql.Quote(c2.Name), T = c2.Type };
 					}
 					else rx = Tr(sc.E, scope);
 					returning.Add(rx.Sql);
@@ -259,7 +259,7 @@ namespace SqlServerStandIn
 				if (col.Identity) throw Err(8102, "Cannot update identity column '" + col.Name + "'.");
 				Expr e = sc.E;
 				if (sc.Op != "=") e = new Binary { Op = sc.Op.Substring(0, 1), L = sc.Column, R = sc.E };
-				X x = e is Lit dl && dl.Kind == LitKind.Default ? new X { Sql = DefaultOf(col), T = col.Type } : Tr(e, scope);
+				Translated x = e is Lit dl && dl.Kind == LitKind.Default ? new Translated { Sql = DefaultOf(col), T = col.Type } : Tr(e, scope);
 				sets.Add(Sql.Quote(col.Name) + " = " + (e is Lit dl2 && dl2.Kind == LitKind.Default ? x.Sql : Store(x, col.Type)));
 			}
 			var sb = new StringBuilder(head).Append(string.Join(", ", sets));
@@ -719,7 +719,7 @@ namespace SqlServerStandIn
 
 		// ================= expressions =================
 
-		X Tr(Expr e, Scope s)
+		Translated Tr(Expr e, Scope s)
 		{
 			switch (e)
 			{
@@ -727,7 +727,7 @@ namespace SqlServerStandIn
 				case VarRef v:
 					{
 						var t = host.VarType(v.Name) ?? throw Err(137, "Must declare the scalar variable \"" + v.Name + "\".");
-						return new X { Sql = VarParam(v.Name), T = t };
+						return new Translated { Sql = VarParam(v.Name), T = t };
 					}
 				case SysVarRef sv: return TrSysVar(sv.Name);
 				case ColRef cr:
@@ -738,15 +738,15 @@ namespace SqlServerStandIn
 							if (cr.Parts.Count >= 2) throw Err(4104, "The multi-part identifier \"" + string.Join(".", cr.Parts) + "\" could not be bound.");
 							throw Err(207, "Invalid column name '" + cr.Column + "'.");
 						}
-						return new X { Sql = Sql.Quote(src.EmitAlias) + "." + Sql.Quote(col.Name), T = col.Type, Src = src, Col = col.Col, Derived = col.Derived };
+						return new Translated { Sql = Sql.Quote(src.EmitAlias) + "." + Sql.Quote(col.Name), T = col.Type, Src = src, Col = col.Col, Derived = col.Derived };
 					}
 				case StarRef _: throw Err(102, "Incorrect syntax near '*'.");
 				case Unary u:
 					{
 						var x = Tr(u.E, s);
-						if (u.Op == "NOT") return new X { Sql = "(NOT " + x.Sql + ")", T = TType.Bit };
+						if (u.Op == "NOT") return new Translated { Sql = "(NOT " + x.Sql + ")", T = TType.Bit };
 						if (x.T.IsString) x = Coerce(x, TType.Float);
-						return new X { Sql = "(" + u.Op + x.Sql + ")", T = x.T, IsAggregate = x.IsAggregate };
+						return new Translated { Sql = "(" + u.Op + x.Sql + ")", T = x.T, IsAggregate = x.IsAggregate };
 					}
 				case Binary b: return TrBinary(b, s);
 				case LikeExpr le:
@@ -754,14 +754,14 @@ namespace SqlServerStandIn
 						var x = Tr(le.E, s); var p = Tr(le.Pattern, s);
 						if (!x.T.IsString && x.T.Class != TClass.Unknown) x = Coerce(x, TType.VarChar(30), x.T.Class == TClass.DateTime ? 0 : 0);
 						string sql = "(" + x.Sql + (le.Not ? " NOT LIKE " : " LIKE ") + p.Sql + (le.Escape != null ? " ESCAPE " + Tr(le.Escape, s).Sql : "") + ")";
-						return new X { Sql = sql, T = TType.Bit, IsAggregate = x.IsAggregate || p.IsAggregate };
+						return new Translated { Sql = sql, T = TType.Bit, IsAggregate = x.IsAggregate || p.IsAggregate };
 					}
 				case BetweenExpr be:
 					{
 						var x = Tr(be.E, s); var lo = Tr(be.Lo, s); var hi = Tr(be.Hi, s);
 						Unify(ref x, ref lo); Unify(ref x, ref hi);
 						string coll = IsText(x, lo) || IsText(x, hi) ? " COLLATE TSQL" : "";
-						return new X { Sql = "(" + x.Sql + coll + (be.Not ? " NOT BETWEEN " : " BETWEEN ") + lo.Sql + " AND " + hi.Sql + ")", T = TType.Bit, IsAggregate = x.IsAggregate };
+						return new Translated { Sql = "(" + x.Sql + coll + (be.Not ? " NOT BETWEEN " : " BETWEEN ") + lo.Sql + " AND " + hi.Sql + ")", T = TType.Bit, IsAggregate = x.IsAggregate };
 					}
 				case InExpr ie:
 					{
@@ -775,7 +775,7 @@ namespace SqlServerStandIn
 							var st = cols[0].Type;
 							if (x.T.IsString && !st.IsString && st.IsNumeric) lhs = Coerce(x, st).Sql;
 							else if (x.T.IsString && (st.IsString || st.Class == TClass.Unknown) && x.Col == null) lhs = x.Sql + " COLLATE TSQL";
-							return new X { Sql = "(" + lhs + (ie.Not ? " NOT IN (" : " IN (") + sub + "))", T = TType.Bit };
+							return new Translated { Sql = "(" + lhs + (ie.Not ? " NOT IN (" : " IN (") + sub + "))", T = TType.Bit };
 						}
 						var items = new List<string>();
 						bool text = false;
@@ -788,24 +788,24 @@ namespace SqlServerStandIn
 							if (xx.Sql != x.Sql) x = xx;
 							items.Add(xa.Sql);
 						}
-						return new X { Sql = "(" + x.Sql + (text && x.Col == null ? " COLLATE TSQL" : "") + (ie.Not ? " NOT IN (" : " IN (") + string.Join(", ", items) + "))", T = TType.Bit };
+						return new Translated { Sql = "(" + x.Sql + (text && x.Col == null ? " COLLATE TSQL" : "") + (ie.Not ? " NOT IN (" : " IN (") + string.Join(", ", items) + "))", T = TType.Bit };
 					}
 				case ExistsExpr ee:
 					{
 						var cols = new List<OutCol>();
 						string sub = TrQuery(ee.Sub, s, false, false, cols);
-						return new X { Sql = "(EXISTS (" + sub + "))", T = TType.Bit };
+						return new Translated { Sql = "(EXISTS (" + sub + "))", T = TType.Bit };
 					}
 				case IsNullExpr ne:
 					{
 						var x = Tr(ne.E, s);
-						return new X { Sql = "(" + x.Sql + (ne.Not ? " IS NOT NULL)" : " IS NULL)"), T = TType.Bit, IsAggregate = x.IsAggregate };
+						return new Translated { Sql = "(" + x.Sql + (ne.Not ? " IS NOT NULL)" : " IS NULL)"), T = TType.Bit, IsAggregate = x.IsAggregate };
 					}
 				case CollateExpr ce:
 					{
 						var x = Tr(ce.E, s);
 						bool cs = ce.Collation.IndexOf("_CS", StringComparison.OrdinalIgnoreCase) >= 0 || ce.Collation.EndsWith("_BIN", StringComparison.OrdinalIgnoreCase) || ce.Collation.EndsWith("_BIN2", StringComparison.OrdinalIgnoreCase);
-						return new X { Sql = "(" + x.Sql + " COLLATE " + (cs ? "TSQL_CS" : "TSQL") + ")", T = x.T, IsAggregate = x.IsAggregate, Collated = true };
+						return new Translated { Sql = "(" + x.Sql + " COLLATE " + (cs ? "TSQL_CS" : "TSQL") + ")", T = x.T, IsAggregate = x.IsAggregate, Collated = true };
 					}
 				case FuncCall f: return TrFunc(f, s);
 				case CastExpr ce: return TrCast(ce, s);
@@ -815,7 +815,7 @@ namespace SqlServerStandIn
 						var cols = new List<OutCol>();
 						string sub = TrQuery(sq.Sub, s, false, false, cols);
 						if (cols.Count != 1) throw Err(116, "Only one expression can be specified in the select list when the subquery is not introduced with EXISTS.");
-						return new X { Sql = "(" + sub + ")", T = cols[0].Type };
+						return new Translated { Sql = "(" + sub + ")", T = cols[0].Type };
 					}
 			}
 			throw Err(102, "Incorrect syntax.");
@@ -838,7 +838,7 @@ namespace SqlServerStandIn
 			return "?" + prms.Count;
 		}
 
-		X TrSysVar(string name)
+		Translated TrSysVar(string name)
 		{
 			TType t;
 			switch (name)
@@ -856,49 +856,49 @@ namespace SqlServerStandIn
 				i = prms.Count;
 				varIndex["@@" + name] = i;
 			}
-			return new X { Sql = "?" + i, T = t };
+			return new Translated { Sql = "?" + i, T = t };
 		}
 
-		X TrLit(Lit l)
+		Translated TrLit(Lit l)
 		{
 			switch (l.Kind)
 			{
-				case LitKind.Null: return new X { Sql = "NULL", T = TType.Null, Lit = l };
+				case LitKind.Null: return new Translated { Sql = "NULL", T = TType.Null, Lit = l };
 				case LitKind.Int:
 					{
 						if (long.TryParse(l.Text, NumberStyles.AllowLeadingSign, CultureInfo.InvariantCulture, out long v))
 						{
 							var t = v >= int.MinValue && v <= int.MaxValue ? TType.Int : Conv.DecimalLiteralType(l.Text);
-							return new X { Sql = v.ToString(CultureInfo.InvariantCulture), T = t, Lit = l };
+							return new Translated { Sql = v.ToString(CultureInfo.InvariantCulture), T = t, Lit = l };
 						}
-						return new X { Sql = l.Text + ".0", T = Conv.DecimalLiteralType(l.Text), Lit = l };
+						return new Translated { Sql = l.Text + ".0", T = Conv.DecimalLiteralType(l.Text), Lit = l };
 					}
 				case LitKind.Dec:
 					{
 						string txt = l.Text.StartsWith(".", StringComparison.Ordinal) ? "0" + l.Text : l.Text.StartsWith("-.", StringComparison.Ordinal) ? "-0" + l.Text.Substring(1) : l.Text;
 						if (txt.EndsWith(".", StringComparison.Ordinal)) txt += "0";
 						if (!txt.Contains('.')) txt += ".0";
-						return new X { Sql = txt, T = Conv.DecimalLiteralType(l.Text), Lit = l };
+						return new Translated { Sql = txt, T = Conv.DecimalLiteralType(l.Text), Lit = l };
 					}
-				case LitKind.Float: return new X { Sql = l.Text.Contains('.') || l.Text.Contains('e') || l.Text.Contains('E') ? l.Text : l.Text + ".0", T = TType.Float, Lit = l };
-				case LitKind.Str: return new X { Sql = Sql.Str(l.Text), T = TType.Make(l.Unicode ? "nvarchar" : "varchar", Math.Max(1, l.Text.Length)), Lit = l };
+				case LitKind.Float: return new Translated { Sql = l.Text.Contains('.') || l.Text.Contains('e') || l.Text.Contains('E') ? l.Text : l.Text + ".0", T = TType.Float, Lit = l };
+				case LitKind.Str: return new Translated { Sql = Sql.Str(l.Text), T = TType.Make(l.Unicode ? "nvarchar" : "varchar", Math.Max(1, l.Text.Length)), Lit = l };
 				case LitKind.Bin:
 					{
 						string h = l.Text.Length % 2 == 1 ? "0" + l.Text : l.Text;
-						return new X { Sql = "X'" + h + "'", T = TType.Make("varbinary", Math.Max(1, h.Length / 2)), Lit = l };
+						return new Translated { Sql = "X'" + h + "'", T = TType.Make("varbinary", Math.Max(1, h.Length / 2)), Lit = l };
 					}
 				case LitKind.Default: throw Err(102, "Incorrect syntax near the keyword 'DEFAULT'.");
 			}
 			throw Err(102, "Incorrect syntax.");
 		}
 
-		static bool IsText(X a, X b) => (a.T.IsString || a.T.Class == TClass.Guid) && (b.T.IsString || b.T.Class == TClass.Guid || b.T.Class == TClass.Null || b.T.Class == TClass.Unknown)
+		static bool IsText(Translated a, Translated b) => (a.T.IsString || a.T.Class == TClass.Guid) && (b.T.IsString || b.T.Class == TClass.Guid || b.T.Class == TClass.Null || b.T.Class == TClass.Unknown)
 			|| (b.T.IsString || b.T.Class == TClass.Guid) && (a.T.Class == TClass.Unknown);
 
 		static bool Numeric(TType t) => t.Class == TClass.Int || t.Class == TClass.Bit || t.Class == TClass.Decimal || t.Class == TClass.Float;
 
 		/// <summary>Implicit conversion of both sides of a comparison to the type of higher precedence.</summary>
-		void Unify(ref X a, ref X b)
+		void Unify(ref Translated a, ref Translated b)
 		{
 			var ta = a.T; var tb = b.T;
 			if (ta.Class == TClass.Unknown || tb.Class == TClass.Unknown || ta.Class == TClass.Null || tb.Class == TClass.Null) return;
@@ -911,7 +911,7 @@ namespace SqlServerStandIn
 		}
 
 		/// <summary>Implicit conversion of a value to a type (compile time for literals).</summary>
-		X Coerce(X x, TType to, int style = 0)
+		Translated Coerce(Translated x, TType to, int style = 0)
 		{
 			if (x.T.Class == TClass.Null) return x;
 			if (x.T.Class == to.Class && !(to.IsString && to.IsFixed)) return x;
@@ -922,13 +922,13 @@ namespace SqlServerStandIn
 					: double.Parse(x.Lit.Text, CultureInfo.InvariantCulture);
 				object r;
 				try { r = Conv.Convert(v, to, style, x.T); }
-				catch (EngineError ee) { return new X { Sql = "tsql_raise(" + ee.Number + ", " + Sql.Str(ee.Message) + ")", T = to }; }
-				return new X { Sql = LiteralSql(r), T = to };
+				catch (EngineError ee) { return new Translated { Sql = "tsql_raise(" + ee.Number + ", " + Sql.Str(ee.Message) + ")", T = to }; }
+				return new Translated { Sql = LiteralSql(r), T = to };
 			}
 			var target = to;
 			if (to.IsString && to.Size > 0 && !to.IsFixed) target = TType.Make(to.Name, -1);
 			if (to.IsString && !to.IsFixed) target = TType.Make(to.IsUnicode ? "nvarchar" : "varchar", -1);
-			return new X { Sql = "tsql_convert(" + x.Sql + ", '" + target.Spec + "', " + style + ", '" + x.T.Spec + "')", T = to, IsAggregate = x.IsAggregate };
+			return new Translated { Sql = "tsql_convert(" + x.Sql + ", '" + target.Spec + "', " + style + ", '" + x.T.Spec + "')", T = to, IsAggregate = x.IsAggregate };
 		}
 
 		static string LiteralSql(object v)
@@ -945,7 +945,7 @@ namespace SqlServerStandIn
 		}
 
 		/// <summary>A value written into a column (or variable) of type 'to': SQL Server's assignment conversion.</summary>
-		string Store(X x, TType to)
+		string Store(Translated x, TType to)
 		{
 			var f = x.T;
 			if (f.Class == TClass.Null) return "NULL";
@@ -973,13 +973,13 @@ namespace SqlServerStandIn
 			return "tsql_store(" + x.Sql + ", '" + to.Spec + "', " + (f.Class == TClass.Unknown ? "NULL" : "'" + f.Spec + "'") + ")";
 		}
 
-		X TrBinary(Binary b, Scope s)
+		Translated TrBinary(Binary b, Scope s)
 		{
 			string op = b.Op;
 			if (op == "AND" || op == "OR")
 			{
 				var l = Tr(b.L, s); var r = Tr(b.R, s);
-				return new X { Sql = "(" + l.Sql + " " + op + " " + r.Sql + ")", T = TType.Bit, IsAggregate = l.IsAggregate || r.IsAggregate };
+				return new Translated { Sql = "(" + l.Sql + " " + op + " " + r.Sql + ")", T = TType.Bit, IsAggregate = l.IsAggregate || r.IsAggregate };
 			}
 			var a = Tr(b.L, s); var c = Tr(b.R, s);
 			bool agg = a.IsAggregate || c.IsAggregate;
@@ -990,7 +990,7 @@ namespace SqlServerStandIn
 						Unify(ref a, ref c);
 						string sop = op == "!=" ? "<>" : op == "!<" ? ">=" : op == "!>" ? "<=" : op == "*=" || op == "=*" ? "=" : op;
 						string coll = IsText(a, c) && !(a.Col != null && c.Col != null) && !a.Collated && !c.Collated ? " COLLATE TSQL" : "";
-						return new X { Sql = "(" + a.Sql + " " + sop + " " + c.Sql + coll + ")", T = TType.Bit, IsAggregate = agg };
+						return new Translated { Sql = "(" + a.Sql + " " + sop + " " + c.Sql + coll + ")", T = TType.Bit, IsAggregate = agg };
 					}
 			}
 			// arithmetic
@@ -1005,26 +1005,26 @@ namespace SqlServerStandIn
 					int size = ta.Size < 0 || tc.Size < 0 || ta.Class != TClass.String || tc.Class != TClass.String ? -1 : ta.Size + tc.Size;
 					if (size > (uni ? 4000 : 8000)) size = uni ? 4000 : 8000;
 					var rt = ta.IsLob || tc.IsLob ? TType.Make(uni ? "ntext" : "text") : TType.Make(uni ? "nvarchar" : "varchar", size < 0 ? (uni ? 4000 : 8000) : size);
-					return new X { Sql = "(" + a.Sql + " || " + c.Sql + ")", T = rt, IsAggregate = agg };
+					return new Translated { Sql = "(" + a.Sql + " || " + c.Sql + ")", T = rt, IsAggregate = agg };
 				}
 			}
 			if (ta.Class == TClass.Unknown || tc.Class == TClass.Unknown)
 			{
-				if (op == "+") return new X { Sql = "tsql_add(" + a.Sql + ", " + c.Sql + ")", T = ta.Class == TClass.Unknown ? tc : ta, IsAggregate = agg };
+				if (op == "+") return new Translated { Sql = "tsql_add(" + a.Sql + ", " + c.Sql + ")", T = ta.Class == TClass.Unknown ? tc : ta, IsAggregate = agg };
 			}
 			if (ta.Class == TClass.DateTime || tc.Class == TClass.DateTime)
 			{
 				if (op == "+" || op == "-")
 				{
-					X d = ta.Class == TClass.DateTime ? a : c, n = ta.Class == TClass.DateTime ? c : a;
+					Translated d = ta.Class == TClass.DateTime ? a : c, n = ta.Class == TClass.DateTime ? c : a;
 					if (n.T.Class == TClass.DateTime)
 					{
 						if (op == "+") throw Err(8117, "Operand data type datetime is invalid for add operator.");
-						return new X { Sql = "tsql_dateadd('days', julianday(" + a.Sql + ") - julianday(" + c.Sql + "), '1900-01-01 00:00:00.000')", T = TType.DateTime, IsAggregate = agg };
+						return new Translated { Sql = "tsql_dateadd('days', julianday(" + a.Sql + ") - julianday(" + c.Sql + "), '1900-01-01 00:00:00.000')", T = TType.DateTime, IsAggregate = agg };
 					}
 					if (n.T.IsString) n = Coerce(n, TType.Float);
 					string num = op == "-" ? "(-" + n.Sql + ")" : n.Sql;
-					return new X { Sql = "tsql_dateadd('days', " + num + ", " + d.Sql + ")", T = TType.DateTime, IsAggregate = agg };
+					return new Translated { Sql = "tsql_dateadd('days', " + num + ", " + d.Sql + ")", T = TType.DateTime, IsAggregate = agg };
 				}
 			}
 			// numeric operation: strings convert to the other side's type
@@ -1035,19 +1035,19 @@ namespace SqlServerStandIn
 			switch (op)
 			{
 				case "+": case "-": case "*":
-					return new X { Sql = "(" + a.Sql + " " + op + " " + c.Sql + ")", T = rtype, IsAggregate = agg };
+					return new Translated { Sql = "(" + a.Sql + " " + op + " " + c.Sql + ")", T = rtype, IsAggregate = agg };
 				case "/":
 				case "%":
 					{
 						string l = a.Sql;
 						if (rtype.Class != TClass.Int && a.T.Class == TClass.Int && c.T.Class == TClass.Int) l = "CAST(" + l + " AS REAL)";
 						if (op == "/" && rtype.Class != TClass.Int && a.T.Class != TClass.Float && c.T.Class != TClass.Float) l = "CAST(" + l + " AS REAL)";
-						return new X { Sql = "(" + l + " " + op + " tsql_nz(" + c.Sql + "))", T = rtype, IsAggregate = agg };
+						return new Translated { Sql = "(" + l + " " + op + " tsql_nz(" + c.Sql + "))", T = rtype, IsAggregate = agg };
 					}
 				case "&": case "|":
-					return new X { Sql = "(" + a.Sql + " " + op + " " + c.Sql + ")", T = rtype, IsAggregate = agg };
+					return new Translated { Sql = "(" + a.Sql + " " + op + " " + c.Sql + ")", T = rtype, IsAggregate = agg };
 				case "^":
-					return new X { Sql = "((" + a.Sql + " | " + c.Sql + ") - (" + a.Sql + " & " + c.Sql + "))", T = rtype, IsAggregate = agg };
+					return new Translated { Sql = "((" + a.Sql + " | " + c.Sql + ") - (" + a.Sql + " & " + c.Sql + "))", T = rtype, IsAggregate = agg };
 			}
 			throw Err(102, "Incorrect syntax near '" + op + "'.");
 		}
@@ -1080,7 +1080,7 @@ namespace SqlServerStandIn
 		static int DecP(TType t) => t.Class == TClass.Decimal ? t.Prec : t.Name == "bigint" ? 19 : t.Name == "smallint" ? 5 : t.Name == "tinyint" ? 3 : t.Class == TClass.Bit ? 1 : 10;
 		static int DecS(TType t) => t.Class == TClass.Decimal ? t.Scale : 0;
 
-		X TrCast(CastExpr ce, Scope s)
+		Translated TrCast(CastExpr ce, Scope s)
 		{
 			var to = TType.FromRef(ce.Type, true);
 			var x = Tr(ce.E, s);
@@ -1090,30 +1090,30 @@ namespace SqlServerStandIn
 				if (ce.Style is Lit sl && sl.Kind == LitKind.Int) style = int.Parse(sl.Text);
 				else throw Err(50000, "CONVERT style must be a constant.");
 			}
-			if (x.T.Class == TClass.Null) return new X { Sql = "NULL", T = to };
+			if (x.T.Class == TClass.Null) return new Translated { Sql = "NULL", T = to };
 			if (x.Lit != null && x.Lit.Kind != LitKind.Bin)
 			{
 				object v = x.Lit.Kind == LitKind.Str ? (object)x.Lit.Text
 					: x.Lit.Kind == LitKind.Int && long.TryParse(x.Lit.Text, out long lv) ? lv
 					: double.Parse(x.Lit.Text, CultureInfo.InvariantCulture);
-				try { return new X { Sql = LiteralSql(Conv.Convert(v, to, style, x.T)), T = to, Lit = null }; }
-				catch (EngineError ee) { return new X { Sql = "tsql_raise(" + ee.Number + ", " + Sql.Str(ee.Message) + ")", T = to }; }
+				try { return new Translated { Sql = LiteralSql(Conv.Convert(v, to, style, x.T)), T = to, Lit = null }; }
+				catch (EngineError ee) { return new Translated { Sql = "tsql_raise(" + ee.Number + ", " + Sql.Str(ee.Message) + ")", T = to }; }
 			}
 			// same class and nothing to fit: no conversion needed
 			bool noop = x.T.Class == to.Class && to.Class != TClass.String && to.Class != TClass.Decimal && to.Class != TClass.Binary
 				|| to.Class == TClass.String && x.T.Class == TClass.String && !to.IsFixed && (to.Size < 0 || x.T.Size > 0 && x.T.Size <= to.Size);
 			if (to.Class == TClass.Int && x.T.Class == TClass.Int && to.Prec < x.T.Prec) noop = false;
-			if (noop) return new X { Sql = x.Sql, T = to, IsAggregate = x.IsAggregate };
-			return new X { Sql = "tsql_convert(" + x.Sql + ", '" + to.Spec + "', " + style + ", " + (x.T.Class == TClass.Unknown ? "NULL" : "'" + x.T.Spec + "'") + ")", T = to, IsAggregate = x.IsAggregate };
+			if (noop) return new Translated { Sql = x.Sql, T = to, IsAggregate = x.IsAggregate };
+			return new Translated { Sql = "tsql_convert(" + x.Sql + ", '" + to.Spec + "', " + style + ", " + (x.T.Class == TClass.Unknown ? "NULL" : "'" + x.T.Spec + "'") + ")", T = to, IsAggregate = x.IsAggregate };
 		}
 
-		X TrCase(CaseExpr c, Scope s)
+		Translated TrCase(CaseExpr c, Scope s)
 		{
-			var results = new List<X>();
+			var results = new List<Translated>();
 			var sb = new StringBuilder("CASE");
-			X op = null;
+			Translated op = null;
 			if (c.Operand != null) op = Tr(c.Operand, s);
-			var whens = new List<X>();
+			var whens = new List<Translated>();
 			foreach (var (w, _) in c.Whens)
 			{
 				if (op != null)
@@ -1126,7 +1126,7 @@ namespace SqlServerStandIn
 				else whens.Add(Tr(w, s));
 			}
 			foreach (var (_, t) in c.Whens) results.Add(Tr(t, s));
-			X els = c.Else != null ? Tr(c.Else, s) : null;
+			Translated els = c.Else != null ? Tr(c.Else, s) : null;
 			if (els != null) results.Add(els);
 			// result type: highest precedence
 			TType rt = TType.Null;
@@ -1155,7 +1155,7 @@ namespace SqlServerStandIn
 				agg |= r.IsAggregate;
 			}
 			sb.Append(" END");
-			return new X { Sql = "(" + sb + ")", T = rt.Class == TClass.Null ? TType.Int : rt, IsAggregate = agg };
+			return new Translated { Sql = "(" + sb + ")", T = rt.Class == TClass.Null ? TType.Int : rt, IsAggregate = agg };
 		}
 
 		string DatePartName(Expr e)
@@ -1166,11 +1166,11 @@ namespace SqlServerStandIn
 			return n;
 		}
 
-		X AsDate(X x) => x.T.Class == TClass.DateTime || x.T.Class == TClass.Null || x.T.Class == TClass.Unknown ? x : Coerce(x, TType.DateTime);
-		X AsText(X x) => x.T.IsString || x.T.Class == TClass.Null || x.T.Class == TClass.Unknown ? x : Coerce(x, TType.NVarChar(-1));
-		X AsNum(X x, TType t = null) => x.T.IsString ? Coerce(x, t ?? TType.Float) : x;
+		Translated AsDate(Translated x) => x.T.Class == TClass.DateTime || x.T.Class == TClass.Null || x.T.Class == TClass.Unknown ? x : Coerce(x, TType.DateTime);
+		Translated AsText(Translated x) => x.T.IsString || x.T.Class == TClass.Null || x.T.Class == TClass.Unknown ? x : Coerce(x, TType.NVarChar(-1));
+		Translated AsNum(Translated x, TType t = null) => x.T.IsString ? Coerce(x, t ?? TType.Float) : x;
 
-		X TrFunc(FuncCall f, Scope s)
+		Translated TrFunc(FuncCall f, Scope s)
 		{
 			string n = f.Name;
 			void Arity(int min, int max)
@@ -1178,17 +1178,17 @@ namespace SqlServerStandIn
 				if (f.Args.Count < min || f.Args.Count > max)
 					throw Err(174, "The " + n.ToLowerInvariant() + " function requires " + min + (max > min ? " to " + max : "") + " argument(s).");
 			}
-			X A(int i) => Tr(f.Args[i], s);
+			Translated A(int i) => Tr(f.Args[i], s);
 			switch (n)
 			{
 				case "COUNT":
 				case "COUNT_BIG":
 					{
 						var t = n == "COUNT" ? TType.Int : TType.BigInt;
-						if (f.Star) return new X { Sql = "count(*)", T = t, IsAggregate = true };
+						if (f.Star) return new Translated { Sql = "count(*)", T = t, IsAggregate = true };
 						Arity(1, 1);
 						var x = A(0);
-						return new X { Sql = "count(" + (f.Distinct ? "DISTINCT " : "") + x.Sql + (f.Distinct && x.T.IsString ? " COLLATE TSQL" : "") + ")", T = t, IsAggregate = true };
+						return new Translated { Sql = "count(" + (f.Distinct ? "DISTINCT " : "") + x.Sql + (f.Distinct && x.T.IsString ? " COLLATE TSQL" : "") + ")", T = t, IsAggregate = true };
 					}
 				case "SUM":
 				case "AVG":
@@ -1202,16 +1202,16 @@ namespace SqlServerStandIn
 						if (t.Class == TClass.Int) t = t.Name == "bigint" ? TType.BigInt : TType.Int;
 						else if (t.Class == TClass.Decimal && t.Name != "money" && t.Name != "smallmoney") t = TType.Decimal(38, n == "AVG" ? Math.Max(6, (int)t.Scale) : t.Scale);
 						else if (t.Name == "smallmoney") t = TType.Money;
-						if (n == "SUM") return new X { Sql = "sum(" + d + x.Sql + ")", T = t, IsAggregate = true };
-						if (x.T.Class == TClass.Int) return new X { Sql = "CAST(avg(" + d + x.Sql + ") AS INTEGER)", T = t, IsAggregate = true };
-						return new X { Sql = "avg(" + d + x.Sql + ")", T = t, IsAggregate = true };
+						if (n == "SUM") return new Translated { Sql = "sum(" + d + x.Sql + ")", T = t, IsAggregate = true };
+						if (x.T.Class == TClass.Int) return new Translated { Sql = "CAST(avg(" + d + x.Sql + ") AS INTEGER)", T = t, IsAggregate = true };
+						return new Translated { Sql = "avg(" + d + x.Sql + ")", T = t, IsAggregate = true };
 					}
 				case "MIN":
 				case "MAX":
 					{
 						Arity(1, 1);
 						var x = A(0);
-						return new X { Sql = n.ToLowerInvariant() + "(" + x.Sql + (x.T.IsString && x.Col == null ? " COLLATE TSQL" : "") + ")", T = x.T, IsAggregate = true };
+						return new Translated { Sql = n.ToLowerInvariant() + "(" + x.Sql + (x.T.IsString && x.Col == null ? " COLLATE TSQL" : "") + ")", T = x.T, IsAggregate = true };
 					}
 				case "STDEV": case "STDEVP": case "VAR": case "VARP":
 					throw Err(195, "'" + n + "' is not a recognized built-in function name.");
@@ -1222,7 +1222,7 @@ namespace SqlServerStandIn
 						var t = a.T.Class == TClass.Null ? b.T : a.T;
 						if (b.T.Class != t.Class && b.T.Class != TClass.Null && t.Class != TClass.Unknown && b.T.Class != TClass.Unknown && !(Numeric(b.T) && Numeric(t))) b = Coerce(b, t);
 						else if (t.IsString && t.IsFixed && b.Lit != null) b = Coerce(b, t);
-						return new X { Sql = "ifnull(" + a.Sql + ", " + b.Sql + ")", T = t, IsAggregate = a.IsAggregate || b.IsAggregate };
+						return new Translated { Sql = "ifnull(" + a.Sql + ", " + b.Sql + ")", T = t, IsAggregate = a.IsAggregate || b.IsAggregate };
 					}
 				case "COALESCE":
 					{
@@ -1238,26 +1238,26 @@ namespace SqlServerStandIn
 						if (rt.IsString && rt.IsFixed) { int mx = xs.Where(x => x.T.IsString).Max(x => x.T.Size); rt = TType.Make(rt.IsUnicode ? "nvarchar" : "varchar", mx); }
 						for (int i = 0; i < xs.Count; i++)
 							if (xs[i].T.Class != rt.Class && xs[i].T.Class != TClass.Null && rt.Class != TClass.Unknown && xs[i].T.Class != TClass.Unknown && !(Numeric(xs[i].T) && Numeric(rt))) xs[i] = Coerce(xs[i], rt);
-						return new X { Sql = "coalesce(" + string.Join(", ", xs.Select(x => x.Sql)) + ")", T = rt, IsAggregate = xs.Any(x => x.IsAggregate) };
+						return new Translated { Sql = "coalesce(" + string.Join(", ", xs.Select(x => x.Sql)) + ")", T = rt, IsAggregate = xs.Any(x => x.IsAggregate) };
 					}
 				case "NULLIF":
 					{
 						Arity(2, 2);
 						var a = A(0); var b = A(1);
 						Unify(ref a, ref b);
-						return new X { Sql = "nullif(" + a.Sql + ", " + b.Sql + (IsText(a, b) ? " COLLATE TSQL" : "") + ")", T = a.T, IsAggregate = a.IsAggregate || b.IsAggregate };
+						return new Translated { Sql = "nullif(" + a.Sql + ", " + b.Sql + (IsText(a, b) ? " COLLATE TSQL" : "") + ")", T = a.T, IsAggregate = a.IsAggregate || b.IsAggregate };
 					}
 				case "LEN":
 					{
 						Arity(1, 1);
 						var x = AsText(A(0));
-						return new X { Sql = "length(rtrim(" + x.Sql + ", ' '))", T = TType.Int, IsAggregate = x.IsAggregate };
+						return new Translated { Sql = "length(rtrim(" + x.Sql + ", ' '))", T = TType.Int, IsAggregate = x.IsAggregate };
 					}
 				case "DATALENGTH":
 					{
 						Arity(1, 1);
 						var x = A(0);
-						return new X { Sql = "tsql_datalength(" + x.Sql + ", '" + x.T.Spec + "')", T = TType.Int };
+						return new Translated { Sql = "tsql_datalength(" + x.Sql + ", '" + x.T.Spec + "')", T = TType.Int };
 					}
 				case "SUBSTRING":
 					{
@@ -1265,7 +1265,7 @@ namespace SqlServerStandIn
 						var x = AsText(A(0)); var st = AsNum(A(1), TType.Int); var ln = AsNum(A(2), TType.Int);
 						int size = ln.Lit != null && int.TryParse(ln.Lit.Text, out int li) ? li : x.T.Size;
 						if (x.T.Size > 0 && (size < 0 || size > x.T.Size)) size = x.T.Size;
-						return new X { Sql = "substr(" + x.Sql + ", " + st.Sql + ", " + ln.Sql + ")", T = StrResult(x.T, size), IsAggregate = x.IsAggregate };
+						return new Translated { Sql = "substr(" + x.Sql + ", " + st.Sql + ", " + ln.Sql + ")", T = StrResult(x.T, size), IsAggregate = x.IsAggregate };
 					}
 				case "LEFT":
 				case "RIGHT":
@@ -1275,74 +1275,74 @@ namespace SqlServerStandIn
 						int size = ln.Lit != null && int.TryParse(ln.Lit.Text, out int li) ? li : x.T.Size;
 						if (x.T.Size > 0 && (size < 0 || size > x.T.Size)) size = x.T.Size;
 						string sql = n == "LEFT" ? "substr(" + x.Sql + ", 1, max(0, " + ln.Sql + "))" : "tsql_right(" + x.Sql + ", " + ln.Sql + ")";
-						return new X { Sql = sql, T = StrResult(x.T, size), IsAggregate = x.IsAggregate };
+						return new Translated { Sql = sql, T = StrResult(x.T, size), IsAggregate = x.IsAggregate };
 					}
 				case "LTRIM":
 				case "RTRIM":
 					{
 						Arity(1, 1);
 						var x = AsText(A(0));
-						return new X { Sql = n.ToLowerInvariant() + "(" + x.Sql + ", ' ')", T = StrResult(x.T, x.T.Size), IsAggregate = x.IsAggregate };
+						return new Translated { Sql = n.ToLowerInvariant() + "(" + x.Sql + ", ' ')", T = StrResult(x.T, x.T.Size), IsAggregate = x.IsAggregate };
 					}
 				case "UPPER":
 				case "LOWER":
 					{
 						Arity(1, 1);
 						var x = AsText(A(0));
-						return new X { Sql = "tsql_" + n.ToLowerInvariant() + "(" + x.Sql + ")", T = x.T.Class == TClass.String ? x.T : TType.NVarChar(4000), IsAggregate = x.IsAggregate };
+						return new Translated { Sql = "tsql_" + n.ToLowerInvariant() + "(" + x.Sql + ")", T = x.T.Class == TClass.String ? x.T : TType.NVarChar(4000), IsAggregate = x.IsAggregate };
 					}
 				case "REPLACE":
 					{
 						Arity(3, 3);
 						var x = AsText(A(0)); var a = AsText(A(1)); var b = AsText(A(2));
-						return new X { Sql = "tsql_replace(" + x.Sql + ", " + a.Sql + ", " + b.Sql + ")", T = TType.Make(x.T.IsUnicode || b.T.IsUnicode ? "nvarchar" : "varchar", x.T.IsUnicode || b.T.IsUnicode ? 4000 : 8000), IsAggregate = x.IsAggregate };
+						return new Translated { Sql = "tsql_replace(" + x.Sql + ", " + a.Sql + ", " + b.Sql + ")", T = TType.Make(x.T.IsUnicode || b.T.IsUnicode ? "nvarchar" : "varchar", x.T.IsUnicode || b.T.IsUnicode ? 4000 : 8000), IsAggregate = x.IsAggregate };
 					}
 				case "CHARINDEX":
 					{
 						Arity(2, 3);
 						var a = AsText(A(0)); var x = AsText(A(1));
 						string sql = f.Args.Count == 3 ? "tsql_charindex(" + a.Sql + ", " + x.Sql + ", " + A(2).Sql + ")" : "tsql_charindex(" + a.Sql + ", " + x.Sql + ")";
-						return new X { Sql = sql, T = TType.Int, IsAggregate = x.IsAggregate };
+						return new Translated { Sql = sql, T = TType.Int, IsAggregate = x.IsAggregate };
 					}
 				case "PATINDEX":
 					{
 						Arity(2, 2);
 						var p = AsText(A(0)); var x = AsText(A(1));
-						return new X { Sql = "tsql_patindex(" + p.Sql + ", " + x.Sql + ")", T = TType.Int, IsAggregate = x.IsAggregate };
+						return new Translated { Sql = "tsql_patindex(" + p.Sql + ", " + x.Sql + ")", T = TType.Int, IsAggregate = x.IsAggregate };
 					}
-				case "SPACE": Arity(1, 1); return new X { Sql = "tsql_space(" + A(0).Sql + ")", T = TType.VarChar(8000) };
-				case "REPLICATE": { Arity(2, 2); var x = AsText(A(0)); return new X { Sql = "tsql_replicate(" + x.Sql + ", " + A(1).Sql + ")", T = TType.Make(x.T.IsUnicode ? "nvarchar" : "varchar", x.T.IsUnicode ? 4000 : 8000) }; }
-				case "REVERSE": { Arity(1, 1); var x = AsText(A(0)); return new X { Sql = "tsql_reverse(" + x.Sql + ")", T = StrResult(x.T, x.T.Size) }; }
-				case "STUFF": { Arity(4, 4); var x = AsText(A(0)); return new X { Sql = "tsql_stuff(" + x.Sql + ", " + A(1).Sql + ", " + A(2).Sql + ", " + AsText(A(3)).Sql + ")", T = TType.Make(x.T.IsUnicode ? "nvarchar" : "varchar", x.T.IsUnicode ? 4000 : 8000) }; }
+				case "SPACE": Arity(1, 1); return new Translated { Sql = "tsql_space(" + A(0).Sql + ")", T = TType.VarChar(8000) };
+				case "REPLICATE": { Arity(2, 2); var x = AsText(A(0)); return new Translated { Sql = "tsql_replicate(" + x.Sql + ", " + A(1).Sql + ")", T = TType.Make(x.T.IsUnicode ? "nvarchar" : "varchar", x.T.IsUnicode ? 4000 : 8000) }; }
+				case "REVERSE": { Arity(1, 1); var x = AsText(A(0)); return new Translated { Sql = "tsql_reverse(" + x.Sql + ")", T = StrResult(x.T, x.T.Size) }; }
+				case "STUFF": { Arity(4, 4); var x = AsText(A(0)); return new Translated { Sql = "tsql_stuff(" + x.Sql + ", " + A(1).Sql + ", " + A(2).Sql + ", " + AsText(A(3)).Sql + ")", T = TType.Make(x.T.IsUnicode ? "nvarchar" : "varchar", x.T.IsUnicode ? 4000 : 8000) }; }
 				case "STR":
 					{
 						Arity(1, 3);
 						var x = AsNum(A(0));
 						string len = f.Args.Count > 1 ? A(1).Sql : "10", dec = f.Args.Count > 2 ? A(2).Sql : "0";
-						return new X { Sql = "tsql_str(" + x.Sql + ", " + len + ", " + dec + ")", T = TType.VarChar(f.Args.Count > 1 && f.Args[1] is Lit ll && int.TryParse(ll.Text, out int lv) ? lv : 10) };
+						return new Translated { Sql = "tsql_str(" + x.Sql + ", " + len + ", " + dec + ")", T = TType.VarChar(f.Args.Count > 1 && f.Args[1] is Lit ll && int.TryParse(ll.Text, out int lv) ? lv : 10) };
 					}
-				case "ASCII": case "UNICODE": Arity(1, 1); return new X { Sql = "unicode(" + AsText(A(0)).Sql + ")", T = TType.Int };
-				case "CHAR": case "NCHAR": Arity(1, 1); return new X { Sql = "char(" + A(0).Sql + ")", T = TType.Make(n == "CHAR" ? "char" : "nchar", 1) };
-				case "ISNUMERIC": Arity(1, 1); return new X { Sql = "tsql_isnumeric(" + A(0).Sql + ")", T = TType.Int };
-				case "ISDATE": Arity(1, 1); return new X { Sql = "tsql_isdate(" + A(0).Sql + ")", T = TType.Int };
-				case "GETDATE": case "CURRENT_TIMESTAMP": case "SYSDATETIME": Arity(0, 0); return new X { Sql = "tsql_getdate()", T = TType.DateTime };
-				case "GETUTCDATE": case "SYSUTCDATETIME": Arity(0, 0); return new X { Sql = "tsql_getutcdate()", T = TType.DateTime };
-				case "NEWID": Arity(0, 0); return new X { Sql = "tsql_newid()", T = TType.Guid };
-				case "RAND": return new X { Sql = "tsql_rand()", T = TType.Float };
-				case "PI": return new X { Sql = "3.14159265358979", T = TType.Float };
+				case "ASCII": case "UNICODE": Arity(1, 1); return new Translated { Sql = "unicode(" + AsText(A(0)).Sql + ")", T = TType.Int };
+				case "CHAR": case "NCHAR": Arity(1, 1); return new Translated { Sql = "char(" + A(0).Sql + ")", T = TType.Make(n == "CHAR" ? "char" : "nchar", 1) };
+				case "ISNUMERIC": Arity(1, 1); return new Translated { Sql = "tsql_isnumeric(" + A(0).Sql + ")", T = TType.Int };
+				case "ISDATE": Arity(1, 1); return new Translated { Sql = "tsql_isdate(" + A(0).Sql + ")", T = TType.Int };
+				case "GETDATE": case "CURRENT_TIMESTAMP": case "SYSDATETIME": Arity(0, 0); return new Translated { Sql = "tsql_getdate()", T = TType.DateTime };
+				case "GETUTCDATE": case "SYSUTCDATETIME": Arity(0, 0); return new Translated { Sql = "tsql_getutcdate()", T = TType.DateTime };
+				case "NEWID": Arity(0, 0); return new Translated { Sql = "tsql_newid()", T = TType.Guid };
+				case "RAND": return new Translated { Sql = "tsql_rand()", T = TType.Float };
+				case "PI": return new Translated { Sql = "3.14159265358979", T = TType.Float };
 				case "DATEADD":
 					{
 						Arity(3, 3);
 						string part = DatePartName(f.Args[0]);
 						var num = AsNum(A(1), TType.Int); var d = AsDate(A(2));
-						return new X { Sql = "tsql_dateadd('" + part + "', " + num.Sql + ", " + d.Sql + ")", T = TType.DateTime, IsAggregate = d.IsAggregate };
+						return new Translated { Sql = "tsql_dateadd('" + part + "', " + num.Sql + ", " + d.Sql + ")", T = TType.DateTime, IsAggregate = d.IsAggregate };
 					}
 				case "DATEDIFF":
 					{
 						Arity(3, 3);
 						string part = DatePartName(f.Args[0]);
 						var a = AsDate(A(1)); var b = AsDate(A(2));
-						return new X { Sql = "tsql_datediff('" + part + "', " + a.Sql + ", " + b.Sql + ")", T = TType.Int, IsAggregate = a.IsAggregate || b.IsAggregate };
+						return new Translated { Sql = "tsql_datediff('" + part + "', " + a.Sql + ", " + b.Sql + ")", T = TType.Int, IsAggregate = a.IsAggregate || b.IsAggregate };
 					}
 				case "DATEPART":
 				case "DATENAME":
@@ -1350,44 +1350,44 @@ namespace SqlServerStandIn
 						Arity(2, 2);
 						string part = DatePartName(f.Args[0]);
 						var d = AsDate(A(1));
-						return new X { Sql = "tsql_" + n.ToLowerInvariant() + "('" + part + "', " + d.Sql + ")", T = n == "DATEPART" ? TType.Int : TType.NVarChar(30), IsAggregate = d.IsAggregate };
+						return new Translated { Sql = "tsql_" + n.ToLowerInvariant() + "('" + part + "', " + d.Sql + ")", T = n == "DATEPART" ? TType.Int : TType.NVarChar(30), IsAggregate = d.IsAggregate };
 					}
 				case "YEAR": case "MONTH": case "DAY":
 					{
 						Arity(1, 1);
 						var d = AsDate(A(0));
-						return new X { Sql = "tsql_datepart('" + n.ToLowerInvariant() + "', " + d.Sql + ")", T = TType.Int, IsAggregate = d.IsAggregate };
+						return new Translated { Sql = "tsql_datepart('" + n.ToLowerInvariant() + "', " + d.Sql + ")", T = TType.Int, IsAggregate = d.IsAggregate };
 					}
 				case "ABS":
 					{
 						Arity(1, 1); var x = AsNum(A(0));
-						return new X { Sql = "abs(" + x.Sql + ")", T = x.T, IsAggregate = x.IsAggregate };
+						return new Translated { Sql = "abs(" + x.Sql + ")", T = x.T, IsAggregate = x.IsAggregate };
 					}
 				case "ROUND":
 					{
 						Arity(2, 3); var x = AsNum(A(0));
-						return new X { Sql = "tsql_round(" + x.Sql + ", " + A(1).Sql + ", " + (f.Args.Count > 2 ? A(2).Sql : "0") + ")", T = x.T, IsAggregate = x.IsAggregate };
+						return new Translated { Sql = "tsql_round(" + x.Sql + ", " + A(1).Sql + ", " + (f.Args.Count > 2 ? A(2).Sql : "0") + ")", T = x.T, IsAggregate = x.IsAggregate };
 					}
 				case "FLOOR":
 				case "CEILING":
 					{
 						Arity(1, 1); var x = AsNum(A(0));
 						var t = x.T.Class == TClass.Decimal && x.T.Name != "money" ? TType.Decimal(x.T.Prec, 0) : x.T;
-						return new X { Sql = "tsql_" + n.ToLowerInvariant() + "(" + x.Sql + ")", T = t, IsAggregate = x.IsAggregate };
+						return new Translated { Sql = "tsql_" + n.ToLowerInvariant() + "(" + x.Sql + ")", T = t, IsAggregate = x.IsAggregate };
 					}
-				case "SIGN": { Arity(1, 1); var x = AsNum(A(0)); return new X { Sql = "tsql_sign(" + x.Sql + ")", T = x.T }; }
-				case "POWER": { Arity(2, 2); var x = AsNum(A(0)); return new X { Sql = "tsql_power(" + x.Sql + ", " + A(1).Sql + ")", T = x.T.Class == TClass.Int ? TType.Int : TType.Float }; }
+				case "SIGN": { Arity(1, 1); var x = AsNum(A(0)); return new Translated { Sql = "tsql_sign(" + x.Sql + ")", T = x.T }; }
+				case "POWER": { Arity(2, 2); var x = AsNum(A(0)); return new Translated { Sql = "tsql_power(" + x.Sql + ", " + A(1).Sql + ")", T = x.T.Class == TClass.Int ? TType.Int : TType.Float }; }
 				case "SQRT": case "EXP": case "LOG": case "LOG10":
-					Arity(1, 1); return new X { Sql = "tsql_" + n.ToLowerInvariant() + "(" + AsNum(A(0)).Sql + ")", T = TType.Float };
-				case "SQUARE": { Arity(1, 1); var x = AsNum(A(0)); return new X { Sql = "(" + x.Sql + " * " + x.Sql + ")", T = TType.Float }; }
+					Arity(1, 1); return new Translated { Sql = "tsql_" + n.ToLowerInvariant() + "(" + AsNum(A(0)).Sql + ")", T = TType.Float };
+				case "SQUARE": { Arity(1, 1); var x = AsNum(A(0)); return new Translated { Sql = "(" + x.Sql + " * " + x.Sql + ")", T = TType.Float }; }
 				case "SCOPE_IDENTITY": Arity(0, 0); return TrSysVar("IDENTITY");
 				case "IDENT_CURRENT":
 					{
 						Arity(1, 1);
 						if (!(f.Args[0] is Lit tl && tl.Kind == LitKind.Str)) throw Err(50000, "IDENT_CURRENT needs a table name literal here.");
 						var ti = host.FindTable(tl.Text);
-						if (ti == null) return new X { Sql = "NULL", T = TType.Decimal(38, 0) };
-						return new X { Sql = "(SELECT seq FROM " + (ti.Temp ? "temp." : "") + "sqlite_sequence WHERE name = " + Sql.Str(ti.Name) + ")", T = TType.Decimal(38, 0) };
+						if (ti == null) return new Translated { Sql = "NULL", T = TType.Decimal(38, 0) };
+						return new Translated { Sql = "(SELECT seq FROM " + (ti.Temp ? "temp." : "") + "sqlite_sequence WHERE name = " + Sql.Str(ti.Name) + ")", T = TType.Decimal(38, 0) };
 					}
 				case "OBJECT_ID":
 					{
@@ -1398,25 +1398,25 @@ namespace SqlServerStandIn
 						name = name.Trim('[', ']');
 						if (name.StartsWith("tempdb..", StringComparison.OrdinalIgnoreCase)) name = name.Substring(8);
 						bool exists = host.FindTable(name) != null || host is Session se && se.ProcExists(name);
-						return new X { Sql = exists ? (Math.Abs(name.ToUpperInvariant().GetHashCode()) % 1000000000 + 1).ToString() : "NULL", T = TType.Int };
+						return new Translated { Sql = exists ? (Math.Abs(name.ToUpperInvariant().GetHashCode()) % 1000000000 + 1).ToString() : "NULL", T = TType.Int };
 					}
 				case "COL_LENGTH":
 					{
 						Arity(2, 2);
 						if (!(f.Args[0] is Lit a0 && f.Args[1] is Lit a1)) throw Err(50000, "COL_LENGTH needs literals here.");
 						var ti = host.FindTable(a0.Text); var c = ti?.Find(a1.Text);
-						if (c == null) return new X { Sql = "NULL", T = TType.SmallInt };
+						if (c == null) return new Translated { Sql = "NULL", T = TType.SmallInt };
 						int len = c.Type.IsString ? (c.Type.Size < 0 ? 16 : c.Type.Size * (c.Type.IsUnicode ? 2 : 1)) : c.Type.ToColumnInfo("").Size;
-						return new X { Sql = len.ToString(), T = TType.SmallInt };
+						return new Translated { Sql = len.ToString(), T = TType.SmallInt };
 					}
-				case "DB_NAME": return new X { Sql = "'brametra'", T = TType.NVarChar(128) };
-				case "USER_NAME": case "CURRENT_USER": case "USER": case "SESSION_USER": return new X { Sql = "'dbo'", T = TType.NVarChar(128) };
-				case "SUSER_SNAME": case "SUSER_NAME": case "SYSTEM_USER": return new X { Sql = "'sa'", T = TType.NVarChar(128) };
-				case "HOST_NAME": case "APP_NAME": return new X { Sql = "'localhost'", T = TType.NVarChar(128) };
-				case "ERROR_MESSAGE": return new X { Sql = VarParamSys("ERROR_MESSAGE"), T = TType.NVarChar(4000) };
+				case "DB_NAME": return new Translated { Sql = "'brametra'", T = TType.NVarChar(128) };
+				case "USER_NAME": case "CURRENT_USER": case "USER": case "SESSION_USER": return new Translated { Sql = "'dbo'", T = TType.NVarChar(128) };
+				case "SUSER_SNAME": case "SUSER_NAME": case "SYSTEM_USER": return new Translated { Sql = "'sa'", T = TType.NVarChar(128) };
+				case "HOST_NAME": case "APP_NAME": return new Translated { Sql = "'localhost'", T = TType.NVarChar(128) };
+				case "ERROR_MESSAGE": return new Translated { Sql = VarParamSys("ERROR_MESSAGE"), T = TType.NVarChar(4000) };
 				case "ERROR_NUMBER": case "ERROR_SEVERITY": case "ERROR_STATE": case "ERROR_LINE":
-					return new X { Sql = VarParamSys(n), T = TType.Int };
-				case "ERROR_PROCEDURE": return new X { Sql = VarParamSys(n), T = TType.NVarChar(128) };
+					return new Translated { Sql = VarParamSys(n), T = TType.Int };
+				case "ERROR_PROCEDURE": return new Translated { Sql = VarParamSys(n), T = TType.NVarChar(128) };
 			}
 			if (n.StartsWith("$QUANT_", StringComparison.Ordinal))
 			{
@@ -1432,7 +1432,7 @@ namespace SqlServerStandIn
 				string sql = all
 					? "(NOT EXISTS (SELECT 1 FROM (" + sub + ") AS \"_q\" WHERE NOT (" + x.Sql + " " + op + " \"_q\".\"_c1\"" + coll + ")))"
 					: "(EXISTS (SELECT 1 FROM (" + sub + ") AS \"_q\" WHERE " + x.Sql + " " + op + " \"_q\".\"_c1\"" + coll + "))";
-				return new X { Sql = sql, T = TType.Bit };
+				return new Translated { Sql = sql, T = TType.Bit };
 			}
 			throw Err(195, "'" + f.Name + "' is not a recognized built-in function name.");
 		}
