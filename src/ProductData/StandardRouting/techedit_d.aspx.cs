@@ -30,9 +30,9 @@ namespace brametra.ProductData.StandardRouting
 
         private void DataGridPro1_ItemDataBound(object sender, DataGridItemEventArgs e)
         {
-            if ((e.Item.ItemIndex != -1) && (((TableRow) e.Item).Cells[0].Text != "&nbsp;") && (((TableRow) e.Item).Cells.Count > 2) && (Session["CtxtEntered"] != null))
+            if ((e.Item.ItemIndex != -1) && (e.Item.Cells[0].Text != "&nbsp;") && (e.Item.Cells.Count > 2) && (Session["CtxtEntered"] != null))
             {
-                ((WebControl) ((TableRow) e.Item).Cells[1]).ToolTip = this.GetGXnum_name(Session["CtxtEntered"].ToString().Trim(), ((TableRow) e.Item).Cells[0].Text.ToString().Trim());
+                e.Item.Cells[1].ToolTip = this.GetGXnum_name(Session["CtxtEntered"].ToString().Trim(), e.Item.Cells[0].Text.ToString().Trim());
             }
         }
 
@@ -56,11 +56,11 @@ namespace brametra.ProductData.StandardRouting
             string[] items = new string[DataGridPro1.SelectedItemCount];
             int firstSelectedItemIndex = DataGridPro1.GetFirstSelectedItemIndex();
             int index = UIUtil.GetIndex(DataGridPro1.theDataGrid.Columns, Session["KeyField"].ToString());
-            items[0] = DataGridPro1.GetCellValue(((TableRow) DataGridPro1.theDataGrid.Items[firstSelectedItemIndex]).Cells[index]);
+            items[0] = DataGridPro1.GetCellValue(DataGridPro1.theDataGrid.Items[firstSelectedItemIndex].Cells[index]);
             for (int i = 1; i <= items.GetUpperBound(0); i++)
             {
                 int nextSelectedItemIndex = DataGridPro1.GetNextSelectedItemIndex();
-                items[i] = DataGridPro1.GetCellValue(((TableRow) DataGridPro1.theDataGrid.Items[nextSelectedItemIndex]).Cells[index]);
+                items[i] = DataGridPro1.GetCellValue(DataGridPro1.theDataGrid.Items[nextSelectedItemIndex].Cells[index]);
             }
             Session.Add("DataGridSelection", items);
             JSUtil.SubmitForm(this, "parent.frames[\"frame_a\"].techedit_a");
@@ -107,48 +107,47 @@ namespace brametra.ProductData.StandardRouting
             DataGridPro1.DataSource = source;
             DataGridPro1.DataBind();
             string[] strArray = (string[]) Session["ShowFields"];
-            for (int i = 0; i < ((TableRow) DataGridPro1.theDataGrid.Items[0]).Cells.Count; i++)
+            for (int i = 0; i < DataGridPro1.theDataGrid.Items[0].Cells.Count; i++)
             {
                 if (strArray[i] == "工序类型")
                 {
-                    ((TableRow) DataGridPro1.theDataGrid.Items[count - 1]).Cells[i].Text = string.Format("<SELECT style=\"WIDTH: 70px;FONT-SIZE: 8pt;COLOR: blue;\" name=\"yyy{0}\" ><OPTION selected>M</OPTION> <OPTION >S</OPTION><OPTION >P</OPTION></SELECT>", i.ToString());
+                    DataGridPro1.theDataGrid.Items[count - 1].Cells[i].Text = string.Format("<SELECT style=\"WIDTH: 70px;FONT-SIZE: 8pt;COLOR: blue;\" name=\"yyy{0}\" ><OPTION selected>M</OPTION> <OPTION >S</OPTION><OPTION >P</OPTION></SELECT>", i.ToString());
                     continue;
                 }
                 if (strArray[i] == "选择选项")
                 {
-                    string str = "checked";
-                    ((TableRow) DataGridPro1.theDataGrid.Items[count - 1]).Cells[i].Text = string.Format("<INPUT style=\"FONT-SIZE: 8pt; COLOR: blue; \" type=\"checkbox\" name=\"yyy{0}\" {1}>", i.ToString(), str);
-                    ((WebControl) ((TableRow) DataGridPro1.theDataGrid.Items[count - 1]).Cells[i]).Attributes.Add("OnClick", "matrix()");
+                    DataGridPro1.theDataGrid.Items[count - 1].Cells[i].Text = string.Format("<INPUT style=\"FONT-SIZE: 8pt; COLOR: blue; \" type=\"checkbox\" name=\"yyy{0}\" {1}>", i.ToString(), "checked");
+                    DataGridPro1.theDataGrid.Items[count - 1].Cells[i].Attributes.Add("OnClick", "matrix()");
                     continue;
                 }
                 if (strArray[i] == "质量控制点")
                 {
-                    ((TableRow) DataGridPro1.theDataGrid.Items[count - 1]).Cells[i].Text = string.Format("<INPUT style=\"FONT-SIZE: 8pt; COLOR: blue; \" type=\"checkbox\" name=\"yyy{0}\">", i.ToString());
+                    DataGridPro1.theDataGrid.Items[count - 1].Cells[i].Text = string.Format("<INPUT style=\"FONT-SIZE: 8pt; COLOR: blue; \" type=\"checkbox\" name=\"yyy{0}\">", i.ToString());
                     continue;
                 }
                 if (strArray[i] == "记数点")
                 {
-                    ((TableRow) DataGridPro1.theDataGrid.Items[count - 1]).Cells[i].Text = string.Format("<SELECT style=\"WIDTH: 110px;FONT-SIZE: 8pt;COLOR: blue;\" name=\"yyy{0}\" ><OPTION selected>N-非记数点</OPTION> <OPTION >M-物料记数点</OPTION><OPTION >P-完工计数点</OPTION></SELECT>", i.ToString());
+                    DataGridPro1.theDataGrid.Items[count - 1].Cells[i].Text = string.Format("<SELECT style=\"WIDTH: 110px;FONT-SIZE: 8pt;COLOR: blue;\" name=\"yyy{0}\" ><OPTION selected>N-非记数点</OPTION> <OPTION >M-物料记数点</OPTION><OPTION >P-完工计数点</OPTION></SELECT>", i.ToString());
                     continue;
                 }
                 if (strArray[i] == "工序名称")
                 {
-                    ((TableRow) DataGridPro1.theDataGrid.Items[count - 1]).Cells[i].Text = string.Format("<SELECT style=\"WIDTH: 70px;FONT-SIZE: 8pt;COLOR: blue;\" name=\"yyy{0}\" >{1}</SELECT>", i.ToString(), this.GetWPName());
+                    DataGridPro1.theDataGrid.Items[count - 1].Cells[i].Text = string.Format("<SELECT style=\"WIDTH: 70px;FONT-SIZE: 8pt;COLOR: blue;\" name=\"yyy{0}\" >{1}</SELECT>", i.ToString(), this.GetWPName());
                     continue;
                 }
                 if (strArray[i] == "工作中心编号")
                 {
-                    ((TableRow) DataGridPro1.theDataGrid.Items[count - 1]).Cells[i].Text = string.Format("<INPUT style=\"FONT-SIZE: 9pt;COLOR: blue; BORDER-TOP-STYLE: none; BORDER-BOTTOM: blue 1px solid; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none;\" type=\"text\" value=\"\" name=\"yyy{0}\" title=\"双击选择工作中心编号\">", i.ToString());
-                    ((WebControl) ((TableRow) DataGridPro1.theDataGrid.Items[count - 1]).Cells[i]).Attributes.Add("OnDblClick", "SelectWPNum()");
+                    DataGridPro1.theDataGrid.Items[count - 1].Cells[i].Text = string.Format("<INPUT style=\"FONT-SIZE: 9pt;COLOR: blue; BORDER-TOP-STYLE: none; BORDER-BOTTOM: blue 1px solid; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none;\" type=\"text\" value=\"\" name=\"yyy{0}\" title=\"双击选择工作中心编号\">", i.ToString());
+                    DataGridPro1.theDataGrid.Items[count - 1].Cells[i].Attributes.Add("OnDblClick", "SelectWPNum()");
                     continue;
                 }
                 if (strArray[i] == "生产设备编号")
                 {
-                    ((TableRow) DataGridPro1.theDataGrid.Items[count - 1]).Cells[i].Text = string.Format("<INPUT style=\"FONT-SIZE: 9pt;COLOR: blue; BORDER-TOP-STYLE: none; BORDER-BOTTOM: blue 1px solid; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none;\" type=\"text\" value=\"\" name=\"yyy{0}\" title=\"双击选择生产设备编号\">", i.ToString());
-                    ((WebControl) ((TableRow) DataGridPro1.theDataGrid.Items[count - 1]).Cells[i]).Attributes.Add("OnDblClick", "SelectEquipNum()");
+                    DataGridPro1.theDataGrid.Items[count - 1].Cells[i].Text = string.Format("<INPUT style=\"FONT-SIZE: 9pt;COLOR: blue; BORDER-TOP-STYLE: none; BORDER-BOTTOM: blue 1px solid; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none;\" type=\"text\" value=\"\" name=\"yyy{0}\" title=\"双击选择生产设备编号\">", i.ToString());
+                    DataGridPro1.theDataGrid.Items[count - 1].Cells[i].Attributes.Add("OnDblClick", "SelectEquipNum()");
                     continue;
                 }
-                ((TableRow) DataGridPro1.theDataGrid.Items[count - 1]).Cells[i].Text = string.Format("<INPUT style=\"FONT-SIZE: 9pt;COLOR: blue; BORDER-TOP-STYLE: none; BORDER-BOTTOM: blue 1px solid; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none;\" type=\"text\" value=\"\" name=\"yyy{0}\">", i.ToString());
+                DataGridPro1.theDataGrid.Items[count - 1].Cells[i].Text = string.Format("<INPUT style=\"FONT-SIZE: 9pt;COLOR: blue; BORDER-TOP-STYLE: none; BORDER-BOTTOM: blue 1px solid; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none;\" type=\"text\" value=\"\" name=\"yyy{0}\">", i.ToString());
             }
         }
 
@@ -171,96 +170,96 @@ namespace brametra.ProductData.StandardRouting
             }
             for (int i = 0; i < DataGridPro1.theDataGrid.Items.Count; i++)
             {
-                if (((TableRow) DataGridPro1.theDataGrid.Items[i]).Cells[index].Text == Session["EditRow"].ToString())
+                if (DataGridPro1.theDataGrid.Items[i].Cells[index].Text == Session["EditRow"].ToString())
                 {
-                    for (int j = 0; j < ((TableRow) DataGridPro1.theDataGrid.Items[0]).Cells.Count; j++)
+                    for (int j = 0; j < DataGridPro1.theDataGrid.Items[0].Cells.Count; j++)
                     {
                         if (strArray[j] == "工序号")
                         {
-                            ((WebControl) ((TableRow) DataGridPro1.theDataGrid.Items[i]).Cells[j]).BackColor = Color.LightBlue;
+                            DataGridPro1.theDataGrid.Items[i].Cells[j].BackColor = Color.LightBlue;
                             continue;
                         }
                         if (strArray[j] == "工序类型")
                         {
-                            string str = ((TableRow) DataGridPro1.theDataGrid.Items[i]).Cells[j].Text.ToString();
-                            string str2 = "";
-                            string str3 = "";
-                            string str4 = "";
-                            if (str == "M")
+                            string processType = DataGridPro1.theDataGrid.Items[i].Cells[j].Text.ToString();
+                            string typeM = "";
+                            string typeS = "";
+                            string typeP = "";
+                            if (processType == "M")
                             {
-                                str2 = "selected";
+                                typeM = "selected";
                             }
-                            else if (str == "S")
+                            else if (processType == "S")
                             {
-                                str3 = "selected";
+                                typeS = "selected";
                             }
-                            else if (str == "P")
+                            else if (processType == "P")
                             {
-                                str4 = "selected";
+                                typeP = "selected";
                             }
-                            ((TableRow) DataGridPro1.theDataGrid.Items[i]).Cells[j].Text = string.Format("<SELECT style=\"WIDTH: 70px;FONT-SIZE: 8pt;COLOR: blue;\" name=\"xxx{0}\" ><OPTION {1}>M</OPTION> <OPTION {2}>S</OPTION><OPTION {3}>P</OPTION></SELECT>", new object[] { j.ToString(), str2, str3, str4 });
+                            DataGridPro1.theDataGrid.Items[i].Cells[j].Text = string.Format("<SELECT style=\"WIDTH: 70px;FONT-SIZE: 8pt;COLOR: blue;\" name=\"xxx{0}\" ><OPTION {1}>M</OPTION> <OPTION {2}>S</OPTION><OPTION {3}>P</OPTION></SELECT>", j.ToString(), typeM, typeS, typeP);
                             continue;
                         }
                         if (strArray[j] == "记数点")
                         {
-                            string str5 = ((TableRow) DataGridPro1.theDataGrid.Items[i]).Cells[j].Text.ToString();
-                            string str6 = "";
-                            string str7 = "";
-                            string str8 = "";
-                            if (str5[0] == 'N')
+                            string countPoint = DataGridPro1.theDataGrid.Items[i].Cells[j].Text.ToString();
+                            string countPointN = "";
+                            string countPointM = "";
+                            string countPointP = "";
+                            if (countPoint[0] == 'N')
                             {
-                                str6 = "selected";
+                                countPointN = "selected";
                             }
-                            else if (str5[0] == 'M')
+                            else if (countPoint[0] == 'M')
                             {
-                                str7 = "selected";
+                                countPointM = "selected";
                             }
-                            else if (str5[0] == 'P')
+                            else if (countPoint[0] == 'P')
                             {
-                                str8 = "selected";
+                                countPointP = "selected";
                             }
-                            ((TableRow) DataGridPro1.theDataGrid.Items[i]).Cells[j].Text = string.Format("<SELECT style=\"WIDTH: 110px;FONT-SIZE: 8pt;COLOR: blue;\" name=\"xxx{0}\" ><OPTION {1}>N-非记数点</OPTION> <OPTION {2}>M-物料记数点</OPTION><OPTION {3}>P-完工计数点</OPTION></SELECT>", new object[] { j.ToString(), str6, str7, str8 });
+                            DataGridPro1.theDataGrid.Items[i].Cells[j].Text = string.Format("<SELECT style=\"WIDTH: 110px;FONT-SIZE: 8pt;COLOR: blue;\" name=\"xxx{0}\" ><OPTION {1}>N-非记数点</OPTION> <OPTION {2}>M-物料记数点</OPTION><OPTION {3}>P-完工计数点</OPTION></SELECT>", j.ToString(), countPointN, countPointM, countPointP);
                             continue;
                         }
                         if (strArray[j] == "工序名称")
                         {
-                            ((TableRow) DataGridPro1.theDataGrid.Items[i]).Cells[j].Text = string.Format("<SELECT style=\"WIDTH: 70px;FONT-SIZE: 8pt;COLOR: blue;\" name=\"xxx{0}\" >{1}</SELECT>", j.ToString(), this.GetWPName_edit(((TableRow) DataGridPro1.theDataGrid.Items[i]).Cells[j].Text.ToString().Trim()));
+                            DataGridPro1.theDataGrid.Items[i].Cells[j].Text = string.Format("<SELECT style=\"WIDTH: 70px;FONT-SIZE: 8pt;COLOR: blue;\" name=\"xxx{0}\" >{1}</SELECT>", j.ToString(), this.GetWPName_edit(DataGridPro1.theDataGrid.Items[i].Cells[j].Text.ToString().Trim()));
                             continue;
                         }
                         if (strArray[j] == "选择选项")
                         {
-                            string str9 = "";
-                            if (((TableRow) DataGridPro1.theDataGrid.Items[i]).Cells[j].Text.ToString().Trim() == "True")
+                            string optionChecked = "";
+                            if (DataGridPro1.theDataGrid.Items[i].Cells[j].Text.ToString().Trim() == "True")
                             {
-                                str9 = "checked";
+                                optionChecked = "checked";
                             }
-                            ((TableRow) DataGridPro1.theDataGrid.Items[i]).Cells[j].Text = string.Format("<INPUT style=\"FONT-SIZE: 8pt; COLOR: blue; \" type=\"checkbox\" name=\"xxx{0}\" {1}>", j.ToString(), str9);
-                            ((WebControl) ((TableRow) DataGridPro1.theDataGrid.Items[i]).Cells[j]).Attributes.Add("OnClick", "matrix()");
+                            DataGridPro1.theDataGrid.Items[i].Cells[j].Text = string.Format("<INPUT style=\"FONT-SIZE: 8pt; COLOR: blue; \" type=\"checkbox\" name=\"xxx{0}\" {1}>", j.ToString(), optionChecked);
+                            DataGridPro1.theDataGrid.Items[i].Cells[j].Attributes.Add("OnClick", "matrix()");
                             continue;
                         }
                         if (strArray[j] == "质量控制点")
                         {
-                            string str10 = "";
-                            if (((TableRow) DataGridPro1.theDataGrid.Items[i]).Cells[j].Text.ToString().Trim() == "True")
+                            string qualityChecked = "";
+                            if (DataGridPro1.theDataGrid.Items[i].Cells[j].Text.ToString().Trim() == "True")
                             {
-                                str10 = "checked";
+                                qualityChecked = "checked";
                             }
-                            ((TableRow) DataGridPro1.theDataGrid.Items[i]).Cells[j].Text = string.Format("<INPUT style=\"FONT-SIZE: 8pt; COLOR: blue; \" type=\"checkbox\" name=\"xxx{0}\" {1}>", j.ToString(), str10);
+                            DataGridPro1.theDataGrid.Items[i].Cells[j].Text = string.Format("<INPUT style=\"FONT-SIZE: 8pt; COLOR: blue; \" type=\"checkbox\" name=\"xxx{0}\" {1}>", j.ToString(), qualityChecked);
                             continue;
                         }
                         if (strArray[j] == "工作中心编号")
                         {
-                            ((WebControl) ((TableRow) DataGridPro1.theDataGrid.Items[i]).Cells[j]).Attributes.Add("OnDblClick", "SelectWPNum()");
-                            ((TableRow) DataGridPro1.theDataGrid.Items[i]).Cells[j].Text = string.Format("<INPUT  style=\"FONT-SIZE: 9pt;COLOR: blue; BORDER-TOP-STYLE: none; BORDER-BOTTOM: blue 1px solid; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none;\" type=\"text\" value=\"{0}\" name=\"xxx{1}\" title=\"双击选择工作中心编号\">", EncodeCellText(((TableRow) DataGridPro1.theDataGrid.Items[i]).Cells[j].Text.ToString()), j.ToString());
+                            DataGridPro1.theDataGrid.Items[i].Cells[j].Attributes.Add("OnDblClick", "SelectWPNum()");
+                            DataGridPro1.theDataGrid.Items[i].Cells[j].Text = string.Format("<INPUT  style=\"FONT-SIZE: 9pt;COLOR: blue; BORDER-TOP-STYLE: none; BORDER-BOTTOM: blue 1px solid; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none;\" type=\"text\" value=\"{0}\" name=\"xxx{1}\" title=\"双击选择工作中心编号\">", EncodeCellText(DataGridPro1.theDataGrid.Items[i].Cells[j].Text.ToString()), j.ToString());
                             continue;
                         }
                         if (strArray[j] == "生产设备编号")
                         {
-                            ((WebControl) ((TableRow) DataGridPro1.theDataGrid.Items[i]).Cells[j]).Attributes.Add("OnDblClick", "SelectEquipNum()");
-                            ((TableRow) DataGridPro1.theDataGrid.Items[i]).Cells[j].Text = string.Format("<INPUT  style=\"FONT-SIZE: 9pt;COLOR: blue; BORDER-TOP-STYLE: none; BORDER-BOTTOM: blue 1px solid; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none;\" type=\"text\" value=\"{0}\" name=\"xxx{1}\" title=\"双击选择生产设备编号\">", EncodeCellText(((TableRow) DataGridPro1.theDataGrid.Items[i]).Cells[j].Text.ToString()), j.ToString());
+                            DataGridPro1.theDataGrid.Items[i].Cells[j].Attributes.Add("OnDblClick", "SelectEquipNum()");
+                            DataGridPro1.theDataGrid.Items[i].Cells[j].Text = string.Format("<INPUT  style=\"FONT-SIZE: 9pt;COLOR: blue; BORDER-TOP-STYLE: none; BORDER-BOTTOM: blue 1px solid; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none;\" type=\"text\" value=\"{0}\" name=\"xxx{1}\" title=\"双击选择生产设备编号\">", EncodeCellText(DataGridPro1.theDataGrid.Items[i].Cells[j].Text.ToString()), j.ToString());
                             continue;
                         }
-                        ((TableRow) DataGridPro1.theDataGrid.Items[i]).Cells[j].Text = string.Format("<INPUT  style=\"FONT-SIZE: 9pt;COLOR: blue; BORDER-TOP-STYLE: none; BORDER-BOTTOM: blue 1px solid; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none;\" type=\"text\" value=\"{0}\" name=\"xxx{1}\">", EncodeCellText(((TableRow) DataGridPro1.theDataGrid.Items[i]).Cells[j].Text.ToString()), j.ToString());
+                        DataGridPro1.theDataGrid.Items[i].Cells[j].Text = string.Format("<INPUT  style=\"FONT-SIZE: 9pt;COLOR: blue; BORDER-TOP-STYLE: none; BORDER-BOTTOM: blue 1px solid; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none;\" type=\"text\" value=\"{0}\" name=\"xxx{1}\">", EncodeCellText(DataGridPro1.theDataGrid.Items[i].Cells[j].Text.ToString()), j.ToString());
                     }
                 }
             }
@@ -280,7 +279,7 @@ namespace brametra.ProductData.StandardRouting
 
         private string GetGXnum_name(string thestrsM, string thestrsGX)
         {
-            string str = "\n";
+            string tooltip = "\n";
             SqlCommand command = new SqlCommand();
             command.Connection = this.sqlConnection1;
             command.CommandText = string.Format("select 分类编号,物料编号,工序类型,工序号,工序名称,工序内容,相关信息,工作中心编号,生产设备编号,配备人数,准备工时,单件工时,单件机时,记数点,质量控制点 ,选择选项,产品配制,备注 from 工艺路线_工艺文件 where 物料编号=@MaterielNumber and 工序号={0} ", (thestrsGX.Trim() == "") ? "NULL" : thestrsGX);
@@ -295,17 +294,17 @@ namespace brametra.ProductData.StandardRouting
             {
                 for (int i = 0; i < 18; i++)
                 {
-                    str = str + ((ColName_Tech) i).ToString() + ":" + string.Format("{0}", reader[i].ToString()) + "\n";
+                    tooltip = tooltip + ((ColName_Tech) i).ToString() + ":" + string.Format("{0}", reader[i].ToString()) + "\n";
                 }
             }
             reader.Close();
             this.sqlConnection1.Close();
-            return str;
+            return tooltip;
         }
 
         private string GetWPName()
         {
-            string str = "";
+            string options = "";
             SqlCommand command = new SqlCommand();
             command.Connection = this.sqlConnection1;
             command.CommandText = "select  工序名称  from 工艺路线_工序名称 ";
@@ -313,20 +312,20 @@ namespace brametra.ProductData.StandardRouting
             SqlDataReader reader = command.ExecuteReader();
             if (reader.Read())
             {
-                str = str + " <OPTION selected>" + reader[0].ToString() + "</OPTION> ";
+                options = options + " <OPTION selected>" + reader[0].ToString() + "</OPTION> ";
                 while (reader.Read())
                 {
-                    str = str + " <OPTION>" + reader[0].ToString() + "</OPTION> ";
+                    options = options + " <OPTION>" + reader[0].ToString() + "</OPTION> ";
                 }
             }
             reader.Close();
             this.sqlConnection1.Close();
-            return str;
+            return options;
         }
 
         private string GetWPName_edit(string strs)
         {
-            string str = "";
+            string options = "";
             SqlCommand command = new SqlCommand();
             command.Connection = this.sqlConnection1;
             command.CommandText = "select  工序名称  from 工艺路线_工序名称 ";
@@ -336,16 +335,16 @@ namespace brametra.ProductData.StandardRouting
             {
                 if (reader[0].ToString().Trim() == strs.Trim())
                 {
-                    str = str + " <OPTION selected>" + reader[0].ToString() + "</OPTION> ";
+                    options = options + " <OPTION selected>" + reader[0].ToString() + "</OPTION> ";
                 }
                 else
                 {
-                    str = str + " <OPTION>" + reader[0].ToString() + "</OPTION> ";
+                    options = options + " <OPTION>" + reader[0].ToString() + "</OPTION> ";
                 }
             }
             reader.Close();
             this.sqlConnection1.Close();
-            return str;
+            return options;
         }
 
         private void InitializeComponent()
@@ -365,10 +364,10 @@ namespace brametra.ProductData.StandardRouting
             DataTable table = this.DataGridPro2.GenSourceTable();
             table.TableName = "工艺路线维护";
             Session["dtOutputSrc"] = table;
-            string str = "<script language=javascript>";
-            str = str + "window.showModalDialog(\"/brametra/CommonPage/Frame.aspx?sTitle=" + base.Server.UrlEncode("数据输出") + "&sSrc=Output.aspx\", \"dialogArguments\", \"dialogHeight:300pxgffggffgfdddff;dialogWidth:500px;center:yes;unadorned:yes;resizable:yes;status:no\");";
-            str = str + "</script>";
-            base.Response.Write(str);
+            string script = "<script language=javascript>";
+            script = script + "window.showModalDialog(\"/brametra/CommonPage/Frame.aspx?sTitle=" + base.Server.UrlEncode("数据输出") + "&sSrc=Output.aspx\", \"dialogArguments\", \"dialogHeight:300pxgffggffgfdddff;dialogWidth:500px;center:yes;unadorned:yes;resizable:yes;status:no\");";
+            script = script + "</script>";
+            base.Response.Write(script);
         }
 
         private void Page_Load(object sender, EventArgs e)
@@ -634,7 +633,7 @@ namespace brametra.ProductData.StandardRouting
 
         private void Print(DataGrid theDataGrid)
         {
-            string str = "<script language=javascript>";
+            string script = "<script language=javascript>";
             string[] strArray = new string[theDataGrid.Columns.Count];
             int index = 0;
             for (int i = 0; i < theDataGrid.Columns.Count; i++)
@@ -645,12 +644,12 @@ namespace brametra.ProductData.StandardRouting
                     strArray[index++] = "\"<col colKey='" + column.HeaderText + "' colWidth='100' colSelect='block'/>\"";
                 }
             }
-            string str2 = string.Join("+", strArray, 0, index);
-            str = str + "SetColWidth=" + str2 + ";\n";
-            str = str + "title1=\"工艺路线维护\";\n";
-            str = str + "Print(\"工艺路线维护\");";
-            str = str + "</script>";
-            base.RegisterStartupScript("_print", str);
+            string colWidths = string.Join("+", strArray, 0, index);
+            script = script + "SetColWidth=" + colWidths + ";\n";
+            script = script + "title1=\"工艺路线维护\";\n";
+            script = script + "Print(\"工艺路线维护\");";
+            script = script + "</script>";
+            base.RegisterStartupScript("_print", script);
         }
 
         private void Refresh()
@@ -677,40 +676,40 @@ namespace brametra.ProductData.StandardRouting
                             {
                                 if (Session["SelectEquip"] != null)
                                 {
-                                    ((TableRow) DataGridPro1.theDataGrid.Items[curIndex]).Cells[i].Text = string.Format("<INPUT style=\"FONT-SIZE: 9pt;COLOR: blue; BORDER-TOP-STYLE: none; BORDER-BOTTOM: blue 1px solid; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none;\" type=\"text\" value=\"{0}\" name=\"yyy{1}\" title=\"双击选择生产设备编号\">", base.Server.HtmlEncode(Session["SelectEquip"].ToString()), i.ToString());
+                                    DataGridPro1.theDataGrid.Items[curIndex].Cells[i].Text = string.Format("<INPUT style=\"FONT-SIZE: 9pt;COLOR: blue; BORDER-TOP-STYLE: none; BORDER-BOTTOM: blue 1px solid; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none;\" type=\"text\" value=\"{0}\" name=\"yyy{1}\" title=\"双击选择生产设备编号\">", base.Server.HtmlEncode(Session["SelectEquip"].ToString()), i.ToString());
                                 }
                                 else
                                 {
-                                    ((TableRow) DataGridPro1.theDataGrid.Items[curIndex]).Cells[i].Text = string.Format("<INPUT style=\"FONT-SIZE: 9pt;COLOR: blue; BORDER-TOP-STYLE: none; BORDER-BOTTOM: blue 1px solid; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none;\" type=\"text\" value=\"{0}\" name=\"yyy{1}\" title=\"双击选择生产设备编号\">", base.Server.HtmlEncode(base.Request.Form["yyy" + i.ToString()].ToString().Trim()), i.ToString());
+                                    DataGridPro1.theDataGrid.Items[curIndex].Cells[i].Text = string.Format("<INPUT style=\"FONT-SIZE: 9pt;COLOR: blue; BORDER-TOP-STYLE: none; BORDER-BOTTOM: blue 1px solid; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none;\" type=\"text\" value=\"{0}\" name=\"yyy{1}\" title=\"双击选择生产设备编号\">", base.Server.HtmlEncode(base.Request.Form["yyy" + i.ToString()].ToString().Trim()), i.ToString());
                                 }
-                                ((WebControl) ((TableRow) DataGridPro1.theDataGrid.Items[curIndex]).Cells[i]).Attributes.Add("OnDblClick", "SelectEquipNum()");
+                                DataGridPro1.theDataGrid.Items[curIndex].Cells[i].Attributes.Add("OnDblClick", "SelectEquipNum()");
                             }
                             else if (strArray[i] == "工作中心编号")
                             {
                                 if (Session["SelectDep"] != null)
                                 {
-                                    ((TableRow) DataGridPro1.theDataGrid.Items[curIndex]).Cells[i].Text = string.Format("<INPUT style=\"FONT-SIZE: 9pt;COLOR: blue; BORDER-TOP-STYLE: none; BORDER-BOTTOM: blue 1px solid; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none;\" type=\"text\" value=\"{0}\" name=\"yyy{1}\" title=\"双击选择工作中心编号\">", base.Server.HtmlEncode(Session["SelectDep"].ToString()), i.ToString());
+                                    DataGridPro1.theDataGrid.Items[curIndex].Cells[i].Text = string.Format("<INPUT style=\"FONT-SIZE: 9pt;COLOR: blue; BORDER-TOP-STYLE: none; BORDER-BOTTOM: blue 1px solid; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none;\" type=\"text\" value=\"{0}\" name=\"yyy{1}\" title=\"双击选择工作中心编号\">", base.Server.HtmlEncode(Session["SelectDep"].ToString()), i.ToString());
                                 }
                                 else
                                 {
-                                    ((TableRow) DataGridPro1.theDataGrid.Items[curIndex]).Cells[i].Text = string.Format("<INPUT style=\"FONT-SIZE: 9pt;COLOR: blue; BORDER-TOP-STYLE: none; BORDER-BOTTOM: blue 1px solid; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none;\" type=\"text\" value=\"{0}\" name=\"yyy{1}\" title=\"双击选择工作中心编号\">", base.Server.HtmlEncode(base.Request.Form["yyy" + i.ToString()].ToString().Trim()), i.ToString());
+                                    DataGridPro1.theDataGrid.Items[curIndex].Cells[i].Text = string.Format("<INPUT style=\"FONT-SIZE: 9pt;COLOR: blue; BORDER-TOP-STYLE: none; BORDER-BOTTOM: blue 1px solid; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none;\" type=\"text\" value=\"{0}\" name=\"yyy{1}\" title=\"双击选择工作中心编号\">", base.Server.HtmlEncode(base.Request.Form["yyy" + i.ToString()].ToString().Trim()), i.ToString());
                                 }
-                                ((WebControl) ((TableRow) DataGridPro1.theDataGrid.Items[curIndex]).Cells[i]).Attributes.Add("OnDblClick", "SelectWPNum()");
+                                DataGridPro1.theDataGrid.Items[curIndex].Cells[i].Attributes.Add("OnDblClick", "SelectWPNum()");
                             }
                             else if (strArray[i] == "产品配制")
                             {
                                 if (Session["ProductConfigure"] != null)
                                 {
-                                    ((TableRow) DataGridPro1.theDataGrid.Items[curIndex]).Cells[i].Text = string.Format("<INPUT style=\"FONT-SIZE: 9pt;COLOR: blue; BORDER-TOP-STYLE: none; BORDER-BOTTOM: blue 1px solid; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none;\" type=\"text\" value=\"{0}\" name=\"yyy{1}\" >", base.Server.HtmlEncode(Session["ProductConfigure"].ToString()), i.ToString());
+                                    DataGridPro1.theDataGrid.Items[curIndex].Cells[i].Text = string.Format("<INPUT style=\"FONT-SIZE: 9pt;COLOR: blue; BORDER-TOP-STYLE: none; BORDER-BOTTOM: blue 1px solid; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none;\" type=\"text\" value=\"{0}\" name=\"yyy{1}\" >", base.Server.HtmlEncode(Session["ProductConfigure"].ToString()), i.ToString());
                                 }
                                 else
                                 {
-                                    ((TableRow) DataGridPro1.theDataGrid.Items[curIndex]).Cells[i].Text = string.Format("<INPUT style=\"FONT-SIZE: 9pt;COLOR: blue; BORDER-TOP-STYLE: none; BORDER-BOTTOM: blue 1px solid; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none;\" type=\"text\" value=\"\" name=\"yyy{0}\">", i.ToString());
+                                    DataGridPro1.theDataGrid.Items[curIndex].Cells[i].Text = string.Format("<INPUT style=\"FONT-SIZE: 9pt;COLOR: blue; BORDER-TOP-STYLE: none; BORDER-BOTTOM: blue 1px solid; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none;\" type=\"text\" value=\"\" name=\"yyy{0}\">", i.ToString());
                                 }
                             }
                             else
                             {
-                                ((TableRow) DataGridPro1.theDataGrid.Items[curIndex]).Cells[i].Text = string.Format("<INPUT style=\"FONT-SIZE: 9pt;COLOR: blue; BORDER-TOP-STYLE: none; BORDER-BOTTOM: blue 1px solid; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none;\" type=\"text\" value=\"\" name=\"yyy{0}\">", i.ToString());
+                                DataGridPro1.theDataGrid.Items[curIndex].Cells[i].Text = string.Format("<INPUT style=\"FONT-SIZE: 9pt;COLOR: blue; BORDER-TOP-STYLE: none; BORDER-BOTTOM: blue 1px solid; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none;\" type=\"text\" value=\"\" name=\"yyy{0}\">", i.ToString());
                             }
                         }
                         else if (strArray[i] == "工序类型")
@@ -730,115 +729,115 @@ namespace brametra.ProductData.StandardRouting
                             {
                                 typeP = "selected";
                             }
-                            ((TableRow) DataGridPro1.theDataGrid.Items[curIndex]).Cells[i].Text = string.Format("<SELECT style=\"WIDTH: 70px;FONT-SIZE: 8pt;COLOR: blue;\" name=\"yyy{0}\" ><OPTION {1}>M</OPTION> <OPTION {2}>S</OPTION><OPTION {3}>P</OPTION></SELECT>", new object[] { i.ToString(), typeM, typeS, typeP });
+                            DataGridPro1.theDataGrid.Items[curIndex].Cells[i].Text = string.Format("<SELECT style=\"WIDTH: 70px;FONT-SIZE: 8pt;COLOR: blue;\" name=\"yyy{0}\" ><OPTION {1}>M</OPTION> <OPTION {2}>S</OPTION><OPTION {3}>P</OPTION></SELECT>", i.ToString(), typeM, typeS, typeP);
                         }
                         else if (strArray[i] == "选择选项")
                         {
-                            ((TableRow) DataGridPro1.theDataGrid.Items[curIndex]).Cells[i].Text = string.Format("<INPUT style=\"FONT-SIZE: 8pt; COLOR: blue; \" type=\"checkbox\" name=\"yyy{0}\" {1}>", i.ToString(), "checked");
-                            ((WebControl) ((TableRow) DataGridPro1.theDataGrid.Items[curIndex]).Cells[i]).Attributes.Add("OnClick", "matrix()");
+                            DataGridPro1.theDataGrid.Items[curIndex].Cells[i].Text = string.Format("<INPUT style=\"FONT-SIZE: 8pt; COLOR: blue; \" type=\"checkbox\" name=\"yyy{0}\" {1}>", i.ToString(), "checked");
+                            DataGridPro1.theDataGrid.Items[curIndex].Cells[i].Attributes.Add("OnClick", "matrix()");
                         }
                         else if (strArray[i] == "质量控制点")
                         {
-                            ((TableRow) DataGridPro1.theDataGrid.Items[curIndex]).Cells[i].Text = string.Format("<INPUT style=\"FONT-SIZE: 8pt; COLOR: blue; \" type=\"checkbox\" name=\"yyy{0}\" checked>", i.ToString());
+                            DataGridPro1.theDataGrid.Items[curIndex].Cells[i].Text = string.Format("<INPUT style=\"FONT-SIZE: 8pt; COLOR: blue; \" type=\"checkbox\" name=\"yyy{0}\" checked>", i.ToString());
                         }
                         else if (strArray[i] == "记数点")
                         {
-                            string str = "";
-                            string str2 = "";
-                            string str3 = "";
+                            string countPointN = "";
+                            string countPointM = "";
+                            string countPointP = "";
                             if (base.Request.Form["yyy" + i.ToString()].ToString().Trim()[0] == 'M')
                             {
-                                str2 = "selected";
+                                countPointM = "selected";
                             }
                             else if (base.Request.Form["yyy" + i.ToString()].ToString().Trim()[0] == 'N')
                             {
-                                str = "selected";
+                                countPointN = "selected";
                             }
                             if (base.Request.Form["yyy" + i.ToString()].ToString().Trim()[0] == 'P')
                             {
-                                str3 = "selected";
+                                countPointP = "selected";
                             }
-                            ((TableRow) DataGridPro1.theDataGrid.Items[curIndex]).Cells[i].Text = string.Format("<SELECT style=\"WIDTH: 110px;FONT-SIZE: 8pt;COLOR: blue;\" name=\"yyy{0}\" ><OPTION {1}>N-非记数点</OPTION> <OPTION {2}>M-物料记数点</OPTION><OPTION {3}>P-完工计数点</OPTION></SELECT>", new object[] { i.ToString(), str, str2, str3 });
+                            DataGridPro1.theDataGrid.Items[curIndex].Cells[i].Text = string.Format("<SELECT style=\"WIDTH: 110px;FONT-SIZE: 8pt;COLOR: blue;\" name=\"yyy{0}\" ><OPTION {1}>N-非记数点</OPTION> <OPTION {2}>M-物料记数点</OPTION><OPTION {3}>P-完工计数点</OPTION></SELECT>", i.ToString(), countPointN, countPointM, countPointP);
                         }
                         else if (strArray[i] == "工序名称")
                         {
-                            ((TableRow) DataGridPro1.theDataGrid.Items[curIndex]).Cells[i].Text = string.Format("<SELECT style=\"WIDTH: 70px;FONT-SIZE: 8pt;COLOR: blue;\" name=\"yyy{0}\" >{1}</SELECT>", i.ToString(), this.GetWPName_edit(base.Request.Form["yyy" + i.ToString()].ToString().Trim()));
+                            DataGridPro1.theDataGrid.Items[curIndex].Cells[i].Text = string.Format("<SELECT style=\"WIDTH: 70px;FONT-SIZE: 8pt;COLOR: blue;\" name=\"yyy{0}\" >{1}</SELECT>", i.ToString(), this.GetWPName_edit(base.Request.Form["yyy" + i.ToString()].ToString().Trim()));
                         }
                         else if (strArray[i] == "工作中心编号")
                         {
                             if (Session["SelectDep"] != null)
                             {
-                                ((TableRow) DataGridPro1.theDataGrid.Items[curIndex]).Cells[i].Text = string.Format("<INPUT style=\"FONT-SIZE: 9pt;COLOR: blue; BORDER-TOP-STYLE: none; BORDER-BOTTOM: blue 1px solid; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none;\" type=\"text\" value=\"{0}\" name=\"yyy{1}\" title=\"双击选择工作中心编号\">", base.Server.HtmlEncode(Session["SelectDep"].ToString()), i.ToString());
+                                DataGridPro1.theDataGrid.Items[curIndex].Cells[i].Text = string.Format("<INPUT style=\"FONT-SIZE: 9pt;COLOR: blue; BORDER-TOP-STYLE: none; BORDER-BOTTOM: blue 1px solid; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none;\" type=\"text\" value=\"{0}\" name=\"yyy{1}\" title=\"双击选择工作中心编号\">", base.Server.HtmlEncode(Session["SelectDep"].ToString()), i.ToString());
                             }
                             else
                             {
-                                ((TableRow) DataGridPro1.theDataGrid.Items[curIndex]).Cells[i].Text = string.Format("<INPUT style=\"FONT-SIZE: 9pt;COLOR: blue; BORDER-TOP-STYLE: none; BORDER-BOTTOM: blue 1px solid; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none;\" type=\"text\" value=\"{0}\" name=\"yyy{1}\" title=\"双击选择工作中心编号\">", base.Server.HtmlEncode(base.Request.Form["yyy" + i.ToString()].ToString().Trim()), i.ToString());
+                                DataGridPro1.theDataGrid.Items[curIndex].Cells[i].Text = string.Format("<INPUT style=\"FONT-SIZE: 9pt;COLOR: blue; BORDER-TOP-STYLE: none; BORDER-BOTTOM: blue 1px solid; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none;\" type=\"text\" value=\"{0}\" name=\"yyy{1}\" title=\"双击选择工作中心编号\">", base.Server.HtmlEncode(base.Request.Form["yyy" + i.ToString()].ToString().Trim()), i.ToString());
                             }
-                            ((WebControl) ((TableRow) DataGridPro1.theDataGrid.Items[curIndex]).Cells[i]).Attributes.Add("OnDblClick", "SelectWPNum()");
+                            DataGridPro1.theDataGrid.Items[curIndex].Cells[i].Attributes.Add("OnDblClick", "SelectWPNum()");
                         }
                         else if (strArray[i] == "生产设备编号")
                         {
                             if (Session["SelectEquip"] != null)
                             {
-                                ((TableRow) DataGridPro1.theDataGrid.Items[curIndex]).Cells[i].Text = string.Format("<INPUT style=\"FONT-SIZE: 9pt;COLOR: blue; BORDER-TOP-STYLE: none; BORDER-BOTTOM: blue 1px solid; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none;\" type=\"text\" value=\"{0}\" name=\"yyy{1}\" title=\"双击选择生产设备编号\">", base.Server.HtmlEncode(Session["SelectEquip"].ToString()), i.ToString());
+                                DataGridPro1.theDataGrid.Items[curIndex].Cells[i].Text = string.Format("<INPUT style=\"FONT-SIZE: 9pt;COLOR: blue; BORDER-TOP-STYLE: none; BORDER-BOTTOM: blue 1px solid; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none;\" type=\"text\" value=\"{0}\" name=\"yyy{1}\" title=\"双击选择生产设备编号\">", base.Server.HtmlEncode(Session["SelectEquip"].ToString()), i.ToString());
                             }
                             else
                             {
-                                ((TableRow) DataGridPro1.theDataGrid.Items[curIndex]).Cells[i].Text = string.Format("<INPUT style=\"FONT-SIZE: 9pt;COLOR: blue; BORDER-TOP-STYLE: none; BORDER-BOTTOM: blue 1px solid; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none;\" type=\"text\" value=\"{0}\" name=\"yyy{1}\" title=\"双击选择生产设备编号\">", base.Server.HtmlEncode(base.Request.Form["yyy" + i.ToString()].ToString().Trim()), i.ToString());
+                                DataGridPro1.theDataGrid.Items[curIndex].Cells[i].Text = string.Format("<INPUT style=\"FONT-SIZE: 9pt;COLOR: blue; BORDER-TOP-STYLE: none; BORDER-BOTTOM: blue 1px solid; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none;\" type=\"text\" value=\"{0}\" name=\"yyy{1}\" title=\"双击选择生产设备编号\">", base.Server.HtmlEncode(base.Request.Form["yyy" + i.ToString()].ToString().Trim()), i.ToString());
                             }
-                            ((WebControl) ((TableRow) DataGridPro1.theDataGrid.Items[curIndex]).Cells[i]).Attributes.Add("OnDblClick", "SelectEquipNum()");
+                            DataGridPro1.theDataGrid.Items[curIndex].Cells[i].Attributes.Add("OnDblClick", "SelectEquipNum()");
                         }
                         else if (strArray[i] == "产品配制")
                         {
                             if (Session["ProductConfigure"] != null)
                             {
-                                ((TableRow) DataGridPro1.theDataGrid.Items[curIndex]).Cells[i].Text = string.Format("<INPUT style=\"FONT-SIZE: 9pt;COLOR: blue; BORDER-TOP-STYLE: none; BORDER-BOTTOM: blue 1px solid; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none;\" type=\"text\" value=\"{0}\" name=\"yyy{1}\" >", base.Server.HtmlEncode(Session["ProductConfigure"].ToString()), i.ToString());
+                                DataGridPro1.theDataGrid.Items[curIndex].Cells[i].Text = string.Format("<INPUT style=\"FONT-SIZE: 9pt;COLOR: blue; BORDER-TOP-STYLE: none; BORDER-BOTTOM: blue 1px solid; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none;\" type=\"text\" value=\"{0}\" name=\"yyy{1}\" >", base.Server.HtmlEncode(Session["ProductConfigure"].ToString()), i.ToString());
                             }
                             else
                             {
-                                ((TableRow) DataGridPro1.theDataGrid.Items[curIndex]).Cells[i].Text = string.Format("<INPUT style=\"FONT-SIZE: 9pt;COLOR: blue; BORDER-TOP-STYLE: none; BORDER-BOTTOM: blue 1px solid; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none;\" type=\"text\" value=\"\" name=\"yyy{0}\">", i.ToString());
+                                DataGridPro1.theDataGrid.Items[curIndex].Cells[i].Text = string.Format("<INPUT style=\"FONT-SIZE: 9pt;COLOR: blue; BORDER-TOP-STYLE: none; BORDER-BOTTOM: blue 1px solid; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none;\" type=\"text\" value=\"\" name=\"yyy{0}\">", i.ToString());
                             }
                         }
                         else
                         {
-                            ((TableRow) DataGridPro1.theDataGrid.Items[curIndex]).Cells[i].Text = string.Format("<INPUT style=\"FONT-SIZE: 9pt;COLOR: blue; BORDER-TOP-STYLE: none; BORDER-BOTTOM: blue 1px solid; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none;\" type=\"text\" value=\"{0}\" name=\"yyy{1}\">", base.Server.HtmlEncode(base.Request.Form["yyy" + i.ToString()].ToString().Trim()), i.ToString());
+                            DataGridPro1.theDataGrid.Items[curIndex].Cells[i].Text = string.Format("<INPUT style=\"FONT-SIZE: 9pt;COLOR: blue; BORDER-TOP-STYLE: none; BORDER-BOTTOM: blue 1px solid; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none;\" type=\"text\" value=\"{0}\" name=\"yyy{1}\">", base.Server.HtmlEncode(base.Request.Form["yyy" + i.ToString()].ToString().Trim()), i.ToString());
                         }
                     }
                     else if (strArray[i] == "选择选项")
                     {
-                        ((TableRow) DataGridPro1.theDataGrid.Items[curIndex]).Cells[i].Text = string.Format("<INPUT style=\"FONT-SIZE: 8pt; COLOR: blue; \" type=\"checkbox\" name=\"yyy{0}\">", i.ToString());
-                        ((WebControl) ((TableRow) DataGridPro1.theDataGrid.Items[curIndex]).Cells[i]).Attributes.Add("OnClick", "matrix()");
+                        DataGridPro1.theDataGrid.Items[curIndex].Cells[i].Text = string.Format("<INPUT style=\"FONT-SIZE: 8pt; COLOR: blue; \" type=\"checkbox\" name=\"yyy{0}\">", i.ToString());
+                        DataGridPro1.theDataGrid.Items[curIndex].Cells[i].Attributes.Add("OnClick", "matrix()");
                     }
                     else if (strArray[i] == "质量控制点")
                     {
-                        ((TableRow) DataGridPro1.theDataGrid.Items[curIndex]).Cells[i].Text = string.Format("<INPUT style=\"FONT-SIZE: 8pt; COLOR: blue; \" type=\"checkbox\" name=\"yyy{0}\">", i.ToString());
+                        DataGridPro1.theDataGrid.Items[curIndex].Cells[i].Text = string.Format("<INPUT style=\"FONT-SIZE: 8pt; COLOR: blue; \" type=\"checkbox\" name=\"yyy{0}\">", i.ToString());
                     }
                     else if (strArray[i] == "产品配制")
                     {
                         if (Session["ProductConfigure"] != null)
                         {
-                            ((TableRow) DataGridPro1.theDataGrid.Items[curIndex]).Cells[i].Text = string.Format("<INPUT style=\"FONT-SIZE: 9pt;COLOR: blue; BORDER-TOP-STYLE: none; BORDER-BOTTOM: blue 1px solid; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none;\" type=\"text\" value=\"{0}\" name=\"yyy{1}\" >", base.Server.HtmlEncode(Session["ProductConfigure"].ToString()), i.ToString());
+                            DataGridPro1.theDataGrid.Items[curIndex].Cells[i].Text = string.Format("<INPUT style=\"FONT-SIZE: 9pt;COLOR: blue; BORDER-TOP-STYLE: none; BORDER-BOTTOM: blue 1px solid; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none;\" type=\"text\" value=\"{0}\" name=\"yyy{1}\" >", base.Server.HtmlEncode(Session["ProductConfigure"].ToString()), i.ToString());
                         }
                         else
                         {
-                            ((TableRow) DataGridPro1.theDataGrid.Items[curIndex]).Cells[i].Text = string.Format("<INPUT style=\"FONT-SIZE: 9pt;COLOR: blue; BORDER-TOP-STYLE: none; BORDER-BOTTOM: blue 1px solid; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none;\" type=\"text\" value=\"\" name=\"yyy{0}\">", i.ToString());
+                            DataGridPro1.theDataGrid.Items[curIndex].Cells[i].Text = string.Format("<INPUT style=\"FONT-SIZE: 9pt;COLOR: blue; BORDER-TOP-STYLE: none; BORDER-BOTTOM: blue 1px solid; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none;\" type=\"text\" value=\"\" name=\"yyy{0}\">", i.ToString());
                         }
                     }
                     else if (strArray[i] == "记数点")
                     {
-                        ((TableRow) DataGridPro1.theDataGrid.Items[curIndex]).Cells[i].Text = string.Format("<SELECT style=\"WIDTH: 110px;FONT-SIZE: 8pt;COLOR: blue;\" name=\"yyy{0}\" ><OPTION>N-非记数点</OPTION> <OPTION>M-物料记数点</OPTION><OPTION>P-完工计数点</OPTION></SELECT>", i.ToString());
+                        DataGridPro1.theDataGrid.Items[curIndex].Cells[i].Text = string.Format("<SELECT style=\"WIDTH: 110px;FONT-SIZE: 8pt;COLOR: blue;\" name=\"yyy{0}\" ><OPTION>N-非记数点</OPTION> <OPTION>M-物料记数点</OPTION><OPTION>P-完工计数点</OPTION></SELECT>", i.ToString());
                     }
                     else if (strArray[i] == "工序名称")
                     {
-                        ((TableRow) DataGridPro1.theDataGrid.Items[curIndex]).Cells[i].Text = string.Format("<SELECT style=\"WIDTH: 70px;FONT-SIZE: 8pt;COLOR: blue;\" name=\"yyy{0}\" >{1}</SELECT>", i.ToString(), this.GetWPName());
+                        DataGridPro1.theDataGrid.Items[curIndex].Cells[i].Text = string.Format("<SELECT style=\"WIDTH: 70px;FONT-SIZE: 8pt;COLOR: blue;\" name=\"yyy{0}\" >{1}</SELECT>", i.ToString(), this.GetWPName());
                     }
                     else if (strArray[i] == "工序类型")
                     {
-                        ((TableRow) DataGridPro1.theDataGrid.Items[curIndex]).Cells[i].Text = string.Format("<SELECT style=\"WIDTH: 70px;FONT-SIZE: 8pt;COLOR: blue;\" name=\"yyy{0}\" ><OPTION selected>M</OPTION> <OPTION >S</OPTION><OPTION >P</OPTION></SELECT>", i.ToString());
+                        DataGridPro1.theDataGrid.Items[curIndex].Cells[i].Text = string.Format("<SELECT style=\"WIDTH: 70px;FONT-SIZE: 8pt;COLOR: blue;\" name=\"yyy{0}\" ><OPTION selected>M</OPTION> <OPTION >S</OPTION><OPTION >P</OPTION></SELECT>", i.ToString());
                     }
                     else
                     {
-                        ((TableRow) DataGridPro1.theDataGrid.Items[curIndex]).Cells[i].Text = string.Format("<INPUT style=\"FONT-SIZE: 9pt;COLOR: blue; BORDER-TOP-STYLE: none; BORDER-BOTTOM: blue 1px solid; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none;\" type=\"text\" value=\"\" name=\"yyy{0}\">", i.ToString());
+                        DataGridPro1.theDataGrid.Items[curIndex].Cells[i].Text = string.Format("<INPUT style=\"FONT-SIZE: 9pt;COLOR: blue; BORDER-TOP-STYLE: none; BORDER-BOTTOM: blue 1px solid; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none;\" type=\"text\" value=\"\" name=\"yyy{0}\">", i.ToString());
                     }
                 }
             }
@@ -857,98 +856,98 @@ namespace brametra.ProductData.StandardRouting
             }
             for (int i = 0; i < DataGridPro1.theDataGrid.Items.Count; i++)
             {
-                if (((TableRow) DataGridPro1.theDataGrid.Items[i]).Cells[index].Text == Session["EditArg"].ToString())
+                if (DataGridPro1.theDataGrid.Items[i].Cells[index].Text == Session["EditArg"].ToString())
                 {
-                    for (int j = 0; j < ((TableRow) DataGridPro1.theDataGrid.Items[0]).Cells.Count; j++)
+                    for (int j = 0; j < DataGridPro1.theDataGrid.Items[0].Cells.Count; j++)
                     {
                         if (strArray[j] == "工序号")
                         {
-                            ((WebControl) ((TableRow) DataGridPro1.theDataGrid.Items[i]).Cells[j]).BackColor = Color.LightBlue;
+                            DataGridPro1.theDataGrid.Items[i].Cells[j].BackColor = Color.LightBlue;
                         }
                         else if (((strArray[j] == "选择选项") || (strArray[j] == "质量控制点")) && (base.Request.Form["xxx" + j.ToString()] == null))
                         {
-                            ((TableRow) DataGridPro1.theDataGrid.Items[i]).Cells[j].Text = string.Format("<INPUT style=\"FONT-SIZE: 8pt; COLOR: blue; \" type=\"checkbox\" name=\"xxx{0}\" >", j.ToString());
+                            DataGridPro1.theDataGrid.Items[i].Cells[j].Text = string.Format("<INPUT style=\"FONT-SIZE: 8pt; COLOR: blue; \" type=\"checkbox\" name=\"xxx{0}\" >", j.ToString());
                         }
                         else if (base.Request.Form["xxx" + j.ToString()] == null)
                         {
-                            ((TableRow) DataGridPro1.theDataGrid.Items[i]).Cells[j].Text = string.Format("<INPUT  style=\"FONT-SIZE: 9pt;COLOR: blue; BORDER-TOP-STYLE: none; BORDER-BOTTOM: blue 1px solid; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none;\" type=\"text\" value=\"\" name=\"xxx{0}\">", j.ToString());
+                            DataGridPro1.theDataGrid.Items[i].Cells[j].Text = string.Format("<INPUT  style=\"FONT-SIZE: 9pt;COLOR: blue; BORDER-TOP-STYLE: none; BORDER-BOTTOM: blue 1px solid; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none;\" type=\"text\" value=\"\" name=\"xxx{0}\">", j.ToString());
                         }
                         else if (strArray[j] == "工序类型")
                         {
-                            string str = base.Request.Form["xxx" + j.ToString()].ToString().Trim();
-                            string str2 = "";
-                            string str3 = "";
-                            string str4 = "";
-                            if (str == "M")
+                            string processType = base.Request.Form["xxx" + j.ToString()].ToString().Trim();
+                            string typeM = "";
+                            string typeS = "";
+                            string typeP = "";
+                            if (processType == "M")
                             {
-                                str2 = "selected";
+                                typeM = "selected";
                             }
-                            else if (str == "S")
+                            else if (processType == "S")
                             {
-                                str3 = "selected";
+                                typeS = "selected";
                             }
-                            else if (str == "P")
+                            else if (processType == "P")
                             {
-                                str4 = "selected";
+                                typeP = "selected";
                             }
-                            ((TableRow) DataGridPro1.theDataGrid.Items[i]).Cells[j].Text = string.Format("<SELECT style=\"WIDTH: 70px;FONT-SIZE: 8pt;COLOR: blue;\" name=\"xxx{0}\" ><OPTION {1}>M</OPTION> <OPTION {2}>S</OPTION><OPTION {3}>P</OPTION></SELECT>", new object[] { j.ToString(), str2, str3, str4 });
+                            DataGridPro1.theDataGrid.Items[i].Cells[j].Text = string.Format("<SELECT style=\"WIDTH: 70px;FONT-SIZE: 8pt;COLOR: blue;\" name=\"xxx{0}\" ><OPTION {1}>M</OPTION> <OPTION {2}>S</OPTION><OPTION {3}>P</OPTION></SELECT>", j.ToString(), typeM, typeS, typeP);
                         }
                         else if (strArray[j] == "记数点")
                         {
-                            string str5 = base.Request.Form["xxx" + j.ToString()].ToString().Trim();
-                            string str6 = "";
-                            string str7 = "";
-                            string str8 = "";
-                            if (str5[0] == 'N')
+                            string countPoint = base.Request.Form["xxx" + j.ToString()].ToString().Trim();
+                            string countPointN = "";
+                            string countPointM = "";
+                            string countPointP = "";
+                            if (countPoint[0] == 'N')
                             {
-                                str6 = "selected";
+                                countPointN = "selected";
                             }
-                            else if (str5[0] == 'M')
+                            else if (countPoint[0] == 'M')
                             {
-                                str7 = "selected";
+                                countPointM = "selected";
                             }
-                            else if (str5[0] == 'P')
+                            else if (countPoint[0] == 'P')
                             {
-                                str8 = "selected";
+                                countPointP = "selected";
                             }
-                            ((TableRow) DataGridPro1.theDataGrid.Items[i]).Cells[j].Text = string.Format("<SELECT style=\"WIDTH: 110px;FONT-SIZE: 8pt;COLOR: blue;\" name=\"xxx{0}\" ><OPTION {1}>N-非记数点</OPTION> <OPTION {2}>M-物料记数点</OPTION><OPTION {3}>P-完工计数点</OPTION></SELECT>", new object[] { j.ToString(), str6, str7, str8 });
+                            DataGridPro1.theDataGrid.Items[i].Cells[j].Text = string.Format("<SELECT style=\"WIDTH: 110px;FONT-SIZE: 8pt;COLOR: blue;\" name=\"xxx{0}\" ><OPTION {1}>N-非记数点</OPTION> <OPTION {2}>M-物料记数点</OPTION><OPTION {3}>P-完工计数点</OPTION></SELECT>", j.ToString(), countPointN, countPointM, countPointP);
                         }
                         else if (strArray[j] == "工序名称")
                         {
-                            ((TableRow) DataGridPro1.theDataGrid.Items[i]).Cells[j].Text = string.Format("<SELECT style=\"WIDTH: 70px;FONT-SIZE: 8pt;COLOR: blue;\" name=\"xxx{0}\" >{1}</SELECT>", j.ToString(), this.GetWPName_edit(base.Request.Form["xxx" + j.ToString()].ToString().Trim()));
+                            DataGridPro1.theDataGrid.Items[i].Cells[j].Text = string.Format("<SELECT style=\"WIDTH: 70px;FONT-SIZE: 8pt;COLOR: blue;\" name=\"xxx{0}\" >{1}</SELECT>", j.ToString(), this.GetWPName_edit(base.Request.Form["xxx" + j.ToString()].ToString().Trim()));
                         }
                         else if (strArray[j] == "选择选项")
                         {
-                            ((TableRow) DataGridPro1.theDataGrid.Items[i]).Cells[j].Text = string.Format("<INPUT style=\"FONT-SIZE: 8pt; COLOR: blue; \" type=\"checkbox\" name=\"xxx{0}\" checked>", j.ToString());
-                            ((WebControl) ((TableRow) DataGridPro1.theDataGrid.Items[i]).Cells[j]).Attributes.Add("OnClick", "matrix()");
+                            DataGridPro1.theDataGrid.Items[i].Cells[j].Text = string.Format("<INPUT style=\"FONT-SIZE: 8pt; COLOR: blue; \" type=\"checkbox\" name=\"xxx{0}\" checked>", j.ToString());
+                            DataGridPro1.theDataGrid.Items[i].Cells[j].Attributes.Add("OnClick", "matrix()");
                         }
                         else if (strArray[j] == "工作中心编号")
                         {
                             if (Session["SelectDep"] != null)
                             {
-                                ((TableRow) DataGridPro1.theDataGrid.Items[i]).Cells[j].Text = string.Format("<INPUT style=\"FONT-SIZE: 9pt;COLOR: blue; BORDER-TOP-STYLE: none; BORDER-BOTTOM: blue 1px solid; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none;\" type=\"text\" value=\"{0}\" name=\"xxx{1}\" title=\"双击选择工作中心编号\">", base.Server.HtmlEncode(Session["SelectDep"].ToString()), j.ToString());
+                                DataGridPro1.theDataGrid.Items[i].Cells[j].Text = string.Format("<INPUT style=\"FONT-SIZE: 9pt;COLOR: blue; BORDER-TOP-STYLE: none; BORDER-BOTTOM: blue 1px solid; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none;\" type=\"text\" value=\"{0}\" name=\"xxx{1}\" title=\"双击选择工作中心编号\">", base.Server.HtmlEncode(Session["SelectDep"].ToString()), j.ToString());
                             }
                             else
                             {
-                                ((TableRow) DataGridPro1.theDataGrid.Items[i]).Cells[j].Text = string.Format("<INPUT style=\"FONT-SIZE: 9pt;COLOR: blue; BORDER-TOP-STYLE: none; BORDER-BOTTOM: blue 1px solid; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none;\" type=\"text\" value=\"{0}\" name=\"xxx{1}\" title=\"双击选择工作中心编号\">", base.Server.HtmlEncode(base.Request.Form["xxx" + j.ToString()].ToString().Trim()), j.ToString());
+                                DataGridPro1.theDataGrid.Items[i].Cells[j].Text = string.Format("<INPUT style=\"FONT-SIZE: 9pt;COLOR: blue; BORDER-TOP-STYLE: none; BORDER-BOTTOM: blue 1px solid; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none;\" type=\"text\" value=\"{0}\" name=\"xxx{1}\" title=\"双击选择工作中心编号\">", base.Server.HtmlEncode(base.Request.Form["xxx" + j.ToString()].ToString().Trim()), j.ToString());
                             }
-                            ((WebControl) ((TableRow) DataGridPro1.theDataGrid.Items[i]).Cells[j]).Attributes.Add("OnDblClick", "SelectWPNum()");
+                            DataGridPro1.theDataGrid.Items[i].Cells[j].Attributes.Add("OnDblClick", "SelectWPNum()");
                         }
                         else if (strArray[j] == "生产设备编号")
                         {
                             if (Session["SelectEquip"] != null)
                             {
-                                ((TableRow) DataGridPro1.theDataGrid.Items[i]).Cells[j].Text = string.Format("<INPUT style=\"FONT-SIZE: 9pt;COLOR: blue; BORDER-TOP-STYLE: none; BORDER-BOTTOM: blue 1px solid; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none;\" type=\"text\" value=\"{0}\" name=\"xxx{1}\" title=\"双击选择生产设备编号\">", base.Server.HtmlEncode(Session["SelectEquip"].ToString()), j.ToString());
+                                DataGridPro1.theDataGrid.Items[i].Cells[j].Text = string.Format("<INPUT style=\"FONT-SIZE: 9pt;COLOR: blue; BORDER-TOP-STYLE: none; BORDER-BOTTOM: blue 1px solid; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none;\" type=\"text\" value=\"{0}\" name=\"xxx{1}\" title=\"双击选择生产设备编号\">", base.Server.HtmlEncode(Session["SelectEquip"].ToString()), j.ToString());
                             }
                             else
                             {
-                                ((TableRow) DataGridPro1.theDataGrid.Items[i]).Cells[j].Text = string.Format("<INPUT style=\"FONT-SIZE: 9pt;COLOR: blue; BORDER-TOP-STYLE: none; BORDER-BOTTOM: blue 1px solid; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none;\" type=\"text\" value=\"{0}\" name=\"xxx{1}\" title=\"双击选择生产设备编号\">", base.Server.HtmlEncode(base.Request.Form["xxx" + j.ToString()].ToString().Trim()), j.ToString());
+                                DataGridPro1.theDataGrid.Items[i].Cells[j].Text = string.Format("<INPUT style=\"FONT-SIZE: 9pt;COLOR: blue; BORDER-TOP-STYLE: none; BORDER-BOTTOM: blue 1px solid; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none;\" type=\"text\" value=\"{0}\" name=\"xxx{1}\" title=\"双击选择生产设备编号\">", base.Server.HtmlEncode(base.Request.Form["xxx" + j.ToString()].ToString().Trim()), j.ToString());
                             }
-                            ((WebControl) ((TableRow) DataGridPro1.theDataGrid.Items[i]).Cells[j]).Attributes.Add("OnDblClick", "SelectEquipNum()");
+                            DataGridPro1.theDataGrid.Items[i].Cells[j].Attributes.Add("OnDblClick", "SelectEquipNum()");
                         }
                         else
                         {
-                            ((TableRow) DataGridPro1.theDataGrid.Items[i]).Cells[j].Text = string.Format("<INPUT  style=\"FONT-SIZE: 9pt;COLOR: blue; BORDER-TOP-STYLE: none; BORDER-BOTTOM: blue 1px solid; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none;\" type=\"text\" value=\"{0}\" name=\"xxx{1}\">", base.Server.HtmlEncode(base.Request.Form["xxx" + j.ToString()].ToString().Trim()), j.ToString());
+                            DataGridPro1.theDataGrid.Items[i].Cells[j].Text = string.Format("<INPUT  style=\"FONT-SIZE: 9pt;COLOR: blue; BORDER-TOP-STYLE: none; BORDER-BOTTOM: blue 1px solid; BORDER-RIGHT-STYLE: none; BORDER-LEFT-STYLE: none;\" type=\"text\" value=\"{0}\" name=\"xxx{1}\">", base.Server.HtmlEncode(base.Request.Form["xxx" + j.ToString()].ToString().Trim()), j.ToString());
                         }
                     }
                 }
@@ -961,23 +960,23 @@ namespace brametra.ProductData.StandardRouting
             {
                 return false;
             }
-            string str = "";
+            string processNumber = "";
             if (Session["ShowFields"] == null)
             {
                 JSUtil.Alert(this, "显示字段为空！");
                 return false;
             }
             string[] strArray = (string[]) Session["ShowFields"];
-            string str2 = strArray[0];
+            string fieldList = strArray[0];
             for (int i = 1; i <= strArray.GetUpperBound(0); i++)
             {
-                str2 = str2 + "," + strArray[i];
+                fieldList = fieldList + "," + strArray[i];
             }
             SqlCommand command = new SqlCommand();
             command.Connection = this.sqlConnection1;
             this.sqlConnection1.Open();
-            command.CommandText = string.Format("insert into 工艺路线_工艺文件({0},物料编号)  values (", str2);
-            string str3 = "";
+            command.CommandText = string.Format("insert into 工艺路线_工艺文件({0},物料编号)  values (", fieldList);
+            string valueList = "";
             for (int j = 0; j <= strArray.GetUpperBound(0); j++)
             {
                 if ((base.Request.Form["yyy" + j.ToString()] != null) && (base.Request.Form["yyy" + j.ToString()].ToString().Trim() != ""))
@@ -1001,7 +1000,7 @@ namespace brametra.ProductData.StandardRouting
                                 this.sqlConnection1.Close();
                                 return false;
                             }
-                            str = base.Request.Form["yyy" + j.ToString()].ToString().Trim();
+                            processNumber = base.Request.Form["yyy" + j.ToString()].ToString().Trim();
                         }
                         else
                         {
@@ -1030,21 +1029,21 @@ namespace brametra.ProductData.StandardRouting
                                 return false;
                             }
                         }
-                        str3 = str3 + string.Format(",{0}", base.Request.Form["yyy" + j.ToString()].ToString().Trim());
+                        valueList = valueList + string.Format(",{0}", base.Request.Form["yyy" + j.ToString()].ToString().Trim());
                     }
                     else if ((strArray[j] == "选择选项") || (strArray[j] == "质量控制点"))
                     {
-                        int num7 = (base.Request.Form["yyy" + j.ToString()] == null) ? 0 : 1;
-                        str3 = str3 + string.Format(",{0}", num7.ToString());
+                        int checkedValue = (base.Request.Form["yyy" + j.ToString()] == null) ? 0 : 1;
+                        valueList = valueList + string.Format(",{0}", checkedValue.ToString());
                     }
                     else if (strArray[j] == "记数点")
                     {
-                        str3 = str3 + string.Format(",@p{0}", j.ToString());
+                        valueList = valueList + string.Format(",@p{0}", j.ToString());
                         command.Parameters.Add(new SqlParameter("@p" + j.ToString(), base.Request.Form["yyy" + j.ToString()].ToString().Trim()[0].ToString()));
                     }
                     else
                     {
-                        str3 = str3 + string.Format(",@p{0}", j.ToString());
+                        valueList = valueList + string.Format(",@p{0}", j.ToString());
                         command.Parameters.Add(new SqlParameter("@p" + j.ToString(), base.Request.Form["yyy" + j.ToString()].ToString().Trim()));
                     }
                 }
@@ -1052,8 +1051,8 @@ namespace brametra.ProductData.StandardRouting
                 {
                     if (((strArray[j] == "选择选项") || (strArray[j] == "质量控制点")) && (base.Request.Form["yyy" + j.ToString()] == null))
                     {
-                        int num8 = (base.Request.Form["yyy" + j.ToString()] == null) ? 0 : 1;
-                        str3 = str3 + string.Format(",{0}", num8.ToString());
+                        int checkedValue = (base.Request.Form["yyy" + j.ToString()] == null) ? 0 : 1;
+                        valueList = valueList + string.Format(",{0}", checkedValue.ToString());
                         continue;
                     }
                     if ((strArray[j] == "工序号") || (strArray[j] == "工序名称"))
@@ -1062,17 +1061,17 @@ namespace brametra.ProductData.StandardRouting
                         this.sqlConnection1.Close();
                         return false;
                     }
-                    str3 = str3 + string.Format(",NULL ", strArray[j].ToString());
+                    valueList = valueList + string.Format(",NULL ", strArray[j].ToString());
                 }
             }
-            str3 = str3 + ",@MaterielNumber";
+            valueList = valueList + ",@MaterielNumber";
             command.Parameters.Add(new SqlParameter("@MaterielNumber", Session["MaterielNumber"].ToString()));
-            command.CommandText = command.CommandText + str3.Substring(1, str3.ToString().Length - 1) + ")";
+            command.CommandText = command.CommandText + valueList.Substring(1, valueList.ToString().Length - 1) + ")";
             try
             {
                 command.ExecuteNonQuery();
-                DBUtil.WriteLog(Session["uid"].ToString(), base.Request.UserHostAddress, 0x4c, null, string.Format("工序增加成功！（{0}，{1}）", Session["MaterielNumber"].ToString(), str));
-                Session.Add("gxNumber", str);
+                DBUtil.WriteLog(Session["uid"].ToString(), base.Request.UserHostAddress, 0x4c, null, string.Format("工序增加成功！（{0}，{1}）", Session["MaterielNumber"].ToString(), processNumber));
+                Session.Add("gxNumber", processNumber);
             }
             catch (Exception exception)
             {
@@ -1097,16 +1096,16 @@ namespace brametra.ProductData.StandardRouting
                 return false;
             }
             string[] strArray = (string[]) Session["ShowFields"];
-            string str = strArray[0];
+            string fieldList = strArray[0];
             for (int i = 1; i <= strArray.GetUpperBound(0); i++)
             {
-                str = str + "," + strArray[i];
+                fieldList = fieldList + "," + strArray[i];
             }
             SqlCommand command = new SqlCommand();
             command.Connection = this.sqlConnection1;
             this.sqlConnection1.Open();
             command.CommandText = "update 工艺路线_工艺文件 set ";
-            string str2 = "";
+            string setList = "";
             for (int j = 0; j <= strArray.GetUpperBound(0); j++)
             {
                 if (strArray[j] != "工序号")
@@ -1115,17 +1114,17 @@ namespace brametra.ProductData.StandardRouting
                     {
                         if ((strArray[j] == "选择选项") || (strArray[j] == "质量控制点"))
                         {
-                            int num3 = (base.Request.Form["xxx" + j.ToString()] == null) ? 0 : 1;
-                            str2 = str2 + string.Format(",{0}={1}", strArray[j], num3.ToString());
+                            int checkedValue = (base.Request.Form["xxx" + j.ToString()] == null) ? 0 : 1;
+                            setList = setList + string.Format(",{0}={1}", strArray[j], checkedValue.ToString());
                         }
                         else if (strArray[j] == "记数点")
                         {
-                            str2 = str2 + string.Format(",{0}=@p{1}", strArray[j], j.ToString());
+                            setList = setList + string.Format(",{0}=@p{1}", strArray[j], j.ToString());
                             command.Parameters.Add(new SqlParameter("@p" + j.ToString(), base.Request.Form["xxx" + j.ToString()].ToString().Trim()[0].ToString()));
                         }
                         else
                         {
-                            str2 = str2 + string.Format(",{0}=@p{1}", strArray[j], j.ToString());
+                            setList = setList + string.Format(",{0}=@p{1}", strArray[j], j.ToString());
                             command.Parameters.Add(new SqlParameter("@p" + j.ToString(), base.Request.Form["xxx" + j.ToString()].ToString().Trim()));
                         }
                         continue;
@@ -1134,18 +1133,18 @@ namespace brametra.ProductData.StandardRouting
                     {
                         if ((strArray[j] == "选择选项") || (strArray[j] == "质量控制点"))
                         {
-                            int num4 = (base.Request.Form["xxx" + j.ToString()] == null) ? 0 : 1;
-                            str2 = str2 + string.Format(",{0}={1}", strArray[j], num4.ToString());
+                            int checkedValue = (base.Request.Form["xxx" + j.ToString()] == null) ? 0 : 1;
+                            setList = setList + string.Format(",{0}={1}", strArray[j], checkedValue.ToString());
                         }
                     }
                 }
             }
-            if (str2.ToString().Length <= 1)
+            if (setList.ToString().Length <= 1)
             {
                 this.sqlConnection1.Close();
                 return false;
             }
-            command.CommandText = command.CommandText + str2.Substring(1, str2.ToString().Length - 1);
+            command.CommandText = command.CommandText + setList.Substring(1, setList.ToString().Length - 1);
             command.CommandText = command.CommandText + string.Format(" where 物料编号=@MaterielNumber and 工序号={0}", Session["EditArg"].ToString());
             command.Parameters.Add(new SqlParameter("@MaterielNumber", Session["MaterielNumber"].ToString()));
             try
