@@ -948,8 +948,7 @@ namespace brametra.Production.Working
 		private void btnAddrow(DataTable DT)
 		{
 			DTable = DT;
-			// The cast to object makes this a plain reference check, not an overloaded comparison.
-			if ((object)DTable == null)
+			if (DTable == null)
 			{
 				JSUtil.Alert(this, "请输入必要的信息！");
 			}
@@ -1174,7 +1173,7 @@ namespace brametra.Production.Working
 			str = str + " FROM 生产控制_任务关系     WHERE 1=2   ";
 			DBZenberia db = new DBZenberia();
 			db.ExecuteSelectCommand(str, "生产控制_任务关系");
-			if ((object)DTable != null)
+			if (DTable != null)
 			{
 				DTable.Clear();
 			}
