@@ -39,48 +39,48 @@ namespace brametra.ProductData.FeaturesOption
             ArrayList strTZID = new ArrayList();
             base.Session["strTZID"] = strTZID;
             this.GetEncodeRule_FLBH();
-            string str = null;
-            string str2 = null;
+            string featureCodePattern = null;
+            string productCodePattern = null;
             for (int i = 0; i < this.arrEncodeRule[this.arrEncodeRule.Length - 2][1]; i++)
             {
-                str = str + "_";
+                featureCodePattern = featureCodePattern + "_";
             }
             for (int j = 0; j < this.arrEncodeRule[this.arrEncodeRule.Length - 3][1]; j++)
             {
-                str2 = str2 + "_";
+                productCodePattern = productCodePattern + "_";
             }
             SqlCommand command = new SqlCommand();
             command.Connection = this.sqlConnection1;
-            command.CommandText = "select 选项编号,选项名称  from 特征选项_选项编号  where  选项编号  like  '" + str + "' or  选项编号  like '" + str2 + "'";
+            command.CommandText = "select 选项编号,选项名称  from 特征选项_选项编号  where  选项编号  like  '" + featureCodePattern + "' or  选项编号  like '" + productCodePattern + "'";
             this.sqlConnection1.Open();
             SqlDataReader reader = command.ExecuteReader();
             while (reader.Read())
             {
-                bool flag = false;
-                string str3 = reader[0].ToString().Trim();
-                string str4 = reader[0].ToString().Trim();
+                bool hasChild = false;
+                string childOptionPattern = reader[0].ToString().Trim();
+                string childFeaturePattern = reader[0].ToString().Trim();
                 for (int k = 0; k < this.arrEncodeRule[this.arrEncodeRule.Length - 1][0]; k++)
                 {
-                    str3 = str3 + "_";
+                    childOptionPattern = childOptionPattern + "_";
                 }
                 for (int m = 0; m < this.arrEncodeRule[this.arrEncodeRule.Length - 2][0]; m++)
                 {
-                    str4 = str4 + "_";
+                    childFeaturePattern = childFeaturePattern + "_";
                 }
-                SqlCommand command2 = new SqlCommand();
-                command2.Connection = this.sqlConnection2;
-                command2.CommandText = "select 选项编号  from  特征选项_选项编号  where  选项编号  like  @pattern1 or  选项编号  like  @pattern2";
-                command2.Parameters.Add("@pattern1", SqlDbType.NVarChar).Value = str3;
-                command2.Parameters.Add("@pattern2", SqlDbType.NVarChar).Value = str4;
+                SqlCommand childCommand = new SqlCommand();
+                childCommand.Connection = this.sqlConnection2;
+                childCommand.CommandText = "select 选项编号  from  特征选项_选项编号  where  选项编号  like  @pattern1 or  选项编号  like  @pattern2";
+                childCommand.Parameters.Add("@pattern1", SqlDbType.NVarChar).Value = childOptionPattern;
+                childCommand.Parameters.Add("@pattern2", SqlDbType.NVarChar).Value = childFeaturePattern;
                 this.sqlConnection2.Open();
-                SqlDataReader reader2 = command2.ExecuteReader();
-                if (reader2.Read())
+                SqlDataReader childReader = childCommand.ExecuteReader();
+                if (childReader.Read())
                 {
-                    flag = true;
+                    hasChild = true;
                 }
-                reader2.Close();
+                childReader.Close();
                 this.sqlConnection2.Close();
-                if (!flag)
+                if (!hasChild)
                 {
                     strTZID.Add(reader[0].ToString());
                     this.dr = this.dt.NewRow();
@@ -105,7 +105,7 @@ namespace brametra.ProductData.FeaturesOption
 
         private void GetEncodeRule_FLBH()
         {
-            string str = "";
+            string encodeRule = "";
             SqlCommand command = new SqlCommand();
             command.Connection = this.sqlConnection1;
             command.CommandText = "Select  设置值  from  系统数据_参数规则  where  (参数编号='234')";
@@ -113,18 +113,18 @@ namespace brametra.ProductData.FeaturesOption
             SqlDataReader reader = command.ExecuteReader();
             if (reader.Read())
             {
-                str = reader[0].ToString();
+                encodeRule = reader[0].ToString();
             }
-            this.arrEncodeRule = new int[str.Length + 1][];
-            for (int i = 0; i < (str.Length + 1); i++)
+            this.arrEncodeRule = new int[encodeRule.Length + 1][];
+            for (int i = 0; i < (encodeRule.Length + 1); i++)
             {
                 this.arrEncodeRule[i] = new int[2];
             }
             this.arrEncodeRule[0][0] = 0;
             this.arrEncodeRule[0][1] = 0;
-            for (int j = 1; j < (str.Length + 1); j++)
+            for (int j = 1; j < (encodeRule.Length + 1); j++)
             {
-                this.arrEncodeRule[j][0] = str[j - 1] - '0';
+                this.arrEncodeRule[j][0] = encodeRule[j - 1] - '0';
                 this.arrEncodeRule[j][1] = this.arrEncodeRule[j - 1][1] + this.arrEncodeRule[j][0];
             }
             reader.Close();
@@ -136,10 +136,10 @@ namespace brametra.ProductData.FeaturesOption
             DataTable table = this.DataGridPro1.GenSourceTable();
             table.TableName = "特征选项_选项关系";
             base.Session["dtOutputSrc"] = table;
-            string str = "<script language=javascript>";
-            str = str + "window.showModalDialog(\"/brametra/CommonPage/Frame.aspx?sTitle=" + base.Server.UrlEncode("数据输出") + "&sSrc=Output.aspx\", \"dialogArguments\", \"dialogHeight:300pxgffggffgfdddff;dialogWidth:500px;center:yes;unadorned:yes;resizable:yes;status:no\");";
-            str = str + "</script>";
-            base.Response.Write(str);
+            string script = "<script language=javascript>";
+            script = script + "window.showModalDialog(\"/brametra/CommonPage/Frame.aspx?sTitle=" + base.Server.UrlEncode("数据输出") + "&sSrc=Output.aspx\", \"dialogArguments\", \"dialogHeight:300pxgffggffgfdddff;dialogWidth:500px;center:yes;unadorned:yes;resizable:yes;status:no\");";
+            script = script + "</script>";
+            base.Response.Write(script);
         }
 
         private void Page_Load(object sender, EventArgs e)
@@ -157,15 +157,15 @@ namespace brametra.ProductData.FeaturesOption
             }
             if (base.Session["Event"] != null)
             {
-                string str;
-                if ((str = base.Session["Event"].ToString()) != null)
+                string eventName;
+                if ((eventName = base.Session["Event"].ToString()) != null)
                 {
-                    if (str == "Check")
+                    if (eventName == "Check")
                     {
                         this.Check();
                         base.Session["Event"] = null;
                     }
-                    else if (str == "Print")
+                    else if (eventName == "Print")
                     {
                         this.dt.Clear();
                         this.dt.Columns.Add(new DataColumn("选项编号", typeof(string)));
@@ -175,12 +175,12 @@ namespace brametra.ProductData.FeaturesOption
                         base.Session["Event"] = null;
                         this.Print(this.dt);
                     }
-                    else if (str == "Output")
+                    else if (eventName == "Output")
                     {
                         this.Output();
                         base.Session["Event"] = null;
                     }
-                    else if (str == "ShowAll")
+                    else if (eventName == "ShowAll")
                     {
                         this.dt.Clear();
                         this.dt.Columns.Add(new DataColumn("选项编号", typeof(string)));
@@ -189,12 +189,12 @@ namespace brametra.ProductData.FeaturesOption
                         this.ShowError_TZ();
                         base.Session["Event"] = null;
                     }
-                    else if (str == "Search")
+                    else if (eventName == "Search")
                     {
                         this.ShowSearchResult();
                         base.Session["Event"] = null;
                     }
-                    else if (str == "Filter")
+                    else if (eventName == "Filter")
                     {
                         this.ShowFilterResult();
                         base.Session["Event"] = null;
@@ -205,7 +205,7 @@ namespace brametra.ProductData.FeaturesOption
 
         private void Print(DataTable theDataTable)
         {
-            string str = "<script language=javascript>";
+            string script = "<script language=javascript>";
             string[] strArray = new string[theDataTable.Columns.Count];
             int length = 0;
             for (int i = 0; i < theDataTable.Columns.Count; i++)
@@ -213,18 +213,18 @@ namespace brametra.ProductData.FeaturesOption
                 DataColumn column = theDataTable.Columns[i];
                 strArray[length++] = "\"<col colKey='" + column.Caption + "' colWidth='100' colSelect='block'/>\"";
             }
-            string str2 = string.Join("+", strArray, 0, length);
-            str = str + "SetColWidth=" + str2 + ";\n";
-            str = str + "title1=\"特征选项_选项关系\";\n";
-            str = str + "Print(\"特征选项_选项关系\");";
-            str = str + "</script>";
-            this.RegisterStartupScript("_print", str);
+            string colWidths = string.Join("+", strArray, 0, length);
+            script = script + "SetColWidth=" + colWidths + ";\n";
+            script = script + "title1=\"特征选项_选项关系\";\n";
+            script = script + "Print(\"特征选项_选项关系\");";
+            script = script + "</script>";
+            this.RegisterStartupScript("_print", script);
         }
 
         private void ShowFilterResult()
         {
             this.GetEncodeRule_FLBH();
-            string str = null;
+            string otherCodes = null;
             this.dt.Clear();
             this.dt.Columns.Add(new DataColumn("选项编号", typeof(string)));
             this.dt.Columns.Add(new DataColumn("选项名称", typeof(string)));
@@ -237,12 +237,12 @@ namespace brametra.ProductData.FeaturesOption
             }
             for (int i = 1; i < strTZID.Count; i++)
             {
-                str = str + "  or  选项编号='" + strTZID[i].ToString() + "'";
+                otherCodes = otherCodes + "  or  选项编号='" + strTZID[i].ToString() + "'";
             }
             SqlCommand command = new SqlCommand();
             command.Connection = this.sqlConnection1;
             command.CommandText += "select 选项编号,选项名称 from 特征选项_选项编号 ";
-            command.CommandText = command.CommandText + "where " + base.Session["EventArg"].ToString() + "  and (选项编号='" + strTZID[0].ToString().Trim() + "'" + str + ")";
+            command.CommandText = command.CommandText + "where " + base.Session["EventArg"].ToString() + "  and (选项编号='" + strTZID[0].ToString().Trim() + "'" + otherCodes + ")";
             this.sqlConnection1.Open();
             SqlDataReader reader = null;
             try
@@ -288,8 +288,8 @@ namespace brametra.ProductData.FeaturesOption
             for (int i = 0; i < this.DataGridPro1.theDataGrid.Items.Count; i++)
             {
                 int index = this.DataGridPro1.theDataGrid.Items[i].Cells[0].Text.ToString().Trim().IndexOf(base.Session["EventArg"].ToString(), 0);
-                int num3 = this.DataGridPro1.theDataGrid.Items[i].Cells[1].Text.ToString().Trim().IndexOf(base.Session["EventArg"].ToString(), 0);
-                if ((index >= 0) || (num3 >= 0))
+                int nameIndex = this.DataGridPro1.theDataGrid.Items[i].Cells[1].Text.ToString().Trim().IndexOf(base.Session["EventArg"].ToString(), 0);
+                if ((index >= 0) || (nameIndex >= 0))
                 {
                     row = table.NewRow();
                     row[0] = this.DataGridPro1.theDataGrid.Items[i].Cells[0].Text.ToString();
@@ -318,12 +318,12 @@ namespace brametra.ProductData.FeaturesOption
 
         private void Check()
         {
-            string str = null;
-            string str2 = null;
+            string fromCode = null;
+            string toCode = null;
             if ((base.Session["Tb1_ID"] != null) && (base.Session["Tb2_ID"] != null))
             {
-                str = base.Session["Tb1_ID"].ToString();
-                str2 = base.Session["Tb2_ID"].ToString();
+                fromCode = base.Session["Tb1_ID"].ToString();
+                toCode = base.Session["Tb2_ID"].ToString();
             }
             else
             {
@@ -357,8 +357,7 @@ namespace brametra.ProductData.FeaturesOption
             }
             else
             {
-                int num = string.Compare(str, str2);
-                if (num > 0)
+                if (string.Compare(fromCode, toCode) > 0)
                 {
                     JSUtil.Alert(this, "查询范围出错，请双击文本框选择。");
                     base.Session.Remove("Tb1_ID");
@@ -369,8 +368,8 @@ namespace brametra.ProductData.FeaturesOption
                 else
                 {
                     this.GetEncodeRule_FLBH();
-                    str = str.Substring(0, this.arrEncodeRule[1][0]);
-                    str2 = str2.Substring(0, this.arrEncodeRule[1][0]);
+                    fromCode = fromCode.Substring(0, this.arrEncodeRule[1][0]);
+                    toCode = toCode.Substring(0, this.arrEncodeRule[1][0]);
                     ArrayList list = new ArrayList();
                     SqlCommand command = new SqlCommand();
                     command.CommandText = "SELECT 选项编号 FROM 特征选项_选项编号";
@@ -379,7 +378,7 @@ namespace brametra.ProductData.FeaturesOption
                     SqlDataReader reader = command.ExecuteReader();
                     while (reader.Read())
                     {
-                        if (((reader[0].ToString().Trim().Length == this.arrEncodeRule[1][0]) && (string.Compare(reader[0].ToString().Trim(), str) >= 0)) && (string.Compare(reader[0].ToString().Trim(), str2) <= 0))
+                        if (((reader[0].ToString().Trim().Length == this.arrEncodeRule[1][0]) && (string.Compare(reader[0].ToString().Trim(), fromCode) >= 0)) && (string.Compare(reader[0].ToString().Trim(), toCode) <= 0))
                         {
                             list.Add(reader[0].ToString().Trim());
                         }
@@ -396,63 +395,63 @@ namespace brametra.ProductData.FeaturesOption
                         this.dt.Columns.Add(new DataColumn("错误原因", typeof(string)));
                         for (int i = 0; i < count; i++)
                         {
-                            string str3 = list[i].ToString().Trim();
-                            string str4 = list[i].ToString().Trim();
+                            string featurePattern = list[i].ToString().Trim();
+                            string productCode = list[i].ToString().Trim();
                             for (int k = 0; k < this.arrEncodeRule[this.arrEncodeRule.Length - 2][0]; k++)
                             {
-                                str3 = str3 + "_";
+                                featurePattern = featurePattern + "_";
                             }
-                            SqlCommand command2 = new SqlCommand();
-                            command2.Connection = this.sqlConnection1;
-                            command2.CommandText = "select 选项编号,选项名称  from 特征选项_选项编号  where  选项编号  like  @pattern1 or  选项编号  like @pattern2";
-                            command2.Parameters.Add("@pattern1", SqlDbType.NVarChar).Value = str3;
-                            command2.Parameters.Add("@pattern2", SqlDbType.NVarChar).Value = str4;
+                            SqlCommand featureCommand = new SqlCommand();
+                            featureCommand.Connection = this.sqlConnection1;
+                            featureCommand.CommandText = "select 选项编号,选项名称  from 特征选项_选项编号  where  选项编号  like  @pattern1 or  选项编号  like @pattern2";
+                            featureCommand.Parameters.Add("@pattern1", SqlDbType.NVarChar).Value = featurePattern;
+                            featureCommand.Parameters.Add("@pattern2", SqlDbType.NVarChar).Value = productCode;
                             this.sqlConnection1.Open();
-                            SqlDataReader reader2 = command2.ExecuteReader();
-                            while (reader2.Read())
+                            SqlDataReader featureReader = featureCommand.ExecuteReader();
+                            while (featureReader.Read())
                             {
-                                bool flag = false;
-                                string str5 = reader2[0].ToString().Trim();
-                                string str6 = reader2[0].ToString().Trim();
+                                bool hasChild = false;
+                                string childOptionPattern = featureReader[0].ToString().Trim();
+                                string childFeaturePattern = featureReader[0].ToString().Trim();
                                 for (int m = 0; m < this.arrEncodeRule[this.arrEncodeRule.Length - 1][0]; m++)
                                 {
-                                    str5 = str5 + "_";
+                                    childOptionPattern = childOptionPattern + "_";
                                 }
                                 for (int n = 0; n < this.arrEncodeRule[this.arrEncodeRule.Length - 2][0]; n++)
                                 {
-                                    str6 = str6 + "_";
+                                    childFeaturePattern = childFeaturePattern + "_";
                                 }
-                                SqlCommand command3 = new SqlCommand();
-                                command3.Connection = this.sqlConnection2;
-                                command3.CommandText = "select 选项编号  from  特征选项_选项编号  where  选项编号  like  @pattern1 or  选项编号  like  @pattern2";
-                                command3.Parameters.Add("@pattern1", SqlDbType.NVarChar).Value = str5;
-                                command3.Parameters.Add("@pattern2", SqlDbType.NVarChar).Value = str6;
+                                SqlCommand childCommand = new SqlCommand();
+                                childCommand.Connection = this.sqlConnection2;
+                                childCommand.CommandText = "select 选项编号  from  特征选项_选项编号  where  选项编号  like  @pattern1 or  选项编号  like  @pattern2";
+                                childCommand.Parameters.Add("@pattern1", SqlDbType.NVarChar).Value = childOptionPattern;
+                                childCommand.Parameters.Add("@pattern2", SqlDbType.NVarChar).Value = childFeaturePattern;
                                 this.sqlConnection2.Open();
-                                SqlDataReader reader3 = command3.ExecuteReader();
-                                if (reader3.Read())
+                                SqlDataReader childReader = childCommand.ExecuteReader();
+                                if (childReader.Read())
                                 {
-                                    flag = true;
+                                    hasChild = true;
                                 }
-                                reader3.Close();
+                                childReader.Close();
                                 this.sqlConnection2.Close();
-                                if (!flag)
+                                if (!hasChild)
                                 {
-                                    strTZID.Add(reader2[0].ToString());
+                                    strTZID.Add(featureReader[0].ToString());
                                     this.dr = this.dt.NewRow();
-                                    this.dr[0] = reader2[0].ToString();
-                                    this.dr[1] = reader2[1].ToString();
-                                    if (reader2[0].ToString().Trim().Length == this.arrEncodeRule[this.arrEncodeRule.Length - 2][1])
+                                    this.dr[0] = featureReader[0].ToString();
+                                    this.dr[1] = featureReader[1].ToString();
+                                    if (featureReader[0].ToString().Trim().Length == this.arrEncodeRule[this.arrEncodeRule.Length - 2][1])
                                     {
                                         this.dr[2] = "此产品特征下无选项！";
                                     }
-                                    if (reader2[0].ToString().Trim().Length == this.arrEncodeRule[this.arrEncodeRule.Length - 3][1])
+                                    if (featureReader[0].ToString().Trim().Length == this.arrEncodeRule[this.arrEncodeRule.Length - 3][1])
                                     {
                                         this.dr[2] = "此产品下无特征和相关选项！";
                                     }
                                     this.dt.Rows.Add(this.dr);
                                 }
                             }
-                            reader2.Close();
+                            featureReader.Close();
                             this.sqlConnection1.Close();
                         }
                         this.ShowDataGrid();
