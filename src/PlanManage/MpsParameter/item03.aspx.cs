@@ -249,10 +249,10 @@ namespace brametra.PlanManage.MpsParameter
 			{
 				// Only the last grid row is removed, and it is found by its row-number cell. Any
 				// other row has to be cleared through Save.
-				string	iRow    = ((TableRow) DataGridPro1.theDataGrid.Items[iRowCount-1]).Cells[0].Text;
-				string	sChild  = ((System.Web.UI.WebControls.TextBox)((TableRow) DataGridPro1.theDataGrid.Items[iRowCount-1]).Cells[1].Controls[0]).Text.Trim();
-				string	sAmount = ((System.Web.UI.WebControls.TextBox)((TableRow) DataGridPro1.theDataGrid.Items[iRowCount-1]).Cells[2].Controls[0]).Text.Trim();
-				string	sPercnt = ((System.Web.UI.WebControls.TextBox)((TableRow) DataGridPro1.theDataGrid.Items[iRowCount-1]).Cells[3].Controls[0]).Text.Trim();
+				string	iRow    = DataGridPro1.theDataGrid.Items[iRowCount-1].Cells[0].Text;
+				string	sChild  = ((System.Web.UI.WebControls.TextBox)DataGridPro1.theDataGrid.Items[iRowCount-1].Cells[1].Controls[0]).Text.Trim();
+				string	sAmount = ((System.Web.UI.WebControls.TextBox)DataGridPro1.theDataGrid.Items[iRowCount-1].Cells[2].Controls[0]).Text.Trim();
+				string	sPercnt = ((System.Web.UI.WebControls.TextBox)DataGridPro1.theDataGrid.Items[iRowCount-1].Cells[3].Controls[0]).Text.Trim();
 				string	sGet    = Convert.ToString( decimal.Parse(sAmount) * decimal.Parse(sPercnt) / 100 );
 		
 
@@ -501,16 +501,16 @@ namespace brametra.PlanManage.MpsParameter
 					// The row number comes from the bound cell text. The same number keys both the
 					// delete and the insert, so a row keeps its number each time it is saved
 					// again.
-					iRow    = ((TableRow) DataGridPro1.theDataGrid.Items[i]).Cells[0].Text;
-					sChild  = ((System.Web.UI.WebControls.TextBox)((TableRow) DataGridPro1.theDataGrid.Items[i]).Cells[1].Controls[0]).Text.Trim();
+					iRow    = DataGridPro1.theDataGrid.Items[i].Cells[0].Text;
+					sChild  = ((System.Web.UI.WebControls.TextBox)DataGridPro1.theDataGrid.Items[i].Cells[1].Controls[0]).Text.Trim();
 					if ( sChild == "" )
 						throw new Exception("子件不可为空");
 					if ( dict.Contains(sChild) )
 						throw new Exception("子件重复");
 					else
 						dict.Add(sChild,iRow);
-					sAmount = ((System.Web.UI.WebControls.TextBox)((TableRow) DataGridPro1.theDataGrid.Items[i]).Cells[2].Controls[0]).Text.Trim();
-					sPercnt = ((System.Web.UI.WebControls.TextBox)((TableRow) DataGridPro1.theDataGrid.Items[i]).Cells[3].Controls[0]).Text.Trim();
+					sAmount = ((System.Web.UI.WebControls.TextBox)DataGridPro1.theDataGrid.Items[i].Cells[2].Controls[0]).Text.Trim();
+					sPercnt = ((System.Web.UI.WebControls.TextBox)DataGridPro1.theDataGrid.Items[i].Cells[3].Controls[0]).Text.Trim();
 					// Usage quantity = base quantity * planning percentage / 100. For example, 2.5
 					// and 40 give 1.
 					sGet    = Convert.ToString( decimal.Parse(sAmount) * decimal.Parse(sPercnt) / 100 );
@@ -565,9 +565,9 @@ namespace brametra.PlanManage.MpsParameter
 		/// </summary>
 		private bool CheckInput(int row , int col)
 		{
-			string	sChild  = ((System.Web.UI.WebControls.TextBox)((TableRow) DataGridPro1.theDataGrid.Items[row]).Cells[1].Controls[0]).Text.Trim();
-			string	sAmount = ((System.Web.UI.WebControls.TextBox)((TableRow) DataGridPro1.theDataGrid.Items[row]).Cells[2].Controls[0]).Text;
-			string	sPercnt = ((System.Web.UI.WebControls.TextBox)((TableRow) DataGridPro1.theDataGrid.Items[row]).Cells[3].Controls[0]).Text;
+			string	sChild  = ((System.Web.UI.WebControls.TextBox)DataGridPro1.theDataGrid.Items[row].Cells[1].Controls[0]).Text.Trim();
+			string	sAmount = ((System.Web.UI.WebControls.TextBox)DataGridPro1.theDataGrid.Items[row].Cells[2].Controls[0]).Text;
+			string	sPercnt = ((System.Web.UI.WebControls.TextBox)DataGridPro1.theDataGrid.Items[row].Cells[3].Controls[0]).Text;
 		
 			//子件检查
 			if ( sChild == "" )
@@ -579,7 +579,7 @@ namespace brametra.PlanManage.MpsParameter
 			//如果子件等于母件
 			if ( txtId.Text.Trim().Equals(sChild) )
 			{
-				((System.Web.UI.WebControls.TextBox)((TableRow) DataGridPro1.theDataGrid.Items[row]).Cells[1].Controls[0]).Text = null;
+				((System.Web.UI.WebControls.TextBox)DataGridPro1.theDataGrid.Items[row].Cells[1].Controls[0]).Text = null;
 				JSUtil.Alert(this,"子件和母件不可相同");
 				return false;
 			}
@@ -614,8 +614,8 @@ namespace brametra.PlanManage.MpsParameter
 						else
 						{
 							conn.Close();
-							((System.Web.UI.WebControls.TextBox)((TableRow) DataGridPro1.theDataGrid.Items[row]).Cells[col].Controls[0]).Text = null;
-							((System.Web.UI.WebControls.TextBox)((TableRow) DataGridPro1.theDataGrid.Items[row]).Cells[col].Controls[0]).ToolTip = sChild;
+							((System.Web.UI.WebControls.TextBox)DataGridPro1.theDataGrid.Items[row].Cells[col].Controls[0]).Text = null;
+							((System.Web.UI.WebControls.TextBox)DataGridPro1.theDataGrid.Items[row].Cells[col].Controls[0]).ToolTip = sChild;
 							JSUtil.Alert(this,"子件必须是产品类型件或MPS件");
 							return false;
 						}
@@ -623,8 +623,8 @@ namespace brametra.PlanManage.MpsParameter
 					else
 					{
 						conn.Close();
-						((System.Web.UI.WebControls.TextBox)((TableRow) DataGridPro1.theDataGrid.Items[row]).Cells[col].Controls[0]).Text = null;
-						((System.Web.UI.WebControls.TextBox)((TableRow) DataGridPro1.theDataGrid.Items[row]).Cells[col].Controls[0]).ToolTip = sChild;
+						((System.Web.UI.WebControls.TextBox)DataGridPro1.theDataGrid.Items[row].Cells[col].Controls[0]).Text = null;
+						((System.Web.UI.WebControls.TextBox)DataGridPro1.theDataGrid.Items[row].Cells[col].Controls[0]).ToolTip = sChild;
 						JSUtil.Alert(this,"无此资料");
 						return false;
 					}
@@ -635,13 +635,13 @@ namespace brametra.PlanManage.MpsParameter
 						// fails to parse raises a message.
 						if ( decimal.Parse(sAmount) < 0 )
 						{
-							((System.Web.UI.WebControls.TextBox)((TableRow) DataGridPro1.theDataGrid.Items[row]).Cells[2].Controls[0]).Text = "0.0000";
+							((System.Web.UI.WebControls.TextBox)DataGridPro1.theDataGrid.Items[row].Cells[2].Controls[0]).Text = "0.0000";
 							return false;
 						}
 					}
 					catch
 					{
-						((System.Web.UI.WebControls.TextBox)((TableRow) DataGridPro1.theDataGrid.Items[row]).Cells[2].Controls[0]).Text = "0.0000";
+						((System.Web.UI.WebControls.TextBox)DataGridPro1.theDataGrid.Items[row].Cells[2].Controls[0]).Text = "0.0000";
 						JSUtil.Alert(this,"输入格式不正确");
 						return false;
 					}
@@ -651,13 +651,13 @@ namespace brametra.PlanManage.MpsParameter
 					{
 						if ( decimal.Parse(sPercnt) < 0 )
 						{
-							((System.Web.UI.WebControls.TextBox)((TableRow) DataGridPro1.theDataGrid.Items[row]).Cells[3].Controls[0]).Text = "0.0000";
+							((System.Web.UI.WebControls.TextBox)DataGridPro1.theDataGrid.Items[row].Cells[3].Controls[0]).Text = "0.0000";
 							return false;
 						}
 					}
 					catch
 					{
-						((System.Web.UI.WebControls.TextBox)((TableRow) DataGridPro1.theDataGrid.Items[row]).Cells[3].Controls[0]).Text = "0.0000";
+						((System.Web.UI.WebControls.TextBox)DataGridPro1.theDataGrid.Items[row].Cells[3].Controls[0]).Text = "0.0000";
 						JSUtil.Alert(this,"输入格式不正确");
 						return false;
 					}
@@ -666,7 +666,7 @@ namespace brametra.PlanManage.MpsParameter
 					return true;
 			}
 			//修改使用数量
-			((TableRow) DataGridPro1.theDataGrid.Items[row]).Cells[4].Text = Convert.ToString( decimal.Parse(sAmount) * decimal.Parse(sPercnt) / 100 );
+			DataGridPro1.theDataGrid.Items[row].Cells[4].Text = Convert.ToString( decimal.Parse(sAmount) * decimal.Parse(sPercnt) / 100 );
 			return true;
 		}
 
