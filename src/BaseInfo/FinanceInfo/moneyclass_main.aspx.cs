@@ -299,16 +299,16 @@ namespace brametra.BaseInfo.FinanceInfo
 
          // 得到所有选择项的Key列值
          i = DataGridPro1.GetFirstSelectedItemIndex();
-         arr_strSelectionKeyFieldValues[0] = ((TableRow) DataGridPro1.theDataGrid.Items[i]).Cells[iDataGridColIndex].Text;
+         arr_strSelectionKeyFieldValues[0] = DataGridPro1.theDataGrid.Items[i].Cells[iDataGridColIndex].Text;
 
          for (i=1; i<=arr_strSelectionKeyFieldValues.GetUpperBound(0); i++)
          {
             j = DataGridPro1.GetNextSelectedItemIndex();
-            arr_strSelectionKeyFieldValues[i] = ((TableRow) DataGridPro1.theDataGrid.Items[j]).Cells[iDataGridColIndex].Text;
+            arr_strSelectionKeyFieldValues[i] = DataGridPro1.theDataGrid.Items[j].Cells[iDataGridColIndex].Text;
          }
 
          k = DataGridPro1.GetLastSelectedItemIndex();
-         strThisSelectedKeyFieldValue = ((TableRow) DataGridPro1.theDataGrid.Items[k]).Cells[iDataGridColIndex].Text;
+         strThisSelectedKeyFieldValue = DataGridPro1.theDataGrid.Items[k].Cells[iDataGridColIndex].Text;
          Session.Add("Copy", strThisSelectedKeyFieldValue);
          Session.Add("DataGridSelection", arr_strSelectionKeyFieldValues);
          JSUtil.SubmitForm(this, "parent.frames[\"frame_top\"].moneyclass_top");
