@@ -118,7 +118,7 @@ namespace brametra.Production.Order
 				{
 					for(int i=0;i<DataGridPro1.theDataGrid.Columns.Count;i++)
 					{
-						arrStr[i]=((TableRow) DataGridPro1.theDataGrid.Items[index]).Cells[i].Text.Trim();
+						arrStr[i]=DataGridPro1.theDataGrid.Items[index].Cells[i].Text.Trim();
 					}
 					Session.Add("DataGridSelection",arrStr);
 					Session.Add("DataGridSelection_editplan_top",arrStr);
