@@ -64,7 +64,7 @@ namespace brametra.Production.OrderPrint
 			{
 				for( int i=0;i<DataGridPro1.theDataGrid.Columns.Count;i++)
 				{				
-					arr_SelectValue[i]=((TableRow) DataGridPro1.theDataGrid.Items[iFirst] ).Cells[i].Text.Trim() ;					 	
+					arr_SelectValue[i]=DataGridPro1.theDataGrid.Items[iFirst].Cells[i].Text.Trim() ;					 	
 				}
 				Session.Add("DataGridSelection",arr_SelectValue);	
 				// The main frame is submitted so it reads the new DataGridSelection.
