@@ -191,7 +191,7 @@ namespace brametra.Production.Complete
 					// Builds "cell0,cell1,cell2," from every column of the clicked row, trailing
 					// comma included; this string is what the top and detail frames receive as
 					// strNumber.
-					strNumber = strNumber + ((DataGridItem)DataGridPro1.theDataGrid.Items[index]).Cells[i].Text.Trim()+",";
+					strNumber = strNumber + DataGridPro1.theDataGrid.Items[index].Cells[i].Text.Trim()+",";
 				} 
 				string[] strItems = new string[DataGridPro1.theDataGrid.Items.Count];
 
@@ -199,7 +199,7 @@ namespace brametra.Production.Complete
 				{
 					// Only the first column of every row is stored, each with a trailing comma, so
 					// the session list lines up with grid row order.
-					strItems[i] = (((DataGridItem)DataGridPro1.theDataGrid.Items[i]).Cells[0].Text.Trim()).ToString()+",";
+					strItems[i] = (DataGridPro1.theDataGrid.Items[i].Cells[0].Text.Trim()).ToString()+",";
 				}
 				
 
