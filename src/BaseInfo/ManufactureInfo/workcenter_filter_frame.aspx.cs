@@ -162,10 +162,8 @@ namespace brametra.BaseInfo.ManufactureInfo
                     {
                         this.Toolbar1.Items[0].Enabled = true;
                     }
-                    TextBox box1 = this.txtFilterClause;
-                    box1.Text = box1.Text + this.ddlLogic.SelectedItem.Value + selectedItem + this.ddlOperator.SelectedItem.Value;
-                    TextBox box2 = this.txtFilterClause;
-                    box2.Text = box2.Text + "'" + text + "' \n";
+                    this.txtFilterClause.Text = this.txtFilterClause.Text + this.ddlLogic.SelectedItem.Value + selectedItem + this.ddlOperator.SelectedItem.Value;
+                    this.txtFilterClause.Text = this.txtFilterClause.Text + "'" + text + "' \n";
                     if (this.ddlLogic.SelectedIndex == 0)
                     {
                         this.ddlLogic.SelectedIndex = 1;
@@ -202,14 +200,14 @@ namespace brametra.BaseInfo.ManufactureInfo
                 }
                 else if (sender.ToString() == "ToolbarButton - btnOK")
                 {
-                    SqlCommand command2 = new SqlCommand();
-                    command2.Connection = this.sqlConnection1;
-                    command2.CommandText = "select * from  基础信息_工作中心  where " + this.txtFilterClause.Text;
+                    SqlCommand command = new SqlCommand();
+                    command.Connection = this.sqlConnection1;
+                    command.CommandText = "select * from  基础信息_工作中心  where " + this.txtFilterClause.Text;
                     this.sqlConnection1.Open();
-                    SqlDataReader reader2;
+                    SqlDataReader reader;
                     try
                     {
-                        reader2 = command2.ExecuteReader();
+                        reader = command.ExecuteReader();
                     }
                     catch (Exception exception)
                     {
@@ -217,7 +215,7 @@ namespace brametra.BaseInfo.ManufactureInfo
                         this.sqlConnection1.Close();
                         return;
                     }
-                    reader2.Close();
+                    reader.Close();
                     this.sqlConnection1.Close();
                     base.Session.Add("Event", "Filter");
                     base.Session.Add("EventArg", this.txtFilterClause.Text);
