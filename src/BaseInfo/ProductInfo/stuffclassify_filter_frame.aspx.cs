@@ -62,16 +62,16 @@ namespace brametra.BaseInfo.ProductInfo
 			}
 			if (sender.ToString()=="ToolbarButton - btnAdd")
 			{
-				string str1;
+				string filterValue;
 				if (txtFilterValue.Visible)
 				{
-					str1=txtFilterValue.Text.Trim();
+					filterValue=txtFilterValue.Text.Trim();
 				}
 				else
 				{
-					str1=ddlFieldMembers.SelectedItem == null ? "" : ddlFieldMembers.SelectedItem.Value;
+					filterValue=ddlFieldMembers.SelectedItem == null ? "" : ddlFieldMembers.SelectedItem.Value;
 				}
-				if (str1=="")
+				if (filterValue=="")
 				{
 					JSUtil.Alert(this,new ZenberiaDataBase().Info(1511));
 					return;
@@ -79,14 +79,14 @@ namespace brametra.BaseInfo.ProductInfo
 				switch (ddlField.SelectedItem.Text)
 				{
 					case "材料":
-						str1=str1.Replace("'","''");
+						filterValue=filterValue.Replace("'","''");
 						if (ddlOperator.SelectedItem.Text=="包含")
 						{
-							str1="%"+str1+"%";
+							filterValue="%"+filterValue+"%";
 						}
 						if (Toolbar1.Items[0].Enabled==false) Toolbar1.Items[0].Enabled=true;
 						this.txtFilterClause.Text+=this.ddlLogic.SelectedItem.Value+this.ddlField.SelectedItem.Text+this.ddlOperator.SelectedItem.Value;
-						this.txtFilterClause.Text+="'"+str1+"' \n";
+						this.txtFilterClause.Text+="'"+filterValue+"' \n";
 						ViewState["FilterClause"]=this.txtFilterClause.Text;
 						if (this.ddlLogic.SelectedIndex==0) this.ddlLogic.SelectedIndex=1;
 						break;
