@@ -14,7 +14,7 @@ namespace brametra.ProductData.StandardRouting
     {
         protected DataGridPro DataGridPro1;
         protected DataGridPro DataGridPro2;
-        private static int eee
+        private static int addRowShown
         {
             get
             {
@@ -383,7 +383,7 @@ namespace brametra.ProductData.StandardRouting
                 }
                 else
                 {
-                    eee = 0;
+                    addRowShown = 0;
                 }
             }
             if (base.Request.QueryString["PhaseID"] != null)
@@ -408,7 +408,7 @@ namespace brametra.ProductData.StandardRouting
                     Session["SaveExit"] = null;
                     JSUtil.SubmitForm(this, "parent.frames[\"frame_d\"].techedit_d");
                 }
-                eee = 0;
+                addRowShown = 0;
             }
             else if (((Session["Event"] != null) && (Session["Event"].ToString() == "Add")) && ((Session["SaveContinue"] != null) && (Session["SaveContinue"].ToString() == "true")))
             {
@@ -423,7 +423,7 @@ namespace brametra.ProductData.StandardRouting
                     Session["SaveContinue"] = null;
                     JSUtil.SubmitForm(this, "parent.frames[\"frame_d\"].techedit_d");
                 }
-                eee = 0;
+                addRowShown = 0;
             }
             else if (((Session["Event"] != null) && (Session["Event"].ToString() == "Edit")) && ((Session["SaveExit"] != null) && (Session["SaveExit"].ToString() == "true")))
             {
@@ -443,7 +443,7 @@ namespace brametra.ProductData.StandardRouting
                 {
                     Session["SaveExit"] = null;
                 }
-                eee = 0;
+                addRowShown = 0;
             }
             else
             {
@@ -457,7 +457,7 @@ namespace brametra.ProductData.StandardRouting
                     Session["SaveContinue"] = null;
                     Session.Add("editcontinue", "hello");
                     JSUtil.SubmitForm(this, "parent.frames[\"frame_e\"].techedit_e");
-                    eee = 0;
+                    addRowShown = 0;
                 }
                 else
                 {
@@ -510,7 +510,7 @@ namespace brametra.ProductData.StandardRouting
                         switch (Session["Event"].ToString())
                         {
                             case "Add":
-                                if (((Session["SelectDep"] != null) || (Session["SelectEquip"] != null)) || ((Session["ProductConfigure"] != null) || (eee > 0)))
+                                if (((Session["SelectDep"] != null) || (Session["SelectEquip"] != null)) || ((Session["ProductConfigure"] != null) || (addRowShown > 0)))
                                 {
                                     this.Refresh();
                                     Session["SelectDep"] = null;
@@ -519,7 +519,7 @@ namespace brametra.ProductData.StandardRouting
                                 }
                                 else
                                 {
-                                    eee = 1;
+                                    addRowShown = 1;
                                     this.Event_Add();
                                 }
                                 return;
@@ -1080,7 +1080,7 @@ namespace brametra.ProductData.StandardRouting
                 return false;
             }
             this.sqlConnection1.Close();
-            eee = 0;
+            addRowShown = 0;
             return true;
         }
 
@@ -1329,7 +1329,7 @@ namespace brametra.ProductData.StandardRouting
             {
                 if (Session["ClearEEE"].ToString() == "true")
                 {
-                    eee = 0;
+                    addRowShown = 0;
                 }
                 Session["ClearEEE"] = null;
             }
@@ -1341,7 +1341,7 @@ namespace brametra.ProductData.StandardRouting
                 Session["hasadd"] = null;
                 Session["EditRow"] = null;
                 Session["EditArg"] = null;
-                eee = 0;
+                addRowShown = 0;
                 Session["SelectDep"] = null;
                 Session["SelectEquip"] = null;
                 Session["ProductConfigure"] = null;
