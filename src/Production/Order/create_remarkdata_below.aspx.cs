@@ -391,8 +391,8 @@ namespace brametra.Production.Order
 			// The row to insert is always the last one, the one AddRow just filled.
 			int l = dt.Rows.Count - 1;
 			
-			string str1 = null;
-			string str2 = null;
+			string strColumns = null;
+			string strValues = null;
 
 			// get the BillID used by the Remark
 			string strBillID = GetBillID(ViewState["strRemarkQuoteID"].ToString());
@@ -400,15 +400,15 @@ namespace brametra.Production.Order
 			ViewState.Add("strBillID" ,strBillID);
 
 
-			str1 = "单据种类";
-			str2 = "'QUO'";
+			strColumns = "单据种类";
+			strValues = "'QUO'";
 
-			str1 += ",单据号";
-			str2 += ",@BillID";
+			strColumns += ",单据号";
+			strValues += ",@BillID";
 			cmd.Parameters.Add(new SqlParameter("@BillID", strBillID));
 
-			str1 += ",组群码";
-			str2 += ",'******'";
+			strColumns += ",组群码";
+			strValues += ",'******'";
 
 							
 			// Column names are taken from the DataTable captions, which match the database column
@@ -420,21 +420,21 @@ namespace brametra.Production.Order
 				{
 					// 行号 and 行序 keep their numeric value. The other columns are sent as strings,
 					// so DBNull becomes "".
-					str1 = str1 + "," + dt.Columns[i].Caption.ToString();
-					str2 = str2 + ",@p" + i.ToString();
+					strColumns = strColumns + "," + dt.Columns[i].Caption.ToString();
+					strValues = strValues + ",@p" + i.ToString();
 					cmd.Parameters.Add(new SqlParameter("@p" + i.ToString(), dt.Rows[l][i]));
 				}
 				else
 				{
-					str1 = str1 + "," + dt.Columns[i].Caption.ToString();
-					str2 = str2 + ",@p" + i.ToString();
+					strColumns = strColumns + "," + dt.Columns[i].Caption.ToString();
+					strValues = strValues + ",@p" + i.ToString();
 					cmd.Parameters.Add(new SqlParameter("@p" + i.ToString(), dt.Rows[l][i].ToString()));
 				}
 			}
             
 			cmd.CommandText = String.Format(
 				" insert into  基础信息_单据备注({0}) values({1})"
-				, str1, str2);
+				, strColumns, strValues);
 
 			try
 			{
@@ -784,56 +784,56 @@ namespace brametra.Production.Order
 			if((dtRemarkTemp != null)&&(dtRemarkTemp.Rows.Count != 0) )
 			{
 
-				string str1 = null;
-				string str2 = null;
+				string strColumns = null;
+				string strValues = null;
 				int ll = 1;
 				
 				for(int j = 0 ;j < dtRemarkTemp.Rows.Count; j++)
 				{
 
-					str1 = null;
-					str2 = null;
+					strColumns = null;
+					strValues = null;
 					// The command object is reused for each insert, so the parameters from the
 					// previous row must be cleared.
 					cmdData.Parameters.Clear();
 
-					str1 = "单据种类";
-					str2 = "'QUO'";
+					strColumns = "单据种类";
+					strValues = "'QUO'";
 
-					str1 += ",单据号";
-					str2 += ",@BillID";
+					strColumns += ",单据号";
+					strValues += ",@BillID";
 					cmdData.Parameters.Add(new SqlParameter("@BillID", ViewState["strBillID"].ToString()));
 
-					str1 += ",组群码";
-					str2 += ",'******'";
+					strColumns += ",组群码";
+					strValues += ",'******'";
 
 					for(int k = 0 ;k < dtRemarkTemp.Columns.Count; k++ )
 					{
 						if(dtRemarkTemp.Columns[k].Caption.ToString() == "行序")
 						{
-							str1 = str1 + "," + dtRemarkTemp.Columns[k].Caption.ToString();
-							str2 = str2 + ",@p" + k.ToString();
+							strColumns = strColumns + "," + dtRemarkTemp.Columns[k].Caption.ToString();
+							strValues = strValues + ",@p" + k.ToString();
 							cmdData.Parameters.Add(new SqlParameter("@p" + k.ToString(), dtRemarkTemp.Rows[j][k]));
 						}
 						else if(dtRemarkTemp.Columns[k].Caption.ToString() == "行号")
 						{
-							str1 += ",行号";
-							str2 = str2 + ",@p" + k.ToString();
+							strColumns += ",行号";
+							strValues = strValues + ",@p" + k.ToString();
 							// ll runs 1..n in table order, and the table is in 行号 order from the
 							// load.
 							cmdData.Parameters.Add(new SqlParameter("@p" + k.ToString(), ll));
 						}
 						else
 						{
-							str1 = str1 + "," + dtRemarkTemp.Columns[k].Caption.ToString();
-							str2 = str2 + ",@p" + k.ToString();
+							strColumns = strColumns + "," + dtRemarkTemp.Columns[k].Caption.ToString();
+							strValues = strValues + ",@p" + k.ToString();
 							cmdData.Parameters.Add(new SqlParameter("@p" + k.ToString(), dtRemarkTemp.Rows[j][k].ToString()));
 						}
 					}
 
 					cmdData.CommandText = String.Format(
 						" insert into  基础信息_单据备注({0}) values({1})"
-						, str1, str2);
+						, strColumns, strValues);
 
 					try
 					{
@@ -978,7 +978,7 @@ namespace brametra.Production.Order
 		/// </summary>
 		private int SaveEditRow()
 		{
-			string str1=null;
+			string strSetClause=null;
 			string strRowOrder = null;
 			string strTitle = null;
 			string strRemark = null;
@@ -1012,7 +1012,7 @@ namespace brametra.Production.Order
 
 					strRowOrder = Request.Form["text" + i.ToString() ].ToString().Trim();
 					// The leading space separates the clause from "set" in the command text.
-					str1 = str1 + " 行序= @RowOrder";
+					strSetClause = strSetClause + " 行序= @RowOrder";
 				}
 				else if( (DataGridPro1.theDataGrid.Columns[i].HeaderText.ToString() == "标题")
 					&& ( Request.Form["text" + i.ToString()] != null)
@@ -1026,7 +1026,7 @@ namespace brametra.Production.Order
 
 					// The length check uses the trimmed text, but the stored text is untrimmed.
 					strTitle = Request.Form["text" + i.ToString()].ToString();
-					str1 = str1 + ", 标题= @Title";
+					strSetClause = strSetClause + ", 标题= @Title";
 				}
 				else if( (DataGridPro1.theDataGrid.Columns[i].HeaderText.ToString() == "备注")
 					&& ( Request.Form["text" + i.ToString()] != null)
@@ -1039,12 +1039,12 @@ namespace brametra.Production.Order
 					}
 
 					strRemark = Request.Form["text" + i.ToString()].ToString();
-					str1 = str1 + ", 备注= @Remark";
+					strSetClause = strSetClause + ", 备注= @Remark";
 				}
 	
 			}
 
-			if(str1 != null)
+			if(strSetClause != null)
 			{
 				System.Data.SqlClient.SqlCommand cmd=new System.Data.SqlClient.SqlCommand();
 				cmd.Connection = sqlConnection1;
@@ -1055,7 +1055,7 @@ namespace brametra.Production.Order
 				sqlConnection1.Open();
 				
 				cmd.CommandText = string.Format(" update  基础信息_单据备注  set{0}  where  单据种类='QUO' and  单据号=@BillID and  行号=@RowNo ",
-					str1 );
+					strSetClause );
 				cmd.Parameters.Add(new SqlParameter("@BillID", strBillID));
 				cmd.Parameters.Add(new SqlParameter("@RowNo", ViewState["strDataGridSelection"].ToString()));
 
