@@ -40,9 +40,9 @@ namespace brametra.Production.Working
 
 			if(Request.QueryString["bl"]=="true" && ViewState["Editing"]!=null && ViewState["Editing"].ToString() == "ON" && ViewState["edit_row"]!=null && ViewState["edit_row"].ToString() == "Add")
 			{
-				string str = Request.QueryString["txt"].ToString();	
+				string cellValue = Request.QueryString["txt"].ToString();	
 				JSUtil.ExecuteBlock(this,"window.document.editrole_main_B.action=\"editrole_main_B.aspx?bl=false&txt=null\";");
-				IsOnBlur(Request["HiddenCommonLocation"],str);
+				IsOnBlur(Request["HiddenCommonLocation"],cellValue);
 				return;
 			}
 
@@ -165,51 +165,51 @@ namespace brametra.Production.Working
 		}
 		#endregion
 
-		private void Onchang(string str1,string str2)
+		private void Onchang(string cellName,string cellValue)
 		{
 			DTable  = (System.Data.DataTable)ViewState["DTable"];
 			for (int i = 0;i<DTable.Rows.Count;i++)
 			{
 				for(int j = 0;j<DTable.Columns.Count;j++)
 				{
-					if ("Name"+i.ToString()+"Row"+j.ToString() == str1)
+					if ("Name"+i.ToString()+"Row"+j.ToString() == cellName)
 					{
 						if (j==2)
 						{
-							IsOnBlur(str1,str2);
+							IsOnBlur(cellName,cellValue);
 							return;
 						}
 						else if(j==9)
 						{
-							DTable.Rows[i]["准备批数"] = str2;
+							DTable.Rows[i]["准备批数"] = cellValue;
 							DataGridShow(DTable);
 							edit_DataGrid();
 							return;
 						}
 						else if (j == 10)
 						{
-							DTable.Rows[i]["制造批量"] = str2;
+							DTable.Rows[i]["制造批量"] = cellValue;
 							DataGridShow(DTable);
 							edit_DataGrid();
 							return;
 						}
 						else if (j == 11)
 						{
-							DTable.Rows[i]["单件工时"] = str2;
+							DTable.Rows[i]["单件工时"] = cellValue;
 							DataGridShow(DTable);
 							edit_DataGrid();
 							return;
 						}
 						else if (j == 12)
 						{
-							DTable.Rows[i]["准备工时"] = str2;
+							DTable.Rows[i]["准备工时"] = cellValue;
 							DataGridShow(DTable);
 							edit_DataGrid();
 							return;
 						}
 						else if (j == 13)
 						{
-							DTable.Rows[i]["搬运工时"] = str2;
+							DTable.Rows[i]["搬运工时"] = cellValue;
 							DataGridShow(DTable);
 							edit_DataGrid();
 							return;
@@ -708,7 +708,7 @@ namespace brametra.Production.Working
 			}
 		}
 
-		private void Button6_DataGrid_Init(string str1,string str2,string str3,int i)
+		private void Button6_DataGrid_Init(string opCode,string orderNo,string orderLine,int i)
 		{
 			string strSQL = @"  SELECT    行号=''  ,  生产控制_任务备注.行序 , 生产控制_任务备注.标题 , 生产控制_任务备注.备注 ,生产控制_任务备注.组群码   ";
 			strSQL = strSQL+ " FROM 生产控制_任务备注      WHERE  ( 生产控制_任务备注.工序名称=@opCode) and ( 生产控制_任务备注.生产订单号 = "
@@ -716,11 +716,11 @@ namespace brametra.Production.Working
 			strSQL = strSQL+ " ( 生产控制_任务备注.生产订单行号 = @orderLine )  ORDER BY 生产控制_任务备注.生产订单号   ASC,";
 			strSQL += " 生产控制_任务备注.生产订单行号          ASC,           生产控制_任务备注.工序号  ASC, ";
 			strSQL += " 生产控制_任务备注.工序名称    ASC,  生产控制_任务备注.组群码   ASC,    生产控制_任务备注.行号   ASC";
-			DTable = FillTable(strSQL,"生产控制_物料档案_备注_子表",new string[]{"@opCode","@orderNo","@orderLine"},new string[]{str1,str2,str3});
+			DTable = FillTable(strSQL,"生产控制_物料档案_备注_子表",new string[]{"@opCode","@orderNo","@orderLine"},new string[]{opCode,orderNo,orderLine});
 			ViewState.Add("DTable_Button"+i.ToString()+"6",DTable); 
 		 }
 
-		private void Button5_DataGrid_Init(string str1,string str2,string str3,int i)
+		private void Button5_DataGrid_Init(string opCode,string orderNo,string orderLine,int i)
 		{
 			string strSQL = @"  SELECT  生产控制_任务资源.资源编号 ,   工艺路线_资源编号.资源名称 ,  生产控制_任务资源.主工序否 ,  工艺路线_工序隶属.工作中心 ,生产控制_任务资源.准备工时 , 生产控制_任务资源.父项编号 ,生产控制_任务资源.作业工时 ";
 			strSQL += " FROM 生产控制_任务资源 ,       工艺路线_资源编号 ,            工艺路线_工序隶属 ";
@@ -728,11 +728,11 @@ namespace brametra.Production.Working
 			strSQL = strSQL+	" ( 生产控制_任务资源.工序名称 = 工艺路线_工序隶属.工序编号 )and  (生产控制_任务资源.工序名称=@opCode )and ";
 			strSQL = strSQL +" ( 生产控制_任务资源.生产订单行号 = @orderLine )and  ( 生产控制_任务资源.生产订单号 = @orderNo ) ";
 
-			DTable = FillTable(strSQL,"生产控制_物料档案_资源_子表",new string[]{"@opCode","@orderNo","@orderLine"},new string[]{str1,str2,str3});
+			DTable = FillTable(strSQL,"生产控制_物料档案_资源_子表",new string[]{"@opCode","@orderNo","@orderLine"},new string[]{opCode,orderNo,orderLine});
 			ViewState.Add("DTable_Button"+i.ToString()+"5",DTable); 
 		 }
 
-		private void Button4_DataGrid_Init(string str1,string str2,string str3,int i)
+		private void Button4_DataGrid_Init(string opCode,string orderNo,string orderLine,int i)
 		{
 			string strSQL = @"SELECT  生产控制_任务用料.子项编号 ,   生产控制_任务用料.批次编号 ,";
 			strSQL += @"生产控制_任务用料.仓库编号 ,    生产控制_任务用料.数量1 as 应领数量 ,   生产控制_任务用料.数量2 ,";
@@ -742,11 +742,11 @@ namespace brametra.Production.Working
 			strSQL += @"and (物料档案_基本档案.物料编号=物料档案_数量档案.物料编号) ";
 			strSQL = strSQL+"and 生产控制_任务用料.工序名称=@opCode and ( 生产控制_任务用料.生产订单号 = @orderNo )  ";
 			strSQL = strSQL+"and( 生产控制_任务用料.生产订单行号 = @orderLine )and (物料档案_基本档案.物料编号= 物料档案_控制档案.物料编号)";
-			DTable = FillTable(strSQL,"生产控制_物料档案_用料_子表",new string[]{"@opCode","@orderNo","@orderLine"},new string[]{str1,str2,str3});
+			DTable = FillTable(strSQL,"生产控制_物料档案_用料_子表",new string[]{"@opCode","@orderNo","@orderLine"},new string[]{opCode,orderNo,orderLine});
 			ViewState.Add("DTable_Button"+i.ToString()+"4",DTable); 
 		}
 
-		private void  OnbtnClick(string str)
+		private void  OnbtnClick(string cellName)
 		{
 			string strName;
 			DTable  = (System.Data.DataTable)ViewState["DTable"];
@@ -757,7 +757,7 @@ namespace brametra.Production.Working
 				for(int j = 0;j<DataGridColunm;j++)
 				{
 					strName = "Name"+i.ToString()+"Row"+j.ToString();
-					if (strName == str)
+					if (strName == cellName)
 					{
 						string[] array = new string[7];
 						array[0] = i.ToString();
@@ -812,7 +812,7 @@ namespace brametra.Production.Working
 
 		}
 
-		private void IsOnBlur(string str1,string str2)
+		private void IsOnBlur(string cellName,string cellValue)
 		{
             int DataGridRow=0;
 			string strName1;
@@ -820,7 +820,7 @@ namespace brametra.Production.Working
 			DTable  = (System.Data.DataTable)ViewState["DTable"];
 			for (int i = 0;i<DTable.Rows.Count;i++)
 			{
-				if ("Name"+i.ToString()+"Row2" == str1)
+				if ("Name"+i.ToString()+"Row2" == cellName)
 				{
 					DataGridRow = i;
 					strName1 = "Name"+i.ToString()+"Row1";
@@ -838,7 +838,7 @@ namespace brametra.Production.Working
 					sqlConnection1.Open();
 
 					myCommand.CommandText = " SELECT 工序名称  from 工艺路线_工序隶属 where ( 工序编号 =@opCode ) ";
-					AddParameter(myCommand,"@opCode",Request.Form[str1]);
+					AddParameter(myCommand,"@opCode",Request.Form[cellName]);
 
 					SqlDataReader dr = myCommand.ExecuteReader();
 					if (!dr.Read())
@@ -852,7 +852,7 @@ namespace brametra.Production.Working
 						dr.Close();
 						sqlConnection1.Close();
 						DTable.Rows[DataGridRow]["工序号"] = Request.Form[strName1];
-						DTable.Rows[DataGridRow]["工序代号"] = Request.Form[str1];
+						DTable.Rows[DataGridRow]["工序代号"] = Request.Form[cellName];
 						DTable.Rows[DataGridRow]["工序名称"] = OPNOName;
 				}
 			}
@@ -860,7 +860,7 @@ namespace brametra.Production.Working
 			edit_DataGrid();
 		}
 
-		private void DataGridPro_DelRow(string str)
+		private void DataGridPro_DelRow(string cellName)
 		{
 			DTable  = (System.Data.DataTable)ViewState["DTable"];
 
@@ -869,11 +869,11 @@ namespace brametra.Production.Working
 
 			for (int i = 0;i<DTable.Rows.Count;i++)
 			{
-				if ("Name"+i.ToString()+"Row0" == str ||
-					"Name"+i.ToString()+"Row9" == str ||
-					"Name"+i.ToString()+"Row10" == str ||
-					"Name"+i.ToString()+"Row11" == str ||
-					"Name"+i.ToString()+"Row12" == str
+				if ("Name"+i.ToString()+"Row0" == cellName ||
+					"Name"+i.ToString()+"Row9" == cellName ||
+					"Name"+i.ToString()+"Row10" == cellName ||
+					"Name"+i.ToString()+"Row11" == cellName ||
+					"Name"+i.ToString()+"Row12" == cellName
 					)
 				{
 					DTable.Rows.RemoveAt(i);
@@ -1227,7 +1227,7 @@ namespace brametra.Production.Working
 			}
 		}
 
-		private void DataGridPro_Init(string str1,string str2)
+		private void DataGridPro_Init(string orderNo,string orderLine)
 		{
 			string strSQL = " SELECT DISTINCT  生产控制_任务工序.生产订单号 , 生产控制_任务工序.生产订单行号 ,  生产控制_任务工序.生产数量 ,  生产控制_任务工序.物料编号,";
 			strSQL += " 生产控制_任务工序.工序号   , 生产控制_任务工序.工序名称 as 工序代号 ,  工艺路线_工序隶属.工序名称 , 用料='', 资源='',";
@@ -1238,7 +1238,7 @@ namespace brametra.Production.Working
 			strSQL = strSQL + " and  ( 生产控制_任务工序.生产订单行号 = @orderLine ) ) ORDER BY 生产控制_任务工序.生产订单号   ASC, ";
 			strSQL += "  生产控制_任务工序.工序号  ASC     ";
 
-			DTable = FillTable(strSQL,"生产控制_任务工序",new string[]{"@orderNo","@orderLine"},new string[]{str1,str2});
+			DTable = FillTable(strSQL,"生产控制_任务工序",new string[]{"@orderNo","@orderLine"},new string[]{orderNo,orderLine});
 			DataGridShow(DTable);
 
 			ViewState["DTable"] = DTable;
@@ -1273,10 +1273,10 @@ namespace brametra.Production.Working
 			DataGridPro1.bAllowSelection = false;
 
 			#region 绑定表头
-			string[] str = {"生产订单号","工序号","工序代号","工序名称","用料","资源","备注",
+			string[] columnNames = {"生产订单号","工序号","工序代号","工序名称","用料","资源","备注",
 							   "预计开工日","预计完工日","准备批数","制造批量","单件工时","准备工时","搬运工时"
 							   };
-			foreach (string st in str)
+			foreach (string st in columnNames)
 			{
 				System.Web.UI.WebControls.BoundColumn boCol = new System.Web.UI.WebControls.BoundColumn();
 				boCol.HeaderText = st;
