@@ -221,9 +221,9 @@ namespace brametra.Production.Working
 		}
 
 		//判断子项编号是否输入有误
-		private void Judge_in_Num(string str1,string str2)
+		private void Judge_in_Num(string cellName,string itemNo)
 		{
-			// Looks up the material for the row whose item cell is str1 and fills name and unit.
+			// Looks up the material for the row whose item cell is cellName and fills name and unit.
 			// An unknown code only raises an alert.
 			DTable=(DataTable)ViewState["DTable"];
 			for(int i=0 ; i < DTable.Rows.Count ; i++)
@@ -231,14 +231,14 @@ namespace brametra.Production.Working
 				SqlCommand myCmd = new SqlCommand() ;
 				myCmd.Connection = sqlConnection1 ;
 				sqlConnection1.Open() ;
-				if(str1=="Name"+i.ToString() +"Row0")
+				if(cellName=="Name"+i.ToString() +"Row0")
 				{
 					myCmd.CommandText = " select 物料档案_基本档案.物料名称   ,   物料档案_数量档案.物料单位 ,  物料档案_控制档案.批次管理 " ; 
 					myCmd.CommandText += " from 物料档案_基本档案 , 物料档案_数量档案 ,物料档案_控制档案" ;
 					// The code must have a row in all three material tables; if any one lacks it,
 					// the code is reported as not found.
 					myCmd.CommandText = myCmd.CommandText+" where ( 物料档案_基本档案.物料编号 =@itemNo ) and (物料档案_基本档案.物料编号=物料档案_数量档案.物料编号) and (物料档案_基本档案.物料编号= 物料档案_控制档案.物料编号)  " ;
-					myCmd.Parameters.Add(new SqlParameter("@itemNo", str2 == null ? "" : str2));
+					myCmd.Parameters.Add(new SqlParameter("@itemNo", itemNo == null ? "" : itemNo));
 					SqlDataReader myReader = myCmd.ExecuteReader() ;
 					if(!myReader.Read())
 					{
@@ -287,7 +287,7 @@ namespace brametra.Production.Working
 		}
 
 		//判断仓库编号 物料编号是否存在 库存表中
-		private void Judge_in_Storage(string str1,string str2)
+		private void Judge_in_Storage(string itemNo,string storeNo)
 		{
 			SqlCommand myCmd = new SqlCommand() ;
 			myCmd.Connection = sqlConnection1 ;
@@ -296,8 +296,8 @@ namespace brametra.Production.Working
 			// alert and does not undo the entry.
 			myCmd.CommandText = " select count ( *) from 仓储库存_平均成本 where ( 物料编号 =@itemNo ) and ( 仓库编号 =@storeNo ) " ;
 			// A null code becomes an empty string so each parameter always carries a value.
-			myCmd.Parameters.Add(new SqlParameter("@itemNo", str1 == null ? "" : str1));
-			myCmd.Parameters.Add(new SqlParameter("@storeNo", str2 == null ? "" : str2));
+			myCmd.Parameters.Add(new SqlParameter("@itemNo", itemNo == null ? "" : itemNo));
+			myCmd.Parameters.Add(new SqlParameter("@storeNo", storeNo == null ? "" : storeNo));
 			SqlDataReader myReader ;
 			myReader = myCmd.ExecuteReader() ;
 			if(!myReader.Read() || Convert.ToInt32(myReader.GetValue(0))==0)
@@ -309,21 +309,21 @@ namespace brametra.Production.Working
 		}
 
 		//dbclick事件
-		private void OnDbclick(string str)
+		private void OnDbclick(string cellName)
 		{
 			//得到DataTable以  Name+i+Row+j(标识用彼此相同的i,j表示同一个单元格) 的形式传值确定相应的行.
 			DTable=(DataTable)ViewState["DTable"];
 			// The cell name stays in ViewState until the dialog result arrives on a later request.
 			// Only item (Row0) and warehouse (Row2) cells open a dialog.
-			this.ViewState.Add("NameRow",str);
+			this.ViewState.Add("NameRow",cellName);
 			for(int i=0 ; i < DTable.Rows.Count ; i++)
 			{
-				if(str=="Name"+i.ToString() +"Row0")
+				if(cellName=="Name"+i.ToString() +"Row0")
 				{
 					JSUtil.OpenDialog (this,"editrole_select_producenum_son_dialog.aspx",500,400,"editrole_main_B_son_b");
 					return;
 				}
-				else if(str=="Name"+i.ToString()+"Row2")
+				else if(cellName=="Name"+i.ToString()+"Row2")
 				{
 					JSUtil.OpenDialog (this,"editrole_select_producenum_son_2_dialog.aspx",500,400,"editrole_main_B_son_b");
 					return;
@@ -332,7 +332,7 @@ namespace brametra.Production.Working
 		}
 
 		//表格失去焦点要作的事件
-		private void IsOnChang(string str1,string str2)
+		private void IsOnChang(string cellName,string cellValue)
 		{
 			// Checks a changed cell. An item cell (Row0) is looked up in the material tables, a
 			// warehouse cell (Row2) in the warehouse list, and other cells are ignored.
@@ -342,12 +342,12 @@ namespace brametra.Production.Working
 				SqlCommand myCmd = new SqlCommand() ;
 				myCmd.Connection = sqlConnection1 ;
 				sqlConnection1.Open() ;
-				if(str1=="Name"+i.ToString() +"Row0")
+				if(cellName=="Name"+i.ToString() +"Row0")
 				{
 					myCmd.CommandText = " select 物料档案_基本档案.物料名称   ,   物料档案_数量档案.物料单位 ,  物料档案_控制档案.批次管理 " ; 
 					myCmd.CommandText += " from 物料档案_基本档案 , 物料档案_数量档案 ,物料档案_控制档案" ;
 					myCmd.CommandText = myCmd.CommandText+" where ( 物料档案_基本档案.物料编号 =@itemNo ) and (物料档案_基本档案.物料编号=物料档案_数量档案.物料编号) and (物料档案_基本档案.物料编号= 物料档案_控制档案.物料编号)  " ;
-					myCmd.Parameters.Add(new SqlParameter("@itemNo", str2 == null ? "" : str2));
+					myCmd.Parameters.Add(new SqlParameter("@itemNo", cellValue == null ? "" : cellValue));
 					SqlDataReader myReader = myCmd.ExecuteReader() ;
 					if(!myReader.Read())
 					{
@@ -360,7 +360,7 @@ namespace brametra.Production.Working
 					{
 						// The posted value is stored only once the code is found, so an unknown
 						// code leaves the previous item in the table.
-						DTable.Rows[i]["子项编号"]= Request.Form[str1];
+						DTable.Rows[i]["子项编号"]= Request.Form[cellName];
 						//找出物料名称 单位
 						DTable.Rows[i]["物料名称"]= myReader.GetValue(0).ToString();
 						DTable.Rows[i]["物料单位"]= myReader.GetValue(1);
@@ -398,10 +398,10 @@ namespace brametra.Production.Working
 						return;
 					}
 				}
-				else if(str1=="Name"+i.ToString()+"Row2")
+				else if(cellName=="Name"+i.ToString()+"Row2")
 				{
 					myCmd.CommandText = " select  * from 仓储库存_仓库编号 where ( 仓库编号 =@storeNo )" ;
-					myCmd.Parameters.Add(new SqlParameter("@storeNo", str2 == null ? "" : str2));
+					myCmd.Parameters.Add(new SqlParameter("@storeNo", cellValue == null ? "" : cellValue));
 					SqlDataReader myReader = myCmd.ExecuteReader() ;
 					if(!myReader.Read())
 					{
@@ -412,7 +412,7 @@ namespace brametra.Production.Working
 					}
 					else
 					{
-						DTable.Rows[i]["仓库编号"]= Request.Form[str1];
+						DTable.Rows[i]["仓库编号"]= Request.Form[cellName];
 						myReader.Close();
 						sqlConnection1.Close();
 						if(DTable.Rows[i]["子项编号"]!=null && DTable.Rows[i]["仓库编号"]!=null && DTable.Rows[i]["子项编号"].ToString()!="" && DTable.Rows[i]["仓库编号"].ToString()!="")
@@ -456,7 +456,7 @@ namespace brametra.Production.Working
 		}
 
 		//删除一行
-		private void btnCutrow(string str)
+		private void btnCutrow(string cellName)
 		{
 			DTable = (DataTable) ViewState["DTable"];
 			// At least one row is always kept; a delete with a single row left does nothing.
@@ -468,7 +468,7 @@ namespace brametra.Production.Working
 			{
 				// Any of a row's three input cells selects that row. "Name1Row4", for example,
 				// deletes row 1.
-				if("Name"+i.ToString()+"Row0"==str||"Name"+i.ToString()+"Row2"==str||"Name"+i.ToString()+"Row4"==str)
+				if("Name"+i.ToString()+"Row0"==cellName||"Name"+i.ToString()+"Row2"==cellName||"Name"+i.ToString()+"Row4"==cellName)
 				{
 					DTable.Rows.RemoveAt(i);
 					//重新作用DataGrid
