@@ -58,13 +58,13 @@ namespace brametra.Production.Working
 			//在DataGrid中输以有错误，重新定位转字符串有错误。
 			if(Request.QueryString["bl"]=="true" && this.ViewState["Editing"]!=null && this.ViewState["Editing"].ToString()=="ON")//判断是否为编辑状态,choice退出控制不接收。
 			{
-				string str2=Request.QueryString["txt"].ToString();
+				string cellValue=Request.QueryString["txt"].ToString();
 			
 				// The form action is reset so a later plain postback does not repeat the lookup.
 				JSUtil.ExecuteBlock(this,"window.document.editrole_main_B_son1_b.action=\"editrole_main_B_son1_b.aspx?bl=false&txt=null\";");
 
 				//重新定位
-				IsOnChang(Hidden1.Value,str2);
+				IsOnChang(Hidden1.Value,cellValue);
 				Hidden1.Value="";//隐藏域中值清空，这里用的是Value,而不是Value.ToString().
 				return;
 			}
@@ -236,8 +236,8 @@ namespace brametra.Production.Working
 		/// <summary>
 		///  输入工艺路线中的资源编号后，其他信息伴随而来（调用的是datagrid中的input的方法）。
 		/// </summary>
-		/// <param name="str1"></param>
-		private void IsOnChang(string str1,string str2)
+		/// <param name="cellName"></param>
+		private void IsOnChang(string cellName,string cellValue)
 		{
 		
 
@@ -251,9 +251,9 @@ namespace brametra.Production.Working
 				
 
 					//资源编号验证结果放入DTable
-					if(str1=="Name"+i.ToString()+"Row0"){
+					if(cellName=="Name"+i.ToString()+"Row0"){
 						cmd.CommandText="  select   资源编号, 资源名称 from 工艺路线_资源编号 where ( 资源编号=@ResourceNo )  " ;
-						cmd.Parameters.Add(new SqlParameter("@ResourceNo",str2));
+						cmd.Parameters.Add(new SqlParameter("@ResourceNo",cellValue));
 						SqlDataReader dr=cmd.ExecuteReader();
 
 						// An unknown number only raises an alert; the row and grid stay as they
@@ -265,9 +265,9 @@ namespace brametra.Production.Working
 							return;
 						}
 						else{
-							// The value is taken from the posted form field, not str2; both carry
+							// The value is taken from the posted form field, not cellValue; both carry
 							// the same input.
-							DTable.Rows[i]["资源编号"]=Request.Form[str1];
+							DTable.Rows[i]["资源编号"]=Request.Form[cellName];
 							DTable.Rows[i]["资源名称"]=dr.GetValue(1).ToString();
 							DataGridShow(DTable);
 							edit_DataGrid(DTable);
@@ -299,12 +299,12 @@ namespace brametra.Production.Working
 		/// <summary>
 		///在DataGrid中双击，查询弹出实物料号和版本号对话框。
 		/// </summary>
-		/// <param name="str">参数列值</param>
-		private void OnDbclick(string str)
+		/// <param name="cellName">参数列值</param>
+		private void OnDbclick(string cellName)
 		{
 			DTable = (DataTable) this.ViewState["DTable"];	
 
-			this.ViewState.Add("NameRow",str);//编辑生料号的列号
+			this.ViewState.Add("NameRow",cellName);//编辑生料号的列号
 			JSUtil.OpenDialog(this,"editrole_select_producenum_son3_dialog.aspx",500,400,"editrole_main_B_son1_b");//传过去双击行否还要检验，检验会容易些。
 		}
 
@@ -356,8 +356,8 @@ namespace brametra.Production.Working
 		/// <summary>
 		/// 删除行的操作。
 		/// </summary>
-		/// <param name="str"></param>
-		private void btnCutrow(string str)
+		/// <param name="cellName"></param>
+		private void btnCutrow(string cellName)
 		{
 			DTable=(DataTable) this.ViewState["DTable"];		
 		
@@ -369,7 +369,7 @@ namespace brametra.Production.Working
 
 			for(int i=0;i < DTable.Rows.Count;i++ )
 			{
-				if("Name"+i.ToString()+"Row0"==str )//主码只有一个工序编号
+				if("Name"+i.ToString()+"Row0"==cellName )//主码只有一个工序编号
 				{
 					// Only one input name can match, so one row is removed per delete.
 					DTable.Rows.RemoveAt(i);
