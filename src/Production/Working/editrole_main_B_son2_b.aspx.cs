@@ -101,30 +101,30 @@ namespace brametra.Production.Working
 
 		}
 
-		private void Insert_into_TextBox(string str1,string str2)
+		private void Insert_into_TextBox(string cellValue,string cellName)
 		{
 			DTable = (DataTable)this.ViewState["DTable"];
 			for(int GInt_for1=0;GInt_for1<DTable.Rows.Count;GInt_for1++)
 			{
 				for(int GInt_for2=0;GInt_for2<DTable.Columns.Count;GInt_for2++)
 				{
-					if(("Name"+GInt_for1.ToString()+"Row1")==str2)
+					if(("Name"+GInt_for1.ToString()+"Row1")==cellName)
 					{
-						DTable.Rows[GInt_for1]["行序"] =str1;
+						DTable.Rows[GInt_for1]["行序"] =cellValue;
 						DataGridShow(DTable);
 						edit_DataGrid(DTable);
 						return ;
 					}
-					else if(("Name"+GInt_for1.ToString()+"Row2")==str2)
+					else if(("Name"+GInt_for1.ToString()+"Row2")==cellName)
 					{
-						DTable.Rows[GInt_for1]["标题"] =str1;
+						DTable.Rows[GInt_for1]["标题"] =cellValue;
 						DataGridShow(DTable);
 						edit_DataGrid(DTable);
 						return ;
 					}
-					else if(("Name"+GInt_for1.ToString()+"Row3")==str2)
+					else if(("Name"+GInt_for1.ToString()+"Row3")==cellName)
 					{
-						DTable.Rows[GInt_for1]["备注"] =str1;
+						DTable.Rows[GInt_for1]["备注"] =cellValue;
 						DataGridShow(DTable);
 						edit_DataGrid(DTable);
 						return ;
@@ -171,17 +171,17 @@ namespace brametra.Production.Working
 					}
 		}
 
-		private void btnCutrow(string str)
+		private void btnCutrow(string cellName)
 		{
 			DTable= (DataTable)this.ViewState["DTable"];
 			if(DTable.Rows.Count <2)
 				return;
 			for(int GInt_for2=0;GInt_for2<DTable.Rows.Count;GInt_for2++)
 			{
-				string str3="Name"+GInt_for2.ToString()+"Row1";
-				string str2="Name"+GInt_for2.ToString()+"Row2";
-				string str1="Name"+GInt_for2.ToString()+"Row3";
-				if(str3==str||str2==str||str1==str)
+				string rowOrderCellName="Name"+GInt_for2.ToString()+"Row1";
+				string titleCellName="Name"+GInt_for2.ToString()+"Row2";
+				string remarkCellName="Name"+GInt_for2.ToString()+"Row3";
+				if(rowOrderCellName==cellName||titleCellName==cellName||remarkCellName==cellName)
 				{
 					DTable.Rows.RemoveAt(GInt_for2);
 					DataGridShow(DTable);
