@@ -342,7 +342,7 @@ namespace brametra.Production.Complete
 			JSUtil.SubmitForm(this,"parent.frames['frame_main_T'].rolemateriel_main_T");
 		}
 		
-		private void IsOnChang(string str1,string str2)
+		private void IsOnChang(string cellName,string cellValue)
 		{	
 			
 			DTable = (System.Data.DataTable)ViewState["DTables"];	
@@ -354,7 +354,7 @@ namespace brametra.Production.Complete
 			// after the loop is harmless.
 			for(int i=0;i<DTable.Rows.Count;i++)
 			{
-				if("Name"+i.ToString()+"Row1"==str1)
+				if("Name"+i.ToString()+"Row1"==cellName)
 				{
 					// An item is only accepted if it belongs to the task material list for this
 					// order and order line.
@@ -364,7 +364,7 @@ namespace brametra.Production.Complete
 						                                     " and ( 生产控制_任务用料.子项编号 =物料档案_基本档案.物料编号) ";
 					sqlCommand1.Parameters.AddWithValue("@OrderNo",((string[])ViewState["senderNum"])[3].ToString());
 					sqlCommand1.Parameters.AddWithValue("@OrderLine",((string[])ViewState["senderNum"])[4].ToString());
-					sqlCommand1.Parameters.AddWithValue("@ItemNo",(object)str2 ?? DBNull.Value);
+					sqlCommand1.Parameters.AddWithValue("@ItemNo",(object)cellValue ?? DBNull.Value);
 					SqlDataReader sqlDataReader1 = sqlCommand1.ExecuteReader();
 					if(!sqlDataReader1.Read())
 					{
@@ -374,16 +374,16 @@ namespace brametra.Production.Complete
 						return;
 					}
 
-					DTable.Rows[i]["物料编号"]=str2;
+					DTable.Rows[i]["物料编号"]=cellValue;
 					sqlDataReader1.Close();
 					sqlConnection1.Close();
 					break;
 				}
 				
-				if("Name"+i.ToString()+"Row3"==str1)
+				if("Name"+i.ToString()+"Row3"==cellName)
 				{
 					sqlCommand1.CommandText = "select  * from 仓储库存_仓库编号 where ( 仓库编号 =@StoreNo ) ";
-					sqlCommand1.Parameters.AddWithValue("@StoreNo",(object)str2 ?? DBNull.Value);
+					sqlCommand1.Parameters.AddWithValue("@StoreNo",(object)cellValue ?? DBNull.Value);
 					SqlDataReader sqlDataReader1 = sqlCommand1.ExecuteReader();
 					if(!sqlDataReader1.Read())
 					{
@@ -393,7 +393,7 @@ namespace brametra.Production.Complete
 						return;
 					}
 
-					DTable.Rows[i]["仓库代号"]=str2;
+					DTable.Rows[i]["仓库代号"]=cellValue;
 					sqlDataReader1.Close();
 					sqlConnection1.Close();
 					break;
@@ -401,18 +401,18 @@ namespace brametra.Production.Complete
 				
 				// Quantity columns are stored without a database check and the grid is redrawn
 				// right away.
-				if("Name"+i.ToString()+"Row7"==str1)
+				if("Name"+i.ToString()+"Row7"==cellName)
 				{
-					DTable.Rows[i]["领料量"]=str2;
+					DTable.Rows[i]["领料量"]=cellValue;
 					DataGridShow(DTable);
 					edit_DataGrid(DTable);
 				}
 				
 				   
 				
-				if("Name"+i.ToString()+"Row8"==str1)
+				if("Name"+i.ToString()+"Row8"==cellName)
 				{
-					DTable.Rows[i]["辅助量"]=string.IsNullOrEmpty(str2) ? (object)DBNull.Value : str2;
+					DTable.Rows[i]["辅助量"]=string.IsNullOrEmpty(cellValue) ? (object)DBNull.Value : cellValue;
 					DataGridShow(DTable);
 					edit_DataGrid(DTable);
 				}
@@ -424,7 +424,7 @@ namespace brametra.Production.Complete
 		}
 		
 		
-		private void Insert_To_TextBox(string str1,string str2)
+		private void Insert_To_TextBox(string cellName,string cellValue)
 		{
 			sqlConnection1.Open();
 			
@@ -435,21 +435,21 @@ namespace brametra.Production.Complete
 				for(int i=0;i<DTable.Rows.Count;i++)
 				{
         
-					if("Name"+i.ToString()+"Row1"==str1)
+					if("Name"+i.ToString()+"Row1"==cellName)
 					{
                      
           				
 						// The picker returns a comma-separated string in the order item, batch,
 						// warehouse, required quantity, issued quantity. The indexes 0 to 4 below
 						// depend on that order. An empty batch cell comes back as "&nbsp;".
-						string[] Shit=str2.Split(',');				
+						string[] pickedValues=cellValue.Split(',');				
 						
 						SqlCommand sqlCommand1= new SqlCommand();
 						sqlCommand1.Connection = sqlConnection1;
 						sqlCommand1.CommandText = " select  物料档案_数量档案.库存单位,   物料档案_数量档案.物料单位 ,  物料档案_控制档案.辅助量控制, 物料档案_控制档案.批次管理 , 物料档案_数量档案.辅助单位 ";
 						sqlCommand1.CommandText +="  from 物料档案_基本档案 ,物料档案_数量档案,物料档案_控制档案  where ( 物料档案_基本档案. 物料编号 =@MaterialNo )  and  (物料档案_数量档案.物料编号=物料档案_基本档案.物料编号 ) ";
 						sqlCommand1.CommandText +="  and  ( 物料档案_基本档案.物料编号=物料档案_控制档案.物料编号) " ;
-						sqlCommand1.Parameters.AddWithValue("@MaterialNo",Shit[0].ToString());
+						sqlCommand1.Parameters.AddWithValue("@MaterialNo",pickedValues[0].ToString());
 						SqlDataReader	sqlDataReader1 = sqlCommand1.ExecuteReader();
 
 						if(!sqlDataReader1.Read())
@@ -460,19 +460,19 @@ namespace brametra.Production.Complete
 							return;
 						}
 						
-						DTable.Rows[i]["物料编号"]=Shit[0];
+						DTable.Rows[i]["物料编号"]=pickedValues[0];
 						DTable.Rows[i]["库存单位"]=sqlDataReader1.GetValue(0).ToString();
-						DTable.Rows[i]["批次编号"]=Shit[1].Replace("&nbsp;","");
-						DTable.Rows[i]["仓库代号"]=Shit[2];
-						DTable.Rows[i]["应领量"]=Shit[3];
-						DTable.Rows[i]["领料量"]=Shit[4];
+						DTable.Rows[i]["批次编号"]=pickedValues[1].Replace("&nbsp;","");
+						DTable.Rows[i]["仓库代号"]=pickedValues[2];
+						DTable.Rows[i]["应领量"]=pickedValues[3];
+						DTable.Rows[i]["领料量"]=pickedValues[4];
 
 	
 						// Both quantities are decimal text such as "5.0000". The pending amount is
 						// clamped at zero, for example 5 required and 8 issued gives -3, which is
 						// stored as 0. This is the same rule as the CASE expression in the loading
 						// queries.
-						decimal daiLing =Convert.ToDecimal(Shit[3])-Convert.ToDecimal(Shit[4]);
+						decimal daiLing =Convert.ToDecimal(pickedValues[3])-Convert.ToDecimal(pickedValues[4]);
 						
 						
 						if(daiLing<0)
@@ -494,9 +494,9 @@ namespace brametra.Production.Complete
 						return;
 					}
 					
-					if("Name"+i.ToString()+"Row3"==str1)
+					if("Name"+i.ToString()+"Row3"==cellName)
 					{
-						DTable.Rows[i]["仓库代号"]=str2;
+						DTable.Rows[i]["仓库代号"]=cellValue;
 	
 						DataGridShow(DTable);	
 						edit_DataGrid(DTable);
@@ -508,7 +508,7 @@ namespace brametra.Production.Complete
 			sqlConnection1.Close();
 		}
 
-		private void IsOnDBClick(string str)
+		private void IsOnDBClick(string cellName)
 		{
 				
 			DTable = (System.Data.DataTable)ViewState["DTables"];		
@@ -516,7 +516,7 @@ namespace brametra.Production.Complete
 			// which cell should get the result on the next postback.
 			for(int i=0;i<DTable.Rows.Count;i++)
 			{
-				if("Name"+i.ToString()+"Row1"==str)
+				if("Name"+i.ToString()+"Row1"==cellName)
 				{		
 					string[] Material_info={((string[])ViewState["senderNum"])[3].ToString(), // 生产订单号,
 											((string[])ViewState["senderNum"])[4].ToString(), // 生产订单行号
@@ -530,7 +530,7 @@ namespace brametra.Production.Complete
 
 				}
 
-				if("Name"+i.ToString()+"Row3"==str)
+				if("Name"+i.ToString()+"Row3"==cellName)
 				{
 					ViewState.Add("RowNum","Name"+i.ToString()+"Row3");
 					JSUtil.OpenDialog(this,"../Working/editrole_select_producenum_son_2_dialog.aspx",500,400,"rolemateriel_main_B");
@@ -540,7 +540,7 @@ namespace brametra.Production.Complete
 		}
 
 
-		private void DataGridPro_DelRow(string str,System.Data.DataTable DT)
+		private void DataGridPro_DelRow(string cellName,System.Data.DataTable DT)
 		{
 			DTable = DT;
 			// At least one row always remains, so the grid keeps its editable inputs.
@@ -552,7 +552,7 @@ namespace brametra.Production.Complete
 			{
 				// Any editable cell of a row, or the row number cell, identifies that row for
 				// removal.
-				if("Name"+i.ToString()+"Row0"==str||"Name"+i.ToString()+"Row1"==str||"Name"+i.ToString()+"Row3"==str||"Name"+i.ToString()+"Row4"==str||"Name"+i.ToString()+"Row7"==str)
+				if("Name"+i.ToString()+"Row0"==cellName||"Name"+i.ToString()+"Row1"==cellName||"Name"+i.ToString()+"Row3"==cellName||"Name"+i.ToString()+"Row4"==cellName||"Name"+i.ToString()+"Row7"==cellName)
 				{
 					DTable.Rows.RemoveAt(i);
 				}
@@ -696,7 +696,7 @@ namespace brametra.Production.Complete
 			DataGridShow(DTable);		
 		}
 
-		private void DataGridPro_Init(string str)
+		private void DataGridPro_Init(string billNo)
 		{
 
 			string SQL = " SELECT    仓储库存_业务子表.行号 , 仓储库存_业务子表.物料编号 , 仓储库存_业务子表.库存单位   , 仓储库存_业务子表.调入仓库 as 仓库代号 ,  仓储库存_业务子表.批次编号 , coalesce(生产控制_任务用料.数量1,0) as 应领量,";
@@ -715,7 +715,7 @@ namespace brametra.Production.Complete
 			SQL +=" ( 生产控制_任务用料.工序名称 = 仓储库存_业务子表.工序名称 ) and( 仓储库存_业务子表.物料编号 = 物料档案_基本档案.物料编号 ) and  ";
 			// Single quotes are doubled because the slip number is put straight into the SQL text.
 			// The business code 8101 limits the result to this slip type.
-			SQL +=" ( ( 仓储库存_业务子表.业务编号 = '8101' ) and ( 仓储库存_业务子表.单据编号 = '"+(str==null?str:str.Replace("'","''"))+"' ) ) ";
+			SQL +=" ( ( 仓储库存_业务子表.业务编号 = '8101' ) and ( 仓储库存_业务子表.单据编号 = '"+(billNo==null?billNo:billNo.Replace("'","''"))+"' ) ) ";
 			SQL +=" ORDER BY 仓储库存_业务子表.业务编号     ASC,  仓储库存_业务子表.单据编号    ASC,     仓储库存_业务子表.行号       ASC  ";	
 			
 			DBZenberia db = new DBZenberia();
