@@ -122,11 +122,11 @@ namespace brametra.Production.Complete
 		#endregion
 		
 		/// <summary>
-		/// Returns false only when no row matches str1 as the detail-table 单据编号 and str2 as the
-		/// header 业务编号, and str1 equals the trimmed start or end field; that field is then cleared.
+		/// Returns false only when no row matches docNo as the detail-table 单据编号 and businessNo as the
+		/// header 业务编号, and docNo equals the trimmed start or end field; that field is then cleared.
 		/// When no row is found and neither field matches, it still returns true.
 		/// </summary>
-		private bool NumValid(string str1,string str2 )
+		private bool NumValid(string docNo,string businessNo )
 		{
 			SqlCommand Command = new SqlCommand();
 			Command.CommandText="  SELECT *" 
@@ -139,8 +139,8 @@ namespace brametra.Production.Complete
 	 		Command.CommandText += " and   ( 仓储库存_业务主表.业务编号 = @str2 ) and     ( 仓储库存_业务主表.有无订单 in ( 'R' ) ) and   "; 
 			Command.CommandText += " ( 仓储库存_业务主表.状态 in ( 'OP','CL' ) ) and ( 仓储库存_业务主表.反冲类型 = 'N' ) and "; 
 			Command.CommandText += " (仓储库存_业务子表.工序名称 is not null )   ORDER BY 仓储库存_业务主表.单据编号          ASC" ;
-			Command.Parameters.Add("@str1",SqlDbType.NVarChar).Value = str1;
-			Command.Parameters.Add("@str2",SqlDbType.NVarChar).Value = str2;
+			Command.Parameters.Add("@str1",SqlDbType.NVarChar).Value = docNo;
+			Command.Parameters.Add("@str2",SqlDbType.NVarChar).Value = businessNo;
 			Command.Connection = sqlConnection1 ;
 			sqlConnection1.Open();
 			SqlDataReader DataRead = Command.ExecuteReader() ;
@@ -148,13 +148,13 @@ namespace brametra.Production.Complete
 			{ 
 				DataRead.Close();
 				sqlConnection1.Close();
-				if(bgProduceID.Text.Trim() == str1 )
+				if(bgProduceID.Text.Trim() == docNo )
 				{
 					bgProduceID.Text ="";
 					return false;
 
 				}
-				if(endProduceID.Text.Trim() == str1 )
+				if(endProduceID.Text.Trim() == docNo )
 				{
 					endProduceID.Text ="";
 					return false;
@@ -607,18 +607,18 @@ public class MyFirst
 	}
 
 	/// <summary>
-	/// When str exists in 生产控制_工序完工, it moves the current number forward by one for this group and
-	/// for prefix str1.
+	/// When strNumber exists in 生产控制_工序完工, it moves the current number forward by one for this group and
+	/// for prefix strPrefix.
 	/// </summary>
-	public void HaveExistNumber(string str , string str1)
+	public void HaveExistNumber(string strNumber , string strPrefix)
 	{
 		////判断生产控制_工序完工的某个单据号码是否存在的方法								
-		string  InstrSql ="select 单据编号  from 生产控制_工序完工 where 单据编号 ='"+SqlText(str)+"' ";
+		string  InstrSql ="select 单据编号  from 生产控制_工序完工 where 单据编号 ='"+SqlText(strNumber)+"' ";
 				DBZenberia TheDbHexi ;
 		TheDbHexi = new DBZenberia();
 		if(TheDbHexi.ExecuteSelectCommand(InstrSql,"生产控制_工序完工") > 0)
 		{ 
-			InstrSql = string.Format("update 系统数据_单据编号 set  当前编号=当前编号+1 where  组别='{0}' and  级数='2' and 前缀='{1}'", SqlText(_strGroup),SqlText(str1)) ;
+			InstrSql = string.Format("update 系统数据_单据编号 set  当前编号=当前编号+1 where  组别='{0}' and  级数='2' and 前缀='{1}'", SqlText(_strGroup),SqlText(strPrefix)) ;
 
 			try
 			{
@@ -629,15 +629,15 @@ public class MyFirst
 
 		}
 	}
-	public void HaveExistNumber2(string str , string str1)
+	public void HaveExistNumber2(string strNumber , string strPrefix)
 	{
 		////判断生产控制_工序不良的某个单据号码是否存在的方法								
-		string  InstrSql ="select 单据编号 from 生产控制_工序不良 where 单据编号 ='"+SqlText(str)+"' ";
+		string  InstrSql ="select 单据编号 from 生产控制_工序不良 where 单据编号 ='"+SqlText(strNumber)+"' ";
 		DBZenberia TheDbHexi ;
 		TheDbHexi = new DBZenberia();
 		if(TheDbHexi.ExecuteSelectCommand(InstrSql,"生产控制_工序完工") > 0)
 		{ 
-			InstrSql = string.Format("update 系统数据_单据编号 set  当前编号=当前编号+1 where  组别='{0}' and  级数='2' and 前缀='{1}'", SqlText(_strGroup),SqlText(str1)) ;
+			InstrSql = string.Format("update 系统数据_单据编号 set  当前编号=当前编号+1 where  组别='{0}' and  级数='2' and 前缀='{1}'", SqlText(_strGroup),SqlText(strPrefix)) ;
 
 			try
 			{
