@@ -58,8 +58,8 @@ namespace brametra.Production.Complete
 			{
 				// A cg postback must carry txt, the new warehouse code; without it ToString throws
 				// on null.
-				string str2=Request.QueryString["txt"].ToString();
-				IsOnChang(this.Hidden1.Value,str2);
+				string cellValue=Request.QueryString["txt"].ToString();
+				IsOnChang(this.Hidden1.Value,cellValue);
 				JSUtil.ExecuteBlock(this,"window.document.ordermateriel_main_B.action=\"ordermateriel_main_B.aspx?cg=false&txt=null\";");
 				edit_DataGrid();
 				return;
@@ -164,7 +164,7 @@ namespace brametra.Production.Complete
 		}
 
 		//页面首先加载
-		private void DataGridPro_Init(String str)
+		private void DataGridPro_Init(String billNo)
 		{
 			string mySqlStr;
 				mySqlStr= " select 仓储库存_业务子表.业务编号,   ";
@@ -197,7 +197,7 @@ namespace brametra.Production.Complete
 				mySqlStr = mySqlStr+"	where ( 物料档案_基本档案.物料编号 = 仓储库存_业务子表.物料编号 ) and  ( 物料档案_基本档案.物料编号 = 物料档案_数量档案.物料编号)and" ;
 				// Only business type 8101 lines of this document number are loaded.
 				mySqlStr = mySqlStr+"	( 仓储库存_业务子表.业务编号 = '8101' ) and (物料档案_基本档案.物料编号 = 物料档案_控制档案.物料编号) and " ;
-				mySqlStr = mySqlStr+"	 ( 仓储库存_业务子表.单据编号 = '"+SqlText(str)+"' ) and  " ;
+				mySqlStr = mySqlStr+"	 ( 仓储库存_业务子表.单据编号 = '"+SqlText(billNo)+"' ) and  " ;
 				// The =* joins are old-style outer joins: lines stay even when no stock record
 				// exists, and 现有数量 then comes back null.
 				mySqlStr = mySqlStr+"	 ( 仓储库存_物料数量.物料编号 =* 仓储库存_业务子表.物料编号 ) and  " ;
@@ -278,7 +278,7 @@ namespace brametra.Production.Complete
 		}
 
 		//表中数据改变后触发事件
-		private void IsOnChang(String str1,String str2)
+		private void IsOnChang(String cellName,String cellValue)
 		{
 			
 			DTable=(DataTable)ViewState["DTables"];
@@ -290,10 +290,10 @@ namespace brametra.Production.Complete
 			{
 				// The posted hidden field names the edited warehouse input, so only the matching
 				// row is changed; an unknown name changes nothing.
-				if("Name" + i.ToString() + "Row8"==str1)
+				if("Name" + i.ToString() + "Row8"==cellName)
 				{
 					
-						myCommand.CommandText="select  * from 仓储库存_仓库编号 where ( 仓库编号 ='"+SqlText(str2)+"' ) ";
+						myCommand.CommandText="select  * from 仓储库存_仓库编号 where ( 仓库编号 ='"+SqlText(cellValue)+"' ) ";
 						myReader= myCommand.ExecuteReader();
 						// An unknown warehouse code is refused and the row keeps its previous
 						// warehouse.
@@ -304,7 +304,7 @@ namespace brametra.Production.Complete
 							sqlConnection1.Close();
 							return;
                         }
-						DTable.Rows[i]["仓库代号"]=str2;
+						DTable.Rows[i]["仓库代号"]=cellValue;
 						myReader.Close();
 
 						myCommand.CommandText=" select  *  from 仓储库存_物料数量 where ( 物料编号 ='"+SqlText(DTable.Rows[i]["物料编号"].ToString())+"' ) "  ;	
@@ -330,14 +330,14 @@ namespace brametra.Production.Complete
 		}
 
 		//选择子页面返回的值放入对应的行
-		private void Insert_To_TextBox(String str1,String str2)
+		private void Insert_To_TextBox(String cellName,String cellValue)
 		{
 			DTable=(DataTable)ViewState["DTables"];
 			for(int i=0;i<DTable.Rows.Count;i++)
 			{
-				if("Name" + i.ToString() + "Row8"==str1)
+				if("Name" + i.ToString() + "Row8"==cellName)
 				{
-					DTable.Rows[i]["仓库代号"]=str2;
+					DTable.Rows[i]["仓库代号"]=cellValue;
 					//为了防止在刷新DataGridPro1后领料量为空时自动变为0再刷新，所以先将其赋于变量，直接插回领料量栏内
 					DTable.Rows[i]["领料量"]=Request.Form["Name" + i.ToString() + "Row9"].ToString(); 
 					DataGridShow(DTable);					
@@ -348,13 +348,13 @@ namespace brametra.Production.Complete
 		}
 
 		//双击事件中表中数据格式处理
-		private void IsOnDBClick(String str)
+		private void IsOnDBClick(String cellName)
 		{
 			DTable=(DataTable)ViewState["DTables"];
 			
 			for(int i=0;i<DTable.Rows.Count;i++)
 			{
-				if("Name" + i.ToString() + "Row8"==str)
+				if("Name" + i.ToString() + "Row8"==cellName)
 				{
 					//现将触发这个事件的行的索引存放于状态变量中，当触发子页面事件时，判断哪一行的值改变，再改变它
 					this.ViewState.Add("RowNum",("Name" + i.ToString() + "Row8"));
