@@ -50,18 +50,18 @@ namespace brametra.Production.Complete
             }
             if(Request.QueryString["cg"] == "true")
             {
-                string s2 = Request.QueryString["txt"].ToString();
+                string cellValue = Request.QueryString["txt"].ToString();
 
                 JSUtil.ExecuteBlock(this, "window.document.roleuntread_main_B.action=\"roleuntread_main_B.aspx?cg=false&txt=null\";");
-                IsOnChang(Hidden1.Value, s2);
+                IsOnChang(Hidden1.Value, cellValue);
                 
                 return;
             }
             if(Session["strRow2"] != null && this.ViewState["RowNum"] != null)
             {
-                string s = ((string[])Session["strRow2"])[0].ToString(); 
+                string pickedValue = ((string[])Session["strRow2"])[0].ToString(); 
                 Session.Remove("strRow2");
-                Insert_To_TextBox(this.ViewState["RowNum"].ToString(), s);
+                Insert_To_TextBox(this.ViewState["RowNum"].ToString(), pickedValue);
                 this.ViewState.Remove("RowNum");
             }
             if(Session["selectMaterial"] != null)
@@ -156,7 +156,7 @@ namespace brametra.Production.Complete
             Session.Add("Flag","Save");
             JSUtil.SubmitForm(this, "parent.frames['frame_main_T'].roleuntread_main_T");
         }
-		private void DataGridPro_DelRow(string str, System.Data.DataTable DT)//删除行
+		private void DataGridPro_DelRow(string cellName, System.Data.DataTable DT)//删除行
         {        
             DTable = DT;
             if(DTable.Rows.Count < 2)
@@ -165,7 +165,7 @@ namespace brametra.Production.Complete
             }
             for(int i=0; i<DTable.Rows.Count; i++)
             {
-                if("Name" + i.ToString() + "Row1" == str || "Name" + i.ToString() + "Row3" == str || "Name" + i.ToString() + "Row7" == str)
+                if("Name" + i.ToString() + "Row1" == cellName || "Name" + i.ToString() + "Row3" == cellName || "Name" + i.ToString() + "Row7" == cellName)
                     {
                         DTable.Rows.RemoveAt(i);
                     }
@@ -177,9 +177,9 @@ namespace brametra.Production.Complete
         /// <summary>
         /// 自动填充
         /// </summary>
-        /// <param name="str1">文本框名称</param>
-        /// <param name="str2">文本框值</param>
-        private void IsOnChang(string str1, string str2)
+        /// <param name="cellName">文本框名称</param>
+        /// <param name="cellValue">文本框值</param>
+        private void IsOnChang(string cellName, string cellValue)
         {
             string s_sql;
             DTable =(System.Data.DataTable)this.ViewState["DTables"];
@@ -189,7 +189,7 @@ namespace brametra.Production.Complete
             SqlDataReader my_dr;
             for(int i=0; i<DTable.Rows.Count; i++)
             {
-                if("Name" + i.ToString() + "Row1" == str1)
+                if("Name" + i.ToString() + "Row1" == cellName)
                 {
                     s_sql = " select  * from 生产控制_任务用料 , 物料档案_基本档案 where ( 生产控制_任务用料.生产订单号 = @orderNo" 
                         + " ) and ( 生产控制_任务用料.生产订单行号 = @orderLine"
@@ -198,7 +198,7 @@ namespace brametra.Production.Complete
                     mycmd.CommandText = s_sql;
                     mycmd.Parameters.Add(new SqlParameter("@orderNo", ((string[])this.ViewState["senderNum"])[3].ToString()));//生产订单号
                     mycmd.Parameters.Add(new SqlParameter("@orderLine", ((string[])this.ViewState["senderNum"])[4].ToString()));//生产订单行号
-                    mycmd.Parameters.Add(new SqlParameter("@materialCode", str2));
+                    mycmd.Parameters.Add(new SqlParameter("@materialCode", cellValue));
                     my_dr = mycmd.ExecuteReader();
                     if(!my_dr.Read())
                     {
@@ -210,7 +210,7 @@ namespace brametra.Production.Complete
                     else
                     {
                         DataGridPro_TOtable(DTable);
-                        DTable.Rows[i]["物料编号"] = str2;
+                        DTable.Rows[i]["物料编号"] = cellValue;
                     }
                     my_dr.Close();
                     sqlConnection1.Close();
@@ -218,11 +218,11 @@ namespace brametra.Production.Complete
                     edit_DataGrid(DTable);
                     return;
                 }
-                else if("Name" + i.ToString() + "Row3" == str1)
+                else if("Name" + i.ToString() + "Row3" == cellName)
                 {
                     s_sql = "select  * from 仓储库存_仓库编号 where ( 仓库编号 = @warehouseCode ) ";
                     mycmd.CommandText = s_sql;
-                    mycmd.Parameters.Add(new SqlParameter("@warehouseCode", str2));
+                    mycmd.Parameters.Add(new SqlParameter("@warehouseCode", cellValue));
                     my_dr=mycmd.ExecuteReader();
                     if(!my_dr.Read())
                     {
@@ -235,7 +235,7 @@ namespace brametra.Production.Complete
                     else
                     {
                         DataGridPro_TOtable(DTable);
-                        DTable.Rows[i]["仓库代号"] = str2;
+                        DTable.Rows[i]["仓库代号"] = cellValue;
                     }
                     my_dr.Close();
                     sqlConnection1.Close();
@@ -247,21 +247,20 @@ namespace brametra.Production.Complete
             sqlConnection1.Close();
            
         }
-                private void Insert_To_TextBox(string str1, string str2)
+                private void Insert_To_TextBox(string cellName, string cellValue)
                 {
                     if(this.ViewState["RowNum"] != null)
                     {
                         DTable = (System.Data.DataTable)this.ViewState["DTables"];
                         for(int i=0; i<DTable.Rows.Count; i++)
                         {
-                            if("Name" + i.ToString() + "Row1" == str1)
+                            if("Name" + i.ToString() + "Row1" == cellName)
                             {
-                                string s2 = str2;
-                                string[] s3;
+                                string[] pickedValues;
                                 char[] charArray = new char[1];
                                 
                                 charArray[0] = ',';
-                                s3 = s2.Split(charArray);      
+                                pickedValues = cellValue.Split(charArray);      
                                 SqlCommand mycmd = new SqlCommand();
                                 mycmd.Connection = sqlConnection1;
                                 sqlConnection1.Open();                              
@@ -270,7 +269,7 @@ namespace brametra.Production.Complete
                                         mycmd.CommandText += " 物料档案_数量档案.辅助单位 from 物料档案_基本档案 ,物料档案_控制档案 ,物料档案_数量档案  ";
                                         mycmd.CommandText = mycmd.CommandText + " where ( 物料档案_基本档案.物料编号 = @materialCode ) and (物料档案_控制档案.物料编号=物料档案_基本档案.物料编号) ";
                                         mycmd.CommandText += " and ( 物料档案_数量档案.物料编号 =物料档案_基本档案.物料编号)";
-                                        mycmd.Parameters.Add(new SqlParameter("@materialCode", s3[0].ToString()));
+                                        mycmd.Parameters.Add(new SqlParameter("@materialCode", pickedValues[0].ToString()));
                                 SqlDataReader my_dr;
                                 my_dr=mycmd.ExecuteReader();
                                 if(!my_dr.Read())
@@ -282,7 +281,7 @@ namespace brametra.Production.Complete
                                 }
                                 else
                                 {
-                                    string[] s5 = new string[]{my_dr.GetValue(0).ToString(), my_dr.GetValue(1).ToString(), my_dr.GetBoolean(2).ToString(), my_dr.GetValue(3).ToString()};//库存单位
+                                    string[] materialInfo = new string[]{my_dr.GetValue(0).ToString(), my_dr.GetValue(1).ToString(), my_dr.GetBoolean(2).ToString(), my_dr.GetValue(3).ToString()};//库存单位
                                     string[] searchNumber = (string[])this.ViewState["senderNum"];
                                     my_dr.Close();
                                     mycmd.CommandText = "";
@@ -296,7 +295,7 @@ namespace brametra.Production.Complete
                                         mycmd.Parameters.Add(new SqlParameter("@orderNo", searchNumber[3]));
                                         mycmd.Parameters.Add(new SqlParameter("@orderLine", searchNumber[4]));
                                         mycmd.Parameters.Add(new SqlParameter("@processName", searchNumber[5]));
-                                        mycmd.Parameters.Add(new SqlParameter("@materialCode", s3[0].ToString()));
+                                        mycmd.Parameters.Add(new SqlParameter("@materialCode", pickedValues[0].ToString()));
                                         mycmd.Parameters.Add(new SqlParameter("@processNo", searchNumber[6]));
                                         
                                     my_dr=mycmd.ExecuteReader();
@@ -307,9 +306,9 @@ namespace brametra.Production.Complete
                                         sqlConnection1.Close();
                                         return;
                                     }
-                                    DTable.Rows[i]["物料编号"] = s3[0];
-                                    DTable.Rows[i]["库存单位"] = s5[0]; 
-                                    DTable.Rows[i]["辅助单位"] = s5[3];
+                                    DTable.Rows[i]["物料编号"] = pickedValues[0];
+                                    DTable.Rows[i]["库存单位"] = materialInfo[0]; 
+                                    DTable.Rows[i]["辅助单位"] = materialInfo[3];
                                     
                                     DTable.Rows[i]["应领量"] = my_dr.GetValue(0).ToString();
                                     DTable.Rows[i]["已领料量"] = my_dr.GetValue(1).ToString();
@@ -321,9 +320,9 @@ namespace brametra.Production.Complete
                                     return;
                                 }
                             }
-                            else if("Name" + i.ToString() + "Row3" == str1)
+                            else if("Name" + i.ToString() + "Row3" == cellName)
                             {
-                                DTable.Rows[i]["仓库代号"] = str2;
+                                DTable.Rows[i]["仓库代号"] = cellValue;
                                 DataGridShow(DTable);
                                 edit_DataGrid(DTable);
                                 return;
@@ -331,28 +330,28 @@ namespace brametra.Production.Complete
                         }
                     }
                 }
-                private void IsOnDBClick(string str)
+                private void IsOnDBClick(string cellName)
                 {
                     DTable =(System.Data.DataTable)this.ViewState["DTables"];
                     for(int i=0; i<DTable.Rows.Count; i++)
                     {
                            
-                         if("Name" + i.ToString() + "Row1" == str)
+                         if("Name" + i.ToString() + "Row1" == cellName)
                         {  
                             if(this.ViewState["senderNum"] != null)
                             {
-                                string[] str1 ={
+                                string[] taskInfo ={
                                                    ((string[])this.ViewState["senderNum"])[3].ToString(), //生产订单号
                                                    ((string[])this.ViewState["senderNum"])[4].ToString(), //生产订单行号
                                                    ((string[])this.ViewState["senderNum"])[5].ToString(),  //工序名称
                                                    ((string[])this.ViewState["senderNum"])[6].ToString()  //工序号
                                                };
-                                Session.Add("Material_info",str1);
+                                Session.Add("Material_info",taskInfo);
                                 this.ViewState.Add("RowNum","Name" + i.ToString() + "Row1");   
 													JSUtil.OpenDialog(this, "rolemateriel_selectMaterial_dialog.aspx", 500, 400, "roleuntread_main_B");
                             }
                         }
-                        else if("Name" + i.ToString() + "Row3" == str)
+                        else if("Name" + i.ToString() + "Row3" == cellName)
                         {
                             this.ViewState.Add("RowNum","Name" + i.ToString() + "Row3");
                             JSUtil.OpenDialog(this, "../Working/editrole_select_producenum_son_2_dialog.aspx", 500, 400, "roleuntread_main_B");
@@ -450,18 +449,18 @@ namespace brametra.Production.Complete
                     str_sql += " FROM 仓储库存_业务子表 , 生产控制_任务用料 ,  物料档案_基本档案  ,  物料档案_数量档案,   物料档案_控制档案  ";
                     str_sql += " WHERE 1=2";
                     
-                    DBZenberia s = new DBZenberia();
-                    s.ExecuteSelectCommand(str_sql, "仓储库存_业务子表");
+                    DBZenberia db = new DBZenberia();
+                    db.ExecuteSelectCommand(str_sql, "仓储库存_业务子表");
                     if(DTable != null)
                     {
                         DTable.Clear();
                     }
-                    DTable = s.theDataSet.Tables["仓储库存_业务子表"];
+                    DTable = db.theDataSet.Tables["仓储库存_业务子表"];
                     this.ViewState["DTable"] = DTable;
                     DataGridShow(DTable);
                    
                 }
-                private void DataGridPro_Init(string str)
+                private void DataGridPro_Init(string billNo)
                 {
                     string sql = " SELECT   仓储库存_业务子表.行号 ,  仓储库存_业务子表.物料编号 ,仓储库存_业务子表.库存单位 ,     仓储库存_业务子表.调入仓库 as 仓库代号,     仓储库存_业务子表.批次编号 ,生产控制_任务用料.数量1 as 应领量 ,  coalesce(生产控制_任务用料.数量2,0) as 已领料量,   仓储库存_业务子表.数量 as 退料数量 , 仓储库存_业务子表.辅助量 , 物料档案_数量档案.辅助单位 ,  ";
                         sql += " 仓储库存_业务子表.采购订单号 ,    仓储库存_业务子表.采购订单行号 ,        ";
@@ -477,12 +476,12 @@ namespace brametra.Production.Complete
 
                         sql += " ( 生产控制_任务用料.批次编号 = 仓储库存_业务子表.批次编号 ) and ";
                         sql += " ( 仓储库存_业务子表.物料编号 = 物料档案_基本档案.物料编号 ) and   ";
-                        sql += " ( ( 仓储库存_业务子表.业务编号 = '8102' ) and ( 仓储库存_业务子表.单据编号 = '"+str.Replace("'", "''") +"' ) ) ";
+                        sql += " ( ( 仓储库存_业务子表.业务编号 = '8102' ) and ( 仓储库存_业务子表.单据编号 = '"+billNo.Replace("'", "''") +"' ) ) ";
                         sql += " ORDER BY 仓储库存_业务子表.业务编号          ASC,  ";
                         sql +=" 仓储库存_业务子表.单据编号          ASC,           仓储库存_业务子表.行号          ASC   ";
-                        DBZenberia s = new DBZenberia();
-                    s.ExecuteSelectCommand(sql, "仓储库存_业务子表");
-                    DTable = s.theDataSet.Tables["仓储库存_业务子表"];
+                        DBZenberia db = new DBZenberia();
+                    db.ExecuteSelectCommand(sql, "仓储库存_业务子表");
+                    DTable = db.theDataSet.Tables["仓储库存_业务子表"];
                     
                     DataGridShow(DTable);
                     this.ViewState["DTables"] = DTable;
@@ -496,12 +495,12 @@ namespace brametra.Production.Complete
         {
             this.DataGridPro1.szColumnsWidth = "40,60,60,60,60,56,68,60,60,60,60";
             System.Web.UI.WebControls.BoundColumn NewColumn;
-            string[] str = new string[]{"行号","物料编号","库存单位","仓库代号","批次编号","应领量","已领料量","退料数量","辅助量","辅助单位"};
-            for(int i = 0; i <str.Length; i ++)
+            string[] columnNames = new string[]{"行号","物料编号","库存单位","仓库代号","批次编号","应领量","已领料量","退料数量","辅助量","辅助单位"};
+            for(int i = 0; i <columnNames.Length; i ++)
                     {
                         NewColumn = new System.Web.UI.WebControls.BoundColumn();
-                        NewColumn.HeaderText = str[i].ToString();
-                        NewColumn.DataField	= str[i].ToString();   
+                        NewColumn.HeaderText = columnNames[i].ToString();
+                        NewColumn.DataField	= columnNames[i].ToString();   
                         if(i == 0 || i == 1 || i == 3 || i == 7)
                         {
                             NewColumn.HeaderStyle.CssClass = "MustFillItem";
