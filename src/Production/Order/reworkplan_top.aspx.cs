@@ -1,42 +1,104 @@
+using System;
 namespace brametra.Production.Order
 {
-	using System;
-
-	public class rework_top: System.Web.UI.Page
+	/// <summary>
+	/// Toolbar frame for the rework plan; it never edits data itself, but stores the requested
+	/// action in Session["Event"] and submits the main frame, which reads it.
+	/// </summary>
+	public class reworkplan_top : System.Web.UI.Page
 	{
-		protected ZenberiaDataBase hexiedb = new ZenberiaDataBase();
 		protected Microsoft.Web.UI.WebControls.Toolbar Toolbar1;
+		protected ZenberiaDataBase hexiedb=new ZenberiaDataBase();
 
+		#region 窗体加载
 		private void Page_Load(object sender, System.EventArgs e)
 		{
-			if(!IsPostBack)		//第一次调用此页
+			// Second leg of delete: the confirm dialog reloads this frame with Event=Delete once
+			// the user accepts.
+			if(Request.QueryString["Event"]=="Delete")
 			{
-				Session.Remove("DataGridSelection_top");
-				UIUtil.EnableToolbarButtonByID(Toolbar1,"btnBack",false);
-				UIUtil.EnableToolbarButtonByID(Toolbar1,"btnEdit",false);
-				UIUtil.EnableToolbarButtonByID(Toolbar1,"btnSave",false);
-			}
-			else			//第一次调用此页后
-			{
-				if(Session["backbuttonflage"] != null)
-				{
-					Session.Remove("left_submit");
-					Session.Remove("backbuttonflage");
-					UIUtil.EnableToolbarButtonByID(Toolbar1,"btnBack",false);
-					UIUtil.EnableToolbarButtonByID(Toolbar1,"btnSave",false);
-					return;
-				}
-				if(Session["DataGridSelection_top"] != null)
-				{
-					UIUtil.EnableToolbarButtonByID(Toolbar1,"btnSave",false);
-					UIUtil.EnableToolbarButtonByID(Toolbar1,"btnBack",true);
-					UIUtil.EnableToolbarButtonByID(Toolbar1,"btnEdit",true);
-					Session.Remove("DataGridSelection_top");
-				}
+				// Resets the form action so the next postback of this frame does not carry
+				// Event=Delete and repeat the delete.
+				JSUtil.ExecuteBlock(this,"window.document.reworkplan_top.action=\"reworkplan_top.aspx?Event=false\";");
+				Session.Remove("Event");
+				// Remove before Add keeps exactly one "Event" entry for the main frame to read.
+				Session.Add("Event","Delete");
+				JSUtil.SubmitForm(this,"parent.frames[\"frame_main\"].reworkplan_main");
 			}
 		}
+		#endregion
+
+		#region 工具栏
+		private void Toolbar1_ButtonClick(object sender, System.EventArgs e)
+		{
+            
+            //退出
+			if(sender.ToString()=="ToolbarButton - btnExit")
+			{
+				Session.Remove("Event");
+				JSUtil.CloseParent(this);
+				return;
+			}
+
+			//帮助
+			if(sender.ToString()=="ToolbarButton - btnHelp")
+			{
+				// A static help page wins over the database help entry; message 1400 is shown only
+				// when neither exists.
+				if (System.IO.File.Exists(Server.MapPath(Request.ApplicationPath)+"\\help\\Production\\Order\\reworkplan.htm"))
+				{
+					JSUtil.OpenIEWindowRight(this,Request.ApplicationPath + "/help/Production/Order/reworkplan.htm",250);return;
+				}
+				if (DBUtil.IsHelpExists("Production/Order/reworkplan.aspx"))
+				{
+					JSUtil.OpenIEWindowRight(this,Request.ApplicationPath + "/CommonPage/Help.aspx?FileName=Production/Order/reworkplan.aspx",250);return;
+				}
+				JSUtil.Alert(this,new ZenberiaDataBase().Info(1400));return;
+			}
+
+			//编辑
+			if(sender.ToString()=="ToolbarButton - btnEdit")
+			{
+				Session.Remove("Event");
+				Session.Add("Event","Edit");
+				JSUtil.SubmitForm(this,"parent.frames[\"frame_main\"].reworkplan_main");
+				return;
+			}
+
+			//保存
+			if(sender.ToString()=="ToolbarButton - btnSave")
+			{
+				Session.Remove("Event");
+				Session.Add("Event","Save");
+				JSUtil.SubmitForm(this,"parent.frames[\"frame_main\"].reworkplan_main");
+				return;
+			}
+
+			//删除
+			if(sender.ToString()=="ToolbarButton - btnDelete")
+			{
+                // Delete asks for confirmation only when the main grid has a selection; otherwise
+                // the click does nothing.
+                if (Session["DataGridSelection_top"] != null)
+                {
+                    JSUtil.Confirm(this, hexiedb.Info(1014), "parent.frames[\"frame_top\"].reworkplan_top", "reworkplan_top.aspx?Event=Delete");
+                }
+                return;
+			}
+
+			//退出
+			if(sender.ToString()=="ToolbarButton - btnQuit")
+			{
+				Session.Remove("Event");
+				Session.Add("Event","Quit");
+				JSUtil.SubmitForm(this,"parent.frames[\"frame_main\"].reworkplan_main");
+				return;
+			}
+		}
+		#endregion
+
 		#region Web 窗体设计器生成的代码
-		protected override void OnInit(EventArgs e)
+		override protected void OnInit(EventArgs e)
 		{
 			//
 			// CODEGEN: 该调用是 ASP.NET Web 窗体设计器所必需的。
@@ -46,66 +108,15 @@ namespace brametra.Production.Order
 		}
 		
 		/// <summary>
-		/// 设计器支持所需的方法 - 不要使用代码编辑器修改
-		/// 此方法的内容。
+		/// 设计器支持所需的方法 - 不要使用代码编辑器
+        /// 修改此方法的内容。
 		/// </summary>
 		private void InitializeComponent()
-		{    
+		{
 			this.Toolbar1.ButtonClick += new System.EventHandler(this.Toolbar1_ButtonClick);
-			this.Load += new System.EventHandler(this.Page_Load);
+            this.Load += new System.EventHandler(this.Page_Load);
+			
 		}
 		#endregion
-    
-		private void Toolbar1_ButtonClick(object sender, System.EventArgs e)
-		{
-			if(sender.ToString()=="ToolbarButton - btnExit")//退出按钮按下后
-
-			{
-				Session.Remove("Event");
-				JSUtil.CloseWindow(this);
-			}
-			if(sender.ToString()=="ToolbarButton - btnSave")
-			{
-				Session.Remove("Event");
-				Session.Add("Event","Save");	//触发事件为保存
-				JSUtil.SubmitForm(this,"parent.frames[\"frame_main\"].rework_main");
-			}
-			if(sender.ToString()=="ToolbarButton - btnBack")	//返回按钮按下后
-			{
-				Session.Remove("Event");
-				Session.Add("Event","Back");
-				Session.Add("ShowNew_Order","yes");
-
-				UIUtil.EnableToolbarButtonByID(Toolbar1,"btnBack",false);
-				UIUtil.EnableToolbarButtonByID(Toolbar1,"btnEdit",false);
-				UIUtil.EnableToolbarButtonByID(Toolbar1,"btnSave",false);
-				JSUtil.SubmitForm(this,"parent.frames[\"frame_main\"].rework_main");
-				JSUtil.SubmitForm(this,"parent.frames[\"frame_left\"].rework_left");
-			}
-			if(sender.ToString()=="ToolbarButton - btnEdit")
-			{
-				UIUtil.EnableToolbarButtonByID(Toolbar1,"btnBack",true);
-				UIUtil.EnableToolbarButtonByID(Toolbar1,"btnEdit",false);
-				UIUtil.EnableToolbarButtonByID(Toolbar1,"btnSave",true);
-				Session.Remove("Event");
-				Session.Add("Event","Edit");	//编辑方法的调用
-				JSUtil.SubmitForm(this,"parent.frames[\"frame_main\"].rework_main");
-			}
-			if(sender.ToString()=="ToolbarButton - btnHelp")
-			{
-				if ( System.IO.File.Exists( Server.MapPath (Request.ApplicationPath) + "\\help\\Production\\Order\\rework.htm")  )
-				{
-					JSUtil.OpenIEWindowRight(this,Request.ApplicationPath + "/help/Production/Order/rework.htm",250);
-					return;
-				}  
-				if(  DBUtil.IsHelpExists("Production/Order/rework.aspx")   )
-				{
-					JSUtil.OpenIEWindowRight(this,Request.ApplicationPath + "/CommonPage/Help.aspx?FileName=Production/Order/rework.aspx",250);
-					return;   
-				}
-				JSUtil.Alert(this,hexiedb.Info(1400));//提示：该页面无帮助文件
-			}
-		}
-
 	}
 }

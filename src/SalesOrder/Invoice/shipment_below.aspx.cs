@@ -1,540 +1,752 @@
+using System;
+using System.ComponentModel;
+using System.Data;
+using System.Data.SqlClient;
+using System.Configuration;
+using System.Web;
+using System.Web.SessionState;
+using System.Web.UI;
+using System.Web.UI.WebControls;
+using System.Web.UI.HtmlControls;
+using brametra;
+using brametra.CustomControl;
+
+
 namespace brametra.SalesOrder.Invoice
 {
-	using System;
-	using System.Data;
-    using System.Web;
-	using System.Web.UI;
-	using System.Web.UI.WebControls;
-	using System.Web.UI.HtmlControls;
+	/// <summary>
+	/// Summary description for shipment_below.
+	/// </summary>
+	public partial class shipment_below : System.Web.UI.Page
+	{
+		//静态变量定义
+		protected SqlConnection sqlConnection1 = new SqlConnection(ConfigurationSettings.AppSettings["BrametraSqlConnectionString"]);
 
-		public partial class shipment_below : System.Web.UI.Page
-		{   
-			protected brametra.CustomControl.DataGridPro DataGridPro1;
-
-
-			private string GetNameByDepotID(string strDepotID)
+		//检测保存
+		protected int	iFlag = 0;
+		protected string	strFields = null;
+		protected string	strValues = null;
+		//定义要删除出货单指定明细的方法
+		private int DeleteRecord(string strBomID)
+		{
+			string strInvoiceID = null;
+			if (ViewState["strSelectBelow"] == null)
 			{
-				string strName = null;
-				System.Data.SqlClient.SqlCommand command=new System.Data.SqlClient.SqlCommand();
-				command.Connection=sqlConnection1;
-				// Close is a no-op on a closed connection, but Open throws on an open one. Closing
-				// first lets every helper share the one connection whatever state the last caller
-				// left it in.
-				sqlConnection1.Close();
-				sqlConnection1.Open();
-				command.CommandText="select  仓库名称  from  仓储库存_仓库编号  where  仓库编号=@DepotID";
-				// A null id is sent as an empty string, so it matches no row and the method
-				// returns null rather than throwing.
-				command.Parameters.AddWithValue("@DepotID",strDepotID ?? "");
-				System.Data.SqlClient.SqlDataReader myreader = command.ExecuteReader();
-				if(myreader.Read())
-				{
-					strName=myreader[0].ToString().Trim();
-				}
-				myreader.Close();
-				sqlConnection1.Close();
-				return(strName);
+				return -1;
 			}
-
-
-
-			private string GetPriceByBomID(string strBomID,string strFlag)
+			strInvoiceID = ViewState["strSelectBelow"].ToString();
+			SqlCommand cmd = new SqlCommand();
+			cmd.Connection = sqlConnection1;
+			// Closing first lets the method run whether or not an earlier call left the shared
+			// connection open.
+			sqlConnection1.Close();
+			sqlConnection1.Open();
+			// Every line of this shipment with this item number is deleted, so an item listed
+			// twice loses both lines here.
+			cmd.CommandText = "delete   销售订单_出货子表   where   物料编号=@BomID  and   出货单号=@InvoiceID";
+			cmd.Parameters.Add(new SqlParameter("@BomID", strBomID));
+			cmd.Parameters.Add(new SqlParameter("@InvoiceID", strInvoiceID));
+			try
 			{
-				string strPrice=null;
-				System.Data.SqlClient.SqlCommand command=new System.Data.SqlClient.SqlCommand();
-				command.Connection=sqlConnection1;
-				sqlConnection1.Close();
-				sqlConnection1.Open();
-				// strFlag must be SalePrice or MinPrice. Any other value leaves the command
-				// without text and the read throws.
-				if(strFlag=="SalePrice")
-				{
-					command.CommandText="select  参考售价  from  物料档案_成本档案  where  物料编号=@BomID";
-				}
-				else if(strFlag=="MinPrice")
-				{
-					command.CommandText="select  最低售价  from  物料档案_成本档案  where  物料编号=@BomID";
-				}
-				command.Parameters.AddWithValue("@BomID",strBomID ?? "");
-				System.Data.SqlClient.SqlDataReader myreader = command.ExecuteReader();
-				if(myreader.Read())
-				{
-					strPrice=myreader[0].ToString().Trim();
-				}
-				myreader.Close();
-				sqlConnection1.Close();
-				return(strPrice);
+				cmd.ExecuteNonQuery();
+                // The log entry is written only after ExecuteNonQuery returns without throwing,
+                // even if no row matched.
+                DBUtil.WriteLog(Session["uid"].ToString(), Request.UserHostAddress, 277, null, "出货单记录项删除成功！");
 			}
-
-
-			//检查原因码是否有效
-			private bool InspectReasonCode(string strReasonCode)
+			catch(Exception err)
 			{
-				bool bl=false;
-				System.Data.SqlClient.SqlCommand command=new System.Data.SqlClient.SqlCommand();
-				command.Connection=sqlConnection1;
+				JSUtil.Alert(this,"更新数据库出错，请重新再试！" + err.Message);
 				sqlConnection1.Close();
-				sqlConnection1.Open();
-				command.CommandText="select    原因码   from   基础信息_原因码表   where  原因码=@ReasonCode";
-				command.Parameters.AddWithValue("@ReasonCode",strReasonCode ?? "");
-				System.Data.SqlClient.SqlDataReader myreader = command.ExecuteReader();
-				if(myreader.Read())
-				{
-					bl=true;
-				}
-				myreader.Close();
-				sqlConnection1.Close();
-				return(bl);
+				return -1;
 			}
-
-
-
-			//根据销售订单记录的行号 返回该行的 物料编号
-			private string GetBomIDByOrder(string strSaleOrderID,string strSaleOrderRowID)
+			sqlConnection1.Close();
+			//将出货单指定明细的记录从dtInvoice中移除
+			DataTable dt = (DataTable)ViewState["dtInvoice"];
+			// Only the first matching row is removed from the cache, and the comparison is against
+			// the trimmed cell. If the item appears twice, the cache and the database disagree
+			// afterwards.
+			for (int j=0; j < dt.Rows.Count; j++)
 			{
-				string strBomID=null;
-				System.Data.SqlClient.SqlDataReader myreader;
-				System.Data.SqlClient.SqlCommand command=new System.Data.SqlClient.SqlCommand();
-				command.Connection=sqlConnection1;
-				// Returns the item on the first matching order line, or null when the order and
-				// line pair is not found.
-				command.CommandText="select   物料编号   from   销售订单_订单子表   where  销售订单号=@SaleOrderID and  行号=@SaleOrderRowID";
-				command.Parameters.AddWithValue("@SaleOrderID",strSaleOrderID ?? "");
-				command.Parameters.AddWithValue("@SaleOrderRowID",strSaleOrderRowID ?? "");
-				sqlConnection1.Close();
-				sqlConnection1.Open();
-				myreader=command.ExecuteReader();
-				if(myreader.Read())
+				if (dt.Rows[j]["物料编号"].ToString().Trim().CompareTo(strBomID) == 0)
 				{
-					strBomID=myreader[0].ToString().Trim();
+					dt.Rows.RemoveAt(j);
+					// The table is put back into ViewState so the removal lasts across postbacks.
+					ViewState.Add("dtInvoice",dt);
+					break;
 				}
-				myreader.Close();
-				sqlConnection1.Close();
-				return(strBomID);
 			}
-
-
-
-			//checks if user entered the data in datagrid
-			private bool HasData()
+			return 0;
+		}
+		//定义更新所有订单明细行号的方法
+		private void UpdateSaleOrderRowID()
+		{
+			// Without a cached table and a selected shipment there is nothing to renumber.
+			if ((ViewState["dtInvoice"]==null) || (ViewState["strSelectBelow"]==null))
 			{
-				bool bl=false;
-				// The grid posts its entry boxes as text0, text1 and so on, one per column. Any
-				// one box that is not blank counts as data.
-				for(int i=0;i<DataGridPro1.theDataGrid.Columns.Count;i++)
-				{
-					if((Request.Form["text" + i.ToString() ]!=null) && (Request.Form["text" + i.ToString() ].ToString().Trim()!="" ))
-					{
-						bl=true;
-					}
-				}
-				return(bl);
+				return;
 			}
-
-
-
-			//它的功能是对输入的数据进行查库，
-			//看是否存在税率为strCess的行。
-			//查税率是否存在
-			private bool InspectCess(string strCess)
+			SqlCommand cmd = new SqlCommand();
+			cmd.Connection = sqlConnection1;
+			DataTable dt = (DataTable)ViewState["dtInvoice"];
+			string strInvoiceID = this.ViewState["strSelectBelow"].ToString();
+			int iRowID = 1;
+			sqlConnection1.Close();
+			sqlConnection1.Open();
+			for (int i=0;i<dt.Rows.Count;i++)
 			{
-				bool bl=false;
-				// float.Parse throws on empty or non-numeric text, so callers must check the value
-				// with InspectData first. The match is on the parsed float, so the stored rate
-				// must equal it exactly.
-				float fCess=float.Parse(strCess);
-				System.Data.SqlClient.SqlCommand command=new System.Data.SqlClient.SqlCommand();
-				command.Connection=sqlConnection1;
-				sqlConnection1.Close();
-				sqlConnection1.Open();
-				command.CommandText="select  税率编号  from   基础信息_税率编号   where   税率=@Cess";
-				command.Parameters.AddWithValue("@Cess",fCess);
-				System.Data.SqlClient.SqlDataReader myreader = command.ExecuteReader();
-				if(myreader.Read())
+				cmd.CommandText = " update  销售订单_出货子表  set   行号=@RowID   where  物料编号=@BomID and  出货单号=@InvoiceID";
+				// The same command is reused for each row, so the parameters must be cleared
+				// before each row adds its own.
+				cmd.Parameters.Clear();
+				cmd.Parameters.Add(new SqlParameter("@RowID", iRowID));
+				cmd.Parameters.Add(new SqlParameter("@BomID", dt.Rows[i]["物料编号"].ToString()));
+				cmd.Parameters.Add(new SqlParameter("@InvoiceID", strInvoiceID));
+				try
 				{
-					bl=true;
+					cmd.ExecuteNonQuery();
 				}
-				myreader.Close();
-				sqlConnection1.Close();
-				return(bl);
-			}
-
-
-			//检查输入数量的合法性
-			private bool InspectData(string strTemp)
-			{
-				// Accepts only digits with at most one dot, which may not be first or last, so
-				// "1.5" passes and ".5", "5." and "-1" fail. An empty string has no bad character
-				// and returns true.
-				int nNumPoint=0;
-				for(int i=0;i<strTemp.Length;i++)
+				catch(Exception err)
 				{
-					if((strTemp[i]<'0' || strTemp[i]>'9'))
-					{
-						if(strTemp[i]!='.'){return(false);}
-						if(i==0){return(false);}
-						if(i==(strTemp.Length-1)){return(false);}
-					}
-					if(strTemp[i]=='.')
-					{
-						nNumPoint++;
-					}
-				}
-				if(nNumPoint>1)
-				{
-					return(false);
-				}
-				return(true);
-			}
-
-
-			//查仓库是否有效
-			private bool InspectDepot(string strDepotID)
-			{
-				bool bl=false;
-				System.Data.SqlClient.SqlCommand command=new System.Data.SqlClient.SqlCommand();
-				command.Connection=sqlConnection1;
-				sqlConnection1.Close();
-				sqlConnection1.Open();
-				command.CommandText="select  仓库编号  from  仓储库存_仓库编号  where  仓库编号=@DepotID";
-				command.Parameters.AddWithValue("@DepotID",strDepotID ?? "");
-				System.Data.SqlClient.SqlDataReader myreader = command.ExecuteReader();
-				if(myreader.Read())
-				{
-					// A row whose id is blank after trimming does not count as a valid warehouse.
-					if(myreader[0].ToString().Trim()!="")
-					{
-						bl=true;
-					}
-				}
-				myreader.Close();
-				sqlConnection1.Close();
-				return(bl);
-			}
-
-
-			//获得相关物料信息
-			private string GetBomNameByBomID(string strBomID,string strFlag)
-			{
-				string strBomName=null;
-				System.Data.SqlClient.SqlCommand command=new System.Data.SqlClient.SqlCommand();
-				command.Connection=sqlConnection1;
-				sqlConnection1.Close();
-				sqlConnection1.Open();
-				// strFlag must be BomSpec, BomName, Unit, Price or MinPrice. With any other value
-				// the command has no text and ExecuteReader throws.
-				if(strFlag=="BomSpec")
-				{
-					command.CommandText="select   物料规格   from   物料档案_基本档案   where  物料编号=@BomID";
-				}
-				else if(strFlag=="BomName")
-				{
-					command.CommandText="select   物料名称   from   物料档案_基本档案   where  物料编号=@BomID";
-				}
-				else if(strFlag=="Unit")
-				{
-					command.CommandText="select   销售单位  from  物料档案_数量档案   where  物料编号=@BomID";
-				}
-				else if(strFlag=="Price")
-				{
-					command.CommandText="select   参考售价   from  物料档案_成本档案  where  物料编号=@BomID";
-				}
-				else if(strFlag=="MinPrice")
-				{
-					command.CommandText="select   最低售价   from  物料档案_成本档案  where  物料编号=@BomID";
-				}
-				command.Parameters.AddWithValue("@BomID",strBomID ?? "");
-				System.Data.SqlClient.SqlDataReader myreader = command.ExecuteReader();
-				if(myreader.Read())
-				{
-					strBomName=myreader[0].ToString().Trim();
-				}
-				myreader.Close();
-				sqlConnection1.Close();
-				return(strBomName);
-			}
-
-
-			//客户物料编号
-			private bool InspectClientBomID(string strClientBomID,string strBomID,string strClientID)
-			{
-				bool bl=false;
-				System.Data.SqlClient.SqlCommand command=new System.Data.SqlClient.SqlCommand();
-				command.Connection=sqlConnection1;
-				sqlConnection1.Close();
-				sqlConnection1.Open();
-				// All three values must match one row, so a customer item number is valid only for
-				// that customer and that item together.
-				command.CommandText="select   客户物料编号   from   基础信息_客户物料   where  客户物料编号 =@ClientBomID and  物料编号=@BomID  and  客户编号=@ClientID";
-				command.Parameters.AddWithValue("@ClientBomID",strClientBomID ?? "");
-				command.Parameters.AddWithValue("@BomID",strBomID ?? "");
-				command.Parameters.AddWithValue("@ClientID",strClientID ?? "");
-				System.Data.SqlClient.SqlDataReader myreader = command.ExecuteReader();
-				if(myreader.Read())
-				{
-					bl=true;
-				}
-				myreader.Close();
-				sqlConnection1.Close();
-				return(bl);
-			}
-	
-
-			//检查批次编号是否有效
-			private bool InspectBatchID(string strBomID,string strStockID,string strBatchID)
-			{
-				bool bl=false;
-				System.Data.SqlClient.SqlCommand command=new System.Data.SqlClient.SqlCommand();
-				command.Connection=sqlConnection1;
-				sqlConnection1.Close();
-				sqlConnection1.Open();
-				// A batch is valid only when it exists for this item in this warehouse. The same
-				// batch id under another warehouse does not count.
-				command.CommandText="select   批次编号   from   仓储库存_物料数量   where   物料编号=@BomID and  仓库编号=@StockID and  批次编号=@BatchID";
-				command.Parameters.AddWithValue("@BomID",strBomID ?? "");
-				command.Parameters.AddWithValue("@StockID",strStockID ?? "");
-				command.Parameters.AddWithValue("@BatchID",strBatchID ?? "");
-				System.Data.SqlClient.SqlDataReader myreader=command.ExecuteReader();
-				if(myreader.Read())
-				{
-					if(myreader[0].ToString().Trim()!="")
-					{
-						bl=true;
-					}
-				}
-				myreader.Close();
-				sqlConnection1.Close();
-				return(bl);
-			}
-
-
-			//检查是否是库存物料 或是 非库存物料  
-			private bool InsStockByBomID(string strBomID,string strFlag)
-			{
-				bool bl=false;
-				System.Data.SqlClient.SqlCommand command=new System.Data.SqlClient.SqlCommand();
-				command.Connection=sqlConnection1;
-				sqlConnection1.Close();
-				sqlConnection1.Open();
-				// strFlag must be S or N. Otherwise no query is set and ExecuteReader throws.
-				if(strFlag=="S")
-				{
-					command.CommandText="select   物料编号   from   物料档案_基本档案   where   物料编号=@BomID  and  库存='S'";
-				}
-				else if(strFlag=="N")
-				{
-					command.CommandText="select   物料编号   from   物料档案_基本档案   where   物料编号=@BomID  and  库存='N'";
-				}
-				command.Parameters.AddWithValue("@BomID",strBomID ?? "");
-				System.Data.SqlClient.SqlDataReader myreader=command.ExecuteReader();
-				if(myreader.Read())
-				{
-					bl=true;
-				}
-				myreader.Close();
-				sqlConnection1.Close();
-				return(bl);
-			}
-
-
-			//检查销售出库单的子表中是否有相同物料代码
-			private bool InspectRepeatBomID(string strBomID)
-			{
-				int nRowCount;
-				// Reads the table that ShowAll stores in ViewState, so ShowAll must have run on an
-				// earlier request or this throws. Column 4 is the item number because strArr[4]
-				// selects it, so the select list order must stay fixed.
-				DataTable dt=(DataTable)ViewState["dtInvoice"];
-				nRowCount=dt.Rows.Count;
-				for(int i=0;i<nRowCount;i++)
-				{
-					// The comparison is ordinal and case-sensitive on the trimmed cell. The caller
-					// must pass a trimmed, non-null id.
-					if(strBomID.CompareTo(dt.Rows[i][4].ToString().Trim())==0)
-					{
-						return(true);
-					}
-				}
-				return(false);
-			}
-
-
-			//检查物料是否有效
-			private bool InspectBomID(string strBomID)
-			{
-				bool bl=false;
-				System.Data.SqlClient.SqlCommand command=new System.Data.SqlClient.SqlCommand();
-				command.Connection=sqlConnection1;
-				sqlConnection1.Close();
-				sqlConnection1.Open();
-				command.CommandText="select   物料编号   from   物料档案_基本档案   where   物料编号=@BomID";
-				command.Parameters.AddWithValue("@BomID",strBomID ?? "");
-				System.Data.SqlClient.SqlDataReader myreader=command.ExecuteReader();
-				if(myreader.Read())
-				{
-					bl=true;
-				}
-				myreader.Close();
-				sqlConnection1.Close();
-				return(bl);
-			}
-
-
-			//检查表头上销售订单号的有效性
-			private bool InspectSaleOrder(string strSaleOrderID)
-			{
-				bool bl=false;
-				System.Data.SqlClient.SqlCommand command=new System.Data.SqlClient.SqlCommand();
-				command.Connection=sqlConnection1;
-				sqlConnection1.Close();
-				sqlConnection1.Open();
-				// Checks only the order header. Line numbers are checked separately by
-				// InspectSaleOrderRowID.
-				command.CommandText="select  销售订单号  from   销售订单_订单主表  where  销售订单号=@SaleOrderID";
-				command.Parameters.AddWithValue("@SaleOrderID",strSaleOrderID ?? "");
-				System.Data.SqlClient.SqlDataReader myreader=command.ExecuteReader();
-				if(myreader.Read())
-				{
-					if(myreader[0].ToString().Trim()!="")
-					{
-						bl=true;
-					}
-				}
-				myreader.Close();
-				sqlConnection1.Close();
-				return(bl);
-			}
-
-
-			//查行号是否存在
-			private bool InspectSaleOrderRowID(string strSaleOrderID,string strSaleOrderRowID)
-			{
-				bool bl=false;
-				System.Data.SqlClient.SqlCommand command=new System.Data.SqlClient.SqlCommand();
-				command.Connection=sqlConnection1;
-				sqlConnection1.Close();
-				sqlConnection1.Open();
-				command.CommandText="select  行号   from   销售订单_订单子表    where   销售订单号=@SaleOrderID   and   行号=@SaleOrderRowID";
-				command.Parameters.AddWithValue("@SaleOrderID",strSaleOrderID ?? "");
-				command.Parameters.AddWithValue("@SaleOrderRowID",strSaleOrderRowID ?? "");
-				System.Data.SqlClient.SqlDataReader myreader=command.ExecuteReader();
-				if(myreader.Read())
-				{
-					if(myreader[0].ToString().Trim()!="")
-					{
-						bl=true;
-					}
-				}
-				myreader.Close();
-				sqlConnection1.Close();
-				return(bl);
-			}
-
-
-
-			//showall函数将关联的下层表的具体内容查出显示在DataGrid中
-			//columns number is 23
-			private void ShowAll()
-			{
-				// With no shipment selected the grid is left unbound and dtInvoice is not written.
-				if(ViewState["strSelectBelow"]==null)
-				{
+					JSUtil.Alert(this,"更新数据库出错，请重新再试！" + err.Message);
+					sqlConnection1.Close();
+					// If one update fails, the lines already renumbered keep their new numbers and
+					// the header total is left unchanged.
 					return;
 				}
-				System.Data.DataSet columnSet=new System.Data.DataSet();
-				System.Data.DataTable dt;
-				System.Data.SqlClient.SqlDataAdapter sqlDataAdapter2=new System.Data.SqlClient.SqlDataAdapter();
-				System.Data.SqlClient.SqlCommand command=new System.Data.SqlClient.SqlCommand();
-				sqlDataAdapter2.SelectCommand=command;
-				command.Connection=this.sqlConnection1;
-				sqlConnection1.Close();
-				sqlConnection1.Open();
-
-				string[] strArr;
-				strArr=new string[23];
-				strArr[0]="行号";
-				strArr[1]="销售订单_出货子表.库存";
-				strArr[2]="销售订单号  as 销售订单号码";
-				strArr[3]=" 销售订单行号";
-				strArr[4]="销售订单_出货子表.物料编号";
-				strArr[5]="客户物料编号";
-				strArr[6]="物料档案_基本档案.物料名称";
-				strArr[7]="物料档案_基本档案.物料规格";
-				strArr[8]="仓库编号";
-				strArr[9]="批次编号 as  批号";
-				strArr[10]="库存单位  as  单位";
-				strArr[11]="辅助量";
-				strArr[12]="折扣率";
-				strArr[13]="数量";
-				strArr[14]=" 单价 as 不含税单价";
-				strArr[15]="  金额 as  销售金额  ";
-				strArr[16]="税率";
-				strArr[17]="含税单价";
-				strArr[18]="税额";
-				strArr[19]="价税合计";
-				strArr[20]="原因码";
-				strArr[21]="备注";
-				strArr[22]="状态";
-				command.CommandText="select " + strArr[0];
-				int i;
-				for(i=1;i<=strArr.GetUpperBound(0);i++)
+				iRowID++;
+			}
+			//计算金额合计
+			float fDocAmt = 0;
+			for (int i=0; i < dt.Rows.Count; i++)
+			{
+				// Blank amounts are skipped. Any other value that cannot be parsed as a float
+				// throws out of this method with the connection still open.
+				if (dt.Rows[i]["销售金额"].ToString().Trim() != "")
 				{
-					command.CommandText=command.CommandText+ "," + strArr[i];
+					fDocAmt += float.Parse(dt.Rows[i]["销售金额"].ToString().Trim());
 				}
-				//目前排除  辅助单位、价格
-				command.CommandText=command.CommandText + " FROM  销售订单_出货子表 INNER JOIN  物料档案_基本档案 ON 销售订单_出货子表.物料编号 = 物料档案_基本档案.物料编号  where  出货单号=@ShipmentID";
-				command.Parameters.AddWithValue("@ShipmentID",ViewState["strSelectBelow"].ToString());
-				sqlDataAdapter2.Fill(columnSet);
-				dt=columnSet.Tables[0];
-				sqlConnection1.Close();
-				// The two extra columns are appended after the 23 selected ones, so indexes 0 to
-				// 22 keep their meaning for code that reads by position, such as column 4 here and
-				// in InspectRepeatBomID.
-				DataColumn col_point=new DataColumn("定价",typeof(System.Single));
-				dt.Columns.Add(col_point);
-				DataColumn col_Auxiliaryunit=new DataColumn("辅助单位",typeof(System.String));
-				dt.Columns.Add(col_Auxiliaryunit);
+			}
 
-				for(int j=0;j<dt.Rows.Count;j++)
+			cmd.CommandText = "update  销售订单_出货主表   set   金额合计=@DocAmt   where   出货单号=@InvoiceID";
+			cmd.Parameters.Clear();
+			cmd.Parameters.Add(new SqlParameter("@DocAmt", fDocAmt));
+			cmd.Parameters.Add(new SqlParameter("@InvoiceID", strInvoiceID));
+			try
+			{
+				cmd.ExecuteNonQuery();
+			}
+			catch(Exception err)
+			{
+				JSUtil.Alert(this,"更新数据库出错，请重新再试！" + err.Message);
+				sqlConnection1.Close();
+				return;
+			}
+			sqlConnection1.Close();
+		}
+		//为插入语句添加参数，返回参数名
+		private string AddValueParameter(SqlCommand cmd, string strValue)
+		{
+			string strName = "@p" + cmd.Parameters.Count.ToString();
+			cmd.Parameters.Add(new SqlParameter(strName, strValue));
+			return strName;
+		}
+		//定义保存所增加行的方法
+		private int SaveAddRow()
+		{
+			if ((ViewState["dtInvoice"]==null) || (ViewState["strSelectBelow"]==null))
+			{
+				return -1;
+			}
+			DataTable dt = (DataTable)ViewState["dtInvoice"];
+			// If the table is empty this is -1, and indexing Rows[-1] below throws.
+			int iLastRow = dt.Rows.Count-1;
+			string strFields = null;
+			string strValues = null;
+			SqlCommand cmd = new SqlCommand();
+			cmd.Connection = sqlConnection1;
+			//设置固定的队列名和值
+			strFields = "出货单号";
+			// The shipment number is always the first parameter, @p0.
+			strValues = AddValueParameter(cmd, ViewState["strSelectBelow"].ToString());
+			//交易格式
+			strFields += ", 交易格式 ";
+			// The literal values here and for 库存 and 状态 are inlined constants, not parameters, so
+			// @p numbering depends only on the AddValueParameter calls.
+			strValues += ",'1'";
+			//检查每个单元格，如果包含值，就修改查询构成
+			for (int i=0;i<dt.Columns.Count;i++)
+			{
+				// The grid shows some values under different names from the table columns, so each
+				// caption is mapped to its column in the branches below.
+				if (dt.Rows[iLastRow][i].ToString() != "")
 				{
-					// Replaces the S or N stock flag with a labelled form for display. Any other
-					// value is left as it is.
-					if(dt.Rows[j]["库存"].ToString()=="S")
+					if (dt.Columns[i].Caption.ToString() == "库存")
 					{
-						dt.Rows[j]["库存"]="S.库存";
+						strFields+=", 库存 ";
+						// A 库存 cell that is neither of the two display texts still adds the column
+						// name without a value. The lists then differ in length and the insert
+						// fails.
+						if (dt.Rows[iLastRow][i].ToString().Trim()=="S.库存")
+						{
+							strValues+=",'S'";
+						}
+						else
+						{
+							if (dt.Rows[iLastRow][i].ToString().Trim()=="N.非库存")
+							{
+								strValues+=",'N'";
+							}
+						}
 					}
-					else if(dt.Rows[j]["库存"].ToString()=="N")
+						//销售订单号
+					else
 					{
-						dt.Rows[j]["库存"]="N.非库存";
+						if (dt.Columns[i].Caption.ToString() =="销售订单号码")
+						{
+							strFields+=",销售订单号";
+							strValues = strValues +","+AddValueParameter(cmd, dt.Rows[iLastRow][i].ToString());
+						}
+						else
+						{
+							//销售订单行号
+							if (dt.Columns[i].Caption.ToString() =="销售订单行号")
+							{
+								strFields+=",销售订单行号";
+								strValues = strValues +","+AddValueParameter(cmd, dt.Rows[iLastRow][i].ToString());
+							}
+							else
+							{
+								//物料编号
+								if (dt.Columns[i].Caption.ToString() =="物料编号")
+								{
+									strFields+=",物料编号";
+									strValues = strValues +","+AddValueParameter(cmd, dt.Rows[iLastRow][i].ToString());
+								}
+								else
+								{
+									//客户物料编号
+									if (dt.Columns[i].Caption.ToString() =="客户物料编号")
+									{
+										strFields+=",客户物料编号";
+										strValues = strValues +","+AddValueParameter(cmd, dt.Rows[iLastRow][i].ToString());
+									}
+									//物料名称、定价、物料规格、辅助单位不是基本表的项
+									else
+									{
+										// These are display-only columns that are not stored on
+										// the line.
+										if ((dt.Columns[i].Caption.ToString() =="物料名称") || 
+											(dt.Columns[i].Caption.ToString() =="定价") ||
+											(dt.Columns[i].Caption.ToString() =="物料规格") ||
+											(dt.Columns[i].Caption.ToString() =="辅助单位"))
+										{
+											continue;
+										}
+										else
+										{
+											//仓库编号
+											if (dt.Columns[i].Caption.ToString() =="仓库编号")
+											{
+												// The cell may hold "id.name", and only the part
+												// before the first '.' is stored. A value with no
+												// '.' is kept whole.
+												string [] strStockID = dt.Rows[iLastRow][i].ToString().Trim().Split('.');
+												strFields+=",仓库编号";
+												strValues+=","+AddValueParameter(cmd, strStockID[0]);
+											}
+											//单位
+											else
+											{
+												if (dt.Columns[i].Caption.ToString() =="单位")
+												{
+													strFields+=",库存单位";
+													strValues = strValues +","+AddValueParameter(cmd, dt.Rows[iLastRow][i].ToString());
+												}
+												else
+												{
+													//辅助量
+													if (dt.Columns[i].Caption.ToString() == "辅助量")
+													{
+														if (dt.Rows[iLastRow][i].ToString().Trim() != "")
+														{
+															strFields+=",辅助量";
+															strValues = strValues +","+AddValueParameter(cmd, dt.Rows[iLastRow][i].ToString().Trim());
+														}
+													}
+													//原因码
+													else
+													{
+														if (dt.Columns[i].Caption.ToString() == "原因码")
+														{
+															strFields+=",原因码";
+															strValues = strValues +","+AddValueParameter(cmd, dt.Rows[iLastRow][i].ToString().Trim());
+														}
+														else
+														{
+															//状态
+															if (dt.Columns[i].Caption.ToString() == "状态")
+															{
+																strFields+=",状态";
+																// The stored status is always the constant 'OP',
+																// whatever the cell holds.
+																strValues+=",'OP'";
+															}
+															else
+															{
+																//批号
+																if (dt.Columns[i].Caption.ToString() == "批号")
+																{
+																	strFields+=",批次编号";
+																	strValues = strValues +","+AddValueParameter(cmd, dt.Rows[iLastRow][i].ToString().Trim());
+																}
+																else
+																{
+																	if (dt.Columns[i].Caption.ToString() == "备注")
+																	{
+																		strFields+=",备注";
+																		strValues = strValues + "," + AddValueParameter(cmd, dt.Rows[iLastRow][i].ToString().Trim());
+																	}
+																		//不含税单价
+																	else
+																	{
+																		if (dt.Columns[i].Caption.ToString() == "不含税单价")
+																		{
+																			strFields+=",单价";
+																			strValues+=","+AddValueParameter(cmd, dt.Rows[iLastRow][i].ToString().Trim());
+																		}
+																		else
+																		{
+																			//销售金额
+																			if (dt.Columns[i].Caption.ToString() == "销售金额")
+																			{
+																				strFields+=",金额";
+																				strValues+=","+AddValueParameter(cmd, dt.Rows[iLastRow][i].ToString().Trim());
+																			}
+																			else
+																			{
+																				// Any other caption, such as 数量 or 税率, is used
+																				// directly as the column name, so captions must
+																				// match columns in 销售订单_出货子表.
+																				strFields = strFields +","+dt.Columns[i].Caption.ToString();
+																				strValues = strValues +","+AddValueParameter(cmd, dt.Rows[iLastRow][i].ToString());
+																			}
+																		}
+																	}
+																}
+															}
+														}
+													}
+												}  
+											}
+										}
+									}
+								}
+							}
+						}
 					}
-					if(dt.Rows[j]["仓库编号"].ToString()!="")
-					{
-						string theTemp;
-						// Shows the warehouse as "ID.Name", for example "W01" becomes "W01.Main".
-						// A warehouse missing from the table still gets the trailing dot with an
-						// empty name.
-						theTemp=dt.Rows[j]["仓库编号"].ToString().Trim() + "." + GetNameByDepotID(dt.Rows[j]["仓库编号"].ToString().Trim());
-						dt.Rows[j]["仓库编号"]=theTemp;
-					}
-					// Assigning the trimmed code back drops any trailing padding from a
-					// fixed-width status column. Only "OP" is normalised this way.
-					if(dt.Rows[j]["状态"].ToString().Trim()=="OP")
-					{
-						dt.Rows[j]["状态"]="OP";
-					}
-					// The list price is stored as text into a Single column and converted by the
-					// DataRow. An item with no cost record gives null, which leaves the cell
-					// empty.
-					string strSalePrice=GetPriceByBomID(dt.Rows[j][4].ToString().Trim(),"SalePrice");
-					dt.Rows[j]["定价"]=string.IsNullOrEmpty(strSalePrice) ? (object)DBNull.Value : strSalePrice;
 				}
-				DataGridPro1.DataSource=dt;
-				DataGridPro1.DataBind();
-				// Saves the bound table so later postbacks can check duplicates without querying
-				// again.
-				this.ViewState.Add("dtInvoice",dt);
+			}
+			//增加新的多行
+			cmd.CommandText = string.Format(" insert into  销售订单_出货子表({0}) values({1})",strFields,strValues); 
+			sqlConnection1.Close();
+			sqlConnection1.Open();
+			try
+			{
+				cmd.ExecuteNonQuery();
+			}
+			catch(Exception err)
+			{
+				JSUtil.Alert(this,"更新数据库出错，请重新再试！" + err.Message);
+				sqlConnection1.Close();
+				return -1;
+			}   
+			sqlConnection1.Close();
+			return 0;
+		}
+		/// <summary>
+		/// Writes a log entry for the line just inserted, finding its 自动编号 by shipment number and
+		/// the last row's item number. If the item number is duplicated, the first row returned is
+		/// logged.
+		/// </summary>
+		private void AddRowLog()
+		{
+			if ((ViewState["dtInvoice"]==null) || (ViewState["strSelectBelow"]==null))
+			{
+				return;
+			}
+			DataTable dt = (DataTable)ViewState["dtInvoice"];
+			int iLastRow = dt.Rows.Count-1;
+			//写每条增加项的日志
+			SqlCommand cmd = new SqlCommand();
+			cmd.Connection = sqlConnection1;
+			sqlConnection1.Close();
+			sqlConnection1.Open();
+			cmd.CommandText = "select  自动编号  from  销售订单_出货子表" + "   where  出货单号=@InvoiceID and  物料编号=@BomID";
+			cmd.Parameters.Add(new SqlParameter("@InvoiceID", ViewState["strSelectBelow"].ToString()));
+			cmd.Parameters.Add(new SqlParameter("@BomID", dt.Rows[iLastRow]["物料编号"].ToString()));
+			SqlDataReader rdr = cmd.ExecuteReader();
+			if (rdr.Read())
+			{
+				DBUtil.WriteLog(Session["uid"].ToString(), Request.UserHostAddress, 277, rdr[0].ToString(), "增加出货记录项成功！");
+			}
+			rdr.Close();
+			sqlConnection1.Close();
+		}
+		private void DataGridPro1_OnSelectionChanged(ref System.Web.UI.WebControls.DataGrid theDataGrid, bool[] arr_bSelection, int iMouseClickedRowIndex)
+		{
+			int iRowIndex = iMouseClickedRowIndex;
+			string strRowID = null;
+			if (iRowIndex != -1)
+			{
+				//获取当前行号  
+				strRowID = DataGridPro1.theDataGrid.Items[iRowIndex].Cells[4].Text.ToString().Trim();
+				this.ViewState.Add("strDataGridSelection",strRowID);
+				//标示已经选择单个单据
+				Session.Add("strSelectRow","yes");
+				//提交changebutton的页面
+				JSUtil.SubmitForm(this,"parent.frames[\"frame_top\"].shipment_top");
+			}
+		}
+		/// <summary>
+		/// The Session keys checked below are flags set by the other frames. Each is removed once
+		/// handled so the action runs only on one load. The if/else order sets priority when
+		/// several are set together.
+		/// </summary>
+		private void Page_Load(object sender, System.EventArgs e)
+		{
+			//权限检测
+			if ((Session["uid"]==null) || (Session["uid"].ToString()==""))
+			{
+				Response.Redirect (Request.ApplicationPath + "/PleaseLogin.aspx");
+				// Response.End stops the request here, so no code below runs for a user who is not
+				// logged in.
+				Response.End();
+			}
+			//执行预操作
+			if (!IsPostBack)
+			{
+				UIUtil.ResetDataGridColumnWidth(DataGridPro1, 277);
+			}
+			DataGridPro1.functionSelectedIndexChangedEventHandler += new brametra.CustomControl.DataGridPro.delegateSelectedIndexChangedEventHandler(DataGridPro1_OnSelectionChanged);
+			//给出choosebomidpro.aspx的数据
+			if ((Request.Form["hiddenSaleOrderRowID"] != null) && (Request.Form["hiddenSaleOrderRowID"].ToString().Trim()=="true"))
+			{
+				// The hidden flag is reset on the client so the dialog does not open again on the
+				// next postback.
+				JSUtil.ExecuteStartup(this,"document.all.hiddenSaleOrderRowID.value=\"false\";");
+				if ((Request.Form["text2"]==null) || (Request.Form["text2"].ToString().Trim()==""))
+				{
+					JSUtil.Alert(this,"请先输入销售订单号码！");
+				}
+				else
+				{
+					if (this.InspectSaleOrder(Request.Form["text2"].ToString().Trim()))
+					{
+						//将要提取row的单号保存到Session
+						Session.Add("strTermSaleOrderID",Request.Form["text2"].ToString().Trim());
+						JSUtil.OpenDialog(this,"salerow_choose.aspx",480,350,"parent.frames[\"frame_below\"].shipment_addbom");
+					}
+				}
+			}
+			//给出bomidpro.aspx的数据
+			if ((Request.Form["hiddenBomID"] != null) && (Request.Form["hiddenBomID"].ToString().Trim()=="true"))
+			{
+				JSUtil.ExecuteStartup(this,"document.all.hiddenBomID.value=\"false\";");
+				if (Request.Form["text1"] != null)
+				{
+					if (Request.Form["text1"].ToString().Trim()=="S--库存")
+					{
+						Session.Add("strInsDepot","S");
+					}
+					else
+					{
+						if (Request.Form["text1"].ToString().Trim()=="N--非库存")
+						{
+							Session.Add("strInsDepot","N");
+						}
+					}
+					JSUtil.OpenDialog(this,"../Order/public_dialog.aspx",480,350,"parent.frames[\"frame_below\"].shipment_addbom");
+				}
+			}
+			//给出clientbomidpro.aspx的数据
+			if ((Request.Form["hiddenClientBomID"] != null) && (Request.Form["hiddenClientBomID"].ToString().Trim()=="true"))
+			{
+				JSUtil.ExecuteStartup(this,"document.all.hiddenClientBomID.value=\"false\";");
+				if ((Request.Form["text4"]==null) || (Request.Form["text4"].ToString().Trim()==""))
+				{
+					JSUtil.Alert(this,"请先输入物料编号！");
+				}
+				else
+				{
+					if ((this.InspectBomID(Request.Form["text4"].ToString().Trim()) && (ViewState["strClientID"]!=null)))
+					{
+						//下面变量拼成的strSelectTerm将传到clientbom_choose.aspx去执行查询
+						string strSelectTerm = " 客户编号= '" + ViewState["strClientID"].ToString().Replace("'", "''") + "' and  物料编号= '" + Request.Form["text4"].ToString().Trim().Replace("'", "''") + "'";
+						Session.Add("strSelectTerm",strSelectTerm);
+						JSUtil.OpenDialog(this,"../Order/clientbom_choose.aspx",480,350,"parent.frames[\"frame_below\"].shipment_addbom");
+					}
+				}
+			}
+			//批号--------------------------------------------------------------------------------
+			if ((Request.Form["hiddenBatchID"] != null) && (Request.Form["hiddenBatchID"].ToString().Trim()=="true"))
+			{
+				JSUtil.ExecuteStartup(this,"document.all.hiddenBatchID.value=\"false\";");
+				if ((Request.Form["text4"]==null) || (Request.Form["text4"].ToString().Trim()==""))
+				{
+					JSUtil.Alert(this,"请先输入物料编号！");
+				}
+				else
+				{
+					if (this.InspectBomID(Request.Form["text4"].ToString().Trim()))
+					{
+						if ((Request.Form["text8"]==null) || (Request.Form["text8"].ToString().Trim()==""))
+						{
+							JSUtil.Alert(this,"请先输入仓库编号！");
+						}
+						else
+						{
+							//在物料批号表中搜寻
+							string [] strStockID = Request.Form["text8"].ToString().Trim().Split('.');
+							if (this.InspectDepot(strStockID[0]))
+							{
+								Session.Add("strTermBomID",Request.Form["text4"].ToString().Trim());
+								Session.Add("strTermStockID",strStockID[0]);
+								JSUtil.OpenDialog(this,"batchid_choose.aspx",480,350,"parent.frames[\"frame_below\"].shipment_addbom");
+							}
+						}
+					}
+				}
 			}
 
 
+			//接收新单号
+			if (Session["strSelectBelow"] != null)
+			{
+				// A new selection from the left frame comes through Session once and is moved into
+				// ViewState. The early return skips every other event on this load.
+				ViewState.Add("strSelectBelow",Session["strSelectBelow"].ToString());
+				Session.Remove("strSelectBelow");  
+				ShowAll();
+				return;
+			}
+				//按下AddRow//////////////////////////////////////////////
+			else
+			{
+				if (Session["AddRowByEdit"]!=null)
+				{
+					Session.Remove("AddRowByEdit");  
+					ViewState.Add("AddRowByEdit","yes");
+					//读取当前折扣率
+					if (Session["fCess"]!=null)
+					{
+						// This is an unboxing cast, so Session must hold a float and not a double
+						// or a string.
+						ViewState.Add("fCess",(float)Session["fCess"]);
+						Session.Remove("fCess");  
+					}
+					//读取当前税率
+					if  (Session["fAgio"]!=null)
+					{
+						ViewState.Add("fAgio",(float)Session["fAgio"]);
+						Session.Remove("fAgio");  
+					}
+					//读取出货类型
+					if (Session["strStockID"]!=null)
+					{
+						ViewState.Add("strStockID",Session["strStockID"].ToString());
+						Session.Remove("strStockID");  
+					}
+					AddRow();
+				}
+					//按下DeleteRow////////////////////////////
+				else
+				{
+					if (Session["DeleteEdit"]!=null)
+					{
+						Session.Remove("DeleteEdit");  
+						//物料明细至少要留下一个
+						DataTable dt = (DataTable)ViewState["dtInvoice"];
+						// A shipment must keep at least one line, so deleting its last line is
+						// refused.
+						if (dt.Rows.Count > 1)
+						{
+							//要有物料编号在传来
+							if (ViewState["strDataGridSelection"]!=null)
+							{
+								//从数据库中删除出货单的指定物料
+								if (this.DeleteRecord(ViewState["strDataGridSelection"].ToString()) != -1)
+								{
+									//更新订单明细行号
+									UpdateSaleOrderRowID();
+									
+									ShowAll();
+									ViewState.Remove("strDataGridSelection");
+									//使pagebutton生效
+									Session.Add("EnableDelEdit","yes");
+									JSUtil.SubmitForm(this,"parent.frames[\"frame_top\"].shipment_top");
+								}
+							}
+						}
+						else
+						{
+							JSUtil.Alert(this,"出货单的记录项不允许清空！");
+							if (ViewState["strDataGridSelection"]!=null)
+							{
+								ViewState.Remove("strDataGridSelection");
+							}
+							Session.Add("EnableDelEdit","yes");
+							JSUtil.SubmitForm(this,"parent.frames[\"frame_top\"].shipment_top");
+						}
+					}
+						//按下ExitButton 
+					else
+					{
+						if (Session["Event"]!=null)
+						{
+							//取消选择的物料
+							if (Session["Event"].ToString()=="ShowAllByExit")
+							{
+								ViewState.Remove("iSelection");
+								ViewState.Remove("BomID");
+								ShowAll();
+							}
+								//取消AddRow
+							else
+							{
+								if (Session["Event"].ToString()=="ShowAllByExitAddRow")
+								{
+									ViewState.Remove("AddRowByEdit");
+									ShowAll();
+								}
+									//保存新增加的订单明细行
+								else
+								{
+									if (Session["Event"].ToString()=="strSaveAddRow")
+									{
+										// AddRow may set iFlag to -1 while it validates the row.
+										// In that case nothing is saved.
+										iFlag = 0;
+										ViewState.Add("SaveRecord","yes");
+										AddRow();
+										//至此，新增行的值都已经保存到dtInvoice
+										//更新数据库的物料订单清单信息
+										if (iFlag!=-1)
+										{
+											if (SaveAddRow()!=-1)
+											{
+												//写增加项的日志
+												AddRowLog();
+												
+												ShowAll();
+												ViewState.Remove("AddRowByEdit");
+												ViewState.Remove("SaveRecord");
+												Session.Add("SaveAddRowSuccess","yes");
+												JSUtil.SubmitForm(this,"parent.frames[\"frame_top\"].shipment_top");
+											}
+										}
+									}
+								}
+							}
+							// Event is cleared even when none of the known values matched.
+							Session.Remove("Event");
+						}
+							//按下EditButton
+						else
+						{
+							if (Session["EditRow"]!=null)
+							{
+								Session.Remove("EditRow");
+								if (ViewState["strSelectBelow"]!=null)
+								{
+									EditRow();
+								}
+							}
+							else
+							{
+
+								if (Session["fCess"] != null)
+								{
+									float fCessTmpStr=(float)Session["fCess"];
+									ViewState.Add("fCess",fCessTmpStr);
+									ViewState.Add("strChooseCess","yes");
+									Session.Remove("fCess");
+								}
+								UpdateByEdit();
+								//更新DataGrid
+								if (ViewState["AddRowByEdit"]!=null) 
+								{
+									Update();
+								}
+							}
+						}
+					}
+				}
+			}
 		}
+
+		#region Web Form Designer generated code
+		override protected void OnInit(EventArgs e)
+		{
+			//
+			// CODEGEN: This call is required by the ASP.NET Web Form Designer.
+			//
+			InitializeComponent();
+			base.OnInit(e);
+		}
+		
+		/// <summary>
+		/// Required method for Designer support - do not modify
+		/// the contents of this method with the code editor.
+		/// </summary>
+		private void InitializeComponent()
+		{    
+			this.Load += new System.EventHandler(this.Page_Load);
+			this.Init += new System.EventHandler(this.shipment_below_Init);
+		}
+		#endregion
+
+	
+
+		/// <summary>
+		/// Builds the grid columns in this fixed order. Cell indexes elsewhere, such as Cells[4]
+		/// for 物料编号, depend on it.
+		/// </summary>
+		private void shipment_below_Init(object sender, System.EventArgs e)
+		{
+			//添加数据表的行列
+			//定义字符数组
+			string[] strInvoiceBelow = {"行号","库存","销售订单号码","销售订单行号","物料编号","客户物料编号",
+										   "物料名称","物料规格","仓库编号","批号","单位","辅助单位","辅助量",
+										   "定价","折扣率","数量","不含税单价","销售金额","税率","含税单价",
+										   "税额","价税合计","原因码","备注"};
+			BoundColumn  BmColumn;
+			DataGridPro1.Align = DataGridPro.GridAlign.Full;
+			// With single selection, each click yields one row index.
+			DataGridPro1.bAllowMultiSelection = false;   //单行选中
+			for (int j=0; j <= strInvoiceBelow.GetUpperBound(0);j++)
+			{
+				//实例化绑定型列
+				BmColumn = new BoundColumn();
+				BmColumn.HeaderText = strInvoiceBelow[j];
+				BmColumn.DataField = strInvoiceBelow[j];
+				if (strInvoiceBelow[j] == "物料编号")
+				{
+					BmColumn.HeaderStyle.CssClass = "MustFillItem";
+				}
+				if (strInvoiceBelow[j] == "数量")
+				{
+					BmColumn.HeaderStyle.CssClass = "MustFillItem";
+				}
+				if (strInvoiceBelow[j] == "不含税单价")
+				{
+					BmColumn.HeaderStyle.CssClass = "MustFillItem";
+				}
+				if (strInvoiceBelow[j] == "仓库编号")
+				{
+					BmColumn.HeaderStyle.CssClass = "MustFillItem";
+				}
+				DataGridPro1.theDataGrid.Columns.Add(BmColumn);
+			}
+		}
+	}
 }

@@ -1,454 +1,376 @@
 using System;
 using System.Data;
-using System.Data.SqlClient;
 using System.Web;
+using System.Web.SessionState;
+using System.Web.UI;
+using System.Web.UI.WebControls;
+using System.Web.UI.HtmlControls;
+using System.Data.SqlClient;
+using Microsoft.Web.UI;
+
+
+
 
 namespace brametra.SalesOrder.Order
 {
-    /// <summary>
-    /// Function /创建销售订单/订单录入
-    /// </summary>
-    public partial class create_below : System.Web.UI.Page
-    {
-        protected brametra.CustomControl.DataGridPro DataGridPro1;
+	/// <summary>
+	/// create_below 的摘要说明。
+	/// </summary>
+	public partial class create_below : System.Web.UI.Page
+	{
+		protected SqlConnection sqlConnection1 = new SqlConnection(System.Configuration.ConfigurationSettings.AppSettings["BrametraSqlConnectionString"]);
+		protected string strProduct=null;
+		protected int iFlag=0;
+		protected string strFields=null;
+		protected string strValues=null;
 
-        //************************************inspect  data****************************************//        
-        //名称及规格  取得物料编号对应的 [物料编号] ,flag为取值类型
-        private string GetBomNameByBomID(string strBomID, string strFlag)
-        {
-            string strValue = null;
-            System.Data.SqlClient.SqlCommand sqlCommand1 = new SqlCommand();
-            sqlCommand1.Connection = this.sqlConnection1;
-            // The shared connection is closed before each open so that a connection left open
-            // earlier does not make Open throw; every helper closes it again after reading.
-            this.sqlConnection1.Close();
-            this.sqlConnection1.Open();
+		/// <summary>
+		/// Each postback runs one request branch, checked in order: a fresh order selection, the
+		/// dialog requests, then the Session hand-off keys set by pop-up dialogs or the top frame.
+		/// A branch that returns skips every branch after it.
+		/// </summary>
+		private void Page_Load(object sender, System.EventArgs e)
+		{
+			// Response.End stops the request here, so the code below never runs without a
+			// logged-in user.
+			if(Session["uid"]==null || Session["uid"].ToString()=="")
+			{
+				// Redirect
+				Response.Redirect(Request.ApplicationPath + "/PleaseLogin.aspx");
+				Response.End();
+			}
 
-            // strFlag picks the column to read; an unknown flag leaves CommandText empty and
-            // ExecuteReader throws. The result is null when no row matches.
-            if (strFlag == "BomSpec")
-                sqlCommand1.CommandText = "select   物料规格   from   物料档案_基本档案   where  物料编号=@BomID";
-            else if (strFlag == "BomName")
-                sqlCommand1.CommandText = "select   物料名称   from   物料档案_基本档案   where  物料编号=@BomID";
-            else if (strFlag == "Unit")
-                sqlCommand1.CommandText = "select  销售单位  from  物料档案_数量档案   where  物料编号=@BomID";
-            else if (strFlag == "Price")
-                sqlCommand1.CommandText = "select  参考售价  from  物料档案_成本档案  where  物料编号=@BomID";
-            else if (strFlag == "MinPrice")
-                sqlCommand1.CommandText = "select  最低售价  from  物料档案_成本档案  where  物料编号=@BomID";
-            // A null id is sent as an empty string, so it simply matches no row rather than
-            // failing.
-            sqlCommand1.Parameters.AddWithValue("@BomID", (object)strBomID ?? string.Empty);
+			if(!IsPostBack)
+			{
+				UIUtil.ResetDataGridColumnWidth(DataGridPro1,272);
+			}
+			// Handlers are attached on every request, postbacks included, since event
+			// subscriptions are not kept in ViewState.
+			DataGridPro1.functionSelectedIndexChangedEventHandler+=new brametra.CustomControl.DataGridPro.delegateSelectedIndexChangedEventHandler(this.DataGridPro1_OnSelectionChanged);			
+			DataGridPro1.theDataGrid.ItemDataBound+=new System.Web.UI.WebControls.DataGridItemEventHandler(this.DataGridPro1_ItemDataBound);
 
-            SqlDataReader myDataReader1 = sqlCommand1.ExecuteReader();
-            if (myDataReader1.Read())
-                strValue = myDataReader1[0].ToString().Trim();
-            myDataReader1.Close();
-            this.sqlConnection1.Close();
-            return strValue;
-        }
+			// The order chosen in the left frame arrives through Session once. Moving it into
+			// ViewState makes it last across this frame's postbacks without leaking to other
+			// pages.
+			if(Session["strSelectBelow"]!=null)
+			{
+				this.ViewState.Add("strSelectBelow",Session["strSelectBelow"].ToString());
+				Session.Remove("strSelectBelow");
+				ShowAll();
+				return;
+			}
+			
+			//如果发出代开bom对话框的请求
+			if(Request.Form["hiddenBomID"]!=null && Request.Form["hiddenBomID"].ToString().Trim()=="true")
+			{
+				// The hidden flag is reset on the client so a later postback does not reopen the
+				// dialog.
+				JSUtil.ExecuteStartup(this,"document.all.hiddenBomID.value=\"false\";");
 
-        //取得物料编号对应的售价,最低价[flag= SalePrice,MinPrice ]
-        private string GetPriceByBomID(string strBomID, string strFlag)
-        {
-            string strValue = null;
-            System.Data.SqlClient.SqlCommand sqlCommand1 = new SqlCommand();
-            sqlCommand1.Connection = this.sqlConnection1;
-            this.sqlConnection1.Close();
-            this.sqlConnection1.Open();
+				if(Request.Form["text1"]!=null)
+				{
+					// Only these two exact texts set strInsDepot. Any other value opens the dialog
+					// with whatever strInsDepot is already in Session.
+					if(Request.Form["text1"].ToString().Trim()=="S--库存")
+					{
+						Session.Add("strInsDepot","S");
+					}
+					else if(Request.Form["text1"].ToString().Trim()=="N--非库存")
+					{
+						Session.Add("strInsDepot","N");
+					}
 
-            if (strFlag == "SalePrice")
-                sqlCommand1.CommandText = "select  参考售价  from  物料档案_成本档案  where  物料编号=@BomID";
-            else if (strFlag == "MinPrice")
-                sqlCommand1.CommandText = "select  最低售价  from  物料档案_成本档案  where  物料编号=@BomID";
-            sqlCommand1.Parameters.AddWithValue("@BomID", (object)strBomID ?? string.Empty);
+					JSUtil.OpenDialog(this,"public_dialog.aspx",480,350,"parent.frames[\"frame_below\"].create_below");
 
-            SqlDataReader myDataReader1 = sqlCommand1.ExecuteReader();
-            if (myDataReader1.Read())
-                strValue = myDataReader1[0].ToString().Trim();
-            myDataReader1.Close();
-            this.sqlConnection1.Close();
-            return strValue;
-        }
+				}
 
-        //取得仓库编号对应的名称
-        private string GetNameByDepotID(string strDepotID)
-        {
-            string strValue = null;
-            System.Data.SqlClient.SqlCommand sqlCommand1 = new SqlCommand();
-            sqlCommand1.Connection = this.sqlConnection1;
-            this.sqlConnection1.Close();
-            this.sqlConnection1.Open();
+			}
 
-            sqlCommand1.CommandText = "select  仓库名称  from  仓储库存_仓库编号  where  仓库编号=@DepotID";
-            sqlCommand1.Parameters.AddWithValue("@DepotID", (object)strDepotID ?? string.Empty);
 
-            SqlDataReader myDataReader1 = sqlCommand1.ExecuteReader();
-            if (myDataReader1.Read())
-                strValue = myDataReader1[0].ToString().Trim();
-            myDataReader1.Close();
-            this.sqlConnection1.Close();
-            return strValue;
-        }
+			//如果发出代开物料对话框的请求
+			if(Request.Form["hiddenProduct"]!=null && Request.Form["hiddenProduct"].ToString().Trim()=="true")
+			{
+				JSUtil.ExecuteStartup(this,"document.all.hiddenProduct.value=\"false\";");
 
-        //根据销售订单号得到 客户编号
-        private string GetClientIDBySaleOrderID(string strSaleOrderID)
-        {
-            string strValue = null;
-            System.Data.SqlClient.SqlCommand sqlCommand1 = new SqlCommand();
-            sqlCommand1.Connection = this.sqlConnection1;
-            this.sqlConnection1.Close();
-            this.sqlConnection1.Open();
+				if(this.ViewState["BomID"]!=null)
+				{
+					if(InsProductByBomID(this.ViewState["BomID"].ToString()))
+					{
+						if(strProduct!=null)
+						{
+							Session.Add("strProduct",strProduct);
+						}
+						JSUtil.OpenDialog(this,"chooseitem.dialog.aspx",480,350,"parent.frames[\"frame_below\"].create_below");
+					}
+					else
+						JSUtil.Alert(this,"此物料不是矩阵的！");
 
-            sqlCommand1.CommandText = "select  客户编号  from   销售订单_订单主表   where   销售订单号=@SaleOrderID";
-            sqlCommand1.Parameters.AddWithValue("@SaleOrderID", (object)strSaleOrderID ?? string.Empty);
 
-            SqlDataReader myDataReader1 = sqlCommand1.ExecuteReader();
-            if (myDataReader1.Read())
-                strValue = myDataReader1[0].ToString().Trim();
-            myDataReader1.Close();
-            this.sqlConnection1.Close();
-            return strValue;
-        }
+				}
 
-        //检查物料编号是否存在
-        private bool InspectBomID(string strBomID)
-        {
-            bool bValue = false;
-            System.Data.SqlClient.SqlCommand sqlCommand1 = new SqlCommand();
-            sqlCommand1.Connection = this.sqlConnection1;
-            this.sqlConnection1.Close();
-            this.sqlConnection1.Open();
+			}
 
-            sqlCommand1.CommandText = "select   物料编号   from   物料档案_基本档案   where   物料编号=@BomID";
-            sqlCommand1.Parameters.AddWithValue("@BomID", (object)strBomID ?? string.Empty);
+			//调出选择客户产品的对话框（当物料编号为矩阵的时候）
+			if(Request.Form["hiddenClientBomID"]!=null && Request.Form["hiddenClientBomID"].ToString().Trim()=="true")
+			{
+				JSUtil.ExecuteStartup(this,"document.all.hiddenClientBomID.value=\"false\";");
 
-            SqlDataReader myDataReader1 = sqlCommand1.ExecuteReader();
-            if (myDataReader1.Read())
-            {
-                bValue = true;
-            }
-            myDataReader1.Close();
-            this.sqlConnection1.Close();
+				if(Request.Form["text2"]==null || Request.Form["text2"].ToString().Trim()=="")
+					JSUtil.Alert(this,"请先输入物料编号！");
+				else
+				{
+					if(InspectBomID(Request.Form["text2"].ToString().Trim()) && this.ViewState["strClientID"]!=null)
+					{
+						// Single quotes are doubled because this filter is passed as raw SQL text
+						// to the dialog page.
+						string strSelectTerm=" 客户编号= '"+this.ViewState["strClientID"].ToString().Replace("'","''")+"' and  物料编号= '"+Request.Form["text2"].ToString().Trim().Replace("'","''")+"'";
+						
+						Session.Add("strSelectTerm",strSelectTerm);
+						JSUtil.OpenDialog(this,"clientbom_choose.aspx",480,350,"parent.frames[\"frame_below\"].create_below");
+						
+					}
+				}
 
-            return bValue;
-        }
+			}
 
-        //查看该物料编号是否为特殊 是否配置
-        private bool InsProductByBomID(string strBomID)
-        {
-            // A null material number returns false at once, with no query.
-            if (strBomID == null)
-                return false;
-            bool bValue = false;
 
-            System.Data.SqlClient.SqlCommand sqlCommand1 = new SqlCommand();
-            sqlCommand1.Connection = this.sqlConnection1;
-            this.sqlConnection1.Close();
-            this.sqlConnection1.Open();
 
-            sqlCommand1.CommandText = " select   矩阵父项 , 产品系列   from   物料档案_设计档案   where   物料编号=@BomID";
-            sqlCommand1.Parameters.AddWithValue("@BomID", strBomID);
+			// Edit needs the order's client ID in ViewState before EditRow runs.
+			if(Session["EditRow"]!=null)//弹出修改订单对话框
+			{
+				Session.Remove("EditRow");
 
-            SqlDataReader myDataReader1 = sqlCommand1.ExecuteReader();
-            // A NULL 矩阵父项 reads as an empty string and counts as false. When it is true, the 产品系列
-            // of the material is also stored in strProduct as a side effect.
-            if (myDataReader1.Read())
-                if (myDataReader1[0].ToString() != "")
-                {
-                    bValue = myDataReader1.GetBoolean(0);
-                    if (bValue)
-                        strProduct = myDataReader1[1].ToString().Trim();
-                }
-            myDataReader1.Close();
-            this.sqlConnection1.Close();
-            return bValue;
-        }
+				if(this.ViewState["strSelectBelow"]!=null)
+				{
+				
+					string strCientID=GetClientIDBySaleOrderID(this.ViewState["strSelectBelow"].ToString().Trim());
+					
+					if(strCientID!=null)
+					{
+						this.ViewState.Add("strClientID",strCientID);
+					}
 
-        //检查  仓库是否存在
-        private bool InspectDepot(string strDepotID)
-        {
-            bool bValue = false;
-            System.Data.SqlClient.SqlCommand sqlCommand1 = new SqlCommand();
-            sqlCommand1.Connection = this.sqlConnection1;
-            this.sqlConnection1.Close();
-            this.sqlConnection1.Open();
+					EditRow();
+				}
 
-            sqlCommand1.CommandText = "select  仓库编号  from  仓储库存_仓库编号  where  仓库编号=@DepotID";
-            sqlCommand1.Parameters.AddWithValue("@DepotID", (object)strDepotID ?? string.Empty);
+				return;
+			}
 
-            SqlDataReader myDataReader1 = sqlCommand1.ExecuteReader();
-            if (myDataReader1.Read())
-            {
-                // A row with a blank warehouse code does not count as an existing warehouse.
-                if (myDataReader1[0].ToString().Trim() != "")
-                    bValue = true;
-            }
-            myDataReader1.Close();
-            this.sqlConnection1.Close();
-            return bValue;
-        }
 
-        //检查  原因码是否存在
-        private bool InspectReasonCode(string strReasonCode)
-        {
-            bool bValue = false;
-            System.Data.SqlClient.SqlCommand sqlCommand1 = new SqlCommand();
-            sqlCommand1.Connection = this.sqlConnection1;
-            this.sqlConnection1.Close();
-            this.sqlConnection1.Open();
 
-            sqlCommand1.CommandText = "select    原因码   from   基础信息_原因码表   where  原因码=@ReasonCode";
-            sqlCommand1.Parameters.AddWithValue("@ReasonCode", (object)strReasonCode ?? string.Empty);
+			// Values the dialog left in Session are copied to ViewState and removed, so each one
+			// is read only once.
+			if(Session["AddRowByEdit"]!=null)//弹出新增对话框
+			{
+				Session.Remove("AddRowByEdit");
 
-            SqlDataReader myDataReader1 = sqlCommand1.ExecuteReader();
-            if (myDataReader1.Read())
-            {
-                bValue = true;
-            }
-            myDataReader1.Close();
-            this.sqlConnection1.Close();
+				this.ViewState.Add("AddRowByEdit","yes");
+				
+				if(Session["fCess"]!=null)
+				{
+					this.ViewState.Add("fCess",(float)Session["fCess"]);
+					Session.Remove("fCess");
+				}
+				if(Session["fAgio"]!=null)
+				{
+					this.ViewState.Add("fAgio",(float)Session["fAgio"]);
+					Session.Remove("fAgio");
+				}
+				if(Session["strStockID"]!=null)
+				{
+					this.ViewState.Add("strStockID",Session["strStockID"].ToString());
+					Session.Remove("strStockID");
+				}
+				if(Session["strClientID"]!=null)
+				{
+					this.ViewState.Add("strClientID",Session["strClientID"].ToString());
+					Session.Remove("strClientID");
+				}
+				if(Session["UpperLimit"]!=null)
+				{
+					this.ViewState.Add("UpperLimit",Session["UpperLimit"].ToString());
+					Session.Remove("UpperLimit");
+				}
+				if(Session["LowerLimit"]!=null)
+				{
+					this.ViewState.Add("LowerLimit",Session["LowerLimit"].ToString());
+					Session.Remove("LowerLimit");
+				}
+				
+				AddRow();
+				
+				return;
+			}
 
-            return bValue;
-        }
 
-        //检查该物料编号是否为库存型号
-        private bool InsStockByBomID(string strBomID, string strFlag)
-        {
-            bool bValue = false;
-            System.Data.SqlClient.SqlCommand sqlCommand1 = new SqlCommand();
-            sqlCommand1.Connection = this.sqlConnection1;
-            this.sqlConnection1.Close();
-            this.sqlConnection1.Open();
-            // Only the flags S and N set a query; any other flag leaves CommandText empty and
-            // ExecuteReader throws.
-            if (strFlag == "S")
-            {
-                sqlCommand1.CommandText = "select   物料编号   from   物料档案_基本档案   where   物料编号=@BomID  and  库存='S'";
-            }
-            else if (strFlag == "N")
-            {
-                sqlCommand1.CommandText = "select   物料编号   from   物料档案_基本档案   where   物料编号=@BomID  and  库存='N'";
-            }
-            sqlCommand1.Parameters.AddWithValue("@BomID", (object)strBomID ?? string.Empty);
+			if(Session["Event"]!=null)//检查事件
+			{
+				if(Session["Event"].ToString()=="ShowAllByExit")
+				{
+					this.ViewState.Remove("iSelection");
+					this.ViewState.Remove("BomID");
+					ShowAll();
+				}
+				else if (Session["Event"].ToString()=="ShowAllByExitAddRow")
+				{
+					this.ViewState.Remove("AddRowByEdit");
+					ShowAll();
+				}
+				else if(Session["Event"].ToString()=="strSaveEditRow")
+				{
+					//保留修改的记录
+					if(this.ViewState["strSelectBelow"]!=null)
+					{
+						// On a -1 result the grid is not refreshed and the top frame is not
+						// resubmitted, so the edit stays open.
+						if(SaveEditRow()!=-1)
+						{
+							ShowAll();
+							UpdateTotPrice(this.ViewState["strSelectBelow"].ToString());
+							this.ViewState.Remove("iSelection");
+							this.ViewState.Remove("BomID");
+							Session.Add("SaveEditRowSuccess","yes");
+							JSUtil.SubmitForm(this,"parent.frames[\"frame_top\"].create_top");
+						}
+				
+					}
+				}
 
-            SqlDataReader myDataReader1 = sqlCommand1.ExecuteReader();
-            if (myDataReader1.Read())
-            {
-                bValue = true;
-            }
-            myDataReader1.Close();
-            this.sqlConnection1.Close();
-            return bValue;
-        }
+				else if(Session["Event"].ToString()=="strSaveAddRow")
+				{
+					//保存添加的新记录
+					
+					//初始化flag
+					iFlag=0;
+					// iFlag is reset before AddRow, because AddRow sets it to -1 when the new row
+					// fails its checks, and then nothing is saved.
+					this.ViewState.Add("SaveRecord","yes");
+					
+					AddRow();
+					if(iFlag!=-1)
+					{
+						if(SaveAddRow()!=-1)
+						{
+							AddRowLog();
+							ShowAll();
+							this.ViewState.Remove("AddRowByEdit");
+							this.ViewState.Remove("SaveRecord");
+							Session.Add("SaveAddRowSuccess","yes");
+							JSUtil.SubmitForm(this,"parent.frames[\"frame_top\"].create_top");
+						}
+				
+					}
+				}
+				// The event is cleared whether or not the save succeeded, so a refresh never
+				// replays it.
+				Session.Remove("Event");	
+				return;
+			}
 
-        //检查重复物料编号
-        private bool InspectRepeatBomID(string strBomID)
-        {
-            // dtOrder must be in ViewState; if ShowAll has not stored it, dtRepeat is null and the
-            // loop throws.
-            DataTable dtRepeat = (DataTable)ViewState["dtOrder"];
-            for (int i = 0; i < dtRepeat.Rows.Count; i++)
-            {
-                // The match is exact and case sensitive on the trimmed value; strBomID itself is
-                // not trimmed, so a leading or trailing space stops it matching.
-                if (strBomID.CompareTo(dtRepeat.Rows[i][2].ToString().Trim()) == 0)
-                    return true;
-            }
-            return false;
-        }
 
-        private bool InspectRepeatBomIDByEdit(string strBomID)
-        {
-            DataTable dtRepeat = (DataTable)ViewState["dtOrder"];
-            for (int i = 0; i < dtRepeat.Rows.Count; i++)
-            {
-                // iSelection is the index of the row being edited; that row is skipped so a line
-                // may keep its own material number. If iSelection is missing or not a number this
-                // throws.
-                int j = System.Int32.Parse(ViewState["iSelection"].ToString());
-                if (i != j)
-                {
-                    if (strBomID.CompareTo(dtRepeat.Rows[i][2].ToString().Trim()) == 0)
-                        return true;
-                }
-            }
-            return false;
-        }
+			if(Session["DeleteEdit"]!=null)//删除记录对话框事件
+			{
+				Session.Remove("DeleteEdit");
+				DataTable dtOrder=(DataTable)this.ViewState["dtOrder"];
 
-        //检查该 客户物料编号 ---->物料编号  是否存在
-        private bool InspectClientBomID(string strClientBomID, string strBomID, string strClientID)
-        {
-            bool bValue = false;
-            System.Data.SqlClient.SqlCommand sqlCommand1 = new SqlCommand();
-            sqlCommand1.Connection = this.sqlConnection1;
-            this.sqlConnection1.Close();
-            this.sqlConnection1.Open();
+				// An order must keep at least one line item, so the last one cannot be deleted.
+				if(dtOrder.Rows.Count>1)
+				{
+					if(this.ViewState["strDataGridSelection"]!=null)
+					{
+						if(DeleteRecord(this.ViewState["strDataGridSelection"].ToString())!=-1)
+						{
+							// Line numbers are renumbered after a delete to keep them continuous.
+							UpdateSaleOrderRowID();
+							ShowAll();
+							this.ViewState.Remove("strDataGridSelection");
+							Session.Add("EnableDelEdit","yes");
+							JSUtil.SubmitForm(this,"parent.frames[\"frame_top\"].create_top");
+						}
+					}
+				}
+				else//至少保留一条主表记录,否则不允许删除
+				{
+					JSUtil.Alert(this,"销售订单的记录项不允许清空！");
+					if(this.ViewState["strDataGridSelection"]!=null)
+					{
+						this.ViewState.Remove("strDataGridSelection"); 
+					}
+					Session.Add("EnableDelEdit","yes");
+					JSUtil.SubmitForm(this,"parent.frames[\"frame_top\"].create_top");
+				}
 
-            // All three of client part number, material number and client number must match the
-            // same row.
-            sqlCommand1.CommandText = "select   客户物料编号   from   基础信息_客户物料   where  客户物料编号 =@ClientBomID and  物料编号=@BomID  and  客户编号=@ClientID";
-            sqlCommand1.Parameters.AddWithValue("@ClientBomID", (object)strClientBomID ?? string.Empty);
-            sqlCommand1.Parameters.AddWithValue("@BomID", (object)strBomID ?? string.Empty);
-            sqlCommand1.Parameters.AddWithValue("@ClientID", (object)strClientID ?? string.Empty);
+				return;
+			}
 
-            SqlDataReader myDataReader1 = sqlCommand1.ExecuteReader();
-            if (myDataReader1.Read())
-            {
-                bValue = true;
-            }
-            myDataReader1.Close();
-            this.sqlConnection1.Close();
-            return bValue;
-        }
 
-        //检查税率
-        private bool InspectCess(string strCess)
-        {
-            bool bValue = false;
-            // float.Parse throws on text that is not a number, so callers must check strCess
-            // first, for example with InspectData.
-            float fl = float.Parse(strCess);
 
-            System.Data.SqlClient.SqlCommand sqlCommand1 = new SqlCommand();
-            sqlCommand1.Connection = this.sqlConnection1;
-            this.sqlConnection1.Close();
-            this.sqlConnection1.Open();
 
-            // The rate is put into the SQL text through the current culture's float formatting
-            // rather than as a parameter; the value that reaches the query is whatever that text
-            // turns out to be.
-            sqlCommand1.CommandText = string.Format("select    税率编号   from   基础信息_税率编号   where   税率={0}", fl);
+			// A tax rate with no other event is treated as a rate just chosen and is flagged for
+			// the next update.
+			if(Session["fCess"]!=null)
+			{
+				float fTaxRatio=(float)Session["fCess"];
+				this.ViewState.Add("fCess",fTaxRatio);    //放入其作用域
+				this.ViewState.Add("strChooseCess","yes");
+				Session.Remove("fCess");
+			}
 
-            SqlDataReader myDataReader1 = sqlCommand1.ExecuteReader();
-            if (myDataReader1.Read())
-            {
-                bValue = true;
-            }
-            myDataReader1.Close();
-            this.sqlConnection1.Close();
+			UpdateByEdit();//更新预览记录栏
+			if(this.ViewState["AddRowByEdit"]!=null)
+			{
+				Update();
+			}
+		}
 
-            return bValue;
-        }
+		#region Web 窗体设计器生成的代码
+		override protected void OnInit(EventArgs e)
+		{
+			//
+			// CODEGEN: 该调用是 ASP.NET Web 窗体设计器所必需的。
+			//
+			InitializeComponent();
+			base.OnInit(e);
+		}
+		
+		/// <summary>
+		/// 设计器支持所需的方法 - 不要使用代码编辑器修改
+		/// 此方法的内容。
+		/// </summary>
+		private void InitializeComponent()
+		{    
+			this.Load += new System.EventHandler(this.Page_Load);
+			this.Init += new System.EventHandler(this.create_below_Init);
 
-        //产品数量 检查合法性
-        private bool InspectData(string strTemp)
-        {
-            int iCount = 0;
-            for (int i = 0; i < strTemp.Length; i++)
-            {
-                // Only the digits 0 to 9 (character codes 48 to 57) and the dot (46) are allowed.
-                // A dot may not be first or last, and at most one dot is allowed; "12.5" passes,
-                // ".5", "5." and "1.2.3" fail. An empty string passes.
-                if ((strTemp[i] < 48 || strTemp[i] > 57))
-                {
-                    if (strTemp[i] != 46 || i == 0 || i >= strTemp.Length - 1)//数字中小数点的个数应该于且只能为1
-                        return false;
-                }
-                if (strTemp[i] == 46)
-                    iCount = iCount + 1;
-            }
-            if (iCount > 1)
-                return false;
-            return true;
-        }
-        //************************************End inspect  data****************************************//        
+		}
+		#endregion
 
-        //取出并显示订单信息
-        private void ShowAll()
-        {
-            if (this.ViewState["strSelectBelow"] != null)
-            {
-                //查询下级销售订单信息
-                System.Data.DataSet myDataSet = new DataSet();
-                System.Data.DataTable myTable;
+		/// <summary>
+		/// Each header text is also the DataField, so the query's column aliases must match these
+		/// names exactly.
+		/// </summary>
+		private void create_below_Init(object sender, System.EventArgs e)
+		{
+			//创建DataGridPro1
+			string[] strHeaders={"行号","库存","物料编号","客户物料编号","物料名称",
+									"物料规格","预出仓库","单位","定价","折扣率",
+									"数量","不含税单价","不含税金额","税率","产品配制","原因码",
+									"含税单价","税额","价税合计", "预完工日","预出货日","状态","备注"};
+			this.DataGridPro1.Align=brametra.CustomControl.DataGridPro.GridAlign.Full;
+			this.DataGridPro1.bAllowMultiSelection=false;
+			
+			for(int i=0;i<=strHeaders.GetUpperBound(0);i++)
+			{
+				BoundColumn bc=new BoundColumn();
+				bc.HeaderText=strHeaders[i];
+				bc.DataField=strHeaders[i];
+				DataGridPro1.theDataGrid.Columns.Add(bc);
+				
+			}
+		}
+	}
 
-                System.Data.SqlClient.SqlDataAdapter myDataAdapter = new System.Data.SqlClient.SqlDataAdapter();
-                System.Data.SqlClient.SqlCommand sqlCommand1 = new SqlCommand();
-                myDataAdapter.SelectCommand = sqlCommand1;
-                sqlCommand1.Connection = this.sqlConnection1;
-                // Unlike the helper queries, this opens without closing first, so it throws if
-                // sqlConnection1 is already open at this point.
-                this.sqlConnection1.Open();
 
-                string[] strFieldName = new string[22];
-                strFieldName[0] = "行号";
-                strFieldName[1] = "销售订单_订单子表.库存";
-                strFieldName[2] = "销售订单_订单子表.物料编号";
-                strFieldName[3] = "客户物料编号";
-                strFieldName[4] = "物料名称";
-                strFieldName[5] = "物料规格";
-                strFieldName[6] = "预出仓库";
-                strFieldName[7] = "销售订单_订单子表.销售单位  as  单位";
-                strFieldName[8] = "折扣率";
-                strFieldName[9] = "销售订单_订单子表.单价  as 不含税单价";
-                strFieldName[10] = "数量";
-                strFieldName[11] = "销售订单_订单子表.金额   as  不含税金额";
-                strFieldName[12] = "税率";
-                strFieldName[13] = "产品配制";
-                strFieldName[14] = "原因码";
-                strFieldName[15] = "含税单价";
-                strFieldName[16] = "税额";
-                strFieldName[17] = "价税合计";
-                // Each date is rebuilt from DATENAME parts; DATENAME(mm, ...) yields the month
-                // name, not its number, so the text is a year, a month name and a day joined by
-                // '-'.
-                strFieldName[18] = "DATENAME(yyyy, 预出货日) + '-' + DATENAME(mm,预出货日) + '-' + DATENAME(day, 预出货日)  AS  预出货日";
-                strFieldName[19] = "DATENAME(yyyy, 预完工日) + '-' + DATENAME(mm, 预完工日) + '-' + DATENAME(day, 预完工日)  AS  预完工日";
-                strFieldName[20] = "状态";
-                strFieldName[21] = "备注";
-                // Builds one select list from strFieldName; each entry is a column or an "expr AS
-                // alias", joined with commas, so the aliases 单位, 不含税单价, 不含税金额, 预出货日 and 预完工日
-                // become the column names the grid and later code see.
-                sqlCommand1.CommandText = "select " + strFieldName[0];
-                for (int i = 1; i <= strFieldName.GetUpperBound(0); i++)
-                    sqlCommand1.CommandText += "," + strFieldName[i];
 
-                // The inner join drops any order line whose 物料编号 has no row in 物料档案_基本档案, so such
-                // lines are neither shown nor put into dtOrder.
-                sqlCommand1.CommandText += " FROM  销售订单_订单子表 INNER JOIN  物料档案_基本档案 ON 销售订单_订单子表.物料编号 = 物料档案_基本档案.物料编号  where  销售订单号=@SaleOrderID";
-                sqlCommand1.Parameters.AddWithValue("@SaleOrderID", this.ViewState["strSelectBelow"].ToString());
-                myDataAdapter.Fill(myDataSet);
-                myTable = myDataSet.Tables[0];
-                sqlConnection1.Close();
-
-                //增加定价一列              
-                System.Data.DataColumn dcPrice = new DataColumn("定价", typeof(float));
-                // 定价 is added after Fill, so it is not a database column; it holds the reference
-                // sale price of each material, and a row whose material has no cost record gets no
-                // value from GetPriceByBomID.
-                myTable.Columns.Add(dcPrice);
-                for (int i = 0; i < myTable.Rows.Count; i++)
-                {
-                    // The raw codes S and N, and status NA, are replaced by code plus label text,
-                    // for example "S" becomes "S.库存"; once the table is in dtOrder the code in
-                    // column 库存 is no longer the bare letter.
-                    if (myTable.Rows[i]["库存"].ToString() == "S")
-                        myTable.Rows[i]["库存"] = "S.库存";
-                    else if (myTable.Rows[i]["库存"].ToString() == "N")
-                        myTable.Rows[i]["库存"] = "N.非库存";
-                    if (myTable.Rows[i]["预出仓库"].ToString() != "")
-                    {
-                        // The warehouse code is kept before the dot and the name follows it, for
-                        // example a code of 01 gives "01." plus the warehouse name; an unknown
-                        // code gives the code and a dot with nothing after it.
-                        string strTemp1 = myTable.Rows[i]["预出仓库"].ToString().Trim() + "." + GetNameByDepotID(myTable.Rows[i]["预出仓库"].ToString().Trim());
-                        myTable.Rows[i]["预出仓库"] = strTemp1;
-                    }
-                    if (myTable.Rows[i]["状态"].ToString().Trim() == "NA")
-                        myTable.Rows[i]["状态"] = "NA.未审核";
-                    // Column index 2 is 物料编号, the third entry of strFieldName; reordering
-                    // strFieldName would make this price lookup, InspectRepeatBomID and
-                    // InspectRepeatBomIDByEdit read the wrong column.
-                    string strSalePrice = GetPriceByBomID(myTable.Rows[i][2].ToString().Trim(), "SalePrice");
-                    myTable.Rows[i]["定价"] = strSalePrice == null || strSalePrice == "" ? (object)DBNull.Value : strSalePrice;
-                }
-                DataGridPro1.DataSource = myTable;
-                DataGridPro1.DataBind();
-                // The shown table is kept in ViewState as dtOrder; the repeat checks read it back,
-                // so ShowAll has to have run in a request before they are called.
-                ViewState.Add("dtOrder", myTable);
-            }
-        }
-    }
+	
 }

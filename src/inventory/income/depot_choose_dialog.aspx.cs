@@ -1,45 +1,37 @@
-using System;
-using System.ComponentModel;
-using System.Data.SqlClient;
-using System.Web;
-using System.Web.SessionState;
-using System.Web.UI;
-using System.Web.UI.WebControls;
-using System.Web.UI.HtmlControls;
-using Microsoft.Web.UI.WebControls;
-using brametra.CustomControl;
-
 namespace brametra.inventory.income
 {
-    /// <summary>
-    /// Summary description for depot_choose_dialog.
-    /// </summary>
-    public class depot_choose_dialog1 : System.Web.UI.Page
-    {
-	
-        private void Page_Load(object sender, System.EventArgs e)
-        {
+	using System;
+	using System.Data.SqlClient;
+	using System.Web;
+	using System.Web.UI;
+	using System.Web.UI.WebControls;
+	using Microsoft.Web.UI.WebControls;
 
-        }
-
-        #region Web Form Designer generated code
-        override protected void OnInit(EventArgs e)
-        {
-            //
-            // CODEGEN: This call is required by the ASP.NET Web Form Designer.
-            //
-            InitializeComponent();
-            base.OnInit(e);
-        }
+	public class depot_choose_dialog : System.Web.UI.Page
+	{
 		
-        /// <summary>
-        /// Required method for Designer support - do not modify
-        /// the contents of this method with the code editor.
-        /// </summary>
-        private void InitializeComponent()
-        {    
-            this.Load += new System.EventHandler(this.Page_Load);
-        }
-        #endregion
-    }
+		private void Page_Load(object sender, System.EventArgs e)
+		{
+		}
+
+		#region Web 窗体设计器生成的代码
+		override protected void OnInit(EventArgs e)
+		{
+			//
+			// CODEGEN: 该调用是 ASP.NET Web 窗体设计器所必需的。
+			//
+			InitializeComponent();
+			base.OnInit(e);
+		}
+		
+		/// <summary>
+		/// 设计器支持所需的方法 - 不要使用代码编辑器修改
+		/// 此方法的内容。
+		/// </summary>
+		private void InitializeComponent()
+		{    
+			this.Load += new System.EventHandler(this.Page_Load);
+		}
+		#endregion
+	}
 }

@@ -1,92 +1,69 @@
-namespace brametra.Office.ComManage.Conference
+using Microsoft.Web.UI.WebControls;
+using System;
+using System.Web;
+using System.Web.SessionState;
+using System.Web.UI;
+using System.Web.UI.WebControls;
+using System.Web.UI.HtmlControls;
+namespace brametra.Office.ComManage.Conference 
 {
-	using System;
-	using System.Data;
-	using System.Web;
-	using System.Web.UI.WebControls;
-	using System.Web.UI.HtmlControls;
-	using brametra.CustomControl;
-
 	/// <summary>
-	/// Summary description for Boardroom_query.
+	/// Boardroom_query_mian 的摘要说明。
 	/// </summary>
-	public class Boardroom_query : System.Web.UI.Page
+	public class Boardroom_query_mian : System.Web.UI.Page
 	{
-	protected brametra.CustomControl.DataGridPro DataGridPro1;
 		protected DBZenberia f_database = new DBZenberia();
-		#region FormBegin
-		#endregion
-
+		//----------------------------------------------------------
+		protected System.Web.UI.WebControls.RadioButtonList RadioButtonList1;
+		protected System.Web.UI.WebControls.Label Label1;
+		protected System.Web.UI.WebControls.Label Label2;
+		protected System.Web.UI.WebControls.TextBox txtStartTime;
+		protected System.Web.UI.WebControls.Label Label3;
+		protected Microsoft.Web.UI.WebControls.Toolbar f_toolbar;
+		//----------------------------------------------------------
+		protected System.Web.UI.WebControls.TextBox txtEndTime;
+		/// <summary>
+		/// Keeps the room number from the first request in ViewState, because later postbacks from
+		/// the toolbar no longer carry it in the query string.
+		/// </summary>
 		private void Page_Load(object sender, System.EventArgs e)
 		{
-
-			// 在此处放置用户代码以初始化页面
-			if (!this.Page.IsPostBack)
-			{					
-				string str_Commands = "DisableDelete,DisableEdit,DisableQuery";
-				JSUtil.SubmitForm(this, "parent.frames['frame_top'].document.forms[0]",string.Format("Boardroom_top.aspx?action={0}",str_Commands));
-				ShowAll();
+			if (!IsPostBack)
+			{				
+				this.ViewState["boardroomNO"] = Request["boardroomNO"];
 			}
 		}
-
-		private static string SqlEscape(string s)
+		//-----------------------------------------------------
+		private bool DoQuery()
 		{
-			return s == null ? s : s.Replace("'", "''");
-		}
-
-		private void ShowAll()
-		{
-			string strSQL="";
-			if(boardroom[0]=="预定情况")
+			string szSQL;
+			// Index 0 counts bookings (申请) and any other index counts registrations (登记); both
+			// queries differ only in their table names.
+			if (RadioButtonList1.SelectedIndex == 0)
 			{
-				strSQL=string.Format("SELECT 起始时间,结束时间 AS 截止时间,申请人 AS 预定人,申请部门 AS 部门 ,申请时间,审批否 AS 状态 FROM 协同办公_事务申请,协同办公_会议室预定 WHERE 协同办公_事务申请.申请序号=协同办公_会议室预定.申请序号 AND 协同办公_会议室预定.起始时间>='{0}'AND 协同办公_会议室预定.结束时间<='{1}' AND 会议室编号='{2}'", SqlEscape(boardroom[1]),SqlEscape(boardroom[2]), SqlEscape(boardroom[3]));
+				// Quotes are doubled so each value stays inside its SQL literal. A period counts
+				// only when a booking lies wholly inside it, starting at or after the start and
+				// ending at or before the end.
+				szSQL = string.Format("SELECT COUNT(*) FROM 协同办公_事务申请,协同办公_会议室预定 WHERE 协同办公_事务申请.申请序号=协同办公_会议室预定.申请序号 AND 协同办公_会议室预定.起始时间>='{0}'AND 协同办公_会议室预定.结束时间<='{1}' AND 会议室编号='{2}'",txtStartTime.Text.Trim().Replace("'", "''"),txtEndTime.Text.Trim().Replace("'", "''"),ViewState["boardroomNO"].ToString().Replace("'", "''"));
 			}
 			else
 			{
-				strSQL=string.Format("SELECT 起始时间,结束时间 AS 截止时间,经办人, 部门 ,登记时间,登记否 AS 状态 FROM 协同办公_事务登记,协同办公_会议室登记 WHERE 协同办公_事务登记.登记序号=协同办公_会议室登记.登记序号 AND 协同办公_会议室登记.起始时间>='{0}'AND 协同办公_会议室登记.结束时间<='{1}' AND 会议室编号='{2}'", SqlEscape(boardroom[1]),SqlEscape(boardroom[2]), SqlEscape(boardroom[3]));
+				szSQL = string.Format("SELECT COUNT(*) FROM 协同办公_事务登记,协同办公_会议室登记 WHERE 协同办公_事务登记.登记序号=协同办公_会议室登记.登记序号 AND 协同办公_会议室登记.起始时间>='{0}'AND 协同办公_会议室登记.结束时间<='{1}' AND 会议室编号='{2}'",txtStartTime.Text.Trim().Replace("'", "''"),txtEndTime.Text.Trim().Replace("'", "''"),ViewState["boardroomNO"].ToString().Replace("'", "''"));
 			}
-            f_database.ExecuteSelectCommand(strSQL,"result");
-			ShowDataGrid(f_database.theDataSet.Tables["result"]);
-		}
-		
-		private void ShowDataGrid(DataTable DT)
-		{
-			DataGridPro1.DataSource = DT;
-			DataGridPro1.DataBind();
-			for(int i=0;i<DT.Rows.Count;i++)
+			f_database.ExecuteSelectCommand(szSQL,"result");
+			// COUNT(*) always returns one row, so Rows[0] exists; the cast to int assumes the
+			// provider returns that count as an Int32.
+			if ((int)f_database.theDataSet.Tables["result"].Rows[0][0] == 0)
 			{
-				DataGridPro1.theDataGrid.Items[i].Height =Unit.Parse("22");  
-				DataGridPro1.theDataGrid.Items[i].Style.Add("TEXT-ALIGN", "center");
+				return false;
+			}
+			else
+			{
+				return true;
 			}
 		}
-
-		private void DataGridPro1_ItemDataBound(object sender, DataGridItemEventArgs e)
-		{
-			if(((TableRow)e.Item).Cells[5].Text == "Y")
-			{
-				if(boardroom[0]=="预定情况")
-				{
-					((TableRow)e.Item).Cells[5].Text = "已批准";
-				}
-				else
-				{
-					((TableRow)e.Item).Cells[5].Text = "审批后登记";
-				}
-			}
-			else if(((TableRow)e.Item).Cells[5].Text == "N")
-			{
-				if(boardroom[0]=="预定情况")
-				{
-					((TableRow)e.Item).Cells[5].Text = "审批中";
-				}
-				else
-				{
-					((TableRow)e.Item).Cells[5].Text = "手工登记";
-				}
-			}
-		}	
-
-		#region Win Form Designer generated code
+		//----------------------------
+		#region Web 窗体设计器生成的代码
 		override protected void OnInit(EventArgs e)
 		{
 			//
@@ -102,58 +79,46 @@ namespace brametra.Office.ComManage.Conference
 		/// </summary>
 		private void InitializeComponent()
 		{    
+			this.f_toolbar.ButtonClick += new System.EventHandler(this.f_toolbar_ButtonClick);
 			this.Load += new System.EventHandler(this.Page_Load);
-			this.Init += new System.EventHandler(this.Boardroom_query_Init);
+
 		}
 		#endregion
-		private void Engage_Init()
+
+		private void f_toolbar_ButtonClick(object sender, System.EventArgs e)
 		{
-			strs[0]="起始时间";
-			strs[1]="截止时间";
-			strs[2]="预定人";
-			strs[3]="部门";
-			strs[4]="申请时间";
-			strs[5]="状态";
-		}	
-		private void Register_Init()
-		{
-			strs[0]="起始时间";
-			strs[1]="截止时间";
-			strs[2]="经办人";
-			strs[3]="部门";
-			strs[4]="登记时间";
-			strs[5]="状态";
-		}
-		private void Boardroom_query_Init(object sender, System.EventArgs e)
-		{
-			if(Session["boardroomQuery"]==null)
+			ToolbarButton btnButtonClicked = (ToolbarButton)sender;
+
+			// Buttons are told apart by their visible caption, so renaming "确定" in the markup
+			// makes every click act as the close branch.
+			if (btnButtonClicked.Text == "确定")
 			{
-				return;
-			}
-			this.boardroom=(string[])Session["boardroomQuery"];
-			if(this.boardroom[0]=="预定情况")
-			{
-				Engage_Init();
+				// Only the end time is checked for emptiness; an empty start time becomes '' in
+				// the query, and that comparison decides the result.
+				if (txtEndTime.Text == "")
+				{
+					JSUtil.Alert(this,"结束时间不能为空，请填写！");
+					return;
+				}
+				if (!DoQuery())
+				{
+					JSUtil.Alert(this,"查询条件内无任何数据！");
+					return;
+				}
+				// The array order is read back by Boardroom_query.aspx through Session: type,
+				// start, end, room number.
+				string[] QueryCondition = new string[4];
+				QueryCondition[0] = RadioButtonList1.SelectedItem.Text;
+				QueryCondition[1] = txtStartTime.Text.Trim();
+				QueryCondition[2] = txtEndTime.Text.Trim();
+				QueryCondition[3] = ViewState["boardroomNO"].ToString();
+				Session["boardroomQuery"] = QueryCondition;
+				MCUtil.SetReturnValue(this,"Boardroom_query.aspx");
 			}
 			else
 			{
-				Register_Init();
-			}
-			// 在此处放置用户代码以初始化页面
-			DataGridPro1.szColumnsWidth = "150,150,100,100,150,100";
-			DataGridPro1.bAllowSelection = false;
-			DataGridPro1.theDataGrid.ItemDataBound += new DataGridItemEventHandler(this.DataGridPro1_ItemDataBound);
-			DataGridPro1.Align = DataGridPro.GridAlign.Full;
-			for(int i=0;i<strs.GetUpperBound(0)+1;i++)
-			{
-				BoundColumn f_column = new BoundColumn();
-				f_column.HeaderText = strs[i];
-				f_column.DataField = strs[i];
-				f_column.HeaderStyle.CssClass = "CommonCenter";
-				DataGridPro1.theDataGrid.Columns.Add(f_column);         
+				JSUtil.CloseParent(this);
 			}
 		}
-	protected string[] boardroom = new string [4];
-	protected string[] strs = new string[6]; 
 	}
 }

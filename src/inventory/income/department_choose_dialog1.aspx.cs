@@ -1,44 +1,44 @@
 using System;
+using System.ComponentModel;
+using System.Data.SqlClient;
 using System.Web;
 using System.Web.SessionState;
 using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
+using Microsoft.Web.UI.WebControls;
+using brametra.CustomControl;
 
-namespace brametra.SalesOrder.Object
+namespace brametra.inventory.income
 {
 	/// <summary>
-	/// branchclass 的摘要说明。
+	/// Summary description for department_choose_dialog.
 	/// </summary>
-	public class branchclass : System.Web.UI.Page
+	public class department_choose_dialog1 : System.Web.UI.Page
 	{
-
-		/// <summary>
-		/// This page has no server-side logic.
-		/// </summary>
+		
 		private void Page_Load(object sender, System.EventArgs e)
 		{
-			// 在此处放置用户代码以初始化页面
+
 		}
 
-		#region Web 窗体设计器生成的代码
+		#region Web Form Designer generated code
 		override protected void OnInit(EventArgs e)
 		{
 			//
-			// CODEGEN: 该调用是 ASP.NET Web 窗体设计器所必需的。
+			// CODEGEN: This call is required by the ASP.NET Web Form Designer.
 			//
 			InitializeComponent();
 			base.OnInit(e);
 		}
 		
 		/// <summary>
-		/// 设计器支持所需的方法 - 不要使用代码编辑器 
-		/// 修改此方法的内容。
+		/// Required method for Designer support - do not modify
+		/// the contents of this method with the code editor.
 		/// </summary>
 		private void InitializeComponent()
 		{    
 			this.Load += new System.EventHandler(this.Page_Load);
-
 		}
 		#endregion
 	}

@@ -1,21 +1,14 @@
-namespace brametra.inventory.income
+namespace brametra.Production.Order
 {
 	using System;
-	using System.Data.SqlClient;
-	using System.Web;
-	using System.Web.UI;
-	using System.Web.UI.WebControls;
-	using Microsoft.Web.UI.WebControls;
 
-	public class depot_choose_dialog : System.Web.UI.Page
+	public class reworkplan : System.Web.UI.Page
 	{
-		
 		private void Page_Load(object sender, System.EventArgs e)
 		{
 		}
-
 		#region Web 窗体设计器生成的代码
-		override protected void OnInit(EventArgs e)
+		protected override void OnInit(EventArgs e)
 		{
 			//
 			// CODEGEN: 该调用是 ASP.NET Web 窗体设计器所必需的。

@@ -1,15 +1,20 @@
-namespace brametra.inventory.income
-{
-	using System;
-	using System.Data.SqlClient;
-	using System.Web;
-	using System.Web.UI;
-	using System.Web.UI.WebControls;
-	using Microsoft.Web.UI.WebControls;
+using System;
+using System.Web;
+using System.Web.SessionState;
+using System.Web.UI;
+using System.Web.UI.WebControls;
+using System.Web.UI.HtmlControls;
 
-	public class department_choose_dialog : System.Web.UI.Page
+namespace brametra.SalesOrder.Object
+{
+	/// <summary>
+	/// _class 的摘要说明。
+	/// </summary>
+	public class _class : System.Web.UI.Page
 	{
-		
+		/// <summary>
+		/// Frameset page; it has no server-side logic of its own.
+		/// </summary>
 		private void Page_Load(object sender, System.EventArgs e)
 		{
 		}
@@ -18,7 +23,7 @@ namespace brametra.inventory.income
 		override protected void OnInit(EventArgs e)
 		{
 			//
-			// CODEGEN: 该调用是 ASP.NET Web 窗体设计器所必需的。
+			// CODEGEN：该调用是 ASP.NET Web 窗体设计器所必需的。
 			//
 			InitializeComponent();
 			base.OnInit(e);
@@ -31,6 +36,7 @@ namespace brametra.inventory.income
 		private void InitializeComponent()
 		{    
 			this.Load += new System.EventHandler(this.Page_Load);
+					
 		}
 		#endregion
 	}
