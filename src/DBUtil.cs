@@ -17,6 +17,119 @@ namespace brametra
             return value.Replace("'", "''");
         }
 
+        // 筛选对话框拼出的条件 (字段 运算符 值, 以 and/or 相连, 可加括号) 中的值改为 command 的参数,
+        // 返回带参数名的条件; 其他写法抛出 FormatException.
+        public static string ParameterizeFilter(string clause, SqlCommand command)
+        {
+            string result = "";
+            int i = 0, depth = 0;
+            bool expectCondition = true;
+            while (true)
+            {
+                while (i < clause.Length && char.IsWhiteSpace(clause[i]))
+                    i++;
+                if (i == clause.Length)
+                    break;
+                if (!expectCondition)
+                {
+                    if (clause[i] == ')' && depth > 0)
+                    {
+                        depth--;
+                        result += ")";
+                        i++;
+                        continue;
+                    }
+                    string logic = ReadFilterWord(clause, ref i).ToLower();
+                    if (logic != "and" && logic != "or")
+                        throw new FormatException("无法识别的连接词: " + logic);
+                    result += " " + logic + " ";
+                    expectCondition = true;
+                    continue;
+                }
+                if (clause[i] == '(')
+                {
+                    depth++;
+                    result += "(";
+                    i++;
+                    continue;
+                }
+                string field = ReadFilterWord(clause, ref i);
+                if (field == "" || char.IsDigit(field[0]))
+                    throw new FormatException("无法识别的字段: " + clause.Substring(i));
+                while (i < clause.Length && char.IsWhiteSpace(clause[i]))
+                    i++;
+                string op = null;
+                foreach (string candidate in new string[] { "<=", ">=", "!=", "<>", "=", "<", ">" })
+                {
+                    if (string.CompareOrdinal(clause, i, candidate, 0, candidate.Length) == 0)
+                    {
+                        op = candidate;
+                        i += candidate.Length;
+                        break;
+                    }
+                }
+                if (op == null)
+                {
+                    op = " " + ReadFilterWord(clause, ref i).ToLower() + " ";
+                    if (op != " like ")
+                        throw new FormatException("无法识别的运算符: " + op.Trim());
+                }
+                while (i < clause.Length && char.IsWhiteSpace(clause[i]))
+                    i++;
+                object value;
+                if (i < clause.Length && clause[i] == '\'')
+                {
+                    string text = "";
+                    for (i++; ; i++)
+                    {
+                        if (i == clause.Length)
+                            throw new FormatException("引号不成对");
+                        if (clause[i] == '\'')
+                        {
+                            if (i + 1 < clause.Length && clause[i + 1] == '\'')
+                                i++;
+                            else
+                                break;
+                        }
+                        text += clause[i];
+                    }
+                    i++;
+                    value = text;
+                }
+                else
+                {
+                    int start = i;
+                    if (i < clause.Length && (clause[i] == '-' || clause[i] == '+'))
+                        i++;
+                    while (i < clause.Length && (char.IsDigit(clause[i]) || clause[i] == '.'))
+                        i++;
+                    try
+                    {
+                        value = decimal.Parse(clause.Substring(start, i - start), System.Globalization.CultureInfo.InvariantCulture);
+                    }
+                    catch (FormatException)
+                    {
+                        throw new FormatException("无法识别的值: " + clause.Substring(start));
+                    }
+                }
+                string name = "@Filter" + command.Parameters.Count;
+                command.Parameters.Add(new SqlParameter(name, value));
+                result += field + op + name;
+                expectCondition = false;
+            }
+            if (expectCondition || depth != 0)
+                throw new FormatException("筛选条件不完整");
+            return result;
+        }
+
+        private static string ReadFilterWord(string clause, ref int i)
+        {
+            int start = i;
+            while (i < clause.Length && (char.IsLetterOrDigit(clause[i]) || clause[i] == '_' || clause[i] == '.'))
+                i++;
+            return clause.Substring(start, i - start);
+        }
+
         public static void WriteLog(string UserName, string RemoteIP, string MenuID, string DataID, string EventDescription)
         {
             // This throws on a null description, unlike the EscapeQuotes calls.

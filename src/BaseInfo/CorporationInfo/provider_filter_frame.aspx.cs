@@ -134,11 +134,12 @@ namespace brametra.BaseInfo.CorporationInfo
 			{
 				SqlCommand sqlQueryCommand=new SqlCommand();
 				sqlQueryCommand.Connection=sqlConnection1;
-				sqlQueryCommand.CommandText="select top 0 * from 基础信息_供应商档案 where "+txtFilterClause.Text;
+				sqlQueryCommand.CommandText="select top 0 * from 基础信息_供应商档案 where ";
 				sqlConnection1.Open();
 				SqlDataReader reader;
 				try
 				{
+					sqlQueryCommand.CommandText+=DBUtil.ParameterizeFilter(txtFilterClause.Text,sqlQueryCommand);
 					reader=sqlQueryCommand.ExecuteReader();
 				}
 				catch(Exception err)

@@ -284,12 +284,12 @@ namespace brametra.BaseInfo.CorporationInfo
 			if(MenuID=="" || MenuID=="''")
 			{
 				sqlQueryCommand.CommandText=sqlQueryCommand.CommandText+
-											"   where ("+Session["EventArg"].ToString()+")";
+											"   where ("+DBUtil.ParameterizeFilter(Session["EventArg"].ToString(),sqlQueryCommand)+")";
 			}
 			else
 			{
 				sqlQueryCommand.CommandText=sqlQueryCommand.CommandText+"   where 分类编号=@MenuID"+
-											" and ("+Session["EventArg"].ToString()+")";
+											" and ("+DBUtil.ParameterizeFilter(Session["EventArg"].ToString(),sqlQueryCommand)+")";
 				sqlQueryCommand.Parameters.Add(new SqlParameter("@MenuID",MenuID));
 			}
 			if(Session["OrderField"] != null)
