@@ -629,7 +629,13 @@ public class CorporationInfoTests
 		var f3 = OpenDialog(j.Top, "btnFilter", "provider_filter_dialog.aspx").Form();
 		f3.Select("ddlField", "供应商名称");
 		f3["txtFilterValue"] = "丁厂";
-		var ok = f3.Toolbar("Toolbar1", "btnAdd").Form().Toolbar("Toolbar1", "btnOK");
+		f3 = f3.Toolbar("Toolbar1", "btnAdd").Form();
+		string clause = f3["txtFilterClause"];
+		// Only the dialog's own form (field, operator, value) is run, its values as parameters.
+		f3["txtFilterClause"] = clause + " or len(供应商名称)>0";
+		Assert.Contains(f3.Toolbar("Toolbar1", "btnOK").Alerts, a => a.StartsWith("筛选字符串格式错误！"));
+		f3["txtFilterClause"] = clause;
+		var ok = f3.Toolbar("Toolbar1", "btnOK");
 		Assert.True(Returned(ok), string.Join("\n", ok.Scripts));
 		j.Top = j.Top.Form().Submit();
 		j.Main = j.Main.Form().Submit();
