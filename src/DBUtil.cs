@@ -21,6 +21,8 @@ namespace brametra
         // 返回带参数名的条件; 其他写法抛出 FormatException.
         public static string ParameterizeFilter(string clause, SqlCommand command)
         {
+            if (clause == null)
+                clause = "";
             string result = "";
             int i = 0, depth = 0;
             bool expectCondition = true;
