@@ -105,9 +105,14 @@ namespace brametra
                         i++;
                     while (i < clause.Length && (char.IsDigit(clause[i]) || clause[i] == '.'))
                         i++;
+                    if (i + 1 < clause.Length && (clause[i] == 'e' || clause[i] == 'E'))
+                    {
+                        for (i += 2; i < clause.Length && char.IsDigit(clause[i]); )
+                            i++;
+                    }
                     try
                     {
-                        value = decimal.Parse(clause.Substring(start, i - start), System.Globalization.CultureInfo.InvariantCulture);
+                        value = decimal.Parse(clause.Substring(start, i - start), System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture);
                     }
                     catch (FormatException)
                     {
