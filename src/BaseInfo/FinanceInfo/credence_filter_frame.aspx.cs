@@ -174,11 +174,12 @@ namespace brametra.BaseInfo.FinanceInfo
 			{
 				SqlCommand dbs0=new SqlCommand();
 				dbs0.Connection=sqlConnection1;
-				dbs0.CommandText="select * from 基础信息_凭证类别主表 where "+Convert.ToString(ViewState["FilterClause"]);
+				dbs0.CommandText="select * from 基础信息_凭证类别主表 where ";
 				sqlConnection1.Open();
 				SqlDataReader sqlReader;
 				try
 				{
+					dbs0.CommandText+=DBUtil.ParameterizeFilter(Convert.ToString(ViewState["FilterClause"]),dbs0);
 					sqlReader=dbs0.ExecuteReader();
 				}catch(Exception e1)
 				{

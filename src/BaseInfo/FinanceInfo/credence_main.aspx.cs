@@ -279,7 +279,7 @@ namespace brametra.BaseInfo.FinanceInfo
 			theSqlSelectCommand.CommandText= theSqlSelectCommand.CommandText.Remove(theSqlSelectCommand.CommandText.Length-1,1);
 			theSqlSelectCommand.CommandText="select "+theSqlSelectCommand.CommandText; 
 			theSqlSelectCommand.CommandText+=" from 基础信息_凭证类别主表" ;
-			theSqlSelectCommand.CommandText+=" where "+ Session["EventArg"].ToString();
+			theSqlSelectCommand.CommandText+=" where "+ DBUtil.ParameterizeFilter(Session["EventArg"].ToString(),theSqlSelectCommand);
 
 			if( Session["OrderField"] != null )
 			{

@@ -148,13 +148,14 @@ namespace brametra.BaseInfo.FinanceInfo
 				mycommand.Connection = sqlConnection1;
 
 				string clause = Convert.ToString(ViewState["FilterClause"]);
-				mycommand.CommandText = "select * from 基础信息_货币种类 where " + clause;
+				mycommand.CommandText = "select * from 基础信息_货币种类 where ";
 
 				sqlConnection1.Open();
 
 				SqlDataReader reader;
 				try
 				{
+					mycommand.CommandText += DBUtil.ParameterizeFilter(clause, mycommand);
 					reader = mycommand.ExecuteReader();
 				}
 				catch(Exception ee)

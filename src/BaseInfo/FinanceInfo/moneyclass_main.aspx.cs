@@ -196,7 +196,7 @@ namespace brametra.BaseInfo.FinanceInfo
          cmd.CommandText += " from 基础信息_货币种类 ";
             
          cmd.CommandText +=
-            "where " + Session["EventArg"].ToString();
+            "where " + DBUtil.ParameterizeFilter(Session["EventArg"].ToString(), cmd);
 
          if (Session["OrderField"] != null)
          {

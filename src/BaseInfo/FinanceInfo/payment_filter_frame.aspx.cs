@@ -147,11 +147,12 @@ namespace brametra.BaseInfo.FinanceInfo
 				SqlCommand myCommand = new SqlCommand();
 				myCommand.Connection = sqlConnection1;
 
-				myCommand.CommandText="select * from 基础信息_付款条件 where " + Convert.ToString(ViewState["FilterClause"]);
+				myCommand.CommandText="select * from 基础信息_付款条件 where ";
 				sqlConnection1.Open();
 				SqlDataReader dr;
 				try
 				{
+					myCommand.CommandText+=DBUtil.ParameterizeFilter(Convert.ToString(ViewState["FilterClause"]),myCommand);
 					dr=myCommand.ExecuteReader();
 				}
 				catch(Exception eSql)

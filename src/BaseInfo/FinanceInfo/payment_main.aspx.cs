@@ -200,7 +200,7 @@ namespace brametra.BaseInfo.FinanceInfo
 			}
 			myCommand.CommandText+=" from 基础信息_付款条件 ";
 
-			myCommand.CommandText+="where " + Session["EventArg"].ToString();
+			myCommand.CommandText+="where " + DBUtil.ParameterizeFilter(Session["EventArg"].ToString(),myCommand);
 
 			if(Session["OrderField"]!=null)
 			{

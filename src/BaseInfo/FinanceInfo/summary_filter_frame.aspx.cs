@@ -147,12 +147,13 @@ namespace brametra.BaseInfo.FinanceInfo
 				//检查是否可以执行
 				SqlCommand sqlcmd = new SqlCommand();
 				sqlcmd.Connection = sqlConnection1;
-				sqlcmd.CommandText = "select * from 基础信息_常用摘要 where " + (string)ViewState["FilterClause"];
+				sqlcmd.CommandText = "select * from 基础信息_常用摘要 where ";
 				
 				sqlConnection1.Open();
 				SqlDataReader dreader;
 				try
 				{
+					sqlcmd.CommandText += DBUtil.ParameterizeFilter((string)ViewState["FilterClause"], sqlcmd);
 					dreader = sqlcmd.ExecuteReader();
 				}
 				catch(Exception ex)

@@ -180,7 +180,7 @@ namespace brametra.BaseInfo.FinanceInfo
 			}
 			sqlcmd.CommandText += " from 基础信息_常用摘要 ";
 			
-			sqlcmd.CommandText += "where " + Session["EventArg"].ToString();
+			sqlcmd.CommandText += "where " + DBUtil.ParameterizeFilter(Session["EventArg"].ToString(), sqlcmd);
 
 			if(Session["OrderField"] != null)
 			{
