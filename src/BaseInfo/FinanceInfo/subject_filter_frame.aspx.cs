@@ -150,12 +150,13 @@ namespace brametra.BaseInfo.FinanceInfo
 				//检查是否可以执行
 				SqlCommand sqlcmd = new SqlCommand();
 				sqlcmd.Connection = sqlConnection1;
-				sqlcmd.CommandText = "select * from 基础信息_会计科目 where " + txtFilterClause.Text;
+				sqlcmd.CommandText = "select * from 基础信息_会计科目 where ";
 				
 				sqlConnection1.Open();
 				SqlDataReader dreader;
 				try
 				{
+					sqlcmd.CommandText += DBUtil.ParameterizeFilter(txtFilterClause.Text, sqlcmd);
 					dreader = sqlcmd.ExecuteReader();
 				}
 				catch(Exception ex)

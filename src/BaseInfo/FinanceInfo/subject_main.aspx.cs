@@ -270,7 +270,7 @@ namespace brametra.BaseInfo.FinanceInfo
 			}
 			command.CommandText+=" from 基础信息_会计科目 ";
 			command.Parameters.Add(new SqlParameter("@TabText",GetTabTextByIndex(TabStrip1.SelectedIndex).Trim()));
-			command.CommandText=command.CommandText+"where 科目类型 = @TabText and "+Session["EventArg"].ToString().Trim();
+			command.CommandText=command.CommandText+"where 科目类型 = @TabText and ("+DBUtil.ParameterizeFilter(Session["EventArg"].ToString().Trim(),command)+")";
 
 
 			//查询结果排序
