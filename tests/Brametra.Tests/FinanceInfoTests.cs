@@ -356,6 +356,101 @@ public class FinanceInfoTests
 		Assert.True(RowIndex(j.Main, "科目编码", c) < 0, j.Main.Text);
 	}
 
+	/// <summary>The filter dialog of a job: each condition (并且/或者, field, operator, value) added with 添加,
+	/// then 确定; the toolbar and the grid are submitted as the dialog's return makes the browser do.</summary>
+	static void Filter(Job j, string dialog, params (string logic, string field, string op, string value)[] conditions)
+	{
+		var f = OpenDialog(j.Top, "btnFilter", dialog).Form();
+		foreach (var c in conditions)
+		{
+			if (c.logic != null)
+				f.Select("ddlLogic", c.logic);
+			f.Select("ddlField", c.field);
+			f.Select("ddlOperator", c.op);
+			f["txtFilterValue"] = c.value;
+			f = f.Toolbar("Toolbar1", "btnAdd").Form();
+		}
+		var ok = f.Toolbar("Toolbar1", "btnOK");
+		Assert.True(Returned(ok), string.Join("\n", ok.Alerts) + string.Join("\n", ok.Scripts));
+		j.Top = j.Top.Form().Submit();
+		j.Main = j.Main.Form().Submit();
+	}
+
+	/// <summary>会计科目维护 筛选 with two conditions joined by 或者: the grid stays on the current tab's
+	/// subject type, so a 负债 subject that meets the second condition is not shown on the 资产 tab.</summary>
+	[Fact]
+	public void A_subject_filter_joined_by_or_keeps_to_the_current_subject_type()
+	{
+		string asset = SubjectCode(), other = SubjectCode(), debt = SubjectCode();
+		fx.Execute("INSERT INTO 基础信息_会计科目 (科目编码, 科目名称, 科目类型, 级次) VALUES (@c, N'其他应收款', N'资产', 1)", ("@c", asset));
+		fx.Execute("INSERT INTO 基础信息_会计科目 (科目编码, 科目名称, 科目类型, 级次) VALUES (@c, N'预付账款', N'资产', 1)", ("@c", other));
+		fx.Execute("INSERT INTO 基础信息_会计科目 (科目编码, 科目名称, 科目类型, 级次) VALUES (@c, N'应付账款', N'负债', 1)", ("@c", debt));
+		var j = Open(fx.Login(), "subject");
+		Filter(j, "subject_filter_dialog.aspx", (null, "科目编码", "=", asset), ("或者", "科目编码", "=", debt));
+		Assert.True(RowIndex(j.Main, "科目编码", asset) >= 0, j.Main.Text);
+		Assert.True(RowIndex(j.Main, "科目编码", other) < 0, j.Main.Text);
+		Assert.True(RowIndex(j.Main, "科目编码", debt) < 0, j.Main.Text);
+	}
+
+	/// <summary>付款条件维护 筛选: a text condition with 包含 and a number; 确定 with no condition is refused.</summary>
+	[Fact]
+	public void Payment_terms_are_filtered_by_name_and_credit_days()
+	{
+		string token = Unique("月结"), a = Unique("PF"), c = Unique("PF"), d = Unique("PF");
+		foreach (var (id, name, days) in new[] { (a, token + "甲", 30), (c, token + "乙", 60), (d, "货到付款", 30) })
+			fx.Execute("INSERT INTO 基础信息_付款条件 (付款条件编号, 付款条件名称, 信用天数) VALUES (@i, @n, @d)", ("@i", id), ("@n", name), ("@d", days));
+		var j = Open(fx.Login(), "payment");
+		var r = OpenDialog(j.Top, "btnFilter", "payment_filter_dialog.aspx").Form().Toolbar("Toolbar1", "btnOK");
+		Assert.False(Returned(r));
+		Assert.StartsWith(Info(1515), Assert.Single(r.Alerts));
+		Filter(j, "payment_filter_dialog.aspx", (null, "付款条件名称", "包含", token), ("并且", "信用天数", "=", "30"));
+		Assert.True(RowIndex(j.Main, "付款条件编号", a) >= 0, j.Main.Text);
+		Assert.True(RowIndex(j.Main, "付款条件编号", c) < 0, j.Main.Text);
+		Assert.True(RowIndex(j.Main, "付款条件编号", d) < 0, j.Main.Text);
+	}
+
+	/// <summary>货币种类维护 筛选: 货币名称 包含 a text, and 是否使用 = True (the dialog writes it as 1).</summary>
+	[Fact]
+	public void Currencies_are_filtered_by_name_and_use()
+	{
+		string token = Unique("元"), a = token + "甲", c = token + "乙", d = Unique("镑");
+		foreach (var (name, used) in new[] { (a, 1), (c, 0), (d, 1) })
+			fx.Execute("INSERT INTO 基础信息_货币种类 (货币名称, 货币符号, 是否使用, 汇率位数) VALUES (@n, N'X', @u, 2)", ("@n", name), ("@u", used));
+		var j = Open(fx.Login(), "moneyclass");
+		Filter(j, "moneyclass_filter_dialog.aspx", (null, "货币名称", "包含", token), ("并且", "是否使用", "=", "True"));
+		Assert.True(RowIndex(j.Main, "货币名称", a) >= 0, j.Main.Text);
+		Assert.True(RowIndex(j.Main, "货币名称", c) < 0, j.Main.Text);
+		Assert.True(RowIndex(j.Main, "货币名称", d) < 0, j.Main.Text);
+	}
+
+	/// <summary>常用摘要维护 筛选: 摘要正文 包含 a text, and 相关科目 = a subject name.</summary>
+	[Fact]
+	public void Summaries_are_filtered_by_text_and_related_subject()
+	{
+		string token = Unique("货款"), a = Unique("ZF"), c = Unique("ZF"), d = Unique("ZF");
+		foreach (var (id, text, subject) in new[] { (a, "支付" + token, "库存现金"), (c, "收到" + token, "银行存款"), (d, "提取备用金", "库存现金") })
+			fx.Execute("INSERT INTO 基础信息_常用摘要 (摘要编号, 摘要正文, 相关科目) VALUES (@i, @t, @s)", ("@i", id), ("@t", text), ("@s", subject));
+		var j = Open(fx.Login(), "summary");
+		Filter(j, "summary_filter_dialog.aspx", (null, "摘要正文", "包含", token), ("并且", "相关科目", "=", "库存现金"));
+		Assert.True(RowIndex(j.Main, "摘要编号", a) >= 0, j.Main.Text);
+		Assert.True(RowIndex(j.Main, "摘要编号", c) < 0, j.Main.Text);
+		Assert.True(RowIndex(j.Main, "摘要编号", d) < 0, j.Main.Text);
+	}
+
+	/// <summary>凭证类别维护 筛选: 凭证类别名称 包含 a text, and 凭证类别排序号 = a number.</summary>
+	[Fact]
+	public void Voucher_types_are_filtered_by_name_and_order()
+	{
+		string token = Unique("凭证"), a = Unique("收"), c = Unique("付"), d = Unique("转");
+		foreach (var (word, name, order) in new[] { (a, "收款" + token, 1), (c, "付款" + token, 2), (d, "转账", 1) })
+			fx.Execute("INSERT INTO 基础信息_凭证类别主表 (凭证类别字, 凭证类别名称, 凭证类别排序号, 限制方式) VALUES (@w, @n, @o, N'无限制')", ("@w", word), ("@n", name), ("@o", order));
+		var j = Open(fx.Login(), "credence");
+		Filter(j, "credence_filter_dialog.aspx", (null, "凭证类别名称", "包含", token), ("并且", "凭证类别排序号", "=", "1"));
+		Assert.True(RowIndex(j.Main, "凭证类别字", a) >= 0, j.Main.Text);
+		Assert.True(RowIndex(j.Main, "凭证类别字", c) < 0, j.Main.Text);
+		Assert.True(RowIndex(j.Main, "凭证类别字", d) < 0, j.Main.Text);
+	}
+
 	/// <summary>货币汇率维护 增加 after a row was chosen in 货币种类维护 in the same login.</summary>
 	[Fact]
 	public void An_exchange_rate_is_added_after_a_currency_was_chosen()
