@@ -147,11 +147,12 @@ namespace brametra.BaseInfo.EquipmentInfo
 				SqlCommand sqlCommand1=new SqlCommand();
 				sqlCommand1.Connection=sqlConnection1;
 				sqlCommand1.CommandText="select * from 工艺路线_生产设备 ";
-				sqlCommand1.CommandText += " where " + txtFilterClause.Text ;
+				sqlCommand1.CommandText += " where ";
 				sqlConnection1.Open();
 				SqlDataReader dreader;
 				try
 				{
+					sqlCommand1.CommandText+=DBUtil.ParameterizeFilter(txtFilterClause.Text,sqlCommand1);
 					dreader=sqlCommand1.ExecuteReader();
 				}
 				catch

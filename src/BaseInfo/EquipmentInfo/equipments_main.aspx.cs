@@ -125,7 +125,7 @@ namespace brametra.BaseInfo.EquipmentInfo
 			}
 	
 			sqlCommand1.CommandText += " from 工艺路线_生产设备 ";
-			sqlCommand1.CommandText +=  "where " + Session["EventArg"].ToString();
+			sqlCommand1.CommandText +=  "where " + DBUtil.ParameterizeFilter(Session["EventArg"].ToString(),sqlCommand1);
 				
 
 			if (Session["OrderField"]!=null)

@@ -139,11 +139,12 @@ namespace brametra.BaseInfo.EquipmentInfo
 				//甄别筛选字符串
 				System.Data.SqlClient.SqlCommand mycom=new System.Data.SqlClient.SqlCommand();
 				mycom.Connection=this.sqlConnection1;
-				mycom.CommandText="select * from 工艺路线_量具编号  where "+txtFilterClause.Text;
+				mycom.CommandText="select * from 工艺路线_量具编号  where ";
 				this.sqlConnection1.Open();
 				System.Data.SqlClient.SqlDataReader mydr; 
 				try
 				{
+					mycom.CommandText+=DBUtil.ParameterizeFilter(txtFilterClause.Text,mycom);
 					mydr=mycom.ExecuteReader();
 				}
 				catch

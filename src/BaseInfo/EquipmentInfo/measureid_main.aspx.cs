@@ -148,7 +148,7 @@ namespace brametra.BaseInfo.EquipmentInfo //基础资料->设备管理扩展
 
 			mySqlCommand.CommandText+=" from 工艺路线_量具编号 ";
 			mySqlCommand.CommandText=mySqlCommand.CommandText+
-                "where "+Session["EventArg"].ToString();
+                "where "+DBUtil.ParameterizeFilter(Session["EventArg"].ToString(),mySqlCommand);
 			if(Session["OrderField"]!=null)
 			{
 				mySqlCommand.CommandText=mySqlCommand.CommandText+" order by "+Session["OrderField"].ToString();

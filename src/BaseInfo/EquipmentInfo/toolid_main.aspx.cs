@@ -113,7 +113,7 @@ namespace brametra.BaseInfo.EquipmentInfo
                 sqlCommand.CommandText = sqlCommand.CommandText + "," + ShowFieldArray[i];
             }
             sqlCommand.CommandText += @" from 工艺路线_工具编号 ";
-            sqlCommand.CommandText = sqlCommand.CommandText + "where " + Session["EventArg"].ToString();
+            sqlCommand.CommandText = sqlCommand.CommandText + "where " + DBUtil.ParameterizeFilter(Session["EventArg"].ToString(), sqlCommand);
             if (Session["OrderField"] != null)
             {
                 sqlCommand.CommandText = sqlCommand.CommandText + " order by " + Session["OrderField"].ToString();
