@@ -370,6 +370,46 @@ public class EquipmentInfoTests
 		Assert.Contains(".csv", output.Click("btnGenerateFile").Html);
 	}
 
+	/// <summary>筛选 of 生产设备 on two conditions, a name 包含 a text and a rate (a number, written without
+	/// quotes) at least a value; 包含 on a rate is refused on 确定 with the dialog's own message.</summary>
+	[Fact]
+	public void Equipment_filter_on_a_name_and_a_rate()
+	{
+		string cat = Code(), tag = Guid.NewGuid().ToString("N").Substring(0, 6).ToUpperInvariant();
+		fx.Execute("DELETE FROM 工艺路线_设备分类 WHERE 分类编号 = @c", ("@c", cat));
+		fx.Execute("INSERT INTO 工艺路线_设备分类 (分类编号, 分类名称, 分类级次, 末级标志) VALUES (@c, @n, 1, 1)", ("@c", cat), ("@n", "类" + cat));
+		foreach (var (no, n, rate) in new[] { ("F" + tag + "1", "数控车床" + tag, 15), ("F" + tag + "2", "普通车床" + tag, 10), ("F" + tag + "3", "数控铣床" + tag, 20) })
+			fx.Execute("INSERT INTO 工艺路线_生产设备 (生产设备编号, 生产设备名称, 制造费用费率, 人工费用费率, 设备分类) VALUES (@k, @n, @r, 8, @c)",
+				("@k", no), ("@n", n), ("@r", rate), ("@c", cat));
+		var j = OpenList(Admin(), "equipments", "EquipID", cat);
+
+		var wrong = OpenDialog(j.Top, "btnFilter", "equipments_filter_dialog.aspx").Form();
+		wrong.Select("ddlField", "制造费用费率");
+		wrong = wrong.PostBack("ddlField").Form();
+		wrong.Select("ddlOperator", "包含");
+		wrong["txtFilterValue"] = "1";
+		var refused = wrong.Toolbar("Toolbar1", "btnAdd").Form().Toolbar("Toolbar1", "btnOK");
+		Assert.Contains(refused.Alerts, a => a.Contains("筛选字符串格式错误"));
+		Assert.False(Returned(refused));
+
+		TopDialog(j, "btnFilter", "equipments_filter_dialog.aspx", f =>
+		{
+			f.Select("ddlOperator", "包含");
+			f.Select("ddlField", "生产设备名称");
+			f["txtFilterValue"] = "车床" + tag;
+			f = f.Toolbar("Toolbar1", "btnAdd").Form();
+			f.Select("ddlField", "制造费用费率");
+			f = f.PostBack("ddlField").Form();
+			f.Select("ddlOperator", ">=");
+			f["txtFilterValue"] = "12";
+			var added = f.Toolbar("Toolbar1", "btnAdd").Form();
+			Assert.Contains("制造费用费率>=12", added["txtFilterClause"]);
+			return added.Toolbar("Toolbar1", "btnOK");
+		});
+		Assert.True(RowIndex(j.Main, "生产设备编号", "F" + tag + "1") >= 0, j.Main.Text);
+		Assert.True(RowIndex(j.Main, "生产设备编号", "F" + tag + "2") < 0 && RowIndex(j.Main, "生产设备编号", "F" + tag + "3") < 0, j.Main.Text);
+	}
+
 	[Fact]
 	public void A_die_used_by_an_operation_and_a_category_holding_dies_are_not_deleted()
 	{
