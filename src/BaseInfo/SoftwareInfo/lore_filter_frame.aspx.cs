@@ -154,12 +154,13 @@ namespace brametra.BaseInfo.SoftwareInfo
 				// 检查整个筛选子串格式是否正确
 				System.Data.SqlClient.SqlCommand objCommand = new System.Data.SqlClient.SqlCommand();
 				objCommand.Connection = sqlConnection1;
-				objCommand.CommandText = "select * from 系统数据_管理知识 where " + txtFilterClause.Text;
+				objCommand.CommandText = "select * from 系统数据_管理知识 where ";
 
 				sqlConnection1.Open();
 				System.Data.SqlClient.SqlDataReader dr;
 				try
 				{
+					objCommand.CommandText += DBUtil.ParameterizeFilter(txtFilterClause.Text, objCommand);
 					dr = objCommand.ExecuteReader();
 				}
 				catch(Exception ep)

@@ -143,7 +143,7 @@ namespace brametra.BaseInfo.SoftwareInfo
             sqlCommand.CommandText=sqlCommand.CommandText+" from 系统数据_管理知识 ";
 
             //构造筛选语句
-            sqlCommand.CommandText=sqlCommand.CommandText+"where "+Session["EventArg"].ToString();
+            sqlCommand.CommandText=sqlCommand.CommandText+"where "+DBUtil.ParameterizeFilter(Session["EventArg"].ToString(),sqlCommand);
 
             if(	Session["OrderField"]!=null)
             {
