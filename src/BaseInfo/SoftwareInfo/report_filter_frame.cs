@@ -168,13 +168,14 @@ namespace brametra.BaseInfo.SoftwareInfo
 				{
 					strFilterClause = "";
 				}
-				scom.CommandText = "select * from 系统数据_报表文件 where " + strFilterClause ;
+				scom.CommandText = "select * from 系统数据_报表文件 where ";
 				
 				sqlConnection1.Open();
 
 				System.Data.SqlClient.SqlDataReader dr;
 				try
 				{
+					scom.CommandText += DBUtil.ParameterizeFilter(strFilterClause, scom);
 					dr = scom.ExecuteReader();
 				}
 				catch(Exception ex)

@@ -135,7 +135,7 @@ namespace brametra.BaseInfo.SoftwareInfo
 			}
 			
 			thecommand.CommandText=thecommand.CommandText+" from 系统数据_报表文件 ";
-			thecommand.CommandText=thecommand.CommandText+"where " +Session["EventArg"].ToString();
+			thecommand.CommandText=thecommand.CommandText+"where " +DBUtil.ParameterizeFilter(Session["EventArg"].ToString(),thecommand);
 
 			if(Session["OrderField"]!=null)
 			{
