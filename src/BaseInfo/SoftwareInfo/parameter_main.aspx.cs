@@ -88,8 +88,8 @@ namespace brametra.BaseInfo.SoftwareInfo
 				MyCommand.CommandText+=","+arr_sShowFields[i];
 			}
             MyCommand.CommandText += " from 系统数据_参数规则 ";
-			//再将子窗体中传回的筛选命令字符串设定为SQL中的where语句
-			MyCommand.CommandText=MyCommand.CommandText+"where "+Session["EventArg"].ToString();
+			//再将子窗体中传回的筛选命令字符串（其中的值作为参数）设定为SQL中的where语句
+			MyCommand.CommandText=MyCommand.CommandText+"where "+DBUtil.ParameterizeFilter(Session["EventArg"].ToString(),MyCommand);
 			//如果有排序项，再将排序命令字符串设置为SQL中的order by语句
 			if (Session["OrderField"]!=null)
 			{

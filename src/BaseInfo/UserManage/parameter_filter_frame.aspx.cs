@@ -149,11 +149,12 @@ namespace brametra.BaseInfo.UserManage
 				SqlCommand MyCommand = new SqlCommand();
 				MyCommand.Connection=sqlConnection1;
 				string filterClause = Convert.ToString(ViewState["FilterClause"]);
-				MyCommand.CommandText = "select * from 系统数据_参数规则 where "+filterClause;
+				MyCommand.CommandText = "select * from 系统数据_参数规则 where ";
 				sqlConnection1.Open();
 				SqlDataReader DReader;
 				try
 				{
+					MyCommand.CommandText+=DBUtil.ParameterizeFilter(filterClause,MyCommand);
 					DReader=MyCommand.ExecuteReader();
 				}
 				catch (Exception Ex)
