@@ -29,6 +29,28 @@ public class SoftwareInfoTests
 		return r;
 	}
 
+	/// <summary>筛选: in the dialog each (字段, 条件, 值) is 添加ed (joined by 并且, the dialog's choice after the
+	/// first), then 确定; the top frame and the grid are submitted as the dialog's return does.</summary>
+	static void Filter(Job j, string dialog, params (string Field, string Op, string Value)[] conditions)
+	{
+		var frame = OpenDialog(j.Top, "btnFilter", dialog);
+		var f = frame.Form();
+		Assert.Contains("筛选值为空！", f.Toolbar("Toolbar1", "btnAdd").Alerts);     // 添加 without a value
+		foreach (var c in conditions)
+		{
+			f = frame.Form();
+			f.Select("ddlField", c.Field);
+			f.Select("ddlOperator", c.Op);
+			f["txtFilterValue"] = c.Value;
+			frame = f.Toolbar("Toolbar1", "btnAdd");
+			Assert.Empty(frame.Alerts);
+		}
+		var ok = frame.Form().Toolbar("Toolbar1", "btnOK");
+		Assert.True(Returned(ok), string.Join(" | ", ok.Alerts) + "\n" + string.Join("\n", ok.Scripts));
+		j.Top = j.Top.Form().Submit();
+		j.Main = j.Main.Form().Submit();
+	}
+
 	// ---------------------------------------------------------------- 参数规则维护
 
 	[Fact]
@@ -92,6 +114,32 @@ public class SoftwareInfoTests
 		}
 	}
 
+	/// <summary>筛选 (the dialog of BaseInfo/UserManage): 名称 包含 a text and 参数编号 >= a number list only the
+	/// parameters that match both.</summary>
+	[Fact]
+	public void Parameter_filter_by_name_and_number()
+	{
+		var b = fx.Login();
+		var mark = Unique("筛选");
+		int n = fx.Scalar<int>("SELECT MAX(参数编号) FROM 系统数据_参数规则") + 1;
+		try
+		{
+			for (int i = 0; i < 3; i++)
+				fx.Execute("INSERT INTO 系统数据_参数规则 (参数编号, 名称, 类型, 设置值, 缺省值, 是否可见, 是否有效) VALUES (@n, @m, N'字符', N'A', N'A', 1, 1)",
+					("@n", n + i), ("@m", i < 2 ? mark + "'" + i : Unique("其他")));
+			var j = Open(b, "parameter.aspx");
+			Filter(j, "../UserManage/parameter_filter_dialog.aspx", ("名称", "包含", mark + "'"), ("参数编号", ">=", (n + 1).ToString()));
+			Assert.True(RowIndex(j.Main, "参数编号", (n + 1).ToString()) >= 0, j.Main.Text);
+			Assert.True(RowIndex(j.Main, "参数编号", n.ToString()) < 0, j.Main.Text);
+			Assert.True(RowIndex(j.Main, "参数编号", (n + 2).ToString()) < 0, j.Main.Text);
+			Assert.True(RowIndex(j.Main, "参数编号", "45") < 0, j.Main.Text);
+		}
+		finally
+		{
+			fx.Execute("DELETE FROM 系统数据_参数规则 WHERE 参数编号 >= @n", ("@n", n));
+		}
+	}
+
 	// ---------------------------------------------------------------- 管理知识维护
 
 	[Fact]
@@ -125,6 +173,38 @@ public class SoftwareInfoTests
 		ConfirmDelete(j, "lore_top");
 		Assert.Equal(0, fx.Scalar<int>("SELECT COUNT(*) FROM 系统数据_管理知识 WHERE 知识编号 = @n", ("@n", id1)));
 		Assert.Equal(1, fx.Scalar<int>("SELECT COUNT(*) FROM 系统数据_管理知识 WHERE 知识编号 = @n", ("@n", id2)));
+	}
+
+	/// <summary>筛选: 知识标题 包含 a text and 知识编号 != a number list only the knowledge that matches both.</summary>
+	[Fact]
+	public void Lore_filter_by_title_and_number()
+	{
+		var b = fx.Login();
+		var mark = Unique("知识");
+		var ids = new List<int>();
+		try
+		{
+			foreach (var title in new[] { mark + "'甲'", mark + "乙", Unique("其他") })
+			{
+				fx.Execute("INSERT INTO 系统数据_管理知识 (知识标题, 知识内容) VALUES (@t, N'内容')", ("@t", title));
+				ids.Add(fx.Scalar<int>("SELECT 知识编号 FROM 系统数据_管理知识 WHERE 知识标题 = @t", ("@t", title)));
+			}
+			var j = Open(b, "lore.aspx");
+			Filter(j, "lore_filter_dialog.aspx", ("知识标题", "包含", mark), ("知识编号", "!=", ids[1].ToString()));
+			Assert.True(RowIndex(j.Main, "知识编号", ids[0].ToString()) >= 0, j.Main.Text);
+			Assert.True(RowIndex(j.Main, "知识编号", ids[1].ToString()) < 0, j.Main.Text);
+			Assert.True(RowIndex(j.Main, "知识编号", ids[2].ToString()) < 0, j.Main.Text);
+
+			j = Open(b, "lore.aspx");                                      // (筛选 now reads 全部)
+			Filter(j, "lore_filter_dialog.aspx", ("知识标题", "=", mark + "'甲'"));          // quotes in the value
+			Assert.True(RowIndex(j.Main, "知识编号", ids[0].ToString()) >= 0, j.Main.Text);
+			Assert.True(RowIndex(j.Main, "知识编号", ids[1].ToString()) < 0, j.Main.Text);
+		}
+		finally
+		{
+			foreach (var id in ids)
+				fx.Execute("DELETE FROM 系统数据_管理知识 WHERE 知识编号 = @n", ("@n", id));
+		}
 	}
 
 	// ---------------------------------------------------------------- 报表文件维护
@@ -166,6 +246,31 @@ public class SoftwareInfoTests
 		SelectRow(j, "报表文件", file);
 		ConfirmDelete(j, "report_top");
 		Assert.Equal(0, fx.Scalar<int>("SELECT COUNT(*) FROM 系统数据_报表文件 WHERE 报表文件 = @f", ("@f", file)));
+	}
+
+	/// <summary>筛选: 报表名称 包含 a text and 报表文件 = one file list only that report file.</summary>
+	[Fact]
+	public void Report_filter_by_name_and_file()
+	{
+		var b = fx.Login();
+		var mark = Unique("报表");
+		var files = new[] { Unique("R") + ".rpt", Unique("R") + ".rpt", Unique("R") + ".rpt" };
+		try
+		{
+			for (int i = 0; i < 3; i++)
+				fx.Execute("INSERT INTO 系统数据_报表文件 (报表文件, 报表名称, 调用文件) VALUES (@f, @n, N'Print/test.aspx')",
+					("@f", files[i]), ("@n", i < 2 ? "采购" + mark : Unique("销售")));
+			var j = Open(b, "report.aspx");
+			Filter(j, "report_filter_dialog.aspx", ("报表名称", "包含", mark), ("报表文件", "=", files[1]));
+			Assert.True(RowIndex(j.Main, "报表文件", files[1]) >= 0, j.Main.Text);
+			Assert.True(RowIndex(j.Main, "报表文件", files[0]) < 0, j.Main.Text);
+			Assert.True(RowIndex(j.Main, "报表文件", files[2]) < 0, j.Main.Text);
+		}
+		finally
+		{
+			foreach (var file in files)
+				fx.Execute("DELETE FROM 系统数据_报表文件 WHERE 报表文件 = @f", ("@f", file));
+		}
 	}
 
 	// ---------------------------------------------------------------- 单据编号/单据用户设置
