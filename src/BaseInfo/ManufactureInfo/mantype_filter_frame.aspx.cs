@@ -173,11 +173,12 @@ namespace brametra.BaseInfo.ManufactureInfo
 				//判断格式是否正确
 				SqlCommand myCommand1 = new SqlCommand();
 				myCommand1.Connection = sqlConnection1;
-				myCommand1.CommandText = "select * from  生产控制_生产类型  where " + txtFilterClause.Text; 
+				myCommand1.CommandText = "select * from  生产控制_生产类型  where "; 
 				sqlConnection1.Open();
 				SqlDataReader myReader;
 				try 
 				{
+					myCommand1.CommandText+=DBUtil.ParameterizeFilter(txtFilterClause.Text,myCommand1);
 					myReader = myCommand1.ExecuteReader();
 				}
 				catch (Exception ex)

@@ -127,7 +127,7 @@ namespace brametra.BaseInfo.ManufactureInfo
 				dcmd.CommandText  = dcmd.CommandText+ ","+ShowFields[i];
 			}
 			dcmd.CommandText  = dcmd.CommandText + " from   生产控制_生产类型  ,仓储库存_收发类型  where  生产控制_生产类型.收发类型=仓储库存_收发类型.类型编号  ";
-			dcmd.CommandText  = dcmd.CommandText +"and "+ Session["EventArg"].ToString();
+			dcmd.CommandText  = dcmd.CommandText +"and ("+ DBUtil.ParameterizeFilter(Session["EventArg"].ToString(),dcmd)+")";
 			if(Session["OrderField"]!=null)
 			{
 				dcmd.CommandText += " order by "+Session["OrderField"].ToString();

@@ -128,11 +128,11 @@ namespace brametra.BaseInfo.ManufactureInfo
                     string selectedItem = null;
                     if (this.ddlField.SelectedItem.Text == "人工费用费率")
                     {
-                        selectedItem = " Convert(char(20), 人工费用费率 ) ";
+                        selectedItem = "人工费用费率";
                     }
                     else if (this.ddlField.SelectedItem.Text == "制造费用费率")
                     {
-                        selectedItem = "Convert(char(20),制造费用费率)";
+                        selectedItem = "制造费用费率";
                     }
                     else
                     {
@@ -202,11 +202,12 @@ namespace brametra.BaseInfo.ManufactureInfo
                 {
                     SqlCommand command = new SqlCommand();
                     command.Connection = this.sqlConnection1;
-                    command.CommandText = "select * from  基础信息_工作中心  where " + this.txtFilterClause.Text;
+                    command.CommandText = "select * from  基础信息_工作中心  where ";
                     this.sqlConnection1.Open();
                     SqlDataReader reader;
                     try
                     {
+                        command.CommandText+=DBUtil.ParameterizeFilter(this.txtFilterClause.Text,command);
                         reader = command.ExecuteReader();
                     }
                     catch (Exception exception)

@@ -127,7 +127,7 @@ namespace brametra.BaseInfo.ManufactureInfo
 				mycommand.CommandText= mycommand.CommandText+","+allfields[i];
 			}
 			mycommand.CommandText= mycommand.CommandText +" from  基础信息_工作中心 ,  基础信息_部门编号  where  基础信息_工作中心.所属部门=基础信息_部门编号.部门编号 ";
-			mycommand.CommandText= mycommand.CommandText +"and  "+Session["EventArg"].ToString();
+			mycommand.CommandText= mycommand.CommandText +"and  ("+DBUtil.ParameterizeFilter(Session["EventArg"].ToString(),mycommand)+")";
 			if(Session["OrderField"]!=null)
 			{
 				mycommand.CommandText= mycommand.CommandText + " order by "+ Session["OrderField"].ToString();

@@ -133,12 +133,13 @@ namespace brametra.BaseInfo.ProductInfo
 				/* 判断筛选字符串格式是否正确 */
 				SqlCommand MyCommand = new SqlCommand();
 				MyCommand.Connection = this.sqlConnection1;
-				MyCommand.CommandText = "select * from 物料档案_设计分类 where " + this.txtFilterClause.Text;
+				MyCommand.CommandText = "select * from 物料档案_设计分类 where ";
 				this.sqlConnection1.Open();
 
 				SqlDataReader dreader;
 				try
 				{
+					MyCommand.CommandText+=DBUtil.ParameterizeFilter(this.txtFilterClause.Text,MyCommand);
 					dreader = MyCommand.ExecuteReader();
 				}
 				catch (Exception error)

@@ -89,7 +89,7 @@ namespace brametra.BaseInfo.Productinfo
 			for (int i = 1 ; i <= (strShow.GetUpperBound(0)) ; i ++)
 				MyCommand.CommandText += "," + strShow[i];
 			MyCommand.CommandText += " from 物料档案_设计分类 ";
-			MyCommand.CommandText += "where " + Session["EventArg"].ToString();
+			MyCommand.CommandText += "where " + DBUtil.ParameterizeFilter(Session["EventArg"].ToString(),MyCommand);
 			if (Session["OrderField"] != null)
 				MyCommand.CommandText += " order by " + Session["OrderField"].ToString();
 			this.sqlConnection1.Open();

@@ -143,13 +143,14 @@ namespace brametra.BaseInfo.ProductInfo
 				SqlCommand sqlComm=new SqlCommand();
 				sqlComm.Connection=sqlConnection1;
 				string l_filter=(ViewState["FilterClause"]==null) ? "" : ViewState["FilterClause"].ToString();
-				sqlComm.CommandText="select * from 物料档案_物料单位 where " + l_filter;
+				sqlComm.CommandText="select * from 物料档案_物料单位 where ";
 				
 				sqlConnection1.Open();
 				SqlDataReader dr;
 				
 				try
 				{
+					sqlComm.CommandText+=DBUtil.ParameterizeFilter(l_filter,sqlComm);
 					dr=sqlComm.ExecuteReader();
 				}
 				catch(Exception ex)

@@ -120,7 +120,7 @@ namespace brametra.BaseInfo.Productinfo
 			}
 			cmd.CommandText	+= " from 物料档案_物料单位 ";
 			
-			cmd.CommandText	+= "where "+Session["EventArg"].ToString();
+			cmd.CommandText	+= "where "+DBUtil.ParameterizeFilter(Session["EventArg"].ToString(),cmd);
 
 			if (Session["OrderField"] != null)
 			{

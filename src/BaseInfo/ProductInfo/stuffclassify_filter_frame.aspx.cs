@@ -125,12 +125,13 @@ namespace brametra.BaseInfo.ProductInfo
 			{
 				SqlCommand sqlCommand1 =new SqlCommand();
 				sqlCommand1.Connection=sqlConnection1;
-				sqlCommand1.CommandText="select * from 物料档案_材料分类 where "+txtFilterClause.Text;
+				sqlCommand1.CommandText="select * from 物料档案_材料分类 where ";
 				SqlDataReader sqlReader1;
 				sqlConnection1.Open();
 
 				try
 				{
+					sqlCommand1.CommandText+=DBUtil.ParameterizeFilter(txtFilterClause.Text,sqlCommand1);
 					sqlReader1=sqlCommand1.ExecuteReader();
 				}
 				catch (Exception ex)

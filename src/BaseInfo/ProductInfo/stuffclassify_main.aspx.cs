@@ -118,7 +118,7 @@ namespace brametra.BaseInfo.Productinfo
 				sqlCommand1.CommandText=sqlCommand1.CommandText+ "," +strs[i];
 			}
 			sqlCommand1.CommandText=sqlCommand1.CommandText+" from 物料档案_材料分类 " ;
-			sqlCommand1.CommandText=sqlCommand1.CommandText + "where " + Session["EventArg"].ToString() ;
+			sqlCommand1.CommandText=sqlCommand1.CommandText + "where " + DBUtil.ParameterizeFilter(Session["EventArg"].ToString(),sqlCommand1) ;
             //排序
             if (Session["OrderField"] != null)
             {

@@ -128,12 +128,13 @@ namespace brametra.BaseInfo.ProductInfo
 				//Verify the filter string
 				System.Data.SqlClient.SqlCommand SQLCommand = new System.Data.SqlClient.SqlCommand();
 				SQLCommand.Connection = sqlConnection1;
-				SQLCommand.CommandText = "select * from 工艺路线_工艺分类 where " + txtFilterClause.Text;
+				SQLCommand.CommandText = "select * from 工艺路线_工艺分类 where ";
 
 				sqlConnection1.Open();
 				System.Data.SqlClient.SqlDataReader theReader;
 				try 
 				{
+					SQLCommand.CommandText+=DBUtil.ParameterizeFilter(txtFilterClause.Text,SQLCommand);
 					theReader = SQLCommand.ExecuteReader();
 				} 
 				catch (Exception e1) 

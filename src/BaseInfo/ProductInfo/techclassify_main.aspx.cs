@@ -107,7 +107,7 @@ namespace brametra.BaseInfo.Productinfo
 				}
 
 				SQLCommand.CommandText += " from 工艺路线_工艺分类 ";
-				SQLCommand.CommandText += "where " + Session["EventArg"].ToString();
+				SQLCommand.CommandText += "where " + DBUtil.ParameterizeFilter(Session["EventArg"].ToString(),SQLCommand);
 				if (Session["OrderField"] != null)
 					SQLCommand.CommandText += " order by " + Session["OrderField"].ToString();
 				sqlConnection1.Open();
