@@ -122,6 +122,46 @@ public class ManufactureInfoTests
 		Assert.True(RowIndex(j.Main, "类型编号", c) < 0, j.Main.Text);
 	}
 
+	/// <summary>How many cells of the grid hold exactly this text.</summary>
+	static int Cells(Page grid, string text) => grid.Document.QuerySelectorAll("td").Count(c => c.TextContent.Trim() == text);
+
+	/// <summary>筛选 with two conditions, the second joined by 或者: the dialog builds the clause, 确定 closes
+	/// it and the grid is submitted again.</summary>
+	static void FilterEither(Job j, string family, (string Field, string Op, string Value) first, (string Field, string Op, string Value) second)
+	{
+		var f = OpenDialog(j.Top, "btnFilter", family + "_filter_dialog.aspx").Form();
+		var conditions = new[] { first, second };
+		for (int i = 0; i < conditions.Length; i++)
+		{
+			f.Select("ddlField", conditions[i].Field);
+			f = f.Submit().Form();
+			if (i > 0)
+				f.Select("ddlLogic", "或者");
+			f.Select("ddlOperator", conditions[i].Op);
+			f["txtFilterValue"] = conditions[i].Value;
+			f = f.Toolbar("Toolbar1", "btnAdd").Form();
+		}
+		Assert.True(Returned(f.Toolbar("Toolbar1", "btnOK")));
+		j.Top = j.Top.Form().Submit();
+		j.Main = j.Main.Form().Submit();
+	}
+
+	/// <summary>The list joins each type to its 收发类型: a type that meets either condition is listed once.</summary>
+	[Fact]
+	public void Production_type_filter_with_either_of_two_conditions()
+	{
+		var dispatch = DispatchType();
+		var j = Open(fx.Login(), "mantype.aspx");
+		var a = Unique("G");
+		var c = Unique("G");
+		foreach (var t in new[] { a, c })
+			Add(j, "mantype", f => { f["txtTypeID"] = t; f["txtTypeName"] = "名" + t; f.Select("ddlDispatchType", dispatch + " , 收" + dispatch); });
+		FilterEither(j, "mantype", ("类型名称", "包含", a), ("类型编号", "=", c));
+		Assert.Equal(1, Cells(j.Main, a));
+		Assert.Equal(1, Cells(j.Main, c));
+		Assert.Equal(2, Cells(j.Main, dispatch + ",收" + dispatch));
+	}
+
 	[Fact]
 	public void Purchase_type_add_edit_delete()
 	{
@@ -280,6 +320,27 @@ public class ManufactureInfoTests
 		SelectRow(j, "工作中心编号", a);
 		ConfirmDelete(j, "workcenter_top");
 		Assert.Equal(0, fx.Scalar<int>("SELECT COUNT(*) FROM 基础信息_工作中心 WHERE 工作中心编号 = @w", ("@w", a)));
+	}
+
+	/// <summary>The list joins each work centre to its department: a centre that meets either condition (the
+	/// second on a rate) is listed once.</summary>
+	[Fact]
+	public void Work_centre_filter_with_either_of_two_conditions()
+	{
+		var dept = Department();
+		var j = Open(fx.Login(), "workcenter.aspx");
+		var a = Unique("C");
+		var c = Unique("C");
+		foreach (var (id, rate) in new[] { (a, "1"), (c, "7.25") })
+			Add(j, "workcenter", f =>
+			{
+				f["txtWorkCenterID"] = id; f["txtWorkCenterName"] = "名" + id; f.Select("ddlAffiliatedDepartment", dept.Dept + " , " + dept.Name);
+				f["txtManpowerFeeRatio"] = rate; f["txtMakeFeeRatio"] = "1"; f["txtMaxManhour"] = "8"; f["txtRatingManhour"] = "8"; f["txtMaxMachinehour"] = "8"; f["txtRatingMachinehour"] = "8";
+			});
+		FilterEither(j, "workcenter", ("工作中心名称", "包含", a), ("人工费用费率", "=", "7.25"));
+		Assert.Equal(1, Cells(j.Main, a));
+		Assert.Equal(1, Cells(j.Main, c));
+		Assert.Equal(2, Cells(j.Main, dept.Dept + "," + dept.Name));
 	}
 
 	/// <summary>工作中心's edit saved again after the database refused a rate: the second save goes through

@@ -91,6 +91,37 @@ public class ProductInfoTests
 		Assert.Equal(0, fx.Scalar<int>("SELECT COUNT(*) FROM 工艺路线_工艺分类 WHERE 分类编号 = @k", ("@k", c)));
 	}
 
+	/// <summary>筛选 on a list: a 包含 condition 或者 an exact one (the clause built by the dialog) lists the rows
+	/// that meet either and no other.</summary>
+	[Theory]
+	[InlineData("designclassify", "物料档案_设计分类", "设计分类", "设计分类")]
+	[InlineData("itemunit", "物料档案_物料单位", "物料单位", "物料单位")]
+	[InlineData("stuffclassify", "物料档案_材料分类", "材料", "材料")]
+	[InlineData("techclassify", "工艺路线_工艺分类", "分类编号", "分类名称")]
+	public void List_filter_with_either_of_two_conditions(string family, string table, string key, string field)
+	{
+		var rows = new[] { Unique("甲"), Unique("乙"), Unique("丙") };
+		foreach (var r in rows)
+			fx.Execute("INSERT INTO " + table + " (" + key + (key == field ? "" : ", " + field) + ", 备注) VALUES (@k" + (key == field ? "" : ", @k") + ", N'筛')", ("@k", r));
+		var j = Open(fx.Login(), family + ".aspx");
+		var f = OpenDialog(j.Top, "btnFilter", family + "_filter_dialog.aspx").Form();
+		f.Select("ddlField", field);
+		f = f.Submit().Form();
+		f.Select("ddlOperator", "包含");
+		f["txtFilterValue"] = rows[0].Substring(1);
+		f = f.Toolbar("Toolbar1", "btnAdd").Form();
+		f.Select("ddlLogic", "或者");
+		f["txtFilterValue"] = rows[2];
+		f.Select("ddlOperator", "=");
+		f = f.Toolbar("Toolbar1", "btnAdd").Form();
+		Assert.True(Returned(f.Toolbar("Toolbar1", "btnOK")));
+		j.Top = j.Top.Form().Submit();
+		j.Main = j.Main.Form().Submit();
+		Assert.True(RowIndex(j.Main, key, rows[0]) >= 0, j.Main.Text);
+		Assert.True(RowIndex(j.Main, key, rows[1]) < 0, j.Main.Text);
+		Assert.True(RowIndex(j.Main, key, rows[2]) >= 0, j.Main.Text);
+	}
+
 	// ---------------------------------------------------------------- the category trees (codes by rule "222")
 
 	class Tree
