@@ -189,12 +189,13 @@ namespace brametra.BaseInfo.CorporationInfo
 				txtFilterClause.Text=Convert.ToString(ViewState["FilterClause"]);
 				SqlCommand theSqlCommand=new SqlCommand();
 				theSqlCommand.Connection=sqlConnection1;
-				theSqlCommand.CommandText="select top 0 * from 基础信息_客户档案 where "+txtFilterClause.Text;
+				theSqlCommand.CommandText="select top 0 * from 基础信息_客户档案 where ";
 				theSqlCommand.Connection.Open();
 
 				SqlDataReader theSqlDataReader;
 				try
 				{
+					theSqlCommand.CommandText+=DBUtil.ParameterizeFilter(txtFilterClause.Text,theSqlCommand);
 					 theSqlDataReader = theSqlCommand.ExecuteReader();
 				}
 				catch(Exception ex)

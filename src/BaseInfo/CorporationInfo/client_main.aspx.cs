@@ -345,10 +345,10 @@ namespace brametra.BaseInfo.CorporationInfo
 				MyCommand.CommandText +="," + stArray[n];
 			MyCommand.CommandText += " from 基础信息_客户档案 ";
 			if (MenuID==""|| MenuID=="''")
-				MyCommand.CommandText +="where (" + Session["EventArg"].ToString() + ")";
+				MyCommand.CommandText +="where (" + DBUtil.ParameterizeFilter(Session["EventArg"].ToString(),MyCommand) + ")";
 			else
 			{
-				MyCommand.CommandText +="where 分类编号=@MenuID and (" + Session["EventArg"].ToString() + ")";
+				MyCommand.CommandText +="where 分类编号=@MenuID and (" + DBUtil.ParameterizeFilter(Session["EventArg"].ToString(),MyCommand) + ")";
 				MyCommand.Parameters.Add(new SqlParameter("@MenuID",MenuID));
 			}
 			if (Session["OrderField"]!=null)

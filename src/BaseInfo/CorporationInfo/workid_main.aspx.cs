@@ -122,7 +122,7 @@ namespace brametra.BaseInfo.CorporationInfo
 				cmdFilter.CommandText=cmdFilter.CommandText+","+arrShowFields[i];
 			}
 			cmdFilter.CommandText=cmdFilter.CommandText+" from  基础信息_员工编号 a LEFT OUTER JOIN      基础信息_部门编号 b ON a.部门编号 = b.部门编号 LEFT OUTER JOIN      基础信息_用户口令 c ON a.用户帐号 = c.用户帐号 LEFT OUTER JOIN      基础信息_岗位编号 d ON c.岗位编号 = d.岗位编号 where (";
-			cmdFilter.CommandText=cmdFilter.CommandText+Session["EventArg"].ToString()+")";
+			cmdFilter.CommandText=cmdFilter.CommandText+DBUtil.ParameterizeFilter(Session["EventArg"].ToString(),cmdFilter)+")";
 			
 			if (Session["OrderField"]!=null)
 			{

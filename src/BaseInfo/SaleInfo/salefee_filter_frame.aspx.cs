@@ -124,10 +124,11 @@ namespace brametra.BaseInfo.SaleInfo
 				cmd=new SqlCommand();
 				cmd.Connection = sqlConnection1;
 				string strFilter = (ViewState["FilterClause"] == null) ? "" : (string)ViewState["FilterClause"];
-				cmd.CommandText ="select * from 销售订单_销售费用  where " + strFilter ;
+				cmd.CommandText ="select * from 销售订单_销售费用  where ";
 				sqlConnection1.Open();
 				try
 				{
+					cmd.CommandText+=DBUtil.ParameterizeFilter(strFilter,cmd);
 					SqlDataReader dreader = cmd.ExecuteReader();
 					dreader.Close();
 					sqlConnection1.Close();

@@ -107,7 +107,7 @@ namespace brametra.BaseInfo.SaleInfo
 				cmd.CommandText = cmd.CommandText + "," + strShowFields[i];
 			}
 			cmd.CommandText = cmd.CommandText + " from 销售订单_销售费用 ";
-			cmd.CommandText = cmd.CommandText + "where " + Session["EventArg"].ToString();
+			cmd.CommandText = cmd.CommandText + "where " + DBUtil.ParameterizeFilter(Session["EventArg"].ToString(),cmd);
 			if ( Session["OrderField"] != null )
 			{
 				cmd.CommandText = cmd.CommandText + " order by " + Session["OrderField"].ToString();

@@ -136,12 +136,13 @@ namespace brametra.BaseInfo.SaleInfo
 				SqlCommand myCommand=new SqlCommand();
 				myCommand.Connection=sqlConnection1;                    
 				string strFilterClause=(string)ViewState["FilterClause"];
-				myCommand.CommandText=" select * from 基础信息_发运方式 "+" where "+strFilterClause;
+				myCommand.CommandText=" select * from 基础信息_发运方式 "+" where ";
 				
 				sqlConnection1.Open();
 				SqlDataReader myReader;
 				try
 				{
+					myCommand.CommandText+=DBUtil.ParameterizeFilter(strFilterClause,myCommand);
 					myReader=myCommand.ExecuteReader();
 				}
 				catch(Exception ex)

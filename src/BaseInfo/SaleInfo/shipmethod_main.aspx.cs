@@ -115,7 +115,7 @@ namespace brametra.BaseInfo.SaleInfo
 				myCommand.CommandText=myCommand.CommandText+","+ShowFields[i];
 			}
 			myCommand.CommandText=myCommand.CommandText+" from 基础信息_发运方式 ";
-			myCommand.CommandText=myCommand.CommandText+"where "+Session["EventArg"].ToString();
+			myCommand.CommandText=myCommand.CommandText+"where "+DBUtil.ParameterizeFilter(Session["EventArg"].ToString(),myCommand);
 			
 			if (Session["OrderField"]!=null)
 			{

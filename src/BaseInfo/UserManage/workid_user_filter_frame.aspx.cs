@@ -151,12 +151,13 @@ namespace brametra.BaseInfo.UserManage
                 						"  ON a.部门编号 = b.部门编号  INNER JOIN 基础信息_用户口令  as c "+
                 						"  on c.用户帐号=a.用户帐号 "+
                     					"  INNER JOIN  基础信息_岗位编号 as d ON c.岗位编号 = d.岗位编号 "+ 
-                						" where "+Convert.ToString(ViewState["FilterClause"]);
+                						" where ";
 				
 				sqlConnection1.Open();
 				SqlDataReader myReader;
 				try
 				{
+					myCommand.CommandText+=DBUtil.ParameterizeFilter(Convert.ToString(ViewState["FilterClause"]),myCommand);
 					myReader=myCommand.ExecuteReader();
 				}
 				catch
