@@ -186,7 +186,7 @@ public class CorporationInfoTests
 		}
 	}
 
-	/// <summary>员工编号 筛选 (the dialog of BaseInfo/UserManage) and 搜索 narrow the grid.</summary>
+	/// <summary>员工编号 筛选 (the dialog of BaseInfo/UserManage; 员工编号 = and 员工姓名 包含) and 搜索 narrow the grid.</summary>
 	[Fact]
 	public void Employee_filter_and_search()
 	{
@@ -199,6 +199,10 @@ public class CorporationInfoTests
 		var f = frame.Form();
 		f.Select("ddlField", "员工编号");
 		f["txtFilterValue"] = e1;
+		f = f.Toolbar("Toolbar1", "btnAdd").Form();
+		f.Select("ddlField", "员工姓名");
+		f.Select("ddlOperator", "包含");
+		f["txtFilterValue"] = "赵";
 		var ok = f.Toolbar("Toolbar1", "btnAdd").Form().Toolbar("Toolbar1", "btnOK");
 		Assert.True(Returned(ok), string.Join("\n", ok.Scripts));
 		j.Top = j.Top.Form().Submit();
@@ -304,6 +308,33 @@ public class CorporationInfoTests
 		ConfirmDelete(j, pg + "_top");
 		Assert.Equal(0, fx.Scalar<int>("SELECT COUNT(*) FROM " + table + " WHERE " + idCol + " = @k", ("@k", k2)));
 		Assert.True(RowIndex(j.Main, idCol, k1) >= 0, j.Main.Text);
+	}
+
+	/// <summary>销售费用/发运方式维护 筛选 with two conditions (名称 包含 a text with an apostrophe, 编号 !=).</summary>
+	[Theory]
+	[InlineData("salefee", "销售订单_销售费用", "费用项目编号", "费用项目名称")]
+	[InlineData("shipmethod", "基础信息_发运方式", "发运编号", "发运名称")]
+	public void Sale_list_filter_by_name_and_number(string pg, string table, string idCol, string nameCol)
+	{
+		string k1 = Unique("L"), k2 = Unique("L"), k3 = Unique("L"), name = "D'" + Unique("");
+		fx.Execute("INSERT INTO " + table + " (" + idCol + ", " + nameCol + ") VALUES (@a, @n + N'甲'), (@b, @n + N'乙'), (@c, N'其他')",
+			("@a", k1), ("@b", k2), ("@c", k3), ("@n", name));
+		var j = Open(fx.Login(), "销售信息", Sale + pg + ".aspx");
+		var f = OpenDialog(j.Top, "btnFilter", pg + "_filter_dialog.aspx").Form();
+		f.Select("ddlField", nameCol);
+		f.Select("ddlOperator", "包含");
+		f["txtFilterValue"] = name;
+		f = f.Toolbar("Toolbar1", "btnAdd").Form();
+		f.Select("ddlField", idCol);
+		f.Select("ddlOperator", "!=");
+		f["txtFilterValue"] = k1;
+		var ok = f.Toolbar("Toolbar1", "btnAdd").Form().Toolbar("Toolbar1", "btnOK");
+		Assert.True(Returned(ok), string.Join("\n", ok.Scripts) + string.Join(" | ", ok.Alerts));
+		j.Top = j.Top.Form().Submit();
+		j.Main = j.Main.Form().Submit();
+		Assert.True(RowIndex(j.Main, idCol, k2) >= 0, j.Main.Text);
+		Assert.True(RowIndex(j.Main, idCol, k1) < 0, j.Main.Text);
+		Assert.True(RowIndex(j.Main, idCol, k3) < 0, j.Main.Text);
 	}
 
 	/// <summary>The generic 搜索 and 显示字段设置 dialogs of SaleInfo (opened by many modules) on 销售费用.</summary>
@@ -532,6 +563,42 @@ public class CorporationInfoTests
 		SelectRow(j, "客户编号", c2);
 		ConfirmDelete(j, "client_top");
 		Assert.Equal(0, fx.Scalar<int>("SELECT COUNT(*) FROM 基础信息_客户档案 WHERE 客户编号 = @b", ("@b", c2)));
+	}
+
+	/// <summary>客户档案维护 筛选 with two conditions (名称 包含 a text with an apostrophe, 折扣率 =), in the class
+	/// chosen in the tree and then over all classes.</summary>
+	[Fact]
+	public void Customer_filter_by_name_and_discount()
+	{
+		ReferenceRows();
+		string c1 = Unique("C"), c2 = Unique("C"), c3 = Unique("C");
+		fx.Execute("INSERT INTO 基础信息_客户档案 (客户编号, 客户名称, 客户简称, 分类编号, 折扣率) VALUES (@a, N'O''Neil 贸易', N'甲', N'77', 0.9), (@b, N'O''Neil 商行', N'乙', N'77', 0.8), (@c, N'O''Neil 商店', N'丙', N'78', 0.9)",
+			("@a", c1), ("@b", c2), ("@c", c3));
+		var j = OpenCorp(fx.Login(), "client.aspx");
+		var left = j.Entry.Frame("frame_left");
+		foreach (var (menu, shown) in new[] { ("77", new[] { c1 }), ("", new[] { c1, c3 }) })
+		{
+			j.Main = left.Get("client_main.aspx?MenuID=" + menu);
+			j.Top = j.Top.Form().Submit();
+			if (menu == "")
+				j.Top = j.Top.Form().Toolbar("Toolbar1", "btnFilter");      // 全部 after the first filter
+			var f = OpenDialog(j.Top, "btnFilter", "client_filter_dialog.aspx").Form();
+			f.Select("ddlField", "客户名称");
+			f.Select("ddlOperator", "包含");
+			f["txtFilterValue"] = "O'Neil";
+			f = f.Toolbar("Toolbar1", "btnAdd").Form();
+			f.Select("ddlField", "折扣率");
+			f.Select("ddlOperator", "=");
+			f["txtFilterValue"] = "0.9";
+			f = f.Toolbar("Toolbar1", "btnAdd").Form();
+			Assert.Contains("折扣率='0.9'", f["txtFilterClause"]);
+			var ok = f.Toolbar("Toolbar1", "btnOK");
+			Assert.True(Returned(ok), string.Join("\n", ok.Scripts) + string.Join(" | ", ok.Alerts));
+			j.Top = j.Top.Form().Submit();
+			j.Main = j.Main.Form().Submit();
+			foreach (var c in new[] { c1, c2, c3 })
+				Assert.True(RowIndex(j.Main, "客户编号", c) >= 0 == shown.Contains(c), menu + " " + c + "\n" + j.Main.Text);
+		}
 	}
 
 	/// <summary>客户档案维护 修改 on a database with no 地区分类 and no 行业分类 rows (the lists stay empty).</summary>
