@@ -221,6 +221,29 @@ public class CorporationInfoTests
 		Assert.True(RowIndex(j.Main, "员工编号", e1) < 0, j.Main.Text);
 	}
 
+	/// <summary>员工编号信息管理 with 员工姓名 moved above 员工编号 in 显示字段设置: 搜索 a name lists that employee.</summary>
+	[Fact]
+	public void Employee_search_when_the_name_is_the_first_column()
+	{
+		var b = fx.Login();
+		string e1 = Unique("N"), e2 = Unique("N");
+		AddEmployee(b, e1, "孙丙");
+		var j = AddEmployee(b, e2, "周丁");
+		var f = OpenDialog(j.Top, "btnSetup", "workid_setup_dialog.aspx", "toolbar2").Form();
+		f.SelectMany("lstShow", "员工姓名");
+		Assert.True(Returned(f.Click("btnUp").Form().Toolbar("Toolbar1", "btnSave")));
+		j.Main = j.Main.Form().Submit();
+
+		f = OpenDialog(j.Top, "btnSearch", "workid_user_search_dialog.aspx", "toolbar2").Form();
+		f["txtSearch"] = "周丁";
+		Assert.True(Returned(f.Toolbar("Toolbar1", "btnOK")));
+		j.Top = j.Top.Form().Submit();
+		j.Main = j.Main.Form().Submit();
+		Assert.Equal(200, j.Main.Status);
+		Assert.True(RowIndex(j.Main, "员工编号", e2) >= 0, j.Main.Text);
+		Assert.True(RowIndex(j.Main, "员工编号", e1) < 0, j.Main.Text);
+	}
+
 	/// <summary>客户分类维护 and 供应商分类维护: a class and one under it, edited; the class with a child is
 	/// not deleted, the leaf is.</summary>
 	[Theory]

@@ -87,11 +87,11 @@ namespace brametra.BaseInfo.CorporationInfo
 			cmdSearch.CommandText=cmdSearch.CommandText+"  from   基础信息_员工编号 a LEFT OUTER JOIN      基础信息_部门编号 b ON a.部门编号 = b.部门编号 LEFT OUTER JOIN      基础信息_用户口令 c ON a.用户帐号 = c.用户帐号 LEFT OUTER JOIN      基础信息_岗位编号 d ON c.岗位编号 = d.岗位编号";
 			cmdSearch.Parameters.Add(new System.Data.SqlClient.SqlParameter("@eventArg",Session["EventArg"].ToString()));
 			cmdSearch.CommandText=cmdSearch.CommandText+
-				"  where  ("+arrShowFields[0]+" like '%'+@eventArg+'%' ";
+				"  where  ("+arrShowFields[0].Split(' ')[0]+" like '%'+@eventArg+'%' ";
 			for (int i=1;i<=arrShowFields.GetUpperBound(0);i++)
 			{
 				cmdSearch.CommandText=cmdSearch.CommandText+
-					"or "+arrAllFields[i]+" like '%'+@eventArg+'%' ";
+					"or "+arrShowFields[i].Split(' ')[0]+" like '%'+@eventArg+'%' ";
 			}
 			cmdSearch.CommandText=cmdSearch.CommandText+
 				") ";
