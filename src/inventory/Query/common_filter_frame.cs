@@ -152,12 +152,13 @@ namespace brametra.inventory.Query
 				SqlDataAdapter myCommand = new SqlDataAdapter();
 				DataSet myDataSet = new DataSet();
  
-				cm.CommandText = "select  top 1 * from " + theContext[2] + "  where " + txtFilterClause.Text ;
+				cm.CommandText = "select  top 1 * from " + theContext[2] + "  where " ;
 				
 				myCommand.SelectCommand = cm;
 
 				try
 				{
+					cm.CommandText += DBUtil.ParameterizeFilter(txtFilterClause.Text, cm);
 					myCommand.Fill(myDataSet);
 				}
 				catch
