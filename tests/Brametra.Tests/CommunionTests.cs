@@ -142,6 +142,27 @@ public class CommunionTests
 		Assert.Equal(1, fx.Scalar<int>("SELECT 删除标记 FROM 协同办公_内部邮件 WHERE 邮件编号 = " + no));
 	}
 
+	/// <summary>内部邮件: a mail admin got and one admin sent open in 邮件内容 (Details) with their 附件 (EmailAnnex);
+	/// a mail between two other users is refused by both pages and stays unread.</summary>
+	[Fact]
+	public void EmailOpensOnlyForItsSenderOrReceiver()
+	{
+		var tag = Guid.NewGuid().ToString("N").Substring(0, 8);
+		int no = fx.Scalar<int>("SELECT ISNULL(MAX(邮件编号), 0) FROM 协同办公_内部邮件") + 1;
+		var mails = new (string From, string To, bool Own)[] { ("guest49", "admin", true), ("admin", "guest49", true), ("guest49", "guest50", false) };
+		for (int i = 0; i < mails.Length; i++)
+			fx.Execute("INSERT INTO 协同办公_内部邮件 (邮件编号, 发信人, 收信人, 邮件主题, 邮件内容, 创建时间, 阅读标记, 发送标记, 删除标记, 附件名1, 附件内容1, 附件类型1) " +
+				"VALUES (@n, @f, @t, @s, N'内容', N'2026-12-01 09:00:00', 0, 1, 0, N'a.txt', @b, N'text/plain')",
+				("@n", (object)(no + i)), ("@f", mails[i].From), ("@t", mails[i].To), ("@s", "邮件" + i + " " + tag), ("@b", System.Text.Encoding.ASCII.GetBytes("annex" + i + tag)));
+		var entry = Jobs.OpenEntry(fx.Login(), Group, "Office/Communion/email.aspx");
+		for (int i = 0; i < mails.Length; i++)
+		{
+			Assert.Equal(mails[i].Own, entry.Get("Email/Details.aspx?Email_ID=" + (no + i)).TextById("Lbesubject") == "邮件" + i + " " + tag);
+			Assert.Equal(mails[i].Own, entry.Get("Email/EmailAnnex.aspx?EmailNO=" + (no + i) + "&Count=1").Html.Contains("annex" + i + tag));
+		}
+		Assert.Equal(0, fx.Scalar<int>("SELECT 阅读标记 FROM 协同办公_内部邮件 WHERE 邮件编号 = " + (no + 2)));
+	}
+
 	/// <summary>即时信息: 添加联系人 of an account that exists adds it once; an unknown account and a second time are refused.</summary>
 	[Fact]
 	public void ContactIsAddedOnce()

@@ -34,6 +34,11 @@ namespace brametra.Office.Communion.Email
 
 			
 			int Email_ID = int.Parse(Request["Email_ID"].ToString());
+			if(!EmailData.IsUserEmail(Email_ID,Session["uid"].ToString()))
+			{
+				txtContent.Text="                                            未选择邮件。";
+				return;
+			}
 			
 			f_datatable			=	EmailData.GetEmailInfo(Email_ID);
 			Lbesender.Text		=	f_datatable.Rows[0]["发信人"].ToString();

@@ -20,6 +20,8 @@ namespace brametra.office.Communion.Email
 				int iEmailNO, iCount;
 				if(!int.TryParse(strEmailNO, out iEmailNO) || !int.TryParse(strCount, out iCount))
 					return;
+				if(!brametra.Office.Communion.Email.EmailData.IsUserEmail(iEmailNO,Session["uid"].ToString()))
+					return;
 				string strSelectCmd	=	"select  附件名"+iCount
 									+ ",附件内容"+iCount
 									+ ",附件类型"+iCount

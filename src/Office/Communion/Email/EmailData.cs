@@ -3,6 +3,8 @@ namespace brametra.Office.Communion.Email
 	#region
 	using System;
 	using System.Data;
+	using System.Data.SqlClient;
+	using System.Configuration;
 	#endregion
 	
 	/// <summary>
@@ -42,6 +44,28 @@ namespace brametra.Office.Communion.Email
 		
 		DB.ExecuteSelectCommand(strSQLCommand,"EmailInfo");
 		return DB.theDataSet.Tables["EmailInfo"];
+	}
+	/// <summary>
+	/// 依据邮件ID和userid判断邮件是否为个人的相关邮件（发信人或收信人）
+	/// </summary>
+	/// <param name="iEmailID">int</param>
+	/// <param name="userID">string sender or receiver</param>
+	/// <returns>bool</returns>
+	public static bool IsUserEmail(int iEmailID,string userID)
+	{
+		SqlCommand cmd=new SqlCommand("SELECT COUNT(*) FROM 协同办公_内部邮件 WHERE 邮件编号=@EmailID AND (发信人=@UserID OR 收信人=@UserID)",
+			new SqlConnection(ConfigurationSettings.AppSettings["BrametraSqlConnectionString"]));
+		cmd.Parameters.Add(new SqlParameter("@EmailID",iEmailID));
+		cmd.Parameters.Add(new SqlParameter("@UserID",userID));
+		cmd.Connection.Open();
+		try
+		{
+			return Convert.ToInt32(cmd.ExecuteScalar())>0;
+		}
+		finally
+		{
+			cmd.Connection.Close();
+		}
 	}
 	/// <summary>
 	/// 依据邮件ID提取邮件状态
