@@ -29,7 +29,8 @@ public class CommunionTests
 	}
 
 	/// <summary>内部短信息: 新建, then 发送 to two receivers writes one message each; with no receiver it asks for one;
-	/// a double click on 收信人 opens the person picker, whose double-clicked user is added to the receivers.</summary>
+	/// a double click on 收信人 opens the person picker, whose 筛选 with two conditions (或者) lists the users it names
+	/// and whose double-clicked user is added to the receivers.</summary>
 	[Fact]
 	public void ShortMessageIsSentToEachReceiver()
 	{
@@ -39,7 +40,14 @@ public class CommunionTests
 		Assert.True(top.HasScript("innerShortMessage_main_Add.aspx"), string.Join("\n", top.Scripts));
 		var add = j.Entry.Get("innerShortMessage_main_Add.aspx");
 		Assert.True(add.HasScript("function DBClick()"));
-		var pick = add.Get("innerShortMessage_SelectPerson.aspx").Frame("frame_main");
+		var picker = add.Get("innerShortMessage_SelectPerson.aspx");
+		var pick = picker.Frame("frame_main");
+		var ff = picker.Frame("frame_top").Form().Toolbar("Toolbar1", "btnFilter").Get("../../CommonUtility/xuUtility/filter.htm").Frame("frame_dialog").Form();
+		ff.Select("ddlField", "用户帐号"); ff["txtFilterValue"] = "admin"; ff = ff.Toolbar("Toolbar1", "btnAdd").Form();
+		ff.Select("ddlLogic", "或者"); ff.Select("ddlField", "岗位名称"); ff["txtFilterValue"] = "没有的岗位"; ff = ff.Toolbar("Toolbar1", "btnAdd").Form();
+		Assert.True(Jobs.Returned(ff.Toolbar("Toolbar1", "btnOK")));
+		pick = pick.Form().Submit();
+		Assert.Equal(0, Jobs.RowIndex(pick, "用户帐号", "admin"));
 		var pf = pick.Form();
 		pf["DataGridPro1_iMouseClickedRowIndex"] = pf["DataGridPro1_iMouseDblClickedRowIndex"] = Jobs.RowIndex(pick, "用户帐号", "admin").ToString();
 		pf["DataGridPro1_iMouseDblClickedColumnIndex"] = "0";

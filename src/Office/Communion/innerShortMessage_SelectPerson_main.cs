@@ -88,10 +88,11 @@ namespace brametra.Office.Communion
 		{
 			string sqlStr=@"select 基础信息_岗位编号.岗位编号,基础信息_岗位编号.岗位名称 ,基础信息_用户口令.用户帐号 from 基础信息_用户口令 ,基础信息_岗位编号 ";
 				 sqlStr+="  where 基础信息_用户口令.岗位编号 = 基础信息_岗位编号.岗位编号  " ;
-			 sqlStr=sqlStr+ " and   ( "+Session["EventArg"].ToString()+" ) order by 基础信息_用户口令.岗位编号 ";
-			DBZenberia dbZenberia1= new DBZenberia();
-			dbZenberia1.ExecuteSelectCommand(sqlStr,"部门编号_员工编号");
-			DTable=dbZenberia1.theDataSet.Tables["部门编号_员工编号"]; 
+			SqlCommand cmd=new SqlCommand("",new SqlConnection(System.Configuration.ConfigurationSettings.AppSettings["BrametraSqlConnectionString"]));
+			 sqlStr=sqlStr+ " and   ( "+DBUtil.ParameterizeFilter(Session["EventArg"].ToString(),cmd)+" ) order by 基础信息_用户口令.岗位编号 ";
+			cmd.CommandText=sqlStr;
+			DTable=new DataTable("部门编号_员工编号");
+			new SqlDataAdapter(cmd).Fill(DTable);
 			DataGridShow(DTable);
 			ViewState["DTable"] = DTable;
 
