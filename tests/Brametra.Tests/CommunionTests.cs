@@ -151,7 +151,7 @@ public class CommunionTests
 	}
 
 	/// <summary>内部邮件: a mail admin got and one admin sent open in 邮件内容 (Details) with their 附件 (EmailAnnex);
-	/// a mail between two other users is refused by both pages and stays unread.</summary>
+	/// a mail between two other users is refused by both pages; only the receiver's opening marks a mail read.</summary>
 	[Fact]
 	public void EmailOpensOnlyForItsSenderOrReceiver()
 	{
@@ -168,7 +168,8 @@ public class CommunionTests
 			Assert.Equal(mails[i].Own, entry.Get("Email/Details.aspx?Email_ID=" + (no + i)).TextById("Lbesubject") == "邮件" + i + " " + tag);
 			Assert.Equal(mails[i].Own, entry.Get("Email/EmailAnnex.aspx?EmailNO=" + (no + i) + "&Count=1").Html.Contains("annex" + i + tag));
 		}
-		Assert.Equal(0, fx.Scalar<int>("SELECT 阅读标记 FROM 协同办公_内部邮件 WHERE 邮件编号 = " + (no + 2)));
+		for (int i = 0; i < mails.Length; i++)
+			Assert.Equal(mails[i].To == "admin" ? 1 : 0, fx.Scalar<int>("SELECT 阅读标记 FROM 协同办公_内部邮件 WHERE 邮件编号 = " + (no + i)));
 	}
 
 	/// <summary>即时信息: 添加联系人 of an account that exists adds it once; an unknown account and a second time are refused.</summary>

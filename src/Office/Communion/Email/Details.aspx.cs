@@ -73,7 +73,7 @@ namespace brametra.Office.Communion.Email
 			}
 
 
-			if(EmailData.GetEmailState(Email_ID)==0)
+			if(EmailData.GetEmailState(Email_ID)==0 && f_datatable.Rows[0]["收信人"].ToString()==Session["uid"].ToString())
 			{
 				EmailData.UpdateEmailState(Email_ID);
 			}
