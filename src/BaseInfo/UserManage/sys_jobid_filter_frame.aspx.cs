@@ -147,11 +147,12 @@ namespace brametra.BaseInfo.UserManage
 				//判断一下筛选字符串的合法性
 				SqlCommand tempCommand=new SqlCommand();
 				tempCommand.Connection=this.sqlConnection1;
-				tempCommand.CommandText="select * from 基础信息_岗位编号 where "+this.txtFilterClause.Text;
+				tempCommand.CommandText="select * from 基础信息_岗位编号 where ";
 				this.sqlConnection1.Open();
 				SqlDataReader sqlReader;
 				try 
 				{
+					tempCommand.CommandText+=DBUtil.ParameterizeFilter(this.txtFilterClause.Text,tempCommand);
 					sqlReader=tempCommand.ExecuteReader();
 				}
 				catch (Exception exp)

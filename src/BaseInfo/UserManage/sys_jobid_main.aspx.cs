@@ -99,7 +99,7 @@ namespace brametra.BaseInfo.UserManage
 				tempCommand.CommandText+=","+ShowFields[i];
 			}
 			tempCommand.CommandText+=" from 基础信息_岗位编号 ";
-			tempCommand.CommandText=tempCommand.CommandText+"where "+Session["EventArg"].ToString();
+			tempCommand.CommandText=tempCommand.CommandText+"where "+DBUtil.ParameterizeFilter(Session["EventArg"].ToString(),tempCommand);
 			if (Session["OrderField"]!=null)
 			{
 				tempCommand.CommandText=tempCommand.CommandText+" order by "+Session["OrderField"].ToString();

@@ -191,11 +191,12 @@ namespace brametra.BaseInfo.UserManage
 				// 检查筛选字符串格式是否有误	
 				SqlCommand myCommand = new SqlCommand();                       
 				myCommand.Connection = sqlConnection1; 
-				myCommand.CommandText = "select * from 基础信息_用户日志 where " + strFilterClause;        
+				myCommand.CommandText = "select * from 基础信息_用户日志 where ";        
 				sqlConnection1.Open();
 				SqlDataReader myReader;
 				try
 				{
+					myCommand.CommandText += DBUtil.ParameterizeFilter(strFilterClause, myCommand);
 					myReader = myCommand.ExecuteReader();
 				}
 				catch(Exception ex)

@@ -185,7 +185,7 @@ namespace brametra.BaseInfo.UserManage
 				myCommand.CommandText += ("," + arr_strShowFields[i]);
 			}
 			myCommand.CommandText += " from 基础信息_用户日志 ";
-			myCommand.CommandText += "where " + Session["EventArg"].ToString();
+			myCommand.CommandText += "where " + DBUtil.ParameterizeFilter(Session["EventArg"].ToString(), myCommand);
 
 			string strOrderFieldExpression; 
 			if (Session["OrderField"] == null || Session["OrderField"].ToString() == "日志时间")

@@ -195,11 +195,12 @@ namespace brametra.BaseInfo.UserManage
 				}
 				SqlCommand Command = new SqlCommand();
 				Command.Connection = sqlConnection1;
-				Command.CommandText = "select * from 基础信息_信息提示 " + "where " + clause;
+				Command.CommandText = "select * from 基础信息_信息提示 " + "where ";
 				sqlConnection1.Open();
 				SqlDataReader dreader;
 				try
 				{
+					Command.CommandText += DBUtil.ParameterizeFilter(clause,Command);
 					dreader = Command.ExecuteReader();
 				}
 				catch(Exception err)

@@ -120,7 +120,7 @@ namespace brametra.BaseInfo.UserManage
 			Command.CommandText+=" from 基础信息_信息提示 ";
 
 			//增添筛选条件
-			Command.CommandText = Command.CommandText + "where " + Session["EventArg"].ToString(); 
+			Command.CommandText = Command.CommandText + "where " + DBUtil.ParameterizeFilter(Session["EventArg"].ToString(),Command); 
 
 			//排序条件
 			if(Session["OrderField"] != null)

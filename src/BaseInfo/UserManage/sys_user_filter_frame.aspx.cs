@@ -164,11 +164,12 @@ namespace brametra.BaseInfo.UserManage
 				//查询选取的项的SELECT语句
 				SqlCommand mySqlCommand_filter = new SqlCommand();
 				mySqlCommand_filter.Connection=sqlConnection1;
-				mySqlCommand_filter.CommandText="select * from 基础信息_用户口令 INNER JOIN 基础信息_岗位编号 ON 基础信息_用户口令.岗位编号 = 基础信息_岗位编号.岗位编号 where " + txtFilterClause.Text;
+				mySqlCommand_filter.CommandText="select * from 基础信息_用户口令 INNER JOIN 基础信息_岗位编号 ON 基础信息_用户口令.岗位编号 = 基础信息_岗位编号.岗位编号 where ";
 				sqlConnection1.Open();
 				SqlDataReader sqlDataReader;
 				try
 				{
+					mySqlCommand_filter.CommandText+=DBUtil.ParameterizeFilter(txtFilterClause.Text,mySqlCommand_filter);
 					sqlDataReader=mySqlCommand_filter.ExecuteReader();
 				}
 				catch

@@ -131,7 +131,7 @@ namespace brametra.BaseInfo.UserManage
 				mySqlCommand.CommandText += "," + ShowFields[i];
 			}
 			mySqlCommand.CommandText += " from 基础信息_用户口令 INNER JOIN 基础信息_岗位编号 ON 基础信息_用户口令.岗位编号 = 基础信息_岗位编号.岗位编号 ";
-			mySqlCommand.CommandText += "WHERE " + Session["EventArg"].ToString();
+			mySqlCommand.CommandText += "WHERE " + DBUtil.ParameterizeFilter(Session["EventArg"].ToString(),mySqlCommand);
 			if(Session["OrderField"] != null)
 			{
 				mySqlCommand.CommandText += " order by " + Session["OrderField"].ToString();
