@@ -156,6 +156,55 @@ public class UserManageTests
 		Assert.True(RowIndex(j.Main, "用户帐号", "admin") < 0, j.Main.Text);
 	}
 
+	/// <summary>筛选 of a list: each (逻辑, 字段, 条件, 值) is 添加ed, then 确定; the top frame and the grid are
+	/// submitted as the dialog's return does.</summary>
+	static Job Filter(Browser b, string entry, string dialog, params (string Logic, string Field, string Op, string Value)[] conditions)
+	{
+		var j = Open(b, entry);
+		var frame = OpenDialog(j.Top, "btnFilter", dialog);
+		foreach (var c in conditions)
+		{
+			var f = frame.Form();
+			if (c.Logic != null)
+				f.Select("ddlLogic", c.Logic);
+			f.Select("ddlField", c.Field);
+			f.Select("ddlOperator", c.Op);
+			f["txtFilterValue"] = c.Value;
+			frame = f.Toolbar("Toolbar1", "btnAdd");
+			Assert.Empty(frame.Alerts);
+		}
+		var ok = frame.Form().Toolbar("Toolbar1", "btnOK");
+		Assert.True(Returned(ok), string.Join(" | ", ok.Alerts) + "\n" + string.Join("\n", ok.Scripts));
+		j.Top = j.Top.Form().Submit();
+		j.Main = j.Main.Form().Submit();
+		return j;
+	}
+
+	/// <summary>岗位, 信息提示 and 用户日志 筛选 on two conditions (并且 / 或者; numbers and a date given as quoted
+	/// values) list only the matching rows.</summary>
+	[Fact]
+	public void Position_message_and_log_filters_on_two_conditions()
+	{
+		var b = fx.Login();
+		var tag = Unique("");
+		fx.Execute("INSERT INTO 基础信息_岗位编号 (岗位编号, 岗位名称) VALUES (@a, @n), (@b, @m)",
+			("@a", "P" + tag), ("@n", "岗" + tag + "甲"), ("@b", "Q" + tag), ("@m", "岗" + tag + "乙"));
+		var j = Filter(b, "sys_jobid.aspx", "sys_jobid_filter_dialog.aspx", (null, "岗位名称", "包含", tag), ("并且", "岗位编号", "=", "P" + tag));
+		Assert.True(RowIndex(j.Main, "岗位编号", "P" + tag) >= 0 && RowIndex(j.Main, "岗位编号", "Q" + tag) < 0, j.Main.Text);
+
+		int n = 800000 + Random.Shared.Next(90000);
+		fx.Execute("INSERT INTO 基础信息_信息提示 (提示编号, 提示内容) VALUES (@n, @t), (@m, @u)", ("@n", n), ("@t", "提示" + tag), ("@m", n + 1), ("@u", "提示'" + tag));
+		j = Filter(b, "sys_msg.aspx", "sys_msg_filter_dialog.aspx", (null, "提示编号", "=", n.ToString()), ("或者", "提示内容", "=", "提示'" + tag));
+		Assert.True(RowIndex(j.Main, "提示编号", n.ToString()) >= 0 && RowIndex(j.Main, "提示编号", (n + 1).ToString()) >= 0, j.Main.Text);
+		Assert.True(RowIndex(j.Main, "提示编号", "1001") < 0, j.Main.Text);
+
+		fx.Execute("INSERT INTO 基础信息_用户日志 (日志时间, 用户帐号, 事件描述) VALUES ('2001-02-03', @a, @o), (GETDATE(), @a, @n)",
+			("@a", tag), ("@o", "旧" + tag), ("@n", "新" + tag));
+		j = Filter(b, "sys_log.aspx", "sys_log_filter_dialog.aspx", (null, "用户帐号", "=", tag), ("并且", "日志时间", ">=", "2020-01-01"));
+		Assert.Contains("新" + tag, j.Main.Text);
+		Assert.DoesNotContain("旧" + tag, j.Main.Text);
+	}
+
 	[Fact]
 	public void User_search_finds_accounts_by_a_part_of_their_text()
 	{
