@@ -1,5 +1,7 @@
 using System;
+using System.Configuration;
 using System.Data;
+using System.Data.SqlClient;
 using System.Web;
 using System.Web.UI;
 using System.Web.UI.WebControls;
@@ -82,9 +84,11 @@ namespace brametra.CommonUtility.comInterface
 		private void ShowFilterResult()
 		{
 			//Session["EventArg"]的数据来自:filter.htm中的FilterMaker.htm返回的where表达式
+			SqlDataAdapter adapter=new SqlDataAdapter("",ConfigurationSettings.AppSettings["BrametraSqlConnectionString"]);
 			string sqlzk = String.Format(" select 总帐分类,说明 FROM 基础信息_总账分类 "+
-				" where ({0} ) ORDER BY 总帐分类",Session["EventArg"].ToString());
-			this.ff_database.ExecuteSelectCommand(sqlzk,"filterresult");
+				" where ({0} ) ORDER BY 总帐分类",DBUtil.ParameterizeFilter(Session["EventArg"].ToString(),adapter.SelectCommand));
+			adapter.SelectCommand.CommandText=sqlzk;
+			adapter.Fill(this.ff_database.theDataSet,"filterresult");
 			this.ShowDataGrid(this.ff_database.theDataSet.Tables["filterresult"]);
 		}
 

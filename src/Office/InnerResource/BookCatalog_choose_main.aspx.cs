@@ -1,5 +1,7 @@
 using System;
+using System.Configuration;
 using System.Data;
+using System.Data.SqlClient;
 using System.Web;
 using System.Web.SessionState;
 using System.Web.UI;
@@ -64,8 +66,10 @@ namespace brametra.Office.InnerResource
 		/// </summary>
 		private void ShowFilterResult()
 		{
-			string strSQL = string.Format(" select 类别名称 AS 图书类别 from 协同办公_图书类别  where ( {0} ) ORDER BY 类别名称",Session["EventArg"].ToString());
-			ff_database.ExecuteSelectCommand(strSQL,"filterresult");
+			SqlDataAdapter adapter = new SqlDataAdapter("",ConfigurationSettings.AppSettings["BrametraSqlConnectionString"]);
+			string strSQL = string.Format(" select 类别名称 AS 图书类别 from 协同办公_图书类别  where ( {0} ) ORDER BY 类别名称",DBUtil.ParameterizeFilter(Session["EventArg"].ToString(),adapter.SelectCommand));
+			adapter.SelectCommand.CommandText = strSQL;
+			adapter.Fill(ff_database.theDataSet,"filterresult");
 			ShowDataGrid(ff_database.theDataSet.Tables["filterresult"]);		
 		}
 

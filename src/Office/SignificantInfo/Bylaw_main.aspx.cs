@@ -1,4 +1,6 @@
 using System;
+using System.Configuration;
+using System.Data.SqlClient;
 using System.Web;
 using System.Web.UI;
 using System.Web.UI.WebControls;
@@ -116,13 +118,15 @@ namespace brametra.Office.SignificantInfo
 
 		private void ShowFilterResult()
 		{
+			SqlDataAdapter adapter = new SqlDataAdapter("", ConfigurationSettings.AppSettings["BrametraSqlConnectionString"]);
 			string strSql = string.Format
                 ( "SELECT 规章编号,主题,执行时间,执行部门,编制人 "
                 + "FROM 协同办公_规章制度  where "
                 + "( {0} )  ORDER BY 规章编号"
-                , Session["EventArg"].ToString() 
+                , DBUtil.ParameterizeFilter(Session["EventArg"].ToString(), adapter.SelectCommand) 
                 );
-            f_database.ExecuteSelectCommand(strSql,"filterresult");
+            adapter.SelectCommand.CommandText = strSql;
+            adapter.Fill(f_database.theDataSet,"filterresult");
 			ShowDataGrid(f_database.theDataSet.Tables["filterresult"]);
 		}
 

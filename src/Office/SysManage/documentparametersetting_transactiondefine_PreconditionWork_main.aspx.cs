@@ -113,7 +113,7 @@ namespace brametra.Office.SysManage
 			
 			objComm.Connection = this.sqlConnection1;
             objComm.CommandText = "select  办理工作编号 as 编号,办理工作名称 as 工作名称 from 协同办公_办理工作 ";   
-            objComm.CommandText = objComm.CommandText + " where  " + "(" + Session["EventArg"].ToString()+")";
+            objComm.CommandText = objComm.CommandText + " where  " + "(" + DBUtil.ParameterizeFilter(Session["EventArg"].ToString(),objComm)+")";
 
 	
 			this.sqlConnection1.Open();
