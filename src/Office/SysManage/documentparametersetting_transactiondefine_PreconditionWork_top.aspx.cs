@@ -138,7 +138,7 @@ namespace brametra.Office.SysManage
 
 					tmp[0]="编号,工作名称";
 						
-					tmp[1]="编号,工作名称";
+					tmp[1]="办理工作编号,办理工作名称";
 						
 
 					tmp[2]="协同办公_办理工作";
