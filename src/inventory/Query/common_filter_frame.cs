@@ -210,7 +210,7 @@ namespace brametra.inventory.Query
 
 			db.ExecuteSelectCommand(strSql,"类型");
 			
-			if (db.theDataSet.Tables["类型"].Columns[ddlField.SelectedItem.Text].DataType
+			if (db.theDataSet.Tables["类型"].Columns[0].DataType
 				== System.Type.GetType("System.DateTime"))
 			{
 				strSql = "Select distinct convert(char(10)," + ddlField.SelectedItem.Value + ",101) as " + ddlField.SelectedItem.Text 
