@@ -144,8 +144,8 @@ public class OfficeSysManageTests
 		Assert.Equal("1", fx.Scalar<string>("SELECT 排班设置编号 FROM 协同办公_排班设置 WHERE 排班名称 = @b", ("@b", n2)));
 	}
 
-	/// <summary>规章制度: two rules written through 新建 (an empty subject refused), one changed through 修改,
-	/// and deleted.</summary>
+	/// <summary>规章制度: two rules written through 新建 (an empty subject refused), 筛选 by two conditions, one changed
+	/// through 修改, and deleted.</summary>
 	[Fact]
 	public void Bylaws_are_added_edited_and_deleted()
 	{
@@ -176,6 +176,18 @@ public class OfficeSysManageTests
 
 		Assert.True(f.Toolbar("Toolbar1", "btnExit").HasScript("window.returnValue='Bylaw_main.aspx?action=ShowAll'"));
 		j.Main = b.Post(new Uri(j.Main.Url, "Bylaw_main.aspx?action=ShowAll"), j.Main.Form().Fields);
+		var filter = j.Top.Form().Toolbar("f_toolbar", "btnFilter");   // 筛选: 主题 = s1 并且 执行部门 = 总经理室
+		var ff = filter.Get("../../CommonUtility/xuUtility/filter.htm").Frame("frame_dialog").Form();
+		ff.Select("ddlField", "主题");
+		ff["txtFilterValue"] = s1;
+		ff = ff.Toolbar("Toolbar1", "btnAdd").Form();
+		ff.Select("ddlField", "执行部门");
+		ff["txtFilterValue"] = "总经理室";
+		Assert.True(Returned(ff.Toolbar("Toolbar1", "btnAdd").Form().Toolbar("Toolbar1", "btnOK")));
+		Assert.True(filter.Form().Submit().HasScript("Bylaw_main"));
+		var filtered = b.Post(new Uri(j.Main.Url, "Bylaw_main.aspx"), j.Main.Form().Fields);
+		Assert.Contains(s1, filtered.Text);
+		Assert.DoesNotContain(s2, filtered.Text);
 		var g = j.Main.Form();                                          // a click on the row of s1
 		g["DataGridPro1_iMouseClickedRowIndex"] = RowIndex(j.Main, "主题", s1).ToString();
 		g["DataGridPro1_bCtrl"] = "false";
@@ -641,13 +653,49 @@ public class OfficeSysManageTests
 		}
 	}
 
+	/// <summary>筛选 from a picker's toolbar (xuUtility/filter.htm): field = the value 选择 lists, 或者 field = the second
+	/// value; 确定 submits the toolbar frame, whose script submits the list.</summary>
+	static Page Filter(Job j, string toolbar, string button, string field, string chosen, string typed)
+	{
+		var opened = j.Top.Form().Toolbar(toolbar, button);
+		Assert.True(opened.HasScript("CommonUtility/xuUtility/filter.htm"), string.Join("\n", opened.Scripts));
+		var ff = opened.Get("../../CommonUtility/xuUtility/filter.htm").Frame("frame_dialog").Form();
+		ff.Select("ddlField", field);
+		ff = ff.Toolbar("Toolbar1", "btnChoose").Form();
+		ff.Select("ddlFieldMembers", chosen);
+		ff = ff.Toolbar("Toolbar1", "btnAdd").Form();
+		ff.Select("ddlLogic", "或者");
+		ff = ff.Toolbar("Toolbar1", "btnChoose").Form();                // back to the text box
+		ff["txtFilterValue"] = typed;
+		var ok = ff.Toolbar("Toolbar1", "btnAdd").Form().Toolbar("Toolbar1", "btnOK");
+		Assert.True(Returned(ok), string.Join(" | ", ok.Alerts));
+		j.Top = opened.Form().Submit();
+		return j.Main.Form().Submit();
+	}
+
+	/// <summary>图书类别 picker (图书明细管理's 增加 and 修改 open it on a double click on 图书类别): 筛选 lists the two
+	/// categories asked for.</summary>
+	[Fact]
+	public void Book_category_picker_filters_two_categories()
+	{
+		string c1 = Key("类"), c2 = Key("类"), c3 = Key("类");
+		fx.Execute("INSERT INTO 协同办公_图书类别 (类别名称) VALUES (@a), (@b), (@c)", ("@a", c1), ("@b", c2), ("@c", c3));
+		var pick = fx.Login().Get("Office/InnerResource/BookCatalog_choose.aspx");
+		var j = new Job { Top = pick.Frame("frame_top"), Main = pick.Frame("frame_main") };
+		Assert.Contains(c3, j.Main.Text);
+		j.Main = Filter(j, "f_toolbar1", "btnFilter", "类别", c1, c2);
+		Assert.Contains(c1, j.Main.Text);
+		Assert.Contains(c2, j.Main.Text);
+		Assert.DoesNotContain(c3, j.Main.Text);
+	}
+
 	/// <summary>公文参数设置's other panes, each from the left tree: 办理工作定义 (an odd number refused; the second
-	/// work picks the first as 前提工作 in its dialog), 公文模板 under a 公文类别, 流程模板, 密级权限, 日志管理.</summary>
+	/// work picks the first as 前提工作 in its dialog, whose 筛选 lists it), 公文模板 under a 公文类别, 流程模板, 密级权限, 日志管理.</summary>
 	[Fact]
 	public void Document_parameter_panes_add_their_rows()
 	{
-		string w1 = Key("工作"), w2 = Key("工作"), model = Key("模板"), flow = Key("流程"), secret = Key("密");
-		fx.Execute("DELETE FROM 协同办公_办理工作 WHERE 办理工作编号 IN (N'97', N'98')");
+		string w1 = Key("工作"), w2 = Key("工作"), w3 = Key("工作"), model = Key("模板"), flow = Key("流程"), secret = Key("密");
+		fx.Execute("DELETE FROM 协同办公_办理工作 WHERE 办理工作编号 IN (N'95', N'97', N'98'); INSERT INTO 协同办公_办理工作 (办理工作编号, 办理工作名称) VALUES (N'95', @w)", ("@w", w3));
 		var j = Open(fx.Login(), "办公系统设置", "Office/SysManage/documentparametersetting.aspx");
 		var left = j.Entry.Frame("frame_left");
 		Page Pane(string action, string page)
@@ -675,6 +723,10 @@ public class OfficeSysManageTests
 		Assert.True(r.HasScript("documentparametersetting_transactiondefine_PreconditionWork.htm"), string.Join("\n", r.Scripts));
 		var pick = r.Get("documentparametersetting_transactiondefine_PreconditionWork.htm");
 		var pj = new Job { Top = pick.Frame("frame_top"), Main = pick.Frame("frame_main") };
+		Assert.Contains(w3, pj.Main.Text);
+		pj.Main = Filter(pj, "Toolbar1", "btn_Filter", "编号", "97", "96");    // 筛选 编号 选择 97 或者 = 96
+		Assert.Contains(w1, pj.Main.Text);
+		Assert.DoesNotContain(w3, pj.Main.Text);
 		SelectRow(pj, "编号", "97");
 		Assert.True(Returned(pj.Top.Form().Toolbar("Toolbar1", "btn_Confirm")));
 		f = r.Form();

@@ -100,6 +100,22 @@ public class PickerTests
 		Assert.DoesNotContain(p1, j.Main.Text);
 		Choose(j, "总帐分类", c1);
 		Choose(j, "总帐分类", c2);
+
+		// 筛选 (xuUtility/filter.htm) with two conditions joined by 或者 keeps to the asked catalog
+		var opened = j.Top.Form().Toolbar("f_toolbar1", "btnFilter");
+		var ff = opened.Get("../xuUtility/filter.htm").Frame("frame_dialog").Form();
+		ff.Select("ddlField", "总帐分类");
+		ff["txtFilterValue"] = c1;
+		ff = ff.Toolbar("Toolbar1", "btnAdd").Form();
+		ff.Select("ddlLogic", "或者");
+		ff.Select("ddlField", "说明");
+		ff.Select("ddlOperator", "包含");
+		ff["txtFilterValue"] = "测试科目";
+		Assert.True(Jobs.Returned(ff.Toolbar("Toolbar1", "btnAdd").Form().Toolbar("Toolbar1", "btnOK")));
+		j.Top = opened.Form().Submit();
+		j.Main = j.Main.Form().Submit();
+		Assert.Contains(c2, j.Main.Text);
+		Assert.DoesNotContain(p1, j.Main.Text);
 		Cancel(j);
 	}
 
