@@ -297,9 +297,8 @@ namespace brametra.Office.assistant
 			cmd.CommandText = cmd.CommandText + " and 协同办公_事务申请.类别=协同办公_事务类别.类别编号  ";
 			cmd.CommandText = cmd.CommandText + string.Format(" and 类别名称='{0}'",ViewState["用品名称"].ToString().Replace("'","''"));
 			cmd.CommandText = cmd.CommandText + "  and 审批否 ='0' and 登记否<>'Y' ";
-			cmd.CommandText = cmd.CommandText + " and   " + Session["EventArg"].ToString();
+			cmd.CommandText = cmd.CommandText + " and   (" + DBUtil.ParameterizeFilter(Session["EventArg"].ToString(),cmd) + ")";
 
-			string strCmdFind = cmd.CommandText;
             sqlConnection1.Open();
 			SqlDataReader dreader;
 			try
@@ -312,10 +311,6 @@ namespace brametra.Office.assistant
 				JSUtil.Alert(this,"筛选字符串格式错误！");
 				return;
 			}
-			DBZenberia dmli =new DBZenberia();
-			dmli.ExecuteSelectCommand(strCmdFind,"销售订单_地区商品");
-			DTable = dmli.theDataSet.Tables["销售订单_地区商品"];
-			
 			ShowDataGrid(dreader);
 			dreader.Close();
 			Session["EventArg"]=null;

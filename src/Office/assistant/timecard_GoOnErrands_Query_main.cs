@@ -91,7 +91,7 @@ namespace brametra.Office.assistant
 			}
 			cmd.CommandText +=" from 协同办公_考勤登记";
 			cmd.CommandText +=" where (考勤登记类型='"+"3"+"' and 状态='"+"2"+"'";
-			cmd.CommandText=cmd.CommandText+" and "+Session["EventArg"].ToString()+")";
+			cmd.CommandText=cmd.CommandText+" and ("+DBUtil.ParameterizeFilter(Session["EventArg"].ToString(),cmd)+"))";
 			sqlConnection1.Open();
 			dreader = cmd.ExecuteReader();
 			

@@ -44,13 +44,13 @@ namespace brametra.Office.assistant.File
 		/// <summary>
 		/// 删除文件夹（物理删除）以及物理删除该文件夹内的所有文件 
 		/// </summary>
-		[WebMethod]
+		[WebMethod(EnableSession=true)]
 		public void DeleteTreeNode(string sContextNodeText,string sUserID,string applicationPath)
 		{
 			f_applicationPath = Server.UrlDecode(applicationPath);
-			f_user = Server.UrlDecode(sUserID);
+			f_user = Session["uid"].ToString();
 			string sFolderName = Server.UrlDecode(sContextNodeText).Trim();
-			int FolderNO = f_data.GetCatalogNO(sUserID,sFolderName);
+			int FolderNO = f_data.GetCatalogNO(f_user,sFolderName);
 			string sql = string.Format("DELETE FROM 协同办公_文件分类 WHERE 分类名称=N'{0}'AND 用户帐号=N'{1}'",sFolderName.Replace("'","''"),f_user == null ? null : f_user.Replace("'","''"));
 			f_database.ExecuteDeleteCommand(sql);
 			if(FileIsExist(FolderNO))
