@@ -65,6 +65,14 @@ public class OfficeAssistantTests
 		int file = fx.Scalar<int>("SELECT 文件编号 FROM 协同办公_文件内容 WHERE 文件名称 = @n AND 分类编号 = @c", ("@n", name), ("@c", no));
 		Assert.Contains(name, left.Get("File_main.aspx?FolderNO=" + no).Text);
 		Assert.Contains("年度合同", left.Get("File_below.aspx?FileNO=" + file).Html);
+
+		// 删除 (the tree's web service) takes the session user's folder with its file, whatever user the call names
+		fx.Execute("INSERT INTO 协同办公_文件分类 (分类名称, 用户帐号) VALUES (@n, 'zhang')", ("@n", folder));
+		var del = left.Browser.Post(new Uri(left.Url, "FileTreeWebService.asmx/DeleteTreeNode"),
+			new Dictionary<string, string> { ["sContextNodeText"] = folder, ["sUserID"] = "zhang", ["applicationPath"] = "" });
+		Assert.True(del.Status == 200, del.Text);
+		Assert.Equal(0, fx.Scalar<int>("SELECT COUNT(*) FROM 协同办公_文件内容 WHERE 分类编号 = @c", ("@c", no)));
+		Assert.Equal("zhang", fx.Scalar<string>("SELECT 用户帐号 FROM 协同办公_文件分类 WHERE 分类名称 = @n", ("@n", folder)));
 	}
 
 	/// <summary>通讯录: 增加, 继续 and 保存 save two entries (a nameless one is refused; after 保存 the toolbar returns to 保存),
@@ -179,6 +187,40 @@ public class OfficeAssistantTests
 		Assert.Equal("公司-机场", fx.Scalar<string>("SELECT 用车路径 FROM 协同办公_用车申请 WHERE 申请序号 = @s", ("@s", sq)));
 		Assert.Equal(1, fx.Scalar<int>("SELECT COUNT(*) FROM 协同办公_审批建立 WHERE 申请序号 = @s AND 入口序号 = @e", ("@s", sq), ("@e", e)));
 		Assert.Contains(sq.ToString(), top.Get("bus.aspx?D_Bird=" + Uri.EscapeDataString("用车")).Text);
+	}
+
+	/// <summary>事务申请 / 用车 筛选 申请单号 = one of the user's 或者 = another user's: the list keeps to the user's own.</summary>
+	[Fact]
+	public void CarApplicationFilterKeepsToTheUsersOwn()
+	{
+		string user = Key("u"), r = Key("用车");
+		fx.Execute("INSERT INTO 基础信息_员工编号 (员工编号, 员工姓名, 用户帐号, 部门编号) VALUES (@u, N'张三', @u, '01');" +
+			"INSERT INTO 协同办公_事务申请 (申请人, 申请部门, 类别, 申请事由, 申请时间, 填报人, 审批否, 登记否) VALUES " +
+			"('admin', N'总经理室', '5', @r, '2026-12-10', 'admin', '0', 'N'), (@u, N'总经理室', '5', @r, '2026-12-11', @u, '0', 'N')", ("@u", user), ("@r", r));
+		string mine = fx.Scalar<int>("SELECT 申请序号 FROM 协同办公_事务申请 WHERE 申请事由 = @r AND 填报人 = 'admin'", ("@r", r)).ToString();
+		string other = fx.Scalar<int>("SELECT 申请序号 FROM 协同办公_事务申请 WHERE 申请事由 = @r AND 填报人 = @u", ("@r", r), ("@u", user)).ToString();
+		var entry = OpenEntry(fx.Login(), Group, "Office/assistant/application.aspx");
+		var top = entry.Frame("frame_top").Get("application_top.aspx?action=bus");
+		var main = entry.Frame("frame_main").Get("bus.aspx?D_Bird=" + Uri.EscapeDataString("用车"));
+		FilterBy(top, "申请单号", mine, other);
+		Assert.True(top.Form().Submit().HasScript("bus.aspx?Event=Filter"));
+		main = main.Browser.Post(new Uri(main.Url, "bus.aspx?Event=Filter"), main.Form().Fields);
+		Assert.True(RowIndex(main, "申请单号", mine) >= 0, main.Text);
+		Assert.True(RowIndex(main, "申请单号", other) < 0, main.Text);
+	}
+
+	/// <summary>The 筛选 dialog (filter.htm) of a toolbar: <paramref name="field"/> = a 或者 = b.</summary>
+	static void FilterBy(Page top, string field, string a, string b)
+	{
+		var f = OpenDialog(top, "btnFilter", "../../CommonUtility/xuUtility/filter.htm").Form();
+		f.Select("ddlField", field);
+		f["txtFilterValue"] = a;
+		f = f.Toolbar("Toolbar1", "btnAdd").Form();
+		f.Select("ddlLogic", "或者");
+		f.Select("ddlField", field);
+		f["txtFilterValue"] = b;
+		var ok = f.Toolbar("Toolbar1", "btnAdd").Form().Toolbar("Toolbar1", "btnOK");
+		Assert.True(Returned(ok), string.Join(" | ", ok.Alerts));
 	}
 
 	/// <summary>事务申请 / 办公用品采购 on an empty application table (the first application of a fresh database): 增加
@@ -299,6 +341,25 @@ public class OfficeAssistantTests
 		add["txtReason"] = leave;
 		add.Toolbar("Toolbar1", "btnOK");
 		Assert.Equal(1, fx.Scalar<int>("SELECT COUNT(*) FROM 协同办公_考勤登记 WHERE 处理事宜 = @r AND 考勤登记类型 = '2'", ("@r", leave)));
+	}
+
+	/// <summary>考勤登记 / 出差 and 请假 查询 筛选 on 处理事宜 = one listed record 或者 = one the list leaves out: only the
+	/// listed one shows.</summary>
+	[Theory]
+	[InlineData("timecard_GoOnErrands_Query", "出差地区", "3", "状态", "2")]
+	[InlineData("timecard_leave_Query", "请假原因", "2", "批示标记", "3")]
+	public void TimecardQueryFilterKeepsToItsList(string query, string field, string type, string flag, string listed)
+	{
+		string a = Key("地"), c = Key("地");
+		fx.Execute("INSERT INTO 协同办公_考勤登记 (处理事宜, 考勤登记类型, " + flag + ", 开始日期, 结束日期, 用户帐号) VALUES " +
+			"(@a, @t, @l, '2026-12-01', '2026-12-03', 'admin'), (@c, @t, '1', '2026-12-05', '2026-12-06', 'admin')", ("@a", a), ("@c", c), ("@t", type), ("@l", listed));
+		var dlg = Open(fx.Login(), Group, "Office/assistant/timecard.htm").Top.Get(query + "_dialog.htm");
+		Page top = dlg.Frame("frame_top"), main = dlg.Frame("frame_main");
+		FilterBy(top, field, a, c);
+		top.Form().Submit();
+		main = main.Form().Submit();
+		Assert.True(RowIndex(main, field, a) >= 0, main.Text);
+		Assert.True(RowIndex(main, field, c) < 0, main.Text);
 	}
 
 	/// <summary>公文办理 / 公文拟制: 新建 opens the form; a document without a title is refused; two are drafted
