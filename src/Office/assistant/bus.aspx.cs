@@ -299,6 +299,7 @@ namespace brametra.Office.assistant
 			cmd.CommandText = cmd.CommandText + "  and 审批否 ='0' and 登记否<>'Y' ";
 			cmd.CommandText = cmd.CommandText + " and   (" + DBUtil.ParameterizeFilter(Session["EventArg"].ToString(),cmd) + ")";
 
+			string strCmdFind = cmd.CommandText;
             sqlConnection1.Open();
 			SqlDataReader dreader;
 			try
@@ -311,6 +312,12 @@ namespace brametra.Office.assistant
 				JSUtil.Alert(this,"筛选字符串格式错误！");
 				return;
 			}
+			DBZenberia dmli =new DBZenberia();
+			SqlDataAdapter daFind = new SqlDataAdapter(strCmdFind, ConfigurationSettings.AppSettings["BrametraSqlConnectionString"]);
+			DBUtil.ParameterizeFilter(Session["EventArg"].ToString(), daFind.SelectCommand);
+			daFind.Fill(dmli.theDataSet,"销售订单_地区商品");
+			DTable = dmli.theDataSet.Tables["销售订单_地区商品"];
+			
 			ShowDataGrid(dreader);
 			dreader.Close();
 			Session["EventArg"]=null;
