@@ -72,10 +72,11 @@ namespace brametra.Office.ComManage.Meeting
         private void ShowFilterResult()
         {
             string sql=" select 用户帐号 AS 应出席人 ,出席标记 AS 是否出席, 回复时间,回复说明 from 协同办公_会议通知回复 " +  
-                " where ( {0} ) ORDER BY 用户帐号";
+                " where (会议序号={1}) AND (用户帐号 in ({2}) ) and ( {0} ) ORDER BY 用户帐号";
           
-            string sqlstring=string.Format(sql,Session["EventArg"].ToString());
-            ff_database.ExecuteSelectCommand(sqlstring,"filterresult");
+            System.Data.SqlClient.SqlDataAdapter adapter=new System.Data.SqlClient.SqlDataAdapter("",System.Configuration.ConfigurationSettings.AppSettings["BrametraSqlConnectionString"]);
+            adapter.SelectCommand.CommandText=string.Format(sql,DBUtil.ParameterizeFilter(Session["EventArg"].ToString(),adapter.SelectCommand),int.Parse(ViewState["MeetingNO"].ToString()), ViewState["Attendence"].ToString());
+            adapter.Fill(ff_database.theDataSet,"filterresult");
             ShowDataGrid(ff_database.theDataSet.Tables["filterresult"]);
         }
 
