@@ -74,9 +74,11 @@ namespace brametra.Office.ComManage.carInfoManage
 		// 条件查找并显示所有满足条件的记录
 		private void filter_Table()
 		{
-			string sqlString = SelectString + " where   ( " + Session["EventArg"].ToString() + " )  order by 车辆序号 ";
+			System.Data.SqlClient.SqlDataAdapter adapter = new System.Data.SqlClient.SqlDataAdapter("", sqlConnection1);
+			string sqlString = SelectString + " where   ( " + DBUtil.ParameterizeFilter(Session["EventArg"].ToString(), adapter.SelectCommand) + " )  order by 车辆序号 ";
 			DBZenberia db = new DBZenberia();
-			db.ExecuteSelectCommand(sqlString, "车辆登记表");
+			adapter.SelectCommand.CommandText = sqlString;
+			adapter.Fill(db.theDataSet, "车辆登记表");
 			DTable = (DataTable)db.theDataSet.Tables["车辆登记表"];
 			ViewState["DTable"] = DTable;
 			DataGridShow(DTable);
