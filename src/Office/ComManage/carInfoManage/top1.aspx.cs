@@ -465,12 +465,12 @@ namespace brametra.Office.ComManage.carInfoManage
 									btn1.ImageUrl = "../../../images/all.png";
 									string[] strCons = new string[4];
 									strCons[0]="号牌号码,申请部门,申请人,主车人";
-									strCons[1]="协同办公_车辆登记表.号牌号码,协同办公_事务申请.申请部门,协同办公_事务申请.申请人,协同办公_用车审清明细表.主车人";
-									strCons[2]="协同办公_事务申请,协同办公_用车申请,协同办公_用车审清明细表,协同办公_车辆登记表";
-									// Chains the application, vehicle use, approval detail and
-									// vehicle tables, so only registrations with an approved
-									// vehicle can match.
-									strCons[3]=" 协同办公_事务申请.申请序号 =协同办公_用车申请.申请序号 and 协同办公_用车申请.申请序号 = 协同办公_用车审清明细表.申请序号 and 协同办公_车辆登记表.车辆序号 = 协同办公_用车审清明细表.车辆序号";
+									strCons[1]="协同办公_车辆登记表.号牌号码,协同办公_事务申请.申请部门,协同办公_事务申请.申请人,协同办公_用车申请明细表.主车人";
+									strCons[2]="协同办公_事务申请,协同办公_用车申请,协同办公_用车申请明细表,协同办公_车辆登记表";
+									// Chains the application, vehicle use, use detail and
+									// vehicle tables as the list does, so only registrations
+									// with a vehicle can match.
+									strCons[3]=" 协同办公_事务申请.申请序号 =协同办公_用车申请.申请序号 and 协同办公_用车申请.申请序号 = 协同办公_用车申请明细表.申请序号 and 协同办公_车辆登记表.车辆序号 = 协同办公_用车申请明细表.车辆序号";
 									Session["strContext"]=strCons;
 									JSUtil.OpenDialog(this, "../../../CommonUtility/xuUtility/filter.htm", 385, 320, "parent.frames[\"main\"].main_Register" );//弹出界面
 								} 
