@@ -869,4 +869,76 @@ public class ComManageTests
 		Assert.Contains(k + "3", only);
 		Assert.DoesNotContain(k + "1", only);
 	}
+
+	/// <summary>筛选 dialog (filter.htm) opened by a toolbar click: the conditions added (并且/或者), 确定 returns.</summary>
+	static void Filter(Page opened, params (string Logic, string Field, string Value)[] conditions)
+	{
+		Assert.True(opened.HasScript("CommonUtility/xuUtility/filter.htm"), string.Join("\n", opened.Scripts));
+		var f = opened.Get("../../../CommonUtility/xuUtility/filter.htm").Frame("frame_dialog").Form();
+		foreach (var (logic, field, value) in conditions)
+		{
+			if (logic != null)
+				f.Select("ddlLogic", logic);
+			f.Select("ddlField", field);
+			f["txtFilterValue"] = value;
+			f = f.Toolbar("Toolbar1", "btnAdd").Form();
+		}
+		var ok = f.Toolbar("Toolbar1", "btnOK");
+		Assert.True(Returned(ok), string.Join(" | ", ok.Alerts));
+	}
+
+	/// <summary>会议管理 / 回复情况: 筛选 应出席人 或者 是否出席 lists this meeting's replies only (the clause ran
+	/// without the meeting's own condition, so another meeting's matching reply was listed too).</summary>
+	[Fact]
+	public void Meeting_replies_filter_keeps_to_the_meeting()
+	{
+		string k = Key("M"), a = Key("u"), b = Key("u"), c = Key("u");
+		fx.Execute("INSERT INTO 协同办公_会议信息 (会议名称, 出席人员) VALUES (@k + '1', @a + ',' + @b), (@k + '2', @c);" +
+			"INSERT INTO 协同办公_会议通知回复 (会议序号, 用户帐号, 出席标记, 回复说明) SELECT 会议序号, @a, 1, @a FROM 协同办公_会议信息 WHERE 会议名称 = @k + '1' UNION ALL " +
+			"SELECT 会议序号, @b, 0, @b FROM 协同办公_会议信息 WHERE 会议名称 = @k + '1' UNION ALL SELECT 会议序号, @c, 1, @c FROM 协同办公_会议信息 WHERE 会议名称 = @k + '2'",
+			("@k", k), ("@a", a), ("@b", b), ("@c", c));
+		int no = fx.Scalar<int>("SELECT 会议序号 FROM 协同办公_会议信息 WHERE 会议名称 = @k", ("@k", k + "1"));
+		var answer = Open(fx.Login(), Group, "Office/ComManage/meeting.aspx").Main.Get("Meeting_query_answer.aspx?MeetingNO=" + no);
+		var below = answer.Frame("frame_below");
+		var opened = answer.Frame("frame_top").Form().Toolbar("f_toolbar", "btnFilter");
+		Filter(opened, (null, "应出席人", b), ("或者", "是否出席", "1"));
+		Assert.True(opened.Form().Submit().HasScript("Meeting_query_answer_below.aspx?action=Filter"));
+		var list = below.Browser.Post(new Uri(below.Url, "Meeting_query_answer_below.aspx?action=Filter"), below.Form().Fields);
+		Assert.True(list.Status == 200 && list.Alerts.Count == 0, list.Text);
+		Assert.Contains(a, list.Text);
+		Assert.Contains(b, list.Text);
+		Assert.DoesNotContain(c, list.Text);
+	}
+
+	/// <summary>车辆状态管 筛选 with 并且 and with 或者; 用车登记查询 筛选 by 主车人 lists that registration (the dialog
+	/// named another detail table than the list's, a 500).</summary>
+	[Fact]
+	public void Vehicle_states_and_use_registrations_are_filtered()
+	{
+		string k = Key("S"), d = Key("司机");
+		int car = fx.Scalar<int>("SELECT ISNULL(MAX(车辆序号), 0) + 1 FROM 协同办公_车辆登记表");
+		fx.Execute("INSERT INTO 协同办公_车辆状态管理 (状态型号, 状态名称, 状态类型) VALUES (@k + '1', N'出车', @k), (@k + '2', N'维修', @k), (@k + '3', N'出车', N'停用');" +
+			"INSERT INTO 协同办公_车辆登记表 (车辆序号, 号牌号码) VALUES (@car, @k);" +
+			"INSERT INTO 协同办公_事务申请 (申请人, 申请部门, 类别, 申请事由) VALUES (N'admin', N'01', N'5', @k);" +
+			"INSERT INTO 协同办公_用车申请 (申请序号, 起始时间) SELECT 申请序号, '2026-12-01' FROM 协同办公_事务申请 WHERE 申请事由 = @k;" +
+			"INSERT INTO 协同办公_用车申请明细表 (申请序号, 主车人, 车辆序号) SELECT 申请序号, @d, @car FROM 协同办公_事务申请 WHERE 申请事由 = @k",
+			("@k", k), ("@d", d), ("@car", car));
+		var b = fx.Login();
+		Page List(Job j, string toolbar, string button, params (string, string, string)[] conditions)
+		{
+			Filter(j.Top.Form().Toolbar(toolbar, button), conditions);
+			var r = j.Main.Form().Submit();
+			Assert.True(r.Status == 200 && r.Alerts.Count == 0, r.Text);
+			return r;
+		}
+		var states = OpenCars(b, "车辆状态管", "main_carState.aspx");
+		var list = List(states, "Toolbar1", "btnFilter", (null, "状态类型", k), ("并且", "状态名称", "出车"));
+		Assert.True(RowIndex(list, "状态型号", k + "1") >= 0 && RowIndex(list, "状态型号", k + "2") < 0 && RowIndex(list, "状态型号", k + "3") < 0, list.Text);
+		states = OpenCars(b, "车辆状态管", "main_carState.aspx");
+		list = List(states, "Toolbar1", "btnFilter", (null, "状态型号", k + "2"), ("或者", "状态型号", k + "3"));
+		Assert.True(RowIndex(list, "状态型号", k + "1") < 0 && RowIndex(list, "状态型号", k + "2") >= 0 && RowIndex(list, "状态型号", k + "3") >= 0, list.Text);
+
+		list = List(OpenCars(b, "用车登记查询", "main_Register.aspx"), "Toolbar2", "btnFilter1", (null, "主车人", d));
+		Assert.True(RowIndex(list, "主车人", d) >= 0, list.Text);
+	}
 }
