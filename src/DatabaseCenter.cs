@@ -255,7 +255,7 @@ namespace brametra
         }
 
         protected SqlDataReader theSqlDataReader;
-        protected SqlCommand theSqlSelectCommand = new SqlCommand();
+        public SqlCommand theSqlSelectCommand = new SqlCommand();
         protected SqlCommand theSqlInsertCommand = new SqlCommand();
         protected SqlCommand theSqlDeleteCommand = new SqlCommand();
         protected SqlCommand theSqlUpdateCommand = new SqlCommand();
