@@ -88,7 +88,7 @@ namespace brametra.CommonUtility.comInterface
 		private void ShowFilterResult()
 		{
 			string szSQLStatement = string.Format(" select 银行编号,银行名称 AS 总行名称,分行名称 from 票据现金_银行编号  where ( {0} ) ORDER BY 银行编号"
-				,Session["EventArg"].ToString());
+				,DBUtil.ParameterizeFilter(Session["EventArg"].ToString(),ff_database.theSqlSelectCommand));
 			ff_database.ExecuteSelectCommand(szSQLStatement, "filterresult");
 			ShowDataGrid(ff_database.theDataSet.Tables["filterresult"]);
 		}

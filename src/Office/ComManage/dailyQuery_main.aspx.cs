@@ -89,7 +89,7 @@ namespace brametra.Office.ComManage
 				command1.CommandText = command1.CommandText + "," + strShowFields[i];
 			}			
             command1.CommandText += " from  协同办公_日程安排,基础信息_员工编号  where 基础信息_员工编号.用户帐号=协同办公_日程安排.用户帐号  ";
-            command1.CommandText = command1.CommandText + "and " + Session["EventArg"].ToString();
+            command1.CommandText = command1.CommandText + "and (" + DBUtil.ParameterizeFilter(Session["EventArg"].ToString(), command1) + ")";
 			sqlConnection1.Open();
 			System.Data.SqlClient.SqlDataReader dr1;
 			try

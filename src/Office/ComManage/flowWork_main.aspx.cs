@@ -115,9 +115,9 @@ namespace brametra.Office.ComManage
             strSQL += " where 协同办公_流程汇总.流程编号=协同办公_流程名称.流程编号  and ";
             strSQL += " 协同办公_流程汇总.文件记录编号=协同办公_流程步骤.文件记录编号   and ";
             strSQL = strSQL + " 协同办公_流程步骤.用户帐号='" + Session["uid"].ToString() + "'   ";
-            strSQL = strSQL + "and   ( " + Session["EventArg"].ToString() + " )  ";
-			strSQL += " order by 协同办公_流程汇总.文件记录编号  ,  协同办公_流程步骤.步骤编号  ";		
 			DBZenberia db=new DBZenberia();
+            strSQL = strSQL + "and   ( " + DBUtil.ParameterizeFilter(Session["EventArg"].ToString(), db.theSqlSelectCommand) + " )  ";
+			strSQL += " order by 协同办公_流程汇总.文件记录编号  ,  协同办公_流程步骤.步骤编号  ";		
 			db.ExecuteSelectCommand(strSQL,"流程汇总_流程步骤");
 			DTable=db.theDataSet.Tables["流程汇总_流程步骤"];
 			if(DTable.Rows.Count>0)

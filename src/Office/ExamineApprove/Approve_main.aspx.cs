@@ -84,7 +84,7 @@ namespace brametra.Office.ExamineApprove
 			sqlStatus += "         协同办公_事务类别.类别编号=协同办公_事务申请.类别 AND ";
 			sqlStatus += "  ( 协同办公_审批建立.审批代理人='" + Session["uid"].ToString() +
 				"' OR (协同办公_审批建立.审批代理人 is null AND 协同办公_审批建立.审批人='"+Session["uid"].ToString()+"')) AND";
-			sqlStatus += "( "+Session["EventArg"].ToString()+")";
+			sqlStatus += "( "+DBUtil.ParameterizeFilter(Session["EventArg"].ToString(),ff_database.theSqlSelectCommand)+")";
 			sqlStatus += " ORDER BY   协同办公_事务申请.申请时间, 协同办公_审批建立.审批序号";
 			ff_database.ExecuteSelectCommand( sqlStatus, "filterresult" );
 			ShowDataGrid(ff_database.theDataSet.Tables["filterresult"]);

@@ -118,7 +118,7 @@ namespace brametra.Office.ExamineQuery
 			sSql+="         协同办公_事务申请.审批否 AS 审批情况";
 			sSql+=" FROM    协同办公_事务申请,协同办公_事务类别";
 			sSql+="  WHERE   (  协同办公_事务类别.类别编号=协同办公_事务申请.类别 AND ";
-			sSql+=Session["EventArg"].ToString()+")";
+			sSql+="("+DBUtil.ParameterizeFilter(Session["EventArg"].ToString(),ff_database.theSqlSelectCommand)+"))";
 			sSql+=" ORDER BY   协同办公_事务申请.申请时间";
 
 			ff_database.ExecuteSelectCommand(sSql,"filterresult");

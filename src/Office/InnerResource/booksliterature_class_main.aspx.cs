@@ -31,7 +31,7 @@ namespace brametra.Office.InnerResource
 			string sqlSelectStr =string.Format(" select 类别名称 AS 图书类别 from 协同办公_图书类别 "
 				+ " where ( {0} ) "
 
-				+ " ORDER BY 类别名称",Session["EventArg"].ToString()) ;
+				+ " ORDER BY 类别名称",DBUtil.ParameterizeFilter(Session["EventArg"].ToString(),ff_database.theSqlSelectCommand)) ;
 
 			ff_database.ExecuteSelectCommand(sqlSelectStr,"filterresult");
 			ShowDataGrid(ff_database.theDataSet.Tables["filterresult"]);

@@ -157,7 +157,7 @@ namespace brametra.Office.InnerResource
             strSql += "         协同办公_图书明细.借阅人,协同办公_图书明细.图书编号,协同办公_图书明细.备注";
             strSql += "  FROM    协同办公_图书类别,协同办公_图书明细";
             strSql += "  WHERE    协同办公_图书类别.类别编号=协同办公_图书明细.类别编号 AND ( ";
-			strSql+=Session["EventArg"].ToString() + ")";
+			strSql+=DBUtil.ParameterizeFilter(Session["EventArg"].ToString(),ff_database.theSqlSelectCommand) + ")";
 			if (Session ["OrderField"]!=null)
 			{
                 //排序

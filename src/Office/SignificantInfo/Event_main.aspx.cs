@@ -97,7 +97,7 @@ namespace brametra.Office.SignificantInfo
 
 		private void ShowFilterResult()
 		{
-			string strSQL = string.Format("SELECT  事件编号,主题,发生时间,记录人,密级程度 FROM 协同办公_重大事件  where ( {0} )  ORDER BY 事件编号", Session["EventArg"].ToString());
+			string strSQL = string.Format("SELECT  事件编号,主题,发生时间,记录人,密级程度 FROM 协同办公_重大事件  where ( {0} )  ORDER BY 事件编号", DBUtil.ParameterizeFilter(Session["EventArg"].ToString(), f_database.theSqlSelectCommand));
 			f_database.ExecuteSelectCommand(strSQL, "filterresult");
 			DataTable DTable = f_database.theDataSet.Tables["filterresult"];
 			ShowDataGrid(DTable);

@@ -54,8 +54,8 @@ namespace brametra.Office.SysManage
 		//筛选后刷新数据
 		private void filter_Table()
 		{
-			string strSQL=" select 审请类别,入口序号,流程名称,备注 from 协同办公_审批流程入口  where ( " + Session["EventArg"].ToString() + " )  order by 入口序号  ";
 			DBZenberia Hexiedata = new DBZenberia();
+			string strSQL=" select 审请类别,入口序号,流程名称,备注 from 协同办公_审批流程入口  where ( " + DBUtil.ParameterizeFilter(Session["EventArg"].ToString(), Hexiedata.theSqlSelectCommand) + " )  order by 入口序号  ";
 			Hexiedata.ExecuteSelectCommand(strSQL,"审批流程入口1");
 			DTable = Hexiedata.theDataSet.Tables["审批流程入口1"];
 

@@ -92,10 +92,10 @@ namespace brametra.Office.SysManage
 
 			strSql = "select 类别序号 as 序号,类别名称,类别说明";
 			strSql = strSql + " from 协同办公_公文类别";
-			strSql = strSql + " where ("+Session["EventArg"].ToString();
+			oDB = new DBZenberia();
+			strSql = strSql + " where ("+DBUtil.ParameterizeFilter(Session["EventArg"].ToString(), oDB.theSqlSelectCommand);
 			strSql = strSql + ") order by 类别序号 ASC";
 			
-			oDB = new DBZenberia();
 			oDB.ExecuteSelectCommand(strSql, "协同办公_公文类别");
 			ShowDataGrid(oDB.theDataSet.Tables["协同办公_公文类别"]);
 		}

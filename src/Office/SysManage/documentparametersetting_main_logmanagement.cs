@@ -85,10 +85,10 @@ namespace brametra.Office.SysManage
 
 			strSql = "select a.日志序号 as 序号, b.公文字号 as 文号, b.公文标题 as 公文标题,c.员工姓名 as 修改人,a.修改时间 as 修改日期 from 协同办公_日志列表 a ";
 			strSql = strSql + " left outer join 协同办公_公文时限 b on a.公文序号 = b.公文序号 inner join 基础信息_员工编号 c on a.修改人 = c.员工编号";
-			strSql = strSql + " where 1<2 and ("+Session["EventArg"].ToString();
+			oDB = new DBZenberia();
+			strSql = strSql + " where 1<2 and ("+DBUtil.ParameterizeFilter(Session["EventArg"].ToString(), oDB.theSqlSelectCommand);
 			strSql = strSql + ") order by a.日志序号 ASC";
 			
-			oDB = new DBZenberia();
 			oDB.ExecuteSelectCommand(strSql, "协同办公_日志列表");
 			ShowDataGrid(oDB.theDataSet.Tables["协同办公_日志列表"]);
 		}

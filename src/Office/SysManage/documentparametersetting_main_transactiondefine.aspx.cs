@@ -102,7 +102,7 @@ namespace brametra.Office.SysManage
 		DBZenberia DB =new DBZenberia();
             string strSQL="select 办理工作编号 as 编号,办理工作名称 as 工作名称,前提工作编号 as 前提工作名称,定制流程权限 as 定制流程";
 		strSQL=strSQL+" from 协同办公_办理工作 ";
-		strSQL=strSQL+" where (" + Session["EventArg"].ToString() ;
+		strSQL=strSQL+" where (" + DBUtil.ParameterizeFilter(Session["EventArg"].ToString(),DB.theSqlSelectCommand) ;
 		strSQL=strSQL+ ") order by 办理工作编号 ASC";
 		DB.ExecuteSelectCommand(strSQL,"协同办公_办理工作");
 		DataTable dt= DB.theDataSet.Tables["协同办公_办理工作"];

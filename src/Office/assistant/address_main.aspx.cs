@@ -34,7 +34,7 @@ namespace brametra.office.assistant
 			{
 				string strEvent = Request.QueryString["Event"];
 				if (strEvent == "Filter" && Session["EventArg"] != null)
-					ShowResult(" where " + Session["EventArg"].ToString(), null);
+					ShowResult(null, null);
 				else if (strEvent == "Search" && Session["EventArg"] != null)
 					ShowResult(SearchClause(), Session["EventArg"].ToString());
 				else
@@ -74,9 +74,11 @@ namespace brametra.office.assistant
 
 		private void ShowResult(string strWhere, string strKey)
 		{
-			string strSql = "select 人员编号," + string.Join(",", strShowFields) + " from 协同办公_通讯记录" + strWhere + " order by 姓名";
 			SqlConnection conn = new SqlConnection(ConfigurationSettings.AppSettings["BrametraSqlConnectionString"]);
-			SqlDataAdapter da = new SqlDataAdapter(strSql, conn);
+			SqlDataAdapter da = new SqlDataAdapter("", conn);
+			if (strWhere == null)	// 筛选: the dialog's clause, its values as parameters
+				strWhere = " where " + DBUtil.ParameterizeFilter(Session["EventArg"].ToString(), da.SelectCommand);
+			da.SelectCommand.CommandText = "select 人员编号," + string.Join(",", strShowFields) + " from 协同办公_通讯记录" + strWhere + " order by 姓名";
 			if (strKey != null)
 				da.SelectCommand.Parameters.Add("@key", "%" + strKey + "%");
 			DataTable dt = new DataTable("协同办公_通讯记录");

@@ -112,7 +112,7 @@ namespace brametra.Office.assistant
 			}
 			strCriteria += " from 协同办公_上下班登记";
 			strCriteria +=" where 用户帐号='" + Session["uid"].ToString().Replace("'","''") + "' and 上下班登记次序='1'";
-			strCriteria +=" and " + Session["EventArg"].ToString();
+			strCriteria +=" and (" + DBUtil.ParameterizeFilter(Session["EventArg"].ToString(),dbZenberia.theSqlSelectCommand) + ")";
 			strCriteria += " order by 上下班登记时间 ASC";
 			dbZenberia.ExecuteSelectCommand(strCriteria,"协同办公_上下班登记");
 			DataTable dst = dbZenberia.theDataSet.Tables["协同办公_上下班登记"];

@@ -160,9 +160,9 @@ namespace brametra.Office.document
             int i;
             strConn = "select a.公文序号,a.办理类别 as 收发, c.类别名称 as 类别,a.紧急程度, a.公文字号 as 文号, a.公文标题, a.办理状态,上次催办='' from 协同办公_公文时限 a ,协同办公_公文类别 c ";
             strConn += " where a.公文类别=c.类别序号 and a.完成标志='0' ";
-            strConn += " and (" + Session["EventArg"].ToString();
-            strConn += ") order by a.公文序号";
             dbhexie = new DBZenberia();
+            strConn += " and (" + DBUtil.ParameterizeFilter(Session["EventArg"].ToString(), dbhexie.theSqlSelectCommand);
+            strConn += ") order by a.公文序号";
             dbhexie.ExecuteSelectCommand(strConn, "协同办公_公文时限");
             dataTable = dbhexie.theDataSet.Tables["协同办公_公文时限"];
 

@@ -106,10 +106,10 @@ namespace brametra.Office.document
 			strSQL="select a.公文序号 as 编号,a.公文字号 as 文号,a.公文标题,a.内外公文标志 as 内外,a.紧急程度,a.登记日期,b.类别名称 as 类别,c.密级名称 as 密级,a.办理状态 from 协同办公_公文时限 a,协同办公_公文类别 b,协同办公_密级权限 c  ";
 			strSQL=strSQL + "where a.办理状态<>'FK' and a.办理状态<>'GD' and a.办理状态<>'XH' and a.办理状态<>'CX'";
 			strSQL=strSQL + " and a.公文类别=b.类别序号  and a.密级=c.密级序号 and a.登记人='" + Session["uid"].ToString() + "' and a.办理类别='1'";
-			strSQL=strSQL + " and (" + Session["EventArg"].ToString();
+			DBZenberia db = new DBZenberia();
+			strSQL=strSQL + " and (" + DBUtil.ParameterizeFilter(Session["EventArg"].ToString(),db.theSqlSelectCommand);
 			strSQL=strSQL + ") order by 登记日期 desc,公文序号 desc";
 			
-			DBZenberia db = new DBZenberia();
 			db.ExecuteSelectCommand(strSQL,"协同办公_公文时限");
 			DataTable dt=db.theDataSet.Tables["协同办公_公文时限"];
 			for(int i=0;i<dt.Rows.Count;i++)

@@ -186,7 +186,7 @@ namespace brametra.Office.document
             l_SQLString += "and 员工编号 = b.办理人 and 代理人编号 ='" + Session["uid"].ToString() + "') or (办理人 ='" + Session["uid"].ToString() + "' and a.公文类别 not in (select 公文类别 from 协同办公_办理代理 ";
             l_SQLString += "where 员工编号 ='" + Session["uid"].ToString() + "'))) and ((a.办理状态<>'CX') or (a.办理状态='CX' and a.cxblxh=b.办理序号))";
             l_SQLString += "and (a.完成标志<>'1') ";
-            l_SQLString = l_SQLString + " and (" + Session["EventArg"].ToString();
+            l_SQLString = l_SQLString + " and (" + DBUtil.ParameterizeFilter(Session["EventArg"].ToString(), DB.theSqlSelectCommand);
             l_SQLString += ") order by a.公文序号";
             DB.ExecuteSelectCommand(l_SQLString, "协同办公_公文办理");
             DT = DB.theDataSet.Tables["协同办公_公文办理"];

@@ -112,7 +112,7 @@ namespace brametra.Office.document
             l_SQLString = "select a.公文序号 as 编号,a.公文标题,a.内外公文标志 as 内外,a.紧急程度,a.拟制日期,b.类别名称 as 类别,c.密级名称 as 密级,a.办理状态 from 协同办公_公文时限 a,协同办公_公文类别 b,协同办公_密级权限 c  ";
             l_SQLString += "where a.办理状态<>'SK' and a.办理状态<>'GD' and a.办理状态<>'XH' and a.办理状态<>'CX'";
             l_SQLString = l_SQLString + " and a.公文类别=b.类别序号  and a.密级=c.密级序号 and a.拟制人='" + Session["uid"].ToString() + "' and a.办理类别='2'";
-            l_SQLString = l_SQLString + " and (" + Session["EventArg"].ToString();
+            l_SQLString = l_SQLString + " and (" + DBUtil.ParameterizeFilter(Session["EventArg"].ToString(), DB.theSqlSelectCommand);
             l_SQLString += ") order by 拟制日期 desc,公文序号 desc";
             DB.ExecuteSelectCommand(l_SQLString, "协同办公_公文时限");
             DT = DB.theDataSet.Tables["协同办公_公文时限"];

@@ -87,10 +87,10 @@ namespace brametra.Office.document
 
             string sql = "Select  员工编号,员工姓名,部门编号 from 基础信息_员工编号";
 
-            sql = sql + " where 用户帐号<>'' and  (" + Session["EventArg"].ToString() + ") order by 员工编号 ASC ";
-
-
             DBZenberia DB = new DBZenberia();
+            sql = sql + " where 用户帐号<>'' and  (" + DBUtil.ParameterizeFilter(Session["EventArg"].ToString(), DB.theSqlSelectCommand) + ") order by 员工编号 ASC ";
+
+
             DB.ExecuteSelectCommand(sql, "基础信息_员工编号");
             ShowDataGrid(DB.theDataSet.Tables["基础信息_员工编号"]);
 

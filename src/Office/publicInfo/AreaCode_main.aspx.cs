@@ -100,7 +100,7 @@ namespace brametra.Office.publicInfo {
                     sqlCmd.CommandText = sqlCmd.CommandText+ "where 省份 in ('大洋洲','非洲','亚洲','欧洲','美洲')";
                 }
             }   
-            sqlCmd.CommandText = sqlCmd.CommandText + "and " + Session["EventArg"].ToString();
+            sqlCmd.CommandText = sqlCmd.CommandText + "and (" + DBUtil.ParameterizeFilter(Session["EventArg"].ToString(), sqlCmd) + ")";
             System.Data.SqlClient.SqlDataReader dreader;
             sqlConnection1.Open();
             try{

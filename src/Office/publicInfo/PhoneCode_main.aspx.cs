@@ -139,7 +139,7 @@ namespace brametra.Office.publicInfo
 			}
 
 
-			sqlCommand1.CommandText = sqlCommand1.CommandText + "and " +  Session["EventArg"].ToString();
+			sqlCommand1.CommandText = sqlCommand1.CommandText + "and (" + DBUtil.ParameterizeFilter(Session["EventArg"].ToString(), sqlCommand1) + ")";
 			sqlConnection1.Open();
 			SqlDataReader dreader;
 			try

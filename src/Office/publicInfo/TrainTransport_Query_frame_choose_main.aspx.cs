@@ -58,7 +58,7 @@ namespace brametra.Office.publicInfo
 			{
 				sqlCommand1.CommandText+=","+strs[i];
 			}
-			sqlCommand1.CommandText+=" from 协同办公_车站名称  where "+Session["EventArg"].ToString();
+			sqlCommand1.CommandText+=" from 协同办公_车站名称  where "+DBUtil.ParameterizeFilter(Session["EventArg"].ToString(),sqlCommand1);
 
 
 

@@ -93,8 +93,8 @@ namespace brametra.Office.publicInfo
 			}
 			strSqlCommand = strSqlCommand + " from 协同办公_公交线路";
 			strSqlCommand = strSqlCommand + " where 城市='" + SqlQuote(strID) + "'";
-			strSqlCommand = strSqlCommand + "and " + Session["EventArg"].ToString();
 			DBZenberia dbZenberia = new DBZenberia();
+			strSqlCommand = strSqlCommand + "and (" + DBUtil.ParameterizeFilter(Session["EventArg"].ToString(), dbZenberia.theSqlSelectCommand) + ")";
 			try
 			{
 			dbZenberia.ExecuteSelectCommand(strSqlCommand, "协同办公_公交线路");
