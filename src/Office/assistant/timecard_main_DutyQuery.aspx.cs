@@ -148,9 +148,9 @@ namespace brametra.Office.assistant
 				{
 					if(DataGridPro1.theDataGrid.Items[j].Cells[i].Text.Trim() != "未登记")
 					{
-						if(strField[i].Substring(0,2) == "上班"  && (Convert.ToDateTime(DataGridPro1.theDataGrid.Items[j].Cells[i].Text.Trim()) >  Convert.ToDateTime(strField[i].Substring(3,8))))
+						if(strField[i].Substring(0,2) == "上班"  && (Convert.ToDateTime(DataGridPro1.theDataGrid.Items[j].Cells[i].Text.Trim()) >  Convert.ToDateTime(strField[i].Substring(3,strField[i].Length-4))))
 							DataGridPro1.theDataGrid.Items[j].Cells[i].Text = DataGridPro1.theDataGrid.Items[j].Cells[i].Text.Trim() + "   迟到";	
-						if(strField[i].Substring(0,2) == "下班" && Convert.ToDateTime(DataGridPro1.theDataGrid.Items[j].Cells[i].Text.Trim()) <  Convert.ToDateTime(strField[i].Substring(3,8)))
+						if(strField[i].Substring(0,2) == "下班" && Convert.ToDateTime(DataGridPro1.theDataGrid.Items[j].Cells[i].Text.Trim()) <  Convert.ToDateTime(strField[i].Substring(3,strField[i].Length-4)))
 							DataGridPro1.theDataGrid.Items[j].Cells[i].Text = DataGridPro1.theDataGrid.Items[j].Cells[i].Text.Trim() + "   早退";	
 					}
 				}
