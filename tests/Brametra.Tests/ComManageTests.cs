@@ -941,4 +941,38 @@ public class ComManageTests
 		list = List(OpenCars(b, "用车登记查询", "main_Register.aspx"), "Toolbar2", "btnFilter1", (null, "主车人", d));
 		Assert.True(RowIndex(list, "主车人", d) >= 0, list.Text);
 	}
+
+	/// <summary>筛选 through the shared dialog (CommonUtility/xuUtility/filter.htm) after the toolbar's 筛选 has set its
+	/// fields: each (logic, field, operator, value) added, then 确定.</summary>
+	static void FilterBy(Browser b, params (string Logic, string Field, string Op, string Value)[] conds)
+	{
+		var f = b.Get("CommonUtility/xuUtility/filter.htm").Frame("frame_dialog").Form();
+		foreach (var c in conds)
+		{
+			if (c.Logic != null) f.Select("ddlLogic", c.Logic);
+			f.Select("ddlField", c.Field);
+			f.Select("ddlOperator", c.Op);
+			f["txtFilterValue"] = c.Value;
+			f = f.Toolbar("Toolbar1", "btnAdd").Form();
+		}
+		Assert.True(Returned(f.Toolbar("Toolbar1", "btnOK")));
+	}
+
+	static int Count(string text, string key) => text.Split(key).Length - 1;
+
+	/// <summary>日程安排查询 筛选 with 或者 keeps each plan to its own employee: the plan is listed once.</summary>
+	[Fact]
+	public void Daily_query_or_filter_lists_each_plan_once()
+	{
+		string p1 = Key("日程"), p2 = Key("日程"), emp = Key("E").Substring(0, 8);
+		fx.Execute("INSERT INTO 基础信息_员工编号 (员工编号, 员工姓名, 用户帐号) VALUES (@e, @e, @e)", ("@e", emp));
+		fx.Execute("INSERT INTO 协同办公_日程安排 (用户帐号, 内容, 开始日期, 结束日期, 日程编号) VALUES (N'admin', @a, GETDATE(), GETDATE(), @a), (N'admin', @b, GETDATE(), GETDATE(), @b)", ("@a", p1), ("@b", p2));
+		var b = fx.Login();
+		var j = Open(b, Group, "Office/ComManage/dailyQuery.aspx");
+		Assert.True(j.Top.Form().Toolbar("Toolbar1", "btnFilter").HasScript("filter.htm"));
+		FilterBy(b, (null, "内容", "=", p1), ("或者", "内容", "=", p2));
+		var main = j.Main.Get("dailyQuery_main.aspx?Event=Filter");
+		Assert.Equal(1, Count(main.Text, p1));
+		Assert.Equal(1, Count(main.Text, p2));
+	}
 }

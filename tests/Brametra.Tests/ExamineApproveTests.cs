@@ -390,4 +390,37 @@ public class ExamineApproveTests
 		Assert.Equal(200, sheet.Status);
 		Assert.True(sheet.Text.Contains(reason), sheet.Html);
 	}
+
+	/// <summary>筛选 through the shared dialog (CommonUtility/xuUtility/filter.htm) after the toolbar's 筛选 has set its
+	/// fields: each (logic, field, operator, value) added, then 确定.</summary>
+	static void FilterBy(Browser b, params (string Logic, string Field, string Op, string Value)[] conds)
+	{
+		var f = b.Get("CommonUtility/xuUtility/filter.htm").Frame("frame_dialog").Form();
+		foreach (var c in conds)
+		{
+			if (c.Logic != null) f.Select("ddlLogic", c.Logic);
+			f.Select("ddlField", c.Field);
+			f.Select("ddlOperator", c.Op);
+			f["txtFilterValue"] = c.Value;
+			f = f.Toolbar("Toolbar1", "btnAdd").Form();
+		}
+		Assert.True(Returned(f.Toolbar("Toolbar1", "btnOK")));
+	}
+
+	static int Count(string text, string key) => text.Split(key).Length - 1;
+
+	/// <summary>审批查询 筛选 with 或者 keeps each application to its own 类别: the application is listed once.</summary>
+	[Fact]
+	public void Query_or_filter_lists_each_application_once()
+	{
+		string k1 = Key("填"), k2 = Key("填");
+		fx.Execute("INSERT INTO 协同办公_事务申请 (申请人, 类别, 申请时间, 填报人, 审批否) VALUES (N'admin', N'1', GETDATE(), @a, N'0'), (N'admin', N'2', GETDATE(), @b, N'0')", ("@a", k1), ("@b", k2));
+		var b = fx.Login();
+		var j = Open(b, "事务审批", "Office/ExamineQuery/Query.aspx");
+		Assert.True(j.Top.Form().Toolbar("f_toolbar", "btnFilter").HasScript("filter.htm"));
+		FilterBy(b, (null, "填报人", "=", k1), ("或者", "填报人", "=", k2));
+		var main = j.Main.Get("Query_main.aspx?action=Filter");
+		Assert.Equal(1, Count(main.Text, k1));
+		Assert.Equal(1, Count(main.Text, k2));
+	}
 }

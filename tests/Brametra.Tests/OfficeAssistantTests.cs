@@ -624,4 +624,56 @@ public class OfficeAssistantTests
 		Assert.Contains(plan, today.Text);
 		Assert.Contains("OpenDialogEmail(\"../ComManage/DayPlan.aspx\"", today.Html);
 	}
+
+	/// <summary>筛选 through the shared dialog (CommonUtility/xuUtility/filter.htm) after the toolbar's 筛选 has set its
+	/// fields: each (logic, field, operator, value) added, then 确定.</summary>
+	static void FilterBy(Browser b, params (string Logic, string Field, string Op, string Value)[] conds)
+	{
+		var f = b.Get("CommonUtility/xuUtility/filter.htm").Frame("frame_dialog").Form();
+		foreach (var c in conds)
+		{
+			if (c.Logic != null) f.Select("ddlLogic", c.Logic);
+			f.Select("ddlField", c.Field);
+			f.Select("ddlOperator", c.Op);
+			f["txtFilterValue"] = c.Value;
+			f = f.Toolbar("Toolbar1", "btnAdd").Form();
+		}
+		Assert.True(Returned(f.Toolbar("Toolbar1", "btnOK")));
+	}
+
+	static int Count(string text, string key) => text.Split(key).Length - 1;
+
+	/// <summary>请假查询 筛选 with 或者 keeps to the approved leaves: a leave not yet approved stays out.</summary>
+	[Fact]
+	public void Leave_query_or_filter_keeps_to_approved_leaves()
+	{
+		string k1 = Key("假"), k2 = Key("假");
+		fx.Execute("INSERT INTO 协同办公_考勤登记 (处理事宜, 考勤登记类型, 批示标记, 用户帐号, 开始日期, 结束日期) VALUES (@a, N'2', N'3', N'admin', GETDATE(), GETDATE()), (@b, N'2', N'1', N'admin', GETDATE(), GETDATE())", ("@a", k1), ("@b", k2));
+		var b = fx.Login();
+		Open(b, Group, "Office/assistant/timecard.htm");
+		Assert.True(b.Get("Office/assistant/timecard_leave_Query_top.aspx").Form().Toolbar("Toolbar1", "btnFilter").HasScript("filter.htm"));
+		FilterBy(b, (null, "请假原因", "=", k1), ("或者", "请假原因", "=", k2));
+		var main = b.Get("Office/assistant/timecard_leave_Query_main.aspx");
+		Assert.Contains(k1, main.Text);
+		Assert.DoesNotContain(k2, main.Text);
+	}
+
+	/// <summary>考勤查询 lists a day with an on-duty time before 10:00 (the 排班设置 08:00 read back as 8:00:00), and its
+	/// 筛选 with 或者 keeps to the user's own days.</summary>
+	[Fact]
+	public void Duty_query_lists_the_days_and_its_or_filter_keeps_to_the_user()
+	{
+		fx.Execute("INSERT INTO 协同办公_上下班登记 (用户帐号, 上下班登记次序, 上下班登记时间) VALUES (N'admin', N'1', '2031-05-11 08:00:00'), (N'nobody', N'1', '2031-05-12 08:05:00')");
+		var b = fx.Login();
+		var j = Open(b, Group, "Office/assistant/timecard.htm");
+		var top = j.Top.Get("timecard_top.aspx?action=DutyQuery");
+		var main = j.Main.Get("timecard_main_DutyQuery.aspx");
+		Assert.Equal(200, main.Status);
+		Assert.Contains("2031/5/11", main.Text);
+		Assert.True(top.Form().Toolbar("ToolbarDutyQuery", "btnDutyQueryFilter").HasScript("filter.htm"));
+		FilterBy(b, (null, "上下班登记时间", ">", "2031-05-10"), ("或者", "上下班登记时间", ">", "2031-05-11 12:00"));
+		main = j.Main.Get("timecard_main_DutyQuery.aspx");
+		Assert.Contains("2031/5/11", main.Text);
+		Assert.DoesNotContain("2031/5/12", main.Text);
+	}
 }

@@ -764,4 +764,54 @@ public class OfficeSysManageTests
 		Pane("logmanagement", "documentparametersetting_main_logmanagement.aspx");
 		Assert.Contains("btnLogManagementDelete", j.Top.Html);
 	}
+
+	/// <summary>筛选 through the shared dialog (CommonUtility/xuUtility/filter.htm) after the toolbar's 筛选 has set its
+	/// fields: each (logic, field, operator, value) added, then 确定.</summary>
+	static void FilterBy(Browser b, params (string Logic, string Field, string Op, string Value)[] conds)
+	{
+		var f = b.Get("CommonUtility/xuUtility/filter.htm").Frame("frame_dialog").Form();
+		foreach (var c in conds)
+		{
+			if (c.Logic != null) f.Select("ddlLogic", c.Logic);
+			f.Select("ddlField", c.Field);
+			f.Select("ddlOperator", c.Op);
+			f["txtFilterValue"] = c.Value;
+			f = f.Toolbar("Toolbar1", "btnAdd").Form();
+		}
+		Assert.True(Returned(f.Toolbar("Toolbar1", "btnOK")));
+	}
+
+	static int Count(string text, string key) => text.Split(key).Length - 1;
+
+	/// <summary>邮编区号查询 / 电话区号查询 筛选 with 或者 keeps to the toolbar's 中国: a continent's row stays out.</summary>
+	[Theory]
+	[InlineData("AreaCode")]
+	[InlineData("PhoneCode")]
+	public void Code_lookup_or_filter_keeps_to_the_chosen_country(string page)
+	{
+		string k1 = Key("市"), k2 = Key("城");
+		fx.Execute("INSERT INTO 协同办公_邮编区号 (省份, 地区名称, 邮政编码, 区号) VALUES (N'江苏', @a, N'z1', N'z1'), (N'亚洲', @b, N'z2', N'z2')", ("@a", k1), ("@b", k2));
+		var b = fx.Login();
+		var j = new Job { Entry = OpenEntry(b, "公共信息", "Office/publicInfo/" + page + ".aspx") };
+		Assert.True(j.Entry.Frame("frame_top").Form().Toolbar("Toolbar1", "btnFilter").HasScript("filter.htm"));
+		FilterBy(b, (null, "地区名称", "=", k1), ("或者", "地区名称", "=", k2));
+		var main = b.Get("Office/publicInfo/" + page + "_main.aspx?Event=Filter");
+		Assert.Contains(k1, main.Text);
+		Assert.DoesNotContain(k2, main.Text);
+	}
+
+	/// <summary>公交线路查询 筛选 with 或者 keeps to the chosen city.</summary>
+	[Fact]
+	public void Bus_route_or_filter_keeps_to_the_city()
+	{
+		string c1 = Key("市"), c2 = Key("市"), l1 = Key("L"), l2 = Key("L");
+		fx.Execute("INSERT INTO 协同办公_公交线路 (城市, 公交线路编号, 线路途经站点) VALUES (@c1, @l1, N'甲站'), (@c2, @l2, N'乙站')", ("@c1", c1), ("@c2", c2), ("@l1", l1), ("@l2", l2));
+		var b = fx.Login();
+		var j = Open(b, "公共信息", "Office/publicInfo/buslinequery.aspx");
+		Assert.True(j.Top.Form().Toolbar("Toolbar1", "btnFilter").HasScript("filter.htm"));
+		FilterBy(b, (null, "线路", "=", l1), ("或者", "线路", "=", l2));
+		var main = j.Main.Get("buslinequery_main.aspx?cityselected=" + Uri.EscapeDataString(c1));
+		Assert.Contains(l1, main.Text);
+		Assert.DoesNotContain(l2, main.Text);
+	}
 }
