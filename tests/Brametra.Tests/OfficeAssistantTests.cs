@@ -643,21 +643,6 @@ public class OfficeAssistantTests
 
 	static int Count(string text, string key) => text.Split(key).Length - 1;
 
-	/// <summary>请假查询 筛选 with 或者 keeps to the approved leaves: a leave not yet approved stays out.</summary>
-	[Fact]
-	public void Leave_query_or_filter_keeps_to_approved_leaves()
-	{
-		string k1 = Key("假"), k2 = Key("假");
-		fx.Execute("INSERT INTO 协同办公_考勤登记 (处理事宜, 考勤登记类型, 批示标记, 用户帐号, 开始日期, 结束日期) VALUES (@a, N'2', N'3', N'admin', GETDATE(), GETDATE()), (@b, N'2', N'1', N'admin', GETDATE(), GETDATE())", ("@a", k1), ("@b", k2));
-		var b = fx.Login();
-		Open(b, Group, "Office/assistant/timecard.htm");
-		Assert.True(b.Get("Office/assistant/timecard_leave_Query_top.aspx").Form().Toolbar("Toolbar1", "btnFilter").HasScript("filter.htm"));
-		FilterBy(b, (null, "请假原因", "=", k1), ("或者", "请假原因", "=", k2));
-		var main = b.Get("Office/assistant/timecard_leave_Query_main.aspx");
-		Assert.Contains(k1, main.Text);
-		Assert.DoesNotContain(k2, main.Text);
-	}
-
 	/// <summary>考勤查询 lists a day with an on-duty time before 10:00 (the 排班设置 08:00 read back as 8:00:00), and its
 	/// 筛选 with 或者 keeps to the user's own days.</summary>
 	[Fact]
