@@ -132,7 +132,7 @@ namespace brametra.Office.ComManage
             myCommand.CommandText +="  from 基础信息_员工编号 left outer join 基础信息_部门编号 on (基础信息_员工编号.部门编号=基础信息_部门编号.部门编号),协同办公_上下班登记 ";
             myCommand.CommandText +=" where 基础信息_员工编号.用户帐号=协同办公_上下班登记.用户帐号 ";
             myCommand.CommandText +=" and 上下班登记次序='1'  ";
-            myCommand.CommandText = myCommand.CommandText +"and "+Session["EventArg"].ToString()+" order by 上下班登记时间";
+            myCommand.CommandText = myCommand.CommandText +"and ("+DBUtil.ParameterizeFilter(Session["EventArg"].ToString(),myCommand)+") order by 上下班登记时间";
             
             sqlConnection1.Open();
             
@@ -284,15 +284,17 @@ namespace brametra.Office.ComManage
                 strWhere = strWhere + " 基础信息_员工编号.员工姓名  like '%"+Session["EventArg"].ToString().Replace("'","''")+"%' ) ";
                 Session["EventArg"]=null; 
             }
+            SqlDataAdapter filler=new SqlDataAdapter("",sqlConnection1);
             if(Request.QueryString["Event"] != null&&Request.QueryString["Event"].ToString()=="Filter"&&Session["EventArg"]!=null)
             {
-                strWhere = strWhere + " and "+Session["EventArg"].ToString();
+                strWhere = strWhere + " and ("+DBUtil.ParameterizeFilter(Session["EventArg"].ToString(),filler.SelectCommand)+")";
                 Session["EventArg"]=null; 
             }
             
             strWhere +=" and 上下班登记次序='1' order by 上下班登记时间 ";
             DBZenberia dbSearch =new DBZenberia();
-            dbSearch.ExecuteSelectCommand (strWhere,"销售订单_地区商品");
+            filler.SelectCommand.CommandText=strWhere;
+            filler.Fill(dbSearch.theDataSet,"销售订单_地区商品");
             Tablew=dbSearch.theDataSet.Tables["销售订单_地区商品"];
             for(int yy=0;yy<Tablew.Rows.Count;yy++)
             {

@@ -96,7 +96,7 @@ namespace brametra.Office.ComManage
 			}
 			myCommand.CommandText+=" from  基础信息_员工编号 left outer join 基础信息_部门编号 on (基础信息_员工编号.部门编号=基础信息_部门编号.部门编号),协同办公_考勤登记   where 基础信息_员工编号.用户帐号=协同办公_考勤登记.用户帐号   ";
 			myCommand.CommandText+=" and 协同办公_考勤登记.考勤登记类型='3'";
-			myCommand.CommandText=myCommand.CommandText + "and " +Session["EventArg"].ToString();
+			myCommand.CommandText=myCommand.CommandText + "and (" +DBUtil.ParameterizeFilter(Session["EventArg"].ToString(),myCommand)+")";
 			string strSql=myCommand.CommandText;
 			sqlConnection1.Open();
 			SqlDataReader dreader;
@@ -112,7 +112,9 @@ namespace brametra.Office.ComManage
 				
 			}
 			DBZenberia dbZenberia=new DBZenberia();
-			dbZenberia.ExecuteSelectCommand(strSql,"销售订单_地区商品");
+			SqlDataAdapter filler=new SqlDataAdapter(strSql,ConfigurationSettings.AppSettings["BrametraSqlConnectionString"]);
+			DBUtil.ParameterizeFilter(Session["EventArg"].ToString(),filler.SelectCommand);
+			filler.Fill(dbZenberia.theDataSet,"销售订单_地区商品");
 			DTable=((DataSet)dbZenberia.theDataSet).Tables["销售订单_地区商品"];
 			ShowDataGrid(dreader);
 			dreader.Close();	

@@ -181,7 +181,7 @@ namespace brametra.Office.ComManage
 			m_Command.CommandText+=" where 基础信息_员工编号.用户帐号=协同办公_考勤登记.用户帐号 ";
 			m_Command.CommandText+=" and 协同办公_考勤登记.考勤登记类型='2' ";
 			m_Command.CommandText+=" and 协同办公_考勤登记.批示标记<>'2'";
-			m_Command.CommandText = m_Command.CommandText + "and " + Session["EventArg"].ToString()+ " order by 部门名称";
+			m_Command.CommandText = m_Command.CommandText + "and (" + DBUtil.ParameterizeFilter(Session["EventArg"].ToString(),m_Command)+ ") order by 部门名称";
 			string exesql=m_Command.CommandText;
             sqlConnection1.Open();
 			SqlDataReader dreader = null;
@@ -195,7 +195,9 @@ namespace brametra.Office.ComManage
 				return;
 			}
 			DBZenberia db=new DBZenberia();
-			db.ExecuteSelectCommand(exesql,"销售订单_地区商品");
+			SqlDataAdapter filler=new SqlDataAdapter(exesql,System.Configuration.ConfigurationSettings.AppSettings["BrametraSqlConnectionString"]);
+			DBUtil.ParameterizeFilter(Session["EventArg"].ToString(),filler.SelectCommand);
+			filler.Fill(db.theDataSet,"销售订单_地区商品");
 			DTable=db.theDataSet.Tables["销售订单_地区商品"];
 			ShowDataGrid(dreader);
 			dreader.Close();

@@ -175,7 +175,7 @@ namespace brametra.Office.ComManage
             cmd.CommandText+=" where 基础信息_员工编号.用户帐号=协同办公_考勤登记.用户帐号 ";
             cmd.CommandText+=" and 协同办公_考勤登记.考勤登记类型='1'";
             cmd.CommandText+=" and 协同办公_考勤登记.批示标记<>'2'";
-            cmd.CommandText=cmd.CommandText+"and "+Session["EventArg"].ToString();
+            cmd.CommandText=cmd.CommandText+"and ("+DBUtil.ParameterizeFilter(Session["EventArg"].ToString(),cmd)+")";
 
             string strSQL=cmd.CommandText;
 			System.Data.SqlClient.SqlDataReader dreader; 
@@ -194,7 +194,9 @@ namespace brametra.Office.ComManage
 
 			DBZenberia DBZenberia1 = new DBZenberia();
 
-			DBZenberia1.ExecuteSelectCommand (strSQL,"销售订单_地区商品");
+			System.Data.SqlClient.SqlDataAdapter filler=new System.Data.SqlClient.SqlDataAdapter(strSQL,System.Configuration.ConfigurationSettings.AppSettings["BrametraSqlConnectionString"]);
+			DBUtil.ParameterizeFilter(Session["EventArg"].ToString(),filler.SelectCommand);
+			filler.Fill(DBZenberia1.theDataSet,"销售订单_地区商品");
 			DTable=DBZenberia1.theDataSet.Tables["销售订单_地区商品"];
 
             

@@ -149,11 +149,12 @@ namespace brametra.Office.ComManage
                 //日程安排的SQL字符串
                 SqlCommand mySqlCommand = new SqlCommand();
                 mySqlCommand.Connection = sqlConnection1;
-                mySqlCommand.CommandText = "select * from 协同办公_日程安排,基础信息_员工编号   where 基础信息_员工编号.用户帐号=协同办公_日程安排.用户帐号 and " + Convert.ToString(ViewState["FilterClause"]);
+                mySqlCommand.CommandText = "select * from 协同办公_日程安排,基础信息_员工编号   where 基础信息_员工编号.用户帐号=协同办公_日程安排.用户帐号 and ";
                 sqlConnection1.Open();
                 SqlDataReader sqlReader;
                 try
                 {
+                    mySqlCommand.CommandText += DBUtil.ParameterizeFilter(Convert.ToString(ViewState["FilterClause"]), mySqlCommand);
                     sqlReader = mySqlCommand.ExecuteReader();
                 }
                 catch (Exception ex)

@@ -76,7 +76,7 @@ namespace brametra.Office.ComManage
 				cmd.CommandText = cmd.CommandText +"," + strShowFields[i];
 			}
 			cmd.CommandText = cmd.CommandText + " from 协同办公_用品预算 left outer join 基础信息_部门编号 on (协同办公_用品预算.部门编号=基础信息_部门编号.部门编号)";
-			cmd.CommandText = cmd.CommandText + " where " + Session["EventArg"].ToString();
+			cmd.CommandText = cmd.CommandText + " where " + DBUtil.ParameterizeFilter(Session["EventArg"].ToString(),cmd);
 
 			string strSql= cmd.CommandText;
 			sqlConnection1.Open();
@@ -92,7 +92,9 @@ namespace brametra.Office.ComManage
 			}
 			
 			DBZenberia db = new DBZenberia();
-			db.ExecuteSelectCommand(strSql,"销售订单_地区商品");
+			SqlDataAdapter filler=new SqlDataAdapter(strSql,System.Configuration.ConfigurationSettings.AppSettings["BrametraSqlConnectionString"]);
+			DBUtil.ParameterizeFilter(Session["EventArg"].ToString(),filler.SelectCommand);
+			filler.Fill(db.theDataSet,"销售订单_地区商品");
 			DTable = db.theDataSet.Tables["销售订单_地区商品"];
 			this.ShowDataGrid(sdr);
 			sdr.Close();

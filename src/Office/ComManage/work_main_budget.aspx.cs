@@ -61,7 +61,7 @@ namespace brametra.Office.ComManage
 				command.CommandText = command.CommandText+"," +strShowFields[fieldIndex];
 			}
 			command.CommandText=command.CommandText+" from 协同办公_用品预算 left outer join 基础信息_部门编号 on (协同办公_用品预算.部门编号=基础信息_部门编号.部门编号)";
-			command.CommandText= command.CommandText+" where " +Session["EventArg"].ToString(); 
+			command.CommandText= command.CommandText+" where " +DBUtil.ParameterizeFilter(Session["EventArg"].ToString(),command); 
 			string strsql;
 			strsql=command.CommandText;
 			sqlConnection1.Open();
@@ -70,7 +70,9 @@ namespace brametra.Office.ComManage
 			
 			DBZenberia d= new DBZenberia();
 			//取出所有数据源，以便某些前端控件直接进行数据绑定
-			d.ExecuteSelectCommand(strsql,"销售订单_地区商品");
+			SqlDataAdapter filler=new SqlDataAdapter(strsql,System.Configuration.ConfigurationSettings.AppSettings["BrametraSqlConnectionString"]);
+			DBUtil.ParameterizeFilter(Session["EventArg"].ToString(),filler.SelectCommand);
+			filler.Fill(d.theDataSet,"销售订单_地区商品");
 			DTable=d.theDataSet.Tables["销售订单_地区商品"];
 			ShowDataGrid(dr);
 			dr.Close();

@@ -123,7 +123,7 @@ namespace brametra.Office.ComManage
 				command.CommandText=command.CommandText+string.Format("  协同办公_用品类别.类别名称='{0}' and ",Session["btnToolbar"].ToString().Replace("'","''"));
 				Session["btnToolbar"]=null;
 			}
-			command.CommandText=command.CommandText+Session["EventArg"].ToString()+" order by 部门名称" ; 
+			command.CommandText=command.CommandText+"("+DBUtil.ParameterizeFilter(Session["EventArg"].ToString(),command)+") order by 部门名称" ; 
 			string strsql;
 			strsql=command.CommandText;
 			sqlConnection1.Open();
@@ -132,7 +132,9 @@ namespace brametra.Office.ComManage
 			
 			DBZenberia d= new DBZenberia();
 		
-			d.ExecuteSelectCommand(strsql,"销售订单_地区商品");
+			SqlDataAdapter filler=new SqlDataAdapter(strsql,System.Configuration.ConfigurationSettings.AppSettings["BrametraSqlConnectionString"]);
+			DBUtil.ParameterizeFilter(Session["EventArg"].ToString(),filler.SelectCommand);
+			filler.Fill(d.theDataSet,"销售订单_地区商品");
 			DTable=d.theDataSet.Tables["销售订单_地区商品"];
 			ShowDataGrid(dr);
 			dr.Close();

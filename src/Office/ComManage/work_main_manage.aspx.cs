@@ -173,7 +173,7 @@ namespace brametra.Office.ComManage
 				sqlcommand1.CommandText=sqlcommand1.CommandText+","+strShowFields[i];
 			sqlcommand1.CommandText+=" from  协同办公_用品库存 left outer join 协同办公_用品类别  on (协同办公_用品库存.类别编号=协同办公_用品类别.类别编号)";
 			//获得查询条件字符串
-			sqlcommand1.CommandText=sqlcommand1.CommandText+" where  "+Session["EventArg"].ToString();
+			sqlcommand1.CommandText=sqlcommand1.CommandText+" where  ("+DBUtil.ParameterizeFilter(Session["EventArg"].ToString(),sqlcommand1)+")";
 			if(Session["btnToolbar"]!=null&&Session["btnToolbar"].ToString()!="")	
 			{
 				sqlcommand1.CommandText+=string.Format(" and  协同办公_用品类别.类别名称='{0}'",SqlText(Session["btnToolbar"].ToString()));
@@ -190,7 +190,9 @@ namespace brametra.Office.ComManage
 				return;
 			}
 			DBZenberia db=new DBZenberia();
-			db.ExecuteSelectCommand(SqlComm,"销售订单_地区商品");
+			SqlDataAdapter filler=new SqlDataAdapter(SqlComm,ConfigurationSettings.AppSettings["BrametraSqlConnectionString"]);
+			DBUtil.ParameterizeFilter(Session["EventArg"].ToString(),filler.SelectCommand);
+			filler.Fill(db.theDataSet,"销售订单_地区商品");
 			DTable=db.theDataSet.Tables["销售订单_地区商品"];
 			//返回结果
 			ShowDataGrid(dreader);

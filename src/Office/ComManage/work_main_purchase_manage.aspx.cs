@@ -166,7 +166,7 @@ namespace brametra.Office.ComManage
 				myCommand.CommandText = myCommand.CommandText + "," + strShowFields[i];
 	
 			myCommand.CommandText+=" from  协同办公_用品采购主表 ";
-			myCommand.CommandText = myCommand.CommandText + " where  " + Session["EventArg"].ToString();
+			myCommand.CommandText = myCommand.CommandText + " where  " + DBUtil.ParameterizeFilter(Session["EventArg"].ToString(),myCommand);
 			string strSql=myCommand.CommandText;
 			sqlConnection1.Open();
 			SqlDataReader myReader;
@@ -180,7 +180,9 @@ namespace brametra.Office.ComManage
 				return;
 			}
 			DBZenberia dbhx=new DBZenberia();
-			dbhx.ExecuteSelectCommand(strSql,"销售订单_地区商品");
+			SqlDataAdapter filler=new SqlDataAdapter(strSql,ConfigurationSettings.AppSettings["BrametraSqlConnectionString"]);
+			DBUtil.ParameterizeFilter(Session["EventArg"].ToString(),filler.SelectCommand);
+			filler.Fill(dbhx.theDataSet,"销售订单_地区商品");
 			DTable= dbhx.theDataSet.Tables["销售订单_地区商品"]  ;
 			this.ShowDataGrid(myReader);
 			myReader.Close();

@@ -91,7 +91,7 @@ namespace brametra.Office.ComManage
 			sqlCommand1.CommandText += string.Format(" from  协同办公_事务申请 where 类别 ='{0}' and "
 				 , DTable.Rows[0][0].ToString());
 
-			sqlCommand1.CommandText += Session["EventArg"].ToString();
+			sqlCommand1.CommandText += "(" + DBUtil.ParameterizeFilter(Session["EventArg"].ToString(),sqlCommand1) + ")";
 	
 			string strSql=sqlCommand1.CommandText;
 			
@@ -115,7 +115,9 @@ namespace brametra.Office.ComManage
 			
 			DBZenberia DBZenberia=new DBZenberia();
 
-			DBZenberia.ExecuteSelectCommand(strSql,"销售订单_地区商品");
+			SqlDataAdapter filler=new SqlDataAdapter(strSql,ConfigurationSettings.AppSettings["BrametraSqlConnectionString"]);
+			DBUtil.ParameterizeFilter(Session["EventArg"].ToString(),filler.SelectCommand);
+			filler.Fill(DBZenberia.theDataSet,"销售订单_地区商品");
 
 			DTable = DBZenberia.theDataSet.Tables["销售订单_地区商品"];
 

@@ -73,7 +73,7 @@ namespace brametra.Office.ComManage
 				cmd1.CommandText += String.Format("   and 协同办公_用品类别.类别名称='{0}'" , Session["btnToolbar"].ToString().Replace("'","''"));
 				Session["btnToolbar"] = null;
 			}
-			cmd1.CommandText = cmd1.CommandText + " and " + Session["EventArg"].ToString() + "   order by 类别名称";
+			cmd1.CommandText = cmd1.CommandText + " and (" + DBUtil.ParameterizeFilter(Session["EventArg"].ToString(),cmd1) + ")   order by 类别名称";
 
 			//带格式化的查询语句
 			string sqlstr1 = cmd1.CommandText;
@@ -89,7 +89,9 @@ namespace brametra.Office.ComManage
 				return;
 			}
 			DBZenberia Dbconn1 = new DBZenberia();
-			Dbconn1.ExecuteSelectCommand(sqlstr1,"销售订单_地区商品");
+			SqlDataAdapter filler=new SqlDataAdapter(sqlstr1,ConfigurationSettings.AppSettings["BrametraSqlConnectionString"]);
+			DBUtil.ParameterizeFilter(Session["EventArg"].ToString(),filler.SelectCommand);
+			filler.Fill(Dbconn1.theDataSet,"销售订单_地区商品");
 			DTable = Dbconn1.theDataSet.Tables["销售订单_地区商品"];
 			ShowDataGrid(dreader1);
 			dreader1.Close();
