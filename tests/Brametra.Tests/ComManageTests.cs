@@ -942,37 +942,86 @@ public class ComManageTests
 		Assert.True(RowIndex(list, "主车人", d) >= 0, list.Text);
 	}
 
-	/// <summary>筛选 through the shared dialog (CommonUtility/xuUtility/filter.htm) after the toolbar's 筛选 has set its
-	/// fields: each (logic, field, operator, value) added, then 确定.</summary>
-	static void FilterBy(Browser b, params (string Logic, string Field, string Op, string Value)[] conds)
+	/// <summary>筛选 from a top frame (<paramref name="top"/>?action=<paramref name="action"/> names the list) on
+	/// <paramref name="field"/> = <paramref name="a"/> 或者 = <paramref name="b"/>; 确定, then the list the top's script posts
+	/// to ?Event=Filter.</summary>
+	static Page FilterEither(Page entry, string top, string action, string page, string field, string a, string b)
 	{
-		var f = b.Get("CommonUtility/xuUtility/filter.htm").Frame("frame_dialog").Form();
-		foreach (var c in conds)
+		var t = entry.Get(top + "?action=" + action);
+		var main = entry.Get(page);
+		var tf = t.Form();
+		foreach (var (n, v) in ToolbarFields(t, "Toolbar1", "btnFilter"))
+			tf[n] = v;
+		var opened = t.Browser.Post(new Uri(t.Url, top), tf.Fields);
+		var f = opened.Get("../../CommonUtility/xuUtility/filter.htm").Frame("frame_dialog").Form();
+		foreach (var (logic, value) in new[] { ("", a), ("或者", b) })
 		{
-			if (c.Logic != null) f.Select("ddlLogic", c.Logic);
-			f.Select("ddlField", c.Field);
-			f.Select("ddlOperator", c.Op);
-			f["txtFilterValue"] = c.Value;
+			f.Select("ddlField", field);
+			if (logic != "")
+				f.Select("ddlLogic", logic);
+			f["txtFilterValue"] = value;
 			f = f.Toolbar("Toolbar1", "btnAdd").Form();
 		}
 		Assert.True(Returned(f.Toolbar("Toolbar1", "btnOK")));
+		Assert.True(opened.Form().Submit().HasScript(page + "?Event=Filter"));
+		var list = main.Browser.Post(new Uri(main.Url, page + "?Event=Filter"), main.Form().Fields);
+		Assert.True(list.Status == 200 && list.Alerts.Count == 0, list.Text + string.Join(" | ", list.Alerts));
+		return list;
 	}
 
-	static int Count(string text, string key) => text.Split(key).Length - 1;
-
-	/// <summary>日程安排查询 筛选 with 或者 keeps each plan to its own employee: the plan is listed once.</summary>
+	/// <summary>考勤管理: 筛选 of 出差登记, 请假登记, 外出登记 and 上下班登记 on two names joined by 或者 lists the two
+	/// employees' rows of that list only (the clause followed the list's own conditions without parentheses: the second
+	/// name was listed against every registration of any kind, and the leave list answered a 500).</summary>
 	[Fact]
-	public void Daily_query_or_filter_lists_each_plan_once()
+	public void Attendance_filter_on_either_of_two_names_keeps_to_its_list()
 	{
-		string p1 = Key("日程"), p2 = Key("日程"), emp = Key("E").Substring(0, 8);
-		fx.Execute("INSERT INTO 基础信息_员工编号 (员工编号, 员工姓名, 用户帐号) VALUES (@e, @e, @e)", ("@e", emp));
-		fx.Execute("INSERT INTO 协同办公_日程安排 (用户帐号, 内容, 开始日期, 结束日期, 日程编号) VALUES (N'admin', @a, GETDATE(), GETDATE(), @a), (N'admin', @b, GETDATE(), GETDATE(), @b)", ("@a", p1), ("@b", p2));
-		var b = fx.Login();
-		var j = Open(b, Group, "Office/ComManage/dailyQuery.aspx");
-		Assert.True(j.Top.Form().Toolbar("Toolbar1", "btnFilter").HasScript("filter.htm"));
-		FilterBy(b, (null, "内容", "=", p1), ("或者", "内容", "=", p2));
-		var main = j.Main.Get("dailyQuery_main.aspx?Event=Filter");
-		Assert.Equal(1, Count(main.Text, p1));
-		Assert.Equal(1, Count(main.Text, p2));
+		string u1 = Key("u"), u2 = Key("u"), n1 = Key("甲"), n2 = Key("乙");
+		fx.Execute("INSERT INTO 基础信息_员工编号 (员工编号, 用户帐号, 员工姓名, 部门编号) VALUES (@a, @a, @n1, N'01'), (@b, @b, @n2, N'01');" +
+			"INSERT INTO 协同办公_考勤登记 (用户帐号, 请示领导帐号, 处理事宜, 开始日期, 结束日期, 状态, 批示标记, 考勤登记类型, 外出欲出发时间, 外出欲归来时间) VALUES " +
+			"(@a, N'admin', @a + N'出差', '2099-01-02', '2099-01-05', '1', '0', '3', NULL, NULL), (@b, N'admin', @b + N'出差', '2099-01-03', '2099-01-06', '1', '0', '3', NULL, NULL)," +
+			"(@a, N'admin', @a + N'请假', '2099-02-02', '2099-02-03', '1', '0', '2', NULL, NULL), (@b, N'admin', @b + N'请假', '2099-02-04', '2099-02-05', '1', '0', '2', NULL, NULL)," +
+			"(@a, N'admin', @a + N'外出', '2099-03-01', NULL, '2', '0', '1', '2099-03-01 09:00', '2099-03-01 11:00'), (@b, N'admin', @b + N'外出', '2099-03-02', NULL, '2', '0', '1', '2099-03-02 09:00', '2099-03-02 11:00');" +
+			"INSERT INTO 协同办公_上下班登记 (用户帐号, 上下班登记次序, 上下班登记时间) VALUES (@a, N'1', N'2099-01-01 08:30'), (@b, N'1', N'2099-01-01 08:40')",
+			("@a", u1), ("@b", u2), ("@n1", n1), ("@n2", n2));
+		var entry = OpenEntry(fx.Login(), Group, "Office/ComManage/attend.aspx");
+		foreach (var (kind, own) in new[] { ("errand", "出差"), ("leave", "请假"), ("out", "外出") })
+		{
+			var list = FilterEither(entry, "attend_top.aspx", kind, "attend_main_" + kind + ".aspx", "姓名", n1, n2);
+			foreach (var reason in new[] { "出差", "请假", "外出" })
+				foreach (var u in new[] { u1, u2 })
+					Assert.True(list.Text.Contains(u + reason) == (reason == own), kind + ": " + u + reason);
+		}
+		var attend = FilterEither(entry, "attend_top.aspx", "attend", "attend_main_attend.aspx", "姓名", n1, n2);
+		Assert.Equal(1, attend.Document.QuerySelectorAll("td").Count(c => c.TextContent.Trim() == n1));
+		Assert.Equal(1, attend.Document.QuerySelectorAll("td").Count(c => c.TextContent.Trim() == n2));
+	}
+
+	/// <summary>办公用品管理 / 采购查询 and 用品库存, 日程安排查询: 筛选 on two values joined by 或者 lists those rows of the list
+	/// only: not the second applicant's request of another kind (领用), not the second employee against every plan; the stock
+	/// list answered a 500. (The category's number is digits: 用品类别's 增加 numbers the next one from the greatest.)</summary>
+	[Fact]
+	public void Supply_and_plan_filters_on_either_of_two_values_keep_to_their_list()
+	{
+		string a = Key("申"), b = Key("申"), k = Key("品"), c = "0" + Random.Shared.Next(100, 999), u1 = Key("u"), u2 = Key("u"), n1 = Key("甲"), n2 = Key("乙");
+		fx.Execute("INSERT INTO 协同办公_事务申请 (申请人, 申请部门, 类别, 申请事由) VALUES (@a, N'01', N'2', @a + N'采购'), (@b, N'01', N'2', @b + N'采购'), (@b, N'01', N'1', @b + N'领用');" +
+			"INSERT INTO 协同办公_用品类别 (类别名称, 类别编号) VALUES (@c, @c);" +
+			"INSERT INTO 协同办公_用品库存 (用品名称, 类别编号, 入库数量, 仓库数量) VALUES (@k + '1', @c, 9, 9), (@k + '2', @c, 9, 9);" +
+			"INSERT INTO 协同办公_用品采购子表 (用品编号, 采购入库单号, 单价, 数量) SELECT CAST(用品编号 AS nvarchar(20)), @k, 2.5, 3 FROM 协同办公_用品库存 WHERE 用品名称 LIKE @k + '%';" +
+			"INSERT INTO 协同办公_用品登记 (用品编号, 登记序号, 领用数量, 申请数量) SELECT CAST(用品编号 AS nvarchar(20)), 1, 1, 2 FROM 协同办公_用品库存 WHERE 用品名称 LIKE @k + '%';" +
+			"INSERT INTO 基础信息_员工编号 (员工编号, 用户帐号, 员工姓名, 部门编号) VALUES (@u1, @u1, @n1, N'01'), (@u2, @u2, @n2, N'01');" +
+			"INSERT INTO 协同办公_日程安排 (用户帐号, 内容, 开始日期, 结束日期, 事务类型) VALUES (@u1, @u1, '2099-01-01', '2099-01-02', N'1'), (@u2, @u2, '2099-01-03', '2099-01-04', N'1'), (N'admin', @k, '2099-01-05', '2099-01-06', N'0')",
+			("@a", a), ("@b", b), ("@k", k), ("@c", c), ("@u1", u1), ("@u2", u2), ("@n1", n1), ("@n2", n2));
+		var work = OpenEntry(fx.Login(), Group, "Office/ComManage/work.aspx");
+		var list = FilterEither(work, "work_top.aspx", "query", "work_main_purchase_query.aspx", "申请人", a, b);
+		Assert.Contains(a + "采购", list.Text);
+		Assert.Contains(b + "采购", list.Text);
+		Assert.DoesNotContain(b + "领用", list.Text);
+		list = FilterEither(work, "work_top.aspx", "things", "work_main_things.aspx", "用品名称", k + "1", k + "2");
+		Assert.Contains(k + "1", list.Text);
+		Assert.Contains(k + "2", list.Text);
+		list = FilterEither(OpenEntry(fx.Login(), Group, "Office/ComManage/dailyQuery.aspx"), "dailyQuery_top.aspx", "", "dailyQuery_main.aspx", "员工姓名", n1, n2);
+		Assert.Contains(u1, list.Text);
+		Assert.Contains(u2, list.Text);
+		Assert.DoesNotContain(k, list.Text);
 	}
 }
