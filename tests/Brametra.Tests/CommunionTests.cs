@@ -29,7 +29,8 @@ public class CommunionTests
 	}
 
 	/// <summary>内部短信息: 新建, then 发送 to two receivers writes one message each; with no receiver it asks for one;
-	/// a double click on 收信人 opens the person picker, whose double-clicked user is added to the receivers.</summary>
+	/// a double click on 收信人 opens the person picker, whose 筛选 with two conditions (或者) lists the users it names
+	/// and whose double-clicked user is added to the receivers.</summary>
 	[Fact]
 	public void ShortMessageIsSentToEachReceiver()
 	{
@@ -39,7 +40,14 @@ public class CommunionTests
 		Assert.True(top.HasScript("innerShortMessage_main_Add.aspx"), string.Join("\n", top.Scripts));
 		var add = j.Entry.Get("innerShortMessage_main_Add.aspx");
 		Assert.True(add.HasScript("function DBClick()"));
-		var pick = add.Get("innerShortMessage_SelectPerson.aspx").Frame("frame_main");
+		var picker = add.Get("innerShortMessage_SelectPerson.aspx");
+		var pick = picker.Frame("frame_main");
+		var ff = picker.Frame("frame_top").Form().Toolbar("Toolbar1", "btnFilter").Get("../../CommonUtility/xuUtility/filter.htm").Frame("frame_dialog").Form();
+		ff.Select("ddlField", "用户帐号"); ff["txtFilterValue"] = "admin"; ff = ff.Toolbar("Toolbar1", "btnAdd").Form();
+		ff.Select("ddlLogic", "或者"); ff.Select("ddlField", "岗位名称"); ff["txtFilterValue"] = "没有的岗位"; ff = ff.Toolbar("Toolbar1", "btnAdd").Form();
+		Assert.True(Jobs.Returned(ff.Toolbar("Toolbar1", "btnOK")));
+		pick = pick.Form().Submit();
+		Assert.Equal(0, Jobs.RowIndex(pick, "用户帐号", "admin"));
 		var pf = pick.Form();
 		pf["DataGridPro1_iMouseClickedRowIndex"] = pf["DataGridPro1_iMouseDblClickedRowIndex"] = Jobs.RowIndex(pick, "用户帐号", "admin").ToString();
 		pf["DataGridPro1_iMouseDblClickedColumnIndex"] = "0";
@@ -140,6 +148,28 @@ public class CommunionTests
 		Assert.True(Pick("btnDelete").HasScript("Inbox.aspx?action=Delete"), string.Join("\n", main.Scripts));
 		b(main, "Inbox.aspx?action=Delete");
 		Assert.Equal(1, fx.Scalar<int>("SELECT 删除标记 FROM 协同办公_内部邮件 WHERE 邮件编号 = " + no));
+	}
+
+	/// <summary>内部邮件: a mail admin got and one admin sent open in 邮件内容 (Details) with their 附件 (EmailAnnex);
+	/// a mail between two other users is refused by both pages; only the receiver's opening marks a mail read.</summary>
+	[Fact]
+	public void EmailOpensOnlyForItsSenderOrReceiver()
+	{
+		var tag = Guid.NewGuid().ToString("N").Substring(0, 8);
+		int no = fx.Scalar<int>("SELECT ISNULL(MAX(邮件编号), 0) FROM 协同办公_内部邮件") + 1;
+		var mails = new (string From, string To, bool Own)[] { ("guest49", "admin", true), ("admin", "guest49", true), ("guest49", "guest50", false) };
+		for (int i = 0; i < mails.Length; i++)
+			fx.Execute("INSERT INTO 协同办公_内部邮件 (邮件编号, 发信人, 收信人, 邮件主题, 邮件内容, 创建时间, 阅读标记, 发送标记, 删除标记, 附件名1, 附件内容1, 附件类型1) " +
+				"VALUES (@n, @f, @t, @s, N'内容', N'2026-12-01 09:00:00', 0, 1, 0, N'a.txt', @b, N'text/plain')",
+				("@n", (object)(no + i)), ("@f", mails[i].From), ("@t", mails[i].To), ("@s", "邮件" + i + " " + tag), ("@b", System.Text.Encoding.ASCII.GetBytes("annex" + i + tag)));
+		var entry = Jobs.OpenEntry(fx.Login(), Group, "Office/Communion/email.aspx");
+		for (int i = 0; i < mails.Length; i++)
+		{
+			Assert.Equal(mails[i].Own, entry.Get("Email/Details.aspx?Email_ID=" + (no + i)).TextById("Lbesubject") == "邮件" + i + " " + tag);
+			Assert.Equal(mails[i].Own, entry.Get("Email/EmailAnnex.aspx?EmailNO=" + (no + i) + "&Count=1").Html.Contains("annex" + i + tag));
+		}
+		for (int i = 0; i < mails.Length; i++)
+			Assert.Equal(mails[i].To == "admin" ? 1 : 0, fx.Scalar<int>("SELECT 阅读标记 FROM 协同办公_内部邮件 WHERE 邮件编号 = " + (no + i)));
 	}
 
 	/// <summary>即时信息: 添加联系人 of an account that exists adds it once; an unknown account and a second time are refused.</summary>

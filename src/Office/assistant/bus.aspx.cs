@@ -297,7 +297,7 @@ namespace brametra.Office.assistant
 			cmd.CommandText = cmd.CommandText + " and 协同办公_事务申请.类别=协同办公_事务类别.类别编号  ";
 			cmd.CommandText = cmd.CommandText + string.Format(" and 类别名称='{0}'",ViewState["用品名称"].ToString().Replace("'","''"));
 			cmd.CommandText = cmd.CommandText + "  and 审批否 ='0' and 登记否<>'Y' ";
-			cmd.CommandText = cmd.CommandText + " and   " + Session["EventArg"].ToString();
+			cmd.CommandText = cmd.CommandText + " and   (" + DBUtil.ParameterizeFilter(Session["EventArg"].ToString(),cmd) + ")";
 
 			string strCmdFind = cmd.CommandText;
             sqlConnection1.Open();
@@ -313,7 +313,9 @@ namespace brametra.Office.assistant
 				return;
 			}
 			DBZenberia dmli =new DBZenberia();
-			dmli.ExecuteSelectCommand(strCmdFind,"销售订单_地区商品");
+			SqlDataAdapter daFind = new SqlDataAdapter(strCmdFind, ConfigurationSettings.AppSettings["BrametraSqlConnectionString"]);
+			DBUtil.ParameterizeFilter(Session["EventArg"].ToString(), daFind.SelectCommand);
+			daFind.Fill(dmli.theDataSet,"销售订单_地区商品");
 			DTable = dmli.theDataSet.Tables["销售订单_地区商品"];
 			
 			ShowDataGrid(dreader);

@@ -112,7 +112,7 @@ namespace brametra.Office.assistant
 			}
 			strCriteria += " from 协同办公_上下班登记";
 			strCriteria +=" where 用户帐号='" + Session["uid"].ToString().Replace("'","''") + "' and 上下班登记次序='1'";
-			strCriteria +=" and " + Session["EventArg"].ToString();
+			strCriteria +=" and (" + DBUtil.ParameterizeFilter(Session["EventArg"].ToString(),dbZenberia.theSqlSelectCommand) + ")";
 			strCriteria += " order by 上下班登记时间 ASC";
 			dbZenberia.ExecuteSelectCommand(strCriteria,"协同办公_上下班登记");
 			DataTable dst = dbZenberia.theDataSet.Tables["协同办公_上下班登记"];
@@ -148,9 +148,9 @@ namespace brametra.Office.assistant
 				{
 					if(DataGridPro1.theDataGrid.Items[j].Cells[i].Text.Trim() != "未登记")
 					{
-						if(strField[i].Substring(0,2) == "上班"  && (Convert.ToDateTime(DataGridPro1.theDataGrid.Items[j].Cells[i].Text.Trim()) >  Convert.ToDateTime(strField[i].Substring(3,8))))
+						if(strField[i].Substring(0,2) == "上班"  && (Convert.ToDateTime(DataGridPro1.theDataGrid.Items[j].Cells[i].Text.Trim()) >  Convert.ToDateTime(strField[i].Substring(3,strField[i].Length-4))))
 							DataGridPro1.theDataGrid.Items[j].Cells[i].Text = DataGridPro1.theDataGrid.Items[j].Cells[i].Text.Trim() + "   迟到";	
-						if(strField[i].Substring(0,2) == "下班" && Convert.ToDateTime(DataGridPro1.theDataGrid.Items[j].Cells[i].Text.Trim()) <  Convert.ToDateTime(strField[i].Substring(3,8)))
+						if(strField[i].Substring(0,2) == "下班" && Convert.ToDateTime(DataGridPro1.theDataGrid.Items[j].Cells[i].Text.Trim()) <  Convert.ToDateTime(strField[i].Substring(3,strField[i].Length-4)))
 							DataGridPro1.theDataGrid.Items[j].Cells[i].Text = DataGridPro1.theDataGrid.Items[j].Cells[i].Text.Trim() + "   早退";	
 					}
 				}

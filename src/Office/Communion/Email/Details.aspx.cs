@@ -34,6 +34,11 @@ namespace brametra.Office.Communion.Email
 
 			
 			int Email_ID = int.Parse(Request["Email_ID"].ToString());
+			if(!EmailData.IsUserEmail(Email_ID,Session["uid"].ToString()))
+			{
+				txtContent.Text="                                            未选择邮件。";
+				return;
+			}
 			
 			f_datatable			=	EmailData.GetEmailInfo(Email_ID);
 			Lbesender.Text		=	f_datatable.Rows[0]["发信人"].ToString();
@@ -68,7 +73,7 @@ namespace brametra.Office.Communion.Email
 			}
 
 
-			if(EmailData.GetEmailState(Email_ID)==0)
+			if(EmailData.GetEmailState(Email_ID)==0 && f_datatable.Rows[0]["收信人"].ToString()==Session["uid"].ToString())
 			{
 				EmailData.UpdateEmailState(Email_ID);
 			}
