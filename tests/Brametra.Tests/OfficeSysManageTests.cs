@@ -679,7 +679,7 @@ public class OfficeSysManageTests
 	public void Book_category_picker_filters_two_categories()
 	{
 		string c1 = Key("类"), c2 = Key("类"), c3 = Key("类");
-		fx.Execute("INSERT INTO 协同办公_图书类别 (类别名称) VALUES (@a), (@b), (@c)", ("@a", c1), ("@b", c2), ("@c", c3));
+		fx.Execute("INSERT INTO 协同办公_图书类别 (类别编号, 类别名称) VALUES (90001, @a), (90002, @b), (90003, @c)", ("@a", c1), ("@b", c2), ("@c", c3));
 		var pick = fx.Login().Get("Office/InnerResource/BookCatalog_choose.aspx");
 		var j = new Job { Top = pick.Frame("frame_top"), Main = pick.Frame("frame_main") };
 		Assert.Contains(c3, j.Main.Text);
