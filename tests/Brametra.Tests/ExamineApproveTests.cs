@@ -391,22 +391,6 @@ public class ExamineApproveTests
 		Assert.True(sheet.Text.Contains(reason), sheet.Html);
 	}
 
-	/// <summary>筛选 through the shared dialog (CommonUtility/xuUtility/filter.htm) after the toolbar's 筛选 has set its
-	/// fields: each (logic, field, operator, value) added, then 确定.</summary>
-	static void FilterBy(Browser b, params (string Logic, string Field, string Op, string Value)[] conds)
-	{
-		var f = b.Get("CommonUtility/xuUtility/filter.htm").Frame("frame_dialog").Form();
-		foreach (var c in conds)
-		{
-			if (c.Logic != null) f.Select("ddlLogic", c.Logic);
-			f.Select("ddlField", c.Field);
-			f.Select("ddlOperator", c.Op);
-			f["txtFilterValue"] = c.Value;
-			f = f.Toolbar("Toolbar1", "btnAdd").Form();
-		}
-		Assert.True(Returned(f.Toolbar("Toolbar1", "btnOK")));
-	}
-
 	static int Count(string text, string key) => text.Split(key).Length - 1;
 
 	/// <summary>审批查询 筛选 with 或者 keeps each application to its own 类别: the application is listed once.</summary>

@@ -74,6 +74,22 @@ public static class Jobs
 	/// <summary>The dialog closed with returnValue "SubmitForm" (JSUtil.ExecuteBlock + CloseWindow).</summary>
 	public static bool Returned(Page r) => r.HasScript("window.returnValue=\"SubmitForm\"");
 
+	/// <summary>筛选 through the shared dialog (CommonUtility/xuUtility/filter.htm) after the toolbar's 筛选 has set its
+	/// fields: each (logic, field, operator, value) added, then 确定.</summary>
+	public static void FilterBy(Browser b, params (string Logic, string Field, string Op, string Value)[] conds)
+	{
+		var f = b.Get("CommonUtility/xuUtility/filter.htm").Frame("frame_dialog").Form();
+		foreach (var c in conds)
+		{
+			if (c.Logic != null) f.Select("ddlLogic", c.Logic);
+			f.Select("ddlField", c.Field);
+			f.Select("ddlOperator", c.Op);
+			f["txtFilterValue"] = c.Value;
+			f = f.Toolbar("Toolbar1", "btnAdd").Form();
+		}
+		Assert.True(Returned(f.Toolbar("Toolbar1", "btnOK")));
+	}
+
 	/// <summary>A click on a grid row (DataGridPro posts the clicked row's index), then the top frame
 	/// that the grid submits.</summary>
 	public static void SelectRow(Job j, string header, string key)

@@ -625,24 +625,6 @@ public class OfficeAssistantTests
 		Assert.Contains("OpenDialogEmail(\"../ComManage/DayPlan.aspx\"", today.Html);
 	}
 
-	/// <summary>筛选 through the shared dialog (CommonUtility/xuUtility/filter.htm) after the toolbar's 筛选 has set its
-	/// fields: each (logic, field, operator, value) added, then 确定.</summary>
-	static void FilterBy(Browser b, params (string Logic, string Field, string Op, string Value)[] conds)
-	{
-		var f = b.Get("CommonUtility/xuUtility/filter.htm").Frame("frame_dialog").Form();
-		foreach (var c in conds)
-		{
-			if (c.Logic != null) f.Select("ddlLogic", c.Logic);
-			f.Select("ddlField", c.Field);
-			f.Select("ddlOperator", c.Op);
-			f["txtFilterValue"] = c.Value;
-			f = f.Toolbar("Toolbar1", "btnAdd").Form();
-		}
-		Assert.True(Returned(f.Toolbar("Toolbar1", "btnOK")));
-	}
-
-	static int Count(string text, string key) => text.Split(key).Length - 1;
-
 	/// <summary>考勤查询 lists a day with an on-duty time before 10:00 (the 排班设置 08:00 read back as 8:00:00), and its
 	/// 筛选 with 或者 keeps to the user's own days.</summary>
 	[Fact]
@@ -656,7 +638,7 @@ public class OfficeAssistantTests
 		Assert.Equal(200, main.Status);
 		Assert.Contains("2031/5/11", main.Text);
 		Assert.True(top.Form().Toolbar("ToolbarDutyQuery", "btnDutyQueryFilter").HasScript("filter.htm"));
-		FilterBy(b, (null, "上下班登记时间", ">", "2031-05-10"), ("或者", "上下班登记时间", ">", "2031-05-11 12:00"));
+		Jobs.FilterBy(b, (null, "上下班登记时间", ">", "2031-05-10"), ("或者", "上下班登记时间", ">", "2031-05-11 12:00"));
 		main = j.Main.Get("timecard_main_DutyQuery.aspx");
 		Assert.Contains("2031/5/11", main.Text);
 		Assert.DoesNotContain("2031/5/12", main.Text);

@@ -765,24 +765,6 @@ public class OfficeSysManageTests
 		Assert.Contains("btnLogManagementDelete", j.Top.Html);
 	}
 
-	/// <summary>筛选 through the shared dialog (CommonUtility/xuUtility/filter.htm) after the toolbar's 筛选 has set its
-	/// fields: each (logic, field, operator, value) added, then 确定.</summary>
-	static void FilterBy(Browser b, params (string Logic, string Field, string Op, string Value)[] conds)
-	{
-		var f = b.Get("CommonUtility/xuUtility/filter.htm").Frame("frame_dialog").Form();
-		foreach (var c in conds)
-		{
-			if (c.Logic != null) f.Select("ddlLogic", c.Logic);
-			f.Select("ddlField", c.Field);
-			f.Select("ddlOperator", c.Op);
-			f["txtFilterValue"] = c.Value;
-			f = f.Toolbar("Toolbar1", "btnAdd").Form();
-		}
-		Assert.True(Returned(f.Toolbar("Toolbar1", "btnOK")));
-	}
-
-	static int Count(string text, string key) => text.Split(key).Length - 1;
-
 	/// <summary>邮编区号查询 / 电话区号查询 筛选 with 或者 keeps to the toolbar's 中国: a continent's row stays out.</summary>
 	[Theory]
 	[InlineData("AreaCode")]
