@@ -1,5 +1,4 @@
 using System;
-using System.Configuration;
 using System.Data;
 using System.Data.SqlClient;
 using System.Web;
@@ -84,12 +83,10 @@ namespace brametra.CommonUtility.comInterface
 		private void ShowFilterResult()
 		{
 			//Session["EventArg"]的数据来自:filter.htm中的FilterMaker.htm返回的where表达式
-			SqlDataAdapter adapter=new SqlDataAdapter("",ConfigurationSettings.AppSettings["BrametraSqlConnectionString"]);
 			string sqlzk = String.Format(" select 总帐分类,说明 FROM 基础信息_总账分类 "+
-				" where 类别=@Catalog and ({0} ) ORDER BY 总帐分类",DBUtil.ParameterizeFilter(Session["EventArg"].ToString(),adapter.SelectCommand));
-			adapter.SelectCommand.CommandText=sqlzk;
-			adapter.SelectCommand.Parameters.Add(new SqlParameter("@Catalog",this.ViewState["sCatalog"].ToString()));
-			adapter.Fill(this.ff_database.theDataSet,"filterresult");
+				" where 类别=@Catalog and ({0} ) ORDER BY 总帐分类",DBUtil.ParameterizeFilter(Session["EventArg"].ToString(),this.ff_database.theSqlSelectCommand));
+			this.ff_database.theSqlSelectCommand.Parameters.Add(new SqlParameter("@Catalog",this.ViewState["sCatalog"].ToString()));
+			this.ff_database.ExecuteSelectCommand(sqlzk,"filterresult");
 			this.ShowDataGrid(this.ff_database.theDataSet.Tables["filterresult"]);
 		}
 

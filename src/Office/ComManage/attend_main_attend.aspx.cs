@@ -284,17 +284,15 @@ namespace brametra.Office.ComManage
                 strWhere = strWhere + " 基础信息_员工编号.员工姓名  like '%"+Session["EventArg"].ToString().Replace("'","''")+"%' ) ";
                 Session["EventArg"]=null; 
             }
-            SqlDataAdapter filler=new SqlDataAdapter("",sqlConnection1);
+            DBZenberia dbSearch =new DBZenberia();
             if(Request.QueryString["Event"] != null&&Request.QueryString["Event"].ToString()=="Filter"&&Session["EventArg"]!=null)
             {
-                strWhere = strWhere + " and ("+DBUtil.ParameterizeFilter(Session["EventArg"].ToString(),filler.SelectCommand)+")";
+                strWhere = strWhere + " and ("+DBUtil.ParameterizeFilter(Session["EventArg"].ToString(),dbSearch.theSqlSelectCommand)+")";
                 Session["EventArg"]=null; 
             }
             
             strWhere +=" and 上下班登记次序='1' order by 上下班登记时间 ";
-            DBZenberia dbSearch =new DBZenberia();
-            filler.SelectCommand.CommandText=strWhere;
-            filler.Fill(dbSearch.theDataSet,"销售订单_地区商品");
+            dbSearch.ExecuteSelectCommand (strWhere,"销售订单_地区商品");
             Tablew=dbSearch.theDataSet.Tables["销售订单_地区商品"];
             for(int yy=0;yy<Tablew.Rows.Count;yy++)
             {

@@ -112,9 +112,8 @@ namespace brametra.Office.ComManage
 				
 			}
 			DBZenberia dbZenberia=new DBZenberia();
-			SqlDataAdapter filler=new SqlDataAdapter(strSql,ConfigurationSettings.AppSettings["BrametraSqlConnectionString"]);
-			DBUtil.ParameterizeFilter(Session["EventArg"].ToString(),filler.SelectCommand);
-			filler.Fill(dbZenberia.theDataSet,"销售订单_地区商品");
+			DBUtil.ParameterizeFilter(Session["EventArg"].ToString(),dbZenberia.theSqlSelectCommand);
+			dbZenberia.ExecuteSelectCommand(strSql,"销售订单_地区商品");
 			DTable=((DataSet)dbZenberia.theDataSet).Tables["销售订单_地区商品"];
 			ShowDataGrid(dreader);
 			dreader.Close();	

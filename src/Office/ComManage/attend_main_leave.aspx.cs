@@ -195,9 +195,8 @@ namespace brametra.Office.ComManage
 				return;
 			}
 			DBZenberia db=new DBZenberia();
-			SqlDataAdapter filler=new SqlDataAdapter(exesql,System.Configuration.ConfigurationSettings.AppSettings["BrametraSqlConnectionString"]);
-			DBUtil.ParameterizeFilter(Session["EventArg"].ToString(),filler.SelectCommand);
-			filler.Fill(db.theDataSet,"销售订单_地区商品");
+			DBUtil.ParameterizeFilter(Session["EventArg"].ToString(),db.theSqlSelectCommand);
+			db.ExecuteSelectCommand(exesql,"销售订单_地区商品");
 			DTable=db.theDataSet.Tables["销售订单_地区商品"];
 			ShowDataGrid(dreader);
 			dreader.Close();

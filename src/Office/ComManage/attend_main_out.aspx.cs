@@ -194,9 +194,8 @@ namespace brametra.Office.ComManage
 
 			DBZenberia DBZenberia1 = new DBZenberia();
 
-			System.Data.SqlClient.SqlDataAdapter filler=new System.Data.SqlClient.SqlDataAdapter(strSQL,System.Configuration.ConfigurationSettings.AppSettings["BrametraSqlConnectionString"]);
-			DBUtil.ParameterizeFilter(Session["EventArg"].ToString(),filler.SelectCommand);
-			filler.Fill(DBZenberia1.theDataSet,"销售订单_地区商品");
+			DBUtil.ParameterizeFilter(Session["EventArg"].ToString(),DBZenberia1.theSqlSelectCommand);
+			DBZenberia1.ExecuteSelectCommand (strSQL,"销售订单_地区商品");
 			DTable=DBZenberia1.theDataSet.Tables["销售订单_地区商品"];
 
             

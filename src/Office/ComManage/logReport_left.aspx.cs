@@ -66,12 +66,10 @@ namespace brametra.Office.ComManage
 			SqlCommand+=" where   基础信息_用户口令.岗位编号=基础信息_岗位编号.岗位编号"
 					 +"  and "
 					 +"  协同办公_个人日志.用户帐号 = 基础信息_用户口令.用户帐号 ";
-			SqlDataAdapter filler=new SqlDataAdapter("",sqlConnection1);
-			SqlCommand=SqlCommand+"and   ( "+DBUtil.ParameterizeFilter(Session["EventArg"].ToString(),filler.SelectCommand)+" )  ";
+			SqlCommand=SqlCommand+"and   ( "+DBUtil.ParameterizeFilter(Session["EventArg"].ToString(),db.theSqlSelectCommand)+" )  ";
 			
 			
-			filler.SelectCommand.CommandText=SqlCommand;
-			filler.Fill(db.theDataSet,"个人日志_用户口令_岗位编号");
+			db.ExecuteSelectCommand(SqlCommand,"个人日志_用户口令_岗位编号");
 			DTable=db.theDataSet.Tables["个人日志_用户口令_岗位编号"];
 
 			ShowDataGrid(DTable);

@@ -92,9 +92,8 @@ namespace brametra.Office.ComManage
 			}
 			
 			DBZenberia db = new DBZenberia();
-			SqlDataAdapter filler=new SqlDataAdapter(strSql,System.Configuration.ConfigurationSettings.AppSettings["BrametraSqlConnectionString"]);
-			DBUtil.ParameterizeFilter(Session["EventArg"].ToString(),filler.SelectCommand);
-			filler.Fill(db.theDataSet,"销售订单_地区商品");
+			DBUtil.ParameterizeFilter(Session["EventArg"].ToString(),db.theSqlSelectCommand);
+			db.ExecuteSelectCommand(strSql,"销售订单_地区商品");
 			DTable = db.theDataSet.Tables["销售订单_地区商品"];
 			this.ShowDataGrid(sdr);
 			sdr.Close();

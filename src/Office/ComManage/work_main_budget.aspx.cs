@@ -70,9 +70,8 @@ namespace brametra.Office.ComManage
 			
 			DBZenberia d= new DBZenberia();
 			//取出所有数据源，以便某些前端控件直接进行数据绑定
-			SqlDataAdapter filler=new SqlDataAdapter(strsql,System.Configuration.ConfigurationSettings.AppSettings["BrametraSqlConnectionString"]);
-			DBUtil.ParameterizeFilter(Session["EventArg"].ToString(),filler.SelectCommand);
-			filler.Fill(d.theDataSet,"销售订单_地区商品");
+			DBUtil.ParameterizeFilter(Session["EventArg"].ToString(),d.theSqlSelectCommand);
+			d.ExecuteSelectCommand(strsql,"销售订单_地区商品");
 			DTable=d.theDataSet.Tables["销售订单_地区商品"];
 			ShowDataGrid(dr);
 			dr.Close();

@@ -132,9 +132,8 @@ namespace brametra.Office.ComManage
 			
 			DBZenberia d= new DBZenberia();
 		
-			SqlDataAdapter filler=new SqlDataAdapter(strsql,System.Configuration.ConfigurationSettings.AppSettings["BrametraSqlConnectionString"]);
-			DBUtil.ParameterizeFilter(Session["EventArg"].ToString(),filler.SelectCommand);
-			filler.Fill(d.theDataSet,"销售订单_地区商品");
+			DBUtil.ParameterizeFilter(Session["EventArg"].ToString(),d.theSqlSelectCommand);
+			d.ExecuteSelectCommand(strsql,"销售订单_地区商品");
 			DTable=d.theDataSet.Tables["销售订单_地区商品"];
 			ShowDataGrid(dr);
 			dr.Close();

@@ -190,9 +190,8 @@ namespace brametra.Office.ComManage
 				return;
 			}
 			DBZenberia db=new DBZenberia();
-			SqlDataAdapter filler=new SqlDataAdapter(SqlComm,ConfigurationSettings.AppSettings["BrametraSqlConnectionString"]);
-			DBUtil.ParameterizeFilter(Session["EventArg"].ToString(),filler.SelectCommand);
-			filler.Fill(db.theDataSet,"销售订单_地区商品");
+			DBUtil.ParameterizeFilter(Session["EventArg"].ToString(),db.theSqlSelectCommand);
+			db.ExecuteSelectCommand(SqlComm,"销售订单_地区商品");
 			DTable=db.theDataSet.Tables["销售订单_地区商品"];
 			//返回结果
 			ShowDataGrid(dreader);

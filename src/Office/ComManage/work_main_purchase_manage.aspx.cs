@@ -180,9 +180,8 @@ namespace brametra.Office.ComManage
 				return;
 			}
 			DBZenberia dbhx=new DBZenberia();
-			SqlDataAdapter filler=new SqlDataAdapter(strSql,ConfigurationSettings.AppSettings["BrametraSqlConnectionString"]);
-			DBUtil.ParameterizeFilter(Session["EventArg"].ToString(),filler.SelectCommand);
-			filler.Fill(dbhx.theDataSet,"销售订单_地区商品");
+			DBUtil.ParameterizeFilter(Session["EventArg"].ToString(),dbhx.theSqlSelectCommand);
+			dbhx.ExecuteSelectCommand(strSql,"销售订单_地区商品");
 			DTable= dbhx.theDataSet.Tables["销售订单_地区商品"]  ;
 			this.ShowDataGrid(myReader);
 			myReader.Close();

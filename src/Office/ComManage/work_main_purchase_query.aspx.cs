@@ -115,9 +115,8 @@ namespace brametra.Office.ComManage
 			
 			DBZenberia DBZenberia=new DBZenberia();
 
-			SqlDataAdapter filler=new SqlDataAdapter(strSql,ConfigurationSettings.AppSettings["BrametraSqlConnectionString"]);
-			DBUtil.ParameterizeFilter(Session["EventArg"].ToString(),filler.SelectCommand);
-			filler.Fill(DBZenberia.theDataSet,"销售订单_地区商品");
+			DBUtil.ParameterizeFilter(Session["EventArg"].ToString(),DBZenberia.theSqlSelectCommand);
+			DBZenberia.ExecuteSelectCommand(strSql,"销售订单_地区商品");
 
 			DTable = DBZenberia.theDataSet.Tables["销售订单_地区商品"];
 

@@ -89,9 +89,8 @@ namespace brametra.Office.ComManage
 				return;
 			}
 			DBZenberia Dbconn1 = new DBZenberia();
-			SqlDataAdapter filler=new SqlDataAdapter(sqlstr1,ConfigurationSettings.AppSettings["BrametraSqlConnectionString"]);
-			DBUtil.ParameterizeFilter(Session["EventArg"].ToString(),filler.SelectCommand);
-			filler.Fill(Dbconn1.theDataSet,"销售订单_地区商品");
+			DBUtil.ParameterizeFilter(Session["EventArg"].ToString(),Dbconn1.theSqlSelectCommand);
+			Dbconn1.ExecuteSelectCommand(sqlstr1,"销售订单_地区商品");
 			DTable = Dbconn1.theDataSet.Tables["销售订单_地区商品"];
 			ShowDataGrid(dreader1);
 			dreader1.Close();

@@ -88,11 +88,10 @@ namespace brametra.Office.Communion
 		{
 			string sqlStr=@"select 基础信息_岗位编号.岗位编号,基础信息_岗位编号.岗位名称 ,基础信息_用户口令.用户帐号 from 基础信息_用户口令 ,基础信息_岗位编号 ";
 				 sqlStr+="  where 基础信息_用户口令.岗位编号 = 基础信息_岗位编号.岗位编号  " ;
-			SqlCommand cmd=new SqlCommand("",new SqlConnection(System.Configuration.ConfigurationSettings.AppSettings["BrametraSqlConnectionString"]));
-			 sqlStr=sqlStr+ " and   ( "+DBUtil.ParameterizeFilter(Session["EventArg"].ToString(),cmd)+" ) order by 基础信息_用户口令.岗位编号 ";
-			cmd.CommandText=sqlStr;
-			DTable=new DataTable("部门编号_员工编号");
-			new SqlDataAdapter(cmd).Fill(DTable);
+			DBZenberia dbZenberia1= new DBZenberia();
+			 sqlStr=sqlStr+ " and   ( "+DBUtil.ParameterizeFilter(Session["EventArg"].ToString(),dbZenberia1.theSqlSelectCommand)+" ) order by 基础信息_用户口令.岗位编号 ";
+			dbZenberia1.ExecuteSelectCommand(sqlStr,"部门编号_员工编号");
+			DTable=dbZenberia1.theDataSet.Tables["部门编号_员工编号"]; 
 			DataGridShow(DTable);
 			ViewState["DTable"] = DTable;
 

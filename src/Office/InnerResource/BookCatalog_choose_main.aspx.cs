@@ -1,7 +1,5 @@
 using System;
-using System.Configuration;
 using System.Data;
-using System.Data.SqlClient;
 using System.Web;
 using System.Web.SessionState;
 using System.Web.UI;
@@ -66,10 +64,8 @@ namespace brametra.Office.InnerResource
 		/// </summary>
 		private void ShowFilterResult()
 		{
-			SqlDataAdapter adapter = new SqlDataAdapter("",ConfigurationSettings.AppSettings["BrametraSqlConnectionString"]);
-			string strSQL = string.Format(" select 类别名称 AS 图书类别 from 协同办公_图书类别  where ( {0} ) ORDER BY 类别名称",DBUtil.ParameterizeFilter(Session["EventArg"].ToString(),adapter.SelectCommand));
-			adapter.SelectCommand.CommandText = strSQL;
-			adapter.Fill(ff_database.theDataSet,"filterresult");
+			string strSQL = string.Format(" select 类别名称 AS 图书类别 from 协同办公_图书类别  where ( {0} ) ORDER BY 类别名称",DBUtil.ParameterizeFilter(Session["EventArg"].ToString(),ff_database.theSqlSelectCommand));
+			ff_database.ExecuteSelectCommand(strSQL,"filterresult");
 			ShowDataGrid(ff_database.theDataSet.Tables["filterresult"]);		
 		}
 

@@ -1,6 +1,4 @@
 using System;
-using System.Configuration;
-using System.Data.SqlClient;
 using System.Web;
 using System.Web.UI;
 using System.Web.UI.WebControls;
@@ -118,15 +116,13 @@ namespace brametra.Office.SignificantInfo
 
 		private void ShowFilterResult()
 		{
-			SqlDataAdapter adapter = new SqlDataAdapter("", ConfigurationSettings.AppSettings["BrametraSqlConnectionString"]);
 			string strSql = string.Format
                 ( "SELECT 规章编号,主题,执行时间,执行部门,编制人 "
                 + "FROM 协同办公_规章制度  where "
                 + "( {0} )  ORDER BY 规章编号"
-                , DBUtil.ParameterizeFilter(Session["EventArg"].ToString(), adapter.SelectCommand) 
+                , DBUtil.ParameterizeFilter(Session["EventArg"].ToString(), f_database.theSqlSelectCommand) 
                 );
-            adapter.SelectCommand.CommandText = strSql;
-            adapter.Fill(f_database.theDataSet,"filterresult");
+            f_database.ExecuteSelectCommand(strSql,"filterresult");
 			ShowDataGrid(f_database.theDataSet.Tables["filterresult"]);
 		}
 

@@ -313,9 +313,8 @@ namespace brametra.Office.assistant
 				return;
 			}
 			DBZenberia dmli =new DBZenberia();
-			SqlDataAdapter daFind = new SqlDataAdapter(strCmdFind, ConfigurationSettings.AppSettings["BrametraSqlConnectionString"]);
-			DBUtil.ParameterizeFilter(Session["EventArg"].ToString(), daFind.SelectCommand);
-			daFind.Fill(dmli.theDataSet,"销售订单_地区商品");
+			DBUtil.ParameterizeFilter(Session["EventArg"].ToString(), dmli.theSqlSelectCommand);
+			dmli.ExecuteSelectCommand(strCmdFind,"销售订单_地区商品");
 			DTable = dmli.theDataSet.Tables["销售订单_地区商品"];
 			
 			ShowDataGrid(dreader);

@@ -74,9 +74,8 @@ namespace brametra.Office.ComManage.Meeting
             string sql=" select 用户帐号 AS 应出席人 ,出席标记 AS 是否出席, 回复时间,回复说明 from 协同办公_会议通知回复 " +  
                 " where (会议序号={1}) AND (用户帐号 in ({2}) ) and ( {0} ) ORDER BY 用户帐号";
           
-            System.Data.SqlClient.SqlDataAdapter adapter=new System.Data.SqlClient.SqlDataAdapter("",System.Configuration.ConfigurationSettings.AppSettings["BrametraSqlConnectionString"]);
-            adapter.SelectCommand.CommandText=string.Format(sql,DBUtil.ParameterizeFilter(Session["EventArg"].ToString(),adapter.SelectCommand),int.Parse(ViewState["MeetingNO"].ToString()), ViewState["Attendence"].ToString());
-            adapter.Fill(ff_database.theDataSet,"filterresult");
+            string sqlstring=string.Format(sql,DBUtil.ParameterizeFilter(Session["EventArg"].ToString(),ff_database.theSqlSelectCommand),int.Parse(ViewState["MeetingNO"].ToString()), ViewState["Attendence"].ToString());
+            ff_database.ExecuteSelectCommand(sqlstring,"filterresult");
             ShowDataGrid(ff_database.theDataSet.Tables["filterresult"]);
         }
 

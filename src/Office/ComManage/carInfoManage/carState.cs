@@ -65,13 +65,11 @@ namespace brametra.Office.ComManage.carInfoManage
         private void filter_Table()
         {
             string sqlstr;
-            SqlDataAdapter adapter=new SqlDataAdapter("",sqlConnection1);
-            sqlstr = " select 状态型号,状态名称,状态类型 from 协同办公_车辆状态管理   ";
-            sqlstr =sqlstr+" where   ( "+DBUtil.ParameterizeFilter(Session["EventArg"].ToString(),adapter.SelectCommand) +" )  ";
-
             DBZenberia xsDB=new DBZenberia();
-            adapter.SelectCommand.CommandText=sqlstr;
-            adapter.Fill(xsDB.theDataSet,"车辆状态管理");
+            sqlstr = " select 状态型号,状态名称,状态类型 from 协同办公_车辆状态管理   ";
+            sqlstr =sqlstr+" where   ( "+DBUtil.ParameterizeFilter(Session["EventArg"].ToString(),xsDB.theSqlSelectCommand) +" )  ";
+
+            xsDB.ExecuteSelectCommand(sqlstr,"车辆状态管理");
             DTable= xsDB.theDataSet.Tables["车辆状态管理"];
             if(DTable.Rows.Count>0)
             {

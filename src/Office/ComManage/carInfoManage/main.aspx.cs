@@ -74,11 +74,9 @@ namespace brametra.Office.ComManage.carInfoManage
 		// 条件查找并显示所有满足条件的记录
 		private void filter_Table()
 		{
-			System.Data.SqlClient.SqlDataAdapter adapter = new System.Data.SqlClient.SqlDataAdapter("", sqlConnection1);
-			string sqlString = SelectString + " where   ( " + DBUtil.ParameterizeFilter(Session["EventArg"].ToString(), adapter.SelectCommand) + " )  order by 车辆序号 ";
 			DBZenberia db = new DBZenberia();
-			adapter.SelectCommand.CommandText = sqlString;
-			adapter.Fill(db.theDataSet, "车辆登记表");
+			string sqlString = SelectString + " where   ( " + DBUtil.ParameterizeFilter(Session["EventArg"].ToString(), db.theSqlSelectCommand) + " )  order by 车辆序号 ";
+			db.ExecuteSelectCommand(sqlString, "车辆登记表");
 			DTable = (DataTable)db.theDataSet.Tables["车辆登记表"];
 			ViewState["DTable"] = DTable;
 			DataGridShow(DTable);

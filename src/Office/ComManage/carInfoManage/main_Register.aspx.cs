@@ -55,13 +55,11 @@ namespace brametra.Office.ComManage.carInfoManage
 			sqlString+=	"      where  协同办公_事务申请.申请序号 =协同办公_用车申请.申请序号        ";
 			sqlString+=	"      and 协同办公_用车申请.申请序号 = 协同办公_用车申请明细表.申请序号    ";
 			sqlString+=	"      and 协同办公_车辆登记表.车辆序号 = 协同办公_用车申请明细表.车辆序号  ";
-			System.Data.SqlClient.SqlDataAdapter adapter = new System.Data.SqlClient.SqlDataAdapter("",System.Configuration.ConfigurationSettings.AppSettings["BrametraSqlConnectionString"]);
-			sqlString+=    "      and   ( " + DBUtil.ParameterizeFilter(Session["EventArg"].ToString(), adapter.SelectCommand) + " )                 ";
+            DBZenberia db = new DBZenberia();
+			sqlString+=    "      and   ( " + DBUtil.ParameterizeFilter(Session["EventArg"].ToString(), db.theSqlSelectCommand) + " )                 ";
 			sqlString +=	"      order by 协同办公_事务申请.申请序号                                  ";
 
-            DBZenberia db = new DBZenberia();
-            adapter.SelectCommand.CommandText = sqlString;
-            adapter.Fill(db.theDataSet, "协同办公_车辆登记表");
+            db.ExecuteSelectCommand(sqlString, "协同办公_车辆登记表");
 
             if (DTable != null)
                 DTable.Clear();

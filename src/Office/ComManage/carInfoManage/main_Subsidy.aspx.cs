@@ -62,12 +62,10 @@ namespace brametra.Office.ComManage.carInfoManage
             strSQL += "       协同办公_车辆里程补贴.补贴金额合计 + 协同办公_车辆里程补贴.夜班补贴合计 as 总计  ";
             strSQL += "       from 协同办公_车辆里程补贴  ,协同办公_车辆登记表         ";
             strSQL += "       where 协同办公_车辆登记表.车辆序号 =  协同办公_车辆里程补贴.车辆序号" ;		
-			SqlDataAdapter adapter = new SqlDataAdapter("",System.Configuration.ConfigurationSettings.AppSettings["BrametraSqlConnectionString"]);
-			strSQL = strSQL +"       and   ( " +DBUtil.ParameterizeFilter(Session["EventArg"].ToString(),adapter.SelectCommand)+" )  " ;
-
 			DBZenberia db = new DBZenberia();
-			adapter.SelectCommand.CommandText = strSQL;
-			adapter.Fill(db.theDataSet,"车辆类型表");
+			strSQL = strSQL +"       and   ( " +DBUtil.ParameterizeFilter(Session["EventArg"].ToString(),db.theSqlSelectCommand)+" )  " ;
+
+			db.ExecuteSelectCommand(strSQL,"车辆类型表");
 			DTable = db.theDataSet.Tables["车辆类型表"];
 			if(DTable.Rows.Count>0)
 			{			

@@ -89,13 +89,11 @@ namespace brametra.Office.ComManage.carInfoManage
         private void filter_Table()
         {
             string sqlString = " select 类型型号 , 类型名称  from 协同办公_车辆类型表  ";
-            System.Data.SqlClient.SqlDataAdapter adapter = new System.Data.SqlClient.SqlDataAdapter("", sqlConnection1);
-
-            sqlString +=    " where   ( " + DBUtil.ParameterizeFilter(Session["EventArg"].ToString(), adapter.SelectCommand) + " )  ";
-
             DBZenberia db = new DBZenberia();
-            adapter.SelectCommand.CommandText = sqlString;
-            adapter.Fill(db.theDataSet, "车辆类型表");
+
+            sqlString +=    " where   ( " + DBUtil.ParameterizeFilter(Session["EventArg"].ToString(), db.theSqlSelectCommand) + " )  ";
+
+            db.ExecuteSelectCommand(sqlString, "车辆类型表");
 
             DTable = (DataTable)db.theDataSet.Tables["车辆类型表"];
 

@@ -53,13 +53,11 @@ namespace brametra.Office.ComManage.carInfoManage
             string sqlString = " select  日期 ,路码表读数, 里程数, 加油量 ,金额, 加油人 ,编号 ";
 
             sqlString +=	" from  协同办公_车辆油耗登记表  ";
-            System.Data.SqlClient.SqlDataAdapter adapter = new System.Data.SqlClient.SqlDataAdapter("",System.Configuration.ConfigurationSettings.AppSettings["BrametraSqlConnectionString"]);
-
-            sqlString +=    " where   ( " + DBUtil.ParameterizeFilter(Session["EventArg"].ToString(), adapter.SelectCommand) + " )  ";
-
             DBZenberia db = new DBZenberia();
-            adapter.SelectCommand.CommandText = sqlString;
-            adapter.Fill(db.theDataSet, "车辆油耗登记表");
+
+            sqlString +=    " where   ( " + DBUtil.ParameterizeFilter(Session["EventArg"].ToString(), db.theSqlSelectCommand) + " )  ";
+
+            db.ExecuteSelectCommand(sqlString, "车辆油耗登记表");
 
             if (DTable != null)
                 DTable.Clear();

@@ -65,12 +65,10 @@ namespace brametra.Office.ComManage.carInfoManage
 			strSQL += " 协同办公_车辆登记表.车辆序号 =  协同办公_车辆维修登记.车辆序号" ;		
 			strSQL += "  and   协同办公_事务登记.登记人='"+Convert.ToString(Session["uid"]).Replace("'","''")+"' "  ;
 
-			SqlDataAdapter adapter = new SqlDataAdapter("",System.Configuration.ConfigurationSettings.AppSettings["BrametraSqlConnectionString"]);
-			strSQL = strSQL +" and   ( " +DBUtil.ParameterizeFilter(Session["EventArg"].ToString(),adapter.SelectCommand)+" )  " ;
-
 			DBZenberia db = new DBZenberia();
-			adapter.SelectCommand.CommandText = strSQL;
-			adapter.Fill(db.theDataSet,"车辆类型表");
+			strSQL = strSQL +" and   ( " +DBUtil.ParameterizeFilter(Session["EventArg"].ToString(),db.theSqlSelectCommand)+" )  " ;
+
+			db.ExecuteSelectCommand(strSQL,"车辆类型表");
 			DTable = db.theDataSet.Tables["车辆类型表"];
 			if(DTable.Rows.Count>0)
 			{			
