@@ -625,6 +625,20 @@ public class OfficeAssistantTests
 		Assert.Contains("OpenDialogEmail(\"../ComManage/DayPlan.aspx\"", today.Html);
 	}
 
+	/// <summary>公告内容 (opened from 公告通知浏览 and 今日工作 by the announcement's number) shows the announcement only
+	/// after login; without it, it sends to PleaseLogin as the list does.</summary>
+	[Fact]
+	public void Announcement_content_is_shown_only_after_login()
+	{
+		string title = Key("公告"), no = Random.Shared.Next(100000000, 999999999).ToString();
+		fx.Execute("INSERT INTO 协同办公_公告通知 (公告编号, 主题, 内容, 用户帐号, 部门范围, 发送日期, 生效日期) VALUES (@n, @t, N'周五下午大扫除', N'admin', N'ALL_DEPT', GETDATE(), GETDATE())", ("@n", no), ("@t", title));
+		string url = "Office/document/proclaim_main_content.aspx?content_ID=" + no;
+		Assert.Contains(title, fx.Login().Get(url).Html);
+		var anonymous = fx.NewBrowser().Get(url);
+		Assert.DoesNotContain(title, anonymous.Html);
+		Assert.EndsWith("/PleaseLogin.aspx", anonymous.Url.AbsolutePath);
+	}
+
 	/// <summary>考勤查询 lists a day with an on-duty time before 10:00 (the 排班设置 08:00 read back as 8:00:00), and its
 	/// 筛选 with 或者 keeps to the user's own days.</summary>
 	[Fact]

@@ -19,6 +19,12 @@ namespace brametra.Office.document
 
 		private void Page_Load(object sender, System.EventArgs e)
 		{
+			if (Session["uid"]==null||Session["uid"].ToString()=="")
+			{
+				Response.Redirect (Request.ApplicationPath+"/PleaseLogin.aspx");
+				Response.End();
+				return ;
+			}
 			if ((this.Session["strWhere"]!=null && this.Session["strWhere"].ToString()!="") || Request.QueryString["content_ID"]!=null)
 			{
 				DBZenberia db=new DBZenberia();
