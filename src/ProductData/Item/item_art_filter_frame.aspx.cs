@@ -180,11 +180,12 @@ namespace brametra.ProductData.Item
 				SqlCommand c;
 				c=new SqlCommand();
 				c.Connection=sqlConnection1;
-				c.CommandText="select top 0 * from 工艺路线_工艺文件 where "+txtFilterClause.Text;
+				c.CommandText="select top 0 * from 工艺路线_工艺文件 where ";
 				sqlConnection1.Open();
 				SqlDataReader dr;
 				try
 				{
+				c.CommandText+=DBUtil.ParameterizeFilter(txtFilterClause.Text,c);
 				dr=c.ExecuteReader(); 
 				}
 				catch(Exception Ecp)

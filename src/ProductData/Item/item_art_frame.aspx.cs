@@ -90,7 +90,7 @@ namespace brametra.ProductData.Item
 			{
 				c.CommandText =c.CommandText + ","+strs[i];
 			}
-			c.CommandText=c.CommandText+"  FROM 工艺路线_工艺文件  where 物料编号=@id and ("+Session["EventArg"].ToString()+")";
+			c.CommandText=c.CommandText+"  FROM 工艺路线_工艺文件  where 物料编号=@id and ("+DBUtil.ParameterizeFilter(Session["EventArg"].ToString(),c)+")";
 			c.Parameters.Add(new SqlParameter("@id",strID==null ? "" : strID));
 			dr=c.ExecuteReader();
 			if(!dr.Read())

@@ -161,11 +161,12 @@ namespace brametra.ProductData.Item
                     if (ifFind !=2)
                         sqlCommand1.CommandText+= ",物料档案_控制档案";
 				}
-                sqlCommand1.CommandText=sqlCommand1.CommandText + "  where "+txtFilterClause.Text;
+                sqlCommand1.CommandText=sqlCommand1.CommandText + "  where ";
 					
                 this.sqlConnection1.Open();
 					
                 try {
+                    sqlCommand1.CommandText+=DBUtil.ParameterizeFilter(txtFilterClause.Text,sqlCommand1);
                     dataReader=sqlCommand1.ExecuteReader();
                 }
                 catch(Exception myErr) {

@@ -103,9 +103,9 @@ namespace brametra.ProductData.Item
             }
 
             if ((Session["SqlWhereIF"] != null) && (Session["SqlWhereIF"].ToString() != ""))
-                cmdSql.CommandText=cmdSql.CommandText+ " where (" + Session["SqlWhereIF"].ToString() + ") and (" + Session["EventArg"].ToString() + ")";
+                cmdSql.CommandText=cmdSql.CommandText+ " where (" + Session["SqlWhereIF"].ToString() + ") and (" + DBUtil.ParameterizeFilter(Session["EventArg"].ToString(), cmdSql) + ")";
             else
-                cmdSql.CommandText=cmdSql.CommandText+ " where  (" + Session["EventArg"].ToString() + ")";
+                cmdSql.CommandText=cmdSql.CommandText+ " where  (" + DBUtil.ParameterizeFilter(Session["EventArg"].ToString(), cmdSql) + ")";
 				
             if (Session["OrderField"] != null)
                 cmdSql.CommandText=cmdSql.CommandText +"   order by  "+ Session["OrderField"];
