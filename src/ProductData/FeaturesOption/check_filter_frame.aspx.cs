@@ -138,13 +138,14 @@ namespace brametra.ProductData.FeaturesOption
 			{
 				SqlCommand sqlSelCmd = new SqlCommand();
 				sqlSelCmd.Connection = this.sqlConnection1;
-				sqlSelCmd.CommandText = "select * from 特征选项_选项编号 where " + txtFilterClause.Text;
+				sqlSelCmd.CommandText = "select * from 特征选项_选项编号 where ";
 				this.sqlConnection1.Open();
 				 
 				SqlDataReader dr;
 
 				try
 				{
+					sqlSelCmd.CommandText += DBUtil.ParameterizeFilter(txtFilterClause.Text, sqlSelCmd);
 					dr = sqlSelCmd.ExecuteReader();
 				}
 				catch(System.Exception err)

@@ -242,7 +242,7 @@ namespace brametra.ProductData.FeaturesOption
             SqlCommand command = new SqlCommand();
             command.Connection = this.sqlConnection1;
             command.CommandText += "select 选项编号,选项名称 from 特征选项_选项编号 ";
-            command.CommandText = command.CommandText + "where " + base.Session["EventArg"].ToString() + "  and (选项编号='" + strTZID[0].ToString().Trim() + "'" + otherCodes + ")";
+            command.CommandText = command.CommandText + "where (" + DBUtil.ParameterizeFilter(base.Session["EventArg"].ToString(), command) + ")  and (选项编号='" + strTZID[0].ToString().Trim() + "'" + otherCodes + ")";
             this.sqlConnection1.Open();
             SqlDataReader reader = null;
             try

@@ -157,12 +157,13 @@ namespace brametra.ProductData.FeaturesOption
 
 				SComm.Connection = this.sqlConnection1;
 
-				SComm.CommandText = "select * from 特征选项_选项关系 where "  + txtFilterClause.Text;
+				SComm.CommandText = "select * from 特征选项_选项关系 where ";
 
 				this.sqlConnection1.Open();
 				SqlDataReader dreader;
 				try
 				{
+					SComm.CommandText += DBUtil.ParameterizeFilter(txtFilterClause.Text, SComm);
 					dreader =  SComm.ExecuteReader();  
 				}
 				catch(Exception er)

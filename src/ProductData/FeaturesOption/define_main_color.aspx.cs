@@ -407,7 +407,7 @@ namespace brametra.ProductData.FeaturesOption
             Sqlcmd.CommandText += " from 特征选项_选项关系 ";
         
 			Sqlcmd.CommandText = Sqlcmd.CommandText + "where "
-				+ Session["EventArg"].ToString();
+				+ DBUtil.ParameterizeFilter(Session["EventArg"].ToString(), Sqlcmd);
 
 			if (Session["OrderField"] != null)
 			{

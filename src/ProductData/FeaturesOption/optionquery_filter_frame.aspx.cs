@@ -151,11 +151,12 @@ namespace brametra.ProductData.FeaturesOption
 				//先进行筛选语句正确性检测
 				SqlCommand	ordercmd = new SqlCommand();
 				ordercmd.Connection = this.sqlConnection1;
-				ordercmd.CommandText = "SELECT * FROM 特征选项_选项编号 WHERE " + this.txtFilterClause.Text ;
+				ordercmd.CommandText = "SELECT * FROM 特征选项_选项编号 WHERE ";
 				sqlConnection1.Open();
 				SqlDataReader	reader;
 				try
 				{
+					ordercmd.CommandText += DBUtil.ParameterizeFilter(this.txtFilterClause.Text, ordercmd);
 					reader = ordercmd.ExecuteReader();
 				}
 				catch(Exception exp)

@@ -179,7 +179,7 @@ namespace brametra.ProductData.FeaturesOption
 				sqlCommand1.CommandText = sqlCommand1.CommandText + "," + ShowFields[i];
 			}
 			sqlCommand1.CommandText = sqlCommand1.CommandText + " from 特征选项_选项编号 ";
-			sqlCommand1.CommandText = sqlCommand1.CommandText + "where " + Session["EventArg"].ToString();
+			sqlCommand1.CommandText = sqlCommand1.CommandText + "where " + DBUtil.ParameterizeFilter(Session["EventArg"].ToString(), sqlCommand1);
 			if(Session["OrderField"] != null)
 			{
 				sqlCommand1.CommandText = sqlCommand1.CommandText + " order by " + Session["OrderField"].ToString();

@@ -157,11 +157,12 @@ namespace brametra.ProductData.FeaturesOption
 				//判断筛选字符串的正确性
 				SqlCommand cmd1 = new SqlCommand();
 				cmd1.Connection = sqlConnection1;
-				cmd1.CommandText = @"select * from 特征选项_选项关系 where " + txtFilterClause.Text;
+				cmd1.CommandText = @"select * from 特征选项_选项关系 where ";
 				sqlConnection1.Open();
 				SqlDataReader rdr1;
 				try
 				{
+					cmd1.CommandText += DBUtil.ParameterizeFilter(txtFilterClause.Text, cmd1);
 					rdr1 = cmd1.ExecuteReader();
 				}
 				catch(Exception exp)

@@ -182,12 +182,12 @@ namespace brametra.ProductData.FeaturesOption
 			string sqlstring=ShowKind();
 			if(sqlstring=="  from 特征选项_选项关系  ")
 			{
-				cmd.CommandText=cmd.CommandText+sqlstring+" WHERE  "+Session["EventArg"].ToString();
+				cmd.CommandText=cmd.CommandText+sqlstring+" WHERE  "+DBUtil.ParameterizeFilter(Session["EventArg"].ToString(),cmd);
 			}
 			else
 			{
 				cmd.CommandText=cmd.CommandText+sqlstring;
-				cmd.CommandText=cmd.CommandText+" and  "+Session["EventArg"].ToString();
+				cmd.CommandText=cmd.CommandText+" and  ("+DBUtil.ParameterizeFilter(Session["EventArg"].ToString(),cmd)+")";
 			}
 			
 			sqlConnection1.Open();
