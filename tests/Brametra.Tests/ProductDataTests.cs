@@ -665,4 +665,54 @@ public class ProductDataTests
 		back["HiddenCommon"] = "";                        // the page's script clears it once the dialog is open
 		Assert.Equal(a, back.Submit().Form()["name0"]);
 	}
+
+	// ---------------------------------------------------------------- 特征选项 筛选 of either of two values
+
+	/// <summary>A 特征选项 filter dialog: each (logic, field, value) added with =, then 确定.</summary>
+	static void OptionFilter(Page dialog, params (string Logic, string Field, string Value)[] conds)
+	{
+		var f = dialog.Form();
+		foreach (var (logic, field, value) in conds)
+		{
+			if (logic != null) f.Select("ddlLogic", logic);
+			f.Select("ddlField", field);
+			f["txtFilterValue"] = value;
+			f = f.Toolbar("Toolbar1", "btnAdd").Form();
+		}
+		Assert.True(Jobs.Returned(f.Toolbar("Toolbar1", "btnOK")));
+	}
+
+	[Fact]
+	public void Option_filters_on_either_of_two_values_keep_to_the_checked_and_queried_lists()
+	{
+		var b = fx.Login();
+		// 有效性检查 of x1..x3 lists x3000001 (no options), not x1000001 (which has one)
+		string x = Products(b);
+		var entry = Jobs.OpenEntry(b, "特征选项", OptDir + "check.aspx");
+		var top = entry.Frame("frame_top").Form();
+		top["TextBox1"] = x + "1";
+		top["TextBox2"] = x + "3";
+		var t = top.Toolbar("Toolbar1", "btnCheck");
+		var main = entry.Frame("frame_main").Form().Submit();
+		OptionFilter(Jobs.OpenDialog(t, "btnFilter", "check_filter_dialog.aspx"), (null, "选项编号", x + "1000001"), ("或者", "选项编号", x + "3000001"));
+		main = main.Form().Submit();
+		Assert.True(Jobs.RowIndex(main, "选项编号", x + "3000001") >= 0, main.Text);
+		Assert.True(Jobs.RowIndex(main, "选项编号", x + "1000001") < 0, main.Text);
+
+		// 选项关系查询 of 必选 and 不选 only: 红-蓝 is 必选, 蓝-红 可选
+		string p = Product(b, ("红", 2), ("蓝", 0));
+		CompleteRelations(b);
+		var page = Jobs.OpenEntry(b, "特征选项", OptDir + "query.aspx");
+		var q = page.Frame("query_frame").Form();
+		q["TextBox1"] = p;
+		q["TextBox2"] = p;
+		var qt = q.Toolbar("Toolbar1", "btnQuery");
+		var mf = page.Frame("frame_main").Form();
+		mf.Check("cbOR", false);
+		main = mf.Submit();
+		OptionFilter(Jobs.OpenDialog(qt, "btnFilter", "query_filter_dialog.aspx"), (null, "选中选项", p + "0000010001"), ("或者", "选中选项", p + "0000010002"));
+		main = main.Form().Submit();
+		Assert.True(Jobs.RowIndex(main, "选中选项", p + "0000010001，红") >= 0, main.Text);
+		Assert.True(Jobs.RowIndex(main, "选中选项", p + "0000010002，蓝") < 0, main.Text);
+	}
 }
