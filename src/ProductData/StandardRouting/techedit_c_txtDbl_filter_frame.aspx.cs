@@ -147,12 +147,12 @@ namespace brametra.ProductData.StandardRouting
 				SqlCommand q2=new SqlCommand();
 				q2.Connection=sqlConnection1;
 				q2.CommandText = "select * from 物料档案_基本档案  where ";
-				q2.CommandText +=txtFilterClause.Text;
 				
 				sqlConnection1.Open();
 				SqlDataReader drsearch;
 				try
 				{
+					q2.CommandText +=DBUtil.ParameterizeFilter(txtFilterClause.Text,q2);
 					drsearch=q2.ExecuteReader();
 				}
 				catch

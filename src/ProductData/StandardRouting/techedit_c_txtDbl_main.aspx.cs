@@ -204,7 +204,7 @@ namespace brametra.ProductData.StandardRouting
 				q2.CommandText=q2.CommandText+","+ShowFields[i];
 			q2.CommandText =q2.CommandText +" from 物料档案_基本档案 ";
 
-			q2.CommandText=q2.CommandText+"where "+Session["xEventArg"].ToString();
+			q2.CommandText=q2.CommandText+"where "+DBUtil.ParameterizeFilter(Session["xEventArg"].ToString(),q2);
 
 			if(Session["OrderField"]!=null)
 			{

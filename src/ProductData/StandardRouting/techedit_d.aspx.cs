@@ -1195,7 +1195,7 @@ namespace brametra.ProductData.StandardRouting
                         command.CommandText = command.CommandText + "," + strArray[i];
                     }
                     command.CommandText = command.CommandText + " from 工艺路线_工艺文件 ";
-                    command.CommandText = command.CommandText + "where 物料编号=@MaterielNumber and (" + Session["EventArg"].ToString() + ")";
+                    command.CommandText = command.CommandText + "where 物料编号=@MaterielNumber and (" + DBUtil.ParameterizeFilter(Session["EventArg"].ToString(), command) + ")";
                     command.Parameters.Add(new SqlParameter("@MaterielNumber", Session["MaterielNumber"].ToString()));
                     if (Session["OrderField"] != null)
                     {

@@ -152,11 +152,12 @@ namespace brametra.ProductData.StandardRouting
 				//判断筛选字符串是否有误
 				SqlCommand vr_cmdExecute=new SqlCommand();
 				vr_cmdExecute.Connection=sqlConnection1;
-				vr_cmdExecute.CommandText="select * from 工艺路线_生产设备  where "+txtFilterClause.Text;
+				vr_cmdExecute.CommandText="select * from 工艺路线_生产设备  where ";
 				sqlConnection1.Open();
 				SqlDataReader vr_drTemp;
 				try
 				{					
+					vr_cmdExecute.CommandText+=DBUtil.ParameterizeFilter(txtFilterClause.Text,vr_cmdExecute);
 					vr_drTemp=vr_cmdExecute.ExecuteReader();
 				}
 				catch

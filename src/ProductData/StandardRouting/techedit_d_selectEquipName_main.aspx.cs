@@ -165,7 +165,7 @@ namespace brametra.ProductData.StandardRouting
 				vr_cmdSearch.CommandText =vr_cmdSearch.CommandText +","+arr_ShowFields[i];
 			}
 			vr_cmdSearch.CommandText +=" from 工艺路线_生产设备 ";
-            vr_cmdSearch.CommandText +="where " + Session["xEventArg"].ToString();//附加上筛选条件
+            vr_cmdSearch.CommandText +="where " + DBUtil.ParameterizeFilter(Session["xEventArg"].ToString(),vr_cmdSearch);//附加上筛选条件
 			if (Session["OrderField"]!=null)
 			{
 				vr_cmdSearch.CommandText +=" order by "+Session["OrderField"].ToString();

@@ -145,11 +145,12 @@ namespace brametra.ProductData.StandardRouting
 			{
 				SqlCommand myCommand=new SqlCommand();
                 myCommand.Connection=sqlConnection1;
-                myCommand.CommandText="select * from 基础信息_工作中心  where " + txtFilterClause.Text;
+                myCommand.CommandText="select * from 基础信息_工作中心  where ";
 				sqlConnection1.Open();
 				SqlDataReader dreader;
 				try
 				{
+					myCommand.CommandText+=DBUtil.ParameterizeFilter(txtFilterClause.Text,myCommand);
 					dreader=myCommand.ExecuteReader();
 				}
 				catch

@@ -159,7 +159,7 @@ namespace brametra.ProductData.StandardRouting
             for (int i = 1; i <= arrShowfield.GetUpperBound(0); i++)
                 myCommand.CommandText += "," + arrShowfield[i]; //逗号分隔
             myCommand.CommandText += " from 基础信息_工作中心 ";
-            myCommand.CommandText += "where " + Session["xEventArg"].ToString(); //筛选条件
+            myCommand.CommandText += "where " + DBUtil.ParameterizeFilter(Session["xEventArg"].ToString(), myCommand); //筛选条件
 
 			if(Session["OrderField"]!=null)
 				myCommand.CommandText+=" order by " + Session["OrderField"].ToString();

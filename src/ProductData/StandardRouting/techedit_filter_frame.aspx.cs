@@ -203,11 +203,12 @@ namespace brametra.ProductData.StandardRouting
 				SqlCommand cmd = new SqlCommand();
 				cmd.Connection = sqlConnection1;
                 //检验筛选字符串是否正确
-                cmd.CommandText = "select * from 工艺路线_工艺文件  where " + txtFilterClause.Text;
+                cmd.CommandText = "select * from 工艺路线_工艺文件  where ";
 				sqlConnection1.Open();
 				SqlDataReader dr;
 				try
 				{
+					cmd.CommandText += DBUtil.ParameterizeFilter(txtFilterClause.Text, cmd);
 					dr = cmd.ExecuteReader();
 				}
 				catch
