@@ -93,11 +93,11 @@ namespace brametra.ProductData.BillOfMaterials
 			sqlComm.CommandText += " from 物料档案_基本档案 where 物料分类=@PublicID ";
 			sqlComm.Parameters.Add(new SqlParameter("@PublicID",Session["PublicID"].ToString()));
 			sqlComm.CommandText += " and  库存='S' and  控制='C' and  购制='M'";		//只允许选择"库存不控制为S, 自制物料属性为M,收费物料档案中的存货属性为C"的物料选为母件
-			sqlComm.CommandText += "and " + Session["EventArg"].ToString();
 
 			sqlConnection1.Open();
 			try
 			{
+				sqlComm.CommandText += "and (" + DBUtil.ParameterizeFilter(Session["EventArg"].ToString(),sqlComm) + ")";
 				dreader = sqlComm.ExecuteReader();
 			}
 			catch

@@ -87,15 +87,15 @@ namespace brametra.ProductData.BillOfMaterials
 			}
 			icom.CommandText +=" from 物料档案_基本档案 where 物料分类=@PublicID  and  库存='S' and  控制='C' and  购制='M'";
 			icom.Parameters.Add(new SqlParameter("@PublicID",Session["PublicID"].ToString()));
-			icom.CommandText=icom.CommandText+"and "+Session["EventArg"].ToString();
-			if(Session["OrderField"]!=null)
-			{
-				icom.CommandText=icom.CommandText+" order by "+Session["OrderField"].ToString();
-			}
-			sqlConnection1.Open();
 			SqlDataReader dreader;
 			try
 			{
+				icom.CommandText=icom.CommandText+"and ("+DBUtil.ParameterizeFilter(Session["EventArg"].ToString(),icom)+")";
+				if(Session["OrderField"]!=null)
+				{
+					icom.CommandText=icom.CommandText+" order by "+Session["OrderField"].ToString();
+				}
+				sqlConnection1.Open();
 				dreader=icom.ExecuteReader();
 			}
 			catch

@@ -113,15 +113,15 @@ namespace brametra.ProductData.BillOfMaterials
 
 			SqlCmd.CommandText=SqlCmd.CommandText+" from 物料档案_基本档案 where 物料分类=@DefineID  and  库存='S' and  控制='C' and  购制='M'";
 			SqlCmd.Parameters.Add(new SqlParameter("@DefineID",Session["DefineID"].ToString()));
-			SqlCmd.CommandText=SqlCmd.CommandText+"and "+Session["EventArg"].ToString();
-
-			if (Session["OrderField"]!=null)
-				SqlCmd.CommandText=SqlCmd.CommandText+" order by "+Session["OrderField"].ToString();
-			
-			sqlConnection1.Open();
 			System.Data.SqlClient.SqlDataReader dreader;
 			try
 			{
+				SqlCmd.CommandText=SqlCmd.CommandText+"and ("+DBUtil.ParameterizeFilter(Session["EventArg"].ToString(),SqlCmd)+")";
+
+				if (Session["OrderField"]!=null)
+					SqlCmd.CommandText=SqlCmd.CommandText+" order by "+Session["OrderField"].ToString();
+			
+				sqlConnection1.Open();
 				dreader=SqlCmd.ExecuteReader();
 			}
 			catch
