@@ -94,7 +94,7 @@ namespace brametra.ProductData.BillOfMaterials
            sqlConnection1.Open();
            sqlCommand.CommandText+="select * from 工艺路线_工艺文件 where 物料编号=@MaterielNumber";
            sqlCommand.Parameters.AddWithValue("@MaterielNumber",strs);
-           sqlCommand.CommandText+=" and "+Session["EventArg"].ToString();
+           sqlCommand.CommandText+=" and ("+DBUtil.ParameterizeFilter(Session["EventArg"].ToString(),sqlCommand)+")";
            SqlDataReader sqlDataReader1;
            try
              {

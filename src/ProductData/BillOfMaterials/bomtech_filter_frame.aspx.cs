@@ -158,11 +158,12 @@ namespace brametra.ProductData.BillOfMaterials
 
                  SqlCommand sqlCommand=new SqlCommand();
                  sqlCommand.Connection=this.sqlConnection1;
-                 sqlCommand.CommandText="select * from 工艺路线_工艺文件  where "+this.txtFilterClause.Text;
+                 sqlCommand.CommandText="select * from 工艺路线_工艺文件  where ";
                  sqlConnection1.Open();
                  SqlDataReader sqlDataReader1;
                  try
                      {
+                      sqlCommand.CommandText+=DBUtil.ParameterizeFilter(this.txtFilterClause.Text,sqlCommand);
                       sqlDataReader1=sqlCommand.ExecuteReader();
                      }
                  catch
