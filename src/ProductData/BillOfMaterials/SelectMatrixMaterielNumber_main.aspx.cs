@@ -248,7 +248,7 @@ namespace brametra.ProductData.BillOfMaterials
 			cmd.CommandText = cmd.CommandText
 				+ "where  物料档案_基本档案.物料编号=物料档案_设计档案.物料编号 "
 				+ "and 物料档案_设计档案.矩阵父项=1 "
-				+ " and (" + Session["xEventArg"].ToString().Replace("物料编号","物料档案_基本档案.物料编号") + ")";
+				+ " and (" + DBUtil.ParameterizeFilter(Session["xEventArg"].ToString(),cmd).Replace("物料编号","物料档案_基本档案.物料编号") + ")";
 
 			if (Session["OrderField"] != null)
 			{

@@ -213,7 +213,7 @@ namespace brametra.ProductData.BillOfMaterials
 				sqlCommand1.CommandText += ","+ShowFields[i];
 			}
 			sqlCommand1.CommandText += " from 物料档案_基本档案 ";
-			sqlCommand1.CommandText += "where " + Session["xEventArg"].ToString();
+			sqlCommand1.CommandText += "where " + DBUtil.ParameterizeFilter(Session["xEventArg"].ToString(), sqlCommand1);
 
 			if (Session["OrderField"]!=null)
 			{

@@ -141,11 +141,12 @@ namespace brametra.ProductData.BillOfMaterials
 			{
                 System.Data.SqlClient.SqlCommand thecommand = new System.Data.SqlClient.SqlCommand();
                 thecommand.Connection = this.sqlConnection1;
-                thecommand.CommandText = "select * from 物料档案_基本档案  where " + this.txtFilterClause.Text;
+                thecommand.CommandText = "select * from 物料档案_基本档案  where ";
                 this.sqlConnection1.Open();
                 System.Data.SqlClient.SqlDataReader thedr;
 				try
 				{
+                    thecommand.CommandText += DBUtil.ParameterizeFilter(this.txtFilterClause.Text, thecommand);
                     thedr = thecommand.ExecuteReader();
 				}
 				catch
