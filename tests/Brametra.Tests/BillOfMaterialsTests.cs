@@ -289,6 +289,71 @@ public class BillOfMaterialsTests
 		Assert.DoesNotContain(rows, r => r.Contains("BOCN"));
 	}
 
+	/// <summary>筛选 in a picker's or a check's own dialog: each (logic, field, operator, value) added, then 确定.</summary>
+	static void Filter(Page opener, string dialog, params (string Logic, string Field, string Op, string Value)[] conds)
+	{
+		var f = Jobs.OpenDialog(opener, "btnFilter", dialog).Form();
+		foreach (var c in conds)
+		{
+			if (c.Logic != null) f.Select("ddlLogic", c.Logic);
+			f.Select("ddlField", c.Field);
+			f.Select("ddlOperator", c.Op);
+			f["txtFilterValue"] = c.Value;
+			f = f.Toolbar("Toolbar1", "btnAdd").Form();
+		}
+		Assert.True(Jobs.Returned(f.Toolbar("Toolbar1", "btnOK")));
+	}
+
+	[Fact]
+	public void Parent_pickers_filter_on_either_of_two_items_keeps_to_their_list()
+	{
+		fx.Execute("DELETE FROM 物料档案_物料分类 WHERE 分类编号 = 'Z6'");
+		fx.Execute("INSERT INTO 物料档案_物料分类 (分类编号, 分类名称, 末级标志, 编号级次) VALUES ('Z6', '整机', 1, 1)");
+		fx.Execute("DELETE FROM 特征选项_选项编号 WHERE 选项编号 = 'Z6'");
+		fx.Execute("INSERT INTO 特征选项_选项编号 (选项编号, 选项名称, 末级标志, 编号级次) VALUES ('Z6', '颜色', 1, 1)");
+		foreach (var (no, make) in new[] { ("BPFA", "M"), ("BPFP", "P") })
+		{
+			Item(no, "整机" + no, make);
+			fx.Execute("UPDATE 物料档案_基本档案 SET 物料分类 = 'Z6', 控制 = 'C' WHERE 物料编号 = @n", ("@n", no));
+		}
+		var b = fx.Login();
+		// 物料公共查询, its dialog form, and 产品特征选项查询: a bought item is no parent
+		foreach (var entry in new[] { Jobs.OpenEntry(b, Group, Dir + "public.aspx"), b.Get(Dir + "public1_dialog.aspx"), Jobs.OpenEntry(b, Group, Dir + "query_CharacterOption.aspx") })
+		{
+			var (top, left) = (entry.Frame("frame_top"), entry.Frame("frame_left"));
+			// the tree's click lists the category and has the top enable 筛选
+			var main = left.Get(System.Net.WebUtility.HtmlDecode(left.Links.First(l => l.Text.StartsWith("Z6")).Href));
+			Filter(top.Form().Submit(), entry.Url.ToString().Contains("query_") ? "define_filter_dialog.aspx" : "public_filter_dialog.aspx",
+				(null, "物料编号", "=", "BPFA"), ("或者", "物料编号", "=", "BPFP"));
+			var rows = main.Form().Submit().Table("DataGridPro1_theDataGrid");
+			Assert.Contains(rows, r => r.Contains("BPFA"));
+			Assert.DoesNotContain(rows, r => r.Contains("BPFP"));
+		}
+	}
+
+	[Fact]
+	public void Bomedit_tech_query_filter_keeps_to_the_item_routing()
+	{
+		Item("BTF", "整机");
+		Item("BTG", "机架");
+		fx.Execute("DELETE FROM 工艺路线_工艺文件 WHERE 物料编号 IN ('BTF', 'BTG')");
+		foreach (var (no, step, name) in new[] { ("BTF", 10, "装配"), ("BTF", 20, "检验"), ("BTG", 10, "下料"), ("BTG", 30, "喷漆") })
+			fx.Execute("INSERT INTO 工艺路线_工艺文件 (自动编号, 物料编号, 工序号, 工序名称, 工作中心编号) VALUES (@g, @n, @s, @m, 'WC1')", ("@g", Guid.NewGuid()), ("@n", no), ("@s", step), ("@m", name));
+		var entry = Jobs.OpenEntry(fx.Login(), Group, Dir + "bomedit.aspx");
+		var main1 = entry.Frame("frame_main1").Form();
+		main1["TextBox1"] = "BTF";
+		var shown = main1.Submit();
+		Assert.True(entry.Frame("frame_top").Form().Toolbar("Toolbar1", "btnTechQuery").HasScript("bomedit_main1"));
+		var tech = shown.Form().Submit().Get("bomtech.aspx");
+		var list = tech.Frame("frame_d");
+		Assert.Contains(list.Table("DataGridPro1_theDataGrid"), r => r.Contains("检验"));
+
+		Filter(tech.Frame("frame_a"), "bomtech_filter_dialog.aspx", (null, "工序号", "=", "10"), ("或者", "工序号", "=", "30"));
+		var rows = list.Form().Submit().Table("DataGridPro1_theDataGrid");
+		Assert.Contains(rows, r => r.Contains("装配"));
+		Assert.DoesNotContain(rows, r => r.Contains("检验") || r.Contains("下料") || r.Contains("喷漆"));
+	}
+
 	[Fact]
 	public void Compare_shows_the_parts_two_products_share_and_those_of_one_alone()
 	{
