@@ -354,6 +354,23 @@ public class BillOfMaterialsTests
 		Assert.DoesNotContain(rows, r => r.Contains("检验") || r.Contains("下料") || r.Contains("喷漆"));
 	}
 
+	/// <summary>预配置物料维护's 矩阵物料 picker: 筛选 lists the matrix parents among the items named (its list orders by
+	/// 物料编号, which both its tables hold and its select list names).</summary>
+	[Fact]
+	public void Matrix_picker_filter_on_either_of_two_items_lists_the_matrix_parent()
+	{
+		Item("BMPA", "矩阵整机");
+		Item("BMPB", "普通整机");
+		fx.Execute("DELETE FROM 物料档案_设计档案 WHERE 物料编号 IN ('BMPA', 'BMPB')");
+		fx.Execute("INSERT INTO 物料档案_设计档案 (物料编号, 矩阵父项) VALUES ('BMPA', 1), ('BMPB', 0)");
+		var picker = fx.Login().Get(Dir + "SelectMatrixMaterielNumber_dialog.aspx");
+		var main = picker.Frame("frame_main");
+		Filter(picker.Frame("frame_top"), "main1user_filter_dialog.aspx", (null, "物料编号", "=", "BMPA"), ("或者", "物料编号", "=", "BMPB"));
+		var rows = main.Form().Submit().Table("DataGridPro1_theDataGrid");
+		Assert.Contains(rows, r => r.Contains("BMPA"));
+		Assert.DoesNotContain(rows, r => r.Contains("BMPB"));
+	}
+
 	[Fact]
 	public void Compare_shows_the_parts_two_products_share_and_those_of_one_alone()
 	{

@@ -462,8 +462,9 @@ namespace SqlServerStandIn
 				for (int k = 0; k < cols.Count; k++)
 					if (!cols[k].IsHidden && string.Equals(cols[k].Name, cr.Column, StringComparison.OrdinalIgnoreCase) && (cols[k].BaseColumn == null || !string.Equals(cols[k].BaseColumn, cr.Column, StringComparison.OrdinalIgnoreCase) || true))
 					{
-						// an output alias wins over a table column
-						if (cols[k].BaseColumn != null && string.Equals(cols[k].BaseColumn, cr.Column, StringComparison.OrdinalIgnoreCase)) break;
+						// an output alias wins over a table column; the output column also stands for a name that two tables hold
+						if (cols[k].BaseColumn != null && string.Equals(cols[k].BaseColumn, cr.Column, StringComparison.OrdinalIgnoreCase)
+							&& scope.Sources.Count(s => s.Columns.Any(c => string.Equals(c.Name, cr.Column, StringComparison.OrdinalIgnoreCase))) < 2) break;
 						return (k + 1) + (cols[k].Type.IsString ? " COLLATE TSQL" : "") + dir;
 					}
 			}
