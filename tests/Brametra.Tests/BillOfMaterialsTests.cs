@@ -289,21 +289,6 @@ public class BillOfMaterialsTests
 		Assert.DoesNotContain(rows, r => r.Contains("BOCN"));
 	}
 
-	/// <summary>筛选 in a picker's or a check's own dialog: each (logic, field, operator, value) added, then 确定.</summary>
-	static void Filter(Page opener, string dialog, params (string Logic, string Field, string Op, string Value)[] conds)
-	{
-		var f = Jobs.OpenDialog(opener, "btnFilter", dialog).Form();
-		foreach (var c in conds)
-		{
-			if (c.Logic != null) f.Select("ddlLogic", c.Logic);
-			f.Select("ddlField", c.Field);
-			f.Select("ddlOperator", c.Op);
-			f["txtFilterValue"] = c.Value;
-			f = f.Toolbar("Toolbar1", "btnAdd").Form();
-		}
-		Assert.True(Jobs.Returned(f.Toolbar("Toolbar1", "btnOK")));
-	}
-
 	[Fact]
 	public void Parent_pickers_filter_on_either_of_two_items_keeps_to_their_list()
 	{
@@ -323,7 +308,7 @@ public class BillOfMaterialsTests
 			var (top, left) = (entry.Frame("frame_top"), entry.Frame("frame_left"));
 			// the tree's click lists the category and has the top enable 筛选
 			var main = left.Get(System.Net.WebUtility.HtmlDecode(left.Links.First(l => l.Text.StartsWith("Z6")).Href));
-			Filter(top.Form().Submit(), entry.Url.ToString().Contains("query_") ? "define_filter_dialog.aspx" : "public_filter_dialog.aspx",
+			Jobs.FilterIn(Jobs.OpenDialog(top.Form().Submit(), "btnFilter", entry.Url.ToString().Contains("query_") ? "define_filter_dialog.aspx" : "public_filter_dialog.aspx"),
 				(null, "物料编号", "=", "BPFA"), ("或者", "物料编号", "=", "BPFP"));
 			var rows = main.Form().Submit().Table("DataGridPro1_theDataGrid");
 			Assert.Contains(rows, r => r.Contains("BPFA"));
@@ -348,7 +333,7 @@ public class BillOfMaterialsTests
 		var list = tech.Frame("frame_d");
 		Assert.Contains(list.Table("DataGridPro1_theDataGrid"), r => r.Contains("检验"));
 
-		Filter(tech.Frame("frame_a"), "bomtech_filter_dialog.aspx", (null, "工序号", "=", "10"), ("或者", "工序号", "=", "30"));
+		Jobs.FilterIn(Jobs.OpenDialog(tech.Frame("frame_a"), "btnFilter", "bomtech_filter_dialog.aspx"), (null, "工序号", "=", "10"), ("或者", "工序号", "=", "30"));
 		var rows = list.Form().Submit().Table("DataGridPro1_theDataGrid");
 		Assert.Contains(rows, r => r.Contains("装配"));
 		Assert.DoesNotContain(rows, r => r.Contains("检验") || r.Contains("下料") || r.Contains("喷漆"));
@@ -365,7 +350,7 @@ public class BillOfMaterialsTests
 		fx.Execute("INSERT INTO 物料档案_设计档案 (物料编号, 矩阵父项) VALUES ('BMPA', 1), ('BMPB', 0)");
 		var picker = fx.Login().Get(Dir + "SelectMatrixMaterielNumber_dialog.aspx");
 		var main = picker.Frame("frame_main");
-		Filter(picker.Frame("frame_top"), "main1user_filter_dialog.aspx", (null, "物料编号", "=", "BMPA"), ("或者", "物料编号", "=", "BMPB"));
+		Jobs.FilterIn(Jobs.OpenDialog(picker.Frame("frame_top"), "btnFilter", "main1user_filter_dialog.aspx"), (null, "物料编号", "=", "BMPA"), ("或者", "物料编号", "=", "BMPB"));
 		var rows = main.Form().Submit().Table("DataGridPro1_theDataGrid");
 		Assert.Contains(rows, r => r.Contains("BMPA"));
 		Assert.DoesNotContain(rows, r => r.Contains("BMPB"));

@@ -76,9 +76,13 @@ public static class Jobs
 
 	/// <summary>筛选 through the shared dialog (CommonUtility/xuUtility/filter.htm) after the toolbar's 筛选 has set its
 	/// fields: each (logic, field, operator, value) added, then 确定.</summary>
-	public static void FilterBy(Browser b, params (string Logic, string Field, string Op, string Value)[] conds)
+	public static void FilterBy(Browser b, params (string Logic, string Field, string Op, string Value)[] conds) =>
+		FilterIn(b.Get("CommonUtility/xuUtility/filter.htm").Frame("frame_dialog"), conds);
+
+	/// <summary>筛选 in a filter dialog's page: each (logic, field, operator, value) added, then 确定.</summary>
+	public static void FilterIn(Page dialog, params (string Logic, string Field, string Op, string Value)[] conds)
 	{
-		var f = b.Get("CommonUtility/xuUtility/filter.htm").Frame("frame_dialog").Form();
+		var f = dialog.Form();
 		foreach (var c in conds)
 		{
 			if (c.Logic != null) f.Select("ddlLogic", c.Logic);

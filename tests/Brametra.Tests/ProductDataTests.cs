@@ -668,20 +668,6 @@ public class ProductDataTests
 
 	// ---------------------------------------------------------------- 特征选项 筛选 of either of two values
 
-	/// <summary>A 特征选项 filter dialog: each (logic, field, value) added with =, then 确定.</summary>
-	static void OptionFilter(Page dialog, params (string Logic, string Field, string Value)[] conds)
-	{
-		var f = dialog.Form();
-		foreach (var (logic, field, value) in conds)
-		{
-			if (logic != null) f.Select("ddlLogic", logic);
-			f.Select("ddlField", field);
-			f["txtFilterValue"] = value;
-			f = f.Toolbar("Toolbar1", "btnAdd").Form();
-		}
-		Assert.True(Jobs.Returned(f.Toolbar("Toolbar1", "btnOK")));
-	}
-
 	[Fact]
 	public void Option_filters_on_either_of_two_values_keep_to_the_checked_and_queried_lists()
 	{
@@ -694,7 +680,7 @@ public class ProductDataTests
 		top["TextBox2"] = x + "3";
 		var t = top.Toolbar("Toolbar1", "btnCheck");
 		var main = entry.Frame("frame_main").Form().Submit();
-		OptionFilter(Jobs.OpenDialog(t, "btnFilter", "check_filter_dialog.aspx"), (null, "选项编号", x + "1000001"), ("或者", "选项编号", x + "3000001"));
+		Jobs.FilterIn(Jobs.OpenDialog(t, "btnFilter", "check_filter_dialog.aspx"), (null, "选项编号", "=", x + "1000001"), ("或者", "选项编号", "=", x + "3000001"));
 		main = main.Form().Submit();
 		Assert.True(Jobs.RowIndex(main, "选项编号", x + "3000001") >= 0, main.Text);
 		Assert.True(Jobs.RowIndex(main, "选项编号", x + "1000001") < 0, main.Text);
@@ -710,7 +696,7 @@ public class ProductDataTests
 		var mf = page.Frame("frame_main").Form();
 		mf.Check("cbOR", false);
 		main = mf.Submit();
-		OptionFilter(Jobs.OpenDialog(qt, "btnFilter", "query_filter_dialog.aspx"), (null, "选中选项", p + "0000010001"), ("或者", "选中选项", p + "0000010002"));
+		Jobs.FilterIn(Jobs.OpenDialog(qt, "btnFilter", "query_filter_dialog.aspx"), (null, "选中选项", "=", p + "0000010001"), ("或者", "选中选项", "=", p + "0000010002"));
 		main = main.Form().Submit();
 		Assert.True(Jobs.RowIndex(main, "选中选项", p + "0000010001，红") >= 0, main.Text);
 		Assert.True(Jobs.RowIndex(main, "选中选项", p + "0000010002，蓝") < 0, main.Text);
