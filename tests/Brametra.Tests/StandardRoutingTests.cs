@@ -184,6 +184,44 @@ public class StandardRoutingTests
 		Assert.DoesNotContain("装配", main.Text);
 	}
 
+	[Fact]
+	public void Work_report_filters_on_either_of_two_work_centres_or_materials()
+	{
+		foreach (var (wc, name) in new[] { ("RTF1", "车床组"), ("RTF2", "铣床组"), ("RTF3", "装配组") })
+			if (fx.Scalar<int>("SELECT COUNT(*) FROM 基础信息_工作中心 WHERE 工作中心编号 = @w", ("@w", wc)) == 0)
+				fx.Execute("INSERT INTO 基础信息_工作中心 (工作中心编号, 工作中心名称, 所属部门) VALUES (@w, @n, '01')", ("@w", wc), ("@n", name));
+		foreach (var n in new[] { "1", "2", "3" })
+		{
+			SeedItem("RTF-" + n);
+			fx.Execute("INSERT INTO 工艺路线_工艺文件 (物料编号, 工序号, 工序类型, 工序名称, 工作中心编号) VALUES (@i, 10, 'M', N'车削', @w)", ("@i", "RTF-" + n), ("@w", "RTF" + n));
+		}
+		var j = Jobs.Open(fx.Login(), Group, Dir + "workreport.aspx");
+		var middle = j.Entry.Frame("frame_middle").Form();
+		foreach (var (radio, from, to, dialog, field, a, b, rows) in new[] {
+			("RadioButton1", "txtWFrom", "txtWTo", "workreport_filter_dialog.aspx", "工作中心编号", "RTF1", "RTF3", new[] { "RTF-1", "RTF-2", "RTF-3" }),
+			("RadioButton2", "txtMFrom", "txtMTo", "workreport_filter1_dialog.aspx", "物料编号", "RTF-1", "RTF-3", new[] { "RTF1", "RTF2", "RTF3" }) })
+		{
+			middle.Check(radio);
+			middle = middle.PostBack(radio).Form();
+			middle[from] = a;
+			middle[to] = b;
+			j.Top.Form().Toolbar("Toolbar1", "btnQuery");
+			middle = middle.Submit().Form();
+			Assert.Contains(rows[1], j.Main.Form().Submit().Text);
+
+			// 筛选 on the first or the last of the range: the middle one drops out
+			Jobs.FilterIn(Jobs.OpenDialog(j.Top, "btnFilter", dialog), (null, field, "=", a), ("或者", field, "=", b));
+			var top = j.Top.Form().Submit();
+			Assert.True(top.HasScript("workreport_middle"), top.Text + string.Join("\n", top.Scripts));
+			middle = middle.Submit().Form();
+			var main = j.Main.Form().Submit();
+			Assert.Equal(200, main.Status);
+			Assert.Contains(rows[0], main.Text);
+			Assert.Contains(rows[2], main.Text);
+			Assert.DoesNotContain(rows[1], main.Text);
+		}
+	}
+
 	static int RowIndexOf(Page grid, string item) => Jobs.RowIndex(grid, "物料编号", item);
 
 	[Fact]

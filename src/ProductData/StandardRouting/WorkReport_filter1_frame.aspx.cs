@@ -158,12 +158,13 @@ namespace brametra.ProductData.StandardRouting
                 //检查筛选语句的逻辑语法是否正确
                 SqlCommand myCommand = new SqlCommand();
                 myCommand.Connection = sqlConnection1;
-                myCommand.CommandText = "select * from 物料档案_基本档案 where " + txtFilterClause.Text;
+                myCommand.CommandText = "select * from 物料档案_基本档案 where ";
                 sqlConnection1.Open();
 
                 SqlDataReader myReader;
                 try
                 {
+                    myCommand.CommandText += DBUtil.ParameterizeFilter(txtFilterClause.Text, myCommand);
                     myReader = myCommand.ExecuteReader();
                 }
                 catch (Exception e1)

@@ -119,13 +119,14 @@ namespace brametra.ProductData.StandardRouting
 			{
 				System.Data.SqlClient.SqlCommand orderCommand = new System.Data.SqlClient.SqlCommand();
 				orderCommand.Connection = sqlConnection1;
-				orderCommand.CommandText = "select * from 工艺路线_量具编号  where "+this.txtFilterClause.Text;
+				orderCommand.CommandText = "select * from 工艺路线_量具编号  where ";
 				sqlConnection1.Open();
 
 				System.Data.SqlClient.SqlDataReader dr ;
 
 				try
 				{
+					orderCommand.CommandText+=DBUtil.ParameterizeFilter(this.txtFilterClause.Text,orderCommand);
 					dr = orderCommand.ExecuteReader();
 				}
 				catch 

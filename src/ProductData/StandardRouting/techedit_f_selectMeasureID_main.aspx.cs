@@ -171,7 +171,7 @@ namespace brametra.ProductData.StandardRouting
 				orderCommand.CommandText = orderCommand.CommandText+","+arrFields[i];
 			}
 			orderCommand.CommandText += " from 工艺路线_量具编号 ";
-			orderCommand.CommandText = orderCommand.CommandText+"where " + Session["xEventArg"].ToString();
+			orderCommand.CommandText = orderCommand.CommandText+"where " + DBUtil.ParameterizeFilter(Session["xEventArg"].ToString(),orderCommand);
 			if(Session["OrderField"] != null)
 			{
 				orderCommand.CommandText = orderCommand.CommandText + " order by "+Session["OrderField"].ToString();	

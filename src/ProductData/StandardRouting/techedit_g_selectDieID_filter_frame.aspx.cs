@@ -139,13 +139,14 @@ namespace brametra.ProductData.StandardRouting
 			{
 				SqlCommand sqlCommand1 = new SqlCommand();
 				sqlCommand1.Connection = sqlConnection1;
-				sqlCommand1.CommandText = "select * from 工艺路线_模具编号  where " + txtFilterClause.Text;
+				sqlCommand1.CommandText = "select * from 工艺路线_模具编号  where ";
 
 				sqlConnection1.Open();
 
 				SqlDataReader dataReader1;
 				try
 				{
+					sqlCommand1.CommandText += DBUtil.ParameterizeFilter(txtFilterClause.Text, sqlCommand1);
 					dataReader1 = sqlCommand1.ExecuteReader();
 				}
 				catch

@@ -190,7 +190,7 @@ namespace brametra.ProductData.StandardRouting
 			}
 			SqlCommand1.CommandText += " from 工艺路线_模具编号 ";
 
-			SqlCommand1.CommandText = SqlCommand1.CommandText + "where " + Session["xEventArg"].ToString();
+			SqlCommand1.CommandText = SqlCommand1.CommandText + "where " + DBUtil.ParameterizeFilter(Session["xEventArg"].ToString(), SqlCommand1);
 
 			if(Session["OrderField"] != null)
 			{

@@ -139,11 +139,12 @@ namespace brametra.ProductData.StandardRouting
 			{
 				SqlCommand tSqlCommand=new SqlCommand();
 				tSqlCommand.Connection=this.sqlConnection1;
-				tSqlCommand.CommandText="select * from 物料档案_基本档案  where " + txtFilterClause.Text;
+				tSqlCommand.CommandText="select * from 物料档案_基本档案  where ";
 				sqlConnection1.Open();
 				SqlDataReader tReader;
 				try
 				{
+					tSqlCommand.CommandText+=DBUtil.ParameterizeFilter(txtFilterClause.Text, tSqlCommand);
 					tReader=tSqlCommand.ExecuteReader();
 				}
 				catch

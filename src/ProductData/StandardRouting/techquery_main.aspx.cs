@@ -360,11 +360,12 @@ namespace brametra.ProductData.StandardRouting
 		private void myFilter()
 		{
 			string ss="";
+			SqlDataAdapter myCommand = new SqlDataAdapter("", sqlConnection1);
 			if (Session["EventArg"]!=null)
-				ss=" where "+Session["EventArg"].ToString();
+				ss=" where "+DBUtil.ParameterizeFilter(Session["EventArg"].ToString(), myCommand.SelectCommand);
 			
 			DataGrid dg = new DataGrid();
-			SqlDataAdapter myCommand = new SqlDataAdapter(String.Format("Select distinct 物料编号 from 物料档案_基本档案  {0} ",ss), sqlConnection1);
+			myCommand.SelectCommand.CommandText = String.Format("Select distinct 物料编号 from 物料档案_基本档案  {0} ",ss);
 			DataSet ds = new DataSet();
 			myCommand.Fill(ds,"xx");
 

@@ -177,12 +177,13 @@ namespace brametra.ProductData.StandardRouting
                 //检查筛选语句的逻辑语法是否正确
                 SqlCommand myCommand = new SqlCommand();
                 myCommand.Connection = sqlConnection1;
-                myCommand.CommandText = "select * from 基础信息_工作中心  where " + txtFilterClause.Text;
+                myCommand.CommandText = "select * from 基础信息_工作中心  where ";
                 sqlConnection1.Open();
 
                 SqlDataReader myReader;
                 try
                 {
+                    myCommand.CommandText += DBUtil.ParameterizeFilter(txtFilterClause.Text, myCommand);
                     myReader = myCommand.ExecuteReader();
                 }
                 catch

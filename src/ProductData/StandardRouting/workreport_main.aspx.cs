@@ -14,7 +14,8 @@ namespace brametra.ProductData.StandardRouting
 	/// work-centre range (FilterCondition "WorkCenter") it lists the routing operations done at those
 	/// work centres with their tools, gauges and dies; with a material range ("MaterielNumber") the work
 	/// centres the materials' routings pass through. The columns are the ones workreport_middle puts in
-	/// ShowFields_workreport; search, filter, output and print act on the rows shown, as techcheck_main's.
+	/// ShowFields_workreport; the filter narrows the range in the query (work centres, or materials), search,
+	/// output and print act on the rows shown, as techcheck_main's.
 	/// </summary>
 	public class workreport_main : System.Web.UI.Page
 	{
@@ -29,6 +30,8 @@ namespace brametra.ProductData.StandardRouting
 			SqlDataAdapter da = new SqlDataAdapter("", sqlConnection1);
 			string sCols = "";
 			bool bWorkCenter = Session["FilterCondition"].ToString() == "WorkCenter";
+			// 筛选: the dialog's clause (on 工作中心 fields for a work-centre range, on 物料 fields for a material range), its values as parameters
+			string sFilter = Session["Event"].ToString() == "Filter" && Session["EventArg"] != null ? DBUtil.ParameterizeFilter(Session["EventArg"].ToString(), da.SelectCommand) : "";
 			for (int i = 0; i <= sFields.GetUpperBound(0); i++)
 			{
 				if (sFields[i] != "工具" && sFields[i] != "量具" && sFields[i] != "模具")
@@ -38,13 +41,13 @@ namespace brametra.ProductData.StandardRouting
 			}
 			if (bWorkCenter)
 			{
-				da.SelectCommand.CommandText = "select 自动编号" + sCols + " from 工艺路线_工艺文件 where (@From='' or 工作中心编号>=@From) and (@To='' or 工作中心编号<=@To) order by 工作中心编号,物料编号,工序号";
+				da.SelectCommand.CommandText = "select 自动编号" + sCols + " from 工艺路线_工艺文件 where (@From='' or 工作中心编号>=@From) and (@To='' or 工作中心编号<=@To)" + (sFilter == "" ? "" : " and 工作中心编号 in (select 工作中心编号 from 基础信息_工作中心 where " + sFilter + ")") + " order by 工作中心编号,物料编号,工序号";
 				da.SelectCommand.Parameters.Add(new SqlParameter("@From", Session["WorkCenterFrom"].ToString()));
 				da.SelectCommand.Parameters.Add(new SqlParameter("@To", Session["WorkCenterTo"].ToString()));
 			}
 			else
 			{
-				da.SelectCommand.CommandText = "select " + sCols.Substring(1) + " from 基础信息_工作中心 where 工作中心编号 in (select 工作中心编号 from 工艺路线_工艺文件 where (@From='' or 物料编号>=@From) and (@To='' or 物料编号<=@To)) order by 工作中心编号";
+				da.SelectCommand.CommandText = "select " + sCols.Substring(1) + " from 基础信息_工作中心 where 工作中心编号 in (select 工作中心编号 from 工艺路线_工艺文件 where (@From='' or 物料编号>=@From) and (@To='' or 物料编号<=@To)" + (sFilter == "" ? "" : " and 物料编号 in (select 物料编号 from 物料档案_基本档案 where " + sFilter + ")") + ") order by 工作中心编号";
 				da.SelectCommand.Parameters.Add(new SqlParameter("@From", Session["MaterielNumberForm"].ToString()));
 				da.SelectCommand.Parameters.Add(new SqlParameter("@To", Session["MaterielNumberTo"].ToString()));
 			}
@@ -88,10 +91,6 @@ namespace brametra.ProductData.StandardRouting
 				return;
 			}
 			DataView dv = new DataView(Query());
-			if (Session["Event"].ToString() == "Filter" && Session["EventArg"] != null)
-			{
-				dv.RowFilter = Session["EventArg"].ToString();
-			}
 			DataGridPro1.DataSource = dv;
 			DataGridPro1.DataBind();
 			if (Session["Event"].ToString() == "Search" && Session["EventArg"] != null)
