@@ -539,6 +539,39 @@ public class OrderTests
 		Assert.Equal(6.0, fx.Scalar<double>("SELECT 修改计划量 FROM 计划管理_供需主表 WHERE 预测单号 = 'ORL01' AND 预测行号 = 2"));
 	}
 
+	/// <summary>筛选 in the item pickers (锁定订单维护's 物料 picker and 锁定计划's): a filter on either of two items keeps to
+	/// the category's usable stocked items, so a disabled item (使用状态 4) stays out.</summary>
+	[Fact]
+	public void Item_pickers_filter_on_either_of_two_items_keeps_to_their_list()
+	{
+		fx.Execute("DELETE FROM 物料档案_物料分类 WHERE 分类编号 = 'ORZ'");
+		fx.Execute("INSERT INTO 物料档案_物料分类 (分类编号, 分类名称, 末级标志, 编号级次) VALUES ('ORZ', '整机', 1, 1)");
+		foreach (var (no, use) in new[] { ("ORF-1", 1), ("ORF-4", 4) })
+			if (fx.Scalar<int>("SELECT COUNT(*) FROM 物料档案_基本档案 WHERE 物料编号 = @n", ("@n", no)) == 0)
+			{
+				fx.Execute("INSERT INTO 物料档案_基本档案 (物料编号, 物料名称, 物料规格, 库存, 购制, 物料分类) VALUES (@n, '齿轮', '', 'S', 'M', 'ORZ')", ("@n", no));
+				fx.Execute("INSERT INTO 物料档案_控制档案 (物料编号, 反冲件, 使用状态) VALUES (@n, 'N', @u)", ("@n", no), ("@u", use));
+				fx.Execute("INSERT INTO 物料档案_数量档案 (物料编号, 物料单位, 库存单位) VALUES (@n, '件', '件')", ("@n", no));
+			}
+		var b = fx.Login();
+		Jobs.OpenEntry(b, Group, "Production/Order/editlockorder.aspx");
+		foreach (var (dialog, name) in new[] { ("selectstuff_dialog.aspx", "selectstuff"), ("public_dialog.aspx", "public") })
+		{
+			var d = b.Get("Production/Order/" + dialog);
+			var top = d.Frame("frame_top");
+			var main = d.Get(name + "_main.aspx?publicID=ORZ");      // the category's node in the tree, which enables 筛选
+			Assert.Contains("ORF-1", main.Text);
+			var r = top.Form().Submit().Form().Toolbar("Toolbar1", "btnFilter");
+			Assert.True(r.HasScript("public_filter_dialog.aspx"), string.Join("\n", r.Scripts));
+			Jobs.FilterIn(r.Get("public_filter_dialog.aspx").Frame("main"), (null, "物料编号", "=", "ORF-1"), ("或者", "物料编号", "=", "ORF-4"));
+			var shown = main.Form().Submit();
+			Assert.Empty(shown.Alerts);
+			var rows = shown.Table("DataGridPro1_theDataGrid");
+			Assert.Contains(rows, x => x.Contains("ORF-1"));
+			Assert.DoesNotContain(rows, x => x.Contains("ORF-4"));
+		}
+	}
+
 	[Fact]
 	public void Edit_a_locked_order_chosen_by_number_range()
 	{

@@ -144,11 +144,12 @@ namespace brametra.Production.Order
 				SqlCommand SqlComm =new SqlCommand();
 				SqlComm.Connection =sqlConnection1;
 
-				SqlComm.CommandText ="select * from 物料档案_基本档案   where "+txtFilterClause.Text;
+				SqlComm.CommandText ="select * from 物料档案_基本档案   where ";
 				sqlConnection1.Open();
 				SqlDataReader sqlDataReader1;
 				try
 				{
+					SqlComm.CommandText += DBUtil.ParameterizeFilter(txtFilterClause.Text, SqlComm);
 					sqlDataReader1=SqlComm.ExecuteReader();
 				}
 				catch(Exception ex)

@@ -139,7 +139,7 @@ namespace brametra.Production.Order
 			}
 			cmd.CommandText   += " from 物料档案_基本档案,物料档案_控制档案 where 物料档案_基本档案.物料分类=@PublicID and (物料档案_基本档案.物料编号=物料档案_控制档案.物料编号) and  物料档案_基本档案.库存='S' and  物料档案_基本档案.购制 in ('M','P','W','C') and 物料档案_控制档案.使用状态<>4";
 			cmd.Parameters.Add(new SqlParameter("@PublicID", Session["PublicID"].ToString()));
-			cmd.CommandText = cmd.CommandText + "and " + Session["EventArg"].ToString();
+			cmd.CommandText = cmd.CommandText + "and (" + DBUtil.ParameterizeFilter(Session["EventArg"].ToString(), cmd).Replace("物料编号", "物料档案_基本档案.物料编号") + ")";
 		
 
 			if (Session["OrderField"] != null)

@@ -121,7 +121,7 @@ namespace brametra.Production.Order
 			}
 			mycommand.CommandText+=" from 物料档案_基本档案,物料档案_控制档案,物料档案_数量档案 where 物料分类=@PublicID and (物料档案_基本档案.物料编号=物料档案_控制档案.物料编号 and 物料档案_数量档案.物料编号=物料档案_基本档案.物料编号) and  库存='S' and  购制 in ('M','P','W','C') and 物料档案_控制档案.使用状态<>4";//加入搜索条件
 			mycommand.Parameters.Add(new SqlParameter("@PublicID",Session["PublicID"].ToString()));
-			mycommand.CommandText+="and "+Session["EventArg"].ToString();
+			mycommand.CommandText+="and ("+DBUtil.ParameterizeFilter(Session["EventArg"].ToString(),mycommand).Replace("物料编号","物料档案_基本档案.物料编号")+")";
 			if (Session["OrderField"]!=null)
 			{
 				mycommand.CommandText+=" order by "+Session["OrderField"].ToString();
