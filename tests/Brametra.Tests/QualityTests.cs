@@ -602,6 +602,40 @@ public class QualityTests
 		Assert.Equal(new[] { 6.0, 6.0, 6.0 }, Stock());
 	}
 
+	/// <summary>筛选 on either of two numbers keeps to the list: 生产检验单录入's scraps (a backflushed one is not listed)
+	/// and the supplier picker's suppliers (one without a state is not listed).</summary>
+	[Fact]
+	public void Filters_on_either_of_two_numbers_keep_to_the_scrap_list_and_the_supplier_picker()
+	{
+		string p = Key("P"), back = Key("P"), v = Supplier(), none = Key("V").Substring(0, 8);
+		foreach (var (no, kind) in new[] { (p, "N"), (back, "B") })
+		{
+			fx.Execute("INSERT INTO 仓储库存_业务主表 (业务编号, 单据编号, 单据日期, 状态, 有无订单, 反冲类型) VALUES ('OBS', @n, '2026-04-01', 'OP', 'R', @k)", ("@n", no), ("@k", kind));
+			fx.Execute("INSERT INTO 仓储库存_业务子表 (业务编号, 单据编号, 行号, 物料编号, 数量) VALUES ('OBS', @n, 1, N'QX', 1)", ("@n", no));
+		}
+		fx.Execute("INSERT INTO 基础信息_供应商档案 (供应商编号, 供应商名称, 供应商简称) VALUES (@v, N'华北钢铁', N'华北')", ("@v", none));
+		var b = fx.Login();
+		IReadOnlyList<string[]> Filter(Page top, string dialog, Page list, string field, string a, string c)
+		{
+			var r = top.Form().Toolbar("Toolbar1", "btnFilter");
+			Assert.True(r.HasScript(dialog), string.Join("\n", r.Scripts));
+			Jobs.FilterIn(r.Get(dialog).Frame("main"), (null, field, "=", a), ("或者", field, "=", c));
+			return list.Form().Submit().Table("DataGridPro1_theDataGrid");
+		}
+
+		var e = Jobs.OpenEntry(b, "检验作业", "Quality/Productiontask/create.aspx");
+		var rows = Filter(e.Frame("frame_top"), "create_filter_dialog.aspx", e.Frame("frame_left"), "报废单号", p, back);
+		Assert.Contains(rows, r => r.Contains(p));
+		Assert.DoesNotContain(rows, r => r.Contains(back));
+
+		var f = Jobs.OpenEntry(b, "质量标准", Std_ + "manufacturer.aspx").Get("manufacturer_QueryWindow.aspx").Frame("main").Form();
+		f["HiddenCommon"] = "起始厂商";
+		var picker = f.Submit().Get("manufacturer_QueryWindow_ven_choose.aspx");
+		rows = Filter(picker.Frame("frame_top"), "manufacturer_QueryWindow_ven_choose_Filter_dialog.aspx", picker.Frame("frame_main"), "供应商编号", v, none);
+		Assert.Contains(rows, r => r.Contains(v));
+		Assert.DoesNotContain(rows, r => r.Contains(none));
+	}
+
 	[Fact]
 	public void The_report_pickers_hand_back_a_material_a_supplier_and_an_inspection()
 	{

@@ -162,12 +162,13 @@ namespace brametra.Quality.Productiontask
 				mycomm.CommandText +=" where ( 仓储库存_业务子表.业务编号 = 仓储库存_业务主表.业务编号 )  and ( 仓储库存_业务子表.单据编号 = 仓储库存_业务主表.单据编号 )" ;
 				mycomm.CommandText +=" and ( 仓储库存_业务主表.业务编号 = 'OBS' ) and   ( upper(仓储库存_业务主表.有无订单) in ( 'R','S' ) ) and  ( 仓储库存_业务主表.状态 in ( 'OP','CL' ) ) " ;
 				mycomm.CommandText +=" and  ( coalesce(仓储库存_业务子表.工序名称,'') = '' ) and  ( 仓储库存_业务主表.反冲类型 <> 'B') " ;
-				mycomm.CommandText=mycomm.CommandText+ " and " + this.txtFilterClause.Text.Replace("报废单号","单据编号").Replace("报废日期","单据日期");
+				mycomm.CommandText=mycomm.CommandText+ " and ";
 				//执行条件搜索。
 				sqlConnection1.Open();
 				SqlDataReader dreader;
 				try
 				{
+					mycomm.CommandText += DBUtil.ParameterizeFilter(this.txtFilterClause.Text, mycomm).Replace("报废单号","单据编号").Replace("报废日期","单据日期");
 					dreader=mycomm.ExecuteReader();
 				}
 				catch

@@ -116,9 +116,9 @@ namespace brametra.Quality.Productiontask
 			SQL += " FROM 仓储库存_业务主表 ,仓储库存_业务子表";
 			SQL += " WHERE ( 仓储库存_业务子表.业务编号 = 仓储库存_业务主表.业务编号 )  and ( 仓储库存_业务子表.单据编号 = 仓储库存_业务主表.单据编号 ) ";
 			SQL += " and ( 仓储库存_业务主表.业务编号 = 'OBS' ) and   ( upper(仓储库存_业务主表.有无订单) in ( 'R','S' ) ) and  ( 仓储库存_业务主表.状态 in ( 'OP','CL' ) ) ";
-			SQL += " and  ( coalesce(仓储库存_业务子表.工序名称,'') = '' ) and  ( 仓储库存_业务主表.反冲类型 <> 'B')  and " + Session["EventArg"].ToString().Replace("报废单号","单据编号").Replace("报废日期","单据日期");
-			SQL += " ORDER BY 仓储库存_业务主表.单据编号  ASC " ;
 			DBZenberia DB = new DBZenberia();
+			SQL += " and  ( coalesce(仓储库存_业务子表.工序名称,'') = '' ) and  ( 仓储库存_业务主表.反冲类型 <> 'B')  and (" + DBUtil.ParameterizeFilter(Session["EventArg"].ToString(), DB.theSqlSelectCommand).Replace("报废单号","单据编号").Replace("报废日期","单据日期") + ")";
+			SQL += " ORDER BY 仓储库存_业务主表.单据编号  ASC " ;
 			DB.ExecuteSelectCommand(SQL, "仓储库存_业务主表");
 			ShowDataGrid(DB.theDataSet.Tables["仓储库存_业务主表"]);
 		}

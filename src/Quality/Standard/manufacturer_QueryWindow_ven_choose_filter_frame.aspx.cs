@@ -158,13 +158,14 @@ namespace brametra.Quality.Standard
 
 				System.Data.SqlClient.SqlCommand objCommand=new System.Data.SqlClient.SqlCommand();
 				objCommand.Connection=sqlConnection1;
-                objCommand.CommandText = "select * from 基础信息_供应商档案 where " + txtFilterClause.Text;
+                objCommand.CommandText = "select * from 基础信息_供应商档案 where ";
 
 				sqlConnection1.Open();
 
 				System.Data.SqlClient.SqlDataReader objReader;
 				try
 				{
+					objCommand.CommandText += DBUtil.ParameterizeFilter(txtFilterClause.Text, objCommand);
 					objReader=objCommand.ExecuteReader();
 				}
 				catch(Exception ee)

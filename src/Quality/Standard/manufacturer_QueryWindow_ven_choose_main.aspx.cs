@@ -102,7 +102,7 @@ namespace brametra.Quality.Standard
 			{
 				objCommand.CommandText+=","+strs[i];
 			}
-			objCommand.CommandText+="  from  基础信息_供应商档案  where  (状态='1'  or 状态='2' or 状态='3' or  状态='4')  and  "+Session["EventArg"].ToString();
+			objCommand.CommandText+="  from  基础信息_供应商档案  where  (状态='1'  or 状态='2' or 状态='3' or  状态='4')  and  ("+DBUtil.ParameterizeFilter(Session["EventArg"].ToString(),objCommand)+")";
 			objCommand.CommandText+=" order by 基础信息_供应商档案.供应商编号 ASC";
 
 			sqlConnection1.Open();

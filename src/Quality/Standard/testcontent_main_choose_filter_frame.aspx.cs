@@ -141,11 +141,12 @@ namespace brametra.Quality.Standard
 				}
 				SqlCommand myCommand=new SqlCommand();
 				myCommand.Connection=sqlConnection1;
-				myCommand.CommandText="select * from 质量检验_检验内容 where "+txtFilterClause.Text;
+				myCommand.CommandText="select * from 质量检验_检验内容 where ";
 				sqlConnection1.Open();
 				SqlDataReader myDataReader;
 				try
 				{
+					myCommand.CommandText+=DBUtil.ParameterizeFilter(txtFilterClause.Text,myCommand);
 					myDataReader=myCommand.ExecuteReader();
 				}
 				catch(Exception E1)

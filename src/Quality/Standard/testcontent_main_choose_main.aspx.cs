@@ -117,7 +117,7 @@ namespace brametra.Quality.Standard
 			for(int i=1;i<=strs.GetUpperBound(0);i++)
 				myCommand.CommandText+=","+strs[i];
 
-			myCommand.CommandText+="  from 质量检验_检验内容 where "+Session["EventArg"].ToString();
+			myCommand.CommandText+="  from 质量检验_检验内容 where "+DBUtil.ParameterizeFilter(Session["EventArg"].ToString(),myCommand);
 
 			sqlConnection1.Open();
 			SqlDataReader myDataReader;

@@ -139,11 +139,12 @@ namespace brametra.Quality.Standard
 				}		
 				SqlCommand sqlCommand1 = new SqlCommand();
 				sqlCommand1.Connection = sqlConnection1;
-				sqlCommand1.CommandText = "select * from 质量检验_检验水平 where " + txtFilterClause.Text;
+				sqlCommand1.CommandText = "select * from 质量检验_检验水平 where ";
 				sqlConnection1.Open();
 				SqlDataReader reader ;
 				try
 				{
+					sqlCommand1.CommandText += DBUtil.ParameterizeFilter(txtFilterClause.Text, sqlCommand1);
 					reader = sqlCommand1.ExecuteReader();
 				}
 				catch(Exception ex)

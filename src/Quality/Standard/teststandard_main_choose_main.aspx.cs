@@ -171,7 +171,7 @@ public class teststandard_main_choose_main : System.Web.UI.Page
 
 		mycommand.CommandText = mycommand.CommandText + " from 质量检验_检验水平";
 		
-		mycommand.CommandText = mycommand.CommandText + "  where 质量检验_检验水平. " + Session["EventArg"].ToString() ;
+		mycommand.CommandText = mycommand.CommandText + "  where 质量检验_检验水平. " + DBUtil.ParameterizeFilter(Session["EventArg"].ToString(), mycommand) ;
 		
 
 
