@@ -76,6 +76,23 @@ public class SalesTargetTests
 	}
 
 	[Fact]
+	public void Pullulation_runs_only_after_login()
+	{
+		Ship("STL-01", new DateTime(2045, 3, 5), "STLC", "STL", ("STL-A", 10, 1000));
+		Assert.Contains("处理成功！", Run(Open("Collect.aspx"), "collect_main", "2", "2045").Alerts);
+		var p = Open("pullulation.aspx");
+		var f = p.Form("pullulation_main");
+		f["RadioButtonList1"] = "2";
+		f["txtYear"] = "2046";
+		f["txtRate"] = "10";
+		// the page's 确定 posted by a browser that has not logged in
+		var fields = f.Fields.Where(kv => !kv.Key.StartsWith("__EVENT")).Concat(Jobs.ToolbarFields(p, "Toolbar1", "btnOK").Select(t => new KeyValuePair<string, string>(t.Name, t.Value)));
+		var anonymous = fx.NewBrowser().Post(p.Url, fields);
+		Assert.EndsWith("/PleaseLogin.aspx", anonymous.Url.AbsolutePath);
+		Assert.Equal(0, fx.Scalar<int>("SELECT COUNT(*) FROM 销售订单_客户货币 WHERE 年 = 2046 AND 客户编号 = 'STLC'"));
+	}
+
+	[Fact]
 	public void Collect_and_pullulation_refuse_a_year_that_is_not_a_number()
 	{
 		Assert.Contains("请检查年度！", string.Join(" | ", Run(Open("Collect.aspx"), "collect_main", "1", "2041年").Alerts));

@@ -41,10 +41,16 @@ namespace brametra.SalesOrder.Object
 		protected System.Web.UI.WebControls.RadioButtonList RadioButtonList1;
 
 		/// <summary>
-		/// No login check runs on this page.
+		/// A request without login is sent to the login page; nothing else runs for it.
 		/// </summary>
 		private void Page_Load(object sender, System.EventArgs e)
 		{
+			if (Session["uid"]==null || Session["uid"].ToString()=="")
+			{
+				Response.Redirect(Request.ApplicationPath + "/PleaseLogin.aspx");
+				Response.End();
+				return;
+			}
 		}
 
 		//处理资料
