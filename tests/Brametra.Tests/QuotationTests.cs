@@ -460,4 +460,22 @@ public class QuotationTests
 		Assert.True(j.Main.HasScript("tian_audition_top"), string.Join("\n", j.Main.Scripts));
 		Assert.Equal(1, fx.Scalar<int>("SELECT COUNT(*) FROM 销售订单_报价合并 WHERE 报价单号 = @n", ("@n", no)));
 	}
+
+	[Fact]
+	public void Public_filter_on_either_of_two_items_keeps_to_the_category()
+	{
+		foreach (var (c, n) in new[] { ("Q4", "报价电机"), ("Q5", "报价水泵") })
+			if (fx.Scalar<int>("SELECT COUNT(*) FROM 物料档案_物料分类 WHERE 分类编号 = @c", ("@c", c)) == 0)
+				fx.Execute("INSERT INTO 物料档案_物料分类 (分类编号, 分类名称, 末级标志, 编号级次) VALUES (@c, @n, 1, 1)", ("@c", c), ("@n", n));
+		foreach (var (i, c) in new[] { ("QF1", "Q4"), ("QF2", "Q4"), ("QF9", "Q5") })
+			if (fx.Scalar<int>("SELECT COUNT(*) FROM 物料档案_基本档案 WHERE 物料编号 = @i", ("@i", i)) == 0)
+				fx.Execute("INSERT INTO 物料档案_基本档案 (物料编号, 物料名称, 物料规格, 库存, 购制, 物料分类) VALUES (@i, @i, '', 'S', 'M', @c)", ("@i", i), ("@c", c));
+		var entry = Jobs.OpenEntry(fx.Login(), "销售报价", "SalesOrder/Price/public_dialog.aspx");
+		var main = entry.Get("public_main.aspx?publicID=Q4");
+		Assert.True(Jobs.RowIndex(main, "物料编号", "QF2") >= 0, main.Text);
+		Jobs.FilterIn(Jobs.OpenDialog(entry.Frame("frame_top"), "btnFilter", "public_filter_dialog.aspx"), (null, "物料编号", "=", "QF1"), ("或者", "物料编号", "=", "QF9"));
+		main = main.Form().Submit();
+		Assert.True(Jobs.RowIndex(main, "物料编号", "QF1") >= 0, main.Text);
+		Assert.True(Jobs.RowIndex(main, "物料编号", "QF2") < 0 && Jobs.RowIndex(main, "物料编号", "QF9") < 0, main.Text);
+	}
 }

@@ -622,4 +622,44 @@ public class SalesOrderTests
 		Assert.Contains("'" + a + "'", shown);
 		Assert.Contains("#2031/3/31#", shown);
 	}
+
+	/// <summary>The line's 物料公共选择 (库存 S--库存): 筛选 on either of two items keeps to the clicked category's stock items.</summary>
+	[Fact]
+	public void Item_picker_filter_on_either_of_two_items_keeps_to_the_category()
+	{
+		SeedBase();
+		foreach (var (c, n) in new[] { ("S4", "订单电机"), ("S5", "订单水泵") })
+			if (fx.Scalar<int>("SELECT COUNT(*) FROM 物料档案_物料分类 WHERE 分类编号 = @c", ("@c", c)) == 0)
+				fx.Execute("INSERT INTO 物料档案_物料分类 (分类编号, 分类名称, 末级标志, 编号级次) VALUES (@c, @n, 1, 1)", ("@c", c), ("@n", n));
+		foreach (var (i, c) in new[] { ("SOQ-A", "S4"), ("SOQ-B", "S4"), ("SOR-Z", "S5") })
+			if (fx.Scalar<int>("SELECT COUNT(*) FROM 物料档案_基本档案 WHERE 物料编号 = @i", ("@i", i)) == 0)
+				fx.Execute("INSERT INTO 物料档案_基本档案 (物料编号, 物料名称, 物料规格, 库存, 物料分类) VALUES (@i, @i, '', 'S', @c)", ("@i", i), ("@c", c));
+		var b = fx.Login();
+		var entry = Jobs.OpenEntry(b, Group, Dir + "create.aspx");
+		var top = entry.Frame("frame_top").Form().Toolbar("Toolbar1", "btnAdd");
+		var main = b.Get(new Uri(entry.Url, "create_main.aspx"));
+		var addbom = b.Get(new Uri(entry.Url, "create_addbom.aspx"));
+		var f = main.Form();
+		f["txtClientID"] = "SOC1";
+		f["txtDepot"] = "SOW";
+		f["txtPrepDate"] = "2031/3/20";
+		f["txtInvoiceAddress"] = "A1";
+		main = f.Submit();
+		top.Form().Toolbar("Toolbar2", "btnAddRow");
+		main.Form().Submit();
+		var g = addbom.Form().Submit().Form();
+		g.Select("text1", "S--库存");
+		g["hiddenBomID"] = "true";   // the double-click on the line's field
+		Assert.True(g.Submit().HasScript("public_dialog.aspx"));
+		var picker = b.Get(new Uri(entry.Url, "public_dialog.aspx"));
+		var pickerTop = picker.Frame("frame_top");
+		var list = picker.Frame("frame_main").Get("public_main.aspx?publicID=S4");
+		Assert.True(Jobs.RowIndex(list, "物料编号", "SOQ-B") >= 0, list.Text);
+		var r = pickerTop.Form().Submit().Form().Toolbar("Toolbar1", "btnFilter");   // the tree's click has the top enable 筛选
+		Assert.True(r.HasScript("public_filter_dialog.aspx"), string.Join("\n", r.Scripts));
+		Jobs.FilterIn(r.Get("public_filter_dialog.aspx").Frame("frame_main"), (null, "物料编号", "=", "SOQ-A"), ("或者", "物料编号", "=", "SOR-Z"));
+		list = list.Form().Submit();
+		Assert.True(Jobs.RowIndex(list, "物料编号", "SOQ-A") >= 0, list.Text);
+		Assert.True(Jobs.RowIndex(list, "物料编号", "SOQ-B") < 0 && Jobs.RowIndex(list, "物料编号", "SOR-Z") < 0, list.Text);
+	}
 }

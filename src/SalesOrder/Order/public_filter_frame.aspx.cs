@@ -137,11 +137,12 @@ namespace brametra.SalesOrder.Order
 			{
 				SqlCommand cmd=new SqlCommand();
 				cmd.Connection=sqlConnection1;
-				cmd.CommandText="select * from 物料档案_基本档案   where "+txtFilterClause.Text;
+				cmd.CommandText="select * from 物料档案_基本档案   where ";
 				sqlConnection1.Open();
 				SqlDataReader dr;
 				try
 				{
+					cmd.CommandText+=DBUtil.ParameterizeFilter(txtFilterClause.Text,cmd);
 					dr=cmd.ExecuteReader();
 				}
 				catch(Exception ex)

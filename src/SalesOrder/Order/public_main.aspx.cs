@@ -177,10 +177,10 @@ namespace brametra.SalesOrder.Order
 				cmd.Parameters.Add("@PublicID",SqlDbType.NVarChar).Value=Session["PublicID"].ToString();
 			}
 
-			cmd.CommandText+="and "+Session["EventArg"].ToString();
 			sqlConnection1.Open();
 			try
 			{
+				cmd.CommandText+="and ("+DBUtil.ParameterizeFilter(Session["EventArg"].ToString(),cmd)+")";
 				dr=cmd.ExecuteReader();
 			}
 			catch

@@ -143,7 +143,7 @@ namespace brametra.SalesOrder.Price
 				SqlCommand cmd = new SqlCommand();
 				cmd.Connection = sqlConnection1;
 
-                cmd.CommandText = "select * from 物料档案_基本档案   where " + txtFilterClause.Text;
+                cmd.CommandText = "select * from 物料档案_基本档案   where ";
 
 
 				sqlConnection1.Open() ;
@@ -151,6 +151,7 @@ namespace brametra.SalesOrder.Price
 				SqlDataReader myReader;
 				try
 				{
+					cmd.CommandText += DBUtil.ParameterizeFilter(txtFilterClause.Text, cmd);
 					myReader = cmd.ExecuteReader() ;
 				} 
 				catch(Exception e1) 

@@ -118,11 +118,10 @@ namespace brametra.SalesOrder.Price
 				" from 物料档案_基本档案  where 物料分类=@PublicID  and  库存='S' ";
 			objCommand.Parameters.Add(new System.Data.SqlClient.SqlParameter("@PublicID", Session["PublicID"].ToString()));
 
-			objCommand.CommandText = objCommand.CommandText + "and " + Session["EventArg"].ToString();
-
 			this.sqlConnection1.Open();
 			try
 			{
+				objCommand.CommandText = objCommand.CommandText + "and (" + DBUtil.ParameterizeFilter(Session["EventArg"].ToString(), objCommand) + ")";
 				objreader = objCommand.ExecuteReader();
 			}
 			catch
