@@ -126,9 +126,9 @@ namespace brametra.inventory.Query
 				" on  ( 仓储库存_调整主表.业务编号 = 系统数据_业务控制.业务编号)  where "
 + "仓储库存_调整主表.业务编号 <> '6001' and  仓储库存_调整主表.业务编号 <> '6101' and  仓储库存_调整主表.业务编号 <> '6102' and  仓储库存_调整主表.业务编号 <> '7301' and  仓储库存_调整主表.业务编号 <> '7302'";
 
-			strSql = strSql + "  and  (" + Session["EventArg"].ToString() + ")";
-			// 最后的织入条件
 			DBZenberia DB = new DBZenberia();
+			strSql = strSql + "  and  (" + DBUtil.ParameterizeFilter(Session["EventArg"].ToString(), DB.theSqlSelectCommand) + ")";
+			// 最后的织入条件
 			DB.ExecuteSelectCommand(strSql, "系统数据_业务控制");
 
 			ShowDataGrid(DB.theDataSet.Tables["系统数据_业务控制"]);

@@ -187,11 +187,12 @@ namespace brametra.inventory.common
 			{
 				SqlCommand cmd = new SqlCommand ();
 				cmd.Connection = sqlConnection1;
-				cmd.CommandText = "select  top 0 * from 仓储库存_采购记录,仓储库存_调整子表  where " + txtFilterClause.Text;
+				cmd.CommandText = "select  top 0 * from 仓储库存_采购记录,仓储库存_调整子表  where ";
 				sqlConnection1.Open ();
 				SqlDataReader sqlDataReader;
 				try
 				{
+					cmd.CommandText += DBUtil.ParameterizeFilter(txtFilterClause.Text, cmd);
 					sqlDataReader = cmd.ExecuteReader ();
  				}
 				catch

@@ -80,7 +80,7 @@ namespace brametra.inventory.common
 			}
 			if(strFilter.Trim()!="")
 			{
-				cmd.CommandText=cmd.CommandText+" and ("+strFilter+")";
+				cmd.CommandText=cmd.CommandText+" and ("+DBUtil.ParameterizeFilter(strFilter,cmd)+")";
 			}
 			if(strSearch!="")
 			{

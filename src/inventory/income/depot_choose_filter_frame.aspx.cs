@@ -162,11 +162,12 @@ namespace brametra.inventory.income
 			{
 				SqlCommand sqlCommand1 = new SqlCommand();
 				sqlCommand1.Connection = this.sqlConnection1;
-				sqlCommand1.CommandText = "select  top 0 * from 仓储库存_仓库编号 where " + txtFilterClause.Text;
+				sqlCommand1.CommandText = "select  top 0 * from 仓储库存_仓库编号 where ";
 				sqlConnection1.Open();
 				SqlDataReader dataReader;
 				try
 				{
+					sqlCommand1.CommandText += DBUtil.ParameterizeFilter(txtFilterClause.Text, sqlCommand1);
 					dataReader = sqlCommand1.ExecuteReader();
 				}
 				catch

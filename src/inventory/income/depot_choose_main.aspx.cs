@@ -116,7 +116,7 @@ namespace brametra.inventory.income
 			{
 				sqlCommand1.CommandText = sqlCommand1.CommandText + "," + strs[i];
 			}
-			sqlCommand1.CommandText = sqlCommand1.CommandText + " FROM 仓储库存_仓库编号  where 负责人 in (select top 1 员工编号 from 基础信息_员工编号 where  用户帐号=@uid) and (" + Session["EventArg"].ToString() + ")";
+			sqlCommand1.CommandText = sqlCommand1.CommandText + " FROM 仓储库存_仓库编号  where 负责人 in (select top 1 员工编号 from 基础信息_员工编号 where  用户帐号=@uid) and (" + DBUtil.ParameterizeFilter(Session["EventArg"].ToString(), sqlCommand1) + ")";
 			sqlCommand1.Parameters.Add(new SqlParameter("@uid", Session["uid"].ToString()));
 
 			sqlConnection1.Open();

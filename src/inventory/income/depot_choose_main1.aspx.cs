@@ -96,7 +96,7 @@ namespace brametra.inventory.income
                 sqlSearch.CommandText = sqlSearch.CommandText + "," + strs[i];
             }
             sqlSearch.CommandText += " FROM 仓储库存_仓库编号  where 负责人 in (select top 1 员工编号 from 基础信息_员工编号 where  用户帐号=@uid) and (" 
-                + Session["EventArg"].ToString() + ")";
+                + DBUtil.ParameterizeFilter(Session["EventArg"].ToString(), sqlSearch) + ")";
             sqlSearch.Parameters.Add("@uid", SqlDbType.NVarChar).Value = Session["uid"].ToString();
             sqlConnection1.Open();
             SqlDataReader dataReader = sqlSearch.ExecuteReader();

@@ -181,11 +181,12 @@ namespace brametra.inventory.other
 			{
 				SqlCommand sqlCommand1 = new SqlCommand();
 				sqlCommand1.Connection=sqlConnection1;
-				sqlCommand1.CommandText = "select top 0 * from 系统数据_单据编号 where " +txtFilterClause.Text;
+				sqlCommand1.CommandText = "select top 0 * from 系统数据_单据编号 where ";
 				sqlConnection1.Open();
 				SqlDataReader sqlDataReader;
 				try
 				{
+					sqlCommand1.CommandText += DBUtil.ParameterizeFilter(txtFilterClause.Text, sqlCommand1);
 					sqlDataReader = sqlCommand1.ExecuteReader();
 				}
 				catch

@@ -91,9 +91,9 @@ namespace brametra.inventory.other
 				sqlcommand += ","+strs[i];
 			}
 			
-			sqlcommand += "  from  系统数据_单据编号 where "+strID+" and  ("+Session["EventArg"].ToString()+")";
-
 			DBZenberia dbhexie = new DBZenberia();
+			sqlcommand += "  from  系统数据_单据编号 where "+strID+" and  ("+DBUtil.ParameterizeFilter(Session["EventArg"].ToString(),dbhexie.theSqlSelectCommand)+")";
+
 			dbhexie.ExecuteSelectCommand(sqlcommand,"系统数据_单据编号");
 			ShowDataGrid(dbhexie.theDataSet.Tables["系统数据_单据编号"]);
 		}
