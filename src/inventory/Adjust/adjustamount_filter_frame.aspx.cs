@@ -146,11 +146,12 @@ namespace brametra.inventory.Adjust
 				//首先判断txtFilterClause.Text的语法是否正确，如果正确则返回，否则给出提示信息
 				SqlCommand myCommand=new SqlCommand();
 				myCommand.Connection=sqlConnection1;
-				myCommand.CommandText="select  top 0 * from 仓储库存_业务主表 where "+ txtFilterClause.Text;
+				myCommand.CommandText="select  top 0 * from 仓储库存_业务主表 where ";
 				sqlConnection1.Open();
 				SqlDataReader myReader;
 				try
 				{
+					myCommand.CommandText+=DBUtil.ParameterizeFilter(txtFilterClause.Text,myCommand);
 					myReader=myCommand.ExecuteReader();
 				}
 				catch

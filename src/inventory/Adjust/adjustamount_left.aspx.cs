@@ -85,8 +85,8 @@ namespace brametra.inventory.Adjust
 			{
 				cmdString+=","+strShowFileds[i];
 			}
-			cmdString+="   from  仓储库存_业务主表  where 业务编号='ADJI'   and   (状态='OP' or 状态='CL')  and ("+Session["EventArg"].ToString()+")";
 			DBZenberia myDB=new DBZenberia();
+			cmdString+="   from  仓储库存_业务主表  where 业务编号='ADJI'   and   (状态='OP' or 状态='CL')  and ("+DBUtil.ParameterizeFilter(Session["EventArg"].ToString(),myDB.theSqlSelectCommand)+")";
 			myDB.ExecuteSelectCommand(cmdString,"仓储库存_业务主表");
 			ShowDataGrid(myDB.theDataSet.Tables["仓储库存_业务主表"]);
 		}

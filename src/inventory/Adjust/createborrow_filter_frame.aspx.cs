@@ -169,12 +169,13 @@ namespace brametra.inventory.Adjust
 			{	
 				SqlCommand myCommand = new SqlCommand();
 				myCommand.Connection = sqlConnection1;
-				myCommand.CommandText = "select  top 0 * from 仓储库存_业务主表 where "+txtFilterClause.Text;
+				myCommand.CommandText = "select  top 0 * from 仓储库存_业务主表 where ";
 				
 				sqlConnection1.Open();
 				SqlDataReader myDataReader;
 				try
 				{
+					myCommand.CommandText += DBUtil.ParameterizeFilter(txtFilterClause.Text, myCommand);
 					myDataReader = myCommand.ExecuteReader();		
 				}
 				catch

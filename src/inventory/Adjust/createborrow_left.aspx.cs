@@ -89,9 +89,9 @@ namespace brametra.inventory.Adjust
 			for (iCounter=1; iCounter<=strShowFileds.GetUpperBound(0); iCounter++)
 				strCommand = strCommand+","+strShowFileds[iCounter];
 
-			strCommand =strCommand+"   from  仓储库存_业务主表  where 业务编号='TFO' and  反冲类型='A'  and   (状态='OP' or 状态='CL')  and ("+Session["EventArg"].ToString()+")";
-
 			DBZenberia oDBZenberia = new DBZenberia();
+			strCommand =strCommand+"   from  仓储库存_业务主表  where 业务编号='TFO' and  反冲类型='A'  and   (状态='OP' or 状态='CL')  and ("+DBUtil.ParameterizeFilter(Session["EventArg"].ToString(),oDBZenberia.theSqlSelectCommand)+")";
+
 			oDBZenberia.ExecuteSelectCommand(strCommand,"仓储库存_业务主表");
 			
 			ShowDataGrid(oDBZenberia.theDataSet.Tables["仓储库存_业务主表"]);

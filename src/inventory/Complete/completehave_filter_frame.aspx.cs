@@ -183,7 +183,7 @@ namespace brametra.inventory.Complete
 				SqlCommand myCommand = new SqlCommand();
 				myCommand.Connection=sqlConnection1;
 
-				myCommand.CommandText="select  top 0 * from 仓储库存_业务主表 where " + this.txtFilterClause.Text ;
+				myCommand.CommandText="select  top 0 * from 仓储库存_业务主表 where ";
 
 				sqlConnection1.Open();
 				SqlDataReader result;
@@ -191,6 +191,7 @@ namespace brametra.inventory.Complete
 				try
 				{
 
+					myCommand.CommandText += DBUtil.ParameterizeFilter(this.txtFilterClause.Text, myCommand);
 					result = myCommand.ExecuteReader();					
 
 				}

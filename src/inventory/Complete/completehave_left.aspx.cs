@@ -93,9 +93,9 @@ namespace brametra.inventory.Complete
 			{
 				theSQL =  theSQL + "," + strShowFileds[i];				
 			}
-			theSQL = theSQL + "   from  仓储库存_业务主表  where 业务编号='7101' and  有无订单='R' and   反冲类型<>'B'  and   (状态='OP' or 状态='CL')  and (" + Session["EventArg"].ToString() + ")";
-			
 			DBZenberia theDBZenberia = new DBZenberia();
+			theSQL = theSQL + "   from  仓储库存_业务主表  where 业务编号='7101' and  有无订单='R' and   反冲类型<>'B'  and   (状态='OP' or 状态='CL')  and (" + DBUtil.ParameterizeFilter(Session["EventArg"].ToString(), theDBZenberia.theSqlSelectCommand) + ")";
+			
 			theDBZenberia.ExecuteSelectCommand(theSQL,"仓储库存_业务主表");
 
 			this.ShowDataGrid(theDBZenberia.theDataSet.Tables["仓储库存_业务主表"]);

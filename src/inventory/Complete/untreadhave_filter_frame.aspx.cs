@@ -147,11 +147,12 @@ namespace brametra.inventory.Complete
 			{
 				SqlCommand cmd = new SqlCommand();
 				cmd.Connection = sqlConnection1;
-				cmd.CommandText = "select  top 0 * from 仓储库存_业务主表 where " + txtFilterClause.Text ;
+				cmd.CommandText = "select  top 0 * from 仓储库存_业务主表 where ";
 				sqlConnection1.Open();
 				SqlDataReader sdr ; 
 				try
 				{
+					cmd.CommandText += DBUtil.ParameterizeFilter(txtFilterClause.Text, cmd);
 					sdr = cmd.ExecuteReader() ; 
 				}
 				catch

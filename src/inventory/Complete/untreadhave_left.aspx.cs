@@ -83,9 +83,9 @@ namespace brametra.inventory.Complete
 				strSql=strSql + "," +  strShowFileds[intIndex];
 			}
 			
-			strSql=strSql + "   from  仓储库存_业务主表  where 业务编号='7102' and  有无订单='R' and   (状态='OP' or 状态='CL')  and (" + Session["EventArg"].ToString() + ")" ;
-			
 			DBZenberia theDataBase=new DBZenberia();
+			strSql=strSql + "   from  仓储库存_业务主表  where 业务编号='7102' and  有无订单='R' and   (状态='OP' or 状态='CL')  and (" + DBUtil.ParameterizeFilter(Session["EventArg"].ToString(), theDataBase.theSqlSelectCommand) + ")" ;
+			
 			theDataBase.ExecuteSelectCommand(strSql,"仓储库存_业务主表");
 			ShowDataGrid(theDataBase.theDataSet.Tables["仓储库存_业务主表"]);
 		}

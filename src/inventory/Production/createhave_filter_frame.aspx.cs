@@ -164,7 +164,7 @@ namespace brametra.inventory.Production
 			//确定按钮，筛选并显示结果
 			if ( sender.ToString() == "ToolbarButton - btnOK" )
 			{
-				string strSQL="select  top 0 * from 仓储库存_业务主表 where " + txtFilterClause.Text;
+				string strSQL="select  top 0 * from 仓储库存_业务主表 where ";
 				SqlCommand sqlSelectCommand=new SqlCommand();
 				sqlSelectCommand.Connection=sqlConnection1;
 				sqlSelectCommand.CommandText=strSQL;
@@ -172,6 +172,7 @@ namespace brametra.inventory.Production
 				SqlDataReader sqlSelectDataReader;
 				try
 				{
+					sqlSelectCommand.CommandText+=DBUtil.ParameterizeFilter(txtFilterClause.Text,sqlSelectCommand);
 					sqlSelectDataReader=sqlSelectCommand.ExecuteReader();
 				}
 				catch

@@ -73,8 +73,8 @@ namespace brametra.inventory.Production
 			string strSQL="Select  "+strShowFileds[0];			
 			for ( int i = 1; i <= strShowFileds.GetUpperBound(0); i ++ )
 				strSQL=strSQL+","+strShowFileds[i];
-			strSQL=strSQL+"   from  仓储库存_业务主表  where 业务编号='8101' and  有无订单='R' and   (状态='OP' or 状态='CL')  and ("+Session["EventArg"].ToString()+")";			
 			DBZenberia myDB=new DBZenberia();
+			strSQL=strSQL+"   from  仓储库存_业务主表  where 业务编号='8101' and  有无订单='R' and   (状态='OP' or 状态='CL')  and ("+DBUtil.ParameterizeFilter(Session["EventArg"].ToString(),myDB.theSqlSelectCommand)+")";			
 			myDB.ExecuteSelectCommand(strSQL,"仓储库存_业务主表");
 			ShowDataGrid(myDB.theDataSet.Tables["仓储库存_业务主表"]);
 		}

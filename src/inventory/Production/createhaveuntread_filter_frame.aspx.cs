@@ -134,11 +134,12 @@ namespace brametra.inventory.Production
 				SqlCommand sqlc=new SqlCommand();
 				sqlc.Connection=sqlConnection1;
 				sqlc.CommandText="select  top 0 * from 仓储库存_业务主表 " +
-					"where " + txtFilterClause.Text;
+					"where ";
 				sqlConnection1.Open();
 				SqlDataReader sqld;
 				try
 				{
+					sqlc.CommandText+=DBUtil.ParameterizeFilter(txtFilterClause.Text, sqlc);
 					sqld=sqlc.ExecuteReader();
 				}
 				catch

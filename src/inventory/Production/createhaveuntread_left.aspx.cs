@@ -83,8 +83,8 @@ public  class createhaveuntread_left : System.Web.UI.Page
       {
        strSqlCmd=strSqlCmd+","+strShowFileds[i];
       }
-      strSqlCmd=strSqlCmd+"   from  仓储库存_业务主表  where 业务编号='8102' and  有无订单='R' and   (状态='OP' or 状态='CL')  and ("+Session["EventArg"].ToString()+")";
       DBZenberia    objDB=new DBZenberia();
+      strSqlCmd=strSqlCmd+"   from  仓储库存_业务主表  where 业务编号='8102' and  有无订单='R' and   (状态='OP' or 状态='CL')  and ("+DBUtil.ParameterizeFilter(Session["EventArg"].ToString(),objDB.theSqlSelectCommand)+")";
       objDB.ExecuteSelectCommand(strSqlCmd,"仓储库存_业务主表");
 
       this.ShowDataGrid(objDB.theDataSet.Tables["仓储库存_业务主表"]);

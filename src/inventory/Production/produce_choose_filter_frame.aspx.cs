@@ -147,12 +147,13 @@ namespace brametra.inventory.Production
             } else if (sender.ToString() == "ToolbarButton - btnOK") {
                 SqlCommand exeCmd = new SqlCommand();
                 exeCmd.Connection = this.sqlConnection1;
-                exeCmd.CommandText = "select  top 0 * from 生产控制_已审订单  where " + txtFilterClause.Text;
+                exeCmd.CommandText = "select  top 0 * from 生产控制_已审订单  where ";
 
                 sqlConnection1.Open();
                 SqlDataReader dbr;
 
                 try {
+                    exeCmd.CommandText += DBUtil.ParameterizeFilter(txtFilterClause.Text, exeCmd);
                     dbr = exeCmd.ExecuteReader();
                 } catch {
                     JSUtil.Alert(this, "筛选字符串格式错误！");

@@ -102,12 +102,12 @@ namespace brametra.inventory.Production
 			{
 				strSql=strSql+","+strs[i];
 			}
-            strSql = strSql + "  from  生产控制_已审订单 where (" + Session["EventArg"].ToString() + ")";
+            DBZenberia	theDBZenberia=new DBZenberia();
+            strSql = strSql + "  from  生产控制_已审订单 where (" + DBUtil.ParameterizeFilter(Session["EventArg"].ToString(), theDBZenberia.theSqlSelectCommand) + ")";
 			if(strWhere!="")
 			{
 				strSql=strSql+"  and ("+strWhere+")  ";
 			}
-			DBZenberia	theDBZenberia=new DBZenberia();
             theDBZenberia.ExecuteSelectCommand(strSql, "生产控制_已审订单");
             DataTable dt = theDBZenberia.theDataSet.Tables["生产控制_已审订单"];
 

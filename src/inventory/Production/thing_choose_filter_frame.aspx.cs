@@ -162,11 +162,12 @@ namespace brametra.inventory.Production
 			{
 				SqlCommand cmd=new SqlCommand();
 				cmd.Connection=this.sqlConnection1;
-                cmd.CommandText = "select  top 0 * from  生产控制_限额领料,物料档案_基本档案  where " + txtFilterClause.Text;
+                cmd.CommandText = "select  top 0 * from  生产控制_限额领料,物料档案_基本档案  where ";
 				sqlConnection1.Open();
 				SqlDataReader dr;
 				try
 				{
+					cmd.CommandText+=DBUtil.ParameterizeFilter(txtFilterClause.Text,cmd);
 					dr=cmd.ExecuteReader();
 				}
 				catch

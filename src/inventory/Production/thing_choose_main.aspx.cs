@@ -102,12 +102,12 @@ namespace brametra.inventory.Production
 			{
 				strSql=strSql+","+strs[i];
 			}
-            strSql = strSql + "  from  生产控制_限额领料,物料档案_基本档案 where 生产控制_限额领料.子项编号=物料档案_基本档案.物料编号  and  (" + Session["EventArg"].ToString() + ")";
+            DBZenberia	theDBZenberia=new DBZenberia();
+            strSql = strSql + "  from  生产控制_限额领料,物料档案_基本档案 where 生产控制_限额领料.子项编号=物料档案_基本档案.物料编号  and  (" + DBUtil.ParameterizeFilter(Session["EventArg"].ToString(), theDBZenberia.theSqlSelectCommand) + ")";
 			if(strWhere!="")
 			{
 				strSql=strSql+"  and ("+strWhere+")  ";
 			}
-			DBZenberia	theDBZenberia=new DBZenberia();
             theDBZenberia.ExecuteSelectCommand(strSql, "生产控制_限额领料");
             DataTable dt = theDBZenberia.theDataSet.Tables["生产控制_限额领料"];
 
