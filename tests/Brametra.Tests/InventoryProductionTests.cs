@@ -247,6 +247,24 @@ public class InventoryProductionTests
 		Assert.Contains("PPX-P", line.Page.Html);
 	}
 
+	/// <summary>The 生产订单 picker's 筛选 on 生产部门 (and 生产数量) goes by the order's own columns: either of two
+	/// departments lists those orders and no other (the dialog named them 制造部门, 制造数量: 筛选字符串格式错误！).</summary>
+	[Fact]
+	public void ProducePicker_filter_on_either_of_two_departments_lists_their_orders()
+	{
+		foreach (var (order, dept) in new[] { ("PFX-MO1", "PF1"), ("PFX-MO2", "PF2"), ("PFX-MO3", "PF3") })
+		{
+			fx.Execute("DELETE FROM 生产控制_已审订单 WHERE 生产订单号 = @o", ("@o", order));
+			fx.Execute("INSERT INTO 生产控制_已审订单 (生产订单号, 行号, 物料编号, 生产数量, 库存单位, 生产部门, 状态) VALUES (@o, 1, 'PFX-P', 10, '个', @d, 'AP')", ("@o", order), ("@d", dept));
+		}
+		var picker = fx.Login().Get("inventory/Production/produce_choose.aspx");
+		Jobs.FilterIn(Jobs.OpenDialog(picker.Frame("frame_top"), "btnFilter", "produce_choose_filter_dialog.aspx"), (null, "生产部门", "=", "PF1"), ("或者", "生产部门", "=", "PF3"));
+		var text = picker.Frame("frame_main").Form().Submit().Text;
+		Assert.Contains("PFX-MO1", text);
+		Assert.Contains("PFX-MO3", text);
+		Assert.DoesNotContain("PFX-MO2", text);
+	}
+
 	/// <summary>完工入库/完工退回 增加: a quantity typed over an earlier one as no number, saved in the same postback, stops
 	/// the save instead of saving the earlier quantity.</summary>
 	[Theory]

@@ -34,8 +34,8 @@ namespace brametra.inventory.Production
                     ListItem li = new ListItem(s[i], s[i]);
 
 
-                    if (i == 4) { li = new ListItem(s[i], "制造数量"); }
-                    if (i == 6) { li = new ListItem(s[i], "制造部门"); }
+                    if (i == 4) { li = new ListItem(s[i], "生产数量"); }
+                    if (i == 6) { li = new ListItem(s[i], "生产部门"); }
                     ddlField.Items.Add(li);
                 }
             }
