@@ -544,12 +544,12 @@ public class OrderTests
 	[Fact]
 	public void Item_pickers_filter_on_either_of_two_items_keeps_to_their_list()
 	{
-		fx.Execute("DELETE FROM 物料档案_物料分类 WHERE 分类编号 = 'ORZ'");
-		fx.Execute("INSERT INTO 物料档案_物料分类 (分类编号, 分类名称, 末级标志, 编号级次) VALUES ('ORZ', '整机', 1, 1)");
+		fx.Execute("DELETE FROM 物料档案_物料分类 WHERE 分类编号 = 'O8'");
+		fx.Execute("INSERT INTO 物料档案_物料分类 (分类编号, 分类名称, 末级标志, 编号级次) VALUES ('O8', '整机', 1, 1)");
 		foreach (var (no, use) in new[] { ("ORF-1", 1), ("ORF-4", 4) })
 			if (fx.Scalar<int>("SELECT COUNT(*) FROM 物料档案_基本档案 WHERE 物料编号 = @n", ("@n", no)) == 0)
 			{
-				fx.Execute("INSERT INTO 物料档案_基本档案 (物料编号, 物料名称, 物料规格, 库存, 购制, 物料分类) VALUES (@n, '齿轮', '', 'S', 'M', 'ORZ')", ("@n", no));
+				fx.Execute("INSERT INTO 物料档案_基本档案 (物料编号, 物料名称, 物料规格, 库存, 购制, 物料分类) VALUES (@n, '齿轮', '', 'S', 'M', 'O8')", ("@n", no));
 				fx.Execute("INSERT INTO 物料档案_控制档案 (物料编号, 反冲件, 使用状态) VALUES (@n, 'N', @u)", ("@n", no), ("@u", use));
 				fx.Execute("INSERT INTO 物料档案_数量档案 (物料编号, 物料单位, 库存单位) VALUES (@n, '件', '件')", ("@n", no));
 			}
@@ -559,7 +559,7 @@ public class OrderTests
 		{
 			var d = b.Get("Production/Order/" + dialog);
 			var top = d.Frame("frame_top");
-			var main = d.Get(name + "_main.aspx?publicID=ORZ");      // the category's node in the tree, which enables 筛选
+			var main = d.Get(name + "_main.aspx?publicID=O8");      // the category's node in the tree, which enables 筛选
 			Assert.Contains("ORF-1", main.Text);
 			var r = top.Form().Submit().Form().Toolbar("Toolbar1", "btnFilter");
 			Assert.True(r.HasScript("public_filter_dialog.aspx"), string.Join("\n", r.Scripts));
