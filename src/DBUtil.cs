@@ -18,7 +18,7 @@ namespace brametra
             return value.Replace("'", "''");
         }
 
-        // 筛选对话框拼出的条件 (字段 运算符 值, 以 and/or 相连, 可加括号; 字段也可是 convert(char(19),表.列,20)) 中的值改为 command 的参数,
+        // 筛选对话框拼出的条件 (字段 运算符 值, 以 and/or 相连, 可加括号; 字段也可是 convert(char(n),表.列,样式)) 中的值改为 command 的参数,
         // 返回带参数名的条件; 其他写法抛出 FormatException.
         public static string ParameterizeFilter(string clause, SqlCommand command)
         {
@@ -59,7 +59,7 @@ namespace brametra
                 string field = ReadFilterWord(clause, ref i);
                 if (field == "" || char.IsDigit(field[0]))
                     throw new FormatException("无法识别的字段: " + clause.Substring(i));
-                Match convert = Regex.Match(clause.Substring(i), @"^\(\s*n?(var)?char\s*\(\s*\d+\s*\)\s*,\s*[\w.]+\s*,\s*\d+\s*\)", RegexOptions.IgnoreCase);
+                Match convert = Regex.Match(clause.Substring(i), @"^\(\s*char\s*\(\s*\d+\s*\)\s*,\s*[\w.]+\s*,\s*\d+\s*\)", RegexOptions.IgnoreCase);
                 if (field.ToLower() == "convert" && convert.Success)
                 {
                     field += convert.Value;
